@@ -97,7 +97,7 @@ namespace A7P
             List<global::MelsaVan.Models.Grid.GridTrackSize> secondKinds = new List<global::MelsaVan.Models.Grid.GridTrackSize>();
             secondKinds.Add(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
             Oshq(secondKinds);
-            Es7T(ithp, true);
+            AddControl(ithp, true);
         }
 
         public override void Dispose()
@@ -494,7 +494,7 @@ namespace A7P
             if(activeView == ithp)
                 return;
             cC2p(Kthr);
-            Es7T(ithp, true);
+            AddControl(ithp, true);
             Kthr.Visible = false;
             ithp.Visible = true;
             activeView = ithp;
@@ -517,7 +517,7 @@ namespace A7P
             if(activeView == Kthr)
                 return;
             cC2p(ithp);
-            Es7T(Kthr, true);
+            AddControl(Kthr, true);
             ithp.Visible = false;
             Kthr.Visible = true;
             // activeView is set only here and in wCPb, and it starts unset, so refreshes and focus

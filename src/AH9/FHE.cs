@@ -26,7 +26,7 @@ namespace AH9
 			Value = Position.All;
 			kb5(pname);
 			global::Quaratia.SizeD size = new global::Quaratia.SizeD(86d, 86d);
-			oso8(size);
+			MinimumSize = size;
 			Size = size;
 			esGr(false);
 			pCME(new EventHandler(AbV));
@@ -57,7 +57,7 @@ namespace AH9
 
 		protected override void UCMD(C20.a2t a2t0)
 		{
-			if (!os8R())
+			if (!IsEffectivelyActive())
 			{
 				return;
 			}
@@ -126,19 +126,19 @@ namespace AH9
 		{
 			// Bands are tested top, bottom, left, right, so in the corner where the top and left
 			// bands overlap, a click counts as Top.
-			if (exQj.dxQC.WmrO(point, asoC().wChI(), new global::Geometry.Vector2D(asoC().fWyR(), 20d), asoC().dCh9()))
+			if (exQj.dxQC.WmrO(point, ClientRectangle.wChI(), new global::Geometry.Vector2D(ClientRectangle.fWyR(), 20d), ClientRectangle.dCh9()))
 			{
 				return Position.Top;
 			}
-			if (exQj.dxQC.WmrO(point, asoC().LChf(), new global::Geometry.Vector2D(asoC().fWyR(), asoC().Height - 20d), asoC().QChL()))
+			if (exQj.dxQC.WmrO(point, ClientRectangle.LChf(), new global::Geometry.Vector2D(ClientRectangle.fWyR(), ClientRectangle.Height - 20d), ClientRectangle.QChL()))
 			{
 				return Position.Bottom;
 			}
-			if (exQj.dxQC.WmrO(point, asoC().wChI(), asoC().eChK() + new global::Geometry.Vector2D(20d, 0d), asoC().LChf()))
+			if (exQj.dxQC.WmrO(point, ClientRectangle.wChI(), ClientRectangle.eChK() + new global::Geometry.Vector2D(20d, 0d), ClientRectangle.LChf()))
 			{
 				return Position.Left;
 			}
-			if (exQj.dxQC.WmrO(point, asoC().dCh9(), asoC().yChj() - new global::Geometry.Vector2D(20d, 0d), asoC().QChL()))
+			if (exQj.dxQC.WmrO(point, ClientRectangle.dCh9(), ClientRectangle.yChj() - new global::Geometry.Vector2D(20d, 0d), ClientRectangle.QChL()))
 			{
 				return Position.Right;
 			}
@@ -205,35 +205,35 @@ namespace AH9
 			int margin = 3;
 			int inset = margin + 5;
 			Ix7j.jx7C graphics = a.uvkq();
-			graphics.tCym(GetEdgeColor(leftSelected, os8R(), G2e.a2K.HvxU(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new global::Geometry.Vector2D(margin, margin), new global::Quaratia.SizeD(5d, 80d)));
-			graphics.tCym(GetEdgeColor(rightSelected, os8R(), G2e.a2K.ivxp(hoverPosition)), new gxqi.Qxqy(asoC().dCh9() + new global::Geometry.Vector2D(-inset, margin), new global::Quaratia.SizeD(5d, 80d)));
-			graphics.tCym(GetEdgeColor(topSelected, os8R(), G2e.a2K.Rvx6(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new global::Geometry.Vector2D(inset, margin), new global::Quaratia.SizeD(70d, 5d)));
-			graphics.tCym(GetEdgeColor(bottomSelected, os8R(), G2e.a2K.HvxA(hoverPosition)), new gxqi.Qxqy(asoC().LChf() + new global::Geometry.Vector2D(inset, -inset), new global::Quaratia.SizeD(70d, 5d)));
+			graphics.tCym(GetEdgeColor(leftSelected, IsEffectivelyActive(), G2e.a2K.HvxU(hoverPosition)), new gxqi.Qxqy(ClientRectangle.wChI() + new global::Geometry.Vector2D(margin, margin), new global::Quaratia.SizeD(5d, 80d)));
+			graphics.tCym(GetEdgeColor(rightSelected, IsEffectivelyActive(), G2e.a2K.ivxp(hoverPosition)), new gxqi.Qxqy(ClientRectangle.dCh9() + new global::Geometry.Vector2D(-inset, margin), new global::Quaratia.SizeD(5d, 80d)));
+			graphics.tCym(GetEdgeColor(topSelected, IsEffectivelyActive(), G2e.a2K.Rvx6(hoverPosition)), new gxqi.Qxqy(ClientRectangle.wChI() + new global::Geometry.Vector2D(inset, margin), new global::Quaratia.SizeD(70d, 5d)));
+			graphics.tCym(GetEdgeColor(bottomSelected, IsEffectivelyActive(), G2e.a2K.HvxA(hoverPosition)), new gxqi.Qxqy(ClientRectangle.LChf() + new global::Geometry.Vector2D(inset, -inset), new global::Quaratia.SizeD(70d, 5d)));
 			// The hover band is painted over the bar, then the bar is drawn again so it stays
 			// visible on top.
-			if (os8R())
+			if (IsEffectivelyActive())
 			{
 				switch (hoverPosition)
 				{
 				case Position.Left:
-					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().wChI(), new global::Quaratia.SizeD(11d, Size.Height)));
-					graphics.tCym(GetEdgeColor(leftSelected, os8R(), G2e.a2K.HvxU(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new global::Geometry.Vector2D(margin, margin), new global::Quaratia.SizeD(5d, 80d)));
+					graphics.tCym(HoverColor, new gxqi.Qxqy(ClientRectangle.wChI(), new global::Quaratia.SizeD(11d, Size.Height)));
+					graphics.tCym(GetEdgeColor(leftSelected, IsEffectivelyActive(), G2e.a2K.HvxU(hoverPosition)), new gxqi.Qxqy(ClientRectangle.wChI() + new global::Geometry.Vector2D(margin, margin), new global::Quaratia.SizeD(5d, 80d)));
 					break;
 				case Position.Top:
-					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().wChI() + new global::Geometry.Vector2D(inset, 0d), new global::Quaratia.SizeD(70d, 11d)));
-					graphics.tCym(GetEdgeColor(topSelected, os8R(), G2e.a2K.Rvx6(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new global::Geometry.Vector2D(inset, margin), new global::Quaratia.SizeD(70d, 5d)));
+					graphics.tCym(HoverColor, new gxqi.Qxqy(ClientRectangle.wChI() + new global::Geometry.Vector2D(inset, 0d), new global::Quaratia.SizeD(70d, 11d)));
+					graphics.tCym(GetEdgeColor(topSelected, IsEffectivelyActive(), G2e.a2K.Rvx6(hoverPosition)), new gxqi.Qxqy(ClientRectangle.wChI() + new global::Geometry.Vector2D(inset, margin), new global::Quaratia.SizeD(70d, 5d)));
 					break;
 				case Position.Right:
-					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().dCh9() - new global::Geometry.Vector2D(11d, 0d), new global::Quaratia.SizeD(11d, Size.Height)));
-					graphics.tCym(GetEdgeColor(rightSelected, os8R(), G2e.a2K.ivxp(hoverPosition)), new gxqi.Qxqy(asoC().dCh9() + new global::Geometry.Vector2D(-inset, margin), new global::Quaratia.SizeD(5d, 80d)));
+					graphics.tCym(HoverColor, new gxqi.Qxqy(ClientRectangle.dCh9() - new global::Geometry.Vector2D(11d, 0d), new global::Quaratia.SizeD(11d, Size.Height)));
+					graphics.tCym(GetEdgeColor(rightSelected, IsEffectivelyActive(), G2e.a2K.ivxp(hoverPosition)), new gxqi.Qxqy(ClientRectangle.dCh9() + new global::Geometry.Vector2D(-inset, margin), new global::Quaratia.SizeD(5d, 80d)));
 					break;
 				case Position.Bottom:
-					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().LChf() + new global::Geometry.Vector2D(inset, -11d), new global::Quaratia.SizeD(70d, 11d)));
-					graphics.tCym(GetEdgeColor(bottomSelected, os8R(), G2e.a2K.HvxA(hoverPosition)), new gxqi.Qxqy(asoC().LChf() + new global::Geometry.Vector2D(inset, -inset), new global::Quaratia.SizeD(70d, 5d)));
+					graphics.tCym(HoverColor, new gxqi.Qxqy(ClientRectangle.LChf() + new global::Geometry.Vector2D(inset, -11d), new global::Quaratia.SizeD(70d, 11d)));
+					graphics.tCym(GetEdgeColor(bottomSelected, IsEffectivelyActive(), G2e.a2K.HvxA(hoverPosition)), new gxqi.Qxqy(ClientRectangle.LChf() + new global::Geometry.Vector2D(inset, -inset), new global::Quaratia.SizeD(70d, 5d)));
 					break;
 				}
 			}
-			yxAb.GxAR textColor = (os8R() ? nxAg.NxAU.BmFU().Pm7S() : norratra.HtN.avcn().DisabledTextColor.Pm7S());
+			yxAb.GxAR textColor = (IsEffectivelyActive() ? nxAg.NxAU.BmFU().Pm7S() : norratra.HtN.avcn().DisabledTextColor.Pm7S());
 			// The caption box spans 80 - 2 * 8 = 64 wide starting 8 down, keeping it inside the
 			// four bars.
 			graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(31652)), norratra.HtN.Current.ovNQ(), textColor, new gxqi.Qxqy(11d, (double)inset, (double)(80 - 2 * inset), 69d), bxAt.VxAv.cmSk());

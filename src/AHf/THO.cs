@@ -50,20 +50,20 @@ namespace AHf
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			header.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
-			header.XsoH(new global::Quaratia.RectD(15.0, 15.0, 15.0, 5.0));
-			header.ks7M(new GnV.JnP[3] { enabledSwitch, new GnV.JnP(), resetLink });
+			header.Margin = new global::Quaratia.RectD(15.0, 15.0, 15.0, 5.0);
+			header.AddControls(new GnV.JnP[3] { enabledSwitch, new GnV.JnP(), resetLink });
 			resetLink.osDP(OnResetClicked);
 
 			// Arguments follow the order label, unit, minimum, maximum, then step values and
 			// default; hue defaults to 0 with whole-degree steps.
 			hueSlider = new UA3.LabeledSliderNumberBox(wxDc.FxDB.bJku(31966), "", -180.0, 180.0, 90.0, 0.0, 1.0);
-			hueSlider.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
+			hueSlider.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0);
 			saturationSlider = new UA3.LabeledSliderNumberBox(wxDc.FxDB.bJku(31978), "", 0.0, 2.0, 1.0, 1.0, 0.01);
-			saturationSlider.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
+			saturationSlider.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0);
 			brightnessSlider = new UA3.LabeledSliderNumberBox(wxDc.FxDB.bJku(32004), "", -1.0, 1.0, 1.0, 0.0, 0.01);
-			brightnessSlider.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
+			brightnessSlider.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0);
 			contrastSlider = new UA3.LabeledSliderNumberBox(wxDc.FxDB.bJku(32030), "", 0.0, 4.0, 1.0, 1.0, 0.01);
-			contrastSlider.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 15.0));
+			contrastSlider.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 15.0);
 
 			// Set before the change handlers are attached below, so the initial value raises no
 			// change notification.
@@ -74,7 +74,7 @@ namespace AHf
 			contrastSlider.roA.XoY.pvXv(OnValueChanged);
 			hueSlider.roA.XoY.pvXv(OnValueChanged);
 			esak(OnContentRefresh);
-			gsxS().ks7M(new GnV.JnP[5] { header, hueSlider, saturationSlider, brightnessSlider, contrastSlider });
+			gsxS().AddControls(new GnV.JnP[5] { header, hueSlider, saturationSlider, brightnessSlider, contrastSlider });
 			pCME(VbQ);
 			QsaZ(HbG);
 		}
@@ -103,10 +103,10 @@ namespace AHf
 				// Sliders are enabled only while the switch is on; the state is read back from the
 				// switch after assigning it.
 				bool selected = enabledSwitch.Selected;
-				hueSlider.ts8x(selected);
-				contrastSlider.ts8x(selected);
-				brightnessSlider.ts8x(selected);
-				saturationSlider.ts8x(selected);
+				hueSlider.SetActive(selected);
+				contrastSlider.SetActive(selected);
+				brightnessSlider.SetActive(selected);
+				saturationSlider.SetActive(selected);
 				Vbd.Raise(this, EventArgs.Empty);
 			}
 			finally
@@ -127,10 +127,10 @@ namespace AHf
 				return;
 			}
 			bool selected = enabledSwitch.Selected;
-			hueSlider.ts8x(selected);
-			contrastSlider.ts8x(selected);
-			brightnessSlider.ts8x(selected);
-			saturationSlider.ts8x(selected);
+			hueSlider.SetActive(selected);
+			contrastSlider.SetActive(selected);
+			brightnessSlider.SetActive(selected);
+			saturationSlider.SetActive(selected);
 			// Any user edit replaces a mixed multi-selection state with one concrete value.
 			Indeterminate = false;
 			Vbd.Raise(this, EventArgs.Empty);

@@ -10,7 +10,7 @@ namespace AHw
 		{
 			// The binding is applied before the base handler runs, so the base sees the bound
 			// state.
-			if (os8R())
+			if (IsEffectivelyActive())
 			{
 				ApplyBinding();
 			}

@@ -134,7 +134,7 @@ namespace AqS
                             // thread.
                             AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(delegate
                             {
-                                using (this.PsDj(true))
+                                using (this.BeginUpdateScope(true))
                                 {
                                     // The user's old rows are removed before Kt4v adds the new
                                     // ones, so rows are not duplicated.
@@ -151,7 +151,7 @@ namespace AqS
                         this._libraries.TryRemove(login.UserId, out _);
                         AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(delegate
                         {
-                            using (this.PsDj(true))
+                            using (this.BeginUpdateScope(true))
                             {
                                 this.jt4m(login.UserId);
                             }
@@ -177,7 +177,7 @@ namespace AqS
                         this._tryingToGetLastUpdateViaPersist.Clear();
                         AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(delegate
                         {
-                            global::Geometry.Vector2D location = this.vsDY(new global::Geometry.Vector2D(this.Width, this.Top));
+                            global::Geometry.Vector2D location = this.PointToScreen(new global::Geometry.Vector2D(this.Width, this.Top));
                             g0X.r0p popup = new g0X.r0p(hVv.VV2.DT1g(wxDc.FxDB.bJku(203148)), errors.ToString(), 300.0, PopupShape.Normal);
                             popup.NswY(true);
                             popup.osw5(true);
@@ -298,7 +298,7 @@ namespace AqS
             {
                 return;
             }
-            using (this.PsDj(true))
+            using (this.BeginUpdateScope(true))
             {
                 // The new header goes before the first login row whose SvKd is equal or greater,
                 // so login groups stay in ascending SvKd order. If there is none, it goes at the
@@ -370,7 +370,7 @@ namespace AqS
             {
                 return;
             }
-            using (this.PsDj(true))
+            using (this.BeginUpdateScope(true))
             {
                 foreach (GnV.JnP row in rows)
                 {

@@ -92,7 +92,7 @@ namespace AyE
 			zsCZ(4.0);
 			VnM.jni targetRow = new VnM.jni(true, 0.0, true, null);
 			targetRow.zsCZ(14.0);
-			ks7M(new GnV.JnP[2]
+			AddControls(new GnV.JnP[2]
 			{
 				JbL.sbj.GMGm(hVv.VV2.DT1g("Target:"), true),
 				targetRow
@@ -111,12 +111,12 @@ namespace AyE
 				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			urlRow.ks7M(new GnV.JnP[2] { linkTextBox, configureButtonView });
+			urlRow.AddControls(new GnV.JnP[2] { linkTextBox, configureButtonView });
 			urlPanel = urlRow;
 			// Hidden until the target type is WebUrl; UpdateLinkText keeps this in step with the
 			// selection.
 			urlPanel.Visible = false;
-			targetRow.ks7M(new GnV.JnP[2] { targetSelector.BM8i, urlPanel });
+			targetRow.AddControls(new GnV.JnP[2] { targetSelector.BM8i, urlPanel });
 		}
 
 		public void pMog()
@@ -198,12 +198,12 @@ namespace AyE
 				target = value;
 				if (Target == null)
 				{
-					ts8x(false);
+					SetActive(false);
 					GetPageTree().NFg(null);
 					SetSelectedTargetType(Quaratia.DocumentModel.Interaction.IxTargetType.Page);
 					return;
 				}
-				ts8x(true);
+				SetActive(true);
 				// The page tree is filled from the target's owner only once; later targets reuse
 				// it.
 				if (GetPageTree().yt8W() == null)

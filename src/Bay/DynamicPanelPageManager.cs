@@ -498,7 +498,7 @@ namespace Bay
 			gV9.Width
 				= this.Width;
 
-			Es7T(
+			AddControl(
 				gV9,
 				true
 			);
@@ -523,7 +523,7 @@ namespace Bay
 		this.gV9.Width
 			= this.Width;
 
-		Es7T(
+		AddControl(
 			gV9,
 			true
 		);
@@ -559,7 +559,7 @@ namespace Bay
 					);
 
 				paint.VmNu(new global::Quaratia.RectD(0d));
-				paint.AddRectangle((nxqb.IPointQuad) item.ms8t());
+				paint.AddRectangle((nxqb.IPointQuad) item.Bounds);
 
 				graphics.uvkq().gCy3
 				(

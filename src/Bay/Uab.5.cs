@@ -186,13 +186,13 @@ namespace Bay
                     // The warning is placed 10 units to the right of the offending object,
                     // converted to editor coordinates.
                     g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)),
-                        DiagramEditor.vsDY(closure.badRdo.Location + new global::Geometry.Vector2D(10d, 0d)), true);
+                        DiagramEditor.PointToScreen(closure.badRdo.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 }
                 else
                 {
                     g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.OT36,
                         global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(closure.badRdo.CircularChainIds, closure.dvu), false),
-                        DiagramEditor.vsDY(closure.badRdo.Location + new global::Geometry.Vector2D(10d, 0d)), true);
+                        DiagramEditor.PointToScreen(closure.badRdo.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 }
                 return true;
             }
@@ -204,7 +204,7 @@ namespace Bay
             {
                 g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.CT3r,
                     global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(closure.badScreenshot.CircularChainIds, closure.dvw), true),
-                    DiagramEditor.vsDY(closure.badScreenshot.Location + new global::Geometry.Vector2D(10d, 0d)), true);
+                    DiagramEditor.PointToScreen(closure.badScreenshot.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 return true;
             }
 
@@ -217,7 +217,7 @@ namespace Bay
                 // so the repeater reflects the loop as well.
                 badRepeater.EnsureBadReferenceCheck();
                 g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)),
-                    DiagramEditor.vsDY(badRepeater.Location + new global::Geometry.Vector2D(10d, 0d)), true);
+                    DiagramEditor.PointToScreen(badRepeater.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 return true;
             }
 
@@ -300,7 +300,7 @@ namespace Bay
         internal static global::Geometry.Vector2D Tt9e(object a)
         {
             GnV.JnP element = (GnV.JnP)a;
-            global::Geometry.Vector2D location = element.vsDY(element.Location);
+            global::Geometry.Vector2D location = element.PointToScreen(element.Location);
             global::Quaratia.SizeD size = element.Size;
             // Returns the element's centre in editor coordinates: its location plus half its size.
             return location + size.ToPoint() * 0.5;
@@ -364,13 +364,13 @@ namespace Bay
                 double height = Content.Height + margin * 2d;
                 // The control only grows to fit the content plus a margin on each side. It never
                 // shrinks here.
-                if (width > isoX())
+                if (width > MinimumWidth)
                 {
-                    ksoA(width);
+                    MinimumWidth = width;
                 }
-                if (height > ssoL())
+                if (height > MinimumHeight)
                 {
-                    Gsoz(height);
+                    MinimumHeight = height;
                 }
             }
 
@@ -394,12 +394,12 @@ namespace Bay
             public override void OnPaint(rvy.pvb a)
             {
                 Ix7j.jx7C graphics = a.uvkq();
-                gxqi.Qxqy content = Content.asoC();
-                rxAc.PathData frame = rxAc.PathData.FromRoundedRectangle(exQj.dxQC.Center(content.Size, asoC()),
+                gxqi.Qxqy content = Content.ClientRectangle;
+                rxAc.PathData frame = rxAc.PathData.FromRoundedRectangle(exQj.dxQC.Center(content.Size, ClientRectangle),
                     new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, 0d);
                 nxAg.NxAU background;
                 // Disabled thumbnails draw the background at alpha 51, so they look faded.
-                if (!os8R())
+                if (!IsEffectivelyActive())
                 {
                     background = norratra.HtN.avcn().RichTextBoxBackgroundColor.WithAlpha(51d);
                 }
@@ -410,7 +410,7 @@ namespace Bay
                 graphics.gCy3(background.Pm7S(), frame);
                 base.OnPaint(a);
                 nxAg.NxAU border = norratra.HtN.avcn().FCiE();
-                graphics.JCyH(border.lm7n(norratra.HtN.Current.gvSZ()), ms8t());
+                graphics.JCyH(border.lm7n(norratra.HtN.Current.gvSZ()), base.Bounds);
             }
 
             protected de9()

@@ -24,12 +24,12 @@ namespace Bbk
             targetBox.qvzJ(new EventHandler(OnTargetTextChanged));
             pickButton.osDP(new EventHandler<C20.a2t>(OnPickTargetClicked));
             var targetPanel = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(56586)), targetRow, true);
-            Content.Es7T(targetPanel, true);
+            Content.AddControl(targetPanel, true);
             var animationRow = JbL.sbj.JMGO(out easingBox, out durationBox, null, 18d);
             easingBox.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
             easingBox.Bs1I(new EventHandler<tvx.evs>(OnEasingChanged));
             durationBox.pvXv(new EventHandler(OnDurationChanged));
-            Content.Es7T(animationRow, true);
+            Content.AddControl(animationRow, true);
         }
 
         private void OnTargetTextChanged(object sender, EventArgs e)
@@ -91,7 +91,7 @@ namespace Bbk
         private void UpdateDurationEnabled()
         {
             // Duration is editable only for an easing index above 0.
-            durationBox.ts8x(Itpl().shBn() > 0);
+            durationBox.SetActive(Itpl().shBn() > 0);
         }
 
         private void OnTargetPicked(lFX.aFp target, string text)

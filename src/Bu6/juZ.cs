@@ -29,7 +29,7 @@ namespace Bu6
             comboBox.ksk8(Quaratia.Platform.ControlSize.Regular);
             comboBox.yskr(true);
             comboBox.Js3T(true);
-            comboBox.XsoH(new global::Quaratia.RectD(1.4E+01, 0.0, 1.4E+01, 0.0));
+            comboBox.Margin = new global::Quaratia.RectD(1.4E+01, 0.0, 1.4E+01, 0.0);
             comboBox.Ns1B(Name);
             comboBox.Cs1s(true);
             comboBox.Osks(mJD.lTX2);

@@ -63,7 +63,7 @@ public class y6I : k4c {
 
         private static G07 CreateNumberBox(double width) {
             G07 textBox = new G07(true);
-            textBox.ksoA(width);
+            textBox.MinimumWidth = width;
             textBox.hvp5(false);
             return textBox;
         }
@@ -83,7 +83,7 @@ public class y6I : k4c {
             QfZ comboBox = new QfZ();
             comboBox.zskA(false);
             comboBox.ys3i(true);
-            comboBox.ksoA(74d);
+            comboBox.MinimumWidth = 74d;
             comboBox.Cs1s(true);
             return comboBox;
         }
@@ -102,7 +102,7 @@ public class y6I : k4c {
             sizer.nshJ(new GridTrackSize[] {GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit});
             sizer.cshi(25d);
             sizer.NshR(k4c.thXy);
-            sizer.XsoH(ChXh);
+            sizer.Margin = ChXh;
 
             {
                 TextLabel label = CreateLabel(VV2.DT1g(FxDB.bJku(158876)));
@@ -114,7 +114,7 @@ public class y6I : k4c {
                 layout.VerticalAlignment = LayoutAlignment.FitCenter;
                 layout.HorizontalAlignment = LayoutAlignment.Near;
                 layout.Content = paperSizeComboBox;
-                sizer.ks7M(new JnP[] {label, layout});
+                sizer.AddControls(new JnP[] {label, layout});
             }
 
             {
@@ -128,7 +128,7 @@ public class y6I : k4c {
                 layout.VerticalAlignment = LayoutAlignment.FitCenter;
                 layout.HorizontalAlignment = LayoutAlignment.Near;
                 layout.Content = units;
-                sizer.ks7M(new JnP[] {label, layout});
+                sizer.AddControls(new JnP[] {label, layout});
             }
 
             {
@@ -144,10 +144,10 @@ public class y6I : k4c {
                 portraitRadioButton.Text = VV2.DT1g(FxDB.bJku(158962));
                 landscapeRadioButton = new ltn("", ControlSize.Regular, true, false, false, true);
                 landscapeRadioButton.Text = VV2.DT1g(FxDB.bJku(158982));
-                slicer.ks7M(new JnP[] {portraitRadioButton, landscapeRadioButton});
+                slicer.AddControls(new JnP[] {portraitRadioButton, landscapeRadioButton});
 
-                orientationGroup.Es7T(slicer, true);
-                sizer.ks7M(new JnP[] {label, orientationGroup});
+                orientationGroup.AddControl(slicer, true);
+                sizer.AddControls(new JnP[] {label, orientationGroup});
             }
 
             {
@@ -159,18 +159,18 @@ public class y6I : k4c {
                 TextLabel widthLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99620)));
                 widthTextBox = new G07(true);
                 widthTextBox.hvp5(false);
-                widthTextBox.ksoA(50d);
+                widthTextBox.MinimumWidth = 50d;
                 widthTextBox.LostFocus += new EventHandler(widthTextBox_Validating);
 
                 TextLabel heightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99634)));
-                heightLabel.XsoH(new SxQx(13d, 0d, 0d, 0d));
+                heightLabel.Margin = new SxQx(13d, 0d, 0d, 0d);
                 heightTextBox = new G07(true);
                 heightTextBox.hvp5(false);
-                heightTextBox.ksoA(50d);
+                heightTextBox.MinimumWidth = 50d;
                 heightTextBox.LostFocus += new EventHandler(heightTextBox_Validating);
 
-                slicer.ks7M(new JnP[] {widthLabel, widthTextBox, heightLabel, heightTextBox});
-                sizer.ks7M(new JnP[] {label, slicer});
+                slicer.AddControls(new JnP[] {widthLabel, widthTextBox, heightLabel, heightTextBox});
+                sizer.AddControls(new JnP[] {label, slicer});
             }
 
             {
@@ -184,12 +184,12 @@ public class y6I : k4c {
                 printCenterWidthTextBox.LostFocus += new EventHandler(printCenterWidthTextBox_Validating);
 
                 TextLabel heightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99634)));
-                heightLabel.XsoH(new SxQx(13d, 0d, 0d, 0d));
+                heightLabel.Margin = new SxQx(13d, 0d, 0d, 0d);
                 printCenterHeightTextBox = CreateNumberBox(50d);
                 printCenterHeightTextBox.LostFocus += new EventHandler(printCenterHeight_Validating);
 
-                slicer.ks7M(new JnP[] {widthLabel, printCenterWidthTextBox, heightLabel, printCenterHeightTextBox});
-                sizer.ks7M(new JnP[] {label, slicer});
+                slicer.AddControls(new JnP[] {widthLabel, printCenterWidthTextBox, heightLabel, printCenterHeightTextBox});
+                sizer.AddControls(new JnP[] {label, slicer});
             }
 
             {
@@ -200,40 +200,40 @@ public class y6I : k4c {
 
                 jni topRow = CreateRow();
                 TextLabel topLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159088)));
-                topLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
+                topLabel.Margin = new SxQx(0d, 0d, 5d, 0d);
                 topTextBox = CreateNumberBox(35d);
                 topTextBox.LostFocus += new EventHandler(topTextBox_Validating);
 
                 jni bottomRow = CreateRow();
                 TextLabel bottomLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159094)));
-                bottomLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
+                bottomLabel.Margin = new SxQx(0d, 0d, 5d, 0d);
                 bottomTextBox = CreateNumberBox(35d);
                 bottomTextBox.LostFocus += new EventHandler(bottomTextBox_Validating);
 
                 jni leftRow = CreateRow();
                 TextLabel leftLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159100)));
-                leftLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
+                leftLabel.Margin = new SxQx(0d, 0d, 5d, 0d);
                 leftTextBox = CreateNumberBox(35d);
                 leftTextBox.LostFocus += new EventHandler(leftTextBox_Validating);
 
                 jni rightRow = CreateRow();
                 TextLabel rightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(57716)));
-                rightLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
+                rightLabel.Margin = new SxQx(0d, 0d, 5d, 0d);
                 rightTextBox = CreateNumberBox(35d);
                 rightTextBox.LostFocus += new EventHandler(rightTextBox_Validating);
 
-                rightRow.ks7M(new JnP[] {rightLabel, rightTextBox});
-                leftRow.ks7M(new JnP[] {leftLabel, leftTextBox});
-                bottomRow.ks7M(new JnP[] {bottomLabel, bottomTextBox});
-                topRow.ks7M(new JnP[] {topLabel, topTextBox});
-                slicer.ks7M(new JnP[] {topRow, bottomRow, leftRow, rightRow});
-                sizer.ks7M(new JnP[] {label, slicer});
+                rightRow.AddControls(new JnP[] {rightLabel, rightTextBox});
+                leftRow.AddControls(new JnP[] {leftLabel, leftTextBox});
+                bottomRow.AddControls(new JnP[] {bottomLabel, bottomTextBox});
+                topRow.AddControls(new JnP[] {topLabel, topTextBox});
+                slicer.AddControls(new JnP[] {topRow, bottomRow, leftRow, rightRow});
+                sizer.AddControls(new JnP[] {label, slicer});
             }
 
             GridTrackSizeList buttonBar = new GridTrackSizeList();
             buttonBar.Oshq(new GridTrackSize[] {GridTrackSize.Fit, GridTrackSize.OneProportion});
             buttonBar.nshJ(new GridTrackSize[] {GridTrackSize.Fit});
-            buttonBar.XsoH(new SxQx(15d));
+            buttonBar.Margin = new SxQx(15d);
 
             {
                 Dfb saveDefaultsButton = new Dfb(VV2.DT1g(FxDB.bJku(159106)));
@@ -261,12 +261,12 @@ public class y6I : k4c {
                 secondaryButton.GsKX(true);
                 secondaryButton.osDP(new EventHandler<a2t>(secondaryButton_Click));
 
-                slicer.ks7M(new JnP[] {primaryButton, secondaryButton});
-                dialogButtonsCell.Es7T(slicer, true);
-                buttonBar.ks7M(new JnP[] {saveDefaultsCell, dialogButtonsCell});
+                slicer.AddControls(new JnP[] {primaryButton, secondaryButton});
+                dialogButtonsCell.AddControl(slicer, true);
+                buttonBar.AddControls(new JnP[] {saveDefaultsCell, dialogButtonsCell});
             }
 
-            root.ks7M(new JnP[] {sizer, new JnP(), new zn1(), buttonBar});
+            root.AddControls(new JnP[] {sizer, new JnP(), new zn1(), buttonBar});
             Content = root;
         }
         /// <summary>

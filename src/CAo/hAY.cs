@@ -40,7 +40,7 @@ namespace CAo
                 button.sC2w(false);
                 button.XC2T();
                 button.ms9Q(OnButtonVisibilityChanged);
-                visible = visible | button.ks8m();
+                visible = visible | button.VisibleFlag;
             });
             // The group is visible only while at least one of its buttons is; with no buttons it
             // starts hidden.
@@ -58,18 +58,18 @@ namespace CAo
         {
             // Recomputed from all buttons on each change, so hiding the last visible button hides
             // the whole group.
-            Visible = Q8l().Any((HAk.ToolbarItem button) => button.ks8m());
+            Visible = Q8l().Any((HAk.ToolbarItem button) => button.VisibleFlag);
             this.UpdateCornerVisibility();
         }
         private void UpdateCornerVisibility()
         {
             // A hidden group returns before indexing, so the visible-button array below is never
             // empty when it is read.
-            if (!ks8m())
+            if (!VisibleFlag)
             {
                 return;
             }
-            HAk.ToolbarItem[] visibleButtons = Q8l().Where((HAk.ToolbarItem button) => button.ks8m()).ToArray();
+            HAk.ToolbarItem[] visibleButtons = Q8l().Where((HAk.ToolbarItem button) => button.VisibleFlag).ToArray();
             int last = visibleButtons.Length - 1;
             // A single visible button keeps every corner rounded; with three visible buttons the
             // first gets BottomLeft, the last TopRight and the middle one none.
@@ -99,8 +99,8 @@ namespace CAo
                 base.OnPaint(a);
                 // Only visible children are passed to the painter, so hidden buttons leave no gap
                 // or separator.
-                GnV.JnP[] visibleItems = rs7e().Where((GnV.JnP c) => c.ks8m()).ToArray();
-                norratra.HtN.zveG(a.uvkq(), asoC(), visibleItems, os8R());
+                GnV.JnP[] visibleItems = rs7e().Where((GnV.JnP c) => c.VisibleFlag).ToArray();
+                norratra.HtN.zveG(a.uvkq(), ClientRectangle, visibleItems, IsEffectivelyActive());
             }
 
             private void Eybj(HAk.ToolbarItem button)

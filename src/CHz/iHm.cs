@@ -74,7 +74,7 @@ namespace CHz
 					DsEd(wxDc.FxDB.bJku(32112));
 					WsGT(Quaratia.Platform.ControlSize.Micro);
 					CornerRadius = 2.0;
-					ksoA(90.0);
+					MinimumWidth = 90.0;
 					Width = 90.0;
 					esQd(new global::Geometry.Vector2D(20.0, 0.0));
 					dsGB(new global::Quaratia.SizeD(15.0, 0.0));

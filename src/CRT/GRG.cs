@@ -75,7 +75,7 @@ namespace CRT
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166202)),
 			};
 
-			stack.ks7M(new GnV.JnP[]
+			stack.AddControls(new GnV.JnP[]
 			{
 				titleLabel,
 				_text,

@@ -31,14 +31,14 @@ namespace CeA {
 			this.showBorder = false;
 			eeH.ActionButton button = new eeH.ActionButton();
 			button.Width = 100.0;
-			button.XsoH(new global::Quaratia.RectD(0.0, 7.0, 10.0, 7.0));
+			button.Margin = new global::Quaratia.RectD(0.0, 7.0, 10.0, 7.0);
 			button.Action = Quaratia.Client.Common.Team.CheckInAction.CheckIn;
 			button.Owner = this;
 			this.actionButton = button;
 			this.menu = new eeH.TeamMenu(this);
 			this.menu.AddVisibleChangedHandler(new EventHandler(this.OnMenuVisibleChanged));
 			this.tCsB(wxDc.FxDB.bJku(31478));
-			this.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
+			this.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0);
 			this.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(34.0, double.MinValue) });
 			// The second column is as wide as the action button; the first column's width is read
 			// back in OnResize.
@@ -137,7 +137,7 @@ namespace CeA {
 			}
 
 			V0H.TextLabel spacerLabel = new V0H.TextLabel(hVv.VV2.DT1g(""), AppRuntime.AppHost.Assets.BvNx().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-			spacerLabel.XsoH(new global::Quaratia.RectD(10.0, 0.0, 7.0, 0.0));
+			spacerLabel.Margin = new global::Quaratia.RectD(10.0, 0.0, 7.0, 0.0);
 
 			y0m.v0w generationIcon = new y0m.v0w();
 			generationIcon.Csmq(new global::Quaratia.SizeD(10.0, 13.0));
@@ -154,7 +154,7 @@ namespace CeA {
 			new VnM.jni(false, 5.0, false, new GnV.JnP[] { generationIcon, this.changedByLabel });
 
 			V0H.TextLabel titleLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(199804)), AppRuntime.AppHost.Assets.BvNx().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-			titleLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0));
+			titleLabel.Margin = new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0);
 
 			y0m.v0w statusIcon = new y0m.v0w();
 			statusIcon.zssn(false);
@@ -176,8 +176,8 @@ namespace CeA {
 
 			V0H.TextLabel statusLabel = new V0H.TextLabel(statusText, AppRuntime.AppHost.Assets.BvNx(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			VnM.jni statusPanel = new VnM.jni(false, 3.0, false, new GnV.JnP[] { statusIcon, statusLabel });
-			statusPanel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 0.0));
-			this.ks7M(new GnV.JnP[] { statusPanel, this.actionButton });
+			statusPanel.Margin = new global::Quaratia.RectD(0.0, 0.0, 15.0, 0.0);
+			this.AddControls(new GnV.JnP[] { statusPanel, this.actionButton });
 		}
 
 		private void DetachItemHandler() {
@@ -200,7 +200,7 @@ namespace CeA {
 			// item.
 			this.itemId = Guid.Empty;
 			this.ClearControls();
-			this.Es7T(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(199932)), AppRuntime.AppHost.Assets.OvNJ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
+			this.AddControl(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(199932)), AppRuntime.AppHost.Assets.OvNJ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
 		}
 
 		public override void OnPaint(rvy.pvb a) {

@@ -56,11 +56,11 @@ namespace CeA {
 				global::Geometry.Vector2D location = a.yvgG();
 				// The split line is at Width - 20 plus the width of pso9(). A one-unit band on
 				// each side does nothing, so a click on the divider triggers neither part.
-				if (location.X < this.Width - 20.0 + this.pso9().Width - 1.0) {
+				if (location.X < this.Width - 20.0 + this.Margin.Width - 1.0) {
 					this.Owner.PerformAction(this.Action);
 					return;
 				}
-				if (location.X > this.Width - 20.0 + this.pso9().Width + 1.0) {
+				if (location.X > this.Width - 20.0 + this.Margin.Width + 1.0) {
 					// Reaches the owner's private menu field, which a nested class is allowed to
 					// read.
 					this.Owner.menu.Show(this);
@@ -81,16 +81,16 @@ namespace CeA {
 				if (this.RsoB()) {
 					state = state | Quaratia.Platform.ButtonRenderState.MouseOver;
 				}
-				if (!this.os8R()) {
+				if (!this.IsEffectivelyActive()) {
 					state = state | Quaratia.Platform.ButtonRenderState.Disabled;
 				}
-				theme.MveC(graphics, state, true, null, global::Geometry.Vector2D.Zero, this.asoC(), Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Panel, theme.tvSP(), this.MenuOpen, false);
+				theme.MveC(graphics, state, true, null, global::Geometry.Vector2D.Zero, this.ClientRectangle, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Panel, theme.tvSP(), this.MenuOpen, false);
 				// The width leaves room on the right for the drop-down arrow. For example, a
 				// 100-wide button gives 100 - 14 - 4 = 82 for the text.
 				gxqi.Qxqy textBounds = new gxqi.Qxqy(3.0, 2.0, this.Width - 14.0 - 4.0, this.Height - 4.0);
 				pxAF.gxAJ font = AppRuntime.AppHost.Assets.yvN3();
 				bxAi.MxAy textBrush;
-				if (this.os8R()) {
+				if (this.IsEffectivelyActive()) {
 					textBrush = new bxAi.MxAy(norratra.HtN.avcn().PrimaryTextColor);
 				} else {
 					textBrush = new bxAi.MxAy(norratra.HtN.avcn().MediumTextColor);

@@ -99,7 +99,7 @@ namespace Des
             // and the size overrides read it.
             Editor = new tqY(model.Client);
             TextLabel h0d = new TextLabel(VV2.DT1g(FxDB.bJku(199730)), HtN.Current.PvN4(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            h0d.XsoH(new SxQx(9.0, 0.0, 0.0, 0.0));
+            h0d.Margin = new SxQx(9.0, 0.0, 0.0, 0.0);
             Caption = h0d;
             CollapsedLabel = new TextLabel(string.Empty, HtN.Current.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
             GridTrackSizeList h052 = new GridTrackSizeList();
@@ -112,11 +112,11 @@ namespace Des
             v0w icon = new v0w();
             icon.csmg(gvv.LvCe(Hv0.repeater_icon, "", -1.0, true));
             icon.Size = new UxuM(17.0, 13.0);
-            icon.XsoH(new SxQx(19.0, 0.0, 0.0, 0.0));
+            icon.Margin = new SxQx(19.0, 0.0, 0.0, 0.0);
             icon.VerticalAlignment = LayoutAlignment.Center;
             // The caption sits at the near edge and the collapsed label is centred, so the summary
             // text does not shift the title.
-            h2.ks7M(new JnP[]
+            h2.AddControls(new JnP[]
             {
                 icon,
                 new JnPProvider(LayoutAlignment.Near, LayoutAlignment.Center, default(SxQx))
@@ -175,12 +175,12 @@ namespace Des
         {
             aoL aoL2 = new aoL();
             aoL2.n08s(false);
-            Qxqy stopCursor = DiagramEditor.asoC();
+            Qxqy stopCursor = DiagramEditor.ClientRectangle;
             aoL obj = aoL2;
             // The 440 by 208 box is centred horizontally on the cursor's reference point: it
             // starts 220 to the left and ends at its bottom edge.
             double x = stopCursor.fWyR() - 220.0;
-            stopCursor = DiagramEditor.asoC();
+            stopCursor = DiagramEditor.ClientRectangle;
             obj.Location = new vxqL(x, stopCursor.Bottom - 208.0);
             aoL2.j08T(new UxuM(440.0, 208.0));
             return aoL2;

@@ -53,8 +53,8 @@ namespace DjK
         {
             // Enabling follows the wizard state every time it changes, so Next and Back can never
             // stay clickable after the wizard stops allowing a move.
-            _nextButton.ts8x(_wizard.bhiY());
-            _backButton.ts8x(_wizard.Yhir());
+            _nextButton.SetActive(_wizard.bhiY());
+            _backButton.SetActive(_wizard.Yhir());
             // On the finish step the same button shows the second caption instead of the first;
             // every other step restores the first, so going back from the finish step resets it.
             _nextButton.Text = ((_wizard.zhic() != ImportSteps.Finish) ? hVv.VV2.DT1g(wxDc.FxDB.bJku(94020)) : hVv.VV2.DT1g(wxDc.FxDB.bJku(94032)));
@@ -72,7 +72,7 @@ namespace DjK
             // The page is given the same attached value of 1 that the body gets 2 in BuildLayout,
             // which places it in the layout row between the header and the button area.
             fnN.xn3.TsF3<int>(_currentPage, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 1);
-            _layout.Es7T(_currentPage, true);
+            _layout.AddControl(_currentPage, true);
             _optionButton.Visible = _wizard.Jhg3();
             // The check box is hidden on every page change, whatever the page before it showed.
             _optionCheck.Visible = false;
@@ -167,37 +167,37 @@ namespace DjK
             {
                 Vertical = false
             };
-            buttonRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 6.0, 0.0));
+            buttonRow.Margin = new global::Quaratia.RectD(0.0, 0.0, 6.0, 0.0);
             _backButton = new Eff.wfO
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(94000))
             };
-            _backButton.ksoA(80.0);
-            _backButton.XsoH(new global::Quaratia.RectD(0.0, 0.0, 5.0, 0.0));
+            _backButton.MinimumWidth = 80.0;
+            _backButton.Margin = new global::Quaratia.RectD(0.0, 0.0, 5.0, 0.0);
             _backButton.osDP(OnBackClick);
             _nextButton = new Eff.wfO
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(94020)),
                 Default = true
             };
-            _nextButton.ksoA(80.0);
-            _nextButton.XsoH(new global::Quaratia.RectD(0.0, 0.0, 5.0, 0.0));
+            _nextButton.MinimumWidth = 80.0;
+            _nextButton.Margin = new global::Quaratia.RectD(0.0, 0.0, 5.0, 0.0);
             _nextButton.osDP(OnNextClick);
             Eff.wfO dismissButton = new Eff.wfO
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68986))
             };
-            dismissButton.ksoA(80.0);
-            dismissButton.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
+            dismissButton.MinimumWidth = 80.0;
+            dismissButton.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
             dismissButton.osDP(OnDismissClick);
             // Back and Next have a right margin of 5 and Dismiss has none, so the three 80-wide
             // buttons stay spaced and end flush with the right side.
-            buttonRow.ks7M(new GnV.JnP[3] { _backButton, _nextButton, dismissButton });
-            buttonArea.Es7T(buttonRow, true);
-            body.ks7M(new GnV.JnP[3] { _optionButton, _optionCheck, buttonArea });
-            headerText.ks7M(new GnV.JnP[2] { _titleLabel, _descriptionLabel });
-            header.Es7T(headerText, true);
-            _layout.ks7M(new GnV.JnP[2] { header, body });
+            buttonRow.AddControls(new GnV.JnP[3] { _backButton, _nextButton, dismissButton });
+            buttonArea.AddControl(buttonRow, true);
+            body.AddControls(new GnV.JnP[3] { _optionButton, _optionCheck, buttonArea });
+            headerText.AddControls(new GnV.JnP[2] { _titleLabel, _descriptionLabel });
+            header.AddControl(headerText, true);
+            _layout.AddControls(new GnV.JnP[2] { header, body });
             Content = _layout;
         }
     }

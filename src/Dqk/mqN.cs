@@ -23,17 +23,17 @@ namespace Dqk
 		{
 			Client = owner;
 			titleLabel = new V0H.TextLabel(Strings.NotesLabel, norratra.HtN.Current.OvNJ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-			titleLabel.XsoH(new global::Quaratia.RectD(15, 0, 0, 0));
+			titleLabel.Margin = new global::Quaratia.RectD(15, 0, 0, 0);
 			var header = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, new global::Quaratia.RectD());
 			double height = norratra.HtN.Current.EvNp();
-			Gsoz(height);
+			MinimumHeight = height;
 			header.Height = height;
 			header.Content = titleLabel;
-			header.esd4(OnPaintHeader);
+			header.KeyPress += OnPaintHeader;
 			StyleEditor = new S4S.ImageStyleInspector(true, null) { Style = new mxxg.PxxU((gzw.qzn)null, Strings.StyleEditor_NotesCategory, true) };
 			Style.smBx(OnStylePropertyChanged);
 			Style.BmBg(OnStyleValueChanged);
-			ks7M(new GnV.JnP[] { header, StyleEditor });
+			AddControls(new GnV.JnP[] { header, StyleEditor });
 		}
 
 		private void CreateShortcuts()
@@ -85,7 +85,7 @@ namespace Dqk
 
 		private void OnPaintHeader(object sender, rvy.pvb e)
 		{
-			var r = ((GnV.JnP)sender).ms8t();
+			var r = ((GnV.JnP)sender).Bounds;
 			var s = norratra.HtN.avcn().PrimaryBorderColor;
 			e.uvkq().oCyy(s.lm7n(1d), r.wChI(), r.dCh9());
 		}
@@ -107,7 +107,7 @@ namespace Dqk
 					if (page != null)
 						page.State.J0ig(OnCssMappingsChanged);
 					page = value;
-					ts8x(page != null && Client.NCQo());
+					SetActive(page != null && Client.NCQo());
 					// No page leaves the title empty rather than keeping the previous name.
 					titleLabel.Text = page == null ? "" : page.Name;
 					if (page != null)

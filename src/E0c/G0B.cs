@@ -67,7 +67,7 @@ namespace E0c
 
         public int gC1I()
         {
-            return LsoI().Ns7v(this);
+            return Parent.IndexOfControl(this);
         }
 
         public void TClz(bool a)
@@ -175,7 +175,7 @@ namespace E0c
             lastMouseLocation = a.Location;
             // Capturing the mouse keeps move and release events coming while the pointer leaves
             // the header during the drag.
-            bsoR(true);
+            SetFocused(true);
         }
 
         /// <summary>
@@ -190,7 +190,7 @@ namespace E0c
                 return;
             }
             SetResizing(false);
-            bsoR(false);
+            SetFocused(false);
             RaiseResizeCompleted();
         }
 
@@ -254,11 +254,11 @@ namespace E0c
             {
                 state = state | ControlState.MouseOver;
             }
-            if (!os8R())
+            if (!IsEffectivelyActive())
             {
                 state = state | ControlState.Disabled;
             }
-            Qxqy bounds = asoC();
+            Qxqy bounds = ClientRectangle;
             yvk options = new yvk();
             options.KvZt(bounds.MWMV(0));
             options.pvl6(ControlContext.Form);

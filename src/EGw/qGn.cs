@@ -126,15 +126,15 @@ namespace EGw
             var searchPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             searchPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(1, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             searchPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
-            searchPanel.XsoH(new global::Quaratia.RectD(1));
+            searchPanel.Margin = new global::Quaratia.RectD(1);
 
             // Records the widget's current size before it is placed in the panel; the outer panel
             // below is sized from the widget's width and height.
-            iWidget.oso8(iWidget.Size);
+            iWidget.MinimumSize = iWidget.Size;
 
             var separator = new g0M.r0i(false);
             separator.Xsw0(wxDc.FxDB.bJku(88494));
-            searchPanel.ks7M(new GnV.JnP[] { tbLa, separator, iWidget });
+            searchPanel.AddControls(new GnV.JnP[] { tbLa, separator, iWidget });
 
             var searchPanel3V = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             searchPanel3V.tCsB("Quaratia.Community.Search.Panel3V");
@@ -142,7 +142,7 @@ namespace EGw
             // e.g. a 300x200 widget under a 24-pixel box gives 302x227.
             searchPanel3V.Size = new global::Quaratia.SizeD(iWidget.Width + 2, iWidget.Height + tbLa.Height + 3);
             searchPanel3V.KeyStroke += new System.EventHandler<Cvq.gv7>(this.OnSearchKeyDown);
-            searchPanel3V.Es7T(searchPanel, true);
+            searchPanel3V.AddControl(searchPanel, true);
 
             nfA.afH olt = new nfA.afH(true);
             olt.WsxL(true);

@@ -94,25 +94,25 @@ namespace EMj
                 // again.
                 if (!login.HvQv()) row.Cursor = AppCursors.OWCp();
                 userPanels.Add(login.cvKF(), row);
-                otherUsersPanel.Es7T(row, true);
+                otherUsersPanel.AddControl(row, true);
                 // A separator follows every row, including the last one, before the add-account
                 // button.
-                otherUsersPanel.Es7T(LoginPageBase.L7g(), true);
+                otherUsersPanel.AddControl(LoginPageBase.L7g(), true);
             }
             //@segment: Content Generation.
             J7Q = new StackPanel(true, 0, true, null);
             Width = mCM3();
             tCsB(StringTable.bJku(31478));
             StackPanel buttonPanel = new StackPanel(true, 0, true, null);
-            buttonPanel.XsoH(new Thickness(jCMb().Width + 2, jCMb().Height, jCMb().Width + 2, jCMb().Height + 1));
+            buttonPanel.Margin = new Thickness(jCMb().Width + 2, jCMb().Height, jCMb().Width + 2, jCMb().Height + 1);
             //Secondary button.
             PushButton logInButton = new PushButton(LogInButtonText, ControlSize.Regular, false, true, ControlContext.Panel);
             logInButton.Qs8T(false); logInButton.WsGT(ControlSize.Micro); logInButton.EsQz(CustomDrawType.PrimaryButton); logInButton.esGr(false);
-            logInButton.XsoH(new Thickness(0, 0, 0, 1)); logInButton.ksoA(260);
+            logInButton.Margin = new Thickness(0, 0, 0, 1); logInButton.MinimumWidth = 260;
             // The other-users list must stay at index 2. The refresh code finds it with Js7m(2),
             // so changing this order breaks updates to other rows.
-            J7Q.ks7M(new Element[] { currentUserPanel, LoginPageBase.L7g(), otherUsersPanel, buttonPanel });
-            buttonPanel.Es7T(logInButton, true);
+            J7Q.AddControls(new Element[] { currentUserPanel, LoginPageBase.L7g(), otherUsersPanel, buttonPanel });
+            buttonPanel.AddControl(logInButton, true);
             Content = J7Q;
             //Add Userlogins to mini-profiles.
             foreach (UserLogin login in logins) {
@@ -127,7 +127,7 @@ namespace EMj
         //Construct User control.
         public StackPanel CreateUserRow(AccountInfo account, UserLogin login, int width) {
             StackPanel row = new StackPanel(false, 14, true, null);
-            row.XsoH(new Thickness(jCMb().Width + 8.5, jCMb().Height + 7, jCMb().Width + 8.5, jCMb().Height + 7));
+            row.Margin = new Thickness(jCMb().Width + 8.5, jCMb().Height + 7, jCMb().Width + 8.5, jCMb().Height + 7);
             row.ksCD(false);
             StackPanel details = new StackPanel(true, 0, true, null);
             details.zsCZ(4);
@@ -142,30 +142,30 @@ namespace EMj
                 StackPanel hostRow = new StackPanel(false, 0, true, null);
                 AddHostLabel(hostRow, login, maxWidth * 0.66, boldFont);
                 // Index 0 is the host label just added, and it is measured after any truncation.
-                double hostWidth = hostRow.Js7m(0).Size.Width;
+                double hostWidth = hostRow.GetControl(0).Size.Width;
                 // Pushes the sign-in label to the right edge by using the gap left after the host.
                 // The 58 px is kept back for the sign-in label itself, which is why the host gets
                 // only two thirds of the width.
                 double spacing = maxWidth - 58 - hostWidth;
                 TextLabel signInLabel = new TextLabel(SignInLabelText, boldFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-                signInLabel.ts8x(true);
+                signInLabel.SetActive(true);
                 signInLabel.Cursor = AppCursors.OWCp();
-                hostRow.Es7T(signInLabel, true);
+                hostRow.AddControl(signInLabel, true);
                 hostRow.zsCZ(spacing);
-                details.Es7T(hostRow, true);
+                details.AddControl(hostRow, true);
                 hostRow.Cursor = AppCursors.OWCp();
                 row.osDP(new EventHandler<ClickEventArgs>(OnUserRowClick));
             }
             AddEmailLabel(details, login, maxWidth, boldFont);
             UserAvatar avatar = new UserAvatar(account, null, NCM8());
             avatar.Padding = new Thickness(0, 0, 0, 0);
-            avatar.ts8x(login.HvQv());
+            avatar.SetActive(login.HvQv());
             if (!login.HvQv()) {
                 avatar.Cursor = AppCursors.OWCp();
                 details.Cursor = AppCursors.OWCp();
                 row.Cursor = AppCursors.OWCp();
             }
-            row.ks7M(new Element[] { avatar, details });
+            row.AddControls(new Element[] { avatar, details });
             return row;
         }
         public StackPanel CreateCurrentUserPanel(UserLogin login, AccountInfo account, int width) {
@@ -173,13 +173,13 @@ namespace EMj
             // beside it, so the subtraction is only a margin.
             double maxWidth = width - jCMb().Width * 2 - TCMm().Width;
             StackPanel panel = new StackPanel(true, 0, true, null);
-            panel.XsoH(new Thickness(jCMb().Width, jCMb().Height + 4, jCMb().Width, jCMb().Height + 1));
+            panel.Margin = new Thickness(jCMb().Width, jCMb().Height + 4, jCMb().Width, jCMb().Height + 1);
             panel.ksCD(false);
             panel.zsCZ(9);
             UserAvatar avatar = new UserAvatar(account, null, TCMm());
             avatar.Padding = new Thickness(0, 0, 0, 0);
-            avatar.ts8x(login.HvQv());
-            panel.Es7T(avatar, true);
+            avatar.SetActive(login.HvQv());
+            panel.AddControl(avatar, true);
             AddNameLabel(panel, account, login, maxWidth, nameFont);
             if (login.rvQm()) AddAccountLinks(panel, login, currentUserFont, true);
             else AddHostLabel(panel, login, maxWidth, currentUserFont);
@@ -188,7 +188,7 @@ namespace EMj
                 panel.osDP(new EventHandler<ClickEventArgs>(OnUserRowClick));
                 TextLabel signInLabel = new TextLabel(SignInLabelText, boldFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 signInLabel.Cursor = AppCursors.OWCp();
-                panel.Es7T(signInLabel, true);
+                panel.AddControl(signInLabel, true);
             }
             return panel;
         }
@@ -197,7 +197,7 @@ namespace EMj
             if (string.IsNullOrWhiteSpace(txt)) { txt = login.HvK6(); }
             if (!TextUtil.IsNotEmpty(txt)) return;
             TextLabel nameLabel = new TextLabel(txt, pack.Pm5K(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            nameLabel.ts8x(login.HvQv());
+            nameLabel.SetActive(login.HvQv());
             if (!login.HvQv()) nameLabel.Cursor = AppCursors.OWCp();
             if (nameLabel.Width > maxWidth) { //Truncate label and add ellipsis.
                 nameLabel.ToolTip = txt;
@@ -207,7 +207,7 @@ namespace EMj
                 double charWidth = nameLabel.Width / txt.Length; int length = txt.Length - (int)MathUtil.Ceiling((nameLabel.Width - maxWidth) / charWidth);
                 nameLabel.Text = TextUtil.Truncate(txt, length, false);
             }
-            background.Es7T(nameLabel, true);
+            background.AddControl(nameLabel, true);
         }
 
         public void AddHostLabel(StackPanel background, UserLogin login, double maxWidth, FontPack pack) {
@@ -223,7 +223,7 @@ namespace EMj
                 host = remoteUri.Host;
             }
             var hostLabel = new TextLabel(host, pack, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            hostLabel.ts8x(login.HvQv());
+            hostLabel.SetActive(login.HvQv());
             if (!login.HvQv()) hostLabel.Cursor = AppCursors.OWCp();
             //Oversize Treatment.
             if (hostLabel.Width > maxWidth) {
@@ -238,7 +238,7 @@ namespace EMj
                 hostLabel.osDP(new EventHandler<ClickEventArgs>(OnHostClick));
                 hostLabel.vsdj(new EventHandler(OnHostHover));
             }
-            background.Es7T(hostLabel, true);
+            background.AddControl(hostLabel, true);
             // Keyed by the label instance. Adding the same label twice would throw, but every call
             // creates a new label.
             hostLabelLogins.Add(hostLabel, login);
@@ -248,8 +248,8 @@ namespace EMj
             string email = login.Email;
             if (!TextUtil.IsNotEmpty(email)) return;
             var emailLabel = new TextLabel(email, pack, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            emailLabel.XsoH(login.HvQv() ? new Thickness(0, 0, 0, 1) : new Thickness(0, 0, 0, 2));
-            emailLabel.ts8x(login.HvQv());
+            emailLabel.Margin = login.HvQv() ? new Thickness(0, 0, 0, 1) : new Thickness(0, 0, 0, 2);
+            emailLabel.SetActive(login.HvQv());
             if (!login.HvQv()) emailLabel.Cursor = AppCursors.OWCp();
             if (emailLabel.Width > maxWidth) { //Truncate email and add ellipsis.
                 emailLabel.ToolTip = email;
@@ -260,23 +260,23 @@ namespace EMj
                 // length negative, and Substring then throws.
                 emailLabel.Text = email.Substring(0, email.Length - (int)MathUtil.Ceiling((emailLabel.Width - maxWidth) / charWidth) - 3) + StringTable.bJku(32214);
             }
-            background.Es7T(emailLabel, true);
+            background.AddControl(emailLabel, true);
         }
         public void AddAccountLinks(StackPanel background, UserLogin login, FontPack pack, bool large) {
             LinkControl link = new LinkControl(AccountLinkText);
-            link.ts8x(login.HvQv());
-            link.XsoH(large ? new Thickness(0, 0, 10, 0) : new Thickness(0, 0, 5, 0));
+            link.SetActive(login.HvQv());
+            link.Margin = large ? new Thickness(0, 0, 10, 0) : new Thickness(0, 0, 5, 0);
             accountLink = link;
             var license = new IconLabel(Images.license, LicenseText, 5);
-            license.XsoH(new Thickness(7, 0, 0, 0));
+            license.Margin = new Thickness(7, 0, 0, 0);
             Separator separator = new Separator(false) { Vertical = true, Padding = 7 };
             if (login.HvQv()) {
                 accountLink.osDP(new EventHandler<ClickEventArgs>(OnHostClick));
                 license.osDP(new EventHandler<ClickEventArgs>(OnLicenseClick)); //Register/License statement.
             }
             var links = new StackPanel(false, 0, true, null);
-            links.ks7M(new Element[] { accountLink, separator, license });
-            background.Es7T(links, true);
+            links.AddControls(new Element[] { accountLink, separator, license });
+            background.AddControl(links, true);
         }
         #endregion
         #region refresh
@@ -311,7 +311,7 @@ namespace EMj
                     userPanels[login.cvKF()] = row;
                     // The old row is swapped in place, keeping its position and its trailing
                     // separator.
-                    J7Q.Js7m(2).is7B(panel, row);
+                    J7Q.GetControl(2).ReplaceControl(panel, row);
                 }
             }
             Invalidate(true, false);

@@ -178,7 +178,7 @@ namespace EQe
 			{
 				cex().Expand(Aes(), true, true, true);
 			}
-			if (os8R())
+			if (IsEffectivelyActive())
 			{
 				cex().NFg(Aes());
 			}
@@ -191,13 +191,13 @@ namespace EQe
 
 		protected void feO(jx7C a, Qxqy b)
 		{
-			norratra.HtN.Current.NvcD(a, b, !peW(), os8R());
+			norratra.HtN.Current.NvcD(a, b, !peW(), IsEffectivelyActive());
 		}
 
 		internal override void pCRG(vxqL a)
 		{
 			bool handled = false;
-			if (Feg() && Le9.Contains(a) && MouseOver && os8R())
+			if (Feg() && Le9.Contains(a) && MouseOver && IsEffectivelyActive())
 			{
 				SetToggleState(!GetToggleState());
 				cex().EHm(Aes(), -1);
@@ -222,7 +222,7 @@ namespace EQe
 				{
 					cex().NFg(Aes());
 				}
-				else if (!IsEditSuppressed() && Current && CanEdit() && !cex().ReadOnly && os8R())
+				else if (!IsEditSuppressed() && Current && CanEdit() && !cex().ReadOnly && IsEffectivelyActive())
 				{
 					Qxqy textBounds = tCRO();
 					if (textBounds.Contains(a) && MouseOver)
@@ -252,7 +252,7 @@ namespace EQe
 			{
 				return;
 			}
-			if (Feg() && DeC().Contains(a) && os8R())
+			if (Feg() && DeC().Contains(a) && IsEffectivelyActive())
 			{
 				SetToggleState(!GetToggleState());
 			}
@@ -332,7 +332,7 @@ namespace EQe
 				}
 				lastHoveredButtonIndex = ce7();
 			}
-			Qxqy bounds = ms8t().WWyQ();
+			Qxqy bounds = Bounds.WWyQ();
 			// The tree's hot item is refreshed on entry and whenever the pointer crosses into or
 			// out of the active button, which clears the hot item.
 			if (bounds.Contains(a) && (!MouseOver || overActiveButton != wasOverActiveButton))
@@ -385,7 +385,7 @@ namespace EQe
 			AxKeys key = a.ivPu();
 			if (key == AxKeys.Space)
 			{
-				if (Feg() && os8R())
+				if (Feg() && IsEffectivelyActive())
 				{
 					SetToggleState(!GetToggleState());
 					a.RvPa(true);

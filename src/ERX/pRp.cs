@@ -20,8 +20,8 @@ namespace ERX
 				// The label text is set from an empty key here; the visible text comes from the
 				// Message property.
 				messageLabel.JvrU(Quaratia.Platform.ControlSize.Small);
-				tempPanel.Es7T(messageLabel, true);
-				rootPanel.Es7T(tempPanel, true);
+				tempPanel.AddControl(messageLabel, true);
+				rootPanel.AddControl(tempPanel, true);
                 Content = rootPanel;
             }
 		}

@@ -71,7 +71,7 @@ namespace ETa
             Height = 30;
             QfZ combo = new QfZ();
             combo.zskA(false);
-            combo.ksoA(150);
+            combo.MinimumWidth = 150;
             combo.Width = 150;
             combo.ys3i(true);
             combo.Ms3A(optionNames);
@@ -82,10 +82,10 @@ namespace ETa
             link.Qs8T(true);
             link.Link = true;
             link.Text = VV2.DT1g(FxDB.bJku(92258));
-            link.XsoH(new SxQx(10, 0, 0, 0));
+            link.Margin = new SxQx(10, 0, 0, 0);
             editLink = link;
             editLink.osDP(OnEditClicked);
-            ks7M(new JnP[]
+            AddControls(new JnP[]
             {
                 validationCombo,
                 editLink
@@ -96,18 +96,18 @@ namespace ETa
             jni panel = new jni(true, 0, true, null);
             d0T textBox = new d0T();
             textBox.Height = 150;
-            textBox.XsoH(new SxQx(5, 5, 5, 5));
+            textBox.Margin = new SxQx(5, 5, 5, 5);
             textBox.SvAJ(false);
             listTextBox = textBox;
             TextLabel label = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.Text = VV2.DT1g(FxDB.bJku(92294));
-            label.XsoH(new SxQx(5, 5, 5, 0));
-            panel.ks7M(new JnP[]
+            label.Margin = new SxQx(5, 5, 5, 0);
+            panel.AddControls(new JnP[]
             {
                 label,
                 listTextBox
             });
-            layout.Es7T(panel, true);
+            layout.AddControl(panel, true);
             csDE(layout);
             afH popupControl = new afH(true);
             popupControl.Wsxg(false);

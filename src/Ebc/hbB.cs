@@ -49,13 +49,13 @@ namespace Ebc
 
             VnM.jni descriptionStack = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
             descriptionStack.Vertical = false;
-            descriptionStack.XsoH(new global::Quaratia.RectD(10d, 10d, 10d, 5d));
+            descriptionStack.Margin = new global::Quaratia.RectD(10d, 10d, 10d, 5d);
             descriptionStack.zsCZ(5d);
             _descriptionStack = descriptionStack;
 
             V0H.TextLabel descriptionLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             descriptionLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(179676));
-            descriptionLabel.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 0d));
+            descriptionLabel.Margin = new global::Quaratia.RectD(0d, 3d, 0d, 0d);
             descriptionLabel.Qs8T(true);
             _descriptionLabel = descriptionLabel;
 
@@ -66,14 +66,14 @@ namespace Ebc
 
             Eff.wfO conditionToggle = new Eff.wfO();
             conditionToggle.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(93202));
-            conditionToggle.XsoH(new global::Quaratia.RectD(10d, 0d, 0d, 0d));
+            conditionToggle.Margin = new global::Quaratia.RectD(10d, 0d, 0d, 0d);
             conditionToggle.Qs8T(true);
             _conditionToggle = conditionToggle;
             _conditionToggle.osDP(new EventHandler<C20.a2t>(OnConditionToggled));
 
             Eff.wfO clearConditionToggle = new Eff.wfO();
             clearConditionToggle.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(179698));
-            clearConditionToggle.XsoH(new global::Quaratia.RectD(5d, 0d, 0d, 0d));
+            clearConditionToggle.Margin = new global::Quaratia.RectD(5d, 0d, 0d, 0d);
             clearConditionToggle.Qs8T(true);
             _clearConditionToggle = clearConditionToggle;
             _clearConditionToggle.osDP(new EventHandler<C20.a2t>(OnClearConditionToggled));
@@ -81,7 +81,7 @@ namespace Ebc
             panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Proportional(4d, double.MinValue, double.MaxValue), global::MelsaVan.Models.Grid.GridTrackSize.Proportional(5d, double.MinValue, double.MaxValue) });
             panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            panel.XsoH(new global::Quaratia.RectD(10d, 0d, 10d, 5d));
+            panel.Margin = new global::Quaratia.RectD(10d, 0d, 10d, 5d);
             panel.eshP(10d);
             bodyPanel = panel;
 
@@ -93,7 +93,7 @@ namespace Ebc
 
             V0H.TextLabel actionPickerLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             actionPickerLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(179732));
-            actionPickerLabel.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 3d));
+            actionPickerLabel.Margin = new global::Quaratia.RectD(0d, 3d, 0d, 3d);
             _actionPickerLabel = actionPickerLabel;
 
             wfu.Ofq actionPickerScroll = new wfu.Ofq();
@@ -110,16 +110,16 @@ namespace Ebc
             panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.eshP(5d);
-            panel.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
+            panel.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
             treePanel = panel;
 
             V0H.TextLabel actionTreeLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             actionTreeLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(179776));
-            actionTreeLabel.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 3d));
+            actionTreeLabel.Margin = new global::Quaratia.RectD(0d, 3d, 0d, 3d);
             _actionTreeLabel = actionTreeLabel;
 
             wfu.Ofq actionTreeScroll = new wfu.Ofq();
-            actionTreeScroll.XsoH(new global::Quaratia.RectD(0d));
+            actionTreeScroll.Margin = new global::Quaratia.RectD(0d);
             actionTreeScroll.psgq(false);
             actionTreeScroll.MsgR(true);
             _actionTreeScroll = actionTreeScroll;
@@ -137,12 +137,12 @@ namespace Ebc
             panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.eshP(5d);
-            panel.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
+            panel.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
             editorPanel = panel;
 
             V0H.TextLabel editorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             editorLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(179812));
-            editorLabel.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 3d));
+            editorLabel.Margin = new global::Quaratia.RectD(0d, 3d, 0d, 3d);
             _editorLabel = editorLabel;
 
             Tto.JnPProvider editorHost = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(global::Quaratia.RectD));
@@ -161,15 +161,15 @@ namespace Ebc
 
             _actionPickerScroll.Content = _actionPicker;
             _actionTreeScroll.Content = _actionTree;
-            _emptyEditorHost.Es7T(_emptyEditorLabel, true);
-            _editorHost.Es7T(_emptyEditorHost, true);
+            _emptyEditorHost.AddControl(_emptyEditorLabel, true);
+            _editorHost.AddControl(_emptyEditorHost, true);
 
-            editorPanel.ks7M(new GnV.JnP[] { _editorLabel, _editorHost });
-            treePanel.ks7M(new GnV.JnP[] { _actionTreeLabel, _actionTreeScroll });
-            _actionPickerPanel.ks7M(new GnV.JnP[] { _actionPickerLabel, _actionPickerScroll });
-            bodyPanel.ks7M(new GnV.JnP[] { _actionPickerPanel, treePanel, editorPanel });
-            _descriptionStack.ks7M(new GnV.JnP[] { _descriptionLabel, _descriptionBox, _conditionToggle, _clearConditionToggle });
-            outerPanel.ks7M(new GnV.JnP[] { _descriptionStack, bodyPanel });
+            editorPanel.AddControls(new GnV.JnP[] { _editorLabel, _editorHost });
+            treePanel.AddControls(new GnV.JnP[] { _actionTreeLabel, _actionTreeScroll });
+            _actionPickerPanel.AddControls(new GnV.JnP[] { _actionPickerLabel, _actionPickerScroll });
+            bodyPanel.AddControls(new GnV.JnP[] { _actionPickerPanel, treePanel, editorPanel });
+            _descriptionStack.AddControls(new GnV.JnP[] { _descriptionLabel, _descriptionBox, _conditionToggle, _clearConditionToggle });
+            outerPanel.AddControls(new GnV.JnP[] { _descriptionStack, bodyPanel });
             Content = outerPanel;
         }
 

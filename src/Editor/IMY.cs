@@ -106,7 +106,7 @@ namespace Editor
             {
                 public Up4(ImageBox imageBox, Orientation orientation, IMY owner) : base(imageBox, owner, orientation)
                 {
-                    AyPb(true);
+                    SetActive(true);
                 }
 
                 protected override void pCUc()
@@ -153,7 +153,7 @@ namespace Editor
             public EWX(DynamicPanel panel, IMY owner) : base(panel, owner)
             {
                 dynamicPanel = panel;
-                AyPb(true);
+                SetActive(true);
                 SetOrder(16);
                 Update();
             }

@@ -32,7 +32,7 @@ namespace EditorControls
             context = pivotsContext;
             // The button is a fixed 20 by 20 square.
             global::Quaratia.SizeD size = new global::Quaratia.SizeD(20d, 20d);
-            oso8(size);
+            MinimumSize = size;
             Size = size;
             DynamicPanelTabStrip strip = new DynamicPanelTabStrip();
             strip.hs7F(Quaratia.Platform.BorderStyle.None);
@@ -97,7 +97,7 @@ namespace EditorControls
         {
             nxAg.NxAU iconColor = RsoB() ? norratra.HtN.avcn().GvEz() : norratra.HtN.avcn().wvIt();
             Ix7j.jx7C graphics = e.uvkq();
-            gxqi.Qxqy bounds = asoC();
+            gxqi.Qxqy bounds = ClientRectangle;
 
             // Each icon's colour filter is saved, replaced with the current icon colour for
             // drawing, and then restored. This keeps the shared resource from staying tinted.

@@ -378,7 +378,7 @@ using Quaratia.Platform.WindowlessControls;
             {
                 // The height is written through both Gsoz and Height, so both hold the same value.
                 double height = CsQP(gsGy());
-                Gsoz(height);
+                MinimumHeight = height;
                 Height = height;
             }
         }
@@ -459,7 +459,7 @@ using Quaratia.Platform.WindowlessControls;
             }
 
             global::Quaratia.SizeD size = nsQ1();
-            oso8(size);
+            MinimumSize = size;
             // oso8 and Size get the same value; this method writes oso8 first, while usQG writes
             // it after Size.
             Size = size;
@@ -513,7 +513,7 @@ using Quaratia.Platform.WindowlessControls;
                 // the measured text height.
                 global::Quaratia.SizeD linkSize = new global::Quaratia.SizeD(textSize.Width + norratra.HtN.Current.OvNS(), textSize.Height);
                 Size = linkSize;
-                oso8(linkSize);
+                MinimumSize = linkSize;
                 return;
             }
 
@@ -532,7 +532,7 @@ using Quaratia.Platform.WindowlessControls;
                 newSize = new global::Quaratia.SizeD(padded.Width, CsQP(gsGy()));
             }
             Size = newSize;
-            oso8(newSize);
+            MinimumSize = newSize;
         }
 
         protected void usQG()
@@ -564,7 +564,7 @@ using Quaratia.Platform.WindowlessControls;
             }
 
             global::Quaratia.SizeD newSize = new global::Quaratia.SizeD(width, height);
-            oso8(newSize);
+            MinimumSize = newSize;
             Size = newSize;
         }
 
@@ -804,7 +804,7 @@ using Quaratia.Platform.WindowlessControls;
                 extraWidth = value;
                 global::Quaratia.SizeD newSize = new global::Quaratia.SizeD(Size.Width + extraWidth - previous, Size.Height);
                 Size = newSize;
-                oso8(newSize);
+                MinimumSize = newSize;
             }
         }
 
@@ -891,7 +891,7 @@ using Quaratia.Platform.WindowlessControls;
         {
             // A disabled button ignores the activation, so it neither toggles nor reaches the base
             // handler.
-            if (!os8R())
+            if (!IsEffectivelyActive())
             {
                 return;
             }
@@ -905,7 +905,7 @@ using Quaratia.Platform.WindowlessControls;
 
         public override void lCMn(QvZ.Sv4 e)
         {
-            if (!os8R())
+            if (!IsEffectivelyActive())
             {
                 base.lCMn(e);
                 return;
@@ -924,7 +924,7 @@ using Quaratia.Platform.WindowlessControls;
             }
             else if (esGo())
             {
-                bsoR(true);
+                SetFocused(true);
             }
 
             if (!GsG5())
@@ -1045,7 +1045,7 @@ using Quaratia.Platform.WindowlessControls;
             {
                 menuOpen = false;
             }
-            bsoR(false);
+            SetFocused(false);
             base.qC2J(e);
         }
 
@@ -1157,11 +1157,11 @@ using Quaratia.Platform.WindowlessControls;
                 bool useSelectedImage = asQX() != null && G2e.a2K.Selected(state);
                 ox7b.IImage picture = useSelectedImage ? asQX() : Image;
                 nxAg.NxAU textColor = VsE0() ? VsE3() : GetStyle();
-                renderer.wvez(graphics, state, Text, Link, Font, picture, esGv(), DsGG(), esGl(), osQ8(), asoC(), gsGy(), HsQD(), KsG6(), jsGX(), textColor, CornerRadius, BackgroundColor, BorderColor(), HoverColor(), PressedColor(), useSelectedImage, OsQ5(), xsQN(), BsQ6());
+                renderer.wvez(graphics, state, Text, Link, Font, picture, esGv(), DsGG(), esGl(), osQ8(), ClientRectangle, gsGy(), HsQD(), KsG6(), jsGX(), textColor, CornerRadius, BackgroundColor, BorderColor(), HoverColor(), PressedColor(), useSelectedImage, OsQ5(), xsQN(), BsQ6());
             }
             else if (asGb())
             {
-                renderer.IveH(graphics, state, KsG6(), ysQL(), asoC(), gsGy(), OsIm, Text, HsQD(), FsGt(), UsGW());
+                renderer.IveH(graphics, state, KsG6(), ysQL(), ClientRectangle, gsGy(), OsIm, Text, HsQD(), FsGt(), UsGW());
             }
             else if (RsG3())
             {
@@ -1172,20 +1172,20 @@ using Quaratia.Platform.WindowlessControls;
                 // null.
                 if (bitmap != null && (OsQ5() != null || xsQN() != null))
                 {
-                    renderer.YveD(graphics, state, KsG6(), jsGX(), bitmap, osQ8(), asoC(), gsGy(), HsQD(), rsEt(), asQX() != null, OsQ5(), xsQN(), false, BackgroundColor, BorderColor(), HoverColor(), PressedColor(), CornerRadius, BsQ6());
+                    renderer.YveD(graphics, state, KsG6(), jsGX(), bitmap, osQ8(), ClientRectangle, gsGy(), HsQD(), rsEt(), asQX() != null, OsQ5(), xsQN(), false, BackgroundColor, BorderColor(), HoverColor(), PressedColor(), CornerRadius, BsQ6());
                 }
                 else
                 {
-                    renderer.YveD(graphics, state, KsG6(), jsGX(), picture, osQ8(), asoC(), gsGy(), HsQD(), rsEt(), asQX() != null, null, null, false, BackgroundColor, BorderColor(), HoverColor(), PressedColor(), CornerRadius, BsQ6());
+                    renderer.YveD(graphics, state, KsG6(), jsGX(), picture, osQ8(), ClientRectangle, gsGy(), HsQD(), rsEt(), asQX() != null, null, null, false, BackgroundColor, BorderColor(), HoverColor(), PressedColor(), CornerRadius, BsQ6());
                 }
             }
             else if (Link)
             {
-                renderer.yvcw(graphics, state, Text, Font, asoC(), HsQD(), MsGx(), psGg());
+                renderer.yvcw(graphics, state, Text, Font, ClientRectangle, HsQD(), MsGx(), psGg());
             }
             else
             {
-                gxqi.Qxqy bounds = asoC();
+                gxqi.Qxqy bounds = ClientRectangle;
                 if (!bounds.IsEmpty(false))
                 {
                     if (KsG6())
@@ -1196,13 +1196,13 @@ using Quaratia.Platform.WindowlessControls;
                         renderInfo.svZi(jsGX());
                         renderInfo.MvlN(ControlType.Button);
                         renderInfo.State = G2e.a2K.WviK(state);
-                        renderInfo.KvZt(asoC());
+                        renderInfo.KvZt(ClientRectangle);
                         renderInfo.Text = Text;
                         norratra.HtN.Bvcm(graphics, renderInfo, false, CornerRadius, BackgroundColor, BorderColor(), HoverColor(), PressedColor());
                     }
                     else
                     {
-                        gxqi.Qxqy textBounds = asoC();
+                        gxqi.Qxqy textBounds = ClientRectangle;
                         // The text is shifted upward by WveA for the size class before drawing.
                         textBounds.Y = textBounds.Y - AppRuntime.AppHost.Assets.WveA(gsGy());
                         nxAg.NxAU normalColor = GetStyle();
@@ -1216,7 +1216,7 @@ using Quaratia.Platform.WindowlessControls;
                         }
 
                         nxAg.NxAU color;
-                        if (os8R())
+                        if (IsEffectivelyActive())
                         {
                             color = VsE0() ? checkedColor : normalColor;
                         }
@@ -1231,7 +1231,7 @@ using Quaratia.Platform.WindowlessControls;
 
             if (RsQV())
             {
-                renderer.eveL(graphics, state, asoC(), HsQD());
+                renderer.eveL(graphics, state, ClientRectangle, HsQD());
             }
 
             if (MsEK() != null && !G2e.a2K.Disabled(state))
@@ -1267,7 +1267,7 @@ using Quaratia.Platform.WindowlessControls;
             {
                 state = state | ButtonRenderState.MouseOver;
             }
-            if (!os8R())
+            if (!IsEffectivelyActive())
             {
                 state = state | ButtonRenderState.Disabled;
             }

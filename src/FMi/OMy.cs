@@ -65,7 +65,7 @@ namespace FMi
         protected OMy(qMR a, WxQE b) : base(a)
         {
             xyy3 = b;
-            AyPb(true);
+            SetActive(true);
             SetMovementFreedom(MovementFreedom.All);
             SetOrder(4096);
             // Ayy1 is read once here; Center and cyyl rely on this same snapshot, so it must be

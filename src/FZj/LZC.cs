@@ -19,7 +19,7 @@ namespace FZj
             VxDz.txDm.oWct5B();
             this.removeRequestedHandlers = new rVz.qVm();
             this.Mapping = mapping;
-            this.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 15.0));
+            this.Margin = new global::Quaratia.RectD(0.0, 10.0, 0.0, 15.0);
             this.NshR(10.0);
             this.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             this.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
@@ -46,7 +46,7 @@ namespace FZj
 
             UfD.ife removeButton = new UfD.ife();
             removeButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(145904));
-            removeButton.XsoH(new global::Quaratia.RectD(7.0, 0.0, 0.0, 0.0));
+            removeButton.Margin = new global::Quaratia.RectD(7.0, 0.0, 0.0, 0.0);
             removeButton.osDP(new EventHandler<C20.a2t>(this.OnRemoveButtonClick));
 
             Tto.JnPProvider removeButtonHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
@@ -55,39 +55,39 @@ namespace FZj
             removeButtonHost.Content = removeButton;
 
             P0y.H0b familyTextBox = new P0y.H0b();
-            familyTextBox.ksoA(190.0);
+            familyTextBox.MinimumWidth = 190.0;
             familyTextBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(145936)));
             familyTextBox.Text = this.Mapping.FontFamily;
-            familyTextBox.XsoH(new global::Quaratia.RectD(0.0, 0.0, 10.0, 0.0));
+            familyTextBox.Margin = new global::Quaratia.RectD(0.0, 0.0, 10.0, 0.0);
             familyTextBox.qvzJ(new EventHandler(this.OnFamilyChanged));
 
             P0y.H0b weightBox = new P0y.H0b();
-            weightBox.ksoA(90.0);
+            weightBox.MinimumWidth = 90.0;
             weightBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(145976)));
             weightBox.Text = this.Mapping.FontWeight;
             // Weight and style are editable only while a typeface is in use. OnTypefaceChanged
             // keeps this in step.
-            weightBox.ts8x(this.Mapping.UseTypeface);
+            weightBox.SetActive(this.Mapping.UseTypeface);
             this.weightTextBox = weightBox;
             this.weightTextBox.qvzJ(new EventHandler(this.OnWeightChanged));
 
             P0y.H0b styleBox = new P0y.H0b();
-            styleBox.ksoA(90.0);
+            styleBox.MinimumWidth = 90.0;
             styleBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(146002)));
             styleBox.Text = this.Mapping.FontStyle;
-            styleBox.ts8x(this.Mapping.UseTypeface);
+            styleBox.SetActive(this.Mapping.UseTypeface);
             this.styleTextBox = styleBox;
             this.styleTextBox.qvzJ(new EventHandler(this.OnStyleChanged));
 
             VnM.jni weightAndStylePanel = new VnM.jni(false, 10.0, true, (IEnumerable<GnV.JnP>)null);
-            weightAndStylePanel.ks7M(new GnV.JnP[]
+            weightAndStylePanel.AddControls(new GnV.JnP[]
             {
                 this.weightTextBox,
                 this.styleTextBox
             });
             // Six cells for a three-column, two-row grid. The trailing empty element fills the
             // cell under the remove button.
-            this.ks7M(new GnV.JnP[]
+            this.AddControls(new GnV.JnP[]
             {
                 this.fontComboBox,
                 this.typefaceComboBox,
@@ -113,13 +113,13 @@ namespace FZj
             Qf6.QfZ comboBox = new Qf6.QfZ();
             comboBox.ksk8(Quaratia.Platform.ControlSize.Regular);
             comboBox.Mskh(Quaratia.Platform.ControlContext.Form);
-            comboBox.ksoA(190.0);
+            comboBox.MinimumWidth = 190.0;
             comboBox.is3B(true);
             comboBox.yskr(true);
             comboBox.Xs3l(true);
             comboBox.qs3b(50);
             comboBox.Cs1s(true);
-            comboBox.XsoH(new global::Quaratia.RectD(0.0, 0.0, 10.0, 0.0));
+            comboBox.Margin = new global::Quaratia.RectD(0.0, 0.0, 10.0, 0.0);
             comboBox.esk3(new Nullable<global::Quaratia.RectD>(global::Quaratia.RectD.Zero));
             h4Q.M4A.phny(comboBox);
             h4Q.M4A.GhnT(comboBox);
@@ -186,8 +186,8 @@ namespace FZj
             // mean none.
             this.Mapping.UseTypeface = this.typefaceComboBox.isk4() != null && this.typefaceComboBox.sskJ() != 0;
             bool useTypeface = this.Mapping.UseTypeface;
-            this.styleTextBox.ts8x(useTypeface);
-            this.weightTextBox.ts8x(useTypeface);
+            this.styleTextBox.SetActive(useTypeface);
+            this.weightTextBox.SetActive(useTypeface);
         }
 
         private void OnWeightChanged(object sender, EventArgs e)

@@ -255,7 +255,7 @@ namespace G0o
             base.LCRI(e);
             // The style name is chosen by os8R() each time this runs, and cClO passes it on to the
             // inner parts.
-            cClO(os8R() ? wxDc.FxDB.bJku(145828) : wxDc.FxDB.bJku(32224));
+            cClO(IsEffectivelyActive() ? wxDc.FxDB.bJku(145828) : wxDc.FxDB.bJku(32224));
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace G0o
             {
                 // Adds a fixed 30 to the extent when NsyZ() is true; for example, an extent of 200
                 // becomes 230.
-                return Gs0U.isoX() + (NsyZ() ? 30d : 0d);
+                return Gs0U.MinimumWidth + (NsyZ() ? 30d : 0d);
             }
         }
 
@@ -295,7 +295,7 @@ namespace G0o
             {
                 // Sums the base height, Us0r's height only when fC43() is true, and the heights of
                 // the two inner areas; with 20, 0, 300 and 24 the total is 344.
-                return GC4l() + (fC43() ? Us0r.ssoL() : 0d) + Hsyk().Tsgl().Height + Hsyk().Lsg0().Height;
+                return GC4l() + (fC43() ? Us0r.MinimumHeight : 0d) + Hsyk().Tsgl().Height + Hsyk().Lsg0().Height;
             }
         }
 

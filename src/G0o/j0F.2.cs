@@ -33,7 +33,7 @@ namespace G0o
 				{
 					if (editing)
 					{
-						tOu.ICachedVectorSource editor = (tOu.ICachedVectorSource)((GOm.vOw)cell.Js7m(cell.vs7s() - 1)).FsOb();
+						tOu.ICachedVectorSource editor = (tOu.ICachedVectorSource)((GOm.vOw)cell.GetControl(cell.GetControlCount() - 1)).FsOb();
 						// Unchanged text calls PsT4(true) before the validator runs.
 						if (((JOT.cOG)editor).Text == fnN.xn3.AsF1<string>(cell, GnV.JnP.ksFi))
 						{
@@ -47,11 +47,11 @@ namespace G0o
 						}
 						Hsyk().Focus();
 					}
-					if (cell.vs7s() != 0)
+					if (cell.GetControlCount() != 0)
 					{
-						GnV.JnP child = cell.Js7m(0);
+						GnV.JnP child = cell.GetControl(0);
 						cell.cC2p(child);
-						cell.Es7T(child, true);
+						cell.AddControl(child, true);
 					}
 					moved = true;
 					int columnCount = Wgh.zgc.Count(Columns);
@@ -207,7 +207,7 @@ namespace G0o
 			default:
 			{
 				Quaratia.Constants.AxKeys keyCode = a.evPk();
-				if (!os8R())
+				if (!IsEffectivelyActive())
 				{
 					return;
 				}
@@ -298,11 +298,11 @@ namespace G0o
 		protected virtual void gC4b(object a, rvy.pvb b)
 		{
 			Ix7j.jx7C graphics = b.uvkq();
-			gxqi.Qxqy bounds = Cs06.asoC();
+			gxqi.Qxqy bounds = Cs06.ClientRectangle;
 			// Keeps the header at least one unit wide for the draw call.
 			bounds.Width = Math.Max(1.0, bounds.Width);
 			Quaratia.Platform.ControlState controlState = Quaratia.Platform.ControlState.Normal;
-			if (!os8R())
+			if (!IsEffectivelyActive())
 			{
 				controlState |= Quaratia.Platform.ControlState.Disabled;
 			}
@@ -323,9 +323,9 @@ namespace G0o
 			GnV.JnP row = Wgh.zgc.uT4I<GnV.JnP>(Hsyk(), a);
 			Hsyk().RemoveItem(row);
 			// Shrinks the stored height by the removed row, less the remaining content height.
-			double value = ssoL() - row.ssoL();
+			double value = MinimumHeight - row.MinimumHeight;
 			global::Quaratia.RectD size = Hsyk().Rsql();
-			Gsoz(value - size.Height);
+			MinimumHeight = value - size.Height;
 			row.Dispose();
 			// Removes and disposes the last item of ls0A after it is detached, if ls0A has items.
 			if (Wgh.zgc.PTqx<GnV.JnP>(ls0A))

@@ -49,7 +49,7 @@ namespace G0o
 			PsT4(false);
 
 			GOm.vOw editor = (GOm.vOw)sender;
-			GnV.JnP greatestAncestor = editor.LsoI();
+			GnV.JnP greatestAncestor = editor.Parent;
 			tOu.ICachedVectorSource m_item = (tOu.ICachedVectorSource)(object)editor.FsOb();
 			if (greatestAncestor == null || m_item == null)
 			{
@@ -79,7 +79,7 @@ namespace G0o
 				// comparison after the commit also uses that level.
 				if (greatestAncestor is V0H.TextLabel)
 				{
-					greatestAncestor = greatestAncestor.LsoI();
+					greatestAncestor = greatestAncestor.Parent;
 				}
 				if (greatestAncestor == null)
 				{
@@ -108,11 +108,11 @@ namespace G0o
 				throw new System.NullReferenceException(FxDB.bJku(393204));
 			}
 			Hsyk().Focus();
-			if (greatestAncestor.vs7s() != 0)
+			if (greatestAncestor.GetControlCount() != 0)
 			{
-				GnV.JnP g = greatestAncestor.Js7m(0);
+				GnV.JnP g = greatestAncestor.GetControl(0);
 				greatestAncestor.cC2p(g);
-				greatestAncestor.Es7T(g, true);
+				greatestAncestor.AddControl(g, true);
 			}
 			// The csTR branch writes GsTE() back to the ancestor and returns, so Enter does not
 			// advance the row.
@@ -139,7 +139,7 @@ namespace G0o
 				PsT4(true);
 				return;
 			}
-			g = editor.LsoI();
+			g = editor.Parent;
 			PsT4(m_btn.Text == fnN.xn3.AsF1<string>(g, GnV.JnP.ksFi));
 		}
 		public void psME(int value)
@@ -205,9 +205,9 @@ namespace G0o
 			}
 			if (YsTi() != -1)
 			{
-				return usTS().Js7m(csTk());
+				return usTS().GetControl(csTk());
 			}
-			return Gs0U.Js7m(csTk());
+			return Gs0U.GetControl(csTk());
 		}
 		public void JsTQ(GnV.JnP item)
 		{
@@ -289,7 +289,7 @@ namespace G0o
 		{
 			// When Vsy2() is true, the last column is always taken from Gs0U, whatever row was
 			// asked for.
-			if (Vsy2() && column == Gs0U.vs7s() - 1)
+			if (Vsy2() && column == Gs0U.GetControlCount() - 1)
 			{
 				row = -1;
 			}
@@ -298,7 +298,7 @@ namespace G0o
 				JsTQ(column != -1 ? Wgh.zgc.uT4I<GnV.JnP>(Gs0U, column) : null);
 				return;
 			}
-			JsTQ(column != -1 ? Wgh.zgc.uT4I<GnV.JnP>(Hsyk(), row).Js7m(column) : null);
+			JsTQ(column != -1 ? Wgh.zgc.uT4I<GnV.JnP>(Hsyk(), row).GetControl(column) : null);
 		}
 		private void EsTC(int value)
 		{
@@ -343,7 +343,7 @@ namespace G0o
 		}
 		protected void NsM8(oP8.sPq<int, int> position)
 		{
-			int lastIndex = Gs0U.vs7s() - 1;
+			int lastIndex = Gs0U.GetControlCount() - 1;
 			if ((Vsy2()))
 			{
 				// When Vsy2() is true, positions in the last column are ignored.
@@ -366,18 +366,18 @@ namespace G0o
 			{
 				j0Y c_etKf = item as j0Y;
 				sPq.First = -1;
-				sPq.lTR7(Gs0U.Ns7v((GnV.JnP)c_etKf));
+				sPq.lTR7(Gs0U.IndexOfControl((GnV.JnP)c_etKf));
 				return sPq;
 			}
 			if (item != null)
 			{
 				if ((item is V0H.TextLabel) && FsyE())
 				{
-					item = item.LsoI();
+					item = item.Parent;
 				}
-				var k = item.LsoI();
+				var k = item.Parent;
 				sPq.First = asyM(k);
-				sPq.lTR7(k.Ns7v(item));
+				sPq.lTR7(k.IndexOfControl(item));
 			}
 			return sPq;
 		}

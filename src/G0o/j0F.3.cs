@@ -7,13 +7,13 @@ namespace G0o
     {
         public void LsMB(int index, int newIndex)
         {
-            var headerCell = Gs0U.Js7m(index);
+            var headerCell = Gs0U.GetControl(index);
             Gs0U.cC2p(headerCell);
             Gs0U.InsertControl(newIndex, headerCell, true);
 
             if (fC43())
             {
-                var filterCell = Bs0Y.Js7m(index);
+                var filterCell = Bs0Y.GetControl(index);
                 Bs0Y.cC2p(filterCell);
                 Bs0Y.InsertControl(newIndex, filterCell, true);
             }
@@ -29,7 +29,7 @@ namespace G0o
             for (var i = 0; i < Hsyk().FsuY(); ++i)
             {
                 var row = (VnM.jni)Wgh.zgc.uT4I<GnV.JnP>(Hsyk(), i);
-                var cell = row.Js7m(index);
+                var cell = row.GetControl(index);
                 row.cC2p(cell);
                 row.InsertControl(newIndex, cell, true);
             }
@@ -40,7 +40,7 @@ namespace G0o
             {
                 var lastHeader = Wgh.zgc.Last<GnV.JnP>(Gs0U);
                 Gs0U.cC2p(lastHeader);
-                Gs0U.Es7T(lastHeader, true);
+                Gs0U.AddControl(lastHeader, true);
             }
 
             // Only columns between the old and new position change index, so only those are
@@ -56,7 +56,7 @@ namespace G0o
         public void RsMJ(int index, int newIndex)
         {
             var content = Hsyk().Content;
-            var child = content.Js7m(index);
+            var child = content.GetControl(index);
             content.cC2p(child);
             content.InsertControl(newIndex, child, true);
         }
@@ -85,7 +85,7 @@ namespace G0o
 
             for (var i = 0; i < strings.Length; ++i)
             {
-                row.Es7T(msMR(strings[i], height, i, useAltFont), true);
+                row.AddControl(msMR(strings[i], height, i, useAltFont), true);
             }
 
             // The same height is used for every cell in the row.
@@ -99,7 +99,7 @@ namespace G0o
             var label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.Qs8T(false);
             label.Text = text;
-            label.oso8(new global::Quaratia.SizeD(header.Width, height));
+            label.MinimumSize = new global::Quaratia.SizeD(header.Width, height);
             label.Font = useAltFont ? Wsye().gm5Q() : Wsye();
             label.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
 
@@ -112,7 +112,7 @@ namespace G0o
 
             // Only the first column gets a left margin of 10, and only outside FsyE mode.
             if (column == 0)
-                label.XsoH(new global::Quaratia.RectD(10d, 0d, 0d, 0d));
+                label.Margin = new global::Quaratia.RectD(10d, 0d, 0d, 0d);
 
             return label;
         }
@@ -120,15 +120,15 @@ namespace G0o
         private Tto.JnPProvider lsMx(V0H.TextLabel label)
         {
             // The label is shrunk by the padding size so that label plus padding fits the cell.
-            label.oso8(label.MinimumSize - nsvT.Size);
+            label.MinimumSize = label.MinimumSize - nsvT.Size;
 
             var cell = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
             // The cell is at least as tall as the label's own height and the value from ssoL.
-            cell.Height = Math.Max(label.Height, label.ssoL());
+            cell.Height = Math.Max(label.Height, label.MinimumHeight);
             cell.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             cell.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             cell.Content = label;
-            cell.Visible = label.ks8m();
+            cell.Visible = label.VisibleFlag;
             cell.Padding = nsvT;
 
             RsMP(cell);
@@ -137,9 +137,9 @@ namespace G0o
 
         private void msMa(double height)
         {
-            var cell = cC4O(height, ls0A.vs7s());
+            var cell = cC4O(height, ls0A.GetControlCount());
             if (cell != null)
-                ls0A.Es7T(cell, true);
+                ls0A.AddControl(cell, true);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -180,7 +180,7 @@ namespace G0o
             if (vsTw())
                 vsTy(true);
             else
-                Gsoz(As0O());
+                MinimumHeight = As0O();
         }
 
         private void RsMP(Gnl.Unr element)
@@ -193,7 +193,7 @@ namespace G0o
 
         private void SsMk(object sender, QvZ.Sv4 e)
         {
-            if (!os8R() || !(sender is j0Y item) || !msyD())
+            if (!IsEffectivelyActive() || !(sender is j0Y item) || !msyD())
                 return;
             var element = (GnV.JnP)sender;
             if (!ReferenceEquals(rsTK(), item))
@@ -295,7 +295,7 @@ namespace G0o
             Jsvq.Raise(sender, e);
             // The rename is only committed when nothing handled the event, an item is current, the
             // press did not toggle it, and the current column is not listed in Lsvi.
-            if (e.gvgZ() || !os8R() || rsTK() == null || asT0() || Lsvi.Contains(csTk()))
+            if (e.gvgZ() || !IsEffectivelyActive() || rsTK() == null || asT0() || Lsvi.Contains(csTk()))
                 return;
 
             var range = DsMd(sender as GnV.JnP);
@@ -315,12 +315,12 @@ namespace G0o
         {
             // Header widths are only applied when there is exactly one header cell per column; any
             // other count skips the header and only the rows are sized.
-            if (Gs0U != null && Gs0U.vs7s() == ssyN().Count)
+            if (Gs0U != null && Gs0U.GetControlCount() == ssyN().Count)
             {
                 Gs0U.BeginUpdate(true);
                 for (var i = 0; i < ssyN().Count; ++i)
                 {
-                    Gs0U.Js7m(i).ksoA(ssyN()[i].Width);
+                    Gs0U.GetControl(i).MinimumWidth = ssyN()[i].Width;
                 }
                 Gs0U.EndUpdate();
             }
@@ -339,23 +339,23 @@ namespace G0o
                 for (var i = 0; i < index; ++i)
                 {
                     var offset = 0d;
-                    var cell = row.Js7m(i);
+                    var cell = row.GetControl(i);
                     // In FsyE mode the label sits inside the cell built by lsMx, and possibly
                     // inside a further panel. Its width is reduced by the padding width and by the
                     // offset of the panel's second child.
                     if (FsyE())
                     {
-                        cell = cell.Js7m(0);
+                        cell = cell.GetControl(0);
                         var panel = cell as VnM.jni;
                         if (panel != null)
                         {
-                            cell = panel.Js7m(0);
-                            if (panel.vs7s() > 1)
-                                offset = -panel.Js7m(1).isoX();
+                            cell = panel.GetControl(0);
+                            if (panel.GetControlCount() > 1)
+                                offset = -panel.GetControl(1).MinimumWidth;
                         }
                     }
 
-                    cell.ksoA(ssyN()[i].Width + offset - (FsyE() ? nsvT.Width : 0d));
+                    cell.MinimumWidth = ssyN()[i].Width + offset - (FsyE() ? nsvT.Width : 0d);
 
                     if (!ssyN()[i].cWLs())
                         continue;
@@ -393,7 +393,7 @@ namespace G0o
             var label = element as V0H.TextLabel;
             if (label == null)
             {
-                label = Wgh.zgc.PTqx<GnV.JnP>(element.rs7e()) ? element.Js7m(0) as V0H.TextLabel : null;
+                label = Wgh.zgc.PTqx<GnV.JnP>(element.rs7e()) ? element.GetControl(0) as V0H.TextLabel : null;
                 if (label != null)
                     element = label;
             }
@@ -417,7 +417,7 @@ namespace G0o
             if (label != null)
                 label.Font = previousFont;
 
-            var lastChild = (GOm.vOw)element.Js7m(element.vs7s() - 1);
+            var lastChild = (GOm.vOw)element.GetControl(element.GetControlCount() - 1);
             // Centers the last child vertically, rounded down; an element 21 high with a child 16
             // high gives Y = 2.
             lastChild.Y = Math.Floor((element.Height - lastChild.Height) / 2d);

@@ -73,7 +73,7 @@ namespace G0o
 				bool flag2 = false;
 				int row = i + startRow;
 				bool isHeader = row == -1;
-				JnP jnP = (!isHeader) ? Hsyk().Ps4z.Js7m(row).Js7m(0) : null;
+				JnP jnP = (!isHeader) ? Hsyk().Ps4z.GetControl(row).GetControl(0) : null;
 				for (int j = 0; j < columnCount; j++)
 				{
 					int col = j + startColumn;
@@ -94,7 +94,7 @@ namespace G0o
 						else
 						{
 							flag2 = true;
-							JnP jnP2 = jnP.Js7m(col);
+							JnP jnP2 = jnP.GetControl(col);
 							jnP2.tCsB(cellStyle);
 							jnP2.Invalidate(false, false);
 						}
@@ -154,9 +154,9 @@ namespace G0o
 			{
 				return;
 			}
-			if (number < ls0A.vs7s())
+			if (number < ls0A.GetControlCount())
 			{
-				JnP jnP = ls0A.Js7m(number);
+				JnP jnP = ls0A.GetControl(number);
 				jnP.tCsB(style);
 				jnP.Invalidate(false, false);
 			}
@@ -164,13 +164,13 @@ namespace G0o
 
 		private void ksM2(int number, string style, bool forColumn)
 		{
-			JnP jnP = Gs0U.Js7m(number);
+			JnP jnP = Gs0U.GetControl(number);
 			jnP.tCsB(style);
 			jnP.Invalidate(false, false);
 			// The second header strip is only touched for whole-column styling.
 			if (fC43() && forColumn)
 			{
-				JnP jnP2 = Bs0Y.Js7m(number);
+				JnP jnP2 = Bs0Y.GetControl(number);
 				jnP2.tCsB(style);
 				jnP2.Invalidate(false, false);
 			}
@@ -182,9 +182,9 @@ namespace G0o
 			// throwing.
 			if (number == -1)
 			{
-				if (index >= 0 && index < Gs0U.vs7s())
+				if (index >= 0 && index < Gs0U.GetControlCount())
 				{
-					return Gs0U.Js7m(index);
+					return Gs0U.GetControl(index);
 				}
 				return null;
 			}
@@ -193,9 +193,9 @@ namespace G0o
 				return null;
 			}
 			JnP jnP = Wgh.zgc.uT4I<JnP>(Hsyk(), number);
-			if (index >= 0 && index < jnP.vs7s())
+			if (index >= 0 && index < jnP.GetControlCount())
 			{
-				return jnP.Js7m(index);
+				return jnP.GetControl(index);
 			}
 			return null;
 		}
@@ -219,15 +219,15 @@ namespace G0o
 			}
 			// Non-text cells hold the text box either directly as first child or inside a stack.
 			Tto.JnPProvider container = (Tto.JnPProvider)(object)jnP;
-			V0H.TextLabel textBox = container.Js7m(0) as V0H.TextLabel;
+			V0H.TextLabel textBox = container.GetControl(0) as V0H.TextLabel;
 			if (textBox == null)
 			{
-				VnM.jni stack = container.Js7m(0) as VnM.jni;
+				VnM.jni stack = container.GetControl(0) as VnM.jni;
 				if (stack == null)
 				{
 					return "";
 				}
-				textBox = stack.Js7m(0) as V0H.TextLabel;
+				textBox = stack.GetControl(0) as V0H.TextLabel;
 				if (textBox == null)
 				{
 					return "";
@@ -255,14 +255,14 @@ namespace G0o
 			}
 			Tto.JnPProvider container = (Tto.JnPProvider)(object)jnP;
 			// A leading GOm.vOw child shifts the text box to position 1.
-			int position = (container.Js7m(0) is GOm.vOw) ? 1 : 0;
-			V0H.TextLabel textBox = container.Js7m(position) as V0H.TextLabel;
+			int position = (container.GetControl(0) is GOm.vOw) ? 1 : 0;
+			V0H.TextLabel textBox = container.GetControl(position) as V0H.TextLabel;
 			if (textBox == null)
 			{
-				VnM.jni stack = container.Js7m(position) as VnM.jni;
+				VnM.jni stack = container.GetControl(position) as VnM.jni;
 				if (stack != null)
 				{
-					textBox = stack.Js7m(0) as V0H.TextLabel;
+					textBox = stack.GetControl(0) as V0H.TextLabel;
 				}
 			}
 			if (textBox != null)
@@ -273,7 +273,7 @@ namespace G0o
 
 		public void UsMc(int i1, int i2, JnP item)
 		{
-			int columnCount = Gs0U.vs7s();
+			int columnCount = Gs0U.GetControlCount();
 			if (Vsy2())
 			{
 				columnCount--;
@@ -282,13 +282,13 @@ namespace G0o
 			{
 				return;
 			}
-			JnP jnP = Wgh.zgc.uT4I<JnP>(Hsyk(), i1).Js7m(i2);
+			JnP jnP = Wgh.zgc.uT4I<JnP>(Hsyk(), i1).GetControl(i2);
 			// A stack as last child means an item is already attached; it may only receive one
 			// more when it holds just the content.
-			JnP last = jnP.Js7m(jnP.vs7s() - 1);
+			JnP last = jnP.GetControl(jnP.GetControlCount() - 1);
 			if (last is VnM.jni)
 			{
-				if (last.vs7s() != 1)
+				if (last.GetControlCount() != 1)
 				{
 					return;
 				}
@@ -301,19 +301,19 @@ namespace G0o
 				last = stack;
 				// The content shrinks by the item's width so the pair keeps the cell width, never
 				// below zero, e.g. 120 minus 30 gives 90.
-				content.ksoA(Math.Max(content.isoX() - item.isoX(), 0.0));
-				last.Es7T(content, true);
+				content.MinimumWidth = Math.Max(content.MinimumWidth - item.MinimumWidth, 0.0);
+				last.AddControl(content, true);
 				jnP.cC2p(content);
-				jnP.Es7T(last, true);
+				jnP.AddControl(last, true);
 			}
 			// The item takes the stack's height.
-			item.Gsoz(last.ssoL());
-			last.Es7T(item, true);
+			item.MinimumHeight = last.MinimumHeight;
+			last.AddControl(item, true);
 		}
 
 		public JnP OsMN(int number, int index)
 		{
-			int columnCount = Gs0U.vs7s();
+			int columnCount = Gs0U.GetControlCount();
 			if (Vsy2())
 			{
 				columnCount--;
@@ -322,27 +322,27 @@ namespace G0o
 			{
 				return null;
 			}
-			JnP jnP = Wgh.zgc.uT4I<JnP>(Hsyk(), number).Js7m(index);
-			VnM.jni stack = jnP.Js7m(0) as VnM.jni;
+			JnP jnP = Wgh.zgc.uT4I<JnP>(Hsyk(), number).GetControl(index);
+			VnM.jni stack = jnP.GetControl(0) as VnM.jni;
 			if (stack == null)
 			{
 				return null;
 			}
 			// The attached item, if any, sits second in the stack; the content is first.
-			JnP result = (stack.vs7s() > 1) ? stack.Js7m(1) : null;
-			JnP content = stack.Js7m(0);
+			JnP result = (stack.GetControlCount() > 1) ? stack.GetControl(1) : null;
+			JnP content = stack.GetControl(0);
 			jnP.cC2p(stack);
-			double num = jnP.isoX();
+			double num = jnP.MinimumWidth;
 			double num2 = (FsyE() ? nsvT.Width : 0.0);
 			// Content regains the full cell width, less nsvT's width when FsyE() is true.
-			content.ksoA(num - num2);
-			jnP.Es7T(content, true);
+			content.MinimumWidth = num - num2;
+			jnP.AddControl(content, true);
 			return result;
 		}
 
 		public JnP EsMS(int number, int index)
 		{
-			int num = Gs0U.vs7s();
+			int num = Gs0U.GetControlCount();
 			if (Vsy2())
 			{
 				num--;
@@ -351,12 +351,12 @@ namespace G0o
 			{
 				return null;
 			}
-			VnM.jni jni = Wgh.zgc.uT4I<JnP>(Hsyk(), number).Js7m(index).Js7m(0) as VnM.jni;
-			if (jni == null || jni.vs7s() <= 1)
+			VnM.jni jni = Wgh.zgc.uT4I<JnP>(Hsyk(), number).GetControl(index).GetControl(0) as VnM.jni;
+			if (jni == null || jni.GetControlCount() <= 1)
 			{
 				return null;
 			}
-			return jni.Js7m(1);
+			return jni.GetControl(1);
 		}
 
 		public bool[,] wsMn(out int startRow, out int startColumn, out int rowsCount, out int columnsCount)

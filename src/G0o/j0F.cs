@@ -103,7 +103,7 @@ namespace G0o
             Ix7j.jx7C point = e.uvkq();
             GnV.JnP lastItem = Wgh.zgc.RTqu<GnV.JnP>(Hsyk().Items);
             // Uses the last item's height, or a default height when the list is empty.
-            double itemHeight = (lastItem == null) ? zC4t() : lastItem.LsoI().Height;
+            double itemHeight = (lastItem == null) ? zC4t() : lastItem.Parent.Height;
             var bounds = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, Hsyk().Tsgl());
             AppRuntime.AppHost.Assets.mvcy(point, bounds, itemHeight, TC4d());
             if (this.XC4G() > 0.0)
@@ -119,7 +119,7 @@ namespace G0o
                 return;
             }
 
-            AppRuntime.AppHost.Assets.tvcT(e.uvkq(), (sender as GnV.JnP).asoC(), zsy6(), XC4G());
+            AppRuntime.AppHost.Assets.tvcT(e.uvkq(), (sender as GnV.JnP).ClientRectangle, zsy6(), XC4G());
         }
 
 
@@ -165,10 +165,10 @@ namespace G0o
                 {
                     Qs0p = new Gnl.Unr();
                     Qs0p.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(185188));
-                    Qs0p.esd4(gC4b);
+                    Qs0p.KeyPress += gC4b;
                     fnN.xn3.TsF3<int>(Qs0p, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, 0);
                     fnN.xn3.TsF3<int>(Qs0p, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 0);
-                    Es7T(Qs0p, true);
+                    AddControl(Qs0p, true);
                 }
 
                 // The previous header container is disposed before it is replaced, so repeated
@@ -176,10 +176,10 @@ namespace G0o
                 Cs06?.Dispose();
                 Cs06 = new GnV.JnP();
                 Cs06.bs7o(true);
-                Cs06.Gsoz(GC4l());
+                Cs06.MinimumHeight = GC4l();
                 fnN.xn3.TsF3<int>(Cs06, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, 1);
                 fnN.xn3.TsF3<int>(Cs06, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 0);
-                Cs06.esd4(gC4b);
+                Cs06.KeyPress += gC4b;
                 Gs0U = new VnM.jni(true, 0d, true, null);
                 Gs0U.Vertical = false;
                 Gs0U.Height = GC4l();
@@ -190,9 +190,9 @@ namespace G0o
 				Gs0U.zsCZ(this.XC4G());
                 if (this.XC4G() > 0.0)
 				{
-					this.Gs0U.esd4(this.zshj);
+					this.Gs0U.KeyPress += this.zshj;
 				}
-                Cs06.Es7T(Gs0U, true);
+                Cs06.AddControl(Gs0U, true);
                 if (fC43())
                 {
                     mshz();
@@ -206,9 +206,9 @@ namespace G0o
                 }
 
                 // The control and the list take the header row's width.
-                this.ksoA(Gs0U.isoX());
-                Hsyk().ksoA(Gs0U.isoX());
-                Es7T(Cs06, true);
+                this.MinimumWidth = Gs0U.MinimumWidth;
+                Hsyk().MinimumWidth = Gs0U.MinimumWidth;
+                AddControl(Cs06, true);
             }
         }
 
@@ -244,15 +244,15 @@ namespace G0o
         private void mshz()
         {
             var spacer = new GnV.JnP();
-            spacer.esd4(IC48);
+            spacer.KeyPress += IC48;
             fnN.xn3.TsF3<int>(spacer, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, 0);
             fnN.xn3.TsF3<int>(spacer, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 1);
-            Es7T(spacer, true);
+            AddControl(spacer, true);
             Us0r?.Dispose();
             Us0r = new GnV.JnP();
             Us0r.bs7o(true);
-            Us0r.Gsoz(GC4l());
-            Us0r.esd4(IC48);
+            Us0r.MinimumHeight = GC4l();
+            Us0r.KeyPress += IC48;
             fnN.xn3.TsF3<int>(Us0r, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, 1);
             fnN.xn3.TsF3<int>(Us0r, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 1);
             Bs0Y = new VnM.jni(true, 0d, true, null);
@@ -263,11 +263,11 @@ namespace G0o
 			Bs0Y.zsCZ(this.XC4G());
             if (XC4G() > 0.0)
 			{
-				Bs0Y.esd4(zshj);
+				Bs0Y.KeyPress += zshj;
             }
 
-            Us0r.Es7T(Bs0Y, true);
-            Es7T(Us0r, true);
+            Us0r.AddControl(Bs0Y, true);
+            AddControl(Us0r, true);
         }
 
         protected void RsMw (EventHandler handler)
@@ -280,7 +280,7 @@ namespace G0o
 
         protected void NsMt(EventHandler handler, int index)
         {
-            (Gs0U.Js7m(index) as Q0N.D03).TC1Z(handler);
+            (Gs0U.GetControl(index) as Q0N.D03).TC1Z(handler);
         }
 
         protected void lsMh(EventHandler handler)
@@ -293,7 +293,7 @@ namespace G0o
 
         protected void vsMM(EventHandler handler, int index)
         {
-            (Gs0U.Js7m(index) as Q0N.D03).rC1u(handler);
+            (Gs0U.GetControl(index) as Q0N.D03).rC1u(handler);
         }
 
         /// <summary>
@@ -307,7 +307,7 @@ namespace G0o
             {
                 if (width != -1.0)
                 {
-                    double deltaWidth = width - Gs0U.Js7m(index).Width;
+                    double deltaWidth = width - Gs0U.GetControl(index).Width;
                     HsMT(index, deltaWidth, false);
                 }
 
@@ -325,35 +325,35 @@ namespace G0o
                 return;
             if (!headerAlreadyResized)
             {
-                GnV.JnP headerItem = Gs0U.Js7m(index);
-                headerItem.ksoA(headerItem.isoX() + deltaWidth);
+                GnV.JnP headerItem = Gs0U.GetControl(index);
+                headerItem.MinimumWidth = headerItem.MinimumWidth + deltaWidth;
                 Wgh.zgc.uT4I(Columns, index).Width += deltaWidth;
             }
 
             if (fC43())
             {
-                GnV.JnP subHeaderItem = Bs0Y.Js7m(index);
-                subHeaderItem.ksoA(subHeaderItem.isoX() + deltaWidth);
+                GnV.JnP subHeaderItem = Bs0Y.GetControl(index);
+                subHeaderItem.MinimumWidth = subHeaderItem.MinimumWidth + deltaWidth;
             }
 
-            this.ksoA(Gs0U.isoX());
+            this.MinimumWidth = Gs0U.MinimumWidth;
             // The trailing extra column, when present, does not resize the list content.
-            if (!(Vsy2() && index == Gs0U.vs7s() - 1))
+            if (!(Vsy2() && index == Gs0U.GetControlCount() - 1))
             {
                 if (Vsy2())
                 {
-                    GnV.JnP row = Hsyk().LsoI();
-                    row.ksoA(row.isoX() + deltaWidth);
+                    GnV.JnP row = Hsyk().Parent;
+                    row.MinimumWidth = row.MinimumWidth + deltaWidth;
                 }
 
                 QOo.LOY list = Hsyk();
                 double height = Hsyk().Height;
-                list.Gsoz(height + Hsyk().pso9().Height);
+                list.MinimumHeight = height + Hsyk().Margin.Height;
                 // Applies the change minus 1 and then adds 1 back. The net change equals
                 // deltaWidth, but the width changes twice.
-                list.ksoA(list.isoX() + (deltaWidth - 1.0));
-                list.ksoA(list.isoX() + 1.0);
-                Hsyk().Width = Hsyk().isoX();
+                list.MinimumWidth = list.MinimumWidth + (deltaWidth - 1.0);
+                list.MinimumWidth = list.MinimumWidth + 1.0;
+                Hsyk().Width = Hsyk().MinimumWidth;
             }
 
             Invalidate(false, false);

@@ -294,7 +294,7 @@ namespace GOm
 
 		public override void OnPaint(pvb a)
 		{
-			a.uvkq().tCym(this.BackgroundDrawingColor.MCx1((IPointQuad)asoC(), false), asoC());
+			a.uvkq().tCym(this.BackgroundDrawingColor.MCx1((IPointQuad)ClientRectangle, false), ClientRectangle);
 			base.OnPaint(a);
 		}
 

@@ -18,7 +18,7 @@ namespace GbF
             waitBox.nvLH(Quaratia.Platform.ControlSize.Regular);
             textBox = waitBox;
             var intervalLabel = JbL.sbj.vMGu(hVv.VV2.DT1g(wxDc.FxDB.bJku(178532)));
-            group.ks7M(new GnV.JnP[] { textBox, intervalLabel });
+            group.AddControls(new GnV.JnP[] { textBox, intervalLabel });
             Content = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(179656)), group, true);
             retryAction = actionController;
             // The initial value is set before the handler is attached, so loading does not write

@@ -41,7 +41,7 @@ namespace GlobalVariableDropDowns
 			Eff.wfO editLink = new Eff.wfO(hVv.VV2.DT1g("log.cs.console.clear"), ControlSize.Small, false, true, ControlContext.Panel);
 			editLink.Link = true;
 			editLink.msQ7(ControlContext.PanelExt);
-			editLink.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 6.0));
+			editLink.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 6.0);
 			editLink.osDP(new EventHandler<C20.a2t>(this.OnEditVariablesClicked));
 
 			wfu.Ofq scrollViewer = new wfu.Ofq();
@@ -50,18 +50,18 @@ namespace GlobalVariableDropDowns
 
 			VnM.jni footer = new VnM.jni(true, 0.0, true, null);
 			GnV.JnP spacer = new GnV.JnP();
-			spacer.Gsoz(1.0);
+			spacer.MinimumHeight = 1.0;
 			spacer.Height = 1.0;
 			spacer.tCsB("row");
 			Tto.JnPProvider linkHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Baseline, default(global::Quaratia.RectD));
 			linkHost.Content = editLink;
-			footer.ks7M(new GnV.JnP[]
+			footer.AddControls(new GnV.JnP[]
 			{
 				spacer,
 				linkHost
 			});
 
-			grid.ks7M(new GnV.JnP[]
+			grid.AddControls(new GnV.JnP[]
 			{
 				scrollViewer,
 				footer

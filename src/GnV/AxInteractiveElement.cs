@@ -34,7 +34,7 @@ namespace GnV
 					return null;
 				}
 
-				return this.BackgroundDrawingColor.MCx1((nxqb.IPointQuad)this.asoC(), false);
+				return this.BackgroundDrawingColor.MCx1((nxqb.IPointQuad)this.ClientRectangle, false);
 			}
 		}
 
@@ -82,11 +82,11 @@ namespace GnV
 				{
 					// Fill and border share one rectangle so the border follows the same rounded
 					// outline as the fill.
-					rect = rxAc.PathData.FromRoundedRectangle(this.asoC(), new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
+					rect = rxAc.PathData.FromRoundedRectangle(this.ClientRectangle, new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
 				}
 				else
 				{
-					rect = rxAc.PathData.FromRoundedRectangle(this.asoC(), new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
+					rect = rxAc.PathData.FromRoundedRectangle(this.ClientRectangle, new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
 				}
 
 				// Background is null for a transparent color, and the fill is then skipped.
@@ -98,12 +98,12 @@ namespace GnV
 				// The border is drawn after the fill so it stays on top.
 				if (this.is7H() == Quaratia.Platform.BorderStyle.FixedSingle)
 				{
-					graphics.tCyd(new global::Strokes.StrokePen(this.BorderFill.aCxG(this.asoC())), rect);
+					graphics.tCyd(new global::Strokes.StrokePen(this.BorderFill.aCxG(this.ClientRectangle)), rect);
 				}
 				else if (this.PopupTypeSet)
 				{
 					nxAg.NxAU popupBorderColor = norratra.HtN.avcn().PopupBorderColor;
-					graphics.JCyH(popupBorderColor.lm7n(1d), this.asoC());
+					graphics.JCyH(popupBorderColor.lm7n(1d), this.ClientRectangle);
 				}
 			}
 

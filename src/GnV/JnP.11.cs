@@ -9,14 +9,6 @@ namespace GnV
     public partial class JnP : IDisposable
     {
         /// <summary>
-        /// The colour the text is drawn in, from the theme colour name GetStyleName.
-        /// </summary>
-        public nxAg.NxAU ds8I()
-        {
-            return GetStyle();
-        }
-
-        /// <summary>
         /// The theme colour name (or colour text) of the background, set through tCsB.
         /// </summary>
         public virtual string rC29()

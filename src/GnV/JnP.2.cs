@@ -26,7 +26,7 @@ namespace GnV
 			// hint.
 			while (item != null && string.IsNullOrEmpty(((JnP)item).ToolTip))
 			{
-				item = ((JnP)item).LsoI();
+				item = ((JnP)item).Parent;
 			}
 
 			SetCurrent(item);

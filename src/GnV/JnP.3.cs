@@ -22,7 +22,7 @@ namespace GnV
 		{
 			// The state is reset before any mouse-down handler runs, so handlers always see it
 			// already cleared.
-			this.bsoR(false);
+			this.SetFocused(false);
 			// The handler list is read into a local once, so a handler removed while this runs
 			// does not affect the null check and the call.
 			global::Events.WeakEvent<Sv4> handlers = this.fsHG;
@@ -612,7 +612,7 @@ namespace GnV
 						// Reset only on full removal from a host, and only when the old host
 						// reports this element through fs2T.
 						if (value == null && this.csoO()) {
-							this.bsoR(false);
+							this.SetFocused(false);
 						}
 					}
 					// The field is assigned before BC23 so its handlers see the new host.

@@ -65,11 +65,11 @@ namespace GnV
 			{
 				return false;
 			}
-			if (LsoI() == null)
+			if (Parent == null)
 			{
 				return true;
 			}
-			if (LsoI().IsEffectivelyActive())
+			if (Parent.IsEffectivelyActive())
 			{
 				return true;
 			}
@@ -85,7 +85,7 @@ namespace GnV
 			esFh = value;
 			// Listeners are told only when the ancestors are active, since otherwise the effective
 			// state doesn't change.
-			if (LsoI() == null || LsoI().IsEffectivelyActive())
+			if (Parent == null || Parent.IsEffectivelyActive())
 			{
 				PropagateActiveChanged();
 			}
@@ -158,9 +158,9 @@ namespace GnV
 			{
 				return true;
 			}
-			if (LsoI() != null)
+			if (Parent != null)
 			{
-				return LsoI().IsUpdating();
+				return Parent.IsUpdating();
 			}
 			return false;
 		}
@@ -244,7 +244,7 @@ namespace GnV
 			}
 			// A control already owned elsewhere is detached first, so it never sits in two child
 			// lists.
-			JnP parent = control.LsoI();
+			JnP parent = control.Parent;
 			if (parent != null)
 			{
 				parent.RemoveControl(control);
@@ -258,12 +258,12 @@ namespace GnV
 			{
 				throw new ArgumentException(wxDc.FxDB.bJku(394624));
 			}
-			JnP parent = control.LsoI();
+			JnP parent = control.Parent;
 			if (parent != null)
 			{
 				parent.RemoveControl(control);
 			}
-			control.Qsol(this);
+			control.Parent = this;
 			control.Host = TsHn;
 			QsHh.Insert(index, control);
 			// When this check holds, the element grows to take in the new child's bounds; it never
@@ -271,7 +271,7 @@ namespace GnV
 			if (vs8y())
 			{
 				global::Quaratia.SizeD size = Size;
-				gxqi.Qxqy bounds = control.ms8t();
+				gxqi.Qxqy bounds = control.Bounds;
 				global::Geometry.Vector2D location = bounds.QChL();
 				global::Quaratia.SizeD grownSize = size.Max(location.ToSize());
 				if (Size != grownSize)
@@ -282,7 +282,7 @@ namespace GnV
 			control.Invalidate(false, false);
 			// A child joining a hidden or inactive parent is told at once, so its state follows
 			// its new place in the tree.
-			if (!Visible && control.ks8m())
+			if (!Visible && control.VisibleFlag)
 			{
 				control.PropagateVisibleChanged();
 			}
@@ -322,11 +322,11 @@ namespace GnV
 			}
 			// Bounds are read before the child is detached, so the area it covered can still be
 			// passed on afterwards.
-			gxqi.Qxqy bounds = control.ms8t();
+			gxqi.Qxqy bounds = control.Bounds;
 			control.Blur();
-			control.bsoR(false);
+			control.SetFocused(false);
 			control.Host = null;
-			control.Qsol(null);
+			control.Parent = null;
 			MClY(new evs(control));
 			Notify(bounds);
 		}
@@ -367,7 +367,7 @@ namespace GnV
 			foreach (JnP current in Wgh.zgc.ITqD<JnP>(QsHh))
 			{
 				current.Host = null;
-				current.Qsol(null);
+				current.Parent = null;
 				QsHh.Remove(current);
 				MClY(new evs(current));
 			}

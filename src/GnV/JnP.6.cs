@@ -22,7 +22,7 @@ namespace GnV
             if (gridView != null) editor.Font = gridView.Font;
 
             // The popup is placed at the control's position plus two offsets added in turn.
-            gxqi.Qxqy location = control.asoC() + new global::Quaratia.SizeD(OffsetRight, OffsetBottom);
+            gxqi.Qxqy location = control.ClientRectangle + new global::Quaratia.SizeD(OffsetRight, OffsetBottom);
             location = location + new global::Geometry.Vector2D(OffsetLeft, OffsetTop);
 
             var dialog = new GOm.vOw();
@@ -30,7 +30,7 @@ namespace GnV
             dialog.Bounds = location;
             dialog.tCsB(wxDc.FxDB.bJku(394746));
 
-            control.Es7T(dialog, true);
+            control.AddControl(dialog, true);
             dialog.Focus();
             IsActive = true;
             editor.SelectAll();
@@ -82,7 +82,7 @@ namespace GnV
         {
             var dialog = (GOm.vOw)sender;
             var editor = (tOu.ICachedVectorSource)dialog.FsOb();
-            var control = dialog.LsoI();
+            var control = dialog.Parent;
             String originalText;
 
             originalText = fnN.xn3.AsF1<String>(control, ksFi);
@@ -108,7 +108,7 @@ namespace GnV
             // Handlers are detached before the dialog is disposed so no event reaches a disposed
             // dialog.
             pC1L(dialog);
-            dialog.LsoI().cC2p(dialog);
+            dialog.Parent.cC2p(dialog);
             dialog.Dispose();
             IsActive = false;
         }

@@ -1,57 +1,14 @@
 using System;
-using System.Collections.Generic;
 
 namespace GnV
 {
     /// <summary>
-    /// The names build C's callers use for members this element already has under readable names
-    /// (parent, minimum size, capture, child removal, background colour name, update batches), and the
-    /// auto-size and keyboard-focus state.
+    /// Child removal as containers override it, the background colour name, and the auto-size and
+    /// keyboard-focus state.
     /// </summary>
     public partial class JnP : IDisposable
     {
         private bool autoSize;
-
-        /// <summary>
-        /// The element that holds this one in its child list; null for a root.
-        /// </summary>
-        public JnP LsoI()
-        {
-            return Parent;
-        }
-
-        /// <summary>
-        /// Sets the smallest size layout may give this element.
-        /// </summary>
-        public void oso8(global::Quaratia.SizeD size)
-        {
-            MinimumSize = size;
-        }
-
-        /// <summary>
-        /// Sets only the minimum width; the minimum height is kept.
-        /// </summary>
-        public void ksoA(double width)
-        {
-            MinimumWidth = width;
-        }
-
-        /// <summary>
-        /// Sets only the minimum height; the minimum width is kept.
-        /// </summary>
-        public void Gsoz(double height)
-        {
-            MinimumHeight = height;
-        }
-
-        /// <summary>
-        /// Takes (true) or releases (false) the host's mouse capture for this element; callers take
-        /// it on button down and release it on button up.
-        /// </summary>
-        public void bsoR(bool value)
-        {
-            SetFocused(value);
-        }
 
         /// <summary>
         /// Removes a child; overridden by containers that keep their own bookkeeping per child.
@@ -73,15 +30,6 @@ namespace GnV
             }
             YsFW = colorName;
             Invalidate(false, false);
-        }
-
-        /// <summary>
-        /// Starts an update batch; disposing the result ends it (and repaints when invalidate is
-        /// set).
-        /// </summary>
-        public IDisposable PsDj(bool invalidate)
-        {
-            return BeginUpdateScope(invalidate);
         }
 
         /// <summary>

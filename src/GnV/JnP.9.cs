@@ -3,61 +3,13 @@ using System;
 namespace GnV
 {
     /// <summary>
-    /// The names build C's callers use for the enabled check, the margin, the requested size,
-    /// the layout request and the resize, visibility and requested-size handler lists, and the
-    /// virtual hooks subclasses override (capture change, layout, child added and removed,
+    /// The layout request, the requested-size handler list, and the virtual hooks subclasses
+    /// override (capture change, layout, child added and removed,
     /// requested size changed), after the element bases of builds A and B.
     /// </summary>
     public partial class JnP : IDisposable
     {
         private rVz.qVm requestedSizeChangedHandlers;
-
-        /// <summary>
-        /// True when the element is enabled and so is every ancestor (the effective active state).
-        /// </summary>
-        public bool os8R()
-        {
-            return IsEffectivelyActive();
-        }
-
-        /// <summary>
-        /// The space kept free around the element by the layout containers (left, top, right,
-        /// bottom).
-        /// </summary>
-        public global::Quaratia.RectD pso9()
-        {
-            return isHp;
-        }
-
-        /// <summary>
-        /// Sets the margin; a change is reported as a resize with the same size on both sides, so
-        /// containers listening for resizes lay out again.
-        /// </summary>
-        public void XsoH(global::Quaratia.RectD margin)
-        {
-            if (isHp != margin)
-            {
-                global::Quaratia.SizeD oldSize = Size;
-                isHp = margin;
-                OnResize(new Uvp.DvW(oldSize, Size));
-            }
-        }
-
-        /// <summary>
-        /// The requested width; negative (the initial -1) when none was requested.
-        /// </summary>
-        public double isoX()
-        {
-            return EsHr.Width;
-        }
-
-        /// <summary>
-        /// The requested height; negative (the initial -1) when none was requested.
-        /// </summary>
-        public double ssoL()
-        {
-            return EsHr.Height;
-        }
 
         /// <summary>
         /// Asks for a layout pass now. A hidden element or one inside an update batch records the
@@ -79,43 +31,8 @@ namespace GnV
         {
         }
 
-        public void Ms8p(EventHandler<Uvp.DvW> handler)
-        {
-            if (BsHa == null)
-            {
-                BsHa = new global::Events.WeakEvent<Uvp.DvW>();
-            }
-            BsHa.Add(handler, true);
-        }
-
-        public void Vs8X(EventHandler<Uvp.DvW> handler)
-        {
-            global::Events.WeakEvent<Uvp.DvW> handlers = BsHa;
-            if (handlers != null)
-            {
-                handlers.Remove(handler);
-            }
-        }
-
         /// <summary>
-        /// Adds a handler told when the element's effective visibility changes.
-        /// </summary>
-        public void Is93(EventHandler handler)
-        {
-            VisibleChangedHandlers.Add(handler, true);
-        }
-
-        public void Is91(EventHandler handler)
-        {
-            rVz.qVm handlers = hsHj;
-            if (handlers != null)
-            {
-                handlers.Remove(handler);
-            }
-        }
-
-        /// <summary>
-        /// Adds a handler told when the requested size (isoX, ssoL) changes.
+        /// Adds a handler told when the requested size (MinimumWidth, MinimumHeight) changes.
         /// </summary>
         public void ps8j(EventHandler handler)
         {
@@ -148,7 +65,7 @@ namespace GnV
         }
 
         /// <summary>
-        /// Called after the element took or released the mouse capture (bsoR).
+        /// Called after the element took or released the mouse capture (SetFocused).
         /// </summary>
         protected internal virtual void VCln(EventArgs e)
         {
@@ -166,22 +83,6 @@ namespace GnV
         /// </summary>
         protected virtual void MClY(tvx.evs e)
         {
-        }
-
-        /// <summary>
-        /// The element's own visible flag, whatever its ancestors' state.
-        /// </summary>
-        public bool ks8m()
-        {
-            return VisibleFlag;
-        }
-
-        /// <summary>
-        /// Records the element that holds this one in its child list (null when detached).
-        /// </summary>
-        public void Qsol(JnP parent)
-        {
-            Parent = parent;
         }
 
         /// <summary>

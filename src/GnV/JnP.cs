@@ -37,7 +37,7 @@ namespace GnV
         /// </summary>
         public virtual bool OCUj()
         {
-            if (os8R())
+            if (IsEffectivelyActive())
             {
                 return !ReadOnly;
             }
@@ -215,7 +215,7 @@ namespace GnV
         {
             if (asHM && Visible)
             {
-                return os8R();
+                return IsEffectivelyActive();
             }
             return false;
         }
@@ -243,13 +243,13 @@ namespace GnV
         }
 
         /// <summary>
-        /// The same size, or UxuM.Ten when none is given, goes to both oso8 and the Size setter.
+        /// The same size, or UxuM.Ten when none is given, goes to both MinimumSize and the Size setter.
         /// pageData is not used here.
         /// </summary>
         public static JnP CsDl(nxAg.NxAU? pageData = null, UxuM? size = null)
         {
             JnP to_return = new JnP();
-            to_return.oso8(size ?? UxuM.Ten);
+            to_return.MinimumSize = size ?? UxuM.Ten;
             to_return.Size = size ?? UxuM.Ten;
 
             return to_return;
@@ -297,9 +297,9 @@ namespace GnV
         /// </summary>
         public string Ns7U()
         {
-            if (LsoI() != null)
+            if (Parent != null)
             {
-                return LsoI().Ns7U() + wxDc.FxDB.bJku(293464) + ToString();
+                return Parent.Ns7U() + wxDc.FxDB.bJku(293464) + ToString();
             }
             return ToString();
         }

@@ -82,7 +82,7 @@ namespace Gnl
 
 		private bool TryStartDrag()
 		{
-			if (ms71() && pressed && os8R())
+			if (ms71() && pressed && IsEffectivelyActive())
 			{
 				b24 data = GetDragData();
 				if (data != null)

@@ -35,13 +35,13 @@ namespace GradientEditing {
             button.Image = uvO.Hv0.rotate;
             global::Quaratia.SizeD buttonSize = new global::Quaratia.SizeD(14d, 14d);
             Size = buttonSize;
-            button.oso8(buttonSize);
+            button.MinimumSize = buttonSize;
             button.esGr(false);
             button.vsGA(false);
-            button.XsoH(new global::Quaratia.RectD(0d, 0d, 4d, 0d));
+            button.Margin = new global::Quaratia.RectD(0d, 0d, 4d, 0d);
             rotateButton = button;
             rotateButton.osDP(new EventHandler<C20.a2t>(RotateButton_Click));
-            ks7M(new GnV.JnP[] { gradientBar, rotateButton });
+            AddControls(new GnV.JnP[] { gradientBar, rotateButton });
         }
 
         private void RotateButton_Click(object sender, C20.a2t e) {
@@ -62,7 +62,7 @@ namespace GradientEditing {
             stops.Add(new QxQ9.WxQE(-0.1, nxAg.NxAU.gmHA()));
             stops.Add(new QxQ9.WxQE(1.1, nxAg.NxAU.Black));
             SortStops();
-            gradientBar.esd4(new EventHandler<rvy.pvb>(GradientBar_Paint));
+            gradientBar.KeyPress += new EventHandler<rvy.pvb>(GradientBar_Paint);
             gradientBar.osDP(new EventHandler<C20.a2t>(GradientBar_MouseDown));
         }
 
@@ -99,7 +99,7 @@ namespace GradientEditing {
                 gradientBar.ClearControls();
                 for (int i = 1; i < stops.Count - 1; i++) {
                     StopHandle button = new StopHandle(this, stops[i]);
-                    gradientBar.Es7T(button, true);
+                    gradientBar.AddControl(button, true);
                     stopButtons.Add(button);
                     button.ss8Y(new EventHandler(StopHandle_Changed));
                 }
@@ -123,7 +123,7 @@ namespace GradientEditing {
         }
 
         internal void SetRotateButtonHidden(bool hidden) {
-            rotateButton.ts8x(!hidden);
+            rotateButton.SetActive(!hidden);
         }
 
         public global::Geometry.Vector2D[] Points {
@@ -334,7 +334,7 @@ namespace GradientEditing {
             stops.Add(stop);
             SortStops();
             SelectedButton = new StopHandle(this, stop);
-            gradientBar.Es7T(SelectedButton, true);
+            gradientBar.AddControl(SelectedButton, true);
             stopButtons.Add(SelectedButton);
             SelectedButton.ss8Y(new EventHandler(StopHandle_Changed));
             InvalidateBar();
@@ -422,7 +422,7 @@ namespace GradientEditing {
 
         private void GradientBar_Paint(object sender, rvy.pvb e) {
             Ix7j.jx7C graphics = e.uvkq();
-            gxqi.Qxqy bounds = gradientBar.asoC();
+            gxqi.Qxqy bounds = gradientBar.ClientRectangle;
             rxAc.PathData border = new rxAc.PathData(1d, Quaratia.Platform.BoxModel.BorderBox);
             border.AddRoundedRectangle((nxqb.IPointQuad)bounds, 2d, Quaratia.Platform.Position.All);
             nxAg.NxAU background = nxAg.NxAU.kmFW();
@@ -458,10 +458,10 @@ namespace GradientEditing {
             }
 
             protected override void BCsl(EventArgs e) {
-                if (LsoI() != null) {
+                if (Parent != null) {
                     UpdatePosition();
-                    LsoI().Ms8p(new EventHandler<Uvp.DvW>(Parent_Changed));
-                    LsoI().Is93(new EventHandler(Parent_Changed));
+                    Parent.Resize += new EventHandler<Uvp.DvW>(Parent_Changed);
+                    Parent.VisibleChanged += new EventHandler(Parent_Changed);
                 }
             }
 
@@ -478,7 +478,7 @@ namespace GradientEditing {
 
             public override void lCMn(QvZ.Sv4 e) {
                 Focus();
-                bsoR(true);
+                SetFocused(true);
                 editor.Cursor = bxT8.rxTa.Default;
             }
 
@@ -509,7 +509,7 @@ namespace GradientEditing {
                     draggedOut = false;
                     return;
                 }
-                global::Geometry.Vector2D screenPoint = vsDY(e.Location);
+                global::Geometry.Vector2D screenPoint = PointToScreen(e.Location);
                 Gnl.Unr bar = editor.gradientBar;
                 global::Geometry.Vector2D barPoint = bar.PointFromScreen(screenPoint);
                 // Positions past the right limit are ignored rather than clamped, while the left
@@ -517,8 +517,8 @@ namespace GradientEditing {
                 if (barPoint.X <= bar.Width - 11d) {
                     barPoint.X = Math.Max(barPoint.X, 11d);
                     Stop.QmAG(OffsetFromPosition(barPoint.X, bar.Width));
-                    screenPoint = bar.vsDY(barPoint);
-                    global::Geometry.Vector2D parentPoint = LsoI().PointFromScreen(screenPoint);
+                    screenPoint = bar.PointToScreen(barPoint);
+                    global::Geometry.Vector2D parentPoint = Parent.PointFromScreen(screenPoint);
                     // 11 is the same inset OffsetFromPosition subtracts, so the handle is drawn
                     // where its offset maps.
                     Location = new global::Geometry.Vector2D(parentPoint.X - 11d, Location.Y);
@@ -581,9 +581,9 @@ namespace GradientEditing {
                 Ix7j.jx7C graphics = e.uvkq();
                 gxqi.Qxqy bounds;
                 if (Selected) {
-                    bounds = asoC();
+                    bounds = ClientRectangle;
                 } else {
-                    bounds = asoC() - 2d;
+                    bounds = ClientRectangle - 2d;
                 }
                 bounds = bounds - new global::Geometry.Vector2D(0d, 1d);
                 rxAc.PathData border = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);

@@ -47,7 +47,7 @@ namespace GridSize
             row.zsCZ(5d);
 
             var layout = row;
-            layout.Es7T(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(140070)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
+            layout.AddControl(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(140070)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
 
             var rowsBox = new R0q.G07(true);
             rowsBox.Width = 30d;
@@ -57,12 +57,12 @@ namespace GridSize
             rowsBox.gvpC(25d);
             rowsInput = rowsBox;
             rowsInput.pvXv(new System.EventHandler(OnRowsChanged));
-            layout.Es7T(rowsInput, true);
+            layout.AddControl(rowsInput, true);
 
             var separator = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(140084)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             // Left padding of five keeps the separator from touching the rows box.
-            separator.XsoH(new global::Quaratia.RectD(5d, 0d, 0d, 0d));
-            layout.Es7T(separator, true);
+            separator.Margin = new global::Quaratia.RectD(5d, 0d, 0d, 0d);
+            layout.AddControl(separator, true);
 
             var columnsBox = new R0q.G07(true);
             columnsBox.Width = 30d;
@@ -71,9 +71,9 @@ namespace GridSize
             columnsBox.gvpC(20d);
             columnsInput = columnsBox;
             columnsInput.pvXv(new System.EventHandler(OnColumnsChanged));
-            layout.Es7T(columnsInput, true);
+            layout.AddControl(columnsInput, true);
 
-            container.Es7T(layout, true);
+            container.AddControl(layout, true);
 
             Content = container;
         }

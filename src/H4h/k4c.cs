@@ -103,7 +103,7 @@ namespace H4h
             buttonRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             buttonRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             // An empty element fills the first column, so the buttons sit at the right.
-            buttonRow.ks7M(new GnV.JnP[] { new GnV.JnP(), xhpN(), phpU() });
+            buttonRow.AddControls(new GnV.JnP[] { new GnV.JnP(), xhpN(), phpU() });
 
             global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.eshP(15d);
@@ -111,7 +111,7 @@ namespace H4h
             layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             // The old content leaves this content before the grid takes it.
             Content = null;
-            layout.ks7M(new GnV.JnP[] { original, buttonRow });
+            layout.AddControls(new GnV.JnP[] { original, buttonRow });
             Content = layout;
         }
 

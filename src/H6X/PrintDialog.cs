@@ -46,7 +46,7 @@ namespace H6X
             _selectedIndex = -1;
             _client = client;
             _printCurrentOnly = printCurrentOnly;
-            XsoH(H4h.k4c.ehXM);
+            Margin = H4h.k4c.ehXM;
             CreateLayout();
             if (!printCurrentOnly)
             {
@@ -65,7 +65,7 @@ namespace H6X
 
             var buttonRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             buttonRow.cshi(10d);
-            buttonRow.XsoH(new global::Quaratia.RectD(15d));
+            buttonRow.Margin = new global::Quaratia.RectD(15d);
             buttonRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             buttonRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
@@ -92,14 +92,14 @@ namespace H6X
             // blank spacer replaces it, with Cancel placed before Print.
             if (AppRuntime.AppHost.Options.wCns() == Quaratia.Platform.OS.PC)
             {
-                buttonRow.ks7M(new GnV.JnP[] { exportPanel, _printButton, cancelButton });
+                buttonRow.AddControls(new GnV.JnP[] { exportPanel, _printButton, cancelButton });
             }
             else
             {
-                buttonRow.ks7M(new GnV.JnP[] { new GnV.JnP(), cancelButton, _printButton });
+                buttonRow.AddControls(new GnV.JnP[] { new GnV.JnP(), cancelButton, _printButton });
             }
 
-            layout.ks7M(new GnV.JnP[] { content, new VnI.zn1(new global::Quaratia.RectD(0d, 0d)), buttonRow });
+            layout.AddControls(new GnV.JnP[] { content, new VnI.zn1(new global::Quaratia.RectD(0d, 0d)), buttonRow });
             Content = layout;
         }
 
@@ -119,7 +119,7 @@ namespace H6X
         {
             _scalingPage = new y6P.P6l(Client);
             _scalingPage.PrintScalingConfig = pdN.Yd3.DefaultPrintScaling;
-            _scalingPage.oso8(new global::Quaratia.SizeD(378d, 335d));
+            _scalingPage.MinimumSize = new global::Quaratia.SizeD(378d, 335d);
             return _scalingPage;
         }
 
@@ -133,12 +133,12 @@ namespace H6X
             _newConfigurationRow = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
             _newConfigurationRow.Vertical = false;
             _newConfigurationRow.zsCZ(10d);
-            _newConfigurationRow.XsoH(new global::Quaratia.RectD(0d, 6d, 0d, 6d));
+            _newConfigurationRow.Margin = new global::Quaratia.RectD(0d, 6d, 0d, 6d);
 
             _newConfigurationName = new P0y.H0b();
-            _newConfigurationName.ksoA(170d);
+            _newConfigurationName.MinimumWidth = 170d;
             _newConfigurationName.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(146976)));
-            _newConfigurationName.XsoH(new global::Quaratia.RectD(0d, 0d, 10d, 0d));
+            _newConfigurationName.Margin = new global::Quaratia.RectD(0d, 0d, 10d, 0d);
             _newConfigurationName.qvzJ(new EventHandler(OnNameTextChanged));
             _newConfigurationName.KeyStroke += new EventHandler<Cvq.gv7>(OnNameKeyDown);
 
@@ -149,29 +149,29 @@ namespace H6X
             _addConfigurationButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(20960));
             _addConfigurationButton.CornerRadius = 2d;
             _addConfigurationButton.esGr(true);
-            _addConfigurationButton.oso8(new global::Quaratia.SizeD(60d, 16d));
-            _addConfigurationButton.ts8x(false);
+            _addConfigurationButton.MinimumSize = new global::Quaratia.SizeD(60d, 16d);
+            _addConfigurationButton.SetActive(false);
             _addConfigurationButton.osDP(new EventHandler<C20.a2t>(OnAddConfigurationClicked));
 
-            _newConfigurationRow.ks7M(new GnV.JnP[] { _newConfigurationName, cancelLink, _addConfigurationButton });
+            _newConfigurationRow.AddControls(new GnV.JnP[] { _newConfigurationName, cancelLink, _addConfigurationButton });
 
             // Configuration selection
             _configurationDropdown = new Qf6.QfZ();
             _configurationDropdown.zskA(false);
             _configurationDropdown.Cs1s(true);
-            _configurationDropdown.ksoA(90d);
+            _configurationDropdown.MinimumWidth = 90d;
             _configurationDropdown.Mskh(Quaratia.Platform.ControlContext.PublishDialog);
             _configurationDropdown.ksk8(Quaratia.Platform.ControlSize.RegularDoubleTall);
             _configurationDropdown.Fsku(0);
             _configurationDropdown.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
-            _configurationDropdown.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 5d));
+            _configurationDropdown.Margin = new global::Quaratia.RectD(0d, 5d, 0d, 5d);
 
             _configurationPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            _configurationPanel.XsoH(new global::Quaratia.RectD(5d, 0d, 0d, 0d));
+            _configurationPanel.Margin = new global::Quaratia.RectD(5d, 0d, 0d, 0d);
             // The row height follows the current scale value plus 10 units of spacing.
             _configurationPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(norratra.HtN.Current.bvNL() + 10d, double.MinValue) });
             _configurationPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            _configurationPanel.Es7T(_configurationDropdown, true);
+            _configurationPanel.AddControl(_configurationDropdown, true);
             _configurationDropdown.Bs1I(new EventHandler<tvx.evs>(OnConfigurationSelected));
 
             // Tabs
@@ -193,7 +193,7 @@ namespace H6X
                 (F61.T65)_mastersTab
             };
 
-            layout.ks7M(new GnV.JnP[] { _configurationPanel, _tabs });
+            layout.AddControls(new GnV.JnP[] { _configurationPanel, _tabs });
             return layout;
         }
 
@@ -450,17 +450,17 @@ namespace H6X
 
         private void ShowNewConfigurationRow()
         {
-            _tabs.ts8x(false);
+            _tabs.SetActive(false);
             _newConfigurationName.Clear();
-            _configurationPanel.is7B(_configurationDropdown, _newConfigurationRow);
+            _configurationPanel.ReplaceControl(_configurationDropdown, _newConfigurationRow);
             _configurationPanel.Invalidate(false, false);
             _newConfigurationName.Focus();
         }
 
         private void HideNewConfigurationRow()
         {
-            _tabs.ts8x(true);
-            _configurationPanel.is7B(_newConfigurationRow, _configurationDropdown);
+            _tabs.SetActive(true);
+            _configurationPanel.ReplaceControl(_newConfigurationRow, _configurationDropdown);
             _configurationPanel.Invalidate(false, false);
         }
 
@@ -482,7 +482,7 @@ namespace H6X
 
         private void OnNameTextChanged(object sender, EventArgs e)
         {
-            _addConfigurationButton.ts8x(global::MelsaVan.StringExtensions.IsNotEmpty(_newConfigurationName.Text));
+            _addConfigurationButton.SetActive(global::MelsaVan.StringExtensions.IsNotEmpty(_newConfigurationName.Text));
         }
 
         private void OnCancelNewConfigurationClicked(object sender, EventArgs e)
@@ -570,7 +570,7 @@ namespace H6X
 
                     foreach (GnV.JnP page in _tabs.Pages)
                     {
-                        page.ts8x(enabled);
+                        page.SetActive(enabled);
                     }
                 }
             }
@@ -586,13 +586,13 @@ namespace H6X
                 var panel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
                 panel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
                 panel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
-                panel.XsoH(new global::Quaratia.RectD(10d, 0d, 0d, 0d));
+                panel.Margin = new global::Quaratia.RectD(10d, 0d, 0d, 0d);
                 // The panel is sized from the first child of the accessory control, so the value
                 // must not be null and must have at least one child.
-                panel.oso8(value.rs7e().First().Size);
+                panel.MinimumSize = value.rs7e().First().Size;
                 panel.Content = value;
 
-                _configurationPanel.Es7T(panel, true);
+                _configurationPanel.AddControl(panel, true);
             }
         }
 
@@ -622,7 +622,7 @@ namespace H6X
 
                 foreach (GnV.JnP page in _tabs.Pages)
                 {
-                    page.ts8x(!_locked);
+                    page.SetActive(!_locked);
                 }
             }
         }

@@ -111,7 +111,7 @@ namespace HAk
 		public bool GetIsEffectivelyShown()
 		{
 			// When ks8m() is true the item counts as shown whatever the stored flag says.
-			if (ks8m())
+			if (VisibleFlag)
 			{
 				return true;
 			}

@@ -134,7 +134,7 @@ clearKeys = value;
 
 public bool JsB5 ()
 {
-return hoverSelect && os8R();
+return hoverSelect && IsEffectivelyActive();
 }
 public void RsBe (bool value)
 {
@@ -217,7 +217,7 @@ if (item == vsBz()) return;
 if (item != null) {
 foreach (TItem candidate in Items) {
 if (candidate == item) {
-nsJm(Ns7v(candidate.LsoI()));
+nsJm(IndexOfControl(candidate.Parent));
 return;
 }
 }
@@ -313,7 +313,7 @@ return psJB() ? Wgh.zgc.BT4z<wOM.BOy<TItem>>(this, new HgT.ag8<wOM.BOy<TItem>>(O
 
 public void LsW7 (string filter, bool selectMatch)
 {
-using (this.PsDj(true))
+using (this.BeginUpdateScope(true))
 {
 // Separators are left out of the text match. Each one is shown afterwards only if the next visible
 // item exists and is not itself a separator. So a run of separators keeps only the last one, and a
@@ -333,13 +333,13 @@ else
   string text = item.Text;
   visible = text != null && text.IndexOf(filter, System.StringComparison.OrdinalIgnoreCase) >= 0;
 }
-item.LsoI().Visible = visible;
+item.Parent.Visible = visible;
 }
 foreach (TItem separator in separators)
 {
 int index = this.usBy(separator);
 TItem next = Wgh.zgc.dTqq<TItem>(Wgh.zgc.fTqz<TItem>(Items, index + 1), c => c.Visible);
-separator.LsoI().Visible = next != null && !x0K.P0S.xswg((object) next);
+separator.Parent.Visible = next != null && !x0K.P0S.xswg((object) next);
 }
 // The selection moves to the first match only when nothing is selected or the selected item has
 // been filtered out.
@@ -405,7 +405,7 @@ return;
 }
 if (this.vsBz() == null)
   return;
-wOM.BOy<TItem> BOy = (wOM.BOy<TItem>) this.vsBz().LsoI();
+wOM.BOy<TItem> BOy = (wOM.BOy<TItem>) this.vsBz().Parent;
 BOy.Selected = true;
 if (this.ksJY && Asu4)
   return;
@@ -425,7 +425,7 @@ foreach (wOM.BOy<TItem> row in Wgh.zgc.bTuF<wOM.BOy<TItem>>(this.wsJy(), new YgM
 return;
 }
 if (this.vsBz() != null)
-  ((wOM.BOy<TItem>) this.vsBz().LsoI()).Selected = false;
+  ((wOM.BOy<TItem>) this.vsBz().Parent).Selected = false;
 }
 
 public void rsW9 (bool selectFirstIfNone = false, bool collapseMultiple = false)
@@ -471,7 +471,7 @@ private void OnItemMouseDown (object sender, QvZ.Sv4 e)
 if (!OOS<TItem>.IsSelectable((wOM.BOy<TItem>) sender))
   return;
 GetHost()?.NsuL();
-if (this.os8R() && !this.mCRX())
+if (this.IsEffectivelyActive() && !this.mCRX())
 {
   int index = this.usBy(((nth.VtB<TItem>) sender).Content);
   this.SetClickHandled(true);
@@ -513,7 +513,7 @@ else
 
 private void OnItemMouseUp (object sender, C20.a2t e)
 {
-  if (!this.os8R() || this.mCRX())
+  if (!this.IsEffectivelyActive() || this.mCRX())
     return;
   // A plain click inside a multiple selection collapses it here on release rather than on press.
   if (this.psuu && this.Msum.Count > 1 && !AppRuntime.AppHost.IsControlKeyDown && !AppRuntime.AppHost.IsShiftKeyDown)
@@ -547,7 +547,7 @@ private void OnItemActivate (object sender, QvZ.Sv4 e)
 {
 // Activation commits only when commit-on-click is on and os8R holds. The commit result decides
 // both the event's flag and clickHandled.
-bool committed = this.usBb() && this.os8R() && this.TsWn();
+bool committed = this.usBb() && this.IsEffectivelyActive() && this.TsWn();
 e.evkM(committed);
 this.SetClickHandled(committed);
 }
@@ -603,7 +603,7 @@ wOM.BOy<TItem> row = (wOM.BOy<TItem>) sender;
 if (!this.JsB5())
   return;
 if (row.RsoB() && OOS<TItem>.IsSelectable(row))
-  this.nsJm(this.Ns7v(row));
+  this.nsJm(this.IndexOfControl(row));
 }
 
 public void HsJ2 (System.EventHandler<k2n.VariableEventArgs<TItem>> handler)
@@ -678,7 +678,7 @@ handlers.Remove(handler);
 
 protected static GnV.JnP JsWU (GnV.JnP row)
 {
-return row.Js7m(0);
+return row.GetControl(0);
 }
 
 internal double gsJ3 ()
@@ -731,11 +731,11 @@ padding = new global::Quaratia.RectD(indent, csBi().Top, indent, csBi().Bottom);
 wOM.BOy<TItem> BOy = new wOM.BOy<TItem>()
 {
 Padding = padding,
-Height = System.Math.Max(item.Height, item.ssoL()) + csBi().Height,
+Height = System.Math.Max(item.Height, item.MinimumHeight) + csBi().Height,
 VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
-HorizontalAlignment = !(this.LsoI() is k0J.s0k) ? Quaratia.Platform.LayoutAlignment.Fit : Quaratia.Platform.LayoutAlignment.Near,
+HorizontalAlignment = !(this.Parent is k0J.s0k) ? Quaratia.Platform.LayoutAlignment.Fit : Quaratia.Platform.LayoutAlignment.Near,
 Content = item,
-Visible = item.ks8m()
+Visible = item.VisibleFlag
 };
 // Usui tracks the largest PsWQ over all rows, so adding a row can only raise it.
 this.SsJ1(System.Math.Max(this.gsJ3(), BOy.PsWQ()));
@@ -806,7 +806,7 @@ qsWY(index, (TItem) (object) label);
 
 public void tsWL (GnV.JnP item)
 {
-wOM.BOy<TItem> BOy = (wOM.BOy<TItem>) item.LsoI();
+wOM.BOy<TItem> BOy = (wOM.BOy<TItem>) item.Parent;
 LsWp(BOy);
 cC2p(BOy);
 // The maximum is recomputed over the remaining rows only when the removed row could have held it.
@@ -823,7 +823,7 @@ this.itemRemovedHandlers?.Raise((object) this, new S2p.ValueEventArgs<wOM.BOy<TI
 
 public void DsWz (System.Collections.Generic.IEnumerable<TItem> items)
 {
-using (this.PsDj(true))
+using (this.BeginUpdateScope(true))
 {
 using (System.Collections.Generic.IEnumerator<TItem> enumerator = items.GetEnumerator())
 {
@@ -845,11 +845,11 @@ public System.Collections.Generic.IEnumerable<TItem> Items
 {
 get
 {
-return Wgh.zgc.Select<GnV.JnP, TItem>(this.rs7e(), (YgM.igb<GnV.JnP, TItem>) (control => (TItem) control.Js7m(0)));
+return Wgh.zgc.Select<GnV.JnP, TItem>(this.rs7e(), (YgM.igb<GnV.JnP, TItem>) (control => (TItem) control.GetControl(0)));
 }
 set
 {
-using (this.PsDj(true))
+using (this.BeginUpdateScope(true))
 {
 // Setting Items replaces the whole list inside one PsDj scope. Null just clears it.
 this.isB0();
@@ -866,23 +866,23 @@ this.DsWX(item);
 
 public TItem ysBt (int index)
 {
-return !global::Shared.Numerics.NumberExtensions.IsBetween(index, 0, Wgh.zgc.GT4L(this), true) ? default (TItem) : (TItem) this.Js7m(index).Js7m(0);
+return !global::Shared.Numerics.NumberExtensions.IsBetween(index, 0, Wgh.zgc.GT4L(this), true) ? default (TItem) : (TItem) this.GetControl(index).GetControl(0);
 }
 public wOM.BOy<TItem> xsBh (int index)
 {
-return !global::Shared.Numerics.NumberExtensions.IsBetween(index, 0, Wgh.zgc.GT4L(this), true) ? (wOM.BOy<TItem>) null : (wOM.BOy<TItem>) this.Js7m(index);
+return !global::Shared.Numerics.NumberExtensions.IsBetween(index, 0, Wgh.zgc.GT4L(this), true) ? (wOM.BOy<TItem>) null : (wOM.BOy<TItem>) this.GetControl(index);
 }
 public int SsBM ()
 {
-return this.vs7s();
+return this.GetControlCount();
 }
 public int usBy (GnV.JnP item)
 {
-return !Wgh.zgc.zT4Q<GnV.JnP>(this.Items, item) ? -1 : this.Ns7v(item.LsoI());
+return !Wgh.zgc.zT4Q<GnV.JnP>(this.Items, item) ? -1 : this.IndexOfControl(item.Parent);
 }
 public int gsBT (GnV.JnP row)
 {
-return this.Ns7v(row);
+return this.IndexOfControl(row);
 }
 
 public void isB0 ()
@@ -899,7 +899,7 @@ private static void OnContentVisibleChanged (object sender, System.EventArgs e)
 {
 GnV.JnP control = (GnV.JnP) sender;
 // A row follows the visibility of its content.
-control.LsoI().Visible = control.ks8m();
+control.Parent.Visible = control.VisibleFlag;
 }
 
 protected internal override void OnKeyStroke (Cvq.gv7 a)
@@ -1097,7 +1097,7 @@ public void ysBR ()
     // The border is drawn only under these conditions and only for the FixedSingle style.
     if (!this.sCUf() || !this.gs8e() || this.is7H() != Quaratia.Platform.BorderStyle.FixedSingle)
       return;
-    graphics.tCyd(norratra.HtN.avcn().PrimaryBorderColor.lm7n((double) 1), rxAc.PathData.FromRoundedRectangle((object) this.asoC(), new System.Nullable<global::Quaratia.RectD>(new global::Quaratia.RectD((double)1)), Quaratia.Platform.BoxModel.BorderBox, (double)0));
+    graphics.tCyd(norratra.HtN.avcn().PrimaryBorderColor.lm7n((double) 1), rxAc.PathData.FromRoundedRectangle((object) this.ClientRectangle, new System.Nullable<global::Quaratia.RectD>(new global::Quaratia.RectD((double)1)), Quaratia.Platform.BoxModel.BorderBox, (double)0));
     }
 
     /// <summary>Returns a string that represents the current object.</summary>

@@ -109,7 +109,7 @@ namespace Hbg {
 			interactionTree.nVv(OnTreeSelectionChanged);
 			interactionTree.Hhvl(OnTreeRefreshed);
 			interactionTree.Et7q(OnEditCommitted);
-			interactionTree.esd4(OnTreePaint);
+			interactionTree.KeyPress += OnTreePaint;
 
 			emptyIndicator = dxQC.omri(Hv0.empty_ix_indicator, new UxuM(13.0, 13.0), true);
 
@@ -121,14 +121,14 @@ namespace Hbg {
 			addEventTab.dsGB(new UxuM(15.0, 0.0));
 			addEventTab.bsGs(new UxuM(15.0, 0.0));
 			addEventTab.esQd(new vxqL(8.0, 0.0));
-			addEventTab.Gsoz(36.0);
+			addEventTab.MinimumHeight = 36.0;
 			wfO addActionTab = new wfO(Hv0.add_action, VV2.DT1g(FxDB.bJku(178974)), Quaratia.Platform.Position.Left, 5, Quaratia.Platform.ControlSize.Mini);
 			addActionTab.dsGB(new UxuM(15.0, 0.0));
 			addActionTab.bsGs(new UxuM(15.0, 0.0));
 			addActionTab.esQd(new vxqL(8.0, 0.0));
-			addActionTab.Gsoz(36.0);
+			addActionTab.MinimumHeight = 36.0;
 			tabs.Esbk(new wfO[2] { addEventTab, addActionTab });
-			tabs.XsoH(new SxQx(0.0, 1.0, 0.0, 0.0));
+			tabs.Margin = new SxQx(0.0, 1.0, 0.0, 0.0);
 			addTabs = tabs;
 
 			xOL<seo> events = new xOL<seo>(FxDB.bJku(178998), false);
@@ -190,12 +190,12 @@ namespace Hbg {
 
 			TextLabel treeHeader = new TextLabel(VV2.DT1g(FxDB.bJku(179124)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
 			treeHeader.Font = headerFont;
-			SxQx scrollerPadding = treeScroller.pso9();
+			SxQx scrollerPadding = treeScroller.Margin;
 			// The left margin adds the scroller's padding so the header lines up with the tree
 			// content.
-			treeHeader.XsoH(new SxQx(16.0 + scrollerPadding.Left, 10.0));
+			treeHeader.Margin = new SxQx(16.0 + scrollerPadding.Left, 10.0);
 			treeHeader.SetStyleName(FxDB.bJku(32816));
-			headerGrid.ks7M(new JnP[2] { treeHeader, treeScroller });
+			headerGrid.AddControls(new JnP[2] { treeHeader, treeScroller });
 
 			JnPProvider panel = new JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Center, default(SxQx));
 			panel.Padding = new SxQx(16.0, 0.0);
@@ -206,19 +206,19 @@ namespace Hbg {
 			scroller.MsgR(true);
 			scroller.hs7F(Quaratia.Platform.BorderStyle.None);
 			propertiesScroller = scroller;
-			propertiesScroller.esd4(OnPropertiesPaint);
+			propertiesScroller.KeyPress += OnPropertiesPaint;
 
 			GridTrackSizeList propertiesGrid = new GridTrackSizeList(new GridTrackSize[2] { GridTrackSize.Fit, GridTrackSize.OneProportion }, new GridTrackSize[1] { GridTrackSize.OneProportion });
 			propertiesGrid.NshR(15.0);
 			TextLabel propertiesHeader = new TextLabel(VV2.DT1g(FxDB.bJku(179206)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
 			propertiesHeader.Font = headerFont;
-			propertiesHeader.XsoH(new SxQx(16.0, 10.0, 16.0, 0.0));
+			propertiesHeader.Margin = new SxQx(16.0, 10.0, 16.0, 0.0);
 			propertiesHeader.SetStyleName(FxDB.bJku(32816));
-			propertiesGrid.ks7M(new JnP[2] { propertiesHeader, propertiesScroller });
+			propertiesGrid.AddControls(new JnP[2] { propertiesHeader, propertiesScroller });
 
 			// Order must match the row definitions above. The r0i separators sit in the 1-unit
 			// rows between the sections.
-			rootGrid.ks7M(new JnP[7]
+			rootGrid.AddControls(new JnP[7]
 			{
 				new r0i(true),
 				addTabs,

@@ -44,7 +44,7 @@ namespace Htz
             hs7b(true);
             rCEj(true);
             Center = true;
-            Es7T(contentHost, true);
+            AddControl(contentHost, true);
             Height = 16d;
             ivY3(true);
             wholeAreaClickable = true;
@@ -209,7 +209,7 @@ namespace Htz
                 if (Content == null)
                     return;
                 Content.Resize += OnContentResized;
-                contentHost.Es7T(Content, true);
+                contentHost.AddControl(Content, true);
                 Content.SetStyleName(GetStyleName());
                 FitToContent();
             }
@@ -265,12 +265,12 @@ namespace Htz
                 return;
             // The host height is the content height, but at least min(Height, 16).
             contentHost.Size = new UxuM(Content.Width, Math.Max(Math.Min(Height, 16d), Content.Height));
-            contentHost.oso8(new UxuM(Content.MinimumWidth, Math.Max(Math.Min(Height, 16d), Content.MinimumHeight)));
+            contentHost.MinimumSize = new UxuM(Content.MinimumWidth, Math.Max(Math.Min(Height, 16d), Content.MinimumHeight));
             double left = contentHost.Left;
             // The control's width is the host's left offset plus its width, so the box area to
             // the left of the content is kept.
             Size = new UxuM(left + contentHost.Width, contentHost.Height);
-            oso8(new UxuM(left + contentHost.MinimumWidth, contentHost.MinimumHeight));
+            MinimumSize = new UxuM(left + contentHost.MinimumWidth, contentHost.MinimumHeight);
         }
 
         protected override void OnResize(Uvp.DvW e)
@@ -319,7 +319,7 @@ namespace Htz
                 return;
             if (!contentClickable)
                 return;
-            if (!os8R())
+            if (!IsEffectivelyActive())
                 return;
             ToggleState();
             e.BvgC(true);
@@ -350,14 +350,14 @@ namespace Htz
             // The pressed look is taken only when the press will lead to a toggle.
             if (wholeAreaClickable || boxHovered)
             {
-                bsoR(true);
+                SetFocused(true);
             }
             base.lCMn(e);
         }
 
         public override void qC2J(QvZ.Sv4 e)
         {
-            bsoR(false);
+            SetFocused(false);
             base.qC2J(e);
         }
 
@@ -396,7 +396,7 @@ namespace Htz
 
         private void ToggleState()
         {
-            if (!os8R())
+            if (!IsEffectivelyActive())
                 return;
             if (!EvYk())
                 return;
@@ -483,7 +483,7 @@ namespace Htz
                 paintState |= ControlState.Selected;
             if (csoO())
                 paintState |= ControlState.Captured;
-            if (!os8R())
+            if (!IsEffectivelyActive())
                 paintState |= ControlState.Disabled;
             // When the whole area is clickable, hovering anywhere shows the hover look.
             if (boxHovered || (wholeAreaClickable && RsoB()))

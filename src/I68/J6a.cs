@@ -57,7 +57,7 @@ namespace I68
                 templateLink.Link = true;
                 templateLink.Qs8T(true);
                 templateLink.osDP(new System.EventHandler<C20.a2t>(OnTemplateClicked));
-                fileActions.ks7M(new GnV.JnP[] {
+                fileActions.AddControls(new GnV.JnP[] {
                             fileLabel,
                             openLink,
                             importLink,
@@ -65,7 +65,7 @@ namespace I68
                 VnM.jni settingsStack = new VnM.jni(true, 5, true, null);
                 d0Q.UpperCaseTextControl descriptionText = new d0Q.UpperCaseTextControl("");
                 descriptionText.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156570));
-                descriptionText.XsoH(new global::Quaratia.RectD(0, H4h.k4c.lhXT, 0, 0));
+                descriptionText.Margin = new global::Quaratia.RectD(0, H4h.k4c.lhXT, 0, 0);
                 global::MelsaVan.Models.Grid.GridTrackSizeList settingsGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 // The grid has two columns, a label and a text box, and nine rows, one for each
                 // setting. Each ks7M call below adds one label and box pair in that order.
@@ -84,49 +84,49 @@ namespace I68
                             global::MelsaVan.Models.Grid.GridTrackSize.Fit,
                             global::MelsaVan.Models.Grid.GridTrackSize.Fit,
                             global::MelsaVan.Models.Grid.GridTrackSize.Fit});
-                settingsStack.ks7M(new GnV.JnP[] {
+                settingsStack.AddControls(new GnV.JnP[] {
                             descriptionText,
                             settingsGrid});
                 V0H.TextLabel firstLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 firstLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156612));
                 firstTextBox = CreateTextBox();
                 firstTextBox.qvzJ(new System.EventHandler(OnFirstTextChanged));
-                settingsGrid.ks7M(new GnV.JnP[] {
+                settingsGrid.AddControls(new GnV.JnP[] {
                             firstLabel,
                             firstTextBox});
                 V0H.TextLabel secondLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 secondLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156634));
                 secondTextBox = CreateTextBox();
                 secondTextBox.qvzJ(new System.EventHandler(OnSecondTextChanged));
-                settingsGrid.ks7M(new GnV.JnP[] {
+                settingsGrid.AddControls(new GnV.JnP[] {
                             secondLabel,
                             secondTextBox});
                 V0H.TextLabel thirdLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 thirdLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156656));
                 thirdTextBox = CreateTextBox();
                 thirdTextBox.qvzJ(new System.EventHandler(OnThirdTextChanged));
-                settingsGrid.ks7M(new GnV.JnP[] {
+                settingsGrid.AddControls(new GnV.JnP[] {
                             thirdLabel,
                             thirdTextBox});
                 V0H.TextLabel fourthLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 fourthLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156678));
                 fourthTextBox = CreateTextBox();
                 fourthTextBox.qvzJ(new System.EventHandler(OnFourthTextChanged));
-                settingsGrid.ks7M(new GnV.JnP[] {
+                settingsGrid.AddControls(new GnV.JnP[] {
                             fourthLabel,
                             fourthTextBox});
                 V0H.TextLabel fifthLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 fifthLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156700));
                 fifthTextBox = CreateTextBox();
                 fifthTextBox.qvzJ(new System.EventHandler(OnFifthTextChanged));
-                settingsGrid.ks7M(new GnV.JnP[] {
+                settingsGrid.AddControls(new GnV.JnP[] {
                             fifthLabel,
                             fifthTextBox});
                 V0H.TextLabel sixthLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 sixthLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156730));
                 sixthTextBox = CreateTextBox();
                 sixthTextBox.qvzJ(new System.EventHandler(OnSixthTextChanged));
-                settingsGrid.ks7M(new GnV.JnP[] {
+                settingsGrid.AddControls(new GnV.JnP[] {
                             sixthLabel,
                             sixthTextBox});
                 V0H.TextLabel seventhLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -134,21 +134,21 @@ namespace I68
                 // No change handler is attached to this box, so edits to it are not written to
                 // settings by this panel.
                 seventhTextBox = CreateTextBox();
-                settingsGrid.ks7M(new GnV.JnP[] {
+                settingsGrid.AddControls(new GnV.JnP[] {
                             seventhLabel,
                             seventhTextBox});
                 V0H.TextLabel eighthLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 eighthLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156772));
                 eighthTextBox = CreateTextBox();
                 eighthTextBox.qvzJ(new System.EventHandler(OnEighthTextChanged));
-                settingsGrid.ks7M(new GnV.JnP[] {
+                settingsGrid.AddControls(new GnV.JnP[] {
                             eighthLabel,
                             eighthTextBox});
                 V0H.TextLabel ninthLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 ninthLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(137856));
                 ninthTextBox = CreateTextBox();
                 ninthTextBox.qvzJ(new System.EventHandler(OnNinthTextChanged));
-                settingsGrid.ks7M(new GnV.JnP[] {
+                settingsGrid.AddControls(new GnV.JnP[] {
                             ninthLabel,
                             ninthTextBox});
                 Eff.wfO defaultsButton = new Eff.wfO();
@@ -161,7 +161,7 @@ namespace I68
                 alternateButton.osDP(new System.EventHandler<C20.a2t>(OnAlternateDefaultsClicked));
                 VnM.jni buttonRow = new VnM.jni(false, 10, true, null);
                 buttonRow.Qs8T(true);
-                buttonRow.ks7M(new GnV.JnP[] {
+                buttonRow.AddControls(new GnV.JnP[] {
                             defaultsButton,
                             alternateButton});
                 // The button row sits at the near side and is fitted and centred vertically,
@@ -170,7 +170,7 @@ namespace I68
                 buttonHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
                 buttonHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
                 buttonHolder.Content = buttonRow;
-                mainStack.ks7M(new GnV.JnP[] {
+                mainStack.AddControls(new GnV.JnP[] {
                             headerLabel,
                             fileActions,
                             settingsStack,

@@ -28,9 +28,9 @@ namespace ICl
 			picker.bsu5(OnPickerChanged);
 			SyncToggle();
 			
-			Es7T(toggleButton, true);
-			Es7T(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(93506)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
-			Es7T(picker, true);
+			AddControl(toggleButton, true);
+			AddControl(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(93506)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
+			AddControl(picker, true);
 		}
 
         void OnPickerChanged(object a, k2n.VariableEventArgs<VHR.GH6> b)

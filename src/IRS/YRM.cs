@@ -51,7 +51,7 @@ namespace IRS
             secondaryRow.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
             secondaryRow.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
             secondaryRow.eshP(5);
-            secondaryRow.XsoH(new global::Quaratia.RectD(25d, 0d, 0d, 0d));
+            secondaryRow.Margin = new global::Quaratia.RectD(25d, 0d, 0d, 0d);
 
             var secondaryLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167562)) };
 
@@ -59,20 +59,20 @@ namespace IRS
 
             // Visibility is synced to the starting checkbox states here, before the change
             // handlers are attached; after that the handlers keep them in step.
-            proxyServerRow.ts8x(useProxyCheckBox.Selected);
-            detectContainer.ts8x(useProxyCheckBox.Selected);
-            secondaryRow.ts8x(secondaryCheckBox.Selected);
+            proxyServerRow.SetActive(useProxyCheckBox.Selected);
+            detectContainer.SetActive(useProxyCheckBox.Selected);
+            secondaryRow.SetActive(secondaryCheckBox.Selected);
 
             useProxyCheckBox.Av6m(OnUseProxyChanged);
             secondaryCheckBox.Av6m(OnSecondaryChanged);
 
-            secondaryRow.ks7M(secondaryLabel, secondaryTextBox);
+            secondaryRow.AddControls(secondaryLabel, secondaryTextBox);
 
-            detectContainer.Es7T(detectLink, true);
+            detectContainer.AddControl(detectLink, true);
 
-            proxyServerRow.ks7M(proxyServerLabel, proxyServerTextBox);
+            proxyServerRow.AddControls(proxyServerLabel, proxyServerTextBox);
 
-            layout.ks7M(useProxyCheckBox, proxyServerRow, detectContainer, secondaryCheckBox, secondaryRow);
+            layout.AddControls(useProxyCheckBox, proxyServerRow, detectContainer, secondaryCheckBox, secondaryRow);
 
             Content = layout;
         }
@@ -80,13 +80,13 @@ namespace IRS
 
         private void OnUseProxyChanged(object sender, EventArgs e)
         {
-            proxyServerRow.ts8x(useProxyCheckBox.Selected);
-            detectContainer.ts8x(useProxyCheckBox.Selected);
+            proxyServerRow.SetActive(useProxyCheckBox.Selected);
+            detectContainer.SetActive(useProxyCheckBox.Selected);
         }
 
         private void OnSecondaryChanged(object sender, EventArgs e)
         {
-            secondaryRow.ts8x(secondaryCheckBox.Selected);
+            secondaryRow.SetActive(secondaryCheckBox.Selected);
         }
 
         private void OnClosing(object sender, h2J.VariableEventArgs e)

@@ -15,8 +15,8 @@ namespace ItemList {
             caption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(158026));
 
             itemList = new uQ8.YQa();
-            itemList.ksoA(250d);
-            itemList.Gsoz(163d);
+            itemList.MinimumWidth = 250d;
+            itemList.MinimumHeight = 163d;
             itemList.Ws7G(true);
             itemList.ifO(Quaratia.Platform.ControlSize.Small);
             var listHost = new Tto.JnPProvider {
@@ -25,7 +25,7 @@ namespace ItemList {
                 Content = itemList,
             };
 
-            layout.ks7M(new GnV.JnP[] { caption, listHost });
+            layout.AddControls(new GnV.JnP[] { caption, listHost });
 
             Content = new Tto.JnPProvider {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter,

@@ -14,7 +14,7 @@ namespace JAH
             Ix7j.jx7C graphics = e.uvkq();
             // Disabled badges are drawn at 20% opacity; the scope is disposed after both fill and
             // text, so both are faded.
-            using (IDisposable opacity = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), os8R() ? 1.0 : 0.2, double.NaN))
+            using (IDisposable opacity = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), IsEffectivelyActive() ? 1.0 : 0.2, double.NaN))
             {
                 // The badge colour comes from the initial's character code modulo the palette
                 // size, so the same initial always gets the same colour; Convert.ToChar throws

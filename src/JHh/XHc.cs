@@ -19,9 +19,9 @@ namespace JHh
         private void OnArrowItemClicked(object sender, EventArgs e)
         {
             var item = (Eff.wfO) sender;
-            var control = item.LsoI();
+            var control = item.Parent;
             var arrowStyle = _styleToControl.GetKeyFromValue(control);
-            var index = control.Ns7v(item);
+            var index = control.IndexOfControl(item);
 
             // Every control mapped to the same arrow style clears the item at the clicked
             // position, so only one item per end stays marked within that style's group.
@@ -30,7 +30,7 @@ namespace JHh
                 styleToControl => styleToControl.Value);
             foreach (var matchingControl in matchingControls)
             {
-                ((Eff.wfO) matchingControl.Js7m(index)).ysEm(false);
+                ((Eff.wfO) matchingControl.GetControl(index)).ysEm(false);
             }
 
             // Position 0 sets the start arrow and keeps the current end; any other position sets
@@ -61,9 +61,9 @@ namespace JHh
             // report changes through the click handler.
             using (RUk.lUN.kTWc(SetSuspendedFromControl, vb8))
             {
-                var control = ((Eff.wfO) sender).LsoI();
-                ((Eff.wfO) control.Js7m(0)).KsEv(true);
-                ((Eff.wfO) control.Js7m(2)).KsEv(true);
+                var control = ((Eff.wfO) sender).Parent;
+                ((Eff.wfO) control.GetControl(0)).KsEv(true);
+                ((Eff.wfO) control.GetControl(2)).KsEv(true);
                 var arrowStyle = _styleToControl.GetKeyFromValue(control);
                 // Activating a style's control applies it to both ends, so start and end match
                 // afterwards.
@@ -95,8 +95,8 @@ namespace JHh
                 Indeterminate = a.Indeterminate;
                 var arrows = ((yxda.Cxdq<VxT4.pxTL>) a).Value;
 
-                ((Eff.wfO) _styleToControl[arrows.fWDR].Js7m(0)).KsEv(true);
-                ((Eff.wfO) _styleToControl[arrows.fWDx].Js7m(2)).KsEv(true);
+                ((Eff.wfO) _styleToControl[arrows.fWDR].GetControl(0)).KsEv(true);
+                ((Eff.wfO) _styleToControl[arrows.fWDx].GetControl(2)).KsEv(true);
 
                 Vbd.Raise(this, EventArgs.Empty);
             }

@@ -82,8 +82,8 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 	{
 		// Swaps whatever occupies the first cell of the toggle row, initially an empty
 		// placeholder.
-		GnV.JnP current = toggleRow.Js7m(0);
-		toggleRow.is7B(current, content);
+		GnV.JnP current = toggleRow.GetControl(0);
+		toggleRow.ReplaceControl(current, content);
 	}
 
 	/// <summary>
@@ -115,13 +115,13 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		{
 			VnI.zn1 spacer = new VnI.zn1();
 			spacer.Vertical = true;
-			rootLayout.ks7M(new GnV.JnP[] { toggleLayout, spacer });
+			rootLayout.AddControls(new GnV.JnP[] { toggleLayout, spacer });
 		}
 		else
 		{
-			settingsLayout.Es7T(new VnI.zn1(new SxQx(0d, 0d)), true);
+			settingsLayout.AddControl(new VnI.zn1(new SxQx(0d, 0d)), true);
 		}
-		rootLayout.Es7T(settingsLayout, true);
+		rootLayout.AddControl(settingsLayout, true);
 		Content = rootLayout;
 	}
 
@@ -135,20 +135,20 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 
 		configurationSelector = new Qf6.QfZ();
 		configurationSelector.zskA(false);
-		configurationSelector.ksoA(150d);
+		configurationSelector.MinimumWidth = 150d;
 		configurationSelector.Cs1s(true);
 		configurationSelector.Mskh(ControlContext.PublishDialog);
 		configurationSelector.ksk8(ControlSize.RegularDoubleTall);
 		configurationSelector.Fsku(0);
-		configurationSelector.XsoH(new SxQx(5d, 5d, 0d, 5d));
+		configurationSelector.Margin = new SxQx(5d, 5d, 0d, 5d);
 		configurationSelector.Trimming = AxStringTrimming.EllipsisCharacter;
 		configurationSelector.Bs1I(new EventHandler<evs>(OnConfigurationSelected));
 
 		selectorRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 		selectorRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(AppRuntime.AppHost.Assets.bvNL() + 10d, double.MinValue) });
 		selectorRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-		selectorRow.Es7T(configurationSelector, true);
-		settingsLayout.Es7T(selectorRow, true);
+		selectorRow.AddControl(configurationSelector, true);
+		settingsLayout.AddControl(selectorRow, true);
 
 		pageTabs = new inW.lnD(double.MinValue, true, LayoutAlignment.Near);
 		pageTabs.ksbr(new EventHandler(OnPageChanged));
@@ -156,15 +156,15 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		// configuration.
 		ACsF();
 		RefreshConfigurationList();
-		settingsLayout.Es7T(pageTabs, true);
+		settingsLayout.AddControl(pageTabs, true);
 		csDE(settingsLayout);
 	}
 
 	private void BuildToggleLayout()
 	{
 		toggleLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-		toggleLayout.ksoA(260d);
-		toggleLayout.Gsoz(370d);
+		toggleLayout.MinimumWidth = 260d;
+		toggleLayout.MinimumHeight = 370d;
 		toggleLayout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(260d, double.MinValue) });
 		toggleLayout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
@@ -176,11 +176,11 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		{
 			ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(146912))
 		};
-		toggleButton.XsoH(new SxQx(0d, 5d, 3d, 5d));
+		toggleButton.Margin = new SxQx(0d, 5d, 3d, 5d);
 
 		expandToggle = toggleButton.HsQJ();
 		expandToggle.osDP(new EventHandler<C20.a2t>(OnExpandToggled));
-		toggleRow.ks7M(new GnV.JnP[] { new GnV.JnP(), toggleButton });
+		toggleRow.AddControls(new GnV.JnP[] { new GnV.JnP(), toggleButton });
 
 		footerContainer = new Tto.JnPProvider(LayoutAlignment.Far, LayoutAlignment.Far, default(SxQx))
 		{
@@ -189,7 +189,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 			Padding = new SxQx(0.0, 0.0, 0.0, 18.0)
 		};
 		SetSideContent(new GnV.JnP());
-		toggleLayout.ks7M(new GnV.JnP[] { toggleRow, new VnI.zn1(), SMwg(), footerContainer });
+		toggleLayout.AddControls(new GnV.JnP[] { toggleRow, new VnI.zn1(), SMwg(), footerContainer });
 		csDE(toggleLayout);
 	}
 
@@ -200,12 +200,12 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 			Vertical = false
 		};
 		newConfigurationPanel.zsCZ(10d);
-		newConfigurationPanel.XsoH(new SxQx(15d, 5d, 0d, 5d));
+		newConfigurationPanel.Margin = new SxQx(15d, 5d, 0d, 5d);
 
 		newConfigurationNameBox = new P0y.H0b();
-		newConfigurationNameBox.ksoA(170d);
+		newConfigurationNameBox.MinimumWidth = 170d;
 		newConfigurationNameBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(146976)));
-		newConfigurationNameBox.XsoH(new SxQx(0d, 0d, 10d, 0d));
+		newConfigurationNameBox.Margin = new SxQx(0d, 0d, 10d, 0d);
 		newConfigurationNameBox.qvzJ(new EventHandler(OnNewConfigurationNameChanged));
 		newConfigurationNameBox.KeyStroke += new EventHandler<Cvq.gv7>(OnNewConfigurationNameKeyDown);
 
@@ -218,11 +218,11 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 			CornerRadius = 2d
 		};
 		createButton.esGr(true);
-		createButton.oso8(new global::Quaratia.SizeD(60d, 16d));
-		createButton.ts8x(false);
+		createButton.MinimumSize = new global::Quaratia.SizeD(60d, 16d);
+		createButton.SetActive(false);
 		createButton.osDP(new EventHandler<C20.a2t>(OnCreateConfigurationClick));
 
-		newConfigurationPanel.ks7M(new GnV.JnP[] { newConfigurationNameBox, cancelLink, createButton });
+		newConfigurationPanel.AddControls(new GnV.JnP[] { newConfigurationNameBox, cancelLink, createButton });
 		csDE(newConfigurationPanel);
 	}
 
@@ -370,11 +370,11 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 			HorizontalAlignment = LayoutAlignment.Far,
 			VerticalAlignment = LayoutAlignment.Center
 		};
-		container.XsoH(new SxQx(10d, 0d, 0d, 0d));
+		container.Margin = new SxQx(10d, 0d, 0d, 0d);
 		// The container is sized to the header's first child so the selector row keeps its height.
-		container.oso8(Wgh.zgc.First<GnV.JnP>(a.rs7e()).Size);
+		container.MinimumSize = Wgh.zgc.First<GnV.JnP>(a.rs7e()).Size;
 		container.Content = a;
-		selectorRow.Es7T(container, true);
+		selectorRow.AddControl(container, true);
 	}
 
 	public Guid ConfigId => BCRU();
@@ -409,7 +409,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 				bool num = status.Q02s() || status.q02J() || status.H02y();
 				foreach (GnV.JnP page in pageTabs.Pages)
 				{
-					page.ts8x(num);
+					page.SetActive(num);
 				}
 			}
 		}
@@ -473,17 +473,17 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 
 	private void ShowNewConfigurationPanel()
 	{
-		pageTabs.ts8x(false);
+		pageTabs.SetActive(false);
 		newConfigurationNameBox.Clear();
-		selectorRow.is7B(configurationSelector, newConfigurationPanel);
+		selectorRow.ReplaceControl(configurationSelector, newConfigurationPanel);
 		selectorRow.Invalidate(false, false);
 		newConfigurationNameBox.Focus();
 	}
 
 	private void HideNewConfigurationPanel()
 	{
-		pageTabs.ts8x(true);
-		selectorRow.is7B(newConfigurationPanel, configurationSelector);
+		pageTabs.SetActive(true);
+		selectorRow.ReplaceControl(newConfigurationPanel, configurationSelector);
 		selectorRow.Invalidate(false, false);
 	}
 
@@ -506,7 +506,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 	private void OnNewConfigurationNameChanged(object sender, EventArgs e)
 	{
 		// Create stays disabled until the name box passes the check on its text.
-		createButton.ts8x(uUy.IsNotEmpty(newConfigurationNameBox.Text));
+		createButton.SetActive(uUy.IsNotEmpty(newConfigurationNameBox.Text));
 	}
 
 	private void OnCancelNewConfigurationClick(object sender, EventArgs e)
@@ -616,7 +616,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		readOnly = A_0;
 		foreach (GnV.JnP page in pageTabs.Pages)
 		{
-			page.ts8x(!readOnly);
+			page.SetActive(!readOnly);
 		}
 	}
 

@@ -43,10 +43,10 @@ namespace JbL
         public static VnM.jni gMGs(JnP caption, JnP content, bool upperCase = true)
         {
             VnM.jni stack = new VnM.jni(true, 4.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
-            stack.Es7T(caption, true);
+            stack.AddControl(caption, true);
             if (content != null)
             {
-                stack.Es7T(content, true);
+                stack.AddControl(content, true);
             }
             return stack;
         }
@@ -65,7 +65,7 @@ namespace JbL
         public static V0H.TextLabel vMGu(string text)
         {
             V0H.TextLabel label = new V0H.TextLabel(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            label.XsoH(new global::Quaratia.RectD(2.0, 0.0, 0.0, 0.0));
+            label.Margin = new global::Quaratia.RectD(2.0, 0.0, 0.0, 0.0);
             return label;
         }
 
@@ -82,12 +82,12 @@ namespace JbL
             if (!string.IsNullOrEmpty(caption))
             {
                 grid.Oshq(new GridTrackSize[] { GridTrackSize.Proportional(1.0, 20.0, maxWidth), GridTrackSize.Fit, GridTrackSize.Fit });
-                grid.ks7M(new JnP[] { textBox, vMGu(caption), buttonHost });
+                grid.AddControls(new JnP[] { textBox, vMGu(caption), buttonHost });
             }
             else
             {
                 grid.Oshq(new GridTrackSize[] { GridTrackSize.Proportional(1.0, 20.0, maxWidth), GridTrackSize.Fit });
-                grid.ks7M(new JnP[] { textBox, buttonHost });
+                grid.AddControls(new JnP[] { textBox, buttonHost });
             }
             return grid;
         }
@@ -106,7 +106,7 @@ namespace JbL
         {
             Eff.wfO button = new Eff.wfO(text, ControlSize.Mini, false, false, ControlContext.Panel);
             button.msQ7(ControlContext.Tab);
-            button.XsoH(new global::Quaratia.RectD(0.0, 3.0, 0.0, 3.0));
+            button.Margin = new global::Quaratia.RectD(0.0, 3.0, 0.0, 3.0);
             return button;
         }
 
@@ -115,7 +115,7 @@ namespace JbL
         {
             Eff.wfO button = new Eff.wfO(icon, text, Position.Top, 0, ControlSize.Micro);
             button.msQ7(ControlContext.Tab);
-            button.XsoH(new global::Quaratia.RectD(0.0, 3.0, 0.0, 3.0));
+            button.Margin = new global::Quaratia.RectD(0.0, 3.0, 0.0, 3.0);
             return button;
         }
 
@@ -142,7 +142,7 @@ namespace JbL
             easing = CreateList();
             duration = new R0q.G07(true);
             duration.nvLH(ControlSize.Regular);
-            grid.ks7M(new JnP[] { easing, duration });
+            grid.AddControls(new JnP[] { easing, duration });
             return grid;
         }
 
@@ -158,9 +158,9 @@ namespace JbL
         {
             VnM.jni stack = JMGO(out easing, out duration, caption);
             secondEasing = CreateList();
-            secondEasing.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
+            secondEasing.Margin = new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0);
             secondEasing.Visible = false;
-            stack.Es7T(secondEasing, true);
+            stack.AddControl(secondEasing, true);
             return stack;
         }
 
@@ -173,7 +173,7 @@ namespace JbL
         public static VnM.jni LMGi(out Qf6.QfZ easing, out R0q.G07 duration)
         {
             VnM.jni outer = new VnM.jni(true, 4.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
-            outer.Es7T(CreateAnimationGrid(out easing, out duration, 18.0), true);
+            outer.AddControl(CreateAnimationGrid(out easing, out duration, 18.0), true);
             return outer;
         }
 
@@ -183,7 +183,7 @@ namespace JbL
             VnM.jni stack = new VnM.jni(true, 14.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
             list = CreateList();
             row = bMGB("", out textBox, out button);
-            stack.ks7M(new JnP[] { list, row });
+            stack.AddControls(new JnP[] { list, row });
             return stack;
         }
 
@@ -192,11 +192,11 @@ namespace JbL
         {
             GridTrackSizeList row = new GridTrackSizeList(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit }, new GridTrackSize[] { GridTrackSize.OneProportion });
             row.eshP(4.0);
-            row.ks7M(new JnP[] { first, second });
+            row.AddControls(new JnP[] { first, second });
             GridTrackSizeList grid = new GridTrackSizeList(new GridTrackSize[] { GridTrackSize.Fit }, new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fit });
             grid.eshP(18.0);
             anchorPicker = new bi7.GiQ(2.95) { Size = new global::Geometry.Size2D(29.0, 29.0) };
-            grid.ks7M(new JnP[] { row, new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Center, new global::Quaratia.RectD(0.0, 6.0, 0.0, 0.0)) { Content = anchorPicker } });
+            grid.AddControls(new JnP[] { row, new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Center, new global::Quaratia.RectD(0.0, 6.0, 0.0, 0.0)) { Content = anchorPicker } });
             return grid;
         }
 
@@ -213,8 +213,8 @@ namespace JbL
             inputRow.eshP(0.0);
             textBox = new P0y.H0b();
             button = new Kfp.bfW();
-            inputRow.ks7M(new JnP[] { textBox, button });
-            outer.ks7M(new JnP[] { inputRow });
+            inputRow.AddControls(new JnP[] { textBox, button });
+            outer.AddControls(new JnP[] { inputRow });
             return outer;
         }
 
@@ -229,7 +229,7 @@ namespace JbL
             expander.Indent = 0.0;
             expander.aEr(0.0);
             VnM.jni content = new VnM.jni(true, 14.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
-            content.XsoH(new global::Quaratia.RectD(0.0, 14.0, 0.0, 0.0));
+            content.Margin = new global::Quaratia.RectD(0.0, 14.0, 0.0, 0.0);
             expander.PEC(content);
             return expander;
         }

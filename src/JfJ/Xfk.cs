@@ -20,14 +20,14 @@ namespace JfJ
 VxDz.txDm.oWct5B();
 			Width = 10;
 			Height = 10;
-			oso8 (new global::Quaratia.SizeD(Width, Height));
+			MinimumSize = new global::Quaratia.SizeD(Width, Height);
 			Qs8T (false);
 		}
 
 		public override void OnPaint (rvy.pvb e)
 		{
 // Passes the inverse of the collapsed state, so the glyph is drawn expanded when not collapsed.
-AppRuntime.AppHost.Assets.NvcD(e.uvkq(), asoC(),!XsKL(), os8R());
+AppRuntime.AppHost.Assets.NvcD(e.uvkq(), ClientRectangle,!XsKL(), IsEffectivelyActive());
 		}
 
 	}

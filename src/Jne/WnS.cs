@@ -59,7 +59,7 @@ namespace Jne
                 // Records the container's own cross size, width when vertical and height when
                 // horizontal, as the minimum for the next layout. The layingOut guard keeps the
                 // resize done by layout itself from overwriting that minimum.
-                this.crossSize = (this.Vertical ? this.isoX() : this.ssoL());
+                this.crossSize = (this.Vertical ? this.MinimumWidth : this.MinimumHeight);
             }
             base.UCGn(e);
         }
@@ -76,18 +76,18 @@ namespace Jne
                 foreach (GnV.JnP current in this.rs7e()) {
                     // A hidden child sits at the current offset without taking space, so it
                     // overlaps the next visible child.
-                    current.Y = offset + current.pso9().Top;
-                    if (current.ssoL() >= 0.0) {
-                        current.Height = current.ssoL();
+                    current.Y = offset + current.Margin.Top;
+                    if (current.MinimumHeight >= 0.0) {
+                        current.Height = current.MinimumHeight;
                     }
-                    if (!current.ks8m()) {
+                    if (!current.VisibleFlag) {
                         continue;
                     }
                     lastVisible = current;
                     // The offset advances past this child's far margin plus spacing. Example:
                     // Bottom 30, margin bottom 4, spacing 6 gives 40 for the next child.
-                    offset = current.Bottom + current.pso9().Bottom + this.asCl();
-                    width = System.Math.Max(width, current.isoX() + current.pso9().Width);
+                    offset = current.Bottom + current.Margin.Bottom + this.asCl();
+                    width = System.Math.Max(width, current.MinimumWidth + current.Margin.Width);
                 }
                 RUk.lUN layoutScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetLayingOutVertical), false);
                 try {
@@ -100,7 +100,7 @@ namespace Jne
                         marginBottom = default(double?);
                     }
                     else {
-                        margin = lastVisible.pso9();
+                        margin = lastVisible.Margin;
                         marginBottom = new double?(margin.Bottom);
                     }
                     double? total = (bottom + marginBottom);
@@ -108,18 +108,18 @@ namespace Jne
                     // If the cross size is not positive, only the main-axis length is applied and
                     // the width is left alone.
                     if (width > 0.0) {
-                        this.oso8(new global::Quaratia.SizeD(width, height));
+                        this.MinimumSize = new global::Quaratia.SizeD(width, height);
                     }
                     else {
-                        this.Gsoz(height);
+                        this.MinimumHeight = height;
                     }
                     // A parent of type VnM.jni is skipped; otherwise Height is applied while
                     // resizingSelf is set, so OnResize does not re-align children for a size
                     // change the layout made.
-                    if (!(this.LsoI() is VnM.jni)) {
+                    if (!(this.Parent is VnM.jni)) {
                         RUk.lUN resizeScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetResizingOwnHeight), false);
                         try {
-                            this.Height = this.ssoL();
+                            this.Height = this.MinimumHeight;
                         } finally {
                             if (resizeScope != null) {
                                 ((System.IDisposable)resizeScope).Dispose();
@@ -138,16 +138,16 @@ namespace Jne
                 double height = this.crossSize;
                 GnV.JnP lastVisible = null;
                 foreach (GnV.JnP current in this.rs7e()) {
-                    current.X = offset + current.pso9().Left;
-                    if (current.isoX() >= 0.0) {
-                        current.Width = current.isoX();
+                    current.X = offset + current.Margin.Left;
+                    if (current.MinimumWidth >= 0.0) {
+                        current.Width = current.MinimumWidth;
                     }
-                    if (!current.ks8m()) {
+                    if (!current.VisibleFlag) {
                         continue;
                     }
                     lastVisible = current;
-                    offset = current.Right + current.pso9().Right + this.asCl();
-                    height = System.Math.Max(height, current.ssoL() + current.pso9().Height);
+                    offset = current.Right + current.Margin.Right + this.asCl();
+                    height = System.Math.Max(height, current.MinimumHeight + current.Margin.Height);
                 }
                 RUk.lUN layoutScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetLayingOutHorizontal), false);
                 try {
@@ -161,23 +161,23 @@ namespace Jne
                         marginRight = default(double?);
                     }
                     else {
-                        margin = lastVisible.pso9();
+                        margin = lastVisible.Margin;
                         marginRight = new double?(margin.Right);
                     }
                     double? total = (right + marginRight);
                     double width = ((total != null) ? total : new double?(this.asCl())).GetValueOrDefault();
                     if (width > 0.0) {
-                        this.oso8(new global::Quaratia.SizeD(width, height));
+                        this.MinimumSize = new global::Quaratia.SizeD(width, height);
                     }
                     else {
                         // This branch runs only when width is not positive, because the spacing
                         // fallback or a zero-width last child gives no usable length.
-                        this.ksoA(width);
+                        this.MinimumWidth = width;
                     }
-                    if (!(this.LsoI() is VnM.jni)) {
+                    if (!(this.Parent is VnM.jni)) {
                         RUk.lUN resizeScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetResizingOwnWidth), false);
                         try {
-                            this.Width = this.isoX();
+                            this.Width = this.MinimumWidth;
                         } finally {
                             if (resizeScope != null) {
                                 ((System.IDisposable)resizeScope).Dispose();
@@ -197,19 +197,19 @@ namespace Jne
         }
         protected override void rCla(tvx.evs e) {
             GnV.JnP control = e.nvgd();
-            int index = this.Ns7v(control);
+            int index = this.IndexOfControl(control);
             // The new child is placed right after its predecessor in the child order, not at the
             // end of the stack.
-            GnV.JnP previous = (index > 0) ? this.Js7m(index - 1) : null;
-            global::Quaratia.RectD margin = control.pso9();
+            GnV.JnP previous = (index > 0) ? this.GetControl(index - 1) : null;
+            global::Quaratia.RectD margin = control.Margin;
             if (this.Vertical) {
-                control.Location = ((previous == null) ? new global::Geometry.Vector2D(margin.Left, margin.Top) : new global::Geometry.Vector2D(margin.Left, previous.Bottom + previous.pso9().Bottom + margin.Top));
+                control.Location = ((previous == null) ? new global::Geometry.Vector2D(margin.Left, margin.Top) : new global::Geometry.Vector2D(margin.Left, previous.Bottom + previous.Margin.Bottom + margin.Top));
                 this.AlignChild(control);
             }
             else {
                 // The horizontal placement leaves out spacing and the child's own left margin. The
                 // full layout triggered just below repositions the child anyway.
-                control.Location = ((previous == null) ? new global::Geometry.Vector2D(margin.Left, margin.Top) : new global::Geometry.Vector2D(previous.Right + previous.pso9().Right, margin.Top));
+                control.Location = ((previous == null) ? new global::Geometry.Vector2D(margin.Left, margin.Top) : new global::Geometry.Vector2D(previous.Right + previous.Margin.Right, margin.Top));
                 this.AlignChild(control);
             }
             this.ys7h();
@@ -219,13 +219,13 @@ namespace Jne
             base.rCla(e);
         }
         private void AttachHandlers(GnV.JnP control) {
-            control.Is93(new System.EventHandler(this.OnChildPropertyChanged));
-            control.Ms8p(new System.EventHandler<Uvp.DvW>(this.OnChildResized));
+            control.VisibleChanged += new System.EventHandler(this.OnChildPropertyChanged);
+            control.Resize += new System.EventHandler<Uvp.DvW>(this.OnChildResized);
             control.ps8j(new System.EventHandler(this.OnChildStateChanged));
         }
         private void DetachHandlers(GnV.JnP control) {
-            control.Is91(new System.EventHandler(this.OnChildPropertyChanged));
-            control.Vs8X(new System.EventHandler<Uvp.DvW>(this.OnChildResized));
+            control.VisibleChanged -= new System.EventHandler(this.OnChildPropertyChanged);
+            control.Resize -= new System.EventHandler<Uvp.DvW>(this.OnChildResized);
             control.Es8L(new System.EventHandler(this.OnChildStateChanged));
         }
         /// <summary>
@@ -281,7 +281,7 @@ namespace Jne
                 try {
                     // PsDj(true) wraps the whole batch, presumably to defer repeated layout while
                     // each child is aligned.
-                    using (this.PsDj(true)) {
+                    using (this.BeginUpdateScope(true)) {
                         foreach (GnV.JnP current in this.rs7e()) {
                             this.AlignChild(current);
                         }
@@ -299,7 +299,7 @@ namespace Jne
             if (this.Vertical) {
                 // Available cross space is the container size minus the child's total horizontal
                 // margins.
-                double available = this.Width - control.pso9().Width;
+                double available = this.Width - control.Margin.Width;
                 if (this.asCb()) {
                     // Stretching takes precedence over centering, so the center setting is ignored
                     // while stretch is on.
@@ -314,7 +314,7 @@ namespace Jne
                 control.X = global::Shared.Numerics.NumberExtensions.Round((available - control.Width) / 2.0, 0, System.MidpointRounding.AwayFromZero);
             }
             else {
-                double available = this.Height - control.pso9().Height;
+                double available = this.Height - control.Margin.Height;
                 if (this.asCb()) {
                     control.Height = available;
                     return;
@@ -338,7 +338,7 @@ namespace Jne
         public override string ToString() {
             string text = base.ToString();
             string separator = wxDc.FxDB.bJku(36058);
-            return text + separator + this.vs7s().ToString();
+            return text + separator + this.GetControlCount().ToString();
         }
         private void SetLayingOutVertical(bool value) {
             this.layingOut = value;

@@ -187,7 +187,7 @@ namespace Jqt
             Controller.gWDA(new EventHandler<uv8.Tvu<PName>>(OnSelectionChanged));
             foreach (KeyValuePair<Eff.wfO, jxTc.fxTB> pair in popupButtons)
             {
-                pair.Key.ts8x(pair.Value.gWdE());
+                pair.Key.SetActive(pair.Value.gWdE());
                 pair.Value.oWdD(OnPopupEnabledChanged);
             }
             foreach (Qf6.QfZ combo in kt3w.Keys)
@@ -270,7 +270,7 @@ namespace Jqt
 
         private void OnSyncChanged(object sender, EventArgs e)
         {
-            ts8x(Client.NCQo());
+            SetActive(Client.NCQo());
         }
 
         private void OnClientRefresh(object sender, L2v.n22 e)
@@ -1031,8 +1031,8 @@ namespace Jqt
             icon.msGH(false);
             icon.esGr(false);
             combo.rsPg(icon);
-            container.Es7T(label, true);
-            container.Es7T(combo, true);
+            container.AddControl(label, true);
+            container.AddControl(combo, true);
             return combo;
         }
 
@@ -1107,7 +1107,7 @@ namespace Jqt
         private void OnPopupEnabledChanged(object sender, EventArgs e)
         {
             jxTc.fxTB popup = (jxTc.fxTB)sender;
-            popupButtons.GetKeyFromValue(popup).ts8x(popup.gWdE());
+            popupButtons.GetKeyFromValue(popup).SetActive(popup.gWdE());
         }
 
         private void OnToggleButtonChanged(object sender, EventArgs e)
@@ -1432,13 +1432,13 @@ namespace Jqt
             if (boldButton != null)
             {
                 boldButton.XsQZ(typeface.Bold, typeface.rmfa());
-                boldButton.ts8x(cxTT.QxTG.Bold(Capabilities) && typeface.Omfe());
+                boldButton.SetActive(cxTT.QxTG.Bold(Capabilities) && typeface.Omfe());
             }
             Eff.wfO italicButton = FtkX.GetKeyFromValue(PName.ITALIC);
             if (italicButton != null)
             {
                 italicButton.XsQZ(typeface.Italic, typeface.qm5m);
-                italicButton.ts8x(cxTT.QxTG.Italic(Capabilities) && typeface.omfn());
+                italicButton.SetActive(cxTT.QxTG.Italic(Capabilities) && typeface.omfn());
             }
             updatingTypeface = false;
         }
@@ -1530,7 +1530,7 @@ namespace Jqt
             // The typeface list depends on the font family. A mixed family gets the generic list
             // from Nm2V and the combo is disabled.
             typefaceCombo.Items = fontName.Indeterminate ? HxA3.AxAV.Nm2V() : HxA3.AxAV.qm2o(fontName.Value);
-            typefaceCombo.ts8x(cxTT.QxTG.FontFamily(Capabilities) && !fontName.Indeterminate);
+            typefaceCombo.SetActive(cxTT.QxTG.FontFamily(Capabilities) && !fontName.Indeterminate);
         }
 
         private void ApplyBaseStyle(GnV.JnP selectedItem, bool updateStyleSheet)
@@ -1737,7 +1737,7 @@ namespace Jqt
                 int alignment = (int)alignmentValue;
                 foreach (Eff.wfO option in Wgh.zgc.dTqw<Eff.wfO>(group.rs7e()))
                 {
-                    option.KsEv(alignment == group.Ns7v(option));
+                    option.KsEv(alignment == group.IndexOfControl(option));
                 }
             }
             if (property != PName.IMAGE_ALIGNMENT || ItkA == null)
@@ -1768,11 +1768,11 @@ namespace Jqt
                     // continue skips the generic enable at the end of the loop, which would
                     // overwrite this.
                     case PName.BOLD:
-                        button.ts8x(cxTT.QxTG.Bold(Capabilities) && Controller.Style.Typeface.Omfe());
+                        button.SetActive(cxTT.QxTG.Bold(Capabilities) && Controller.Style.Typeface.Omfe());
                         continue;
 
                     case PName.ITALIC:
-                        button.ts8x(cxTT.QxTG.Italic(Capabilities) && Controller.Style.Typeface.omfn());
+                        button.SetActive(cxTT.QxTG.Italic(Capabilities) && Controller.Style.Typeface.omfn());
                         continue;
 
                     case PName.FORE_GROUND_FILL:
@@ -1822,40 +1822,40 @@ namespace Jqt
                 }
                 // Every case that ends in break, including FILL and BORDER_FILL, still gets its
                 // button enabled here from its own capability.
-                button.ts8x(Capabilities.HasFlag(capability));
+                button.SetActive(Capabilities.HasFlag(capability));
             }
             foreach (KeyValuePair<Qf6.QfZ, PName> pair in kt3w)
             {
                 Quaratia.Platform.Controls.Capabilities capability = (Quaratia.Platform.Controls.Capabilities)Enum.Parse(typeof(Quaratia.Platform.Controls.Capabilities), GetCapabilityName(pair.Value));
-                pair.Key.ts8x(Capabilities.HasFlag(capability));
+                pair.Key.SetActive(Capabilities.HasFlag(capability));
             }
             foreach (KeyValuePair<R0q.G07, PName> pair in numberBoxes)
             {
                 Quaratia.Platform.Controls.Capabilities capability = (Quaratia.Platform.Controls.Capabilities)Enum.Parse(typeof(Quaratia.Platform.Controls.Capabilities), GetCapabilityName(pair.Value));
-                pair.Key.ts8x(Capabilities.HasFlag(capability));
+                pair.Key.SetActive(Capabilities.HasFlag(capability));
             }
             foreach (KeyValuePair<Htz.utm, PName> pair in checkBoxes)
             {
                 Quaratia.Platform.Controls.Capabilities capability = (Quaratia.Platform.Controls.Capabilities)Enum.Parse(typeof(Quaratia.Platform.Controls.Capabilities), GetCapabilityName(pair.Value));
-                pair.Key.ts8x(Capabilities.HasFlag(capability));
+                pair.Key.SetActive(Capabilities.HasFlag(capability));
             }
             foreach (KeyValuePair<fnH.qnx<Eff.wfO>, PName> pair in bt3y)
             {
                 Quaratia.Platform.Controls.Capabilities capability = (Quaratia.Platform.Controls.Capabilities)Enum.Parse(typeof(Quaratia.Platform.Controls.Capabilities), GetCapabilityName(pair.Value));
-                pair.Key.ts8x(Capabilities.HasFlag(capability));
+                pair.Key.SetActive(Capabilities.HasFlag(capability));
             }
             if (ftkz != null)
             {
-                ftkz.ts8x(Capabilities.HasFlag(Quaratia.Platform.Controls.Capabilities.FontFamily));
+                ftkz.SetActive(Capabilities.HasFlag(Quaratia.Platform.Controls.Capabilities.FontFamily));
             }
             if (btkL != null)
             {
-                btkL.ts8x(Capabilities.HasFlag(Quaratia.Platform.Controls.Capabilities.Image));
+                btkL.SetActive(Capabilities.HasFlag(Quaratia.Platform.Controls.Capabilities.Image));
             }
             foreach (KeyValuePair<THY.HHF, PName> pair in popupControls)
             {
                 Quaratia.Platform.Controls.Capabilities capability = (Quaratia.Platform.Controls.Capabilities)Enum.Parse(typeof(Quaratia.Platform.Controls.Capabilities), GetCapabilityName(pair.Value));
-                pair.Key.ebo.ts8x(Capabilities.HasFlag(capability));
+                pair.Key.ebo.SetActive(Capabilities.HasFlag(capability));
             }
         }
 
@@ -1928,20 +1928,20 @@ namespace Jqt
             kt3w[fontNameCombo] = PName.FONT_NAME;
             VnM.jni fontNameRow = new VnM.jni(true, 0.0, true, null);
             fontNameRow.Vertical = false;
-            fontNameRow.ks7M(new GnV.JnP[] { fontNameCombo });
+            fontNameRow.AddControls(new GnV.JnP[] { fontNameCombo });
             Qf6.QfZ typefaceCombo = h4Q.M4A.Thn0(162.0, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form);
             kt3w[typefaceCombo] = PName.TYPEFACE;
             // The size box is limited to the range set by HtN's minimum and maximum constants.
             R0q.G07 fontSizeBox = xtPF((long)norratra.HtN.mvnU, (long)norratra.HtN.CvnY, 48.0, PName.FONT_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null);
             fontSizeBox.LostFocus += OnFontSizeCommitted;
             fontSizeBox.hvp5(false);
-            fontSizeBox.XsoH(new global::Quaratia.RectD(19.0, 0.0, 0.0, 0.0));
+            fontSizeBox.Margin = new global::Quaratia.RectD(19.0, 0.0, 0.0, 0.0);
             Eff.wfO fontColorButton = htP4(uvO.Hv0.font_color_12, norratra.HtN.avcn().PrimaryTextColor, PName.FORE_GROUND_FILL, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, "");
             VnM.jni fontColorRow = new VnM.jni(true, 0.0, true, new GnV.JnP[] { fontColorButton });
-            fontColorRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 75.0, 0.0));
+            fontColorRow.Margin = new global::Quaratia.RectD(0.0, 0.0, 75.0, 0.0);
             VnM.jni typefaceRow = new VnM.jni(true, 0.0, true, null);
             typefaceRow.Vertical = false;
-            typefaceRow.ks7M(new GnV.JnP[] { typefaceCombo, fontSizeBox });
+            typefaceRow.AddControls(new GnV.JnP[] { typefaceCombo, fontSizeBox });
             yOF.UOJ lineSpacingBox = ptPV(60.0, null, Quaratia.Platform.ControlSize.Regular);
             global::MelsaVan.Models.Grid.GridTrackSizeList lineSpacingLayout = Jtki(uvO.Hv0.line_spacing, 14, lineSpacingBox, 30, 5, hVv.VV2.DT1g(wxDc.FxDB.bJku(56648)));
             // Character spacing allows -100 to 1000 in steps of 0.1.
@@ -1952,17 +1952,17 @@ namespace Jqt
             VnM.jni spacingRow = new VnM.jni(true, 0.0, true, null);
             spacingRow.Vertical = false;
             spacingRow.zsCZ(8.0);
-            spacingRow.XsoH(new global::Quaratia.RectD(0.0, 7.0, 0.0, 0.0));
-            spacingRow.ks7M(new GnV.JnP[] { fontColorRow, characterSpacingLayout, lineSpacingLayout });
+            spacingRow.Margin = new global::Quaratia.RectD(0.0, 7.0, 0.0, 0.0);
+            spacingRow.AddControls(new GnV.JnP[] { fontColorRow, characterSpacingLayout, lineSpacingLayout });
             global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56714)), fromOkDialog ? "" : wxDc.FxDB.bJku(56738), false, false, -1.0, false);
             VnM.jni moreOptionsRow = new VnM.jni(false, 3.0, true, null);
             ftkz = CreateMoreTextOptions(fromOkDialog);
-            ftkz.XsoH(new global::Quaratia.RectD(5.0, 0.0, 0.0, 0.0));
+            ftkz.Margin = new global::Quaratia.RectD(5.0, 0.0, 0.0, 0.0);
             ftkz.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(56750));
-            moreOptionsRow.Es7T(ftkz, true);
+            moreOptionsRow.AddControl(ftkz, true);
             VnM.jni alignmentRow = new VnM.jni(true, 0.0, true, null);
             alignmentRow.Vertical = false;
-            alignmentRow.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0));
+            alignmentRow.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0);
             Sns.mfz horizontalAlignment = new Sns.mfz(true, Array.Empty<Eff.wfO>());
             xtkO(horizontalAlignment);
             bt3y[horizontalAlignment] = PName.HORIZONTAL_ALIGNMENT;
@@ -1973,7 +1973,7 @@ namespace Jqt
                 ztP9(uvO.Hv0.right_align, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56840))),
                 ztP9(uvO.Hv0.justified_align, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37030)))
             });
-            alignmentRow.Es7T(horizontalAlignment, true);
+            alignmentRow.AddControl(horizontalAlignment, true);
             // The OK-dialog form leaves out vertical alignment.
             if (!fromOkDialog)
             {
@@ -1986,18 +1986,18 @@ namespace Jqt
                     ztP9(uvO.Hv0.middle, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37070))),
                     ztP9(uvO.Hv0.bottom, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37098)))
                 });
-                alignmentRow.Es7T(verticalAlignment, true);
+                alignmentRow.AddControl(verticalAlignment, true);
             }
-            alignmentRow.Es7T(moreOptionsRow, true);
+            alignmentRow.AddControl(moreOptionsRow, true);
             VnM.jni content = new VnM.jni(true, 0.0, true, null);
             content.zsCZ(11.0);
             content.Width = 230.0;
-            content.ks7M(new GnV.JnP[] { fontNameRow, typefaceRow, spacingRow, alignmentRow });
+            content.AddControls(new GnV.JnP[] { fontNameRow, typefaceRow, spacingRow, alignmentRow });
             Tto.JnPProvider contentHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             contentHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             // The content host fills the panel width minus the part HE6() reports for the section.
             contentHost.Size = new global::Quaratia.SizeD(Width - section.HE6(), 150.0);
-            contentHost.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 10.0));
+            contentHost.Margin = new global::Quaratia.RectD(0.0, 0.0, 15.0, 10.0);
             contentHost.Content = content;
             section.PEC(contentHost);
             return section;
@@ -2043,7 +2043,7 @@ namespace Jqt
             }
             VnM.jni panel = new VnM.jni(true, 3.0, true, null);
             V0H.TextLabel label = new V0H.TextLabel((string)text, null, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
-            panel.ks7M(new GnV.JnP[] { content, label });
+            panel.AddControls(new GnV.JnP[] { content, label });
             panel.Width = Math.Max(textWidth, controlWidth);
             return panel;
         }
@@ -2056,7 +2056,7 @@ namespace Jqt
             layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(((GnV.JnP)control).Width, double.MinValue) });
             layout.cshi(spacing);
             V0H.TextLabel labelControl = new V0H.TextLabel((string)label, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, controlSize, true);
-            layout.ks7M(new GnV.JnP[] { labelControl, (GnV.JnP)control });
+            layout.AddControls(new GnV.JnP[] { labelControl, (GnV.JnP)control });
             return layout;
         }
 
@@ -2070,7 +2070,7 @@ namespace Jqt
             {
                 ToolTip = text
             };
-            layout.ks7M(new GnV.JnP[] { iconControl, (GnV.JnP)control });
+            layout.AddControls(new GnV.JnP[] { iconControl, (GnV.JnP)control });
             return layout;
         }
 
@@ -2079,11 +2079,11 @@ namespace Jqt
             int padding = 15;
             V0H.TextLabel textStyleLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56866)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             textStyleLabel.SetStyleName(wxDc.FxDB.bJku(32304));
-            textStyleLabel.XsoH(new global::Quaratia.RectD(padding, 10.0, padding, 0.0));
+            textStyleLabel.Margin = new global::Quaratia.RectD(padding, 10.0, padding, 0.0);
             VnM.jni styleButtons = new VnM.jni(true, 0.0, true, null);
             styleButtons.Vertical = false;
             styleButtons.zsCZ(3.0);
-            styleButtons.ks7M(new GnV.JnP[]
+            styleButtons.AddControls(new GnV.JnP[]
             {
                 StPd(PName.BULLETED_LIST, uvO.Hv0.bullets, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(36886))),
                 StPd(PName.BOLD, uvO.Hv0.bold, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(45850))),
@@ -2091,19 +2091,19 @@ namespace Jqt
                 StPd(PName.UNDERLINE, uvO.Hv0.underline, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56916))),
                 StPd(PName.STRIKETHROUGH, uvO.Hv0.strikethrough, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56390)))
             });
-            styleButtons.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 0.0));
+            styleButtons.Margin = new global::Quaratia.RectD(padding, 0.0, padding, 0.0);
             Qf6.QfZ baselineCombo = h4Q.M4A.yhns(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.Baseline>());
             V0H.TextLabel baselineLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56938)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             baselineLabel.SetStyleName(wxDc.FxDB.bJku(32304));
             VnM.jni baselinePanel = new VnM.jni(true, 0.0, true, null);
             baselinePanel.zsCZ(10.0);
-            baselinePanel.ks7M(new GnV.JnP[] { baselineLabel, baselineCombo });
-            baselinePanel.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 15.0));
+            baselinePanel.AddControls(new GnV.JnP[] { baselineLabel, baselineCombo });
+            baselinePanel.Margin = new global::Quaratia.RectD(padding, 0.0, padding, 15.0);
             kt3w[baselineCombo] = PName.TEXT_BASELINE;
             Qf6.QfZ letterCaseCombo = h4Q.M4A.zhnm(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.LetterCasing>());
             V0H.TextLabel letterCaseLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56958)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             letterCaseLabel.SetStyleName(wxDc.FxDB.bJku(32304));
-            letterCaseLabel.XsoH(new global::Quaratia.RectD(0.0, 6.0, 0.0, 0.0));
+            letterCaseLabel.Margin = new global::Quaratia.RectD(0.0, 6.0, 0.0, 0.0);
             // The letter-case combo is registered even in the OK-dialog form, where it is not
             // shown.
             kt3w[letterCaseCombo] = PName.LETTER_CASE;
@@ -2113,21 +2113,21 @@ namespace Jqt
             // The OK-dialog form omits letter case and the text shadow.
             if (fromOkDialog)
             {
-                content.ks7M(new GnV.JnP[] { textStyleLabel, styleButtons, new vQk.WQN(), baselinePanel });
+                content.AddControls(new GnV.JnP[] { textStyleLabel, styleButtons, new vQk.WQN(), baselinePanel });
             }
             else
             {
                 V0H.TextLabel shadowLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56984)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 shadowLabel.SetStyleName(wxDc.FxDB.bJku(32304));
-                shadowLabel.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 0.0));
+                shadowLabel.Margin = new global::Quaratia.RectD(padding, 0.0, padding, 0.0);
                 GnV.JnP shadowControl = StPw(PName.TEXT_SHADOW, true, null).ebo;
-                shadowControl.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 10.0));
-                baselinePanel.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 0.0));
-                baselinePanel.ks7M(new GnV.JnP[] { letterCaseLabel, letterCaseCombo });
-                content.ks7M(new GnV.JnP[] { textStyleLabel, styleButtons, new vQk.WQN(), baselinePanel });
-                content.Es7T(new vQk.WQN(), true);
-                content.Es7T(shadowLabel, true);
-                content.Es7T(shadowControl, true);
+                shadowControl.Margin = new global::Quaratia.RectD(padding, 0.0, padding, 10.0);
+                baselinePanel.Margin = new global::Quaratia.RectD(padding, 0.0, padding, 0.0);
+                baselinePanel.AddControls(new GnV.JnP[] { letterCaseLabel, letterCaseCombo });
+                content.AddControls(new GnV.JnP[] { textStyleLabel, styleButtons, new vQk.WQN(), baselinePanel });
+                content.AddControl(new vQk.WQN(), true);
+                content.AddControl(shadowLabel, true);
+                content.AddControl(shadowControl, true);
             }
             nfA.afH popup = new nfA.afH(true);
             popup.fsxn(content);

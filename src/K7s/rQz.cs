@@ -60,15 +60,15 @@ namespace K7s
         public override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
-            bsoR(true);
+            SetFocused(true);
         }
 
         public override void lCMn(Sv4 e)
         {
-            if (os8R())
+            if (IsEffectivelyActive())
             {
                 Focus();
-                bsoR(true);
+                SetFocused(true);
             }
         }
 
@@ -81,11 +81,11 @@ namespace K7s
 
         public override void QCMc(Sv4 e)
         {
-            if (os8R())
+            if (IsEffectivelyActive())
             {
                 if (csoO())
                 {
-                    vxqL vxqL = this.vsDY(e.Location);
+                    vxqL vxqL = this.PointToScreen(e.Location);
                     MoveTo(vxqL);
                 }
                 else
@@ -123,13 +123,13 @@ namespace K7s
             base.OnPaint(e);
             Ix7j.jx7C canvas = e.uvkq();
             PathData fxAB = new PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
-            fxAB.AddEllipse(asoC());
+            fxAB.AddEllipse(ClientRectangle);
             using (exQj.dxQC.km68(canvas, default(vxqL), double.NaN, double.NaN))
             {
                 // The fill colour is read at the marker's centre, so it changes whenever the
                 // marker moves.
                 NxAU color = picker.KY2(T60());
-                canvas.uCyb(color.Pm7S(), asoC());
+                canvas.uCyb(color.Pm7S(), ClientRectangle);
                 canvas.HCxV(0.0, 0.0, 4.0, NxAU.Black, true);
                 canvas.tCyd(new zxA9(NxAU.gmHA(), 2.5), fxAB);
             }

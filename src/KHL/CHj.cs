@@ -42,7 +42,7 @@ namespace KHL
 			BlR = new P0y.H0b();
 			BlR.nvLH(Quaratia.Platform.ControlSize.Small);
 			BlR.Text = settings.Header;
-			BlR.ts8x(settings.H0G0());
+			BlR.SetActive(settings.H0G0());
 			BlR.qvzJ(new EventHandler(OnHeaderTextChanged));
 
 			Htz.utm showHeaderCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -56,13 +56,13 @@ namespace KHL
 			showHeaderHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
 			showHeaderHost.Content = showHeaderCheckBox;
 
-			headerGrid.ks7M(new GnV.JnP[] { showHeaderHost, BlR });
+			headerGrid.AddControls(new GnV.JnP[] { showHeaderHost, BlR });
 
 			V0H.TextLabel columnsLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(28418)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
 			uQ8.YQa columnList = new uQ8.YQa();
-			columnList.ksoA(250d);
-			columnList.Gsoz(130d);
+			columnList.MinimumWidth = 250d;
+			columnList.MinimumHeight = 130d;
 			columnList.Ws7G(true);
 			columnList.ifO(Quaratia.Platform.ControlSize.Small);
 			columnList.Efu(settings.Columns);
@@ -78,7 +78,7 @@ namespace KHL
 
 			d0Q.UpperCaseTextControl optionsLabel = new d0Q.UpperCaseTextControl("");
 			optionsLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(28496));
-			optionsLabel.XsoH(new global::Quaratia.RectD(0d, H4h.k4c.lhXT, 0d, 0d));
+			optionsLabel.Margin = new global::Quaratia.RectD(0d, H4h.k4c.lhXT, 0d, 0d);
 
 			Htz.utm footnotesCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			footnotesCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(28522));
@@ -97,7 +97,7 @@ namespace KHL
 
 			filterEnabledCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			filterEnabledCheckBox.Qs8T(false);
-			filterEnabledCheckBox.ksoA(18d);
+			filterEnabledCheckBox.MinimumWidth = 18d;
 			filterEnabledCheckBox.Text = "";
 			// Filter controls start enabled or disabled to match the stored filter state and are
 			// toggled together in OnFilterEnabledChanged.
@@ -107,9 +107,9 @@ namespace KHL
 			filterColumnComboBox = new Qf6.QfZ();
 			filterColumnComboBox.zskA(false);
 			filterColumnComboBox.ys3i(true);
-			filterColumnComboBox.ksoA(115d);
+			filterColumnComboBox.MinimumWidth = 115d;
 			filterColumnComboBox.Cs1s(true);
-			filterColumnComboBox.ts8x(settings.y0GR());
+			filterColumnComboBox.SetActive(settings.y0GR());
 
 			// columnValues and the combo's names are filled in the same order, so a combo index
 			// maps straight to its column value in OnFilterColumnChanged.
@@ -133,9 +133,9 @@ namespace KHL
 			comparatorComboBox = new Qf6.QfZ();
 			comparatorComboBox.zskA(false);
 			comparatorComboBox.ys3i(true);
-			comparatorComboBox.ksoA(110d);
+			comparatorComboBox.MinimumWidth = 110d;
 			comparatorComboBox.Cs1s(true);
-			comparatorComboBox.ts8x(settings.y0GR());
+			comparatorComboBox.SetActive(settings.y0GR());
 			comparatorComboBox.Ms3A(Kos.mYz.e0Gh());
 			// v0Qz turns the stored comparator into the index to select, the reverse of the cast
 			// in OnComparatorChanged.
@@ -144,8 +144,8 @@ namespace KHL
 
 			filterValueTextBox = new P0y.H0b();
 			filterValueTextBox.Text = settings.f0Gl();
-			filterValueTextBox.ts8x(settings.y0GR());
-			filterValueTextBox.ksoA(120d);
+			filterValueTextBox.SetActive(settings.y0GR());
+			filterValueTextBox.MinimumWidth = 120d;
 			filterValueTextBox.qvzJ(new EventHandler(OnFilterValueChanged));
 
 			Tto.JnPProvider filterValueHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
@@ -153,23 +153,23 @@ namespace KHL
 			filterValueHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 			filterValueHost.Content = filterValueTextBox;
 
-			filterGrid.ks7M(new GnV.JnP[] { filterEnabledCheckBox, filterColumnComboBox, comparatorComboBox, filterValueHost });
+			filterGrid.AddControls(new GnV.JnP[] { filterEnabledCheckBox, filterColumnComboBox, comparatorComboBox, filterValueHost });
 
 			d0Q.UpperCaseTextControl filterLabel = new d0Q.UpperCaseTextControl("");
 			filterLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(28700));
-			filterLabel.XsoH(new global::Quaratia.RectD(0d, H4h.k4c.lhXT, 0d, 0d));
+			filterLabel.Margin = new global::Quaratia.RectD(0d, H4h.k4c.lhXT, 0d, 0d);
 
 			Htz.utm lastOptionCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			lastOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(28732));
 			lastOptionCheckBox.Selected = settings.G0Gm();
 			lastOptionCheckBox.Av6m(new EventHandler(OnLastOptionChanged));
 
-			optionsPanel.ks7M(new GnV.JnP[] { optionsLabel, footnotesCheckBox, secondOptionCheckBox, filterGrid, filterLabel, lastOptionCheckBox });
+			optionsPanel.AddControls(new GnV.JnP[] { optionsLabel, footnotesCheckBox, secondOptionCheckBox, filterGrid, filterLabel, lastOptionCheckBox });
 
 			// Brings the column captions in line with the stored footnote option before the panel
 			// is shown, since the list is filled from the plain settings.
 			KIz(ColumnList, settings.OnlyWidgetsWithFootnotes);
-			ks7M(new GnV.JnP[] { headerGrid, columnsLabel, columnListHost, optionsPanel });
+			AddControls(new GnV.JnP[] { headerGrid, columnsLabel, columnListHost, optionsPanel });
 			EndUpdate();
 		}
 
@@ -238,7 +238,7 @@ namespace KHL
 		{
 			settings.F0Gv(((Htz.utm)sender).Selected);
 			// The header text box is only enabled while the header is shown.
-			BlR.ts8x(settings.H0G0());
+			BlR.SetActive(settings.H0G0());
 		}
 
 		private void OnOnlyWidgetsWithFootnotesChanged(object sender, EventArgs e)
@@ -283,9 +283,9 @@ namespace KHL
 			// The filter state is stored first, then the three filter controls follow the
 			// checkbox.
 			settings.d0Gx(filterEnabledCheckBox.Selected);
-			filterColumnComboBox.ts8x(filterEnabledCheckBox.Selected);
-			comparatorComboBox.ts8x(filterEnabledCheckBox.Selected);
-			filterValueTextBox.ts8x(filterEnabledCheckBox.Selected);
+			filterColumnComboBox.SetActive(filterEnabledCheckBox.Selected);
+			comparatorComboBox.SetActive(filterEnabledCheckBox.Selected);
+			filterValueTextBox.SetActive(filterEnabledCheckBox.Selected);
 		}
 	}
 }

@@ -264,13 +264,13 @@ namespace KLs
                 return;
             jx7C graphics = e.uvkq();
             if (this.whoI())
-                Ojz.WhbS(graphics, this.asoC(), Direction.Right);
+                Ojz.WhbS(graphics, this.ClientRectangle, Direction.Right);
             if (this.BhoZ())
                 Ojz.WhbS(graphics, new Qxqy(30.0, 0.0, this.Size), Direction.Left);
             if (this.zho8())
-                Ojz.WhbS(graphics, Ds0X.ms8t(), Direction.Up);
+                Ojz.WhbS(graphics, Ds0X.Bounds, Direction.Up);
             if (this.bho7())
-                Ojz.WhbS(graphics, this.asoC(), Direction.Down);
+                Ojz.WhbS(graphics, this.ClientRectangle, Direction.Down);
             if (this.jhoi())
             {
                 this.EhbY(graphics);

@@ -111,12 +111,12 @@ namespace KLs
         void Ah7w(object sender, EventArgs e)
         {
             var action = sender as DhD.lhe;
-            (Bs0Y.Js7m(action.Column) as YL7.eLQ).Thd4(action.zvhn());
+            (Bs0Y.GetControl(action.Column) as YL7.eLQ).Thd4(action.zvhn());
         }
         void Wh7t(object sender, EventArgs e)
         {
             var action = sender as DhD.lhe;
-            (Bs0Y.Js7m(action.Column) as YL7.eLQ).Thd4(action.KvhY());
+            (Bs0Y.GetControl(action.Column) as YL7.eLQ).Thd4(action.KvhY());
         }
         void LinkToPage(int row, int column)
         {

@@ -27,7 +27,7 @@ namespace KLs
         private void rh7m(object sender, EventArgs e)
         {
             GnV.JnP control = (GnV.JnP)sender;
-            oP8.sPq<int, int> pair = DsMd(control.LsoI().LsoI());
+            oP8.sPq<int, int> pair = DsMd(control.Parent.Parent);
             gJP.MJl cellValue = qhoT().DTLT(pair.First, pair.OTRD());
             Quaratia.DocumentModel.Expressions.StringLiteral editorText;
             h49.O4E dialog = new h49.O4E();
@@ -65,7 +65,7 @@ namespace KLs
         private void Rh7W(object sender, EventArgs e)
         {
             GnV.JnP control = (GnV.JnP)sender;
-            oP8.sPq<int, int> pair = DsMd(control.LsoI().LsoI());
+            oP8.sPq<int, int> pair = DsMd(control.Parent.Parent);
             LinkToPage(pair.First, pair.OTRD());
         }
 
@@ -164,7 +164,7 @@ namespace KLs
 
         private oP8.sPq<int, int> jh7R(GnV.JnP control)
         {
-            return DsMd(control.LsoI().LsoI());
+            return DsMd(control.Parent.Parent);
         }
 
         private void Oh7x(int row, int column)

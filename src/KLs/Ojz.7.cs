@@ -116,8 +116,8 @@ namespace KLs
 			}
 			// Header and footer heights are set again from the header row after the column count
 			// changes.
-			this.ksoA(this.Gs0U.isoX());
-			this.Hsyk().ksoA(this.Gs0U.isoX());
+			this.MinimumWidth = this.Gs0U.MinimumWidth;
+			this.Hsyk().MinimumWidth = this.Gs0U.MinimumWidth;
 			this.NsMt(new EventHandler(this.ph7k), closure.columnIndex);
 		}
 
@@ -135,12 +135,12 @@ namespace KLs
 			{
 				// The handler is unhooked before its column goes away.
 				this.vsMM(new EventHandler(this.ph7k), closure.columnIndex);
-				GnV.JnP headerCell = this.Gs0U.Js7m(closure.columnIndex);
+				GnV.JnP headerCell = this.Gs0U.GetControl(closure.columnIndex);
 				this.Gs0U.cC2p(headerCell);
 				headerCell.Dispose();
 				if (this.fC43())
 				{
-					GnV.JnP footerCell = this.Bs0Y.Js7m(closure.columnIndex);
+					GnV.JnP footerCell = this.Bs0Y.GetControl(closure.columnIndex);
 					this.Bs0Y.cC2p(footerCell);
 					footerCell.Dispose();
 				}
@@ -149,7 +149,7 @@ namespace KLs
 					while (rows.MoveNext())
 					{
 						VnM.jni row = rows.Current;
-						GnV.JnP cell = row.Js7m(closure.columnIndex);
+						GnV.JnP cell = row.GetControl(closure.columnIndex);
 						row.cC2p(cell);
 						cell.Dispose();
 					}
@@ -179,8 +179,8 @@ namespace KLs
 					((IDisposable)scope).Dispose();
 				}
 			}
-			this.ksoA(this.Gs0U.isoX());
-			this.Hsyk().ksoA(this.Gs0U.isoX());
+			this.MinimumWidth = this.Gs0U.MinimumWidth;
+			this.Hsyk().MinimumWidth = this.Gs0U.MinimumWidth;
 		}
 
 		private void sh78(object sender, EventArgs e)
@@ -406,11 +406,11 @@ namespace KLs
 		protected override void gC4b(object sender, rvy.pvb e)
 		{
 			Ix7j.jx7C graphics = e.uvkq();
-			gxqi.Qxqy bounds = (sender as GnV.JnP).asoC();
+			gxqi.Qxqy bounds = (sender as GnV.JnP).ClientRectangle;
 			// Width is floored at 1 so a zero-width header still gives drawable bounds.
 			bounds.Width = Math.Max(1.0, bounds.Width);
 			Quaratia.Platform.ControlState state = Quaratia.Platform.ControlState.Normal;
-			if (!this.os8R())
+			if (!this.IsEffectivelyActive())
 			{
 				state |= Quaratia.Platform.ControlState.Disabled;
 			}
@@ -496,8 +496,8 @@ namespace KLs
 		protected override GnV.JnP xC4m(double size, int column)
 		{
 			YL7.eLQ cell = new YL7.eLQ(this.Client, (this.qhoT().PTLO() as Quaratia.DocumentModel.Objects.Repeater).BaseDiagram);
-			cell.Gsoz(this.zC4t());
-			cell.ksoA(size);
+			cell.MinimumHeight = this.zC4t();
+			cell.MinimumWidth = size;
 			cell.bs7o(true);
 			cell.Font = this.Wsye();
 			cell.Padding = G0o.j0F<E0c.G0B>.nsvT;
@@ -515,9 +515,9 @@ namespace KLs
 		protected override void IC48(object sender, rvy.pvb e)
 		{
 			Ix7j.jx7C graphics = e.uvkq();
-			gxqi.Qxqy bounds = (sender as GnV.JnP).asoC();
+			gxqi.Qxqy bounds = (sender as GnV.JnP).ClientRectangle;
 			Quaratia.Platform.ControlState state = Quaratia.Platform.ControlState.Normal;
-			if (!this.os8R())
+			if (!this.IsEffectivelyActive())
 			{
 				state |= Quaratia.Platform.ControlState.Disabled;
 			}
@@ -646,8 +646,8 @@ namespace KLs
 				// Headers are labelled from 1, while the stored index stays 0-based.
 				int number = index + 1;
 				this.Text = number.ToString();
-				this.Gsoz(size);
-				this.ksoA(30.0);
+				this.MinimumHeight = size;
+				this.MinimumWidth = 30.0;
 				this.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
 				this.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
 				this.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;

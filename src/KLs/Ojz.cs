@@ -251,7 +251,7 @@ namespace KLs {
             jh81.Chba(true);
 
             if (fC43()) {
-                if (Bs0Y.Js7m(jh81.gC1I()) is YL7.eLQ column) {
+                if (Bs0Y.GetControl(jh81.gC1I()) is YL7.eLQ column) {
                     column.ThdI(true);
                 }
             }
@@ -277,7 +277,7 @@ namespace KLs {
             jh81.Chba(false);
 
             if (fC43()) {
-                if (Bs0Y.Js7m(jh81.gC1I()) is YL7.eLQ column) {
+                if (Bs0Y.GetControl(jh81.gC1I()) is YL7.eLQ column) {
                     column.ThdI(false);
                 }
             }

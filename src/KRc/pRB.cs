@@ -79,7 +79,7 @@ namespace KRc
       V0H.TextLabel presetLabel = CreateLabel(172390);
 
       presetSelector = new Qf6.QfZ();
-      presetSelector.ksoA(170d);
+      presetSelector.MinimumWidth = 170d;
       presetSelector.zskA(false);
       presetSelector.ys3i(true);
       presetSelector.Ms3A(new string[]
@@ -151,15 +151,15 @@ namespace KRc
 
       // Items are added as label, input pairs so each grid row holds one label in the first column
       // and its input in the second.
-      secondGrid.ks7M(new GnV.JnP[] { secondLabel1, secondInput1, secondLabel2, secondInput2, secondLabel3, secondInput3, secondLabel4, secondInput4 });
-      secondHeader.Es7T(secondGrid, true);
+      secondGrid.AddControls(new GnV.JnP[] { secondLabel1, secondInput1, secondLabel2, secondInput2, secondLabel3, secondInput3, secondLabel4, secondInput4 });
+      secondHeader.AddControl(secondGrid, true);
 
-      firstGrid.ks7M(new GnV.JnP[] { firstLabel1, firstInput1, firstLabel2, firstInput2, firstLabel3, firstInput3, firstLabel4, firstInput4 });
-      firstHeader.Es7T(firstGrid, true);
+      firstGrid.AddControls(new GnV.JnP[] { firstLabel1, firstInput1, firstLabel2, firstInput2, firstLabel3, firstInput3, firstLabel4, firstInput4 });
+      firstHeader.AddControl(firstGrid, true);
 
-      groupsRow.ks7M(new GnV.JnP[] { firstHeader, secondHeader });
-      presetRow.ks7M(new GnV.JnP[] { presetLabel, presetSelector });
-      mainPanel.ks7M(new GnV.JnP[] { presetRow, groupsRow, optionSwitch });
+      groupsRow.AddControls(new GnV.JnP[] { firstHeader, secondHeader });
+      presetRow.AddControls(new GnV.JnP[] { presetLabel, presetSelector });
+      mainPanel.AddControls(new GnV.JnP[] { presetRow, groupsRow, optionSwitch });
 
       Content = mainPanel;
     }

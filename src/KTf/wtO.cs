@@ -75,7 +75,7 @@ public class wtO : JnP
 
     private void DrawArc(Ix7j.jx7C a)
     {
-        var center = asoC().Center;
+        var center = ClientRectangle.Center;
         // The start point moves at twice the angle, so the arc grows in one phase and shrinks in
         // the other.
         var start = PointOnCircle(center, Radius, angle * 2.0 + 270.0);

@@ -28,7 +28,7 @@ namespace Kb7
 			this.optionCheckBox.Selected = this.XMQR();
 			this.optionCheckBox.Av6m(new EventHandler(this.OnSelectionChanged));
 
-			row.ks7M(new GnV.JnP[]
+			row.AddControls(new GnV.JnP[]
 			{
 				this.captionLabel,
 				this.optionCheckBox

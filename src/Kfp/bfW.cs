@@ -6,7 +6,7 @@ namespace Kfp
 		public void FsKY (bool shifted)
 		{
 			// Shifted buttons move 3 units left; unshifted ones sit 6 units in from the left.
-			XsoH(shifted ? new global::Quaratia.RectD(-3, 0, 0, 0) : new global::Quaratia.RectD(6, 0, 0, 0));
+			Margin = shifted ? new global::Quaratia.RectD(-3, 0, 0, 0) : new global::Quaratia.RectD(6, 0, 0, 0);
 		}
 
 		public bfW ()

@@ -43,7 +43,7 @@ namespace Kq8
 			annotation = annotationDiagramNodeModel.Annotation;
 			editControl = new yq7.sqQ(Client, "AnnotationEditControl", Client.ICAd()?.BaseDiagram);
 			editControl.gtBb(annotationDiagramNodeModel);
-			editControl.Ms8p(new EventHandler<Uvp.DvW>(OnControlActivated));
+			editControl.Resize += new EventHandler<Uvp.DvW>(OnControlActivated);
 			editControl.stJJ(new EventHandler<UvM.vvi>(OnPositionTextEntered));
 			// Updates are suspended while the annotation and footnote are loaded. They are
 			// re-enabled before the view is reset.
@@ -56,7 +56,7 @@ namespace Kq8
 				editControl.QtJ3(new EventHandler(OnEditCommitted));
 				editControl.BtWe(true);
 			}
-			Es7T(editControl, true);
+			AddControl(editControl, true);
 			editControl.otBd(annotation);
 			ztuk();
 			editControl.stBX(false);
@@ -241,7 +241,7 @@ namespace Kq8
 		public double ntuK()
 		{
 			// The text height plus a fixed 17 units of margin gives the node height.
-			return editControl.ssoL() + 17.0;
+			return editControl.MinimumHeight + 17.0;
 		}
 
 		internal override void aCRm()
@@ -258,7 +258,7 @@ namespace Kq8
 			bool flag = editControl != null;
 			if (flag)
 			{
-				editControl.Vs8X(new EventHandler<Uvp.DvW>(OnControlActivated));
+				editControl.Resize -= new EventHandler<Uvp.DvW>(OnControlActivated);
 				editControl.WtJu(new EventHandler<UvM.vvi>(OnPositionTextEntered));
 				editControl.vtJG(new EventHandler(OnEditStarted));
 				editControl.ctJO(new EventHandler(OnEditCancelled));

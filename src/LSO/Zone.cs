@@ -31,6 +31,10 @@ namespace LSO
         /// Handlers are called from OnChanged with this zone as the sender.
         /// </summary>
         private readonly qVm changedHandlers;
+        /// <summary>
+        /// Handlers are called from jCSB, when the pointer enters the zone.
+        /// </summary>
+        private readonly qVm activatedHandlers;
         private Qxqy dirtyRect;
         private SxqM bounds;
         protected Zone(RMZ editor)
@@ -38,6 +42,7 @@ namespace LSO
             // Zones start visible, with unscaled bounds and the default style.
             visible = true;
             changedHandlers = new qVm();
+            activatedHandlers = new qVm();
             bounds = SxqM.SWTM();
             this.editor = editor;
             SetStyle(rxTa.sWCc());
@@ -219,6 +224,76 @@ namespace LSO
         public virtual bool CapturesKeys() => false;
 
         public virtual bool HandlesKey(Sv4 e) => false;
+
+        public void AddActivatedHandler(EventHandler handler)
+        {
+            activatedHandlers.Add(handler, true);
+        }
+        public void RemoveActivatedHandler(EventHandler handler)
+        {
+            activatedHandlers.Remove(handler);
+        }
+
+        /// <summary>
+        /// The point guides and ruler markers attach to while the zone is active; by default the
+        /// centre of the zone.
+        /// </summary>
+        public virtual vxqL GetAnchor() => GetCenter();
+
+        /// <summary>
+        /// True when the zone acts only while the editor allows editing; such a zone ignores
+        /// presses in a read-only editor.
+        /// </summary>
+        public virtual bool lCSo() => true;
+
+        /// <summary>
+        /// Whether a drag of this zone snaps to the grid, guides and objects.
+        /// </summary>
+        public virtual bool WCUw() => false;
+
+        /// <summary>
+        /// The pointer entered the zone: the activated handlers are told.
+        /// </summary>
+        public virtual bool jCSB()
+        {
+            activatedHandlers.Raise(this, EventArgs.Empty);
+            return false;
+        }
+
+        /// <summary>
+        /// The pointer left the zone.
+        /// </summary>
+        public virtual bool OCST() => false;
+
+        /// <summary>
+        /// Left button pressed on the zone at the point; true when the zone took the press.
+        /// </summary>
+        public virtual bool xCUT(vxqL p) => false;
+
+        /// <summary>
+        /// Right button pressed on the zone at the point; true when the zone took the press.
+        /// </summary>
+        public virtual bool fCUq(vxqL p) => false;
+
+        /// <summary>
+        /// The pointer moved to the point while the zone holds the press.
+        /// </summary>
+        public virtual bool KCUW(vxqL p) => false;
+
+        /// <summary>
+        /// Left button released over the zone.
+        /// </summary>
+        public virtual bool vCUg() => false;
+
+        /// <summary>
+        /// Right button released over the zone.
+        /// </summary>
+        public virtual bool CCUr() => false;
+
+        /// <summary>
+        /// Second press on the zone pressed last (double click); true when the zone acted on it.
+        /// </summary>
+        public virtual bool BCSX() => false;
 
         internal Qxqy GetDeviceRect(jx7C graphics)
         {

@@ -15,7 +15,7 @@ namespace LTY
         {
             // The swatch is inset 4 px on each side; the -9 reduces the size by one more pixel
             // than the two insets combined, e.g. a 40x20 area gives a 31x11 swatch at (4,4).
-            var rect = this.ms8t().WWyQ() + new gxqi.Qxqy(4, 4, -9, -9);
+            var rect = this.Bounds.WWyQ() + new gxqi.Qxqy(4, 4, -9, -9);
 
             nxAg.NxAU color = norratra.HtN.avcn().nCet();
             // The model is typed as the interface, so the cast checks whether it also carries a

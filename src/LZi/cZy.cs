@@ -20,7 +20,7 @@ namespace LZi
     private readonly rVz.qVm locationClickHandlers = new rVz.qVm();
 
     public cZy() : base() {
-      XsoH(H4h.k4c.ehXM);
+      Margin = H4h.k4c.ehXM;
       InitializeLayout();
     }
 
@@ -47,7 +47,7 @@ namespace LZi
       userNameTextBox = new P0y.H0b();
       // The panel and the text box both get the width 223. Changing only one of them misaligns the
       // rows.
-      ksoA(223d);
+      MinimumWidth = 223d;
       userNameTextBox.Width = 223d;
       userNameTextBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(147104)));
       userNameTextBox.Jvje(false);
@@ -61,32 +61,32 @@ namespace LZi
       locationLabel.vsdj(new EventHandler(OnLocationLabelStateChanged));
       locationLabel.osDP(new EventHandler<C20.a2t>(OnLocationLabelClicked));
       userLabelColumn = new VnM.jni(false, 5d, true);
-      userLabelColumn.ks7M(new GnV.JnP[] { userLabel, locationLabel });
-      userRow.ks7M(new GnV.JnP[] { userLabelColumn, userNameTextBox });
-      Es7T(userRow, true);
+      userLabelColumn.AddControls(new GnV.JnP[] { userLabel, locationLabel });
+      userRow.AddControls(new GnV.JnP[] { userLabelColumn, userNameTextBox });
+      AddControl(userRow, true);
       passwordRow = new VnM.jni(true, 0d, true);
       passwordRow.zsCZ(5d);
-      passwordRow.XsoH(new global::Quaratia.RectD(0, 15, 0, 0));
+      passwordRow.Margin = new global::Quaratia.RectD(0, 15, 0, 0);
       passwordLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       passwordLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147174));
       passwordTextBox = new P0y.H0b();
       passwordTextBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(147232)));
       // This repeats the width from the user row so that both text boxes line up.
-      ksoA(223d);
+      MinimumWidth = 223d;
       passwordTextBox.Width = 223d;
       passwordTextBox.Jvje(false);
-      passwordRow.ks7M(new GnV.JnP[] { passwordLabel, passwordTextBox });
-      Es7T(passwordRow, true);
+      passwordRow.AddControls(new GnV.JnP[] { passwordLabel, passwordTextBox });
+      AddControl(passwordRow, true);
       noteLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       noteLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147270));
-      noteLabel.XsoH(new global::Quaratia.RectD(0, 15, 0, 0));
+      noteLabel.Margin = new global::Quaratia.RectD(0, 15, 0, 0);
       publishNoteTextBox = new W0C.d0T();
       publishNoteTextBox.SvAJ(false);
       publishNoteTextBox.Font = norratra.HtN.Current.yvN3();
-      publishNoteTextBox.Gsoz(80d);
+      publishNoteTextBox.MinimumHeight = 80d;
       publishNoteTextBox.hs7F(BorderStyle.FixedSingle);
-      publishNoteTextBox.XsoH(new global::Quaratia.RectD(0, 5, 0, 0));
-      ks7M(new GnV.JnP[] { noteLabel, publishNoteTextBox });
+      publishNoteTextBox.Margin = new global::Quaratia.RectD(0, 5, 0, 0);
+      AddControls(new GnV.JnP[] { noteLabel, publishNoteTextBox });
       // The starting caption is the same text the toggle handler uses for the "on" state, so it
       // has to match the toggle's initial value.
       var toggle = new mf0.xft(uvO.Hv0.comment, hVv.VV2.DT1g(wxDc.FxDB.bJku(147300)), 5d, 1d);
@@ -103,8 +103,8 @@ namespace LZi
         HorizontalAlignment = LayoutAlignment.Near,
         Content = publishOptionToggle
       };
-      toggleHost.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
-      Es7T(toggleHost, true);
+      toggleHost.Margin = new global::Quaratia.RectD(0, 10, 0, 0);
+      AddControl(toggleHost, true);
     }
 
     private void OnLocationLabelStateChanged(object a, EventArgs b) {

@@ -11,7 +11,7 @@ namespace Layout {
 
         /// <summary>The space kept free around the box.</summary>
         public void SetMargin(global::Quaratia.RectD margin) {
-            XsoH(margin);
+            Margin = margin;
         }
     }
 }

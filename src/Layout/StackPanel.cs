@@ -16,12 +16,12 @@ namespace Layout {
 
         /// <summary>Adds the controls in order at the end of the stack.</summary>
         public void AddChildren(GnV.JnP[] controls) {
-            ks7M(controls);
+            AddControls(controls);
         }
 
         /// <summary>Enables or disables the stack and so its children.</summary>
         public void SetEnabled(bool value) {
-            ts8x(value);
+            SetActive(value);
         }
     }
 }

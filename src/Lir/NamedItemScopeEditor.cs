@@ -37,8 +37,8 @@ namespace Lir
         Content = nameCombo
       };
       
-      scopePanel.ks7M(new GnV.JnP[]{defaultScope, namedScope});
-      scopeGroup.Es7T(scopePanel, true);
+      scopePanel.AddControls(new GnV.JnP[]{defaultScope, namedScope});
+      scopeGroup.AddControl(scopePanel, true);
       Content = scopeGroup;
     }
     
@@ -52,7 +52,7 @@ namespace Lir
     private void OnScopeChanged(object sender, tvx.evs e)
     {
       EditedAction.ChuS(defaultScope.Selected);
-      nameCombo.ts8x(namedScope.Selected);
+      nameCombo.SetActive(namedScope.Selected);
     }
     
     private IEnumerable<string> Choices { get; set; }
@@ -72,13 +72,13 @@ namespace Lir
         editedAction = value;
         if (EditedAction == null)
         {
-          ts8x(false);
+          SetActive(false);
           return;
         }
         
         Choices = EditedAction.Chu5();
         nameCombo.Ms3A(Choices);
-        ts8x(true);
+        SetActive(true);
         
         if (EditedAction.ghuN())
         {

@@ -78,10 +78,10 @@ namespace Lq1
 
             // The pane is switched on and made visible before its options and objects are set, so
             // it is never left hidden while holding a fresh selection.
-            if (!this.wt4p.os8R())
+            if (!this.wt4p.IsEffectivelyActive())
             {
-                this.wt4p.ts8x(true);
-                this.wt4p.LsoI().Visible = true;
+                this.wt4p.SetActive(true);
+                this.wt4p.Parent.Visible = true;
             }
 
             this.wt4p.Jt1F(allNonVector, hasImage, hasPreservedCorners, allImagesRaster, hasDynamicPanel,

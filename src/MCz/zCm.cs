@@ -37,9 +37,9 @@ namespace MCz
 			Ofq frame = new Ofq();
 			frame.psgq(false);
 			frame.Content = this.contentTree;
-			frame.XsoH(new SxQx(1.0, 0.0, 0.0, 0.0));
-			Es7T(new tAz(this.contentTree, 10.0, 5.0), true);
-			Es7T(frame, true);
+			frame.Margin = new SxQx(1.0, 0.0, 0.0, 0.0);
+			AddControl(new tAz(this.contentTree, 10.0, 5.0), true);
+			AddControl(frame, true);
 			// Must follow the tree setup, because setting the context immediately calls
 			// LoadContents, which fills contentTree.
 			YhPi(context);

@@ -210,7 +210,7 @@ namespace MHD
 				Commands.oWFm().Info.Value = true;
 			}
 			tjO.dj0 dialog = new tjO.dj0(this);
-			dialog.Show(vsDY(new global::Geometry.Vector2D(Location.X + Width / 2d - 400d, Location.Y + Height)));
+			dialog.Show(PointToScreen(new global::Geometry.Vector2D(Location.X + Width / 2d - 400d, Location.Y + Height)));
 		}
 
 		private void OnDisplayOptionChanged(object a, EventArgs b)
@@ -226,7 +226,7 @@ namespace MHD
 		public void ApplyDisplayOption(bool enabled)
 		{
 			pdN.Yd3.iBO = enabled;
-			using (PsDj(true))
+			using (BeginUpdateScope(true))
 			{
 				IEnumerable<HAk.ToolbarItem> buttons = Wgh.zgc.VTqh<HAk.ToolbarItem>(AllGroups);
 				foreach (HAk.ToolbarItem button in Wgh.zgc.bTuF<HAk.ToolbarItem>(buttons, item => item.Visible))
@@ -240,42 +240,42 @@ namespace MHD
 		private void BuildLayout()
 		{
 			overflowButton = new Eff.wfO(uvO.Hv0.more, global::Quaratia.SizeD.Zero, false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
-			overflowButton.XsoH(new global::Quaratia.RectD(14d, 6d, 0d, 6d));
+			overflowButton.Margin = new global::Quaratia.RectD(14d, 6d, 0d, 6d);
 			overflowButton.Visible = false;
 			overflowButton.Size = new global::Quaratia.SizeD(25d, 35d);
 			overflowButton.esGr(false);
 			overflowButton.osDP(new EventHandler<C20.a2t>(OnOverflowClicked));
 
 			rightToolbar = new VnM.jni(false, 14d, true, (IEnumerable<GnV.JnP>)null);
-			rightToolbar.XsoH(new global::Quaratia.RectD(0d, 0d, 14d, 0d));
+			rightToolbar.Margin = new global::Quaratia.RectD(0d, 0d, 14d, 0d);
 			for (int groupIndex = 0; groupIndex < rightGroups.Count; groupIndex++)
 			{
 				foreach (HAk.ToolbarItem button in rightGroups[groupIndex])
 				{
-					rightToolbar.Es7T(button, true);
+					rightToolbar.AddControl(button, true);
 				}
 				if (groupIndex != rightGroups.Count - 1)
 				{
-					rightToolbar.Es7T(CreateSeparator(), true);
+					rightToolbar.AddControl(CreateSeparator(), true);
 				}
 			}
 
 			leftToolbar = new VnM.jni(false, 14d, true, (IEnumerable<GnV.JnP>)null);
-			leftToolbar.XsoH(new global::Quaratia.RectD(14d, 0d, 0d, 0d));
+			leftToolbar.Margin = new global::Quaratia.RectD(14d, 0d, 0d, 0d);
 			for (int groupIndex = 0; groupIndex < leftGroups.Count; groupIndex++)
 			{
 				foreach (HAk.ToolbarItem button in leftGroups[groupIndex])
 				{
-					leftToolbar.Es7T(button, true);
+					leftToolbar.AddControl(button, true);
 				}
 				if (groupIndex != leftGroups.Count - 1)
 				{
-					leftToolbar.Es7T(CreateSeparator(), true);
+					leftToolbar.AddControl(CreateSeparator(), true);
 				}
 			}
 
 			zoomToolbar = new VnM.jni(false, 14d, true, (IEnumerable<GnV.JnP>)null);
-			zoomToolbar.XsoH(new global::Quaratia.RectD(44d, 0d));
+			zoomToolbar.Margin = new global::Quaratia.RectD(44d, 0d);
 			ZoomGroup.ForEach(new Action<HAk.ToolbarItem>(AddToZoomToolbar));
 
 			Tto.JnPProvider zoomContainer = new Tto.JnPProvider(LayoutAlignment.Center, LayoutAlignment.Stretch, default(global::Quaratia.RectD));
@@ -283,7 +283,7 @@ namespace MHD
 
 			// Child order is clipboard, left, overflow, zoom, right; the overflow button sits
 			// right after the left toolbar it takes buttons from.
-			ks7M(new GnV.JnP[] { ClipboardButtons, leftToolbar, overflowButton, zoomContainer, rightToolbar });
+			AddControls(new GnV.JnP[] { ClipboardButtons, leftToolbar, overflowButton, zoomContainer, rightToolbar });
 			host.dCAI(new EventHandler<L2v.n22>(OnThemeChanged));
 		}
 
@@ -297,7 +297,7 @@ namespace MHD
 			GnV.JnP separator = new GnV.JnP();
 			separator.tCsB(wxDc.FxDB.bJku(31036));
 			separator.Width = 16d;
-			separator.ksoA(16d);
+			separator.MinimumWidth = 16d;
 			return separator;
 		}
 
@@ -484,9 +484,9 @@ namespace MHD
 			PtI.Ft1 desktop = AppRuntime.AppHost.Services;
 			// Right-aligns the popup with the overflow button and places it just below this
 			// toolbar.
-			double x = overflowButton.Width - overflowPopup.gsxS().Width - overflowButton.pso9().Right;
-			double y = overflowButton.Height + pso9().Bottom - overflowButton.pso9().Bottom;
-			desktop.xCti(overflowPopup, vsDY(overflowButton.Location + new global::Geometry.Vector2D(x, y)), null);
+			double x = overflowButton.Width - overflowPopup.gsxS().Width - overflowButton.Margin.Right;
+			double y = overflowButton.Height + Margin.Bottom - overflowButton.Margin.Bottom;
+			desktop.xCti(overflowPopup, PointToScreen(overflowButton.Location + new global::Geometry.Vector2D(x, y)), null);
 		}
 
 		private void OnPopupVisibilityChanged(object a, EventArgs b)
@@ -742,9 +742,9 @@ namespace MHD
 			base.OnPaint(context);
 			if (AppRuntime.AppHost.dv3d())
 			{
-				context.uvkq().oCyy(ls8d().lm7n(1d), ms8t().wChI(), ms8t().dCh9());
+				context.uvkq().oCyy(ls8d().lm7n(1d), Bounds.wChI(), Bounds.dCh9());
 			}
-			context.uvkq().oCyy(ls8d().lm7n(1d), ms8t().LChf() - new global::Geometry.Vector2D(0d, 1d), ms8t().QChL() - new global::Geometry.Vector2D(0d, 1d));
+			context.uvkq().oCyy(ls8d().lm7n(1d), Bounds.LChf() - new global::Geometry.Vector2D(0d, 1d), Bounds.QChL() - new global::Geometry.Vector2D(0d, 1d));
 		}
 
 		public void UpdateLayout()
@@ -782,7 +782,7 @@ namespace MHD
 				}
 				return false;
 			}));
-			zoomToolbar.Visible = Wgh.zgc.WTqi<HAk.ToolbarItem>(ZoomGroup, button => button.ks8m());
+			zoomToolbar.Visible = Wgh.zgc.WTqi<HAk.ToolbarItem>(ZoomGroup, button => button.VisibleFlag);
 			overflowButton.Visible = false;
 			// With zero or one candidate there is nothing worth moving to overflow, and the
 			// overflow button stays hidden.
@@ -793,9 +793,9 @@ namespace MHD
 
 			// The overflow button's width is reserved up front, so the cut point already leaves
 			// room for it.
-			double remaining = width - pso9().Width - leftToolbar.pso9().Width - rightToolbar.Width - rightToolbar.pso9().Width - overflowButton.Width - overflowButton.pso9().Width;
+			double remaining = width - Margin.Width - leftToolbar.Margin.Width - rightToolbar.Width - rightToolbar.Margin.Width - overflowButton.Width - overflowButton.Margin.Width;
 			remaining -= ClipboardButtons.Visible ? ClipboardButtons.Width : 0d;
-			remaining -= zoomToolbar.Visible ? zoomToolbar.Width + zoomToolbar.pso9().Width : 0d;
+			remaining -= zoomToolbar.Visible ? zoomToolbar.Width + zoomToolbar.Margin.Width : 0d;
 			// When the whole left toolbar fits in the remaining width, every candidate stays in
 			// place.
 			if (!(remaining < leftToolbar.Width))
@@ -810,7 +810,7 @@ namespace MHD
 				// Each control costs its width plus the 14 spacing plus its margin. With 100
 				// remaining and three 40-wide controls without margin: 100-54=46, then 46-54=-8,
 				// so the second and third controls overflow.
-				remaining -= control.Width + 14d + control.pso9().Width;
+				remaining -= control.Width + 14d + control.Margin.Width;
 				if (remaining < 0d)
 				{
 					break;
@@ -885,7 +885,7 @@ namespace MHD
 
 		private void AddToZoomToolbar(HAk.ToolbarItem button)
 		{
-			zoomToolbar.Es7T(button, true);
+			zoomToolbar.AddControl(button, true);
 		}
 
 		public class OverflowPanel : VnM.jni
@@ -933,9 +933,9 @@ namespace MHD
 						// The outer edges of a column get 14 padding and inner edges 7, so
 						// adjacent buttons are spaced 14 apart.
 						button.Padding = new global::Quaratia.RectD(14d, first ? 14 : 7, 14d, last ? 14 : 7);
-						double buttonWidth = button.pso9().Width + button.Content.isoX() + button.Content.pso9().Width + button.Padding.Width;
+						double buttonWidth = button.Margin.Width + button.Content.MinimumWidth + button.Content.Margin.Width + button.Padding.Width;
 						columnWidth = global::Shared.Numerics.NumberExtensions.Max(columnWidth, buttonWidth);
-						column.Es7T(button, true);
+						column.AddControl(button, true);
 						// Toggle buttons do not close the popup on click; they are activated by
 						// hover in QCMc instead.
 						if (button.NC2r())
@@ -947,16 +947,16 @@ namespace MHD
 							button.NdM.osDP(new EventHandler<C20.a2t>(OnButtonClicked));
 						}
 					}
-					column.ksoA(columnWidth);
+					column.MinimumWidth = columnWidth;
 					// buttons is advanced past the ones just placed, so the next column takes the
 					// following slice.
 					buttons = Wgh.zgc.fTqz<uAE.NAh>(buttons, take);
 					columns--;
-					if (Height < column.Height + column.pso9().Height)
+					if (Height < column.Height + column.Margin.Height)
 					{
-						Height = column.Height + column.pso9().Height;
+						Height = column.Height + column.Margin.Height;
 					}
-					Es7T(column, true);
+					AddControl(column, true);
 					// A divider goes only between columns, never after the last one.
 					if (columns <= 0)
 					{
@@ -966,8 +966,8 @@ namespace MHD
 					divider.Width = 2d;
 					divider.Vertical = true;
 					divider.Xsw0(wxDc.FxDB.bJku(32304));
-					divider.XsoH(new global::Quaratia.RectD(0d, 28d, 0d, 28d));
-					Es7T(divider, true);
+					divider.Margin = new global::Quaratia.RectD(0d, 28d, 0d, 28d);
+					AddControl(divider, true);
 				}
 			}
 

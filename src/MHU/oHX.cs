@@ -42,9 +42,9 @@ public abstract class oHX : GridTrackSizeList
 		ECp = content;
 		this.button = button;
 		JnP layout = new JnP();
-		layout.oso8(button.Size);
+		layout.MinimumSize = button.Size;
 		buttonLayout = layout;
-		buttonLayout.esd4(new EventHandler<pvb>(OnButtonPaint));
+		buttonLayout.KeyPress += new EventHandler<pvb>(OnButtonPaint);
 		JnPProvider host = new JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(SxQx));
 		host.VerticalAlignment = LayoutAlignment.Center;
 		host.HorizontalAlignment = LayoutAlignment.Fit;
@@ -57,7 +57,7 @@ public abstract class oHX : GridTrackSizeList
 		buttonHost.osDP(new EventHandler<a2t>(WCM5));
 		buttonHost.Jsd8(new EventHandler(ECMF));
 		// Order matters: the button host comes first, the content second.
-		ks7M(new JnP[2] { buttonHost, ECp });
+		AddControls(new JnP[2] { buttonHost, ECp });
 	}
 
 	protected virtual void WCM5(object sender, a2t e)
@@ -75,12 +75,12 @@ public abstract class oHX : GridTrackSizeList
 
 	public SxQx OC9()
 	{
-		return ECp.pso9();
+		return ECp.Margin;
 	}
 
 	public void tCH(SxQx value)
 	{
-		ECp.XsoH(value);
+		ECp.Margin = value;
 	}
 
 	protected SxQx GCV()
@@ -103,7 +103,7 @@ public abstract class oHX : GridTrackSizeList
 		base.OnMouseEnter(e);
 		// Hover styling applies only while the control reports true from os8R; otherwise enter and
 		// the other event only reach the base.
-		if (os8R())
+		if (IsEffectivelyActive())
 		{
 			bCMa(e);
 		}
@@ -112,7 +112,7 @@ public abstract class oHX : GridTrackSizeList
 	public override void QCMc(Sv4 e)
 	{
 		base.QCMc(e);
-		if (os8R())
+		if (IsEffectivelyActive())
 		{
 			bCMa(e);
 		}
@@ -199,10 +199,10 @@ public abstract class oHX : GridTrackSizeList
 		jx7C graphics = e.uvkq();
 		ButtonRenderState state = ButtonRenderState.Normal;
 		// The button draws as disabled when the content is, not when this control is.
-		if (!ECp.os8R())
+		if (!ECp.IsEffectivelyActive())
 		{
 			state |= ButtonRenderState.Disabled;
 		}
-		norratra.HtN.Cveo(graphics, button, buttonLayout.asoC(), state);
+		norratra.HtN.Cveo(graphics, button, buttonLayout.ClientRectangle, state);
 	}
 }

@@ -31,12 +31,12 @@ namespace MRu
 			};
 
 			// Fixed size of 230 by 28.
-			ksoA(230);
-			Gsoz(28);
+			MinimumWidth = 230;
+			MinimumHeight = 28;
 			CornerRadius = 2;
 
 			// Content
-			ks7M(new GnV.JnP[] { new GnV.JnP(), indicatorBorder });
+			AddControls(new GnV.JnP[] { new GnV.JnP(), indicatorBorder });
 
 		}
 
@@ -69,7 +69,7 @@ namespace MRu
 
 		public override void OnPaint(rvy.pvb pc)
 		{
-			norratra.HtN.PvcW(pc.uvkq(), _state, asoC(), Text, EMxa());
+			norratra.HtN.PvcW(pc.uvkq(), _state, ClientRectangle, Text, EMxa());
 			base.OnPaint(pc);
 		}
 
@@ -95,7 +95,7 @@ namespace MRu
 		protected ButtonRenderState EMxa()
 		{
 			ButtonRenderState state = state = ButtonRenderState.Normal;
-			if (!os8R())
+			if (!IsEffectivelyActive())
 				state |= ButtonRenderState.Disabled;
 
 			if (gs8e())

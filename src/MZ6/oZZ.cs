@@ -32,7 +32,7 @@ namespace MZ6 {
 			childDialogs= new List<nLe.SLK>();
 			this.editor= editor;
 			Size= thz5;
-			oso8(thz5);
+			MinimumSize = thz5;
 			IstK.rsxX(this);
 			kswS(false);
 			var isPC= AppRuntime.AppHost.Options.wCns()== OS.PC;
@@ -53,7 +53,7 @@ namespace MZ6 {
 			// above.
 			if (IstK.isiv== global::Geometry.Vector2D.Zero) {
 				var diagram= (PM6.RMZ)editor.DiagramEditor;
-				var x= diagram.AbsoluteLocation.X+ diagram.ms8t().Width- ((EO3.kOV)editor.RCAD()).Rect.Width;
+				var x= diagram.AbsoluteLocation.X+ diagram.Bounds.Width- ((EO3.kOV)editor.RCAD()).Rect.Width;
 				if (AppRuntime.AppHost.Options.wCns()== OS.PC) {
 					x += 16d;
 				}
@@ -80,7 +80,7 @@ namespace MZ6 {
 			grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			grid.cshi(10d);
-			grid.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 9d));
+			grid.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 9d);
 			var layout= grid;
 
 			statusImage= new Y0n.Y0f(uvO.Hv0.valdero_upload);
@@ -90,10 +90,10 @@ namespace MZ6 {
 			imageHolder.Content= statusImage;
 
 			var iconPanel= new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
-			iconPanel.Es7T(imageHolder, true);
+			iconPanel.AddControl(imageHolder, true);
 			var spacer= new GnV.JnP();
-			spacer.oso8(new global::Quaratia.SizeD(1d, 45d));
-			iconPanel.Es7T(spacer, true);
+			spacer.MinimumSize = new global::Quaratia.SizeD(1d, 45d);
+			iconPanel.AddControl(spacer, true);
 
 			textPanel= new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 
@@ -101,11 +101,11 @@ namespace MZ6 {
 			titleLabel.Font= norratra.HtN.Current.AvNg();
 
 			messageLabel= new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-			messageLabel.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
+			messageLabel.Margin = new global::Quaratia.RectD(0d, 10d, 0d, 0d);
 
 			prototypeCaption= new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			prototypeCaption.Font= norratra.HtN.Current.AvNg();
-			prototypeCaption.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
+			prototypeCaption.Margin = new global::Quaratia.RectD(0d, 10d, 0d, 0d);
 			prototypeCaption.Visible= false;
 			prototypeCaption.Text= hVv.VV2.DT1g(wxDc.FxDB.bJku(146372));
 			prototypeCaption.Font= prototypeCaption.Font.Pm5K();
@@ -119,7 +119,7 @@ namespace MZ6 {
 
 			urlCaption= new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			urlCaption.Font= norratra.HtN.Current.AvNg();
-			urlCaption.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
+			urlCaption.Margin = new global::Quaratia.RectD(0d, 10d, 0d, 0d);
 			urlCaption.Visible= false;
 			urlCaption.Text= hVv.VV2.DT1g(wxDc.FxDB.bJku(146404));
 			urlCaption.Font= urlCaption.Font.Pm5K();
@@ -132,16 +132,16 @@ namespace MZ6 {
 			urlLink.vsdj(new EventHandler(OnLinkMouseChanged));
 			urlLink.osDP(new EventHandler<C20.a2t>(OnUrlLinkClick));
 
-			textPanel.ks7M(new GnV.JnP[] { titleLabel, messageLabel, prototypeCaption, prototypeLink, urlCaption, urlLink });
+			textPanel.AddControls(new GnV.JnP[] { titleLabel, messageLabel, prototypeCaption, prototypeLink, urlCaption, urlLink });
 
 			grid= new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(85d, double.MinValue) });
-			grid.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
+			grid.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
 			var buttonGrid= grid;
 
 			closeButton= new EfK.efS();
-			closeButton.oso8(new global::Quaratia.SizeD(20d, 20d));
+			closeButton.MinimumSize = new global::Quaratia.SizeD(20d, 20d);
 			closeButton.esQd(new global::Geometry.Vector2D(0d, -3d));
 			closeButton.Qs8T(false);
 			closeButton.Visible= false;
@@ -153,13 +153,13 @@ namespace MZ6 {
 			closeHolder.Content= closeButton;
 
 			var button= new Gfl.ffr();
-			button.oso8(new global::Quaratia.SizeD(85d, 26d));
-			button.XsoH(new global::Quaratia.RectD(0d, 0d, 5d, 0d));
+			button.MinimumSize = new global::Quaratia.SizeD(85d, 26d);
+			button.Margin = new global::Quaratia.RectD(0d, 0d, 5d, 0d);
 			actionButton= button;
 			actionButton.osDP(new EventHandler<C20.a2t>(ihzR));
 
-			buttonGrid.ks7M(new GnV.JnP[] { closeHolder, new GnV.JnP(), actionButton });
-			layout.ks7M(new GnV.JnP[] { iconPanel, textPanel, buttonGrid });
+			buttonGrid.AddControls(new GnV.JnP[] { closeHolder, new GnV.JnP(), actionButton });
+			layout.AddControls(new GnV.JnP[] { iconPanel, textPanel, buttonGrid });
 			Content= layout;
 		}
 
@@ -343,7 +343,7 @@ namespace MZ6 {
 			closeButton.Visible= true;
 			actionButton.Visible= true;
 			actionButton.Text= hVv.VV2.DT1g(wxDc.FxDB.bJku(146450));
-			closeButton.LsoI().ksoA(closeButton.Width);
+			closeButton.Parent.MinimumWidth = closeButton.Width;
 		}
 
 		void ShowCanceled() {

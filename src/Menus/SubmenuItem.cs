@@ -121,7 +121,7 @@ namespace Menus
             // 90-high submenu starts 30 above the item's top.
             AppRuntime.AppHost.Services.xCti(
                 submenu,
-                vsDY(new global::Geometry.Vector2D(Right, Top - submenu.gsxS().Height / 3d)),
+                PointToScreen(new global::Geometry.Vector2D(Right, Top - submenu.gsxS().Height / 3d)),
                 null
             );
         }

@@ -54,14 +54,14 @@ namespace MjD
             global::MelsaVan.Models.Grid.GridTrackSizeList panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            panel.XsoH(new global::Quaratia.RectD(0d, 60d, 0d, 0d));
+            panel.Margin = new global::Quaratia.RectD(0d, 60d, 0d, 0d);
             panel.NshR(0d);
             this.contentPanel = panel;
             oP8.sPq<string, string> stored = dxAu.IxAq.umbK();
             this.licenseeBox = XjC.BjT.dhkK(stored.First, 10.5);
             this.keyBox = XjC.BjT.dhkK(stored.OTRD(), 10.5);
             VnM.jni licenseeRow = XjC.BjT.Phk3(hVv.VV2.DT1g(wxDc.FxDB.bJku(105860)), out this.licenseeErrorLabel, default(global::Quaratia.RectD));
-            this.contentPanel.ks7M(new GnV.JnP[]
+            this.contentPanel.AddControls(new GnV.JnP[]
             {
                 licenseeRow,
                 this.licenseeBox,
@@ -76,7 +76,7 @@ namespace MjD
                 this.licenseeBox.Visible = false;
                 licenseeRow.Visible = false;
             }
-            Fhkd.Es7T(this.contentPanel, true);
+            Fhkd.AddControl(this.contentPanel, true);
             this.licenseeBox.qvzJ(new EventHandler(this.OnInputChanged));
             this.keyBox.qvzJ(new EventHandler(this.OnInputChanged));
             Ehke.osDP(new EventHandler<C20.a2t>(this.OnHelpRequested));

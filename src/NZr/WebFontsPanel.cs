@@ -46,37 +46,37 @@ namespace NZr
             message.Text = VV2.DT1g(FxDB.bJku(148512));
             message.HorizontalAlignment = AxStringAlignment.Center;
             message.SetStyleName(FxDB.bJku(32816));
-            message.XsoH(new SxQx(0.0, 0.0, 0.0, 10.0));
+            message.Margin = new SxQx(0.0, 0.0, 0.0, 10.0);
 
             jni shortBars = new jni(true, 0.0, true, (IEnumerable<JnP>) null);
             shortBars.Vertical = false;
-            shortBars.XsoH(new SxQx(0.0, 0.0, 0.0, 7.0));
+            shortBars.Margin = new SxQx(0.0, 0.0, 0.0, 7.0);
 
             JnP firstBar = new JnP();
-            firstBar.oso8(new UxuM(130.0, 7.0));
+            firstBar.MinimumSize = new UxuM(130.0, 7.0);
             firstBar.tCsB(FxDB.bJku(145828));
-            firstBar.XsoH(new SxQx(0.0, 0.0, 8.0, 0.0));
+            firstBar.Margin = new SxQx(0.0, 0.0, 8.0, 0.0);
             JnP secondBar = new JnP();
-            secondBar.oso8(new UxuM(35.0, 7.0));
+            secondBar.MinimumSize = new UxuM(35.0, 7.0);
             secondBar.tCsB(FxDB.bJku(145828));
-            secondBar.XsoH(new SxQx(0.0, 0.0, 4.0, 0.0));
+            secondBar.Margin = new SxQx(0.0, 0.0, 4.0, 0.0);
             JnP thirdBar = new JnP();
-            thirdBar.oso8(new UxuM(35.0, 7.0));
+            thirdBar.MinimumSize = new UxuM(35.0, 7.0);
             thirdBar.tCsB(FxDB.bJku(145828));
-            shortBars.ks7M(new JnP[] { firstBar, secondBar, thirdBar });
+            shortBars.AddControls(new JnP[] { firstBar, secondBar, thirdBar });
 
             JnP longBar = new JnP();
-            longBar.oso8(new UxuM(200.0, 7.0));
+            longBar.MinimumSize = new UxuM(200.0, 7.0);
             longBar.tCsB(FxDB.bJku(145828));
 
-            content.ks7M(new JnP[] { message, shortBars, longBar });
+            content.AddControls(new JnP[] { message, shortBars, longBar });
 
             JnPProvider frame = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             frame.HorizontalAlignment = LayoutAlignment.Center;
             frame.VerticalAlignment = LayoutAlignment.Near;
-            frame.XsoH(new SxQx(0.0, 40.0, 0.0, 0.0));
+            frame.Margin = new SxQx(0.0, 40.0, 0.0, 0.0);
             frame.Content = content;
-            frame.oso8(new UxuM(205.0, 70.0));
+            frame.MinimumSize = new UxuM(205.0, 70.0);
 
             JnPProvider host = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             host.HorizontalAlignment = LayoutAlignment.Fill;
@@ -119,7 +119,7 @@ namespace NZr
         {
             WebFontRow row = new WebFontRow(font);
             row.RemoveRequested += new EventHandler(this.OnRowRemoveRequested);
-            this.rowsPanel.Es7T(row, true);
+            this.rowsPanel.AddControl(row, true);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace NZr
             int index = 0;
             while (index < zgc.Count(this.rowsPanel.rs7e()))
             {
-                ((WebFontRow) this.rowsPanel.Js7m(index)).SetSeparatorVisible(index != lastIndex);
+                ((WebFontRow) this.rowsPanel.GetControl(index)).SetSeparatorVisible(index != lastIndex);
                 index++;
             }
         }
@@ -180,7 +180,7 @@ namespace NZr
         private void ShowPlaceholder()
         {
             this.contentHost.cC2p(this.scrollViewer);
-            this.contentHost.Es7T(this.placeholder, true);
+            this.contentHost.AddControl(this.placeholder, true);
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace NZr
             if (zgc.zT4Q<JnP>(this.contentHost.rs7e(), this.placeholder))
             {
                 this.contentHost.cC2p(this.placeholder);
-                this.contentHost.Es7T(this.scrollViewer, true);
+                this.contentHost.AddControl(this.scrollViewer, true);
             }
         }
     }

@@ -25,7 +25,7 @@ namespace NnC
             {
                 p.Y = fsZE();
             }
-            location = parent.vsDY(p);
+            location = parent.PointToScreen(p);
             var l = parent.PointFromScreen(location);
             Location = new vxqL(Location.X, System.Math.Max(0, l.Y - Height / 2));
         }

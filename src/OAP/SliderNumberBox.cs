@@ -33,7 +33,7 @@ namespace OAP
 			slider.Qs8T(false);
 			slider.Text = FxDB.bJku(32346);
 			slider.Width = maxWidth;
-			slider.XsoH(new SxQx(0.0, 0.0, 0.0, 2.0));
+			slider.Margin = new SxQx(0.0, 0.0, 0.0, 2.0);
 			slider.ToolTip = VV2.DT1g(name);
 			slider.GvLq(showLabel ? FxDB.bJku(19288) : "");
 			slider.nvpL(additionalKeyboardIncrement);
@@ -48,7 +48,7 @@ namespace OAP
 			numberBox.ToolTip = VV2.DT1g(name);
 			NumberBox = numberBox;
 			// The sliderFirst flag only swaps the order in which the two controls are added.
-			this.ks7M(sliderFirst ? new JnP[2] { Slider, NumberBox } : new JnP[2] { NumberBox, Slider });
+			this.AddControls(sliderFirst ? new JnP[2] { Slider, NumberBox } : new JnP[2] { NumberBox, Slider });
 			NumberBox.LsZt(NumberBox_ValueChanged);
 			Slider.Ls9I(Slider_Stepped);
 			Slider.LostFocus += Slider_ValidationPerformed;
@@ -80,7 +80,7 @@ namespace OAP
 
 		private void Slider_Stepped(object sender, EventArgs e)
 		{
-			NumberBox.ts8x(Slider.os8R());
+			NumberBox.SetActive(Slider.IsEffectivelyActive());
 		}
 
 		/// <summary>

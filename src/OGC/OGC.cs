@@ -69,7 +69,7 @@ namespace OGC
             nxAg.NxAU textColor = norratra.HtN.avcn().IxTreeNodeTextColor;
             // When both row states hold, text replaces the square marker. The text rect is widened
             // to 60 x 13 and lifted 5 px.
-            if (RsoB() && os8R())
+            if (RsoB() && IsEffectivelyActive())
             {
                 graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(80428)), AppRuntime.AppHost.Assets.yvN3().Pm5K(), textColor.Pm7S(), marker + new gxqi.Qxqy(0.0, -5.0, 60.0, 13.0));
             }
@@ -117,7 +117,7 @@ namespace kGL
         public virtual global::Geometry.Vector2D oC6x()
         {
             global::Geometry.Vector2D location = Location;
-            GnV.JnP parent = LsoI();
+            GnV.JnP parent = Parent;
             global::Geometry.Vector2D? parentLocation = parent?.Location;
             global::Geometry.Vector2D? absolute = location + parentLocation;
             return (absolute ?? global::Geometry.Vector2D.Zero) + new global::Geometry.Vector2D(0.0, -2.0);

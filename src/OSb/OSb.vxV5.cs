@@ -58,7 +58,7 @@ namespace OSb
                 : base(shape, view)
             {
                 VxDz.txDm.oWct5B();
-                AyPb(true);
+                SetActive(true);
                 popup = new JA1.aA5(base.Mode.Client, false, true);
                 SetOrder(256);
                 base.Visible = false;

@@ -93,8 +93,8 @@ namespace OSb
 		{
 		    public YW2(VSR a) : base(a)
 			{
-				// The handle starts in the state set by AyPb(false), with 80 passed to SetOrder.
-				AyPb(false);
+				// The handle starts in the state set by SetActive(false), with 80 passed to SetOrder.
+				SetActive(false);
 				SetOrder(80);
 			}
 

@@ -9,7 +9,7 @@ VxDz.txDm.oWct5B();
 			Width = 20;
 			Height = 14;
 			// Passes the fixed 20 by 14 size set just above, so both sizes stay in step.
-			oso8 (new global::Quaratia.SizeD(Width, Height));
+			MinimumSize = new global::Quaratia.SizeD(Width, Height);
 			EsQz (Quaratia.Platform.WindowlessControls.CustomDrawType.Browse);
 			esGr (false);
 		}

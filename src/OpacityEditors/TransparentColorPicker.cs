@@ -56,7 +56,7 @@ namespace OpacityEditors
 			percentEdit = edit;
 			percentEdit.pvXv(new EventHandler(OnPercentChanged));
 
-			ks7M(new GnV.JnP[]
+			AddControls(new GnV.JnP[]
 			{
 				new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = swatch },
 				new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = opacitySlider },
@@ -169,7 +169,7 @@ namespace OpacitySliders
 
 			rxAc.PathData clipPath = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
 
-			clipPath.AddRoundedRectangle((nxqb.IPointQuad)asoC(), 3.0, Quaratia.Platform.Position.All);
+			clipPath.AddRoundedRectangle((nxqb.IPointQuad)ClientRectangle, 3.0, Quaratia.Platform.Position.All);
 
 			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
 
@@ -179,11 +179,11 @@ namespace OpacitySliders
 				// restored in finally.
 				graphics.UCx7(clipPath, Quaratia.Platform.Drawing.CombineMode.Replace);
 
-				nxqb.IPointQuad bounds = (nxqb.IPointQuad)asoC();
+				nxqb.IPointQuad bounds = (nxqb.IPointQuad)ClientRectangle;
 
 				gxAW.VxAD gradient = new gxAW.VxAD(bounds, BaseColor.WithAlpha(255), nxAg.NxAU.mmF9().WithAlpha(120), 180d);
 
-				graphics.yCxI(uvO.Hv0.transparency_checkerbox, asoC());
+				graphics.yCxI(uvO.Hv0.transparency_checkerbox, ClientRectangle);
 
 				graphics.gCy3(gradient, clipPath);
 			}
@@ -221,7 +221,7 @@ namespace HueSliders
 			Ix7j.jx7C graphics = args.uvkq();
 
 			rxAc.PathData clipPath = new rxAc.PathData((global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox);
-			clipPath.AddRoundedRectangle((nxqb.IPointQuad)asoC(), 3, Quaratia.Platform.Position.All);
+			clipPath.AddRoundedRectangle((nxqb.IPointQuad)ClientRectangle, 3, Quaratia.Platform.Position.All);
 
 			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
 
@@ -232,7 +232,7 @@ namespace HueSliders
 				for (int i = 0; i < Height; i++)
 				{
 					// i / Height goes from 0 toward 1, and the top row starts at hue 0.
-					graphics.oCyy(new global::Strokes.StrokePen(nxAg.NxAU.Bmo4(i / Height, 1d, 1d, 1d)), new global::Geometry.Vector2D(asoC().Right, i), new global::Geometry.Vector2D(asoC().Left, i));
+					graphics.oCyy(new global::Strokes.StrokePen(nxAg.NxAU.Bmo4(i / Height, 1d, 1d, 1d)), new global::Geometry.Vector2D(ClientRectangle.Right, i), new global::Geometry.Vector2D(ClientRectangle.Left, i));
 				}
 			}
 			finally
@@ -272,7 +272,7 @@ namespace OpacityThumbs
 			Ix7j.jx7C graphics = args.uvkq();
 
 			rxAc.PathData outline = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
-			gxqi.Qxqy bounds = asoC();
+			gxqi.Qxqy bounds = ClientRectangle;
 			outline.AddEllipse((nxqb.IPointQuad)bounds);
 
 			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
@@ -322,7 +322,7 @@ namespace HueThumbs
 			Ix7j.jx7C graphics = args.uvkq();
 
 			rxAc.PathData outline = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
-			gxqi.Qxqy bounds = asoC();
+			gxqi.Qxqy bounds = ClientRectangle;
 			// Moves the outline 1.5 right.
 			bounds.X = bounds.X + 1.5;
 			outline.AddEllipse((nxqb.IPointQuad)bounds);

@@ -35,12 +35,12 @@ namespace OutputFiles {
                 Content = primaryBrowse,
             };
             primaryBrowse.osDP(OnBrowsePrimary);
-            primaryRow.ks7M(new GnV.JnP[] { primaryPathBox, primaryBrowseHost });
-            layout.ks7M(new GnV.JnP[] { primaryCheck, primaryRow });
+            primaryRow.AddControls(new GnV.JnP[] { primaryPathBox, primaryBrowseHost });
+            layout.AddControls(new GnV.JnP[] { primaryCheck, primaryRow });
 
             secondaryCheck = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             secondaryCheck.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(157854));
-            secondaryCheck.XsoH(new global::Quaratia.RectD(0d, H4h.k4c.lhXT, 0d, 0d));
+            secondaryCheck.Margin = new global::Quaratia.RectD(0d, H4h.k4c.lhXT, 0d, 0d);
             secondaryCheck.Av6m(OnSecondaryCheckChanged);
             VnM.jni secondaryRow = new VnM.jni(true, 0d, true, null);
             secondaryRow.zsCZ(8d);
@@ -56,8 +56,8 @@ namespace OutputFiles {
                 Content = secondaryBrowse,
             };
             secondaryBrowse.osDP(OnBrowseSecondary);
-            secondaryRow.ks7M(new GnV.JnP[] { secondaryPathBox, secondaryBrowseHost });
-            layout.ks7M(new GnV.JnP[] { secondaryCheck, secondaryRow });
+            secondaryRow.AddControls(new GnV.JnP[] { secondaryPathBox, secondaryBrowseHost });
+            layout.AddControls(new GnV.JnP[] { secondaryCheck, secondaryRow });
 
             Content = new Tto.JnPProvider {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter,
@@ -86,12 +86,12 @@ namespace OutputFiles {
         /// </summary>
         private void OnPrimaryCheckChanged(object sender, System.EventArgs e) {
             Configuration.J0n2(primaryCheck.Selected);
-            primaryBrowseHost.ts8x(primaryCheck.Selected);
+            primaryBrowseHost.SetActive(primaryCheck.Selected);
         }
 
         private void OnSecondaryCheckChanged(object sender, System.EventArgs e) {
             Configuration.e0Ug(secondaryCheck.Selected);
-            secondaryBrowseHost.ts8x(secondaryCheck.Selected);
+            secondaryBrowseHost.SetActive(secondaryCheck.Selected);
         }
 
         /// <summary>
@@ -132,9 +132,9 @@ namespace OutputFiles {
                 // Setting Selected here can raise the check handlers, which write the same value
                 // back, so the explicit ts8x calls that follow do no harm.
                 primaryCheck.Selected = Configuration.X0nV();
-                primaryBrowseHost.ts8x(primaryCheck.Selected);
+                primaryBrowseHost.SetActive(primaryCheck.Selected);
                 secondaryCheck.Selected = Configuration.l0Ui();
-                secondaryBrowseHost.ts8x(secondaryCheck.Selected);
+                secondaryBrowseHost.SetActive(secondaryCheck.Selected);
                 // An empty stored path is replaced by a default in DefaultReportPath, named after
                 // the project through a format string. Because the text-changed handler runs, that
                 // default is then written into the configuration.

@@ -104,7 +104,7 @@ namespace P0y
 			this.accessory = a;
 			if (VvjX() != null)
 			{
-				Es7T(VvjX(), true);
+				AddControl(VvjX(), true);
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace P0y
 			// only when it is above zero.
 			zvLU(-1);
 			HvLT(false);
-			Es7T(tvzg, true);
+			AddControl(tvzg, true);
 			tvzg.GotFocus += new System.EventHandler(this.OnInnerGotFocus);
 			LvLE(Quaratia.Platform.ControlContext.Panel);
 		}
@@ -291,7 +291,7 @@ namespace P0y
 
 		void UpdateCursor()
 		{
-			this.tvzg.Cursor = ( this.os8R() && uvjE() ) ? bxT8.rxTa.FWC6():bxT8.rxTa.Default;
+			this.tvzg.Cursor = ( this.IsEffectivelyActive() && uvjE() ) ? bxT8.rxTa.FWC6():bxT8.rxTa.Default;
 
 		} 
 
@@ -539,7 +539,7 @@ namespace P0y
 			bool showSel = ((RsoB() || editing) && uvjE()) || !FvLb();
 			Yvjq(a.uvkq(), this, IvL9(), editing, Error, showSel | showHint, showHint);
 			base.OnPaint(a);
-			if (os8R())
+			if (IsEffectivelyActive())
 			{
 				DrawSelf(a.uvkq());
 			}
@@ -558,7 +558,7 @@ namespace P0y
 			if (((GnV.JnP)b).is7H() != Quaratia.Platform.BorderStyle.Fixed3D && ((GnV.JnP)b).is7H() != Quaratia.Platform.BorderStyle.FixedSingle)
 			{							
 				nxAg.NxAU cv = norratra.HtN.avcn().TextBoxActiveBackgroundColor;
-				((Ix7j.jx7C)a).tCym(cv.Pm7S(),((GnV.JnP)b).asoC());
+				((Ix7j.jx7C)a).tCym(cv.Pm7S(),((GnV.JnP)b).ClientRectangle);
 				return;
 			}
 			Quaratia.Platform.ControlState h = 0;
@@ -570,14 +570,14 @@ namespace P0y
 			}
 			if (((GnV.JnP)b).csoO()) h = h | Quaratia.Platform.ControlState.Captured;
 
-			if (!((GnV.JnP)b).os8R() || ((GnV.JnP)b).ReadOnly) h = h | Quaratia.Platform.ControlState.Disabled;
+			if (!((GnV.JnP)b).IsEffectivelyActive() || ((GnV.JnP)b).ReadOnly) h = h | Quaratia.Platform.ControlState.Disabled;
 
 			if (((GnV.JnP)b).RsoB()) 
 			{
 				h = h | Quaratia.Platform.ControlState.MouseOver;				
 			}
 
-			if (d && ((GnV.JnP)b).os8R()) 
+			if (d && ((GnV.JnP)b).IsEffectivelyActive()) 
 			{
 				h = h | Quaratia.Platform.ControlState.Focused;			
 			}
@@ -588,7 +588,7 @@ namespace P0y
 			i.evlX(c);
 			i.MvZB(true);
 			i.State = h;
-			i.KvZt(((GnV.JnP)b).asoC());
+			i.KvZt(((GnV.JnP)b).ClientRectangle);
 			i.Text = "";
 			i.IvZq(!f);
 			i.cvZR(g);
@@ -613,14 +613,14 @@ namespace P0y
 					Quaratia.Platform.AxStringTrimming hintTrimming = AutoFitHeight ?
 						Quaratia.Platform.AxStringTrimming.Word : Quaratia.Platform.AxStringTrimming.None;
 					bxAt.VxAv hintFormat = new bxAt.VxAv(HorizontalAlignment, VerticalAlignment, hintTrimming, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
-					norratra.HtN.Current.gveK(a, Vvj6(), Font, hintColor, hintFormat, os8R() ? !ReadOnly:false, tvzg.ms8t(), false);
+					norratra.HtN.Current.gveK(a, Vvj6(), Font, hintColor, hintFormat, IsEffectivelyActive() ? !ReadOnly:false, tvzg.Bounds, false);
 					return;
 				}
 				// While editing, the editor draws the content itself; only the hint is drawn here.
 				if (editing) return;
 				using (exQj.dxQC.km68(a, default(global::Geometry.Vector2D), ivLl(), double.NaN))
 				{
-					AppRuntime.AppHost.MeasureRichText(this.attributedText,Quaratia.Platform.RichTextServices.LineHeightOptions.Default).TCSv(a, tvzg.ms8t(), Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
+					AppRuntime.AppHost.MeasureRichText(this.attributedText,Quaratia.Platform.RichTextServices.LineHeightOptions.Default).TCSv(a, tvzg.Bounds, Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
 				}
 				return;
 			}
@@ -649,7 +649,7 @@ namespace P0y
 			#endregion
 
 			pxAF.gxAJ gaoy = Font;
-			norratra.HtN.Current.gveK(a, jswd, gaoy, k, saoy, os8R() ? !ReadOnly:false, tvzg.ms8t(), false);
+			norratra.HtN.Current.gveK(a, jswd, gaoy, k, saoy, IsEffectivelyActive() ? !ReadOnly:false, tvzg.Bounds, false);
 		}
 		#endregion
 		protected virtual string xClm() { return this.textValue; }
@@ -657,7 +657,7 @@ namespace P0y
 
 		public override void lCMn(QvZ.Sv4 a)
 		{
-			if (!uvjE() || !os8R())
+			if (!uvjE() || !IsEffectivelyActive())
 			{
 				base.lCMn(a);
 				return;
@@ -733,7 +733,7 @@ namespace P0y
 				Font = AppRuntime.AppHost.Assets.BvNx();
 				height = AppRuntime.AppHost.Assets.bvNL();
 			}
-			Gsoz(height);
+			MinimumHeight = height;
 			Height = height;
 			// Auto fit uses a fixed vertical padding of 6 in place of the theme value for the
 			// control size.
@@ -797,22 +797,22 @@ namespace P0y
 			if (VvjX()!=null)
 			{
 				global::Quaratia.SizeD size = new global::Quaratia.SizeD(Width-CvLV()-fC4W()-VvjX().Width-2, a);
-				this.tvzg.oso8(size);
+				this.tvzg.MinimumSize = size;
 				this.tvzg.Size = size;
 				VvjX().Location = new global::Geometry.Vector2D(Width-VvjX().Width-2, VvjX().Location.Y);
 			}
 			else
 			{					
 				global::Quaratia.SizeD size = new global::Quaratia.SizeD(Width-CvLV()-fC4W(), a);
-				this.tvzg.oso8(size);
+				this.tvzg.MinimumSize = size;
 				this.tvzg.Size = size;
 			}
 		}
 
 		public void Yvjx( string wvpA)
 		{
-			ksoA(GnV.JnP.AsDf(wvpA,Font,10000,true)
-				.Width +CvLV()+fC4W());	
+			MinimumWidth = GnV.JnP.AsDf(wvpA,Font,10000,true)
+				.Width +CvLV()+fC4W();	
 		}
 		void UpdateLayout()
 		{
@@ -856,7 +856,7 @@ namespace P0y
 			// is at least the theme minimum for the control size.
 			double b = a+2*svL5();
 			double h = GvLo()? Math.Max(b,AppRuntime.AppHost.Assets.xveN(IvL9())) : b;
-			Gsoz(h);
+			MinimumHeight = h;
 			Height = h;
 		}
 
@@ -902,7 +902,7 @@ namespace P0y
 		void BeginEdit() 
 		{      
 			if (editing) return;
-			if (!uvjE() || !os8R()) return;
+			if (!uvjE() || !IsEffectivelyActive()) return;
 			editing = true;
 			FvzP = AppRuntime.AppHost.Services.tClf<tOu.ICachedVectorSource>(false, null, false);
 			((JOT.cOG)FvzP).iC1G(mvL6());
@@ -931,7 +931,7 @@ namespace P0y
 
 			((VOA.JOH)FvzP).OC1q(YvLG() != Quaratia.Platform.ControlContext.AnnEditor ? wvzt() : norratra.HtN.avcn().NCej());
 
-			if (!os8R() || ReadOnly)
+			if (!IsEffectivelyActive() || ReadOnly)
 			{
 				((JOT.cOG)FvzP).wC1b(norratra.HtN.avcn().gCeJ());
 			}
@@ -1002,7 +1002,7 @@ namespace P0y
 		protected virtual void oCl1()
 		{
 			this.tvzg.zs9f(new EventHandler<UvM.vvi>(this.OnInnerTextInput));
-			this.tvzg.Ms8p(new EventHandler<Uvp.DvW>(this.OnInnerResize));
+			this.tvzg.Resize += new EventHandler<Uvp.DvW>(this.OnInnerResize);
 			this.tvzg.LostFocus += new EventHandler(this.OnInnerLostFocus);
 
 			((JOT.cOG)FvzP).MC1U(new EventHandler<h2J.VariableEventArgs>(this.vvjW));
@@ -1013,7 +1013,7 @@ namespace P0y
 		protected virtual void hClG()
 		{
 			this.tvzg.Js95(new EventHandler<UvM.vvi>(this.OnInnerTextInput));
-			this.tvzg.Vs8X(new EventHandler<Uvp.DvW>(this.OnInnerResize));
+			this.tvzg.Resize -= new EventHandler<Uvp.DvW>(this.OnInnerResize);
 			this.tvzg.LostFocus -= new EventHandler(this.OnInnerLostFocus);
 
 			((JOT.cOG)FvzP).XC1S(new EventHandler<h2J.VariableEventArgs>(this.vvjW));

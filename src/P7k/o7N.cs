@@ -45,7 +45,7 @@ namespace P7k
         /// </summary>
         public override void uCMR() //打开工具条时调整一次高度，防止将高度覆盖
         {
-            this.Gsoz(31);
+            this.MinimumHeight = 31;
             this.Height = 31;
         }
 
@@ -59,7 +59,7 @@ namespace P7k
             var list1 = new List<global::MelsaVan.Models.Grid.GridTrackSize> { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion };
             this.Oshq(list1);
 
-            this.Es7T(this.propertyBar, true);
+            this.AddControl(this.propertyBar, true);
 
             Client.gCvO(new EventHandler(UpdateDiagramObjects));
             Client.DCA6().SyncOuterObject.Info.uW9Q(new EventHandler(OnSyncOuterObject));
@@ -78,7 +78,7 @@ namespace P7k
             // property bar. The event is then marked as handled before the base handler runs.
             if (a.lvgI() == AxMouseButtons.Right)
             {
-                this.Client.ShowContextMenu(this.Client.fxV().d4j.ql2, this.propertyBar.vsDY(a.yvgG()));
+                this.Client.ShowContextMenu(this.Client.fxV().d4j.ql2, this.propertyBar.PointToScreen(a.yvgG()));
                 a.BvgC(true);
             }
             base.UCMD(a);

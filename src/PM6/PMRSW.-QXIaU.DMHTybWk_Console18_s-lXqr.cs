@@ -331,12 +331,12 @@ namespace PM6
                             {
                                 var myWarning = imageData.GetSvgWarning();
                                 if (myWarning != null)
-                                    ppgTopZOrderWarning = new Tuple<string, string, global::Geometry.Vector2D>(myWarning.Item1, myWarning.Item2, Editor.vsDY(normalSize.Location + global::Geometry.Vector2D.Ten));
+                                    ppgTopZOrderWarning = new Tuple<string, string, global::Geometry.Vector2D>(myWarning.Item1, myWarning.Item2, Editor.PointToScreen(normalSize.Location + global::Geometry.Vector2D.Ten));
                             }
                         }
                         catch (Exception ex)
                         {
-                            ppgTopZOrderWarning = new Tuple<string, string, global::Geometry.Vector2D>(hVv.VV2.DT1g(MessageStrings.InvalidImageTitle), hVv.VV2.DT1g(MessageStrings.InvalidImageMessage + ex.Message), Editor.vsDY(normalSize.Location + global::Geometry.Vector2D.Ten));
+                            ppgTopZOrderWarning = new Tuple<string, string, global::Geometry.Vector2D>(hVv.VV2.DT1g(MessageStrings.InvalidImageTitle), hVv.VV2.DT1g(MessageStrings.InvalidImageMessage + ex.Message), Editor.PointToScreen(normalSize.Location + global::Geometry.Vector2D.Ten));
                             // A file whose image data throws is skipped, and its shape is never
                             // created or committed.
                             continue; //skip image if throws exception (image parse failed).

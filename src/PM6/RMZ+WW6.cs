@@ -44,16 +44,16 @@ namespace PM6
                 {
                     if (context.badRdo.ContainsInnerRepeater)
                     {
-                        g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)), Editor.vsDY(context.badRdo.Location + offset + new vxqL(10.0, 0.0)), true);
+                        g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)), Editor.PointToScreen(context.badRdo.Location + offset + new vxqL(10.0, 0.0)), true);
                         return;
                     }
-                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.OT36, global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(context.badRdo.CircularChainIds, new YgM.igb<Guid, string>(context.ezu)), false), Editor.vsDY(context.badRdo.Location + offset + new vxqL(10.0, 0.0)), true);
+                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.OT36, global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(context.badRdo.CircularChainIds, new YgM.igb<Guid, string>(context.ezu)), false), Editor.PointToScreen(context.badRdo.Location + offset + new vxqL(10.0, 0.0)), true);
                     return;
                 }
                 context.badScreenshot = Wgh.zgc.dTqq<Screenshot>(data.Diagram.T0wv<Screenshot>(true, false, true), new HgT.ag8<Screenshot>(context.ezv));
                 if (context.badScreenshot != null)
                 {
-                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.CT3r, global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(context.badScreenshot.CircularChainIds, new YgM.igb<Guid, string>(context.ezw)), true), Editor.vsDY(context.badScreenshot.Location + offset + new vxqL(10.0, 0.0)), true);
+                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.CT3r, global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(context.badScreenshot.CircularChainIds, new YgM.igb<Guid, string>(context.ezw)), true), Editor.PointToScreen(context.badScreenshot.Location + offset + new vxqL(10.0, 0.0)), true);
                     return;
                 }
                 // A repeater in the pasted data is refused with the same message used for an inner
@@ -61,7 +61,7 @@ namespace PM6
                 Repeater repeater = Wgh.zgc.dTqq<Repeater>(data.Diagram.T0wv<Repeater>(true, false, false), new HgT.ag8<Repeater>(context.ezx));
                 if (repeater != null)
                 {
-                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)), Editor.vsDY(repeater.Location + offset + new vxqL(10.0, 0.0)), true);
+                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)), Editor.PointToScreen(repeater.Location + offset + new vxqL(10.0, 0.0)), true);
                     return;
                 }
                 foreach (YJv.oJ2 current in data.Diagram.DiagramObjects)

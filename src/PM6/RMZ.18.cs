@@ -719,7 +719,7 @@ namespace PM6 {
                         // feedback always matches the drop that follows.
                         args.DropEffect = LMLz() ? Quaratia.Platform.AxDragDropEffects.Copy : Quaratia.Platform.AxDragDropEffects.Move;
 
-                        System.IDisposable feedback = args.SetLocation(mywd.vsDY(args.Location));
+                        System.IDisposable feedback = args.SetLocation(mywd.PointToScreen(args.Location));
 
                         try
                         {
@@ -757,7 +757,7 @@ namespace PM6 {
                         {
                             args.DropEffect = LMLz() ? Quaratia.Platform.AxDragDropEffects.Copy : Quaratia.Platform.AxDragDropEffects.Move;
 
-                            System.IDisposable feedback = args.SetLocation(mywd.vsDY(args.Location));
+                            System.IDisposable feedback = args.SetLocation(mywd.PointToScreen(args.Location));
 
                             try
                             {

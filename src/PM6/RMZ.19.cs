@@ -345,7 +345,7 @@ namespace PM6
 		{
 			try
 			{
-				this.mywd.bsoR(false);
+				this.mywd.SetFocused(false);
 				bool flag = HMpC();
 				bool flag2 = flag;
 				if (flag2)

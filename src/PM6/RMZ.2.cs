@@ -172,7 +172,7 @@ namespace PM6
                 // pass.
                 IEnumerable<GnV.JnP> overlays = mywd.rs7e().Where((GnV.JnP overlay) => !overlay.Shape.DrawInOverlay);
                 Ix7j.jx7C overlayContext = args.uvkq();
-                gxqi.Qxqy viewport = mywd.ms8t();
+                gxqi.Qxqy viewport = mywd.Bounds;
                 fnN.xn3.OsFb(overlays, overlayContext, viewport.WWyQ());
             }
         }

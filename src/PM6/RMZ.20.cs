@@ -72,7 +72,7 @@ namespace PM6
         private void OMYe(object sender, QvZ.Sv4 args)
         {
             fyhW = false;
-            mywd.bsoR(true);
+            mywd.SetFocused(true);
             if (Diagram == null || !IMXP())
             {
                 return;

@@ -228,7 +228,7 @@ namespace PM6
                 // handled, and only when the object supplies a menu.
                 if (!handled && G2e.a2K.Right(args.HvP5()) && vMjj().GetTag() != null)
                 {
-                    global::Geometry.Vector2D menuLocation = mywd.vsDY(Hyh3 - GMrN() * BMAA());
+                    global::Geometry.Vector2D menuLocation = mywd.PointToScreen(Hyh3 - GMrN() * BMAA());
                     Client.ShowContextMenu(vMjj().GetTag(), menuLocation);
                     handled = true;
                 }

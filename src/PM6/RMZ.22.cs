@@ -237,7 +237,7 @@ namespace PM6
         {
             // Hyh3 is in screen space; subtracting GMrN and scaling by BMAA gives the canvas point
             // for the menu.
-            global::Geometry.Vector2D location = mywd.vsDY(Hyh3 - GMrN() * BMAA());
+            global::Geometry.Vector2D location = mywd.PointToScreen(Hyh3 - GMrN() * BMAA());
             if (item != null)
             {
                 yxTX.GxTp contextMenu = gM2.bM9.kyB6(item);
@@ -275,7 +275,7 @@ namespace PM6
 
         private void fM6O(object sender, QvZ.Sv4 e)
         {
-            mywd.bsoR(false);
+            mywd.SetFocused(false);
             iMjX(false);
             if (Diagram == null || !IMXP())
                 return;

@@ -223,7 +223,7 @@ namespace PM6
 			{
 				xyhn = cM6d(bounds.Left, bounds.Right, point.X);
 				oyhU = cM6d(bounds.Top, bounds.Bottom, point.Y);
-				global::Geometry.Vector2D screenPoint = mywd.vsDY(point);
+				global::Geometry.Vector2D screenPoint = mywd.PointToScreen(point);
 				gxqi.Qxqy screenBounds = AppRuntime.AppHost.Services.XClW(screenPoint);
 				EyhY = iM62(screenBounds.Left, screenBounds.Right, screenPoint.X, 2d);
 				Eyhr = iM62(screenBounds.Top, screenBounds.Bottom, screenPoint.Y, 2d);

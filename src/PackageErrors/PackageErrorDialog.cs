@@ -32,7 +32,7 @@ namespace PackageErrors
 
             var window = qhp5();
             double width = Width;
-            double height = Wgh.zgc.First<GnV.JnP>(rs7e()).ssoL();
+            double height = Wgh.zgc.First<GnV.JnP>(rs7e()).MinimumHeight;
             var padding = Padding;
             window.RhXe(new global::Quaratia.SizeD(width, height + padding.Height + 10d));
         }
@@ -73,7 +73,7 @@ namespace PackageErrors
             var dialog = new PackageErrorDialog(title, null, (Exception)exception);
             var label = CreateMessageLabel(message);
             // The label must be added before fitting, because the fit measures the first child.
-            dialog.Es7T(label, true);
+            dialog.AddControl(label, true);
             dialog.FitToContent();
             dialog.Khp2();
         }

@@ -53,7 +53,7 @@ namespace PagePreview
                 new wfu.Ofq(wxDc.FxDB.bJku(141720), true, false, (EO3.kOV)null)
             };
 
-            Es7T(thumbnails, true);
+            AddControl(thumbnails, true);
         }
 
         private void OnOwnerEvent(object sender, System.EventArgs e)

@@ -27,7 +27,7 @@ namespace PageSelection {
             var treeDecorator = new wfu.Ofq {
                 Content = pageTree
             };
-            treeDecorator.oso8(JZb.cZR.YMwF);
+            treeDecorator.MinimumSize = JZb.cZR.YMwF;
             var treeHost = new Tto.JnPProvider {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
@@ -43,7 +43,7 @@ namespace PageSelection {
             inverseOptionCheck.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(151940));
             inverseOptionCheck.Av6m(OnInverseOptionChanged);
 
-            layout.ks7M(new GnV.JnP[] {
+            layout.AddControls(new GnV.JnP[] {
                 selectPagesCheck,
                 treeHost,
                 optionCheck,
@@ -72,7 +72,7 @@ namespace PageSelection {
             Configuration.S0np(selectPagesCheck.Selected);
             // The tree is enabled only while the box is unchecked, so ticking the box turns off
             // the manual choice of pages.
-            pageTree.ts8x(!selectPagesCheck.Selected);
+            pageTree.SetActive(!selectPagesCheck.Selected);
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace PageSelection {
                 pageTree.ot7t(value.L0nA());
                 // The tree is enabled only if this pane is itself enabled and the stored flag is
                 // off.
-                pageTree.ts8x(os8R() && !value.s0nr());
+                pageTree.SetActive(IsEffectivelyActive() && !value.s0nr());
                 // The check box is set last, and its handler stores the same value again and sets
                 // the tree's enabled state.
                 selectPagesCheck.Selected = value.s0nr();

@@ -37,8 +37,8 @@ namespace PiF {
 			secondOption = option;
 
 			VnM.jni group = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(184766)), null, true);
-			group.ks7M(new GnV.JnP[] { firstOption, secondOption });
-			panel.Es7T(group, true);
+			group.AddControls(new GnV.JnP[] { firstOption, secondOption });
+			panel.AddControl(group, true);
 
 			Content = panel;
 			// Subscribed only after the group is filled, so building the layout does not push a
@@ -49,7 +49,7 @@ namespace PiF {
 		private void OnSelectionChanged(object a, tvx.evs b) {
 			FirstOptionSelected = firstOption.Selected;
 			// The text row is enabled only while the second option is selected.
-			textRow.ts8x(secondOption.Selected);
+			textRow.SetActive(secondOption.Selected);
 		}
 
 		protected override void jC6O() {

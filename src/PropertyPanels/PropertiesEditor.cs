@@ -96,7 +96,7 @@ namespace PropertyPanels {
 			title.Font = norratra.HtN.Current.OvNJ().rm5E();
 			title.SetStyleName(wxDc.FxDB.bJku(137302));
 			title.Qs8T(true);
-			title.XsoH(new global::Quaratia.RectD(5, 0, 0, 0));
+			title.Margin = new global::Quaratia.RectD(5, 0, 0, 0);
 			title.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(137342));
 			SectionTitle = title;
 			clickAction = new rVz.qVm();
@@ -155,7 +155,7 @@ namespace PropertyPanels {
 			}
 			set {
 				titleOnly = value;
-				ts8x(!titleOnly);
+				SetActive(!titleOnly);
 				SectionTitle.Visible = titleOnly;
 				if (TitleOnly)
 					return;
@@ -185,7 +185,7 @@ namespace PropertyPanels {
 
 		public override void OnPaint(rvy.pvb args) {
 			if (TitleOnly)
-				args.uvkq().tCym((yxAb.GxAR) new bxAi.MxAy(norratra.HtN.avcn().PrimaryBorderColor), asoC());
+				args.uvkq().tCym((yxAb.GxAR) new bxAi.MxAy(norratra.HtN.avcn().PrimaryBorderColor), ClientRectangle);
 			base.OnPaint(args);
 		}
 
@@ -204,7 +204,7 @@ namespace PropertyPanels {
 		}
 
 		protected void AddGridItem(GridItem item) {
-			item.XsoH(ItemMargin);
+			item.Margin = ItemMargin;
 			item.Editor = this;
 			Grids.Add(item);
 			csDE(item);
@@ -299,7 +299,7 @@ namespace PropertyPanels {
 				iconButton.esGr(false);
 				iconButton.WsGT(ControlSize.Regular);
 				combo.rsPg(iconButton);
-				combo.oso8(iconButton.Size);
+				combo.MinimumSize = iconButton.Size;
 			}
 			return combo;
 		}
@@ -446,7 +446,7 @@ namespace PropertyPanels {
 
 		public static void AddStandardSizes(object combo) {
 			var header = Qf6.QfZ.VsPN(hVv.VV2.DT1g(wxDc.FxDB.bJku(137528)));
-			header.XsoH(new global::Quaratia.RectD(0, 7, 0, 5));
+			header.Margin = new global::Quaratia.RectD(0, 7, 0, 5);
 			header.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(137548));
 			((Qf6.QfZ) combo).FsPV(header);
 			((Qf6.QfZ) combo).GsPU(pxAF.gxAJ.km58(), false);
@@ -658,7 +658,7 @@ namespace PropertyPanels {
 			picker.Qsmn.Csmq(size);
 			picker.OsmU.Qs8T(false);
 			picker.OsmU.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(138002));
-			picker.OsmU.ksoA(wide ? 92 : 49);
+			picker.OsmU.MinimumWidth = wide ? 92 : 49;
 			picker.OsmU.Size = picker.OsmU.MinimumSize;
 			return picker;
 		}
@@ -674,9 +674,9 @@ namespace PropertyPanels {
 			var buttonRow = new VnM.jni(true, 0, true, (IEnumerable<GnV.JnP>) null);
 			buttonRow.Vertical = false;
 			buttonRow.zsCZ(5);
-			buttonRow.Es7T(alignmentPicker.OsmU, true);
+			buttonRow.AddControl(alignmentPicker.OsmU, true);
 			holder.Content = buttonRow;
-			layout.ks7M(new GnV.JnP[] { alignmentPicker.Qsmn, holder });
+			layout.AddControls(new GnV.JnP[] { alignmentPicker.Qsmn, holder });
 			return layout;
 		}
 
@@ -765,7 +765,7 @@ namespace PropertyPanels {
 				nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 				Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(BaseHeight, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 				OverrideCheckBox = new Htz.utm(title, ItemRightSideSize, true, true, LockWidths, true);
-				Es7T(OverrideCheckBox, true);
+				AddControl(OverrideCheckBox, true);
 				OverrideCheckBox.Av6m(OnOverrideCheckChanged);
 			}
 
@@ -794,7 +794,7 @@ namespace PropertyPanels {
 					VerticalAlignment = contentAlign,
 					Content = content
 				};
-				Es7T(holder, true);
+				AddControl(holder, true);
 			}
 
 			/// <summary>
@@ -802,7 +802,7 @@ namespace PropertyPanels {
 			/// </summary>
 			protected bool OverrideState {
 				set {
-					Js7m(1).ts8x(value);
+					GetControl(1).SetActive(value);
 					OverrideCheckBox.Selected = value;
 				}
 			}
@@ -993,7 +993,7 @@ namespace PropertyPanels {
 			/// </summary>
 			public override void SetFromProp(dxd7.PropertyValue prop, Capabilities capabilities) {
 				ModelProp = (yxda.Cxdq<T>) prop;
-				ts8x(prop != null && cxTT.QxTG.SupportsProperty(capabilities, prop.Name, null));
+				SetActive(prop != null && cxTT.QxTG.SupportsProperty(capabilities, prop.Name, null));
 			}
 
 			protected override dxd7.PropertyValue EvaluatedProp {
@@ -1035,7 +1035,7 @@ namespace PropertyPanels {
 		protected class LabelItem<T> : PropertyItem<T> {
 			public LabelItem(PName prop, string title) : base(prop, title) {
 				var label = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(207682)), norratra.HtN.Current.yvN3(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-				label.ksoA(175);
+				label.MinimumWidth = 175;
 				SetContent(label, LayoutAlignment.FitCenter);
 			}
 

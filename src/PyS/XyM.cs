@@ -19,7 +19,7 @@ selectTextCheckBox.Av6m ( new System.EventHandler( OnSelectTextCheckedChanged ) 
 // Initial enable state comes from the action's stored target paths; later updates use the current
 // target.
 UpdateSelectTextEnabled ( uMIE (  ).lyZx ( Wgh.zgc.RTqu < CF6.oFZ > ( ((Quaratia.DocumentModel.Interaction.IxDiagramObjectPathsAction)(object)PMIH).DiagramObjectPaths ) ) );
-HMI9.Es7T ( selectTextCheckBox,true );
+HMI9.AddControl ( selectTextCheckBox,true );
 return ;
 }
 protected override void UpdateEditors ( ){
@@ -38,14 +38,14 @@ private void OnSelectTextCheckedChanged ( object sender,System.EventArgs e ){
 /// </summary>
 private void UpdateSelectTextEnabled ( oeu.Ceq target ){
 if ( target == null ){
-selectTextCheckBox.ts8x ( false );
+selectTextCheckBox.SetActive ( false );
 return ;
 }
 if ( target.DiagramObject is Quaratia.DocumentModel.Objects.TextBox || target.DiagramObject is Quaratia.DocumentModel.Objects.TextArea ){
-selectTextCheckBox.ts8x ( true );
+selectTextCheckBox.SetActive ( true );
 }
 else{
-selectTextCheckBox.ts8x ( false );
+selectTextCheckBox.SetActive ( false );
 }
 }
 }

@@ -157,14 +157,14 @@ namespace Q4Y
             // The left column is a fixed 348 units wide. The right column takes the rest of the
             // width.
             grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(348d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            grid.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
+            grid.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
 
-            grid.Es7T(CreateLeftPanel(), true);
+            grid.AddControl(CreateLeftPanel(), true);
             // The recent-files panel must exist before CreateRightPanel, which can place it in the
             // right grid. LinksToDisplay must be set before this runs. A null list throws in the
             // foreach.
             RecentFilesListSetup();
-            grid.Es7T(CreateRightPanel(), true);
+            grid.AddControl(CreateRightPanel(), true);
             Content = grid;
 
             dxAu.IxAq.wmbb(new EventHandler(Licenses_Changed));
@@ -180,7 +180,7 @@ namespace Q4Y
                 grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 this.m_rightSplitPanel = grid;
 
-                this.m_rightSplitPanel.Es7T(this.m_recentFilesPanel, true);
+                this.m_rightSplitPanel.AddControl(this.m_recentFilesPanel, true);
             }
             else
             {
@@ -192,11 +192,11 @@ namespace Q4Y
                 this.m_rightSplitPanel = grid;
 
                 Gnl.Unr banner = new Gnl.Unr();
-                banner.esd4(new EventHandler<rvy.pvb>(BannerPanel_Paint));
-                this.m_rightSplitPanel.Es7T(banner, true);
+                banner.KeyPress += new EventHandler<rvy.pvb>(BannerPanel_Paint);
+                this.m_rightSplitPanel.AddControl(banner, true);
 
                 VnM.jni messagePanel = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
-                messagePanel.XsoH(new global::Quaratia.RectD(20d, 20d));
+                messagePanel.Margin = new global::Quaratia.RectD(20d, 20d);
                 messagePanel.zsCZ(20d);
                 messagePanel.ksCD(true);
                 messagePanel.tsC8(false);
@@ -206,27 +206,27 @@ namespace Q4Y
                 titleFont.Bold = true;
                 V0H.TextLabel title = new V0H.TextLabel(titleText, titleFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 title.SetStyleName(wxDc.FxDB.bJku(142646));
-                messagePanel.Es7T(title, true);
+                messagePanel.AddControl(title, true);
 
                 V0H.TextLabel message = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(142710)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 message.SetStyleName(wxDc.FxDB.bJku(142646));
-                messagePanel.Es7T(message, true);
+                messagePanel.AddControl(message, true);
 
-                this.m_rightSplitPanel.Es7T(messagePanel, true);
+                this.m_rightSplitPanel.AddControl(messagePanel, true);
             }
 
             // The update panel is built here but not added. LicenseRequired swaps it in for the
             // buttons panel when needed.
             CreateButtonsPanel();
             CreateUpdatePanel();
-            this.m_rightSplitPanel.Es7T(this.m_buttonsPanel, true);
+            this.m_rightSplitPanel.AddControl(this.m_buttonsPanel, true);
             return this.m_rightSplitPanel;
         }
 
         private GnV.JnP CreateButtonsPanel()
         {
             VnM.jni panel = new VnM.jni(false, 18d, false, (IEnumerable<GnV.JnP>)null);
-            panel.XsoH(new global::Quaratia.RectD(16d));
+            panel.Margin = new global::Quaratia.RectD(16d);
             this.m_buttonsPanel = panel;
             csDE(this.m_buttonsPanel);
 
@@ -238,7 +238,7 @@ namespace Q4Y
             openButton.WsGT(ControlSize.Micro);
             // Size and the second size call use the same 170 by 26, so both buttons keep one size.
             openButton.Size = new global::Quaratia.SizeD(170d, 26d);
-            openButton.oso8(new global::Quaratia.SizeD(170d, 26d));
+            openButton.MinimumSize = new global::Quaratia.SizeD(170d, 26d);
             this.m_openFileButton = openButton;
             this.m_openFileButton.osDP(new EventHandler<C20.a2t>(OpenFileButton_Click));
 
@@ -249,18 +249,18 @@ namespace Q4Y
             newButton.EsQz(CustomDrawType.PrimaryButton);
             newButton.WsGT(ControlSize.Micro);
             newButton.Size = new global::Quaratia.SizeD(170d, 26d);
-            newButton.oso8(new global::Quaratia.SizeD(170d, 26d));
+            newButton.MinimumSize = new global::Quaratia.SizeD(170d, 26d);
             this.m_newFileButton = newButton;
             this.m_newFileButton.osDP(new EventHandler<C20.a2t>(NewFileButton_Click));
 
-            this.m_buttonsPanel.ks7M(new GnV.JnP[] { this.m_openFileButton, this.m_newFileButton });
+            this.m_buttonsPanel.AddControls(new GnV.JnP[] { this.m_openFileButton, this.m_newFileButton });
             return this.m_buttonsPanel;
         }
 
         private void CreateUpdatePanel()
         {
             VnM.jni panel = new VnM.jni(true, 10d, false, (IEnumerable<GnV.JnP>)null);
-            panel.XsoH(new global::Quaratia.RectD(16d));
+            panel.Margin = new global::Quaratia.RectD(16d);
             this.m_updatePanel = panel;
             csDE(this.m_updatePanel);
 
@@ -276,11 +276,11 @@ namespace Q4Y
             button.WsGT(ControlSize.Micro);
             // The prompt button is 358 wide, unlike the 170-wide file buttons.
             button.Size = new global::Quaratia.SizeD(358d, 26d);
-            button.oso8(new global::Quaratia.SizeD(358d, 26d));
+            button.MinimumSize = new global::Quaratia.SizeD(358d, 26d);
             this.m_updateButton = button;
             this.m_updateButton.osDP(new EventHandler<C20.a2t>(UpdateButton_Click));
 
-            this.m_updatePanel.ks7M(new GnV.JnP[] { this.m_updateLabel, this.m_updateButton });
+            this.m_updatePanel.AddControls(new GnV.JnP[] { this.m_updateLabel, this.m_updateButton });
         }
 
         private void ShowUpdateAvailable(bool updateAvailable)
@@ -307,16 +307,16 @@ namespace Q4Y
             this.m_licenseContextLabel.osDP(new EventHandler<C20.a2t>(LicenseContextLabel_Click));
 
             V0H.TextLabel linkLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            linkLabel.XsoH(new global::Quaratia.RectD(0d, 15d, 0d, 3d));
+            linkLabel.Margin = new global::Quaratia.RectD(0d, 15d, 0d, 3d);
             this.m_licenseLinkLabel = linkLabel;
             this.m_licenseLinkLabel.evr9(hVv.VV2.IT1i(wxDc.FxDB.bJku(143218), new object[] { wxDc.FxDB.bJku(143966) }), null, null);
 
-            this.m_licensePanel.ks7M(new GnV.JnP[] { this.m_licenseContextLabel, this.m_licenseLinkLabel });
+            this.m_licensePanel.AddControls(new GnV.JnP[] { this.m_licenseContextLabel, this.m_licenseLinkLabel });
             ets.AppSettings.rv2p(new svn.ActionEventHandler(LicenseSettings_Changed));
 
             Htz.utm checkBox = new Htz.utm(yV0.hVt.PTKg, ControlSize.Regular, true, false, false, true);
             checkBox.WvY9(ControlContext.WelcomeScreen);
-            checkBox.XsoH(new global::Quaratia.RectD(0d, 15d, 0d, 0d));
+            checkBox.Margin = new global::Quaratia.RectD(0d, 15d, 0d, 0d);
             this.m_dontShowAgainCheckBox = checkBox;
             this.m_dontShowAgainCheckBox.Av6m(new EventHandler(DontShowAgainCheckBox_Changed));
 
@@ -324,9 +324,9 @@ namespace Q4Y
             // The logo is also a 2x asset and is halved to layout units. The same halving is
             // repeated when painting, so the two must change together.
             global::Quaratia.SizeD logoSize = uvO.Hv0.quaratia_welcome_logo_2x.Size / 2d;
-            oso8(logoSize);
+            MinimumSize = logoSize;
             logoPanel.Size = logoSize;
-            logoPanel.esd4(new EventHandler<rvy.pvb>(LogoPanel_Paint));
+            logoPanel.KeyPress += new EventHandler<rvy.pvb>(LogoPanel_Paint);
 
             VnM.jni linksPanel = new VnM.jni(false, 7d, true, (IEnumerable<GnV.JnP>)null);
             V0H.TextLabel firstLink = CreateHtmlLink(hVv.VV2.DT1g(wxDc.FxDB.bJku(144070)), string.Concat(yV0.hVt.XTKM, wxDc.FxDB.bJku(144096)));
@@ -339,19 +339,19 @@ namespace Q4Y
             g0M.r0i secondSeparator = new g0M.r0i(true);
             secondSeparator.Xsw0(wxDc.FxDB.bJku(53518));
             secondSeparator.Padding = 2;
-            linksPanel.ks7M(new GnV.JnP[] { firstLink, firstSeparator, secondLink, secondSeparator, thirdLink });
+            linksPanel.AddControls(new GnV.JnP[] { firstLink, firstSeparator, secondLink, secondSeparator, thirdLink });
 
             global::MelsaVan.Models.Grid.GridTrackSizeList bottomGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             bottomGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             bottomGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            bottomGrid.XsoH(new global::Quaratia.RectD(26d, 10d, 23d, 23d));
-            bottomGrid.ks7M(new GnV.JnP[] { this.m_licensePanel, linksPanel, this.m_dontShowAgainCheckBox });
+            bottomGrid.Margin = new global::Quaratia.RectD(26d, 10d, 23d, 23d);
+            bottomGrid.AddControls(new GnV.JnP[] { this.m_licensePanel, linksPanel, this.m_dontShowAgainCheckBox });
 
             global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(logoPanel.Height, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             grid.Name = wxDc.FxDB.bJku(144168);
-            grid.ks7M(new GnV.JnP[] { logoPanel, bottomGrid });
+            grid.AddControls(new GnV.JnP[] { logoPanel, bottomGrid });
             return grid;
         }
 
@@ -480,16 +480,16 @@ namespace Q4Y
                         // The update panel replaces the buttons panel in the same slot of the
                         // right grid, so only one of the two is shown at a time. Both must already
                         // exist, so this setter must not run before CreateRightPanel.
-                        this.m_rightSplitPanel.is7B(this.m_buttonsPanel, this.m_updatePanel);
+                        this.m_rightSplitPanel.ReplaceControl(this.m_buttonsPanel, this.m_updatePanel);
                     }
                     else
                     {
-                        this.m_rightSplitPanel.is7B(this.m_updatePanel, this.m_buttonsPanel);
+                        this.m_rightSplitPanel.ReplaceControl(this.m_updatePanel, this.m_buttonsPanel);
                     }
 
                     // Recent files stay visible but are switched off while a license is required.
                     // Their click handlers also check the flag.
-                    this.m_recentFilesPanel.ts8x(!LicenseRequired);
+                    this.m_recentFilesPanel.SetActive(!LicenseRequired);
                 }
 
                 Client.eCAT(value);
@@ -530,8 +530,8 @@ namespace Q4Y
             // (context, then link). The context label's margin is reset first, so it carries no
             // margin into the new layout.
             this.m_licensePanel.ClearControls();
-            this.m_licenseContextLabel.XsoH(global::Quaratia.RectD.Zero);
-            this.m_licensePanel.ks7M(new GnV.JnP[] { this.m_licenseContextLabel, this.m_licenseLinkLabel });
+            this.m_licenseContextLabel.Margin = global::Quaratia.RectD.Zero;
+            this.m_licensePanel.AddControls(new GnV.JnP[] { this.m_licenseContextLabel, this.m_licenseLinkLabel });
 
             if (LicenseRequired)
             {
@@ -583,7 +583,7 @@ namespace Q4Y
         {
             g0M.r0i separator = new g0M.r0i(false);
             separator.Xsw0(wxDc.FxDB.bJku(144368));
-            separator.Gsoz(1d);
+            separator.MinimumHeight = 1d;
             return separator;
         }
 
@@ -592,7 +592,7 @@ namespace Q4Y
             this.m_recentFilesPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList((IEnumerable<global::MelsaVan.Models.Grid.GridTrackSize>)new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion }, (IEnumerable<global::MelsaVan.Models.Grid.GridTrackSize>)new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
             V0H.TextLabel title = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(144448)), norratra.HtN.Current.SvNm(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            title.XsoH(new global::Quaratia.RectD(14d, 10d));
+            title.Margin = new global::Quaratia.RectD(14d, 10d);
 
             QOo.LOY list = new QOo.LOY();
             list.PsqS(true);
@@ -603,7 +603,7 @@ namespace Q4Y
             list.AsqZ(global::Quaratia.RectD.Zero);
             list.GsqD(global::Quaratia.RectD.Zero);
 
-            this.m_recentFilesPanel.ks7M(new GnV.JnP[] { title, list });
+            this.m_recentFilesPanel.AddControls(new GnV.JnP[] { title, list });
             // A separator is also placed above the first row, so every row sits between two
             // separators.
             list.Hsqt(CreateRowSeparator());
@@ -613,7 +613,7 @@ namespace Q4Y
             foreach (string fileName in LinksToDisplay)
             {
                 VnM.jni row = new VnM.jni(false, 0d, true, (IEnumerable<GnV.JnP>)null);
-                row.Gsoz(26d);
+                row.MinimumHeight = 26d;
                 row.osDP(new EventHandler<C20.a2t>(RecentFileRow_Click));
                 // Each row is a new object, so duplicate file names in the list still get their
                 // own rows without a key clash.
@@ -625,7 +625,7 @@ namespace Q4Y
                 // The label is not clickable. Clicks are handled by the row, and names are cut to
                 // 45 characters.
                 V0H.TextLabel label = CreateLinkLabel(global::MelsaVan.StringExtensions.Truncate(IVT.HVG.FileName(fileName, false), 45, true), fileName, "", false, norratra.HtN.Current.lvNM());
-                row.ks7M(new GnV.JnP[] { icon, label });
+                row.AddControls(new GnV.JnP[] { icon, label });
 
                 list.Hsqt(row);
                 list.Hsqt(CreateRowSeparator());
@@ -636,25 +636,25 @@ namespace Q4Y
         {
             GnV.JnP icon = new GnV.JnP();
             double iconSize = 16d;
-            Gsoz(iconSize);
-            icon.ksoA(iconSize);
-            icon.XsoH(new global::Quaratia.RectD(16d, 6d, 6d, 0d));
+            MinimumHeight = iconSize;
+            icon.MinimumWidth = iconSize;
+            icon.Margin = new global::Quaratia.RectD(16d, 6d, 6d, 0d);
 
             if (extension == wxDc.FxDB.bJku(10384))
             {
-                icon.esd4(new EventHandler<rvy.pvb>(DrawLibraryIcon));
+                icon.KeyPress += new EventHandler<rvy.pvb>(DrawLibraryIcon);
             }
             else if (extension == wxDc.FxDB.bJku(144482) || extension == wxDc.FxDB.bJku(10400))
             {
-                icon.esd4(new EventHandler<rvy.pvb>(DrawTeamLibraryIcon));
+                icon.KeyPress += new EventHandler<rvy.pvb>(DrawTeamLibraryIcon);
             }
             else if (extension == wxDc.FxDB.bJku(10366) || extension == wxDc.FxDB.bJku(144504))
             {
-                icon.esd4(new EventHandler<rvy.pvb>(DrawTeamFileIcon));
+                icon.KeyPress += new EventHandler<rvy.pvb>(DrawTeamFileIcon);
             }
             else if (extension == wxDc.FxDB.bJku(8480))
             {
-                icon.esd4(new EventHandler<rvy.pvb>(DrawFileIcon));
+                icon.KeyPress += new EventHandler<rvy.pvb>(DrawFileIcon);
             }
 
             return icon;

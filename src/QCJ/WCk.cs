@@ -45,8 +45,8 @@ namespace QCJ
 			obj2.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(94048));
 			obj2.Selected = EC4R().QhiI();
 			firstOptionCheckBox = obj2;
-			Es7T(firstOptionCheckBox, true);
-			Es7T(secondOptionCheckBox, true);
+			AddControl(firstOptionCheckBox, true);
+			AddControl(secondOptionCheckBox, true);
 		}
 
 		public bC0.jCt EC4R()

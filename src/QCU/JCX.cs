@@ -79,7 +79,7 @@ public class JCX : QQY
     {
         // Detach from the layout event before clearing the case; otherwise a layout change after
         // disposal would still reach this entry.
-        RNO().Vs8X(OnLayoutChanged);
+        RNO().Resize -= OnLayoutChanged;
         IxCase = null;
         base.Dispose();
     }
@@ -105,7 +105,7 @@ public class JCX : QQY
         cNR(parent);
         IxCase = ixCase;
 
-        RNO().Ms8p(OnLayoutChanged);
+        RNO().Resize += OnLayoutChanged;
     }
 
     #endregion

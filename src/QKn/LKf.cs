@@ -193,7 +193,7 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
     get
     {
       // Layout keeps the stored position; DiagramEditor converts it on each read and write.
-      return DiagramEditor.vsDY(Layout.Location);
+      return DiagramEditor.PointToScreen(Layout.Location);
     }
     set
     {
@@ -278,8 +278,8 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
   [SpecialName]
   public void UyEs(bool a)
   {
-    JyGn().ts8x(a);
-    Editor.ts8x(a);
+    JyGn().SetActive(a);
+    Editor.SetActive(a);
   }
 }
 }

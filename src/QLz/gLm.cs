@@ -115,16 +115,16 @@ namespace QLz
             global::MelsaVan.Models.Grid.GridTrackSizeList h05B = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             h05B.cshi(5d);
             h05B.NshR(H4h.k4c.thXy);
-            h05B.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
+            h05B.Margin = new global::Quaratia.RectD(0d, 5d, 0d, 0d);
             // Column one is at least 80 wide, which matches the 80 set on each button below.
             h05B.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(80d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             h05B.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             Eff.wfO wfO = new Eff.wfO(hVv.VV2.DT1g(wxDc.FxDB.bJku(20982)), ControlSize.Regular, true, true, ControlContext.Panel);
-            wfO.ksoA(80d);
+            wfO.MinimumWidth = 80d;
             wfO.osDP(this.OnApplyControllerStyle);
             V0H.TextLabel h0D = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(135838)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
             Eff.wfO wfO2 = new Eff.wfO(hVv.VV2.DT1g(wxDc.FxDB.bJku(135916)), ControlSize.Regular, true, true, ControlContext.Panel);
-            wfO2.ksoA(80d);
+            wfO2.MinimumWidth = 80d;
             wfO2.osDP(this.OnCreateStyle);
             V0H.TextLabel h0D2 = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(135930)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
             afV.SfP sfP = new afV.SfP();
@@ -135,12 +135,12 @@ namespace QLz
             ftY.VerticalAlignment = LayoutAlignment.Fit;
             ftY.HorizontalAlignment = LayoutAlignment.Far;
             ftY.Content = sfP;
-            ftY.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
+            ftY.Margin = new global::Quaratia.RectD(0d, 10d, 0d, 0d);
             // An empty JnP fills the cell before the advanced button, so the button sits on the
             // second row.
-            h05B.ks7M(new GnV.JnP[] { wfO, h0D, wfO2, h0D2, new GnV.JnP(), ftY });
-            h05.ks7M(new GnV.JnP[] { this.textToggle, content, h05B });
-            this.Es7T(h05, true);
+            h05B.AddControls(new GnV.JnP[] { wfO, h0D, wfO2, h0D2, new GnV.JnP(), ftY });
+            h05.AddControls(new GnV.JnP[] { this.textToggle, content, h05B });
+            this.AddControl(h05, true);
         }
 
         private void OnStylePropertyChanged(object a, EventArgs b)

@@ -73,7 +73,7 @@ namespace QaQ
 			// The width is matched to the pane so the centered paragraph is laid out across the
 			// full pane.
 			this.gV9.Width = this.Width;
-			this.Es7T(this.gV9, true);
+			this.AddControl(this.gV9, true);
 		}
 		
 		public PM6.RMZ DiagramEditor
@@ -659,7 +659,7 @@ namespace QaQ
 		internal static global::Geometry.Vector2D GetCenter(object control)
 		{
 			GnV.JnP element = (GnV.JnP) control;
-			global::Geometry.Vector2D location = element.vsDY(element.Location);
+			global::Geometry.Vector2D location = element.PointToScreen(element.Location);
 			global::Quaratia.SizeD size = element.Size;
 			return location + size.ToPoint() * 0.5;
 		}

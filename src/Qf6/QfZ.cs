@@ -640,16 +640,16 @@ namespace Qf6
 			popup.esxF(false);
 			xskC().usJ6 = popup;
 			xskC().usJ6.QsaZ(new EventHandler(OnPopupVisibleChanged));
-			textArea.Es7T(editorHost, true);
+			textArea.AddControl(editorHost, true);
 			xskC().usJ6.fsxn(zsKT);
-			TsKM.Es7T(textArea, true);
-			TsKM.Es7T(buttonArea, true);
-			Es7T(TsKM, true);
+			TsKM.AddControl(textArea, true);
+			TsKM.AddControl(buttonArea, true);
+			AddControl(TsKM, true);
 			// Starts with no selection.
 			Ssk5(-1);
 			textArea.MouseDown += new EventHandler<QvZ.Sv4>(OnTextAreaMouseDown);
 			textArea.vsdj(new EventHandler(OnTextAreaClick));
-			textArea.esd4(new EventHandler<rvy.pvb>(OnTextAreaPaint));
+			textArea.KeyPress += new EventHandler<rvy.pvb>(OnTextAreaPaint);
 			Js3T(false);
 			controlSize = Quaratia.Platform.ControlSize.Regular;
 			// Measured from the base font, because the Font setter skips values equal to the
@@ -681,7 +681,7 @@ namespace Qf6
 			attachedControl = control;
 			attachedControl.rCEj(false);
 			attachedControl.MouseDown += new EventHandler<QvZ.Sv4>(OnAttachedControlMouseDown);
-			textArea.Es7T(control, true);
+			textArea.AddControl(control, true);
 		}
 		private void OnAttachedControlMouseDown(object sender, QvZ.Sv4 e)
 		{
@@ -718,7 +718,7 @@ namespace Qf6
 		}
 		private void OnTextAreaMouseDown(object sender, QvZ.Sv4 e)
 		{
-			if (!os8R())
+			if (!IsEffectivelyActive())
 			{
 				return;
 			}
@@ -853,7 +853,7 @@ namespace Qf6
 			((JOT.cOG)editor).VC5r(UskX());
 			// The editor uses the control's text color and optional back color only when enabled
 			// and writable. Otherwise it uses the theme's disabled color.
-			if (os8R() && !ReadOnly)
+			if (IsEffectivelyActive() && !ReadOnly)
 			{
 				((JOT.cOG)editor).wC1b(DrawingForeColor.Color);
 				if (!global::MelsaVan.StringExtensions.IsEmpty(Ns1x()))
@@ -1243,7 +1243,7 @@ namespace Qf6
 		}
 		public void MsP2()
 		{
-			using (xskC().PsDj(true))
+			using (xskC().BeginUpdateScope(true))
 			{
 				// The width starts at 1, and the popup is never narrower than the control.
 				double width = 1d;
@@ -1254,7 +1254,7 @@ namespace Qf6
 					{
 						textItem.uvr7();
 					}
-					width = Math.Max(width, item.isoX() + OCGh().Width);
+					width = Math.Max(width, item.MinimumWidth + OCGh().Width);
 				}
 				VskV(Math.Max(Width, width));
 				xskC().SsJ1(width);
@@ -1262,7 +1262,7 @@ namespace Qf6
 		}
 		protected override void LCRI(EventArgs a)
 		{
-			editorHost.Cursor = os8R() ? bxT8.rxTa.FWC6() : bxT8.rxTa.Default;
+			editorHost.Cursor = IsEffectivelyActive() ? bxT8.rxTa.FWC6() : bxT8.rxTa.Default;
 			base.LCRI(a);
 		}
 		public void DsPf()
@@ -1292,7 +1292,7 @@ namespace Qf6
 		}
 		public void fsPe(IEnumerable<GnV.JnP> items)
 		{
-			using (xskC().PsDj(true))
+			using (xskC().BeginUpdateScope(true))
 			{
 				foreach (GnV.JnP item in items)
 				{
@@ -1313,7 +1313,7 @@ namespace Qf6
 		public static GnV.JnP[] KsPS(object text, object secondaryText)
 		{
 			V0H.TextLabel first = VsPN(text);
-			first.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 4d));
+			first.Margin = new global::Quaratia.RectD(0d, 10d, 0d, 4d);
 			V0H.TextLabel second = CreateSecondaryItem(secondaryText);
 			return new GnV.JnP[] { first, second };
 		}
@@ -1321,7 +1321,7 @@ namespace Qf6
 		{
 			V0H.TextLabel item = new V0H.TextLabel((string)text, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			item.tCsB(wxDc.FxDB.bJku(393846));
-			item.XsoH(new global::Quaratia.RectD(1d, 0d, 1d, 5d));
+			item.Margin = new global::Quaratia.RectD(1d, 0d, 1d, 5d);
 			fnN.xn3.TsF3<bool>(item, Ds15, true);
 			return x0K.P0S.BswP<V0H.TextLabel>(item);
 		}
@@ -1338,7 +1338,7 @@ namespace Qf6
 			// Sets left and right item padding to 10 and keeps the existing top and bottom
 			// padding.
 			VCGd(new global::Quaratia.RectD(10d, OCGh().Top, 10d, OCGh().Bottom));
-			using (xskC().PsDj(true))
+			using (xskC().BeginUpdateScope(true))
 			{
 				if (clear)
 				{
@@ -1558,7 +1558,7 @@ namespace Qf6
 			global::Geometry.Vector2D location = new global::Geometry.Vector2D(0d, Height + 2d);
 			if (Js1y())
 			{
-				global::Geometry.Vector2D ownerLocation = PointFromHost(LsoI().PointToHost(LsoI().Location, true), true);
+				global::Geometry.Vector2D ownerLocation = PointFromHost(Parent.PointToHost(Parent.Location, true), true);
 				location.X = ownerLocation.X;
 			}
 			else if (Xs1t())
@@ -1587,7 +1587,7 @@ namespace Qf6
 			GnV.JnP highlighted = xskC().vsBz();
 			if (highlighted != null)
 			{
-				GnV.JnP owner = highlighted.LsoI();
+				GnV.JnP owner = highlighted.Parent;
 				if (owner != null)
 				{
 					itemTop = owner.Top;
@@ -1744,7 +1744,7 @@ namespace Qf6
 		protected global::Quaratia.SizeD FsPz(global::Quaratia.SizeD size)
 		{
 			int minimumHeight = 200;
-			global::Geometry.Vector2D location = vsDY(AskD().ysxK());
+			global::Geometry.Vector2D location = PointToScreen(AskD().ysxK());
 			// The height is limited to the space available at the popup position minus 10, but
 			// never below 200.
 			double maximumHeight = Math.Max(AppRuntime.AppHost.Services.TClg(location, location.Y, Host) - 10d, (double)minimumHeight);
@@ -1775,11 +1775,11 @@ namespace Qf6
 					V0H.TextLabel textItem = item as V0H.TextLabel;
 					if (textItem != null)
 					{
-						textItem.Vvrr(xskC().isoX());
+						textItem.Vvrr(xskC().MinimumWidth);
 					}
 					else
 					{
-						item.ksoA(Width);
+						item.MinimumWidth = Width;
 						item.Width = Width;
 					}
 				}
@@ -1816,11 +1816,11 @@ namespace Qf6
 			}
 			if (us31())
 			{
-				norratra.HtN.Current.YveD(a.uvkq(), state, qskL(), false, null, Rsky(), asoC(), Hsko(), xskt(), 0d, false, null, null, Ss3t(), default(nxAg.NxAU?), default(nxAg.NxAU?), default(nxAg.NxAU?), default(nxAg.NxAU?), 2d, default(global::Quaratia.SizeD?));
+				norratra.HtN.Current.YveD(a.uvkq(), state, qskL(), false, null, Rsky(), ClientRectangle, Hsko(), xskt(), 0d, false, null, null, Ss3t(), default(nxAg.NxAU?), default(nxAg.NxAU?), default(nxAg.NxAU?), default(nxAg.NxAU?), 2d, default(global::Quaratia.SizeD?));
 			}
 			else if (Gs3u() || !UskX())
 			{
-				AppRuntime.AppHost.Assets.ivc0(a.uvkq(), asoC(), state, Hsko(), xskt(), Is3y());
+				AppRuntime.AppHost.Assets.ivc0(a.uvkq(), ClientRectangle, state, Hsko(), xskt(), Is3y());
 			}
 			else
 			{
@@ -1847,7 +1847,7 @@ namespace Qf6
 				{
 					hidePlaceholder = true;
 				}
-				AppRuntime.AppHost.Assets.Cvcv(a.uvkq(), asoC(), state, Hsko(), xskt(), !hidePlaceholder);
+				AppRuntime.AppHost.Assets.Cvcv(a.uvkq(), ClientRectangle, state, Hsko(), xskt(), !hidePlaceholder);
 			}
 			GnV.JnP selected = isk4();
 			if (Gs3u() && selected != null && !bs3P())

@@ -22,12 +22,12 @@ namespace QuS
             VxDz.txDm.oWct5B();
             nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fixed(60.0, double.MinValue)});
             Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
-            XsoH(new SxQx(14, 0, 14, 0));
+            Margin = new SxQx(14, 0, 14, 0);
             this.flag = flag;
             wfu.Ofq box = new wfu.Ofq(wxDc.FxDB.bJku(58230), false, false, null);
-            box.XsoH(new SxQx(13, 6, 0, 6));
+            box.Margin = new SxQx(13, 6, 0, 6);
             // The row and the inner box are both set to 60 so the framed box fills the row.
-            Gsoz(60.0);
+            MinimumHeight = 60.0;
             box.Height = 60.0;
             box.hsgv(new SxQx(6, 0, 3, 0));
             box.MsgR(true);
@@ -35,7 +35,7 @@ namespace QuS
             // The label starts empty and is filled only through AttributedString.
             this.textLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             container.Content = textLabel;
-            Es7T(container, true);
+            AddControl(container, true);
         }
         
         public I2u AttributedString
@@ -58,7 +58,7 @@ namespace QuS
         public override void OnPaint(rvy.pvb args)
         {
             Ix7j.jx7C graphics = args.uvkq();
-            gxqi.Qxqy bounds = ms8t().WWyQ();
+            gxqi.Qxqy bounds = Bounds.WWyQ();
             rxAc.PathData clip = rxAc.PathData.FromRoundedCorners(bounds, 5, new SxQx(1), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
             graphics.UCx7(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);
             graphics.tCym(norratra.HtN.avcn().ACeL().Pm7S(), new gxqi.Qxqy(bounds.Location, new global::Quaratia.SizeD(13, bounds.Height)));

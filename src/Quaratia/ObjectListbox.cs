@@ -74,13 +74,13 @@ namespace Quaratia
 
       if (addPaddingBorder)
       {
-        FilterBox.XsoH(new SxQx(1d, 1d, 1d, 0d));
+        FilterBox.Margin = new SxQx(1d, 1d, 1d, 0d);
       }
 
       r0i separator = new r0i(false);
       separator.Xsw0(FxDB.bJku(88494));
 
-      ks7M(new JnP[] { FilterBox, separator, scrollView });
+      AddControls(new JnP[] { FilterBox, separator, scrollView });
 
       FilterBox.qvzJ(new EventHandler(HandleTextChanged));
 
@@ -172,7 +172,7 @@ namespace Quaratia
       if (FilterBox.gs8e())
       {
         NxAU theme = HtN.avcn().gCiH();
-        graphics.JCyH(theme.lm7n(1d), FilterBox.ms8t());
+        graphics.JCyH(theme.lm7n(1d), FilterBox.Bounds);
       }
 
       if (!DrawBorder)
@@ -183,7 +183,7 @@ namespace Quaratia
       // The outline follows the scroll view bounds only, not the filter box.
       zxA9 pen = new zxA9(HtN.avcn().PopupBorderColor, HtN.Current.MvN7());
 
-      Qxqy bounds = scrollView.ms8t();
+      Qxqy bounds = scrollView.Bounds;
 
       PathData outline = new PathData(new vxqL[] { bounds.wChI(), bounds.LChf(), bounds.QChL(), bounds.dCh9() });
 

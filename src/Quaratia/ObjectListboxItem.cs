@@ -26,7 +26,7 @@ namespace Quaratia
 
     public double ContentWidth
     {
-      get { return Padding.Width + Js7m(0).isoX(); }
+      get { return Padding.Width + GetControl(0).MinimumWidth; }
     }
   }
 }

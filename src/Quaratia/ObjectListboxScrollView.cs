@@ -29,7 +29,7 @@ namespace Quaratia
       MsgR(true);
       hs7F(Quaratia.Platform.BorderStyle.None);
       hsgv(new SxQx(0d));
-      ksoA(Width);
+      MinimumWidth = Width;
       // The width is assigned to itself after ksoA so the width setter runs again with the new
       // setting.
       Width = Width;

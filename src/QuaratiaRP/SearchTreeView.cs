@@ -56,7 +56,7 @@ namespace QuaratiaRP
             // button is shown, and the side next to the filter button gets 0 when that button is
             // shown.
             if (addMargins)
-                filterTextField.XsoH(new global::Quaratia.RectD(showSearchButton ? 0d : 1d, 1d, showFilter ? 0d : 1d, 0d));
+                filterTextField.Margin = new global::Quaratia.RectD(showSearchButton ? 0d : 1d, 1d, showFilter ? 0d : 1d, 0d);
             filterTextField.qvzJ(new EventHandler(OnFilterTextFieldChanged));
             filterTextField.KeyStroke += new EventHandler<Cvq.gv7>(OnFilterTextKeyDown);
 
@@ -72,7 +72,7 @@ namespace QuaratiaRP
                 button.WsGT(Quaratia.Platform.ControlSize.Mini);
                 searchButton = button;
                 if (addMargins)
-                    searchButton.XsoH(new global::Quaratia.RectD(1d, 1d, 0d, 0d));
+                    searchButton.Margin = new global::Quaratia.RectD(1d, 1d, 0d, 0d);
                 Astz(column, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, new GnV.JnP[] { searchButton });
                 column++;
             }
@@ -85,7 +85,7 @@ namespace QuaratiaRP
                 Eff.wfO button = new Eff.wfO(uvO.Hv0.filter, global::Quaratia.SizeD.Zero, false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
                 button.rsEJ(true);
                 button.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37894));
-                button.XsoH(addMargins ? new global::Quaratia.RectD(1d, 1d, 1d, 0d) : new global::Quaratia.RectD(1d, 0d, 0d, 0d));
+                button.Margin = addMargins ? new global::Quaratia.RectD(1d, 1d, 1d, 0d) : new global::Quaratia.RectD(1d, 0d, 0d, 0d);
                 filterButton = button;
                 filterButton.osDP(new EventHandler<C20.a2t>(OnFilterButtonClick));
 

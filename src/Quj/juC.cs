@@ -45,7 +45,7 @@ namespace Quj
             editor.hvLN(2);
             editor.VvLr(true);
             editor.AttributedString = mJD.OTXF;
-            editor.XsoH(new global::Quaratia.RectD(1.4E+01, 0.0, 1.4E+01, 0.0));
+            editor.Margin = new global::Quaratia.RectD(1.4E+01, 0.0, 1.4E+01, 0.0);
             editor.IvLZ(0.7);
             editor.LvLE(Quaratia.Platform.ControlContext.AnnEditor);
             // Edits in the box are raised to the row's own listeners.

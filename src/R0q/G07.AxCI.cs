@@ -68,30 +68,30 @@ public partial class G07
 
     public void Draw(jx7C graphics)
     {
-      graphics.tCym(norratra.HtN.avcn().ECib().Pm7S(), new Qxqy(this.ms8t().X + 1.0, this.ms8t().Y + 1.0, this.ms8t().Width - 1.0, this.ms8t().Height / 2.0 - 2.0));
-      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.PathData.FromTriangle(new Qxqy(this.ms8t().X + 3.0, this.ms8t().Y + 3.0, Width - 5.0, Height / 2.0 - 7.0), 0.0, null));
-      graphics.tCym(norratra.HtN.avcn().ECib().Pm7S(), new Qxqy(this.ms8t().X + 1.0, this.ms8t().Y + this.ms8t().Height / 2.0 + 2.0, this.ms8t().Width - 1.0, this.ms8t().Height / 2.0 - 2.0));
-      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.PathData.FromTriangle(new Qxqy(this.ms8t().X + 3.0, this.ms8t().fWya() + 5.0, Width - 5.0, Height / 2.0 - 7.0), -180.0, null));
+      graphics.tCym(norratra.HtN.avcn().ECib().Pm7S(), new Qxqy(this.Bounds.X + 1.0, this.Bounds.Y + 1.0, this.Bounds.Width - 1.0, this.Bounds.Height / 2.0 - 2.0));
+      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.PathData.FromTriangle(new Qxqy(this.Bounds.X + 3.0, this.Bounds.Y + 3.0, Width - 5.0, Height / 2.0 - 7.0), 0.0, null));
+      graphics.tCym(norratra.HtN.avcn().ECib().Pm7S(), new Qxqy(this.Bounds.X + 1.0, this.Bounds.Y + this.Bounds.Height / 2.0 + 2.0, this.Bounds.Width - 1.0, this.Bounds.Height / 2.0 - 2.0));
+      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.PathData.FromTriangle(new Qxqy(this.Bounds.X + 3.0, this.Bounds.fWya() + 5.0, Width - 5.0, Height / 2.0 - 7.0), -180.0, null));
     }
 
     private bool IsInUpperHalf(vxqL point)
     {
       // The upper half is tested by shrinking the bounds by half the height. A point there steps
       // up, anywhere else steps down.
-      var area = asoC() - new UxuM(0.0, Height / 2.0);
+      var area = ClientRectangle - new UxuM(0.0, Height / 2.0);
       return area.Contains(point);
     }
 
     public override void lCMn(Sv4 e)
     {
-      bsoR(true);
+      SetFocused(true);
       StartRepeat(IsInUpperHalf(e.Location));
       base.lCMn(e);
     }
 
     public override void qC2J(Sv4 e)
     {
-      bsoR(false);
+      SetFocused(false);
       // Releasing the button stops the shared timer and clears the target so that late ticks step
       // nothing.
       StopRepeat();

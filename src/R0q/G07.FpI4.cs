@@ -72,7 +72,7 @@ public partial class G07 : H0b
         Height = Height,
         Visible = false
       };
-      Es7T(spinButton, true);
+      AddControl(spinButton, true);
     }
   }
 
@@ -336,7 +336,7 @@ public partial class G07 : H0b
     // Commits typed text when focus leaves, which clamps and reformats it.
     if (Vvpc())
       CvpP();
-    if (RsoB() && os8R() && !xvpp())
+    if (RsoB() && IsEffectivelyActive() && !xvpp())
       spinButton.Visible = true;
     base.OnLostFocus(e);
   }
@@ -344,7 +344,7 @@ public partial class G07 : H0b
   protected override void mC2Q(EventArgs e)
   {
     if (spinButton != null)
-      spinButton.Visible = RsoB() && !gs8e() && os8R() && !xvpp();
+      spinButton.Visible = RsoB() && !gs8e() && IsEffectivelyActive() && !xvpp();
     base.mC2Q(e);
   }
 
@@ -356,7 +356,7 @@ public partial class G07 : H0b
 
   public override void lCMn(Sv4 e)
   {
-    if (spinButton != null && spinButton.ms8t().Contains(e.Location))
+    if (spinButton != null && spinButton.Bounds.Contains(e.Location))
       e.evkM(true);
     else
       base.lCMn(e);
@@ -378,7 +378,7 @@ public partial class G07 : H0b
   {
     if (spinButton == null)
       return;
-    spinButton.X = asoC().Right - spinButton.Width;
+    spinButton.X = ClientRectangle.Right - spinButton.Width;
     if (VvjX() != null)
       spinButton.X -= VvjX().Width + 2.0;
     IvL9();

@@ -101,10 +101,10 @@ namespace RRm
             deselectAllButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(176246));
             deselectAllButton.osDP(new EventHandler<C20.a2t>(OnDeselectAllClick));
 
-            buttonStack.ks7M(new GnV.JnP[] { selectButton, deselectButton, selectAllButton, deselectAllButton });
-            buttonPanel.Es7T(buttonStack, true);
-            listGrid.ks7M(new GnV.JnP[] { panelList, buttonPanel });
-            outerGrid.ks7M(new GnV.JnP[] { hint, listGrid });
+            buttonStack.AddControls(new GnV.JnP[] { selectButton, deselectButton, selectAllButton, deselectAllButton });
+            buttonPanel.AddControl(buttonStack, true);
+            listGrid.AddControls(new GnV.JnP[] { panelList, buttonPanel });
+            outerGrid.AddControls(new GnV.JnP[] { hint, listGrid });
             Content = outerGrid;
         }
 
@@ -114,7 +114,7 @@ namespace RRm
             // Property pattern with an empty body is a null check on the selected row.
             if (row is { })
             {
-                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
+                V0H.TextLabel statusLabel = row.GetControl(0) as V0H.TextLabel;
                 statusLabel.Text = DeselectedText;
                 // Removes only the first match, which is enough because selecting never adds an id
                 // twice.
@@ -154,7 +154,7 @@ namespace RRm
             selectedIds = new List<Guid>();
             foreach (VnM.jni row in panelList.Items)
             {
-                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
+                V0H.TextLabel statusLabel = row.GetControl(0) as V0H.TextLabel;
                 statusLabel.Text = DeselectedText;
             }
         }
@@ -162,7 +162,7 @@ namespace RRm
         {
             foreach (VnM.jni row in panelList.Items)
             {
-                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
+                V0H.TextLabel statusLabel = row.GetControl(0) as V0H.TextLabel;
                 statusLabel.Text = SelectedText;
             }
 
@@ -175,7 +175,7 @@ namespace RRm
             VnM.jni selected = panelList.usTS();
             if (selected is VnM.jni row)
             {
-                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
+                V0H.TextLabel statusLabel = row.GetControl(0) as V0H.TextLabel;
                 statusLabel.Text = SelectedText;
                 // Status is updated first, then the id is added only if not already present,
                 // keeping the list free of duplicates.

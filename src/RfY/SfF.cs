@@ -52,7 +52,7 @@ VxDz.txDm.oWct5B();
 				global::Quaratia.SizeD checkboxSize = textSize + new global::Quaratia.SizeD(8, 0);
 				global::Quaratia.SizeD size = new global::Quaratia.SizeD(checkboxSize.Width + indentLevel * 3, 20);
 				Size = size;
-				oso8 (size);
+				MinimumSize = size;
 			}
 		}
 
@@ -72,11 +72,11 @@ VxDz.txDm.oWct5B();
 			var g = e.uvkq();
 			// Shifts the rect right by indent*3+1 and narrows it by indent*3, so it starts just
 			// past the guide bars.
-			gxqi.Qxqy rect = asoC () + (indentLevel > 0 ? new global::Geometry.Vector2D(indentLevel * 3 + 1, 0) : global::Geometry.Vector2D.Zero) + new gxqi.Qxqy(0, 0, -indentLevel * 3, -2);
+			gxqi.Qxqy rect = ClientRectangle + (indentLevel > 0 ? new global::Geometry.Vector2D(indentLevel * 3 + 1, 0) : global::Geometry.Vector2D.Zero) + new gxqi.Qxqy(0, 0, -indentLevel * 3, -2);
 
 			// Draws one 2-wide bar per indent level, spaced every 3 units.
 			for (var i = 0; i < indentLevel; i++) {
-				g.tCym(norratra.HtN.avcn().fCef().Pm7S(), new gxqi.Qxqy(i * 3 + 1, 0, 2, asoC().Height - 2));
+				g.tCym(norratra.HtN.avcn().fCef().Pm7S(), new gxqi.Qxqy(i * 3 + 1, 0, 2, ClientRectangle.Height - 2));
 			}
 
 			if (isQh ()) {

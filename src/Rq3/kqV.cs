@@ -39,7 +39,7 @@ namespace Rq3 {
                 rows.DsWX(row);
             }
 
-            Es7T(rows, true);
+            AddControl(rows, true);
             Visible = false;
             this.client = client;
             rows.HsJ2(OnRowEvent);
@@ -107,14 +107,14 @@ namespace Rq3 {
                 Oshq(new[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
                 nshJ(new[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit});
                 Key = label;
-                Es7T(new V0H.TextLabel(label, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
+                AddControl(new V0H.TextLabel(label, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                     Quaratia.Platform.ControlSize.Regular, true), true);
                 Button = new V0H.TextLabel(string.Empty, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                     Quaratia.Platform.ControlSize.Regular, true);
                 Button.SetStyleName(Strings.ToolTips_CloseMenu);
                 var p = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Fill, new global::Quaratia.RectD());
-                p.Es7T(Button, true);
-                Es7T(p, true);
+                p.AddControl(Button, true);
+                AddControl(p, true);
                 // A negative index leaves the value button text empty.
                 if (paramIndex < 0)
                     return;

@@ -58,7 +58,7 @@ namespace S4S
             // The page alignment section may never have been built, so a call made before then
             // does nothing.
             if (pageAlignmentSection != null)
-                pageAlignmentSection.nEE().ts8x(visible);
+                pageAlignmentSection.nEE().SetActive(visible);
         }
 
         public Qf6.QfZ BaseStyleControl => this.VhSS<Rxx1.cxx5>().TycZ;
@@ -85,9 +85,9 @@ namespace S4S
 
             var stack = new VnM.jni(false, 0d, true, null);
             stack.Width = 230d;
-            stack.XsoH(new global::Quaratia.RectD(15d, 0d, 0d, 16d));
+            stack.Margin = new global::Quaratia.RectD(15d, 0d, 0d, 16d);
             stack.zsCZ(8d);
-            stack.ks7M(new GnV.JnP[] { baseStyle, extraControl });
+            stack.AddControls(new GnV.JnP[] { baseStyle, extraControl });
 
             var section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(139330)), null, false, false, -1d, false);
             var layout = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(global::Quaratia.RectD));
@@ -96,7 +96,7 @@ namespace S4S
             section.kEc(true);
             baseStyleSection = section;
 
-            Es7T(baseStyleSection, true);
+            AddControl(baseStyleSection, true);
         }
 
         #endregion
@@ -108,14 +108,14 @@ namespace S4S
             var layout = new Tto.JnPProvider(LayoutAlignment.Near, LayoutAlignment.Center, default(global::Quaratia.RectD));
             layout.Height = rowHeight;
             layout.Width = wuW.NuD.WtIj();
-            layout.Es7T(OhSY(PName.PAGE_ALIGNMENT, true, -1d), true);
+            layout.AddControl(OhSY(PName.PAGE_ALIGNMENT, true, -1d), true);
 
             var section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(139354)), wxDc.FxDB.bJku(139378), false, false, 38d, false);
             section.nEI(layout);
             section.kEc(true);
             pageAlignmentSection = section;
 
-            Es7T(pageAlignmentSection, true);
+            AddControl(pageAlignmentSection, true);
         }
 
         #endregion
@@ -126,14 +126,14 @@ namespace S4S
         {
             var layout = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(global::Quaratia.RectD));
             layout.Content = OhSY(PName.COLOR_STYLE, true, -1d);
-            layout.XsoH(new global::Quaratia.RectD(0d, 0d, 15d, 0d));
+            layout.Margin = new global::Quaratia.RectD(0d, 0d, 15d, 0d);
 
             var section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(139408)), wxDc.FxDB.bJku(139442), false, false, -1d, false);
             section.PEC(layout);
             section.kEc(true);
             section.PEF(true);
 
-            Es7T(section, true);
+            AddControl(section, true);
         }
 
         #endregion
@@ -154,7 +154,7 @@ namespace S4S
             var buttonSize = new global::Quaratia.SizeD(20d, 20d);
             // The size is passed through oso8 before it is given to the button, so the button gets
             // the value after that call.
-            oso8(buttonSize);
+            MinimumSize = buttonSize;
             optionsButton.Size = buttonSize;
             optionsButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(64072));
             optionsButton.osDP(new EventHandler<C20.a2t>(OnBorderOptionsClick));
@@ -167,15 +167,15 @@ namespace S4S
             popupContent.Width = 120d;
             popupContent.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             popupContent.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
-            popupContent.XsoH(new global::Quaratia.RectD(16d, 12d, 16d, 22d));
+            popupContent.Margin = new global::Quaratia.RectD(16d, 12d, 16d, 22d);
             popupContent.NshR(16d);
 
             var title = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64114)).ToUpper(), norratra.HtN.Current.xvNC(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             var visibilityStack = new VnM.jni(true, 10d, true, null);
             var visibilityLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64146)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-            visibilityStack.ks7M(new GnV.JnP[] { visibilityLabel, borderVisibilityItem });
-            popupContent.ks7M(new GnV.JnP[] { title, visibilityStack });
-            popupLayout.Es7T(popupContent, true);
+            visibilityStack.AddControls(new GnV.JnP[] { visibilityLabel, borderVisibilityItem });
+            popupContent.AddControls(new GnV.JnP[] { title, visibilityStack });
+            popupLayout.AddControl(popupContent, true);
 
             var popup = new nfA.afH(true);
             popup.WsxL(true);
@@ -189,14 +189,14 @@ namespace S4S
             // Fill, width and the options button share one row. The visibility item is not placed
             // in the row, because it lives in the popup.
             GnV.JnP borderRow = wuW.NuD.TtIa(borderFillItem, borderWidthItem, optionsButton, null, null);
-            Es7T(borderRow, true);
+            AddControl(borderRow, true);
         }
 
         private void OnBorderOptionsClick(object sender, EventArgs e)
         {
             // The popup is shown only when both guards pass, so a click while either is false does
             // nothing.
-            if (os8R() && borderOptionsPopup.Isx0())
+            if (IsEffectivelyActive() && borderOptionsPopup.Isx0())
                 borderOptionsPopup.Show();
         }
 
@@ -208,7 +208,7 @@ namespace S4S
         {
             global::Quaratia.Platform.CollapsibleHeaderPanel section = wuW.NuD.VtIO(hVv.VV2.DT1g(wxDc.FxDB.bJku(63978)), wxDc.FxDB.bJku(37190), OhSY(PName.OUTER_SHADOW, true, -1d), null);
             section.PEF(expanded);
-            Es7T(section, true);
+            AddControl(section, true);
         }
 
         #endregion
@@ -233,7 +233,7 @@ namespace S4S
             global::Quaratia.Platform.CollapsibleHeaderPanel section = wuW.NuD.ptIB(hVv.VV2.DT1g(wxDc.FxDB.bJku(55038)), wxDc.FxDB.bJku(55050), OhSY(PName.FILL, true, -1d), imageFillButton, hint);
             section.PEF(expanded);
             section.kEc(separated);
-            Es7T(section, true);
+            AddControl(section, true);
             // SetFillOnly compares sections against this reference, so it must point at the
             // section that was actually added.
             fillSection = section;

@@ -47,7 +47,7 @@ namespace ServerSelection
             var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.Oshq(new[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             layout.nshJ(new[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
-            layout.XsoH(new global::Quaratia.RectD(10d, 0d, 10d, 5d));
+            layout.Margin = new global::Quaratia.RectD(10d, 0d, 10d, 5d);
             layout.eshP(5d);
 
             var label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -66,7 +66,7 @@ namespace ServerSelection
             // The picker must be assigned before this call, which fills it and sets its selection.
             update(selectedIndex);
 
-            layout.ks7M(new GnV.JnP[] { label, serverPicker });
+            layout.AddControls(new GnV.JnP[] { label, serverPicker });
             Content = layout;
         }
 

@@ -54,11 +54,11 @@ namespace T63
                 cshi(18.0);
                 RemoveButton = new EfK.efS();
                 global::Quaratia.SizeD size = new global::Quaratia.SizeD(7.0, 7.0);
-                RemoveButton.oso8(size);
+                RemoveButton.MinimumSize = size;
                 RemoveButton.Size = size;
                 Tto.JnPProvider buttonCell = new Tto.JnPProvider(LayoutAlignment.Center, LayoutAlignment.Center, default(global::Quaratia.RectD));
                 buttonCell.Content = RemoveButton;
-                ks7M(new GnV.JnP[]
+                AddControls(new GnV.JnP[]
                 {
                     new V0H.TextLabel(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true),
                     buttonCell
@@ -93,7 +93,7 @@ namespace T63
             Content = JbL.sbj.IMGv(hVv.VV2.DT1g("MemberPickerCard.xml"), null, true);
             eventList = new VnM.jni(true, 4.0, true, null);
             V0H.TextLabel label = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            label.ts8x(false);
+            label.SetActive(false);
             T2Q.M2A[] lines = new T2Q.M2A[1]
             {
                 new T2Q.M2A(new x2q.j27[2]
@@ -126,7 +126,7 @@ namespace T63
             eventComboBox = comboBox;
             eventComboBox.Bs1I(OnEventSelected);
             eventComboBox.Os1F(OnEventComboBoxClosed);
-            Content.ks7M(new GnV.JnP[3]
+            Content.AddControls(new GnV.JnP[3]
             {
                 eventList,
                 addEventLabel,
@@ -166,7 +166,7 @@ namespace T63
         {
             // The click is ignored while the label is disabled, for example when no events are
             // left to add.
-            if (!addEventLabel.os8R())
+            if (!addEventLabel.IsEffectivelyActive())
             {
                 return;
             }
@@ -218,12 +218,12 @@ namespace T63
             GnV.JnP button = (GnV.JnP)sender;
             if (IsReferenceDiagram)
             {
-                Itpl().RemoveFiredEvent(((EventItem)(object)button.LsoI().LsoI()).RaisedEventId);
+                Itpl().RemoveFiredEvent(((EventItem)(object)button.Parent.Parent).RaisedEventId);
                 Interactions.tCaO(true);
             }
             else
             {
-                string name = ((EventItem)(object)button.LsoI().LsoI()).Text;
+                string name = ((EventItem)(object)button.Parent.Parent).Text;
                 Itpl().RemoveFiredEvent(eventTypesByName[name]);
             }
             RefreshEvents();
@@ -240,7 +240,7 @@ namespace T63
             }
             else
             {
-                addEventLabel.ts8x(false);
+                addEventLabel.SetActive(false);
             }
         }
 
@@ -264,7 +264,7 @@ namespace T63
                     {
                         EventItem item = new EventItem(entry.Key, entry.Value);
                         item.RemoveButton.osDP(OnRemoveEventClicked);
-                        eventList.Es7T(item, true);
+                        eventList.AddControl(item, true);
                     }
                     else
                     {
@@ -293,11 +293,11 @@ namespace T63
                     }
                     EventItem item = new EventItem(text, default(Guid));
                     item.RemoveButton.osDP(OnRemoveEventClicked);
-                    eventList.Es7T(item, true);
+                    eventList.AddControl(item, true);
                 }
             }
             eventComboBox.Ms3A(unusedEvents);
-            addEventLabel.ts8x(Wgh.zgc.PTqx(unusedEvents));
+            addEventLabel.SetActive(Wgh.zgc.PTqx(unusedEvents));
         }
     }
 }

@@ -123,8 +123,8 @@ namespace T7F
                 global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
             });
             Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            XsoH(v7S.s7M.HzV);
-            ks7M(new GnV.JnP[2] { header, wfu.Ofq.nsin(widgetTree, wxDc.FxDB.bJku(37486)) });
+            Margin = v7S.s7M.HzV;
+            AddControls(new GnV.JnP[2] { header, wfu.Ofq.nsin(widgetTree, wxDc.FxDB.bJku(37486)) });
             widgetTree.Host.Bs2S(Pzk);
             GsdH(RzP);
         }

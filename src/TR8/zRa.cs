@@ -45,7 +45,7 @@ namespace TR8
 			stack.nshJ(new[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			stack.Oshq(new[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
-			stack.ks7M(new GnV.JnP[]
+			stack.AddControls(new GnV.JnP[]
 			{
 				_InstantiateListControl(),
 				new VnI.zn1(),
@@ -71,7 +71,7 @@ namespace TR8
 			_percentageSpinner.avp1(3);
 			_percentageSpinner.Value = 3;
 
-			stack.ks7M(new GnV.JnP[]
+			stack.AddControls(new GnV.JnP[]
 			{
 				new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(74444)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.RegularDoubleTall, true),
 				_percentageSpinner,
@@ -83,7 +83,7 @@ namespace TR8
 				Content = stack,
 			};
 			// Fixed height of 45 for the filter row.
-			border.Gsoz(45);
+			border.MinimumHeight = 45;
 
 			return border;
 		}
@@ -98,7 +98,7 @@ namespace TR8
 			var toolBar = new VnM.jni(false, 5, true, null);
 			var linkButton = new y0m.v0w();
 			linkButton.csmg(lvt.gvv.LvCe(uvO.Hv0.link_widgets, "", -1, true));
-			toolBar.ks7M(new GnV.JnP[]
+			toolBar.AddControls(new GnV.JnP[]
 			{
 				linkButton,
 				new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(165920)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true),
@@ -117,7 +117,7 @@ namespace TR8
 			};
 			expander.MsgR(true);
 
-			panel.ks7M(new GnV.JnP[]
+			panel.AddControls(new GnV.JnP[]
 			{
 				toolBar,
 				new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(165954)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.RegularDoubleTall, true),
@@ -147,12 +147,12 @@ namespace TR8
 				{
 					Height = 25,
 				};
-				content.Gsoz(25);
+				content.MinimumHeight = 25;
 
 				var icon = new QHM.oHi(DiagramObject) { Size = iconSize };
-				icon.XsoH(new global::Quaratia.RectD(offsetWidth, 0, 0, 0));
+				icon.Margin = new global::Quaratia.RectD(offsetWidth, 0, 0, 0);
 
-				content.ks7M(new GnV.JnP[]
+				content.AddControls(new GnV.JnP[]
 				{
 					icon,
 					new V0H.TextLabel(DiagramObject.DisplayName, null, AxStringAlignment.Near, AxStringAlignment.Center, controlSize, true),

@@ -159,7 +159,7 @@ namespace TextEditProxies
             TextPanel.EditGraphics = null;
             DiagramEditor.mMUh(TextEditCommands.TextEditCommand.Create(Widget, editor.AttributedString), false);
             Widget.LinksVisible = true;
-            EditorControl.Is91(new EventHandler(OnEditorVisibleChanged));
+            EditorControl.VisibleChanged -= new EventHandler(OnEditorVisibleChanged);
             editor.YCQs(new EventHandler(OnEditorLayoutChanged));
             EditorControl.fsOD(null);
             editor = null;

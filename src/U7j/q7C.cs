@@ -343,7 +343,7 @@ namespace U7j
 		private void BuildLayout()
 		{
 			double height = 34.0;
-			Gsoz(height);
+			MinimumHeight = height;
 			Height = height;
 			P7d.b7x swatch = new P7d.b7x();
 			swatch.Color = NxAU.Lmoe();
@@ -354,7 +354,7 @@ namespace U7j
 			panel.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.OneProportion });
 			panel.cshi(8.0);
 			panel.Size = new UxuM(205.0, 32.0);
-			panel.oso8(new UxuM(205.0, 32.0));
+			panel.MinimumSize = new UxuM(205.0, 32.0);
 			layoutPanel = panel;
 			R0q.G07 hex = new R0q.G07(true);
 			hex.Qs8T(false);
@@ -364,7 +364,7 @@ namespace U7j
 			hex.Text = FxDB.bJku(34786);
 			hex.nvLH(ControlSize.Regular);
 			hex.Width = 66.0;
-			hex.ksoA(66.0);
+			hex.MinimumWidth = 66.0;
 			hex.JvpX(true);
 			hexField = hex;
 			hexField.qvzJ(OnHexTextChanged);
@@ -372,7 +372,7 @@ namespace U7j
 			greenField = CreateChannelField();
 			blueField = CreateChannelField();
 			rgbPanel = new jni(false, 5.0, true, (IEnumerable<JnP>)null);
-			rgbPanel.ks7M(new JnP[] { redField, greenField, blueField });
+			rgbPanel.AddControls(new JnP[] { redField, greenField, blueField });
 			QfZ dropDown = new QfZ();
 			dropDown.Width = 51.0;
 			dropDown.Ms3A(new string[] { FxDB.bJku(34802), FxDB.bJku(34812) });
@@ -384,7 +384,7 @@ namespace U7j
 			dropperButton.Image = Hv0.color_dropper;
 			dropperButton.esGr(false);
 			dropperButton.Size = new UxuM(24.0, 24.0);
-			layoutPanel.ks7M(new JnP[]
+			layoutPanel.AddControls(new JnP[]
 			{
 				new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Start, default(SxQx)) { Content = modeDropDown },
 				new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Start, default(SxQx)) { Content = hexField },
@@ -393,7 +393,7 @@ namespace U7j
 			});
 			// The panel starts in hex mode, index 0 of the drop-down, so the RGB fields begin
 			// hidden.
-			rgbPanel.LsoI().Visible = false;
+			rgbPanel.Parent.Visible = false;
 			// The warning handler is chosen once, when the panel is built. After the notice is
 			// shown, the flag stops it from being chosen for panels built later.
 			if (AppHost.Options.cCnh() && !ets.AppSettings.HasShownScreenRecordingWarning)
@@ -404,15 +404,15 @@ namespace U7j
 			{
 				dropperButton.osDP(aAD);
 			}
-			Es7T(layoutPanel, true);
+			AddControl(layoutPanel, true);
 		}
 
 		private void OnModeChanged(object sender, EventArgs e)
 		{
 			// Index 0 shows the hex field and index 1 the RGB fields, matching the order of the
 			// two drop-down items.
-			hexField.LsoI().Visible = modeDropDown.sskJ() == 0;
-			rgbPanel.LsoI().Visible = modeDropDown.sskJ() == 1;
+			hexField.Parent.Visible = modeDropDown.sskJ() == 0;
+			rgbPanel.Parent.Visible = modeDropDown.sskJ() == 1;
 		}
 
 		private void OnDropperClickWithWarning(object sender, a2t e)
@@ -429,7 +429,7 @@ namespace U7j
 			field.jvpI(0.0);
 			field.gvpC(255.0);
 			field.Value = 0.0;
-			field.ksoA(31.0);
+			field.MinimumWidth = 31.0;
 			field.qvzJ(new EventHandler(OnChannelChanged));
 			return field;
 		}

@@ -40,7 +40,7 @@ namespace UA3
 			TextLabel val = new TextLabel(VV2.DT1g(name), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			val.JvrU(ControlSize.Micro);
 			val.Width = 65.0;
-			this.ks7M(new JnP[2] { val, Input });
+			this.AddControls(new JnP[2] { val, Input });
 			// Set last, once both controls exist and are in the row, so the starting value reaches
 			// both of them.
 			this.Value = value;

@@ -43,12 +43,12 @@ namespace UTB
                 {
                     Size = new global::Quaratia.SizeD(14.0, 13.0)
                 };
-                icon.oso8(new global::Quaratia.SizeD(14.0, 13.0));
+                icon.MinimumSize = new global::Quaratia.SizeD(14.0, 13.0);
                 this.Xhme = icon;
-                this.Xhme.esd4(new EventHandler<rvy.pvb>(this.OnIconDrag));
+                this.Xhme.KeyPress += new EventHandler<rvy.pvb>(this.OnIconDrag);
                 this.Xhme.MouseDown += new EventHandler<QvZ.Sv4>(this.dhm4);
                 this.Xhme.Location = new global::Geometry.Vector2D(13.0, 4.0);
-                this.Es7T(this.Xhme, true);
+                this.AddControl(this.Xhme, true);
                 this.dropdownIcon = new V0H.TextLabel("dropdown_triangle.png", AppRuntime.AppHost.Assets.yvN3().Pm5K(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
                 {
                     VerticalAlignment = AxStringAlignment.Far,
@@ -59,11 +59,11 @@ namespace UTB
                 {
                     Size = new global::Quaratia.SizeD(20.0, 10.0)
                 };
-                area.oso8(new global::Quaratia.SizeD(20.0, 10.0));
+                area.MinimumSize = new global::Quaratia.SizeD(20.0, 10.0);
                 area.Visible = false;
                 this.dropdownArea = area;
                 this.dropdownArea.MouseDown += new EventHandler<QvZ.Sv4>(this.OnDropdownMouseDown);
-                this.ks7M(new GnV.JnP[2] { this.dropdownIcon, this.dropdownArea });
+                this.AddControls(new GnV.JnP[2] { this.dropdownIcon, this.dropdownArea });
                 this.Qhma();
                 this.Ahmn.Visible = false;
                 // Layout is run once at the end, after every child control has been added.
@@ -155,11 +155,11 @@ namespace UTB
                 // fourth drawing option.
                 if (predicate.Invoke(this.jhWd()))
                 {
-                    this.XhW7(target, area, this.ms8t(), true, true, true, true);
+                    this.XhW7(target, area, this.Bounds, true, true, true, true);
                 }
                 else
                 {
-                    this.XhW7(target, area, this.ms8t(), false, this.jhWd().eC4A(), true, true);
+                    this.XhW7(target, area, this.Bounds, false, this.jhWd().eC4A(), true, true);
                 }
             }
 
@@ -206,7 +206,7 @@ namespace UTB
             public void JyfM()
             {
                 this.kyf4().kh9p(new EventHandler<S2p.ValueEventArgs<bool>>(this.OnEditorToggled));
-                this.kyf4().Ms8p(new EventHandler<Uvp.DvW>(this.OnEditorHeightChanged));
+                this.kyf4().Resize += new EventHandler<Uvp.DvW>(this.OnEditorHeightChanged);
                 this.Aes().RNO().nVv(new EventHandler(this.OnRowChanged));
             }
 
@@ -224,7 +224,7 @@ namespace UTB
                 // Handlers removed here must match the three added in JyfM.
                 this.kyf4().ch9X(new EventHandler<S2p.ValueEventArgs<bool>>(this.OnEditorToggled));
                 this.Aes().RNO().SVs(new EventHandler(this.OnRowChanged));
-                this.kyf4().Vs8X(new EventHandler<Uvp.DvW>(this.OnEditorHeightChanged));
+                this.kyf4().Resize -= new EventHandler<Uvp.DvW>(this.OnEditorHeightChanged);
             }
 
             private void OnEditorToggled(object sender, S2p.ValueEventArgs<bool> e) =>

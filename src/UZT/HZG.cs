@@ -23,7 +23,7 @@ namespace UZT
             grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(availableSize.Width - H4h.k4c.ehXM.Width, double.MinValue) });
             grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             // Negative top offset pulls the header 5 units up against the panel's standard margin.
-            grid.XsoH(H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, -5.0, 0.0, 0.0));
+            grid.Margin = H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, -5.0, 0.0, 0.0);
             grid.eshP(H4h.k4c.thXy);
 
             this.mappingsPanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
@@ -38,7 +38,7 @@ namespace UZT
             this.mappingsScrollView.hsgv(new global::Quaratia.RectD(0.0));
             this.mappingsScrollView.MsgR(true);
             // Fixed viewport size. Rows beyond it scroll instead of growing the panel.
-            this.mappingsScrollView.oso8(new global::Quaratia.SizeD(425.0, 310.0));
+            this.mappingsScrollView.MinimumSize = new global::Quaratia.SizeD(425.0, 310.0);
 
             VnM.jni toolbarPanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             toolbarPanel.Vertical = false;
@@ -46,17 +46,17 @@ namespace UZT
 
             this.addButton = new gfv.Wf2(uvO.Hv0.add, hVv.VV2.DT1g(wxDc.FxDB.bJku(145686)), 5.0);
             this.addButton.osDP(new EventHandler<C20.a2t>(this.OnAddButtonClick));
-            toolbarPanel.ks7M(new GnV.JnP[] { this.addButton });
+            toolbarPanel.AddControls(new GnV.JnP[] { this.addButton });
 
-            grid.ks7M(new GnV.JnP[] { this.headerLabel, toolbarPanel });
+            grid.AddControls(new GnV.JnP[] { this.headerLabel, toolbarPanel });
             BuildEmptyPlaceholder();
 
             this.contentPanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             this.contentPanel.zsCZ(H4h.k4c.thXy);
             // The panel opens on the placeholder. ShowMappingList swaps in the scroll view once a
             // row exists.
-            this.contentPanel.Es7T(this.emptyPlaceholder, true);
-            grid.Es7T(this.contentPanel, true);
+            this.contentPanel.AddControl(this.emptyPlaceholder, true);
+            grid.AddControl(this.contentPanel, true);
             this.Content = grid;
         }
 
@@ -68,42 +68,42 @@ namespace UZT
             titleLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(145712));
             titleLabel.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             titleLabel.SetStyleName(wxDc.FxDB.bJku(32816));
-            titleLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 10.0));
+            titleLabel.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 10.0);
 
             VnM.jni barRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             barRow.Vertical = false;
-            barRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 7.0));
+            barRow.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 7.0);
 
             GnV.JnP wideBar = new GnV.JnP();
-            wideBar.oso8(new global::Quaratia.SizeD(130.0, 7.0));
+            wideBar.MinimumSize = new global::Quaratia.SizeD(130.0, 7.0);
             wideBar.tCsB(wxDc.FxDB.bJku(145828));
-            wideBar.XsoH(new global::Quaratia.RectD(0.0, 0.0, 8.0, 0.0));
+            wideBar.Margin = new global::Quaratia.RectD(0.0, 0.0, 8.0, 0.0);
 
             GnV.JnP middleBar = new GnV.JnP();
-            middleBar.oso8(new global::Quaratia.SizeD(35.0, 7.0));
+            middleBar.MinimumSize = new global::Quaratia.SizeD(35.0, 7.0);
             middleBar.tCsB(wxDc.FxDB.bJku(145828));
-            middleBar.XsoH(new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0));
+            middleBar.Margin = new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0);
 
             GnV.JnP lastBar = new GnV.JnP();
-            lastBar.oso8(new global::Quaratia.SizeD(35.0, 7.0));
+            lastBar.MinimumSize = new global::Quaratia.SizeD(35.0, 7.0);
             lastBar.tCsB(wxDc.FxDB.bJku(145828));
 
-            barRow.ks7M(new GnV.JnP[] { wideBar, middleBar, lastBar });
+            barRow.AddControls(new GnV.JnP[] { wideBar, middleBar, lastBar });
 
             GnV.JnP bottomBar = new GnV.JnP();
-            bottomBar.oso8(new global::Quaratia.SizeD(200.0, 7.0));
+            bottomBar.MinimumSize = new global::Quaratia.SizeD(200.0, 7.0);
             bottomBar.tCsB(wxDc.FxDB.bJku(145828));
 
-            placeholderContent.ks7M(new GnV.JnP[] { titleLabel, barRow, bottomBar });
+            placeholderContent.AddControls(new GnV.JnP[] { titleLabel, barRow, bottomBar });
 
             // Sketch of a mapping row shown when the list is empty. Grey bars stand in for the
             // row's fields, and the placeholder sits low in the content area.
             this.emptyPlaceholder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
             this.emptyPlaceholder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Center;
             this.emptyPlaceholder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
-            this.emptyPlaceholder.XsoH(new global::Quaratia.RectD(0.0, 40.0, 0.0, 0.0));
+            this.emptyPlaceholder.Margin = new global::Quaratia.RectD(0.0, 40.0, 0.0, 0.0);
             this.emptyPlaceholder.Content = placeholderContent;
-            this.emptyPlaceholder.oso8(new global::Quaratia.SizeD(205.0, 70.0));
+            this.emptyPlaceholder.MinimumSize = new global::Quaratia.SizeD(205.0, 70.0);
         }
 
         private void AddMappingRow(GYk.SYN mapping)
@@ -116,7 +116,7 @@ namespace UZT
             rowHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             rowHost.Content = row;
             row.RemoveRequested += this.OnMappingRowRemoveRequested;
-            this.mappingsPanel.Es7T(rowHost, true);
+            this.mappingsPanel.AddControl(rowHost, true);
         }
 
         private void OnMappingRowRemoveRequested(object sender, EventArgs e)
@@ -129,7 +129,7 @@ namespace UZT
             // Unsubscribe before the host is removed, so a removed row keeps no reference back to
             // this panel.
             row.RemoveRequested -= this.OnMappingRowRemoveRequested;
-            GnV.JnP rowHost = row.LsoI();
+            GnV.JnP rowHost = row.Parent;
             // The index must be read before the host is removed from the panel. Afterwards the
             // host is no longer found, and the recolouring would start from the wrong row.
             int removedIndex = Wgh.zgc.GT4Z<GnV.JnP>(this.mappingsPanel, rowHost);
@@ -154,10 +154,10 @@ namespace UZT
             // colour and index 4 the removed row's colour.
             int removedParity = removedIndex & 1;
             string removedColor = rowHost.rC29();
-            string previousColor = this.mappingsPanel.Js7m(removedIndex - 1).rC29();
-            for (int index = removedIndex; index < this.mappingsPanel.vs7s(); index++)
+            string previousColor = this.mappingsPanel.GetControl(removedIndex - 1).rC29();
+            for (int index = removedIndex; index < this.mappingsPanel.GetControlCount(); index++)
             {
-                GnV.JnP current = this.mappingsPanel.Js7m(index);
+                GnV.JnP current = this.mappingsPanel.GetControl(index);
                 current.tCsB((index & 1) != removedParity ? previousColor : removedColor);
             }
         }
@@ -185,7 +185,7 @@ namespace UZT
             // Reverse of ShowMappingList. The list and the placeholder are never both in the
             // content panel.
             this.contentPanel.cC2p(this.mappingsScrollView);
-            this.contentPanel.Es7T(this.emptyPlaceholder, true);
+            this.contentPanel.AddControl(this.emptyPlaceholder, true);
         }
 
         private void ShowMappingList()
@@ -195,7 +195,7 @@ namespace UZT
             if (!Wgh.zgc.zT4Q<GnV.JnP>(this.contentPanel.rs7e(), this.emptyPlaceholder))
                 return;
             this.contentPanel.cC2p(this.emptyPlaceholder);
-            this.contentPanel.Es7T(this.mappingsScrollView, true);
+            this.contentPanel.AddControl(this.mappingsScrollView, true);
         }
     }
 }

@@ -250,7 +250,7 @@ namespace V0H
                 var height = TextRectangle.Height;
                 var newwidth = Math.Min(getFixedMaxWidth(), TextRectangle.Width);
                 var newsize = new UxuM(newwidth, height);
-                oso8(newsize);
+                MinimumSize = newsize;
                 Size = newsize;
             }
         }
@@ -258,7 +258,7 @@ namespace V0H
         public void sizeToText()
         {
             UxuM textrect = TextRectangle;
-            oso8(textrect);
+            MinimumSize = textrect;
             Size = textrect;
         }
 
@@ -274,7 +274,7 @@ namespace V0H
             // The wrapped size is measured against the current width, so a zero or negative width
             // is skipped.
             if (Width > 0)
-                oso8(getWrappedTextSize());
+                MinimumSize = getWrappedTextSize();
         }
 
         protected override void LCle(EventArgs e)
@@ -307,7 +307,7 @@ namespace V0H
                 Invalidate(false, false);
                 return;
             }
-            oso8(UxuM.Zero);
+            MinimumSize = UxuM.Zero;
         }
 
         public UxuM TextRectangle
@@ -346,7 +346,7 @@ namespace V0H
             if (isAttributed)
             {
                 hwh textLayout = AppHost.MeasureRichText(AttributedString, LineHeightOptions.Default);
-                textLayout.TCSv(bounds, asoC(), AxStringAlignment.Near, false, AxStringTrimming.Word);
+                textLayout.TCSv(bounds, ClientRectangle, AxStringAlignment.Near, false, AxStringTrimming.Word);
                 // Link hit areas are rebuilt on every attributed paint. Clicks and cursor changes
                 // depend on the bounds from the last paint.
                 LinkBounds = textLayout.Vs6r(Width);
@@ -359,7 +359,7 @@ namespace V0H
             parms.Trimming = this.Trimming;
 
             NxAU color;
-            if (!os8R())
+            if (!IsEffectivelyActive())
                 color = HtN.avcn().DisabledTextColor;
             else
             {
@@ -371,7 +371,7 @@ namespace V0H
                 else
                     color = GetStyle();
             }
-            bounds.fCxL(Text ?? "", Font, color.Pm7S(), asoC(), parms);
+            bounds.fCxL(Text ?? "", Font, color.Pm7S(), ClientRectangle, parms);
         }
 
         public override string ToString()

@@ -83,7 +83,7 @@ namespace VR2
 			optionsGrid.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion });
 			optionsGrid.eshP(10d);
 			// The left inset of 20 indents the icon options under the show-expanders checkbox.
-			optionsGrid.XsoH(new SxQx(20d, 0d, 0d, 0d));
+			optionsGrid.Margin = new SxQx(20d, 0d, 0d, 0d);
 
 			VnM.jni iconSetStack = new VnM.jni(true, 0d, true, (IEnumerable<JnP>)null);
 			iconSetStack.zsCZ(10d);
@@ -116,7 +116,7 @@ namespace VR2
 			selectCollapsedLink = new Eff.wfO();
 			selectCollapsedLink.Qs8T(true);
 			selectCollapsedLink.Text = VV2.DT1g(FxDB.bJku(93746));
-			selectCollapsedLink.XsoH(new SxQx(5d, 0d, 0d, 0d));
+			selectCollapsedLink.Margin = new SxQx(5d, 0d, 0d, 0d);
 			selectCollapsedLink.osDP(SelectCollapsedIconClicked);
 
 			resetCollapsedLink = new Eff.wfO();
@@ -135,7 +135,7 @@ namespace VR2
 			selectExpandedLink = new Eff.wfO();
 			selectExpandedLink.Qs8T(true);
 			selectExpandedLink.Text = VV2.DT1g(FxDB.bJku(93746));
-			selectExpandedLink.XsoH(new SxQx(5d, 0d, 0d, 0d));
+			selectExpandedLink.Margin = new SxQx(5d, 0d, 0d, 0d);
 			selectExpandedLink.osDP(SelectExpandedIconClicked);
 
 			resetExpandedLink = new Eff.wfO();
@@ -152,7 +152,7 @@ namespace VR2
 			// The initial values are pushed into the controls before any change handler is
 			// attached below, so loading the panel does not write back into the properties.
 			showExpandersCheckBox.Selected = ShowExpanders;
-			optionsGrid.ts8x(showExpandersCheckBox.Selected);
+			optionsGrid.SetActive(showExpandersCheckBox.Selected);
 			collapsedIconBox.csmg(CollapsedImage);
 			expandedIconBox.csmg(ExpandedImage);
 			secondaryOptionCheckBox.Selected = SecondaryOption;
@@ -165,12 +165,12 @@ namespace VR2
 			expandedIconBox.psmQ(ExpandedIconChanged);
 			secondaryOptionCheckBox.Av6m(SecondaryOptionChanged);
 
-			expandedRow.ks7M(new JnP[] { expandedIconBox, selectExpandedLink, resetExpandedLink });
-			collapsedRow.ks7M(new JnP[] { collapsedIconBox, selectCollapsedLink, resetCollapsedLink });
-			iconRowsStack.ks7M(new JnP[] { collapsedRow, expandedRow, iconsLabel });
-			iconSetStack.ks7M(new JnP[] { defaultIconsLink, alternateIconsLink });
-			optionsGrid.ks7M(new JnP[] { iconSetStack, iconRowsStack });
-			rootGrid.ks7M(new JnP[] { showExpandersCheckBox, optionsGrid, secondaryOptionCheckBox });
+			expandedRow.AddControls(new JnP[] { expandedIconBox, selectExpandedLink, resetExpandedLink });
+			collapsedRow.AddControls(new JnP[] { collapsedIconBox, selectCollapsedLink, resetCollapsedLink });
+			iconRowsStack.AddControls(new JnP[] { collapsedRow, expandedRow, iconsLabel });
+			iconSetStack.AddControls(new JnP[] { defaultIconsLink, alternateIconsLink });
+			optionsGrid.AddControls(new JnP[] { iconSetStack, iconRowsStack });
+			rootGrid.AddControls(new JnP[] { showExpandersCheckBox, optionsGrid, secondaryOptionCheckBox });
 
 			Content = rootGrid;
 		}
@@ -182,7 +182,7 @@ namespace VR2
 		private void ShowExpandersChanged(object a, EventArgs b)
 		{
 			ShowExpanders = showExpandersCheckBox.Selected;
-			optionsGrid.ts8x(showExpandersCheckBox.Selected);
+			optionsGrid.SetActive(showExpandersCheckBox.Selected);
 		}
 
 		/// <summary>
@@ -191,7 +191,7 @@ namespace VR2
 		/// </summary>
 		private void OptionsGridChanged(object a, EventArgs b)
 		{
-			showExpandersCheckBox.Selected = optionsGrid.os8R();
+			showExpandersCheckBox.Selected = optionsGrid.IsEffectivelyActive();
 		}
 
 		private void CollapsedIconChanged(object a, EventArgs b)

@@ -45,14 +45,14 @@ namespace VRo
 
             TextLabel descriptionLabel = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             descriptionLabel.Text = VV2.DT1g(FxDB.bJku(171666));
-            descriptionLabel.XsoH(new SxQx(0.0, 0.0, 0.0, -5.0));
+            descriptionLabel.Margin = new SxQx(0.0, 0.0, 0.0, -5.0);
 
             JnPProvider modeHost = new JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(SxQx));
             modeHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             modeHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 
             Qf6.QfZ modes = new Qf6.QfZ();
-            modes.ksoA(200.0);
+            modes.MinimumWidth = 200.0;
             modes.Ms3A(new string[4]
             {
                 VV2.DT1g(FxDB.bJku(171692)),
@@ -122,19 +122,19 @@ namespace VRo
 
             // Children are attached innermost first, so each container is filled before it is
             // placed into its parent.
-            thirdGroupOptions.ks7M(new JnP[] { thirdGroupDefault, thirdGroupAlternate });
-            thirdGroupStack.ks7M(new JnP[] { thirdGroupOptions, thirdGroupNote });
-            thirdGroupPanel.Es7T(thirdGroupStack, true);
-            thirdGroupBox.Es7T(thirdGroupPanel, true);
-            secondGroupStack.ks7M(new JnP[] { secondGroupDefault, secondGroupAlternate });
-            secondGroupPanel.Es7T(secondGroupStack, true);
-            secondGroupBox.Es7T(secondGroupPanel, true);
-            firstGroupStack.ks7M(new JnP[] { firstGroupDefault, firstGroupAlternate });
-            firstGroupPanel.Es7T(firstGroupStack, true);
-            firstGroupBox.Es7T(firstGroupPanel, true);
-            modeHost.Es7T(modeList, true);
+            thirdGroupOptions.AddControls(new JnP[] { thirdGroupDefault, thirdGroupAlternate });
+            thirdGroupStack.AddControls(new JnP[] { thirdGroupOptions, thirdGroupNote });
+            thirdGroupPanel.AddControl(thirdGroupStack, true);
+            thirdGroupBox.AddControl(thirdGroupPanel, true);
+            secondGroupStack.AddControls(new JnP[] { secondGroupDefault, secondGroupAlternate });
+            secondGroupPanel.AddControl(secondGroupStack, true);
+            secondGroupBox.AddControl(secondGroupPanel, true);
+            firstGroupStack.AddControls(new JnP[] { firstGroupDefault, firstGroupAlternate });
+            firstGroupPanel.AddControl(firstGroupStack, true);
+            firstGroupBox.AddControl(firstGroupPanel, true);
+            modeHost.AddControl(modeList, true);
             // The order here sets the top-to-bottom order of the panel.
-            rootStack.ks7M(new JnP[] { titleLabel, descriptionLabel, modeHost, firstGroupBox, secondGroupBox, thirdGroupBox, footerLabel });
+            rootStack.AddControls(new JnP[] { titleLabel, descriptionLabel, modeHost, firstGroupBox, secondGroupBox, thirdGroupBox, footerLabel });
             Content = rootStack;
         }
 

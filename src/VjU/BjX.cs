@@ -145,7 +145,7 @@ namespace VjU
             // side.
             this.UpdateShape(a);
             global::Geometry.Vector2D location = a.Location;
-            global::Geometry.Vector2D target = a.vsDY(location + this.GetOffset(this.currentStep, a));
+            global::Geometry.Vector2D target = a.PointToScreen(location + this.GetOffset(this.currentStep, a));
             this.bhGX.Hide();
             this.Show(target);
         }
@@ -237,7 +237,7 @@ namespace VjU
                 Visible = false;
                 return;
             }
-            using (this.PsDj(true))
+            using (this.BeginUpdateScope(true))
             {
                 bool flag = false;
                 // The final step rebuilds the layout and decides whether the alternate texts are
@@ -294,25 +294,25 @@ namespace VjU
             {
                 nextButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(106822));
             }
-            this.contentPanel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
+            this.contentPanel.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
             this.progressElement.Visible = false;
             this.buttonPanel.cC2p(this.backLabel);
             this.buttonPanel.cC2p(this.progressElement);
-            this.buttonPanel.XsoH(new global::Quaratia.RectD((double)this.horizontalPadding, 5.0, (double)this.horizontalPadding, 15.0));
+            this.buttonPanel.Margin = new global::Quaratia.RectD((double)this.horizontalPadding, 5.0, (double)this.horizontalPadding, 15.0);
             // The Next button spans the content width minus the padding on both sides. For
             // example, 320 with 20 padding gives 280.
             double buttonWidth = this.contentPanel.Width - this.horizontalPadding - this.horizontalPadding;
             this.nextButton.Width = buttonWidth;
-            this.nextButton.ksoA(buttonWidth);
+            this.nextButton.MinimumWidth = buttonWidth;
             this.headerLabel.Visible = false;
             this.footerPanel.Visible = false;
             VnM.jni titleRow = new VnM.jni(false, 5.0, true, null);
-            titleRow.XsoH(new global::Quaratia.RectD((double)this.horizontalPadding, 0.0, (double)this.horizontalPadding, 0.0));
+            titleRow.Margin = new global::Quaratia.RectD((double)this.horizontalPadding, 0.0, (double)this.horizontalPadding, 0.0);
             y0m.v0w icon = new y0m.v0w();
             icon.zssn(false);
             icon.Wsmt(false);
             icon.csmg(hKg.eKU.IyKk(uvO.Hv0.valdero_success, "", 0, true));
-            icon.oso8(new global::Quaratia.SizeD(20.0, 20.0));
+            icon.MinimumSize = new global::Quaratia.SizeD(20.0, 20.0);
             icon.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Center;
             Tto.JnPProvider iconHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD))
             {
@@ -320,22 +320,22 @@ namespace VjU
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
                 Content = icon
             };
-            this.titleLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
+            this.titleLabel.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
             // This centres the icon and a 140-wide title span in the popup. With Width 320 and a
             // 20-wide icon host, the row gets 80 on each side.
             double num = (Width - iconHost.Width - 140.0) / 2.0;
-            titleRow.XsoH(new global::Quaratia.RectD(num, 0.0, num, 0.0));
+            titleRow.Margin = new global::Quaratia.RectD(num, 0.0, num, 0.0);
             VnM.jni column = new VnM.jni(true, 0.0, true, null);
-            column.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
+            column.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
             column.CornerRadius = 3.0;
             closeHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
-            closeHost.XsoH(new global::Quaratia.RectD(0.0, 6.0, 6.0, 0.0));
+            closeHost.Margin = new global::Quaratia.RectD(0.0, 6.0, 6.0, 0.0);
             // The title label is detached from the content panel before it is added to titleRow,
             // so it has only one parent.
             this.contentPanel.cC2p(titleLabel);
-            titleRow.ks7M(new GnV.JnP[] { iconHost, titleLabel });
-            column.ks7M(new GnV.JnP[] { closeHost, titleRow });
-            this.contentPanel.is7B(footerPanel, column);
+            titleRow.AddControls(new GnV.JnP[] { iconHost, titleLabel });
+            column.AddControls(new GnV.JnP[] { closeHost, titleRow });
+            this.contentPanel.ReplaceControl(footerPanel, column);
             return result;
         }
 
@@ -445,12 +445,12 @@ namespace VjU
                 GhEm = Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight;
                 // 15 pixels of padding on the arrow side leave room for the arrow drawn in
                 // PaintFrame and OnPaint.
-                this.contentPanel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 0.0));
+                this.contentPanel.Margin = new global::Quaratia.RectD(0.0, 0.0, 15.0, 0.0);
             }
             else
             {
                 GhEm = Quaratia.Platform.WindowlessControls.PopupShape.ArrowLeft;
-                this.contentPanel.XsoH(new global::Quaratia.RectD(15.0, 0.0, 0.0, 0.0));
+                this.contentPanel.Margin = new global::Quaratia.RectD(15.0, 0.0, 0.0, 0.0);
             }
         }
 
@@ -528,9 +528,9 @@ namespace VjU
             {
                 // The arrow is vertically centred 10 above the Y of the content panel's child at
                 // index 2. That layout must keep at least three children.
-                double y = this.contentPanel.Js7m(2).Y - 10.0;
+                double y = this.contentPanel.GetControl(2).Y - 10.0;
                 rxAc.PathData arrow = new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(25.0, y + 10.0), new global::Geometry.Vector2D(10.0, y), new global::Geometry.Vector2D(25.0, y - 10.0) });
-                using (exQj.dxQC.am6V(jx7C, new Uxqk.uxqN(true, 0.0, 0.0, 10.0, 0.0, null), this.ms8t()))
+                using (exQj.dxQC.am6V(jx7C, new Uxqk.uxqN(true, 0.0, 0.0, 10.0, 0.0, null), this.Bounds))
                 {
                     jx7C.tCyd(nxAg.NxAU.gmHA().lm7n(3.0), arrow);
                 }
@@ -540,15 +540,15 @@ namespace VjU
             if (this.GhEm == Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight)
             {
                 double x = Width - 10.0;
-                double y = this.contentPanel.Js7m(2).Y - 10.0;
+                double y = this.contentPanel.GetControl(2).Y - 10.0;
                 rxAc.PathData arrow = new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(x - 15.0, y + 10.0), new global::Geometry.Vector2D(x, y), new global::Geometry.Vector2D(x - 15.0, y - 10.0) });
-                using (exQj.dxQC.am6V(jx7C, new Uxqk.uxqN(true, 0.0, 0.0, 10.0, 0.0, null), this.ms8t()))
+                using (exQj.dxQC.am6V(jx7C, new Uxqk.uxqN(true, 0.0, 0.0, 10.0, 0.0, null), this.Bounds))
                 {
                     jx7C.tCyd(nxAg.NxAU.gmHA().lm7n(3.0), arrow);
                 }
             }
             rxAc.PathData frame = rxAc.PathData.FromRoundedCorners(new gxqi.Qxqy((double)left, (double)top, width, height), 3.0, new global::Quaratia.RectD(0.0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
-            using (exQj.dxQC.am6V(jx7C, new Uxqk.uxqN(true, 0.0, 0.0, 10.0, 0.0, null), this.ms8t()))
+            using (exQj.dxQC.am6V(jx7C, new Uxqk.uxqN(true, 0.0, 0.0, 10.0, 0.0, null), this.Bounds))
             {
                 jx7C.tCyd(nxAg.NxAU.gmHA().lm7n(3.0), frame);
             }
@@ -569,7 +569,7 @@ namespace VjU
             base.OnPaint(a);
             if (this.plainFrame)
             {
-                rxAc.PathData border = rxAc.PathData.FromRoundedRectangle(this.contentPanel.ms8t(), new global::Quaratia.RectD(1.0), Quaratia.Platform.BoxModel.BorderBox, this.contentPanel.CornerRadius);
+                rxAc.PathData border = rxAc.PathData.FromRoundedRectangle(this.contentPanel.Bounds, new global::Quaratia.RectD(1.0), Quaratia.Platform.BoxModel.BorderBox, this.contentPanel.CornerRadius);
                 jx7C.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.gmHA()), border);
             }
             if (this.currentStep != this.steps.Count - 1)
@@ -579,7 +579,7 @@ namespace VjU
             Quaratia.Platform.WindowlessControls.PopupShape shape = this.GhEm;
             if (shape == Quaratia.Platform.WindowlessControls.PopupShape.ArrowLeft)
             {
-                double y = contentPanel.Js7m(2).Y - 10.0;
+                double y = contentPanel.GetControl(2).Y - 10.0;
                 // A body-coloured triangle, 25 wide and about 33 high, covers the join between the
                 // arrow and the frame. The arrow outline is then redrawn on top at 1 pixel.
                 jx7C.gCy3(new bxAi.MxAy(norratra.HtN.avcn().TourPopUpBodyColor), new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(10.0, y), new global::Geometry.Vector2D(35.0, y - 16.666666666666668), new global::Geometry.Vector2D(35.0, y + 16.666666666666668) }));
@@ -588,7 +588,7 @@ namespace VjU
             }
             else if (shape == Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight)
             {
-                double y = contentPanel.Js7m(2).Y - 10.0;
+                double y = contentPanel.GetControl(2).Y - 10.0;
                 jx7C.gCy3(new bxAi.MxAy(norratra.HtN.avcn().TourPopUpBodyColor), new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(right, y), new global::Geometry.Vector2D(right - 25.0, y - 16.666666666666668), new global::Geometry.Vector2D(right - 25.0, y + 16.666666666666668) }));
                 rxAc.PathData arrow = new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(right - 15.0, y + 10.0), new global::Geometry.Vector2D(right, y), new global::Geometry.Vector2D(right - 15.0, y - 10.0) });
                 jx7C.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), 1.0), arrow);
@@ -602,7 +602,7 @@ namespace VjU
         internal static global::Geometry.Vector2D GetCenter(object a)
         {
             GnV.JnP element = (GnV.JnP)a;
-            global::Geometry.Vector2D topLeft = element.vsDY(element.Location);
+            global::Geometry.Vector2D topLeft = element.PointToScreen(element.Location);
             global::Quaratia.SizeD size = element.Size;
             return topLeft + size.ToPoint() * 0.5;
         }

@@ -24,8 +24,8 @@ namespace VnZ
             var box = new PathData(null, Quaratia.Platform.BoxModel.BorderBox);
             box.VmNu(new global::Quaratia.RectD(2));
             box.AddEllipse(new gxqi.Qxqy(new vxqL(0, 0), Size));
-            graphics.gCy3(new bxAi.MxAy(os8R() ? nxAg.NxAU.gmHA() : norratra.HtN.avcn().MediumUiColor), box);
-            graphics.tCyd(new global::Strokes.StrokePen(os8R() ? (csoO() ? norratra.HtN.avcn().PrimaryUiAccentColor : norratra.HtN.avcn().SoftContrastUiColor) : norratra.HtN.avcn().uCiP() , 2), box);
+            graphics.gCy3(new bxAi.MxAy(IsEffectivelyActive() ? nxAg.NxAU.gmHA() : norratra.HtN.avcn().MediumUiColor), box);
+            graphics.tCyd(new global::Strokes.StrokePen(IsEffectivelyActive() ? (csoO() ? norratra.HtN.avcn().PrimaryUiAccentColor : norratra.HtN.avcn().SoftContrastUiColor) : norratra.HtN.avcn().uCiP() , 2), box);
         }
     }
 }

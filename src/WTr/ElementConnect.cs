@@ -415,11 +415,11 @@ namespace OTJ
             }
             else
             {
-                hitArea = asoC();
+                hitArea = ClientRectangle;
             }
             // The row counts as hovered only while the pointer is inside its hit area and not over
             // the inline control, so moving onto the editor clears the hover.
-            KhWc(hitArea.Contains(point) && !(ShW6 != null && ShW6.ms8t().Contains(point)));
+            KhWc(hitArea.Contains(point) && !(ShW6 != null && ShW6.Bounds.Contains(point)));
         }
 
         internal override void GCRd()
@@ -430,7 +430,7 @@ namespace OTJ
 
         public virtual gxqi.Qxqy qC4o()
         {
-            return asoC();
+            return ClientRectangle;
         }
 
         public void ehWb(Ix7j.jx7C canvas)
@@ -463,7 +463,7 @@ namespace OTJ
         {
             // An active row is filled over its own hit area moved by Location; any other row is
             // filled over ms8t.
-            canvas.tCym(norratra.HtN.avcn().aCen().Pm7S(), isActive(jhWd()) ? qC4o() + Location : ms8t());
+            canvas.tCym(norratra.HtN.avcn().aCen().Pm7S(), isActive(jhWd()) ? qC4o() + Location : Bounds);
         }
 
         protected void XhW7(Ix7j.jx7C canvas, global::Strokes.StrokePen pen, gxqi.Qxqy bounds, bool top, bool middle, bool left = true, bool right = true)
@@ -524,7 +524,7 @@ namespace OTJ
             if (_showingControl)
             {
                 ShW6 = jC4K();
-                Es7T(ShW6, true);
+                AddControl(ShW6, true);
             }
             else if (ShW6 != null)
             {
@@ -546,7 +546,7 @@ namespace OTJ
             gxqi.Qxqy b = default;
             if (ShW6 != null)
             {
-                b = ShW6.ms8t();
+                b = ShW6.Bounds;
                 // Clicks inside the inline control are left to that control and are not handled as
                 // clicks on the row.
                 if (b.Contains(point))

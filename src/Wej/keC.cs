@@ -1312,7 +1312,7 @@ namespace Wej
         {
             // Centre of the control in screen space: its location mapped through vsDY, plus half
             // its size. A 200-wide control at x 100 has its centre x at 200, before mapping.
-            return ((GnV.JnP)a).vsDY(((GnV.JnP)a).Location) + ((GnV.JnP)a).Size.ToPoint() * 0.5;
+            return ((GnV.JnP)a).PointToScreen(((GnV.JnP)a).Location) + ((GnV.JnP)a).Size.ToPoint() * 0.5;
         }
         
         private void ResumeUpdates()

@@ -181,7 +181,7 @@ namespace Wire
 
         private void OnEditorActivated(object sender, QvZ.Sv4 e)
         {
-            if (this.Editor.os8R())
+            if (this.Editor.IsEffectivelyActive())
                 this.ShowPopup();
         }
 

@@ -64,13 +64,13 @@ namespace WjQ
 			});
 			h.cshi(15.0);
 			h.NshR(5.0);
-			h.XsoH(new SxQx(1.0, 0.0, 1.0, 0.0));
-			h.Es7T(new TextLabel(VV2.DT1g("Configure Import"), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
-			h.Es7T(new TextLabel(VV2.DT1g("Match by"), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
-			h.Es7T(this.firstMatchOption, true);
-			h.Es7T(this.secondMatchOption, true);
-			this.Es7T(this.flattenCheckBox, true);
-			this.Es7T(h, true);
+			h.Margin = new SxQx(1.0, 0.0, 1.0, 0.0);
+			h.AddControl(new TextLabel(VV2.DT1g("Configure Import"), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
+			h.AddControl(new TextLabel(VV2.DT1g("Match by"), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
+			h.AddControl(this.firstMatchOption, true);
+			h.AddControl(this.secondMatchOption, true);
+			this.AddControl(this.flattenCheckBox, true);
+			this.AddControl(h, true);
 		}
 
 		public jCt EC4R()

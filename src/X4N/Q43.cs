@@ -65,7 +65,7 @@ namespace X4N
             GridTrackSizeList panel;
 
             panel = new GridTrackSizeList();
-            panel.XsoH(new SxQx(10d, 10d, 10d, 10d));
+            panel.Margin = new SxQx(10d, 10d, 10d, 10d);
             panel.eshP(10d);
             panel.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion });
             panel.nshJ(new GridTrackSize[] { GridTrackSize.OneProportion });
@@ -80,12 +80,12 @@ namespace X4N
             secondSourceButton = new ltn("Option 2", ControlSize.Regular, true, false, false, true);
 
             var sourceButtons = new jni(true, 0d, true, null);
-            sourceButtons.ks7M(new JnP[] { firstSourceButton, secondSourceButton });
+            sourceButtons.AddControls(new JnP[] { firstSourceButton, secondSourceButton });
 
             sourceSelector = new g08();
-            sourceSelector.Es7T(sourceButtons, true);
+            sourceSelector.AddControl(sourceButtons, true);
             sourceSelector.cvXz(SourceSelector_SelectionChanged);
-            sidebar.Es7T(sourceSelector, true);
+            sidebar.AddControl(sourceSelector, true);
 
             itemList = new U7a(new List<NxQk>(), new List<Dxup>(), new List<LinearGradient>(), new List<ThreePointGradient>(), null, false);
             itemList.xpI(false);
@@ -93,19 +93,19 @@ namespace X4N
             // that is created pressed.
             itemList.FpC(new Dxup(HtN.avcn().avG7()));
             itemList.spA(ItemList_ItemViewed);
-            sidebar.Es7T(itemList, true);
+            sidebar.AddControl(itemList, true);
 
             var openTempButton = new wfO("Open Temp AppData Directory", ControlSize.Regular, false, true, ControlContext.Panel);
             openTempButton.osDP(OpenTempButton_Pressed);
-            sidebar.Es7T(openTempButton, true);
+            sidebar.AddControl(openTempButton, true);
 
             var extractButton = new wfO("Extract image group", ControlSize.Regular, false, true, ControlContext.Panel);
             extractButton.osDP(ExtractButton_Pressed);
-            sidebar.Es7T(extractButton, true);
+            sidebar.AddControl(extractButton, true);
 
-            panel.ks7M(new JnP[] { sidebar, outputGrid });
+            panel.AddControls(new JnP[] { sidebar, outputGrid });
 
-            Es7T(panel, true);
+            AddControl(panel, true);
         }
 
         #region events_handlers
@@ -162,10 +162,10 @@ namespace X4N
 
                     var pageLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                     pageLabel.hs7F(BorderStyle.FixedSingle);
-                    pageLabel.XsoH(new SxQx(2d));
+                    pageLabel.Margin = new SxQx(2d);
                     pageLabel.Text = page.smow();
 
-                    pageRow.ks7M(new JnP[]
+                    pageRow.AddControls(new JnP[]
                     {
                         new JnP()
                         {
@@ -178,7 +178,7 @@ namespace X4N
 
                     sb.Append(" - " + page.smow());
 
-                    stack.Es7T(pageRow, true);
+                    stack.AddControl(pageRow, true);
                 }
 
                 sb.AppendLine();
@@ -198,12 +198,12 @@ namespace X4N
             // The summary box is fixed at 80 units high, so a long summary does not push the
             // sprite grid down.
             summary.Height = 80d;
-            outputGrid.Es7T(summary, true);
+            outputGrid.AddControl(summary, true);
 
             var result = new Ofq();
             result.MsgR(true);
             result.Content = grid;
-            outputGrid.Es7T(result, true);
+            outputGrid.AddControl(result, true);
         }
 
         private void OpenTempButton_Pressed(object sender, a2t e)

@@ -74,17 +74,17 @@ namespace XZt
             scale.Width = 30d;
             scaleInput = scale;
             scaleInput.pvXv(new EventHandler(OnScaleValueChanged));
-            scaleRow.ks7M(new JnP[] { scaleLabel, scaleInput });
+            scaleRow.AddControls(new JnP[] { scaleLabel, scaleInput });
 
-            modePanel.ks7M(new JnP[] { fitOption, customScaleOption, scaleRow });
-            scaleModeGroup.Es7T(modePanel, true);
+            modePanel.AddControls(new JnP[] { fitOption, customScaleOption, scaleRow });
+            scaleModeGroup.AddControl(modePanel, true);
 
             TextLabel previewLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             previewLabel.Text = VV2.DT1g("AxStr_273710bb675c40a797ae1aa8d78265f7");
 
             nQR previewView = new nQR();
-            previewView.ksoA(250d);
-            previewView.Gsoz(100d);
+            previewView.MinimumWidth = 250d;
+            previewView.MinimumHeight = 100d;
             previewView.Ws7G(true);
             preview = previewView;
 
@@ -93,7 +93,7 @@ namespace XZt
             previewHost.HorizontalAlignment = LayoutAlignment.Fit;
             previewHost.Content = preview;
 
-            rootPanel.ks7M(new JnP[] { header, scaleModeGroup, previewLabel, previewHost });
+            rootPanel.AddControls(new JnP[] { header, scaleModeGroup, previewLabel, previewHost });
 
             JnPProvider content = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             content.VerticalAlignment = LayoutAlignment.FitCenter;
@@ -118,14 +118,14 @@ namespace XZt
 
             if (bMm7.I0EX())
             {
-                scaleRow.ts8x(true);
+                scaleRow.SetActive(true);
                 // Rounds the stored fraction back to a whole percentage with midpoint away from
                 // zero: 0.125 gives 12.5, shown as 13.
                 scaleInput.Value = (int)NumberExtensions.Round(bMm7.y0EL() * 100d, 0, MidpointRounding.AwayFromZero);
             }
             else
             {
-                scaleRow.ts8x(false);
+                scaleRow.SetActive(false);
             }
 
             preview.c5j(bMm7);
@@ -148,7 +148,7 @@ namespace XZt
                     fitOption.Selected = true;
                     // Only the fit branch hides the scale row; the custom branch leaves it as it
                     // was.
-                    scaleRow.ts8x(false);
+                    scaleRow.SetActive(false);
                 }
 
                 preview.c5j(bMm7);

@@ -44,7 +44,7 @@ VxDz.txDm.oWct5B();
 
 			// Bold is used when enabled and either unchanged or hovered.
 			var finalFont = (!G2e.a2K.Disabled(current) && (fsQv () || G2e.a2K.MouseOver(current))) ? font.vm5G() : font;
-			e.uvkq().fCxL(text, finalFont, colorScheme, asoC(), format);
+			e.uvkq().fCxL(text, finalFont, colorScheme, ClientRectangle, format);
 		}
 
 	}

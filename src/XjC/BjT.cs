@@ -88,7 +88,7 @@ Dhko.Text = value;
 protected string Message {
 set {
 messageLabel.Text = value;
-messageLabel.XsoH(new global::Quaratia.RectD(0d, 1d, 0d, 0d));
+messageLabel.Margin = new global::Quaratia.RectD(0d, 1d, 0d, 0d);
 }
 }
 
@@ -120,7 +120,7 @@ if (server == null || server.NvK2() != Quaratia.Platform.LoginType.Subinstance)
 {
 return ahkH;
 }
-ahkH.XsoH(new global::Quaratia.RectD(0, 0, 0, 4));
+ahkH.Margin = new global::Quaratia.RectD(0, 0, 0, 4);
 var subinstanceLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
 Font = ahkH.Font,
 Text = Ewx.Rws.Cs5s(),
@@ -135,7 +135,7 @@ var row = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 row.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 row.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 row.cshi(4);
-row.ks7M(new GnV.JnP[] { ahkH, subinstanceHost });
+row.AddControls(new GnV.JnP[] { ahkH, subinstanceHost });
 return row;
 }
 
@@ -152,7 +152,7 @@ columns = columns + 2;
 var grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 grid.nshJ(Enumerable.Repeat(global::MelsaVan.Models.Grid.GridTrackSize.Fit, columns).ToArray());
 grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-grid.XsoH(ChkS);
+grid.Margin = ChkS;
 grid.NshR(5);
 var serverRow = Ehk1(11);
 JhkV = dhkK(lhkb() != null ? lhkb().Email : "", 11);
@@ -168,7 +168,7 @@ Dhkf.GotFocus += OnPasswordTextChanged;
 Dhkf.LostFocus += OnPasswordLeave;
 if (lhkb() == null || lhkb().rvQm())
 {
-grid.ks7M(new GnV.JnP[] {
+grid.AddControls(new GnV.JnP[] {
 Phk3(hVv.VV2.DT1g(FxDB.bJku(99196)), out Khk2),
 JhkV,
 Phk3(hVv.VV2.DT1g(FxDB.bJku(99176)), out zhk5, new global::Quaratia.RectD(0, 5, 0, 0)),
@@ -179,13 +179,13 @@ else
 {
 if (showServer)
 {
-grid.ks7M(new GnV.JnP[] {
+grid.AddControls(new GnV.JnP[] {
 Phk3(hVv.VV2.DT1g(FxDB.bJku(99148)), out FhkF),
 serverRow,
              });
 }
 // In this branch the server row, when shown, comes before the e-mail and password rows.
-grid.ks7M(new GnV.JnP[] {
+grid.AddControls(new GnV.JnP[] {
 Phk3(hVv.VV2.DT1g(FxDB.bJku(99164)), out Khk2, new global::Quaratia.RectD(0, 5, 0, 0)),
 JhkV,
 Phk3(hVv.VV2.DT1g(FxDB.bJku(99176)), out zhk5, new global::Quaratia.RectD(0, 5, 0, 0)),
@@ -237,12 +237,12 @@ zhkc.Text = Waz.Fam.Ot5g(JhkV.Text, lhkb().Host).Message;
 protected static VnM.jni Phk3(object message, out V0H.TextLabel valueLabel, global::Quaratia.RectD margin = default)
         {
 var row = new VnM.jni(false, 10d, true, (IEnumerable<GnV.JnP>)null);
-row.XsoH(margin);
+row.Margin = margin;
 var textLabel = new V0H.TextLabel((string)message, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Font = AppRuntime.AppHost.Assets.yvN3().Pm5K() };
 textLabel.SetStyleName(FxDB.bJku(32816));
 valueLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 valueLabel.SetStyleName(FxDB.bJku(94314));
-row.ks7M(new GnV.JnP[] { textLabel, valueLabel });
+row.AddControls(new GnV.JnP[] { textLabel, valueLabel });
 return row;
 }
 

@@ -22,7 +22,7 @@ namespace xjc
             layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             layout.eshP(10);
             // Ten units of padding on every side, and ten between cells.
-            layout.XsoH(new global::Quaratia.RectD(10, 10, 10, 10));
+            layout.Margin = new global::Quaratia.RectD(10, 10, 10, 10);
 
             var firstButton = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(113670)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             var link = new Eff.wfO
@@ -33,11 +33,11 @@ namespace xjc
             link.Qs8T(true);
             var secondButton = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(113942)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
-            layout.ks7M(new GnV.JnP[3] { firstButton, link, secondButton });
+            layout.AddControls(new GnV.JnP[3] { firstButton, link, secondButton });
             // QhZK is attached only to the link, so neither button gets a handler here.
             link.osDP(QhZK);
 
-            Es7T(layout, true);
+            AddControl(layout, true);
         }
     }
 }

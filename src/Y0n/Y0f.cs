@@ -45,7 +45,7 @@ namespace Y0n
             txDm.oWct5B();
             image = a;
             // The control starts at the picture's own size; the image must not be null here.
-            oso8(image.Size);
+            MinimumSize = image.Size;
         }
 
         public override void OnPaint(rvy.pvb a)
@@ -62,11 +62,11 @@ namespace Y0n
             // its natural size.
             if (!size.HasUndefined)
             {
-                target = dxQC.Center(ass9(), asoC());
+                target = dxQC.Center(ass9(), ClientRectangle);
             }
             else
             {
-                target = dxQC.Center(image.Size, asoC());
+                target = dxQC.Center(image.Size, ClientRectangle);
             }
             HtN.Cveo(graphics, currentImage, target, ButtonRenderState.Default);
         }

@@ -52,7 +52,7 @@ namespace YAR
 
                 if (!cell.IC2u())
                 {
-                    cell.bsoR(true);
+                    cell.SetFocused(true);
                     AppRuntime.AppHost.Services.pCtH(cell.Cursor, false);
                     e.evkM(true);
                     return;
@@ -145,7 +145,7 @@ namespace YAR
                         return;
                     }
                 }
-                using (PsDj(true))
+                using (BeginUpdateScope(true))
                 {
                     double num7 = zxCr.GridSize.Size;
                     double num8 = zxCr2.GridSize.Size;
@@ -176,7 +176,7 @@ namespace YAR
                 {
                     return;
                 }
-                using (PsDj(true))
+                using (BeginUpdateScope(true))
                 {
                     zxCr.GridSize = global::MelsaVan.Models.Grid.GridTrackSize.Fixed(num11, zxCr.SWj2());
                 }
@@ -197,7 +197,7 @@ namespace YAR
                 {
                     return;
                 }
-                using (PsDj(true))
+                using (BeginUpdateScope(true))
                 {
                     zxCr2.GridSize = global::MelsaVan.Models.Grid.GridTrackSize.Fixed(num12, zxCr2.SWj2());
                 }

@@ -109,7 +109,7 @@ namespace YCI
             {
 				var t = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 				t.Trimming = AxStringTrimming.EllipsisCharacter;
-                t.AttributedString = Y2a.I2u.bv4u(a.Text.ToUpper(), os8R());
+                t.AttributedString = Y2a.I2u.bv4u(a.Text.ToUpper(), IsEffectivelyActive());
                 Vyfe = t;
                 
                 Xyfc = jhW8(hVv.VV2.DT1g(wxDc.FxDB.bJku(207084)));
@@ -117,7 +117,7 @@ namespace YCI
 
                 expander = new tTF(this);
                 
-                ks7M(Vyfe, Xyfc, expander);
+                AddControls(Vyfe, Xyfc, expander);
             }
 
 			void OnButtonClick(object sender, C20.a2t e)
@@ -145,9 +145,9 @@ namespace YCI
 					Item().phWW().gCD2();
 			}
             
-            protected override bool YCRk(vxqL a) => expander.Visible && expander.ms8t().Contains(a);
+            protected override bool YCRk(vxqL a) => expander.Visible && expander.Bounds.Contains(a);
 
-			public override void PC4M() { base.PC4M(); Xyfc.Visible = os8R() && peW(); }
+			public override void PC4M() { base.PC4M(); Xyfc.Visible = IsEffectivelyActive() && peW(); }
 			protected override void CC42() { base.CC42(); Xyfc.Visible = false; }
 			
 			public override void OnPaint(pvb a)
@@ -207,8 +207,8 @@ namespace YCI
 					qC4o();
 					var pen = new zxA9(norratra.HtN.avcn().nCet(), 1, AxDashStyle.Solid);
 
-					vxqL start = new vxqL(4, ms8t().Y + 15);
-					vxqL end = new vxqL(4, ms8t().Bottom);
+					vxqL start = new vxqL(4, Bounds.Y + 15);
+					vxqL end = new vxqL(4, Bounds.Bottom);
 					
                     a.oCyy(pen, start, end);
                 }

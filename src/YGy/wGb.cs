@@ -89,7 +89,7 @@ namespace YGy
 			Ix7j.jx7C g=e.uvkq();
 			gxqi.Qxqy iconBounds=new gxqi.Qxqy(17d,7d,11d,11d);
 			nxAg.NxAU iconColor;
-			if(ftph().os8R())
+			if(ftph().IsEffectivelyActive())
 			{
 				iconColor=norratra.HtN.avcn().FvEt();
 			}
@@ -98,7 +98,7 @@ namespace YGy
 				iconColor = norratra.HtN.avcn().DisabledTextColor;
 			}
 			nxAg.NxAU textColor;
-			if(ftph().os8R())
+			if(ftph().IsEffectivelyActive())
 			{
 				textColor=norratra.HtN.avcn().PrimaryTextColor;
 			}
@@ -108,7 +108,7 @@ namespace YGy
 			}
 			if(ftph().RsoB())
 			{
-				if(ftph().os8R())
+				if(ftph().IsEffectivelyActive())
 				{
 					nxAg.NxAU hoverColor=norratra.HtN.avcn().LinkMouseoverColor;
 					textColor=hoverColor;
@@ -161,7 +161,7 @@ namespace YGy
 		}
 		private void OnAddButtonClick(object sender,C20.a2t e)
 		{
-			if(!os8R())
+			if(!IsEffectivelyActive())
 			{
 				return;
 			}

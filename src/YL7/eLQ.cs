@@ -34,7 +34,7 @@ namespace YL7 {
 			button.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(117532));
 			this.unlinkButton = button;
 			this.unlinkButton.osDP(new EventHandler<C20.a2t>(this.OnUnlinkClick));
-			this.Es7T(this.unlinkButton, true);
+			this.AddControl(this.unlinkButton, true);
 		}
 
 		public bool KhdE() {
@@ -51,7 +51,7 @@ namespace YL7 {
 		}
 
 		public int khdZ() {
-			return this.LsoI().Ns7v(this);
+			return this.Parent.IndexOfControl(this);
 		}
 
 		public global::Quaratia.RectD Padding {
@@ -241,14 +241,14 @@ namespace YL7 {
 
 		private void UpdateUnlinkButton() {
 			// Shown only when the label is enabled, linked and RsoB holds.
-			this.unlinkButton.Visible = this.os8R() && this.Thdd() && this.RsoB();
+			this.unlinkButton.Visible = this.IsEffectivelyActive() && this.Thdd() && this.RsoB();
 		}
 
 		private void PositionUnlinkButton() {
 			if (this.unlinkButton == null) {
 				return;
 			}
-			gxqi.Qxqy bounds = this.asoC();
+			gxqi.Qxqy bounds = this.ClientRectangle;
 			global::Geometry.Vector2D corner = bounds.yChj();
 			// Sits 5 units inside the corner and is centred on it vertically; with a width of 5
 			// that is 10 units left of the corner.
@@ -306,10 +306,10 @@ namespace YL7 {
 			if (this.RsoB() && this.fsG9()) {
 				state |= Quaratia.Platform.ControlState.MouseOver;
 			}
-			if (!this.os8R()) {
+			if (!this.IsEffectivelyActive()) {
 				state |= Quaratia.Platform.ControlState.Disabled;
 			}
-			gxqi.Qxqy bounds = this.asoC();
+			gxqi.Qxqy bounds = this.ClientRectangle;
 
 			WvJ.yvk style = new WvJ.yvk();
 			style.KvZt(bounds.MWMV(0));

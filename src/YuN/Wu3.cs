@@ -53,7 +53,7 @@ namespace YuN {
 			Client.yCvh(new System.EventHandler(OnAfterDocumentSwitch));
 			Client.gCvO(new System.EventHandler(OnEditorSelectionChanged));
 			Client.PCAU().Team.GvBJ(new System.EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(delegate (object sender, Quaratia.Team.TeamPackageActionsEventArgs e) {
-				ts8x(Client.NCQo());
+				SetActive(Client.NCQo());
 			}));
 			OtCV(Client.PCAU());
 			Height = 500.0;
@@ -77,43 +77,43 @@ namespace YuN {
 				OnChanged(System.EventArgs.Empty);
 			}));
 			editorPanel = new VnM.jni(true, 0.0, true, null);
-			editorPanel.XsoH(new global::Quaratia.RectD(0.0, 1.0, 0.0, 0.0));
+			editorPanel.Margin = new global::Quaratia.RectD(0.0, 1.0, 0.0, 0.0);
 			GnV.JnP editorSeparator = new GnV.JnP();
-			editorSeparator.XsoH(new global::Quaratia.RectD(0.0, 27.0, 0.0, 0.0));
-			Gsoz(1.0);
+			editorSeparator.Margin = new global::Quaratia.RectD(0.0, 27.0, 0.0, 0.0);
+			MinimumHeight = 1.0;
 			editorSeparator.Height = 1.0;
 			editorSeparator.tCsB(wxDc.FxDB.bJku(32224));
-			editorPanel.ks7M(new GnV.JnP[2]
+			editorPanel.AddControls(new GnV.JnP[2]
 			{
 				WtCp,
 				editorSeparator
 			});
-			Es7T(editorPanel, true);
+			AddControl(editorPanel, true);
 			viewSelector = new Qf6.QfZ();
 			viewSelector.zskA(false);
 			viewSelector.ys3i(true);
 			viewSelector.Cs1s(true);
-			viewSelector.XsoH(new global::Quaratia.RectD(14.0, 12.0));
+			viewSelector.Margin = new global::Quaratia.RectD(14.0, 12.0);
 			viewSelector.Bs1I(new System.EventHandler<tvx.evs>(OnViewSelected));
 			viewSelectorPanel = new VnM.jni(true, 0.0, true, null);
-			viewSelectorPanel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
+			viewSelectorPanel.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
 			GnV.JnP selectorSeparator = new GnV.JnP();
-			selectorSeparator.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
-			Gsoz(1.0);
+			selectorSeparator.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
+			MinimumHeight = 1.0;
 			selectorSeparator.Height = 1.0;
 			selectorSeparator.tCsB(wxDc.FxDB.bJku(32224));
-			viewSelectorPanel.ks7M(new GnV.JnP[2]
+			viewSelectorPanel.AddControls(new GnV.JnP[2]
 			{
 				viewSelector,
 				selectorSeparator
 			});
-			Es7T(viewSelectorPanel, true);
+			AddControl(viewSelectorPanel, true);
 			qtCX = new GqT.sqG();
 			qtCX.Client = Client;
 			qtCX.Ws7G(true);
 			qtCX.dHj(0.0);
 			qtCX.Et7q(new System.EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>(OnNodeActivated));
-			Es7T(qtCX, true);
+			AddControl(qtCX, true);
 		}
 
 		private void OnNodeActivated(object a, S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> b) {
@@ -389,7 +389,7 @@ namespace YuN {
 
 		private void OnAfterDocumentSwitch(object a, System.EventArgs b)
 		{
-			ts8x(Client.NCQo());
+			SetActive(Client.NCQo());
 			pJE.tJh document = Client.ICAd();
 			if (document != null)
 			{
@@ -399,7 +399,7 @@ namespace YuN {
 
 		private void OnEditorSelectionChanged(object a, System.EventArgs b)
 		{
-			ts8x(Client.NCQo());
+			SetActive(Client.NCQo());
 			qtCX.ItuS();
 			gtCu();
 			qtCX.otun(Client.Editor.oMLx());
@@ -578,7 +578,7 @@ namespace YuN {
 			{
 				Blur();
 				currentTarget = a;
-				this.ts8x(currentTarget != null && currentTarget.CanAnnotate);
+				this.SetActive(currentTarget != null && currentTarget.CanAnnotate);
 				ResetView(true);
 			}
 		}
@@ -651,7 +651,7 @@ namespace YuN {
 			{
 				Vertical = true;
 				zsCZ(0.0);
-				Es7T(BuildToolbar(), true);
+				AddControl(BuildToolbar(), true);
 			}
 
 			protected override bool qCDV => false;
@@ -678,11 +678,11 @@ namespace YuN {
 				kt3w[fontNameBox] = Quaratia.Constants.PName.FONT_NAME;
 				typefaceBox = h4Q.M4A.Thn0(90.0, GetControlSize(), GetControlContext());
 				typefaceBox.SetStyleName(wxDc.FxDB.bJku(203346));
-				typefaceBox.XsoH(new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0));
+				typefaceBox.Margin = new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0);
 				kt3w[typefaceBox] = Quaratia.Constants.PName.TYPEFACE;
 				VnM.jni styleButtons = new VnM.jni(false, 0.0, true, null);
-				styleButtons.XsoH(new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0));
-				styleButtons.ks7M(new GnV.JnP[3]
+				styleButtons.Margin = new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0);
+				styleButtons.AddControls(new GnV.JnP[3]
 				{
 					StPd(Quaratia.Constants.PName.BOLD, AdaptIconToTheme(uvO.Hv0.bold), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36776), AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.B)))),
 					StPd(Quaratia.Constants.PName.ITALIC, AdaptIconToTheme(uvO.Hv0.italic), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36800), AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.I)))),
@@ -694,8 +694,8 @@ namespace YuN {
 				bulletsButton.WsGT(GetControlSize());
 				bulletsButton.msQ7(GetControlContext());
 				VnM.jni jni = new VnM.jni(false, 0.0, true, null);
-				jni.XsoH(new global::Quaratia.RectD(2.0, 2.0, 0.0, 2.0));
-				jni.ks7M(new GnV.JnP[5]
+				jni.Margin = new global::Quaratia.RectD(2.0, 2.0, 0.0, 2.0);
+				jni.AddControls(new GnV.JnP[5]
 				{
 					fontNameBox,
 					typefaceBox,
@@ -707,7 +707,7 @@ namespace YuN {
 				layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 				layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30.0, double.MinValue) });
 				layout.eshP(17.0);
-				layout.Es7T(jni, true);
+				layout.AddControl(jni, true);
 				return layout;
 			}
 
@@ -777,7 +777,7 @@ namespace YuN {
 				Ix7j.jx7C jx7C = a.uvkq();
 				base.OnPaint(a);
 				nxAg.NxAU pixel = norratra.HtN.avcn().ECib();
-				jx7C.JCyH(pixel.lm7n(1.0), asoC());
+				jx7C.JCyH(pixel.lm7n(1.0), ClientRectangle);
 			}
 		}
 	}

@@ -52,7 +52,7 @@ public class GHr : wfO
 
 	protected override void UCMD(a2t e)
 	{
-		if (os8R())
+		if (IsEffectivelyActive())
 		{
 			// A toggle only closes an open popup on this event; a non-toggle forwards the event to
 			// the popup.

@@ -188,27 +188,27 @@ namespace aMT
 			this.Content = grid;
 
 			this.bannerPanel = new GnV.JnP();
-			this.bannerPanel.esd4(new EventHandler<rvy.pvb>(this.OnBannerPaint));
+			this.bannerPanel.KeyPress += new EventHandler<rvy.pvb>(this.OnBannerPaint);
 
 			GnV.JnP logo = new GnV.JnP();
-			logo.oso8(uvO.Hv0.quaratia.Size);
-			logo.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 17.0));
+			logo.MinimumSize = uvO.Hv0.quaratia.Size;
+			logo.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 17.0);
 			this.logoPanel = logo;
-			this.logoPanel.esd4(new EventHandler<rvy.pvb>(this.OnLogoPaint));
+			this.logoPanel.KeyPress += new EventHandler<rvy.pvb>(this.OnLogoPaint);
 
 			V0H.TextLabel title = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			title.Height = 40.0;
 			title.Font = norratra.HtN.Current.SvNm();
-			title.XsoH(new global::Quaratia.RectD(-2.0, 0.0, 0.0, 0.0));
+			title.Margin = new global::Quaratia.RectD(-2.0, 0.0, 0.0, 0.0);
 			this.titleLabel = title;
 
 			V0H.TextLabel message = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-			message.XsoH(new global::Quaratia.RectD(0.0, 1.0, 0.0, 0.0));
+			message.Margin = new global::Quaratia.RectD(0.0, 1.0, 0.0, 0.0);
 			this.messageLabel = message;
 
 			V0H.TextLabel email = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			email.Qs8T(false);
-			email.Gsoz(19.0);
+			email.MinimumHeight = 19.0;
 			email.VerticalAlignment = AxStringAlignment.Near;
 			email.Font = AppRuntime.AppHost.Assets.BvNx().Pm5K();
 			this.emailLabel = email;
@@ -225,7 +225,7 @@ namespace aMT
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			header.ks7M(new GnV.JnP[]
+			header.AddControls(new GnV.JnP[]
 			{
 				this.logoPanel,
 				this.titleLabel,
@@ -244,12 +244,12 @@ namespace aMT
 				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(50.0, double.MinValue),
 				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(70.0, double.MinValue)
 			});
-			buttons.XsoH(new global::Quaratia.RectD(0.0, 70.0, 0.0, 0.0));
+			buttons.Margin = new global::Quaratia.RectD(0.0, 70.0, 0.0, 0.0);
 			buttons.eshP(0.0);
 
 			Gfl.ffr primaryButton = new Gfl.ffr();
-			primaryButton.ksoA(402.0);
-			primaryButton.Gsoz(50.0);
+			primaryButton.MinimumWidth = 402.0;
+			primaryButton.MinimumHeight = 50.0;
 			primaryButton.EsQz(CustomDrawType.WebAccountPrimary);
 			this.BhpS(primaryButton);
 			this.xhpN().osDP(new EventHandler<C20.a2t>(this.xhpF));
@@ -257,21 +257,21 @@ namespace aMT
 			Eff.wfO secondary = new Eff.wfO();
 			secondary.EsQz(CustomDrawType.WebAccountSecondary);
 			secondary.esGr(false);
-			secondary.XsoH(new global::Quaratia.RectD(0.0, 20.0, 0.0, 0.0));
+			secondary.Margin = new global::Quaratia.RectD(0.0, 20.0, 0.0, 0.0);
 			this.secondaryButton = secondary;
 			this.secondaryButton.osDP(new EventHandler<C20.a2t>(this.OnSecondaryButtonClicked));
 
 			V0H.TextLabel licenseKey = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			licenseKey.JvrU(ControlSize.Small);
 			licenseKey.VerticalAlignment = AxStringAlignment.Far;
-			licenseKey.XsoH(new global::Quaratia.RectD(0.0, -20.0, 0.0, 5.0));
+			licenseKey.Margin = new global::Quaratia.RectD(0.0, -20.0, 0.0, 5.0);
 			licenseKey.Visible = false;
 			this.licenseKeyLabel = licenseKey;
 
 			// The third slot is fixed when the layout is built. If the mode is LicensedAssigned at
 			// that point, an empty panel takes the place of the secondary button for the dialog's
 			// lifetime.
-			buttons.ks7M(new GnV.JnP[]
+			buttons.AddControls(new GnV.JnP[]
 			{
 				this.licenseKeyLabel,
 				this.xhpN(),
@@ -296,12 +296,12 @@ namespace aMT
 			{
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			footer.XsoH(new global::Quaratia.RectD(0.0, 24.0, 0.0, 0.0));
+			footer.Margin = new global::Quaratia.RectD(0.0, 24.0, 0.0, 0.0);
 
 			VnM.jni links = new VnM.jni(false, 6.0, true, (IEnumerable<GnV.JnP>)null);
 			links.Qs8T(true);
 			this.linksPanel = links;
-			footer.ks7M(new GnV.JnP[]
+			footer.AddControls(new GnV.JnP[]
 			{
 				this.linksPanel,
 				new GnV.JnP(),
@@ -319,15 +319,15 @@ namespace aMT
 				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			body.XsoH(new global::Quaratia.RectD(56.0, 26.0, 26.0, 26.0));
-			body.ks7M(new GnV.JnP[]
+			body.Margin = new global::Quaratia.RectD(56.0, 26.0, 26.0, 26.0);
+			body.AddControls(new GnV.JnP[]
 			{
 				header,
 				buttons,
 				footer
 			});
 
-			this.Content.ks7M(new GnV.JnP[]
+			this.Content.AddControls(new GnV.JnP[]
 			{
 				this.bannerPanel,
 				body
@@ -469,7 +469,7 @@ namespace aMT
 					label,
 					button
 				});
-				jni.XsoH(new global::Quaratia.RectD(15.0));
+				jni.Margin = new global::Quaratia.RectD(15.0);
 				Tto.JnPProvider content = new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(global::Quaratia.RectD));
 				content.hs7F(BorderStyle.FixedSingle);
 				content.VerticalAlignment = LayoutAlignment.Fit;
@@ -945,17 +945,17 @@ namespace aMT
 					// SetupFooterButtons creates a new footer link on every update in
 					// create-account mode and registers its handler with khpY.
 					this.SetupFooterButtons();
-					this.linksPanel.Es7T(this.phpU(), true);
+					this.linksPanel.AddControl(this.phpU(), true);
 				}
 				else if (isPc)
 				{
-					this.linksPanel.Es7T(this.JM5L(), true);
+					this.linksPanel.AddControl(this.JM5L(), true);
 				}
 				return;
 			}
 			if (this.IsLicensedKey)
 			{
-				this.linksPanel.ks7M(new GnV.JnP[]
+				this.linksPanel.AddControls(new GnV.JnP[]
 				{
 					this.CreateManageAccountLink(),
 					this.CreateSeparator(),
@@ -965,12 +965,12 @@ namespace aMT
 			}
 			if (this.IsLicensedAssigned)
 			{
-				this.linksPanel.Es7T(this.CreateEnterKeyLink(false), true);
+				this.linksPanel.AddControl(this.CreateEnterKeyLink(false), true);
 				return;
 			}
 			if (this.IsUnlicensedSignedIn)
 			{
-				this.linksPanel.ks7M(new GnV.JnP[]
+				this.linksPanel.AddControls(new GnV.JnP[]
 				{
 					this.CreateCloseLink()
 				});
@@ -978,7 +978,7 @@ namespace aMT
 			}
 			if (this.IsUnlicensedSignedOut && isPc)
 			{
-				this.linksPanel.ks7M(new GnV.JnP[]
+				this.linksPanel.AddControls(new GnV.JnP[]
 				{
 					this.JM5L()
 				});

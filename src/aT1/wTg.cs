@@ -118,7 +118,7 @@ namespace aT1
 			SetTitleLabel(label);
 			GetTitleLabel().vsdj(UpdateTitleLabelState);
 			GetTitleLabel().MouseDown += new System.EventHandler<QvZ.Sv4>(OnTitleLabelMouseDown);
-			Es7T(GetTitleLabel(), true);
+			AddControl(GetTitleLabel(), true);
 		}
 	
 		protected void OnTitleLabelMouseDown(object sender, QvZ.Sv4 e)
@@ -146,7 +146,7 @@ namespace aT1
 		private void UpdateTitleLabelState(object sender, System.EventArgs e)
 		{
 			// The title label's state is cleared whenever content is shown.
-			GetTitleLabel().jvrC(!chmd() && GetTitleLabel().RsoB() && os8R());
+			GetTitleLabel().jvrC(!chmd() && GetTitleLabel().RsoB() && IsEffectivelyActive());
 			GetTitleLabel().Invalidate(false, false);
 		}
 	
@@ -157,7 +157,7 @@ namespace aT1
 
 		protected override bool YCRk(global::Geometry.Vector2D a)
 		{
-			gxqi.Qxqy bounds = GetTitleLabel().ms8t();
+			gxqi.Qxqy bounds = GetTitleLabel().Bounds;
 			if (bounds.Contains(a))
 			{
 				return true;
@@ -165,7 +165,7 @@ namespace aT1
 			// The header tag is hit-tested only while visible; the accessory control may be null.
 			if (_headerTag.Visible)
 			{
-				bounds = _headerTag.ms8t();
+				bounds = _headerTag.Bounds;
 				if (bounds.Contains(a))
 				{
 					return true;
@@ -175,7 +175,7 @@ namespace aT1
 			{
 				return false;
 			}
-			bounds = _accessoryControl.ms8t();
+			bounds = _accessoryControl.Bounds;
 			return bounds.Contains(a);
 		}
 
@@ -262,7 +262,7 @@ namespace aT1
 			_content = content;
 			if (_content != null)
 			{
-				Es7T(_content, true);
+				AddControl(_content, true);
 			}
 		}
 	
@@ -310,11 +310,11 @@ namespace aT1
 
 			// All three controls start hidden; Vhmi shows the OK and cancel controls when content
 			// is set.
-			ks7M(new GnV.JnP[] { _cancelLink, _okButton, _headerTag });
+			AddControls(new GnV.JnP[] { _cancelLink, _okButton, _headerTag });
 			_cancelLink.Visible = false;
 			_okButton.Visible = false;
 			_headerTag.Visible = false;
-			_headerTag.esd4(OnHeaderTagPaint);
+			_headerTag.KeyPress += OnHeaderTagPaint;
 			_cancelLink.osDP(UC4B);
 			_okButton.osDP(OnOkButtonClick);
 		}
@@ -345,7 +345,7 @@ namespace aT1
 		private void OnHeaderTagPaint(object sender, rvy.pvb e)
 		{
 			Ix7j.jx7C graphics = e.uvkq();
-			gxqi.Qxqy bounds = _headerTag.asoC();
+			gxqi.Qxqy bounds = _headerTag.ClientRectangle;
 			graphics.gCy3(new bxAi.MxAy(norratra.HtN.avcn().PrimaryUiAccentColor), rxAc.PathData.FromRoundedCorners(bounds, 3.0, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.TopLeft));
 			// A 6×3 chevron drawn 6 from the tag's left edge.
 			gxqi.Qxqy arrow = new gxqi.Qxqy(bounds.X + 6.0, bounds.fWya() - 1.0, 6.0, 3.0);
@@ -362,7 +362,7 @@ namespace aT1
 			gxqi.Qxqy bounds;
 			if (_cancelLink.Visible)
 			{
-				bounds = _cancelLink.ms8t();
+				bounds = _cancelLink.Bounds;
 				if (bounds.Contains(a))
 				{
 					return true;
@@ -372,7 +372,7 @@ namespace aT1
 			{
 				return false;
 			}
-			bounds = _okButton.ms8t();
+			bounds = _okButton.Bounds;
 			return bounds.Contains(a);
 		}
 

@@ -63,7 +63,7 @@ namespace bC5
 			h0H3.Visible = false;
 			caseTextLabel = h0H3;
 			expander = new LTY.tTF(this);
-			ks7M(new GnV.JnP[5]
+			AddControls(new GnV.JnP[5]
 			{
 				XhRN,
 				caseTextLabel,
@@ -72,7 +72,7 @@ namespace bC5
 				expander
 			});
 			conditionLabel.osDP(OnConditionLabelClick);
-			conditionLabel.Ms8p(OnConditionLabelResized);
+			conditionLabel.Resize += OnConditionLabelResized;
 			conditionLabel.vsdj(OnConditionLabelStateChanged);
 			PCRH();
 		}
@@ -82,7 +82,7 @@ namespace bC5
 			if (expander.Visible)
 			{
 				// Only clicks inside the bounds of a visible expander count as expander hits.
-				return expander.ms8t().Contains(a);
+				return expander.Bounds.Contains(a);
 			}
 			return false;
 		}
@@ -106,7 +106,7 @@ namespace bC5
 			if (Host != null && !Ls7z())
 			{
 				V0H.TextLabel label = conditionLabel;
-				label.jvrC(conditionLabel.RsoB() && os8R());
+				label.jvrC(conditionLabel.RsoB() && IsEffectivelyActive());
 				conditionLabel.Invalidate(false, false);
 			}
 		}
@@ -125,7 +125,7 @@ namespace bC5
 		private void OnConditionLabelClick(object a, C20.a2t b)
 		{
 			// Selection moves only when os8R holds, but Th0b is called for this case either way.
-			if (!Aes().Current && os8R())
+			if (!Aes().Current && IsEffectivelyActive())
 			{
 				cex().NFg(Aes());
 			}
@@ -216,7 +216,7 @@ namespace bC5
 			// Row height is a base of 23 plus mhWE, plus the condition label's height and a 2-unit
 			// gap when ks8m holds for it, matching the 2-unit gap used to place it under the
 			// header.
-			return 23 + WhRV().mhWE() + (double)((!conditionLabel.ks8m()) ? 0 : (conditionLabel.Height + 2));
+			return 23 + WhRV().mhWE() + (double)((!conditionLabel.VisibleFlag) ? 0 : (conditionLabel.Height + 2));
 		}
 
 		public override gxqi.Qxqy qC4o()
@@ -227,7 +227,7 @@ namespace bC5
 		public void lhRH()
 		{
 			XhRN.Text = Aes().Text;
-			Y2a.I2u i2u = WhRV().IxCase.GetConditionAttributedString(os8R());
+			Y2a.I2u i2u = WhRV().IxCase.GetConditionAttributedString(IsEffectivelyActive());
 			if (i2u == null)
 			{
 				conditionLabel.Text = "";
@@ -271,29 +271,29 @@ namespace bC5
 			global::Strokes.StrokePen zxA = new global::Strokes.StrokePen(norratra.HtN.avcn().nCet(), 1.0, Quaratia.Platform.AxDashStyle.Solid);
 			// The vertical guide at x 4 is always drawn; the second line at x 12 starts 15 units
 			// down and is drawn only when peW holds.
-			a.oCyy(zxA, new global::Geometry.Vector2D(4.0, ms8t().Y), new global::Geometry.Vector2D(4.0, ms8t().Bottom));
+			a.oCyy(zxA, new global::Geometry.Vector2D(4.0, Bounds.Y), new global::Geometry.Vector2D(4.0, Bounds.Bottom));
 			if (!peW())
 			{
 				return;
 			}
 			zxA.Color = WhRV().xhR1();
-			a.oCyy(zxA, new global::Geometry.Vector2D(12.0, ms8t().Y + 15.0), new global::Geometry.Vector2D(12.0, ms8t().Bottom));
+			a.oCyy(zxA, new global::Geometry.Vector2D(12.0, Bounds.Y + 15.0), new global::Geometry.Vector2D(12.0, Bounds.Bottom));
 		}
 
 		protected override void FC4p(Ix7j.jx7C a, global::Strokes.StrokePen b, HgT.ag8<gT3.VTP<uTC.ETT>> c)
 		{
 			if (c(jhWd()))
 			{
-				XhW7(a, b, ms8t(), true, !Aes().WNW(), true, true);
+				XhW7(a, b, Bounds, true, !Aes().WNW(), true, true);
 				return;
 			}
 			bool flag = jhWd().eC4A() && !Aes().WNW();
-			XhW7(a, b, ms8t(), false, flag, true, true);
+			XhW7(a, b, Bounds, false, flag, true, true);
 		}
 
 		protected override void VC4C(Ix7j.jx7C a, HgT.ag8<gT3.VTP<uTC.ETT>> b)
 		{
-			a.tCym(norratra.HtN.avcn().aCen().Pm7S(), ms8t());
+			a.tCym(norratra.HtN.avcn().aCen().Pm7S(), Bounds);
 		}
 	}
 }

@@ -108,7 +108,7 @@ namespace cH0
                 Content = enabledToggle
             };
             layoutGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layoutGrid.ksoA(210d);
+            layoutGrid.MinimumWidth = 210d;
             layoutGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
                 global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
@@ -123,7 +123,7 @@ namespace cH0
             layoutGrid.cshi(10d);
             layoutGrid.NshR(15d);
             var d = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31842)), spreadBox, ControlSize: Quaratia.Platform.ControlSize.Micro);
-            layoutGrid.ks7M(new GnV.JnP[]{
+            layoutGrid.AddControls(new GnV.JnP[]{
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = colorButton
@@ -142,7 +142,7 @@ namespace cH0
             });
             // Only visibility changes, so the other cells keep their grid positions either way.
             d.Visible = a;
-            b.ks7M(new GnV.JnP[]{
+            b.AddControls(new GnV.JnP[]{
                 c,
                 layoutGrid
             });
@@ -162,9 +162,9 @@ namespace cH0
             {
                 Content = enabledToggle
             };
-            c.ksoA(10d);
+            c.MinimumWidth = 10d;
             layoutGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layoutGrid.ksoA(140d);
+            layoutGrid.MinimumWidth = 140d;
             layoutGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
                 global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1d, double.MinValue, double.MaxValue),
@@ -177,7 +177,7 @@ namespace cH0
             });
             layoutGrid.cshi(10d);
             layoutGrid.NshR(15d);
-            layoutGrid.ks7M(new GnV.JnP[]{
+            layoutGrid.AddControls(new GnV.JnP[]{
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
@@ -192,11 +192,11 @@ namespace cH0
                 },
                 new GnV.JnP()
             });
-            b.ks7M(new GnV.JnP[]{
+            b.AddControls(new GnV.JnP[]{
                 c,
                 colorButton
             });
-            a.ks7M(new GnV.JnP[]{
+            a.AddControls(new GnV.JnP[]{
                 b,
                 layoutGrid
             });
@@ -214,7 +214,7 @@ namespace cH0
                 Content = enabledToggle
             };
             layoutGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layoutGrid.ksoA(230d);
+            layoutGrid.MinimumWidth = 230d;
             layoutGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
                 global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
@@ -228,7 +228,7 @@ namespace cH0
             });
             layoutGrid.cshi(10d);
             layoutGrid.NshR(15d);
-            layoutGrid.ks7M(new GnV.JnP[]{
+            layoutGrid.AddControls(new GnV.JnP[]{
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = colorButton
@@ -246,8 +246,8 @@ namespace cH0
             if (trailingControl != null)
             {
                 // Left inset of 38 sets the trailing control apart from the blur cell.
-                trailingControl.XsoH(new global::Quaratia.RectD(38d, 0d, 0d, 0d));
-                layoutGrid.ks7M(new GnV.JnP[]{
+                trailingControl.Margin = new global::Quaratia.RectD(38d, 0d, 0d, 0d);
+                layoutGrid.AddControls(new GnV.JnP[]{
                     new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                     {
                         Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
@@ -259,7 +259,7 @@ namespace cH0
             {
                 // With no trailing control, an empty cell comes first so that blur still lands in
                 // the right-hand column.
-                layoutGrid.ks7M(new GnV.JnP[]{
+                layoutGrid.AddControls(new GnV.JnP[]{
                     new GnV.JnP(),
                     new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                     {
@@ -267,7 +267,7 @@ namespace cH0
                     }
                 });
             }
-            a.ks7M(new GnV.JnP[]{
+            a.AddControls(new GnV.JnP[]{
                 c,
                 layoutGrid
             });
@@ -297,7 +297,7 @@ namespace cH0
             if (vb8) { return; }
             // The grid's state follows the toggle, so the offset, blur, spread and color controls
             // track whether the shadow is on.
-            layoutGrid.ts8x(enabledToggle.Selected);
+            layoutGrid.SetActive(enabledToggle.Selected);
             Indeterminate = false;
             Vbd.Raise(this, EventArgs.Empty);
         }
@@ -323,7 +323,7 @@ namespace cH0
                 Indeterminate = a.Indeterminate;
                 var b = ((Cxdq<Uxqk.uxqN>)a).Value;
                 enabledToggle.Selected = b.On;
-                layoutGrid.ts8x(b.On);
+                layoutGrid.SetActive(b.On);
                 // A box for which gs8e() returns true keeps its current contents rather than
                 // taking the loaded value; the same applies to the Y, blur and spread boxes.
                 if (!offsetXBox.gs8e())

@@ -97,10 +97,10 @@ namespace cKE {
       tCsB(wxDc.FxDB.bJku(199580));
       CornerRadius = 2.0;
       this.stateList = new AKv(editorRoot);
-      this.stateList.XsoH(new SxQx(4.0, 0.0, 7.0, 0.0));
+      this.stateList.Margin = new SxQx(4.0, 0.0, 7.0, 0.0);
       this.stateList.EyG4(new EventHandler<ValueEventArgs<DynamicPanel>>(this.OnStateSelected));
       this.panelPicker = new tMw.UW3(editorRoot, editorRoot.Client.DCA6(), editor);
-      this.panelPicker.XsoH(new SxQx(4.0, 0.0, 0.0, 0.0));
+      this.panelPicker.Margin = new SxQx(4.0, 0.0, 0.0, 0.0);
       wfO stateButton = new wfO(Hv0.all_states, new UxuM(0.0, 1.0), false, false, (Func<GxAR, GxAR>)null);
       stateButton.WsGT(Quaratia.Platform.ControlSize.Small);
       stateButton.esGr(false);
@@ -109,7 +109,7 @@ namespace cKE {
       stateButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(199618));
       LyGM(stateButton);
       IyGh().osDP(new EventHandler<a2t>(this.OnButtonClicked));
-      ks7M(new JnP[] {this.stateList, this.panelPicker, IyGh()});
+      AddControls(new JnP[] {this.stateList, this.panelPicker, IyGh()});
     }
 
     private void OnButtonClicked(

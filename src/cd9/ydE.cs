@@ -44,7 +44,7 @@ namespace cd9
             this.dockPanel = new q71.J75();
             // The dock panel stays in the PsDj(true) state until the finally block disposes the
             // returned handle, so all columns are added in one pass.
-            IDisposable disposableCore = this.dockPanel.PsDj(true);
+            IDisposable disposableCore = this.dockPanel.BeginUpdateScope(true);
             try
             {
                 // Left columns come out of the sorted dictionary in ascending column order and are
@@ -72,7 +72,7 @@ namespace cd9
             }
             // The d4j element, the node and the dock panel are handed to the main form in this
             // order.
-            initMainForm.ks7M(new GnV.JnP[] { this.d4j, node, this.dockPanel });
+            initMainForm.AddControls(new GnV.JnP[] { this.d4j, node, this.dockPanel });
             ((EO3.kOV) this.Client.RCAD()).CommandKeyPressed += new EventHandler<Cvq.gv7>(this.OnCommandKeyPressed);
             ((EO3.kOV) this.Client.RCAD()).BeforeClosed += new EventHandler(this.OnBeforeClosed);
             this.Client.DCA6().ToggleLeftToolboxes.Info.uW9Q(new EventHandler(this.OnToggleLeftToolboxes));
@@ -426,7 +426,7 @@ namespace cd9
                 }
             }
             global::Geometry.Vector2D panelLocation = this.dockPanel.PointFromScreen(location);
-            gxqi.Qxqy panelBounds = this.dockPanel.asoC();
+            gxqi.Qxqy panelBounds = this.dockPanel.ClientRectangle;
             if (panelBounds.Contains(panelLocation))
             {
                 return this.dockPanel.FCM4(panelLocation);
@@ -612,7 +612,7 @@ namespace cd9
         /// </summary>
         public void j4b(v7X.A7p container)
         {
-            w7g.t7U table = (w7g.t7U) container.LsoI();
+            w7g.t7U table = (w7g.t7U) container.Parent;
             if (container.otw6())
             {
                 container.Ptwn().Dthq = ToolBoxLayoutState.DockedExpanded;

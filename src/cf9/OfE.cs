@@ -45,7 +45,7 @@ VxDz.txDm.oWct5B();
 			// This starts in the 'more settings' state; OnSettingsToggled keeps exactly one of the
 			// two images visible.
 			lessSettingsImage.Visible = false;
-			ks7M(new GnV.JnP[] {lessSettingsImage, HsQJ(), moreSettingsImage});
+			AddControls(new GnV.JnP[] {lessSettingsImage, HsQJ(), moreSettingsImage});
 		}
 
 		private void OnSettingsToggled (object sender, System.EventArgs e)

@@ -210,7 +210,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
     }
 	public override void HCEr(GnV.JnP a,global::Geometry.Vector2D b,string c) {
         global::Geometry.Vector2D location;
-        location=a.vsDY(b);
+        location=a.PointToScreen(b);
         var root=this.wBah().Root;
         if(root==null) {
             return;

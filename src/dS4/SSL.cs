@@ -1090,7 +1090,7 @@ namespace dS4
             {
                 SetOrder(8);
                 SetMovementFreedom(MovementFreedom.All);
-                AyPb(true);
+                SetActive(true);
                 Visible = false;
             }
 

@@ -161,7 +161,7 @@ namespace dTh
                 header.PEF(false);
                 SyfK = header;
                 SyfK.TEL(OnHeaderToggled);
-                Es7T(SyfK, true);
+                AddControl(SyfK, true);
             }
 
             /// <summary>
@@ -223,13 +223,13 @@ namespace dTh
                 var pen = new zxA9(HtN.avcn().PrimaryBorderColor, 2.0);
                 pen.jmNj(AxDashStyle.Custom);
                 pen.fmSM(new double[] { 2.0, 1.0 });
-                e.uvkq().oCyy(pen, asoC().mWyu(), asoC().rWy4());
+                e.uvkq().oCyy(pen, ClientRectangle.mWyu(), ClientRectangle.rWy4());
             }
 
             protected override void FC4p(jx7C graphics, zxA9 pen, ag8<VTP<wGb>> nodes)
             {
                 bool notSelected = !peW();
-                XhW7(graphics, pen, ms8t(), true, notSelected, true, true);
+                XhW7(graphics, pen, Bounds, true, notSelected, true, true);
             }
         }
     }

@@ -122,12 +122,12 @@ namespace e0V
 						if (IsRow)
 						{
 							foreach (GnV.JnP control in zWLw)
-								control.Y = position + control.pso9().Top;
+								control.Y = position + control.Margin.Top;
 						}
 						else
 						{
 							foreach (GnV.JnP control in zWLw)
-								control.X = position + control.pso9().Left;
+								control.X = position + control.Margin.Left;
 						}
 					}
 				}
@@ -178,12 +178,12 @@ namespace e0V
 					if (IsRow)
 					{
 						foreach (GnV.JnP control in zWLw)
-							control.Height = _Size - control.pso9().Height;
+							control.Height = _Size - control.Margin.Height;
 					}
 					else
 					{
 						foreach (GnV.JnP control in zWLw)
-							control.Width = _Size - control.pso9().Width;
+							control.Width = _Size - control.Margin.Width;
 					}
 				}
 			}
@@ -201,7 +201,7 @@ namespace e0V
 				{
 					if (!control.Visible)
 						continue;
-					double needed = IsRow ? control.ssoL() + control.pso9().Height : control.isoX() + control.pso9().Width;
+					double needed = IsRow ? control.MinimumHeight + control.Margin.Height : control.MinimumWidth + control.Margin.Width;
 					size = Math.Max(size, needed);
 				}
 
@@ -210,7 +210,7 @@ namespace e0V
 
 			internal void Add(GnV.JnP control)
 			{
-				global::Quaratia.RectD margin = control.pso9();
+				global::Quaratia.RectD margin = control.Margin;
 
 				// Children are kept ordered by their index on the other axis; a new child goes
 				// after any with an equal index, so ties keep insertion order.
@@ -226,7 +226,7 @@ namespace e0V
 
 					double marginHeight = margin.Height;
 					// A hidden child needs no room, so it never grows a fit band.
-					double needed = control.Visible ? control.ssoL() + marginHeight : 0d;
+					double needed = control.Visible ? control.MinimumHeight + marginHeight : 0d;
 
 					if (IsFit && needed > Size)
 						Size = needed;
@@ -244,7 +244,7 @@ namespace e0V
 					control.X = Position + margin.Left;
 
 					double marginWidth = margin.Width;
-					double needed = control.Visible ? control.isoX() + marginWidth : 0d;
+					double needed = control.Visible ? control.MinimumWidth + marginWidth : 0d;
 
 					if (IsFit && needed > Size)
 						Size = needed;
@@ -368,7 +368,7 @@ namespace e0V
 		/// </summary>
 		public void nshJ(IEnumerable<GridTrackSize> sizes)
 		{
-			using (PsDj(true))
+			using (BeginUpdateScope(true))
 			{
 				foreach (GridTrackSize size in sizes)
 					zstn(size);
@@ -380,7 +380,7 @@ namespace e0V
 		/// </summary>
 		public void Oshq(IEnumerable<GridTrackSize> sizes)
 		{
-			using (PsDj(true))
+			using (BeginUpdateScope(true))
 			{
 				foreach (GridTrackSize size in sizes)
 					AddColumn(size);
@@ -421,7 +421,7 @@ namespace e0V
 		/// </summary>
 		public void Astz(int index, GridTrackSize size, pnc.hno<int> key, GnV.JnP[] controls)
 		{
-			using (PsDj(true))
+			using (BeginUpdateScope(true))
 			{
 				bool row = ReferenceEquals(key, GridLayout.RowProperty);
 				List<zxCr> bands = row ? gshb : Columns;
@@ -449,7 +449,7 @@ namespace e0V
 		/// </summary>
 		public void VstL(int index, pnc.hno<int> key)
 		{
-			using (PsDj(true))
+			using (BeginUpdateScope(true))
 			{
 				bool row = ReferenceEquals(key, GridLayout.RowProperty);
 				List<zxCr> bands = row ? gshb : Columns;
@@ -630,11 +630,11 @@ namespace e0V
 			// bands; otherwise its size drives the bands.
 			List<zxCr> visibleColumns = VisibleBands(Columns);
 			if (!AnyProportional(visibleColumns))
-				ksoA(SumSizes(visibleColumns) + TotalSpacing(visibleColumns, columnSpacing));
+				MinimumWidth = SumSizes(visibleColumns) + TotalSpacing(visibleColumns, columnSpacing);
 
 			List<zxCr> visibleRows = VisibleBands(gshb);
 			if (!AnyProportional(visibleRows))
-				Gsoz(SumSizes(visibleRows) + TotalSpacing(visibleRows, rowSpacing));
+				MinimumHeight = SumSizes(visibleRows) + TotalSpacing(visibleRows, rowSpacing);
 		}
 
 		private static bool AnyProportional(List<zxCr> bands)
@@ -735,17 +735,17 @@ namespace e0V
 
 		private void AttachControl(GnV.JnP control)
 		{
-			control.Ms8p(new EventHandler<Uvp.DvW>(OnControlResized));
+			control.Resize += new EventHandler<Uvp.DvW>(OnControlResized);
 			control.LocationChanged += OnControlMoved;
-			control.Is93(new EventHandler(OnControlLayoutChanged));
+			control.VisibleChanged += new EventHandler(OnControlLayoutChanged);
 			control.ps8j(new EventHandler(OnControlStateChanged));
 		}
 
 		private void DetachControl(GnV.JnP control)
 		{
-			control.Vs8X(new EventHandler<Uvp.DvW>(OnControlResized));
+			control.Resize -= new EventHandler<Uvp.DvW>(OnControlResized);
 			control.LocationChanged -= OnControlMoved;
-			control.Is91(new EventHandler(OnControlLayoutChanged));
+			control.VisibleChanged -= new EventHandler(OnControlLayoutChanged);
 			control.Es8L(new EventHandler(OnControlStateChanged));
 		}
 
@@ -834,7 +834,7 @@ namespace e0V
 				return;
 
 			GnV.JnP control = (GnV.JnP)sender;
-			global::Quaratia.RectD margin = control.pso9();
+			global::Quaratia.RectD margin = control.Margin;
 
 			// A resize from outside is undone: the child is sized back to its cell less its
 			// margin.
@@ -850,7 +850,7 @@ namespace e0V
 				return;
 
 			GnV.JnP control = (GnV.JnP)sender;
-			global::Quaratia.RectD margin = control.pso9();
+			global::Quaratia.RectD margin = control.Margin;
 
 			// A move from outside is undone by snapping the child back to its cell origin plus its
 			// margin.

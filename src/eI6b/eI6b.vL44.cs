@@ -226,6 +226,25 @@ namespace eI6b {
         }
 
         /// <summary>
+        /// The element's own style first, then the style of the given view, then the style of each
+        /// view it is based on, nearest first; a null view yields only the element's own style.
+        /// </summary>
+        internal System.Collections.Generic.IEnumerable<UO8i.zO8b> BIPl(COnD.eOn7 view) {
+            yield return MyStyle;
+            if (view != null) {
+                yield return AdaptiveStyle(view);
+                for (COnD.eOn7 parent = view.HOe3(); parent != null; parent = parent.HOe3()) {
+                    yield return AdaptiveStyle(parent);
+                }
+            }
+        }
+
+        /// <summary>The styles every view inherits from: the style sheet's default style.</summary>
+        internal virtual System.Collections.Generic.IEnumerable<UO8i.zO8b> RLR7() {
+            yield return DefaultStyle;
+        }
+
+        /// <summary>
         /// Gets the ComponentStyle of the current object for the given
         /// adaptive view.
         /// </summary>
@@ -296,7 +315,7 @@ namespace eI6b {
             // placed again; this branch returns without raising the property-change event that the
             // other path raises.
             if (resetPlaced) {
-                wIPe(Quaratia.Constants.PName.PLACED, (object)Quaratia.Constants.BoolOverride.IGNORE, false, true);
+                SetStyleProperty(Quaratia.Constants.PName.PLACED, (object)Quaratia.Constants.BoolOverride.IGNORE, false, true);
                 wI8D().Placed = Quaratia.Constants.BoolOverride.TRUE;
                 return;
             }
@@ -339,7 +358,7 @@ namespace eI6b {
                     }
                 }
                 Quaratia.Constants.BoolOverride placed = found ? Quaratia.Constants.BoolOverride.IGNORE : Quaratia.Constants.BoolOverride.FALSE;
-                wIPe(Quaratia.Constants.PName.PLACED, (object)placed, false, true);
+                SetStyleProperty(Quaratia.Constants.PName.PLACED, (object)placed, false, true);
             }
         }
 

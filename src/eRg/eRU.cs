@@ -27,15 +27,15 @@ namespace eRg
             vMgB = temp6Label;
             searchBox = new KLX.nLp(null, true, false, true, Quaratia.Platform.ControlSize.Small, true);
             searchBox.vhf4(Wej.keC.uyZt);
-            searchBox.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
+            searchBox.Margin = new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0);
             searchBox.mhfi(OnSearchTextChanged);
             wfu.Ofq temptReferPanel = new wfu.Ofq();
             temptReferPanel.psgq(false);
-            temptReferPanel.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0));
+            temptReferPanel.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0);
             OMgu = new Wej.keC();
             OMgu.iVu(OnItemChecked);
             temptReferPanel.Content = OMgu;
-            TMgW.ks7M(new GnV.JnP[] { vMgB, searchBox, temptReferPanel });
+            TMgW.AddControls(new GnV.JnP[] { vMgB, searchBox, temptReferPanel });
             Content = TMgW;
         }
 

@@ -77,18 +77,18 @@ namespace eZn
                 Text = hVv.VV2.DT1g(FxDB.bJku(152402)),
             };
             itemList = new YQa();
-            itemList.Gsoz(130d);
-            itemList.ksoA(250d);
+            itemList.MinimumHeight = 130d;
+            itemList.MinimumWidth = 250d;
             itemList.Ws7G(true);
             // The list goes inside a fitting host rather than straight into the panel, so the host
             // handles its layout.
             var listHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, Content = itemList, };
-            firstSectionPanel.ks7M(new JnP[] { firstOptionCheckBox, firstSubOptionCheckBox, listLabel, listHost, });
+            firstSectionPanel.AddControls(new JnP[] { firstOptionCheckBox, firstSubOptionCheckBox, listLabel, listHost, });
 
             var secondSectionLabel = new d0Q.UpperCaseTextControl("") { Text = hVv.VV2.DT1g(FxDB.bJku(152488)), };
             // Adds a top gap that separates this section from the one above. The same margin is
             // repeated on every later section label.
-            secondSectionLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
+            secondSectionLabel.Margin = new SxQx(0d, k4c.lhXT, 0d, 0d);
             secondSectionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
             {
                 Text = hVv.VV2.DT1g(FxDB.bJku(152526)),
@@ -103,22 +103,22 @@ namespace eZn
             secondOptionCheckBox.Av6m(OnSecondOptionChanged);
             secondOptionTextBox = new H0b();
             secondOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(152632)));
-            secondOptionTextBox.ksoA(120d);
+            secondOptionTextBox.MinimumWidth = 120d;
             secondOptionTextBox.qvzJ(OnSecondOptionTextChanged);
             var secondOptionHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
             // A first component of 20 indents the text box under the checkbox it belongs to. All
             // option text boxes use the same 20.
-            secondOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            secondOptionHost.Margin = new SxQx(20d, 0d, 0d, 0d);
             secondOptionHost.Content = secondOptionTextBox;
             secondSubOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
             {
                 Text = hVv.VV2.DT1g(FxDB.bJku(152664)),
             };
             secondSubOptionCheckBox.Av6m(OnSecondSubOptionChanged);
-            secondSectionPanel.ks7M(new JnP[] { secondOptionCheckBox, secondOptionHost, secondSubOptionCheckBox, });
+            secondSectionPanel.AddControls(new JnP[] { secondOptionCheckBox, secondOptionHost, secondSubOptionCheckBox, });
 
             var thirdSectionLabel = new d0Q.UpperCaseTextControl("") { Text = hVv.VV2.DT1g(FxDB.bJku(152714)), };
-            thirdSectionLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
+            thirdSectionLabel.Margin = new SxQx(0d, k4c.lhXT, 0d, 0d);
             thirdSectionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
             {
                 Text = hVv.VV2.DT1g(FxDB.bJku(152748)),
@@ -133,15 +133,15 @@ namespace eZn
             thirdOptionCheckBox.Av6m(OnThirdOptionChanged);
             thirdOptionTextBox = new H0b();
             thirdOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(152850)));
-            thirdOptionTextBox.ksoA(120d);
+            thirdOptionTextBox.MinimumWidth = 120d;
             thirdOptionTextBox.qvzJ(OnThirdOptionTextChanged);
             var thirdOptionHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
-            thirdOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            thirdOptionHost.Margin = new SxQx(20d, 0d, 0d, 0d);
             thirdOptionHost.Content = thirdOptionTextBox;
-            thirdSectionPanel.ks7M(new JnP[] { thirdOptionCheckBox, thirdOptionHost, });
+            thirdSectionPanel.AddControls(new JnP[] { thirdOptionCheckBox, thirdOptionHost, });
 
             var fourthSectionLabel = new d0Q.UpperCaseTextControl("") { Text = hVv.VV2.DT1g(FxDB.bJku(65308)), };
-            fourthSectionLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
+            fourthSectionLabel.Margin = new SxQx(0d, k4c.lhXT, 0d, 0d);
             fourthSectionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
             {
                 Text = hVv.VV2.DT1g(FxDB.bJku(152898)),
@@ -156,10 +156,10 @@ namespace eZn
             fourthOptionCheckBox.Av6m(OnFourthOptionChanged);
             fourthOptionTextBox = new H0b();
             fourthOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(152998)));
-            fourthOptionTextBox.ksoA(120d);
+            fourthOptionTextBox.MinimumWidth = 120d;
             fourthOptionTextBox.qvzJ(OnFourthOptionTextChanged);
             var fourthOptionHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
-            fourthOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            fourthOptionHost.Margin = new SxQx(20d, 0d, 0d, 0d);
             fourthOptionHost.Content = fourthOptionTextBox;
             fifthOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
             {
@@ -168,10 +168,10 @@ namespace eZn
             fifthOptionCheckBox.Av6m(OnFifthOptionChanged);
             fifthOptionTextBox = new H0b();
             fifthOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(153074)));
-            fifthOptionTextBox.ksoA(120d);
+            fifthOptionTextBox.MinimumWidth = 120d;
             fifthOptionTextBox.qvzJ(OnFifthOptionTextChanged);
             var fifthOptionHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
-            fifthOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            fifthOptionHost.Margin = new SxQx(20d, 0d, 0d, 0d);
             fifthOptionHost.Content = fifthOptionTextBox;
             sixthOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
             {
@@ -180,15 +180,15 @@ namespace eZn
             sixthOptionCheckBox.Av6m(OnSixthOptionChanged);
             sixthOptionTextBox = new H0b();
             sixthOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(153156)));
-            sixthOptionTextBox.ksoA(120d);
+            sixthOptionTextBox.MinimumWidth = 120d;
             sixthOptionTextBox.qvzJ(OnSixthOptionTextChanged);
             var sixthOptionHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
-            sixthOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            sixthOptionHost.Margin = new SxQx(20d, 0d, 0d, 0d);
             sixthOptionHost.Content = sixthOptionTextBox;
-            fourthSectionPanel.ks7M(new JnP[] { fourthOptionCheckBox, fourthOptionHost, fifthOptionCheckBox, fifthOptionHost, sixthOptionCheckBox, sixthOptionHost, });
+            fourthSectionPanel.AddControls(new JnP[] { fourthOptionCheckBox, fourthOptionHost, fifthOptionCheckBox, fifthOptionHost, sixthOptionCheckBox, sixthOptionHost, });
 
             var footerLabel = new d0Q.UpperCaseTextControl("") { Text = hVv.VV2.DT1g(FxDB.bJku(153210)), };
-            footerLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
+            footerLabel.Margin = new SxQx(0d, k4c.lhXT, 0d, 0d);
             // This box is built without an object initializer because its size is changed to Small
             // before its text is set. Every other checkbox keeps ControlSize.Regular.
             footerCheckBox = new utm("", ControlSize.Regular, true, false, false, true);
@@ -196,7 +196,7 @@ namespace eZn
             footerCheckBox.Text = hVv.VV2.DT1g(FxDB.bJku(153254));
             footerCheckBox.Av6m(OnFooterOptionChanged);
 
-            sections.ks7M(new JnP[] { firstSectionLabel, firstSectionCheckBox, firstSectionPanel, secondSectionLabel, secondSectionCheckBox, secondSectionPanel, thirdSectionLabel, thirdSectionCheckBox, thirdSectionPanel, fourthSectionLabel, fourthSectionCheckBox, fourthSectionPanel, footerLabel, footerCheckBox, });
+            sections.AddControls(new JnP[] { firstSectionLabel, firstSectionCheckBox, firstSectionPanel, secondSectionLabel, secondSectionCheckBox, secondSectionPanel, thirdSectionLabel, thirdSectionCheckBox, thirdSectionPanel, fourthSectionLabel, fourthSectionCheckBox, fourthSectionPanel, footerLabel, footerCheckBox, });
             // Adds -5 to the first component of the standard k4c.ehXM padding. The pane is set to
             // Fill horizontally and FitCenter vertically.
             var result = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.FitCenter, HorizontalAlignment = LayoutAlignment.Fill, Padding = k4c.ehXM + new SxQx(-5d, 0d, 0d, 0d), };
@@ -210,7 +210,7 @@ namespace eZn
         private void OnFirstSectionChanged(object sender, System.EventArgs e)
         {
             bMm7.r0lM(firstSectionCheckBox.Selected);
-            firstSectionPanel.ts8x(firstSectionCheckBox.Selected);
+            firstSectionPanel.SetActive(firstSectionCheckBox.Selected);
         }
         /// <summary>
         /// The sub-option depends on this option, so it gets ts8x with this option's state rather
@@ -219,13 +219,13 @@ namespace eZn
         private void OnFirstOptionChanged(object sender, System.EventArgs e)
         {
             bMm7.q0lJ(firstOptionCheckBox.Selected);
-            firstSubOptionCheckBox.ts8x(firstOptionCheckBox.Selected);
+            firstSubOptionCheckBox.SetActive(firstOptionCheckBox.Selected);
         }
         private void OnFirstSubOptionChanged(object sender, System.EventArgs e) { bMm7.U0l4(firstSubOptionCheckBox.Selected); }
         private void OnSecondSectionChanged(object sender, System.EventArgs e)
         {
             bMm7.p0l3(secondSectionCheckBox.Selected);
-            secondSectionPanel.ts8x(secondSectionCheckBox.Selected);
+            secondSectionPanel.SetActive(secondSectionCheckBox.Selected);
         }
         /// <summary>
         /// Unlike the third to sixth options, this one controls two dependents: its text box and
@@ -234,8 +234,8 @@ namespace eZn
         private void OnSecondOptionChanged(object sender, System.EventArgs e)
         {
             bMm7.T0lx(secondOptionCheckBox.Selected);
-            secondOptionTextBox.ts8x(secondOptionCheckBox.Selected);
-            secondSubOptionCheckBox.ts8x(secondOptionCheckBox.Selected);
+            secondOptionTextBox.SetActive(secondOptionCheckBox.Selected);
+            secondSubOptionCheckBox.SetActive(secondOptionCheckBox.Selected);
         }
         /// <summary>
         /// The text is stored as it stands. No trimming or checking is done here, so an empty box
@@ -246,35 +246,35 @@ namespace eZn
         private void OnThirdSectionChanged(object sender, System.EventArgs e)
         {
             bMm7.b0ZD(thirdSectionCheckBox.Selected);
-            thirdSectionPanel.ts8x(thirdSectionCheckBox.Selected);
+            thirdSectionPanel.SetActive(thirdSectionCheckBox.Selected);
         }
         private void OnThirdOptionChanged(object sender, System.EventArgs e)
         {
             bMm7.c0ZH(thirdOptionCheckBox.Selected);
-            thirdOptionTextBox.ts8x(thirdOptionCheckBox.Selected);
+            thirdOptionTextBox.SetActive(thirdOptionCheckBox.Selected);
         }
         private void OnThirdOptionTextChanged(object sender, System.EventArgs e) { bMm7.U0Z8(thirdOptionTextBox.Text); }
         private void OnFourthSectionChanged(object sender, System.EventArgs e)
         {
             bMm7.B0l0(fourthSectionCheckBox.Selected);
-            fourthSectionPanel.ts8x(fourthSectionCheckBox.Selected);
+            fourthSectionPanel.SetActive(fourthSectionCheckBox.Selected);
         }
         private void OnFourthOptionChanged(object sender, System.EventArgs e)
         {
             bMm7.R0Cw(fourthOptionCheckBox.Selected);
-            fourthOptionTextBox.ts8x(fourthOptionCheckBox.Selected);
+            fourthOptionTextBox.SetActive(fourthOptionCheckBox.Selected);
         }
         private void OnFourthOptionTextChanged(object sender, System.EventArgs e) { bMm7.N0ZY(fourthOptionTextBox.Text); }
         private void OnFifthOptionChanged(object sender, System.EventArgs e)
         {
             bMm7.z0CM(fifthOptionCheckBox.Selected);
-            fifthOptionTextBox.ts8x(fifthOptionCheckBox.Selected);
+            fifthOptionTextBox.SetActive(fifthOptionCheckBox.Selected);
         }
         private void OnFifthOptionTextChanged(object sender, System.EventArgs e) { bMm7.p0Zp(fifthOptionTextBox.Text); }
         private void OnSixthOptionChanged(object sender, System.EventArgs e)
         {
             bMm7.X0C0(sixthOptionCheckBox.Selected);
-            sixthOptionTextBox.ts8x(sixthOptionCheckBox.Selected);
+            sixthOptionTextBox.SetActive(sixthOptionCheckBox.Selected);
         }
         private void OnSixthOptionTextChanged(object sender, System.EventArgs e) { bMm7.L0Zj(sixthOptionTextBox.Text); }
         private void OnFooterOptionChanged(object sender, System.EventArgs e) { bMm7.p0ZZ(footerCheckBox.Selected); }
@@ -292,43 +292,43 @@ namespace eZn
                 firstSectionCheckBox.Selected = bMm7.g0lh();
                 // Each panel's ts8x call reads the checkbox that was just assigned. Swapping these
                 // two lines would pass the previous configuration's state.
-                firstSectionPanel.ts8x(firstSectionCheckBox.Selected);
+                firstSectionPanel.SetActive(firstSectionCheckBox.Selected);
                 firstOptionCheckBox.Selected = bMm7.M0lB();
                 // The parent box must be assigned before this line, because ts8x reads
                 // firstOptionCheckBox.Selected. The sub-option's own value is loaded only
                 // afterwards.
-                firstSubOptionCheckBox.ts8x(firstOptionCheckBox.Selected);
+                firstSubOptionCheckBox.SetActive(firstOptionCheckBox.Selected);
                 firstSubOptionCheckBox.Selected = bMm7.I0lq();
                 // This is an explicit cast. If G0ls returns anything other than a List<Bxsc.sxsB>,
                 // it throws InvalidCastException. A null result passes through the cast as null.
                 itemList.Efu((System.Collections.Generic.List<Bxsc.sxsB>)bMm7.G0ls());
                 secondSectionCheckBox.Selected = bMm7.V0lk();
-                secondSectionPanel.ts8x(secondSectionCheckBox.Selected);
+                secondSectionPanel.SetActive(secondSectionCheckBox.Selected);
                 secondOptionCheckBox.Selected = bMm7.N0lR();
-                secondOptionTextBox.ts8x(secondOptionCheckBox.Selected);
+                secondOptionTextBox.SetActive(secondOptionCheckBox.Selected);
                 // Both dependents of the second option follow its state, as in
                 // OnSecondOptionChanged. Loading one without the other would leave them out of
                 // step.
-                secondSubOptionCheckBox.ts8x(secondOptionCheckBox.Selected);
+                secondSubOptionCheckBox.SetActive(secondOptionCheckBox.Selected);
                 // The text is loaded after its box gets ts8x, which is the same order the third to
                 // sixth options use.
                 secondOptionTextBox.Text = bMm7.l0lK();
                 secondSubOptionCheckBox.Selected = bMm7.U0li();
                 thirdSectionCheckBox.Selected = bMm7.c0Zb();
-                thirdSectionPanel.ts8x(thirdSectionCheckBox.Selected);
+                thirdSectionPanel.SetActive(thirdSectionCheckBox.Selected);
                 thirdOptionCheckBox.Selected = bMm7.T0Z9();
-                thirdOptionTextBox.ts8x(thirdOptionCheckBox.Selected);
+                thirdOptionTextBox.SetActive(thirdOptionCheckBox.Selected);
                 thirdOptionTextBox.Text = bMm7.D0Zo();
                 fourthSectionCheckBox.Selected = bMm7.w0lT();
-                fourthSectionPanel.ts8x(fourthSectionCheckBox.Selected);
+                fourthSectionPanel.SetActive(fourthSectionCheckBox.Selected);
                 fourthOptionCheckBox.Selected = bMm7.q0Zz();
-                fourthOptionTextBox.ts8x(fourthOptionCheckBox.Selected);
+                fourthOptionTextBox.SetActive(fourthOptionCheckBox.Selected);
                 fourthOptionTextBox.Text = bMm7.B0ZU();
                 fifthOptionCheckBox.Selected = bMm7.K0Ch();
-                fifthOptionTextBox.ts8x(fifthOptionCheckBox.Selected);
+                fifthOptionTextBox.SetActive(fifthOptionCheckBox.Selected);
                 fifthOptionTextBox.Text = bMm7.i0Zr();
                 sixthOptionCheckBox.Selected = bMm7.i0CT();
-                sixthOptionTextBox.ts8x(sixthOptionCheckBox.Selected);
+                sixthOptionTextBox.SetActive(sixthOptionCheckBox.Selected);
                 sixthOptionTextBox.Text = bMm7.c0ZA();
                 // The footer has no dependent controls, so only its value is loaded.
                 footerCheckBox.Selected = bMm7.r0Zl();

@@ -16,7 +16,7 @@ namespace ebr
             actionInterface = h;
             var descriptionBox = new W0C.d0T();
             descriptionBox.SvAJ(false);
-            descriptionBox.Gsoz(50d);
+            descriptionBox.MinimumHeight = 50d;
             // A null description is shown as empty text.
             descriptionBox.Text = h.ActionDescription ?? "";
             TextBox = descriptionBox;

@@ -34,8 +34,8 @@ namespace enR
             dsZn.Size = new global::Quaratia.SizeD(0,0);
             dsZn.ws17(new System.EventHandler<tvx.evs>(OnDropDownOpened));
             dsZn.Os1F(new System.EventHandler(OnDropDownClosed));
-            buttonLayout.ks7M(new JnP[]{ mainButton, dropDownButton });
-            ks7M(new JnP[] { buttonLayout, dsZn });
+            buttonLayout.AddControls(new JnP[]{ mainButton, dropDownButton });
+            AddControls(new JnP[] { buttonLayout, dsZn });
         }
         private void OnDropDownClosed(object sender, System.EventArgs args)
         {
@@ -79,11 +79,11 @@ namespace enR
         }
         public bool XsZ9()
         {
-            return mainButton.os8R();
+            return mainButton.IsEffectivelyActive();
         }
         public void YsZH(bool value)
         {
-            mainButton.ts8x(value);
+            mainButton.SetActive(value);
         }
         public void JsZV(System.EventHandler<C20.a2t> handler)
         {

@@ -54,7 +54,7 @@ namespace exQj
         {
             var gfx = (Ix7j.jx7C)graphics;
             var state = gfx.Save();
-            gfx.UCx7(element.asoC(), Quaratia.Platform.Drawing.CombineMode.Intersect);
+            gfx.UCx7(element.ClientRectangle, Quaratia.Platform.Drawing.CombineMode.Intersect);
             return new RUk.lUN(() =>
             {
                 gfx.mCxC();

@@ -52,10 +52,10 @@ namespace fAW {
 				Oshq(new System.Collections.Generic.List<global::MelsaVan.Models.Grid.GridTrackSize>{first.GridSize, second.GridSize });
 			}
 				
-			ks7M(new GnV.JnP[]{first.hC2j(), second.hC2j()});
+			AddControls(new GnV.JnP[]{first.hC2j(), second.hC2j()});
 		}
 		public void Goy(GnV.JnP item, global::MelsaVan.Models.Grid.GridTrackSize size, bool track=true) {
-		using (PsDj(track)) {
+		using (BeginUpdateScope(track)) {
 			
 			var index = fnN.xn3.AsF1<System.Int32>(item, Nom());
 			WoB()[index].GridSize = size;
@@ -83,7 +83,7 @@ namespace fAW {
 		}
 		
 		protected void eov(int index, global::MelsaVan.Models.Grid.GridTrackSize size, GnV.JnP item, TSplitter splitter, bool track=true) {
-		using (PsDj(track)) {
+		using (BeginUpdateScope(track)) {
 			
 			// Positions 0 and the current count are shifted one step inward, so an item is never
 			// inserted at either outer edge.
@@ -121,7 +121,7 @@ namespace fAW {
 				return;
 			}
 			
-			using (PsDj(true)) {		
+			using (BeginUpdateScope(true)) {		
 			
 			// Read the stored index before removal; after VstL, that same index points at the
 			// element that followed the item.
@@ -144,7 +144,7 @@ namespace fAW {
 				} else {
 					// When the PTqx check on Vou() fails, the panel asks its owner to remove the
 					// panel itself.
-					GnV.JnP owner = LsoI();
+					GnV.JnP owner = Parent;
 					if (owner != null) {
 						owner.cC2p(this);
 					}

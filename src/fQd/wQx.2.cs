@@ -129,7 +129,7 @@ namespace fQd
 
             if( index >= 0 )
             {
-                if( os8R() )
+                if( IsEffectivelyActive() )
                 {
                     tQX.ElementBase item = F91( index );
                     qHh( item, a, false );
@@ -145,7 +145,7 @@ namespace fQd
             wVL = IsModifierKeyDown();
             base.lCMn( a );
 
-            if( os8R() )
+            if( IsEffectivelyActive() )
                 a.evkM( true );
         }
 
@@ -387,9 +387,9 @@ namespace fQd
                     foreach( tQX.ElementBase item in addedItems )
                     {
                         nQS.jQM node = item.CreateView();
-                        node.ts8x( os8R() );
+                        node.SetActive( IsEffectivelyActive() );
                         cVd.Add( node );
-                        Es7T( node, true );
+                        AddControl( node, true );
                     }
 
                     W9r();

@@ -138,7 +138,7 @@ namespace fQd
 
         protected override void LCRI(System.EventArgs e)
         {
-            foreach (nQS.jQM item in cVd) item.ts8x(os8R());
+            foreach (nQS.jQM item in cVd) item.SetActive(IsEffectivelyActive());
             base.LCRI(e);
         }
 
@@ -175,7 +175,7 @@ namespace fQd
                 return;
             }
             tvl state;
-            using (PsDj(true))
+            using (BeginUpdateScope(true))
             {
                 // The view state is captured before QCRL rebuilds the tree and reapplied after it,
                 // so the refresh does not lose the user's position.

@@ -280,8 +280,8 @@ namespace fQd
                 {
                     nxAg.NxAU borderColor = norratra.HtN.avcn().PopupBorderColor;
                     global::Strokes.StrokePen borderBrush = borderColor.lm7n(1d);
-                    gxqi.Qxqy bounds = row.ms8t();
-                    context.oCyy(borderBrush, bounds.mWyu(), row.ms8t().rWy4() + new global::Geometry.Vector2D(1d, 0d));
+                    gxqi.Qxqy bounds = row.Bounds;
+                    context.oCyy(borderBrush, bounds.mWyu(), row.Bounds.rWy4() + new global::Geometry.Vector2D(1d, 0d));
                 }
             }
             base.OnPaint(args);
@@ -346,14 +346,14 @@ namespace fQd
                 {
                     rxAc.PathData selection = new rxAc.PathData(default(System.Nullable<global::Quaratia.RectD>), Quaratia.Platform.BoxModel.BorderBox);
                     selection.VmNu(new global::Quaratia.RectD(0d));
-                    selection.AddRectangle((nxqb.IPointQuad)row.ms8t());
+                    selection.AddRectangle((nxqb.IPointQuad)row.Bounds);
                     context.gCy3(lFr(), selection);
                 }
                 if (row.RsoB())
                 {
                     rxAc.PathData hover = new rxAc.PathData(default(System.Nullable<global::Quaratia.RectD>), Quaratia.Platform.BoxModel.BorderBox);
                     hover.VmNu(new global::Quaratia.RectD(0d));
-                    hover.AddRectangle((nxqb.IPointQuad)row.ms8t());
+                    hover.AddRectangle((nxqb.IPointQuad)row.Bounds);
                     context.gCy3(TFX(), hover);
                 }
             }

@@ -209,7 +209,7 @@ namespace fQj
 		private void ShowItem(eQZ a)
 		{
 			shownItems[a.f5H()] = a;
-			Es7T(a, true);
+			AddControl(a, true);
 		}
 
 		private void HideItem(eQZ a)
@@ -242,7 +242,7 @@ namespace fQj
 					control = new lQL();
 					headerControls.Add(control);
 					control.osDP(OnHeaderExpandedChanged);
-					Es7T(control, true);
+					AddControl(control, true);
 				}
 				control.Text = (lfH() ? header.KyDY().Rtbt() : header.KyDY().itCz());
 				control.Kfz(lfH());
@@ -251,7 +251,7 @@ namespace fQj
 				control.v50(header.KyDY().Key);
 				control.y5M(header.Iy7T());
 				Qxqy bounds = new Qxqy(0.0, header.Top, Host.SCGZ().Width, 30.0);
-				if (bounds != control.ms8t())
+				if (bounds != control.Bounds)
 				{
 					control.Bounds = bounds;
 					control.Invalidate(false, false);
@@ -291,7 +291,7 @@ namespace fQj
 						// Items are created in index order, so the first new item placed outside
 						// the viewport ends the loop; it is never shown, and the rest of this
 						// header would fall below it too.
-						if (!item.ms8t().MChw(viewport))
+						if (!item.Bounds.MChw(viewport))
 						{
 							break;
 						}
@@ -314,7 +314,7 @@ namespace fQj
 			// Only items in view stay created.
 			foreach (eQZ item in Wgh.zgc.ITqD(GetShownItems()))
 			{
-				if (!placedItems.Contains(item) || !item.ms8t().MChw(TsHn.ss2q()))
+				if (!placedItems.Contains(item) || !item.Bounds.MChw(TsHn.ss2q()))
 				{
 					HideItem(item);
 				}

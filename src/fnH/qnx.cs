@@ -64,7 +64,7 @@ namespace fnH
         private void SetButtonList(IEnumerable<TButton> value)
         {
             // The rebuild runs in one update batch so the layout is done once.
-            using (this.PsDj(true))
+            using (this.BeginUpdateScope(true))
             {
                 // The columns of the old buttons go too, so a new set starts from column 0.
                 this.RstY();
@@ -106,7 +106,7 @@ namespace fnH
             button.fsEn(new EventHandler(this.Button_CheckedChanged));
             button.EnabledChanged += this.Button_StateChanged;
             button.TextChanged += this.Button_StateChanged;
-            button.Is93(new EventHandler(this.Button_StateChanged));
+            button.VisibleChanged += new EventHandler(this.Button_StateChanged);
             base.rCla(e);
         }
 
@@ -116,7 +116,7 @@ namespace fnH
             button.GsEU(new EventHandler(this.Button_CheckedChanged));
             button.EnabledChanged -= this.Button_StateChanged;
             button.TextChanged -= this.Button_StateChanged;
-            button.Is91(new EventHandler(this.Button_StateChanged));
+            button.VisibleChanged -= new EventHandler(this.Button_StateChanged);
             if (ReferenceEquals(this.selectedButton, button))
             {
                 this.selectedButton = null;

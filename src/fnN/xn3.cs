@@ -51,7 +51,7 @@ namespace fnN
 		/// <summary>The topmost visible control whose bounds contain the point, or null.</summary>
 		public static GnV.JnP hsFK(this IEnumerable<GnV.JnP> controls, global::Geometry.Vector2D point)
 		{
-			return controls.Visible().Reverse().FirstOrDefault(control => control.ms8t().Contains(point));
+			return controls.Visible().Reverse().FirstOrDefault(control => control.Bounds.Contains(point));
 		}
 
 		/// <summary>All descendants of the control, depth first, each before its own children.</summary>
@@ -71,7 +71,7 @@ namespace fnN
 		/// </summary>
 		public static void OsFb(IEnumerable<GnV.JnP> controls, Ix7j.jx7C graphics, gxqi.Qxqy clip)
 		{
-			foreach (GnV.JnP control in controls.Where(child => child.Visible && clip.MChw(child.ms8t())))
+			foreach (GnV.JnP control in controls.Where(child => child.Visible && clip.MChw(child.Bounds)))
 			{
 				using (exQj.dxQC.km68(graphics, control.Location, double.NaN, double.NaN))
 					control.DoPaint(new rvy.pvb(graphics, clip - control.Location));
@@ -116,7 +116,7 @@ namespace fnN
 				state |= Quaratia.Platform.ControlState.Captured;
 			if (((GnV.JnP)control).RsoB())
 				state |= Quaratia.Platform.ControlState.MouseOver;
-			if (!((GnV.JnP)control).os8R())
+			if (!((GnV.JnP)control).IsEffectivelyActive())
 				state |= Quaratia.Platform.ControlState.Disabled;
 			return state;
 		}

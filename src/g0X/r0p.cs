@@ -139,14 +139,14 @@ namespace g0X
             }
             V0H.TextLabel descriptionLabel = new V0H.TextLabel(description, CreateFont(false), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             // Ten units keep the description clear of the title.
-            descriptionLabel.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
+            descriptionLabel.Margin = new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0);
             AddRow(1, descriptionLabel);
         }
 
         private void AddRow(int row, GnV.JnP control)
         {
             fnN.xn3.TsF3<int>(control, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, row);
-            popupPanel.Es7T(control, true);
+            popupPanel.AddControl(control, true);
         }
 
         private static pxAF.gxAJ CreateFont(bool bold)
@@ -163,13 +163,13 @@ namespace g0X
             switch (Hst4)
             {
                 case PopupShape.ArrowLeft:
-                    popupPanel.XsoH(new global::Quaratia.RectD(20.0, 0.0, 10.0, 10.0));
+                    popupPanel.Margin = new global::Quaratia.RectD(20.0, 0.0, 10.0, 10.0);
                     break;
                 case PopupShape.ArrowRight:
-                    popupPanel.XsoH(new global::Quaratia.RectD(10.0, 0.0, 20.0, 10.0));
+                    popupPanel.Margin = new global::Quaratia.RectD(10.0, 0.0, 20.0, 10.0);
                     break;
                 case PopupShape.Normal:
-                    popupPanel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
+                    popupPanel.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
                     break;
             }
         }

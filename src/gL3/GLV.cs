@@ -125,7 +125,7 @@ namespace gL3
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(133496)),
                 Selected = this.ihfz()
             };
-            this.rh5C.XsoH(new global::Quaratia.RectD(15d, 5d, 0d, 0d));
+            this.rh5C.Margin = new global::Quaratia.RectD(15d, 5d, 0d, 0d);
             this.rh5C.Av6m(this.OnCheckBoxChanged);
 
             var popup = new wfu.Ofq(wxDc.FxDB.bJku(133514), true, false, (EO3.kOV)null)
@@ -134,9 +134,9 @@ namespace gL3
             };
             popup.hs7F(Quaratia.Platform.BorderStyle.None);
             popup.MsgR(true);
-            popup.XsoH(new global::Quaratia.RectD(10d, 0d, 0d, 0d));
+            popup.Margin = new global::Quaratia.RectD(10d, 0d, 0d, 0d);
 
-            this.ks7M(new GnV.JnP[] { this.stateSelector, popup });
+            this.AddControls(new GnV.JnP[] { this.stateSelector, popup });
         }
 
         protected void wh51()
@@ -201,7 +201,7 @@ namespace gL3
                         }
                     default:
                         {
-                            item.Visible = item.os8R();
+                            item.Visible = item.IsEffectivelyActive();
                             break;
                         }
                 }

@@ -56,14 +56,14 @@ namespace gL8
             // The height is recomputed each time the editor list resizes. It is the link's height
             // plus the list's height plus a 10-pixel gap, so with a 20-pixel link and a 200-pixel
             // list it is 230.
-            dhfS().Ms8p((sender, args) => Height = zh9j.Height + 10 + dhfS().Height);
+            dhfS().Resize += (sender, args) => Height = zh9j.Height + 10 + dhfS().Height;
             var statesLink = new V0H.TextLabel(string.Concat(wxDc.FxDB.bJku(117736), hVv.VV2.DT1g("_HOVER_STATES_LINK_TITLE")), norratra.HtN.Current.yvN3(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             statesLink.SetStyleName("States");
             statesLink.tvpw(norratra.HtN.avcn().LinkMouseoverColor);
             statesLink.Cursor = bxT8.rxTa.OWCp();
             statesLink.rCEj(true);
             zh9j = statesLink;
-            ks7M(new GnV.JnP[] {dhfS(), zh9j});
+            AddControls(new GnV.JnP[] {dhfS(), zh9j});
             zh9j.osDP(OnStatesLinkClicked);
             GCsJ();
         }
@@ -106,7 +106,7 @@ namespace gL8
         {
             // Ah5w stays off while the state settings open. It is switched back on only when
             // Ls7z() reports false afterwards.
-            if (zh9j.os8R())
+            if (zh9j.IsEffectivelyActive())
             {
                 Ah5w(false);
                 gL3.GLV.dh5k(mh5W, ih5T(), lhfY());
@@ -261,7 +261,7 @@ namespace gL8
             {
                 lhnH(global::Quaratia.RectD.Zero);
                 this.owner = owner;
-                Es7T(nhUT, true);
+                AddControl(nhUT, true);
                 AddProperties(PName.BASE_STYLE, PName.TYPEFACE);
             }
 

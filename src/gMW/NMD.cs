@@ -47,7 +47,7 @@ namespace gMW
 
         public NMD(qMR a) : base(a)
         {
-            base.AyPb(false);
+            base.SetActive(false);
             this.designer = a;
             // Lower value than the 4096 the handles use.
             base.SetOrder(1280);

@@ -159,7 +159,7 @@ namespace gR7
 
 		protected void wMRE()
 		{
-			Es7T(defaultControl, true);
+			AddControl(defaultControl, true);
 		}
 
 		protected void eMRI()
@@ -228,7 +228,7 @@ namespace gR7
 
 		private void OnContentCommitStateChanged(object sender, S2p.ValueEventArgs<bool> e)
 		{
-			teamButton.ts8x(e.Value);
+			teamButton.SetActive(e.Value);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -253,7 +253,7 @@ namespace gR7
 			base.OnPaint(ea);
 			if (!wMRr())
 				return;
-			gxqi.Qxqy rectangle = asoC();
+			gxqi.Qxqy rectangle = ClientRectangle;
 			// The separator line sits 29 units below the top, just above the 30-unit content
 			// inset.
 			double y = rectangle.Top + 29d;
@@ -261,7 +261,7 @@ namespace gR7
 			nxAg.NxAU borderColor = norratra.HtN.avcn().PrimaryBorderColor;
 			global::Strokes.StrokePen pen = borderColor.lm7n(1d);
 			global::Geometry.Vector2D point = new global::Geometry.Vector2D(0d, y);
-			rectangle = asoC();
+			rectangle = ClientRectangle;
 			context.oCyy(pen, point, new global::Geometry.Vector2D(rectangle.Right, y));
 		}
 
@@ -272,7 +272,7 @@ namespace gR7
 			// An alpha of 170 out of 255 makes the overlay about two-thirds opaque, so the content
 			// behind it stays faintly visible.
 			color = color.WithAlpha(170);
-			context.tCym(color.Pm7S(), ((GnV.JnP)sender).asoC());
+			context.tCym(color.Pm7S(), ((GnV.JnP)sender).ClientRectangle);
 		}
 
 		private void OnServerSelectionChanged(object sender, tvx.evs e)
@@ -381,7 +381,7 @@ namespace gR7
 				PM6.RMZ editor = (PM6.RMZ)VMxT.DiagramEditor;
 				global::Geometry.Vector2D location = editor.AbsoluteLocation;
 				double x = location.X;
-				gxqi.Qxqy rectangle = editor.ms8t();
+				gxqi.Qxqy rectangle = editor.Bounds;
 				double editorRight = x + rectangle.Width;
 				rectangle = ((EO3.kOV)VMxT.RCAD()).Rect;
 				double right = editorRight - rectangle.Width;
@@ -416,7 +416,7 @@ namespace gR7
 				// Enter is marked as handled before the team button is checked, so it is consumed
 				// even when the button does not act.
 				args.RvPa(true);
-				if (teamButton.os8R())
+				if (teamButton.IsEffectivelyActive())
 					teamButton.qsDx();
 			}
 			base.OnKeyStroke(args);

@@ -133,7 +133,7 @@ namespace h49
             H4h.k4c content = Content;
             Gfl.ffr buttons = content == null ? null : content.xhpN();
             if (buttons == null) return;
-            buttons.ts8x(ShowCancelButton);
+            buttons.SetActive(ShowCancelButton);
             buttons.Visible = ShowButtons;
         }
 

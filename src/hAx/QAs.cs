@@ -34,14 +34,14 @@ namespace hAx
         {
             VnM.jni row = new VnM.jni(false, 14.0, true, (IEnumerable<GnV.JnP>)null);
             global::Quaratia.SizeD iconSize = jCMb();
-            row.XsoH(new global::Quaratia.RectD(iconSize.Width, iconSize.Height));
+            row.Margin = new global::Quaratia.RectD(iconSize.Width, iconSize.Height);
             row.ksCD(false);
 
             VnM.jni textColumn = new VnM.jni(true, 2.0, true, (IEnumerable<GnV.JnP>)null);
             if (global::MelsaVan.StringExtensions.IsNotEmpty(title))
             {
                 V0H.TextLabel titleLabel = new V0H.TextLabel(title, AppRuntime.AppHost.Assets.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-                textColumn.Es7T(titleLabel, true);
+                textColumn.AddControl(titleLabel, true);
             }
 
             // Width left for text after two icon widths, the badge width and the 14-unit row
@@ -66,7 +66,7 @@ namespace hAx
                         nameLabel.Text = global::MelsaVan.StringExtensions.Truncate(name, visibleLength, false);
                     }
 
-                    textColumn.Es7T(nameLabel, true);
+                    textColumn.AddControl(nameLabel, true);
                 }
 
                 string description = entry.vvUD();
@@ -84,12 +84,12 @@ namespace hAx
                         descriptionLabel.Text = string.Concat(description.Substring(0, Math.Max(0, visibleLength)), wxDc.FxDB.bJku(32214));
                     }
 
-                    textColumn.Es7T(descriptionLabel, true);
+                    textColumn.AddControl(descriptionLabel, true);
                 }
             }
 
             // The badge comes first, so the text column sits to the right of it.
-            row.ks7M(new GnV.JnP[]
+            row.AddControls(new GnV.JnP[]
             {
                 new JAH.XAd(entry, matcher, NCM8()),
                 textColumn,
@@ -109,7 +109,7 @@ namespace hAx
             // The list is as wide as one icon plus the wCMO margin (4 unless overridden), with the
             // height the caller passes.
             result.AsqZ(new global::Quaratia.RectD(iconSize.Width + wCMO(), (double)height));
-            result.XsoH(new global::Quaratia.RectD(0.0, 7.0));
+            result.Margin = new global::Quaratia.RectD(0.0, 7.0);
             return result;
         }
 
@@ -121,7 +121,7 @@ namespace hAx
                 Vertical = false,
             };
             result.Xsw0(wxDc.FxDB.bJku(32224));
-            result.XsoH(new global::Quaratia.RectD(0.0));
+            result.Margin = new global::Quaratia.RectD(0.0);
             return result;
         }
 

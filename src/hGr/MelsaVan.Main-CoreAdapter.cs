@@ -14,7 +14,7 @@ using System.Linq;
 namespace hGr {
     public partial class jGI : global::MelsaVan.Models.Grid.GridTrackSizeList, ix7i.yx7y, Vp0.Gpt {
         private void FtA1(object sender, System.EventArgs e) {
-            IEnumerable<TreeNodeObject> nodes = otAs(Etjc[((Eff.wfO)sender).LsoI()]);
+            IEnumerable<TreeNodeObject> nodes = otAs(Etjc[((Eff.wfO)sender).Parent]);
             ztAK(DiagramEditor, nodes);
         }
 
@@ -75,15 +75,15 @@ namespace hGr {
             Etjc[valueLabel] = ids;
             dtjN[valueLabel] = prop;
             link.osDP(TtAZ);
-            layout.Es7T(link, true);
-            layout.Es7T(valueLabel, true);
+            layout.AddControl(link, true);
+            layout.AddControl(valueLabel, true);
             return layout;
         }
 
         private void TtAZ(object sender, System.EventArgs e) {
             // The row holds the link at index 0 and the value label at index 1, in the order rtAl
             // adds them. Changing that order breaks this lookup.
-            GnV.JnP valueLabel = ((Eff.wfO)sender).LsoI().Js7m(1);
+            GnV.JnP valueLabel = ((Eff.wfO)sender).Parent.GetControl(1);
             // Only browser pinning opens a dialog. Other properties do nothing on click.
             if (dtjN[valueLabel] != WidgetSpecificProps.PinToBrowser) {
                 return;
@@ -256,10 +256,10 @@ namespace hGr {
         }
 
         private void QtA7(object sender, C20.a2t e) {
-            GnV.JnP row = ((Eff.wfO)sender).LsoI();
+            GnV.JnP row = ((Eff.wfO)sender).Parent;
             // The bound text box sits two positions before the clicked link in the same row.
             // Adding controls between them shifts this offset.
-            var textBox = (P0y.H0b)row.Js7m(row.Ns7v((Eff.wfO)sender) - 2);
+            var textBox = (P0y.H0b)row.GetControl(row.IndexOfControl((Eff.wfO)sender) - 2);
             this.mtpz<CF6.oFZ>(new Hg3.agl<ICollection<string>,
                 CF6.oFZ>(gM2.bM9.OyBb), Etjc[textBox], null);
         }
@@ -301,7 +301,7 @@ namespace hGr {
 
             // Cells fill the two columns row by row: both headers first, then the hint box and the
             // second editor under them.
-            layout.ks7M(new GnV.JnP[] {
+            layout.AddControls(new GnV.JnP[] {
                 firstHeader,
                 secondHeader,
                 hintBox,
@@ -383,7 +383,7 @@ namespace hGr {
 
         private void ztAV() {
             GnV.JnP focusTarget = null;
-            using (atjZ.PsDj(true)) {
+            using (atjZ.BeginUpdateScope(true)) {
                 atjZ.ClearControls();
                 rtjI.xtLP(ftjD);
                 otjl.xtLP(Ptj7);
@@ -402,7 +402,7 @@ namespace hGr {
                         focusTarget = qtAf(group, ref rows);
                     }
 
-                    atjZ.Es7T(group.Header, true);
+                    atjZ.AddControl(group.Header, true);
                     if (focusTarget != null) {
                         NtjS = null;
                     }
@@ -414,7 +414,7 @@ namespace hGr {
                     return;
                 }
 
-                atjZ.ts8x(rtjI.JtLO());
+                atjZ.SetActive(rtjI.JtLO());
             }
 
             // The pending focus request is consumed once, whether or not a target was found.
@@ -472,9 +472,9 @@ namespace hGr {
 
                 // Every row but HasIxStyle gets a 15 left indent.
                 if (entry.Key != WidgetSpecificProps.HasIxStyle) {
-                    entry.Value.XsoH(new global::Quaratia.RectD(15d, 0d));
+                    entry.Value.Margin = new global::Quaratia.RectD(15d, 0d);
                 } else {
-                    entry.Value.XsoH(new global::Quaratia.RectD(0d, 0d));
+                    entry.Value.Margin = new global::Quaratia.RectD(0d, 0d);
                 }
 
                 rows.InsertControl(index, entry.Value, true);
@@ -496,20 +496,20 @@ namespace hGr {
                 // When the group has more than one row, the last row gets bottom padding: 11 after
                 // HasIxStyle, else 13. The first row's bottom padding is reset to 0.
                 if (lastRow != firstRow) {
-                    lastRow.XsoH(new global::Quaratia.RectD(
-                        lastRow.pso9().Left,
-                        lastRow.pso9().Top,
-                        lastRow.pso9().Right,
+                    lastRow.Margin = new global::Quaratia.RectD(
+                        lastRow.Margin.Left,
+                        lastRow.Margin.Top,
+                        lastRow.Margin.Right,
                         lastProp
                         == WidgetSpecificProps.HasIxStyle
                             ? 11
-                            : 13));
+                            : 13);
                     if (firstRow != null) {
-                        firstRow.XsoH(new global::Quaratia.RectD(
-                            firstRow.pso9().Left,
-                            firstRow.pso9().Top,
-                            firstRow.pso9().Right,
-                            0));
+                        firstRow.Margin = new global::Quaratia.RectD(
+                            firstRow.Margin.Left,
+                            firstRow.Margin.Top,
+                            firstRow.Margin.Right,
+                            0);
                     }
                 }
             }

@@ -98,7 +98,7 @@ namespace hGr
             layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             layout.eshP(4d);
-            layout.Es7T(JbL.sbj.GMGm(c, false), true);
+            layout.AddControl(JbL.sbj.GMGm(c, false), true);
             Qf6.QfZ control = new Qf6.QfZ();
             control.Cs1s(true);
             if (d != null) control.Ns1B(d);
@@ -121,7 +121,7 @@ namespace hGr
                     }
             }
             control.ksk8(Quaratia.Platform.ControlSize.Regular);
-            layout.Es7T(control, true);
+            layout.AddControl(control, true);
             // Registration must happen before the control is shown, since every handler looks up
             // its targets and kind from these maps.
             Etjc[control] = a;
@@ -212,7 +212,7 @@ namespace hGr
             secondButton.ToolTip = Client.DCA6().vWNC().EWdR();
             secondButton.osDP(qtX4);
 
-            j.ks7M(firstButton, secondButton);
+            j.AddControls(firstButton, secondButton);
 
             return j;
         }
@@ -240,7 +240,7 @@ namespace hGr
             dtjN[j] = Quaratia.Platform.Controls.WidgetSpecificProps.SvgToShapes;
 
             z.osDP(OtXR);
-            j.ks7M(z);
+            j.AddControls(z);
 
             return j;
         }
@@ -267,7 +267,7 @@ namespace hGr
             flipVerticalButton.ToolTip = hVv.VV2.DT1g("Flip Vertically");
             flipVerticalButton.osDP(XtXi);
 
-            j.ks7M(flipHorizontalButton, flipVerticalButton);
+            j.AddControls(flipHorizontalButton, flipVerticalButton);
 
             return j;
         }
@@ -320,18 +320,18 @@ namespace hGr
             Client.DCA6().IWNM().oWdD(dtXG);
             ptjV.osDP(xtXE);
 
-            j.ks7M(dtj9, FtjH, OtjF, ptjV);
+            j.AddControls(dtj9, FtjH, OtjF, ptjV);
 
             return j;
         }
         private void WtXP(object a , System.EventArgs b) {
-            dtj9.ts8x(Client.DCA6().UWcS().gWdE());
+            dtj9.SetActive(Client.DCA6().UWcS().gWdE());
         }
         private void GtXk(object a , System.EventArgs b) {
             Client.DCA6().UWcS().Info.Value = true;
         }
         private void etX3(object a , System.EventArgs b) {
-            FtjH.ts8x(Client.DCA6().AWcp().gWdE());
+            FtjH.SetActive(Client.DCA6().AWcp().gWdE());
         }
     }
 }

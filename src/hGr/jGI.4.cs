@@ -67,7 +67,7 @@ namespace hGr
 
     private void ztXK(object sender, EventArgs e)
     {
-      OtjF.ts8x(Client.DCA6().RWcY().gWdE());
+      OtjF.SetActive(Client.DCA6().RWcY().gWdE());
     }
 
     private void KtXQ(object sender, EventArgs e)
@@ -77,7 +77,7 @@ namespace hGr
 
     private void dtXG(object sender, EventArgs e)
     {
-      ptjV.ts8x(Client.DCA6().IWNM().gWdE());
+      ptjV.SetActive(Client.DCA6().IWNM().gWdE());
     }
 
     private void xtXE(object sender, EventArgs e)
@@ -100,13 +100,13 @@ namespace hGr
       wfO.Qs8T(true);
       wfO.Font = jGI.Ctj5;
       wfO linkButton = wfO;
-      row.Es7T((JnP) linkButton, true);
+      row.AddControl((JnP) linkButton, true);
       this.Etjc[(JnP) row] = widgetIds;
       this.dtjN[(JnP) row] = WidgetSpecificProps.ListItems;
       TextLabel h0d = new TextLabel("", (gxAJ) null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       h0d.Font = jGI.Ctj5;
       TextLabel summaryLabel = h0d;
-      row.Es7T((JnP) summaryLabel, true);
+      row.AddControl((JnP) summaryLabel, true);
       linkButton.osDP(new EventHandler<a2t>(this.vtXl));
       return (JnP) row;
     }
@@ -117,7 +117,7 @@ namespace hGr
       vxqL scrollPosition = Host.GCG9();
       // The scroll position is saved before the editor dialog runs and restored after the widgets
       // are refreshed. This keeps the panel from jumping while it rebuilds.
-      new Tj3(DiagramObjectExtensions.OfTypeName<ListObject>(Widgets, this.Etjc[((wfO) sender).LsoI()]), DiagramEditor).Khp2();
+      new Tj3(DiagramObjectExtensions.OfTypeName<ListObject>(Widgets, this.Etjc[((wfO) sender).Parent]), DiagramEditor).Khp2();
       DiagramEditor.fMUp(widgets, false, true);
       Host.NCGf(scrollPosition);
     }
@@ -310,7 +310,7 @@ namespace hGr
       this.Etjc[(JnP) h0d] = widgetIds;
       this.dtjN[(JnP) h0d] = WidgetSpecificProps.ShapeReferencePage;
       wfO.osDP(new EventHandler<a2t>(this.vtX8));
-      grid.ks7M(new JnP[2]{ (JnP) wfO, (JnP) h0d });
+      grid.AddControls(new JnP[2]{ (JnP) wfO, (JnP) h0d });
       return (JnP) grid;
     }
 
@@ -318,7 +318,7 @@ namespace hGr
     {
       // The page label is the second child of the grid, index 1, after the button, as added in
       // jtXo. Its Etjc entry gives the shapes to edit.
-      JnP pageLabel = ((wfO) sender).LsoI().Js7m(1);
+      JnP pageLabel = ((wfO) sender).Parent.GetControl(1);
       IEnumerable<VectorShape> shapes = DiagramObjectExtensions.OfTypeName<VectorShape>(Widgets, this.Etjc[pageLabel]);
       vxqL scrollPosition = Host.GCG9();
       jGI.ctXd(DiagramEditor, shapes);
@@ -374,7 +374,7 @@ namespace hGr
           string title = OVE.CT3r;
           string message = OVE.FormatNameList(zgc.ITqD<string>(zgc.Select<Guid, string>((IEnumerable<Guid>) circularCheck.badScreenShot.CircularChainIds, new igb<Guid, string>(circularCheck.ehm))), true);
           Qxqy rect = circularCheck.badScreenShot.Rect;
-          r0p.VswQ(title, message, ((JnP) a).vsDY(rect.dCh9() + new vxqL(10.0, 0.0)), true);
+          r0p.VswQ(title, message, ((JnP) a).PointToScreen(rect.dCh9() + new vxqL(10.0, 0.0)), true);
           return;
         }
       }
@@ -410,7 +410,7 @@ namespace hGr
       VnM.jni panel = jni;
       wGb wGb = new wGb();
       wGb.Client = this.Client;
-      wGb.XsoH(new SxQx(0.0, 0.0, 0.0, 0.0));
+      wGb.Margin = new SxQx(0.0, 0.0, 0.0, 0.0);
       wGb styleEditor = wGb;
       this.Etjc[(JnP) styleEditor] = widgetIds;
       // Registered under HasIxStyle so that the style editor is refreshed with the selected
@@ -421,13 +421,13 @@ namespace hGr
       h0d.Text = VV2.DT1g(FxDB.bJku(87054));
       h0d.Qs8T(true);
       h0d.VerticalAlignment = AxStringAlignment.Center;
-      h0d.XsoH(new SxQx(15.0, 0.0, 15.0, 5.0));
+      h0d.Margin = new SxQx(15.0, 0.0, 15.0, 5.0);
       TextLabel header = h0d;
       JnPProvider ftY = new JnPProvider(LayoutAlignment.Far, LayoutAlignment.Center, new SxQx());
-      ftY.XsoH(new SxQx(15.0, 0.0, 15.0, 0.0));
+      ftY.Margin = new SxQx(15.0, 0.0, 15.0, 0.0);
       ftY.Content = styleEditor.ftph();
       JnPProvider footer = ftY;
-      panel.ks7M(new JnP[3]{ (JnP) header, (JnP) styleEditor, (JnP) footer });
+      panel.AddControls(new JnP[3]{ (JnP) header, (JnP) styleEditor, (JnP) footer });
       return (JnP) panel;
     }
   }

@@ -26,13 +26,13 @@ namespace hGr
             if (b == WidgetSpecificProps.ShapeReferencePage)
             {
                 // Only relevant when the element at index 1 carries non-blank text.
-                return !global::MelsaVan.StringExtensions.IsEmpty(((V0H.TextLabel)a.Js7m(1)).Text);
+                return !global::MelsaVan.StringExtensions.IsEmpty(((V0H.TextLabel)a.GetControl(1)).Text);
             }
 
             if (b == WidgetSpecificProps.AssignSubmit)
             {
                 // Relevant unless the element at index 1 holds one particular default text.
-                return ((Eff.wfO)a.Js7m(1)).Text != hVv.VV2.DT1g(wxDc.FxDB.bJku(87738));
+                return ((Eff.wfO)a.GetControl(1)).Text != hVv.VV2.DT1g(wxDc.FxDB.bJku(87738));
             }
 
             if (b == WidgetSpecificProps.Selected)

@@ -65,7 +65,7 @@ namespace hGr
                                 // The enabled state comes from every ImageBox in Widgets, not only
                                 // those filtered by typeNames. The checked value above uses the
                                 // filtered set.
-                                cachedEditor.Key.ts8x(Wgh.zgc.WTqi<ImageBox>(Widgets.OfType<ImageBox>(), (ImageBox widget) => widget.CanPreserveCorners));
+                                cachedEditor.Key.SetActive(Wgh.zgc.WTqi<ImageBox>(Widgets.OfType<ImageBox>(), (ImageBox widget) => widget.CanPreserveCorners));
                                 break;
                             case WidgetSpecificProps.FitToContent:
                                 checkBox.Selected = jtpL<bool, DynamicPanel>(false, LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => widget.FitToContent);
@@ -160,7 +160,7 @@ namespace hGr
                                 }
                             case WidgetSpecificProps.ListItems:
                                 // List items are edited through sub-editor 1 of this editor.
-                                ntXZ((V0H.TextLabel)(object)cachedEditor.Key.Js7m(1), typeNames);
+                                ntXZ((V0H.TextLabel)(object)cachedEditor.Key.GetControl(1), typeNames);
                                 break;
                             case WidgetSpecificProps.VectorOps:
                                 // Vector operations are refreshed from the whole selection and the
@@ -191,7 +191,7 @@ namespace hGr
                                     // The dependent editor is enabled only while the folder
                                     // checkbox is selected. For that reason it must be set after
                                     // utm.Selected has been assigned.
-                                    kDu.pyVF().ts8x(utm.Selected);
+                                    kDu.pyVF().SetActive(utm.Selected);
                                     // The built-in collapsed and expanded images are passed as the
                                     // fallbacks for the two image editors.
                                     BmV.ImageAsset p = lvt.gvv.LvCe(uvO.Hv0.tree0_collapsed, "", -1.0, true);
@@ -218,11 +218,11 @@ namespace hGr
                                     // Sub-editors 3 to 7 of the grid are enabled or disabled
                                     // individually from the same list of tree nodes. The list is
                                     // materialized once so the five checks see the same items.
-                                    grid.Js7m(3).ts8x(etA4(treeNodes));
-                                    grid.Js7m(4).ts8x(TtAx(treeNodes));
-                                    grid.Js7m(5).ts8x(XtAg(treeNodes));
-                                    grid.Js7m(6).ts8x(btA3(treeNodes));
-                                    grid.Js7m(7).ts8x(CtAQ(treeNodes));
+                                    grid.GetControl(3).SetActive(etA4(treeNodes));
+                                    grid.GetControl(4).SetActive(TtAx(treeNodes));
+                                    grid.GetControl(5).SetActive(XtAg(treeNodes));
+                                    grid.GetControl(6).SetActive(btA3(treeNodes));
+                                    grid.GetControl(7).SetActive(CtAQ(treeNodes));
                                     break;
                                 }
                             case WidgetSpecificProps.AssignSubmit:

@@ -113,7 +113,7 @@ namespace hGr
 			// or analytics promo property.
 			KeyValuePair<GnV.JnP, WidgetSpecificProps> entry = Wgh.zgc.First<KeyValuePair<GnV.JnP, WidgetSpecificProps>>(this.dtjN, (KeyValuePair<GnV.JnP, WidgetSpecificProps> pair) => pair.Value == WidgetSpecificProps.ReferencePageViewer || pair.Value == WidgetSpecificProps.FramePreview || pair.Value == WidgetSpecificProps.AnalyticsPromo);
 			uTC.ETT viewer = (uTC.ETT)entry.Key;
-			GnV.JnP header = Wgh.zgc.First<GnV.JnP>(viewer.LsoI().rs7e());
+			GnV.JnP header = Wgh.zgc.First<GnV.JnP>(viewer.Parent.rs7e());
 			Screenshot screenshot = Wgh.zgc.RTqu<Screenshot>(this.Widgets.OfTypeName<Screenshot>(new string[] { wxDc.FxDB.bJku(16224) }));
 			// Without a screenshot that has a preview map, the viewer is only cleared and the
 			// header is left as it was.
@@ -127,7 +127,7 @@ namespace hGr
 					// The header is always shown when there is a preview map. The viewer itself is
 					// shown only when a package is referred to.
 					header.Visible = true;
-					header.ts8x(hasPackage);
+					header.SetActive(hasPackage);
 					viewer.Visible = hasPackage;
 					viewer.QCDk(screenshot.PreviewMap);
 					// This is reset before the diagram is applied, so no value from an earlier
@@ -305,7 +305,7 @@ namespace hGr
 				this.icon = iconBox;
 				Tto.JnPProvider panel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
 				panel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
-				panel.ksoA(300.0);
+				panel.MinimumWidth = 300.0;
 				VnM.jni row = new VnM.jni(true, 0.0, true, null);
 				row.Vertical = false;
 				row.zsCZ(5.0);
@@ -315,12 +315,12 @@ namespace hGr
 				actionLink.WsGT(Quaratia.Platform.ControlSize.Regular);
 				this.link = actionLink;
 				this.Link.osDP(new EventHandler<C20.a2t>(this.OnLinkClicked));
-				row.ks7M(new GnV.JnP[]
+				row.AddControls(new GnV.JnP[]
 				{
 					this.Link
 				});
-				panel.Es7T(row, true);
-				this.ks7M(new GnV.JnP[]
+				panel.AddControl(row, true);
+				this.AddControls(new GnV.JnP[]
 				{
 					new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(41460)), jGI.Ctj5, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
 					this.yyVm(),
@@ -370,7 +370,7 @@ namespace hGr
 				this.SyVk().Csmq(size);
 				Tto.JnPProvider panel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
 				panel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
-				panel.ksoA(300.0);
+				panel.MinimumWidth = 300.0;
 				this.SyVk().psmQ(new EventHandler(this.OnValueChanged));
 				VnM.jni row = new VnM.jni(true, 0.0, true, null);
 				row.Vertical = false;
@@ -378,9 +378,9 @@ namespace hGr
 				picker.OsmU.msQ7(ControlContext.ImageControl);
 				picker.OsmU.osDP(new EventHandler<C20.a2t>(this.OnPickClicked));
 				picker.Qsmn.lsmI(new EventHandler(this.syVR));
-				row.Es7T(picker.OsmU, true);
-				panel.Es7T(row, true);
-				this.ks7M(new GnV.JnP[]
+				row.AddControl(picker.OsmU, true);
+				panel.AddControl(row, true);
+				this.AddControls(new GnV.JnP[]
 				{
 					this.SyVk(),
 					panel

@@ -42,11 +42,11 @@ namespace hGr
                 imageOptions = new l4D.R4e();
                 oyVZ().FhYh.FMHH(OnAlignmentChanged);
                 VnM.jni imagePosition = new VnM.jni(false, 0.0, true);
-                imagePosition.Es7T(oyVZ().FhYh, true);
+                imagePosition.AddControl(oyVZ().FhYh, true);
                 oyVZ().shYw.Bs1I(OnRepeatChanged);
                 // Child order sets the layout: expand/collapse icons, then image position, then
                 // repeat.
-                ks7M(expandCollapse, imagePosition, oyVZ().shYw);
+                AddControls(expandCollapse, imagePosition, oyVZ().shYw);
             }
             private void OnAlignmentChanged(object sender, EventArgs e)
             {
@@ -110,7 +110,7 @@ namespace hGr
                 stylesPanel = new VnM.jni(true, 0.0, true);
                 stylesPanel.zsCZ(17.0);
                 // Left padding of 20 indents the style options under the expanded toggle.
-                stylesPanel.XsoH(new global::Quaratia.RectD(20.0, 0.0, 0.0, 0.0));
+                stylesPanel.Margin = new global::Quaratia.RectD(20.0, 0.0, 0.0, 0.0);
                 VnM.jni linkPanel = new VnM.jni(true, 0.0, true);
                 linkPanel.Vertical = false;
                 linkPanel.zsCZ(11.0);
@@ -129,9 +129,9 @@ namespace hGr
                 // Both icon pickers use a 9x9 size and differ only in the showOutline flag.
                 plainIcons = new KD7(Editor, RyVy(), Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse, new global::Quaratia.SizeD(09.0, 09.0), false);
                 outlinedIcons = new KD7(Editor, RyVy(), Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse, new global::Quaratia.SizeD(09.0, 09.0), true);
-                linkPanel.ks7M(firstStyleLink, secondStyleLink);
-                iconPanel.ks7M(plainIcons, outlinedIcons);
-                stylesPanel.ks7M(linkPanel, iconPanel);
+                linkPanel.AddControls(firstStyleLink, secondStyleLink);
+                iconPanel.AddControls(plainIcons, outlinedIcons);
+                stylesPanel.AddControls(linkPanel, iconPanel);
                 // Each style link replaces both images with a built-in pair and always sets the
                 // node expanded, whatever the toggle shows.
                 firstStyleLink.osDP((_, __) =>
@@ -153,7 +153,7 @@ namespace hGr
                         return Quaratia.DocumentModel.Objects.RootTreeNodeEdit.GetEdit(obj, true, obj.RootShowIcon, collapsedImage, expandedImage);
                     });
                 });
-                ks7M(expandedButton, stylesPanel);
+                AddControls(expandedButton, stylesPanel);
             }
         }
 
@@ -186,7 +186,7 @@ namespace hGr
                 infoButton.osDP(NyVS);
                 infoButton.qsEc(NyVS);
 
-                ks7M(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(204032)), Ctj5, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), infoButton);
+                AddControls(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(204032)), Ctj5, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), infoButton);
             }
             private void NyVS(object sender, EventArgs e)
             {
@@ -261,7 +261,7 @@ namespace hGr
                         // A widget counts only when its style property has more than one entry and
                         // entry 1 is a YGy.wGb. Widgets without the property, and shorter or
                         // differently typed entries, are skipped.
-                        if (styleProp != null && styleProp.vs7s() > 1 && styleProp.Js7m(1) is YGy.wGb block)
+                        if (styleProp != null && styleProp.GetControlCount() > 1 && styleProp.GetControl(1) is YGy.wGb block)
                         {
                             this.current = block;
                             this.state = 1;

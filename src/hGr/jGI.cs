@@ -96,15 +96,15 @@ namespace hGr
             FtAp().UtZB().Visible = false;
 
             wue.IuK panel = new wue.IuK(Client, true, true, true);
-            panel.ksoA(260d);
+            panel.MinimumWidth = 260d;
             listPanel = panel;
 
             GnV.JnP spacer = new GnV.JnP();
-            Gsoz(1d);
+            MinimumHeight = 1d;
             spacer.Height = 1d;
             spacer.tCsB(wxDc.FxDB.bJku(32224));
             // The vertical stack is the header, a spacer 1 unit tall, then the list panel.
-            ks7M(new GnV.JnP[] { FtAp(), spacer, qtA6() });
+            AddControls(new GnV.JnP[] { FtAp(), spacer, qtA6() });
 
             CreateGroups();
             qtA6().MtGu(spacerPanel);
@@ -383,7 +383,7 @@ namespace hGr
 
                 // Panel and header updates run inside the PsDj(true) scope; the change
                 // notifications below are raised only after that scope closes.
-                using (PsDj(true))
+                using (BeginUpdateScope(true))
                 {
                     int count = Wgh.zgc.Count<YJv.oJ2>(widgetList);
                     qtA6().etGp(expandedWidgets);

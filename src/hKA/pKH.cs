@@ -280,7 +280,7 @@ namespace hKA
 		{
 			if (e.HvP5() == Quaratia.Platform.AxMouseButtons.Right)
 			{
-				global::Geometry.Vector2D n = vsDY(e.Location);
+				global::Geometry.Vector2D n = PointToScreen(e.Location);
 				Client.ShowContextMenu(Client.DCA6().UW5N(), n);
 			}
 			base.qC2J(e);

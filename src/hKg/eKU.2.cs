@@ -81,7 +81,7 @@ namespace hKg
                 catch (Exception ex)
                 {
                     // The message is placed at the image's screen location.
-                    EditorDlgs.VswQ(L10N.DT1g("An Image cannot be converted."), L10N.DT1g("Failed to convert an Image to Svg\r\n" + ex.Message), ((IEditorView)editor).vsDY(imageBoxSizing.Location), true);
+                    EditorDlgs.VswQ(L10N.DT1g("An Image cannot be converted."), L10N.DT1g("Failed to convert an Image to Svg\r\n" + ex.Message), ((IEditorView)editor).PointToScreen(imageBoxSizing.Location), true);
                 }
             }
 

@@ -292,7 +292,7 @@ namespace hdw
             // on the next repaint.
             ox7b.IImage logo = norratra.HtN.Current.OvcY() ? uvO.Hv0.quaratia_dark_mode_2x : uvO.Hv0.quaratia_2x;
             Ix7j.jx7C canvas = e.uvkq();
-            gxqi.Qxqy bounds = Host.asoC();
+            gxqi.Qxqy bounds = Host.ClientRectangle;
             // Centres the logo by subtracting half its size from the centre of the bounds; for
             // example a 200 by 100 logo in bounds centred at (400, 300) is drawn from (300, 250).
             canvas.yCxI(logo, bounds.Center - logo.Size.ToPoint() / 2d);

@@ -112,7 +112,7 @@ namespace hdw
                 if (skipUpgradeWarning)
                 {
                     var popup = new g0X.r0p(@"", hVv.VV2.IT1i(wxDc.FxDB.bJku(11306), new object[] { iNq.lN7.TTb0().iTvd(2), archiveVersion.iTvd(2) }), 300.0, Quaratia.Platform.WindowlessControls.PopupShape.Normal) { Width = 400.0 };
-                    popup.Show(((PM6.RMZ)DiagramEditor).vsDY(global::Geometry.Vector2D.Zero));
+                    popup.Show(((PM6.RMZ)DiagramEditor).PointToScreen(global::Geometry.Vector2D.Zero));
                 }
                 return;
             }

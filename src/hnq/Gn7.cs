@@ -36,7 +36,7 @@ namespace hnq
         {
             IsZB = isVertical;
             SsZW = thumb;
-            Es7T(SsZW, true);
+            AddControl(SsZW, true);
             SsZW.ss8Y(new System.EventHandler(OnThumbMoved));
         }
         private void OnThumbMoved(object sender, System.EventArgs args)
@@ -96,7 +96,7 @@ namespace hnq
         public override void lCMn(Sv4 mouseArgs)
         {
             base.lCMn(mouseArgs);
-            if(!os8R())
+            if(!IsEffectivelyActive())
             {
                 return;
             }

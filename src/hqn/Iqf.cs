@@ -22,14 +22,14 @@ namespace hqn {
       if (!cxTT.QxTG.StyleName(capabilities) || pxsC.gxsT.op_Equality(customStyle, null)) {
         enabled = false;
       } else if (fxsm.lmmY(customStyle)) {
-        enabled = os8R();
+        enabled = IsEffectivelyActive();
       } else {
         // newProps is invoked only on this branch, so its pending properties decide the outcome
         // only when a style is chosen and fxsm.lmmY rejects it.
-        enabled = os8R() && zgc.PTqx<PropertyValue>(newProps.Invoke());
+        enabled = IsEffectivelyActive() && zgc.PTqx<PropertyValue>(newProps.Invoke());
       }
       selectList.as3s(enabled);
-      Ft3O.ts8x(enabled);
+      Ft3O.SetActive(enabled);
     }
   }
 }

@@ -107,14 +107,14 @@ namespace hus {
 
 		public void Jt1F(bool showFitButtons, bool showCustomRow, bool optionChecked, bool optionEnabled, bool reservedA, bool reservedB, bool showBooleanOperations, bool showSingleFit, bool fitWidth, bool fitHeight) {
 			
-			using (PsDj(true)) {
+			using (BeginUpdateScope(true)) {
 				optionsRow.Visible = showFitButtons || showCustomRow || showSingleFit;
 				fitGrid.Visible = showFitButtons;
 				customRow.Visible = showCustomRow;
-				booleanRow.LsoI().Visible = showBooleanOperations;
+				booleanRow.Parent.Visible = showBooleanOperations;
 				singleFitRow.Visible = showSingleFit;
 				vtQM.KsEv(optionChecked);
-				vtQM.ts8x(optionEnabled);
+				vtQM.SetActive(optionEnabled);
 				// In single-fit mode the fit-width state is shown on singleFitWidthButton,
 				// otherwise on fitWidthButton. fitHeightButton is always updated.
 				if (showSingleFit)
@@ -189,7 +189,7 @@ namespace hus {
 		}
 
 		void UpdateRotationEnabled() {
-			XtKo().ts8x(QxTG.Rotation(Client.Capabilities));
+			XtKo().SetActive(QxTG.Rotation(Client.Capabilities));
 		}
 
 		public euc btK1() {
@@ -238,7 +238,7 @@ namespace hus {
 		}
 		public void ktKH(JnP value) {
 			if (radiusContent != null && radiusContent != value) {
-				radiusGrid.is7B(radiusContent, value);
+				radiusGrid.ReplaceControl(radiusContent, value);
 			}
 			radiusContent = value;
 		}
@@ -248,7 +248,7 @@ namespace hus {
 		}
 		public void ztK2(JnP value) {
 			if (extraContent != null && extraContent != value) {
-				extraHost.is7B(extraContent, value);
+				extraHost.ReplaceControl(extraContent, value);
 			}
 			extraContent = value;
 		}
@@ -283,10 +283,10 @@ namespace hus {
 				if (movable && mf == MovementFreedom.All)
 					break;
 			}
-			btK1().ts8x(movable);
-			otKG().ts8x(movable);
-			FtKl().ts8x(a2K.Horizontal(mf));
-			mtKb().ts8x(a2K.Vertical(mf));
+			btK1().SetActive(movable);
+			otKG().SetActive(movable);
+			FtKl().SetActive(a2K.Horizontal(mf));
+			mtKb().SetActive(a2K.Vertical(mf));
 		}
 
 		public void kt1e() {
@@ -486,14 +486,14 @@ namespace hus {
 				mtKb().Text = VV2.DT1g(FxDB.bJku(57584));
 				XtKo().Text = VV2.DT1g(FxDB.bJku(57716));
 				FtKe = CreateAspectRatioButton(mode, ControlContext.Toolbar);
-				FtKe.ksoA(14d);
-				btK1().XsoH(new SxQx(0d, 0d, 11d, 0d));
-				otKG().XsoH(new SxQx(0d, 0d, 11d, 0d));
-				FtKe.XsoH(new SxQx(5d, 0d, 5d, 0d));
+				FtKe.MinimumWidth = 14d;
+				btK1().Margin = new SxQx(0d, 0d, 11d, 0d);
+				otKG().Margin = new SxQx(0d, 0d, 11d, 0d);
+				FtKe.Margin = new SxQx(5d, 0d, 5d, 0d);
 				jni toolbarRow = new jni(false, 0d, true, new JnP[] { btK1(), otKG(), FtKl(), FtKe, mtKb() });
 				// The toolbar layout sizes the whole panel to the row's preferred size.
 				Size = toolbarRow.Size = toolbarRow.MinimumSize;
-				Es7T(toolbarRow, true);
+				AddControl(toolbarRow, true);
 			}
 			else if (mode == GeometryEditorMode.Inspector) {
 				CreateFitButtons();
@@ -516,24 +516,24 @@ namespace hus {
 				FtK5 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 				FtK5.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
 				FtK5.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fixed(55d, double.MinValue) });
-				FtK5.ks7M(new JnP[] { new JnP(), XtKo() });
+				FtK5.AddControls(new JnP[] { new JnP(), XtKo() });
 				positionGrid = CreatePairGrid(btK1(), otKG());
 				sizeGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 				sizeGrid.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
 				sizeGrid.cshi(23d);
 				sizeGrid.Oshq(new GridTrackSize[] { GridTrackSize.Fixed(61d, double.MinValue), GridTrackSize.Fixed(61d, double.MinValue) });
-				sizeGrid.ks7M(new JnP[] { FtKl(), mtKb() });
+				sizeGrid.AddControls(new JnP[] { FtKl(), mtKb() });
 				optionsRow = new jni(true, 0d, true, (IEnumerable<JnP>)null);
 				optionsRow.Vertical = false;
 				optionsRow.zsCZ(10d);
 				optionsRow.Height = Jqv.etk5;
-				optionsRow.ks7M(new JnP[] { fitGrid, customRow, singleFitRow });
+				optionsRow.AddControls(new JnP[] { fitGrid, customRow, singleFitRow });
 				radiusRow = new jni(false, 0d, true, (IEnumerable<JnP>)null);
 				radiusRow.zsCZ(9d);
 				radiusGrid = Jqv.Jtki(Hv0.radius, 12, stK9(), 29, 3, VV2.DT1g(FxDB.bJku(57590)));
 				extraHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Center, default(SxQx)) { Content = gtKV() };
-				radiusRow.ks7M(new JnP[] { radiusGrid, extraHost });
-				geometryGrid.ks7M(new JnP[] { positionGrid, FtK5, sizeGrid, radiusRow });
+				radiusRow.AddControls(new JnP[] { radiusGrid, extraHost });
+				geometryGrid.AddControls(new JnP[] { positionGrid, FtK5, sizeGrid, radiusRow });
 				FtKe = CreateAspectRatioButton(mode, ControlContext.Panel);
 				FtKe.Width = 14d;
 				FtKe.Height = 19d;
@@ -543,48 +543,48 @@ namespace hus {
 				alignLeftButton.esGr(false);
 				// Each alignment button starts enabled or disabled to match its command's current
 				// availability.
-				alignLeftButton.ts8x(Client.DCA6().sWFH().Info.xW9R().gWdE());
+				alignLeftButton.SetActive(Client.DCA6().sWFH().Info.xW9R().gWdE());
 				alignCenterButton = new eua(Client.DCA6().tWF2().Info.xW9R());
 				alignCenterButton.Image = Hv0.align_widgets_center;
 				alignCenterButton.ToolTip = VV2.DT1g(FxDB.bJku(56812));
 				alignCenterButton.esGr(false);
-				alignCenterButton.ts8x(Client.DCA6().tWF2().Info.xW9R().gWdE());
+				alignCenterButton.SetActive(Client.DCA6().tWF2().Info.xW9R().gWdE());
 				alignRightButton = new eua(Client.DCA6().yWFe().Info.xW9R());
 				alignRightButton.Image = Hv0.align_widgets_right;
 				alignRightButton.ToolTip = VV2.DT1g(FxDB.bJku(56840));
 				alignRightButton.esGr(false);
-				alignRightButton.ts8x(Client.DCA6().yWFe().Info.xW9R().gWdE());
+				alignRightButton.SetActive(Client.DCA6().yWFe().Info.xW9R().gWdE());
 				alignTopButton = new eua(Client.DCA6().DWFS().Info.xW9R());
 				alignTopButton.Image = Hv0.align_widgets_top;
 				alignTopButton.ToolTip = VV2.DT1g(FxDB.bJku(37048));
 				alignTopButton.esGr(false);
-				alignTopButton.ts8x(Client.DCA6().DWFS().Info.xW9R().gWdE());
+				alignTopButton.SetActive(Client.DCA6().DWFS().Info.xW9R().gWdE());
 				alignMiddleButton = new eua(Client.DCA6().AlignWidgetsVertMiddle.Info.xW9R());
 				alignMiddleButton.Image = Hv0.align_widgets_middle;
 				alignMiddleButton.ToolTip = VV2.DT1g(FxDB.bJku(37070));
 				alignMiddleButton.esGr(false);
-				alignMiddleButton.ts8x(Client.DCA6().AlignWidgetsVertMiddle.Info.xW9R().gWdE());
+				alignMiddleButton.SetActive(Client.DCA6().AlignWidgetsVertMiddle.Info.xW9R().gWdE());
 				alignBottomButton = new eua(Client.DCA6().CWFr().Info.xW9R());
 				alignBottomButton.Image = Hv0.align_widgets_bottom;
 				alignBottomButton.ToolTip = VV2.DT1g(FxDB.bJku(37098));
 				alignBottomButton.esGr(false);
-				alignBottomButton.ts8x(Client.DCA6().CWFr().Info.xW9R().gWdE());
+				alignBottomButton.SetActive(Client.DCA6().CWFr().Info.xW9R().gWdE());
 				distributeVerticalButton = new eua(Client.DCA6().VWVt().Info.xW9R());
 				distributeVerticalButton.Image = Hv0.align_widgets_vertical;
 				distributeVerticalButton.ToolTip = VV2.DT1g(FxDB.bJku(57620));
 				distributeVerticalButton.esGr(false);
-				distributeVerticalButton.ts8x(Client.DCA6().VWVt().Info.xW9R().gWdE());
+				distributeVerticalButton.SetActive(Client.DCA6().VWVt().Info.xW9R().gWdE());
 				distributeHorizontalButton = new eua(Client.DCA6().WWFL().Info.xW9R());
 				distributeHorizontalButton.Image = Hv0.align_widgets_horizontal;
 				distributeHorizontalButton.ToolTip = VV2.DT1g(FxDB.bJku(57666));
 				distributeHorizontalButton.esGr(false);
-				distributeHorizontalButton.ts8x(Client.DCA6().WWFL().Info.xW9R().gWdE());
+				distributeHorizontalButton.SetActive(Client.DCA6().WWFL().Info.xW9R().gWdE());
 				alignRow = new jni(false, 0d, true, (IEnumerable<JnP>)null);
 				alignRow.zsCZ(2d);
-				alignRow.ks7M(new JnP[] { alignLeftButton, alignCenterButton, alignRightButton, alignTopButton, alignMiddleButton, alignBottomButton, distributeVerticalButton, distributeHorizontalButton });
-				content.ks7M(new JnP[] { alignRow, geometryGrid, optionsRow });
+				alignRow.AddControls(new JnP[] { alignLeftButton, alignCenterButton, alignRightButton, alignTopButton, alignMiddleButton, alignBottomButton, distributeVerticalButton, distributeHorizontalButton });
+				content.AddControls(new JnP[] { alignRow, geometryGrid, optionsRow });
 				Content = content;
-				Es7T(FtKe, true);
+				AddControl(FtKe, true);
 			}
 			// Subscribed in both modes. Dispose removes the handler, so the setting object keeps
 			// no reference to a disposed panel.
@@ -616,7 +616,7 @@ namespace hus {
 			// The boolean-operation buttons sit inside the fit grid. Jt1F hides their host through
 			// booleanRow.LsoI().
 			booleanRow = CreateBooleanOperationsRow();
-			fitGrid.ks7M(new JnP[] { fitWidthButton, fitHeightButton, new Tto.JnPProvider(LayoutAlignment.Far, LayoutAlignment.Fit, default(SxQx)) { Content = booleanRow } });
+			fitGrid.AddControls(new JnP[] { fitWidthButton, fitHeightButton, new Tto.JnPProvider(LayoutAlignment.Far, LayoutAlignment.Fit, default(SxQx)) { Content = booleanRow } });
 		}
 
 		public void lt16(object sender, EventArgs e) {
@@ -639,8 +639,8 @@ namespace hus {
 			singleFitRow.Vertical = false;
 			singleFitRow.zsCZ(2d);
 			singleFitRow.Height = Jqv.etk5;
-			singleFitRow.XsoH(new SxQx(0d, 0d, 0d, 0d));
-			singleFitRow.Es7T(singleFitWidthButton, true);
+			singleFitRow.Margin = new SxQx(0d, 0d, 0d, 0d);
+			singleFitRow.AddControl(singleFitWidthButton, true);
 		}
 
 		public void ct1X(object sender, EventArgs e) {
@@ -669,7 +669,7 @@ namespace hus {
 			excludeButton.Image = Hv0.exclude;
 			excludeButton.esGr(false);
 			excludeButton.ToolTip = VV2.DT1g(FxDB.bJku(57856));
-			row.ks7M(new JnP[] { uniteButton, subtractButton, intersectButton, excludeButton });
+			row.AddControls(new JnP[] { uniteButton, subtractButton, intersectButton, excludeButton });
 			return row;
 		}
 
@@ -703,7 +703,7 @@ namespace hus {
 			FtKl().Ls9I(new EventHandler(dtKs));
 			mtKb().Ls9I(new EventHandler(dtKs));
 			// Lock is enabled only when both the width and height boxes are enabled.
-			o.ts8x(FtKl().os8R() ? mtKb().os8R() : false);
+			o.SetActive(FtKl().IsEffectivelyActive() ? mtKb().IsEffectivelyActive() : false);
 			return o;
 		}
 
@@ -713,7 +713,7 @@ namespace hus {
 			grid.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
 			grid.cshi(23d);
 			grid.Oshq(new GridTrackSize[] { GridTrackSize.Fixed(61d, double.MinValue), GridTrackSize.Fixed(61d, double.MinValue) });
-			grid.ks7M(new JnP[] { widget, content ?? new JnP() });
+			grid.AddControls(new JnP[] { widget, content ?? new JnP() });
 			return grid;
 		}
 
@@ -764,8 +764,8 @@ namespace hus {
 
 		protected void dtKs(object sender, EventArgs e) {
 			// Re-syncs the lock's enabled state once the size boxes' enabled state changes.
-			if (FtKe.os8R() != FtKl().os8R() && mtKb().os8R()) {
-				FtKe.ts8x(FtKl().os8R() ? mtKb().os8R() : false);
+			if (FtKe.IsEffectivelyActive() != FtKl().IsEffectivelyActive() && mtKb().IsEffectivelyActive()) {
+				FtKe.SetActive(FtKl().IsEffectivelyActive() ? mtKb().IsEffectivelyActive() : false);
 			}
 		}
 

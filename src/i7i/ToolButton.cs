@@ -112,7 +112,7 @@ namespace i7i
                 Text = TruncatedText;
                 var NewWidth = TruncatedWidth(Level);
                 // ksoA receives the new width before Width is assigned.
-                ksoA(NewWidth);
+                MinimumWidth = NewWidth;
                 Width = NewWidth;
             }
         }
@@ -123,7 +123,7 @@ namespace i7i
 
             // After re-truncating, the button returned by LsoI is repainted as well, if there is
             // one.
-            var BaseButton = LsoI();
+            var BaseButton = Parent;
             if (BaseButton == null)
             {
                 return;

@@ -108,7 +108,7 @@ namespace iHx
                 editingSuspended = a;
                 // The row visibility changes run inside the scope returned by PsDj(true) and are
                 // grouped until it is disposed.
-                using (PsDj(true))
+                using (BeginUpdateScope(true))
                 {
                     // While paused, rows 0 to 2 (tab strip, notification bar and editor, in the
                     // order they were added) are hidden and only the message panel in row 3 is
@@ -148,10 +148,10 @@ namespace iHx
             // The tab strip height comes from the current appearance and is applied both through
             // Gsoz and as Height.
             double tabHeight = norratra.HtN.Current.qvnP();
-            TabManager.Gsoz(tabHeight);
+            TabManager.MinimumHeight = tabHeight;
             TabManager.Height = tabHeight;
             notificationBar = new cdz.ldm(Client) { Anchor = Quaratia.Platform.Position.All, Visible = false };
-            notificationBar.Gsoz(26d);
+            notificationBar.MinimumHeight = 26d;
             notificationBar.Height = 26d;
             notificationBar.GsdH(new System.EventHandler<QvZ.Sv4>(OnNotificationBarClicked));
             Tto.JnPProvider messagePanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
@@ -168,7 +168,7 @@ namespace iHx
             columns.Add(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
             // A single column, so every child spans the full width.
             Oshq(columns);
-            ks7M(new GnV.JnP[]
+            AddControls(new GnV.JnP[]
             {
                 TabManager,
                 notificationBar,

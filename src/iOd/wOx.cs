@@ -34,7 +34,7 @@ namespace iOd
             JsmX.wssX(16.0);
             // Padding for the outline drawn around the first child.
             JsmX.HssL(new Qxqy(3.5, 3.5, 8.0, 8.0));
-            ks7M(new JnP[2] { JsmX, wsmA });
+            AddControls(new JnP[2] { JsmX, wsmA });
             JsmX.psmQ(OnStateChanged);
         }
 
@@ -57,7 +57,7 @@ namespace iOd
             }
             // Invalidates the sender's bounds grown by one unit on each side so the outline edges
             // repaint too.
-            Notify(((v0w)a).asoC() - new vxqL(1.0, 1.0) + new UxuM(2.0, 2.0));
+            Notify(((v0w)a).ClientRectangle - new vxqL(1.0, 1.0) + new UxuM(2.0, 2.0));
         }
     }
 }

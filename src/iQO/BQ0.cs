@@ -28,7 +28,7 @@ namespace iQO
 			host = a;
 			hueSlider = new IQc.GQB();
 			vYK = new qQm.WQw(this, new global::Quaratia.SizeD(178.0, 122.0));
-			ks7M(new GnV.JnP[] { vYK, hueSlider });
+			AddControls(new GnV.JnP[] { vYK, hueSlider });
 			// The initial color is applied before the handlers are attached below, so construction
 			// never raises a change.
 			OCPa(nxAg.NxAU.gmHA());
@@ -131,7 +131,7 @@ namespace kQn
 			changedHandlers = new rVz.qVm();
 			Width = 50.0;
 			Height = 22.0;
-			oso8(new global::Quaratia.SizeD(Width, Height));
+			MinimumSize = new global::Quaratia.SizeD(Width, Height);
 			Qs8T(false);
 			picker = owner;
 		}
@@ -278,7 +278,7 @@ namespace qQm
 		public override void lCMn(QvZ.Sv4 e)
 		{
 			base.lCMn(e);
-			if (!os8R())
+			if (!IsEffectivelyActive())
 			{
 				return;
 			}
@@ -403,14 +403,14 @@ namespace qQm
 		{
 			Ix7j.jx7C g = a.uvkq();
 			rxAc.PathData shape = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
-			shape.AddRoundedRectangle((nxqb.IPointQuad)asoC(), 4.0, Quaratia.Platform.Position.All);
+			shape.AddRoundedRectangle((nxqb.IPointQuad)ClientRectangle, 4.0, Quaratia.Platform.Position.All);
 			using (exQj.dxQC.km68(g, default(global::Geometry.Vector2D), double.NaN, double.NaN))
 			{
 				g.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);
 				// The field is filled with the pure hue first, and the white and black gradient
 				// image is drawn over it.
-				g.tCym((yxAb.GxAR)new bxAi.MxAy(nxAg.NxAU.Bmo4(GetHue(), 1.0, 1.0, 1.0)), asoC());
-				g.yCxI(GetGradientImage(), asoC().Location);
+				g.tCym((yxAb.GxAR)new bxAi.MxAy(nxAg.NxAU.Bmo4(GetHue(), 1.0, 1.0, 1.0)), ClientRectangle);
+				g.yCxI(GetGradientImage(), ClientRectangle.Location);
 			}
 			base.OnPaint(a);
 		}

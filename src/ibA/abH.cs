@@ -41,8 +41,8 @@ namespace ibA
 			box.mvAK(true);
 			textBox = box;
 
-			captionRow.Es7T(captionLabel, true);
-			layout.ks7M(new GnV.JnP[]
+			captionRow.AddControl(captionLabel, true);
+			layout.AddControls(new GnV.JnP[]
 			{
 				captionRow,
 				textBox

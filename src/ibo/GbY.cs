@@ -94,7 +94,7 @@ namespace ibo
             HMI9 = panel;
             kMId = new kbm.bbw(hVv.VV2.DT1g(wxDc.FxDB.bJku(17460)));
             kMId.eMCx(new EventHandler(wMIG));
-            HMI9.Es7T(JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(80812)), kMId.KMG5(), true), true);
+            HMI9.AddControl(JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(80812)), kMId.KMG5(), true), true);
             Content = HMI9;
         }
 

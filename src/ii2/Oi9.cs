@@ -14,9 +14,9 @@ namespace ii2 {
         /// </summary>
         protected override jGp.oGD<KTf.ATO> MC6H(hdw.Xdn a) {
             hi6.qiZ column = new hi6.qiZ(a);
-            column.Gsoz(30d);
+            column.MinimumHeight = 30d;
             column.HorizontalAlignment = LayoutAlignment.Center;
-            column.XsoH(new global::Quaratia.RectD(5d, 5d, 5d, 0d));
+            column.Margin = new global::Quaratia.RectD(5d, 5d, 5d, 0d);
             column.KtpZ((KTf.ATO)(object)uMIE().QFi());
 
             return column;

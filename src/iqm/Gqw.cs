@@ -782,7 +782,7 @@ namespace iqm
             // ignores the selection changes that SelectTab makes to the open-tabs list, which
             // keeps them from navigating the client a second time.
             updating = true;
-            using (PsDj(true))
+            using (BeginUpdateScope(true))
             {
                 Guid packageId = Client.ux6();
                 if (currentTab == null || currentTab.PackageId != packageId)
@@ -1200,7 +1200,7 @@ namespace iqm
         private void ShowTabMenu()
         {
             contextTab = currentTab;
-            Client.ShowContextMenu(tabMenu, vsDY(menuButtonBounds.LChf()));
+            Client.ShowContextMenu(tabMenu, PointToScreen(menuButtonBounds.LChf()));
         }
 
         public override void OnPaint(rvy.pvb g)
@@ -1293,7 +1293,7 @@ namespace iqm
                 }
             }
             menuButtonPressed = menuButtonBounds.Contains(e.Location);
-            bsoR(true);
+            SetFocused(true);
             base.lCMn(e);
         }
 
@@ -1303,7 +1303,7 @@ namespace iqm
         /// </summary>
         public override void qC2J(QvZ.Sv4 e)
         {
-            bsoR(false);
+            SetFocused(false);
             if (exQj.dxQC.xmrq(e.Location, mouseDownLocation) < 8d)
             {
                 HandleTabClick(e);
@@ -1355,7 +1355,7 @@ namespace iqm
             else
             {
                 contextTab = tab;
-                global::Geometry.Vector2D location = vsDY(e.Location);
+                global::Geometry.Vector2D location = PointToScreen(e.Location);
                 Client.ShowContextMenu(tabContextMenu, location);
             }
         }
@@ -1469,7 +1469,7 @@ namespace iqm
 
         protected internal override void yCRA(pvQ.DragDropEventArgs e)
         {
-            bsoR(false);
+            SetFocused(false);
             e.DropEffect = Quaratia.Platform.AxDragDropEffects.All;
             base.yCRA(e);
         }

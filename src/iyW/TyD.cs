@@ -53,7 +53,7 @@ namespace iyW
 		protected override JnP uC6b(hdw.Xdn a) {
 			var d = new jni(true, 14, true, null);
 
-			d.Es7T(this.CreateStateEditor(a, Wgh.zgc.First(EditedStates)), true);
+			d.AddControl(this.CreateStateEditor(a, Wgh.zgc.First(EditedStates)), true);
 
 			this.LMGC(JbL.sbj.mMGk());
 
@@ -63,7 +63,7 @@ namespace iyW
 				state => this.CreateStateEditor(a, state)
 			))));
 			
-			d.Es7T(nMGZ(), true);
+			d.AddControl(nMGZ(), true);
 
 			return d;
 		}

@@ -97,13 +97,13 @@ namespace j62 {
 			caption = new Label("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, ControlSize.Regular, true);
 			caption.Text = Localizer.DT1g(StringTable.bJku(163588));
 			caption.JvrU(ControlSize.Small);
-			caption.XsoH(new Thickness(0d, 0d, 0d, 2d));
+			caption.Margin = new Thickness(0d, 0d, 0d, 2d);
 			TextInput input = new TextInput();
 			input.tvjr(Localizer.DT1g(StringTable.bJku(163588)));
 			width = 220d;
 			// The same width value is passed to ksoA and then given to the input, so the two stay
 			// equal at 220.
-			ksoA(width);
+			MinimumWidth = width;
 			input.Width = width;
 			input.nvLH(ControlSize.RegularTallLargeFont);
 			input.Jvje(false);
@@ -115,10 +115,10 @@ namespace j62 {
 			switchButton.ebM(ControlSize.Small);
 			switchButton.OC6(brush => Theme.avcn().QvET().Pm7S());
 			switchButton.JCn(pen => Theme.avcn().QvET().lm7n(1d));
-			switchButton.XsoH(new Thickness(0d, 9d, 0d, 0d));
+			switchButton.Margin = new Thickness(0d, 9d, 0d, 0d);
 			switchButton.tCH(new Thickness(0d, 0d, 0d, 2d));
 			switchButton.osDP(OnSwitchClick);
-			panel.ks7M(new Element[] {
+			panel.AddControls(new Element[] {
 				caption,
 				pathInput,
 				switchButton
@@ -153,15 +153,15 @@ namespace j62 {
 				GridLength.OneProportion,
 				GridLength.Fit
 			});
-			selectionBox.esd4(OnSelectionBoxPaint);
+			selectionBox.KeyPress += OnSelectionBoxPaint;
 			selectionLabel = new Label("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, ControlSize.Regular, true);
 			selectionLabel.Text = Localizer.DT1g(StringTable.bJku(163712));
 			selectionLabel.JvrU(ControlSize.RegularDoubleTall);
-			selectionLabel.XsoH(new Thickness(5d, 0d, 0d, 0d));
+			selectionLabel.Margin = new Thickness(5d, 0d, 0d, 0d);
 			pickButton = new DropButton();
-			pickButton.XsoH(new Thickness(0d, 8d, 10d, 8d));
+			pickButton.Margin = new Thickness(0d, 8d, 10d, 8d);
 			pickButton.osDP(OnPickClick);
-			selectionBox.ks7M(new Element[] {
+			selectionBox.AddControls(new Element[] {
 				selectionLabel,
 				pickButton
 			});
@@ -169,10 +169,10 @@ namespace j62 {
 			switchButton.ebM(ControlSize.Small);
 			switchButton.OC6(brush => Theme.avcn().QvET().Pm7S());
 			switchButton.JCn(pen => Theme.avcn().QvET().lm7n(1d));
-			switchButton.XsoH(new Thickness(0d, 7d, 0d, 0d));
+			switchButton.Margin = new Thickness(0d, 7d, 0d, 0d);
 			switchButton.tCH(new Thickness(0d, 0d, 0d, 3d));
 			switchButton.osDP(OnSwitchClick);
-			panel.ks7M(new Element[] {
+			panel.AddControls(new Element[] {
 				caption,
 				selectionBox,
 				switchButton
@@ -191,7 +191,7 @@ namespace j62 {
 			box = (Element)sender;
 			e.uvkq();
 			border = new Border(1d, Quaratia.Platform.BoxModel.BorderBox);
-			border.AddRoundedRectangle((Rect)box.asoC(), 2d, Quaratia.Platform.Position.All);
+			border.AddRoundedRectangle((Rect)box.ClientRectangle, 2d, Quaratia.Platform.Position.All);
 			DrawingContext context = e.uvkq();
 			ThemeColor borderColor = Theme.avcn().PrimaryBorderColor;
 			context.tCyd(borderColor.lm7n(1d), border);
@@ -278,10 +278,10 @@ namespace j62 {
 		/// </summary>
 		private void OnSwitchClick(object sender, ClickArgs e) {
 			if (DM49()) {
-				sourceHost.is7B(pathPanel, selectionPanel);
+				sourceHost.ReplaceControl(pathPanel, selectionPanel);
 				UpdateState();
 			} else {
-				sourceHost.is7B(selectionPanel, pathPanel);
+				sourceHost.ReplaceControl(selectionPanel, pathPanel);
 				UpdateState();
 			}
 		}

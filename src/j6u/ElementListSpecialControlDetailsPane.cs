@@ -58,7 +58,7 @@ namespace j6u
 				fieldList.Fsku(0);
 				UpdateRemoveButton();
 				fieldsToggle.Selected = bMm7.i0Zw();
-				fieldsPanel.ts8x(fieldsToggle.Selected);
+				fieldsPanel.SetActive(fieldsToggle.Selected);
 				objectIdHeadingTextBox.Text = bMm7.ObjectIdFieldHeading;
 				headingTextBox1.Text = bMm7.u0Zu();
 				headingTextBox2.Text = bMm7.Y0ZW();
@@ -118,7 +118,7 @@ namespace j6u
 
 		private void OnFieldsToggleChanged(object a, EventArgs b)
 		{
-			fieldsPanel.ts8x(fieldsToggle.Selected);
+			fieldsPanel.SetActive(fieldsToggle.Selected);
 			bMm7.p0Zt(fieldsToggle.Selected);
 		}
 
@@ -162,7 +162,7 @@ namespace j6u
 		{
 			// Remove is enabled only while more than one field exists, so the list never becomes
 			// empty and selecting index 0 stays valid.
-			removeFieldButton.ts8x(fieldEditors.Count > 1);
+			removeFieldButton.SetActive(fieldEditors.Count > 1);
 		}
 
 		private void OnFieldSelected(object a, evs b)
@@ -179,8 +179,8 @@ namespace j6u
 		{
 			// The field editor always sits in the slot right after fieldsAnchor, so the old one is
 			// looked up and removed there before the new one is inserted.
-			int num = fieldsPanel.Ns7v(fieldsAnchor) + 1;
-			KHL.CHj current = fieldsPanel.Js7m(num) as KHL.CHj;
+			int num = fieldsPanel.IndexOfControl(fieldsAnchor) + 1;
+			KHL.CHj current = fieldsPanel.GetControl(num) as KHL.CHj;
 			if (current != null)
 			{
 				// Unsubscribing before removal keeps a hidden editor from refreshing the list

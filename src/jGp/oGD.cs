@@ -18,7 +18,7 @@ namespace jGp
         {
             // Setting the target always triggers a refresh, even when the same value is set again.
             target = value;
-            ts8x(Itpl() is not null);
+            SetActive(Itpl() is not null);
             Refresh();
         }
 

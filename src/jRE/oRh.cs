@@ -287,12 +287,12 @@ namespace jRE
 		/// </summary>
 		private void OnSnapToObjectsChanged(object sender, EventArgs e)
 		{
-			this.objectSnapPanel.ts8x(this.snapToObjectsCheckBox.Selected);
+			this.objectSnapPanel.SetActive(this.snapToObjectsCheckBox.Selected);
 		}
 
 		private void OnSnapSpacingChanged(object sender, EventArgs e)
 		{
-			this.snapSpacingPanel.ts8x(this.snapSpacingCheckBox.Selected);
+			this.snapSpacingPanel.SetActive(this.snapSpacingCheckBox.Selected);
 		}
 
 		/// <summary>
@@ -361,7 +361,7 @@ namespace jRE
 
 			VnM.jni gridPage = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
 			gridPage.zsCZ(10.0);
-			gridPage.XsoH(new global::Quaratia.RectD(10.0, 10.0, 10.0, 0.0));
+			gridPage.Margin = new global::Quaratia.RectD(10.0, 10.0, 10.0, 0.0);
 			this.showGridCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(172864))
@@ -396,8 +396,8 @@ namespace jRE
 			this.gridSizeComboBox.lskN(true);
 			this.gridSizeComboBox.CskU(true);
 			this.gridSizeComboBox.es3R(true);
-			this.gridSizeComboBox.Gsoz(24.0);
-			this.gridSizeComboBox.XsoH(new global::Quaratia.RectD(5.0, 0.0, 5.0, 0.0));
+			this.gridSizeComboBox.MinimumHeight = 24.0;
+			this.gridSizeComboBox.Margin = new global::Quaratia.RectD(5.0, 0.0, 5.0, 0.0);
 			V0H.TextLabel gridSizeUnitLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(100660))
@@ -443,7 +443,7 @@ namespace jRE
 
 			VnM.jni guidesPage = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
 			guidesPage.zsCZ(10.0);
-			guidesPage.XsoH(new global::Quaratia.RectD(10.0, 10.0, 10.0, 0.0));
+			guidesPage.Margin = new global::Quaratia.RectD(10.0, 10.0, 10.0, 0.0);
 			this.showGlobalGuidesCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(172886))
@@ -545,7 +545,7 @@ namespace jRE
 			{
 				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			objectSnapPage.XsoH(new global::Quaratia.RectD(10.0, 10.0, 10.0, 0.0));
+			objectSnapPage.Margin = new global::Quaratia.RectD(10.0, 10.0, 10.0, 0.0);
 			objectSnapPage.eshP(10.0);
 			this.snapToObjectsCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true)
 			{
@@ -566,7 +566,7 @@ namespace jRE
 			});
 			// The left margin of 13 indents this panel under the checkbox that controls it. The
 			// snap spacing panel uses the same value.
-			this.objectSnapPanel.XsoH(new global::Quaratia.RectD(13.0, 0.0, 0.0, 0.0));
+			this.objectSnapPanel.Margin = new global::Quaratia.RectD(13.0, 0.0, 0.0, 0.0);
 			this.objectSnapPanel.eshP(10.0);
 			this.snapSpacingCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true)
 			{
@@ -587,7 +587,7 @@ namespace jRE
 				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30.0, double.MinValue),
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			this.snapSpacingPanel.XsoH(new global::Quaratia.RectD(13.0, 0.0, 0.0, 0.0));
+			this.snapSpacingPanel.Margin = new global::Quaratia.RectD(13.0, 0.0, 0.0, 0.0);
 			this.snapSpacingPanel.eshP(10.0);
 			V0H.TextLabel snapSensitivityLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
@@ -643,17 +643,17 @@ namespace jRE
 			// The panels are given their enabled state from the initial checkbox values before the
 			// handlers are attached. Otherwise they would not match the checkboxes until the first
 			// change event fired.
-			this.objectSnapPanel.ts8x(this.snapToObjectsCheckBox.Selected);
-			this.snapSpacingPanel.ts8x(this.snapSpacingCheckBox.Selected);
+			this.objectSnapPanel.SetActive(this.snapToObjectsCheckBox.Selected);
+			this.snapSpacingPanel.SetActive(this.snapSpacingCheckBox.Selected);
 			this.snapToObjectsCheckBox.Av6m(new EventHandler(this.OnSnapToObjectsChanged));
 			this.snapSpacingCheckBox.Av6m(new EventHandler(this.OnSnapSpacingChanged));
 
-			objectSnapLineColorRow.ks7M(new GnV.JnP[]
+			objectSnapLineColorRow.AddControls(new GnV.JnP[]
 			{
 				objectSnapLineColorLabel,
 				this.objectSnapLineColorHost
 			});
-			this.snapSpacingPanel.ks7M(new GnV.JnP[]
+			this.snapSpacingPanel.AddControls(new GnV.JnP[]
 			{
 				snapSensitivityLabel,
 				this.snapSensitivitySpinner,
@@ -662,18 +662,18 @@ namespace jRE
 				this.objectSnapSensitivitySpinner,
 				objectSnapSensitivityUnitLabel
 			});
-			this.objectSnapPanel.ks7M(new GnV.JnP[]
+			this.objectSnapPanel.AddControls(new GnV.JnP[]
 			{
 				this.snapSpacingCheckBox,
 				this.snapSpacingPanel,
 				objectSnapLineColorRow
 			});
-			objectSnapPage.ks7M(new GnV.JnP[]
+			objectSnapPage.AddControls(new GnV.JnP[]
 			{
 				this.snapToObjectsCheckBox,
 				this.objectSnapPanel
 			});
-			guideColorsGrid.ks7M(new GnV.JnP[]
+			guideColorsGrid.AddControls(new GnV.JnP[]
 			{
 				backgroundColorLabel,
 				this.backgroundColorHost,
@@ -684,9 +684,9 @@ namespace jRE
 				printGuideColorLabel,
 				this.printGuideColorHost
 			});
-			guideColorsStack.Es7T(guideColorsGrid, true);
-			guideColorsGroup.Es7T(guideColorsStack, true);
-			guidesPage.ks7M(new GnV.JnP[]
+			guideColorsStack.AddControl(guideColorsGrid, true);
+			guideColorsGroup.AddControl(guideColorsStack, true);
+			guidesPage.AddControls(new GnV.JnP[]
 			{
 				this.showGlobalGuidesCheckBox,
 				this.showPageGuidesCheckBox,
@@ -698,30 +698,30 @@ namespace jRE
 				this.showGuideLocationsCheckBox,
 				guideColorsGroup
 			});
-			gridColorRow.ks7M(new GnV.JnP[]
+			gridColorRow.AddControls(new GnV.JnP[]
 			{
 				gridColorLabel,
 				this.gridColorHost
 			});
-			gridStyleOptions.ks7M(new GnV.JnP[]
+			gridStyleOptions.AddControls(new GnV.JnP[]
 			{
 				this.linesRadioButton,
 				dotsRadioButton
 			});
-			gridStyleRadioGroup.Es7T(gridStyleOptions, true);
-			gridStyleStack.ks7M(new GnV.JnP[]
+			gridStyleRadioGroup.AddControl(gridStyleOptions, true);
+			gridStyleStack.AddControls(new GnV.JnP[]
 			{
 				gridStyleRadioGroup,
 				gridColorRow
 			});
-			gridStyleGroup.Es7T(gridStyleStack, true);
-			gridSizeRow.ks7M(new GnV.JnP[]
+			gridStyleGroup.AddControl(gridStyleStack, true);
+			gridSizeRow.AddControls(new GnV.JnP[]
 			{
 				gridSizeLabel,
 				this.gridSizeComboBox,
 				gridSizeUnitLabel
 			});
-			gridPage.ks7M(new GnV.JnP[]
+			gridPage.AddControls(new GnV.JnP[]
 			{
 				this.showGridCheckBox,
 				this.snapToGridCheckBox,

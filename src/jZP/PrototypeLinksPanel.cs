@@ -53,15 +53,15 @@ namespace jZP
             };
             jni styleOptions = new jni(true, 0.0, true, (IEnumerable<JnP>) null);
             styleOptions.zsCZ(k4c.thXy);
-            styleOptions.ks7M(new JnP[] { this.alwaysDisplayRadio, this.multipleOnlyRadio, this.neverDisplayRadio });
-            this.styleGroup.Es7T(styleOptions, true);
-            this.ks7M(new JnP[] { styleHeading, this.styleGroup });
+            styleOptions.AddControls(new JnP[] { this.alwaysDisplayRadio, this.multipleOnlyRadio, this.neverDisplayRadio });
+            this.styleGroup.AddControl(styleOptions, true);
+            this.AddControls(new JnP[] { styleHeading, this.styleGroup });
 
             UpperCaseTextControl optionsHeading = new UpperCaseTextControl("") {
                 Text = VV2.DT1g(FxDB.bJku(148850))
             };
             // The 18 offset separates the options heading from the style group above it.
-            optionsHeading.XsoH(new SxQx(0.0, 18.0, 0.0, 0.0));
+            optionsHeading.Margin = new SxQx(0.0, 18.0, 0.0, 0.0);
             jni checkBoxes = new jni(true, 0.0, true, (IEnumerable<JnP>) null);
             checkBoxes.zsCZ(k4c.thXy);
             this.firstCheckBox = new utm("", ControlSize.Regular, true, false, false, true) {
@@ -72,8 +72,8 @@ namespace jZP
                 Text = VV2.DT1g(FxDB.bJku(149002))
             };
             this.secondCheckBox.Av6m(new EventHandler(this.OnSecondCheckBoxChanged));
-            checkBoxes.ks7M(new JnP[] { this.firstCheckBox, this.secondCheckBox });
-            this.ks7M(new JnP[] { optionsHeading, checkBoxes });
+            checkBoxes.AddControls(new JnP[] { this.firstCheckBox, this.secondCheckBox });
+            this.AddControls(new JnP[] { optionsHeading, checkBoxes });
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace kKT
 			Nx7L state = graphics.Save();
 			graphics.UCx7(new Qxqy(0.0, 0.0, this.Width, this.Height), CombineMode.Union);
 			GxAR background = new bxAi.MxAy(norratra.HtN.avcn().FCeg());
-			graphics.tCym(background, this.asoC());
+			graphics.tCym(background, this.ClientRectangle);
 			bool hasSelection = this.Editor != null && (this.Editor.LMLK() != null || this.Editor.gMLG() != null);
 			if (hasSelection)
 			{
@@ -47,8 +47,8 @@ namespace kKT
 				// Shade above and below the selection; FillOutsideSelection draws nothing when the
 				// range is empty or inverted.
 				this.FillOutsideSelection(graphics, 0.0, selection.Top - scroll);
-				this.FillOutsideSelection(graphics, selection.Bottom - scroll, this.asoC().Height);
-				this.hy3t = new Qxqy(0.0, selection.Top - scroll, this.asoC().Width, selection.Height);
+				this.FillOutsideSelection(graphics, selection.Bottom - scroll, this.ClientRectangle.Height);
+				this.hy3t = new Qxqy(0.0, selection.Top - scroll, this.ClientRectangle.Width, selection.Height);
 				this.Gyk7(graphics);
 			}
 			else
@@ -92,7 +92,7 @@ namespace kKT
 			if (bottom > top)
 			{
 				NxAU color = norratra.HtN.avcn().xCeW();
-				graphics.tCym(color.Pm7S(), new Qxqy(0.0, top, this.asoC().Width, bottom - top));
+				graphics.tCym(color.Pm7S(), new Qxqy(0.0, top, this.ClientRectangle.Width, bottom - top));
 			}
 		}
 

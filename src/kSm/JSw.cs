@@ -16,17 +16,17 @@ namespace kSm {
 			// no page is shown.
 			this.hy3t = gxqi.Qxqy.rWyH;
 			Ix7j.jx7C g = paintEventArgs.uvkq();
-			g.tCym(new bxAi.MxAy(norratra.HtN.avcn().FCeg()), this.asoC());
+			g.tCym(new bxAi.MxAy(norratra.HtN.avcn().FCeg()), this.ClientRectangle);
 			PM6.RMZ editor = this.Editor;
 			YJv.oJ2 page = editor != null ? editor.xMLI() : null;
 			if (page != null) { 
 				gxqi.Qxqy locationOnScreen = this.Editor.Fyt5;
 				double scrollX = this.rykN().X;
 				this.FillOutsidePage(g, 0.0, locationOnScreen.Left - scrollX);
-				this.FillOutsidePage(g, locationOnScreen.Right - scrollX, this.asoC().Width);
+				this.FillOutsidePage(g, locationOnScreen.Right - scrollX, this.ClientRectangle.Width);
 				// Page area in ruler pixels, read by GetTickColor to colour ticks over the page
 				// differently.
-				this.hy3t = new gxqi.Qxqy(locationOnScreen.Left - scrollX, 0.0, locationOnScreen.Width, this.asoC().Height);
+				this.hy3t = new gxqi.Qxqy(locationOnScreen.Left - scrollX, 0.0, locationOnScreen.Width, this.ClientRectangle.Height);
 				this.Gyk7(g);
 			} else { 
 				this.FillOutsidePage(g, 0.0, -this.rykN().X);
@@ -36,7 +36,7 @@ namespace kSm {
 				// Without a page, shading starts at the first hidden zone, clamped to zero so it
 				// never begins left of the ruler.
 				if (hiddenZones.Any())
-					this.FillOutsidePage(g, Math.Max(0.0, hiddenZones.First().GetBounds().pWTJ().X * this.EykX() - this.rykN().X), this.asoC().Width);
+					this.FillOutsidePage(g, Math.Max(0.0, hiddenZones.First().GetBounds().pWTJ().X * this.EykX() - this.rykN().X), this.ClientRectangle.Width);
 			}
 			g.oCyy(this.Dyko(), 0.0, this.Bottom - 1.0, this.Width, this.Bottom - 1.0);
 			this.DrawTicks(g);
@@ -64,7 +64,7 @@ namespace kSm {
 			// Empty or reversed ranges draw nothing.
 			if (!(end > start))
 				return;
-			g.tCym(norratra.HtN.avcn().xCeW().Pm7S(), new gxqi.Qxqy(start, 0.0, end - start, this.asoC().Height));
+			g.tCym(norratra.HtN.avcn().xCeW().Pm7S(), new gxqi.Qxqy(start, 0.0, end - start, this.ClientRectangle.Height));
 		}
 
 		private void DrawTicks(Ix7j.jx7C g) {

@@ -107,7 +107,7 @@ namespace kZ1
             {
                 hiddenEditor = this.urlTextBox;
             }
-            this.editorHost.is7B(hiddenEditor, shownEditor);
+            this.editorHost.ReplaceControl(hiddenEditor, shownEditor);
             // Switching mode does not copy the other editor's text into the font; the font keeps
             // its text until the newly shown editor is edited.
             this.Font.FontFace = shownEditor == this.fontFaceEditor;

@@ -47,7 +47,7 @@ namespace kZ3
 
 			d0Q.UpperCaseTextControl firstHeader = new d0Q.UpperCaseTextControl("");
 			firstHeader.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149156));
-			stack.Es7T(firstHeader, true);
+			stack.AddControl(firstHeader, true);
 
 			firstOptionCheckBox = new Htz.utm();
 			firstOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149184));
@@ -59,11 +59,11 @@ namespace kZ3
 
 			V0H.TextLabel firstValueLabel = new V0H.TextLabel();
 			firstValueLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149308));
-			stack.ks7M(new GnV.JnP[] { firstOptionCheckBox, secondOptionCheckBox, firstValueLabel });
+			stack.AddControls(new GnV.JnP[] { firstOptionCheckBox, secondOptionCheckBox, firstValueLabel });
 
 			uQ8.YQa firstBox = new uQ8.YQa();
-			firstBox.Gsoz(130.0);
-			firstBox.ksoA(200.0);
+			firstBox.MinimumHeight = 130.0;
+			firstBox.MinimumWidth = 200.0;
 			// Both value boxes use the same size limits so the two fields line up.
 			firstBox.Ws7G(true);
 			firstBox.ifO(Quaratia.Platform.ControlSize.Small);
@@ -73,11 +73,11 @@ namespace kZ3
 			firstBoxHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			firstBoxHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			firstBoxHolder.Content = firstValueBox;
-			stack.Es7T(firstBoxHolder, true);
+			stack.AddControl(firstBoxHolder, true);
 
 			d0Q.UpperCaseTextControl secondHeader = new d0Q.UpperCaseTextControl("");
 			secondHeader.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149384));
-			secondHeader.XsoH(new global::Quaratia.RectD(0.0, H4h.k4c.lhXT, 0.0, 0.0));
+			secondHeader.Margin = new global::Quaratia.RectD(0.0, H4h.k4c.lhXT, 0.0, 0.0);
 
 			thirdOptionCheckBox = new Htz.utm();
 			thirdOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134800));
@@ -86,14 +86,14 @@ namespace kZ3
 			fourthOptionCheckBox = new Htz.utm();
 			fourthOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149408));
 			fourthOptionCheckBox.Av6m(OnFourthOptionChanged);
-			stack.ks7M(new GnV.JnP[] { secondHeader, thirdOptionCheckBox, fourthOptionCheckBox });
+			stack.AddControls(new GnV.JnP[] { secondHeader, thirdOptionCheckBox, fourthOptionCheckBox });
 
 			V0H.TextLabel secondValueLabel = new V0H.TextLabel();
 			secondValueLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149454));
 
 			uQ8.YQa secondBox = new uQ8.YQa();
-			secondBox.Gsoz(130.0);
-			secondBox.ksoA(200.0);
+			secondBox.MinimumHeight = 130.0;
+			secondBox.MinimumWidth = 200.0;
 			secondBox.Ws7G(true);
 			secondBox.ifO(Quaratia.Platform.ControlSize.Small);
 			secondValueBox = secondBox;
@@ -102,7 +102,7 @@ namespace kZ3
 			secondBoxHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			secondBoxHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			secondBoxHolder.Content = secondValueBox;
-			stack.ks7M(new GnV.JnP[] { secondValueLabel, secondBoxHolder });
+			stack.AddControls(new GnV.JnP[] { secondValueLabel, secondBoxHolder });
 
 			Tto.JnPProvider content = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
 			content.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
@@ -159,7 +159,7 @@ namespace oZk
 			pageTree.ot7t(settings.F0Yf());
 			// The tree is disabled while "include all" is set, since individual choices would then
 			// be ignored.
-			pageTree.ts8x(!settings.w0Y8());
+			pageTree.SetActive(!settings.w0Y8());
 			includeAllCheckBox.Selected = settings.w0Y8();
 		}
 
@@ -187,13 +187,13 @@ namespace oZk
 			global::MelsaVan.Models.Grid.GridTrackSizeList treeStack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			treeStack.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			treeStack.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-			treeStack.ks7M(new GnV.JnP[] { toolbar, treeHost });
+			treeStack.AddControls(new GnV.JnP[] { toolbar, treeHost });
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList mainStack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			mainStack.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			mainStack.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			mainStack.eshP(H4h.k4c.thXy);
-			mainStack.ks7M(new GnV.JnP[] { includeAllCheckBox, treeStack });
+			mainStack.AddControls(new GnV.JnP[] { includeAllCheckBox, treeStack });
 
 			Padding = H4h.k4c.ehXM;
 			Content = mainStack;
@@ -203,7 +203,7 @@ namespace oZk
 		{
 			settings.i0Yd(includeAllCheckBox.Selected);
 			// Keeps the tree's enabled state the inverse of the checkbox, matching HMyE.
-			pageTree.ts8x(!includeAllCheckBox.Selected);
+			pageTree.SetActive(!includeAllCheckBox.Selected);
 		}
 
 		private void OnNodeChecked(object a, fQd.wQx.Pee b)
@@ -313,13 +313,13 @@ namespace bZF
 			VxDz.txDm.oWct5B();
 			changedHandlers = new rVz.qVm();
 			eshP(5.0);
-			XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
+			Margin = new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0);
 			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			V0H.TextLabel label = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(114678)));
 			labelHolder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
-			labelHolder.ksoA(80.0);
-			labelHolder.Es7T(label, true);
+			labelHolder.MinimumWidth = 80.0;
+			labelHolder.AddControl(label, true);
 			Qf6.QfZ comboBox = new Qf6.QfZ();
 			comboBox.zskA(false);
 			comboBox.ys3i(true);
@@ -330,10 +330,10 @@ namespace bZF
 				Link = true,
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(83952))
 			};
-			link.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
+			link.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
 			manageLink = link;
 			manageLink.osDP(OnManageLinkClicked);
-			ks7M(new GnV.JnP[] { labelHolder, serverComboBox, manageLink });
+			AddControls(new GnV.JnP[] { labelHolder, serverComboBox, manageLink });
 			ets.AppSettings.rv2p(OnServerUpdated);
 			RefreshServerList();
 			// The picker stays built and subscribed even when hidden, so the server value and
@@ -382,10 +382,10 @@ namespace bZF
 		/// </summary>
 		public void zMyD(global::MelsaVan.Models.Grid.GridTrackSizeList A_0)
 		{
-			GnV.JnP first = A_0.Js7m(0);
-			GnV.JnP last = A_0.Js7m(A_0.vs7s() - 1);
-			labelHolder.ksoA(first.Width);
-			manageLink.ksoA(last.Width);
+			GnV.JnP first = A_0.GetControl(0);
+			GnV.JnP last = A_0.GetControl(A_0.GetControlCount() - 1);
+			labelHolder.MinimumWidth = first.Width;
+			manageLink.MinimumWidth = last.Width;
 		}
 
 		public void UMy9()

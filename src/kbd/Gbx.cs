@@ -33,7 +33,7 @@ namespace kbd
 			entryList = new QOo.LOY();
 			entryList.Ls4V(new EventHandler<k2n.VariableEventArgs<GnV.JnP>>(OnEntryChosen));
 
-			layout.ks7M(new GnV.JnP[]
+			layout.AddControls(new GnV.JnP[]
 			{
 				hintLabel,
 				entryList

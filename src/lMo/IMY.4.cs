@@ -107,7 +107,7 @@ namespace lMo
 			public NW5(IMY owner)
 				: base(null, owner)
 			{
-				AyPb(false);
+				SetActive(false);
 				SetOrder(1280);
 				SetStyle(OSi.xSy.fyxm());
 			}

@@ -67,7 +67,7 @@ namespace lMo
 			public XWV(IMY.MWI owner) : base(owner)
 			{
 			    VxDz.txDm.oWct5B();
-			    AyPb(true);
+			    SetActive(true);
 			    SetMovementFreedom(Quaratia.Platform.MovementFreedom.All);
 			    SetStyle(OSi.xSy.tyxR());
 			    SetOrder(256);

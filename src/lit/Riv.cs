@@ -44,8 +44,8 @@ namespace lit {
             V0H.TextLabel caption = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             caption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(185032));
 
-            textRow.ks7M(new GnV.JnP[] { caption, editor });
-            Content.ks7M(new GnV.JnP[] { typeList, textRow });
+            textRow.AddControls(new GnV.JnP[] { caption, editor });
+            Content.AddControls(new GnV.JnP[] { typeList, textRow });
         }
 
         protected override void jC6O() {

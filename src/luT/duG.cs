@@ -49,7 +49,7 @@ namespace luT
             // Walks up through the owner chain of editor controls until a row is reached, so a
             // handler whose sender is an inner control can find its row; a source that is neither
             // a row nor an editor control throws an invalid cast.
-            result = source is duG ? source as duG : XtQ7(((JnP)source).LsoI());
+            result = source is duG ? source as duG : XtQ7(((JnP)source).Parent);
             return result;
         }
 
@@ -169,7 +169,7 @@ namespace luT
             this.changedHandlers = new rVz.qVm();
             nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit});
             Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
-            XsoH(new KfW8Q(0.0, 0.0, 0.0, 8.0));
+            Margin = new KfW8Q(0.0, 0.0, 0.0, 8.0);
             Name = name;
             this.editorControl = qCDx();
             // Every subclass editor must implement k04, otherwise this cast throws while the row
@@ -188,13 +188,13 @@ namespace luT
             // The header row has a minimum height of 26.
             header.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fixed(26.0, double.MinValue)});
             header.eshP(10.0);
-            header.XsoH(new KfW8Q(0.0, 0.0, 0.0, norratra.HtN.Current.jvN9()));
+            header.Margin = new KfW8Q(0.0, 0.0, 0.0, norratra.HtN.Current.jvN9());
             QnL label = new QnL(name, norratra.HtN.Current.ovNQ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            label.XsoH(new KfW8Q(14, 0, 0, 0));
+            label.Margin = new KfW8Q(14, 0, 0, 0);
             label.SetStyleName(wxDc.FxDB.bJku(58024));
             this.nameLabel = label;
-            header.ks7M(new JnP[]{qtQ8(), ytQ2()});
-            ks7M(new JnP[]{header, ztQ5(), JtQ9()});
+            header.AddControls(new JnP[]{qtQ8(), ytQ2()});
+            AddControls(new JnP[]{header, ztQ5(), JtQ9()});
         }
 
         /// <summary>

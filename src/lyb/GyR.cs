@@ -37,7 +37,7 @@ s=new Qf6.QfZ (  );
 s.zskA ( false );
 s.ys3i ( true );s.Cs1s ( true );
 s.Ms3A ( cyO.ly0.AMdI ( MoveBehaviors ) );
-s.XsoH ( new global::Quaratia.RectD ( 0 ,0 ,5 ,0 ) );
+s.Margin = new global::Quaratia.RectD ( 0 ,0 ,5 ,0 ) ;
 behaviorComboBox=s;
 behaviorComboBox.Bs1I ( new System.EventHandler<tvx.evs>( OnBehaviorChanged ) );
 Qf6.QfZ m;
@@ -53,18 +53,18 @@ directionComboBox.Bs1I ( new System.EventHandler<tvx.evs>( OnDirectionChanged ) 
 global::MelsaVan.Models.Grid.GridTrackSizeList degreesGrid=new global::MelsaVan.Models.Grid.GridTrackSizeList ( new global::MelsaVan.Models.Grid.GridTrackSize[]{ global::MelsaVan.Models.Grid.GridTrackSize.Fit },new global::MelsaVan.Models.Grid.GridTrackSize[]{ global::MelsaVan.Models.Grid.GridTrackSize.Fixed ( 40d,double.MinValue ),global::MelsaVan.Models.Grid.GridTrackSize.OneProportion } );
 degreesGrid.eshP ( 10 );
 Kfp.bfW degreesButton;
-degreesGrid.ks7M ( new GnV.JnP[]{ behaviorComboBox,JbL.sbj.bMGB ( "",out degreesTextBox,out degreesButton,double.MaxValue ) } );
-rotationGrid.ks7M ( new GnV.JnP[]{ directionComboBox,degreesGrid } );
+degreesGrid.AddControls ( new GnV.JnP[]{ behaviorComboBox,JbL.sbj.bMGB ( "",out degreesTextBox,out degreesButton,double.MaxValue ) } );
+rotationGrid.AddControls ( new GnV.JnP[]{ directionComboBox,degreesGrid } );
 degreesTextBox.Text=wxDc.FxDB.bJku ( 32346 );
 degreesTextBox.evjA ( new V0H.TextLabel ( wxDc.FxDB.bJku ( 57552 ),null,Quaratia.Platform.AxStringAlignment.Near,Quaratia.Platform.AxStringAlignment.Center,Quaratia.Platform.ControlSize.Regular,true ) );
 degreesButton.osDP ( new System.EventHandler<C20.a2t>( OnDegreesExpressionClicked ) );
 degreesTextBox.qvzJ ( new System.EventHandler( OnDegreesTextChanged ) );
-Content.Es7T ( JbL.sbj.IMGv ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 91238 ) ),rotationGrid,true ),true );
+Content.AddControl ( JbL.sbj.IMGv ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 91238 ) ),rotationGrid,true ),true );
 VnM.jni animationRow=JbL.sbj.JMGO ( out easingComboBox,out durationInput,null,10 );
 easingComboBox.Bs1I ( new System.EventHandler<tvx.evs>( OnEasingChanged ) );
 easingComboBox.Ms3A ( Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings (  ) );
 durationInput.qvzJ ( new System.EventHandler( OnDurationChanged ) );
-Content.Es7T ( animationRow,true );
+Content.AddControl ( animationRow,true );
 Kfp.bfW g;
 global::MelsaVan.Models.Grid.GridTrackSizeList o=JbL.sbj.bMGB ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 80828 ) ),out offsetXTextBox,out g,double.MaxValue );
 offsetXTextBox.qvzJ ( new System.EventHandler( OnOffsetXTextChanged ) );
@@ -76,8 +76,8 @@ offsetYTextBox.qvzJ ( new System.EventHandler( OnOffsetYTextChanged ) );
 j.osDP ( new System.EventHandler<C20.a2t>( OnOffsetYExpressionClicked ) );
 global::MelsaVan.Models.Grid.GridTrackSizeList k=JbL.sbj.PMGG ( o,i,out anchorPicker );
 anchorPicker.FMHH ( new System.EventHandler<System.EventArgs>( OnAnchorChanged ) );
-anchorSection.GEZ (  ).Es7T ( JbL.sbj.IMGv ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 180744 ) ),k,true ),true );
-Content.Es7T ( anchorSection,true );
+anchorSection.GEZ (  ).AddControl ( JbL.sbj.IMGv ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 180744 ) ),k,true ),true );
+Content.AddControl ( anchorSection,true );
 }
 private void OnAnchorChanged ( object sender,System.EventArgs e ){
 // The refresh sets control values and these handlers fire; the guard keeps those programmatic
@@ -95,7 +95,7 @@ UpdateDurationEnabled (  );
 /// every easing change and every refresh.
 /// </summary>
 private void UpdateDurationEnabled (  ){
-durationInput.ts8x ( Itpl (  ).IhBo (  )>0 );
+durationInput.SetActive ( Itpl (  ).IhBo (  )>0 );
 }
 /// <summary>
 /// Opens the expression editor on the current text and scope; the result comes back through the

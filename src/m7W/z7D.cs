@@ -21,7 +21,7 @@ namespace m7W
 			// Makes the button a toggle button.
 			Toggle = true;
 			ToolTip = VV2.DT1g(FxDB.bJku(36116));
-			XsoH(new SxQx(0.0, 3.0));
+			Margin = new SxQx(0.0, 3.0);
 		}
 
 		/// <summary>

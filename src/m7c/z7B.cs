@@ -118,8 +118,8 @@ namespace m7c
             };
             Oshq(dList2);
             GridTrackSizeList toolbar = CreateToolbar();
-            ks7M(new JnP[] { toolbar, wfu.Ofq.nsin(tCDw(), wxDc.FxDB.bJku(37862)) });
-            XsoH(HzV);
+            AddControls(new JnP[] { toolbar, wfu.Ofq.nsin(tCDw(), wxDc.FxDB.bJku(37862)) });
+            Margin = HzV;
             toolbar.GsdH(new System.EventHandler<QvZ.Sv4>(RzP));
             tCDw().Host.Bs2S(Pzk);
         }

@@ -160,7 +160,7 @@ namespace mLT
         {
             var popup = new g0X.r0p(title, message, width, PopupShape.Normal);
             popup.IstK.jsay(PopupOwner);
-            popup.Show(vsDY(Location));
+            popup.Show(PointToScreen(Location));
         }
 
         private static bool TryActivate(object licensee, object key, out LicenseErrorType licenseError,

@@ -98,7 +98,7 @@ namespace mQ4 {
 			base.OnPaint(a);
 			// The bounds are shifted by the vector (0, 2) before drawing, so the border line sits
 			// relative to the shifted top edge.
-			gxqi.Qxqy ctlBounds = asoC() - new global::Geometry.Vector2D(0, 2);
+			gxqi.Qxqy ctlBounds = ClientRectangle - new global::Geometry.Vector2D(0, 2);
 			// With the separator shown, the line uses the popup border colour and runs from Y+1 to
 			// Y. Otherwise it is a flat line at Y. Both are inset by the same margin on each side.
 			if (f5h()) {
@@ -114,7 +114,7 @@ namespace mQ4 {
 				Ix7j.jx7C graphics = a.uvkq();
 				string caption = Text ?? "";
 				{
-					gxqi.Qxqy bounds = asoC();
+					gxqi.Qxqy bounds = ClientRectangle;
 					bool collapsed = !zfX();
 					Quaratia.Platform.HeaderControlIndicatorType indicator = Quaratia.Platform.HeaderControlIndicatorType.DownArrow;
 					double scale = AppRuntime.AppHost.Assets.jvSp();

@@ -95,7 +95,7 @@ namespace mZ4 {
 			configLabel.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146084 ) );
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList configRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			configRow.XsoH( new global::Quaratia.RectD( 10d, 5d, 0d, 10d ) );
+			configRow.Margin = new global::Quaratia.RectD( 10d, 5d, 0d, 10d ) ;
 			configRow.eshP( 10d );
 			// Two columns, one for the selector and one for the manage link, in the order they are
 			// added to configRow.
@@ -110,7 +110,7 @@ namespace mZ4 {
 			manageLink.Link = true;
 			manageLink.Qs8T( true );
 			manageLink.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146168 ) );
-			manageLink.XsoH( new global::Quaratia.RectD( 0d, 0d, 10d, 0d ) );
+			manageLink.Margin = new global::Quaratia.RectD( 0d, 0d, 10d, 0d ) ;
 			manageLink.osDP( new EventHandler<C20.a2t>( OnManageLinkClicked ) );
 
 			optionsGroup = new R02.d09();
@@ -170,20 +170,20 @@ namespace mZ4 {
 			playerMinimizedViewOption.Text = G2e.a2K.pvau( Quaratia.Platform.PrototypeViewOptions.PlayerMinimized );
 
 			// Each label is added first so it sits above its options in the stack.
-			viewStack.ks7M( new GnV.JnP[] { viewLabel, defaultViewOption, pagesOpenViewOption, playerMinimizedViewOption } );
-			viewGroup.Es7T( viewStack, true );
+			viewStack.AddControls( new GnV.JnP[] { viewLabel, defaultViewOption, pagesOpenViewOption, playerMinimizedViewOption } );
+			viewGroup.AddControl( viewStack, true );
 
-			browserStack.ks7M( new GnV.JnP[] { browserLabel, defaultBrowserOption, chromeOption, edgeOption, firefoxOption, internetExplorerOption, safariOption } );
-			browserGroup.Es7T( browserStack, true );
+			browserStack.AddControls( new GnV.JnP[] { browserLabel, defaultBrowserOption, chromeOption, edgeOption, firefoxOption, internetExplorerOption, safariOption } );
+			browserGroup.AddControl( browserStack, true );
 
-			optionsRow.ks7M( new GnV.JnP[] { browserGroup, viewGroup } );
-			optionsGroup.Es7T( optionsRow, true );
+			optionsRow.AddControls( new GnV.JnP[] { browserGroup, viewGroup } );
+			optionsGroup.AddControl( optionsRow, true );
 
-			configRow.ks7M( new GnV.JnP[] { configSelector, manageLink } );
-			configStack.ks7M( new GnV.JnP[] { configLabel, configRow } );
+			configRow.AddControls( new GnV.JnP[] { configSelector, manageLink } );
+			configStack.AddControls( new GnV.JnP[] { configLabel, configRow } );
 
 			// Setting Content last publishes the tree only after every child has been added.
-			rootLayout.ks7M( new GnV.JnP[] { configStack, optionsGroup } );
+			rootLayout.AddControls( new GnV.JnP[] { configStack, optionsGroup } );
 			Content = rootLayout;
 		}
 	}

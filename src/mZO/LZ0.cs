@@ -77,19 +77,19 @@ namespace mZO
 
             H0b labelText = new H0b();
             labelText.tvjr(VV2.DT1g("AxStr_194668e4f58448a091271feea4da589f"));
-            labelText.ksoA(120d);
+            labelText.MinimumWidth = 120d;
             labelTextBox = labelText;
             labelTextBox.qvzJ(new EventHandler(OnLabelTextChanged));
 
             JnPProvider labelTextHost = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             labelTextHost.VerticalAlignment = LayoutAlignment.Fit;
             labelTextHost.HorizontalAlignment = LayoutAlignment.Fit;
-            labelTextHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            labelTextHost.Margin = new SxQx(20d, 0d, 0d, 0d);
             labelTextHost.Content = labelTextBox;
 
             UpperCaseTextControl sectionHeader = new UpperCaseTextControl("");
             sectionHeader.Text = VV2.DT1g("AxStr_337e1635b72a45409b70ef33401b4d2f");
-            sectionHeader.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
+            sectionHeader.Margin = new SxQx(0d, k4c.lhXT, 0d, 0d);
 
             utm section = new utm("", ControlSize.Regular, true, false, false, true);
             section.Text = VV2.DT1g("AxStr_086db3bd91b64cb891b7ba909c2358ed");
@@ -103,14 +103,14 @@ namespace mZO
 
             H0b sectionLabelText = new H0b();
             sectionLabelText.tvjr(VV2.DT1g("AxStr_194668e4f58448a091271feea4da589f"));
-            sectionLabelText.ksoA(120d);
+            sectionLabelText.MinimumWidth = 120d;
             sectionLabelTextBox = sectionLabelText;
             sectionLabelTextBox.qvzJ(new EventHandler(OnSectionLabelTextChanged));
 
             JnPProvider sectionLabelTextHost = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             sectionLabelTextHost.VerticalAlignment = LayoutAlignment.Fit;
             sectionLabelTextHost.HorizontalAlignment = LayoutAlignment.Fit;
-            sectionLabelTextHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            sectionLabelTextHost.Margin = new SxQx(20d, 0d, 0d, 0d);
             sectionLabelTextHost.Content = sectionLabelTextBox;
 
             utm sectionDetail = new utm("", ControlSize.Regular, true, false, false, true);
@@ -121,7 +121,7 @@ namespace mZO
 
             UpperCaseTextControl extraHeader = new UpperCaseTextControl("");
             extraHeader.Text = VV2.DT1g("AxStr_337e1635b72a45409b70ef33401b4d2f");
-            extraHeader.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
+            extraHeader.Margin = new SxQx(0d, k4c.lhXT, 0d, 0d);
 
             utm firstExtra = new utm("", ControlSize.Regular, true, false, false, true);
             firstExtra.Text = VV2.DT1g("AxStr_d2acd9c9f0a341aaaf8e20f7949aab22");
@@ -135,7 +135,7 @@ namespace mZO
 
             // Everything in this panel depends on the main option, so one call enables or disables
             // the whole group.
-            optionsPanel.ks7M(new JnP[] { labelOption, labelTextHost, sectionHeader, sectionOption, sectionLabelOption, sectionLabelTextHost, sectionDetailOption, extraHeader, firstExtraOption, secondExtraOption });
+            optionsPanel.AddControls(new JnP[] { labelOption, labelTextHost, sectionHeader, sectionOption, sectionLabelOption, sectionLabelTextHost, sectionDetailOption, extraHeader, firstExtraOption, secondExtraOption });
 
             utm allItems = new utm("", ControlSize.Regular, true, false, false, true);
             allItems.Text = VV2.DT1g("AxStr_6e04fb0e59954a99a654f580b0248a1a");
@@ -153,7 +153,7 @@ namespace mZO
 
             Ofq treeScroller = new Ofq();
             treeScroller.Content = itemTree;
-            treeScroller.oso8(cZR.YMwF);
+            treeScroller.MinimumSize = cZR.YMwF;
 
             JnPProvider treeHost = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             treeHost.VerticalAlignment = LayoutAlignment.Fit;
@@ -179,9 +179,9 @@ namespace mZO
             includeSecondOption = includeSecond;
             includeSecondOption.Av6m(new EventHandler(OnIncludeSecondOptionClick));
 
-            includePanel.ks7M(new JnP[] { includeOption, includeFirstOption, includeSecondOption });
+            includePanel.AddControls(new JnP[] { includeOption, includeFirstOption, includeSecondOption });
 
-            rootPanel.ks7M(new JnP[] { header, mainOption, optionsPanel, allItemsOption, treeHost, includePanel });
+            rootPanel.AddControls(new JnP[] { header, mainOption, optionsPanel, allItemsOption, treeHost, includePanel });
 
             JnPProvider content = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             content.VerticalAlignment = LayoutAlignment.FitCenter;
@@ -197,24 +197,24 @@ namespace mZO
 
             // The label option stays disabled while the main option is itself disabled, even if it
             // is selected.
-            labelOption.ts8x(mainOption.os8R() && mainOption.Selected);
-            optionsPanel.ts8x(mainOption.Selected);
-            allItemsOption.ts8x(mainOption.Selected);
+            labelOption.SetActive(mainOption.IsEffectivelyActive() && mainOption.Selected);
+            optionsPanel.SetActive(mainOption.Selected);
+            allItemsOption.SetActive(mainOption.Selected);
             // The tree can be used only when the main option is on and the all-items option is
             // off, since picking single items means nothing otherwise.
-            itemTree.ts8x(mainOption.Selected && !allItemsOption.Selected);
+            itemTree.SetActive(mainOption.Selected && !allItemsOption.Selected);
             // The text boxes are re-enabled only when their own option is both enabled and
             // selected, so turning the main option back on does not wake a text box whose option
             // is off.
-            sectionLabelTextBox.ts8x(sectionLabelOption.os8R() && sectionLabelOption.Selected);
-            labelTextBox.ts8x(labelOption.os8R() && labelOption.Selected);
+            sectionLabelTextBox.SetActive(sectionLabelOption.IsEffectivelyActive() && sectionLabelOption.Selected);
+            labelTextBox.SetActive(labelOption.IsEffectivelyActive() && labelOption.Selected);
         }
 
         private void OnLabelOptionClick(object sender, EventArgs e)
         {
             bMm7.R0IZ(labelOption.Selected);
             // Only this option's selection is checked here; the main option's state is not.
-            labelTextBox.ts8x(labelOption.Selected);
+            labelTextBox.SetActive(labelOption.Selected);
         }
 
         private void OnLabelTextChanged(object sender, EventArgs e)
@@ -225,17 +225,17 @@ namespace mZO
         private void OnSectionOptionClick(object sender, EventArgs e)
         {
             bMm7.Q0ID(sectionOption.Selected);
-            sectionLabelOption.ts8x(sectionOption.Selected);
+            sectionLabelOption.SetActive(sectionOption.Selected);
             // The section label text needs both the section option and its own label option
             // selected.
-            sectionLabelTextBox.ts8x(sectionOption.Selected && sectionLabelOption.Selected);
-            sectionDetailOption.ts8x(sectionOption.Selected);
+            sectionLabelTextBox.SetActive(sectionOption.Selected && sectionLabelOption.Selected);
+            sectionDetailOption.SetActive(sectionOption.Selected);
         }
 
         private void OnSectionLabelOptionClick(object sender, EventArgs e)
         {
             bMm7.R0IH(sectionLabelOption.Selected);
-            sectionLabelTextBox.ts8x(sectionLabelOption.Selected);
+            sectionLabelTextBox.SetActive(sectionLabelOption.Selected);
         }
 
         private void OnSectionLabelTextChanged(object sender, EventArgs e)
@@ -261,14 +261,14 @@ namespace mZO
         private void OnAllItemsOptionClick(object sender, EventArgs e)
         {
             bMm7.l0Ie(allItemsOption.Selected);
-            itemTree.ts8x(!allItemsOption.Selected);
+            itemTree.SetActive(!allItemsOption.Selected);
         }
 
         private void OnIncludeOptionClick(object sender, EventArgs e)
         {
             bMm7.q0Ij(includeOption.Selected);
-            includeFirstOption.ts8x(includeOption.Selected);
-            includeSecondOption.ts8x(includeOption.Selected);
+            includeFirstOption.SetActive(includeOption.Selected);
+            includeSecondOption.SetActive(includeOption.Selected);
         }
 
         private void OnIncludeFirstOptionClick(object sender, EventArgs e)
@@ -338,28 +338,28 @@ namespace mZO
                 // The main option is enabled before it is selected, and the dependent controls
                 // then follow its new selection.
                 bool mainSelected = bMm7.d0I1();
-                labelOption.ts8x(mainSelected);
+                labelOption.SetActive(mainSelected);
                 mainOption.Selected = mainSelected;
-                optionsPanel.ts8x(mainOption.Selected);
-                allItemsOption.ts8x(mainOption.Selected);
+                optionsPanel.SetActive(mainOption.Selected);
+                allItemsOption.SetActive(mainOption.Selected);
                 // This enablement is set again lower down, after the all-items setting has been
                 // read.
-                itemTree.ts8x(mainOption.Selected);
+                itemTree.SetActive(mainOption.Selected);
 
                 labelOption.Selected = bMm7.L0Il();
                 labelTextBox.Text = bMm7.W0IG();
                 // The text box is enabled only if its option is selected and also enabled, so a
                 // panel with the main option off keeps it disabled.
-                labelTextBox.ts8x(labelOption.Selected && labelOption.os8R());
+                labelTextBox.SetActive(labelOption.Selected && labelOption.IsEffectivelyActive());
 
                 bool sectionSelected = bMm7.K0Ib();
                 // The section label option is enabled from the stored value, not from the control,
                 // because the control is selected only on the next line.
-                sectionLabelOption.ts8x(sectionSelected);
+                sectionLabelOption.SetActive(sectionSelected);
                 sectionOption.Selected = sectionSelected;
                 sectionLabelOption.Selected = bMm7.x0I9();
                 sectionLabelTextBox.Text = bMm7.h0Io();
-                sectionLabelTextBox.ts8x(sectionLabelOption.Selected && sectionLabelOption.os8R());
+                sectionLabelTextBox.SetActive(sectionLabelOption.Selected && sectionLabelOption.IsEffectivelyActive());
                 sectionDetailOption.Selected = bMm7.K0IV();
 
                 firstExtraOption.Selected = bMm7.x0IU();
@@ -372,14 +372,14 @@ namespace mZO
                 itemTree.ot7t(bMm7.G0IN());
                 // The tree is disabled whenever all items are included, and also when this panel
                 // itself is disabled.
-                itemTree.ts8x(os8R() && !bMm7.X0I5());
+                itemTree.SetActive(IsEffectivelyActive() && !bMm7.X0I5());
                 allItemsOption.Selected = bMm7.X0I5();
 
                 includeOption.Selected = bMm7.v0IA();
                 // The two sub-options follow the include option's stored state before their own
                 // values are loaded.
-                includeFirstOption.ts8x(includeOption.Selected);
-                includeSecondOption.ts8x(includeOption.Selected);
+                includeFirstOption.SetActive(includeOption.Selected);
+                includeSecondOption.SetActive(includeOption.Selected);
                 includeFirstOption.Selected = bMm7.r0Iz();
                 includeSecondOption.Selected = bMm7.X0Eo();
             }

@@ -64,7 +64,7 @@ namespace n73
 
         private void OnFocusFontName(object sender, EventArgs e)
         {
-            if (fontNameComboBox.os8R())
+            if (fontNameComboBox.IsEffectivelyActive())
             {
                 fontNameComboBox.Focus();
             }
@@ -94,11 +94,11 @@ namespace n73
             // This places the popup's right edge at the button's right edge, less the button's
             // right margin. Example: button width 20, popup width 300, margin right 8 gives x =
             // -288.
-            double x = moreButton.Width - overflowPopup.gsxS().Width - moreButton.pso9().Right;
+            double x = moreButton.Width - overflowPopup.gsxS().Width - moreButton.Margin.Right;
             // The popup opens just below the button, corrected by the difference between the
             // toolbar's bottom margin and the button's bottom margin.
-            double y = moreButton.Height + pso9().Bottom - moreButton.pso9().Bottom;
-            popupHost.xCti(overflowPopup, moreButton.vsDY(new global::Geometry.Vector2D(x, y)), null);
+            double y = moreButton.Height + Margin.Bottom - moreButton.Margin.Bottom;
+            popupHost.xCti(overflowPopup, moreButton.PointToScreen(new global::Geometry.Vector2D(x, y)), null);
         }
 
         private void OnOverflowPopupVisibleChanged(object sender, EventArgs e)
@@ -194,7 +194,7 @@ namespace n73
                 alignmentSeparator.Visible = true;
             }
             // reserved is the space the toolbar needs apart from the base style box's own width.
-            double reserved = isoX() + pso9().Width - baseStyleComboBox.Width;
+            double reserved = MinimumWidth + Margin.Width - baseStyleComboBox.Width;
             // The box gets 150 only at full width and when the toolbar can hold 150 plus the
             // reserved space. Otherwise it shrinks to 130, the width it was created with.
             baseStyleComboBox.Width = ((!(width > fullWidthThreshold) || !(Width > 150.0 + reserved)) ? 130.0 : 150.0);
@@ -204,7 +204,7 @@ namespace n73
         protected override void cCDC()
         {
             moreButton = new Eff.wfO(uvO.Hv0.more, global::Quaratia.SizeD.Zero, false, false, null);
-            moreButton.XsoH(new global::Quaratia.RectD(8.0, 2.0, 8.0, 3.0));
+            moreButton.Margin = new global::Quaratia.RectD(8.0, 2.0, 8.0, 3.0);
             moreButton.Visible = false;
             moreButton.Size = new global::Quaratia.SizeD(20.0, 30.0);
             moreButton.esGr(false);
@@ -212,7 +212,7 @@ namespace n73
             overflowPanel = new VnM.jni(false, 0.0, true, null);
             overflowPanel.tCsB(wxDc.FxDB.bJku(31478));
             overflowPanel.zsCZ(5.0);
-            overflowPanel.ks7M(new GnV.JnP[2]
+            overflowPanel.AddControls(new GnV.JnP[2]
             {
             new GnV.JnP
             {
@@ -227,22 +227,22 @@ namespace n73
             isArranging = true;
             Vertical = false;
             zsCZ(5.0);
-            Gsoz(36.0);
+            MinimumHeight = 36.0;
             Height = 36.0;
             alignmentGroup = CreateAlignmentGroup();
             // The alignment separator lives inside the alignment group, so it moves with it. VtMw
             // switches its visibility instead of removing it.
-            alignmentGroup.Es7T(alignmentSeparator = WtMt(), true);
+            alignmentGroup.AddControl(alignmentSeparator = WtMt(), true);
             fillGroup = CreateFillGroup();
             fillSeparator = WtMt();
-            fillGroup.Es7T(fillSeparator, true);
+            fillGroup.AddControl(fillSeparator, true);
             visibilityGroup = CreateVisibilityGroup();
             fontGroup = CreateFontGroup();
             trailingSpacer = new GnV.JnP
             {
                 Width = 9.0
             };
-            ks7M(new GnV.JnP[14]
+            AddControls(new GnV.JnP[14]
             {
             new GnV.JnP
             {
@@ -275,8 +275,8 @@ namespace n73
             visibilityThreshold = textStyleThreshold - textStyleGroup.Width;
             // These indices are taken while every group is still in this panel, so they are
             // full-layout positions.
-            alignmentGroupIndex = Ns7v(alignmentGroup);
-            visibilityGroupIndex = Ns7v(visibilityGroup);
+            alignmentGroupIndex = IndexOfControl(alignmentGroup);
+            visibilityGroupIndex = IndexOfControl(visibilityGroup);
             isArranging = false;
         }
 
@@ -315,17 +315,17 @@ namespace n73
         private VnM.jni CreateFontGroup()
         {
             fontNameComboBox = h4Q.M4A.nhnM(92.0, ptMJ(), ttMq(), false, false);
-            fontNameComboBox.XsoH(GetControlMargin());
+            fontNameComboBox.Margin = GetControlMargin();
             kt3w[fontNameComboBox] = PName.FONT_NAME;
             Qf6.QfZ typefaceComboBox = h4Q.M4A.Thn0(92.0, ptMJ(), ttMq());
-            typefaceComboBox.XsoH(GetControlMargin());
+            typefaceComboBox.Margin = GetControlMargin();
             kt3w[typefaceComboBox] = PName.TYPEFACE;
             Qf6.QfZ fontSizeComboBox = h4Q.M4A.Mhnv(44.0, ptMJ(), ttMq());
-            fontSizeComboBox.XsoH(GetControlMargin());
+            fontSizeComboBox.Margin = GetControlMargin();
             kt3w[fontSizeComboBox] = PName.FONT_SIZE;
             VnM.jni emphasisButtons = new VnM.jni(false, 8.0, true, null);
-            emphasisButtons.XsoH(GetControlMargin());
-            emphasisButtons.ks7M(new GnV.JnP[3]
+            emphasisButtons.Margin = GetControlMargin();
+            emphasisButtons.AddControls(new GnV.JnP[3]
             {
             StPd(PName.BOLD, uvO.Hv0.bold, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36776), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.B)) })),
             StPd(PName.ITALIC, uvO.Hv0.italic, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36800), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.I)) })),
@@ -333,12 +333,12 @@ namespace n73
             });
             Eff.wfO textColorButton = htP4(uvO.Hv0.text_color, norratra.HtN.avcn().PrimaryTextColor, PName.FORE_GROUND_FILL, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(36862)));
             textColorButton.Image = uvO.Hv0.text_color;
-            textColorButton.XsoH(GetControlMargin());
+            textColorButton.Margin = GetControlMargin();
             textColorButton.esGr(false);
             Eff.wfO bulletsButton = StPd(PName.BULLETED_LIST, uvO.Hv0.bullets, true, true, EtM7, hVv.VV2.DT1g(wxDc.FxDB.bJku(36886)));
             bulletsButton.WsGT(ptMJ());
             bulletsButton.msQ7(ttMq());
-            bulletsButton.XsoH(GetControlMargin());
+            bulletsButton.Margin = GetControlMargin();
             bulletsButton.esGr(false);
             VnM.jni styleButtons = new VnM.jni(true, 0.0, true, null);
             styleButtons.Vertical = false;
@@ -348,7 +348,7 @@ namespace n73
             // overflow panel.
             textStyleSeparator = WtMt(1.0);
             textStyleSeparator.Visible = false;
-            textStyleGroup.ks7M(new GnV.JnP[3]
+            textStyleGroup.AddControls(new GnV.JnP[3]
             {
             emphasisButtons,
             bulletsButton,
@@ -360,13 +360,13 @@ namespace n73
             VnM.jni fontBoxes = new VnM.jni(true, 0.0, true, null);
             fontBoxes.Vertical = false;
             fontBoxes.zsCZ(5.0);
-            fontBoxes.ks7M(new GnV.JnP[3]
+            fontBoxes.AddControls(new GnV.JnP[3]
             {
             fontNameComboBox,
             typefaceComboBox,
             fontSizeComboBox
             });
-            group.ks7M(new GnV.JnP[4]
+            group.AddControls(new GnV.JnP[4]
             {
             fontBoxes,
             WtMt(1.0),
@@ -375,7 +375,7 @@ namespace n73
             });
             // This is stored so that VtMw can put the text style group back at the same position
             // inside the font group.
-            textStyleGroupIndex = group.Ns7v(textStyleGroup);
+            textStyleGroupIndex = group.IndexOfControl(textStyleGroup);
             return group;
         }
 
@@ -390,14 +390,14 @@ namespace n73
             };
             horizontal.bsIL(ptMJ());
             horizontal.Rslt(ControlContext.AlignmentControl);
-            horizontal.XsoH(GetControlMargin());
+            horizontal.Margin = GetControlMargin();
             Sns.mfz vertical = new Sns.mfz(true, Array.Empty<Eff.wfO>())
             {
                 zslK = true
             };
             vertical.bsIL(ptMJ());
             vertical.Rslt(ControlContext.AlignmentControl);
-            vertical.XsoH(GetControlMargin());
+            vertical.Margin = GetControlMargin();
             horizontal.cshi(3.0);
             horizontal.UsI7(new Eff.wfO[4]
             {
@@ -415,7 +415,7 @@ namespace n73
             });
             bt3y.Add((fnH.qnx<Eff.wfO>)horizontal, PName.HORIZONTAL_ALIGNMENT);
             bt3y.Add((fnH.qnx<Eff.wfO>)vertical, PName.VERTICAL_ALIGNMENT);
-            group.ks7M(new GnV.JnP[2]
+            group.AddControls(new GnV.JnP[2]
             {
             horizontal,
             vertical
@@ -437,13 +437,13 @@ namespace n73
             comboBox.Mskh(ttMq());
             comboBox.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(35792));
             baseStyleComboBox = comboBox;
-            baseStyleComboBox.XsoH(GetControlMargin());
+            baseStyleComboBox.Margin = GetControlMargin();
             kt3w[comboBox] = PName.BASE_STYLE;
             Eff.wfO manageButton = hqn.Iqf.Jt34(ptMJ(), XtP1, false);
             global::Quaratia.RectD margin = GetControlMargin();
             // A negative left margin pulls the manage button closer to the combo box.
             margin.Left = -2.0;
-            manageButton.XsoH(margin);
+            manageButton.Margin = margin;
             return new VnM.jni(false, 8.0, true, new GnV.JnP[2]
             {
             comboBox,
@@ -454,9 +454,9 @@ namespace n73
         private VnM.jni CreateFillGroup()
         {
             Eff.wfO fillButton = htP4(uvO.Hv0.fill_color_12, nxAg.NxAU.Rm8y(), PName.FILL, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37126)));
-            fillButton.XsoH(GetControlMargin());
+            fillButton.Margin = GetControlMargin();
             V0H.TextLabel label = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(37150)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-            label.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
+            label.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
             return new VnM.jni(false, 5.0, true, new GnV.JnP[2]
             {
             label,
@@ -467,9 +467,9 @@ namespace n73
         private VnM.jni CreateShadowGroup()
         {
             Eff.wfO shadowButton = ktPt(uvO.Hv0.outer_shadow, PName.OUTER_SHADOW, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37162)), "", true);
-            shadowButton.XsoH(GetControlMargin());
+            shadowButton.Margin = GetControlMargin();
             V0H.TextLabel label = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(37190)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-            label.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
+            label.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
             return new VnM.jni(false, 5.0, true, new GnV.JnP[2]
             {
             label,
@@ -481,9 +481,9 @@ namespace n73
         {
             // The border width accepts values from 0 to 10000.
             R0q.G07 borderWidth = xtPF(0L, 10000L, 34.0, PName.BORDER_WIDTH, hVv.VV2.DT1g(hVv.VV2.DT1g(wxDc.FxDB.bJku(37206))), ControlSize.Small, false, null);
-            borderWidth.XsoH(GetControlMargin());
+            borderWidth.Margin = GetControlMargin();
             Eff.wfO borderFill = htP4(uvO.Hv0.fill_color_12, norratra.HtN.avcn().PrimaryBackgroundColor, PName.BORDER_FILL, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37228)));
-            borderFill.XsoH(GetControlMargin());
+            borderFill.Margin = GetControlMargin();
             Qf6.QfZ linePattern = StPC(wxDc.FxDB.bJku(37252), LineStyle.None, PName.LINE_PATTERN, 0, new GnV.JnP[8]
             {
             ktPb(LineStyle.Solid, uvO.Hv0.linePattern_0),
@@ -495,11 +495,11 @@ namespace n73
             ktPb(LineStyle.LongDashShortDash, uvO.Hv0.linePattern_6),
             ktPb(LineStyle.Dot, uvO.Hv0.linePattern_7)
             }, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37276)), 10.0);
-            linePattern.XsoH(GetControlMargin());
+            linePattern.Margin = GetControlMargin();
             linePattern.bskz(false);
             linePattern.Js3h(true);
             Eff.wfO lineEnds = ktPt(uvO.Hv0.arrow_toolbar_icon, PName.LINE_ENDS, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37304)), "", true);
-            lineEnds.XsoH(GetControlMargin());
+            lineEnds.Margin = GetControlMargin();
             lineEnds.esGr(false);
             global::MelsaVan.Models.Grid.GridTrackSizeList labeledWidth = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(37330)), borderWidth, 4, ControlSize.Micro);
             return new VnM.jni(false, 8.0, true, new GnV.JnP[4]
@@ -515,9 +515,9 @@ namespace n73
         {
             Eff.wfO hideButton = StPd(PName.HIDDEN, uvO.Hv0.hide, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37346)));
             hideButton.QsQA(uvO.Hv0.show);
-            hideButton.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0));
+            hideButton.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0);
             FtMo = new fqX.Eqp(Client, true, null);
-            FtMo.Yt49.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0));
+            FtMo.Yt49.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0);
             return new VnM.jni(false, 16.0, true, new GnV.JnP[2]
             {
             FtMo.Yt49,
@@ -543,9 +543,9 @@ namespace n73
             Ix7j.jx7C graphics = a.uvkq();
             nxAg.NxAU theme = ls8d();
             global::Strokes.StrokePen pen = theme.lm7n(1.0);
-            gxqi.Qxqy bounds = ms8t();
+            gxqi.Qxqy bounds = Bounds;
             global::Geometry.Vector2D start = bounds.LChf() - new global::Geometry.Vector2D(0.0, 1.0);
-            bounds = ms8t();
+            bounds = Bounds;
             graphics.oCyy(pen, start, bounds.QChL() - new global::Geometry.Vector2D(0.0, 1.0));
         }
     }

@@ -114,10 +114,10 @@ namespace nRn
             selectAllButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(175064));
             selectAllButton.osDP(new EventHandler<C20.a2t>(OnSelectAllClick));
 
-            buttonStack.ks7M(new GnV.JnP[] { deselectButton, selectButton, deselectAllButton, selectAllButton });
-            buttonPanel.Es7T(buttonStack, true);
-            listGrid.ks7M(new GnV.JnP[] { panelList, buttonPanel });
-            outerGrid.ks7M(new GnV.JnP[] { titleLabel, hint, listGrid });
+            buttonStack.AddControls(new GnV.JnP[] { deselectButton, selectButton, deselectAllButton, selectAllButton });
+            buttonPanel.AddControl(buttonStack, true);
+            listGrid.AddControls(new GnV.JnP[] { panelList, buttonPanel });
+            outerGrid.AddControls(new GnV.JnP[] { titleLabel, hint, listGrid });
             Content = outerGrid;
         }
 
@@ -147,7 +147,7 @@ namespace nRn
             {
                 // Column 0 of each row holds the status label; the cast yields null if that cell
                 // holds anything else.
-                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
+                V0H.TextLabel statusLabel = row.GetControl(0) as V0H.TextLabel;
                 statusLabel.Text = SelectedText;
                 if (selectedIds.Contains(rowIds[row])) { return; }
                 selectedIds.Add(rowIds[row]);
@@ -159,7 +159,7 @@ namespace nRn
             VnM.jni selected = panelList.usTS();
             if (selected is VnM.jni row)
             {
-                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
+                V0H.TextLabel statusLabel = row.GetControl(0) as V0H.TextLabel;
                 statusLabel.Text = UnselectedText;
                 // Removing an id that is not in the list does nothing, so excluding an unmarked
                 // row is harmless.
@@ -174,7 +174,7 @@ namespace nRn
             selectedIds = new List<Guid>();
             foreach (VnM.jni row in panelList.Items)
             {
-                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
+                V0H.TextLabel statusLabel = row.GetControl(0) as V0H.TextLabel;
                 statusLabel.Text = UnselectedText;
             }
         }
@@ -183,7 +183,7 @@ namespace nRn
         {
             foreach (VnM.jni row in panelList.Items)
             {
-                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
+                V0H.TextLabel statusLabel = row.GetControl(0) as V0H.TextLabel;
                 statusLabel.Text = SelectedText;
             }
 

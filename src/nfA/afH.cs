@@ -496,7 +496,7 @@ namespace nfA
             // forwarding events to this panel.
             if (content != null)
             {
-                content.Vs8X(new System.EventHandler<Uvp.DvW>(OnContentEvent));
+                content.Resize -= new System.EventHandler<Uvp.DvW>(OnContentEvent);
                 content.MouseMove -= new System.EventHandler<QvZ.Sv4>(OnContentNotified);
                 content.MouseDown -= new System.EventHandler<QvZ.Sv4>(OnContentMouseDown);
                 content.PopupTypeSet = false;
@@ -512,7 +512,7 @@ namespace nfA
             {
                 return;
             }
-            content.Ms8p(new System.EventHandler<Uvp.DvW>(OnContentEvent));
+            content.Resize += new System.EventHandler<Uvp.DvW>(OnContentEvent);
             content.MouseMove += new System.EventHandler<QvZ.Sv4>(OnContentNotified);
             content.MouseDown += new System.EventHandler<QvZ.Sv4>(OnContentMouseDown);
             content.PopupTypeSet = true;

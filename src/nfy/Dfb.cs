@@ -11,7 +11,7 @@ VxDz.txDm.oWct5B();
 			Qs8T (true);
 			xsGP (Quaratia.Platform.AxStringAlignment.Center);
 			double height = norratra.HtN.Current.bvNL ();
-			Gsoz (height);
+			MinimumHeight = height;
 			Height = height;
 
 		}

@@ -92,7 +92,7 @@ namespace njM
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103786))
             };
-            _rememberCheck.ts8x(false);
+            _rememberCheck.SetActive(false);
             Qhpp(_rememberCheck);
             _passwordLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
@@ -121,9 +121,9 @@ namespace njM
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(104256))
             };
-            emailRow.ks7M(new GnV.JnP[3] { _emailLabel, _emailHintLabel, _emailBox });
-            content.ks7M(new GnV.JnP[9] { _introLabel, _hintLabel, emailRow, _passwordLabel, _passwordHintLabel, _errorLabel, _passwordBox, _warningLabel, _footerLabel });
-            _group.Es7T(content, true);
+            emailRow.AddControls(new GnV.JnP[3] { _emailLabel, _emailHintLabel, _emailBox });
+            content.AddControls(new GnV.JnP[9] { _introLabel, _hintLabel, emailRow, _passwordLabel, _passwordHintLabel, _errorLabel, _passwordBox, _warningLabel, _footerLabel });
+            _group.AddControl(content, true);
             Content = _group;
         }
 
@@ -131,7 +131,7 @@ namespace njM
         {
             // Without a load error the box can always be ticked; after an error it is enabled only
             // when cTsN accepts the typed e-mail.
-            _rememberCheck.ts8x(_error == null || global::MelsaVan.StringExtensions.IsNotEmpty(_emailBox.Text));
+            _rememberCheck.SetActive(_error == null || global::MelsaVan.StringExtensions.IsNotEmpty(_emailBox.Text));
         }
 
         private void StoreCredentials(bool clearPassword)

@@ -160,7 +160,7 @@ namespace norratra {
         // The centre coordinate goes through global::Shared.Numerics.NumberExtensions.Floor before the line is drawn, so a 1-unit
         // line lands on a consistent position.
         double x = global::Shared.Numerics.NumberExtensions.Floor(control.Width / 2.0);
-        gxqi.Qxqy bounds = control.asoC();
+        gxqi.Qxqy bounds = control.ClientRectangle;
         // inset shortens a vertical separator at both the top and the bottom.
         graphics.oCyy(pen, x, inset, x, bounds.Bottom - inset);
       }
@@ -170,10 +170,10 @@ namespace norratra {
         textFormat.HorizontalAlignment = AxStringAlignment.Center;
         textFormat.VerticalAlignment = label.VerticalAlignment;
         textFormat.Trimming = label.Trimming;
-        bxAi.MxAy textBrush = new bxAi.MxAy(label.os8R()
-          ? label.ds8I()
+        bxAi.MxAy textBrush = new bxAi.MxAy(label.IsEffectivelyActive()
+          ? label.GetStyle()
           : avcn().DisabledTextColor);
-        graphics.fCxL(label.Text, label.Font, (yxAb.GxAR) textBrush, label.asoC(), textFormat);
+        graphics.fCxL(label.Text, label.Font, (yxAb.GxAR) textBrush, label.ClientRectangle, textFormat);
         // The width limit of 10000 is large enough that the measured width is in practice the
         // single-line width.
         global::Quaratia.SizeD textSize = AppRuntime.AppHost.MeasureString(label.Text, label.Font,
@@ -183,13 +183,13 @@ namespace norratra {
         // 145..200: 15 units of gap on each side of the text.
         graphics.oCyy(pen, 0.0, y, control.Width / 2.0 - textSize.Width / 2.0 - 15.0, y);
         double x = control.Width / 2.0 + textSize.Width / 2.0 + 15.0;
-        gxqi.Qxqy bounds = control.asoC();
+        gxqi.Qxqy bounds = control.ClientRectangle;
         graphics.oCyy(pen, x, y, bounds.Right, y);
       }
       else
       {
         double y = global::Shared.Numerics.NumberExtensions.Floor(control.Height / 2.0);
-        gxqi.Qxqy bounds = control.asoC();
+        gxqi.Qxqy bounds = control.ClientRectangle;
         graphics.oCyy(pen, inset, y, bounds.Right - inset, y);
       }
     }
@@ -266,7 +266,7 @@ namespace norratra {
       if (1 == count)
       {
         GnV.JnP single = (GnV.JnP) ((object[]) segments)[0];
-        qveI(graphics, bounds, single.RsoB(), single.os8R() & enabled, true, false);
+        qveI(graphics, bounds, single.RsoB(), single.IsEffectivelyActive() & enabled, true, false);
         return;
       }
 
@@ -280,8 +280,8 @@ namespace norratra {
         bool isLast = count - 1 == index;
         bool isMiddle = !(isFirst | isLast);
         bool selected = segment.RsoB();
-        bool segmentEnabled = segment.os8R() & enabled;
-        gxqi.Qxqy segmentBounds = segment.ms8t();
+        bool segmentEnabled = segment.IsEffectivelyActive() & enabled;
+        gxqi.Qxqy segmentBounds = segment.Bounds;
         // A selected end segment gets a rounded frame on its outer side only. Middle or unselected
         // segments draw a divider instead; a selected middle segment gets a full rectangle.
         if (!isMiddle & selected)

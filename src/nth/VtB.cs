@@ -54,7 +54,7 @@ public class VtB<TContent> : Unr where TContent : JnP
     public TContent Content
     {
         // Returns null when there are no children rather than throwing on index 0.
-        get => vs7s() != 0 ? (TContent)Js7m(0) : null;
+        get => GetControlCount() != 0 ? (TContent)GetControl(0) : null;
 
         set
         {
@@ -64,7 +64,7 @@ public class VtB<TContent> : Unr where TContent : JnP
 
             ClearControls();
             if (value != null)
-                Es7T(value, true);
+                AddControl(value, true);
         }
     }
 
@@ -79,13 +79,13 @@ public class VtB<TContent> : Unr where TContent : JnP
 
     private void AttachContent(TContent content)
     {
-        content.Ms8p(OnContentResized);
+        content.Resize += OnContentResized;
         content.ps8j(OnContentPreferredSizeChanged);
     }
 
     private void DetachContent(TContent content)
     {
-        content.Vs8X(OnContentResized);
+        content.Resize -= OnContentResized;
         content.Es8L(OnContentPreferredSizeChanged);
     }
 
@@ -136,7 +136,7 @@ public class VtB<TContent> : Unr where TContent : JnP
 
     private void ApplyPreferredSize()
     {
-        var content = Js7m(0);
+        var content = GetControl(0);
         var preferredSize = content.MinimumSize;
         var height = preferredSize.Height;
         var width = preferredSize.Width;
@@ -182,39 +182,39 @@ public class VtB<TContent> : Unr where TContent : JnP
         {
             // Minimum width wins over current width when set; e.g. minimum 0, width 40, padding
             // 10, margin 4 gives 54.
-            var width = (jnP.isoX() > 0.0 ? jnP.isoX() : jnP.Width) + Padding.Width + jnP.pso9().Width;
+            var width = (jnP.MinimumWidth > 0.0 ? jnP.MinimumWidth : jnP.Width) + Padding.Width + jnP.Margin.Width;
             // Ivxl grows but never shrinks during a normal layout; after a child resize it takes
             // the exact value, so it can shrink.
             if (!contentResized && HorizontalAlignment.Ivxl())
             {
                 Width = global::Shared.Numerics.NumberExtensions.Max(width, Width);
-                ksoA(global::Shared.Numerics.NumberExtensions.Max(width, isoX()));
+                MinimumWidth = global::Shared.Numerics.NumberExtensions.Max(width, MinimumWidth);
             }
             else
             {
                 Width = width;
-                ksoA(width);
+                MinimumWidth = width;
             }
         }
 
         if (VerticalAlignment.tvxI() || VerticalAlignment.Ivxl())
         {
-            var height = (jnP.ssoL() > 0.0 ? jnP.ssoL() : jnP.Height) + Padding.Height + jnP.pso9().Height;
+            var height = (jnP.MinimumHeight > 0.0 ? jnP.MinimumHeight : jnP.Height) + Padding.Height + jnP.Margin.Height;
             if (!contentResized && VerticalAlignment.Ivxl())
             {
                 Height = global::Shared.Numerics.NumberExtensions.Max(height, Height);
-                Gsoz(global::Shared.Numerics.NumberExtensions.Max(height, ssoL()));
+                MinimumHeight = global::Shared.Numerics.NumberExtensions.Max(height, MinimumHeight);
             }
             else
             {
                 Height = height;
-                Gsoz(height);
+                MinimumHeight = height;
             }
         }
 
         // Child area is the client rectangle minus padding and the child's margin, so Far and
         // Center respect both.
-        var area = asoC() - Padding - jnP.pso9();
+        var area = ClientRectangle - Padding - jnP.Margin;
         var horizontallyFill = HorizontalAlignment.Fill();
         var horizontallyFit = horizontallyFill || HorizontalAlignment.tvxI();
         var verticallyFill = VerticalAlignment.Fill();
@@ -226,7 +226,7 @@ public class VtB<TContent> : Unr where TContent : JnP
         else if (horizontallyFit)
             jnP.Width = area.Width;
 
-        var rectangleF = jnP.ms8t();
+        var rectangleF = jnP.Bounds;
         var alignment1 = HorizontalAlignment;
         switch (alignment1)
         {

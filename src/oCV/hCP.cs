@@ -48,7 +48,7 @@ namespace oCV
 
 		public void GC46()
 		{
-			EC4R().YhiG(viewSetGrid.Items.Where(row => ((TextLabel)row.Js7m(0)).Text == hVt.ST1F).Select(GetViewSetId));
+			EC4R().YhiG(viewSetGrid.Items.Where(row => ((TextLabel)row.GetControl(0)).Text == hVt.ST1F).Select(GetViewSetId));
 		}
 
 		private void InitializeLayout()
@@ -63,7 +63,7 @@ namespace oCV
 				hVv.VV2.DT1g(wxDc.FxDB.bJku(93746)),
 				hVv.VV2.DT1g(wxDc.FxDB.bJku(74476))
 			};
-			gridControl.XsoH(new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0));
+			gridControl.Margin = new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0);
 			viewSetGrid = gridControl;
 			viewSetGrid.js0C(OnGridRowClicked);
 			checkSelectedButton.osDP(OnCheckSelectedClicked);
@@ -71,11 +71,11 @@ namespace oCV
 			uncheckAllButton.osDP(OnUncheckAllClicked);
 			uncheckSelectedButton.osDP(OnUncheckSelectedClicked);
 			jni buttonRow = new jni(true, 0.0, true, (IEnumerable<JnP>)null);
-			buttonRow.ksoA(140.0);
+			buttonRow.MinimumWidth = 140.0;
 			buttonRow.zsCZ(15.0);
-			buttonRow.ks7M(checkSelectedButton, checkAllButton, uncheckSelectedButton, uncheckAllButton);
-			Es7T(gridControl, true);
-			Es7T(buttonRow, true);
+			buttonRow.AddControls(checkSelectedButton, checkAllButton, uncheckSelectedButton, uncheckAllButton);
+			AddControl(gridControl, true);
+			AddControl(buttonRow, true);
 			IEnumerable<Guid> selectedViewSets = EC4R().ahiQ();
 			foreach (gmu.Cmq viewSet in EC4R().Rhi8().Q09P()
 				.AdaptiveViewSets)
@@ -89,7 +89,7 @@ namespace oCV
 
 		private void OnGridRowClicked(object sender, VariableEventArgs<JnP> e)
 		{
-			TextLabel cell = (TextLabel)e.nvgd().Js7m(0);
+			TextLabel cell = (TextLabel)e.nvgd().GetControl(0);
 			cell.Text = ((!(cell.Text == hVt.qT1V)) ? hVt.qT1V : hVt.ST1F);
 		}
 
@@ -97,7 +97,7 @@ namespace oCV
 		{
 			foreach (jni row in viewSetGrid.jsTY())
 			{
-				((TextLabel)row.Js7m(0)).Text = hVt.ST1F;
+				((TextLabel)row.GetControl(0)).Text = hVt.ST1F;
 			}
 		}
 
@@ -105,7 +105,7 @@ namespace oCV
 		{
 			foreach (jni row in viewSetGrid.Items)
 			{
-				((TextLabel)row.Js7m(0)).Text = hVt.ST1F;
+				((TextLabel)row.GetControl(0)).Text = hVt.ST1F;
 			}
 		}
 
@@ -113,7 +113,7 @@ namespace oCV
 		{
 			foreach (jni row in viewSetGrid.jsTY())
 			{
-				((TextLabel)row.Js7m(0)).Text = hVt.qT1V;
+				((TextLabel)row.GetControl(0)).Text = hVt.qT1V;
 			}
 		}
 
@@ -121,7 +121,7 @@ namespace oCV
 		{
 			foreach (jni row in viewSetGrid.Items)
 			{
-				((TextLabel)row.Js7m(0)).Text = hVt.qT1V;
+				((TextLabel)row.GetControl(0)).Text = hVt.qT1V;
 			}
 		}
 

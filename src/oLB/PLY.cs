@@ -201,7 +201,7 @@ namespace oLB
             else
             {
                 styleList.MsqP(index);
-                styleList.fsg1(styleList.JsqK().LsoI().Location - 10.0);
+                styleList.fsg1(styleList.JsqK().Parent.Location - 10.0);
             }
             styleList.Focus();
         }
@@ -241,7 +241,7 @@ namespace oLB
 
             var delete = new Wf2(Hv0.delete, VV2.DT1g(FxDB.bJku(37800)), 5.0);
             delete.ToolTip = VV2.DT1g(FxDB.bJku(37800));
-            delete.ts8x(false);
+            delete.SetActive(false);
             SetDeleteButton(delete);
 
             var deleteAlignment = new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(SxQx));
@@ -251,25 +251,25 @@ namespace oLB
 
             var moveUp = new Wf2(Hv0.up, VV2.DT1g(FxDB.bJku(100262)), 5.0);
             moveUp.ToolTip = VV2.DT1g(FxDB.bJku(37760));
-            moveUp.ts8x(false);
+            moveUp.SetActive(false);
             SetMoveUpButton(moveUp);
             GetMoveUpButton().osDP(OnMoveUpClicked);
 
             var moveDown = new Wf2(Hv0.down, VV2.DT1g(FxDB.bJku(100270)), 5.0);
             moveDown.ToolTip = VV2.DT1g(FxDB.bJku(37778));
-            moveDown.ts8x(false);
+            moveDown.SetActive(false);
             SetMoveDownButton(moveDown);
             GetMoveDownButton().osDP(OnMoveDownClicked);
 
             var toolbar = new GridTrackSizeList();
-            toolbar.XsoH(HtN.Current.yvSU());
+            toolbar.Margin = HtN.Current.yvSU();
             toolbar.cshi(10.0);
             toolbar.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
             toolbar.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.OneProportion });
-            toolbar.ks7M(new JnP[] { add, GetDuplicateButton(), GetMoveUpButton(), GetMoveDownButton(), deleteAlignment });
+            toolbar.AddControls(new JnP[] { add, GetDuplicateButton(), GetMoveUpButton(), GetMoveDownButton(), deleteAlignment });
 
             var defaultList = new qOE<Exsh<TStyle>>(null);
-            defaultList.XsoH(HtN.Current.yvSU());
+            defaultList.Margin = HtN.Current.yvSU();
             defaultList.BsgP(false);
             defaultStyleList = defaultList;
             defaultStyleList.es4b(OnDefaultSelectionChanged);
@@ -294,38 +294,38 @@ namespace oLB
 
             var footer = new GridTrackSizeList();
             footer.eshP(5.0);
-            footer.XsoH(new SxQx(0.0, 5.0, 0.0, 0.0));
+            footer.Margin = new SxQx(0.0, 5.0, 0.0, 0.0);
             footer.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion });
             footer.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
-            footer.ts8x(QCsj());
+            footer.SetActive(QCsj());
 
             string actionText = isAlternateKind
                 ? VV2.DT1g(FxDB.bJku(133770))
                 : VV2.DT1g(FxDB.bJku(133682));
             var actionButton = new wfO(actionText, ControlSize.Regular, true, true, ControlContext.Panel);
             actionButton.ToolTip = !isAlternateKind ? VV2.DT1g(FxDB.bJku(133826)) : "";
-            footer.ks7M(new JnP[] { actionButton, new JnP() });
+            footer.AddControls(new JnP[] { actionButton, new JnP() });
             actionButton.osDP(OnActionClicked);
 
             var listPanel = new GridTrackSizeList();
-            listPanel.XsoH(new SxQx(0.0, 0.0, 0.0, 0.0));
+            listPanel.Margin = new SxQx(0.0, 0.0, 0.0, 0.0);
             listPanel.nshJ(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.OneProportion });
             listPanel.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion });
-            listPanel.ks7M(new JnP[] { toolbar, defaultStyleList, styleList });
+            listPanel.AddControls(new JnP[] { toolbar, defaultStyleList, styleList });
 
             var editorScroll = new Ofq(FxDB.bJku(133514), true, false, (kOV)null);
             editorScroll.Content = Ohea();
             editorScroll.hsgv(new SxQx(1.0));
             editorScroll.MsgR(true);
             editorScroll.tCsB(FxDB.bJku(31478));
-            editorScroll.XsoH(new SxQx(0.0, 4.0, 0.0, 4.0));
+            editorScroll.Margin = new SxQx(0.0, 4.0, 0.0, 4.0);
 
             var editorPanel = new GridTrackSizeList();
             editorPanel.eshP(6.0);
             editorPanel.nshJ(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion, GridTrackSize.Fit });
             editorPanel.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion });
-            editorPanel.XsoH(new SxQx(0.0, 6.0, 0.0, 0.0));
-            editorPanel.ks7M(new JnP[] { headerLabel, editorScroll, footer });
+            editorPanel.Margin = new SxQx(0.0, 6.0, 0.0, 0.0);
+            editorPanel.AddControls(new JnP[] { headerLabel, editorScroll, footer });
 
             var root = new GridTrackSizeList();
             root.eshP(50.0);
@@ -333,17 +333,17 @@ namespace oLB
             // The second column of the root layout is the editor side, with 360 as its size
             // argument.
             root.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fixed(360.0, double.MinValue) });
-            root.ks7M(new JnP[] { listPanel, editorPanel });
-            Es7T(root, true);
+            root.AddControls(new JnP[] { listPanel, editorPanel });
+            AddControl(root, true);
         }
 
-        private void OnCanMoveUpChanged(object sender, EventArgs e) => GetMoveUpButton().ts8x(styleList.cs4u());
+        private void OnCanMoveUpChanged(object sender, EventArgs e) => GetMoveUpButton().SetActive(styleList.cs4u());
 
-        private void OnCanMoveDownChanged(object sender, EventArgs e) => GetMoveDownButton().ts8x(styleList.qs4O());
+        private void OnCanMoveDownChanged(object sender, EventArgs e) => GetMoveDownButton().SetActive(styleList.qs4O());
 
-        private void OnCanDeleteChanged(object sender, EventArgs e) => GetDeleteButton().ts8x(styleList.Ds4a());
+        private void OnCanDeleteChanged(object sender, EventArgs e) => GetDeleteButton().SetActive(styleList.Ds4a());
 
-        private void OnCanDuplicateChanged(object sender, EventArgs e) => GetDuplicateButton().ts8x(styleList.ys4P());
+        private void OnCanDuplicateChanged(object sender, EventArgs e) => GetDuplicateButton().SetActive(styleList.ys4P());
 
         private void SaveOriginalState()
         {
@@ -362,7 +362,7 @@ namespace oLB
         {
             defaultStyleList.Items = M4A.Ghnx(zgc.WTqS(whe4()), whe4(), false);
             // The default list is made 2 units taller than its reported size.
-            defaultStyleList.Gsoz(defaultStyleList.Gs4s() + 2.0);
+            defaultStyleList.MinimumHeight = defaultStyleList.Gs4s() + 2.0;
             styleList.Items = M4A.Ghnx(wheR(), whe4(), false);
             // afterRemoval is passed on so the active list can adjust its selection once rows are
             // gone.

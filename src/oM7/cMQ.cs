@@ -32,24 +32,24 @@ namespace oM7
 
             this.searchBox = new P0y.H0b();
             this.searchBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(36116)));
-            this.searchBox.XsoH(new global::Quaratia.RectD(20d, 5d, 10d, 0d));
+            this.searchBox.Margin = new global::Quaratia.RectD(20d, 5d, 10d, 0d);
             // Every edit to the search text refilters the list.
             this.searchBox.qvzJ(new EventHandler(OnSearchTextChanged));
 
             wfu.Ofq listBorder = new wfu.Ofq();
             listBorder.psgq(false);
             listBorder.hs7F(BorderStyle.FixedSingle);
-            listBorder.XsoH(new global::Quaratia.RectD(20d, 5d, 10d, 0d));
+            listBorder.Margin = new global::Quaratia.RectD(20d, 5d, 10d, 0d);
             listBorder.tCsB(wxDc.FxDB.bJku(31478));
 
             this.objectList = new QaQ.maA();
-            this.objectList.ts8x(false);
+            this.objectList.SetActive(false);
             this.objectList.XF0(false);
             this.objectList.TVP(new EventHandler<tvx.evs>(OnObjectListCellClick));
 
             listBorder.Content = this.objectList;
 
-            panel.ks7M(new GnV.JnP[]
+            panel.AddControls(new GnV.JnP[]
             {
                 preamble,
                 this.searchBox,

@@ -51,10 +51,10 @@ namespace ojl
 			global::MelsaVan.Models.Grid.GridTrackSizeList gridPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			gridPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			gridPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
-			gridPanel.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
+			gridPanel.Margin = new global::Quaratia.RectD(0d, 5d, 0d, 0d);
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList toolbar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			toolbar.XsoH(norratra.HtN.Current.yvSU());
+			toolbar.Margin = norratra.HtN.Current.yvSU();
 			toolbar.cshi(10d);
 			toolbar.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit});
 			toolbar.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
@@ -75,32 +75,32 @@ namespace ojl
 			this._grid.Bs0I(this.OnSelectionChanged);
 			// Button enabled states are seeded from the grid now and then kept in step by the
 			// state-changed handlers below.
-			this._moveUpButton.ts8x(this._grid.ksTz());
-			this._moveDownButton.ts8x(this._grid.Ps0h());
-			this._deleteButton.ts8x(this._grid.cs0T());
+			this._moveUpButton.SetActive(this._grid.ksTz());
+			this._moveDownButton.SetActive(this._grid.Ps0h());
+			this._deleteButton.SetActive(this._grid.cs0T());
 			this._grid.Ms0c(this.OnMoveUpStateChanged);
 			this._grid.qs0f(this.OnMoveDownStateChanged);
 			this._grid.ls0d(this.OnDeleteStateChanged);
 
-			toolbar.ks7M(new GnV.JnP[]{addButton, this._moveUpButton, this._moveDownButton, deleteHost});
-			gridPanel.ks7M(new GnV.JnP[]{toolbar, this._grid});
-			root.ks7M(new GnV.JnP[]{nameHeader, valueHeader, gridPanel});
+			toolbar.AddControls(new GnV.JnP[]{addButton, this._moveUpButton, this._moveDownButton, deleteHost});
+			gridPanel.AddControls(new GnV.JnP[]{toolbar, this._grid});
+			root.AddControls(new GnV.JnP[]{nameHeader, valueHeader, gridPanel});
 			Content = root;
 		}
 
 		private void OnMoveUpStateChanged(object a, System.EventArgs b)
 		{
-			this._moveUpButton.ts8x(this._grid.ksTz());
+			this._moveUpButton.SetActive(this._grid.ksTz());
 		}
 
 		private void OnMoveDownStateChanged(object a, System.EventArgs b)
 		{
-			this._moveDownButton.ts8x(this._grid.Ps0h());
+			this._moveDownButton.SetActive(this._grid.Ps0h());
 		}
 
 		private void OnDeleteStateChanged(object a, System.EventArgs b)
 		{
-			this._deleteButton.ts8x(this._grid.cs0T());
+			this._deleteButton.SetActive(this._grid.cs0T());
 		}
 
 		private void OnApply(object a, h2J.VariableEventArgs b)

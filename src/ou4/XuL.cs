@@ -26,7 +26,7 @@ namespace ou4
             editor.nvLH(Quaratia.Platform.ControlSize.Regular);
             editor.rvjz(true);
             editor.tvjr(Name);
-            editor.XsoH(new global::Quaratia.RectD(14.0, 0.0, 14.0, 0.0));
+            editor.Margin = new global::Quaratia.RectD(14.0, 0.0, 14.0, 0.0);
             editor.IvLZ(0.7);
             editor.JvpX(true);
             editor.LvLE(Quaratia.Platform.ControlContext.AnnEditor);

@@ -37,7 +37,7 @@ namespace oyo
             this.InitializeComponent();
 
             this.pageSearchBox.FhfJ(this.pageTree);
-            this.targetTypeGroup.ts8x(false);
+            this.targetTypeGroup.SetActive(false);
 
             // Runs before Target is set, so a target saved as reload or back can still select its
             // option when visible.
@@ -82,7 +82,7 @@ namespace oyo
                 doneLink.Qs8T(true);
                 doneLink.Link = true;
                 doneLink.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(181212));
-                doneLink.XsoH(new global::Quaratia.RectD(0, 5, 0, 5));
+                doneLink.Margin = new global::Quaratia.RectD(0, 5, 0, 5);
                 doneLink.osDP(new System.EventHandler<C20.a2t>(this.OnDonePressed));
             }
             {
@@ -90,7 +90,7 @@ namespace oyo
                 this.wMow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 this.wMow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
                 this.wMow.eshP(5);
-                this.wMow.XsoH(new global::Quaratia.RectD(0, 0, 0, 5));
+                this.wMow.Margin = new global::Quaratia.RectD(0, 0, 0, 5);
             }
             {
                 titleLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -102,19 +102,19 @@ namespace oyo
             }
             {
                 this.pageSearchBox = new gLg.yLU(null, false, false, true, Quaratia.Platform.ControlSize.Small, true);
-                this.pageSearchBox.XsoH(new global::Quaratia.RectD(20, 5, 0, 0));
+                this.pageSearchBox.Margin = new global::Quaratia.RectD(20, 5, 0, 0);
                 this.pageSearchBox.mhfi(new System.EventHandler<S2p.ValueEventArgs<bool>>(this.OnSearchTextChanged));
             }
             {
                 pageTreeBorder = new wfu.Ofq();
                 pageTreeBorder.psgq(false);
                 pageTreeBorder.hs7F(Quaratia.Platform.BorderStyle.FixedSingle);
-                pageTreeBorder.XsoH(new global::Quaratia.RectD(20, 5, 0, 0));
+                pageTreeBorder.Margin = new global::Quaratia.RectD(20, 5, 0, 0);
                 pageTreeBorder.tCsB(wxDc.FxDB.bJku(31478));
             }
             {
                 this.pageTree = new QaQ.maA();
-                this.pageTree.ts8x(false);
+                this.pageTree.SetActive(false);
                 this.pageTree.XF0(false);
                 this.pageTree.nVv(new System.EventHandler(this.OnSelectedPageChanged));
                 this.pageTree.TVP(new System.EventHandler<tvx.evs>(this.OnPageOpenPressed));
@@ -122,14 +122,14 @@ namespace oyo
             {
                 this.urlOption = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
                 this.urlOption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(181310));
-                this.urlOption.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
+                this.urlOption.Margin = new global::Quaratia.RectD(0, 10, 0, 0);
             }
             {
                 this.urlPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 this.urlPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
                 this.urlPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
                 this.urlPanel.eshP(5);
-                this.urlPanel.XsoH(new global::Quaratia.RectD(20, 5, 0, 0));
+                this.urlPanel.Margin = new global::Quaratia.RectD(20, 5, 0, 0);
                 this.urlPanel.zsdi(new System.EventHandler<QvZ.Sv4>(this.OnUrlPanelActivated));
             }
             {
@@ -145,33 +145,33 @@ namespace oyo
             {
                 this.reloadOption = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
                 this.reloadOption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(181376));
-                this.reloadOption.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
+                this.reloadOption.Margin = new global::Quaratia.RectD(0, 10, 0, 0);
             }
             {
                 this.backOption = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
                 this.backOption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(181480));
-                this.backOption.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
+                this.backOption.Margin = new global::Quaratia.RectD(0, 10, 0, 0);
             }
             {
                 pageTreeBorder.Content = this.pageTree;
             }
             {
-                this.urlPanel.ks7M(new GnV.JnP[] { this.urlTextBox, this.expressionButton });
+                this.urlPanel.AddControls(new GnV.JnP[] { this.urlTextBox, this.expressionButton });
             }
             {
-                this.wMow.Es7T(titleLabel, true);
+                this.wMow.AddControl(titleLabel, true);
             }
             {
-                this.popupPanel.Es7T(doneLink, true);
+                this.popupPanel.AddControl(doneLink, true);
             }
             {
-                this.PM7L.ks7M(new GnV.JnP[] { this.popupPanel, this.wMow, this.pageOption, this.pageSearchBox, pageTreeBorder, this.urlOption, this.urlPanel, this.reloadOption, this.backOption });
+                this.PM7L.AddControls(new GnV.JnP[] { this.popupPanel, this.wMow, this.pageOption, this.pageSearchBox, pageTreeBorder, this.urlOption, this.urlPanel, this.reloadOption, this.backOption });
             }
             {
-                this.targetTypeGroup.Es7T(this.PM7L, true);
+                this.targetTypeGroup.AddControl(this.PM7L, true);
             }
             {
-                this.nM7A.Es7T(this.targetTypeGroup, true);
+                this.nM7A.AddControl(this.targetTypeGroup, true);
             }
             {
                 this.Content = this.nM7A;
@@ -214,9 +214,9 @@ namespace oyo
             // Every sub-control is disabled and the tree filter cleared first, so only the
             // controls of the chosen option end up enabled.
             GnV.JnP c = b.nvgd();
-            this.pageSearchBox.ts8x(false);
-            this.pageTree.ts8x(false);
-            this.urlPanel.ts8x(false);
+            this.pageSearchBox.SetActive(false);
+            this.pageTree.SetActive(false);
+            this.urlPanel.SetActive(false);
             this.pageTree.NFg(null);
 
             // Checked after the reset so that with no target all inputs stay disabled.
@@ -227,15 +227,15 @@ namespace oyo
             if (c == this.pageOption)
             {
                 e = Quaratia.DocumentModel.Interaction.IxTargetType.Page;
-                this.pageSearchBox.ts8x(true);
-                this.pageTree.ts8x(true);
+                this.pageSearchBox.SetActive(true);
+                this.pageTree.SetActive(true);
                 this.pageTree.kt8T(this.Target.TargetPagePackageId);
                 this.pageTree.zHT();
             }
             else if (c == this.urlOption)
             {
                 e = Quaratia.DocumentModel.Interaction.IxTargetType.WebUrl;
-                this.urlPanel.ts8x(true);
+                this.urlPanel.SetActive(true);
             }
             else if (c == this.reloadOption)
                 e = Quaratia.DocumentModel.Interaction.IxTargetType.ReloadPage;
@@ -356,13 +356,13 @@ namespace oyo
                 // option handler can write into a missing target.
                 if (this.Target == null)
                 {
-                    this.targetTypeGroup.ts8x(false);
+                    this.targetTypeGroup.SetActive(false);
                     this.targetTypeGroup.rvXX(null);
                     return;
                 }
 
                 this.pageTree.NFg(null);
-                this.targetTypeGroup.ts8x(true);
+                this.targetTypeGroup.SetActive(true);
 
                 // The page tree is bound to the target's document and site map only the first
                 // time; later targets reuse that binding.
@@ -416,7 +416,7 @@ namespace oyo
 
         private void OnUrlPanelActivated(object a, QvZ.Sv4 b)
         {
-            if (this.urlOption.Content.os8R())
+            if (this.urlOption.Content.IsEffectivelyActive())
                 this.urlOption.Selected = true;
         }
     }

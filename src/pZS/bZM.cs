@@ -36,7 +36,7 @@ namespace pZS {
             viewOptionNames = rpy;
             folderControls = new List<GnV.JnP>();
             this.online = online;
-            this.XsoH(H4h.k4c.ehXM);
+            this.Margin = H4h.k4c.ehXM;
             this.BuildLayout();
         }
 
@@ -63,10 +63,10 @@ namespace pZS {
             } else {
                 top = 5.0;
             }
-            folderRow.XsoH(new global::Quaratia.RectD(0.0, top, 0.0, 0.0));
+            folderRow.Margin = new global::Quaratia.RectD(0.0, top, 0.0, 0.0);
             // The same flag, inverted, is passed here, so the folder row starts in opposite states
             // for the two modes.
-            folderRow.ts8x(!this.online);
+            folderRow.SetActive(!this.online);
 
             this.folderBox = new P0y.H0b();
             this.folderBox.Width = 196.0;
@@ -80,26 +80,26 @@ namespace pZS {
                 Content = this.folderBrowseButton
             };
             this.folderBrowseButton.osDP(new EventHandler<C20.a2t>(this.BrowseFolderClicked));
-            folderRow.ks7M(new GnV.JnP[] { this.folderBox, browseHost });
+            folderRow.AddControls(new GnV.JnP[] { this.folderBox, browseHost });
 
             nfy.Dfb resetLink = new nfy.Dfb(hVv.VV2.DT1g(wxDc.FxDB.bJku(147436)));
             resetLink.osDP(new EventHandler<C20.a2t>(this.ResetFolderClicked));
-            outputSection.ks7M(new GnV.JnP[] { this.projectLabel, folderRow, resetLink });
-            this.Es7T(outputSection, true);
+            outputSection.AddControls(new GnV.JnP[] { this.projectLabel, folderRow, resetLink });
+            this.AddControl(outputSection, true);
 
             if (this.online) {
                 this.BuildLocalCopySection();
             }
             // An empty control is added between the output sections and the browser section.
-            this.Es7T(new GnV.JnP(), true);
+            this.AddControl(new GnV.JnP(), true);
 
             VnM.jni browserSection = new VnM.jni(true, 0.0, true, null);
             this.openInBrowserCheck = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             this.openInBrowserCheck.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147462));
             this.openInBrowserCheck.Selected = ets.AppSettings.KvVU() != Quaratia.Platform.Browser.None;
             this.openInBrowserCheck.Av6m(new EventHandler(this.OpenInBrowserClicked));
-            browserSection.ks7M(new GnV.JnP[] { this.openInBrowserCheck });
-            this.Es7T(browserSection, true);
+            browserSection.AddControls(new GnV.JnP[] { this.openInBrowserCheck });
+            this.AddControl(browserSection, true);
 
             // These two controls are the ones gMtn shows or hides. The project label is
             // deliberately left out.
@@ -132,7 +132,7 @@ namespace pZS {
             selector.zskA(false);
             selector.ys3i(true);
             selector.ksk8(Quaratia.Platform.ControlSize.Small);
-            selector.ksoA(115.0);
+            selector.MinimumWidth = 115.0;
             // The starting item is found by matching display names rather than by enum value,
             // because this list's order depends on what the platform returns.
             selector.Fsku(Wgh.zgc.ITqD<string>(selector.ls3X()).IndexOf(G2e.a2K.OvR2(ets.AppSettings.KvVU())));
@@ -153,7 +153,7 @@ namespace pZS {
             selector.zskA(false);
             selector.ys3i(true);
             selector.ksk8(Quaratia.Platform.ControlSize.Small);
-            selector.ksoA(115.0);
+            selector.MinimumWidth = 115.0;
             // Uses the stored option's integer value directly as the list index. See the
             // constructor.
             selector.Fsku((int) ets.AppSettings.EvVr());
@@ -167,7 +167,7 @@ namespace pZS {
 
         private void BuildLocalCopySection() {
             VnM.jni section = new VnM.jni(true, 0.0, true, null);
-            section.XsoH(new global::Quaratia.RectD(0.0, 20.0, 0.0, 0.0));
+            section.Margin = new global::Quaratia.RectD(0.0, 20.0, 0.0, 0.0);
             V0H.TextLabel heading = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             heading.JvrU(Quaratia.Platform.ControlSize.RegularTall);
             heading.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147524));
@@ -175,8 +175,8 @@ namespace pZS {
             VnM.jni row = new VnM.jni(true, 0.0, true, null);
             row.zsCZ(8.0);
             row.Vertical = false;
-            row.XsoH(new global::Quaratia.RectD(0.0, 8.0, 0.0, 0.0));
-            row.ts8x(false);
+            row.Margin = new global::Quaratia.RectD(0.0, 8.0, 0.0, 0.0);
+            row.SetActive(false);
             this.localCopyRow = row;
 
             this.localCopyFolderBox = new P0y.H0b();
@@ -192,12 +192,12 @@ namespace pZS {
 
             this.localCopyCheck = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             this.localCopyCheck.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147564));
-            this.localCopyCheck.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
+            this.localCopyCheck.Margin = new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0);
             this.localCopyCheck.Av6m(new EventHandler(this.LocalCopyCheckClicked));
 
-            this.localCopyRow.ks7M(new GnV.JnP[] { this.localCopyFolderBox, browseHost });
-            section.ks7M(new GnV.JnP[] { heading, this.localCopyRow, this.localCopyCheck });
-            this.Es7T(section, true);
+            this.localCopyRow.AddControls(new GnV.JnP[] { this.localCopyFolderBox, browseHost });
+            section.AddControls(new GnV.JnP[] { heading, this.localCopyRow, this.localCopyCheck });
+            this.AddControl(section, true);
         }
 
         public bool iMtS() => this.folderHidden;
@@ -209,7 +209,7 @@ namespace pZS {
         public void gMtn(bool value) {
             if (this.online) {
                 this.folderHidden = value;
-                this.folderControls.ForEach(control => control.ts8x(!value));
+                this.folderControls.ForEach(control => control.SetActive(!value));
             }
         }
 
@@ -219,7 +219,7 @@ namespace pZS {
         /// </summary>
         private void LocalCopyCheckClicked(object sender, EventArgs e) {
             this.publishSettings.Y0Y1(this.localCopyCheck.Selected);
-            this.localCopyRow.ts8x(this.localCopyCheck.Selected);
+            this.localCopyRow.SetActive(this.localCopyCheck.Selected);
         }
 
         private void FolderTextChanged(object sender, EventArgs e) {
@@ -334,7 +334,7 @@ namespace pZS {
             if (this.online) {
                 this.localCopyFolderBox.Text = this.publishSettings.f0YQ();
                 this.localCopyCheck.Selected = this.publishSettings.e0Y3();
-                this.localCopyRow.ts8x(this.localCopyCheck.Selected);
+                this.localCopyRow.SetActive(this.localCopyCheck.Selected);
             }
         }
     }

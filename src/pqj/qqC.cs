@@ -93,31 +93,31 @@ namespace pqj
 			this.AddIconSection();
 			this.AddNameSection();
 			JnP jnP = new JnP();
-			jnP.XsoH(new SxQx(0.0, 10.0, 0.0, 0.0));
+			jnP.Margin = new SxQx(0.0, 10.0, 0.0, 0.0);
 			JnP jnP2 = jnP;
 			double height = 3.0;
-			this.Gsoz(height);
+			this.MinimumHeight = height;
 			jnP2.Height = height;
 			jnP.tCsB(FxDB.bJku(32224));
-			base.Es7T(jnP, true);
+			base.AddControl(jnP, true);
 		}
 
 		private void AddNameSection()
 		{
 			eH7 eH = new eH7(VV2.DT1g(FxDB.bJku(53238)), null, false, false, -1.0, false);
-			eH.XsoH(new SxQx(0.0, 0.0, 0.0, 0.0));
+			eH.Margin = new SxQx(0.0, 0.0, 0.0, 0.0);
 			eH.kEc(true);
 			jni jni = new jni(true, 0.0, true, (global::System.Collections.Generic.IEnumerable<JnP>)null);
-			jni.XsoH(new SxQx(0.0, 0.0, 14.0, 15.0));
+			jni.Margin = new SxQx(0.0, 0.0, 14.0, 15.0);
 			H0b h0b = new H0b();
 			h0b.Fvj7(true);
 			h0b.XvjH(true);
 			h0b.rvjz(false);
 			this.nameBox = h0b;
 			this.nameBox.LostFocus += new global::System.EventHandler(this.OnNameChanged);
-			jni.Es7T(this.nameBox, true);
+			jni.AddControl(this.nameBox, true);
 			eH.PEC(jni);
-			base.Es7T(eH, true);
+			base.AddControl(eH, true);
 		}
 
 		private void AddIconSection()
@@ -125,7 +125,7 @@ namespace pqj
 			jni iconRow = this.CreateIconRow(out this.iconView, new global::System.EventHandler<a2t>(this.OnImportIcon), new global::System.EventHandler(this.OnResetIcon));
 			jni retinaIconRow = this.CreateIconRow(out this.retinaIconView, new global::System.EventHandler<a2t>(this.OnImportRetinaIcon), new global::System.EventHandler(this.OnClearRetinaIcon));
 			TextLabel retinaLabel = new TextLabel(VV2.DT1g(FxDB.bJku(53318)), null, AxStringAlignment.Near, AxStringAlignment.Center, qqC.ItemSize, true);
-			retinaLabel.XsoH(new SxQx(0.0, 5.0, 0.0, 0.0));
+			retinaLabel.Margin = new SxQx(0.0, 5.0, 0.0, 0.0);
 			jni panel = new jni(true, 7.0, true, new JnP[]
 			{
 				new TextLabel(VV2.DT1g(FxDB.bJku(53304)), null, AxStringAlignment.Near, AxStringAlignment.Center, qqC.ItemSize, true),
@@ -133,10 +133,10 @@ namespace pqj
 				retinaLabel,
 				retinaIconRow
 			});
-			panel.XsoH(new SxQx(0.0, 0.0));
+			panel.Margin = new SxQx(0.0, 0.0);
 			this.customIconPanel = panel;
 			eH7 eH = new eH7(VV2.DT1g(FxDB.bJku(53398)), null, false, false, -1.0, false);
-			eH.XsoH(new SxQx(0.0, 0.0, 0.0, 0.0));
+			eH.Margin = new SxQx(0.0, 0.0, 0.0, 0.0);
 			eH.PEF(false);
 			eH.kEc(true);
 			this.defaultIconRadio = new ltn(VV2.DT1g(FxDB.bJku(53410)), qqC.ItemSize, true, false, false, true);
@@ -154,10 +154,10 @@ namespace pqj
 				radios,
 				this.customIconPanel
 			});
-			g.XsoH(new SxQx(0.0, 0.0, 10.0, 15.0));
+			g.Margin = new SxQx(0.0, 0.0, 10.0, 15.0);
 			g.cvXz(new global::System.EventHandler<evs>(this.OnIconModeChanged));
 			eH.PEC(g);
-			base.Es7T(eH, true);
+			base.AddControl(eH, true);
 		}
 
 		private jni CreateIconRow(out v0w a, global::System.EventHandler<a2t> b, global::System.EventHandler c)
@@ -185,7 +185,7 @@ namespace pqj
 			jni.zsCZ(spacing);
 			jni.Vertical = false;
 			jni jni2 = jni;
-			jni2.ks7M(new JnP[]
+			jni2.AddControls(new JnP[]
 			{
 				a,
 				ftY2
@@ -216,7 +216,7 @@ namespace pqj
 				this.iconSettings = new JcW();
 			}
 			this.RefreshFromSettings();
-			this.ts8x(this.Client.NCQo());
+			this.SetActive(this.Client.NCQo());
 			// Shown only when the client reports true and the current object is either absent or a
 			// widget library document.
 			this.Visible = this.Client.rCA5().Wm0P() && (this.Client.cCAx() == null || this.Client.cCAx() is oFv);
@@ -237,7 +237,7 @@ namespace pqj
 		{
 			// The custom icon panel follows the radio even during a refresh, so its visibility
 			// always matches the loaded mode.
-			this.customIconPanel.ts8x(this.customIconRadio.Selected);
+			this.customIconPanel.SetActive(this.customIconRadio.Selected);
 			bool flag = this.updating;
 			if (!flag)
 			{

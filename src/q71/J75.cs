@@ -175,14 +175,14 @@ namespace q71
 
             foreach (GnV.JnP child in Wgh.zgc.bTuF<GnV.JnP>(rs7e(), (GnV.JnP c) => c is fHp.KHW))
             {
-                if (child.ms8t().Contains(pt))
+                if (child.Bounds.Contains(pt))
                 {
                     GCMU(null);
                     RttE(gxqi.Qxqy.rWyH);
                     // The point is made relative to the child before the nested lookup; a child
                     // that finds no target ends the search here instead of falling through to
                     // later children.
-                    fHp.KHW result = ((fHp.KHW)child).FCM4(pt - child.ms8t().Location);
+                    fHp.KHW result = ((fHp.KHW)child).FCM4(pt - child.Bounds.Location);
                     if (result != null)
                     {
                         return result;

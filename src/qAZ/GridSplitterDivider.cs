@@ -38,29 +38,29 @@ namespace qAZ
                 // side.
                 if (GetDockStyle() == Quaratia.Platform.DockStyle.Right)
                 {
-                    location = ms8t().Location - new global::Geometry.Vector2D(24 - num, 0.0);
-                    size = new global::Quaratia.SizeD(24.0, ms8t().Height);
+                    location = Bounds.Location - new global::Geometry.Vector2D(24 - num, 0.0);
+                    size = new global::Quaratia.SizeD(24.0, Bounds.Height);
                 }
                 else if (GetDockStyle() == Quaratia.Platform.DockStyle.Left)
                 {
-                    location = ms8t().Location - new global::Geometry.Vector2D(num, 0.0);
-                    size = new global::Quaratia.SizeD(24.0, ms8t().Height);
+                    location = Bounds.Location - new global::Geometry.Vector2D(num, 0.0);
+                    size = new global::Quaratia.SizeD(24.0, Bounds.Height);
                 }
                 else
                 {
-                    location = ms8t().Location - new global::Geometry.Vector2D(num, 0.0);
-                    size = new global::Quaratia.SizeD(4.0, ms8t().Height);
+                    location = Bounds.Location - new global::Geometry.Vector2D(num, 0.0);
+                    size = new global::Quaratia.SizeD(4.0, Bounds.Height);
                 }
             }
             else
             {
                 // Horizontal dividers get a 4-high rectangle starting 2 above the divider.
-                location = ms8t().Location - new global::Geometry.Vector2D(0.0, num);
-                size = new global::Quaratia.SizeD(ms8t().Width, 4.0);
+                location = Bounds.Location - new global::Geometry.Vector2D(0.0, num);
+                size = new global::Quaratia.SizeD(Bounds.Width, 4.0);
             }
             // The rectangle goes through the parent's transform first, so it is returned in the
             // parent's coordinates.
-            return new ValueTuple<gxqi.Qxqy, Quaratia.Platform.DockStyle>(new gxqi.Qxqy(LsoI().vsDY(location), size), GetDockStyle());
+            return new ValueTuple<gxqi.Qxqy, Quaratia.Platform.DockStyle>(new gxqi.Qxqy(Parent.PointToScreen(location), size), GetDockStyle());
         }
 
         private bool Vertical => vertical;
@@ -149,7 +149,7 @@ namespace qAZ
             }
             // The hit area is the bounds scaled by 3, so the 1-pixel line can still be grabbed by
             // the mouse.
-            gxqi.Qxqy value = ms8t();
+            gxqi.Qxqy value = Bounds;
             value = value.Scale(3.0);
             return value.Contains(location);
         }
@@ -161,7 +161,7 @@ namespace qAZ
                 return;
             }
             // On release the cursor goes back to the default and the event is marked handled.
-            bsoR(false);
+            SetFocused(false);
             AppRuntime.AppHost.Services.MCtb(bxT8.rxTa.Default);
             tn0.Vnt host = Host;
             if (host != null)
@@ -181,7 +181,7 @@ namespace qAZ
             }
 
             // Resizing is done by the parent; nothing happens if the parent is not a GridSplitter.
-            YAR.GridSplitter r = LsoI() as YAR.GridSplitter;
+            YAR.GridSplitter r = Parent as YAR.GridSplitter;
             if (r != null)
             {
                 r.DragDivider(this, e);

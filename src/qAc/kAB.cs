@@ -66,13 +66,13 @@ namespace qAc
             rect.AddRoundedRectangle(new gxqi.Qxqy(global::Geometry.Vector2D.Zero, (127d, 32d)), Button().CornerRadius, Quaratia.Platform.Position.All);
             // A disabled command gets one colour, and an enabled one gets a pressed or a normal
             // colour depending on the layout's state.
-            context.gCy3((!os8R() ? norratra.HtN.avcn().LvGH() : (Layout().RsoB() ? norratra.HtN.avcn().gvGV() : norratra.HtN.avcn().avG7())).Pm7S(), rect);
+            context.gCy3((!IsEffectivelyActive() ? norratra.HtN.avcn().LvGH() : (Layout().RsoB() ? norratra.HtN.avcn().gvGV() : norratra.HtN.avcn().avG7())).Pm7S(), rect);
         }
 
         private void OnCommandChanged(object a, EventArgs b)
         {
             // The enabled state follows the command each time it reports a change.
-            ts8x(Command().gWdE());
+            SetActive(Command().gWdE());
         }
     }
 }

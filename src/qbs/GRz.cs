@@ -72,20 +72,20 @@ namespace qbs
 			uncheckAllButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(177150));
 			uncheckAllButton.osDP(new EventHandler<C20.a2t>(OnUncheckAll));
 
-			buttonRow.ks7M(new GnV.JnP[]
+			buttonRow.AddControls(new GnV.JnP[]
 			{
 				checkButton,
 				uncheckButton,
 				checkAllButton,
 				uncheckAllButton
 			});
-			buttonHost.Es7T(buttonRow, true);
-			listLayout.ks7M(new GnV.JnP[]
+			buttonHost.AddControl(buttonRow, true);
+			listLayout.AddControls(new GnV.JnP[]
 			{
 				itemTable,
 				buttonHost
 			});
-			outerLayout.ks7M(new GnV.JnP[]
+			outerLayout.AddControls(new GnV.JnP[]
 			{
 				captionLabel,
 				listLayout
@@ -124,7 +124,7 @@ namespace qbs
 			{
 				return;
 			}
-			((V0H.TextLabel)row.Js7m(0)).Text = CheckedMark;
+			((V0H.TextLabel)row.GetControl(0)).Text = CheckedMark;
 			// The guard keeps each id at most once, so checking a row twice leaves a single entry.
 			if (!checkedIds.Contains(itemIds[row]))
 			{
@@ -139,7 +139,7 @@ namespace qbs
 			{
 				return;
 			}
-			((V0H.TextLabel)row.Js7m(0)).Text = UncheckedMark;
+			((V0H.TextLabel)row.GetControl(0)).Text = UncheckedMark;
 			// Remove on an id that was never checked does nothing, so unchecking an unchecked row
 			// is harmless.
 			checkedIds.Remove(itemIds[row]);
@@ -149,7 +149,7 @@ namespace qbs
 		{
 			foreach (VnM.jni row in itemTable.Items)
 			{
-				((V0H.TextLabel)row.Js7m(0)).Text = CheckedMark;
+				((V0H.TextLabel)row.GetControl(0)).Text = CheckedMark;
 			}
 			// Replaces the list instead of adding to it, so no duplicates appear; a list accepted
 			// earlier keeps its old contents.
@@ -162,7 +162,7 @@ namespace qbs
 			checkedIds = new List<Guid>();
 			foreach (VnM.jni row in itemTable.Items)
 			{
-				((V0H.TextLabel)row.Js7m(0)).Text = UncheckedMark;
+				((V0H.TextLabel)row.GetControl(0)).Text = UncheckedMark;
 			}
 		}
 	}

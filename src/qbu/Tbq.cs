@@ -36,9 +36,9 @@ namespace qbu
 			root.eshP(10d);
 			V0H.TextLabel heading = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178086)) };
 			_pinCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178332)) };
-			_pinCheckBox.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
+			_pinCheckBox.Margin = new global::Quaratia.RectD(0d, 5d, 0d, 0d);
 			_horizontalPanel = new R02.d09 { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178378)) };
-			_horizontalPanel.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
+			_horizontalPanel.Margin = new global::Quaratia.RectD(0d, 10d, 0d, 0d);
 
 			VnM.jni horizontalStack = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			horizontalStack.zsCZ(10d);
@@ -59,7 +59,7 @@ namespace qbu
 			_horizontalOffset = new R0q.G07(true);
 
 			_verticalPanel = new R02.d09 { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178410)) };
-			_verticalPanel.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
+			_verticalPanel.Margin = new global::Quaratia.RectD(0d, 10d, 0d, 0d);
 			VnM.jni verticalStack = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			verticalStack.zsCZ(10d);
 			x0G.g08 verticalOptions = new x0G.g08();
@@ -79,19 +79,19 @@ namespace qbu
 			_verticalOffset = new R0q.G07(true);
 
 			_extraCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178454)) };
-			_extraCheckBox.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
+			_extraCheckBox.Margin = new global::Quaratia.RectD(0d, 5d, 0d, 0d);
 
 			// The checkbox takes the stored pin flag, then each panel and the extra checkbox copy
 			// its state, so the sections start in step with the pin setting.
 			_pinCheckBox.Selected = PinToBrowser;
-			_horizontalPanel.ts8x(_pinCheckBox.Selected);
+			_horizontalPanel.SetActive(_pinCheckBox.Selected);
 			// The offset inputs start from the stored values, not from the element's location; the
 			// location is only used once a left or top radio is clicked.
 			_horizontalOffset.Value = eMQH();
-			_verticalPanel.ts8x(_pinCheckBox.Selected);
+			_verticalPanel.SetActive(_pinCheckBox.Selected);
 			_verticalOffset.Value = zMQ2();
 			_extraCheckBox.Selected = rMQe();
-			_extraCheckBox.ts8x(_pinCheckBox.Selected);
+			_extraCheckBox.SetActive(_pinCheckBox.Selected);
 
 			// Handlers are attached after the initial values are set, so seeding the controls
 			// above does not write back through these handlers.
@@ -107,17 +107,17 @@ namespace qbu
 
 			// Children are added to each row before the row is placed in its parent, so each panel
 			// receives a fully built stack.
-			verticalOffsetRow.ks7M(new GnV.JnP[] { verticalOffsetLabel, _verticalOffset });
-			verticalRow.ks7M(new GnV.JnP[] { _topRadio, _middleRadio, _bottomRadio });
-			verticalOptions.Es7T(verticalRow, true);
-			verticalStack.ks7M(new GnV.JnP[] { verticalOptions, verticalOffsetRow });
-			_verticalPanel.Es7T(verticalStack, true);
-			horizontalOffsetRow.ks7M(new GnV.JnP[] { horizontalOffsetLabel, _horizontalOffset });
-			horizontalRow.ks7M(new GnV.JnP[] { _leftRadio, _centerRadio, _rightRadio });
-			horizontalOptions.Es7T(horizontalRow, true);
-			horizontalStack.ks7M(new GnV.JnP[] { horizontalOptions, horizontalOffsetRow });
-			_horizontalPanel.Es7T(horizontalStack, true);
-			root.ks7M(new GnV.JnP[] { heading, _pinCheckBox, _horizontalPanel, _verticalPanel, _extraCheckBox });
+			verticalOffsetRow.AddControls(new GnV.JnP[] { verticalOffsetLabel, _verticalOffset });
+			verticalRow.AddControls(new GnV.JnP[] { _topRadio, _middleRadio, _bottomRadio });
+			verticalOptions.AddControl(verticalRow, true);
+			verticalStack.AddControls(new GnV.JnP[] { verticalOptions, verticalOffsetRow });
+			_verticalPanel.AddControl(verticalStack, true);
+			horizontalOffsetRow.AddControls(new GnV.JnP[] { horizontalOffsetLabel, _horizontalOffset });
+			horizontalRow.AddControls(new GnV.JnP[] { _leftRadio, _centerRadio, _rightRadio });
+			horizontalOptions.AddControl(horizontalRow, true);
+			horizontalStack.AddControls(new GnV.JnP[] { horizontalOptions, horizontalOffsetRow });
+			_horizontalPanel.AddControl(horizontalStack, true);
+			root.AddControls(new GnV.JnP[] { heading, _pinCheckBox, _horizontalPanel, _verticalPanel, _extraCheckBox });
 			// Assigning Content last shows the tree only after all controls are built and wired.
 			Content = root;
 		}
@@ -128,13 +128,13 @@ namespace qbu
 		private void OnPinClicked(object sender, EventArgs e)
 		{
 			PinToBrowser = _pinCheckBox.Selected;
-			_horizontalPanel.ts8x(_pinCheckBox.Selected);
-			_verticalPanel.ts8x(_pinCheckBox.Selected);
-			_extraCheckBox.ts8x(_pinCheckBox.Selected);
+			_horizontalPanel.SetActive(_pinCheckBox.Selected);
+			_verticalPanel.SetActive(_pinCheckBox.Selected);
+			_extraCheckBox.SetActive(_pinCheckBox.Selected);
 		}
 		private void OnHorizontalPanelChanged(object sender, EventArgs e)
 		{
-			_pinCheckBox.Selected = _horizontalPanel.os8R();
+			_pinCheckBox.Selected = _horizontalPanel.IsEffectivelyActive();
 		}
 		private void OnHorizontalOffsetChanged(object sender, EventArgs e)
 		{
@@ -142,7 +142,7 @@ namespace qbu
 		}
 		private void OnVerticalPanelChanged(object sender, EventArgs e)
 		{
-			_pinCheckBox.Selected = _verticalPanel.os8R();
+			_pinCheckBox.Selected = _verticalPanel.IsEffectivelyActive();
 		}
 		private void OnVerticalOffsetChanged(object sender, EventArgs e)
 		{
@@ -154,7 +154,7 @@ namespace qbu
 		}
 		private void OnExtraChanged(object sender, EventArgs e)
 		{
-			_pinCheckBox.Selected = _extraCheckBox.os8R();
+			_pinCheckBox.Selected = _extraCheckBox.IsEffectivelyActive();
 		}
 		/// <summary>
 		/// Selecting left turns the offset input off and fills it with the element's current X;
@@ -163,7 +163,7 @@ namespace qbu
 		/// </summary>
 		private void OnLeftClicked(object sender, EventArgs e)
 		{
-			_horizontalOffset.ts8x(!_leftRadio.Selected);
+			_horizontalOffset.SetActive(!_leftRadio.Selected);
 			_horizontalOffset.Value = (_leftRadio.Selected ? _location.X : 0);
 		}
 		/// <summary>
@@ -171,7 +171,7 @@ namespace qbu
 		/// </summary>
 		private void OnTopClicked(object sender, EventArgs e)
 		{
-			_verticalOffset.ts8x(!_topRadio.Selected);
+			_verticalOffset.SetActive(!_topRadio.Selected);
 			_verticalOffset.Value = (_topRadio.Selected ? _location.Y : 0);
 		}
 		/// <summary>

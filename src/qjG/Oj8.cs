@@ -102,15 +102,15 @@ footerIcon.Csmq(new UxuM(16, 17));
 footerIcon.csmg(eKU.IyKk(Hv0.palm_tree, "", 0, true));
 footerIcon.zssn(false);
 footerIcon.Wsmt(false);
-footerIcon.XsoH(new global::Quaratia.RectD(0, 0, 0, 9));
+footerIcon.Margin = new global::Quaratia.RectD(0, 0, 0, 9);
 
-footerRow.ks7M(new JnP[] { footerLabel, footerIcon });
+footerRow.AddControls(new JnP[] { footerLabel, footerIcon });
 // Placed 17 units below the notice label, so the notice text must already be set to get its real
 // height.
 footerRow.Location = new vxqL(noticeLabel.Left, noticeLabel.Bottom) + new vxqL(0, 17);
 footerRow.Height = 18;
 
-ks7M(new JnP[] { editionLabel, versionLabel, descriptionLabel, noticeLabel, footerRow });
+AddControls(new JnP[] { editionLabel, versionLabel, descriptionLabel, noticeLabel, footerRow });
 // Runs after every child is added, so the host receives the finished layout.
 zhkg.fsxn(this);
 }
@@ -128,7 +128,7 @@ zhkg.Hide();
 public override void OnPaint(pvb args)
         {
 // The background image is drawn before the base paint, so the child labels appear on top of it.
-args.uvkq().yCxI(Hv0.quaratia9_beta_about, ms8t());
+args.uvkq().yCxI(Hv0.quaratia9_beta_about, Bounds);
 base.OnPaint(args);
 }
 

@@ -79,20 +79,20 @@ namespace qq4
 			bool flag = this.LtqD() == DockStyle.Left;
 			if (flag)
 			{
-				e.uvkq().tCym(new MxAy(color), new Qxqy(base.ms8t().Location, 4.0, base.ms8t().Height));
-				Qxqy shadow = new Qxqy(new vxqL(base.ms8t().X + 4.0, base.ms8t().Y), base.ms8t().Width - 4.0, base.ms8t().Height);
+				e.uvkq().tCym(new MxAy(color), new Qxqy(base.Bounds.Location, 4.0, base.Bounds.Height));
+				Qxqy shadow = new Qxqy(new vxqL(base.Bounds.X + 4.0, base.Bounds.Y), base.Bounds.Width - 4.0, base.Bounds.Height);
 				e.uvkq().tCym(new VxAD(shadow, color.WithAlpha(100), color.WithAlpha(0), 0.0), shadow);
 				return;
 			}
 			bool flag2 = this.LtqD() == DockStyle.Right;
 			if (flag2)
 			{
-				e.uvkq().tCym(new MxAy(color), new Qxqy(new vxqL(base.ms8t().Right - 4.0, base.ms8t().Y), 4.0, base.ms8t().Height));
-				Qxqy shadow = new Qxqy(new vxqL(base.ms8t().X, base.ms8t().Y), base.ms8t().Width - 4.0, base.ms8t().Height);
+				e.uvkq().tCym(new MxAy(color), new Qxqy(new vxqL(base.Bounds.Right - 4.0, base.Bounds.Y), 4.0, base.Bounds.Height));
+				Qxqy shadow = new Qxqy(new vxqL(base.Bounds.X, base.Bounds.Y), base.Bounds.Width - 4.0, base.Bounds.Height);
 				e.uvkq().tCym(new VxAD(shadow, color.WithAlpha(100), color.WithAlpha(0), 180.0), shadow);
 				return;
 			}
-			e.uvkq().tCym(new MxAy(color), base.ms8t());
+			e.uvkq().tCym(new MxAy(color), base.Bounds);
 		}
 
 		internal static bool Mep()

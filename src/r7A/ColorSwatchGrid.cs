@@ -340,10 +340,10 @@ namespace r7A
             {
                 if (showAddButton)
                 {
-                    Es7T(addButton, true);
+                    AddControl(addButton, true);
                 }
 
-                Height = ssoL();
+                Height = MinimumHeight;
                 return;
             }
 
@@ -367,15 +367,15 @@ namespace r7A
             foreach (GxQJ.NxQk fill in fillList)
             {
                 Swatch swatch = CreateSwatch(fill, index++);
-                Es7T(swatch, true);
+                AddControl(swatch, true);
             }
 
             if (showAddButton)
             {
-                Es7T(addButton, true);
+                AddControl(addButton, true);
             }
 
-            Height = ssoL();
+            Height = MinimumHeight;
         }
 
         private Swatch CreateSwatch(GxQJ.NxQk fill, int index)
@@ -383,7 +383,7 @@ namespace r7A
             Swatch swatch = new Swatch();
             swatch.Fill = fill;
             swatch.Owner = this;
-            swatch.oso8(new global::Quaratia.SizeD(20d, 20d));
+            swatch.MinimumSize = new global::Quaratia.SizeD(20d, 20d);
             swatch.ApplyOnClick = applyOnClick;
             swatch.Index = index;
             swatch.osdD(new EventHandler<QvZ.Sv4>(OnSwatchMouseEvent));
@@ -604,14 +604,14 @@ namespace r7A
                 base.OnPaint(a);
                 Ix7j.jx7C graphics = a.uvkq();
                 rxAc.PathData outline = new rxAc.PathData(1d, Quaratia.Platform.BoxModel.BorderBox);
-                outline.AddRoundedRectangle((nxqb.IPointQuad)asoC(), 2d, Quaratia.Platform.Position.All);
-                graphics.gCy3(Fill.MCx1((nxqb.IPointQuad)asoC(), true), outline);
+                outline.AddRoundedRectangle((nxqb.IPointQuad)ClientRectangle, 2d, Quaratia.Platform.Position.All);
+                graphics.gCy3(Fill.MCx1((nxqb.IPointQuad)ClientRectangle, true), outline);
                 // Transparent swatches get a diagonal line in the warning colour, drawn between
                 // two corners pulled in by one pixel, so they do not look empty.
                 if (IsTransparent)
                 {
-                    global::Geometry.Vector2D start = asoC().LChf() - new global::Geometry.Vector2D(0d, 1d);
-                    global::Geometry.Vector2D end = asoC().dCh9() - new global::Geometry.Vector2D(1d, 0d);
+                    global::Geometry.Vector2D start = ClientRectangle.LChf() - new global::Geometry.Vector2D(0d, 1d);
+                    global::Geometry.Vector2D end = ClientRectangle.dCh9() - new global::Geometry.Vector2D(1d, 0d);
                     graphics.oCyy(new global::Strokes.StrokePen(norratra.HtN.avcn().WarningColor, 2d), start, end);
                 }
 
@@ -672,7 +672,7 @@ namespace r7A
             /// </summary>
             protected override void BCsl(EventArgs a)
             {
-                if (LsoI() == null)
+                if (Parent == null)
                 {
                     contextSwatch = null;
                 }
@@ -713,7 +713,7 @@ namespace r7A
                 if (e.lvgI() == Quaratia.Platform.AxMouseButtons.Right)
                 {
                     contextSwatch = (Swatch)sender;
-                    contextMenuService.ShowContextMenu(MenuContext, contextSwatch.vsDY(e.LvgK()));
+                    contextMenuService.ShowContextMenu(MenuContext, contextSwatch.PointToScreen(e.LvgK()));
                     return;
                 }
 

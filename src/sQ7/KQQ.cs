@@ -65,11 +65,11 @@ namespace sQ7
 		{
 			VxDz.txDm.oWct5B();
 			banner = new CeA.eeH();
-			banner.Gsoz(36.0);
+			banner.MinimumHeight = 36.0;
 			SubscribeBannerEvents();
 			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(36.0, double.MinValue) });
-			Es7T(banner, true);
+			AddControl(banner, true);
 		}
 
 		private void SubscribeBannerEvents()
@@ -196,7 +196,7 @@ namespace sQ7
 				banner.fyI0();
 				JnP jnP = Content as JnP;
 				if (jnP != null)
-					jnP.ts8x(false);
+					jnP.SetActive(false);
 				B28().ghAO(false);
 			}
 		}

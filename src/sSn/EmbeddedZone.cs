@@ -21,7 +21,7 @@ namespace sSn
             isEnabled = true;
             this.element = element;
             // The element is registered with the editor as soon as the zone is constructed.
-            Editor.mywd.Es7T(this.element, true);
+            Editor.mywd.AddControl(this.element, true);
         }
         public void Place(Qxqy screenRect)
         {

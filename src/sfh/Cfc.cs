@@ -32,17 +32,17 @@ VxDz.txDm.oWct5B();
 
 			// The hover background is drawn only when enabled and under the mouse.
 			if (!G2e.a2K.Disabled(current) && G2e.a2K.MouseOver(current)) {
-				g.tCym(norratra.HtN.avcn().GvIv().Pm7S(), asoC());
+				g.tCym(norratra.HtN.avcn().GvIv().Pm7S(), ClientRectangle);
 			}
 
-			g.fCxL(text, font, colorScheme, asoC(), format);
+			g.fCxL(text, font, colorScheme, ClientRectangle, format);
 
 			if (showArrow) {
 				var arrowWidth = 7;
 				// The arrow is 7 wide, sits 1 unit in from the right edge, and is 4 tall starting
 				// 12 up from the bottom.
-				var arrowOrigin = asoC().bWyB() - new global::Geometry.Vector2D(arrowWidth + 1, 0);
-				var arrowArea = new gxqi.Qxqy(arrowOrigin, new global::Quaratia.SizeD(arrowWidth, asoC().Height));
+				var arrowOrigin = ClientRectangle.bWyB() - new global::Geometry.Vector2D(arrowWidth + 1, 0);
+				var arrowArea = new gxqi.Qxqy(arrowOrigin, new global::Quaratia.SizeD(arrowWidth, ClientRectangle.Height));
 				var arrow = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
 				var arrowBounds = new gxqi.Qxqy(new global::Geometry.Vector2D(arrowArea.Left, arrowArea.Bottom - 12), new global::Quaratia.SizeD(arrowArea.Width, 4));
 				// Rotates the arrow by 180 degrees.

@@ -378,10 +378,10 @@ namespace sjL
             root.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             root.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Proportional(0.5, double.MinValue, double.MaxValue), global::MelsaVan.Models.Grid.GridTrackSize.Proportional(0.5, double.MinValue, double.MaxValue) });
             root.eshP(15d);
-            root.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 10d));
+            root.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 10d);
 
             global::MelsaVan.Models.Grid.GridTrackSizeList toolbar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            toolbar.XsoH(norratra.HtN.Current.yvSU());
+            toolbar.Margin = norratra.HtN.Current.yvSU();
             toolbar.cshi(10d);
             toolbar.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             toolbar.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
@@ -400,17 +400,17 @@ namespace sjL
             delete.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37800));
             // Delete starts disabled. OnViewListSelectionChanged enables it only for rows after
             // the default view.
-            delete.ts8x(false);
+            delete.SetActive(false);
             DeleteButton = delete;
 
             Tto.JnPProvider deleteHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             deleteHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             deleteHost.Content = DeleteButton;
             DeleteButton.osDP(new System.EventHandler<C20.a2t>(OnDeleteClicked));
-            toolbarPanel.ks7M(new GnV.JnP[] { addButton, DuplicateButton, deleteHost });
+            toolbarPanel.AddControls(new GnV.JnP[] { addButton, DuplicateButton, deleteHost });
 
             global::MelsaVan.Models.Grid.GridTrackSizeList listPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            listPanel.XsoH(new global::Quaratia.RectD(0d, 1d, 0d, 0d));
+            listPanel.Margin = new global::Quaratia.RectD(0d, 1d, 0d, 0d);
             listPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             listPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
@@ -419,7 +419,7 @@ namespace sjL
             viewList = list;
             viewList.es4b(new System.EventHandler(OnViewListSelectionChanged));
             viewList.fs4U(new System.EventHandler(OnViewListStateChanged));
-            listPanel.ks7M(new GnV.JnP[] { toolbarPanel, viewList });
+            listPanel.AddControls(new GnV.JnP[] { toolbarPanel, viewList });
 
             Qf6.QfZ presets = new Qf6.QfZ();
             presets.Cs1s(true);
@@ -427,7 +427,7 @@ namespace sjL
             presets.zskA(false);
             presets.VCGd(new global::Quaratia.RectD(10d, 5d, 10d, 5d));
             presets.Items = Wgh.zgc.Select<System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>>, V0H.TextLabel>(oh33, new YgM.igb<System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>>, V0H.TextLabel>(CreatePresetItem));
-            presets.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 5d));
+            presets.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 5d);
             presetCombo = presets;
             presetCombo.Bs1I(new System.EventHandler<tvx.evs>(OnPresetSelected));
 
@@ -458,7 +458,7 @@ namespace sjL
             details.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             // The top margin matches the list's top, so the fields line up with the first list
             // row.
-            details.XsoH(new global::Quaratia.RectD(0d, viewList.Top, 0d, 0d));
+            details.Margin = new global::Quaratia.RectD(0d, viewList.Top, 0d, 0d);
             details.NshR(10d);
             detailsPanel = details;
 
@@ -472,7 +472,7 @@ namespace sjL
                 fields.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
                 fields.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(72d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 fields.NshR(17d);
-                fields.ks7M(new GnV.JnP[] { new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(74476)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), nameBox, baseLabel, baseViewCombo });
+                fields.AddControls(new GnV.JnP[] { new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(74476)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), nameBox, baseLabel, baseViewCombo });
             }
             else
             {
@@ -480,8 +480,8 @@ namespace sjL
                 fields.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(72d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 fields.NshR(17d);
                 V0H.TextLabel presetLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(99602)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-                presetLabel.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
-                fields.ks7M(new GnV.JnP[]
+                presetLabel.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
+                fields.AddControls(new GnV.JnP[]
                 {
                     presetLabel,
                     presetCombo,
@@ -498,9 +498,9 @@ namespace sjL
 
             hintLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(99650)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             hintLabel.Visible = false;
-            detailsPanel.ks7M(new GnV.JnP[] { fields, hintLabel });
-            root.ks7M(new GnV.JnP[] { listPanel, detailsPanel });
-            Es7T(root, true);
+            detailsPanel.AddControls(new GnV.JnP[] { fields, hintLabel });
+            root.AddControls(new GnV.JnP[] { listPanel, detailsPanel });
+            AddControl(root, true);
         }
 
         private void OnViewListStateChanged(object sender, System.EventArgs e)
@@ -508,8 +508,8 @@ namespace sjL
             // Both Duplicate and Delete follow whether a row exists. Selection changes then narrow
             // Delete further.
             bool hasSelection = viewList.Ds4a();
-            DuplicateButton.ts8x(hasSelection);
-            DeleteButton.ts8x(hasSelection);
+            DuplicateButton.SetActive(hasSelection);
+            DeleteButton.SetActive(hasSelection);
         }
 
         private void OnPresetSelected(object sender, tvx.evs e)
@@ -561,9 +561,9 @@ namespace sjL
             }
 
             bool canChangeBase = viewList.xsqg() > 0;
-            DeleteButton.ts8x(canChangeBase);
-            baseViewCombo.ts8x(canChangeBase);
-            baseLabel.ts8x(canChangeBase);
+            DeleteButton.SetActive(canChangeBase);
+            baseViewCombo.SetActive(canChangeBase);
+            baseLabel.SetActive(canChangeBase);
         }
 
         /// <summary>
@@ -600,7 +600,7 @@ namespace sjL
         {
             if (pxsC.gxsT.op_Equality(view, null))
             {
-                detailsPanel.ts8x(false);
+                detailsPanel.SetActive(false);
                 widthBox.Text = "";
                 heightBox.Text = "";
                 nameBox.Text = "";
@@ -608,7 +608,7 @@ namespace sjL
             }
             else
             {
-                detailsPanel.ts8x(true);
+                detailsPanel.SetActive(true);
                 if (view.Width != 0d)
                 {
                     widthBox.Value = view.Width;

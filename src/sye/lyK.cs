@@ -79,7 +79,7 @@ namespace sye {
 
 		private void ResetValueEditor() {
 			valueEditor.ahtR(Quaratia.Client.Interaction.ReadValueOperation.ValueOfVariable, null);
-			valueEditor.ts8x(false);
+			valueEditor.SetActive(false);
 		}
 		
 		private void LoadAction(tQX.ElementBase a) {
@@ -112,7 +112,7 @@ namespace sye {
 			valueEditor.lhhs(cf);
 			updating = false;
 			
-			valueEditor.ts8x(true);
+			valueEditor.SetActive(true);
 		}
 
 		/// <summary>

@@ -196,8 +196,8 @@ namespace t78
 		public void xpI(bool value)
 		{
 			modeSelectorVisible = value;
-			modeSelector.LsoI().Visible = value;
-			titleLabel.LsoI().Visible = !value;
+			modeSelector.Parent.Visible = value;
+			titleLabel.Parent.Visible = !value;
 		}
 
 		/// <summary>
@@ -316,7 +316,7 @@ namespace t78
 				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
 			h05.eshP(8.0);
-			h05.XsoH(new SxQx(16.0, 6.0, 11.0, 0.0));
+			h05.Margin = new SxQx(16.0, 6.0, 11.0, 0.0);
 			h05.hs7F(BorderStyle.None);
 			h05.cClO(FxDB.bJku(32224));
 			SetHeader(h05);
@@ -339,10 +339,10 @@ namespace t78
 				thirdModeText
 			});
 			colorPicker = new m7q(this);
-			colorPicker.XsoH(new SxQx(16.0, 11.0, 16.0, 0.0));
+			colorPicker.Margin = new SxQx(16.0, 11.0, 16.0, 0.0);
 			colorPicker.wrI(OnColorChanged);
 			A7G editor = (stopEditor = new A7G(this));
-			editor.XsoH(new SxQx(0.0, 0.0, 0.0, 5.0));
+			editor.Margin = new SxQx(0.0, 0.0, 0.0, 5.0);
 			colorPicker.InsertControl(1, stopEditor, true);
 			modeSelector.Bs1I(OnModeChanged);
 			colorPicker.Vrb.mAj(OnColorPickerChanged);
@@ -351,20 +351,20 @@ namespace t78
 			swatchSection = new oHu(VV2.DT1g(FxDB.bJku(34406)).ToUpper(), FxDB.bJku(34428), false, false);
 			swatchSection.PEC(firstSwatchList);
 			presetList = new M7H.PeX(this, presets, 8, 2, false, false);
-			presetList.XsoH(listPadding);
+			presetList.Margin = listPadding;
 			presetList.J6f(OnSwatchClicked);
 			oHu presetSection = new oHu(VV2.DT1g(FxDB.bJku(34458)).ToUpper(), FxDB.bJku(34476), false, false);
 			presetSection.PEC(presetList);
 			recentColors = new M7H.be5(this, 8, 1);
-			recentColors.XsoH(new SxQx(0.0, 5.0, 0.0, 0.0));
+			recentColors.Margin = new SxQx(0.0, 5.0, 0.0, 0.0);
 			recentColors.J6f(OnSwatchClicked);
 			oHu recentSection = new oHu(VV2.DT1g(FxDB.bJku(34502)).ToUpper(), FxDB.bJku(34524), false, false);
 			recentSection.PEC(recentColors);
 			jni sections = new jni(true, 0.0, true, null);
-			sections.XsoH(new SxQx(16.0, 5.0, 16.0, 27.0));
+			sections.Margin = new SxQx(16.0, 5.0, 16.0, 27.0);
 			titleLabel = new TextLabel(VV2.DT1g(FxDB.bJku(34556)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			titleLabel.Width = 112.0;
-			Es7T(yp4(), true);
+			AddControl(yp4(), true);
 			JnP[] headerItems = new JnP[4];
 			headerItems[0] = new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Center, default(SxQx))
 			{
@@ -389,15 +389,15 @@ namespace t78
 			{
 				headerItems[3] = new JnP();
 			}
-			yp4().ks7M(headerItems);
-			Es7T(new zn1(), true);
-			Es7T(colorPicker, true);
-			Es7T(new zn1(), true);
-			sections.ks7M(swatchSection, presetSection, recentSection);
-			Es7T(sections, true);
+			yp4().AddControls(headerItems);
+			AddControl(new zn1(), true);
+			AddControl(colorPicker, true);
+			AddControl(new zn1(), true);
+			sections.AddControls(swatchSection, presetSection, recentSection);
+			AddControl(sections, true);
 			// The mode selector, stop editor and picker visibility set here are the startup state;
 			// xpI and OnModeChanged change them later.
-			modeSelector.LsoI().Visible = false;
+			modeSelector.Parent.Visible = false;
 			stopEditor.Visible = false;
 			colorPicker.Visible = true;
 		}
@@ -405,21 +405,21 @@ namespace t78
 		private void CreateSwatchLists(IEnumerable<hxuX.Dxup> firstSwatches, IEnumerable<Gx7D.LinearGradient> secondSwatches, IEnumerable<Jx7p.ThreePointGradient> thirdSwatches)
 		{
 			firstSwatchList = new M7H.KeU(this, 8, 0);
-			firstSwatchList.XsoH(listPadding);
+			firstSwatchList.Margin = listPadding;
 			firstSwatchList.ly7n(NxQk.zmAM);
 			firstSwatchList.Qs8T(true);
 			firstSwatchList.r6c(AddToFirstSwatches);
 			firstSwatchList.uy7Y(RemoveFromFirstSwatches);
 			firstSwatchList.h6F(MoveInFirstSwatches);
 			secondSwatchList = new M7H.KeU(this, 8, 0);
-			secondSwatchList.XsoH(listPadding);
+			secondSwatchList.Margin = listPadding;
 			secondSwatchList.ly7n(NxQk.OmAy);
 			secondSwatchList.Qs8T(true);
 			secondSwatchList.r6c(AddToSecondSwatches);
 			secondSwatchList.uy7Y(RemoveFromSecondSwatches);
 			secondSwatchList.h6F(MoveInSecondSwatches);
 			thirdSwatchList = new M7H.KeU(this, 8, 0);
-			thirdSwatchList.XsoH(listPadding);
+			thirdSwatchList.Margin = listPadding;
 			thirdSwatchList.ly7n(NxQk.KmAT);
 			thirdSwatchList.Qs8T(true);
 			thirdSwatchList.r6c(AddToThirdSwatches);

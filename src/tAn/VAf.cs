@@ -88,7 +88,7 @@ namespace tAn
         {
             // The whole control stays visible while at least one command reports available, and
             // hides only when none do.
-            this.ts8x(Wgh.zgc.WTqi<jxTc.fxTB>(this.GetCommands(), command => command.gWdE()));
+            this.SetActive(Wgh.zgc.WTqi<jxTc.fxTB>(this.GetCommands(), command => command.gWdE()));
         }
 
         private void OnCommandChanged(object sender, System.EventArgs e)
@@ -117,7 +117,7 @@ namespace tAn
                 return;
             }
             this.OdH().oWdD(new System.EventHandler(this.OnCurrentCommandChanged));
-            this.GetSplitButton().GetMainButton().ts8x(this.OdH().gWdE());
+            this.GetSplitButton().GetMainButton().SetActive(this.OdH().gWdE());
             this.GetSplitButton().Image = this.OdH().zWd3();
             this.GetSplitButton().ToolTip = HAk.ToolbarItem.GetToolTip(this.OdH());
             HAk.ToolbarItem.poL(this.GetSplitButton().GetMainButton(), norratra.HtN.PvUJ);
@@ -125,7 +125,7 @@ namespace tAn
 
         private void OnCurrentCommandChanged(object sender, System.EventArgs e)
         {
-            this.GetSplitButton().GetMainButton().ts8x(this.OdH().gWdE());
+            this.GetSplitButton().GetMainButton().SetActive(this.OdH().gWdE());
         }
 
         private hdw.Xdn Client
@@ -229,7 +229,7 @@ namespace tAn
         private void OnMenuItemClicked(object sender, C20.a2t e)
         {
             // If the sender's item cannot be found, the current command is still fired unchanged.
-            uAE.NAh item = (sender as GnV.JnP).LsoI() as uAE.NAh;
+            uAE.NAh item = (sender as GnV.JnP).Parent as uAE.NAh;
             if (item != null)
             {
                 this.qdF(item.Odt);
@@ -260,7 +260,7 @@ namespace tAn
             global::Geometry.Vector2D size = this.AbsoluteLocation;
             // Placement is derived from the control's size: with a height of 40 the offset is
             // (-14, 20).
-            global::Geometry.Vector2D location = this.vsDY((global::Geometry.Vector2D)(-14d, 60d - size.Y));
+            global::Geometry.Vector2D location = this.PointToScreen((global::Geometry.Vector2D)(-14d, 60d - size.Y));
             AppRuntime.AppHost.Services.xCti(this.popup, location, null);
         }
 
@@ -377,12 +377,12 @@ namespace tAn
                 caret.msQ7(Quaratia.Platform.ControlContext.MainToolbar);
                 // The caret has a fixed width of 12; both buttons are added in order, main first,
                 // then caret.
-                caret.ksoA(12);
+                caret.MinimumWidth = 12;
                 caret.esGr(false);
                 caret.vsGA(false);
                 this.caretButton = caret;
-                base.Es7T(this.GetMainButton(), true);
-                base.Es7T(this.GetCaretButton(), true);
+                base.AddControl(this.GetMainButton(), true);
+                base.AddControl(this.GetCaretButton(), true);
             }
 
             public bool GetDrawsBorder()
@@ -401,7 +401,7 @@ namespace tAn
             {
                 // Both halves are painted as one shape with a corner radius of 4 before child
                 // content is drawn on top.
-                norratra.HtN.WveE(a.uvkq(), this.asoC(), this.GetMainButton().RsoB(), this.GetCaretButton().RsoB(), this.GetMainButton().os8R(), this.os8R(), this.GetDrawsBorder(), this.CornerVisibility, 4d);
+                norratra.HtN.WveE(a.uvkq(), this.ClientRectangle, this.GetMainButton().RsoB(), this.GetCaretButton().RsoB(), this.GetMainButton().IsEffectivelyActive(), this.IsEffectivelyActive(), this.GetDrawsBorder(), this.CornerVisibility, 4d);
                 base.OnPaint(a);
             }
 

@@ -47,7 +47,7 @@ namespace tZe
 
         public bZK()
         {
-            XsoH(H4h.k4c.ehXM);
+            Margin = H4h.k4c.ehXM;
             this.InitializeControls();
         }
 
@@ -67,7 +67,7 @@ namespace tZe
             this.titleLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             this.titleLabel.HorizontalAlignment = AxStringAlignment.Center;
             this.titleLabel.Text = VV2.DT1g(wxDc.FxDB.bJku(147832));
-            Es7T(this.titleLabel, true);
+            AddControl(this.titleLabel, true);
             GridTrackSizeList urlPanel = new GridTrackSizeList();
             // The URL panel is a single row whose height is fixed by this call; the second column
             // holds the button.
@@ -80,23 +80,23 @@ namespace tZe
             this.urlLabel.vsdj(new EventHandler(this.UrlLabel_Hovered));
             this.urlLabel.osDP(new EventHandler<a2t>(this.UrlLabel_Click));
             this.actionButton = new efX();
-            this.actionButton.XsoH(new global::Quaratia.RectD(0.0, 5.0, 5.0, 5.0));
+            this.actionButton.Margin = new global::Quaratia.RectD(0.0, 5.0, 5.0, 5.0);
             this.actionButton.osDP(new EventHandler<a2t>(this.ActionButton_Click));
-            urlPanel.ks7M(new JnP[] { this.urlContainer, this.actionButton });
-            urlPanel.XsoH(new global::Quaratia.RectD(0.0, 15.0, 0.0, 44.0));
-            urlPanel.esd4(new EventHandler<pvb>(this.UrlPanel_Paint));
-            Es7T(urlPanel, true);
+            urlPanel.AddControls(new JnP[] { this.urlContainer, this.actionButton });
+            urlPanel.Margin = new global::Quaratia.RectD(0.0, 15.0, 0.0, 44.0);
+            urlPanel.KeyPress += new EventHandler<pvb>(this.UrlPanel_Paint);
+            AddControl(urlPanel, true);
             TextLabel noteLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             noteLabel.Text = VV2.DT1g(wxDc.FxDB.bJku(147270));
-            noteLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
+            noteLabel.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0);
             this.noteTextBox = new d0T();
             this.noteTextBox.SvAJ(false);
             this.noteTextBox.Font = HtN.Current.yvN3();
             // Fixed height for the multiline note field.
-            this.noteTextBox.Gsoz(106.0);
+            this.noteTextBox.MinimumHeight = 106.0;
             this.noteTextBox.hs7F(BorderStyle.FixedSingle);
-            this.noteTextBox.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
-            this.ks7M(new JnP[] { noteLabel, this.noteTextBox });
+            this.noteTextBox.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0);
+            this.AddControls(new JnP[] { noteLabel, this.noteTextBox });
         }
 
         public string WorkspaceName
@@ -252,7 +252,7 @@ namespace tZe
             rxAc.PathData border = new rxAc.PathData(1.0, BoxModel.BorderBox);
             // Draws a one-unit border with radius 2 around the panel bounds, in the theme's
             // primary border color.
-            border.AddRoundedRectangle(panel.asoC(), 2.0, Position.All);
+            border.AddRoundedRectangle(panel.ClientRectangle, 2.0, Position.All);
             nxAg.NxAU primaryBorderColor = HtN.avcn().PrimaryBorderColor;
             graphics.tCyd(primaryBorderColor.lm7n(1.0), border);
         }

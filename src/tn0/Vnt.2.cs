@@ -208,7 +208,7 @@ namespace tn0
         /// </summary>
         public void vsF2(nfA.afH popup)
         {
-            AppRuntime.AppHost.Services.xCti(popup, popup.gsxe().vsDY(popup.ysxK()), this);
+            AppRuntime.AppHost.Services.xCti(popup, popup.gsxe().PointToScreen(popup.ysxK()), this);
         }
 
         /// <summary>
@@ -602,9 +602,9 @@ namespace tn0
             while (control != null && control != ancestor)
             {
                 yield return control;
-                if (control.LsoI() != null)
+                if (control.Parent != null)
                 {
-                    control = control.LsoI();
+                    control = control.Parent;
                 }
                 else
                 {
@@ -818,7 +818,7 @@ namespace tn0
 
         private static void BubbleKeyDown(GnV.JnP control, Cvq.gv7 e)
         {
-            for (GnV.JnP target = control; target != null && !e.rvPx(); target = target.LsoI())
+            for (GnV.JnP target = control; target != null && !e.rvPx(); target = target.Parent)
             {
                 target.OnKeyStroke(e);
             }

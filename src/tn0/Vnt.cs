@@ -139,7 +139,7 @@ namespace tn0
         /// </summary>
         public void dsF5(GnV.JnP control, bool immediate = false)
         {
-            qsFe(control.asoC(), control);
+            qsFe(control.ClientRectangle, control);
         }
 
         /// <summary>

@@ -59,9 +59,9 @@ namespace uAE
                 var logicalSize = NdM.Image.Size + NdM.esGv();
                 // The highlight spans the full control width but only the height of the image plus
                 // its padding, and is centred inside that box.
-                var overallBounds = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, (asoC().Width, logicalSize.Height));
+                var overallBounds = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, (ClientRectangle.Width, logicalSize.Height));
                 var rect = Y8U().CenteredAt(overallBounds.Center);
-                norratra.HtN.qveI(b.uvkq(), rect, NdM.RsoB(), NdM.os8R(),
+                norratra.HtN.qveI(b.uvkq(), rect, NdM.RsoB(), NdM.IsEffectivelyActive(),
                     tC27(), true, CornerVisibility, CornerRadius, z8A());
             }
         }
@@ -97,13 +97,13 @@ namespace uAE
             // A command without Info is ignored; otherwise a left click on an enabled control sets
             // its value to true.
             if (Odt.Info == null) { return; }
-            if (!os8R()) { return; }
+            if (!IsEffectivelyActive()) { return; }
             Odt.Info.Value = true;
         }
 
         private void s8n(object a, EventArgs b)
         {
-            ts8x(Odt.gWdE());
+            SetActive(Odt.gWdE());
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -161,7 +161,7 @@ namespace uAE
         {
             // The hover fill is inset by one pixel on each side, so a 40×24 control is filled over
             // 38×22 starting at (1,1).
-            if (!this.Jdh && os8R())
+            if (!this.Jdh && IsEffectivelyActive())
             {
                 if (RsoB())
                 {

@@ -126,8 +126,8 @@ namespace uLn
 			findRow.eshP(5.0);
 			findRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			findRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-			findRow.Es7T(findLabel, true);
-			findRow.Es7T(findTextBox, true);
+			findRow.AddControl(findLabel, true);
+			findRow.AddControl(findTextBox, true);
 			replaceTextBox = new P0y.H0b();
 			V0H.TextLabel replaceLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			replaceLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68862));
@@ -136,8 +136,8 @@ namespace uLn
 			h.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			h.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			replaceRow = h;
-			h.Es7T(replaceLabel, true);
-			h.Es7T(replaceTextBox, true);
+			h.AddControl(replaceLabel, true);
+			h.AddControl(replaceTextBox, true);
 			Qf6.QfZ qfZ = new Qf6.QfZ();
 			qfZ.Cs1s(true);
 			qfZ.Ms3A(new string[2]
@@ -156,8 +156,8 @@ namespace uLn
 			scopeRow.eshP(5.0);
 			scopeRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			scopeRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-			scopeRow.Es7T(scopeLabel, true);
-			scopeRow.Es7T(scopeSelector, true);
+			scopeRow.AddControl(scopeLabel, true);
+			scopeRow.AddControl(scopeSelector, true);
 			Htz.utm utm = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			utm.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134580));
 			optionCheckBox = utm;
@@ -174,7 +174,7 @@ namespace uLn
 			jni.zsCZ(H4h.k4c.thXy);
 			VnM.jni jni2 = new VnM.jni(true, 0.0, true, null);
 			jni2.zsCZ(H4h.k4c.thXy);
-			jni.Es7T(optionCheckBox, true);
+			jni.AddControl(optionCheckBox, true);
 			if (Quaratia.Platform.Configuration.Configurations.Active.AllowAnnotations)
 			{
 				Htz.utm utm4 = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -182,7 +182,7 @@ namespace uLn
 				utm4.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134756));
 				annotationsCheckBox = utm4;
 				annotationsCheckBox.Av6m(OnAnnotationsChanged);
-				jni.Es7T(annotationsCheckBox, true);
+				jni.AddControl(annotationsCheckBox, true);
 			}
 			if (Quaratia.Platform.Configuration.Configurations.Active.AllowPageNotes)
 			{
@@ -191,33 +191,33 @@ namespace uLn
 				utm5.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134800));
 				pageNotesCheckBox = utm5;
 				pageNotesCheckBox.Av6m(OnPageNotesChanged);
-				jni.Es7T(pageNotesCheckBox, true);
+				jni.AddControl(pageNotesCheckBox, true);
 			}
-			jni2.ks7M(new GnV.JnP[2] { panelStatesCheckBox, mastersCheckBox });
+			jni2.AddControls(new GnV.JnP[2] { panelStatesCheckBox, mastersCheckBox });
 			global::MelsaVan.Models.Grid.GridTrackSizeList optionsLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			optionsLayout.NshR(H4h.k4c.thXy);
 			optionsLayout.cshi(25.0);
 			optionsLayout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			optionsLayout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-			optionsLayout.Es7T(jni, true);
-			optionsLayout.Es7T(jni2, true);
+			optionsLayout.AddControl(jni, true);
+			optionsLayout.AddControl(jni2, true);
 			R02.d09 optionsGroup = new R02.d09();
 			optionsGroup.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134840));
 			optionsGroup.Content = optionsLayout;
-			optionsGroup.XsoH(new global::Quaratia.RectD(0.0, H4h.k4c.lhXT, 0.0, 0.0));
+			optionsGroup.Margin = new global::Quaratia.RectD(0.0, H4h.k4c.lhXT, 0.0, 0.0);
 			VnM.jni jni3 = new VnM.jni(true, 0.0, true, null);
 			jni3.zsCZ(10.0);
 			jni3.Vertical = false;
 			Eff.wfO wfO = new Eff.wfO();
-			wfO.ksoA(100.0);
+			wfO.MinimumWidth = 100.0;
 			wfO.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134868));
 			findNextButton = wfO;
 			findNextButton.osDP(OnFindNextClick);
 			Eff.wfO wfO2 = new Eff.wfO();
-			wfO2.ksoA(100.0);
+			wfO2.MinimumWidth = 100.0;
 			wfO2.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134890));
 			wfO2.osDP(OnFindAllClick);
-			jni3.ks7M(new GnV.JnP[2] { findNextButton, wfO2 });
+			jni3.AddControls(new GnV.JnP[2] { findNextButton, wfO2 });
 			global::Quaratia.RectD s = default(global::Quaratia.RectD);
 			findButtonsPanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
 			findButtonsPanel.Padding = new global::Quaratia.RectD(0.0, 0.0, 0.0, 1.0);
@@ -226,27 +226,27 @@ namespace uLn
 			findButtonsPanel.Content = jni3;
 			fnN.xn3.TsF3(findButtonsPanel, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 4);
 			Eff.wfO wfO3 = new Eff.wfO();
-			wfO3.ksoA(100.0);
+			wfO3.MinimumWidth = 100.0;
 			wfO3.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134910));
 			wfO3.Visible = false;
 			Eff.wfO wfO4 = new Eff.wfO();
-			wfO4.ksoA(100.0);
+			wfO4.MinimumWidth = 100.0;
 			wfO4.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68936));
 			wfO4.osDP(OnReplaceAllClick);
 			Eff.wfO wfO5 = new Eff.wfO();
-			wfO5.ksoA(100.0);
+			wfO5.MinimumWidth = 100.0;
 			wfO5.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134868));
 			replaceFindNextButton = wfO5;
 			replaceFindNextButton.osDP(OnReplaceFindNextClick);
 			Eff.wfO wfO6 = new Eff.wfO();
-			wfO6.ksoA(100.0);
+			wfO6.MinimumWidth = 100.0;
 			wfO6.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(28162));
 			replaceButton = wfO6;
 			replaceButton.osDP(OnReplaceClick);
 			VnM.jni jni4 = new VnM.jni(true, 0.0, true, null);
 			jni4.Vertical = false;
 			jni4.zsCZ(10.0);
-			jni4.ks7M(new GnV.JnP[4] { replaceFindNextButton, replaceButton, wfO3, wfO4 });
+			jni4.AddControls(new GnV.JnP[4] { replaceFindNextButton, replaceButton, wfO3, wfO4 });
 			replaceButtonsPanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
 			replaceButtonsPanel.Padding = new global::Quaratia.RectD(0.0, 0.0, 0.0, 1.0);
 			replaceButtonsPanel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
@@ -264,18 +264,18 @@ namespace uLn
 			});
 			h2.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			h2.eshP(H4h.k4c.thXy);
-			h2.XsoH(H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
+			h2.Margin = H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0);
 			sharedLayout = h2;
-			sharedLayout.Es7T(findRow, true);
-			sharedLayout.Es7T(replaceRow, true);
-			sharedLayout.Es7T(scopeRow, true);
-			sharedLayout.Es7T(optionsGroup, true);
+			sharedLayout.AddControl(findRow, true);
+			sharedLayout.AddControl(replaceRow, true);
+			sharedLayout.AddControl(scopeRow, true);
+			sharedLayout.AddControl(optionsGroup, true);
 			resultsGrid = new k0J.s0k();
-			resultsGrid.XsoH(H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
+			resultsGrid.Margin = H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0);
 			resultsGrid.vsy1(true);
 			resultsGrid.js0C(OnResultSelected);
 			resultsPage = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
-			resultsPage.Es7T(resultsGrid, true);
+			resultsPage.AddControl(resultsGrid, true);
 			findPage = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
 			replacePage = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
 			inW.lnD lnD = new inW.lnD(double.MinValue, true, Quaratia.Platform.LayoutAlignment.Center);
@@ -316,8 +316,8 @@ namespace uLn
 		private void UpdateSearchEnabled()
 		{
 			canSearch = findTextBox.Text.Length > 0 && (Ohc6() || Client.cCAx() != null);
-			findButtonsPanel.ts8x(canSearch);
-			replaceButtonsPanel.ts8x(canSearch);
+			findButtonsPanel.SetActive(canSearch);
+			replaceButtonsPanel.SetActive(canSearch);
 		}
 
 		public Ppf.opO Client
@@ -386,7 +386,7 @@ namespace uLn
 		{
 			// The grid is emptied when the document changes because its rows point at matches from
 			// the previous document.
-			using (resultsGrid.PsDj(true))
+			using (resultsGrid.BeginUpdateScope(true))
 			{
 				resultsGrid.esyw();
 			}
@@ -439,7 +439,7 @@ namespace uLn
 			case Quaratia.Platform.FindReplaceMode.SearchAll:
 				qhp5().Title = hVv.VV2.DT1g(wxDc.FxDB.bJku(134984));
 				replaceRow.Visible = false;
-				sharedLayout.Es7T(findButtonsPanel, true);
+				sharedLayout.AddControl(findButtonsPanel, true);
 				// The single sharedLayout is taken off the other page before it becomes this
 				// page's content, so it appears on only one tab.
 				replacePage.cC2p(sharedLayout);
@@ -451,7 +451,7 @@ namespace uLn
 			case Quaratia.Platform.FindReplaceMode.Replace:
 				qhp5().Title = hVv.VV2.DT1g(wxDc.FxDB.bJku(134984));
 				replaceRow.Visible = true;
-				sharedLayout.Es7T(replaceButtonsPanel, true);
+				sharedLayout.AddControl(replaceButtonsPanel, true);
 				findPage.cC2p(sharedLayout);
 				replacePage.Content = sharedLayout;
 				panelStatesCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(135112));
@@ -794,11 +794,11 @@ namespace uLn
 			// Find Next and Replace act on a single current match, so they are enabled only for
 			// page scope. Project scope turns on masters and, when allowed, page notes.
 			bool enabled = ohcU();
-			mastersCheckBox.ts8x(enabled);
-			panelStatesCheckBox.ts8x(enabled);
-			findNextButton.ts8x(enabled);
-			replaceFindNextButton.ts8x(enabled);
-			replaceButton.ts8x(enabled);
+			mastersCheckBox.SetActive(enabled);
+			panelStatesCheckBox.SetActive(enabled);
+			findNextButton.SetActive(enabled);
+			replaceFindNextButton.SetActive(enabled);
+			replaceButton.SetActive(enabled);
 			if (Ohc6())
 			{
 				mastersCheckBox.Selected = true;

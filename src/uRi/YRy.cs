@@ -28,7 +28,7 @@ namespace uRi
 
             var boxModelGroup = new R02.d09();
             boxModelGroup.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166996));
-            boxModelGroup.XsoH(new global::Quaratia.RectD(10d));
+            boxModelGroup.Margin = new global::Quaratia.RectD(10d);
 
             var boxModelFrame = new x0G.g08();
 
@@ -41,7 +41,7 @@ namespace uRi
 
             resolutionGroup = new R02.d09();
             resolutionGroup.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167198));
-            resolutionGroup.XsoH(new global::Quaratia.RectD(10d, 0d));
+            resolutionGroup.Margin = new global::Quaratia.RectD(10d, 0d);
 
             var resolutionPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             resolutionPanel.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
@@ -73,18 +73,18 @@ namespace uRi
             // clamped or refused by the spinner, which is not shown.
             customDpiSpinner.Value = AMaN();
 
-            customRow.ks7M(customDpiRadio, customDpiSpinner);
+            customRow.AddControls(customDpiRadio, customDpiSpinner);
 
-            resolutionList.ks7M(dpi72Radio, dpi96Radio, dpi120Radio, customRow);
-            resolutionFrame.Es7T(resolutionList, true);
-            resolutionPanel.Es7T(resolutionFrame, true);
-            resolutionGroup.Es7T(resolutionPanel, true);
+            resolutionList.AddControls(dpi72Radio, dpi96Radio, dpi120Radio, customRow);
+            resolutionFrame.AddControl(resolutionList, true);
+            resolutionPanel.AddControl(resolutionFrame, true);
+            resolutionGroup.AddControl(resolutionPanel, true);
 
-            boxModelList.ks7M(standardRadio, retinaRadio);
-            boxModelFrame.Es7T(boxModelList, true);
-            boxModelGroup.Es7T(boxModelFrame, true);
+            boxModelList.AddControls(standardRadio, retinaRadio);
+            boxModelFrame.AddControl(boxModelList, true);
+            boxModelGroup.AddControl(boxModelFrame, true);
 
-            layout.ks7M(boxModelGroup, resolutionGroup);
+            layout.AddControls(boxModelGroup, resolutionGroup);
 
             Content = layout;
         }

@@ -96,7 +96,7 @@ namespace uTC
             picker.Visible = false;
             uhve = picker;
             uhve.Bs1I(new EventHandler<tvx.evs>(OnQuickPickCommitted));
-            Es7T(uhve, true);
+            AddControl(uhve, true);
         }
 
         public void bh0q(bool a = true)
@@ -1596,7 +1596,7 @@ namespace uTC
 
             public void Ty25(Eff.wfO a)
             {
-                using (PsDj(true))
+                using (BeginUpdateScope(true))
                 {
                     Ry26 = true;
                     overlay.Visible = true;
@@ -1606,9 +1606,9 @@ namespace uTC
 
             public void ny2e()
             {
-                using (PsDj(true))
+                using (BeginUpdateScope(true))
                 {
-                    overlay.LsoI().Visible = false;
+                    overlay.Parent.Visible = false;
                     Ry26 = false;
                 }
             }

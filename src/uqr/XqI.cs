@@ -22,12 +22,12 @@ namespace uqr
         {
             Client = client;
             overlayPanel = new Rq3.kqV(client);
-            Es7T(overlayPanel);
+            AddControl(overlayPanel);
             contentContainer = new VnM.jni();
             alternatePanel = new tqP.zql(client, true);
-            contentContainer.Es7T(alternatePanel);
+            contentContainer.AddControl(alternatePanel);
             mainPanel = new tqP.zql(client, false);
-            contentContainer.Es7T(mainPanel);
+            contentContainer.AddControl(mainPanel);
             mainPanel.btRR(OnPanelToggled);
             styleToolbar = new hqn.Iqf(OnApplyClicked, OnEditStyleClicked, OnManageStylesClicked, true, Quaratia.Platform.ControlSize.Regular);
             styleEditor = new S4S.ImageStyleInspector(true, styleToolbar)
@@ -37,8 +37,8 @@ namespace uqr
             Style.smBx(OnStylePropertiesReset);
             Style.BmBg(OnStylePropertyChanged);
             styleEditor.MhUe(OnManageStylesClicked);
-            contentContainer.Es7T(styleEditor);
-            Es7T(contentContainer);
+            contentContainer.AddControl(styleEditor);
+            AddControl(contentContainer);
         }
 
         private void OnPanelToggled(object sender, S2p.ValueEventArgs<bool> e)
@@ -131,7 +131,7 @@ namespace uqr
 
         public void PtO1(yFn.SFf page)
         {
-            using (PsDj(true))
+            using (BeginUpdateScope(true))
             {
                 using (RUk.lUN suspender = RUk.lUN.kTWc(SetUpdatingFromPage, false))
                 {
@@ -141,19 +141,19 @@ namespace uqr
                         GetCurrentPage().J0ig(OnPageStyleChanged);
                     SetCurrentPage(page);
                     bool showMain = !IsAlternatePage();
-                    mainPanel.ts8x(showMain);
+                    mainPanel.SetActive(showMain);
                     mainPanel.Visible = showMain;
                     mainPanel.EtRN = Client.rCA5().Wm0P();
                     bool showEditor = !Client.rCA5().Wm0P();
-                    styleEditor.ts8x(showEditor);
+                    styleEditor.SetActive(showEditor);
                     styleEditor.Visible = showEditor;
                     styleEditor.KhUE(IsAlternatePage());
                     bool showAlternate = IsAlternatePage();
-                    alternatePanel.ts8x(showAlternate);
+                    alternatePanel.SetActive(showAlternate);
                     alternatePanel.Visible = showAlternate;
                     // The panel is shown only with a current page and when the client allows it; a
                     // null page hides it.
-                    ts8x(GetCurrentPage() != null && Client.NCQo());
+                    SetActive(GetCurrentPage() != null && Client.NCQo());
                     // For non-alternate pages the method returns after refreshing the toolbar, so
                     // the alternate branch below never touches the toolbar and never subscribes to
                     // page style changes.
@@ -338,14 +338,14 @@ namespace uqr
         {
             overlayPanel.Show(mainPanel.ftR4());
             contentContainer.Visible = false;
-            overlayPanel.Is93(OnOverlayClosed);
+            overlayPanel.VisibleChanged += OnOverlayClosed;
         }
 
         private void OnOverlayClosed(object sender, EventArgs e)
         {
             // The close handler detaches itself first so repeated overlay openings do not stack
             // handlers.
-            overlayPanel.Is91(OnOverlayClosed);
+            overlayPanel.VisibleChanged -= OnOverlayClosed;
             contentContainer.Visible = true;
             mainPanel.dtO5(overlayPanel.dtRr());
         }

@@ -36,8 +36,8 @@ namespace v6S
 			TextLabel jnP = h0d;
 
 			YQa j = new YQa();
-			j.ksoA(250d);
-			j.Gsoz(195d);
+			j.MinimumWidth = 250d;
+			j.MinimumHeight = 195d;
 			j.Ws7G(true);
 			j.ifO(ControlSize.Small);
 			widgetKeyList = j;
@@ -51,7 +51,7 @@ namespace v6S
 			checkBox.Text = hVv.VV2.DT1g("Only widgets with footnotes");
 			footnotesCheckBox = checkBox;
 			footnotesCheckBox.Av6m(new EventHandler(OnFootnotesCheckChanged));
-			jni2.ks7M(new JnP[]
+			jni2.AddControls(new JnP[]
 			{
 				jnP,
 				ftY,
@@ -182,7 +182,7 @@ namespace B6W
 			printAllCheckBox.Av6m(new EventHandler(OnPrintAllChanged));
 			Ofq jnP = new Ofq();
 			jnP.Content = container;
-			jnP.oso8(new UxuM(370d, 320d));
+			jnP.MinimumSize = new UxuM(370d, 320d);
 			Tto.JnPProvider jnP2 = new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
 			jnP2.VerticalAlignment = LayoutAlignment.Fit;
 			jnP2.HorizontalAlignment = LayoutAlignment.Fit;
@@ -193,7 +193,7 @@ namespace B6W
 			VnM.jni jni = new VnM.jni(true, 0d, true, (IEnumerable<JnP>)null);
 			jni.zsCZ(k4c.thXy);
 			VnM.jni jni2 = jni;
-			jni2.ks7M(new JnP[]
+			jni2.AddControls(new JnP[]
 			{
 				printAllCheckBox,
 				ftY
@@ -213,7 +213,7 @@ namespace B6W
 				printConfig.PrintAll = printAllCheckBox.Selected;
 				// With PrintAll on, the selection in the container has no effect, so it is greyed
 				// out.
-				container.ts8x(!printAllCheckBox.Selected);
+				container.SetActive(!printAllCheckBox.Selected);
 			}
 		}
 
@@ -249,7 +249,7 @@ namespace B6W
 					container.ot7t(printConfig.IdsToPrint);
 					// The tree is enabled only when os8R() is true and PrintAll is off. Checking
 					// PrintAll disables it, because the individual selection is then ignored.
-					container.ts8x(os8R() && !printConfig.PrintAll);
+					container.SetActive(IsEffectivelyActive() && !printConfig.PrintAll);
 					printAllCheckBox.Selected = printConfig.PrintAll;
 				}
 			}

@@ -100,7 +100,7 @@ namespace v7S
 				// state so the two start in agreement.
 				Kzc = new vxT9(Visible, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null);
 				Kzc.uW9Q(OnVisibilityValueChanged);
-				Is93(OnVisibleChanged);
+				VisibleChanged += OnVisibleChanged;
 			}
 		}
 
@@ -446,13 +446,13 @@ namespace v7S
 			header.nshJ(GridTrackSize.Fixed(32.0, double.MinValue));
 			header.Oshq(GridTrackSize.OneProportion, GridTrackSize.Fit);
 			header.cshi(15.0);
-			header.XsoH(Ez2);
+			header.Margin = Ez2;
 			GridTrackSizeList result = header;
 			jni buttonRow = new jni(false, 7.0, false, (IEnumerable<JnP>)null);
-			buttonRow.ks7M(buttons);
+			buttonRow.AddControls(buttons);
 			// Content goes first and the buttons second; a content argument that is not a JnP
 			// throws InvalidCastException.
-			result.ks7M(new JnP[2]
+			result.AddControls(new JnP[2]
 			{
 				(JnP)content,
 				buttonRow

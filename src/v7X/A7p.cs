@@ -28,8 +28,8 @@ namespace v7X
 				}
 				Ix7j.jx7C graphics = a.uvkq();
 				global::Strokes.StrokePen stroke = norratra.HtN.avcn().ToolboxBorderColor.lm7n(1.0);
-				global::Geometry.Vector2D start = new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(asoC().fWyR()), 16.0);
-				graphics.oCyy(stroke, start, new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(asoC().fWyR()), Height - 10.0));
+				global::Geometry.Vector2D start = new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(ClientRectangle.fWyR()), 16.0);
+				graphics.oCyy(stroke, start, new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(ClientRectangle.fWyR()), Height - 10.0));
 			}
 
 			public static Tel vyo6(bool a)
@@ -53,9 +53,9 @@ namespace v7X
 
 			public override (gxqi.Qxqy, Quaratia.Platform.DockStyle) OC2Z()
 			{
-				GnV.JnP parent = LsoI();
-				double x = ms8t().fWyR() - 2.0;
-				global::Geometry.Vector2D location = parent.vsDY(new global::Geometry.Vector2D(x, ms8t().Y + 14.0));
+				GnV.JnP parent = Parent;
+				double x = Bounds.fWyR() - 2.0;
+				global::Geometry.Vector2D location = parent.PointToScreen(new global::Geometry.Vector2D(x, Bounds.Y + 14.0));
 				return (new gxqi.Qxqy(location, new global::Quaratia.SizeD(4.0, 14.0)), Quaratia.Platform.DockStyle.None);
 			}
 		}
@@ -280,7 +280,7 @@ namespace v7X
 			public i7i.ToolButton Jyoa(v7S.s7M a, int b, bool c = false)
 			{
 				i7i.ToolButton result = new i7i.ToolButton(a);
-				using (PsDj(false))
+				using (BeginUpdateScope(false))
 				{
 					ByoK(b, result);
 					if (c)
@@ -317,7 +317,7 @@ namespace v7X
 
 			public i7i.ToolButton ryo3(global::Geometry.Vector2D a)
 			{
-				return hyoF().FirstOrDefault((i7i.ToolButton t) => t.ms8t().Contains(a));
+				return hyoF().FirstOrDefault((i7i.ToolButton t) => t.Bounds.Contains(a));
 			}
 
 			public override UAM.sAi aC2f()
@@ -505,10 +505,10 @@ namespace v7X
 			});
 			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			Eff.wfO closeButton = new Eff.wfO();
-			closeButton.XsoH(new global::Quaratia.RectD(10.0, 0.0, 7.0, 1.0));
+			closeButton.Margin = new global::Quaratia.RectD(10.0, 0.0, 7.0, 1.0);
 			closeButton.EsQz(Quaratia.Platform.WindowlessControls.CustomDrawType.Close);
 			closeButton.Size = new global::Quaratia.SizeD(12.0, 12.0);
-			closeButton.oso8(new global::Quaratia.SizeD(12.0, 12.0));
+			closeButton.MinimumSize = new global::Quaratia.SizeD(12.0, 12.0);
 			closeButton.esGr(false);
 			closeButton.osDP(OnCloseClicked);
 			Quaratia.Platform.LayoutAlignment alignment = (AppRuntime.AppHost.OperatingSystem != Quaratia.Platform.OS.PC) ? Quaratia.Platform.LayoutAlignment.Near : Quaratia.Platform.LayoutAlignment.Far;
@@ -529,7 +529,7 @@ namespace v7X
 			g0M.r0i divider = new g0M.r0i(false);
 			divider.Vertical = false;
 			divider.Height = 1.0;
-			ks7M(new GnV.JnP[] { closeButtonHost, ttwb(), divider });
+			AddControls(new GnV.JnP[] { closeButtonHost, ttwb(), divider });
 			JtwT();
 			ttwb().hyo4(Ptwn().wthw());
 			Ltwy(false);
@@ -550,7 +550,7 @@ namespace v7X
 			}
 			if (e.Value.current != null)
 			{
-				Es7T(e.Value.current.Tool, true);
+				AddControl(e.Value.current.Tool, true);
 			}
 		}
 
@@ -674,7 +674,7 @@ namespace v7X
 			bool wasSelected = b.ezm();
 			using (ttwb().FyoO(true))
 			{
-				using (ttwb().PsDj(false))
+				using (ttwb().BeginUpdateScope(false))
 				{
 					ttwb().Vyo1(b);
 					if (hiding)
@@ -783,7 +783,7 @@ namespace v7X
 			// The drop zone is the tab strip with 13 units trimmed from the top and 2 from the
 			// bottom. A drop point before a tab's left edge targets the separator in front of it,
 			// and anything else targets the last child.
-			gxqi.Qxqy bounds = ttwb().ms8t() + new gxqi.Qxqy(0.0, 13.0, 0.0, -15.0);
+			gxqi.Qxqy bounds = ttwb().Bounds + new gxqi.Qxqy(0.0, 13.0, 0.0, -15.0);
 			if (!bounds.Contains(a))
 			{
 				GCMU(null);
@@ -792,9 +792,9 @@ namespace v7X
 			GCMU(null);
 			foreach (i7i.ToolButton tab in ttwb().hyoF())
 			{
-				if (a.X < tab.ms8t().fWyR())
+				if (a.X < tab.Bounds.fWyR())
 				{
-					GCMU((Tel)(object)ttwb().Js7m(ttwb().Ns7v(tab) - 1));
+					GCMU((Tel)(object)ttwb().GetControl(ttwb().IndexOfControl(tab) - 1));
 					break;
 				}
 			}
@@ -836,7 +836,7 @@ namespace v7X
 				}
 				// Over the strip but between tabs nothing changes. Outside the strip the tab is
 				// torn off into a new container.
-				if (target == null && ttwb().ms8t().Contains(location))
+				if (target == null && ttwb().Bounds.Contains(location))
 				{
 					return;
 				}
@@ -882,16 +882,16 @@ namespace v7X
 
 		private void StartWindowDrag(global::Geometry.Vector2D a)
 		{
-			global::Geometry.Vector2D screenLocation = ttwb().vsDY(a);
+			global::Geometry.Vector2D screenLocation = ttwb().PointToScreen(a);
 			EndTabDrag();
-			w7g.t7U container = LsoI() as w7g.t7U;
+			w7g.t7U container = Parent as w7g.t7U;
 			if (container != null)
 			{
 				container.nttu(this);
 			}
 			else
 			{
-				LsoI().cC2p(this);
+				Parent.cC2p(this);
 			}
 			Rtwz.G4Q(this, screenLocation, mouseDownLocation.Value, TtwP());
 		}
@@ -924,7 +924,7 @@ namespace v7X
 			global::Geometry.Vector2D offset = dragOffset + new global::Geometry.Vector2D(16.0, 0.0);
 			using (newToolbox.Xtwu())
 			{
-				Rtwz.G4Q(newToolbox, ttwb().vsDY(a), offset, TtwP());
+				Rtwz.G4Q(newToolbox, ttwb().PointToScreen(a), offset, TtwP());
 			}
 		}
 
@@ -969,7 +969,7 @@ namespace v7X
 			mouseDownLocation = b.Location;
 			if (GetPressedTab() != null)
 			{
-				ttwb().bsoR(true);
+				ttwb().SetFocused(true);
 				// Records only the horizontal offset inside the pressed tab, which a tear-off uses
 				// to place the new window.
 				dragOffset = mouseDownLocation.Value - new global::Geometry.Vector2D(GetPressedTab().Location.X, 0.0);
@@ -993,7 +993,7 @@ namespace v7X
 			holdTimer?.Stop();
 			if (GetPressedTab() != null)
 			{
-				ttwb().bsoR(false);
+				ttwb().SetFocused(false);
 				SetPressedTab(null);
 				draggedTab = null;
 			}
@@ -1068,7 +1068,7 @@ namespace v7X
 			{
 				hostWindow.CloseWindow();
 			}
-			GnV.JnP parent = LsoI();
+			GnV.JnP parent = Parent;
 			if (parent != null)
 			{
 				parent.cC2p(this);
@@ -1108,7 +1108,7 @@ namespace v7X
 			ttwb().MouseDown -= OnTabsWindowMouseDown;
 			ttwb().esdg(OnWindowDragMouseUp);
 			ttwb().MouseMove -= OnWindowDragMouseMove;
-			ttwb().bsoR(false);
+			ttwb().SetFocused(false);
 		}
 
 		private void OnWindowDragMouseMove(object a, QvZ.Sv4 b)
@@ -1117,7 +1117,7 @@ namespace v7X
 			{
 				return;
 			}
-			global::Geometry.Vector2D screenLocation = ((GnV.JnP)a).vsDY(b.Location);
+			global::Geometry.Vector2D screenLocation = ((GnV.JnP)a).PointToScreen(b.Location);
 			ktwQ(screenLocation);
 		}
 
@@ -1142,7 +1142,7 @@ namespace v7X
 
 		public void rtwE()
 		{
-			ttwb().bsoR(false);
+			ttwb().SetFocused(false);
 			SetDragging(false);
 			// When L43 takes the drop (a docking or merge), the window state is not reset here.
 			if (Utwc().IsMoving && Rtwz.L43(this))
@@ -1160,7 +1160,7 @@ namespace v7X
 			{
 				return;
 			}
-			using (PsDj(true))
+			using (BeginUpdateScope(true))
 			{
 				Ltwy(true);
 				Utwc().WindowManager.LIc(Utwc(), 15, false);
@@ -1169,10 +1169,10 @@ namespace v7X
 
 		private void OnCloseHostMouseDown(object a, QvZ.Sv4 b)
 		{
-			gxqi.Qxqy buttonBounds = ((Tto.JnPProvider)a).Content.ms8t();
+			gxqi.Qxqy buttonBounds = ((Tto.JnPProvider)a).Content.Bounds;
 			if (!buttonBounds.Contains(b.Location))
 			{
-				AtwZ(((GnV.JnP)a).vsDY(b.Location));
+				AtwZ(((GnV.JnP)a).PointToScreen(b.Location));
 			}
 		}
 
@@ -1184,12 +1184,12 @@ namespace v7X
 			{
 				return;
 			}
-			AtwZ(((GnV.JnP)a).vsDY(b.Location));
+			AtwZ(((GnV.JnP)a).PointToScreen(b.Location));
 		}
 
 		public void AtwZ(global::Geometry.Vector2D a)
 		{
-			ttwb().bsoR(true);
+			ttwb().SetFocused(true);
 			Utwc().HeaderMouseDownScreenLoc = a;
 			Utwc().MouseDownAttachedWindowsForMove = Utwc().WindowManager.LIf(Utwc());
 			Utwc().MouseDownWindowRect = Utwc().Rect;

@@ -119,10 +119,10 @@ namespace vuV
         private void CreateContentView()
         {
             wue.IuK c = new wue.IuK(this.Client, false, false, true);
-            c.ksoA(260d);
+            c.MinimumWidth = 260d;
             this.SetContentView(c);
             this.UtZl().ttGA(new EventHandler(this.OnContentChanged));
-            this.Es7T(this.UtZl(), true);
+            this.AddControl(this.UtZl(), true);
         }
 
         private VnM.jni CreateAdaptiveViewBar()
@@ -135,7 +135,7 @@ namespace vuV
             button.esGr(false);
             button.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(64328));
             button.osDP(new EventHandler<C20.a2t>(this.OnAdaptiveViewClick));
-            bar.ks7M(new GnV.JnP[] { button });
+            bar.AddControls(new GnV.JnP[] { button });
             return bar;
         }
 

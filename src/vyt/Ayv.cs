@@ -111,7 +111,7 @@ namespace vyt
             this.toggleRadio = JbL.sbj.FMG1(uvO.Hv0.ix_visible_toggle, VV2.DT1g(wxDc.FxDB.bJku(0x160CA)));
             mfz actionTypeGroup = JbL.sbj.WMGK(new wfO[] { this.showRadio, this.hideRadio, this.toggleRadio });
             actionTypeGroup.Dsla(new System.EventHandler(this.OnActionTypeChanged));
-            this.Content.Es7T(actionTypeGroup, true);
+            this.Content.AddControl(actionTypeGroup, true);
             this.showAnimationPanel = JbL.sbj.AMGx(out this.showEasingCombo, out this.showSlideEasingCombo, out this.showDurationBox, null);
             this.showAnimationLabel = Wgh.zgc.First<TextLabel>(Wgh.zgc.ATu5<TextLabel>(this.showAnimationPanel));
             this.showEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAllFadeEasingFriendlyStrings());
@@ -119,7 +119,7 @@ namespace vyt
             this.showSlideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
             this.showSlideEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnShowSlideEasingChanged));
             this.showDurationBox.pvXv(new System.EventHandler(this.OnShowDurationChanged));
-            this.Content.Es7T(this.showAnimationPanel, true);
+            this.Content.AddControl(this.showAnimationPanel, true);
             this.hideAnimationPanel = JbL.sbj.AMGx(out this.hideEasingCombo, out this.hideSlideEasingCombo, out this.hideDurationBox, null);
             this.hideAnimationLabel = Wgh.zgc.First<TextLabel>(Wgh.zgc.ATu5<TextLabel>(this.hideAnimationPanel));
             this.hideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAllFadeEasingFriendlyStrings());
@@ -127,7 +127,7 @@ namespace vyt
             this.hideSlideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
             this.hideSlideEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnHideSlideEasingChanged));
             this.hideDurationBox.pvXv(new System.EventHandler(this.OnHideDurationChanged));
-            this.Content.Es7T(this.hideAnimationPanel, true);
+            this.Content.AddControl(this.hideAnimationPanel, true);
             VnM.jni showTypePanel = JbL.sbj.gMGa(out this.showTypeCombo);
             // Placeholder list with None only. UpdateShowTypeItems replaces it once an action type
             // is chosen.
@@ -160,7 +160,7 @@ namespace vyt
             colorPicker.dUP(Quaratia.Constants.PName.FILL);
             this.lightboxColorPicker = colorPicker;
             // The row holds the colour picker followed by its caption label.
-            this.lightboxPanel.ks7M(new JnP[] {
+            this.lightboxPanel.AddControls(new JnP[] {
                         this.lightboxColorPicker.YUB(),
                         new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true) { Text = VV2.DT1g(wxDc.FxDB.bJku(0xD80C)) }});
             this.lightboxColorPicker.nU9(new System.EventHandler(this.OnLightboxColorChanged));
@@ -170,13 +170,13 @@ namespace vyt
             this.bringToFrontBox.Av6m(new System.EventHandler(this.OnBringToFrontChanged));
             // The option rows go into the options section in this order: show type, distance,
             // compress animation, lightbox, bring to front.
-            optionsSection.GEZ().ks7M(new JnP[] {
+            optionsSection.GEZ().AddControls(new JnP[] {
                         showTypePanel,
                         this.compressDistancePanel,
                         this.compressAnimationPanel,
                         this.lightboxPanel,
                         this.bringToFrontBox});
-            this.Content.Es7T(optionsSection, true);
+            this.Content.AddControl(optionsSection, true);
         }
         
         protected override void jC6O()
@@ -190,7 +190,7 @@ namespace vyt
             // store values, without mirroring show and hide into each other.
             using (this.VM8Z())
             {
-                this.ts8x(true);
+                this.SetActive(true);
                 this.showEasingCombo.Fsku(this.Itpl().Easing);
                 this.showDurationBox.Text = this.Itpl().GetDurationText();
                 this.showSlideEasingCombo.Fsku(this.Itpl().GetAnimationShow());
@@ -224,12 +224,12 @@ namespace vyt
                 // slide easing are turned off for loaded data too.
                 if (this.Itpl().Easing < 1)
                 {
-                    this.showDurationBox.ts8x(false);
+                    this.showDurationBox.SetActive(false);
                     this.showSlideEasingCombo.Visible = false;
                 }
                 if (this.Itpl().EasingHide < 1)
                 {
-                    this.hideDurationBox.ts8x(false);
+                    this.hideDurationBox.SetActive(false);
                     this.hideSlideEasingCombo.Visible = false;
                 }
             }
@@ -307,7 +307,7 @@ namespace vyt
                 this.Itpl().Easing = this.showEasingCombo.sskJ();
                 // An easing index below 1 has no animation, so the duration box is disabled. The
                 // slide easing combo shows only for slide easings.
-                this.showDurationBox.ts8x(this.Itpl().Easing >= 1);
+                this.showDurationBox.SetActive(this.Itpl().Easing >= 1);
                 this.showSlideEasingCombo.Visible = Quaratia.DocumentModel.Expressions.IxConstants.IsSlideEasing((Quaratia.DocumentModel.Expressions.FadeEasingType)this.Itpl().Easing);
             }
         }
@@ -356,7 +356,7 @@ namespace vyt
                     this.SyncEasing(false);
                 }
                 this.Itpl().EasingHide = this.hideEasingCombo.sskJ();
-                this.hideDurationBox.ts8x(this.Itpl().EasingHide >= 1);
+                this.hideDurationBox.SetActive(this.Itpl().EasingHide >= 1);
                 this.hideSlideEasingCombo.Visible = Quaratia.DocumentModel.Expressions.IxConstants.IsSlideEasing((Quaratia.DocumentModel.Expressions.FadeEasingType)this.Itpl().EasingHide);
             }
         }
@@ -583,7 +583,7 @@ namespace vyt
         {
             this.Itpl().SetCompressEasing(this.compressEasingCombo.sskJ());
             // The duration is editable only when a compress easing above 0 is chosen.
-            this.compressDurationBox.ts8x(this.Itpl().GetCompressEasing() > 0);
+            this.compressDurationBox.SetActive(this.Itpl().GetCompressEasing() > 0);
         }
         
         private void OnCompressDistanceChanged(object sender, evs e)

@@ -166,12 +166,12 @@ namespace w7g
             // state is cleared before delegating so a stale splitter is not kept.
             foreach (GnV.JnP v in Wgh.zgc.bTuF<GnV.JnP>(rs7e(), c => c is fHp.KHW))
             {
-                gxqi.Qxqy r = v.ms8t();
+                gxqi.Qxqy r = v.Bounds;
                 if (r.Contains(a))
                 {
                     this.GCMU(null);
                     this.CttP(gxqi.Qxqy.rWyH);
-                    fHp.KHW f = ((fHp.KHW)v).FCM4(a - v.ms8t().Location);
+                    fHp.KHW f = ((fHp.KHW)v).FCM4(a - v.Bounds.Location);
                     if (f != null)
                     {
                         return f;
@@ -185,31 +185,31 @@ namespace w7g
                     break;
                 }
             }
-            for (int index = 0; index < vs7s(); index++)
+            for (int index = 0; index < GetControlCount(); index++)
             {
-                qAZ.GridSplitterDivider splitter = Js7m(index) as qAZ.GridSplitterDivider;
+                qAZ.GridSplitterDivider splitter = GetControl(index) as qAZ.GridSplitterDivider;
                 if (splitter == null)
                 {
                     continue;
                 }
-                gxqi.Qxqy a2 = splitter.ms8t();
+                gxqi.Qxqy a2 = splitter.Bounds;
                 if (index == 0)
                 {
-                    GnV.JnP below = Js7m(1);
+                    GnV.JnP below = GetControl(1);
                     // The first splitter's hit area reaches 15 units above it and a third of the
                     // panel below, so a drop near the top edge still lands.
                     a2 = a2 + new gxqi.Qxqy(0d, -15d, 0d, 15d + below.Height / 3d);
                 }
-                else if (index == vs7s() - 1)
+                else if (index == GetControlCount() - 1)
                 {
-                    GnV.JnP above = Js7m(index - 1);
+                    GnV.JnP above = GetControl(index - 1);
                     // The last splitter reaches a third into the panel above and 15 units below.
                     a2 = a2 + new gxqi.Qxqy(0d, -above.Height / 3d, 0d, above.Height / 3d + 15d);
                 }
                 else
                 {
-                    GnV.JnP above = Js7m(index - 1);
-                    GnV.JnP below = Js7m(index + 1);
+                    GnV.JnP above = GetControl(index - 1);
+                    GnV.JnP below = GetControl(index + 1);
                     // Inner splitters claim a third of each neighbour, leaving the middle third of
                     // a panel to the panel's own drop target.
                     a2 = a2 + new gxqi.Qxqy(0d, -above.Height / 3d, 0d, above.Height / 3d + below.Height / 3d);

@@ -32,7 +32,7 @@ namespace wRW
 				tempavLabel.Text = hVv.VV2.DT1g("Links");
 				tempavLabel.osDP(OnClearClicked);
 				modeSwitch = new x0G.g08();
-				modeSwitch.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
+				modeSwitch.Margin = new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0);
 				modeSwitch.cvXz(OnModeChanged);
 				VnM.jni tempPanel = new VnM.jni(true, 0.0, true, null);
 				tempPanel.Vertical = false;
@@ -42,11 +42,11 @@ namespace wRW
 				nodeButton = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 				nodeButton.Text = hVv.VV2.DT1g("Node");
 				searchBox = new GL1.CL5(null, false, false, true, Quaratia.Platform.ControlSize.Small);
-				searchBox.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
+				searchBox.Margin = new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0);
 				searchBox.mhfi(OnSearchChanged);
 				moduleHost = new wfu.Ofq();
 				moduleHost.psgq(false);
-				moduleHost.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0));
+				moduleHost.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0);
 				moduleTree = new QaQ.maA();
 				moduleTree.TVP(OnTreeSelectionChanged);
 				nodeHost = new wfu.Ofq();
@@ -55,9 +55,9 @@ namespace wRW
 				nodeTree.TVP(OnTreeSelectionChanged);
 				moduleHost.Content = moduleTree;
 				nodeHost.Content = nodeTree;
-				tempPanel.ks7M(new GnV.JnP[] { moduleButton, nodeButton });
-				modeSwitch.Es7T(tempPanel, true);
-				rootPanel.ks7M(new GnV.JnP[] { tempavLabel, modeSwitch, searchBox, moduleHost, nodeHost });
+				tempPanel.AddControls(new GnV.JnP[] { moduleButton, nodeButton });
+				modeSwitch.AddControl(tempPanel, true);
+				rootPanel.AddControls(new GnV.JnP[] { tempavLabel, modeSwitch, searchBox, moduleHost, nodeHost });
 			}
 			Content = rootPanel;
 		}
@@ -103,7 +103,7 @@ namespace wRW
 			if (IsNodeMode)
 			{
 				rootPanel.cC2p(moduleHost);
-				rootPanel.Es7T(nodeHost, true);
+				rootPanel.AddControl(nodeHost, true);
 				moduleTree.kt8T(Guid.Empty);
 				// Each switch reapplies the preselected id, so toggling modes restores it rather
 				// than keeping what the user picked before.
@@ -112,7 +112,7 @@ namespace wRW
 			else
 			{
 				rootPanel.cC2p(nodeHost);
-				rootPanel.Es7T(moduleHost, true);
+				rootPanel.AddControl(moduleHost, true);
 				nodeTree.kt8T(Guid.Empty);
 				moduleTree.kt8T(PreselectedId);
 			}

@@ -53,7 +53,7 @@ public class fTi : aT1.wTg<uTC.ETT>
                 this.JhsN().nMGZ().sEz(OnEditorChanged);
             }
 
-            this._editor.Vs8X(OnEditorSizeChanged);
+            this._editor.Resize -= OnEditorSizeChanged;
             // Reset the cached height to -1 so a stale height from the old panel is never compared
             // against the new one.
             this._editorHeight = -1.0;
@@ -72,7 +72,7 @@ public class fTi : aT1.wTg<uTC.ETT>
             this.JhsN().nMGZ().TEL(OnEditorChanged);
         }
 
-        this._editor.Ms8p(OnEditorSizeChanged);
+        this._editor.Resize += OnEditorSizeChanged;
         // Seed the cached height from the new panel so OnEditorSizeChanged reacts only to real
         // changes after this point.
         this._editorHeight = this._editor.Height;
@@ -102,7 +102,7 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     private void OnValidationWarning(object sender, rvy.pvb e)
     {
-        hKg.eKU.IyKk(uvO.Hv0.warning, "", 0, true).OsLh(e.uvkq(), exQj.dxQC.Center(uvO.Hv0.warning.Size, this.Xhme.asoC()), 1.0, true);
+        hKg.eKU.IyKk(uvO.Hv0.warning, "", 0, true).OsLh(e.uvkq(), exQj.dxQC.Center(uvO.Hv0.warning.Size, this.Xhme.ClientRectangle), 1.0, true);
     }
 
     public void jhsD()
@@ -135,14 +135,14 @@ public class fTi : aT1.wTg<uTC.ETT>
         global::Strokes.StrokePen pen = new global::Strokes.StrokePen(norratra.HtN.avcn().nCet(), 1.0, Quaratia.Platform.AxDashStyle.Solid);
         // The first guide line sits at x = 4 and runs one pixel past the bottom so it joins the
         // next row's line.
-        outputContext.oCyy(pen, new global::Geometry.Vector2D(4.0, this.ms8t().Y), new global::Geometry.Vector2D(4.0, this.ms8t().Bottom + 1.0));
+        outputContext.oCyy(pen, new global::Geometry.Vector2D(4.0, this.Bounds.Y), new global::Geometry.Vector2D(4.0, this.Bounds.Bottom + 1.0));
 
         // A second, colored guide line at x = 12 is drawn only when YhsE holds, using the action
         // node's color.
         if (this.shs2().YhsE())
         {
             pen.Color = this.GetActionNode().KhRW();
-            outputContext.oCyy(pen, new global::Geometry.Vector2D(12.0, this.ms8t().Y), new global::Geometry.Vector2D(12.0, this.ms8t().Bottom + 1.0));
+            outputContext.oCyy(pen, new global::Geometry.Vector2D(12.0, this.Bounds.Y), new global::Geometry.Vector2D(12.0, this.Bounds.Bottom + 1.0));
         }
     }
 
@@ -156,7 +156,7 @@ public class fTi : aT1.wTg<uTC.ETT>
             this.XhW7(graphics, pen, qxqy, true, true, true, true);
             return;
         }
-        gxqi.Qxqy qxqy2 = this.ms8t();
+        gxqi.Qxqy qxqy2 = this.Bounds;
         bool flag;
         if (childPredicate(this.GetActionNode()))
         {
@@ -200,7 +200,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         }
         else
         {
-            gxqi.Qxqy qxqy = this.ms8t();
+            gxqi.Qxqy qxqy = this.Bounds;
             bool flag;
             if (childPredicate(this.GetActionNode()))
             {
@@ -554,8 +554,8 @@ public class fTi : aT1.wTg<uTC.ETT>
         else
         {
             this.Xhme.Visible = false;
-            this.mhmC().AttributedString = Y2a.I2u.pv4q(string.Concat(item.Trim(), wxDc.FxDB.bJku(3272), item2).TrimEnd(), this.os8R());
-            this.mhmC().jvrC(this.mhmC().RsoB() && this.os8R() && !this.mCRX());
+            this.mhmC().AttributedString = Y2a.I2u.pv4q(string.Concat(item.Trim(), wxDc.FxDB.bJku(3272), item2).TrimEnd(), this.IsEffectivelyActive());
+            this.mhmC().jvrC(this.mhmC().RsoB() && this.IsEffectivelyActive() && !this.mCRX());
             if (this.mCRX())
             {
                 this.mhmC().SetStyleName(wxDc.FxDB.bJku(92874));

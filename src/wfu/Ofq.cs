@@ -126,17 +126,17 @@ namespace wfu
                 hsgv(new SxQx(1d));
                 // A fixed bottom reserves a gap of 1 below the fusion panel and draws a single
                 // border.
-                wsgV.Bounds = asoC() - Lsg0();
+                wsgV.Bounds = ClientRectangle - Lsg0();
                 hs7F(Quaratia.Platform.BorderStyle.FixedSingle);
             }
             else
             {
-                wsgV.Bounds = asoC();
+                wsgV.Bounds = ClientRectangle;
             }
             #endregion
 
             psgq(true);
-            Es7T(wsgV, true);
+            AddControl(wsgV, true);
             AttachHostEvents(wsgm());
         }
         #endregion
@@ -262,7 +262,7 @@ namespace wfu
         protected override void OnResize(DvW e)
         {
             // The fusion panel is resized to the client size minus the bottom gap on every resize.
-            wsgV.Bounds = asoC() - Lsg0();
+            wsgV.Bounds = ClientRectangle - Lsg0();
             if (zsgO())
             {
                 LayoutContent();
@@ -326,7 +326,7 @@ namespace wfu
                 // afterwards.
                 if (this.Content != null)
                 {
-                    Content.Vs8X(OnContentResized);
+                    Content.Resize -= OnContentResized;
                     Content.KeyStroke -= OnContentChanged;
                     var host = wsgm();
                     if (host != null)
@@ -341,14 +341,14 @@ namespace wfu
                 {
                     wsgm().ksFn(content);
                     jsgZ(Content.Size);
-                    Content.Ms8p(OnContentResized);
+                    Content.Resize += OnContentResized;
                     // Content changes are only forwarded for non-container hosts; a container
                     // never subscribes to OnContentChanged.
                     if (!isContainer)
                     {
                         Content.KeyStroke += OnContentChanged;
                     }
-                    Content.ts8x(os8R());
+                    Content.SetActive(IsEffectivelyActive());
                     Content.Owner = this;
                 }
             }
@@ -412,12 +412,12 @@ namespace wfu
             // The content is never narrower than the value from isoX() minus the gap. For example,
             // a panel 200 wide with a gap 1 wide and an isoX() of 300 gives a content width of
             // 299, not 199.
-            content.Width = System.Math.Max(width, isoX() - (Lsg0().Width));
+            content.Width = System.Math.Max(width, MinimumWidth - (Lsg0().Width));
             if (chrome != null)
             {
                 chrome.BsCV(false);
             }
-            double height = (content.ssoL());
+            double height = (content.MinimumHeight);
             // A non-positive measured height leaves the current content height as is.
             if (height > 0)
             {
@@ -519,7 +519,7 @@ namespace wfu
             {
                 // The content is given the current value of os8R() again when LCRI is raised, as
                 // the setter does when content is attached.
-                Content.ts8x(os8R());
+                Content.SetActive(IsEffectivelyActive());
             }
             base.LCRI(e);
         }

@@ -43,7 +43,7 @@ namespace wja
 			this.replaceCheckBox.Text = VV2.DT1g("Replace package in Project after Import");
 			this.replaceOption = new YQa();
 			this.replaceOption.Efu(this.EC4R().ohig());
-			this.replaceOption.XsoH(new SxQx(1.0, 0.0, 1.0, 0.0));
+			this.replaceOption.Margin = new SxQx(1.0, 0.0, 1.0, 0.0);
 			this.replaceCheckBox.Av6m(new EventHandler(this.OnReplaceCheckBoxChanged));
 			this.replaceOption.rfP(new EventHandler(this.OnReplaceOptionChanged));
 			GridTrackSizeList h = new GridTrackSizeList();
@@ -58,11 +58,11 @@ namespace wja
 			});
 			h.cshi(10.0);
 			h.NshR(5.0);
-			h.XsoH(new SxQx(1.0, 0.0, 1.0, 0.0));
-			h.Es7T(new TextLabel(VV2.DT1g("Complete Import"), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
-			h.Es7T(this.replaceOption, true);
-			this.Es7T(this.replaceCheckBox, true);
-			this.Es7T(h, true);
+			h.Margin = new SxQx(1.0, 0.0, 1.0, 0.0);
+			h.AddControl(new TextLabel(VV2.DT1g("Complete Import"), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
+			h.AddControl(this.replaceOption, true);
+			this.AddControl(this.replaceCheckBox, true);
+			this.AddControl(h, true);
 		}
 
 		private void OnReplaceCheckBoxChanged(object sender, EventArgs e)

@@ -101,7 +101,7 @@ namespace wqc
 
         private void CreateControls()
         {
-            ks7M(new GnV.JnP[]
+            AddControls(new GnV.JnP[]
             {
                 CreateFillSection(),
                 CreateBorderRow(),
@@ -404,15 +404,15 @@ namespace wqc
             VnM.jni orientationOptions = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             orientationOptions.Vertical = false;
             orientationOptions.zsCZ(34.0);
-            orientationOptions.ks7M(new GnV.JnP[] { verticalOption, horizontalOption });
+            orientationOptions.AddControls(new GnV.JnP[] { verticalOption, horizontalOption });
 
             x0G.g08 orientationGroup = new x0G.g08();
             orientationGroup.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
             orientationGroup.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
-            orientationGroup.Es7T(orientationOptions, true);
+            orientationGroup.AddControl(orientationOptions, true);
             orientationGroup.cvXz(OnOrientationChanged);
 
-            orientationRow.Es7T(orientationGroup, true);
+            orientationRow.AddControl(orientationGroup, true);
 
             GnV.JnP spacingRow = CreateSpacingRow();
 
@@ -423,7 +423,7 @@ namespace wqc
             wrapCheckBox.Av6m(OnWrapToggled);
 
             wrapLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(55248)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
-            wrapLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 2.0, 0.0));
+            wrapLabel.Margin = new global::Quaratia.RectD(0.0, 0.0, 2.0, 0.0);
 
             wrapBox = new R0q.G07(true);
             wrapBox.Width = 29.0;
@@ -432,25 +432,25 @@ namespace wqc
             wrapBox.nvLH(Quaratia.Platform.ControlSize.Regular);
 
             // The wrap count controls stay hidden until wrapping is turned on.
-            wrapLabel.ts8x(false);
-            wrapBox.ts8x(false);
+            wrapLabel.SetActive(false);
+            wrapBox.SetActive(false);
 
             wrapBox.GotFocus += OnEditStarting;
             wrapBox.pvXv(OnWrapCountChanged);
             wrapBox.LostFocus += OnEditFinished;
 
             VnM.jni wrapCountRow = new VnM.jni(false, 0.0, true, (IEnumerable<GnV.JnP>)null);
-            wrapCountRow.ks7M(new GnV.JnP[] { wrapLabel, wrapBox });
+            wrapCountRow.AddControls(new GnV.JnP[] { wrapLabel, wrapBox });
 
             VnM.jni wrapRow = new VnM.jni(false, 30.0, true, (IEnumerable<GnV.JnP>)null);
-            wrapRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 15.0));
-            wrapRow.ks7M(new GnV.JnP[] { wrapCheckBox, wrapCountRow });
+            wrapRow.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 15.0);
+            wrapRow.AddControls(new GnV.JnP[] { wrapCheckBox, wrapCountRow });
 
             VnM.jni layoutPanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             layoutPanel.zsCZ(7.0);
             layoutPanel.Width = 230.0;
-            layoutPanel.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
-            layoutPanel.ks7M(new GnV.JnP[]
+            layoutPanel.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0);
+            layoutPanel.AddControls(new GnV.JnP[]
             {
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = orientationRow },
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = spacingRow },
@@ -482,8 +482,8 @@ namespace wqc
         private void OnWrapToggled(object sender, EventArgs e)
         {
             bool visible = wrapCheckBox.Selected;
-            wrapLabel.ts8x(visible);
-            wrapBox.ts8x(visible);
+            wrapLabel.SetActive(visible);
+            wrapBox.SetActive(visible);
             UpdateSpacingRows();
             ApplyEdit(delegate
             {
@@ -515,13 +515,13 @@ namespace wqc
             bool vertical = verticalOption.Selected;
             if (wrapCheckBox.Selected)
             {
-                verticalSpacingRow.ts8x(true);
-                horizontalSpacingRow.ts8x(true);
+                verticalSpacingRow.SetActive(true);
+                horizontalSpacingRow.SetActive(true);
             }
             else
             {
-                horizontalSpacingRow.ts8x(!vertical);
-                verticalSpacingRow.ts8x(vertical);
+                horizontalSpacingRow.SetActive(!vertical);
+                verticalSpacingRow.SetActive(vertical);
             }
         }
 
@@ -544,7 +544,7 @@ namespace wqc
             colorRow.Height = sectionRowHeight;
             colorRow.zsCZ(86.0);
             colorRow.Width = 230.0;
-            colorRow.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
+            colorRow.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0);
 
             backColorPicker = new cQt.sQv((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
             backColorPicker.EUG(true);
@@ -556,7 +556,7 @@ namespace wqc
             altColorPicker = new cQt.sQv((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
             // The alternate colour picker is hidden until the checkbox turns the alternate colour
             // on.
-            altColorPicker.YUB().ts8x(false);
+            altColorPicker.YUB().SetActive(false);
             altColorPicker.EUG(true);
             altColorPicker.dUP(Quaratia.Constants.PName.FILL);
             altColorPicker.zUV(OnAltColorOpening);
@@ -573,15 +573,15 @@ namespace wqc
             VnM.jni toggleRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             toggleRow.Vertical = false;
             toggleRow.Width = 230.0;
-            toggleRow.XsoH(new global::Quaratia.RectD(140.0, 0.0, 15.0, 12.0));
-            toggleRow.Es7T(altColorCheckBox, true);
+            toggleRow.Margin = new global::Quaratia.RectD(140.0, 0.0, 15.0, 12.0);
+            toggleRow.AddControl(altColorCheckBox, true);
 
-            colorRow.ks7M(new GnV.JnP[] { backColorPicker.YUB(), altColorPicker.YUB() });
+            colorRow.AddControls(new GnV.JnP[] { backColorPicker.YUB(), altColorPicker.YUB() });
 
             VnM.jni stylePanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             stylePanel.zsCZ(10.0);
             stylePanel.Width = 260.0;
-            stylePanel.ks7M(new GnV.JnP[]
+            stylePanel.AddControls(new GnV.JnP[]
             {
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = colorRow },
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = toggleRow }
@@ -612,7 +612,7 @@ namespace wqc
         private void OnAltColorToggled(object sender, EventArgs e)
         {
             bool enabled = altColorCheckBox.Selected;
-            altColorPicker.YUB().ts8x(enabled);
+            altColorPicker.YUB().SetActive(enabled);
             ApplyEdit(delegate
             {
                 styleChain.SmRW(enabled);
@@ -643,14 +643,14 @@ namespace wqc
             VnM.jni toggleRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             toggleRow.Vertical = false;
             toggleRow.Width = 230.0;
-            toggleRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
+            toggleRow.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0);
 
             paginationCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             paginationCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(55508));
             paginationCheckBox.Uv6v(Quaratia.Platform.ControlSize.Small);
             paginationCheckBox.Av6m(OnPaginationToggled);
 
-            toggleRow.Es7T(paginationCheckBox, true);
+            toggleRow.AddControl(paginationCheckBox, true);
 
             global::MelsaVan.Models.Grid.GridTrackSizeList pageGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             pageGrid.Width = 230.0;
@@ -658,23 +658,23 @@ namespace wqc
             // The five columns hold the items label, the items box, an empty spacer in the middle
             // column, the start label and the start box, in the order they are added below.
             pageGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
-            pageGrid.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 12.0));
+            pageGrid.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 12.0);
 
             string itemsPerPageTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(55540));
 
             itemsPerPageLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(55620)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
-            itemsPerPageLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0));
+            itemsPerPageLabel.Margin = new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0);
             itemsPerPageLabel.ToolTip = itemsPerPageTip;
 
             itemsPerPageBox = new R0q.G07(true);
-            itemsPerPageBox.ksoA(30.0);
+            itemsPerPageBox.MinimumWidth = 30.0;
             itemsPerPageBox.hvp5(true);
             itemsPerPageBox.jvpI(1.0);
             itemsPerPageBox.nvLH(Quaratia.Platform.ControlSize.Regular);
             itemsPerPageBox.ToolTip = itemsPerPageTip;
 
-            itemsPerPageLabel.ts8x(false);
-            itemsPerPageBox.ts8x(false);
+            itemsPerPageLabel.SetActive(false);
+            itemsPerPageBox.SetActive(false);
 
             itemsPerPageBox.GotFocus += OnEditStarting;
             itemsPerPageBox.pvXv(OnItemsPerPageChanged);
@@ -683,30 +683,30 @@ namespace wqc
             string startPageTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(55652));
 
             startPageLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(55710)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
-            startPageLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0));
+            startPageLabel.Margin = new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0);
             startPageLabel.ToolTip = startPageTip;
 
             startPageBox = new R0q.G07(true);
-            startPageBox.ksoA(30.0);
+            startPageBox.MinimumWidth = 30.0;
             startPageBox.hvp5(true);
             startPageBox.jvpI(1.0);
             startPageBox.nvLH(Quaratia.Platform.ControlSize.Regular);
             startPageBox.ToolTip = startPageTip;
 
-            startPageLabel.ts8x(false);
-            startPageBox.ts8x(false);
+            startPageLabel.SetActive(false);
+            startPageBox.SetActive(false);
 
             startPageBox.GotFocus += OnEditStarting;
             startPageBox.pvXv(OnStartPageChanged);
             startPageBox.LostFocus += OnEditFinished;
 
-            pageGrid.ks7M(new GnV.JnP[] { itemsPerPageLabel, itemsPerPageBox, new GnV.JnP(), startPageLabel, startPageBox });
+            pageGrid.AddControls(new GnV.JnP[] { itemsPerPageLabel, itemsPerPageBox, new GnV.JnP(), startPageLabel, startPageBox });
 
             VnM.jni paginationPanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             paginationPanel.zsCZ(10.0);
             paginationPanel.Width = 230.0;
-            paginationPanel.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
-            paginationPanel.ks7M(new GnV.JnP[]
+            paginationPanel.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0);
+            paginationPanel.AddControls(new GnV.JnP[]
             {
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = toggleRow },
                 pageGrid
@@ -720,10 +720,10 @@ namespace wqc
         private void OnPaginationToggled(object sender, EventArgs e)
         {
             bool visible = paginationCheckBox.Selected;
-            itemsPerPageLabel.ts8x(visible);
-            itemsPerPageBox.ts8x(visible);
-            startPageLabel.ts8x(visible);
-            startPageBox.ts8x(visible);
+            itemsPerPageLabel.SetActive(visible);
+            itemsPerPageBox.SetActive(visible);
+            startPageLabel.SetActive(visible);
+            startPageBox.SetActive(visible);
             ApplyEdit(delegate
             {
                 // An items-per-page value of -1 means pagination is off, matching the check in
@@ -792,12 +792,12 @@ namespace wqc
             horizontalSpacingRow = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(55740)), horizontalSpacingBox, 2, Quaratia.Platform.ControlSize.Micro);
             // Horizontal spacing starts hidden and vertical spacing starts shown, matching a
             // vertical layout with no wrapping, the panel's initial state.
-            horizontalSpacingRow.ts8x(false);
+            horizontalSpacingRow.SetActive(false);
 
             verticalSpacingRow = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(55772)), verticalSpacingBox, 2, Quaratia.Platform.ControlSize.Micro);
-            verticalSpacingRow.ts8x(true);
+            verticalSpacingRow.SetActive(true);
 
-            spacingRow.ks7M(new GnV.JnP[] { verticalSpacingRow, horizontalSpacingRow });
+            spacingRow.AddControls(new GnV.JnP[] { verticalSpacingRow, horizontalSpacingRow });
 
             return spacingRow;
         }

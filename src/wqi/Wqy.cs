@@ -97,10 +97,10 @@ namespace wqi
             Btqn = _Text;
             label = new V0H.TextLabel(Btqn, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             // The 20-unit horizontal pad keeps the text off the edges.
-            oso8(label.LvrX() + new global::Quaratia.SizeD(20d, 0d));
+            MinimumSize = label.LvrX() + new global::Quaratia.SizeD(20d, 0d);
             // Height is read back after sizing so it matches the width set just above.
-            Height = ssoL();
-            ks7M(new GnV.JnP[] { label });
+            Height = MinimumHeight;
+            AddControls(new GnV.JnP[] { label });
         }
 
         public void gtqV(ox7b.IImage source)
@@ -111,10 +111,10 @@ namespace wqi
             d.Wsmt(false);
             // Each call adds 25 units of width for the icon, so calling twice widens the item
             // twice.
-            ksoA(isoX() + 25d);
+            MinimumWidth = MinimumWidth + 25d;
             Tto.JnPProvider imageElement = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.MinMin, Quaratia.Platform.LayoutAlignment.MaxMin, default(global::Quaratia.RectD));
             imageElement.Content = d;
-            Es7T(imageElement, true);
+            AddControl(imageElement, true);
         }
     }
 }

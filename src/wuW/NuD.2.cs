@@ -42,11 +42,11 @@ namespace wuW {
             stack.zsCZ(13);
 
             var customPreview = new NuD.eec(this, new global::Quaratia.SizeD(32, 32));
-            customPreview.XsoH(new global::Quaratia.RectD(0, 0, 0, 0));
+            customPreview.Margin = new global::Quaratia.RectD(0, 0, 0, 0);
             wtlf = customPreview;
             wtlf.NydX(new EventHandler<EventArgs>(OnCustomPreviewChanged));
 
-            stack.ks7M(new GnV.JnP[] { Mtl2, wtlf });
+            stack.AddControls(new GnV.JnP[] { Mtl2, wtlf });
             return stack;
         }
         private void OnCustomPreviewChanged(object sender, EventArgs e) {
@@ -79,10 +79,10 @@ namespace wuW {
             var stack = new VnM.jni(true, 0, true);
             stack.zsCZ(10);
             stlc = new NuD.aeh(this);
-            stack.ks7M(new GnV.JnP[] { CreateScreenshotActions(), stlc, CreatePaddingEditor(), CreateInteractionSection() });
+            stack.AddControls(new GnV.JnP[] { CreateScreenshotActions(), stlc, CreatePaddingEditor(), CreateInteractionSection() });
 
             var container = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
-            container.XsoH(new global::Quaratia.RectD(0, 0, 15, 15));
+            container.Margin = new global::Quaratia.RectD(0, 0, 15, 15);
             container.Content = stack;
 
             var section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63588)), null, false, false);
@@ -110,7 +110,7 @@ namespace wuW {
             htlN.Visible = false;
             htlN.osDP(new EventHandler<C20.a2t>(OnScreenshotCommandClicked));
 
-            stack.ks7M(new GnV.JnP[] { OtlS, htlN });
+            stack.AddControls(new GnV.JnP[] { OtlS, htlN });
             return stack;
         }
         private void OnScreenshotCommandClicked(object sender, EventArgs e) {
@@ -119,7 +119,7 @@ namespace wuW {
         }
         private GnV.JnP CreatePaddingEditor() {
             var section = new VnM.jni(true, 13, true);
-            section.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
+            section.Margin = new global::Quaratia.RectD(0, 10, 0, 0);
 
             var row = new VnM.jni(true, 0, true);
             row.Vertical = false;
@@ -163,18 +163,18 @@ namespace wuW {
             var bottomField = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(63682)), Xtl6, 2, Quaratia.Platform.ControlSize.Micro);
             bottomField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63690));
 
-            row.ks7M(new GnV.JnP[] { leftField, rightField, topField, bottomField });
+            row.AddControls(new GnV.JnP[] { leftField, rightField, topField, bottomField });
 
             var title = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63706)).ToUpper(), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             title.JvrU(Quaratia.Platform.ControlSize.Micro);
 
-            section.ks7M(new GnV.JnP[] { title, row });
+            section.AddControls(new GnV.JnP[] { title, row });
             return section;
         }
         private GnV.JnP CreateInteractionSection() {
             var section = new VnM.jni(true, 0, true);
             section.zsCZ(5);
-            section.XsoH(new global::Quaratia.RectD(0, 20, 0, 0));
+            section.Margin = new global::Quaratia.RectD(0, 20, 0, 0);
 
             // btlr holds the interaction labels that ShowInteractionLabels appends below the edit
             // button.
@@ -186,9 +186,9 @@ namespace wuW {
             otlp.osDP(new EventHandler<C20.a2t>(OnEditInteractionsClicked));
 
             var buttonHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
-            buttonHost.Es7T(otlp, true);
+            buttonHost.AddControl(otlp, true);
 
-            section.ks7M(new GnV.JnP[] { buttonHost, btlr });
+            section.AddControls(new GnV.JnP[] { buttonHost, btlr });
             return section;
         }
         private void OnEditInteractionsClicked(object sender, C20.a2t e) {
@@ -223,7 +223,7 @@ namespace wuW {
                 foreach (var interaction in screenshot.PreviewMap.o0qc()) {
                     var label = new V0H.TextLabel(interaction.Description, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                     label.SetStyleName(wxDc.FxDB.bJku(63758));
-                    btlr.Es7T(label, true);
+                    btlr.AddControl(label, true);
                 }
             }
         }
@@ -232,7 +232,7 @@ namespace wuW {
         }
         private void OnPaddingChanged(object sender, EventArgs e) {
             NuD.jo closure = new NuD.jo();
-            ((GnV.JnP)sender).LsoI();
+            ((GnV.JnP)sender).Parent;
 
             var padding = default(global::Quaratia.RectD);
             // Padding fields are filled from the four spinners in left, top, right, bottom order,

@@ -10,7 +10,7 @@ namespace wuW
             row.Vertical = false;
             row.Height = Jqt.Jqv.etk5;
             row.zsCZ(11.0);
-            row.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 15.0));
+            row.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 15.0);
 
             Sns.mfz horizontalGroup = new Sns.mfz(true, System.Array.Empty<Eff.wfO>());
             // Each group is registered with the base class before it gets its property key, so one
@@ -40,7 +40,7 @@ namespace wuW
                 ztP9(uvO.Hv0.bottom, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(37098))
             });
 
-            row.ks7M(new GnV.JnP[2]
+            row.AddControls(new GnV.JnP[2]
             {
                 horizontalGroup,
                 verticalGroup
@@ -56,7 +56,7 @@ namespace wuW
             VnM.jni fieldsRow = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             fieldsRow.Vertical = false;
             fieldsRow.zsCZ(22.0);
-            fieldsRow.XsoH(new global::Quaratia.RectD(0.0, 5.0, 15.0, 20.0));
+            fieldsRow.Margin = new global::Quaratia.RectD(0.0, 5.0, 15.0, 20.0);
 
             global::MelsaVan.Models.Grid.GridTrackSizeList leftField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63648), left, 2, Quaratia.Platform.ControlSize.Micro);
             leftField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63084));
@@ -69,7 +69,7 @@ namespace wuW
 
             // The fields are added left, top, right, bottom, which differs from the parameter
             // order left, top, right, bottom... the order here puts top before right.
-            fieldsRow.ks7M(new GnV.JnP[4]
+            fieldsRow.AddControls(new GnV.JnP[4]
             {
                 leftField,
                 topField,
@@ -79,7 +79,7 @@ namespace wuW
 
             VnM.jni container = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             container.Width = 260.0;
-            container.Es7T(fieldsRow, true);
+            container.AddControl(fieldsRow, true);
 
             Tto.JnPProvider content = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             content.Content = container;
@@ -101,11 +101,11 @@ namespace wuW
         private V0H.TextLabel OtIm(string labelText, string toolTip, Quaratia.Constants.PName property, out R0q.G07 field)
         {
             V0H.TextLabel label = new V0H.TextLabel(hVv.VV2.DT1g(labelText), AppRuntime.AppHost.Assets.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            label.XsoH(new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0));
+            label.Margin = new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0);
             // The field is passed out through field, and only the label is returned, so the caller
             // has to place both.
             field = xtPF(0L, 10000L, 24.0, property, hVv.VV2.DT1g(toolTip), Quaratia.Platform.ControlSize.Regular, false, null);
-            field.XsoH(new global::Quaratia.RectD(0.0, 0.0, 8.0, 0.0));
+            field.Margin = new global::Quaratia.RectD(0.0, 0.0, 8.0, 0.0);
             return label;
         }
 
@@ -113,7 +113,7 @@ namespace wuW
         {
             VnM.jni row = new VnM.jni(false, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             row.Width = 230.0;
-            row.XsoH(new global::Quaratia.RectD(15.0, 0.0, 0.0, 16.0));
+            row.Margin = new global::Quaratia.RectD(15.0, 0.0, 0.0, 16.0);
             row.zsCZ(8.0);
 
             Qf6.QfZ styleBox = new Qf6.QfZ();
@@ -131,7 +131,7 @@ namespace wuW
             // control that sits next to the style box.
             otk9(new hqn.Iqf(new System.EventHandler<C20.a2t>(ntPk), new System.EventHandler<C20.a2t>(mtP3), new System.EventHandler<C20.a2t>(XtP1), false, Quaratia.Platform.ControlSize.Regular));
 
-            row.ks7M(new GnV.JnP[2]
+            row.AddControls(new GnV.JnP[2]
             {
                 styleBox,
                 Gtkd()
@@ -173,23 +173,23 @@ namespace wuW
                 global::MelsaVan.Models.Grid.GridTrackSize.Fit,
                 global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
-            grid.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 14.0));
+            grid.Margin = new global::Quaratia.RectD(0.0, 0.0, 15.0, 14.0);
 
-            grid.Es7T((GnV.JnP)editor, true);
+            grid.AddControl((GnV.JnP)editor, true);
             // An empty placeholder always fills the second column, so extra and label still land
             // in the third and fourth columns.
-            grid.Es7T(new GnV.JnP(), true);
+            grid.AddControl(new GnV.JnP(), true);
             // When extra is null, nothing is added and the label shifts into the third column.
             if (extra != null)
             {
-                grid.Es7T(extra, true);
+                grid.AddControl(extra, true);
             }
             if (label != null)
             {
                 // The negative top margin lifts the label by one unit so it lines up with the
                 // editor.
-                label.XsoH(new global::Quaratia.RectD(0.0, -1.0, 9.0, 8.0));
-                grid.Es7T(label, true);
+                label.Margin = new global::Quaratia.RectD(0.0, -1.0, 9.0, 8.0);
+                grid.AddControl(label, true);
             }
 
             Tto.JnPProvider content = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
@@ -205,16 +205,16 @@ namespace wuW
 
         public static VnM.jni AtIu(object header, object icon, object picker)
         {
-            ((GnV.JnP)header).XsoH(new global::Quaratia.RectD(16.0, 13.0, 16.0, 0.0));
+            ((GnV.JnP)header).Margin = new global::Quaratia.RectD(16.0, 13.0, 16.0, 0.0);
 
             VnM.jni row = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             row.Vertical = false;
-            row.XsoH(new global::Quaratia.RectD(16.0, 16.0, 16.0, 19.0));
+            row.Margin = new global::Quaratia.RectD(16.0, 16.0, 16.0, 19.0);
             row.zsCZ(18.0);
 
             global::Quaratia.SizeD iconSize = new global::Quaratia.SizeD(29.0, 29.0);
             ((GnV.JnP)icon).Size = iconSize;
-            ((GnV.JnP)icon).oso8(iconSize);
+            ((GnV.JnP)icon).MinimumSize = iconSize;
 
             Tto.JnPProvider iconHolder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             iconHolder.Content = (GnV.JnP)icon;
@@ -222,10 +222,10 @@ namespace wuW
             // As with the bottom item in vtIq, the picker gets the same value through ksoA and
             // Width, so it stays at 144 wide.
             double pickerWidth = 144.0;
-            ((GnV.JnP)picker).ksoA(pickerWidth);
+            ((GnV.JnP)picker).MinimumWidth = pickerWidth;
             ((GnV.JnP)picker).Width = pickerWidth;
 
-            row.ks7M(new GnV.JnP[2]
+            row.AddControls(new GnV.JnP[2]
             {
                 (GnV.JnP)picker,
                 iconHolder
@@ -233,7 +233,7 @@ namespace wuW
 
             VnM.jni panel = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             panel.Vertical = true;
-            panel.ks7M(new GnV.JnP[2]
+            panel.AddControls(new GnV.JnP[2]
             {
                 (GnV.JnP)header,
                 row
@@ -246,37 +246,37 @@ namespace wuW
 
         public static VnM.jni vtIq(object header, object firstItem, object secondItem, object bottomItem)
         {
-            ((GnV.JnP)header).XsoH(new global::Quaratia.RectD(13.0, 13.0, 0.0, 13.0));
+            ((GnV.JnP)header).Margin = new global::Quaratia.RectD(13.0, 13.0, 0.0, 13.0);
 
             VnM.jni firstRow = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             firstRow.Vertical = false;
-            ((GnV.JnP)firstItem).XsoH(new global::Quaratia.RectD(15.0, 13.0, 0.0, 0.0));
-            firstRow.Es7T((GnV.JnP)firstItem, true);
+            ((GnV.JnP)firstItem).Margin = new global::Quaratia.RectD(15.0, 13.0, 0.0, 0.0);
+            firstRow.AddControl((GnV.JnP)firstItem, true);
 
             VnM.jni secondRow = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             secondRow.Vertical = false;
             // The stored width is copied only when it is positive; zero or a negative value leaves
             // Width unchanged.
-            if (((GnV.JnP)secondItem).isoX() > 0.0)
+            if (((GnV.JnP)secondItem).MinimumWidth > 0.0)
             {
-                ((GnV.JnP)secondItem).Width = ((GnV.JnP)secondItem).isoX();
+                ((GnV.JnP)secondItem).Width = ((GnV.JnP)secondItem).MinimumWidth;
             }
             // This label key matches the subtitle key of the alignment section, so both show the
             // same localized text.
             VnM.jni labeledItem = Jqt.Jqv.jtkx(secondItem, hVv.VV2.DT1g(wxDc.FxDB.bJku(63810)));
-            labeledItem.XsoH(new global::Quaratia.RectD(15.0, 3.0, 0.0, 0.0));
-            secondRow.Es7T(labeledItem, true);
+            labeledItem.Margin = new global::Quaratia.RectD(15.0, 3.0, 0.0, 0.0);
+            secondRow.AddControl(labeledItem, true);
 
             VnM.jni column = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             column.Vertical = true;
 
             // ksoA and Width get the same value, which fixes the bottom item at 125.
             double bottomWidth = 125.0;
-            ((GnV.JnP)bottomItem).ksoA(bottomWidth);
+            ((GnV.JnP)bottomItem).MinimumWidth = bottomWidth;
             ((GnV.JnP)bottomItem).Width = bottomWidth;
-            ((GnV.JnP)bottomItem).XsoH(new global::Quaratia.RectD(15.0, 28.0, 13.0, 13.0));
+            ((GnV.JnP)bottomItem).Margin = new global::Quaratia.RectD(15.0, 28.0, 13.0, 13.0);
 
-            column.ks7M(new GnV.JnP[3]
+            column.AddControls(new GnV.JnP[3]
             {
                 firstRow,
                 secondRow,
@@ -285,7 +285,7 @@ namespace wuW
 
             VnM.jni panel = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             panel.Vertical = false;
-            panel.ks7M(new GnV.JnP[2]
+            panel.AddControls(new GnV.JnP[2]
             {
                 (GnV.JnP)header,
                 column
@@ -340,12 +340,12 @@ namespace wuW
             VnM.jni row = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             row.Vertical = false;
             row.ksCD(false);
-            row.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 14.0));
-            row.Es7T((GnV.JnP)editor, true);
+            row.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 14.0);
+            row.AddControl((GnV.JnP)editor, true);
 
             VnM.jni container = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             container.Width = 230.0;
-            container.Es7T(row, true);
+            container.AddControl(row, true);
 
             Tto.JnPProvider content = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             content.Content = container;

@@ -10,19 +10,19 @@ namespace wuW
         {
             Eff.wfO overflowButton = new Eff.wfO(uvO.Hv0.overflow_icon, global::Quaratia.SizeD.Zero, false, false, null);
             overflowButton.esGr(false);
-            overflowButton.oso8(new global::Quaratia.SizeD(20.0, 20.0));
+            overflowButton.MinimumSize = new global::Quaratia.SizeD(20.0, 20.0);
             overflowButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63906));
             overflowButton.osDP(new System.EventHandler<C20.a2t>(FtIR));
 
             VnM.jni popupContent = new VnM.jni(true, 0.0, true, null);
             popupContent.zsCZ(5.0);
             V0H.TextLabel header = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63950)).ToUpper(), norratra.HtN.Current.xvNC(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            header.XsoH(new global::Quaratia.RectD(10.0, 12.0, 0.0, 0.0));
+            header.Margin = new global::Quaratia.RectD(10.0, 12.0, 0.0, 0.0);
             // The inner shadow editor is built without a button and sits only inside the popup.
             // The outer shadow editor on line 45 gets the overflow button that opens it.
             GnV.JnP innerShadow = StPw(PName.INNER_SHADOW, false, null).ebo;
             innerShadow.PopupTypeSet = false;
-            popupContent.ks7M(new GnV.JnP[]
+            popupContent.AddControls(new GnV.JnP[]
             {
                 header,
                 innerShadow
@@ -32,7 +32,7 @@ namespace wuW
             Tto.JnPProvider popupHost = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             popupHost.HorizontalAlignment = LayoutAlignment.Fit;
             popupHost.VerticalAlignment = LayoutAlignment.Fit;
-            popupHost.Es7T(popupContent, true);
+            popupHost.AddControl(popupContent, true);
 
             nfA.afH popup = new nfA.afH(true);
             popup.WsxL(true);
@@ -65,7 +65,7 @@ namespace wuW
                 global::MelsaVan.Models.Grid.GridTrackSize.Fit,
                 global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
-            outerGrid.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 17.0));
+            outerGrid.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 17.0);
 
             global::MelsaVan.Models.Grid.GridTrackSizeList widthGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             widthGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
@@ -84,18 +84,18 @@ namespace wuW
             widthIcon.esGr(false);
             widthIcon.vsGA(false);
             widthIcon.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37206));
-            widthGrid.ks7M(new GnV.JnP[]
+            widthGrid.AddControls(new GnV.JnP[]
             {
                 widthIcon,
                 (GnV.JnP)widthEditor
             });
 
-            ((GnV.JnP)trailingControl).XsoH(new global::Quaratia.RectD(24.0, 0.0, 0.0, 0.0));
+            ((GnV.JnP)trailingControl).Margin = new global::Quaratia.RectD(24.0, 0.0, 0.0, 0.0);
             // Pinned to the top left, so the colour editor keeps its own size and does not stretch
             // to fill the cell.
             Tto.JnPProvider colorHost = new Tto.JnPProvider(LayoutAlignment.Left, LayoutAlignment.Top, default(global::Quaratia.RectD));
             colorHost.Content = (GnV.JnP)colorEditor;
-            outerGrid.ks7M(new GnV.JnP[]
+            outerGrid.AddControls(new GnV.JnP[]
             {
                 colorHost,
                 widthGrid,
@@ -125,18 +125,18 @@ namespace wuW
                 ktPb(LineStyle.LongDashShortDash, uvO.Hv0.linePattern_6),
                 ktPb(LineStyle.Dot, uvO.Hv0.linePattern_7)
             }, null);
-            vtlL.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 19.0));
-            vtlL.ksoA(118.0);
+            vtlL.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 19.0);
+            vtlL.MinimumWidth = 118.0;
 
             Eff.wfO borderColor = htP4(uvO.Hv0.pencil_with_knockout, norratra.HtN.avcn().PrimaryBorderColor, PName.BORDER_FILL, ControlSize.RegularWide, ControlContext.Panel, "");
             ltlj = Rtgz(PName.BORDER_VISIBILITY, "");
 
             Eff.wfO lineEnds = ktPt(null, PName.LINE_ENDS, ControlSize.Micro, ControlContext.Panel, "", hVv.VV2.DT1g(wxDc.FxDB.bJku(64028)), true);
-            lineEnds.ksoA(100.0);
+            lineEnds.MinimumWidth = 100.0;
             Y0n.Y0f arrowsIcon = new Y0n.Y0f(uvO.Hv0.arrows);
             V0H.TextLabel arrowsLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64056)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
             VnM.jni arrowsRow = new VnM.jni(false, 8.0, true, null);
-            arrowsRow.ks7M(new GnV.JnP[]
+            arrowsRow.AddControls(new GnV.JnP[]
             {
                 arrowsIcon,
                 arrowsLabel
@@ -145,7 +145,7 @@ namespace wuW
             Eff.wfO overflowButton = new Eff.wfO(uvO.Hv0.overflow_icon, global::Quaratia.SizeD.Zero, false, false, null);
             overflowButton.esGr(false);
             global::Quaratia.SizeD size = new global::Quaratia.SizeD(20.0, 20.0);
-            oso8(size);
+            MinimumSize = size;
             overflowButton.Size = size;
             overflowButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(64072));
             overflowButton.osDP(new System.EventHandler<C20.a2t>(OnBorderOverflowClick));
@@ -167,15 +167,15 @@ namespace wuW
                 global::MelsaVan.Models.Grid.GridTrackSize.Fit,
                 global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
-            popupGrid.XsoH(new global::Quaratia.RectD(16.0, 12.0, 20.0, 22.0));
+            popupGrid.Margin = new global::Quaratia.RectD(16.0, 12.0, 20.0, 22.0);
             popupGrid.NshR(16.0);
 
             V0H.TextLabel popupHeader = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64114)).ToUpper(), norratra.HtN.Current.xvNC(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             VnM.jni styleColumn = new VnM.jni(true, 4.0, true, null);
-            styleColumn.XsoH(new global::Quaratia.RectD(0.0, 0.0, 20.0, 0.0));
+            styleColumn.Margin = new global::Quaratia.RectD(0.0, 0.0, 20.0, 0.0);
             Tto.JnPProvider lineEndsHost = new Tto.JnPProvider(LayoutAlignment.Left, LayoutAlignment.Top, default(global::Quaratia.RectD));
             lineEndsHost.Content = lineEnds;
-            styleColumn.ks7M(new GnV.JnP[]
+            styleColumn.AddControls(new GnV.JnP[]
             {
                 patternLabel,
                 vtlL,
@@ -185,7 +185,7 @@ namespace wuW
 
             VnM.jni visibilityColumn = new VnM.jni(true, 10.0, true, null);
             V0H.TextLabel visibilityLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64146)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-            visibilityColumn.ks7M(new GnV.JnP[]
+            visibilityColumn.AddControls(new GnV.JnP[]
             {
                 visibilityLabel,
                 ltlj
@@ -194,14 +194,14 @@ namespace wuW
             // The grid is two by two and fills row by row. The empty control takes the second cell
             // of the first row, so the header stays alone in its row and the two columns sit below
             // it.
-            popupGrid.ks7M(new GnV.JnP[]
+            popupGrid.AddControls(new GnV.JnP[]
             {
                 popupHeader,
                 new GnV.JnP(),
                 styleColumn,
                 visibilityColumn
             });
-            popupHost.Es7T(popupGrid, true);
+            popupHost.AddControl(popupGrid, true);
 
             nfA.afH popup = new nfA.afH(true);
             popup.WsxL(true);
@@ -219,7 +219,7 @@ namespace wuW
         {
             // A click opens the options only when os8R() is true. The requested event goes through
             // OnBorderOverflowRequested, which calls ShowBorderOptions with no such check.
-            if (os8R())
+            if (IsEffectivelyActive())
             {
                 ShowBorderOptions();
             }
@@ -251,21 +251,21 @@ namespace wuW
             VnM.jni valueField = Jqt.Jqv.jtkx(valueEditor, hVv.VV2.DT1g(wxDc.FxDB.bJku(64216)));
             VnM.jni row = new VnM.jni(true, 0.0, true, null);
             row.Vertical = false;
-            row.XsoH(KtIX());
-            row.Es7T(valueField, true);
+            row.Margin = KtIX();
+            row.AddControl(valueField, true);
             // The toggle is optional. Without it the row holds only the value field.
             if (toggleEditor != null)
             {
                 VnM.jni toggleField = Jqt.Jqv.jtkx(toggleEditor, hVv.VV2.DT1g(wxDc.FxDB.bJku(64146)));
                 // The left margin of 24 separates the toggle field from the value field. It
                 // matches the spacing given to the trailing control in TtIa.
-                toggleField.XsoH(new global::Quaratia.RectD(24.0, 0.0, 0.0, 0.0));
-                row.Es7T(toggleField, true);
+                toggleField.Margin = new global::Quaratia.RectD(24.0, 0.0, 0.0, 0.0);
+                row.AddControl(toggleField, true);
             }
             VnM.jni content = new VnM.jni(true, 0.0, true, null);
             content.zsCZ(17.0);
             content.Width = WtIj();
-            content.Es7T(row, true);
+            content.AddControl(row, true);
             group.nEI(content);
             return group;
         }
@@ -284,10 +284,10 @@ namespace wuW
             jni.Vertical = true;
             jni.zsCZ(17.0);
             jni.Width = 230.0;
-            jni.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 12.0));
+            jni.Margin = new global::Quaratia.RectD(0.0, 0.0, 15.0, 12.0);
             // Opacity is edited on a range from 0 to 100.
             OAP.SliderNumberBox oAl = rtP2("", 0.0, 100.0, 10.0, PName.OPACITY);
-            jni.Es7T(oAl, true);
+            jni.AddControl(oAl, true);
             Tto.JnPProvider ftY2 = new Tto.JnPProvider(LayoutAlignment.Right, LayoutAlignment.Top, default(global::Quaratia.RectD));
             ftY2.Content = jni;
             eH.PEC(ftY2);
@@ -437,7 +437,7 @@ namespace wuW
                 zoomEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(cy9m));
                 // Each editor is wrapped with a caption at micro size. The order pan X, pan Y,
                 // zoom sets the order they appear in the row.
-                EditorRow.ks7M(new GnV.JnP[]
+                EditorRow.AddControls(new GnV.JnP[]
                 {
                     Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(31858)), panXEditor, 2, ControlSize.Micro),
                     Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(31864)), panYEditor, 2, ControlSize.Micro),
@@ -445,7 +445,7 @@ namespace wuW
                 });
                 // The header is added first, so it sits above the editor row in this vertical
                 // stack.
-                this.ks7M(new GnV.JnP[]
+                this.AddControls(new GnV.JnP[]
                 {
                     Header,
                     EditorRow

@@ -148,7 +148,7 @@ namespace wuW
         
         protected override void cCDC()
         {
-            System.IDisposable lockObject = PsDj(true);
+            System.IDisposable lockObject = BeginUpdateScope(true);
             try {
                 AddSection(CreateFilterSection(), false);
                 AddSection(CreateTimelineSection(), false);
@@ -191,7 +191,7 @@ namespace wuW
             {
                 ltPE(section);
             }
-            Es7T(section, true);
+            AddControl(section, true);
             if ((section == gtIG().Yt49))
             {
                 return;
@@ -201,7 +201,7 @@ namespace wuW
         
         public void CtEg(bool visible)
         {
-            System.IDisposable lockObject = PsDj(true);
+            System.IDisposable lockObject = BeginUpdateScope(true);
             try {
                 List<GnV.JnP>.Enumerator b = sections.GetEnumerator();
                 try {
@@ -292,7 +292,7 @@ namespace wuW
             SetFilterSection(new fqX.Eqp(Client, false, ktPt(uvO.Hv0.color_adjust, Quaratia.Constants.PName.IMAGE_FILTER, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Panel, hVv.VV2.DT1g(wxDc.FxDB.bJku(62640)), "", false)));
             visibilityToggle = StPd(Quaratia.Constants.PName.VISIBLE, uvO.Hv0.hide, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37346)));
             visibilityToggle.QsQA(uvO.Hv0.show);
-            visibilityToggle.XsoH(new global::Quaratia.RectD(0d, 5d, 12d, 5d));
+            visibilityToggle.Margin = new global::Quaratia.RectD(0d, 5d, 12d, 5d);
             visibilityToggle.rsEJ(true);
             gtIG().Xt4H = visibilityToggle;
             R0q.G07 cornerRadius = xtPF(0L, 10000L, 29d, Quaratia.Constants.PName.CORNER_RADIUS, null, Quaratia.Platform.ControlSize.Regular, false, null);
@@ -326,7 +326,7 @@ namespace wuW
             r7m.d7w editor;
             editor = new r7m.d7w();
             editor.Height = 69d;
-            editor.XsoH(new global::Quaratia.RectD(0d, 0d, 15d, 10d));
+            editor.Margin = new global::Quaratia.RectD(0d, 0d, 15d, 10d);
             SetTimelineEditor(editor);
             otI5().Ntm8(new System.EventHandler(OnTimelineEditorChanged));
             global::Quaratia.Platform.CollapsibleHeaderPanel z = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(62668)).ToUpper(), wxDc.FxDB.bJku(62712), false, false, -1, false);

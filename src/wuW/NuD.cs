@@ -59,7 +59,7 @@ namespace wuW
                     {
                         otlp.Visible = true;
                         btlr.Visible = false;
-                        otlp.ts8x(false);
+                        otlp.SetActive(false);
                     }
                 }
                 else
@@ -67,7 +67,7 @@ namespace wuW
                     Screenshot firstScreenshot = zgc.First<Screenshot>(screenshots);
                     otlp.Visible = true;
                     btlr.Visible = true;
-                    otlp.ts8x(true);
+                    otlp.SetActive(true);
                     vzf.wzO packageInfo = firstScreenshot.ReferredPackageInfo;
                     // ReferredPackageInfo may be null even when a package id is set; the name then
                     // stays null and the placeholder label is shown in place of the package name.
@@ -93,7 +93,7 @@ namespace wuW
                 stlc.sy9u().Selected = jGI.jtpL<bool, Screenshot>(false, DiagramObjectExtensions.OfTypeName<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224))), jn.dor ??= new igb<Screenshot, bool>(jn.dnw.dqi));
                 // The second control of the editor is enabled only while the first is cleared, so
                 // this must run after the line above has set Selected.
-                stlc.cy9B().ts8x(!stlc.sy9u().Selected);
+                stlc.cy9B().SetActive(!stlc.sy9u().Selected);
                 stlc.PanX = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dos ??= new igb<Screenshot, double>(jn.dnw.dqj));
                 stlc.PanY = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dot ??= new igb<Screenshot, double>(jn.dnw.dqk));
                 // The stored zoom is a factor with 1 as the default, and the editor shows a
@@ -325,7 +325,7 @@ namespace wuW
             // sees an unset field.
             ktla = scrollBars;
             VnM.jni scrollBarsRow = new VnM.jni(true, 5d, true, (IEnumerable<GnV.JnP>)null);
-            scrollBarsRow.ks7M(new GnV.JnP[] { scrollBarsLabel, ktla });
+            scrollBarsRow.AddControls(new GnV.JnP[] { scrollBarsLabel, ktla });
             ktla.Ns1g(new EventHandler(gtE8));
             Htz.utm firstOption = new Htz.utm(VV2.DT1g(FxDB.bJku(62854)), ControlSize.Regular, true, false, false, true);
             firstOption.Uv6v(ControlSize.Small);
@@ -348,10 +348,10 @@ namespace wuW
             linkRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             linkRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             linkRow.eshP(5d);
-            linkRow.ks7M(new GnV.JnP[] { ptlP, Rtlk });
-            content.ks7M(new GnV.JnP[] { scrollBarsRow, gtli, mtlg, linkRow });
+            linkRow.AddControls(new GnV.JnP[] { ptlP, Rtlk });
+            content.AddControls(new GnV.JnP[] { scrollBarsRow, gtli, mtlg, linkRow });
             Tto.JnPProvider container = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Near, default(global::Quaratia.RectD));
-            container.XsoH(new global::Quaratia.RectD(0d, 0d, 15d, 15d));
+            container.Margin = new global::Quaratia.RectD(0d, 0d, 15d, 15d);
             container.Content = content;
             global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel(VV2.DT1g(FxDB.bJku(62970)), null, false, false, -1d, false);
             section.PEC(container);

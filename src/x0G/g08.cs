@@ -72,8 +72,8 @@ namespace x0G
                 AddButton(button);
                 return;
             }
-            for (int i = 0; i < element.vs7s(); i++)
-                CollectButtons(element.Js7m(i));
+            for (int i = 0; i < element.GetControlCount(); i++)
+                CollectButtons(element.GetControl(i));
         }
 
         protected override void rCla(tvx.evs a)

@@ -33,7 +33,7 @@ public class oHP : tfi
 
 	protected override void UCMD(a2t e)
 	{
-		if (os8R())
+		if (IsEffectivelyActive())
 		{
 			// On this event the popup is only ever closed; opening happens elsewhere.
 			ClosePopupIfOpen();

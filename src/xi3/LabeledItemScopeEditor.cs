@@ -38,8 +38,8 @@ namespace xi3
         Content = labelCombo
       };
       
-      scopePanel.ks7M(new GnV.JnP[]{defaultScope, labelScope});
-      scopeGroup.Es7T(scopePanel, true);
+      scopePanel.AddControls(new GnV.JnP[]{defaultScope, labelScope});
+      scopeGroup.AddControl(scopePanel, true);
       Content = scopeGroup;
     }
     
@@ -53,7 +53,7 @@ namespace xi3
     private void OnScopeChanged(object sender, tvx.evs e)
     {
       EditedAction.Dhuj(defaultScope.Selected);
-      labelCombo.ts8x(labelScope.Selected);
+      labelCombo.SetActive(labelScope.Selected);
     }
     
     private IEnumerable<string> Labels { get; set; }
@@ -73,13 +73,13 @@ namespace xi3
         editedAction = value;
         if (EditedAction == null)
         {
-          ts8x(false);
+          SetActive(false);
           return;
         }
         
         Labels = EditedAction.Thur();
         labelCombo.Ms3A(Labels);
-        ts8x(true);
+        SetActive(true);
         
         if (EditedAction.BhuA())
         {

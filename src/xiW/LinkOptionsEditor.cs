@@ -57,14 +57,14 @@ namespace xiW
         Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(184392))
       };
       
-      optionRow.ks7M(new GnV.JnP[]{defaultOption, urlOption, alternateOption});
-      optionGroup.Es7T(optionRow, true);
+      optionRow.AddControls(new GnV.JnP[]{defaultOption, urlOption, alternateOption});
+      optionGroup.AddControl(optionRow, true);
       
       urlPanel = JbL.sbj.wMGE(out urlTextBox, out browseButton);
       urlTextBox.qvzJ(new EventHandler(OnUrlTextChanged));
       browseButton.osDP(new EventHandler<C20.a2t>(OnBrowse));
       
-      Content.ks7M(new GnV.JnP[]{optionGroup, urlPanel});
+      Content.AddControls(new GnV.JnP[]{optionGroup, urlPanel});
     }
     
     /// <summary>

@@ -15,7 +15,7 @@ namespace xic {
 
         private void BuildLayout() {
             VnM.jni layout = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
-            layout.XsoH(new global::Quaratia.RectD(10d, 0d, 10d, 0d));
+            layout.Margin = new global::Quaratia.RectD(10d, 0d, 10d, 0d);
             layout.zsCZ(10d);
 
             toggleButton = new Htz.utm("", ControlSize.Regular, true, false, false, true);
@@ -40,17 +40,17 @@ namespace xic {
             // Setting Selected before subscribing keeps loading from firing the toggle handler.
             toggleButton.Selected = IsToggled;
             // The column row is shown only while the toggle is off.
-            columnRow.ts8x(!toggleButton.Selected);
+            columnRow.SetActive(!toggleButton.Selected);
             toggleButton.Av6m(new EventHandler(OnToggleClicked));
 
-            columnRow.ks7M(new GnV.JnP[] { caption, columnList });
-            layout.ks7M(new GnV.JnP[] { toggleButton, columnRow });
+            columnRow.AddControls(new GnV.JnP[] { caption, columnList });
+            layout.AddControls(new GnV.JnP[] { toggleButton, columnRow });
             Content = layout;
         }
 
         private void OnToggleClicked(object a, EventArgs b) {
             IsToggled = toggleButton.Selected;
-            columnRow.ts8x(!toggleButton.Selected);
+            columnRow.SetActive(!toggleButton.Selected);
         }
 
         public mCZ.fC4 SM2f() {
@@ -64,11 +64,11 @@ namespace xic {
             action = a;
 
             if (SM2f() == null) {
-                ts8x(false);
+                SetActive(false);
                 return;
             }
 
-            ts8x(true);
+            SetActive(true);
             toggleButton.Selected = IsToggled;
 
             // An unknown or missing column falls back to index 0 rather than leaving the list

@@ -106,7 +106,7 @@ namespace xuz
                 {
                     RNO().NFg(this);
                     Popup().fsxn(CreatePopupContent());
-                    AppRuntime.AppHost.Services.xCti(Popup(), RNO().q9i(this).vsDY(b.LChf()), null);
+                    AppRuntime.AppHost.Services.xCti(Popup(), RNO().q9i(this).PointToScreen(b.LChf()), null);
                 }
             }
         }

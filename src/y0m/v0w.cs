@@ -41,7 +41,7 @@ namespace y0m
 		{
 			VxDz.txDm.oWct5B();
 			GnV.JnP content = new GnV.JnP();
-			content.esd4(new EventHandler<rvy.pvb>(PaintContent));
+			content.KeyPress += new EventHandler<rvy.pvb>(PaintContent);
 			Content = content;
 		}
 
@@ -257,7 +257,7 @@ namespace y0m
 			if (highlighted)
 			{
 				gxqi.Qxqy inner = GetInnerBounds();
-				nxAg.NxAU background = os8R() ? norratra.HtN.avcn().PrimaryBackgroundColor : norratra.HtN.avcn().PrimaryBackgroundColor.WithAlpha(51);
+				nxAg.NxAU background = IsEffectivelyActive() ? norratra.HtN.avcn().PrimaryBackgroundColor : norratra.HtN.avcn().PrimaryBackgroundColor.WithAlpha(51);
 				graphics.tCym(new bxAi.MxAy(background), inner);
 				if (drawOutline)
 				{
@@ -271,7 +271,7 @@ namespace y0m
 				var state = graphics.Save();
 				try
 				{
-					graphics.SetOpacity(os8R() ? 1.0 : 0.6);
+					graphics.SetOpacity(IsEffectivelyActive() ? 1.0 : 0.6);
 					graphics.tCym(new bxAi.MxAy(norratra.HtN.avcn().SoftContrastUiColor), button);
 					global::Strokes.StrokePen pen = new global::Strokes.StrokePen(norratra.HtN.avcn().PrimaryBackgroundColor);
 					double left = button.Location.X + clearGlyphBounds.Location.X;
@@ -297,7 +297,7 @@ namespace y0m
 		{
 			Ix7j.jx7C graphics = e.uvkq();
 			GnV.JnP content = (GnV.JnP)sender;
-			double opacity = os8R() ? 1.0 : 0.2;
+			double opacity = IsEffectivelyActive() ? 1.0 : 0.2;
 			gxqi.Qxqy bounds = content.ClientRectangle;
 			if (currentValue.HasStream())
 			{
@@ -323,7 +323,7 @@ namespace y0m
 		/// </summary>
 		public override void lCMn(QvZ.Sv4 a)
 		{
-			if (showClearButton && os8R() && GetClearButtonBounds().Contains(a.Location))
+			if (showClearButton && IsEffectivelyActive() && GetClearButtonBounds().Contains(a.Location))
 			{
 				clearClickedHandlers.Raise(this, EventArgs.Empty);
 				a.evkM(true);

@@ -90,11 +90,11 @@ namespace y6P
                         this.fitWidthItem.Selected = true;
                         // Only the checkbox for the active fit mode is enabled here. Any that was
                         // enabled before keeps that state until OnScaleTypeChanged runs.
-                        this.fitWidthScaleDownOnlyCheckBox.ts8x(true);
+                        this.fitWidthScaleDownOnlyCheckBox.SetActive(true);
                         break;
                     case ScaleType.FitPage:
                         this.fitPageItem.Selected = true;
-                        this.fitPageScaleDownOnlyCheckBox.ts8x(true);
+                        this.fitPageScaleDownOnlyCheckBox.SetActive(true);
                         break;
                     default:
                         // Any ScaleType outside these four stops the whole assignment, so
@@ -197,9 +197,9 @@ namespace y6P
             }
             // Enabling runs after every branch, including when no known item matched, so the
             // controls always follow the menu's selection state.
-            this.fitWidthScaleDownOnlyCheckBox.ts8x(this.fitWidthItem.Selected);
-            this.fitPageScaleDownOnlyCheckBox.ts8x(this.fitPageItem.Selected);
-            this.scaleInput.ts8x(this.scaleItem.Selected);
+            this.fitWidthScaleDownOnlyCheckBox.SetActive(this.fitWidthItem.Selected);
+            this.fitPageScaleDownOnlyCheckBox.SetActive(this.fitPageItem.Selected);
+            this.scaleInput.SetActive(this.scaleItem.Selected);
         }
         
         private void OnFitPrinterChanged(object sender, EventArgs e)

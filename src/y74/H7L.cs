@@ -158,7 +158,7 @@ namespace y74
          panel.TsgB(true);
          panel.MsgR(true);
          // The notes panel starts 260 units wide, has no border and no padding.
-         panel.ksoA(260.0);
+         panel.MinimumWidth = 260.0;
          this.SetNotesPanel(panel);
 
          this.ij8().Host.Bs2S(new EventHandler<Sv4>(this.OnHostMouseDown));
@@ -167,10 +167,10 @@ namespace y74
          JnP separator = new JnP();
          double separatorHeight = 1.0;
          // The separator is one unit high and sits between the header bar and the notes panel.
-         Gsoz(separatorHeight);
+         MinimumHeight = separatorHeight;
          separator.Height = separatorHeight;
          separator.tCsB(FxDB.bJku(32224));
-         this.ks7M(new JnP[] { this.Pj2(), separator, this.NjH() });
+         this.AddControls(new JnP[] { this.Pj2(), separator, this.NjH() });
 
          Client.VCAy().WTvR(new VXg(this.yjD));
          Client.VCAy().uTvi(new kX1(this.OnSearchMatchSelected));

@@ -146,10 +146,10 @@ namespace yAq
 
         private bool IsBelowCenter(GnV.JnP control, global::Geometry.Vector2D location)
         {
-            global::Geometry.Vector2D center = control.ms8t().Center;
+            global::Geometry.Vector2D center = control.Bounds.Center;
             // Child centres are relative to the stack, so the stack's offset is added to compare
             // with panel coordinates.
-            double centerY = center.Y + itemStack.ms8t().Y;
+            double centerY = center.Y + itemStack.Bounds.Y;
             return location.Y > centerY;
         }
 
@@ -171,8 +171,8 @@ namespace yAq
         {
             // The panel grows with the stack plus its top and bottom padding but never shrinks
             // below minimumHeight.
-            double height = Math.Max(itemStack.Height + itemStack.pso9().Top + itemStack.pso9().Bottom, minimumHeight);
-            Gsoz(height);
+            double height = Math.Max(itemStack.Height + itemStack.Margin.Top + itemStack.Margin.Bottom, minimumHeight);
+            MinimumHeight = height;
             Height = height;
         }
 
@@ -180,7 +180,7 @@ namespace yAq
         {
             base.OnPaint(paintEvent);
             Ix7j.jx7C graphics = paintEvent.uvkq();
-            graphics.JCyH(new global::Strokes.StrokePen(nxAg.NxAU.vm72(4288124823u)), asoC());
+            graphics.JCyH(new global::Strokes.StrokePen(nxAg.NxAU.vm72(4288124823u)), ClientRectangle);
             wOM.BOy<TControl> target = FindControlAt(mouseLocation);
             // The drop line is drawn only while dragging among two or more entries.
             if (!csDK || itemStack.SsBM() <= 1)
@@ -188,7 +188,7 @@ namespace yAq
                 return;
             }
 
-            gxqi.Qxqy bounds = target.asoC();
+            gxqi.Qxqy bounds = target.ClientRectangle;
             global::Geometry.Vector2D lineStart;
             global::Geometry.Vector2D lineEnd;
             // The line goes on the target's bottom or top edge, matching the side GetDropIndex

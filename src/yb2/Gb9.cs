@@ -25,7 +25,7 @@ namespace yb2
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			mainGrid.XsoH(new global::Quaratia.RectD(5.0, 5.0, 5.0, 5.0));
+			mainGrid.Margin = new global::Quaratia.RectD(5.0, 5.0, 5.0, 5.0);
 			mainGrid.eshP(5.0);
 			MMlc = mainGrid;
 			global::MelsaVan.Models.Grid.GridTrackSizeList headerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
@@ -44,7 +44,7 @@ namespace yb2
 				HorizontalAlignment = LayoutAlignment.Near,
 				VerticalAlignment = LayoutAlignment.Fit
 			};
-			labelPanel.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0));
+			labelPanel.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0);
 			V0H.TextLabel titleLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			titleLabel.Text = hVv.VV2.DT1g(180150);
 			titleLabel.Qs8T(true);
@@ -53,7 +53,7 @@ namespace yb2
 				HorizontalAlignment = LayoutAlignment.Far,
 				VerticalAlignment = LayoutAlignment.Fit
 			};
-			linkPanel.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0));
+			linkPanel.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0);
 			Eff.wfO variablesLink = new Eff.wfO();
 			variablesLink.Text = hVv.VV2.DT1g(180208);
 			variablesLink.Link = true;
@@ -65,15 +65,15 @@ namespace yb2
 			valueLabel.Text = hVv.VV2.DT1g(180236);
 			valueLabel.Qs8T(true);
 			valuePanel = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD));
-			valuePanel.Gsoz(50.0);
-			linkPanel.Es7T(variablesLink, true);
-			labelPanel.Es7T(titleLabel, true);
-			headerGrid.ks7M(new GnV.JnP[]
+			valuePanel.MinimumHeight = 50.0;
+			linkPanel.AddControl(variablesLink, true);
+			labelPanel.AddControl(titleLabel, true);
+			headerGrid.AddControls(new GnV.JnP[]
 			{
 				labelPanel,
 				linkPanel
 			});
-			MMlc.ks7M(new GnV.JnP[]
+			MMlc.AddControls(new GnV.JnP[]
 			{
 				headerGrid,
 				listView,
@@ -150,7 +150,7 @@ namespace yb2
 			if (entry == null)
 			{
 				valueEditor.ahtR(ReadValueOperation.ValueOfVariable, null);
-				valueEditor.ts8x(false);
+				valueEditor.SetActive(false);
 				return;
 			}
 			editorContext.YhwF(SMlU.IxMap.y047());
@@ -174,7 +174,7 @@ namespace yb2
 				valueEditor.lhhs(call);
 			}
 			// The editor is enabled only as far as the entry allows.
-			valueEditor.ts8x(entry.Ncp());
+			valueEditor.SetActive(entry.Ncp());
 		}
 
 		/// <summary>

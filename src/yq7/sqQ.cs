@@ -239,14 +239,14 @@ namespace yq7
 			_headerGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			_headerGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(24d, double.MinValue) });
 			_headerGrid.eshP(10d);
-			_headerGrid.XsoH(new global::Quaratia.RectD(14d, 13d, 14d, 0d));
+			_headerGrid.Margin = new global::Quaratia.RectD(14d, 13d, 14d, 0d);
 
 			_footnoteBox = new RfY.SfF();
 			_footnoteBox.nvLH(Quaratia.Platform.ControlSize.Micro);
 			_footnoteBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(52816));
 			_footnoteBox.SetStyleName(wxDc.FxDB.bJku(52838));
 			_footnoteBox.LvLA(true);
-			_footnoteBox.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 1d));
+			_footnoteBox.Margin = new global::Quaratia.RectD(0d, 3d, 0d, 1d);
 			_footnoteBox.zvz4(new EventHandler<h2J.VariableEventArgs>(OnFootnoteCommitted));
 			_footnoteBox.LostFocus += new EventHandler(OnFootnoteLostFocus);
 
@@ -263,8 +263,8 @@ namespace yq7
 			_fieldsPanel = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 
 			_headerGrid.csDE(_headerSpacer);
-			_headerGrid.ks7M(new GnV.JnP[] { _footnoteBox, _headerSpacer, _overflowButton });
-			_rootPanel.ks7M(new GnV.JnP[] { _headerGrid, _fieldsPanel });
+			_headerGrid.AddControls(new GnV.JnP[] { _footnoteBox, _headerSpacer, _overflowButton });
+			_rootPanel.AddControls(new GnV.JnP[] { _headerGrid, _fieldsPanel });
 			Content = _rootPanel;
 		}
 
@@ -280,7 +280,7 @@ namespace yq7
 		{
 			global::Quaratia.RectD? margin = default(global::Quaratia.RectD?);
 			rxAc.PathData box = new rxAc.PathData(margin, Quaratia.Platform.BoxModel.BorderBox);
-			gxqi.Qxqy bounds = asoC();
+			gxqi.Qxqy bounds = ClientRectangle;
 			int inset = 9;
 			bounds.Width -= 2 * inset;
 			bounds.Height += 5d;
@@ -290,7 +290,7 @@ namespace yq7
 
 			if (IsDiagramObject && (ntBC() == null || ntBC().DCPw() != null || ntBC().pNI() != 0))
 			{
-				bounds = asoC();
+				bounds = ClientRectangle;
 				inset = 14;
 				bounds.Width -= 2 * inset;
 				bounds.X += inset;
@@ -405,12 +405,12 @@ namespace yq7
 			if (_isStandalone && !editing)
 			{
 				_footnoteBox.tsQM(true);
-				_footnoteBox.ts8x(false);
+				_footnoteBox.SetActive(false);
 			}
 			else
 			{
 				_footnoteBox.tsQM(false);
-				_footnoteBox.ts8x(true);
+				_footnoteBox.SetActive(true);
 			}
 		}
 
@@ -431,14 +431,14 @@ namespace yq7
 				return;
 			}
 			Gnl.Unr button = _ownerPicker.KMG5();
-			button.ts8x(Client.Editor.oMLx() == null || !pdN.Yd3.YJA);
+			button.SetActive(Client.Editor.oMLx() == null || !pdN.Yd3.YJA);
 			_ownerPicker.DMZc();
 		}
 
 		private void OnFieldsPanelSizeChanged(object sender, EventArgs e)
 		{
 			double bottom = _fieldsPanel.Bottom;
-			Gsoz(bottom);
+			MinimumHeight = bottom;
 			Height = bottom;
 		}
 
@@ -494,8 +494,8 @@ namespace yq7
 				_activeEditor = editor.gvzW();
 				Controller.BWDa(_activeEditor);
 				Client.JCQq(true);
-				field.ytQ2().Es7T(_toolbarHost, true);
-				_toolbarHost.Gsoz(26d);
+				field.ytQ2().AddControl(_toolbarHost, true);
+				_toolbarHost.MinimumHeight = 26d;
 				_toolbarHost.Height = 26d;
 			}
 			field.ICDh(true);
@@ -660,9 +660,9 @@ namespace yq7
 			if (_richTextEditor == null)
 			{
 				_richTextEditor = new YuN.Wu3.jeE(Client, Controller, Quaratia.Platform.Controls.Capabilities.All);
-				_richTextEditor.XsoH(new global::Quaratia.RectD(0d, 1d, 0d, 0d));
+				_richTextEditor.Margin = new global::Quaratia.RectD(0d, 1d, 0d, 0d);
 				_richTextEditor.ty9l(wxDc.FxDB.bJku(53008));
-				_editorPanel.Es7T(_richTextEditor, true);
+				_editorPanel.AddControl(_richTextEditor, true);
 			}
 
 			if (Wgh.zgc.zT4Q<GnV.JnP>(_activeField.ztQ5().rs7e(), _editorHost))
@@ -671,9 +671,9 @@ namespace yq7
 			}
 			else
 			{
-				_editorHost.Gsoz(_editorPanel.Height + 3d);
-				_editorPanel.ts8x(true);
-				_activeField.ztQ5().Es7T(_editorHost, true);
+				_editorHost.MinimumHeight = _editorPanel.Height + 3d;
+				_editorPanel.SetActive(true);
+				_activeField.ztQ5().AddControl(_editorHost, true);
 			}
 			_activeEditor.Focus();
 		}
@@ -688,7 +688,7 @@ namespace yq7
 
 		private void ReloadValues()
 		{
-			using (_fieldsPanel.PsDj(true))
+			using (_fieldsPanel.BeginUpdateScope(true))
 			{
 				LoadValues();
 			}
@@ -741,7 +741,7 @@ namespace yq7
 
 			int index = Wgh.zgc.GT4Z<GnV.JnP>(_rootPanel.rs7e(), _fieldsPanel);
 			_rootPanel.cC2p(_fieldsPanel);
-			using (_fieldsPanel.PsDj(true))
+			using (_fieldsPanel.BeginUpdateScope(true))
 			{
 				foreach (luT.duG field in Wgh.zgc.ITqD<luT.duG>(Fields))
 				{
@@ -815,7 +815,7 @@ namespace yq7
 			field.FocusTarget().KeyStroke += new EventHandler<Cvq.gv7>(OnFieldKeyDown);
 
 			global::Quaratia.RectD margin;
-			if (_fieldsPanel.vs7s() != 0)
+			if (_fieldsPanel.GetControlCount() != 0)
 			{
 				margin = new global::Quaratia.RectD(0d, 6d, 0d, 0d);
 			}
@@ -827,8 +827,8 @@ namespace yq7
 			{
 				margin = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
 			}
-			field.XsoH(margin);
-			_fieldsPanel.Es7T(field, true);
+			field.Margin = margin;
+			_fieldsPanel.AddControl(field, true);
 		}
 
 		private void Rebuild()

@@ -29,7 +29,7 @@ namespace yqg
         {
             get
             {
-                return Js7m(0) as Qqz;
+                return GetControl(0) as Qqz;
             }
         }
 
@@ -46,7 +46,7 @@ namespace yqg
             updater = a;
             singleObjectEditor = new wuu.Tuq(a.Client, GeometryEditorMode.Toolbar, "", null);
             multiObjectEditor = new du7.wuQ(a.Client, GeometryEditorMode.Toolbar, FxDB.bJku(53702), null);
-            Es7T(singleObjectEditor, true);
+            AddControl(singleObjectEditor, true);
         }
 
         public void SCDU(Qxqy a, GeometryEditType b)
@@ -60,33 +60,33 @@ namespace yqg
             // still receives the (possibly empty) object list.
             if (!IsEnabled() || zgc.prs(DiagramObjects))
             {
-                ts8x(false);
+                SetActive(false);
                 CurrentEditor.kt1e();
                 singleObjectEditor.Objects = zgc.ITqD(DiagramObjects);
                 return;
             }
 
-            ts8x(true);
+            SetActive(true);
             // Several objects use the multi-object editor unless the first object reports true;
             // otherwise the single editor is used.
             if (DiagramObjects.Count > 1 && !zgc.First(DiagramObjects).Q0Tn())
             {
-                if (Js7m(0) is wuu.Tuq)
+                if (GetControl(0) is wuu.Tuq)
                 {
                     // The current editor is removed before the other is added, so only one sits at
                     // index 0.
                     ClearControls();
-                    Es7T(multiObjectEditor, true);
+                    AddControl(multiObjectEditor, true);
                 }
 
                 multiObjectEditor.Objects = zgc.ITqD(DiagramObjects);
             }
             else
             {
-                if (Js7m(0) is du7.wuQ)
+                if (GetControl(0) is du7.wuQ)
                 {
                     ClearControls();
-                    Es7T(singleObjectEditor, true);
+                    AddControl(singleObjectEditor, true);
                 }
 
                 singleObjectEditor.Objects = zgc.ITqD(DiagramObjects);
@@ -107,7 +107,7 @@ namespace yqg
 
         public override void mCDS()
         {
-            Qqz qqz = Js7m(0) as Qqz;
+            Qqz qqz = GetControl(0) as Qqz;
             if (qqz != null)
             {
                 qqz.btK1().BtbX().mCDS();

@@ -107,12 +107,12 @@ namespace z4y
         {
             // The style groups are placed between two JnP instances, with nhUT added just before
             // the groups.
-            Es7T(new JnP(), true);
-            Es7T(nhUT, true);
+            AddControl(new JnP(), true);
+            AddControl(nhUT, true);
             // Passes the whole width-affecting list, so the groups appear in the same order as
             // WidthAffectingPNames.
             AddControlRange(SelectStyleGroups(WidthAffectingPNames));
-            Es7T(new JnP(), true);
+            AddControl(new JnP(), true);
         }
         private IEnumerable<gDp> SelectStyleGroups(params PName[] pNames)
         {

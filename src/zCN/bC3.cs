@@ -75,16 +75,16 @@ namespace zCN
 			Tto.JnPProvider ftY = new Tto.JnPProvider(LayoutAlignment.Far, LayoutAlignment.Far, default(global::Quaratia.RectD));
 			ftY.VerticalAlignment = LayoutAlignment.Fit;
 			ftY.HorizontalAlignment = LayoutAlignment.Far;
-			ftY.XsoH((Padding.Right != 0.0) ? global::Quaratia.RectD.Zero : chX0);
+			ftY.Margin = (Padding.Right != 0.0) ? global::Quaratia.RectD.Zero : chX0;
 			global::MelsaVan.Models.Grid.GridTrackSizeList buttonGroup = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			buttonGroup.eshP(10.0);
 			buttonGroup.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit);
 			buttonGroup.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
-			buttonGroup.ks7M(dfb, skipButton, nextButton);
-			ftY.Es7T(buttonGroup, true);
-			navigationBar.ks7M(backButton, optionCheckBox, ftY);
-			headerRow.ks7M(titleLabel, descriptionLabel);
-			pageLayout.ks7M(headerRow, navigationBar);
+			buttonGroup.AddControls(dfb, skipButton, nextButton);
+			ftY.AddControl(buttonGroup, true);
+			navigationBar.AddControls(backButton, optionCheckBox, ftY);
+			headerRow.AddControls(titleLabel, descriptionLabel);
+			pageLayout.AddControls(headerRow, navigationBar);
 			Content = pageLayout;
 		}
 
@@ -105,7 +105,7 @@ namespace zCN
 
 		private void UpdateNavigation()
 		{
-			nextButton.ts8x(importController.bhiY());
+			nextButton.SetActive(importController.bhiY());
 			string text = ((importController.zhic() != ImportSteps.Finish) ? hVv.VV2.DT1g(wxDc.FxDB.bJku(94020)) : hVv.VV2.DT1g(wxDc.FxDB.bJku(94032)));
 			nextButton.Text = text;
 			skipButton.Visible = importController.Yhir();
@@ -120,7 +120,7 @@ namespace zCN
 			}
 			currentPage = importController.Phab();
 			fnN.xn3.TsF3<int>(currentPage, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 1);
-			pageLayout.Es7T(currentPage, true);
+			pageLayout.AddControl(currentPage, true);
 			backButton.Visible = importController.Jhg3();
 			optionCheckBox.Visible = false;
 			SCc page = (SCc)currentPage;

@@ -191,7 +191,7 @@ namespace zQ6
 
             hintButton.osDP(new EventHandler<C20.a2t>(OnHintButtonClicked));
 
-            ks7M(new GnV.JnP[] { textLabel, hintButton });
+            AddControls(new GnV.JnP[] { textLabel, hintButton });
         }
 
         private void OnHintButtonClicked(object sender, C20.a2t e)
@@ -211,11 +211,11 @@ namespace zQ6
                 label.Xvrd(hVv.VV2.DT1g(LinkValues.yC6E(DescriptionId)));
 
                 var panel = new VnM.jni(true, 20, true, new GnV.JnP[] { new V0H.TextLabel(Text, AppRuntime.AppHost.Assets.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), label });
-                panel.XsoH(new global::Quaratia.RectD(10));
+                panel.Margin = new global::Quaratia.RectD(10);
 
                 // Wide content is capped in two steps: over 900 becomes 400, and over 450 becomes
                 // 300. Widths of 450 or less are kept.
-                var width = panel.isoX() + panel.pso9().Width;
+                var width = panel.MinimumWidth + panel.Margin.Width;
                 if (width > 900)
                 {
                     width = 400;
@@ -261,7 +261,7 @@ namespace zQ6
 
         protected override void UCMD(C20.a2t e)
         {
-            LsoI().Focus();
+            Parent.Focus();
             base.UCMD(e);
 
         }
@@ -320,7 +320,7 @@ namespace zQ6
 
             if (RsoB())
             {
-                parent.gCy3(norratra.HtN.avcn().HighlightColor.Pm7S(), rxAc.PathData.FromRoundedCorners(asoC(), 3, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
+                parent.gCy3(norratra.HtN.avcn().HighlightColor.Pm7S(), rxAc.PathData.FromRoundedCorners(ClientRectangle, 3, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
             }
 
             // The backdrop is drawn 3 pixels larger than the icon on every side, so it still
@@ -409,7 +409,7 @@ namespace zQ6
             {
                 Ix7j.jx7C parent = e.uvkq();
 
-                var text = asoC();
+                var text = ClientRectangle;
                 var format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                 format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
                 format.Trimming = Quaratia.Platform.AxStringTrimming.Word;

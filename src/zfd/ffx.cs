@@ -28,7 +28,7 @@ namespace zfd
 			hs7F(Quaratia.Platform.BorderStyle.Fixed3D);
 			passwordInput = AppRuntime.AppHost.Services.tClf<Ufs.MOz>(false, null, false);
 			innerBox.fsOD(passwordInput);
-			Es7T(innerBox, true);
+			AddControl(innerBox, true);
 			// Assigned directly, not through asRW, so the sizes are applied even when the requested
 			// size is the field's default.
 			controlSize = size;
@@ -144,7 +144,7 @@ namespace zfd
 				Font = AppRuntime.AppHost.Assets.BvNx();
 				height = AppRuntime.AppHost.Assets.bvNL();
 			}
-			Gsoz(height);
+			MinimumHeight = height;
 			Height = height;
 			verticalPadding = AppRuntime.AppHost.Assets.XveU(controlSize);
 			horizontalPadding = AppRuntime.AppHost.Assets.zveY(controlSize);
@@ -159,7 +159,7 @@ namespace zfd
 		{
 			innerBox.Location = new global::Geometry.Vector2D(horizontalPadding, Height - lineHeight - verticalPadding);
 			global::Quaratia.SizeD size = new global::Quaratia.SizeD(Width - 2 * horizontalPadding, lineHeight);
-			innerBox.oso8(size);
+			innerBox.MinimumSize = size;
 			innerBox.Size = size;
 		}
 
@@ -195,7 +195,7 @@ namespace zfd
 			if (!showHint) return;
 			GxQJ.NxQk hintColor = norratra.HtN.avcn().TextBoxHintColor.Cm7N();
 			bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
-			norratra.HtN.Current.gveK(e.uvkq(), hint, Font, hintColor, format, os8R() && !ReadOnly, innerBox.ms8t(), false);
+			norratra.HtN.Current.gveK(e.uvkq(), hint, Font, hintColor, format, IsEffectivelyActive() && !ReadOnly, innerBox.Bounds, false);
 		}
 
 		/// <summary>Unhooks the inner box's handlers before the base disposal.</summary>

@@ -136,7 +136,7 @@ namespace EditorControls.TabStrips
             content.esGr(false);
             content.vsGA(false);
             content.KsQe(new Func<yxAb.GxAR, yxAb.GxAR>(_ => norratra.HtN.avcn().PanelUIColor.Pm7S()));
-            content.Gsoz(24d);
+            content.MinimumHeight = 24d;
             content.osDP(new EventHandler<C20.a2t>(OnContentClick));
 
             // This is the widest tab seen so far. It includes the per-level indent of 10, the icon
@@ -209,7 +209,7 @@ namespace EditorControls.TabStrips
         {
             // The content's parent tab is located within Items. The tabs are created in the same
             // order as dynamicPanels, so the position maps straight to a panel.
-            int index = Wgh.zgc.GT4Z<GnV.JnP>(Items, ((GnV.JnP)sender).LsoI());
+            int index = Wgh.zgc.GT4Z<GnV.JnP>(Items, ((GnV.JnP)sender).Parent);
             DynamicPanel panel = dynamicPanels[index];
             RaiseClickedDynamicPanel(new S2p.ValueEventArgs<DynamicPanel>(panel));
         }

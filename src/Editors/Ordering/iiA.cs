@@ -62,7 +62,7 @@ namespace Editors.Options
         {
             Yiu.ziq editor = new Yiu.ziq(host);
             editor.KtpZ((sCy.HCb)uMIE().QFi());
-            editor.Gsoz(115d);
+            editor.MinimumHeight = 115d;
             return editor;
         }
     }
@@ -118,11 +118,11 @@ namespace Editors.Positioning
                     return "";
                 // The name is looked up by the cell's index among the children, so it depends on
                 // cells being added in PositionNames order.
-                return PositionNames[Ns7v(selectedCell)];
+                return PositionNames[IndexOfControl(selectedCell)];
             }
             set
             {
-                ((PositionCell)Js7m(Wgh.zgc.GT4Z<string>(PositionNames, value))).Select();
+                ((PositionCell)GetControl(Wgh.zgc.GT4Z<string>(PositionNames, value))).Select();
             }
         }
 
@@ -240,7 +240,7 @@ namespace Editors.Positioning
 
             PositionCell focused = FindCell(FocusedCell);
             if (focused != null)
-                e.uvkq().JCyH(new global::Strokes.StrokePen(norratra.HtN.avcn().JvGU(), 1d), focused.ms8t());
+                e.uvkq().JCyH(new global::Strokes.StrokePen(norratra.HtN.avcn().JvGU(), 1d), focused.Bounds);
         }
 
         private void AddCell(string name)
@@ -248,12 +248,12 @@ namespace Editors.Positioning
             PositionCell cell = new PositionCell();
             cell.ToolTip = IxConstants.Localize(name);
             cell.osDP(new EventHandler<C20.a2t>(OnCellMouseDown));
-            Es7T(cell, true);
+            AddControl(cell, true);
         }
 
         private void OnCellMouseDown(object sender, C20.a2t e)
         {
-            if (!os8R())
+            if (!IsEffectivelyActive())
                 return;
 
             PositionCell cell = (PositionCell)sender;
@@ -296,7 +296,7 @@ namespace Editors.Positioning
             protected override void mC2Q(EventArgs e)
             {
                 base.mC2Q(e);
-                if (os8R())
+                if (IsEffectivelyActive())
                     Invalidate(false, false);
             }
 
@@ -308,15 +308,15 @@ namespace Editors.Positioning
 
                 // A selected cell is drawn as a filled box and returns early, so it never gets the
                 // thin border drawn below.
-                if (IsSelected && os8R())
+                if (IsSelected && IsEffectivelyActive())
                 {
-                    var fillBox = rxAc.PathData.FromRoundedCorners((object)asoC(), 1d, new global::Quaratia.RectD(0d), BoxModel.BorderBox, Position.All);
-                    graphics.gCy3(new bxAi.MxAy(os8R() ? theme.PrimaryUiAccentColor : theme.YvGm()), fillBox);
+                    var fillBox = rxAc.PathData.FromRoundedCorners((object)ClientRectangle, 1d, new global::Quaratia.RectD(0d), BoxModel.BorderBox, Position.All);
+                    graphics.gCy3(new bxAi.MxAy(IsEffectivelyActive() ? theme.PrimaryUiAccentColor : theme.YvGm()), fillBox);
                     return;
                 }
 
-                var borderBox = rxAc.PathData.FromRoundedCorners((object)asoC(), 1d, new global::Quaratia.RectD(0.5), BoxModel.BorderBox, Position.All);
-                graphics.tCyd(new global::Strokes.StrokePen(os8R() ? theme.SoftContrastUiColor : theme.YvGm()), borderBox);
+                var borderBox = rxAc.PathData.FromRoundedCorners((object)ClientRectangle, 1d, new global::Quaratia.RectD(0.5), BoxModel.BorderBox, Position.All);
+                graphics.tCyd(new global::Strokes.StrokePen(IsEffectivelyActive() ? theme.SoftContrastUiColor : theme.YvGm()), borderBox);
             }
 
             /// <summary>

@@ -100,11 +100,11 @@ namespace Interactions.UIComponents
             // Must run before the Es7T call below, which adds _newInteractionPanel to the events
             // stack.
             BuildNewInteractionPanel();
-            EventsStack.Es7T(_newInteractionPanel, true);
+            EventsStack.AddControl(_newInteractionPanel, true);
             // A fixed 50-unit spacer at the end of the content stack.
             var spacer = new GnV.JnP();
-            spacer.Gsoz(50d);
-            ContentStack.Es7T(spacer, true);
+            spacer.MinimumHeight = 50d;
+            ContentStack.AddControl(spacer, true);
         }
 
         protected override void OnResize(Uvp.DvW e)
@@ -213,20 +213,20 @@ namespace Interactions.UIComponents
             set
             {
                 InteractionTree.ReadOnly = value;
-                InteractionTree.ts8x(!value);
+                InteractionTree.SetActive(!value);
                 if (_newInteractionPanel != null)
                 {
-                    _newInteractionPanel.ts8x(!value);
+                    _newInteractionPanel.SetActive(!value);
                 }
 
                 if (AddEventItem != null)
                 {
-                    AddEventItem.ts8x(!value);
+                    AddEventItem.SetActive(!value);
                 }
 
                 if (_suggestionsList != null)
                 {
-                    _suggestionsList.ts8x(!value);
+                    _suggestionsList.SetActive(!value);
                 }
             }
         }
@@ -482,7 +482,7 @@ namespace Interactions.UIComponents
         public void FocusInteractionTree()
         {
             // Focus is only moved when the tree exists and os8R() holds for it.
-            if (InteractionTree == null || !InteractionTree.os8R())
+            if (InteractionTree == null || !InteractionTree.IsEffectivelyActive())
             {
                 return;
             }
@@ -512,7 +512,7 @@ namespace Interactions.UIComponents
             eventPicker.Xs3Y(true);
             eventPicker.AsPs(true);
             eventPicker.ysPT(true);
-            eventPicker.Gsoz(28d);
+            eventPicker.MinimumHeight = 28d;
             _eventPicker = eventPicker;
             _eventPicker.Bs1I(new EventHandler<tvx.evs>(HandleEventPicked));
             _eventPicker.Ys1d(new EventHandler<tvx.evs>(HandleEventPickerOpening));
@@ -520,8 +520,8 @@ namespace Interactions.UIComponents
 
             var newInteractionButton = new Eff.wfO(hVv.VV2.DT1g(wxDc.FxDB.bJku(62226)), ControlSize.Regular, true, false, ControlContext.Panel);
             newInteractionButton.EsQz(Quaratia.Platform.WindowlessControls.CustomDrawType.PrimaryButton);
-            newInteractionButton.XsoH(new global::Quaratia.RectD(16d, 0d, 16d, 0d));
-            newInteractionButton.Gsoz(28d);
+            newInteractionButton.Margin = new global::Quaratia.RectD(16d, 0d, 16d, 0d);
+            newInteractionButton.MinimumHeight = 28d;
             _newInteractionButton = newInteractionButton;
             _newInteractionButton.osDP(new EventHandler<C20.a2t>(HandleNewInteractionClicked));
 
@@ -533,22 +533,22 @@ namespace Interactions.UIComponents
             if (_showSuggestions)
             {
                 var suggestionsLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(62260)), AppRuntime.AppHost.Assets.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
-                suggestionsLabel.XsoH(new global::Quaratia.RectD(0d, 40d, 0d, 5d));
+                suggestionsLabel.Margin = new global::Quaratia.RectD(0d, 40d, 0d, 5d);
                 suggestionsLabel.SetStyleName(wxDc.FxDB.bJku(32816));
                 _suggestionsLabel = suggestionsLabel;
 
                 var suggestionsList = new VnM.jni(true, 8d, true, (IEnumerable<GnV.JnP>)null);
-                suggestionsList.XsoH(new global::Quaratia.RectD(15d, 6d, 15d, 40d));
+                suggestionsList.Margin = new global::Quaratia.RectD(15d, 6d, 15d, 40d);
                 _suggestionsList = suggestionsList;
 
-                _newInteractionPanel.ks7M(new GnV.JnP[] {_newInteractionButton, _eventPicker, _suggestionsLabel, _suggestionsList});
+                _newInteractionPanel.AddControls(new GnV.JnP[] {_newInteractionButton, _eventPicker, _suggestionsLabel, _suggestionsList});
                 // The early return leaves _emptyIndicator null, so UpdateEmptyIndicator does
                 // nothing in this mode.
                 return;
             }
 
             var emptyIndicator = new VnM.jni(true, 12d, true, (IEnumerable<GnV.JnP>)null);
-            emptyIndicator.XsoH(new global::Quaratia.RectD(16d, 25d, 16d, 0d));
+            emptyIndicator.Margin = new global::Quaratia.RectD(16d, 25d, 16d, 0d);
             _emptyIndicator = emptyIndicator;
 
             var image = new Y0n.Y0f(uvO.Hv0.empty_ix_indicator);
@@ -558,8 +558,8 @@ namespace Interactions.UIComponents
             var emptyLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(62302)), AppRuntime.AppHost.Assets.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
             emptyLabel.SetStyleName(wxDc.FxDB.bJku(32816));
 
-            _emptyIndicator.ks7M(new GnV.JnP[] {imageHost, emptyLabel});
-            _newInteractionPanel.ks7M(new GnV.JnP[] {_newInteractionButton, _eventPicker, _emptyIndicator});
+            _emptyIndicator.AddControls(new GnV.JnP[] {imageHost, emptyLabel});
+            _newInteractionPanel.AddControls(new GnV.JnP[] {_newInteractionButton, _eventPicker, _emptyIndicator});
         }
 
         private void HandleNewInteractionClicked(object sender, EventArgs e)
@@ -783,7 +783,7 @@ namespace Interactions.UIComponents
                 YJv.oJ2 target = Wgh.zgc.First<YJv.oJ2>(Targets);
                 if (Client.DCA6().InsertLink.gWdE())
                 {
-                    _suggestionsList.Es7T(InsertLinkSuggestion, true);
+                    _suggestionsList.AddControl(InsertLinkSuggestion, true);
                 }
 
                 foreach ((IxEventType, string) suggestedEvent in target.t0MA())
@@ -792,7 +792,7 @@ namespace Interactions.UIComponents
                     // Highlighted only when interactions already exist, the opposite of the
                     // insert-link suggestion.
                     suggestion.IsHighlighted = !InteractionTree.IsEmpty;
-                    _suggestionsList.Es7T(suggestion, true);
+                    _suggestionsList.AddControl(suggestion, true);
                     suggestion.osDP(new EventHandler<C20.a2t>(FtGb));
                 }
             }
@@ -891,15 +891,15 @@ namespace Interactions.UIComponents
             public override void OnPaint(rvy.pvb args)
             {
                 base.OnPaint(args);
-                rxAc.PathData bounds = rxAc.PathData.FromRoundedCorners(asoC(), 3d, new global::Quaratia.RectD(1d), BoxModel.BorderBox, Position.All);
+                rxAc.PathData bounds = rxAc.PathData.FromRoundedCorners(ClientRectangle, 3d, new global::Quaratia.RectD(1d), BoxModel.BorderBox, Position.All);
 
-                if (RsoB() && os8R())
+                if (RsoB() && IsEffectivelyActive())
                 {
                     nxAg.NxAU hoverColor = norratra.HtN.avcn().ButtonMouseoverColor;
                     args.uvkq().gCy3(hoverColor.Pm7S(), bounds);
                 }
 
-                nxAg.NxAU borderColor = os8R() ? norratra.HtN.avcn().MediumUiColor : norratra.HtN.avcn().YvGm();
+                nxAg.NxAU borderColor = IsEffectivelyActive() ? norratra.HtN.avcn().MediumUiColor : norratra.HtN.avcn().YvGm();
                 args.uvkq().tCyd(borderColor.lm7n(1d), bounds);
 
                 var format = new bxAt.VxAv(AxStringAlignment.Near, AxStringAlignment.Near, AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
@@ -912,8 +912,8 @@ namespace Interactions.UIComponents
                 Ix7j.jx7C graphics = args.uvkq();
                 string text = Text;
                 pxAF.gxAJ font = norratra.HtN.Current.yvN3();
-                nxAg.NxAU textColor = os8R() ? norratra.HtN.avcn().MediumTextColor : norratra.HtN.avcn().DisabledTextColor;
-                graphics.fCxL(text, font, textColor.Pm7S(), asoC(), format);
+                nxAg.NxAU textColor = IsEffectivelyActive() ? norratra.HtN.avcn().MediumTextColor : norratra.HtN.avcn().DisabledTextColor;
+                graphics.fCxL(text, font, textColor.Pm7S(), ClientRectangle, format);
             }
         }
 
@@ -1036,11 +1036,11 @@ namespace Interactions.UIComponents
                     Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit});
                 }
 
-                XsoH(new global::Quaratia.RectD(0d, 1d));
+                Margin = new global::Quaratia.RectD(0d, 1d);
                 // The preferred size is the label's size plus 20 units of width.
-                oso8(_label.LvrX() + new global::Quaratia.SizeD(20d, 0d));
-                Height = ssoL();
-                Es7T(_label, true);
+                MinimumSize = _label.LvrX() + new global::Quaratia.SizeD(20d, 0d);
+                Height = MinimumHeight;
+                AddControl(_label, true);
 
                 // Without an add button the row holds only the label.
                 if (!showAddButton)
@@ -1056,7 +1056,7 @@ namespace Interactions.UIComponents
                     HorizontalAlignment = LayoutAlignment.Fit,
                     Content = _addButton
                 };
-                Es7T(buttonHost, true);
+                AddControl(buttonHost, true);
             }
 
             public event EventHandler<k2n.VariableEventArgs<IxRaisedEventControl>> AddRequested
@@ -1083,14 +1083,14 @@ namespace Interactions.UIComponents
             /// </summary>
             public override void lCMn(QvZ.Sv4 args)
             {
-                bsoR(true);
+                SetFocused(true);
                 Invalidate(false, false);
                 base.lCMn(args);
             }
 
             public override void qC2J(QvZ.Sv4 args)
             {
-                bsoR(false);
+                SetFocused(false);
                 Invalidate(false, false);
                 base.qC2J(args);
             }
@@ -1117,7 +1117,7 @@ namespace Interactions.UIComponents
                 {
                     state |= ButtonRenderState.MouseOver;
                 }
-                if (!os8R())
+                if (!IsEffectivelyActive())
                 {
                     state |= ButtonRenderState.Disabled;
                 }
@@ -1127,7 +1127,7 @@ namespace Interactions.UIComponents
                 button.MvlN(ControlType.Button);
                 button.State = G2e.a2K.WviK(state);
                 // The button is drawn 3 units larger than the control's bounds.
-                button.KvZt(asoC() + 3d);
+                button.KvZt(ClientRectangle + 3d);
                 button.Text = "";
                 norratra.HtN.Bvcm(graphics, button, false, 2d, null, null, null, null);
 

@@ -68,7 +68,7 @@ namespace Quaratia.Client
             // control, takes the spare height and pushes the footer down.
             root.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             root.eshP(5d);
-            root.XsoH(new global::Quaratia.RectD(0d, 20d, 0d, 0d));
+            root.Margin = new global::Quaratia.RectD(0d, 20d, 0d, 0d);
             rootLayout = root;
 
             var header = new global::MelsaVan.Models.Grid.GridTrackSizeList();
@@ -92,28 +92,28 @@ namespace Quaratia.Client
             icon.csmg(hKg.eKU.IyKk(uvO.Hv0.team_checkedout, "", 0, true));
             checkIcon = icon;
 
-            textColumn.ks7M(new GnV.JnP[] { checkIcon, messageLabel });
+            textColumn.AddControls(new GnV.JnP[] { checkIcon, messageLabel });
 
             var titleStack = new VnM.jni(true, 5d, true, (System.Collections.Generic.IEnumerable<GnV.JnP>)null);
-            titleStack.ks7M(new GnV.JnP[] { titleLabel, textColumn });
+            titleStack.AddControls(new GnV.JnP[] { titleLabel, textColumn });
 
             var logo = new GnV.JnP();
-            logo.oso8(new global::Quaratia.SizeD(55d, 55d));
-            logo.esd4(new System.EventHandler<rvy.pvb>(OnPaintLogo));
+            logo.MinimumSize = new global::Quaratia.SizeD(55d, 55d);
+            logo.KeyPress += new System.EventHandler<rvy.pvb>(OnPaintLogo);
 
             header.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            header.ks7M(new GnV.JnP[] { logo, titleStack });
+            header.AddControls(new GnV.JnP[] { logo, titleStack });
 
             statusLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             statusLabel.Font = new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 10d);
-            statusLabel.XsoH(new global::Quaratia.RectD(0d, 15d, 0d, 0d));
+            statusLabel.Margin = new global::Quaratia.RectD(0d, 15d, 0d, 0d);
 
             var bar = new I0a.x0u();
             // Both the preferred and the actual size are set, so the bar keeps its width of 200
             // whatever the layout offers.
-            bar.oso8(new global::Quaratia.SizeD(200d, norratra.HtN.Current.FvSG()));
+            bar.MinimumSize = new global::Quaratia.SizeD(200d, norratra.HtN.Current.FvSG());
             bar.Size = new global::Quaratia.SizeD(200d, norratra.HtN.Current.FvSG());
-            bar.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
+            bar.Margin = new global::Quaratia.RectD(0d, 5d, 0d, 0d);
             progressBar = bar;
 
             actionButton = new afV.SfP();
@@ -129,9 +129,9 @@ namespace Quaratia.Client
             // both buttons on the right.
             footer.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             footer.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
-            footer.ks7M(new GnV.JnP[] { new GnV.JnP(), actionButton, secondaryButton });
+            footer.AddControls(new GnV.JnP[] { new GnV.JnP(), actionButton, secondaryButton });
 
-            rootLayout.ks7M(new GnV.JnP[] { header, statusLabel, progressBar, new GnV.JnP(), footer });
+            rootLayout.AddControls(new GnV.JnP[] { header, statusLabel, progressBar, new GnV.JnP(), footer });
 
             actionButton.osDP(new System.EventHandler<C20.a2t>(OnActionClick));
             secondaryButton.osDP(new System.EventHandler<C20.a2t>(OnSecondaryClick));

@@ -53,7 +53,7 @@ namespace Quaratia.Client
 
             P0y.H0b viewComboBox0 = new P0y.H0b();
             viewComboBox0.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(153774)));
-            viewComboBox0.ksoA(120d);
+            viewComboBox0.MinimumWidth = 120d;
             _viewComboBox = viewComboBox0;
             _viewComboBox.qvzJ(_viewComboBox_SelectedIndexChanged);
 
@@ -64,7 +64,7 @@ namespace Quaratia.Client
             );
             lengthConstraint0.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             lengthConstraint0.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
-            lengthConstraint0.XsoH(new global::Quaratia.RectD(20d, 0d, 0d, 0d));
+            lengthConstraint0.Margin = new global::Quaratia.RectD(20d, 0d, 0d, 0d);
             lengthConstraint0.Content = _viewComboBox;
 
             Htz.utm radioButton30 = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -124,7 +124,7 @@ namespace Quaratia.Client
             _topSlider = slider0;
             _topSlider.pvXv(_topSlider_ValueChanged);
 
-            panel3.ks7M(new GnV.JnP[] { label0, _topSlider });
+            panel3.AddControls(new GnV.JnP[] { label0, _topSlider });
 
             VnM.jni panel4 = new VnM.jni(false, 6d, true, null);
 
@@ -138,15 +138,15 @@ namespace Quaratia.Client
             _bottomSlider = slider1;
             _bottomSlider.pvXv(_bottomSlider_ValueChanged);
 
-            panel4.ks7M(new GnV.JnP[] { label1, _bottomSlider });
+            panel4.AddControls(new GnV.JnP[] { label1, _bottomSlider });
 
             Htz.utm checkBox0 = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             checkBox0.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(154552));
             _respectOriginalContainers = checkBox0;
             _respectOriginalContainers.Av6m(_respectOriginalContainers_SelectedChanged);
 
-            _hiddenAdaptiveLayoutRadioButtonList.ks7M(new GnV.JnP[] { _withSameControls, lengthConstraint0, _applyToMasters, _applyToSelectedMasters, _applyToControls, _applyToSelectedControls, _applyToForeground, _applyToBackground, _showMastersOnTop, _showMastersOnBottom, _referenceMastersWithDefaultView, panel3, panel4, _respectOriginalContainers });
-            panel1.ks7M(new GnV.JnP[] { _always, _hiddenAdaptiveLayoutRadioButtonList });
+            _hiddenAdaptiveLayoutRadioButtonList.AddControls(new GnV.JnP[] { _withSameControls, lengthConstraint0, _applyToMasters, _applyToSelectedMasters, _applyToControls, _applyToSelectedControls, _applyToForeground, _applyToBackground, _showMastersOnTop, _showMastersOnBottom, _referenceMastersWithDefaultView, panel3, panel4, _respectOriginalContainers });
+            panel1.AddControls(new GnV.JnP[] { _always, _hiddenAdaptiveLayoutRadioButtonList });
 
             var lengthConstraint1 = new Tto.JnPProvider(
                 Quaratia.Platform.LayoutAlignment.Start, 
@@ -165,14 +165,14 @@ namespace Quaratia.Client
             // Stores the choice first, then enables or disables the whole dependent list so the
             // sub-options can only be edited while this switch is on.
             _publisherConfig.G0lI(_always.Selected);
-            _hiddenAdaptiveLayoutRadioButtonList.ts8x(_always.Selected);
+            _hiddenAdaptiveLayoutRadioButtonList.SetActive(_always.Selected);
         }
         private void _withSameControls_SelectedChanged(object sender, System.EventArgs e)
         {
             // The view picker is only editable while this option is selected; the stored view text
             // is kept even when the picker is disabled.
             _publisherConfig.F0ld(_withSameControls.Selected);
-            _viewComboBox.ts8x(_withSameControls.Selected);
+            _viewComboBox.SetActive(_withSameControls.Selected);
         }
         private void _viewComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
         {
@@ -183,8 +183,8 @@ namespace Quaratia.Client
             // The selected-masters and controls switches depend on this one, so they are enabled
             // or disabled together with it.
             _publisherConfig.F0lf(_applyToMasters.Selected);
-            _applyToSelectedMasters.ts8x(_applyToMasters.Selected);
-            _applyToControls.ts8x(_applyToMasters.Selected);
+            _applyToSelectedMasters.SetActive(_applyToMasters.Selected);
+            _applyToControls.SetActive(_applyToMasters.Selected);
         }
         private void _applyToSelectedMasters_SelectedChanged(object sender, System.EventArgs e)
         {
@@ -240,18 +240,18 @@ namespace Quaratia.Client
             _always.Selected = _publisherConfig.d0lE();
             // Assigning Selected may raise the change handler, which writes the same value back;
             // the enable state is also set here so it holds either way.
-            _hiddenAdaptiveLayoutRadioButtonList.ts8x(_always.Selected);
+            _hiddenAdaptiveLayoutRadioButtonList.SetActive(_always.Selected);
             _withSameControls.Selected = _publisherConfig.f0l8();
 
-            _viewComboBox.ts8x(_withSameControls.Selected);
+            _viewComboBox.SetActive(_withSameControls.Selected);
             _viewComboBox.Text = _publisherConfig.m0lD();
 
             _applyToMasters.Selected = _publisherConfig.d0l2();
 
             // Dependent switches are enabled from the masters value before their own values are
             // loaded, matching what the change handler does.
-            _applyToSelectedMasters.ts8x(_applyToMasters.Selected);
-            _applyToControls.ts8x(_applyToMasters.Selected);
+            _applyToSelectedMasters.SetActive(_applyToMasters.Selected);
+            _applyToControls.SetActive(_applyToMasters.Selected);
 
             _applyToSelectedMasters.Selected = _publisherConfig.w0lH();
             _applyToControls.Selected = _publisherConfig.p0lZ();

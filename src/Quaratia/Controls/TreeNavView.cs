@@ -45,7 +45,7 @@ namespace Quaratia.Controls
 			if (ReadOnly)
 				return;
 			nQS.jQM row = q9i(node);
-			if (row == null || !row.os8R())
+			if (row == null || !row.IsEffectivelyActive())
 				return;
 			node.SetEditing(true);
 			EHm(node, -1);
@@ -63,7 +63,7 @@ namespace Quaratia.Controls
 			o23.SelectAll();
 			o23.gC1k();
 			o23.kC1x(false, true, false, true);
-			Es7T(E2k, true);
+			AddControl(E2k, true);
 			E2k.Focus();
 			// o2P is assigned last, so text changes made while the editor is being set up are not
 			// pushed to the node.

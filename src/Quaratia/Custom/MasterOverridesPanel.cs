@@ -72,10 +72,10 @@ namespace Quaratia.Custom
 
             GnV.JnP viewLabel = new GnV.JnP();
             double viewLabelHeight = 2d;
-            Gsoz(viewLabelHeight);
+            MinimumHeight = viewLabelHeight;
             viewLabel.Height = viewLabelHeight;
             viewLabel.tCsB(wxDc.FxDB.bJku(32224));
-            _viewRow.ks7M(new GnV.JnP[] { viewLabel, _viewSelector });
+            _viewRow.AddControls(new GnV.JnP[] { viewLabel, _viewSelector });
 
             VnM.jni overridesLayout = new VnM.jni(true, 0d, true, null);
             overridesLayout.Width = 230d;
@@ -90,11 +90,11 @@ namespace Quaratia.Custom
             sectionContent.HorizontalAlignment = LayoutAlignment.Far;
             sectionContent.VerticalAlignment = LayoutAlignment.Fit;
             sectionContent.Width = _overridesLayout.Width;
-            sectionContent.XsoH(new global::Quaratia.RectD(0d, 0d, 15d, 15d));
+            sectionContent.Margin = new global::Quaratia.RectD(0d, 0d, 15d, 15d);
             sectionContent.Content = _overridesLayout;
             _overridesSection.PEC(sectionContent);
 
-            ks7M(new GnV.JnP[] { _viewRow, _overridesSection });
+            AddControls(new GnV.JnP[] { _viewRow, _overridesSection });
         }
 
         private void ViewSelectorChanged(object sender, tvx.evs e)
@@ -135,7 +135,7 @@ namespace Quaratia.Custom
             // filling and selecting in the view selector does not raise ViewSelectorChanged and
             // push an edit; the earlier flag value is passed along with the setter.
             using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), _isUpdating))
-            using (PsDj(true))
+            using (BeginUpdateScope(true))
             {
                 // The order is significant: the id chain, selector items, layout children and key
                 // map are cleared together, because each override key is built from the chain and
@@ -202,16 +202,16 @@ namespace Quaratia.Custom
             VnM.jni editors = new VnM.jni(true, 17d, true, null);
             if (textEditor != null)
             {
-                editors.Es7T(textEditor, true);
+                editors.AddControl(textEditor, true);
             }
             if (imageEditor != null)
             {
-                editors.Es7T(imageEditor, true);
+                editors.AddControl(imageEditor, true);
             }
 
             VnM.jni row = JbL.sbj.IMGv(diagramObject.DisplayName, editors, false);
             row.Width = 230d;
-            _overridesLayout.Es7T(row, true);
+            _overridesLayout.AddControl(row, true);
         }
 
         private GnV.JnP CreateViewOverrideEditor(ReferenceDiagramObject nestedInstance)
@@ -397,8 +397,8 @@ namespace Quaratia.Custom
                 Tto.JnPProvider buttonLayout = new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(global::Quaratia.RectD));
                 buttonLayout.HorizontalAlignment = LayoutAlignment.Fill;
                 buttonLayout.VerticalAlignment = LayoutAlignment.Center;
-                buttonLayout.Es7T(importButton, true);
-                ks7M(new GnV.JnP[] { buttonLayout, ImagePicker });
+                buttonLayout.AddControl(importButton, true);
+                AddControls(new GnV.JnP[] { buttonLayout, ImagePicker });
             }
 
             private void ImagePickerCleared(object sender, EventArgs e)

@@ -55,8 +55,8 @@ namespace Quaratia.Dialogs {
                 messagePanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 messagePanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 messagePanel.eshP(10);
-                messagePanel.Es7T(new V0H.TextLabel(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
-                Es7T(messagePanel, true);
+                messagePanel.AddControl(new V0H.TextLabel(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
+                AddControl(messagePanel, true);
                 return;
             }
 
@@ -70,7 +70,7 @@ namespace Quaratia.Dialogs {
             global::MelsaVan.Models.Grid.GridTrackSizeList buttonRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             buttonRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             buttonRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
-            buttonRow.XsoH(new global::Quaratia.RectD(0, 5, 0, 0));
+            buttonRow.Margin = new global::Quaratia.RectD(0, 5, 0, 0);
 
             Eff.wfO extraButton = new Eff.wfO();
             extraButton.Qs8T(true);
@@ -84,11 +84,11 @@ namespace Quaratia.Dialogs {
 
             VnM.jni buttonStack = new VnM.jni(true, 0, true, (IEnumerable<GnV.JnP>)null);
             buttonStack.Vertical = false;
-            buttonStack.XsoH(new global::Quaratia.RectD(0, 0, 0, 0));
+            buttonStack.Margin = new global::Quaratia.RectD(0, 0, 0, 0);
 
             Eff.wfO cancelButton = new Eff.wfO();
             cancelButton.Qs8T(true);
-            cancelButton.XsoH(new global::Quaratia.RectD(0, 0, 5, 0));
+            cancelButton.Margin = new global::Quaratia.RectD(0, 0, 5, 0);
             cancelButton.Text = qhp5().IhXU();
             cancelButton.osDP(new EventHandler<C20.a2t>(OnCancelButtonClick));
 
@@ -102,11 +102,11 @@ namespace Quaratia.Dialogs {
 
             // Cancel comes before OK in the stack, and its right margin of five separates the two
             // buttons.
-            buttonStack.ks7M(new GnV.JnP[] { cancelButton, OkButton });
-            buttonHost.Es7T(buttonStack, true);
-            buttonRow.ks7M(new GnV.JnP[] { extraButton, buttonHost });
-            mainPanel.ks7M(new GnV.JnP[] { new V0H.TextLabel(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), buttonRow });
-            Es7T(mainPanel, true);
+            buttonStack.AddControls(new GnV.JnP[] { cancelButton, OkButton });
+            buttonHost.AddControl(buttonStack, true);
+            buttonRow.AddControls(new GnV.JnP[] { extraButton, buttonHost });
+            mainPanel.AddControls(new GnV.JnP[] { new V0H.TextLabel(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), buttonRow });
+            AddControl(mainPanel, true);
 
             // The handler is registered only on the path that creates the OK button. The other
             // path never sets OkButton, so Focus is never called on a null field.

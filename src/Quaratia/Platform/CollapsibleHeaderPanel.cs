@@ -91,12 +91,12 @@ namespace Quaratia.Platform {
             // starts exactly one header tall.
             this.UpdateHeaderSize();
             this.Height = this.headerControl.Bottom;
-            this.Es7T(this.headerControl, true);
+            this.AddControl(this.headerControl, true);
             this.headerControl.osDP(new System.EventHandler<C20.a2t>(this.OnHeaderClick));
             this.headerControl.osdK(new System.EventHandler<QvZ.Sv4>(this.OnHeaderMouseAction));
             this.headerControl.MouseDown += this.OnHeaderMouseDown;
             this.headerControl.zsdi(new System.EventHandler<QvZ.Sv4>(this.OnHeaderMouseUp));
-            this.headerControl.esd4(new System.EventHandler<rvy.pvb>(this.OnHeaderPaint));
+            this.headerControl.KeyPress += new System.EventHandler<rvy.pvb>(this.OnHeaderPaint);
             this.headerControl.vsdj(new System.EventHandler(this.OnHeaderStateChanged));
             this.ContentIndent = norratra.HtN.Current.jvSp();
             this.Indent = norratra.HtN.Current.WvSA();
@@ -142,10 +142,10 @@ namespace Quaratia.Platform {
             Quaratia.Platform.ControlState state = fnN.xn3.VsF7(this.headerControl);
             // A null Text is drawn as empty, and a null HeaderBackColor falls back to the theme's
             // soft contrast color.
-            norratra.HtN.Current.nvc1(e.uvkq(), this.Text ?? "", this.headerControl.ms8t(), this.collapsed, indicator, this.Indent, this.headerFont, this.HeaderBackColor ?? norratra.HtN.avcn().SoftContrastUiColor.Pm7S(), this.Number, state, null);
+            norratra.HtN.Current.nvc1(e.uvkq(), this.Text ?? "", this.headerControl.Bounds, this.collapsed, indicator, this.Indent, this.headerFont, this.HeaderBackColor ?? norratra.HtN.avcn().SoftContrastUiColor.Pm7S(), this.Number, state, null);
 
             if (this.ShowHighlightBar) {
-                gxqi.Qxqy bounds = this.ms8t();
+                gxqi.Qxqy bounds = this.Bounds;
                 // The bar is 2 units tall and ends 1 unit above the panel bottom.
                 e.uvkq().tCym(nxAg.NxAU.mmF9().Pm7S(), bounds.X, bounds.Bottom - 3, bounds.Width, 2);
             }
@@ -158,12 +158,12 @@ namespace Quaratia.Platform {
         private void OnHeaderMouseUp(object sender, QvZ.Sv4 e) {
             // The pressed state is set on mouse down and cleared on mouse up, and the header is
             // repainted each time.
-            this.headerControl.bsoR(false);
+            this.headerControl.SetFocused(false);
             this.headerControl.Invalidate(false, false);
         }
 
         private void OnHeaderMouseDown(object sender, QvZ.Sv4 e) {
-            this.headerControl.bsoR(true);
+            this.headerControl.SetFocused(true);
             this.headerControl.Invalidate(false, false);
         }
 
@@ -216,7 +216,7 @@ namespace Quaratia.Platform {
                 else {
                     this.movableAccessory = null;
                     this.ys7h();
-                    this.Es7T(this.accessory, true);
+                    this.AddControl(this.accessory, true);
                 }
 
                 // With no content, an expanded panel grows to fit the accessory but never shrinks
@@ -225,7 +225,7 @@ namespace Quaratia.Platform {
                     this.accessory.Visible = false;
                 }
                 else if (this.content == null) {
-                    this.Height = System.Math.Max(this.headerControl.Bottom, this.accessory.Bottom + this.accessory.pso9().Bottom);
+                    this.Height = System.Math.Max(this.headerControl.Bottom, this.accessory.Bottom + this.accessory.Margin.Bottom);
                 }
             }
         }
@@ -239,12 +239,12 @@ namespace Quaratia.Platform {
             if (this.Collapsed) {
                 this.AccessoryHost.cC2p(this.movableAccessory);
                 this.accessory = this.movableAccessory;
-                this.Es7T(this.accessory, true);
+                this.AddControl(this.accessory, true);
             }
             else {
                 this.accessory = null;
                 this.cC2p(this.accessory);
-                this.AccessoryHost.Es7T(this.movableAccessory, true);
+                this.AccessoryHost.AddControl(this.movableAccessory, true);
             }
 
             this.OnResize(new DvW(oldSize, this.Size));
@@ -261,7 +261,7 @@ namespace Quaratia.Platform {
                     // The height drops back to the header before the old content is unhooked and
                     // removed, so no stale content height remains.
                     this.Height = this.headerControl.Bottom;
-                    this.content.Vs8X(new System.EventHandler<DvW>(this.OnContentResized));
+                    this.content.Resize -= new System.EventHandler<DvW>(this.OnContentResized);
                     this.cC2p(this.content);
                 }
 
@@ -272,16 +272,16 @@ namespace Quaratia.Platform {
 
                 // Content fills the width after the indent and its right spacing, e.g. Width 300,
                 // indent 12 and spacing 4 give 284.
-                this.content.Width = this.Width - this.ContentIndent - this.content.pso9().Right;
+                this.content.Width = this.Width - this.ContentIndent - this.content.Margin.Right;
                 // Content sits directly under the header, offset by its own top spacing.
-                this.content.Location = new global::Geometry.Vector2D(this.ContentIndent, this.headerControl.Bottom + this.content.pso9().Top);
+                this.content.Location = new global::Geometry.Vector2D(this.ContentIndent, this.headerControl.Bottom + this.content.Margin.Top);
                 if (!this.collapsed) {
-                    this.Height = this.content.Bottom + this.content.pso9().Bottom;
+                    this.Height = this.content.Bottom + this.content.Margin.Bottom;
                 }
 
                 this.content.Visible = !this.collapsed;
-                this.content.Ms8p(new System.EventHandler<DvW>(this.OnContentResized));
-                this.Es7T(this.content, true);
+                this.content.Resize += new System.EventHandler<DvW>(this.OnContentResized);
+                this.AddControl(this.content, true);
             }
         }
 
@@ -305,7 +305,7 @@ namespace Quaratia.Platform {
 
         private void OnContentResized(object sender, System.EventArgs e) {
             if (!this.resizingContent && !this.collapsed) {
-                this.Height = this.content.Bottom + this.content.pso9().Bottom;
+                this.Height = this.content.Bottom + this.content.Margin.Bottom;
             }
         }
 
@@ -357,7 +357,7 @@ namespace Quaratia.Platform {
                     // The flag stops OnContentResized from recomputing Height while only the width
                     // is being adjusted.
                     this.resizingContent = true;
-                    this.content.Width = this.Width - this.ContentIndent - this.content.pso9().Right;
+                    this.content.Width = this.Width - this.ContentIndent - this.content.Margin.Right;
                     this.resizingContent = false;
                 }
 
@@ -381,13 +381,13 @@ namespace Quaratia.Platform {
                         // Collapsed height is the header bottom. Expanded height is the content
                         // bottom plus its bottom spacing, e.g. content bottom 124 and spacing 8
                         // give 132.
-                        this.Height = this.collapsed ? this.headerControl.Bottom : (this.content.Bottom + this.content.pso9().Bottom);
+                        this.Height = this.collapsed ? this.headerControl.Bottom : (this.content.Bottom + this.content.Margin.Bottom);
                     }
 
                     if (this.Accessory != null) {
                         this.accessory.Visible = !value;
                         if (this.Content == null) {
-                            this.Height = this.collapsed ? this.headerControl.Bottom : System.Math.Max(this.headerControl.Bottom, this.accessory.Bottom + this.accessory.pso9().Bottom);
+                            this.Height = this.collapsed ? this.headerControl.Bottom : System.Math.Max(this.headerControl.Bottom, this.accessory.Bottom + this.accessory.Margin.Bottom);
                         }
                     }
 
@@ -420,7 +420,7 @@ namespace Quaratia.Platform {
                     list.BsCV(true);
                 }
 
-                this.content.Width = this.Width - this.ContentIndent - this.content.pso9().Right;
+                this.content.Width = this.Width - this.ContentIndent - this.content.Margin.Right;
                 if (list != null) {
                     list.BsCV(false);
                 }

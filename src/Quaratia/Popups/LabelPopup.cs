@@ -15,10 +15,10 @@ namespace Quaratia.Popups
       var Content = new global::MelsaVan.Models.Grid.GridTrackSizeList();
       Content.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
       Content.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-      Content.XsoH(new global::Quaratia.RectD(0, 0, 0, 0));
+      Content.Margin = new global::Quaratia.RectD(0, 0, 0, 0);
 
       var Button = new V0H.TextLabel(text, new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 13), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-      Button.XsoH(new global::Quaratia.RectD(0, 3, 0, 1));
+      Button.Margin = new global::Quaratia.RectD(0, 3, 0, 1);
 
       // The width is read from the label before it is placed in the container, and the popup width
       // below depends on it.
@@ -30,15 +30,15 @@ namespace Quaratia.Popups
       var Stack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
       Stack.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
       Stack.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-      Stack.ks7M(new GnV.JnP[] { ButtonContainer });
+      Stack.AddControls(new GnV.JnP[] { ButtonContainer });
 
-      Content.Es7T(Stack, true);
+      Content.AddControl(Stack, true);
 
       // Only the downward-arrow shape gets ten units of bottom padding, which keeps the label
       // clear of the arrow.
       if (shape == Quaratia.Platform.WindowlessControls.PopupShape.ArrowDown)
       {
-        Content.XsoH(new global::Quaratia.RectD(0, 0, 0, 10));
+        Content.Margin = new global::Quaratia.RectD(0, 0, 0, 10);
       }
 
       // Eight units are added on each side of the label width, so a 100-wide label gives a popup

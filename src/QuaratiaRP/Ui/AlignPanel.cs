@@ -14,7 +14,7 @@ namespace QuaratiaRP.Ui
 
         public void Add(GnV.JnP control, bool refresh = true)
         {
-            Es7T(control, refresh);
+            AddControl(control, refresh);
         }
     }
 }

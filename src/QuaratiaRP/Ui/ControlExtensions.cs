@@ -15,7 +15,7 @@ namespace QuaratiaRP.Ui
         /// <summary>The child at this place in the stack, counted from 0.</summary>
         public static GnV.JnP GetChild(this VnM.jni stack, int index)
         {
-            return stack.Js7m(index);
+            return stack.GetControl(index);
         }
     }
 }

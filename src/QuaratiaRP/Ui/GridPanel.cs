@@ -28,7 +28,7 @@ namespace QuaratiaRP.Ui
         /// <summary>Adds the controls in order, filling the cells row by row.</summary>
         public void AddRange(GnV.JnP[] controls)
         {
-            ks7M(controls);
+            AddControls(controls);
         }
     }
 }

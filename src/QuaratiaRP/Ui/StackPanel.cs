@@ -21,13 +21,13 @@ namespace QuaratiaRP.Ui
         /// <summary>Adds one control at the end of the stack.</summary>
         public void Add(GnV.JnP control, bool refresh = true)
         {
-            Es7T(control, refresh);
+            AddControl(control, refresh);
         }
 
         /// <summary>Adds the controls in order at the end of the stack.</summary>
         public void AddRange(GnV.JnP[] controls)
         {
-            ks7M(controls);
+            AddControls(controls);
         }
     }
 }

@@ -80,10 +80,10 @@ namespace RP10.Core
             formatComboBox.Fsku(0);
             formatComboBox.ys3i(true);
 
-            formatCell.Es7T(formatComboBox, true);
-            folderCell.Es7T(folderTextBox, true);
-            folderRow.ks7M(new LayoutChild[] { folderCell, browseButton });
-            layout.ks7M(new LayoutChild[] { folderLabel, folderRow, formatLabel, formatCell });
+            formatCell.AddControl(formatComboBox, true);
+            folderCell.AddControl(folderTextBox, true);
+            folderRow.AddControls(new LayoutChild[] { folderCell, browseButton });
+            layout.AddControls(new LayoutChild[] { folderLabel, folderRow, formatLabel, formatCell });
             Content = layout;
         }
 

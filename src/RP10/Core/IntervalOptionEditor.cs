@@ -55,8 +55,8 @@ namespace RP10.Core
 			optionCheckBox.Av6m(new EventHandler(OnOptionChanged));
 			intervalField.pvXv(new EventHandler(OnIntervalChanged));
 
-			intervalRow.ks7M(new LayoutChild[] { beforeLabel, intervalField, afterLabel });
-			layout.ks7M(new LayoutChild[] { optionCheckBox, intervalRow });
+			intervalRow.AddControls(new LayoutChild[] { beforeLabel, intervalField, afterLabel });
+			layout.AddControls(new LayoutChild[] { optionCheckBox, intervalRow });
 			Content = layout;
 		}
 

@@ -28,7 +28,7 @@ namespace RP10.Core {
       fMPt.Width = 115d;
       fMPt.Text = MaxLengthText;
       fMPt.qvzJ(new EventHandler(OnTextChanged));
-      engine.ks7M(new LayoutChild[] { var, fMPt });
+      engine.AddControls(new LayoutChild[] { var, fMPt });
       Content = engine;
     }
 

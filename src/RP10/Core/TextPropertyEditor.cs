@@ -34,7 +34,7 @@ namespace RP10.Core
             valueTextBox.Text = property.Text;
             valueTextBox.qvzJ(new EventHandler(OnValueChanged));
 
-            grid.ks7M(new LayoutChild[] { label, valueTextBox });
+            grid.AddControls(new LayoutChild[] { label, valueTextBox });
             Content = grid;
         }
 

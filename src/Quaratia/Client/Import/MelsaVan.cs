@@ -63,13 +63,13 @@ namespace Quaratia.Client.Import
 			fieldsPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			fieldsPanel.cshi(10d);
 			fieldsPanel.NshR(5d);
-			fieldsPanel.XsoH(new global::Quaratia.RectD(1d,0d,1d,0d));
-			fieldsPanel.Es7T(fieldsLabel, true);
-			fieldsPanel.Es7T(fieldsList, true);
+			fieldsPanel.Margin = new global::Quaratia.RectD(1d,0d,1d,0d);
+			fieldsPanel.AddControl(fieldsLabel, true);
+			fieldsPanel.AddControl(fieldsList, true);
 			
-			Es7T(selectAllCheckBox, true);
-			Es7T(fieldsPanel, true);
-			Es7T(optionCheckBox, true);
+			AddControl(selectAllCheckBox, true);
+			AddControl(fieldsPanel, true);
+			AddControl(optionCheckBox, true);
 		}
 		
 		public bC0.jCt EC4R() {
@@ -179,14 +179,14 @@ namespace Quaratia.Client.Import
 			listsPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			listsPanel.cshi(15d);
 			listsPanel.NshR(5d);
-			listsPanel.XsoH(new global::Quaratia.RectD(1d,0d,1d,0d));
-			listsPanel.Es7T(leftLabel, true);
-			listsPanel.Es7T(rightLabel, true);
-			listsPanel.Es7T(leftStylesList, true);
-			listsPanel.Es7T(rightStylesList, true);
+			listsPanel.Margin = new global::Quaratia.RectD(1d,0d,1d,0d);
+			listsPanel.AddControl(leftLabel, true);
+			listsPanel.AddControl(rightLabel, true);
+			listsPanel.AddControl(leftStylesList, true);
+			listsPanel.AddControl(rightStylesList, true);
 			
-			Es7T(selectAllCheckBox, true);
-			Es7T(listsPanel, true);
+			AddControl(selectAllCheckBox, true);
+			AddControl(listsPanel, true);
 		}
 		
 		public bC0.jCt EC4R() {
@@ -309,11 +309,11 @@ namespace Quaratia.Client.Import
 			listsPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			listsPanel.cshi(15d);
 			listsPanel.NshR(5d);
-			listsPanel.XsoH(new global::Quaratia.RectD(1d,0d,1d,0d));
+			listsPanel.Margin = new global::Quaratia.RectD(1d,0d,1d,0d);
 			// Added in row order: the two labels first, then the two lists beneath them.
-			listsPanel.ks7M(new GnV.JnP[] {fieldsLabel, extraFieldsLabel, fieldsList, extraFieldsList});
+			listsPanel.AddControls(new GnV.JnP[] {fieldsLabel, extraFieldsLabel, fieldsList, extraFieldsList});
 			
-			ks7M(new GnV.JnP[] {selectAllCheckBox, listsPanel, optionCheckBox});
+			AddControls(new GnV.JnP[] {selectAllCheckBox, listsPanel, optionCheckBox});
 		}
 		
 		public bC0.jCt EC4R() {

@@ -43,7 +43,7 @@ namespace Quaratia.Platform.Annotation
 		{
 			// Clicks are ignored while os8R() is false, which is the same flag that dims the pens
 			// in painting.
-			if (this.os8R())
+			if (this.IsEffectivelyActive())
 			{
 				this.Selected = !this.Selected;
 			}
@@ -139,7 +139,7 @@ namespace Quaratia.Platform.Annotation
 		public override void OnPaint(rvy.pvb graphics)
 		{
 			// The pen is thick and in the accent color only while this handle is selected.
-			global::Strokes.StrokePen pen = PinHandle.CreateAxisPen(this.SelectedPosition == this.handlePosition, this.os8R());
+			global::Strokes.StrokePen pen = PinHandle.CreateAxisPen(this.SelectedPosition == this.handlePosition, this.IsEffectivelyActive());
 			global::Geometry.Vector2D start = global::Geometry.Vector2D.Zero;
 			global::Geometry.Vector2D end = global::Geometry.Vector2D.Zero;
 			switch (this.handlePosition)
@@ -147,25 +147,25 @@ namespace Quaratia.Platform.Annotation
 			case Position.Left:
 				// Start and end are rounded to whole units and pulled in by 3 on the inner side
 				// and 1 on the outer, so the line sits off-center toward the outer edge.
-				start = this.asoC().eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(3d, 0d);
-				end = this.asoC().yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(1d, 0d);
+				start = this.ClientRectangle.eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(3d, 0d);
+				end = this.ClientRectangle.yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(1d, 0d);
 				break;
 			case Position.Top:
-				start = this.asoC().hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 3d);
-				end = this.asoC().kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 1d);
+				start = this.ClientRectangle.hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 3d);
+				end = this.ClientRectangle.kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 1d);
 				break;
 			case Position.Right:
-				start = this.asoC().eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(1d, 0d);
-				end = this.asoC().yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(3d, 0d);
+				start = this.ClientRectangle.eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(1d, 0d);
+				end = this.ClientRectangle.yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(3d, 0d);
 				break;
 			case Position.Bottom:
-				start = this.asoC().hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 1d);
-				end = this.asoC().kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 3d);
+				start = this.ClientRectangle.hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 1d);
+				end = this.ClientRectangle.kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 3d);
 				break;
 			}
 			// The hover line is drawn first so the axis pen paints over it, and it is stretched
 			// one unit past each end along the axis.
-			if (this.RsoB() && this.os8R())
+			if (this.RsoB() && this.IsEffectivelyActive())
 			{
 				Orientation orientation = G2e.a2K.svaJ(this.handlePosition);
 				double right = G2e.a2K.Vertical(orientation) ? 0d : 1d;

@@ -15,7 +15,7 @@ namespace Quaratia.Platform.Annotation
 
 		protected override void UCMD(C20.a2t e)
 		{
-			if (!this.os8R())
+			if (!this.IsEffectivelyActive())
 			{
 				return;
 			}
@@ -34,11 +34,11 @@ namespace Quaratia.Platform.Annotation
 		private bool IsOverHorizontalAxis(global::Geometry.Vector2D location)
 		{
 			// The horizontal axis is hit-tested as two separate areas, each meeting at the center.
-			if (exQj.dxQC.WmrO(location, this.asoC().wChI(), this.asoC().Center, this.asoC().LChf()))
+			if (exQj.dxQC.WmrO(location, this.ClientRectangle.wChI(), this.ClientRectangle.Center, this.ClientRectangle.LChf()))
 			{
 				return true;
 			}
-			return exQj.dxQC.WmrO(location, this.asoC().dCh9(), this.asoC().Center, this.asoC().QChL());
+			return exQj.dxQC.WmrO(location, this.ClientRectangle.dCh9(), this.ClientRectangle.Center, this.ClientRectangle.QChL());
 		}
 
 		public void SetCenterHorizontal(bool value)
@@ -126,18 +126,18 @@ namespace Quaratia.Platform.Annotation
 		public override void OnPaint(rvy.pvb graphics)
 		{
 			nxAg.NxAU background = norratra.HtN.avcn().SoftContrastUiColor;
-			if (!this.os8R())
+			if (!this.IsEffectivelyActive())
 			{
 				background = norratra.HtN.avcn().KvQS(background);
 			}
-			graphics.uvkq().JCyH(background.lm7n(1d), this.asoC());
-			if (this.os8R() && this.hoverHorizontal)
+			graphics.uvkq().JCyH(background.lm7n(1d), this.ClientRectangle);
+			if (this.IsEffectivelyActive() && this.hoverHorizontal)
 			{
-				graphics.uvkq().oCyy(this.HoverPen, this.asoC().eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(2d, 0d), this.asoC().yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(2d, 0d));
+				graphics.uvkq().oCyy(this.HoverPen, this.ClientRectangle.eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(2d, 0d), this.ClientRectangle.yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(2d, 0d));
 			}
-			else if (this.os8R() && this.hoverVertical)
+			else if (this.IsEffectivelyActive() && this.hoverVertical)
 			{
-				graphics.uvkq().oCyy(this.HoverPen, this.asoC().hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 2d), this.asoC().kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 2d));
+				graphics.uvkq().oCyy(this.HoverPen, this.ClientRectangle.hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 2d), this.ClientRectangle.kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 2d));
 			}
 			// The selected axis is drawn second so its thicker pen ends up on top where the two
 			// lines cross.
@@ -154,14 +154,14 @@ namespace Quaratia.Platform.Annotation
 
 			void DrawHorizontalAxis()
 			{
-				global::Strokes.StrokePen pen = PinHandle.CreateAxisPen(PinHandle.AffectsHorizontalAxis(this.SelectedPosition), this.os8R());
-				graphics.uvkq().oCyy(pen, this.asoC().eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(3d, 0d), this.asoC().yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(3d, 0d));
+				global::Strokes.StrokePen pen = PinHandle.CreateAxisPen(PinHandle.AffectsHorizontalAxis(this.SelectedPosition), this.IsEffectivelyActive());
+				graphics.uvkq().oCyy(pen, this.ClientRectangle.eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(3d, 0d), this.ClientRectangle.yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(3d, 0d));
 			}
 
 			void DrawVerticalAxis()
 			{
-				global::Strokes.StrokePen pen = PinHandle.CreateAxisPen(PinHandle.AffectsVerticalAxis(this.SelectedPosition), this.os8R());
-				graphics.uvkq().oCyy(pen, this.asoC().hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 3d), this.asoC().kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 3d));
+				global::Strokes.StrokePen pen = PinHandle.CreateAxisPen(PinHandle.AffectsVerticalAxis(this.SelectedPosition), this.IsEffectivelyActive());
+				graphics.uvkq().oCyy(pen, this.ClientRectangle.hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 3d), this.ClientRectangle.kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 3d));
 			}
 		}
 

@@ -89,7 +89,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             var line1 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             line1.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             line1.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            line1.XsoH(new global::Quaratia.RectD(0, 0, 0, 5));
+            line1.Margin = new global::Quaratia.RectD(0, 0, 0, 5);
             line1.NshR(5);
             line1.cshi(10);
 
@@ -129,13 +129,13 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
 
             if (Quaratia.Platform.Configuration.Configurations.Active.AllowGenerateSpec)
             {
-                toolBar.Es7T(specList, true);
+                toolBar.AddControl(specList, true);
             }
             else
             {
-                toolBar.Es7T(AddSpec, true);
+                toolBar.AddControl(AddSpec, true);
             }
-            toolBar.ks7M(new GnV.JnP[] { EditSpec, CopySpec, MakeDefaultSpec, deleteButton });
+            toolBar.AddControls(new GnV.JnP[] { EditSpec, CopySpec, MakeDefaultSpec, deleteButton });
 
             SpecTree = new k0J.s0k
             {
@@ -148,7 +148,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             SpecTree.gs0F(new EventHandler(SpecTree_HasSelectionChanged));
             SpecTree.ls0d(new EventHandler(SpecTree_CanDeleteChanged));
 
-            line1.ks7M(new GnV.JnP[] { toolBar, SpecTree });
+            line1.AddControls(new GnV.JnP[] { toolBar, SpecTree });
             Content = line1;
         }
 
@@ -213,14 +213,14 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
 
         private void SpecTree_CanDeleteChanged(object sender, EventArgs e)
         {
-            DeleteSpec.ts8x(SpecTree.cs0T());
+            DeleteSpec.SetActive(SpecTree.cs0T());
         }
 
         private void SpecTree_HasSelectionChanged(object sender, EventArgs e)
         {
-            EditSpec.ts8x(SpecTree.Ks0B());
-            CopySpec.ts8x(SpecTree.Ks0B());
-            MakeDefaultSpec.ts8x(SpecTree.Ks0B());
+            EditSpec.SetActive(SpecTree.Ks0B());
+            CopySpec.SetActive(SpecTree.Ks0B());
+            MakeDefaultSpec.SetActive(SpecTree.Ks0B());
         }
 
         private void toolBarButtonAddSpec_ButtonClick(object sender, C20.a2t e)
@@ -372,11 +372,11 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             }
             var configId = ItemLinkedArtifact[(GnV.JnP)selected];
             var canDelete = !IsDefaultSpec(configId);
-            DeleteSpec.ts8x(canDelete);
+            DeleteSpec.SetActive(canDelete);
             DeleteSpec.ToolTip = canDelete ? hVv.VV2.DT1g(wxDc.FxDB.bJku(113006)) : hVv.VV2.DT1g(wxDc.FxDB.bJku(130802));
             // A default setting can neither be deleted nor made default again; others can become
             // default only if their type has a default slot.
-            MakeDefaultSpec.ts8x(canDelete ? CanMakeDefault(configId) : false);
+            MakeDefaultSpec.SetActive(canDelete ? CanMakeDefault(configId) : false);
             if (canDelete && !CanMakeDefault(configId))
             {
                 MakeDefaultSpec.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(130904));
@@ -412,7 +412,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             var item = SpecTree.MsMu(new string[] { GetDisplayName(configId), typeName });
             // The raw configuration name is stored on the first cell so a rename edits the plain
             // name, not the decorated display text.
-            fnN.xn3.TsF3<string>(item.Js7m(0), GnV.JnP.ksFi, config.rmhH());
+            fnN.xn3.TsF3<string>(item.GetControl(0), GnV.JnP.ksFi, config.rmhH());
             ItemLinkedArtifact[(GnV.JnP)item] = configId;
         }
 

@@ -33,10 +33,10 @@ namespace Quaratia.UI.Dialogs
             firstStyleRadio.Selected = true;
             ctw.ltn secondStyleRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true);
             secondStyleRadio.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166390));
-            radioPanel.ks7M(new GnV.JnP[] { firstStyleRadio, secondStyleRadio });
-            groupContent.Es7T(radioPanel, true);
-            styleGroup.Es7T(groupContent, true);
-            mainPanel.ks7M(new GnV.JnP[] { titleLabel, styleGroup });
+            radioPanel.AddControls(new GnV.JnP[] { firstStyleRadio, secondStyleRadio });
+            groupContent.AddControl(radioPanel, true);
+            styleGroup.AddControl(groupContent, true);
+            mainPanel.AddControls(new GnV.JnP[] { titleLabel, styleGroup });
             Content = mainPanel;
         }
 

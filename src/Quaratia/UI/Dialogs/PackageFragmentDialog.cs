@@ -41,31 +41,31 @@ namespace Quaratia.UI.Dialogs
             clearLink.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166962));
             clearLink.osDP(new EventHandler<C20.a2t>(OnClearSelection));
             searchBox = new gLg.yLU(null, false, false, true, ControlSize.Small, true);
-            searchBox.XsoH(new global::Quaratia.RectD(20d, 5d, 10d, 0d));
+            searchBox.Margin = new global::Quaratia.RectD(20d, 5d, 10d, 0d);
             searchBox.mhfi(new EventHandler<S2p.ValueEventArgs<bool>>(OnSearchChanged));
             firstScrollPanel = new wfu.Ofq();
             firstScrollPanel.psgq(false);
             firstScrollPanel.hs7F(BorderStyle.FixedSingle);
-            firstScrollPanel.XsoH(new global::Quaratia.RectD(20d, 5d, 10d, 0d));
+            firstScrollPanel.Margin = new global::Quaratia.RectD(20d, 5d, 10d, 0d);
             firstScrollPanel.tCsB(wxDc.FxDB.bJku(31478));
             firstTree = new QaQ.maA();
-            firstTree.ts8x(false);
+            firstTree.SetActive(false);
             firstTree.XF0(false);
             firstTree.TVP(new EventHandler<tvx.evs>(OnItemActivated));
             secondScrollPanel = new wfu.Ofq();
             secondScrollPanel.psgq(false);
             secondScrollPanel.hs7F(BorderStyle.FixedSingle);
-            secondScrollPanel.XsoH(new global::Quaratia.RectD(20d, 5d, 10d, 0d));
+            secondScrollPanel.Margin = new global::Quaratia.RectD(20d, 5d, 10d, 0d);
             secondScrollPanel.tCsB(wxDc.FxDB.bJku(31478));
             secondTree = new uuw.Oun();
-            secondTree.ts8x(false);
+            secondTree.SetActive(false);
             secondTree.XF0(false);
             secondTree.TVP(new EventHandler<tvx.evs>(OnItemActivated));
             firstScrollPanel.Content = firstTree;
             secondScrollPanel.Content = secondTree;
-            radioPanel.ks7M(new GnV.JnP[] { firstSourceRadio, secondSourceRadio });
-            sourceContainer.Es7T(radioPanel, true);
-            layoutGrid.ks7M(new GnV.JnP[] { sourceContainer, clearLink, searchBox, firstScrollPanel, secondScrollPanel });
+            radioPanel.AddControls(new GnV.JnP[] { firstSourceRadio, secondSourceRadio });
+            sourceContainer.AddControl(radioPanel, true);
+            layoutGrid.AddControls(new GnV.JnP[] { sourceContainer, clearLink, searchBox, firstScrollPanel, secondScrollPanel });
             Content = layoutGrid;
         }
 
@@ -132,13 +132,13 @@ namespace Quaratia.UI.Dialogs
                 // Only one list stays in the grid, so the hidden tree's selection is reset to
                 // Guid.Empty to avoid a stale id.
                 layoutGrid.cC2p(firstScrollPanel);
-                layoutGrid.Es7T(secondScrollPanel, true);
+                layoutGrid.AddControl(secondScrollPanel, true);
                 firstTree.kt8T(Guid.Empty);
             }
             else
             {
                 layoutGrid.cC2p(secondScrollPanel);
-                layoutGrid.Es7T(firstScrollPanel, true);
+                layoutGrid.AddControl(firstScrollPanel, true);
                 secondTree.kt8T(Guid.Empty);
             }
             // The newly shown tree gets the current search text reapplied.

@@ -32,7 +32,7 @@ namespace Quaratia.UI.Dialogs
             unitLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(100660));
             R02.d09 optionGroup = new R02.d09();
             optionGroup.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166786));
-            optionGroup.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
+            optionGroup.Margin = new global::Quaratia.RectD(0d, 10d, 0d, 0d);
             x0G.g08 groupContent = new x0G.g08();
             VnM.jni radioPanel = new VnM.jni(true, 0d, true, null);
             radioPanel.zsCZ(10d);
@@ -44,11 +44,11 @@ namespace Quaratia.UI.Dialogs
             optionRadio.Selected = OptionSelected;
             percentBox.pvXv(new EventHandler(OnPercentChanged));
             optionRadio.Av6m(new EventHandler(OnOptionChanged));
-            radioPanel.ks7M(new GnV.JnP[] { defaultRadio, optionRadio });
-            groupContent.Es7T(radioPanel, true);
-            optionGroup.Es7T(groupContent, true);
-            percentRow.ks7M(new GnV.JnP[] { percentLabel, percentBox, unitLabel });
-            mainPanel.ks7M(new GnV.JnP[] { percentRow, optionGroup });
+            radioPanel.AddControls(new GnV.JnP[] { defaultRadio, optionRadio });
+            groupContent.AddControl(radioPanel, true);
+            optionGroup.AddControl(groupContent, true);
+            percentRow.AddControls(new GnV.JnP[] { percentLabel, percentBox, unitLabel });
+            mainPanel.AddControls(new GnV.JnP[] { percentRow, optionGroup });
             Content = mainPanel;
         }
 

@@ -20,7 +20,7 @@ namespace Quaratia.UI.Dialogs
             global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            grid.XsoH(new global::Quaratia.RectD(10d, 10d, 10d, 0d));
+            grid.Margin = new global::Quaratia.RectD(10d, 10d, 10d, 0d);
             grid.eshP(5d);
             layoutGrid = grid;
             labelPanel = new VnM.jni(true, 0d, true, null);
@@ -31,8 +31,8 @@ namespace Quaratia.UI.Dialogs
             promptLabel = label;
             inputBox = new W0C.d0T();
             inputBox.IvAl(new EventHandler(OnInputChanged));
-            labelPanel.Es7T(promptLabel, true);
-            layoutGrid.ks7M(new GnV.JnP[] { labelPanel, inputBox });
+            labelPanel.AddControl(promptLabel, true);
+            layoutGrid.AddControls(new GnV.JnP[] { labelPanel, inputBox });
             Content = layoutGrid;
         }
 

@@ -414,7 +414,7 @@ namespace Quaratia.UserInterface.Diagram {
 				title.SetStyleName(wxDc.FxDB.bJku(93160));
 				TitleLabel = title;
 				ShWn(Owner.cC4u());
-				Es7T(TitleLabel, true);
+				AddControl(TitleLabel, true);
 				if (Owner.ShowsTargetPicker()) {
 					IxActionSetFunction setFunction = OwnerAction as IxActionSetFunction;
 					if (setFunction != null && setFunction.ForVariable) {
@@ -429,13 +429,13 @@ namespace Quaratia.UserInterface.Diagram {
 					ActionButton.osDP(new System.EventHandler<C20.a2t>(ActionButton_Click));
 				}
 				if (ActionButton != null) {
-					Es7T(ActionButton, true);
+					AddControl(ActionButton, true);
 				}
 			}
 			public override void PC4M() {
 				base.PC4M();
 				if (ActionButton != null) {
-					ActionButton.Visible = os8R();
+					ActionButton.Visible = IsEffectivelyActive();
 				}
 			}
 			protected override void CC42() {
@@ -444,7 +444,7 @@ namespace Quaratia.UserInterface.Diagram {
 					return;
 				}
 				// Leaving the row hides the button unless it is pinned.
-				ActionButton.Visible = IsButtonPinned && os8R();
+				ActionButton.Visible = IsButtonPinned && IsEffectivelyActive();
 			}
 			public override gxqi.Qxqy qC4o() {
 				return new gxqi.Qxqy(0d, (double)Owner.bhW1(), Width, Height - Owner.mhWE());
@@ -457,10 +457,10 @@ namespace Quaratia.UserInterface.Diagram {
 			}
 			public override void cC4j(Ix7j.jx7C a) {
 				var linePen = new global::Strokes.StrokePen(norratra.HtN.avcn().nCet(), 1d, Quaratia.Platform.AxDashStyle.Solid);
-				a.oCyy(linePen, new global::Geometry.Vector2D(4d, ms8t().Y), new global::Geometry.Vector2D(4d, ms8t().Bottom + 1d));
+				a.oCyy(linePen, new global::Geometry.Vector2D(4d, Bounds.Y), new global::Geometry.Vector2D(4d, Bounds.Bottom + 1d));
 				if (Owner.IsLinkedControlIdle()) {
 					linePen.Color = Owner.LinkedControlColor();
-					a.oCyy(linePen, new global::Geometry.Vector2D(12d, ms8t().Y), new global::Geometry.Vector2D(12d, ms8t().Bottom + 1d));
+					a.oCyy(linePen, new global::Geometry.Vector2D(12d, Bounds.Y), new global::Geometry.Vector2D(12d, Bounds.Bottom + 1d));
 				}
 			}
 
@@ -472,7 +472,7 @@ namespace Quaratia.UserInterface.Diagram {
                     XhW7(a, b, itemBounds, true, !Aes().WNW(), true, true);
                     return;
                 }
-                gxqi.Qxqy bounds = ms8t();
+                gxqi.Qxqy bounds = Bounds;
                 bool highlight = false;
                 if (!Aes().WNW() && jhWd().eC4A())
                 {

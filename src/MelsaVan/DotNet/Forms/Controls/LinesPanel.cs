@@ -226,7 +226,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             {
                 // All items are rebuilt inside one update scope, so the list redraws only once for
                 // the whole batch.
-                using (this.PsDj(true))
+                using (this.BeginUpdateScope(true))
                 {
                     this.Clear();
                     // A null value leaves the list empty after Clear.
@@ -581,7 +581,7 @@ namespace MelsaVan.DotNet.Forms.Controls
 
         private void OnRowAdded(object sender, S2p.ValueEventArgs<wOM.BOy<TLine>> e)
         {
-            e.Value.esd4(new EventHandler<rvy.pvb>(this.OnRowPaint));
+            e.Value.KeyPress += new EventHandler<rvy.pvb>(this.OnRowPaint);
         }
 
         private void OnRowPaint(object sender, rvy.pvb e)
@@ -667,7 +667,7 @@ namespace MelsaVan.DotNet.Forms.Controls
 
         public override void zC19(GnV.JnP item, string text)
         {
-            k0J.s0k editor = this.LsoI() as k0J.s0k;
+            k0J.s0k editor = this.Parent as k0J.s0k;
             // When no editor of the expected type is active, the base implementation applies the
             // text.
             if (editor == null)
@@ -710,7 +710,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             {
                 return;
             }
-            ((JOT.cOG)(tOu.ICachedVectorSource)editor.FsOb()).Text = fnN.xn3.AsF1<string>(editor.LsoI(), GnV.JnP.ksFi);
+            ((JOT.cOG)(tOu.ICachedVectorSource)editor.FsOb()).Text = fnN.xn3.AsF1<string>(editor.Parent, GnV.JnP.ksFi);
             e.RvPa(e.rvPx() || e.ivPu() == AxKeys.Enter || e.ivPu() == AxKeys.Escape);
             if (e.rvPx())
             {
@@ -752,7 +752,7 @@ namespace MelsaVan.DotNet.Forms.Controls
         {
             // Items are added inside one update scope, so the list does not redo its layout after
             // each item.
-            using (this.InternalListBox.PsDj(true))
+            using (this.InternalListBox.BeginUpdateScope(true))
             {
                 foreach (TLine item in items)
                 {
@@ -790,7 +790,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             {
                 return;
             }
-            using (this.PsDj(true))
+            using (this.BeginUpdateScope(true))
             {
                 List<int> indices = Wgh.zgc.OTqo<int>(this.InternalListBox.Msum);
                 // The indices are reversed before the moved items are built, so they are removed
@@ -831,7 +831,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             {
                 return;
             }
-            using (this.PsDj(true))
+            using (this.BeginUpdateScope(true))
             {
                 int index2 = this.SelectedIndex + move;
                 // A move that would go past either end of the list is ignored.
@@ -853,7 +853,7 @@ namespace MelsaVan.DotNet.Forms.Controls
                 this.MoveSelectedItem(-1);
                 return;
             }
-            using (this.PsDj(true))
+            using (this.BeginUpdateScope(true))
             {
                 int first = this.InternalListBox.YsJq();
                 List<int> indices = Wgh.zgc.OTqo<int>(this.InternalListBox.Msum);
@@ -883,7 +883,7 @@ namespace MelsaVan.DotNet.Forms.Controls
                 this.MoveSelectedItem(1);
                 return;
             }
-            using (this.PsDj(true))
+            using (this.BeginUpdateScope(true))
             {
                 int last = this.InternalListBox.gsJx();
                 List<int> indices = Wgh.zgc.OTqo<int>(this.InternalListBox.Msum);
@@ -1052,7 +1052,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             {
                 Ix7j.jx7C graphics = e.uvkq();
                 nxAg.NxAU color = norratra.HtN.avcn().PrimaryBackgroundColor;
-                graphics.tCym(color.Pm7S(), this.asoC());
+                graphics.tCym(color.Pm7S(), this.ClientRectangle);
             }
             base.OnPaint(e);
         }

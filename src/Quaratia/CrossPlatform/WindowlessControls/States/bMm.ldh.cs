@@ -253,7 +253,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 next.WsGT(Quaratia.Platform.ControlSize.Small);
                 next.esGr(false);
                 next.msQ7(Quaratia.Platform.ControlContext.PanelExt);
-                next.ksoA(22d);
+                next.MinimumWidth = 22d;
                 next.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(209060));
                 NextButton = next;
                 NextButton.osDP(new EventHandler<C20.a2t>(NextClicked));
@@ -263,7 +263,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 previous.WsGT(Quaratia.Platform.ControlSize.Small);
                 previous.esGr(false);
                 previous.msQ7(Quaratia.Platform.ControlContext.PanelExt);
-                previous.ksoA(22d);
+                previous.MinimumWidth = 22d;
                 previous.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(209084));
                 PreviousButton = previous;
                 PreviousButton.osDP(new EventHandler<C20.a2t>(PreviousClicked));
@@ -272,7 +272,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 frame.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 frame.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 dropDownFrame = frame;
-                dropDownFrame.esd4(new EventHandler<rvy.pvb>(PaintDropDownFrame));
+                dropDownFrame.KeyPress += new EventHandler<rvy.pvb>(PaintDropDownFrame);
 
                 // Keep the add-state button so CanEdit can enable or disable it.
                 Tto.JnPProvider addStateItem = CreateMenuItem(uvO.Hv0.add_state_alt, wxDc.FxDB.bJku(67902), new EventHandler<C20.a2t>(AddStateClicked));
@@ -281,10 +281,10 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
 
                 actionList = new VnM.jni(true, 0d, true, null);
                 var separator = new GnV.JnP();
-                separator.Gsoz(1d);
+                separator.MinimumHeight = 1d;
                 separator.Height = 1d;
                 separator.tCsB(wxDc.FxDB.bJku(32224));
-                actionList.ks7M(new GnV.JnP[] { separator, addStateItem, allStatesItem });
+                actionList.AddControls(new GnV.JnP[] { separator, addStateItem, allStatesItem });
 
                 var content = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 content.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
@@ -295,7 +295,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 host.psgq(false);
                 host.hs7F(Quaratia.Platform.BorderStyle.None);
                 treeHost = host;
-                content.ks7M(new GnV.JnP[] { treeHost, actionList });
+                content.AddControls(new GnV.JnP[] { treeHost, actionList });
                 dropDownFrame.Content = content;
 
                 var popup = new nfA.afH(true);
@@ -309,7 +309,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
 
                 editPanelLink = new Gnl.Unr();
                 editPanelLink.osDP(new EventHandler<C20.a2t>(EditPanelClicked));
-                ks7M(new GnV.JnP[] { StateLabel, editPanelLink, PreviousButton, NextButton });
+                AddControls(new GnV.JnP[] { StateLabel, editPanelLink, PreviousButton, NextButton });
             }
 
             private void EditPanelClicked(object sender, C20.a2t e)
@@ -324,7 +324,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 var item = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
                 item.Padding = new global::Quaratia.RectD(18d, 0d, 0d, 0d);
                 item.Content = button;
-                item.esd4(new EventHandler<rvy.pvb>(PaintMenuItem));
+                item.KeyPress += new EventHandler<rvy.pvb>(PaintMenuItem);
                 item.vsdj(new EventHandler(MenuItemChanged));
                 // The click handler is attached to both the button and its row, so either one
                 // triggers it.
@@ -346,7 +346,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 }
                 Ix7j.jx7C graphics = e.uvkq();
                 nxAg.NxAU color = norratra.HtN.avcn().HighlightColor;
-                graphics.tCym(color.Pm7S(), ((GnV.JnP)sender).asoC());
+                graphics.tCym(color.Pm7S(), ((GnV.JnP)sender).ClientRectangle);
             }
 
             private Eff.wfO CreateMenuButton(ox7b.IImage icon, string text)
@@ -398,7 +398,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 set
                 {
                     canEdit = value;
-                    addStateButton.ts8x(value);
+                    addStateButton.SetActive(value);
                     // The tree may not exist yet; ShowDropDown creates it editable, so a later
                     // CanEdit value is applied only once the tree exists.
                     if (StateTree == null)
@@ -426,7 +426,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 Ix7j.jx7C graphics = e.uvkq();
                 nxAg.NxAU color = norratra.HtN.avcn().PopupBorderColor;
                 global::Strokes.StrokePen pen = color.lm7n(norratra.HtN.Current.MvN7());
-                var bounds = dropDownFrame.ms8t();
+                var bounds = dropDownFrame.Bounds;
                 graphics.tCyd(pen, rxAc.PathData.FromRoundedRectangle(bounds, default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox, 0d));
             }
 
@@ -517,7 +517,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 // screen edge the drop-down can exceed the space below the label rather than
                 // collapse.
                 int minimum = 52 + ActionListHeight;
-                global::Geometry.Vector2D location = StateLabel.vsDY(DropDown.ysxK());
+                global::Geometry.Vector2D location = StateLabel.PointToScreen(DropDown.ysxK());
                 // Leave a 10-pixel margin below the label's screen position, but never go under
                 // the minimum.
                 double maximum = Math.Max(AppRuntime.AppHost.Services.TClg(location, location.Y, StateLabel.Host) - 10d, (double)minimum);
@@ -703,8 +703,8 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             {
                 // Previous is enabled only above index 0 and next only below the last index,
                 // matching the clamp in CyclePanel.
-                PreviousButton.ts8x(CurrentPanel != null && CurrentPanel.CurrentPanelIndex > 0);
-                NextButton.ts8x(CurrentPanel != null && CurrentPanel.CurrentPanelIndex < CurrentPanel.NumberOfPanelStates - 1);
+                PreviousButton.SetActive(CurrentPanel != null && CurrentPanel.CurrentPanelIndex > 0);
+                NextButton.SetActive(CurrentPanel != null && CurrentPanel.CurrentPanelIndex < CurrentPanel.NumberOfPanelStates - 1);
             }
 
             private void PanelStatesEdited(object sender, EventArgs e)
@@ -809,10 +809,10 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
 
                     global::Quaratia.SizeD textSize = GnV.JnP.AsDf(text, font, 10000d, true);
                     double textWidth = textSize.Width;
-                    gxqi.Qxqy bounds = asoC();
+                    gxqi.Qxqy bounds = ClientRectangle;
                     // Text bounds use the measured text width so the arrow can follow the text
                     // directly.
-                    var textBounds = new gxqi.Qxqy(bounds.Location, textWidth, asoC().Height);
+                    var textBounds = new gxqi.Qxqy(bounds.Location, textWidth, ClientRectangle.Height);
                     graphics.fCxL(text, font, brush, textBounds, format);
 
                     if (!showArrow)
@@ -822,7 +822,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                     int arrowWidth = 7;
                     // The arrow sits 4 pixels to the right of the measured text, not the full
                     // button width.
-                    var arrowArea = new gxqi.Qxqy(textBounds.dCh9() + new global::Geometry.Vector2D(4d, 0d), new global::Quaratia.SizeD(arrowWidth, asoC().Height));
+                    var arrowArea = new gxqi.Qxqy(textBounds.dCh9() + new global::Geometry.Vector2D(4d, 0d), new global::Quaratia.SizeD(arrowWidth, ClientRectangle.Height));
                     var arrow = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
                     // The arrow rectangle is 4 high and placed by subtracting arrowWidth / 2,
                     // which is integer division (7 / 2 = 3), from the area's vertical reference.
@@ -837,7 +837,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                     // Width is text width plus 15 padding, capped by the space the navigator
                     // leaves after both arrows.
                     double width = global::Shared.Numerics.NumberExtensions.Min(size.Width + 15d, maxWidth);
-                    ksoA(width);
+                    MinimumWidth = width;
                     Width = width;
                 }
 
@@ -888,7 +888,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                     {
                         state = state | Quaratia.Platform.ButtonRenderState.MouseOver;
                     }
-                    if (!os8R())
+                    if (!IsEffectivelyActive())
                     {
                         state = state | Quaratia.Platform.ButtonRenderState.Disabled;
                     }

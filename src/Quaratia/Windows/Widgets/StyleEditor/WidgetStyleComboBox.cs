@@ -175,21 +175,21 @@ namespace Quaratia.Windows.Widgets.StyleEditor
 
       this.operationCombo = new Qf6.QfZ();
       this.operationCombo.Cs1s(true);
-      this.operationCombo.ksoA(150.0);
+      this.operationCombo.MinimumWidth = 150.0;
       this.operationCombo.zskA(false);
       this.operationCombo.ys3i(true);
       this.operationCombo.qs3b(50);
       this.operationCombo.Bs1I(new EventHandler<tvx.evs>(this.OnOperationSelected));
 
       this.widgetPathBox = new P0y.H0b();
-      this.widgetPathBox.ksoA(121.0);
+      this.widgetPathBox.MinimumWidth = 121.0;
       this.widgetPathBox.BvjI(false);
       this.widgetPathBox.osDP(new EventHandler<C20.a2t>(this.OnPickWidget));
 
       this.pickButton = new Gnl.Unr();
-      this.pickButton.ksoA(20.0);
+      this.pickButton.MinimumWidth = 20.0;
       this.pickButton.osDP(new EventHandler<C20.a2t>(this.OnPickWidget));
-      this.pickButton.esd4(new EventHandler<rvy.pvb>(this.OnPaintPickButton));
+      this.pickButton.KeyPress += new EventHandler<rvy.pvb>(this.OnPaintPickButton);
 
       // Caption labels and the label-plus-editor panels exist only in vertical mode with labels
       // shown; elsewhere operationLabel, valueLabel, operationPanel and contentPanel stay null and
@@ -198,7 +198,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       {
         this.operationLabel = JbL.sbj.GMGm(hVv.VV2.DT1g(wxDc.FxDB.bJku(90210)), true);
         this.operationPanel = JbL.sbj.gMGs(this.operationLabel, this.operationCombo, true);
-        this.Es7T(this.operationPanel, true);
+        this.AddControl(this.operationPanel, true);
         this.valueLabel = JbL.sbj.GMGm(hVv.VV2.DT1g(wxDc.FxDB.bJku(90226)), true);
         this.contentPanel = JbL.sbj.gMGs(this.valueLabel, (Qf6.QfZ) null, true);
       }
@@ -210,15 +210,15 @@ namespace Quaratia.Windows.Widgets.StyleEditor
 
       this.buttonValues = new Dictionary<Eff.wfO, string>();
       this.firstValueButton = JbL.sbj.XMG3(hVv.VV2.DT1g(wxDc.FxDB.bJku(90240)));
-      this.firstValueButton.XsoH(new global::Quaratia.RectD(0.0, 6.0, 0.0, 9.0));
+      this.firstValueButton.Margin = new global::Quaratia.RectD(0.0, 6.0, 0.0, 9.0);
       // Each boolean button maps to a stored string value; OnValueButtonSelected reads the value
       // back through this dictionary, so every button must be registered here.
       this.buttonValues.Add(this.firstValueButton, wxDc.FxDB.bJku(1678));
       this.secondValueButton = JbL.sbj.XMG3(hVv.VV2.DT1g(wxDc.FxDB.bJku(90274)));
-      this.secondValueButton.XsoH(new global::Quaratia.RectD(0.0, 6.0, 0.0, 9.0));
+      this.secondValueButton.Margin = new global::Quaratia.RectD(0.0, 6.0, 0.0, 9.0);
       this.buttonValues.Add(this.secondValueButton, wxDc.FxDB.bJku(62178));
       this.thirdValueButton = JbL.sbj.XMG3(hVv.VV2.DT1g(wxDc.FxDB.bJku(90314)));
-      this.thirdValueButton.XsoH(new global::Quaratia.RectD(0.0, 6.0, 0.0, 6.0));
+      this.thirdValueButton.Margin = new global::Quaratia.RectD(0.0, 6.0, 0.0, 6.0);
       this.buttonValues.Add(this.thirdValueButton, wxDc.FxDB.bJku(1690));
       this.valueButtons = JbL.sbj.WMGK(new Eff.wfO[3]
       {
@@ -233,7 +233,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
 
       this.optionCombo = new Qf6.QfZ();
       this.optionCombo.zskA(false);
-      this.optionCombo.ksoA(141.0);
+      this.optionCombo.MinimumWidth = 141.0;
       this.optionCombo.VskV(141.0);
       this.optionCombo.ys3i(true);
       this.optionCombo.Cs1s(true);
@@ -241,7 +241,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
 
       this.panelDiagramCombo = new Qf6.QfZ();
       this.panelDiagramCombo.zskA(false);
-      this.panelDiagramCombo.ksoA(141.0);
+      this.panelDiagramCombo.MinimumWidth = 141.0;
       this.panelDiagramCombo.ys3i(true);
       this.panelDiagramCombo.Cs1s(true);
       this.panelDiagramCombo.Bs1I(new EventHandler<tvx.evs>(this.OnPanelDiagramSelected));
@@ -253,7 +253,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
 
       this.variableCombo = new Qf6.QfZ();
       this.variableCombo.zskA(false);
-      this.variableCombo.ksoA(141.0);
+      this.variableCombo.MinimumWidth = 141.0;
       this.variableCombo.ys3i(true);
       this.variableCombo.Cs1s(true);
       this.variableCombo.Ssk5(this.Vertical ? -1 : 0);
@@ -261,7 +261,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
 
       this.adaptiveViewCombo = new Qf6.QfZ();
       this.adaptiveViewCombo.zskA(false);
-      this.adaptiveViewCombo.ksoA(141.0);
+      this.adaptiveViewCombo.MinimumWidth = 141.0;
       this.adaptiveViewCombo.ys3i(true);
       this.adaptiveViewCombo.Cs1s(true);
       this.adaptiveViewCombo.Ssk5(0);
@@ -269,21 +269,21 @@ namespace Quaratia.Windows.Widgets.StyleEditor
 
       Kfp.bfW functionButton = new Kfp.bfW();
       functionButton.Width = 22.0;
-      functionButton.ksoA(22.0);
-      functionButton.XsoH(new global::Quaratia.RectD(2.0, 0.0, 0.0, 0.0));
+      functionButton.MinimumWidth = 22.0;
+      functionButton.Margin = new global::Quaratia.RectD(2.0, 0.0, 0.0, 0.0);
       this.editTextButton = functionButton;
       this.editTextButton.osDP(new EventHandler<C20.a2t>(this.OnEditText));
 
       this.textBox = new P0y.H0b();
       // The text box and edit button share one slot of 141 units, so the box is narrowed by the
       // button width.
-      this.textBox.ksoA(141.0 - this.editTextButton.Width);
+      this.textBox.MinimumWidth = 141.0 - this.editTextButton.Width;
       this.textBox.hClx(this.Vertical);
       this.textBox.tvjr(yV0.hVt.xT1H);
       this.textBox.qvzJ(new EventHandler(this.OnTextBoxChanged));
 
       this.keyPressBox = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-      this.keyPressBox.ksoA(141.0);
+      this.keyPressBox.MinimumWidth = 141.0;
       this.keyPressBox.hs7F(BorderStyle.FixedSingle);
       this.keyPressBox.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(90358));
       this.keyPressBox.osDP(new EventHandler<C20.a2t>(this.OnKeyPressBoxClicked));
@@ -302,7 +302,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
         global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
         global::MelsaVan.Models.Grid.GridTrackSize.Fit
       });
-      this.textPanel.ks7M(new GnV.JnP[2] { (GnV.JnP) this.textBox, (GnV.JnP) this.editTextButton });
+      this.textPanel.AddControls(new GnV.JnP[2] { (GnV.JnP) this.textBox, (GnV.JnP) this.editTextButton });
 
       this.widgetPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
       this.widgetPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1]
@@ -314,7 +314,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
         global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
         global::MelsaVan.Models.Grid.GridTrackSize.Fit
       });
-      this.widgetPanel.ks7M(new GnV.JnP[2] { (GnV.JnP) this.widgetPathBox, (GnV.JnP) this.pickButton });
+      this.widgetPanel.AddControls(new GnV.JnP[2] { (GnV.JnP) this.widgetPathBox, (GnV.JnP) this.pickButton });
 
       // All value editors start hidden; only the operation selector is visible until an operation
       // is chosen.
@@ -324,7 +324,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
         // In vertical mode the editors go under the value label inside contentPanel. Otherwise
         // they are direct children after the operation combo, which OnResize treats as the fixed
         // left column.
-        this.contentPanel.ks7M(new GnV.JnP[10]
+        this.contentPanel.AddControls(new GnV.JnP[10]
         {
           (GnV.JnP) this.widgetPanel,
           (GnV.JnP) this.keyPressBox,
@@ -337,10 +337,10 @@ namespace Quaratia.Windows.Widgets.StyleEditor
           (GnV.JnP) this.variableCombo,
           (GnV.JnP) this.adaptiveViewCombo
         });
-        this.Es7T(this.contentPanel, true);
+        this.AddControl(this.contentPanel, true);
         return;
       }
-      this.ks7M(new GnV.JnP[11]
+      this.AddControls(new GnV.JnP[11]
       {
         (GnV.JnP) this.operationCombo,
         (GnV.JnP) this.widgetPanel,
@@ -917,7 +917,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
           case ReadValueOperation.None:
             this.textBox.Text = "";
             this.textBox.BvjI(false);
-            this.editTextButton.ts8x(false);
+            this.editTextButton.SetActive(false);
             this.textPanel.Visible = false;
             this.SetValueCaption(hVv.VV2.DT1g(wxDc.FxDB.bJku(90226)));
             break;
@@ -981,7 +981,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
             this.HideEditors();
             this.textPanel.Visible = true;
             this.textBox.BvjI(true);
-            this.editTextButton.ts8x(true);
+            this.editTextButton.SetActive(true);
             // Only rich text carries over; any other previous value starts an empty text.
             string text = previousValue is Y2a.I2u ? ((Y2a.I2u) previousValue).Text : "";
             this.Value = (object) text;

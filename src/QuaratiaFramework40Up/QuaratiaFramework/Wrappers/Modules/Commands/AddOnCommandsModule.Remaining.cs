@@ -146,14 +146,14 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             // The row is laid out horizontally, as set on the following line.
             VnM.jni showAllRow = new VnM.jni(true, 0.0, true, null);
             showAllRow.Vertical = false;
-            showAllRow.Es7T(dtlK, true);
+            showAllRow.AddControl(dtlK, true);
             VnM.jni groupBody = new VnM.jni(true, 0.0, true, null);
             groupBody.Width = 230.0;
             // Padding of 15 on the left and right and 12 at the bottom around the repeater group.
-            groupBody.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 12.0));
+            groupBody.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 12.0);
             Tto.JnPProvider showAllMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             showAllMargin.Content = showAllRow;
-            groupBody.Es7T(showAllMargin, true);
+            groupBody.AddControl(showAllMargin, true);
             global::Quaratia.Platform.CollapsibleHeaderPanel repeaterGroup = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63308)), null, false, false, -1.0, false);
             Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             groupMargin.Content = groupBody;
@@ -180,7 +180,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
         {
             VnM.jni fitRow = new VnM.jni(true, 0.0, true, null);
             fitRow.Vertical = false;
-            fitRow.XsoH(new global::Quaratia.RectD(14.0, 0.0, 0.0, 11.0));
+            fitRow.Margin = new global::Quaratia.RectD(14.0, 0.0, 0.0, 11.0);
             // The size field runs from 0 to 10000 with a step of 32.
             global::MelsaVan.Models.Grid.GridTrackSizeList sizeControl = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(63328)), xtPF(0L, 10000L, 32.0, Quaratia.Constants.PName.BUTTON_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null), 4, Quaratia.Platform.ControlSize.Micro);
 
@@ -215,12 +215,12 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             btnWithPadding.Width = 90.0;
 
             global::MelsaVan.Models.Grid.GridTrackSizeList sizingAlignmentContainer = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(17600)), btnWithPadding, 5, Quaratia.Platform.ControlSize.Micro);
-            sizingAlignmentContainer.XsoH(new global::Quaratia.RectD(22.0, 0.0, 0.0, 0.0));
+            sizingAlignmentContainer.Margin = new global::Quaratia.RectD(22.0, 0.0, 0.0, 0.0);
 
-            fitRow.ks7M(new GnV.JnP[] { sizeControl, sizingAlignmentContainer });
+            fitRow.AddControls(new GnV.JnP[] { sizeControl, sizingAlignmentContainer });
             Tto.JnPProvider sizingWithPaddingMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             sizingWithPaddingMargin.Width = 260.0;
-            sizingWithPaddingMargin.Es7T(fitRow, true);
+            sizingWithPaddingMargin.AddControl(fitRow, true);
 
             global::Quaratia.Platform.CollapsibleHeaderPanel fitGroup = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63392)), null, false, false, -1.0, false);
             Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
@@ -252,7 +252,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             firstLink.Qs8T(true);
             firstLink.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(63408));
             // A right margin of 162 is placed after the first link.
-            firstLink.XsoH(new global::Quaratia.RectD(0.0, 0.0, 162.0, 0.0));
+            firstLink.Margin = new global::Quaratia.RectD(0.0, 0.0, 162.0, 0.0);
             xtlC = firstLink;
             xtlC.osDP(new System.EventHandler<C20.a2t>(FirstLink_Click));
 
@@ -267,8 +267,8 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             VnM.jni linksColumn = new VnM.jni(true, 0.0, true, null);
             linksColumn.zsCZ(12.0);
             linksColumn.Width = 260.0;
-            linksColumn.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 15.0));
-            linksColumn.ks7M(new GnV.JnP[] { xtlC, ltlb });
+            linksColumn.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 15.0);
+            linksColumn.AddControls(new GnV.JnP[] { xtlC, ltlb });
 
             global::Quaratia.Platform.CollapsibleHeaderPanel linksGroup = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63464)), null, false, false, -1.0, false);
             Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
@@ -295,18 +295,18 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             Eff.wfO bottomLink = new Eff.wfO();
             bottomLink.Link = true;
             bottomLink.Qs8T(true);
-            bottomLink.XsoH(new global::Quaratia.RectD(16.0, 0.0, 0.0, 0.0));
+            bottomLink.Margin = new global::Quaratia.RectD(16.0, 0.0, 0.0, 0.0);
             Ytlo = bottomLink;
             Ytlo.osDP(new System.EventHandler<C20.a2t>(BottomLink_Click));
 
             VnM.jni linkRow = new VnM.jni(true, 0.0, true, null);
             linkRow.Vertical = false;
-            linkRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 8.0));
-            linkRow.Es7T(Ytlo, true);
+            linkRow.Margin = new global::Quaratia.RectD(0.0, 0.0, 0.0, 8.0);
+            linkRow.AddControl(Ytlo, true);
 
             Tto.JnPProvider linkMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             linkMargin.Width = 260.0;
-            linkMargin.Es7T(linkRow, true);
+            linkMargin.AddControl(linkRow, true);
 
             global::Quaratia.Platform.CollapsibleHeaderPanel linkGroup = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63476)), null, false, false, -1.0, false);
             Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
@@ -356,9 +356,9 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             LtlH.Av6m(new System.EventHandler(vtEU));
             // Child order fixes the vertical order: the manage-content row, the checkbox, the
             // scrollbar list, then the last element.
-            ucBody.ks7M(new GnV.JnP[] { BuildManageContentRow(), LtlH, ztl9, QtE6() });
+            ucBody.AddControls(new GnV.JnP[] { BuildManageContentRow(), LtlH, ztl9, QtE6() });
             Tto.JnPProvider ucMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
-            ucMargin.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 17.0));
+            ucMargin.Margin = new global::Quaratia.RectD(0.0, 0.0, 15.0, 17.0);
             ucMargin.Content = ucBody;
             qtld = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63532)), null, false, false, -1.0, false);
             qtld.PEC(ucMargin);
@@ -383,7 +383,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             FtlF = CreateLinkLabel();
             FtlF.Visible = false;
             FtlF.osDP(new System.EventHandler<C20.a2t>(ManageContent_Click));
-            clientRow.ks7M(new GnV.JnP[] { rtlV, FtlF });
+            clientRow.AddControls(new GnV.JnP[] { rtlV, FtlF });
             return clientRow;
         }
 
