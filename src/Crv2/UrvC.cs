@@ -34,6 +34,7 @@ namespace Crv2
     private readonly OOd.TO3 help;
     private readonly hdO.ydF<string, IntPtr> fileHandles;
     private bool spaceKeyDown;
+    private n7l.IPreferenceStore preferenceStore;
     private static readonly Dictionary<string, Cursor> cursors;
 
     static UrvC()
@@ -60,6 +61,14 @@ namespace Crv2
     public oOp.ROM fFRA()
     {
       return this.resourceProvider;
+    }
+
+    /// <summary>One registry store for the whole run, made on first use.</summary>
+    public n7l.IPreferenceStore GetPreferenceStore()
+    {
+      if (this.preferenceStore == null)
+        this.preferenceStore = new RegistryPreferenceStore();
+      return this.preferenceStore;
     }
 
     public Krbg.lrbS GFRk()

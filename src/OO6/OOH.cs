@@ -127,5 +127,8 @@ namespace OO6
         void dF7o(srkn.frkx cursor, bool _);
 
         void eF7l(srkn.frkx cursor);
+
+        /// <summary>The store of the user's settings (n7l.f7j reads and writes it).</summary>
+        n7l.IPreferenceStore GetPreferenceStore();
     }
 }

@@ -128,7 +128,7 @@ namespace PM6
 				}
 			}
 			this.KMjL(item);
-			this.dyhQ = item.VCSj();
+			this.dyhQ = item.GetCenter();
 			// A left press is handled when xCUT takes it or GetMovementFreedom is not zero; otherwise a right
 			// press is handled if fCUq takes it.
 			bool handled = G2e.a2K.Left(mouseArgs.HvP5()) && (item.xCUT(this.DMLM()) || item.GetMovementFreedom() != 0);

@@ -367,7 +367,7 @@ namespace eMb
 
         internal global::Geometry.Vector2D JyM3(Quaratia.Platform.Drawing.GradientPointType pointType)
         {
-            return this.qyM1(pointType).VCSj();
+            return this.qyM1(pointType).GetCenter();
         }
 
         public kMS.HMM qyM1(Quaratia.Platform.Drawing.GradientPointType controlPoint)
@@ -447,7 +447,7 @@ namespace eMb
                 Quaratia.Platform.Drawing.GradientPointType otherType = (pointType == Quaratia.Platform.Drawing.GradientPointType.Axis1) ? Quaratia.Platform.Drawing.GradientPointType.Center : Quaratia.Platform.Drawing.GradientPointType.Axis1;
                 kMS.HMM other = this.qyM1(otherType);
                 kMS.HMM moved = this.qyM1(pointType);
-                global::Geometry.Vector2D delta = (moved.VCSj() - moved.yyyo);
+                global::Geometry.Vector2D delta = (moved.GetCenter() - moved.yyyo);
                 other.cyyl(other.yyyo + delta);
             }
             this.gyM7();

@@ -38,7 +38,7 @@ namespace kMS
             // position, so offsets are measured from where the drag began.
             if (!dragging)
             {
-                cyyP().MyMI(VCSj(), eyyD, d);
+                cyyP().MyMI(GetCenter(), eyyD, d);
                 dragging = true;
                 ResetDragOrigins();
             }
@@ -65,7 +65,7 @@ namespace kMS
 
         private void ResetDragOrigin()
         {
-            yyyo = VCSj();
+            yyyo = GetCenter();
         }
 
         /// <summary>

@@ -35,6 +35,13 @@ namespace orKY {
 
 		private static readonly bool checkFonts;
 
+		/// <summary>A font of the family's regular typeface at the given size.</summary>
+		public DrKi(string family, double size)
+		{
+			typeface = new CrKf(family);
+			this.size = size;
+		}
+
 		public CrKf Dnw7()
 		{
 			return typeface;

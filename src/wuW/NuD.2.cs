@@ -232,7 +232,7 @@ namespace wuW {
         }
         private void OnPaddingChanged(object sender, EventArgs e) {
             NuD.jo closure = new NuD.jo();
-            ((GnV.JnP)sender).Parent;
+            _ = ((GnV.JnP)sender).Parent;
 
             var padding = default(global::Quaratia.RectD);
             // Padding fields are filled from the four spinners in left, top, right, bottom order,
