@@ -16,7 +16,7 @@ namespace Err8
     /// inherit from. Build C holds the same class as HxxX.lxxp, build A as UO8i.zO8b; the
     /// readable twin is Quaratia.Platform.Controls.Inner.Style.
     /// </summary>
-    public class rrra : Vrr4.GroupElement
+    public class rrra : Vrr4.GroupElement, qrr0.BrrQ
     {
         /// <summary>
         /// The settings a full style carries: the text settings, then placement, box, image and
@@ -278,6 +278,22 @@ namespace Err8
         public GreV<Yl3.ImageAsset> vnIo() => (GreV<Yl3.ImageAsset>)this[PName.IMAGE];
 
         public hrem.zrep XnIH() => (hrem.zrep)this[PName.IX_STYLES];
+
+        /// <summary>The value the style sets for the name (set here and of one value); null otherwise.</summary>
+        public object ValueAsObject(PName name)
+        {
+            return vrr2.wrrC.zn5d(this[name]);
+        }
+
+        /// <summary>A typeface is built only when one of the font settings is set here.</summary>
+        public bool MustGenerateTypeface
+        {
+            get
+            {
+                return vrr2.wrrC.Jn55(znc3()) || vrr2.wrrC.Jn55(kncW()) || vrr2.wrrC.Jn55(NncM())
+                    || vrr2.wrrC.Jn55(hncH()) || vrr2.wrrC.Jn55(this[PName.BOLD]) || vrr2.wrrC.Jn55(this[PName.ITALIC]);
+            }
+        }
 
         /// <summary>The typeface made of the style's font name, weight, style and stretch settings.</summary>
         public CrKf Typeface

@@ -18,6 +18,9 @@ namespace UrbB
         /// <summary>The default axis: top middle to bottom middle.</summary>
         public static readonly srxh[] Bn0M = new[] { new srxh(0.5, 0.0), new srxh(0.5, 1.0) };
 
+        /// <summary>The size of the shape the fill was last given (GroupElement sets it with the element's size).</summary>
+        public xrnm.wrnp Qn0H;
+
         /// <summary>A gradient over the default axis with the given stops.</summary>
         public lrb0(params SrVL[] stops) : this(Bn0M)
         {
@@ -48,6 +51,7 @@ namespace UrbB
         public override drVX mFQ4()
         {
             lrb0 copy = new lrb0(EnNT);
+            copy.Qn0H = Qn0H;
             foreach (SrVL stop in TnN9())
             {
                 copy.inNA(stop);
@@ -55,7 +59,7 @@ namespace UrbB
             return copy;
         }
 
-        /// <summary>Points first, then stops.</summary>
+        /// <summary>Points first, then stops; the size plays no part.</summary>
         public override bool Equals(object obj)
         {
             lrb0 other = obj as lrb0;

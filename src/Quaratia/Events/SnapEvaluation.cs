@@ -197,6 +197,16 @@ namespace Quaratia.Events
                 SnapLocation = SnapToLocation.Center;
             }
 
+            /// <summary>An edge snap at the given value, for the given side of the rect.</summary>
+            public Snap(Rect rect, SnapToLocation location, double value, bool copy)
+            {
+                Rect = rect;
+                SnapLocation = location;
+                Value = value;
+                IsCopy = copy;
+                IsVertical = false;
+            }
+
             /// <summary>
             /// Values within 1e-05 compare equal, so sorting leaves near-equal snaps adjacent in no
             /// particular order.
@@ -248,6 +258,33 @@ namespace Quaratia.Events
         public IDisposable TargetBake()
         {
             return new BakeScope(this, Bake);
+        }
+
+        /// <summary>
+        /// The scope TargetBake gives out: it turns Bake over while it lives and gives the old
+        /// value back when it is disposed, so adds made inside a using block are sorted once at
+        /// its end.
+        /// </summary>
+        private sealed class BakeScope : IDisposable
+        {
+            private SnapEvaluation owner;
+            private readonly bool value;
+
+            public BakeScope(SnapEvaluation owner, bool value)
+            {
+                this.owner = owner;
+                this.value = value;
+                owner.SetBakeSnaps(!value);
+            }
+
+            public void Dispose()
+            {
+                if (owner != null)
+                {
+                    owner.SetBakeSnaps(value);
+                    owner = null;
+                }
+            }
         }
 
         /// <summary>
