@@ -9,7 +9,7 @@ namespace CRD {
 
     using DesignDocumentType = Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType;
 
-    public class DesignDocument : Quaratia.DocumentModel.PackagingModel {
+    public class DesignDocument : mryS.bryn {
         #region Fields
 
         private DocumentSpec documentReference;

@@ -127,6 +127,21 @@ namespace MryA
             return owner;
         }
 
+        /// <summary>
+        /// The document the object belongs to: its package's document (a document is its own).
+        /// A top-level package that is not a document has none.
+        /// </summary>
+        public virtual mryS.bryn pFVH()
+        {
+            SzW.rz2 package = TngZ();
+            if ((object)package == null || (object)package == this)
+            {
+                return null;
+            }
+
+            return package.pFVH();
+        }
+
         /// <summary>Reads the object's own data after it was loaded; objects without data of their own do nothing.</summary>
         public virtual void LoadObjectData()
         {

@@ -43,6 +43,10 @@ public string RootObjectTypeName => rootPackage.GetTypeName();
 public tV0a.TV0l Services => services;
 public Guid OwnerPackageId { get => ownerPackageId; set => ownerPackageId = value; }
 public Guid RootObjectPackageId { get => rootObjectPackageId; set => rootObjectPackageId = value; }
+/// <summary>
+/// The id of the root package as it is saved; after loading, the id the file named the root by.
+/// </summary>
+public Guid RootObjectId => rootPackage != null ? rootPackage.GetId() : RootObject != null ? RootObject.bORZ() : Guid.Empty;
 public IEnumerable<hOS0.ProjectObjectReference> Packages { get => packages; private set => packages = value; }
 public wORE.RORG RootObject { get => rootObject; private set => rootObject = value; }
 /// <summary>

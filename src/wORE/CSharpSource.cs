@@ -354,7 +354,7 @@ namespace wORE
 					OOa2.PackageContext result = new OOa2.PackageContext((RORG)value, null);
 					// The order of the three setup calls matters: the mode must be set before QOkN
 					// captures the object graph.
-					result.lOke(false);
+					result.IsIsolated = false;
 					result.SubPackageHandling = mode;
 					result.Reload();
 					return result;
@@ -365,12 +365,12 @@ namespace wORE
 					// With a null owner, both the project context and the owner are passed on as
 					// null.
 					value.Settings = newOwner != null ? ((cOam.GOad)newOwner).GLnl() : null;
-					value.GOkA((cOam.GOad)newOwner);
-					// The steps are ordered: ids are remapped before the fix-up calls xOkM and
-					// kOkq, and only then is the restored root taken.
+					value.SetDocument((cOam.GOad)newOwner);
+					// The steps are ordered: ids are remapped before the fix-up calls Attach and
+					// ResetObjects, and only then is the restored root taken.
 					OOa2.PackageContext.ResolveReferences(value, updateGuids, out idmap);
-					value.xOkM();
-					value.kOkq();
+					value.Attach();
+					value.ResetObjects();
 					return value.RootObject;
 				}
 
