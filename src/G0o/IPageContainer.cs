@@ -13,7 +13,7 @@ namespace G0o
             get
             {
                 List<VnM.jni> list = new List<VnM.jni>();
-                foreach (GnV.JnP item in Hsyk().Ps4z.xsJh())
+                foreach (GnV.JnP item in Hsyk().InternalListBox.xsJh())
                 {
                     // Each item is cast through object to VnM.jni; an item that is not that type
                     // throws InvalidCastException here.
@@ -25,7 +25,7 @@ namespace G0o
 
         public void ResetWidgetTree()
         {
-            Hsyk().Dsu6(false, false);
+            Hsyk().UpdateItems(false, false);
         }
 
         public void ApplyCurrentItem()
@@ -34,7 +34,7 @@ namespace G0o
             // touching the current item.
             if (!FsyE())
             {
-                Hsyk().Dsqw(null);
+                Hsyk().EditSelectedItem(null);
                 return;
             }
             GnV.JnP current = rsTK();
@@ -53,11 +53,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().Ps4z.rsB9();
+                return Hsyk().InternalListBox.rsB9();
             }
             set
             {
-                Hsyk().Ps4z.lsBH(value);
+                Hsyk().InternalListBox.lsBH(value);
             }
         }
 
@@ -65,22 +65,22 @@ namespace G0o
         {
             get
             {
-                return Hsyk().Ps4z.WsBV();
+                return Hsyk().InternalListBox.WsBV();
             }
             set
             {
-                Hsyk().Ps4z.ysB2(value);
+                Hsyk().InternalListBox.ysB2(value);
             }
         }
 
         public void NotifyLoaded()
         {
-            Hsyk().Csqs();
+            Hsyk().MoveUp();
         }
 
         public void NotifyShown()
         {
-            Hsyk().nsqm();
+            Hsyk().MoveDown();
         }
 
         public event EventHandler<QvZ.Sv4> Shown
@@ -194,11 +194,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().cs4u();
+                return Hsyk().InlineEditEnabled;
             }
             set
             {
-                Hsyk().Qs4q(value);
+                Hsyk().InlineEditEnabled = value;
             }
         }
 
@@ -206,11 +206,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().qs4O();
+                return Hsyk().ParentAllowsInlineEdit;
             }
             set
             {
-                Hsyk().Xs4R(value);
+                Hsyk().ParentAllowsInlineEdit = value;
             }
         }
 
@@ -218,11 +218,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().Ds4a();
+                return Hsyk().MultiSelect;
             }
             set
             {
-                Hsyk().ms4i(value);
+                Hsyk().MultiSelect = value;
             }
         }
 
@@ -230,11 +230,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().ys4P();
+                return Hsyk().Vertical;
             }
             set
             {
-                Hsyk().as4k(value);
+                Hsyk().Vertical = value;
             }
         }
 
@@ -242,11 +242,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().Os41();
+                return Hsyk().InternalListBox.ssBU();
             }
             set
             {
-                Hsyk().es4K(value);
+                Hsyk().InternalListBox.isBY(value);
             }
         }
 

@@ -55,7 +55,7 @@ namespace G0o
 					}
 					moved = true;
 					int columnCount = Wgh.zgc.Count(Columns);
-					int rowCount = Hsyk().FsuY();
+					int rowCount = Hsyk().GetItemCount();
 					if (a.ivPu() == Quaratia.Constants.AxKeys.Tab)
 					{
 						// The last column a forward Tab may stay in before wrapping; with 5
@@ -189,7 +189,7 @@ namespace G0o
 			case Quaratia.Constants.AxKeys.Down:
 			{
 				int row = cellMode ? selection.First : YsTi();
-				if (row >= Hsyk().FsuY() - 1)
+				if (row >= Hsyk().GetItemCount() - 1)
 				{
 					return;
 				}
@@ -324,7 +324,7 @@ namespace G0o
 			Hsyk().RemoveItem(row);
 			// Shrinks the stored height by the removed row, less the remaining content height.
 			double value = MinimumHeight - row.MinimumHeight;
-			global::Quaratia.RectD size = Hsyk().Rsql();
+			global::Quaratia.RectD size = Hsyk().ListPadding;
 			MinimumHeight = value - size.Height;
 			row.Dispose();
 			// Removes and disposes the last item of ls0A after it is detached, if ls0A has items.

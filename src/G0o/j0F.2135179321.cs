@@ -42,7 +42,7 @@ namespace G0o
 			}
 			if (!FsyE())
 			{
-				Hsyk().Xsuz((GOm.vOw)sender, e);
+				Hsyk().HandleEditorKeyDown((GOm.vOw)sender, e);
 				return;
 			}
 			this.nsva = false;
@@ -123,8 +123,8 @@ namespace G0o
 				CsTx(false);
 				return;
 			}
-			// Enter moves down one row unless the last row, FsuY() - 1, is selected.
-			if ((e.ivPu() == Quaratia.Constants.AxKeys.Enter) && (YsTi() < (this.Hsyk().FsuY() - 1)))
+			// Enter moves down one row unless the last row, GetItemCount() - 1, is selected.
+			if ((e.ivPu() == Quaratia.Constants.AxKeys.Enter) && (YsTi() < (this.Hsyk().GetItemCount() - 1)))
 			{
 				this.LsTg(YsTi() + 1);
 			}
@@ -161,11 +161,11 @@ namespace G0o
 		}
 		public int YsTi()
 		{
-			return Hsyk().xsqg();
+			return Hsyk().SelectedIndex;
 		}
 		public void LsTg(int row)
 		{
-			if (Hsyk().xsqg() == row)
+			if (Hsyk().SelectedIndex == row)
 			{
 				return;
 			}
@@ -175,7 +175,7 @@ namespace G0o
 			}
             else
             {
-				Hsyk().MsqP(row);
+				Hsyk().SelectedIndex = row;
 			}
 		}
 		public int csTk()
@@ -280,10 +280,10 @@ namespace G0o
 			if (YsTi() == -1 && resetRow)
 			{
 				location.Y = 0d;
-				location.X += Hsyk().esqO().GCG9().X;
+				location.X += Hsyk().ListHost.GCG9().X;
 			}
 			// Scrolls to the item's far edge plus a 10 unit margin.
-			Hsyk().esqO().hsFj(item.Size.ToRect(location) + 10.0, true);
+			Hsyk().ListHost.hsFj(item.Size.ToRect(location) + 10.0, true);
 		}
 		protected void AsM7(int row, int column)
 		{

@@ -26,7 +26,7 @@ namespace G0o
 
             // Every row's cell moves the same way as its header, so that cell i in a row always
             // belongs to ssyN()[i].
-            for (var i = 0; i < Hsyk().FsuY(); ++i)
+            for (var i = 0; i < Hsyk().GetItemCount(); ++i)
             {
                 var row = (VnM.jni)Wgh.zgc.uT4I<GnV.JnP>(Hsyk(), i);
                 var cell = row.GetControl(index);
@@ -65,7 +65,7 @@ namespace G0o
             fsMq(strings, false);
 
         public VnM.jni fsMq(IEnumerable<string> values, bool useAltFont = false) =>
-            csM4(values, Hsyk().FsuY(), useAltFont);
+            csM4(values, Hsyk().GetItemCount(), useAltFont);
 
         public VnM.jni csM4(IEnumerable<string> values, int position, bool useAltFont = false)
         {
@@ -309,7 +309,7 @@ namespace G0o
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        protected int qsTJ() => Hsyk().FsuY() - 1;
+        protected int qsTJ() => Hsyk().GetItemCount() - 1;
 
         protected override void iCQb()
         {

@@ -66,14 +66,14 @@ namespace G0o
 			// expects one more row than the body count.
 			bool[,] array = selection.oWLU(out startRow, out startColumn, out rowCount, out columnCount);
 			bool wholeWidth = startColumn == 0 && columnCount == n;
-			bool allRows = startRow == -1 && rowCount == Hsyk().FsuY() + 1;
+			bool allRows = startRow == -1 && rowCount == Hsyk().GetItemCount() + 1;
 			for (int i = 0; i < rowCount; i++)
 			{
 				bool flag = true;
 				bool flag2 = false;
 				int row = i + startRow;
 				bool isHeader = row == -1;
-				JnP jnP = (!isHeader) ? Hsyk().Ps4z.GetControl(row).GetControl(0) : null;
+				JnP jnP = (!isHeader) ? Hsyk().InternalListBox.GetControl(row).GetControl(0) : null;
 				for (int j = 0; j < columnCount; j++)
 				{
 					int col = j + startColumn;
@@ -188,7 +188,7 @@ namespace G0o
 				}
 				return null;
 			}
-			if (number < 0 || number >= Hsyk().FsuY())
+			if (number < 0 || number >= Hsyk().GetItemCount())
 			{
 				return null;
 			}
@@ -278,7 +278,7 @@ namespace G0o
 			{
 				columnCount--;
 			}
-			if (i1 < 0 || i2 < 0 || i1 >= Hsyk().FsuY() || i2 >= columnCount)
+			if (i1 < 0 || i2 < 0 || i1 >= Hsyk().GetItemCount() || i2 >= columnCount)
 			{
 				return;
 			}
@@ -318,7 +318,7 @@ namespace G0o
 			{
 				columnCount--;
 			}
-			if (number < 0 || index < 0 || number >= Hsyk().FsuY() || index >= columnCount)
+			if (number < 0 || index < 0 || number >= Hsyk().GetItemCount() || index >= columnCount)
 			{
 				return null;
 			}
@@ -347,7 +347,7 @@ namespace G0o
 			{
 				num--;
 			}
-			if (number < 0 || index < 0 || number >= Hsyk().FsuY() || index >= num)
+			if (number < 0 || index < 0 || number >= Hsyk().GetItemCount() || index >= num)
 			{
 				return null;
 			}
@@ -436,13 +436,13 @@ namespace G0o
 
 		public void isML()
 		{
-			Hsyk().zsup();
+			Hsyk().BeginUpdate();
 			BeginUpdate(true);
 		}
 
 		public void YsMz()
 		{
-			Hsyk().usuX();
+			Hsyk().EndUpdate();
 			EndUpdate();
 		}
 
@@ -452,7 +452,7 @@ namespace G0o
 			{
 				return true;
 			}
-			return Hsyk().dsq2();
+			return Hsyk().IsFocused;
 		}
 
 		public IEnumerable<VnM.jni> Items
@@ -467,9 +467,9 @@ namespace G0o
 			UsvG = new UxCo();
 			ys0n.Clear();
 			// Nothing is rebuilt when there are no rows.
-			if (Hsyk().FsuY() != 0)
+			if (Hsyk().GetItemCount() != 0)
 			{
-				Hsyk().Nsur();
+				Hsyk().Clear();
 				ls0A.ClearControls();
 				xsMg();
 			}
@@ -477,7 +477,7 @@ namespace G0o
 
 		public int Tsyt()
 		{
-			return Hsyk().FsuY();
+			return Hsyk().GetItemCount();
 		}
 
 		public VnM.jni msyh(int i)
@@ -487,17 +487,17 @@ namespace G0o
 
 		public int asyM(JnP b)
 		{
-			return Hsyk().Ps4z.usBy(b);
+			return Hsyk().InternalListBox.usBy(b);
 		}
 
 		public VnM.jni usTS()
 		{
-			return (VnM.jni)(object)Hsyk().JsqK();
+			return (VnM.jni)(object)Hsyk().SelectedItem;
 		}
 
 		public void osTn(VnM.jni b)
 		{
-			Hsyk().RsqQ(b);
+			Hsyk().SelectedItem = b;
 		}
 	}
 }

@@ -15,9 +15,9 @@ namespace G0o
                 return;
             // Paired with the call after the selection is restored, so the remove and re-add
             // sequence is bracketed as one operation.
-            this.Hsyk().zsup();
+            this.Hsyk().BeginUpdate();
 
-            var savedItem = this.Hsyk().JsqK();
+            var savedItem = this.Hsyk().SelectedItem;
             // Sorts a separate copy, because the items are removed from the list while the copy is
             // being walked.
             var items = Wgh.zgc.ITqD<VnM.jni>(this.Items);
@@ -28,13 +28,13 @@ namespace G0o
             
             foreach (var item in items)
             {
-                this.Hsyk().Hsqt(item);
+                this.Hsyk().AddItem(item);
             }
 
             // Runs after the re-adds, so the saved item is in the list again when it is restored.
-            this.Hsyk().RsqQ(savedItem);
-            this.Hsyk().Dsu6(false, false);
-            this.Hsyk().usuX();
+            this.Hsyk().SelectedItem = savedItem;
+            this.Hsyk().UpdateItems(false, false);
+            this.Hsyk().EndUpdate();
 
         }
 

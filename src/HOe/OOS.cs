@@ -1,5 +1,5 @@
 namespace HOe {
-    public partial class OOS<TItem>: Jne.WnS<wOM.BOy<TItem>>
+    public partial class OOS<TItem>: Jne.WnS<global::Quaratia.ObjectListboxItem<TItem>>
         where TItem: GnV.JnP
     {
 public readonly bool ksJY;
@@ -29,8 +29,8 @@ private global::Events.WeakEvent<QvZ.Sv4> clickHandlers;
 protected internal bool Asu4 = false;
 protected internal bool xsuO = false;
 private global::Events.WeakEvent<k2n.VariableEventArgs<TItem>> commitHandlers;
-private global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>> itemAddedHandlers;
-private global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>> itemRemovedHandlers;
+private global::Events.WeakEvent<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>> itemAddedHandlers;
+private global::Events.WeakEvent<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>> itemRemovedHandlers;
 private double Usui = ((double)1);
 private System.Nullable<global::Quaratia.RectD> separatorPadding = null;
 private yO2.qOE<TItem> GetHost ()
@@ -230,11 +230,11 @@ public System.Collections.Generic.IEnumerable<TItem> xsJh ()
 return Wgh.zgc.ATuf<TItem>(Wgh.zgc.Select<int, TItem>(Msum, new YgM.igb<int, TItem>(ysBt)));
 }
 
-public System.Collections.Generic.IEnumerable<wOM.BOy<TItem>> wsJy ()
+public System.Collections.Generic.IEnumerable<global::Quaratia.ObjectListboxItem<TItem>> wsJy ()
 {
-return Wgh.zgc.ATuf<wOM.BOy<TItem>>(Wgh.zgc.Select<int, wOM.BOy<TItem>>(Msum, new YgM.igb<int, wOM.BOy<TItem>>(xsBh)));
+return Wgh.zgc.ATuf<global::Quaratia.ObjectListboxItem<TItem>>(Wgh.zgc.Select<int, global::Quaratia.ObjectListboxItem<TItem>>(Msum, new YgM.igb<int, global::Quaratia.ObjectListboxItem<TItem>>(xsBh)));
 }
-public wOM.BOy<TItem> QsJ0 ()
+public global::Quaratia.ObjectListboxItem<TItem> QsJ0 ()
 {
 if (LsJs() >= 0 && LsJs() <= SsBM() - 1 && (psuJ || nsBA())) return xsBh(LsJs()); return null;
 }
@@ -298,7 +298,7 @@ return SsBM() != 0 ? 0 : -1;
 
 public int QsJO ()
 {
-return SsBM() != 0 ? Wgh.zgc.fTq4<wOM.BOy<TItem>>(this, new HgT.ag8<wOM.BOy<TItem>>(OOS<TItem>.IsSelectable)) : -1;
+return SsBM() != 0 ? Wgh.zgc.fTq4<global::Quaratia.ObjectListboxItem<TItem>>(this, new HgT.ag8<global::Quaratia.ObjectListboxItem<TItem>>(OOS<TItem>.IsSelectable)) : -1;
 }
 
 public int gsJx ()
@@ -308,7 +308,7 @@ return SsBM() - 1;
 
 public int bsJi ()
 {
-return psJB() ? Wgh.zgc.BT4z<wOM.BOy<TItem>>(this, new HgT.ag8<wOM.BOy<TItem>>(OOS<TItem>.IsSelectable)) : SsBM() - 1;
+return psJB() ? Wgh.zgc.BT4z<global::Quaratia.ObjectListboxItem<TItem>>(this, new HgT.ag8<global::Quaratia.ObjectListboxItem<TItem>>(OOS<TItem>.IsSelectable)) : SsBM() - 1;
 }
 
 public void LsW7 (string filter, bool selectMatch)
@@ -389,7 +389,7 @@ if (!this.psuJ)
   return;
 if (this.psuu)
 {
-foreach (wOM.BOy<TItem> row in Wgh.zgc.bTuF<wOM.BOy<TItem>>(this.wsJy(), new YgM.igb<wOM.BOy<TItem>, bool>(OOS<TItem>.IsSelectable)))
+foreach (global::Quaratia.ObjectListboxItem<TItem> row in Wgh.zgc.bTuF<global::Quaratia.ObjectListboxItem<TItem>>(this.wsJy(), new YgM.igb<global::Quaratia.ObjectListboxItem<TItem>, bool>(OOS<TItem>.IsSelectable)))
 {
 row.Selected = true;
 // In a drop-down, a move without the left button has set Asu4, and the owner is then not told
@@ -405,7 +405,7 @@ return;
 }
 if (this.vsBz() == null)
   return;
-wOM.BOy<TItem> BOy = (wOM.BOy<TItem>) this.vsBz().Parent;
+global::Quaratia.ObjectListboxItem<TItem> BOy = (global::Quaratia.ObjectListboxItem<TItem>) this.vsBz().Parent;
 BOy.Selected = true;
 if (this.ksJY && Asu4)
   return;
@@ -420,12 +420,12 @@ if (!this.psuJ)
   return;
 if (this.psuu)
 {
-foreach (wOM.BOy<TItem> row in Wgh.zgc.bTuF<wOM.BOy<TItem>>(this.wsJy(), new YgM.igb<wOM.BOy<TItem>, bool>(OOS<TItem>.IsSelectable)))
+foreach (global::Quaratia.ObjectListboxItem<TItem> row in Wgh.zgc.bTuF<global::Quaratia.ObjectListboxItem<TItem>>(this.wsJy(), new YgM.igb<global::Quaratia.ObjectListboxItem<TItem>, bool>(OOS<TItem>.IsSelectable)))
   row.Selected = false;
 return;
 }
 if (this.vsBz() != null)
-  ((wOM.BOy<TItem>) this.vsBz().Parent).Selected = false;
+  ((global::Quaratia.ObjectListboxItem<TItem>) this.vsBz().Parent).Selected = false;
 }
 
 public void rsW9 (bool selectFirstIfNone = false, bool collapseMultiple = false)
@@ -468,7 +468,7 @@ handlers.Remove(handler);
 
 private void OnItemMouseDown (object sender, QvZ.Sv4 e)
 {
-if (!OOS<TItem>.IsSelectable((wOM.BOy<TItem>) sender))
+if (!OOS<TItem>.IsSelectable((global::Quaratia.ObjectListboxItem<TItem>) sender))
   return;
 GetHost()?.NsuL();
 if (this.IsEffectivelyActive() && !this.mCRX())
@@ -561,7 +561,7 @@ if (!this.EsBo())
   this.bsWe();
   return;
 }
-if (OOS<TItem>.IsSelectable((wOM.BOy<TItem>) sender))
+if (OOS<TItem>.IsSelectable((global::Quaratia.ObjectListboxItem<TItem>) sender))
 {
   this.TsWn();
   this.bsWe();
@@ -589,7 +589,7 @@ private void OnItemMouseMove (object sender, QvZ.Sv4 e)
   // Dragging with the left button pressed moves the selection along. Non-selectable rows clear it.
   if (e.HvP5() == Quaratia.Platform.AxMouseButtons.Left)
   {
-    wOM.BOy<TItem> row = (wOM.BOy<TItem>) sender;
+    global::Quaratia.ObjectListboxItem<TItem> row = (global::Quaratia.ObjectListboxItem<TItem>) sender;
     this.nsJm(OOS<TItem>.IsSelectable(row) ? this.gsBT(row) : -1);
     this.Asu4 = false;
   }
@@ -599,7 +599,7 @@ private void OnItemMouseMove (object sender, QvZ.Sv4 e)
 
 private void OnItemMouseEnter (object sender, System.EventArgs e)
 {
-wOM.BOy<TItem> row = (wOM.BOy<TItem>) sender;
+global::Quaratia.ObjectListboxItem<TItem> row = (global::Quaratia.ObjectListboxItem<TItem>) sender;
 if (!this.JsB5())
   return;
 if (row.RsoB() && OOS<TItem>.IsSelectable(row))
@@ -644,32 +644,32 @@ TItem selected = this.vsBz();
   return args.HvgH();
 }
 
-public void OsJe (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
+public void OsJe (System.EventHandler<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>> handler)
 {
 if (itemAddedHandlers == null) {
-itemAddedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>>();
+itemAddedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>>();
 }
 itemAddedHandlers.Add(handler, true);
 }
-public void nsJc (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
+public void nsJc (System.EventHandler<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>> handler)
 {
-global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>> handlers = itemAddedHandlers;
+global::Events.WeakEvent<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>> handlers = itemAddedHandlers;
 if (handlers == null) {
 return;
 }
 handlers.Remove(handler);
 }
 
-public void msJS (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
+public void msJS (System.EventHandler<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>> handler)
 {
 if (itemRemovedHandlers == null) {
-itemRemovedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>>();
+itemRemovedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>>();
 }
 itemRemovedHandlers.Add(handler, true);
 }
-public void WsJn (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
+public void WsJn (System.EventHandler<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>> handler)
 {
-global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>> handlers = itemRemovedHandlers;
+global::Events.WeakEvent<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>> handlers = itemRemovedHandlers;
 if (handlers == null) {
 return;
 }
@@ -728,7 +728,7 @@ if (indent > (double)(0)) {
 padding = new global::Quaratia.RectD(indent, csBi().Top, indent, csBi().Bottom);
 }
 }
-wOM.BOy<TItem> BOy = new wOM.BOy<TItem>()
+global::Quaratia.ObjectListboxItem<TItem> BOy = new global::Quaratia.ObjectListboxItem<TItem>()
 {
 Padding = padding,
 Height = System.Math.Max(item.Height, item.MinimumHeight) + csBi().Height,
@@ -737,8 +737,8 @@ HorizontalAlignment = !(this.Parent is k0J.s0k) ? Quaratia.Platform.LayoutAlignm
 Content = item,
 Visible = item.VisibleFlag
 };
-// Usui tracks the largest PsWQ over all rows, so adding a row can only raise it.
-this.SsJ1(System.Math.Max(this.gsJ3(), BOy.PsWQ()));
+// Usui tracks the largest ContentWidth over all rows, so adding a row can only raise it.
+this.SsJ1(System.Math.Max(this.gsJ3(), BOy.ContentWidth));
 this.InsertControl(index, BOy, true);
 this.dsW6(BOy);
 item.rCEj(false);
@@ -767,12 +767,12 @@ fnN.xn3.TsF3<string>((object) item, GnV.JnP.ksFi, "");
 }
 }
 }
-this.itemAddedHandlers?.Raise((object) this, new S2p.ValueEventArgs<wOM.BOy<TItem>>(BOy));
+this.itemAddedHandlers?.Raise((object) this, new S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>(BOy));
 }
 
 private void OnItemSizeChanged (object sender, System.EventArgs e)
 {
-wOM.BOy<TItem> row = (wOM.BOy<TItem>) sender;
+global::Quaratia.ObjectListboxItem<TItem> row = (global::Quaratia.ObjectListboxItem<TItem>) sender;
 GnV.JnP control = OOS<TItem>.JsWU(row);
 if (x0K.P0S.xswg((object) control))
 {
@@ -784,7 +784,7 @@ else if (control is V0H.TextLabel)
   // Labels are narrowed by the indent on both sides. A 200-wide row with indent 15 gives 170.
   control.Width = row.Width - (double) 2 * indent;
 }
-this.SsJ1(System.Math.Max(this.gsJ3(), row.PsWQ()));
+this.SsJ1(System.Math.Max(this.gsJ3(), row.ContentWidth));
 }
 
 public void DsWX (TItem item)
@@ -806,19 +806,19 @@ qsWY(index, (TItem) (object) label);
 
 public void tsWL (GnV.JnP item)
 {
-wOM.BOy<TItem> BOy = (wOM.BOy<TItem>) item.Parent;
+global::Quaratia.ObjectListboxItem<TItem> BOy = (global::Quaratia.ObjectListboxItem<TItem>) item.Parent;
 LsWp(BOy);
 cC2p(BOy);
 // The maximum is recomputed over the remaining rows only when the removed row could have held it.
-if (BOy.PsWQ() >= gsJ3())
+if (BOy.ContentWidth >= gsJ3())
 {
 SsJ1((double)0);
-foreach (wOM.BOy<TItem> row in Wgh.zgc.ATu5<wOM.BOy<TItem>>(rs7e()))
+foreach (global::Quaratia.ObjectListboxItem<TItem> row in Wgh.zgc.ATu5<global::Quaratia.ObjectListboxItem<TItem>>(rs7e()))
 {
-SsJ1(System.Math.Max(gsJ3(), row.PsWQ()));
+SsJ1(System.Math.Max(gsJ3(), row.ContentWidth));
 }
 }
-this.itemRemovedHandlers?.Raise((object) this, new S2p.ValueEventArgs<wOM.BOy<TItem>>(BOy));
+this.itemRemovedHandlers?.Raise((object) this, new S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>(BOy));
 }
 
 public void DsWz (System.Collections.Generic.IEnumerable<TItem> items)
@@ -868,9 +868,9 @@ public TItem ysBt (int index)
 {
 return !global::Shared.Numerics.NumberExtensions.IsBetween(index, 0, Wgh.zgc.GT4L(this), true) ? default (TItem) : (TItem) this.GetControl(index).GetControl(0);
 }
-public wOM.BOy<TItem> xsBh (int index)
+public global::Quaratia.ObjectListboxItem<TItem> xsBh (int index)
 {
-return !global::Shared.Numerics.NumberExtensions.IsBetween(index, 0, Wgh.zgc.GT4L(this), true) ? (wOM.BOy<TItem>) null : (wOM.BOy<TItem>) this.GetControl(index);
+return !global::Shared.Numerics.NumberExtensions.IsBetween(index, 0, Wgh.zgc.GT4L(this), true) ? (global::Quaratia.ObjectListboxItem<TItem>) null : (global::Quaratia.ObjectListboxItem<TItem>) this.GetControl(index);
 }
 public int SsBM ()
 {
@@ -944,7 +944,7 @@ switch (key)
     {
       QOo.LOY editor = (object) this.xsoQ() as QOo.LOY;
       if (editor != null)
-        editor.Dsqw(null);
+        editor.EditSelectedItem(null);
     }
     a.RvPa(true);
     break;
@@ -1033,7 +1033,7 @@ public void wsBJ ()
     this.ysBm(index);
 }
 
-private static bool IsSelectable (wOM.BOy<TItem> row)
+private static bool IsSelectable (global::Quaratia.ObjectListboxItem<TItem> row)
 {
 GnV.JnP content = OOS<TItem>.JsWU(row);
 // A row counts as selectable only when it is visible, its content's Rs1f flag is set, and the

@@ -190,7 +190,7 @@ var result = new ArrayList();
 foreach (var package in Packages) if (package.GetBlob() is cOam.GOad) result.Add(package.GetBlob()); return (cOam.GOad[])result.ToArray(typeof(cOam.GOad)); }
 public void SetDocument(cOam.GOad document) {
 if (rootPackage == null) throw new Exception(lLQ0.ELQe.ULf1(417540));
-rootPackage.SetConnectedBlob(document);
+rootPackage.EnsureBlobHasNonEmptyId(document);
 var root = rootPackage.GetBlob();
 // When null is passed, the document taken from the root package is handed on to the other
 // packages.
@@ -198,7 +198,7 @@ if (document == null) document = root as cOam.GOad;
 SetRootObject(root);
 // The lookup maps are updated for each package so that they follow the object the package now
 // holds.
-foreach (var package in OtherPackages) { package.SetConnectedBlob(document); packagesByObject[package.GetBlob()] = package; objectsByPackage[package] = package.GetBlob(); } }
+foreach (var package in OtherPackages) { package.EnsureBlobHasNonEmptyId(document); packagesByObject[package.GetBlob()] = package; objectsByPackage[package] = package.GetBlob(); } }
 public void Attach() {
 rootPackage.GetBlob().OORn(rootPackage);
 rootPackage.GetBlob().sLCA();

@@ -118,14 +118,14 @@ namespace OSb
             public override bool jCSB()
             {
                 hovered = true;
-                HCSw();
+                OnChanged();
                 return base.jCSB();
             }
 
             public override bool OCST()
             {
                 hovered = false;
-                HCSw();
+                OnChanged();
                 return base.OCST();
             }
 

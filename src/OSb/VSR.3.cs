@@ -488,7 +488,7 @@ namespace OSb
 			foreach (VSR.cWv k in list)
 			{
 				k.Update();
-				k.HCSw();
+				k.OnChanged();
 			}
 		}
 

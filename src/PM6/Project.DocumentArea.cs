@@ -148,8 +148,8 @@ namespace PM6
 				handler.zCUS(e);
 			}
 			tJh page = e.Data.cvRW(typeof(tJh)) as tJh;
-			// Pages go to wMY8 whenever HMpC holds. Otherwise only a T83 selection is accepted.
-			if (HMpC() || page != null)
+			// Pages go to wMY8 whenever GetOptionB holds. Otherwise only a T83 selection is accepted.
+			if (GetOptionB() || page != null)
 			{
 				wMY8(page, e);
 			}
@@ -205,7 +205,7 @@ namespace PM6
 			T83 selection = (T83)e.Data.cvRW(typeof(T83));
 			RulerGuide item = (RulerGuide)e.Data.cvRW(typeof(RulerGuide));
 			// The special formats are checked only when no page, selection or item is carried.
-			if (!HMpC() && page == null && selection == null && item == null)
+			if (!GetOptionB() && page == null && selection == null && item == null)
 			{
 				if (e.Data.vvRu(FxDB.bJku(68528)))
 				{
@@ -218,7 +218,7 @@ namespace PM6
 					Yyhu = (string)e.Data.BvRB(FxDB.bJku(80194));
 					Syhq = new Qxqy(vxqL.Zero, RyhJ.Size);
 					Lyh4 = Syhq;
-					FMp9(!HMpC());
+					FMp9(!GetOptionB());
 					XMNA();
 					tMYK(true);
 					kytz = true;
@@ -238,7 +238,7 @@ namespace PM6
 			{
 				return;
 			}
-			if (HMpC() || page != null || selection != null)
+			if (GetOptionB() || page != null || selection != null)
 			{
 				MMY1(e);
 			}
@@ -258,7 +258,7 @@ namespace PM6
 			b24 data = a.Data;
 			FMYQ(data);
 			HMYE(data);
-			FMp9(!HMpC());
+			FMp9(!GetOptionB());
 			XMNA();
 			tMYK(true);
 		}
@@ -299,7 +299,7 @@ namespace PM6
 
 		private void FMYQ(b24 a)
 		{
-			if (HMpC())
+			if (GetOptionB())
 			{
 				return;
 			}
@@ -342,7 +342,7 @@ namespace PM6
 			}
 			sM6S();
 			TM6F();
-			if (HMpC())
+			if (GetOptionB())
 			{
 				Diagram.G0ws(ayhO, oMX5(), Oyhf);
 			}

@@ -9,7 +9,7 @@ namespace PM6
     using Quaratia.DocumentModel.Objects;
     using Quaratia.Platform;
 
-    public partial class DocumentDocumentEditCommandHelper : global::MelsaVan.Models.Grid.GridTrackSizeList
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         /// <summary>
         /// 转换选中的矢量形状

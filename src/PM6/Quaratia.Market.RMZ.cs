@@ -44,7 +44,7 @@ namespace PM6
 			{
 				if (SnapToGuides)
 				{
-					brh<int> horizontalGuides = IMU2(false);
+					brh<int> horizontalGuides = GetGuidePositions(false);
 					int bottomGuide = IMYy(horizontalGuides, rect.Bottom, "");
 					int topGuide = IMYy(horizontalGuides, rect.Top, "");
 					double bottomDelta = bottomGuide - rect.Bottom;
@@ -109,7 +109,7 @@ namespace PM6
 			{
 				if (SnapToGuides)
 				{
-					brh<int> verticalGuides = IMU2(true);
+					brh<int> verticalGuides = GetGuidePositions(true);
 					int rightGuide = IMYy(verticalGuides, rect.Right, "");
 					int leftGuide = IMYy(verticalGuides, rect.Left, "");
 					double rightDelta = rightGuide - rect.Right;

@@ -24,7 +24,6 @@ namespace PM6
     using OSb;
     using hF7;
     using pxsC;
-    using PM6.DocumentDocumentEditCommandHelper;
     using Jm8;
     using ehH;
     using oEk;

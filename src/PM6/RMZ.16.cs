@@ -151,7 +151,7 @@ namespace PM6
             // snap vertically to guides
             if (SnapToGuides)
             {
-                double diffY = IMYy(IMU2(false), position.Y, "") - position.Y;
+                double diffY = IMYy(GetGuidePositions(false), position.Y, "") - position.Y;
                 if (Math.Abs(diffY) <= threshold)
                 {
                     snapY = true;
@@ -201,7 +201,7 @@ namespace PM6
             // snap horizontally to guides
             if (SnapToGuides)
             {
-                double diffX = IMYy(IMU2(true), position.X, "") - position.X;
+                double diffX = IMYy(GetGuidePositions(true), position.X, "") - position.X;
                 if (Math.Abs(diffX) <= threshold)
                 {
                     snapX = true;

@@ -25,8 +25,8 @@ namespace PM6
 		/// </summary>
 		public vxqL XMYh(Qxqy bounds, Direction direction, out bool snappedToGuide)
 		{
-			brh<int> horizontalGuides = IMU2(false);
-			brh<int> verticalGuides = IMU2(true);
+			brh<int> horizontalGuides = GetGuidePositions(false);
+			brh<int> verticalGuides = GetGuidePositions(true);
 
 			snappedToGuide = false;
 

@@ -706,7 +706,7 @@ namespace PM6 {
                     zMpo(pxsC.gxsT.op_Inequality((object)sourceDiagram, (object)null) && pxsC.gxsT.op_Inequality((object)sourceDiagram, (object)QML3()));
                 }
 
-                if (HMpC())
+                if (GetOptionB())
                 {
                     dMYg((qMp7() || sMjZ()) && !LMLz(), context);
                 }
@@ -753,7 +753,7 @@ namespace PM6 {
 
                     try
                     {
-                        if (HMpC() || pxsC.gxsT.op_Inequality((object)diagram, (object)null) || packageData != null)
+                        if (GetOptionB() || pxsC.gxsT.op_Inequality((object)diagram, (object)null) || packageData != null)
                         {
                             args.DropEffect = LMLz() ? Quaratia.Platform.AxDragDropEffects.Copy : Quaratia.Platform.AxDragDropEffects.Move;
 
@@ -761,7 +761,7 @@ namespace PM6 {
 
                             try
                             {
-                                if (HMpC() || pxsC.gxsT.op_Inequality((object)diagram, (object)null))
+                                if (GetOptionB() || pxsC.gxsT.op_Inequality((object)diagram, (object)null))
                                 {
                                     xM63(context);
                                 }

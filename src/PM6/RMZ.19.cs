@@ -280,7 +280,7 @@ namespace PM6
 
 		private void HMYE(I2Z.b24 data)
 		{
-			if (this.HMpC())
+			if (this.GetOptionB())
 			{
 				if (this.fyhW)
 				{
@@ -346,7 +346,7 @@ namespace PM6
 			try
 			{
 				this.mywd.SetFocused(false);
-				bool flag = HMpC();
+				bool flag = GetOptionB();
 				bool flag2 = flag;
 				if (flag2)
 				{

@@ -121,7 +121,7 @@ namespace PM6
             gxqi.Qxqy selectionBounds = gxqi.Qxqy.BWy2;
             // Only one source supplies the selection bounds, checked in this order; if none
             // applies the bounds stay BWy2 and the LWyC check below skips drawing them.
-            if ((HMpC() || JMpd()) && Uyha)
+            if ((GetOptionB() || JMpd()) && Uyha)
             {
                 using (cMSb(context, true))
                 {

@@ -23,7 +23,7 @@ namespace PM6
 
 		private bool NM6a(QvZ.Sv4 args, Ix7j.jx7C view)
 		{
-			if (!this.gMpI() && !this.HMpC())
+			if (!this.gMpI() && !this.GetOptionB())
 				this.cMLX(this.wMS2(this.mMzT()) as LSO.Zone);
 
 			if (!this.aMjY())
@@ -132,7 +132,7 @@ namespace PM6
 		{
 			if (!this.wMXR() || this.aMjY())
 				return false;
-			if (!G2e.a2K.Left(args.HvP5()) || this.HMpC() || this.qyhI == null)
+			if (!G2e.a2K.Left(args.HvP5()) || this.GetOptionB() || this.qyhI == null)
 				return false;
 			// A drag starts only after the pointer has moved more than 8 units from eyhP, so small
 			// jitters during a click never begin a move.
@@ -144,11 +144,11 @@ namespace PM6
 
 		public void fM6k(YJv.oJ2 item)
 		{
-			if (this.HMpC())
+			if (this.GetOptionB())
 				return;
 
 			this.iyhm = true;
-			this.NMpb(true);
+			this.SetOptionB(true);
 			// DyhB is three times the aMjO() value.
 			this.DyhB = this.aMjO().Scale(3d);
 			this.EMYd();
@@ -190,15 +190,15 @@ namespace PM6
 			}
 
 			this.EM6E();
-			// NMpb(true) at the start is always paired with NMpb(false) here, including when
+			// SetOptionB(true) at the start is always paired with SetOptionB(false) here, including when
 			// nothing gets dragged.
-			this.NMpb(false);
+			this.SetOptionB(false);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
 		private bool LMLz()
 		{
-			if (this.HMpC() && AppRuntime.AppHost.IsKeyDown(AppRuntime.AppHost.SitePageFileLookup.JCnV()))
+			if (this.GetOptionB() && AppRuntime.AppHost.IsKeyDown(AppRuntime.AppHost.SitePageFileLookup.JCnV()))
 				return !AppRuntime.AppHost.IsKeyDown(AppRuntime.AppHost.SitePageFileLookup.VCnT());
 			return false;
 		}
@@ -213,7 +213,7 @@ namespace PM6
 		{
 			using (Client.OR8(true, null))
 			{
-				this.QMYD(view, this.HMpC() ? Quaratia.Platform.GeometryEditType.Move : Quaratia.Platform.GeometryEditType.None);
+				this.QMYD(view, this.GetOptionB() ? Quaratia.Platform.GeometryEditType.Move : Quaratia.Platform.GeometryEditType.None);
 
 				if (this.yyh2 != null)
 				{
@@ -317,7 +317,7 @@ namespace PM6
 
 			this.EM6E();
 			this.SM6G();
-			this.NMpb(false);
+			this.SetOptionB(false);
 			this.sM6S();
 		}
 

@@ -83,7 +83,7 @@ namespace PM6
 			{
 				syhk = args.Location;
 				QMz0(exQj.dxQC.ymrJ(syhk, gesture));
-				if (HMpC() || JMpd())
+				if (GetOptionB() || JMpd())
 				{
 					return;
 				}
@@ -230,7 +230,7 @@ namespace PM6
 				OyhN.Start();
 				return;
 			}
-			if (!JMpd() && !HMpC() && !pM1.mM5.UWK.JyYm())
+			if (!JMpd() && !GetOptionB() && !pM1.mM5.UWK.JyYm())
 			{
 				OyhN.Stop();
 				return;
@@ -254,7 +254,7 @@ namespace PM6
 			EyhY = iM62(bounds.Left, bounds.Right, point.X, 5d);
 			Eyhr = iM62(bounds.Top, bounds.Bottom, point.Y, 5d);
 			// Deep in the band (level 4) this overrides iyhm so scrolling starts anyway.
-			if (HMpC() && (xyhn >= 4 || oyhU >= 4))
+			if (GetOptionB() && (xyhn >= 4 || oyhU >= 4))
 			{
 				iyhm = false;
 			}
@@ -266,7 +266,7 @@ namespace PM6
 
 		private bool TM6F()
 		{
-			if (OMLw() || gMpI() || JMpd() || HMpC() || pM1.mM5.UWK.JyYm())
+			if (OMLw() || gMpI() || JMpd() || GetOptionB() || pM1.mM5.UWK.JyYm())
 			{
 				return false;
 			}

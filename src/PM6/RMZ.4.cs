@@ -21,7 +21,7 @@ namespace PM6
 {    /// <summary>
 	/// 该类表示标尺UI。
 	/// </summary>
-	public partial class RMZ : SMFC
+	public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 		#region 标尺画相关代码
 

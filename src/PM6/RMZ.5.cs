@@ -12,7 +12,7 @@ using Position = Quaratia.Platform.Position;
 
 namespace PM6
 {
-    public partial class RMZ : PageModule
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         /***************************************************/
         // Detail Methods

@@ -11,7 +11,7 @@ using Quaratia.DocumentModel.Objects.RepeaterData;
 
 namespace PM6
 {
-  public partial class RMZ : Wrkspace
+  public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
   {
     /// <summary>
     /// The pending handler lists are cleared first, so no handler stays referenced after disposal.
@@ -51,6 +51,16 @@ namespace PM6
     public bool bMXq()
     {
       return Pytq;
+    }
+
+    public tn0.Vnt OMpT()
+    {
+      return mywd.Host;
+    }
+
+    public hF7.SameContainerObjectList Selection
+    {
+      get { return cyt1; }
     }
   }
 }

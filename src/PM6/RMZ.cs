@@ -358,7 +358,7 @@ namespace PM6 {
             this.EMc6(context);
           }
           if (!this.gMpI()) {
-            if (!this.HMpC()) {
+            if (!this.GetOptionB()) {
               var hotZoneEnumerator = GS2.ZoneExtensions.Visible<LSO.Zone>(this.pMp3().HotZones).GetEnumerator();
               try {
                 while (hotZoneEnumerator.MoveNext()) {
@@ -389,7 +389,7 @@ namespace PM6 {
           }
           this.LMpq().hyq3();
           if (!this.OMLw()) {
-            if (!this.gMpI() && !this.HMpC() && !jSk.DiagramModeExtMethods.hygT(this.cMjt())) {
+            if (!this.gMpI() && !this.GetOptionB() && !jSk.DiagramModeExtMethods.hygT(this.cMjt())) {
               if (!Client.VCAm()) {
                 YJv.oJ2 hovered = this.kMrd();
                 if (hovered != null) {

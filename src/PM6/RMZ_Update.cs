@@ -13,7 +13,7 @@ using Point = System.Drawing.Point;
 
 namespace PM6
 {
-  public partial class RMZ : Wrkspace
+  public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
   {
     public Client Client
     {

@@ -595,18 +595,18 @@ namespace Q4Y
             title.Margin = new global::Quaratia.RectD(14d, 10d);
 
             QOo.LOY list = new QOo.LOY();
-            list.PsqS(true);
-            list.Ssqp(true);
-            list.Ys4w(false);
-            list.isqa(false);
-            list.Xs4M(false);
-            list.AsqZ(global::Quaratia.RectD.Zero);
-            list.GsqD(global::Quaratia.RectD.Zero);
+            list.HotTracking = true;
+            list.ScrollEnabled = true;
+            list.ShowBorder = false;
+            list.EnableMenu = false;
+            list.AllowDrag = false;
+            list.ItemPadding = global::Quaratia.RectD.Zero;
+            list.ListPadding = global::Quaratia.RectD.Zero;
 
             this.m_recentFilesPanel.AddControls(new GnV.JnP[] { title, list });
             // A separator is also placed above the first row, so every row sits between two
             // separators.
-            list.Hsqt(CreateRowSeparator());
+            list.AddItem(CreateRowSeparator());
 
             this.m_recentFilesByRow = new Dictionary<VnM.jni, string>();
 
@@ -627,8 +627,8 @@ namespace Q4Y
                 V0H.TextLabel label = CreateLinkLabel(global::MelsaVan.StringExtensions.Truncate(IVT.HVG.FileName(fileName, false), 45, true), fileName, "", false, norratra.HtN.Current.lvNM());
                 row.AddControls(new GnV.JnP[] { icon, label });
 
-                list.Hsqt(row);
-                list.Hsqt(CreateRowSeparator());
+                list.AddItem(row);
+                list.AddItem(CreateRowSeparator());
             }
         }
 

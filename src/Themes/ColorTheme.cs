@@ -242,6 +242,124 @@ namespace Themes
         public nxAg.NxAU TourPopUpPrevTextColor => nxAg.NxAU.wmF2();
         public nxAg.NxAU TourPopUpDotColor => nxAg.NxAU.bmd3();
 
+        public nxAg.NxAU IconColor => StrongContrastUiColor;
+        public nxAg.NxAU IconSelectedColor => PrimaryUiAccentColor;
+        public nxAg.NxAU IconUnfocusedColor => SoftContrastUiColor;
+
+        // Build C's callers reach the colours through these obfuscated accessors.
+        public nxAg.NxAU QvET() => IconSelectedColor;
+        public nxAg.NxAU FvEt() => IconColor;
+        public nxAg.NxAU FvEm() => IconUnfocusedColor;
+        public nxAg.NxAU wvIt() => IconColor;
+        public nxAg.NxAU hvIA() => IconColor;
+        public nxAg.NxAU GvEz() => IconSelectedColor;
+        public nxAg.NxAU yvIM() => IconUnfocusedColor;
+        public nxAg.NxAU evEr() => DynamicPanelColor;
+        public nxAg.NxAU dvIi() => RepeaterColor;
+        public nxAg.NxAU ACeQ() => RepeaterColor;
+        public nxAg.NxAU uvEc() => HotspotColor;
+        public nxAg.NxAU EvE9() => SelectionColor;
+        public nxAg.NxAU lvEF() => SelectionHandleColor;
+        public nxAg.NxAU pvE2() => SelectionBorderColor;
+        public nxAg.NxAU tvIJ() => SelectionBorderColor;
+        public nxAg.NxAU dvGt() => LinkSelectedColor;
+        public nxAg.NxAU ivGT() => LinkSelectedColor;
+        public nxAg.NxAU Lvlh() => ButtonGroupSelectedColor;
+        public nxAg.NxAU avG7() => PrimaryButtonColor;
+        public nxAg.NxAU gvGV() => PrimaryButtonPressedColor;
+        public nxAg.NxAU LvGH() => PrimaryButtonDisabledColor;
+        public nxAg.NxAU NvGd() => PrimaryButtonDisabledTextColor;
+        public nxAg.NxAU dvGP() => ConfirmButtonColor;
+        public nxAg.NxAU UvGI() => ConfirmButtonPressedColor;
+        public nxAg.NxAU vvGG() => Lighten(ConfirmButtonColor);
+        public nxAg.NxAU ovGZ() => TourPopUpHeader;
+        public nxAg.NxAU AvGb() => Darken(TourPopUpHeader);
+        public nxAg.NxAU ivlu() => SecondaryButtonBorderColor;
+        public nxAg.NxAU MvlB() => Darken(SecondaryButtonBorderColor);
+        public nxAg.NxAU zvlm() => SecondaryButtonDisabledBorderColor;
+        public nxAg.NxAU uvGf() => ButtonBorderColor;
+        public nxAg.NxAU MvGc() => DisabledBorderColor;
+        public nxAg.NxAU AvER() => CheckBoxCheckedColor;
+        public nxAg.NxAU LvEu() => CheckBoxMouseOverBorderColor;
+        public nxAg.NxAU TvE4() => CheckBoxBorderColor;
+        public nxAg.NxAU GvEZ() => ModalOverlayColor;
+        public nxAg.NxAU ovGu() => NodeTextDisabledColor;
+        public nxAg.NxAU zvGR() => NodeTextSelectedColor;
+        public nxAg.NxAU rvG4() => NodeTextEditingColor;
+        public nxAg.NxAU fvEB() => NodeIconColor;
+        public nxAg.NxAU fvEi() => RichTextBoxHintColor;
+        public nxAg.NxAU kvEX() => SuccessColor;
+        public nxAg.NxAU evEj() => ArchivedStyleColor;
+        public nxAg.NxAU YvGm() => InactiveColor;
+        public nxAg.NxAU OvIx() => SliceColor;
+        public nxAg.NxAU MvIp() => SnapGuideColor;
+        public nxAg.NxAU VvI6() => GuideColor;
+        public nxAg.NxAU GvIv() => GridColor;
+        public nxAg.NxAU JvGU() => CurrentFocusColor;
+        public nxAg.NxAU HvE8() => PanelBackColor;
+        public nxAg.NxAU tvGS() => PanelTextColor;
+        public nxAg.NxAU lvEM() => PanelBorderDarkColor;
+        public nxAg.NxAU NvIz() => FootnoteBackgroundColor;
+        public nxAg.NxAU Wvl0() => DataGridHeaderPressedColor;
+        public nxAg.NxAU HCiA() => LightUiColor;
+        public nxAg.NxAU gCeJ() => LightUiColor;
+        public nxAg.NxAU aCeP() => TextBoxEditBackgroundColor;
+        public nxAg.NxAU uCiP() => SecondaryBackgroundColor;
+        public nxAg.NxAU YCi5() => ToolbarBorderColor;
+        public nxAg.NxAU qCiy() => ToolbarBorderColor;
+        public nxAg.NxAU ICeq() => PreviewToolbarBackgroundColor;
+        public nxAg.NxAU pCeB() => PreviewToolbarBorderColor;
+        public nxAg.NxAU UCeT() => PreviewToolbarTextColor;
+        public nxAg.NxAU ECib() => LightBorderColor;
+        public nxAg.NxAU ACeN() => ButtonTextColor;
+        public nxAg.NxAU ECie() => ButtonDisabledTextColor;
+        public nxAg.NxAU gCiH() => SelectListHighlightColor;
+        public nxAg.NxAU bCeC() => SelectListBackColor;
+        public nxAg.NxAU HCeM() => DataGridTextColor;
+        public nxAg.NxAU PCer() => CanvasBorderColor;
+        public nxAg.NxAU nCet() => CanvasBorderColor;
+        public nxAg.NxAU aCen() => RulerBackgroundColor;
+        public nxAg.NxAU pCix() => PopupBackgroundColor;
+        public nxAg.NxAU sCii() => TabGroupBackgroundColor;
+        public nxAg.NxAU EvGr() => ButtonGroupSelectedColor;
+        public nxAg.NxAU aCiY() => TabGroupSelectedTabColor;
+        public nxAg.NxAU nCin() => MenuTextColor;
+        public nxAg.NxAU XCia() => MenuSeparatorColor;
+        public nxAg.NxAU SCeS() => DataGridGridLineColor;
+        public nxAg.NxAU ACeh() => DataGridHeaderBorderColor;
+        public nxAg.NxAU yCed() => DataGridHeaderColor;
+        public nxAg.NxAU qCeb() => DataGridHeaderTextColor;
+        public nxAg.NxAU qCeH() => DataGridHeaderSelectedColor;
+        public nxAg.NxAU zCe6() => FloatingEditorBorderColor;
+        public nxAg.NxAU ECeR() => FloatingEditorContainerColor;
+        public nxAg.NxAU FCeg() => ScrollBarColor;
+        public nxAg.NxAU xCeW() => ScrollBarThumbColor;
+        public nxAg.NxAU VCeA() => SplitterColor;
+        public nxAg.NxAU wCep() => PanelBorderColor;
+        public nxAg.NxAU ACeL() => PanelHeaderColor;
+        public nxAg.NxAU fCef() => TabGroupBackgroundColor;
+        public nxAg.NxAU fCe2() => ToolboxBackgroundColor;
+        public nxAg.NxAU FCiE() => ToolboxHeaderColor;
+        public nxAg.NxAU NCej() => AnnotationSelectedTextColor;
+        public nxAg.NxAU QCeo() => IxToolboxHeaderColor;
+        public nxAg.NxAU pCeK() => IxToolboxBorderColor;
+        public nxAg.NxAU RCex() => IxTreeNodeSelectedTextColor;
+        public nxAg.NxAU PCei() => IxTreeNodeSelectedColor;
+        public nxAg.NxAU hCee() => IxTreeNodeHoverColor;
+        public nxAg.NxAU ICi1() => TextBoxFocusBorderColor;
+        public nxAg.NxAU CvQn(string name) => GetColorByName(name);
+        public nxAg.NxAU KvQS(nxAg.NxAU color) => ResolveColor(color);
+
+        public nxAg.NxAU kvQc(nxAg.NxAU color)
+        {
+            nxAg.NxAU replacement;
+            if (ColorReplacements.TryGetValue(color, out replacement))
+            {
+                return replacement;
+            }
+            return color;
+        }
+
         private static nxAg.NxAU ShadeColor => nxAg.NxAU.Black;
         private static double DarkenAmount => 0.1;
         private static double LightenAmount => 0.7;

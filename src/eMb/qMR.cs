@@ -639,7 +639,7 @@ namespace eMb
             // Clearing the stop keeps the reused zone out of ActiveStopZones until it is given a
             // new one.
             zone.xyy3 = null;
-            zone.HCSw();
+            zone.OnChanged();
             this.CommitFill(newIndex);
             this.SetSelectedIndex(newIndex);
             return true;
@@ -719,7 +719,7 @@ namespace eMb
             if (selection != null)
             {
                 selection.Xyyi(false);
-                selection.HCSw();
+                selection.OnChanged();
             }
         }
 
@@ -768,7 +768,7 @@ namespace eMb
                     this.SetSelectedIndex(stopZone.zyyF);
                 }
             }
-            zone.HCSw();
+            zone.OnChanged();
         }
 
         public override bool ECUp(QvZ.Sv4 mouse, Ix7j.jx7C context)

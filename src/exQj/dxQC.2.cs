@@ -47,6 +47,74 @@ namespace exQj
         }
 
         /// <summary>
+        /// Union of the bounding rectangles of all shapes; an empty sequence gives the empty
+        /// rectangle (build B's twin is lrVk.hrVA.mnXI).
+        /// </summary>
+        public static gxqi.Qxqy em6p(System.Collections.Generic.IEnumerable<SxqS.SxqM> shapes)
+        {
+            var list = new System.Collections.Generic.List<SxqS.SxqM>(shapes);
+            if (list.Count == 0)
+            {
+                return gxqi.Qxqy.rWyH;
+            }
+            gxqi.Qxqy result = list[0].BoundingRect;
+            for (int i = 1; i < list.Count; i++)
+            {
+                result = Em6r(result, list[i].BoundingRect, true);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The rectangle taken from page to world units through graphics, by its top-left and
+        /// bottom-right corners (build B's twin is lrVk.hrVA.WnX5).
+        /// </summary>
+        public static gxqi.Qxqy umrT(gxqi.Qxqy rect, object graphics)
+        {
+            var corners = new[] { rect.Location, new global::Geometry.Vector2D(rect.Right, rect.Bottom) };
+            ((Ix7j.jx7C)graphics).UCxu(Quaratia.Platform.Drawing.AxCoordinateSpace.World, Quaratia.Platform.Drawing.AxCoordinateSpace.Page, corners);
+            return corners[0].RectTo(corners[1]);
+        }
+
+        /// <summary>
+        /// The rectangle taken from world to page units as Cmr0 does, rounded to whole units
+        /// (build B's twin is lrVk.hrVA.bnXJ).
+        /// </summary>
+        public static gxqi.Qxqy wmrv(gxqi.Qxqy rect, object graphics)
+        {
+            var r = Cmr0(rect, graphics);
+            return new gxqi.Qxqy(Math.Round(r.X), Math.Round(r.Y), Math.Round(r.Width), Math.Round(r.Height));
+        }
+
+        /// <summary>The point in page units turned into world units (build B's twin is lrVk.hrVA.MnX6).</summary>
+        public static global::Geometry.Vector2D ymrJ(global::Geometry.Vector2D point, object graphics)
+        {
+            var points = new[] { point };
+            ((Ix7j.jx7C)graphics).UCxu(Quaratia.Platform.Drawing.AxCoordinateSpace.World, Quaratia.Platform.Drawing.AxCoordinateSpace.Page, points);
+            return points[0];
+        }
+
+        /// <summary>The point in world units turned into page units (build B's twin is lrVk.hrVA.mnXs).</summary>
+        public static global::Geometry.Vector2D emru(global::Geometry.Vector2D point, object graphics)
+        {
+            var points = new[] { point };
+            ((Ix7j.jx7C)graphics).UCxu(Quaratia.Platform.Drawing.AxCoordinateSpace.Page, Quaratia.Platform.Drawing.AxCoordinateSpace.World, points);
+            return points[0];
+        }
+
+        /// <summary>
+        /// The size in page units turned into world units. It is transformed as a vector from the
+        /// origin, so only the scale applies (build B's twin is lrVk.hrVA.lnXd).
+        /// </summary>
+        public static global::Quaratia.SizeD jmrm(global::Quaratia.SizeD size, object graphics)
+        {
+            var points = new[] { global::Geometry.Vector2D.Zero, new global::Geometry.Vector2D(size.Width, size.Height) };
+            ((Ix7j.jx7C)graphics).UCxu(Quaratia.Platform.Drawing.AxCoordinateSpace.World, Quaratia.Platform.Drawing.AxCoordinateSpace.Page, points);
+            var d = points[1] - points[0];
+            return new global::Quaratia.SizeD(d.X, d.Y);
+        }
+
+        /// <summary>
         /// The scope an element paints in: the drawing state is saved and painting is clipped to
         /// the element's own area; Dispose pops the clip and puts the saved state back.
         /// </summary>

@@ -1,12 +1,11 @@
 using System;
-using GnV;
 
 namespace k2n
 {
   /// <summary>
-  /// The payload must derive from Request and is fixed at construction.
+  /// The payload is fixed at construction.
   /// </summary>
-  public class VariableEventArgs<TValue> : EventArgs where TValue : Request
+  public class VariableEventArgs<TValue> : EventArgs
   {
     private readonly TValue value;
 
@@ -21,6 +20,14 @@ namespace k2n
     {
       this.value = value;
     }
+
+    /// <summary>Build C's name for <see cref="Value"/>.</summary>
+    public TValue nvgd() => value;
+
+    /// <summary>Build C's names for reading and setting <see cref="Handled"/>.</summary>
+    public bool HvgH() => Handled;
+
+    public void IvgF(bool handled) => Handled = handled;
 
   }
 }

@@ -76,7 +76,7 @@ namespace kMS
         {
             Yyy8 = Ayy1.Invert() * a;
             SetRectangle(new Qxqy(Center - HMM.Ayyb / 2.0, HMM.Ayyb));
-            HCSw();
+            OnChanged();
         }
 
         /// <summary>

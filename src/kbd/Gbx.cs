@@ -31,7 +31,7 @@ namespace kbd
 			hintLabel = label;
 
 			entryList = new QOo.LOY();
-			entryList.Ls4V(new EventHandler<k2n.VariableEventArgs<GnV.JnP>>(OnEntryChosen));
+			entryList.InternalListBox.HsJ2(new EventHandler<k2n.VariableEventArgs<GnV.JnP>>(OnEntryChosen));
 
 			layout.AddControls(new GnV.JnP[]
 			{

@@ -252,7 +252,7 @@ namespace lMo
 					if (ly6C != value)
 					{
 						ly6C = value;
-						HCSw();
+						OnChanged();
 					}
 				}
 			}
@@ -328,7 +328,7 @@ namespace lMo
 				}
 				// The hover flag is set after the connector-tool hint so the repaint sees both.
 				vy6Z = true;
-				HCSw();
+				OnChanged();
 				return base.jCSB();
 			}
 
@@ -340,7 +340,7 @@ namespace lMo
 					Mode.dyiE().HyPs.Wyap(Guid.Empty);
 				}
 				vy6Z = false;
-				HCSw();
+				OnChanged();
 				return base.OCST();
 			}
 

@@ -35,7 +35,7 @@ namespace nMe
             // derived from it.
             xyy3.QmAG(num);
             SetRectangle(new Qxqy(Location, YyyH));
-            HCSw();
+            OnChanged();
             cyyP().gyM7();
             cyyP().WyMR();
             this.Scaled(a, b, c);
@@ -47,7 +47,7 @@ namespace nMe
         public void Uyyd()
         {
             this.SetRectangle(new Qxqy(this.Location, HMK.YyyH));
-            this.HCSw();
+            this.OnChanged();
         }
 
         public vxqL Location

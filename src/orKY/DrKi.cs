@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Quaratia.Platform.RichTextServices;
 using BGc;
 using FHt;

@@ -46,7 +46,7 @@ namespace pMg
       dyTD();
       foreach(RWS item in GetZones())
       {
-        item.HCSw();
+        item.OnChanged();
       }
     }
 
@@ -248,7 +248,7 @@ namespace pMg
       {
         if(a)
         {
-          HCSw();
+          OnChanged();
         }
         // Bounds are divided by the editor scale, so at scale 2 a 100-wide object gets a 50-wide
         // zone; Render uses the same factor.

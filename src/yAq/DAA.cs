@@ -102,20 +102,20 @@ namespace yAq
             base.QCMc(mouseEvent);
         }
 
-        private wOM.BOy<TControl> FindControlAt(global::Geometry.Vector2D location)
+        private global::Quaratia.ObjectListboxItem<TControl> FindControlAt(global::Geometry.Vector2D location)
         {
             IEnumerable<GnV.JnP> children = itemStack.rs7e();
-            wOM.BOy<TControl> result = (object)Wgh.zgc.dTqq<GnV.JnP>(children, control => control.RsoB()) as wOM.BOy<TControl>;
+            global::Quaratia.ObjectListboxItem<TControl> result = (object)Wgh.zgc.dTqq<GnV.JnP>(children, control => control.RsoB()) as global::Quaratia.ObjectListboxItem<TControl>;
             if (result == null)
             {
                 // With no control under the pointer, a point above the stack targets one end entry
                 // and any other point targets the other end.
                 if (!(location.Y < itemStack.Top))
                 {
-                    return Wgh.zgc.cTq1<wOM.BOy<TControl>>(itemStack);
+                    return Wgh.zgc.cTq1<global::Quaratia.ObjectListboxItem<TControl>>(itemStack);
                 }
 
-                result = Wgh.zgc.RTqu<wOM.BOy<TControl>>(itemStack);
+                result = Wgh.zgc.RTqu<global::Quaratia.ObjectListboxItem<TControl>>(itemStack);
             }
 
             return result;
@@ -124,8 +124,8 @@ namespace yAq
         private int GetDropIndex(global::Geometry.Vector2D location)
         {
             int currentIndex = itemStack.usBy(draggedControl);
-            wOM.BOy<TControl> target = FindControlAt(location);
-            int targetIndex = Wgh.zgc.GT4Z<wOM.BOy<TControl>>(itemStack, target);
+            global::Quaratia.ObjectListboxItem<TControl> target = FindControlAt(location);
+            int targetIndex = Wgh.zgc.GT4Z<global::Quaratia.ObjectListboxItem<TControl>>(itemStack, target);
 
             // Moving up, dropping below the target's centre lands after it; moving down, the
             // dragged entry's removal shifts later indices down by one, hence targetIndex - 1
@@ -181,7 +181,7 @@ namespace yAq
             base.OnPaint(paintEvent);
             Ix7j.jx7C graphics = paintEvent.uvkq();
             graphics.JCyH(new global::Strokes.StrokePen(nxAg.NxAU.vm72(4288124823u)), ClientRectangle);
-            wOM.BOy<TControl> target = FindControlAt(mouseLocation);
+            global::Quaratia.ObjectListboxItem<TControl> target = FindControlAt(mouseLocation);
             // The drop line is drawn only while dragging among two or more entries.
             if (!csDK || itemStack.SsBM() <= 1)
             {

@@ -39,12 +39,12 @@ namespace EditorControls.TabStrips
             dynamicPanels = new List<DynamicPanel>();
             psgq(false);
             MsgR(false);
-            PsqS(true);
-            Ssqp(true);
-            Ys4w(false);
-            isqa(false);
-            Xs4M(false);
-            AsqZ(TabPadding);
+            HotTracking = true;
+            ScrollEnabled = true;
+            ShowBorder = false;
+            EnableMenu = false;
+            AllowDrag = false;
+            ItemPadding = TabPadding;
         }
 
         public double RequiredWidth { get; private set; }
@@ -87,7 +87,7 @@ namespace EditorControls.TabStrips
 
         public void SetDynamicPanels(IEnumerable<DynamicPanel> panels)
         {
-            Nsur();
+            Clear();
             // RequiredWidth must be reset before the tabs are rebuilt, because CreateTab only ever
             // raises it.
             RequiredWidth = 0d;
@@ -96,7 +96,7 @@ namespace EditorControls.TabStrips
             // the inner area then gets 9 extra pixels instead of 2 fewer.
             hasOverflow = dynamicPanels.Count > 10;
             IEnumerable<GnV.JnP> tabs = Wgh.zgc.Select<DynamicPanel, GnV.JnP>(dynamicPanels, new Func<DynamicPanel, int, GnV.JnP>(CreateTab));
-            Rsqh(tabs);
+            AddItems(tabs);
             // The visible width is clamped to 190..270, while the inner area below is at least 190
             // and otherwise takes the full RequiredWidth. Overly wide content therefore goes into
             // the inner area rather than widening the pop-up past 270.
@@ -104,9 +104,9 @@ namespace EditorControls.TabStrips
             // Each row is 28 high. For example, 14 panels give a visible height of 10 * 28 = 280
             // and an inner height of 14 * 28 = 392.
             Size = new global::Quaratia.SizeD(width, Math.Min(Wgh.zgc.Count<DynamicPanel>(dynamicPanels), 10) * 28);
-            Ps4z.Size = new global::Quaratia.SizeD(Math.Max(RequiredWidth, 190d), Wgh.zgc.Count<DynamicPanel>(dynamicPanels) * 28);
+            InternalListBox.Size = new global::Quaratia.SizeD(Math.Max(RequiredWidth, 190d), Wgh.zgc.Count<DynamicPanel>(dynamicPanels) * 28);
             double tabsWidth = RequiredWidth - 2d;
-            double tabsHeight = hasOverflow ? Ps4z.Height + 9d : Ps4z.Height - 2d;
+            double tabsHeight = hasOverflow ? InternalListBox.Height + 9d : InternalListBox.Height - 2d;
             jsgZ(new global::Quaratia.SizeD(tabsWidth, tabsHeight));
         }
 

@@ -10,7 +10,7 @@ namespace QuaratiaRP.Ui
         /// <summary>Called when an item is clicked, with the item's control.</summary>
         public void AddItemClickedHandler(EventHandler<k2n.VariableEventArgs<GnV.JnP>> handler)
         {
-            Ls4V(handler);
+            InternalListBox.HsJ2(handler);
         }
     }
 }

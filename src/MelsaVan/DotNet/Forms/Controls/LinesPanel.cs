@@ -569,17 +569,17 @@ namespace MelsaVan.DotNet.Forms.Controls
             this.InternalListBox.SsJ8(new EventHandler(this.OnListSelectionChanged));
             // Row paint handlers are attached when a row is added and detached when it is removed,
             // so the drop marker can be drawn on any row without leaking handlers.
-            this.InternalListBox.OsJe(new EventHandler<S2p.ValueEventArgs<wOM.BOy<TLine>>>(this.OnRowAdded));
-            this.InternalListBox.msJS(new EventHandler<S2p.ValueEventArgs<wOM.BOy<TLine>>>(this.OnRowRemoved));
+            this.InternalListBox.OsJe(new EventHandler<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TLine>>>(this.OnRowAdded));
+            this.InternalListBox.msJS(new EventHandler<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TLine>>>(this.OnRowRemoved));
             this.ShowBorder = true;
         }
 
-        private void OnRowRemoved(object sender, S2p.ValueEventArgs<wOM.BOy<TLine>> e)
+        private void OnRowRemoved(object sender, S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TLine>> e)
         {
             e.Value.YsdO(new EventHandler<rvy.pvb>(this.OnRowPaint));
         }
 
-        private void OnRowAdded(object sender, S2p.ValueEventArgs<wOM.BOy<TLine>> e)
+        private void OnRowAdded(object sender, S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TLine>> e)
         {
             e.Value.KeyPress += new EventHandler<rvy.pvb>(this.OnRowPaint);
         }
@@ -590,7 +590,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             {
                 return;
             }
-            int rowIndex = this.InternalListBox.gsBT((wOM.BOy<TLine>)sender);
+            int rowIndex = this.InternalListBox.gsBT((global::Quaratia.ObjectListboxItem<TLine>)sender);
             int insertionIndex = this.DropIndex;
             // The row at the drop index draws the marker along its top edge.
             if (rowIndex == insertionIndex)
@@ -1002,7 +1002,7 @@ namespace MelsaVan.DotNet.Forms.Controls
                 e.ShowIndicator = true;
                 e.DropEffect = AxDragDropEffects.Move;
                 global::Geometry.Vector2D location = e.Location + this.Isg3();
-                wOM.BOy<TLine> row = fnN.xn3.hsFK(this.InternalListBox, location) as wOM.BOy<TLine>;
+                global::Quaratia.ObjectListboxItem<TLine> row = fnN.xn3.hsFK(this.InternalListBox, location) as global::Quaratia.ObjectListboxItem<TLine>;
                 if (row != null)
                 {
                     // A pointer below a row's vertical midpoint drops after that row; otherwise it

@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using EventArgs = System.EventArgs;
+using Quaratia;
+using Quaratia.Constants;
+using ElI;
+using nref;
+using SzW;
+using Vrr4;
+using Xre0;
+
+
+namespace nref
+{
+    public partial class Nred
+    {
+        readonly PersistMap initialProperties;
+        public PersistMap onJW()
+        {
+            return initialProperties;
+        }
+
+        protected Nred()
+        {
+            initialProperties = new PersistMap();
+        }
+
+        public Nred(PersistMap properties)
+        {
+            initialProperties = properties;
+        }
+
+        public PersistMap Properties { get; set; }
+    }
+}
