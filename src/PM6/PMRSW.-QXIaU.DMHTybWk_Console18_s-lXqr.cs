@@ -251,7 +251,7 @@ namespace PM6
                     return;
                 // This is reached only if the editor did not take the table itself.
                 Editor.qMYv(table);
-                Editor.GMUr(table, false, true);
+                Editor.SelectOnlyObject(table, false, true);
             }
 
             /// <summary>
@@ -273,7 +273,7 @@ namespace PM6
                 update.Commit();
                 update.HCYg();
                 Editor.qMYv(imageBox);
-                Editor.GMUr(imageBox, false, true);
+                Editor.SelectOnlyObject(imageBox, false, true);
             }
 
             /// <summary>
@@ -385,7 +385,7 @@ namespace PM6
                         ydsl.HCYg();
                     }
                 Editor.DMYs(a.Keys, default(global::Geometry.Vector2D), null, null, null, null, false);
-                Editor.fMUp(a.Keys);
+                Editor.SelectOnly(a.Keys);
             }
 
             private void PasteText(string data, Y2a.I2u richText, global::Geometry.Vector2D? location)
@@ -480,7 +480,7 @@ namespace PM6
                 }
 
                 Editor.qMYv(vectorLabel);
-                Editor.GMUr(vectorLabel, true, true);
+                Editor.SelectOnlyObject(vectorLabel, true, true);
                 // The scroll flag resets after every text paste, so it only reflects scrolling
                 // since this paste.
                 UynS = false;

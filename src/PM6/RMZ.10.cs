@@ -429,7 +429,7 @@ namespace PM6
         public void DMnE()
         {
             oMYA(true);
-            YMUS(true, false);
+            ClearSelection(true, false);
             // A negative X or Y from WMjv() triggers HMnD() before oMno() and the final qMpP()
             // call.
             if (WMjv().X < 0d || WMjv().Y < 0d)

@@ -330,7 +330,7 @@ namespace PM6
                 return;
             }
 
-            GMUr(target, false, true);
+            SelectOnlyObject(target, false, true);
             xMjy().SeventhTool.hygr = target;
             bMnV(xMjy().SeventhTool, true, false);
         }

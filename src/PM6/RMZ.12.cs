@@ -117,7 +117,7 @@ namespace PM6 {
             }
             // All changes go into one undo entry together with the per-view style callback.
             mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(cropInfo.ffv), (System.Collections.Generic.IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>)changes), true);
-            fMUp(addedObjects, false, true);
+            SelectOnly(addedObjects, false, true);
         }
         
         public void RMnU(bool splitColumns, bool splitRows) {
@@ -281,7 +281,7 @@ namespace PM6 {
                     }
                 }
                 mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(splitInfo.ffw), (System.Collections.Generic.IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>)changes), true);
-                fMUp(Wgh.zgc.VTqh<YJv.oJ2>(splitImages.Values), false, true);
+                SelectOnly(Wgh.zgc.VTqh<YJv.oJ2>(splitImages.Values), false, true);
             }
         }
         
@@ -372,7 +372,7 @@ namespace PM6 {
         
         public gxqi.Qxqy lMnA(gxqi.Qxqy rect) {
             gxqi.Qxqy result;
-            using (Ix7j.jx7C context = iMSZ(true)) {
+            using (Ix7j.jx7C context = CreateContext(true)) {
                 result = exQj.dxQC.umrT(rect, context);
             }
             return result;
@@ -380,7 +380,7 @@ namespace PM6 {
         
         public gxqi.Qxqy nMnj(gxqi.Qxqy rect) {
             gxqi.Qxqy result;
-            using (Ix7j.jx7C context = iMSZ(true)) {
+            using (Ix7j.jx7C context = CreateContext(true)) {
                 result = exQj.dxQC.Cmr0(rect, context);
             }
             return result;

@@ -111,10 +111,10 @@ namespace PM6
             // If F0mC or W0mb holds, YMUS runs and the full list goes on to be deleted. Otherwise
             // only the locked objects stay selected, and J0mZ narrows what is deleted.
             if (DiagramObjectExtensions.AllLocked(objects, false) || DiagramObjectExtensions.NoneLocked(objects, false))
-                this.YMUS(false, true);
+                this.ClearSelection(false, true);
             else
             {
-                fMUp(DiagramObjectExtensions.Locked(objects, false), false, true);
+                SelectOnly(DiagramObjectExtensions.Locked(objects, false), false, true);
                 objects = DiagramObjectExtensions.Unlocked(objects, false);
             }
             // The non-short-circuit | still reads EditAllAdaptive when the argument is true.
@@ -151,10 +151,10 @@ namespace PM6
             if (Wgh.zgc.prs((object)destruction))
                 return false;
             if (DiagramObjectExtensions.AllLocked(destruction, false) || DiagramObjectExtensions.NoneLocked(destruction, false))
-                this.YMUS(false, true);
+                this.ClearSelection(false, true);
             else
             {
-                fMUp(DiagramObjectExtensions.Locked(destruction, false), false, true);
+                SelectOnly(DiagramObjectExtensions.Locked(destruction, false), false, true);
                 // Locked objects stay selected and are filtered out of what is sent to limbo, as
                 // in Delete.
                 destruction = Wgh.zgc.ITqD<oJ2>(DiagramObjectExtensions.Unlocked(destruction, false));
@@ -182,7 +182,7 @@ namespace PM6
             if (oJ2 == null)
                 return false;
             var type = oJ2.StyleTypeName;
-            this.fMUp(Wgh.zgc.bTuF<oJ2>(this.DiagramObjects,
+            this.SelectOnly(Wgh.zgc.bTuF<oJ2>(this.DiagramObjects,
                  (igb<oJ2, bool>)( a => a.StyleTypeName == type
                     ))
                 ,
@@ -253,18 +253,18 @@ namespace PM6
             }
             if (!DiagramModeExtMethods.Select(this.cMjt()))
                 this.cMjt().iygm();
-            this.fMUp(this.pMji(), false, true);
+            this.SelectOnly(this.pMji(), false, true);
             return true;
         }
 
         public void SelectAllBelow()
         {
-            this.fMUp(Wgh.zgc.bTuF<oJ2>(this.pMji(), new igb<oJ2, bool>(this.zMrE)), false, true);
+            this.SelectOnly(Wgh.zgc.bTuF<oJ2>(this.pMji(), new igb<oJ2, bool>(this.zMrE)), false, true);
         }
 
         public void SelectAllAbove()
         {
-            this.fMUp(Wgh.zgc.bTuF<oJ2>(this.pMji(), new igb<oJ2, bool>(this.tMrI)), false, true);
+            this.SelectOnly(Wgh.zgc.bTuF<oJ2>(this.pMji(), new igb<oJ2, bool>(this.tMrI)), false, true);
         }
 
         public bool Group()

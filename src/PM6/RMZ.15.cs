@@ -363,7 +363,7 @@ namespace PM6
 			mMUh(new gcD.wce(list), true);
 			// Selection is refreshed after the edit; the edited shape is reselected only when it
 			// still exists.
-			YMUS(false, false);
+			ClearSelection(false, false);
 			if (hParts != null)
 			{
 				xMUn(vectorToEdit);

@@ -15,7 +15,7 @@ namespace PM6
 
             if (Wgh.zgc.RTqu(Selection) is Quaratia.DocumentModel.Objects.InlineLink)
             {
-                GMUr(Wgh.zgc.First<YJv.oJ2>(Selection).W0TY(), false, true);
+                SelectOnlyObject(Wgh.zgc.First<YJv.oJ2>(Selection).W0TY(), false, true);
             }
 
             var widgets = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.FlattenLayers(Selection, false));
@@ -33,7 +33,7 @@ namespace PM6
                 return true;
             }
 
-            using (var keyboard = iMSZ(true))
+            using (var keyboard = CreateContext(true))
             {
                 var position = shiftKey
                     ? SMYt(LJz.DiagramObjectExtensions.SizingBounds(widgets), direction, keyboard)
@@ -106,7 +106,7 @@ namespace PM6
                 current = widgets[currentIndex];
             }
 
-            GMUr(current, true, true);
+            SelectOnlyObject(current, true, true);
             Focus();
 
             return true;

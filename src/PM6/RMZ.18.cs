@@ -688,7 +688,7 @@ namespace PM6 {
             // The previous hit point is passed in before qyhh is replaced with the new location.
             rMjn(qyhh);
 
-            Ix7j.jx7C context = iMSZ(true);
+            Ix7j.jx7C context = CreateContext(true);
 
             try
             {

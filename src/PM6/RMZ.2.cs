@@ -96,7 +96,7 @@ namespace PM6
             {
                 shape = Quaratia.DocumentModel.Objects.VectorShape.InternalDisplaceSizingRectangle(0.0, Client.rCA5().BoxModel, new SxqS.SxqM(adjustedBounds, outline.aChq(), outline.kChT()), Quaratia.Platform.Shape.Rectangle);
             }
-            using (cMSb(context, false))
+            using (EnterContext(context, false))
             {
                 // Highlighted outlines are drawn 1.5 wide, others 1.0.
                 global::Strokes.StrokePen editorOutline = new global::Strokes.StrokePen(style, isHighlighted ? 1.5 : 1.0);
@@ -123,7 +123,7 @@ namespace PM6
             // applies the bounds stay BWy2 and the LWyC check below skips drawing them.
             if ((GetOptionB() || JMpd()) && Uyha)
             {
-                using (cMSb(context, true))
+                using (EnterContext(context, true))
                 {
                     DMSo(context);
                 }
@@ -140,7 +140,7 @@ namespace PM6
             }
             if (!selectionBounds.LWyC())
             {
-                using (cMSb(context, true))
+                using (EnterContext(context, true))
                 {
                     xMS8(context, selectionBounds);
                 }
@@ -150,7 +150,7 @@ namespace PM6
             SortedDictionary<int, List<LSO.Zone>> sortedDictionary = new SortedDictionary<int, List<LSO.Zone>>();
             if (jSk.DiagramModeExtMethods.pygw(cMjt()))
             {
-                using (cMSb(context, true))
+                using (EnterContext(context, true))
                 {
                     eMNf(context, sortedDictionary);
                 }
@@ -189,7 +189,7 @@ namespace PM6
                 return;
             }
             BmV.ImageAsset image = background.Image;
-            using (cMSb(context, true))
+            using (EnterContext(context, true))
             {
                 // In the jvxE mode the image is drawn once through AmrC bounds; otherwise it is
                 // tiled from the cached zywx, which is built lazily on first use.
@@ -326,7 +326,7 @@ namespace PM6
                 }
                 Quaratia.DocumentModel.Objects.DynamicPanel dynamicPanel = panelDiagram.j0gK();
                 Ix7j.jx7C panelContext = FMNO(context);
-                using (cMSb(panelContext, true))
+                using (EnterContext(panelContext, true))
                 {
                     gxqi.Qxqy rect;
                     // Fit-to-content panels span the scaled canvas; otherwise the panel's own rect
@@ -406,7 +406,7 @@ namespace PM6
             if (Diagram is zYA.yYH repeaterDiagram)
             {
                 Ix7j.jx7C repeaterContext = FMNO(context);
-                using (cMSb(repeaterContext, true))
+                using (EnterContext(repeaterContext, true))
                 {
                     repeaterDiagram.Repeater.DrawRepeaterBackground(repeaterContext, OMpT().ss2q() / BMAA(), true, true);
                 }
@@ -447,7 +447,7 @@ namespace PM6
             }
             if (bytd)
             {
-                using (cMSb(context, true))
+                using (EnterContext(context, true))
                 {
                     vMND(context);
                 }

@@ -103,7 +103,7 @@ namespace PM6
             GM6t();
             mywd.Focus();
 
-            using (Ix7j.jx7C context = iMSZ(true))
+            using (Ix7j.jx7C context = CreateContext(true))
             {
                 // The release point is stored twice, in eyhP and in syhk. Each copy is converted
                 // through ymrJ with the same context before being passed on.
@@ -191,7 +191,7 @@ namespace PM6
         /// </summary>
         public void tMYN(YJv.oJ2 element, int start, int length)
         {
-            GMUr(rJw.PJn.Q0sL(element, false), false, false);
+            SelectOnlyObject(rJw.PJn.Q0sL(element, false), false, false);
             pMYU(true, true);
             JOT.cOG editor = vMLB();
             if (editor != null)
@@ -461,7 +461,7 @@ namespace PM6
             YJv.oJ2 element = rJw.PJn.Q0sL(editor.iyKL(), false);
             if (!Selection.j0Wm(element))
             {
-                GMUr(element, false, true);
+                SelectOnlyObject(element, false, true);
             }
             CMYc(element.A0T3());
 

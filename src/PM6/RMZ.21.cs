@@ -149,7 +149,7 @@ namespace PM6
 
             // The scope returned here is disposed in the finally block, even when snapping or the
             // move throws.
-            Ix7j.jx7C scope = rMSC(ref context);
+            Ix7j.jx7C scope = GetOrCreateContext(ref context);
             try
             {
                 global::Geometry.Vector2D target;

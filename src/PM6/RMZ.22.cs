@@ -72,7 +72,7 @@ namespace PM6
                 if (selected != null)
                     eM6m(selected.M0TD(), selected.X0TH());
                 if (updateSelection)
-                    GMUr(selected, false, true);
+                    SelectOnlyObject(selected, false, true);
             }
         }
 
@@ -115,7 +115,7 @@ namespace PM6
                 {
                     using (XM6J())
                     {
-                        GMUr(null, false, true);
+                        SelectOnlyObject(null, false, true);
                     }
                 }
                 uMpO().Update();
@@ -283,7 +283,7 @@ namespace PM6
             qyhI = null;
             nMpl(false);
             Hyh3 = e.Location;
-            using (Ix7j.jx7C context = iMSZ(true))
+            using (Ix7j.jx7C context = CreateContext(true))
             {
                 WMLU(exQj.dxQC.ymrJ(Hyh3, context));
                 bool handled = false;

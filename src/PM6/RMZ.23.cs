@@ -160,7 +160,7 @@ namespace PM6
 			// under the press point or the first item's R0Tc() passes MTuN.
 			if (this.Selection.IsEmpty())
 			{
-				this.GMUr(item, false, true);
+				this.SelectOnlyObject(item, false, true);
 			}
 			else if (!this.Selection.j0Wm(item))
 			{
@@ -168,7 +168,7 @@ namespace PM6
 
 				hit = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(this.Selection, this.DMLM(), null);
 				if (hit == null || hit.IsLocked || Wgh.zgc.MTuN<pJE.tJh>(Wgh.zgc.First<YJv.oJ2>((IEnumerable<YJv.oJ2>)this.Selection).R0Tc()))
-					this.GMUr(item, false, true);
+					this.SelectOnlyObject(item, false, true);
 			}
 
 			this.Oyhf = Wgh.zgc.jTqX<YJv.oJ2>(LJz.DiagramObjectExtensions.IntersectFrom(LJz.DiagramObjectExtensions.Unlocked(LJz.DiagramObjectExtensions.FlattenLayers(this.Selection, false), true), this.DiagramObjects));
@@ -177,7 +177,7 @@ namespace PM6
 			{
 				this.yyh2 = new ch9.ConnectorStateEdit(this.Oyhf, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.QML3().DiagramObjects)));
 
-				using (Ix7j.jx7C view = this.iMSZ(true))
+				using (Ix7j.jx7C view = this.CreateContext(true))
 				{
 					// Dyh5 and myhM start equal, so xM63 applies no offset until the pointer
 					// actually moves.

@@ -78,7 +78,7 @@ namespace PM6
 				return;
 			}
 			// The gesture is disposed in finally even when an early return is taken.
-			Ix7j.jx7C gesture = iMSZ(true);
+			Ix7j.jx7C gesture = CreateContext(true);
 			try
 			{
 				syhk = args.Location;

@@ -225,14 +225,14 @@ namespace PM6
 				{
 					using (RUk.lUN scope = XM6J())
 					{
-						YMUS(false, true);
+						ClearSelection(false, true);
 					}
 				}
 				else
 				{
 					Quaratia.DocumentModel.Objects.Layer layer = mMLF();
 					eM6m(QML3(), layer.X0TH());
-					GMUr(layer, false, true);
+					SelectOnlyObject(layer, false, true);
 				}
 			}
 			else if (yML5() != null)

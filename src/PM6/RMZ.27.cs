@@ -52,7 +52,7 @@ namespace PM6
 				wMSy(table);
 				// All four table parts go into one batch, so they are applied together when the
 				// batch is disposed.
-				using (jx7C batch = iMSZ(true))
+				using (jx7C batch = CreateContext(true))
 				{
 					IMSm(table.V0zz(), batch);
 					IMSm(table.jvwt(), batch);
@@ -64,7 +64,7 @@ namespace PM6
 			else if (item is wce container && !(item is kc3))
 			{
 				List<CommandEditBase> children = Wgh.zgc.ITqD<CommandEditBase>(container.o0LX());
-				using (jx7C batch = iMSZ(true))
+				using (jx7C batch = CreateContext(true))
 				{
 					foreach (CommandEditBase child in children)
 					{
@@ -162,7 +162,7 @@ namespace PM6
 			List<oJ2> objects = Wgh.zgc.mTq7<oJ2>(item.GetObjectsToSelect(deep));
 			if (Wgh.zgc.tTqa<oJ2>(objects))
 			{
-				fMUp(objects, false, true);
+				SelectOnly(objects, false, true);
 				// When the last selected object is a table cell, its W0TY result is opened in the
 				// editor as well.
 				if (Wgh.zgc.RTqu<oJ2>(objects) is Quaratia.DocumentModel.Objects.TableCell cell)
@@ -174,7 +174,7 @@ namespace PM6
 			}
 			if (flag)
 			{
-				YMUS(false, false);
+				ClearSelection(false, false);
 				return;
 			}
 			objects = Wgh.zgc.mTq7<oJ2>(item.YCYr());

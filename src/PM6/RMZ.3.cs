@@ -14,7 +14,7 @@ namespace PM6 {
                 return;
             }
 
-            using (IDisposable drawGuides = cMSb(graphics, true)) {
+            using (IDisposable drawGuides = EnterContext(graphics, true)) {
                 var size = EMNW();
                 double pageWidth = size.Width;
                 var hasHeight = size.Height > 0.0;
@@ -253,7 +253,7 @@ namespace PM6 {
             var side = global::Shared.Numerics.NumberExtensions.Max(global::Shared.Numerics.NumberExtensions.Min(cells.Width, cells.Height), 700.0);
             var bitmapSize = new global::Quaratia.SizeD(side, side);
             using (ox7b.IImage bitmap = AppRuntime.AppHost.DebugConsole.iCx8(bitmapSize * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
-                using (IDisposable disabled = cMSb(graphics, true)) {
+                using (IDisposable disabled = EnterContext(graphics, true)) {
                     JMNg(graphics, new gxqi.Qxqy(0.0, 0.0, bitmapSize.Width, bitmapSize.Height), squareWidth, spacing);
                 }
 
@@ -284,9 +284,9 @@ namespace PM6 {
 
             var pagePoints = list.ToArray();
             // Points are gathered in page units and converted to world units before drawing inside
-            // cMSb(…, false).
+            // EnterContext(…, false).
             context.gfx.UCxu(AxCoordinateSpace.Page, AxCoordinateSpace.World, pagePoints);
-            using (IDisposable disabled = cMSb(context.gfx, false)) {
+            using (IDisposable disabled = EnterContext(context.gfx, false)) {
                 context.brush = nxAg.NxAU.vm72(0xFFCFCFCF).Pm7S();
                 Wgh.zgc.IT4E<global::Geometry.Vector2D>(pagePoints, context.fes);
             }
@@ -298,7 +298,7 @@ namespace PM6 {
             gridSize = gridSize.Snap(GridSize);
             global::Quaratia.SizeD cells = gridSize.Max(GridSize);
             using (ox7b.IImage bitmap = AppRuntime.AppHost.DebugConsole.iCx8(cells * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
-                using (IDisposable disabled = cMSb(graphics, true)) {
+                using (IDisposable disabled = EnterContext(graphics, true)) {
                     fMNk(graphics, new gxqi.Qxqy(0.0, 0.0, cells.Width, cells.Height));
                 }
 
@@ -332,7 +332,7 @@ namespace PM6 {
 
                 var pagePoints = list.ToArray();
                 context.gfx.UCxu(AxCoordinateSpace.Page, AxCoordinateSpace.World, pagePoints);
-                using (IDisposable disabled = cMSb(context.gfx, false)) {
+                using (IDisposable disabled = EnterContext(context.gfx, false)) {
                     context.brush = new bxAi.MxAy(GridDotColor);
                     Wgh.zgc.IT4E<global::Geometry.Vector2D>(pagePoints, context.fet);
                 }
@@ -370,7 +370,7 @@ namespace PM6 {
 
             var pagePoints = list.ToArray();
             graphics.UCxu(AxCoordinateSpace.Page, AxCoordinateSpace.World, pagePoints);
-            using (IDisposable disabled = cMSb(graphics, false)) {
+            using (IDisposable disabled = EnterContext(graphics, false)) {
                 for (var i = 0; i < pagePoints.Length; i += 2) {
                     var pen = new global::Strokes.StrokePen(color, 1.0);
                     var start = pagePoints[i];

@@ -333,7 +333,7 @@ namespace PM6
 				Kyty.Add(objects);
 				return;
 			}
-			Ix7j.jx7C scope = rMSC(ref context);
+			Ix7j.jx7C scope = GetOrCreateContext(ref context);
 			try
 			{
 				List<Qxqy> invalidAreas = new List<Qxqy>();
@@ -354,7 +354,7 @@ namespace PM6
 		{
 			if (diagramObject != null)
 			{
-				Ix7j.jx7C scope = rMSC(ref context);
+				Ix7j.jx7C scope = GetOrCreateContext(ref context);
 				try
 				{
 					if (diagramObject is Quaratia.DocumentModel.Objects.Connector connector)
@@ -412,7 +412,7 @@ namespace PM6
 			{
 				return;
 			}
-			Ix7j.jx7C scope = rMSC(ref context);
+			Ix7j.jx7C scope = GetOrCreateContext(ref context);
 			try
 			{
 				// Up to seven areas are invalidated one by one. Beyond that, a single combined
@@ -441,7 +441,7 @@ namespace PM6
 			{
 				return;
 			}
-			Ix7j.jx7C scope = rMSC(ref context);
+			Ix7j.jx7C scope = GetOrCreateContext(ref context);
 			try
 			{
 				// Every invalid area is grown by a fixed 12-unit margin before conversion to
@@ -522,7 +522,7 @@ namespace PM6
 			{
 				return null;
 			}
-			Ix7j.jx7C scope = iMSZ(true);
+			Ix7j.jx7C scope = CreateContext(true);
 			try
 			{
 				// Renders only the filled objects covering a 1x1 area at the point, then reads the

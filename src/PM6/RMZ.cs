@@ -284,7 +284,7 @@ namespace PM6 {
         return;
       }
       // The scope is disposed in finally so the context is restored even if an adorner throws.
-      System.IDisposable scope = this.cMSb(context, true);
+      System.IDisposable scope = this.EnterContext(context, true);
       try {
         // When bytd is set, this pass skips vMND but still draws adorners.
         if (!this.bytd) {
@@ -327,7 +327,7 @@ namespace PM6 {
     }
     private void xMcU(object sender, rvy.pvb args) {
       if (this.Diagram != null && !this.fMXv()) {
-        var scope = this.cMSb(args.uvkq(), true);
+        var scope = this.EnterContext(args.uvkq(), true);
         try {
           this.vMNl(this.NMcN(this.FMNO(args.uvkq()), true), this.gMpI() && !this.AMpW().Aykg() ? this.AMpW().OykG : null, false);
         } finally {
@@ -352,7 +352,7 @@ namespace PM6 {
       }
       if (this.Diagram != null && (!this.hMzO() || this.NMzu()) && !this.fMXv()) {
         Ix7j.jx7C context = args.uvkq();
-        var scope = this.cMSb(context, true);
+        var scope = this.EnterContext(context, true);
         try {
           if (!this.JMAz()) {
             this.EMc6(context);
@@ -489,7 +489,7 @@ namespace PM6 {
       // The outline is shifted by 0.5 so a 1-pixel line falls on pixel centres instead of blurring
       // across two pixels.
       nxqb.IPointQuad outline = (nxqb.IPointQuad)(exQj.dxQC.Cmr0(layerBounds.RCh7(), context).lWMF(false) - 0.5);
-      var scope = this.cMSb(context);
+      var scope = this.EnterContext(context);
       try {
         nxAg.NxAU color;
         // A layer drawn only because ForceVisible is set gets its colour blended 25% toward kmFW,

@@ -172,7 +172,7 @@ namespace PM6
 
     private void NMSL(object a, EventArgs b)
     {
-      GMUr(null, false, true);
+      SelectOnlyObject(null, false, true);
     }
 
     /// <summary>
@@ -217,7 +217,7 @@ namespace PM6
         kMpJ().XyTX();
         this.GMNj(true);
 
-        fMUp(LJz.DiagramObjectExtensions.Placed(Selection), false, true);
+        SelectOnly(LJz.DiagramObjectExtensions.Placed(Selection), false, true);
       }
     }
 
@@ -335,7 +335,7 @@ namespace PM6
       {
         oMYA(true);
         KMYj();
-        YMUS(false, false);
+        ClearSelection(false, false);
         pMp3().RysB();
         PMnW();
         eM6m(null, null);

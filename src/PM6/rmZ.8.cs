@@ -12,7 +12,7 @@ namespace PM6 {
 			RMZ.st state = new RMZ.st();
 			state.gfx = graphics;
 			
-			System.IDisposable scope = cMSb(state.gfx, true);
+			System.IDisposable scope = EnterContext(state.gfx, true);
 			
 			System.Collections.Generic.List<gxqi.Qxqy> lines;
 			
@@ -29,7 +29,7 @@ namespace PM6 {
 			
 			// The first scope is already disposed here; this second scope stays open across the
 			// whole drawing loop and the CMSV call.
-			scope = cMSb(state.gfx, false);
+			scope = EnterContext(state.gfx, false);
 			
 			try {
 				global::Strokes.StrokePen pen = new global::Strokes.StrokePen(pdN.Yd3.ObjectSnapLineColor);

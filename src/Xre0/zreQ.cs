@@ -1,5 +1,6 @@
 using System;
 using Err8;
+using Quaratia.Constants;
 
 namespace Xre0
 {
@@ -30,6 +31,49 @@ namespace Xre0
         /// <summary>The neutral image filter: no hue turn, saturation and contrast 1.</summary>
         public static readonly OrVn.SrVx KnJI = new OrVn.SrVx();
 
+        /// <summary>The settings the styles of a style sheet hold (build A's VOPp.oOP2.KO52).</summary>
+        private static readonly BGc.IGt<PName> StyleProps = new BGc.IGt<PName>
+        {
+            PName.FONT_NAME,
+            PName.FONT_WEIGHT,
+            PName.FONT_STYLE,
+            PName.FONT_STRETCH,
+            PName.FONT_SIZE,
+            PName.BOLD,
+            PName.ITALIC,
+            PName.UNDERLINE,
+            PName.FORE_GROUND_FILL,
+            PName.BORDER_FILL,
+            PName.BORDER_WIDTH,
+            PName.LINE_PATTERN,
+            PName.BORDER_VISIBILITY,
+            PName.CORNER_RADIUS,
+            PName.CORNER_VISIBILITY,
+            PName.FILL,
+            PName.OPACITY,
+            PName.OUTER_SHADOW,
+            PName.INNER_SHADOW,
+            PName.TEXT_SHADOW,
+            PName.HORIZONTAL_ALIGNMENT,
+            PName.VERTICAL_ALIGNMENT,
+            PName.PADDING_LEFT,
+            PName.PADDING_TOP,
+            PName.PADDING_RIGHT,
+            PName.PADDING_BOTTOM,
+            PName.LINE_SPACING,
+            PName.CHARACTER_SPACING,
+            PName.TEXT_BASELINE,
+            PName.LETTER_CASE,
+            PName.STRIKETHROUGH,
+            PName.IMAGE,
+            PName.IMAGE_FILTER
+        };
+
+        public static BGc.IGt<PName> ynyD()
+        {
+            return StyleProps;
+        }
+
         /// <summary>A new style sheet of the document.</summary>
         public zreQ(SzW.rz2 a) : base(a)
         {
@@ -48,13 +92,14 @@ namespace Xre0
 
         /// <summary>
         /// A new local default style of the document, named after its template (after the
-        /// default style without one), holding every style setting without overriding any.
+        /// default style without one), holding the style sheet's settings without overriding any.
         /// </summary>
         public override rrra qF5o(rrra template = null)
         {
             rrra source = template ?? DefaultStyle;
             rrra style = new rrra(TngZ(), source != null ? source.Name : null, true);
             style.Overrides = false;
+            style.Hnnj(ynyD());
             return style;
         }
     }
