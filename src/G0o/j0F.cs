@@ -156,7 +156,7 @@ namespace G0o
                 Columns = columns;
                 if (Cs06 != null)
                 {
-                    Cs06.YsdO(gC4b);
+                    Cs06.KeyPress -= gC4b;
                 }
 
                 // The element created here is only created once and is reused on later header

@@ -33,9 +33,9 @@ private global::Events.WeakEvent<S2p.ValueEventArgs<global::Quaratia.ObjectListb
 private global::Events.WeakEvent<S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>> itemRemovedHandlers;
 private double Usui = ((double)1);
 private System.Nullable<global::Quaratia.RectD> separatorPadding = null;
-private yO2.qOE<TItem> GetHost ()
+private global::MelsaVan.DotNet.Forms.Controls.LinesPanel<TItem> GetHost ()
 {
-return xsoQ() as yO2.qOE<TItem>;
+return xsoQ() as global::MelsaVan.DotNet.Forms.Controls.LinesPanel<TItem>;
 }
 public OOS (bool dropDown=false) : base(true, (double)0, true, null)
 {

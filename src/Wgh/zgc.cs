@@ -878,16 +878,28 @@ namespace Wgh
             return result;
         }
 
-        /// <summary>Removes from the list every item that passes the test.</summary>
-        public static void pTqe<T>(IList<T> list, igb<T, bool> predicate)
+        /// <summary>
+        /// Removes from the list every item that passes the test and returns the removed items.
+        /// The items are tested from first to last, so a test that counts along (LinesPanel's
+        /// MoveUp/MoveDown) sees them in list order.
+        /// </summary>
+        public static ICollection<T> pTqe<T>(IList<T> list, igb<T, bool> predicate)
         {
-            for (int i = list.Count - 1; i >= 0; i--)
+            List<T> removed = new List<T>();
+            int i = 0;
+            while (i < list.Count)
             {
                 if (predicate(list[i]))
                 {
+                    removed.Add(list[i]);
                     list.RemoveAt(i);
                 }
+                else
+                {
+                    i++;
+                }
             }
+            return removed;
         }
 
         /// <summary>Puts newItem in the place of every occurrence of oldItem in the list.</summary>

@@ -120,5 +120,14 @@ namespace fnN
 				state |= Quaratia.Platform.ControlState.Disabled;
 			return state;
 		}
+
+		/// <summary>
+		/// Invalidates the control when there is one; a null control (a row index past either end
+		/// of a list) is skipped.
+		/// </summary>
+		public static void RsFZ(object control, bool recursive, bool update)
+		{
+			((GnV.JnP)control)?.Invalidate(recursive, update);
+		}
 	}
 }

@@ -576,7 +576,7 @@ namespace MelsaVan.DotNet.Forms.Controls
 
         private void OnRowRemoved(object sender, S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TLine>> e)
         {
-            e.Value.YsdO(new EventHandler<rvy.pvb>(this.OnRowPaint));
+            e.Value.KeyPress -= new EventHandler<rvy.pvb>(this.OnRowPaint);
         }
 
         private void OnRowAdded(object sender, S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TLine>> e)
