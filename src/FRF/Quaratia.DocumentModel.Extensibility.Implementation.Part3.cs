@@ -361,13 +361,13 @@ namespace FRF {
             }
         }
 
-        protected Lrrt.srrD GetDefaultStyleChain() {
+        protected Quaratia.Model.Style.ObjectStyle GetDefaultStyleChain() {
             if (this.IsContained) {
                 // Contained objects share their parent's default chain, recursing up to the first
                 // uncontained ancestor.
                 return this.GetParentObject().GetDefaultStyleChain();
             } else {
-                return new Lrrt.srrD(this.InternalDefaultChain());
+                return new Quaratia.Model.Style.ObjectStyle(this.InternalDefaultChain());
             }
         }
 
@@ -408,7 +408,7 @@ namespace FRF {
             this.Pgjs(true, true);
         }
 
-        protected OverrideValues.OverridableValue<Lrrt.srrD> GetStyleChainHolder() {
+        protected OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle> GetStyleChainHolder() {
             // A holder from ggqo wins only when it is active and has one; otherwise the object's
             // own holder Agqk is used.
             if (this.ggqo.mgck() && this.ggqo.Igc3() != null) {
@@ -417,7 +417,7 @@ namespace FRF {
             return this.Agqk;
         }
 
-        protected OverrideValues.OverridableValue<Lrrt.srrD> GetRootStyleChainHolder() {
+        protected OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle> GetRootStyleChainHolder() {
             if (!this.IsContained) {
                 return this.GetStyleChainHolder();
             } else {
@@ -425,7 +425,7 @@ namespace FRF {
             }
         }
 
-        public Lrrt.srrD GetStyleChain() {
+        public Quaratia.Model.Style.ObjectStyle GetStyleChain() {
             // Contained objects never keep their own style chain; reads and writes go to the
             // nearest uncontained ancestor.
             if (!this.IsContained) {
@@ -435,7 +435,7 @@ namespace FRF {
             }
         }
 
-        protected void SetStyleChain(Lrrt.srrD value) {
+        protected void SetStyleChain(Quaratia.Model.Style.ObjectStyle value) {
             if (this.IsContained) {
                 this.GetParentObject().SetStyleChain(value);
             } else {
@@ -443,7 +443,7 @@ namespace FRF {
                 // When the holder is overridden, only a single derived style named nested is
                 // stored instead of the passed chain.
                 if (this.Agqk.Overridden) {
-                    var nested = new Lrrt.srrD(new Err8.rrra[] { value.KnlA("nested") });
+                    var nested = new Quaratia.Model.Style.ObjectStyle(new Err8.rrra[] { value.KnlA("nested") });
                     nested.lnlZ(false);
                     this.Agqk.Value = nested;
                 } else {

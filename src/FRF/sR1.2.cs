@@ -7,7 +7,7 @@ using E9l;
 using DrxM;
 using irxv;
 using Rendering;
-using Lrrt;
+using Quaratia.Model.Style;
 using kHp;
 using Kdn;
 using MryA;
@@ -256,7 +256,7 @@ namespace FRF
             if (includeData && !IsContained)
             {
                 Pg2O().CnlR();
-                foreach (srrD item in wg2r().P2ne())
+                foreach (ObjectStyle item in wg2r().P2ne())
                 {
                     item.CnlR();
                 }

@@ -15,7 +15,7 @@ namespace FRF
     using kHp;
     using l50;
     using lj5;
-    using Lrrt;
+    using Quaratia.Model.Style;
     using MryA;
     using Nrec;
     using qreK;
@@ -242,13 +242,13 @@ namespace FRF
             if (!Jrkg.lrkS.StyleName(Capabilities))
                 return;
 
-            srrD chain;
+            ObjectStyle chain;
             if (baseStyle != null)
             {
                 // A temporary style holding the new base is put into the chain so the base takes
                 // effect without changing the element's own style.
                 var style = new rrra(TngZ(), fraD.xraI.qESJ(293456), false) { BaseStyle = baseStyle };
-                chain = sryw.cnYY<srrD, rrra>(gg2R(), style, false);
+                chain = sryw.cnYY<ObjectStyle, rrra>(gg2R(), style, false);
             }
             else
             {
@@ -282,7 +282,7 @@ namespace FRF
                 // parents can be walked.
                 view = ((object)view == null) ? pFVH().DefaultAdaptiveView : view;
 
-                srrD chain = ag7q(view);
+                ObjectStyle chain = ag7q(view);
                 // Inheritance applies only when this view leaves placement at ignore; the first
                 // parent that overrides and places the element supplies the style.
                 if (!vrr2.wrrC.Ignore(chain.fnRF()))
@@ -309,14 +309,14 @@ namespace FRF
             }
         }
 
-        internal srrD gg2R()
+        internal ObjectStyle gg2R()
         {
             return ag7q(CurrentAdaptiveView);
         }
 
-        public srrD ag7q(ulx view)
+        public ObjectStyle ag7q(ulx view)
         {
-            return new srrD(InternalFullAxChain(view));
+            return new ObjectStyle(InternalFullAxChain(view));
         }
 
         internal virtual IEnumerable<rrra> InternalFullAxChain(ulx view)

@@ -15,7 +15,7 @@ using Jrkg;
 using kHp;
 using KUB = Interactions.OverrideOptions;
 using lrbk;
-using Lrrt;
+using Quaratia.Model.Style;
 using Mrn8;
 using MryA;
 using Nrec;
@@ -253,8 +253,8 @@ namespace FRF
 			rrra placedStyleToInherit = PlacedStyleToInherit;
 			if (placedStyleToInherit != null)
 			{
-				DUo<srrD> styles = wg2r();
-				srrD value = new srrD(new rrra[]
+				DUo<ObjectStyle> styles = wg2r();
+				ObjectStyle value = new ObjectStyle(new rrra[]
 				{
 					new rrra(TngZ(), fraD.xraI.qESJ(293632), false),
 					placedStyleToInherit
@@ -333,11 +333,11 @@ namespace FRF
 				return;
 			}
 			ggqo.bgc1(false);
-			Agqk.e2nF(update, new VHP<srrD, srrD>(vg7t));
+			Agqk.e2nF(update, new VHP<ObjectStyle, ObjectStyle>(vg7t));
 			if (update.Reset)
 			{
 				// A reset update also rolls back the overrides stored under the update's key.
-				Agqk.v2n3(update.K2nr, new JHH<srrD>(Cg7z));
+				Agqk.v2n3(update.K2nr, new JHH<ObjectStyle>(Cg7z));
 			}
 			ngqr.e2nF(update, null);
 			pggC.e2nF(update, null);

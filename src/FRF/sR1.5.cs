@@ -37,7 +37,7 @@ public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
 			Err8.rrra namedStyle = StyleSheet.WnyJ(styleName, true);
 			foreach (dln.ulx item in N9O.N97.ogRF(this))
 			{
-				Lrrt.srrD properties = ag7q(item);
+				Quaratia.Model.Style.ObjectStyle properties = ag7q(item);
 				foreach (qreK.PropertyValue property in properties.Inl6(Xre0.zreQ.ynyD()))
 				{
 					Quaratia.Constants.PName name = property.Name;

@@ -210,15 +210,15 @@ namespace FRF
 			mgqK = false;
 		}
 
-		private Lrrt.srrD vg7t(Lrrt.srrD a)
+		private Quaratia.Model.Style.ObjectStyle vg7t(Quaratia.Model.Style.ObjectStyle a)
 		{
-			Lrrt.srrD result = a;
+			Quaratia.Model.Style.ObjectStyle result = a;
 			Err8.rrra rrra = new Err8.rrra(TngZ(), fraD.xraI.qESJ(294454));
 			rrra.Capabilities = Capabilities;
 			return sryw.cnYY(result, rrra);
 		}
 
-		private void Cg7z(Lrrt.srrD a)
+		private void Cg7z(Quaratia.Model.Style.ObjectStyle a)
 		{
 			a.Head.Onnu(gg2R().Inl6(Err8.rrra.VneV), actual: true, fromOverride: true);
 		}

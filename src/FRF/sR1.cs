@@ -60,7 +60,7 @@ namespace FRF
         private string jgqJ;
         private bool fgq4;
         private bool zgqd;
-        private readonly OverrideValues.OverridableValue<Lrrt.srrD> Agqk = new OverrideValues.OverridableValue<Lrrt.srrD>(null, true);
+        private readonly OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle> Agqk = new OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle>(null, true);
         private Err8.rrra hgqA;
         private dln.ulx ugq6;
         internal readonly Dictionary<Guid, Err8.rrra> vgqs = new Dictionary<Guid, Err8.rrra>();

@@ -17,7 +17,7 @@ using kHp;
 
 using LzU;
 using frrG;
-using Lrrt;
+using Quaratia.Model.Style;
 
 namespace HrrX
 {
@@ -98,7 +98,7 @@ namespace HrrX
 				: b.jnyK(props, this.Infos[a.Id] ?? a);
 		}
 
-		public override bool aF5O(srrD a)
+		public override bool aF5O(ObjectStyle a)
 		{
 			if (!Jrkg.lrkS.StyleName(a.Capabilities))
 				return false;

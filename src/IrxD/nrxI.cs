@@ -39,7 +39,7 @@ namespace IrxD {
         private bool[] visibleEdges;
 
         protected override void Init(
-          OverrideValues.OverridableValue<Lrrt.srrD> branchPointContext,
+          OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle> branchPointContext,
           Shape branchPointShape,
           DrxM.prxs branchPointBackground,
           double scaletoFit,

@@ -9,7 +9,7 @@ using fraD;
 using hUM;
 using kHp;
 using l50;
-using Lrrt;
+using Quaratia.Model.Style;
 using MathUtilities;
 using orKY;
 using qreK;
@@ -219,7 +219,7 @@ namespace NrKX
 		/// Marks each setting as overridden only where it differs from the value the source
 		/// reports; a null source leaves every flag as it was.
 		/// </summary>
-		public void SetOverriddenFrom(srrD source)
+		public void SetOverriddenFrom(ObjectStyle source)
 		{
 			if (source == null)
 			{

@@ -13,13 +13,13 @@ namespace O9k
         private readonly FRF.sR1 element;
         private bool active;
         public bool fgcZ;
-        private OverrideValues.OverridableValue<Lrrt.srrD> cachedStyle;
+        private OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle> cachedStyle;
         private IxStyleState? currentState;
         public IxStyleState? pgcw;
         public bool ngcM;
         private bool deferred;
         
-        public OverrideValues.OverridableValue<Lrrt.srrD> Igc3()
+        public OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle> Igc3()
         {
             if (GetCurrentState() == null)
             {
@@ -34,7 +34,7 @@ namespace O9k
             return cachedStyle;
         }
         
-        private void SetCachedStyle(OverrideValues.OverridableValue<Lrrt.srrD> a)
+        private void SetCachedStyle(OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle> a)
         {
             cachedStyle = a;
         }
@@ -159,7 +159,7 @@ namespace O9k
             return hint ? IxStyleState.Hint : IxStyleState.Normal;
         }
         
-        private OverrideValues.OverridableValue<Lrrt.srrD> BuildStyle(IxStyleState a)
+        private OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle> BuildStyle(IxStyleState a)
         {
             // Normal has no override, so the result is null.
             if (a == IxStyleState.Normal)
@@ -169,11 +169,11 @@ namespace O9k
             using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetComputing), ngcM))
             {
                 errR.jrri<Err8.rrra> a0 = element.Eg75(a);
-                Lrrt.srrD a1 = new Lrrt.srrD(FHt.jHD.b2e3<Err8.rrra>(a0, element.Pg2O()));
+                Quaratia.Model.Style.ObjectStyle a1 = new Quaratia.Model.Style.ObjectStyle(FHt.jHD.b2e3<Err8.rrra>(a0, element.Pg2O()));
                 // The count is the base count from Pg2O() plus the number of entries in the
                 // override list.
                 a1.CnlU(element.Pg2O().jnlm() + a0.Count);
-                return new OverrideValues.OverridableValue<Lrrt.srrD>(a1, true);
+                return new OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle>(a1, true);
             }
         }
         

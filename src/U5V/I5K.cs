@@ -12,7 +12,7 @@ namespace U5V
 	using hOX;
 	using hUM;
 	using KrrO;
-	using Lrrt;
+	using Quaratia.Model.Style;
 	using NrKX;
 	using MathUtilities;
 	using orKY;
@@ -44,7 +44,7 @@ namespace U5V
 		private GreV<bool> strikethroughOverride;
 		private GreV<double> characterSpacingOverride;
 		private GreV<Baseline> baselineOverride;
-		private srrD filter;
+		private ObjectStyle filter;
 
 		public I5K(string _Text = "", BrrQ Conduit = null)
 		{
@@ -148,7 +148,7 @@ namespace U5V
 		/// <summary>
 		/// Property value override filter
 		/// </summary>
-		public srrD Filter
+		public ObjectStyle Filter
 		{
 			get => filter;
 			// Setting the filter caches one override per run property. Clearing it to null drops

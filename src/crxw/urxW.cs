@@ -6,7 +6,7 @@ namespace crxw
 {
     internal class urxW : wrxR
     {
-        protected override void Init(OverrideValues.OverridableValue<Lrrt.srrD> a, Quaratia.Platform.Shape b, DrxM.prxs c, double d, Quaratia.Platform.BoxModel e, double f, bool g, lrnn.xrnx i)
+        protected override void Init(OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle> a, Quaratia.Platform.Shape b, DrxM.prxs c, double d, Quaratia.Platform.BoxModel e, double f, bool g, lrnn.xrnx i)
         {
             base.Init(a, b, c, d, e, f, g, i);
             foldWidth = wrxR.VcgI(Mcgv(), 0.2);

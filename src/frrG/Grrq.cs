@@ -1,7 +1,7 @@
 using System;
 
 using BGc;
-using Lrrt;
+using Quaratia.Model.Style;
 using HrrX;
 using pVal = qreK.PropertyValue;
 
@@ -19,7 +19,7 @@ namespace frrG
 		private bool defaultStyleChanged;
 		private readonly IGt<Guid> changedStyleIds;
 
-		public abstract bool aF5O(srrD p0);
+		public abstract bool aF5O(ObjectStyle p0);
 		protected bool AnuH() { return this.defaultStyleChanged; }
 		protected void WnuV(bool a) { this.defaultStyleChanged = a; }
 

@@ -134,7 +134,7 @@ namespace ftc
     /// Writes each paragraph as list, paragraph and run markup. c, when given, is a style stack
     /// that is pushed for the duration of each paragraph.
     /// </summary>
-    public static string lgHk(this object a, object b, Lrrt.srrD c = null, bool d = false, bool e = false)
+    public static string lgHk(this object a, object b, Quaratia.Model.Style.ObjectStyle c = null, bool d = false, bool e = false)
       {
       a = ((P5x.t5b)a).Tq1O();
       ((P5x.t5b)a).oq1Y();
@@ -247,7 +247,7 @@ namespace ftc
       }
     private static IDisposable PushStyle(this object a, object b)
       {
-      var baseStyle = (Lrrt.srrD)a;
+      var baseStyle = (Quaratia.Model.Style.ObjectStyle)a;
       if ((object)baseStyle == null)
         return null;
       // Underline and strikethrough are cleared on the pushed format when the base style already
@@ -273,7 +273,7 @@ namespace ftc
       // The filter is taken from c only when c is non-null; otherwise null is passed.
       KrrO.Orr7 filter = (c == null) ? null : ((NtI.rt9)c).CgMy();
       ((U5V.I5K)b).Sqej(filter);
-      ((U5V.I5K)b).Filter = (Lrrt.srrD)e;
+      ((U5V.I5K)b).Filter = (Quaratia.Model.Style.ObjectStyle)e;
       // The style is computed after the filter is set, because the filter can affect it.
       string style = GetRunStyle(b, c, true);
       ((StringBuilder)a).AppendFormat(fraD.xraI.qESJ(321378), (hUM.aUs.Y2qf(style) ? fraD.xraI.qESJ(321420) + style + fraD.xraI.qESJ(37912) : ""), (d ? GgHd(((zFC.InlineElement)b).Text, f) : qgHJ(((zFC.InlineElement)b).Text, f)));

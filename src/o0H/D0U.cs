@@ -336,7 +336,7 @@ namespace o0H
 				return;
 			}
 			Xre0.zreQ styleSheet = editor.Diagram.pFVH().StyleSheet;
-			Lrrt.srrD styles = styleSheet.wny5(styleSheet.enyT(fraD.xraI.qESJ(17778), true));
+			Quaratia.Model.Style.ObjectStyle styles = styleSheet.wny5(styleSheet.enyT(fraD.xraI.qESJ(17778), true));
 			// The connector style goes in at index 0, ahead of the style looked up from the sheet.
 			styles.Insert(0, B76.u7H.ConnectorStyle);
 			XrKJ.WrKo color = styles.BorderFill.Color;

@@ -10,7 +10,7 @@ using GrxU;
 using irxv;
 using kHp;
 using l50;
-using Lrrt;
+using Quaratia.Model.Style;
 using LrK2;
 using lrnn;
 using NU7;
@@ -27,7 +27,7 @@ namespace rrx2
 {
 	internal class PieShapeRenderer : wrxR
 	{
-		protected override void Init(OverridableValue<srrD> shapeQueue, Shape shape, prxs renderContext, double scaleFactor, BoxModel boxModel, double dpiFactor, bool lowDpi, xrnx ordinal = null)
+		protected override void Init(OverridableValue<ObjectStyle> shapeQueue, Shape shape, prxs renderContext, double scaleFactor, BoxModel boxModel, double dpiFactor, bool lowDpi, xrnx ordinal = null)
 		{
 			base.Init(shapeQueue, shape, renderContext, scaleFactor, boxModel, dpiFactor, lowDpi, ordinal);
 			this.triangleVertexes = PieShapeRenderer.BuildOutline(this.kcg8());

@@ -80,7 +80,7 @@ namespace RPFileController.XmlConverters
                 {
                     if (defaults != null)
                     {
-                        Lrrt.srrD parentFont = (Lrrt.srrD)defaults;
+                        Quaratia.Model.Style.ObjectStyle parentFont = (Quaratia.Model.Style.ObjectStyle)defaults;
 
                         if (propsOut.ContainsKey(PName.FONT_WEIGHT))
                         {
@@ -112,7 +112,7 @@ namespace RPFileController.XmlConverters
                 {
                     if (defaults != null && !propsOut.ContainsKey(PName.FORE_GROUND_FILL))
                     {
-                        propsOut[PName.FORE_GROUND_FILL] = ((Lrrt.srrD)defaults).ForeGroundFill;
+                        propsOut[PName.FORE_GROUND_FILL] = ((Quaratia.Model.Style.ObjectStyle)defaults).ForeGroundFill;
                     }
 
                     if (propsOut.ContainsKey(PName.FORE_GROUND_FILL))

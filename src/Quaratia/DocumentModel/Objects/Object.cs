@@ -221,7 +221,7 @@ namespace Quaratia.DocumentModel.Objects
             return writer.bcu7();
         }
 
-        protected Rendering.Stroke CreateStroke(zrxP.Erx4 position, Lrrt.srrD style = null)
+        protected Rendering.Stroke CreateStroke(zrxP.Erx4 position, Quaratia.Model.Style.ObjectStyle style = null)
         {
             Rendering.Stroke result;
             if (style != null)
