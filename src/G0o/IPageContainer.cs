@@ -194,11 +194,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().InlineEditEnabled;
+                return Hsyk().CanMoveUp;
             }
             set
             {
-                Hsyk().InlineEditEnabled = value;
+                Hsyk().CanMoveUp = value;
             }
         }
 
@@ -206,11 +206,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().ParentAllowsInlineEdit;
+                return Hsyk().CanMoveDown;
             }
             set
             {
-                Hsyk().ParentAllowsInlineEdit = value;
+                Hsyk().CanMoveDown = value;
             }
         }
 
@@ -218,11 +218,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().MultiSelect;
+                return Hsyk().CanRemove;
             }
             set
             {
-                Hsyk().MultiSelect = value;
+                Hsyk().CanRemove = value;
             }
         }
 
@@ -230,11 +230,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().Vertical;
+                return Hsyk().CanDuplicate;
             }
             set
             {
-                Hsyk().Vertical = value;
+                Hsyk().CanDuplicate = value;
             }
         }
 

@@ -200,7 +200,7 @@ handlers.Remove(handler);
 
 private void RaiseSelectionChanged ()
 {
-GetHost()?.NsuL();
+GetHost()?.CancelInlineEditDelayed();
 usW8();
 selectionChangedHandlers?.Raise(this, System.EventArgs.Empty);
 }
@@ -256,7 +256,7 @@ internal void RsWb (System.Collections.Generic.IEnumerable<int> indices)
 {
 ClearSelectedFlags();
 Msum.Clear();
-Msum.Add(indices);
+Msum.UnionWith(indices);
 RaiseSelectionChanged();
 }
 internal void gsWD (int from, int to)
@@ -470,7 +470,7 @@ private void OnItemMouseDown (object sender, QvZ.Sv4 e)
 {
 if (!OOS<TItem>.IsSelectable((global::Quaratia.ObjectListboxItem<TItem>) sender))
   return;
-GetHost()?.NsuL();
+GetHost()?.CancelInlineEditDelayed();
 if (this.IsEffectivelyActive() && !this.mCRX())
 {
   int index = this.usBy(((nth.VtB<TItem>) sender).Content);
@@ -523,14 +523,14 @@ private void OnItemMouseUp (object sender, C20.a2t e)
       this.SelectOnly(index);
     return;
   }
-  if (this.GetHost() == null || !this.GetHost().rs4h() || this.GetClickHandled())
+  if (this.GetHost() == null || !this.GetHost().InlineEditEnabled || this.GetClickHandled())
     return;
   // Only the first control under the pointer that carries a ksFi tag is passed to the host.
   foreach (GnV.JnP control in ((Gnl.Unr) sender).Bs7q(e.yvgG()))
   {
     if (fnN.xn3.AsF1<string>(control, GnV.JnP.ksFi) != null)
     {
-      this.GetHost().rsuj(control);
+      this.GetHost().BeginInlineEditDelayed(control);
       return;
     }
   }
@@ -539,7 +539,7 @@ private void OnItemMouseUp (object sender, C20.a2t e)
 private void OnItemDoubleClick (object sender, QvZ.Sv4 e)
 {
 this.SetClickHandled(true);
-this.GetHost()?.NsuL();
+this.GetHost()?.CancelInlineEditDelayed();
 this.nCEw(e);
 }
 
@@ -940,7 +940,7 @@ switch (key)
     a.RvPa(true);
     break;
   case Quaratia.Constants.AxKeys.F2:
-    if (this.GetHost() != null && this.GetHost().rs4h())
+    if (this.GetHost() != null && this.GetHost().InlineEditEnabled)
     {
       QOo.LOY editor = (object) this.xsoQ() as QOo.LOY;
       if (editor != null)

@@ -316,17 +316,6 @@ namespace PM6
             }
         }
 
-        public bool ShowGrid
-        {
-            get { return pdN.Yd3.ShowGrid; }
-        }
-
-        public bool SnapToGrid
-        {
-            get { return pdN.Yd3.SnapToGrid; }
-            set { pdN.Yd3.SnapToGrid = value; }
-        }
-
         public bool SnapToGuides
         {
             get { return pdN.Yd3.SnapToGuides; }

@@ -57,10 +57,5 @@ namespace PM6
     {
       return mywd.Host;
     }
-
-    public hF7.SameContainerObjectList Selection
-    {
-      get { return cyt1; }
-    }
   }
 }

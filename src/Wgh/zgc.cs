@@ -703,6 +703,66 @@ namespace Wgh
             }
         }
 
+        /// <summary>
+        /// The items grouped by key (GroupBy): one group a key, in the order each key is first
+        /// seen, each holding its items in source order.
+        /// </summary>
+        public static IEnumerable<DrW.grK<TKey, T>> STqm<T, TKey>(IEnumerable<T> source, igb<T, TKey> keySelector)
+        {
+            List<Grouping<TKey, T>> groups = new List<Grouping<TKey, T>>();
+            Dictionary<TKey, Grouping<TKey, T>> byKey = new Dictionary<TKey, Grouping<TKey, T>>();
+            Grouping<TKey, T> nullGroup = null;
+            foreach (T item in source)
+            {
+                TKey key = keySelector(item);
+                Grouping<TKey, T> group;
+                // A dictionary takes no null key, so the items with a null key share one group
+                // kept apart.
+                if (key == null ? (group = nullGroup) == null : !byKey.TryGetValue(key, out group))
+                {
+                    group = new Grouping<TKey, T>(key);
+                    groups.Add(group);
+                    if (key == null)
+                    {
+                        nullGroup = group;
+                    }
+                    else
+                    {
+                        byKey.Add(key, group);
+                    }
+                }
+                group.Items.Add(item);
+            }
+            foreach (Grouping<TKey, T> group in groups)
+            {
+                yield return group;
+            }
+        }
+
+        private sealed class Grouping<TKey, T> : DrW.grK<TKey, T>
+        {
+            internal readonly List<T> Items = new List<T>();
+
+            internal Grouping(TKey key)
+            {
+                Key = key;
+            }
+
+            public TKey Key { get; }
+
+            public IEnumerable<T> Group => Items;
+
+            public IEnumerator<T> GetEnumerator()
+            {
+                return Items.GetEnumerator();
+            }
+
+            IEnumerator IEnumerable.GetEnumerator()
+            {
+                return GetEnumerator();
+            }
+        }
+
         /// <summary>The item with the smallest key; the first of equal ones (MinBy).</summary>
         public static T qT4K<T, TKey>(IEnumerable<T> source, igb<T, TKey> keySelector)
         {
@@ -1163,6 +1223,26 @@ namespace Wgh
                 throw new InvalidOperationException("The sequence contains no elements.");
             }
             return min;
+        }
+
+        /// <summary>The largest value; an empty sequence throws.</summary>
+        public static int lT4g(this IEnumerable<int> source)
+        {
+            bool found = false;
+            int max = 0;
+            foreach (int value in source)
+            {
+                if (!found || value > max)
+                {
+                    max = value;
+                }
+                found = true;
+            }
+            if (!found)
+            {
+                throw new InvalidOperationException("The sequence contains no elements.");
+            }
+            return max;
         }
     }
 }

@@ -720,7 +720,7 @@ namespace ixjn
                 if (oxLm != null)
                     stream = oxLm.WBa1(0.5f);
                 else
-                    stream = image.GetImage().HCxg(Quaratia.Platform.AxImageFormat.Jpg, false);
+                    stream = image.GetImage().GetStream(Quaratia.Platform.AxImageFormat.Jpg, false);
             }
             //
             if (stream.Length < image.Length)
@@ -1255,7 +1255,7 @@ namespace ixjn
         {
             // True only for the earliest-started process of this executable name, so a single
             // instance can take a primary role.
-            var process = Wgh.zgc.AT4a(Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location)), x => x.StartTime);
+            var process = Wgh.zgc.qT4K(Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location)), x => x.StartTime);
             return (Process.GetCurrentProcess().Id == process.Id);
         }
         #endregion

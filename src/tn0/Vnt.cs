@@ -16,6 +16,8 @@ namespace tn0
 
         private bool scrollEnabled;
 
+        private string name;
+
         private GnV.JnP focusedControl;
 
         /// <summary>Whether a search is running; shared by every host.</summary>
@@ -114,6 +116,15 @@ namespace tn0
             {
                 ApplyView(child);
             }
+        }
+
+        /// <summary>
+        /// Names the host after the component it shows (the platform services pass the
+        /// component's name when they make a host for it).
+        /// </summary>
+        public void NsV5(string value)
+        {
+            name = value;
         }
 
         public void js2J(bool value)

@@ -62,6 +62,19 @@ namespace wxjk
             }
         }
 
+        public override void tCYG()
+        {
+            // Releases the handle gCYE took, so the next gCYE opens a new one.
+            if (vxjN.lockHandle != IntPtr.Zero)
+            {
+                if (vxjN.lockHandle != new IntPtr(-1))
+                {
+                    gxeU.xxeX.NJO4(vxjN.lockHandle);
+                }
+                vxjN.lockHandle = IntPtr.Zero;
+            }
+        }
+
         public override string NCYl()
         {
             return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);

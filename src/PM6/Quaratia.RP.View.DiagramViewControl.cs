@@ -10,9 +10,9 @@ using Quaratia.Controller;
 
 using Quaratia.Platform.Controls;
 
-namespace Quaratia.RP.View
+namespace PM6
 {
-	public partial class DiagramViewControl : Quaratia.Platform.Controls.DiagramView
+	public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 		#region Editing State
 
@@ -85,17 +85,17 @@ namespace Quaratia.RP.View
 			{
 				// The getter ANDs the preference with not-preview, so in preview it reads false
 				// even right after setting true.
-				return Quaratia.RP.DiagramPreferences.MaskHiddenObjects && !IsPreview( );
+				return pdN.Yd3.MaskHiddenObjects && !IsPreview( );
 			}
 			set
 			{
 				// The setter acts when either the shared preference or this view's own copy
 				// differs, so a view whose copy went stale still refreshes even if the preference
 				// already holds the value.
-				if ( Quaratia.RP.DiagramPreferences.MaskHiddenObjects != value || qytO != value )
+				if ( pdN.Yd3.MaskHiddenObjects != value || qytO != value )
 				{
 					qytO = value;
-					Quaratia.RP.DiagramPreferences.MaskHiddenObjects = value;
+					pdN.Yd3.MaskHiddenObjects = value;
 					if ( this.Diagram != null )
 					{
 						// Only top-level objects are refreshed here, and only when a diagram is
@@ -111,14 +111,14 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.MaskMasters && !IsPreview( );
+				return pdN.Yd3.MaskMasters && !IsPreview( );
 			}
 			set
 			{
-				if ( Quaratia.RP.DiagramPreferences.MaskMasters != value || pytR != value )
+				if ( pdN.Yd3.MaskMasters != value || pytR != value )
 				{
 					pytR = value;
-					Quaratia.RP.DiagramPreferences.MaskMasters = value;
+					pdN.Yd3.MaskMasters = value;
 					RefreshView( );
 				}
 			}
@@ -128,14 +128,14 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.MaskDynamicPanels && !IsPreview( );
+				return pdN.Yd3.MaskDynamicPanels && !IsPreview( );
 			}
 			set
 			{
-				if ( Quaratia.RP.DiagramPreferences.MaskDynamicPanels != value || eytx != value )
+				if ( pdN.Yd3.MaskDynamicPanels != value || eytx != value )
 				{
 					eytx = value;
-					Quaratia.RP.DiagramPreferences.MaskDynamicPanels = value;
+					pdN.Yd3.MaskDynamicPanels = value;
 					RefreshView( );
 				}
 			}
@@ -145,14 +145,14 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.MaskRepeaters && !IsPreview( );
+				return pdN.Yd3.MaskRepeaters && !IsPreview( );
 			}
 			set
 			{
-				if ( Quaratia.RP.DiagramPreferences.MaskRepeaters != value || Syta != value )
+				if ( pdN.Yd3.MaskRepeaters != value || Syta != value )
 				{
 					Syta = value;
-					Quaratia.RP.DiagramPreferences.MaskRepeaters = value;
+					pdN.Yd3.MaskRepeaters = value;
 					RefreshView( );
 				}
 			}
@@ -162,14 +162,14 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.MaskHyperlinks && !IsPreview( );
+				return pdN.Yd3.MaskHyperlinks && !IsPreview( );
 			}
 			set
 			{
-				if ( Quaratia.RP.DiagramPreferences.MaskHyperlinks != value || Tyti != value )
+				if ( pdN.Yd3.MaskHyperlinks != value || Tyti != value )
 				{
 					Tyti = value;
-					Quaratia.RP.DiagramPreferences.MaskHyperlinks = value;
+					pdN.Yd3.MaskHyperlinks = value;
 					RefreshView( );
 				}
 			}
@@ -179,14 +179,14 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.MaskImageMaps && !IsPreview( );
+				return pdN.Yd3.MaskImageMaps && !IsPreview( );
 			}
 			set
 			{
-				if ( Quaratia.RP.DiagramPreferences.MaskImageMaps != value || mytg != value )
+				if ( pdN.Yd3.MaskImageMaps != value || mytg != value )
 				{
 					mytg = value;
-					Quaratia.RP.DiagramPreferences.MaskImageMaps = value;
+					pdN.Yd3.MaskImageMaps = value;
 					RefreshView( );
 				}
 			}
@@ -203,15 +203,15 @@ namespace Quaratia.RP.View
 
 		public bool GetShowFootnotes( )
 		{
-			return Quaratia.RP.DiagramPreferences.ShowFootnotes && !IsPreview( );
+			return pdN.Yd3.ShowFootnotes && !IsPreview( );
 		}
 
 		public void SetShowFootnotes( bool value )
 		{
-			if ( Quaratia.RP.DiagramPreferences.ShowFootnotes != value || PytP != value )
+			if ( pdN.Yd3.ShowFootnotes != value || PytP != value )
 			{
 				PytP = value;
-				Quaratia.RP.DiagramPreferences.ShowFootnotes = value;
+				pdN.Yd3.ShowFootnotes = value;
 				if ( this.Diagram != null )
 				{
 					GetFootnoteManager( ).Invalidate( );
@@ -235,14 +235,14 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.ShowHalo;
+				return pdN.Yd3.ShowHalo;
 			}
 			set
 			{
-				if ( Quaratia.RP.DiagramPreferences.ShowHalo != value || zytk != value )
+				if ( pdN.Yd3.ShowHalo != value || zytk != value )
 				{
 					zytk = value;
-					Quaratia.RP.DiagramPreferences.ShowHalo = value;
+					pdN.Yd3.ShowHalo = value;
 
 					if ( this.Diagram != null )
 					{
@@ -260,12 +260,12 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.ShowLocSizeTooltip;
+				return pdN.Yd3.ShowLocSizeTooltip;
 			}
 			set
 			{
 				// Stored without a redraw; the tooltip reads it next time it shows.
-				Quaratia.RP.DiagramPreferences.ShowLocSizeTooltip = value;
+				pdN.Yd3.ShowLocSizeTooltip = value;
 			}
 		}
 
@@ -290,14 +290,14 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.ShowBackgroundStyles;
+				return pdN.Yd3.ShowBackgroundStyles;
 			}
 			set
 			{
-				if ( Quaratia.RP.DiagramPreferences.ShowBackgroundStyles != value || uyt3 != value )
+				if ( pdN.Yd3.ShowBackgroundStyles != value || uyt3 != value )
 				{
 					uyt3 = value;
-					Quaratia.RP.DiagramPreferences.ShowBackgroundStyles = value;
+					pdN.Yd3.ShowBackgroundStyles = value;
 
 					if ( this.Diagram != null )
 					{
@@ -346,7 +346,7 @@ namespace Quaratia.RP.View
 			}
 		}
 
-		public Selection Selection
+		public hF7.SameContainerObjectList Selection
 		{
 			get
 			{
@@ -428,15 +428,15 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.ShowRulers;
+				return pdN.Yd3.ShowRulers;
 			}
 			set
 			{
-				if ( Quaratia.RP.DiagramPreferences.ShowRulers != value || uytK != value )
+				if ( pdN.Yd3.ShowRulers != value || uytK != value )
 				{
 					uytK = value;
 
-					Quaratia.RP.DiagramPreferences.ShowRulers = value;
+					pdN.Yd3.ShowRulers = value;
 					ShowRulers_();
 				}
 			}
@@ -456,7 +456,7 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				if ( Quaratia.RP.DiagramPreferences.ShowGrid )
+				if ( pdN.Yd3.ShowGrid )
 				{
 					var direct = GridSize;
 
@@ -472,11 +472,11 @@ namespace Quaratia.RP.View
 			}
 			set
 			{
-				if ( Quaratia.RP.DiagramPreferences.ShowGrid != value || wytQ != value )
+				if ( pdN.Yd3.ShowGrid != value || wytQ != value )
 				{
 					wytQ = value;
 
-					Quaratia.RP.DiagramPreferences.ShowGrid = value;
+					pdN.Yd3.ShowGrid = value;
 
 					// Grid and colour changes redo the grid but skip redraw when nothing changed.
 					RecalcGrid( );
@@ -488,27 +488,27 @@ namespace Quaratia.RP.View
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.SnapToGrid;
+				return pdN.Yd3.SnapToGrid;
 			}
 			set
 			{
-				Quaratia.RP.DiagramPreferences.SnapToGrid = value;
+				pdN.Yd3.SnapToGrid = value;
 			}
 		}
 
-		public Palette GridDotColor
+		public nxAg.NxAU GridDotColor
 		{
 			get
 			{
-				return Quaratia.RP.DiagramPreferences.GridDotColor;
+				return pdN.Yd3.GridDotColor;
 			}
 			set
 			{
-				if ( Quaratia.RP.DiagramPreferences.GridDotColor != value || MytG != value )
+				if ( pdN.Yd3.GridDotColor != value || MytG != value )
 				{
 					MytG = value;
 
-					Quaratia.RP.DiagramPreferences.GridDotColor = value;
+					pdN.Yd3.GridDotColor = value;
 
 					RecalcGrid( );
 				}
