@@ -13,14 +13,11 @@ using orKY;
 using Orkk;
 using MathUtilities;
 using qrr0;
-using rnqi;
 using Rrkv;
 using Trex;
 using vreM;
 using vrr2;
-using vrre;
 using VrxX;
-using Vxrk;
 using zalrevo;
 using xrnm;
 using Yl3;
@@ -28,7 +25,6 @@ using irxv;
 using FHt;
 using hrem;
 using kHp;
-using NrXc;
 using nlR;
 using OrVn;
 
@@ -407,15 +403,15 @@ en54(ItalicEntry
 )
 )
 )
-{typeface.UnPg(BoldEntry(
+{typeface.ApplyBoldOverride(BoldEntry(
 
 )
 )
-;typeface.FnPY(ItalicEntry(
+;typeface.ApplyItalicOverride(ItalicEntry(
 
 )
 )
-;typeface.UnPy(
+;typeface.GetClosestInstalled(
 
 )
 ;}

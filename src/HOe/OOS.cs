@@ -35,7 +35,7 @@ private double Usui = ((double)1);
 private System.Nullable<global::Quaratia.RectD> separatorPadding = null;
 private global::MelsaVan.DotNet.Forms.Controls.LinesPanel<TItem> GetHost ()
 {
-return xsoQ() as global::MelsaVan.DotNet.Forms.Controls.LinesPanel<TItem>;
+return Owner as global::MelsaVan.DotNet.Forms.Controls.LinesPanel<TItem>;
 }
 public OOS (bool dropDown=false) : base(true, (double)0, true, null)
 {
@@ -396,7 +396,7 @@ row.Selected = true;
 // about the row.
 if (this.ksJY && Asu4)
   continue;
-wfu.Ofq owner = this.xsoQ();
+wfu.Ofq owner = this.Owner;
 if (owner == null)
   continue;
 owner.XsgM(row);
@@ -409,7 +409,7 @@ global::Quaratia.ObjectListboxItem<TItem> BOy = (global::Quaratia.ObjectListboxI
 BOy.Selected = true;
 if (this.ksJY && Asu4)
   return;
-wfu.Ofq f = this.xsoQ();
+wfu.Ofq f = this.Owner;
 if (f == null)
   return;
 f.XsgM(BOy);
@@ -942,7 +942,7 @@ switch (key)
   case Quaratia.Constants.AxKeys.F2:
     if (this.GetHost() != null && this.GetHost().InlineEditEnabled)
     {
-      QOo.LOY editor = (object) this.xsoQ() as QOo.LOY;
+      QOo.LOY editor = (object) this.Owner as QOo.LOY;
       if (editor != null)
         editor.EditSelectedItem(null);
     }

@@ -4,8 +4,6 @@ using System.Linq;
 
 using Quaratia.RP.Document;
 
-using Quaratia.GeoMath.Drawing;
-
 using Quaratia.Controller;
 
 using Quaratia.Platform.Controls;
@@ -21,7 +19,7 @@ namespace PM6
 			Pytq = value;
 			if ( this.Diagram != null )
 			{
-				Redraw( false );
+				GMNj( false );
 			}
 		}
 
@@ -85,7 +83,7 @@ namespace PM6
 			{
 				// The getter ANDs the preference with not-preview, so in preview it reads false
 				// even right after setting true.
-				return pdN.Yd3.MaskHiddenObjects && !IsPreview( );
+				return pdN.Yd3.MaskHiddenObjects && !lMj8( );
 			}
 			set
 			{
@@ -111,7 +109,7 @@ namespace PM6
 		{
 			get
 			{
-				return pdN.Yd3.MaskMasters && !IsPreview( );
+				return pdN.Yd3.MaskMasters && !lMj8( );
 			}
 			set
 			{
@@ -128,7 +126,7 @@ namespace PM6
 		{
 			get
 			{
-				return pdN.Yd3.MaskDynamicPanels && !IsPreview( );
+				return pdN.Yd3.MaskDynamicPanels && !lMj8( );
 			}
 			set
 			{
@@ -145,7 +143,7 @@ namespace PM6
 		{
 			get
 			{
-				return pdN.Yd3.MaskRepeaters && !IsPreview( );
+				return pdN.Yd3.MaskRepeaters && !lMj8( );
 			}
 			set
 			{
@@ -162,7 +160,7 @@ namespace PM6
 		{
 			get
 			{
-				return pdN.Yd3.MaskHyperlinks && !IsPreview( );
+				return pdN.Yd3.MaskHyperlinks && !lMj8( );
 			}
 			set
 			{
@@ -179,7 +177,7 @@ namespace PM6
 		{
 			get
 			{
-				return pdN.Yd3.MaskImageMaps && !IsPreview( );
+				return pdN.Yd3.MaskImageMaps && !lMj8( );
 			}
 			set
 			{
@@ -203,7 +201,7 @@ namespace PM6
 
 		public bool GetShowFootnotes( )
 		{
-			return pdN.Yd3.ShowFootnotes && !IsPreview( );
+			return pdN.Yd3.ShowFootnotes && !lMj8( );
 		}
 
 		public void SetShowFootnotes( bool value )
@@ -246,7 +244,7 @@ namespace PM6
 
 					if ( this.Diagram != null )
 					{
-						Redraw( false );
+						GMNj( false );
 					}
 				}
 			}
@@ -303,7 +301,7 @@ namespace PM6
 					{
 						// The light redraw comes before the full rebuild; both run only when a
 						// diagram is loaded.
-						Redraw( false );
+						GMNj( false );
 						this.FullRedraw( );
 					}
 				}
@@ -314,7 +312,7 @@ namespace PM6
 		{
 			// Re-applies the current view mode before rebuilding and invalidating the scene, so
 			// the rebuild sees the mode.
-			ApplyViewMode( zywW, null );
+			fMNY( zywW, null );
 			RebuildScene( );
 			InvalidateScene( );
 		}
@@ -323,7 +321,7 @@ namespace PM6
 
 		#region Controller & Capabilities & Selection
 
-		public IDiagramViewController Controller
+		public kxTi.KxTy Controller
 		{
 			get
 			{
@@ -354,29 +352,29 @@ namespace PM6
 			}
 		}
 
-		public Selection GetSelectionCopy( )
+		public hF7.SameContainerObjectList GetSelectionCopy( )
 		{
 			// The caller gets its own Selection object, so changing it leaves the live selection
 			// alone; GetSelection returns the live one.
-			return new Selection( this.Selection );
+			return new hF7.SameContainerObjectList( this.Selection );
 		}
 
-		public Selection GetSelection( )
+		public hF7.SameContainerObjectList GetSelection( )
 		{
 			return this.Selection;
 		}
 
-		public IEnumerable<RPObject> GetSelectedObjects( bool sortedByZOrder = true )
+		public IEnumerable<YJv.oJ2> GetSelectedObjects( bool sortedByZOrder = true )
 		{
 			return this.Selection.GetObjects( sortedByZOrder );
 		}
 
-		public IEnumerable<RPObject> GetSelectedDocumentObjects( )
+		public IEnumerable<YJv.oJ2> GetSelectedDocumentObjects( )
 		{
 			return this.Selection.Where( IsDocumentObject );
 		}
 
-		public IEnumerable<RPObject> GetSelectedTopLevelObjects( )
+		public IEnumerable<YJv.oJ2> GetSelectedTopLevelObjects( )
 		{
 			return GetDistinctSelection( );
 		}
@@ -386,7 +384,7 @@ namespace PM6
 			return this.Selection.Count;
 		}
 
-		public RPObject FirstSelected( )
+		public YJv.oJ2 FirstSelected( )
 		{
 			// First throws when the selection is empty; check SelectionCount first.
 			return this.Selection.First( );
@@ -398,19 +396,19 @@ namespace PM6
 			return SelectionCount( ) > 100;
 		}
 
-		public bool IsSelected( RPObject item, bool deep = false, bool excludeDeepRoot = false )
+		public bool IsSelected( YJv.oJ2 item, bool deep = false, bool excludeDeepRoot = false )
 		{
 			return this.Selection.Contains( item, deep, excludeDeepRoot );
 		}
 
-		public bool IsOnlySelected( RPObject item )
+		public bool IsOnlySelected( YJv.oJ2 item )
 		{
 			// Count is checked first, so the Contains lookup only runs for a single-item
 			// selection.
 			return ( SelectionCount( ) == 1 ) && this.Selection.Contains( item );
 		}
 
-		private bool CheckOrigin( IEnumerable<RPObject> objs )
+		private bool CheckOrigin( IEnumerable<YJv.oJ2> objs )
 		{
 			return SequenceHelper.Matches( objs, HasNoOrigin );
 		}
@@ -463,7 +461,7 @@ namespace PM6
 					// The grid is drawn only when one cell spans at least 4 screen pixels; e.g. a
 					// width of 10 at scale 0.3 gives 3 and hides it, at 0.5 gives 5 and shows it.
 					// Only the width is tested, and preview mode never shows it.
-					if ( direct.Width * GetScale( ) >= 4 && !IsPreview( ) )
+					if ( direct.Width * BMAA( ) >= 4 && !lMj8( ) )
 					{
 						return !IsGridHidden( );
 					}
@@ -479,7 +477,7 @@ namespace PM6
 					pdN.Yd3.ShowGrid = value;
 
 					// Grid and colour changes redo the grid but skip redraw when nothing changed.
-					RecalcGrid( );
+					BMnK( );
 				}
 			}
 		}
@@ -510,7 +508,7 @@ namespace PM6
 
 					pdN.Yd3.GridDotColor = value;
 
-					RecalcGrid( );
+					BMnK( );
 				}
 			}
 		}
