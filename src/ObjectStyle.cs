@@ -3457,6 +3457,9 @@ matcher.
 Matches)
 )
 ;}
+/// <summary>True when the chain holds the style itself, or a style derived from it.</summary>
+public bool VnlI(Err8.rrra style)
+{return FHt.jHD.b2eI(this, new VHP<rrra, bool>(s => s == style || s.BaseStyle == style));}
 
 private
 

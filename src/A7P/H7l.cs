@@ -266,7 +266,7 @@ namespace A7P
                 // chosen action is applied to the active tree.
                 Client.Editor.vMLB().TC1d(link, null);
                 Client.Editor.oMYA(true);
-                Client.Editor.GMUr(link, false, false);
+                Client.Editor.SelectOnlyObject(link, false, false);
                 Client.Editor.uMru(link);
                 activeTree.jtG8().jC6z(action, null, true);
             }

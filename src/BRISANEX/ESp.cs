@@ -41,7 +41,7 @@ namespace BRISANEX {
         }
         public override void uCMR(PM6.RMZ a) {
             a.AMXJ(false);
-            a.fMUp(Kyax(), false, false);
+            a.SelectOnly(Kyax(), false, false);
             a.WMSu(Kyax());
             // The helper needs its editor before it is prepared and attached, so these steps keep
             // this order.

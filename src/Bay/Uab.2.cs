@@ -144,7 +144,7 @@ namespace Bay
             if (!inCurrentDiagram && !(oJ is DynamicPanel) && !(oJ is Repeater))
             {
                 ptdL(bMar);
-                DiagramEditor.GMUr(oJ, true, false);
+                DiagramEditor.SelectOnlyObject(oJ, true, false);
                 flag = true;
             }
             if (DiagramEditor.pMYU(false, flag))

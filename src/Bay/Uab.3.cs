@@ -264,7 +264,7 @@ namespace Bay
                 this.LC2a();
                 this.NFg(null);
                 this.b9Z(EventArgs.Empty);
-                DiagramEditor.YMUS(true, false);
+                DiagramEditor.ClearSelection(true, false);
             }
         }
 

@@ -131,13 +131,13 @@ namespace Bay
                     nodes = nodestemp;
                 }
 
-                DiagramEditor.fMUp(nodes, true, false);
+                DiagramEditor.SelectOnly(nodes, true, false);
                 return;
             }
             DynamicPanel dynamicPanel;
             if (Wgh.zgc.rTqR<DynamicPanel>(DiagramEditor.Selection, out dynamicPanel))
             {
-                DiagramEditor.fMUp(nodes, false, false);
+                DiagramEditor.SelectOnly(nodes, false, false);
             }
         }
 

@@ -122,7 +122,7 @@ namespace ES6
         : this.treeNode.GetNextVisibleNode();
       if (treeNodeObject == null)
         return false;
-      Editor.GMUr(treeNodeObject, false, true);
+      Editor.SelectOnlyObject(treeNodeObject, false, true);
       Editor.Focus();
       return true;
     }

@@ -319,7 +319,7 @@ namespace FRF {
             // The effective style chain value is captured before any update so the return value
             // reports whether the chain actually changed, not merely whether an update was
             // applied.
-            var previous = this.GetStyleChain().Nnl8().Value;
+            var previous = this.GetStyleChain().BaseStyleEntry().Value;
             this.MyStyle.AfterLoad(update);
             this.Tg2S().TY8J(update);
             foreach (Err8.rrra style in this.vgqs.Values) {
@@ -331,7 +331,7 @@ namespace FRF {
             }
             // True only when the chain's value differs from the one captured first; updates that
             // leave the outcome the same return false.
-            return this.GetStyleChain().Nnl8().Value != previous;
+            return this.GetStyleChain().BaseStyleEntry().Value != previous;
         }
 
         public void RefreshStyles() {

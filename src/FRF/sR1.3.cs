@@ -285,13 +285,13 @@ namespace FRF
                 ObjectStyle chain = ag7q(view);
                 // Inheritance applies only when this view leaves placement at ignore; the first
                 // parent that overrides and places the element supplies the style.
-                if (!vrr2.wrrC.Ignore(chain.fnRF()))
+                if (!vrr2.wrrC.Ignore(chain.PlacedEntry()))
                     return null;
 
                 foreach (ulx parent in view.uYNe())
                 {
                     chain = ag7q(parent);
-                    if (vrr2.wrrC.Overridden(chain.fnRF()) && chain.fnRF().Placed)
+                    if (vrr2.wrrC.Overridden(chain.PlacedEntry()) && chain.PlacedEntry().Placed)
                     {
                         rrra ret = ag7q(parent).KnlA(fraD.xraI.qESJ(293486));
                         ret.Yngy(TngZ());

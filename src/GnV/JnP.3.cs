@@ -73,6 +73,21 @@ namespace GnV
 		}
 
 		/// <summary>
+		/// True when the host reports this control or any control below it as the one under the
+		/// pointer; false without a host.
+		/// </summary>
+		public bool Wsoa()
+		{
+			if (this.Host == null) {
+				return false;
+			}
+			if (this.Hsoq()) {
+				return true;
+			}
+			return Wgh.zgc.WTqi<JnP>(QsHh, (JnP c) => c.Wsoa());
+		}
+
+		/// <summary>
 		/// Adds a handler raised when the mouse-over state of the control changes.
 		/// </summary>
 		/// <param name="handler">Handler to add to the event</param>

@@ -159,6 +159,20 @@ namespace GnV
         {
             return new List<JnP>();
         }
+
+        /// <summary>
+        /// The direct children whose bounds contain the point, in child order.
+        /// </summary>
+        public IEnumerable<JnP> Bs7q(global::Geometry.Vector2D point)
+        {
+            foreach (JnP child in QsHh)
+            {
+                if (child.Bounds.Contains(point))
+                {
+                    yield return child;
+                }
+            }
+        }
         #endregion
     }
 }

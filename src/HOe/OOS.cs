@@ -471,7 +471,7 @@ private void OnItemMouseDown (object sender, QvZ.Sv4 e)
 if (!OOS<TItem>.IsSelectable((global::Quaratia.ObjectListboxItem<TItem>) sender))
   return;
 GetHost()?.CancelInlineEditDelayed();
-if (this.IsEffectivelyActive() && !this.mCRX())
+if (this.IsEffectivelyActive() && !this.IsActive)
 {
   int index = this.usBy(((nth.VtB<TItem>) sender).Content);
   this.SetClickHandled(true);
@@ -513,7 +513,7 @@ else
 
 private void OnItemMouseUp (object sender, C20.a2t e)
 {
-  if (!this.IsEffectivelyActive() || this.mCRX())
+  if (!this.IsEffectivelyActive() || this.IsActive)
     return;
   // A plain click inside a multiple selection collapses it here on release rather than on press.
   if (this.psuu && this.Msum.Count > 1 && !AppRuntime.AppHost.IsControlKeyDown && !AppRuntime.AppHost.IsShiftKeyDown)
@@ -770,6 +770,34 @@ fnN.xn3.TsF3<string>((object) item, GnV.JnP.ksFi, "");
 this.itemAddedHandlers?.Raise((object) this, new S2p.ValueEventArgs<global::Quaratia.ObjectListboxItem<TItem>>(BOy));
 }
 
+// Hooks the row's mouse, size and hover events, and its content's visibility, to this list.
+private void dsW6 (global::Quaratia.ObjectListboxItem<TItem> row)
+{
+row.DragStart += OnItemActivate;
+row.MouseDown += OnItemMouseDown;
+row.Click += OnItemMouseUp;
+row.MouseUp += OnItemClick;
+row.MouseClick += OnItemDoubleClick;
+row.MouseMove += OnItemMouseMove;
+row.vsdj(OnItemMouseEnter);
+row.Resize += OnItemSizeChanged;
+row.Content.VisibleFlagChanged += OnContentVisibleChanged;
+}
+
+// Undoes dsW6, so a removed row no longer reaches this list.
+private void LsWp (global::Quaratia.ObjectListboxItem<TItem> row)
+{
+row.DragStart -= OnItemActivate;
+row.MouseDown -= OnItemMouseDown;
+row.Click -= OnItemMouseUp;
+row.MouseUp -= OnItemClick;
+row.MouseClick -= OnItemDoubleClick;
+row.MouseMove -= OnItemMouseMove;
+row.dsdL(OnItemMouseEnter);
+row.Resize -= OnItemSizeChanged;
+row.Content.VisibleFlagChanged -= OnContentVisibleChanged;
+}
+
 private void OnItemSizeChanged (object sender, System.EventArgs e)
 {
 global::Quaratia.ObjectListboxItem<TItem> row = (global::Quaratia.ObjectListboxItem<TItem>) sender;
@@ -909,8 +937,8 @@ base.OnKeyStroke(a);
 }
 public void osBs (Cvq.gv7 a)
 {
-// Keys are ignored when already handled, when mCRX holds, or when psuJ is false.
-if (a.rvPx() || this.mCRX() || !this.psuJ)
+// Keys are ignored when already handled, when IsActive holds, or when psuJ is false.
+if (a.rvPx() || this.IsActive || !this.psuJ)
   return;
 Quaratia.Constants.AxKeys key = a.evPk();
 switch (key)

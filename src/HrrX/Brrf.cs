@@ -106,7 +106,7 @@ namespace HrrX
 			if (this.AnuH())
 				return true;
 
-			var key = a.Nnl8();
+			var key = a.BaseStyleEntry();
 			// Without a key nothing can be looked up, so the style is reported as unchanged.
 			if (!vrr2.wrrC.Kn5y(key))
 				return false;

@@ -777,7 +777,7 @@ namespace Jqt
             if (Wgh.zgc.PTqx<dxd7.PropertyValue>(overrides))
             {
                 PM6.RMZ editor = DiagramEditor;
-                editor.mMUh(new wEq.BE7(GetCurrentStyle(), overrides, editor.hMp6(), editor.WMn4(true)), true);
+                editor.mMUh(new wEq.BE7(GetCurrentStyle(), overrides, editor.hMp6(), editor.GetSelectedObjects(true)), true);
             }
         }
 

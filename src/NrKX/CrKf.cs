@@ -225,10 +225,10 @@ namespace NrKX
 			{
 				return;
 			}
-			familyOverridden = !wrrC.Sn5A<string>(source.nnRr(), Family);
-			SetWeightOverridden(!wrrC.Sn5A<int>(source.qnR5(), Weight));
-			styleOverridden = !wrrC.Sn5A<AxFontStyle>(source.vnRJ(), Style);
-			stretchOverridden = !wrrC.Sn5A<int>(source.AnRd(), Stretch);
+			familyOverridden = !wrrC.Sn5A<string>(source.FontNameEntry(), Family);
+			SetWeightOverridden(!wrrC.Sn5A<int>(source.FontWeightEntry(), Weight));
+			styleOverridden = !wrrC.Sn5A<AxFontStyle>(source.FontStyleEntry(), Style);
+			stretchOverridden = !wrrC.Sn5A<int>(source.FontStretchEntry(), Stretch);
 		}
 
 		[SpecialName]

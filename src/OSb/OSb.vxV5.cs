@@ -82,7 +82,7 @@ namespace OSb
                 {
                     return false;
                 }
-                if (!Editor.wMXR())
+                if (!Editor.IsEditable())
                 {
                     return false;
                 }

@@ -90,7 +90,7 @@ namespace P7k
             // With no diagram client active, the bar gets an empty list rather than null.
             this.propertyBar.FtMo.DiagramObjects = qHs == null
                 ? new List<YJv.oJ2>()
-                : Wgh.zgc.ITqD<YJv.oJ2>(qHs.Editor.WMn4(false));
+                : Wgh.zgc.ITqD<YJv.oJ2>(qHs.Editor.GetSelectedObjects(false));
         }
 
         private void OnSyncOuterObject(object a, EventArgs b)

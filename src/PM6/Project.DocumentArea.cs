@@ -72,7 +72,7 @@ namespace PM6
 
 		private void iMYP(object sender, DragDropEventArgs e)
 		{
-			if (!wMXR())
+			if (!IsEditable())
 			{
 				return;
 			}
@@ -197,7 +197,7 @@ namespace PM6
 			kytz = false;
 			lyhw = false;
 			kMj7(null);
-			if (!wMXR())
+			if (!IsEditable())
 			{
 				return;
 			}
@@ -276,7 +276,7 @@ namespace PM6
 				{
 					return;
 				}
-				brh<oJ2> selected = zgc.jTqX<oJ2>(WMn4(true));
+				brh<oJ2> selected = zgc.jTqX<oJ2>(GetSelectedObjects(true));
 				state.activePanel = LMLK();
 				state.currentLayer = mMLF();
 				foreach (oJ2 current in zgc.bTuF<oJ2>(DiagramObjects, new igb<oJ2, bool>(state.fhm)))

@@ -56,7 +56,7 @@ namespace PM6
 
 		private bool IsTextEditing( )
 		{
-			return GetActiveTextEditor( ) != null;
+			return vMLB( ) != null;
 		}
 
 		public bool AllowsInteraction( )

@@ -15,7 +15,7 @@ namespace PM6
             if (Diagram == null) return;
             // Fitting the selection needs at least one selected item; with none, the zoom and
             // scroll stay unchanged.
-            if (a && pMAw() == 0) return;
+            if (a && SelectionCount() == 0) return;
             gxqi.Qxqy r2a = a ? Selection.g0W5() : Diagram.b0wT(false);
             if (!a)
             {
@@ -74,7 +74,7 @@ namespace PM6
             gxqi.Qxqy rSiz;
             if (a)
             {
-                if (pMAw() == 0)
+                if (SelectionCount() == 0)
                 {
                     return;
                 }
@@ -324,7 +324,7 @@ namespace PM6
 
         public void MMn5()
         {
-            YJv.oJ2 target = Wgh.zgc.dTqq<YJv.oJ2>(WMn4(false), new HgT.ag8<YJv.oJ2>(si.faa.fda));
+            YJv.oJ2 target = Wgh.zgc.dTqq<YJv.oJ2>(GetSelectedObjects(false), new HgT.ag8<YJv.oJ2>(si.faa.fda));
             if (target == null)
             {
                 return;
@@ -357,7 +357,7 @@ namespace PM6
         public void vMnN(LxQh.JxQc a, Quaratia.Constants.PName b) {
             var c = new sw();
             c.propName = b;
-            List<YJv.oJ2> xyP = Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(WMn4(false), new YgM.igb<YJv.oJ2, bool>(c.ffu)));
+            List<YJv.oJ2> xyP = Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(GetSelectedObjects(false), new YgM.igb<YJv.oJ2, bool>(c.ffu)));
             if (Wgh.zgc.PTqx<YJv.oJ2>(xyP)) {
                 xMjy().SixthTool.EyyY(xyP, a);
             }

@@ -326,7 +326,7 @@ namespace PM6 {
         }
         
         public void InsertImage() {
-            if (!wMXR()) {
+            if (!IsEditable()) {
                 return;
             }
             // A null path means no file was chosen, so nothing is inserted.

@@ -94,7 +94,7 @@ namespace PM6
 
         public bool Delete(bool allAdaptiveViews = false, IEnumerable<oJ2> objects = null)
         {
-            if (IMXi())
+            if (IsTextEditing())
                 return false;
             // Any oyw2 entry whose jCUD holds and whose Delete succeeds handles the whole delete,
             // and the selection is left untouched.
@@ -144,9 +144,9 @@ namespace PM6
             // Limbo is gated on the client capabilities and does nothing when the check fails.
             if (!cxTT.QxTG.Limbo(Client.Capabilities))
                 return false;
-            // The selection is copied before IMXi runs, so the list reflects the state at entry.
+            // The selection is copied before IsTextEditing runs, so the list reflects the state at entry.
             IEnumerable<oJ2> destruction = Wgh.zgc.ITqD<oJ2>(this.Selection);
-            if (IMXi())
+            if (IsTextEditing())
                 return false;
             if (Wgh.zgc.prs((object)destruction))
                 return false;
@@ -240,7 +240,7 @@ namespace PM6
 
         public bool SelectAll()
         {
-            if (this.IMXi())
+            if (this.IsTextEditing())
                 return false;
             // Inside a dynamic panel form, Select All goes to its panel, when there is one, and
             // canvas objects are not selected.
@@ -275,7 +275,7 @@ namespace PM6
         public void vMUW()
         {
             List<oJ2> list = Wgh.zgc.ITqD<oJ2>(this.Selection);
-            var selectionDeep = this.WMn4(true);
+            var selectionDeep = this.GetSelectedObjects(true);
             tJh diagram = DiagramObjectExtensions.Diagram(this.Selection);
             // Text styles are captured per view before the grouping edit exists, so the edit can
             // apply them to the new layer for each view.

@@ -29,7 +29,7 @@ namespace PM6
       int depth = selection1[0].U0TJ();
       // The selection is captured before any edit, because the delete edit built later removes
       // exactly these objects.
-      state.selectionDeep = Wgh.zgc.ITqD<YJv.oJ2>(this.WMn4(true));
+      state.selectionDeep = Wgh.zgc.ITqD<YJv.oJ2>(this.GetSelectedObjects(true));
       pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(selection1);
       string defaultValue = Client.rCA5().wTz1().O0xs();
       string masterName = defaultValue;
@@ -218,7 +218,7 @@ namespace PM6
       hF7.SameContainerObjectList jFQ = Selection;
       Layer layer = LJz.DiagramObjectExtensions.CommonLayer(jFQ);
       int depth = jFQ[0].U0TJ();
-      List<YJv.oJ2> list = Wgh.zgc.ITqD<YJv.oJ2>(this.WMn4(true));
+      List<YJv.oJ2> list = Wgh.zgc.ITqD<YJv.oJ2>(this.GetSelectedObjects(true));
       pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(jFQ);
       global::Geometry.Vector2D pos = jFQ.g0W5().Location;
       DynamicPanel dynamicPanel = new DynamicPanel(diagram.Vmsi());
@@ -255,7 +255,7 @@ namespace PM6
     private void CreateRepeaterCore()
     {
       hF7.SameContainerObjectList jFQ = Selection;
-      List<YJv.oJ2> list = Wgh.zgc.ITqD<YJv.oJ2>(this.WMn4(true));
+      List<YJv.oJ2> list = Wgh.zgc.ITqD<YJv.oJ2>(this.GetSelectedObjects(true));
       // A repeater cannot be nested inside a repeater, so a selection that contains one shows a
       // message and nothing changes.
       if (Wgh.zgc.PTqx<Repeater>(Wgh.zgc.ATu5<Repeater>(LJz.DiagramObjectExtensions.FlattenObjects(list, false, true, true, false, true, false, null))))

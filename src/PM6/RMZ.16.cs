@@ -9,7 +9,7 @@ namespace PM6
         private bool IMUA(Quaratia.Platform.Direction direction)
         {
             // Returning false leaves the key unhandled, so other handlers can still process it.
-            if (IMXi()) return false;
+            if (IsTextEditing()) return false;
 
             bool shiftKey = AppRuntime.AppHost.Services.eCtG(Quaratia.Constants.AxKeys.Shift) || AppRuntime.AppHost.Services.eCtG(AppRuntime.AppHost.SitePageFileLookup.FCnw());
 

@@ -662,7 +662,7 @@ namespace PM6 {
 
         private void BMYa(object sender, pvQ.DragDropEventArgs args)
         {
-            if (!wMXR())
+            if (!IsEditable())
             {
                 return;
             }

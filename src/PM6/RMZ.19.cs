@@ -101,7 +101,7 @@ namespace PM6
 				this.cyhE = null;
 				return false;
 			}
-			if (!this.wMXR() && item.lCSo())
+			if (!this.IsEditable() && item.lCSo())
 			{
 				return false;
 			}

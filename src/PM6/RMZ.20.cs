@@ -118,9 +118,9 @@ namespace PM6
                     iMSx();
                 }
 
-                // IMXi() is read before oMYA(false) runs, so flag holds the state from before that
+                // IsTextEditing() is read before oMYA(false) runs, so flag holds the state from before that
                 // reset. gCSu receives this earlier value.
-                bool flag = IMXi();
+                bool flag = IsTextEditing();
                 oMYA(false);
                 bool handled = false;
                 // When wCUA() is false, the handlers below are tried in a fixed order and each one
@@ -221,7 +221,7 @@ namespace PM6
         /// </summary>
         private bool eMYn(string text, Y2a.I2u format = null)
         {
-            if (pMAw() != 1)
+            if (SelectionCount() != 1)
             {
                 return false;
             }
@@ -295,20 +295,20 @@ namespace PM6
         }
 
         /// <summary>
-        /// Opens in-place editing for the single selected element. It returns false if IMXi() is
+        /// Opens in-place editing for the single selected element. It returns false if IsTextEditing() is
         /// true, if there is not exactly one selected element, or if pygw rejects the selection.
         /// Each element type branches to its own editor.
         /// </summary>
         public bool pMYU(bool editDirectly = false, bool flag = false)
         {
-            if (IMXi() || Selection.Count != 1 || jSk.DiagramModeExtMethods.pygw(cMjt()))
+            if (IsTextEditing() || Selection.Count != 1 || jSk.DiagramModeExtMethods.pygw(cMjt()))
             {
                 return false;
             }
 
             YJv.oJ2 selected = zMAh();
-            // If wMXR() is false, only elements with CanAlwaysEdit set are editable.
-            if (!wMXR() && !selected.CanAlwaysEdit)
+            // If IsEditable() is false, only elements with CanAlwaysEdit set are editable.
+            if (!IsEditable() && !selected.CanAlwaysEdit)
             {
                 return false;
             }

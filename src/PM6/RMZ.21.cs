@@ -37,7 +37,7 @@ namespace PM6
         private void UpdateEditCapabilities()
         {
             JOT.cOG editor = vMLB();
-            editor.ReadOnly = !wMXR();
+            editor.ReadOnly = !IsEditable();
             DxT6.rxTZ state = ((vxTb.INamespaceContainer)editor).cCh3();
             Controller.BWDa(state);
             Capabilities = state.Capabilities;
@@ -76,7 +76,7 @@ namespace PM6
         /// </summary>
         public void EndEdit(bool commit = true)
         {
-            if (lyhb || !IMXi())
+            if (lyhb || !IsTextEditing())
             {
                 return;
             }
@@ -218,7 +218,7 @@ namespace PM6
             {
                 // Returns false here, not the value built up above, so a completed move or a hit
                 // handler does not count as handled.
-                if (!wMXR() && !vMjj().lCSo())
+                if (!IsEditable() && !vMjj().lCSo())
                 {
                     return false;
                 }

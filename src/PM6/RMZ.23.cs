@@ -44,8 +44,8 @@ namespace PM6
 					dragging = target != null && object.ReferenceEquals(target, this.vMjj()) && target.GetMovementFreedom() != 0;
 
 					// Returning false here leaves the event unhandled, so no drag begins for a
-					// target whose lCSo() holds while wMXR() is false.
-					if (dragging && !this.wMXR() && target.lCSo())
+					// target whose lCSo() holds while IsEditable() is false.
+					if (dragging && !this.IsEditable() && target.lCSo())
 						return false;
 				}
 
@@ -105,7 +105,7 @@ namespace PM6
 		{
 			if (Diagram != null)
 			{
-				if (this.wMXR())
+				if (this.IsEditable())
 					this.pMp3().tys0((this.pMp3().Aysl() ? this.nMSN(this.mMzT()) : null));
 			}
 		}
@@ -130,7 +130,7 @@ namespace PM6
 
 		private bool gM6P(QvZ.Sv4 args)
 		{
-			if (!this.wMXR() || this.aMjY())
+			if (!this.IsEditable() || this.aMjY())
 				return false;
 			if (!G2e.a2K.Left(args.HvP5()) || this.GetOptionB() || this.qyhI == null)
 				return false;

@@ -33,7 +33,7 @@ namespace PM6
 			}
 			LSO.Zone item = vMjj() ?? wMS2(mMzT()) as LSO.Zone;
 			bxT8.rxTa target = item != null ? item.GetStyle() : null;
-			if (target != null && (wMXR() || !item.lCSo()))
+			if (target != null && (IsEditable() || !item.lCSo()))
 			{
 				HMzM(item.GetStyle());
 				return;
@@ -43,7 +43,7 @@ namespace PM6
 				HMzM(cMjt().jCUE());
 				return;
 			}
-			if (wMXR())
+			if (IsEditable())
 			{
 				HMzM(bxT8.rxTa.Default);
 				return;

@@ -215,7 +215,7 @@ namespace PM6
 				return true;
 			}
 
-			if (IMXi())
+			if (IsTextEditing())
 			{
 				oMYA(true);
 			}
@@ -261,7 +261,7 @@ namespace PM6
 		private void mM6L(object sender, UvM.vvi e)
 		{
 			TM6X(e);
-			e.EvkP(e.Xvkg() | !IMXi());
+			e.EvkP(e.Xvkg() | !IsTextEditing());
 		}
 
 		private void uM6z(object sender, Cvq.gv7 e)
@@ -333,7 +333,7 @@ namespace PM6
 
 		private bool EMry()
 		{
-			if (IMXi() || OMLw())
+			if (IsTextEditing() || OMLw())
 			{
 				return false;
 			}

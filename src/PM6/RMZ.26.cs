@@ -22,10 +22,10 @@ namespace PM6
         a.RvPa(EMry() || OMLw());
         return;
       }
-      // NM6C runs before the wMXR check, so it runs for every key that gets past the early exit
+      // NM6C runs before the IsEditable check, so it runs for every key that gets past the early exit
       // above.
       NM6C();
-      if (wMXR())
+      if (IsEditable())
       {
         // Each hSI handler is offered the key in turn. The handled flag is ORed with each result,
         // so a later handler that returns false cannot clear a true set by an earlier one. All
@@ -65,7 +65,7 @@ namespace PM6
         }
       }
 
-      // This first group of keys is checked whether or not wMXR is true. The key values are whole
+      // This first group of keys is checked whether or not IsEditable is true. The key values are whole
       // combinations of key and modifier bits, and the match is exact, so adding a modifier
       // changes which branch is taken.
       if (f.key == Quaratia.Constants.AxKeys.Tab)
@@ -126,8 +126,8 @@ namespace PM6
         a.RvPa(true);
       }
 
-      // The second group runs only when wMXR is true and nothing above has taken the key.
-      if (a.rvPx() || !wMXR())
+      // The second group runs only when IsEditable is true and nothing above has taken the key.
+      if (a.rvPx() || !IsEditable())
       {
         return;
       }

@@ -157,7 +157,7 @@ namespace PM6
 				flag = true;
 			}
 
-			// The fallbacks run in order: direct selection, the flag, YCYr objects, WMn4 objects,
+			// The fallbacks run in order: direct selection, the flag, YCYr objects, GetSelectedObjects objects,
 			// then the edited panel itself. The first one that applies returns.
 			List<oJ2> objects = Wgh.zgc.mTq7<oJ2>(item.GetObjectsToSelect(deep));
 			if (Wgh.zgc.tTqa<oJ2>(objects))
@@ -184,7 +184,7 @@ namespace PM6
 				kMST(objects, null);
 				return;
 			}
-			List<oJ2> others = Wgh.zgc.ITqD<oJ2>(WMn4(false));
+			List<oJ2> others = Wgh.zgc.ITqD<oJ2>(GetSelectedObjects(false));
 			if (Wgh.zgc.PTqx<oJ2>(others))
 			{
 				UpdateEditors();

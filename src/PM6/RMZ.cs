@@ -292,7 +292,7 @@ namespace PM6 {
         }
         // Selection adorners are only drawn for 1 to 10 selected objects. An empty or larger
         // selection draws none here.
-        if (this.pMAw() > 0 && this.pMAw() <= 10) {
+        if (this.SelectionCount() > 0 && this.SelectionCount() <= 10) {
           var selectionEnumerator = this.Selection.GetEnumerator();
           try {
             while (selectionEnumerator.MoveNext()) {
@@ -397,7 +397,7 @@ namespace PM6 {
                     if (this.mywd.RsoB() || this.NMr7() != null) {
                       this.BMNK(context, Wgh.zgc.WTqS<YJv.oJ2>(hovered));
                     }
-                    if (AppRuntime.AppHost.IsAltKeyDown && !AppRuntime.AppHost.IsControlOrShiftKeyDown && this.pMAw() > 0) {
+                    if (AppRuntime.AppHost.IsAltKeyDown && !AppRuntime.AppHost.IsControlOrShiftKeyDown && this.SelectionCount() > 0) {
                       // Selection boxes are drawn around the hovered object's rect, shifted by
                       // KML2.
                       this.YMNQ(context, LJz.DiagramObjectExtensions.SizingBounds(this.Selection), hovered.BoundingRect + this.KML2(), true, true);

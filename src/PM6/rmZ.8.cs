@@ -351,7 +351,7 @@ namespace PM6 {
 		/// </summary>
 		public bool Cut()
 		{
-			if (this.IMXi()) {
+			if (this.IsTextEditing()) {
 				return false;
 			}
 			
@@ -395,7 +395,7 @@ namespace PM6 {
 		
 		public bool Copy(bool copyText = default)
 		{
-			if (this.IMXi()) {
+			if (this.IsTextEditing()) {
 				return false;
 			}
 			
@@ -425,8 +425,8 @@ namespace PM6 {
 		}
 		
 		/// <summary>
-		/// Handlers are given the paste before the IMXi check, so a handler can still paste when
-		/// IMXi blocks the default path.
+		/// Handlers are given the paste before the IsTextEditing check, so a handler can still paste when
+		/// IsTextEditing blocks the default path.
 		/// </summary>
 		public bool Paste(bool fromContextMenu = default)
 		{
@@ -444,7 +444,7 @@ namespace PM6 {
 				return true;
 			}
 			
-			if (this.IMXi()) {
+			if (this.IsTextEditing()) {
 				return false;
 			}
 			

@@ -92,7 +92,7 @@ namespace QKX
 			{
 				ribbonTextColor = norratra.HtN.avcn().DefaultTextColor;
 			}
-			IDisposable ret = Editor.cMSb(a, false);
+			IDisposable ret = Editor.EnterContext(a, false);
 			try
 			{
 				a.fCxL(GetLabelText(), Font, ribbonTextColor.Pm7S(), bounds, new bxAt.VxAv(AxStringAlignment.Near, AxStringAlignment.Near, AxStringTrimming.EllipsisCharacter, AxStringFormatFlags.None));

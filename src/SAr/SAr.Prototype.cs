@@ -194,7 +194,7 @@ return;
 // The index is looked up in the full shape list, not in _shapes. This path runs only when
 // _basicShapesOnly is false, and then _shapes is that same list.
 Quaratia.Platform.Shape g = G2e.a2K.TviU[a];
-System.Collections.Generic.List<Quaratia.DocumentModel.Objects.VectorShape> c = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.VectorShape>(_host.Editor.WMn4(true)));
+System.Collections.Generic.List<Quaratia.DocumentModel.Objects.VectorShape> c = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.VectorShape>(_host.Editor.GetSelectedObjects(true)));
 // The shape change and the per-shape visibility settings below run inside one edit scope, so they
 // are undone together.
 using (System.IDisposable i = BeginEdit(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoShapeChange(c, g, false)))

@@ -202,19 +202,19 @@ namespace U5V
 				{
 					return true;
 				}
-				if (!wrrC.Sn5A<string>(Filter.nnRr(), Family))
+				if (!wrrC.Sn5A<string>(Filter.FontNameEntry(), Family))
 				{
 					return true;
 				}
-				if (!wrrC.Sn5A<int>(Filter.qnR5(), Weight))
+				if (!wrrC.Sn5A<int>(Filter.FontWeightEntry(), Weight))
 				{
 					return true;
 				}
-				if (!wrrC.Sn5A<AxFontStyle>(Filter.vnRJ(), Style))
+				if (!wrrC.Sn5A<AxFontStyle>(Filter.FontStyleEntry(), Style))
 				{
 					return true;
 				}
-				return !wrrC.Sn5A<int>(Filter.AnRd(), Stretch);
+				return !wrrC.Sn5A<int>(Filter.FontStretchEntry(), Stretch);
 			}
 		}
 

@@ -100,7 +100,7 @@ namespace X8p
                         // Each image is selected on its own and then converted, so the editor's
                         // selection changes as the loop runs.
                         PM6.RMZ editor = (PM6.RMZ)editorDocument.DiagramEditor;
-                        editor.GMUr(image, true, false);
+                        editor.SelectOnlyObject(image, true, false);
                         editor.ConvertToImage(false);
                     }
                 }

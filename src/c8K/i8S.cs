@@ -309,7 +309,7 @@ namespace c8K
 					if (count % 50 == 0) {
 						diagramEditor.cMjs (new global::Geometry.Vector2D (0d, shape.Location.Y));
 					}
-					diagramEditor.GMUr (shape, false, true);
+					diagramEditor.SelectOnlyObject (shape, false, true);
 					count++;
 					ftS8 (string.Format (wxDc.FxDB.bJku (203880), count));
 					// Progress uses the fixed total, so if the diagram holds more than total

@@ -295,7 +295,7 @@ namespace dS4
                 }
                 else
                 {
-                    Editor.GMUr(tableModel.GetTableCell(row, column), false, true);
+                    Editor.SelectOnlyObject(tableModel.GetTableCell(row, column), false, true);
                 }
             }
             Editor.Focus();
@@ -324,7 +324,7 @@ namespace dS4
             }
             else
             {
-                Editor.GMUr(target, false, true);
+                Editor.SelectOnlyObject(target, false, true);
             }
             Editor.Focus();
             return true;
@@ -358,7 +358,7 @@ namespace dS4
                 Editor.pMYU(false, false);
                 return true;
             }
-            Editor.GMUr(Wgh.zgc.First<TableCell>(tableModel.AllTableCells), false, true);
+            Editor.SelectOnlyObject(Wgh.zgc.First<TableCell>(tableModel.AllTableCells), false, true);
             Editor.Focus();
             return true;
         }
@@ -377,7 +377,7 @@ namespace dS4
             {
                 return false;
             }
-            Editor.GMUr(tableModel, false, true);
+            Editor.SelectOnlyObject(tableModel, false, true);
             return true;
         }
 
@@ -458,12 +458,12 @@ namespace dS4
 
             public bool kypZ()
             {
-                return Wgh.zgc.WTqi<YJv.oJ2>(Editor.WMn4(true), new YgM.igb<YJv.oJ2, bool>(IsRelatedToTable));
+                return Wgh.zgc.WTqi<YJv.oJ2>(Editor.GetSelectedObjects(true), new YgM.igb<YJv.oJ2, bool>(IsRelatedToTable));
             }
 
             public virtual bool hCSm()
             {
-                return Wgh.zgc.WTqi<YJv.oJ2>(Editor.WMn4(true), new YgM.igb<YJv.oJ2, bool>(IsUnrelatedToTable));
+                return Wgh.zgc.WTqi<YJv.oJ2>(Editor.GetSelectedObjects(true), new YgM.igb<YJv.oJ2, bool>(IsUnrelatedToTable));
             }
 
             protected gxqi.Qxqy Xypb()
@@ -623,7 +623,7 @@ namespace dS4
                     }
                     if (!allSelected)
                     {
-                        Editor.fMUp(Cells(), false, true);
+                        Editor.SelectOnly(Cells(), false, true);
                     }
                     return base.HandlesButton(button);
                 }
@@ -638,7 +638,7 @@ namespace dS4
                     }
                     else
                     {
-                        Editor.fMUp(Cells(), false, true);
+                        Editor.SelectOnly(Cells(), false, true);
                     }
                 }
                 return true;
@@ -661,7 +661,7 @@ namespace dS4
                 }
                 else
                 {
-                    Editor.fMUp(Cells(), false, true);
+                    Editor.SelectOnly(Cells(), false, true);
                 }
                 return true;
             }
@@ -689,7 +689,7 @@ namespace dS4
                     // Moving is allowed only if the selection consists purely of whole rows: the
                     // selected item count must equal rows times columns. Example: 2 rows in a
                     // 4-column table need exactly 8 selected cells.
-                    if (rows.Count * typH.Columns != Editor.pMAw())
+                    if (rows.Count * typH.Columns != Editor.SelectionCount())
                     {
                         return false;
                     }
@@ -700,7 +700,7 @@ namespace dS4
                 {
                     return false;
                 }
-                if (columns.Count * typH.Rows != Editor.pMAw())
+                if (columns.Count * typH.Rows != Editor.SelectionCount())
                 {
                     return false;
                 }
@@ -740,7 +740,7 @@ namespace dS4
                     {
                         rect.Height = typH.Height + 50.0;
                     }
-                    Editor.fMUp(Wgh.zgc.bTuF<TableCell>(typH.AllTableCells, cell => cell.t0hc(rect)), false, false);
+                    Editor.SelectOnly(Wgh.zgc.bTuF<TableCell>(typH.AllTableCells, cell => cell.t0hc(rect)), false, false);
                     return;
                 }
                 if (!isMovingSelection)
@@ -1075,7 +1075,7 @@ namespace dS4
                 // touches becomes the selection.
                 gxqi.Qxqy rect = pressPoint.RectTo(point);
                 rect.Size = rect.Size.Max(global::Quaratia.SizeD.One);
-                Editor.fMUp(Wgh.zgc.bTuF<TableCell>(typH.AllTableCells, cell => cell.t0hc(rect)), false, false);
+                Editor.SelectOnly(Wgh.zgc.bTuF<TableCell>(typH.AllTableCells, cell => cell.t0hc(rect)), false, false);
                 base.Scaled(dx, dy, point);
             }
 

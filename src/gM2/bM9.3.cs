@@ -178,7 +178,7 @@ namespace gM2
         {
             // The table cell menu is passed to ryBp().GMUr before the dialog opens, so the edit
             // starts from that menu.
-            ryBp().GMUr(TableCellMenu, false, true);
+            ryBp().SelectOnlyObject(TableCellMenu, false, true);
             List<MenuObject> menus = LJz.DiagramObjectExtensions.OfTypeName<MenuObject>(uymy(true), commands).ToList();
             // The dialog starts from a value derived from the selected menus, with 3 as the
             // fallback.

@@ -45,7 +45,7 @@ namespace gM2
             // selection is only read after this step, so this order matters.
             if (node != null && !Selection.j0Wm((oJ2)node))
             {
-                ryBp().GMUr((oJ2)node, false, true);
+                ryBp().SelectOnlyObject((oJ2)node, false, true);
             }
 
             // The dialog starts from the first selected item's values. If that item is not a

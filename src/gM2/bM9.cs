@@ -134,7 +134,7 @@ namespace gM2
         /// </summary>
         private static IEnumerable<YJv.oJ2> GetAllObjects(bool deep = true)
         {
-            return Editor.WMn4(deep);
+            return Editor.GetSelectedObjects(deep);
         }
 
         private static IEnumerable<YJv.oJ2> ResolveObjects(ICollection<string> ids)
@@ -187,7 +187,7 @@ namespace gM2
         {
             get
             {
-                return Editor.wMXR();
+                return Editor.IsEditable();
             }
         }
 

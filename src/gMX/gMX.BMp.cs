@@ -258,7 +258,7 @@ namespace gMX
         {
             a.JMS7(true);
             a.AMXJ(false);
-            a.fMUp(Oyyp(), false, false);
+            a.SelectOnly(Oyyp(), false, false);
             boundsHandlers.Raise(this, new ValueEventArgs<IPointQuad>(Syyj().SizingRect));
             a.WMSu(Oyyp());
             controller.Editor = a;

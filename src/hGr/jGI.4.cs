@@ -118,7 +118,7 @@ namespace hGr
       // The scroll position is saved before the editor dialog runs and restored after the widgets
       // are refreshed. This keeps the panel from jumping while it rebuilds.
       new Tj3(DiagramObjectExtensions.OfTypeName<ListObject>(Widgets, this.Etjc[((wfO) sender).Parent]), DiagramEditor).Khp2();
-      DiagramEditor.fMUp(widgets, false, true);
+      DiagramEditor.SelectOnly(widgets, false, true);
       Host.NCGf(scrollPosition);
     }
 

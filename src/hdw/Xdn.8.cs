@@ -57,7 +57,7 @@ namespace hdw
             {
                 if (item.EmsJ() == objectId)
                 {
-                    Editor.GMUr(item, true, true);
+                    Editor.SelectOnlyObject(item, true, true);
                     return;
                 }
             }

@@ -15,7 +15,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
                 groupWidgets[i].Visible = false;
             }
         }
-        if (!this.Editor.wMXR()) {
+        if (!this.Editor.IsEditable()) {
             return;
         }
         if (this.B1m == null) {
@@ -94,9 +94,9 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         QHs.ItemType itemType;
         if (!isTree) {
             itemType = QHs.ItemType.NonTree;
-        } else if (this.Editor.pMAw() > 1) {
+        } else if (this.Editor.SelectionCount() > 1) {
             itemType = QHs.ItemType.Multi;
-        } else if (this.Editor.pMAw() == 0) {
+        } else if (this.Editor.SelectionCount() == 0) {
             itemType = QHs.ItemType.Single;
         } else if (rJw.PJn.a0mM(this.Editor.zMAh(), wxDc.FxDB.bJku(16486))) {
             itemType = QHs.ItemType.Single;
@@ -166,7 +166,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
 
     [SpecialName]
     public bool kCQR() {
-        return this.Editor.wMXR();
+        return this.Editor.IsEditable();
     }
 
     public void egp() {
@@ -194,7 +194,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
     private void LgX(object sender, EventArgs e) {
         this.TabManager.kt3d();
         this.egp();
-        this.Editor.YMUS(false, false);
+        this.Editor.ClearSelection(false, false);
     }
 
     private void PgA(object sender, EventArgs e) {
@@ -207,7 +207,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         }
         YJv.oJ2 parent = rJw.PJn.Q0sL(item, true);
         if (parent != null) {
-            this.Editor.GMUr(parent, false, false);
+            this.Editor.SelectOnlyObject(parent, false, false);
         }
     }
 

@@ -11,7 +11,7 @@ namespace iHx
         private void APo() {
             // When this check fails, FPD handles the state and none of the command flags below are
             // touched.
-            if (!Editor.wMXR())
+            if (!Editor.IsEditable())
             {
                 FPD();
                 return;
@@ -275,7 +275,7 @@ namespace iHx
                 Editor.eM6m(LJz.DiagramObjectExtensions.CommonDiagram(objs), layer);
             }
 
-            Editor.fMUp(objs, false, false);
+            Editor.SelectOnly(objs, false, false);
         }
 
         private void gPU(object a, EventArgs b)

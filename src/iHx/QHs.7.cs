@@ -370,7 +370,7 @@ namespace iHx
 			using (RUk.lUN.kTWc(new ugr.Callback<bool>(z3W), b12))
 			{
 				// With wMXR false, every command is turned off whatever is selected.
-				Capabilities = Editor.wMXR()
+				Capabilities = Editor.IsEditable()
 					? LJz.DiagramObjectExtensions.Capabilities(Editor.Selection)
 					: Quaratia.Platform.Controls.Capabilities.None;
 				Controller.xWD3(LJz.DiagramObjectExtensions.CombineStyles(Editor.Selection, wxDc.FxDB.bJku(19242), null).SmBq());

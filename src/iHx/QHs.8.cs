@@ -10,7 +10,7 @@ namespace iHx
             {
                 return;
             }
-            if (!Editor.wMXR())
+            if (!Editor.IsEditable())
             {
                 return;
             }

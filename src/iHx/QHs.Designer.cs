@@ -75,18 +75,18 @@ namespace iHx
 			{
 				Client.IRx(state.xOy());
 			}
-			Editor.fMUp(objects, false, false);
+			Editor.SelectOnly(objects, false, false);
 		}
 
 		private void SPt()
 		{
-			Client.DCA6().CreateGuides.eWdI(Editor.wMXR());
-			Client.DCA6().DeleteAllGuides.eWdI(Editor.wMXR());
-			Client.DCA6().SpellCheck.eWdI(Editor.wMXR());
-			JCQv().YW7K(wxDc.FxDB.bJku(15212)).eWdI(Editor.wMXR());
+			Client.DCA6().CreateGuides.eWdI(Editor.IsEditable());
+			Client.DCA6().DeleteAllGuides.eWdI(Editor.IsEditable());
+			Client.DCA6().SpellCheck.eWdI(Editor.IsEditable());
+			JCQv().YW7K(wxDc.FxDB.bJku(15212)).eWdI(Editor.IsEditable());
 			jxTc.fxTB raisedEventsDialog = Client.DCA6().RaisedEventsDialog;
 			bool enabled;
-			if (Editor.wMXR())
+			if (Editor.IsEditable())
 			{
 				enabled = E10 is xFg.gFU;
 			}

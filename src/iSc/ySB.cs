@@ -74,7 +74,7 @@ namespace iSc
             using (item is Repeater ? this.KygN.bM6u() : null)
             {
                 this.KygN.eM6m(item.M0TD(), item.X0TH());
-                this.KygN.GMUr(item, false, true);
+                this.KygN.SelectOnlyObject(item, false, true);
             }
         }
 
@@ -247,7 +247,7 @@ namespace iSc
                 // cursor.
                 if (!AppRuntime.AppHost.IsControlOrShiftKeyDown)
                 {
-                    this.KygN.YMUS(false, false);
+                    this.KygN.ClearSelection(false, false);
                     if (!rightButton)
                     {
                         pJE.tJh diagram = FindEditableDiagram(this.KygN.QML3());
@@ -290,7 +290,7 @@ namespace iSc
                         item = parent;
                         brh<oJ2> items = new brh<oJ2>(Wgh.zgc.Select<oJ2, oJ2>(this.Selection, new igb<oJ2, oJ2>(o => o.W0TY())));
                         items.Add(item);
-                        this.KygN.fMUp(items, false, true);
+                        this.KygN.SelectOnly(items, false, true);
                     }
                 }
             }
@@ -312,7 +312,7 @@ namespace iSc
                 else if (!rightButton && reclickedContainer)
                 {
                     item = base.gygu(this.UygC(), this.Selection[0], true) ?? item;
-                    this.KygN.GMUr(item, false, false);
+                    this.KygN.SelectOnlyObject(item, false, false);
                 }
                 else if (!rightButton && this.KygN.PMzt())
                 {
@@ -332,7 +332,7 @@ namespace iSc
                             this.KygN.kMcf(Wgh.zgc.OTqY<oJ2>(item), editedDiagram);
                         }
                     }
-                    this.KygN.GMUr(item, false, false);
+                    this.KygN.SelectOnlyObject(item, false, false);
                 }
                 else
                 {
@@ -356,7 +356,7 @@ namespace iSc
                         }
                         item = null;
                     }
-                    this.KygN.GMUr(item, false, false);
+                    this.KygN.SelectOnlyObject(item, false, false);
                 }
             }
             // Remember where this click happened, for the repeated-click distance check.
@@ -370,7 +370,7 @@ namespace iSc
             // is disposed and cleared on every tick, so it fires once.
             if (!nygS.IsZero())
             {
-                this.KygN.GMUr(this.delayedSelectTarget, false, false);
+                this.KygN.SelectOnlyObject(this.delayedSelectTarget, false, false);
             }
             delayedSelectTimer.Dispose();
             delayedSelectTimer = null;
@@ -405,7 +405,7 @@ namespace iSc
                     IDisposable disposable = this.KygN.XM6J();
                     try
                     {
-                        KygN.fMUp(items, false, true);
+                        KygN.SelectOnly(items, false, true);
                     }
                     finally
                     {
@@ -417,11 +417,11 @@ namespace iSc
                 }
                 else
                 {
-                    KygN.fMUp(items, false, true);
+                    KygN.SelectOnly(items, false, true);
                 }
 
                 // If the drag selected nothing while pygi is set, go back to the current diagram.
-                if (this.KygN.pMAw() == 0 && this.pygi() != null)
+                if (this.KygN.SelectionCount() == 0 && this.pygi() != null)
                 {
                     this.KygN.eM6m(this.KygN.QML3(), null);
                 }

@@ -63,7 +63,7 @@ namespace uSF
         }
         internal IEnumerable<oJ2> GetSelectableObjects()
         {
-            return this.editor.WMn4(true);
+            return this.editor.GetSelectedObjects(true);
         }
         internal EditorTools GetStates()
         {
@@ -173,7 +173,7 @@ namespace uSF
             bool flag3 = this.hoverObject != null && this.hoverObject.IsAtPoint(this.GetMousePoint(), false) && DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE());
             if (flag3)
             {
-                this.editor.GMUr(this.hoverObject, false, false);
+                this.editor.SelectOnlyObject(this.hoverObject, false, false);
             }
             else
             {
@@ -185,7 +185,7 @@ namespace uSF
                     bool flag5 = hit != null;
                     if (flag5)
                     {
-                        this.editor.GMUr(hit, false, false);
+                        this.editor.SelectOnlyObject(hit, false, false);
                         // A hit inside the layer ends handling here. The single-selection check
                         // below is for the case where nothing inside the layer was hit.
                         return true;

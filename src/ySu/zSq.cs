@@ -66,7 +66,7 @@ namespace ySu {
 				area.eM6m(panel.CurrentPanelDiagram, null);
 			}
 			else {
-				area.YMUS(false, false);
+				area.ClearSelection(false, false);
 			}
 			base.uCMR(area);
 		}
@@ -123,7 +123,7 @@ namespace ySu {
 			// Xy4l is true after a press and cleared by the first move, marking a click with no
 			// drag.
 			this.Xy4l = true;
-			if (!area.wMXR()) {
+			if (!area.IsEditable()) {
 				return false;
 			}
 			if (mouse.HvP5() != Quaratia.Platform.AxMouseButtons.Left) {
@@ -265,7 +265,7 @@ namespace ySu {
 			return point.RectTo(sy41);
 		}
 		public override bool zCUV(PM6.RMZ area, QvZ.Sv4 mouse, Ix7j.jx7C graphics) {
-			if (!area.wMXR()) {
+			if (!area.IsEditable()) {
 				return false;
 			}
 			Cy4K = exQj.dxQC.ymrJ(mouse.Location, graphics);

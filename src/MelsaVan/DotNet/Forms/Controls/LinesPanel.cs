@@ -726,7 +726,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             {
                 return;
             }
-            if (this.mCRX())
+            if (this.IsActive)
             {
                 return;
             }
@@ -965,7 +965,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             this.canDuplicateChangedHandlers.Raise(this, e);
         }
 
-        protected override I2Z.b24 lCRg()
+        protected override I2Z.b24 GetDragData()
         {
             if (this.ms71())
             {
@@ -973,7 +973,7 @@ namespace MelsaVan.DotNet.Forms.Controls
                 data.gvR4(wxDc.FxDB.bJku(393498), new object());
                 return data;
             }
-            return base.lCRg();
+            return base.GetDragData();
         }
 
         protected internal override void NCRP(pvQ.DragDropEventArgs e)

@@ -314,7 +314,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
 
             private void EditPanelClicked(object sender, C20.a2t e)
             {
-                editor.GMUr(CurrentPanel, false, true);
+                editor.SelectOnlyObject(CurrentPanel, false, true);
             }
 
             private Tto.JnPProvider CreateMenuItem(ox7b.IImage icon, string text, EventHandler<C20.a2t> click)

@@ -21,7 +21,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
         {
             var bounds = GetDeviceRect(context);
             var state = GetRenderState();
-            using var _ = Editor.cMSb(context, false);
+            using var _ = Editor.EnterContext(context, false);
             var box = rxAc.PathData.FromRoundedCorners(bounds, 4, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
             context.gCy3(GetBackgroundColor(state).Pm7S(), box);
             HtN.Cveo(context, uvO.Hv0.add_state_editor, dxQC.Center(uvO.Hv0.add_state_editor.Size, bounds), state);
@@ -36,7 +36,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
             if (DCSr())
             {
                 Editor.mMUh(DynamicPanelStatesEdit.AddStateForPanel(Editor.zMzx()), true);
-                Editor.YMUS(false, false);
+                Editor.ClearSelection(false, false);
                 Editor.eM6m(zgc.Last(Editor.zMzx().PanelDiagrams), null);
             }
             return true;

@@ -27,7 +27,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
         {
             var bounds = GetDeviceRect(context);
             var state = GetRenderState();
-            using var _ = Editor.cMSb(context, false);
+            using var _ = Editor.EnterContext(context, false);
             HtN.Current.rvce(context, dxQC.Center(IconSize, bounds), a2K.MouseOver(state), vxqL.Zero, a2K.Disabled(state), true);
         }
 

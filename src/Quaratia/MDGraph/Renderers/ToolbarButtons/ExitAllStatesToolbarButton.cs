@@ -24,7 +24,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
         {
             var bounds = GetDeviceRect(context);
             var state = GetRenderState();
-            using var _ = Editor.cMSb(context, false);
+            using var _ = Editor.EnterContext(context, false);
             var box = rxAc.PathData.FromRoundedCorners(bounds, 4, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
             context.gCy3(GetBackgroundColor(state).Pm7S(), box);
             HtN.Cveo(context, uvO.Hv0.exit_all_states, dxQC.Center(uvO.Hv0.exit_all_states.Size, bounds), state);

@@ -28,7 +28,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
         {
             var bounds = GetDeviceRect(context);
             var state = GetRenderState();
-            using var _ = Editor.cMSb(context, false);
+            using var _ = Editor.EnterContext(context, false);
             // The icon is shifted up 2 pixels from centre to line up visually with its sibling
             // buttons.
             HtN.Current.ovcc(context, dxQC.Center(IconSize, bounds) - new vxqL(0, 2), a2K.MouseOver(state), vxqL.Zero, a2K.Disabled(state), true);
@@ -40,7 +40,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
             {
                 // Editing mode is reset before removal so that it does not refer to the removed
                 // state.
-                Editor.YMUS(false, false);
+                Editor.ClearSelection(false, false);
                 GetOwner().ry3Y();
                 return true;
             }

@@ -30,7 +30,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
         {
             var bounds = GetDeviceRect(context);
             var state = GetRenderState();
-            using var _ = Editor.cMSb(context, false);
+            using var _ = Editor.EnterContext(context, false);
             // The icon is shifted up 1 pixel from centre.
             HtN.Current.TvcN(context, dxQC.Center(IconSize, bounds) - new vxqL(0, 1), a2K.MouseOver(state), vxqL.Zero, a2K.Disabled(state), true);
         }
