@@ -447,7 +447,7 @@ namespace NrKX
 		public CrKf(GreV<string> overrideFamily, GreV<int> overrideWeight, GreV<AxFontStyle> overrideStyle, GreV<int> overrideStretch)
 		{
 			Lraj.eraw.uYtZJ6();
-			if (!PropertyValue.op_Inequality(overrideFamily, null))
+			if (!(overrideFamily != null))
 			{
 				familyOverridden = false;
 			}
@@ -457,7 +457,7 @@ namespace NrKX
 				familyOverridden = overrideFamily.Overridden;
 				familyIndeterminate = overrideFamily.Indeterminate;
 			}
-			if (!PropertyValue.op_Inequality(overrideWeight, null))
+			if (!(overrideWeight != null))
 			{
 				SetWeightOverridden(false);
 			}
@@ -467,7 +467,7 @@ namespace NrKX
 				SetWeightOverridden(overrideWeight.Overridden);
 				SetWeightIndeterminate(overrideWeight.Indeterminate);
 			}
-			if (!PropertyValue.op_Inequality(overrideStyle, null))
+			if (!(overrideStyle != null))
 			{
 				styleOverridden = false;
 			}
@@ -477,7 +477,7 @@ namespace NrKX
 				styleOverridden = overrideStyle.Overridden;
 				styleIndeterminate = overrideStyle.Indeterminate;
 			}
-			if (PropertyValue.op_Inequality(overrideStretch, null))
+			if ((overrideStretch != null))
 			{
 				Stretch = overrideStretch.Value;
 				stretchOverridden = overrideStretch.Overridden;

@@ -203,6 +203,15 @@ namespace tn0
         }
 
         /// <summary>
+        /// Shows the cursor of the hovered control again, or the default one, after a control
+        /// changed its cursor; a cursor held through LsFN stays.
+        /// </summary>
+        public void msFc()
+        {
+            AppRuntime.AppHost.Services.ActivateForm(HoveredControl != null ? HoveredControl.Cursor : bxT8.rxTa.Default);
+        }
+
+        /// <summary>
         /// Shows the popup at its location, taken relative to its owner control and moved onto the
         /// screen.
         /// </summary>
