@@ -90,6 +90,14 @@ namespace R1w1
         private bool undone;
         private static bool combineEnabled;
         
+        /// <summary>
+        /// The flag (W1wH) says whether the edit is kept for undo and error reports.
+        /// </summary>
+        protected D1wy(bool a = true)
+        {
+            this.flagged = a;
+        }
+        
         public virtual bool EL59()
         {
             return true;

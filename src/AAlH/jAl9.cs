@@ -21,6 +21,16 @@ namespace AAlH
         public dAPE rAli;
 
         /// <summary>
+        /// A line has no fill; only the stroke is kept besides the two endpoints.
+        /// </summary>
+        public jAl9(dAPE start, dAPE end, double strokeWidth = double.NaN, oMML.kMMq stroke = null, double[] dashes = null)
+            : base(strokeWidth, stroke, dashes, null, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified)
+        {
+            vAlb = start;
+            rAli = end;
+        }
+
+        /// <summary>
         /// With no transform the stored points are returned as they are; otherwise both endpoints
         /// go through the same transform, so the pair stays consistent.
         /// </summary>

@@ -37,7 +37,7 @@ namespace AQJ
             // Runs after Name is assigned, so Name is already set for anything this call reaches.
             RU2N(true);
 
-            SUJ4(content);
+            Content = content;
         }
         public abstract void ApplyDynamicPanelState(tA1v.lA1f dynamicPanelState);
 

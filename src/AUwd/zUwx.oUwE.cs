@@ -7,7 +7,7 @@ namespace AUwd {
             // it set.
             JUtx(false);
             RUtL(gUig.yUir.sUGP);
-            PUwn();
+            ResetState();
         }
         /// <inheritdoc/>
         protected override ControlType sLpu() {

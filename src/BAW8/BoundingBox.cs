@@ -20,6 +20,9 @@ namespace BAW8
             Unit = new BoundingBox(1d);
         }
 
+        /// <summary>The same width on every side (B's prKz and C's RectD convert the same way).</summary>
+        public static implicit operator BoundingBox(double n) => new BoundingBox(n);
+
         public static BoundingBox Zero => new BoundingBox(0d);
         public static BoundingBox One => new BoundingBox(1d);
 
@@ -83,6 +86,13 @@ namespace BAW8
             // The arguments here are in Left, Top, Right, Bottom order, the same order ToString
             // prints.
             return new BoundingBox(a.Left + b.Left, a.Top + b.Top, a.Right + b.Right, a.Bottom + b.Bottom);
+        }
+        /// <summary>
+        /// Grows a size by the box's total width and height, as Size2D + Thickness does.
+        /// </summary>
+        public static global::Geometry.Size2D operator +(global::Geometry.Size2D a, BoundingBox b)
+        {
+            return new global::Geometry.Size2D(a.Width + b.Width, a.Height + b.Height);
         }
         public static BoundingBox operator -(BoundingBox a, BoundingBox b)
         {

@@ -355,7 +355,7 @@ namespace BUaS
 			// The background is painted before base.OnPaint so the content is drawn on top of it.
 			if (this.eUal())
 			{
-				AAfl.ShapePath clip = new AAfl.ShapePath(this.GetInnerBounds(), new BAW8.BoundingBox(0.0), BoxModel.BorderBox, 0.0);
+				AAfl.ShapePath clip = AAfl.ShapePath.CreateRoundedRectangle(this.GetInnerBounds(), new BAW8.BoundingBox(0.0), BoxModel.BorderBox, 0.0);
 				graphics.QFgk((this.CO95() ? gUig.yUir.zUBD().PrimaryBackgroundColor : gUig.yUir.zUBD().PrimaryBackgroundColor.WithAlpha(51.0)).pABp(), clip);
 				if (this.AUaJ())
 				{

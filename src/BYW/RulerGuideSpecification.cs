@@ -59,7 +59,7 @@ namespace BYW {
 			}
 
 			_RulerGuides.Insert(lo, r);
-			r.H03y(this);
+			r.SetCollection(this);
 		}
 
         public event EventHandler<kYe.RulerGuidesEventArgs> RulerGuidesAdded {

@@ -15,6 +15,13 @@ namespace Bbk
         private Qf6.QfZ easingBox;
         private R0q.G07 durationBox;
 
+        public kbN(hdw.Xdn client)
+        {
+            VxDz.txDm.oWct5B();
+            this.client = client;
+            BuildContent();
+        }
+
         private void BuildContent()
         {
             var valueEditor = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
@@ -26,7 +33,7 @@ namespace Bbk
             var targetPanel = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(56586)), targetRow, true);
             Content.AddControl(targetPanel, true);
             var animationRow = JbL.sbj.JMGO(out easingBox, out durationBox, null, 18d);
-            easingBox.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
+            easingBox.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
             easingBox.Bs1I(new EventHandler<tvx.evs>(OnEasingChanged));
             durationBox.pvXv(new EventHandler(OnDurationChanged));
             Content.AddControl(animationRow, true);

@@ -550,7 +550,7 @@ namespace Bcc7
                 contentEditor.erp5(true);
 
                 dialog.xLlv(false);
-                if (dialog.GLln() == Quaratia.Platform.AxDialogResult.OK)
+                if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
                 {
                     var newLiteral = new Quaratia.DocumentModel.Expressions.StringLiteral(literal.FORD(), contentEditor.drpp(), contentEditor.Irzr(), ScopeTable, TargetRepeaterTable);
 

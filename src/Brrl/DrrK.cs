@@ -275,8 +275,8 @@ namespace Brrl
 			nrgF().Visible = visible;
 			WOFX(new YOFg[] { nrgF(), GetSeparator(), UrgU() });
 			currentPage = UrgU();
-			Client.qLnu().ShowStyleEditor.Info.sMnj(ShowStyleEditor);
-			Client.qLnu().ShowPageStyleEditor.Info.sMnj(ShowPageStyleEditor);
+			Client.qLnu().ShowStyleEditor.Info.OnFire += ShowStyleEditor;
+			Client.qLnu().ShowPageStyleEditor.Info.OnFire += ShowPageStyleEditor;
 			Client.fLns(RefreshEditors);
 			Client.QLna().EyoY(OnDocumentChanged);
 			// The handlers are hooked before the base setup runs.

@@ -24,6 +24,11 @@ namespace BxAS
         }
 
         /// <summary>
+        /// An image fill has no single main color, so reading Color always throws.
+        /// </summary>
+        public override NxAU Color => throw new System.NotSupportedException();
+
+        /// <summary>
         /// Image fills have no faded form here: callers get null for any factor that reaches this
         /// method.
         /// </summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform.Drawing;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using nA8X = iA8Z.nA8X;
-using PVlx = zVlr.PVlx;
+using PVlx = global::Algebra.Polynomial;
 using UVlR = jVl6.UVlR;
 using vAW9 = YAWH.vAW9;
 
@@ -78,15 +78,15 @@ namespace CAed
 			}
 
 			WA0t = new PVlx(CubicCoefficients(mAJg.Y, WA0E.Y, yA0G.Y, SAJr.Y));
-			GA0m = WA0t.YVlN();
-			jA0o = GA0m.YVlN();
+			GA0m = WA0t.Derivative();
+			jA0o = GA0m.Derivative();
 			yDerivativeRoots = new UVlR(GA0m);
 			yDerivativeRoots.aVlT(0.0, 1.0);
 			yDerivativeRoots.tVlP();
 
 			LA0w = new PVlx(CubicCoefficients(mAJg.X, WA0E.X, yA0G.X, SAJr.X));
-			xA0d = LA0w.YVlN();
-			XA0h = xA0d.YVlN();
+			xA0d = LA0w.Derivative();
+			XA0h = xA0d.Derivative();
 			xDerivativeRoots = new UVlR(xA0d);
 			xDerivativeRoots.aVlT(0.0, 1.0);
 			xDerivativeRoots.tVlP();
@@ -101,11 +101,11 @@ namespace CAed
 		{
 			double[] yCoefficients = { mAJg.Y, SAJr.Y - mAJg.Y };
 			WA0t = new PVlx(yCoefficients);
-			GA0m = WA0t.YVlN();
+			GA0m = WA0t.Derivative();
 
 			double[] xCoefficients = { mAJg.X, SAJr.X - mAJg.X };
 			LA0w = new PVlx(xCoefficients);
-			xA0d = LA0w.YVlN();
+			xA0d = LA0w.Derivative();
 		}
 
 		/// <summary>
@@ -120,7 +120,7 @@ namespace CAed
 			}
 
 			EnsurePolynomials();
-			dAPE result = new dAPE(xA0d.fVlg(param), GA0m.fVlg(param));
+			dAPE result = new dAPE(xA0d.Evaluate(param), GA0m.Evaluate(param));
 			if (result == dAPE.Zero)
 			{
 				return BFNT(param);
@@ -142,13 +142,13 @@ namespace CAed
 		/// </summary>
 		internal dAPE WAeo(double param)
 		{
-			dAPE firstDerivative = new dAPE(xA0d.fVlg(param), GA0m.fVlg(param));
+			dAPE firstDerivative = new dAPE(xA0d.Evaluate(param), GA0m.Evaluate(param));
 			if (!firstDerivative.IsNaN)
 			{
 				return firstDerivative;
 			}
 
-			dAPE secondDerivative = new dAPE(XA0h.fVlg(param), jA0o.fVlg(param));
+			dAPE secondDerivative = new dAPE(XA0h.Evaluate(param), jA0o.Evaluate(param));
 			if (param > 0.5)
 			{
 				return -secondDerivative;
@@ -191,14 +191,14 @@ namespace CAed
 		internal override dAPE hFNj(double param)
 		{
 			EnsurePolynomials();
-			return new dAPE(LA0w.fVlg(param), WA0t.fVlg(param));
+			return new dAPE(LA0w.Evaluate(param), WA0t.Evaluate(param));
 		}
 
 		internal dAPE HAef(double param, double offset)
 		{
 			EnsurePolynomials();
-			double x = LA0w.fVlg(param);
-			double y = WA0t.fVlg(param);
+			double x = LA0w.Evaluate(param);
+			double y = WA0t.Evaluate(param);
 			if (!global::Utilities.Numerics.NumericExtensions.IsZero(offset, 1e-05))
 			{
 				dAPE tangent = iFNH(param);
@@ -400,7 +400,7 @@ namespace CAed
 		/// </summary>
 		internal double tAeX(double offset, double param, PVlx orientation)
 		{
-			double radius = orientation.fVlg(param) > 0.0 ? -AA0N(param) : AA0N(param);
+			double radius = orientation.Evaluate(param) > 0.0 ? -AA0N(param) : AA0N(param);
 			if (double.IsInfinity(radius))
 			{
 				return 1.0;
@@ -489,17 +489,17 @@ namespace CAed
 		/// </summary>
 		public double oAeK(dAPE soln1, double skewX, double skewY, double granularity, double lowBound, double highBound, out double soln)
 		{
-			PVlx dy = WA0t.aVlV(soln1.Y).eVly(skewY);
-			PVlx dx = LA0w.aVlV(soln1.X).eVly(skewX);
-			PVlx squaredDistance = dy.rVlc(dy).Plus(dx.rVlc(dx));
-			sVle.qVln qVln = new sVle.qVln(squaredDistance.YVlN(), granularity / Math.Max(skewX, skewY));
+			PVlx dy = WA0t.Minus(soln1.Y).Scale(skewY);
+			PVlx dx = LA0w.Minus(soln1.X).Scale(skewX);
+			PVlx squaredDistance = dy.Multiply(dy).Plus(dx.Multiply(dx));
+			sVle.qVln qVln = new sVle.qVln(squaredDistance.Derivative(), granularity / Math.Max(skewX, skewY));
 			qVln.aVlT(lowBound, highBound);
 			qVln.yVlW();
-			double result = global::Utilities.Numerics.NumericExtensions.IsZero(lowBound, 1e-05) ? squaredDistance.VVlM()[0] : squaredDistance.fVlg(lowBound);
+			double result = global::Utilities.Numerics.NumericExtensions.IsZero(lowBound, 1e-05) ? squaredDistance.VVlM()[0] : squaredDistance.Evaluate(lowBound);
 			soln = lowBound;
 			foreach (double current in qVln.zVlY())
 			{
-				double value = squaredDistance.fVlg(current);
+				double value = squaredDistance.Evaluate(current);
 				if (value < result)
 				{
 					result = value;
@@ -507,7 +507,7 @@ namespace CAed
 				}
 			}
 
-			double endValue = squaredDistance.fVlg(highBound);
+			double endValue = squaredDistance.Evaluate(highBound);
 			if (endValue < result)
 			{
 				result = endValue;
@@ -548,10 +548,10 @@ namespace CAed
 		internal PathGeometry.Intersections.SegmentIntersection[] dAek(dAPE point, double granularity = 0.1)
 		{
 			PathGeometry.Intersections.SegmentIntersection[] result = new PathGeometry.Intersections.SegmentIntersection[2];
-			PVlx dy = WA0t.aVlV(point.Y);
-			PVlx dx = LA0w.aVlV(point.X);
-			PVlx squaredDistance = dy.rVlc(dy).Plus(dx.rVlc(dx));
-			sVle.qVln qVln = new sVle.qVln(squaredDistance.YVlN(), granularity);
+			PVlx dy = WA0t.Minus(point.Y);
+			PVlx dx = LA0w.Minus(point.X);
+			PVlx squaredDistance = dy.Multiply(dy).Plus(dx.Multiply(dx));
+			sVle.qVln qVln = new sVle.qVln(squaredDistance.Derivative(), granularity);
 			qVln.aVlT(0.0, 1.0);
 			qVln.yVlW();
 			double minimum = squaredDistance.VVlM()[0];
@@ -560,7 +560,7 @@ namespace CAed
 			double maximumParam = 0.0;
 			foreach (double current in qVln.zVlY())
 			{
-				double value = squaredDistance.fVlg(current);
+				double value = squaredDistance.Evaluate(current);
 				if (value < minimum)
 				{
 					minimum = value;
@@ -573,7 +573,7 @@ namespace CAed
 				}
 			}
 
-			double endValue = squaredDistance.fVlg(1.0);
+			double endValue = squaredDistance.Evaluate(1.0);
 			if (endValue < minimum)
 			{
 				minimumParam = 1.0;
@@ -596,17 +596,17 @@ namespace CAed
 		{
 			EnsurePolynomials();
 			q = YAeD();
-			PVlx numeratorSquared = q.rVlc(q);
-			PVlx speedSquared = xA0d.rVlc(xA0d).Plus(GA0m.rVlc(GA0m));
-			PVlx speedCubed = speedSquared.rVlc(speedSquared.rVlc(speedSquared));
-			return numeratorSquared.eVly(t * t).KVlI(speedCubed);
+			PVlx numeratorSquared = q.Multiply(q);
+			PVlx speedSquared = xA0d.Multiply(xA0d).Plus(GA0m.Multiply(GA0m));
+			PVlx speedCubed = speedSquared.Multiply(speedSquared.Multiply(speedSquared));
+			return numeratorSquared.Scale(t * t).KVlI(speedCubed);
 		}
 
 		internal PVlx YAeD()
 		{
-			PVlx ySecond = GA0m.YVlN();
-			PVlx xSecond = xA0d.YVlN();
-			return xA0d.rVlc(ySecond).KVlI(GA0m.rVlc(xSecond));
+			PVlx ySecond = GA0m.Derivative();
+			PVlx xSecond = xA0d.Derivative();
+			return xA0d.Multiply(ySecond).KVlI(GA0m.Multiply(xSecond));
 		}
 
 		/// <summary>
@@ -737,7 +737,7 @@ namespace CAed
 				roots = eVaz.mVap.lVD1<double>(xRoots.zVlY());
 				foreach (double root in roots)
 				{
-					if (!((xA0d.fVlg(root) > 0.0) ^ (hint.X > 0.0)))
+					if (!((xA0d.Evaluate(root) > 0.0) ^ (hint.X > 0.0)))
 					{
 						matching.Add(root);
 					}
@@ -751,7 +751,7 @@ namespace CAed
 				roots = eVaz.mVap.lVD1<double>(yRoots.zVlY());
 				foreach (double root in roots)
 				{
-					if (!((GA0m.fVlg(root) > 0.0) ^ (hint.Y > 0.0)))
+					if (!((GA0m.Evaluate(root) > 0.0) ^ (hint.Y > 0.0)))
 					{
 						matching.Add(root);
 					}
@@ -759,10 +759,10 @@ namespace CAed
 			}
 			else
 			{
-				UVlR tangentRoots = new UVlR(xA0d.eVly(hint.Y).KVlI(GA0m.eVly(hint.X)));
+				UVlR tangentRoots = new UVlR(xA0d.Scale(hint.Y).KVlI(GA0m.Scale(hint.X)));
 				tangentRoots.tVlP();
 				roots = eVaz.mVap.lVD1<double>(tangentRoots.zVlY());
-				matching = eVaz.mVap.lVD1<double>(eVaz.mVap.CVkx<double>(roots, soln => !((xA0d.fVlg(soln) > 0.0) ^ (hint.X > 0.0)) && ((GA0m.fVlg(soln) > 0.0) == (hint.Y > 0.0))));
+				matching = eVaz.mVap.lVD1<double>(eVaz.mVap.CVkx<double>(roots, soln => !((xA0d.Evaluate(soln) > 0.0) ^ (hint.X > 0.0)) && ((GA0m.Evaluate(soln) > 0.0) == (hint.Y > 0.0))));
 			}
 
 			if (matching.Count == 1)
@@ -818,7 +818,7 @@ namespace CAed
 
 			if (!flatX)
 			{
-				sVle.qVln qVln = new sVle.qVln(LA0w.aVlV(point.X), 1e-05);
+				sVle.qVln qVln = new sVle.qVln(LA0w.Minus(point.X), 1e-05);
 				qVln.aVlT(0.0, 1.0);
 				qVln.yVlW();
 				foreach (double current in eVaz.mVap.CVkx<double>(qVln.zVlY(), x => eAZd.PAZt.cAZP(point, hFNj(x), 0.01)))
@@ -829,7 +829,7 @@ namespace CAed
 
 			if (!flatY)
 			{
-				sVle.qVln qVln2 = new sVle.qVln(WA0t.aVlV(point.Y), 1e-05);
+				sVle.qVln qVln2 = new sVle.qVln(WA0t.Minus(point.Y), 1e-05);
 				qVln2.aVlT(0.0, 1.0);
 				qVln2.yVlW();
 				foreach (double current2 in eVaz.mVap.CVkx<double>(qVln2.zVlY(), y => eAZd.PAZt.cAZP(point, hFNj(y), 0.01)))
@@ -858,13 +858,13 @@ namespace CAed
 
 			if (!global::Utilities.Numerics.NumericExtensions.IsZero(num, 1e-05))
 			{
-				PVlx p = LA0w.aVlV(pickTrail.X);
-				AVl4.GVl5 gVl = new AVl4.GVl5(WA0t.aVlV(pickTrail.Y).KVlI(p.eVly(num2 / num)));
+				PVlx p = LA0w.Minus(pickTrail.X);
+				AVl4.GVl5 gVl = new AVl4.GVl5(WA0t.Minus(pickTrail.Y).KVlI(p.Scale(num2 / num)));
 				gVl.aVlT(0.0, 1.0);
 				gVl.jVl8();
 				foreach (double current in gVl.BVlG())
 				{
-					if (XVl9.AxisTicks.IsInRange(p.fVlg(current), 0.0, num))
+					if (XVl9.AxisTicks.IsInRange(p.Evaluate(current), 0.0, num))
 					{
 						list.Add(current);
 					}
@@ -872,13 +872,13 @@ namespace CAed
 			}
 			else
 			{
-				PVlx p3 = WA0t.aVlV(pickTrail.Y);
-				AVl4.GVl5 gVl2 = new AVl4.GVl5(LA0w.aVlV(pickTrail.X).KVlI(p3.eVly(num / num2)));
+				PVlx p3 = WA0t.Minus(pickTrail.Y);
+				AVl4.GVl5 gVl2 = new AVl4.GVl5(LA0w.Minus(pickTrail.X).KVlI(p3.Scale(num / num2)));
 				gVl2.aVlT(0.0, 1.0);
 				gVl2.jVl8();
 				foreach (double current2 in gVl2.BVlG())
 				{
-					if (XVl9.AxisTicks.IsInRange(p3.fVlg(current2), 0.0, num2))
+					if (XVl9.AxisTicks.IsInRange(p3.Evaluate(current2), 0.0, num2))
 					{
 						list.Add(current2);
 					}
@@ -1102,13 +1102,13 @@ namespace CAed
 
 		internal double nAe2(double x, double delta, double start = 0.0, double end = 1.0)
 		{
-			PVlx q = LA0w.aVlV(x);
+			PVlx q = LA0w.Minus(x);
 			return FirstRoot(delta, start, end, q);
 		}
 
 		internal double qAep(double y, double delta, double start = 0.0, double end = 1.0)
 		{
-			PVlx q = WA0t.aVlV(y);
+			PVlx q = WA0t.Minus(y);
 			return FirstRoot(delta, start, end, q);
 		}
 
@@ -1127,12 +1127,12 @@ namespace CAed
 				return eVaz.mVap.First<double>(roots);
 			}
 
-			if (global::Utilities.Numerics.NumericExtensions.IsZero(q.fVlg(start), 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(q.Evaluate(start), 1e-05))
 			{
 				return start;
 			}
 
-			if (global::Utilities.Numerics.NumericExtensions.IsZero(q.fVlg(end), 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(q.Evaluate(end), 1e-05))
 			{
 				return end;
 			}
@@ -1228,12 +1228,12 @@ namespace CAed
 		internal double AA0N(double t)
 		{
 			EnsurePolynomials();
-			PVlx ySecond = GA0m.YVlN();
-			PVlx xSecond = xA0d.YVlN();
-			double dx = xA0d.fVlg(t);
-			double dy = GA0m.fVlg(t);
-			double ddx = xSecond.fVlg(t);
-			double ddy = ySecond.fVlg(t);
+			PVlx ySecond = GA0m.Derivative();
+			PVlx xSecond = xA0d.Derivative();
+			double dx = xA0d.Evaluate(t);
+			double dy = GA0m.Evaluate(t);
+			double ddx = xSecond.Evaluate(t);
+			double ddy = ySecond.Evaluate(t);
 			double numerator = Math.Pow(dx * dx + dy * dy, 1.5);
 			double denominator = dx * ddy - dy * ddx;
 			return Math.Abs(numerator / denominator);
@@ -1600,9 +1600,9 @@ namespace CAed
 					continue;
 				}
 
-				PVlx dy = WA0t.aVlV(segment.dAWS.Y);
-				PVlx dx = LA0w.aVlV(segment.dAWS.X);
-				sVle.qVln qVln = new sVle.qVln(dx.rVlc(dx).Plus(dy.rVlc(dy)).aVlV(remainingSquared), 1e-05);
+				PVlx dy = WA0t.Minus(segment.dAWS.Y);
+				PVlx dx = LA0w.Minus(segment.dAWS.X);
+				sVle.qVln qVln = new sVle.qVln(dx.Multiply(dx).Plus(dy.Multiply(dy)).Minus(remainingSquared), 1e-05);
 				qVln.aVlT(segment.UAWa, segment.RAWk);
 				qVln.yVlW();
 				return eVaz.mVap.First<double>(qVln.zVlY());
@@ -1632,9 +1632,9 @@ namespace CAed
 					continue;
 				}
 
-				PVlx dy = WA0t.aVlV(segment.tAWu.Y);
-				PVlx dx = LA0w.aVlV(segment.tAWu.X);
-				sVle.qVln qVln = new sVle.qVln(dx.rVlc(dx).Plus(dy.rVlc(dy)).aVlV(remainingSquared), 1e-05);
+				PVlx dy = WA0t.Minus(segment.tAWu.Y);
+				PVlx dx = LA0w.Minus(segment.tAWu.X);
+				sVle.qVln qVln = new sVle.qVln(dx.Multiply(dx).Plus(dy.Multiply(dy)).Minus(remainingSquared), 1e-05);
 				qVln.aVlT(segment.UAWa, segment.RAWk);
 				qVln.yVlW();
 				return eVaz.mVap.First<double>(qVln.zVlY());
@@ -1822,12 +1822,12 @@ namespace CAed
 
 		private double XAt(double t)
 		{
-			return LA0w.fVlg(t);
+			return LA0w.Evaluate(t);
 		}
 
 		private double YAt(double t)
 		{
-			return WA0t.fVlg(t);
+			return WA0t.Evaluate(t);
 		}
 	}
 }

@@ -148,7 +148,7 @@ namespace CHz
 						// rounded corners.
 						graphics.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);
 						// The image size is placed centred within the preview bounds.
-						gxqi.Qxqy target = r7m().GetImage().Size.TWuT(bounds, Quaratia.Platform.Position.Center);
+						gxqi.Qxqy target = r7m().GetImage().Size.FillTo(bounds, Quaratia.Platform.Position.Center);
 						graphics.yCxI(r7m().GetImage(), target);
 					}
 					graphics.Dispose();

@@ -105,6 +105,14 @@ namespace CL3
 			}
 		}
 
+		/// <summary>
+		/// True until the edit is first rolled back: the first commit, as against a redo.
+		/// </summary>
+		public bool SFsj()
+		{
+			return !rolledBack;
+		}
+
 		public bool SaveForUndoAndError
 		{
 			get

@@ -86,7 +86,7 @@ namespace CNPj
                     AttributedString = c17M.P17A.N17j(new J1aX.q1aW[]
                     {
                         fD0.rDe.PDZ(AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(91818), new object[] { ANPG().Name }), TreeTextRunStyle.Regular),
-                        fD0.rDe.PDZ(Expr.S1YK(1, false, false), TreeTextRunStyle.Action)
+                        fD0.rDe.PDZ(Expr.ArgToString(1, false, false), TreeTextRunStyle.Action)
                     });
                     return;
                 }

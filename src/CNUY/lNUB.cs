@@ -225,7 +225,7 @@ namespace CNUY
         }
         public Quaratia.Platform.AxDialogResult cNUw()
         {
-            return TNUd().GLln();
+            return TNUd().ShowDialog();
         }
         /// <summary>
         /// Nothing happens when the dialog has no host.

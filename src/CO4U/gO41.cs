@@ -315,6 +315,21 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     }
 
     /// <summary>
+    /// Keeps only the named properties: every property whose name is not in a is removed.
+    /// </summary>
+    public void WO4s(IEnumerable<PName> a)
+    {
+        HashSet<PName> keep = new HashSet<PName>(a);
+        foreach (PName name in mVap.lVD1<PName>(RO4D()))
+        {
+            if (!keep.Contains(name))
+            {
+                TO4i(name);
+            }
+        }
+    }
+
+    /// <summary>
     /// Only names not yet present get a default value, taken from BFr8 so derived styles can supply
     /// their own. Names already present are left untouched.
     /// </summary>

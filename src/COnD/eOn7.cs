@@ -338,6 +338,18 @@ namespace COnD
 			base.yLCi();
 		}
 
+		/// <summary>
+		/// A loaded base link to a view its set does not hold is cleared, so the view falls back
+		/// to the base view.
+		/// </summary>
+		private void AOn5()
+		{
+			if (BaseViewId != bOeu && HOe3() == null)
+			{
+				yOnC();
+			}
+		}
+
 		public override string ToString()
 		{
 			if (Auto)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using wORE;
+using Blob = wORE.RORG;
 
 namespace COue
 {
@@ -22,7 +23,7 @@ namespace COue
         public void Add(Blob obj)
         {
             // Adding a blob with an id already present replaces the earlier entry.
-            d[obj.GetId()] = obj;
+            d[obj.bORZ()] = obj;
         }
 
         public BlobIndex()

@@ -1,4 +1,3 @@
-using axf;
 using Quaratia.Platform;
 using Cmd;
 using Eff;
@@ -29,8 +28,8 @@ namespace Cmd
                 // The indent is repeated Level() times, so deeper pages appear further right in
                 // the menu.
                 var prefix = uUy.Times("", Level());
-                // useDefault switches the label from ToString to lsXo.
-                var name = isDim ? Page().lsXo() : Page().ToString();
+                // useDefault switches the label from ToString to DisplayName.
+                var name = isDim ? Page().DisplayName() : Page().ToString();
                 return prefix + name;
             }
         }

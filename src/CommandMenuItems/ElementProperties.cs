@@ -87,17 +87,17 @@ namespace SubMenuItems {
 namespace ArgCommands {
 	using Commands=zLIk.gLIL;
 
-	public class ArgCommand : WMvJ.EMv8 {
+	public class ArgCommand : CommandModel.Command {
 		public ArgCommand() : base(Quaratia.Platform.Component.Commands.CommandType.Arg) {}
 	} // ArgCommand
 } // ArgCommands
 namespace ButtonCommands {
 	using Commands=zLIk.gLIL;
 
-	public class ButtonCommand : WMvJ.EMv8 {
-		public ButtonCommand(CommandModel.Shortcuts.CommandShortcut shortcut=null,CommandModel.Shortcuts.CommandShortcut altShortcut=null,params CommandModel.Shortcuts.CommandShortcut[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Button) { Shortcut=shortcut; uMnc(altShortcut);
+	public class ButtonCommand : CommandModel.Command {
+		public ButtonCommand(CommandModel.Shortcuts.CommandShortcut shortcut=null,CommandModel.Shortcuts.CommandShortcut altShortcut=null,params CommandModel.Shortcuts.CommandShortcut[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Button) { Shortcut=shortcut; DefaultShortcut=altShortcut;
 			// A null or empty params array is skipped. Each remaining alt shortcut is appended
-			// after the single altShortcut passed to uMnc. Value is set through base to true,
+			// after the single altShortcut stored as DefaultShortcut. Value is set through base to true,
 			// going around the override's filter.
 			if(altShortcuts!=null && eVaz.mVap.yV7Q(altShortcuts)) eVaz.mVap.OVRL(altShortcuts,AddAltShortcut); base.Value=true; }
 
@@ -111,13 +111,13 @@ namespace ButtonCommands {
 				base.Value=value;
 			}
 		} // Value
-		void AddAltShortcut(CommandModel.Shortcuts.CommandShortcut shortcut)=>iMnI().Add(shortcut);
+		void AddAltShortcut(CommandModel.Shortcuts.CommandShortcut shortcut)=>AdditionalShortcuts.Add(shortcut);
 	} // ButtonCommand
 } // ButtonCommands
 namespace StyleEditCommands {
 	using Commands=zLIk.gLIL;
 
-	public class StyleEditCommand : WMvJ.EMv8 {
+	public class StyleEditCommand : CommandModel.Command {
 		public StyleEditCommand() : base(Quaratia.Platform.Component.Commands.CommandType.IxStyleEdit) {}
 
 		public bool GetApplyToUnselected()=>applyToUnselected;
@@ -134,8 +134,8 @@ namespace StyleEditCommands {
 namespace CheckCommands {
 	using Commands=zLIk.gLIL;
 
-	public class CheckCommand : WMvJ.EMv8 {
-		public CheckCommand(Boolean isChecked=false,CommandModel.Shortcuts.CommandShortcut shortcut=null,CommandModel.Shortcuts.CommandShortcut altShortcut=null,params CommandModel.Shortcuts.CommandShortcut[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=shortcut; uMnc(altShortcut);
+	public class CheckCommand : CommandModel.Command {
+		public CheckCommand(Boolean isChecked=false,CommandModel.Shortcuts.CommandShortcut shortcut=null,CommandModel.Shortcuts.CommandShortcut altShortcut=null,params CommandModel.Shortcuts.CommandShortcut[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=shortcut; DefaultShortcut=altShortcut;
 			// Unlike the button constructor, altShortcuts is passed straight to yV7Q without a
 			// null check.
 			if(eVaz.mVap.yV7Q(altShortcuts)) eVaz.mVap.OVRL(altShortcuts,AddAltShortcut); }
@@ -146,10 +146,10 @@ namespace CheckCommands {
 		/// </summary>
 		public CheckCommand(bool isChecked,Quaratia.Constants.AxKeys keys) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=new CommandModel.Shortcuts.CommandShortcut(global::Quaratia.Constants.AxKeysExtensions.Modifier(keys),global::Quaratia.Constants.AxKeysExtensions.Code(keys)); }
 		/// <summary>
-		/// uMnc is always called, even when altKeys is AxKeys.None. When keys and altKeys are the
+		/// DefaultShortcut is always set, even when altKeys is AxKeys.None. When keys and altKeys are the
 		/// only arguments, this overload and the two-argument one above take the same call.
 		/// </summary>
-		public CheckCommand(bool isChecked,Quaratia.Constants.AxKeys keys,Quaratia.Constants.AxKeys altKeys=Quaratia.Constants.AxKeys.None) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=new CommandModel.Shortcuts.CommandShortcut(global::Quaratia.Constants.AxKeysExtensions.Modifier(keys),global::Quaratia.Constants.AxKeysExtensions.Code(keys)); uMnc(new CommandModel.Shortcuts.CommandShortcut(global::Quaratia.Constants.AxKeysExtensions.Modifier(altKeys),global::Quaratia.Constants.AxKeysExtensions.Code(altKeys))); }
+		public CheckCommand(bool isChecked,Quaratia.Constants.AxKeys keys,Quaratia.Constants.AxKeys altKeys=Quaratia.Constants.AxKeys.None) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=new CommandModel.Shortcuts.CommandShortcut(global::Quaratia.Constants.AxKeysExtensions.Modifier(keys),global::Quaratia.Constants.AxKeysExtensions.Code(keys)); DefaultShortcut=new CommandModel.Shortcuts.CommandShortcut(global::Quaratia.Constants.AxKeysExtensions.Modifier(altKeys),global::Quaratia.Constants.AxKeysExtensions.Code(altKeys)); }
 
 		public override object Value {
 			set {
@@ -162,16 +162,16 @@ namespace CheckCommands {
 		/// Always passes false for notify to the base, so state updates on a check command never
 		/// notify through this path, whatever the caller asks.
 		/// </summary>
-		public override void vLpP<T>(Quaratia.DataModel.Properties.DataProperty<T> state,bool notify=true) { base.vLpP(state,false); }
+		public override void Update<T>(Quaratia.DataModel.Properties.DataProperty<T> state,bool notify=true) { base.Update(state,false); }
 
 		public void ApplyState(Quaratia.DataModel.Properties.DataProperty<bool> state) {
 			// Runs its body when Value equals state.Value or when the indeterminate flag differs.
-			// It then copies Indeterminate and sets eMno only for a definite false state, then
-			// raises rMvz. Fire always runs, whether or not the state changed.
-			if(Equals(Value,state.Value) || Indeterminate!=state.Indeterminate) { Indeterminate=state.Indeterminate; eMno=!state.Indeterminate && !state.Value; rMvz(EventArgs.Empty); }
+			// It then copies Indeterminate and sets value only for a definite false state, then
+			// raises the change event. Fire always runs, whether or not the state changed.
+			if(Equals(Value,state.Value) || Indeterminate!=state.Indeterminate) { Indeterminate=state.Indeterminate; value=!state.Indeterminate && !state.Value; Fire(EventArgs.Empty); }
 			Fire();
 		}
 
-		void AddAltShortcut(CommandModel.Shortcuts.CommandShortcut shortcut)=>iMnI().Add(shortcut);
+		void AddAltShortcut(CommandModel.Shortcuts.CommandShortcut shortcut)=>AdditionalShortcuts.Add(shortcut);
 	} // CheckCommand
 } // CheckCommands

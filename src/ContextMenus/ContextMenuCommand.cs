@@ -3,7 +3,7 @@ using Quaratia.Platform.Component.Commands;
 
 namespace ContextMenus;
 
-public class ContextMenuCommand : WMvJ.EMv8
+public class ContextMenuCommand : CommandModel.Command
 {
 	private lMoT.MMoH menu;
 

@@ -16,6 +16,22 @@ namespace Controls {
 		public static AxDialogResult ShowMessage(object title, object message, object okButton, object cancelButton, global::Geometry.Size2D size = default(global::Geometry.Size2D)) =>
 			new MessageBox((string)title, (string)message, (string)okButton, (string)cancelButton, "", size).cNUw();
 
+		/// <summary>
+		/// The dialog takes the title, the button captions and the size; with extra button text the
+		/// dialog's own buttons are replaced by a row holding the extra button, Cancel and OK.
+		/// </summary>
+		public MessageBox(string title, string message, string okButton, string cancelButton, string extraButtonText, global::Geometry.Size2D size) {
+			dLvA.DLvO.MTTr();
+			_message = message;
+			_extraButtonText = extraButtonText;
+			_extraButtonClickedHandlers = new pIyO.SimpleWeakEvent();
+			TNUd().Title = title;
+			TNUd().AcceptText = okButton;
+			TNUd().CancelText = cancelButton;
+			TNUd().InitialSize = size;
+			BuildLayout();
+		}
+
 		private string Message => _message;
 
 		private string ExtraButtonText => _extraButtonText;
@@ -59,7 +75,7 @@ namespace Controls {
 
 			// The remaining path builds its own Cancel and OK buttons in a row beside the extra
 			// button.
-			TNUd().wNOJ(false);
+			TNUd().ButtonBarVisible = false;
 
 			var contentPanel = new WUWq.GridDefinition();
 
@@ -105,8 +121,8 @@ namespace Controls {
 
 			cancelButton.KO99(new BAW8.BoundingBox(0.0, 0.0, 5.0, 0.0));
 
-			// Button captions come from TNUd() rather than from the caller's okButton and
-			// cancelButton strings.
+			// Button captions come from TNUd(), which the constructor gave the caller's okButton
+			// and cancelButton texts.
 			cancelButton.Text = TNUd().CancelText;
 
 			cancelButton.GOLJ(new EventHandler<b14t.c14w>(CancelButton_Click));
@@ -139,7 +155,7 @@ namespace Controls {
 
 			// Focus is deferred to the Shown event because the button cannot take focus before the
 			// dialog is visible.
-			TNUd().fNAh(new EventHandler(Dialog_Shown));
+			TNUd().Shown += new EventHandler(Dialog_Shown);
 		}
 
 		private void Dialog_Shown(object sender, EventArgs e) {

@@ -110,7 +110,7 @@ public class Tps : xAo.HAa<BkF.Rk1>
         Content.lYUx(rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(90850)), targetGrid, true), true);
         cwp.AwM easingPanel = rMT.uMv.hGkP(out easingCombo, out durationTextBox, null, 10d);
         easingCombo.WYJE(new EventHandler<B5z.g5l>(OnEasingChanged));
-        easingCombo.bYyf(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
+        easingCombo.bYyf(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
         durationTextBox.uq8N(new EventHandler(OnDurationChanged));
         Content.lYUx(easingPanel, true);
         QuaratiaRPHelper.RPComponents.Contexts.FunctionButton offsetXEditButton;

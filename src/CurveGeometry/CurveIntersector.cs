@@ -15,7 +15,7 @@ namespace CurveGeometry
     {
         internal CAed.aAet FirstCurve, SecondCurve;
         global::Quaratia.Geometry.Vector2D firstStart, firstEnd, secondStart, secondEnd;
-        zVlr.PVlx firstDerivative, secondDerivative;
+        global::Algebra.Polynomial firstDerivative, secondDerivative;
         internal double FirstParameter, SecondParameter;
 
         internal MV8j.aV89<double, double> FirstRange, SecondRange;
@@ -51,7 +51,7 @@ namespace CurveGeometry
             {
                 var firstSegment = new XAJd(FirstCurve.HAef(FirstRange.First, FirstParameter), FirstCurve.HAef(FirstRange.BV8v(), FirstParameter));
                 var secondSegment = new XAJd(SecondCurve.HAef(SecondRange.First, SecondParameter), SecondCurve.HAef(SecondRange.BV8v(), SecondParameter));
-                var crosses = firstSegment.Intersect(secondSegment);
+                var crosses = firstSegment.Intersect(secondSegment, false, false);
                 if (crosses.yV7Q())
                 {
                     var firstValue = FirstCurve.eAeC(crosses[0][0].Point, crosses[0][0].Parameter);

@@ -6,15 +6,14 @@ namespace Cxc
 	internal static class GxB
 	{
 		/// <summary>
-		/// Copies A, B and R directly; the middle value goes through V0Q because it is not a plain
-		/// field assignment.
+		/// Copies A, G, B and R; the green value comes through NxAU.OmoQ.
 		/// </summary>
-		public static Sxh Convert(this NxAU source)
+		public static RPColor Convert(this NxAU source)
 		{
-			Sxh result = default(Sxh);
+			RPColor result = default(RPColor);
 			result.A = source.A;
 			result.B = source.B;
-			result.V0Q(source.OmoQ());
+			result.G = source.OmoQ();
 			result.R = source.R;
 			return result;
 		}

@@ -51,17 +51,17 @@ namespace DNmE
                 return;
             }
             // Once the work is done and no result has been chosen yet, the dialog closes with OK.
-            if (worker.Gr26() && TNUd().GLln() == default(AxDialogResult))
+            if (worker.Gr26() && TNUd().ShowDialog() == default(AxDialogResult))
             {
                 e.d158(false);
-                TNUd().aNMF(AxDialogResult.OK);
+                TNUd().SetDialogResult(AxDialogResult.OK);
                 return;
             }
             // In the retry state the primary button re-runs the version check and starts again at
             // step 0. Any other result closes the dialog with Cancel.
             if (awaitingRetry)
             {
-                if (TNUd().GLln() != AxDialogResult.OK)
+                if (TNUd().ShowDialog() != AxDialogResult.OK)
                 {
                     awaitingRetry = false;
                     RefreshUpgradeState();
@@ -69,11 +69,11 @@ namespace DNmE
                     e.d158(true);
                     return;
                 }
-                TNUd().aNMF(AxDialogResult.Cancel);
+                TNUd().SetDialogResult(AxDialogResult.Cancel);
                 e.d158(false);
                 return;
             }
-            if (TNUd().GLln() != AxDialogResult.OK)
+            if (TNUd().ShowDialog() != AxDialogResult.OK)
             {
                 return;
             }
@@ -81,7 +81,7 @@ namespace DNmE
             // another step.
             if (hasError)
             {
-                TNUd().aNMF(AxDialogResult.Cancel);
+                TNUd().SetDialogResult(AxDialogResult.Cancel);
                 return;
             }
             // The step counter is incremented before it is passed. ShowStep returning false for a

@@ -169,7 +169,7 @@ public partial class NXF : M08.w04
         // its selection event is hooked here and unhooked when the popup closes.
         if (ReferenceEquals(Client.qLnu().vMZN(), c)) {
             if (forPopup)
-                Client.qLnu().vMZN().Info.sMnj(OnDefaultCommandSelected);
+                Client.qLnu().vMZN().Info.OnFire += OnDefaultCommandSelected;
             var splitButton = new KWR.zWC(Client, c, true, false, false);
             splitButton.Content.ToolTip = "";
             splitButton.yWl.NO1x(ReferenceEquals(c, ActiveCommand));
@@ -237,7 +237,7 @@ public partial class NXF : M08.w04
     /// pile up across openings.
     /// </summary>
     private void OnPopupClosed(object? sender, EventArgs e) =>
-        Client.qLnu().vMZN().Info.PMnb(OnDefaultCommandSelected);
+        Client.qLnu().vMZN().Info.OnFire -= OnDefaultCommandSelected;
 
     /// <inheritdoc/>
     public override void NLWh(HMfC.RMfD command) {

@@ -139,11 +139,11 @@ namespace DocumentPrinting
             this.qOR6().COZ3(ELQe.ULf1(321096), mOPL.Create(this.PaperSize.Width));
             // Names go through owy rather than Create, which is the only path here that takes a
             // possibly null string.
-            this.qOR6().COZ3(ELQe.ULf1(321122), mOPL.owy((object)this.PaperSize.Name));
+            this.qOR6().COZ3(ELQe.ULf1(321122), mOPL.owy(this.PaperSize.Name));
 
             //paperSource
             this.qOR6().COZ3(ELQe.ULf1(321146), mOPL.Create(this.PaperSource.Kind));
-            this.qOR6().COZ3(ELQe.ULf1(321174), mOPL.owy((object)this.PaperSource.Name));
+            this.qOR6().COZ3(ELQe.ULf1(321174), mOPL.owy(this.PaperSource.Name));
 
             this.qOR6().COZ3(ELQe.ULf1(276860), mOPL.Create(this.Landscape));
             // CustomScale is saved whatever the mode, so a custom percentage survives a switch

@@ -27,7 +27,7 @@ namespace Documents
         public DocumentProperty(qzn compiler, string name, DocumentDataType dataType)
             : base(compiler)
         {
-            this.SetDocumentName(new DocumentNameProperty(compiler) { Name = name });
+            this.SetDocumentName(new DocumentNameProperty(compiler, name, Guid.Empty));
             this.Type = dataType;
             this.SetXml(string.Empty);
         }

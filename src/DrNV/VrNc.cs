@@ -53,7 +53,7 @@ namespace DrNV
 				// A fresh visibility state is built on every assignment, seeded from the current
 				// Visible value, so earlier state subscriptions are left on the discarded object.
 				VrNn = new QMvW.jMv0(Visible);
-				VrNn.sMnj(OnStateChanged);
+				VrNn.OnFire += OnStateChanged;
 				mOjx(OnPanelVisibleChanged);
 			}
 		}

@@ -18,7 +18,7 @@ namespace E4m
             this.Text = lLQ0.ELQe.ULf1(33206);
             this.Width = 66;
             this.RO9Q(66.0);
-            this.cUhY(true);
+            this.SetSpinButtonsHidden(true);
         }
         
         #endregion

@@ -31,7 +31,7 @@ namespace EN6S
 
             // A true value maps to expand and a false value maps to collapse, so exactly one
             // option is always checked.
-            if (Wgce().ggYM())
+            if (Wgce().ExpandFirstLevel)
             {
                 expandOption.NO1x(true);
             }
@@ -51,7 +51,7 @@ namespace EN6S
             }
 
             // Every option other than expand counts as false, collapse included.
-            Wgce().RgYq(optionGroup.SelectedButton == expandOption);
+            Wgce().ExpandFirstLevel = optionGroup.SelectedButton == expandOption;
         }
     }
 }

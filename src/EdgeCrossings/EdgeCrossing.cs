@@ -27,10 +27,10 @@ namespace EdgeCrossings {
                 return Quaratia.Platform.Drawing.Elbow.Straight;
             }
 
-            var forward = crossEdge.yAWg != -1;
+            var forward = crossEdge.side != -1;
             // When the directions are parallel, the BFNT values replace them, since the cross
             // product of parallel vectors is zero. The sign of the cross product, flipped when
-            // yAWg is -1, separates outer from inner.
+            // side is -1, separates outer from inner.
             var positive = ((parallel?crossEdge.BFNT(crossEdge.cAWM):crossDirection) ^ (parallel?edge.BFNT(edge.tAWq):direction)) > 0.0;
             if (forward ^ positive) {
                 return Quaratia.Platform.Drawing.Elbow.Outer;

@@ -966,7 +966,7 @@ using Quaratia.Platform.WindowlessControls;
                 {
                     // The space key clicks only when spaceClicks is set; it is set in the
                     // constructor.
-                    qsDx();
+                    PerformClick();
                     a.RvPa(true);
                 }
             }

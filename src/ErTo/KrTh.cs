@@ -38,6 +38,14 @@ namespace ErTo
         }
 
         /// <summary>
+        /// An entry with no account: kind stays zero, so it shows the default text.
+        /// </summary>
+        public KrTh()
+        {
+            dLvA.DLvO.MTTr();
+        }
+
+        /// <summary>
         /// User id and host are read-only, so they are fixed here; only kind can change later.
         /// </summary>
         public KrTh(Accounts.LoginAccount a) : this()

@@ -37,35 +37,35 @@ namespace Export
 		private double documentWidth = default(double);
 		private double documentHeight = default(double);
 
-		public Yyd0.Fyde PrintSettings
+		public DocumentPrinting.PrintSetup PrintSettings
 		{
 			get
 			{
 				PageSettings pageSettings = printDocument.DefaultPageSettings;
-				Yyd0.Fyde settings = new Yyd0.Fyde((cOam.GOad)null);
-				settings.UydX(oqVl.KqVK.PqVz(pageSettings.Margins));
-				settings.kyda(oqVl.KqVK.dqIx(pageSettings.PaperSource));
+				DocumentPrinting.PrintSetup settings = new DocumentPrinting.PrintSetup((cOam.GOad)null);
+				settings.Margins = oqVl.KqVK.PqVz(pageSettings.Margins);
+				settings.PaperSource = oqVl.KqVK.dqIx(pageSettings.PaperSource);
 				settings.Landscape = pageSettings.Landscape;
 				// The zoom text is parsed whatever scale is chosen, so the getter throws if the
 				// box holds a non-number.
-				settings.nyd5(Int32.Parse(zoomBox.Text));
+				settings.CustomScale = Int32.Parse(zoomBox.Text);
 
 				// The checks run in this order, so the first checked button wins.
 				if(customScaleButton.Checked)
 				{
-					settings.QydR(Quaratia.DocumentModel.Settings.PrintScaleType.Custom);
+					settings.PrintScale = Quaratia.DocumentModel.Settings.PrintScaleType.Custom;
 				}
 				else if(fitToHeightButton.Checked)
 				{
-					settings.QydR(Quaratia.DocumentModel.Settings.PrintScaleType.FitToHeight);
+					settings.PrintScale = Quaratia.DocumentModel.Settings.PrintScaleType.FitToHeight;
 				}
 				else if(fitToWidthButton.Checked)
 				{
-					settings.QydR(Quaratia.DocumentModel.Settings.PrintScaleType.FitToWidth);
+					settings.PrintScale = Quaratia.DocumentModel.Settings.PrintScaleType.FitToWidth;
 				}
 				else if(fullSizeButton.Checked)
 				{
-					settings.QydR(Quaratia.DocumentModel.Settings.PrintScaleType.FullSize);
+					settings.PrintScale = Quaratia.DocumentModel.Settings.PrintScaleType.FullSize;
 				}
 				return settings;
 			}
@@ -75,15 +75,15 @@ namespace Export
 				// Page settings are only copied when the incoming size has a nonzero width and
 				// height; otherwise the document's current page settings are kept and only the
 				// scale choice is applied.
-				if(value.DydS().Height != 0 && value.DydS().Width != 0)
+				if(value.PaperSize.Height != 0 && value.PaperSize.Width != 0)
 				{
-					pageSettings.Margins = oqVl.KqVK.NqVD(value.AydW());
-					pageSettings.PaperSource = oqVl.KqVK.jqVC(value.xydl());
+					pageSettings.Margins = oqVl.KqVK.NqVD(value.Margins);
+					pageSettings.PaperSource = oqVl.KqVK.jqVC(value.PaperSource);
 					pageSettings.Landscape = value.Landscape;
 					printDocument.DefaultPageSettings = pageSettings;
 				}
 
-				switch(value.TydC())
+				switch(value.PrintScale)
 				{
 					case Quaratia.DocumentModel.Settings.PrintScaleType.FitToWidth:
 						fitToWidthButton.Checked = true;
@@ -93,7 +93,7 @@ namespace Export
 						break;
 					case Quaratia.DocumentModel.Settings.PrintScaleType.Custom:
 						customScaleButton.Checked = true;
-						zoomBox.Text = value.kydP().ToString();
+						zoomBox.Text = value.CustomScale.ToString();
 						break;
 					// Any scale type not listed falls back to full size.
 					default:

@@ -29,7 +29,7 @@ namespace F1Q5
 
         public s1QR(IEnumerable<T> objects, K targetId, gVah<T, K> propId, kVa7<T, K> setId)
         {
-            items = objects.lVD1();
+            items = mVap.lVD1(objects);
             TargetId = targetId;
             setter = setId;
             // Old values are read at construction, so undo returns to the state when the command
@@ -69,6 +69,6 @@ namespace F1Q5
             return Objects;
         }
 
-        public override IEnumerable<GOad> EditedOuterObjects => Objects.Select(obj => obj.FORD()).VVCV();
+        public override IEnumerable<GOad> EditedOuterObjects => mVap.VVCV(mVap.Select(Objects, obj => obj.FORD()));
     }
 }

@@ -77,7 +77,7 @@ namespace FFr
 			if (_containNotFoundMaster)
 			{
 				// Runs before the modes are applied, so the remaining masters still change.
-				Ivwb(FxDB.bJku(296546));
+				ReportMessage(FxDB.bJku(296546));
 			}
 			if (_editType == MasterTreeMapEditType.UpdateMasterMode)
 			{

@@ -1,11 +1,9 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-using AxDrawingHelper;
 using Quaratia.Platform;
 
 using Quaratia;
-using Quaratia.Functions;
 using nUd5;
 
 namespace FUmZ

@@ -127,7 +127,7 @@ namespace Fg6v
 		{
 			// Only an OK close is checked. Cancel and other results close the dialog without any
 			// server call.
-			if (TNUd().GLln() == AxDialogResult.OK)
+			if (TNUd().ShowDialog() == AxDialogResult.OK)
 			{
 				// When this check fails, the close is cancelled at once, so the dialog stays open.
 				if (ClientSettings.WAR(Wg6J(), false))
@@ -144,7 +144,7 @@ namespace Fg6v
 					progressForm.BNM4(false);
 					progressForm.mNqN(checkProvider);
 					progressForm.NNM2(false);
-					progressForm.GLln();
+					progressForm.ShowDialog();
 					// The progress form runs the provider check before this line. Any error it
 					// flagged keeps the dialog open so the message stays visible.
 					if (bg6p())

@@ -217,6 +217,21 @@ namespace FontSupport
             jqLE(fileNames.ToArray());
         }
 
+        /// <summary>
+        /// Makes one bundled collection of the font files: they are registered under a new key,
+        /// which the font loader reads back as the collection key, and the collection's families
+        /// are indexed by name for the lookups.
+        /// </summary>
+        private unsafe void jqLE(string[] files)
+        {
+            int key = Version++;
+            FontLookupCache[key] = files;
+            var collection = new SharpDX.DirectWrite.FontCollection(Factory(), FontLoader(), new SharpDX.DataPointer(&key, sizeof(int)));
+            var familyIndex = new Dictionary<string, int>();
+            PopulateFontNameLookup(collection, familyIndex);
+            _bundledFontCollections.Add(familyIndex, collection);
+        }
+
         public Font GetConcreteFont(string name, Quaratia.Platform.AxFontStyle style, int weight, int stretch, string faceName = null)
         {
             // Rejected before rounding, so only weights 1 to 999 are accepted.

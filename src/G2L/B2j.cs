@@ -228,6 +228,15 @@ namespace G2L
             return string.Format(format, values);
         }
         
+        /// <summary>A run holds no further inlines.</summary>
+        System.Collections.Generic.IEnumerable<N90.Q9t> N90.Q9t.Inlines => new N90.Q9t[0];
+
+        /// <summary>A run's only text run is itself.</summary>
+        System.Collections.Generic.IEnumerable<l92> N90.Q9t.cCYH()
+        {
+            return new l92[] { this };
+        }
+
         CmB.kmo l92.BCFY()
         {
             return this.yvOS();

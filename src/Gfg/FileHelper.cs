@@ -162,6 +162,15 @@ namespace Gfg
 			return result;
 		}
 		
+		public static bool f2RS(object path)
+		{
+			return Path.IsPathRooted((string)path);
+		}
+		public static bool K2RJ(object path)
+		{
+			return Path.HasExtension((string)path);
+		}
+		
 		// Returns the file name portion of a full path, by default without its extension
 		public static string FileName(this object path, bool withExtension = false)
 		{

@@ -56,7 +56,7 @@ namespace Gpm
             directionGroup.TY6w(new EventHandler(OnDirectionChanged));
             optionsPanel.lYUx(directionGroup, true);
             cwp.AwM easingPanel = rMT.uMv.hGkP(out easingCombo, out durationTextBox, null, 18d);
-            easingCombo.bYyf(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
+            easingCombo.bYyf(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
             // The easing combo index is the AnimationEasing value, which depends on the display
             // strings list following the enum order.
             easingCombo.fYS0((int)this.ScrollAction.Easing);

@@ -4,7 +4,6 @@ namespace GqLp
   using DirectComposition = SharpDX.DirectComposition;
   using System;
   using System.Runtime.CompilerServices;
-  using ULo0;
 
   public class jqL2 : IDisposable
   {
@@ -30,7 +29,7 @@ namespace GqLp
       dLvA.DLvO.MTTr();
     }
 
-    public void dqLz(nint hwnd, pLoe size, bool useComposition)
+    public void dqLz(nint hwnd, global::Geometry.SizeI size, bool useComposition)
     {
       SharpDX.Direct3D.FeatureLevel featureLevel = cqAG.NqA3.BqAw().rqMT().FeatureLevel;
       // On feature level 10.0 or 10.1 a windowed swap chain is never built, so PqFr stays null and
@@ -47,8 +46,8 @@ namespace GqLp
         Scaling = DXGI::Scaling.Stretch,
         Format = DXGI::Format.B8G8R8A8_UNorm,
         AlphaMode = useComposition ? DXGI::AlphaMode.Premultiplied : DXGI::AlphaMode.Ignore,
-        Width = size.VLoZ,
-        Height = size.ILoS,
+        Width = size.Width,
+        Height = size.Height,
         Stereo = false
       };
       if (!useComposition)

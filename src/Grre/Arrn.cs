@@ -54,7 +54,7 @@ namespace Grre
         public override void TL0Z()
         {
             Client.aLnI(new EventHandler(this.uLSV));
-            Client.qLnu().SyncOuterObject.Info.sMnj(new EventHandler(this.bLSO));
+            Client.qLnu().SyncOuterObject.Info.OnFire += new EventHandler(this.bLSO);
             Client.QLna().EyoY(new EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
         }
 

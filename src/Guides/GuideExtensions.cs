@@ -10,7 +10,7 @@ namespace Guides
 	/// <summary>
 	/// LINQ filters for guides; each one is deferred and keeps the input order.
 	/// </summary>
-	public static class GuideExtensions
+	public static partial class GuideExtensions
 	{
 		public static IEnumerable<RulerGuide> ForView(this IEnumerable<RulerGuide> guides, object viewSetObject, object viewObject)
 		{
@@ -28,18 +28,18 @@ namespace Guides
 
 		public static IEnumerable<RulerGuide> Regular(this IEnumerable<RulerGuide> guides)
 		{
-			return guides.Where((guide) => !guide.R03J());
+			return guides.Where((guide) => !guide.IsGenerated());
 		}
 
 		public static IEnumerable<RulerGuide> Adaptive(this IEnumerable<RulerGuide> guides)
 		{
-			return guides.Where((guide) => guide.V03O());
+			return guides.Where((guide) => guide.IsAdaptive());
 		}
 
 		public static IEnumerable<RulerGuide> Print(this IEnumerable<RulerGuide> guides)
 		{
-			// Keeps only guides for which x03q() is true.
-			return guides.Where((guide) => guide.x03q());
+			// Keeps only print guides.
+			return guides.Where((guide) => guide.IsPrint());
 		}
 
 		/// <summary>

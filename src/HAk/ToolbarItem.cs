@@ -34,6 +34,15 @@ namespace HAk
 
 		private readonly bool persistVisibility;
 
+		protected ToolbarItem(string name, string displayName, bool showLabel = true, bool persistVisibility = false)
+		{
+			VxDz.txDm.oWct5B();
+			this.name = name;
+			this.displayName = displayName;
+			this.showLabel = showLabel;
+			this.persistVisibility = persistVisibility;
+		}
+
 		public string GetName()
 		{
 			return name;

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 namespace HMfC {
 
 	public class RMfD {
-		public RMfD(string commandName,WMvJ.EMv8 commandInfo,string locIconLabelText=null,EAkj.xAkT locIconImageValue=null,string iconLabelText=null,EAkj.xAkT iconImageValue=null) {
+		public RMfD(string commandName,CommandModel.Command commandInfo,string locIconLabelText=null,EAkj.xAkT locIconImageValue=null,string iconLabelText=null,EAkj.xAkT iconImageValue=null) {
 			visible=true; enabled=true;
 			name=commandName;
-			// Registers this command with its info object, so each EMv8 is tied to the Command
+			// Registers this command with its info object, so each Command info is tied to the Command
 			// built around it. A null commandInfo throws here.
-			info=commandInfo; commandInfo.KMnA(this);
+			info=commandInfo; commandInfo.Target=this;
 			locIconLabel=locIconLabelText; locIconImage=locIconImageValue; SetIconLabel(iconLabelText); SetIconImage(iconImageValue);
 		}
 
@@ -20,7 +20,7 @@ namespace HMfC {
 		public string GetLocName()=>locName;
 		public void oMf4(string value)=>locName=value;
 
-		public WMvJ.EMv8 Info {
+		public CommandModel.Command Info {
 			get=>info;
 		}
 
@@ -28,7 +28,7 @@ namespace HMfC {
 			get { return Info.Shortcut.KeyData; }
 		}
 
-		public Quaratia.Constants.AxKeys GetAltShortcut() { return Info.PMnN().KeyData; }
+		public Quaratia.Constants.AxKeys GetAltShortcut() { return Info.DefaultShortcut.KeyData; }
 
 		public string dMvc()=>locIconLabel;
 
@@ -83,17 +83,17 @@ namespace HMfC {
 		/// </summary>
 		public static IEnumerable<RMfD> rMfR(object names,object infos) {
 			var commands=new RMfD[((Array)names).Length];
-			for(var i=0; i<((Array)names).Length; ++i) { var command=new RMfD((string)((object[])names)[i],(WMvJ.EMv8)((object[])infos)[i]); commands[i]=command; } return commands;
+			for(var i=0; i<((Array)names).Length; ++i) { var command=new RMfD((string)((object[])names)[i],(CommandModel.Command)((object[])infos)[i]); commands[i]=command; } return commands;
 		}
 
 		public void Fire()=>Info.Fire();
-		public void AddFired(EventHandler handler)=>Info.sMnj(handler);
+		public void AddFired(EventHandler handler)=>Info.OnFire += handler;
 
 		public override string ToString()=>string.Format("{0} | {1}",Name,VMvM());
 
 		readonly string name;
 		string locName;
-		readonly WMvJ.EMv8 info;
+		readonly CommandModel.Command info;
 		readonly string locIconLabel;
 		readonly EAkj.xAkT locIconImage;
 		string iconLabel;

@@ -34,6 +34,34 @@ namespace HUwh
         private Quaratia.Platform.Alignment      alignment = Quaratia.Platform.Alignment.Right;
         private bool           autoHeight;
 
+        /// <summary>
+        /// The parameters after size are, in the other builds' twins, auto size, selected, text
+        /// over the box and space toggles; the size argument itself is not used there either.
+        /// </summary>
+        public IUwm(string text = "", ControlSize size = ControlSize.Regular, bool enabled = true, bool @checked = false, bool bold = false, bool singleRow = true)
+        {
+            textControl = new YOL6.TOLR();
+            jFry(true);
+            Center = true;
+            vOFS(textControl, true);
+            Height = 16d;
+            PUwS(true);
+            xUw7(true);
+            textClickToggles = true;
+            spaceToggles = singleRow;
+            textControl.XOT1(OnTextClick);
+            ResetState();
+            if (!string.IsNullOrEmpty(text))
+            {
+                Text = text;
+            }
+            Selected = @checked;
+            gUwl(bold);
+            zUtG(ControlSize.Regular);
+            UO9S(enabled);
+            YUw4(Quaratia.Platform.Alignment.Left);
+        }
+
         public bool Center
         {
             get { return center; }

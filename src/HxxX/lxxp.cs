@@ -397,6 +397,12 @@ namespace HxxX
             set { JmWf(PName.LINE_SPACING, value); }
         }
 
+        public AxStringAlignment HorizontalAlignment
+        {
+            get { return ValueOf<AxStringAlignment>(PName.HORIZONTAL_ALIGNMENT); }
+            set { JmWf(PName.HORIZONTAL_ALIGNMENT, value); }
+        }
+
         public BoolOverride Bold
         {
             get { return ValueOf<BoolOverride>(PName.BOLD); }

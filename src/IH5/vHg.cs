@@ -21,6 +21,15 @@ public class vHg : oHX
 		});
 	}
 
+	/// <summary>
+	/// An icon followed by a link that shows the text; spacing separates the two.
+	/// </summary>
+	public vHg(ox7b.IImage image, string text, double spacing)
+		: base(image, CreateLink(text), spacing)
+	{
+		VxDz.txDm.oWct5B();
+	}
+
 	private static wfO CreateLink(object text)
 	{
 		wfO link = new wfO();

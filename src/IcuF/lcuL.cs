@@ -17,6 +17,11 @@ namespace IcuF
 
         #endregion Data
 
+        protected lcuL(xcSS.tcSZ tool) : base(tool.Editor)
+        {
+            this.tool = tool;
+        }
+
         #region Tool handling
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace ImageValueLists;
 /// Lists icon-and-text choices in the order they were added. The width is fixed at 200 and has no
 /// setter.
 /// </summary>
-public class ImageValueListCommand : WMvJ.EMv8
+public class ImageValueListCommand : CommandModel.Command
 {
 	private readonly List<ImageValueItem> items;
 

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DrxM;
-using drV4;
+using Quaratia.View.Core;
 using erSr;
 using MrSQ;
 using MrnF;
@@ -73,13 +73,13 @@ namespace IrSB
         }
         protected Dictionary <string, string> kciA (bool primary, XElement parent, string id)
         {
-            string reference = QrVE.qnB2(parent, id); 
+            string reference = VectorElement.SetUniqueName(parent, id); 
             // Runs of consecutive stops with equal offset (within 1e-05) and equal colour collapse
             // to the last one, so stops at 0.5 red, 0.5 red, 1 blue write as two elements. The
             // alpha attribute is written only when alpha differs from 1. The style result always
             // carries the reference under one key and the none value under the other, even with no
             // stops.
-            if ((FHt.jHD.F2en(Pci9))) { var current = Pci9.First(); var merged = new List<SrVL>(); foreach (var stop in Pci9.Skip(1)) { if ((!(MathExtensions.IsClose(stop.gnNW(), current.gnNW(), 1e-05) && stop.Color == current.Color))) { merged.Add(current); current = stop; } } merged.Add(current); foreach (var item in merged) { var stopElement = new XElement(QrVE.RnBi + fraD.xraI.qESJ(531988)); QrVE.qnB2(stopElement, fraD.xraI.qESJ(538198)); Trn1.LcuJ(stopElement, fraD.xraI.qESJ(538146), item.Color.anQS()); if ((!(MathExtensions.IsOne(item.Color.tnQW(), 1e-05)))) { Trn1.CcuS(stopElement, fraD.xraI.qESJ(538170), item.Color.tnQW()); } Trn1.CcuS(stopElement, fraD.xraI.qESJ(219046), item.gnNW()); parent.Add(stopElement); } } string valueKey, noneKey; if ((primary)) { valueKey = fraD.xraI.qESJ(532500); noneKey = fraD.xraI.qESJ(270808); } else { noneKey = fraD.xraI.qESJ(532500); valueKey = fraD.xraI.qESJ(270808); } Dictionary<string, string> result = new Dictionary<string, string>(); result[valueKey] = fraD.xraI.qESJ(530058) + reference + fraD.xraI.qESJ(22070); result[noneKey] = fraD.xraI.qESJ(271030); 
+            if ((FHt.jHD.F2en(Pci9))) { var current = Pci9.First(); var merged = new List<SrVL>(); foreach (var stop in Pci9.Skip(1)) { if ((!(MathExtensions.IsClose(stop.gnNW(), current.gnNW(), 1e-05) && stop.Color == current.Color))) { merged.Add(current); current = stop; } } merged.Add(current); foreach (var item in merged) { var stopElement = new XElement(VectorElement.StandardNamespace + fraD.xraI.qESJ(531988)); VectorElement.SetUniqueName(stopElement, fraD.xraI.qESJ(538198)); Trn1.LcuJ(stopElement, fraD.xraI.qESJ(538146), item.Color.anQS()); if ((!(MathExtensions.IsOne(item.Color.tnQW(), 1e-05)))) { Trn1.CcuS(stopElement, fraD.xraI.qESJ(538170), item.Color.tnQW()); } Trn1.CcuS(stopElement, fraD.xraI.qESJ(219046), item.gnNW()); parent.Add(stopElement); } } string valueKey, noneKey; if ((primary)) { valueKey = fraD.xraI.qESJ(532500); noneKey = fraD.xraI.qESJ(270808); } else { noneKey = fraD.xraI.qESJ(532500); valueKey = fraD.xraI.qESJ(270808); } Dictionary<string, string> result = new Dictionary<string, string>(); result[valueKey] = fraD.xraI.qESJ(530058) + reference + fraD.xraI.qESJ(22070); result[noneKey] = fraD.xraI.qESJ(271030); 
             return result;
         }
         protected static double Cci6(List<XElement> elements, object attributeName, double fallback)

@@ -6,7 +6,7 @@ namespace ItemGroups
 	{
 		private bool flag;
 		
-		private readonly ItemList items;
+		private readonly ItemCollections.ItemList items;
 		
 		private string name;
 		
@@ -29,7 +29,7 @@ namespace ItemGroups
 		/// Returns the live list, so callers change this group's items directly.
 		/// </summary>
 		[System.Runtime.CompilerServices.SpecialName]
-		public ItemList GetItems()
+		public ItemCollections.ItemList GetItems()
 		{
 			return items;
 		}
@@ -48,7 +48,7 @@ namespace ItemGroups
 		
 		public ItemGroup()
 		{
-			items = new ItemList();
+			items = new ItemCollections.ItemList();
 			// Name starts empty rather than null.
 			name = "";
 		}

@@ -16,7 +16,7 @@ namespace J1fs
 
         public n1fF(IEnumerable<NyyI> suspiciousImports)
         {
-            imports = suspiciousImports.lVD1();
+            imports = mVap.lVD1(suspiciousImports);
         }
 
         public IEnumerable<NyyI> X1f9() { return imports; }

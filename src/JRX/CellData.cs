@@ -36,7 +36,7 @@ namespace JRX
  
         public string GetTypeName()
         {
-            return WRu.mR6.a203(Type);
+            return DataTypeConverterFactory.ToStringDataType(Type);
         }
 
         /// <summary>

@@ -91,8 +91,8 @@ namespace Jfw
             {
                 // Both no-arrow styles share one drawing; other styles are looked up in the normal
                 // or pressed table.
-                case ArrowStyle.NoArrow1:
-                case ArrowStyle.NoArrow2: return CustomDrawType.NoArrow;
+                case ArrowStyle.Indeterminate:
+                case ArrowStyle.None: return CustomDrawType.NoArrow;
                 default:
                     if (!pressed)
                     {

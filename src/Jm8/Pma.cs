@@ -21,6 +21,11 @@ namespace Jm8 {
 		public static readonly Guid AutoId; 
 		
 		public static readonly Pma AutoView; 
+
+		/// <summary>
+		/// The base view: its id is BaseId, the id that a null view also maps to.
+		/// </summary>
+		public static readonly Pma gsXz; 
 		
 		private List<Pma> ownViews; 
 		public List<Pma> GetOwnViews()
@@ -158,10 +163,10 @@ namespace Jm8 {
 		}
 		
 		public Pma GetParentView()
-		    => WwO.Gw0.Aspw(AdaptiveViews, BaseViewId, false);
+		    => WwO.Gw0.Find(AdaptiveViews, BaseViewId, false);
 		
 		public void SetParentView(Pma a)
-		    => BaseViewId = WwO.Gw0.dsrL(a);
+		    => BaseViewId = WwO.Gw0.BinId(a);
 		
 		public void ClearParentView()
 		    => BaseViewId = BaseId;
@@ -226,6 +231,14 @@ namespace Jm8 {
 			if (ParentAdaptiveViewSet != null)
 				WsXR();
 			base.OnLoadComplete();
+		}
+		/// <summary>
+		/// A loaded base link to a view its set does not hold is cleared, so the view falls back
+		/// to the base view.
+		/// </summary>
+		private void WsXR() {
+			if (BaseViewId != BaseId && GetParentView() == null)
+				ClearParentView();
 		}
 		public override string ToString() {
 			// The automatic view shows only its name, with no size.
@@ -297,6 +310,10 @@ namespace Jm8 {
 			AutoView = autoView;
 			BaseId = new Guid(wxDc.FxDB.bJku(404418));
 			DefaultViewName = hVv.VV2.DT1g(wxDc.FxDB.bJku(400062));
+			Pma baseView = new Pma(null, null);
+			baseView.Id = BaseId;
+			baseView.Name = DefaultViewName;
+			gsXz = baseView;
 			ZeroSizeText = hVv.VV2.DT1g(wxDc.FxDB.bJku(404494));
 		}
 	}

@@ -7,6 +7,12 @@ namespace KN6
 	{
 		private sWC.MWO Link => (sWC.MWO)emX;
 
+		public DNH(BrbP.Jrb4 shape, string text, double initialValue)
+			: base(shape, CreateLink(text), initialValue)
+		{
+			Lraj.eraw.uYtZJ6();
+		}
+
 		protected override void WFvV()
 		{
 			// Subclasses declare their style sets here; this runs from the base constructor before

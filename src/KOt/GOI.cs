@@ -108,7 +108,7 @@ namespace KOt {
 
         private void OnContentResized(object sender, EventArgs e) {
             // The resize is ignored while aYLv() is true or the container is hidden.
-            if (aYLv() || !Visible)
+            if (IsUpdating() || !Visible)
                 return;
             if (l50.i5Q.LqRE(HorizontalAlignment) || l50.i5Q.LqRE(VerticalAlignment))
                 ArrangeContent(true);
@@ -143,7 +143,7 @@ namespace KOt {
             base.OnResize(e);
         }
 
-        protected override void jFvL() {
+        protected override void OnLayoutUpdated() {
             ArrangeContent();
         }
 

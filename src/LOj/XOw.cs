@@ -275,7 +275,7 @@ namespace LOj
                 Content.iYhF(new EventHandler<e7a.X7Z>(this.OnContentResized));
                 Content.tYhy(new EventHandler(this.OnContentChanged));
                 contentHost.lYUx(Content, true);
-                Content.FF7y(this.LF7a());
+                Content.FF7y(this.GetStateName());
                 FitToContent();
             }
         }
@@ -308,7 +308,7 @@ namespace LOj
                     // it. Until then Text reads as "".
                     label = new eCr.MCy(value, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, controlSize, FYLs());
                 }
-                label.FF7y(LF7a());
+                label.FF7y(GetStateName());
                 // Each Text assignment also reattaches the label as Content, although setting the
                 // same label again does nothing.
                 Content = label;

@@ -11,7 +11,7 @@ namespace LayoutWindows
             content = new ReK.Reu(data, option);
             // The content's hide request hides this window rather than closing it.
             content.d0N(OnHideRequested);
-            SUJ4(content);
+            Content = content;
             RU8z(true);
         }
 

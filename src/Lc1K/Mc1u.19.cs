@@ -47,7 +47,7 @@ namespace Lc1K
                 // Objects dragged from an item source use a converted form of the bounds; whole
                 // diagrams use their bounds directly.
                 global::Geometry.Rect bounds = isItemSource
-                    ? sourceDiagram.Bounds.WFNp().ToSize().qMNz()
+                    ? sourceDiagram.Bounds.WFNp().ToSize().ToRect()
                     : sourceDiagram.Bounds.mA4m();
                 EcYG = bounds;
                 AcYE = bounds;

@@ -315,7 +315,7 @@ namespace Lc1K {
             if((diagram==null || diagram.dyMB().FitToContent))
                 return;
 
-            global::Geometry.Rect size = diagram.dyMB().Size.qMNz();
+            global::Geometry.Rect size = diagram.dyMB().Size.ToRect();
             graphics.nFgu(AxShape.AxLinePen.sAnr(KABK.fABu.KA3L(), 1), AAfl.ShapePath.CreateRectangle(size.WA5K(false), 1, Diagram.rFrX().BoxModel));
         }
 

@@ -256,13 +256,13 @@ namespace Lc1K
 			return eVaz.mVap.NVCd<KABK.fABu, KABK.fABu>(eVaz.mVap.qVCM<KABK.fABu>(colors, 1), eVaz.mVap.First<KABK.fABu>(colors), (under, over) => under.Mkhp(over));
 		}
 
-		private void McUP(WAPr.LAPx node, global::Geometry.Rect? centerPoint = default(global::Geometry.Rect?))
+		private void McUP(global::Views.ZoomableView node, global::Geometry.Rect? centerPoint = default(global::Geometry.Rect?))
 		{
 			var host = HciR.Host;
 			host?.Invalidate(node, centerPoint);
 		}
 
-		public void IcU5(WAPr.LAPx fromNode, IReadOnlyCollection<global::Geometry.Rect> pointsOnCanvas)
+		public void IcU5(global::Views.ZoomableView fromNode, IReadOnlyCollection<global::Geometry.Rect> pointsOnCanvas)
 		{
 			eVaz.mVap.OVRL<global::Geometry.Rect>(pointsOnCanvas, delegate(global::Geometry.Rect canvasLocation)
 			{

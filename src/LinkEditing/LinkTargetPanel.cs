@@ -93,7 +93,7 @@ namespace LinkEditing
             dialog.xLlv(false);
             // Scope changes apply only on OK. They are written inside one v1qX scope so the four
             // link fields change together.
-            if (dialog.GLln() == Quaratia.Platform.AxDialogResult.OK)
+            if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
             {
                 using (this.Target.v1qX())
                 {

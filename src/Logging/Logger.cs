@@ -24,14 +24,14 @@ namespace Logging
 
         private static readonly ReaderWriterLockSlim logLock;
 
-        public static readonly VV4i.CV4j<string> RecentStatuses;
+        public static readonly Common.Collections.RecentList<string> RecentStatuses;
 
         static Logger()
         {
             dLvA.DLvO.MTTr();
             collectedErrors = new StringBuilder();
             logLock = new ReaderWriterLockSlim();
-            RecentStatuses = new VV4i.CV4j<string>(20, null);
+            RecentStatuses = new Common.Collections.RecentList<string>(20, null);
         }
 
         public static string AppTemporaryPath

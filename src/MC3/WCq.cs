@@ -411,7 +411,7 @@ namespace MC3
 		///
 		///Updates size and position for all visible columns and rows.
 		///</summary>
-		protected override void jFvL()
+		protected override void OnLayoutUpdated()
 		{
 			// Marks the pass as running so that size changes from rows and columns do not request
 			// another layout, and control handlers return early unless gYjy is set.
@@ -676,7 +676,7 @@ namespace MC3
 		///Returns all controls in this container.
 		///</summary>
 		[System.Runtime.CompilerServices.SpecialName]
-		public override IEnumerable<Qw3.kwG> zFwd()
+		public override IEnumerable<Qw3.kwG> EnumerateChildren()
 		{
 			// Controls are enumerated row by row, in each row's column order.
 			return FHt.jHD.D2EN<WCq<OCG>.Trhu, Qw3.kwG>(IYjl, (WCq<OCG>.Trhu row) => row.zcCe, false);

@@ -55,7 +55,7 @@ public abstract class oHX : GridTrackSizeList
 		zCMS();
 		cshi(spacing);
 		buttonHost.osDP(new EventHandler<a2t>(WCM5));
-		buttonHost.Jsd8(new EventHandler(ECMF));
+		buttonHost.MouseLeave += new EventHandler(ECMF);
 		// Order matters: the button host comes first, the content second.
 		AddControls(new JnP[2] { buttonHost, ECp });
 	}

@@ -81,7 +81,7 @@ namespace MemoryManagement
                 {
                     text2 = Encoding.UTF8.GetString(Convert.FromBase64String("7J2462CYIOqwkuyeheqykSA="));
                 }
-                OXk.DebugSettings.j2dk(arg + string.Format(text, obj, text2), true);
+                OXk.DebugSettings.AppendLine(arg + string.Format(text, obj, text2), true);
             }
             // A collection runs only when due. The counters and timestamp below are reset either
             // way, so a skipped collection still starts a fresh tally.

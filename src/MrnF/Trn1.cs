@@ -59,7 +59,7 @@ namespace MrnF {
 		{
 			SetLineHeightOptions(options);
 			document = new XDocument();
-			XElement root = new XElement(drV4.QrVE.RnBi + xraI.qESJ(528982));
+			XElement root = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(528982));
 			LcuJ(root, xraI.qESJ(115692), xraI.qESJ(530036));
 			document.Add(root);
 		}
@@ -113,7 +113,7 @@ namespace MrnF {
 			{
 				return;
 			}
-			XElement container = new XElement(drV4.QrVE.RnBi + xraI.qESJ(530046));
+			XElement container = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(530046));
 			foreach (XElement definition in definitions)
 			{
 				container.Add(definition);
@@ -184,7 +184,7 @@ namespace MrnF {
 
 		private static XElement CreateGroup(NU7.LU5 transform)
 		{
-			XElement group = new XElement(drV4.QrVE.RnBi + xraI.qESJ(285278));
+			XElement group = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(285278));
 			ApplyTransform(transform, group);
 			return group;
 		}
@@ -202,8 +202,8 @@ namespace MrnF {
 
 		private static XElement CreateUse(string id)
 		{
-			XElement use = new XElement(drV4.QrVE.RnBi + xraI.qESJ(530072));
-			use.Add(new XAttribute(drV4.QrVE.unB3 + xraI.qESJ(319446), string.Concat(xraI.qESJ(34416), id)));
+			XElement use = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(530072));
+			use.Add(new XAttribute(Quaratia.View.Core.VectorElement.SvgExtensionsNamespace + xraI.qESJ(319446), string.Concat(xraI.qESJ(34416), id)));
 			return use;
 		}
 
@@ -217,7 +217,7 @@ namespace MrnF {
 			AppendContent(root, RootGroup);
 			if (styles != null)
 			{
-				XElement style = new XElement(drV4.QrVE.RnBi + xraI.qESJ(265562));
+				XElement style = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(265562));
 				style.Add(styles.ToString());
 				root.Add(style);
 			}
@@ -243,7 +243,7 @@ namespace MrnF {
 			}
 			if (root.Attribute(XNamespace.Xmlns + xraI.qESJ(529642)) == null)
 			{
-				root.Add(new XAttribute(XNamespace.Xmlns + xraI.qESJ(529642), drV4.QrVE.unB3));
+				root.Add(new XAttribute(XNamespace.Xmlns + xraI.qESJ(529642), Quaratia.View.Core.VectorElement.SvgExtensionsNamespace));
 			}
 		}
 
@@ -270,7 +270,7 @@ namespace MrnF {
 			}
 			if (root.Attribute(XNamespace.Xmlns + xraI.qESJ(529642)) == null)
 			{
-				root.Add(new XAttribute(XNamespace.Xmlns + xraI.qESJ(529642), drV4.QrVE.unB3));
+				root.Add(new XAttribute(XNamespace.Xmlns + xraI.qESJ(529642), Quaratia.View.Core.VectorElement.SvgExtensionsNamespace));
 			}
 		}
 
@@ -349,7 +349,7 @@ namespace MrnF {
 
 		public void vcuu(DrxM.prxs area, string content)
 		{
-			XElement element = new XElement(drV4.QrVE.RnBi + xraI.qESJ(530142));
+			XElement element = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(530142));
 			Fcu5(element, xraI.qESJ(80440), area.X);
 			Fcu5(element, xraI.qESJ(80446), area.Y);
 			Fcu5(element, xraI.qESJ(80452), area.Width);
@@ -406,7 +406,7 @@ namespace MrnF {
 				foreach (prVB.NrV0 clipPath in clipPaths)
 				{
 					clipPath.Hnbd();
-					clipPath.GFQ5(true);
+					clipPath.UpdateDerivedData(true);
 				}
 			}
 			return EmptyBounds();
@@ -487,7 +487,7 @@ namespace MrnF {
 				if (!imageIds.ContainsKey(hash))
 				{
 					XElement definition = AcuF(image, width, height, stream, mimePrefix);
-					imageIds[hash] = drV4.QrVE.qnB2(definition, xraI.qESJ(55628));
+					imageIds[hash] = Quaratia.View.Core.VectorElement.SetUniqueName(definition, xraI.qESJ(55628));
 					definitions.Add(definition);
 				}
 				element = CreateUse(imageIds[hash]);
@@ -784,14 +784,14 @@ namespace MrnF {
 			{
 				return null;
 			}
-			XElement clip = new XElement(drV4.QrVE.RnBi + xraI.qESJ(530392));
+			XElement clip = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(530392));
 			LcuJ(clip, xraI.qESJ(270808), fillRule);
 			foreach (prVB.NrV0 clipPath in clipPaths)
 			{
 				XElement definition;
 				clip.Add(clipPath.tnb9(false, out definition));
 			}
-			drV4.QrVE.qnB2(clip, xraI.qESJ(530432));
+			Quaratia.View.Core.VectorElement.SetUniqueName(clip, xraI.qESJ(530432));
 			return clip;
 		}
 
@@ -867,8 +867,8 @@ namespace MrnF {
 			{
 				AddDefinition(filter);
 			}
-			XElement group = new XElement(drV4.QrVE.RnBi + xraI.qESJ(285278));
-			string groupId = drV4.QrVE.qnB2(group, xraI.qESJ(55628));
+			XElement group = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(285278));
+			string groupId = Quaratia.View.Core.VectorElement.SetUniqueName(group, xraI.qESJ(55628));
 			foreach (XElement element in shadowElements)
 			{
 				group.Add(element);
@@ -897,7 +897,7 @@ namespace MrnF {
 		public void Bcum(List<Kdn.rdV<string, string>> attributes = null)
 		{
 			List<XElement> elements = elementStack.Pop();
-			XElement group = new XElement(drV4.QrVE.RnBi + xraI.qESJ(285278));
+			XElement group = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(285278));
 			if (attributes != null && FHt.jHD.F2en<Kdn.rdV<string, string>>(attributes))
 			{
 				foreach (Kdn.rdV<string, string> attribute in attributes)
@@ -964,10 +964,10 @@ namespace MrnF {
 			XElement unused;
 			XElement path = clipPath.tnb9(false, out unused);
 			LcuJ(path, xraI.qESJ(270808), fillRule);
-			string pathId = drV4.QrVE.qnB2(path, xraI.qESJ(265348));
+			string pathId = Quaratia.View.Core.VectorElement.SetUniqueName(path, xraI.qESJ(265348));
 			AddDefinition(path);
-			XElement clip = new XElement(drV4.QrVE.RnBi + xraI.qESJ(530444));
-			string clipId = drV4.QrVE.qnB2(clip, xraI.qESJ(530432));
+			XElement clip = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(530444));
+			string clipId = Quaratia.View.Core.VectorElement.SetUniqueName(clip, xraI.qESJ(530432));
 			clip.Add(CreateUse(pathId));
 			AddDefinition(clip);
 			return clipId;

@@ -18,7 +18,7 @@ namespace NK9
 
     private eCr.MCy CreateCaptionLabel()
     {
-      return new eCr.MCy(this.RhX(), (string) null, AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Micro, true)
+      return new eCr.MCy(this.RhX(), (orKY.DrKi) null, AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Micro, true)
       {
         Visible = Gei.deX.rIl
       };

@@ -49,7 +49,7 @@ namespace NNv9
             {
                 return;
             }
-            if (TNUd().GLln() == Quaratia.Platform.AxDialogResult.OK)
+            if (TNUd().ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
             {
                 ClientApp.AppHost.GetConnections().qLl7(new BNME.ErrorReportDialog(this.Error));
             }

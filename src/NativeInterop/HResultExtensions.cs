@@ -19,6 +19,12 @@ namespace NativeInterop
             // original result.
             throw new System.Runtime.InteropServices.ExternalException(StringResources.Strings.Get(568986), (int)result);
         }
+        // Stand-ins for the obfuscator's runtime, not the program's logic: GetGuard is an
+        // argument-less hook that does nothing, and guard is never set.
+        private static object guard;
+        private static void GetGuard()
+        {
+        }
         internal static bool IsGuardUnset()
         {
             return guard == null;

@@ -16,7 +16,7 @@ namespace NativeInterop
         /// Registers a drop target for a window; OLE must be initialized on this thread first, and
         /// each registration needs a matching revoke.
         /// </summary>
-        [DllImport("Ole32", EntryPoint = "RegisterDragDrop")] public static extern HResult RegisterDragDrop([In] nint hwnd, [In] [MarshalAs(UnmanagedType.Interface)] NLGU.BLG1 dropTarget);
+        [DllImport("Ole32", EntryPoint = "RegisterDragDrop")] public static extern HResult RegisterDragDrop([In] nint hwnd, [In] [MarshalAs(UnmanagedType.Interface)] Quaratia.Abstractions.IOleDropTarget dropTarget);
         [DllImport("Ole32", EntryPoint = "RevokeDragDrop")] public static extern HResult RevokeDragDrop([In] nint hwnd);
         /// <summary>
         /// Must run before RegisterDragDrop on the same thread; reserved must be zero.

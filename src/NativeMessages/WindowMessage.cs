@@ -28,7 +28,7 @@ namespace NativeMessages
         /// </summary>
         public void SetResult(int value)
         {
-            SetResult(new nint(value));
+            SetResult((nint)value);
         }
     }
 }

@@ -98,6 +98,18 @@ namespace NativeStrings
         {
             this.Insert(str, (KIFQ)(index, 0));
         }
+        /// <summary>Puts the character in place of the span; an empty span inserts it.</summary>
+        public unsafe void Insert(char c, KIFQ span)
+        {
+            this.Replace(&c, 1, span);
+        }
+        public unsafe void Insert(string str, KIFQ span)
+        {
+            fixed (char* text = str)
+            {
+                this.Replace(text, str.Length, span);
+            }
+        }
         /// <summary>
         /// UTF-16 characters are two bytes each. For example, 10 characters is 20 bytes.
         /// </summary>

@@ -277,7 +277,7 @@ namespace NrSo
 
         public XElement ToXml()
         {
-            XElement element = new XElement(drV4.QrVE.RnBi + xraI.qESJ(287336));
+            XElement element = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(287336));
             // In this branch, fixed fractional bounds of -0.5 and 2.0 are written instead of the
             // stored region.
             if (this.region.Sc7D())
@@ -296,7 +296,7 @@ namespace NrSo
                 MrnF.Trn1.Fcu5(element, xraI.qESJ(80466), this.region.Height);
                 MrnF.Trn1.LcuJ(element, xraI.qESJ(538420), xraI.qESJ(537764));
             }
-            drV4.QrVE.qnB2(element, xraI.qESJ(287336));
+            Quaratia.View.Core.VectorElement.SetUniqueName(element, xraI.qESJ(287336));
             foreach (FilterPrimitive primitive in this.primitives)
             {
                 element.Add(primitive.ToXml());

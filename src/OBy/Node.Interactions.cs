@@ -51,7 +51,7 @@ namespace OBy
     {
       // Enabled only under both checks; the editor is told to refresh only when the value actually
       // changes.
-      bool flag = (Cib.HasControl(O78.jq5V().TFR2()) || Cib.l2mv(O78.jq5V().TFR2())) && U0i.vOF3(editor.dGCA());
+      bool flag = (Cib.HasControl(O78.jq5V().TFR2()) || Cib.HasAlt(O78.jq5V().TFR2())) && U0i.vOF3(editor.dGCA());
       if (this.xO5F() == flag)
         return;
       this.SetEnabled(flag);

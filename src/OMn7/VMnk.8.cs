@@ -5,7 +5,6 @@ using Quaratia.Constants;
 #region
 
 using HMfC;
-using WMvJ;
 using WMfk;
 using eVaz;
 using CommandModel.Shortcuts;
@@ -235,7 +234,7 @@ namespace OMn7
 
     public RMfD aMex(
       string name,
-      EMv8 defaultKeys = null,
+      CommandModel.Command defaultKeys = null,
       string description = null,
       string legacyName = null,
       string extraDescription = null,
@@ -262,12 +261,12 @@ namespace OMn7
       }
       // The secondary key lives in its own table, so it may reuse a code that another command has
       // as its primary.
-      if (command.Info.PMnN() != null && command.Info.PMnN().KeyData != 0)
-        this.kMDX.Add(command.Info.PMnN().KeyData, command);
+      if (command.Info.DefaultShortcut != null && command.Info.DefaultShortcut.KeyData != 0)
+        this.kMDX.Add(command.Info.DefaultShortcut.KeyData, command);
       // Alternate shortcuts with a zero code are filtered out before indexing. The rest share the
       // combined table with the converted primary keys, so a collision there also throws.
-      if (!mVap.IsEmpty(command.Info.iMnI()))
-        mVap.OVRL(mVap.CVkx(command.Info.iMnI(), shortcut => shortcut.KeyData != 0), shortcut => this.FMDS.Add(shortcut.KeyData, command));
+      if (!mVap.IsEmpty(command.Info.AdditionalShortcuts))
+        mVap.OVRL(mVap.CVkx(command.Info.AdditionalShortcuts, shortcut => shortcut.KeyData != 0), shortcut => this.FMDS.Add(shortcut.KeyData, command));
       return command;
     }
 
@@ -294,7 +293,7 @@ namespace OMn7
     static VMnk() {
       // This shared command is created directly and never passes through aMex. It is therefore
       // absent from every instance's name and key tables.
-      NMlv = new RMfD(lLQ0.ELQe.ULf1(18804), EMv8.zMnG, lLQ0.ELQe.ULf1(18804), null, null, null);
+      NMlv = new RMfD(lLQ0.ELQe.ULf1(18804), CommandModel.Command.Empty, lLQ0.ELQe.ULf1(18804), null, null, null);
       zMln = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(543612));
       KMle = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(543630));
       List<string> names = new List<string>();

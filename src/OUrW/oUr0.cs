@@ -112,6 +112,25 @@ namespace OUrW
         public abstract KABK.fABu lL8Q();
 
         public KABK.fABu WarningColor => KABK.fABu.OABP(4294913839u);
+        /// <summary>The selection colour, the same in every scheme (build C: SelectionColor).</summary>
+        public KABK.fABu HUcs() => KABK.fABu.Selection;
+        /// <summary>Text of disabled tree nodes (build C: NodeTextDisabledColor).</summary>
+        public KABK.fABu HUgI() => KABK.fABu.OABP(4281545523u);
+
+        /// <summary>The colour this scheme draws in place of color (xLJx), or color itself.</summary>
+        public KABK.fABu HUrZ(KABK.fABu color)
+        {
+            KABK.fABu resolved;
+            return xLJx().TryGetValue(color, out resolved) ? resolved : color;
+        }
+
+        /// <summary>
+        /// The disabled look of a colour: 70% of the way to the scheme's lighten target (wL8z).
+        /// </summary>
+        public KABK.fABu DUrS(KABK.fABu color)
+        {
+            return color.hAYq(wL8z(), 0.7);
+        }
         public KABK.fABu LinkMouseoverColor => PrimaryUiAccentColor;
         public KABK.fABu NodeTextColor => PrimaryTextColor;
         public KABK.fABu SecondaryButtonTextColor => PrimaryUiAccentColor;

@@ -28,7 +28,6 @@ using rVaK;
 using SyMy;
 using uyMC;
 using v1Gq;
-using WMvJ;
 using wORE;
 using zNl9;
 
@@ -388,11 +387,11 @@ namespace Ocmk
         }
 
         /// <summary>
-        /// The parameter must be an EMv8 whose Value is a boxed bool, or the cast throws.
+        /// The parameter must be a Command whose Value is a boxed bool, or the cast throws.
         /// </summary>
         private static void YchN(object parameter, object context)
         {
-            Hcma.wchy(null, (bool)((EMv8)parameter).Value);
+            Hcma.wchy(null, (bool)((CommandModel.Command)parameter).Value);
         }
 
         private static void Lchc(object parameter, object context)
@@ -489,7 +488,7 @@ namespace Ocmk
 
         private static void ochL(object parameter, object context)
         {
-            bool value = (bool)((EMv8)parameter).Value;
+            bool value = (bool)((CommandModel.Command)parameter).Value;
             Hcma.dchF(null, value, null);
         }
 
@@ -511,7 +510,7 @@ namespace Ocmk
 
         private static void uchs(object parameter, object context)
         {
-            bool value = (bool)((EMv8)parameter).Value;
+            bool value = (bool)((CommandModel.Command)parameter).Value;
             Hcma.Dch9(null, value, null);
         }
 
@@ -602,7 +601,7 @@ namespace Ocmk
         /// </summary>
         private static void lchw(object parameter, object context)
         {
-            if ((bool)((EMv8)parameter).Value)
+            if ((bool)((CommandModel.Command)parameter).Value)
             {
                 Hcma.WcQS().tcMH();
                 return;

@@ -7,7 +7,6 @@ using pyA7;
 using eIpl;
 using eI6b;
 using eVaz;
-using WMvJ;
 using Wguf;
 using lMoT;
 using u1fA;
@@ -42,7 +41,7 @@ namespace Ocmk
 		{
 			// Menu handlers pass null ids and objects, so they always act through the fallback
 			// path.
-			PcQG(null, (bool)((EMv8)sender).Value, null);
+			PcQG(null, (bool)((CommandModel.Command)sender).Value, null);
 		}
 
 		public static void ecQw(ICollection<string> ids, bool value, IEnumerable<FI6j> objects = null)
@@ -63,7 +62,7 @@ namespace Ocmk
 
 		private static void LcQd(object sender, object e)
 		{
-			ecQw(null, (bool)((EMv8)sender).Value, null);
+			ecQw(null, (bool)((CommandModel.Command)sender).Value, null);
 		}
 
 		public static void LcQm(ICollection<string> ids, bool value, IEnumerable<FI6j> objects = null)
@@ -83,12 +82,12 @@ namespace Ocmk
 
 		private static void KcQo(object sender, object e)
 		{
-			LcQm(null, (bool)((EMv8)sender).Value, null);
+			LcQm(null, (bool)((CommandModel.Command)sender).Value, null);
 		}
 
 		private static void ncQQ(object sender, object e)
 		{
-			bool value = (bool)((EMv8)sender).Value;
+			bool value = (bool)((CommandModel.Command)sender).Value;
 			// Only plain text objects in the current selection are affected; there is no page-wide
 			// fallback here.
 			qcm6<bool, PlainTextObject>(mVap.qVk1<PlainTextObject>(Selection), value, uz.fjm.fra, uz.fjm.frb);
@@ -96,7 +95,7 @@ namespace Ocmk
 
 		private static void jcQf(object sender, object e)
 		{
-			McQv(null, (bool)((EMv8)sender).Value, null);
+			McQv(null, (bool)((CommandModel.Command)sender).Value, null);
 		}
 
 		public static void McQv(ICollection<string> ids, bool value, IEnumerable<FI6j> objects = null)

@@ -66,7 +66,7 @@ namespace OrH6
                 client = value;
                 // Every assignment adds another handler, so setting Client more than once makes
                 // OnDocumentChanged run once per assignment.
-                Client.qLnu().SyncOuterObject.Info.sMnj(OnDocumentChanged);
+                Client.qLnu().SyncOuterObject.Info.OnFire += OnDocumentChanged;
             }
         }
 

@@ -193,7 +193,7 @@ namespace OrSp
 
         internal override Dictionary<string, string> IFWV(bool flag, out XElement element)
         {
-            element = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(285304));
+            element = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(285304));
             MrnF.Trn1.LcuJ(element, fraD.xraI.qESJ(537718), fraD.xraI.qESJ(537764));
             wrSV.XrSK.TcRD(element, startPoint, fraD.xraI.qESJ(442734), fraD.xraI.qESJ(442742));
             wrSV.XrSK.TcRD(element, endPoint, fraD.xraI.qESJ(442750), fraD.xraI.qESJ(442758));

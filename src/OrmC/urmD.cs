@@ -155,8 +155,8 @@ namespace OrmC
 
         static urmD()
         {
-            VMnk.CMSp().Info.eMv2(ClientSettings.Each_Selection_KeepSizeRatio);
-            VMnk.rMS8().Info.eMv2(ClientSettings.Entire_Selection_KeepSizeRatio);
+            VMnk.CMSp().Info.SetValueSilently(ClientSettings.Each_Selection_KeepSizeRatio);
+            VMnk.rMS8().Info.SetValueSilently(ClientSettings.Entire_Selection_KeepSizeRatio);
         }
 
         /// <summary>
@@ -760,7 +760,7 @@ namespace OrmC
             }
             // Subscribed in every mode and removed in Dispose. In modes other than Toolbar and
             // Inspector, tror stays null.
-            OLur().Info.sMnj(OnKeepRatioSettingChanged);
+            OLur().Info.OnFire += OnKeepRatioSettingChanged;
         }
 
         /// <summary>
@@ -1050,7 +1050,7 @@ namespace OrmC
         /// </summary>
         public override void Dispose()
         {
-            OLur().Info.PMnb(OnKeepRatioSettingChanged);
+            OLur().Info.OnFire -= OnKeepRatioSettingChanged;
             base.Dispose();
         }
     }

@@ -111,7 +111,7 @@ baseValue = value;
 this.resetOnReset = resetOnReset;
 }
 /// <summary>
-/// Creates missing maps on read, seeding a new key with the converted value produced by B2ny.
+/// Creates missing maps on read, seeding a new key with the converted value produced by BaseValue.
 /// </summary>
 private Dictionary<string, T> OverrideMap
 {
@@ -124,7 +124,7 @@ overrideMaps[CurrentLayer] = new Dictionary<string, T>();
 Dictionary<string, T> overrideMap = overrideMaps[CurrentLayer];
 if (!overrideMap.ContainsKey(CurrentKey))
 {
-overrideMap[CurrentKey] = ApplyConverter(B2ny());
+overrideMap[CurrentKey] = ApplyConverter(BaseValue);
 }
 return overrideMap;
 }

@@ -84,7 +84,7 @@ namespace P7V {
     public void CqFz(bool value) => this.keyFlag = value;
     public AxKeys MqSj() => Dix.KeyExtensions.GetModifiers(sqFb());
     public AxKeys bqSG() => Dix.KeyExtensions.GetKeyCode(sqFb());
-    public bool HqS2() => Dix.KeyExtensions.l2mv(sqFb());
+    public bool HqS2() => Dix.KeyExtensions.HasAlt(sqFb());
     /// <summary>
     /// Sets or clears the Alt modifier in the stored keys; Control and Shift below follow the same
     /// pattern.
@@ -92,9 +92,9 @@ namespace P7V {
     public void OqSg(bool value) => SetKeys(Dix.KeyExtensions.SetModifiers(this.sqFb(), AxKeys.Alt, value));
     public bool zqSY() => Dix.KeyExtensions.HasControl(sqFb());
     public void mqSn(bool value) => SetKeys(Dix.KeyExtensions.SetModifiers(this.sqFb(), AxKeys.Control, value));
-    public bool WqSI() => Dix.KeyExtensions.a2mH(sqFb());
+    public bool WqSI() => Dix.KeyExtensions.HasShift(sqFb());
     public void GqSE(bool value) => SetKeys(Dix.KeyExtensions.SetModifiers(this.sqFb(), AxKeys.Shift, value));
-    public bool KqS1() => Dix.KeyExtensions.j2Uc(sqFb());
+    public bool KqS1() => Dix.KeyExtensions.IsModifierKey(sqFb());
 
     public override string ToString() => String.Format(fraD.xraI.qESJ(368786), Dix.KeyExtensions.Name(sqFb()), this.sqFt());
   }

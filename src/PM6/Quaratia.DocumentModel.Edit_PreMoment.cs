@@ -407,7 +407,7 @@ namespace PM6
         /// </summary>
         public void SelectOnlyObject(YJv.oJ2 item, bool scrollIntoView = false, bool mapToLayer = true)
         {
-            SelectOnly(Wgh.zgc.ATqn(item), scrollIntoView, mapToLayer);
+            SelectOnly(Wgh.zgc.WTqS(item), scrollIntoView, mapToLayer);
         }
 
         /// <summary>

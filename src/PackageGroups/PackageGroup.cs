@@ -77,7 +77,7 @@ namespace PackageGroups
             get
             {
                 // A group counts as empty when both collections are null or empty.
-                if ((ChildGroups?.IsEmpty() == false) || (Items?.IsEmpty() == false))
+                if ((ChildGroups != null && !CollectionUtil.IsEmpty(ChildGroups)) || (Items != null && !CollectionUtil.IsEmpty(Items)))
                 {
                     return false;
                 }
@@ -89,7 +89,7 @@ namespace PackageGroups
         public bool ContainsGroup(string name)
         {
             // Searches the whole subtree by name, not only direct children.
-            if ( ( ChildGroups != null ) && ( ChildGroups.WTqi( child => ( child.Key == name ) || child.Value.ContainsGroup(name) ) ) )
+            if ( ( ChildGroups != null ) && ( CollectionUtil.Any(ChildGroups, child => ( child.Key == name ) || child.Value.ContainsGroup(name) ) ) )
             {
                 return true;
             }

@@ -1,6 +1,6 @@
 namespace Panels
 {
-	public class PanelWidget:drV4.QrVE
+	public class PanelWidget:Quaratia.View.Core.VectorElement
 	{
 		public string Label;
 		public BrbP.Jrb4 Anchor;

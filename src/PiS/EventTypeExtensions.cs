@@ -2,8 +2,6 @@ namespace PiS
 {
     using Quaratia;
     using Quaratia.Constants;
-    using Quaratia.Core.Language;
-    using Quaratia.Models;
     using qih;
 
     /// <summary>

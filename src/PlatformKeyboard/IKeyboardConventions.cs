@@ -42,8 +42,9 @@ namespace PlatformKeyboard
         bool Option10 { get; }
 
         /// <summary>
-        /// Platforms that do not override this use Control as the main shortcut modifier.
+        /// The main shortcut modifier; Control on platforms without one of their own (net48 has no
+        /// default interface bodies, so each implementation returns it).
         /// </summary>
-        AxKeys DefaultModifier => AxKeys.Control;
+        AxKeys DefaultModifier { get; }
     }
 }

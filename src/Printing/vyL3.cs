@@ -279,7 +279,7 @@ namespace Guides
 	using LVaf;
 	using zyFb;
 
-	public static class GuideExtensions
+	public static partial class GuideExtensions
 	{
 		public static IEnumerable<CyFj> ForView(this IEnumerable<CyFj> guides, object viewSetObj, object viewObj)
 		{

@@ -1,5 +1,4 @@
 using Quaratia.Platform.Win32.Direct2d;
-using Dr_b;
 using Logging;
 using System;
 using System.Collections.Generic;
@@ -58,7 +57,7 @@ namespace Profiling
             entry.SetMessage(message);
             var timer = Stopwatch.StartNew();
             // Disposing the returned scope records the duration and child count.
-            return new Dr_b.P8(delegate {
+            return new Quaratia.Utils.DisposableAction(delegate {
                 var current = Entries;
                 // When the list was swapped, entries added before the swap plus all in the new
                 // list are counted; for example 10 at start, 14 at swap and 3 since gives 7.

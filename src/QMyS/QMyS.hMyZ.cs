@@ -343,7 +343,7 @@ namespace QMyS
             ((Stream)metaData).Position = 0L;
             // A DOCTYPE with a SYSTEM or PUBLIC identifier is cut out of the text entirely; an
             // internal-only DOCTYPE is kept and ignoreDtd becomes true so the reader skips it.
-            string input = EVXj.StringExtensions.DVXE(StripDocType(new StreamReader((Stream)metaData).ReadToEnd(), out var ignoreDtd));
+            string input = EVXj.StringExtensions.SanitizeText(StripDocType(new StreamReader((Stream)metaData).ReadToEnd(), out var ignoreDtd));
             Dictionary<string, string> dictionary = ReadEntities(input, ignoreDtd);
             ((Stream)metaData).Position = 0L;
             foreach (string current in dictionary.Keys)

@@ -172,7 +172,7 @@ namespace QOW3 {
 			foreach(zOuB.ObjectReference item in
 				(ValueModel.ValueList)qOR6().rOZE(lLQ0.ELQe.ULf1(416122))){
 				// Loaded variables are appended without clearing the list first.
-				variables.Add((NOWU.GOW1)item.rFru());
+				variables.Add((NOWU.GOW1)item.GetBlob());
 			}
 		}
 	}

@@ -2,6 +2,7 @@ using System;
 using Quaratia.Platform;
 using zOuB;
 using wORE;
+using Blob = wORE.RORG;
 
 namespace QOuy
 {

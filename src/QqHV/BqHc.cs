@@ -13,7 +13,7 @@ namespace QqHV
 
         private lqHN.yqHg _view;
 
-        private Dictionary<WAPr.LAPx, Aqjg.nqjr> _overlays;
+        private Dictionary<global::Views.ZoomableView, Aqjg.nqjr> _overlays;
 
         private bool _flag;
 
@@ -34,7 +34,7 @@ namespace QqHV
 
         public BqHc() {
             dLvA.DLvO.MTTr();
-            _overlays = new Dictionary<WAPr.LAPx, Aqjg.nqjr>();
+            _overlays = new Dictionary<global::Views.ZoomableView, Aqjg.nqjr>();
             _elements = new List<MU4H.IU49>();
         }
 
@@ -147,7 +147,7 @@ namespace QqHV
         /// <summary>
         /// Requires a non-null view, since the overlay is built from it and registered with it.
         /// </summary>
-        public override void Render(WAPr.LAPx key) {
+        public override void Render(global::Views.ZoomableView key) {
             Aqjg.nqjr overlay = new Aqjg.nqjr(rqHL(), key);
             rqHL().tFV0(overlay);
             // Dictionary.Add throws on a duplicate key, but only after the overlay has already
@@ -159,7 +159,7 @@ namespace QqHV
         /// Unknown keys are ignored. The rectangle is scaled to device pixels, then the view's
         /// scroll offset is subtracted.
         /// </summary>
-        public override void Invalidate(WAPr.LAPx key, global::Geometry.Rect? rect = null) {
+        public override void Invalidate(global::Views.ZoomableView key, global::Geometry.Rect? rect = null) {
             if (_overlays.ContainsKey(key))
                 _overlays[key].dqjs(rect * (double)Fqiv.nqif.Scale(rqHL()) - rqHL().wFVK());
         }

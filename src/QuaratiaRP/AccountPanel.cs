@@ -674,7 +674,7 @@ namespace QuaratiaRP
         private void OnDialogClosing(object sender, O155.J15P e)
         {
             bool handled = false;
-            if (TNUd().GLln() == AxDialogResult.OK)
+            if (TNUd().ShowDialog() == AxDialogResult.OK)
             {
                 if (!isAuthenticated)
                 {

@@ -30,12 +30,12 @@ namespace QuaratiaResourcePackServer
         {
             var path = context.Request.Path;
             string absolutePath;
-            // Generation is attempted only for ".html" requests that pageGenerator.fCHi accepts
+            // Generation is attempted only for ".html" requests that pageGenerator.Validate accepts
             // for the derived name.
-            if (IsRootPage(path, out absolutePath) && _pageGenerator.fCHi(absolutePath))
+            if (IsRootPage(path, out absolutePath) && _pageGenerator.Validate(absolutePath))
             {
                 var targetPath = _fileProvider.GetFileInfo(path).PhysicalPath;
-                await _pageGenerator.MCH5(absolutePath, targetPath);
+                await _pageGenerator.SendDetachCommand(absolutePath, targetPath);
 
                 // Once the page is built, a resource request whose referer stamp differs from the
                 // file's time is redirected, and the pipeline stops here.

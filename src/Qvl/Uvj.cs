@@ -23,7 +23,7 @@ namespace Qvl
 			// shows it later, once its conditions hold.
 			sWC.MWO button = new sWC.MWO(GetMenuImage(), (xrnm.wrnp)new ValueTuple<double, double>(5.0, 5.0));
 			button.Visible = false;
-			button.jYAI(fraD.xraI.qESJ(116262u));
+			button.jYAI(fraD.xraI.qESJ(116262));
 			SetMenuButton(button);
 			GetMenuButton().eYmH(OnMenuButtonClick);
 			// Subscribing to theme changes lets the button swap between the light and dark menu

@@ -28,7 +28,7 @@ namespace RMN7
             {
                 return false;
             }
-            return gMyw(other);
+            return IsSameImageAs(other);
         }
 
         public override bool Equals(Object obj)

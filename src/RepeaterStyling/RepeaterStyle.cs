@@ -116,9 +116,10 @@ namespace RepeaterStyling
     }
 
     public RepeaterStyle(cOam.GOad container, Guid id)
-      : base(container, id)
+      : base(container, (string) null)
     {
       dLvA.DLvO.MTTr();
+      this.Id = id;
     }
 
     public override string TypeName => lLQ0.ELQe.ULf1(307270);

@@ -11,6 +11,9 @@ namespace Serialization {
     public static bool IsFirst(this StateFlags a) => (a & StateFlags.IsFirst) != 0;
     public static bool IsExpectingValue(this StateFlags a) => (a & StateFlags.ExpectingValue) != 0;
 
+    // The obfuscator's instance slot; the program never sets it.
+    internal static object Wy82;
+
     /// <summary>
     /// True only while Wy82 is still null.
     /// </summary>

@@ -61,8 +61,8 @@ namespace ServerSelection
             serverLabelCell.RO9Q(80d);
             serverLabelCell.vOFS(label, true);
             serverList = new Quaratia.Components.ComboBox();
-            serverList.gOgF(false);
-            serverList.fOg0(true);
+            serverList.IsEditable = false;
+            serverList.IsDropDownList = true;
             serverList.nON7(OnServerListSelectionChanged);
             manageLink = new oOIL.zOIq() { Link = true, Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(83036)) };
             manageLink.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));

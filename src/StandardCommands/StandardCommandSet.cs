@@ -278,9 +278,9 @@ public class StandardCommandSet
 	/// two null arguments, so no command is ever left with a null state and no two commands share a
 	/// default one. The other four constructor arguments are always null.
 	/// </summary>
-	private HMfC.RMfD CreateCommand(string id, WMvJ.EMv8 state = null)
+	private HMfC.RMfD CreateCommand(string id, CommandModel.Command state = null)
 	{
-		WMvJ.EMv8 handler = state ?? new WMfk.PMfa(null, null);
+		CommandModel.Command handler = state ?? new WMfk.PMfa(null, null);
 		return new HMfC.RMfD(id, handler, null, null, null, null);
 	}
 }

@@ -10,14 +10,14 @@ namespace StyleEditing
         /// Turns the select list and its label on or off together, so the two always agree;
         /// enabling needs named-style capability and a non-null custom style.
         /// </summary>
-        public void Update(Quaratia.Components.ComboBox selectList, CO4U.gO41 customStyle, Quaratia.Platform.Controls.Capabilities capabilities, eVaz.LinqExt<List<tA1v.lA1f>> newProps)
+        public void Update(Quaratia.Components.ComboBox selectList, CO4U.gO41 customStyle, Quaratia.Platform.Controls.Capabilities capabilities, System.Func<List<tA1v.lA1f>> newProps)
         {
             bool enabled;
             if (!StyleSupport.CapabilityExtensions.StyleName(capabilities) || customStyle == null)
             {
                 enabled = false;
             }
-            else if (CO4U.oOP2.wO5b(customStyle))
+            else if (VOPp.oOP2.wO5b(customStyle))
             {
                 enabled = CO95();
             }
@@ -28,7 +28,7 @@ namespace StyleEditing
             }
 
             // The same value goes to both controls.
-            selectList.pOgE(enabled);
+            selectList.nO94(enabled);
             StyleLabel.nO94(enabled);
         }
     }

@@ -26,6 +26,12 @@ namespace Sxxh
         /// <summary>The entry's value as an object (null while it is mixed).</summary>
         public object ValueAsObject(PName name) => this[name].xCyo();
 
+        /// <summary>
+        /// True when a style of the stack sets its base style, as one determinate value, to the
+        /// given style id (build A's gAg0.QAge.gAgK); false for an empty stack.
+        /// </summary>
+        public bool Rmxo(System.Guid styleId) => Wgh.zgc.WTqi<HxxX.lxxp>(this, s => Jxxn.nxxf.Fm3h(s.qmBp()) && s.qmBp().Value == styleId);
+
         public Cxdq<string> WmxH() => (Cxdq<string>)this[PName.FONT_NAME];
 
         public Cxdq<int> pmat() => (Cxdq<int>)this[PName.FONT_WEIGHT];

@@ -206,7 +206,7 @@ namespace TNOc
             }
         }
 
-        public override AxDialogResult GLln()
+        public override AxDialogResult ShowDialog()
         {
             // The button bar is created before the base call so it exists while the dialog is
             // shown, unless one is already there.
@@ -215,7 +215,7 @@ namespace TNOc
                 View.UNUE();
             }
 
-            AxDialogResult result = base.GLln();
+            AxDialogResult result = base.ShowDialog();
             // Runs after the base call returns; View is not null-checked here, so a dialog with a
             // null View and both flags true throws.
             if (AllowViewReset && ResetViewAfterShow)

@@ -15,7 +15,7 @@ namespace TNOc
         public void Cancel()
         {
             // The result is set before Cancelled handlers run, so they can read it.
-            aNMF(AxDialogResult.Cancel);
+            SetDialogResult(AxDialogResult.Cancel);
             cancelledHandlers.Raise(this, EventArgs.Empty);
         }
 
@@ -28,7 +28,7 @@ namespace TNOc
         public void Accept()
         {
             // The result is set before Accepted handlers run, so they can read it.
-            aNMF(AxDialogResult.OK);
+            SetDialogResult(AxDialogResult.OK);
             acceptedHandlers.Raise(this, EventArgs.Empty);
         }
 

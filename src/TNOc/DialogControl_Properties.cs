@@ -33,9 +33,9 @@ namespace TNOc
         /// Settings are stored per View.TypeName, so every dialog with the same view type shares
         /// them; View must not be null.
         /// </summary>
-        public override global::Geometry.Rect FLl0() => ClientSettings.FAY(View.TypeName);
+        public override global::Geometry.Rect GetKind() => ClientSettings.FAY(View.TypeName);
 
-        public override void CLlW(global::Geometry.Rect settings) => ClientSettings.nA3(View.TypeName, settings);
+        public override void SetKind(global::Geometry.Rect settings) => ClientSettings.nA3(View.TypeName, settings);
 
         public object this[string key]
         {

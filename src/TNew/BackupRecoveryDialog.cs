@@ -114,7 +114,7 @@ namespace TNew
             dialog.cNUw();
             // Any result other than OK gives an empty string, so callers treat "" as nothing
             // restored.
-            if (!global::Quaratia.Platform.PlatformEnumExtensions.OK(dialog.TNUd().GLln()))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.OK(dialog.TNUd().ShowDialog()))
             {
                 return "";
             }
@@ -138,7 +138,7 @@ namespace TNew
             // The copy only runs when the dialog closes with OK; the close is then held back when
             // the saved path comes back empty or fails the path check, such as after a cancelled
             // save dialog or a write error.
-            if (global::Quaratia.Platform.PlatformEnumExtensions.OK(base.TNUd().GLln()))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.OK(base.TNUd().ShowDialog()))
             {
                 this.SelectedFile = this.SaveSelectedBackup();
                 e.d158(EVXj.StringExtensions.IsNullOrEmpty(this.SelectedFile));
@@ -149,7 +149,7 @@ namespace TNew
         {
             // The selected row's path is captured before the list is cleared, because the rows are
             // rebuilt and the old row objects no longer match.
-            string selectedPath = this.backupList.HUuV() == -1 ? null : this.backupFiles[this.backupList.GUuf()];
+            string selectedPath = this.backupList.HUuV() == -1 ? null : this.backupFiles[this.backupList.SelectedItem];
 
             this.backupList.qUZS();
             this.backupList.eUZK();
@@ -218,7 +218,7 @@ namespace TNew
 
         private string SaveSelectedBackup()
         {
-            hOM0.wOMe row = this.backupList.GUuf();
+            hOM0.wOMe row = this.backupList.SelectedItem;
             if (row == null) return "";
             string backupPath = this.backupFiles[row];
 

@@ -64,7 +64,7 @@ namespace Tmn
             this.anchorPicker.bGTg(new EventHandler<sys.EventArgs>(this.OnAnchorChanged));
             this.Content.lYUx(rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(182568)), valuesRow, true), true);
             cwp.AwM animationRow = rMT.uMv.hGkP(out this.easingList, out this.durationBox, null, 18.0);
-            this.easingList.bYyf(IxConstants.GetAnimationEasingDisplayStrings());
+            this.easingList.bYyf(IxConstants.ValidAnimationEasings());
             this.easingList.WYJE(new EventHandler<B5z.g5l>(this.OnEasingChanged));
             this.durationBox.AddTextChangedHandler(new EventHandler(this.OnDurationChanged));
             this.Content.lYUx(animationRow, true);

@@ -808,7 +808,7 @@ namespace UMq8
                     // Bezier hits are not limited to the event range. Only the line and arc hits
                     // below are limited.
                     var isec = bz.qAep(ordinate, 0.0001, 0.0, 1.0);
-                    outp.Add(bz.LA0w.fVlg(isec));
+                    outp.Add(bz.LA0w.Evaluate(isec));
                 }
                 else
                 {
@@ -1128,12 +1128,12 @@ namespace UMq8
                     // For Beziers the solver looks for the parameter whose X equals the point's X,
                     // in the slightly widened range -0.0001 to 1.0001. When none is found, the
                     // nearer end is used instead.
-                    var solver = new sVle.qVln(curv.LA0w.aVlV(point.X), 1e-05);
-                    solver.aVlT(-0.0001, 1.0001);
+                    var solver = new sVle.qVln(curv.LA0w.Minus(point.X), 1e-05);
+                    solver.SetVisibleRange(-0.0001, 1.0001);
                     solver.yVlW();
 
                     double parameter;
-                    if (!solver.zVlY().Any())
+                    if (!solver.VisibleValues().Any())
                     {
                         double toStart = point.X - curv.mAJg.X;
                         double toEnd = point.X - curv.SAJr.X;
@@ -1141,7 +1141,7 @@ namespace UMq8
                     }
                     else
                     {
-                        parameter = solver.zVlY().First();
+                        parameter = solver.VisibleValues().First();
                     }
 
                     global::Quaratia.Geometry.Vector2D hit = curv.hFNj(parameter);
@@ -1539,7 +1539,7 @@ namespace UMq8
                     // Solutions at exactly 0 or 1 are dropped, because ends are handled above.
                     if (isec > 0d && isec < 1d)
                     {
-                        orderingList.Add(new MV8j.aV89<int, double>(a, curv.WA0t.fVlg(isec)));
+                        orderingList.Add(new MV8j.aV89<int, double>(a, curv.WA0t.Evaluate(isec)));
                     }
                 }
             }

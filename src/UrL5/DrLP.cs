@@ -18,6 +18,13 @@ namespace UrL5
     private SimpleWeakEvent selectionChangedHandlers;
     private bool isSelected;
 
+    public DrLP(Quaratia.Platform.Position position)
+    {
+      ToolPosition = position;
+      // A position with no case in GetHotspotToolTip gets an empty tooltip.
+      ToolTip = GetHotspotToolTip(position);
+    }
+
     protected static string GetHotspotToolTip(Quaratia.Platform.Position a)
     {
       switch (a)

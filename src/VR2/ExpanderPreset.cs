@@ -160,7 +160,7 @@ namespace VR2
 			// Handlers are attached only after the controls hold their initial values; moving
 			// these lines above the assignments would fire them during setup.
 			showExpandersCheckBox.Av6m(ShowExpandersChanged);
-			optionsGrid.Ls9I(OptionsGridChanged);
+			optionsGrid.AddActiveChangedHandler(OptionsGridChanged);
 			collapsedIconBox.psmQ(CollapsedIconChanged);
 			expandedIconBox.psmQ(ExpandedIconChanged);
 			secondaryOptionCheckBox.Av6m(SecondaryOptionChanged);

@@ -169,7 +169,7 @@ namespace VUyP
         // Chunk lengths are stored big-endian; the bytes are reversed to read the length on a
         // little-endian machine and reversed back before being written out.
         if (BitConverter.IsLittleEndian)
-          Array.Reverse<byte>(lengthBytes);
+          Array.Reverse(lengthBytes);
         int length = BitConverter.ToInt32(lengthBytes, 0);
         // A chunk takes 4 bytes of length, 4 of type, the data and a 4-byte CRC, so a 13-byte
         // chunk occupies 25 bytes.
@@ -181,7 +181,7 @@ namespace VUyP
         if (chunkType.Equals(ELQe.ULf1(377902)))
         {
           if (BitConverter.IsLittleEndian)
-            Array.Reverse<byte>(lengthBytes);
+            Array.Reverse(lengthBytes);
           stream.Write(lengthBytes, 0, 4);
           stream.Write(buffer, 0, 4);
           qUy6.CopyBytes(source, stream, 0, (int) (input.Length - input.Position));
@@ -195,7 +195,7 @@ namespace VUyP
           continue;
         }
         if (BitConverter.IsLittleEndian)
-          Array.Reverse<byte>(lengthBytes);
+          Array.Reverse(lengthBytes);
         stream.Write(lengthBytes, 0, 4);
         stream.Write(buffer, 0, 4);
         qUy6.CopyBytes(source, stream, 0, length + 4);

@@ -182,7 +182,7 @@ namespace Versioning
 			Version10_0 = new Platform.Versioning.VersionNumber(10, 0, 0, 0);
 			Version10_0_1 = new Platform.Versioning.VersionNumber(10, 0, 1, 0);
 			// Read from the running assembly's own version, so it changes with every build.
-			BuildVersion = WJi.WJX.w2gA(Assembly.GetExecutingAssembly().GetName().Version);
+			BuildVersion = Platform.Extensions.VersionExtensions.ToVersionNumber(Assembly.GetExecutingAssembly().GetName().Version);
 			Version0_0_3 = new Platform.Versioning.VersionNumber(0, 0, 3, 0);
 			DateTime today = DateTime.Today;
 			// Clamps today's year with 2035 through z2c4 before turning it into text.

@@ -61,6 +61,18 @@ namespace Versioning
         }
 
         /// <summary>
+        /// Parses "major.minor[.build[.revision]]"; missing components (-1 in System.Version) become 0.
+        /// </summary>
+        public VersionNumber(string text)
+        {
+            var parsed = new System.Version(text);
+            major = parsed.Major;
+            minor = Math.Max(parsed.Minor, 0);
+            build = Math.Max(parsed.Build, 0);
+            revision = Math.Max(parsed.Revision, 0);
+        }
+
+        /// <summary>
         /// Creates a new instance from a file name (using filename without extension)
         /// </summary>
         public static VersionNumber FromFileName(object fileName)

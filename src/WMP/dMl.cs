@@ -6,6 +6,13 @@ namespace WMP
 	{
 		readonly Position Jyvg;
 		readonly fM3.UMV AyvP;
+
+		public dMl(fM3.UMV owner, Position position): base(owner.eyvC, owner.Wyv3())
+		{
+			AyvP=owner;
+			Jyvg=position;
+		}
+
 		public override bool SCUa()
 		{
 			var selected=Wgh.zgc.RTqu<YJv.oJ2>(Editor.Selection);

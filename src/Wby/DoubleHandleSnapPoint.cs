@@ -103,7 +103,7 @@ namespace Wby
             using (var _ = lrVk.hrVA.vnvb(g, default(irxv.srxh), double.NaN, double.NaN)) {
                 // Fills the marker with the surface colour under its centre, so it shows what it
                 // sits on.
-                XrKJ.WrKo color = surface.tXx(Center);
+                XrKJ.WrKo color = surface.getColor(Center);
                 g.YFQo(color.mnQn(), CYQ8());
                 g.gFQJ(0d, 0d, 4d, XrKJ.WrKo.Black, true);
                 g.yF5q(new Rendering.Stroke(XrKJ.WrKo.WnfR(), 2.5), border);

@@ -94,6 +94,20 @@ namespace Wgh
             return true;
         }
 
+        /// <summary>Whether every item passes the test, which also gets the item's index.</summary>
+        public static bool All<T>(IEnumerable<T> source, Func<T, int, bool> predicate)
+        {
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (!predicate(item, index++))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
         public static IEnumerable<TResult> Select<T, TResult>(IEnumerable<T> source, igb<T, TResult> selector)
         {
             foreach (T item in source)
@@ -234,6 +248,44 @@ namespace Wgh
                 }
             }
             throw new InvalidOperationException("The sequence contains no elements.");
+        }
+
+        /// <summary>The last item, or the default value where there is none (LastOrDefault).</summary>
+        public static T mTqK<T>(IEnumerable<T> source)
+        {
+            T last = default(T);
+            foreach (T item in source)
+            {
+                last = item;
+            }
+            return last;
+        }
+
+        /// <summary>The keys of the pairs.</summary>
+        public static IEnumerable<TKey> gT4r<TKey, TValue>(IEnumerable<KeyValuePair<TKey, TValue>> source)
+        {
+            foreach (KeyValuePair<TKey, TValue> pair in source)
+            {
+                yield return pair.Key;
+            }
+        }
+
+        /// <summary>The values of the pairs.</summary>
+        public static IEnumerable<TValue> iT4p<TKey, TValue>(IEnumerable<KeyValuePair<TKey, TValue>> source)
+        {
+            foreach (KeyValuePair<TKey, TValue> pair in source)
+            {
+                yield return pair.Value;
+            }
+        }
+
+        /// <summary>Disposes each item that is disposable.</summary>
+        public static void tTq0<T>(IEnumerable<T> source)
+        {
+            foreach (T item in source)
+            {
+                (item as IDisposable)?.Dispose();
+            }
         }
 
         /// <summary>The item at the index (ElementAt); an index out of range throws.</summary>
@@ -973,6 +1025,14 @@ namespace Wgh
                     list[i] = newItem;
                 }
             }
+        }
+
+        /// <summary>Exchanges the items at the two indexes of the list.</summary>
+        public static void lTqN<T>(IList<T> list, int first, int second)
+        {
+            T item = list[first];
+            list[first] = list[second];
+            list[second] = item;
         }
 
         /// <summary>Adds the item at the end of the list, used as a stack (Push).</summary>

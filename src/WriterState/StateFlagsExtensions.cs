@@ -14,6 +14,8 @@ namespace WriterState
         /// </summary>
         public static bool IsFirst(this Quaratia.IO.StateFlags a) => (a & Quaratia.IO.StateFlags.IsFirst) != 0; //first element
         public static bool IsExpectingValue(this Quaratia.IO.StateFlags a) => (a & Quaratia.IO.StateFlags.ExpectingValue) != 0; //property writer
+        // The obfuscator's instance slot; the program never sets it.
+        internal static object CsE9;
         internal static bool IsUnset() => CsE9 == null;
     }
 }

@@ -453,7 +453,7 @@ namespace Wtt
 			this.OpenTag(fraD.xraI.qESJ(319626));
 			if (headAsBody)
 			{
-				this.AppendAttribute(fraD.xraI.qESJ(271148), drV4.QrVE.pnBF.ToString());
+				this.AppendAttribute(fraD.xraI.qESJ(271148), Quaratia.View.Core.VectorElement.Pen2Namespace.ToString());
 			}
 			this.EndStartTag(false);
 			this.OpenTag(fraD.xraI.qESJ(319638));

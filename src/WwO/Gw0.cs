@@ -25,12 +25,12 @@ namespace WwO
         }
 
         /// <summary>
-        /// Null maps to Pma.IsA0 rather than Guid.Empty, so two nulls compare as the same id in
+        /// Null maps to Pma.BaseId rather than Guid.Empty, so two nulls compare as the same id in
         /// BinSameId.
         /// </summary>
         public static Guid BinId(this object a)
         {
-            if (a is null) return Pma.IsA0;
+            if (a is null) return Pma.BaseId;
             return ((Pma)a).Id;
         }
 
@@ -42,8 +42,8 @@ namespace WwO
 
         public static Pma Find(this IEnumerable<Pma> a, Guid id, bool isA0 = true)
         {
-            // With isA0 set, looking up the IsA0 id returns null instead of searching the list.
-            if (isA0 && id == Pma.IsA0) return null;
+            // With isA0 set, looking up the base view id returns null instead of searching the list.
+            if (isA0 && id == Pma.BaseId) return null;
             return a.FirstOrDefault(view => view.Id == id);
         }
 

@@ -6,7 +6,7 @@ namespace WyA
 	{
 		public fyH(pJE.tJh action_, IxAction parentAction_, hdw.Xdn client_) : base(action_, parentAction_, client_)
 		{
-			UMIZ(hVv.VV2.DT1g(180412));
+			UMIZ(hVv.VV2.DT1g(wxDc.FxDB.bJku(180412)));
 		}
 
 		/// <summary>
@@ -15,7 +15,7 @@ namespace WyA
 		protected override jGp.oGD<STz.aTm> MC6H(hdw.Xdn client)
 		{
 			My7.oyQ editor = new My7.oyQ();
-			editor.KtpZ((STz.aTm)uMIE().QFi());
+			editor.KtpZ((STz.aTm)uMIE().GetSelectedItem());
 			return editor;
 		}
 	}

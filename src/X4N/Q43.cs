@@ -188,7 +188,7 @@ namespace X4N
                 grid.Astz(row++, GridTrackSize.Fit, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, new JnP[] { label, item, stack });
             }
 
-            var summary = new Ofq();
+            var summary = new Ofq(null);
             summary.MsgR(true);
             var summaryText = new H0b();
             summaryText.Font = new gxAJ("Segoe UI", 10d);
@@ -200,7 +200,7 @@ namespace X4N
             summary.Height = 80d;
             outputGrid.AddControl(summary, true);
 
-            var result = new Ofq();
+            var result = new Ofq(null);
             result.MsgR(true);
             result.Content = grid;
             outputGrid.AddControl(result, true);

@@ -11,6 +11,17 @@ namespace XOFN
 {
     public partial class YOFg : IDisposable
     {
+        private string? name;
+
+        /// <summary>
+        /// Falls back to the runtime type name when no name has been set.
+        /// </summary>
+        public string Name
+        {
+            get => name ?? GetType().Name;
+            set => name = value;
+        }
+
         public virtual void zLWM( P1J1 e )
         {
             // Selection is cleared before handlers run, so subscribers already see the element as

@@ -18,9 +18,9 @@ namespace XVl9
         global::Utilities.Numerics.NumericExtensions.Order(bound1, bound2, out double small, out double big);
         return value >= small && value <= big;
         }
-        protected readonly zVlr.PVlx Axis;
+        protected readonly global::Algebra.Polynomial Axis;
         protected List<Tick> Ticks;
-        protected AxisTicks(zVlr.PVlx axis)
+        protected AxisTicks(global::Algebra.Polynomial axis)
         {
         // NaN marks every range as unset until assigned.
         WorldMin = WorldMax = PhysicalMin = PhysicalMax = VisibleMax = VisibleMin = double.NaN;

@@ -14,6 +14,20 @@ namespace xjc
         /// </summary>
         public static void ShowForUrl(object state) { new UrlDialog((string)state).Khp2(); }
 
+        private UrlDialog(string url)
+        {
+            this.url = url;
+            BuildContent();
+        }
+
+        /// <summary>
+        /// The link opens the dialog's url with the shell.
+        /// </summary>
+        private void QhZK(object sender, C20.a2t e)
+        {
+            System.Diagnostics.Process.Start(Url);
+        }
+
         private void BuildContent()
         {
             var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();

@@ -589,9 +589,9 @@ namespace XrSz
 
             // A mode item is shown as checked only when all selected components have that mode.
             // With mixed modes none is checked, and with no components only Normal is.
-            yKE.gMC7().Info.eMv2((object)(sameMode && mode == ObjectPersistanceContext.MasterMode.Normal));
-            yKE.IMCC().Info.eMv2((object)(sameMode && mode == ObjectPersistanceContext.MasterMode.Background));
-            yKE.MMC6().Info.eMv2((object)(sameMode && mode == ObjectPersistanceContext.MasterMode.CustomWidget));
+            yKE.gMC7().Info.SetValueSilently((object)(sameMode && mode == ObjectPersistanceContext.MasterMode.Normal));
+            yKE.IMCC().Info.SetValueSilently((object)(sameMode && mode == ObjectPersistanceContext.MasterMode.Background));
+            yKE.MMC6().Info.SetValueSilently((object)(sameMode && mode == ObjectPersistanceContext.MasterMode.CustomWidget));
 
             base.ALui();
         }

@@ -262,20 +262,20 @@ namespace YAWH
         {
             vAW9 interval = (vAW9)source;
             sVle.qVln solver = new sVle.qVln(LineDifference(interval, line), precision);
-            solver.aVlT(interval.UAWa, interval.RAWk); solver.yVlW();
+            solver.SetVisibleRange(interval.UAWa, interval.RAWk); solver.yVlW();
             // Roots within 1e-5 of either interval end are dropped so shared endpoints are not
             // counted as crossings.
-            return eVaz.mVap.CVkx(solver.zVlY(), delegate (double x) { return !global::Utilities.Numerics.NumericExtensions.IsNear(x, interval.UAWa, 1e-5) && !global::Utilities.Numerics.NumericExtensions.IsNear(x, interval.RAWk, 1e-5); });
+            return eVaz.mVap.CVkx(solver.VisibleValues(), delegate (double x) { return !global::Utilities.Numerics.NumericExtensions.IsNear(x, interval.UAWa, 1e-5) && !global::Utilities.Numerics.NumericExtensions.IsNear(x, interval.RAWk, 1e-5); });
         }
 
-        private static zVlr.PVlx LineDifference(object source, object line)
+        private static global::Algebra.Polynomial LineDifference(object source, object line)
         {
             iA8Z.nA8X segment = (iA8Z.nA8X)line;
             // The line is expressed as y = slope * x + offset; a vertical segment gives a division
             // by zero here.
             double slope = (segment.mAJg.Y - segment.SAJr.Y) / (segment.mAJg.X - segment.SAJr.X);
             double offset = segment.SAJr.Y - segment.SAJr.X * slope;
-            return ((vAW9)source).bAWX.WA0t.KVlI(((vAW9)source).bAWX.LA0w.eVly(slope).Plus(offset));
+            return ((vAW9)source).bAWX.WA0t.Minus(((vAW9)source).bAWX.LA0w.Scale(slope).Plus(offset));
         }
 
         private void Subdivide()

@@ -19,6 +19,15 @@ namespace YKY
     private bool shownByUser;
     private readonly bool persistVisibility;
 
+    protected YKi(string key, string caption, bool showCaption = true, bool persistVisibility = false)
+    {
+      Lraj.eraw.uYtZJ6();
+      this.key = key;
+      this.caption = caption;
+      this.captionVisible = showCaption;
+      this.persistVisibility = persistVisibility;
+    }
+
     public string php() => this.key;
 
     public string RhX() => this.caption;

@@ -51,7 +51,7 @@ namespace YUp2
 		  return (IEnumerable<XOFN.YOFg>) new XOFN.YOFg[1]{ Content };
 		}
 
-		public JUpJ(string itemType, bool allowScrolling = true, bool fromDoc = false, AppUI.IAppWindow ctx = null)
+		public JUpJ(string itemType = null, bool allowScrolling = true, bool fromDoc = false, AppUI.IAppWindow ctx = null)
 		{
 		  Application_Initializer.MTTr();
 		  UUzC = new MU4H.IU49();

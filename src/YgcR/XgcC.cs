@@ -111,10 +111,10 @@ namespace YgcR
             Rgyz = new SimpleWeakEvent();
             Xg1x = new SimpleWeakEvent();
             YgyJ = client;
-            Client.qLnu().SyncOuterObject.Info.sMnj(ggc2);
-            Client.qLnu().UpdateEditors.Info.sMnj(sgcp);
+            Client.qLnu().SyncOuterObject.Info.OnFire += ggc2;
+            Client.qLnu().UpdateEditors.Info.OnFire += sgcp;
             Client.fLns(ggyI);
-            Client.qLnu().TriggerIxStyleEdit.Info.sMnj(vgcP);
+            Client.qLnu().TriggerIxStyleEdit.Info.OnFire += vgcP;
             // The same layout sizes are given to bUWD, and PUWI alone to iUWR.
             bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.Fixed(1.0d, double.MinValue), iU02.GridSize.PUWI });
             iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });

@@ -61,9 +61,9 @@ namespace YxyQ
         /// one fails the check.
         /// </summary>
         public override string ToString() {
-            if (vxyH.gxyd.sBXs(Type))
+            if (TypeUtils.IsNumeric(Type))
                 return Value;
-            if (vxyH.gxyd.sBXs(GetResolvedType()))
+            if (TypeUtils.IsNumeric(GetResolvedType()))
                 return "Unknown " + Value + "";
             return Value;
         }

@@ -5,11 +5,11 @@ namespace Yyc
 		private readonly oyo.wyY monitor;
 
 		/// <summary>
-		/// Calls BhXx on qhp5() whenever the monitor fires.
+		/// Calls Accept on qhp5() whenever the monitor fires.
 		/// </summary>
 		private void OnMonitorTriggered(object sender, System.EventArgs e)
 		{
-			qhp5().BhXx();
+			qhp5().Accept();
 		}
 
 		private void AttachHandlers()

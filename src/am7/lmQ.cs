@@ -15,6 +15,22 @@ namespace am7
         public readonly string Name;
         public readonly UxuM Size;
 
+        public lmQ(Guid id, string name, UxuM size)
+        {
+            Id = id;
+            Name = name;
+            Size = size;
+        }
+
+        /// <summary>
+        /// Reads back one entry written by Save or To.
+        /// </summary>
+        public static lmQ Load(QxsL.kxsj viewInfo)
+        {
+            var map = (CmB.kmo)viewInfo;
+            return new lmQ((Guid)map.Vszu("PageId"), (string)map.Vszu("Name"), DalvoBex.LxHj.DmQS<UxuM>(map.Vszu("Size"), null));
+        }
+
         /// <summary>
         /// Each page goes through Save, so one entry per page with keys PageId, Name and Size.
         /// </summary>

@@ -43,7 +43,7 @@ namespace axx3
         public void xmRC(IEnumerable<HxxX.lxxp> styles)
         {
             HmRE().Clear();
-            HmRE().Add(zgc.Select<HxxX.lxxp, Guid>(styles, style => style.Id));
+            HmRE().JTOa(zgc.Select<HxxX.lxxp, Guid>(styles, style => style.Id));
         }
     }
 }

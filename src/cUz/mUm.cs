@@ -20,16 +20,30 @@ namespace cUz
 		/// </summary>
 		/// <param name="f">Function whose root you want to compute</param>
 		/// <param name="accuracy">Accuracy of computations</param>
-		public mUm(jUf.nUO f, double accuracy = 1e-5)
+		public mUm(Numerics.Polynomial f, double accuracy = 1e-5)
 			: base(f)
 		{
 			this.stepFactors = new double[] { .95, 1.02, 1.04, .97, .98, .99, 1.01, 1, 1.05, 1.03, 1.02 };
 
-			this.function = f.YTJ7;
-			var df = f.yTJo();
-			this.derivative = df.YTJ7;
-			this.isZero = f.PTJ2();
+			this.function = f.Evaluate;
+			var df = f.Derivative();
+			this.derivative = df.Evaluate;
+			this.isZero = f.IsZero();
 			this.accuracy = accuracy;
+		}
+
+		/// <summary>
+		/// A solver of the same equation with the same accuracy and no roots yet, for searching a
+		/// part of the interval
+		/// </summary>
+		private mUm(mUm source)
+			: base(source.aTuy)
+		{
+			this.stepFactors = source.stepFactors;
+			this.function = source.function;
+			this.derivative = source.derivative;
+			this.isZero = source.isZero;
+			this.accuracy = source.accuracy;
 		}
 
 		/// <summary>

@@ -15,7 +15,7 @@ namespace cb3
             var editor = new Bbk.kbN(client);
             // The editor is seeded with the current value, which must be an FTv.UT2 or the cast
             // throws.
-            editor.KtpZ((FTv.UT2)uMIE().QFi());
+            editor.KtpZ((FTv.UT2)uMIE().GetSelectedItem());
             return editor;
         }
     }

@@ -1,4 +1,4 @@
-using drV4;
+using Quaratia.View.Core;
 using System.Collections.Generic;
 
 namespace crV3
@@ -7,8 +7,8 @@ namespace crV3
     /// Holds child elements in the order they were added; the list reference cannot be replaced,
     /// only its contents changed.
     /// </summary>
-    public class crVG : QrVE
+    public class crVG : VectorElement
     {
-        public readonly List<QrVE> JnNe = new List<QrVE>();
+        public readonly List<VectorElement> JnNe = new List<VectorElement>();
     }
 }

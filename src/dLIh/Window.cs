@@ -71,7 +71,7 @@ namespace ALyT
             Data = info;
         }
 
-        public ULo0.pLoe Size { get; set; }
+        public global::Geometry.SizeI Size { get; set; }
 
         public ALFY.GLFB* Data;
 

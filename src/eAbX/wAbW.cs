@@ -229,7 +229,7 @@ namespace eAbX
                 {
                     if (!line.mAJg.HasNaN)
                     {
-                        line.SAJr.HasNaN;
+                        _ = line.SAJr.HasNaN;
                     }
                 }
             }

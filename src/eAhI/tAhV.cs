@@ -279,6 +279,12 @@ namespace eAhI {
       CharacterSpacing = charSpacing;
     }
 
+    /// <summary>
+    /// A regular face of the family: weight 400, normal style, stretch 5.
+    /// </summary>
+    public tAhV(string family) : this(family, 400, AxFontStyle.Normal, 5) {
+    }
+
     public tAhV(string family, int? weight, AxFontStyle? style, int? stretch) {
       bAob = pAoj;
       wAoi = true;

@@ -374,7 +374,7 @@ namespace eCr
             }
 
             var graphics = e.OqSN();
-            if (sCQ.KCm.WqzG(this))
+            if (sCQ.KCm.HasMarker(this))
             {
                 // Border color is the background color when the SYJA value is set, else the theme
                 // popup border color.
@@ -468,7 +468,7 @@ namespace eCr
                 FontName = this.Font.Family,
                 FontSize = this.Font.onwq(),
                 HorizontalAlignment = this.HorizontalAlignment,
-                ForeGroundFill = this.OYLC()
+                ForeGroundFill = this.GetStateFill()
             };
             return attributes;
         }

@@ -3,10 +3,15 @@ using NOib;
 
 namespace eUWF {
     public class ConnectionSettings: YOL6.TOLR {
-        public static readonly cOiT<int> MaximumLength = new cOiT<int>("Maximum length", 60, 1, Int32.MaxValue, c: 1);
         /// <summary>
-        /// Range 0 to 65535 matches the 16-bit port field of TCP and UDP.
+        /// The grid column an element sits in; -1 where none was set (build C's twin is
+        /// GridLayout.ColumnProperty).
         /// </summary>
-        public static readonly cOiT<int> Port = new cOiT<int>("Port", 60, 0, 65535);
+        public static readonly cOiT<int> gUWs = new cOiT<int>(nameof(gUWs), -1);
+        /// <summary>
+        /// The grid row an element sits in; -1 where none was set (build C's twin is
+        /// GridLayout.RowProperty).
+        /// </summary>
+        public static readonly cOiT<int> bUW9 = new cOiT<int>(nameof(bUW9), -1);
     }
 }

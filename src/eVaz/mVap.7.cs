@@ -297,7 +297,7 @@ namespace eVaz
             return dictionary.TryGetValue(key, out value) ? value : defaultValue;
         }
 
-        public static IEnumerable<T> qVCM<T>(IEnumerable<T> source, int count)
+        public static IEnumerable<T> qVCM<T>(this IEnumerable<T> source, int count)
         {
             return source.Skip(count);
         }

@@ -146,7 +146,7 @@ namespace eVhz
         {
             var dialog = s as XVoj.JVoT;
             var k = DialogMap.GetKeyFromValue(dialog);
-            k.CLlW(dialog.Rect / dialog.ContentScale);
+            k.SetKind(dialog.Rect / dialog.ContentScale);
             if (k.cNAF() == DialogMode.PackageEdit)
                 ((pl4.pl5)(object)k.pNOl()).JLXP().Uln((O155.J15P)e);
             else
@@ -157,7 +157,7 @@ namespace eVhz
             // open.
             if (((O155.J15P)e).q154())
             {
-                k.aNMF(Quaratia.Platform.AxDialogResult.None);
+                k.SetDialogResult(Quaratia.Platform.AxDialogResult.None);
                 ((O155.J15P)e).d158(true);
                 return;
             }

@@ -91,7 +91,7 @@ namespace enR
         }
         public void EsZ2(System.EventHandler<C20.a2t> handler)
         {
-            mainButton.usDk(handler);
+            mainButton.Click -= handler;
         }
         public void AsZ5(System.EventHandler<tvx.evs> handler)
         {

@@ -216,7 +216,7 @@ namespace erSr
             return new lrV7.TrV5(size, viewBox);
         }
 
-        private void AddElements(IList<drV4.QrVE> shapes, IEnumerable<XElement> elements, yrSN.mrSe style, wrSV.XrSK transform, bool ignoreUnsupported = false)
+        private void AddElements(IList<Quaratia.View.Core.VectorElement> shapes, IEnumerable<XElement> elements, yrSN.mrSe style, wrSV.XrSK transform, bool ignoreUnsupported = false)
         {
             foreach (var element in elements)
                 AddElement(shapes, element, style, transform, ignoreUnsupported);
@@ -256,7 +256,7 @@ namespace erSr
         private void AddClip(XElement element, wrSV.XrSK transform, yrSN.mrSe inherited, string id)
         {
             var clip = new erSt.FrSD();
-            var children = new List<drV4.QrVE>();
+            var children = new List<Quaratia.View.Core.VectorElement>();
             var style = CreateStyle(element, inherited);
             AddElements(children, element.Elements(), style, GetTransform(element, transform));
             clip.Qc3e(children);
@@ -314,9 +314,9 @@ namespace erSr
         /// shares them. Unknown names throw unless they are on the ignore list or this subtree was
         /// opened with ignoreUnsupported.
         /// </summary>
-        private void AddElement(IList<drV4.QrVE> shapes, XElement element, yrSN.mrSe inherited, wrSV.XrSK transform, bool ignoreUnsupported = false)
+        private void AddElement(IList<Quaratia.View.Core.VectorElement> shapes, XElement element, yrSN.mrSe inherited, wrSV.XrSK transform, bool ignoreUnsupported = false)
         {
-            drV4.QrVE shape = null;
+            Quaratia.View.Core.VectorElement shape = null;
             var style = CreateStyle(element, inherited);
             var dashArrayValue = style.VcRf(fraD.xraI.qESJ(442342));
             double[] dashArray;
@@ -436,7 +436,7 @@ namespace erSr
                 // that would otherwise recurse forever.
                 if (elementsById.TryGetValue(referenceId, out var referenced) && !referencesInProgress.Contains(referenced))
                 {
-                    var referencedShapes = new List<drV4.QrVE>();
+                    var referencedShapes = new List<Quaratia.View.Core.VectorElement>();
                     var offsetX = pcRc(element.Attribute(fraD.xraI.qESJ(80440)));
                     var offsetY = pcRc(element.Attribute(fraD.xraI.qESJ(80446)));
                     // The element's x and y offsets are combined with the incoming transform. When
@@ -618,7 +618,7 @@ namespace erSr
                 return;
             if (!isGroup && !isReference)
             {
-                shape.znBn(GetTransform(element, transform));
+                shape.Effects = GetTransform(element, transform);
                 if (shape is irVs.crVP filtered)
                 {
                     filtered.Filter = GetFilter(style);
@@ -629,8 +629,8 @@ namespace erSr
             // Shapes without an id get a new GUID, so every shape has a non-empty id.
             shape.Id = !id.Equals("") ? id : Guid.NewGuid().ToString();
             var label = bcRq(element.Attribute(fraD.xraI.qESJ(53298)), "");
-            if (!string.IsNullOrWhiteSpace(label) && string.IsNullOrWhiteSpace(shape.onB1))
-                shape.onB1 = label;
+            if (!string.IsNullOrWhiteSpace(label) && string.IsNullOrWhiteSpace(shape.StyleClass))
+                shape.StyleClass = label;
             shapes.Add(shape);
         }
 

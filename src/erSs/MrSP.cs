@@ -248,7 +248,7 @@ namespace erSs
         /// </summary>
         internal override Dictionary<string, string> IFWV(bool flag, out XElement element)
         {
-            element = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(285380));
+            element = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(285380));
             srxh horizontal = Ccie - yciE;
             srxh vertical = Gci1 - yciE;
             srxh axisX;

@@ -35,6 +35,24 @@ namespace exQj
         }
 
         /// <summary>
+        /// Saves the drawing state, resets the transform and then moves the origin by offset
+        /// (unless it is the zero point), so drawing is in page units. Dispose puts the saved state
+        /// back (build A's twin is eAZd.PAZt.MAZh).
+        /// </summary>
+        public static IDisposable fm6d(object graphics, global::Geometry.Vector2D offset = default(global::Geometry.Vector2D))
+        {
+            var gfx = (Ix7j.jx7C)graphics;
+            var state = gfx.Save();
+            gfx.jCyk();
+            if (offset != default(global::Geometry.Vector2D))
+            {
+                gfx.BCxN(offset);
+            }
+
+            return new RUk.lUN(() => gfx.kCyG(state), null);
+        }
+
+        /// <summary>
         /// The rectangle taken from world to page units through graphics. Only the top-left and
         /// bottom-right corners are moved, so a rotation is not carried into the result (build A's
         /// twin is eAZd.PAZt.WAZz).

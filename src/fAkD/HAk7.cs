@@ -54,7 +54,7 @@ namespace fAkD
 
             // Link every exit to its neighbours in sorted order, closing the ring from the last to the first.
             var sorted = eVaz.mVap.lVD1(magnets.Keys);
-            sorted.Sort(new RqNY());
+            sorted.Sort(new IntersectionComparer());
             // Starting from the last sorted exit makes the first pass link last to first, which
             // closes the ring.
             var previous = eVaz.mVap.Last(sorted);

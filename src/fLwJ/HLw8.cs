@@ -5,6 +5,10 @@ namespace fLwJ
 	
 	public partial class HLw8 : CriticalHandle
 	{
+		public HLw8() : base(IntPtr.Zero)
+		{
+		}
+
 		/// <summary>
 		/// A zero handle is invalid and is never released.
 		/// </summary>

@@ -47,13 +47,13 @@ namespace fg5u
             isClosing = true;
             // Accepting with OK cancels the close and opens the selected package instead;
             // isClosing is set first so that OpenPackage knows the request came from closing.
-            if (TNUd().GLln() == Quaratia.Platform.AxDialogResult.OK)
+            if (TNUd().ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
             {
                 e.d158(true);
                 OnEditClick(this, EventArgs.Empty);
             }
         }
-        void OnEditClick(object sender, EventArgs e) => OpenPackage(packageIds[(XOFN.YOFg)packageTree.GUuf()]);
+        void OnEditClick(object sender, EventArgs e) => OpenPackage(packageIds[(XOFN.YOFg)packageTree.SelectedItem]);
 
         private void OnShown(object sender, EventArgs e) => packageTree.XUXE();
 
@@ -184,7 +184,7 @@ namespace fg5u
 
         private void OnDefaultClick(object sender, b14t.c14w e)
         {
-            var package = qg4O().gODS(packageIds[(XOFN.YOFg)packageTree.GUuf()]);
+            var package = qg4O().gODS(packageIds[(XOFN.YOFg)packageTree.SelectedItem]);
             var type = package.fOl5();
             // The two group types share one default slot, and each other type has its own; types
             // outside these four are ignored and the tree is still reloaded.
@@ -205,7 +205,7 @@ namespace fg5u
 
         private void OnDeleteClick(object sender, b14t.c14w e)
         {
-            var packageId = packageIds[(XOFN.YOFg)packageTree.GUuf()];
+            var packageId = packageIds[(XOFN.YOFg)packageTree.SelectedItem];
             // Default packages cannot be deleted; the user gets a message and the model is left
             // unchanged.
             if (IsDefault(packageId))
@@ -223,7 +223,7 @@ namespace fg5u
 
         private void OnDuplicateClick(object sender, b14t.c14w e)
         {
-            var source = qg4O().gODS(packageIds[(XOFN.YOFg)packageTree.GUuf()]);
+            var source = qg4O().gODS(packageIds[(XOFN.YOFg)packageTree.SelectedItem]);
 
             var copy = (uOlo.mOlh)source.Copy((cOam.GOad)qg4O());
 
@@ -303,11 +303,11 @@ namespace fg5u
             // box.
             if (textBox == null)
             {
-                throw new Exception(string.Format("8776C25B2F3A6E2379603210C2A64A1CBCE1BDF7DE175F8CD77BB0AA5C026A355B7EC28AEE1496398A7877DCEB30EE057E7B9B64AE8FDA4B987D1F080114C84D3B856C10922CD9F3BB1D3AA2FAE9DFFAA544B73627A2CFA07D784CC5C78F25511AA9F3B138C3777205A1BA49DAB0E370273019068A6B9D5EC8952912DAB3F14CC637C04CCE65823F1B1791E3586A1F736FC08", packageIds[(XOFN.YOFg)packageTree.GUuf()], qg4O().gODS(packageIds[(XOFN.YOFg)packageTree.GUuf()])));
+                throw new Exception(string.Format("8776C25B2F3A6E2379603210C2A64A1CBCE1BDF7DE175F8CD77BB0AA5C026A355B7EC28AEE1496398A7877DCEB30EE057E7B9B64AE8FDA4B987D1F080114C84D3B856C10922CD9F3BB1D3AA2FAE9DFFAA544B73627A2CFA07D784CC5C78F25511AA9F3B138C3777205A1BA49DAB0E370273019068A6B9D5EC8952912DAB3F14CC637C04CCE65823F1B1791E3586A1F736FC08", packageIds[(XOFN.YOFg)packageTree.SelectedItem], qg4O().gODS(packageIds[(XOFN.YOFg)packageTree.SelectedItem])));
             }
 
             string text = ROir.COix.tOiI<string>(textBox, XOFN.YOFg.XObJ);
-            var packageId = packageIds[(XOFN.YOFg)packageTree.GUuf()];
+            var packageId = packageIds[(XOFN.YOFg)packageTree.SelectedItem];
             var package = qg4O().gODS(packageId);
             if (package == null)
             {
@@ -387,7 +387,7 @@ namespace fg5u
         private void UpdateButtons()
         {
             TNUd().mNAy(packageTree.AUuJ());
-            var selected = packageTree.GUuf();
+            var selected = packageTree.SelectedItem;
             // With nothing selected only the tooltips are reset; enabling is left to the
             // selection-changed handler.
             if (selected == null)

@@ -33,7 +33,7 @@ namespace frSq
 
 		public override System.Xml.Linq.XElement dFWH()
 		{
-			XElement xElement = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(530888));
+			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(530888));
 			MrnF.Trn1.LcuJ(xElement, fraD.xraI.qESJ(214688), fraD.xraI.qESJ(532716));
 			StringBuilder stringBuilder = new StringBuilder();
 			double[][] matrix = ec37;
@@ -76,7 +76,7 @@ namespace lrS3
 
 		public override System.Xml.Linq.XElement dFWH()
 		{
-			XElement xElement = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(531324));
+			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531324));
 			MrnF.Trn1.CcuS(xElement, fraD.xraI.qESJ(378438), Vc3O);
 			MrnF.Trn1.LcuJ(xElement, fraD.xraI.qESJ(533690), cc3G ? fraD.xraI.qESJ(533710) : fraD.xraI.qESJ(538484));
 			Kcib(xElement);
@@ -92,7 +92,7 @@ namespace MrSf
 
 		public override System.Xml.Linq.XElement dFWH()
 		{
-			XElement xElement = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(531352));
+			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531352));
 			wrSV.XrSK.TcRD(xElement, dc32, fraD.xraI.qESJ(403908), fraD.xraI.qESJ(533726));
 			Kcib(xElement);
 			return xElement;
@@ -112,7 +112,7 @@ namespace JrSi
 
 		public override System.Xml.Linq.XElement dFWH()
 		{
-			XElement xElement = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(531230));
+			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531230));
 			MrnF.Trn1.CcuS(xElement, fraD.xraI.qESJ(533734), Oc3g);
 			Kcib(xElement);
 			return xElement;
@@ -145,7 +145,7 @@ namespace IrSR
 
 		public override System.Xml.Linq.XElement dFWH()
 		{
-			XElement xElement = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(530960));
+			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(530960));
 			xElement.Add(yc3n.xciC(fraD.xraI.qESJ(533762)));
 			// Each parameter starts as NaN and is written only when o2c1 rejects it, so unset
 			// offsets stay out of the XML.
@@ -191,12 +191,12 @@ namespace GrSI
 
 		public override System.Xml.Linq.XElement dFWH()
 		{
-			XElement xElement = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(531280));
+			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531280));
 			// Each layer is wrapped in its own child element. Unlike the other writers here, Kcib
 			// is not called on this one.
 			foreach (jrS6.FilterNode item in Jc3E)
 			{
-				XElement xElement2 = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(531298));
+				XElement xElement2 = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531298));
 				xElement2.Add(item.xciC(fraD.xraI.qESJ(158568)));
 				xElement.Add(xElement2);
 			}
@@ -212,7 +212,7 @@ namespace GrSI
 }
 namespace erSt
 {
-	public class FrSD : drV4.QrVE
+	public class FrSD : Quaratia.View.Core.VectorElement
 	{
 		public List<irVs.crVP> Nc3F;
 
@@ -279,7 +279,7 @@ namespace erSt
 
 		private static bool NameMatches(object name, object element)
 		{
-			return ((string)name).Equals(((drV4.QrVE)element).onB1);
+			return ((string)name).Equals(((Quaratia.View.Core.VectorElement)element).StyleClass);
 		}
 
 		/// <summary>

@@ -4,7 +4,6 @@ using Quaratia.IO;
 using lLQ0;
 using PVpj;
 using UVpG;
-using XG8l;
 
 namespace gIcR
 {
@@ -102,7 +101,7 @@ namespace gIcR
 		private void WriteSeparator()
 		{
 			StateFlags state = wVpn();
-			if ((state & StateFlags.WritingObject) != 0 && (state & StateFlags.AfterPropertyName) != 0)
+			if (JVpT.sVpb(state) && JVpT.oVpY(state))
 			{
 				return;
 			}

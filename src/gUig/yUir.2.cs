@@ -18,6 +18,20 @@ namespace gUig
 	public abstract partial class yUir 
 	{
 		/// <summary>
+		/// Draws the icon into bounds, at 0.2 opacity when disabled and 0.8 when the mouse is over
+		/// it; any other state draws it fully opaque.
+		/// </summary>
+		public static void MUiv(object graphicsContext, xAkT icon, global::Geometry.Rect bounds, ButtonRenderState state)
+		{
+			if (PlatformEnumExtensions.Disabled(state))
+				((PAk1)graphicsContext).bFg8(icon, bounds, 0.2);
+			else if (PlatformEnumExtensions.MouseOver(state))
+				((PAk1)graphicsContext).bFg8(icon, bounds, 0.8);
+			else
+				((PAk1)graphicsContext).bFg8(icon, bounds);
+		}
+
+		/// <summary>
 		/// Fills rect with the first colour, then draws crosshair guide lines through its centre
 		/// with the second colour and the given border thickness. The padding shortens each guide
 		/// line at its ends.

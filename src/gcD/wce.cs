@@ -76,6 +76,12 @@ namespace gcD
     public override void Commit()
     {
       CommitJustEdits();
+      o0LU();
+    }
+
+    /// <summary>Commits this edit itself, without its children.</summary>
+    public void o0LU()
+    {
       base.Commit();
     }
 

@@ -71,7 +71,7 @@ namespace grj8
 
 		private void Subscribe() {
 			Client.fLns(new EventHandler<g14q>(OnClientChanged));
-			Client.qLnu().UpdateEditors.Info.sMnj(new EventHandler(OnEditorsUpdated));
+			Client.qLnu().UpdateEditors.Info.OnFire += new EventHandler(OnEditorsUpdated);
 			Client.Editor.Qcig(new EventHandler<N15m<ValueTuple<pA5n, Quaratia.Platform.GeometryEditType>>>(OnGeometryEdited));
 		}
 
@@ -81,7 +81,7 @@ namespace grj8
 		/// </summary>
 		private void Unsubscribe() {
 			Client.mLn9(new EventHandler<g14q>(OnClientChanged));
-			Client.qLnu().UpdateEditors.Info.PMnb(new EventHandler(OnEditorsUpdated));
+			Client.qLnu().UpdateEditors.Info.OnFire -= new EventHandler(OnEditorsUpdated);
 			Client.Editor.LciN(new EventHandler<N15m<ValueTuple<pA5n, Quaratia.Platform.GeometryEditType>>>(OnGeometryEdited));
 		}
 

@@ -189,7 +189,7 @@ namespace hGr
 
 		private void jtAY(bool value)
 		{
-			this.ctjU = value;
+			this.blocked = value;
 		}
 
 		/// <summary>

@@ -287,7 +287,7 @@ namespace hUXG
                 return lUKQ.mOFa(tUu1());
             }
 
-            return GUuf().mOFa(tUu1());
+            return SelectedItem.mOFa(tUu1());
         }
 
         public void IUuM(XOFN.YOFg item)

@@ -85,11 +85,6 @@ public static partial class NmG
 		return nameMap.GetKeyFromValue((string)value);
 	}
 
-	internal static bool Ndjs()
-	{
-		return Td2z == null;
-	}
-
 	/// <summary>
 	/// Builds the two-way identifier/label map and the default name list once per type; every other
 	/// member of this class reads them, so they rely on this running first.

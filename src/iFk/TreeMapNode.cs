@@ -32,6 +32,14 @@ namespace iFk
 			this.children = new List<TreeMapNode>();
 		}
 
+		/// <summary>
+		/// Appends the new node as the parent's last child.
+		/// </summary>
+		private TreeMapNode(qzn application, TreeMapNode parent)
+			: this(application, parent, parent == null ? 0 : parent.children.Count)
+		{
+		}
+
 		private TreeMapNode(qzn application, TreeMapNode parent, int index)
 			: base(application)
 		{

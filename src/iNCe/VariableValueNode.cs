@@ -60,7 +60,7 @@ namespace iNCe
                     this.AttributedString = c17M.P17A.N17j(new J1aX.q1aW[]
                     {
                         rDe.PDZ(AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(91818), new object[] { this.Variable.Name }), TreeTextRunStyle.Regular),
-                        rDe.PDZ(this.Expr.S1YK(1, false, false), TreeTextRunStyle.Action)
+                        rDe.PDZ(this.Expr.ArgToString(1, false, false), TreeTextRunStyle.Action)
                     });
                 }
                 else

@@ -1,7 +1,6 @@
 using Quaratia.Constants;
 using Quaratia.Platform;
 using QuaratiaRP;
-using qFIe;
 using Quaratia;
 using System.Drawing;
 using Utilities.Numerics;

@@ -188,7 +188,7 @@ namespace igaX
 
       // A command is made only when the dialog is confirmed; on cancel the cell is left as it was,
       // and the editor is disposed in both cases.
-      if (dialog.GLln() == Quaratia.Platform.AxDialogResult.OK)
+      if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
       {
         Quaratia.DocumentModel.Expressions.StringLiteral updated = new Quaratia.DocumentModel.Expressions.StringLiteral(literal.FORD(), editor.drpp(), editor.Irzr(), ngDG(), egDB());
         v1Gq.CompositeEdit command = PgDN(updated, cell.First, cell.BV8v());

@@ -171,7 +171,7 @@ namespace jC5
         a.OqSN().rF5z(a2, footer.xYLk());
       }
     }
-    public override IEnumerable<Qw3.kwG> zFwd()
+    public override IEnumerable<Qw3.kwG> EnumerateChildren()
     {
       yield return Header;
       yield return Footer;
@@ -181,7 +181,7 @@ namespace jC5
     /// </summary>
     static HeaderFooterPanel()
     {
-      HeaderSpacing = log.Current.RqVL();
+      HeaderSpacing = log.Current.RqVL;
     }
   }
 }

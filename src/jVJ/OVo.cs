@@ -140,7 +140,7 @@ namespace jVJ
         /// items either.
         /// </summary>
         public bool IsSelected() { return l50.i5Q.Selected(GetButtonState()); }
-        public void SetSelected(bool value) { SetButtonState(value ? ButtonState.Selected : ButtonState.Up); }
+        public void SetSelected(bool value) { SetButtonState(value ? ButtonState.Selected : ButtonState.Unselected); }
         public virtual string GetDescription() { return _description; }
         public virtual void SetDescription(string value) { _description = value; }
         public virtual string GetSecondaryText() { return null; }

@@ -111,7 +111,7 @@ namespace jp2
             AwM animationRow = uMv.hGkP(out this.easingBox, out this.durationBox, null, 18.0);
             this.easingBox.WYJE(new EventHandler<g5l>(this.OnEasingChanged));
             this.durationBox.AddTextChangedHandler(new EventHandler(this.OnDurationChanged));
-            this.easingBox.bYyf(IxConstants.GetAnimationEasingDisplayStrings());
+            this.easingBox.bYyf(IxConstants.ValidAnimationEasings());
             layout.lYUx(animationRow, true);
             var trajectory = new mWT();
             trajectory.iY5f(false);

@@ -87,6 +87,11 @@ namespace jrVR
 			return this.Inner().mFQ4();
 		}
 
+		public override double gFQt(out drVX scaled)
+		{
+			return this.Inner().gFQt(out scaled);
+		}
+
 		/// <summary>
 		/// Any two indeterminate fills are equal regardless of what they wrap.
 		/// </summary>

@@ -175,8 +175,8 @@ namespace k2w
             // Each line sets or clears one flag from the current modifier state, so the host
             // receives Control, Alt and Shift together with a null character and no key text.
             keys = Dix.KeyExtensions.SetModifiers(keys, Quaratia.Constants.AxKeys.Control, Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()));
-            keys = Dix.KeyExtensions.SetModifiers(keys, Quaratia.Constants.AxKeys.Alt, Dix.KeyExtensions.l2mv(B7o.O78.jq5V().TFR2()));
-            keys = Dix.KeyExtensions.SetModifiers(keys, Quaratia.Constants.AxKeys.Shift, Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2()));
+            keys = Dix.KeyExtensions.SetModifiers(keys, Quaratia.Constants.AxKeys.Alt, Dix.KeyExtensions.HasAlt(B7o.O78.jq5V().TFR2()));
+            keys = Dix.KeyExtensions.SetModifiers(keys, Quaratia.Constants.AxKeys.Shift, Dix.KeyExtensions.HasShift(B7o.O78.jq5V().TFR2()));
             Host.zYZG(new P7V.y7K(keys, new char?('\0')), this);
         }
 
@@ -280,7 +280,7 @@ namespace k2w
 
         public override void OnPaint(N7s.v7P e)
         {
-            e.OqSN().FFQD(yYLz().CFQa((zrxP.Erx4)CYQ8(), false), CYQ8());
+            e.OqSN().FFQD(GetBackgroundFill().CFQa((zrxP.Erx4)CYQ8(), false), CYQ8());
             base.OnPaint(e);
         }
 

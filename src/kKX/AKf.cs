@@ -15,7 +15,7 @@ namespace kKX
       // line up.
       this.Vertical = false;
       this.Bhw.phf.SetIntegerOnly(false);
-      eCr.MCy label = new eCr.MCy(DfF.nf1.i2JE(labelText), (string) null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+      eCr.MCy label = new eCr.MCy(DfF.nf1.i2JE(labelText), (orKY.DrKi) null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
       label.fqBU(Quaratia.Platform.ControlSize.Micro);
       label.Width = 65.0;
       this.LYU6(label, this.Bhw);

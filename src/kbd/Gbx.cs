@@ -93,7 +93,7 @@ namespace kbd
 			// Throws KeyNotFoundException when the trimmed text is not a key; QMKj is then left
 			// unchanged.
 			QMKj = entryIds[name];
-			qhp5().BhXx();
+			qhp5().Accept();
 		}
 	}
 }

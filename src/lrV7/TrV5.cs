@@ -11,7 +11,7 @@ namespace lrV7
     /// </summary>
     public class TrV5 : ArVF.grV1
     {
-        public readonly List<drV4.QrVE> On0q;
+        public readonly List<Quaratia.View.Core.VectorElement> On0q;
 
         public xrnm.wrnp cn0Y;
 
@@ -51,13 +51,13 @@ namespace lrV7
 
         public void RnNv(lrbk.FrbA gfx)
         {
-            var regions = new List<drV4.QrVE>();
+            var regions = new List<Quaratia.View.Core.VectorElement>();
             // Groups are flattened first, so only leaf shapes reach the style grouping.
             CollectRegions(this, ref regions);
             FHt.jHD.y21F(GroupBySameStyle(regions), sameStyleGroup => DrawSameStyleGroup(gfx, sameStyleGroup));
         }
 
-        private static void DrawSameStyleGroup(object gfx, List<drV4.QrVE> sameStyleGroup)
+        private static void DrawSameStyleGroup(object gfx, List<Quaratia.View.Core.VectorElement> sameStyleGroup)
         {
             // The whole group is painted with the first shape's style. This holds because
             // GroupBySameStyle only groups shapes whose fill, stroke, stroke weight and GnBD
@@ -93,7 +93,7 @@ namespace lrV7
             }
         }
 
-        private static List<ShapeGeometry.ShapePath> ToRenderNodes(List<drV4.QrVE> regions)
+        private static List<ShapeGeometry.ShapePath> ToRenderNodes(List<Quaratia.View.Core.VectorElement> regions)
         {
             var convert = new List<ShapeGeometry.ShapePath>();
             foreach (var regionSelection in regions)
@@ -202,33 +202,33 @@ namespace lrV7
 
         /// <summary>
         /// Only neighbours can share a group. A region joins the current group only when it and the
-        /// region just before it are both vectors of equal style, and its cnBl gives VnBX with no
+        /// region just before it are both vectors of equal style, and its Derived gives VnBX with no
         /// member of the group. A non-vector always starts a new group.
         /// </summary>
-        private static IEnumerable<List<drV4.QrVE>> GroupBySameStyle(List<drV4.QrVE> regions)
+        private static IEnumerable<List<Quaratia.View.Core.VectorElement>> GroupBySameStyle(List<Quaratia.View.Core.VectorElement> regions)
         {
-            var list = new List<List<drV4.QrVE>>();
+            var list = new List<List<Quaratia.View.Core.VectorElement>>();
             if (!FHt.jHD.F2en(regions))
             {
                 return list;
             }
 
             var first = FHt.jHD.First(regions);
-            var group = new List<drV4.QrVE> {first};
+            var group = new List<Quaratia.View.Core.VectorElement> {first};
             var vectorLike = first as irVs.crVP;
             foreach (var region in FHt.jHD.b2ev(regions, 1))
             {
                 var nextVectorLike = region as irVs.crVP;
                 if (vectorLike != null && nextVectorLike != null &&
                     HaveSameStyle(vectorLike, nextVectorLike) &&
-                    !FHt.jHD.b2eI(group, other => nextVectorLike.cnBl.VnBX(other.cnBl)))
+                    !FHt.jHD.b2eI(group, other => nextVectorLike.Derived.VnBX(other.Derived)))
                 {
                     group.Add(region);
                 }
                 else
                 {
                     list.Add(group);
-                    group = new List<drV4.QrVE> {region};
+                    group = new List<Quaratia.View.Core.VectorElement> {region};
                 }
 
                 // The comparison is always with the previous region, not with the first one in the
@@ -264,7 +264,7 @@ namespace lrV7
             return vector.GnBD.IsClose(otherVector.GnBD, 1E-05);
         }
 
-        private static void CollectRegions(object source, ref List<drV4.QrVE> regions)
+        private static void CollectRegions(object source, ref List<Quaratia.View.Core.VectorElement> regions)
         {
             switch (source)
             {
@@ -281,7 +281,7 @@ namespace lrV7
                     }
                 case TrV5 selection:
                     {
-                        foreach (drV4.QrVE region in selection.On0q)
+                        foreach (Quaratia.View.Core.VectorElement region in selection.On0q)
                         {
                             CollectRegions(region, ref regions);
                         }
@@ -292,9 +292,9 @@ namespace lrV7
                 // refuses them.
                 case frVa.krVZ _:
                     return;
-                case drV4.QrVE region:
-                    // GFQ5 is called on every leaf region before it is collected.
-                    region.GFQ5(false);
+                case Quaratia.View.Core.VectorElement region:
+                    // UpdateDerivedData is called on every leaf region before it is collected.
+                    region.UpdateDerivedData(false);
                     regions.Add(region);
                     return;
                 default:
@@ -306,9 +306,9 @@ namespace lrV7
         /// Filters and fill or stroke merging only work inside runs of adjacent vectors. Shapes of
         /// other kinds keep their place in the order.
         /// </summary>
-        public static IEnumerable<drV4.QrVE> VnNt(IEnumerable<drV4.QrVE> regions, bool keepFillShapes = true)
+        public static IEnumerable<Quaratia.View.Core.VectorElement> VnNt(IEnumerable<Quaratia.View.Core.VectorElement> regions, bool keepFillShapes = true)
         {
-            var list = new List<drV4.QrVE>();
+            var list = new List<Quaratia.View.Core.VectorElement>();
             foreach (var run in FHt.jHD.c2ed(SplitVectorRuns(regions)))
             {
                 var vectors = FHt.jHD.S2Eh<irVs.crVP>(run);
@@ -332,10 +332,10 @@ namespace lrV7
         /// Adjacent vector shapes form one run. Each shape of another kind forms a run of its own,
         /// so the original order is kept.
         /// </summary>
-        private static IEnumerable<List<drV4.QrVE>> SplitVectorRuns(IEnumerable<drV4.QrVE> regions)
+        private static IEnumerable<List<Quaratia.View.Core.VectorElement>> SplitVectorRuns(IEnumerable<Quaratia.View.Core.VectorElement> regions)
         {
-            var currentList  = new List<drV4.QrVE>();
-            var runs         = new List<List<drV4.QrVE>>();
+            var currentList  = new List<Quaratia.View.Core.VectorElement>();
+            var runs         = new List<List<Quaratia.View.Core.VectorElement>>();
 
             foreach (var region in regions)
             {
@@ -348,7 +348,7 @@ namespace lrV7
                 if (FHt.jHD.F2en(currentList))
                 {
                     runs.Add(currentList);
-                    currentList = new List<drV4.QrVE>();
+                    currentList = new List<Quaratia.View.Core.VectorElement>();
                 }
 
                 runs.Add(FHt.jHD.B2eT(region));
@@ -363,7 +363,7 @@ namespace lrV7
         }
 
         /// <summary>
-        /// A filtered shape that shares onB1 with an unfiltered shape gives its filter brush to the
+        /// A filtered shape that shares StyleClass with an unfiltered shape gives its filter brush to the
         /// first such shape and is removed. With no partner, the shape keeps the brush itself and
         /// loses its fill.
         /// </summary>
@@ -378,7 +378,7 @@ namespace lrV7
                 {
                     var source = FHt.jHD.c2ed(FHt.jHD.G2Em(
                         vectors,
-                        x => x.Filter == null && x.onB1 != null && x.onB1.Equals(withFilter.onB1)));
+                        x => x.Filter == null && x.StyleClass != null && x.StyleClass.Equals(withFilter.StyleClass)));
                     if (FHt.jHD.F2en(source))
                     {
                         var first = FHt.jHD.First(source);
@@ -395,7 +395,7 @@ namespace lrV7
                 {
                     var source = FHt.jHD.c2ed(FHt.jHD.G2Em(
                         vectors,
-                        x => x.Filter == null && x.onB1 != null && x.onB1.Equals(withFilter.onB1)));
+                        x => x.Filter == null && x.StyleClass != null && x.StyleClass.Equals(withFilter.StyleClass)));
                     if (FHt.jHD.F2en(source))
                     {
                         var first = FHt.jHD.First(source);
@@ -527,7 +527,7 @@ namespace lrV7
             }
 
             // Clipped shapes take brushes and fill from the first unclipped shape with the same
-            // onB1, and that shape is then removed. Brushes already set on the clipped shape are
+            // StyleClass, and that shape is then removed. Brushes already set on the clipped shape are
             // kept.
             if (!merge)
             {
@@ -537,7 +537,7 @@ namespace lrV7
                     var source = FHt.jHD.c2ed(
                         FHt.jHD.G2Em(
                             vectors,
-                            other => other.HnBV == null && other.onB1 != null && other.onB1.Equals(withClip.onB1)));
+                            other => other.HnBV == null && other.StyleClass != null && other.StyleClass.Equals(withClip.StyleClass)));
                     if (!FHt.jHD.F2en(source))
                     {
                         continue;

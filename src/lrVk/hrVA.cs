@@ -89,6 +89,18 @@ namespace lrVk
         }
 
         /// <summary>
+        /// The scope a control paints in: the state is saved and painting is clipped to the
+        /// control's own area (CYQ8); Dispose puts the saved state back.
+        /// </summary>
+        public static IDisposable LnvC(object graphics, Qw3.kwG control)
+        {
+            lrbk.FrbA gfx = (lrbk.FrbA)graphics;
+            var state = gfx.Save();
+            gfx.gFQB(control.CYQ8(), CombineMode.Intersect);
+            return new OUX.PUf(() => gfx.MF5f(state), null);
+        }
+
+        /// <summary>
         /// Sets the colour filter used for what is drawn next; Dispose puts the previous filter
         /// back.
         /// </summary>

@@ -62,7 +62,7 @@ degreesTextBox.qvzJ ( new System.EventHandler( OnDegreesTextChanged ) );
 Content.AddControl ( JbL.sbj.IMGv ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 91238 ) ),rotationGrid,true ),true );
 VnM.jni animationRow=JbL.sbj.JMGO ( out easingComboBox,out durationInput,null,10 );
 easingComboBox.Bs1I ( new System.EventHandler<tvx.evs>( OnEasingChanged ) );
-easingComboBox.Ms3A ( Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings (  ) );
+easingComboBox.Ms3A ( Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings (  ) );
 durationInput.qvzJ ( new System.EventHandler( OnDurationChanged ) );
 Content.AddControl ( animationRow,true );
 Kfp.bfW g;

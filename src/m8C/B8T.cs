@@ -103,7 +103,7 @@ namespace m8C
         /// <summary>
         /// Left empty on purpose, so this class adds no behaviour for this call.
         /// </summary>
-        protected override void VC6Y()
+        protected override void DoEvents()
         {
         }
     }

@@ -3,7 +3,6 @@ namespace mG9;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Quaratia.Platform.Utility;
 using PGv;
 using YJv;
 using LJz;
@@ -36,7 +35,7 @@ public class HGE
         // anchor is given.
         this.anchor = anchor ?? this.targetUrl;
         widgetProps = zgc.ITqD<WidgetSpecificProps>(props);
-        names = zgc.ATqn<string>(name);
+        names = zgc.WTqS<string>(name);
         children = new List<HGE>();
         // Must run last: the parent copies this node's names, which must already hold its own
         // name.

@@ -116,11 +116,11 @@ namespace mQ4 {
 				{
 					gxqi.Qxqy bounds = ClientRectangle;
 					bool collapsed = !zfX();
-					Quaratia.Platform.HeaderControlIndicatorType indicator = Quaratia.Platform.HeaderControlIndicatorType.DownArrow;
+					Quaratia.Platform.HeaderControlIndicatorType indicator = Quaratia.Platform.HeaderControlIndicatorType.Arrow;
 					double scale = AppRuntime.AppHost.Assets.jvSp();
 					pxAF.gxAJ font = AppRuntime.AppHost.Assets.yvN3();
 					yxAb.GxAR textColor = norratra.HtN.avcn().MediumTextColor.Pm7S();
-					object tag = null;
+					string tag = null;
 					Quaratia.Platform.ControlState state = controlState;
 					{
 						// Attributed text is built only when the attributed flag is set. Otherwise

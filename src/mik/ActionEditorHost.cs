@@ -16,7 +16,7 @@ namespace mik
       PiF.CiJ editor = new PiF.CiJ(context);
       
       // The editor is given the edited data before it is returned to the base class.
-      editor.KtpZ((Models.Interactions.Repeaters.SetItemsPerPageActionModel)(object)uMIE().QFi());
+      editor.KtpZ((Models.Interactions.Repeaters.SetItemsPerPageActionModel)(object)uMIE().GetSelectedItem());
       return editor;
     }
   }

@@ -155,7 +155,7 @@ namespace mlw
 
         private void OnHeaderBarAction(object sender, O155.J15P e)
         {
-            if (Overflow.GLln() == Quaratia.Platform.AxDialogResult.Cancel)
+            if (Overflow.ShowDialog() == Quaratia.Platform.AxDialogResult.Cancel)
             {
                 return;
             }

@@ -57,20 +57,20 @@ namespace mrIi
             TrIJ.ggys().orfv().FOYS(CanvasTree_CommandBegan);
             TrIJ.ggys().Nrfw().crSQ(Controller_StyleChanged);
             TrIJ.kgyQ(ClickThrough);
-            Client.qLnu().nMei().Info.sMnj(SelectAll);
-            Client.qLnu().InsertLink.Info.sMnj(InsertLink_ActionSelected);
-            Client.qLnu().StartInteraction.Info.sMnj(StartInteraction_ActionSelected);
+            Client.qLnu().nMei().Info.OnFire += SelectAll;
+            Client.qLnu().InsertLink.Info.OnFire += InsertLink_ActionSelected;
+            Client.qLnu().StartInteraction.Info.OnFire += StartInteraction_ActionSelected;
 
             jrI2 = new Ir0B.dr0i(Client) { Visible = false };
             jrI2.sr0Q().orfv().FOYS(CommandBegan);
             jrI2.sr0Q().Nrfw().crSQ(Controller_StyleChanged);
             jrI2.Fr07(Page_XRefSetChanged);
 
-            Client.qLnu().ShowPageInteractionsEditor.Info.sMnj(ShowPageInteractionsEditor);
+            Client.qLnu().ShowPageInteractionsEditor.Info.OnFire += ShowPageInteractionsEditor;
             Client.LLex().IV0B(HrIW);
             Client.LLex().kV0G(FindAndReplace);
             Client.pLnx(NewPage);
-            Client.qLnu().SyncOuterObject.Info.sMnj(bLSO);
+            Client.qLnu().SyncOuterObject.Info.OnFire += bLSO;
             Client.QLna().QyoE(Document_ActionRan);
 
             base.TL0Z();

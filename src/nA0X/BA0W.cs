@@ -12,7 +12,7 @@ namespace nA0X {
         internal System.Collections.Generic.List<oA6g.aA6r> attachments;
         internal bool isHandled;
         internal bool isExcluded;
-        private zVlr.PVlx sidePolynomial;
+        private global::Algebra.Polynomial sidePolynomial;
         private System.Collections.Generic.List<double> crossings;
         public double cAWM;
         public double tAWq;
@@ -263,11 +263,11 @@ listCopy[pair.First].Y));
 
 
         internal    void UpdateCoveredRange(double a) {
-            zVlr.PVlx offsetPolynomial = hAe7(a, out sidePolynomial);
+            global::Algebra.Polynomial offsetPolynomial = hAe7(a, out sidePolynomial);
             // An end counts as covered only when the offset polynomial is positive there and the
             // side polynomial's sign matches the sign of a.
-            bool startCovered = offsetPolynomial.fVlg(0d) > 0d && (sidePolynomial.fVlg(0d) > 0d == a > 0d);
-            bool endCovered = offsetPolynomial.fVlg(1d) > 0d && (sidePolynomial.fVlg(1d) > 0d == a > 0d);
+            bool startCovered = offsetPolynomial.Evaluate(0d) > 0d && (sidePolynomial.Evaluate(0d) > 0d == a > 0d);
+            bool endCovered = offsetPolynomial.Evaluate(1d) > 0d && (sidePolynomial.Evaluate(1d) > 0d == a > 0d);
             // Roots of both polynomials within [0, 1] at tolerance 1E-05 are merged and sorted
             // into one list of crossings.
             sVle.qVln offsetRoots = new sVle.qVln(offsetPolynomial, 1E-05);
@@ -332,7 +332,7 @@ listCopy[pair.First].Y));
         private bool IsCloseAt(double distance, double t) {
             // Only points on the opposite side from side (the side polynomial times side is
             // negative) can count as close.
-            if (!(sidePolynomial.fVlg(t) * side < 0d)) return false;
+            if (!(sidePolynomial.Evaluate(t) * side < 0d)) return false;
             return AA0N(t) < distance;
         }
 

@@ -179,7 +179,7 @@ namespace nNuz
 
 		private void IncludeSelected(object sender, c14w e)
 		{
-			wOMe row = this.itemTable.GUuf();
+			wOMe row = this.itemTable.SelectedItem;
 			if (row == null)
 			{
 				return;
@@ -193,7 +193,7 @@ namespace nNuz
 
 		private void ExcludeSelected(object sender, c14w e)
 		{
-			wOMe row = this.itemTable.GUuf();
+			wOMe row = this.itemTable.SelectedItem;
 			if (row == null)
 			{
 				return;

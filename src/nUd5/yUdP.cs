@@ -375,7 +375,7 @@ namespace nUd5
                 KABK.fABu fabu1 = fabu;
                 // Null text is drawn as an empty string.
                 string text = this.Text ?? "";
-                Quaratia.Platform.StringAlignmentPair alignments = this.wO9U();
+                global::Geometry.Rect alignments = this.wO9U();
                 pak1.PFgp(text, this.Font, fabu1.pABp(), alignments, c);
             }
         }

@@ -7,7 +7,7 @@ namespace nrXV
 		/// <summary>
 		/// Placeholder category with a fixed key, so every use of it compares equal to every other.
 		/// </summary>
-		public static readonly Category Empty = new Category(new Guid("509db940-a42f-42f9-a99d-1e48fc85711b"), NxsV.NxsO.WxsN("14091"), "");
+		public static readonly Category Empty = new Category(new Guid("509db940-a42f-42f9-a99d-1e48fc85711b"), Quaratia.Localization.Strings.Get("14091"), "");
 
 		private readonly string name;
 

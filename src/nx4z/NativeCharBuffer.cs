@@ -85,6 +85,22 @@ namespace nx4z
       Insert(str, (sNA)(index, 0));
     }
 
+    /// <summary>
+    /// Puts c in place of the range toReplace; a range of length 0 inserts at its start.
+    /// </summary>
+    public unsafe void Insert(char c, sNA toReplace)
+    {
+      ReplaceRange(&c, 1, toReplace);
+    }
+
+    public unsafe void Insert(string str, sNA toReplace)
+    {
+      fixed (char* text = str)
+      {
+        ReplaceRange(text, str.Length, toReplace);
+      }
+    }
+
     private static int ToBytes(int chars)
     {
       // UTF-16 uses 2 bytes per char, so 10 chars are 20 bytes.
@@ -103,7 +119,15 @@ namespace nx4z
       state.src = (char*)Pointer.ToPointer();
       if (Length + growth <= Capacity)
       {
+        // The tail after the replaced range moves in place to its new offset first (Memmove
+        // copies overlapping ranges safely), as the growing path below copies it.
+        MemoryCopy(
+          state.src + state.toReplace.OTbM + state.toReplace.gTby,
+          state.src + state.toReplace.OTbM + state.textLength,
+          ToBytes(Capacity - state.toReplace.OTbM - state.textLength),
+          ToBytes(Length - state.toReplace.OTbM - state.toReplace.gTby));
         WriteReplacement(state.src, Capacity, ref state);
+        Length += growth;
         return;
       }
       // Grows by half, e.g. 10 chars become 15.
@@ -121,6 +145,7 @@ namespace nx4z
       FreeBuffer();
       Pointer = newPtr;
       Capacity = newCapacity;
+      Length += growth;
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]

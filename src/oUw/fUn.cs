@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using jUf;
+using Numerics;
 
 namespace oUw
 {
@@ -18,7 +18,7 @@ namespace oUw
 
 		protected double gTuM;
 
-		protected readonly nUO aTuy;
+		protected readonly Polynomial aTuy;
 
 		protected List<kN4> HTuT;
 
@@ -58,7 +58,7 @@ namespace oUw
 		/// <summary>
 		/// All bounds start as NaN, which means unbounded until set.
 		/// </summary>
-		protected fUn(nUO source)
+		protected fUn(Polynomial source)
 		{
 			VxDz.txDm.oWct5B();
 			kTJL = double.NaN;

@@ -393,6 +393,12 @@ namespace orK9
 
 
         /// <summary>
+        /// A clip shape has no stored form, so writing one fails, as replaying an exclude-clip
+        /// instruction does.
+        /// </summary>
+        private void RnM7(zrxP.Erx4 a) => throw new NotSupportedException();
+
+        /// <summary>
         /// The segment count goes first, then per segment a type byte and its fields; an unknown
         /// segment type throws after the count and earlier segments are already written.
         /// </summary>

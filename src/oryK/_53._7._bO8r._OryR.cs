@@ -49,9 +49,9 @@ namespace oryK
             this.iUWR(new List<iU02.GridSize> { iU02.GridSize.PUWI });
             this.vOFS(this.propertiesToolbar, true);
             Client.aLnI(new EventHandler(this.OnClientSelectionChanged));
-            Client.qLnu().SyncOuterObject.Info.sMnj(new EventHandler(this.OnSyncOuterObject));
-            Client.qLnu().FocusLocAndSizeEditor.Info.sMnj(new EventHandler(this.OnFocusLocAndSizeEditor));
-            Client.qLnu().BM0U().Info.sMnj(new EventHandler(this.OnShowPropToolbarChanged));
+            Client.qLnu().SyncOuterObject.Info.OnFire += new EventHandler(this.OnSyncOuterObject);
+            Client.qLnu().FocusLocAndSizeEditor.Info.OnFire += new EventHandler(this.OnFocusLocAndSizeEditor);
+            Client.qLnu().BM0U().Info.OnFire += new EventHandler(this.OnShowPropToolbarChanged);
             // Runs after the handler at 57 is attached, so assigning the saved setting raises that
             // handler and applies the stored visibility at startup.
             Client.qLnu().BM0U().Info.Value = ClientSettings.ShowPropToolbar;

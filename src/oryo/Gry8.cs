@@ -18,6 +18,10 @@ namespace oryo
         /// </summary>
         public static Gry8 jnq4() { return zero; }
 
+        public Gry8(float value)
+        {
+            number = value;
+        }
 
         /// <summary>
         /// Converts by truncating toward zero, for example 2.9f becomes 2; NaN or out-of-range

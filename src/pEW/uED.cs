@@ -12,7 +12,7 @@ namespace pEW
 		
 		public static T JvTV<T, T2>(this IEnumerable<T2> objects, YgM.igb<T2, T> property) where T : class where T2 : YJv.oJ2
 		{
-			T2 obj = objects.RTqu<T2>();
+			T2 obj = zgc.RTqu<T2>(objects);
 
 			if (obj == null)
             {
@@ -22,7 +22,7 @@ namespace pEW
 			T value = property(obj);
 			// Compares by reference from the second item on, so equal but distinct instances count
 			// as different.
-			if (!objects.fTqz<T2>(1).WTqi<T2>(other => property(other) != value))
+			if (!zgc.WTqi<T2>(zgc.fTqz<T2>(objects, 1), other => property(other) != value))
 			{
 				return value;
 			}

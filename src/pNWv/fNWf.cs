@@ -47,8 +47,8 @@ namespace pNWv
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(175828)),
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(175842)),
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(175850))});
-            searchWidget.gOgF(false);
-            searchWidget.fOg0(true);
+            searchWidget.IsEditable = false;
+            searchWidget.IsDropDownList = true;
             searchWidget.MOrh(0);
             this.searchBox = searchWidget;
             hUl8.cUl4 typeGroup = new hUl8.cUl4();

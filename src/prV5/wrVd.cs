@@ -1,5 +1,5 @@
 using Quaratia.Platform.Drawing;
-using drV4;
+using Quaratia.View.Core;
 using fraD;
 using hUM;
 using irVs;
@@ -29,9 +29,9 @@ namespace prV5
         {
             startPoint = this.anNl;
             endPoint = this.vnNR;
-            if (this.NnBY() != null)
+            if (this.Effects != null)
             {
-                LU5 lu = this.NnBY().dcRX();
+                LU5 lu = this.Effects.dcRX();
                 startPoint = lu * this.anNl;
                 endPoint = lu * this.vnNR;
             }
@@ -43,7 +43,7 @@ namespace prV5
         /// </summary>
         public XElement lnNu(out XElement extraElement)
         {
-            XElement xelement = new XElement(QrVE.RnBi + xraI.qESJ(442722));
+            XElement xelement = new XElement(VectorElement.StandardNamespace + xraI.qESJ(442722));
             Dictionary<string, string> attributes = this.vnBJ(out extraElement);
             attributes[xraI.qESJ(442734)] = aUs.f2Y2(this.anNl.X);
             attributes[xraI.qESJ(442742)] = aUs.f2Y2(this.anNl.Y);

@@ -7,7 +7,7 @@ using System.Xml.Linq;
 using Quaratia.Platform.Drawing;
 using BrxG;
 using DrxM;
-using drV4;
+using Quaratia.View.Core;
 using erbb;
 using irVs;
 using irxv;
@@ -308,7 +308,7 @@ namespace prVB
             IEnumerable<List<frKT>> loops = curveLoops.Select(loop => drnJ.trno.xceG(loop));
             // The transform is applied after the offset, so the displacement is measured in
             // untransformed units.
-            anbP = (NnBY() != null) ? FHt.jHD.c2ed(loops.Select(TransformLoop)) : FHt.jHD.c2ed(loops);
+            anbP = (Effects != null) ? FHt.jHD.c2ed(loops.Select(TransformLoop)) : FHt.jHD.c2ed(loops);
         }
 
         private IEnumerable<ErKC> DisplaceCurves(List<ErKC> curves, irxv.srxh center, double displacement)
@@ -342,7 +342,7 @@ namespace prVB
             {
                 AddPathData(item.TnaU());
             }
-            znBn(new BrSb(b, (XrSK)null));
+            Effects = new BrSb(b, (XrSK)null);
         }
 
         /// <summary>
@@ -351,7 +351,7 @@ namespace prVB
         /// </summary>
         public XElement tnb9(bool a, out XElement b)
         {
-            XElement xElement = new XElement(QrVE.RnBi + "path");
+            XElement xElement = new XElement(VectorElement.StandardNamespace + "path");
             MrnF.Trn1.LcuJ(xElement, "d", lnbU());
             if (mnBh() != FillRuleSvg.Unspecified)
             {
@@ -567,13 +567,13 @@ namespace prVB
         }
 
         /// <summary>
-        /// Rebuilds loops first so the bounds from GFQ5 use current steps.
+        /// Rebuilds loops first so the bounds from UpdateDerivedData use current steps.
         /// </summary>
         internal prxs onbK()
         {
             Hnbd();
-            GFQ5(true);
-            return cnBl.vnBb();
+            UpdateDerivedData(true);
+            return Derived.vnBb();
         }
 
         /// <summary>
@@ -582,28 +582,28 @@ namespace prVB
         /// </summary>
         public void Rnbf(XrSK a)
         {
-            if (NnBY() == null)
+            if (Effects == null)
             {
-                znBn(a);
+                Effects = a;
                 return;
             }
             LU5 lU = a.dcRX();
-            LU5 lU2 = NnBY().dcRX();
+            LU5 lU2 = Effects.dcRX();
             LU5 combined = lU * lU2;
             if (combined.G2cb())
             {
-                znBn(null);
+                Effects = null;
             }
             else
             {
-                a.fcRH(NnBY());
-                znBn(a);
+                a.fcRH(Effects);
+                Effects = a;
             }
         }
 
         private List<frKT> TransformLoop(List<frKT> loop)
         {
-            return NnBY().icRa(loop);
+            return Effects.icRa(loop);
         }
     }
 }

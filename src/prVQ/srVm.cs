@@ -160,7 +160,7 @@ namespace prVQ
         /// </summary>
         public XElement pnbI(out XElement shapeAttibutes)
         {
-            XElement resultNode = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(271468));
+            XElement resultNode = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(271468));
 
             // The fill rule is written only when it was set, so unspecified shapes leave that
             // attribute out.

@@ -79,6 +79,17 @@ namespace qKD
 
     private class fZs : cwp.AwM
     {
+      /// <summary>
+      /// Lays the buttons out side by side with no gap, so the shared outline wraps them as one
+      /// group, and repaints whenever one of them changes.
+      /// </summary>
+      public fZs(List<YKi> buttons)
+        : base(false, 0.0, true, buttons)
+      {
+        Lraj.eraw.uYtZJ6();
+        buttons.ForEach(this.SubscribeTo);
+      }
+
       private void OnButtonChanged(object sender, EventArgs e)
       {
         this.WYUT(false, false);

@@ -618,7 +618,7 @@ namespace qc4h
 					new EventHandler(this.OnSendChangesClick),
 					new EventHandler(this.OnCheckInClick)
 				};
-				WMvJ.EMv8[] commands = new WMvJ.EMv8[]
+				CommandModel.Command[] commands = new CommandModel.Command[]
 				{
 					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
 					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
@@ -628,7 +628,7 @@ namespace qc4h
 				};
 				for (int index = 0; index < handlers.Length; index++)
 				{
-					commands[index].sMnj(handlers[index]);
+					commands[index].OnFire += handlers[index];
 				}
 				this.hLev().IMhD(HMfC.RMfD.rMfR(commandKeys, commands));
 				global::Menus.MenuItem getChangesItem = new global::Menus.MenuItem(this.hLev().MMhC(lLQ0.ELQe.ULf1(101586)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65272)), null);

@@ -162,7 +162,7 @@ namespace qky
             ControlState controlState = ROir.COix.oOiH(this);
             // The arrow is passed the inverse of the collapsed flag. A null title is drawn as an
             // empty string. The styled string is built only when that mode is on.
-            gUig.yUir.Current.JUBY(painter.a1Jl(), this.Text ?? "", this.wO9U(), !this.vk1(), HeaderControlIndicatorType.Down, B12G.C123.v128().sU35(), B12G.C123.v128().TUYB(), gUig.yUir.zUBD().MediumTextColor.pABp(), null, controlState, this.rkA() ? this.AttributedString : null);
+            gUig.yUir.Current.JUBY(painter.a1Jl(), this.Text ?? "", this.wO9U(), !this.vk1(), HeaderControlIndicatorType.Arrow, B12G.C123.v128().sU35(), B12G.C123.v128().TUYB(), gUig.yUir.zUBD().MediumTextColor.pABp(), null, controlState, this.rkA() ? this.AttributedString : null);
         }
 
         public override string ToString()

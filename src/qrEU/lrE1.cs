@@ -59,7 +59,7 @@ namespace qrEU {
             this.changeHandlers = new SimpleWeakEvent();
             this.client = a;
             // Read-only tracks sync info: editing is allowed only while DLeb reports true.
-            this.Client.qLnu().SyncOuterObject.Info.sMnj(this.OnSyncInfoChanged);
+            this.Client.qLnu().SyncOuterObject.Info.OnFire += this.OnSyncInfoChanged;
             this.Client.QLna().EyoY(this.OnDocumentChanged);
             this.Client.tLn1(this.OnActiveViewChanged);
             this.Client.fLns(this.OnClientNotified);

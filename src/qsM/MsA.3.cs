@@ -204,12 +204,12 @@ namespace qsM
 
 		private void p9t()
 		{
-			this.qLnu().FindAll.Info.sMnj(new EventHandler(this.OnFindAll));
-			this.qLnu().Find.Info.sMnj(new EventHandler(this.OnFind));
-			this.qLnu().Replace.Info.sMnj(new EventHandler(this.OnReplace));
-			this.qLnu().AlignTextLeft.Info.sMnj(new EventHandler(this.OnAlignTextLeft));
-			this.qLnu().AlignTextCenter.Info.sMnj(new EventHandler(this.OnAlignTextCenter));
-			this.qLnu().AlignTextRight.Info.sMnj(new EventHandler(this.OnAlignTextRight));
+			this.qLnu().FindAll.Info.OnFire += new EventHandler(this.OnFindAll);
+			this.qLnu().Find.Info.OnFire += new EventHandler(this.OnFind);
+			this.qLnu().Replace.Info.OnFire += new EventHandler(this.OnReplace);
+			this.qLnu().AlignTextLeft.Info.OnFire += new EventHandler(this.OnAlignTextLeft);
+			this.qLnu().AlignTextCenter.Info.OnFire += new EventHandler(this.OnAlignTextCenter);
+			this.qLnu().AlignTextRight.Info.OnFire += new EventHandler(this.OnAlignTextRight);
 		}
 
 		private void OnAlignTextRight(object sender, EventArgs e)

@@ -10,6 +10,18 @@ namespace rlw {
         public static ElI.PersistMap jYt2(this IEnumerable<KeyValuePair<Guid,Guid>> pairs) 
             => PYtO<Guid>(pairs, id => (dryh.Vryk)id);
         
+        /// <summary>
+        /// The reverse of MYtq: each Guid key goes in as a key of the map and each value through f.
+        /// A repeated key overwrites the earlier value, and a null from f leaves the key out.
+        /// </summary>
+        public static ElI.PersistMap PYtO<TValue>( this IEnumerable<KeyValuePair<Guid,TValue>> pairs
+                                              , kHp.VHP<TValue,dryh.Vryk> f) {
+            var r = new ElI.PersistMap();
+            foreach (var kvp in pairs)
+                r.Add((Yry4.WryE)kvp.Key, f (kvp.Value));
+            return r;
+        }
+        
         public static Dictionary<Guid,TValue> MYtq<TValue>( this object dic
                                                    , kHp.VHP<dryh.Vryk,TValue> f) {
             var r = new Dictionary<Guid,TValue>();

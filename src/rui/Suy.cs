@@ -19,6 +19,11 @@ namespace rui
         private readonly bool flag;
         private YuM display;
         
+        public Suy(string name, bool flag) : base(name)
+        {
+            this.flag = flag;
+        }
+
         public bool mtGt()
         {
             return flag;

@@ -83,7 +83,7 @@ namespace rx7U
 			list.Sort(new WxjM());
 			// Starting from the last element makes the first pass link last to first, which closes
 			// the ring. With sorted A, B, C, D, ymz1 maps D→A, A→B, B→C, C→D.
-			AxqI previous = list.Last();
+			AxqI previous = zgc.Last(list);
 			foreach (AxqI current in list)
 			{
 				ymz1[dictionary[previous]] = dictionary[current];
@@ -106,7 +106,7 @@ namespace rx7U
 		{
 			foreach (List<TSegment> segments in groups)
 			{
-				TSegment previous = segments.Last();
+				TSegment previous = zgc.Last(segments);
 				foreach (TSegment segment in segments)
 				{
 					Jx7X node = new Jx7X
@@ -134,7 +134,7 @@ namespace rx7U
 		{
 			foreach (List<TSegment> segments in groups)
 			{
-				TSegment previous = segments.Last();
+				TSegment previous = zgc.Last(segments);
 				foreach (TSegment segment in segments)
 				{
 					Jx7X node = new Jx7X

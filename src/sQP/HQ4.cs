@@ -83,6 +83,12 @@ namespace sQP
     private bool FOrf;
     private bool POrT;
     private readonly p9K.U9N YOrZ;
+
+    public p9K.U9N Selection
+    {
+        get { return YOrZ; }
+    }
+
     private bool QOrP;
     private bool qOrW;
     private XrKJ.WrKo OOrw;

@@ -17,7 +17,7 @@ namespace sVle
 
         private readonly double[] stepFactors;
 
-        public qVln(zVlr.PVlx source, double tolerance = 0.00001) : base(source)
+        public qVln(global::Algebra.Polynomial source, double tolerance = 0.00001) : base(source)
         {
             // Eleven factors, matching the modulus used in SecantRoot, so each iteration's step
             // cap differs slightly from the last.
@@ -35,20 +35,32 @@ namespace sVle
                 1.03,
                 1.02
             };
-            this.function = new Func<double, double>(source.fVlg);
+            this.function = new Func<double, double>(source.Evaluate);
             // The derivative is fixed at construction, and every slope test below uses it rather
             // than finite differences.
-            zVlr.PVlx derivativeCalculator = source.YVlN();
-            this.derivative = new Func<double, double>(derivativeCalculator.fVlg);
-            this.isDegenerate = source.iVlO();
+            global::Algebra.Polynomial derivativeCalculator = source.Derivative();
+            this.derivative = new Func<double, double>(derivativeCalculator.Evaluate);
+            this.isDegenerate = source.IsZero();
             this.tolerance = tolerance;
+        }
+
+        /// <summary>
+        /// A solver for the same function with the same settings and no roots or range yet.
+        /// </summary>
+        private qVln(qVln other) : base(other.Axis)
+        {
+            this.stepFactors = other.stepFactors;
+            this.function = other.function;
+            this.derivative = other.derivative;
+            this.isDegenerate = other.isDegenerate;
+            this.tolerance = other.tolerance;
         }
 
         /// <summary>
         /// Records a root and the band around it where the function stays at zero, so gap searches
         /// never rescan inside that band.
         /// </summary>
-        protected override void OL7p(double root, int multiplicity = 1)
+        protected override void AddTick(double root, int multiplicity = 1)
         {
             // An even multiplicity marks a touching root where the sign does not change.
             bool odd = multiplicity % 2 == 1;
@@ -69,17 +81,17 @@ namespace sVle
             }
 
             // The band reaches one tolerance beyond each end of the zero run.
-            var item = new XVl9.AxisTicks.dIHH
+            var item = new XVl9.AxisTicks.Tick
             {
-                SIHT = root,
-                oIHj = multiplicity,
-                qIHb = odd,
-                VIHi = lower - this.tolerance,
-                UIHB = upper + this.tolerance
+                Value = root,
+                Index = multiplicity,
+                IsMajor = odd,
+                Coordinate = lower - this.tolerance,
+                Extent = upper + this.tolerance
             };
             // Roots are appended without any duplicate check, so the same root can be recorded
             // more than once.
-            this.qVlf.Add(item);
+            this.Ticks.Add(item);
         }
 
         /// <summary>
@@ -90,7 +102,7 @@ namespace sVle
         private double WalkZeroRun(double start, bool upward, out bool extended)
         {
             double step = upward ? this.tolerance : -this.tolerance;
-            double bound = upward ? this.hVlo : this.lVlh;
+            double bound = upward ? this.VisibleMax : this.VisibleMin;
             double reached = 0.0;
             extended = false;
             while (true)
@@ -126,9 +138,9 @@ namespace sVle
             this.ScanForMissedRoots();
             // Roots must be in ascending order so each gap runs from one root's upper band edge to
             // the next root's lower band edge.
-            this.qVlf = this.qVlf.OrderBy(x => x.SIHT).ToList();
-            double low = this.lVlh;
-            double high = this.hVlo;
+            this.Ticks = this.Ticks.OrderBy(x => x.Value).ToList();
+            double low = this.VisibleMin;
+            double high = this.VisibleMax;
             bool searching = !this.isDegenerate;
             // Passes repeat while a pass finds new roots, because each new root splits a gap that
             // may hide more.
@@ -137,13 +149,13 @@ namespace sVle
                 searching = this.SearchGaps(low, high);
             }
 
-            this.lVlh = low;
-            this.hVlo = high;
+            this.VisibleMin = low;
+            this.VisibleMax = high;
         }
 
         private bool SearchGaps(double low, double high)
         {
-            int count = this.qVlf.Count;
+            int count = this.Ticks.Count;
             if (count == 0)
             {
                 // A rootless interval is searched only if it is wider than three tolerances and
@@ -155,11 +167,11 @@ namespace sVle
             }
             else
             {
-                XVl9.AxisTicks.dIHH previous = this.qVlf.First();
-                double previousSlope = this.derivative(previous.SIHT);
-                if (low < previous.VIHi)
+                XVl9.AxisTicks.Tick previous = this.Ticks.First();
+                double previousSlope = this.derivative(previous.Value);
+                if (low < previous.Coordinate)
                 {
-                    double gapEnd = previous.VIHi;
+                    double gapEnd = previous.Coordinate;
                     // With a positive slope at the first root, the function should be negative
                     // just below it. If it is positive at low instead, another crossing must lie
                     // in between.
@@ -178,15 +190,15 @@ namespace sVle
                 }
 
                 // A copy is iterated because SearchInterval appends to the list during the loop.
-                foreach (XVl9.AxisTicks.dIHH current in this.qVlf.Skip(1).ToList())
+                foreach (XVl9.AxisTicks.Tick current in this.Ticks.Skip(1).ToList())
                 {
-                    double position = current.SIHT;
+                    double position = current.Value;
                     double slope = this.derivative(position);
                     // Roots that lie inside the previous root's band leave no gap to search.
-                    if (position > previous.UIHB)
+                    if (position > previous.Extent)
                     {
-                        double gapStart = previous.UIHB;
-                        double gapEnd = current.VIHi;
+                        double gapStart = previous.Extent;
+                        double gapEnd = current.Coordinate;
                         bool positiveAfter = previousSlope > 0.0;
                         if (global::Utilities.Numerics.NumericExtensions.IsNear(previousSlope, 0.0, 0.00001))
                         {
@@ -211,9 +223,9 @@ namespace sVle
                     previousSlope = slope;
                 }
 
-                if (high > previous.UIHB)
+                if (high > previous.Extent)
                 {
-                    double gapStart = previous.UIHB;
+                    double gapStart = previous.Extent;
                     bool positiveAfter = previousSlope > 0.0;
                     if (global::Utilities.Numerics.NumericExtensions.IsNear(previousSlope, 0.0, 0.00001))
                     {
@@ -229,10 +241,10 @@ namespace sVle
                 }
             }
 
-            this.qVlf = this.qVlf.OrderBy(x => x.SIHT).ToList();
+            this.Ticks = this.Ticks.OrderBy(x => x.Value).ToList();
             // Progress is measured only by a growing count; duplicates of existing roots also
             // count.
-            return this.qVlf.Count > count;
+            return this.Ticks.Count > count;
         }
 
         private void SearchInterval(double low, double high)
@@ -242,15 +254,15 @@ namespace sVle
             qVln clone = new qVln(this);
             // Shrinking by one tolerance on each side keeps the bounding roots from being found
             // again.
-            clone.aVlT(low + this.tolerance, high - this.tolerance);
+            clone.SetVisibleRange(low + this.tolerance, high - this.tolerance);
             clone.ScanForMissedRoots();
-            qVlf.AddRange(clone.qVlf.Where(soln => soln.SIHT >= clone.lVlh && soln.SIHT <= clone.hVlo));
+            Ticks.AddRange(clone.Ticks.Where(soln => soln.Value >= clone.VisibleMin && soln.Value <= clone.VisibleMax));
         }
 
         private void ScanForMissedRoots()
         {
-            this.SampleInterval(10, this.lVlh, this.hVlo, out double startValue, out double[] samples);
-            double width = (this.hVlo - this.lVlh) / 10.0;
+            this.SampleInterval(10, this.VisibleMin, this.VisibleMax, out double startValue, out double[] samples);
+            double width = (this.VisibleMax - this.VisibleMin) / 10.0;
             // j stops at 8 because samples[j + 1] is needed; the last sample is handled separately
             // below.
             for (int j = 0; j < 9; j++)
@@ -263,9 +275,9 @@ namespace sVle
                 bool negativeRise = current < 0.0 && current > previous && current > samples[j + 1];
                 if (positiveDip || negativeRise)
                 {
-                    // Resampling calls OL7p for any root it meets; the returned values are not
+                    // Resampling calls AddTick for any root it meets; the returned values are not
                     // needed.
-                    this.SampleInterval(10, this.lVlh + width * j, this.lVlh + width * (j + 2), out _, out _);
+                    this.SampleInterval(10, this.VisibleMin + width * j, this.VisibleMin + width * (j + 2), out _, out _);
                 }
             }
 
@@ -273,12 +285,12 @@ namespace sVle
             // samples.
             if ((startValue > 0.0 && startValue < samples[0]) || (startValue < 0.0 && startValue > samples[0]))
             {
-                this.SampleInterval(5, this.lVlh, this.lVlh + width, out _, out _);
+                this.SampleInterval(5, this.VisibleMin, this.VisibleMin + width, out _, out _);
             }
 
             if ((samples[9] > 0.0 && samples[9] < samples[8]) || (samples[9] < 0.0 && samples[9] > samples[8]))
             {
-                this.SampleInterval(5, this.hVlo - width, this.hVlo, out _, out _);
+                this.SampleInterval(5, this.VisibleMax - width, this.VisibleMax, out _, out _);
             }
 
             // The degenerate flag is set only when the start value and all ten samples pass this
@@ -316,7 +328,7 @@ namespace sVle
 
             if (global::Utilities.Numerics.NumericExtensions.IsNear(startValue, 0.0, 0.00001))
             {
-                this.OL7p(start, 1);
+                this.AddTick(start, 1);
             }
 
             double previousPoint = start;
@@ -329,7 +341,7 @@ namespace sVle
                 double slope = slopes[index];
                 if (global::Utilities.Numerics.NumericExtensions.IsNear(value, 0.0, 0.00001))
                 {
-                    this.OL7p(point, 1);
+                    this.AddTick(point, 1);
                 }
                 else if (!global::Utilities.Numerics.NumericExtensions.IsNear(previousValue, 0.0, 0.00001) && (previousValue < 0.0 ^ value < 0.0))
                 {
@@ -341,11 +353,11 @@ namespace sVle
                     {
                         if (midValue < 0.0 ^ value < 0.0)
                         {
-                            this.OL7p(this.SecantPoint(mid, point, midValue, value), 1);
+                            this.AddTick(this.SecantPoint(mid, point, midValue, value), 1);
                         }
                         else
                         {
-                            this.OL7p(this.SecantPoint(previousPoint, mid, previousValue, midValue), 1);
+                            this.AddTick(this.SecantPoint(previousPoint, mid, previousValue, midValue), 1);
                         }
                     }
                     else
@@ -471,7 +483,7 @@ namespace sVle
                             // tolerance of this cell.
                             if (!global::Utilities.Numerics.NumericExtensions.IsNaN(root) && root > previousPoint - this.tolerance && root < point + this.tolerance)
                             {
-                                this.OL7p(global::Utilities.Numerics.NumericExtensions.Clamp(root, this.lVlh, this.hVlo), 1);
+                                this.AddTick(global::Utilities.Numerics.NumericExtensions.Clamp(root, this.VisibleMin, this.VisibleMax), 1);
                             }
                         }
                     }
@@ -485,9 +497,9 @@ namespace sVle
             // The end point is added only when no stored root already matches it, since the loop
             // may have recorded it.
             if (global::Utilities.Numerics.NumericExtensions.IsNear(values[intervals - 1], 0.0, 0.00001) &&
-                !this.qVlf.Any(x => global::Utilities.Numerics.NumericExtensions.IsNear(x.SIHT, points[intervals - 1], 0.00001)))
+                !this.Ticks.Any(x => global::Utilities.Numerics.NumericExtensions.IsNear(x.Value, points[intervals - 1], 0.00001)))
             {
-                this.OL7p(points[intervals - 1], 1);
+                this.AddTick(points[intervals - 1], 1);
             }
         }
 

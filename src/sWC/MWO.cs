@@ -80,6 +80,21 @@ namespace sWC
 			bYLx(true);
 		}
 
+		/// <summary>
+		/// A text button: the text-only counterpart of the image constructor above, with the
+		/// context it is drawn for.
+		/// </summary>
+		public MWO(string text, Quaratia.Platform.ControlSize size, bool flatStyle, bool baseOption, Quaratia.Platform.ControlContext context)
+			: this()
+		{
+			Lraj.eraw.uYtZJ6();
+			Text = text;
+			fYdw(size);
+			uYkm(flatStyle);
+			bYLx(baseOption);
+			vYdR(context);
+		}
+
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public bool YYdJ()
 		{
@@ -465,7 +480,7 @@ namespace sWC
 			xrnm.wrnp textSize = Qw3.kwG.cYUn(Text, Font, 10000d, true);
 			if (Link && Image != null)
 			{
-				xrnm.wrnp linkSize = new xrnm.wrnp(textSize.Width + hOX.TOf.Current.oqH9(), textSize.Height);
+				xrnm.wrnp linkSize = new xrnm.wrnp(textSize.Width + hOX.TOf.Current.oqH9, textSize.Height);
 				Size = linkSize;
 				LYL7(linkSize);
 				return;

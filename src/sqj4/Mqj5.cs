@@ -513,12 +513,12 @@ namespace sqj4
         {
             if (Menu == null)
             {
-                Oqbm[lLQ0.ELQe.ULf1(551532)].Info.sMnj(OnCutClick);
-                Oqbm[lLQ0.ELQe.ULf1(551558)].Info.sMnj(OnCopyClick);
-                Oqbm[lLQ0.ELQe.ULf1(551586)].Info.sMnj(OnPasteClick);
-                Oqbm[lLQ0.ELQe.ULf1(551616)].Info.sMnj(OnPastePlainClick);
-                Oqbm[lLQ0.ELQe.ULf1(551656)].Info.sMnj(OnSelectAllClick);
-                Oqbm[lLQ0.ELQe.ULf1(551694)].Info.sMnj(OnInsertLinkClick);
+                Oqbm[lLQ0.ELQe.ULf1(551532)].Info.OnFire += OnCutClick;
+                Oqbm[lLQ0.ELQe.ULf1(551558)].Info.OnFire += OnCopyClick;
+                Oqbm[lLQ0.ELQe.ULf1(551586)].Info.OnFire += OnPasteClick;
+                Oqbm[lLQ0.ELQe.ULf1(551616)].Info.OnFire += OnPastePlainClick;
+                Oqbm[lLQ0.ELQe.ULf1(551656)].Info.OnFire += OnSelectAllClick;
+                Oqbm[lLQ0.ELQe.ULf1(551694)].Info.OnFire += OnInsertLinkClick;
                 Menu = lMoT.MMoH.eMoj(lLQ0.ELQe.ULf1(551734), menuItemIds, Oqbm, menuItemShortcutTexts, menuItemShortcuts);
             }
             // Enabled states are refreshed on every open because selection and read-only state can
@@ -693,12 +693,12 @@ namespace sqj4
             Editor = null;
             if (Menu != null)
             {
-                Oqbm[lLQ0.ELQe.ULf1(551532)].Info.PMnb(new System.EventHandler(OnCutClick));
-                Oqbm[lLQ0.ELQe.ULf1(551558)].Info.PMnb(new System.EventHandler(OnCopyClick));
-                Oqbm[lLQ0.ELQe.ULf1(551586)].Info.PMnb(new System.EventHandler(OnPasteClick));
-                Oqbm[lLQ0.ELQe.ULf1(551616)].Info.PMnb(new System.EventHandler(OnPastePlainClick));
-                Oqbm[lLQ0.ELQe.ULf1(551656)].Info.PMnb(new System.EventHandler(OnSelectAllClick));
-                Oqbm[lLQ0.ELQe.ULf1(551694)].Info.PMnb(new System.EventHandler(OnInsertLinkClick));
+                Oqbm[lLQ0.ELQe.ULf1(551532)].Info.OnFire -= new System.EventHandler(OnCutClick);
+                Oqbm[lLQ0.ELQe.ULf1(551558)].Info.OnFire -= new System.EventHandler(OnCopyClick);
+                Oqbm[lLQ0.ELQe.ULf1(551586)].Info.OnFire -= new System.EventHandler(OnPasteClick);
+                Oqbm[lLQ0.ELQe.ULf1(551616)].Info.OnFire -= new System.EventHandler(OnPastePlainClick);
+                Oqbm[lLQ0.ELQe.ULf1(551656)].Info.OnFire -= new System.EventHandler(OnSelectAllClick);
+                Oqbm[lLQ0.ELQe.ULf1(551694)].Info.OnFire -= new System.EventHandler(OnInsertLinkClick);
             }
             disposed = true;
         }

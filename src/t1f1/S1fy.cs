@@ -20,12 +20,12 @@ namespace t1f1
         {
             foreach (var s in Objects)
             {
-                // The preview is saved before Jy4h() runs, so undo can put it back.
+                // The preview is saved before CreatePreviewMap() runs, so undo can put it back.
                 previewMaps[s] = s.PreviewMap;
                 // The preview is refreshed when the target is empty, there is no package info, or
                 // the target differs from the referred package.
                 if (TargetId == Guid.Empty || s.ReferredPackageInfo == null || TargetId != s.ReferredPackageId)
-                    s.Jy4h();
+                    s.CreatePreviewMap();
             }
 
             base.Commit();

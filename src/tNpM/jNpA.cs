@@ -818,7 +818,7 @@ namespace tNpM
                 var editor = new orpe.lrpn(dialog, project, diagramContext.Diagram, variables, valueTextBox.Text, widget.Ggca().ThisObject, widget.DiagramObject);
                 editor.drpJ((dIDy.DesignDocument)diagramContext.rFrX());
                 dialog.xLlv(false);
-                if (dialog.GLln() == AxDialogResult.OK)
+                if (dialog.ShowDialog() == AxDialogResult.OK)
                 {
                     variables = editor.Irzr();
                     valueTextBox.Text = editor.drpp();

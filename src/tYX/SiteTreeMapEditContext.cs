@@ -65,7 +65,7 @@ namespace tYX {
         /// </summary>
         public override void Commit() {
             if (_pagesNotFound) {
-                Ivwb("Some searched pages could not be found.");
+                ReportMessage("Some searched pages could not be found.");
             }
 
             if (Type == Quaratia.DocumentModel.SiteTreeMapEditType.ChangeTemplate) {

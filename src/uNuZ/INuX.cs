@@ -170,7 +170,7 @@ namespace uNuZ
 
 		private void ExcludeSelected(object sender, c14w e)
 		{
-			wOMe row = this.itemTable.GUuf();
+			wOMe row = this.itemTable.SelectedItem;
 			if (row != null)
 			{
 				((yUdP)row.mOFa(0)).Text = INuX.excludedText;
@@ -182,7 +182,7 @@ namespace uNuZ
 
 		private void IncludeSelected(object sender, c14w e)
 		{
-			wOMe row = this.itemTable.GUuf();
+			wOMe row = this.itemTable.SelectedItem;
 			if (row != null)
 			{
 				((yUdP)row.mOFa(0)).Text = INuX.includedText;

@@ -31,7 +31,7 @@ namespace uckM
               graphics,
               icon,
               PAZt.Center(
-                icon.Size.qMNz(),
+                icon.Size.ToRect(),
                 GO90()
               ).zA5k(),
               ButtonRenderState.Default);

@@ -53,7 +53,7 @@ namespace uqAJ
         /// A non-null swap chain on the owner selects swap-chain mode; otherwise a window target is
         /// built and the owner is not stored.
         /// </summary>
-        public void iqA2(IntPtr windowHandle, GqLp.jqL2 swapChainOwner, ULo0.pLoe size)
+        public void iqA2(IntPtr windowHandle, GqLp.jqL2 swapChainOwner, global::Geometry.SizeI size)
         {
             if (swapChainOwner.PqFr() != null)
             {
@@ -78,7 +78,7 @@ namespace uqAJ
             // Created at 1x1 and resized right after to the requested size.
             hwndProperties.PixelSize = new SharpDX.Size2(1, 1);
             this.Target = new D2D1.WindowRenderTarget(cqAG.NqA3.wqAm().OqAD(), renderProperties, hwndProperties);
-            this.Target.Resize(new SharpDX.Size2(size.VLoZ, size.ILoS));
+            this.Target.Resize(new SharpDX.Size2(size.Width, size.Height));
             this.SetContext(this.Target.QueryInterface<D2D1.DeviceContext>());
             // Publishes the device's largest bitmap size for other code to read.
             dqHE.aqHG.DqTL = this.zqMU().MaximumBitmapSize;

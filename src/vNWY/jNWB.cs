@@ -1,6 +1,6 @@
 namespace vNWY
 {
-	using static AIVB;
+	using AIVB;
 
 	/// <summary>
 	/// Dialog that edits a numeric limit as text, where empty text means no limit.

@@ -439,7 +439,7 @@ namespace vrx0
             {
                 case PathDataType.Line:
                     {
-                        LrK2.ErKC curve = new LrK2.ErKC(this.ucO7, this.UcOj, -1)
+                        LrK2.ErKC curve = new LrK2.ErKC(this.ucO7, irxv.srxh.TcjZ, irxv.srxh.TcjZ, this.UcOj, -1)
                         {
                             BnDR = false
                         };

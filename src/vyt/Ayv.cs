@@ -116,7 +116,7 @@ namespace vyt
             this.showAnimationLabel = Wgh.zgc.First<TextLabel>(Wgh.zgc.ATu5<TextLabel>(this.showAnimationPanel));
             this.showEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAllFadeEasingFriendlyStrings());
             this.showEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnShowEasingChanged));
-            this.showSlideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
+            this.showSlideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
             this.showSlideEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnShowSlideEasingChanged));
             this.showDurationBox.pvXv(new System.EventHandler(this.OnShowDurationChanged));
             this.Content.AddControl(this.showAnimationPanel, true);
@@ -124,7 +124,7 @@ namespace vyt
             this.hideAnimationLabel = Wgh.zgc.First<TextLabel>(Wgh.zgc.ATu5<TextLabel>(this.hideAnimationPanel));
             this.hideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAllFadeEasingFriendlyStrings());
             this.hideEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnHideEasingChanged));
-            this.hideSlideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
+            this.hideSlideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
             this.hideSlideEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnHideSlideEasingChanged));
             this.hideDurationBox.pvXv(new System.EventHandler(this.OnHideDurationChanged));
             this.Content.AddControl(this.hideAnimationPanel, true);
@@ -138,7 +138,7 @@ namespace vyt
             // The compress and lightbox rows start hidden. UpdateOptionPanels shows them only for
             // the matching show type.
             this.compressAnimationPanel.Visible = false;
-            this.compressEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
+            this.compressEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
             this.compressEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnCompressEasingChanged));
             this.compressDurationBox.pvXv(new System.EventHandler(this.OnCompressDurationChanged));
             this.compressDistancePanel = JbL.sbj.UMGg(out this.compressDistanceCombo, out this.customDistanceRow, out this.customDistanceBox, out this.editDistanceButton);

@@ -1961,6 +1961,19 @@ namespace wyy6
             }
 
             /// <summary>
+            /// A center line of bounds: through its vertical center when vertical is set, else
+            /// through its horizontal center. Flag keeps the axis.
+            /// </summary>
+            public SnapLine(pA5n bounds, bool vertical, bool isCopy)
+            {
+                this.Bounds = bounds;
+                this.Location = SnapToLocation.Center;
+                this.Offset = vertical ? bounds.Center.Y : bounds.Center.X;
+                this.IsCopy = isCopy;
+                this.Flag = vertical;
+            }
+
+            /// <summary>
             /// Offsets within 1e-05 compare equal. This is the same tolerance the matching code
             /// uses to treat lines as coincident.
             /// </summary>

@@ -243,7 +243,7 @@ namespace x3P
 			Document.EyoY(new EventHandler<N15m<DocumentChangeAction>>(OnDocumentChanged));
 			Document.Gyo0(new EventHandler(OnFileNameChanged));
 			Team.Q1X6(new EventHandler(OnTeamStateChanged));
-			Client.qLnu().SyncOuterObject.Info.sMnj(new EventHandler(OnSyncCommandUpdate));
+			Client.qLnu().SyncOuterObject.Info.OnFire += new EventHandler(OnSyncCommandUpdate);
 			Client.XLvJ(new EventHandler(OnSelectedObjectChanged));
 			BuildMenus();
 			base.RLeJ(a);
@@ -965,7 +965,7 @@ namespace x3P
 		{
 			if (ConfirmCloseDocument())
 			{
-				OpenDocument((string)((WMvJ.EMv8)sender).Value);
+				OpenDocument((string)((CommandModel.Command)sender).Value);
 			}
 		}
 

@@ -16,6 +16,14 @@ namespace xAlO
         }
 
         /// <summary>
+        /// The shape's bounds start at location (the top-left corner) and have the given size.
+        /// </summary>
+        protected lAlU(global::Quaratia.Geometry.Vector2D location, global::Geometry.Size2D size, double strokeWidth, kMMq stroke, double[] dashes, kMMq fill, Quaratia.Platform.Drawing.FillRuleSvg fillRule)
+            : this(new pA5n(location, size), strokeWidth, stroke, dashes, fill, fillRule)
+        {
+        }
+
+        /// <summary>
         /// Bounds grow by the full stroke width when the stroke is outwards and by half of it when
         /// centered; inwards strokes leave them unchanged.
         /// </summary>

@@ -7,9 +7,8 @@ namespace yHa {
             Indent = 0d;
             aEr(0d);
         }
-        [System.Runtime.CompilerServices.SpecialName]
-        protected override double TCQO() {
-            return 0d;
+        protected override double AccessoryRightPadding {
+            get { return 0d; }
         }
         /// <summary>
         /// Returns true only while no shared instance is stored, so a true result means it is

@@ -187,7 +187,7 @@ namespace yrEC
             {
                 Capabilities = capabilityOverride.Value;
             }
-            Client.qLnu().SyncOuterObject.Info.sMnj(OnSyncChanged);
+            Client.qLnu().SyncOuterObject.Info.OnFire += OnSyncChanged;
             Client.fLns(OnClientStateChanged);
             Client.QLna().EyoY(OnDocumentChanged);
             Client.pLnx(OnClosing);

@@ -27,6 +27,12 @@ namespace yxTX
       }
     }
 
+    public GxTp(string name)
+    {
+      txDm.oWct5B();
+      this.name = name;
+    }
+
     /// <summary>
     /// Both menuName and entries are cast by the callee or here; a non-string menuName throws
     /// InvalidCastException.

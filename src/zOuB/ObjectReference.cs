@@ -52,7 +52,7 @@ namespace zOuB
             this.id = id;
             this.type = ObjectReferenceType;
         }
-        public override IComparable GetId()
+        public override IComparable qFrS()
         {
             return this.id;
         }

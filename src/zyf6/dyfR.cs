@@ -157,6 +157,11 @@ namespace zyf6
             }
         }
 
+        /// <summary>
+        /// Nothing assigns this field, so ksPF returns true unless it is set elsewhere.
+        /// </summary>
+        static object CsPL;
+
         internal static bool ksPF()
         {
             return CsPL == null;

@@ -14,6 +14,11 @@ namespace AnnotationEditor.ReadOnlyFields
         public static readonly string PrimaryId = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(57180));
         public static readonly string SecondaryId = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(57206));
 
+        public ReadOnlyAnnotationField(string head, bool isAlternate) : base(head)
+        {
+            this.isAlternate = isAlternate;
+        }
+
         public bool IsAlternate()
         {
             return this.isAlternate;

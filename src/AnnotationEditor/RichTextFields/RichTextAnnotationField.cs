@@ -15,7 +15,7 @@ namespace AnnotationEditor.RichTextFields
         protected override XOFN.YOFg CreateEditor()
         {
             mUmu.NumericTextBox richTextBox = new mUmu.NumericTextBox(true);
-            richTextBox.JUhq(false);
+            richTextBox.SetIntegersOnly(false);
             richTextBox.VUvY(ControlSize.Regular);
             richTextBox.wUfu(true);
             richTextBox.xUfe(this.Name);
@@ -23,7 +23,7 @@ namespace AnnotationEditor.RichTextFields
             richTextBox.dUvF(0.7);
             // All other setup mirrors the plain text editor so both look alike in the annotation
             // editor.
-            richTextBox.cUhY(true);
+            richTextBox.SetSpinButtonsHidden(true);
             richTextBox.RUvM(ControlContext.AnnEditor);
             // Forwards edits to the field's changed listeners, as in the plain text field.
             richTextBox.FUv8(new EventHandler(this.OnEditorChanged));

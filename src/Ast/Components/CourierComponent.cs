@@ -9,6 +9,11 @@ namespace Ast.Components
     {
         private readonly string _name;
 
+        protected CourierComponent(string name)
+        {
+            _name = name;
+        }
+
         public string Name
         {
             get { return _name; }

@@ -1,7 +1,5 @@
 using System.Text;
 using Quaratia.Export;
-using Quaratia.Globalization;
-using Quaratia.Parsing.Ast;
 
 namespace Ast.References
 {

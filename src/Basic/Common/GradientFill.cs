@@ -46,6 +46,17 @@ namespace Basic.Common
             stops.AddMany(a);
         }
 
+        /// <summary>Writes the stops, in sorted order, as references under the key sLCA reads.</summary>
+        public override void TLCO()
+        {
+            var storedStops = new ValueModel.ValueList();
+            qOR6().COZ3(lLQ0.ELQe.ULf1(291632), storedStops);
+            foreach (GradientStop stop in stops)
+            {
+                storedStops.Append(new QOuy.InternalObjectReference(stop));
+            }
+        }
+
         /// <summary>
         /// Loading only collects stored stops into the pending list, replacing any earlier pending
         /// ones; they join the sorted stops later, when applied.
@@ -56,7 +67,7 @@ namespace Basic.Common
             pendingStops.Clear();
             foreach (QOuy.InternalObjectReference current in storedStops)
             {
-                pendingStops.Add((GradientStop)current.rFru());
+                pendingStops.Add((GradientStop)current.GetBlob());
             }
         }
 

@@ -54,6 +54,13 @@ namespace Basic.Common
             qOR6().COZ3(lLQ0.ELQe.ULf1(277688), YOPF.mOPL.Create(GetColor().TAB8()));
         }
 
+        /// <summary>Reads back what TLCO wrote: the position and the colour as its packed value.</summary>
+        public override void sLCA()
+        {
+            SetPosition((float)qOR6().rOZE(lLQ0.ELQe.ULf1(224698)));
+            SetColor(KABK.fABu.wAB5((int)qOR6().rOZE(lLQ0.ELQe.ULf1(277688))));
+        }
+
         /// <summary>
         /// Equal when colours convert to the same value and positions match to the hundredth, using
         /// the same truncation as SetPosition; null is never equal.

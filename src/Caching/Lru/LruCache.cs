@@ -87,7 +87,7 @@ namespace Caching.Lru
       {
         // A key that is in the order list but missing from the map is wrapped into a general
         // exception carrying the key's type and value.
-        throw new System.Exception(message: string.Format(format: fraD.xraI.qESJ(data: 218648), arg0: key.GetType(), arg1: key), innerException: ex);
+        throw new System.Exception(message: string.Format(format: fraD.xraI.qESJ(id: 218648), arg0: key.GetType(), arg1: key), innerException: ex);
       }
     }
 
@@ -115,7 +115,7 @@ namespace Caching.Lru
           }
           catch(System.InvalidOperationException ex)
           {
-            throw new System.Exception(message: string.Format(format: fraD.xraI.qESJ(data: 218648), arg0: key.GetType(), arg1: key), innerException: ex);
+            throw new System.Exception(message: string.Format(format: fraD.xraI.qESJ(id: 218648), arg0: key.GetType(), arg1: key), innerException: ex);
           }
           order.AddLast(node: entry.First);
           return entry.Second;

@@ -52,7 +52,7 @@ namespace Common.Collections
 		}
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 		public override string ToString() =>
-			this.yVCi(item => item.ToString() + @"
+			mVap.yVCi(this, item => item.ToString() + @"
 ").TrimEnd(',', '\n');
 	}
 }

@@ -1,6 +1,6 @@
 using System.Collections;
 
-using CSF;
+using Frame.Interactions.Enumerators;
 using Frame.Interactions.Rules;
 
 namespace Frame.UI
@@ -79,9 +79,9 @@ namespace Frame.UI
 			base.List.Insert(index, value);
 		}
 
-		public new vS1 GetEnumerator()
+		public new PatternRuleEnumerator GetEnumerator()
 		{
-			return new vS1(this);
+			return new PatternRuleEnumerator(this);
 		}
 
 		public void Remove(PatternRule value)

@@ -1,3 +1,5 @@
+using NativeUI.Geometry;
+
 namespace MelsaVan.Windowing
 {
 	public static class LParamExtensions

@@ -64,6 +64,12 @@ namespace Modules.Breadcrumb
             }
         }
 
+        public override void TLCO()
+        {
+            qOR6().COZ3(lLQ0.ELQe.ULf1(424930), YOPF.mOPL.Create(GetAngle()));
+            base.TLCO();
+        }
+
         /// <summary>
         /// Angle is read before the base loads the stops, which stay pending until applied.
         /// </summary>

@@ -36,8 +36,8 @@ namespace MotionPrototypeX.Frames
             this.durationBox = new NumericTextBox(true);
             // The box is limited to 0 through 100. Values outside that range are left to the
             // control to handle.
-            this.durationBox.HUm2(0.0);
-            this.durationBox.pUhx(100.0);
+            this.durationBox.SetMinimum(0.0);
+            this.durationBox.SetMaximum(100.0);
             this.durationBox.Width = 100.0;
             yUdP unitLabel = new yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             unitLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(99744));
@@ -59,7 +59,7 @@ namespace MotionPrototypeX.Frames
             // If the second option is false, nothing here selects the first radio, so it depends
             // on the control's own initial state.
             this.secondChoiceRadio.Selected = this.GetSecondChoiceSelected();
-            this.durationBox.vUhv(new EventHandler(this.OnDurationChanged));
+            this.durationBox.AddTextEdited(new EventHandler(this.OnDurationChanged));
             // Only the second radio is watched. Its Selected flag alone encodes the two-way
             // choice, so selecting the first radio is captured when the second one changes.
             this.secondChoiceRadio.uUtw(new EventHandler(this.OnChoiceChanged));

@@ -3,7 +3,6 @@ using Quaratia.Platform;
 using nUd5;
 using FUoH;
 using XOFN;
-using lUjN;
 using HUwh;
 using O155;
 using System;

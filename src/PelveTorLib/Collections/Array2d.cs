@@ -139,7 +139,7 @@ namespace PelveTorLib.Collections
 		{
 			// Swaps keep the same shape. Only cell positions change.
 			T[,] result = new T[_items.GetLength(0), _items.GetLength(1)];
-			Copy(_items, result, new RowSwapTransform(indexA, indexB, count));
+			Copy(_items, result, new RowSwapTransform(indexA, count, indexB));
 			_items = result;
 		}
 
@@ -152,7 +152,7 @@ namespace PelveTorLib.Collections
 		public void SwapColumns(int indexA, int indexB, int count)
 		{
 			T[,] result = new T[_items.GetLength(0), _items.GetLength(1)];
-			Copy(_items, result, new ColumnSwapTransform(indexA, indexB, count));
+			Copy(_items, result, new ColumnSwapTransform(indexA, count, indexB));
 			_items = result;
 		}
 
@@ -248,6 +248,22 @@ namespace PelveTorLib.Collections
 			private readonly int _start; // Index 1
 			private readonly int _count; // Count
 			private readonly int _end; // Index 2
+
+			public RowSwapTransform(int indexA, int count, int indexB)
+			{
+				// As ColumnSwapTransform: when indexB is before indexA, the rows from indexB up to
+				// indexA become the leading block.
+				if (indexB < indexA) {
+					// Swap so Index 1 is smaller.
+					_start = indexB;
+					_count = indexA - indexB;
+					_end = indexA + count;
+				} else {
+					_start = indexA;
+					_count = count;
+					_end = indexB;
+				}
+			}
 
 			public void Transform(int row, int column, out int newRow, out int newColumn)
 			{

@@ -1,7 +1,6 @@
 using System;
 
 using Quaratia.Win32Wrapper.Core;
-using Quaratia.Win32Wrapper.WinEvents;
 
 namespace Prototyping.Native
 {

@@ -95,7 +95,7 @@ namespace Quaratia.Collections
             {
                 // Walks the keys from the start, so access by index costs time in proportion to
                 // the index.
-                var item = items.ElementAt(index);
+                var item = System.Linq.Enumerable.ElementAt(items, index);
                 return item.Key;
             }
         }
@@ -134,7 +134,7 @@ namespace Quaratia.Collections
         {
             // Rebuilds the dictionary in sorted order; needs T to be comparable, otherwise Sort
             // throws before the set is cleared.
-            var sorted = items.Keys.ToList();
+            var sorted = new List<T>(items.Keys);
             sorted.Sort();
 
             items.Clear();

@@ -82,7 +82,7 @@ namespace Quaratia.Designer
             tabContextMenu = new lMoT.MMoH(null);
 
             HMfC.RMfD closeCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56218), new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
-            closeCommand.Info.sMnj(new EventHandler(Close_menuItem_Clicked));
+            closeCommand.Info.OnFire += new EventHandler(Close_menuItem_Clicked);
 
             global::Menus.MenuItem closeItem = new global::Menus.MenuItem(null, null, null);
             closeItem.sMQs(closeCommand);
@@ -90,7 +90,7 @@ namespace Quaratia.Designer
             tabListMenu.dMo8(closeItem);
 
             HMfC.RMfD closeAllCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56254), new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
-            closeAllCommand.Info.sMnj(new EventHandler(CloseAll_menuItem_Clicked));
+            closeAllCommand.Info.OnFire += new EventHandler(CloseAll_menuItem_Clicked);
 
             global::Menus.MenuItem closeAllItem = new global::Menus.MenuItem(null, null, null);
             closeAllItem.sMQs(closeAllCommand);
@@ -98,7 +98,7 @@ namespace Quaratia.Designer
             tabListMenu.dMo8(closeAllItem);
 
             HMfC.RMfD closeOthersCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56306), new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
-            closeOthersCommand.Info.sMnj(new EventHandler(CloseOthers_menuItem_Clicked));
+            closeOthersCommand.Info.OnFire += new EventHandler(CloseOthers_menuItem_Clicked);
 
             global::Menus.MenuItem closeOthersItem = new global::Menus.MenuItem(null, null, null);
             closeOthersItem.sMQs(closeOthersCommand);
@@ -112,7 +112,7 @@ namespace Quaratia.Designer
             KM68.SM64 tabList = new KM68.SM64(Quaratia.Platform.Component.Commands.ListStyle.List, new string[0], new object[0], 0, false, false);
             tabList.SM6X(true);
             tabList.HM6z(4);
-            tabList.sMnj(new EventHandler(TabList_SelectionChanged));
+            tabList.OnFire += new EventHandler(TabList_SelectionChanged);
 
             tabListCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56366), tabList, null, null, null, null);
 
@@ -239,12 +239,12 @@ namespace Quaratia.Designer
             Client = client;
             Client.QLna().EyoY(new EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(CurrentActiveObject_AfterExecute));
             SetupContextMenus();
-            Client.qLnu().NextOuterObject.Info.sMnj(new EventHandler(NextOuterObject_Changed));
-            Client.qLnu().PreviousOuterObject.Info.sMnj(new EventHandler(PreviousOuterObject_Changed));
-            Client.qLnu().NextOuterObjectVisibleOrder.Info.sMnj(new EventHandler(NextOuterObjectVisibleOrder_Changed));
-            Client.qLnu().PreviousOuterObjectVisibleOrder.Info.sMnj(new EventHandler(PreviousOuterObjectVisibleOrder_Changed));
-            Client.qLnu().CloseOuterObject.Info.sMnj(new EventHandler(CloseOuterObject_Changed));
-            Client.qLnu().CloseAllTabs.Info.sMnj(new EventHandler(CloseAllTabs_Changed));
+            Client.qLnu().NextOuterObject.Info.OnFire += new EventHandler(NextOuterObject_Changed);
+            Client.qLnu().PreviousOuterObject.Info.OnFire += new EventHandler(PreviousOuterObject_Changed);
+            Client.qLnu().NextOuterObjectVisibleOrder.Info.OnFire += new EventHandler(NextOuterObjectVisibleOrder_Changed);
+            Client.qLnu().PreviousOuterObjectVisibleOrder.Info.OnFire += new EventHandler(PreviousOuterObjectVisibleOrder_Changed);
+            Client.qLnu().CloseOuterObject.Info.OnFire += new EventHandler(CloseOuterObject_Changed);
+            Client.qLnu().CloseAllTabs.Info.OnFire += new EventHandler(CloseAllTabs_Changed);
         }
 
         void CloseOuterObject_Changed(object sender, EventArgs e)

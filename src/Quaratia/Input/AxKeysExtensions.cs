@@ -11,7 +11,7 @@ namespace Quaratia.Input
     /// </summary>
     public static class AxKeysExtensions
     {
-        private static readonly BiDictionaryEx<AxKeys, int> KeyCodes;
+        private static readonly BiDictionary<AxKeys, int> KeyCodes;
 
         public static bool HasFlags(this AxKeys a, AxKeys b)
         {
@@ -196,7 +196,7 @@ namespace Quaratia.Input
             // Modifier-only values are looked up whole. Otherwise the modifiers are stripped, so
             // Ctrl+A and A give the same code. Values with no entry give 0.
             AxKeys axKeys = a.IsModifierOnly() ? a : a.GetKeyCode();
-            return DictionaryExtensions.ValueOrDefault(KeyCodes, axKeys, 0);
+            return KeyCodes.GetOrDefault(axKeys, 0);
         }
 
         public static AxKeys FromCode(int mouse)

@@ -125,5 +125,17 @@ namespace Quaratia.Platform
 		/// LargeFilledDiamond
 		/// </summary>
 		LargeFilledDiamond,
+		/// <summary>
+		/// Arrow
+		/// </summary>
+		Arrow,
+		/// <summary>
+		/// Circle
+		/// </summary>
+		Circle,
+		/// <summary>
+		/// OpenArrow
+		/// </summary>
+		OpenArrow,
 	}
 }

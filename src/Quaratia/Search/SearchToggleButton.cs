@@ -22,12 +22,12 @@ namespace Quaratia.Search
             KO99(new BAW8.BoundingBox(0d, 3d));
         }
 
-        protected override void pLSE(EventArgs e)
+        protected override void OnCheckedChanged(EventArgs e)
         {
-            // Stores the pane's state in the search site before base click handling runs, so later
-            // handlers read the updated value.
+            // Each click toggles the button; the new state is stored in the search site before the
+            // change handlers run, so they read the updated value.
             searchSite.Info.Value = dOyz();
-            base.pLSE(e);
+            base.OnCheckedChanged(e);
         }
     }
 }

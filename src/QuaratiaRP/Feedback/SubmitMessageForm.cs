@@ -390,7 +390,7 @@ namespace QuaratiaRP.Feedback
 
             // The result, message, address and copy flag are all set on the command before
             // Submit() reads them.
-            GetSubmitCommand().aNMF(AxDialogResult.OK);
+            GetSubmitCommand().SetDialogResult(AxDialogResult.OK);
             GetSubmitCommand().Message = this.txtSubmittedMessage.Text;
             GetSubmitCommand().Email = StringExtensions.EVXw(this.txtEmail.Text);
 
@@ -401,7 +401,7 @@ namespace QuaratiaRP.Feedback
         }
         private void btnCancel_Click(object sender, System.EventArgs e)
         {
-            GetSubmitCommand().aNMF(AxDialogResult.Cancel);
+            GetSubmitCommand().SetDialogResult(AxDialogResult.Cancel);
             SaveSettings(false);
             this.Close();
         }

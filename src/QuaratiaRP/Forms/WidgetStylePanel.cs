@@ -342,7 +342,7 @@ namespace QuaratiaRP.Forms
                 m_client = value;
                 m_client.QLna().EyoY(OnModelDirty);
                 m_client.fLns(OnCurrentPageChanged);
-                Client.qLnu().SyncOuterObject.Info.sMnj(OnCurrentObjectChanged);
+                Client.qLnu().SyncOuterObject.Info.OnFire += OnCurrentObjectChanged;
             }
         }
 

@@ -2,7 +2,6 @@ namespace QuaratiaRP.Geometry
 {
     using System;
     using System.Globalization;
-    using ULo0;
 
     public partial struct IntRect : System.IEquatable<IntRect>
     {
@@ -43,16 +42,16 @@ namespace QuaratiaRP.Geometry
         /// <summary>
         /// Setting Size keeps the top-left corner and moves Right and Bottom.
         /// </summary>
-        public pLoe Size
+        public global::Geometry.SizeI Size
         {
             get
             {
-                return new pLoe(Width, Height);
+                return new global::Geometry.SizeI(Width, Height);
             }
             set
             {
-                Width = value.VLoZ;
-                Height = value.ILoS;
+                Width = value.Width;
+                Height = value.Height;
             }
         }
 

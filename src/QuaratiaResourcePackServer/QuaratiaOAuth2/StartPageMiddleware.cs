@@ -14,13 +14,13 @@ namespace QuaratiaResourcePackServer.QuaratiaOAuth2
         }
 
         /// <summary>
-        /// The status is set before ICHa runs, and _next is never called, so this is where the
+        /// The status is set before Connect runs, and _next is never called, so this is where the
         /// branch ends.
         /// </summary>
         public Task Invoke(HttpContext context, ICloudApi pageGenerator)
         {
             context.Response.StatusCode = 200;
-            pageGenerator.ICHa();
+            pageGenerator.Connect();
             return Task.CompletedTask;
         }
 

@@ -3,7 +3,6 @@ namespace RP.Text
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using Quaratia.Math2D;
 
     /// <summary>
     /// Places docked items in order, each side item carving its strip from the area that remains.

@@ -1,5 +1,4 @@
 namespace RP.Text {
-	using Quaratia.Math2D;
 	using System;
 	using System.Collections.Generic;
 	using System.Drawing.Drawing2D;

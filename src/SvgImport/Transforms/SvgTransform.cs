@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using eVaz;
 using kVK3 = global::Geometry.Matrix;
 using lLQ0;
-using oM1j;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using zAia;
 
@@ -115,8 +114,8 @@ namespace SvgImport.Transforms
 
 		internal static void WriteCoordinates(object target, dAPE point, object xKey, object yKey)
 		{
-			fM1T.FM1S(target, xKey, point.X);
-			fM1T.FM1S(target, yKey, point.Y);
+			Quaratia.Platform.SVGRenderer.AddNumberAttribute(target, xKey, point.X);
+			Quaratia.Platform.SVGRenderer.AddNumberAttribute(target, yKey, point.Y);
 		}
 
 		private PathAdjuster TransformPolygon(PathAdjuster polygon)

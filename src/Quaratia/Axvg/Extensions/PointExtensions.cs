@@ -12,8 +12,8 @@ namespace Quaratia.Axvg.Extensions
 
         internal static double Angle(this Point a)
         {
-            // Atan2 gives radians in -π..π, with the Y argument first.
-            return Math.Atan2(a.Y, a.X).fVut();
+            // Atan2 gives radians in -π..π, with the Y argument first; the result is in degrees.
+            return Quaratia.Platform.MathUtil.RadiansToDegrees(Math.Atan2(a.Y, a.X));
         }
 
         internal static double Dot(this Point a, Point b)

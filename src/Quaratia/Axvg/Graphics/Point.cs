@@ -38,5 +38,10 @@ namespace Quaratia.Axvg.Graphics
         _y = value;
       }
     }
+
+    public static Point operator -(Point a, Point b)
+    {
+      return new Point(a.X - b.X, a.Y - b.Y);
+    }
   }
 }

@@ -58,7 +58,7 @@ namespace Quaratia.Axvg.Serialization
 
         public PathDataJsonConverter()
         {
-            _typeHint = nameof(InlineType).ValueOf();
+            _typeHint = nameof(InlineType).LowercaseFirst();
         }
     }
 }

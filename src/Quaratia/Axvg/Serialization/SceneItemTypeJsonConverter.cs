@@ -85,8 +85,8 @@ namespace Quaratia.Axvg.Serialization
 
         public SceneItemTypeJsonConverter()
         {
-            _typeHint = nameof(SceneItemType).ValueOf();
-            _shapeTypeHint = nameof(ShapeType).ValueOf();
+            _typeHint = nameof(SceneItemType).LowercaseFirst();
+            _shapeTypeHint = nameof(ShapeType).LowercaseFirst();
         }
     }
 }

@@ -176,7 +176,7 @@ namespace Quaratia.DataModel.Properties
 
         public override string ToString()
         {
-            return string.Format(lLQ0.ELQe.ULf1(419738), new object[] { Name, Value, EVXj.StringExtensions.uVX5(Overridden), EVXj.StringExtensions.uVX5(!Indeterminate) });
+            return string.Format(lLQ0.ELQe.ULf1(419738), new object[] { Name, Value, EVXj.StringExtensions.ToFlagText(Overridden), EVXj.StringExtensions.ToFlagText(!Indeterminate) });
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Quaratia.DocumentModel.Objects
             get { return ((ConnState)N1tf).toPoint; }
         }
 
-        public partial class ConnState : AxObjectEditState<Connector>, IDocObjectMemento, IDocObjectState
+        public partial class ConnState : AxObjectEditState<Connector>, IDocObjectMemento, X1tj.t1tT
         {
             readonly ConnectorType connType;
             readonly List<ConnectorSegment> segments;
@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Objects
             return base.CL6z();
         }
 
-        public override IDocObjectState WLkz(IDocObject obj)
+        public override X1tj.t1tT WLkz(IDocObject obj)
         {
             return new ConnState((Connector)obj);
         }

@@ -19,6 +19,7 @@ namespace Quaratia.DocumentModel.SpecGen
 		ObjectId,
 		FootnoteNumber,
 		ListOptions,
-		LocationAndSize
+		LocationAndSize,
+		Notes
 	}
 }

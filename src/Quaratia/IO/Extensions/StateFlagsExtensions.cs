@@ -25,6 +25,9 @@ namespace Quaratia.IO.Extensions
             return (flags & StateFlags.ExpectingValue) != 0;
         }
 
+        // Stand-in for the obfuscator's runtime, not the program's logic: atxl is never set.
+        private static object atxl;
+
         internal static bool IsUnset()
         {
             // Reports true until atxl has been assigned.

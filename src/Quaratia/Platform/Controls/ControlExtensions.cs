@@ -16,7 +16,7 @@ namespace Quaratia.Platform.Controls
             // A null stored value falls back to the property's default from oYTj.
             object o = ((Qw3.kwG) control).dYfV[property];
             if (o == null)
-                o = property.oYTj();
+                o = property.Second;
             return (T) o;
         }
 
@@ -122,7 +122,7 @@ namespace Quaratia.Platform.Controls
             foreach (Qw3.kwG control in FHt.jHD.G2Em(controls, new kHp.VHP<Qw3.kwG, bool>(control => control.Visible && clipRect.EFWK(control.xYLk()))))
             {
                 using (lrVk.hrVA.vnvb(context, control.Location, double.NaN, double.NaN))
-                    control.NYUK(new N7s.v7P((lrbk.FrbA) context, clipRect - control.Location));
+                    control.DoPaint(new N7s.v7P((lrbk.FrbA) context, clipRect - control.Location));
             }
         }
 

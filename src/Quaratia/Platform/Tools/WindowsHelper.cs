@@ -50,9 +50,9 @@ namespace Quaratia.Platform.Tools
         public static SharpDX.Direct2D1.PixelFormat s_pixelFormat;
 
 
-        public static ULo0.pLoe IntSize(this global::Geometry.Size2D a)
+        public static global::Geometry.SizeI IntSize(this global::Geometry.Size2D a)
         {
-            return new ULo0.pLoe((int)a.Width, (int)a.Height);
+            return new global::Geometry.SizeI((int)a.Width, (int)a.Height);
         }
 
         public static dLmz.oLmp Point(this global::Quaratia.Geometry.Vector2D a)
@@ -81,9 +81,9 @@ namespace Quaratia.Platform.Tools
             return new SharpDX.Mathematics.Interop.RawBool(a);
         }
 
-        public static global::Geometry.Size2D pSize(this ULo0.pLoe a)
+        public static global::Geometry.Size2D pSize(this global::Geometry.SizeI a)
         {
-            return new global::Geometry.Size2D(a.VLoZ, a.ILoS);
+            return new global::Geometry.Size2D(a.Width, a.Height);
         }
 
         public static global::Geometry.Size2D pSize(this Size2F a)

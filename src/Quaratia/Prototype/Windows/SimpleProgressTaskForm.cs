@@ -95,7 +95,7 @@ namespace Quaratia.Prototype.Windows
 			{
 				return;
 			}
-			Application.DoEvents();
+			System.Windows.Forms.Application.DoEvents();
 			try
 			{
 				this.Task.WLuC();

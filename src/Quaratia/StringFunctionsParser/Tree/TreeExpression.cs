@@ -6,9 +6,21 @@ namespace Quaratia.StringFunctionsParser.Tree
         private readonly Node left;
         private readonly Node right;
 
+        public BinaryOpExpression(string name_, string value_, BinaryOp op_, Node left_, Node right_) : base(name_, op_.ResultType(left_, right_), value_)
+        {
+            op = op_;
+            left = left_;
+            right = right_;
+        }
+
         public BinaryOp Op => op;
         public Node Left => left;
         public Node Right => right;
+
+        public override string ToString()
+        {
+            return left + " " + op + " " + right;
+        }
     }
 
     public partial class UnaryOpExpression : Node
@@ -16,8 +28,19 @@ namespace Quaratia.StringFunctionsParser.Tree
         private readonly UnaryOp op;
         private readonly Node operand;
 
+        public UnaryOpExpression(string name_, string value_, UnaryOp op_, Node operand_) : base(name_, operand_.Type, value_)
+        {
+            op = op_;
+            operand = operand_;
+        }
+
         public UnaryOp Op => op;
         public Node Operand => operand;
+
+        public override string ToString()
+        {
+            return op.ToString() + operand;
+        }
     }
 
     /// <summary>

@@ -6,6 +6,11 @@ namespace Quaratia.StringFunctionsParser.Tree
     {
         private readonly object value;
 
+        public Literal(Type type_, object value_) : base(ValueToString(value_), type_, ValueToString(value_))
+        {
+            value = value_;
+        }
+
         private static string ValueToString(object value)
         {
             // Doubles and bools are formatted with the invariant culture so the decimal point and

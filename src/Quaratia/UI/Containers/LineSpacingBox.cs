@@ -8,7 +8,7 @@ namespace Quaratia.UI.Containers
     {
             #region Private Data
 
-        private readonly lMdG.nMd3 props;
+        private readonly TextFormatting.TextFormatController props;
         private readonly Quaratia.Constants.PName[] fontProps;
         private bool flag;
         private double result;
@@ -42,15 +42,15 @@ namespace Quaratia.UI.Containers
 
         private string DefaultLineHeightText => string.Format( lLQ0.ELQe.ULf1(404384) , DefaultLineHeight );
 
-        private double LineSpacing => ( ( Quaratia.DataModel.Properties.DataProperty<double> ) this.props.sMdv( Quaratia.Constants.PName.LINE_SPACING ) ).Value;
+        private double LineSpacing => ( ( Quaratia.DataModel.Properties.DataProperty<double> ) this.props.GetProperty( Quaratia.Constants.PName.LINE_SPACING ) ).Value;
 
-        protected override void aLp6( double height )
+        protected override void StepValue( double height )
         {
             // A zero value means the default height, so stepping starts from DefaultLineHeight
             // instead of from zero.
             if ( this.Value == 0.0 )
                 height += this.DefaultLineHeight;
-            base.aLp6( height );
+            base.StepValue( height );
         }
 
 

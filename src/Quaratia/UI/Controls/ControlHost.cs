@@ -12,7 +12,7 @@ namespace Quaratia.UI.Controls
 		public static bool GlobalFlag;
 		private bool m_visible;
 		private pIyO.SimpleWeakEvent m_changed;
-		public WAPr.LAPx InvalidationRecorder;
+		public global::Views.ZoomableView InvalidationRecorder;
 		private bool m_active;
 		private readonly List<XOFN.YOFg> m_controls = new List<XOFN.YOFg>();
 		private XOFN.YOFg m_capturedControl;
@@ -65,9 +65,9 @@ namespace Quaratia.UI.Controls
 
 		public abstract void Invalidate(global::Geometry.Rect bounds);
 
-		public abstract void Render(WAPr.LAPx recorder);
+		public abstract void Render(global::Views.ZoomableView recorder);
 
-		public abstract void Invalidate(WAPr.LAPx recorder, global::Geometry.Rect? bounds = null);
+		public abstract void Invalidate(global::Views.ZoomableView recorder, global::Geometry.Rect? bounds = null);
 
 		protected abstract void CaptureMouse();
 
@@ -1654,7 +1654,7 @@ namespace Quaratia.UI.Controls
 				}
 				message = global::Logging.Logger.HVzf(stackTrace, detail);
 			}
-			((WAPr.LAPx)recorder).wAPI(message);
+			((global::Views.ZoomableView)recorder).wAPI(message);
 		}
 
 		private void SetHoverSuspended(bool value)

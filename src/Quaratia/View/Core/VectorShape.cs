@@ -117,7 +117,7 @@ namespace Quaratia.View.Core
             double scale = transform.k2ct();
             // Non-middle alignment halves StrokeWidth itself, not a copy, so each call with
             // updateBounds true halves it again: 4 becomes 2, then 1.
-            if ((Alignment != StrokeAlignment.Middle) & updateBounds)
+            if ((Alignment != StrokeAlignment.Centered) & updateBounds)
             {
                 StrokeWidth *= 0.5;
             }

@@ -8,9 +8,9 @@ namespace QuaratiaRP.App.AsyncWork
 	/// </summary>
 	public abstract class AsyncWork
 	{
-		readonly EventArgsHandlers progressChangedHandlers = new();
-		readonly EventArgsHandlers displayingTextChangedHandlers = new();
-		readonly EventArgsHandlers finishedHandlers = new();
+		readonly Events.WeakEvent<EventArgs> progressChangedHandlers = new();
+		readonly Events.WeakEvent<EventArgs> displayingTextChangedHandlers = new();
+		readonly Events.WeakEvent<EventArgs> finishedHandlers = new();
 
 		bool isBusy;
 		bool isFinished;

@@ -55,7 +55,7 @@ namespace QuaratiaRPHelper.RPComponents.Views
         private void UpdateWidth()
         {
             xrnm.wrnp size = Qw3.kwG.cYUn(Text, Font, 10000d, true);
-            eYL5(System.Math.Max(size.Width + hOX.TOf.Current.tqHU() * 2d, hOX.TOf.Current.mqHL()));
+            eYL5(System.Math.Max(size.Width + hOX.TOf.Current.tqHU * 2d, hOX.TOf.Current.mqHL));
         }
     }
 

@@ -49,7 +49,7 @@ namespace QuaratiaRPTools.Extend.Window
             Content.lYUx(targetSection, true);
 
             AwM animationSection = uMv.hGkP(out mEasing, out mDuration, null, 18d);
-            mEasing.bYyf(IxConstants.GetAnimationEasingDisplayStrings());
+            mEasing.bYyf(IxConstants.ValidAnimationEasings());
             mEasing.WYJE(new EventHandler<B5z.g5l>(Easing_SelectionChanged));
             mDuration.AddTextChangedHandler(new EventHandler(Duration_ValueChanged));
             Content.lYUx(animationSection, true);

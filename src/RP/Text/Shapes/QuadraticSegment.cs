@@ -1,6 +1,5 @@
 namespace RP.Text.Shapes
 {
-	using Quaratia.Math2D;
 
 	public class QuadraticSegment : PathSegment
 	{

@@ -285,7 +285,7 @@ namespace DesktopRP.Prototype.UI.Views
             int row = this.propertiesGrid.HUuV();
             // The grid is rebuilt and the row reselected only when the collection reports a move.
             // At the first row nothing changes and the selection stays where it is.
-            if (this.properties.jA9n(((nUd5.yUdP)(object)this.propertiesGrid.GUuf().mOFa(0)).Text, -1))
+            if (this.properties.jA9n(((nUd5.yUdP)(object)this.propertiesGrid.SelectedItem.mOFa(0)).Text, -1))
             {
                 this.ReloadProperties();
                 // After a successful move the same property sits one row higher, so row 3 becomes
@@ -297,7 +297,7 @@ namespace DesktopRP.Prototype.UI.Views
         private void OnMovePropertyDown(object sender, b14t.c14w e)
         {
             int row = this.propertiesGrid.HUuV();
-            if (this.properties.jA9n(((nUd5.yUdP)(object)this.propertiesGrid.GUuf().mOFa(0)).Text, 1))
+            if (this.properties.jA9n(((nUd5.yUdP)(object)this.propertiesGrid.SelectedItem.mOFa(0)).Text, 1))
             {
                 this.ReloadProperties();
                 // After a successful move the same property sits one row lower, so row 3 becomes
@@ -313,7 +313,7 @@ namespace DesktopRP.Prototype.UI.Views
                 return;
             // The property is found by the name in column 0 of the selected row. This relies on
             // names being unique, which the rename and add paths keep.
-            this.properties.FA90(((nUd5.yUdP)(object)this.propertiesGrid.GUuf().mOFa(0)).Text);
+            this.properties.FA90(((nUd5.yUdP)(object)this.propertiesGrid.SelectedItem.mOFa(0)).Text);
             this.ReloadProperties();
             this.propertiesGrid.BUZ7();
             this.UpdateDeletePropertyToolTip();
@@ -412,9 +412,9 @@ namespace DesktopRP.Prototype.UI.Views
         /// </summary>
         private void OnPropertySelectionChanged(object sender, EventArgs e)
         {
-            if (this.propertiesGrid.HUuV() >= 0 && ((nUd5.yUdP)(object)this.propertiesGrid.GUuf().mOFa(1)).Text == AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(109050)))
+            if (this.propertiesGrid.HUuV() >= 0 && ((nUd5.yUdP)(object)this.propertiesGrid.SelectedItem.mOFa(1)).Text == AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(109050)))
             {
-                string name = ((nUd5.yUdP)(object)this.propertiesGrid.GUuf().mOFa(0)).Text;
+                string name = ((nUd5.yUdP)(object)this.propertiesGrid.SelectedItem.mOFa(0)).Text;
                 string options = this.properties.fA9C(name);
                 // The swap happens only while the other panel is still on the page (index above
                 // -1). Selecting a second pick-list row then just refreshes the text instead of
@@ -451,9 +451,9 @@ namespace DesktopRP.Prototype.UI.Views
         private void OnOptionsTextChanged(object sender, EventArgs e)
         {
             // Guards the case where the text is cleared while no row is selected.
-            if (this.propertiesGrid.GUuf() == null)
+            if (this.propertiesGrid.SelectedItem == null)
                 return;
-            string name = ((nUd5.yUdP)(object)this.propertiesGrid.GUuf().mOFa(0)).Text;
+            string name = ((nUd5.yUdP)(object)this.propertiesGrid.SelectedItem.mOFa(0)).Text;
             this.properties.vA9R(name, this.optionsTextBox.Text);
         }
 
@@ -494,7 +494,7 @@ namespace DesktopRP.Prototype.UI.Views
         /// </summary>
         private void UpdateDeletePropertyToolTip()
         {
-            if (this.propertiesGrid.GUuf() != null && this.propertiesGrid.iUZl() <= 1)
+            if (this.propertiesGrid.SelectedItem != null && this.propertiesGrid.iUZl() <= 1)
                 this.deletePropertyButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(109074));
             else
                 this.deletePropertyButton.ToolTip = "";
@@ -1007,7 +1007,7 @@ namespace DesktopRP.Prototype.UI.Views
         private void OnMoveViewPropertyUp(object sender, b14t.c14w e)
         {
             int row = this.viewPropertiesGrid.HUuV();
-            qAHq.TAHM property = this.properties.nA9l(((nUd5.yUdP)(object)this.viewPropertiesGrid.GUuf().mOFa(0)).Text);
+            qAHq.TAHM property = this.properties.nA9l(((nUd5.yUdP)(object)this.viewPropertiesGrid.SelectedItem.mOFa(0)).Text);
             if (!this.selectedView.jA9q(property, -1))
                 return;
             this.ReloadViewProperties();
@@ -1017,7 +1017,7 @@ namespace DesktopRP.Prototype.UI.Views
         private void OnMoveViewPropertyDown(object sender, b14t.c14w e)
         {
             int row = this.viewPropertiesGrid.HUuV();
-            qAHq.TAHM property = this.properties.nA9l(((nUd5.yUdP)(object)this.viewPropertiesGrid.GUuf().mOFa(0)).Text);
+            qAHq.TAHM property = this.properties.nA9l(((nUd5.yUdP)(object)this.viewPropertiesGrid.SelectedItem.mOFa(0)).Text);
             if (!this.selectedView.jA9q(property, 1))
                 return;
             this.ReloadViewProperties();
@@ -1029,7 +1029,7 @@ namespace DesktopRP.Prototype.UI.Views
         /// </summary>
         private void OnRemoveViewProperty(object sender, b14t.c14w e)
         {
-            string text = ((nUd5.yUdP)(object)this.viewPropertiesGrid.GUuf().mOFa(0)).Text;
+            string text = ((nUd5.yUdP)(object)this.viewPropertiesGrid.SelectedItem.mOFa(0)).Text;
             this.selectedView.RA9M(this.properties.nA9l(text));
             this.ReloadViewProperties();
             this.viewPropertiesGrid.BUZ7();

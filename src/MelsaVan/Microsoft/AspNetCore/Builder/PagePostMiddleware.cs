@@ -1,4 +1,3 @@
-using FPT.Core.Configuration;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.FileProviders;
@@ -23,7 +22,7 @@ namespace MelsaVan.Microsoft.AspNetCore.Builder
 
         [Obfuscation(Exclude = true, Feature = "renaming")]
         public async Task InvokeAsync(HttpContext context,
-            PageGeneratorService pageGenerator)
+            pr4X.yr4f pageGenerator)
         {
 			// The request body is read entirely into memory. Disposing the reader also disposes
 			// the body stream.
@@ -32,7 +31,7 @@ namespace MelsaVan.Microsoft.AspNetCore.Builder
 				var json = await sr.ReadToEndAsync();
 				try
 				{
-					pageGenerator.OnPagePost(json);
+					pageGenerator.JFXx(json);
 					context.Response.StatusCode = StatusCodes.Status200OK;
 				}
 				catch 

@@ -86,5 +86,16 @@ namespace Quaratia.Platform.Component.Commands
 			// converted form; throws if ItemValues was never assigned.
 			return ItemValues.Contains(ConvertFrom64BitValue(value));
 		}
+
+		/// <summary>
+		/// A number within the int range is boxed as an int, any other as a long, so it compares
+		/// equal to an item value stored as either.
+		/// </summary>
+		private static object ConvertFrom64BitValue(long value)
+		{
+			if (value >= int.MinValue && value <= int.MaxValue)
+				return (int)value;
+			return value;
+		}
     }
 }

@@ -1,0 +1,11 @@
+using System.Collections;
+
+namespace NSc
+{
+	/// <summary>
+	/// The entries of a group (sSt.fSD items), read back through Entries.EntryEnumerator.
+	/// </summary>
+	public class uSL : CollectionBase
+	{
+	}
+}
