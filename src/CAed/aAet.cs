@@ -81,14 +81,14 @@ namespace CAed
 			GA0m = WA0t.Derivative();
 			jA0o = GA0m.Derivative();
 			yDerivativeRoots = new UVlR(GA0m);
-			yDerivativeRoots.aVlT(0.0, 1.0);
+			yDerivativeRoots.SetVisibleRange(0.0, 1.0);
 			yDerivativeRoots.tVlP();
 
 			LA0w = new PVlx(CubicCoefficients(mAJg.X, WA0E.X, yA0G.X, SAJr.X));
 			xA0d = LA0w.Derivative();
 			XA0h = xA0d.Derivative();
 			xDerivativeRoots = new UVlR(xA0d);
-			xDerivativeRoots.aVlT(0.0, 1.0);
+			xDerivativeRoots.SetVisibleRange(0.0, 1.0);
 			xDerivativeRoots.tVlP();
 		}
 
@@ -438,8 +438,8 @@ namespace CAed
 
 			if (!vAJI)
 			{
-				parameters.AddRange(eVaz.mVap.lVD1<double>(EA0i().zVlY()));
-				parameters.AddRange(eVaz.mVap.lVD1<double>(tA0Y().zVlY()));
+				parameters.AddRange(eVaz.mVap.lVD1<double>(EA0i().VisibleValues()));
+				parameters.AddRange(eVaz.mVap.lVD1<double>(tA0Y().VisibleValues()));
 			}
 
 			IEnumerable<sVPy.lVPc<double, double>> groups = eVaz.mVap.RV7y<double, double>(parameters, z => global::Utilities.Numerics.NumericExtensions.Round(z, 10, MidpointRounding.AwayFromZero));
@@ -493,11 +493,11 @@ namespace CAed
 			PVlx dx = LA0w.Minus(soln1.X).Scale(skewX);
 			PVlx squaredDistance = dy.Multiply(dy).Plus(dx.Multiply(dx));
 			sVle.qVln qVln = new sVle.qVln(squaredDistance.Derivative(), granularity / Math.Max(skewX, skewY));
-			qVln.aVlT(lowBound, highBound);
+			qVln.SetVisibleRange(lowBound, highBound);
 			qVln.yVlW();
-			double result = global::Utilities.Numerics.NumericExtensions.IsZero(lowBound, 1e-05) ? squaredDistance.VVlM()[0] : squaredDistance.Evaluate(lowBound);
+			double result = global::Utilities.Numerics.NumericExtensions.IsZero(lowBound, 1e-05) ? squaredDistance.Coeffs[0] : squaredDistance.Evaluate(lowBound);
 			soln = lowBound;
-			foreach (double current in qVln.zVlY())
+			foreach (double current in qVln.VisibleValues())
 			{
 				double value = squaredDistance.Evaluate(current);
 				if (value < result)
@@ -552,13 +552,13 @@ namespace CAed
 			PVlx dx = LA0w.Minus(point.X);
 			PVlx squaredDistance = dy.Multiply(dy).Plus(dx.Multiply(dx));
 			sVle.qVln qVln = new sVle.qVln(squaredDistance.Derivative(), granularity);
-			qVln.aVlT(0.0, 1.0);
+			qVln.SetVisibleRange(0.0, 1.0);
 			qVln.yVlW();
-			double minimum = squaredDistance.VVlM()[0];
+			double minimum = squaredDistance.Coeffs[0];
 			double minimumParam = 0.0;
-			double maximum = squaredDistance.VVlM()[0];
+			double maximum = squaredDistance.Coeffs[0];
 			double maximumParam = 0.0;
-			foreach (double current in qVln.zVlY())
+			foreach (double current in qVln.VisibleValues())
 			{
 				double value = squaredDistance.Evaluate(current);
 				if (value < minimum)
@@ -599,14 +599,14 @@ namespace CAed
 			PVlx numeratorSquared = q.Multiply(q);
 			PVlx speedSquared = xA0d.Multiply(xA0d).Plus(GA0m.Multiply(GA0m));
 			PVlx speedCubed = speedSquared.Multiply(speedSquared.Multiply(speedSquared));
-			return numeratorSquared.Scale(t * t).KVlI(speedCubed);
+			return numeratorSquared.Scale(t * t).Minus(speedCubed);
 		}
 
 		internal PVlx YAeD()
 		{
 			PVlx ySecond = GA0m.Derivative();
 			PVlx xSecond = xA0d.Derivative();
-			return xA0d.Multiply(ySecond).KVlI(GA0m.Multiply(xSecond));
+			return xA0d.Multiply(ySecond).Minus(GA0m.Multiply(xSecond));
 		}
 
 		/// <summary>
@@ -670,9 +670,9 @@ namespace CAed
 				UVlR yRoots = new UVlR(GA0m);
 				yRoots.tVlP();
 				List<double> sharedRoots = new List<double>();
-				foreach (double xRoot in xRoots.zVlY())
+				foreach (double xRoot in xRoots.VisibleValues())
 				{
-					foreach (double yRoot in yRoots.zVlY())
+					foreach (double yRoot in yRoots.VisibleValues())
 					{
 						double difference = xRoot - yRoot;
 						// Roots of x′ and y′ within 0.1 of each other are taken as one cusp
@@ -702,7 +702,7 @@ namespace CAed
 					return result;
 				}
 
-				foreach (double candidate in xRoots.zVlY())
+				foreach (double candidate in xRoots.VisibleValues())
 				{
 					double param = eAeC(p, candidate, 0.5);
 					double distance = (hFNj(param) - p).ManhattanLength();
@@ -713,7 +713,7 @@ namespace CAed
 					}
 				}
 
-				foreach (double candidate in yRoots.zVlY())
+				foreach (double candidate in yRoots.VisibleValues())
 				{
 					double param = eAeC(p, candidate, 0.5);
 					double distance = (hFNj(param) - p).ManhattanLength();
@@ -734,7 +734,7 @@ namespace CAed
 				UVlR xRoots = new UVlR(xA0d);
 				xRoots.tVlP();
 				matching = new List<double>();
-				roots = eVaz.mVap.lVD1<double>(xRoots.zVlY());
+				roots = eVaz.mVap.lVD1<double>(xRoots.VisibleValues());
 				foreach (double root in roots)
 				{
 					if (!((xA0d.Evaluate(root) > 0.0) ^ (hint.X > 0.0)))
@@ -748,7 +748,7 @@ namespace CAed
 				UVlR yRoots = new UVlR(GA0m);
 				yRoots.tVlP();
 				matching = new List<double>();
-				roots = eVaz.mVap.lVD1<double>(yRoots.zVlY());
+				roots = eVaz.mVap.lVD1<double>(yRoots.VisibleValues());
 				foreach (double root in roots)
 				{
 					if (!((GA0m.Evaluate(root) > 0.0) ^ (hint.Y > 0.0)))
@@ -759,9 +759,9 @@ namespace CAed
 			}
 			else
 			{
-				UVlR tangentRoots = new UVlR(xA0d.Scale(hint.Y).KVlI(GA0m.Scale(hint.X)));
+				UVlR tangentRoots = new UVlR(xA0d.Scale(hint.Y).Minus(GA0m.Scale(hint.X)));
 				tangentRoots.tVlP();
-				roots = eVaz.mVap.lVD1<double>(tangentRoots.zVlY());
+				roots = eVaz.mVap.lVD1<double>(tangentRoots.VisibleValues());
 				matching = eVaz.mVap.lVD1<double>(eVaz.mVap.CVkx<double>(roots, soln => !((xA0d.Evaluate(soln) > 0.0) ^ (hint.X > 0.0)) && ((GA0m.Evaluate(soln) > 0.0) == (hint.Y > 0.0))));
 			}
 
@@ -819,9 +819,9 @@ namespace CAed
 			if (!flatX)
 			{
 				sVle.qVln qVln = new sVle.qVln(LA0w.Minus(point.X), 1e-05);
-				qVln.aVlT(0.0, 1.0);
+				qVln.SetVisibleRange(0.0, 1.0);
 				qVln.yVlW();
-				foreach (double current in eVaz.mVap.CVkx<double>(qVln.zVlY(), x => eAZd.PAZt.cAZP(point, hFNj(x), 0.01)))
+				foreach (double current in eVaz.mVap.CVkx<double>(qVln.VisibleValues(), x => eAZd.PAZt.cAZP(point, hFNj(x), 0.01)))
 				{
 					return current;
 				}
@@ -830,9 +830,9 @@ namespace CAed
 			if (!flatY)
 			{
 				sVle.qVln qVln2 = new sVle.qVln(WA0t.Minus(point.Y), 1e-05);
-				qVln2.aVlT(0.0, 1.0);
+				qVln2.SetVisibleRange(0.0, 1.0);
 				qVln2.yVlW();
-				foreach (double current2 in eVaz.mVap.CVkx<double>(qVln2.zVlY(), y => eAZd.PAZt.cAZP(point, hFNj(y), 0.01)))
+				foreach (double current2 in eVaz.mVap.CVkx<double>(qVln2.VisibleValues(), y => eAZd.PAZt.cAZP(point, hFNj(y), 0.01)))
 				{
 					return current2;
 				}
@@ -859,8 +859,8 @@ namespace CAed
 			if (!global::Utilities.Numerics.NumericExtensions.IsZero(num, 1e-05))
 			{
 				PVlx p = LA0w.Minus(pickTrail.X);
-				AVl4.GVl5 gVl = new AVl4.GVl5(WA0t.Minus(pickTrail.Y).KVlI(p.Scale(num2 / num)));
-				gVl.aVlT(0.0, 1.0);
+				AVl4.GVl5 gVl = new AVl4.GVl5(WA0t.Minus(pickTrail.Y).Minus(p.Scale(num2 / num)));
+				gVl.SetVisibleRange(0.0, 1.0);
 				gVl.jVl8();
 				foreach (double current in gVl.BVlG())
 				{
@@ -873,8 +873,8 @@ namespace CAed
 			else
 			{
 				PVlx p3 = WA0t.Minus(pickTrail.Y);
-				AVl4.GVl5 gVl2 = new AVl4.GVl5(LA0w.Minus(pickTrail.X).KVlI(p3.Scale(num / num2)));
-				gVl2.aVlT(0.0, 1.0);
+				AVl4.GVl5 gVl2 = new AVl4.GVl5(LA0w.Minus(pickTrail.X).Minus(p3.Scale(num / num2)));
+				gVl2.SetVisibleRange(0.0, 1.0);
 				gVl2.jVl8();
 				foreach (double current2 in gVl2.BVlG())
 				{
@@ -1119,9 +1119,9 @@ namespace CAed
 		private static double FirstRoot(double delta, double start, double end, PVlx q)
 		{
 			sVle.qVln solver = new sVle.qVln(q, delta);
-			solver.aVlT(start, end);
+			solver.SetVisibleRange(start, end);
 			solver.yVlW();
-			List<double> roots = eVaz.mVap.lVD1<double>(solver.zVlY());
+			List<double> roots = eVaz.mVap.lVD1<double>(solver.VisibleValues());
 			if (eVaz.mVap.yV7Q<double>(roots))
 			{
 				return eVaz.mVap.First<double>(roots);
@@ -1603,9 +1603,9 @@ namespace CAed
 				PVlx dy = WA0t.Minus(segment.dAWS.Y);
 				PVlx dx = LA0w.Minus(segment.dAWS.X);
 				sVle.qVln qVln = new sVle.qVln(dx.Multiply(dx).Plus(dy.Multiply(dy)).Minus(remainingSquared), 1e-05);
-				qVln.aVlT(segment.UAWa, segment.RAWk);
+				qVln.SetVisibleRange(segment.UAWa, segment.RAWk);
 				qVln.yVlW();
-				return eVaz.mVap.First<double>(qVln.zVlY());
+				return eVaz.mVap.First<double>(qVln.VisibleValues());
 			}
 
 			travelled = distance - remaining;
@@ -1635,9 +1635,9 @@ namespace CAed
 				PVlx dy = WA0t.Minus(segment.tAWu.Y);
 				PVlx dx = LA0w.Minus(segment.tAWu.X);
 				sVle.qVln qVln = new sVle.qVln(dx.Multiply(dx).Plus(dy.Multiply(dy)).Minus(remainingSquared), 1e-05);
-				qVln.aVlT(segment.UAWa, segment.RAWk);
+				qVln.SetVisibleRange(segment.UAWa, segment.RAWk);
 				qVln.yVlW();
-				return eVaz.mVap.First<double>(qVln.zVlY());
+				return eVaz.mVap.First<double>(qVln.VisibleValues());
 			}
 
 			travelled = distance - remaining;
@@ -1764,12 +1764,12 @@ namespace CAed
 
 			dAPE min = default(dAPE);
 			dAPE max = default(dAPE);
-			List<double> xs = eVaz.mVap.lVD1<double>(eVaz.mVap.Select<double, double>(EA0i().zVlY(), XAt));
+			List<double> xs = eVaz.mVap.lVD1<double>(eVaz.mVap.Select<double, double>(EA0i().VisibleValues(), XAt));
 			xs.Add(SAJr.X);
 			xs.Add(mAJg.X);
 			min.X = eVaz.mVap.gVCS(xs);
 			max.X = eVaz.mVap.rVCP(xs);
-			List<double> ys = eVaz.mVap.lVD1<double>(eVaz.mVap.Select<double, double>(tA0Y().zVlY(), YAt));
+			List<double> ys = eVaz.mVap.lVD1<double>(eVaz.mVap.Select<double, double>(tA0Y().VisibleValues(), YAt));
 			ys.Add(SAJr.Y);
 			ys.Add(mAJg.Y);
 			min.Y = eVaz.mVap.gVCS(ys);

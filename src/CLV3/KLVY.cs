@@ -1,5 +1,4 @@
 using Quaratia.Win32Wrapper;
-using eLis;
 using hLHR;
 using CLVs;
 using dLvA;
@@ -23,7 +22,7 @@ namespace CLV3
         {
             while (true)
             {
-                int result = dLHC.sLbe(out dLiF message, IntPtr.Zero, 0, 0);
+                int result = dLHC.sLbe(out global::Quaratia.Win32Wrapper.User32.MSG message, IntPtr.Zero, 0, 0);
                 // A zero or negative retrieval result ends the loop and is returned as is.
                 if (result <= 0)
                     return result;

@@ -2,7 +2,6 @@ using System;
 using pLcp;
 using sLVT;
 using ALFY;
-using eLis;
 using SLso;
 using Quaratia.Win32Wrapper;
 using dLvA;

@@ -1,5 +1,4 @@
 using Quaratia.Win32Wrapper;
-using eLis;
 using hLHR;
 using CLVs;
 using EL9N;
@@ -26,7 +25,7 @@ namespace ELVE
         public override int tFyq()
         {
             const uint quitMessage = 18;
-            dLiF message;
+            global::Quaratia.Win32Wrapper.User32.MSG message;
             while (true)
             {
                 // The filter only runs when a message was actually removed from the queue.
@@ -39,7 +38,7 @@ namespace ELVE
                 }
                 // The quit check runs even when the filter rejected the message, so a filtered
                 // quit message still ends the loop with zero.
-                if (message.aLiH == quitMessage)
+                if (message.message == quitMessage)
                     return 0;
             }
         }

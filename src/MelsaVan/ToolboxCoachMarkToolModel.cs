@@ -1,7 +1,6 @@
 using System;
 using Quaratia.RP;
 using Quaratia.Platform.WindowlessControls;
-using Quaratia.Math2D;
 using Quaratia;
 using QuaratiaDrawing;
 using Quaratia.Platform;

@@ -75,7 +75,7 @@ namespace NativeUser32
 			return hLHR.dLHC.hLbx(hWnd, new IntPtr((int)hWndInsertAfter), x, y, cx, cy, flags);
 		}
 
-		public static bool PeekMessage(out eLis.dLiF message, nint hWnd, uint wMsgFilterMin, uint wMsgFilterMax, Quaratia.Win32Wrapper.User32.PeekMessageFlags wRemoveMsg)
+		public static bool PeekMessage(out global::Quaratia.Win32Wrapper.User32.MSG message, nint hWnd, uint wMsgFilterMin, uint wMsgFilterMax, Quaratia.Win32Wrapper.User32.PeekMessageFlags wRemoveMsg)
 		{
 			return hLHR.dLHC.xLbf(out message, hWnd, wMsgFilterMin, wMsgFilterMax, (uint)wRemoveMsg);
 		}

@@ -5,7 +5,6 @@ using Quaratia.Core;
 using Quaratia.CSharp;
 using Quaratia.Drawing;
 using Quaratia.DrawingInternals;
-using Quaratia.Math2D;
 using Quaratia.Platform;
 
 namespace TBK

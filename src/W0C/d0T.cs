@@ -39,7 +39,7 @@ namespace W0C
             textView.VvLr(true);
             textView.AttributedString = Y2a.I2u.gv4y("", null);
             textView.LvLE(Quaratia.Platform.ControlContext.PlainScrollableTextBox);
-            scrollView = new wfu.Ofq(null, false, false, null);
+            scrollView = new wfu.Ofq(null);
             scrollView.Content = textView;
             AddControl(scrollView, true);
             textView.qvzJ(OnTextViewTextChanged);

@@ -17,27 +17,27 @@ namespace hLHR
         /// GetMessage: blocks until a message arrives; 0 on WM_QUIT, -1 on error.
         /// </summary>
         [DllImport("user32.dll", EntryPoint = "GetMessage", SetLastError = true)]
-        public static extern int sLbe(out eLis.dLiF lpMsg, IntPtr hWnd, uint wMsgFilterMin, uint wMsgFilterMax);
+        public static extern int sLbe(out global::Quaratia.Win32Wrapper.User32.MSG lpMsg, IntPtr hWnd, uint wMsgFilterMin, uint wMsgFilterMax);
 
         /// <summary>
         /// PeekMessage: true when a message was there (and, with PM_REMOVE, taken).
         /// </summary>
         [DllImport("user32.dll", EntryPoint = "PeekMessage")]
         [return: MarshalAs(UnmanagedType.Bool)]
-        public static extern bool xLbf(out eLis.dLiF lpMsg, IntPtr hWnd, uint wMsgFilterMin, uint wMsgFilterMax, uint wRemoveMsg);
+        public static extern bool xLbf(out global::Quaratia.Win32Wrapper.User32.MSG lpMsg, IntPtr hWnd, uint wMsgFilterMin, uint wMsgFilterMax, uint wRemoveMsg);
 
         /// <summary>
         /// TranslateMessage.
         /// </summary>
         [DllImport("user32.dll", EntryPoint = "TranslateMessage")]
         [return: MarshalAs(UnmanagedType.Bool)]
-        public static extern bool RLbn(ref eLis.dLiF lpMsg);
+        public static extern bool RLbn(ref global::Quaratia.Win32Wrapper.User32.MSG lpMsg);
 
         /// <summary>
         /// DispatchMessage.
         /// </summary>
         [DllImport("user32.dll", EntryPoint = "DispatchMessage")]
-        public static extern IntPtr yLbv(ref eLis.dLiF lpMsg);
+        public static extern IntPtr yLbv(ref global::Quaratia.Win32Wrapper.User32.MSG lpMsg);
 
         /// <summary>
         /// PostQuitMessage: posts WM_QUIT with this exit code to the calling thread's queue.

@@ -2,7 +2,6 @@ using Quaratia.Core;
 using Quaratia.Core.Editor;
 using Quaratia.CSharp;
 using Quaratia.DrawingInternals;
-using Quaratia.Math2D;
 using Quaratia.Platform;
 using Quaratia.Widgets.Engine;
 

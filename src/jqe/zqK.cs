@@ -42,10 +42,10 @@ namespace jqe
             using (client.OR8(true, null))
             {
                 // Only objects not already trapped are added, so Add never meets a duplicate key.
-                foreach (oJ2 item in DiagramObjectExtensions.ExceptObjects(a, trappedStyles.Keys))
+                foreach (oJ2 item in Wgh.zgc.FTuY<oJ2>(a, trappedStyles.Keys))
                 {
                     trappedStyles.Add(item, item.TrapPreviewStyle(-1));
-                    item.D0ht();
+                    item.Invalidate();
                 }
             }
         }
@@ -60,7 +60,7 @@ namespace jqe
                     // covers the area the overridden style drew.
                     Qxqy qxqy = item.Key.InvalidRect(true);
                     item.Value.Dispose();
-                    item.Key.D0ht(qxqy);
+                    item.Key.Invalidate(qxqy);
                 }
 
                 // Cleared after every handle is disposed, so a later call restores nothing twice.

@@ -217,7 +217,7 @@ public class HGE
     {
         // Targets are filtered by this node's names, which include all descendants' names, so a
         // parent's count is at least each child's.
-        navTargets = zgc.ITqD<oJ2>(DiagramObjectExtensions.OfTypeName(navTargets1, EtLt()));
+        navTargets = zgc.ITqD<oJ2>(zgc.bTuF<oJ2>(navTargets1, target => EtLt().Contains(target.ActualTypeName)));
 
         foreach (var quaratiaTreeNode in children)
         {

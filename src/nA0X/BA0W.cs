@@ -271,13 +271,13 @@ listCopy[pair.First].Y));
             // Roots of both polynomials within [0, 1] at tolerance 1E-05 are merged and sorted
             // into one list of crossings.
             sVle.qVln offsetRoots = new sVle.qVln(offsetPolynomial, 1E-05);
-            offsetRoots.aVlT(0.0, 1.0);
+            offsetRoots.SetVisibleRange(0.0, 1.0);
             offsetRoots.yVlW();
             sVle.qVln sideRoots = new sVle.qVln(sidePolynomial, 1E-05);
-            sideRoots.aVlT(0.0, 1.0);
+            sideRoots.SetVisibleRange(0.0, 1.0);
             sideRoots.yVlW();
-            System.Collections.Generic.List<double> roots = eVaz.mVap.lVD1<double>(offsetRoots.zVlY());
-            roots.AddRange(sideRoots.zVlY());
+            System.Collections.Generic.List<double> roots = eVaz.mVap.lVD1<double>(offsetRoots.VisibleValues());
+            roots.AddRange(sideRoots.VisibleValues());
             roots.Sort();
             crossings = roots;
             // The default range is the whole curve, 0 to 1. With no crossings and both ends

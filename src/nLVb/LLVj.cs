@@ -1,5 +1,4 @@
 using Quaratia.Win32Wrapper;
-using eLis;
 using hLHR;
 using CLVs;
 using EL9N;
@@ -30,7 +29,7 @@ namespace nLVb
         public override int tFyq()
         {
             const uint quitMessage = 18;
-            dLiF message;
+            global::Quaratia.Win32Wrapper.User32.MSG message;
             while (true)
             {
                 // This call never blocks, so the loop keeps spinning even when the queue is empty.
@@ -41,7 +40,7 @@ namespace nLVb
                 }
                 // The quit check comes after dispatch, so the quit message is itself dispatched
                 // before the loop returns zero.
-                if (message.aLiH == quitMessage)
+                if (message.message == quitMessage)
                     return 0;
             }
         }

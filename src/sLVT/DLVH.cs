@@ -1,5 +1,4 @@
 using Quaratia.Win32Wrapper;
-using eLis;
 using hLHR;
 using CLVs;
 using dLvA;
@@ -28,7 +27,7 @@ namespace sLVT
         /// <returns>The last retrieval result</returns>
         public override int tFyq()
         {
-            dLiF message;
+            global::Quaratia.Win32Wrapper.User32.MSG message;
             int result;
             // Only positive results keep the loop going. Zero and negative results end it and are
             // returned unchanged, so callers can tell them apart.

@@ -1,5 +1,4 @@
 using Quaratia.Win32Wrapper;
-using eLis;
 using hLHR;
 using CLVs;
 using dLvA;
@@ -19,17 +18,17 @@ namespace wLVB
         /// <summary>
         /// Returning false drops the message before translation and dispatch.
         /// </summary>
-        protected virtual bool oFyL(ref dLiF message) => true;
+        protected virtual bool oFyL(ref global::Quaratia.Win32Wrapper.User32.MSG message) => true;
 
         /// <summary>
         /// Returning false skips dispatch only; translation has already happened.
         /// </summary>
-        protected virtual bool uFyF(ref dLiF message) => true;
+        protected virtual bool uFyF(ref global::Quaratia.Win32Wrapper.User32.MSG message) => true;
 
         /// <summary>
         /// This runs after every message that passed the first filter, whether or not it was
         /// dispatched.
         /// </summary>
-        protected virtual void yFys(ref dLiF message) { }
+        protected virtual void yFys(ref global::Quaratia.Win32Wrapper.User32.MSG message) { }
     }
 }
