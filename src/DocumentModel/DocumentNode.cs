@@ -17,12 +17,12 @@ namespace DocumentModel
         {
             parent = value;
         }
-        private DIYt.NIYw style;
-        public DIYt.NIYw GetStyle()
+        private StyleSet style;
+        public StyleSet GetStyle()
         {
             return style;
         }
-        public void SetStyle(DIYt.NIYw value)
+        public void SetStyle(StyleSet value)
         {
             style = value;
         }
@@ -30,10 +30,10 @@ namespace DocumentModel
         /// Walks up to the root, then applies styles root-first so nearer nodes override; e.g.
         /// section bold and run not bold gives not bold.
         /// </summary>
-        public DIYt.NIYw GetEffectiveStyle()
+        public StyleSet GetEffectiveStyle()
         {
             DocumentNode node = this;
-            List<DIYt.NIYw> rs = new List<DIYt.NIYw>();
+            List<StyleSet> rs = new List<StyleSet>();
             while(node != null)
             {
                 // Skips a null style, which only SetStyle(null) can produce.
@@ -46,23 +46,23 @@ namespace DocumentModel
             Dictionary<Quaratia.Generators.FormattedDocument.StyleProperty, object> kvs = new Dictionary<Quaratia.Generators.FormattedDocument.StyleProperty, object>();
             for(int i = rs.Count - 1; i >= 0; i--)
             {
-                foreach(var o in rs[i].XIYh())
+                foreach(var o in rs[i].Entries)
                 {
                     kvs[o.Key] = o.Value;
                 }
             }
             // Returns a new object; changing it does not change any node's own style.
-            DIYt.NIYw rv = new DIYt.NIYw();
+            StyleSet rv = new StyleSet();
             foreach(var o in kvs)
             {
-                rv.KIYd(o.Key, o.Value);
+                rv.Set(o.Key, o.Value);
             }
             return rv ;
         }
 
         public DocumentNode()
         {
-            style = new DIYt.NIYw();
+            style = new StyleSet();
         }
     }
 }

@@ -7,9 +7,9 @@ namespace DocumentModel
     /// </summary>
     public class TableCell : DocumentNode
     {
-        private readonly List<BlockElement> content;
+        private readonly List<Block> content;
         
-        public IEnumerable<BlockElement> Content
+        public IEnumerable<Block> Content
         {
             get
             {
@@ -17,14 +17,14 @@ namespace DocumentModel
             }
         }
         
-        public void Add(BlockElement element)
+        public void Add(Block element)
         {
             content.Add(element);
         }
         
         public TableCell()
         {
-            content = new List<BlockElement>();
+            content = new List<Block>();
         }
     }
 }

@@ -1,5 +1,4 @@
 using CmB;
-using pxsC.Forms;
 using QxsL;
 using System;
 using System.Collections.Generic;
@@ -14,6 +13,20 @@ namespace Kmm
         {
             // Each Guid value is converted to kxsj before building the kmo map.
             return Tsz2<Guid>(toConvert, (YgM.igb<Guid, kxsj>)(id => (kxsj)id));
+        }
+
+        /// <summary>
+        /// Maps each Guid key to the value that valueProducer makes from the pair's value; a later
+        /// pair with the same key overwrites an earlier one.
+        /// </summary>
+        public static kmo Tsz2<T>(
+          this IEnumerable<KeyValuePair<Guid, T>> toConvert,
+          YgM.igb<T, kxsj> valueProducer)
+        {
+            kmo result = new kmo();
+            foreach (KeyValuePair<Guid, T> keyValuePair in toConvert)
+                result.Add((Scalars.ScalarValue)keyValuePair.Key, valueProducer(keyValuePair.Value));
+            return result;
         }
 
         /// <summary>
