@@ -338,7 +338,7 @@ namespace AnchoredActionEditors {
             hOM0.wOMe animationRow = FNaU.aNa1.WNaT(out easingList, out durationBox, null, 18.0);
             easingList.PONF(IxConstants.t1Bu());
             easingList.nON7(OnEasingChanged);
-            durationBox.vUhv(OnDurationChanged);
+            durationBox.AddTextEdited(OnDurationChanged);
             Content.vOFS(animationRow, true);
         }
         private void OnAnchorChanged(object sender, EventArgs val) {

@@ -37,7 +37,7 @@ namespace Controls
             labelElement.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             label = labelElement;
             mUmu.NumericTextBox iEditor = new mUmu.NumericTextBox(true);
-            iEditor.JUhq(false);
+            iEditor.SetIntegersOnly(false);
             iEditor.PUfd(false);
             iEditor.TUfs(false);
             textBox = iEditor;
@@ -131,8 +131,8 @@ namespace Controls
                     break;
             }
 
-            TextBox.HUm2(minimum);
-            TextBox.pUhx(maximum);
+            TextBox.SetMinimum(minimum);
+            TextBox.SetMaximum(maximum);
             ToolTip = toolTip;
         }
 
@@ -153,7 +153,7 @@ namespace Controls
                 {
                     // On a forced change the value is passed through a helper together with the
                     // text box's two limit getters before it is shown or stored.
-                    value = global::Utilities.Numerics.NumericExtensions.Clamp(value, TextBox.KUmJ(), TextBox.mUmz());
+                    value = global::Utilities.Numerics.NumericExtensions.Clamp(value, TextBox.GetMinimum(), TextBox.GetMaximum());
                 }
                 TextBox.Text = EVXj.StringExtensions.ToInvariantString(value);
                 // Comparison is against lastValue, not Value, so a value set through ClearValue
@@ -246,7 +246,7 @@ namespace Controls
             if (EmptyMeansZero == false && EVXj.StringExtensions.IsNotNullOrEmpty(TextBox.Text) == false) return;
             if (EVXj.StringExtensions.IsNotNullOrEmpty(TextBox.Text))
             {
-                TextBox.lUmC();
+                TextBox.CommitText();
                 // Parses with the current culture; non-numeric text that reaches here throws
                 // FormatException.
                 SetValue(Double.Parse(TextBox.Text), true);

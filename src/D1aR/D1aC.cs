@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using dO8q;
 using eVaz;
 using J1aX;
 using lLQ0;
@@ -20,7 +19,7 @@ namespace D1aR
 	{
 		private List<q1aW> Extended;
 
-		protected D1aC(IEnumerable<q1aW> a, qO8M qo8=null) {
+		protected D1aC(IEnumerable<q1aW> a, global::Contracts.ITypefaceSource qo8=null) {
 			Inlines = mVap.lVD1(a);
 
 			// empty inners destroy content so we fix it.
@@ -35,7 +34,7 @@ namespace D1aR
 				mLea(qo8);
 
 		}
-		public override void mLea(qO8M a)
+		public override void mLea(global::Contracts.ITypefaceSource a)
 		{
 			if(u1aK())
 				throw new Exception(ELQe.ULf1(374306));

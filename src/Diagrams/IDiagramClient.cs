@@ -75,7 +75,7 @@ namespace Diagrams {
         [System.Runtime.CompilerServices.SpecialName] wORE.RORG GetDefaultState();
         [System.Runtime.CompilerServices.SpecialName] tA9I.jA9V GetAdaptiveView();
         [System.Runtime.CompilerServices.SpecialName] void SetAdaptiveView(tA9I.jA9V value);
-        lMdG.nMd3 Controller { get; }
+        TextFormatting.TextFormatController Controller { get; }
         /// <summary>
         /// Limits which editing operations are allowed.
         /// </summary>

@@ -17,12 +17,12 @@ namespace DocumentModel
         {
             parent = value;
         }
-        private StyleSet style;
-        public StyleSet GetStyle()
+        private DIYt.NIYw style;
+        public DIYt.NIYw GetStyle()
         {
             return style;
         }
-        public void SetStyle(StyleSet value)
+        public void SetStyle(DIYt.NIYw value)
         {
             style = value;
         }
@@ -30,10 +30,10 @@ namespace DocumentModel
         /// Walks up to the root, then applies styles root-first so nearer nodes override; e.g.
         /// section bold and run not bold gives not bold.
         /// </summary>
-        public StyleSet GetEffectiveStyle()
+        public DIYt.NIYw GetEffectiveStyle()
         {
             DocumentNode node = this;
-            List<StyleSet> rs = new List<StyleSet>();
+            List<DIYt.NIYw> rs = new List<DIYt.NIYw>();
             while(node != null)
             {
                 // Skips a null style, which only SetStyle(null) can produce.
@@ -46,23 +46,23 @@ namespace DocumentModel
             Dictionary<Quaratia.Generators.FormattedDocument.StyleProperty, object> kvs = new Dictionary<Quaratia.Generators.FormattedDocument.StyleProperty, object>();
             for(int i = rs.Count - 1; i >= 0; i--)
             {
-                foreach(var o in rs[i].Entries)
+                foreach(var o in rs[i].XIYh())
                 {
                     kvs[o.Key] = o.Value;
                 }
             }
             // Returns a new object; changing it does not change any node's own style.
-            StyleSet rv = new StyleSet();
+            DIYt.NIYw rv = new DIYt.NIYw();
             foreach(var o in kvs)
             {
-                rv.Set(o.Key, o.Value);
+                rv.KIYd(o.Key, o.Value);
             }
             return rv ;
         }
 
         public DocumentNode()
         {
-            style = new StyleSet();
+            style = new DIYt.NIYw();
         }
     }
 }

@@ -7,9 +7,9 @@ namespace DocumentModel
     /// </summary>
     public class TableCell : DocumentNode
     {
-        private readonly List<Block> content;
+        private readonly List<BlockElement> content;
         
-        public IEnumerable<Block> Content
+        public IEnumerable<BlockElement> Content
         {
             get
             {
@@ -17,14 +17,14 @@ namespace DocumentModel
             }
         }
         
-        public void Add(Block element)
+        public void Add(BlockElement element)
         {
             content.Add(element);
         }
         
         public TableCell()
         {
-            content = new List<Block>();
+            content = new List<BlockElement>();
         }
     }
 }

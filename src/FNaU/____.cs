@@ -92,8 +92,8 @@ namespace FNaU
             // The input starts at 0, so a caller that never sets a value shows zero rather than an
             // empty field.
             input.Value = 0.0;
-            input.HUm2(0.0);
-            input.JUhq(true);
+            input.SetMinimum(0.0);
+            input.SetIntegersOnly(true);
             c = input;
             grid.WOFX(new XOFN.YOFg[3]
             {

@@ -42,7 +42,7 @@ namespace GN7X
 			hOM0.wOMe optionRow = FNaU.aNa1.WNaT(out optionDropdown, out valueField, null, 18.0);
 			optionDropdown.PONF(Quaratia.DocumentModel.Expressions.IxConstants.t1Bu());
 			optionDropdown.nON7(new EventHandler<B148.r144>(OnOptionSelected));
-			valueField.vUhv(new EventHandler(OnValueChanged));
+			valueField.AddTextEdited(new EventHandler(OnValueChanged));
 			Content.vOFS(optionRow, true);
 		}
 

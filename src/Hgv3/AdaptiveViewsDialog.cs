@@ -350,10 +350,10 @@ namespace Hgv3 {
             this.presetComboBox.nON7(new global::System.EventHandler<B148.r144>(this.OnPresetSelected));
             this.widthBox = new mUmu.NumericTextBox(true);
             this.widthBox.VUvY(Quaratia.Platform.ControlSize.Regular);
-            this.widthBox.vUhv(new global::System.EventHandler(this.OnWidthChanged));
+            this.widthBox.AddTextEdited(new global::System.EventHandler(this.OnWidthChanged));
             this.heightBox = new mUmu.NumericTextBox(true);
             this.heightBox.VUvY(Quaratia.Platform.ControlSize.Regular);
-            this.heightBox.vUhv(new global::System.EventHandler(this.OnHeightChanged));
+            this.heightBox.AddTextEdited(new global::System.EventHandler(this.OnHeightChanged));
             this.nameTextBox = new KUQl.PUQK();
             this.nameTextBox.VUvY(Quaratia.Platform.ControlSize.Regular);
             this.nameTextBox.OOjM(new global::System.EventHandler(this.OnNameChanged));

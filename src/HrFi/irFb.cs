@@ -8,7 +8,7 @@ namespace HrFi
     public class irFb : vUEa.oUEl
     {
         private readonly qsM.MsA client;
-        private readonly lMdG.nMd3 controller;
+        private readonly TextFormatting.TextFormatController controller;
         private readonly hOM0.wOMe editorPanel;
         private CrWg.orWr.JVVK textEditor;
         private readonly YUp2.JUpJ editorSpacer;
@@ -57,7 +57,7 @@ namespace HrFi
             }
         }
 
-        private lMdG.nMd3 Controller
+        private TextFormatting.TextFormatController Controller
         {
             get
             {
@@ -257,17 +257,17 @@ namespace HrFi
                 Quaratia.Constants.AxKeys key = e.Q18m();
                 if (key == (Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Control))
                 {
-                    Controller.nMd0();
+                    Controller.ToggleBold();
                     e.J18n(true);
                 }
                 else if (key == (Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Control))
                 {
-                    Controller.dMdX();
+                    Controller.ToggleItalic();
                     e.J18n(true);
                 }
                 else if (key == (Quaratia.Constants.AxKeys.U | Quaratia.Constants.AxKeys.Control))
                 {
-                    Controller.bMdS();
+                    Controller.ToggleUnderline();
                     e.J18n(true);
                 }
             }
@@ -468,7 +468,7 @@ namespace HrFi
                 richText.AUfa(true);
                 focusedField = field;
                 activeEditor = richText.YUv5();
-                Controller.wMdE(activeEditor);
+                Controller.SetTarget(activeEditor);
                 Client.GLem(true);
                 field.WrQj().vOFS(focusSpacer, true);
                 focusSpacer.EO9n(26);
@@ -509,7 +509,7 @@ namespace HrFi
             {
                 blurredField = field;
             }
-            Controller.KMdt(activeEditor);
+            Controller.ResetTarget(activeEditor);
             focusedField = null;
             activeEditor = null;
             Client.GLem(false);

@@ -15,6 +15,10 @@ public class SpecSettings : gzw.qzn {
     public SpecSettings(Guid id, Guid parentId) : base(id, parentId) {
         OutputFolderName = hVv.VV2.DT1g(wxDc.FxDB.bJku(8460)); }
 
+    /// <summary>New settings of the document, in a package of their own.</summary>
+    public SpecSettings(wxsG.ixs8 document) : this(Guid.NewGuid(), Guid.NewGuid()) {
+        SmMg(document); }
+
     public string OutputFolderName {
         get { return outputFolderName; }
         set { outputFolderName = value; } }

@@ -13,7 +13,6 @@ using z1af;
 using z1am;
 using p1a0;
 using D1aR;
-using dO8q;
 using d5XT;
 using l_YP;
 
@@ -73,7 +72,7 @@ namespace J1aX
 
         #region Abstract Members
 
-        public abstract void mLea(qO8M p0);
+        public abstract void mLea(global::Contracts.ITypefaceSource p0);
 
         public abstract bool Equals(q1aW p0, bool p1 = false);
 

@@ -62,10 +62,10 @@ namespace JN4Q
 			// Handlers are attached only after every control is created, since each handler writes
 			// through fields that must not be null.
 			centerWindowCheckBox.uUtw(OnCenterWindowChanged);
-			leftBox.vUhv(OnLeftChanged);
-			topBox.vUhv(OnTopChanged);
-			widthBox.vUhv(OnWidthChanged);
-			heightBox.vUhv(OnHeightChanged);
+			leftBox.AddTextEdited(OnLeftChanged);
+			topBox.AddTextEdited(OnTopChanged);
+			widthBox.AddTextEdited(OnWidthChanged);
+			heightBox.AddTextEdited(OnHeightChanged);
 			WOFX(new XOFN.YOFg[]
 			{
 				grid,

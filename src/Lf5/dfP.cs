@@ -79,12 +79,12 @@ public class dfP : QuaratiaValueControl {
         bottomRight.GOLJ(new EventHandler<b14t.c14w>(OnCornerClicked));
 
         WOFX(new XOFN.YOFg[]{topLeft, bottomLeft, topRight, bottomRight});
-        lL0z(new EventHandler(rf9));
+        ValueChanged += new EventHandler(rf9);
     }
 
     /// <summary>
-    /// Ignored while CfY is set, so setting the corners from uLWN raises no extra change per
-    /// corner. uLWN raises one event itself at the end.
+    /// Ignored while CfY is set, so setting the corners from ApplyDynamicPanelState raises no extra change per
+    /// corner. ApplyDynamicPanelState raises one event itself at the end.
     /// </summary>
     void OnCornerClicked(object sender, b14t.c14w e) {
         if (CfY) {
@@ -98,7 +98,7 @@ public class dfP : QuaratiaValueControl {
     /// Reads each corner's pressed state and ORs together the matching flags. With none pressed,
     /// the result is Position.None.
     /// </summary>
-    public override object vLWc() {
+    public override object GetValue() {
         Quaratia.Platform.Position result = Quaratia.Platform.Position.None;
         if (topLeft.dOyz()) result |= global::Quaratia.Platform.PlatformEnumExtensions.n15L();
         if (bottomLeft.dOyz()) result |= global::Quaratia.Platform.PlatformEnumExtensions.z15H();
@@ -111,7 +111,7 @@ public class dfP : QuaratiaValueControl {
     /// Each corner's tooltip is set again after its state, because the tooltip text depends on
     /// whether the corner is pressed.
     /// </summary>
-    public override void uLWN(tA1v.lA1f a) {
+    public override void ApplyDynamicPanelState(tA1v.lA1f a) {
         var dis = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), CfY);
         try {
             this.Indeterminate = a.Indeterminate;

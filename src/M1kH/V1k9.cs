@@ -7,7 +7,7 @@ namespace M1kH
         double lineSpacing;
         DAAo.LAAh listInfo;
         
-        public V1k9(IEnumerable<J1aX.q1aW> inlines, dO8q.qO8M properties = null) : base(inlines, properties)
+        public V1k9(IEnumerable<J1aX.q1aW> inlines, global::Contracts.ITypefaceSource properties = null) : base(inlines, properties)
         {}
         
         /// <summary>
@@ -52,7 +52,7 @@ namespace M1kH
         /// Each setting is changed only when its property is present, and keeps its current value
         /// otherwise. The casts assume stored values of exactly these types, and a mismatch throws.
         /// </summary>
-        public override void mLea(dO8q.qO8M properties)
+        public override void mLea(global::Contracts.ITypefaceSource properties)
         {
             {
                 object alignment, spacing, list;

@@ -58,7 +58,7 @@ namespace MO7T
 
         private void SetLinkedPackage(cOam.GOad value) => linkedPackage = value;
 
-        public override wORE.RORG rFru() => rO7i();
+        public override wORE.RORG GetBlob() => rO7i();
 
         public Guid hO73() => packageId;
 
@@ -71,7 +71,7 @@ namespace MO7T
         /// </summary>
         /// <returns>`True` if the package id is empty; otherwise, `false`.
         /// </returns>
-        public override bool FFrK() => hO73() == Guid.Empty;
+        public override bool IsNull() => hO73() == Guid.Empty;
 
         /// <summary>
         /// Sets the package id.

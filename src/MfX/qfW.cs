@@ -36,13 +36,13 @@ public class qfW : QuaratiaValueControl {
         BO9L(diam);
         Size = diam;
         JOyk(false);
-        lL0z(new EventHandler(rf9));
+        ValueChanged += new EventHandler(rf9);
     }
 
     /// <summary>
     /// Builds the value from the four side flags. With no side on, the result stays Position.None.
     /// </summary>
-    public override Object vLWc() {
+    public override Object GetValue() {
         Quaratia.Platform.Position result = Quaratia.Platform.Position.None;
         if (rightOn) result |= Quaratia.Platform.Position.Right;
         if (bottomOn) result |= Quaratia.Platform.Position.Bottom;
@@ -53,7 +53,7 @@ public class qfW : QuaratiaValueControl {
 
     /// <summary>
     /// The click handler does nothing while CO95() is false or while CfY is set. CfY is set during
-    /// uLWN, so a value being written in never toggles a side.
+    /// ApplyDynamicPanelState, so a value being written in never toggles a side.
     /// </summary>
     protected override void GL0S(b14t.c14w a) {
         if (!CO95()) return;
@@ -163,7 +163,7 @@ public class qfW : QuaratiaValueControl {
     /// finally block clears it even if the cast throws, which happens when a does not carry a
     /// Position.
     /// </summary>
-    public override void uLWN(tA1v.lA1f a) {
+    public override void ApplyDynamicPanelState(tA1v.lA1f a) {
         var dis = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), CfY);
         try {
             Indeterminate = a.Indeterminate;

@@ -604,7 +604,7 @@ namespace NrCD
 						new Y1ko.g1kh(text.Substring(0, offset), textStyle),
 						new Y1ko.g1kh(word, mistakeStyle),
 						new Y1ko.g1kh(text.Substring(offset + word.Length), textStyle)
-					}, default(dO8q.qO8M))
+					}, default(global::Contracts.ITypefaceSource))
 				});
 				incorrectSpellingContextTextBox.AttributedString = attributedText;
 				incorrectSpellingContextTextBox.Select(offset, word.Length);

@@ -158,16 +158,16 @@ return; } }
 { var subPackage = node as QOuy.InternalObjectReference; if (subPackage != null) {
 // Already-registered sub-package objects are skipped, which stops the walk from looping on cycles
 // and from registering an object twice.
-if (subPackage.FFrK() || packagesByObject.Contains(subPackage.rFru())) return;
+if (subPackage.IsNull() || packagesByObject.Contains(subPackage.GetBlob())) return;
 hOS0.ProjectObjectReference package = new hOS0.ProjectObjectReference(this);
-package.SetConnectedBlob(subPackage.rFru());
-subPackage.rFru().OORn(package);
-subPackage.rFru().TLCO();
-subPackage.rFru().VORe();
-objectsByPackage.Add(package, subPackage.rFru());
-packagesByObject.Add(subPackage.rFru(), package);
+package.SetConnectedBlob(subPackage.GetBlob());
+subPackage.GetBlob().OORn(package);
+subPackage.GetBlob().TLCO();
+subPackage.GetBlob().VORe();
+objectsByPackage.Add(package, subPackage.GetBlob());
+packagesByObject.Add(subPackage.GetBlob(), package);
 CollectPackageDependencies(package, parent, documents, dependencies); return; } }
-{ var strong = node as MO7T.DO7H; if (strong != null) { if (strong.FFrK()) return; yOlc.Dependency existing = dependencies.ContainsKey(strong.hO73()) ? dependencies[strong.hO73()] : null;
+{ var strong = node as MO7T.DO7H; if (strong != null) { if (strong.IsNull()) return; yOlc.Dependency existing = dependencies.ContainsKey(strong.hO73()) ? dependencies[strong.hO73()] : null;
 if (existing != null && existing.GOlM()) return;
 else { dependencies[strong.hO73()] = new yOlc.Dependency(strong.hO73(), Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.StrongPackage); documents[strong.hO73()] = strong.rO7i(); return; } } }
 { var list = node as ValueModel.ValueList; if (list != null) { foreach (var item in list) CollectPackageDependencies(item, parent, documents, dependencies); return; } }
@@ -180,7 +180,7 @@ if (node is nOuU.ShapeReference) return;
 if (node is UO6F.pO6L) return;
 if (node is fOuV.WeakObjectReference) return;
 if (node is DO63.TO6Y) return;
-var reference = node as MO7T.DO7H; if (reference != null) { if (reference.FFrK() || result.Contains(reference)) return; result.Add(reference); return; }
+var reference = node as MO7T.DO7H; if (reference != null) { if (reference.IsNull() || result.Contains(reference)) return; result.Add(reference); return; }
 var list = node as ValueModel.ValueList; if (list != null) { foreach (var item in list) CollectStrongReferences(item, result); return; }
 var map = node as qOZB.iOZi; if (map != null) { foreach (var item in map.VOZX()) CollectStrongReferences(item, result); return; }
 throw new Exception(lLQ0.ELQe.ULf1(417278)); }
@@ -310,7 +310,7 @@ var subPackage = (QOuy.InternalObjectReference)node;
 // A special sub-package is added itself, but its own content is walked with followSpecial turned
 // off. Any further special sub-packages found below it are then not added, so the search reaches
 // at most one special level.
-var isSpecial = subPackage.rFru()?.TypeName == lLQ0.ELQe.ULf1(17342);
+var isSpecial = subPackage.GetBlob()?.TypeName == lLQ0.ELQe.ULf1(17342);
 if (!followSpecial && isSpecial) return;
 var package = eVaz.mVap.bV6M<Guid, hOS0.ProjectObjectReference>(packagesById, subPackage.oOud(), null);
 // The found set stops revisiting packages, so cyclic sub-package references end. Ids not present
@@ -342,7 +342,7 @@ if (node is QOuy.InternalObjectReference || node is fOuV.WeakObjectReference) {
 var reference = (zOuB.ObjectReference)node;
 // A reference whose target is not among the renewed packages is cleared to null, because a copy
 // must not point at the source package.
-if (reference.FFrK()) return;
+if (reference.IsNull()) return;
 else if (!idMap.ContainsKey(reference.oOud())) { reference.lOu3(null); return; } reference.qOuY(idMap[reference.oOud()]); return; }
 { var external = node as nOuU.ShapeReference; if (external != null) { if (!idMap.ContainsKey(external.MOuq())) return;
 external.oOuO(idMap[external.MOuq()]); return; } }

@@ -26,7 +26,6 @@ using iU02;
 using JVaR;
 using kroW;
 using Lc1K;
-using lMdG;
 using Size2D = global::Geometry.Size2D;
 using LVaf;
 using MrZr;
@@ -249,7 +248,7 @@ namespace OrmC
             return Client.PHG();
         }
 
-        protected nMd3 Controller => Client.Controller;
+        protected TextFormatting.TextFormatController Controller => Client.Controller;
 
         protected Mc1u Editor => Client.Editor;
 
@@ -446,7 +445,7 @@ namespace OrmC
                 {
                     Editor.WcLE(list, GeometryEditType.Move);
                 }
-                Controller.SMdf(new L18J<PName>(new PName[] { PName.LOCATION }));
+                Controller.RaisePropertyChanged(new L18J<PName>(new PName[] { PName.LOCATION }));
             }
         }
 
@@ -461,7 +460,7 @@ namespace OrmC
             {
                 Client.l9T(DiagramObjectExtensions.Diagrams(list));
                 Editor.WcLE(list, GeometryEditType.Resize);
-                Controller.SMdf(new L18J<PName>(new PName[] { PName.SIZE }));
+                Controller.RaisePropertyChanged(new L18J<PName>(new PName[] { PName.SIZE }));
             }
         }
 

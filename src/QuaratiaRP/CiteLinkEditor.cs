@@ -5,7 +5,7 @@ namespace QuaratiaRP
 {
     public partial class CiteLinkEditor : CNUY.lNUB
     {
-        private readonly lMdG.nMd3 _insertVariableTracker;
+        private readonly TextFormatting.TextFormatController _insertVariableTracker;
         private readonly Quaratia.Platform.Controls.Capabilities _typingCapabilities;
         private jUo0.bUoe _textbox;
         private OptionsPanel _optionsPanel;
@@ -29,7 +29,7 @@ namespace QuaratiaRP
             _diagramEditor = diagramEditor;
             // The tracker and capabilities must exist before InitializeComponent, which passes
             // them to OptionsPanel.
-            _insertVariableTracker = new lMdG.nMd3(new UO8i.zO8b((cOam.GOad) null, lLQ0.ELQe.ULf1(51504), true), project.qLnu().InsertLink);
+            _insertVariableTracker = new TextFormatting.TextFormatController(new UO8i.zO8b((cOam.GOad) null, lLQ0.ELQe.ULf1(51504), true), project.qLnu().InsertLink);
             _typingCapabilities = Quaratia.Platform.Controls.Capabilities.All;
             _primarySource = primarySource;
             _secondarySource = secondarySource;
@@ -172,7 +172,7 @@ namespace QuaratiaRP
         private void LinkText_TextChanged(object sender, EventArgs args)
         {
             // The tracker is fed the text box state on every text change.
-            _insertVariableTracker.wMdE(_textbox.kUoJ());
+            _insertVariableTracker.SetTarget(_textbox.kUoJ());
         }
         
         private void Textbox_StateChanged(object sender, q1JU.P1J1 args)
@@ -187,17 +187,17 @@ namespace QuaratiaRP
             // handled still reaches base.OL0r.
             if (key == (AxKeys.Cancel | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control))
             {
-                _insertVariableTracker.nMd0();
+                _insertVariableTracker.ToggleBold();
                 args.J18n(true);
             }
             else if (key == (AxKeys.LineFeed | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control))
             {
-                _insertVariableTracker.dMdX();
+                _insertVariableTracker.ToggleItalic();
                 args.J18n(true);
             }
             else if (key == (AxKeys.U | AxKeys.Control))
             {
-                _insertVariableTracker.bMdS();
+                _insertVariableTracker.ToggleUnderline();
                 args.J18n(true);
             }
             base.OL0r(args);

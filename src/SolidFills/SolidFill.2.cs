@@ -10,6 +10,11 @@ namespace SolidFills
     {
         private readonly WrKo color;
 
+        public SolidFill(WrKo color)
+        {
+            this.color = color;
+        }
+
         public override WrKo Color => color;
 
         protected override Fill CreateWithOpacity(double opacity)

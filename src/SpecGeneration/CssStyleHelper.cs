@@ -273,20 +273,20 @@ namespace SpecGeneration
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
             // Font properties are built only when forced or when the style asks for them;
             // otherwise an empty dictionary comes back.
-            if (force || ((dO8q.qO8M)textStyle).MustGenerateTypeface)
+            if (force || ((global::Contracts.ITypefaceSource)textStyle).MustGenerateTypeface)
             {
-                eAhI.tAhV baseTypeface = typeface ?? ((dO8q.qO8M)textStyle).Typeface;
+                eAhI.tAhV baseTypeface = typeface ?? ((global::Contracts.ITypefaceSource)textStyle).Typeface;
                 eAhI.tAhV resolved = baseTypeface.gAhb();
                 dictionary["font-family"] = WithFallbackFont(resolved.hAh3());
                 resolved = resolved.FAhB();
                 // Weight is read from the typeface after the second resolving step and can change
                 // with the BOLD setting; a weight the check below rejects leaves font-weight out.
-                int weight = resolved.jAhU((Constants.BoolOverride?)((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.BOLD));
+                int weight = resolved.jAhU((Constants.BoolOverride?)((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.BOLD));
                 if (!eAhI.tAhV.VAhF(weight))
                 {
                     dictionary["font-weight"] = EVXj.StringExtensions.ToInvariantString(weight).ToCssKeyword();
                 }
-                AxFontStyle axFontStyle = resolved.QAhA((Constants.BoolOverride?)((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.ITALIC));
+                AxFontStyle axFontStyle = resolved.QAhA((Constants.BoolOverride?)((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.ITALIC));
                 if (!global::Quaratia.Platform.PlatformEnumExtensions.None(axFontStyle))
                 {
                     dictionary["font-style"] = axFontStyle.ToString().ToCssKeyword();
@@ -307,12 +307,12 @@ namespace SpecGeneration
                 // replaces the override's weight and style.
                 if (includeOverrides)
                 {
-                    Constants.BoolOverride? bold = (Constants.BoolOverride?)((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.BOLD);
+                    Constants.BoolOverride? bold = (Constants.BoolOverride?)((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.BOLD);
                     if (nI9b.oI9j.fIHL(bold))
                     {
                         dictionary["font-weight"] = (nI9b.oI9j.True(bold.Value) ? "bold" : "normal");
                     }
-                    Constants.BoolOverride? italic = (Constants.BoolOverride?)((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.ITALIC);
+                    Constants.BoolOverride? italic = (Constants.BoolOverride?)((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.ITALIC);
                     if (nI9b.oI9j.fIHL(italic))
                     {
                         dictionary["font-style"] = (nI9b.oI9j.True(italic.Value) ? "italic" : "normal");
@@ -327,29 +327,29 @@ namespace SpecGeneration
             // Overrides are off by default here, unlike in GetTypefaceStyle, and force is false,
             // so font properties appear only when the style asks for them.
             Dictionary<string, string> dictionary = textStyle.GetTypefaceStyle(context, includeOverrides, typeface, false);
-            object fontSize = ((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.FONT_SIZE);
+            object fontSize = ((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.FONT_SIZE);
             if (fontSize != null)
             {
                 dictionary["font-size"] = ToPoints((double)fontSize, context);
             }
             // A missing value counts as false.
-            bool underline = ((bool?)((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.UNDERLINE)) == true;
-            bool strikethrough = ((bool?)((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.STRIKETHROUGH)) == true;
+            bool underline = ((bool?)((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.UNDERLINE)) == true;
+            bool strikethrough = ((bool?)((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.STRIKETHROUGH)) == true;
             if (underline || strikethrough)
             {
                 SetTextDecoration(dictionary, underline, strikethrough);
             }
-            object characterSpacing = ((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.CHARACTER_SPACING);
+            object characterSpacing = ((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.CHARACTER_SPACING);
             if (characterSpacing != null)
             {
                 dictionary["letter-spacing"] = ToLetterSpacing(characterSpacing);
             }
-            object foreground = ((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.FORE_GROUND_FILL);
+            object foreground = ((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.FORE_GROUND_FILL);
             if (foreground != null)
             {
                 dictionary["text-color"] = ((gAlY.qAlB)foreground).ToCssColor();
             }
-            object baseline = ((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.TEXT_BASELINE);
+            object baseline = ((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.TEXT_BASELINE);
             if (baseline != null)
             {
                 dictionary["vertical-align"] = ((Baseline)baseline).ToBaselineAlign();
@@ -358,7 +358,7 @@ namespace SpecGeneration
             // height and letter case.
             if (!skipParagraph)
             {
-                object horizontalAlignment = ((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.HORIZONTAL_ALIGNMENT);
+                object horizontalAlignment = ((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.HORIZONTAL_ALIGNMENT);
                 if (horizontalAlignment != null)
                 {
                     AxStringAlignment axStringAlignment = (AxStringAlignment)horizontalAlignment;
@@ -370,12 +370,12 @@ namespace SpecGeneration
                         dictionary["text-justify"] = "distribute";
                     }
                 }
-                object lineSpacing = ((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.LINE_SPACING);
+                object lineSpacing = ((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.LINE_SPACING);
                 if (lineSpacing != null)
                 {
                     dictionary["line-height"] = ToLineHeight(lineSpacing);
                 }
-                object letterCase = ((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.LETTER_CASE);
+                object letterCase = ((global::Contracts.ITypefaceSource)textStyle).ValueAsObject(Constants.PName.LETTER_CASE);
                 if (letterCase != null)
                 {
                     dictionary["text-transform"] = ((LetterCasing)letterCase).ToTextTransform();

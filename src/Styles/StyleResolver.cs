@@ -54,7 +54,7 @@ namespace Styles
 				if (namedEntries != null)
 					foreach (zOuB.ObjectReference entry in namedEntries)
 					{
-						namedStyles.Add((UO8i.zO8b) entry.rFru());
+						namedStyles.Add((UO8i.zO8b) entry.GetBlob());
 					}
 				
 				ValueModel.ValueList legacyEntries = (ValueModel.ValueList) document.rOZE(lLQ0.ELQe.ULf1(424754));
@@ -63,7 +63,7 @@ namespace Styles
 				if (legacyEntries != null)
 					foreach (zOuB.ObjectReference entry in legacyEntries)
 					{
-						legacyStyles.Add((UO8i.zO8b) entry.rFru());
+						legacyStyles.Add((UO8i.zO8b) entry.GetBlob());
 					}
 			}
 			

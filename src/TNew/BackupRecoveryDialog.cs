@@ -53,11 +53,11 @@ namespace TNew
 
             this.daysSpinner = new mUmu.NumericTextBox(true);
             // The spinner's range is 1 to 30 days, starting at 5; each change reloads the list.
-            this.daysSpinner.HUm2(1d);
-            this.daysSpinner.pUhx(30d);
+            this.daysSpinner.SetMinimum(1d);
+            this.daysSpinner.SetMaximum(30d);
             this.daysSpinner.Width = 30d;
             this.daysSpinner.Value = 5d;
-            this.daysSpinner.vUhv(new EventHandler(this.OnDaysChanged));
+            this.daysSpinner.AddTextEdited(new EventHandler(this.OnDaysChanged));
 
             nUd5.yUdP daysLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             daysLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(172086));

@@ -113,7 +113,7 @@ namespace UAsG
         {
             foreach (KeyValuePair<LegacyStyleProperty, InternalObjectReference> pendingFill in pendingFills)
             {
-                styleValues[pendingFill.Key] = rAqj.LALg((global::pAF6.gAFR)pendingFill.Value.rFru(), null);
+                styleValues[pendingFill.Key] = rAqj.LALg((global::pAF6.gAFR)pendingFill.Value.GetBlob(), null);
             }
 
             pendingFills.Clear();

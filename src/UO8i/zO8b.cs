@@ -11,7 +11,7 @@ namespace UO8i
     /// Build A's widget style: a named set of style settings that widgets and other styles
     /// inherit from. The readable twin is Quaratia.Platform.Controls.Inner.Style.
     /// </summary>
-    public class zO8b : CO4U.gO41
+    public class zO8b : CO4U.gO41, global::Contracts.ITypefaceSource
     {
         /// <summary>
         /// The settings a full style carries: the text settings, then placement, box, image and
@@ -160,6 +160,22 @@ namespace UO8i
         public DataProperty<string> tO8u()
         {
             return (DataProperty<string>)this[PName.FONT_NAME];
+        }
+
+        /// <summary>The value the style sets for the name (set here and of one value); null otherwise.</summary>
+        public object ValueAsObject(PName name)
+        {
+            return XA19.eA1s.xA1i(this[name]);
+        }
+
+        /// <summary>A typeface is built only when one of the font settings is set here.</summary>
+        public bool MustGenerateTypeface
+        {
+            get
+            {
+                return XA19.eA1s.eA1T(this[PName.FONT_NAME]) || XA19.eA1s.eA1T(this[PName.FONT_WEIGHT]) || XA19.eA1s.eA1T(this[PName.FONT_STYLE])
+                    || XA19.eA1s.eA1T(this[PName.FONT_STRETCH]) || XA19.eA1s.eA1T(this[PName.BOLD]) || XA19.eA1s.eA1T(this[PName.ITALIC]);
+            }
         }
 
         /// <summary>The typeface made of the style's font name, weight, style and stretch settings.</summary>

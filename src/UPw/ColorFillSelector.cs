@@ -646,7 +646,7 @@ namespace UPw
 				return;
 			}
 			Fill = fill;
-			VV4i.CV4j<gAlY.qAlB> recents = RecentFills;
+			Common.Collections.RecentList<gAlY.qAlB> recents = RecentFills;
 			// Only fills for which fFNn() is false are added to the recent list.
 			if (recents != null && !fill.fFNn())
 			{
@@ -655,7 +655,7 @@ namespace UPw
 			_fillCommitted.Raise(this, EventArgs.Empty);
 		}
 
-		private VV4i.CV4j<gAlY.qAlB> RecentFills
+		private Common.Collections.RecentList<gAlY.qAlB> RecentFills
 		{
 			get { return gAlY.qAlB.cAl3; }
 		}

@@ -146,7 +146,7 @@ namespace UyyK
             if (type == ELQe.ULf1(17432)) return new cyM2.syMJ(id, contextId);
             if (type == ELQe.ULf1(299776)) return new dIDy.DesignDocument(id, contextId);
             if (type == ELQe.ULf1(304748)) return new cywb.aywj(parent, id);
-            if (type == ELQe.ULf1(304796)) return new Yyd0.Fyde(parent, id);
+            if (type == ELQe.ULf1(304796)) return new DocumentPrinting.PrintSetup(parent, id);
             if (type == ELQe.ULf1(12554)) return new qyUr.IyUx(id, contextId);
             if (type == ELQe.ULf1(28190)) return new D1Fz.b1Fp(id, contextId);
             if (type == ELQe.ULf1(28276)) return new c1iL.l1iq(id, contextId);

@@ -11,7 +11,7 @@ namespace Y1ko
     /// One run of rich text in a single font and colour (build B's twin is U5V.I5K). A filter,
     /// when set, hides every run value that equals the filter's own.
     /// </summary>
-    public class g1kh : J1aX.q1aW, dO8q.qO8M
+    public class g1kh : J1aX.q1aW, global::Contracts.ITypefaceSource
     {
         private string family = eAhI.tAhV.pAoj;
         private double size = 9.75;
@@ -31,7 +31,7 @@ namespace Y1ko
         private DataProperty<Baseline> baselineOverride;
         private gAg0.QAge filter;
 
-        public g1kh(string text = "", dO8q.qO8M conduit = null)
+        public g1kh(string text = "", global::Contracts.ITypefaceSource conduit = null)
         {
             Text = text;
             if (conduit != null)
@@ -207,7 +207,7 @@ namespace Y1ko
         /// <summary>
         /// Takes over every value the conduit defines; a locked run throws.
         /// </summary>
-        public override void mLea(dO8q.qO8M conduit)
+        public override void mLea(global::Contracts.ITypefaceSource conduit)
         {
             if (u1aK())
             {

@@ -129,13 +129,13 @@ namespace YNzs
 			showAnimationDropDown.nON7(ShowAnimationDropDown_Changed);
 			showEasingDropDown.nON7(ShowEasingDropDown_Changed);
 			showEasingDropDown.PONF(IxConstants.t1Bu());
-			showDurationBox.vUhv(ShowDurationBox_Changed);
+			showDurationBox.AddTextEdited(ShowDurationBox_Changed);
 			wOMe hideAnimationPanel = FNaU.aNa1.TNab(out hideAnimationDropDown, out hideEasingDropDown, out hideDurationBox, sIVi.UIVh(ELQe.ULf1(186530)));
 			hideAnimationDropDown.PONF(IxConstants.y1BW());
 			hideAnimationDropDown.nON7(HideAnimationDropDown_Changed);
 			hideEasingDropDown.PONF(IxConstants.t1Bu());
 			hideEasingDropDown.nON7(HideEasingDropDown_Changed);
-			hideDurationBox.vUhv(HideDurationBox_Changed);
+			hideDurationBox.AddTextEdited(HideDurationBox_Changed);
 			Content.WOFX(showAnimationPanel, hideAnimationPanel);
 			repeatPanel = new wOMe(yUap: true, 0.0, vUar: true);
 			repeatPanel.IOM4(4.0);
@@ -149,7 +149,7 @@ namespace YNzs
 			// Only when the l1RN check on the current culture passes does the count box get a
 			// 5-unit left margin; otherwise it gets the default margin.
 			repeatCountBox.KO99((!l1RN.X16b(C123.Information.oLJQ())) ? BAW8.BoundingBox.Zero : new BAW8.BoundingBox(5.0, 0.0, 0.0, 0.0));
-			repeatCountBox.vUhv(RepeatCountBox_Changed);
+			repeatCountBox.AddTextEdited(RepeatCountBox_Changed);
 			yUdP repeatLabel = FNaU.aNa1.oNas(sIVi.UIVh(ELQe.ULf1(182640)));
 			repeatOptionCheckBox = new IUwm("", ControlSize.Regular, enabled: true, @checked: false, bold: false, singleRow: true);
 			repeatOptionCheckBox.Visible = false;
@@ -179,7 +179,7 @@ namespace YNzs
 			compressAnimationPanel.Visible = false;
 			compressEasingDropDown.PONF(IxConstants.t1Bu());
 			compressEasingDropDown.nON7(CompressEasingDropDown_Changed);
-			compressDurationBox.vUhv(CompressDurationBox_Changed);
+			compressDurationBox.AddTextEdited(CompressDurationBox_Changed);
 			// These rows go into the owner control rather than into Content directly, and the
 			// owner control is added to Content last, after its callout is placed.
 			ownerControl.Utw().WOFX(repeatPanel, bringToFrontCheckBox, showTypePanel, compressPanel, compressAnimationPanel);

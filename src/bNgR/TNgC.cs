@@ -1520,37 +1520,37 @@ namespace bNgR {
                     scale = 1d;
                     switch (propName) {
                     case Quaratia.Constants.PName.FONT_SIZE:
-                        spinner.HUm2(gUig.yUir.fUGC);
-                        spinner.pUhx(gUig.yUir.gUGR);
-                        spinner.JUhq(false);
+                        spinner.SetMinimum(gUig.yUir.fUGC);
+                        spinner.SetMaximum(gUig.yUir.gUGR);
+                        spinner.SetIntegersOnly(false);
                         break;
                     case Quaratia.Constants.PName.LINE_SPACING:
-                        spinner.HUm2(0d);
-                        spinner.pUhx(1000d);
+                        spinner.SetMinimum(0d);
+                        spinner.SetMaximum(1000d);
                         spinner.nUm4(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(212680)));
-                        spinner.JUhq(false);
+                        spinner.SetIntegersOnly(false);
                         break;
                     case Quaratia.Constants.PName.CHARACTER_SPACING:
-                        spinner.HUm2(-100d);
-                        spinner.pUhx(1000d);
+                        spinner.SetMinimum(-100d);
+                        spinner.SetMaximum(1000d);
                         spinner.nUm4(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31112)));
-                        spinner.JUhq(false);
-                        spinner.jUhE(0.1d);
+                        spinner.SetIntegersOnly(false);
+                        spinner.SetStep(0.1d);
                         break;
                     default:
-                        spinner.HUm2(0d);
-                        spinner.pUhx(10000d);
+                        spinner.SetMinimum(0d);
+                        spinner.SetMaximum(10000d);
                         break;
                     }
                 }
                 else {
                     scale = 100d;
-                    spinner.HUm2(0d);
-                    spinner.pUhx(100d);
+                    spinner.SetMinimum(0d);
+                    spinner.SetMaximum(100d);
                 }
 
                 spinner.JOjU(new System.EventHandler(rVq8));
-                spinner.vUhv(new System.EventHandler(OnSpinnerValueChanged));
+                spinner.AddTextEdited(new System.EventHandler(OnSpinnerValueChanged));
                 spinner.OOjM(new System.EventHandler(OnSpinnerLeave));
             }
 
@@ -1560,7 +1560,7 @@ namespace bNgR {
                     // A font size that aUis rejects is reset from the property before the edit
                     // closes.
                     if (!gUig.yUir.aUis(current.ToString(), dpi).Item1) {
-                        spinner.vLpP(jVLx(), dpi);
+                        spinner.ApplyProperty(jVLx(), dpi);
                     }
                 }
 
@@ -1594,7 +1594,7 @@ namespace bNgR {
                         }
 
                         if (!spinner.tOHB()) {
-                            spinner.vLpP(jVLx(), dpi);
+                            spinner.ApplyProperty(jVLx(), dpi);
                         }
 
                         return jVLx().Value;
@@ -1744,13 +1744,13 @@ namespace bNgR {
 
             public hVFw(Quaratia.Constants.PName propName, string label, vQn.aQv control) : base(propName, label, (XOFN.YOFg)control, Quaratia.Platform.LayoutAlignment.Near) {
                 valueEditor = control.qQ0();
-                valueEditor.lL0z(new System.EventHandler(BVqz));
+                valueEditor.ValueChanged += new System.EventHandler(BVqz);
                 valueControl = control;
             }
 
             public hVFw(Quaratia.Constants.PName propName, string label, GfF.QuaratiaValueControl control) : base(propName, label, (XOFN.YOFg)control, Quaratia.Platform.LayoutAlignment.Near) {
                 valueEditor = control;
-                valueEditor.lL0z(new System.EventHandler(BVqz));
+                valueEditor.ValueChanged += new System.EventHandler(BVqz);
             }
 
             protected override TValue Value {
@@ -1759,7 +1759,7 @@ namespace bNgR {
                 }
                 set {
                     // Every set builds a new property wrapping the value under this row's name.
-                    valueEditor.uLWN(tA1v.lA1f.Create<TValue>(pVqs(), (object)value, (object)(pVqs().ToString() + lLQ0.ELQe.ULf1(212828))));
+                    valueEditor.ApplyDynamicPanelState(tA1v.lA1f.Create<TValue>(pVqs(), (object)value, (object)(pVqs().ToString() + lLQ0.ELQe.ULf1(212828))));
                 }
             }
         }

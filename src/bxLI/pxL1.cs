@@ -8,7 +8,10 @@ namespace bxLI
     /// </summary>
     public interface pxL1 : Qxik.VxiN
     {
-        /// <summary>Draws into the frame's context; rects are the dirty areas of the frame.</summary>
-        void tCda(mxL9.QxLE context, List<gxqi.Qxqy> rects);
+        /// <summary>
+        /// Draws into the frame's context; rects are the dirty areas of the frame. True when it drew
+        /// anything.
+        /// </summary>
+        bool tCda(Ix7j.jx7C context, List<gxqi.Qxqy> rects);
     }
 }

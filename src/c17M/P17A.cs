@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using Quaratia.Constants;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.RichTextServices;
-using dO8q;
 using g1kx;
 using TextRendering;
 using J1aX;
@@ -166,7 +165,7 @@ namespace c17M
 			Paragraphs = paragraphs.ToList();
 		}
 
-		public bool w17H(qO8M style)
+		public bool w17H(global::Contracts.ITypefaceSource style)
 		{
 			foreach (V1k9 paragraph in Paragraphs)
 			{
@@ -175,7 +174,7 @@ namespace c17M
 			return true;
 		}
 
-		public static P17A g17T(object text, qO8M style = null)
+		public static P17A g17T(object text, global::Contracts.ITypefaceSource style = null)
 		{
 			// Splitting on '\n' yields one paragraph per line; an empty string still yields one
 			// empty paragraph.
@@ -193,7 +192,7 @@ namespace c17M
 		{
 			if (!keepParagraphFormat)
 			{
-				return new P17A(new V1k9(inlines, (qO8M)null));
+				return new P17A(new V1k9(inlines, (global::Contracts.ITypefaceSource)null));
 			}
 			List<q1aW> source = inlines.ToList();
 			// The paragraph format is taken from the first inline, so an empty inline list throws
@@ -206,7 +205,7 @@ namespace c17M
 			}
 			else
 			{
-				paragraph = new V1k9(source, (qO8M)null);
+				paragraph = new V1k9(source, (global::Contracts.ITypefaceSource)null);
 			}
 			return new P17A(paragraph);
 		}
@@ -403,7 +402,7 @@ namespace c17M
 
 		private static g1kh CreateRun(object text, object style)
 		{
-			return new g1kh((string)text, (qO8M)style);
+			return new g1kh((string)text, (global::Contracts.ITypefaceSource)style);
 		}
 
 		private static string ReadTextBeforeLink(object text, int start, out int end)

@@ -30,8 +30,8 @@ namespace dNW1
 			};
 			// Spinner range is 5 to 60 with a width of 30.
 			valueSpinner = new mUmu.NumericTextBox(true);
-			valueSpinner.HUm2(5d);
-			valueSpinner.pUhx(60d);
+			valueSpinner.SetMinimum(5d);
+			valueSpinner.SetMaximum(60d);
 			valueSpinner.Width = 30d;
 			var unitLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true){
 				Text = sIVi.UIVh(lLQ0.ELQe.ULf1(130522))
@@ -41,7 +41,7 @@ namespace dNW1
 			enabledCheckBox.Selected = tNWq();
 			valueSpinner.Value = hNWs();
 			enabledCheckBox.uUtw(new System.EventHandler(OnCheckedChanged));
-			valueSpinner.vUhv(new System.EventHandler(OnValueChanged));
+			valueSpinner.AddTextEdited(new System.EventHandler(OnValueChanged));
 			valueRow.WOFX(new XOFN.YOFg[] { valueLabel, valueSpinner, unitLabel });
 			mainPanel.WOFX(new XOFN.YOFg[] { enabledCheckBox, valueRow });
 			Content = mainPanel;

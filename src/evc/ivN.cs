@@ -66,17 +66,17 @@ namespace evc
             if (!compact)
             {
                 // The inner shadow layout adds a spread row and a wider third column.
-                pvj.Content = CreateShadowLayout(oL0p() == Quaratia.Constants.PName.INNER_SHADOW);
+                pvj.Content = CreateShadowLayout(Name == Quaratia.Constants.PName.INNER_SHADOW);
                 pvj.Padding = new BAW8.BoundingBox(10d);
                 return;
             }
 
             // A compact panel for any other property gets no content.
-            if (oL0p() == Quaratia.Constants.PName.OUTER_SHADOW)
+            if (Name == Quaratia.Constants.PName.OUTER_SHADOW)
             {
                 pvj.Content = CreateCompactOuterShadowLayout();
             }
-            else if (oL0p() == Quaratia.Constants.PName.TEXT_SHADOW)
+            else if (Name == Quaratia.Constants.PName.TEXT_SHADOW)
             {
                 pvj.Content = CreateCompactTextShadowLayout();
             }
@@ -92,7 +92,7 @@ namespace evc
             panel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             pvj = panel;
 
-            lL0z(new System.EventHandler(xQz));
+            ValueChanged += new System.EventHandler(xQz);
             HU2n(new System.EventHandler(Sfx));
             pvj.yOjF(new System.EventHandler<p18b>(YQp));
             SUJ4(pvj);
@@ -111,13 +111,13 @@ namespace evc
             offsetXBox = new NumericTextBox(true);
             offsetXBox.Width = 28d;
             offsetXBox.ILpC(false);
-            offsetXBox.vUhv(new System.EventHandler(OnValueChanged));
+            offsetXBox.AddTextEdited(new System.EventHandler(OnValueChanged));
             offsetXBox.OOjM(new System.EventHandler(OnValueBoxEdited));
 
             offsetYBox = new NumericTextBox(true);
             offsetYBox.Width = 28d;
             offsetYBox.ILpC(false);
-            offsetYBox.vUhv(new System.EventHandler(OnValueChanged));
+            offsetYBox.AddTextEdited(new System.EventHandler(OnValueChanged));
             offsetYBox.OOjM(new System.EventHandler(OnValueBoxEdited));
 
             UPw.ColorFillSelector colorPicker = new UPw.ColorFillSelector(new QMc4(KABK.fABu.KA3L()), pU1q.HU1M.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
@@ -138,16 +138,16 @@ namespace evc
             // Blur is held to the range 0 to 200. The offset and spread boxes get no bounds here.
             blurBox = new NumericTextBox(true);
             blurBox.Width = 28d;
-            blurBox.HUm2(0d);
-            blurBox.pUhx(200d);
+            blurBox.SetMinimum(0d);
+            blurBox.SetMaximum(200d);
             blurBox.ILpC(false);
-            blurBox.vUhv(new System.EventHandler(OnValueChanged));
+            blurBox.AddTextEdited(new System.EventHandler(OnValueChanged));
             blurBox.OOjM(new System.EventHandler(OnValueBoxEdited));
 
             spreadBox = new NumericTextBox(true);
             spreadBox.Width = 28d;
             spreadBox.ILpC(false);
-            spreadBox.vUhv(new System.EventHandler(OnValueChanged));
+            spreadBox.AddTextEdited(new System.EventHandler(OnValueChanged));
             spreadBox.OOjM(new System.EventHandler(OnValueBoxEdited));
         }
 
@@ -346,7 +346,7 @@ namespace evc
 
         private void OnColorChanged(object sender, System.EventArgs e)
         {
-            // The fill is cached so vLWc can return it while the popup is open.
+            // The fill is cached so GetValue can return it while the popup is open.
             selectedFill = wv9.H5L();
             xfA.vIyi(this, System.EventArgs.Empty);
         }
@@ -413,7 +413,7 @@ namespace evc
             TUJj(wv9.y5f().gUJT());
         }
 
-        public override void uLWN(tA1v.lA1f source)
+        public override void ApplyDynamicPanelState(tA1v.lA1f source)
         {
             // While the colour popup is open, incoming values are skipped so a reload cannot reset
             // the colour being picked.
@@ -463,7 +463,7 @@ namespace evc
             }
         }
 
-        public override object vLWc()
+        public override object GetValue()
         {
             qAlB fill;
             // While the popup is open, the fill the user last picked is returned directly, unless

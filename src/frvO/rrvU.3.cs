@@ -250,7 +250,7 @@ namespace frvO
             // before the popup opens. This way they show the current values instead of whatever
             // was last picked.
             ire2.dOrf(CrdO.GetKeyFromValue(Controller.sMdv(rrdc[ire2]).SFgy()));
-            kreJ.uLWN(Controller.Style[kreJ.oL0p()]);
+            kreJ.ApplyDynamicPanelState(Controller.Style[kreJ.Name]);
             Host.BeginDrag(Are8);
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using dO8q;
 using fAUl;
 using eVaz;
 using Dast.Effects;
@@ -31,7 +30,7 @@ namespace gAg0
     /// accessors cast that entry to the value type its name carries. A cast fails at runtime if an
     /// entry of another type is stored under that name.
     /// </summary>
-    public class QAge : StyleStack<zO8b>, qO8M
+    public class QAge : StyleStack<zO8b>, global::Contracts.ITypefaceSource
     {
         /// <summary>
         /// Both constructors run the same static call after the base has stored the styles.

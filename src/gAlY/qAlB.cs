@@ -3,7 +3,6 @@ using uABq;
 using JVPR;
 using NA5v;
 using pA5n = global::Geometry.Rect;
-using VV4i;
 using System;
 using System.Runtime.CompilerServices;
 
@@ -15,9 +14,9 @@ namespace gAlY
     /// </summary>
     public abstract class qAlB : ICloneable
     {
-        public static CV4j<qAlB> cAl3;
+        public static Common.Collections.RecentList<qAlB> cAl3;
 
-        public static CV4j<qAlB> eAlG;
+        public static Common.Collections.RecentList<qAlB> eAlG;
 
         public static AVPD<global::QuaratiaRP.QMc4> rAlE;
 

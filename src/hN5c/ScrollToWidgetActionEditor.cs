@@ -51,7 +51,7 @@ namespace hN5c
       this.easingDropdown.fONW(new EventHandler(this.OnEasingChanged));
       // The duration is loaded before its handler is attached so loading does not write back.
       this.durationInput.Text = this.ScrollAction.Duration.ToString();
-      this.durationInput.vUhv(new EventHandler(this.OnDurationChanged));
+      this.durationInput.AddTextEdited(new EventHandler(this.OnDurationChanged));
       this.UpdateDurationEnabled();
       this.container.vOFS(easingLayout, true);
       this.NNDq.vOFS(this.container, true);

@@ -187,14 +187,14 @@ namespace hNW5
 
 			// Each handler writes its input back into the matching field, so the fields follow
 			// every later edit.
-			columnCountInput.vUhv(new EventHandler(OnColumnCountChanged));
-			columnWidthInput.vUhv(new EventHandler(OnColumnWidthChanged));
-			columnGutterInput.vUhv(new EventHandler(OnColumnGutterChanged));
-			columnMarginInput.vUhv(new EventHandler(OnColumnMarginChanged));
-			rowCountInput.vUhv(new EventHandler(OnRowCountChanged));
-			rowHeightInput.vUhv(new EventHandler(OnRowHeightChanged));
-			rowGutterInput.vUhv(new EventHandler(OnRowGutterChanged));
-			rowMarginInput.vUhv(new EventHandler(OnRowMarginChanged));
+			columnCountInput.AddTextEdited(new EventHandler(OnColumnCountChanged));
+			columnWidthInput.AddTextEdited(new EventHandler(OnColumnWidthChanged));
+			columnGutterInput.AddTextEdited(new EventHandler(OnColumnGutterChanged));
+			columnMarginInput.AddTextEdited(new EventHandler(OnColumnMarginChanged));
+			rowCountInput.AddTextEdited(new EventHandler(OnRowCountChanged));
+			rowHeightInput.AddTextEdited(new EventHandler(OnRowHeightChanged));
+			rowGutterInput.AddTextEdited(new EventHandler(OnRowGutterChanged));
+			rowMarginInput.AddTextEdited(new EventHandler(OnRowMarginChanged));
 			optionCheckBox.uUtw(new EventHandler(OnOptionChanged));
 
 			// Each grid takes its children in label/input pairs. The pair order here sets the row

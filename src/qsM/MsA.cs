@@ -53,7 +53,7 @@ namespace qsM
         private readonly SVWj.yVWH<aVnB.TVni> viewCollection;
         private readonly SVWj.yVWH<HVnm.dVnd> documentCollection;
         private readonly SVWj.yVWH<oVno.pVnh> pageCollection;
-        private readonly lMdG.nMd3 commandManager;
+        private readonly TextFormatting.TextFormatController commandManager;
         private readonly BVe4.EVe5 renderer;
         private bool isInitialized;
         protected static bool GTz;

@@ -430,8 +430,8 @@ namespace sqj4
             flag = a;
         }
 
-        lMdG.nMd3 controller;
-        public lMdG.nMd3 Controller
+        TextFormatting.TextFormatController controller;
+        public TextFormatting.TextFormatController Controller
         {
             get
             {

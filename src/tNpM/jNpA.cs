@@ -97,7 +97,7 @@ namespace tNpM
 
             animationRow = FNaU.aNa1.WNaT(out easingDropDown, out durationEditor, null, 18d);
             easingDropDown.nON7(new EventHandler<B148.r144>(OnEasingChanged));
-            durationEditor.vUhv(new EventHandler(OnDurationChanged));
+            durationEditor.AddTextEdited(new EventHandler(OnDurationChanged));
             easingDropDown.PONF(IxConstants.t1Bu());
             Content.vOFS(animationRow, true);
 

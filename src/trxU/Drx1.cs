@@ -164,7 +164,7 @@ namespace trxU
             channelBox.QUQ4(3);
             // Clamps the typed value into the box's own range, 0 to 255 as set in
             // CreateChannelBox, before the three channels are combined.
-            channelBox.Value = NumericExtensions.Clamp(channelBox.Value, channelBox.KUmJ(), channelBox.mUmz());
+            channelBox.Value = NumericExtensions.Clamp(channelBox.Value, channelBox.GetMinimum(), channelBox.GetMaximum());
             // The owner's value fills the alpha byte; the channel values are truncated to int.
             this.XLZP(fABu.jABk(this.owner.fJz(), (int)this.redBox.Value, (int)this.greenBox.Value, (int)this.blueBox.Value));
         }
@@ -404,8 +404,8 @@ namespace trxU
         private NumericTextBox CreateChannelBox()
         {
             NumericTextBox qumS = new NumericTextBox(true);
-            qumS.HUm2(0.0);
-            qumS.pUhx(255.0);
+            qumS.SetMinimum(0.0);
+            qumS.SetMaximum(255.0);
             qumS.Value = 0.0;
             qumS.RO9Q(31.0);
             qumS.FUv8(new EventHandler(this.OnRgbValueChanged));

@@ -361,6 +361,15 @@ namespace uSF
 
 
 
+        /// <summary>
+        /// The hit cache starts empty, with bl0's default capacity.
+        /// </summary>
+        protected InteractionState(RMZ editor)
+        {
+            this.editor = editor;
+            this.hitCache = new bl0<vxqL, oJ2>();
+        }
+
         internal RMZ editor;
 
         internal vxqL anchorPoint;

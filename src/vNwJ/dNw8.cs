@@ -102,14 +102,14 @@ namespace vNwJ {
 			nUd5.yUdP widthLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			widthLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(98704));
 			this.pageWidthBox = new mUmu.NumericTextBox(true);
-			this.pageWidthBox.JUhq(false);
+			this.pageWidthBox.SetIntegersOnly(false);
 			this.pageWidthBox.RO9Q(50d);
 			this.pageWidthBox.OOjM(new System.EventHandler(this.OnPageWidthChanged));
 			nUd5.yUdP heightLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			heightLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(98718));
 			heightLabel.KO99(new BAW8.BoundingBox(13d, 0d, 0d, 0d));
 			this.pageHeightBox = new mUmu.NumericTextBox(true);
-			this.pageHeightBox.JUhq(false);
+			this.pageHeightBox.SetIntegersOnly(false);
 			this.pageHeightBox.RO9Q(50d);
 			this.pageHeightBox.OOjM(new System.EventHandler(this.OnPageHeightChanged));
 			sizePanel.WOFX(new XOFN.YOFg[]{widthLabel, this.pageWidthBox, heightLabel, this.pageHeightBox});
@@ -125,14 +125,14 @@ namespace vNwJ {
 			pixelWidthLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(98704));
 			this.pixelWidthBox = new mUmu.NumericTextBox(true);
 			this.pixelWidthBox.RO9Q(50d);
-			this.pixelWidthBox.JUhq(false);
+			this.pixelWidthBox.SetIntegersOnly(false);
 			this.pixelWidthBox.OOjM(new System.EventHandler(this.OnPixelWidthChanged));
 			nUd5.yUdP pixelHeightLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			pixelHeightLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(98718));
 			pixelHeightLabel.KO99(new BAW8.BoundingBox(13d, 0d, 0d, 0d));
 			this.pixelHeightBox = new mUmu.NumericTextBox(true);
 			this.pixelHeightBox.RO9Q(50d);
-			this.pixelHeightBox.JUhq(false);
+			this.pixelHeightBox.SetIntegersOnly(false);
 			this.pixelHeightBox.OOjM(new System.EventHandler(this.OnPixelHeightChanged));
 			pixelSizePanel.WOFX(new XOFN.YOFg[]{pixelWidthLabel, this.pixelWidthBox, pixelHeightLabel, this.pixelHeightBox});
 			settingsGrid.WOFX(new XOFN.YOFg[]{pixelSizeLabel, pixelSizePanel});
@@ -151,7 +151,7 @@ namespace vNwJ {
 			topMarginLabel.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
 			this.topMarginBox = new mUmu.NumericTextBox(true);
 			this.topMarginBox.RO9Q(35d);
-			this.topMarginBox.JUhq(false);
+			this.topMarginBox.SetIntegersOnly(false);
 			this.topMarginBox.OOjM(new System.EventHandler(this.OnTopMarginChanged));
 
 			hOM0.wOMe bottomMarginPanel = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
@@ -161,7 +161,7 @@ namespace vNwJ {
 			bottomMarginLabel.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
 			this.bottomMarginBox = new mUmu.NumericTextBox(true);
 			this.bottomMarginBox.RO9Q(35d);
-			this.bottomMarginBox.JUhq(false);
+			this.bottomMarginBox.SetIntegersOnly(false);
 			this.bottomMarginBox.OOjM(new System.EventHandler(this.OnBottomMarginChanged));
 
 			hOM0.wOMe leftMarginPanel = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
@@ -171,7 +171,7 @@ namespace vNwJ {
 			leftMarginLabel.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
 			this.leftMarginBox = new mUmu.NumericTextBox(true);
 			this.leftMarginBox.RO9Q(35d);
-			this.leftMarginBox.JUhq(false);
+			this.leftMarginBox.SetIntegersOnly(false);
 			this.leftMarginBox.OOjM(new System.EventHandler(this.OnLeftMarginChanged));
 
 			hOM0.wOMe rightMarginPanel = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
@@ -181,7 +181,7 @@ namespace vNwJ {
 			rightMarginLabel.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
 			this.rightMarginBox = new mUmu.NumericTextBox(true);
 			this.rightMarginBox.RO9Q(35d);
-			this.rightMarginBox.JUhq(false);
+			this.rightMarginBox.SetIntegersOnly(false);
 			this.rightMarginBox.OOjM(new System.EventHandler(this.OnRightMarginChanged));
 
 			rightMarginPanel.WOFX(new XOFN.YOFg[]{rightMarginLabel, this.rightMarginBox});

@@ -107,6 +107,13 @@ namespace wfu
         {
             return new JnP[] { Content };
         }
+        /// <summary>
+        /// A host under the default name with a fixed bottom; subclasses set their own border and
+        /// bottom gap afterwards.
+        /// </summary>
+        public Ofq() : this(null)
+        {
+        }
         public Ofq(string name, bool fixedBottom = true, bool container = false, kOV owner = null)
         {
             VxDz.txDm.oWct5B();

@@ -51,7 +51,7 @@ namespace xN21
             showAnimationPicker.nON7(new System.EventHandler<B148.r144>(OnShowAnimationChanged));
             showEasingPicker.PONF(Quaratia.DocumentModel.Expressions.IxConstants.t1Bu());
             showEasingPicker.nON7(new System.EventHandler<B148.r144>(OnShowEasingChanged));
-            showDurationInput.vUhv(new System.EventHandler(OnShowDurationChanged));
+            showDurationInput.AddTextEdited(new System.EventHandler(OnShowDurationChanged));
             Content.vOFS(showAnimationRow, true);
             hideAnimationRow = FNaU.aNa1.TNab(out hideAnimationPicker, out hideEasingPicker, out hideDurationInput, null);
             hideAnimationLabel = eVaz.mVap.First<nUd5.yUdP>(eVaz.mVap.qVk1<nUd5.yUdP>(hideAnimationRow));
@@ -59,7 +59,7 @@ namespace xN21
             hideAnimationPicker.nON7(new System.EventHandler<B148.r144>(OnHideAnimationChanged));
             hideEasingPicker.PONF(Quaratia.DocumentModel.Expressions.IxConstants.t1Bu());
             hideEasingPicker.nON7(new System.EventHandler<B148.r144>(OnHideEasingChanged));
-            hideDurationInput.vUhv(new System.EventHandler(OnHideDurationChanged));
+            hideDurationInput.AddTextEdited(new System.EventHandler(OnHideDurationChanged));
             Content.vOFS(hideAnimationRow, true);
             hOM0.wOMe showTypeRow = FNaU.aNa1.XNai(out showTypePicker);
             showTypePicker.Items = new CNaS.FNaZ[] { new CNaS.FNaZ(Quaratia.DocumentModel.Interaction.ShowType.None, Quaratia.DocumentModel.Interaction.FadeActionType.Show) };
@@ -68,7 +68,7 @@ namespace xN21
             placementRow.Visible = false;
             placementPicker.PONF(Quaratia.DocumentModel.Expressions.IxConstants.t1Bu());
             placementPicker.nON7(new System.EventHandler<B148.r144>(OnPlacementChanged));
-            placementInput.vUhv(new System.EventHandler(OnPlacementValueChanged));
+            placementInput.AddTextEdited(new System.EventHandler(OnPlacementValueChanged));
             compressRow = FNaU.aNa1.NNaY(out compressDistancePicker, out customDistanceRow, out customDistanceInput, out customDistanceButton);
             compressRow.Visible = false;
             customDistanceRow.Visible = false;

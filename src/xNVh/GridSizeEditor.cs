@@ -77,8 +77,8 @@ namespace xNVh
                 Width = 30d,
             };
             // Rows range from 1 to 25. Columns below range from 1 to 20.
-            RowsNumericUpDown.HUm2(1d);
-            RowsNumericUpDown.pUhx(25d);
+            RowsNumericUpDown.SetMinimum(1d);
+            RowsNumericUpDown.SetMaximum(25d);
             labeled_sizes.vOFS(RowsNumericUpDown, true);
 
             var columns_label = new yUdP(AIVB.sIVi.UIVh(ELQe.ULf1(138802)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -89,14 +89,14 @@ namespace xNVh
             {
                 Width = 30d,
             };
-            ColumnsNumericUpDown.HUm2(1d);
-            ColumnsNumericUpDown.pUhx(20d);
+            ColumnsNumericUpDown.SetMinimum(1d);
+            ColumnsNumericUpDown.SetMaximum(20d);
             labeled_sizes.vOFS(ColumnsNumericUpDown, true);
             stackpanel.vOFS(labeled_sizes, true);
 
             // The value is truncated to int, so a fractional value such as 2.7 is stored as 2.
-            RowsNumericUpDown.vUhv(delegate { Rows = (int)RowsNumericUpDown.Value; });
-            ColumnsNumericUpDown.vUhv(delegate { Columns = (int)ColumnsNumericUpDown.Value; });
+            RowsNumericUpDown.AddTextEdited(delegate { Rows = (int)RowsNumericUpDown.Value; });
+            ColumnsNumericUpDown.AddTextEdited(delegate { Columns = (int)ColumnsNumericUpDown.Value; });
 
             Content = stackpanel;
         }

@@ -27,7 +27,6 @@ using muw4;
 using i0XC;
 using UPw;
 using UOPu;
-using lMdG;
 using Quaratia.Platform.Controls;
 using Quaratia.DocumentModel;
 using BAW8;
@@ -109,7 +108,7 @@ namespace yrEC
         private object previewValue;
         private bool previewFromSelection;
         private bool canStartPreview;
-        private readonly lMdG.nMd3 controller;
+        private readonly TextFormatting.TextFormatController controller;
         private Quaratia.Platform.Controls.Capabilities capabilities;
         private readonly qsM.MsA client;
 
@@ -140,7 +139,7 @@ namespace yrEC
 
         protected abstract bool rLSd();
 
-        private lMdG.nMd3 Controller => controller;
+        private TextFormatting.TextFormatController Controller => controller;
 
         private Quaratia.Platform.Controls.Capabilities Capabilities
         {
@@ -161,7 +160,7 @@ namespace yrEC
         /// subscribes to their changes; with an override, capabilities stay fixed for the panel's
         /// life.
         /// </summary>
-        protected nrED(qsM.MsA owner, lMdG.nMd3 styleController = null, Quaratia.Platform.Controls.Capabilities? capabilityOverride = default) : base(true, 0, true, null)
+        protected nrED(qsM.MsA owner, TextFormatting.TextFormatController styleController = null, Quaratia.Platform.Controls.Capabilities? capabilityOverride = default) : base(true, 0, true, null)
         {
             crtz = new global::TwoWayCollections.TwoWayDictionary<oOIL.zOIq, PName>();
             rrdc = new global::TwoWayCollections.TwoWayDictionary<Quaratia.Components.ComboBox, PName>();
@@ -261,7 +260,7 @@ namespace yrEC
             {
                 toggle.uUtw(OnToggleChanged);
             }
-            Controller.yMdp(OnControllerPropertiesChanged);
+            Controller.AddPropertyChanged(OnControllerPropertiesChanged);
             Controller.CMmr(OnSelectionChanged);
             Controller.iMmc(OnSelectionChanged);
             foreach (var pair in linkedButtons)
@@ -296,7 +295,7 @@ namespace yrEC
             }
             foreach (var box in numericBoxes.Keys)
             {
-                box.vUhv(OnNumericValueChanged);
+                box.AddTextEdited(OnNumericValueChanged);
             }
             foreach (var slider in sliders.Keys)
             {
@@ -416,8 +415,8 @@ namespace yrEC
                     break;
             }
             crtz[button] = property;
-            button.uLWN(Controller.Style[button.oL0p()]);
-            button.lL0z(OnStyleEditorValueChanged);
+            button.ApplyDynamicPanelState(Controller.Style[button.Name]);
+            button.ValueChanged += OnStyleEditorValueChanged;
             return button;
         }
 
@@ -437,8 +436,8 @@ namespace yrEC
                     break;
             }
             styleEditors[editor] = property;
-            editor.uLWN(Controller.Style[editor.oL0p()]);
-            editor.lL0z(OnStyleEditorValueChanged);
+            editor.ApplyDynamicPanelState(Controller.Style[editor.Name]);
+            editor.ValueChanged += OnStyleEditorValueChanged;
             return editor;
         }
 
@@ -483,7 +482,7 @@ namespace yrEC
             }
             crtz[button] = property;
             editor.IU2w(OnStyleEditorRefresh);
-            editor.lL0z(OnStyleEditorValueChanged);
+            editor.ValueChanged += OnStyleEditorValueChanged;
             return button;
         }
 
@@ -677,7 +676,7 @@ namespace yrEC
 
         private void OnStyleEditorRefresh(object sender, System.EventArgs e)
         {
-            ((AQJ.QuaratiaTextBox)sender).uLWN(Controller.Style[((AQJ.QuaratiaTextBox)sender).oL0p()]);
+            ((AQJ.QuaratiaTextBox)sender).ApplyDynamicPanelState(Controller.Style[((AQJ.QuaratiaTextBox)sender).Name]);
         }
 
         /// <summary>
@@ -695,24 +694,24 @@ namespace yrEC
             using (Client.n9F(true))
             using (Y1pD.T1p7.k1p2())
             {
-                var prop = editor.oL0p();
+                var prop = editor.Name;
 
                 switch (prop)
                 {
                     case PName.OUTER_SHADOW:
                     case PName.INNER_SHADOW:
                     case PName.TEXT_SHADOW:
-                        ((Quaratia.DataModel.Properties.DataProperty<Dast.Effects.Shadow>)Controller.Style[editor.oL0p()]).ForceValue((Dast.Effects.Shadow)editor.Value);
+                        ((Quaratia.DataModel.Properties.DataProperty<Dast.Effects.Shadow>)Controller.Style[editor.Name]).ForceValue((Dast.Effects.Shadow)editor.Value);
                         break;
                     case PName.LINE_ENDS:
-                        ((Quaratia.DataModel.Properties.DataProperty<LinkStyles.ArrowPair>)Controller.Style[editor.oL0p()]).ForceValue((LinkStyles.ArrowPair)editor.Value);
+                        ((Quaratia.DataModel.Properties.DataProperty<LinkStyles.ArrowPair>)Controller.Style[editor.Name]).ForceValue((LinkStyles.ArrowPair)editor.Value);
                         break;
                     case PName.CORNER_VISIBILITY:
                     case PName.BORDER_VISIBILITY:
-                        ((Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Position>)Controller.Style[editor.oL0p()]).ForceValue((Quaratia.Platform.Position)editor.Value);
+                        ((Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Position>)Controller.Style[editor.Name]).ForceValue((Quaratia.Platform.Position)editor.Value);
                         break;
                     case PName.IMAGE_FILTER:
-                        ((Quaratia.DataModel.Properties.DataProperty<yAZN.mAZg>)Controller.Style[editor.oL0p()]).ForceValue((yAZN.mAZg)editor.Value);
+                        ((Quaratia.DataModel.Properties.DataProperty<yAZN.mAZg>)Controller.Style[editor.Name]).ForceValue((yAZN.mAZg)editor.Value);
                         break;
                 }
             }
@@ -849,7 +848,7 @@ namespace yrEC
             {
                 return null;
             }
-            return styleSheet.GAO5(Controller.UMdR(), true);
+            return styleSheet.GAO5(Controller.GetStyleId(), true);
         }
 
         /// <summary>
@@ -863,7 +862,7 @@ namespace yrEC
             var styleProperties = StyleSheet.KAUC(CurrentBaseStyle()).GetProps(vAUD.LAU7.TAO9());
             foreach (var baseProperty in VOPp.oOP2.UO5d(styleProperties, Capabilities))
             {
-                tA1v.lA1f current = Controller.sMdv(baseProperty.Name);
+                tA1v.lA1f current = Controller.GetProperty(baseProperty.Name);
                 if (XA19.eA1s.eA1T(current) && !current.WA1W(baseProperty))
                 {
                     overrides.Add(current);
@@ -871,7 +870,7 @@ namespace yrEC
             }
             if (eVaz.mVap.yV7Q(VOPp.oOP2.WO53(overrides, VOPp.oOP2.pO5p)) && tA1v.lA1f.op_Equality(VOPp.oOP2.DO5W(overrides), null))
             {
-                var fontName = Controller.sMdv(Quaratia.Constants.PName.FONT_NAME);
+                var fontName = Controller.GetProperty(Quaratia.Constants.PName.FONT_NAME);
                 if (!fontName.Indeterminate)
                 {
                     overrides.Add(fontName);
@@ -1118,7 +1117,7 @@ namespace yrEC
         private void OnDropDownSyncRequested(object sender, B148.r144 e)
         {
             Quaratia.Components.ComboBox dropDown = (Quaratia.Components.ComboBox)sender;
-            dropDown.dOrf(CrdO.GetKeyFromValue(Controller.sMdv(rrdc[dropDown]).SFgy()));
+            dropDown.dOrf(CrdO.GetKeyFromValue(Controller.GetProperty(rrdc[dropDown]).SFgy()));
         }
 
         /// <summary>
@@ -1191,8 +1190,8 @@ namespace yrEC
         {
             mUmu.NumericTextBox box = new mUmu.NumericTextBox(allowDecimals, true, unit);
             box.VUvY(size);
-            box.HUm2(minimum);
-            box.pUhx(maximum);
+            box.SetMinimum(minimum);
+            box.SetMaximum(maximum);
             box.Width = width;
             box.nUff(true);
             box.PUfd(false);
@@ -1221,7 +1220,7 @@ namespace yrEC
         protected a0L.S0q Qrwl(string label, double minimum, double maximum, double step, Quaratia.Constants.PName property)
         {
             a0L.S0q slider = new a0L.S0q(label, minimum, maximum, step, true, 43d, 1d, true, 177d);
-            slider.b0T.JUhq(true);
+            slider.b0T.SetIntegersOnly(true);
             slider.d0j.nOAg(step);
             double defaultValue = (double)CO4U.gO41.mO8r[property];
             slider.b0T.kUmP(defaultValue);
@@ -1346,7 +1345,7 @@ namespace yrEC
                         {
                             return;
                         }
-                        box.vLpP(Controller.Style.iOJq(), Client.DocumentBaseDpi);
+                        box.ApplyProperty(Controller.Style.iOJq(), Client.DocumentBaseDpi);
                     }
                     Controller[property] = Controller.Style.iOJq().Value;
                     return;
@@ -1572,7 +1571,7 @@ namespace yrEC
             }
             if (typeface != null)
             {
-                Controller.oMde(typeface.DAm8());
+                Controller.SetTypeface(typeface.DAm8());
             }
         }
 
@@ -1584,7 +1583,7 @@ namespace yrEC
             }
             if (!button.Indeterminate)
             {
-                Controller.xMdW(button.dOyz());
+                Controller.SetBold(button.dOyz());
             }
         }
 
@@ -1596,7 +1595,7 @@ namespace yrEC
             }
             if (!button.Indeterminate)
             {
-                Controller.kMdZ(button.dOyz());
+                Controller.SetItalic(button.dOyz());
             }
         }
 
@@ -1610,7 +1609,7 @@ namespace yrEC
             {
                 return;
             }
-            Controller.xMdn(fontName);
+            Controller.SetFontFamily(fontName);
         }
 
         private void OnControllerPropertiesChanged(object sender, C18p.L18J<Quaratia.Constants.PName> e)
@@ -1699,7 +1698,7 @@ namespace yrEC
 
         private void RefreshBaseStyleSelection()
         {
-            urtq<UO8i.zO8b>(Controller.UMdR(), BaseStyleDropDown(), StyleSheet, baseStyleItems);
+            urtq<UO8i.zO8b>(Controller.GetStyleId(), BaseStyleDropDown(), StyleSheet, baseStyleItems);
         }
 
         /// <summary>
@@ -1758,20 +1757,20 @@ namespace yrEC
                         return;
                     case PName.BORDER_VISIBILITY:
                     case PName.CORNER_VISIBILITY:
-                        ((GfF.QuaratiaValueControl)button).uLWN(Controller.Style[property]);
+                        ((GfF.QuaratiaValueControl)button).ApplyDynamicPanelState(Controller.Style[property]);
                         return;
                     case PName.BULLETED_LIST:
-                        Quaratia.DataModel.Properties.DataProperty<DAAo.LAAh> listStyle = (Quaratia.DataModel.Properties.DataProperty<DAAo.LAAh>)Controller.sMdv(property);
+                        Quaratia.DataModel.Properties.DataProperty<DAAo.LAAh> listStyle = (Quaratia.DataModel.Properties.DataProperty<DAAo.LAAh>)Controller.GetProperty(property);
                         // The button shows as pressed for any indent level above zero.
                         button.eOI3(listStyle.Value.IndentLevel > 0, listStyle.Indeterminate);
                         return;
                     case PName.VISIBLE:
                         string selectionLabel = (DiagramEditor.NcjE().Count > 1) ? lLQ0.ELQe.ULf1(55026) : lLQ0.ELQe.ULf1(55010);
-                        button.UOIY((Quaratia.DataModel.Properties.DataProperty<bool>)Controller.sMdv(property));
+                        button.UOIY((Quaratia.DataModel.Properties.DataProperty<bool>)Controller.GetProperty(property));
                         button.ToolTip = AIVB.sIVi.UIVh(((button.dOyz()) ? (lLQ0.ELQe.ULf1(55058)) : (lLQ0.ELQe.ULf1(55044))) + selectionLabel);
                         return;
                     default:
-                        button.UOIY((Quaratia.DataModel.Properties.DataProperty<bool>)Controller.sMdv(property));
+                        button.UOIY((Quaratia.DataModel.Properties.DataProperty<bool>)Controller.GetProperty(property));
                         return;
                 }
             }
@@ -1796,7 +1795,7 @@ namespace yrEC
                         dropDown.sOrk(gUig.yUir.bUi9(Controller.Style.iOJq(), Client.DocumentBaseDpi));
                         return;
                     case PName.IMAGE_REPEAT:
-                        dropDown.dOrf(CrdO.GetKeyFromValue(Controller.sMdv(rrdc[dropDown]).SFgy()));
+                        dropDown.dOrf(CrdO.GetKeyFromValue(Controller.GetProperty(rrdc[dropDown]).SFgy()));
                         return;
                     default:
                         dropDown.sOrk((Controller[property] ?? "").ToString());
@@ -1807,7 +1806,7 @@ namespace yrEC
             fOO0.eOOe slider = sliders.GetKeyFromValue(property);
             if (slider != null)
             {
-                Quaratia.DataModel.Properties.DataProperty<double> sliderStyle = (Quaratia.DataModel.Properties.DataProperty<double>)Controller.sMdv(property);
+                Quaratia.DataModel.Properties.DataProperty<double> sliderStyle = (Quaratia.DataModel.Properties.DataProperty<double>)Controller.GetProperty(property);
                 double sliderValue = sliderStyle.Value;
                 if (nI9b.oI9j.jIHM(sliderStyle.Name))
                 {
@@ -1822,14 +1821,14 @@ namespace yrEC
                 mUmu.NumericTextBox box = numericBoxes.GetKeyFromValue(property);
                 if (box != null)
                 {
-                    box.vLpP((Quaratia.DataModel.Properties.DataProperty<double>)Controller.sMdv(property), Client.DocumentBaseDpi);
+                    box.ApplyProperty((Quaratia.DataModel.Properties.DataProperty<double>)Controller.GetProperty(property), Client.DocumentBaseDpi);
                 }
                 else
                 {
                     HUwh.IUwm toggle = toggleButtons.GetKeyFromValue(property);
                     if (toggle != null)
                     {
-                        toggle.iUwo((Quaratia.DataModel.Properties.DataProperty<bool>)Controller.sMdv(property));
+                        toggle.iUwo((Quaratia.DataModel.Properties.DataProperty<bool>)Controller.GetProperty(property));
                     }
                 }
             }
@@ -1837,7 +1836,7 @@ namespace yrEC
             AQJ.QuaratiaTextBox editor = styleEditors.GetKeyFromValue(property);
             if (editor != null)
             {
-                editor.uLWN(Controller.sMdv(property));
+                editor.ApplyDynamicPanelState(Controller.GetProperty(property));
             }
 
             if (property == PName.IMAGE && jrdr != null && Controller[PName.IMAGE] != null)
@@ -2034,7 +2033,7 @@ namespace yrEC
             // The font size range comes from the platform limits, cast to long for the number box.
             mUmu.NumericTextBox fontSizeBox = erwu((long)gUig.yUir.fUGC, (long)gUig.yUir.gUGR, 48d, PName.FONT_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null);
             fontSizeBox.OOjM(OnFontSizeCommitted);
-            fontSizeBox.JUhq(false);
+            fontSizeBox.SetIntegersOnly(false);
             fontSizeBox.KO99(new BAW8.BoundingBox(19d, 0d, 0d, 0d));
             UPw.ColorFillSelector fontColor = Vrws(pU1q.HU1M.font_color_12, gUig.yUir.zUBD().PrimaryTextColor, PName.FORE_GROUND_FILL, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, "");
             hOM0.wOMe fontColorGroup = new hOM0.wOMe(false, 11d, true, new XOFN.YOFg[] { fontColor.e5y(), fontColor.X5j() });
@@ -2122,7 +2121,7 @@ namespace yrEC
                 {
                     if (!gUig.yUir.WUiF(Controller.Style.iOJq(), box.Value.ToString(), Client.DocumentBaseDpi))
                     {
-                        box.vLpP(Controller.Style.iOJq(), Client.DocumentBaseDpi);
+                        box.ApplyProperty(Controller.Style.iOJq(), Client.DocumentBaseDpi);
                     }
                 }
             }
@@ -2228,8 +2227,8 @@ namespace yrEC
             spacingHeader.jLZp(lLQ0.ELQe.ULf1(31070));
             spacingHeader.KO99(new BAW8.BoundingBox(0d, 6d, 0d, 0d));
             mUmu.NumericTextBox characterSpacing = erwu(-100L, 1000L, 38d, Quaratia.Constants.PName.CHARACTER_SPACING, null, Quaratia.Platform.ControlSize.Regular, true, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31112)));
-            characterSpacing.JUhq(false);
-            characterSpacing.jUhE(0.1);
+            characterSpacing.SetIntegersOnly(false);
+            characterSpacing.SetStep(0.1);
 
             hOM0.wOMe menuContent = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
             menuContent.IOM4(10d);

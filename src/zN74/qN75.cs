@@ -40,7 +40,7 @@ namespace zN74
 			// The value is loaded before the handler is attached, so the initial assignment does
 			// not write to the action.
 			waitTimeField.Value = waitAction.WaitTime;
-			waitTimeField.vUhv(new EventHandler(OnWaitTimeChanged));
+			waitTimeField.AddTextEdited(new EventHandler(OnWaitTimeChanged));
 		}
 
 		private void OnWaitTimeChanged(object sender, EventArgs e)

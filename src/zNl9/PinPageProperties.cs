@@ -128,9 +128,9 @@ namespace zNl9 {
 
             PinPagePropCheckbox.uUtw(new EventHandler(PinPagePropCheckbox_MouseDown));
             PinPageHorWhereLabel.MOjI(new EventHandler(PinPageHorWhereLabel_CheckChanged));
-            PinPageXSpin.vUhv(new EventHandler(PinPageXSpin_ValueChanged));
+            PinPageXSpin.AddTextEdited(new EventHandler(PinPageXSpin_ValueChanged));
             PinPageVertWhereLabel.MOjI(new EventHandler(PinPageVertWhereLabel_CheckChanged));
-            PinPageYSpin.vUhv(new EventHandler(PinPageYSpin_ValueChanged));
+            PinPageYSpin.AddTextEdited(new EventHandler(PinPageYSpin_ValueChanged));
             BrowserCheckbox.uUtw(new EventHandler(BrowserCheckbox_MouseDown));
             BrowserCheckbox.MOjI(new EventHandler(BrowserCheckbox_CheckChanged));
 

@@ -34,7 +34,7 @@ using DocumentModel.Masters;
 
 namespace DocumentModel.Packages
 {
-	public abstract class DiagramPackage : DocumentNode
+	public abstract class DiagramPackage : Nodes.DocumentNode
 	{
 		private c4 diagram;
 
@@ -147,7 +147,7 @@ namespace DocumentModel.Packages
 }
 namespace DocumentModel.Documents
 {
-	public partial class Document : DocumentNode
+	public partial class Document : Nodes.DocumentNode
 	{
 		internal readonly IymE DocumentFile;
 
@@ -259,7 +259,7 @@ namespace DocumentModel.Documents
 			return new KUN(node);
 		}
 
-		public DocumentNode OpenPackage(p1z id)
+		public Nodes.DocumentNode OpenPackage(p1z id)
 		{
 			// The same id is opened twice with two casts. It is tried as a page first and then as
 			// a master. Null means the id is neither.

@@ -254,7 +254,7 @@ namespace MelsaVan.Reflection
 			// Focusing or starting an edit in a box opens a step. Value changes add to it, and
 			// EditCommitted closes it. The same three-event wiring is used for every numeric box.
 			this.borderWidthBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.borderWidthBox.vUhv(new EventHandler(this.BorderWidth_ValueChanged));
+			this.borderWidthBox.AddTextEdited(new EventHandler(this.BorderWidth_ValueChanged));
 			this.borderWidthBox.OOjM(new EventHandler(this.EditCommitted));
 			this.borderColorPicker = new UPw.ColorFillSelector((gAlY.qAlB)global::QuaratiaRP.QMc4.iMcJ(), pU1q.HU1M.pencil_with_knockout, ControlSize.RegularWide, false);
 			this.borderColorPicker.W5o(true);
@@ -335,7 +335,7 @@ namespace MelsaVan.Reflection
 		{
 			this.CornerRadiusBox = CreateNumericBox(0L, 10000L, 32.0, null);
 			this.CornerRadiusBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.CornerRadiusBox.vUhv(new EventHandler(this.CornerRadius_ValueChanged));
+			this.CornerRadiusBox.AddTextEdited(new EventHandler(this.CornerRadius_ValueChanged));
 			this.CornerRadiusBox.OOjM(new EventHandler(this.EditCommitted));
 		}
 		private void CornerRadius_ValueChanged(object sender, EventArgs e)
@@ -349,19 +349,19 @@ namespace MelsaVan.Reflection
 		{
 			this.paddingLeftBox = CreateNumericBox(0L, 10000L, 29.0, null);
 			this.paddingLeftBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.paddingLeftBox.vUhv(new EventHandler(this.PaddingLeft_ValueChanged));
+			this.paddingLeftBox.AddTextEdited(new EventHandler(this.PaddingLeft_ValueChanged));
 			this.paddingLeftBox.OOjM(new EventHandler(this.EditCommitted));
 			this.paddingTopBox = CreateNumericBox(0L, 10000L, 29.0, null);
 			this.paddingTopBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.paddingTopBox.vUhv(new EventHandler(this.PaddingTop_ValueChanged));
+			this.paddingTopBox.AddTextEdited(new EventHandler(this.PaddingTop_ValueChanged));
 			this.paddingTopBox.OOjM(new EventHandler(this.EditCommitted));
 			this.paddingRightBox = CreateNumericBox(0L, 10000L, 29.0, null);
 			this.paddingRightBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.paddingRightBox.vUhv(new EventHandler(this.PaddingRight_ValueChanged));
+			this.paddingRightBox.AddTextEdited(new EventHandler(this.PaddingRight_ValueChanged));
 			this.paddingRightBox.OOjM(new EventHandler(this.EditCommitted));
 			this.paddingBottomBox = CreateNumericBox(0L, 10000L, 29.0, null);
 			this.paddingBottomBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.paddingBottomBox.vUhv(new EventHandler(this.PaddingBottom_ValueChanged));
+			this.paddingBottomBox.AddTextEdited(new EventHandler(this.PaddingBottom_ValueChanged));
 			this.paddingBottomBox.OOjM(new EventHandler(this.EditCommitted));
 			return frvO.rrvU.ernI(this.paddingLeftBox, this.paddingTopBox, this.paddingRightBox, this.paddingBottomBox);
 		}
@@ -373,8 +373,8 @@ namespace MelsaVan.Reflection
 		{
 			mUmu.NumericTextBox box = new mUmu.NumericTextBox(true);
 			box.VUvY(ControlSize.Regular);
-			box.HUm2(min);
-			box.pUhx(max);
+			box.SetMinimum(min);
+			box.SetMaximum(max);
 			box.Width = width;
 			box.nUff(false);
 			box.PUfd(false);
@@ -445,14 +445,14 @@ namespace MelsaVan.Reflection
 			this.wrapLabel.KO99(new BAW8.BoundingBox(0.0, 0.0, 2.0, 0.0));
 			this.wrapBox = new mUmu.NumericTextBox(true);
 			this.wrapBox.Width = 29.0;
-			this.wrapBox.JUhq(true);
+			this.wrapBox.SetIntegersOnly(true);
 			// A wrap count below 1 is not accepted. The box starts hidden until wrap is turned on.
-			this.wrapBox.HUm2(1.0);
+			this.wrapBox.SetMinimum(1.0);
 			this.wrapBox.VUvY(ControlSize.Regular);
 			this.wrapLabel.nO94(false);
 			this.wrapBox.nO94(false);
 			this.wrapBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.wrapBox.vUhv(new EventHandler(this.WrapCount_ValueChanged));
+			this.wrapBox.AddTextEdited(new EventHandler(this.WrapCount_ValueChanged));
 			this.wrapBox.OOjM(new EventHandler(this.EditCommitted));
 			hOM0.wOMe wrapCountPanel = new hOM0.wOMe(false, 0.0, true, (IEnumerable<XOFN.YOFg>)null);
 			wrapCountPanel.WOFX(new XOFN.YOFg[]
@@ -731,16 +731,16 @@ namespace MelsaVan.Reflection
 			this.itemsPerPageLabel.ToolTip = itemsPerPageToolTip;
 			this.itemsPerPageBox = new mUmu.NumericTextBox(true);
 			this.itemsPerPageBox.RO9Q(30.0);
-			this.itemsPerPageBox.JUhq(true);
+			this.itemsPerPageBox.SetIntegersOnly(true);
 			// Items per page and start page both have a minimum of 1, so 0 cannot be entered. The
 			// off state is stored as -1 in the repeater instead.
-			this.itemsPerPageBox.HUm2(1.0);
+			this.itemsPerPageBox.SetMinimum(1.0);
 			this.itemsPerPageBox.VUvY(ControlSize.Regular);
 			this.itemsPerPageBox.ToolTip = itemsPerPageToolTip;
 			this.itemsPerPageLabel.nO94(false);
 			this.itemsPerPageBox.nO94(false);
 			this.itemsPerPageBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.itemsPerPageBox.vUhv(new EventHandler(this.ItemsPerPage_ValueChanged));
+			this.itemsPerPageBox.AddTextEdited(new EventHandler(this.ItemsPerPage_ValueChanged));
 			this.itemsPerPageBox.OOjM(new EventHandler(this.EditCommitted));
 			string startPageToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54670));
 			this.startPageLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54728)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
@@ -748,14 +748,14 @@ namespace MelsaVan.Reflection
 			this.startPageLabel.ToolTip = startPageToolTip;
 			this.startPageBox = new mUmu.NumericTextBox(true);
 			this.startPageBox.RO9Q(30.0);
-			this.startPageBox.JUhq(true);
-			this.startPageBox.HUm2(1.0);
+			this.startPageBox.SetIntegersOnly(true);
+			this.startPageBox.SetMinimum(1.0);
 			this.startPageBox.VUvY(ControlSize.Regular);
 			this.startPageBox.ToolTip = startPageToolTip;
 			this.startPageLabel.nO94(false);
 			this.startPageBox.nO94(false);
 			this.startPageBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.startPageBox.vUhv(new EventHandler(this.StartPage_ValueChanged));
+			this.startPageBox.AddTextEdited(new EventHandler(this.StartPage_ValueChanged));
 			this.startPageBox.OOjM(new EventHandler(this.EditCommitted));
 			grid.WOFX(new XOFN.YOFg[]
 			{
@@ -839,20 +839,20 @@ namespace MelsaVan.Reflection
 			panel.IOM4(22.0);
 			this.verticalSpacingBox = new mUmu.NumericTextBox(true);
 			this.verticalSpacingBox.Width = 29.0;
-			this.verticalSpacingBox.JUhq(true);
+			this.verticalSpacingBox.SetIntegersOnly(true);
 			// Spacing may be 0, unlike the wrap count and the page fields.
-			this.verticalSpacingBox.HUm2(0.0);
+			this.verticalSpacingBox.SetMinimum(0.0);
 			this.verticalSpacingBox.VUvY(ControlSize.Regular);
 			this.verticalSpacingBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.verticalSpacingBox.vUhv(new EventHandler(this.VerticalSpacing_ValueChanged));
+			this.verticalSpacingBox.AddTextEdited(new EventHandler(this.VerticalSpacing_ValueChanged));
 			this.verticalSpacingBox.OOjM(new EventHandler(this.EditCommitted));
 			this.horizontalSpacingBox = new mUmu.NumericTextBox(true);
 			this.horizontalSpacingBox.Width = 29.0;
-			this.horizontalSpacingBox.JUhq(true);
-			this.horizontalSpacingBox.HUm2(0.0);
+			this.horizontalSpacingBox.SetIntegersOnly(true);
+			this.horizontalSpacingBox.SetMinimum(0.0);
 			this.horizontalSpacingBox.VUvY(ControlSize.Regular);
 			this.horizontalSpacingBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
-			this.horizontalSpacingBox.vUhv(new EventHandler(this.HorizontalSpacing_ValueChanged));
+			this.horizontalSpacingBox.AddTextEdited(new EventHandler(this.HorizontalSpacing_ValueChanged));
 			this.horizontalSpacingBox.OOjM(new EventHandler(this.EditCommitted));
 			this.horizontalSpacingRow = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54758)), this.horizontalSpacingBox, 2, ControlSize.Micro);
 			// These starting states match the vertical orientation selected by default in

@@ -22,7 +22,7 @@ namespace Quaratia.IO
             GetState();
             WriteSeparator();
             WriteStringLiteral(name, raw);
-            // No separator follows the colon; the value written next sees AfterPropertyName and
+            // No separator follows the colon; the value written next sees ExpectingValue and
             // skips its comma.
             GetOutput().Write(':');
             OnPropertyNameWritten();
@@ -100,7 +100,7 @@ namespace Quaratia.IO
             StateFlags state = GetState();
 
             // A value directly after a property name follows the colon, so no comma.
-            if ((state & StateFlags.WritingObject) != 0 && (state & StateFlags.AfterPropertyName) != 0)
+            if ((state & StateFlags.WritingObject) != 0 && (state & StateFlags.ExpectingValue) != 0)
             {
                 return;
             }

@@ -139,7 +139,7 @@ namespace Quaratia.JSON
         private void Comma()
         {
             Quaratia.IO.StateFlags flags = GetState();
-            if (flags.HasFlag(Quaratia.IO.StateFlags.WritingObject) && flags.HasFlag(Quaratia.IO.StateFlags.PropertyNameWritten))
+            if (flags.HasFlag(Quaratia.IO.StateFlags.WritingObject) && flags.HasFlag(Quaratia.IO.StateFlags.ExpectingValue))
             {
                 return;
             }

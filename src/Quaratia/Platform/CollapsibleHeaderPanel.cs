@@ -93,9 +93,9 @@ namespace Quaratia.Platform {
             this.Height = this.headerControl.Bottom;
             this.AddControl(this.headerControl, true);
             this.headerControl.osDP(new System.EventHandler<C20.a2t>(this.OnHeaderClick));
-            this.headerControl.osdK(new System.EventHandler<QvZ.Sv4>(this.OnHeaderMouseAction));
+            this.headerControl.MouseDoubleClick += new System.EventHandler<QvZ.Sv4>(this.OnHeaderMouseAction);
             this.headerControl.MouseDown += this.OnHeaderMouseDown;
-            this.headerControl.zsdi(new System.EventHandler<QvZ.Sv4>(this.OnHeaderMouseUp));
+            this.headerControl.MouseUp += new System.EventHandler<QvZ.Sv4>(this.OnHeaderMouseUp);
             this.headerControl.KeyPress += new System.EventHandler<rvy.pvb>(this.OnHeaderPaint);
             this.headerControl.vsdj(new System.EventHandler(this.OnHeaderStateChanged));
             this.ContentIndent = norratra.HtN.Current.jvSp();

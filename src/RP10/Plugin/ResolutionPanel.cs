@@ -99,11 +99,11 @@ public class ResolutionPanel : lNUB
         };
         // The spinner's range appears to be 60 to 300, so a custom value always falls inside those
         // bounds.
-        customResolutionSpinner.HUm2(60.0);
-        customResolutionSpinner.pUhx(300.0);
+        customResolutionSpinner.SetMinimum(60.0);
+        customResolutionSpinner.SetMaximum(300.0);
         // Subscribing before the initial Value assignment below means that assignment may already
         // raise the change handler.
-        customResolutionSpinner.vUhv(OnCustomResolutionChanged);
+        customResolutionSpinner.AddTextEdited(OnCustomResolutionChanged);
         // The spinner starts from the current Resolution, whose field default is 0, while its
         // limits below are 60 and 300.
         customResolutionSpinner.Value = Resolution;

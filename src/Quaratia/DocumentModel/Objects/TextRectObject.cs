@@ -608,10 +608,10 @@ namespace Quaratia.DocumentModel.Objects
     public static c17M.P17A BuildAttributedString(object text, object styleContext)
     {
       Y1ko.g1kh paragraph = new Y1ko.g1kh((string)text, null);
-      paragraph.mLea((dO8q.qO8M)styleContext);
+      paragraph.mLea((global::Contracts.ITypefaceSource)styleContext);
 
-      M1kH.V1k9 part = new M1kH.V1k9(eVaz.mVap.yVDZ<Y1ko.g1kh>(paragraph), (dO8q.qO8M)null);
-      part.mLea((dO8q.qO8M)styleContext);
+      M1kH.V1k9 part = new M1kH.V1k9(eVaz.mVap.yVDZ<Y1ko.g1kh>(paragraph), (global::Contracts.ITypefaceSource)null);
+      part.mLea((global::Contracts.ITypefaceSource)styleContext);
 
       return new c17M.P17A(eVaz.mVap.yVDZ<M1kH.V1k9>(part));
     }

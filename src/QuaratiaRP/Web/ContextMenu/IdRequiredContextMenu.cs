@@ -213,8 +213,8 @@ namespace QuaratiaRP.Web.ContextMenu
 			this.widthInput = new mUmu.NumericTextBox(true);
 			// Width and opacity inputs share the same bounds, -1000 to 10000, and the same size,
 			// so a change to one range usually belongs in both.
-			this.widthInput.pUhx(10000.0);
-			this.widthInput.HUm2(-1000.0);
+			this.widthInput.SetMaximum(10000.0);
+			this.widthInput.SetMinimum(-1000.0);
 			this.widthInput.RO9Q(40.0);
 
 			var k = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
@@ -229,8 +229,8 @@ namespace QuaratiaRP.Web.ContextMenu
 			l.KO99(new BAW8.BoundingBox(5.0, 0.0, 0.0, 0.0));
 
 			this.opacityInput = new mUmu.NumericTextBox(true);
-			this.opacityInput.pUhx(10000.0);
-			this.opacityInput.HUm2(-1000.0);
+			this.opacityInput.SetMaximum(10000.0);
+			this.opacityInput.SetMinimum(-1000.0);
 			this.opacityInput.RO9Q(40.0);
 
 			var m = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
@@ -273,8 +273,8 @@ namespace QuaratiaRP.Web.ContextMenu
 
 			placeInBackgroundCheck.uUtw(OnPlaceInBackgroundChanged);
 			valuesCheck.uUtw(OnValuesCheckChanged);
-			widthInput.vUhv(OnWidthValueChanged);
-			opacityInput.vUhv(OnOpacityValueChanged);
+			widthInput.AddTextEdited(OnWidthValueChanged);
+			opacityInput.AddTextEdited(OnOpacityValueChanged);
 			sendToBackCheck.uUtw(OnSendToBackChanged);
 			addCommentCheck.uUtw(OnAddCommentChanged);
 

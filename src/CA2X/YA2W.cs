@@ -1,0 +1,6 @@
+namespace CA2X
+{
+	public class YA2W
+	{
+	}
+}
