@@ -40,7 +40,7 @@ namespace COxV
 			this.InnerTextBox().Text = "";
 			this.sOrR().uURY.RU2N(true);
 			this.sOrR().uURY.JUJD(BAW8.BoundingBox.Zero);
-			this.sOrR().uURY.SUJ4(textBox);
+			this.sOrR().uURY.Content = textBox;
 			textBox.yOjF(new EventHandler<S18i.p18b>(this.ForwardTextBoxEvent));
 			this.InnerTextBox().JOjU(new EventHandler(this.OnTextBoxGotFocus));
 			this.InnerTextBox().OOjM(new EventHandler(this.OnTextBoxLostFocus));

@@ -169,14 +169,14 @@ namespace GNek
 
 		private void AttachFocusHandler()
 		{
-			TNUd().fNAh(new EventHandler(this.FocusSearchBox));
+			TNUd().Shown += new EventHandler(this.FocusSearchBox);
 		}
 
 		private void DetachFocusHandler()
 		{
 			// Removal uses a new delegate for the same method, which matches the one added in
 			// AttachFocusHandler because delegates to the same instance method compare equal.
-			TNUd().Shown += new EventHandler(this.FocusSearchBox);
+			TNUd().Shown -= new EventHandler(this.FocusSearchBox);
 		}
 
 		private void FocusSearchBox(object sender, EventArgs args)

@@ -283,7 +283,7 @@ namespace Lc1K
                     if (attributedText != null)
                         vector.AttributedString = attributedText;
                     else
-                        vector.Text = EVXj.StringExtensions.DVXE(text);
+                        vector.Text = EVXj.StringExtensions.SanitizeText(text);
 
                     vector.tyJS();
                     // A null Text hashes as -1, so every paste of null text shares one id.

@@ -135,7 +135,7 @@ namespace MqYG
 						if (text != null)
 						{
 							RqYZ();
-							string content = EVXj.StringExtensions.DVXE(text);
+							string content = EVXj.StringExtensions.SanitizeText(text);
 							if (!OqwV())
 							{
 								// Line breaks are collapsed when OqwV is false, so pasted text

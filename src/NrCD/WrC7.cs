@@ -579,7 +579,7 @@ namespace NrCD
 
 			TNUd().Title = lLQ0.ELQe.ULf1(67960);
 			TNUd().CNAt(new EventHandler<O155.J15P>(OnDialogClosing));
-			TNUd().fNAh(new EventHandler(OnDialogEvent));
+			TNUd().Shown += new EventHandler(OnDialogEvent);
 			rOFn();
 			bOFW();
 		}

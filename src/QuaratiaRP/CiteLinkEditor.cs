@@ -37,7 +37,7 @@ namespace QuaratiaRP
             // This is set after InitializeComponent because the setter writes to _rowList, which
             // is created there.
             LinkTarget = linkTarget;
-            TNUd().fNAh(new EventHandler(Reload_LinkEditor));
+            TNUd().Shown += new EventHandler(Reload_LinkEditor);
         }
       
         private void Reload_LinkEditor(object sender, EventArgs e)

@@ -1207,10 +1207,13 @@ namespace Wgh
             }
         }
 
-        /// <summary>The keys of the dictionary.</summary>
-        public static IEnumerable<TKey> uTuL<TKey, TValue>(IDictionary<TKey, TValue> dictionary)
+        /// <summary>The first value of every pair, in order.</summary>
+        public static IEnumerable<TKey> uTuL<TKey, TValue>(IEnumerable<oP8.sPq<TKey, TValue>> pairs)
         {
-            return dictionary.Keys;
+            foreach (oP8.sPq<TKey, TValue> pair in pairs)
+            {
+                yield return pair.First;
+            }
         }
 
         /// <summary>Every item as text, in the invariant culture (null items give null).</summary>

@@ -43,7 +43,7 @@ namespace YUpW
 			}
 			if (b != null)
 			{
-				SUJ4(CreateList(b.lVD1()));
+				Content = CreateList(b.lVD1());
 			}
 		}
 
@@ -62,14 +62,14 @@ namespace YUpW
 		{
 			// The old content is disposed before a new list replaces it; a null argument leaves
 			// the popup empty.
-			YOFg content = vUJ5();
+			YOFg content = Content;
 			if (content != null)
 			{
 				content.Dispose();
 			}
 			if (a != null)
 			{
-				SUJ4(CreateList(a.lVD1()));
+				Content = CreateList(a.lVD1());
 			}
 		}
 

@@ -245,7 +245,7 @@ namespace eVhz
             {
                 var optionsWrapper = new TNOc.DialogControl();
                 optionsWrapper.bNOR(false);
-                optionsWrapper.wNOJ(false);
+                optionsWrapper.ButtonBarVisible = false;
                 options = new XNxg.gNxr(optionsWrapper);
                 options.Client = parentWindow;
             }

@@ -95,7 +95,7 @@ namespace evc
             ValueChanged += new System.EventHandler(xQz);
             HU2n(new System.EventHandler(Sfx));
             pvj.yOjF(new System.EventHandler<p18b>(YQp));
-            SUJ4(pvj);
+            Content = pvj;
 
             // The extra control is placed only by the compact outer layout, next to blur; the
             // other layouts do not show it.

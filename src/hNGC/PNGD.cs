@@ -22,7 +22,7 @@ namespace hNGC
             dLvA.DLvO.MTTr();
             uNUS(true);
             TNUd().Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(155772));
-            TNUd().wNOJ(true);
+            TNUd().ButtonBarVisible = true;
             TNUd().TNOX(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(155814)));
             TNUd().UNOu(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56218)));
         }

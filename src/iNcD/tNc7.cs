@@ -225,7 +225,7 @@ namespace iNcD
             {
                 // The popup passed in is kept as the image property's Info, tying the image
                 // property to the same popup the button opens.
-                imageFillButton.mvC().SUJ4(CreateImagePanel(imageFillButton.mvC()));
+                imageFillButton.mvC().Content = CreateImagePanel(imageFillButton.mvC());
             }
 
             nUd5.yUdP imageLabel = null;

@@ -11,7 +11,7 @@ namespace kN3w {
 			dLvA.DLvO.MTTr();
 			uNUS(true);
 			TNUd().Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(152972));
-			TNUd().wNOJ(true);
+			TNUd().ButtonBarVisible = true;
 			TNUd().TNOX(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(153020)));
 			TNUd().UNOu(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56218)));
 		}

@@ -18,7 +18,7 @@ namespace qNIh
             // addresses its own slot in the shared list.
             this.instanceIndex = instanceCount++;
             liveInstances.Add(true);
-            owner.fNAh(new EventHandler(this.OnOwnerChanged));
+            owner.Shown += new EventHandler(this.OnOwnerChanged);
             hOq9.YOqs tabs = new hOq9.YOqs(double.MinValue, true, LayoutAlignment.Center);
             tabs.YOqZ(ControlSize.Small);
             tabs.hOq7(new string[] {

@@ -43,7 +43,7 @@ namespace tN05
 			InitializeControls();
 			// Fixed popup size in layout units: 270 wide, 52 high.
 			item.rNOe(new global::Geometry.Size2D(270d, 52d));
-			item.fNAh(new System.EventHandler(FocusTextBox));
+			item.Shown += new System.EventHandler(FocusTextBox);
 		}
 
 		private void FocusTextBox(object sender, System.EventArgs e)

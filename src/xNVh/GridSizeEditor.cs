@@ -34,7 +34,7 @@ namespace xNVh
 
             // Focuses and selects the rows field when the owner calls the callback, so the user
             // can type over the default straight away.
-            owner.fNAh(delegate { RowsNumericUpDown.Focus(); RowsNumericUpDown.SelectAll(); });
+            owner.Shown += delegate { RowsNumericUpDown.Focus(); RowsNumericUpDown.SelectAll(); };
         }
         #endregion
 

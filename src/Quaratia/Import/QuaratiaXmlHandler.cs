@@ -711,7 +711,7 @@ namespace Quaratia.Import
                     // A text node contributes a run only when it matches TextContentRegex. Other
                     // text nodes are dropped.
                     if (TextContentRegex.Match(textNode.Value).Success)
-                        b.XAKX(c).TAlr = EVXj.StringExtensions.DVXE(textNode.Value);
+                        b.XAKX(c).TAlr = EVXj.StringExtensions.SanitizeText(textNode.Value);
                 }
                 else if (node is XElement childNode)
                 {

@@ -116,12 +116,12 @@ public class FragmentPickerPanel : lNUB
 
     private void AttachEvents()
     {
-        TNUd().fNAh(OnHostActivated);
+        TNUd().Shown += OnHostActivated;
     }
 
     private void DetachEvents()
     {
-        TNUd().Shown += OnHostActivated;
+        TNUd().Shown -= OnHostActivated;
     }
 
     private void OnHostActivated(object sender, EventArgs e)

@@ -788,7 +788,7 @@ namespace Quaratia.Platform.Tools
             if (textFont.Weight < 1 || textFont.Weight > 999)
             {
                 throw new Exception(string.Format("a磎青{0},Size={1},Weight={2},IsItalic={3},磫磢璕ŵ磖",
-                        a, textFont.yAhQ(), EVXj.StringExtensions.uVX5(textFont.pAhn()), EVXj.StringExtensions.uVX5(!textFont.mAhW())));
+                        a, textFont.yAhQ(), EVXj.StringExtensions.ToFlagText(textFont.pAhn()), EVXj.StringExtensions.ToFlagText(!textFont.mAhW())));
             }
             return cqAG.NqA3.tqAn().JqLv(textFont.Family, textFont.Style, textFont.Weight, textFont.Stretch, textFont.oAof);
         }
