@@ -46,7 +46,7 @@ namespace Controls
             {
                 TextBox.sUf2(hint);
             }
-            TextBox.JUh0(new EventHandler(OnTextBoxLostFocus));
+            TextBox.AddValueStepped(new EventHandler(OnTextBoxLostFocus));
             TextBox.OOjM(new EventHandler(OnTextBoxCommitted));
             TextBox.yOjF(new EventHandler<S18i.p18b>(OnTextBoxKeyDown));
 
@@ -160,7 +160,7 @@ namespace Controls
                 // always counts as changed on the next commit.
                 if (global::Utilities.Numerics.NumericExtensions.IsNear(lastValue, value, 1e-05) == false)
                 {
-                    TextBox.kUmP(value);
+                    TextBox.SetRawValue(value);
                     lastValue = value;
                     valueChanged.Raise(this, EventArgs.Empty);
                 }
@@ -174,7 +174,7 @@ namespace Controls
                 // Int32.MinValue acts as a value no real entry is expected to match, so the next
                 // SetValue raises ValueChanged even if it sets zero.
                 lastValue = Int32.MinValue;
-                TextBox.kUmP(0d);
+                TextBox.SetRawValue(0d);
                 // The text is left empty, so a later commit reaches SetValue only when
                 // EmptyMeansZero is set, and then with 0.
                 TextBox.Text = "";

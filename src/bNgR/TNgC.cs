@@ -1527,13 +1527,13 @@ namespace bNgR {
                     case Quaratia.Constants.PName.LINE_SPACING:
                         spinner.SetMinimum(0d);
                         spinner.SetMaximum(1000d);
-                        spinner.nUm4(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(212680)));
+                        spinner.SetPlaceholderText(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(212680)));
                         spinner.SetIntegersOnly(false);
                         break;
                     case Quaratia.Constants.PName.CHARACTER_SPACING:
                         spinner.SetMinimum(-100d);
                         spinner.SetMaximum(1000d);
-                        spinner.nUm4(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31112)));
+                        spinner.SetPlaceholderText(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31112)));
                         spinner.SetIntegersOnly(false);
                         spinner.SetStep(0.1d);
                         break;
@@ -1572,7 +1572,7 @@ namespace bNgR {
                 // A spinner change made while no edit is open, such as an arrow click, is wrapped
                 // in its own short edit so IVqC does not drop it, and the edit is closed again at
                 // once, which commits right away.
-                if (!NVLL() && spinner.hUhQ()) {
+                if (!NVLL() && spinner.GetSpinButtonsPressed()) {
                     eVLF(true);
                     startedEdit = true;
                 }

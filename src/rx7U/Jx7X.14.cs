@@ -2,7 +2,6 @@ using lxqe;
 using oP8;
 using Wgh;
 using YgM;
-using ZMt;
 using YxaO;
 using System;
 using System.Collections.Generic;
@@ -203,12 +202,12 @@ namespace rx7U
 		{
 			internal List<T> GetThisLoop(int y)
 			{
-				return this.thisWindingShape.TWgF[y];
+				return this.thisWindingShape.SubnetsWithGaps[y];
 			}
 
 			internal List<T> GetOtherLoop(int y)
 			{
-				return this.otherWindingShape.TWgF[y];
+				return this.otherWindingShape.SubnetsWithGaps[y];
 			}
 
 			public int[] thisIndex;

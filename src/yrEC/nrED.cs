@@ -1223,7 +1223,7 @@ namespace yrEC
             slider.b0T.SetIntegersOnly(true);
             slider.d0j.nOAg(step);
             double defaultValue = (double)CO4U.gO41.mO8r[property];
-            slider.b0T.kUmP(defaultValue);
+            slider.b0T.SetRawValue(defaultValue);
             slider.d0j.Value = defaultValue;
             numericBoxes[slider.b0T] = property;
             return slider;
