@@ -79,19 +79,19 @@ public class dfP : QuaratiaValueControl {
         bottomRight.GOLJ(new EventHandler<b14t.c14w>(OnCornerClicked));
 
         WOFX(new XOFN.YOFg[]{topLeft, bottomLeft, topRight, bottomRight});
-        ValueChanged += new EventHandler(rf9);
+        ValueChanged += new EventHandler(base_ValueChanged);
     }
 
     /// <summary>
-    /// Ignored while CfY is set, so setting the corners from ApplyDynamicPanelState raises no extra change per
+    /// Ignored while background is set, so setting the corners from ApplyDynamicPanelState raises no extra change per
     /// corner. ApplyDynamicPanelState raises one event itself at the end.
     /// </summary>
     void OnCornerClicked(object sender, b14t.c14w e) {
-        if (CfY) {
+        if (background) {
             return;
         }
         this.Indeterminate = false;
-        if3.vIyi(this, System.EventArgs.Empty);
+        eventHandlerList.vIyi(this, System.EventArgs.Empty);
     }
 
     /// <summary>
@@ -112,7 +112,7 @@ public class dfP : QuaratiaValueControl {
     /// whether the corner is pressed.
     /// </summary>
     public override void ApplyDynamicPanelState(tA1v.lA1f a) {
-        var dis = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), CfY);
+        var dis = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), background);
         try {
             this.Indeterminate = a.Indeterminate;
             Quaratia.Platform.Position v = ((Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Position>)a).Value;
@@ -132,14 +132,14 @@ public class dfP : QuaratiaValueControl {
                 bottomRight.NO1x(global::Quaratia.Platform.PlatformEnumExtensions.m16S(v));
                 bottomRight.ToolTip = bottomRight.dOyz() ? hiddenTooltip : tooltip;
             }
-            if3.vIyi(this, EventArgs.Empty);
+            eventHandlerList.vIyi(this, EventArgs.Empty);
         } finally {
             if (dis != null) ((IDisposable)dis).Dispose();
         }
     }
 
     void SetUpdating(bool a) {
-        CfY = a;
+        background = a;
     }
 
     /// <summary>

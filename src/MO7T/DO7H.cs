@@ -15,7 +15,7 @@ namespace MO7T
         /// Takes the package, its id and type name from the given markup package. A null package
         /// leaves the id and key as Guid.Empty and the type name null.
         /// </summary>
-        public DO7H(cOam.GOad markupPackage) : base((wORE.RORG)markupPackage, ObjectPersistanceContext.ObjectReferenceType.Package)
+        public DO7H(cOam.GOad markupPackage) : base((wORE.RORG)markupPackage, Quaratia.Platform.ObjectPersistanceContext.ObjectReferenceType.Package)
         {
             dLvA.DLvO.MTTr();
             if (markupPackage != null)
@@ -37,7 +37,7 @@ namespace MO7T
             }
         }
 
-        public DO7H(Guid packageGuid, string subPackageType) : base(packageGuid, ObjectPersistanceContext.ObjectReferenceType.Package)
+        public DO7H(Guid packageGuid, string subPackageType) : base(packageGuid, Quaratia.Platform.ObjectPersistanceContext.ObjectReferenceType.Package)
         {
             dLvA.DLvO.MTTr();
             SetPackageId(packageGuid);

@@ -36,7 +36,7 @@ public class qfW : QuaratiaValueControl {
         BO9L(diam);
         Size = diam;
         JOyk(false);
-        ValueChanged += new EventHandler(rf9);
+        ValueChanged += new EventHandler(base_ValueChanged);
     }
 
     /// <summary>
@@ -52,12 +52,12 @@ public class qfW : QuaratiaValueControl {
     }
 
     /// <summary>
-    /// The click handler does nothing while CO95() is false or while CfY is set. CfY is set during
+    /// The click handler does nothing while CO95() is false or while background is set. background is set during
     /// ApplyDynamicPanelState, so a value being written in never toggles a side.
     /// </summary>
     protected override void GL0S(b14t.c14w a) {
         if (!CO95()) return;
-        if (CfY) return;
+        if (background) return;
         // A click sets the value for this control alone, so the mixed state is cleared before the
         // side is toggled.
         Indeterminate = false;
@@ -82,7 +82,7 @@ public class qfW : QuaratiaValueControl {
                 break;
             }
         }
-        if3.vIyi(this, EventArgs.Empty);
+        eventHandlerList.vIyi(this, EventArgs.Empty);
         COF6(false, false);
     }
 
@@ -159,12 +159,12 @@ public class qfW : QuaratiaValueControl {
 
 
     /// <summary>
-    /// CfY stays set while the value is written, so clicks are ignored until dis is disposed. The
+    /// background stays set while the value is written, so clicks are ignored until dis is disposed. The
     /// finally block clears it even if the cast throws, which happens when a does not carry a
     /// Position.
     /// </summary>
     public override void ApplyDynamicPanelState(tA1v.lA1f a) {
-        var dis = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), CfY);
+        var dis = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), background);
         try {
             Indeterminate = a.Indeterminate;
             var v = ((Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Position>)a).Value;
@@ -172,7 +172,7 @@ public class qfW : QuaratiaValueControl {
             bottomOn = global::Quaratia.Platform.PlatformEnumExtensions.K16m(v);
             leftOn = global::Quaratia.Platform.PlatformEnumExtensions.M163(v);
             rightOn = global::Quaratia.Platform.PlatformEnumExtensions.w16t(v);
-            if3.vIyi(this, EventArgs.Empty);
+            eventHandlerList.vIyi(this, EventArgs.Empty);
         } finally {
             if (dis != null) ((IDisposable)dis).Dispose();
         }
@@ -252,7 +252,7 @@ public class qfW : QuaratiaValueControl {
     }
 
     void SetUpdating(bool a) {
-        CfY = a;
+        background = a;
     }
 
 

@@ -92,7 +92,7 @@ namespace evc
             panel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             pvj = panel;
 
-            ValueChanged += new System.EventHandler(xQz);
+            ValueChanged += new System.EventHandler(base_ValueChanged);
             HU2n(new System.EventHandler(Sfx));
             pvj.yOjF(new System.EventHandler<p18b>(YQp));
             Content = pvj;
@@ -348,13 +348,13 @@ namespace evc
         {
             // The fill is cached so GetValue can return it while the popup is open.
             selectedFill = wv9.H5L();
-            xfA.vIyi(this, System.EventArgs.Empty);
+            eventHandlerList.vIyi(this, System.EventArgs.Empty);
         }
 
         private void OnFillSelected(object sender, N15m<qAlB> e)
         {
             selectedFill = e.Value;
-            xfA.vIyi(this, System.EventArgs.Empty);
+            eventHandlerList.vIyi(this, System.EventArgs.Empty);
         }
 
         private void OnColorPopupVisibleChanged(object sender, System.EventArgs e)
@@ -372,7 +372,7 @@ namespace evc
 
         private void OnValueChanged(object sender, System.EventArgs e)
         {
-            if (xfO)
+            if (background)
             {
                 return;
             }
@@ -382,12 +382,12 @@ namespace evc
             valuesGrid.nO94(enabledCheck.Selected);
             // Any user edit clears the mixed state that a load may have set.
             Indeterminate = false;
-            xfA.vIyi(this, System.EventArgs.Empty);
+            eventHandlerList.vIyi(this, System.EventArgs.Empty);
         }
 
         private void OnValueBoxEdited(object sender, System.EventArgs e)
         {
-            if (xfO)
+            if (background)
             {
                 return;
             }
@@ -396,7 +396,7 @@ namespace evc
             if (!box.tOHB())
             {
                 // Writing Value back onto itself when tOHB() is false makes the box re-apply its
-                // value; edits made during a load are skipped by the xfO check above.
+                // value; edits made during a load are skipped by the background check above.
                 box.Value = box.Value;
             }
         }
@@ -422,10 +422,10 @@ namespace evc
                 return;
             }
 
-            // Runs the load with xfO set through SetUpdating, so the change handlers return early
-            // and do not treat the programmatic writes as user edits; the passed-in xfO is
+            // Runs the load with background set through SetUpdating, so the change handlers return early
+            // and do not treat the programmatic writes as user edits; the passed-in background is
             // presumably what gets restored when the scope ends.
-            using (YVS5.dVSP updating = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), xfO))
+            using (YVS5.dVSP updating = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), background))
             {
                 Indeterminate = source.Indeterminate;
                 Dast.Effects.Shadow shadow = ((Quaratia.DataModel.Properties.DataProperty<Dast.Effects.Shadow>)(object)source).Value;
@@ -459,7 +459,7 @@ namespace evc
                     spreadBox.Value = shadow.Spread;
                 }
 
-                xfA.vIyi(this, System.EventArgs.Empty);
+                eventHandlerList.vIyi(this, System.EventArgs.Empty);
             }
         }
 
@@ -484,7 +484,7 @@ namespace evc
 
         private void SetUpdating(bool updating)
         {
-            xfO = updating;
+            background = updating;
         }
     }
 }

@@ -51,7 +51,7 @@ namespace QuaratiaResourcePackServer.QuaratiaOAuth2
                 if (!string.IsNullOrEmpty(body))
                 {
                     var quaratiaHtml = InjectTokenToStartHtml(
-                        body, pageGenerator.KCHY());
+                        body, pageGenerator.GetToken());
 
                     await response.WriteAsync(quaratiaHtml);
                 }

@@ -51,7 +51,7 @@ namespace QuaratiaResourcePackServer.Utils
                     // Puts the stamp after "/pages/" and appends the path without its leading
                     // slash. "/resources/x.js" at 09:05:03 becomes "/pages/090503resources/x.js",
                     // keeping PathBase and the query.
-                    context.Response.Redirect(string.Format(@"{0}/pages/{1}{2}{3}", req.PathBase, targetPageLastModified, req.Path.Value[1..], req.QueryString));
+                    context.Response.Redirect(string.Format(@"{0}/pages/{1}{2}{3}", req.PathBase, targetPageLastModified, req.Path.Value.Substring(1), req.QueryString));
                     return true;
                 }
             }
