@@ -13,6 +13,11 @@ namespace BRISANEX {
         private System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox> imageBoxes;
         private bool handlerFlag;
 
+        public ESp(PM6.RMZ a) : base(a) {
+            VxDz.txDm.oWct5B();
+            handler = new jSW.ISD(a, this);
+        }
+
         public System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox> Kyax() => imageBoxes;
         public void Wyaa(System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox> a) {
             imageBoxes = a;

@@ -537,7 +537,7 @@ public class y6I : k4c {
             Yd3.PrintResolution = PrintResolution;
         }
         private void secondaryButton_Click(object sender, a2t e) {
-            qhp5().BhXx();
+            qhp5().Accept();
         }
         private void primaryButton_Click(object sender, a2t e) {
             qhp5().mhXR();

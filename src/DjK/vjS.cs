@@ -46,7 +46,7 @@ namespace DjK
 
         private void OnDialogCommand(object sender, EventArgs e)
         {
-            qhp5().BhXx();
+            qhp5().Accept();
         }
 
         private void UpdateButtons()

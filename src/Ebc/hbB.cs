@@ -379,7 +379,7 @@ namespace Ebc
             // The new action is placed after the selected tree node; with nothing selected, the
             // node is taken from the tree's own children through Wgh.zgc.RTqu, so the insertion
             // point always comes from a node in the tree.
-            tQX.ElementBase selectedNode = _actionTree.QFi();
+            tQX.ElementBase selectedNode = _actionTree.GetSelectedItem();
             if (selectedNode == null)
             {
                 selectedNode = Wgh.zgc.RTqu<tQX.ElementBase>(_actionTree.Children);

@@ -57,7 +57,7 @@ namespace GlobalVariableSelection
 			this.iMGV().NFg(this.iMGV().zMbs(variable));
 			// The field is only set when the list actually holds a selection, yet the text is
 			// updated either way.
-			if (this.iMGV().QFi() != null)
+			if (this.iMGV().GetSelectedItem() != null)
 			{
 				this.selectedVariable = variable;
 			}
@@ -84,7 +84,7 @@ namespace GlobalVariableSelection
 			{
 				return;
 			}
-			ny4.myL item = this.iMGV().QFi() as ny4.myL;
+			ny4.myL item = this.iMGV().GetSelectedItem() as ny4.myL;
 			this.SelectedVariable = (item == null)
 				? null
 				: item.XMbg();
@@ -96,7 +96,7 @@ namespace GlobalVariableSelection
 		/// </summary>
 		protected bool CanCommitSelection()
 		{
-			ny4.myL item = this.iMGV().QFi() as ny4.myL;
+			ny4.myL item = this.iMGV().GetSelectedItem() as ny4.myL;
 			if (item == null)
 			{
 				return false;

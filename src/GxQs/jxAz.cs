@@ -337,15 +337,15 @@ namespace GxQs
             return zgc.bTuF<double>(solver.pTJp(), x => { return !(NumberExtensions.IsNear(x, inv.AmY0, 1e-05) || NumberExtensions.IsNear(x, inv.EmYv, 1e-05)); });
         }
 
-        private static jUf.nUO LineEquation(object a, object b)
+        private static Numerics.Polynomial LineEquation(object a, object b)
         {
             double _w = (b as lxqe.mxqK).kWTe.Y - (b as lxqe.mxqK).VWT5.Y;
             // The slope divides by the x difference, so a vertical line gives an infinite or NaN
             // slope.
             _w /= (b as lxqe.mxqK).kWTe.X - (b as lxqe.mxqK).VWT5.X;
             double _h = (b as lxqe.mxqK).VWT5.Y - (b as lxqe.mxqK).VWT5.X * _w;
-            var line = (a as jxAz).CmYw.ymnY.zTJH(_w).Plus(_h);
-            return (a as jxAz).CmYw.emn6.ITJ9(line);
+            var line = (a as jxAz).CmYw.ymnY.Scale(_w).Plus(_h);
+            return (a as jxAz).CmYw.emn6.Minus(line);
         }
 
         void Subdivide()

@@ -579,7 +579,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 
 	protected virtual void ACsY(object a, EventArgs b)
 	{
-		qhp5().BhXx();
+		qhp5().Accept();
 	}
 
 	protected void uMwb(sPO.LPv<string, GnV.JnP> a)

@@ -3,6 +3,7 @@ using Quaratia.Platform;
 using GfF;
 using Size2D = global::Geometry.Size2D;
 using lLQ0;
+using AIVB;
 using XOFN;
 using Quaratia.Platform.WindowlessControls;
 using System;
@@ -29,7 +30,7 @@ public class dfP : QuaratiaValueControl {
         Value = Quaratia.Platform.Position.All;
 
         // setup defaults
-        Ifj(name);
+        Name = name;
         JOyk(false);
         var control_size = new global::Geometry.Size2D(26d, 26d);
         BO9L(control_size);

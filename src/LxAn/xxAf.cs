@@ -16,12 +16,12 @@ namespace LxAn
 	{
 		public global::Geometry.Vector2D Imnn;
 		public global::Geometry.Vector2D GmnU;
-		public jUf.nUO ymnY;
-		public jUf.nUO emn6;
-		protected jUf.nUO rmnr;
-		protected jUf.nUO dmnp;
-		protected jUf.nUO HmnX;
-		protected jUf.nUO GmnA;
+		public Numerics.Polynomial ymnY;
+		public Numerics.Polynomial emn6;
+		protected Numerics.Polynomial rmnr;
+		protected Numerics.Polynomial dmnp;
+		protected Numerics.Polynomial HmnX;
+		protected Numerics.Polynomial GmnA;
 		/// <summary>
 		/// The extrema finders are built only by EnsurePolynomials and hold the parameters in [0,
 		/// 1] where the first derivative of x or y is zero.
@@ -73,15 +73,15 @@ namespace LxAn
 		{
 			if (GmnA == null)
 			{
-				emn6 = new jUf.nUO(BezierCoefficients(kWTe.Y, GmnU.Y, Imnn.Y, VWT5.Y));
-				dmnp = emn6.yTJo();
-				GmnA = dmnp.yTJo();
+				emn6 = new Numerics.Polynomial(BezierCoefficients(kWTe.Y, GmnU.Y, Imnn.Y, VWT5.Y));
+				dmnp = emn6.Derivative();
+				GmnA = dmnp.Derivative();
 				yExtremaFinder = new Sgx.Hgs(dmnp);
 				yExtremaFinder.PTJn(0.0, 1.0);
 				yExtremaFinder.XTui();
-				ymnY = new jUf.nUO(BezierCoefficients(kWTe.X, GmnU.X, Imnn.X, VWT5.X));
-				rmnr = ymnY.yTJo();
-				HmnX = rmnr.yTJo();
+				ymnY = new Numerics.Polynomial(BezierCoefficients(kWTe.X, GmnU.X, Imnn.X, VWT5.X));
+				rmnr = ymnY.Derivative();
+				HmnX = rmnr.Derivative();
 				xExtremaFinder = new Sgx.Hgs(rmnr);
 				xExtremaFinder.PTJn(0.0, 1.0);
 				xExtremaFinder.XTui();
@@ -95,11 +95,11 @@ namespace LxAn
 		internal void NmSX()
 		{
 			double[] yCoefficients = new double[] { kWTe.Y, VWT5.Y - kWTe.Y };
-			emn6 = new jUf.nUO(yCoefficients);
-			dmnp = emn6.yTJo();
+			emn6 = new Numerics.Polynomial(yCoefficients);
+			dmnp = emn6.Derivative();
 			double[] xCoefficients = new double[] { kWTe.X, VWT5.X - kWTe.X };
-			ymnY = new jUf.nUO(xCoefficients);
-			rmnr = ymnY.yTJo();
+			ymnY = new Numerics.Polynomial(xCoefficients);
+			rmnr = ymnY.Derivative();
 		}
 
 		/// <summary>
@@ -114,7 +114,7 @@ namespace LxAn
 				return VWT5 - kWTe;
 			}
 			EnsurePolynomials();
-			global::Geometry.Vector2D derivative = new global::Geometry.Vector2D(rmnr.YTJ7(t), dmnp.YTJ7(t));
+			global::Geometry.Vector2D derivative = new global::Geometry.Vector2D(rmnr.Evaluate(t), dmnp.Evaluate(t));
 			if (derivative == global::Geometry.Vector2D.Zero)
 			{
 				return wCx2(t);
@@ -134,12 +134,12 @@ namespace LxAn
 		/// </summary>
 		internal global::Geometry.Vector2D zmSA(double t)
 		{
-			global::Geometry.Vector2D tangent = new global::Geometry.Vector2D(rmnr.YTJ7(t), dmnp.YTJ7(t));
+			global::Geometry.Vector2D tangent = new global::Geometry.Vector2D(rmnr.Evaluate(t), dmnp.Evaluate(t));
 			if (!tangent.IsZero())
 			{
 				return tangent;
 			}
-			global::Geometry.Vector2D secondDerivative = new global::Geometry.Vector2D(HmnX.YTJ7(t), GmnA.YTJ7(t));
+			global::Geometry.Vector2D secondDerivative = new global::Geometry.Vector2D(HmnX.Evaluate(t), GmnA.Evaluate(t));
 			// At t = 1 the second derivative of a collapsed handle points back toward the curve's
 			// interior, so it is negated there.
 			if (t > 0.5)
@@ -149,7 +149,7 @@ namespace LxAn
 			return secondDerivative;
 		}
 
-		internal global::Geometry.Vector2D NmSj(double t, double offset, jUf.nUO polynomial)
+		internal global::Geometry.Vector2D NmSj(double t, double offset, Numerics.Polynomial polynomial)
 		{
 			global::Geometry.Vector2D tangent = zmSA(t);
 			// A zero offset leaves the tangent unscaled, which skips the radius evaluation in
@@ -180,14 +180,14 @@ namespace LxAn
 		internal override global::Geometry.Vector2D XCxR(double t)
 		{
 			EnsurePolynomials();
-			return new global::Geometry.Vector2D(ymnY.YTJ7(t), emn6.YTJ7(t));
+			return new global::Geometry.Vector2D(ymnY.Evaluate(t), emn6.Evaluate(t));
 		}
 
 		internal global::Geometry.Vector2D FmSL(double t, double offset)
 		{
 			EnsurePolynomials();
-			double x = ymnY.YTJ7(t);
-			double y = emn6.YTJ7(t);
+			double x = ymnY.Evaluate(t);
+			double y = emn6.Evaluate(t);
 			// The point is pushed sideways by |offset| along PWMw of the tangent. Changing the
 			// sign of offset changes the side.
 			if (!global::Shared.Numerics.NumberExtensions.IsZero(offset, 1E-05))
@@ -389,9 +389,9 @@ namespace LxAn
 		/// given polynomial. For example, r = 10 and offset 2 give 1.2. An infinite radius, meaning
 		/// zero curvature, gives 1.
 		/// </summary>
-		internal double Hmny(double offset, double t, jUf.nUO polynomial)
+		internal double Hmny(double offset, double t, Numerics.Polynomial polynomial)
 		{
-			double radius = polynomial.YTJ7(t) > 0.0 ? -amnG(t) : amnG(t);
+			double radius = polynomial.Evaluate(t) > 0.0 ? -amnG(t) : amnG(t);
 			if (double.IsInfinity(radius))
 			{
 				return 1.0;
@@ -484,26 +484,26 @@ namespace LxAn
 		/// </summary>
 		public double Xmns(global::Geometry.Vector2D point, double xScale, double yScale, double granularity, double t0, double t1, out double parameter)
 		{
-			jUf.nUO yOffset = emn6.ITJd(point.Y).zTJH(yScale);
-			jUf.nUO xOffset = ymnY.ITJd(point.X).zTJH(xScale);
-			jUf.nUO distanceSquared = yOffset.ITJ8(yOffset).Plus(xOffset.ITJ8(xOffset));
-			cUz.mUm rootFinder = new cUz.mUm(distanceSquared.yTJo(), granularity / Math.Max(xScale, yScale));
+			Numerics.Polynomial yOffset = emn6.Minus(point.Y).Scale(yScale);
+			Numerics.Polynomial xOffset = ymnY.Minus(point.X).Scale(xScale);
+			Numerics.Polynomial distanceSquared = yOffset.Multiply(yOffset).Plus(xOffset.Multiply(xOffset));
+			cUz.mUm rootFinder = new cUz.mUm(distanceSquared.Derivative(), granularity / Math.Max(xScale, yScale));
 			rootFinder.PTJn(t0, t1);
 			rootFinder.jTus();
 			// At t0 ≈ 0 the value is taken from the constant coefficient, which equals the
 			// polynomial at zero.
-			double best = global::Shared.Numerics.NumberExtensions.IsZero(t0, 1E-05) ? distanceSquared.xTJ5()[0] : distanceSquared.YTJ7(t0);
+			double best = global::Shared.Numerics.NumberExtensions.IsZero(t0, 1E-05) ? distanceSquared.Coefficients()[0] : distanceSquared.Evaluate(t0);
 			parameter = t0;
 			foreach (double root in rootFinder.pTJp())
 			{
-				double value = distanceSquared.YTJ7(root);
+				double value = distanceSquared.Evaluate(root);
 				if (value < best)
 				{
 					best = value;
 					parameter = root;
 				}
 			}
-			double atEnd = distanceSquared.YTJ7(t1);
+			double atEnd = distanceSquared.Evaluate(t1);
 			if (atEnd < best)
 			{
 				best = atEnd;
@@ -539,19 +539,19 @@ namespace LxAn
 		internal Bxqr.AxqI[] WmnB(global::Geometry.Vector2D point, double granularity = 0.1)
 		{
 			Bxqr.AxqI[] result = new Bxqr.AxqI[2];
-			jUf.nUO yOffset = emn6.ITJd(point.Y);
-			jUf.nUO xOffset = ymnY.ITJd(point.X);
-			jUf.nUO distanceSquared = yOffset.ITJ8(yOffset).Plus(xOffset.ITJ8(xOffset));
-			cUz.mUm rootFinder = new cUz.mUm(distanceSquared.yTJo(), granularity);
+			Numerics.Polynomial yOffset = emn6.Minus(point.Y);
+			Numerics.Polynomial xOffset = ymnY.Minus(point.X);
+			Numerics.Polynomial distanceSquared = yOffset.Multiply(yOffset).Plus(xOffset.Multiply(xOffset));
+			cUz.mUm rootFinder = new cUz.mUm(distanceSquared.Derivative(), granularity);
 			rootFinder.PTJn(0.0, 1.0);
 			rootFinder.jTus();
-			double nearestValue = distanceSquared.xTJ5()[0];
+			double nearestValue = distanceSquared.Coefficients()[0];
 			double nearestParameter = 0.0;
-			double farthestValue = distanceSquared.xTJ5()[0];
+			double farthestValue = distanceSquared.Coefficients()[0];
 			double farthestParameter = 0.0;
 			foreach (double root in rootFinder.pTJp())
 			{
-				double value = distanceSquared.YTJ7(root);
+				double value = distanceSquared.Evaluate(root);
 				if (value < nearestValue)
 				{
 					nearestValue = value;
@@ -563,7 +563,7 @@ namespace LxAn
 					farthestParameter = root;
 				}
 			}
-			double atEnd = distanceSquared.YTJ7(1.0);
+			double atEnd = distanceSquared.Evaluate(1.0);
 			if (atEnd < nearestValue)
 			{
 				nearestParameter = 1.0;
@@ -581,24 +581,24 @@ namespace LxAn
 		/// Returns offset² · (x'y'' − y'x'')² − (x'² + y'²)³. It is zero where the offset distance
 		/// equals the radius of curvature. The cross polynomial is also handed back to the caller.
 		/// </summary>
-		internal jUf.nUO OmnJ(double offset, out jUf.nUO crossPolynomial)
+		internal Numerics.Polynomial OmnJ(double offset, out Numerics.Polynomial crossPolynomial)
 		{
 			EnsurePolynomials();
 			crossPolynomial = Tmnu();
-			jUf.nUO crossSquared = crossPolynomial.ITJ8(crossPolynomial);
-			jUf.nUO speedSquared = rmnr.ITJ8(rmnr).Plus(dmnp.ITJ8(dmnp));
-			jUf.nUO speedCubed = speedSquared.ITJ8(speedSquared.ITJ8(speedSquared));
-			return crossSquared.zTJH(offset * offset).ITJ9(speedCubed);
+			Numerics.Polynomial crossSquared = crossPolynomial.Multiply(crossPolynomial);
+			Numerics.Polynomial speedSquared = rmnr.Multiply(rmnr).Plus(dmnp.Multiply(dmnp));
+			Numerics.Polynomial speedCubed = speedSquared.Multiply(speedSquared.Multiply(speedSquared));
+			return crossSquared.Scale(offset * offset).Minus(speedCubed);
 		}
 
 		/// <summary>
 		/// The curvature numerator x'y'' − y'x''. Its sign gives the turning direction.
 		/// </summary>
-		internal jUf.nUO Tmnu()
+		internal Numerics.Polynomial Tmnu()
 		{
-			jUf.nUO ySecond = dmnp.yTJo();
-			jUf.nUO xSecond = rmnr.yTJo();
-			return rmnr.ITJ8(ySecond).ITJ9(dmnp.ITJ8(xSecond));
+			Numerics.Polynomial ySecond = dmnp.Derivative();
+			Numerics.Polynomial xSecond = rmnr.Derivative();
+			return rmnr.Multiply(ySecond).Minus(dmnp.Multiply(xSecond));
 		}
 
 		/// <summary>
@@ -723,7 +723,7 @@ namespace LxAn
 				candidates = finder.pTJp().ToList();
 				foreach (double root in candidates)
 				{
-					if (!((rmnr.YTJ7(root) > 0.0) ^ (hint.X > 0.0)))
+					if (!((rmnr.Evaluate(root) > 0.0) ^ (hint.X > 0.0)))
 					{
 						matching.Add(root);
 					}
@@ -737,7 +737,7 @@ namespace LxAn
 				candidates = finder.pTJp().ToList();
 				foreach (double root in candidates)
 				{
-					if (!((dmnp.YTJ7(root) > 0.0) ^ (hint.Y > 0.0)))
+					if (!((dmnp.Evaluate(root) > 0.0) ^ (hint.Y > 0.0)))
 					{
 						matching.Add(root);
 					}
@@ -745,10 +745,10 @@ namespace LxAn
 			}
 			else
 			{
-				Sgx.Hgs finder = new Sgx.Hgs(rmnr.zTJH(hint.Y).ITJ9(dmnp.zTJH(hint.X)));
+				Sgx.Hgs finder = new Sgx.Hgs(rmnr.Scale(hint.Y).Minus(dmnp.Scale(hint.X)));
 				finder.XTui();
 				candidates = finder.pTJp().ToList();
-				matching = candidates.Where(root => !((rmnr.YTJ7(root) > 0.0) ^ (hint.X > 0.0)) && ((dmnp.YTJ7(root) > 0.0) == (hint.Y > 0.0))).ToList();
+				matching = candidates.Where(root => !((rmnr.Evaluate(root) > 0.0) ^ (hint.X > 0.0)) && ((dmnp.Evaluate(root) > 0.0) == (hint.Y > 0.0))).ToList();
 			}
 			if (matching.Count == 1)
 			{
@@ -798,7 +798,7 @@ namespace LxAn
 			}
 			if (!zeroWidth)
 			{
-				cUz.mUm xRoots = new cUz.mUm(ymnY.ITJd(point.X), 1E-05);
+				cUz.mUm xRoots = new cUz.mUm(ymnY.Minus(point.X), 1E-05);
 				xRoots.PTJn(0.0, 1.0);
 				xRoots.jTus();
 				foreach (double parameter in xRoots.pTJp().Where(p => exQj.dxQC.Im6z(point, XCxR(p), 0.01)))
@@ -814,7 +814,7 @@ namespace LxAn
 			{
 				return AmnO(point);
 			}
-			cUz.mUm yRoots = new cUz.mUm(emn6.ITJd(point.Y), 1E-05);
+			cUz.mUm yRoots = new cUz.mUm(emn6.Minus(point.Y), 1E-05);
 			yRoots.PTJn(0.0, 1.0);
 			yRoots.jTus();
 			foreach (double parameter in yRoots.pTJp().Where(p => exQj.dxQC.Im6z(point, XCxR(p), 0.01)))
@@ -840,13 +840,13 @@ namespace LxAn
 			}
 			if (!global::Shared.Numerics.NumberExtensions.IsZero(dx, 1E-05))
 			{
-				jUf.nUO xOffset = ymnY.ITJd(start.X);
-				dgH.ngd solver = new dgH.ngd(emn6.ITJd(start.Y).ITJ9(xOffset.zTJH(dy / dx)));
+				Numerics.Polynomial xOffset = ymnY.Minus(start.X);
+				dgH.ngd solver = new dgH.ngd(emn6.Minus(start.Y).Minus(xOffset.Scale(dy / dx)));
 				solver.PTJn(0.0, 1.0);
 				solver.MTug();
 				foreach (double root in solver.UTJA())
 				{
-					if (oUw.fUn.vTJS(xOffset.YTJ7(root), 0.0, dx))
+					if (oUw.fUn.vTJS(xOffset.Evaluate(root), 0.0, dx))
 					{
 						result.Add(root);
 					}
@@ -854,13 +854,13 @@ namespace LxAn
 			}
 			else
 			{
-				jUf.nUO yOffset = emn6.ITJd(start.Y);
-				dgH.ngd solver = new dgH.ngd(ymnY.ITJd(start.X).ITJ9(yOffset.zTJH(dx / dy)));
+				Numerics.Polynomial yOffset = emn6.Minus(start.Y);
+				dgH.ngd solver = new dgH.ngd(ymnY.Minus(start.X).Minus(yOffset.Scale(dx / dy)));
 				solver.PTJn(0.0, 1.0);
 				solver.MTug();
 				foreach (double root in solver.UTJA())
 				{
-					if (oUw.fUn.vTJS(yOffset.YTJ7(root), 0.0, dy))
+					if (oUw.fUn.vTJS(yOffset.Evaluate(root), 0.0, dy))
 					{
 						result.Add(root);
 					}
@@ -1068,17 +1068,17 @@ namespace LxAn
 
 		internal double VmnP(double x, double tolerance, double t0 = 0.0, double t1 = 1.0)
 		{
-			jUf.nUO offset = ymnY.ITJd(x);
+			Numerics.Polynomial offset = ymnY.Minus(x);
 			return FindRoot(tolerance, t0, t1, offset);
 		}
 
 		internal double Lmnk(double y, double tolerance, double t0 = 0.0, double t1 = 1.0)
 		{
-			jUf.nUO offset = emn6.ITJd(y);
+			Numerics.Polynomial offset = emn6.Minus(y);
 			return FindRoot(tolerance, t0, t1, offset);
 		}
 
-		private static double FindRoot(double tolerance, double t0, double t1, jUf.nUO polynomial)
+		private static double FindRoot(double tolerance, double t0, double t1, Numerics.Polynomial polynomial)
 		{
 			cUz.mUm rootFinder = new cUz.mUm(polynomial, tolerance);
 			rootFinder.PTJn(t0, t1);
@@ -1088,11 +1088,11 @@ namespace LxAn
 			{
 				return roots.First();
 			}
-			if (global::Shared.Numerics.NumberExtensions.IsZero(polynomial.YTJ7(t0), 1E-05))
+			if (global::Shared.Numerics.NumberExtensions.IsZero(polynomial.Evaluate(t0), 1E-05))
 			{
 				return t0;
 			}
-			if (global::Shared.Numerics.NumberExtensions.IsZero(polynomial.YTJ7(t1), 1E-05))
+			if (global::Shared.Numerics.NumberExtensions.IsZero(polynomial.Evaluate(t1), 1E-05))
 			{
 				return t1;
 			}
@@ -1182,12 +1182,12 @@ namespace LxAn
 		internal double amnG(double t)
 		{
 			EnsurePolynomials();
-			jUf.nUO ySecond = dmnp.yTJo();
-			jUf.nUO xSecond = rmnr.yTJo();
-			double dx = rmnr.YTJ7(t);
-			double dy = dmnp.YTJ7(t);
-			double ddx = xSecond.YTJ7(t);
-			double ddy = ySecond.YTJ7(t);
+			Numerics.Polynomial ySecond = dmnp.Derivative();
+			Numerics.Polynomial xSecond = rmnr.Derivative();
+			double dx = rmnr.Evaluate(t);
+			double dy = dmnp.Evaluate(t);
+			double ddx = xSecond.Evaluate(t);
+			double ddy = ySecond.Evaluate(t);
 			double numerator = Math.Pow(dx * dx + dy * dy, 1.5);
 			double denominator = dx * ddy - dy * ddx;
 			return Math.Abs(numerator / denominator);
@@ -1510,9 +1510,9 @@ namespace LxAn
 					left -= Math.Sqrt(chordSquared);
 					continue;
 				}
-				jUf.nUO yOffset = emn6.ITJd(interval.NmYh.Y);
-				jUf.nUO xOffset = ymnY.ITJd(interval.NmYh.X);
-				cUz.mUm rootFinder = new cUz.mUm(xOffset.ITJ8(xOffset).Plus(yOffset.ITJ8(yOffset)).ITJd(leftSquared), 1E-05);
+				Numerics.Polynomial yOffset = emn6.Minus(interval.NmYh.Y);
+				Numerics.Polynomial xOffset = ymnY.Minus(interval.NmYh.X);
+				cUz.mUm rootFinder = new cUz.mUm(xOffset.Multiply(xOffset).Plus(yOffset.Multiply(yOffset)).Minus(leftSquared), 1E-05);
 				rootFinder.PTJn(interval.AmY0, interval.EmYv);
 				rootFinder.jTus();
 				return rootFinder.pTJp().First();
@@ -1537,9 +1537,9 @@ namespace LxAn
 				double chordSquared = chord.LengthSquared();
 				if (!(chordSquared < leftSquared))
 				{
-					jUf.nUO yOffset = emn6.ITJd(interval.qmYM.Y);
-					jUf.nUO xOffset = ymnY.ITJd(interval.qmYM.X);
-					cUz.mUm rootFinder = new cUz.mUm(xOffset.ITJ8(xOffset).Plus(yOffset.ITJ8(yOffset)).ITJd(leftSquared), 1E-05);
+					Numerics.Polynomial yOffset = emn6.Minus(interval.qmYM.Y);
+					Numerics.Polynomial xOffset = ymnY.Minus(interval.qmYM.X);
+					cUz.mUm rootFinder = new cUz.mUm(xOffset.Multiply(xOffset).Plus(yOffset.Multiply(yOffset)).Minus(leftSquared), 1E-05);
 					rootFinder.PTJn(interval.AmY0, interval.EmYv);
 					rootFinder.jTus();
 					return rootFinder.pTJp().First();
@@ -1724,12 +1724,12 @@ namespace LxAn
 
 		private double XAt(double t)
 		{
-			return ymnY.YTJ7(t);
+			return ymnY.Evaluate(t);
 		}
 
 		private double YAt(double t)
 		{
-			return emn6.YTJ7(t);
+			return emn6.Evaluate(t);
 		}
 	}
 }

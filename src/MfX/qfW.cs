@@ -31,7 +31,7 @@ public class qfW : QuaratiaValueControl {
         Value = Quaratia.Platform.Position.All;
 
         // setup defaults
-        Ifj(name);
+        Name = name;
         var diam = new Size2D(86d, 86d);
         BO9L(diam);
         Size = diam;

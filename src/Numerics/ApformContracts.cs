@@ -290,12 +290,12 @@ namespace Solvers
 {
     public class QuadraticSolver : oUw.fUn
     {
-        public QuadraticSolver(jUf.nUO polynomial)
+        public QuadraticSolver(Numerics.Polynomial polynomial)
             : base(polynomial)
         {
-            BTuw = polynomial.xTJ5()[0];
-            JTJz = polynomial.xTJ5()[1];
-            kTJL = polynomial.xTJ5()[2];
+            BTuw = polynomial.Coefficients()[0];
+            JTJz = polynomial.Coefficients()[1];
+            kTJL = polynomial.Coefficients()[2];
         }
 
         public void Solve()

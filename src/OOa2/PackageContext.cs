@@ -293,7 +293,7 @@ if (node is fOuV.WeakObjectReference && !includeExternals) return;
 // and any unknown node type throws.
 if (node is QOuy.InternalObjectReference || node is fOuV.WeakObjectReference) {
 var reference = (zOuB.ObjectReference)node;
-reference.lOu3(objectsById[reference.oOud()]); return; }
+reference.UnsafeSetBlobDoNotCall(objectsById[reference.GetBlobId_Internal()]); return; }
 { var map = node as qOZB.iOZi; if (map != null) { foreach (var item in map.VOZX()) ResolvePackageReference(item, objectsById); return; } }
 { var list = node as ValueModel.ValueList; if (list != null) { foreach (var item in list) ResolvePackageReference(item, objectsById); return; } }
 throw new Exception(string.Format(lLQ0.ELQe.ULf1(417474), node)); }
@@ -312,7 +312,7 @@ var subPackage = (QOuy.InternalObjectReference)node;
 // at most one special level.
 var isSpecial = subPackage.GetBlob()?.TypeName == lLQ0.ELQe.ULf1(17342);
 if (!followSpecial && isSpecial) return;
-var package = eVaz.mVap.bV6M<Guid, hOS0.ProjectObjectReference>(packagesById, subPackage.oOud(), null);
+var package = eVaz.mVap.bV6M<Guid, hOS0.ProjectObjectReference>(packagesById, subPackage.GetBlobId_Internal(), null);
 // The found set stops revisiting packages, so cyclic sub-package references end. Ids not present
 // in packagesById are ignored.
 if (package != null && !found.Contains(package)) {
@@ -343,7 +343,7 @@ var reference = (zOuB.ObjectReference)node;
 // A reference whose target is not among the renewed packages is cleared to null, because a copy
 // must not point at the source package.
 if (reference.IsNull()) return;
-else if (!idMap.ContainsKey(reference.oOud())) { reference.lOu3(null); return; } reference.qOuY(idMap[reference.oOud()]); return; }
+else if (!idMap.ContainsKey(reference.GetBlobId_Internal())) { reference.UnsafeSetBlobDoNotCall(null); return; } reference.SetBlobId_Unsafe(idMap[reference.GetBlobId_Internal()]); return; }
 { var external = node as nOuU.ShapeReference; if (external != null) { if (!idMap.ContainsKey(external.MOuq())) return;
 external.oOuO(idMap[external.MOuq()]); return; } }
 { var target = node as DO63.TO6Y; if (target != null) { if (!idMap.ContainsKey(target.Value)) return;

@@ -164,9 +164,9 @@ namespace PM6
           }
         }
       }
-      // Connectors are moved only for a null view or the view whose id is IsA0; in other views
+      // Connectors are moved only for a null view or the view whose id is BaseId; in other views
       // they keep their routing.
-      if (view != null && ((Jm8.Pma) view).Id != Jm8.Pma.IsA0)
+      if (view != null && ((Jm8.Pma) view).Id != Jm8.Pma.BaseId)
         return;
       foreach (Quaratia.DocumentModel.Objects.Connector key in Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(viewToObjectRects.Keys))
       {

@@ -129,12 +129,12 @@ namespace PM6
         public class MWM : IEqualityComparer<Pma>
         {
             /// <summary>
-            /// Two items that both carry the Pma.IsA0 identifier count as equal without calling
+            /// Two items that both carry the Pma.BaseId identifier count as equal without calling
             /// Qmsw. This also keeps the check symmetric for that identifier.
             /// </summary>
             public bool Equals(Pma x, Pma y)
             {
-                if (x.Id == Pma.IsA0 && y.Id == Pma.IsA0)
+                if (x.Id == Pma.BaseId && y.Id == Pma.BaseId)
                     return true;
                 return x.Qmsw(y);
             }

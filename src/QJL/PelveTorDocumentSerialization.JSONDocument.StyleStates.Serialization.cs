@@ -37,9 +37,9 @@ namespace QJL {
             try
             {
                 string baseId = null;
-                // baseId stays null for the IsA0 reference, so neither its id nor its base view id
+                // baseId stays null for the BaseId reference, so neither its id nor its base view id
                 // is written. The name line below then falls back to lsXo().
-                if (reference.Id != Jm8.Pma.IsA0)
+                if (reference.Id != Jm8.Pma.BaseId)
                 {
                     // A reference with no base gets an empty base id. Otherwise the base id is
                     // mapped or formatted the same way as the reference's own id, so the two stay
@@ -55,10 +55,10 @@ namespace QJL {
                     writer.NTac(wxDc.FxDB.bJku(53662), id, false, false);
                 }
 
-                writer.NTac(wxDc.FxDB.bJku(53670), reference.Id != Jm8.Pma.IsA0 ? reference.Name : reference.lsXo(), false, false);
-                // The base view id is written only when the reference is not IsA0 and its
-                // BaseViewId is not IsA0 either.
-                if (baseId != null && reference.BaseViewId != Jm8.Pma.IsA0)
+                writer.NTac(wxDc.FxDB.bJku(53670), reference.Id != Jm8.Pma.BaseId ? reference.Name : reference.lsXo(), false, false);
+                // The base view id is written only when the reference is not BaseId and its
+                // BaseViewId is not BaseId either.
+                if (baseId != null && reference.BaseViewId != Jm8.Pma.BaseId)
                     writer.NTac(wxDc.FxDB.bJku(283602), baseId, false, false);
 
                 writer.oC5t(wxDc.FxDB.bJku(14378), false);

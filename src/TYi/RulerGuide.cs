@@ -114,7 +114,7 @@ namespace TYi {
       get { return adaptiveViewSetId; }
     }
 
-    private Guid viewId = Pma.IsA0;
+    private Guid viewId = Pma.BaseId;
     public Guid ViewId {
       get { return this.viewId; }
     }
@@ -203,13 +203,13 @@ namespace TYi {
 
     protected override void OnLoadComplete() {
       // With no legacy view, the default view set is adopted only when the reader's flag is
-      // present and true. The view then resets to Pma.IsA0.
+      // present and true. The view then resets to Pma.BaseId.
       if (this.legacyView == null && this.useDefaultViewSet) {
         SFf reader = this.qCEh() as SFf;
         if (reader != null && reader.q0if.HasValue) {
           if (reader.q0if.Value) {
             this.adaptiveViewSetId = Gw0.zsrz(zgc.RTqu<Cmq>(this.uCEn().AdaptiveViewSets));
-            this.viewId = Pma.IsA0;
+            this.viewId = Pma.BaseId;
           }
         }
       }

@@ -154,7 +154,7 @@ namespace MapProjection
 {
     using Bxqr;
     using gxqi;
-    using jUf;
+    using Numerics;
     using LxAn;
     using NxqP;
     using oP8;
@@ -174,12 +174,12 @@ namespace MapProjection
         /// <summary>
         /// x轴范围
         /// </summary>
-        nUO xSpan;
+        Polynomial xSpan;
 
         /// <summary>
         /// y轴范围
         /// </summary>
-        nUO ySpan;
+        Polynomial ySpan;
 
         internal double xOrigin;
 

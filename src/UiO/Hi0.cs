@@ -14,7 +14,7 @@ namespace UiO {
         /// </summary>
         protected override jGp.oGD<DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel> MC6H(hdw.Xdn a) {
             Sin.yif dataSetConfiguration = new Sin.yif(a, PMIH.DataSet);
-            dataSetConfiguration.KtpZ((DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel)(object)uMIE().QFi());
+            dataSetConfiguration.KtpZ((DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel)(object)uMIE().GetSelectedItem());
             configuration = dataSetConfiguration;
             configuration.fMfx(uMIE().dyZk(), false);
             return configuration;
@@ -28,7 +28,7 @@ namespace UiO {
         /// The item is refreshed before base editors run so they read its current state.
         /// </summary>
         protected override void UpdateEditors() {
-            DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel item = (object)uMIE().QFi() as DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel;
+            DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel item = (object)uMIE().GetSelectedItem() as DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel;
 
             if (item != null) {
                 item.AssignRepeater();

@@ -386,11 +386,11 @@ namespace VJc
       List<TYi.RulerGuide> list = new List<TYi.RulerGuide>();
       foreach (TYi.RulerGuide current in DefaultViewDefinitions.X01O())
       {
-        // Only definitions whose ViewId equals Jm8.Pma.IsA0 are copied, and each copy is rebound
+        // Only definitions whose ViewId equals Jm8.Pma.BaseId are copied, and each copy is rebound
         // to the chosen view set's Id.
-        if (current.ViewId == Jm8.Pma.IsA0)
+        if (current.ViewId == Jm8.Pma.BaseId)
         {
-          list.Add(new TYi.RulerGuide(this, current.Orientation, current.Value, viewSet.Id, Jm8.Pma.IsA0, current.IsGlobal()));
+          list.Add(new TYi.RulerGuide(this, current.Orientation, current.Value, viewSet.Id, Jm8.Pma.BaseId, current.IsGlobal()));
         }
       }
       // o010 is not called when nothing matched.

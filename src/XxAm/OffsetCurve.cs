@@ -364,18 +364,18 @@ namespace XxAm
 		{
 			bool flag = false;
 			bool flag2 = false;
-			jUf.nUO nUO = this.OmnJ(distance, out this.curvature);
+			Numerics.Polynomial nUO = this.OmnJ(distance, out this.curvature);
 			// An end counts as folded only where the value at that end is positive and the sign of
 			// the curvature matches the sign of distance.
-			bool flag3 = nUO.YTJ7(0.0) > 0.0;
+			bool flag3 = nUO.Evaluate(0.0) > 0.0;
 			if (flag3)
 			{
-				flag = (this.curvature.YTJ7(0.0) > 0.0 == distance > 0.0);
+				flag = (this.curvature.Evaluate(0.0) > 0.0 == distance > 0.0);
 			}
-			bool flag4 = nUO.YTJ7(1.0) > 0.0;
+			bool flag4 = nUO.Evaluate(1.0) > 0.0;
 			if (flag4)
 			{
-				flag2 = (this.curvature.YTJ7(1.0) > 0.0 == distance > 0.0);
+				flag2 = (this.curvature.Evaluate(1.0) > 0.0 == distance > 0.0);
 			}
 			// Critical parameters are the roots of both functions on [0, 1] at a tolerance of
 			// 1e-5, merged and sorted ascending.
@@ -459,7 +459,7 @@ namespace XxAm
 		private bool IsFolded(double distance, double parameter)
 		{
 			bool result;
-			if (this.curvature.YTJ7(parameter) * (double)this.side < 0.0)
+			if (this.curvature.Evaluate(parameter) * (double)this.side < 0.0)
 			{
 				result = (this.amnG(parameter) < distance);
 			}
@@ -697,7 +697,7 @@ namespace XxAm
 
 		internal bool isTruncated;
 
-		private jUf.nUO curvature;
+		private Numerics.Polynomial curvature;
 
 		private List<double> criticalParameters;
 

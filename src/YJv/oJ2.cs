@@ -498,7 +498,7 @@ namespace YJv
             M0sP = new System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.IPointQuad>>();
             e0sd = new global::Overrides.OverridableValue<Sxxh.ixxc>(null, true);
             G0sF = new System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp>();
-            renderId = Jm8.Pma.IsA0;
+            renderId = Jm8.Pma.BaseId;
             styleState = new global::Overrides.OverridableValue<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, false);
             u0sX = new Jr9.brh<Quaratia.Constants.IxEventType>();
             InteractionStyles = new fFj.WidgetStateStyleManager(this);

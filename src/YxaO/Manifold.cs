@@ -633,7 +633,7 @@ namespace YxaO
                 {
                     var curve = (xxAf)segment;
                     var t = curve.Lmnk(b, 0.0001, 0d, 1d);
-                    result.Add(curve.ymnY.YTJ7(t));
+                    result.Add(curve.ymnY.Evaluate(t));
                 }
                 else
                 {
@@ -888,7 +888,7 @@ namespace YxaO
                 foreach (var key in e.Keys)
                 {
                     var curve = (xxAf)Movements[key];
-                    var roots = new mUm(curve.ymnY.ITJd(point.X), 1e-05);
+                    var roots = new mUm(curve.ymnY.Minus(point.X), 1e-05);
                     roots.PTJn(-0.0001, 1.0001);
                     roots.jTus();
                     double t;
@@ -1218,7 +1218,7 @@ namespace YxaO
                     // handled by the two branches above. Counting them here would count them
                     // twice.
                     if (t > 0d && t < 1d)
-                        heights.Add(new sPq<int, double>(key, curve.emn6.YTJ7(t)));
+                        heights.Add(new sPq<int, double>(key, curve.emn6.Evaluate(t)));
                 }
             }
 

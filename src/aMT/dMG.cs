@@ -434,7 +434,7 @@ namespace aMT
 		private void OnCloseLinkClicked(object sender, C20.a2t e)
 		{
 			this.closedByLink = true;
-			this.qhp5().BhXx();
+			this.qhp5().Accept();
 		}
 
 		private void SetupFooterButtons()

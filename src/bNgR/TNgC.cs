@@ -875,7 +875,7 @@ namespace bNgR {
 
             protected TVqU(Quaratia.Constants.PName propName, string label, AQJ.QuaratiaTextBox control, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : this(propName, label, Quaratia.Platform.LayoutAlignment.Near) {
                 xVqG(alignment);
-                LVqA(control.mfU, Quaratia.Platform.LayoutAlignment.FitCenter);
+                LVqA(control.content, Quaratia.Platform.LayoutAlignment.FitCenter);
             }
 
             [System.Runtime.CompilerServices.SpecialName]

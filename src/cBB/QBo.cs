@@ -410,7 +410,7 @@ namespace cBB
         /// </summary>
         public string GetViewName(Guid viewId)
         {
-            if (viewId == Jm8.Pma.IsA0)
+            if (viewId == Jm8.Pma.BaseId)
             {
                 return "";
             }

@@ -1,6 +1,6 @@
 namespace dNW1
 {
-	using static AIVB;
+	using AIVB;
 
 	/// <summary>
 	/// Dialog with a checkbox and a spinner limited to 5 through 60, mirroring both into fields.

@@ -71,7 +71,7 @@ namespace doj
         {
             this.FormatPainterStyle = new lxxp(document, @"FormatPainterStyle", true);
             this.assemblyVersionHistory = new brh<SXF>();
-            this.CurrentAdaptiveView = Pma.IsA0;
+            this.CurrentAdaptiveView = Pma.BaseId;
             this.fileVersionHistory = new brh<SXF>();
             this.d07V(new moZ(document));
             this.LibraryCollapsedCategories = new brh<Guid>();

@@ -48,8 +48,8 @@ namespace evc
 
         public oUEl pvj
         {
-            get => base.mfU as oUEl;
-            set => base.mfU = value;
+            get => base.content as oUEl;
+            set => base.content = value;
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace evc
         public ivN(PName propertyName, bool compact = false, zOIq extraControl = null) : base(propertyName)
         {
             dLvA.DLvO.MTTr();
-            OfN(propertyName);
+            Name = propertyName;
             Value = vAUD.LAU7.bAOn;
             CreateControls(extraControl);
 
@@ -367,7 +367,7 @@ namespace evc
 
             // When the popup closes, focus returns to the panel. While it stays open, focus is
             // left with the popup.
-            mfU.Focus();
+            content.Focus();
         }
 
         private void OnValueChanged(object sender, System.EventArgs e)

@@ -217,7 +217,7 @@ namespace frvO
             innerShadowLabel.KO99(new BAW8.BoundingBox(10.0, 12.0, 0.0, 0.0));
             // The inner shadow editor lives only in the popup. The outer shadow editor below is
             // the one shown in the section and carries the menu button.
-            var innerShadow = wrwr(PName.INNER_SHADOW, false, null).mfU;
+            var innerShadow = wrwr(PName.INNER_SHADOW, false, null).content;
             innerShadow.QOHb(false);
             popupPanel.WOFX(new XOFN.YOFg[] { innerShadowLabel, innerShadow });
             var popupContent = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit);
@@ -231,7 +231,7 @@ namespace frvO
             popup.Content = popupContent;
             // The shadow popup is kept in qre4, just as the border popup is kept in Are8.
             qre4 = popup;
-            return UrnF(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62996)), lLQ0.ELQe.ULf1(36044), wrwr(PName.OUTER_SHADOW, true, menuButton).mfU, null);
+            return UrnF(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62996)), lLQ0.ELQe.ULf1(36044), wrwr(PName.OUTER_SHADOW, true, menuButton).content, null);
         }
 
         private void OnBorderOptionsClick(object sender, System.EventArgs args)

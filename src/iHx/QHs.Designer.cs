@@ -30,7 +30,7 @@ namespace iHx
 			closure.updateDiagram = !closure.setDiagram;
 			if (U1T.bm09() != null)
 			{
-				U1T.om00((current == null) ? Jm8.Pma.IsA0 : current.AdaptiveViewId, new Lg5.Ogg(closure.cot));
+				U1T.om00((current == null) ? Jm8.Pma.BaseId : current.AdaptiveViewId, new Lg5.Ogg(closure.cot));
 			}
 			else
 			{

@@ -134,7 +134,7 @@ namespace j6t
                     State = SaveLocalCopy() ? CreateDialogState.Finished : CreateDialogState.Save;
                     break;
                 case CreateDialogState.Finished:
-                    qhp5().BhXx();
+                    qhp5().Accept();
                     break;
             }
         }

@@ -68,7 +68,7 @@ namespace oM7
 
         private void OnObjectListCellClick(object sender, tvx.evs e)
         {
-            qhp5().BhXx();
+            qhp5().Accept();
         }
 
         private void SelectObject(Guid id)

@@ -28,10 +28,10 @@ namespace rYS {
     /// </summary>
     public RulerGuideInfo(Guid rulerGuideId, Cmq viewSet, Pma view, Orientation orientation, Int32 value, Boolean locked, Boolean isGlobal) {
       this.rulerGuideId = rulerGuideId;
-      // A null view set gives Guid.Empty and a null view gives Pma.IsA0. These match a
+      // A null view set gives Guid.Empty and a null view gives Pma.BaseId. These match a
       // RulerGuide's own defaults, so a snapshot without a view round-trips.
       this.adaptiveViewSetId = ((viewSet != null) ? viewSet.Id : Guid.Empty);
-      this.viewId = ((view != null) ? view.Id : Pma.IsA0);
+      this.viewId = ((view != null) ? view.Id : Pma.BaseId);
       this.orientation = orientation;
       this.value = value;
       this.locked = locked;

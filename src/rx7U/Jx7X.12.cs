@@ -150,10 +150,10 @@ namespace rx7U
             var shapes = new bto<T>();
             shapes.thisWindingShape = thisShape;
             shapes.otherWindingShape = otherShape;
-            // Every segment index maps to the number of the loop (TWgF entry) that holds it. A
+            // Every segment index maps to the number of the loop (SubnetsWithGaps entry) that holds it. A
             // value of -1 means the segment belongs to no loop.
-            shapes.thisIndex = new int[shapes.thisWindingShape.VWg7.Length];
-            shapes.otherIndex = new int[shapes.otherWindingShape.VWg7.Length];
+            shapes.thisIndex = new int[shapes.thisWindingShape.Segments.Length];
+            shapes.otherIndex = new int[shapes.otherWindingShape.Segments.Length];
             for (int i = 0; i < shapes.thisIndex.Length; i++)
             {
                 shapes.thisIndex[i] = -1;
@@ -163,7 +163,7 @@ namespace rx7U
                 shapes.otherIndex[j] = -1;
             }
             int num = 0;
-            foreach (var item in shapes.thisWindingShape.TWgF)
+            foreach (var item in shapes.thisWindingShape.SubnetsWithGaps)
             {
                 foreach (var item2 in item)
                 {
@@ -173,7 +173,7 @@ namespace rx7U
                 num++;
             }
             num = 0;
-            foreach (var item3 in shapes.otherWindingShape.TWgF)
+            foreach (var item3 in shapes.otherWindingShape.SubnetsWithGaps)
             {
                 foreach (var item4 in item3)
                 {
@@ -182,7 +182,7 @@ namespace rx7U
 
                 num++;
             }
-            List<oP8.sPq<int, int>> list = Wgh.zgc.ITqD<oP8.sPq<int, int>>(omjj<T>(shapes.thisWindingShape.VWg7, shapes.otherWindingShape.VWg7));
+            List<oP8.sPq<int, int>> list = Wgh.zgc.ITqD<oP8.sPq<int, int>>(omjj<T>(shapes.thisWindingShape.Segments, shapes.otherWindingShape.Segments));
             List<oP8.sPq<int, int>> list2 = new List<oP8.sPq<int, int>>();
             bool flag = false;
             // A loop pair is recorded at most once, and only if at least one of its segment pairs
@@ -195,8 +195,8 @@ namespace rx7U
                 loops.otherLoop = shapes.otherIndex[item5.OTRD()];
                 if (!Wgh.zgc.WTqi<oP8.sPq<int, int>>(list2, new YgM.igb<oP8.sPq<int, int>, bool>(loops.ogy)))
                 {
-                    lxqe.mxqK thisSegment = shapes.thisWindingShape.VWg7[item5.First];
-                    lxqe.mxqK otherSegment = shapes.otherWindingShape.VWg7[item5.OTRD()];
+                    lxqe.mxqK thisSegment = shapes.thisWindingShape.Segments[item5.First];
+                    lxqe.mxqK otherSegment = shapes.otherWindingShape.Segments[item5.OTRD()];
                     if (Wgh.zgc.PTqx<Bxqr.AxqI[]>(thisSegment.dWTl(otherSegment, false, false, false)) ||
                         Wgh.zgc.PTqx<Bxqr.AxqI>(thisSegment.FCxU(otherSegment, 0.001, ref flag)))
                     {

@@ -78,7 +78,7 @@ namespace wRW
 		
 		private void AttachFocusHandler()
 		{
-			qhp5().RhAH(OnFocusRequested);
+			qhp5().DialogActivated += OnFocusRequested;
 		}
 
 		private void DetachFocusHandler()
@@ -135,10 +135,10 @@ namespace wRW
 				? nodeTree.QFi()
 				: moduleTree.QFi();
 
-			// A null result means nothing is selected, so qhp5().BhXx() is called only when a real
+			// A null result means nothing is selected, so qhp5().Accept() is called only when a real
 			// item is chosen.
 			if (v != null)
-				qhp5().BhXx();
+				qhp5().Accept();
 		}
 
 		private void OnSearchChanged(object a, EventArgs b)

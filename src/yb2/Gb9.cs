@@ -92,7 +92,7 @@ namespace yb2
 
 		private void OnValueEdited(object sender, EventArgs e)
 		{
-			Obt.fbv entry = (Obt.fbv)variableList.QFi();
+			Obt.fbv entry = (Obt.fbv)variableList.GetSelectedItem();
 			if (entry != null)
 			{
 				entry.Expr = (FCall)valueEditor.Vhhv();
@@ -108,7 +108,7 @@ namespace yb2
 		{
 			editorContext.Dhwn(base.Host);
 			editorContext.lhwc(BMln);
-			LoadItem(variableList.QFi());
+			LoadItem(variableList.GetSelectedItem());
 			base.BC23(e);
 		}
 
@@ -203,12 +203,12 @@ namespace yb2
 
 		private void OnListSelectionChanged(object sender, EventArgs e)
 		{
-			LoadItem(variableList.QFi());
+			LoadItem(variableList.GetSelectedItem());
 		}
 
 		private void OnListItemsChanged(object sender, EventArgs e)
 		{
-			LoadItem(variableList.QFi());
+			LoadItem(variableList.GetSelectedItem());
 		}
 
 		/// <summary>

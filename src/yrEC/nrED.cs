@@ -819,7 +819,7 @@ namespace yrEC
         {
             if (!suspendCommit)
             {
-                Controller.zMdd();
+                Controller.FocusTarget();
             }
         }
 
@@ -1963,7 +1963,7 @@ namespace yrEC
             foreach (var pair in styleEditors)
             {
                 Quaratia.Platform.Controls.Capabilities capability = (Quaratia.Platform.Controls.Capabilities)System.Enum.Parse(typeof(Quaratia.Platform.Controls.Capabilities), GetCapabilityName(pair.Value));
-                pair.Key.mfU.nO94(Capabilities.HasFlag(capability));
+                pair.Key.content.nO94(Capabilities.HasFlag(capability));
             }
         }
 
@@ -2251,7 +2251,7 @@ namespace yrEC
                 nUd5.yUdP shadowHeader = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56002)).ToUpper(), gUig.yUir.Current.PUYh(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 shadowHeader.jLZp(lLQ0.ELQe.ULf1(31070));
                 shadowHeader.KO99(new BAW8.BoundingBox(sideMargin, 0d, sideMargin, 0d));
-                XOFN.YOFg textShadow = wrwr(Quaratia.Constants.PName.TEXT_SHADOW, true, null).mfU;
+                XOFN.YOFg textShadow = wrwr(Quaratia.Constants.PName.TEXT_SHADOW, true, null).content;
                 textShadow.KO99(new BAW8.BoundingBox(sideMargin, 0d, sideMargin, 10d));
                 textGroup.KO99(new BAW8.BoundingBox(sideMargin, 0d, sideMargin, 0d));
                 textGroup.WOFX(new XOFN.YOFg[]

@@ -100,7 +100,7 @@ namespace zCN
 
 		private void OnCloseRequested(object sender, EventArgs e)
 		{
-			qhp5().BhXx();
+			qhp5().Accept();
 		}
 
 		private void UpdateNavigation()

@@ -175,7 +175,7 @@ namespace Quaratia.Client
                     return;
 
                 case DialogState.Success:
-                    qhp5().BhXx();
+                    qhp5().Accept();
                     return;
 
                 // ErrorLoading falls through to here; the dialog is dismissed through mhXR, the
@@ -234,7 +234,7 @@ namespace Quaratia.Client
                     // straight to the base handling.
                     if (state == DialogState.Success)
                     {
-                        qhp5().BhXx();
+                        qhp5().Accept();
                         args.RvPa(true);
                     }
                 }

@@ -110,7 +110,7 @@ namespace Quaratia.Dialogs {
 
             // The handler is registered only on the path that creates the OK button. The other
             // path never sets OkButton, so Focus is never called on a null field.
-            qhp5().RhAH(new EventHandler(OnDialogLoaded));
+            qhp5().DialogActivated += new EventHandler(OnDialogLoaded);
         }
 
         private void OnDialogLoaded(object sender, EventArgs e) {
@@ -122,14 +122,14 @@ namespace Quaratia.Dialogs {
         /// </summary>
         protected internal override void OnKeyStroke(Cvq.gv7 args) {
             if (args.evPk() == Quaratia.Constants.AxKeys.Enter) {
-                qhp5().BhXx();
+                qhp5().Accept();
                 args.RvPa(true);
             }
             base.OnKeyStroke(args);
         }
 
         private void OnOkButtonClick(object sender, C20.a2t e) {
-            qhp5().BhXx();
+            qhp5().Accept();
         }
 
         private void OnCancelButtonClick(object sender, C20.a2t e) {

@@ -57,7 +57,7 @@ namespace RP10.Core
             // property.Text.
             BuildLayout();
             property.RhXe(new PanelSize(270d, 52d));
-            property.RhAH(new EventHandler(OnActivated));
+            property.DialogActivated += new EventHandler(OnActivated);
         }
 
         private void OnActivated(object sender, EventArgs e)

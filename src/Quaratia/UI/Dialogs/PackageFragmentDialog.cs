@@ -78,7 +78,7 @@ namespace Quaratia.UI.Dialogs
 
         private void AttachHostEvents()
         {
-            qhp5().RhAH(new EventHandler(OnHostActivated));
+            qhp5().DialogActivated += new EventHandler(OnHostActivated);
         }
 
         private void DetachHostEvents()
@@ -170,7 +170,7 @@ namespace Quaratia.UI.Dialogs
                 item = secondTree.QFi();
             // Activating empty space does nothing; only an actual item closes the host.
             if (item != null)
-                qhp5().BhXx();
+                qhp5().Accept();
         }
 
         //生成页面片段

@@ -69,7 +69,7 @@ namespace QuaratiaRP.Views.Dialogs
             }
             // Throws if the cleaned name has no entry in the name map.
             SelectedId = _idsByName[name];
-            GetHostDialog().BhXx();
+            GetHostDialog().Accept();
         }
     }
 }

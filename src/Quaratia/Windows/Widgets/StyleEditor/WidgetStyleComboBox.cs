@@ -556,7 +556,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       List<string> names = new List<string>();
       // Index 0 is always the default view, mapped to a fixed id even when no view set exists;
       // real views start at index 1.
-      this.adaptiveViewIdByIndex[0] = Jm8.Pma.IsA0;
+      this.adaptiveViewIdByIndex[0] = Jm8.Pma.BaseId;
       gmu.Cmq viewSet = RFO.SF0.AdaptiveViewSet(this.EditorContext);
       if (viewSet != null)
       {
@@ -767,7 +767,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
           this.Value = value;
           Guid? viewId = value as Guid?;
           // A missing or non-Guid value selects the default view entry at index 0.
-          this.adaptiveViewCombo.Fsku(this.adaptiveViewIdByIndex.GetKeyFromValue(viewId ?? Jm8.Pma.IsA0));
+          this.adaptiveViewCombo.Fsku(this.adaptiveViewIdByIndex.GetKeyFromValue(viewId ?? Jm8.Pma.BaseId));
           break;
       }
       // Operation is set after the editors are filled, so code above still sees the previous
