@@ -74,6 +74,11 @@ namespace B7o
         }
 
         /// <summary>
+        /// The system information (operating system, fonts, mouse metrics, proxy); null until set.
+        /// </summary>
+        public static IAppInformation Information { get; private set; }
+
+        /// <summary>
         /// The argument must be the platform services object; the cast throws InvalidCastException
         /// for anything else.
         /// </summary>

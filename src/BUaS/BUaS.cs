@@ -377,7 +377,7 @@ namespace BUaS
 				global::Geometry.Rect rect = default;
 				using (eAZd.PAZt.iAZm(graphics, default, opacity, double.NaN))
 				{
-					graphics.aFg7(new oABs.ColorBrush(gUig.yUir.zUBD().YUVc()), this.GetClearButtonBounds());
+					graphics.aFg7(new oABs.ColorBrush(gUig.yUir.zUBD().SoftContrastUiColor), this.GetClearButtonBounds());
 					AxShape.AxLinePen pen = new AxShape.AxLinePen(KABK.fABu.jAt1());
 					// The glyph bounds are offset from the button's top left corner, and the two
 					// lines drawn inside them form a cross.

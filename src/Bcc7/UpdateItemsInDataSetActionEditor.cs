@@ -549,7 +549,7 @@ namespace Bcc7
                 contentEditor.drpJ((dIDy.DesignDocument)(object)document.rFrX());
                 contentEditor.erp5(true);
 
-                dialog.xLlv(false);
+                dialog.AllowViewReset = false;
                 if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
                 {
                     var newLiteral = new Quaratia.DocumentModel.Expressions.StringLiteral(literal.FORD(), contentEditor.drpp(), contentEditor.Irzr(), ScopeTable, TargetRepeaterTable);

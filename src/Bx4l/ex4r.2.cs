@@ -357,19 +357,19 @@ namespace Bx4l
             // The style's name is a hidden string in build A (ULf1(552066)) whose build C id is not
             // known, so the style is made without one.
             HxxX.lxxp style = new HxxX.lxxp((gzw.qzn)null, (string)null, true);
-            style[Quaratia.Constants.PName.FONT_NAME].XCyj(sel.FontFamily);
-            style[Quaratia.Constants.PName.FONT_SIZE].XCyj(sel.FontSize.PixelsToPoints());
-            style[Quaratia.Constants.PName.FONT_WEIGHT].XCyj(sel.FontWeightValue);
-            style[Quaratia.Constants.PName.FONT_STYLE].XCyj(sel.PlatformFontStyle);
-            style[Quaratia.Constants.PName.FONT_STRETCH].XCyj(sel.FontStretchValue);
-            style[Quaratia.Constants.PName.UNDERLINE].XCyj(sel.HasUnderline);
-            style[Quaratia.Constants.PName.FORE_GROUND_FILL].XCyj(sel.Fill);
-            style[Quaratia.Constants.PName.CHARACTER_SPACING].XCyj(sel.CharacterSpacing.PixelsToPoints());
-            style[Quaratia.Constants.PName.STRIKETHROUGH].XCyj(sel.HasStrikethrough);
-            style[Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT].XCyj(sel.PlatformHorizontalAlignment);
-            style[Quaratia.Constants.PName.BULLETED_LIST].XCyj(sel.ListInfo);
-            style[Quaratia.Constants.PName.LINE_SPACING].XCyj(sel.LineSpacing.PixelsToPoints());
-            style[Quaratia.Constants.PName.TEXT_BASELINE].XCyj(sel.TextBaseline);
+            style[Quaratia.Constants.PName.FONT_NAME].BoxedValue = sel.FontFamily;
+            style[Quaratia.Constants.PName.FONT_SIZE].BoxedValue = sel.FontSize.PixelsToPoints();
+            style[Quaratia.Constants.PName.FONT_WEIGHT].BoxedValue = sel.FontWeightValue;
+            style[Quaratia.Constants.PName.FONT_STYLE].BoxedValue = sel.PlatformFontStyle;
+            style[Quaratia.Constants.PName.FONT_STRETCH].BoxedValue = sel.FontStretchValue;
+            style[Quaratia.Constants.PName.UNDERLINE].BoxedValue = sel.HasUnderline;
+            style[Quaratia.Constants.PName.FORE_GROUND_FILL].BoxedValue = sel.Fill;
+            style[Quaratia.Constants.PName.CHARACTER_SPACING].BoxedValue = sel.CharacterSpacing.PixelsToPoints();
+            style[Quaratia.Constants.PName.STRIKETHROUGH].BoxedValue = sel.HasStrikethrough;
+            style[Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT].BoxedValue = sel.PlatformHorizontalAlignment;
+            style[Quaratia.Constants.PName.BULLETED_LIST].BoxedValue = sel.ListInfo;
+            style[Quaratia.Constants.PName.LINE_SPACING].BoxedValue = sel.LineSpacing.PixelsToPoints();
+            style[Quaratia.Constants.PName.TEXT_BASELINE].BoxedValue = sel.TextBaseline;
             return style;
         }
 

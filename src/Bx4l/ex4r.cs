@@ -88,7 +88,7 @@ namespace Bx4l
         private bool multiline;
         private bool acceptsReturn;
         private bool singleParagraph;
-        private bool imeMode;
+        private bool masked;
         private bool closing;
 
         static ex4r()
@@ -710,7 +710,7 @@ namespace Bx4l
             set
             {
                 data?.Dispose();
-                value.SetFlag(IsImeMode());
+                value.SetFlag(IsMasked());
                 data = value;
                 UpdateLayoutWidth();
                 Redraw(true);
@@ -944,9 +944,22 @@ namespace Bx4l
             singleParagraph = value;
         }
 
-        public bool IsImeMode()
+        public bool IsMasked()
         {
-            return imeMode;
+            return masked;
+        }
+
+        /// <summary>
+        /// Shows every character as a bullet, for password entry. Switching the mask turns off
+        /// multi-line editing and Return.
+        /// </summary>
+        public void SetMasked(bool value)
+        {
+            masked = value;
+            Data.SetFlag(value);
+            vBGJ(false);
+            pBG4(false);
+            Redraw(true);
         }
 
         /// <summary>

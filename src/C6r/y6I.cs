@@ -540,7 +540,7 @@ public class y6I : k4c {
             qhp5().Accept();
         }
         private void primaryButton_Click(object sender, a2t e) {
-            qhp5().mhXR();
+            qhp5().Cancel();
         }
 
     }

@@ -122,6 +122,14 @@ namespace CA2X
 		}
 
 		/// <summary>
+		/// Closed polygon of plain corners in fill coordinates.
+		/// </summary>
+		protected List<PathAdjuster> DApx(IEnumerable<dAPE> points)
+		{
+			return points.Select(point => new PathAdjuster(wAzQ * point, true)).ToList();
+		}
+
+		/// <summary>
 		/// A width within 1e-5 of zero yields no strokes at all; otherwise each run drops segments
 		/// that are degenerate at tolerance 0.01.
 		/// </summary>
@@ -215,7 +223,7 @@ namespace CA2X
 			}
 		}
 
-		protected static List<ShapePath.PathSegment> cA22(kVK3 matrix, IEnumerable<PathAdjuster> loop)
+		public static List<ShapePath.PathSegment> cA22(kVK3 matrix, IEnumerable<PathAdjuster> loop)
 		{
 			return MA2p(VA2z(matrix, loop));
 		}
@@ -364,7 +372,7 @@ namespace CA2X
 			return ratio * rect.Width / rect.Height;
 		}
 
-		protected static List<List<PathAdjuster>> VApw(IEnumerable<dAPE> points)
+		public static List<List<PathAdjuster>> VApw(IEnumerable<dAPE> points)
 		{
 			return new List<List<PathAdjuster>> { points.Select(point => new PathAdjuster(point, true)).ToList() };
 		}

@@ -21,6 +21,22 @@ namespace CNUY
         private bool hideSeparator;
         private string separatorColorKey;
         private Quaratia.Client.Dialogs.CancelButtonStyle cancelButtonStyle;
+        /// <summary>
+        /// A content made without a dialog gets a new one of its own, as build C's k4c does.
+        /// </summary>
+        public lNUB() : this(new TNOc.DialogControl())
+        {
+        }
+        /// <summary>
+        /// The content and its dialog know each other: TNUd() returns the dialog, whose View is
+        /// this content.
+        /// </summary>
+        public lNUB(TNOc.DialogControl dialog)
+        {
+            dLvA.DLvO.MTTr();
+            wNUm(dialog);
+            dialog.View = this;
+        }
         [System.Runtime.CompilerServices.SpecialName]
         public TNOc.DialogControl TNUd()
         {
@@ -136,8 +152,8 @@ namespace CNUY
             }
             // The model is prepared before the buttons are wired and their captions read, so the
             // captions come from its current state.
-            TNUd().WNOI();
-            TNUd().TNOV();
+            TNUd().UpdateTitleBar();
+            TNUd().UpdateButtonBar();
             // The OK button is wired to the same handler Enter uses, and cancel to the one Escape
             // uses, so clicks and keys end the dialog the same way.
             cNUo().GOLJ(new EventHandler<b14t.c14w>(INUG));

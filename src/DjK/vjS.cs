@@ -115,7 +115,7 @@ namespace DjK
 
         private void OnDismissClick(object sender, C20.a2t e)
         {
-            qhp5().mhXR();
+            qhp5().Cancel();
         }
 
         /// <summary>

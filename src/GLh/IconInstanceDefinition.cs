@@ -209,26 +209,26 @@ namespace GLh
 		public override void CommitObjectData()
 		{
 			base.CommitObjectData();
-			Fngw().IY8m(xraI.qESJ(355246), BryG.pqr(this.Name));
-			Fngw().IY8m(xraI.qESJ(355268), BryG.pqr(this.FileName));
-			Fngw().IY8m(xraI.qESJ(355300), BryG.pqr(this.DisplayName));
-			Fngw().IY8m(xraI.qESJ(355332), BryG.pqr(this.DisplayDescription));
-			Fngw().IY8m(xraI.qESJ(355364), BryG.pqr(this.IconCategory));
-			Fngw().IY8m(xraI.qESJ(355396), BryG.pqr(this.SpritePath));
-			Fngw().IY8m(xraI.qESJ(355450), BryG.pqr(this.DocumentName));
-			Fngw().IY8m(xraI.qESJ(355496), BryG.pqr(this.WikiDocName));
-			Fngw().IY8m(xraI.qESJ(355538), BryG.pqr(this.BinaryData));
+			Fngw().SetValue(xraI.qESJ(355246), BryG.pqr(this.Name));
+			Fngw().SetValue(xraI.qESJ(355268), BryG.pqr(this.FileName));
+			Fngw().SetValue(xraI.qESJ(355300), BryG.pqr(this.DisplayName));
+			Fngw().SetValue(xraI.qESJ(355332), BryG.pqr(this.DisplayDescription));
+			Fngw().SetValue(xraI.qESJ(355364), BryG.pqr(this.IconCategory));
+			Fngw().SetValue(xraI.qESJ(355396), BryG.pqr(this.SpritePath));
+			Fngw().SetValue(xraI.qESJ(355450), BryG.pqr(this.DocumentName));
+			Fngw().SetValue(xraI.qESJ(355496), BryG.pqr(this.WikiDocName));
+			Fngw().SetValue(xraI.qESJ(355538), BryG.pqr(this.BinaryData));
 			if (File.Exists(this.IconImagePath))
 			{
-				Fngw().IY8m(xraI.qESJ(355566), new elA(ReadFileToStream(this.IconImagePath)));
+				Fngw().SetValue(xraI.qESJ(355566), new elA(ReadFileToStream(this.IconImagePath)));
 			}
 			if (File.Exists(this.IconPath))
 			{
-				Fngw().IY8m(xraI.qESJ(355584), new elA(ReadFileToStream(this.IconPath)));
+				Fngw().SetValue(xraI.qESJ(355584), new elA(ReadFileToStream(this.IconPath)));
 			}
 			if (File.Exists(this.IconDetailPath))
 			{
-				Fngw().IY8m(xraI.qESJ(310966), new elA(ReadFileToStream(this.IconDetailPath)));
+				Fngw().SetValue(xraI.qESJ(310966), new elA(ReadFileToStream(this.IconDetailPath)));
 			}
 		}
 
@@ -249,17 +249,17 @@ namespace GLh
 			base.LoadObjectData();
 			// The Name entry acts as the marker for all text fields: if it is absent, every text
 			// field keeps its current value.
-			if (Fngw().EY8Q(xraI.qESJ(355246)) != null)
+			if (Fngw().GetValue(xraI.qESJ(355246)) != null)
 			{
-				this.Name = (string)Fngw().EY8Q(xraI.qESJ(355246));
-				this.FileName = (string)Fngw().EY8Q(xraI.qESJ(355268));
-				this.DisplayName = (string)Fngw().EY8Q(xraI.qESJ(355300));
-				this.DisplayDescription = (string)Fngw().EY8Q(xraI.qESJ(355332));
-				this.IconCategory = (string)Fngw().EY8Q(xraI.qESJ(355364));
-				this.SpritePath = (string)Fngw().EY8Q(xraI.qESJ(355396));
-				this.DocumentName = (string)Fngw().EY8Q(xraI.qESJ(355450));
-				this.WikiDocName = (string)Fngw().EY8Q(xraI.qESJ(355496));
-				this.BinaryData = (string)Fngw().EY8Q(xraI.qESJ(355538));
+				this.Name = (string)Fngw().GetValue(xraI.qESJ(355246));
+				this.FileName = (string)Fngw().GetValue(xraI.qESJ(355268));
+				this.DisplayName = (string)Fngw().GetValue(xraI.qESJ(355300));
+				this.DisplayDescription = (string)Fngw().GetValue(xraI.qESJ(355332));
+				this.IconCategory = (string)Fngw().GetValue(xraI.qESJ(355364));
+				this.SpritePath = (string)Fngw().GetValue(xraI.qESJ(355396));
+				this.DocumentName = (string)Fngw().GetValue(xraI.qESJ(355450));
+				this.WikiDocName = (string)Fngw().GetValue(xraI.qESJ(355496));
+				this.BinaryData = (string)Fngw().GetValue(xraI.qESJ(355538));
 			}
 			// When project data holds no image, any file left on disk from earlier is deleted so
 			// the disk matches the loaded data.
@@ -284,11 +284,11 @@ namespace GLh
 		/// </summary>
 		private bool RestoreFile(string key, string path)
 		{
-			if (Fngw().EY8Q(key) == null)
+			if (Fngw().GetValue(key) == null)
 			{
 				return false;
 			}
-			Stream data = ((elA)Fngw().EY8Q(key)).Data;
+			Stream data = ((elA)Fngw().GetValue(key)).Data;
 			data.Seek(0L, SeekOrigin.Begin);
 			this.EnsureDirectoryExists(path);
 			// The length is cast to int, so this assumes image data under 2 GB.

@@ -48,7 +48,7 @@ namespace GradientFills
         /// </summary>
         public override void LoadObjectData()
         {
-            LzU.lzJ cachedStops = (LzU.lzJ)Fngw().EY8Q(fraD.xraI.qESJ(285440));
+            LzU.lzJ cachedStops = (LzU.lzJ)Fngw().GetValue(fraD.xraI.qESJ(285440));
             loadedStops.Clear();
 
             foreach (uzg.SzS currentStop in cachedStops)

@@ -53,8 +53,8 @@ namespace GradientStops
 
         public override void CommitObjectData()
         {
-            Fngw().IY8m(fraD.xraI.qESJ(219046), Dry3.BryG.Create(GetPosition()));
-            Fngw().IY8m(fraD.xraI.qESJ(270878), Dry3.BryG.Create(GetColor().VnQg()));
+            Fngw().SetValue(fraD.xraI.qESJ(219046), Dry3.BryG.Create(GetPosition()));
+            Fngw().SetValue(fraD.xraI.qESJ(270878), Dry3.BryG.Create(GetColor().VnQg()));
         }
 
         public bool IsSameAs(GradientStop other)

@@ -85,7 +85,7 @@ namespace JLV
 		public void Ogpo(IEnumerable<jryD.SelectableObject> annotationSelectFieldsList, IEnumerable<jryD.SelectableObject> pageFragmentAnnotationSelectFieldsList)
 		{
 			LzU.lzJ lzJ = new LzU.lzJ();
-			base.Fngw().IY8m(fraD.xraI.qESJ(351692), lzJ);
+			base.Fngw().SetValue(fraD.xraI.qESJ(351692), lzJ);
 			foreach (jryD.SelectableObject annotationSelectField in annotationSelectFieldsList)
 			{
 				ElI.PersistMap xl = new ElI.PersistMap();
@@ -104,7 +104,7 @@ namespace JLV
 				xl.SetValue(fraD.xraI.qESJ(283454), annotationSelectField.Selected.ToString());
 			}
 			LzU.lzJ lzJ2 = new LzU.lzJ();
-			base.Fngw().IY8m(fraD.xraI.qESJ(351746), lzJ2);
+			base.Fngw().SetValue(fraD.xraI.qESJ(351746), lzJ2);
 			foreach (jryD.SelectableObject pageFragmentAnnotationSelectField in pageFragmentAnnotationSelectFieldsList)
 			{
 				ElI.PersistMap xl2 = new ElI.PersistMap();
@@ -131,7 +131,7 @@ namespace JLV
 				annotationFieldNames[item.PropertyNameId] = item.Name;
 			}
 			ElI.PersistMap xl3 = new ElI.PersistMap();
-			base.Fngw().IY8m(fraD.xraI.qESJ(310486), xl3);
+			base.Fngw().SetValue(fraD.xraI.qESJ(310486), xl3);
 			foreach (Guid id in annotationFieldNames.Keys)
 			{
 				xl3.SetValue(id.ToString(), annotationFieldNames[id].ToString());
@@ -141,7 +141,7 @@ namespace JLV
 				pageFragmentAnnotationFieldNames[item2.PropertyNameId] = item2.Name;
 			}
 			xl3 = new ElI.PersistMap();
-			base.Fngw().IY8m(fraD.xraI.qESJ(310570), xl3);
+			base.Fngw().SetValue(fraD.xraI.qESJ(310570), xl3);
 			foreach (Guid id2 in pageFragmentAnnotationFieldNames.Keys)
 			{
 				xl3.SetValue(id2.ToString(), pageFragmentAnnotationFieldNames[id2].ToString());
@@ -153,15 +153,15 @@ namespace JLV
 		/// </summary>
 		public void ogpK()
 		{
-			ElI.PersistMap conf_Record = (ElI.PersistMap)base.Fngw().EY8Q(fraD.xraI.qESJ(310486));
-			savedAnnotationSelectFields = (LzU.lzJ)base.Fngw().EY8Q(fraD.xraI.qESJ(351692));
-			savedPageFragmentAnnotationSelectFields = (LzU.lzJ)base.Fngw().EY8Q(fraD.xraI.qESJ(351746));
+			ElI.PersistMap conf_Record = (ElI.PersistMap)base.Fngw().GetValue(fraD.xraI.qESJ(310486));
+			savedAnnotationSelectFields = (LzU.lzJ)base.Fngw().GetValue(fraD.xraI.qESJ(351692));
+			savedPageFragmentAnnotationSelectFields = (LzU.lzJ)base.Fngw().GetValue(fraD.xraI.qESJ(351746));
 			annotationFieldNames = new SortedList();
 			foreach (Yry4.WryE key in conf_Record.GetKeys())
 			{
 				annotationFieldNames[(Guid)key] = (string)conf_Record.GetValue(key);
 			}
-			ElI.PersistMap xl = (ElI.PersistMap)base.Fngw().EY8Q(fraD.xraI.qESJ(310570));
+			ElI.PersistMap xl = (ElI.PersistMap)base.Fngw().GetValue(fraD.xraI.qESJ(310570));
 			pageFragmentAnnotationFieldNames = new SortedList();
 			foreach (Yry4.WryE key2 in xl.GetKeys())
 			{

@@ -56,7 +56,7 @@ namespace LinearGradients
         public override void LoadObjectData()
         {
             // Unboxing cast: the stored value must be a boxed float, or this throws.
-            SetAngle((float)Fngw().EY8Q(fraD.xraI.qESJ(414032)));
+            SetAngle((float)Fngw().GetValue(fraD.xraI.qESJ(414032)));
             
             base.LoadObjectData();
         }

@@ -90,7 +90,7 @@ namespace LinkEditing
             oyUQ.gyUo widget = (oyUQ.gyUo)this.Target.PFrl();
             orpe.lrpn editor = new orpe.lrpn(dialog, this.Client, widget.Diagram, this.Literal.Scope, this.urlTextBox.Text, this.scopeContext, null);
             editor.drpJ((dIDy.DesignDocument)widget.rFrX());
-            dialog.xLlv(false);
+            dialog.AllowViewReset = false;
             // Scope changes apply only on OK. They are written inside one v1qX scope so the four
             // link fields change together.
             if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)

@@ -24,7 +24,7 @@ namespace MjD
             this.challengeMode = challengeMode;
             this.validationTimer = new LO1.jO5();
             this.InitializeLayout();
-            this.qhp5().DialogActivated += new EventHandler(this.OnShown);
+            this.qhp5().Shown += new EventHandler(this.OnShown);
             this.qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(this.OnClosing));
         }
 

@@ -10,7 +10,7 @@ namespace MryA
     /// and read and write their own data in LoadObjectData and CommitObjectData. Build A holds
     /// the same class as wORE.RORG.
     /// </summary>
-    public abstract class pryg : IComparable, IDisposable
+    public abstract partial class pryg : IComparable, IDisposable
     {
         private Guid id;
         private SzW.rz2 owner;

@@ -35,7 +35,7 @@ namespace NNv9
         {
             if (eVaz.mVap.yV7Q<XOFN.YOFg>(this.mOsB()))
             {
-                this.TNUd().rNOe(new global::Geometry.Size2D(this.Width, eVaz.mVap.First<XOFN.YOFg>(this.mOsB()).yO9v() + this.Padding.Height + 10d));
+                this.TNUd().FixedSize = new global::Geometry.Size2D(this.Width, eVaz.mVap.First<XOFN.YOFg>(this.mOsB()).yO9v() + this.Padding.Height + 10d);
             }
         }
 

@@ -137,7 +137,7 @@ namespace NrCD
 
 			// This also covers the case where the check finished at once because nothing had text.
 			if (ArRq())
-				TNUd().bNOR(false);
+				TNUd().CancelButtonVisible = false;
 		}
 
 		private IEnumerable<TextBlurb> EnumerateTextBlurbs()
@@ -536,7 +536,7 @@ namespace NrCD
 			incorrectSpellingAddButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36738));
 			incorrectSpellingAddButton.GOLJ(new EventHandler<b14t.c14w>(OnAddClick));
 
-			TNUd().rNOe(new global::Geometry.Size2D(450d, 363d));
+			TNUd().FixedSize = new global::Geometry.Size2D(450d, 363d);
 
 			WUWq.GridDefinition rootGrid = new WUWq.GridDefinition();
 			rootGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });

@@ -131,6 +131,13 @@ namespace OUrW
         {
             return color.hAYq(wL8z(), 0.7);
         }
+        /// <summary>Outline of widgets and slider tracks (build C: SelectionBorderColor).</summary>
+        public KABK.fABu qUNQ() => HUcs();
+        /// <summary>Background of an unselected outline row (build C: FootnoteBackgroundColor).</summary>
+        public KABK.fABu XUcz() => SoftContrastUiColor;
+        /// <summary>Hover background of a link button (build C: GridColor).</summary>
+        public KABK.fABu XUcN() => KABK.fABu.kAtp();
+        public KABK.fABu IconSelectedColor => PrimaryUiAccentColor;
         public KABK.fABu LinkMouseoverColor => PrimaryUiAccentColor;
         public KABK.fABu NodeTextColor => PrimaryTextColor;
         public KABK.fABu SecondaryButtonTextColor => PrimaryUiAccentColor;

@@ -40,7 +40,7 @@ namespace PagePreview
                 idsText += i.ToString() + wxDc.FxDB.bJku(13712);
             }
 
-            owner.DialogActivated += new System.EventHandler(OnOwnerEvent);
+            owner.Shown += new System.EventHandler(OnOwnerEvent);
             var thumbnails = new inW.lnD(double.MinValue, true, Quaratia.Platform.LayoutAlignment.Center);
             thumbnails.AsbW(Quaratia.Platform.ControlSize.Small);
             thumbnails.asbR(new string[] {

@@ -280,10 +280,10 @@ namespace Quaratia {
         public List<Kdn.rdV<int, string>> IscapeSubDiagramRowConditionals { get; private set; }
         
         public override void LoadObjectData() {
-            UniqueId = (int)Fngw().EY8Q(fraD.xraI.qESJ(305102));
-            TotalIds = (int)Fngw().EY8Q(fraD.xraI.qESJ(305128));
-            Header = (string)Fngw().EY8Q(fraD.xraI.qESJ(270282));
-            IscapeSubDiagramTopDistance = (LzU.lzJ)Fngw().EY8Q(fraD.xraI.qESJ(291488));
+            UniqueId = (int)Fngw().GetValue(fraD.xraI.qESJ(305102));
+            TotalIds = (int)Fngw().GetValue(fraD.xraI.qESJ(305128));
+            Header = (string)Fngw().GetValue(fraD.xraI.qESJ(270282));
+            IscapeSubDiagramTopDistance = (LzU.lzJ)Fngw().GetValue(fraD.xraI.qESJ(291488));
             // Documents older than this version store only the id, header and top distance. The
             // display options keep their constructor defaults, and a single blank filter is added
             // so that filters[0] exists.
@@ -292,13 +292,13 @@ namespace Quaratia {
                 return;
             }
 
-            ShowIDs = (bool)Fngw().EY8Q(fraD.xraI.qESJ(305282));
-            ShowName = (bool)Fngw().EY8Q(fraD.xraI.qESJ(305314));
-            ShowStickFriendlyNumbers = (bool)Fngw().EY8Q(fraD.xraI.qESJ(305358));
-            OnlyWidgetsWithFootnotes = (bool)Fngw().EY8Q(fraD.xraI.qESJ(305396));
-            ShowInheritedNotesFromMaster = (bool)Fngw().EY8Q(fraD.xraI.qESJ(305454));
-            ShowInheritedInteractionsFromMaster = (bool)Fngw().EY8Q(fraD.xraI.qESJ(305496));
-            LzU.lzJ columnData = (LzU.lzJ)Fngw().EY8Q(fraD.xraI.qESJ(305528));
+            ShowIDs = (bool)Fngw().GetValue(fraD.xraI.qESJ(305282));
+            ShowName = (bool)Fngw().GetValue(fraD.xraI.qESJ(305314));
+            ShowStickFriendlyNumbers = (bool)Fngw().GetValue(fraD.xraI.qESJ(305358));
+            OnlyWidgetsWithFootnotes = (bool)Fngw().GetValue(fraD.xraI.qESJ(305396));
+            ShowInheritedNotesFromMaster = (bool)Fngw().GetValue(fraD.xraI.qESJ(305454));
+            ShowInheritedInteractionsFromMaster = (bool)Fngw().GetValue(fraD.xraI.qESJ(305496));
+            LzU.lzJ columnData = (LzU.lzJ)Fngw().GetValue(fraD.xraI.qESJ(305528));
 
             // The list is created only on this path. For older documents it stays null.
             IscapeSubDiagramRowConditionals = new List<Kdn.rdV<int, string>>();

@@ -198,7 +198,7 @@ namespace QuaratiaRP
         {
             AATQ.QATo.gAbj(new EventHandler(OnAuthenticationChanged));
             TNUd().Shown += new EventHandler(OnDialogShown);
-            TNUd().JNAd(new EventHandler<O155.J15P>(OnDialogClosing));
+            TNUd().CNAt(new EventHandler<O155.J15P>(OnDialogClosing));
             TNUd().SNAX(new EventHandler(OnDialogActivated));
             yUsD.YUs7.WUTY(new wUsS.MUsZ(UpdatedLicenseInfoCallback));
             Client = null;

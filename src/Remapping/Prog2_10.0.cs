@@ -162,11 +162,11 @@ namespace Pages {
         /// </summary>
         public override void CommitObjectData() {
             base.CommitObjectData();
-            this.Fngw().IY8m("guid", Dry3.BryG.Create(this.GetGuid()));
-            this.Fngw().IY8m("name", (dryh.Vryk)this.GetLabel());
-            this.Fngw().IY8m("fname", (dryh.Vryk)this.Name);
+            this.Fngw().SetValue("guid", Dry3.BryG.Create(this.GetGuid()));
+            this.Fngw().SetValue("name", (dryh.Vryk)this.GetLabel());
+            this.Fngw().SetValue("fname", (dryh.Vryk)this.Name);
             LzU.lzJ childArray = new LzU.lzJ();
-            this.Fngw().IY8m("children", childArray);
+            this.Fngw().SetValue("children", childArray);
             foreach (KryN.Jrye child in this.children) { 
                 childArray.PYzA(new uzg.SzS(child)); 
             } 

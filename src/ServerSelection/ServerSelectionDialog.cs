@@ -13,7 +13,7 @@ namespace ServerSelection
         private void OnClosing(object sender, h2J.VariableEventArgs e)
         {
             // Only an OK close is checked; cancelling always closes without validation.
-            if (qhp5().uhja() != Quaratia.Platform.AxDialogResult.OK)
+            if (qhp5().DialogResult != Quaratia.Platform.AxDialogResult.OK)
             {
                 return;
             }

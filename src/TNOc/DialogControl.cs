@@ -34,6 +34,7 @@ namespace TNOc
         private readonly pIyO.SimpleWeakEvent cancelledHandlers = new pIyO.SimpleWeakEvent();
         private readonly pIyO.SimpleWeakEvent acceptedHandlers = new pIyO.SimpleWeakEvent();
         private readonly lIy9.WeakEvent<O155.J15P> activatedHandlers = new lIy9.WeakEvent<O155.J15P>();
+        private readonly lIy9.WeakEvent<O155.J15P> closingHandlers = new lIy9.WeakEvent<O155.J15P>();
         private readonly pIyO.SimpleWeakEvent loadedHandlers = new pIyO.SimpleWeakEvent();
         private readonly pIyO.SimpleWeakEvent shownHandlers = new pIyO.SimpleWeakEvent();
         /// <summary>
@@ -268,6 +269,18 @@ namespace TNOc
             {
                 buttonBar.nO94(CancelButtonVisible);
                 buttonBar.Visible = ButtonBarVisible;
+            }
+        }
+
+        /// <summary>
+        /// Enables or disables the OK button; does nothing while the view has no button row yet.
+        /// </summary>
+        public void mNAy(bool enabled)
+        {
+            var okButton = View?.cNUo();
+            if (okButton != null)
+            {
+                okButton.nO94(enabled);
             }
         }
 

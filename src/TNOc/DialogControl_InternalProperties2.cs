@@ -55,6 +55,14 @@ namespace TNOc
             }
         }
 
+        /// <summary>
+        /// Adds a handler of the dialog's closing: the dialog host raises it through CLle when the
+        /// window is about to close, and a handler that sets the args' flag (d158) keeps it open.
+        /// </summary>
+        public void CNAt(EventHandler<O155.J15P> handler) => closingHandlers.Add(handler, true);
+
+        public virtual void CLle(O155.J15P e) => closingHandlers.Raise(this, e);
+
         public event EventHandler Loaded
         {
             add => loadedHandlers.Add(value, true);

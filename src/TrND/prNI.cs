@@ -100,7 +100,7 @@ namespace TrND
 
         public override void LoadObjectData()
         {
-            ElI.PersistMap styleData = (ElI.PersistMap)base.Fngw().EY8Q(fraD.xraI.qESJ(414046)); 
+            ElI.PersistMap styleData = (ElI.PersistMap)base.Fngw().GetValue(fraD.xraI.qESJ(414046)); 
             foreach (Dry3.BryG entry in styleData.GetKeys())
             {
                 Quaratia.Platform.ObjectPersistanceContext.Legacy.LegacyStyleProperty legacyStyleProperty = (Quaratia.Platform.ObjectPersistanceContext.Legacy.LegacyStyleProperty)(int)entry.nnqw(); 

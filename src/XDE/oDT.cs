@@ -158,22 +158,22 @@ namespace XDE
 		{
 			// Keys written here must match those read in LoadObjectData, since a renamed or
 			// missing key breaks reloading.
-			Fngw().IY8m("margins_left", Dry3.BryG.Create(Margins.Left));
-			Fngw().IY8m("margins_top", Dry3.BryG.Create(Margins.Top));
-			Fngw().IY8m("margins_right", Dry3.BryG.Create(Margins.Right));
-			Fngw().IY8m("margins_bottom", Dry3.BryG.Create(Margins.Bottom));
-			Fngw().IY8m("paperSize_width", Dry3.BryG.Create(PaperSize.Width));
-			Fngw().IY8m("paperSize_height", Dry3.BryG.Create(PaperSize.Height));
-			Fngw().IY8m("paperSize_printerName", Dry3.BryG.Create(PaperSize.PrinterName));
+			Fngw().SetValue("margins_left", Dry3.BryG.Create(Margins.Left));
+			Fngw().SetValue("margins_top", Dry3.BryG.Create(Margins.Top));
+			Fngw().SetValue("margins_right", Dry3.BryG.Create(Margins.Right));
+			Fngw().SetValue("margins_bottom", Dry3.BryG.Create(Margins.Bottom));
+			Fngw().SetValue("paperSize_width", Dry3.BryG.Create(PaperSize.Width));
+			Fngw().SetValue("paperSize_height", Dry3.BryG.Create(PaperSize.Height));
+			Fngw().SetValue("paperSize_printerName", Dry3.BryG.Create(PaperSize.PrinterName));
 			// Strings go through pqr rather than Create, unlike the integer and boolean values.
-			Fngw().IY8m("paperSize_customPaperSize", Dry3.BryG.pqr(PaperSize.CustomPaperSize));
-			Fngw().IY8m("pageAlign_hPos", Dry3.BryG.Create(PageAlign.HPos));
-			Fngw().IY8m("pageAlign_vPos", Dry3.BryG.pqr(PageAlign.VPos));
+			Fngw().SetValue("paperSize_customPaperSize", Dry3.BryG.pqr(PaperSize.CustomPaperSize));
+			Fngw().SetValue("pageAlign_hPos", Dry3.BryG.Create(PageAlign.HPos));
+			Fngw().SetValue("pageAlign_vPos", Dry3.BryG.pqr(PageAlign.VPos));
 			// The scale type is stored as its integer value, so reordering or renumbering the enum
 			// changes how saved documents reload.
-			Fngw().IY8m("printScaleType", Dry3.BryG.Create((int)PrintScaleType));
-			Fngw().IY8m("customScalePercentage", Dry3.BryG.Create(CustomScalePercentage));
-			Fngw().IY8m("landscape", Dry3.BryG.Create(Landscape));
+			Fngw().SetValue("printScaleType", Dry3.BryG.Create((int)PrintScaleType));
+			Fngw().SetValue("customScalePercentage", Dry3.BryG.Create(CustomScalePercentage));
+			Fngw().SetValue("landscape", Dry3.BryG.Create(Landscape));
 		}
 
 		/// <summary>
@@ -186,26 +186,26 @@ namespace XDE
 			// updating them.
 			Margins = new wFK
 			{
-				Left = (int)Fngw().EY8Q("margins_left"),
-				Right = (int)Fngw().EY8Q("margins_right"),
-				Top = (int)Fngw().EY8Q("margins_top"),
-				Bottom = (int)Fngw().EY8Q("margins_bottom")
+				Left = (int)Fngw().GetValue("margins_left"),
+				Right = (int)Fngw().GetValue("margins_right"),
+				Top = (int)Fngw().GetValue("margins_top"),
+				Bottom = (int)Fngw().GetValue("margins_bottom")
 			};
 			PaperSize = new FFV
 			{
-				Height = (int)Fngw().EY8Q("paperSize_height"),
-				Width = (int)Fngw().EY8Q("paperSize_width"),
-				PrinterName = (int)Fngw().EY8Q("paperSize_printerName"),
-				CustomPaperSize = (string)Fngw().EY8Q("paperSize_customPaperSize")
+				Height = (int)Fngw().GetValue("paperSize_height"),
+				Width = (int)Fngw().GetValue("paperSize_width"),
+				PrinterName = (int)Fngw().GetValue("paperSize_printerName"),
+				CustomPaperSize = (string)Fngw().GetValue("paperSize_customPaperSize")
 			};
 			PageAlign = new MFb
 			{
-				HPos = (int)Fngw().EY8Q("pageAlign_hPos"),
-				VPos = (string)Fngw().EY8Q("pageAlign_vPos")
+				HPos = (int)Fngw().GetValue("pageAlign_hPos"),
+				VPos = (string)Fngw().GetValue("pageAlign_vPos")
 			};
-			PrintScaleType = (PrintScaleType)(int)Fngw().EY8Q("printScaleType");
-			CustomScalePercentage = (int)Fngw().EY8Q("customScalePercentage");
-			Landscape = (bool)Fngw().EY8Q("landscape");
+			PrintScaleType = (PrintScaleType)(int)Fngw().GetValue("printScaleType");
+			CustomScalePercentage = (int)Fngw().GetValue("customScalePercentage");
+			Landscape = (bool)Fngw().GetValue("landscape");
 		}
 	}
 }

@@ -1479,7 +1479,7 @@ namespace YDK
 				diagramObjectFieldNames[field.PropertyNameId] = field.Name;
 			}
 			ElI.PersistMap diagramObjectMap = new ElI.PersistMap();
-			Fngw().IY8m("DiagramObjectNamesMap", diagramObjectMap);
+			Fngw().SetValue("DiagramObjectNamesMap", diagramObjectMap);
 			foreach (Guid id in diagramObjectFieldNames.Keys)
 			{
 				diagramObjectMap.SetValue(id.ToString(), (dryh.Vryk)diagramObjectFieldNames[id].ToString());
@@ -1490,7 +1490,7 @@ namespace YDK
 				pageFragmentFieldNames[field.PropertyNameId] = field.Name;
 			}
 			ElI.PersistMap pageFragmentMap = new ElI.PersistMap();
-			Fngw().IY8m("PageFragmentNamesMap", pageFragmentMap);
+			Fngw().SetValue("PageFragmentNamesMap", pageFragmentMap);
 			foreach (Guid id in pageFragmentFieldNames.Keys)
 			{
 				pageFragmentMap.SetValue(id.ToString(), (dryh.Vryk)pageFragmentFieldNames[id].ToString());
@@ -1504,13 +1504,13 @@ namespace YDK
 		public void LoadFieldNameMaps()
 		{
 			diagramObjectFieldNames = new SortedList();
-			ElI.PersistMap diagramObjectMap = (ElI.PersistMap)Fngw().EY8Q("DiagramObjectNamesMap");
+			ElI.PersistMap diagramObjectMap = (ElI.PersistMap)Fngw().GetValue("DiagramObjectNamesMap");
 			foreach (Yry4.WryE key in diagramObjectMap.GetKeys())
 			{
 				diagramObjectFieldNames[(Guid)key] = (string)diagramObjectMap.GetValue(key);
 			}
 			pageFragmentFieldNames = new SortedList();
-			ElI.PersistMap pageFragmentMap = (ElI.PersistMap)Fngw().EY8Q("PageFragmentNamesMap");
+			ElI.PersistMap pageFragmentMap = (ElI.PersistMap)Fngw().GetValue("PageFragmentNamesMap");
 			foreach (Yry4.WryE key in pageFragmentMap.GetKeys())
 			{
 				pageFragmentFieldNames[(Guid)key] = (string)pageFragmentMap.GetValue(key);

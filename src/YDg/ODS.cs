@@ -222,34 +222,34 @@ namespace YDg
         /// </summary>
         public override void CommitObjectData()
         {
-            Fngw().IY8m(fraD.xraI.qESJ(311220), Dry3.BryG.pqr((object)value1));
-            Fngw().IY8m(fraD.xraI.qESJ(311252), Dry3.BryG.pqr((object)value2));
-            Fngw().IY8m(fraD.xraI.qESJ(311284), Dry3.BryG.pqr((object)value3));
-            Fngw().IY8m(fraD.xraI.qESJ(311316), Dry3.BryG.pqr((object)value4));
-            Fngw().IY8m(fraD.xraI.qESJ(311348), Dry3.BryG.pqr((object)value5));
-            Fngw().IY8m(fraD.xraI.qESJ(311390), Dry3.BryG.pqr((object)value6));
-            Fngw().IY8m(fraD.xraI.qESJ(311416), Dry3.BryG.pqr((object)value7));
-            Fngw().IY8m(fraD.xraI.qESJ(311456), Dry3.BryG.pqr((object)value8));
-            Fngw().IY8m(fraD.xraI.qESJ(311496), Dry3.BryG.pqr((object)value9));
+            Fngw().SetValue(fraD.xraI.qESJ(311220), Dry3.BryG.pqr((object)value1));
+            Fngw().SetValue(fraD.xraI.qESJ(311252), Dry3.BryG.pqr((object)value2));
+            Fngw().SetValue(fraD.xraI.qESJ(311284), Dry3.BryG.pqr((object)value3));
+            Fngw().SetValue(fraD.xraI.qESJ(311316), Dry3.BryG.pqr((object)value4));
+            Fngw().SetValue(fraD.xraI.qESJ(311348), Dry3.BryG.pqr((object)value5));
+            Fngw().SetValue(fraD.xraI.qESJ(311390), Dry3.BryG.pqr((object)value6));
+            Fngw().SetValue(fraD.xraI.qESJ(311416), Dry3.BryG.pqr((object)value7));
+            Fngw().SetValue(fraD.xraI.qESJ(311456), Dry3.BryG.pqr((object)value8));
+            Fngw().SetValue(fraD.xraI.qESJ(311496), Dry3.BryG.pqr((object)value9));
             // The options are stored as text via ToString, giving "True" or "False", so
             // LoadObjectData can read them back with bool.Parse.
-            Fngw().IY8m(fraD.xraI.qESJ(311524), Dry3.BryG.pqr((object)option1.ToString()));
-            Fngw().IY8m(fraD.xraI.qESJ(311566), Dry3.BryG.pqr((object)option2.ToString()));
+            Fngw().SetValue(fraD.xraI.qESJ(311524), Dry3.BryG.pqr((object)option1.ToString()));
+            Fngw().SetValue(fraD.xraI.qESJ(311566), Dry3.BryG.pqr((object)option2.ToString()));
         }
 
         public override void LoadObjectData()
         {
             // Each key must match the key that CommitObjectData writes for the same field; a
             // mismatch loads another field's text or nothing.
-            value1 = (string)Fngw().EY8Q(fraD.xraI.qESJ(311220));
-            value2 = (string)Fngw().EY8Q(fraD.xraI.qESJ(311252));
-            value3 = (string)Fngw().EY8Q(fraD.xraI.qESJ(311284));
-            value4 = (string)Fngw().EY8Q(fraD.xraI.qESJ(311316));
-            value5 = (string)Fngw().EY8Q(fraD.xraI.qESJ(311348));
-            value6 = (string)Fngw().EY8Q(fraD.xraI.qESJ(311390));
-            value7 = (string)Fngw().EY8Q(fraD.xraI.qESJ(311416));
-            value8 = (string)Fngw().EY8Q(fraD.xraI.qESJ(311456));
-            value9 = (string)Fngw().EY8Q(fraD.xraI.qESJ(311496));
+            value1 = (string)Fngw().GetValue(fraD.xraI.qESJ(311220));
+            value2 = (string)Fngw().GetValue(fraD.xraI.qESJ(311252));
+            value3 = (string)Fngw().GetValue(fraD.xraI.qESJ(311284));
+            value4 = (string)Fngw().GetValue(fraD.xraI.qESJ(311316));
+            value5 = (string)Fngw().GetValue(fraD.xraI.qESJ(311348));
+            value6 = (string)Fngw().GetValue(fraD.xraI.qESJ(311390));
+            value7 = (string)Fngw().GetValue(fraD.xraI.qESJ(311416));
+            value8 = (string)Fngw().GetValue(fraD.xraI.qESJ(311456));
+            value9 = (string)Fngw().GetValue(fraD.xraI.qESJ(311496));
             // Documents older than this format version carry no stored options, so option1 and
             // option2 keep whatever values they already hold, which after construction is false
             // and true.
@@ -258,8 +258,8 @@ namespace YDg
                 // bool.Parse accepts the "True" or "False" text written by CommitObjectData,
                 // ignoring case and surrounding spaces; any other text throws FormatException, and
                 // a null throws ArgumentNullException.
-                option1 = bool.Parse((string)Fngw().EY8Q(fraD.xraI.qESJ(311524)));
-                option2 = bool.Parse((string)Fngw().EY8Q(fraD.xraI.qESJ(311566)));
+                option1 = bool.Parse((string)Fngw().GetValue(fraD.xraI.qESJ(311524)));
+                option2 = bool.Parse((string)Fngw().GetValue(fraD.xraI.qESJ(311566)));
             }
         }
     }

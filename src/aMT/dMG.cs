@@ -512,7 +512,7 @@ namespace aMT
 			if (!this.licenseMode)
 			{
 				this.SetSignOutRequested(true);
-				this.qhp5().mhXR();
+				this.qhp5().Cancel();
 				return;
 			}
 			this.optionsPopup.Hide();
@@ -713,7 +713,7 @@ namespace aMT
 						// mode it stays open, and the licence refresh above drives the next view.
 						if (!this.licenseMode)
 						{
-							this.qhp5().mhXR();
+							this.qhp5().Cancel();
 						}
 					}
 				}

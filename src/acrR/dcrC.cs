@@ -35,8 +35,8 @@ namespace acrR
                 sIVi.UIVh(lLQ0.ELQe.ULf1(187968)), Wgce().DgBa(),
                 Wgce().Ggca().ThisObject, Wgce().DiagramObject);
 
-            // xLlv(false) is applied to the dialog before it is shown.
-            dialog.TNUd().xLlv(false);
+            // AllowViewReset is cleared before the dialog is shown.
+            dialog.TNUd().AllowViewReset = false;
 
             if (dialog.cNUw() == Quaratia.Platform.AxDialogResult.OK)
             {

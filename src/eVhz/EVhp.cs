@@ -244,7 +244,7 @@ namespace eVhz
             if (options == null)
             {
                 var optionsWrapper = new TNOc.DialogControl();
-                optionsWrapper.bNOR(false);
+                optionsWrapper.CancelButtonVisible = false;
                 optionsWrapper.ButtonBarVisible = false;
                 options = new XNxg.gNxr(optionsWrapper);
                 options.Client = parentWindow;

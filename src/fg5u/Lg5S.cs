@@ -33,7 +33,7 @@ namespace fg5u
             // Handlers are detached before Client is cleared, since every handler reaches through
             // Client.
             TNUd().Shown += OnShown;
-            TNUd().JNAd(OnDialogClosing);
+            TNUd().CNAt(OnDialogClosing);
             Client.QLna().Eyo3(new EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged));
             Client = null;
             base.Dispose();

@@ -23,8 +23,8 @@ namespace hNGC
             uNUS(true);
             TNUd().Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(155772));
             TNUd().ButtonBarVisible = true;
-            TNUd().TNOX(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(155814)));
-            TNUd().UNOu(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56218)));
+            TNUd().AcceptText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(155814));
+            TNUd().CancelText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56218));
         }
 
         protected override string HLK7()

@@ -129,7 +129,7 @@ namespace hx4L
 			dictionary.Add(wxDc.FxDB.bJku(563166), new jxTc.fxTB(wxDc.FxDB.bJku(563166), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
 			dictionary.Add(wxDc.FxDB.bJku(563194), new jxTc.fxTB(wxDc.FxDB.bJku(563194), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
 			dictionary.Add(wxDc.FxDB.bJku(563224), new jxTc.fxTB(wxDc.FxDB.bJku(563224), new uxTo.NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.V), null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
-			dictionary.Add(wxDc.FxDB.bJku(563264), new jxTc.fxTB(wxDc.FxDB.bJku(563264), new uxTo.NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control), null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			dictionary.Add(wxDc.FxDB.bJku(563264), new jxTc.fxTB(wxDc.FxDB.bJku(563264), new uxTo.NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.A), null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
 			dictionary.Add(wxDc.FxDB.bJku(563302), new jxTc.fxTB(wxDc.FxDB.bJku(563302), new uxTo.NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.ControlShiftAlt, AxKeys.H), null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
 			BBgj = dictionary;
 			selectionChanged = new rVz.qVm();
@@ -395,7 +395,7 @@ namespace hx4L
 		}
 
 		[SpecialName]
-		public DxT6.rxTZ cCh3()
+		public DxT6.rxTZ GetNamespace()
 		{
 			return this;
 		}
@@ -696,7 +696,7 @@ namespace hx4L
 			}
 			lx4J.Ax4k props = Ix4V.dx4P.iBIl(LBgN().uCEn().StyleSheet.mm1i(wxDc.FxDB.bJku(17900), false));
 			// Adds the Hyperlink flag while keeping the flags already set on the style.
-			props.cBlQ(props.CBlK() | DxTextProps.Hyperlink);
+			props.Props = props.Props | DxTextProps.Hyperlink;
 			props.Format.Hyperlink = A_0;
 			Editor.JB1e(props, null);
 		}

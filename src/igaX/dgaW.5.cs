@@ -184,7 +184,7 @@ namespace igaX
       orpe.lrpn editor = new orpe.lrpn(dialog, Client, diagram.Diagram, literal.Scope, literal.LiteralTextValue, zgD9(), CgDj());
       editor.drpJ((dIDy.DesignDocument)diagram.rFrX());
       editor.erp5(BgCF());
-      dialog.xLlv(false);
+      dialog.AllowViewReset = false;
 
       // A command is made only when the dialog is confirmed; on cancel the cell is left as it was,
       // and the editor is disposed in both cases.

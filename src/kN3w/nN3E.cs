@@ -12,8 +12,8 @@ namespace kN3w {
 			uNUS(true);
 			TNUd().Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(152972));
 			TNUd().ButtonBarVisible = true;
-			TNUd().TNOX(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(153020)));
-			TNUd().UNOu(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56218)));
+			TNUd().AcceptText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(153020));
+			TNUd().CancelText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56218));
 		}
 
 		protected override string HLK7() { return lLQ0.ELQe.ULf1(28378); }

@@ -11,8 +11,6 @@ namespace kx4C
 
         private bool secondOption;
 
-        private bool masked;
-
         public Dx4T(Bx4l.ex4r e) : base(e)
         {
         }
@@ -35,7 +33,7 @@ namespace kx4C
         /// </summary>
         public void bBga(bool value)
         {
-            masked = value;
+            Editor.SetMasked(value);
         }
     }
 }

@@ -132,13 +132,10 @@ namespace mNMR
         /// <summary>
         /// Always false; the matching setter ignores its value.
         /// </summary>
-        public override bool tLlf()
+        public override bool AllowViewReset
         {
-            return false;
-        }
-
-        public override void xLlv(bool value)
-        {
+            get => false;
+            set { }
         }
     }
 }

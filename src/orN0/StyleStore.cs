@@ -41,7 +41,7 @@ namespace orN0
             }
             else
             {
-                LzU.lzJ styleList = (LzU.lzJ)document.EY8Q(fraD.xraI.qESJ(413816));
+                LzU.lzJ styleList = (LzU.lzJ)document.GetValue(fraD.xraI.qESJ(413816));
                 styles = new List<Err8.rrra>();
                 // A missing list leaves an empty one, so the lookups never see a null list here.
                 if (styleList != null)
@@ -52,7 +52,7 @@ namespace orN0
                     }
                 }
 
-                LzU.lzJ legacyList = (LzU.lzJ)document.EY8Q(fraD.xraI.qESJ(413856));
+                LzU.lzJ legacyList = (LzU.lzJ)document.GetValue(fraD.xraI.qESJ(413856));
                 legacyStyles = new List<Err8.rrra>();
                 if (legacyList != null)
                 {

@@ -227,9 +227,9 @@ namespace pDn
         /// </summary>
         public override void CommitObjectData()
         {
-            this.Fngw().IY8m(((string)(fraD.xraI.qESJ(310834))), new uzg.SzS(this.references));
-            this.Fngw().IY8m(((string)(fraD.xraI.qESJ(310882))), new uzg.SzS(this.layoutStyle));
-            this.Fngw().IY8m(((string)(fraD.xraI.qESJ(310920))), Dry3.BryG.pqr(this.fileExtension));
+            this.Fngw().SetValue(((string)(fraD.xraI.qESJ(310834))), new uzg.SzS(this.references));
+            this.Fngw().SetValue(((string)(fraD.xraI.qESJ(310882))), new uzg.SzS(this.layoutStyle));
+            this.Fngw().SetValue(((string)(fraD.xraI.qESJ(310920))), Dry3.BryG.pqr(this.fileExtension));
             // With no file on disk nothing is stored under the data key, and loading then falls
             // back to the default graphic.
             if (System.IO.File.Exists(this.igmh()))
@@ -243,13 +243,13 @@ namespace pDn
                 // Copies the whole file into the stream before it is stored; the stream is read
                 // again from position 0 on load.
                 this.CopyStream(fileStream, stream);
-                this.Fngw().IY8m(((string)(fraD.xraI.qESJ(310966))), new ulk.elA(stream));
+                this.Fngw().SetValue(((string)(fraD.xraI.qESJ(310966))), new ulk.elA(stream));
                 fileStream.Flush();
                 fileStream.Close();
                 // The temporary copy is removed once its bytes are in the stream.
                 System.IO.File.Delete(downloadsPath);
             }
-            this.Fngw().IY8m(((string)(fraD.xraI.qESJ(310986))), dryh.Vryk.op_Implicit(this.SgmN));
+            this.Fngw().SetValue(((string)(fraD.xraI.qESJ(310986))), dryh.Vryk.op_Implicit(this.SgmN));
         }
         
         /// <summary>
@@ -293,19 +293,19 @@ namespace pDn
         
         public override void LoadObjectData()
         {
-            this.references = ((YDK.SpecGenPrefs)(((Vzv.Ezh)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310834)))))).cFVa()));
-            this.layoutStyle = ((YDg.ODS)(((Vzv.Ezh)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310882)))))).cFVa()));
-            this.fileExtension = ((string)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310920))))));
+            this.references = ((YDK.SpecGenPrefs)(((Vzv.Ezh)(this.Fngw().GetValue(((string)(fraD.xraI.qESJ(310834)))))).cFVa()));
+            this.layoutStyle = ((YDg.ODS)(((Vzv.Ezh)(this.Fngw().GetValue(((string)(fraD.xraI.qESJ(310882)))))).cFVa()));
+            this.fileExtension = ((string)(this.Fngw().GetValue(((string)(fraD.xraI.qESJ(310920))))));
             // Data present: the stored bytes are written back to disk. Data absent: the default
             // graphic is restored instead.
-            if ((this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310966)))) != null))
+            if ((this.Fngw().GetValue(((string)(fraD.xraI.qESJ(310966)))) != null))
             {
                 string fileNameDL = this.igmh();
                 // An existing file that cannot be opened for writing is left as it is rather than
                 // failing the load.
                 if (((System.IO.File.Exists(fileNameDL) == false) || this.CanOpenForWrite(fileNameDL)))
                 {
-                    System.IO.Stream data = ((ulk.elA)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310966)))))).Data;
+                    System.IO.Stream data = ((ulk.elA)(this.Fngw().GetValue(((string)(fraD.xraI.qESJ(310966)))))).Data;
                     data.Seek(0, System.IO.SeekOrigin.Begin);
                     pDn.JDx.EnsureDirectory(fileNameDL);
                     System.IO.FileStream fileStream = System.IO.File.Create(fileNameDL);
@@ -324,9 +324,9 @@ namespace pDn
             }
             // The alt text is only replaced when stored; otherwise the default set in the
             // constructor stays.
-            if ((this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310986)))) != null))
+            if ((this.Fngw().GetValue(((string)(fraD.xraI.qESJ(310986)))) != null))
             {
-                this.SgmN = ((string)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310986))))));
+                this.SgmN = ((string)(this.Fngw().GetValue(((string)(fraD.xraI.qESJ(310986))))));
             }
         }
     }

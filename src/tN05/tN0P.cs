@@ -38,11 +38,11 @@ namespace tN05
 			// The field is set from the base result here, before the controls that read it are
 			// built.
 			item = (xN0z)TNUd();
-			TNUd().UNOz(false);
+			TNUd().EnsureButtonBar = false;
 			uNUS(true);
 			InitializeControls();
 			// Fixed popup size in layout units: 270 wide, 52 high.
-			item.rNOe(new global::Geometry.Size2D(270d, 52d));
+			item.FixedSize = new global::Geometry.Size2D(270d, 52d);
 			item.Shown += new System.EventHandler(FocusTextBox);
 		}
 

@@ -817,7 +817,7 @@ namespace tNpM
                 var diagramContext = (oyUQ.gyUo)ExpressionOwner.PFrl();
                 var editor = new orpe.lrpn(dialog, project, diagramContext.Diagram, variables, valueTextBox.Text, widget.Ggca().ThisObject, widget.DiagramObject);
                 editor.drpJ((dIDy.DesignDocument)diagramContext.rFrX());
-                dialog.xLlv(false);
+                dialog.AllowViewReset = false;
                 if (dialog.ShowDialog() == AxDialogResult.OK)
                 {
                     variables = editor.Irzr();

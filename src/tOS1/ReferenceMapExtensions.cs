@@ -15,6 +15,20 @@ namespace tOS1
             return uOSU<Guid>(pkgIdToLocalIdMap, (Guid id) => (xO6V)id);
         }
 
+        /// <summary>
+        /// The reverse of ToDictionary: each entry goes into a new stored dictionary under its id,
+        /// with valueCreator making the stored value.
+        /// </summary>
+        private static iOZi uOSU<T>(IEnumerable<KeyValuePair<Guid, T>> map, gVah<T, xO6V> valueCreator)
+        {
+            iOZi result = new iOZi();
+            foreach (var pair in map)
+            {
+                result.Add(pair.Key, valueCreator(pair.Value));
+            }
+            return result;
+        }
+
         //creates a dictionary where...the keys are the ids of the items in the initial collection, and the values are based on executing "valueCreator" on every item in the initial collection.
         public static Dictionary<Guid, TValue> ToDictionary<TValue>(this object enumerable, gVah<xO6V, TValue> valueCreator)
         {

@@ -1,10 +1,7 @@
-using ikw;
 using Ix7j;
 using norratra;
-using PEo;
 using rvy;
 using C20;
-using ewsI;
 using System;
 using System.Collections.Generic;
 using Wgh;
@@ -53,6 +50,27 @@ namespace uAE
         protected readonly bool Jdh;
         public readonly Eff.wfO NdM;
 
+        /// <summary>
+        /// b marks a compact button, whose highlight s8S paints at size e (PvUJ when null) with
+        /// corner radius f; c and d are the item's label flag and persistVisibility.
+        /// </summary>
+        public NAh(jxTc.fxTB a, bool b, bool c, bool d, global::Quaratia.SizeD? e, double f)
+            : base(a.Name, a.qWdg(), c, d)
+        {
+            Odt = a;
+            Jdh = b;
+            Q8Y(e ?? norratra.HtN.PvUJ);
+            CornerRadius = f;
+            b8z(true);
+            NdM = HAk.ToolbarItem.CreateButton(a);
+            HAk.ToolbarItem.EnsureImageSize(NdM, norratra.HtN.PvUJ);
+            NdM.osDP(new EventHandler<a2t>(cC2g));
+            KeyPress += new EventHandler<pvb>(s8S);
+            Odt.oWdD(new EventHandler(s8n));
+            SetActive(Odt.gWdE());
+            Content = NdM;
+        }
+
         private void s8S(object a, pvb b)
         {
             if (this.Jdh) {
@@ -62,7 +80,7 @@ namespace uAE
                 var overallBounds = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, (ClientRectangle.Width, logicalSize.Height));
                 var rect = Y8U().CenteredAt(overallBounds.Center);
                 norratra.HtN.qveI(b.uvkq(), rect, NdM.RsoB(), NdM.IsEffectivelyActive(),
-                    tC27(), true, CornerVisibility, CornerRadius, z8A());
+                    GetIsActive(), true, CornerVisibility, CornerRadius, z8A());
             }
         }
 
@@ -120,7 +138,7 @@ namespace uAE
         {
         }
 
-        public override IEnumerable<NAh> RC2q()
+        public override IEnumerable<NAh> GetExtraControls()
         {
             NAh obj;
             // An overflow clone is built over the same command but with its tooltip cleared and
@@ -130,18 +148,18 @@ namespace uAE
             obj.Content.ToolTip = "";
             obj.NdM.KsEv(NdM.VsE0());
             obj.b8z(false);
-            HAk.ToolbarItem.D8t(obj, Odt);
+            HAk.ToolbarItem.ApplyShortcut(obj, Odt);
             yield return obj;
         }
 
-        public sealed override void XC2T()
+        public sealed override void UpdateAppearance()
         {
-            // When the third constructor flag is false, the text is always shown; when it is true,
+            // When the compact flag (b) is false, the text is always shown; when it is true,
             // the text is shown only if both conditions hold, otherwise it is blanked.
-            NdM.Text = ((N8y() && pdN.Yd3.iBO) || !this.Jdh ? get_DisplayName() : "");
+            NdM.Text = ((GetShowLabel() && pdN.Yd3.iBO) || !this.Jdh ? DisplayName : "");
         }
 
-        public override void vC20(jxTc.fxTB a)
+        public override void OnCommandAttached(jxTc.fxTB a)
         {
             // Only the button whose command is the same instance as the given one is marked
             // checked; a different instance of an equal command is not.
@@ -151,7 +169,7 @@ namespace uAE
         protected override void mC2Q(EventArgs a)
         {
             base.mC2Q(a);
-            // With the third constructor flag set, no repaint is requested here, since s8S paints
+            // With the compact flag (b) set, no repaint is requested here, since s8S paints
             // the highlight instead.
             if (this.Jdh) { return; }
             Invalidate();

@@ -97,10 +97,10 @@ namespace uLn
 			// before Client is read.
 			UpdateSearchEnabled();
 			qhp5().YhXz(false);
-			qhp5().chAT(false);
+			qhp5().ShowButtons = false;
 			qhp5().khX8(new global::Quaratia.SizeD(540.0, 350.0));
 			qhp5().yhXZ(new global::Quaratia.SizeD(540.0, 320.0));
-			qhp5().DialogActivated += OnHostActivated;
+			qhp5().Shown += OnHostActivated;
 			qhp5().VhA8(OnHostChanged);
 			qhp5().EhAa(Quaratia.Client.Dialogs.DialogButton.None);
 			Padding = new global::Quaratia.RectD(0.0);

@@ -28,11 +28,11 @@ namespace v7S
 			protected override void UCMD(a2t args)
 			{
 				base.UCMD(args);
-				// If the inner control is hidden after processing, focus handling passes to Lyou
+				// If the inner control is hidden after processing, the click passes on to Lyou
 				// instead.
 				if (!kyoq.Visible)
 				{
-					Lyou.qsDx();
+					Lyou.PerformClick();
 				}
 			}
 		}

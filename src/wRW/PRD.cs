@@ -78,12 +78,12 @@ namespace wRW
 		
 		private void AttachFocusHandler()
 		{
-			qhp5().DialogActivated += OnFocusRequested;
+			qhp5().Shown += OnFocusRequested;
 		}
 
 		private void DetachFocusHandler()
 		{
-			qhp5().ehAF(OnFocusRequested);
+			qhp5().Shown -= OnFocusRequested;
 		}
 
 		private void OnFocusRequested(object a, EventArgs b)

@@ -80,8 +80,8 @@ namespace yDb
         /// </summary>
         public override void CommitObjectData()
         {
-            this.Fngw().IY8m(((string)(fraD.xraI.qESJ(289218))), Dry3.BryG.pqr(this.Item));
-            this.Fngw().IY8m(((string)(fraD.xraI.qESJ(310708))), Dry3.BryG.Create(this.jgmR()));
+            this.Fngw().SetValue(((string)(fraD.xraI.qESJ(289218))), Dry3.BryG.pqr(this.Item));
+            this.Fngw().SetValue(((string)(fraD.xraI.qESJ(310708))), Dry3.BryG.Create(this.jgmR()));
         }
         
         /// <summary>
@@ -89,8 +89,8 @@ namespace yDb
         /// </summary>
         public override void LoadObjectData()
         {
-            this.Item = ((string)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(289218))))));
-            this.Jgmi(((bool)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310708)))))));
+            this.Item = ((string)(this.Fngw().GetValue(((string)(fraD.xraI.qESJ(289218))))));
+            this.Jgmi(((bool)(this.Fngw().GetValue(((string)(fraD.xraI.qESJ(310708)))))));
         }
     }
 }

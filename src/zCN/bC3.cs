@@ -162,7 +162,7 @@ namespace zCN
 
 		private void OnCancelClicked(object sender, a2t e)
 		{
-			qhp5().mhXR();
+			qhp5().Cancel();
 		}
 	}
 }

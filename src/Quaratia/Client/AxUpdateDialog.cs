@@ -178,10 +178,10 @@ namespace Quaratia.Client
                     qhp5().Accept();
                     return;
 
-                // ErrorLoading falls through to here; the dialog is dismissed through mhXR, the
+                // ErrorLoading falls through to here; the dialog is dismissed through Cancel, the
                 // same path as a completed cancel.
                 default:
-                    qhp5().mhXR();
+                    qhp5().Cancel();
                     return;
             }
         }
@@ -248,7 +248,7 @@ namespace Quaratia.Client
             // that end close the dialog instead of showing the success view.
             if (cancelRequested)
             {
-                qhp5().mhXR();
+                qhp5().Cancel();
                 return;
             }
 

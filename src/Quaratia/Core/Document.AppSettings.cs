@@ -291,8 +291,8 @@ namespace Quaratia.Core
                     publishedList.Add(Dry3.BryG.Create(current));
                 }
             }
-            Fngw().IY8m(fraD.xraI.qESJ(312184), checkedInList);
-            Fngw().IY8m(fraD.xraI.qESJ(312224), publishedList);
+            Fngw().SetValue(fraD.xraI.qESJ(312184), checkedInList);
+            Fngw().SetValue(fraD.xraI.qESJ(312224), publishedList);
         }
 
         /// <summary>
@@ -302,8 +302,8 @@ namespace Quaratia.Core
         /// </summary>
         private void LoadSitemapIds()
         {
-            LzU.lzJ checkedInList = (LzU.lzJ)Fngw().EY8Q(fraD.xraI.qESJ(312184));
-            LzU.lzJ publishedList = (LzU.lzJ)Fngw().EY8Q(fraD.xraI.qESJ(312224));
+            LzU.lzJ checkedInList = (LzU.lzJ)Fngw().GetValue(fraD.xraI.qESJ(312184));
+            LzU.lzJ publishedList = (LzU.lzJ)Fngw().GetValue(fraD.xraI.qESJ(312224));
             List<Guid> list = new List<Guid>();
             List<Guid> list2 = new List<Guid>();
             using (IEnumerator<dryh.Vryk> enumerator = checkedInList.GetEnumerator())
@@ -390,8 +390,8 @@ namespace Quaratia.Core
                     idList.Add(Dry3.BryG.Create(current.First));
                 }
             }
-            Fngw().IY8m(fraD.xraI.qESJ(312282), idList);
-            Fngw().IY8m(fraD.xraI.qESJ(312316), valueList);
+            Fngw().SetValue(fraD.xraI.qESJ(312282), idList);
+            Fngw().SetValue(fraD.xraI.qESJ(312316), valueList);
         }
 
         /// <summary>
@@ -400,8 +400,8 @@ namespace Quaratia.Core
         /// </summary>
         private void LoadItemValues()
         {
-            LzU.lzJ idList = (LzU.lzJ)Fngw().EY8Q(fraD.xraI.qESJ(312282));
-            LzU.lzJ valueList = (LzU.lzJ)Fngw().EY8Q(fraD.xraI.qESJ(312316));
+            LzU.lzJ idList = (LzU.lzJ)Fngw().GetValue(fraD.xraI.qESJ(312282));
+            LzU.lzJ valueList = (LzU.lzJ)Fngw().GetValue(fraD.xraI.qESJ(312316));
             // If either list is absent, the current values are kept unchanged and no partial
             // pairing is attempted.
             if (idList == null || valueList == null)
@@ -542,7 +542,7 @@ namespace Quaratia.Core
                     libraryList.Add(Dry3.BryG.Create(current));
                 }
             }
-            Fngw().IY8m(fraD.xraI.qESJ(312774), libraryList);
+            Fngw().SetValue(fraD.xraI.qESJ(312774), libraryList);
         }
 
         /// <summary>
@@ -551,7 +551,7 @@ namespace Quaratia.Core
         /// </summary>
         private void LoadConsideredDeleteLibraries()
         {
-            LzU.lzJ libraryList = Fngw().EY8Q(fraD.xraI.qESJ(312774)) as LzU.lzJ;
+            LzU.lzJ libraryList = Fngw().GetValue(fraD.xraI.qESJ(312774)) as LzU.lzJ;
             if (libraryList != null)
             {
                 List<Guid> list = new List<Guid>();

@@ -34,6 +34,18 @@ namespace Quaratia.Dialogs {
             return messageBox.Khp2();
         }
 
+        public MessageDialog(string title, string message, string okButton, string cancelButton, string extraButtonText, global::Quaratia.SizeD size) {
+            VxDz.txDm.oWct5B();
+            this.message = message;
+            this.extraButtonText = extraButtonText;
+            extraButtonClickHandlers = new rVz.qVm();
+            qhp5().Title = title;
+            qhp5().OkText = okButton;
+            qhp5().CancelText = cancelButton;
+            qhp5().DialogSize = size;
+            BuildContent();
+        }
+
         string Message {
             get { return message; }
         }
@@ -60,7 +72,7 @@ namespace Quaratia.Dialogs {
                 return;
             }
 
-            qhp5().chAT(false);
+            qhp5().ShowButtons = false;
 
             global::MelsaVan.Models.Grid.GridTrackSizeList mainPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             mainPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
@@ -89,12 +101,12 @@ namespace Quaratia.Dialogs {
             Eff.wfO cancelButton = new Eff.wfO();
             cancelButton.Qs8T(true);
             cancelButton.Margin = new global::Quaratia.RectD(0, 0, 5, 0);
-            cancelButton.Text = qhp5().IhXU();
+            cancelButton.Text = qhp5().CancelText;
             cancelButton.osDP(new EventHandler<C20.a2t>(OnCancelButtonClick));
 
             Eff.wfO okButtonControl = new Eff.wfO();
             okButtonControl.Qs8T(true);
-            okButtonControl.Text = qhp5().DhXN();
+            okButtonControl.Text = qhp5().OkText;
             // The OK button is stored in a field so that OnDialogLoaded can focus it once the
             // dialog has loaded.
             OkButton = okButtonControl;
@@ -110,7 +122,7 @@ namespace Quaratia.Dialogs {
 
             // The handler is registered only on the path that creates the OK button. The other
             // path never sets OkButton, so Focus is never called on a null field.
-            qhp5().DialogActivated += new EventHandler(OnDialogLoaded);
+            qhp5().Shown += new EventHandler(OnDialogLoaded);
         }
 
         private void OnDialogLoaded(object sender, EventArgs e) {
@@ -133,7 +145,7 @@ namespace Quaratia.Dialogs {
         }
 
         private void OnCancelButtonClick(object sender, C20.a2t e) {
-            qhp5().mhXR();
+            qhp5().Cancel();
         }
 
         #region Event Aggregation

@@ -117,7 +117,7 @@ namespace RP10.Core
         /// </summary>
         private void OnClosing(object sender, ClosingArgs e)
         {
-            if (qhp5().uhja() != AxDialogResult.OK)
+            if (qhp5().DialogResult != AxDialogResult.OK)
             {
                 return;
             }

@@ -57,7 +57,7 @@ namespace RP10.Core
             // property.Text.
             BuildLayout();
             property.RhXe(new PanelSize(270d, 52d));
-            property.DialogActivated += new EventHandler(OnActivated);
+            property.Shown += new EventHandler(OnActivated);
         }
 
         private void OnActivated(object sender, EventArgs e)

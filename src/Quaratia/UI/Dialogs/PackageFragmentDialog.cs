@@ -78,12 +78,12 @@ namespace Quaratia.UI.Dialogs
 
         private void AttachHostEvents()
         {
-            qhp5().DialogActivated += new EventHandler(OnHostActivated);
+            qhp5().Shown += new EventHandler(OnHostActivated);
         }
 
         private void DetachHostEvents()
         {
-            qhp5().ehAF(new EventHandler(OnHostActivated));
+            qhp5().Shown -= new EventHandler(OnHostActivated);
         }
 
         private void OnHostActivated(object sender, EventArgs e)

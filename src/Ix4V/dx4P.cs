@@ -1,0 +1,205 @@
+using Quaratia.Constants;
+using Quaratia.Platform.Win32.Direct2d.Text;
+using Shared.Numerics;
+using txLv;
+
+namespace Ix4V
+{
+    /// <summary>
+    /// Tests of the single flags of a DxTextProps value and the text properties made from a font
+    /// or a text style (build C; build A's rqd1.DxTextPropsExtensions). Each test looks at one
+    /// bit, so other bits in the value do not change its result.
+    /// </summary>
+    public static class dx4P
+    {
+        /// <summary>
+        /// True when no bit of All is set, even if bits outside All are present.
+        /// </summary>
+        public static bool None(this DxTextProps props)
+        {
+            return (props & DxTextProps.All) == 0;
+        }
+
+        /// <summary>
+        /// Whether the font family name is set.
+        /// </summary>
+        public static bool qBIu(this DxTextProps props)
+        {
+            return (props & DxTextProps.FontFamilyName) != 0;
+        }
+
+        public static bool FontSize(this DxTextProps props)
+        {
+            return (props & DxTextProps.FontSize) != 0;
+        }
+
+        public static bool FontWeight(this DxTextProps props)
+        {
+            return (props & DxTextProps.FontWeight) != 0;
+        }
+
+        public static bool FontStretch(this DxTextProps props)
+        {
+            return (props & DxTextProps.FontStretch) != 0;
+        }
+
+        public static bool FontStyle(this DxTextProps props)
+        {
+            return (props & DxTextProps.FontStyle) != 0;
+        }
+
+        public static bool Color(this DxTextProps props)
+        {
+            return (props & DxTextProps.Color) != 0;
+        }
+
+        public static bool Hyperlink(this DxTextProps props)
+        {
+            return (props & DxTextProps.Hyperlink) != 0;
+        }
+
+        /// <summary>
+        /// Whether underlining is set.
+        /// </summary>
+        public static bool HBIq(this DxTextProps props)
+        {
+            return (props & DxTextProps.HasUnderline) != 0;
+        }
+
+        /// <summary>
+        /// Whether striking through is set.
+        /// </summary>
+        public static bool HBI4(this DxTextProps props)
+        {
+            return (props & DxTextProps.HasStrikethrough) != 0;
+        }
+
+        public static bool CharacterSpacing(this DxTextProps props)
+        {
+            return (props & DxTextProps.CharacterSpacing) != 0;
+        }
+
+        public static bool HorizontalAlignment(this DxTextProps props)
+        {
+            return (props & DxTextProps.HorizontalAlignment) != 0;
+        }
+
+        public static bool LineSpacing(this DxTextProps props)
+        {
+            return (props & DxTextProps.LineSpacing) != 0;
+        }
+
+        public static bool ListInfo(this DxTextProps props)
+        {
+            return (props & DxTextProps.ListInfo) != 0;
+        }
+
+        public static bool TextBaseline(this DxTextProps props)
+        {
+            return (props & DxTextProps.TextBaseline) != 0;
+        }
+
+        /// <summary>
+        /// Copies family, size, weight, style, stretch and underline of the font unconditionally
+        /// and tags the result with the Font flags.
+        /// </summary>
+        public static lx4J.Ax4k FromFont(this pxAF.gxAJ font)
+        {
+            Qx4N.TextStyle format = new Qx4N.TextStyle();
+            format.SetFontFamily(font.Family);
+            format.FontSize = font.gm5r().PointsToPixels();
+            format.FontWeight = (SharpDX.DirectWrite.FontWeight)font.Weight;
+            format.FontStyle = font.Style.RBx4();
+            format.FontStretch = (SharpDX.DirectWrite.FontStretch)font.Stretch;
+            format.SetUnderline(font.Underline);
+            return (format, DxTextProps.Font);
+        }
+
+        /// <summary>
+        /// A property is written to the format, and its flag added, only when the style overrides
+        /// it with a determinate value, so the flags record exactly which fields were set. A style
+        /// that sets nothing gives an empty format with DxTextProps.None.
+        /// </summary>
+        public static lx4J.Ax4k iBIl(this object a)
+        {
+            HxxX.lxxp style = (HxxX.lxxp)a;
+            Qx4N.TextStyle format = new Qx4N.TextStyle();
+            DxTextProps props = DxTextProps.None;
+            if (IsSet(style[PName.FONT_NAME]))
+            {
+                props = props | DxTextProps.FontFamilyName;
+                format.SetFontFamily((string)style[PName.FONT_NAME].Value);
+            }
+            if (IsSet(style[PName.FONT_SIZE]))
+            {
+                props = props | DxTextProps.FontSize;
+                format.FontSize = ((double)style[PName.FONT_SIZE].Value).PointsToPixels();
+            }
+            if (IsSet(style[PName.FONT_WEIGHT]))
+            {
+                props = props | DxTextProps.FontWeight;
+                format.FontWeight = (SharpDX.DirectWrite.FontWeight)(int)style[PName.FONT_WEIGHT].Value;
+            }
+            if (IsSet(style[PName.FONT_STYLE]))
+            {
+                props = props | DxTextProps.FontStyle;
+                format.FontStyle = ((Quaratia.Platform.AxFontStyle)style[PName.FONT_STYLE].Value).RBx4();
+            }
+            if (IsSet(style[PName.FONT_STRETCH]))
+            {
+                props = props | DxTextProps.FontStretch;
+                format.FontStretch = (SharpDX.DirectWrite.FontStretch)(int)style[PName.FONT_STRETCH].Value;
+            }
+            if (IsSet(style[PName.UNDERLINE]))
+            {
+                props = props | DxTextProps.HasUnderline;
+                format.SetUnderline((bool)style[PName.UNDERLINE].Value);
+            }
+            if (IsSet(style[PName.FORE_GROUND_FILL]))
+            {
+                props = props | DxTextProps.Color;
+                // Only the colour of the stored fill is copied.
+                format.Color = ((GxQJ.NxQk)style[PName.FORE_GROUND_FILL].Value).Color;
+            }
+            if (IsSet(style[PName.HORIZONTAL_ALIGNMENT]))
+            {
+                props = props | DxTextProps.HorizontalAlignment;
+                format.HorizontalAlignment = ((Quaratia.Platform.AxStringAlignment)style[PName.HORIZONTAL_ALIGNMENT].Value).gBxR();
+            }
+            if (IsSet(style[PName.LINE_SPACING]))
+            {
+                props = props | DxTextProps.LineSpacing;
+                format.LineSpacing = ((double)style[PName.LINE_SPACING].Value).PointsToPixels();
+            }
+            if (IsSet(style[PName.CHARACTER_SPACING]))
+            {
+                props = props | DxTextProps.CharacterSpacing;
+                format.CharacterSpacing = ((double)style[PName.CHARACTER_SPACING].Value).PointsToPixels();
+            }
+            if (IsSet(style[PName.STRIKETHROUGH]))
+            {
+                props = props | DxTextProps.HasStrikethrough;
+                format.SetStrikethrough((bool)style[PName.STRIKETHROUGH].Value);
+            }
+            if (IsSet(style[PName.BULLETED_LIST]))
+            {
+                props = props | DxTextProps.ListInfo;
+                format.ListInfo = (global::TextLists.TextListStyle)style[PName.BULLETED_LIST].Value;
+            }
+            if (IsSet(style[PName.TEXT_BASELINE]))
+            {
+                props = props | DxTextProps.TextBaseline;
+                format.TextBaseline = (Quaratia.Platform.Baseline)style[PName.TEXT_BASELINE].Value;
+            }
+            return (format, props);
+        }
+
+        /// <summary>
+        /// Whether the style overrides the property with a determinate value.
+        /// </summary>
+        private static bool IsSet(dxd7.PropertyValue prop)
+        {
+            return prop != null && prop.EffectiveOverride;
+        }
+    }
+}
