@@ -35,7 +35,7 @@ namespace AQJ
 
             Name = name;
             // Runs after Name is assigned, so Name is already set for anything this call reaches.
-            RU2N(true);
+            CloseOnClickOutside = true;
 
             Content = content;
         }

@@ -468,7 +468,7 @@ namespace Bx4l
             IDisposable historyScope = history?.Open(this, Data[firstIndex]);
             try
             {
-                SetSelection(SelectionMove.None, false, (firstIndex, firstRange.OTbM), null, true, false, false);
+                SetSelection(SelectionMove.None, false, (firstIndex, firstRange.OTbM), null, true, false);
                 Ix4t first = Data[firstIndex];
                 if (ranges.Count == 1)
                 {
@@ -619,12 +619,12 @@ namespace Bx4l
                     mx4g insertionEnd = (paragraphIndex + inserted.Count, endOffset);
                     if (selectInserted)
                     {
-                        SetSelection(SelectionMove.None, false, start, null, true, false, false);
-                        SetSelection(SelectionMove.None, true, insertionEnd, null, true, false, false);
+                        SetSelection(SelectionMove.None, false, start, null, true, false);
+                        SetSelection(SelectionMove.None, true, insertionEnd, null, true, false);
                     }
                     else
                     {
-                        SetSelection(SelectionMove.None, false, insertionEnd, null, true, false, false);
+                        SetSelection(SelectionMove.None, false, insertionEnd, null, true, false);
                     }
                 }
             }
@@ -655,7 +655,7 @@ namespace Bx4l
                     ++end;
                 }
             }
-            SetSelection(SelectionMove.Range, false, location, MoveBy(location, length), true, true, false);
+            SetSelection(SelectionMove.Range, false, location, MoveBy(location, length), true, true);
         }
 
         /// <summary>
@@ -663,15 +663,11 @@ namespace Bx4l
         /// the selection; otherwise the anchor collapses onto the new caret. place and end are read
         /// by None (the caret's new place) and Range (the anchor and the caret).
         /// </summary>
-        private void SetSelection(SelectionMove move, bool extend, mx4g? place = null, mx4g? end = null, bool updateFormat = true, bool commit = false, bool words = false)
+        private void SetSelection(SelectionMove move, bool extend, mx4g? place = null, mx4g? end = null, bool updateFormat = true, bool commit = false)
         {
             SetSelectionPropsCache(((Qx4N.TextStyle)null, DxTextProps.None));
             SetSelectionRectsCache(null);
             caretRect = gxqi.Qxqy.rWyH;
-            if (!extend)
-            {
-                selectingWords = words;
-            }
             if (commit)
             {
                 CommitEdit();
@@ -887,7 +883,7 @@ namespace Bx4l
             SB1c();
             Host.oCHf();
             dragging = true;
-            Press(point, button, false, false);
+            Press(point, button, false);
         }
 
         /// <summary>
@@ -895,12 +891,12 @@ namespace Bx4l
         /// records the point. A right press inside the selection keeps it, for a context menu to
         /// act on; elsewhere it places the caret like a left press.
         /// </summary>
-        private bool Press(vxqL point, Quaratia.Platform.AxMouseButtons button, bool shift, bool words)
+        private bool Press(vxqL point, Quaratia.Platform.AxMouseButtons button, bool shift)
         {
             if (button == Quaratia.Platform.AxMouseButtons.Left)
             {
                 leftDown = true;
-                PlaceCaret(point, shift, words);
+                PlaceCaret(point, shift);
             }
             if (button == Quaratia.Platform.AxMouseButtons.Middle)
             {
@@ -910,7 +906,7 @@ namespace Bx4l
             if (button == Quaratia.Platform.AxMouseButtons.Right && !GetSelectionRects().Any(r => r.Contains(point * Scale)))
             {
                 leftDown = true;
-                PlaceCaret(point, shift, words);
+                PlaceCaret(point, shift);
             }
             return true;
         }
@@ -937,7 +933,7 @@ namespace Bx4l
         /// Puts the caret at the character nearest to the point (in unscaled editor units). A point
         /// at or above the top edge counts as y = 1, so it still lands in the first paragraph.
         /// </summary>
-        private void PlaceCaret(vxqL point, bool extend, bool words)
+        private void PlaceCaret(vxqL point, bool extend)
         {
             if (point.Y <= 0.0)
             {
@@ -959,7 +955,7 @@ namespace Bx4l
             // and the line offset. A trailing hit places the caret after the hit cluster.
             SharpDX.DirectWrite.HitTestMetrics metrics = layout.HitTestPoint((float)point.X - paragraph.ListInfo.zmKo(), (float)(point.Y - paragraph.PCHR() - lineOffset), out SharpDX.Mathematics.Interop.RawBool isTrailingHit, out _);
             int position = metrics.TextPosition + (isTrailingHit ? metrics.Length : 0);
-            SetSelection(SelectionMove.None, extend, (paragraphIndex, position), null, true, true, words);
+            SetSelection(SelectionMove.None, extend, (paragraphIndex, position), null, true, true);
         }
     }
 }

@@ -55,16 +55,15 @@ namespace Bx4l
         private bool selectionChangePending;
         private readonly rVz.qVm formatChanged;
         private readonly Events.WeakEvent<S29.PointEventArgs> contextMenuRequested;
-        private readonly Events.WeakEvent<Cvq.gv7> keyUp;
+        private readonly Events.WeakEvent<Cvq.gv7> keyPressed;
         private readonly int caretWidth;
         private bool richFormat;
         private bool historyEnabled;
         private List<Edit> undoStack;
         private List<Edit> redoStack;
-        private readonly Events.WeakEvent<Cvq.gv7> keyDown;
+        private readonly Events.WeakEvent<Cvq.gv7> keyReleased;
         private bool keyHandled;
         public static readonly Quaratia.Constants.AxKeys[] navigationKeys;
-        private bool selectingWords;
         private bool dragging;
         private int caretShift;
         private bool pointerOver;
@@ -110,8 +109,8 @@ namespace Bx4l
             selectionChanged = new rVz.qVm();
             formatChanged = new rVz.qVm();
             contextMenuRequested = new Events.WeakEvent<S29.PointEventArgs>();
-            keyUp = new Events.WeakEvent<Cvq.gv7>();
-            keyDown = new Events.WeakEvent<Cvq.gv7>();
+            keyPressed = new Events.WeakEvent<Cvq.gv7>();
+            keyReleased = new Events.WeakEvent<Cvq.gv7>();
             focusRequested = new Events.WeakEvent<h2J.VariableEventArgs>();
             gotFocus = new Events.WeakEvent<EventArgs>();
             lostFocus = new Events.WeakEvent<EventArgs>();
@@ -542,36 +541,36 @@ namespace Bx4l
 
         public void vBGH(EventHandler<Cvq.gv7> handler)
         {
-            keyUp.Add(handler, true);
+            keyPressed.Add(handler, true);
         }
 
         public void fBGF(EventHandler<Cvq.gv7> handler)
         {
-            keyUp.Remove(handler);
+            keyPressed.Remove(handler);
         }
 
         /// <summary>
-        /// Marks the key as handled before the handlers see it.
+        /// Raised for a key press before the editor handles it; a handler that takes the key keeps
+        /// the editor from handling it.
         /// </summary>
-        public virtual void OnKeyUp(Cvq.gv7 e)
+        public virtual void OnKeyPressed(Cvq.gv7 e)
         {
-            e.RvPa(true);
-            keyUp.Raise(this, e);
+            keyPressed.Raise(this, e);
         }
 
         public void rBG2(EventHandler<Cvq.gv7> handler)
         {
-            keyDown.Add(handler, true);
+            keyReleased.Add(handler, true);
         }
 
         public void jBGf(EventHandler<Cvq.gv7> handler)
         {
-            keyDown.Remove(handler);
+            keyReleased.Remove(handler);
         }
 
-        public virtual void OnKeyDown(Cvq.gv7 e)
+        public virtual void OnKeyReleased(Cvq.gv7 e)
         {
-            keyDown.Raise(this, e);
+            keyReleased.Raise(this, e);
         }
 
         public void xBGe(EventHandler<h2J.VariableEventArgs> handler)
@@ -898,7 +897,7 @@ namespace Bx4l
 
         public void SelectAll()
         {
-            SetSelection(SelectionMove.All, true, null, null, true, true, false);
+            SetSelection(SelectionMove.All, true, null, null, true, true);
         }
 
         public Quaratia.Platform.Controls.Capabilities Capabilities

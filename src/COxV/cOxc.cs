@@ -38,7 +38,7 @@ namespace COxV
 			this.jOgI(false);
 			this.fOg0(true);
 			this.InnerTextBox().Text = "";
-			this.sOrR().uURY.RU2N(true);
+			this.sOrR().uURY.CloseOnClickOutside = true;
 			this.sOrR().uURY.JUJD(BAW8.BoundingBox.Zero);
 			this.sOrR().uURY.Content = textBox;
 			textBox.yOjF(new EventHandler<S18i.p18b>(this.ForwardTextBoxEvent));

@@ -44,7 +44,7 @@ namespace ControlImplementation
                 return null;
             }
 
-            return popupImplementations.GetKeyFromValue(hostImplementations[host]).zUJR();
+            return popupImplementations.GetKeyFromValue(hostImplementations[host]).Owner;
         }
 
         public void Open(JU8a.Popup popup, global::Quaratia.Geometry.Vector2D location, Quaratia.UI.Controls.ControlHost host = null)
@@ -84,10 +84,10 @@ namespace ControlImplementation
 
             // If this popup's owner matches another open popup, that popup is told about the new
             // window; only the first match is notified.
-            if (popup.zUJR() != null) {
+            if (popup.Owner != null) {
                 foreach (var other in popupImplementations.Keys) {
-                    if (popup.zUJR().COFm(other.vUJ5())) {
-                        other.aU8D(new B148.r144(popup.Content));
+                    if (popup.Owner.COFm(other.Content)) {
+                        other.OnCommitted(new B148.r144(popup.Content));
                         break;
                     }
                 }
@@ -106,10 +106,10 @@ namespace ControlImplementation
             // implementation.
             popupImplementations[popup] = implementation;
 
-            popup.HU2n(new EventHandler(OnPopupClosing));
+            popup.VisibleChanged += new EventHandler(OnPopupClosing);
             popup.jU2l(new EventHandler(OnPopupChanged));
             popup.rU2W(new EventHandler(OnCloseOnOuterClickChanged));
-            popup.DU2Q(new EventHandler<B148.r144>(OnPopupWindowAdded));
+            popup.Committed += new EventHandler<B148.r144>(OnPopupWindowAdded);
             popup.PositionChanged += new EventHandler(OnPopupLocationChanged);
             implementation.VisibleChanged += OnImplementationVisibleChanged;
 

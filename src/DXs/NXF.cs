@@ -215,10 +215,10 @@ public partial class NXF : M08.w04
         if (popup is null)
         {
             popup = new JU8a.Popup(false);
-            popup.RU8z(true);
+            popup.IsDetached = true;
             popup.XU2m(OnPopupClosed);
         }
-        else if (!popup.jUJA())
+        else if (!popup.IsSettled)
         {
             return;
         }

@@ -220,7 +220,7 @@ namespace HUt6
             JU8a.Popup calendarPopup = new JU8a.Popup(false);
             calendarPopup.Owner = this;
             this.popup = calendarPopup;
-            this.fUdB().HU2n(new EventHandler(this.OnPopupVisibleChanged));
+            this.fUdB().VisibleChanged += new EventHandler(this.OnPopupVisibleChanged);
             this.textHost.MouseDown += new EventHandler<q1JU.P1J1>(this.OnTextHostMouseDown);
             this.textHost.jOTf(new EventHandler(this.OnTextHostChanged));
             // Assigned directly rather than through TUdG, whose early return would skip
@@ -517,7 +517,7 @@ namespace HUt6
             {
                 return;
             }
-            if (!this.fUdB().jUJA())
+            if (!this.fUdB().IsSettled)
             {
                 return;
             }

@@ -305,7 +305,7 @@ namespace IgNh
 				stateDropDown.FUpR(OnStateSelected);
 			}
 			// A drop-down that is already open is not refilled or repositioned.
-			if (stateDropDown.Visible || !stateDropDown.jUJA())
+			if (stateDropDown.Visible || !stateDropDown.IsSettled)
 			{
 				return;
 			}

@@ -12,7 +12,7 @@ namespace LayoutWindows
             // The content's hide request hides this window rather than closing it.
             content.d0N(OnHideRequested);
             Content = content;
-            RU8z(true);
+            IsDetached = true;
         }
 
         private void OnHideRequested(object sender, EventArgs e)

@@ -16,7 +16,7 @@ namespace NNI1
             dLvA.DLvO.MTTr();
             Width = width;
             JU8a.Popup newPopup = new JU8a.Popup(false);
-            newPopup.RU8z(false);
+            newPopup.IsDetached = false;
             newPopup.Owner = this;
             newPopup.Content = content;
             newPopup.AU2B(false);
@@ -27,7 +27,7 @@ namespace NNI1
             this.companionPopup = companion;
             if (this.companionPopup != null)
             {
-                this.companionPopup.HU2n(new EventHandler(this.OnCompanionVisibilityChanged));
+                this.companionPopup.VisibleChanged += new EventHandler(this.OnCompanionVisibilityChanged);
             }
         }
 

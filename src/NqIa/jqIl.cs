@@ -279,7 +279,7 @@ namespace NqIa
       RqUB window = (RqUB)container;
       // Content size is in logical units; multiplying by the window's content scale gives the host
       // and window size.
-      Size2D size = container.ContainerInfo.vUJ5().Size * window.ContentScale;
+      Size2D size = container.ContainerInfo.Content.Size * window.ContentScale;
       window.WindowlessControlHost.ContentSize = size;
       window.Size = KqVK.cqVk(size);
     }
@@ -306,21 +306,21 @@ namespace NqIa
           case StartupLocationMode.ParentCenter:
             // The -8 is applied in the owner-relative cases. Example: owner center X 500, width
             // 200, offset 0 gives X = 500 - 100 - 8 = 392.
-            location.X = ownerRect.Center.X - (double)(size.Width / 2) + info.cUpM.X - 8;
-            location.Y = ownerRect.Center.Y - (double)(size.Height / 2) + info.cUpM.Y - 8;
+            location.X = ownerRect.Center.X - (double)(size.Width / 2) + info.Anchor.X - 8;
+            location.Y = ownerRect.Center.Y - (double)(size.Height / 2) + info.Anchor.Y - 8;
             break;
           case StartupLocationMode.ParentTopRight:
-            location.X = ownerRect.Right - (double)size.Width + info.cUpM.X - 8;
+            location.X = ownerRect.Right - (double)size.Width + info.Anchor.X - 8;
             // In the top-right mode only X carries the -8; Y aligns with the owner's top edge.
-            location.Y = ownerRect.Top + info.cUpM.Y;
+            location.Y = ownerRect.Top + info.Anchor.Y;
             break;
           case StartupLocationMode.ParentBottomRight:
-            location.X = ownerRect.Right - (double)size.Width + info.cUpM.X - 8;
-            location.Y = ownerRect.Bottom - (double)size.Height + info.cUpM.Y - 8;
+            location.X = ownerRect.Right - (double)size.Width + info.Anchor.X - 8;
+            location.Y = ownerRect.Bottom - (double)size.Height + info.Anchor.Y - 8;
             break;
           case StartupLocationMode.ParentBottom:
-            location.X = ownerRect.Center.X - (double)(size.Width / 2) + info.cUpM.X - 8;
-            location.Y = ownerRect.Bottom - (double)size.Height + info.cUpM.Y - 8;
+            location.X = ownerRect.Center.X - (double)(size.Width / 2) + info.Anchor.X - 8;
+            location.Y = ownerRect.Bottom - (double)size.Height + info.Anchor.Y - 8;
             break;
         }
         return location;
@@ -330,8 +330,8 @@ namespace NqIa
         // Centering uses the full bounds of the owner's screen, not its work area, and applies no
         // -8.
         pA5n screenRect = KqVK.qqVJ(System.Windows.Forms.Screen.FromControl((Control)window.Owner).Bounds);
-        location.X = screenRect.Center.X - (double)(size.Width / 2) + info.cUpM.X;
-        location.Y = screenRect.Center.Y - (double)(size.Height / 2) + info.cUpM.Y;
+        location.X = screenRect.Center.X - (double)(size.Width / 2) + info.Anchor.X;
+        location.Y = screenRect.Center.Y - (double)(size.Height / 2) + info.Anchor.Y;
         return location;
       }
       if (info.StartupLocation == StartupLocationMode.CursorPosition)
@@ -342,17 +342,17 @@ namespace NqIa
         pA5n cursorArea = C123.O127().NLpi(location);
         // Clamps so the window stays inside the work area; Max runs after Min, so the left/top
         // edge wins when the window is larger than the area.
-        location.X = Math.Max(Math.Min(cursorPosition.X + info.cUpM.X, cursorArea.Right - (double)size.Width), cursorArea.Left);
+        location.X = Math.Max(Math.Min(cursorPosition.X + info.Anchor.X, cursorArea.Right - (double)size.Width), cursorArea.Left);
         // Leaves 10 units of room at the bottom. Example: bottom 1040, height 300 gives a highest
         // Y of 730.
-        location.Y = Math.Max(Math.Min(cursorPosition.Y + info.cUpM.Y, cursorArea.Bottom - (double)size.Height - 10), cursorArea.Top);
+        location.Y = Math.Max(Math.Min(cursorPosition.Y + info.Anchor.Y, cursorArea.Bottom - (double)size.Height - 10), cursorArea.Top);
         return location;
       }
       pA5n workArea = C123.O127().NLpi(location);
       // The remaining modes (Manual and owner-less ones) add the offset to the given location,
       // then clamp it the same way.
-      location.X = Math.Max(Math.Min(location.X + info.cUpM.X, workArea.Right - (double)size.Width), workArea.Left);
-      location.Y = Math.Max(Math.Min(location.Y + info.cUpM.Y, workArea.Bottom - (double)size.Height - 10), workArea.Top);
+      location.X = Math.Max(Math.Min(location.X + info.Anchor.X, workArea.Right - (double)size.Width), workArea.Left);
+      location.Y = Math.Max(Math.Min(location.Y + info.Anchor.Y, workArea.Bottom - (double)size.Height - 10), workArea.Top);
       return location;
     }
 

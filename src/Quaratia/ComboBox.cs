@@ -114,11 +114,11 @@ namespace Quaratia
                 ItemList.wUR1(OnItemListItemActivated);
                 var popup = new JU8a.Popup(false);
                 popup.Owner = this;
-                popup.RU8z(false);
+                popup.IsDetached = false;
                 popup.cUJB(true);
                 popup.MUJa(false);
                 ItemList.Popup = popup;
-                Popup.HU2n(OnPopupVisibleChanged);
+                Popup.VisibleChanged += OnPopupVisibleChanged;
                 textPanel.vOFS(editorHost, true);
                 Popup.Content = listScroller;
                 contentPanel.vOFS(textPanel, true);
@@ -511,7 +511,7 @@ namespace Quaratia
                 e.b1Jm(true);
             }
 
-            public bool CanOpenDropDown => Popup.jUJA();
+            public bool CanOpenDropDown => Popup.IsSettled;
 
             private void OnDropButtonMouseDown(object sender, q1JU.P1J1 e)
             {
@@ -1225,7 +1225,7 @@ namespace Quaratia
             protected virtual global::Geometry.Size2D MeasureDropDown()
             {
                 int maxItems = MaxDropDownItems;
-                double width = dropDownWidthSet ? ItemList.Popup.vUJ5().Width : Width;
+                double width = dropDownWidthSet ? ItemList.Popup.Content.Width : Width;
                 var size = new global::Geometry.Size2D(width, Math.Ceiling(ItemList.Size.Height) + listScroller.SUzF().Height);
                 if (maxItems > 0 && ItemList.GetCount() > maxItems)
                 {

@@ -553,7 +553,7 @@ namespace QuaratiaRP
                 helpPopup = popup;
             }
 
-            if (helpPopup.jUJA())
+            if (helpPopup.IsSettled)
             {
                 Host.BeginDrag(helpPopup);
             }

@@ -453,13 +453,13 @@ namespace SNLm
 
         #region RNLa
         /// <summary>
-        /// Shifts the popup by the given offset. cUpM is adjusted with the offset as passed in. On
+        /// Shifts the popup by the given offset. Anchor is adjusted with the offset as passed in. On
         /// Mac the sign is flipped only for the window and attached popup moves, since screen Y
         /// runs the other way there.
         /// </summary>
         public void RNLa(global::Quaratia.Geometry.Vector2D a)
         {
-            cU05.cUpM = cU05.cUpM - a;
+            cU05.Anchor = cU05.Anchor - a;
             if (B12G.C123.G1pF() == Quaratia.Platform.OS.Mac)
             {
                 a = -a;

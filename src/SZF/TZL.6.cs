@@ -115,7 +115,7 @@ namespace SZF
             }
             // The vertical position starts at 0 here; vSY then adds the node's row offset.
             popup.Position = new global::Quaratia.Geometry.Vector2D(left, 0.0);
-            popup.RU8z(true);
+            popup.IsDetached = true;
             popup.AU2B(false);
             this.mlB = popup;
             this.vSY(node, popup);

@@ -186,7 +186,7 @@ namespace Tours
             // cleanup and hiding differs from EndTour.
             if (currentStep >= steps.Count)
             {
-                Popup.RU8z(true);
+                Popup.IsDetached = true;
                 CleanUp();
                 Popup.Hide();
                 Visible = false;
@@ -367,7 +367,7 @@ namespace Tours
                 default:
                     Popup.bU2U(Client.KLnS());
                     Popup.StartupLocation = StartupLocationMode.CenterOwner;
-                    target = Popup.zUJR();
+                    target = Popup.Owner;
                     break;
             }
 
@@ -430,7 +430,7 @@ namespace Tours
         public void EndTour()
         {
             CleanUp();
-            Popup.RU8z(true);
+            Popup.IsDetached = true;
             Popup.Hide();
             Visible = false;
         }

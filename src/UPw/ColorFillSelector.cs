@@ -53,10 +53,10 @@ namespace UPw
 			_gradientButton = gradientButton;
 			Fill = fill;
 			JU8a.Popup popup = new JU8a.Popup(true);
-			popup.RU2N(true);
+			popup.CloseOnClickOutside = true;
 			popup.Owner = Button;
 			popup.Position = new global::Quaratia.Geometry.Vector2D(0d, Button.Height);
-			popup.RU8z(true);
+			popup.IsDetached = true;
 			popup.sUpf = true;
 			popup.MUJa(false);
 			_popup = popup;
@@ -433,7 +433,7 @@ namespace UPw
 		public void ShowPopup()
 		{
 			// Nothing is shown when the popup reports it cannot open.
-			if (!Popup.jUJA())
+			if (!Popup.IsSettled)
 			{
 				return;
 			}
@@ -486,7 +486,7 @@ namespace UPw
 			panel.upe(new EventHandler<V15o.N15m<int>>(OnPanelOpacityPreviewing));
 			panel.JpX(new EventHandler<V15o.N15m<gAlY.qAlB>>(OnPanelFillPicked));
 			panel.cph(new EventHandler<b14t.c14w>(OnPanelClosed));
-			popup.HU2n(new EventHandler(OnPopupVisibleChanged));
+			popup.VisibleChanged += new EventHandler(OnPopupVisibleChanged);
 		}
 
 		private void DetachPopupHandlers(JU8a.Popup popup)

@@ -28,14 +28,14 @@ namespace YUpW
 		{
 			DLvO.MTTr();
 			itemFont = C123.v128().iUY9();
-			base.RU8z(false);
+			base.IsDetached = false;
 		}
 
 		public BUp0(YOFg a, IEnumerable<string> b = null, FontSpec c = null)
 			: this()
 		{
 			DLvO.MTTr();
-			mUJ6(a);
+			Owner = a;
 			// A null font keeps the default set by the parameterless constructor.
 			if (c != null)
 			{

@@ -198,8 +198,8 @@ namespace YgcR
 				pickerButton = button;
 				eeX.qeW info = new eeX.qeW(Editor.Client, false, true);
 				info.XUJh(new global::Quaratia.Geometry.Vector2D(0.0, 20.0));
-				info.mUJ6(PickerButton);
-				info.RU2N(true);
+				info.Owner = PickerButton;
+				info.CloseOnClickOutside = true;
 				popupInfo = info;
 				// Both the click event and the second event open the same popup.
 				PickerButton.GOLJ(new EventHandler<b14t.c14w>(ShowPopup));
@@ -214,7 +214,7 @@ namespace YgcR
 			private void ShowPopup(object sender, EventArgs e)
 			{
 				// The popup is shown only when jUJA returns true.
-				if (Info.jUJA())
+				if (Info.IsSettled)
 				{
 					Host.BeginDrag(Info);
 				}

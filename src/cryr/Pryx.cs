@@ -62,14 +62,14 @@ namespace cryr
                 JU8a.Popup popup = new JU8a.Popup(false);
                 popup.Content = overflowPanel;
                 popup.sUpf = true;
-                popup.RU2N(true);
+                popup.CloseOnClickOutside = true;
                 overflowPopup = popup;
 
                 // Subscribed once, at creation, so the more button's pressed state follows the
                 // popup's visibility without duplicate handlers.
-                overflowPopup.HU2n(new EventHandler(OnOverflowPopupVisibleChanged));
+                overflowPopup.VisibleChanged += new EventHandler(OnOverflowPopupVisibleChanged);
             }
-            else if (!overflowPopup.jUJA())
+            else if (!overflowPopup.IsSettled)
             {
                 return;
             }

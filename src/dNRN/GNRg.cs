@@ -64,7 +64,7 @@ namespace dNRN
             this.TNR3(this.actionPart.Action);
             this.Diagram = d;
             this.UNR4(true);
-            this.FNa2().HU2n(new EventHandler(this.OnPopupVisibleChanged));
+            this.FNa2().VisibleChanged += new EventHandler(this.OnPopupVisibleChanged);
             this.FNa2().AU2B(false);
             this.Client = client;
         }

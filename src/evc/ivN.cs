@@ -93,7 +93,7 @@ namespace evc
             pvj = panel;
 
             ValueChanged += new System.EventHandler(base_ValueChanged);
-            HU2n(new System.EventHandler(Sfx));
+            VisibleChanged += new System.EventHandler(Sfx);
             pvj.yOjF(new System.EventHandler<p18b>(YQp));
             Content = pvj;
 
@@ -132,7 +132,7 @@ namespace evc
             wv9.n5C(new System.EventHandler<N15m<qAlB>>(OnFillSelected));
             wv9.a4c(new System.EventHandler(OnColorChanged));
             wv9.j5P(new System.EventHandler<N15m<qAlB>>(OnFillSelected));
-            wv9.y5f().HU2n(new System.EventHandler(OnColorPopupVisibleChanged));
+            wv9.y5f().VisibleChanged += new System.EventHandler(OnColorPopupVisibleChanged);
             wv9.y5f().rU2W(new System.EventHandler(OnColorPopupChanged));
 
             // Blur is held to the range 0 to 200. The offset and spread boxes get no bounds here.

@@ -211,7 +211,7 @@ namespace frvO
             hOM0.wOMe panel = crnM(preview, drdx, repeatOptions.RepeatComboBox);
             JU8a.Popup popup = new JU8a.Popup(true);
             popup.Content = panel;
-            popup.RU2N(true);
+            popup.CloseOnClickOutside = true;
             // The preview stores the popup in Info, linking the two.
             jrdr.Info = popup;
             Xrdg = new Qv5.bvP(pU1q.HU1M.image_fill, popup, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, "", false);
@@ -233,6 +233,6 @@ namespace frvO
         }
 
         private void srns(object sender, System.EventArgs e)
-        { if (qre4.jUJA()) qre4.Show(); }
+        { if (qre4.IsSettled) qre4.Show(); }
     }
 }

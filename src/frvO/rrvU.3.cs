@@ -155,7 +155,7 @@ namespace frvO
             grid.WOFX(new XOFN.YOFg[] { title, new XOFN.YOFg(), patternRow, visibilityRow });
             popupContent.vOFS(grid, true);
             var popup = new JU8a.Popup(true);
-            popup.RU2N(true);
+            popup.CloseOnClickOutside = true;
             popup.Owner = optionsButton;
             // Offsetting by the button's height places the popup just below the button rather than
             // on top of it. The height is read here, so the button size must already be set.
@@ -225,7 +225,7 @@ namespace frvO
             popupContent.VerticalAlignment = LayoutAlignment.Fit;
             popupContent.vOFS(popupPanel, true);
             var popup = new JU8a.Popup(true);
-            popup.RU2N(true);
+            popup.CloseOnClickOutside = true;
             popup.Owner = menuButton;
             popup.Position = new global::Quaratia.Geometry.Vector2D(0.0, menuButton.Height);
             popup.Content = popupContent;
@@ -244,7 +244,7 @@ namespace frvO
         private void ShowBorderOptions()
         {
             // If Are8.jUJA returns false, nothing is refreshed and the popup is not shown.
-            if (!Are8.jUJA())
+            if (!Are8.IsSettled)
                 return;
             // The pattern and visibility controls are loaded from the controller's current style
             // before the popup opens. This way they show the current values instead of whatever

@@ -182,7 +182,7 @@ namespace iNcD
             optionsPanel.WOFX(new YOFg[] { header, visibilityRow });
             popupContent.vOFS(optionsPanel, true);
             var popup = new Popup(true);
-            popup.RU2N(true);
+            popup.CloseOnClickOutside = true;
             popup.Owner = overflowButton;
             // The popup's offset is the button's height at this moment, 20, so it opens just below
             // the button. The button's size must be set before this line.
@@ -202,7 +202,7 @@ namespace iNcD
             // click otherwise does nothing.
             if (CO95())
             {
-                if (borderOptionsPopup.jUJA())
+                if (borderOptionsPopup.IsSettled)
                 {
                     borderOptionsPopup.Show();
                 }
@@ -252,7 +252,7 @@ namespace iNcD
         private void CreateImageFillButton()
         {
             var popup = new Popup(true);
-            popup.RU2N(true);
+            popup.CloseOnClickOutside = true;
             imageFillButton = new bvP(pU1q.HU1M.image_fill, popup, ControlSize.RegularWide, ControlContext.Panel, "", false);
         }
 

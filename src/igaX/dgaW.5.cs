@@ -272,7 +272,7 @@ namespace igaX
       // Places the popup at the control's right edge and shifts it up by the panel height plus 2,
       // so it sits above the thumbnail.
       popup.Position = new global::Quaratia.Geometry.Vector2D(control.Width, -panel.Height - 2.0);
-      popup.RU8z(true);
+      popup.IsDetached = true;
       popup.AU2B(false);
       control.XOF4(popup);
       // Marks that a preview is showing, so mouse-leave and similar handlers know to close it and

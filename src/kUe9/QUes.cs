@@ -25,14 +25,14 @@ namespace kUe9
 			JU8a.Popup popup = new JU8a.Popup(true);
 			popup.sUpf = true;
 			popup.CloseOnClickOutside = true;
-			popup.RU8z(true);
+			popup.IsDetached = true;
 			popup.EU29(true);
 			popup.Opacity = BAW8.BoundingBox.Zero;
 			popup.Content = this;
 			// fUpm is the inverse of isFlat. OnPaint draws the shadow and background only when the
 			// callout is not flat.
 			popup.fUpm = !this.isFlat;
-			popup.RU2N(true);
+			popup.CloseOnClickOutside = true;
 			this.BUeZ = popup;
 			this.WUet().XOHX(new EventHandler(this.OnTargetChanged));
 			this.BUeZ.XU2m(new EventHandler(this.OnPopupChanged));

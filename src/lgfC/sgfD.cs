@@ -90,7 +90,7 @@ namespace lgfC {
         public void Show(global::Quaratia.Geometry.Vector2D location = default)
         {
             // Nothing is shown when this check returns false.
-            if (!mgfR.jUJA())
+            if (!mgfR.IsSettled)
             {
                 return;
             }

@@ -603,13 +603,13 @@ namespace sgwh
             {
                 EVAQ = new NNkE(iVAm, OwnerNode().Client, OwnerNode());
                 EVAQ.gNkN(220.0);
-                EVAQ.FNa2().HU2n(new EventHandler(OnPopupVisibleChanged));
+                EVAQ.FNa2().VisibleChanged += new EventHandler(OnPopupVisibleChanged);
             }
             private void CreateFunctionPopup()
             {
                 NVAo = new GNRg(iVAm, OwnerNode(), OwnerNode().Diagram, OwnerNode().Client);
                 NVAo.gNkN(220.0);
-                NVAo.FNa2().HU2n(new EventHandler(OnPopupVisibleChanged));
+                NVAo.FNa2().VisibleChanged += new EventHandler(OnPopupVisibleChanged);
             }
             private void OnPopupVisibleChanged(object a, EventArgs b)
             {

@@ -43,7 +43,7 @@ namespace tgPu {
 		public ngPS(rVnT.aVnH client) {
 			dLvA.DLvO.MTTr();
 			this.client = client;
-			this.cU05.HU2n(OnPanelVisibleChanged);
+			this.cU05.VisibleChanged += OnPanelVisibleChanged;
 			((AppUI.IAppWindow)Client.KLnS()).SizeChanged += OnClientSizeChanged;
 			CreateSteps();
 			layoutGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy, iU02.GridSize.Fixed(200, double.MinValue), iU02.GridSize.VUWy).iUWR(iU02.GridSize.PUWI).KO99(new BAW8.BoundingBox(0, 0, 0, 0));
@@ -331,7 +331,7 @@ namespace tgPu {
 			// the previous one before this point.
 			calloutPopup = new ug5U.og51(text, shape);
 			calloutPopup.cU05.bU2U(Client.KLnS());
-			calloutPopup.cU05.mUJ6(target);
+			calloutPopup.cU05.Owner = target;
 			calloutPopup.Show(target.uOFt(target.Location + GetCalloutOffset(currentStep)));
 		}
 
@@ -345,7 +345,7 @@ namespace tgPu {
 			}
 
 			if (calloutPopup.Visible) {
-				XOFN.YOFg target = calloutPopup.cU05.zUJR();
+				XOFN.YOFg target = calloutPopup.cU05.Owner;
 				calloutPopup.cU05.XUJh(target.uOFt(target.Location + GetCalloutOffset(currentStep)));
 			}
 		}

@@ -516,7 +516,7 @@ namespace uNQD
 				popup.cU05.AUJf(Quaratia.Platform.StartupLocationMode.BottomRightOwner);
 				// A further 10 is taken off both axes, so the popup keeps a small gap from the
 				// corner.
-				popup.cU05.cUpM = new global::Quaratia.Geometry.Vector2D(offsetX - 10d, -10d);
+				popup.cU05.Anchor = new global::Quaratia.Geometry.Vector2D(offsetX - 10d, -10d);
 			}
 			catch
 			{
@@ -527,7 +527,7 @@ namespace uNQD
 				double x2 = location.X;
 				double y = 10d;
 				location = TNUd().Location;
-				startup.cUpM = new global::Quaratia.Geometry.Vector2D(x2, y - location.Y);
+				startup.Anchor = new global::Quaratia.Geometry.Vector2D(x2, y - location.Y);
 			}
 			// Only one popup is shown at a time; the earlier one is hidden before the new one is
 			// kept.

@@ -51,7 +51,7 @@ namespace vrTi
             dLvA.DLvO.MTTr();
             Popup newPopup = new Popup(prune: true);
             newPopup.sUpf = true;
-            newPopup.RU2N(value: false);
+            newPopup.CloseOnClickOutside = false;
             newPopup.fUpm = true;
             newPopup.EU29(value: true);
             newPopup.AU2B(value: false);

@@ -176,7 +176,7 @@ namespace wNRh
 
             // iLab runs on each popup visibility change so it can sync the tree selection and
             // return focus to the textbox.
-            FNa2().HU2n(iLab);
+            FNa2().VisibleChanged += iLab;
 
             if (!delayInit)
                 SNRo();
@@ -464,8 +464,8 @@ namespace wNRh
 
         public override void CLlL()
         {
-            // Nothing is laid out or shown unless FNa2().jUJA() is true.
-            if (!FNa2().jUJA())
+            // Nothing is laid out or shown unless FNa2().IsSettled is true.
+            if (!FNa2().IsSettled)
                 return;
 
             // The first show builds the content lazily and then applies the stored settings, in
@@ -490,16 +490,16 @@ namespace wNRh
             WUWq.GridDefinition content = rNkU.Content;
             double? width = aNkg();
             // Without an explicit width the content is at least 210 wide, or wider to match
-            // FNa2().zUJR().Width.
-            content.Size = new global::Geometry.Size2D(width.HasValue ? width.GetValueOrDefault() : Math.Max(FNa2().zUJR().Width, 210d), height);
+            // FNa2().Owner.Width.
+            content.Size = new global::Geometry.Size2D(width.HasValue ? width.GetValueOrDefault() : Math.Max(FNa2().Owner.Width, 210d), height);
 
-            // The difference between FNa2().zUJR().Width and the content width is used as the
+            // The difference between FNa2().Owner.Width and the content width is used as the
             // first coordinate passed to XUJh.
             if (ShouldResizePopup())
             {
                 FNa2().XUJh(new global::Quaratia.Geometry.Vector2D(
-                    FNa2().zUJR().Width - rNkU.Content.Size.Width,
-                    FNa2().zUJR().Height));
+                    FNa2().Owner.Width - rNkU.Content.Size.Width,
+                    FNa2().Owner.Height));
             }
 
             FNa2().Show();

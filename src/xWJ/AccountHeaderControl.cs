@@ -136,14 +136,14 @@ namespace xWJ
 				return;
 			}
 			// One menu instance is shared by every AccountHeaderControl. Once it exists, a click
-			// goes on only when jUJA() returns true.
+			// goes on only when IsSettled returns true.
 			if (accountMenu == null)
 			{
 				Popup menu = new Popup(true);
-				menu.RU8z(true);
+				menu.IsDetached = true;
 				accountMenu = menu;
 			}
-			else if (!accountMenu.jUJA())
+			else if (!accountMenu.IsSettled)
 			{
 				return;
 			}

@@ -346,7 +346,7 @@ namespace yrEC
             ColorTool().Exit(DiagramEditor);
             foreach (var picker in colorPickers.Values)
             {
-                if (picker.y5f().vUJ5() != null)
+                if (picker.y5f().Content != null)
                 {
                     picker.lP2();
                 }
@@ -2272,7 +2272,7 @@ namespace yrEC
 
             JU8a.Popup menu = new JU8a.Popup(true);
             menu.Content = menuContent;
-            menu.RU2N(true);
+            menu.CloseOnClickOutside = true;
 
             jv7.avk button = new jv7.avk(pU1q.HU1M.overflow_icon, menu, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Panel, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56028)), false);
             button.JOyk(false);

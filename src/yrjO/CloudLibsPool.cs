@@ -56,7 +56,7 @@ namespace yrjO
 			yUsD.YUs7.XUTB(new wUsS.MUsZ(this.OnLoginChanged));
 			this.nOxT(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(52412)));
 			this.DOr8(Quaratia.Platform.ControlSize.Regular);
-			this.uOrP().cUpM = new global::Quaratia.Geometry.Vector2D(0.0, 0.0);
+			this.uOrP().Anchor = new global::Quaratia.Geometry.Vector2D(0.0, 0.0);
 		}
 
 		private void OnLoginChanged(object sender, yUsK.uUsu e)

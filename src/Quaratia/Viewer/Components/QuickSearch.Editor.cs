@@ -244,12 +244,12 @@ namespace Quaratia.Viewer.Components {
         }
 
         JU8a.Popup host = new JU8a.Popup(true);
-        host.RU2N(true);
+        host.CloseOnClickOutside = true;
         host.Position = new global::Quaratia.Geometry.Vector2D(0d, anchor.Height);
         host.Owner = anchor;
         host.Content = this;
         PopupHost = host;
-        PopupHost.HU2n(OnPopupVisibleChanged);
+        PopupHost.VisibleChanged += OnPopupVisibleChanged;
         OOsG(true);
       }
 
@@ -306,7 +306,7 @@ namespace Quaratia.Viewer.Components {
       /// </summary>
       public void ShowPopup(rVnT.aVnH projectModel) {
         LoadPages(projectModel);
-        if (!PopupHost.jUJA()) {
+        if (!PopupHost.IsSettled) {
           return;
         }
 
@@ -326,7 +326,7 @@ namespace Quaratia.Viewer.Components {
           extraHeight += 26;
         }
 
-        Size = new global::Geometry.Size2D(System.Math.Max(PopupHost.zUJR().Width, 210d), System.Math.Min(PageTree.Cuv() + extraHeight, 400));
+        Size = new global::Geometry.Size2D(System.Math.Max(PopupHost.Owner.Width, 210d), System.Math.Min(PageTree.Cuv() + extraHeight, 400));
         PopupHost.Show();
         SearchBox.rLSC();
       }
