@@ -38,7 +38,7 @@ namespace AHf
 			resetLink = link;
 
 			Htz.utm toggle = new Htz.utm(hVv.VV2.DT1g(wxDc.FxDB.bJku(31938)), Quaratia.Platform.ControlSize.Regular, true, false, false, true);
-			toggle.Ns84(true);
+			toggle.SetShown(true);
 			enabledSwitch = toggle;
 			enabledSwitch.Av6m(OnValueChanged);
 

@@ -282,7 +282,7 @@ namespace AyE
 				{
 					// Builds the page link as the node's name plus ".htm"; an empty id gives empty
 					// text.
-					linkTextBox.Text = ((xuz.Rum)GetPageTree().QFi()).AC6u().rmhH()+".htm";
+					linkTextBox.Text = ((xuz.Rum)GetPageTree().GetSelectedItem()).AC6u().rmhH()+".htm";
 				}
 				else
 				{

@@ -62,7 +62,7 @@ namespace Bay
             // exactly one node remains selected, namely the successor picked during the delete.
             if (DiagramEditor.QML3() == diagram && Wgh.zgc.Count((object)nFk()) == 1)
             {
-                Kai focusedState = QFi() as Kai;
+                Kai focusedState = GetSelectedItem() as Kai;
                 if (focusedState != null)
                 {
                     DiagramEditor.LMpq().kyqb(focusedState.ztHX());
@@ -224,9 +224,9 @@ namespace Bay
 
         protected override void SelectAll()
         {
-            if (Wgh.zgc.PTqx<tQX.ElementBase>(nFk()) && QFi().DCPw() != null)
+            if (Wgh.zgc.PTqx<tQX.ElementBase>(nFk()) && GetSelectedItem().DCPw() != null)
             {
-                bC25(Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(QFi().DCPw().DNJ(), (tQX.ElementBase node) => node.RmsZ())));
+                bC25(Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(GetSelectedItem().DCPw().DNJ(), (tQX.ElementBase node) => node.RmsZ())));
             }
         }
 

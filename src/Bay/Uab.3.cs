@@ -204,7 +204,7 @@ namespace Bay
         public void St93()
         {
             // Nothing to toggle when nothing is selected and there is no current item.
-            if (Wgh.zgc.PTqx<Guid>(this.xFQ()) && this.QFi() == null)
+            if (Wgh.zgc.PTqx<Guid>(this.xFQ()) && this.GetSelectedItem() == null)
             {
                 return;
             }
@@ -259,7 +259,7 @@ namespace Bay
 
             // If the current item is hidden after collapsing, clear the selection so no invisible
             // node stays selected.
-            if (this.QFi() != null && this.m9P(this.QFi()) < 0)
+            if (this.GetSelectedItem() != null && this.m9P(this.GetSelectedItem()) < 0)
             {
                 this.LC2a();
                 this.NFg(null);
@@ -270,17 +270,17 @@ namespace Bay
 
         private void Et91()
         {
-            if (this.QFi() == null)
+            if (this.GetSelectedItem() == null)
             {
                 return;
             }
-            if (this.m9P(this.QFi()) >= 0)
+            if (this.m9P(this.GetSelectedItem()) >= 0)
             {
                 return;
             }
             // Walk up the ancestors until one is visible, collecting the collapsed ones on the
             // way. For a path A>B>C with only A visible, the list becomes [B, A].
-            TreeViewItem treeNode_ = this.QFi().DCPw();
+            TreeViewItem treeNode_ = this.GetSelectedItem().DCPw();
             if (!treeNode_.BCRt())
             {
                 this.MtHD.Add(treeNode_);

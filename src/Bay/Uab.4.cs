@@ -233,7 +233,7 @@ namespace Bay
             base.QCRL();
             Et91();
             Host.rsFz(new global::Geometry.Vector2D(0d, scrollPosition.Y));
-            TH0(QFi());
+            TH0(GetSelectedItem());
             WtdU();
             Host.HsVB();
             ctde();

@@ -73,13 +73,13 @@ namespace Bay
             using (RUk.lUN.kTWc(new ugr.Callback<bool>(zt9c), ptHk))
             {
                 Et91();
-                if (QFi() != null && !mHv(QFi()))
+                if (GetSelectedItem() != null && !mHv(GetSelectedItem()))
                 {
                     zHT();
                 }
                 // ftdn(..., false) keeps only nodes whose Diagram differs from the open diagram.
                 List<YJv.oJ2> allNodes = ftdn(nFk(), false);
-                kaM.Kai panel = QFi() as kaM.Kai;
+                kaM.Kai panel = GetSelectedItem() as kaM.Kai;
                 if (panel != null)
                 {
                     List<YJv.oJ2> states = Wgh.zgc.ITqD<YJv.oJ2>(PtdN(panel));
@@ -90,7 +90,7 @@ namespace Bay
                         allNodes = states;
                     }
                 }
-                else if (QFi() is haR.za6)
+                else if (GetSelectedItem() is haR.za6)
                 {
                     DiagramEditor.eM6m(DiagramEditor.Diagram, null);
                 }

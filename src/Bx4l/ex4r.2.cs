@@ -819,7 +819,7 @@ namespace Bx4l
         {
             Ix4t paragraph = GetCaretParagraph();
             SharpDX.DirectWrite.TextLayout1 layout = paragraph.Layout;
-            mx4g position = GetCaret() + caretShift;
+            mx4g position = GetCaret();
             SharpDX.DirectWrite.HitTestMetrics metrics = layout.HitTestTextPosition(position.Location, false, out float x, out float y);
             float lineOffset = GetLineOffset(y, paragraph);
             // The list indent moves the caret past a bullet or number.
@@ -897,11 +897,6 @@ namespace Bx4l
             {
                 leftDown = true;
                 PlaceCaret(point, shift);
-            }
-            if (button == Quaratia.Platform.AxMouseButtons.Middle)
-            {
-                middleClickPoint = point;
-                middleDown = true;
             }
             if (button == Quaratia.Platform.AxMouseButtons.Right && !GetSelectionRects().Any(r => r.Contains(point * Scale)))
             {

@@ -207,7 +207,7 @@ namespace Bx4l
         }
 
         /// <summary>
-        /// Draws the selection, the composition underlines, the text bitmap and the caret over the
+        /// Draws the selection, the text bitmap and the caret over the
         /// host's frame. The bitmap is redrawn first when it is stale, without invalidating, since
         /// a frame is already being drawn.
         /// </summary>
@@ -230,24 +230,6 @@ namespace Bx4l
                     gxqi.Qxqy rect = selectionRect + origin;
                     rect -= new vxqL(scrollX * scale, 0.0);
                     graphics.tCym(GetSelectionColor().Pm7S(), rect.Intersection(bounds));
-                }
-                if (strikethroughRects != null)
-                {
-                    foreach (gxqi.Qxqy composed in strikethroughRects)
-                    {
-                        gxqi.Qxqy p = (composed + origin) - new vxqL(scrollX * scale, 0.0);
-                        p = p.Intersection(bounds);
-                        graphics.oCyy(new global::Strokes.StrokePen(GetCaretColor().WithAlpha(204), 2.0), p.Left + 1.0, p.Bottom, p.Right - 1.0, p.Bottom);
-                    }
-                }
-                if (underlineRects != null)
-                {
-                    foreach (gxqi.Qxqy composed in underlineRects)
-                    {
-                        gxqi.Qxqy p = (composed + origin) - new vxqL(scrollX * scale, 0.0);
-                        p = p.Intersection(bounds);
-                        graphics.oCyy(new global::Strokes.StrokePen(GetCaretColor().WithAlpha(204), 1.0), p.Left + 1.0, p.Bottom - 1.0, p.Right - 1.0, p.Bottom - 1.0);
-                    }
                 }
                 // The caret shows only with no selection and in the visible blink phase. In
                 // overwrite mode it is drawn under the text, otherwise over it.

@@ -139,10 +139,6 @@ namespace Bx4l
             {
                 leftDown = false;
             }
-            else if (button == Quaratia.Platform.AxMouseButtons.Middle)
-            {
-                middleDown = false;
-            }
             else if (button == Quaratia.Platform.AxMouseButtons.Right)
             {
                 leftDown = false;

@@ -26,8 +26,8 @@ namespace Bx4l
         private LineHeightOptions lineHeightOptions;
         private bool focused;
         private RichTextDocument data;
-        public LO1.jO5 caretTimer;
-        public bool caretVisible;
+        private LO1.jO5 caretTimer;
+        private bool caretVisible;
         private double scrollX;
         private List<gxqi.Qxqy> selectionRects;
         private gxqi.Qxqy caretRect;
@@ -38,8 +38,6 @@ namespace Bx4l
         private gxqi.Qxqy? clipRect;
         private vxqL location;
         private UxuM? size;
-        private vxqL originOffset;
-        private float rotation;
         private bool visible;
         private SharpDX.Direct2D1.DeviceContext deviceContext;
         private SharpDX.Direct2D1.Bitmap bitmap;
@@ -63,16 +61,8 @@ namespace Bx4l
         private List<Edit> redoStack;
         private readonly Events.WeakEvent<Cvq.gv7> keyReleased;
         private bool keyHandled;
-        public static readonly Quaratia.Constants.AxKeys[] navigationKeys;
         private bool dragging;
-        private int caretShift;
-        private bool pointerOver;
-        private bool restartCaretOnPaste;
-        private List<gxqi.Qxqy> strikethroughRects;
-        private List<gxqi.Qxqy> underlineRects;
-        private vxqL middleClickPoint;
         private bool leftDown;
-        private bool middleDown;
         private mx4g anchor;
         private int anchorShift;
         private mx4g caret;
@@ -89,14 +79,6 @@ namespace Bx4l
         private bool singleParagraph;
         private bool masked;
         private bool closing;
-
-        static ex4r()
-        {
-            navigationKeys = new[] {
-                Quaratia.Constants.AxKeys.Delete,
-                Quaratia.Constants.AxKeys.Left, Quaratia.Constants.AxKeys.Right, Quaratia.Constants.AxKeys.Up, Quaratia.Constants.AxKeys.Down, Quaratia.Constants.AxKeys.End, Quaratia.Constants.AxKeys.Escape, Quaratia.Constants.AxKeys.Home
-            };
-        }
 
         /// <summary>
         /// Starts with one empty paragraph, a zoom of 1, no explicit size and the caret at (0, 0).
@@ -134,19 +116,6 @@ namespace Bx4l
         private void SetPendingFormat(Qx4N.TextStyle value)
         {
             pendingFormat = value;
-        }
-
-        /// <summary>
-        /// Returns IntPtr.Zero when no host is attached.
-        /// </summary>
-        public nint GetHostHandle()
-        {
-            rxLf.IPanelRenderer panel = Host;
-            if (panel != null)
-            {
-                return panel.LCH9();
-            }
-            return IntPtr.Zero;
         }
 
         public LineHeightOptions GetLineHeightOptions()
@@ -292,31 +261,6 @@ namespace Bx4l
             return GetBounds().Intersection(Px4R.ControlScaleExtensions.AbsoluteRect(Host));
         }
 
-        public vxqL GetOriginOffset()
-        {
-            return originOffset;
-        }
-
-        /// <summary>
-        /// Rotation in radians; 90 degrees gives about 1.5708.
-        /// </summary>
-        public float GetRotationRadians()
-        {
-            return Rotation * 3.14159274f / 180f;
-        }
-
-        public float Rotation
-        {
-            get
-            {
-                return rotation;
-            }
-            set
-            {
-                rotation = value;
-            }
-        }
-
         public bool Visible
         {
             get
@@ -388,16 +332,11 @@ namespace Bx4l
         }
 
         /// <summary>
-        /// Handlers run first; the caret timer restarts after them only when restartCaretOnPaste
-        /// is set.
+        /// Raised before a paste; a handler that sets the value cancels it.
         /// </summary>
         public virtual void OnPasteRequested(h2J.VariableEventArgs e)
         {
             pasteRequested.Raise(this, e);
-            if (restartCaretOnPaste)
-            {
-                RestartCaret();
-            }
         }
 
         public void GBGK(EventHandler<UvM.vvi> handler)
@@ -408,11 +347,6 @@ namespace Bx4l
         public void GBGQ(EventHandler<UvM.vvi> handler)
         {
             requested.Remove(handler);
-        }
-
-        public virtual void OnRequested(UvM.vvi e)
-        {
-            requested.Raise(this, e);
         }
 
         public void yBGE(EventHandler handler)
@@ -480,11 +414,6 @@ namespace Bx4l
         public void MBG7(EventHandler handler)
         {
             formatChanged.Remove(handler);
-        }
-
-        public virtual void OnFormatChanged(EventArgs e)
-        {
-            formatChanged.Raise(this, e);
         }
 
         public void OBG8(EventHandler<S29.PointEventArgs> handler)
@@ -644,7 +573,7 @@ namespace Bx4l
         private double GetCharacterWidth()
         {
             SharpDX.DirectWrite.TextLayout1 layout = GetCaretParagraph().Layout;
-            mx4g position = GetCaret() + caretShift + 1;
+            mx4g position = GetCaret() + 1;
             layout.HitTestTextPosition(position.Location, false, out float right, out _);
             layout.HitTestTextPosition(Math.Max(position.Location - 1, 0), false, out float left, out _);
             return Math.Max((right - left) * Scale, (double)caretWidth);
@@ -832,13 +761,6 @@ namespace Bx4l
 
         public bool IsRecording() => pendingEdit != null;
 
-        public void BeginEdit(Ix4t paragraph)
-        {
-            Edit edit = new Edit();
-            edit.Begin(this, paragraph);
-            pendingEdit = edit;
-        }
-
         public void CommitEdit()
         {
             if (!IsRecording())
@@ -1023,13 +945,6 @@ namespace Bx4l
                 });
             }
 
-            public void Begin(ex4r editor, Ix4t startParagraph)
-            {
-                // A new edit drops whatever could be redone.
-                editor.redoStack.Clear();
-                scope = Open(editor, startParagraph);
-            }
-
             public void End()
             {
                 scope.Dispose();
@@ -1039,7 +954,7 @@ namespace Bx4l
 
         private enum SelectionMove
         {
-            None, Left, Right, Up, Down, LeftWord, RightWord, Home, End, First, Last, All, Range
+            None, Left, Right, First, Last, All, Range
         }
     }
 }

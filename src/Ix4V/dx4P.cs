@@ -6,9 +6,9 @@ using txLv;
 namespace Ix4V
 {
     /// <summary>
-    /// Tests of the single flags of a DxTextProps value and the text properties made from a font
-    /// or a text style (build C; build A's rqd1.DxTextPropsExtensions). Each test looks at one
-    /// bit, so other bits in the value do not change its result.
+    /// Tests and removal of the single flags of a DxTextProps value, and the text properties made
+    /// from a font or a text style (build C; build A's rqd1.DxTextPropsExtensions). Each test
+    /// looks at one bit, so other bits in the value do not change its result.
     /// </summary>
     public static class dx4P
     {
@@ -97,6 +97,118 @@ namespace Ix4V
         public static bool TextBaseline(this DxTextProps props)
         {
             return (props & DxTextProps.TextBaseline) != 0;
+        }
+
+        /// <summary>
+        /// The value without the flag of the font family name; every other bit is kept.
+        /// </summary>
+        public static DxTextProps vBIO(this DxTextProps props)
+        {
+            return props & ~DxTextProps.FontFamilyName;
+        }
+
+        /// <summary>
+        /// The value without the flag of the font size; every other bit is kept.
+        /// </summary>
+        public static DxTextProps IBIR(this DxTextProps props)
+        {
+            return props & ~DxTextProps.FontSize;
+        }
+
+        /// <summary>
+        /// The value without the flag of the font weight; every other bit is kept.
+        /// </summary>
+        public static DxTextProps xBIx(this DxTextProps props)
+        {
+            return props & ~DxTextProps.FontWeight;
+        }
+
+        /// <summary>
+        /// The value without the flag of the font stretch; every other bit is kept.
+        /// </summary>
+        public static DxTextProps VBIa(this DxTextProps props)
+        {
+            return props & ~DxTextProps.FontStretch;
+        }
+
+        /// <summary>
+        /// The value without the flag of the font style; every other bit is kept.
+        /// </summary>
+        public static DxTextProps RBIi(this DxTextProps props)
+        {
+            return props & ~DxTextProps.FontStyle;
+        }
+
+        /// <summary>
+        /// The value without the flag of the colour; every other bit is kept.
+        /// </summary>
+        public static DxTextProps FBIg(this DxTextProps props)
+        {
+            return props & ~DxTextProps.Color;
+        }
+
+        /// <summary>
+        /// The value without the flag of the hyperlink; every other bit is kept.
+        /// </summary>
+        public static DxTextProps sBIP(this DxTextProps props)
+        {
+            return props & ~DxTextProps.Hyperlink;
+        }
+
+        /// <summary>
+        /// The value without the flag of underlining; every other bit is kept.
+        /// </summary>
+        public static DxTextProps GBIk(this DxTextProps props)
+        {
+            return props & ~DxTextProps.HasUnderline;
+        }
+
+        /// <summary>
+        /// The value without the flag of striking through; every other bit is kept.
+        /// </summary>
+        public static DxTextProps ABI3(this DxTextProps props)
+        {
+            return props & ~DxTextProps.HasStrikethrough;
+        }
+
+        /// <summary>
+        /// The value without the flag of the character spacing; every other bit is kept.
+        /// </summary>
+        public static DxTextProps iBI1(this DxTextProps props)
+        {
+            return props & ~DxTextProps.CharacterSpacing;
+        }
+
+        /// <summary>
+        /// The value without the flag of the baseline; every other bit is kept.
+        /// </summary>
+        public static DxTextProps vBIK(this DxTextProps props)
+        {
+            return props & ~DxTextProps.TextBaseline;
+        }
+
+        /// <summary>
+        /// The value without the flag of the line spacing; every other bit is kept.
+        /// </summary>
+        public static DxTextProps cBIQ(this DxTextProps props)
+        {
+            return props & ~DxTextProps.LineSpacing;
+        }
+
+        /// <summary>
+        /// The value without the flag of the horizontal alignment; every other bit is kept.
+        /// </summary>
+        public static DxTextProps YBIE(this DxTextProps props)
+        {
+            return props & ~DxTextProps.HorizontalAlignment;
+        }
+
+        /// <summary>
+        /// The value without the flag of the list settings; every other bit is kept.
+        /// </summary>
+        public static DxTextProps cBIG(this DxTextProps props)
+        {
+            return props & ~DxTextProps.ListInfo;
         }
 
         /// <summary>

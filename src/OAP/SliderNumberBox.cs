@@ -50,7 +50,7 @@ namespace OAP
 			// The sliderFirst flag only swaps the order in which the two controls are added.
 			this.AddControls(sliderFirst ? new JnP[2] { Slider, NumberBox } : new JnP[2] { NumberBox, Slider });
 			NumberBox.LsZt(NumberBox_ValueChanged);
-			Slider.Ls9I(Slider_Stepped);
+			Slider.AddActiveChangedHandler(Slider_Stepped);
 			Slider.LostFocus += Slider_ValidationPerformed;
 			Slider.pvXv(Slider_ValueChanged);
 		}

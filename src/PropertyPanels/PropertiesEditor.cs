@@ -91,7 +91,7 @@ namespace PropertyPanels {
 		protected PropertiesEditor(ControlSize controlSize, double rowHeight = 120)
 			: base(true, 0, true, (IEnumerable<GnV.JnP>) null) {
 			var title = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-			title.Ns84(true);
+			title.SetShown(true);
 			title.Visible = false;
 			title.Font = norratra.HtN.Current.OvNJ().rm5E();
 			title.SetStyleName(wxDc.FxDB.bJku(137302));

@@ -199,7 +199,7 @@ namespace QuaratiaRP
             AATQ.QATo.gAbj(new EventHandler(OnAuthenticationChanged));
             TNUd().Shown += new EventHandler(OnDialogShown);
             TNUd().CNAt(new EventHandler<O155.J15P>(OnDialogClosing));
-            TNUd().SNAX(new EventHandler(OnDialogActivated));
+            TNUd().Loaded += new EventHandler(OnDialogActivated);
             yUsD.YUs7.WUTY(new wUsS.MUsZ(UpdatedLicenseInfoCallback));
             Client = null;
             StopPollTimer();

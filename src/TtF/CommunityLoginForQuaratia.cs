@@ -137,7 +137,7 @@ namespace TtF
 							{
 								queryStringCollection[FxDB.bJku(50978)] = shortcut;
 								queryStringCollection[FxDB.bJku(53662)] = id.ToString();
-								result = Rws.qs5w<SsoResponse>(FxDB.bJku(557378), queryStringCollection, loginResponse, FxDB.bJku(395946), false, false, true, null, false, null);
+								result = Rws.SendApiRequest<SsoResponse>(FxDB.bJku(557378), queryStringCollection, loginResponse, FxDB.bJku(395946), false, false, true, null, false, null);
 							}
 							else
 							{
@@ -146,7 +146,7 @@ namespace TtF
 						}
 						else
 						{
-							result = Rws.qs5w<SsoResponse>(FxDB.bJku(557428), queryStringCollection, loginResponse, FxDB.bJku(395946), false, false, true, null, false, null);
+							result = Rws.SendApiRequest<SsoResponse>(FxDB.bJku(557428), queryStringCollection, loginResponse, FxDB.bJku(395946), false, false, true, null, false, null);
 						}
 
 						// Any failure or empty payload leaves the session and cache unchanged.

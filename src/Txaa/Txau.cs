@@ -32,6 +32,10 @@ namespace Txaa
 			this.TWa8 = matrix;
 		}
 
+		private Txau(Kxaq.nxa7 parent) : base(parent)
+		{
+		}
+
 		protected override string lChS()
 		{
 			return string.Format(CultureInfo.InvariantCulture, wxDc.FxDB.bJku(534156), Array.Empty<object>());

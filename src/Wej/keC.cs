@@ -1184,9 +1184,9 @@ namespace Wej
         [System.Runtime.CompilerServices.SpecialName]
         public bool xyCY()
         {
-            // QFi is cast to oeu.Ceq with no type check, so every row must be that type. A null
+            // GetSelectedItem is cast to oeu.Ceq with no type check, so every row must be that type. A null
             // selection gives false.
-            oeu.Ceq node = (oeu.Ceq)QFi();
+            oeu.Ceq node = (oeu.Ceq)GetSelectedItem();
             if (node != null && node.tCSF())
             {
                 return true;

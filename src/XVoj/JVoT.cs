@@ -64,10 +64,10 @@ namespace XVoj
 			result.dialogInfo = (TNOc.DialogControl)info;
 			// The stored dialog size is in logical units and is multiplied by ContentScale to get
 			// pixels.
-			global::Geometry.Size2D size = ((TNOc.DialogControl)info).NNOw() * result.ContentScale;
+			global::Geometry.Size2D size = ((TNOc.DialogControl)info).InitialSize * result.ContentScale;
 			result.Size = oqVl.KqVK.cqVk(size);
 			result.Init(false, size);
-			((TNOc.DialogControl)info).hNOf(result);
+			((TNOc.DialogControl)info).SizeHost = result;
 			return result;
 		}
 

@@ -213,7 +213,7 @@ namespace YgcR
 
 			private void ShowPopup(object sender, EventArgs e)
 			{
-				// The popup is shown only when jUJA returns true.
+				// The popup is shown only when IsSettled is true.
 				if (Info.IsSettled)
 				{
 					Host.BeginDrag(Info);

@@ -50,7 +50,7 @@ namespace YruF
                 package .tOas (new EventHandler (OnPackageChanged));
                 // The panel handler is attached only while a package is set, alongside the package
                 // handler.
-                GetPanel ().HU2n (new EventHandler (OnPanelVisibleChanged));
+                GetPanel ().VisibleChanged += new EventHandler (OnPanelVisibleChanged);
             }
         }
 
@@ -58,7 +58,7 @@ namespace YruF
         {
             DLvO.MTTr ();
             Popup newPanel = new Popup (true);
-            newPanel.RU8z (true);
+            newPanel.IsDetached = true;
             panel = newPanel;
             qC6 (1);
             YCO (true);
@@ -138,7 +138,7 @@ namespace YruF
                 return;
             }
             // The content is created and set before the layout is computed and the panel is shown.
-            if (!GetPanel ().jUJA ()) {
+            if (!GetPanel ().IsSettled) {
                 return;
             }
             nCS ().Cu9 (this);

@@ -47,7 +47,7 @@ namespace cH0
             // The trailing control is optional; only BuildWideLayout places it in the grid.
             if (trailingControl != null)
             {
-                trailingControl.Ns84(true);
+                trailingControl.SetShown(true);
             }
             enabledToggle = new Htz.utm(VV2.DT1g(wxDc.FxDB.bJku(31826)), Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             enabledToggle.Av6m(OnInputChanged);

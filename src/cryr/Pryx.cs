@@ -53,7 +53,7 @@ namespace cryr
 
         /// <summary>
         /// Builds the overflow popup on the first click and reuses it after that. If it exists but
-        /// jUJA is false, the click is ignored and the popup is not repositioned.
+        /// IsSettled is false, the click is ignored and the popup is not repositioned.
         /// </summary>
         void OnMoreButtonClick(object sender, b14t.c14w e)
         {

@@ -90,7 +90,7 @@ namespace eVhz
 
         private static void OnDialogShown(object sender, object e)
         {
-            DialogMap.GetKeyFromValue(sender as XVoj.JVoT).CNOO(EventArgs.Empty);
+            DialogMap.GetKeyFromValue(sender as XVoj.JVoT).OnShown(EventArgs.Empty);
         }
 
         public void ELlD(TNOc.DialogControl optionsWrapper, global::Quaratia.Geometry.Vector2D location)
@@ -135,7 +135,7 @@ namespace eVhz
         private static void OnDialogActivated(object s, object e)
         {
             var dialog = s as XVoj.JVoT;
-            DialogMap.GetKeyFromValue(dialog).VNOU(EventArgs.Empty);
+            DialogMap.GetKeyFromValue(dialog).OnLoaded(EventArgs.Empty);
         }
 
         /// <summary>
@@ -147,8 +147,8 @@ namespace eVhz
             var dialog = s as XVoj.JVoT;
             var k = DialogMap.GetKeyFromValue(dialog);
             k.SetKind(dialog.Rect / dialog.ContentScale);
-            if (k.cNAF() == DialogMode.PackageEdit)
-                ((pl4.pl5)(object)k.pNOl()).JLXP().Uln((O155.J15P)e);
+            if (k.ShowMode == DialogMode.PackageEdit)
+                ((pl4.pl5)(object)k.View).JLXP().Uln((O155.J15P)e);
             else
                 k.CLle((O155.J15P)e);
 
@@ -175,7 +175,7 @@ namespace eVhz
             if (k == null)
                 return;
 
-            k.TNOM(e as EventArgs);
+            k.OnClosed(e as EventArgs);
         }
 
         /// <summary>

@@ -213,7 +213,7 @@ namespace fQd
 
         public void zHT()
         {
-            TH0(QFi());
+            TH0(GetSelectedItem());
         }
 
         protected internal void TH0(tQX.ElementBase item)

@@ -243,7 +243,7 @@ namespace frvO
 
         private void ShowBorderOptions()
         {
-            // If Are8.jUJA returns false, nothing is refreshed and the popup is not shown.
+            // If Are8.IsSettled is false, nothing is refreshed and the popup is not shown.
             if (!Are8.IsSettled)
                 return;
             // The pattern and visibility controls are loaded from the controller's current style

@@ -53,7 +53,7 @@ namespace hGS
         {
             // Every registered editor is pointed at the same current target before the base
             // refresh runs, so all editors show one selection.
-            SetEditorTargets((T)uMIE().QFi());
+            SetEditorTargets((T)uMIE().GetSelectedItem());
             base.UpdateEditors();
         }
 

@@ -700,8 +700,8 @@ namespace hus {
 			o.KsEv(LCDl());
 			o.msQ7(context);
 			o.fsEn(new EventHandler(OnAspectLockButtonChanged));
-			FtKl().Ls9I(new EventHandler(dtKs));
-			mtKb().Ls9I(new EventHandler(dtKs));
+			FtKl().AddActiveChangedHandler(new EventHandler(dtKs));
+			mtKb().AddActiveChangedHandler(new EventHandler(dtKs));
 			// Lock is enabled only when both the width and height boxes are enabled.
 			o.SetActive(FtKl().IsEffectivelyActive() ? mtKb().IsEffectivelyActive() : false);
 			return o;

@@ -198,7 +198,7 @@ namespace iNcD
 
         private void OnBorderOptionsClick(object sender, EventArgs e)
         {
-            // The popup opens only when CO95 passes and the popup itself reports jUJA as true; a
+            // The popup opens only when CO95 passes and the popup itself reports IsSettled as true; a
             // click otherwise does nothing.
             if (CO95())
             {

@@ -35,13 +35,13 @@ namespace mNMR
         {
             if (!expanded)
             {
-                this.wNOB(new Size2D(150d, 100d));
-                this.GNOG(new Size2D(1000d, 100d));
+                this.MinimumSize = new Size2D(150d, 100d);
+                this.MaximumSize = new Size2D(1000d, 100d);
             }
             else
             {
-                this.wNOB(new Size2D(300d, 190d));
-                this.GNOG(new Size2D(1000d, 190d));
+                this.MinimumSize = new Size2D(300d, 190d);
+                this.MaximumSize = new Size2D(1000d, 190d);
             }
         }
 

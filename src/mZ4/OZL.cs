@@ -115,7 +115,7 @@ namespace mZ4 {
 
 			optionsGroup = new R02.d09();
 			optionsGroup.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146190 ) );
-			optionsGroup.Ns84( true );
+			optionsGroup.SetShown( true );
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList optionsRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			optionsRow.nshJ( new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit } );

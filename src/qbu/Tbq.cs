@@ -98,12 +98,12 @@ namespace qbu
 			_pinCheckBox.Av6m(OnPinClicked);
 			// A change on either panel or on the extra checkbox copies that control's state back
 			// into the pin checkbox, tying all of them to the pin setting.
-			_horizontalPanel.Ls9I(OnHorizontalPanelChanged);
+			_horizontalPanel.AddActiveChangedHandler(OnHorizontalPanelChanged);
 			_horizontalOffset.pvXv(OnHorizontalOffsetChanged);
-			_verticalPanel.Ls9I(OnVerticalPanelChanged);
+			_verticalPanel.AddActiveChangedHandler(OnVerticalPanelChanged);
 			_verticalOffset.pvXv(OnVerticalOffsetChanged);
 			_extraCheckBox.Av6m(OnExtraClicked);
-			_extraCheckBox.Ls9I(OnExtraChanged);
+			_extraCheckBox.AddActiveChangedHandler(OnExtraChanged);
 
 			// Children are added to each row before the row is placed in its parent, so each panel
 			// receives a fully built stack.

@@ -34,7 +34,7 @@ namespace sye {
 		}
 
 		private void OnValueChanged(object a, System.EventArgs b) {
-			HTZ.wT4 setter = (HTZ.wT4) uMIE().QFi();
+			HTZ.wT4 setter = (HTZ.wT4) uMIE().GetSelectedItem();
 			if (null == setter) {
 				return;
 			}
@@ -63,7 +63,7 @@ namespace sye {
 			targetPicker.Dhwn(Host);
 			targetPicker.lhwc(editorContext);
 			
-			LoadAction(uMIE().QFi());
+			LoadAction(uMIE().GetSelectedItem());
 
 			base.BC23(e);
 		}
@@ -152,7 +152,7 @@ namespace sye {
 		}
 
 		protected override void UpdateEditors() {
-			LoadAction(uMIE().QFi());
+			LoadAction(uMIE().GetSelectedItem());
 			
 			base.UpdateEditors();
 		}

@@ -449,7 +449,7 @@ namespace uTC
                 return;
             }
             IFe.lFK copy = dC68();
-            tQX.ElementBase selected = QFi();
+            tQX.ElementBase selected = GetSelectedItem();
             rhvf = new Hbg.AbU(copy, Client, selected == null ? Guid.Empty : selected.GetId(), Mh0j());
             using (wh07())
             {
@@ -496,7 +496,7 @@ namespace uTC
         [SpecialName]
         private Ou9.euE SelectedNode()
         {
-            return (Ou9.euE)QFi();
+            return (Ou9.euE)GetSelectedItem();
         }
 
         [SpecialName]
@@ -619,7 +619,7 @@ namespace uTC
             iFk.TreeMapNode added = copy.A01L(null, copy.Tree, copy.Tree.t0OU(), new IxEvent(copy.Vmsi(), a));
             DC6k(Dhvx(), copy, oldToNewIds, false);
             NFg(btDV(added));
-            kC4N(QFi());
+            kC4N(GetSelectedItem());
         }
 
         public void yh0E(Guid a)
@@ -646,7 +646,7 @@ namespace uTC
             iFk.TreeMapNode added = copy.A01L(null, copy.Tree, copy.Tree.t0OU(), raised);
             DC6k(Dhvx(), copy, oldToNewIds, false);
             NFg(btDV(added));
-            kC4N(QFi());
+            kC4N(GetSelectedItem());
         }
 
         public iFk.TreeMapNode Rh0I(IxEvent a)
@@ -673,7 +673,7 @@ namespace uTC
             DC6k(Dhvx(), copy, oldToNewIds, false);
             NFg(btDV(result));
             zHT();
-            kC4N(QFi());
+            kC4N(GetSelectedItem());
             return result;
         }
 
@@ -739,21 +739,21 @@ namespace uTC
             }
             // Deleting an info row removes the action info rather than tree nodes; selection moves
             // to the next row, else the previous row, else the parent, whichever is still present.
-            if (QFi() is aTy.HTb)
+            if (GetSelectedItem() is aTy.HTb)
             {
-                lCp.WCW actionNode = (lCp.WCW)QFi().DCPw();
+                lCp.WCW actionNode = (lCp.WCW)GetSelectedItem().DCPw();
                 Guid[] ids = Wgh.zgc.vTqL<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(nFk(), n => n.GetId()));
                 List<tQX.ElementBase> range = new List<tQX.ElementBase>();
-                range.Add(QFi().cNZ());
-                range.Add(QFi().hNb());
-                range.Add(QFi().DCPw());
+                range.Add(GetSelectedItem().cNZ());
+                range.Add(GetSelectedItem().hNb());
+                range.Add(GetSelectedItem().DCPw());
                 NFg(Wgh.zgc.RTqu<tQX.ElementBase>(Wgh.zgc.iTuS<tQX.ElementBase>(Wgh.zgc.ATuf<tQX.ElementBase>(range), nFk())));
                 actionNode.LhOc(ids);
                 return true;
             }
             // Event nodes cannot be deleted while the panel is locked or bound to a context;
             // returning false leaves the key unhandled.
-            if (phvw() && QFi() is YCI.PC1)
+            if (phvw() && GetSelectedItem() is YCI.PC1)
             {
                 return false;
             }
@@ -802,7 +802,7 @@ namespace uTC
 
         public override bool EditNode()
         {
-            if (!OCUj() || QFi() == null)
+            if (!OCUj() || GetSelectedItem() == null)
             {
                 return false;
             }
@@ -983,7 +983,7 @@ namespace uTC
                 case AxKeys.Escape:
                     if (!oCRB())
                     {
-                        aTy.HTb infoNode = QFi() as aTy.HTb;
+                        aTy.HTb infoNode = GetSelectedItem() as aTy.HTb;
                         // Escape on an info row that meets mCRX() closes it, calling tC49 or LhmM
                         // depending on chmy(), and marks the key as handled.
                         if (infoNode != null && infoNode.mCRX())
@@ -1155,7 +1155,7 @@ namespace uTC
             if (wC4J())
             {
                 GnV.JnP focused = Host.Js2G();
-                nQS.jQM current = q9i(QFi());
+                nQS.jQM current = q9i(GetSelectedItem());
                 // The selection is cleared when focus leaves the selected row and its children,
                 // but only if wC4J() allows it.
                 if (focused == null || (!ReferenceEquals(focused, current) && !focused.IsDescendantOf(current)))

@@ -61,7 +61,7 @@ namespace Editors.Options
         protected override jGp.oGD<sCy.HCb> MC6H(hdw.Xdn host)
         {
             Yiu.ziq editor = new Yiu.ziq(host);
-            editor.KtpZ((sCy.HCb)uMIE().QFi());
+            editor.KtpZ((sCy.HCb)uMIE().GetSelectedItem());
             editor.MinimumHeight = 115d;
             return editor;
         }
@@ -345,7 +345,7 @@ namespace Editors.Fading
         {
             LMGC(JbL.sbj.mMGk());
             vyt.Ayv editor = new vyt.Ayv(host, nMGZ());
-            editor.KtpZ((Models.Interactions.WindowsAndPanels.FadeWidgetActionModel)uMIE().QFi());
+            editor.KtpZ((Models.Interactions.WindowsAndPanels.FadeWidgetActionModel)uMIE().GetSelectedItem());
             if (editor.Itpl() != null)
                 editor.Itpl().ntp7().DefaultFadeAction = editor.Itpl().GetFadeAction();
             return editor;
@@ -377,7 +377,7 @@ namespace Editors.Moving
         {
             LMGC(JbL.sbj.mMGk());
             cyO.ly0 editor = new cyO.ly0(host, nMGZ());
-            editor.KtpZ((MoveWidgetActionViewModels.MoveWidgetActionViewModel)uMIE().QFi());
+            editor.KtpZ((MoveWidgetActionViewModels.MoveWidgetActionViewModel)uMIE().GetSelectedItem());
             return editor;
         }
 
@@ -400,7 +400,7 @@ namespace Editors.Moving
             if (Editor == null || !initialize)
                 return;
 
-            MoveWidgetActionViewModels.MoveWidgetActionViewModel moveAction = (MoveWidgetActionViewModels.MoveWidgetActionViewModel)uMIE().QFi();
+            MoveWidgetActionViewModels.MoveWidgetActionViewModel moveAction = (MoveWidgetActionViewModels.MoveWidgetActionViewModel)uMIE().GetSelectedItem();
             if (moveAction == null)
                 return;
 
