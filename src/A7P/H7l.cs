@@ -69,7 +69,7 @@ namespace A7P
         protected void othg()
         {
             Kthr = new hGr.jGI(Client);
-            Kthr.FtAp().GsdH(RzP);
+            Kthr.FtAp().MouseDown += RzP;
             Kthr.qtA6().WtG5().Bs2S(OnWidgetTreeMouseDown);
             Kthr.qtA6().jtG8().Et7q(OnTreeSelectionChanged);
             Kthr.LtjW(OnWidgetPanelChanged);

@@ -121,7 +121,7 @@ namespace AyE
 
 		public void pMog()
 		{
-			targetSelector.BM8i.qsDx();
+			targetSelector.BM8i.PerformClick();
 		}
 
 		private void OnConfigureClicked(object sender, C20.a2t e)
@@ -135,7 +135,7 @@ namespace AyE
 			editor.KtnH((VJc.ProjectDocument)owner.uCEn());
 			dialog.bCs0(false);
 			// Scope and text are written back only on OK; the editor is released either way.
-			if (dialog.TCsW() == Quaratia.Platform.AxDialogResult.OK)
+			if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
 			{
 				// Groups the scope and text updates under one trap, so the target is not reported
 				// as updated part-way through.

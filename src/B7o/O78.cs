@@ -78,6 +78,12 @@ namespace B7o
         /// </summary>
         public static IAppInformation Information { get; private set; }
 
+        /// <summary>The operating system the program runs on.</summary>
+        public static OS Gqyu()
+        {
+            return Information.MFAA();
+        }
+
         /// <summary>
         /// The argument must be the platform services object; the cast throws InvalidCastException
         /// for anything else.

@@ -84,7 +84,7 @@ namespace BRISANEX {
             handler.wCUo();
             handler.Editor = null;
             a.oMnz(handler);
-            a.lMXx(true);
+            a.SetEditable(true);
             a.AMXJ(true);
             a.WMSu(Kyax());
             a.xMni();

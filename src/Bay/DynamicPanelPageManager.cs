@@ -163,7 +163,7 @@ namespace Bay
                 this.Client.PCAU().V092(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
                 this.Client.mCvd(new EventHandler(this.yt9P));
                 this.Client.PCAU().Team.TvBu(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(this.OnTeamChanged));
-                this.DiagramEditor.DMz5(new EventHandler(this.mt9k));
+                this.DiagramEditor.RemoveHandlerOne(new EventHandler(this.mt9k));
                 this.DiagramEditor.wyws(new EventHandler(this.OnEditorChanged));
                 this.Client.DCA6().AddStateInOutline.Info.yW9G(new EventHandler(this.tt9g));
             }

@@ -60,7 +60,7 @@ namespace Bay
             Qt94();
             // The editor is refocused only when it was showing the deleted state's diagram and
             // exactly one node remains selected, namely the successor picked during the delete.
-            if (DiagramEditor.QML3() == diagram && Wgh.zgc.Count((object)nFk()) == 1)
+            if (DiagramEditor.GetActiveDiagram() == diagram && Wgh.zgc.Count((object)nFk()) == 1)
             {
                 Kai focusedState = GetSelectedItem() as Kai;
                 if (focusedState != null)

@@ -26,19 +26,19 @@ namespace Bay
                 bC25(Wgh.zgc.WTqS<Guid>(selectedPanel.CurrentPanelState.PackageId));
                 return;
             }
-            if (Wgh.zgc.PTqx<YJv.oJ2>(selection) || DiagramEditor.xMLI() == null)
+            if (Wgh.zgc.PTqx<YJv.oJ2>(selection) || DiagramEditor.GetOpenContainerWidget() == null)
             {
                 bC25(Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<YJv.oJ2, Guid>(DiagramEditor.Selection, ko.dur ?? (ko.dur = ko.duf.dve))));
                 return;
             }
-            if (DiagramEditor.LMLK() != null)
+            if (DiagramEditor.GetOpenDynamicPanel() != null)
             {
-                bC25(Wgh.zgc.WTqS<Guid>(DiagramEditor.LMLK().CurrentPanelState.PackageId));
+                bC25(Wgh.zgc.WTqS<Guid>(DiagramEditor.GetOpenDynamicPanel().CurrentPanelState.PackageId));
                 return;
             }
-            if (DiagramEditor.gMLG() != null)
+            if (DiagramEditor.GetOpenRepeater() != null)
             {
-                bC25(Wgh.zgc.WTqS<Guid>(DiagramEditor.gMLG().EmsJ()));
+                bC25(Wgh.zgc.WTqS<Guid>(DiagramEditor.GetOpenRepeater().EmsJ()));
             }
         }
         /// <summary>

@@ -122,7 +122,7 @@ namespace Bay
         {
             // When the nodes differ from what the diagram already holds, the diagram selection is
             // replaced; otherwise it is re-applied only if it holds a DynamicPanel.
-            if (!Wgh.zgc.LTqb<YJv.oJ2>(nodes, DiagramEditor.wMXp(), false))
+            if (!Wgh.zgc.LTqb<YJv.oJ2>(nodes, DiagramEditor.GetSelection(), false))
             {
                 if (OtHs() && !ktHc.CurrentPanelDiagram.A0wA())
                 {

@@ -106,7 +106,7 @@ namespace Bx4l
             }
             if (caretTimer == null)
             {
-                caretTimer = AppRuntime.AppHost.Services.BCl9("");
+                caretTimer = AppRuntime.AppHost.Services.BCl9();
                 caretTimer.KCGw(OnCaretTimer);
                 caretTimer.hCG7(blinkTime);
                 caretTimer.MCGT(true);

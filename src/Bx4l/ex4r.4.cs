@@ -44,10 +44,6 @@ namespace Bx4l
                     return false;
                 }
                 SB1c();
-                if (!IsFocused())
-                {
-                    TakeFocus();
-                }
                 Host.oCHf();
                 dragging = true;
                 return Press(local, button, (Control.ModifierKeys & Keys.Shift) != 0);

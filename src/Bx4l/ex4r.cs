@@ -896,10 +896,17 @@ namespace Bx4l
             ignoreTheme = value;
         }
 
+        /// <summary>
+        /// Gives the keyboard focus to the host's window and the editor focus to this editor.
+        /// </summary>
         public void SB1c()
         {
             rxLf.IPanelRenderer panel = Host;
             panel?.Root?.qBzg();
+            if (!IsFocused())
+            {
+                TakeFocus();
+            }
         }
 
         /// <summary>

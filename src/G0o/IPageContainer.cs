@@ -38,9 +38,9 @@ namespace G0o
                 return;
             }
             GnV.JnP current = rsTK();
-            // The current item is applied only when one exists and mCRX() is false; otherwise
+            // The current item is applied only when one exists and IsActive is false; otherwise
             // nothing changes.
-            if (current != null && !mCRX())
+            if (current != null && !IsActive)
             {
                 ks73(current, null);
                 // Copies the ksFi string value from the current item onto the first item of

@@ -20,7 +20,7 @@ namespace G0o
 			if (a.ivPu() == Quaratia.Constants.AxKeys.Tab || a.ivPu() == (Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.Shift))
 			{
 				GnV.JnP cell = rsTK();
-				bool editing = mCRX();
+				bool editing = IsActive;
 				bool moved = false;
 				// Cells other than V0H.TextLabel commit the typed text and stop without moving to
 				// another cell.
@@ -118,7 +118,7 @@ namespace G0o
 				a.RvPa(editing | moved);
 			}
 			// While editing, arrows and typing belong to the editor.
-			if (mCRX())
+			if (IsActive)
 			{
 				return;
 			}

@@ -186,9 +186,9 @@ namespace G0o
         private void RsMP(Gnl.Unr element)
         {
             element.MouseDown += new EventHandler<QvZ.Sv4>(PsM3);
-            element.osdD(new EventHandler<QvZ.Sv4>(NsM1));
+            element.MouseHover += new EventHandler<QvZ.Sv4>(NsM1);
             element.osDP(new EventHandler<C20.a2t>(CsMK));
-            element.osdK(new EventHandler<QvZ.Sv4>(SsMk));
+            element.MouseClick += new EventHandler<QvZ.Sv4>(SsMk);
         }
 
         private void SsMk(object sender, QvZ.Sv4 e)

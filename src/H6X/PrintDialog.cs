@@ -229,7 +229,7 @@ namespace H6X
             if (e.ivPu() == Quaratia.Constants.AxKeys.Enter)
             {
                 e.RvPa(true);
-                _printButton.qsDx();
+                _printButton.PerformClick();
             }
             else
             {

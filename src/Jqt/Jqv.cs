@@ -287,12 +287,12 @@ namespace Jqt
         {
             // These subscriptions are made again on every document change, and the base-style list
             // is reloaded from the new style sheet.
-            DiagramEditor.HMzr(OnEditorChanged);
-            DiagramEditor.yMzA(OnEditorChanged);
+            DiagramEditor.RemoveHandlerThree(OnEditorChanged);
+            DiagramEditor.RemoveHandlerFour(OnEditorChanged);
             StyleSheet.FmKs(OnStyleSheetChanged);
             RefreshBaseStyles();
-            DiagramEditor.nMz6(OnEditorChanged);
-            DiagramEditor.WMzX(OnEditorChanged);
+            DiagramEditor.AddHandlerThree(OnEditorChanged);
+            DiagramEditor.AddHandlerFour(OnEditorChanged);
         }
 
         /// <summary>
@@ -416,7 +416,7 @@ namespace Jqt
 
         private IEnumerable<YJv.oJ2> GetSelectedObjects()
         {
-            return DiagramEditor.TMXA();
+            return DiagramEditor.GetSelectedObjects();
         }
 
         private IEnumerable<YJv.oJ2> GetAffectedObjects(PName property)
@@ -814,7 +814,7 @@ namespace Jqt
         {
             // The same suffix and tooltip choice is made in the VISIBLE branch of UpdateControl;
             // the two must stay in step.
-            string suffix = DiagramEditor.mMLO().Count > 1 ? wxDc.FxDB.bJku(56008) : wxDc.FxDB.bJku(55992);
+            string suffix = DiagramEditor.GetEffectiveSelection().Count > 1 ? wxDc.FxDB.bJku(56008) : wxDc.FxDB.bJku(55992);
             Eff.wfO visibilityButton = FtkX.GetKeyFromValue(PName.VISIBLE);
             if (visibilityButton == null)
             {
@@ -1647,7 +1647,7 @@ namespace Jqt
                 }
                 if (property == PName.VISIBLE)
                 {
-                    string suffix = DiagramEditor.mMLO().Count > 1 ? wxDc.FxDB.bJku(56008) : wxDc.FxDB.bJku(55992);
+                    string suffix = DiagramEditor.GetEffectiveSelection().Count > 1 ? wxDc.FxDB.bJku(56008) : wxDc.FxDB.bJku(55992);
                     button.GsQl((yxda.Cxdq<bool>)Controller.fWDG(property));
                     button.ToolTip = button.VsE0()
                         ? hVv.VV2.DT1g(wxDc.FxDB.bJku(56040) + suffix)

@@ -172,7 +172,7 @@ namespace KLs
             }
             // This returns without marking the key handled, so Delete and Backspace fall through
             // to other handlers.
-            if (mCRX())
+            if (IsActive)
             {
                 return;
             }
@@ -279,17 +279,17 @@ namespace KLs
                     var previousType = previous.Type;
                     if (previousType == DataType.Page)
                     {
-                        editor.usDk(new EventHandler<C20.a2t>(Rh7W));
+                        editor.Click -= new EventHandler<C20.a2t>(Rh7W);
                     }
                     else if (previousType == DataType.Literal)
                     {
-                        editor.usDk(new EventHandler<C20.a2t>(rh7m));
+                        editor.Click -= new EventHandler<C20.a2t>(rh7m);
                     }
                     else
                     {
-                        editor.usDk(new EventHandler<C20.a2t>(Eh7B));
-                        editor.Lsd7(new EventHandler<QvZ.Sv4>(Ph7J));
-                        editor.Ksdd(new EventHandler(Ih7q));
+                        editor.Click -= new EventHandler<C20.a2t>(Eh7B);
+                        editor.MouseHover -= new EventHandler<QvZ.Sv4>(Ph7J);
+                        editor.MouseLeave -= new EventHandler(Ih7q);
                     }
                 }
             }

@@ -49,7 +49,7 @@ namespace KLs
             editor.KtnH((VJc.ProjectDocument)dataDocument.uCEn());
             editor.Ptn8(vhoU());
             dialog.bCs0(false);
-            if (dialog.TCsW() == Quaratia.Platform.AxDialogResult.OK)
+            if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
             {
                 // The new literal reuses the original literal's first argument but takes its text
                 // and scope from the editor.
@@ -187,8 +187,8 @@ namespace KLs
         {
             Eff.wfO colorButton = Ah7g(row, column, uvO.Hv0.page_color);
             colorButton.osDP(Eh7B);
-            colorButton.osdD(Ph7J);
-            colorButton.Jsd8(Ih7q);
+            colorButton.MouseHover += Ph7J;
+            colorButton.MouseLeave += Ih7q;
             colorButton.EnabledChanged -= ch74;
             colorButton.TextChanged -= Gh7O;
         }

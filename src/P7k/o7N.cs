@@ -69,7 +69,7 @@ namespace P7k
             // handler runs for the initial value and sets visibility before the bar is shown.
             Client.DCA6().pWFJ().Info.Value = pdN.Yd3.ShowPropToolbar;
 
-            this.GsdH(new EventHandler<QvZ.Sv4>(Lz3));
+            this.MouseDown += new EventHandler<QvZ.Sv4>(Lz3);
         }
 
         protected override void UCMD(C20.a2t a)

@@ -92,7 +92,7 @@ namespace PM6
                 Dictionary<YJv.oJ2, YJv.oJ2> duplicateMap = new Dictionary<YJv.oJ2, YJv.oJ2>();
                 // duplicateMap records each source object against its new copy. Later offset,
                 // annotation and placement steps look up copies through it.
-                List<YJv.oJ2> pasted = Wgh.zgc.ITqD<YJv.oJ2>(pasteObjects.M0Wx(Editor.QML3().Vmsi(), duplicateMap, false));
+                List<YJv.oJ2> pasted = Wgh.zgc.ITqD<YJv.oJ2>(pasteObjects.M0Wx(Editor.GetActiveDiagram().Vmsi(), duplicateMap, false));
                 if (fromClipboard)
                 {
                     // If the editor's own paste handler takes the objects, no placement happens
@@ -111,7 +111,7 @@ namespace PM6
                 }
                 fcl.Dcr location = Editor.Client.qCQ9();
                 bool samePage = location.dvwI == data.L0PC();
-                bool sameContainer = location.hvwQ == data.J0PI() && Editor.QML3().EmsJ() == data.X0PQ();
+                bool sameContainer = location.hvwQ == data.J0PI() && Editor.GetActiveDiagram().EmsJ() == data.X0PQ();
                 // Pasting from another page into the same container can offer to select the
                 // existing objects instead. Choosing OK selects them and stops the paste.
                 if (fromClipboard && !samePage)
@@ -149,7 +149,7 @@ namespace PM6
                                 }
                                 else
                                 {
-                                    OYs.oFz frame = Editor.QML3() as OYs.oFz;
+                                    OYs.oFz frame = Editor.GetActiveDiagram() as OYs.oFz;
                                     target = (frame != null) ? frame.SCYu() + editorOffset : editorOffset;
                                 }
                             }
@@ -278,7 +278,7 @@ namespace PM6
                 {
                     // Pasting back into the page and container it was copied from also cascades,
                     // so the copy does not land exactly over its original.
-                    if (Editor.QML3().EmsJ() == sourceDiagramId && gxsT.Vmsi().WCEd() == sourceContainerId)
+                    if (Editor.GetActiveDiagram().EmsJ() == sourceDiagramId && gxsT.Vmsi().WCEd() == sourceContainerId)
                     {
                         flag = true;
                     }

@@ -171,7 +171,7 @@ namespace PM6
         internal CommandEditBase fMUv(IEnumerable<oJ2> objects, bool includeRelated = true, RetainAnn retainAnn = RetainAnn.None)
         {
             // With includeRelated, d0mF widens the set before the edit is built.
-            return this.uMYm(!includeRelated ? objects : DiagramObjectExtensions.FlattenLayers(objects, true), this.mMLF(), retainAnn);
+            return this.uMYm(!includeRelated ? objects : DiagramObjectExtensions.FlattenLayers(objects, true), this.GetActiveLayer(), retainAnn);
         }
 
         public bool SelectSimilar()
@@ -233,9 +233,9 @@ namespace PM6
         {
             // Without mMLF, the candidates come from WMXM; otherwise all layers under mMLF are
             // walked.
-            if (this.mMLF() == null)
+            if (this.GetActiveLayer() == null)
                 return this.WMXM();
-            return this.mMLF().RecurseLayers(false);
+            return this.GetActiveLayer().RecurseLayers(false);
         }
 
         public bool SelectAll()
@@ -299,7 +299,7 @@ namespace PM6
                 else
                     ((Quaratia.DocumentModel.Objects.Layer)newLayer).SetOneStateTextStyle(p, viewsToObjectsToStyles[p]);
                 ((Quaratia.DocumentModel.Objects.Layer)newLayer).SwitchToUIStates(p);
-            }), new CommandEditBase[] { new iEN(diagram, list, newLayer, this.OMYW(newLayer, this.mMLF(), default(vxqL), null), false, true) }), true);
+            }), new CommandEditBase[] { new iEN(diagram, list, newLayer, this.OMYW(newLayer, this.GetActiveLayer(), default(vxqL), null), false, true) }), true);
         }
 
         [SpecialName]

@@ -180,7 +180,7 @@ namespace PM6
 				// is looked up instead.
 				if (hit.Locked(true) && !this.Selection.j0Wm(hit))
 				{
-					found = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(LJz.DiagramObjectExtensions.Unlocked(this.jMp5(), true), location, this.yML5());
+					found = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(LJz.DiagramObjectExtensions.Unlocked(this.jMp5(), true), location, this.GetCurrentEditContainer());
 				}
 				else
 				{
@@ -190,11 +190,11 @@ namespace PM6
 			}
 			// A found item outside yML5 and not selected gives way to the selected item at that
 			// location.
-			if (found == null || this.yML5() == null || this.yML5().Contains(found) || this.Selection.j0Wm(found))
+			if (found == null || this.GetCurrentEditContainer() == null || this.GetCurrentEditContainer().Contains(found) || this.Selection.j0Wm(found))
 			{
 				return found;
 			}
-			return LJz.DiagramObjectExtensions.ObjectAtPoint(this.Selection, location, this.yML5());
+			return LJz.DiagramObjectExtensions.ObjectAtPoint(this.Selection, location, this.GetCurrentEditContainer());
 		}
 
 		private bool jMY5(QvZ.Sv4 mouseArgs, Ix7j.jx7C args)
@@ -267,7 +267,7 @@ namespace PM6
 				this.sM6S();
 				this.jyhy = gridLocation;
 			}
-			this.nMSE(new S2p.ValueEventArgs<ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>(new ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>(this.AMjF() + this.OML9(), editType)));
+			this.nMSE(new S2p.ValueEventArgs<ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>(new ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>(this.AMjF() + this.GetContainerPaddingOffset(), editType)));
 		}
 
 		public void aMY7()

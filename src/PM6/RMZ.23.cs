@@ -175,7 +175,7 @@ namespace PM6
 
 			if (Wgh.zgc.PTqx<YJv.oJ2>(this.Oyhf))
 			{
-				this.yyh2 = new ch9.ConnectorStateEdit(this.Oyhf, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.QML3().DiagramObjects)));
+				this.yyh2 = new ch9.ConnectorStateEdit(this.Oyhf, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.GetActiveDiagram().DiagramObjects)));
 
 				using (Ix7j.jx7C view = this.CreateContext(true))
 				{
@@ -259,7 +259,7 @@ namespace PM6
 				// reused; otherwise the move joins the current batch.
 				if (startBatch && (DvI.Yv1.Iv1Z() || !DvI.Yv1.CvK0 || this.yyh2 == null || !this.yyh2.MvyU))
 				{
-					this.yyh2 = new ch9.ConnectorStateEdit(move.objects, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.QML3().DiagramObjects)));
+					this.yyh2 = new ch9.ConnectorStateEdit(move.objects, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.GetActiveDiagram().DiagramObjects)));
 					this.JMrb(ref move);
 					this.mMUh(this.yyh2, false);
 					started = true;

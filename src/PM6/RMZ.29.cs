@@ -295,7 +295,7 @@ namespace PM6
 
 			protected tJh iynp()
 			{
-				return Editor.QML3();
+				return Editor.GetActiveDiagram();
 			}
 
 			protected IEnumerable<oJ2> DiagramObjects

@@ -388,7 +388,7 @@ namespace PM6
                 // The offset is the bounding box origin plus the value from OML9; each style is
                 // rebased by subtracting it, so an object at (120,80) with an offset of (100,50)
                 // is stored at (20,30) in the template.
-                global::Geometry.Vector2D offset = boundingRect.Location + fgf.OML9();
+                global::Geometry.Vector2D offset = boundingRect.Location + fgf.GetContainerPaddingOffset();
                 viewToOffset[view] = offset;
                 YgM.igb<YJv.oJ2, KeyValuePair<YJv.oJ2, HxxX.lxxp>> selector = RMZ.si.fax;
                 if (selector == null)

@@ -190,7 +190,7 @@ namespace PM6
 			if (this.kywA != value)
 			{
 				this.kywA = value;
-				this.SMjC(this.FMzQ() && this.kywA && this.LMLK() == this.zMzx());
+				this.SMjC(this.FMzQ() && this.kywA && this.GetOpenDynamicPanel() == this.zMzx());
 			}
 			this.mMpG().oygU = false;
 		}

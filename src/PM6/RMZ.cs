@@ -400,7 +400,7 @@ namespace PM6 {
                     if (AppRuntime.AppHost.IsAltKeyDown && !AppRuntime.AppHost.IsControlOrShiftKeyDown && this.SelectionCount() > 0) {
                       // Selection boxes are drawn around the hovered object's rect, shifted by
                       // KML2.
-                      this.YMNQ(context, LJz.DiagramObjectExtensions.SizingBounds(this.Selection), hovered.BoundingRect + this.KML2(), true, true);
+                      this.YMNQ(context, LJz.DiagramObjectExtensions.SizingBounds(this.Selection), hovered.BoundingRect + this.GetOrigin(), true, true);
                     }
                   }
                 }

@@ -174,7 +174,7 @@ namespace PM6 {
 		internal Jr9.brh<YJv.oJ2> cMpc()
 		{
 			if (this.hywz == null) {
-				pJE.tJh page = this.QML3();
+				pJE.tJh page = this.GetActiveDiagram();
 				
 				zYA.yYH pageDiagram;
 				
@@ -242,7 +242,7 @@ namespace PM6 {
 							Quaratia.DocumentModel.Objects.DiagramObjectContainer container = found as Quaratia.DocumentModel.Objects.DiagramObjectContainer;
 							
 							while (container != null) {
-								YJv.oJ2 inner = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(container.DiagramObjects, point, this.yML5());
+								YJv.oJ2 inner = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(container.DiagramObjects, point, this.GetCurrentEditContainer());
 								
 								if (inner == null) {
 									break;
@@ -513,7 +513,7 @@ namespace PM6 {
 			
 			gcD.wce changes = new gcD.wce(System.Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
 			
-			System.Collections.Generic.IEnumerator<Quaratia.DocumentModel.Objects.IHasText> items = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.IHasText>(this.wMXp()).GetEnumerator();
+			System.Collections.Generic.IEnumerator<Quaratia.DocumentModel.Objects.IHasText> items = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.IHasText>(this.GetSelection()).GetEnumerator();
 			
 			try {
 				Quaratia.DocumentModel.Objects.IHasText item;

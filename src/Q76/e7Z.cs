@@ -40,7 +40,7 @@ namespace Q76
          RMZ editor = document.Editor;
          if (editor != null)
          {
-            return editor.mMLO();
+            return editor.GetEffectiveSelection();
          }
          return null;
       }

@@ -462,14 +462,14 @@ namespace QuaratiaRP
                 case Quaratia.Constants.AxKeys.Up:
                     // Up leaves the tree for the text box only when the filter is shown and the
                     // E9E test on the tree passes.
-                    if (!FilterCollapsed && !TreeView.mCRX() && TreeView.E9E())
+                    if (!FilterCollapsed && !TreeView.IsActive && TreeView.E9E())
                     {
                         filterTextField.Focus();
                         e.RvPa(true);
                     }
                     break;
                 case Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.Shift:
-                    if (!FilterCollapsed && !TreeView.mCRX())
+                    if (!FilterCollapsed && !TreeView.IsActive)
                         filterTextField.Focus();
                     e.RvPa(true);
                     break;
@@ -485,7 +485,7 @@ namespace QuaratiaRP
             // the tree.
             if (!char.IsLetterOrDigit(keyChar) && !char.IsSymbol(keyChar) && !char.IsPunctuation(keyChar))
                 return;
-            if (TreeView.mCRX())
+            if (TreeView.IsActive)
                 return;
 
             // The filter is expanded first, so the text box that receives the typed characters is

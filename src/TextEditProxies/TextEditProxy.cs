@@ -155,7 +155,7 @@ namespace TextEditProxies
         /// </summary>
         private void DetachEditor()
         {
-            EditorControl.ysdF(new EventHandler<QvZ.Sv4>(OnEditorStateChanged));
+            EditorControl.MouseDown -= new EventHandler<QvZ.Sv4>(OnEditorStateChanged);
             TextPanel.EditGraphics = null;
             DiagramEditor.mMUh(TextEditCommands.TextEditCommand.Create(Widget, editor.AttributedString), false);
             Widget.LinksVisible = true;
@@ -168,7 +168,7 @@ namespace TextEditProxies
 
         private void AttachEditor()
         {
-            EditorControl.GsdH(new EventHandler<QvZ.Sv4>(OnEditorStateChanged));
+            EditorControl.MouseDown += new EventHandler<QvZ.Sv4>(OnEditorStateChanged);
             // Links are hidden while editing and shown again on detach.
             Widget.LinksVisible = false;
             TextPanel.EditGraphics = new PlainTextProxies.PlainTextEditGraphics(editor, top.Browser);

@@ -163,7 +163,7 @@ namespace UTB
             // this row's state and widgets.
             if (panel.chmd() && panel.kyf4() != null)
             {
-                panel.kyf4().zh9j.qsDx();
+                panel.kyf4().zh9j.PerformClick();
                 return;
             }
             gL3.GLV.dh5k(this.RNO().Client.Editor, this.KhBv, this.Widgets);

@@ -81,7 +81,7 @@ namespace UTB
                 // expanded.
                 if (!this.cex().OCUj())
                     return;
-                if (this.mCRX())
+                if (this.IsActive)
                     return;
                 this.Row().GC4Z(true, false);
                 // The event is marked handled so the click does not also reach the row underneath.
@@ -120,7 +120,7 @@ namespace UTB
             /// </summary>
             public override void QC4V()
             {
-                if (this.mCRX())
+                if (this.IsActive)
                 {
                     this.fyfO(new gL8.dLa(this.EhmQ().Editor, this.State(), this.Widgets));
                     this.editorHeight = this.kyf4().Height;
@@ -214,7 +214,7 @@ namespace UTB
             {
                 // The editor is only brought up to date while the row is expanded and has an
                 // editor.
-                if (!this.mCRX() || this.kyf4() == null)
+                if (!this.IsActive || this.kyf4() == null)
                     return;
                 this.kyf4().Ah5w(this.Aes().Current);
             }

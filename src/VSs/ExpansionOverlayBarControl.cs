@@ -58,8 +58,8 @@ namespace tSd
             _horizontalBar = horizontalBar;
             AddHotZone(horizontalBar);
             // Both owner events re-layout the bars so they follow scrolling and resizing.
-            owner.WMzX(new EventHandler(OnViewChanged));
-            owner.nMz6(new EventHandler(OnViewChanged));
+            owner.AddHandlerFour(new EventHandler(OnViewChanged));
+            owner.AddHandlerThree(new EventHandler(OnViewChanged));
         }
 
         private void OnViewChanged(object sender, EventArgs e)

@@ -284,7 +284,7 @@ namespace YuN {
 			{
 				return;
 			}
-			editorPanel.Visible = (!pdN.Yd3.YJA || !Wgh.zgc.PTqx<YJv.oJ2>(Client.Editor.mMLO()));
+			editorPanel.Visible = (!pdN.Yd3.YJA || !Wgh.zgc.PTqx<YJv.oJ2>(Client.Editor.GetEffectiveSelection()));
 			IEnumerable<wqu.Eqq> source = Wgh.zgc.dTqw<wqu.Eqq>(qtCX.zHS());
 			// Nodes for which KtDu is true are flattened to indent 0 while the search filter runs,
 			// then given back the tree's zt7K indent.
@@ -314,7 +314,7 @@ namespace YuN {
 		/// </summary>
 		private bool IsNodeVisible(tQX.ElementBase a)
 		{
-			hF7.SameContainerObjectList selection = Client.Editor.mMLO();
+			hF7.SameContainerObjectList selection = Client.Editor.GetEffectiveSelection();
 			if (pdN.Yd3.YJA)
 			{
 				if (selection.Count > 1)
@@ -402,7 +402,7 @@ namespace YuN {
 			SetActive(Client.NCQo());
 			qtCX.ItuS();
 			gtCu();
-			qtCX.otun(Client.Editor.oMLx());
+			qtCX.otun(Client.Editor.GetSingleSelectedWidget());
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]

@@ -54,10 +54,9 @@ namespace aT1
 			return GetModel().chmy();
 		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		public override bool mCRX()
+		public override bool IsActive
 		{
-			return GetModel().mCRX();
+			get { return GetModel().mCRX(); }
 		}
 
 		protected wTg(tQX.ElementBase a): base(a)
@@ -79,9 +78,9 @@ namespace aT1
 
 		public void nhmJ()
 		{
-			// Calls QC4V only when the content state and mCRX disagree, so repeated calls with
+			// Calls QC4V only when the content state and IsActive disagree, so repeated calls with
 			// matching states do nothing.
-			if (chmd() != mCRX())
+			if (chmd() != IsActive)
 			{
 				QC4V();
 			}
@@ -123,13 +122,13 @@ namespace aT1
 	
 		protected void OnTitleLabelMouseDown(object sender, QvZ.Sv4 e)
 		{
-			// Mouse-down on the title selects the model only when cex().OCUj() allows it and mCRX
+			// Mouse-down on the title selects the model only when cex().OCUj() allows it and IsActive
 			// is false.
 			if (!cex().OCUj())
 			{
 				return;
 			}
-			if (mCRX())
+			if (IsActive)
 			{
 				return;
 			}
@@ -182,14 +181,14 @@ namespace aT1
 		internal override void VCRx(global::Geometry.Vector2D a)
 		{
 			base.VCRx(a);
-			if (!mCRX())
+			if (!IsActive)
 			{
 				return;
 			}
-			// While the tag is visible, a call here with mCRX true is passed to the OK button.
+			// While the tag is visible, a call here with IsActive true is passed to the OK button.
 			if (_headerTag.Visible)
 			{
-				_okButton.qsDx();
+				_okButton.PerformClick();
 			}
 		}
 

@@ -277,7 +277,7 @@ namespace c8K
 						shape.Fill = new hxuX.Dxup (color);
 						System.Collections.Generic.List<YJv.oJ2> objects = new System.Collections.Generic.List<YJv.oJ2> ();
 						objects.Add (shape);
-						Qc5.tcg command = Qc5.tcg.U0zG (objects, diagramEditor.Diagram, diagramEditor.mMLF (), default(global::Geometry.Vector2D), null);
+						Qc5.tcg command = Qc5.tcg.U0zG (objects, diagramEditor.Diagram, diagramEditor.GetActiveLayer (), default(global::Geometry.Vector2D), null);
 						diagramEditor.mMUh (command, true);
 						// Ten shapes per row on a 100-unit grid; each 90 by 90 shape leaves a
 						// 10-unit gap.

@@ -22,7 +22,7 @@ namespace dS4
             tableModel.B0vD(new EventHandler<S2p.ValueEventArgs<object>>(OnTableChanged));
             tableModel.Resized += new EventHandler(OnTableChanged);
             tableModel.UpdateRequested += new EventHandler(OnUpdateRequested);
-            Editor.nMz6(new EventHandler(OnEditorChanged));
+            Editor.AddHandlerThree(new EventHandler(OnEditorChanged));
             // The cell selection handle is added first so it is always present; the move and
             // header handles are skipped when only cell selection is wanted.
             AddHandle(new CellSelectionHandle(this, tableModel, Wyv3()));
@@ -55,7 +55,7 @@ namespace dS4
             tableModel.h0v7(new EventHandler<S2p.ValueEventArgs<object>>(OnTableChanged));
             tableModel.Resized -= new EventHandler(OnTableChanged);
             tableModel.UpdateRequested -= new EventHandler(OnUpdateRequested);
-            Editor.HMzr(new EventHandler(OnEditorChanged));
+            Editor.RemoveHandlerThree(new EventHandler(OnEditorChanged));
             // Always removes the first entry, so the list shrinks from the front; the counter only
             // fixes how many removals happen, one per handle present when the loop starts.
             for (int i = Oy4A.Count - 1; i >= 0; i--)
@@ -486,7 +486,7 @@ namespace dS4
 
             private bool IsOnActivePage()
             {
-                return typH.M0TD() == Editor.QML3();
+                return typH.M0TD() == Editor.GetActiveDiagram();
             }
 
             private bool IsRelatedToTable(YJv.oJ2 item)

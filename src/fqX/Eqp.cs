@@ -77,14 +77,14 @@ namespace fqX
         {
             Client.dCAI(OnClientEvent);
             Client.DCA6().UpdateEditors.Info.uW9Q(OnEditorsUpdated);
-            Client.Editor.bMzn(OnGeometryEdited);
+            Client.Editor.AddGeometryEditHandler(OnGeometryEdited);
         }
 
         private void Unsubscribe()
         {
             Client.vCA9(OnClientEvent);
             Client.DCA6().UpdateEditors.Info.yW9G(OnEditorsUpdated);
-            Client.Editor.oMzU(OnGeometryEdited);
+            Client.Editor.RemoveGeometryEditHandler(OnGeometryEdited);
         }
 
         public List<oJ2> DiagramObjects

@@ -125,7 +125,7 @@ namespace gM2
         {
             get
             {
-                return Editor.wMXp();
+                return Editor.GetSelection();
             }
         }
 

@@ -417,7 +417,7 @@ namespace gR7
 				// even when the button does not act.
 				args.RvPa(true);
 				if (teamButton.IsEffectivelyActive())
-					teamButton.qsDx();
+					teamButton.PerformClick();
 			}
 			base.OnKeyStroke(args);
 		}

@@ -387,7 +387,7 @@ namespace hGr
                 {
                     int count = Wgh.zgc.Count<YJv.oJ2>(widgetList);
                     qtA6().etGp(expandedWidgets);
-                    FtAp().OtZm(Client.Editor.mMLO());
+                    FtAp().OtZm(Client.Editor.GetEffectiveSelection());
                     // Zero or one widget: RTqu hands back the first widget, or null on an empty
                     // list, and its jCaS value or null goes to btGY. Two or more always pass null.
                     if (count <= 1)

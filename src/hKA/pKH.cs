@@ -92,13 +92,13 @@ namespace hKA
 		[SpecialName]
 		protected bool Vykd()
 		{
-			return Editor.xMLI() is Quaratia.DocumentModel.Objects.DynamicPanel;
+			return Editor.GetOpenContainerWidget() is Quaratia.DocumentModel.Objects.DynamicPanel;
 		}
 
 		[SpecialName]
 		protected bool MykH()
 		{
-			return Editor.xMLI() is Quaratia.DocumentModel.Objects.Repeater;
+			return Editor.GetOpenContainerWidget() is Quaratia.DocumentModel.Objects.Repeater;
 		}
 
 		public PM6.RMZ Editor

@@ -136,14 +136,14 @@ namespace hdw
 			if (targetDesign is AXa.EXu || targetDesign is QKn.LKf || G2e.a2K.AviT(((AXq.IX7)targetDesign).FCMQ()))
 			{
 				this.TiK.Add((IEnumerable<gzw.qzn>)Wgh.zgc.mTq7<gzw.qzn>(changes.EditedOuterObjects));
-				this.TiK.Add(this.Editor.QML3().Vmsi());
+				this.TiK.Add(this.Editor.GetActiveDiagram().Vmsi());
 			}
 			this.JxG(true);
 		}
 
 		public void MarkActiveDiagramEdited()
 		{
-			this.TiK.Add(this.Editor.QML3().Vmsi());
+			this.TiK.Add(this.Editor.GetActiveDiagram().Vmsi());
 			this.JxG(true);
 		}
 
@@ -171,7 +171,7 @@ namespace hdw
 		{
 			get
 			{
-				return this.Editor.QML3().EmsJ();
+				return this.Editor.GetActiveDiagram().EmsJ();
 			}
 		}
 
@@ -179,7 +179,7 @@ namespace hdw
 		{
 			get
 			{
-				pJE.tJh activeDiagram = this.Editor.QML3();
+				pJE.tJh activeDiagram = this.Editor.GetActiveDiagram();
 				if (activeDiagram == null)
 				{
 					return Guid.Empty;

@@ -237,7 +237,7 @@ namespace hdw
 			if (cCAx() != null)
 			{
 				System.Guid a = ux6();
-				System.Guid b = Editor.tMLP();
+				System.Guid b = Editor.GetOpenDiagramId();
 				using (RUk.lUN tabLock = Ixc().TabManager.yt39())
 				{
 					this.DCAH(System.Guid.Empty, default(System.Guid), false);

@@ -149,7 +149,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         // l1w.Qyi1 gets true for the owner, or when f02h and Q02O are both true.
         this.l1w.Qyi1(isOwner || (teamState.f02h() && teamState.Q02O()));
         bool flag = teamState.Y02P();
-        this.Editor.lMXx(flag);
+        this.Editor.SetEditable(flag);
         this.Editor.AMXJ(flag);
         this.l3U(flag);
         this.e3Y(flag);
@@ -176,7 +176,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         Guid tabId = this.TabManager.Pt1B();
         Kd0.Bdt tab = new Kd0.Bdt();
         tab.COh(this.Client.ux6());
-        tab.BOT(this.Editor.tMLP());
+        tab.BOT(this.Editor.GetOpenDiagramId());
         tab.mOB(this.Editor.WMjv());
         tab.xOq(this.Editor.DMrU());
         tab.SOR(PM6.RMZ.GMrN());
@@ -184,7 +184,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         // The tab records the view's current adaptive view, so the saved state depends on U1T and
         // not just on the editor.
         tab.AdaptiveViewId = WwO.Gw0.dsrL(this.U1T.CurrentAdaptiveView);
-        hF7.SameContainerObjectList selection = this.Editor.wMXp();
+        hF7.SameContainerObjectList selection = this.Editor.GetSelection();
         // Only the Guid of each selected item is stored, not the items themselves.
         tab.AOP(new List<Guid>(Wgh.zgc.Select<YJv.oJ2, Guid>(selection, new YgM.igb<YJv.oJ2, Guid>(QHs.ck.cnw.cog))));
         odf.LdO.LOC(tabId, tab);

@@ -115,7 +115,7 @@ namespace iHx
                     using (ox7b.IImage image = diagram.i0wq(
                         Editor.ShowBackgroundStyles,
                         Editor.oMX5(),
-                        Editor.lMXd(),
+                        Editor.GetShowFootnotes(),
                         false
                     ))
                     {
@@ -182,7 +182,7 @@ namespace iHx
                     using (ox7b.IImage image = oFv.Diagram.i0wq(
                         Editor.ShowBackgroundStyles,
                         Editor.oMX5(),
-                        Editor.lMXd(),
+                        Editor.GetShowFootnotes(),
                         false
                     ))
                     {

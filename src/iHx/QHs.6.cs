@@ -213,22 +213,22 @@ namespace iHx
 
         private void RPF(object a, EventArgs b)
         {
-            Editor.CMUf(ZOrderEditAction.BringToFront);
+            Editor.ChangeZOrder(ZOrderEditAction.BringToFront);
         }
 
         private void oPV(object a, EventArgs b)
         {
-            Editor.CMUf(ZOrderEditAction.SendToBack);
+            Editor.ChangeZOrder(ZOrderEditAction.SendToBack);
         }
 
         private void iP2(object a, EventArgs b)
         {
-            Editor.CMUf(ZOrderEditAction.BringForward);
+            Editor.ChangeZOrder(ZOrderEditAction.BringForward);
         }
 
         private void QPf(object a, EventArgs b)
         {
-            Editor.CMUf(ZOrderEditAction.SendBackward);
+            Editor.ChangeZOrder(ZOrderEditAction.SendBackward);
         }
 
         private void MP5(object a, EventArgs b)
@@ -351,19 +351,19 @@ namespace iHx
         private void Kkw(object a, EventArgs b)
         {
             if (Editor.Selection.Count > 1)
-                Editor.eMUe(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Left);
+                Editor.AlignObjects(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Left);
         }
 
         private void ykt(object a, EventArgs b)
         {
             if (Editor.Selection.Count > 1)
-                Editor.eMUe(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Middle);
+                Editor.AlignObjects(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Middle);
         }
         
         private void Akh(object a, EventArgs b)
         {
             if (Editor.Selection.Count > 1)
-                Editor.eMUe(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Right);
+                Editor.AlignObjects(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Right);
         }
 
         /// <summary>
@@ -372,13 +372,13 @@ namespace iHx
         private void dkM(object a, EventArgs b)
         {
             if (Editor.Selection.Count > 1)
-                Editor.eMUe(Quaratia.Platform.Alignment.Top, Quaratia.Platform.Alignment.None);
+                Editor.AlignObjects(Quaratia.Platform.Alignment.Top, Quaratia.Platform.Alignment.None);
         }
 
         private void oky(object a, EventArgs b)
         {
             if (Editor.Selection.Count > 1)
-                Editor.eMUe(Quaratia.Platform.Alignment.Middle, Quaratia.Platform.Alignment.None);
+                Editor.AlignObjects(Quaratia.Platform.Alignment.Middle, Quaratia.Platform.Alignment.None);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace iHx
 			// Aligning needs a reference object plus at least one other, so one or zero selected
 			// objects do nothing.
 			if (Editor.Selection.Count > 1)
-				Editor.eMUe(Quaratia.Platform.Alignment.Bottom, Quaratia.Platform.Alignment.None);
+				Editor.AlignObjects(Quaratia.Platform.Alignment.Bottom, Quaratia.Platform.Alignment.None);
 		}
 
 		private void DistributeHorizontally_OnClicked(object sender, EventArgs e)
@@ -21,13 +21,13 @@ namespace iHx
 			// Distributing spaces the middle objects between the two outer ones, so at least three
 			// are needed.
 			if (Editor.Selection.Count > 2)
-				Editor.pMU5(Quaratia.Platform.Orientation.Horizontal);
+				Editor.DistributeObjects(Quaratia.Platform.Orientation.Horizontal);
 		}
 
 		private void DistributeVertically_OnClicked(object sender, EventArgs e)
 		{
 			if (Editor.Selection.Count > 2)
-				Editor.pMU5(Quaratia.Platform.Orientation.Vertical);
+				Editor.DistributeObjects(Quaratia.Platform.Orientation.Vertical);
 		}
 
 		private void Cut_OnClicked(object sender, EventArgs e)
@@ -195,7 +195,7 @@ namespace iHx
 
 		public void qkE(HxxX.lxxp style, bool overrideStyle)
 		{
-			ApplyStyle(Editor.wMXp(), style, true, overrideStyle);
+			ApplyStyle(Editor.GetSelection(), style, true, overrideStyle);
 		}
 
 		private void ApplyStyle(IEnumerable<YJv.oJ2> selection, HxxX.lxxp style, bool isRecursive = false, bool overrideStyle = false)
@@ -212,7 +212,7 @@ namespace iHx
 
 			eh0.dht edit = new eh0.dht(null, false,
 				Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(
-					Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(Editor.QML3().DiagramObjects)));
+					Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(Editor.GetActiveDiagram().DiagramObjects)));
 			// Tables are gathered while styles are applied, because row heights can only be fixed
 			// once all cell styles are in place.
 			Jr9.brh<Quaratia.DocumentModel.Objects.Table> tables = new Jr9.brh<Quaratia.DocumentModel.Objects.Table>();
@@ -256,7 +256,7 @@ namespace iHx
 			// edits.
 			if (b12)
 				return;
-			ApplyStyle(Editor.wMXp(), style, false, true);
+			ApplyStyle(Editor.GetSelection(), style, false, true);
 		}
 
 		#endregion

@@ -100,7 +100,7 @@ namespace iHx
 
         private void xkH(object sender, EventArgs e)
         {
-            Editor.XMX9((bool)((MelsaVan.Commands.Command)sender).Value);
+            Editor.SetShowFootnotes((bool)((MelsaVan.Commands.Command)sender).Value);
         }
 
         private void wkF(object sender, EventArgs e)
@@ -302,7 +302,7 @@ namespace iHx
             {
                 // With no current object, Guid.Empty is compared, so any non-empty target still
                 // navigates.
-                Guid currentId = Editor.XMLi() != null ? Editor.XMLi().EmsJ() : Guid.Empty;
+                Guid currentId = Editor.GetOpenDiagram() != null ? Editor.GetOpenDiagram().EmsJ() : Guid.Empty;
                 if (objectId != currentId)
                 {
                     Client.DCAH(packageId, objectId, false);

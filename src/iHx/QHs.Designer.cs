@@ -39,7 +39,7 @@ namespace iHx
 			if (closure.setDiagram)
 			{
 				Editor.Diagram = closure.diagram;
-				Editor.lMXx(true);
+				Editor.SetEditable(true);
 				Editor.AMXJ(true);
 			}
 			w3A.jie();
@@ -290,7 +290,7 @@ namespace iHx
 			}
 			if (guides.Count != 0)
 			{
-				Editor.eMUd(guides);
+				Editor.AddRulerGuides(guides);
 			}
 		}
 
@@ -307,7 +307,7 @@ namespace iHx
 			}
 			if (guides.Count > 0)
 			{
-				Editor.cMUH(guides);
+				Editor.RemoveRulerGuides(guides);
 			}
 		}
 

@@ -153,7 +153,7 @@ namespace iHx
             notificationBar = new cdz.ldm(Client) { Anchor = Quaratia.Platform.Position.All, Visible = false };
             notificationBar.MinimumHeight = 26d;
             notificationBar.Height = 26d;
-            notificationBar.GsdH(new System.EventHandler<QvZ.Sv4>(OnNotificationBarClicked));
+            notificationBar.MouseDown += new System.EventHandler<QvZ.Sv4>(OnNotificationBarClicked);
             Tto.JnPProvider messagePanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             messagePanel.tCsB("tap0");
             messageLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
@@ -200,12 +200,12 @@ namespace iHx
             fourthExtension = new qSj.OSC(Editor, true);
             Editor.JMnL(fourthExtension);
             Editor.MMzC(new System.EventHandler<mS1.DiagramObjectEventArgs>(LP8));
-            Editor.nMz6(new System.EventHandler(TP9));
+            Editor.AddHandlerThree(new System.EventHandler(TP9));
             Editor.eMzd(new System.EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>>(Akp));
             Editor.qMzF(new System.EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.Repeater>>(lkX));
             Editor.hMzf(new System.EventHandler(Qkb));
             Client.DCA6().UpdateEditors.Info.uW9Q(new System.EventHandler(SkC));
-            Editor.cMzc(new System.EventHandler(rko));
+            Editor.AddHandlerTwo(new System.EventHandler(rko));
             // This runs after every extension is attached, so N3a(), which reads from the editor,
             // sees the full set.
             N3a().FirstTool.zygp(pdN.Yd3.yBC);
@@ -229,7 +229,7 @@ namespace iHx
             uxCs.jxTz.MaskRepeaters.Info.Value = Editor.MaskRepeaters;
             uxCs.jxTz.MaskHyperlinks.Info.Value = Editor.MaskHyperlinks;
             uxCs.jxTz.MaskImageMaps.Info.Value = Editor.MaskImageMaps;
-            uxCs.jxTz.ShowFootnotes.Info.Value = Editor.lMXd();
+            uxCs.jxTz.ShowFootnotes.Info.Value = Editor.GetShowFootnotes();
             uxCs.jxTz.ShowHalo.Info.Value = Editor.ShowHalo;
             uxCs.jxTz.ShowLocSizeTooltip.Info.Value = Editor.ShowLocSizeTooltip;
             uxCs.jxTz.ShowBackgroundStyles.Info.Value = Editor.ShowBackgroundStyles;

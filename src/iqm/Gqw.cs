@@ -745,7 +745,7 @@ namespace iqm
             {
                 return;
             }
-            currentTab.ObjectId = Client.Editor.tMLP();
+            currentTab.ObjectId = Client.Editor.GetOpenDiagramId();
             SaveTabs();
         }
 

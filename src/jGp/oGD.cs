@@ -61,7 +61,7 @@ namespace jGp
 
             dialog.bCs0(false);
 
-            if (dialog.TCsW() == Quaratia.Platform.AxDialogResult.OK)
+            if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
             {
                 // The change trap covers only the accept callback, so applying the edited path and
                 // text is grouped once.

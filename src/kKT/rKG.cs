@@ -39,7 +39,7 @@ namespace kKT
 			graphics.UCx7(new Qxqy(0.0, 0.0, this.Width, this.Height), CombineMode.Union);
 			GxAR background = new bxAi.MxAy(norratra.HtN.avcn().FCeg());
 			graphics.tCym(background, this.ClientRectangle);
-			bool hasSelection = this.Editor != null && (this.Editor.LMLK() != null || this.Editor.gMLG() != null);
+			bool hasSelection = this.Editor != null && (this.Editor.GetOpenDynamicPanel() != null || this.Editor.GetOpenRepeater() != null);
 			if (hasSelection)
 			{
 				Qxqy selection = this.Editor.Fyt5;
@@ -114,7 +114,7 @@ namespace kKT
 				}
 				double lineStart = this.Width - unit.Height * this.Width;
 				double previous = double.MinValue;
-				double offset = this.rykN().Y + this.Editor.OML9().Y * this.EykX();
+				double offset = this.rykN().Y + this.Editor.GetContainerPaddingOffset().Y * this.EykX();
 				foreach (double mark in pKH.NykC(offset, offset + this.Height, step))
 				{
 					double position = mark - offset;
@@ -187,7 +187,7 @@ namespace kKT
 			graphics.kCyG(state);
 		}
 
-		protected override I2Z.b24 lCRg()
+		protected override I2Z.b24 GetDragData()
 		{
 			// Returning null gives no context menu when the editor blocks it.
 			if (this.Editor.lMj8())

@@ -18,7 +18,7 @@ namespace kSm {
 			Ix7j.jx7C g = paintEventArgs.uvkq();
 			g.tCym(new bxAi.MxAy(norratra.HtN.avcn().FCeg()), this.ClientRectangle);
 			PM6.RMZ editor = this.Editor;
-			YJv.oJ2 page = editor != null ? editor.xMLI() : null;
+			YJv.oJ2 page = editor != null ? editor.GetOpenContainerWidget() : null;
 			if (page != null) { 
 				gxqi.Qxqy locationOnScreen = this.Editor.Fyt5;
 				double scrollX = this.rykN().X;
@@ -83,7 +83,7 @@ namespace kSm {
 				global::Geometry.Vector2D scroll = this.rykN();
 				// Positions are measured from the scroll offset plus the scaled editor origin, so
 				// labels read in page units after dividing by the scale.
-				double origin = scroll.X + this.Editor.OML9().X * this.EykX();
+				double origin = scroll.X + this.Editor.GetContainerPaddingOffset().X * this.EykX();
 				foreach (double position in hKA.pKH.NykC(origin, origin + this.Width, spacing)) {
 					double x = position - origin;
 					if (previous != double.MinValue) {
@@ -134,7 +134,7 @@ namespace kSm {
 			g.kCyG(state);
 		}
 
-		protected override I2Z.b24 lCRg() {
+		protected override I2Z.b24 GetDragData() {
 			if (this.Editor.lMj8())
 				return null;
 			I2Z.b24 rulerSettings = new I2Z.b24(false);

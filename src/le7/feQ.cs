@@ -924,7 +924,7 @@ namespace le7
             }));
             operation.AddWorkHandler(new EventHandler((sender, args) =>
             {
-                // exportPath is set inside the callback. The method returns it only after TCsW has
+                // exportPath is set inside the callback. The method returns it only after ShowDialog has
                 // run the progress, and it stays null if the callback never runs.
                 exportPath = client.PCAU().Team.gvW0(shortCutId, revisionTag, saveDialog.FileName, fileType);
             }));
@@ -934,7 +934,7 @@ namespace le7
             progress.Chjp(operation);
             progress.AhjS(false);
             progress.Jhjj(true);
-            progress.TCsW();
+            progress.ShowDialog();
             return exportPath;
         }
 

@@ -120,7 +120,7 @@ namespace m7c
             GridTrackSizeList toolbar = CreateToolbar();
             AddControls(new JnP[] { toolbar, wfu.Ofq.nsin(tCDw(), wxDc.FxDB.bJku(37862)) });
             Margin = HzV;
-            toolbar.GsdH(new System.EventHandler<QvZ.Sv4>(RzP));
+            toolbar.MouseDown += new System.EventHandler<QvZ.Sv4>(RzP);
             tCDw().Host.Bs2S(Pzk);
         }
         private void AddPageButtonClicked(object sender, a2t e)

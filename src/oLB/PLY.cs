@@ -217,7 +217,7 @@ namespace oLB
         private void OnContextRequested(object sender, VariableEventArgs e)
         {
             Blur();
-            e.Value = GetActiveList().mCRX();
+            e.Value = GetActiveList().IsActive;
         }
 
         /// <summary>

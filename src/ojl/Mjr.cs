@@ -108,7 +108,7 @@ namespace ojl
 			// The grid is asked for its result only after Blur, and the editor is refreshed only
 			// when names or the entry list changed.
 			this.Blur();
-			b.Value = this._grid.mCRX();
+			b.Value = this._grid.IsActive;
 			this.Client.UCAX();
 			if (this._modified)
 			{

@@ -38,7 +38,7 @@ internal class MxZJ : pxZk.ICloudApi
     /// output file exists and neither the page, its dependencies nor the last full build are newer
     /// than that file. Guid.Empty always rebuilds the whole prototype.
     /// </summary>
-    public string XCHU(Guid pageId, string filePath = null)
+    public string GetUrl(Guid pageId, string filePath = null)
     {
         Guid currentId = _context.cCAx() != null ? _context.cCAx().WCEd() : Guid.Empty;
         vzf.wzO current = _context.rCA5().Wm04(currentId);
@@ -127,13 +127,13 @@ internal class MxZJ : pxZk.ICloudApi
         return _outputPath;
     }
 
-    public bool fCHi(string name)
+    public bool Validate(string name)
     {
         var pages = HNo.hNY.CTds(_context.PCAU().Q09P(), true);
         return pages.ContainsKey(name);
     }
 
-    public Task MCH5(string name, string filePath)
+    public Task SendDetachCommand(string name, string filePath)
     {
         var pages = HNo.hNY.CTds(_context.PCAU().Q09P(), true);
         if (pages.ContainsKey(name))
@@ -141,18 +141,18 @@ internal class MxZJ : pxZk.ICloudApi
             Guid pageId = pages[name];
             // The rebuild is queued with the same call the other UI work goes through; the
             // returned task completes immediately and does not wait for it.
-            AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => XCHU(pageId, filePath)), true);
+            AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => GetUrl(pageId, filePath)), true);
             return Task.CompletedTask;
         }
         return Task.CompletedTask;
     }
 
-    public void jCHS()
+    public void Disconnect()
     {
         IVT.HVG.VTxX(_outputPath);
     }
 
-    public string xCHF(Uri baseUri)
+    public string ResolveUri(Uri baseUri)
     {
         var currentId = Guid.Empty;
         if (_context.cCAx() != null)
@@ -196,12 +196,12 @@ internal class MxZJ : pxZk.ICloudApi
         return builder.ToString();
     }
 
-    public void ICHa()
+    public void Connect()
     {
         AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(ActivateMainWindow), true);
     }
 
-    public void JCHc(string data)
+    public void SetToken(string data)
     {
         try
         {
@@ -214,7 +214,7 @@ internal class MxZJ : pxZk.ICloudApi
         }
     }
 
-    public string KCHY()
+    public string GetToken()
     {
         return _context.PCAU().f09C();
     }

@@ -130,7 +130,7 @@ namespace oyo
                 this.urlPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
                 this.urlPanel.eshP(5);
                 this.urlPanel.Margin = new global::Quaratia.RectD(20, 5, 0, 0);
-                this.urlPanel.zsdi(new System.EventHandler<QvZ.Sv4>(this.OnUrlPanelActivated));
+                this.urlPanel.MouseUp += new System.EventHandler<QvZ.Sv4>(this.OnUrlPanelActivated);
             }
             {
                 this.urlTextBox = new P0y.H0b();
@@ -332,7 +332,7 @@ namespace oyo
 
             // The literal's scopes and text change only on OK; on cancel the link is left as it
             // was.
-            if (f.TCsW() == Quaratia.Platform.AxDialogResult.OK)
+            if (f.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
             {
                 this.Literal.Scope = d.wtn5();
                 this.Literal.RepeaterScope = d.Data;

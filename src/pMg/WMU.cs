@@ -225,7 +225,7 @@ namespace pMg
       {
         get
         {
-          if(Editor.lMXd())
+          if(Editor.GetShowFootnotes())
           {
             return DiagramObject.m0yf();
           }

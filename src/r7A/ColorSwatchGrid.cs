@@ -237,7 +237,7 @@ namespace r7A
             }
 
             // Only drags carrying the grid's own data format are accepted, which matches the
-            // format placed by lCRg.
+            // format placed by GetDragData.
             if (e.Data.BvRB(wxDc.FxDB.bJku(34314)) == null)
             {
                 return;
@@ -386,8 +386,8 @@ namespace r7A
             swatch.MinimumSize = new global::Quaratia.SizeD(20d, 20d);
             swatch.ApplyOnClick = applyOnClick;
             swatch.Index = index;
-            swatch.osdD(new EventHandler<QvZ.Sv4>(OnSwatchMouseEvent));
-            swatch.Jsd8(new EventHandler(OnSwatchEvent));
+            swatch.MouseHover += new EventHandler<QvZ.Sv4>(OnSwatchMouseEvent);
+            swatch.MouseLeave += new EventHandler(OnSwatchEvent);
             swatch.osDP(new EventHandler<C20.a2t>(OnSwatchClick));
             return swatch;
         }
@@ -482,11 +482,11 @@ namespace r7A
             }
         }
 
-        protected override I2Z.b24 lCRg()
+        protected override I2Z.b24 GetDragData()
         {
             if (!ms71())
             {
-                return base.lCRg();
+                return base.GetDragData();
             }
 
             I2Z.b24 data = new I2Z.b24(false);

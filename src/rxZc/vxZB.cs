@@ -50,7 +50,7 @@ public class vxZB : PxZo.VxZY, IDisposable
         // rebuilds.
         _isRunning = false;
         await _server.lBoQ(default);
-        _builder.jCHS();
+        _builder.Disconnect();
     }
 
     public void Dispose()
@@ -65,7 +65,7 @@ public class vxZB : PxZo.VxZY, IDisposable
         {
             // Runs before each queued full rebuild on a document change, only while the server is
             // running and started.
-            _builder.jCHS();
+            _builder.Disconnect();
             AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(Rebuild), true);
         }
 
@@ -75,7 +75,7 @@ public class vxZB : PxZo.VxZY, IDisposable
     {
         foreach (var address in addresses)
         {
-            var url = _builder.xCHF(address);
+            var url = _builder.ResolveUri(address);
             try
             {
                 AppRuntime.AppHost.Services.OpenInBrowser(url, ets.AppSettings.PvVA());
@@ -102,7 +102,7 @@ public class vxZB : PxZo.VxZY, IDisposable
         // The build runs through the queued call; outputPath is read right after it, so this
         // relies on that call having finished by then.
         AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => {
-            outputPath = _builder.XCHU(Guid.Empty);
+            outputPath = _builder.GetUrl(Guid.Empty);
         }), true);
         await _server.gBoP(new DirectoryInfo(outputPath), default);
         // Rebuilds on document change are enabled only once serving has begun.
@@ -112,7 +112,7 @@ public class vxZB : PxZo.VxZY, IDisposable
 
     private void Rebuild()
     {
-        _builder.XCHU(Guid.Empty);
+        _builder.GetUrl(Guid.Empty);
     }
 }
 }

@@ -366,7 +366,7 @@ namespace sjL
         private void OnCommitting(object sender, h2J.VariableEventArgs e)
         {
             Blur();
-            e.Value = viewList.mCRX();
+            e.Value = viewList.IsActive;
         }
 
         /// <summary>

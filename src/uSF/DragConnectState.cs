@@ -48,11 +48,11 @@ namespace uSF
         }
         internal Layer GetCurrentLayer()
         {
-            return this.editor.mMLF();
+            return this.editor.GetActiveLayer();
         }
         internal IEditContainer GetEditContainer()
         {
-            return this.editor.yML5();
+            return this.editor.GetCurrentEditContainer();
         }
         internal SameContainerObjectList Selection
         {

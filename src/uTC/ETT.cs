@@ -1619,7 +1619,7 @@ namespace uTC
                 // to reopen the list.
                 Uy2r = true;
                 BsPj();
-                targetRow.qsDx();
+                targetRow.PerformClick();
             }
 
             private void OnClosed(object a, EventArgs b)

@@ -5,21 +5,14 @@ namespace v2g
     /// <summary>
     /// Build B's text editing control as the rest of the program sees it (VrEh.HrEk is the one the
     /// tree holds): its text, the selection (start IFS5, length jFSQ), the formatting it offers,
-    /// the document it edits (FFb8 / hFSq), its attributed text and its click, interaction and
-    /// text-changed events. It is hosted like any R2e.t2r control.
+    /// the document it edits (FFb8 / hFSq) and its click and interaction events. The generic
+    /// control factory also treats it as an R2e.t2r control, and callers read and write its
+    /// attributed text (AttributedString, HFSW, AFSH, of type P5x.t5b); those are not listed
+    /// while R2e.t2r and P5x.t5b are not in the tree.
     /// </summary>
-    public interface k2S : R2e.t2r
+    public interface k2S
     {
         string Text { get; set; }
-
-        /// <summary>The whole text with its formatting.</summary>
-        P5x.t5b AttributedString { get; set; }
-
-        /// <summary>The selected text with its formatting.</summary>
-        P5x.t5b HFSW();
-
-        /// <summary>Replaces the selected text with formatted text.</summary>
-        void AFSH(P5x.t5b value);
 
         Quaratia.Platform.Controls.Capabilities Capabilities { get; set; }
 
@@ -69,11 +62,5 @@ namespace v2g
 
         /// <summary>Removes an interaction handler.</summary>
         void yFYS(EventHandler a);
-
-        /// <summary>Adds a text-changed handler.</summary>
-        void LFSR(EventHandler<f5i.F5X> a);
-
-        /// <summary>Removes a text-changed handler.</summary>
-        void eFS7(EventHandler<f5i.F5X> a);
     }
 }

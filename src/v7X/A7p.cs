@@ -518,14 +518,14 @@ namespace v7X
 			};
 			closeButtonHost.tCsB(wxDc.FxDB.bJku(36132));
 			closeButtonHost.MouseDown += OnCloseHostMouseDown;
-			closeButtonHost.zsdi(OnWindowDragMouseUp);
+			closeButtonHost.MouseUp += OnWindowDragMouseUp;
 			closeButtonHost.MouseMove += OnWindowDragMouseMove;
 			gtwD(new uer());
 			ttwb().qyo5 += OnSelectedTabChanged;
 			ttwb().MouseDown += OnTabsMouseDown;
-			ttwb().zsdi(OnTabsMouseUp);
+			ttwb().MouseUp += OnTabsMouseUp;
 			ttwb().MouseMove += OnTabsMouseMove;
-			ttwb().osdK(OnTabsDoubleClick);
+			ttwb().MouseClick += OnTabsDoubleClick;
 			g0M.r0i divider = new g0M.r0i(false);
 			divider.Vertical = false;
 			divider.Height = 1.0;
@@ -1099,14 +1099,14 @@ namespace v7X
 		private void AttachWindowHandlers()
 		{
 			ttwb().MouseDown += OnTabsWindowMouseDown;
-			ttwb().zsdi(OnWindowDragMouseUp);
+			ttwb().MouseUp += OnWindowDragMouseUp;
 			ttwb().MouseMove += OnWindowDragMouseMove;
 		}
 
 		private void DetachWindowHandlers()
 		{
 			ttwb().MouseDown -= OnTabsWindowMouseDown;
-			ttwb().esdg(OnWindowDragMouseUp);
+			ttwb().MouseUp -= OnWindowDragMouseUp;
 			ttwb().MouseMove -= OnWindowDragMouseMove;
 			ttwb().SetFocused(false);
 		}

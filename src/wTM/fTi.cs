@@ -124,7 +124,7 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     public override void cC4j(Ix7j.jx7C outputContext)
     {
-        if (this.mCRX())
+        if (this.IsActive)
         {
             return;
         }
@@ -230,12 +230,12 @@ public class fTi : aT1.wTg<uTC.ETT>
     }
 
     /// <summary>
-    /// When mCRX holds, the old panel is always dropped and a fresh one is built before Vhmi gets
+    /// When IsActive holds, the old panel is always dropped and a fresh one is built before Vhmi gets
     /// its width. Otherwise Vhmi is cleared first and the panel is then disposed.
     /// </summary>
     public sealed override void QC4V()
     {
-        if (this.mCRX())
+        if (this.IsActive)
         {
             this.ahsS(null);
             this.ahso();
@@ -520,11 +520,11 @@ public class fTi : aT1.wTg<uTC.ETT>
         string item2 = displayInfo.Item2;
         this.mhmC().Visible = true;
         this._showsDetails = true;
-        // An empty summary shows either a short placeholder or, when not in mCRX mode, the warning
+        // An empty summary shows either a short placeholder or, when not in IsActive mode, the warning
         // icon followed by a label.
         if (global::MelsaVan.StringExtensions.IsEmpty(item))
         {
-            if (this.mCRX())
+            if (this.IsActive)
             {
                 this.Xhme.Visible = false;
                 this.mhmC().Text = wxDc.FxDB.bJku(3272);
@@ -555,8 +555,8 @@ public class fTi : aT1.wTg<uTC.ETT>
         {
             this.Xhme.Visible = false;
             this.mhmC().AttributedString = Y2a.I2u.pv4q(string.Concat(item.Trim(), wxDc.FxDB.bJku(3272), item2).TrimEnd(), this.IsEffectivelyActive());
-            this.mhmC().jvrC(this.mhmC().RsoB() && this.IsEffectivelyActive() && !this.mCRX());
-            if (this.mCRX())
+            this.mhmC().jvrC(this.mhmC().RsoB() && this.IsEffectivelyActive() && !this.IsActive);
+            if (this.IsActive)
             {
                 this.mhmC().SetStyleName(wxDc.FxDB.bJku(92874));
                 this.mhmC().X = 16.0;

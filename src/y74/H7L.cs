@@ -162,7 +162,7 @@ namespace y74
          this.SetNotesPanel(panel);
 
          this.ij8().Host.Bs2S(new EventHandler<Sv4>(this.OnHostMouseDown));
-         this.Pj2().GsdH(new EventHandler<Sv4>(this.RzP));
+         this.Pj2().MouseDown += new EventHandler<Sv4>(this.RzP);
 
          JnP separator = new JnP();
          double separatorHeight = 1.0;
@@ -260,7 +260,7 @@ namespace y74
       {
          pur bar = this.Pj2();
          // The header bar gets no selection unless Yd3.YJA holds.
-         SameContainerObjectList selection = Yd3.YJA ? Client.Editor.mMLO() : null;
+         SameContainerObjectList selection = Yd3.YJA ? Client.Editor.GetEffectiveSelection() : null;
          bar.OtZm(selection);
       }
 

@@ -431,7 +431,7 @@ namespace yq7
 				return;
 			}
 			Gnl.Unr button = _ownerPicker.KMG5();
-			button.SetActive(Client.Editor.oMLx() == null || !pdN.Yd3.YJA);
+			button.SetActive(Client.Editor.GetSingleSelectedWidget() == null || !pdN.Yd3.YJA);
 			_ownerPicker.DMZc();
 		}
 

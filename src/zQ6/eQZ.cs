@@ -356,12 +356,12 @@ namespace zQ6
             Invalidate(false, false);
         }
 
-        protected override I2Z.b24 lCRg()
+        protected override I2Z.b24 GetDragData()
         {
             // Falls back to the base style when no HostPage is set.
             if (HostPage == null)
             {
-                return base.lCRg();
+                return base.GetDragData();
             }
 
             return HostPage.fC6y(DefaultStyleId);        	

@@ -761,7 +761,7 @@ namespace Interactions.UIComponents
             if (targets != null && Wgh.zgc.Count(targets) < 2)
             {
                 XsgM(_newInteractionPanel);
-                _newInteractionButton.qsDx();
+                _newInteractionButton.PerformClick();
             }
         }
 

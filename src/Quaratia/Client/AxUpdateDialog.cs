@@ -299,7 +299,7 @@ namespace Quaratia.Client
             progressBar.Visible = false;
             if (a3j.f3C.fTGa())
             {
-                actionButton.qsDx();
+                actionButton.PerformClick();
             }
         }
     }

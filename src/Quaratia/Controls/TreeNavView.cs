@@ -227,20 +227,20 @@ namespace Quaratia.Controls
 			return false;
 		}
 
-		protected override I2Z.b24 CreateDragData()
+		protected override I2Z.b24 GetDragData()
 		{
 			if (!ms71())
-				return base.CreateDragData();
+				return base.GetDragData();
 			tQX.ElementBase hitNode = k9e(RsD1.Y);
 			if (hitNode == null)
-				return base.CreateDragData();
+				return base.GetDragData();
 			// Dragging an unselected row adds it to the selection, so the drag always contains the
 			// row under the pointer.
 			if (!nFk().Contains<tQX.ElementBase>(hitNode))
 				NFg(hitNode);
 			List<tQX.ElementBase> result = nFk().ToList<tQX.ElementBase>();
 			if (!FilterNodes(result))
-				return base.CreateDragData();
+				return base.GetDragData();
 			var data = new I2Z.b24(true);
 			data.gvR4(wxDc.FxDB.bJku(32882), result);
 			CheckFilters(result, data);

@@ -362,7 +362,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             {
                 // When the navigator tracks the editor's panel, the arrows move between diagrams
                 // instead of states.
-                if (CurrentPanel == editor.LMLK())
+                if (CurrentPanel == editor.GetOpenDynamicPanel())
                 {
                     toolbar.GoToAdjacentDiagram(1);
                     return;
@@ -379,7 +379,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
 
             private void PreviousClicked(object sender, C20.a2t e)
             {
-                if (CurrentPanel == editor.LMLK())
+                if (CurrentPanel == editor.GetOpenDynamicPanel())
                 {
                     toolbar.GoToAdjacentDiagram(-1);
                     return;

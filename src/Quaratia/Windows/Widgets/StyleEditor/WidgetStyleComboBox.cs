@@ -1159,7 +1159,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     {
       if (this.widgetPathBox == null || !this.widgetPathBox.Visible)
         return;
-      this.widgetPathBox.qsDx();
+      this.widgetPathBox.PerformClick();
     }
 
     public void FocusOptions()
@@ -1199,7 +1199,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       w8h.B8c editor = new w8h.B8c(dialog, this.Client, ((yFn.SFf) this.EditorContext.qCEh()).Diagram, this.Scope, this.Value, this.PickerOwner, this.TargetObject);
       editor.KtnH((VJc.ProjectDocument) this.EditorContext.uCEn());
       dialog.bCs0(false);
-      if (dialog.TCsW() == AxDialogResult.OK)
+      if (dialog.ShowDialog() == AxDialogResult.OK)
       {
         this.Scope = editor.wtn5();
         // Setting the text box raises OnTextBoxChanged, which updates Value and raises
@@ -1253,7 +1253,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       editor.ghpk((Y2a.I2u) this.Value);
       editor.ghpi((VJc.ProjectDocument) this.EditorContext.uCEn());
       dialog.bCs0(false);
-      if (dialog.TCsW() == AxDialogResult.OK)
+      if (dialog.ShowDialog() == AxDialogResult.OK)
       {
         this.Scope = editor.Mhp1();
         this.Value = editor.ChpP();
