@@ -105,11 +105,11 @@ namespace KKc {
       if (repeater != null) {
         return repeater;
       }
-      Repeater editedRepeater = Editor.gMLG();
+      Repeater editedRepeater = Editor.GetOpenRepeater();
       if (editedRepeater != null) {
         return editedRepeater;
       }
-      oJ2 handle = Editor.xMLI();
+      oJ2 handle = Editor.GetOpenContainerWidget();
       if (handle == null) {
         return null;
       }

@@ -277,8 +277,8 @@ namespace PM6
 					return;
 				}
 				brh<oJ2> selected = zgc.jTqX<oJ2>(GetSelectedObjects(true));
-				state.activePanel = LMLK();
-				state.currentLayer = mMLF();
+				state.activePanel = GetOpenDynamicPanel();
+				state.currentLayer = GetActiveLayer();
 				foreach (oJ2 current in zgc.bTuF<oJ2>(DiagramObjects, new igb<oJ2, bool>(state.fhm)))
 				{
 					SnapEvaluation guides = iMju();

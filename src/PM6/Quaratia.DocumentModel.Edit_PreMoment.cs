@@ -301,7 +301,7 @@ namespace PM6
         {
             // With inCurrentLayer the items are first mapped into the current layer, so the count
             // may differ from what was passed.
-            List<YJv.oJ2> list = inCurrentLayer ? LJz.DiagramObjectExtensions.TopLevelObjects(items, mMLF(), false).ToList() : items.ToList();
+            List<YJv.oJ2> list = inCurrentLayer ? LJz.DiagramObjectExtensions.TopLevelObjects(items, GetActiveLayer(), false).ToList() : items.ToList();
             Selection.T0Wy(list);
             XMNA();
             aMSj(EventArgs.Empty);
@@ -453,7 +453,7 @@ namespace PM6
                 return newSelection;
             }
 
-            Layer layer = useCurrentLayer ? mMLF() : LJz.DiagramObjectExtensions.CommonLayer(newSelection);
+            Layer layer = useCurrentLayer ? GetActiveLayer() : LJz.DiagramObjectExtensions.CommonLayer(newSelection);
             // Each item is mapped to its counterpart in the chosen layer; the flattened result may
             // hold fewer items than the set it came from.
             List<YJv.oJ2> result = Wgh.zgc.KTqA(Wgh.zgc.ATuf(newSelection.Select(o => GetObjectInLayer(o, layer)))).ToList();

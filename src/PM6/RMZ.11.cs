@@ -115,12 +115,12 @@ namespace PM6
             cMjs(center - aMjO().Size.ToPoint() / 2);
         }
         public void HMnD() {
-            if (OML9().IsZero()) {
+            if (GetContainerPaddingOffset().IsZero()) {
                 cMjs(global::Geometry.Vector2D.Zero);
                 return;
             }
             global::Geometry.Vector2D offset = FMzQ() ? KKj.BKC.by1P : new global::Geometry.Vector2D(10d, 30d);
-            cMjs(-OML9() - offset);
+            cMjs(-GetContainerPaddingOffset() - offset);
         }
 
         public double BMAA() {
@@ -337,7 +337,7 @@ namespace PM6
 
         public bool YMne(ref VectorShape a) {
             if (a == null) {
-                a = Wgh.zgc.dTqq<VectorShape>(Wgh.zgc.ATu5<VectorShape>(wMXp()), new HgT.ag8<VectorShape>(si.faa.fdb));
+                a = Wgh.zgc.dTqq<VectorShape>(Wgh.zgc.ATu5<VectorShape>(GetSelection()), new HgT.ag8<VectorShape>(si.faa.fdb));
             }
             if (a == null) {
                 return true;

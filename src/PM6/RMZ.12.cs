@@ -420,10 +420,10 @@ namespace PM6 {
                 }
                 notification.HMco();
             }
-            // With neither gMLG() nor a selected object that has an owner, the method returns
+            // With neither GetOpenRepeater() nor a selected object that has an owner, the method returns
             // before the toolbar is hidden or updated.
-            if (!pxsC.gxsT.op_Inequality((object)gMLG(), (object)null)) {
-                YJv.oJ2 selected = xMLI();
+            if (!pxsC.gxsT.op_Inequality((object)GetOpenRepeater(), (object)null)) {
+                YJv.oJ2 selected = GetOpenContainerWidget();
                 zYA.yYH owner;
                 if (selected == null) {
                     owner = null;

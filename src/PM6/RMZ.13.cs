@@ -231,7 +231,7 @@ namespace PM6
         [SpecialName]
         internal IEnumerable<oJ2> pMji()
         {
-            // Without mMLF, the candidates come from WMXM; otherwise all layers under mMLF are
+            // Without GetActiveLayer, the candidates come from WMXM; otherwise all layers under GetActiveLayer are
             // walked.
             if (this.GetActiveLayer() == null)
                 return this.WMXM();

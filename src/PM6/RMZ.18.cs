@@ -168,7 +168,7 @@ namespace PM6 {
                 }
             }
 
-            Qc5.tcg addEdit = NMYB(objects, mMLF(), offset, ids, keepOffset);
+            Qc5.tcg addEdit = NMYB(objects, GetActiveLayer(), offset, ids, keepOffset);
 
             pJE.tJh diagram = addEdit.Diagram;
 
@@ -703,7 +703,7 @@ namespace PM6 {
 
                     // True only when the dragged objects come from a diagram other than the
                     // current one.
-                    zMpo(pxsC.gxsT.op_Inequality((object)sourceDiagram, (object)null) && pxsC.gxsT.op_Inequality((object)sourceDiagram, (object)QML3()));
+                    zMpo(pxsC.gxsT.op_Inequality((object)sourceDiagram, (object)null) && pxsC.gxsT.op_Inequality((object)sourceDiagram, (object)GetActiveDiagram()));
                 }
 
                 if (GetOptionB())
@@ -843,7 +843,7 @@ namespace PM6 {
                 return false;
             }
 
-            pJE.tJh previous = XMLi();
+            pJE.tJh previous = GetOpenDiagram();
             bool handled = false;
 
             // A selected dynamic panel under the pointer takes priority over any other panel found
@@ -860,9 +860,9 @@ namespace PM6 {
             {
                 // The dragged objects and the selection are excluded from the hit test, so a panel
                 // cannot become its own drop target.
-                Quaratia.DocumentModel.Objects.DynamicPanel panel = (object)LJz.DiagramObjectExtensions.ObjectAtPoint(LJz.DiagramObjectExtensions.ExceptList<YJv.oJ2>(jMp5(), Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.vTqG<YJv.oJ2>(Selection, Oyhf))), qyhh, mMLF()) as Quaratia.DocumentModel.Objects.DynamicPanel;
+                Quaratia.DocumentModel.Objects.DynamicPanel panel = (object)LJz.DiagramObjectExtensions.ObjectAtPoint(LJz.DiagramObjectExtensions.ExceptList<YJv.oJ2>(jMp5(), Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.vTqG<YJv.oJ2>(Selection, Oyhf))), qyhh, GetActiveLayer()) as Quaratia.DocumentModel.Objects.DynamicPanel;
 
-                if (panel != null && pxsC.gxsT.op_Inequality((object)panel, (object)LMLK()))
+                if (panel != null && pxsC.gxsT.op_Inequality((object)panel, (object)GetOpenDynamicPanel()))
                 {
                     eM6m(panel.CurrentPanelDiagram, null);
                     XMjI(true);
@@ -872,11 +872,11 @@ namespace PM6 {
                 }
             }
 
-            if (!handled && PMzt() && !dMjE() && pxsC.gxsT.op_Inequality((object)LMLK(), (object)null))
+            if (!handled && PMzt() && !dMjE() && pxsC.gxsT.op_Inequality((object)GetOpenDynamicPanel(), (object)null))
             {
                 // Keeps the current panel when the pointer is still over the same panel; otherwise
                 // the panel is left via BM6s.
-                SMjC(pxsC.gxsT.op_Equality((object)LMLK(), (object)zMzx()));
+                SMjC(pxsC.gxsT.op_Equality((object)GetOpenDynamicPanel(), (object)zMzx()));
 
                 if (!sMjZ())
                 {
@@ -890,9 +890,9 @@ namespace PM6 {
 
             if (!handled && sMjZ())
             {
-                yYd.cYx panelDiagram = Wgh.zgc.dTqq<yYd.cYx>(LMLK().PanelDiagrams, new HgT.ag8<yYd.cYx>(pMrl));
+                yYd.cYx panelDiagram = Wgh.zgc.dTqq<yYd.cYx>(GetOpenDynamicPanel().PanelDiagrams, new HgT.ag8<yYd.cYx>(pMrl));
 
-                if (pxsC.gxsT.op_Inequality((object)panelDiagram, (object)null) && pxsC.gxsT.op_Inequality((object)panelDiagram, (object)XMLi()))
+                if (pxsC.gxsT.op_Inequality((object)panelDiagram, (object)null) && pxsC.gxsT.op_Inequality((object)panelDiagram, (object)GetOpenDiagram()))
                 {
                     eM6m(panelDiagram, null);
                 }
@@ -905,7 +905,7 @@ namespace PM6 {
                 XMjI(false);
             }
 
-            return pxsC.gxsT.op_Inequality((object)previous, (object)XMLi());
+            return pxsC.gxsT.op_Inequality((object)previous, (object)GetOpenDiagram());
         }
     }
 }

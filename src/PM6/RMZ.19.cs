@@ -188,7 +188,7 @@ namespace PM6
 				}
 				this.nytt[location] = found;
 			}
-			// A found item outside yML5 and not selected gives way to the selected item at that
+			// A found item outside GetCurrentEditContainer and not selected gives way to the selected item at that
 			// location.
 			if (found == null || this.GetCurrentEditContainer() == null || this.GetCurrentEditContainer().Contains(found) || this.Selection.j0Wm(found))
 			{

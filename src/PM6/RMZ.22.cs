@@ -13,24 +13,24 @@ namespace PM6
     {
         private void iM6v()
         {
-            QML3().X0wj(true);
-            QML3().Update(Qwt.awv.Normal(wMpA(), true, false, false, true));
-            if (LMLK() != null)
+            GetActiveDiagram().X0wj(true);
+            GetActiveDiagram().Update(Qwt.awv.Normal(wMpA(), true, false, false, true));
+            if (GetOpenDynamicPanel() != null)
             {
                 // The active panel is pointed at the state holding the diagram now being edited
                 // (Pyho), so the edited page is visible inside it.
-                LMLK().CurrentPanelIndex = LMLK().GetPanelDiagramIndex(Pyho.EmsJ());
-                LMLK().CurrentPanelDiagram.m0tw(true);
-                LMLK().u0hF(true, true);
+                GetOpenDynamicPanel().CurrentPanelIndex = GetOpenDynamicPanel().GetPanelDiagramIndex(Pyho.EmsJ());
+                GetOpenDynamicPanel().CurrentPanelDiagram.m0tw(true);
+                GetOpenDynamicPanel().u0hF(true, true);
             }
 
             List<DynamicPanel> dynamicPanelList = xM6M();
-            YJv.oJ2 child = xMLI();
+            YJv.oJ2 child = GetOpenContainerWidget();
             // Walks the nested panels outward: each panel selects the state containing the
             // previous child, so every enclosing panel shows the path down to the edited diagram.
             foreach (DynamicPanel dynamicPanel in dynamicPanelList)
             {
-                if (dynamicPanel == LMLK())
+                if (dynamicPanel == GetOpenDynamicPanel())
                     continue;
                 pJE.tJh childDiagram = child.M0TD();
                 zYA.yYH repeaterDiagram = childDiagram as zYA.yYH;
@@ -63,7 +63,7 @@ namespace PM6
 
         internal void BM6s(bool updateSelection)
         {
-            YJv.oJ2 selected = yML5() as YJv.oJ2;
+            YJv.oJ2 selected = GetCurrentEditContainer() as YJv.oJ2;
             // Only a repeater selection suspends updates, and only when the selection is also
             // refreshed; otherwise the using block gets null and disposes nothing.
             IDisposable suspension = updateSelection && selected is Repeater ? bM6u() : null;
@@ -85,7 +85,7 @@ namespace PM6
 
             Pyh8 = global::Geometry.Vector2D.NaN;
             bool changed = false;
-            if (QML3() != diagram)
+            if (GetActiveDiagram() != diagram)
             {
                 using (XM6J())
                 {
@@ -111,7 +111,7 @@ namespace PM6
                 iM6v();
                 // Selection is cleared only when it is empty or holds the container just opened,
                 // so a selection inside the new diagram survives.
-                if (xMLI() != null && (Selection.IsEmpty() || Selection.j0Wm(xMLI())))
+                if (GetOpenContainerWidget() != null && (Selection.IsEmpty() || Selection.j0Wm(GetOpenContainerWidget())))
                 {
                     using (XM6J())
                     {
@@ -119,26 +119,26 @@ namespace PM6
                     }
                 }
                 uMpO().Update();
-                QML3().X0wj(true);
+                GetActiveDiagram().X0wj(true);
                 changed = true;
             }
 
-            if (QML3() != null && QML3().o0ti() != layer)
+            if (GetActiveDiagram() != null && GetActiveDiagram().o0ti() != layer)
             {
-                QML3().G0tg(layer);
+                GetActiveDiagram().G0tg(layer);
                 changed = true;
             }
 
             // All-states mode is dropped when it is already off, when no diagram is current, or
             // when Q0iL holds for the current diagram and panel.
-            if (FMzQ() && (!zMzx().InAllStatesMode || QML3() == null || vFm.MFw.Q0iL(QML3(), zMzx())))
+            if (FMzQ() && (!zMzx().InAllStatesMode || GetActiveDiagram() == null || vFm.MFw.Q0iL(GetActiveDiagram(), zMzx())))
             {
                 zMzx().InAllStatesMode = false;
                 fMza(null);
                 changed = true;
             }
 
-            yYd.cYx panelHost = vMrx(XMLi() as OYs.oFz);
+            yYd.cYx panelHost = vMrx(GetOpenDiagram() as OYs.oFz);
             DynamicPanel hostPanel = panelHost != null ? panelHost.j0gK() : null;
             if (hostPanel != null && hostPanel != zMzx())
             {
@@ -152,14 +152,14 @@ namespace PM6
             {
                 bMpi().dyTD();
                 pMSf(true);
-                mMnd(xMLI() != null ? RMN9(false) : gxqi.Qxqy.BWy2);
+                mMnd(GetOpenContainerWidget() != null ? RMN9(false) : gxqi.Qxqy.BWy2);
                 GMNj(true);
                 SywF.IynW();
                 mM6W(EventArgs.Empty);
             }
             // Pyh8 was set to lWM1 at entry and is reset here on every path except the early
             // return for a null diagram.
-            Pyh8 = -OML9();
+            Pyh8 = -GetContainerPaddingOffset();
         }
 
         public event EventHandler Mywh
@@ -298,9 +298,9 @@ namespace PM6
                         handled = KM6w(e, context);
                     if (!handled)
                     {
-                        Layer layerBefore = mMLF();
+                        Layer layerBefore = GetActiveLayer();
                         handled = cMjt().gCSu(e.HvP5(), true, false, false);
-                        Layer layerAfter = mMLF();
+                        Layer layerAfter = GetActiveLayer();
                         // A tool press that switched the active layer is recorded through
                         // iMjX(true).
                         if (layerBefore != layerAfter)

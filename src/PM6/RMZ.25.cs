@@ -221,7 +221,7 @@ namespace PM6
 			}
 			else if (Selection.Count > 0)
 			{
-				if (mMLF() == null)
+				if (GetActiveLayer() == null)
 				{
 					using (RUk.lUN scope = XM6J())
 					{
@@ -230,12 +230,12 @@ namespace PM6
 				}
 				else
 				{
-					Quaratia.DocumentModel.Objects.Layer layer = mMLF();
-					eM6m(QML3(), layer.X0TH());
+					Quaratia.DocumentModel.Objects.Layer layer = GetActiveLayer();
+					eM6m(GetActiveDiagram(), layer.X0TH());
 					SelectOnlyObject(layer, false, true);
 				}
 			}
-			else if (yML5() != null)
+			else if (GetCurrentEditContainer() != null)
 			{
 				BM6s(true);
 			}

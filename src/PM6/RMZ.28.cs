@@ -44,14 +44,14 @@ namespace PM6
                 return false;
             if (widget is Connector)
                 return false;
-            if (widget == xMLI())
+            if (widget == GetOpenContainerWidget())
                 return false;
             return jMp5().Contains(widget.W0TY());
         }
 
         private bool IsOtherPanel(yYd.cYx panel) { return panel != mMz1(); }
 
-        private bool IsOtherDynamicPanel(DynamicPanel panel) { return panel != LMLK(); }
+        private bool IsOtherDynamicPanel(DynamicPanel panel) { return panel != GetOpenDynamicPanel(); }
 
         private void SetSuppressed(bool value)
         {
@@ -88,14 +88,14 @@ namespace PM6
             gxqi.Qxqy bounds = widget.SizingRect.BoundingRect;
             // The reference line is the sum of the two Y values, so a widget whose top lies
             // exactly on that line still counts as below it.
-            return bounds.Top >= DMLM().Y + OML9().Y;
+            return bounds.Top >= DMLM().Y + GetContainerPaddingOffset().Y;
         }
 
         private bool IsAboveOrigin(YJv.oJ2 widget)
         {
             gxqi.Qxqy bounds = widget.SizingRect.BoundingRect;
             // A bottom edge that lies exactly on the reference line still counts as above it.
-            return bounds.Bottom <= DMLM().Y + OML9().Y;
+            return bounds.Bottom <= DMLM().Y + GetContainerPaddingOffset().Y;
         }
 
         private bool ContainsStoredPoint(yYd.cYx panel)

@@ -385,7 +385,7 @@ namespace PM6
 
             internal void fgg(Jm8.Pma view)
             {
-                // The offset is the bounding box origin plus the value from OML9; each style is
+                // The offset is the bounding box origin plus the value from GetContainerPaddingOffset; each style is
                 // rebased by subtracting it, so an object at (120,80) with an offset of (100,50)
                 // is stored at (20,30) in the template.
                 global::Geometry.Vector2D offset = boundingRect.Location + fgf.GetContainerPaddingOffset();

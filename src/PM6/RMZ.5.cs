@@ -66,13 +66,13 @@ namespace PM6
         {
             // The editor rect is used only for the diagram that is being edited. Every other
             // diagram gets an empty rect, so no editor overflow is ever flagged for it.
-            var editorRect = QML3() == diagram && (kywA || qMp7()) ? nMj9() * BMAA() : Rect.rWyH;
-            if (!FMzQ() || zMzx() != LMLK())
+            var editorRect = GetActiveDiagram() == diagram && (kywA || qMp7()) ? nMj9() * BMAA() : Rect.rWyH;
+            if (!FMzQ() || zMzx() != GetOpenDynamicPanel())
             {
                 var fitColor = isCurrent ? norratra.HtN.avcn().kvEX() : norratra.HtN.avcn().evEj();
                 var fitNode = new Node(fitColor, 1.0);
                 // The fit outline is the union of the diagram's fit rect and the editor rect. It
-                // is skipped only when FMzQ() holds and zMzx() equals LMLK().
+                // is skipped only when FMzQ() holds and zMzx() equals GetOpenDynamicPanel().
                 QMN7(context, exQj.dxQC.Em6r(kMNH(diagram, true), editorRect, true), fitNode, -0.5, Position.All);
             }
             var fitEdges = diagram.J0gu();
@@ -123,13 +123,13 @@ namespace PM6
         public Rect RMN9(bool fitRect = false)
         {
             IEditContainer editContainer;
-            if (LMLK() != null && zMzx() == LMLK())
+            if (GetOpenDynamicPanel() != null && zMzx() == GetOpenDynamicPanel())
             {
-                editContainer = LMLK().CurrentPanelDiagram;
+                editContainer = GetOpenDynamicPanel().CurrentPanelDiagram;
             }
             else
             {
-                editContainer = (IEditContainer) xMLI();
+                editContainer = (IEditContainer) GetOpenContainerWidget();
             }
             return kMNH(editContainer, fitRect);
         }
@@ -202,7 +202,7 @@ namespace PM6
             {
                 return;
             }
-            if (yML5() == null)
+            if (GetCurrentEditContainer() == null)
             {
                 return;
             }
@@ -216,7 +216,7 @@ namespace PM6
                 context.BCxN(-cyMw + aMjO().Location * BMAA());
                 context.LCxJ(ryhL / BMAA(), ryhL / BMAA());
             }
-            if (xMLI() != null)
+            if (GetOpenContainerWidget() != null)
             {
                 var panels = xM6M();
                 var showFitArea = aMre();
@@ -232,7 +232,7 @@ namespace PM6
                         fitArea = exQj.dxQC.Em6r(fitArea, panel.CurrentPanelDiagram.FitBoundingRectInEditor(), true);
                     }
                 }
-                var dynamicPanel = xMLI() as DynamicPanel;
+                var dynamicPanel = GetOpenContainerWidget() as DynamicPanel;
                 if (dynamicPanel != null)
                 {
                     tMNd(context, dynamicPanel.CurrentPanelDiagram, true);
@@ -243,9 +243,9 @@ namespace PM6
                 }
                 else
                 {
-                    // When the edit container is not a dynamic panel, the repeater from gMLG()
+                    // When the edit container is not a dynamic panel, the repeater from GetOpenRepeater()
                     // gets the marker lines instead.
-                    WMN8(context, gMLG());
+                    WMN8(context, GetOpenRepeater());
                 }
                 if (showFitArea)
                 {
@@ -262,7 +262,7 @@ namespace PM6
                     }
                 }
             }
-            var layer = yML5() as Layer;
+            var layer = GetCurrentEditContainer() as Layer;
             if (layer != null)
             {
                 IMNo(context, kMNH(layer));

@@ -292,7 +292,7 @@ namespace PM6
 					oMN6(gywB, dirtyAreas);
 				}
 			}
-			if (xMLI() != null)
+			if (GetOpenContainerWidget() != null)
 			{
 				mMnd(RMN9(false));
 			}
@@ -530,7 +530,7 @@ namespace PM6
 				Qxqy bounds = new Qxqy(exQj.dxQC.ymrJ(point, scope), 1.0, 1.0);
 				List<YJv.oJ2> filledObjects = new List<YJv.oJ2>();
 				LJz.DiagramObjectExtensions.ActiveContainerFilterHelper(filledObjects, mMpz(), (YJv.oJ2 fil) => fil.Fill.LCxx() > 0 && ((fil.NN41 != null && fil.NN41.Left <= bounds.Left && fil.NN41.Top <= bounds.Top && fil.NN41.Right >= bounds.Right && fil.NN41.Bottom >= bounds.Bottom) || (fil.NN41 == null && fil.Left <= bounds.Left && fil.Top <= bounds.Top && fil.Right >= bounds.Right && fil.Bottom >= bounds.Bottom)), xM6T(), null);
-				using (ox7b.IImage renderer = Diagram.N0wJ(false, ShowBackgroundStyles, false, lMXd(), bounds, filledObjects))
+				using (ox7b.IImage renderer = Diagram.N0wJ(false, ShowBackgroundStyles, false, GetShowFootnotes(), bounds, filledObjects))
 				{
 					return renderer.Render(new global::Geometry.Vector2D(0.0, 0.0));
 				}

@@ -26,6 +26,26 @@ namespace PM6
 {
 	public partial class RMZ : GridTrackSizeList
 	{
+		public void MMzC(EventHandler<mS1.DiagramObjectEventArgs> a)
+		{
+			this.Ryw5.Add(a, true);
+		}
+
+		public void eMzd(EventHandler<ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>> a)
+		{
+			this.oywc.Add(a, true);
+		}
+
+		public void qMzF(EventHandler<ValueEventArgs<Quaratia.DocumentModel.Objects.Repeater>> a)
+		{
+			this.jywN.Add(a, true);
+		}
+
+		public void hMzf(EventHandler a)
+		{
+			this.rywS.Add(a, true);
+		}
+
 		public void RemoveHandlerOne(EventHandler a)
 		{
 			this.rywS.Remove(a);

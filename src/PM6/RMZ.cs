@@ -399,7 +399,7 @@ namespace PM6 {
                     }
                     if (AppRuntime.AppHost.IsAltKeyDown && !AppRuntime.AppHost.IsControlOrShiftKeyDown && this.SelectionCount() > 0) {
                       // Selection boxes are drawn around the hovered object's rect, shifted by
-                      // KML2.
+                      // GetOrigin.
                       this.YMNQ(context, LJz.DiagramObjectExtensions.SizingBounds(this.Selection), hovered.BoundingRect + this.GetOrigin(), true, true);
                     }
                   }

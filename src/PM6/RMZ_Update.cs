@@ -153,10 +153,10 @@ namespace PM6
 
       using (HMUy())
       {
-        // With an empty selection, the layer comes from mMLF and the diagram from QML3 instead of
+        // With an empty selection, the layer comes from GetActiveLayer and the diagram from GetActiveDiagram instead of
         // from the selection.
-        Layer selectedLayer = !Selection.IsEmpty() ? LJz.DiagramObjectExtensions.CommonLayer(Selection) : mMLF();
-        Diagram d = !Selection.IsEmpty() && !lMzk() ? LJz.DiagramObjectExtensions.CommonDiagram(Selection) : QML3();
+        Layer selectedLayer = !Selection.IsEmpty() ? LJz.DiagramObjectExtensions.CommonLayer(Selection) : GetActiveLayer();
+        Diagram d = !Selection.IsEmpty() && !lMzk() ? LJz.DiagramObjectExtensions.CommonDiagram(Selection) : GetActiveDiagram();
         eM6m(d, selectedLayer);
 
         if (!QytN && jSk.DiagramModeExtMethods.Shape(cMjt()))
@@ -271,8 +271,8 @@ namespace PM6
           return Enumerable.Empty<DiagramObject>();
 
         IEnumerable<DiagramObject> objects;
-        if (xMLI() != null && wMAo())
-          objects = QML3().DiagramObjects;
+        if (GetOpenContainerWidget() != null && wMAo())
+          objects = GetActiveDiagram().DiagramObjects;
         else if (FMzQ())
           objects = this.zMzx().PanelDiagrams.SelectMany(p => p.DiagramObjects);
         else
@@ -302,9 +302,9 @@ namespace PM6
       {
         return Enumerable.Empty<DiagramObject>();
       }
-      if (xMLI() != null && wMAo())
+      if (GetOpenContainerWidget() != null && wMAo())
       {
-        return QML3().L0wy();
+        return GetActiveDiagram().L0wy();
       }
 
       if (FMzQ())
@@ -320,7 +320,7 @@ namespace PM6
 
     private IEnumerable<DiagramObject> WMXM()
     {
-      return QML3() != null ? LJz.DiagramObjectExtensions.TopLevelObjects(QML3().DiagramObjects, mMLF(), false) : LJz.DiagramObjectExtensions.TopLevelObjects(DiagramObjects, mMLF(), false);
+      return GetActiveDiagram() != null ? LJz.DiagramObjectExtensions.TopLevelObjects(GetActiveDiagram().DiagramObjects, GetActiveLayer(), false) : LJz.DiagramObjectExtensions.TopLevelObjects(DiagramObjects, GetActiveLayer(), false);
     }
 
     public bool fMXv() { return fytW; }
@@ -353,8 +353,8 @@ namespace PM6
       Pyh8 = global::Geometry.Vector2D.NaN;
       pMSf(true);
       this.GMNj(true);
-      // Pyh8 holds lWM1 only while pMSf and GMNj run, then takes the negated value of OML9.
-      Pyh8 = (global::Geometry.Vector2D)(-(int)OML9());
+      // Pyh8 holds lWM1 only while pMSf and GMNj run, then takes the negated value of GetContainerPaddingOffset.
+      Pyh8 = (global::Geometry.Vector2D)(-(int)GetContainerPaddingOffset());
     }
 
     private List<Vp0.Gpt> UMXW() { return wytB; }

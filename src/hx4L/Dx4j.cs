@@ -418,12 +418,12 @@ namespace hx4L
 			// Unhook the old handler so its host changes no longer reach this editor.
 			if (toolbarHandler != null)
 			{
-				toolbarHandler.TextChanged += OnHandlerHostChanged;
+				toolbarHandler.TextChanged -= OnHandlerHostChanged;
 			}
 			toolbarHandler = A_0;
 			if (toolbarHandler != null)
 			{
-				toolbarHandler.TextChanged -= OnHandlerHostChanged;
+				toolbarHandler.TextChanged += OnHandlerHostChanged;
 			}
 			// Push the current host now, because the new handler may already have one and will not
 			// raise a change for it.

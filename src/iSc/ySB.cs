@@ -68,7 +68,7 @@ namespace iSc
 
         private void EnterEditedItem()
         {
-            oJ2 item = this.KygN.xMLI();
+            oJ2 item = this.KygN.GetOpenContainerWidget();
             // Repeater entry runs inside the scope from bM6u; other items get a null scope, which
             // using skips.
             using (item is Repeater ? this.KygN.bM6u() : null)
@@ -94,7 +94,7 @@ namespace iSc
             this.oygU = false;
             if (this.fygf())
             {
-                if (this.KygN.xMLI() != null)
+                if (this.KygN.GetOpenContainerWidget() != null)
                 {
                     this.EnterEditedItem();
                     return true;
@@ -157,8 +157,8 @@ namespace iSc
                 // With a hit, the press leaves the context when the hit lies on another diagram
                 // than QML3 and FMzQ is false; without a hit, when LMLK is non-null.
                 bool leavesContext = hit != null
-                    ? hit.M0TD() != this.KygN.QML3() && !this.KygN.FMzQ()
-                    : this.KygN.LMLK() != null;
+                    ? hit.M0TD() != this.KygN.GetActiveDiagram() && !this.KygN.FMzQ()
+                    : this.KygN.GetOpenDynamicPanel() != null;
                 if (leavesContext && !this.KygN.PMzt())
                 {
                     this.oygU = true;
@@ -250,7 +250,7 @@ namespace iSc
                     this.KygN.ClearSelection(false, false);
                     if (!rightButton)
                     {
-                        pJE.tJh diagram = FindEditableDiagram(this.KygN.QML3());
+                        pJE.tJh diagram = FindEditableDiagram(this.KygN.GetActiveDiagram());
                         cYx panelDiagram = diagram as cYx;
                         if (panelDiagram != null && panelDiagram.p0gZ())
                         {
@@ -325,7 +325,7 @@ namespace iSc
                     }
                     else
                     {
-                        cYx editedDiagram = this.KygN.XMLi() as cYx;
+                        cYx editedDiagram = this.KygN.GetOpenDiagram() as cYx;
                         if (editedDiagram != null)
                         {
                             this.KygN.XMjI(true);
@@ -423,7 +423,7 @@ namespace iSc
                 // If the drag selected nothing while pygi is set, go back to the current diagram.
                 if (this.KygN.SelectionCount() == 0 && this.pygi() != null)
                 {
-                    this.KygN.eM6m(this.KygN.QML3(), null);
+                    this.KygN.eM6m(this.KygN.GetActiveDiagram(), null);
                 }
             }
 
@@ -468,12 +468,12 @@ namespace iSc
 
         private bool IsOnCurrentDiagram(oJ2 item)
         {
-            return (item.M0TD() == this.KygN.QML3());
+            return (item.M0TD() == this.KygN.GetActiveDiagram());
         }
 
         private bool IsOnActiveDiagram(oJ2 item)
         {
-            return (item.M0TD() == this.KygN.QML3());
+            return (item.M0TD() == this.KygN.GetActiveDiagram());
         }
     }
 }

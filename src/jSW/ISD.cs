@@ -197,17 +197,17 @@ namespace jSW
         /// </summary>
         public override void PCUK()
         {
-            this.Editor.WMzX(new EventHandler(this.OnEditorChanged));
-            this.Editor.nMz6(new EventHandler(this.OnEditorChanged));
+            this.Editor.AddHandlerFour(new EventHandler(this.OnEditorChanged));
+            this.Editor.AddHandlerThree(new EventHandler(this.OnEditorChanged));
             this.Editor.hMzf(new EventHandler(this.OnEditorClosing));
             base.PCUK();
         }
 
         public override void wCUo()
         {
-            this.Editor.yMzA(new EventHandler(this.OnEditorChanged));
-            this.Editor.HMzr(new EventHandler(this.OnEditorChanged));
-            this.Editor.DMz5(new EventHandler(this.OnEditorClosing));
+            this.Editor.RemoveHandlerFour(new EventHandler(this.OnEditorChanged));
+            this.Editor.RemoveHandlerThree(new EventHandler(this.OnEditorChanged));
+            this.Editor.RemoveHandlerOne(new EventHandler(this.OnEditorClosing));
             base.wCUo();
         }
 

@@ -32,7 +32,7 @@ namespace lMo{
 			treeNodeAdorners = new Dictionary<TreeNodeObject, ES6.FSZ>();
 			imageBoxAdorners = new Dictionary<ImageBox, IMY.dWp>();
 			connectorAdorners = new Dictionary<Connector, IMY.MWI>();
-			Editor.nMz6(new EventHandler(UpdateHotZones));
+			Editor.AddHandlerThree(new EventHandler(UpdateHotZones));
 			Editor.hMzf(new EventHandler(OnEditorRefresh));
 			Client.DCA6().UpdateEditors.Info.uW9Q(new EventHandler(UpdateHotZones));
 			Editor.CMz7(new EventHandler(UpdateHotZones));

@@ -59,8 +59,8 @@ namespace mM4
 		{
 			// Handlers are built from the same method, so the removal calls in wCUo can match
 			// them; both editor events route to Refresh.
-			Editor.WMzX(new EventHandler(this.OnEditorChanged));
-			Editor.nMz6(new EventHandler(this.OnEditorChanged));
+			Editor.AddHandlerFour(new EventHandler(this.OnEditorChanged));
+			Editor.AddHandlerThree(new EventHandler(this.OnEditorChanged));
 			Editor.Client.DCA6().FWN3().oWdD(new EventHandler(this.OnSettingsChanged));
 			base.PCUK();
 		}
@@ -75,8 +75,8 @@ namespace mM4
 		/// </summary>
 		public override void wCUo()
 		{
-			Editor.yMzA(new EventHandler(this.OnEditorChanged));
-			Editor.HMzr(new EventHandler(this.OnEditorChanged));
+			Editor.RemoveHandlerFour(new EventHandler(this.OnEditorChanged));
+			Editor.RemoveHandlerThree(new EventHandler(this.OnEditorChanged));
 			Editor.Client.DCA6().FWN3().PWd7(new EventHandler(this.OnSettingsChanged));
 			base.wCUo();
 		}

@@ -92,13 +92,13 @@ namespace pMg
 
     public void dyTD()
     {
-      pJE.tJh diagram=Editor.QML3();
+      pJE.tJh diagram=Editor.GetActiveDiagram();
       if(diagram==null)
       {
         return;
       }
       // When this check fails, every zone is removed, so zones exist only while it holds.
-      if(!Editor.lMXd())
+      if(!Editor.GetShowFootnotes())
       {
         foreach(RWS item in Enumerable.ToList(GetZones()))
         {

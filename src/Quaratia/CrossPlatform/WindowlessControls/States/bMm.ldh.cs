@@ -29,9 +29,9 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 ShowTreePanel(panel);
                 return;
             }
-            if (Editor.LMLK() != null && !Editor.LMLK().InAllStatesMode)
+            if (Editor.GetOpenDynamicPanel() != null && !Editor.GetOpenDynamicPanel().InAllStatesMode)
             {
-                ShowTreePanel(Editor.LMLK());
+                ShowTreePanel(Editor.GetOpenDynamicPanel());
                 return;
             }
             HideHotzoneMarkers();
@@ -78,8 +78,8 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
         {
             // Same handler is attached to two editor events; wCUo must detach from the same pair
             // to avoid leaks and double refreshes.
-            Editor.WMzX(new EventHandler(GlobalCurrentPanelIndexChanged));
-            Editor.nMz6(new EventHandler(GlobalCurrentPanelIndexChanged));
+            Editor.AddHandlerFour(new EventHandler(GlobalCurrentPanelIndexChanged));
+            Editor.AddHandlerThree(new EventHandler(GlobalCurrentPanelIndexChanged));
             // The team subscription is matched by the removal in wCUo.
             Client.PCAU().Team.GvBJ(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(TeamChanged));
             base.PCUK();
@@ -87,8 +87,8 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
 
         public override void wCUo()
         {
-            Editor.yMzA(new EventHandler(GlobalCurrentPanelIndexChanged));
-            Editor.HMzr(new EventHandler(GlobalCurrentPanelIndexChanged));
+            Editor.RemoveHandlerFour(new EventHandler(GlobalCurrentPanelIndexChanged));
+            Editor.RemoveHandlerThree(new EventHandler(GlobalCurrentPanelIndexChanged));
             Client.PCAU().Team.TvBu(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(TeamChanged));
             base.wCUo();
         }
@@ -134,7 +134,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
 
         public void GoToAdjacentDiagram(int direction)
         {
-            OpenDiagram(Editor.LMLK().GetAdjacentDiagram(direction));
+            OpenDiagram(Editor.GetOpenDynamicPanel().GetAdjacentDiagram(direction));
         }
 
         private void CyclePanel(DynamicPanel panel, int direction)
