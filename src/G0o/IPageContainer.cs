@@ -4,7 +4,7 @@ using Quaratia.Constants;
 
 namespace G0o
 {
-    public abstract partial class IPageContainer<Page_T> : global::MelsaVan.Models.Grid.GridTrackSizeList where Page_T : Gnl.Unr, Q0N.D03
+    public abstract partial class j0F<j0Y> : global::MelsaVan.Models.Grid.GridTrackSizeList where j0Y : Gnl.Unr, Q0N.D03
     {
         public IEnumerable<VnM.jni> Children2
         {
@@ -300,10 +300,10 @@ namespace G0o
         }
 
         /// <summary>
-        /// Runs once per closed Page_T type, so each generic instantiation gets its own copies of
+        /// Runs once per closed j0Y type, so each generic instantiation gets its own copies of
         /// these static fields.
         /// </summary>
-        static IPageContainer()
+        static j0F()
         {
             GsvM = hVv.VV2.DT1g(wxDc.FxDB.bJku(393294));
             rsvy = hVv.VV2.DT1g(wxDc.FxDB.bJku(88622));
@@ -340,10 +340,10 @@ namespace G0o
         /// Describes one column: its index, header, width, check state and an optional sort
         /// comparer whose presence makes the column sortable.
         /// </summary>
-        public class Column
+        public class xxCP
         {
             private int columnIndex;
-            private Page_T header;
+            private j0Y header;
             private double width;
             private bool isChecked;
             private v0E.a0h sortComparer;
@@ -360,7 +360,7 @@ namespace G0o
                 }
             }
 
-            public Page_T Header
+            public j0Y Header
             {
                 get
                 {
@@ -460,7 +460,7 @@ namespace G0o
             }
         }
 
-        private partial struct Bounds
+        private partial struct BxCk
         {
             public int Top { get; private set; }
 

@@ -26,6 +26,26 @@ namespace PM6
 {
 	public partial class RMZ : GridTrackSizeList
 	{
+		public void DMSK(Quaratia.DocumentModel.Objects.ReferenceDiagramObject a)
+		{
+			this.oywc.Raise(this, new ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(a));
+		}
+
+		public void YMSQ(Quaratia.DocumentModel.Objects.Repeater a)
+		{
+			// Inner repeaters are skipped; only an outer repeater opens its base diagram.
+			if (a.IsInnerRepeater)
+			{
+				return;
+			}
+			this.eM6m(a.BaseDiagram, null);
+		}
+
+		private void nMSE(ValueEventArgs<ValueTuple<Qxqy, GeometryEditType>> a)
+		{
+			this.TywU.Raise(this, a);
+		}
+
 		public void MMzC(EventHandler<mS1.DiagramObjectEventArgs> a)
 		{
 			this.Ryw5.Add(a, true);
