@@ -265,7 +265,7 @@ namespace A7P
                 // The link is added, the editor updated and the link handed to it before the
                 // chosen action is applied to the active tree.
                 Client.Editor.vMLB().TC1d(link, null);
-                Client.Editor.oMYA(true);
+                Client.Editor.EndEdit(true);
                 Client.Editor.SelectOnlyObject(link, false, false);
                 Client.Editor.uMru(link);
                 activeTree.jtG8().jC6z(action, null, true);

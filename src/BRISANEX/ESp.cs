@@ -87,7 +87,7 @@ namespace BRISANEX {
             a.SetEditable(true);
             a.AMXJ(true);
             a.WMSu(Kyax());
-            a.xMni();
+            a.DeselectAll();
         }
     }
 

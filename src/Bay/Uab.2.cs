@@ -369,7 +369,7 @@ namespace Bay
         private void vt9R()
         {
             List<IPackage> list = Wgh.zgc.ITqD<IPackage>(Wgh.zgc.Select<Kai, IPackage>(Wgh.zgc.dTqw<Kai>(nFk()), (Kai state) => state.ztHX()));
-            DiagramEditor.oMYA(true);
+            DiagramEditor.EndEdit(true);
             // A single state opens in the current editor. Several states open one after another,
             // and then the first is opened again so it ends up active.
             if (list.Count <= 1)

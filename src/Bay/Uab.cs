@@ -106,10 +106,10 @@ namespace Bay
                         vtdS(allNodes);
                         break;
                     case fQd.wQx.SelectionType.Add:
-                        DiagramEditor.BMUU(allNodes);
+                        DiagramEditor.AddToSelection(allNodes);
                         break;
                     case fQd.wQx.SelectionType.Remove:
-                        DiagramEditor.jMUN(Wgh.zgc.OTqZ<YJv.oJ2>(DiagramEditor.Selection, allNodes), true);
+                        DiagramEditor.SetSelection(Wgh.zgc.OTqZ<YJv.oJ2>(DiagramEditor.Selection, allNodes), true);
                         break;
                 }
                 // Runs before the scope is left, so the action states match the new selection.

@@ -132,7 +132,7 @@ namespace E0c
                     // afterwards, so resizing does not make the grid jump.
                     vxqL scrollOffset = isv9().osyp();
                     isv9().Columns = columns;
-                    isv9().HsMT(column.FWLt(), delta, true);
+                    isv9().HsMT(column.ColumnIndex, delta, true);
                     isv9().GsyX(scrollOffset);
                     // The anchor moves only when a change was applied, so small sub-unit motions
                     // accumulate instead of being lost.

@@ -116,7 +116,7 @@ namespace ES6
         return false;
       if (this.treeNode.IsTreeRoot)
         return false;
-      Editor.oMYA(true);
+      Editor.EndEdit(true);
       Quaratia.DocumentModel.Objects.TreeNodeObject treeNodeObject = a2K.Up(direction)
         ? this.treeNode.GetPreviousVisibleNode()
         : this.treeNode.GetNextVisibleNode();

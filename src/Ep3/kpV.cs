@@ -236,7 +236,7 @@ public partial class kpV : dxL6, UH8
 		// Keeps the contained toolbox's recorded location in step with the window.
 		if (ToolboxContainer != null)
 		{
-			ToolboxContainer.Ptwn().Gthm.Location = VxjY.HBsW(base.Location);
+			ToolboxContainer.Ptwn().Bounds.Location = VxjY.HBsW(base.Location);
 		}
 		base.OnLocationChanged(a);
 	}
@@ -259,7 +259,7 @@ public partial class kpV : dxL6, UH8
 		if (ToolboxContainer != null)
 		{
 			ToolboxContainer.Size = a;
-			ToolboxContainer.Ptwn().Gthm.Size = ToolboxContainer.Size;
+			ToolboxContainer.Ptwn().Bounds.Size = ToolboxContainer.Size;
 		}
 	}
 	global::Geometry.Vector2D MHG.UH8.Location {

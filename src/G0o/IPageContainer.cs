@@ -253,29 +253,29 @@ namespace G0o
         protected override void LCRI(EventArgs e)
         {
             base.LCRI(e);
-            // The style name is chosen by os8R() each time this runs, and cClO passes it on to the
+            // The style name is chosen by os8R() each time this runs, and SetStyleName passes it on to the
             // inner parts.
-            cClO(IsEffectivelyActive() ? wxDc.FxDB.bJku(145828) : wxDc.FxDB.bJku(32224));
+            SetStyleName(IsEffectivelyActive() ? wxDc.FxDB.bJku(145828) : wxDc.FxDB.bJku(32224));
         }
 
         /// <summary>
         /// Forwards the style name to the base, then to each inner part; every part except the base
         /// is null-checked, so a part that does not exist yet is skipped.
         /// </summary>
-        public override void cClO(string value)
+        public override void SetStyleName(string value)
         {
-            base.cClO(value);
+            base.SetStyleName(value);
             if (Hsyk() != null)
             {
-                Hsyk().cClO(value);
+                Hsyk().SetStyleName(value);
             }
             if (Gs0U != null)
             {
-                Gs0U.cClO(value);
+                Gs0U.SetStyleName(value);
             }
             if (Cs06 != null)
             {
-                Cs06.cClO(value);
+                Cs06.SetStyleName(value);
             }
         }
 

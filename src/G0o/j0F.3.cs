@@ -20,12 +20,12 @@ namespace G0o
 
             // The column list is reordered after the cells, because the cells are looked up by the
             // old index, which must still match the old column order.
-            var column = ssyN()[index];
-            ssyN().RemoveAt(index);
-            ssyN().Insert(newIndex, column);
+            var column = Columns[index];
+            Columns.RemoveAt(index);
+            Columns.Insert(newIndex, column);
 
             // Every row's cell moves the same way as its header, so that cell i in a row always
-            // belongs to ssyN()[i].
+            // belongs to Columns[i].
             for (var i = 0; i < Hsyk().GetItemCount(); ++i)
             {
                 var row = (VnM.jni)Wgh.zgc.uT4I<GnV.JnP>(Hsyk(), i);
@@ -49,7 +49,7 @@ namespace G0o
             var last = Math.Max(index, newIndex);
             for (var i = first; i <= last; ++i)
             {
-                ssyN()[i].nWLh(i);
+                Columns[i].ColumnIndex = i;
             }
         }
 
@@ -95,7 +95,7 @@ namespace G0o
 
         protected GnV.JnP msMR(string text, double height, int column, bool useAltFont)
         {
-            var header = ssyN()[column];
+            var header = Columns[column];
             var label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.Qs8T(false);
             label.Text = text;
@@ -103,8 +103,8 @@ namespace G0o
             label.Font = useAltFont ? Wsye().gm5Q() : Wsye();
             label.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
 
-            // Columns whose cWLs holds keep the cell text as an attached value on the label.
-            if (header.cWLs())
+            // Columns whose IsChecked holds keep the cell text as an attached value on the label.
+            if (header.IsChecked)
                 fnN.xn3.TsF3<string>(label, GnV.JnP.ksFi, text);
 
             if (FsyE())
@@ -315,12 +315,12 @@ namespace G0o
         {
             // Header widths are only applied when there is exactly one header cell per column; any
             // other count skips the header and only the rows are sized.
-            if (Gs0U != null && Gs0U.GetControlCount() == ssyN().Count)
+            if (Gs0U != null && Gs0U.GetControlCount() == Columns.Count)
             {
                 Gs0U.BeginUpdate(true);
-                for (var i = 0; i < ssyN().Count; ++i)
+                for (var i = 0; i < Columns.Count; ++i)
                 {
-                    Gs0U.GetControl(i).MinimumWidth = ssyN()[i].Width;
+                    Gs0U.GetControl(i).MinimumWidth = Columns[i].Width;
                 }
                 Gs0U.EndUpdate();
             }
@@ -328,7 +328,7 @@ namespace G0o
             foreach (var row in Items)
             {
                 row.BeginUpdate(true);
-                var index = ssyN().Count;
+                var index = Columns.Count;
                 // When Vsy2 holds, the last column gets no row cell width, so rows are sized one
                 // column short.
                 if (Vsy2())
@@ -355,9 +355,9 @@ namespace G0o
                         }
                     }
 
-                    cell.MinimumWidth = ssyN()[i].Width + offset - (FsyE() ? nsvT.Width : 0d);
+                    cell.MinimumWidth = Columns[i].Width + offset - (FsyE() ? nsvT.Width : 0d);
 
-                    if (!ssyN()[i].cWLs())
+                    if (!Columns[i].IsChecked)
                         continue;
 
                     // The attached text value is filled from the label text only when it is not

@@ -134,7 +134,7 @@ namespace G0o
                     // back into the list, which is why the else branch assigns it.
                     var range = ranges[i];
                     range.RemoveColumn(col);
-                    if (range.MWLD())
+                    if (range.IsEmpty)
                     {
                         ranges.RemoveAt(i);
                     }

@@ -232,7 +232,7 @@ namespace G0o
 					{
 					case 0:
 						state = -1;
-						columns = mhz.ssyN().GetEnumerator();
+						columns = mhz.Columns.GetEnumerator();
 						state = -3;
 						break;
 					case 1:
@@ -245,7 +245,7 @@ namespace G0o
 					if (columns.MoveNext())
 					{
 						xxCP column = columns.Current;
-						// Only each column's Width is yielded, in the order ssyN() returns the
+						// Only each column's Width is yielded, in the order Columns returns the
 						// columns.
 						this.current = column.Width;
 						state = 1;

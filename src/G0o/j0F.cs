@@ -50,12 +50,12 @@ namespace G0o
             if (this.Tsyt() < this.rsvs + 1)
                 return;
             var column = Wgh.zgc.uT4I(this.Columns, this.rsvs);
-			if (!column.mWLR())
+			if (!column.IsSortable)
 			{
                 return;
             }
 
-			this.Tshr(this.rsvs, !column.XWLq());
+			this.Tshr(this.rsvs, !column.Descending);
         }
 
         /// <summary>
@@ -146,9 +146,9 @@ namespace G0o
                     {
                         Width = this.SC41()
                     };
-                    column.FWLm(false);
-                    column.nWLh(i);
-                    column.OWLx(this.zs0L);
+                    column.IsChecked = false;
+                    column.ColumnIndex = i;
+                    column.IsSortable = this.zs0L;
                     columns.Add(column);
                 }
 
@@ -218,7 +218,7 @@ namespace G0o
         /// </summary>
         protected void OshL (int index, string header, bool isLast)
         {
-            var item = ssyN()[index];
+            var item = Columns[index];
             var headerItem = eC4c(header, item.Width, index, this, FsyE());
             if (fC43())
             {

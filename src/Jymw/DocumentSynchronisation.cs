@@ -430,7 +430,7 @@ namespace Jymw
 
     foreach (var reference in owner.hOa1())
     {
-     var referencedId = reference.eOlL();
+     var referencedId = reference.PackageId;
      if (!result.Contains(referencedId) && candidates.Contains(referencedId))
      {
       result.Add(referencedId);

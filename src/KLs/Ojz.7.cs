@@ -73,7 +73,7 @@ namespace KLs
 			RUk.lUN scope = new RUk.lUN(new Lg5.Ogg(this.YsMz), null);
 			try
 			{
-				List<G0o.j0F<E0c.G0B>.xxCP> columns = this.ssyN();
+				List<G0o.j0F<E0c.G0B>.xxCP> columns = this.Columns;
 				Func<G0o.j0F<E0c.G0B>.xxCP, bool> predicate;
 				if ((predicate = closure.erg) == null)
 				{
@@ -85,16 +85,16 @@ namespace KLs
 					while (enumerator.MoveNext())
 					{
 						G0o.j0F<E0c.G0B>.xxCP current = enumerator.Current;
-						int num = current.FWLt() + 1;
-						current.nWLh(num);
+						int num = current.ColumnIndex + 1;
+						current.ColumnIndex = num;
 					}
 				}
-				List<G0o.j0F<E0c.G0B>.xxCP> targetColumns = this.ssyN();
+				List<G0o.j0F<E0c.G0B>.xxCP> targetColumns = this.Columns;
 				G0o.j0F<E0c.G0B>.xxCP newColumn = new G0o.j0F<E0c.G0B>.xxCP();
 				newColumn.Width = this.SC41();
-				newColumn.FWLm(false);
-				newColumn.nWLh(closure.columnIndex);
-				newColumn.OWLx(this.zs0L);
+				newColumn.IsChecked = false;
+				newColumn.ColumnIndex = closure.columnIndex;
+				newColumn.IsSortable = this.zs0L;
 				targetColumns.Insert(closure.columnIndex, newColumn);
 				this.OshL(closure.columnIndex, this.qhoT().fTj9(closure.columnIndex).Name, false);
 				using (IEnumerator<VnM.jni> rows = this.Items.GetEnumerator())
@@ -154,7 +154,7 @@ namespace KLs
 						cell.Dispose();
 					}
 				}
-				List<G0o.j0F<E0c.G0B>.xxCP> columns = this.ssyN();
+				List<G0o.j0F<E0c.G0B>.xxCP> columns = this.Columns;
 				Func<G0o.j0F<E0c.G0B>.xxCP, bool> predicate;
 				if ((predicate = closure.eri) == null)
 				{
@@ -166,11 +166,11 @@ namespace KLs
 					while (enumerator.MoveNext())
 					{
 						G0o.j0F<E0c.G0B>.xxCP current = enumerator.Current;
-						int num = current.FWLt() - 1;
-						current.nWLh(num);
+						int num = current.ColumnIndex - 1;
+						current.ColumnIndex = num;
 					}
 				}
-				this.ssyN().RemoveAt(closure.columnIndex);
+				this.Columns.RemoveAt(closure.columnIndex);
 			}
 			finally
 			{

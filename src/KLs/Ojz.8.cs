@@ -163,7 +163,7 @@ namespace KLs
 			internal bool erh(G0o.j0F<E0c.G0B>.xxCP col)
 			{
 				// Includes the column at columnIndex itself; the filter in pr leaves it out.
-				return col.FWLt() >= this.columnIndex;
+				return col.ColumnIndex >= this.columnIndex;
 			}
 
 			internal static bool Ofn()
@@ -188,7 +188,7 @@ namespace KLs
 			internal bool erj(G0o.j0F<E0c.G0B>.xxCP col)
 			{
 				// Strictly greater, so the column at columnIndex is excluded.
-				return col.FWLt() > this.columnIndex;
+				return col.ColumnIndex > this.columnIndex;
 			}
 
 			internal static bool Ff4()

@@ -168,7 +168,7 @@ objectsByPackage.Add(package, subPackage.GetBlob());
 packagesByObject.Add(subPackage.GetBlob(), package);
 CollectPackageDependencies(package, parent, documents, dependencies); return; } }
 { var strong = node as MO7T.DO7H; if (strong != null) { if (strong.IsNull()) return; yOlc.Dependency existing = dependencies.ContainsKey(strong.hO73()) ? dependencies[strong.hO73()] : null;
-if (existing != null && existing.GOlM()) return;
+if (existing != null && existing.IsStrong) return;
 else { dependencies[strong.hO73()] = new yOlc.Dependency(strong.hO73(), Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.StrongPackage); documents[strong.hO73()] = strong.rO7i(); return; } } }
 { var list = node as ValueModel.ValueList; if (list != null) { foreach (var item in list) CollectPackageDependencies(item, parent, documents, dependencies); return; } }
 { var map = node as qOZB.iOZi; if (map != null) { foreach (var item in map.VOZX()) CollectPackageDependencies(item, parent, documents, dependencies); return; } }

@@ -86,7 +86,7 @@ namespace OSb
                 {
                     return false;
                 }
-                if (Editor.mMnO())
+                if (Editor.IsLargeSelection())
                 {
                     return false;
                 }

@@ -110,7 +110,7 @@ namespace OSb
 			{
 			    if (!base.SCUa())
 			        return false;
-				return Editor.gMnx(SyvF());
+				return Editor.IsOnlySelected(SyvF());
 			}
 
 			protected override void pCUc()

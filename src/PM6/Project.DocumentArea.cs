@@ -218,7 +218,7 @@ namespace PM6
 					Yyhu = (string)e.Data.BvRB(FxDB.bJku(80194));
 					Syhq = new Qxqy(vxqL.Zero, RyhJ.Size);
 					Lyh4 = Syhq;
-					FMp9(!GetOptionB());
+					SetSelected(!GetOptionB());
 					XMNA();
 					tMYK(true);
 					kytz = true;
@@ -258,7 +258,7 @@ namespace PM6
 			b24 data = a.Data;
 			FMYQ(data);
 			HMYE(data);
-			FMp9(!GetOptionB());
+			SetSelected(!GetOptionB());
 			XMNA();
 			tMYK(true);
 		}
@@ -284,7 +284,7 @@ namespace PM6
 					SnapEvaluation guides = iMju();
 					Qxqy bounds = current.BoundingRect + current.OffsetToEditorDiagram(null);
 					// Selected objects are marked only when a is true and JMpd is false.
-					guides.Add(bounds, a && !JMpd() && selected.Contains(current));
+					guides.Add(bounds, a && !IsSelected() && selected.Contains(current));
 				}
 				if (state.activePanel != null && state.activePanel.FitToContent)
 				{
@@ -329,7 +329,7 @@ namespace PM6
 		private void BMYG(object sender, EventArgs e)
 		{
 			uMjq(null);
-			FMp9(false);
+			SetSelected(false);
 			Uyha = false;
 			JytL = false;
 			kytz = false;

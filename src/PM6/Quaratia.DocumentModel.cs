@@ -36,7 +36,7 @@ namespace PM6
                 diagrams .Values, view);
 
                 // fgl caches the delegate, so it is built only on first use.
-                RMZ.lMUR(fgl ?? (fgl = fgn), diagrams, view, location);
+                RMZ.RestoreObjectRects(fgl ?? (fgl = fgn), diagrams, view, location);
             }
 
             /// <summary>

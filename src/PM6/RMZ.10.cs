@@ -417,7 +417,7 @@ namespace PM6
 
         public void DMnE()
         {
-            oMYA(true);
+            EndEdit(true);
             ClearSelection(true, false);
             // A negative X or Y from WMjv() triggers HMnD() before oMno() and the final qMpP()
             // call.

@@ -150,7 +150,7 @@ namespace PM6
                 return;
             }
             global::Geometry.Vector2D location = aMjO().Center;
-            oMYA(true);
+            EndEdit(true);
             if (Diagram != null) {
                 ((yFn.SFf)Diagram.qCEh()).Diagram.p0ts(x);
             }
@@ -269,7 +269,7 @@ namespace PM6
 
                 if (resetView)
                 {
-                    oMYA(true);
+                    EndEdit(true);
                 }
 
                 KMYj();
@@ -343,7 +343,7 @@ namespace PM6
                 return true;
             }
             if (Selection.Count > 1) {
-                jMUN(Wgh.zgc.FTuY<YJv.oJ2>(Selection, new YJv.oJ2[] { a }), false);
+                SetSelection(Wgh.zgc.FTuY<YJv.oJ2>(Selection, new YJv.oJ2[] { a }), false);
             }
             return false;
         }

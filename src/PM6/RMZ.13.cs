@@ -53,8 +53,8 @@ namespace PM6
             {
                 // When gMpI reports true, uMYz(null) runs before the new edit is wired, inside the
                 // scope from HMUy.
-                if (gMpI())
-                    uMYz(null);
+                if (GetOptionA())
+                    CompleteMove(null);
                 edit.DvwS(new EventHandler(BMrs));
                 edit.DvwY(new EventHandler(fMrm));
                 edit.Wvwp(new EventHandler(RMrq));

@@ -158,7 +158,7 @@ namespace PM6
 			// object to its copy.
 			if (d == null)
 			{
-				lMUR((YJv.oJ2 oldObj) => oldToNew[oldObj], a[key2], b, global::Geometry.Vector2D.Zero);
+				RestoreObjectRects((YJv.oJ2 oldObj) => oldToNew[oldObj], a[key2], b, global::Geometry.Vector2D.Zero);
 			}
 		}
 
@@ -366,7 +366,7 @@ namespace PM6
 			ClearSelection(false, false);
 			if (hParts != null)
 			{
-				xMUn(vectorToEdit);
+				AddObjectToSelection(vectorToEdit);
 			}
 		}
 

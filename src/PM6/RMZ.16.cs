@@ -79,7 +79,7 @@ namespace PM6
             // This returns true even when nothing is selected, so the key is treated as handled.
             if (Diagram == null) return true;
 
-            oMYA(true);
+            EndEdit(true);
 
             // get all widgets in current active diagram
             var widgetsZ = LJz.DiagramObjectExtensions.ToObjectSet(LJz.DiagramObjectExtensions.FlattenContainers(WMXM()));

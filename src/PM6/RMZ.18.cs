@@ -289,7 +289,7 @@ namespace PM6 {
                 SywF.lynI(state, false, myhM, false, false);
             }
 
-            FMp9(false);
+            SetSelected(false);
             sM6S();
             iMSW(nMj9(), null);
         }
@@ -703,12 +703,12 @@ namespace PM6 {
 
                     // True only when the dragged objects come from a diagram other than the
                     // current one.
-                    zMpo(pxsC.gxsT.op_Inequality((object)sourceDiagram, (object)null) && pxsC.gxsT.op_Inequality((object)sourceDiagram, (object)GetActiveDiagram()));
+                    SetHighlighted(pxsC.gxsT.op_Inequality((object)sourceDiagram, (object)null) && pxsC.gxsT.op_Inequality((object)sourceDiagram, (object)GetActiveDiagram()));
                 }
 
                 if (GetOptionB())
                 {
-                    dMYg((qMp7() || sMjZ()) && !LMLz(), context);
+                    dMYg((IsHighlighted() || sMjZ()) && !LMLz(), context);
                 }
 
                 if (kytz)
@@ -848,7 +848,7 @@ namespace PM6 {
 
             // A selected dynamic panel under the pointer takes priority over any other panel found
             // by hit testing.
-            if (JMpd() && Wgh.zgc.rTqR<Quaratia.DocumentModel.Objects.DynamicPanel>(Selection, out Quaratia.DocumentModel.Objects.DynamicPanel selectedPanel) && selectedPanel.IsAtPoint(qyhh, false))
+            if (IsSelected() && Wgh.zgc.rTqR<Quaratia.DocumentModel.Objects.DynamicPanel>(Selection, out Quaratia.DocumentModel.Objects.DynamicPanel selectedPanel) && selectedPanel.IsAtPoint(qyhh, false))
             {
                 eM6m(selectedPanel.CurrentPanelDiagram, null);
                 SMjC(false);

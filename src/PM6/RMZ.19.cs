@@ -33,7 +33,7 @@ namespace PM6
 
 		private void KMjL(LSO.Zone bNewValue)
 		{
-			if (this.uMYz(null))
+			if (this.CompleteMove(null))
 			{
 				UVR.EV6.nTiJ(string.Format(wxDc.FxDB.bJku(189836), this.vMjj(), global::MelsaVan.StringExtensions.ToDisplayString(bNewValue)));
 			}
@@ -329,9 +329,9 @@ namespace PM6
 		{
 			// The dragged data is set up only once per drag; later drag-overs only move the
 			// feedback.
-			if (!this.JMpd())
+			if (!this.IsSelected())
 			{
-				this.FMp9(true);
+				this.SetSelected(true);
 				bool flag = args.Data.vvRu(wxDc.FxDB.bJku(66654));
 				if (flag)
 				{
@@ -356,7 +356,7 @@ namespace PM6
 				}
 				else
 				{
-					bool flag3 = JMpd();
+					bool flag3 = IsSelected();
 					bool flag4 = flag3;
 					if (flag4)
 					{

@@ -121,7 +121,7 @@ namespace PM6
             gxqi.Qxqy selectionBounds = gxqi.Qxqy.BWy2;
             // Only one source supplies the selection bounds, checked in this order; if none
             // applies the bounds stay BWy2 and the LWyC check below skips drawing them.
-            if ((GetOptionB() || JMpd()) && Uyha)
+            if ((GetOptionB() || IsSelected()) && Uyha)
             {
                 using (EnterContext(context, true))
                 {
@@ -129,7 +129,7 @@ namespace PM6
                 }
                 selectionBounds = AMjF();
             }
-            else if (gMpI())
+            else if (GetOptionA())
             {
                 vMSF(context);
                 selectionBounds = LJz.DiagramObjectExtensions.SizingRectInEditorDiagram(AMpW().OykG).BoundingRect;

@@ -121,7 +121,7 @@ namespace PM6
                 // IsTextEditing() is read before oMYA(false) runs, so flag holds the state from before that
                 // reset. gCSu receives this earlier value.
                 bool flag = IsTextEditing();
-                oMYA(false);
+                EndEdit(false);
                 bool handled = false;
                 // When wCUA() is false, the handlers below are tried in a fixed order and each one
                 // runs only if the ones before it returned false. The order is oMYF, then zMYV,
@@ -142,7 +142,7 @@ namespace PM6
                             // not handle.
                             uMjq(null);
                         }
-                        nMpl(false);
+                        SetOptionA(false);
                         handled = zMYV(args);
                     }
 

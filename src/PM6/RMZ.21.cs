@@ -102,9 +102,9 @@ namespace PM6
         /// </summary>
         public void FinishDrag()
         {
-            if (gMpI())
+            if (GetOptionA())
             {
-                nMpl(false);
+                SetOptionA(false);
                 uMjq(null);
                 UKd.SKx.PWn widget = vMjj() as UKd.SKx.PWn;
                 if (widget != null)

@@ -50,7 +50,7 @@ namespace PM6
                 repeater.ClearRepeaterCache();
             }
 
-            List<IEditContainer> editContainerList = xM6T();
+            List<IEditContainer> editContainerList = GetOpenEditContainers();
             IEditContainer openChild = null;
             // Links each container to the one before it in the list, so the list order defines the
             // open chain; the first gets null.
@@ -89,7 +89,7 @@ namespace PM6
             {
                 using (XM6J())
                 {
-                    oMYA(true);
+                    EndEdit(true);
                 }
                 oM60();
                 if (Pyho != null)
@@ -189,7 +189,7 @@ namespace PM6
             if (layer != null)
             {
                 int nestedCount = 0;
-                foreach (IEditContainer editContainer in xM6T())
+                foreach (IEditContainer editContainer in GetOpenEditContainers())
                 {
                     if (editContainer is DynamicPanel || editContainer is Repeater || editContainer is nSe.qSK)
                     {
@@ -281,7 +281,7 @@ namespace PM6
                 return;
 
             qyhI = null;
-            nMpl(false);
+            SetOptionA(false);
             Hyh3 = e.Location;
             using (Ix7j.jx7C context = CreateContext(true))
             {

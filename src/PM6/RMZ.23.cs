@@ -23,7 +23,7 @@ namespace PM6
 
 		private bool NM6a(QvZ.Sv4 args, Ix7j.jx7C view)
 		{
-			if (!this.gMpI() && !this.GetOptionB())
+			if (!this.GetOptionA() && !this.GetOptionB())
 				this.cMLX(this.wMS2(this.mMzT()) as LSO.Zone);
 
 			if (!this.aMjY())
@@ -219,7 +219,7 @@ namespace PM6
 				{
 					// LMLz or qMp7 means the release will copy the items, so the batch is
 					// discarded with evtS instead of moving the originals.
-					if (this.LMLz() || this.qMp7())
+					if (this.LMLz() || this.IsHighlighted())
 					{
 						this.yyh2.evtS();
 					}
@@ -288,7 +288,7 @@ namespace PM6
 			this.aMY7();
 			this.dMYg(false, null);
 
-			if (this.LMLz() || this.qMp7())
+			if (this.LMLz() || this.IsHighlighted())
 			{
 				System.Guid[] ids;
 				gYu.LYq copied = this.JMS6(this.Diagram, this.Selection, false, out ids, false, false);
@@ -336,7 +336,7 @@ namespace PM6
 
 		private void SM6G()
 		{
-			this.zMpo(false);
+			this.SetHighlighted(false);
 			this.XMjI(false);
 			this.Lyhv = false;
 			this.SMjC(false);

@@ -83,7 +83,7 @@ namespace PM6
 			{
 				syhk = args.Location;
 				QMz0(exQj.dxQC.ymrJ(syhk, gesture));
-				if (GetOptionB() || JMpd())
+				if (GetOptionB() || IsSelected())
 				{
 					return;
 				}
@@ -219,7 +219,7 @@ namespace PM6
 		{
 			gxqi.Qxqy bounds = OMpT().ss2q();
 			global::Geometry.Vector2D point = syhk;
-			if ((OMLw() || gMpI()) && !bounds.Contains(point))
+			if ((OMLw() || GetOptionA()) && !bounds.Contains(point))
 			{
 				xyhn = cM6d(bounds.Left, bounds.Right, point.X);
 				oyhU = cM6d(bounds.Top, bounds.Bottom, point.Y);
@@ -230,7 +230,7 @@ namespace PM6
 				OyhN.Start();
 				return;
 			}
-			if (!JMpd() && !GetOptionB() && !pM1.mM5.UWK.JyYm())
+			if (!IsSelected() && !GetOptionB() && !pM1.mM5.UWK.JyYm())
 			{
 				OyhN.Stop();
 				return;
@@ -266,7 +266,7 @@ namespace PM6
 
 		private bool TM6F()
 		{
-			if (OMLw() || gMpI() || JMpd() || GetOptionB() || pM1.mM5.UWK.JyYm())
+			if (OMLw() || GetOptionA() || IsSelected() || GetOptionB() || pM1.mM5.UWK.JyYm())
 			{
 				return false;
 			}

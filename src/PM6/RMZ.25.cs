@@ -217,7 +217,7 @@ namespace PM6
 
 			if (IsTextEditing())
 			{
-				oMYA(true);
+				EndEdit(true);
 			}
 			else if (Selection.Count > 0)
 			{

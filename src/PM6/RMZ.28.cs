@@ -65,7 +65,7 @@ namespace PM6
 
         private bool CheckWidget(YJv.oJ2 widget)
         {
-            return JMnR(widget, false, true);
+            return IsSelected(widget, false, true);
         }
 
         private void SetTracking(bool value)

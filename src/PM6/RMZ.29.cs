@@ -484,7 +484,7 @@ namespace PM6
 				{
 					if (Selection.j0Wm(obj))
 					{
-						Editor.FMUc(obj, false);
+						Editor.SelectObject(obj, false);
 					}
 					PynY().JysJ(obj);
 					// When the active tool is either of these two tools of the same tool set, it

@@ -84,7 +84,7 @@ namespace PM6
                 DynamicPanel dynamicPanel;
                 // The && binds tighter than ||. The second operand therefore triggers the call on
                 // its own, even when the first three conditions fail.
-                if (Editor.UMzg() && Wgh.zgc.rTqR<DynamicPanel>(objects, out dynamicPanel) && dynamicPanel == Editor.zMzx() || Editor.eMna(objects))
+                if (Editor.UMzg() && Wgh.zgc.rTqR<DynamicPanel>(objects, out dynamicPanel) && dynamicPanel == Editor.zMzx() || Editor.CheckOrigin(objects))
                     Editor.AMpW().XykR();
             }
 
@@ -97,7 +97,7 @@ namespace PM6
                 // Only objects accepted by cyUR are passed to FMUc. The others are skipped but
                 // still take part in the kMST call below.
                 foreach (oJ2 obj in Wgh.zgc.bTuF<oJ2>(objects, new igb<oJ2, bool>(this.cyUR)))
-                    Editor.FMUc(obj, false);
+                    Editor.SelectObject(obj, false);
                 if (update)
                     Editor.kMST(objects, null);
             }
@@ -107,7 +107,7 @@ namespace PM6
             /// </summary>
             bool cyUR(oJ2 obj)
             {
-                return Editor.JMnR(obj, false, false) && !obj.b0hR();
+                return Editor.IsSelected(obj, false, false) && !obj.b0hR();
             }
 
             internal static bool IzF() => RMZ.gWb.Dzl == null;

@@ -421,7 +421,7 @@ namespace PM6
 
             internal void fgi(Jm8.Pma view)
             {
-                RMZ.bMUO(view, rdo, fgh.newMaster, fgh.masterMode, fgh.viewToObjectsToStyles, fgh.oldToNew, fgh.viewToOffset);
+                RMZ.ApplyMasterInstanceView(view, rdo, fgh.newMaster, fgh.masterMode, fgh.viewToObjectsToStyles, fgh.oldToNew, fgh.viewToOffset);
             }
         }
 

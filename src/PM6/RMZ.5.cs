@@ -66,7 +66,7 @@ namespace PM6
         {
             // The editor rect is used only for the diagram that is being edited. Every other
             // diagram gets an empty rect, so no editor overflow is ever flagged for it.
-            var editorRect = GetActiveDiagram() == diagram && (kywA || qMp7()) ? nMj9() * BMAA() : Rect.rWyH;
+            var editorRect = GetActiveDiagram() == diagram && (kywA || IsHighlighted()) ? nMj9() * BMAA() : Rect.rWyH;
             if (!FMzQ() || zMzx() != GetOpenDynamicPanel())
             {
                 var fitColor = isCurrent ? norratra.HtN.avcn().kvEX() : norratra.HtN.avcn().evEj();

@@ -223,7 +223,7 @@ namespace PM6
 				bounds = OMpT().ss2q();
 			}
 			fMNY(gywB, bounds);
-			List<Quaratia.DocumentModel.Objects.IEditContainer> containers = xM6T();
+			List<Quaratia.DocumentModel.Objects.IEditContainer> containers = GetOpenEditContainers();
 			if (FMzQ())
 			{
 				containers.AddRange(zMzx().PanelDiagrams);
@@ -529,7 +529,7 @@ namespace PM6
 				// pixel at its origin to get the blended colour there.
 				Qxqy bounds = new Qxqy(exQj.dxQC.ymrJ(point, scope), 1.0, 1.0);
 				List<YJv.oJ2> filledObjects = new List<YJv.oJ2>();
-				LJz.DiagramObjectExtensions.ActiveContainerFilterHelper(filledObjects, mMpz(), (YJv.oJ2 fil) => fil.Fill.LCxx() > 0 && ((fil.NN41 != null && fil.NN41.Left <= bounds.Left && fil.NN41.Top <= bounds.Top && fil.NN41.Right >= bounds.Right && fil.NN41.Bottom >= bounds.Bottom) || (fil.NN41 == null && fil.Left <= bounds.Left && fil.Top <= bounds.Top && fil.Right >= bounds.Right && fil.Bottom >= bounds.Bottom)), xM6T(), null);
+				LJz.DiagramObjectExtensions.ActiveContainerFilterHelper(filledObjects, mMpz(), (YJv.oJ2 fil) => fil.Fill.LCxx() > 0 && ((fil.NN41 != null && fil.NN41.Left <= bounds.Left && fil.NN41.Top <= bounds.Top && fil.NN41.Right >= bounds.Right && fil.NN41.Bottom >= bounds.Bottom) || (fil.NN41 == null && fil.Left <= bounds.Left && fil.Top <= bounds.Top && fil.Right >= bounds.Right && fil.Bottom >= bounds.Bottom)), GetOpenEditContainers(), null);
 				using (ox7b.IImage renderer = Diagram.N0wJ(false, ShowBackgroundStyles, false, GetShowFootnotes(), bounds, filledObjects))
 				{
 					return renderer.Render(new global::Geometry.Vector2D(0.0, 0.0));
@@ -573,6 +573,26 @@ namespace PM6
 		public bool MMrr()
 		{
 			return WywC;
+		}
+
+		public static global::Quaratia.SizeD YMrA()
+		{
+			return Bywb;
+		}
+
+		private static void FMrj(global::Quaratia.SizeD value)
+		{
+			Bywb = value;
+		}
+
+		public static global::Quaratia.SizeD iMrz()
+		{
+			return qywD;
+		}
+
+		private static void KMpw(global::Quaratia.SizeD value)
+		{
+			qywD = value;
 		}
 	}
 }

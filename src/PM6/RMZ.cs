@@ -262,7 +262,7 @@ namespace PM6 {
       options.MaskRepeaters = this.MaskRepeaters;
       options.MaskHyperlinks = this.MaskHyperlinks;
       options.MaskImageMaps = this.MaskImageMaps;
-      options.u0ud(this.gMpI());
+      options.u0ud(this.GetOptionA());
       // The stored preference is only consulted when the caller asks for it. Otherwise it is
       // false.
       bool preference = applyPreference ? G2e.a2K.OvxN(AppRuntime.AppHost.OperatingSystem) : false;
@@ -329,7 +329,7 @@ namespace PM6 {
       if (this.Diagram != null && !this.fMXv()) {
         var scope = this.EnterContext(args.uvkq(), true);
         try {
-          this.vMNl(this.NMcN(this.FMNO(args.uvkq()), true), this.gMpI() && !this.AMpW().Aykg() ? this.AMpW().OykG : null, false);
+          this.vMNl(this.NMcN(this.FMNO(args.uvkq()), true), this.GetOptionA() && !this.AMpW().Aykg() ? this.AMpW().OykG : null, false);
         } finally {
           scope?.Dispose();
         }
@@ -357,7 +357,7 @@ namespace PM6 {
           if (!this.JMAz()) {
             this.EMc6(context);
           }
-          if (!this.gMpI()) {
+          if (!this.GetOptionA()) {
             if (!this.GetOptionB()) {
               var hotZoneEnumerator = GS2.ZoneExtensions.Visible<LSO.Zone>(this.pMp3().HotZones).GetEnumerator();
               try {
@@ -389,11 +389,11 @@ namespace PM6 {
           }
           this.LMpq().hyq3();
           if (!this.OMLw()) {
-            if (!this.gMpI() && !this.GetOptionB() && !jSk.DiagramModeExtMethods.hygT(this.cMjt())) {
+            if (!this.GetOptionA() && !this.GetOptionB() && !jSk.DiagramModeExtMethods.hygT(this.cMjt())) {
               if (!Client.VCAm()) {
                 YJv.oJ2 hovered = this.kMrd();
                 if (hovered != null) {
-                  if (!this.JMnR(hovered, false, false)) {
+                  if (!this.IsSelected(hovered, false, false)) {
                     if (this.mywd.RsoB() || this.NMr7() != null) {
                       this.BMNK(context, Wgh.zgc.WTqS<YJv.oJ2>(hovered));
                     }

@@ -280,7 +280,7 @@ namespace PM6
 
         // Hidden objects are left out, both from the main list and from the containers returned by
         // xM6T.
-        return XMnh(objects, xM6T());
+        return XMnh(objects, GetOpenEditContainers());
       }
     }
 
@@ -333,7 +333,7 @@ namespace PM6
       cMXs(true);
       if (Diagram != null)
       {
-        oMYA(true);
+        EndEdit(true);
         KMYj();
         ClearSelection(false, false);
         pMp3().RysB();

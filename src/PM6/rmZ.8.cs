@@ -186,7 +186,7 @@ namespace PM6 {
 				
 				zYA.yYH diagram = pageDiagram;
 				if (diagram != null) {
-					System.Collections.Generic.IEnumerable<YJv.oJ2> inherited = this.XMnh(diagram.DiagramObjects, this.xM6T());
+					System.Collections.Generic.IEnumerable<YJv.oJ2> inherited = this.XMnh(diagram.DiagramObjects, this.GetOpenEditContainers());
 					
 					this.hywz = Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.ITup<YJv.oJ2>(inherited, this.jMp5()));
 				} else {

@@ -153,7 +153,7 @@ namespace cKE {
         return;
       }
       // Every dynamic panel of this type except the current one.
-      IEnumerable<DynamicPanel> otherPanels = zgc.OTqZ<DynamicPanel>(zgc.ATu5<DynamicPanel>(editorRoot.xM6T()), new DynamicPanel[] {qyQz()});
+      IEnumerable<DynamicPanel> otherPanels = zgc.OTqZ<DynamicPanel>(zgc.ATu5<DynamicPanel>(editorRoot.GetOpenEditContainers()), new DynamicPanel[] {qyQz()});
       stateList.ayGq(otherPanels);
       // The state list is inserted at the front only when there are other panels; otherwise it is
       // removed.

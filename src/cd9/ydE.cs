@@ -5,6 +5,7 @@ namespace cd9
     using System.Runtime.CompilerServices;
     using System.Threading;
     using Quaratia.Platform;
+    using Quaratia.RP.Pages.Common;
 
     /// <summary>
     /// Manages the toolbox panels: each toolbox lives in a layout entry in E4Y, docked in a left or
@@ -37,7 +38,7 @@ namespace cd9
             iHx.QHs clientExtension = new iHx.QHs();
             clientExtension.NgB(initClient);
             this.Client.hCAt().Add(clientExtension);
-            this.E4Y = t7r.N7I.Gttf();
+            this.E4Y = ToolboxLayoutInfo.Load();
             this.CreateToolboxes();
             this.d4j = new sHK.ReferencePlus { Client = initClient };
             P7k.o7N node = new P7k.o7N { Client = initClient };
@@ -49,7 +50,7 @@ namespace cd9
             {
                 // Left columns come out of the sorted dictionary in ascending column order and are
                 // added before the client area. The client area is always the last left entry.
-                foreach (KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> left in this.J4k(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Left && l.bthT())))
+                foreach (KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> left in this.J4k(Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.Dock == DockStyle.Left && l.Visible)))
                 {
                     this.dockPanel.g7j(left.Value.Item2, left.Value.Item1, DockStyle.Left);
                 }
@@ -58,7 +59,7 @@ namespace cd9
                 this.dockPanel.g7j(global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1.0, 100.0, double.MaxValue), this.client.Ixc(), DockStyle.Left);
                 // Right columns go through JT4o before they are added, so their order differs from
                 // the ascending order used for the left side.
-                foreach (KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> right in Wgh.zgc.JT4o<KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>>>(this.J4k(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Right && l.bthT()))))
+                foreach (KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> right in Wgh.zgc.JT4o<KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>>>(this.J4k(Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.Dock == DockStyle.Right && l.Visible))))
                 {
                     this.dockPanel.g7j(right.Value.Item2, right.Value.Item1, DockStyle.Right);
                 }
@@ -126,11 +127,11 @@ namespace cd9
             IDisposable disposableCore = this.A4W();
             try
             {
-                IEnumerable<t7r.N7I> openInfos = Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Right && l.bthT());
-                if (Wgh.zgc.PTqx<t7r.N7I>(openInfos))
+                IEnumerable<ToolboxLayoutInfo> openInfos = Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.Dock == DockStyle.Right && l.Visible);
+                if (Wgh.zgc.PTqx<ToolboxLayoutInfo>(openInfos))
                 {
-                    Wgh.zgc.IT4E<t7r.N7I>(openInfos, delegate (t7r.N7I l) {
-                        v7X.A7p container = l.tttj();
+                    Wgh.zgc.IT4E<ToolboxLayoutInfo>(openInfos, delegate (ToolboxLayoutInfo l) {
+                        v7X.A7p container = l.Owner;
                         if (container != null)
                         {
                             container.Close(true);
@@ -139,7 +140,7 @@ namespace cd9
                 }
                 else
                 {
-                    Wgh.zgc.IT4E<t7r.N7I>(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Right), new Action<t7r.N7I>(this.RestoreRightToolboxes));
+                    Wgh.zgc.IT4E<ToolboxLayoutInfo>(Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.Dock == DockStyle.Right), new Action<ToolboxLayoutInfo>(this.RestoreRightToolboxes));
                 }
             }
             finally
@@ -160,11 +161,11 @@ namespace cd9
             IDisposable disposableCore = this.A4W();
             try
             {
-                IEnumerable<t7r.N7I> openInfos = Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Left && l.bthT());
-                if (Wgh.zgc.PTqx<t7r.N7I>(openInfos))
+                IEnumerable<ToolboxLayoutInfo> openInfos = Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.Dock == DockStyle.Left && l.Visible);
+                if (Wgh.zgc.PTqx<ToolboxLayoutInfo>(openInfos))
                 {
-                    Wgh.zgc.IT4E<t7r.N7I>(openInfos, delegate (t7r.N7I l) {
-                        v7X.A7p container = l.tttj();
+                    Wgh.zgc.IT4E<ToolboxLayoutInfo>(openInfos, delegate (ToolboxLayoutInfo l) {
+                        v7X.A7p container = l.Owner;
                         if (container != null)
                         {
                             container.Close(true);
@@ -173,7 +174,7 @@ namespace cd9
                 }
                 else
                 {
-                    Wgh.zgc.IT4E<t7r.N7I>(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Left), new Action<t7r.N7I>(this.RestoreLeftToolboxes));
+                    Wgh.zgc.IT4E<ToolboxLayoutInfo>(Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.Dock == DockStyle.Left), new Action<ToolboxLayoutInfo>(this.RestoreLeftToolboxes));
                 }
             }
             finally
@@ -199,9 +200,9 @@ namespace cd9
         /// </summary>
         public void U4x()
         {
-            foreach (t7r.N7I info in this.E4Y)
+            foreach (ToolboxLayoutInfo info in this.E4Y)
             {
-                foreach (t7r.N7I.eeP tab in info.xthx)
+                foreach (ToolboxLayoutInfo.ToolboxTabLayoutInfo tab in info.Tabs)
                 {
                 }
             }
@@ -243,34 +244,34 @@ namespace cd9
 
         /// <summary>
         /// Returns false when no layout entry holds the key. Otherwise the entry decides through
-        /// attd.
+        /// IsVisible.
         /// </summary>
         public bool p4q(string toolboxKey)
         {
-            t7r.N7I info = Wgh.zgc.dTqq<t7r.N7I>(this.E4Y, l => l.uttH(toolboxKey));
+            ToolboxLayoutInfo info = Wgh.zgc.dTqq<ToolboxLayoutInfo>(this.E4Y, l => l.Contains(toolboxKey));
             if (info == null)
             {
                 return false;
             }
-            return info.attd(toolboxKey);
+            return info.IsVisible(toolboxKey);
         }
 
         /// <summary>
-        /// Opens a floating window for each layout entry that passes HttX and bthT, placing it at
+        /// Opens a floating window for each layout entry that passes IsFloating and Visible, placing it at
         /// the entry's stored bounds with offset LWMP.
         /// </summary>
         public void A4P()
         {
-            foreach (t7r.N7I info in Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.HttX() && l.bthT()))
+            foreach (ToolboxLayoutInfo info in Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.IsFloating && l.Visible))
             {
                 v7X.A7p container = new v7X.A7p(this, info);
-                this.client.iCve(container, info.Gthm, false, global::Geometry.Vector2D.Zero);
+                this.client.iCve(container, info.Bounds, false, global::Geometry.Vector2D.Zero);
             }
         }
 
         /// <summary>
         /// Resets to the default layout. It closes every open container, replaces E4Y with the
-        /// result of att5, and then reopens the visible tabs of each open entry. The copy taken
+        /// result of Default, and then reopens the visible tabs of each open entry. The copy taken
         /// with ITqD keeps the closing loop off the list that Close may change.
         /// </summary>
         public void PCv0()
@@ -284,15 +285,15 @@ namespace cd9
                 }
                 this.client.DCA6().oWFm().Info.Value = true;
                 uxCs.jxTz.CWFx().Info.Value = false;
-                Wgh.zgc.ITqD<t7r.N7I>(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.bthT())).ForEach(delegate (t7r.N7I info) {
-                    v7X.A7p container = info.tttj();
+                Wgh.zgc.ITqD<ToolboxLayoutInfo>(Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.Visible)).ForEach(delegate (ToolboxLayoutInfo info) {
+                    v7X.A7p container = info.Owner;
                     if (container != null)
                     {
                         container.Close(false);
                     }
                 });
-                this.E4Y = t7r.N7I.att5();
-                Wgh.zgc.IT4E<t7r.N7I>(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.bthT()), new Action<t7r.N7I>(this.RestoreVisibleToolboxes));
+                this.E4Y = ToolboxLayoutInfo.Default();
+                Wgh.zgc.IT4E<ToolboxLayoutInfo>(Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.Visible), new Action<ToolboxLayoutInfo>(this.RestoreVisibleToolboxes));
             }
             finally
             {
@@ -308,17 +309,17 @@ namespace cd9
         /// before the first child whose Row is larger. For example, with rows 0 and 2 already
         /// present, row 1 goes between them, and a row that equals an existing one goes after it.
         /// </summary>
-        public SortedDictionary<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> J4k(IEnumerable<t7r.N7I> infos)
+        public SortedDictionary<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> J4k(IEnumerable<ToolboxLayoutInfo> infos)
         {
             SortedDictionary<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> columns = new SortedDictionary<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>>();
-            foreach (t7r.N7I info in infos)
+            foreach (ToolboxLayoutInfo info in infos)
             {
                 int column = info.Column;
                 ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize> entry;
                 if (!columns.TryGetValue(column, out entry))
                 {
                     // The first entry seen for a column sets that column's size.
-                    entry = new ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>(new w7g.t7U(), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(info.dttS(), norratra.HtN.Current.ovnO()));
+                    entry = new ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>(new w7g.t7U(), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(info.Width, norratra.HtN.Current.ovnO()));
                     columns[column] = entry;
                 }
                 int row = info.Row;
@@ -440,8 +441,8 @@ namespace cd9
         /// </summary>
         public void G4Q(v7X.A7p container, global::Geometry.Vector2D location, global::Geometry.Vector2D offset, global::Quaratia.SizeD size)
         {
-            container.Ptwn().Dthq = ToolBoxLayoutState.FloatingWindow;
-            container.Ptwn().uth4 = DockStyle.None;
+            container.Ptwn().State = ToolBoxLayoutState.FloatingWindow;
+            container.Ptwn().Dock = DockStyle.None;
             container.Ptwn().Column = -1;
             container.Ptwn().Row = -1;
             this.client.iCve(container, new gxqi.Qxqy(location, size), true, offset);
@@ -484,7 +485,7 @@ namespace cd9
             v7S.s7M box = (v7S.s7M) toolbox;
             // The layout entry found here is not checked for null. ShowToolbox dereferences it
             // straight away.
-            t7r.N7I info = Wgh.zgc.dTqq<t7r.N7I>(this.E4Y, l => l.uttH(box.UCMM()));
+            ToolboxLayoutInfo info = Wgh.zgc.dTqq<ToolboxLayoutInfo>(this.E4Y, l => l.Contains(box.UCMM()));
             this.ShowToolbox(box, info, true);
         }
 
@@ -495,7 +496,7 @@ namespace cd9
 
         public bool D4l(string toolboxKey)
         {
-            t7r.N7I info = Wgh.zgc.dTqq<t7r.N7I>(this.E4Y, l => l.uttH(toolboxKey));
+            ToolboxLayoutInfo info = Wgh.zgc.dTqq<ToolboxLayoutInfo>(this.E4Y, l => l.Contains(toolboxKey));
             if (info == null)
             {
                 return false;
@@ -511,26 +512,26 @@ namespace cd9
         /// table when the column matches exactly, or a new column is inserted beside the table.
         /// With no table found, the new column goes next to the client area.
         /// </summary>
-        private void ShowToolbox(v7S.s7M toolbox, t7r.N7I info, bool select)
+        private void ShowToolbox(v7S.s7M toolbox, ToolboxLayoutInfo info, bool select)
         {
             IDisposable disposableCore = this.A4W();
             try
             {
-                if (info.tttj() != null)
+                if (info.Owner != null)
                 {
-                    info.tttj().wtw0(toolbox, select);
+                    info.Owner.wtw0(toolbox, select);
                     return;
                 }
-                info.Btt8(toolbox, true);
+                info.SetVisibility(toolbox, true);
                 v7X.A7p container = new v7X.A7p(this, info);
-                if (info.HttX())
+                if (info.IsFloating)
                 {
-                    this.client.iCve(container, info.Gthm, false, global::Geometry.Vector2D.Zero);
+                    this.client.iCve(container, info.Bounds, false, global::Geometry.Vector2D.Zero);
                     return;
                 }
-                info.Dthq = ToolBoxLayoutState.DockedExpanded;
+                info.State = ToolBoxLayoutState.DockedExpanded;
                 w7g.t7U table;
-                if (info.uth4 != DockStyle.Left)
+                if (info.Dock != DockStyle.Left)
                 {
                     table = Wgh.zgc.STqQ<w7g.t7U>(Wgh.zgc.ATu5<w7g.t7U>(this.dockPanel.Vou()), t => t.Ptta() == DockStyle.Right && t.Tttq() >= info.Column);
                 }
@@ -540,7 +541,7 @@ namespace cd9
                 }
                 if (table == null)
                 {
-                    this.dockPanel.yttK(container, this.client.Ixc(), info.uth4 == DockStyle.Left);
+                    this.dockPanel.yttK(container, this.client.Ixc(), info.Dock == DockStyle.Left);
                 }
                 else if (table.Tttq() == info.Column)
                 {
@@ -548,7 +549,7 @@ namespace cd9
                 }
                 else
                 {
-                    this.dockPanel.yttK(container, table, info.uth4 == DockStyle.Right);
+                    this.dockPanel.yttK(container, table, info.Dock == DockStyle.Right);
                 }
             }
             finally
@@ -569,10 +570,10 @@ namespace cd9
             try
             {
                 v7S.s7M box = (v7S.s7M) toolbox;
-                t7r.N7I info = Wgh.zgc.dTqq<t7r.N7I>(this.E4Y, l => l.uttH(box.UCMM()));
-                if (info.tttj() != null)
+                ToolboxLayoutInfo info = Wgh.zgc.dTqq<ToolboxLayoutInfo>(this.E4Y, l => l.Contains(box.UCMM()));
+                if (info.Owner != null)
                 {
-                    info.tttj().VtwW(box, true, null);
+                    info.Owner.VtwW(box, true, null);
                 }
             }
             finally
@@ -615,7 +616,7 @@ namespace cd9
             w7g.t7U table = (w7g.t7U) container.Parent;
             if (container.otw6())
             {
-                container.Ptwn().Dthq = ToolBoxLayoutState.DockedExpanded;
+                container.Ptwn().State = ToolBoxLayoutState.DockedExpanded;
             }
             else
             {
@@ -623,7 +624,7 @@ namespace cd9
                 {
                     return;
                 }
-                container.Ptwn().Dthq = ToolBoxLayoutState.DockedCollapsed;
+                container.Ptwn().State = ToolBoxLayoutState.DockedCollapsed;
             }
             table.Goy(container, container.atwp(), true);
         }
@@ -663,13 +664,13 @@ namespace cd9
             }
             else
             {
-                List<t7r.N7I> layout;
+                List<ToolboxLayoutInfo> layout;
                 object lockObject = SyncRoot;
                 bool lockTaken = false;
                 try
                 {
                     Monitor.Enter(lockObject, ref lockTaken);
-                    layout = Wgh.zgc.ITqD<t7r.N7I>(this.E4Y);
+                    layout = Wgh.zgc.ITqD<ToolboxLayoutInfo>(this.E4Y);
                 }
                 finally
                 {
@@ -686,7 +687,7 @@ namespace cd9
         /// Changes to E4Y go through syncLock so that c4B's copy never sees a half-finished update.
         /// E4Y is public, and other writers can reach it without the lock.
         /// </summary>
-        public void J4J(t7r.N7I info)
+        public void J4J(ToolboxLayoutInfo info)
         {
             object lockObject = SyncRoot;
             bool lockTaken = false;
@@ -704,7 +705,7 @@ namespace cd9
             }
         }
 
-        public void w4u(t7r.N7I info)
+        public void w4u(ToolboxLayoutInfo info)
         {
             object lockObject = SyncRoot;
             bool lockTaken = false;
@@ -731,35 +732,35 @@ namespace cd9
         /// Makes every tab visible and shows each one unselected, then calls xyoR on the
         /// container's ttwb. That step assumes ShowToolbox has attached a container to the entry.
         /// </summary>
-        private void RestoreRightToolboxes(t7r.N7I info)
+        private void RestoreRightToolboxes(ToolboxLayoutInfo info)
         {
-            foreach (t7r.N7I.eeP tab in info.xthx)
+            foreach (ToolboxLayoutInfo.ToolboxTabLayoutInfo tab in info.Tabs)
             {
-                this.toolboxes[tab.Pyor()].Visible = true;
-                this.ShowToolbox(this.V4g(tab.Pyor()), info, false);
+                this.toolboxes[tab.Key].Visible = true;
+                this.ShowToolbox(this.V4g(tab.Key), info, false);
             }
-            info.tttj().ttwb().xyoR();
+            info.Owner.ttwb().xyoR();
         }
 
-        private void RestoreLeftToolboxes(t7r.N7I info)
+        private void RestoreLeftToolboxes(ToolboxLayoutInfo info)
         {
-            foreach (t7r.N7I.eeP tab in info.xthx)
+            foreach (ToolboxLayoutInfo.ToolboxTabLayoutInfo tab in info.Tabs)
             {
-                this.toolboxes[tab.Pyor()].Visible = true;
-                this.ShowToolbox(this.V4g(tab.Pyor()), info, false);
+                this.toolboxes[tab.Key].Visible = true;
+                this.ShowToolbox(this.V4g(tab.Key), info, false);
             }
-            info.tttj().ttwb().xyoR();
+            info.Owner.ttwb().xyoR();
         }
 
         /// <summary>
         /// Reopens only the tabs that are marked visible, unlike the side restores, which make
         /// every tab visible.
         /// </summary>
-        private void RestoreVisibleToolboxes(t7r.N7I info)
+        private void RestoreVisibleToolboxes(ToolboxLayoutInfo info)
         {
-            foreach (t7r.N7I.eeP tab in Wgh.zgc.bTuF<t7r.N7I.eeP>(info.xthx, ti => ti.Visible))
+            foreach (ToolboxLayoutInfo.ToolboxTabLayoutInfo tab in Wgh.zgc.bTuF<ToolboxLayoutInfo.ToolboxTabLayoutInfo>(info.Tabs, ti => ti.Visible))
             {
-                this.ShowToolbox(this.V4g(tab.Pyor()), info, false);
+                this.ShowToolbox(this.V4g(tab.Key), info, false);
             }
         }
 
@@ -767,7 +768,7 @@ namespace cd9
         private static qq4.OqL dropIndicator;
         private static gxqi.Qxqy dropIndicatorBounds;
         private readonly Dictionary<string, v7S.s7M> toolboxes;
-        public List<t7r.N7I> E4Y;
+        public List<ToolboxLayoutInfo> E4Y;
         private bool suspended;
         private bool saveRequested;
         private readonly q71.J75 dockPanel;

@@ -287,11 +287,11 @@ namespace dS4
                     TableCell target = tableModel.GetTableCell(row, column);
                     // When extending onto a cell already selected, that cell is dropped first
                     // before being selected again.
-                    if (Editor.JMnR(target, false, false))
+                    if (Editor.IsSelected(target, false, false))
                     {
-                        Editor.FMUc(target, false);
+                        Editor.SelectObject(target, false);
                     }
-                    Editor.xMUn(target);
+                    Editor.AddObjectToSelection(target);
                 }
                 else
                 {
@@ -310,7 +310,7 @@ namespace dS4
                 return false;
             }
             // Any running text edit is ended before the selection moves to another cell.
-            Editor.oMYA(true);
+            Editor.EndEdit(true);
             int columns = tableModel.Columns;
             int count = tableModel.Rows * columns;
             // Wraps around the table in reading order; adding count keeps the dividend
@@ -320,7 +320,7 @@ namespace dS4
             TableCell target = tableModel.GetTableCell(index / columns, index % columns);
             if (extend)
             {
-                Editor.xMUn(target);
+                Editor.AddObjectToSelection(target);
             }
             else
             {
@@ -367,7 +367,7 @@ namespace dS4
         {
             if (Editor.eMLs() != null)
             {
-                Editor.oMYA(true);
+                Editor.EndEdit(true);
                 Editor.Focus();
                 return true;
             }
@@ -392,7 +392,7 @@ namespace dS4
                     // cannot start, the edit ends and the selection moves one row down.
                     if (Editor.eMLs() != null || !BeginEditing())
                     {
-                        Editor.oMYA(true);
+                        Editor.EndEdit(true);
                         MoveToCell(Direction.Down, false);
                         Editor.Focus();
                     }
@@ -634,7 +634,7 @@ namespace dS4
                 {
                     if (AppRuntime.AppHost.IsControlOrShiftKeyDown)
                     {
-                        Editor.jMUN(Cells(), false);
+                        Editor.SetSelection(Cells(), false);
                     }
                     else
                     {
@@ -657,7 +657,7 @@ namespace dS4
                 }
                 if (AppRuntime.AppHost.IsControlKeyDown || AppRuntime.AppHost.IsShiftKeyDown)
                 {
-                    Editor.BMUU(Cells());
+                    Editor.AddToSelection(Cells());
                 }
                 else
                 {

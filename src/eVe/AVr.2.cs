@@ -397,7 +397,7 @@ namespace eVe
 				{
 					return true;
 				}
-				// All moves go into one RL0, so the whole key press acts as a single change.
+				// All moves go into one CompositeEdit, so the whole key press acts as a single change.
 				WFYV(new CompositeEdit((IEnumerable<EditBase>)moves));
 				wFrS(nodeIds);
 				return true;

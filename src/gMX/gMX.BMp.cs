@@ -337,7 +337,7 @@ namespace gMX
             if (Oyyp() != null)
             {
                 editor.WMSu(Oyyp());
-                editor.xMni();
+                editor.DeselectAll();
             }
         }
 

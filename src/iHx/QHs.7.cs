@@ -114,7 +114,7 @@ namespace iHx
 		{
 			Editor.PasteStyle();
 			// The style is pasted first; xMni runs afterwards so it sees the result.
-			Editor.xMni();
+			Editor.DeselectAll();
 		}
 
 		private void SelectAll_OnClicked(object sender, EventArgs e)

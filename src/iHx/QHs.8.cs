@@ -32,12 +32,12 @@ namespace iHx
 
         public bool wCQi()
         {
-            return Editor.yMpF();
+            return Editor.CanInteract();
         }
 
         public bool HCQe()
         {
-            return Editor.xMp2();
+            return Editor.CanEdit();
         }
 
         public Guid ECQn()
@@ -55,7 +55,7 @@ namespace iHx
             {
                 return;
             }
-            Editor.oMYA(true);
+            Editor.EndEdit(true);
         }
 
         private void Xkd(object sender, EventArgs e)

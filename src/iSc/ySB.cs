@@ -271,7 +271,7 @@ namespace iSc
                 // parents plus this one.
                 if (Wgh.zgc.zT4Q<oJ2>(this.Rygs(), item))
                 {
-                    this.KygN.FMUc(item, true);
+                    this.KygN.SelectObject(item, true);
                 }
                 else
                 {
@@ -279,11 +279,11 @@ namespace iSc
                     if (this.Selection.j0Wm(parent))
                     {
                         item = parent;
-                        this.KygN.FMUc(item, true);
+                        this.KygN.SelectObject(item, true);
                     }
                     else if (this.Selection.z0mp(item))
                     {
-                        this.KygN.xMUn(item);
+                        this.KygN.AddObjectToSelection(item);
                     }
                     else
                     {
@@ -339,7 +339,7 @@ namespace iSc
                     IEditContainer container = item as IEditContainer;
                     // Clicking a container already in the xM6T set enters it and selects nothing
                     // inside; layers never enter.
-                    if (container != null && this.KygN.xM6T().Contains(container) && !(item is Layer))
+                    if (container != null && this.KygN.GetOpenEditContainers().Contains(container) && !(item is Layer))
                     {
                         DynamicPanel panem = container as DynamicPanel;
                         if (panem != null)
@@ -393,8 +393,8 @@ namespace iSc
             if (additive)
             {
                 qFa currentSelection = LJz.DiagramObjectExtensions.ToObjectSet(this.Rygs());
-                this.KygN.jMUN(LJz.DiagramObjectExtensions.IntersectWithSet(items, currentSelection), true);
-                this.KygN.BMUU(LJz.DiagramObjectExtensions.ExceptSet<oJ2>(items, currentSelection));
+                this.KygN.SetSelection(LJz.DiagramObjectExtensions.IntersectWithSet(items, currentSelection), true);
+                this.KygN.AddToSelection(LJz.DiagramObjectExtensions.ExceptSet<oJ2>(items, currentSelection));
             }
             else
             {

@@ -316,7 +316,7 @@ namespace lMo
                 {
                     // The handle is hidden while either editor condition below holds, even for
                     // shapes that allow a corner radius.
-                    if (!Editor.IsEditable() || Editor.mMnO())
+                    if (!Editor.IsEditable() || Editor.IsLargeSelection())
                     {
                         return false;
                     }

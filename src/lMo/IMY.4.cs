@@ -24,7 +24,7 @@ namespace lMo
 				double previousZoom;
 				double previousPanX;
 				double previousPanY;
-				Editor.oMYA(true);
+				Editor.EndEdit(true);
 				SetRectangle(Qxqy.rWyH);
 				Visible = false;
 				// The current zoom and pan are captured before being overwritten so the undo step
@@ -53,7 +53,7 @@ namespace lMo
 			{
 				// Hides itself only when the editor is absent or does not report this widget as
 				// active, so it stays visible while the widget remains in that state.
-				if (Editor == null || !Editor.JMnR(Dy6s, true, false))
+				if (Editor == null || !Editor.IsSelected(Dy6s, true, false))
 				{
 					if (Jy6T())
 					{

@@ -176,7 +176,7 @@ internal class MxZJ : pxZk.ICloudApi
             query = query.Add(wxDc.FxDB.bJku(53662), pageName);
             query = query.Add(wxDc.FxDB.bJku(270486), pageName);
         }
-        var viewOption = ets.AppSettings.gvVz();
+        var viewOption = ets.AppSettings.LastViewOptions;
         if (viewOption == PrototypeViewOptions.PagesOpen)
         {
             query = query.Add(wxDc.FxDB.bJku(285628), wxDc.FxDB.bJku(119118));

@@ -17,7 +17,7 @@ using Above;
 using FNz;
 using HxxX;
 using gzw;
-using t7r;
+using Quaratia.RP.Pages.Common;
 using UVR;
 using lGR;
 using DalvoBex;
@@ -1300,7 +1300,7 @@ namespace pdN
     /// Replaces the whole contents of Nqc under the shared lock, so umt never sees a half-filled
     /// list.
     /// </summary>
-    public static void nmw(List<N7I> a)
+    public static void nmw(List<ToolboxLayoutInfo> a)
     {
       object obj = Yd3.Tmi();
       bool lockTaken = false;
@@ -1308,11 +1308,11 @@ namespace pdN
       {
         Monitor.Enter(obj, ref lockTaken);
         Yd3.Nqc.Clear();
-        using (List<N7I>.Enumerator enumerator = a.GetEnumerator())
+        using (List<ToolboxLayoutInfo>.Enumerator enumerator = a.GetEnumerator())
         {
           while (enumerator.MoveNext())
           {
-            N7I current = enumerator.Current;
+            ToolboxLayoutInfo current = enumerator.Current;
             Yd3.Nqc.Add(current.zttF());
           }
         }
@@ -1327,15 +1327,15 @@ namespace pdN
     /// <summary>
     /// Builds the result under the same lock as nmw, so the read never interleaves with a replace.
     /// </summary>
-    public static List<N7I> umt()
+    public static List<ToolboxLayoutInfo> umt()
     {
       object obj = Yd3.Tmi();
       bool lockTaken = false;
-      List<N7I> n7IList;
+      List<ToolboxLayoutInfo> n7IList;
       try
       {
         Monitor.Enter(obj, ref lockTaken);
-        n7IList = zgc.ITqD<N7I>(zgc.Select<kmo, N7I>((IEnumerable<kmo>) Yd3.Nqc, new igb<kmo, N7I>(N7I.XttV)));
+        n7IList = zgc.ITqD<ToolboxLayoutInfo>(zgc.Select<kmo, ToolboxLayoutInfo>((IEnumerable<kmo>) Yd3.Nqc, new igb<kmo, ToolboxLayoutInfo>(ToolboxLayoutInfo.XttV)));
       }
       finally
       {

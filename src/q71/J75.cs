@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Quaratia.RP.Pages.Common;
 
 namespace q71
 {
@@ -100,8 +101,8 @@ namespace q71
                 // be shifted along with the others.
                 ShiftColumns(element.Rtwz, column, dockContainer.B7U());
                 panel.Htt4(column);
-                element.Ptwn().Dthq = Quaratia.Platform.ToolBoxLayoutState.DockedExpanded;
-                element.Ptwn().uth4 = dockContainer.B7U();
+                element.Ptwn().State = Quaratia.Platform.ToolBoxLayoutState.DockedExpanded;
+                element.Ptwn().Dock = dockContainer.B7U();
                 GCMU(null);
                 RttE(gxqi.Qxqy.rWyH);
                 return true;
@@ -120,21 +121,21 @@ namespace q71
         /// </summary>
         private static void ShiftColumns(object holder, int column, Quaratia.Platform.DockStyle dockStyle)
         {
-            IEnumerable<t7r.N7I> items = Wgh.zgc.bTuF<t7r.N7I>(((cd9.ydE)holder).E4Y,
-                (t7r.N7I l) => l.uth4 == dockStyle && l.Column >= column);
-            frU.Orp<DrW.grK<int, t7r.N7I>> orderedGroups = items != null
-                ? Wgh.zgc.XTqv<DrW.grK<int, t7r.N7I>, int>(
-                    Wgh.zgc.GTqW<t7r.N7I, int, t7r.N7I>(items, (t7r.N7I l) => l.Column, (t7r.N7I l) => l),
-                    (DrW.grK<int, t7r.N7I> g) => g.Key)
+            IEnumerable<ToolboxLayoutInfo> items = Wgh.zgc.bTuF<ToolboxLayoutInfo>(((cd9.ydE)holder).E4Y,
+                (ToolboxLayoutInfo l) => l.Dock == dockStyle && l.Column >= column);
+            frU.Orp<DrW.grK<int, ToolboxLayoutInfo>> orderedGroups = items != null
+                ? Wgh.zgc.XTqv<DrW.grK<int, ToolboxLayoutInfo>, int>(
+                    Wgh.zgc.GTqW<ToolboxLayoutInfo, int, ToolboxLayoutInfo>(items, (ToolboxLayoutInfo l) => l.Column, (ToolboxLayoutInfo l) => l),
+                    (DrW.grK<int, ToolboxLayoutInfo> g) => g.Key)
                 : null;
 
-            if (Wgh.zgc.tTqa<DrW.grK<int, t7r.N7I>>(orderedGroups))
+            if (Wgh.zgc.tTqa<DrW.grK<int, ToolboxLayoutInfo>>(orderedGroups))
             {
                 int current = column;
-                foreach (DrW.grK<int, t7r.N7I> group in (IEnumerable<DrW.grK<int, t7r.N7I>>)orderedGroups)
+                foreach (DrW.grK<int, ToolboxLayoutInfo> group in (IEnumerable<DrW.grK<int, ToolboxLayoutInfo>>)orderedGroups)
                 {
                     current++;
-                    foreach (t7r.N7I item in group.Group)
+                    foreach (ToolboxLayoutInfo item in group.Group)
                     {
                         item.Column = current;
                     }

@@ -65,7 +65,7 @@ namespace r7A
             Os9J(new EventHandler<pvQ.DragDropEventArgs>(OnDragOver));
             As9x(new EventHandler<pvQ.DragDropEventArgs>(OnDragDrop));
             MouseDown += new EventHandler<QvZ.Sv4>(OnMouseDown);
-            zsdi(new EventHandler<QvZ.Sv4>(OnMouseUp));
+            MouseUp += new EventHandler<QvZ.Sv4>(OnMouseUp);
         }
 
         public override void OnPaint(rvy.pvb a)

@@ -78,7 +78,7 @@ public class vxZB : PxZo.VxZY, IDisposable
             var url = _builder.ResolveUri(address);
             try
             {
-                AppRuntime.AppHost.Services.OpenInBrowser(url, ets.AppSettings.PvVA());
+                AppRuntime.AppHost.Services.OpenInBrowser(url, ets.AppSettings.LastBrowser);
             }
             catch (Exception ex)
             {

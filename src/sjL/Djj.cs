@@ -415,7 +415,7 @@ namespace sjL
             listPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
             yO2.qOE<Cmd.Pmx> list = new yO2.qOE<Cmd.Pmx>(wxDc.FxDB.bJku(99554));
-            list.cClO(wxDc.FxDB.bJku(15078));
+            list.SetStyleName(wxDc.FxDB.bJku(15078));
             viewList = list;
             viewList.es4b(new System.EventHandler(OnViewListSelectionChanged));
             viewList.fs4U(new System.EventHandler(OnViewListStateChanged));

@@ -105,7 +105,7 @@ namespace tMk
 		public virtual bool SCUa()
 		{
 			if (SyvF()!=null)
-				return Editor.JMnR(SyvF());
+				return Editor.IsSelected(SyvF());
 
 			return false;
 		}

@@ -163,9 +163,9 @@ namespace uOlo
         /// packages and weak links as screenshot packages.
         /// </summary>
         public PVPe<Guid> hOlv(bool includeRdos = true, bool includeScreenshot = true) =>
-            new PVPe<Guid>(mVap.Select(mVap.CVkx(hOa1(), c => includeRdos && c.gOl1() == ObjectDependencyType.StrongPackage ||
-                                                              includeScreenshot && c.gOl1() == ObjectDependencyType.WeakPackage),
-                                       x => x.eOlL()));
+            new PVPe<Guid>(mVap.Select(mVap.CVkx(hOa1(), c => includeRdos && c.Kind == ObjectDependencyType.StrongPackage ||
+                                                              includeScreenshot && c.Kind == ObjectDependencyType.WeakPackage),
+                                       x => x.PackageId));
 
         public PVPe<Guid> eOln(bool includeRdos = true, bool includeScreenshot = true)
         {
@@ -189,7 +189,7 @@ namespace uOlo
                 // The non-short-circuit & means both flags are always evaluated. Strong links
                 // count only when includeRdos is set, and weak links only when includeScreenshot
                 // is set.
-                if (dep.GOlM() & includeRdos || dep.QOlO() & includeScreenshot)
+                if (dep.IsStrong & includeRdos || dep.IsWeak & includeScreenshot)
                 {
                     var pkg = rFrX().gODS(depId);
                     if (pkg == null)
@@ -202,7 +202,7 @@ namespace uOlo
             }
         }
 
-        public IEnumerable<Guid> yOac() => mVap.Select(mVap.CVkx(hOa1(), z => z.GOlM()), dep => dep.eOlL());
+        public IEnumerable<Guid> yOac() => mVap.Select(mVap.CVkx(hOa1(), z => z.IsStrong), dep => dep.PackageId);
 
         /// <summary>
         /// Yields strong dependencies that resolve to a uOSj. Ids that resolve to anything else, or
@@ -261,7 +261,7 @@ namespace uOlo
             // Existing entries are keyed by (package id, dependency type), so a rebuild reuses the
             // same objects for links that survive and only creates new ones for links seen for the
             // first time. Links no longer found in the diagram are dropped.
-            var currentDeps = mVap.AVRZ(dependencies, x => (x.eOlL(), x.gOl1()), value => value);
+            var currentDeps = mVap.AVRZ(dependencies, x => (x.PackageId, x.Kind), value => value);
             var newDeps = new PVPe<(Guid packageId, ObjectDependencyType depType)>();
 
             CollectDiagramDependencies(diagram, newDeps);
@@ -271,7 +271,7 @@ namespace uOlo
             dependencies = new List<Dependency>(mVap.Select(newDeps, dep =>
                                                           (currentDeps.TryGetValue(dep, out var y)
                                                                ? y
-                                                               : new eOlN(dep.packageId, dep.depType))));
+                                                               : new Dependency(dep.packageId, dep.depType))));
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Client.ToolBoxes;
+using Quaratia.RP.Pages.Common;
 
 namespace v7X
 {
@@ -473,7 +474,7 @@ namespace v7X
 
 		private MHG.UH8 window;
 
-		private t7r.N7I layout;
+		private ToolboxLayoutInfo layout;
 
 		public uer ttwb()
 		{
@@ -492,7 +493,7 @@ namespace v7X
 
 		public hdw.Xdn Client => (hdw.Xdn)(object)Rtwz.Client;
 
-		public A7p(cd9.ydE a, t7r.N7I b)
+		public A7p(cd9.ydE a, ToolboxLayoutInfo b)
 		{
 			Rtwz = a;
 			OtwU(b);
@@ -571,9 +572,9 @@ namespace v7X
 		{
 			using (Xtwu())
 			{
-				foreach (t7r.N7I.eeP entry in Ptwn().gthM())
+				foreach (ToolboxLayoutInfo.ToolboxTabLayoutInfo entry in Ptwn().Visibles)
 				{
-					v7S.s7M content = Rtwz.V4g(entry.Pyor());
+					v7S.s7M content = Rtwz.V4g(entry.Key);
 					content.Visible = entry.Visible;
 					Htws(content, false, false);
 				}
@@ -591,7 +592,7 @@ namespace v7X
 				}
 				return;
 			}
-			int order = Ptwn().Vtt9(a.UCMM());
+			int order = Ptwn().GetIndex(a.UCMM());
 			// Insert index starts at 1 so a new tab goes after the leading child. Each tab's order
 			// in the saved layout is compared so the new tab lands before the first tab that ranks
 			// after it.
@@ -599,14 +600,14 @@ namespace v7X
 			foreach (i7i.ToolButton tab in ttwb().hyoF())
 			{
 				int tabIndex = fnN.xn3.AsF1<int>(tab, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty);
-				if (order < Ptwn().Vtt9(tab.ID))
+				if (order < Ptwn().GetIndex(tab.ID))
 				{
 					insertIndex = tabIndex;
 					break;
 				}
 				insertIndex = tabIndex + 1;
 			}
-			Ptwn().Btt8(a, true);
+			Ptwn().SetVisibility(a, true);
 			using (ttwb().FyoO(true))
 			{
 				ttwb().Jyoa(a, insertIndex, select || Ptwn().wthw() == a.UCMM());
@@ -618,7 +619,7 @@ namespace v7X
 			int index = Wgh.zgc.GT4Z(ttwb().hyoF(), a);
 			// Saves the tab's name together with the name of the tab before it, or null when it is
 			// first, so the order can be rebuilt later.
-			Ptwn().yttb(a.ID, (index <= 0) ? null : Wgh.zgc.uT4I(ttwb().hyoF(), index - 1).ID);
+			Ptwn().Insert(a.ID, (index <= 0) ? null : Wgh.zgc.uT4I(ttwb().hyoF(), index - 1).ID);
 		}
 
 		public void Htws(v7S.s7M a, bool select = false, bool savePosition = true)
@@ -630,7 +631,7 @@ namespace v7X
 			}
 		}
 
-		public void Mtwm(t7r.N7I a, int b = -1)
+		public void Mtwm(ToolboxLayoutInfo a, int b = -1)
 		{
 			using (Xtwu())
 			{
@@ -638,13 +639,13 @@ namespace v7X
 				{
 					using (Rtwz.A4W())
 					{
-						foreach (t7r.N7I.eeP entry in a.xthx)
+						foreach (ToolboxLayoutInfo.ToolboxTabLayoutInfo entry in a.Tabs)
 						{
 							if (!entry.Visible)
 							{
 								continue;
 							}
-							v7S.s7M content = Rtwz.V4g(entry.Pyor());
+							v7S.s7M content = Rtwz.V4g(entry.Key);
 							if (b == -1)
 							{
 								Htws(content, false, true);
@@ -656,7 +657,7 @@ namespace v7X
 							// paired with a separator.
 							b += 2;
 						}
-						Ptwn().Gthm = a.Gthm;
+						Ptwn().Bounds = a.Bounds;
 						ttwb().Byoo(ttwb().byog(a.wthw()));
 					}
 				}
@@ -679,11 +680,11 @@ namespace v7X
 					ttwb().Vyo1(b);
 					if (hiding)
 					{
-						Ptwn().Btt8(a, false);
+						Ptwn().SetVisibility(a, false);
 					}
 					else
 					{
-						Ptwn().Etto(a.UCMM());
+						Ptwn().Remove(a.UCMM());
 					}
 					// Removing the last tab closes the whole container. Hiding keeps the saved
 					// layout entries, while a full close discards them.
@@ -733,7 +734,7 @@ namespace v7X
 						Mtwm(other.Ptwn(), -1);
 					}
 					other.Close(false);
-					if (Ptwn().Dthq == Quaratia.Platform.ToolBoxLayoutState.DockedCollapsed)
+					if (Ptwn().State == Quaratia.Platform.ToolBoxLayoutState.DockedCollapsed)
 					{
 						Rtwz.j4b(this);
 					}
@@ -905,7 +906,7 @@ namespace v7X
 				return;
 			}
 			ttwb().XoT(targetIndex, movedIndex, false);
-			Ptwn().lttC(a.ID, b.ID);
+			Ptwn().Swap(a.ID, b.ID);
 		}
 
 		private void TearOffTab(global::Geometry.Vector2D a)
@@ -913,10 +914,10 @@ namespace v7X
 			v7S.s7M content = draggedTab.Tool;
 			VtwW(content, false, draggedTab);
 			EndTabDrag();
-			t7r.N7I newLayout = new t7r.N7I();
-			newLayout.yttn(Ptwn().dttS());
-			newLayout.tttc(Ptwn().dtte());
-			newLayout.dttD(content.UCMM());
+			ToolboxLayoutInfo newLayout = new ToolboxLayoutInfo();
+			newLayout.Width = Ptwn().Width;
+			newLayout.Weight = Ptwn().Weight;
+			newLayout.Add(content.UCMM());
 			Rtwz.w4u(newLayout);
 			A7p newToolbox = new A7p(Rtwz, newLayout);
 			// The 16-unit offset lines the grab point up with the tab inside the new container's
@@ -1004,9 +1005,9 @@ namespace v7X
 		{
 			// A saved size wins. A collapsed dock falls back to 300x600, and anything else uses
 			// the current size.
-			if (Ptwn().Gthm.Size != global::Quaratia.SizeD.Zero)
+			if (Ptwn().Bounds.Size != global::Quaratia.SizeD.Zero)
 			{
-				return Ptwn().Gthm.Size;
+				return Ptwn().Bounds.Size;
 			}
 			if (otw6())
 			{
@@ -1046,9 +1047,9 @@ namespace v7X
 		{
 			if (hiding)
 			{
-				foreach (t7r.N7I.eeP entry in Ptwn().gthM())
+				foreach (ToolboxLayoutInfo.ToolboxTabLayoutInfo entry in Ptwn().Visibles)
 				{
-					Rtwz.V4g(entry.Pyor()).Visible = false;
+					Rtwz.V4g(entry.Key).Visible = false;
 					entry.Visible = false;
 				}
 			}
@@ -1056,12 +1057,12 @@ namespace v7X
 			{
 				// A full close clears the layout's entries and hands the layout to J4J. Hiding
 				// only marks each panel invisible, so the container can be reopened.
-				Ptwn().xthx.Clear();
+				Ptwn().Tabs.Clear();
 				Rtwz.J4J(Ptwn());
 			}
 			Blur();
 			RemoveSelectedContent();
-			Ptwn().DttL(null);
+			Ptwn().Owner = null;
 			OtwU(null);
 			MHG.UH8 hostWindow = Utwc();
 			if (hostWindow != null)
@@ -1198,43 +1199,43 @@ namespace v7X
 			SetDragging(true);
 		}
 
-		public t7r.N7I Ptwn()
+		public ToolboxLayoutInfo Ptwn()
 		{
 			return layout;
 		}
 
-		public void OtwU(t7r.N7I a)
+		public void OtwU(ToolboxLayoutInfo a)
 		{
 			// Unlinks the old layout first so a layout never points back to a container that no
 			// longer owns it.
 			if (layout != null)
 			{
-				layout.DttL(null);
+				layout.Owner = null;
 			}
 			layout = a;
 			if (layout != null)
 			{
-				layout.DttL(this);
+				layout.Owner = this;
 			}
 		}
 
 		public bool otw6()
 		{
-			return Ptwn().Dthq == Quaratia.Platform.ToolBoxLayoutState.DockedCollapsed;
+			return Ptwn().State == Quaratia.Platform.ToolBoxLayoutState.DockedCollapsed;
 		}
 
 		public global::MelsaVan.Models.Grid.GridTrackSize atwp()
 		{
 			if (!otw6())
 			{
-				return global::MelsaVan.Models.Grid.GridTrackSize.Proportional(Ptwn().dtte(), norratra.HtN.Current.Avnq(), double.MaxValue);
+				return global::MelsaVan.Models.Grid.GridTrackSize.Proportional(Ptwn().Weight, norratra.HtN.Current.Avnq(), double.MaxValue);
 			}
 			return global::MelsaVan.Models.Grid.GridTrackSize.Fixed(norratra.HtN.Current.Avnq(), double.MinValue);
 		}
 
 		public global::MelsaVan.Models.Grid.GridTrackSize mtwA()
 		{
-			return global::MelsaVan.Models.Grid.GridTrackSize.Fixed(Ptwn().dttS(), double.MinValue);
+			return global::MelsaVan.Models.Grid.GridTrackSize.Fixed(Ptwn().Width, double.MinValue);
 		}
 
 		protected override void OnResize(Uvp.DvW a)
@@ -1254,7 +1255,7 @@ namespace v7X
 			{
 				return;
 			}
-			Ptwn().yttn(Width);
+			Ptwn().Width = Width;
 		}
 
 		private void SetUpdating(bool value)

@@ -5,6 +5,7 @@ namespace w7g
     using Wgh;
     using global::MelsaVan.Models.Grid;
     using YgM;
+    using Quaratia.RP.Pages.Common;
 
     public class t7U : YAR.GridSplitter, fHp.KHW
     {
@@ -59,7 +60,7 @@ namespace w7g
         {
             IEnumerable<GnV.JnP> collection36 = Vou();
             v7X.A7p obj2 = collection36 != null ? Wgh.zgc.RTqu<v7X.A7p>(Wgh.zgc.ATu5<v7X.A7p>(collection36)) : null;
-            double? num = obj2 != null ? (double?)obj2.Ptwn().dttS() : null;
+            double? num = obj2 != null ? (double?)obj2.Ptwn().Width : null;
             // With no panel, the width falls back to 260.
             return global::MelsaVan.Models.Grid.GridTrackSize.Fixed(num.HasValue ? num.GetValueOrDefault() : 260.0, norratra.HtN.Current.ovnO());
         }
@@ -68,7 +69,7 @@ namespace w7g
         {
             IEnumerable<GnV.JnP> collection37 = Vou();
             v7X.A7p obj3 = collection37 != null ? Wgh.zgc.RTqu<v7X.A7p>(Wgh.zgc.ATu5<v7X.A7p>(collection37)) : null;
-            Quaratia.Platform.DockStyle? nullable = obj3 != null ? (Quaratia.Platform.DockStyle?)obj3.Ptwn().uth4 : null;
+            Quaratia.Platform.DockStyle? nullable = obj3 != null ? (Quaratia.Platform.DockStyle?)obj3.Ptwn().Dock : null;
             // An empty column reports the default dock style.
             return nullable.GetValueOrDefault();
         }
@@ -92,8 +93,8 @@ namespace w7g
             v7X.A7p p3 = (v7X.A7p)Wgh.zgc.First<GnV.JnP>(c.zWLw);
             // Row weight is stored as a fraction of one expanded share, so a panel as tall as the
             // average share gets 1.0.
-            p2.Ptwn().tttc(p2.Height / num3);
-            p3.Ptwn().tttc(p3.Height / num3);
+            p2.Ptwn().Weight = p2.Height / num3;
+            p3.Ptwn().Weight = p3.Height / num3;
         }
 
         public void nttu(v7X.A7p a)
@@ -139,13 +140,13 @@ namespace w7g
             // Rows at or below the insert point shift down by one to open a gap for the new row.
             foreach (v7X.A7p a1 in Wgh.zgc.bTuF<v7X.A7p>(Wgh.zgc.ATu5<v7X.A7p>(Vou()), c => c.Ptwn().Row >= num))
             {
-                t7r.N7I layout = a1.Ptwn();
+                ToolboxLayoutInfo layout = a1.Ptwn();
                 int row = layout.Row;
                 layout.Row = row + 1;
             }
             tc.Ptwn().Column = column;
-            tc.Ptwn().Dthq = Quaratia.Platform.ToolBoxLayoutState.DockedExpanded;
-            tc.Ptwn().uth4 = dockStyle;
+            tc.Ptwn().State = Quaratia.Platform.ToolBoxLayoutState.DockedExpanded;
+            tc.Ptwn().Dock = dockStyle;
             tc.Ptwn().Row = num;
             return true;
         }

@@ -16,7 +16,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
         {
             // Any of these editor modes hides the navigator and hotzones outright, taking priority
             // over a selected panel.
-            if (Editor.gMpI() || Editor.HMpC() || Editor.mMzW())
+            if (Editor.GetOptionA() || Editor.HMpC() || Editor.mMzW())
             {
                 HideHotzoneMarkers();
                 return;
