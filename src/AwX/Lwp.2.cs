@@ -78,7 +78,7 @@ namespace AwX
                 data[wxDc.FxDB.bJku(400172)] = manifest.Revision.ToString();
                 data[wxDc.FxDB.bJku(400200)] = manifest.OutDate.ToString();
                 data[wxDc.FxDB.bJku(400514)] = isS2().bsUh()?.ToString();
-                var response = Ewx.Rws.qs5w<sPO.LPv<string, string>>(url, data, login, wxDc.FxDB.bJku(395946), asnW, false, true);
+                var response = Ewx.Rws.SendApiRequest<sPO.LPv<string, string>>(url, data, login, wxDc.FxDB.bJku(395946), asnW, false, true);
                 if (response.success)
                 {
                     if (response.Payload != null)
@@ -160,7 +160,7 @@ namespace AwX
                         { wxDc.FxDB.bJku(400200), manifest.OutDate.ToString() },
                         { wxDc.FxDB.bJku(400218), false.ToString() }
                     };
-                    var response = Ewx.Rws.qs5w<KxC2>(url, data, login, wxDc.FxDB.bJku(395946), interactWithUi, interactWithUi, skipLoggingPost);
+                    var response = Ewx.Rws.SendApiRequest<KxC2>(url, data, login, wxDc.FxDB.bJku(395946), interactWithUi, interactWithUi, skipLoggingPost);
                     if (!response.success)
                     {
                         return false;

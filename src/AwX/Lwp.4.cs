@@ -69,7 +69,7 @@ namespace AwX
             }
             // The payload maps each item key to a lock Guid. A null or empty payload leaves local
             // state untouched.
-            var result = Rws.qs5w<LPv<string,Guid>>(FxDB.bJku(402424), docStrMap, account, FxDB.bJku(395946));
+            var result = Rws.SendApiRequest<LPv<string,Guid>>(FxDB.bJku(402424), docStrMap, account, FxDB.bJku(395946));
             var lockedItems = result.Payload;
             if (!zgc.qTOt(lockedItems))
             {
@@ -121,7 +121,7 @@ namespace AwX
             }
             // Local lock state is cleared only when the server answers true. A false answer, a
             // null answer or a failure keeps the local locks.
-            var result = Rws.qs5w<Boolean?>(FxDB.bJku(402462), pathsToPost, GetAccount(), FxDB.bJku(395946));
+            var result = Rws.SendApiRequest<Boolean?>(FxDB.bJku(402462), pathsToPost, GetAccount(), FxDB.bJku(395946));
             var payload = result.Payload;
             if (payload != null && (bool)payload)
             {
@@ -156,7 +156,7 @@ namespace AwX
             var docStrMap = new LPv<string,string> { {FxDB.bJku(50978), (string)axversionShortCut}, {FxDB.bJku(50964), ((kvr)login).Token}, {FxDB.bJku(402512), (((string)startRevisionTag).Equals(FxDB.bJku(400050), StringComparison.OrdinalIgnoreCase)) ? FxDB.bJku(400192) : (string)startRevisionTag},
                 {FxDB.bJku(402532), (((string)endRevisionTag).Equals(FxDB.bJku(400050), StringComparison.OrdinalIgnoreCase)) ? FxDB.bJku(400192) : (string)endRevisionTag} };
 
-            var result = Rws.qs5w<List<cwY>>(url, docStrMap, login, FxDB.bJku(395946));
+            var result = Rws.SendApiRequest<List<cwY>>(url, docStrMap, login, FxDB.bJku(395946));
             return result.Payload;
         }
 
@@ -234,7 +234,7 @@ namespace AwX
                 return JsSx(strings) ?? SXF.kTvc();
             }
 
-            var result = Rws.qs5w<string>(FxDB.bJku(402548), new LPv<string,string> {[FxDB.bJku(50978)] = _repository.Lsnp().Shortcut, [FxDB.bJku(50964)] = a.Token, [FxDB.bJku(400172)] = FxDB.bJku(400192)}, a, FxDB.bJku(395946));
+            var result = Rws.SendApiRequest<string>(FxDB.bJku(402548), new LPv<string,string> {[FxDB.bJku(50978)] = _repository.Lsnp().Shortcut, [FxDB.bJku(50964)] = a.Token, [FxDB.bJku(400172)] = FxDB.bJku(400192)}, a, FxDB.bJku(395946));
             // A missing payload is treated as a failure even when success is set.
             if (!result.success || result.Payload == null)
                 throw new global::MelsaVan.Valdero.ValderoException(result.ErrorType, result.message, result.ExceptionId, result.ProjectId);
@@ -264,7 +264,7 @@ namespace AwX
         /// </summary>
         private void HsSi(string repositoryShortcut)
         {
-            var repositoryRequest = Rws.qs5w<sPq<KxC2, Dictionary<Guid, sPq<string, Guid>?>>?>(FxDB.bJku(402580), new LPv<string,string> {{FxDB.bJku(50978), repositoryShortcut}, {FxDB.bJku(50964), GetAccount().Token}}, GetAccount(), FxDB.bJku(395946));
+            var repositoryRequest = Rws.SendApiRequest<sPq<KxC2, Dictionary<Guid, sPq<string, Guid>?>>?>(FxDB.bJku(402580), new LPv<string,string> {{FxDB.bJku(50978), repositoryShortcut}, {FxDB.bJku(50964), GetAccount().Token}}, GetAccount(), FxDB.bJku(395946));
             if (!repositoryRequest.success)
                 throw new global::MelsaVan.Valdero.ValderoException(repositoryRequest.ErrorType, repositoryRequest.message);
             if (repositoryRequest.Payload == null)

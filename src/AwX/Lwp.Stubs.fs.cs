@@ -169,7 +169,7 @@ namespace AwX
 
         private static RpResponseObject<bool?> psSQ(object login)
         {
-            return Ewx.Rws.qs5w<bool?>(wxDc.FxDB.bJku(402626), new sPO.LPv<string, string>(), login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
+            return Ewx.Rws.SendApiRequest<bool?>(wxDc.FxDB.bJku(402626), new sPO.LPv<string, string>(), login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
         }
 
         public void UsSG(string[] path, GVD.dVe store, bool reset = false)
@@ -207,7 +207,7 @@ namespace AwX
             parameters.Add(wxDc.FxDB.bJku(400172), (string)type);
             // The flag goes to the server as "True" or "False", which is bool.ToString output.
             parameters.Add(wxDc.FxDB.bJku(402694), full.ToString());
-            return Ewx.Rws.qs5w<Lwp.KxC2>(url, parameters, login, wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
+            return Ewx.Rws.SendApiRequest<Lwp.KxC2>(url, parameters, login, wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
         }
 
         private static void jsSI(object store, object manifest, object currentManifest)
@@ -413,7 +413,7 @@ namespace AwX
                     typeValue = wxDc.FxDB.bJku(400192);
                 }
                 parameters.Add(typeKey, typeValue);
-                string downloadUrl = Ewx.Rws.qs5w<string>(url, parameters, this.psNE(), wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
+                string downloadUrl = Ewx.Rws.SendApiRequest<string>(url, parameters, this.psNE(), wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
                 closure.destStream = new MemoryStream();
                 mw7.WebRequestHelper.Send(downloadUrl, new Action<HttpWebRequest>(closure.mtt), true);
                 this.jsN7();
@@ -439,7 +439,7 @@ namespace AwX
             parameters.Add(wxDc.FxDB.bJku(403026), ((int)fileType).ToString(CultureInfo.InvariantCulture));
             parameters.Add(wxDc.FxDB.bJku(69266), (string)source);
             parameters.Add(wxDc.FxDB.bJku(401446), iNq.lN7.TTb0().ToString());
-            return Ewx.Rws.qs5w<string>(url, parameters, login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
+            return Ewx.Rws.SendApiRequest<string>(url, parameters, login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
         }
 
         public static RpResponseObject<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?> osSo(object login, object shortcut)
@@ -448,7 +448,7 @@ namespace AwX
             sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
             parameters.Add(wxDc.FxDB.bJku(50978), (string)shortcut);
             parameters.Add(wxDc.FxDB.bJku(50964), ((Hvl.kvr)login).Token);
-            return Ewx.Rws.qs5w<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?>(url, parameters, login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
+            return Ewx.Rws.SendApiRequest<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?>(url, parameters, login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
         }
 
         public static RpResponseObject<FilesystemFolderInfo> wsS8(object login, object folder)
@@ -456,7 +456,7 @@ namespace AwX
             sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
             parameters.Add(wxDc.FxDB.bJku(50964), ((Hvl.kvr)login).Token);
             parameters.Add(wxDc.FxDB.bJku(53670), (string)folder);
-            return Ewx.Rws.qs5w<FilesystemFolderInfo>(wxDc.FxDB.bJku(403100), parameters, login, wxDc.FxDB.bJku(403148), true, false, false, null, false, null);
+            return Ewx.Rws.SendApiRequest<FilesystemFolderInfo>(wxDc.FxDB.bJku(403100), parameters, login, wxDc.FxDB.bJku(403148), true, false, false, null, false, null);
         }
     }
 }

@@ -150,7 +150,7 @@ namespace BM8
         /// </summary>
         private void OnDialogClosing(object sender, h2J.VariableEventArgs e)
         {
-            if (qhp5().uhja() != Quaratia.Platform.AxDialogResult.OK)
+            if (qhp5().DialogResult != Quaratia.Platform.AxDialogResult.OK)
             {
                 return;
             }

@@ -117,7 +117,7 @@ namespace Ecx
 		{
 			IOutput context = (IOutput)output;
 			string arg;
-			if (AdaptiveViewHelper.Psrj(context.CurrentAdaptiveView))
+			if (WwO.Gw0.IsDefault(context.CurrentAdaptiveView))
 			{
 				arg = "";
 			}

@@ -190,7 +190,7 @@ namespace G0o
             wsvD.Raise(this, e);
         }
 
-        public bool ConditionBehaviorEnabled
+        public bool CanMoveUp
         {
             get
             {
@@ -202,7 +202,7 @@ namespace G0o
             }
         }
 
-        public bool AdaptiveViewEnabled
+        public bool CanMoveDown
         {
             get
             {
@@ -214,7 +214,7 @@ namespace G0o
             }
         }
 
-        public bool ChangeUrlEnabled
+        public bool CanRemove
         {
             get
             {
@@ -226,7 +226,7 @@ namespace G0o
             }
         }
 
-        public bool ExportAsBackgroundImage
+        public bool CanDuplicate
         {
             get
             {

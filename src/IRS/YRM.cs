@@ -93,7 +93,7 @@ namespace IRS
         {
             // Validation and saving only happen when the dialog closes with OK; any other result
             // discards the edits.
-            if (qhp5().uhja() != AxDialogResult.OK) return;
+            if (qhp5().DialogResult != AxDialogResult.OK) return;
 
             // Enabling the proxy with an empty address cancels the close and keeps the dialog
             // open, so no empty server is ever saved while enabled.

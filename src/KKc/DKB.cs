@@ -99,8 +99,8 @@ namespace KKc {
       Repeater repeater = null;
       // A direct selection wins only when exactly one object is selected; otherwise fall back to
       // the edited repeater, then to the current handle's item.
-      if (Editor.pMAw() == 1) {
-        repeater = Editor.zMAh() as Repeater;
+      if (Editor.SelectionCount() == 1) {
+        repeater = Editor.FirstSelected() as Repeater;
       }
       if (repeater != null) {
         return repeater;

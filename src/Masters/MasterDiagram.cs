@@ -116,7 +116,7 @@ namespace Masters
             Diagram.Update(awv.Normal(o, false, false, false, true));
             Qxqy bounds = Diagram.Bounds;
             vxqL location = bounds.Location;
-            ObjectLocations[o.lsXo()] = location;
+            ObjectLocations[o.DisplayName()] = location;
             if (!location.IsZero())
             {
                 // In background master mode the location is still recorded but nothing is moved.

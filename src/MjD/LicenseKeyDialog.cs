@@ -98,7 +98,7 @@ namespace MjD
         {
             // Only an OK result is validated; cancelling or closing the dialog any other way never
             // blocks the close.
-            if (this.qhp5().uhja() != Quaratia.Platform.AxDialogResult.OK)
+            if (this.qhp5().DialogResult != Quaratia.Platform.AxDialogResult.OK)
             {
                 return;
             }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 
 namespace MryA
@@ -18,6 +19,30 @@ namespace MryA
         protected nzb.TzV Fngw()
         {
             return record;
+        }
+
+        /// <summary>
+        /// Attaches the record (null takes it away); Qzj.ezw does, around CommitObjectData while
+        /// collecting and from LoadObjectData until the load ends (build A: OORn and VORe).
+        /// </summary>
+        internal void SetRecord(nzb.TzV value)
+        {
+            record = value;
+        }
+
+        /// <summary>
+        /// Gives the object a fresh id, as a loaded copy needs. Equality and the hash change with
+        /// it, so take the object out of any hashed collection first (build A: UORt).
+        /// </summary>
+        internal void RenewId()
+        {
+            id = Guid.NewGuid();
+        }
+
+        /// <summary>Ends the object's load once every package is read (build A: iOR0).</summary>
+        internal void EndLoad()
+        {
+            OnLoadComplete();
         }
 
         /// <summary>

@@ -315,7 +315,7 @@ namespace PM6
 			}
 			state.page.uCEn().PmTX(SF0.AdaptiveViewSet(state.page));
 			// An empty current view maps to null. The page is switched only when its view differs.
-			Jm8.Pma view = Gw0.Psrj(Diagram.uCEn().CurrentAdaptiveView) ? null : state.page.uCEn().Am0y(Diagram.uCEn().CurrentAdaptiveView);
+			Jm8.Pma view = Gw0.IsDefault(Diagram.uCEn().CurrentAdaptiveView) ? null : state.page.uCEn().Am0y(Diagram.uCEn().CurrentAdaptiveView);
 			if (view != state.page.uCEn().CurrentAdaptiveView)
 			{
 				state.page.uCEn().vm0T(view, new Ogg(state.fhn), false);

@@ -652,7 +652,7 @@ namespace PM6 {
         {
             // A page view with no matching master view leaves the reference's master-view property
             // unset for that view.
-            Jm8.Pma masterView = master.AdaptiveViewSet.AspN(view.lsXo());
+            Jm8.Pma masterView = master.AdaptiveViewSet.AspN(view.DisplayName());
 
             if (pxsC.gxsT.op_Inequality((object)masterView, (object)null))
             {

@@ -66,14 +66,14 @@ namespace PM6
 
 
         /// <summary>
-        /// Mouse-up handler for the canvas. It returns early when there is no diagram or IMXP()
+        /// Mouse-up handler for the canvas. It returns early when there is no diagram or AllowsInteraction()
         /// fails, but only after fyhW and the mywd call have already run.
         /// </summary>
         private void OMYe(object sender, QvZ.Sv4 args)
         {
             fyhW = false;
             mywd.SetFocused(true);
-            if (Diagram == null || !IMXP())
+            if (Diagram == null || !AllowsInteraction())
             {
                 return;
             }
@@ -227,7 +227,7 @@ namespace PM6
             }
             // The element must implement IHasText. List objects are excluded even though they may
             // have text.
-            if (!(zMAh() is Quaratia.DocumentModel.Objects.IHasText) || zMAh() is Quaratia.DocumentModel.Objects.ListObject)
+            if (!(FirstSelected() is Quaratia.DocumentModel.Objects.IHasText) || FirstSelected() is Quaratia.DocumentModel.Objects.ListObject)
             {
                 return false;
             }
@@ -237,7 +237,7 @@ namespace PM6
             }
             // Vector shapes that reference a page or folder open a different action in pMYU, so
             // they are rejected here.
-            if (zMAh() is Quaratia.DocumentModel.Objects.VectorShape shape && shape.HasReferencePageOrFolder)
+            if (FirstSelected() is Quaratia.DocumentModel.Objects.VectorShape shape && shape.HasReferencePageOrFolder)
             {
                 return false;
             }
@@ -306,7 +306,7 @@ namespace PM6
                 return false;
             }
 
-            YJv.oJ2 selected = zMAh();
+            YJv.oJ2 selected = FirstSelected();
             // If IsEditable() is false, only elements with CanAlwaysEdit set are editable.
             if (!IsEditable() && !selected.CanAlwaysEdit)
             {

@@ -277,7 +277,7 @@ namespace PM6
         {
             mywd.SetFocused(false);
             iMjX(false);
-            if (Diagram == null || !IMXP())
+            if (Diagram == null || !AllowsInteraction())
                 return;
 
             qyhI = null;

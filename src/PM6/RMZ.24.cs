@@ -73,7 +73,7 @@ namespace PM6
 
 		private void uM6D(object sender, QvZ.Sv4 args)
 		{
-			if (Diagram == null || !IMXP())
+			if (Diagram == null || !AllowsInteraction())
 			{
 				return;
 			}

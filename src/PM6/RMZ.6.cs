@@ -594,5 +594,19 @@ namespace PM6
 		{
 			qywD = value;
 		}
+
+		private void iMSx()
+		{
+			Client.bCAM(this.Parent as iHx.QHs, null);
+		}
+
+		public void GMSa()
+		{
+			tn0.Vnt host = OMpT();
+			if (host != null)
+			{
+				host.ksFV();
+			}
+		}
 	}
 }

@@ -47,7 +47,7 @@ namespace PackageErrors
 
             // OK means the user chose to report the error; any other result only hands it to the
             // logger.
-            if (qhp5().uhja() == Quaratia.Platform.AxDialogResult.OK)
+            if (qhp5().DialogResult == Quaratia.Platform.AxDialogResult.OK)
             {
                 TdI.AppEngine.esm().ACs4(new BZA.ConnectToServerWindow(Error));
             }

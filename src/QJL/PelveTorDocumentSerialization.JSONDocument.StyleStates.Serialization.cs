@@ -38,7 +38,7 @@ namespace QJL {
             {
                 string baseId = null;
                 // baseId stays null for the BaseId reference, so neither its id nor its base view id
-                // is written. The name line below then falls back to lsXo().
+                // is written. The name line below then falls back to DisplayName().
                 if (reference.Id != Jm8.Pma.BaseId)
                 {
                     // A reference with no base gets an empty base id. Otherwise the base id is
@@ -55,7 +55,7 @@ namespace QJL {
                     writer.NTac(wxDc.FxDB.bJku(53662), id, false, false);
                 }
 
-                writer.NTac(wxDc.FxDB.bJku(53670), reference.Id != Jm8.Pma.BaseId ? reference.Name : reference.lsXo(), false, false);
+                writer.NTac(wxDc.FxDB.bJku(53670), reference.Id != Jm8.Pma.BaseId ? reference.Name : reference.DisplayName(), false, false);
                 // The base view id is written only when the reference is not BaseId and its
                 // BaseViewId is not BaseId either.
                 if (baseId != null && reference.BaseViewId != Jm8.Pma.BaseId)

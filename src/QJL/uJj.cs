@@ -155,7 +155,7 @@ namespace QJL
         {
           // Without a property definition the name part is empty, but the separator is still
           // appended to the key.
-          string propertyName = !WwO.Gw0.Psrj(property.Item2) ? ((QBo) context).N05O(property.Item2.Id) : "";
+          string propertyName = !WwO.Gw0.IsDefault(property.Item2) ? ((QBo) context).N05O(property.Item2.Id) : "";
           string str1 = property.Item4;
           // The prefix and its separator appear only when the fourth tuple value is non-empty.
           string str2 = !global::MelsaVan.StringExtensions.IsEmpty(str1) ? str1 + wxDc.FxDB.bJku(105956) : "";

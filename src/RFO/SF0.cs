@@ -108,7 +108,7 @@ namespace RFO
             var set = a.AdaptiveViewSet();
             if (set != null)
             {
-                var view = WwO.Gw0.Aspw(set.AdaptiveViews, b, true);
+                var view = WwO.Gw0.Find(set.AdaptiveViews, b, true);
                 if (view != null)
                 {
                     return view;

@@ -130,9 +130,9 @@ namespace TYi {
     public Boolean AppliesTo(Cmq viewSet, Pma view) {
       // Generated guides skip the id checks below entirely.
       if (this.AppliesToAllViews()) return true;
-      if (this.AdaptiveViewSetId != Gw0.zsrz(viewSet)) return false;
+      if (this.AdaptiveViewSetId != Gw0.ItemId(viewSet)) return false;
 
-      return this.ViewId == Gw0.dsrL(view);
+      return this.ViewId == Gw0.BinId(view);
     }
 
     private readonly Boolean appliesToAllViews;
@@ -208,7 +208,7 @@ namespace TYi {
         SFf reader = this.qCEh() as SFf;
         if (reader != null && reader.q0if.HasValue) {
           if (reader.q0if.Value) {
-            this.adaptiveViewSetId = Gw0.zsrz(zgc.RTqu<Cmq>(this.uCEn().AdaptiveViewSets));
+            this.adaptiveViewSetId = Gw0.ItemId(zgc.RTqu<Cmq>(this.uCEn().AdaptiveViewSets));
             this.viewId = Pma.BaseId;
           }
         }
@@ -218,7 +218,7 @@ namespace TYi {
         // The view set must be chosen before the legacy view is resolved, since the lookup below
         // is keyed by it.
         if (this.useDefaultViewSet) {
-          this.adaptiveViewSetId = Gw0.zsrz(zgc.RTqu<Cmq>(this.uCEn().AdaptiveViewSets));
+          this.adaptiveViewSetId = Gw0.ItemId(zgc.RTqu<Cmq>(this.uCEn().AdaptiveViewSets));
         }
         Pma view = this.uCEn().Hm0M(this.adaptiveViewSetId, this.legacyView);
         if (view != null) {

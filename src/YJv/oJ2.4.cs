@@ -482,7 +482,7 @@ namespace YJv
 			{
 				this.r0s9 = value;
 				W00R(M00E());
-				this.N0sV = WwO.Gw0.dsrL(CurrentAdaptiveView);
+				this.N0sV = WwO.Gw0.BinId(CurrentAdaptiveView);
 			}
 		}
 

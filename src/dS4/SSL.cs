@@ -201,7 +201,7 @@ namespace dS4
         public void Paste(List<YJv.oJ2> objects)
         {
             // Pasting is only handled while the focused object is a table cell.
-            if (!(Editor.zMAh() is TableCell))
+            if (!(Editor.FirstSelected() is TableCell))
             {
                 return;
             }

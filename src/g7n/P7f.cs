@@ -1077,7 +1077,7 @@ namespace g7n
                 [SpsOnlineProject.strShortcutType] = ((int)projectType).ToString(CultureInfo.InvariantCulture)
             };
 
-            var response = Ewx.Rws.qs5w<System.Tuple<string, Guid, string>>(LibraryDownloader.tpNoPermissionStorageLib, queryString, eu,
+            var response = Ewx.Rws.SendApiRequest<System.Tuple<string, Guid, string>>(LibraryDownloader.tpNoPermissionStorageLib, queryString, eu,
                 LibraryDownloader.tokenName, false, false, false, null, false, null);
 
             // Returns null on no response or failure, with failureMessage set for the caller to

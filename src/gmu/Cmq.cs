@@ -45,7 +45,7 @@ namespace gmu
 
         public string zspp()
         {
-            var sb = DefaultAdaptiveView.lsXo();
+            var sb = DefaultAdaptiveView.DisplayName();
             foreach (Pma view in AdaptiveViews) sb += ";" + view.Name;
 
             return sb;
@@ -169,10 +169,10 @@ namespace gmu
 
         public Pma AspN(string a)
         {
-            var name = DefaultAdaptiveView.lsXo();
+            var name = DefaultAdaptiveView.DisplayName();
             if (name == a)
                 return DefaultAdaptiveView;
-            // The default view is matched by its lsXo value, not by Name; all other views go
+            // The default view is matched by its DisplayName value, not by Name; all other views go
             // through Qspt.
             return AdaptiveViews.Qspt(a, true);
         }
@@ -181,7 +181,7 @@ namespace gmu
         {
             if (a == DefaultAdaptiveView.Id)
                 return DefaultAdaptiveView;
-            var view = AdaptiveViews.Aspw(a, false);
+            var view = AdaptiveViews.Find(a, false);
             if (view != null)
                 return view;
             // If the id matches nothing, the lookup falls back to the name, which may be null.

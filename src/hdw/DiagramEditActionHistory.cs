@@ -152,7 +152,7 @@ namespace hdw
 			Guid selectedId = this.ux6();
 			Guid activeDiagramId = this.ActiveDiagramId;
 			Guid activeLayerId = this.ActiveLayerId;
-			Guid currentAdaptiveViewId = WwO.Gw0.dsrL(this.rCA5().CurrentAdaptiveView);
+			Guid currentAdaptiveViewId = WwO.Gw0.BinId(this.rCA5().CurrentAdaptiveView);
 			bool editAllAdaptive = this.rCA5().EditAllAdaptive;
 			Quaratia.DocumentModel.Objects.DynamicPanel editingPanel = this.Editor.zMzx();
 			Guid? panelId;

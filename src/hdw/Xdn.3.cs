@@ -158,7 +158,7 @@ namespace hdw
         private void yxW(object a, EventArgs b)
         {
             this.dCAb();
-            this.DocumentSettings.CurrentAdaptiveView = WwO.Gw0.dsrL(this.rCA5().CurrentAdaptiveView);
+            this.DocumentSettings.CurrentAdaptiveView = WwO.Gw0.BinId(this.rCA5().CurrentAdaptiveView);
         }
 
         private void DxB(object a, S2p.ValueEventArgs<DocumentChangeAction> b)

@@ -98,7 +98,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
             itemType = QHs.ItemType.Multi;
         } else if (this.Editor.SelectionCount() == 0) {
             itemType = QHs.ItemType.Single;
-        } else if (rJw.PJn.a0mM(this.Editor.zMAh(), wxDc.FxDB.bJku(16486))) {
+        } else if (rJw.PJn.a0mM(this.Editor.FirstSelected(), wxDc.FxDB.bJku(16486))) {
             itemType = QHs.ItemType.Single;
         } else {
             itemType = QHs.ItemType.SinglePanel;
@@ -183,7 +183,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         tab.YOs(this.Editor.BMAA());
         // The tab records the view's current adaptive view, so the saved state depends on U1T and
         // not just on the editor.
-        tab.AdaptiveViewId = WwO.Gw0.dsrL(this.U1T.CurrentAdaptiveView);
+        tab.AdaptiveViewId = WwO.Gw0.BinId(this.U1T.CurrentAdaptiveView);
         hF7.SameContainerObjectList selection = this.Editor.GetSelection();
         // Only the Guid of each selected item is stored, not the items themselves.
         tab.AOP(new List<Guid>(Wgh.zgc.Select<YJv.oJ2, Guid>(selection, new YgM.igb<YJv.oJ2, Guid>(QHs.ck.cnw.cog))));

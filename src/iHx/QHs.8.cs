@@ -345,9 +345,9 @@ namespace iHx
             {
                 return false;
             }
-            if (view.AdaptiveViewSetId == WwO.Gw0.zsrz(Client.rCA5().bm09()))
+            if (view.AdaptiveViewSetId == WwO.Gw0.ItemId(Client.rCA5().bm09()))
             {
-                return view.ViewId == WwO.Gw0.dsrL(Client.rCA5().CurrentAdaptiveView);
+                return view.ViewId == WwO.Gw0.BinId(Client.rCA5().CurrentAdaptiveView);
             }
             return false;
         }
@@ -361,11 +361,11 @@ namespace iHx
             {
                 return false;
             }
-            if (!(view.AdaptiveViewSetId == WwO.Gw0.zsrz(Client.rCA5().bm09())))
+            if (!(view.AdaptiveViewSetId == WwO.Gw0.ItemId(Client.rCA5().bm09())))
             {
                 return false;
             }
-            return view.ViewId == WwO.Gw0.dsrL(Client.rCA5().CurrentAdaptiveView);
+            return view.ViewId == WwO.Gw0.BinId(Client.rCA5().CurrentAdaptiveView);
         }
 
         private bool t3m(YJv.oJ2 item)

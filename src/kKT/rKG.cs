@@ -195,7 +195,7 @@ namespace kKT
 				return null;
 			}
 			I2Z.b24 menu = new I2Z.b24(false);
-			menu.dvRq(new TYi.RulerGuide(this.Editor.Diagram.Vmsi(), Quaratia.Platform.Orientation.Vertical, 0, WwO.Gw0.zsrz(this.Editor.Client.rCA5().bm09()), WwO.Gw0.dsrL(this.Editor.Client.rCA5().CurrentAdaptiveView), false));
+			menu.dvRq(new TYi.RulerGuide(this.Editor.Diagram.Vmsi(), Quaratia.Platform.Orientation.Vertical, 0, WwO.Gw0.ItemId(this.Editor.Client.rCA5().bm09()), WwO.Gw0.BinId(this.Editor.Client.rCA5().CurrentAdaptiveView), false));
 			return menu;
 		}
 	}

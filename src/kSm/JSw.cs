@@ -138,7 +138,7 @@ namespace kSm {
 			if (this.Editor.lMj8())
 				return null;
 			I2Z.b24 rulerSettings = new I2Z.b24(false);
-			rulerSettings.dvRq(new TYi.RulerGuide(this.Editor.Diagram.Vmsi(), Quaratia.Platform.Orientation.Horizontal, 0, WwO.Gw0.zsrz(this.Editor.Client.rCA5().bm09()), WwO.Gw0.dsrL(this.Editor.Client.rCA5().CurrentAdaptiveView), false));
+			rulerSettings.dvRq(new TYi.RulerGuide(this.Editor.Diagram.Vmsi(), Quaratia.Platform.Orientation.Horizontal, 0, WwO.Gw0.ItemId(this.Editor.Client.rCA5().bm09()), WwO.Gw0.BinId(this.Editor.Client.rCA5().CurrentAdaptiveView), false));
 			return rulerSettings;
 		}
 	}

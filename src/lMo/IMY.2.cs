@@ -306,7 +306,7 @@ namespace lMo
     /// </summary>
     private bool IsPressIgnored(Quaratia.Platform.AxMouseButtons buttons)
     {
-      if (!Editor.wMXR()) {
+      if (!Editor.IsEditable()) {
         return true;
       }
       if (jSk.DiagramModeExtMethods.bygh(byil())) {
@@ -322,7 +322,7 @@ namespace lMo
 
     public override bool zCUV(QvZ.Sv4 e, Ix7j.jx7C canvas)
     {
-      if (!Editor.wMXR()) {
+      if (!Editor.IsEditable()) {
         return false;
       }
       if (ActiveShapeController == null) {

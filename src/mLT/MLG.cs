@@ -66,7 +66,7 @@ namespace mLT
         private void OnDialogClosing(object sender, h2J.VariableEventArgs e)
         {
             // Closing by any route other than OK skips activation entirely.
-            if (qhp5().uhja() != AxDialogResult.OK) return;
+            if (qhp5().DialogResult != AxDialogResult.OK) return;
 
             if (modeTabs.osbd() == 0)
             {

@@ -151,7 +151,7 @@ namespace njM
         /// </summary>
         private void OnDialogClosing(object sender, h2J.VariableEventArgs command)
         {
-            if (qhp5().uhja() == AxDialogResult.OK)
+            if (qhp5().DialogResult == AxDialogResult.OK)
             {
                 Submit(command);
             }
@@ -190,7 +190,7 @@ namespace njM
             StoreCredentials(ShQO());
             // The result is read again after storing and closing is cancelled unless it is still
             // OK.
-            if (qhp5().uhja() != AxDialogResult.OK)
+            if (qhp5().DialogResult != AxDialogResult.OK)
             {
                 e.Value = true;
             }

@@ -65,7 +65,7 @@ namespace oCV
 			};
 			gridControl.Margin = new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0);
 			viewSetGrid = gridControl;
-			viewSetGrid.js0C(OnGridRowClicked);
+			viewSetGrid.js0C += OnGridRowClicked;
 			checkSelectedButton.osDP(OnCheckSelectedClicked);
 			checkAllButton.osDP(OnCheckAllClicked);
 			uncheckAllButton.osDP(OnUncheckAllClicked);

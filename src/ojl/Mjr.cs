@@ -71,13 +71,13 @@ namespace ojl
 
 			this._grid = new k0J.s0k();
 			this._grid.Asyg(1);
-			this._grid.ks9n(this.OnCellEdited);
-			this._grid.Bs0I(this.OnSelectionChanged);
+			this._grid.TextValidating += this.OnCellEdited;
+			this._grid.Bs0I += this.OnSelectionChanged;
 			// Button enabled states are seeded from the grid now and then kept in step by the
 			// state-changed handlers below.
-			this._moveUpButton.SetActive(this._grid.ksTz());
-			this._moveDownButton.SetActive(this._grid.Ps0h());
-			this._deleteButton.SetActive(this._grid.cs0T());
+			this._moveUpButton.SetActive(this._grid.CanMoveUp);
+			this._moveDownButton.SetActive(this._grid.CanMoveDown);
+			this._deleteButton.SetActive(this._grid.CanRemove);
 			this._grid.Ms0c(this.OnMoveUpStateChanged);
 			this._grid.qs0f(this.OnMoveDownStateChanged);
 			this._grid.ls0d(this.OnDeleteStateChanged);
@@ -90,17 +90,17 @@ namespace ojl
 
 		private void OnMoveUpStateChanged(object a, System.EventArgs b)
 		{
-			this._moveUpButton.SetActive(this._grid.ksTz());
+			this._moveUpButton.SetActive(this._grid.CanMoveUp);
 		}
 
 		private void OnMoveDownStateChanged(object a, System.EventArgs b)
 		{
-			this._moveDownButton.SetActive(this._grid.Ps0h());
+			this._moveDownButton.SetActive(this._grid.CanMoveDown);
 		}
 
 		private void OnDeleteStateChanged(object a, System.EventArgs b)
 		{
-			this._deleteButton.SetActive(this._grid.cs0T());
+			this._deleteButton.SetActive(this._grid.CanRemove);
 		}
 
 		private void OnApply(object a, h2J.VariableEventArgs b)

@@ -204,7 +204,7 @@ namespace sQ7
 		private void OnBannerAction(object a, VariableEventArgs b)
 		{
 			// The content action runs unless the editor's prompt is cancelled.
-			if (B28().uhja() != AxDialogResult.Cancel)
+			if (B28().DialogResult != AxDialogResult.Cancel)
 				Content.Invalidate();
 		}
 

@@ -245,7 +245,7 @@ namespace sjL
                 // List rows are offset by one because row 0 is the default view, which is not
                 // stored in views. An id that matches nothing gives IndexOf(null) = -1, so row 0,
                 // the default view, is selected.
-                System.Guid id = WwO.Gw0.dsrL(value);
+                System.Guid id = WwO.Gw0.BinId(value);
                 viewList.MsqP(views.IndexOf(Wgh.zgc.dTqq<Jm8.Pma>(views, new HgT.ag8<Jm8.Pma>(view => view.Id == id))) + 1);
             }
         }

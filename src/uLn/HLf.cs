@@ -273,7 +273,7 @@ namespace uLn
 			resultsGrid = new k0J.s0k();
 			resultsGrid.Margin = H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0);
 			resultsGrid.vsy1(true);
-			resultsGrid.js0C(OnResultSelected);
+			resultsGrid.js0C += OnResultSelected;
 			resultsPage = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
 			resultsPage.AddControl(resultsGrid, true);
 			findPage = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);

@@ -107,7 +107,7 @@ namespace Quaratia.Client
             base.ECsi(sender, w);
 			// Validation runs only when the dialog closes with OK; any other result closes without
 			// checks.
-			if (qhp5().uhja() != Quaratia.Platform.AxDialogResult.OK)
+			if (qhp5().DialogResult != Quaratia.Platform.AxDialogResult.OK)
 			{
 				return;
 			}

@@ -38,7 +38,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             // When the host dialog closes with OK, the close is flagged on the event argument and
             // the selected setting's dialog opens at once; IsCloseInExport is set first so
             // DisplaySpecificPackageConfigDialog sees it.
-            if (qhp5().uhja() == Quaratia.Platform.AxDialogResult.OK)
+            if (qhp5().DialogResult == Quaratia.Platform.AxDialogResult.OK)
             {
                 e.Value = true;
                 toolBarButtonEditSpec_ButtonClick(this, EventArgs.Empty);
@@ -142,9 +142,9 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
                 Header = new[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(130024)), hVv.VV2.DT1g(wxDc.FxDB.bJku(130054)) }
             };
             SpecTree.vsy1(true);
-            SpecTree.js0C(new EventHandler<k2n.VariableEventArgs<GnV.JnP>>(SpecTree_ItemDoubleClick));
-            SpecTree.ks9n(new EventHandler<tvx.evs>(SpecTree_ItemRenamed));
-            SpecTree.Bs0I(new EventHandler(SpecTree_ItemSelectionChangeCommited));
+            SpecTree.js0C += new EventHandler<k2n.VariableEventArgs<GnV.JnP>>(SpecTree_ItemDoubleClick);
+            SpecTree.TextValidating += new EventHandler<tvx.evs>(SpecTree_ItemRenamed);
+            SpecTree.Bs0I += new EventHandler(SpecTree_ItemSelectionChangeCommited);
             SpecTree.gs0F(new EventHandler(SpecTree_HasSelectionChanged));
             SpecTree.ls0d(new EventHandler(SpecTree_CanDeleteChanged));
 
@@ -213,7 +213,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
 
         private void SpecTree_CanDeleteChanged(object sender, EventArgs e)
         {
-            DeleteSpec.SetActive(SpecTree.cs0T());
+            DeleteSpec.SetActive(SpecTree.CanRemove);
         }
 
         private void SpecTree_HasSelectionChanged(object sender, EventArgs e)

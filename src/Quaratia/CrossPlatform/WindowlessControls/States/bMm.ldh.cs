@@ -16,7 +16,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
         {
             // Any of these editor modes hides the navigator and hotzones outright, taking priority
             // over a selected panel.
-            if (Editor.GetOptionA() || Editor.HMpC() || Editor.mMzW())
+            if (Editor.GetOptionA() || Editor.GetOptionB() || Editor.mMzW())
             {
                 HideHotzoneMarkers();
                 return;
@@ -155,7 +155,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             Editor.eM6m(diagram, null);
             using (Editor.XM6J())
             {
-                Editor.GMUr(null, false, true);
+                Editor.SelectOnlyObject(null, false, true);
             }
         }
 

@@ -560,7 +560,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       gmu.Cmq viewSet = RFO.SF0.AdaptiveViewSet(this.EditorContext);
       if (viewSet != null)
       {
-        names.Add(viewSet.DefaultAdaptiveView.lsXo());
+        names.Add(viewSet.DefaultAdaptiveView.DisplayName());
         int index = 1;
         foreach (Jm8.Pma view in RFO.SF0.AdaptiveViews(this.EditorContext))
         {
