@@ -220,7 +220,7 @@ namespace AwX
           lpv.Add(wxDc.FxDB.bJku(400172), (map1 != null ? map1.Revision.ToString() : (string) null) ?? wxDc.FxDB.bJku(400192));
           lpv.Add(wxDc.FxDB.bJku(400200), (map1 != null ? map1.OutDate.ToString() : (string) null) ?? true.ToString());
           lpv.Add(wxDc.FxDB.bJku(400218), true.ToString());
-          Quaratia.Platform.Configuration.RpResponseObject<oP8.sPq<Lwp.KxC2, string>?> rpResponseObject = Ewx.Rws.SendApiRequest<oP8.sPq<Lwp.KxC2, string>?>(lwpUrl, lpv, account, wxDc.FxDB.bJku(395946), isReLogin, true, false, (string) null, false, null);
+          Quaratia.Platform.Configuration.RpResponseObject<oP8.sPq<Lwp.KxC2, string>?> rpResponseObject = Ewx.Rws.SendApiRequest<oP8.sPq<Lwp.KxC2, string>?>(lwpUrl, lpv, (Hvl.kvr) account, wxDc.FxDB.bJku(395946), isReLogin, true, false, null, false, null);
           if (!rpResponseObject.success || !rpResponseObject.Payload.HasValue)
           {
             msg = rpResponseObject.message;

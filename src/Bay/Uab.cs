@@ -371,7 +371,7 @@ namespace Bay
             // not a container.
             if (Wgh.zgc.qTOt(nodes))
                 return;
-            PM6.RMZ.WW6.rynB(Client, nodes[0].M0TD(), nodes, DiagramEditor.oMX5(), false);
+            PM6.RMZ.WW6.rynB(Client, nodes[0].M0TD(), nodes, DiagramEditor.IsOwnerEnabled(), false);
         }
 
         private void mt90()

@@ -850,7 +850,7 @@ namespace Bx4l
                 return 0f;
             }
             float top = 0f;
-            foreach (Jx4p.LineInfo line in paragraph.GetLines())
+            foreach (Jx4p.LineInfo line in paragraph.xCHM())
             {
                 float bottom = top + line.Metrics.Height;
                 if (bottom > y)

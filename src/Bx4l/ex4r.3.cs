@@ -155,7 +155,7 @@ namespace Bx4l
             SharpDX.DirectWrite.HitTestMetrics[] metrics = ((SharpDX.DirectWrite.TextLayout)paragraph.Layout).HitTestTextRange(range.OTbM, range.gTby, 0f, 0f);
             if (metrics.Length == 0)
                 return rects;
-            Jx4p.LineInfo[] lines = paragraph.GetLines();
+            Jx4p.LineInfo[] lines = paragraph.xCHM();
             int lineIndex = 0;
             int lineStart = 0;
             if (browserLineHeight)

@@ -126,7 +126,7 @@ namespace G0o
 			oP8.sPq<int, int> selection = default(oP8.sPq<int, int>);
 			if (cellMode)
 			{
-				selection = ys0n.BWLA();
+				selection = ys0n.Extent;
 			}
 			switch (a.evPk())
 			{

@@ -248,14 +248,14 @@ namespace G0o
 			bsv1 = sPq;
 			LsTg(sPq.First);
 			usT3(sPq.OTRD());
-			ys0n.LWzs = string.Format(FxDB.bJku(393252), sPq.First, sPq.OTRD(), (object)((reset && item == null) ? FxDB.bJku(393278) : ""));
+			ys0n.EmptySelectionMessage = string.Format(FxDB.bJku(393252), sPq.First, sPq.OTRD(), (object)((reset && item == null) ? FxDB.bJku(393278) : ""));
 			if (reset)
 			{
 				ys0n.Clear();
 			}
 			if (item != null)
 			{
-				ys0n.cWLS(sPq.First, sPq.OTRD());
+				ys0n.AddCell(sPq.First, sPq.OTRD());
 			}
 			if (reset && item == null)
 			{
@@ -302,7 +302,7 @@ namespace G0o
 		}
 		private void EsTC(int value)
 		{
-			oP8.sPq<int, int> position = this.ys0n.BWLA();
+			oP8.sPq<int, int> position = this.ys0n.Extent;
 			if (value == position.OTRD())
 			{
 				return;
@@ -312,7 +312,7 @@ namespace G0o
 		}
 		private void JsTD(int value)
 		{
-			oP8.sPq<int, int> position = this.ys0n.BWLA();
+			oP8.sPq<int, int> position = this.ys0n.Extent;
 			if (value == position.First)
 			{
 				return;
@@ -353,7 +353,7 @@ namespace G0o
 				}
 			}
 			bsv1 = position;
-			ys0n.QWLn(position.First, position.OTRD());
+			ys0n.ExtendTo(position.First, position.OTRD());
 			HsMH();
 			tsMo();
 		}

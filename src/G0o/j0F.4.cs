@@ -40,7 +40,7 @@ namespace G0o
 			asMF(UsvG, zsTf(), zsTf(), zsTf());
 			asMF(ys0n, GC4h(), vC4y(), GC4x());
 			// Remember what was painted so the next call can clear exactly those cells.
-			UsvG = ys0n.AWLc();
+			UsvG = ys0n.Clone();
 		}
 
 		protected virtual bool aC4E()
@@ -64,7 +64,7 @@ namespace G0o
 
 			// Row -1 is the header row; a selection that includes it starts at -1, so allRows
 			// expects one more row than the body count.
-			bool[,] array = selection.oWLU(out startRow, out startColumn, out rowCount, out columnCount);
+			bool[,] array = selection.GetMask(out startRow, out startColumn, out rowCount, out columnCount);
 			bool wholeWidth = startColumn == 0 && columnCount == n;
 			bool allRows = startRow == -1 && rowCount == Hsyk().GetItemCount() + 1;
 			for (int i = 0; i < rowCount; i++)
@@ -361,7 +361,7 @@ namespace G0o
 
 		public bool[,] wsMn(out int startRow, out int startColumn, out int rowsCount, out int columnsCount)
 		{
-			return ys0n.oWLU(out startRow, out startColumn, out rowsCount, out columnsCount);
+			return ys0n.GetMask(out startRow, out startColumn, out rowsCount, out columnsCount);
 		}
 
 		public List<int> JsMU()
@@ -380,7 +380,7 @@ namespace G0o
 			int startColumn;
 			int rowsCount;
 			int columnsCount;
-			bool[,] selected = ys0n.oWLU(out startRow, out startColumn, out rowsCount, out columnsCount);
+			bool[,] selected = ys0n.GetMask(out startRow, out startColumn, out rowsCount, out columnsCount);
 			// Returns false for positions outside the selection rectangle before indexing the
 			// array.
 			if (number < startRow || number >= startRow + rowsCount)

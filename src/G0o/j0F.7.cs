@@ -81,5 +81,11 @@ namespace G0o
             get { return columns; }
             set { columns = value; }
         }
+
+        /// <summary>The column widths, in column order (enumerated by bgm).</summary>
+        public IEnumerable<double> zsy6()
+        {
+            return new bgm(-2) { mhz = this };
+        }
     }
 }

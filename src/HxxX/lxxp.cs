@@ -13,7 +13,7 @@ namespace HxxX
     /// inherit from. Build A holds the same class as UO8i.zO8b; the readable twin is
     /// Quaratia.Platform.Controls.Inner.Style.
     /// </summary>
-    public class lxxp : XxxR.jxx6
+    public class lxxp : XxxR.jxx6, txxe.IMaster
     {
         /// <summary>
         /// The settings a full style carries: the text settings, then placement, box, image and
@@ -279,6 +279,22 @@ namespace HxxX
         public gxqi.Qxqy zmJh()
         {
             return new gxqi.Qxqy(Location, Size);
+        }
+
+        /// <summary>The value the style sets for the name (set here and of one value); null otherwise.</summary>
+        public object ValueAsObject(PName name)
+        {
+            return Jxxn.nxxf.Fm3h(this[name]) ? this[name].Value : null;
+        }
+
+        /// <summary>A typeface is built only when one of the font settings is set here.</summary>
+        public bool MustGenerateTypeface
+        {
+            get
+            {
+                return Jxxn.nxxf.Fm3h(this[PName.FONT_NAME]) || Jxxn.nxxf.Fm3h(this[PName.FONT_WEIGHT]) || Jxxn.nxxf.Fm3h(this[PName.FONT_STYLE])
+                    || Jxxn.nxxf.Fm3h(this[PName.FONT_STRETCH]) || Jxxn.nxxf.Fm3h(this[PName.BOLD]) || Jxxn.nxxf.Fm3h(this[PName.ITALIC]);
+            }
         }
 
         /// <summary>The typeface made of the style's font name, weight, style and stretch settings.</summary>

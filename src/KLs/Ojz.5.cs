@@ -176,7 +176,7 @@ namespace KLs
             {
                 return;
             }
-            var ranges = ys0n.WWLL();
+            var ranges = ys0n.Bounds;
             // A range counts as spanning cells when its end differs from its start in either
             // coordinate; a range from (2,3) to (2,3) gives 0 and 0, so it is a single cell.
             var spansCells = ranges.Any(range => range.OTRD().OTRD() - range.First.OTRD() > 0 || range.OTRD().First - range.First.First > 0);
@@ -205,9 +205,9 @@ namespace KLs
             }
             // Unsubscribe from the old selection before replacing it, so the discarded object no
             // longer raises oshU here.
-            ys0n.KWzM(new EventHandler(oshU));
+            ys0n.SelectionChanged -= new EventHandler(oshU);
             ys0n = action.YvhK();
-            ys0n.bWzh(new EventHandler(oshU));
+            ys0n.SelectionChanged += new EventHandler(oshU);
             Hsyk().fsg1(action.tvhi());
             HsMH();
             RC4n();

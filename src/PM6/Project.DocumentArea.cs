@@ -344,7 +344,7 @@ namespace PM6
 			TM6F();
 			if (GetOptionB())
 			{
-				Diagram.G0ws(ayhO, oMX5(), Oyhf);
+				Diagram.G0ws(ayhO, IsOwnerEnabled(), Oyhf);
 			}
 			fyhW = true;
 		}

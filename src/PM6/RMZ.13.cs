@@ -259,12 +259,12 @@ namespace PM6
 
         public void SelectAllBelow()
         {
-            this.SelectOnly(Wgh.zgc.bTuF<oJ2>(this.pMji(), new igb<oJ2, bool>(this.zMrE)), false, true);
+            this.SelectOnly(Wgh.zgc.bTuF<oJ2>(this.pMji(), new igb<oJ2, bool>(this.IsBelowOrigin)), false, true);
         }
 
         public void SelectAllAbove()
         {
-            this.SelectOnly(Wgh.zgc.bTuF<oJ2>(this.pMji(), new igb<oJ2, bool>(this.tMrI)), false, true);
+            this.SelectOnly(Wgh.zgc.bTuF<oJ2>(this.pMji(), new igb<oJ2, bool>(this.IsAboveOrigin)), false, true);
         }
 
         public bool Group()

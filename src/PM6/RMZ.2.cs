@@ -257,7 +257,7 @@ namespace PM6
                 return;
             }
             IxxO.hxx0 background = Diagram.F0tO();
-            zywx = exQj.dxQC.WmrD<Rxx1.cxx5>(background, Diagram.i0wY(), oMX5());
+            zywx = exQj.dxQC.WmrD<Rxx1.cxx5>(background, Diagram.i0wY(), IsOwnerEnabled());
         }
 
         private void rMNh()

@@ -185,8 +185,8 @@ namespace PM6
 					this.jyhy = exQj.dxQC.emru(this.myhM, view);
 				}
 
-				this.ayhO = this.jytm.v0wm(this.oMX5(), this.Oyhf);
-				this.OMpT().eCE6(this.jytm.v0wm(this.oMX5(), this.Oyhf), (Quaratia.Platform.AxDragDropEffects.Move | Quaratia.Platform.AxDragDropEffects.Copy));
+				this.ayhO = this.jytm.v0wm(this.IsOwnerEnabled(), this.Oyhf);
+				this.OMpT().eCE6(this.jytm.v0wm(this.IsOwnerEnabled(), this.Oyhf), (Quaratia.Platform.AxDragDropEffects.Move | Quaratia.Platform.AxDragDropEffects.Copy));
 			}
 
 			this.EM6E();
@@ -260,13 +260,13 @@ namespace PM6
 				if (startBatch && (DvI.Yv1.Iv1Z() || !DvI.Yv1.CvK0 || this.yyh2 == null || !this.yyh2.MvyU))
 				{
 					this.yyh2 = new ch9.ConnectorStateEdit(move.objects, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.GetActiveDiagram().DiagramObjects)));
-					this.JMrb(ref move);
+					this.MoveWithConnectors(ref move);
 					this.mMUh(this.yyh2, false);
 					started = true;
 				}
 				else
 				{
-					this.JMrb(ref move);
+					this.MoveWithConnectors(ref move);
 				}
 			}
 

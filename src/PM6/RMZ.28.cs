@@ -191,7 +191,7 @@ namespace PM6
                 {
                     return true;
                 }
-                return CopyToClipboard(Client, Diagram, Selection, Editor.oMX5(), copyText);
+                return CopyToClipboard(Client, Diagram, Selection, Editor.IsOwnerEnabled(), copyText);
             }
 
             internal static bool CopyToClipboard(object client, object diagram, IEnumerable<YJv.oJ2> selection, bool renderAll, bool copyText = false)

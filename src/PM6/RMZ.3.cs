@@ -120,7 +120,7 @@ namespace PM6 {
                 return nxAg.NxAU.gmHA();
             }
 
-            if (!oMX5()) {
+            if (!IsOwnerEnabled()) {
                 return backgroundStyle.Color;
             }
 
@@ -182,7 +182,7 @@ namespace PM6 {
         }
 
         private Ix7j.jx7C FMNO(Ix7j.jx7C graphics) {
-            if (oMX5()) {
+            if (IsOwnerEnabled()) {
                 return ixuW.hxuD.LWuE(graphics, Diagram.i0wY(), true);
             }
 

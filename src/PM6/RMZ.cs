@@ -543,9 +543,9 @@ namespace PM6 {
         }
       }
       else {
-        // Without a pinned highlight, only objects passing nMra are drawn, and none use a nested
+        // Without a pinned highlight, only objects passing IsEligible are drawn, and none use a nested
         // offset.
-        var objectEnumerator = Wgh.zgc.bTuF<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenLayers(objects, false), new YgM.igb<YJv.oJ2, bool>(this.nMra)).GetEnumerator();
+        var objectEnumerator = Wgh.zgc.bTuF<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenLayers(objects, false), new YgM.igb<YJv.oJ2, bool>(this.IsEligible)).GetEnumerator();
         try {
           while (objectEnumerator.MoveNext()) {
             this.qMcA(context, objectEnumerator.Current, highlight);

@@ -15,7 +15,7 @@ namespace PM6
 {
   public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
   {
-    public Client Client
+    public hdw.Xdn Client
     {
       get { return KytM; }
       // Handlers are removed from the old client before the field changes and added to the new one
@@ -221,7 +221,7 @@ namespace PM6
       }
     }
 
-    public Diagram Diagram
+    public pJE.tJh Diagram
     {
       get { return jytm; }
       // The old diagram's handlers are removed and cleanup runs through WMnM before jytm changes;

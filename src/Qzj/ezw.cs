@@ -38,8 +38,45 @@ namespace Qzj
         private void SetRootObject(MryA.pryg root)
         {
             rootObject = root;
-            var package = root as SzW.rz2;
-            if (package != null) ownerPackageId = package.PackageId;
+            if (root != null)
+            {
+                RootObjectPackageId = root.vngU();
+                var package = root as SzW.rz2;
+                if (package != null) ownerPackageId = package.PackageId;
+            }
+        }
+
+        public Guid RootObjectPackageId { get; set; }
+
+        /// <summary>
+        /// The id of the root package as it is saved; after loading, the id the file named the root by.
+        /// </summary>
+        public Guid RootObjectId => rootPackage != null ? rootPackage.OYth() : rootObject != null ? rootObject.vngU() : Guid.Empty;
+
+        public IEnumerable<nzb.TzV> Packages => packages;
+
+        /// <summary>
+        /// A record for vlv.Wlh to read into. Only one root package is allowed; packages that are
+        /// not root are returned without being registered.
+        /// </summary>
+        public nzb.TzV CreatePackage(Guid id, string name, bool isRoot)
+        {
+            var package = new nzb.TzV(this, id, name);
+            if (isRoot)
+            {
+                if (rootPackage != null) throw new InvalidOperationException();
+                rootPackage = package;
+            }
+            return package;
+        }
+
+        /// <summary>
+        /// Unless keepAsIs is set (a lazy load), the sequence is read at once into a list, so later
+        /// changes to it do not show through Packages.
+        /// </summary>
+        public void SetPackages(IEnumerable<nzb.TzV> value, bool keepAsIs = false)
+        {
+            packages = keepAsIs ? value : value.ToList();
         }
 
         /// <summary>The file version the records were written in (or are to be written in).</summary>

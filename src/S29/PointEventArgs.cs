@@ -7,6 +7,6 @@ namespace S29
     /// <summary>
     /// Starts as NaN, not the origin, so a point nobody set stays distinguishable.
     /// </summary>
-    public Point Point { get; set; } = Point.NaN;
+    public vxqL Point { get; set; } = vxqL.NaN;
   }
 }

@@ -34,31 +34,31 @@ namespace StringFunctions {
 			case txRG.Syntax.Expr.Unary10 caseNode:
 				return QxbM.axbi.rBp9(ConvertNode(caseNode.Item), Fxb0.rxbt.HBXt);
 			case txRG.Syntax.Expr.Binary11 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.mBpe);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Empty);
 			case txRG.Syntax.Expr.Binary12 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.aBpc);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Magic);
 			case txRG.Syntax.Expr.Binary13 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.WBpN);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Integer);
 			case txRG.Syntax.Expr.Binary14 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.DBpS);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Boolean);
 			case txRG.Syntax.Expr.Binary15 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.pBpn);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Float);
 			case txRG.Syntax.Expr.Binary16 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.EBpU);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.String);
 			case txRG.Syntax.Expr.Binary17 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.rBpY);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Date);
 			case txRG.Syntax.Expr.Binary18 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.ABp6);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Timestamp);
 			case txRG.Syntax.Expr.Binary19 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.VBpr);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Time);
 			case txRG.Syntax.Expr.Binary20 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.pBpp);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.DateTime);
 			case txRG.Syntax.Expr.Binary21 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.rBpX);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Image);
 			case txRG.Syntax.Expr.Binary22 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.mBpA);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Any);
 			case txRG.Syntax.Expr.Binary23 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.KBpj);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.DataType.Error);
 			case txRG.Syntax.Expr.Call caseNode:
 				return QxbM.axbi.sBp8(ConvertNode(caseNode.Item1), QxbM.axbi.BBpb(caseNode.Item2), ConvertNodeList(caseNode.Item3));
 			case txRG.Syntax.Expr.Member caseNode:

@@ -501,8 +501,8 @@ namespace cd9
             {
                 return false;
             }
-            // True only when this key is the entry's wthw value, not merely one of its tabs.
-            return info.wthw() == toolboxKey;
+            // True only when this key is the entry's PageName value, not merely one of its tabs.
+            return info.PageName == toolboxKey;
         }
 
         /// <summary>

@@ -27,19 +27,19 @@ namespace fxbD
     /// </summary>
     public abstract class DataType : DataTypeBase
     {
-        public static readonly EmptyDataType Empty;
-        public static readonly MagicDataType Magic;
-        public static readonly gxbg Integer;
-        public static readonly BooleanDataType Boolean;
-        public static readonly FloatDataType Float;
-        public static readonly StringDataType String;
-        public static readonly DateDataType Date;
-        public static readonly fxbk Timestamp;
-        public static readonly TimeDataType Time;
-        public static readonly DateTimeDataType DateTime;
-        public static readonly ImageDataType Image;
-        public static readonly AnyDataType Any;
-        public static readonly yxb2 Error;
+        public static readonly EmptyDataType Empty = new EmptyDataType();
+        public static readonly MagicDataType Magic = new MagicDataType();
+        public static readonly gxbg Integer = new gxbg();
+        public static readonly BooleanDataType Boolean = new BooleanDataType();
+        public static readonly FloatDataType Float = new FloatDataType();
+        public static readonly StringDataType String = new StringDataType();
+        public static readonly DateDataType Date = new DateDataType();
+        public static readonly fxbk Timestamp = new fxbk();
+        public static readonly TimeDataType Time = new TimeDataType();
+        public static readonly DateTimeDataType DateTime = new DateTimeDataType();
+        public static readonly ImageDataType Image = new ImageDataType();
+        public static readonly AnyDataType Any = new AnyDataType();
+        public static readonly yxb2 Error = new yxb2();
         /// <summary>
         /// Subclasses for non-numeric types override this to false, which switches the result to
         /// Boolean.

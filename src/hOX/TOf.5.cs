@@ -244,5 +244,179 @@ namespace hOX
                 ((lrbk.FrbA)canvas).dF52(pen, x, y - 3d, x, y + 4d);
                 ((lrbk.FrbA)canvas).dF52(pen, x - 3d, y, x + 4d, y);
             }
+
+            /// <summary>
+            /// Places a box of the given size at the left edge of bounds, centred vertically.
+            /// </summary>
+            private DrxM.prxs wqa5(xrnm.wrnp size, DrxM.prxs bounds)
+            {
+                return new DrxM.prxs(bounds.X, bounds.Y + (bounds.Height - size.Height) / 2d, size.Width, size.Height);
+            }
+
+            /// <summary>
+            /// Places a box of the given size in the top right corner of bounds.
+            /// </summary>
+            private DrxM.prxs Dqay(xrnm.wrnp size, DrxM.prxs bounds)
+            {
+                return new DrxM.prxs(bounds.X + bounds.Width - size.Width, bounds.Y, size.Width, size.Height);
+            }
+
+            /// <summary>
+            /// Draws a scroll bar thumb: a rounded box with a corner radius of 3 plus extraRadius and a
+            /// 1-unit outline. onContent uses a fixed light fill at alpha 215 with a white outline
+            /// instead of the theme colours.
+            /// </summary>
+            public void EqaI(lrbk.FrbA canvas, DrxM.prxs bounds, double extraRadius = 0d, bool onContent = false)
+            {
+                ShapeGeometry.ShapePath shape = new ShapeGeometry.ShapePath(new NrVy.prKz(1d), Quaratia.Platform.BoxModel.BorderBox);
+                shape.RoundedRectangle((zrxP.Erx4)bounds, 3d + extraRadius, Quaratia.Platform.Position.All);
+                canvas.kFQ9(new FrKM.ErKs(onContent ? XrKJ.WrKo.NnTn().WithAlpha(215) : Uqam().ModalOverlayColor), shape);
+                canvas.yF5q((onContent ? XrKJ.WrKo.WnfR() : Uqam().PrimaryBackgroundColor).cnQc(1d), shape);
+            }
+
+            /// <summary>
+            /// Draws the plus/minus expander glyph of a tree row through WqMc: collapsed shows the
+            /// selected (plus) look, and a disabled row the disabled look.
+            /// </summary>
+            public void Hqai(lrbk.FrbA canvas, DrxM.prxs bounds, bool expanded, bool enabled)
+            {
+                Quaratia.Platform.ControlState state = Quaratia.Platform.ControlState.Normal;
+                if (!enabled)
+                    state |= Quaratia.Platform.ControlState.Disabled;
+                if (!expanded)
+                    state |= Quaratia.Platform.ControlState.Selected;
+                g7i.Q7X control = new g7i.Q7X();
+                control.PqsL(Quaratia.Platform.ControlContext.Panel);
+                control.nqsK(Quaratia.Platform.ControlSize.Regular);
+                control.Pqsx(Quaratia.Platform.ControlType.PlusMinusButton);
+                control.Jqsb(true);
+                control.State = state;
+                control.Iqsw(bounds);
+                // The button is drawn with empty text so only the glyph appears.
+                control.Text = "";
+                WqMc(canvas, control);
+            }
+
+            /// <summary>
+            /// Paints a push button: base fill and border unless it is flat or sits in a tab,
+            /// annotation editor or panel extension, the pressed and hover fills, the focus frame
+            /// and the centred text. radius is the corner radius of the fills and frames;
+            /// hoverColor replaces the theme's hover fill. selectionColor is not drawn.
+            /// </summary>
+            public static void sqMB(object canvas, object control, bool selected = false, double radius = 2d, XrKJ.WrKo? selectionColor = null, XrKJ.WrKo? hoverColor = null)
+            {
+                g7i.Q7X info = (g7i.Q7X)control;
+                lrbk.FrbA target = (lrbk.FrbA)canvas;
+                Quaratia.Platform.ControlState state = info.State;
+                Quaratia.Platform.ControlContext context = info.FqsQ();
+                bool enabled = !l50.i5Q.Gqit(state);
+                bool hovered = info.kqst() & enabled && l50.i5Q.VqiC(state);
+                bool pressed = l50.i5Q.Bq3r(state);
+                bool focused = l50.i5Q.Mq3j(state) && context != Quaratia.Platform.ControlContext.AlignmentControl;
+                // Flat buttons and buttons shown as tabs, annotation editors or panel extensions get
+                // neither the base fill nor the border below.
+                bool framed = !info.Oqs0() && context != Quaratia.Platform.ControlContext.Tab && context != Quaratia.Platform.ControlContext.AnnEditor && context != Quaratia.Platform.ControlContext.PanelExt;
+                DrxM.prxs bounds = info.NqsW();
+                ShapeGeometry.ShapePath box = ShapeGeometry.ShapePath.Rectangle(bounds, radius, new NrVy.prKz(0d), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                if (framed)
+                    target.kFQ9((enabled ? Uqam().ButtonMouseoverColor : Uqam().ButtonDisabledColor()).mnQn(), box);
+                // The pressed fill has no enabled check; only panel extensions and image controls get one.
+                if (pressed)
+                {
+                    if (context == Quaratia.Platform.ControlContext.PanelExt)
+                        target.kFQ9(Uqam().PanelExtPressedColor().mnQn(), box);
+                    if (context == Quaratia.Platform.ControlContext.ImageControl)
+                        target.kFQ9(Uqam().PrimaryBorderColor.WithAlpha(175).mnQn(), box);
+                }
+                // Framed buttons already took the hover colour as their base fill.
+                if (hovered && !framed)
+                {
+                    if (context == Quaratia.Platform.ControlContext.PanelExt)
+                        target.kFQ9(Uqam().PanelExtHoverColor().mnQn(), box);
+                    else
+                        target.kFQ9((hoverColor ?? Uqam().ButtonMouseoverColor).mnQn(), box);
+                }
+                // The border is drawn after all fills so that no fill covers it.
+                if (framed)
+                {
+                    XrKJ.WrKo borderColor;
+                    if (!enabled)
+                        borderColor = Uqam().DisabledBorderColor;
+                    else if (!selected)
+                        borderColor = hovered ? Uqam().ButtonMouseOverBorderColor : Uqam().ButtonBorderColor;
+                    else if (!pressed)
+                        borderColor = hovered ? Uqam().StrongContrastUiColor : Uqam().SoftContrastUiColor;
+                    else
+                        borderColor = Uqam().PrimaryUiAccentColor;
+                    ShapeGeometry.ShapePath border = new ShapeGeometry.ShapePath(new NrVy.prKz(1d), Quaratia.Platform.BoxModel.BorderBox);
+                    border.RoundedRectangle((zrxP.Erx4)bounds, radius, Quaratia.Platform.Position.All);
+                    target.yF5q(borderColor.cnQc(1d), border);
+                }
+                // The focus frame is drawn before the text so the text stays on top.
+                if (focused)
+                {
+                    ShapeGeometry.ShapePath frame = new ShapeGeometry.ShapePath(new NrVy.prKz(1d), Quaratia.Platform.BoxModel.BorderBox);
+                    frame.RoundedRectangle((zrxP.Erx4)bounds, radius, Quaratia.Platform.Position.All);
+                    target.yF5q(Uqam().FocusColor.cnQc(1d), frame);
+                }
+                if (string.IsNullOrEmpty(info.Text))
+                    return;
+                var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                    HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
+                    VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
+                    Trimming = Quaratia.Platform.AxStringTrimming.Word
+                };
+                // Disabled first, then panel extension, then selected and pressed, then the welcome
+                // screen when not hovered.
+                XrKJ.WrKo textColor = !enabled ? Uqam().DisabledTextColor
+                    : context == Quaratia.Platform.ControlContext.PanelExt ? Uqam().ExtTextColor
+                    : selected & pressed ? Uqam().SelectedPressedTextColor()
+                    : context == Quaratia.Platform.ControlContext.WelcomeScreen && !hovered ? Uqam().DefaultTextColor
+                    : Uqam().PrimaryTextColor;
+                // Micro buttons use the small font, every other size the normal one.
+                target.FFQe(info.Text, info.Hqso() != Quaratia.Platform.ControlSize.Micro ? Current.BqaN() : Current.EqHg(), textColor.mnQn(), bounds, format);
+            }
+
+            /// <summary>
+            /// Paints a team button: a fill for its team state clipped to a rounded box of radius 2,
+            /// and the centred text. Operation keeps its colours whatever the render state;
+            /// otherwise disabled beats hover.
+            /// </summary>
+            public static void lqMb(object canvas, Quaratia.Platform.WindowlessControls.TeamButtonState teamState, DrxM.prxs bounds, object text, Quaratia.Platform.ButtonRenderState state)
+            {
+                lrbk.FrbA target = (lrbk.FrbA)canvas;
+                // Any state not listed keeps a transparent fill.
+                XrKJ.WrKo fill = default(XrKJ.WrKo);
+                switch (teamState)
+                {
+                    case Quaratia.Platform.WindowlessControls.TeamButtonState.Create:
+                    case Quaratia.Platform.WindowlessControls.TeamButtonState.Finished:
+                        fill = Uqam().TeamCreateColor();
+                        break;
+                    case Quaratia.Platform.WindowlessControls.TeamButtonState.Operation:
+                        fill = Uqam().TeamOperationColor();
+                        break;
+                    case Quaratia.Platform.WindowlessControls.TeamButtonState.Save:
+                        fill = Uqam().TeamSaveColor();
+                        break;
+                }
+                bool dims = teamState != Quaratia.Platform.WindowlessControls.TeamButtonState.Operation;
+                if (dims && l50.i5Q.Disabled(state))
+                    fill = Uqam().DisabledVariant(fill);
+                else if (dims && l50.i5Q.MouseOver(state))
+                    fill = Uqam().HoverVariant(fill);
+                ShapeGeometry.ShapePath clip = new ShapeGeometry.ShapePath((NrVy.prKz?)null, Quaratia.Platform.BoxModel.BorderBox);
+                clip.RoundedRectangle((zrxP.Erx4)bounds, 2d, Quaratia.Platform.Position.All);
+                // The clip is intersected with the current one and left set afterwards.
+                target.gFQB(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);
+                target.YFQo(fill.mnQn(), bounds);
+                XrKJ.WrKo textColor = dims && l50.i5Q.Disabled(state) ? Uqam().TeamDisabledTextColor() : Uqam().PrimaryButtonTextColor;
+                var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                    HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
+                    VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
+                    Trimming = Quaratia.Platform.AxStringTrimming.Word
+                };
+                target.FFQe((string)text, Current.BqaN(), textColor.mnQn(), bounds, format);
+            }
         }
 }

@@ -324,8 +324,8 @@ namespace hus {
 		}
 
 		/// <summary>
-		/// Applies one rectangle per object. A new PhF is built and handed to stKg().OCQ5 only when
-		/// the Yv1 check asks for it or when no PhF exists yet. Otherwise the rectangles are added
+		/// Applies one rectangle per object. A new AutoFitEdit is built and handed to stKg().OCQ5 only when
+		/// the Yv1 check asks for it or when no AutoFitEdit exists yet. Otherwise the rectangles are added
 		/// to the existing NtQR, so repeated edits land in the same batch.
 		/// </summary>
 		bool ApplyGeometry(IEnumerable<oJ2> objects, igb<oJ2, Qxqy> getRectangle, bool killAutoWidth = false, bool killAutoHeight = false) {
@@ -335,7 +335,7 @@ namespace hus {
 				// operation.
 				if (DvI.Yv1.Iv1Z() || !DvI.Yv1.CvK0 || NtQR == null) {
 					DvI.Yv1.ov1C(false);
-					// wuQ panels build the PhF from the objects transformed by CJm.d0mF instead of
+					// wuQ panels build the AutoFitEdit from the objects transformed by CJm.d0mF instead of
 					// from the raw selection.
 					if (this is wuQ)
 						NtQR = new AutoFitEdit(DiagramObjectExtensions.FlattenLayers(objects, false));

@@ -114,7 +114,7 @@ namespace iHx
                 {
                     using (ox7b.IImage image = diagram.i0wq(
                         Editor.ShowBackgroundStyles,
-                        Editor.oMX5(),
+                        Editor.IsOwnerEnabled(),
                         Editor.GetShowFootnotes(),
                         false
                     ))
@@ -181,7 +181,7 @@ namespace iHx
                     );
                     using (ox7b.IImage image = oFv.Diagram.i0wq(
                         Editor.ShowBackgroundStyles,
-                        Editor.oMX5(),
+                        Editor.IsOwnerEnabled(),
                         Editor.GetShowFootnotes(),
                         false
                     ))

@@ -6,21 +6,18 @@ namespace nOj
     public interface IWindowlessControlHost : VOA.JOH, System.IDisposable
     {
         tn0.Vnt WindowlessControlHost { get;  }
-        global::Quaratia.SizeD GetControlSize();
-        global::Quaratia.SizeD GetControlSizeChanger();
-        /// <summary>
-        /// The size pair without DPI scaling lets callers store logical sizes and re-scale after
-        /// UpdateDpiSettings.
-        /// </summary>
-        global::Quaratia.SizeD GetControlSizeWithoutDpiChanging();
-        void SetControlSizeWithoutDpiChanging(global::Quaratia.SizeD size);
-        global::Geometry.Vector2D GetLocation();
-        void SetLocation(global::Geometry.Vector2D location);
-        bool GetVisible();
-        void SetVisible(bool visible);
-        bool GetEnabled();
-        void SetEnabled(bool enabled);
-        void Refresh();
-        void UpdateDpiSettings();
+        global::Quaratia.SizeD SCGZ();
+        global::Quaratia.SizeD VCGu();
+        void fCGI(global::Quaratia.SizeD size);
+        /// <summary>The pixel offset of the hosted content.</summary>
+        global::Geometry.Vector2D GCG9();
+        void NCGf(global::Geometry.Vector2D offset);
+        bool fCGL();
+        void BCGK(bool value);
+        /// <summary>Whether the content is cached for better display performance.</summary>
+        bool DCGo();
+        void iCGj(bool value);
+        void JCGp();
+        void qCGC();
     }
 }

@@ -532,7 +532,7 @@ namespace v7X
 			divider.Height = 1.0;
 			AddControls(new GnV.JnP[] { closeButtonHost, ttwb(), divider });
 			JtwT();
-			ttwb().hyo4(Ptwn().wthw());
+			ttwb().hyo4(Ptwn().PageName);
 			Ltwy(false);
 			tCsB(wxDc.FxDB.bJku(31478));
 		}
@@ -610,7 +610,7 @@ namespace v7X
 			Ptwn().SetVisibility(a, true);
 			using (ttwb().FyoO(true))
 			{
-				ttwb().Jyoa(a, insertIndex, select || Ptwn().wthw() == a.UCMM());
+				ttwb().Jyoa(a, insertIndex, select || Ptwn().PageName == a.UCMM());
 			}
 		}
 
@@ -658,7 +658,7 @@ namespace v7X
 							b += 2;
 						}
 						Ptwn().Bounds = a.Bounds;
-						ttwb().Byoo(ttwb().byog(a.wthw()));
+						ttwb().Byoo(ttwb().byog(a.PageName));
 					}
 				}
 			}

@@ -11,7 +11,7 @@ using Sv4 = QvZ.Sv4;
 using gv7 = Cvq.gv7;
 using qVm = rVz.qVm;
 using kOV = EO3.kOV;
-using pOC = nOj.IWindowlessControlHost;
+using nOj;
 
 namespace wfu
 {
@@ -24,7 +24,7 @@ namespace wfu
         /// <summary>
         /// The fusion control represents current fusion component.
         /// </summary>
-        protected pOC CsgF;
+        protected IWindowlessControlHost CsgF;
         /// <summary>
         /// The panel for the fusion component.
         /// </summary>
@@ -123,7 +123,7 @@ namespace wfu
             isContainer = container;
             // A container host is built around the given owner and takes no name; otherwise the
             // control is created by name, with a fixed default when name is null.
-            CsgF = isContainer ? AppRuntime.AppHost.Services.aClL(owner) : AppRuntime.AppHost.Services.tClf<pOC>(false, name ?? FxDB.bJku(393706), false);
+            CsgF = isContainer ? AppRuntime.AppHost.Services.aClL(owner) : AppRuntime.AppHost.Services.tClf<IWindowlessControlHost>(false, name ?? FxDB.bJku(393706), false);
             #endregion
 
             #region layout
