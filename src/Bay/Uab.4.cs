@@ -9,7 +9,7 @@ namespace Bay
         /// <summary>
         /// With activateState set and a state node already selected, WtdU is run and the canvas
         /// selection is not read. Otherwise a selected panel maps to its current state, and a plain
-        /// object selection, or a null xMLI(), maps to the selected objects' Guids.
+        /// object selection, or a null GetOpenContainerWidget(), maps to the selected objects' Guids.
         /// </summary>
         private void Yt9K(bool activateState = false)
         {

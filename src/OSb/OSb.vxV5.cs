@@ -73,7 +73,7 @@ namespace OSb
 
             /// <summary>
             /// The menu button is hidden unless the base check passes, the editor allows it, and
-            /// mMnO() is false.
+            /// IsLargeSelection() is false.
             /// </summary>
             [System.Runtime.CompilerServices.SpecialName]
             public override bool SCUa()

@@ -283,7 +283,7 @@ namespace PM6
 				{
 					SnapEvaluation guides = iMju();
 					Qxqy bounds = current.BoundingRect + current.OffsetToEditorDiagram(null);
-					// Selected objects are marked only when a is true and JMpd is false.
+					// Selected objects are marked only when a is true and IsSelected is false.
 					guides.Add(bounds, a && !IsSelected() && selected.Contains(current));
 				}
 				if (state.activePanel != null && state.activePanel.FitToContent)

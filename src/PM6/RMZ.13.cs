@@ -51,7 +51,7 @@ namespace PM6
                 return false;
             using (HMUy())
             {
-                // When gMpI reports true, uMYz(null) runs before the new edit is wired, inside the
+                // When GetOptionA reports true, CompleteMove(null) runs before the new edit is wired, inside the
                 // scope from HMUy.
                 if (GetOptionA())
                     CompleteMove(null);
@@ -349,7 +349,7 @@ namespace PM6
 
         public bool CreateMaster()
         {
-            return this.BMUq(new Action(this.jMU4));
+            return this.BMUq(new Action(this.CreateMasterFromSelection));
         }
 
         private bool BMUq(Action a)

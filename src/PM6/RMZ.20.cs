@@ -118,7 +118,7 @@ namespace PM6
                     iMSx();
                 }
 
-                // IsTextEditing() is read before oMYA(false) runs, so flag holds the state from before that
+                // IsTextEditing() is read before EndEdit(false) runs, so flag holds the state from before that
                 // reset. gCSu receives this earlier value.
                 bool flag = IsTextEditing();
                 EndEdit(false);

@@ -217,7 +217,7 @@ namespace PM6
 
 				if (this.yyh2 != null)
 				{
-					// LMLz or qMp7 means the release will copy the items, so the batch is
+					// LMLz or IsHighlighted means the release will copy the items, so the batch is
 					// discarded with evtS instead of moving the originals.
 					if (this.LMLz() || this.IsHighlighted())
 					{

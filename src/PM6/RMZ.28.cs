@@ -35,7 +35,7 @@ namespace PM6
         }
 
         /// <summary>
-        /// A widget is eligible only if h0yX() holds, it is not a Connector, it is not the xMLI()
+        /// A widget is eligible only if h0yX() holds, it is not a Connector, it is not the GetOpenContainerWidget()
         /// widget, and its W0TY() key is in jMp5().
         /// </summary>
         private bool IsEligible(YJv.oJ2 widget)

@@ -94,7 +94,7 @@ namespace PM6
                 // already sees it.
                 Editor.pMSf(true);
                 objects = Wgh.zgc.jTqX<oJ2>(objects);
-                // Only objects accepted by cyUR are passed to FMUc. The others are skipped but
+                // Only objects accepted by cyUR are passed to SelectObject. The others are skipped but
                 // still take part in the kMST call below.
                 foreach (oJ2 obj in Wgh.zgc.bTuF<oJ2>(objects, new igb<oJ2, bool>(this.cyUR)))
                     Editor.SelectObject(obj, false);
@@ -103,7 +103,7 @@ namespace PM6
             }
 
             /// <summary>
-            /// An object is accepted when JMnR returns true for it and b0hR returns false.
+            /// An object is accepted when IsSelected returns true for it and b0hR returns false.
             /// </summary>
             bool cyUR(oJ2 obj)
             {

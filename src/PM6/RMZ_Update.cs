@@ -279,7 +279,7 @@ namespace PM6
           objects = Diagram.DiagramObjects;
 
         // Hidden objects are left out, both from the main list and from the containers returned by
-        // xM6T.
+        // GetOpenEditContainers.
         return XMnh(objects, GetOpenEditContainers());
       }
     }

@@ -113,7 +113,7 @@ namespace iHx
 		private void PasteStyle_OnClicked(object sender, EventArgs e)
 		{
 			Editor.PasteStyle();
-			// The style is pasted first; xMni runs afterwards so it sees the result.
+			// The style is pasted first; DeselectAll runs afterwards so it sees the result.
 			Editor.DeselectAll();
 		}
 

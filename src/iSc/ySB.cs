@@ -155,7 +155,7 @@ namespace iSc
             if (!commit)
             {
                 // With a hit, the press leaves the context when the hit lies on another diagram
-                // than QML3 and FMzQ is false; without a hit, when LMLK is non-null.
+                // than GetActiveDiagram and FMzQ is false; without a hit, when GetOpenDynamicPanel is non-null.
                 bool leavesContext = hit != null
                     ? hit.M0TD() != this.KygN.GetActiveDiagram() && !this.KygN.FMzQ()
                     : this.KygN.GetOpenDynamicPanel() != null;
@@ -337,7 +337,7 @@ namespace iSc
                 else
                 {
                     IEditContainer container = item as IEditContainer;
-                    // Clicking a container already in the xM6T set enters it and selects nothing
+                    // Clicking a container already in the GetOpenEditContainers set enters it and selects nothing
                     // inside; layers never enter.
                     if (container != null && this.KygN.GetOpenEditContainers().Contains(container) && !(item is Layer))
                     {
