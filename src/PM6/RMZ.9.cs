@@ -37,7 +37,7 @@ namespace PM6
       Diagram = null;
     }
 
-    private IEnumerable<Repeater> oMnB(Diagram a)
+    private IEnumerable<Repeater> oMnB(pJE.tJh a)
     {
       // A null diagram yields an empty sequence instead of failing.
       return a == null ? Enumerable.Empty<Repeater>() : a.T0wv<Repeater>(true, true, false);
