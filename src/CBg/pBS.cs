@@ -13,6 +13,24 @@ namespace CBg
         
         private readonly CBn.XBx overlay;
         
+        /// <summary>
+        /// Builds the hidden hint panel on the editor: its action label raises this tool's
+        /// activation, its dismiss button dismisses the tool, and it follows the editor's view
+        /// changes.
+        /// </summary>
+        public pBS(sQP.HQ4 editor) : base(editor)
+        {
+            this.activatedHandlers = new EventHelpers.WeakEvent();
+            this.overlay = new CBn.XBx();
+            this.overlay.Visible = false;
+            this.overlay.actionLabel.eYmH(new System.EventHandler<P57.H55>(this.OnOverlayActivated));
+            this.overlay.dismissButton.eYmH(new System.EventHandler<P57.H55>(this.OnOverlayDismissed));
+            editor.lYUx(this.overlay, true);
+            editor.yGzu(new System.EventHandler(this.OnEditorChanged));
+            editor.cGzE(new System.EventHandler(this.OnEditorChanged));
+            this.UpdateOverlay();
+        }
+        
         public void lOyh(System.EventHandler handler)
         {
             this.activatedHandlers.Add(handler, true);

@@ -351,7 +351,7 @@ namespace Lx4f
                     }
                     // Floating-point sizes are compared with a tolerance of 1E-05, so rounding
                     // noise does not count as a difference.
-                    if (Ix4V.dx4P.FontSize(value) && !style.FontSize.MTBB(reference.FontSize, 1E-05))
+                    if (Ix4V.dx4P.FontSize(value) && !style.FontSize.IsNear(reference.FontSize, 1E-05))
                     {
                         value = value.IBIR();
                     }
@@ -383,7 +383,7 @@ namespace Lx4f
                     {
                         value = value.ABI3();
                     }
-                    if (Ix4V.dx4P.CharacterSpacing(value) && !style.CharacterSpacing.MTBB(reference.CharacterSpacing, 1E-05))
+                    if (Ix4V.dx4P.CharacterSpacing(value) && !style.CharacterSpacing.IsNear(reference.CharacterSpacing, 1E-05))
                     {
                         value = value.iBI1();
                     }
@@ -391,7 +391,7 @@ namespace Lx4f
                     {
                         value = value.vBIK();
                     }
-                    if (Ix4V.dx4P.LineSpacing(value) && !style.LineSpacing.MTBB(reference.LineSpacing, 1E-05))
+                    if (Ix4V.dx4P.LineSpacing(value) && !style.LineSpacing.IsNear(reference.LineSpacing, 1E-05))
                     {
                         value = value.cBIQ();
                     }

@@ -185,7 +185,7 @@ namespace NC9
         }
 
         /// <summary>
-        /// Double-click handler: it only works while yYLP() and AYGR() hold, and it first selects
+        /// Double-click handler: it only works while yYLP() and ColumnsEnabled hold, and it first selects
         /// the clicked row if it is not already selected.
         /// </summary>
         private void PY72(object sender, C7v e)
@@ -196,7 +196,7 @@ namespace NC9
             }
 
             var row = sender as SCR;
-            if (row == null || !AYGR())
+            if (row == null || !ColumnsEnabled)
             {
                 return;
             }
@@ -273,7 +273,7 @@ namespace NC9
             {
                 return;
             }
-            if (!AYGR() && sender is SCR)
+            if (!ColumnsEnabled && sender is SCR)
             {
                 return;
             }

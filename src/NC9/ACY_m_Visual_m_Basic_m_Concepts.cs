@@ -131,6 +131,7 @@ namespace NC9
 
 		public bool ColumnsEnabled
 		{
+			get { return _columnsEnabled; }
 			set
 			{
 				if (_columnsEnabled == value)
@@ -432,6 +433,14 @@ namespace NC9
 				return;
 			}
 			GridList.Focus();
+		}
+
+		/// <summary>
+		/// Opens the context menu for cell at location. The grid itself has none; subclasses that
+		/// offer one override this.
+		/// </summary>
+		public virtual void ShowContextMenu(irxv.srxh location, Qw3.kwG cell)
+		{
 		}
 
 		public irxv.srxh ScrollState

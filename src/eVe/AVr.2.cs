@@ -117,7 +117,7 @@ namespace eVe
 						break;
 					case AxKeys.Tab:
 					case AxKeys.Right | AxKeys.Control:
-						if ((keys == AxKeys.Tab || !VFdv()) && WYUN() && LFrZ())
+						if ((keys == AxKeys.Tab || !VFdv()) && AcceptsInput() && LFrZ())
 						{
 							Focus();
 							FfJ();
@@ -126,7 +126,7 @@ namespace eVe
 						break;
 					case AxKeys.Cancel | AxKeys.Back | AxKeys.Shift:
 					case AxKeys.Left | AxKeys.Control:
-						if ((keys != (AxKeys.Left | AxKeys.Control) || !VFdv()) && WYUN() && LFrZ() && !lfl())
+						if ((keys != (AxKeys.Left | AxKeys.Control) || !VFdv()) && AcceptsInput() && LFrZ() && !lfl())
 						{
 							Focus();
 							wfy();
@@ -134,7 +134,7 @@ namespace eVe
 						}
 						break;
 					case AxKeys.Up | AxKeys.Control:
-						if (WYUN())
+						if (AcceptsInput())
 						{
 							Focus();
 							Kfd();
@@ -142,7 +142,7 @@ namespace eVe
 						}
 						break;
 					case AxKeys.Down | AxKeys.Control:
-						if (WYUN())
+						if (AcceptsInput())
 						{
 							Focus();
 							cf4();

@@ -186,7 +186,7 @@ namespace eVe
                 NTd(SPS);
             }
             cP5 = false;
-            if (!WYUN())
+            if (!AcceptsInput())
             {
                 return;
             }
@@ -292,7 +292,7 @@ namespace eVe
         {
             // Marks the event as handled before the effect is chosen.
             args.aqFQ(true);
-            if (WYUN())
+            if (AcceptsInput())
             {
                 cP5 = false;
                 // A copy drop from an outside source is offered only while KTp is true and zFdZ

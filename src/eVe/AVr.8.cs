@@ -7,7 +7,7 @@ namespace eVe
   {
     protected internal override void xFds( G7N.I7e a )
     {
-      if ( !WYUN() || !cP5 )
+      if ( !AcceptsInput() || !cP5 )
       {
         a.UqFf( Quaratia.Platform.AxDragDropEffects.None );
         a.aqFQ( true );

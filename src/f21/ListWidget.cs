@@ -801,7 +801,7 @@ namespace f21
         {
             // Only drags carrying this widget's reorder format are taken as a move; other drags go
             // to the base handling unchanged.
-            if (WYUN() && dragEvent.Data.OquX(fraD.xraI.qESJ(393420)) != null)
+            if (AcceptsInput() && dragEvent.Data.OquX(fraD.xraI.qESJ(393420)) != null)
             {
                 IsDragOver = true;
                 dragEvent.UqFf(AxDragDropEffects.Move);

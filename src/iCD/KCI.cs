@@ -47,7 +47,7 @@ namespace iCD
 
 		protected bool oYg4()
 		{
-			return nYg5().AYGR();
+			return nYg5().ColumnsEnabled;
 		}
 
 		public int IFSF()
@@ -113,10 +113,10 @@ namespace iCD
 					column.Width = column.Width + delta;
 					// The scroll position is captured before the columns are reassigned and
 					// restored afterwards, so the view does not jump.
-					irxv.srxh scrollPosition = nYg5().qYGo();
+					irxv.srxh scrollPosition = nYg5().ScrollState;
 					nYg5().Columns = columns;
 					nYg5().QYjV(column.ScC1(), delta, true);
-					nYg5().VYGK(scrollPosition);
+					nYg5().ScrollState = scrollPosition;
 					// The start is reset only after a non-zero change, so sub-pixel moves
 					// accumulate until they round to a step.
 					dragStart = args.Location;

@@ -55,7 +55,7 @@ namespace tTy
                 return;
             int columnOffset = JYO2();
             int rowOffset = EYO7();
-            bool hasHeader = AYGR();
+            bool hasHeader = ColumnsEnabled;
             // Without a header and with row offset -1 there is no row to place the data at, so
             // nothing is loaded.
             if (!hasHeader && rowOffset == -1)
@@ -262,7 +262,7 @@ namespace tTy
         private System.Nullable<rdV<int, int>> b7UD(kwG a)
         {
             // A header source needs both a header in the grid and a header menu in s7or.
-            if ((a is KCI) && (!AYGR() || s7or == null))
+            if ((a is KCI) && (!ColumnsEnabled || s7or == null))
                 return null;
             rdV<int, int> cell = AY7S(a);
             if (wY7e(cell.D2ld()))

@@ -44,7 +44,7 @@ namespace tTy
             if (row != -1)
             {
                 bounds.Y = bounds.Y + BYGZ();
-                bounds.Location = bounds.Location - qYGo();
+                bounds.Location = bounds.Location - ScrollState;
             }
 
             irxv.srxh point = a7hT;
@@ -247,7 +247,7 @@ namespace tTy
                 return;
             if (b.UqSA() != 1L)
                 return;
-            if (!AYGR())
+            if (!ColumnsEnabled)
                 return;
             if (SYGd() && column.IFSF() == System.Linq.Enumerable.Count<double>(CYGL()) - 1)
                 return;
@@ -270,7 +270,7 @@ namespace tTy
             if (V7Lt() || R7LN())
             {
                 irxv.srxh location = b.Location;
-                double x = location.X + qYGo().X;
+                double x = location.X + ScrollState.X;
                 U7ha = x - n7hM;
                 // A drag becomes active only after the pointer moves more than 2 units, so plain
                 // clicks do not start a resize.
@@ -287,7 +287,7 @@ namespace tTy
             if (d7hr() || e7LC())
             {
                 irxv.srxh location = b.Location;
-                double y = location.Y + qYGo().Y - BYGZ();
+                double y = location.Y + ScrollState.Y - BYGZ();
                 g7hB = y - m7hX;
                 if (d7hr() && System.Math.Abs(g7hB) > 2d)
                     b7U3();

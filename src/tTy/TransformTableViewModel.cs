@@ -198,8 +198,8 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
 
     public override double rFwf()
     {
-        // This adds 25 to the base value only when AYGR is true.
-        return base.rFwf() + (AYGR() ? 25 : 0);
+        // This adds 25 to the base value only when ColumnsEnabled is true.
+        return base.rFwf() + (ColumnsEnabled ? 25 : 0);
     }
 
     public override double MFw4()

@@ -49,10 +49,35 @@ namespace Quaratia.Platform
         private bool _dragDropDataEnabled;
 
         // Index of the item under the mouse
-        private int _mouseOverIndex;
+        private int _mouseOverIndex = -1;
 
         // Indicates the item to drop onto
-        private int _dropLocationIndex;
+        private int _dropLocationIndex = -1;
+
+        /// <summary>
+        /// Cells are 20 wide with a 6-unit column gap and a 10-unit row gap; itemsApplyFill is
+        /// handed to every item, so a click on it pushes its fill to backgroundFill (build C's
+        /// twin: r7A.ColorSwatchGrid). The extra cell is a 20 x 20 add button.
+        /// </summary>
+        protected AxColorPalette(rbg.abS backgroundFill, bool itemsApplyFill)
+        {
+            _itemsApplyFill = itemsApplyFill;
+            _backgroundFill = backgroundFill;
+            tYj7(6d);
+            vYrz(10d);
+            sWC.MWO button = new sWC.MWO();
+            button.LYL7(new xrnm.wrnp(20d, 20d));
+            button.Image = t7O.c77.@add;
+            _extraItem = button;
+            _currentFill_changedBacking = new EventHelpers.WeakEvent();
+            _currentFill_selectedBacking = new EventHelpers.WeakEvent();
+            AYoT(new EventHandler<G7N.I7e>(ColorPalette_DragEnter));
+            RYoa(new EventHandler<G7N.I7e>(OnDragLeave));
+            WYoo(new EventHandler<G7N.I7e>(OnDragOver));
+            HYoW(new EventHandler<G7N.I7e>(OnDragDrop));
+            MouseDown += new EventHandler<K7T.C7v>(OnMouseDown);
+            HYhM(new EventHandler<K7T.C7v>(OnMouseUp));
+        }
 
         public override void OnPaint(N7s.v7P context)
         {
@@ -101,17 +126,19 @@ namespace Quaratia.Platform
         #endregion
 
         #region event handlers
-        private void OnMouseLeave(object sender, K7T.C7v e)
+        // A release that did not turn into a drag clears the source, so a later drag from outside
+        // cannot reuse a stale index.
+        private void OnMouseUp(object sender, K7T.C7v e)
         {
-            if (WYUN())
+            if (AcceptsInput())
                 MouseOverIndex = -1;
         }
 
-        private void OnMouseMove(object sender, K7T.C7v e)
+        private void OnMouseDown(object sender, K7T.C7v e)
         {
-            // Hover tracking is skipped when WYUN() is false. MouseOverIndex then keeps its last
-            // value and serves as the drag source.
-            if (!WYUN()) return;
+            // The pressed item becomes the drag source (MouseOverIndex); nothing is tracked while
+            // AcceptsInput() is false.
+            if (!AcceptsInput()) return;
 
             irxv.srxh point = e.Location;
             var _current_fill = vFxH(ref point) as ColorPaletteItem;
@@ -183,7 +210,7 @@ namespace Quaratia.Platform
 
         private void ColorPalette_DragEnter(object sender, G7N.I7e e)
         {
-            if (!WYUN()) return;
+            if (!AcceptsInput()) return;
 
             // Only drags that carry the "ColorPickerPen" key are accepted. DFdI puts that key into
             // drags that start from this palette.

@@ -1,0 +1,16 @@
+using System.IO;
+
+namespace Qfp
+{
+    /// <summary>
+    /// Build B's readable project store: opens a stored part by its path or key (UfB.If0, the
+    /// package file, is one). Qzj.ezw keeps the store a context was saved from. Build A holds the
+    /// same thing as RIxs.VIxF.
+    /// </summary>
+    public interface BfM
+    {
+        Stream BF6H(params string[] paths);
+
+        Stream BF6H(global::Storage.FileKey a);
+    }
+}
