@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace Qfp
@@ -12,5 +14,8 @@ namespace Qfp
         Stream BF6H(params string[] paths);
 
         Stream BF6H(global::Storage.FileKey a);
+
+        /// <summary>The keys of the parts stored for the package with this id.</summary>
+        List<global::Storage.FileKey> LF6X(Guid id);
     }
 }

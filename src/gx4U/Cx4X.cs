@@ -349,7 +349,7 @@ namespace gx4U
             // narrow box cannot give a negative width.
             maxWidth = Math.Max(maxWidth - listInfo.zmKo(), 0f);
             SharpDX.DirectWrite.TextLayout1 layout = paragraph.Layout;
-            layout.SetMaxWidth(maxWidth);
+            layout.MaxWidth = maxWidth;
             float extraHeight = 0f;
             // Browser-style spacing changes only the line data and extra height. Other options use
             // DirectWrite's metrics as they are.
@@ -590,7 +590,7 @@ namespace gx4U
             var textFormat = new SharpDX.DirectWrite.TextFormat((SharpDX.DirectWrite.Factory)OxLM.RxLi.FBJz().Factory, layout.GetFontFamilyName(0),
                 layout.GetFontCollection(0), layout.GetFontWeight(0), layout.GetFontStyle(0),
                 layout.GetFontStretch(0), layout.GetFontSize(0));
-            textFormat.SetTextAlignment(SharpDX.DirectWrite.TextAlignment.Trailing);
+            textFormat.TextAlignment = SharpDX.DirectWrite.TextAlignment.Trailing;
             txLv.FxL2.wBxq(textFormat);
             return textFormat;
         }
@@ -631,7 +631,7 @@ namespace gx4U
                     // Each indent level moves the text 40 units to the right.
                     indent = listInfo.IndentLevel * 40f;
 
-                    var bulletRect = listInfo.wmKE(paragraphTop, ((SharpDX.DirectWrite.TextLayout)paragraph.Layout).GetFontSize(0),
+                    var bulletRect = listInfo.GetBulletLayout(paragraphTop, ((SharpDX.DirectWrite.TextLayout)paragraph.Layout).GetFontSize(0),
                         100d);
                     bulletRect.X = bulletRect.X + rect.X;
 
@@ -643,7 +643,7 @@ namespace gx4U
                         {
                             using (var bulletFormat = Cx4X.EB3J(paragraph.Layout))
                             {
-                                target.DrawText(listInfo.imKD(), bulletFormat, FxL2.hBRZ(bulletRect), brush);
+                                target.DrawText(listInfo.GetMarker(), bulletFormat, FxL2.hBRZ(bulletRect), brush);
                             }
                         }
                     }
@@ -659,7 +659,7 @@ namespace gx4U
                 {
                     if (clip)
                     {
-                        textRenderer.FBZt(rect);
+                        textRenderer.TextRect = rect;
                     }
 
                     ((SharpDX.DirectWrite.TextLayout)paragraph.Layout).Draw(textRenderer, (float)(rect.X + indent), (float)paragraphTop);
@@ -852,7 +852,7 @@ namespace gx4U
 
                 global::Quaratia.SizeD paragraphSize = paragraph.GCHA();
                 var listInfo = paragraph.gBD6().ListInfo;
-                if (listInfo.nmKd())
+                if (listInfo.HasIndent())
                 {
                     paragraphSize = paragraphSize + new global::Quaratia.SizeD(listInfo.zmKo(), 0d);
                 }

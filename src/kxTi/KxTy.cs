@@ -8,5 +8,21 @@ namespace kxTi
     /// </summary>
     public class KxTy
     {
+        private readonly jxTc.fxTB insertLink;
+
+        /// <summary>
+        /// Build A's twin (TextFormatting.TextFormatController) takes the style with it; the style
+        /// half is not written yet.
+        /// </summary>
+        public KxTy(jxTc.fxTB insertLink)
+        {
+            this.insertLink = insertLink;
+        }
+
+        /// <summary>The insert-link command; the text editors fire it from their menus.</summary>
+        public jxTc.fxTB InsertLink
+        {
+            get { return insertLink; }
+        }
     }
 }

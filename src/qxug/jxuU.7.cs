@@ -83,12 +83,12 @@ namespace qxug
                         bool changed = false;
                         // Each axis is snapped on its own, so a vertical edge moves only in x and
                         // a horizontal edge only in y.
-                        if (previousX.MTBB(x, 0.1))
+                        if (previousX.IsNear(x, 0.1))
                         {
                             x = (previousX = rxAc.PathData.SnapRadius(x, origin.X, snapOffset, isBorderBox));
                             changed = true;
                         }
-                        if (previousY.MTBB(y, 0.1))
+                        if (previousY.IsNear(y, 0.1))
                         {
                             y = (previousY = rxAc.PathData.SnapRadius(y, origin.Y, snapOffset, isBorderBox));
                             changed = true;
@@ -237,7 +237,7 @@ namespace qxug
                 // Thickness and the two lengths compare within 1E-05, while GetHashCode hashes
                 // their exact double values. Two keys can therefore be equal yet hash apart when
                 // those doubles differ by less than the tolerance.
-                if (other != null && this.thickness.MTBB(other.thickness, 1E-05) && this.flag == other.flag && this.firstLength.MTBB(other.firstLength, 1E-05) && this.secondLength.MTBB(other.secondLength, 1E-05) && !(this.paint != other.paint) && !(this.lineStyle != other.lineStyle) && this.firstOption == other.firstOption && this.secondOption == other.secondOption && this.loops.Count == other.loops.Count)
+                if (other != null && this.thickness.IsNear(other.thickness, 1E-05) && this.flag == other.flag && this.firstLength.IsNear(other.firstLength, 1E-05) && this.secondLength.IsNear(other.secondLength, 1E-05) && !(this.paint != other.paint) && !(this.lineStyle != other.lineStyle) && this.firstOption == other.firstOption && this.secondOption == other.secondOption && this.loops.Count == other.loops.Count)
                 {
                     for (int i = 0; i < this.loops.Count; i++)
                     {

@@ -137,6 +137,17 @@ namespace tn0
             return controls;
         }
 
+        /// <summary>
+        /// Brings every control (and its children) up to date with the state it shows.
+        /// </summary>
+        public void qsFF()
+        {
+            foreach (GnV.JnP control in controls)
+            {
+                control.UpdateState();
+            }
+        }
+
         public void ksFn(GnV.JnP control)
         {
             control.Host = this;

@@ -12,15 +12,18 @@ namespace wxsG
     {
         private readonly Dictionary<Guid, vzf.wzO> packageInfos = new Dictionary<Guid, vzf.wzO>();
 
-        /// <summary>A new document of the given type and name, with empty note field sets.</summary>
+        /// <summary>A new document of the given type and name, with an empty style sheet and note field sets.</summary>
         protected ixs8(DesignDocumentType type, string name) : base(Guid.NewGuid(), Guid.NewGuid())
         {
             SmMg(this);
             documentType = type;
             Name = name;
+            StyleSheet = new nxde.UxdK(this);
             DiagramObjectAnnotationFieldSet = new wxHE.VxHh(this);
             PageFragmentAnnotationFieldSet = new wxHE.VxHh(this);
         }
+
+        public nxde.UxdK StyleSheet { get; set; }
 
         /// <summary>The note fields of the document's widgets.</summary>
         public wxHE.VxHh DiagramObjectAnnotationFieldSet { get; set; }

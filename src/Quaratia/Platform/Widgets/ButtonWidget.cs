@@ -16,7 +16,7 @@ using AxImage = global::BrbP.Jrb4;
 
 namespace Quaratia.Platform.Widgets
 {
-    public class ButtonWidget : WindowlessControl
+    public class ButtonWidget : Qw3.kwG
     {
         private bool _dropDownOpen;
         private ControlContext _context;
