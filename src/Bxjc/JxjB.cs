@@ -1,14 +1,9 @@
-using Quaratia.Interchange;
 using Quaratia.RP.Desktop;
 using SharpDX.Direct2D1;
 using Quaratia.RP;
-using Quaratia.RP.Desktop.TaskManager;
 using Quaratia.Constants;
 using SharpDX.WIC;
-using Quaratia.Core.Models.Widgets;
-using Quaratia.Shared.Util;
 using System.Drawing.Drawing2D;
-using Quaratia.Platform.Util;
 
 namespace Bxjc
 {

@@ -24,6 +24,12 @@ namespace lx4J
         /// </summary>
         private DxTextProps props;
 
+        public Ax4k(Qx4N.TextStyle format, DxTextProps props)
+        {
+            this.format = format;
+            this.props = props;
+        }
+
         public Qx4N.TextStyle Format
         {
             readonly get
@@ -324,12 +330,12 @@ namespace lx4J
         /// <summary>
         /// Gets the horizontal alignment of text, or null if the style doesn't specify horizontal alignment.
         /// </summary>
-        public TextAlignment? HorizontalAlignment
+        public SharpDX.DirectWrite.TextAlignment? HorizontalAlignment
         {
             get
             {
-                TextAlignment? result;
-                result = ((!Ix4V.dx4P.HorizontalAlignment(this.Props)) ? default(TextAlignment?) : new TextAlignment?(this.Format.HorizontalAlignment));
+                SharpDX.DirectWrite.TextAlignment? result;
+                result = ((!Ix4V.dx4P.HorizontalAlignment(this.Props)) ? default(SharpDX.DirectWrite.TextAlignment?) : new SharpDX.DirectWrite.TextAlignment?(this.Format.HorizontalAlignment));
                 return result;
             }
         }
@@ -376,12 +382,12 @@ namespace lx4J
         /// <summary>
         /// Gets the text baseline, or null if the style doesn't specify a baseline.
         /// </summary>
-        public Baseline? TextBaseline
+        public Quaratia.Platform.Baseline? TextBaseline
         {
             get
             {
-                Baseline? result;
-                result = ((!Ix4V.dx4P.TextBaseline(this.Props)) ? default(Baseline?) : new Baseline?(this.Format.TextBaseline));
+                Quaratia.Platform.Baseline? result;
+                result = ((!Ix4V.dx4P.TextBaseline(this.Props)) ? default(Quaratia.Platform.Baseline?) : new Quaratia.Platform.Baseline?(this.Format.TextBaseline));
                 return result;
             }
         }

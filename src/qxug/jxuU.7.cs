@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Quaratia.Platform;
 using Bxqr;
 using CxA6;
