@@ -23,6 +23,15 @@ namespace drnJ
         public Rendering.Stroke ycek;
         public List<List<ErKC>> bceJ;
 
+        // Outline loops that jcE2 (A: hMVI, not ported yet) builds from bceJ; A: cMIE, aMIw, gMIt,
+        // AMId and the curve loops after them.
+        public List<List<GrxU.urxJ>> Xcel;
+        public List<List<GrxU.urxJ>> QceR;
+        public List<List<GrxU.urxJ>> gcei;
+        public List<List<GrxU.urxJ>> Yce3;
+        public List<List<ErKC>> kceF;
+        public List<List<ErKC>> tceS;
+
         /// <summary>
         /// Replaces the caller's list: a loop left with one segment is dropped when that segment's
         /// two ends are not within 1.0, empty loops are left out, and the rest are numbered. Returns
@@ -239,6 +248,83 @@ namespace drnJ
             }
             // An empty input gives a new empty list rather than the copied result.
             return new List<CrxQ>();
+        }
+
+        /// <summary>
+        /// Clears every edge before splitEdge at index; the split curve keeps the part after point,
+        /// so the route now starts there. The piece keeps the source contour of the curve.
+        /// </summary>
+        internal static void jcEX(IEnumerable<CrxK.hrxN> edges, int index, object splitEdge, srxh point, object curve)
+        {
+            if (point.Kcjm())
+            {
+                return;
+            }
+            bool clearing = true;
+            foreach (CrxK.hrxN edge in edges)
+            {
+                if (splitEdge == edge)
+                {
+                    clearing = false;
+                }
+                if (!clearing)
+                {
+                    continue;
+                }
+                edge.qnz5[index] = null;
+                edge.Wnzy[index] = null;
+                edge.wnzJ[index] = srxh.TcjZ;
+            }
+            GrxU.urxJ piece = ((GrxU.urxJ)curve).ycOI(point).Last();
+            piece.WcOY = ((CrxQ)curve).WcOY;
+            // When the trimmed curve is the offset piece it becomes the only curve, and the join
+            // piece is dropped.
+            if (curve == ((CrxK.hrxN)splitEdge).qnz5[index])
+            {
+                ((CrxK.hrxN)splitEdge).qnz5[index] = piece;
+                ((CrxK.hrxN)splitEdge).Wnzy[index] = null;
+            }
+            else
+            {
+                ((CrxK.hrxN)splitEdge).Wnzy[index] = piece;
+            }
+        }
+
+        /// <summary>
+        /// The reverse of jcEX: clears every edge after splitEdge and keeps the part of the split
+        /// curve before point, so the route ends there.
+        /// </summary>
+        internal static void ocEB(IEnumerable<CrxK.hrxN> edges, int index, object splitEdge, srxh point, object curve)
+        {
+            if (point.Kcjm())
+            {
+                return;
+            }
+            bool clearing = false;
+            foreach (CrxK.hrxN edge in edges)
+            {
+                if (clearing)
+                {
+                    edge.qnz5[index] = null;
+                    edge.Wnzy[index] = null;
+                    edge.wnzJ[index] = srxh.TcjZ;
+                }
+                if (splitEdge == edge)
+                {
+                    clearing = true;
+                }
+            }
+            GrxU.urxJ piece = ((GrxU.urxJ)curve).ycOI(point).First();
+            piece.WcOY = ((CrxQ)curve).WcOY;
+            if (curve == ((CrxK.hrxN)splitEdge).qnz5[index])
+            {
+                ((CrxK.hrxN)splitEdge).qnz5[index] = piece;
+            }
+            else
+            {
+                ((CrxK.hrxN)splitEdge).Wnzy[index] = piece;
+                ((CrxK.hrxN)splitEdge).qnz5[index] = null;
+            }
         }
 
         /// <summary>

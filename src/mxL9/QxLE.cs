@@ -666,7 +666,7 @@ namespace mxL9
 			using (FxL2.iBxK(deviceContext2))
 			{
 				deviceContext2.Clear(new RawColor4?(FxL2.wBR8(NxAU.Lmoe())));
-				using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().vIIS()))
+				using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
 				{
 					pUt? transform;
 					using (Brush brush = FxL2.zBRH(mxAy, deviceContext2, out transform))
@@ -744,7 +744,7 @@ namespace mxL9
 		private void DrawPolyline(zxA9 a, IEnumerable<RawVector2> b, Brush c)
 		{
 			List<RawVector2> list = zgc.ITqD<RawVector2>(b);
-			using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
 			{
 				using (GeometrySink geometrySink = pathGeometry.Open())
 				{
@@ -780,7 +780,7 @@ namespace mxL9
 
 		public void hCyh(zxA9 a, List<PathData> b)
 		{
-			using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
 			{
 				pUt? transform;
 				using (Brush brush = FxL2.zBRH(a.GmNH(), this.XBO9(), out transform))
@@ -910,7 +910,7 @@ namespace mxL9
 
 		public void tCyO(GxAR a, List<PathData> b)
 		{
-			using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
 			{
 				pUt? transform;
 				using (Brush brush = FxL2.zBRH(a, this.XBO9(), out transform))
@@ -968,7 +968,7 @@ namespace mxL9
 		{
 			pUt adjusted;
 			RawMatrix3x2 transform = this.PushTransform(a, out adjusted);
-			using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
 			{
 				FxL2.kBRp(pathGeometry, b, null, true, new pUt?(adjusted), FillMode.Winding);
 				this.XBO9().FillGeometry(pathGeometry, c);
@@ -1088,7 +1088,7 @@ namespace mxL9
 				{
 					PathData item = new PathData((IPointQuad)a);
 					item.ClosePath();
-					using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().vIIS()))
+					using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
 					{
 						FxL2.kBRp(pathGeometry, zgc.WTqS<PathData>(item), null, true, null, FillMode.Winding);
 						this.XBO9().FillGeometry(pathGeometry, bitmapBrush);
@@ -1300,7 +1300,7 @@ namespace mxL9
 			FillMode fillMode = b ? FillMode.Winding : FillMode.Alternate;
 			using (Mx4A.hBiI(DxEvent.PushLayer, null))
 			{
-				using (Geometry geometry = a.lBD4(this, fillMode))
+				using (SharpDX.Direct2D1.Geometry geometry = a.lBD4(this, fillMode))
 				{
 					float num = 1f;
 					float? opacity = a.Opacity;
@@ -1534,13 +1534,13 @@ namespace mxL9
 			/// Returns null when there are no paths or rects, and the layer then has no mask.
 			/// Otherwise it records the device bounds and the current transform for dCyR.
 			/// </summary>
-			public Geometry lBD4(QxLE a, FillMode b)
+			public SharpDX.Direct2D1.Geometry lBD4(QxLE a, FillMode b)
 			{
 				if (!this.yBDK())
 				{
 					return null;
 				}
-				using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().vIIS()))
+				using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
 				{
 					FxL2.kBRp(pathGeometry, this.GBDO(), this.KBDa(), true, null, b);
 					TransformedGeometry result = new TransformedGeometry(RxLi.TBJr().vIIS(), pathGeometry, (RawMatrix3x2)Matrix3x2.Identity);

@@ -1,24 +1,103 @@
 #pragma warning disable
 using System;
 using System.Collections.Generic;
+using Quaratia.Constants;
 namespace nxde
 {
+    /// <summary>
+    /// The document's style sheet of object styles (build A: vAUD.LAU7, build B: Xre0.zreQ).
+    /// </summary>
     public class UxdK : global::txdp.QxdD<global::HxxX.lxxp>
     {
         /// <summary>
         /// Identity and name given to DefaultStyle, so every library shares the same default.
+        /// Their values are hidden in every build (A's kAOB/xAOY have no initialiser either).
         /// </summary>
         public static readonly global::System.Guid nm1D;
         public static readonly global::System.String em17;
+        /// <summary>The neutral image filter: no hue turn, saturation and contrast 1.</summary>
+        public static readonly global::ColorTransforms.ImageColorTransform Hm1U = new global::ColorTransforms.ImageColorTransform();
+        /// <summary>The settings the styles of a style sheet hold (build A's VOPp.oOP2.KO52).</summary>
+        private static readonly global::Jr9.brh<PName> StyleProps = new global::Jr9.brh<PName>(new PName[]
+        {
+            PName.FONT_NAME,
+            PName.FONT_WEIGHT,
+            PName.FONT_STYLE,
+            PName.FONT_STRETCH,
+            PName.FONT_SIZE,
+            PName.BOLD,
+            PName.ITALIC,
+            PName.UNDERLINE,
+            PName.FORE_GROUND_FILL,
+            PName.BORDER_FILL,
+            PName.BORDER_WIDTH,
+            PName.LINE_PATTERN,
+            PName.BORDER_VISIBILITY,
+            PName.CORNER_RADIUS,
+            PName.CORNER_VISIBILITY,
+            PName.FILL,
+            PName.OPACITY,
+            PName.OUTER_SHADOW,
+            PName.INNER_SHADOW,
+            PName.TEXT_SHADOW,
+            PName.HORIZONTAL_ALIGNMENT,
+            PName.VERTICAL_ALIGNMENT,
+            PName.PADDING_LEFT,
+            PName.PADDING_TOP,
+            PName.PADDING_RIGHT,
+            PName.PADDING_BOTTOM,
+            PName.LINE_SPACING,
+            PName.CHARACTER_SPACING,
+            PName.TEXT_BASELINE,
+            PName.LETTER_CASE,
+            PName.STRIKETHROUGH,
+            PName.IMAGE,
+            PName.IMAGE_FILTER
+        });
+        /// <summary>
+        /// Constructor for a new style sheet: it starts with the shared default style. The built-in
+        /// library styles (A's InitializeDefaultStyles/EnsureLibraryStyles) are not made here yet.
+        /// </summary>
         public UxdK(global::gzw.qzn document) : base(document)
         {
+            this.DefaultStyle = new global::HxxX.lxxp(document, global::nxde.UxdK.em17, true);
+            this.DefaultStyle.Overrides = true;
+            this.DefaultStyle.Id = global::nxde.UxdK.nm1D;
         }
+        public static global::Jr9.brh<PName> Ym1E()
+        {
+            return StyleProps;
+        }
+        // The stored type name is a hidden string whose C id is not known (A: ULf1(304890),
+        // B: qESJ(296808)); the class name stands in until it is found.
         public override global::System.String TypeName
         {
             get
             {
-                return wxDc.FxDB.bJku(0);
+                return nameof(UxdK);
             }
+        }
+        /// <summary>
+        /// Returns the style followed by DefaultStyle. The order matters: the style comes first and
+        /// the default second.
+        /// </summary>
+        public global::nxxY.StyleStack<global::HxxX.lxxp> dm1t(global::HxxX.lxxp style)
+        {
+            return new global::nxxY.StyleStack<global::HxxX.lxxp>(new global::HxxX.lxxp[]
+            {
+                style,
+                this.DefaultStyle
+            });
+        }
+        /// <summary>
+        /// A new local style of the document, named after its template (after the default style
+        /// without one), overriding none of its settings.
+        /// </summary>
+        public override global::HxxX.lxxp QCEb(global::HxxX.lxxp template = null)
+        {
+            var source = template ?? this.DefaultStyle;
+            var style = new global::HxxX.lxxp(this.Vmsi(), source != null ? source.Name : null, true) { Overrides = false };
+            return style;
         }
     }
 }

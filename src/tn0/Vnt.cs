@@ -14,6 +14,8 @@ namespace tn0
 
         private global::Quaratia.SizeD contentSize;
 
+        private rVz.qVm contentSizeChanged;
+
         private bool scrollEnabled;
 
         private string name;
@@ -185,8 +187,27 @@ namespace tn0
             if (contentSize != value)
             {
                 contentSize = value;
+                // As in build A, the handlers run before the clamp and still see the old position.
+                contentSizeChanged?.Raise(this, System.EventArgs.Empty);
                 NCGf(ClampLocation(GCG9()));
             }
+        }
+
+        /// <summary>
+        /// Adds a handler raised when the content size changed (Ms2R).
+        /// </summary>
+        public void Vs2F(System.EventHandler handler)
+        {
+            if (contentSizeChanged == null)
+            {
+                contentSizeChanged = new rVz.qVm();
+            }
+            contentSizeChanged.Add(handler, true);
+        }
+
+        public void Gs2V(System.EventHandler handler)
+        {
+            contentSizeChanged?.Remove(handler);
         }
 
         public global::Quaratia.SizeD As2O()
