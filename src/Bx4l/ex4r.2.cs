@@ -527,10 +527,10 @@ namespace Bx4l
                 if (text != null)
                 {
                     DeleteSelection();
-                    string content = EVXj.StringExtensions.SanitizeText(text);
+                    string content = global::MelsaVan.StringExtensions.CleanText(text);
                     if (!IsMultiline())
                     {
-                        content = EVXj.StringExtensions.ReplaceNewLines(content, "\n");
+                        content = global::MelsaVan.StringExtensions.ReplaceLineBreaksWith(content, "\n");
                     }
                     InsertText(content);
                 }
@@ -566,7 +566,7 @@ namespace Bx4l
             }
             else
             {
-                lines = new string[1] { EVXj.StringExtensions.ReplaceNewLines(text, "\n") };
+                lines = new string[1] { global::MelsaVan.StringExtensions.ReplaceLineBreaksWith(text, "\n") };
             }
             HxxX.lxxp style = GetSelectionStyle();
             InsertContent(new Y2a.I2u(lines.Select(line => new T2Q.M2A(line, style)).ToList()), selectInserted);
@@ -823,7 +823,7 @@ namespace Bx4l
             SharpDX.DirectWrite.HitTestMetrics metrics = layout.HitTestTextPosition(position.Location, false, out float x, out float y);
             float lineOffset = GetLineOffset(y, paragraph);
             // The list indent moves the caret past a bullet or number.
-            x += paragraph.ListInfo.zmKo();
+            x += paragraph.ListInfo.GetIndentWidth();
             if (HasSelection())
             {
                 SharpDX.DirectWrite.HitTestMetrics[] hit = layout.HitTestTextRange(caret.Location, 0, 0f, 0f);
@@ -948,7 +948,7 @@ namespace Bx4l
             SharpDX.DirectWrite.TextLayout layout = paragraph.Layout;
             // The hit test is local to the paragraph: x drops the list indent, y the paragraph top
             // and the line offset. A trailing hit places the caret after the hit cluster.
-            SharpDX.DirectWrite.HitTestMetrics metrics = layout.HitTestPoint((float)point.X - paragraph.ListInfo.zmKo(), (float)(point.Y - paragraph.PCHR() - lineOffset), out SharpDX.Mathematics.Interop.RawBool isTrailingHit, out _);
+            SharpDX.DirectWrite.HitTestMetrics metrics = layout.HitTestPoint((float)point.X - paragraph.ListInfo.GetIndentWidth(), (float)(point.Y - paragraph.PCHR() - lineOffset), out SharpDX.Mathematics.Interop.RawBool isTrailingHit, out _);
             int position = metrics.TextPosition + (isTrailingHit ? metrics.Length : 0);
             SetSelection(SelectionMove.None, extend, (paragraphIndex, position), null, true, true);
         }

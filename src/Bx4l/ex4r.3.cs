@@ -150,7 +150,7 @@ namespace Bx4l
         {
             List<gxqi.Qxqy> rects = new List<gxqi.Qxqy>();
             double scale = Scale;
-            double indent = paragraph.ListInfo.zmKo() * scale;
+            double indent = paragraph.ListInfo.GetIndentWidth() * scale;
             bool browserLineHeight = GetLineHeightOptions() == Quaratia.Platform.RichTextServices.LineHeightOptions.Browser;
             SharpDX.DirectWrite.HitTestMetrics[] metrics = ((SharpDX.DirectWrite.TextLayout)paragraph.Layout).HitTestTextRange(range.OTbM, range.gTby, 0f, 0f);
             if (metrics.Length == 0)

@@ -1131,14 +1131,14 @@ namespace Jqt
                     {
                         // Turning bullets on keeps an existing indent level but raises 0 to 1.
                         // Level 3 stays 3 and level 0 becomes 1. Turning them off always stores
-                        // EmKF.
-                        Controller[property] = button.VsE0() ? global::TextLists.TextListStyle.JmKG(Math.Max(current.Value.IndentLevel, 1)) : global::TextLists.TextListStyle.EmKF;
+                        // Unindented.
+                        Controller[property] = button.VsE0() ? global::TextLists.TextListStyle.CreateBullet(Math.Max(current.Value.IndentLevel, 1)) : global::TextLists.TextListStyle.Unindented;
                     }
                     else
                     {
                         // When the current value is not a bullet value, for example on a mixed
-                        // selection, turning bullets on stores LmKV.
-                        Controller[property] = button.VsE0() ? global::TextLists.TextListStyle.LmKV : global::TextLists.TextListStyle.EmKF;
+                        // selection, turning bullets on stores Indented.
+                        Controller[property] = button.VsE0() ? global::TextLists.TextListStyle.Indented : global::TextLists.TextListStyle.Unindented;
                     }
                 }
             }

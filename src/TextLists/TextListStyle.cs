@@ -57,38 +57,6 @@ namespace TextLists
 
         // Secondary
 
-        /// <summary>
-        /// Build C's name for <see cref="CreateBullet"/>.
-        /// </summary>
-        public static TextListStyle JmKG(int indent)
-        {
-            return CreateBullet(indent);
-        }
-
-        /// <summary>
-        /// Build C's name for <see cref="GetIndentWidth"/>.
-        /// </summary>
-        public float zmKo()
-        {
-            return GetIndentWidth();
-        }
-
-        /// <summary>
-        /// Build C's name for <see cref="Unindented"/> (indent level 0).
-        /// </summary>
-        public static TextListStyle EmKF
-        {
-            get { return Unindented; }
-        }
-
-        /// <summary>
-        /// Build C's name for <see cref="Indented"/> (indent level 1).
-        /// </summary>
-        public static TextListStyle LmKV
-        {
-            get { return Indented; }
-        }
-
         public static TextListStyle CreateBullet(int indent)
         {
             // The indent is not checked. A value of 0 or below gives no marker, and HasIndent

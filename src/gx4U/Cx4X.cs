@@ -347,7 +347,7 @@ namespace gx4U
             global::TextLists.TextListStyle listInfo = paragraph.ListInfo;
             // The width is reduced by the list indent and kept at 0 or more, so a deep indent in a
             // narrow box cannot give a negative width.
-            maxWidth = Math.Max(maxWidth - listInfo.zmKo(), 0f);
+            maxWidth = Math.Max(maxWidth - listInfo.GetIndentWidth(), 0f);
             SharpDX.DirectWrite.TextLayout1 layout = paragraph.Layout;
             layout.MaxWidth = maxWidth;
             float extraHeight = 0f;
@@ -854,7 +854,7 @@ namespace gx4U
                 var listInfo = paragraph.gBD6().ListInfo;
                 if (listInfo.HasIndent())
                 {
-                    paragraphSize = paragraphSize + new global::Quaratia.SizeD(listInfo.zmKo(), 0d);
+                    paragraphSize = paragraphSize + new global::Quaratia.SizeD(listInfo.GetIndentWidth(), 0d);
                 }
 
                 totalHeight += (float)paragraphSize.Height;

@@ -59,12 +59,12 @@ namespace qxug
         public static void WWqe(List<lxAZ> points, BoxModel boxModel, vxqL origin, double width)
         {
             bool isBorderBox = boxModel == BoxModel.BorderBox;
-            // An offset of 0.5 is applied only when BTBa holds for the width, which puts the line
+            // An offset of 0.5 is applied only when the width is odd, which puts the line
             // centre on a half pixel.
-            double offset = width.BTBa() ? 0.5 : 0.0;
+            double offset = width.IsOdd() ? 0.5 : 0.0;
             // In border-box mode the offset is dropped unless some point passes the ovg test, so
             // the snap then lands on whole pixels.
-            double snapOffset = isBorderBox && !points.WTqi<lxAZ>(jxuU.bvr.osc.ovg) ? 0.0 : offset;
+            double snapOffset = isBorderBox && !Wgh.zgc.WTqi<lxAZ>(points, jxuU.bvr.osc.ovg) ? 0.0 : offset;
             // Starting from the last index makes the first pair the closing edge, from points[n-1]
             // to points[0].
             int previousIndex = points.Count - 1;
@@ -506,6 +506,11 @@ namespace qxug
             internal IEnumerable<OffsetCurve> otu(List<OffsetCurve> loop)
             {
                 return loop;
+            }
+
+            internal bool ovg(lxAZ point)
+            {
+                return point.HigherSegmentExists;
             }
 
             public static readonly jxuU.bvr osc = new jxuU.bvr();
