@@ -62,7 +62,7 @@ namespace qxug
             // An offset of 0.5 is applied only when the width is odd, which puts the line
             // centre on a half pixel.
             double offset = width.IsOdd() ? 0.5 : 0.0;
-            // In border-box mode the offset is dropped unless some point passes the ovg test, so
+            // In border-box mode the offset is dropped unless some point has HigherSegmentExists, so
             // the snap then lands on whole pixels.
             double snapOffset = isBorderBox && !Wgh.zgc.WTqi<lxAZ>(points, jxuU.bvr.osc.ovg) ? 0.0 : offset;
             // Starting from the last index makes the first pair the closing edge, from points[n-1]
