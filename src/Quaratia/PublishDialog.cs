@@ -1123,17 +1123,17 @@ namespace Quaratia
             var text = StringUtil.HasText((string)prefix)
                 ? string.Concat((string)prefix, StringPool.Get(29814), (string)name)
                 : (string)(name ?? "");
-            var width = AxControl.MeasureText(text, font, 10000d, true).Width;
+            var width = AxControl.cYUn(text, font, 10000d, true).Width;
             const int minPrefixLength = 3;
             while (width > maxWidth)
             {
                 if ((((string)prefix)?.Length ?? 0) <= minPrefixLength)
-                    return AxControl.Truncate(text, maxWidth, font, true, true);
+                    return AxControl.mYUc(text, maxWidth, font, true, true);
                 prefix = ((string)prefix).Remove(((string)prefix).Length - 1).Trim();
                 // After the first shortening, the prefix and name are joined with a different
                 // separator than the one used at first.
                 text = string.Concat((string)prefix, StringPool.Get(151080), (string)name);
-                width = AxControl.MeasureText(text, font, 10000d, true).Width;
+                width = AxControl.cYUn(text, font, 10000d, true).Width;
             }
 
             // A leading backslash is removed, for example when the prefix is empty.

@@ -48,7 +48,7 @@ namespace Quaratia
         private Ux8.Controls.RichText m_disabledDocumentButton;
         private Ux8.Controls.Button m_banner;
         private Ux8.Controls.Button m_sorry;
-        private Ux8.Controls.WindowlessControl m_panel;
+        private Qw3.kwG m_panel;
         private List<string> m_recentFiles;
         private readonly bool m_isMac;
         private Ux8.Controls.CheckBox m_checkbox;
@@ -58,8 +58,8 @@ namespace Quaratia
         public bool goToBeta;
         private ApplicationClient m_ownerWindow;
         private StackLayout m_learnMoreLinkinSorry;
-        private Ux8.Controls.WindowlessControl stackPanelLinksLine;
-        private Ux8.Controls.WindowlessControl welcomeButtonsStack;
+        private Qw3.kwG stackPanelLinksLine;
+        private Qw3.kwG welcomeButtonsStack;
         static readonly string SupportText = Localizer.Translate(StringTable.Get(142592));
         static readonly string PrivacyText = Localizer.Translate(StringTable.Get(142698));
         static readonly string LicenseButtonText = Localizer.Translate(StringTable.Get(142782));
@@ -68,7 +68,7 @@ namespace Quaratia
         private Ux8.Controls.Button m_licenseButton;
         private StackLayout m_licensePanel;
         private static readonly AxSize LogoPanelSize = new AxSize(348d, 138d);
-        private readonly Dictionary<Ux8.Controls.WindowlessControl, string> m_linkUrls;
+        private readonly Dictionary<Qw3.kwG, string> m_linkUrls;
         private Dictionary<StackLayout, string> m_recentFileMap;
         private Ux8.Controls.Button m_openExampleButton;
         private static readonly AxSize FileIconSize = new AxSize(11d, 14d);
@@ -109,7 +109,7 @@ namespace Quaratia
                     {
                         stackPanelLinksLine.ReplaceControl(m_licensePanel, welcomeButtonsStack);
                     }
-                    m_panel.Enabled = !IsLocked;
+                    m_panel.VYLW(!IsLocked);
                 }
                 // These two lines sit outside the change guard, so every assignment runs them
                 // again, including a repeat of the current state. Each RefreshLicenseState call
@@ -214,7 +214,7 @@ namespace Quaratia
         /// the banner, the example content, then the buttons row. In both cases the buttons row is
         /// added last and fills the remaining height.
         /// </summary>
-        private Ux8.Controls.WindowlessControl CreateMainArea()
+        private Qw3.kwG CreateMainArea()
         {
             if (m_isMac)
             {
@@ -271,7 +271,7 @@ namespace Quaratia
                 AlignLayout exampleLink = new AlignLayout(LayoutAlignment.Near, LayoutAlignment.Center, default(Thickness));
                 exampleLink.Content = m_openExampleButton;
 
-                StackLayout exampleStack = new StackLayout(true, 14d, true, new Ux8.Controls.WindowlessControl[] { exampleText, exampleLink });
+                StackLayout exampleStack = new StackLayout(true, 14d, true, new Qw3.kwG[] { exampleText, exampleLink });
                 exampleStack.Margin = new Thickness(0d, 1d, 0d, 0d);
                 example.AddControl(exampleStack, true);
 
@@ -296,7 +296,7 @@ namespace Quaratia
         /// m_sorry opens the file dialog and m_banner creates a new document. Both are fixed at 170
         /// by 26, with MinSize set so the layout cannot shrink them.
         /// </summary>
-        private Ux8.Controls.WindowlessControl CreateWelcomeButtonsStack()
+        private Qw3.kwG CreateWelcomeButtonsStack()
         {
             StackLayout buttons = new StackLayout(false, 18d, false, null);
             buttons.Margin = new Thickness(16d);
@@ -323,7 +323,7 @@ namespace Quaratia
             m_banner.MinSize = new AxSize(170d, 26d);
             m_banner.Click += NewDocument_Click;
 
-            welcomeButtonsStack.AddControls(new Ux8.Controls.WindowlessControl[] { m_sorry, m_banner });
+            welcomeButtonsStack.AddControls(new Qw3.kwG[] { m_sorry, m_banner });
             return welcomeButtonsStack;
         }
 
@@ -353,7 +353,7 @@ namespace Quaratia
         /// link. Elsewhere, a headline is always shown and its text depends on whether the license
         /// is a trial.
         /// </summary>
-        private Ux8.Controls.WindowlessControl CreateSidePanel()
+        private Qw3.kwG CreateSidePanel()
         {
             m_learnMoreLinkinSorry = new StackLayout(true, 0d, true, null);
             m_learnMoreLinkinSorry.Margin = new Thickness(0d, 15d, 0d, 0d);
@@ -374,7 +374,7 @@ namespace Quaratia
                 AlignLayout exampleLink = new AlignLayout(LayoutAlignment.Near, LayoutAlignment.Center, default(Thickness));
                 exampleLink.Content = m_openExampleButton;
 
-                m_learnMoreLinkinSorry.AddControls(new Ux8.Controls.WindowlessControl[] { exampleText, exampleLink });
+                m_learnMoreLinkinSorry.AddControls(new Qw3.kwG[] { exampleText, exampleLink });
             }
             else
             {
@@ -393,7 +393,7 @@ namespace Quaratia
 
                 Ux8.Controls.RichText subline = new Ux8.Controls.RichText(Localizer.Translate(StringTable.Get(141816)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 
-                m_learnMoreLinkinSorry.AddControls(new Ux8.Controls.WindowlessControl[] { headlineText, subline });
+                m_learnMoreLinkinSorry.AddControls(new Qw3.kwG[] { headlineText, subline });
             }
 
             // Dispose and HostWindow_Closed both remove this handler again.
@@ -406,10 +406,10 @@ namespace Quaratia
             // CheckBox_SelectedChanged).
             m_checkbox.SelectedChanged += CheckBox_SelectedChanged;
 
-            Ux8.Controls.WindowlessControl logoPanel = new Ux8.Controls.WindowlessControl();
-            logoPanel.MinSize = LogoPanelSize;
+            Qw3.kwG logoPanel = new Qw3.kwG();
+            logoPanel.LYL7(LogoPanelSize);
             logoPanel.Size = LogoPanelSize;
-            logoPanel.Paint += LogoPanel_Paint;
+            logoPanel.SYhT(LogoPanel_Paint);
 
             StackLayout links = new StackLayout(false, 7d, true, null);
             Ux8.Controls.RichText gettingStarted = CreateLink(Localizer.Translate(StringTable.Get(142152)), string.Concat(ProductInfo.GettingStartedUrl, StringTable.Get(142178)));
@@ -423,13 +423,13 @@ namespace Quaratia
             secondSeparator.ColorName = StringTable.Get(33088);
             secondSeparator.Padding = 2;
 
-            links.AddControls(new Ux8.Controls.WindowlessControl[] { gettingStarted, firstSeparator, documentation, secondSeparator, forum });
+            links.AddControls(new Qw3.kwG[] { gettingStarted, firstSeparator, documentation, secondSeparator, forum });
 
             GridLayout body = new GridLayout();
             body.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill, GridSizing.GridSize.Fill });
             body.SetColumns(new[] { GridSizing.GridSize.Auto });
             body.Margin = new Thickness(26d, 10d, 23d, 23d);
-            body.AddControls(new Ux8.Controls.WindowlessControl[] { m_learnMoreLinkinSorry, links, m_checkbox });
+            body.AddControls(new Qw3.kwG[] { m_learnMoreLinkinSorry, links, m_checkbox });
 
             GridLayout side = new GridLayout();
             // The first row is fixed to the logo panel height of 138, so the links body starts
@@ -437,7 +437,7 @@ namespace Quaratia
             side.SetRows(new[] { GridSizing.GridSize.Fixed(logoPanel.Height, double.MinValue), GridSizing.GridSize.Auto });
             side.SetColumns(new[] { GridSizing.GridSize.Auto });
             side.ProjectName = StringTable.Get(142250);
-            side.AddControls(new Ux8.Controls.WindowlessControl[] { logoPanel, body });
+            side.AddControls(new Qw3.kwG[] { logoPanel, body });
             return side;
         }
 
@@ -496,7 +496,7 @@ namespace Quaratia
         /// </summary>
         private void Link_Click(object sender, Ux8.Controls.ClickEventArgs e)
         {
-            string url = m_linkUrls[(Ux8.Controls.WindowlessControl)sender];
+            string url = m_linkUrls[(Qw3.kwG)sender];
             App.Host().OpenUrl(url);
         }
 
@@ -626,7 +626,7 @@ namespace Quaratia
             list.Padding = Thickness.Empty;
             list.ItemPadding = Thickness.Empty;
 
-            m_panel.AddControls(new Ux8.Controls.WindowlessControl[] { header, list });
+            m_panel.AddControls(new Qw3.kwG[] { header, list });
             list.Add(CreateListSeparator());
 
             // Rows rather than paths are the keys, so the same path listed twice still gets two
@@ -641,11 +641,11 @@ namespace Quaratia
 
                 // The string comparisons in CreateFileIcon are case-sensitive, so the extension is
                 // lower-cased before matching.
-                Ux8.Controls.WindowlessControl icon = CreateFileIcon(FileUtils.Extension(path).ToLower());
+                Qw3.kwG icon = CreateFileIcon(FileUtils.Extension(path).ToLower());
                 // The file name is shortened to 45 characters. The label is not a link: clicks go
                 // to the row's RecentFile_Click, which looks the path up in m_recentFileMap.
                 Ux8.Controls.RichText name = CreateLabel(TextUtils.Ellipsize(FileUtils.FileName(path, false), 45, true), path, "", false, Theme.Current.DefaultFontSize());
-                row.AddControls(new Ux8.Controls.WindowlessControl[] { icon, name });
+                row.AddControls(new Qw3.kwG[] { icon, name });
 
                 list.Add(row);
                 list.Add(CreateListSeparator());
@@ -657,28 +657,28 @@ namespace Quaratia
         /// nothing painted, so the file names stay aligned. Matched icons are drawn at 11 by 14
         /// inside that box.
         /// </summary>
-        private Ux8.Controls.WindowlessControl CreateFileIcon(string extension)
+        private Qw3.kwG CreateFileIcon(string extension)
         {
-            Ux8.Controls.WindowlessControl icon = new Ux8.Controls.WindowlessControl();
+            Qw3.kwG icon = new Qw3.kwG();
             icon.Height = 16d;
             icon.Width = 16d;
             icon.Margin = new Thickness(16d, 6d, 6d, 0d);
 
             if (extension == StringTable.Get(10466))
             {
-                icon.Paint += LibraryIcon_Paint;
+                icon.SYhT(LibraryIcon_Paint);
             }
             else if (extension == StringTable.Get(142554) || extension == StringTable.Get(10482))
             {
-                icon.Paint += TeamLibraryIcon_Paint;
+                icon.SYhT(TeamLibraryIcon_Paint);
             }
             else if (extension == StringTable.Get(10448) || extension == StringTable.Get(142576))
             {
-                icon.Paint += TeamFileIcon_Paint;
+                icon.SYhT(TeamFileIcon_Paint);
             }
             else if (extension == StringTable.Get(8570))
             {
-                icon.Paint += FileIcon_Paint;
+                icon.SYhT(FileIcon_Paint);
             }
             return icon;
         }

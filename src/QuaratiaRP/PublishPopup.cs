@@ -82,7 +82,7 @@ namespace QuaratiaRP
             closeButton.Cursor = Cursor.Default;
             this.btnClose = closeButton;
 
-            this.Controls(new WindowlessControl[] { this.tabTitle, this.desc, this.btnClose });
+            this.Controls(new Qw3.kwG[] { this.tabTitle, this.desc, this.btnClose });
         }
 
         protected override void OnActivate(EventArgs args)

@@ -107,10 +107,10 @@ namespace BR1.MessageBox
             OkButton = button;
             OkButton.Click += OnOkButtonClick;
 
-            buttons.AddChildren(new WindowlessControl[] {button2, OkButton});
+            buttons.AddChildren(new Qw3.kwG[] {button2, OkButton});
             stackPanel.AddChild(buttons, true);
-            buttonRow.AddChildren(new WindowlessControl[] {detailButton, stackPanel});
-            stackLayout.AddChildren(new WindowlessControl[]
+            buttonRow.AddChildren(new Qw3.kwG[] {detailButton, stackPanel});
+            stackLayout.AddChildren(new Qw3.kwG[]
             {
                 new Label(Message, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true),
                 buttonRow

@@ -32,7 +32,7 @@ namespace BR1.WindowlessControls
             Grid popup = new Grid();
             popup.SetRows(new GridSizing[] {GridSizing.Auto});
             popup.SetColumns(new GridSizing[] {GridSizing.Star});
-            popup.AddChildren(new WindowlessControl[] {panel});
+            popup.AddChildren(new Qw3.kwG[] {panel});
             layout.AddChild(popup, true);
             // The arrow shape draws below the content, so bottom padding reserves 10 units for it.
             if (shape == PopupShape.ArrowDown)

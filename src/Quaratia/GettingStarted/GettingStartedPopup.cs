@@ -113,7 +113,7 @@ namespace Quaratia.GettingStarted
             RowDefinitions = new[] { GridSizing.GridSize.Auto },
             ColumnDefinitions = new[] { GridSizing.GridSize.Absolute(80, double.MinValue), GridSizing.GridSize.Star, GridSizing.GridSize.Auto },
             Margin = new Thickness(25, 20, 25, 20),
-            Children = { BackButton, new WindowlessControl(), ContinueButton }
+            Children = { BackButton, new Qw3.kwG(), ContinueButton }
          };
 
          var stepNumberGrid = new HGrid
@@ -151,7 +151,7 @@ namespace Quaratia.GettingStarted
             ColumnDefinitions = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star, GridSizing.GridSize.Auto },
             StyleName = StringTable.Get(31036),
             Margin = new Thickness(0, 0, 12, 9),
-            Children = { stepNumberGrid, stepCountLabel, new WindowlessControl(), closeButton }
+            Children = { stepNumberGrid, stepCountLabel, new Qw3.kwG(), closeButton }
          };
 
          LayoutGrid = new HGrid
@@ -468,7 +468,7 @@ namespace Quaratia.GettingStarted
 
       // Stays null for steps with no workspace target or when the pane is missing, and then no
       // tooltip is shown.
-      WindowlessControl iControl = null;
+      Qw3.kwG iControl = null;
       switch (CurrentStep)
       {
        case 1:
@@ -567,7 +567,7 @@ namespace Quaratia.GettingStarted
       ShowCurrentStep();
       }
 
-   private void ShowTooltip(string text, WindowlessControl target, PopupShape shape = PopupShape.ArrowDown)
+   private void ShowTooltip(string text, Qw3.kwG target, PopupShape shape = PopupShape.ArrowDown)
    {
       // A new tooltip window is created each time and replaces the reference to the previous one.
       // The previous one has already been hidden in ShowCurrentStep.
@@ -576,7 +576,7 @@ namespace Quaratia.GettingStarted
       Tooltip.NativeWindow.SetAnchor(target);
       // The offset is read from CurrentStep rather than passed in, so it must match the step that
       // picked the target.
-      Tooltip.Show(target.ToScreen(target.Location + GetTooltipOffset(CurrentStep)));
+      Tooltip.Show(target.HYUR(target.Location + GetTooltipOffset(CurrentStep)));
    }
 
    // Keeps the tooltip next to its target when the app window is resized

@@ -76,8 +76,8 @@ namespace Views.BelfastStylePublish
             locationLabel.Click += HandleLocationClick;
 
             StackPanel stackPanel2 = new StackPanel(false, 5.0, true, null);
-            stackPanel2.AddChildren(new WindowlessControl[2] { locationCaption, locationLabel });
-            stackPanel.AddChildren(new WindowlessControl[2] { stackPanel2, userNameTextBox });
+            stackPanel2.AddChildren(new Qw3.kwG[2] { locationCaption, locationLabel });
+            stackPanel.AddChildren(new Qw3.kwG[2] { stackPanel2, userNameTextBox });
             AddChild(stackPanel, true);
 
             StackPanel stackPanel3 = new StackPanel(true, 0.0, true, null)
@@ -95,7 +95,7 @@ namespace Views.BelfastStylePublish
                 Width = this.MinWidth = 223.0,
                 Multiline = false
             };
-            stackPanel3.AddChildren(new WindowlessControl[2] { passwordCaption, passwordTextBox });
+            stackPanel3.AddChildren(new Qw3.kwG[2] { passwordCaption, passwordTextBox });
             AddChild(stackPanel3, true);
 
             AxLabel noteCaption = new AxLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
@@ -111,7 +111,7 @@ namespace Views.BelfastStylePublish
                 BorderStyle = BorderStyle.FixedSingle,
                 Margin = new Thickness(0.0, 5.0, 0.0, 0.0)
             };
-            AddChildren(new WindowlessControl[2] { noteCaption, noteTextArea });
+            AddChildren(new Qw3.kwG[2] { noteCaption, noteTextArea });
 
             overwriteToggle = new IconToggleButton(IconKind.comment, TranslationService.Translate(146950), 5.0, 1.0)
             {
@@ -179,20 +179,20 @@ namespace Views.BelfastStylePublish
             double num = locationLabel.MaxWidth;
             // The 10000 width limit lets the text be measured at full length so it can be compared
             // with MaxWidth.
-            AxSize size = WindowlessControl.MeasureText(text, locationLabel.Font, 10000.0, true);
+            var size = Qw3.kwG.cYUn(text, locationLabel.Font, 10000.0, true);
             if (!(size.Width > num))
             {
                 locationLabel.Text = text;
                 return;
             }
             string text2 = text.Substring(text.IndexOf(StringTable.Get(29814), StringComparison.Ordinal));
-            size = WindowlessControl.MeasureText(StringTable.Get(147074) + text2, locationLabel.Font, 10000.0, true);
+            size = Qw3.kwG.cYUn(StringTable.Get(147074) + text2, locationLabel.Font, 10000.0, true);
             // Requiring the separator past index 0 means at least one segment always stays, even
             // if the result is still too wide.
             while (size.Width > num && text2.LastIndexOf(StringTable.Get(29814), StringComparison.Ordinal) > 0)
             {
                 text2 = text2.Substring(TextHelper.IndexOf(text2, StringTable.Get(29814), 0, StringComparison.Ordinal));
-                size = WindowlessControl.MeasureText(StringTable.Get(147074) + text2, locationLabel.Font, 10000.0, true);
+                size = Qw3.kwG.cYUn(StringTable.Get(147074) + text2, locationLabel.Font, 10000.0, true);
             }
             locationLabel.Text = StringTable.Get(147074) + text2;
         }

@@ -198,8 +198,8 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
             var artStack = new StackLayoutContainer(false, 10d, true, null);
             var art = new PictureBox2(Images.condition_case_art);
             var artLabel = new Label2(LocalizedStrings.Get(StringPool.Get(88104)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            artStack.AddRange(new WindowlessControl[] { art, artLabel });
-            _artGrid.AddRange(new WindowlessControl[] { conditionCaption, artStack });
+            artStack.AddRange(new Qw3.kwG[] { art, artLabel });
+            _artGrid.AddRange(new Qw3.kwG[] { conditionCaption, artStack });
 
             var summaryGrid = new GridContainer(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill }, new[] { GridSizing.GridSize.Fill });
             summaryGrid.Margin = new Thickness(25d, 0d);
@@ -214,8 +214,8 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
             summaryScroll.Content = _summaryLabel;
             summaryScroll.AutoScroll = true;
 
-            _summaryGrid.AddRange(new WindowlessControl[] { summaryCaption, summaryScroll });
-            _mainGrid.AddRange(new WindowlessControl[] { _conditionPanel, _artGrid });
+            _summaryGrid.AddRange(new Qw3.kwG[] { summaryCaption, summaryScroll });
+            _mainGrid.AddRange(new Qw3.kwG[] { _conditionPanel, _artGrid });
             Add(_mainGrid, true);
         }
 
@@ -476,13 +476,13 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
 
                 // The header is two rows of three cells. Blank controls fill the unused cells so
                 // the description and the selector land in the second row.
-                _header.AddRange(new WindowlessControl[]
+                _header.AddRange(new Qw3.kwG[]
                 {
                     CreateCaptionLabel(LocalizedStrings.Get(StringPool.Get(204080))),
-                    new WindowlessControl(),
-                    new WindowlessControl(),
+                    new Qw3.kwG(),
+                    new Qw3.kwG(),
                     DescriptionTextBox,
-                    new WindowlessControl(),
+                    new Qw3.kwG(),
                     OperatorSelector
                 });
 
@@ -529,7 +529,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
 
                 var buttonContainer = new AlignContainer(LayoutAlignment.Leading, LayoutAlignment.Auto, default);
                 buttonContainer.Content = AddConditionButton;
-                footerStack.AddRange(new WindowlessControl[] { buttonContainer, _suggestionsLabel, _suggestionsGrid });
+                footerStack.AddRange(new Qw3.kwG[] { buttonContainer, _suggestionsLabel, _suggestionsGrid });
 
                 AddConditionButton.Click += OnAddRequested;
 
@@ -540,7 +540,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
                 // Rows is rebuilt from the list's visual order after a drag.
                 _rowList.ItemsReordered += OnRowsReordered;
 
-                AddRange(new WindowlessControl[] { _header, _rowList });
+                AddRange(new Qw3.kwG[] { _header, _rowList });
             }
 
             private static string GetOperatorText(LogicalComparison operation)
@@ -642,7 +642,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
                 if (remainder != 0)
                 {
                     for (int emptyCells = columnCount - remainder; emptyCells > 0; emptyCells--)
-                        _suggestionsGrid.Add(new WindowlessControl(), true);
+                        _suggestionsGrid.Add(new Qw3.kwG(), true);
                 }
 
                 _suggestionsLabel.Visible = true;
@@ -1099,7 +1099,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
 
                     var content = new AlignContainer(LayoutAlignment.Stretch, LayoutAlignment.Center, default);
                     content.Content = Editor;
-                    AddRange(new WindowlessControl[] { MoveHandle, content });
+                    AddRange(new Qw3.kwG[] { MoveHandle, content });
                 }
 
                 /// <summary>

@@ -60,7 +60,7 @@ namespace Quaratia.Client.Interaction.SetFunction
       expressionEditor.ContentChanged += OnContentChanged;
 
       LabeledPanel variableSection = ParamEditorBase.CreateLabeledPanel(LocalizedText.Get(ProtectedStrings.Get(80812)), VariablePanel.Control, true);
-      layout.SetChildren(new WindowlessControl[] { variableSection, expressionEditor });
+      layout.SetChildren(new Qw3.kwG[] { variableSection, expressionEditor });
       Content = layout;
     }
 

@@ -326,7 +326,7 @@ namespace Quaratia.Client.UI.Dialogs
             else
             {
                 bool hasPrototype = Client.Active.DocumentSettings.PrototypeId.HasText();
-                WindowlessControl teamTargetPanel = IsSharedAutoGen ? (WindowlessControl)teamAutoGenPanel : teamPanel;
+                Qw3.kwG teamTargetPanel = IsSharedAutoGen ? (Qw3.kwG)teamAutoGenPanel : teamPanel;
 
                 if (hasPrototype)
                 {
@@ -595,7 +595,7 @@ namespace Quaratia.Client.UI.Dialogs
             CreateSettingsPanels();
         }
 
-        protected override void ShowPanel(WindowlessControl panel)
+        protected override void ShowPanel(Qw3.kwG panel)
         {
             base.ShowPanel(panel);
             // Every panel switch goes through here, so the split button always mirrors the shown
@@ -629,7 +629,7 @@ namespace Quaratia.Client.UI.Dialogs
                 case PublishType.Team:
                     teamPanel.ProjectId = Client.Active.Team.GetConnection().ProjectId;
                     teamAutoGenPanel.ProjectId = Client.Active.Team.GetConnection().ProjectId;
-                    WindowlessControl teamTargetPanel = isSharedAutoGen ? (WindowlessControl)teamAutoGenPanel : teamPanel;
+                    Qw3.kwG teamTargetPanel = isSharedAutoGen ? (Qw3.kwG)teamAutoGenPanel : teamPanel;
                     ShowPanel(teamTargetPanel);
                     break;
             }
@@ -637,7 +637,7 @@ namespace Quaratia.Client.UI.Dialogs
 
         private void OnCreateBrowseRequested(object sender, EventArgs e)
         {
-            BrowsePrototypes((WindowlessControl)sender, true);
+            BrowsePrototypes((Qw3.kwG)sender, true);
         }
 
         private void OnCreateNameChanged(object sender, EventArgs e)
@@ -647,7 +647,7 @@ namespace Quaratia.Client.UI.Dialogs
 
         private void OnOverwriteBrowseRequested(object sender, EventArgs e)
         {
-            BrowsePrototypes((WindowlessControl)sender, false);
+            BrowsePrototypes((Qw3.kwG)sender, false);
         }
 
         private void OnOverwritePrototypeChanged(object sender, EventArgs e)
@@ -662,7 +662,7 @@ namespace Quaratia.Client.UI.Dialogs
             interactionsSettingsPanel = new InteractionsSettingsPanel();
             moreSettingsPanel = new MoreSettingsPanel();
 
-            var pages = new OrderedMap<string, WindowlessControl>();
+            var pages = new OrderedMap<string, Qw3.kwG>();
             pages[Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(36764))] = pagesSettingsPanel;
             pages[Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(34360))] = notesSettingsPanel;
             pages[Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(35432))] = interactionsSettingsPanel;
@@ -1215,7 +1215,7 @@ namespace Quaratia.Client.UI.Dialogs
             }
         }
 
-        private void BrowsePrototypes(WindowlessControl anchor, bool isCreate)
+        private void BrowsePrototypes(Qw3.kwG anchor, bool isCreate)
         {
             if (!ClientSettings.CheckLogin(SelectedLogin, false))
             {
@@ -1272,7 +1272,7 @@ namespace Quaratia.Client.UI.Dialogs
             string folderName = (string)folder;
 
             string text = folderName.HasText() ? string.Concat(folderName, StringTable.Get(28650), prototypeName) : (prototypeName ?? "");
-            double width = WindowlessControl.MeasureText(text, font, 10000d, true).Width;
+            double width = Qw3.kwG.cYUn(text, font, 10000d, true).Width;
 
             // The folder is shortened one character at a time until the text fits. Once three or
             // fewer characters remain, the whole text is truncated instead.
@@ -1280,12 +1280,12 @@ namespace Quaratia.Client.UI.Dialogs
             {
                 if (folderName.Length <= 3)
                 {
-                    return WindowlessControl.TruncateText(text, maxWidth, font, true, true);
+                    return Qw3.kwG.mYUc(text, maxWidth, font, true, true);
                 }
 
                 folderName = folderName.Remove(folderName.Length - 1).Trim();
                 text = string.Concat(folderName, StringTable.Get(149140), prototypeName);
-                width = WindowlessControl.MeasureText(text, font, 10000d, true).Width;
+                width = Qw3.kwG.cYUn(text, font, 10000d, true).Width;
             }
 
             // Leading backslashes are stripped, since a folder path may begin with one.

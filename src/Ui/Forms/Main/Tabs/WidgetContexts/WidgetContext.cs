@@ -24,10 +24,10 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 	public abstract class WidgetContext<T> : WidgetContextContainer<T> where T : WidgetContextHost
 	{
 		private WindowlessButton headerButton;
-		protected WindowlessControl titleControl;
-		private WindowlessControl content;
+		protected Qw3.kwG titleControl;
+		private Qw3.kwG content;
 		protected WindowlessTextButton doneButton;
-		protected WindowlessControl doneTab;
+		protected Qw3.kwG doneTab;
 		protected WindowlessTextButton linkButton;
 		private double minimumContentHeight;
 
@@ -62,7 +62,7 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 
 		protected WindowlessButton HeaderButton { get { return headerButton; } set { headerButton = value; } }
 
-		protected WindowlessControl Content
+		protected Qw3.kwG Content
 		{
 			get { return content; }
 			set
@@ -181,13 +181,13 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 				return true;
 			if (doneTab.Visible)
 			{
-				bounds = doneTab.GetBoundingBox();
+				bounds = doneTab.xYLk();
 				if (bounds.Contains(point))
 					return true;
 			}
 			if (titleControl != null && titleControl.Visible)
 			{
-				bounds = titleControl.GetBoundingBox();
+				bounds = titleControl.xYLk();
 				return bounds.Contains(point);
 			}
 			return false;
@@ -266,19 +266,19 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 			doneButton.SetCustomDraw(CustomDrawType.OK);
 			doneButton.Width = 74;
 
-			doneTab = new WindowlessControl();
+			doneTab = new Qw3.kwG();
 			doneTab.Size = new SizeD(46, 17);
 
-			AddControls(new WindowlessControl[] { linkButton, doneButton, doneTab });
+			AddControls(new Qw3.kwG[] { linkButton, doneButton, doneTab });
 			// All three start hidden until SetContent supplies content.
 			doneTab.Visible = doneButton.Visible = linkButton.Visible = false;
 
-			doneTab.AddPaintHandler(new EventHandler<PaintEventArgs>(doneTabPaint));
+			doneTab.SYhT(new EventHandler<PaintEventArgs>(doneTabPaint));
 			linkButton.AddClickHandler(new EventHandler<ClickEventArgs>(linkButtonClicked));
 			doneButton.AddClickHandler(new EventHandler<ClickEventArgs>(doneButtonClicked));
 		}
 
-		public void SetContent(WindowlessControl control, bool alternateLabels = false, double minimumHeight = 0)
+		public void SetContent(Qw3.kwG control, bool alternateLabels = false, double minimumHeight = 0)
 		{
 			// The minimum height is stored even when clearing content, though it only matters
 			// while content exists.
@@ -300,7 +300,7 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 		private void doneTabPaint(object sender, PaintEventArgs e)
 		{
 			AxGraphics graphics = e.Graphics;
-			RectD bounds = doneTab.GetClientBounds();
+			RectD bounds = doneTab.CYQ8();
 			graphics.FillShape(new SolidDrawingBrush(UIHelper.Settings.PrimaryUiAccentColor), ShapeBuilder.RoundedRectangle(bounds, 3, new CornerRadii(0), BoxModel.BorderBox, Position.TopLeft));
 
 			DrawingPen pen = new DrawingPen(AxColor.White, 1.5);
@@ -345,7 +345,7 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 			return TitleBarOffsetY + ContentAreaHeight + WidgetContextObject.BottomMargin;
 		}
 
-		public override IEnumerable<WindowlessControl> FocusOrder
+		public override IEnumerable<Qw3.kwG> FocusOrder
 		{
 			get
 			{
@@ -353,9 +353,9 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 				// link, then confirm.
 				if (!HasContent)
 				{
-					return new WindowlessControl[] { HeaderButton };
+					return new Qw3.kwG[] { HeaderButton };
 				}
-				return new WindowlessControl[] { Content, linkButton, doneButton };
+				return new Qw3.kwG[] { Content, linkButton, doneButton };
 			}
 		}
 
