@@ -79,7 +79,7 @@ namespace DebugSupport
 }
 namespace Profiling
 {
-	public abstract class Profiler
+	public abstract partial class Profiler
 	{
 		private class TimingStats
 		{

@@ -68,7 +68,7 @@ namespace DebugTools
 
 namespace Profiling
 {
-    public abstract class Profiler
+    public abstract partial class Profiler
     {
         public static void CreateReport()
         {
@@ -82,49 +82,8 @@ namespace Profiling
             return null;
         }
 
-        public static IDisposable Time(string category = "", params object[] p)
-        {
-            return null;
-        }
-
         public static void Reset()
         {
-        }
-
-        private static bool enabled;
-
-        private static Stopwatch stopwatch;
-
-        private static Dictionary<string, TimingEntry> entries;
-
-        private class TimingEntry
-        {
-            private double total;
-
-            private int count;
-
-            public TimingEntry()
-            {
-                dLvA.DLvO.MTTr();
-            }
-
-            public double Total
-            {
-                get => total;
-                set => total = value;
-            }
-
-            public int Count
-            {
-                get => count;
-                set => count = value;
-            }
-
-            /// <summary>
-            /// Count of zero gives a double division, so the result is NaN or infinity rather than
-            /// an exception.
-            /// </summary>
-            public double Average => Total / Count;
         }
     }
 }

@@ -87,9 +87,9 @@ namespace EQb
 
         private void OnItemChosen(object sender, g5l e)
         {
-            // Choosing an item goes straight to the D7NI().V7Nw() call, with no further check of
+            // Choosing an item goes straight to the D7NI().Ok() call, with no further check of
             // the item.
-            this.D7NI().V7Nw();
+            this.D7NI().Ok();
         }
 
         private void SelectItem(Guid id)

@@ -213,7 +213,7 @@ namespace Ecx
             {
                 using (((oJ2)obj).c0hC(0d))
                 {
-                    string imageName = v0n4(ctx, id, ObjectPersistanceContext.IxStyleState.Normal);
+                    string imageName = v0n4(ctx, id, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal);
                     imagePath = y0nO(obj, ctx, ((oJ2)obj).Rect + ((oJ2)obj).u0hj(((QBo)ctx).h0eV(), true, false), imageName, double.NaN);
                 }
             }
@@ -223,7 +223,7 @@ namespace Ecx
                 // path.
                 imagePath = L0nE;
             }
-            ((QBo)ctx).F05d((oJ2)obj, imagePath, ObjectPersistanceContext.IxStyleState.Normal, null, null);
+            ((QBo)ctx).F05d((oJ2)obj, imagePath, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null, null);
             return imagePath;
         }
 
@@ -246,7 +246,7 @@ namespace Ecx
             {
                 writer.a052(reference.ReferredMaster.jCaS());
                 int? pageIndex = writer.Y0e9();
-                using (((oJ2)obj).O0MG(default(ObjectPersistanceContext.IxStyleState), view, !pageIndex.HasValue, false))
+                using (((oJ2)obj).O0MG(default(Quaratia.Platform.ObjectPersistanceContext.IxStyleState), view, !pageIndex.HasValue, false))
                 {
                     IxEvaluator evaluator = writer.D0ei();
                     using (evaluator.PushId((oJ2)obj, default(int?)))

@@ -671,14 +671,14 @@ namespace FA45 {
 			// with x fixed at 0.5. The next branch does the same for a zero y-basis. Both cases
 			// avoid inverting a singular matrix.
 			if (basisX0 == global::Quaratia.Geometry.Vector2D.Zero) {
-				oAmG.XAm3 segment = new oAmG.XAm3(origin, origin + basisY0);
+				global::Geometry.Lines.Segment segment = new global::Geometry.Lines.Segment(origin, origin + basisY0);
 				segment.Point = point;
-				return new global::Quaratia.Geometry.Vector2D(0.5, segment.IAmt());
+				return new global::Quaratia.Geometry.Vector2D(0.5, segment.GetParameter());
 			}
 			if (basisY0 == global::Quaratia.Geometry.Vector2D.Zero) {
-				oAmG.XAm3 segment = new oAmG.XAm3(origin, origin + basisX0);
+				global::Geometry.Lines.Segment segment = new global::Geometry.Lines.Segment(origin, origin + basisX0);
 				segment.Point = point;
-				return new global::Quaratia.Geometry.Vector2D(segment.IAmt(), 0.5);
+				return new global::Quaratia.Geometry.Vector2D(segment.GetParameter(), 0.5);
 			}
 			global::Geometry.Matrix basis;
 			basis = default(global::Geometry.Matrix);

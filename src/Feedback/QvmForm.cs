@@ -150,7 +150,7 @@ public partial class FeedbackDialog : mEc.hEL
 	private void OnClosing(object sender, f5i.F5X e)
 	{
 		// Every result other than OK goes through Cancel, which still saves the entries.
-		if (D7NI().m7CM() != AxDialogResult.OK)
+		if (D7NI().DialogResult != AxDialogResult.OK)
 			Cancel();
 		else
 			Submit(e);
@@ -194,7 +194,7 @@ public partial class FeedbackDialog : mEc.hEL
 			}
 		}
 		SaveValues(j7d0());
-		if (D7NI().m7CM() != AxDialogResult.OK)
+		if (D7NI().DialogResult != AxDialogResult.OK)
 		{
 			e.nq3w(true);
 		}
@@ -239,7 +239,7 @@ public class ImportWizardDialog : mEc.hEL
 
 	private void OnHostRequest(object sender, EventArgs e)
 	{
-		D7NI().V7Nw();
+		D7NI().Ok();
 	}
 
 	private void UpdateButtons()
@@ -310,7 +310,7 @@ public class ImportWizardDialog : mEc.hEL
 
 	private void OnCancelClick(object sender, P57.H55 e)
 	{
-		D7NI().d7NW();
+		D7NI().Cancel();
 	}
 
 	private void InitializeComponent()

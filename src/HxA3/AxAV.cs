@@ -15,6 +15,25 @@ namespace HxA3
 
         private readonly dxAN properties;
 
+        /// <summary>
+        /// One face of the picker, shown by its face name and drawn in its own face (build A's twin
+        /// is gAm5.fAmP).
+        /// </summary>
+        public AxAV(dxAN face)
+            : base("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+        {
+            properties = face;
+            name = face.Am5q;
+            sortsLast = face.tmfb();
+            Text = name;
+            ToolTip = name;
+            pxAF.gxAJ font = new pxAF.gxAJ(face.Family, Font.nm5U());
+            font.Om5e().Weight = face.Weight;
+            font.Om5e().Style = face.Style;
+            font.Om5e().Stretch = face.Stretch;
+            Font = font;
+        }
+
         public dxAN lm28()
         {
             return this.properties;

@@ -7,9 +7,7 @@ using Quaratia.View.Core;
 using erSr;
 using MrSQ;
 using MrnF;
-using wrSV;
 using XrKJ;
-using yrSN;
 using NU7;
 using MathUtilities;
 using jrVc;
@@ -19,7 +17,7 @@ namespace IrSB
     public abstract class arS0 : brSm
     {
         protected bool lcis;
-        protected XrSK Wcix;
+        protected SvgImport.Transforms.Transform Wcix;
         protected readonly List<SrVL> Pci9;
         protected arS0()
         {
@@ -37,14 +35,14 @@ namespace IrSB
             // matches one of the filters or is empty, so foreign-namespace attributes never enter
             // the style. A stop with no colour becomes black and ignores any alpha. After all
             // stops are added the list is re-sorted by offset, so document order does not matter.
-            var ns = ((XElement) source).Name.Namespace; var stopElements = ((XContainer) source).Elements(ns + fraD.xraI.qESJ(531988)); foreach (var stopElement in stopElements) { var stop = new SrVL(erSr.BrSy.pcRc(stopElement.Attribute((XName) fraD.xraI.qESJ(219046))), WrKo.znLg()); var attributes = from attribute in stopElement.Attributes() where attribute.Name.NamespaceName.Contains(fraD.xraI.qESJ(529642)) || attribute.Name.NamespaceName.Equals("") || attribute.Name.NamespaceName.Contains(fraD.xraI.qESJ(270930)) select attribute; var style = new mrSe(); style.jcRw = attributes.ToList().ToDictionary(k => k.Name.LocalName, v => v.Value); style.YcRW(); var color = style.VcRf(fraD.xraI.qESJ(538146)); if (!string.IsNullOrWhiteSpace(color)) { stop.Color = erSr.BrSy.ScRn(color); var alpha = style.VcRf(fraD.xraI.qESJ(538170)); if (!string.IsNullOrWhiteSpace(alpha)) { stop.Color = stop.Color.WithAlpha(erSr.BrSy.UcRE(alpha, true)); } } else { stop.Color = WrKo.Black; } stops.Add(stop); } stops.Sort((x, y) => x.gnNW().CompareTo(y.gnNW())); }
-        internal virtual void qFWW(prxs context, XrSK parentTransform)
+            var ns = ((XElement) source).Name.Namespace; var stopElements = ((XContainer) source).Elements(ns + fraD.xraI.qESJ(531988)); foreach (var stopElement in stopElements) { var stop = new SrVL(erSr.BrSy.pcRc(stopElement.Attribute((XName) fraD.xraI.qESJ(219046))), WrKo.znLg()); var attributes = from attribute in stopElement.Attributes() where attribute.Name.NamespaceName.Contains(fraD.xraI.qESJ(529642)) || attribute.Name.NamespaceName.Equals("") || attribute.Name.NamespaceName.Contains(fraD.xraI.qESJ(270930)) select attribute; var style = new SvgImport.Attributes.SvgAttributeSet(); style.Values = attributes.ToList().ToDictionary(k => k.Name.LocalName, v => v.Value); style.ApplyStyle(); var color = style.GetValue(fraD.xraI.qESJ(538146)); if (!string.IsNullOrWhiteSpace(color)) { stop.Color = erSr.BrSy.ScRn(color); var alpha = style.GetValue(fraD.xraI.qESJ(538170)); if (!string.IsNullOrWhiteSpace(alpha)) { stop.Color = stop.Color.WithAlpha(erSr.BrSy.UcRE(alpha, true)); } } else { stop.Color = WrKo.Black; } stops.Add(stop); } stops.Sort((x, y) => x.gnNW().CompareTo(y.gnNW())); }
+        internal virtual void qFWW(prxs context, SvgImport.Transforms.Transform parentTransform)
         {
             // When the flag is unset, the context transform is applied first and then overwritten
             // by the composed transform below.
             if ((!(lcis))) { DFWx(context.qFWI()); }
             // Order matters: identity, then the parent transform, then the fill's own matrix.
-            LU5 transform = LU5.s2Ii(); if ((parentTransform != null)) { transform *= parentTransform.dcRX(); } if ((Wcix != null)) { transform *= Wcix.ecRb; } DFWx(transform);
+            LU5 transform = LU5.s2Ii(); if ((parentTransform != null)) { transform *= parentTransform.GetCombinedMatrix(); } if ((Wcix != null)) { transform *= Wcix.LocalMatrix; } DFWx(transform);
         }
         protected IEnumerable<SrVL> Dcid (double opacity)
         {

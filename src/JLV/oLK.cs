@@ -13,6 +13,13 @@ namespace JLV
 		private LzU.lzJ savedAnnotationSelectFields;
 		private LzU.lzJ savedPageFragmentAnnotationSelectFields;
 		private string prototypeName;
+		/// <summary>A new spec kept in the package of the given document.</summary>
+		public oLK(mryS.bryn context) : base(Guid.NewGuid(), context.PackageId)
+		{
+		}
+		public oLK(Guid id, Guid packageId) : base(id, packageId)
+		{
+		}
 		public string xgpZ() { return prototypeName; }
 		public void AgpP( string value) { prototypeName = value; }
 		public string qgpw() { return Path.Combine(B76.u7H.DefaultPrototypePath, xgpZ()); }

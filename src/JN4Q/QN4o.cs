@@ -24,7 +24,7 @@ namespace JN4Q
 			// Controls must exist before the popup values are copied into them below.
 			BuildLayout();
 			// Loading the values fires the change handlers; this flag stops those handlers from
-			// calling q1xK while the editor is only showing the stored state.
+			// calling OnActionChanged while the editor is only showing the stored state.
 			isLoading = true;
 			action = linkWindowAction;
 			// Checking the box first also sets the left and top boxes' enabled state before their
@@ -93,10 +93,10 @@ namespace JN4Q
 			bool positionEnabled = !centerWindowCheckBox.Selected;
 			topBox.nO94(positionEnabled);
 			leftBox.nO94(positionEnabled);
-			// Only a change made by the user, not one made during loading, calls q1xK.
+			// Only a change made by the user, not one made during loading, calls OnActionChanged.
 			if (!isLoading)
 			{
-				action.q1xK();
+				action.OnActionChanged();
 			}
 		}
 
@@ -107,7 +107,7 @@ namespace JN4Q
 			GetPopup().PopupLeft = leftBox.Value;
 			if (!isLoading)
 			{
-				action.q1xK();
+				action.OnActionChanged();
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace JN4Q
 			GetPopup().PopupTop = topBox.Value;
 			if (!isLoading)
 			{
-				action.q1xK();
+				action.OnActionChanged();
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace JN4Q
 			GetPopup().PopupWidth = widthBox.Value;
 			if (!isLoading)
 			{
-				action.q1xK();
+				action.OnActionChanged();
 			}
 		}
 
@@ -134,7 +134,7 @@ namespace JN4Q
 			GetPopup().PopupHeight = heightBox.Value;
 			if (!isLoading)
 			{
-				action.q1xK();
+				action.OnActionChanged();
 			}
 		}
 

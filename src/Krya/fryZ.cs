@@ -2,7 +2,6 @@ using Dry3;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Quaratia.Platform.ObjectPersistanceContext;
-using izz;
 using Yry4;
 using uzg;
 

@@ -139,12 +139,12 @@ namespace LUWj
 
 			public double MaxSize
 			{
-				get { return GridSize.SUWc(); }
+				get { return GridSize.GetMaximum(); }
 			}
 
 			public double MinSize
 			{
-				get { return GridSize.FUWg(); }
+				get { return GridSize.GetMinimum(); }
 			}
 
 			public bool Accepts(double size)
@@ -462,6 +462,40 @@ namespace LUWj
 
 			column.SizeChanged += OnBandSizeChanged;
 			column.VisibleChanged += OnBandVisibleChanged;
+		}
+
+		/// <summary>
+		/// Inserts a band at index, a row when property is the row index and a column otherwise.
+		/// Controls already at or after that index move one band on; the given controls fill the
+		/// new band in order.
+		/// </summary>
+		public void bUWn(int index, iU02.GridSize size, NOib.cOiT<int> property, params YOFg[] controls)
+		{
+			bool isRow = property == ConnectionSettings.gUWs;
+			var across = isRow ? ConnectionSettings.bUW9 : ConnectionSettings.gUWs;
+			var band = new Band(size, isRow);
+
+			using (VOFf(true))
+			{
+				foreach (var control in mOsB())
+				{
+					var current = COix.tOiI<int>(control, property);
+					if (current >= index)
+						COix.oOiN<int>(control, property, current + 1);
+				}
+
+				(isRow ? Rows : Columns).Insert(index, band);
+				band.SizeChanged += OnBandSizeChanged;
+				band.VisibleChanged += OnBandVisibleChanged;
+
+				for (int position = 0; position < controls.Length; position++)
+				{
+					COix.oOiN<int>(controls[position], property, index);
+					COix.oOiN<int>(controls[position], across, position);
+					WOFX(controls[position]);
+				}
+			}
+			bOFW();
 		}
 
 		public void Clear()

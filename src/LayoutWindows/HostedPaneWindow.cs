@@ -9,8 +9,8 @@ namespace LayoutWindows
         public HostedPaneWindow(qsM.MsA data, bool option, bool baseOption = true) : base(baseOption)
         {
             content = new ReK.Reu(data, option);
-            // The content's hide request hides this window rather than closing it.
-            content.d0N(OnHideRequested);
+            // A pick in the content hides this window rather than closing it.
+            content.CurrentPickSelectionChanged += OnHideRequested;
             Content = content;
             IsDetached = true;
         }

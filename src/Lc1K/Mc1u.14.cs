@@ -81,9 +81,9 @@ namespace Lc1K
       mOlh masterNode = page.rFrX().pODe(masterId, ELQe.ULf1(2338), name);
       state.newMaster = new MasterRootObject(page.rFrX(), page.FORD().GLnl());
       state.newMaster.sOan(masterId);
-      state.masterMode = ObjectPersistanceContext.MasterMode.Normal;
+      state.masterMode = Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal;
       ((kOSb.MasterBlobLink)(object)masterNode).SetMasterMode(state.masterMode);
-      bool isBackground = state.masterMode == ObjectPersistanceContext.MasterMode.Background;
+      bool isBackground = state.masterMode == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background;
       iyqy copySource = KcO5(page, selection, false, out Guid[] ids, true, true);
       // The copy goes into the master's diagram with no offset; the mapping from originals to
       // copies is kept for laying out each view.
@@ -105,7 +105,7 @@ namespace Lc1K
       }
       // A reference to the new master replaces the selection in one undoable edit, except for
       // custom widgets.
-      if (state.masterMode != ObjectPersistanceContext.MasterMode.CustomWidget)
+      if (state.masterMode != Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget)
       {
         Mc1u.tf placement = new Mc1u.tf();
         placement.ffb = state;
@@ -129,7 +129,7 @@ namespace Lc1K
       cache[masterId, default(Guid)] = state.newMaster;
     }
     
-    private static void LcMi(object view, object referenceObject, object master, ObjectPersistanceContext.MasterMode masterMode, Dictionary<eOn7, IDictionary<FI6j, zO8b>> viewToObjectsToStyles, Dictionary<FI6j, FI6j> oldToNew, Dictionary<eOn7, dAPE> viewToOffset)
+    private static void LcMi(object view, object referenceObject, object master, Quaratia.Platform.ObjectPersistanceContext.MasterMode masterMode, Dictionary<eOn7, IDictionary<FI6j, zO8b>> viewToObjectsToStyles, Dictionary<FI6j, FI6j> oldToNew, Dictionary<eOn7, dAPE> viewToOffset)
     {
       Mc1u.tg state = new Mc1u.tg();
       state.master = (MasterRootObject)master;
@@ -150,7 +150,7 @@ namespace Lc1K
       dictionary = viewToObjectsToStyles[sourceView];
       // Custom widgets get no placed reference, so styles, master view and offset are set on the
       // reference only for other modes.
-      if (masterMode != ObjectPersistanceContext.MasterMode.CustomWidget)
+      if (masterMode != Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget)
       {
         ((FI6j)referenceObject).XI6u(dictionary.Values, sourceView);
         if (masterView != null && !masterView.Default)

@@ -628,7 +628,7 @@ namespace LibrariesUi
         private void OnDocumentChanged(object sender, DocumentEventArgs<DocumentChangeAction> e)
         {
             this.Manager.SetDocument(this.Client.DesignDocument);
-            if (this.GetDocumentType() == ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+            if (this.GetDocumentType() == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
             {
                 this.SelectLibrary(LibraryManager.DefaultLibraryName, true);
             }
@@ -982,7 +982,7 @@ namespace LibrariesUi
         private void OnCreateImageLibrary(object sender, EventArgs e)
         {
             var documentManager = new DocumentManager();
-            DesignDocument.Initialize(documentManager, ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, null);
+            DesignDocument.Initialize(documentManager, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, null);
             DesignDocument document = documentManager.GetDocument();
             // ToList snapshots the pages so they can be removed during the iteration.
             foreach (PageInfo page in document.GetPages().ToList())
@@ -1097,7 +1097,7 @@ namespace LibrariesUi
         public static DocumentManager CreateWidgetLibraryDocument(object fileName)
         {
             var documentManager = new DocumentManager();
-            DesignDocument.Initialize(documentManager, ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, (string)fileName);
+            DesignDocument.Initialize(documentManager, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, (string)fileName);
             DesignDocument document = documentManager.GetDocument();
             SitemapNode firstNode = document.Sitemap.Tree.Children.FirstOrDefault();
             // Guid.Empty marks a document with no sitemap nodes. Matching pages are then all
@@ -1204,7 +1204,7 @@ namespace LibrariesUi
                 using (Platform.UI.CollectGarbage(GCLevel.Normal))
                 {
                     var startClients = ClientRegistry.Instance.GetClients().ToSet();
-                    this.Client.NewDocument(ObjectPersistanceContext.DesignDocumentType.Standard, false);
+                    this.Client.NewDocument(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard, false);
                     MemoryHelper.FullCollect();
                     foreach (ClientInstance client in ClientRegistry.Instance.GetClients().Where(x => !startClients.Contains(x)))
                     {

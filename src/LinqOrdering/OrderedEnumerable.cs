@@ -5,7 +5,7 @@ namespace LinqOrdering
 	/// <summary>
 	/// Implementation of an ordered enumerable.
 	/// </summary>
-	internal class OrderedEnumerable<T> : nVPO.kVP1<T>
+	internal class OrderedEnumerable<T> : CommonTypes.IOrderedSequence<T>
 	{
 		private System.Collections.Generic.IEnumerable<T> source;
 		private readonly System.Collections.Generic.List<Quaratia.Linq.Ordering> orderings;
@@ -34,7 +34,7 @@ namespace LinqOrdering
 		/// Returns a new instance holding copies of the key and ordering lists, so this ordering is
 		/// left unchanged.
 		/// </summary>
-		public nVPO.kVP1<T> ThenBy<TKey>(LVaf.gVah<T, TKey> keySelector)
+		public CommonTypes.IOrderedSequence<T> ThenBy<TKey>(LVaf.gVah<T, TKey> keySelector)
 		{
 			System.IComparable ascendingKey(T item)
 			{
@@ -50,7 +50,7 @@ namespace LinqOrdering
 			result.keySelectors.Add(new LVaf.gVah<T, System.IComparable>(ascendingKey));
 			return result;
 		}
-		public nVPO.kVP1<T> ThenByDescending<TKey>(LVaf.gVah<T, TKey> keySelector)
+		public CommonTypes.IOrderedSequence<T> ThenByDescending<TKey>(LVaf.gVah<T, TKey> keySelector)
 		{
 			System.IComparable descendingKey(T item)
 			{

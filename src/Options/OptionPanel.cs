@@ -20,8 +20,8 @@ namespace Options
         public bool OptionEnabled
         {
             // Stored as a disabled flag, so this inverts it both ways.
-            get { return !UserSettings.IsOptionDisabled(); }
-            set { UserSettings.SetOptionDisabled(!value); }
+            get { return !QuaratiaRP.Ui.UserPreferences.GetOptionDisabled(); }
+            set { QuaratiaRP.Ui.UserPreferences.SetOptionDisabled(!value); }
         }
 
         private void InitializeComponent()

@@ -201,7 +201,7 @@ namespace OrH6
             // Only a widget library document keeps its own settings, created on first use so later
             // edits persist in the document; any other document gets a throwaway instance.
             IyUx library = client.fLer() as IyUx;
-            if (library != null && library.rFrX().IODR() == ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+            if (library != null && library.rFrX().IODR() == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
             {
                 if (library.AyUO() == null)
                 {

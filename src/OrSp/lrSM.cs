@@ -195,8 +195,8 @@ namespace OrSp
         {
             element = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(285304));
             MrnF.Trn1.LcuJ(element, fraD.xraI.qESJ(537718), fraD.xraI.qESJ(537764));
-            wrSV.XrSK.TcRD(element, startPoint, fraD.xraI.qESJ(442734), fraD.xraI.qESJ(442742));
-            wrSV.XrSK.TcRD(element, endPoint, fraD.xraI.qESJ(442750), fraD.xraI.qESJ(442758));
+            SvgImport.Transforms.Transform.AssignCoordinates(element, startPoint, fraD.xraI.qESJ(442734), fraD.xraI.qESJ(442742));
+            SvgImport.Transforms.Transform.AssignCoordinates(element, endPoint, fraD.xraI.qESJ(442750), fraD.xraI.qESJ(442758));
             return kciA(flag, element, fraD.xraI.qESJ(538028));
         }
 

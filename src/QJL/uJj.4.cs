@@ -397,11 +397,11 @@ namespace QJL
 							// The five base style states are written first without a view. The
 							// same five are then repeated under each adaptive view's id, with that
 							// view passed in.
-							PTr2(writer, hrc, imageBox, FxDB.bJku(285394), item.Value, ObjectPersistanceContext.IxStyleState.Normal, null);
-							PTr2(writer, hrc, imageBox, FxDB.bJku(286964), item.Value, ObjectPersistanceContext.IxStyleState.MouseOver, null);
-							PTr2(writer, hrc, imageBox, FxDB.bJku(286986), item.Value, ObjectPersistanceContext.IxStyleState.MouseDown, null);
-							PTr2(writer, hrc, imageBox, FxDB.bJku(283804), item.Value, ObjectPersistanceContext.IxStyleState.Selected, null);
-							PTr2(writer, hrc, imageBox, FxDB.bJku(283766), item.Value, ObjectPersistanceContext.IxStyleState.Disabled, null);
+							PTr2(writer, hrc, imageBox, FxDB.bJku(285394), item.Value, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
+							PTr2(writer, hrc, imageBox, FxDB.bJku(286964), item.Value, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver, null);
+							PTr2(writer, hrc, imageBox, FxDB.bJku(286986), item.Value, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown, null);
+							PTr2(writer, hrc, imageBox, FxDB.bJku(283804), item.Value, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected, null);
+							PTr2(writer, hrc, imageBox, FxDB.bJku(283766), item.Value, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Disabled, null);
 						}
 						writer.oC5t(FxDB.bJku(99554), false);
 						using (writer.zTa9())
@@ -423,11 +423,11 @@ namespace QJL
 								writer.oC5t(id, false);
 								using (writer.zTa9())
 								{
-									PTr2(writer, hrc, imageBox, FxDB.bJku(285394), item.Value, ObjectPersistanceContext.IxStyleState.Normal, view);
-									PTr2(writer, hrc, imageBox, FxDB.bJku(286964), item.Value, ObjectPersistanceContext.IxStyleState.MouseOver, view);
-									PTr2(writer, hrc, imageBox, FxDB.bJku(286986), item.Value, ObjectPersistanceContext.IxStyleState.MouseDown, view);
-									PTr2(writer, hrc, imageBox, FxDB.bJku(283804), item.Value, ObjectPersistanceContext.IxStyleState.Selected, view);
-									PTr2(writer, hrc, imageBox, FxDB.bJku(283766), item.Value, ObjectPersistanceContext.IxStyleState.Disabled, view);
+									PTr2(writer, hrc, imageBox, FxDB.bJku(285394), item.Value, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, view);
+									PTr2(writer, hrc, imageBox, FxDB.bJku(286964), item.Value, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver, view);
+									PTr2(writer, hrc, imageBox, FxDB.bJku(286986), item.Value, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown, view);
+									PTr2(writer, hrc, imageBox, FxDB.bJku(283804), item.Value, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected, view);
+									PTr2(writer, hrc, imageBox, FxDB.bJku(283766), item.Value, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Disabled, view);
 								}
 							}
 						}

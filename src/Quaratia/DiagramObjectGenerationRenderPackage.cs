@@ -222,7 +222,7 @@ namespace Quaratia {
         public IEnumerable<DiagramObjectGenerationRenderPackage> SubPackages {
             get {
                 foreach (var dep in this.Dependencies) {
-                    if (dep.DependencyType != ObjectPersistanceContext.ObjectDependencyType.StrongPackage)
+                    if (dep.DependencyType != Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.StrongPackage)
                         continue;
                     var package = this.GetPackageStore().FindDiagramPackage(dep.Id);
                     if (package is SharedDiagramPackage)
@@ -239,9 +239,9 @@ namespace Quaratia {
                 // StrongPackage entries followed by one WeakPackage entry.
                 if (this._formatVersion >= FileFormatVersions.NestedPages) {
                     var strong = this.GetPackageDependencies(true, false)
-                        .Select(id => new ObjectDependency(id, ObjectPersistanceContext.ObjectDependencyType.StrongPackage));
+                        .Select(id => new ObjectDependency(id, Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.StrongPackage));
                     return strong.Concat(this.GetPackageDependencies(false, true)
-                        .Select(id => new ObjectDependency(id, ObjectPersistanceContext.ObjectDependencyType.WeakPackage)));
+                        .Select(id => new ObjectDependency(id, Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.WeakPackage)));
                 }
 
                 return this._dependencies;

@@ -39,7 +39,7 @@ namespace Quaratia
             get
             {
                 // Widget library documents get their own localized display name.
-                if (DocumentType == ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+                if (DocumentType == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
                 {
                     return Localizer.GetString("SiteTreeMapLibraryName");
                 }

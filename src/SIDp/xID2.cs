@@ -9,7 +9,7 @@ namespace SIDp
     /// The diagram keeps no data of its own in the stored object: its widgets and annotations are
     /// stored objects of their own.
     /// </summary>
-    public partial class xID2 : wORE.RORG, global::Quaratia.DocumentModel.Objects.IDiagramObjectContainer
+    public partial class xID2 : wORE.RORG, global::Quaratia.DocumentModel.Objects.IDiagramObjectContainer, HAA8.XAA4
     {
         private EventHandler propagateHandlers;
         private readonly vyxV.tyxc diagramObjects = new vyxV.tyxc();

@@ -1089,7 +1089,7 @@ namespace ShapeGeometry
                 case ArrowStyle.Diamond:
                     AddLines(path, lrVk.hrVA.onXi(bounds, 6d / bounds.Width, 6d / bounds.Width), lrVk.hrVA.onXi(bounds, 3d / bounds.Width, 9d / bounds.Width), lrVk.hrVA.onXi(bounds, 6d / bounds.Width, 12d / bounds.Width), lrVk.hrVA.onXi(bounds, 9d / bounds.Width, 9d / bounds.Width));
                     return;
-                case ArrowStyle.Flat:
+                case ArrowStyle.Bar:
                     var start = lrVk.hrVA.onXi(bounds, 1d / bounds.Width, 12d / bounds.Width);
                     var end = lrVk.hrVA.onXi(bounds, 11d / bounds.Width, 12d / bounds.Width);
                     // When k2cc holds for the border, the ends move 0.5 apart, along Y when Jcjc

@@ -117,14 +117,14 @@ namespace So8
 		private IEnumerable<Guid> AddedWidgets()
         {
             var addedWidgetsSet = new brh<Guid>(_adaptiveViews.I0IP());
-            var allWidgetsSet = new brh<Guid>(((ProjectDocument)uCEn()).fTzG());
+            var allWidgetsSet = new brh<Guid>(((ProjectDocument)uCEn()).AllPageFolderIds);
             return addedWidgetsSet.Intersection(allWidgetsSet);
         }
 
         private IEnumerable<Guid> RemovedWidgets()
         {
             var removedWidgetsSet = new brh<Guid>(_adaptiveViews.G0IN());
-            var allWidgetsSet = new brh<Guid>(((ProjectDocument)uCEn()).qTzI());
+            var allWidgetsSet = new brh<Guid>(((ProjectDocument)uCEn()).AllMasterFolderIds);
             return removedWidgetsSet.Intersection(allWidgetsSet);
         }
 

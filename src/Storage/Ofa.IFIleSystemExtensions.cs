@@ -2,6 +2,7 @@ namespace Storage
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using FHt;
     using fraD;
     using UfB;

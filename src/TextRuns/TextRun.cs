@@ -36,7 +36,7 @@ namespace TextRuns
 		    }
 		}
 		
-		internal TextRun(TextShapes.TextShape a, yrSN.mrSe b = null)
+		internal TextRun(TextShapes.TextShape a, SvgImport.Attributes.SvgAttributeSet b = null)
 		{
 		    shape = a;
 		    if (b != null)
@@ -70,12 +70,12 @@ namespace TextRuns
 
 			if (Font != null)
 			{
-			    var offset = b.VcRf("offsetTop");
+			    var offset = b.GetValue("offsetTop");
 			    if(!String.IsNullOrWhiteSpace(offset))
 				Left = Left + (erSr.BrSy.wcRI(offset, erSr.BrSy.Unit.pt,
 					    Font.onwq()));
 			}
-			var gZzL = b.VcRf("fontColor");
+			var gZzL = b.GetValue("fontColor");
 			// Colour is stored only when the string parses, otherwise the run falls back to the
 			// shape fill.
 			if (gZzL != null)

@@ -84,7 +84,7 @@ namespace Usg
             IEnumerable<a9g.b9S> data = Quaratia.DocumentModel.Objects.RepeaterFunctions.LinkableDiagramObjectData(fGRC);
             // Each entry wraps one object-and-path pair with a 15 by 15 icon size and a spacing of
             // 10.
-            nGR8.jYUs(FHt.jHD.Select<a9g.b9S, a8b>(data, objAndPath => new a8b(objAndPath, (xrnm.wrnp)(15d, 15d), 10, ControlSize.RegularDoubleTall)));
+            nGR8.AddControlRange(FHt.jHD.Select<a9g.b9S, a8b>(data, objAndPath => new a8b(objAndPath, (xrnm.wrnp)(15d, 15d), 10, ControlSize.RegularDoubleTall)));
             var linkedBox = new kWb.uWV("Linked Diagram", false, false, (s2d.o23)null);
             linkedBox.Content = nGR8;
             linkedBox.UY3z(true);

@@ -41,7 +41,7 @@ namespace Uy2
 
 		public bool Vyp(string name)
 		{
-			return f1D<mIKp.QIK2>().rIlr(name);
+			return f1D<mIKp.QIK2>().ContainsKey(name);
 		}
 
 		public object byz(string name)

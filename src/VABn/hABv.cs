@@ -29,6 +29,11 @@ namespace VABn {
             IABw(star.KFcM(0));
             ComputeHandles(alpha);
         }
+        /// <summary>
+        /// Two-colour gradient: start at offset 0, end at offset 1, along the angle alpha.
+        /// </summary>
+        public hABv(GA5f star, fABu start, fABu end, double alpha) : this(star, alpha, new DAl5(0.0, start), new DAl5(1.0, end)) {
+        }
         public hABv(GA5f star, IEnumerable<DAl5> stops, IEnumerable<dAPE> eps) {
             kABm(stops);
             IABw(star.KFcM(0));

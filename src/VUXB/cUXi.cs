@@ -34,6 +34,22 @@ namespace VUXB
             return null;
         }
 
+        /// <summary>
+        /// Header cells are asked for only while hLlA holds, and this list has no header, so there
+        /// is none to give.
+        /// </summary>
+        protected override YOFg ELlM(double width, int index)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// With no header row the corner panels have nothing of their own to paint.
+        /// </summary>
+        protected override void cLlq(object sender, f1JK.i1Ju args)
+        {
+        }
+
         internal static bool v9lK()
         {
             return current == null;

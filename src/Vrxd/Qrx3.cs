@@ -10,7 +10,7 @@ using lrVk;
 using MathUtilities;
 using rrKG;
 using Trxu;
-using ShapeGeometry.ShapePath;
+using static ShapeGeometry.ShapePath;
 using vrSc;
 using vrx0;
 
@@ -897,7 +897,7 @@ namespace Vrxd
             return new List<Qrx3> { first, second };
         }
 
-        public override srvn xFQx()
+        public override PathSegment xFQx()
         {
             double x = WcOX.X - UcOB;
             double y = WcOX.Y - UcOB;
@@ -905,7 +905,7 @@ namespace Vrxd
             double diameter = UcOB * 2.0;
             double startAngle = MathExtensions.ToDegrees(dcOb);
             double sweepAngle = ycO0 ? -width : width;
-            return new brvS(x, y, diameter, diameter, startAngle, sweepAngle);
+            return new ArcSegment(x, y, diameter, diameter, startAngle, sweepAngle);
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace XKs {
             // Active only when either platform check passes and the editor meets the kSN
             // condition; repaint happens only on a real change.
             bool flag = (DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()) || DNa.wNu.HTDM(AppRuntime.AppHost.Services.yCtE()))
-                && jSk.DiagramModeExtMethods.BygM(editor.cMjt());
+                && jSk.DiagramModeExtMethods.Pan(editor.cMjt());
             if (this.Eyky() == flag)
                 return;
             this.SetActive(flag);

@@ -37,5 +37,22 @@ namespace XOFN
         {
             borderStyle = value;
         }
+
+        // Off until zOsc turns it on.
+        private bool allowDrop;
+
+        /// <summary>
+        /// Whether this control takes drops: its drag handlers refuse the drop (effect None) while
+        /// this is false.
+        /// </summary>
+        public bool bOsI()
+        {
+            return allowDrop;
+        }
+
+        public void zOsc(bool value)
+        {
+            allowDrop = value;
+        }
     }
 }

@@ -159,7 +159,7 @@ namespace XrSz
             }
 
             CyI5.CyIP edit = new CyI5.CyIP((IyyN.Byyg)xLuM(), selection, MasterTreeMapEditType.SetMode);
-            edit.YyI8(ObjectPersistanceContext.MasterMode.Normal);
+            edit.YyI8(Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal);
             MLSZ(new V15o.N15m<R1w1.D1wy>(edit));
         }
 
@@ -173,7 +173,7 @@ namespace XrSz
             }
 
             CyI5.CyIP edit = new CyI5.CyIP((IyyN.Byyg)xLuM(), selection, MasterTreeMapEditType.SetMode);
-            edit.YyI8(ObjectPersistanceContext.MasterMode.Background);
+            edit.YyI8(Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background);
             MLSZ(new V15o.N15m<R1w1.D1wy>(edit));
         }
 
@@ -187,7 +187,7 @@ namespace XrSz
             }
 
             CyI5.CyIP edit = new CyI5.CyIP((IyyN.Byyg)xLuM(), selection, MasterTreeMapEditType.SetMode);
-            edit.YyI8(ObjectPersistanceContext.MasterMode.CustomWidget);
+            edit.YyI8(Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget);
             MLSZ(new V15o.N15m<R1w1.D1wy>(edit));
         }
 
@@ -560,7 +560,7 @@ namespace XrSz
                 ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64980))
                 : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64392));
 
-            ObjectPersistanceContext.MasterMode mode = ObjectPersistanceContext.MasterMode.Normal;
+            Quaratia.Platform.ObjectPersistanceContext.MasterMode mode = Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal;
             bool first = true;
             bool sameMode = true;
 
@@ -589,9 +589,9 @@ namespace XrSz
 
             // A mode item is shown as checked only when all selected components have that mode.
             // With mixed modes none is checked, and with no components only Normal is.
-            yKE.gMC7().Info.SetValueSilently((object)(sameMode && mode == ObjectPersistanceContext.MasterMode.Normal));
-            yKE.IMCC().Info.SetValueSilently((object)(sameMode && mode == ObjectPersistanceContext.MasterMode.Background));
-            yKE.MMC6().Info.SetValueSilently((object)(sameMode && mode == ObjectPersistanceContext.MasterMode.CustomWidget));
+            yKE.gMC7().Info.SetValueSilently((object)(sameMode && mode == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal));
+            yKE.IMCC().Info.SetValueSilently((object)(sameMode && mode == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background));
+            yKE.MMC6().Info.SetValueSilently((object)(sameMode && mode == Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget));
 
             base.ALui();
         }

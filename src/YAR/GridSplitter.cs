@@ -91,8 +91,8 @@ namespace YAR
         public void DragDivider(object originalSender, QvZ.Sv4 e)
         {
             qAZ.GridSplitterDivider divider = (qAZ.GridSplitterDivider)originalSender;
-            global::Geometry.Vector2D vxqL = divider.GsDS(e.Location, true);
-            global::Geometry.Vector2D p = GsDS(divider.Location, true);
+            global::Geometry.Vector2D vxqL = divider.PointToHost(e.Location, true);
+            global::Geometry.Vector2D p = PointToHost(divider.Location, true);
             double num = (!Vertical) ? (vxqL.X - p.X) : (vxqL.Y - p.Y);
             int num2 = fnN.xn3.AsF1<int>(divider, Nom());
             e0V.k0l<GnV.JnP>.zxCr zxCr;

@@ -27,12 +27,12 @@ namespace YAWH
             bounds = global::Geometry.Rect.NaN;
         }
 
-        internal FMqW.HMq0 OAWT(global::Quaratia.Geometry.Vector2D point)
+        internal global::Geometry.QuadrantSweep OAWT(global::Quaratia.Geometry.Vector2D point)
         {
             global::Geometry.Rect box = wAWj();
             global::Quaratia.Geometry.Vector2D fromStart = dAWS - point, fromEnd = tAWu - point;
             // A point outside the endpoint box is reported with both flags true and no side test.
-            if (!box.Contains(point)) return new FMqW.HMq0(fromStart, fromEnd, true, true);
+            if (!box.Contains(point)) return new global::Geometry.QuadrantSweep(fromStart, fromEnd, true, true);
             CAed.aAet curve = bAWX;
             vAW9 nearest = wAW0(point, 1, 1, 1e-4);
             global::Quaratia.Geometry.Vector2D direction = curve.iFNH(UAWa);
@@ -44,7 +44,7 @@ namespace YAWH
             // A point exactly on the tangent line falls back to the endpoint ordering and vertical
             // position; isLeftToRight is set by wAWj, which runs first above.
             if (cross == 0) side = isLeftToRight ^ (point.Y < nearest.dAWS.Y);
-            return new FMqW.HMq0(fromStart, fromEnd, false, side);
+            return new global::Geometry.QuadrantSweep(fromStart, fromEnd, false, side);
         }
 
         internal global::Geometry.Rect wAWj()
@@ -166,13 +166,13 @@ namespace YAWH
         {
             global::Geometry.Rect firstBox = ((vAW9)first).wAWj(), secondBox = ((vAW9)second).wAWj();
             if (!firstBox.gA5P(secondBox)) return new vAW9[] { };
-            aAe1.rAey solver = new aAe1.rAey();
-            solver.gAe9 = ((vAW9)first).bAWX.FAee(); solver.WAeH = ((vAW9)second).bAWX.FAee();
-            solver.RAeE = new MV8j.aV89<double, double>(((vAW9)first).UAWa, ((vAW9)first).RAWk); solver.jAew = new MV8j.aV89<double, double>(((vAW9)second).UAWa, ((vAW9)second).RAWk);
-            global::Quaratia.Geometry.Vector2D parameters = solver.lAeq(precision);
-            // The solver result is accepted unless EA5q reports it; otherwise an empty pair means
-            // no crossing.
-            if (!parameters.IsZero) return PairAt(first, second, precision, parameters.X, parameters.Y);
+            global::CurveGeometry.CurveIntersector solver = new global::CurveGeometry.CurveIntersector();
+            solver.FirstCurve = ((vAW9)first).bAWX.FAee(); solver.SecondCurve = ((vAW9)second).bAWX.FAee();
+            solver.FirstRange = new MV8j.aV89<double, double>(((vAW9)first).UAWa, ((vAW9)first).RAWk); solver.SecondRange = new MV8j.aV89<double, double>(((vAW9)second).UAWa, ((vAW9)second).RAWk);
+            global::Quaratia.Geometry.Vector2D parameters = solver.FindIntersection(precision);
+            // FindIntersection gives NaN when the curves do not cross; any other result is a
+            // crossing.
+            if (!parameters.HasNaN) return PairAt(first, second, precision, parameters.X, parameters.Y);
             return new vAW9[] { };
         }
 

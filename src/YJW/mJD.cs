@@ -14,6 +14,9 @@ namespace YJW
         /// <summary>The blank text a note field editor starts from.</summary>
         public static readonly Y2a.I2u OTXF = Y2a.I2u.gv4y("");
 
+        /// <summary>The text style of a note field editor (build B's DefaultStyle, which is left unset there too).</summary>
+        public static readonly PxxW.gxxD lTX2;
+
         private string kind;
         private Guid ownerId;
         private Quaratia.Platform.AnnotationFieldFilter staticFields;

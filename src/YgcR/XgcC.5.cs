@@ -258,7 +258,7 @@ namespace YgcR
       TNS2 dialog;
       TreeNodeObjectEdit edit;
       nodes=eVaz.mVap.lVD1<TreeNodeObject>(nodes);
-      dialog=new TNS2(eIpl.DiagramObjectExtensions.GetNormalOrInstanceStyle(eVaz.mVap.Select<TreeNodeObject, ImageBox>(nodes, node=>node.Icon), ELQe.ULf1(86590), ObjectPersistanceContext.IxStyleState.Normal).IO2r());
+      dialog=new TNS2(eIpl.DiagramObjectExtensions.GetNormalOrInstanceStyle(eVaz.mVap.Select<TreeNodeObject, ImageBox>(nodes, node=>node.Icon), ELQe.ULf1(86590), Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal).IO2r());
       dialog.DNuA(nodes);
       // The icon edit is applied only when the dialog returns OK and KNuy() is true. Cancelling
       // leaves the nodes unchanged and adds nothing to undo.

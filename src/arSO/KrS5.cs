@@ -1053,16 +1053,16 @@ namespace arSO
      var solv = new nUj.BUw(bezier.fnDY.Minus(point.X), 0.00001);
      // Roots are sought slightly beyond [0,1] so that end points are found. With no root, the
      // nearer end in x is used, and only the first root counts.
-     solv.C2IZ(-0.0001, 1.0001);
+     solv.SetBounds(-0.0001, 1.0001);
      solv.t2Iz();
      double s;
-     if (!solv.e2Ia().Any())
+     if (!solv.GetRoots().Any())
      {
       s = Math.Abs(point.X - bezier.ucO7.X) < Math.Abs(point.X - bezier.UcOj.X) ? 0.0 : 1.0;
      }
      else
      {
-      s = solv.e2Ia().First();
+      s = solv.GetRoots().First();
      }
 
      var coordinates = bezier.hFQZ(s);

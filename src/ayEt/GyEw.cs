@@ -264,7 +264,7 @@ namespace ayEt
             this.text9 = (string)this.qOR6().rOZE(lLQ0.ELQe.ULf1(319392));
             // Older files carry no option entries, so below this version both options keep their
             // constructor defaults: the first off, the second on.
-            if (this.qOR6().mOSk().SOkZ() >= xIFu.xIFS.RIsI)
+            if (this.lOR4().Services >= xIFu.xIFS.RIsI)
             {
                 // bool.Parse throws on text that is not a boolean, so a damaged option entry stops
                 // the load here.

@@ -21,15 +21,15 @@ namespace dVH
 	        // Width is set to the widest pending item; Enumerable.Max throws when the list is
 	        // empty, so at least one item must be added before layout.
 	        base.Width = System.Linq.Enumerable.Max(System.Linq.Enumerable.Select<Qw3.kwG, System.Double>(this.items, item => item.Width));
-	        jYUs(this.items);
+	        AddControlRange(this.items);
 	        // Pending items are cleared after layout, so each call lays out only the items added
 	        // since the last one.
 	        this.items.Clear();
 	    }
 
-	    protected VVX.dVf AddItem(System.String text, System.Boolean isSelected, Quaratia.Client.WindowlessControls.SelectedType selectedType = Quaratia.Client.WindowlessControls.SelectedType.CheckBox, System.String hint = null)
+	    protected ContextMenuItems.CheckBoxMenuItem AddItem(System.String text, System.Boolean isSelected, Quaratia.Client.WindowlessControls.SelectedType selectedType = Quaratia.Client.WindowlessControls.SelectedType.CheckBox, System.String hint = null)
 	    {
-	        VVX.dVf item = new VVX.dVf(text, isSelected, B7o.O78.cq50().uqHr(), selectedType, hint);
+	        ContextMenuItems.CheckBoxMenuItem item = new ContextMenuItems.CheckBoxMenuItem(text, isSelected, B7o.O78.cq50().uqHr(), selectedType, hint);
 	        // Each item reports its change to the subclass handler, which decides how the
 	        // selection state is updated.
 	        item.eYmH(this.OnItemChanged);

@@ -17,7 +17,7 @@ namespace fOuV
         { }
 
         public WeakObjectReference(Guid id)
-            : base(id, ObjectPersistanceContext.ObjectReferenceType.Weak)
+            : base(id, Quaratia.Platform.ObjectPersistanceContext.ObjectReferenceType.Weak)
         { }
     }
 }

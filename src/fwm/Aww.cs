@@ -1,4 +1,3 @@
-using axf;
 using Cmd;
 using UxuM = global::Quaratia.SizeD;
 using gmu;
@@ -30,7 +29,7 @@ namespace fwm
         public override string ToString()
         {
             // The text always shows "<=", whatever Condition holds.
-            return $"{Name} <= {Pma.VsXa(Size.Width)}, {Pma.VsXa(Size.Height)}";
+            return $"{Name} <= {Pma.FormatDimension(Size.Width)}, {Pma.FormatDimension(Size.Height)}";
         }
     }
 }

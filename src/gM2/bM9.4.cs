@@ -375,7 +375,7 @@ namespace gM2
 
         private static void QyBE(Object sender, Object e)
         {
-            gL3.GLV.dh5k(ryBp(), ObjectPersistanceContext.IxStyleState.Normal, null);
+            gL3.GLV.dh5k(ryBp(), Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
         }
     }
 }

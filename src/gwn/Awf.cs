@@ -24,7 +24,7 @@ namespace gwn
             {
                 // 处理无法构造的View, 做Adaptive或Mobile版被破坏引起的问题。
                 foreach (var item in list.Where(child => !Exists(child, list)))
-                    item.psXu();
+                    item.ClearParentView();
 
                 // Second pass consumes the repaired views; anything still left stays out of the
                 // tree.
@@ -42,7 +42,7 @@ namespace gwn
         {
             // Removing each match before recursing means a view is placed at most once, so cycles
             // cannot recurse forever.
-            var pageItem = b.FirstOrDefault(view => ((zxCf)a).View.KsXq(view));
+            var pageItem = b.FirstOrDefault(view => ((zxCf)a).View.IsParentOf(view));
             while (pageItem != null)
             {
                 b.Remove(pageItem);
@@ -51,7 +51,7 @@ namespace gwn
                 ((zxCf)a).Add(child);
                 // The search restarts after each child because recursion has already removed that
                 // child's descendants from b.
-                pageItem = b.FirstOrDefault(view => ((zxCf)a).View.KsXq(view));
+                pageItem = b.FirstOrDefault(view => ((zxCf)a).View.IsParentOf(view));
             }
         }
 

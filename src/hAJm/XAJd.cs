@@ -4,12 +4,10 @@ using System.Linq;
 using Quaratia.Platform.Drawing;
 using eAZd;
 using cAJU = global::PathGeometry.PathSegment;
-using FMqW;
 using iA8Z;
 using PathGeometry.Intersections;
 using kVK3 = global::Geometry.Matrix;
 using oAJZ;
-using oAmG;
 using pA5n = global::Geometry.Rect;
 using Utilities.Numerics;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -147,12 +145,12 @@ namespace hAJm
 
             if (!g && (singular || c.IsParallel(d, 0.0001)))
             {
-                XAm3 line = new XAm3(a, a + c);
+                global::Geometry.Lines.Segment line = new global::Geometry.Lines.Segment(a, a + c);
                 line.Point = b;
                 // If b lies on the line through a within 0.0001, it is returned as the hit. Its
                 // parameter along c comes from Y when c is vertical and from X otherwise, and f is
                 // fixed at 0.
-                if (NumericExtensions.IsNear(line.uAme(), 0d, 0.0001))
+                if (NumericExtensions.IsNear(line.GetDistanceToSegment(), 0d, 0.0001))
                 {
                     double parameter;
                     if (NumericExtensions.IsZero(c.X, 1e-05))
@@ -408,16 +406,16 @@ namespace hAJm
                 ownParameter = 1d;
             }
 
-            XAm3 projection = new XAm3(target.mAJg, target.SAJr);
+            global::Geometry.Lines.Segment projection = new global::Geometry.Lines.Segment(target.mAJg, target.SAJr);
             projection.Point = point;
             // An endpoint farther than c from the target line gives no hit; only then is f set.
-            if (!(projection.uAme() < c))
+            if (!(projection.GetDistanceToSegment() < c))
             {
                 return null;
             }
 
             f = true;
-            dAPE projected = projection.OAmw();
+            dAPE projected = projection.GetProjection();
             double targetParameter = ((cAJU)b).GetDistance(projected);
 
             // In the reverse pass, the target entry comes first and its parameter is neither
@@ -508,9 +506,9 @@ namespace hAJm
             };
         }
 
-        internal override HMq0 RFNw(dAPE a)
+        internal override global::Geometry.QuadrantSweep RFNw(dAPE a)
         {
-            return new HMq0(this.mAJg - a, this.SAJr - a, true, true);
+            return new global::Geometry.QuadrantSweep(this.mAJg - a, this.SAJr - a, true, true);
         }
 
         public override AAfl.ShapePath.PathSegment cFNd()

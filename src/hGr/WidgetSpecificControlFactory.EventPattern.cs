@@ -269,7 +269,7 @@ namespace hGr
             nodes = nodes.AsList();
             // The dialog opens with the icon style the nodes share. If they differ, the Normal
             // state is used.
-            var dialog = new TreeNodeIconDialog(nodes.Select(node => node.Icon).GetCommonValue(Strings.TreeNodeIconStyleProperty, ObjectPersistanceContext.IxStyleState.Normal).GetValue());
+            var dialog = new TreeNodeIconDialog(nodes.Select(node => node.Icon).GetCommonValue(Strings.TreeNodeIconStyleProperty, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal).GetValue());
             dialog.SetNodes(nodes);
             // An edit is added only when the user confirms and the icon actually changed, so
             // cancelling or leaving it unchanged adds no undo step.

@@ -1,5 +1,5 @@
 using System;
-using tVXI = YVXy.tVXI;
+using tVXI = PackageAggregates.PackageAggregateException;
 namespace hIje
 {
     /// <summary>

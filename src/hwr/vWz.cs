@@ -84,7 +84,7 @@ namespace hwr
                         list2.Add(sizeToContent ? GridSizing.GridSize.Fit : GridSizing.GridSize.Proportional(1.0, TY6Y(), double.MaxValue));
                     }
                     CYrC(list2);
-                    jYUs(list);
+                    AddControlRange(list);
                     allButtons = list;
                 }
             }

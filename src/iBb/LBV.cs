@@ -1,9 +1,5 @@
 using Quaratia.Core;
-using Quaratia.Core.Editor;
-using Quaratia.CSharp;
-using Quaratia.DrawingInternals;
 using Quaratia.Platform;
-using Quaratia.Widgets.Engine;
 
 namespace iBb
 {

@@ -54,9 +54,9 @@ namespace l1FS {
 		/// and adds any missing ones, head special fields first and tail special fields last.
 		/// </summary>
 		public static void j1FK(List<SOPd.IOPt> columns, object fieldSet, IEnumerable<AnnotationTableSpecialField> headFields, IEnumerable<AnnotationTableSpecialField> tailFields, object owner) {
-			List<string> headSpecialFieldsList = eVaz.mVap.lVD1(eVaz.mVap.Select(headFields, dybB.kybi.Cyb3));
+			List<string> headSpecialFieldsList = eVaz.mVap.lVD1(eVaz.mVap.Select(headFields, AnnotationSectionExtensions.ToLocalizedString));
 			// A null tail list counts as no tail fields. A null head list gets no such check.
-			List<string> tailSpecialFieldsList = ((tailFields != null) ? eVaz.mVap.lVD1(eVaz.mVap.Select(tailFields, dybB.kybi.Cyb3)) : new List<string>());
+			List<string> tailSpecialFieldsList = ((tailFields != null) ? eVaz.mVap.lVD1(eVaz.mVap.Select(tailFields, AnnotationSectionExtensions.ToLocalizedString)) : new List<string>());
 			List<string> fields = new List<string>();
 			fields.AddRange(headSpecialFieldsList);
 			fields.AddRange(((RA9f.tA9Q)fieldSet).PA9J());
@@ -98,7 +98,7 @@ namespace l1FS {
 					entry.COZ3(lLQ0.ELQe.ULf1(313110), field.PropertyNameId.ToString());
 				} else {
 					entry.COZ3(lLQ0.ELQe.ULf1(313050), lLQ0.ELQe.ULf1(79572));
-					entry.COZ3(lLQ0.ELQe.ULf1(313146), dybB.kybi.GybE(dybB.kybi.UybY((string)item.nOPh())));
+					entry.COZ3(lLQ0.ELQe.ULf1(313146), AnnotationSectionExtensions.ToInvariantString(AnnotationSectionExtensions.ToAnnotationTableSpecialField((string)item.nOPh())));
 				}
 				entry.COZ3(lLQ0.ELQe.ULf1(289674), item.Selected.ToString());
 			}
@@ -113,7 +113,7 @@ namespace l1FS {
 					entry2.COZ3(lLQ0.ELQe.ULf1(313110), field2.PropertyNameId.ToString());
 				} else {
 					entry2.COZ3(lLQ0.ELQe.ULf1(313050), lLQ0.ELQe.ULf1(79572));
-					entry2.COZ3(lLQ0.ELQe.ULf1(313146), dybB.kybi.GybE(dybB.kybi.UybY((string)item2.nOPh())));
+					entry2.COZ3(lLQ0.ELQe.ULf1(313146), AnnotationSectionExtensions.ToInvariantString(AnnotationSectionExtensions.ToAnnotationTableSpecialField((string)item2.nOPh())));
 				}
 				entry2.COZ3(lLQ0.ELQe.ULf1(289674), item2.Selected.ToString());
 			}
@@ -177,7 +177,7 @@ namespace l1FS {
 						}
 					}
 				} else {
-					string item4 = dybB.kybi.Cyb3(dybB.kybi.aybG((string)item.rOZE(lLQ0.ELQe.ULf1(313146))));
+					string item4 = AnnotationSectionExtensions.ToLocalizedString(AnnotationSectionExtensions.ToAnnotationTableSpecialField_FastButBrittle((string)item.rOZE(lLQ0.ELQe.ULf1(313146))));
 					columns.Add(new SOPd.IOPt(FORD(), (object)item4, selected));
 				}
 			}

@@ -73,6 +73,15 @@ namespace lxqe
         }
 
         /// <summary>
+        /// True when other is the segment just before or just after this one in its path (build
+        /// B's twin is vrx0.CrxQ.ecGB).
+        /// </summary>
+        public bool nWTo(mxqK other)
+        {
+            return this.previous == other || this.next == other;
+        }
+
+        /// <summary>
         /// The drawing data of the segment. The base has none.
         /// </summary>
         public virtual rxAc.PathData.PathDataItem HCxc()

@@ -97,7 +97,7 @@ namespace mrVp
         /// <summary>
         /// Creates a MrVM representing the serialized transform chain applied to the rectangle
         /// </summary>
-        internal MrVM(DrxM.prxs rect, wrSV.XrSK serializedTransform) : this((zrxP.Erx4)rect)
+        internal MrVM(DrxM.prxs rect, SvgImport.Transforms.Transform serializedTransform) : this((zrxP.Erx4)rect)
         {
             #region Marker
             Lraj.eraw.uYtZJ6();
@@ -106,7 +106,7 @@ namespace mrVp
             // Each saved step is applied to the transform produced by the step before it, so steps
             // take effect in chain order; a null chain leaves the rectangle's own transform in
             // place.
-            for (wrSV.XrSK xtransform = serializedTransform; xtransform != null; xtransform = xtransform.WcRN)
+            for (SvgImport.Transforms.Transform xtransform = serializedTransform; xtransform != null; xtransform = xtransform.Parent)
             {
                 MrVM atTransform = CreateFromXTransform(xtransform);
                 // The state is copied into this instance instead of being replaced, because a
@@ -145,34 +145,34 @@ namespace mrVp
         #endregion Ctor
 
         #region Converter Operations
-        internal MrVM CreateFromXTransform(wrSV.XrSK hXTransform)
+        internal MrVM CreateFromXTransform(SvgImport.Transforms.Transform hXTransform)
         {
             #region Corner arm
             // Once a transform is held as four corners there is no native shape left to adjust, so
             // every later step maps each corner on its own.
             if (!Rnbg)
             {
-                MrVM mapped = new MrVM(FHt.jHD.T2ep<irxv.srxh>(FHt.jHD.Select<irxv.srxh, irxv.srxh>(converterEdgess, new kHp.VHP<irxv.srxh, irxv.srxh>(hXTransform.jFW7))));
+                MrVM mapped = new MrVM(FHt.jHD.T2ep<irxv.srxh>(FHt.jHD.Select<irxv.srxh, irxv.srxh>(converterEdgess, new kHp.VHP<irxv.srxh, irxv.srxh>(hXTransform.Apply))));
                 // The step's scale is multiplied onto the accumulated resolution so that later
                 // overlap tests invert the whole chain.
-                mapped.resolutionInSrc = hXTransform.ecRb * resolutionInSrc;
+                mapped.resolutionInSrc = hXTransform.LocalMatrix * resolutionInSrc;
                 return mapped;
             }
             #endregion Corner arm
 
             #region Transport arm
-            if (hXTransform is zrSS.crSn evhXTransform)
+            if (hXTransform is SvgImport.Translations.TranslateTransform evhXTransform)
             {
-                return new MrVM(lnbq.Translate(evhXTransform.WcRt));
+                return new MrVM(lnbq.Translate(evhXTransform.Offset));
             }
 
-            if (hXTransform is ErSh.YrSk evhXTransformGroup)
+            if (hXTransform is SvgImport.Rotations.RotateTransform evhXTransformGroup)
             {
                 // The rectangle is moved by how far its center shifts under the step's scale, and
                 // its rotation then gets the step's angle added.
-                DrxM.prxs srcRect = lnbq.pFWB() + (evhXTransformGroup.ecRb * lnbq.Center - lnbq.Center);
+                DrxM.prxs srcRect = lnbq.pFWB() + (evhXTransformGroup.LocalMatrix * lnbq.Center - lnbq.Center);
 
-                double angle = lnbq.Rotation + evhXTransformGroup.mcir;
+                double angle = lnbq.Rotation + evhXTransformGroup.Angle;
                 return new MrVM(qrxm.Irxp.fcGq(srcRect, angle));
             }
             #endregion Transport arm
@@ -180,9 +180,9 @@ namespace mrVp
             #region Align arm
             // This arm is taken only when the native transform passes HFWd; otherwise the step
             // falls through to the corner-mapping arms below.
-            if (hXTransform is OrSA.ErSg alignTransform && lnbq.HFWd())
+            if (hXTransform is SvgImport.Scaling.ScaleTransform alignTransform && lnbq.HFWd())
             {
-                irxv.srxh srcMargins = new irxv.srxh(lnbq.Center.X * alignTransform.fcRz.Width, lnbq.Center.Y * alignTransform.fcRz.Height);
+                irxv.srxh srcMargins = new irxv.srxh(lnbq.Center.X * alignTransform.Factors.Width, lnbq.Center.Y * alignTransform.Factors.Height);
                 bool horizontal = global::MathUtilities.MathExtensions.Is360Degrees(lnbq.Rotation);
                 xrnm.wrnp dstSize;
                 // In the second orientation that passes this test the scale factors are applied in
@@ -190,11 +190,11 @@ namespace mrVp
                 // scales width and which scales height.
                 if (horizontal || global::MathUtilities.MathExtensions.Is180Degrees(lnbq.Rotation))
                 {
-                    dstSize = new xrnm.wrnp(lnbq.Width * alignTransform.fcRz.Width, lnbq.Height * alignTransform.fcRz.Height);
+                    dstSize = new xrnm.wrnp(lnbq.Width * alignTransform.Factors.Width, lnbq.Height * alignTransform.Factors.Height);
                 }
                 else
                 {
-                    dstSize = new xrnm.wrnp(lnbq.Width * alignTransform.fcRz.Height, lnbq.Height * alignTransform.fcRz.Width);
+                    dstSize = new xrnm.wrnp(lnbq.Width * alignTransform.Factors.Height, lnbq.Height * alignTransform.Factors.Width);
                 }
                 DrxM.prxs srcRect = new DrxM.prxs(srcMargins - dstSize.zcIi() * 0.5, dstSize);
                 if (horizontal)
@@ -206,9 +206,9 @@ namespace mrVp
             #endregion Align arm
 
             #region Shear or initial arm
-            irxv.srxh transformed = hXTransform.jFW7(lnbq.OFWM());
-            irxv.srxh transformedSecond = hXTransform.jFW7(lnbq.lFWF());
-            irxv.srxh transformedFourth = hXTransform.jFW7(lnbq.GFWh());
+            irxv.srxh transformed = hXTransform.Apply(lnbq.OFWM());
+            irxv.srxh transformedSecond = hXTransform.Apply(lnbq.lFWF());
+            irxv.srxh transformedFourth = hXTransform.Apply(lnbq.GFWh());
             irxv.srxh s1 = transformedSecond - transformed;
             irxv.srxh s2 = transformedFourth - transformed;
             // If the mapped edges are perpendicular (dot product near zero), both have nonzero
@@ -225,9 +225,9 @@ namespace mrVp
             asxf.Rnbg = false;
             asxf.SetFirstCorner(transformed);
             asxf.SetSecondCorner(transformedSecond);
-            asxf.snbj(hXTransform.jFW7(lnbq.YFWe()));
+            asxf.snbj(hXTransform.Apply(lnbq.YFWe()));
             asxf.AnbO(transformedFourth);
-            asxf.resolutionInSrc = hXTransform.ecRb * resolutionInSrc;
+            asxf.resolutionInSrc = hXTransform.LocalMatrix * resolutionInSrc;
             return asxf;
             #endregion Shear or initial arm
         }

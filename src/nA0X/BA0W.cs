@@ -195,8 +195,8 @@ namespace nA0X {
         }
 
 
-        internal    System.Collections.Generic.List<gACS.iACZ> FindOffsetNodes(double a) {
-            System.Collections.Generic.List<gACS.iACZ> result = new System.Collections.Generic.List<gACS.iACZ>();
+        internal    System.Collections.Generic.List<EdgeOverlaps.EdgeOverlap> FindOffsetNodes(double a) {
+            System.Collections.Generic.List<EdgeOverlaps.EdgeOverlap> result = new System.Collections.Generic.List<EdgeOverlaps.EdgeOverlap>();
             // A curve with no offset side yields no nodes; the covered range and crossings are not
             // refreshed in that case.
             if (side == 0) {
@@ -235,10 +235,10 @@ listCopy[pair.First].Y));
                 for (int k = 0; k < inters.Count; k++) {
                     global::Quaratia.Geometry.Vector2D iPosition = inters[k];
                     if (!del2.Contains(k)) {
-                        result.Add(new gACS.iACZ() {
-                            mAC7 = this, dACD = this, XACC = HAef(iPosition.X, a), 
-                            DACR = iPosition.X, YAC6 = iPosition.Y, 
-                            sACJ = Quaratia.Platform.Drawing.OffsetNodeType.Junction
+                        result.Add(new EdgeOverlaps.EdgeOverlap() {
+                            Curve = this, OtherCurve = this, Point = HAef(iPosition.X, a), 
+                            Parameter = iPosition.X, OtherParameter = iPosition.Y, 
+                            NodeType = Quaratia.Platform.Drawing.OffsetNodeType.Junction
                         });
                     }
                     else inters1.Add(iPosition);
@@ -251,9 +251,9 @@ listCopy[pair.First].Y));
                 double lower;
                 double higher;
                 global::Utilities.Numerics.NumericExtensions.Order(pos.X, pos.Y, out lower, out higher);
-                result.Add(new gACS.iACZ() {
-                    mAC7 = this, dACD = this, XACC = HAef(pos.X, a), 
-                    DACR = pos.X, YAC6 = pos.Y, sACJ = (IsAnySpanClose(lower, higher, Math.Abs(a)) 
+                result.Add(new EdgeOverlaps.EdgeOverlap() {
+                    Curve = this, OtherCurve = this, Point = HAef(pos.X, a), 
+                    Parameter = pos.X, OtherParameter = pos.Y, NodeType = (IsAnySpanClose(lower, higher, Math.Abs(a)) 
                                                         ? Quaratia.Platform.Drawing.OffsetNodeType.NotActive 
                                                         : Quaratia.Platform.Drawing.OffsetNodeType.Flat) 
                 });
@@ -406,14 +406,14 @@ listCopy[pair.First].Y));
                         from += 0.001;
                         to -= 0.001;
                     }
-                    aAe1.rAey solver = new aAe1.rAey();
-                    solver.gAe9 = FAee();
-                    solver.WAeH = FAee();
-                    solver.RAeE = new MV8j.aV89<double, double>(from, piece.RAWk);
-                    solver.jAew = new MV8j.aV89<double, double>(other.UAWa, to);
-                    solver.kAe3 = a;
-                    solver.uAeG = a;
-                    System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> hits = solver.HAeM(0.0001, piece.XAWB(other));
+                    global::CurveGeometry.CurveIntersector solver = new global::CurveGeometry.CurveIntersector();
+                    solver.FirstCurve = FAee();
+                    solver.SecondCurve = FAee();
+                    solver.FirstRange = new MV8j.aV89<double, double>(from, piece.RAWk);
+                    solver.SecondRange = new MV8j.aV89<double, double>(other.UAWa, to);
+                    solver.FirstParameter = a;
+                    solver.SecondParameter = a;
+                    System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> hits = solver.FindIntersections(0.0001, piece.XAWB(other));
                     // Hits for which YA5F() holds are dropped.
                     result.AddRange(eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(eVaz.mVap.CVkx<global::Quaratia.Geometry.Vector2D>(hits, pair => !pair.HasNaN)));
                 }

@@ -615,19 +615,19 @@ namespace pdN
     /// A stored folder is used only when non-empty. Prototype and Library then fall back to their
     /// defaults; Specification and any other type fall back to the user's Personal folder.
     /// </summary>
-    public static string cs5(ObjectPersistanceContext.DesignDocumentType a)
+    public static string cs5(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType a)
     {
       switch (a)
       {
-        case ObjectPersistanceContext.DesignDocumentType.Prototype:
+        case Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Prototype:
           if (!string.IsNullOrEmpty(Yd3.OWl))
             return Yd3.OWl;
           return Yv1.DefaultPrototypePath;
-        case ObjectPersistanceContext.DesignDocumentType.Library:
+        case Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Library:
           if (!string.IsNullOrEmpty(Yd3.vWb))
             return Yd3.vWb;
           return Yv1.DefaultLibraryPath;
-        case ObjectPersistanceContext.DesignDocumentType.Specification:
+        case Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Specification:
           if (!string.IsNullOrEmpty(Yd3.yWo))
             return Yd3.yWo;
           return Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -640,17 +640,17 @@ namespace pdN
     /// Document types other than these three are ignored, so cs5 keeps returning the Personal
     /// folder for them.
     /// </summary>
-    public static void Kse(ObjectPersistanceContext.DesignDocumentType a, object b)
+    public static void Kse(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType a, object b)
     {
       switch (a)
       {
-        case ObjectPersistanceContext.DesignDocumentType.Prototype:
+        case Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Prototype:
           Yd3.OWl = (string) b;
           break;
-        case ObjectPersistanceContext.DesignDocumentType.Library:
+        case Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Library:
           Yd3.vWb = (string) b;
           break;
-        case ObjectPersistanceContext.DesignDocumentType.Specification:
+        case Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Specification:
           Yd3.yWo = (string) b;
           break;
       }

@@ -201,7 +201,7 @@ namespace pqj
 		private void OnClientPropertyUpdate(object a, global::System.EventArgs b)
 		{
 			oFv oFv = this.client.cCAx() as oFv;
-			bool flag = oFv != null && oFv.uCEn().sm03() == ObjectPersistanceContext.DesignDocumentType.WidgetLibrary;
+			bool flag = oFv != null && oFv.uCEn().sm03() == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary;
 			if (flag)
 			{
 				bool flag2 = oFv.u0xk() == null;

@@ -25,7 +25,6 @@ using iA8Z;
 using QMVN;
 using BAW8;
 using aAlF;
-using oAmG;
 
 namespace qAa1
 {
@@ -486,8 +485,8 @@ namespace qAa1
                             // filled one, so doubling the width below keeps the visible band the
                             // same.
                             mainEntity.StrokeAlignment = lineConnection.Bounds.Width > mainEntity.Bounds.Width
-                                ? StrokeAlignment.Outside
-                                : StrokeAlignment.Inside;
+                                ? StrokeAlignment.Outwards
+                                : StrokeAlignment.Inwards;
 
                             SetEffectStyle(handled, mainEntity, lineConnection);
 
@@ -617,11 +616,11 @@ namespace qAa1
 
             if (((nA8X)curve).vAJI)
             {
-                var segment = new XAm3(((nA8X)curve).mAJg, ((nA8X)curve).SAJr)
+                var segment = new global::Geometry.Lines.Segment(((nA8X)curve).mAJg, ((nA8X)curve).SAJr)
                 {
                     Point = p
                 };
-                return NumericExtensions.IsNear(segment.uAme(), extraOffset, 0.001);
+                return NumericExtensions.IsNear(segment.GetDistanceToSegment(), extraOffset, 0.001);
             }
 
             ((aAet)curve).EA0i();

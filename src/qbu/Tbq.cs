@@ -180,8 +180,8 @@ namespace qbu
 		/// </summary>
 		private void ApplyAlignment(object sender, EventArgs e)
 		{
-			GMQ7(_centerRadio.Selected ? PinAlignment.Middle : (_rightRadio.Selected ? PinAlignment.Far : PinAlignment.Near));
-			pMQd(_middleRadio.Selected ? PinAlignment.Middle : (_bottomRadio.Selected ? PinAlignment.Far : PinAlignment.Near));
+			GMQ7(_centerRadio.Selected ? PinAlignment.Center : (_rightRadio.Selected ? PinAlignment.Far : PinAlignment.Near));
+			pMQd(_middleRadio.Selected ? PinAlignment.Center : (_bottomRadio.Selected ? PinAlignment.Far : PinAlignment.Near));
 		}
 		/// <summary>
 		/// Plain backing-field accessors; they only store values and do not refresh the controls.

@@ -273,7 +273,7 @@ namespace qoX
         {
           // The package file is left open when the document is a widget library, and also when no
           // document is set.
-          if (this.g09R() != null && this.Q09P() != null && this.Q09P().sm03() != ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+          if (this.g09R() != null && this.Q09P() != null && this.Q09P().sm03() != Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
             this.g09R().Close();
         }
         catch (Exception)

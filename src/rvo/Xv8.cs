@@ -154,7 +154,7 @@ namespace rvo
                 MemoryManagement.MemoryCollector.ForceCollect();
             }
             this.optimizeTask = null;
-            this.D7NI().V7Nw();
+            this.D7NI().Ok();
         }
     }
 }

@@ -94,7 +94,7 @@ namespace sAKn
                 if (fontName.Contains(","))
                 {
                     string[] parts = fontName.Split(',');
-                    font.Family = EVXj.StringExtensions.VVXt(parts.Last());
+                    font.Family = EVXj.StringExtensions.Strip(parts.Last());
                     string[] faceParts = parts.First().Split('-');
                     // A face lookup is made only when the family offers faces to choose from.
                     if (faceParts.Length > 1 && eVaz.mVap.yV7Q<eAhI.tAhV>(font.HAQ1().UAos()))

@@ -1,6 +1,5 @@
 using E9l;
 using FRF;
-using KRZ;
 using KryN;
 using kHp;
 using mRL;

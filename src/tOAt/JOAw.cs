@@ -18,6 +18,11 @@ namespace tOAt
 
     public class JOAw : eOOe
     {
+        /// <summary>A horizontal slider: the track and its fill run along the width.</summary>
+        public JOAw(EOAm.MOAd thumb) : base(false, thumb)
+        {
+        }
+
         public override void OnPaint(i1Ju e)
         {
             PAk1 graphics = e.a1Jl();

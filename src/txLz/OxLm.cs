@@ -24,7 +24,7 @@ namespace txLz
 
 		private DeviceContext bitmapContext;
 
-		private static readonly KlI.Ulg<OxLm, OxLm.CachedBitmap> bitmapCache;
+		private static readonly KlI.Ulg<OxLm, OxLm.CachedBitmap> bitmapCache = new KlI.Ulg<OxLm, OxLm.CachedBitmap>();
 
 		private Bitmap renderBitmap;
 
@@ -87,7 +87,7 @@ namespace txLz
 			OxLm.bitmapCache.Clear();
 		}
 
-		public long oCxW()
+		public long GetDataLength()
 		{
 			return this.fileSize;
 		}
@@ -112,7 +112,7 @@ namespace txLz
 			}
 		}
 
-		public double iCx0()
+		public double GetScaleFactor()
 		{
 			return this.dpi;
 		}
@@ -131,7 +131,7 @@ namespace txLz
 		{
 			// Ratio of the image resolution to 96 DPI, never below 1; e.g. 300 DPI gives 3.125, 72
 			// DPI gives 1.0.
-			return Math.Max(1.0, this.iCx0() / 96.0);
+			return Math.Max(1.0, this.GetScaleFactor() / 96.0);
 		}
 
 		public OxLm(global::Quaratia.SizeD size, DeviceContext deviceContext = null)
@@ -462,12 +462,12 @@ namespace txLz
 			}
 		}
 
-		public bool ACxw()
+		public bool GetIsAnimated()
 		{
 			return true;
 		}
 
-		public AxImageFormat rCxX()
+		public AxImageFormat GetFormat()
 		{
 			if (this.decoder == null)
 			{
@@ -496,7 +496,7 @@ namespace txLz
 			return AxImageFormat.Unsupported;
 		}
 
-		public long LCxB()
+		public long GetRevision()
 		{
 			return this.cost;
 		}
@@ -506,17 +506,31 @@ namespace txLz
 			this.cost = value;
 		}
 
-		public void pCxr(Stream stream, AxImageFormat format, bool leaveOpen = false)
+		public void Save(Stream stream, AxImageFormat format, bool leaveOpen = false)
 		{
 			this.Save(stream, format, null);
 		}
 
-		public Stream HCxg(AxImageFormat format, bool leaveOpen = false)
+		public Stream GetStream(AxImageFormat format, bool leaveOpen = false)
 		{
 			Stream stream = AppRuntime.AppHost.Services.WClT();
 			this.Save(stream, format, null);
 			stream.Seek(0L, SeekOrigin.Begin);
 			return stream;
+		}
+
+		/// <summary>
+		/// The colour of the pixel at the location, read from the decoded frame (in the scaled copy
+		/// when the image is wider than 4096) or from the WIC bitmap, in premultiplied BGRA.
+		/// </summary>
+		public nxAg.NxAU Render(global::Geometry.Vector2D location)
+		{
+			using (this.OpenSource(out BitmapSource frame, out double scale))
+			{
+				int[] pixel = new int[1];
+				frame.CopyPixels(new RawBox((int)(location.X * scale), (int)(location.Y * scale), 1, 1), pixel);
+				return nxAg.NxAU.Um7f(pixel[0]);
+			}
 		}
 
 		public Stream WBa1(float quality)
@@ -555,7 +569,7 @@ namespace txLz
 		{
 			// When the requested format matches the loaded container, or SVG is requested, the
 			// original bytes are copied and no re-encoding takes place, so quality is ignored.
-			if (this.sourceStream != null && (this.rCxX() == format || format == AxImageFormat.Svg))
+			if (this.sourceStream != null && (this.GetFormat() == format || format == AxImageFormat.Svg))
 			{
 				KVB.pVo.dT37(this.sourceStream, stream);
 				return;
@@ -622,7 +636,7 @@ namespace txLz
 								// The frame is always written at 96 DPI with the logical image
 								// size, whatever the source resolution was.
 								SharpDX.WIC.ImageParameters parameters = new SharpDX.WIC.ImageParameters(txLv.FxL2.GBxr, 96f, 96f, 0f, 0f, (int)this.imageSize.Width, (int)this.imageSize.Height);
-								imageEncoder.WriteFrame(this.GetRenderBitmap(), bitmapFrameEncode, ref parameters);
+								imageEncoder.WriteFrame(this.GetRenderBitmap(), bitmapFrameEncode, parameters);
 							}
 							bitmapFrameEncode.Commit();
 							bitmapEncoder.Commit();

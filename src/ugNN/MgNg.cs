@@ -570,6 +570,8 @@ namespace ugNN
         {
             private readonly string text;
 
+            public aV1T(string text) { this.text = text; }
+
             public string bV1j() { return this.text; }
         }
 

@@ -120,7 +120,7 @@ namespace uhi
 
     private void OnCloseRequested(object sender, EventArgs e)
     {
-      D7NI().V7Nw();
+      D7NI().Ok();
     }
 
     private void UpdateButtons()
@@ -203,7 +203,7 @@ namespace uhi
 
     private void OnCancelClick(object sender, H55 e)
     {
-      D7NI().d7NW();
+      D7NI().Cancel();
     }
   }
 }

@@ -212,16 +212,16 @@ namespace O1GB
         {
             // The list is passed through mVap.DVkI before the count checks, so the empty and
             // single-edit tests see that result rather than the caller's raw sequence.
-            edits = v1Gq.mVap.DVkI<D1wy>(edits);
+            edits = eVaz.mVap.DVkI<D1wy>(edits);
             // No edits gives null rather than an empty group, and one edit is returned as-is
             // without wrapping, so callers must handle a null result.
-            if (v1Gq.mVap.IsEmpty(edits))
+            if (eVaz.mVap.IsEmpty(edits))
             {
                 return null;
             }
-            else if (v1Gq.mVap.fV6D(edits))
+            else if (eVaz.mVap.CV7d<D1wy>(edits))
             {
-                return v1Gq.mVap.First<D1wy>(edits);
+                return eVaz.mVap.First<D1wy>(edits);
             }
 
             return new v1Gq.CompositeEdit(edits);

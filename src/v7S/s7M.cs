@@ -133,14 +133,14 @@ namespace v7S
 			}
 		}
 
-		protected ObjectPersistanceContext.DesignDocumentType ezI()
+		protected Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType ezI()
 		{
 			if (Client != null && Client.rCA5() != null)
 			{
 				return Client.rCA5().sm03();
 			}
 			// With no client or no document yet, the pane behaves as for a standard document.
-			return ObjectPersistanceContext.DesignDocumentType.Standard;
+			return Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard;
 		}
 
 		public void mCP8(EventHandler handler)

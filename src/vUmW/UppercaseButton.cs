@@ -1,12 +1,9 @@
 using System;
 using System.Windows.Forms;
 
-using AxDrawingHelper;
 using Quaratia.Platform;
 
-using FPRPC;
 using Quaratia;
-using Quaratia.Functions;
 using nUd5;
 
 namespace vUmW

@@ -3,7 +3,7 @@ namespace vVu
 	public class nV6: dVH.OVU
 	{
 	    // Fields
-	    private readonly TwoWayCollections.TwoWayDictionary<VVX.dVf, Quaratia.Platform.AnnotationFieldFilter> filterItems;
+	    private readonly TwoWayCollections.TwoWayDictionary<ContextMenuItems.CheckBoxMenuItem, Quaratia.Platform.AnnotationFieldFilter> filterItems;
 	    private Quaratia.Platform.AnnotationFieldFilter filter;
 
 	    // Properties
@@ -22,14 +22,14 @@ namespace vVu
 	    {
 	        Lraj.eraw.uYtZJ6();
 	        this.SetFilter(filter);
-	        TwoWayCollections.TwoWayDictionary<VVX.dVf, Quaratia.Platform.AnnotationFieldFilter> items = new TwoWayCollections.TwoWayDictionary<VVX.dVf, Quaratia.Platform.AnnotationFieldFilter>();
+	        TwoWayCollections.TwoWayDictionary<ContextMenuItems.CheckBoxMenuItem, Quaratia.Platform.AnnotationFieldFilter> items = new TwoWayCollections.TwoWayDictionary<ContextMenuItems.CheckBoxMenuItem, Quaratia.Platform.AnnotationFieldFilter>();
 	        // The initial checked states come from the filter passed in, so the menu opens
 	        // matching the current setting.
-	        VVX.dVf textItem = base.AddItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33160)), l50.i5Q.Text(this.TDO()), Quaratia.Client.WindowlessControls.SelectedType.AltText, DfF.nf1.i2JE(fraD.xraI.qESJ(33202)));
+	        ContextMenuItems.CheckBoxMenuItem textItem = base.AddItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33160)), l50.i5Q.Text(this.TDO()), Quaratia.Client.WindowlessControls.SelectedType.AltText, DfF.nf1.i2JE(fraD.xraI.qESJ(33202)));
 	        items[textItem] = Quaratia.Platform.AnnotationFieldFilter.Text;
-	        VVX.dVf interactionItem = base.AddItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33244)), l50.i5Q.Ix(this.TDO()), Quaratia.Client.WindowlessControls.SelectedType.AltText, DfF.nf1.i2JE(fraD.xraI.qESJ(33288)));
+	        ContextMenuItems.CheckBoxMenuItem interactionItem = base.AddItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33244)), l50.i5Q.Ix(this.TDO()), Quaratia.Client.WindowlessControls.SelectedType.AltText, DfF.nf1.i2JE(fraD.xraI.qESJ(33288)));
 	        items[interactionItem] = Quaratia.Platform.AnnotationFieldFilter.Ix;
-	        VVX.dVf bothItem = base.AddItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33332)), l50.i5Q.Both(this.TDO()), Quaratia.Client.WindowlessControls.SelectedType.AltText, DfF.nf1.i2JE(fraD.xraI.qESJ(33360)));
+	        ContextMenuItems.CheckBoxMenuItem bothItem = base.AddItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33332)), l50.i5Q.Both(this.TDO()), Quaratia.Client.WindowlessControls.SelectedType.AltText, DfF.nf1.i2JE(fraD.xraI.qESJ(33360)));
 	        items[bothItem] = Quaratia.Platform.AnnotationFieldFilter.Both;
 	        // The item-to-filter map is assigned only after every item is added, and RefreshItems
 	        // looks up each key in it.
@@ -51,7 +51,7 @@ namespace vVu
 
 	    protected override void OnItemChanged(object sender, P57.H55 e)
 	    {
-	        VVX.dVf item = (VVX.dVf) sender;
+	        ContextMenuItems.CheckBoxMenuItem item = (ContextMenuItems.CheckBoxMenuItem) sender;
 	        Quaratia.Platform.AnnotationFieldFilter value = this.filterItems[item];
 	        // XOR toggles the flag of the clicked item, so a second click on the same item turns
 	        // it off again.

@@ -3,7 +3,6 @@ using Quaratia.Constants;
 using qreK;
 using Trex;
 using Trru;
-using CiA;
 using Quaratia.Platform;
 
 namespace vrr2
@@ -80,7 +79,7 @@ namespace vrr2
         return true;
       }
 
-      return yig.Ignore(((GreV<BoolOverride>)prop).Value);
+      return StyleProperties.PropertyKeyExtensions.Ignore(((GreV<BoolOverride>)prop).Value);
     }
 
     public static bool en54(this object a)

@@ -18,6 +18,9 @@ namespace xIFu
 
         public static readonly TV0l uIsg = new TV0l(4, 7, 0, 0);
 
+        /// <summary>From this version a stored text set also holds its two options (build C's lN7.wTbG).</summary>
+        public static readonly TV0l RIsI = new TV0l(6, 0, 0, 0);
+
         public static readonly TV0l LIsH = new TV0l(8, 0, 0, 0);
 
         private static readonly TV0l compatibleVersion = new TV0l(8, 0, 5, 0);

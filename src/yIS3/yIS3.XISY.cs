@@ -146,7 +146,7 @@ namespace yIS3
             /// </summary>
             internal void WriteMoveOptions()
             {
-                IDictionary<string, eLxi.mLxb> options = moveInfo.f1Ub();
+                IDictionary<string, eLxi.mLxb> options = moveInfo.GetBoundaryExpressions();
 
                 if (!eVaz.mVap.WV67(options))
                 {
@@ -160,11 +160,11 @@ namespace yIS3
                     }
                 }
 
-                // The S1Ud entry is written only when S1Ud is non-null.
-                if (moveInfo.S1Ud != null)
+                // The BoundaryCondition entry is written only when it is non-null.
+                if (moveInfo.BoundaryCondition != null)
                 {
                     writer.vLDT(lLQ0.ELQe.ULf1(368870), false);
-                    XISY.yIuz(moveInfo.S1Ud, writer, hrc);
+                    XISY.yIuz(moveInfo.BoundaryCondition, writer, hrc);
                 }
             }
         }
@@ -339,7 +339,7 @@ namespace yIS3
 
             internal void hrf(ExpandCollapseTreeInfo x)
             {
-                XISY.eIum(x, writer, hrc);
+                XISY.WriteExpandCollapseTreeInfo(x, writer, hrc);
             }
         }
 

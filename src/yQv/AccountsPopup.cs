@@ -578,7 +578,7 @@ namespace yQv
             gLc.Hide();
 
             Ev1.Gvc loginDialog = new Ev1.Gvc();
-            loginDialog.D7NI().G70b(Quaratia.Platform.StartupLocationMode.CenterOwner);
+            loginDialog.D7NI().StartupLocation = Quaratia.Platform.StartupLocationMode.CenterOwner;
             loginDialog.J7Nn();
         }
 

@@ -343,7 +343,7 @@ public partial struct PathAdjuster
     {
         var len = list.Count;
         var res = new PathAdjuster[len];
-        var last = list[^1];
+        var last = list[len - 1];
         for (var i = len - 1; i >= 0; i--)
         {
             var elem = list[len - i - 1];
@@ -360,7 +360,7 @@ public partial struct PathAdjuster
     /// </summary>
     public static void MoveLastWithHigherExistingAsFirst(List<PathAdjuster> list)
     {
-        var last = list[^1];
+        var last = list[list.Count - 1];
         list.RemoveAt(list.Count - 1);
         last.HigherSegmentExists = false;
         list.Add(last);

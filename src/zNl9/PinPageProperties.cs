@@ -205,10 +205,10 @@ namespace zNl9 {
         }
 
         private void PinPage_RadioButton_MouseDown(object? a, EventArgs b) {
-            // Each group is read as Center/Max if that button is selected and Min otherwise, so
-            // Left and Top map to PinAlignment.Min.
-            PinPageHorizontalAlignment = PinPageMiddleRadioButton.Selected ? PinAlignment.Center : PinPageRightRadioButton.Selected ? PinAlignment.Max : PinAlignment.Min;
-            PinPageVerticalAlignment = PinPageCenterRadioButton.Selected ? PinAlignment.Center : PinPageBottomRadioButton.Selected ? PinAlignment.Max : PinAlignment.Min;
+            // Each group is read as Center/Far if that button is selected and Near otherwise, so
+            // Left and Top map to PinAlignment.Near.
+            PinPageHorizontalAlignment = PinPageMiddleRadioButton.Selected ? PinAlignment.Center : PinPageRightRadioButton.Selected ? PinAlignment.Far : PinAlignment.Near;
+            PinPageVerticalAlignment = PinPageCenterRadioButton.Selected ? PinAlignment.Center : PinPageBottomRadioButton.Selected ? PinAlignment.Far : PinAlignment.Near;
         }
 
         public PinAlignment PinPageHorizontalAlignment { get => _pinPageHorAlignment; set { _pinPageHorAlignment = value; } }

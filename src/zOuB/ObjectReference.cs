@@ -19,7 +19,7 @@ namespace zOuB
     public abstract class ObjectReference : RO6A
     {
         readonly Guid id;
-        readonly ObjectPersistanceContext.ObjectReferenceType type;
+        readonly Quaratia.Platform.ObjectPersistanceContext.ObjectReferenceType type;
 
         Blob blob;
         Guid pkgId;

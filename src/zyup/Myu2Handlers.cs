@@ -41,7 +41,7 @@ namespace zyup
             if (d)
                 bounds = pA5n.NaN;
             ((HtmlOutputGenerator) b).StyleWriter
-                .Cy0y(id, bounds, rotation, 1.0, ((HtmlOutputGenerator) b).StateSetId, ObjectPersistanceContext.IxStyleState.Normal, null);
+                .Cy0y(id, bounds, rotation, 1.0, ((HtmlOutputGenerator) b).StateSetId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
         }
         
         public static void pyKF(this object a, object b)

@@ -137,9 +137,9 @@ namespace Dast.Effects
             // The offset is turned into a corner position, its angle is reduced by the converted
             // rotation, and it is turned back into x and y.
             var cornerPosition = Offset.ToPolar();
-            cornerPosition.WA5t(cornerPosition.EA5w() -
-                                global::Utilities.Numerics.NumericExtensions.ToRadians(rotation));
-            var offsetPos = cornerPosition.PA5G();
+            cornerPosition.Phi = cornerPosition.Phi -
+                                global::Utilities.Numerics.NumericExtensions.ToRadians(rotation);
+            var offsetPos = cornerPosition.ToVector();
             return Copy(offsetX: offsetPos.X,
                         offsetY: offsetPos.Y);
         }

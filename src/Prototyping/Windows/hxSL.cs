@@ -1,8 +1,8 @@
 using Quaratia.Win32Wrapper;
 
-using IxS6;
+using NativeErrors;
 
 namespace Prototyping.Windows
 {
-	public delegate void WindowExceptionHandler(wxSZ windowException);
+	public delegate void WindowExceptionHandler(WindowProcException windowException);
 }

@@ -147,7 +147,7 @@ namespace Quaratia.Collections
         public override string ToString()
         {
             var type = GetType();
-            return type.Name + "{" + this.ToText(false);
+            return type.Name + "{" + FHt.jHD.F21b(this, false);
         }
 
         private bool IsContained(T item)

@@ -137,5 +137,13 @@ namespace Quaratia.Platform
 		/// OpenArrow
 		/// </summary>
 		OpenArrow,
+		/// <summary>
+		/// Stealth
+		/// </summary>
+		Stealth,
+		/// <summary>
+		/// Bar
+		/// </summary>
+		Bar,
 	}
 }

@@ -391,7 +391,7 @@ namespace Quaratia.WidgetLibManager
                     // is not WidgetLibrary. Otherwise the package is left open.
                     if (DocPackage != null
                         && RepeaterWidgetSet != null
-                        && RepeaterWidgetSet.anOM() != ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+                        && RepeaterWidgetSet.anOM() != Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
                     {
                         DocPackage.Close();
                     }

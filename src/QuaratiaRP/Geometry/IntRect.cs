@@ -10,6 +10,14 @@ namespace QuaratiaRP.Geometry
         public int Right;
         public int Bottom;
 
+        public IntRect(int left, int top, int right, int bottom)
+        {
+            Left = left;
+            Top = top;
+            Right = right;
+            Bottom = bottom;
+        }
+
         public bool Equals(IntRect a)
         {
             return Left == a.Left && Right == a.Right && Top == a.Top && Bottom == a.Bottom;

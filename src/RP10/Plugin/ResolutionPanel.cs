@@ -149,9 +149,9 @@ public class ResolutionPanel : lNUB
     /// </summary>
     private void OnConfirm(object sender, EventArgs e)
     {
-        // The alternate radio maps to Content and anything else, including neither radio being
-        // selected, falls back to Border.
-        BoxModel = boxModelAlternateRadio.Selected ? BoxModel.Content : BoxModel.Border;
+        // The alternate radio maps to Pre7 and anything else, including neither radio being
+        // selected, falls back to BorderBox.
+        BoxModel = boxModelAlternateRadio.Selected ? Quaratia.Platform.BoxModel.Pre7 : Quaratia.Platform.BoxModel.BorderBox;
         // Fixed choices are checked first, so the spinner value is used only when none of the 72,
         // 96 or 120 radios is selected.
         if (resolution72Radio.Selected)

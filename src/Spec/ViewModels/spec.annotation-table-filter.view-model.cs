@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AIVB;
 using aAHd;
 using cOam;
-using dybB;
 using ValueModel;
 using l1FS;
 using lLQ0;
@@ -427,7 +426,7 @@ namespace Spec.ViewModels
                 {
                     var name = (string)filters[i + 1];
                     // An empty name is kept as an empty string rather than looked up.
-                    field = name == "" ? name : kybi.Cyb3(kybi.aybG(name));
+                    field = name == "" ? name : AnnotationSectionExtensions.ToLocalizedString(AnnotationSectionExtensions.ToAnnotationTableSpecialField_FastButBrittle(name));
                 }
 
                 var comparer = (FilterComparitor)(int)filters[i + 2];

@@ -145,7 +145,7 @@ namespace MelsaVan.UI.Commands
 			if (projectNodes.Count > 0)
 			{
 				MasterTreeEditCommand command = new MasterTreeEditCommand((MastersTree)this.TreeModel, projectNodes, MasterTreeMapEditType.SetMode);
-				command.SetMasterMode(ObjectPersistanceContext.MasterMode.Normal);
+				command.SetMasterMode(global::Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal);
 				ExecuteCommand(new CommandEnvelope<ITreeCommand>(command));
 			}
 		}
@@ -156,7 +156,7 @@ namespace MelsaVan.UI.Commands
 			if (projectNodes.Count > 0)
 			{
 				MasterTreeEditCommand command = new MasterTreeEditCommand((MastersTree)this.TreeModel, projectNodes, MasterTreeMapEditType.SetMode);
-				command.SetMasterMode(ObjectPersistanceContext.MasterMode.Background);
+				command.SetMasterMode(global::Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background);
 				ExecuteCommand(new CommandEnvelope<ITreeCommand>(command));
 			}
 		}
@@ -167,7 +167,7 @@ namespace MelsaVan.UI.Commands
 			if (projectNodes.Count > 0)
 			{
 				MasterTreeEditCommand command = new MasterTreeEditCommand((MastersTree)this.TreeModel, projectNodes, MasterTreeMapEditType.SetMode);
-				command.SetMasterMode(ObjectPersistanceContext.MasterMode.CustomWidget);
+				command.SetMasterMode(global::Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget);
 				ExecuteCommand(new CommandEnvelope<ITreeCommand>(command));
 			}
 		}

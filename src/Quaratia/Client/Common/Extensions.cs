@@ -1,8 +1,6 @@
 namespace Quaratia.Client.Common
 {
 	using Quaratia.Client.Common.Team;
-	using Sketches;
-	using Translation;
 
 	public static class Extensions
 	{

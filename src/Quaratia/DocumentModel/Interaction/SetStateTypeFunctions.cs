@@ -8,10 +8,10 @@ namespace Quaratia.DocumentModel.Interaction
         {
             switch (t)
             {
-                case SetStateType.State: return Translations.Translate(lLQ0.ELQe.ULf1(93104));
-                case SetStateType.Variable: return Translations.Translate(lLQ0.ELQe.ULf1(93084));
-                case SetStateType.PanelState: return Translations.Translate(lLQ0.ELQe.ULf1(89310));
-                case SetStateType.Expression: return Translations.Translate(lLQ0.ELQe.ULf1(356564));
+                case SetStateType.State: return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(93104));
+                case SetStateType.Variable: return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(93084));
+                case SetStateType.PanelState: return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89310));
+                case SetStateType.Expression: return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(356564));
             }
             // Values not handled by the switch give an empty caption rather than an exception.
             return "";

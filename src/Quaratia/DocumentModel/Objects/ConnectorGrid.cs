@@ -55,6 +55,17 @@ public partial class ConnectorGrid
 		public int EndLine;
 
 		public Guid ObjectId;
+
+		public VEdge(Platform.Position side, double x, double start, double end, Guid objectId)
+		{
+			// As in HEdge, StartLine and EndLine start at zero.
+			this = default(VEdge);
+			Side = side;
+			X = x;
+			Start = start;
+			End = end;
+			ObjectId = objectId;
+		}
 	}
 
 	public class VLine
@@ -388,7 +399,7 @@ public partial class ConnectorGrid
 		{
 			var grid = connectorGrid.CreatePathGrid(item);
 			// A duplicate query Id overwrites the earlier path.
-			dictionary[item.Id] = grid.iykT(item).ToList();
+			dictionary[item.Id] = grid.FindPath(item).ToList();
 		}
 		return dictionary;
 	}

@@ -230,7 +230,7 @@ namespace Quaratia.Generation.RPXml7x
 
         private static void SerializePlaceholder(IXmlSerializer xmlSerializer, PlainTextObject textObject)
         {
-            var hintStyle = Sequences.FirstOrDefault<StyleMap>(textObject.GetStyles(ObjectPersistanceContext.IxStyleState.Hint));
+            var hintStyle = Sequences.FirstOrDefault<StyleMap>(textObject.GetStyles(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Hint));
 
             // The placeholder is written only when the object supports hints and has either
             // placeholder text or a non-empty hint style. In the second case the text written may

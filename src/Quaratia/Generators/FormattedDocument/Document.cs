@@ -7,7 +7,7 @@ namespace Quaratia.Generators.FormattedDocument
     /// <summary>
     /// Top-level container holding sections in the order they were added.
     /// </summary>
-    public class Document : BlockSpan
+    public class Document : Block
     {
         private readonly List<Section> _sections;
 

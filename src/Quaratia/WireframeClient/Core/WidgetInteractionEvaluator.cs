@@ -260,7 +260,7 @@ namespace Quaratia.WireframeClient.Core
                                     // the node itself.
                                     r = (r as TreeNodeObject).VectorShape;
                                 }
-                                r.ApplyWidgetStyle(ObjectPersistanceContext.IxStyleState.Disabled, true, false);
+                                r.ApplyWidgetStyle(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Disabled, true, false);
                             }
                         }
                     }

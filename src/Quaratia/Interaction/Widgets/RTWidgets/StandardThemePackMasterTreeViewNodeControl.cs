@@ -55,11 +55,11 @@ namespace Quaratia.Interaction.Widgets.RTWidgets
             {
                 switch (((MasterItem)Item).GetMasterMode())
                 {
-                case ObjectPersistanceContext.MasterMode.Normal:
+                case Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal:
                     return LocalizedStrings.Get(StringTable.Get(64526));
-                case ObjectPersistanceContext.MasterMode.Background:
+                case Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background:
                     return LocalizedStrings.Get(StringTable.Get(64558));
-                case ObjectPersistanceContext.MasterMode.CustomWidget:
+                case Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget:
                     return LocalizedStrings.Get(StringTable.Get(64634));
                 }
                 return null;

@@ -403,7 +403,7 @@ namespace Quaratia.Src.UI.Main
 
 		private static void styleEditorToolStripMenuItem_Click(object Sender, object e)
 		{
-			StyleEditor.Show(EditActionsBase.RecentProject, ObjectPersistanceContext.IxStyleState.Normal, null);
+			StyleEditor.Show(EditActionsBase.RecentProject, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
 		}
 	}
 }
