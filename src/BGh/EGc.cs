@@ -6,12 +6,8 @@ using hGr;
 using BmV;
 using YJv;
 using Quaratia.DocumentModel.Objects;
-using VHg8;
-using vJw;
-using WSt;
 using Gxd9;
 using GnV;
-using CSi;
 using rJw;
 
 namespace BGh

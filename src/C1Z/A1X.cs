@@ -13,12 +13,12 @@ namespace C1Z
 
 		public bool N1u()
 		{
-			return f1D<kOSb.MasterBlobLink>().WOSB();
+			return f1D<kOSb.MasterBlobLink>().SpansToNonMasterOffPageWidgets();
 		}
 
 		public RPMasterMode m1l()
 		{
-			return this.ToMasterMode(f1D<kOSb.MasterBlobLink>().LOSY());
+			return this.ToMasterMode(f1D<kOSb.MasterBlobLink>().GetMasterMode());
 		}
 
 		/// <summary>

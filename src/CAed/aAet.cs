@@ -288,6 +288,25 @@ namespace CAed
 		}
 
 		/// <summary>
+		/// A straight line: both control points sit on the end points.
+		/// </summary>
+		public aAet(dAPE start, dAPE end, int layerId = 0) : this(start, start, end, end, layerId)
+		{
+			vAJI = true;
+		}
+
+		/// <summary>
+		/// The segment from one path point to the next: from's out handle (ConnectorStart) and to's
+		/// in handle (End) are the control points, an empty (NaN) handle falls back to its point,
+		/// and with both handles empty the segment is a line.
+		/// </summary>
+		public aAet(zAia.PathAdjuster from, zAia.PathAdjuster to)
+			: this(from.Start, from.ConnectorStart.HasNaN ? from.Start : from.ConnectorStart, to.End.HasNaN ? to.Start : to.End, to.Start, 0)
+		{
+			vAJI = from.ConnectorStart.HasNaN && to.End.HasNaN;
+		}
+
+		/// <summary>
 		/// The copy shares the cached polynomial and root objects rather than rebuilding them.
 		/// </summary>
 		public aAet FAee()
@@ -463,12 +482,12 @@ namespace CAed
 			dAPE skewedPoint = new dAPE(skewX * skewPoint.X, skewY * skewPoint.Y);
 			dAPE skewedStart = new dAPE(skewX * mAJg.X, skewY * mAJg.Y);
 			dAPE skewedEnd = new dAPE(skewX * SAJr.X, skewY * SAJr.Y);
-			oAmG.XAm3 line = new oAmG.XAm3(skewedStart, skewedEnd);
+			global::Geometry.Lines.Segment line = new global::Geometry.Lines.Segment(skewedStart, skewedEnd);
 			line.Point = skewedPoint;
-			double lineDistance = line.uAme();
+			double lineDistance = line.GetDistanceToSegment();
 			D = lineDistance * lineDistance;
-			double lineParam = line.IAmt();
-			dAPE closest = line.OAmw();
+			double lineParam = line.GetParameter();
+			dAPE closest = line.GetProjection();
 			dAPE point = new dAPE(closest.X / skewX, closest.Y / skewY);
 			if (lineParam < lowBound || lineParam > highBound)
 			{
@@ -1644,9 +1663,9 @@ namespace CAed
 			return double.NaN;
 		}
 
-		internal override FMqW.HMq0 RFNw(dAPE refPt)
+		internal override global::Geometry.QuadrantSweep RFNw(dAPE refPt)
 		{
-			FMqW.HMq0 hMq = null;
+			global::Geometry.QuadrantSweep hMq = null;
 			foreach (vAW9 current in xAeZ())
 			{
 				if (hMq == null)
@@ -1662,10 +1681,10 @@ namespace CAed
 			return hMq;
 		}
 
-		internal override void uFNt(dAPE refPt, double maxParam, out FMqW.HMq0 close, out FMqW.HMq0 far)
+		internal override void uFNt(dAPE refPt, double maxParam, out global::Geometry.QuadrantSweep close, out global::Geometry.QuadrantSweep far)
 		{
-			FMqW.HMq0 closeArea = null;
-			FMqW.HMq0 farArea = null;
+			global::Geometry.QuadrantSweep closeArea = null;
+			global::Geometry.QuadrantSweep farArea = null;
 			List<vAW9> list = xAeZ();
 			int splitIndex = -1;
 			for (int j = 0; j < list.Count - 1; j++)
@@ -1693,8 +1712,8 @@ namespace CAed
 				{
 					dAPE from = item.dAWS - refPt;
 					dAPE to = item.tAWu - refPt;
-					FMqW.HMq0 closePart = new FMqW.HMq0(from, to, false, false);
-					FMqW.HMq0 farPart = new FMqW.HMq0(from, to, false, true);
+					global::Geometry.QuadrantSweep closePart = new global::Geometry.QuadrantSweep(from, to, false, false);
+					global::Geometry.QuadrantSweep farPart = new global::Geometry.QuadrantSweep(from, to, false, true);
 					if (closeArea != null)
 					{
 						closeArea = closeArea.Add(closePart);
@@ -1709,7 +1728,7 @@ namespace CAed
 					continue;
 				}
 
-				FMqW.HMq0 area = item.OAWT(refPt);
+				global::Geometry.QuadrantSweep area = item.OAWT(refPt);
 				if (closeArea != null)
 				{
 					closeArea = closeArea.Add(area);

@@ -31,7 +31,8 @@ namespace DNa
 
         public static AxKeys NTDP(AxKeys a, AxKeys b, bool set = true) => Keys.Set(a, b, set);
 
-        public static bool KTDR(AxKeys a) => Keys.SpecialShortcut(a);
+        /// <summary>The digit key moved 40 up to its keypad twin (D0..D9 to NumPad0..NumPad9).</summary>
+        public static AxKeys KTDR(AxKeys a) => Keys.AsModifier(a);
 
         public static int UTD3(AxKeys a) => Keys.ToInt32(a);
 

@@ -259,6 +259,12 @@ namespace DrxM
         /// <summary>Grown by size: the width to the right, the height downward.</summary>
         public static prxs operator +(prxs r, wrnp s) => new prxs(r.X, r.Y, r.Width + s.Width, r.Height + s.Height);
         /// <summary>Shrunk by a thickness on each side.</summary>
+        /// <summary>Grown by a thickness on each side.</summary>
+        public static prxs operator +(prxs r, NrVy.prKz t) => new prxs(r.X - t.Left, r.Y - t.Top, r.Width + t.Left + t.Right, r.Height + t.Top + t.Bottom);
+        /// <summary>Shrunk by size: the width from the right, the height from the bottom.</summary>
+        public static prxs operator -(prxs r, wrnp s) => new prxs(r.X, r.Y, r.Width - s.Width, r.Height - s.Height);
+        /// <summary>Adds each of the four values, e.g. (6, 5, -6, -5) moves the corner in and keeps the far edges.</summary>
+        public static prxs operator +(prxs a, prxs b) => new prxs(a.X + b.X, a.Y + b.Y, a.Width + b.Width, a.Height + b.Height);
         public static prxs operator -(prxs r, NrVy.prKz t) => new prxs(r.X + t.Left, r.Y + t.Top, r.Width - t.Left - t.Right, r.Height - t.Top - t.Bottom);
         public static prxs operator *(prxs r, double d) => r.Scale(d);
         public static prxs operator /(prxs r, double d) => r.Scale(1d / d);

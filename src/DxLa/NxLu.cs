@@ -7,7 +7,18 @@ namespace DxLa
 {
 	public partial class NxLu : ToolStripProfessionalRenderer
 	{
-		private static xvN.Uv3 GetColorScheme()
+		/// <summary>The menu builder whose strips this renderer draws.</summary>
+		private readonly HxLG.rxL8 uBWs;
+
+		private static readonly Size RBWv;
+
+		public NxLu(HxLG.rxL8 owner)
+		{
+			VxDz.txDm.oWct5B();
+			uBWs = owner;
+		}
+
+		private static global::Themes.ColorTheme GetColorScheme()
 		{
 			return norratra.HtN.avcn();
 		}
@@ -29,7 +40,7 @@ namespace DxLa
 
 		private sxLR.dxL6 GetDisplaySettings()
 		{
-			return uBWs.UBWn();
+			return uBWs.Dal;
 		}
 
 		private SolidBrush GetMenuBackgroundBrush()
@@ -142,7 +153,7 @@ namespace DxLa
 			Rectangle textRectangle = a.TextRectangle;
 			// Items whose parent is not that strip get text moved down 5 pixels and 2 pixels
 			// shorter.
-			if (a.Item.GetCurrentParent() != uBWs.mBW6())
+			if (a.Item.GetCurrentParent() != uBWs.MainMenuBar)
 			{
 				textRectangle.Y += 5;
 				textRectangle.Height -= 2;

@@ -42,6 +42,8 @@ namespace FGa
 
         public abstract string yC6E(Guid id);
 
+        public abstract I2Z.b24 fC6y(Guid id);
+
         protected abstract void Dispose(bool disposing);
 
         protected TGu(string projectFile, string globalVariableFile)

@@ -19,7 +19,7 @@ namespace GMs
         protected override jGp.oGD<Models.Interactions.WindowsAndPanels.AddItemActionModel> MC6H(hdw.Xdn target)
         {
             XiX.gip workItem = new XiX.gip(target, PMIH.DataSet);
-            workItem.KtpZ((Models.Interactions.WindowsAndPanels.AddItemActionModel)uMIE().QFi());
+            workItem.KtpZ((Models.Interactions.WindowsAndPanels.AddItemActionModel)uMIE().GetSelectedItem());
             return workItem;
         }
     }

@@ -46,10 +46,10 @@ namespace GcCf
 	    global::Geometry.Rect buttonBounds = stateButton.wclE();
 	    global::Geometry.Rect editorBounds = new global::Geometry.Rect(buttonBounds.X, buttonBounds.Y,
 		    stateButton.McCT());
-	    double zoom = DiagramEditor.BcTy();
+	    double zoom = DiagramEditor.Zoom;
 	    editorBounds = editorBounds * zoom;
 	    AcCu().JO9W(
-		editorBounds - Lc1K.Mc1u.vcsg() * zoom);
+		editorBounds - Lc1K.Mc1u.CanvasOrigin * zoom);
 	}
 	/// <summary>
 	/// Hides the label while the text box is shown so the old name isn't drawn under it.

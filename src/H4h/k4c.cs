@@ -9,6 +9,20 @@ namespace H4h
     /// </summary>
     public class k4c : GnV.JnP
     {
+        /// <summary>
+        /// Padding of a dialog's outer layout: left, top, right and bottom are 15, 20, 15 and 10
+        /// (as in build A's twin CNUY.lNUB).
+        /// </summary>
+        public static global::Quaratia.RectD ehXM = new global::Quaratia.RectD(15d, 20d, 15d, 10d);
+        /// <summary>
+        /// Spacing between the rows and items of a dialog's panels.
+        /// </summary>
+        public static double thXy = 10d;
+        /// <summary>
+        /// Gap above a group that follows another one in a dialog.
+        /// </summary>
+        public static double lhXT = 10d;
+
         private readonly h49.O4E host;
         private GnV.JnP content;
         private Gfl.ffr okButton;

@@ -6,16 +6,15 @@ namespace HrL
     internal static class Krt
     {
         /// <summary>
-        /// Copies channels one at a time; the middle channel is set through Bgk using lnQH rather
-        /// than by direct assignment.
+        /// Copies channels one at a time; the green channel comes from lnQH.
         /// </summary>
-        public static Erc Hge(this XrKJ.WrKo source)
+        public static RPColor Hge(this XrKJ.WrKo source)
         {
-            var color = new Erc();
+            var color = new RPColor();
 
             color.A = source.A;
             color.B = source.B;
-            color.Bgk(source.lnQH());
+            color.G = source.lnQH();
             color.R = source.R;
 
             return color;

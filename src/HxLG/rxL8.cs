@@ -190,10 +190,10 @@ namespace HxLG
                     // A command whose Info is this selectable type expands into one entry per
                     // caption instead of a single entry. Those entries are not registered in
                     // either map.
-                    var listHook = command != null ? (object)command.Info as TxCT.pxCG : null;
+                    var listHook = command != null ? (object)command.Info as ValueListControls.ValueListControl : null;
                     if (listHook != null)
                     {
-                        foreach (string caption in listHook.cWpC())
+                        foreach (string caption in listHook.SortedItems)
                         {
                             var listItem = createCommandMenuItem(true, subNode, caption, false);
                             Dal.ContextMenuStrip.Items.Add(listItem);
@@ -603,10 +603,10 @@ namespace HxLG
                 case CommandType.List:
                 case CommandType.ValueList:
                     {
-                        var listHook = (BxC8.vxCa)(object)viewItem.SWoF().Info;
+                        var listHook = (ListControls.ListControl)(object)viewItem.SWoF().Info;
                         // The items-changed handler is attached for the item's menu, so
                         // rebuildHookItems can replace the entries when the list changes.
-                        listHook.vWpo(isContextMenu ? new EventHandler(onContextHookItemsChanged) : new EventHandler(onMenuHookItemsChanged));
+                        listHook.Changed += isContextMenu ? new EventHandler(onContextHookItemsChanged) : new EventHandler(onMenuHookItemsChanged);
 
                         int index = 0;
                         foreach (string caption in getItemCaptions(listHook))
@@ -614,10 +614,10 @@ namespace HxLG
                             bool isChecked = false;
                             // Checked state is only worked out when real captions exist. The
                             // placeholder caption from getItemCaptions is never checked.
-                            if (!Wgh.zgc.IsEmpty((object)listHook.cWpC()))
+                            if (!Wgh.zgc.IsEmpty((object)listHook.SortedItems))
                             {
-                                var selectableHook = (object)listHook as TxCT.pxCG;
-                                isChecked = selectableHook != null && selectableHook.zWpn() && selectableHook.SWpe(index);
+                                var selectableHook = (object)listHook as ValueListControls.ValueListControl;
+                                isChecked = selectableHook != null && selectableHook.HasDataType && selectableHook.SWpe(index);
                             }
 
                             addCommandSubItem(viewItem, formsItem, caption, -1, isChecked);
@@ -676,21 +676,21 @@ namespace HxLG
         /// An empty caption list gives a single placeholder entry, so the command never shows as an
         /// empty block.
         /// </summary>
-        private static IEnumerable<string> getItemCaptions(BxC8.vxCa hook)
+        private static IEnumerable<string> getItemCaptions(ListControls.ListControl hook)
         {
-            if (Wgh.zgc.IsEmpty((object)hook.cWpC()))
+            if (Wgh.zgc.IsEmpty((object)hook.SortedItems))
             {
                 return new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(16122)) };
             }
 
-            return hook.cWpC();
+            return hook.SortedItems;
         }
 
         /// <summary>
         /// Replaces all forms items of a list hook in place. The new entries start at the smallest
         /// index the old ones occupied, in the last owner seen.
         /// </summary>
-        private void rebuildHookItems(BxC8.vxCa hook, EventHandler itemsChangedHandler)
+        private void rebuildHookItems(ListControls.ListControl hook, EventHandler itemsChangedHandler)
         {
             mxTP.VxTl viewItem = null;
             ToolStrip owner = null;
@@ -719,7 +719,7 @@ namespace HxLG
             // Releasing also removes the hook's map entry and detaches the handlers, so the
             // current handler is attached again straight after.
             releaseViewItem(viewItem);
-            hook.vWpo(itemsChangedHandler);
+            hook.Changed += itemsChangedHandler;
 
             string[] captions = Wgh.zgc.vTqL<string>(getItemCaptions(hook));
             for (int i = 0; i < captions.Length; i++)
@@ -770,7 +770,7 @@ namespace HxLG
             }
 
             var shortcut = (MelsaVan.Commands.Shortcuts.CommandShortcut)shortcutSetting;
-            Keys combKey = shortcut.nW92();
+            Keys combKey = (Keys)shortcut.nW92();
             // The key code is combined by bitwise OR with the modifier flags from nW92, following
             // the Keys layout of key code plus modifier bits.
             Keys key = (Keys)(DNa.wNu.UTD3(shortcut.Key) | (int)combKey);
@@ -887,7 +887,7 @@ namespace HxLG
             }
             else if (type == CommandType.List || type == CommandType.ValueList)
             {
-                ((BxC8.vxCa)(object)command.Info).kWp8(onContextHookItemsChanged);
+                ((ListControls.ListControl)(object)command.Info).Changed -= onContextHookItemsChanged;
             }
         }
 
@@ -903,7 +903,7 @@ namespace HxLG
             }
             else if (type == CommandType.List || type == CommandType.ValueList)
             {
-                ((BxC8.vxCa)(object)command.Info).kWp8(onMenuHookItemsChanged);
+                ((ListControls.ListControl)(object)command.Info).Changed -= onMenuHookItemsChanged;
             }
         }
 
@@ -956,14 +956,14 @@ namespace HxLG
                 case CommandType.List:
                 case CommandType.ValueList:
                     {
-                        var selectableHook = (object)viewItem.SWoF().Info as TxCT.pxCG;
+                        var selectableHook = (object)viewItem.SWoF().Info as ValueListControls.ValueListControl;
                         if (selectableHook != null && Wgh.zgc.PTqx<string>(selectableHook.Items))
                         {
                             int selIndex = Wgh.zgc.GT4Z<string>(selectableHook.Items, formsItem.Text);
                             // When the hook uses indexes, the position within the parent strip
                             // overrides the text match. This lets duplicate captions select
                             // distinct entries.
-                            if (selectableHook.zWpn())
+                            if (selectableHook.HasDataType)
                             {
                                 ToolStrip fromParent = formsItem.GetCurrentParent();
                                 if (fromParent != null)
@@ -977,7 +977,7 @@ namespace HxLG
 
                         // Hooks that are not selectable receive the caption text itself as their
                         // value.
-                        var hostHook = (object)viewItem.SWoF().Info as BxC8.vxCa;
+                        var hostHook = (object)viewItem.SWoF().Info as ListControls.ListControl;
                         if (hostHook != null && Wgh.zgc.PTqx<string>(hostHook.Items))
                         {
                             viewItem.SWoF().Info.Value = formsItem.Text;
@@ -1100,12 +1100,12 @@ namespace HxLG
 
         private void onMenuHookItemsChanged(object sender, EventArgs e)
         {
-            rebuildHookItems((BxC8.vxCa)sender, onMenuHookItemsChanged);
+            rebuildHookItems((ListControls.ListControl)sender, onMenuHookItemsChanged);
         }
 
         private void onContextHookItemsChanged(object sender, EventArgs e)
         {
-            rebuildHookItems((BxC8.vxCa)sender, onContextHookItemsChanged);
+            rebuildHookItems((ListControls.ListControl)sender, onContextHookItemsChanged);
         }
 
         #endregion

@@ -430,7 +430,7 @@ namespace I45 {
 		[SpecialName]
 		public Quaratia.Platform.WindowlessControls.PublishType AG2n()
 		{
-			return ((k4L.U4t)W7zH()).eFE7();
+			return ((k4L.U4t)W7zH()).PublishType;
 		}
 		
 		private bool ShowAddServerDialog()

@@ -24,15 +24,15 @@ namespace IRS
         private void InitializeControls()
         {
             var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layout.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
-            layout.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+            layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             layout.eshP(10);
 
             useProxyCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167338)) };
 
             proxyServerRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            proxyServerRow.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
-            proxyServerRow.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+            proxyServerRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            proxyServerRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             proxyServerRow.eshP(5);
 
             var proxyServerLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167366)) };
@@ -48,8 +48,8 @@ namespace IRS
             secondaryCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167512)) };
 
             secondaryRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            secondaryRow.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
-            secondaryRow.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+            secondaryRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            secondaryRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             secondaryRow.eshP(5);
             secondaryRow.Margin = new global::Quaratia.RectD(25d, 0d, 0d, 0d);
 

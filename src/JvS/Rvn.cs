@@ -30,13 +30,13 @@ namespace JvS
             copySummaryToClipboard.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(98086));
 
             contentControl = new DVg.CheckItemList();
-            contentControl.wwr(fFwi().i7Fr());
+            contentControl.Entries = fFwi().i7Fr();
             contentControl.PYL2(new NrVy.prKz(1d, 0d, 1d, 0d));
 
             // Both handlers are attached only after both controls are built, because each handler
             // touches the other control.
             copySummaryToClipboard.eqvX(new EventHandler(CheckBoxValueChanged));
-            contentControl.bwn(new EventHandler(ContentControlValueChanged));
+            contentControl.SelectionChanged += new EventHandler(ContentControlValueChanged);
 
             var main = new GridDefinitions.GridDefinition();
             main.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
@@ -82,11 +82,11 @@ namespace JvS
             {
                 if (copySummaryToClipboard.Selected)
                 {
-                    contentControl.fWp();
+                    contentControl.SelectAll();
                 }
                 else
                 {
-                    contentControl.RWv();
+                    contentControl.DeselectAll();
                 }
             }
         }
@@ -98,7 +98,7 @@ namespace JvS
             updatingFromModel = true;
 
             // Setting Selected raises CheckBoxValueChanged; the flag makes that call a no-op.
-            copySummaryToClipboard.Selected = contentControl.tWX();
+            copySummaryToClipboard.Selected = contentControl.AreAllSelected();
 
             updatingFromModel = false;
         }

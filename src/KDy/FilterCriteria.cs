@@ -7,6 +7,12 @@ namespace KDy {
         FilterComparitor filterComparitor;
         string value;
 
+        public FilterCriteria(object field, FilterComparitor filterComparitor, string value) {
+            this.field = field;
+            this.filterComparitor = filterComparitor;
+            this.value = value;
+        }
+
         public object Field {
             get {
                 // A missing field is reported as an empty string, so callers never receive null

@@ -2,7 +2,6 @@ using AIVB;
 using BAW8;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using iU02;
-using JcXk;
 using KABK;
 using lLQ0;
 using oOIL;
@@ -139,7 +138,7 @@ namespace LcXC
       // view's top-left corner.
       var size = new Size2D(scrollViewRect.Width, 24);
       this.ScX6.tclK(new pA5n(scrollViewRect.Location, size));
-      var isSliced = pcXa.Slice(this.sliceType);
+      var isSliced = SliceTypeExtensions.Slice(this.sliceType);
       // The three slice-mode buttons and the three other action buttons are mutually exclusive:
       // one group is shown while slicing, the other otherwise.
       this.ocX5.Visible = this.wcX4.Visible = this.YcX8.Visible = isSliced;
@@ -147,7 +146,7 @@ namespace LcXC
       if (isSliced)
       {
         // Exactly one of the three mode buttons is pressed, following the current slice type.
-        this.ocX5.NO1x(pcXa.QcX7(this.sliceType));
+        this.ocX5.NO1x(SliceTypeExtensions.SliceBoth(this.sliceType));
         this.wcX4.NO1x(this.sliceType == SliceType.Horizontal);
         this.YcX8.NO1x(this.sliceType == SliceType.Vertical);
       }

@@ -161,6 +161,13 @@ namespace N4H
                 O78.jq5V().HF7B(this._urlLabel.Text);
         }
 
+        private void GG7Q(object sender, H55 e)
+        {
+            // Copies the link shown in the URL row; an empty label is not copied.
+            if (!aUs.D2qK(this._urlLabel.Text))
+                System.Windows.Forms.Clipboard.SetText(this._urlLabel.Text);
+        }
+
         private void UrlBox_Paint(object sender, v7P e)
         {
             AwM box = (AwM) sender;

@@ -182,7 +182,7 @@ namespace Networking
 		{
 			get
 			{
-				return string.Format(lLQ0.ELQe.ULf1(410112), new object[] { Quaratia.Platform.Configuration.Configurations.KMmm(true, true), xIFu.xIFS.cIsQ, System.Globalization.CultureInfo.CurrentCulture, B12G.C123.G1pF() });
+				return string.Format(lLQ0.ELQe.ULf1(410112), new object[] { Quaratia.Platform.Configuration.Configurations.AppendVersion(true, true), xIFu.xIFS.cIsQ, System.Globalization.CultureInfo.CurrentCulture, B12G.C123.G1pF() });
 			}
 		}
 

@@ -137,6 +137,10 @@ namespace OUrW
         public KABK.fABu XUcz() => SoftContrastUiColor;
         /// <summary>Hover background of a link button (build C: GridColor).</summary>
         public KABK.fABu XUcN() => KABK.fABu.kAtp();
+        /// <summary>Colour of icons (build C: IconColor).</summary>
+        public KABK.fABu BUgJ() => StrongContrastUiColor;
+        /// <summary>Colour of icons of a disabled control (build C: IconUnfocusedColor).</summary>
+        public KABK.fABu VUNN() => SoftContrastUiColor;
         public KABK.fABu IconSelectedColor => PrimaryUiAccentColor;
         public KABK.fABu LinkMouseoverColor => PrimaryUiAccentColor;
         public KABK.fABu NodeTextColor => PrimaryTextColor;

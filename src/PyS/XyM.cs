@@ -25,7 +25,7 @@ return ;
 protected override void UpdateEditors ( ){
 // The enable state is refreshed before the base editors update, each time the target may have
 // changed.
-UpdateSelectTextEnabled ( uMIE (  ).QFi (  ) as oeu.Ceq );
+UpdateSelectTextEnabled ( uMIE (  ).GetSelectedItem (  ) as oeu.Ceq );
 base.UpdateEditors (  );
 return ;
 }

@@ -24,8 +24,8 @@ namespace QCJ
 		/// </summary>
 		public WCk(bC0.jCt controller)
 		{
-			nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit);
-			Oshq(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
+			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			eshP(5.0);
 
 			importController = controller;

@@ -322,7 +322,7 @@ namespace Quaratia {
                     if (fieldName == "") {
                         field = fieldName;
                     } else {
-                        field = ODe.hDr.CgAr(ODe.hDr.kgAj(fieldName));
+                        field = AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTables.AnnotationTableSpecialFieldText.FromKey(fieldName));
                     }
                 }
 

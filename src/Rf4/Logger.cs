@@ -458,7 +458,7 @@ namespace Rf4
             try
             {
                 if (Directory.Exists(InstancesDirectory))
-                    FileHelper.I2RD(InstancesDirectory, age);
+                    FileHelper.DeleteOldFiles(InstancesDirectory, age);
             }
             catch (Exception ex)
             {

@@ -1,5 +1,4 @@
 using Quaratia.Platform;
-using Quaratia.Platform.Scriptable.Framework;
 
 namespace SPY
 {

@@ -15,11 +15,11 @@ namespace TextRules
         /// </summary>
         public static string ApplyPrefixRules(object text, object ruleSet)
         {
-            GrPI.CrPV rules = ((irPM.lrPA)ruleSet).CrPs().erPg();
+            ItemEnumerators.ItemEnumerator rules = ((ItemGroups.ItemGroup)ruleSet).GetItems().GetItemEnumerator();
 
             try
             {
-                while (rules.DrPy())
+                while (rules.MoveNext())
                 {
                     jr6Z.Vr6X rule = rules.Current;
                     // Words shorter than the pattern are skipped, so indexing the first Lr6D
@@ -74,11 +74,11 @@ namespace TextRules
         /// </summary>
         public static string ApplySuffixRules(object text, object ruleSet)
         {
-            GrPI.CrPV rules = ((irPM.lrPA)ruleSet).CrPs().erPg();
+            ItemEnumerators.ItemEnumerator rules = ((ItemGroups.ItemGroup)ruleSet).GetItems().GetItemEnumerator();
 
             try
             {
-                while (rules.DrPy())
+                while (rules.MoveNext())
                 {
                     jr6Z.Vr6X rule = rules.Current;
                     if (((string)text).Length >= rule.Lr6D())

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Quaratia.Platform.Diagrams;
 using Quaratia.Platform.Drawing;
 using Trxu;
 using irxv;

@@ -6,7 +6,7 @@ using byyy;
 using cy9b;
 using NyIZ;
 using H17;
-using fUx;
+using txn;
 
 namespace TreeMapNodes
 {
@@ -62,7 +62,7 @@ namespace TreeMapNodes
 			if (value == null)
 				return value;
 			if (value is System.Guid)
-				return new p1z((Guid)value);
+				return new PackageHandle((Guid)value);
 			folder = value as tyIX;
 			if (folder == null)
 				return value;

@@ -94,6 +94,27 @@ namespace UxQM
             corners = new global::Geometry.Vector2D[4];
         }
 
+        /// <summary>
+        /// A box: its transform maps the unit square onto the box, which Rmp7 inverts.
+        /// </summary>
+        private xxQi(nxqb.IPointQuad box)
+            : this()
+        {
+            jmpn = true;
+            DmpU = box;
+            transform = box.RChr();
+        }
+
+        /// <summary>
+        /// Four free corners in order; the caller sets the transform.
+        /// </summary>
+        private xxQi(global::Geometry.Vector2D[] points)
+            : this()
+        {
+            for (int i = 0; i < corners.Length; i++)
+                corners[i] = points[i];
+        }
+
         internal xxQi TmpD(Kxaq.nxa7 step)
         {
             if (!jmpn)

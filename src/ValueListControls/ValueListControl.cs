@@ -149,5 +149,27 @@ namespace ValueListControls {
             // Searches DataItems, not values, so it depends on DataItems being set.
             return Wgh.zgc.zT4Q<object>(DataItems, eWp5(value));
         }
+
+		///
+		/// A number within the int range is boxed as an int, any other as a long, so it compares
+		/// equal to a value stored as either (the readable ListWithValuesCommandArgument's
+		/// ConvertFrom64BitValue). The menus set it as the value of the entry at an index.
+		///
+		public object eWp5(
+		long value) {
+            if (value >= int.MinValue && value <= int.MaxValue) {
+                return (int)value;
+            }
+
+            return value;
+        }
+
+		///
+		/// Whether the entry at the index is the current value
+		///
+		public bool SWpe(
+		int index) {
+            return Equals(Value, eWp5(index));
+        }
     }
 }

@@ -5,7 +5,6 @@ using BrbP;
 using DrxM;
 using irxv;
 using lrbk;
-using M32;
 using nWe;
 using ShapeGeometry;
 using xrnm;
@@ -21,7 +20,7 @@ namespace vNz
 		/// Shared by all instances and limited to 50 entries, keyed by the source hash together
 		/// with the render size, so one picture at two sizes is cached twice.
 		/// </summary>
-		private static D37<CacheKey, Jrb4> imageCache;
+		private static Caching.Lru.LruCache<CacheKey, Jrb4> imageCache;
 
 		private ImageAsset source;
 
@@ -78,7 +77,7 @@ namespace vNz
 						Size = GetDefaultImage().Size;
 						Image = GetDefaultImage();
 						graphics.Dispose();
-						WYUT(hovered: false, checkMouse: false);
+						WYUT(false, false);
 						return;
 					}
 					prxs bounds = new prxs(0.0, 0.0, size);
@@ -112,12 +111,12 @@ namespace vNz
 			// shown.
 			Image = null;
 			Image = image;
-			WYUT(hovered: false, checkMouse: false);
+			WYUT(false, false);
 		}
 
 		static TNl()
 		{
-			imageCache = new D37<CacheKey, Jrb4>(50, null, useRefEquality: false);
+			imageCache = new Caching.Lru.LruCache<CacheKey, Jrb4>(50, null, false);
 		}
 
 		private struct CacheKey

@@ -3,7 +3,6 @@ using System;
 using Quaratia.Platform.ObjectPersistanceContext;
 using MryA;
 using Yry4;
-using txt = fraD.xraI;
 using Guid = System.Guid;
 
 namespace Vzv {
@@ -96,7 +95,7 @@ namespace Vzv {
         }
 
         public override string ToString()
-            => string.Format(txt.qESJ(259626)
+            => string.Format(fraD.xraI.qESJ(259626)
                             ,Type,cFVa());
     }
 }

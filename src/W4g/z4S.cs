@@ -5,7 +5,6 @@ using P57;
 using GridDefinitions;
 using eCr;
 using cwp;
-using QAe;
 using k4L;
 using I45;
 using orKY;
@@ -55,8 +54,8 @@ public class z4S : AwM, U4t
         O78.jq5V().HF7B(g78W());
     }
 
-    public Quaratia.Platform.WindowlessControls.PublishType eFE7()
+    public Quaratia.Platform.WindowlessControls.PublishType PublishType
     {
-        return Quaratia.Platform.WindowlessControls.PublishType.Team;
+        get { return Quaratia.Platform.WindowlessControls.PublishType.Team; }
     }
 }

@@ -116,6 +116,15 @@ namespace Wgh
             }
         }
 
+        /// <summary>
+        /// The items sorted by the key, smallest first (OrderBy); the sort runs each time the
+        /// result is enumerated, and ThenBy on the result adds further keys.
+        /// </summary>
+        public static frU.Orp<T> XTqv<T, TKey>(IEnumerable<T> source, igb<T, TKey> keySelector)
+        {
+            return new Sorting.OrderedSequence<T>(source, item => (IComparable)(object)keySelector(item));
+        }
+
         /// <summary>The items that pass the test (Where).</summary>
         public static IEnumerable<T> bTuF<T>(IEnumerable<T> source, igb<T, bool> predicate)
         {

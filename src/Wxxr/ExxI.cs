@@ -59,13 +59,13 @@ namespace Wxxr
         /// </summary>
         private static readonly Dictionary<PName, object> defaultValues = new()
         {
-            { PName.BORDER_FILL, new NxQk(0x00, 0x00, 0x00) },
+            { PName.BORDER_FILL, new hxuX.Dxup(nxAg.NxAU.Um7F(0x00, 0x00, 0x00)) },
             { PName.BORDER_WIDTH, 1 },
             { PName.LINE_PATTERN, LineStyle.Solid },
 
             { PName.CORNER_RADIUS, 0 },
 
-            { PName.FILL, new NxQk(0xE0, 0xE0, 0xE0) },
+            { PName.FILL, new hxuX.Dxup(nxAg.NxAU.Um7F(0xE0, 0xE0, 0xE0)) },
 
             { PName.PADDING_LEFT, 10 },
             { PName.PADDING_TOP, 10 },
@@ -77,9 +77,9 @@ namespace Wxxr
             { PName.HORIZONTAL_SPACING, 10 },
             { PName.VERTICAL_SPACING, 10 },
 
-            { PName.ITEM_BACK_COLOR, new NxQk(0xE0, 0xE0, 0xE0) },
+            { PName.ITEM_BACK_COLOR, new hxuX.Dxup(nxAg.NxAU.Um7F(0xE0, 0xE0, 0xE0)) },
             { PName.ITEM_HAS_ALT_COLOR, false },
-            { PName.ITEM_ALT_COLOR, new NxQk(0xE0, 0xE0, 0xE0) },
+            { PName.ITEM_ALT_COLOR, new hxuX.Dxup(nxAg.NxAU.Um7F(0xE0, 0xE0, 0xE0)) },
 
             { PName.ITEMS_PER_PAGE, 0 },
             { PName.START_PAGE, 1 },

@@ -119,7 +119,7 @@ namespace YUlT {
       // The drag delta is measured from the last applied position and rounded to whole units, so
       // fractional mouse moves add up instead of being lost.
       double width = System.Math.Round(location.X - this.lastLocation.X);
-      hUXG.TUXY<KUlH>.LM8d column = list[this.vLzc()];
+      hUXG.TUXY<KUlH>.ColumnInfo column = list[this.vLzc()];
       // Clamp so the new width is never below the minimum: with width 40, minimum 10 and a delta
       // of -50, the delta becomes -30 and the column ends at 10.
       width = System.Math.Max(width, -column.Width + this.bUlt());
@@ -131,7 +131,7 @@ namespace YUlT {
         // reassignment does not lose it.
         var state = this.BUlY().bUSe();
         this.BUlY().Columns = list;
-        this.BUlY().aUXD(column.yM8Q(), width, true);
+        this.BUlY().aUXD(column.Index, width, true);
         this.BUlY().fUS0(state);
         // Only advanced after a change is applied; when the clamp stops the drag, the anchor stays
         // at the last applied position.

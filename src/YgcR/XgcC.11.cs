@@ -44,7 +44,7 @@ namespace YgcR
 
 				internal string eeb(Quaratia.DocumentModel.Objects.InputType type)
 				{
-					return Quaratia.DocumentModel.Objects.InputTypeFunctions.Cy6M(type);
+					return Quaratia.DocumentModel.Objects.InputTypeFunctions.Name(type);
 				}
 
 				internal string eec(IOPt obj)
@@ -293,7 +293,7 @@ namespace YgcR
 				/// </summary>
 				internal int efs(TextBox obj)
 				{
-					return eVaz.mVap.eVRb<Quaratia.DocumentModel.Objects.InputType>(InputTypeFunctions.vy6O(), obj.Type);
+					return eVaz.mVap.eVRb<Quaratia.DocumentModel.Objects.InputType>(InputTypeFunctions.Values(), obj.Type);
 				}
 
 				internal string eft(FI6j obj)

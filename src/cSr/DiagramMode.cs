@@ -17,6 +17,7 @@ namespace cSr
 	{
 		private readonly hSt.ZoneCollection _zones;
 		private bool _canUndo;
+		private bool _enabled = true;
 		private IDiagramEditor _editor;
 		/// <summary>
 		/// Pending edit; null means nothing is pending. CommitEdit and FlushEdit apply it and reset
@@ -62,6 +63,14 @@ namespace cSr
 			{
 				_canUndo = value;
 			}
+		}
+		/// <summary>
+		/// Whether the mode is active; it starts enabled (build B's twin is E0G.Q0q.NO3f). The
+		/// editor's zone lists take hot zones only from enabled modes.
+		/// </summary>
+		public bool wyi3()
+		{
+			return _enabled;
 		}
 		public virtual IDiagramEditor Editor
 		{

@@ -62,6 +62,39 @@ namespace fXY
             return string.Format("{0}.{1}.{2}.{3}", Major, Minor, Build, Revision);
         }
 
+        /// <summary>
+        /// Level 2 drops the revision, 3 keeps major.minor and 4 keeps only the major part; any
+        /// other level gives all four parts (as the readable twin AppVersion.ToString(int)).
+        /// </summary>
+        public string iTvd(int level)
+        {
+            switch (level)
+            {
+                case 2:
+                    return string.Format("{0}.{1}.{2}", Major, Minor, Build);
+                case 3:
+                    return string.Format("{0}.{1}", Major, Minor);
+                case 4:
+                    return string.Format("{0}", Major);
+            }
+            return ToString();
+        }
+
+        /// <summary>
+        /// The most significant part in which the versions differ: 4 major, 3 minor, 2 build, 1
+        /// revision, 0 all the same.
+        /// </summary>
+        public int KTvH(SXF other)
+        {
+            if (Major != other.Major)
+                return 4;
+            if (Minor != other.Minor)
+                return 3;
+            if (Build != other.Build)
+                return 2;
+            return Revision != other.Revision ? 1 : 0;
+        }
+
         public bool IsEqualTo(SXF other)
         {
             if ((object)other == null)

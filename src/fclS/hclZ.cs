@@ -16,12 +16,17 @@ namespace fclS
         private readonly YOFg outline;
         private bool active;
 
+        public hclZ(Mc1u editor, YOFg outline) : base(editor)
+        {
+            this.outline = outline;
+        }
+
         public void tclK(pA5n value)
         {
-            // The outline is offset by the scaled editor origin, while the zone bounds are divided
-            // by the scale to give diagram units.
-            outline.JO9W(value - Mc1u.vcsg() * Editor.BcTy());
-            jclM(value / Editor.BcTy());
+            // The outline is offset by the scaled canvas origin, while the zone bounds are divided
+            // by the zoom to give diagram units.
+            outline.JO9W(value - Mc1u.CanvasOrigin * Editor.Zoom);
+            jclM(value / Editor.Zoom);
         }
         public override void KLZy(PAk1 context)
         {

@@ -34,6 +34,15 @@ namespace gxAW
             this.InitializePoints(saturation);
         }
 
+        /// <summary>
+        /// A two-colour gradient across the quad at the angle in degrees: the first colour at
+        /// offset 0 and the second at offset 1.
+        /// </summary>
+        public VxAD(nxqb.IPointQuad a, NxAU start, NxAU end, double angle)
+            : this(a, angle, new QxQ9.WxQE(0d, start), new QxQ9.WxQE(1d, end))
+        {
+        }
+
         public VxAD(nxqb.IPointQuad a, IEnumerable<QxQ9.WxQE> stops, IEnumerable<global::Geometry.Vector2D> points)
           : this()
         {

@@ -420,7 +420,7 @@ namespace hOX
 			{
 				WqMc(canvas, splitButton);
 			}
-			else if ((state & ButtonRenderState.Pressed) != 0)
+			else if ((state & ButtonRenderState.Capture) != 0)
 			{
 				ShapeGeometry.ShapePath rrKI = new ShapeGeometry.ShapePath(default(NrVy.prKz?), BoxModel.BorderBox);
 				rrKI.Snas(new NrVy.prKz(1.0));

@@ -559,7 +559,7 @@ namespace hOX {
 
                         // The text area excludes the sqDz-wide part on the right, then is inset by
                         // 6 px horizontally and 5 px vertically.
-                        DrxM.prxs textRect = new DrxM.prxs(rect.Location, rect.Size - new xrnm.wrnp(sqDz, 0.0));
+                        DrxM.prxs textRect = new DrxM.prxs(rect.Location, rect.Size - new xrnm.wrnp(sharedCount, 0.0));
                         textRect += new DrxM.prxs(6.0, 5.0, -6.0, -5.0);
                         TextFormatting.TextFormat format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near,
@@ -576,7 +576,7 @@ namespace hOX {
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.MoreLessInfo: {
                         var image = !drawSelected ? t7O.c77.settings_more : t7O.c77.settings_less;
-                        ((orK9.drKR)(object)image).HnM1(drawState.mdy);
+                        ((orK9.drKR)(object)image).HnM1(drawState.mdw);
                         // On hover the image is drawn at 0.8 opacity instead of full.
                         renderer.YFQM(image, rect, (!drawMouseOver) ? 1.0 : 0.8);
                         return;

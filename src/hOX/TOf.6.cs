@@ -269,7 +269,7 @@ namespace hOX {
         }
 
         public double XqVc => 12;
-        public double DqVE => 4;
+        public double DqVE() => 4;
         public double pqV1 => 5;
 
         public static int xqVl => 200;
@@ -288,9 +288,9 @@ namespace hOX {
         public static int XqVJ => 200;
         public static int jqVd => 200;
 
-        public NrVy.prKz aqVA => new NrVy.prKz(0, 14, 0, 14);
-        public NrVy.prKz UqVs => new NrVy.prKz(0, 14, 0, 14);
-        public NrVy.prKz bqV9 => new NrVy.prKz(0, 10, 0, 0);
+        public NrVy.prKz aqVA() => new NrVy.prKz(0, 14, 0, 14);
+        public NrVy.prKz UqVs() => new NrVy.prKz(0, 14, 0, 14);
+        public NrVy.prKz bqV9() => new NrVy.prKz(0, 10, 0, 0);
         public NrVy.prKz rqVU => new NrVy.prKz(0, 0, 0, 5);
 
         public double RqVL => 5;

@@ -240,7 +240,7 @@ namespace hOX
                 return;
             }
 
-            var arrowSize = new xrnm.wrnp(sqDz, 3d);
+            var arrowSize = new xrnm.wrnp(sharedCount, 3d);
             double arrowTop = rect.Cc7L() - 2d;
             double arrowRight = rect.Width - arrowSize.Width - 1d;
             // Controls that satisfy lql9 on Hqso, outside the publish dialog, sit 15 units from

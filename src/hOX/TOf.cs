@@ -94,7 +94,8 @@ namespace hOX {
 
     public static readonly xrnm.wrnp GqDN;
 
-    private static readonly int sharedCount;
+    /// <summary>Width of the drop-down arrow area at the right of a box; 7 as in build C's twin.</summary>
+    private static readonly int sharedCount = 7;
 
     public static readonly Random gqpr;
 

@@ -404,7 +404,7 @@ namespace hUXG
             }
             if (CUSA())
             {
-                lUXC(e);
+                OnRowKeyDown(e);
             }
             if (!e.L18v())
             {

@@ -87,7 +87,7 @@ namespace hUXG
             string text = ((oU7I.AU7V)editor).Text;
             Quaratia.Constants.AxKeys key = e.Q18m();
 
-            // Up and Down hand focus back to the list before lUXC runs, so the list handles the
+            // Up and Down hand focus back to the list before OnRowKeyDown runs, so the list handles the
             // move instead of the editor's caret.
             if (key == Quaratia.Constants.AxKeys.Up || key == Quaratia.Constants.AxKeys.Down)
             {
@@ -97,7 +97,7 @@ namespace hUXG
                     throw new NullReferenceException(lLQ0.ELQe.ULf1(404158));
                 }
                 cUSV().Focus();
-                lUXC(e);
+                OnRowKeyDown(e);
                 e.J18n(true);
             }
 

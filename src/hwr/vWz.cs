@@ -168,7 +168,7 @@ namespace hwr
         {
             get
             {
-                return YYUQ(index);
+                return (MWO)YYUQ(index);
             }
         }
 

@@ -234,7 +234,7 @@ namespace iA8Z
 			return pA5n.NaN;
 		}
 
-		internal virtual FMqW.HMq0 RFNw(global::Quaratia.Geometry.Vector2D a)
+		internal virtual global::Geometry.QuadrantSweep RFNw(global::Quaratia.Geometry.Vector2D a)
 		{
 			return null;
 		}
@@ -254,12 +254,12 @@ namespace iA8Z
 			return PathDataType.Bezier;
 		}
 
-		internal virtual void uFNt(global::Quaratia.Geometry.Vector2D a, double b, out FMqW.HMq0 c, out FMqW.HMq0 d)
+		internal virtual void uFNt(global::Quaratia.Geometry.Vector2D a, double b, out global::Geometry.QuadrantSweep c, out global::Geometry.QuadrantSweep d)
 		{
 			global::Quaratia.Geometry.Vector2D startOffset = mAJg - a;
 			global::Quaratia.Geometry.Vector2D endOffset = SAJr - a;
-			c = new FMqW.HMq0(startOffset, endOffset, false, false);
-			d = new FMqW.HMq0(startOffset, endOffset, false, true);
+			c = new global::Geometry.QuadrantSweep(startOffset, endOffset, false, false);
+			d = new global::Geometry.QuadrantSweep(startOffset, endOffset, false, true);
 		}
 
 		internal virtual global::Quaratia.Geometry.Vector2D hFNj(double a)
@@ -320,8 +320,8 @@ namespace iA8Z
 				while (enumerator2.MoveNext())
 				{
 					System.Collections.Generic.List<pA87> current2 = enumerator2.Current;
-					FMqW.HMq0 firstTotal = null;
-					FMqW.HMq0 secondTotal = null;
+					global::Geometry.QuadrantSweep firstTotal = null;
+					global::Geometry.QuadrantSweep secondTotal = null;
 					int count = current2.Count;
 					int i;
 					// Skips leading segments that start at the test point, so the walk begins on a
@@ -377,7 +377,7 @@ namespace iA8Z
 						}
 						else
 						{
-							FMqW.HMq0 segmentValue = ((nA8X)curve).RFNw(startPoint);
+							global::Geometry.QuadrantSweep segmentValue = ((nA8X)curve).RFNw(startPoint);
 							if (firstTotal == null)
 							{
 								firstTotal = segmentValue;
@@ -394,21 +394,21 @@ namespace iA8Z
 					// first start before counting.
 					if (System.Linq.Enumerable.Any(current2) && current2[num].SAJr != current2[i].mAJg)
 					{
-						FMqW.HMq0 closingValue = new hAJm.XAJd(current2[num].SAJr, current2[i].mAJg).RFNw(startPoint);
+						global::Geometry.QuadrantSweep closingValue = new hAJm.XAJd(current2[num].SAJr, current2[i].mAJg).RFNw(startPoint);
 						firstTotal = firstTotal.Add(closingValue);
 						secondTotal = secondTotal.Add(closingValue);
 					}
-					// Repeats the operation on totals that fail bMqZ before their PMqk is read.
-					if (!firstTotal.bMqZ())
+					// Repeats the operation on totals that fail IsWholeTurn before their Turns is read.
+					if (!firstTotal.IsWholeTurn())
 					{
-						firstTotal = firstTotal.Add(firstTotal.uMqS(firstTotal));
+						firstTotal = firstTotal.Add(firstTotal.Bridge(firstTotal));
 					}
-					if (!secondTotal.bMqZ())
+					if (!secondTotal.IsWholeTurn())
 					{
-						secondTotal = secondTotal.Add(secondTotal.uMqS(secondTotal));
+						secondTotal = secondTotal.Add(secondTotal.Bridge(secondTotal));
 					}
-					c += firstTotal.PMqk;
-					d += secondTotal.PMqk;
+					c += firstTotal.Turns;
+					d += secondTotal.Turns;
 				}
 			}
 			finally

@@ -87,7 +87,7 @@ namespace jPd
 			// All four radios live in optionsStack, so the group treats them as one exclusive set
 			// and reports changes through OnScaleTypeChanged.
 			scaleTypeGroup.lYUx(optionsStack, true);
-			scaleTypeGroup.aqNP(new System.EventHandler<B5z.g5l>(OnScaleTypeChanged));
+			scaleTypeGroup.SelectedButtonChanged += new System.EventHandler<B5z.g5l>(OnScaleTypeChanged);
 			
 			HCN.UppercaseTextControl printerHeader = new HCN.UppercaseTextControl("");
 			printerHeader.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(159020));
@@ -160,7 +160,7 @@ namespace jPd
 		
 		private void OnScaleTypeChanged(object a, B5z.g5l b)
 		{
-			wOW.HO2 selected = scaleTypeGroup.pqNo();
+			wOW.HO2 selected = scaleTypeGroup.SelectedButton;
 			if ((object)selected == (object)fullSizeRadio)
 			{
 				config.Type = Quaratia.DocumentModel.ScaleType.Full;

@@ -132,7 +132,7 @@ namespace jcQ
 		private void UpdatePageColumns()
 		{
 			NamespaceManager annotationFieldSet = Q0Ul().PageFragmentAnnotationFieldSet.jmIH();
-			r0Up(pageColumns, annotationFieldSet, PageSpecialFields());
+			UpdateFieldColumns(pageColumns, annotationFieldSet, PageSpecialFields(), null);
 		}
 
 		static IEnumerable<AnnotationTableSpecialField> PageSpecialFields()
@@ -161,17 +161,17 @@ namespace jcQ
 			NamespaceManager annotationFieldSet = Q0Ul().DiagramObjectAnnotationFieldSet.jmIH();
 			// Widgets get a second set of special fields beyond the shared ones: text, tooltip,
 			// list options, location and size.
-			r0Up(widgetColumns, annotationFieldSet, WidgetSpecialFields(), WidgetExtraSpecialFields());
+			UpdateFieldColumns(widgetColumns, annotationFieldSet, WidgetSpecialFields(), WidgetExtraSpecialFields());
 		}
 
 		/// <summary>
-		/// Trims objectIds in place to the ids found in the array returned by fTzG on the owning
+		/// Trims objectIds in place to the ids found in the array AllPageFolderIds gives on the owning
 		/// document, so entries for objects that no longer exist are dropped and the trim lasts
 		/// past this call.
 		/// </summary>
 		private void RemoveMissingObjectIds()
 		{
-			Guid[] groupDescendants = Q0Ul().fTzG();
+			Guid[] groupDescendants = Q0Ul().AllPageFolderIds;
 			// Removals are collected first and applied in a second pass because removing from a
 			// List<Guid> while enumerating it with foreach throws InvalidOperationException.
 			var removedObjectIds = new ArrayList();
@@ -186,9 +186,9 @@ namespace jcQ
 
 		protected override void OnLoadComplete()
 		{
-			// Runs before the rename loop, so that loop sees the widget columns as t0Uz leaves
+			// Runs before the rename loop, so that loop sees the widget columns as FillFieldColumns leaves
 			// them.
-			t0Uz(widgetColumns, pageColumns);
+			FillFieldColumns(widgetColumns, pageColumns);
 			foreach (sxsB group in widgetColumns)
 			{
 				if (group.lmmb() == hVv.VV2.DT1g(wxDc.FxDB.bJku(109812)))

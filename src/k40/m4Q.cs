@@ -44,8 +44,8 @@ namespace k40 {
 			BuildLayout();
 		}
 
-		public PublishType eFE7() {
-			return PublishType.Local;
+		public PublishType PublishType {
+			get { return PublishType.Local; }
 		}
 
 		private void BuildLayout() {

@@ -4,17 +4,13 @@ using pIyO;
 using Quaratia.Platform;
 using uODH;
 using uOlo;
-using NC;
-using KO0d;
 using cOam;
-using UCA;
-using UCo;
 using lLQ0;
 using wORE;
 
 namespace kOSb
 {
-    public class MasterBlobLink : BlobLink
+    public class MasterBlobLink : mOlh
     {
         Quaratia.Platform.ObjectPersistanceContext.MasterMode masterMode;
         readonly SimpleWeakEvent masterModeChangedHandlers;
@@ -52,7 +48,7 @@ namespace kOSb
         {
             masterModeChangedHandlers = new SimpleWeakEvent();
         }
-        public MasterBlobLink(Package v, Guid id) : base(v, id)
+        public MasterBlobLink(GOad v, Guid id) : base(v, id)
         {
             masterModeChangedHandlers = new SimpleWeakEvent();
         }
@@ -91,15 +87,15 @@ namespace kOSb
             System.Collections.Generic.List<System.Guid> list;
             System.Guid current;
             // A link with no package cannot span anything, so it reports false.
-            if (this.GetPackage() != null)
+            if (this.rFrX() != null)
             {
-                enumerator = GetPageDescendantIds(true, true).GetEnumerator();
+                enumerator = eOln(true, true).GetEnumerator();
                 try
                 {
                     while (enumerator.MoveNext())
                     {
                         current = enumerator.Current;
-                        if (GetPackage().TryGetDescendants(base.PackageId, current, true, out list))
+                        if (rFrX().zODj(base.PackageId, current, true, out list))
                         {
                             return true;
                         }
@@ -122,7 +118,7 @@ namespace kOSb
         /// Masters are equal only if the other link is also a master with the same mode and the
         /// base comparison agrees.
         /// </summary>
-        public override bool Compare(BlobLink o)
+        public override bool oFrZ(mOlh o)
         {
             MasterBlobLink master = o as MasterBlobLink;
 
@@ -132,7 +128,7 @@ namespace kOSb
             if (GetMasterMode() != master.GetMasterMode())
                 return false;
 
-            return base.Compare(master);
+            return base.oFrZ(master);
         }
 
     }

@@ -142,6 +142,14 @@ namespace mrVp
 
             converterEdgess = new irxv.srxh[4];
         }
+
+        /// <summary>
+        /// Holds the shape as its four corners, in the order of the corner accessors above.
+        /// </summary>
+        private MrVM(irxv.srxh[] corners) : this()
+        {
+            Array.Copy(corners, converterEdgess, 4);
+        }
         #endregion Ctor
 
         #region Converter Operations

@@ -1,7 +1,6 @@
 using Quaratia.Win32Wrapper;
 using hLHR;
 using CLVs;
-using EL9N;
 using dLvA;
 using System;
 
@@ -33,7 +32,7 @@ namespace nLVb
             while (true)
             {
                 // This call never blocks, so the loop keeps spinning even when the queue is empty.
-                if (fL9g.jL9q(out message, IntPtr.Zero, 0, 0, User32.PeekMessageFlags.PM_REMOVE))
+                if (dLHC.xLbf(out message, IntPtr.Zero, 0, 0, (uint)User32.PeekMessageFlags.PM_REMOVE))
                 {
                     dLHC.RLbn(ref message);
                     dLHC.yLbv(ref message);

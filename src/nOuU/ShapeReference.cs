@@ -23,16 +23,16 @@ namespace nOuU
         /// <summary>
         /// The blob is wrapped in a new QO0k and its id becomes the reference id.
         /// </summary>
-        public ShapeReference(Blob o)
+        public ShapeReference(RORG o)
         {
             SetConnectedBlobToProj(new QO0k(o));
-            SetId(o.GetId());
+            SetId(o.bORZ());
         }
 
         public ShapeReference(QO0k shapeData)
         {
             this.SetConnectedBlobToProj(shapeData);
-            SetId(shapeData.GetId());
+            SetId(shapeData.RO04());
         }
 
         public Guid GetId()

@@ -38,7 +38,7 @@ namespace nmG
 		private void InitializeControls()
 		{
 			panel = new RadioButtonSet();
-			panel.aqNP(new EventHandler<g5l>(OnPanelChanged));
+			panel.SelectedButtonChanged += new EventHandler<g5l>(OnPanelChanged);
 			cwp.AwM header = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(37530)), null, true);
 			listOption = new HO2(DfF.nf1.i2JE(fraD.xraI.qESJ(32146)), ControlSize.Regular, true, false, false, true);
 			mWT val = new mWT();

@@ -142,8 +142,8 @@ public class VtB<TContent> : Unr where TContent : JnP
         var width = preferredSize.Width;
         // A preferred size of zero or less means "none", and a Fill axis ignores it because layout
         // stretches the child anyway.
-        var fitVertically = height > 0.0 && !VerticalAlignment.Fill();
-        var fitHorizontally = width > 0.0 && !HorizontalAlignment.Fill();
+        var fitVertically = height > 0.0 && !a2K.Fill(VerticalAlignment);
+        var fitHorizontally = width > 0.0 && !a2K.Fill(HorizontalAlignment);
         switch (fitHorizontally)
         {
             case true when fitVertically:
@@ -215,9 +215,9 @@ public class VtB<TContent> : Unr where TContent : JnP
         // Child area is the client rectangle minus padding and the child's margin, so Far and
         // Center respect both.
         var area = ClientRectangle - Padding - jnP.Margin;
-        var horizontallyFill = HorizontalAlignment.Fill();
+        var horizontallyFill = a2K.Fill(HorizontalAlignment);
         var horizontallyFit = horizontallyFill || HorizontalAlignment.tvxI();
-        var verticallyFill = VerticalAlignment.Fill();
+        var verticallyFill = a2K.Fill(VerticalAlignment);
         var verticallyFit = verticallyFill || VerticalAlignment.tvxI();
         if (horizontallyFit && verticallyFit)
             jnP.Size = new global::Quaratia.SizeD(area.Width, area.Height);

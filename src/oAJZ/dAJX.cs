@@ -4,11 +4,9 @@ namespace oAJZ
     using Quaratia.Platform.Drawing;
     using eAZd;
     using cAJU = global::PathGeometry.PathSegment;
-    using FMqW;
     using hAJm;
     using iA8Z;
     using PathGeometry.Intersections;
-    using oAmG;
     using pA5n = global::Geometry.Rect;
     using System;
     using System.Collections.Generic;
@@ -360,11 +358,11 @@ namespace oAJZ
                 }
             }
 
-            XAm3 projection = new XAm3(line.mAJg, line.SAJr)
+            global::Geometry.Lines.Segment projection = new global::Geometry.Lines.Segment(line.mAJg, line.SAJr)
             {
                 Point = XA2x
             };
-            double distance = projection.MAmW();
+            double distance = projection.GetDistanceToLine();
             if (distance > xA2r)
             {
                 return list;
@@ -375,7 +373,7 @@ namespace oAJZ
             // Half the chord cut by the line, divided by the length of the direction vector, so
             // that scaling the direction gives a world-space offset.
             double half = Math.Sqrt((xA2r * xA2r - distance * distance) / lengthSquared);
-            dAPE foot = projection.OAmw();
+            dAPE foot = projection.GetProjection();
             dAPE offset = line.QAJe() * half;
             dAPE first = foot + offset;
             dAPE firstRadius = first - XA2x;
@@ -847,15 +845,15 @@ namespace oAJZ
             return XA2x + new dAPE(Math.Cos(angle) * xA2r, Math.Sin(angle) * xA2r);
         }
 
-        internal override HMq0 RFNw(dAPE point)
+        internal override global::Geometry.QuadrantSweep RFNw(dAPE point)
         {
             dAPE fromCenter = point - XA2x;
             if (fromCenter.LengthSquared() < xA2r * xA2r)
             {
-                return new HMq0(mAJg - point, SAJr - point, false, !fA2c);
+                return new global::Geometry.QuadrantSweep(mAJg - point, SAJr - point, false, !fA2c);
             }
 
-            return new HMq0(mAJg - point, SAJr - point, true, true);
+            return new global::Geometry.QuadrantSweep(mAJg - point, SAJr - point, true, true);
         }
 
         /// <summary>

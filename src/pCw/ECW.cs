@@ -11,7 +11,6 @@ using irxv;
 using Rendering;
 using lrbk;
 using lrVk;
-using M32;
 using N7s;
 using NrVy;
 using P57;
@@ -74,7 +73,7 @@ namespace pCw
         private readonly bool highQualityScaling;
         private readonly WeakEvent imageChanged;
         private readonly WeakEvent deleteClicked;
-        private static D37<CacheKey, ImageAsset> scaledImageCache;
+        private static Caching.Lru.LruCache<CacheKey, ImageAsset> scaledImageCache;
         private ImageAsset image;
         private ImageAsset displayedImage;
 

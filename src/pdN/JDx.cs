@@ -249,7 +249,7 @@ namespace pDn
                 // The temporary copy is removed once its bytes are in the stream.
                 System.IO.File.Delete(downloadsPath);
             }
-            this.Fngw().SetValue(((string)(fraD.xraI.qESJ(310986))), dryh.Vryk.op_Implicit(this.SgmN));
+            this.Fngw().SetValue(((string)(fraD.xraI.qESJ(310986))), (dryh.Vryk)this.SgmN);
         }
         
         /// <summary>

@@ -70,7 +70,7 @@ namespace rMT
         /// A row of text box, caption (only when there is one) and button; maxWidth caps the text
         /// box column.
         /// </summary>
-        public static GridDefinitions.GridDefinition pGko(string caption, out nCs.HCP textBox, out GWa.DWZ button, double maxWidth = double.MaxValue)
+        public static GridDefinitions.GridDefinition pGko(string caption, out nCs.HCP textBox, out QuaratiaRPHelper.RPComponents.Contexts.FunctionButton button, double maxWidth = double.MaxValue)
         {
             GridDefinitions.GridDefinition grid = new GridDefinitions.GridDefinition();
             grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
@@ -92,9 +92,9 @@ namespace rMT
         /// <summary>
         /// A host whose Content is a new button; the caller adds the host and keeps the button.
         /// </summary>
-        public static sO9.UIBase wGkK(out GWa.DWZ button)
+        public static sO9.UIBase wGkK(out QuaratiaRPHelper.RPComponents.Contexts.FunctionButton button)
         {
-            button = new GWa.DWZ();
+            button = new QuaratiaRPHelper.RPComponents.Contexts.FunctionButton();
             sO9.UIBase host = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Near, default(prKz));
             host.Content = button;
             return host;

@@ -48,7 +48,7 @@ namespace rte
             if (this.keyDropped != null) this.keyDropped(this, args);
         }
 
-        private readonly M32.D37<TKey, Entry> cache;
+        private readonly Caching.Lru.LruCache<TKey, Entry> cache;
         private readonly BGc.IGt<Entry> entries;
         private readonly Func<TKey, TValue> factory;
 
@@ -56,13 +56,13 @@ namespace rte
         {
             // The cache is bounded by capacity (default 10); overflow evicts an entry and raises
             // OnCacheEvicted.
-            this.cache = new M32.D37<TKey, Entry>(capacity, null, false);
-            this.cache.b2le(this.OnCacheEvicted);
+            this.cache = new Caching.Lru.LruCache<TKey, Entry>(capacity, null, false);
+            this.cache.Evicted += this.OnCacheEvicted;
             this.entries = new BGc.IGt<Entry>();
             this.factory = factory;
         }
 
-        private void OnCacheEvicted(object sender, s3D.P3R<TKey, Entry> args)
+        private void OnCacheEvicted(object sender, Caching.Events.EvictedEventArgs<TKey, Entry> args)
         {
             var evicted = args.Value;
             // The entry leaves the scan list first, so the checks below only see entries still
@@ -101,7 +101,7 @@ namespace rte
         {
             // Keys are copied to a list first because the loop removes from the cache it is
             // reading.
-            var keys = this.cache.D2lY().ToList();
+            var keys = this.cache.Keys.ToList();
             foreach (var key in keys)
             {
                 var entry = this.cache[key];
@@ -175,7 +175,7 @@ namespace rte
             {
                 foreach (var entry in entries)
                 {
-                    found = entry.Related.GetValueOrDefault(key);
+                    found = (entry.Related.TryGetValue(key, out var related) ? related : default);
                     if (found != null) break;
                 }
             }

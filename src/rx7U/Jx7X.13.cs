@@ -10,6 +10,12 @@ namespace rx7U
     {
         private sealed partial class bsh
         {
+            // The merges of kmLG's two passes (start node to its partner end node, or null) and
+            // its match radius.
+            public Dictionary<Jx7X, Jx7X> dict1;
+            public Dictionary<Jx7X, Jx7X> dict2;
+            public double radius;
+
             internal bool oed(Jx7X node)
             {
                 Jx7X.bsj closure = new Jx7X.bsj();

@@ -44,8 +44,8 @@ namespace uRi
             resolutionGroup.Margin = new global::Quaratia.RectD(10d, 0d);
 
             var resolutionPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            resolutionPanel.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
-            resolutionPanel.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+            resolutionPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            resolutionPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             resolutionPanel.eshP(10);
 
             var resolutionFrame = new x0G.g08();

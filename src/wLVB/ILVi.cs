@@ -2,8 +2,6 @@ using Quaratia.Win32Wrapper;
 using hLHR;
 using CLVs;
 using dLvA;
-using ALFY;
-using SLso;
 using pLcp;
 
 namespace wLVB

@@ -25,6 +25,12 @@ namespace wxsG
 
         public nxde.UxdK StyleSheet { get; set; }
 
+        /// <summary>
+        /// The adaptive view the document is shown in (null for the default view); build B keeps
+        /// it the same way in mryS.bryn.
+        /// </summary>
+        public Jm8.Pma CurrentAdaptiveView { get; set; }
+
         /// <summary>The note fields of the document's widgets.</summary>
         public wxHE.VxHh DiagramObjectAnnotationFieldSet { get; set; }
 

@@ -9,19 +9,18 @@ namespace xAN
 		private static BrbP.Jrb4 textThumbnail;
 		private int fileCount;
 		public static readonly string[] rjXi;
-		private readonly M32.D37<System.Guid, BrbP.Jrb4> thumbnailCache;
+		private readonly Caching.Lru.LruCache<System.Guid, BrbP.Jrb4> thumbnailCache;
 		private readonly System.Collections.Generic.Dictionary<System.Guid, string> filePaths;
 		public AAe(string filePath)
 			: base(filePath, filePath)
 		{
 			Lraj.eraw.uYtZJ6();
-			// Up to 500 previews are kept; the cache is built synchronized so previews can be read
-			// from more than one thread.
-			thumbnailCache = new M32.D37<System.Guid, BrbP.Jrb4>(500, null, synchronized: true);
+			// Up to 500 previews are kept; a preview pushed out of the cache is disposed.
+			thumbnailCache = new Caching.Lru.LruCache<System.Guid, BrbP.Jrb4>(500, null, true);
 			filePaths = new System.Collections.Generic.Dictionary<System.Guid, string>();
-			jjBO(persistChanges: false);
-			MjBq(isEnabled: false);
-			QjBj(isOpened: true);
+			jjBO(false);
+			MjBq(false);
+			QjBj(true);
 			// The shared text preview is drawn once per process and reused by every instance.
 			if (textThumbnail != null)
 			{
@@ -49,7 +48,7 @@ namespace xAN
 			{
 				// Download requests skip the cache both ways, so they always read the file and
 				// never fill the cache with their image.
-				if (!forDownloadOnly && thumbnailCache.v2l7(elementId))
+				if (!forDownloadOnly && thumbnailCache.ContainsKey(elementId))
 				{
 					result = thumbnailCache[elementId];
 				}

@@ -105,6 +105,8 @@ namespace xrnm
         public System.Drawing.Size ToSize() => new System.Drawing.Size((int)Math.Round(Width), (int)Math.Round(Height));
 
         public static wrnp operator +(wrnp a, wrnp b) => new wrnp(a.Width + b.Width, a.Height + b.Height);
+        /// <summary>Grown by the thickness on both sides of each axis.</summary>
+        public static wrnp operator +(wrnp a, NrVy.prKz t) => new wrnp(a.Width + t.Width, a.Height + t.Height);
         public static wrnp operator -(wrnp a, wrnp b) => new wrnp(a.Width - b.Width, a.Height - b.Height);
         public static wrnp operator *(wrnp a, double d) => new wrnp(a.Width * d, a.Height * d);
         public static wrnp operator /(wrnp a, double d) => new wrnp(a.Width / d, a.Height / d);

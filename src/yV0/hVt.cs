@@ -86,6 +86,17 @@ namespace yV0
         }
 
         /// <summary>
+        /// Joins the items with a separator and puts the same text on both ends (build A:
+        /// JoinEnclosed); the end and separator texts are hidden in build C, so they are read from
+        /// the translation table under this member's name like the entries above.
+        /// </summary>
+        public static string IT1l(params string[] items)
+        {
+            string end = Lookup(nameof(IT1l));
+            return end + string.Join(Lookup(nameof(IT1l) + ".Separator"), items) + end;
+        }
+
+        /// <summary>
         /// Formats the value into the translated "about" text (build A: FormatDefault), e.g. the
         /// About menu item for the product name.
         /// </summary>

@@ -73,7 +73,7 @@ namespace zXg
         /// <summary>
         /// self becomes the InnerException of the new exception.
         /// </summary>
-        public static Exception b2d1(this object self, object description) => new Exception(Rf4.Logger.Q23y(description, null), (Exception)self);
+        public static Exception b2d1(this object self, object description) => new Exception(Rf4.Logger.FormatStackTrace(description, null), (Exception)self);
 
         /// <summary>
         /// Throws NullReferenceException with name in the message when obj is null.

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using ULiI;
 
 namespace Interop.Native
 {
@@ -16,7 +15,7 @@ namespace Interop.Native
 		public Quaratia.Win32Wrapper.User32.WindowClassStyles Style;
 
 		[MarshalAs(UnmanagedType.FunctionPtr)]
-		public YLiV WindowProc;
+		public Prototyping.Native.WindowProc WindowProc;
 
 		public int ClassExtra;
 

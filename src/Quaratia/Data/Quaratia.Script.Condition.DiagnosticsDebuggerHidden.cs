@@ -3,14 +3,14 @@ using System.Collections;
 namespace Quaratia.Data
 {
   /// <summary>
-  /// Wraps a Wah.jac enumerator and casts each element to daB.cao for typed access.
+  /// Wraps an ItemCollections.ItemList enumerator and casts each element to jr6Z.Vr6X for typed access.
   /// </summary>
   public class ItemEnumerator : IEnumerator
   {
     private readonly IEnumerator baseEnumerator;
     private readonly IEnumerable source;
 
-    public ItemEnumerator(Wah.jac items)
+    public ItemEnumerator(ItemCollections.ItemList items)
     {
       this.source = items;
       this.baseEnumerator = this.source.GetEnumerator();
@@ -19,7 +19,7 @@ namespace Quaratia.Data
     /// <summary>
     /// A cast that fails throws here, not in MoveNext.
     /// </summary>
-    public daB.cao Current => (daB.cao) this.baseEnumerator.Current;
+    public jr6Z.Vr6X Current => (jr6Z.Vr6X) this.baseEnumerator.Current;
 
     public bool MoveNext() => this.baseEnumerator.MoveNext();
 

@@ -9,7 +9,7 @@ namespace Quaratia.Data
   public class ItemGroup
   {
     private bool flag;
-    private readonly Wah.jac items;
+    private readonly ItemCollections.ItemList items;
     private string name;
 
     [SpecialName]
@@ -25,7 +25,7 @@ namespace Quaratia.Data
     }
 
     [SpecialName]
-    public Wah.jac GetItems()
+    public ItemCollections.ItemList GetItems()
     {
       return this.items;
     }
@@ -38,7 +38,7 @@ namespace Quaratia.Data
 
     public ItemGroup()
     {
-      this.items = new Wah.jac();
+      this.items = new ItemCollections.ItemList();
       // Starts with an empty name rather than null.
       this.name = "";
     }

@@ -1,6 +1,6 @@
 namespace Quaratia.Report
 {
-	public class TextModule : TextReportBase
+	public class TextModule : ReportModule
 	{
         /// <summary>
         /// Never assigned here, so Text reads null.

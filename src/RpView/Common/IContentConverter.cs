@@ -1,7 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Quaratia.IO.Rplan;
 using Quaratia.Platform;
-using Utility;
 
 namespace RpView.Common
 {

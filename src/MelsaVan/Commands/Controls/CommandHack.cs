@@ -461,6 +461,15 @@ namespace MelsaVan.Commands.Shortcuts
             AppRuntime.AppHost.SitePageFileLookup.eCnp(a, b, out modifiers, out key);
         }
 
+        /// <summary>
+        /// Splits one key value into its modifier flags and its key code, then checks them as the
+        /// two-part constructor does.
+        /// </summary>
+        public CommandShortcut(global::Quaratia.Constants.AxKeys a)
+            : this(DNa.wNu.MTDi(a), DNa.wNu.pTDa(a))
+        {
+        }
+
         public global::Quaratia.Constants.AxKeys DisplayKeyData
         {
             get { return hVv.VV2.RT1P(Modifiers | Key); }

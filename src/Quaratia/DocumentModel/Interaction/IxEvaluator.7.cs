@@ -7,7 +7,7 @@ namespace Quaratia.DocumentModel.Interaction
     {
         string NameEval(string name)
         {
-            DateTime? date = ParseDate(name);
+            DateTime? date = ParseDateTime(name);
             // Text that ParseDate already accepts is passed back unchanged rather than turned into
             // a timestamp.
             if (date.HasValue) return name;
@@ -251,6 +251,20 @@ namespace Quaratia.DocumentModel.Interaction
             int sign = offset.Hours > 0 ? -1 : 1;
             offset = offset.Duration();
             return offset.Hours * 60 + offset.Minutes * sign;
+        }
+
+        /// <summary>
+        /// Holds one section of the date text, so Array.Find can test month names against it. A
+        /// name matches only when it equals the section exactly, as in ParseDateTime.
+        /// </summary>
+        private class SectionMatcher
+        {
+            public string sect;
+
+            public bool IsMatch(string name)
+            {
+                return sect == name;
+            }
         }
     }
 }

@@ -25,11 +25,11 @@ namespace Quaratia.DocumentModel.Interaction
             get => waitTime;
             set
             {
-				// Setting the same value returns early, so q1xK runs only on a real change.
+				// Setting the same value returns early, so OnActionChanged runs only on a real change.
 				if (WaitTime == value)
                     return;
                 waitTime = value;
-                q1xK();
+                OnActionChanged();
             }
         }
 

@@ -31,7 +31,7 @@ namespace Quaratia.Platform.Configuration
             set { this._payload = value; }
         }
         /// <summary>
-        /// Null message or ErrorDetail become empty strings before lookup, so ErrorHelper never
+        /// Null message or ErrorDetail become empty strings before lookup, so the message lookup never
         /// receives null text.
         /// </summary>
         public string LocalMessage
@@ -42,7 +42,7 @@ namespace Quaratia.Platform.Configuration
                 var msg = message ?? "";
                 var emsg = this.ErrorDetail ?? "";
 
-                return ErrorHelper.GetLocalMessage(type, msg, emsg);
+                return Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(type, msg, emsg);
             }
         }
     }

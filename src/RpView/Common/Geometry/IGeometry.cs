@@ -1,7 +1,5 @@
 using Quaratia.Platform;
-using Quaratia.IO.Rplan;
 using Newtonsoft.Json;
-using Utility;
 
 namespace RpView.Common.Geometry
 {

@@ -1,9 +1,7 @@
 using System;
 using Quaratia.IO;
-using Quaratia.IO.Rplan;
 using Quaratia.Platform;
 using Newtonsoft.Json;
-using PlatformExtensibility = Quaratia.Platform.Extensibility;
 
 namespace RpView.Common.Hosting
 {

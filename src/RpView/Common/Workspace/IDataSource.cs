@@ -4,11 +4,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.ServiceModel;
 using System.Xml.Serialization;
 using Quaratia.Platform;
-using Quaratia.Platform.Extensibility.Core;
 using static Quaratia.Win32Wrapper.User32;
 using Newtonsoft.Json;
 using SharpDX;
-using Utility;
 
 namespace RpView.Common.Workspace
 {

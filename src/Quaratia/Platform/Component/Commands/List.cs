@@ -15,7 +15,7 @@ namespace Quaratia.Platform.Component.Commands
         private ListStyle _style;
         private bool _updatingItems;
 
-        private readonly Dispatcher _listEventDispatcher = new Dispatcher();
+        private readonly global::pIyO.SimpleWeakEvent _listEventDispatcher = new global::pIyO.SimpleWeakEvent();
 
         public List()
             : base(CommandType.List)
@@ -81,7 +81,7 @@ namespace Quaratia.Platform.Component.Commands
 
         protected void UpdateItems(EventArgs e)
         {
-            _listEventDispatcher.Fire(this, e);
+            _listEventDispatcher.Raise(this, e);
         }
     }
 }

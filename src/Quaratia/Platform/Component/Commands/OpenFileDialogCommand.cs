@@ -35,12 +35,12 @@ namespace Quaratia.Platform.Component.Commands
 			set { fileName = value; }
 		}
 
-		public event EventHandler<FileDialogEventArgs> FileOk;
+		public event EventHandler<h2J.VariableEventArgs> FileOk;
 
 		/// <summary>
 		/// Raises FileOk only when there are subscribers; with none, the call does nothing.
 		/// </summary>
-		public void OnFileOk(FileDialogEventArgs e)
+		public void OnFileOk(h2J.VariableEventArgs e)
 		{
 			if (this.FileOk != null)
 			{
