@@ -40,7 +40,7 @@ namespace BRISANEX {
         }
         public override void vCUk(uSF.InteractionState a) {
             // Only defers to the base when the static check rejects the incoming mode.
-            if (!jSk.DiagramModeExtMethods.fygt(a)) {
+            if (!jSk.DiagramModeExtMethods.Pen(a)) {
                 base.vCUk(a);
             }
         }

@@ -22,6 +22,21 @@ namespace GN7z
 
 		internal static hN7p CF0E;
 
+		/// <summary>
+		/// The content is built first, since it makes the picker the rest of this uses. The picker
+		/// then lists the objects for the action, starting from the object the action is mapped
+		/// to, with node previews on (as build B's ActionPathEditor does).
+		/// </summary>
+		public hN7p(qsM.MsA context, SIDp.xID2 owner, Quaratia.DocumentModel.Interaction.IxAction action, NNRb.uNRj.hVsN exportCallback = null, bool renderSizeLabels = false)
+		{
+			dLvA.DLvO.MTTr();
+			BuildContent();
+			JNDL = action;
+			fNDM.iNRi(action, JNDL.IxMap.GyV4() as eI6b.FI6j, exportCallback, renderSizeLabels, owner);
+			fNDM.uNa6().wKr(true);
+			fNDM.Client = context;
+		}
+
 		[SpecialName]
 		public kcJS.mcJZ fNDg()
 		{

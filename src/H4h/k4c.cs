@@ -28,10 +28,18 @@ namespace H4h
         private Gfl.ffr okButton;
         private Eff.wfO cancelButton;
 
-        public k4c()
+        public k4c() : this(new h49.O4E())
+        {
+        }
+
+        /// <summary>
+        /// A content shown in a dialog host the caller made (as build A's lNUB(DialogControl)):
+        /// the host's content is this one.
+        /// </summary>
+        public k4c(h49.O4E host)
         {
             VxDz.txDm.oWct5B();
-            host = new h49.O4E();
+            this.host = host;
             host.Content = this;
         }
 

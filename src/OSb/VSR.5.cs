@@ -376,7 +376,7 @@ namespace OSb
                 {
                     return false;
                 }
-                if (!jSk.DiagramModeExtMethods.fygt(GetContext()))
+                if (!jSk.DiagramModeExtMethods.Pen(GetContext()))
                 {
                     return false;
                 }

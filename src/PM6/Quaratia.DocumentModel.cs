@@ -425,7 +425,7 @@ namespace PM6
             public Quaratia.Constants.AxKeys key;
 
             internal bool fhs(
-            Quaratia.MouseAndShortcuts.Shortcut shortcut) =>
+            MelsaVan.Commands.Shortcuts.CommandShortcut shortcut) =>
 
             shortcut .aW9e ()
             == key;

@@ -5,5 +5,8 @@ namespace VectorDesigner.VectorShapes
     /// </summary>
     public abstract class MenuButtonShape : VectorShape
     {
+        protected MenuButtonShape(eI6b.FI6j a, mcdv.hcdf b) : base(a, b)
+        {
+        }
     }
 }
