@@ -7,5 +7,9 @@ namespace NSc
 	/// </summary>
 	public class uSL : CollectionBase
 	{
+		public Entries.EntryEnumerator pjwd()
+		{
+			return new Entries.EntryEnumerator(this);
+		}
 	}
 }

@@ -15,6 +15,18 @@ namespace UvL
       get { return url; }
     }
 
+    public Dvt(string url){
+      this.url=url;
+      InitializeLayout();
+    }
+
+    /// <summary>
+    /// The link button opens the url in the browser.
+    /// </summary>
+    private void U792(object sender, P57.H55 e){
+      B7o.O78.jq5V().HF7B(Url);
+    }
+
     private void InitializeLayout(){
       GridDefinitions.GridDefinition panel=new GridDefinitions.GridDefinition();
       panel.PYL2(new NrVy.prKz(10d, 10d, 10d, 10d));

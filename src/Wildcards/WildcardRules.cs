@@ -17,9 +17,9 @@ namespace Wildcards {
             string name = (string)filename;
             // Rules are tried in order and the first match wins. The enumerator is disposed in
             // finally even when a match returns early.
-            CSF.vS1 items = ((FS7.sS5)wildcard).fjwL().pjwd();
+            Entries.EntryEnumerator items = ((Groups.EntryGroup)wildcard).Entries.pjwd();
             try {
-                while (items.Vjw6()) {
+                while (items.MoveNext()) {
                     sSt.fSD item = items.Current;
                     // Names shorter than the pattern are skipped, which keeps name[i] in range. A
                     // rule with zero positions matches every name.
@@ -55,9 +55,9 @@ namespace Wildcards {
         /// <returns>The name with its end replaced, or the name itself if no rule matches.</returns>
         public static string ReplaceSuffix(object filename, object wildcard) {
             string name = (string)filename;
-            CSF.vS1 items = ((FS7.sS5)wildcard).fjwL().pjwd();
+            Entries.EntryEnumerator items = ((Groups.EntryGroup)wildcard).Entries.pjwd();
             try {
-                while (items.Vjw6()) {
+                while (items.MoveNext()) {
                     sSt.fSD item3 = items.Current;
                     if (name.Length >= item3.xjw1()) {
                         int matchLastCount = 0;

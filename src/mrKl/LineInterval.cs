@@ -507,11 +507,11 @@ namespace mrKl
         {
             LineInterval sih = o as LineInterval;
             nUj.BUw bZe = new nUj.BUw(GetCrossingFunction(sih, p), presision);
-            bZe.C2IZ(sih.StartT, sih.EndT);
+            bZe.SetBounds(sih.StartT, sih.EndT);
             bZe.t2Iz();
             // Roots at either end of the piece are dropped so a crossing shared with a
             // neighbouring piece is not counted twice.
-            return FHt.jHD.G2Em<double>(bZe.e2Ia(), x => !global::MathUtilities.MathExtensions.IsClose(x, sih.EndT, 1e-05) && !global::MathUtilities.MathExtensions.IsClose(x, sih.StartT, 1e-05));
+            return FHt.jHD.G2Em<double>(bZe.GetRoots(), x => !global::MathUtilities.MathExtensions.IsClose(x, sih.EndT, 1e-05) && !global::MathUtilities.MathExtensions.IsClose(x, sih.StartT, 1e-05));
         }
 
         /// <summary>

@@ -14,6 +14,28 @@ namespace nUj
         private readonly double[] stepFactors;
         private bool identicallyZero = false;
 
+        public BUw(pUC.Polynomial polynomial, double tolerance) : base(polynomial)
+        {
+            // Eleven factors, matching the modulus used in Secant, so each iteration's step cap
+            // differs slightly from the last.
+            this.stepFactors = new double[] { 0.95, 1.02, 1.04, 0.97, 0.98, 0.99, 1.01, 1.0, 1.05, 1.03, 1.02 };
+            this.function = polynomial.Evaluate;
+            this.derivative = polynomial.Derivative().Evaluate;
+            this.tolerance = tolerance;
+        }
+
+        /// <summary>
+        /// A solver for the same function with the same settings and no roots or bounds yet.
+        /// </summary>
+        private BUw(BUw other) : base(other.polynomial)
+        {
+            this.stepFactors = other.stepFactors;
+            this.function = other.function;
+            this.derivative = other.derivative;
+            this.identicallyZero = other.identicallyZero;
+            this.tolerance = other.tolerance;
+        }
+
 
         /// <summary>
         /// Records a root and widens its range across any flat zero run on both sides, so later gap

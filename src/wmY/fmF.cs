@@ -42,7 +42,7 @@ namespace wmY
         {
             stateStyles = new Dictionary<string, lxxp>();
             var list = pendingStyles.ITqD<lxxp>();
-            if (list.PTqx<lxxp>())
+            if (zgc.PTqx<lxxp>(list))
             {
                 unappliedStyles = list;
             }
@@ -71,7 +71,7 @@ namespace wmY
         {
             get
             {
-                return StateStyles.jT4N<string, lxxp>(name, (lxxp)null);
+                return zgc.jT4N<string, lxxp>(StateStyles, name, (lxxp)null);
             }
             set
             {
@@ -88,17 +88,17 @@ namespace wmY
 
         public bool csLz()
         {
-            return StateStyles.Values.All<lxxp>(fxsm.ummn);
+            return zgc.All<lxxp>(StateStyles.Values, fxsm.ummn);
         }
 
         public bool IsEmpty()
         {
-            return StateStyles.Values.All<lxxp>(fxsm.SmmS);
+            return zgc.All<lxxp>(StateStyles.Values, fxsm.SmmS);
         }
 
         public bool Dszw()
         {
-            return StateStyles.Values.WTqi<lxxp>(fxsm.immU);
+            return zgc.WTqi<lxxp>(StateStyles.Values, fxsm.immU);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace wmY
         /// </summary>
         public override int GetHashCode()
         {
-            return this.StateStyles.Values.OT4v<lxxp, int>(1, (bgW.igS<int, lxxp, int>)((current, style) => current * 397 ^ style.GetHashCode()));
+            return this.StateStyles.Values.OT4v<lxxp, int>(1, (current, style) => current * 397 ^ style.GetHashCode());
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace wmY
         /// </summary>
         public object Copy(qzn newOwner = null)
         {
-            return (object)new fmF((IEnumerable<sPq<string, lxxp>>)this.StateStyles.Select<KeyValuePair<string, lxxp>, sPq<string, lxxp>>((YgM.igb<KeyValuePair<string, lxxp>, sPq<string, lxxp>>)(x =>
+            return (object)new fmF((IEnumerable<sPq<string, lxxp>>)zgc.Select<KeyValuePair<string, lxxp>, sPq<string, lxxp>>(this.StateStyles, (YgM.igb<KeyValuePair<string, lxxp>, sPq<string, lxxp>>)(x =>
             {
                 string key = x.Key;
                 lxxp obj = (lxxp)x.Value.Copy(newOwner ?? x.Value.Vmsi());
