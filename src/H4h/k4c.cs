@@ -22,6 +22,11 @@ namespace H4h
         /// Gap above a group that follows another one in a dialog.
         /// </summary>
         public static double lhXT = 10d;
+        /// <summary>
+        /// Margin of an inner settings block; build A's twin (lNUB.tNUC) leaves it unset, so it is
+        /// empty on all sides.
+        /// </summary>
+        public readonly global::Quaratia.RectD ChXh;
 
         private readonly h49.O4E host;
         private GnV.JnP content;

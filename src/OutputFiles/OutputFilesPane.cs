@@ -140,10 +140,10 @@ namespace OutputFiles {
                 // default is then written into the configuration.
                 primaryPathBox.Text = !global::MelsaVan.StringExtensions.IsEmpty(Configuration.m0n5())
                     ? Configuration.m0n5()
-                    : System.IO.Path.Combine(DvI.Yv1.DefaultReportPath, hVv.VV2.IT1i(wxDc.FxDB.bJku(157936), new object[] { Configuration.M0Yw() }));
+                    : System.IO.Path.Combine(DvI.Yv1.DefaultReportPath, hVv.VV2.IT1i(wxDc.FxDB.bJku(157936), new object[] { Configuration.OutputFolderName }));
                 secondaryPathBox.Text = !global::MelsaVan.StringExtensions.IsEmpty(Configuration.a0Uk())
                     ? Configuration.a0Uk()
-                    : System.IO.Path.Combine(DvI.Yv1.DefaultReportPath, hVv.VV2.IT1i(wxDc.FxDB.bJku(157992), new object[] { Configuration.M0Yw() }));
+                    : System.IO.Path.Combine(DvI.Yv1.DefaultReportPath, hVv.VV2.IT1i(wxDc.FxDB.bJku(157992), new object[] { Configuration.OutputFolderName }));
             }
         }
     }
