@@ -34,12 +34,6 @@ public class Element : Gxd9.MxdE
   }
 
   /// <summary>
-  /// Explicit interface implementation that hands back the same package as GetPackage, typed as the
-  /// interface's package type.
-  /// </summary>
-  pxdB.IPackage Gxd9.MxdE.KCcA() => this.GetPackage();
-
-  /// <summary>
   /// The package that contains this element
   /// </summary>
   public Package GetPackage() => this.package;
@@ -152,6 +146,13 @@ public class Element : Gxd9.MxdE
   }
 
   public string FriendlyTypeName => hmT.NmG.XsAJ(this.TypeName);
+
+  public IEnumerable<Gxd9.MxdE> SubObjects => this.subObjects;
+
+  /// <summary>
+  /// An element counts as placed once its style gives it a location.
+  /// </summary>
+  public bool Placed => this.style != null && this.style.Location.HasValue;
 }
 
 }
