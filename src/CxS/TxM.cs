@@ -1,6 +1,6 @@
 using Quaratia.DocumentModel.Interaction;
 
-using ax2 = zxe.TxK;
+using ax2 = InteractionEditing.Cases.InteractionCase;
 namespace CxS
 {
     /// <summary>

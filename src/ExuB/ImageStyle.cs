@@ -23,7 +23,7 @@ namespace ExuB {
         return false;
       }
 
-      if (!NxQk.op_Equality((object) other.Image, (object) this.Image)) {
+      if (!(other.Image == this.Image)) {
         return false;
       }
 
@@ -53,7 +53,7 @@ namespace ExuB {
         a = a * 397 ^ this.Placement.GetHashCode();
       }
 
-      if (NxQk.op_Inequality((object) this.Image, (object) null)) {
+      if (this.Image != null) {
         a = a * 397 ^ this.Image.GetHashCode();
       }
 

@@ -25,7 +25,7 @@ namespace InteractionEditing.Cases
         {
             // The actions are re-wrapped on every enumeration, so two passes yield different TxM
             // instances.
-            return this.q0F<IxCase>().GetActions().Select(CreateAction);
+            return this.q0F<IxCase>().IxActions().Select(CreateAction);
         }
 
         private TxM CreateAction(IxAction action)

@@ -45,7 +45,7 @@ namespace InteractionEditing.Events
         internal IEnumerable<InteractionCase> GetCases()
         {
             var event2 = this.q0F<IxEvent>();
-            foreach (var @case in event2.GetCases())
+            foreach (var @case in event2.GetCaseEvents())
                 yield return new InteractionCase(@case, this);
         }
     }
