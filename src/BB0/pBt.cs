@@ -39,10 +39,10 @@ namespace BB0
             // Must be set before the next line, because VCYB reads it while the render values are
             // being collected.
             overrides = masterOverrides;
-            renderValues = context.Omxv(HCYX()).Select(VCYB).ITqD();
+            renderValues = zgc.ITqD<object>(zgc.Select<PropertyValue, object>(context.SelectProps(HCYX()), VCYB));
             // A null otherProps yields an empty list, so Equals always has a list to compare.
             otherValues = otherProps != null
-                ? otherProps.Omxv(OtherPropertyNames).Select(prop => prop.xCyo()).ITqD()
+                ? zgc.ITqD<object>(zgc.Select<PropertyValue, object>(otherProps.SelectProps(OtherPropertyNames), prop => prop.xCyo()))
                 : new List<object>();
         }
 
@@ -118,12 +118,12 @@ namespace BB0
         {
             // Only the first render value is hashed, so items that differ only in later values
             // share a hash and Equals separates them.
-            return renderValues.First().GetHashCode();
+            return zgc.First<object>(renderValues).GetHashCode();
         }
 
         public override string ToString()
         {
-            return string.Format(wxDc.FxDB.bJku(321952), GetType().Name, renderValues.First());
+            return string.Format(wxDc.FxDB.bJku(321952), GetType().Name, zgc.First<object>(renderValues));
         }
     }
 }

@@ -73,6 +73,9 @@ namespace BGc
 
         public int Count => items.Count;
 
+        /// <summary>The item at index in enumeration order (sorted order after Sort).</summary>
+        public T this[int index] => System.Linq.Enumerable.ElementAt(items.Keys, index);
+
         public bool IsReadOnly => false;
 
         public bool Contains(T item)

@@ -68,8 +68,8 @@ namespace C7o
                     if ((object)document != null)
                     {
                         // The count is taken over the Guid collection returned by the document's
-                        // qTzI.
-                        count = Wgh.zgc.Count<Guid>((ICollection<Guid>)document.qTzI());
+                        // AllMasterFolderIds.
+                        count = Wgh.zgc.Count<Guid>((ICollection<Guid>)document.AllMasterFolderIds);
                     }
                 }
                 return count.GetValueOrDefault().ToString();

@@ -881,7 +881,7 @@ namespace CAed
 				AVl4.GVl5 gVl = new AVl4.GVl5(WA0t.Minus(pickTrail.Y).Minus(p.Scale(num2 / num)));
 				gVl.SetVisibleRange(0.0, 1.0);
 				gVl.jVl8();
-				foreach (double current in gVl.BVlG())
+				foreach (double current in gVl.VisibleValues())
 				{
 					if (XVl9.AxisTicks.IsInRange(p.Evaluate(current), 0.0, num))
 					{
@@ -895,7 +895,7 @@ namespace CAed
 				AVl4.GVl5 gVl2 = new AVl4.GVl5(LA0w.Minus(pickTrail.X).Minus(p3.Scale(num / num2)));
 				gVl2.SetVisibleRange(0.0, 1.0);
 				gVl2.jVl8();
-				foreach (double current2 in gVl2.BVlG())
+				foreach (double current2 in gVl2.VisibleValues())
 				{
 					if (XVl9.AxisTicks.IsInRange(p3.Evaluate(current2), 0.0, num2))
 					{
@@ -1761,7 +1761,7 @@ namespace CAed
 					SAJr,
 				},
 			};
-			curve.IqNx = KA0n;
+			curve.EndsRun = KA0n;
 			return curve;
 		}
 

@@ -87,7 +87,7 @@ namespace CpD
 
 			targetOptions = new RadioButtonSet();
 			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(targetOptions, GridCellArea.Row, 1);
-			targetOptions.aqNP(OnTargetOptionChanged);
+			targetOptions.SelectedButtonChanged += OnTargetOptionChanged;
 
 			optionsLayout = new GridDefinitions.GridDefinition();
 			optionsLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
@@ -381,7 +381,7 @@ namespace CpD
 				if (Target == null)
 				{
 					targetOptions.VYLW(false);
-					targetOptions.sqNK(null);
+					targetOptions.SelectedButton = null;
 					return;
 				}
 				pageTree.jZY(null);

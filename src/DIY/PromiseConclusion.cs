@@ -1,6 +1,6 @@
 namespace diY
 {
-    using eUE;
+    using UUT = System.Exception;
 
     /// <summary>
     /// Describes how a promise should conclude.

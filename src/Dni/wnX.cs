@@ -44,11 +44,11 @@ namespace Dni
                 styles.PYL2(new NrVy.prKz(1d, 0d, 0d, 0d));
                 styles.LYU6(new Qw3.kwG[]{
                     Fj5i(Quaratia.Constants.PName.BOLD      , AdaptIconToTheme(t7O.c77.bold)     , true, false, ToolMargin, DfF.nf1.K2JI(fraD.xraI.qESJ(36412)
-                        , new object[]{B7o.O78.tqy7().CFAm(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.B))})),
+                        , new object[]{B7o.O78.tqy7().StringForEventKeys(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.B))})),
                     Fj5i(Quaratia.Constants.PName.ITALIC    , AdaptIconToTheme(t7O.c77.italic)   , true, false, ToolMargin, DfF.nf1.K2JI(fraD.xraI.qESJ(36436)
-                        , new object[]{B7o.O78.tqy7().CFAm(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.I))})),
+                        , new object[]{B7o.O78.tqy7().StringForEventKeys(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.I))})),
                     Fj5i(Quaratia.Constants.PName.UNDERLINE , AdaptIconToTheme(t7O.c77.underline), true, false, ToolMargin, DfF.nf1.K2JI(fraD.xraI.qESJ(36464)
-                        , new object[]{B7o.O78.tqy7().CFAm(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.U))}))
+                        , new object[]{B7o.O78.tqy7().StringForEventKeys(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.U))}))
                 });
 
                 var textColor = OjSN(AdaptIconToTheme(t7O.c77.text_color), hOX.TOf.Uqam().PrimaryTextColor, Quaratia.Constants.PName.FORE_GROUND_FILL, ToolSize, ToolContext, DfF.nf1.i2JE(fraD.xraI.qESJ(36498)));

@@ -1,13 +1,12 @@
 using System;
 using SharpDX;
 using SharpDX.DirectWrite;
-using Dx4D;
 using OxLM;
 using VxDz;
 
 namespace Dx4K
 {
-	public class FontLoader : CallbackBase, FontCollectionLoader, IUnknown, ICallbackable, IDisposable
+	public class FontLoader : CallbackBase, FontCollectionLoader
 	{
 		/// <summary>
 		/// The collection key must point to at least four bytes holding an int index into the
@@ -16,7 +15,7 @@ namespace Dx4K
 		public unsafe FontFileEnumerator CreateEnumeratorFromKey(Factory factory, DataPointer collectionKey)
 		{
 			int index = *(int*)(void*)collectionKey.Pointer;
-			return new hx4e(factory, RxLi.FBJz().CollectionFiles[index]);
+			return new global::AxEngine.Design.Modules.Views.WpfFontFileEnumerator(factory, RxLi.FBJz().CollectionFiles[index]);
 		}
 
 		public FontLoader()

@@ -141,7 +141,7 @@ namespace EQe
 					// A single-item click suppresses the rename when this row only just became
 					// current or is not the tree's focused item, so the first click selects and
 					// only a second click on an already-current row edits.
-					SetEditSuppressed((!wasCurrent && Current) || cex().QFi() != Aes());
+					SetEditSuppressed((!wasCurrent && Current) || cex().GetSelectedItem() != Aes());
 					cex().NFg(Aes());
 				}
 				else

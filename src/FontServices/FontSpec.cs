@@ -114,7 +114,7 @@ namespace FontServices
 			list3.Add("Sofia Pro");
 			list3.Add("Walkway");
 			ExtraFamilies = list3;
-			suppliedFamilies = BundledFamilies.IV74(ExtraFamilies).IV74(xAlf.AAle).lVD1();
+			suppliedFamilies = mVap.lVD1(mVap.IV74(mVap.IV74(BundledFamilies, ExtraFamilies), xAlf.AAle));
 			PVPe<string> pVPe = new PVPe<string>();
 			pVPe.Add("Crisis");
 			excludedFamilies = pVPe;
@@ -367,8 +367,7 @@ namespace FontServices
 		{
 			// Cached on first call; families installed or excluded afterwards do not change the
 			// result.
-			return (knownFamilies = knownFamilies ?? GetFamilies(false).Intersect(suppliedFamilies).IV74(StandardFamilies).VVCV()
-				.pVDM());
+			return (knownFamilies = knownFamilies ?? mVap.pVDM(mVap.VVCV(mVap.IV74(GetFamilies(false).Intersect(suppliedFamilies), StandardFamilies))));
 		}
 
 		public static IEnumerable<string> GetOtherFamilies()
@@ -416,8 +415,7 @@ namespace FontServices
 			// the check, so it can still list families that the check later removes.
 			installedFamilies = new PVPe<string>(B12G.C123.Information.WLJ0());
 			installedFamilies.Sort();
-			familiesWithStandard = installedFamilies.IV74(StandardFamilies).VVCV()
-				.hVCN();
+			familiesWithStandard = mVap.hVCN(mVap.VVCV(mVap.IV74(installedFamilies, StandardFamilies)));
 			familiesWithStandard.Sort();
 			new Size2D(-1.0, -1.0);
 			if (!CheckFamiliesOnLoad)
@@ -429,7 +427,7 @@ namespace FontServices
 			WriteCheckMarker();
 			// Iterates over a copy because failing families are removed from installedFamilies
 			// inside the loop.
-			foreach (string item in installedFamilies.lVD1())
+			foreach (string item in mVap.lVD1(installedFamilies))
 			{
 				try
 				{

@@ -45,7 +45,7 @@ public override Quaratia.Platform.CommandContext wCDK() {
 
     public override yxTX.GxTp xCR9(tQX.ElementBase node)
     {
-        var focused = QFi() as wqu.Eqq;
+        var focused = GetSelectedItem() as wqu.Eqq;
         // No menu is offered while the focused entry reports KtDu true.
         if (focused != null && focused.KtDu())
         {
@@ -85,7 +85,7 @@ public VJX.JJp GtuX() {
     }
 
     private Ou9.euE GetFocusedNode() {
-        return (Ou9.euE)QFi();
+        return (Ou9.euE)GetSelectedItem();
     }
 
     public override Jr9.brh<Guid> wCRj()
@@ -131,9 +131,9 @@ public VJX.JJp GtuX() {
 
     public override bool EditNode()
     {
-        if (!OCUj() || QFi() == null) return false;
+        if (!OCUj() || GetSelectedItem() == null) return false;
 
-        if (q9i(QFi()) is Kq8.Gqa control)
+        if (q9i(GetSelectedItem()) is Kq8.Gqa control)
         {
             control.htuQ();
         }

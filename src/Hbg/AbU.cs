@@ -345,12 +345,12 @@ namespace Hbg {
 		{
 			// With nothing selected in the tree, picked actions are ignored and the pick is not
 			// marked handled.
-			if (interactionTree.QFi() == null)
+			if (interactionTree.GetSelectedItem() == null)
 			{
 				return;
 			}
 			string ixTypeByDisplayName = IxConstants.GetIxTypeByDisplayName(e.nvgd().Text);
-			ElementBase vQp = interactionTree.QFi();
+			ElementBase vQp = interactionTree.GetSelectedItem();
 			// Edit mode is derived from the currently selected node.
 			ID4.jpC editMode = ID4.jpC.fyLr(interactionTree.m9P(vQp), true);
 			interactionTree.kh0Y(ixTypeByDisplayName, editMode);
@@ -410,7 +410,7 @@ namespace Hbg {
 		private void OnTreeSelectionChanged(object sender, EventArgs e)
 		{
 			// With no selection the panel falls back to the event tab and clears the properties.
-			if (interactionTree.QFi() == null)
+			if (interactionTree.GetSelectedItem() == null)
 			{
 				ShowEventsTab();
 				propertiesPanel.Content = null;
@@ -419,7 +419,7 @@ namespace Hbg {
 			}
 			ShowActionsTab();
 			// Selections that are not HTb leave the properties empty and show the placeholder.
-			HTb hTb = interactionTree.QFi() as HTb;
+			HTb hTb = interactionTree.GetSelectedItem() as HTb;
 			if (hTb != null)
 			{
 				fTi fTi = (fTi)hTb.zCPs();

@@ -49,8 +49,8 @@ namespace JLV
 		public static void ugph(List<jryD.SelectableObject> annotationSelectFieldsList, object fieldSet, IEnumerable<AnnotationTableSpecialField> specialFieldsList, IEnumerable<AnnotationTableSpecialField> tailSpecialFieldsList, object section)
 		{
 			OldDocumentDatas.DocumentDataList collection = (OldDocumentDatas.DocumentDataList)fieldSet;
-			List<string> specialFields = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(specialFieldsList, (AnnotationTableSpecialField f) => ODe.hDr.CgAr(f)));
-			List<string> tailSpecialFieldsList2 = ((tailSpecialFieldsList != null) ? FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(tailSpecialFieldsList, (AnnotationTableSpecialField f) => ODe.hDr.CgAr(f))) : new List<string>());
+			List<string> specialFields = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(specialFieldsList, (AnnotationTableSpecialField f) => AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(f)));
+			List<string> tailSpecialFieldsList2 = ((tailSpecialFieldsList != null) ? FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(tailSpecialFieldsList, (AnnotationTableSpecialField f) => AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(f))) : new List<string>());
 			List<string> fields = new List<string>();
 			fields.AddRange(specialFields);
 			fields.AddRange(collection.un6C());
@@ -106,7 +106,7 @@ namespace JLV
 				else
 				{
 					xl.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(80100));
-					xl.SetValue(fraD.xraI.qESJ(305250), ODe.hDr.egA7(ODe.hDr.egkz((string)annotationSelectField.ynqp())));
+					xl.SetValue(fraD.xraI.qESJ(305250), AnnotationTables.AnnotationTableSpecialFieldText.ToKey(AnnotationTables.AnnotationTableSpecialFieldText.FromDisplayName((string)annotationSelectField.ynqp())));
 				}
 				xl.SetValue(fraD.xraI.qESJ(283454), annotationSelectField.Selected.ToString());
 			}
@@ -125,7 +125,7 @@ namespace JLV
 				else
 				{
 					xl2.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(80100));
-					xl2.SetValue(fraD.xraI.qESJ(305250), ODe.hDr.egA7(ODe.hDr.egkz((string)pageFragmentAnnotationSelectField.ynqp())));
+					xl2.SetValue(fraD.xraI.qESJ(305250), AnnotationTables.AnnotationTableSpecialFieldText.ToKey(AnnotationTables.AnnotationTableSpecialFieldText.FromDisplayName((string)pageFragmentAnnotationSelectField.ynqp())));
 				}
 				xl2.SetValue(fraD.xraI.qESJ(283454), pageFragmentAnnotationSelectField.Selected.ToString());
 			}
@@ -208,7 +208,7 @@ namespace JLV
 				{
 					// Entries not saved by id are restored by name, with no check against the
 					// collection.
-					string keyName = ODe.hDr.CgAr(ODe.hDr.kgAj((string)item.GetValue(fraD.xraI.qESJ(305250))));
+					string keyName = AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTables.AnnotationTableSpecialFieldText.FromKey((string)item.GetValue(fraD.xraI.qESJ(305250))));
 					annotationSelectFieldsList.Add(new jryD.SelectableObject(TngZ(), keyName, selected));
 				}
 			}

@@ -71,6 +71,10 @@ namespace JU8a
         private bool showsInformation;
         public double? MaxHeight;
         public bool MatchOwnerWidth;
+        /// <summary>Set by docked and colour popups; nothing reads it (build C: afH.BsiI).</summary>
+        public bool sUpf;
+        /// <summary>The popup's window draws no shadow (read by WqUY.RqUB; build C: afH.DsiK).</summary>
+        public bool fUpm;
         private long? identifier;
         private bool hitTestEnabled = true;
         private bool ignoresEditor;

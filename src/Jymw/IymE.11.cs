@@ -389,8 +389,49 @@ namespace Jymw
 			}
 		}
 
+		/// <summary>
+		/// The packages of infos, each after the packages it holds (post-order), every package id
+		/// once: ids already in convertedIds are skipped and each yielded id is added to it.
+		/// </summary>
+		public static IEnumerable<mOlh> EyhI(IEnumerable<mOlh> infos, List<Guid> convertedIds)
+		{
+			apd result = new apd(-2);
+			result.izn = infos;
+			result.izo = convertedIds;
+			return result;
+		}
+
 		private sealed partial class apd : IEnumerable<mOlh>, IEnumerable, IEnumerator<mOlh>, IEnumerator, IDisposable
 		{
+			private int izk;
+
+			private mOlh izl;
+
+			private int izm;
+
+			private IEnumerable<mOlh> infos;
+
+			public IEnumerable<mOlh> izn;
+
+			private List<Guid> convertedIds;
+
+			public List<Guid> izo;
+
+			private IEnumerator<mOlh> izp;
+
+			private mOlh izq;
+
+			private IEnumerator<mOlh> izr;
+
+			internal static apd S9sB;
+
+			[DebuggerHidden]
+			public apd(int state)
+			{
+				izk = state;
+				izm = Environment.CurrentManagedThreadId;
+			}
+
 			[DebuggerHidden]
 			void IDisposable.Dispose()
 			{

@@ -14,7 +14,6 @@ using Quaratia.IO;
 using Jymw;
 using lIcW;
 using tV0a;
-using wVXA;
 using xIFu;
 using xOEy;
 using bAqV;
@@ -556,7 +555,7 @@ namespace Jymw
 			// the document is marked as current format.
 			if (version < xIFS.gIsG)
 			{
-				foreach (mOlh item in this.EyhI(mVap.lVD1<mOlh>(this.gyor().GetPackageInfos()), new List<Guid>()))
+				foreach (mOlh item in EyhI(mVap.lVD1<mOlh>(this.gyor().GetPackageInfos()), new List<Guid>()))
 				{
 					this.vyhy(this, item);
 				}

@@ -40,7 +40,7 @@ using jIR0;
 using boMJ;
 using VMyg;
 using yVtu;
-using YVXy;
+using PackageAggregates;
 using OOap;
 using l1pl;
 using IVOG;
@@ -59,7 +59,7 @@ using tV0a;
 using mTIA;
 using Wkbe;
 using WIxj;
-using wVXA;
+using PackageErrors;
 using oPCK;
 using Y8JX;
 using pwQu;
@@ -136,11 +136,11 @@ public IDisposable tyhq(bool throwErrors = true) {
 	if(DebugTools.DebugSettings.Switch9) {
 		return null;
 	}
-	uyQc = new List<GVXO>();
+	uyQc = new List<PackageException>();
 	return new YVS5.dVSP(new rVaK.dVau(state.izv), null);
 }
 
-public IReadOnlyList<GVXO> DyhL() {
+public IReadOnlyList<PackageException> DyhL() {
 	return uyQc;
 }
 
@@ -152,7 +152,7 @@ public IReadOnlyList<GVXO> DyhL() {
 private void FyhF(bool throwErrors) {
 	if(throwErrors && eVaz.mVap.jV7v(uyQc)) {
 		if(eVaz.mVap.Count(uyQc) != 1) {
-			l1pl.H1pK.x1pa(new YVXy.tVXI(uyQc));
+			l1pl.H1pK.x1pa(new PackageAggregateException(uyQc));
 		} else {
 			l1pl.H1pK.x1pa(eVaz.mVap.First(uyQc));
 		}
@@ -169,9 +169,9 @@ public cOam.GOad Lyhs(Guid packageId, bool option = true, eOKA.DOKO context = nu
 	{
 		try {
 			return cyhK(packageId, relatedId, option, context, existing);
-		} catch(GVXO ex) {
+		} catch(PackageException ex) {
 			ex.PackageId = packageId;
-			ex.MVXq(gyor()?.gODS(packageId)?.SOlJ());
+			ex.SetPackageName(gyor()?.gODS(packageId)?.SOlJ());
 			if(!kyoi()) {
 				throw;
 			}
@@ -250,9 +250,9 @@ public void jyhb(IymE source, ICollection packages, IDictionary<Guid, Guid> idMa
 								OOa2.PackageContext document;
 								try {
 									document = (OOa2.PackageContext)fO0g.YO0r.Load(reader, 96d, false);
-								} catch(GVXO ex) {
+								} catch(PackageException ex) {
 									ex.PackageId = package.PackageId;
-									ex.MVXq(package.SOlJ());
+									ex.SetPackageName(package.SOlJ());
 									if(kyoi()) {
 										uyQc.Add(ex);
 										// With error collection active, a document that fails to

@@ -305,10 +305,10 @@ namespace Jymw
                     {
                         document = (OOa2.PackageContext)fO0g.YO0r.Load(stream, gyor().sOD2(), false);
                     }
-                    catch (wVXA.GVXO ex)
+                    catch (PackageErrors.PackageException ex)
                     {
                         ex.PackageId = packageId;
-                        ex.MVXq(gyor()?.gODS(packageId)?.SOlJ());
+                        ex.SetPackageName(gyor()?.gODS(packageId)?.SOlJ());
                         if (kyoi())
                         {
                             uyQc.Add(ex);

@@ -25,7 +25,7 @@ using rVaK;
 using tV0a;
 using uOlo;
 using V15o;
-using wVXA;
+using PackageErrors;
 using YVS5;
 using zVPW;
 using static lLQ0.ELQe;
@@ -55,7 +55,7 @@ namespace Jymw
         private bool syQr;
         private bool cyQg;
         private readonly n10V iyQN;
-        private List<GVXO> uyQc;
+        private List<PackageException> uyQc;
         private IEnumerable<Guid> xyQV;
         internal static IymE Ms67;
 

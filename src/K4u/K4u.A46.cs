@@ -372,7 +372,7 @@ namespace r4d
 			UppercaseTextControl linkStyleLabel = new UppercaseTextControl("");
 			linkStyleLabel.Text = nf1.i2JE(fraD.xraI.qESJ(148292));
 			linkStyleGroup = new RadioButtonSet();
-			linkStyleGroup.aqNP(OnLinkStyleChanged);
+			linkStyleGroup.SelectedButtonChanged += OnLinkStyleChanged;
 			alwaysDisplayTargetsOption = new HO2("", ControlSize.Regular, true, false, false, true);
 			alwaysDisplayTargetsOption.Text = nf1.i2JE(fraD.xraI.qESJ(148322));
 			multipleTargetsOnlyOption = new HO2("", ControlSize.Regular, true, false, false, true);
@@ -403,15 +403,15 @@ namespace r4d
 		{
 			// The selected option is matched by reference; if none of the three is selected, the
 			// settings are left unchanged.
-			if ((object)linkStyleGroup.pqNo() == alwaysDisplayTargetsOption)
+			if ((object)linkStyleGroup.SelectedButton == alwaysDisplayTargetsOption)
 			{
 				settings.tgvX(PrototypeLinkStyle.AlwaysDisplayTargets);
 			}
-			else if ((object)linkStyleGroup.pqNo() == multipleTargetsOnlyOption)
+			else if ((object)linkStyleGroup.SelectedButton == multipleTargetsOnlyOption)
 			{
 				settings.tgvX(PrototypeLinkStyle.DisplayMultipleTargetsOnly);
 			}
-			else if ((object)linkStyleGroup.pqNo() == neverDisplayTargetsOption)
+			else if ((object)linkStyleGroup.SelectedButton == neverDisplayTargetsOption)
 			{
 				settings.tgvX(PrototypeLinkStyle.NeverDisplayTargets);
 			}

@@ -515,7 +515,7 @@ namespace KNk
         {
             if (csvConfig.Q0nN())
             {
-                return csvConfig.Q0Ul().fTzG();
+                return csvConfig.Q0Ul().AllPageFolderIds;
             }
             return Wgh.zgc.vTqL<Guid>(csvConfig.w0nU());
         }
@@ -524,7 +524,7 @@ namespace KNk
         {
             // Components come either from the source object or from the configured list, as the
             // setting selects.
-            Guid[] masterIds = csvConfig.s0nr() ? csvConfig.Q0Ul().qTzI() : csvConfig.L0nA().ToArray();
+            Guid[] masterIds = csvConfig.s0nr() ? csvConfig.Q0Ul().AllMasterFolderIds : csvConfig.L0nA().ToArray();
             // Keeps only components reachable from the chosen pages, but in the original component
             // order, not the discovery order.
             if (csvConfig.O0nz())

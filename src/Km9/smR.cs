@@ -58,7 +58,7 @@ namespace Km9
 			Content = panel;
 			// The handler is attached after the header holds both options, so it always finds them
 			// built.
-			panel.aqNP(new EventHandler<g5l>(OnPanelChanged));
+			panel.SelectedButtonChanged += new EventHandler<g5l>(OnPanelChanged);
 		}
 
 		private void OnPanelChanged(object sender, g5l e)

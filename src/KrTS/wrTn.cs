@@ -447,14 +447,14 @@ namespace KrTS
 			Keys keys2 = (Keys)Dix.KeyExtensions.ToVirtualKey(shortcut.Key);
 			Keys keys = (keys2 | shortcut.Bco0());
 			((ToolStripMenuItem)t).ShortcutKeys = keys;
-			((ToolStripMenuItem)t).ShortcutKeyDisplayString = B7o.O78.tqy7().CFAm(shortcut);
+			((ToolStripMenuItem)t).ShortcutKeyDisplayString = B7o.O78.tqy7().StringForEventKeys(shortcut);
 		}
 
 		// Show shortcut text only
 		private static void ApplyShortcutText(object a, object b)
 		{
 			((ToolStripMenuItem)b).ShortcutKeys = 0;
-			((ToolStripMenuItem)b).ShortcutKeyDisplayString = B7o.O78.tqy7().CFAm((Quaratia.Commands.Shortcuts.CommandShortcut)a);
+			((ToolStripMenuItem)b).ShortcutKeyDisplayString = B7o.O78.tqy7().StringForEventKeys((Quaratia.Commands.Shortcuts.CommandShortcut)a);
 		}
 		#endregion
 

@@ -56,20 +56,20 @@ namespace Layout {
 		protected virtual void OnClientAttached(System.EventArgs e) {
         }
 
-        public virtual oxTW.exTD GetContext() {
+        public virtual oxTW.exTD JCQv() {
             return this.context;
         }
 
-        public virtual System.Guid GetDocumentId() {
+        public virtual System.Guid ECQn() {
             // Unlike GetDocumentType, this has no null check and needs a client.
             return this.Client.nCA0().ECQn();
         }
 
-        public virtual bool GetIsEnabled() {
+        public virtual bool wCQi() {
             return true;
         }
 
-        public virtual bool GetIsVisible() {
+        public virtual bool HCQe() {
             return true;
         }
 	}

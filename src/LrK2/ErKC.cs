@@ -101,13 +101,13 @@ namespace LrK2
 			yExtremaRoots = new cUl(dnDI);
 			// Extrema are only kept inside the curve's own parameter range 0..1; roots outside it
 			// would add bounds for points the segment never reaches.
-			yExtremaRoots.C2IZ(0.0, 1.0);
+			yExtremaRoots.SetBounds(0.0, 1.0);
 			yExtremaRoots.y2EI();
 			fnDY = new Polynomial(PowerCoefficients(ucO7.X, QnDq.X, AnDg.X, UcOj.X));
 			SnDc = fnDY.Derivative();
 			tnDE = SnDc.Derivative();
 			xExtremaRoots = new cUl(SnDc);
-			xExtremaRoots.C2IZ(0.0, 1.0);
+			xExtremaRoots.SetBounds(0.0, 1.0);
 			xExtremaRoots.y2EI();
 		}
 
@@ -140,6 +140,12 @@ namespace LrK2
 			intervals = null;
 			TcO2 = kind;
 			KnDi = true;
+		}
+
+		/// <summary>A straight segment from start to end.</summary>
+		public ErKC(srxh start, srxh end, int kind = 0) : this(start, start, end, end, kind)
+		{
+			FcOg = true;
 		}
 
 		public override string ToString()
@@ -246,8 +252,8 @@ namespace LrK2
 			List<double> breaks = new List<double> { 0.0, 1.0 };
 			if (!FcOg)
 			{
-				breaks.AddRange(jHD.c2ed<double>(WnD7().e2Ia()));
-				breaks.AddRange(jHD.c2ed<double>(jnDO().e2Ia()));
+				breaks.AddRange(jHD.c2ed<double>(WnD7().GetRoots()));
+				breaks.AddRange(jHD.c2ed<double>(jnDO().GetRoots()));
 			}
 			IEnumerable<GGQ<double, double>> groups = jHD.v2er<double, double>(breaks, (double z) => global::MathUtilities.MathExtensions.Round(z, 10, MidpointRounding.AwayFromZero));
 			IEnumerable<double> keys = jHD.Select<GGQ<double, double>, double>(groups, (GGQ<double, double> group) => group.Key);
@@ -459,13 +465,13 @@ namespace LrK2
 			Polynomial dx = fnDY.Minus(point.X).r2I9(xScale);
 			Polynomial distanceSquared = dy.Multiply(dy).Plus(dx.Multiply(dx));
 			BUw solver = new BUw(distanceSquared.Derivative(), granularity / Math.Max(xScale, yScale));
-			solver.C2IZ(minParam, maxParam);
+			solver.SetBounds(minParam, maxParam);
 			solver.t2Iz();
 			// At minParam 0 the constant coefficient already equals the value, so the evaluation
 			// is skipped.
 			double best = (global::MathUtilities.MathExtensions.IsZero(minParam, 1E-05) ? distanceSquared.GetCoefficients()[0] : distanceSquared.Evaluate(minParam));
 			param = minParam;
-			foreach (double candidate in solver.e2Ia())
+			foreach (double candidate in solver.GetRoots())
 			{
 				double value = distanceSquared.Evaluate(candidate);
 				if (value < best)
@@ -517,13 +523,13 @@ namespace LrK2
 			Polynomial dx = fnDY.Minus(point.X);
 			Polynomial grdGX = dy.Multiply(dy).Plus(dx.Multiply(dx));
 			BUw solver = new BUw(grdGX.Derivative(), granularity);
-			solver.C2IZ(0.0, 1.0);
+			solver.SetBounds(0.0, 1.0);
 			solver.t2Iz();
 			double val = grdGX.GetCoefficients()[0];
 			double result = 0.0;
 			double val2 = grdGX.GetCoefficients()[0];
 			double result2 = 0.0;
-			foreach (double current in solver.e2Ia())
+			foreach (double current in solver.GetRoots())
 			{
 				double num = grdGX.Evaluate(current);
 				if (num < val)
@@ -635,9 +641,9 @@ namespace LrK2
 				cUl yRoots = new cUl(dnDI);
 				yRoots.y2EI();
 				List<double> cusps = new List<double>();
-				foreach (double xRoot in xRoots.e2Ia())
+				foreach (double xRoot in xRoots.GetRoots())
 				{
-					foreach (double yRoot in yRoots.e2Ia())
+					foreach (double yRoot in yRoots.GetRoots())
 					{
 						double gap = xRoot - yRoot;
 						if (gap > -0.1 && gap < 0.1)
@@ -666,11 +672,11 @@ namespace LrK2
 				{
 					return best;
 				}
-				foreach (double candidate in xRoots.e2Ia())
+				foreach (double candidate in xRoots.GetRoots())
 				{
 					Consider(candidate);
 				}
-				foreach (double candidate in yRoots.e2Ia())
+				foreach (double candidate in yRoots.GetRoots())
 				{
 					Consider(candidate);
 				}
@@ -685,7 +691,7 @@ namespace LrK2
 				cUl xRoots = new cUl(SnDc);
 				xRoots.y2EI();
 				matching = new List<double>();
-				roots = jHD.c2ed<double>(xRoots.e2Ia());
+				roots = jHD.c2ed<double>(xRoots.GetRoots());
 				foreach (double root in roots)
 				{
 					if (!(SnDc.Evaluate(root) > 0.0 ^ hint.X > 0.0))
@@ -699,7 +705,7 @@ namespace LrK2
 				cUl yRoots = new cUl(dnDI);
 				yRoots.y2EI();
 				matching = new List<double>();
-				roots = jHD.c2ed<double>(yRoots.e2Ia());
+				roots = jHD.c2ed<double>(yRoots.GetRoots());
 				foreach (double root in roots)
 				{
 					if (!(dnDI.Evaluate(root) > 0.0 ^ hint.Y > 0.0))
@@ -713,7 +719,7 @@ namespace LrK2
 				// Parameters where the tangent is parallel to hint: x' hint.Y - y' hint.X = 0.
 				cUl tangentRoots = new cUl(SnDc.Scale(hint.Y).y2Ix(dnDI.Scale(hint.X)));
 				tangentRoots.y2EI();
-				roots = jHD.c2ed<double>(tangentRoots.e2Ia());
+				roots = jHD.c2ed<double>(tangentRoots.GetRoots());
 				matching = jHD.c2ed<double>(jHD.G2Em<double>(roots, (double root) => !(SnDc.M2Ik(root) > 0.0 ^ hint.X > 0.0) && dnDI.M2Ik(root) > 0.0 == hint.Y > 0.0));
 			}
 			if (matching.Count == 1)
@@ -763,9 +769,9 @@ namespace LrK2
 			if (!flag)
 			{
 				BUw xSolver = new BUw(fnDY.Minus(point.X), 1E-05);
-				xSolver.C2IZ(0.0, 1.0);
+				xSolver.SetBounds(0.0, 1.0);
 				xSolver.t2Iz();
-				foreach (double param in jHD.G2Em<double>(xSolver.e2Ia(), (double p) => lrVk.hrVA.pnXl(point, hFQZ(p), 0.01)))
+				foreach (double param in jHD.G2Em<double>(xSolver.GetRoots(), (double p) => lrVk.hrVA.pnXl(point, hFQZ(p), 0.01)))
 				{
 					return param;
 				}
@@ -773,9 +779,9 @@ namespace LrK2
 			if (!flag2)
 			{
 				BUw ySolver = new BUw(FnDn.Minus(point.Y), 1E-05);
-				ySolver.C2IZ(0.0, 1.0);
+				ySolver.SetBounds(0.0, 1.0);
 				ySolver.t2Iz();
-				foreach (double param in jHD.G2Em<double>(ySolver.e2Ia(), (double p) => lrVk.hrVA.pnXl(point, hFQZ(p), 0.01)))
+				foreach (double param in jHD.G2Em<double>(ySolver.GetRoots(), (double p) => lrVk.hrVA.pnXl(point, hFQZ(p), 0.01)))
 				{
 					return param;
 				}
@@ -801,9 +807,9 @@ namespace LrK2
 			{
 				Polynomial xOffset = fnDY.Minus(start.X);
 				SHr.gHy solver = new SHr.gHy(FnDn.Minus(start.Y).y2Ix(xOffset.Scale(dy / dx)));
-				solver.C2IZ(0.0, 1.0);
+				solver.SetBounds(0.0, 1.0);
 				solver.b2EE();
-				foreach (double param in solver.Y2IV())
+				foreach (double param in solver.GetSignChangingRoots())
 				{
 					if (XUW.PolynomialRootSolver.IsBetween(xOffset.Evaluate(param), 0.0, dx))
 					{
@@ -814,9 +820,9 @@ namespace LrK2
 			}
 			Polynomial yOffset = FnDn.Minus(start.Y);
 			SHr.gHy ySolver = new SHr.gHy(fnDY.Minus(start.X).y2Ix(yOffset.Scale(dx / dy)));
-			ySolver.C2IZ(0.0, 1.0);
+			ySolver.SetBounds(0.0, 1.0);
 			ySolver.b2EE();
-			foreach (double param in ySolver.Y2IV())
+			foreach (double param in ySolver.GetSignChangingRoots())
 			{
 				if (XUW.PolynomialRootSolver.IsBetween(yOffset.Evaluate(param), 0.0, dy))
 				{
@@ -1042,9 +1048,9 @@ namespace LrK2
 		{
 			Polynomial function = (Polynomial)polynomial;
 			BUw solver = new BUw(function, granularity);
-			solver.C2IZ(minParam, maxParam);
+			solver.SetBounds(minParam, maxParam);
 			solver.t2Iz();
-			List<double> roots = jHD.c2ed<double>(solver.e2Ia());
+			List<double> roots = jHD.c2ed<double>(solver.GetRoots());
 			if (jHD.F2en<double>(roots))
 			{
 				return jHD.First<double>(roots);
@@ -1475,9 +1481,9 @@ namespace LrK2
 				Polynomial dy = FnDn.Minus(interval.Start.Y);
 				Polynomial dx = fnDY.Minus(interval.Start.X);
 				BUw solver = new BUw(dx.Multiply(dx).Plus(dy.Multiply(dy)).w2Is(remainingSquared), 1E-05);
-				solver.C2IZ(interval.StartT, interval.EndT);
+				solver.SetBounds(interval.StartT, interval.EndT);
 				solver.t2Iz();
-				return jHD.First<double>(solver.e2Ia());
+				return jHD.First<double>(solver.GetRoots());
 			}
 			travelled = distance - remaining;
 			return double.NaN;
@@ -1505,9 +1511,9 @@ namespace LrK2
 				Polynomial dy = FnDn.Minus(interval.End.Y);
 				Polynomial dx = fnDY.Minus(interval.End.X);
 				BUw solver = new BUw(dx.Multiply(dx).Plus(dy.Multiply(dy)).w2Is(remainingSquared), 1E-05);
-				solver.C2IZ(interval.StartT, interval.EndT);
+				solver.SetBounds(interval.StartT, interval.EndT);
 				solver.t2Iz();
-				return jHD.First<double>(solver.e2Ia());
+				return jHD.First<double>(solver.GetRoots());
 			}
 			travelled = distance - remaining;
 			return double.NaN;
@@ -1614,12 +1620,12 @@ namespace LrK2
 			}
 			srxh min = default(srxh);
 			srxh max = default(srxh);
-			List<double> xs = jHD.c2ed<double>(jHD.Select<double, double>(WnD7().e2Ia(), XAt));
+			List<double> xs = jHD.c2ed<double>(jHD.Select<double, double>(WnD7().GetRoots(), XAt));
 			xs.Add(UcOj.X);
 			xs.Add(ucO7.X);
 			min.X = jHD.g212(xs);
 			max.X = jHD.k21I(xs);
-			List<double> ys = jHD.c2ed<double>(jHD.Select<double, double>(jnDO().e2Ia(), YAt));
+			List<double> ys = jHD.c2ed<double>(jHD.Select<double, double>(jnDO().GetRoots(), YAt));
 			ys.Add(UcOj.Y);
 			ys.Add(ucO7.Y);
 			min.Y = jHD.g212(ys);

@@ -60,7 +60,7 @@ namespace M7E
                 if (comp == null)
                     return "0";
                 else
-                    return zgc.Count(comp.fTzG()).ToString();
+                    return zgc.Count(comp.AllPageFolderIds).ToString();
             }
         }
 

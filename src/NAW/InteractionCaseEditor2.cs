@@ -498,7 +498,7 @@ namespace NAW {
 				GridSizing.GridSize[] columns = new GridSizing.GridSize[buttons.Count / buttonsPerRow + remainder > 0 ? 1 : 0];
 				for (int i = 0; i < columns.Length; i++) columns[i] = GridSizing.GridSize.Fit;
 				_quickConditionsTable.qYrN(columns);
-				_quickConditionsTable.jYUs(buttons);
+				_quickConditionsTable.AddControlRange(buttons);
 
 				// The last row is padded with empty controls to fill the grid. For example, 4
 				// buttons at 3 per row leave a remainder of 1, so 2 fillers are added.

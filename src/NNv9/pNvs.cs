@@ -104,7 +104,7 @@ namespace NNv9
         public static void PNvi(object exception, int limit)
         {
             StringBuilder detailBuilder = new StringBuilder();
-            List<string> packageNames = eVaz.mVap.lVD1<string>(((YVXy.tVXI)exception).oVX1());
+            List<string> packageNames = eVaz.mVap.lVD1<string>(((PackageAggregates.PackageAggregateException)exception).GetPackageNames());
             detailBuilder.AppendLine(AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(169704), new object[]
             {
                 limit - eVaz.mVap.Count<string>((ICollection<string>)packageNames),
@@ -167,13 +167,13 @@ namespace NNv9
 
         public static void HNvY(object exception)
         {
-            string details = BuildPackageDetails(((wVXA.GVXO)exception).xVXM());
+            string details = BuildPackageDetails(((PackageErrors.PackageException)exception).GetPackageName());
             ShowErrorDialog(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(169664)), details, exception);
         }
 
         public static void HNv3(object exception)
         {
-            string details = BuildPackageDetails(eVaz.mVap.eVCO<string>(((YVXy.tVXI)exception).oVX1()));
+            string details = BuildPackageDetails(eVaz.mVap.eVCO<string>(((PackageAggregates.PackageAggregateException)exception).GetPackageNames()));
             ShowErrorDialog(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(169664)), details, exception);
         }
 

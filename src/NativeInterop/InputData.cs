@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
-using eLHU;
-using HL95;
+using NativeKeyboardInput;
+using NativeHardwareInput;
 
 namespace NativeInterop {
     /// <summary>
@@ -12,7 +12,7 @@ namespace NativeInterop {
     public struct InputData
     {
         [FieldOffset(0)] public MouseInput Mouse;
-        [FieldOffset(0)] public YLH1 Keyboard;
-        [FieldOffset(0)] public QL9P Hardware;
+        [FieldOffset(0)] public KeyboardInput Keyboard;
+        [FieldOffset(0)] public HardwareInput Hardware;
     }
 }

@@ -141,6 +141,89 @@ namespace OUrW
         public KABK.fABu BUgJ() => StrongContrastUiColor;
         /// <summary>Colour of icons of a disabled control (build C: IconUnfocusedColor).</summary>
         public KABK.fABu VUNN() => SoftContrastUiColor;
+        /// <summary>Hover fill of a push button (build C: ButtonMouseoverColor, ButtonHoverBackgroundColor).</summary>
+        public KABK.fABu ButtonMouseoverColor => DL4k();
+        /// <summary>Fill of an extended panel button (build C: PanelBackColor).</summary>
+        public KABK.fABu UUNh() => PanelUIColor;
+        /// <summary>Text on panels and welcome-screen links (build C: PanelTextColor).</summary>
+        public KABK.fABu bUgK() => KABK.fABu.jAt1();
+        /// <summary>Outline of a disabled control (build C: InactiveColor).</summary>
+        public KABK.fABu VUgg() => KABK.fABu.nAwY();
+        /// <summary>Default outline of a bordered button (build C: PanelBorderDarkColor).</summary>
+        public KABK.fABu VUgp() => KABK.fABu.YAdx();
+        /// <summary>Stroke and fill of a disabled checkbox (build C: CheckBoxDisabledColor).</summary>
+        public KABK.fABu DUNA() => SoftContrastUiColor;
+        /// <summary>Stroke and fill of a checked or hovered checkbox (build C: CheckBoxCheckedColor).</summary>
+        public KABK.fABu eUNy() => PrimaryUiAccentColor;
+        /// <summary>Stroke of an idle checkbox (build C: CheckBoxBorderColor).</summary>
+        public KABK.fABu yUNU() => StrongContrastUiColor;
+        /// <summary>Fill of the modal overlay box (build C: ModalOverlayColor).</summary>
+        public KABK.fABu fUNG() => SoftContrastUiColor.WithAlpha(215);
+        /// <summary>Colour of a highlighted tree-node arrow (build C: NodeIconColor).</summary>
+        public KABK.fABu nUNV() => PrimaryTextColor;
+        /// <summary>Text of a selected tree node being edited (build C: NodeTextEditingColor).</summary>
+        public KABK.fABu JUg1() => MediumTextColor;
+        /// <summary>Text of a selected tree node (build C: NodeTextSelectedColor).</summary>
+        public KABK.fABu yUgO() => KABK.fABu.GAti();
+        /// <summary>Colour of a selected edit mark (readable build: SelectedUiColor).</summary>
+        public KABK.fABu PUNe() => PrimaryUiAccentColor;
+        /// <summary>Icon fill in dark mode.</summary>
+        public KABK.fABu OUrP() => PrimaryBackgroundColor;
+        /// <summary>Fill of dynamic-panel items, the same in every scheme (build C: DynamicPanelColor).</summary>
+        public static KABK.fABu GUNC() => KABK.fABu.OABP(4288404479u);
+        /// <summary>Colour of hotspots and hidden layers (build C: HotspotColor).</summary>
+        public KABK.fABu vUNZ() => KABK.fABu.OABP(4290969142u);
+        /// <summary>Bar of a docked popup panel (build C: LinkSelectedColor).</summary>
+        public KABK.fABu YUrp() => HUcs();
+        /// <summary>Fill of a primary (OK) button (build C: PrimaryButtonColor).</summary>
+        public KABK.fABu VUgd() => PrimaryUiAccentColor;
+        /// <summary>Hovered primary button, 10% darker (build C: PrimaryButtonPressedColor).</summary>
+        public KABK.fABu oUge() => VUgd().hAYq(KABK.fABu.Black, 0.1);
+        /// <summary>Disabled primary button (build C: PrimaryButtonDisabledColor).</summary>
+        public KABK.fABu nUgv() => DUrS(VUgd());
+        /// <summary>Fill of a confirm (alternative OK) button (build C: ConfirmButtonColor).</summary>
+        public KABK.fABu BUgF() => KABK.fABu.OABP(4294508666u);
+        /// <summary>Hovered confirm button, 10% darker (build C: ConfirmButtonPressedColor).</summary>
+        public KABK.fABu fUgB() => BUgF().hAYq(KABK.fABu.Black, 0.1);
+        /// <summary>Disabled confirm button.</summary>
+        public KABK.fABu eUgb() => DUrS(BUgF());
+        /// <summary>Fill of the tour's next button (build C: TourPopUpHeader).</summary>
+        public KABK.fABu aUg3() => TourPopUpHeader;
+        /// <summary>Hovered tour button, 10% darker.</summary>
+        public KABK.fABu hUgE() => TourPopUpHeader.hAYq(KABK.fABu.Black, 0.1);
+        /// <summary>Text of a primary button (build C: PrimaryButtonTextColor).</summary>
+        public KABK.fABu uUgh() => KABK.fABu.jAt1();
+        /// <summary>Text of a disabled primary button (build C: PrimaryButtonDisabledTextColor).</summary>
+        public KABK.fABu tUgQ() => DUrS(uUgh());
+        /// <summary>Outline of references to masters (build C: MasterColor).</summary>
+        public KABK.fABu tUcj() => KABK.fABu.OABP(4279536536u);
+        /// <summary>Outline of a secondary (outline-only) button (build C: SecondaryButtonBorderColor).</summary>
+        public KABK.fABu uUVq() => PrimaryUiAccentColor;
+        /// <summary>Hovered secondary button outline, 10% darker.</summary>
+        public KABK.fABu kUVA() => uUVq().hAYq(KABK.fABu.Black, 0.1);
+        /// <summary>Disabled secondary button outline (build C: SecondaryButtonDisabledBorderColor).</summary>
+        public KABK.fABu MUVU() => DUrS(uUVq());
+        /// <summary>Border and text of a disabled cancel button (build C: DisabledBorderColor).</summary>
+        public KABK.fABu HUgS() => KABK.fABu.OABP(4284732736u);
+        /// <summary>
+        /// Text colour that reads on background (build C: GetContrastingTextColor): a transparent
+        /// background takes the current scheme's, unless ignoreCurrentTheme; else a dark
+        /// background takes the dark scheme's and a light one the light scheme's.
+        /// </summary>
+        public static KABK.fABu GUrl(KABK.fABu background, bool ignoreCurrentTheme) => ContrastScheme(background, ignoreCurrentTheme).CL8b();
+        /// <summary>Surface colour that sets off background, chosen as in GUrl (build C: GetContrastingSurfaceColor).</summary>
+        public static KABK.fABu oUra(KABK.fABu background, bool ignoreCurrentTheme) => ContrastScheme(background, ignoreCurrentTheme).yL8j();
+
+        private static oUr0 ContrastScheme(KABK.fABu background, bool ignoreCurrentTheme)
+        {
+            if (!ignoreCurrentTheme && background.VAd2())
+            {
+                return gUig.yUir.zUBD();
+            }
+            // Dark when its perceived brightness is below one half.
+            bool dark = 1.0 - (0.299 * background.R + 0.587 * background.NAYn() + 0.114 * background.B) / 255.0 > 0.5;
+            return dark ? (oUr0)gUig.yUir.Current.eUGp : gUig.yUir.Current.gUG2;
+        }
         public KABK.fABu IconSelectedColor => PrimaryUiAccentColor;
         public KABK.fABu LinkMouseoverColor => PrimaryUiAccentColor;
         public KABK.fABu NodeTextColor => PrimaryTextColor;

@@ -20,7 +20,7 @@ namespace P09
 
         internal FRF.sR1 jOSq;
 
-        internal readonly M32.D37<irxv.srxh, FRF.sR1> uOSY;
+        internal readonly Caching.Lru.LruCache<irxv.srxh, FRF.sR1> uOSY;
 
         [SpecialName]
         public virtual bool NF8D()
@@ -33,7 +33,7 @@ namespace P09
             Lraj.eraw.uYtZJ6();
             // Hit results are cached per point so that repeated queries at the same position skip
             // the object walk. Capacity is 1000 entries.
-            uOSY = new M32.D37<irxv.srxh, FRF.sR1>(1000, null, false);
+            uOSY = new Caching.Lru.LruCache<irxv.srxh, FRF.sR1>(1000, null, false);
             LOSG = model;
         }
 
@@ -251,7 +251,7 @@ namespace P09
         {
             // A cached null is returned as well, so a point known to miss is not searched again.
             // Entries are never cleared here.
-            if (uOSY.v2l7(point))
+            if (uOSY.ContainsKey(point))
             {
                 return uOSY[point];
             }

@@ -42,7 +42,36 @@ namespace PlainTextProxies
                 double textHeight = Editor.NC1z();
                 return new MxCO(new global::Quaratia.SizeD(width, textHeight), null, false);
             }
-            return AppRuntime.AppHost.Services.WCt1(new lin(Editor.AttributedString, (ixuW.hxuD)null), LineHeightOptions.Browser).ECSA(width, true);
+            return FullLayout().ECSA(width, true);
+        }
+
+        /// <summary>
+        /// A renderer of the editor's whole attributed string with browser line heights; drawing,
+        /// runs, offsets and line breaks come from it, only the height is taken from the editor.
+        /// </summary>
+        private YwE.hwh FullLayout()
+        {
+            return AppRuntime.AppHost.Services.WCt1(new lin(Editor.AttributedString, (ixuW.hxuD)null), LineHeightOptions.Browser);
+        }
+
+        public override void TCSv(Ix7j.jx7C graphics, gxqi.Qxqy rect, Quaratia.Platform.AxStringAlignment alignment = Quaratia.Platform.AxStringAlignment.Near, bool clip = false, Quaratia.Platform.AxStringTrimming trimming = Quaratia.Platform.AxStringTrimming.Word)
+        {
+            FullLayout().TCSv(graphics, rect, alignment, clip, trimming);
+        }
+
+        public override System.Collections.Generic.List<oP8.sPq<G2L.B2j, global::Geometry.Vector2D>> MCS2(gxqi.Qxqy rect)
+        {
+            return FullLayout().MCS2(rect);
+        }
+
+        public override double dCSR(HxxX.lxxp style)
+        {
+            return FullLayout().dCSR(style);
+        }
+
+        public override System.Collections.Generic.List<int> UCSM(double width)
+        {
+            return FullLayout().UCSM(width);
         }
     }
 }

@@ -957,17 +957,17 @@ namespace PxAo
             WritePoint(a);
         }
 
-        public bool ACxw()
+        public bool GetIsAnimated()
         {
             return false;
         }
 
-        public Quaratia.Platform.AxImageFormat rCxX()
+        public Quaratia.Platform.AxImageFormat GetFormat()
         {
             return Quaratia.Platform.AxImageFormat.AxGfx;
         }
 
-        public long LCxB()
+        public long GetRevision()
         {
             return _length;
         }
@@ -999,19 +999,19 @@ namespace PxAo
             }
         }
 
-        public double iCx0()
+        public double GetScaleFactor()
         {
             return _resolution;
         }
 
-        public long oCxW()
+        public long GetDataLength()
         {
             // This reports the loaded buffer's length, so it throws on a recorder built for
             // writing, where _buffer is unset.
             return _buffer.Length;
         }
 
-        public Stream HCxg(Quaratia.Platform.AxImageFormat a, bool b = false)
+        public Stream GetStream(Quaratia.Platform.AxImageFormat a, bool b = false)
         {
             if (a == Quaratia.Platform.AxImageFormat.AxGfx)
             {

@@ -44,7 +44,7 @@ namespace QJL {
                     // A reference with no base gets an empty base id. Otherwise the base id is
                     // mapped or formatted the same way as the reference's own id, so the two stay
                     // comparable.
-                    var baseReference = reference.PsXN();
+                    var baseReference = reference.GetParentView();
                     if (baseReference == null)
                         baseId = "";
                     else if (mapIds)

@@ -220,9 +220,9 @@ namespace QJL
 
             internal bool hyp(Jm8.Pma parent)
             {
-                // This returns whether the given parent passes KsXq with the captured view; the
+                // This returns whether the given parent passes IsParentOf with the captured view; the
                 // view must be set before the call.
-                return parent.KsXq(view);
+                return parent.IsParentOf(view);
             }
         }
 

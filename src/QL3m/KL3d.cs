@@ -2,14 +2,11 @@ namespace QL3m
 {
 	using aLGi;
 	using Quaratia;
-	using IL3n;
 	using nIFf;
 	using System;
 	using System.Collections.Concurrent;
 	using System.Runtime.InteropServices;
-	using TL3Q;
 	using WLEd;
-	using xL3Z;
 	using zLwV;
 	
 	public abstract class KL3d
@@ -23,27 +20,27 @@ namespace QL3m
 				size;
 			nint
 				buffer;
-			UL3v
+			rxeQ.WindowCompositionAttributeData
 				data,
 				attribute;
-			mL3X
+			Quaratia.Abstractions.AccentPolicy
 				policy;
 			policy = default;
 			// The size is also written into the attribute record, so the callee reads exactly one
 			// marshalled policy.
-			size = Marshal.SizeOf<mL3X>();
-			policy.YL3S = Quaratia.Win32Wrapper.User32.Experimental.AccentState.ACCENT_ENABLE_BLURBEHIND;
+			size = Marshal.SizeOf<Quaratia.Abstractions.AccentPolicy>();
+			policy.AccentState = Quaratia.Win32Wrapper.User32.Experimental.AccentState.ACCENT_ENABLE_BLURBEHIND;
 			buffer = Marshal.AllocHGlobal(size);
 			try
 			{
 				// The buffer is fresh, so there is no old structure to destroy first.
-				Marshal.StructureToPtr<mL3X>(policy, buffer, false);
+				Marshal.StructureToPtr<Quaratia.Abstractions.AccentPolicy>(policy, buffer, false);
 				data = default;
-				data.SL3e = Quaratia.Win32Wrapper.User32.Experimental.WindowCompositionAttributeType.WCA_ACCENT_POLICY;
-				data.EL3W = size;
-				data.WL30 = buffer;
+				data.Attribute = Quaratia.Win32Wrapper.User32.Experimental.WindowCompositionAttributeType.WCA_ACCENT_POLICY;
+				data.SizeOfData = size;
+				data.Data = buffer;
 				attribute = data;
-				TL3Q.mL3o.pL3f(window, ref attribute);
+				Quaratia.Abstractions.CompositionNativeMethods.SetWindowCompositionAttribute(window, ref attribute);
 			}
 			finally
 			{

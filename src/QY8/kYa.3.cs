@@ -138,7 +138,7 @@ namespace QY8
 		private static string GetFieldValue(object annotation, object field)
 		{
 			drD.wrI widgetAnnotation = ((fYl)annotation).N2p2();
-			AnnotationTableSpecialField specialField = ODe.hDr.egkz(field);
+			AnnotationTableSpecialField specialField = AnnotationTables.AnnotationTableSpecialFieldText.FromDisplayName(field);
 			switch (specialField)
 			{
 				case AnnotationTableSpecialField.Footnote:
@@ -369,10 +369,10 @@ namespace QY8
 
 				// Only text, tooltip, list-option and location columns count as widget columns
 				// here; name and type do not.
-				if (column.PnqN() == ODe.hDr.CgAr(AnnotationTableSpecialField.WidgetText)
-					|| column.PnqN() == ODe.hDr.CgAr(AnnotationTableSpecialField.WidgetTooltip)
-					|| column.PnqN() == ODe.hDr.CgAr(AnnotationTableSpecialField.ListOptions)
-					|| column.PnqN() == ODe.hDr.CgAr(AnnotationTableSpecialField.LocationAndSize))
+				if (column.PnqN() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.WidgetText)
+					|| column.PnqN() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.WidgetTooltip)
+					|| column.PnqN() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.ListOptions)
+					|| column.PnqN() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.LocationAndSize))
 				{
 					return true;
 				}
@@ -393,7 +393,7 @@ namespace QY8
 			bool widgetColumnsEmpty = true;
 			foreach (string colName in colNames)
 			{
-				switch (ODe.hDr.egkz(colName))
+				switch (AnnotationTables.AnnotationTableSpecialFieldText.FromDisplayName(colName))
 				{
 					case AnnotationTableSpecialField.Footnote:
 						hasContent |= x2TN(rowValues, annotation.Footnote);

@@ -20,7 +20,7 @@ using KYn;
 using Lrm;
 using MYg;
 using nL;
-using ODe;
+using AnnotationTables;
 using og;
 using Oil;
 using DocumentDataNames;
@@ -408,7 +408,7 @@ namespace QY8
                 // its values.
                 foreach(string column in table.Ngr)
                 {
-                    if(column.Equals(hDr.CgAr(AnnotationTableSpecialField.
+                    if(column.Equals(AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.
                         Footnote)))
                     {
                         foreach(List<object> row in table.rgj)

@@ -272,13 +272,13 @@ namespace QrKw
       // sorted. They split the curve into spans where neither sign changes, so a single midpoint
       // sample stands for a whole span.
       nUj.BUw nUjBuw1 = new nUj.BUw(b, 1E-05);
-      nUjBuw1.C2IZ(0.0, 1.0);
+      nUjBuw1.SetBounds(0.0, 1.0);
       nUjBuw1.t2Iz();
       nUj.BUw nUjBuw2 = new nUj.BUw(this.signPolynomial, 1E-05);
-      nUjBuw2.C2IZ(0.0, 1.0);
+      nUjBuw2.SetBounds(0.0, 1.0);
       nUjBuw2.t2Iz();
-      List<double> list = FHt.jHD.c2ed<double>(nUjBuw1.e2Ia());
-      list.AddRange((IEnumerable<double>) nUjBuw2.e2Ia());
+      List<double> list = FHt.jHD.c2ed<double>(nUjBuw1.GetRoots());
+      list.AddRange((IEnumerable<double>) nUjBuw2.GetRoots());
       list.Sort();
       this.criticalRoots = list;
       // With nothing trimmed the visible range is WnDv = 0 and LnDX = 1.

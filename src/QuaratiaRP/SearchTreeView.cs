@@ -375,7 +375,7 @@ namespace QuaratiaRP
                         }
                         else if (Wgh.zgc.PTqx<tQX.ElementBase>(TreeView.KF1()))
                         {
-                            TreeView.KC2e(new tvx.evs(TreeView.q9i(TreeView.QFi())));
+                            TreeView.KC2e(new tvx.evs(TreeView.q9i(TreeView.GetSelectedItem())));
                             e.RvPa(true);
                         }
                         break;

@@ -14,7 +14,7 @@ namespace Qv2
   {
     private readonly lNa.sNZ stateModel;
     private readonly nWe.TWr flyout;
-    private readonly TwoWayCollections.TwoWayDictionary<VVX.dVf, YKY.YKi> checkBoxStates;
+    private readonly TwoWayCollections.TwoWayDictionary<ContextMenuItems.CheckBoxMenuItem, YKY.YKi> checkBoxStates;
     private bool suppressUpdates;
 
     void InitializeLayout()
@@ -67,11 +67,11 @@ namespace Qv2
         new ValueTuple<string, IEnumerable<YKY.YKi>>(DfF.nf1.i2JE(fraD.xraI.qESJ(116182)), new YKY.YKi[] { stateModel.tmx.Last<YKY.YKi>() })));
       // Runs after all columns are built, because columnWidth only holds the widest box once every
       // group has been added. Every box then gets that same width.
-      foreach (VVX.dVf key in checkBoxStates.Keys)
+      foreach (ContextMenuItems.CheckBoxMenuItem key in checkBoxStates.Keys)
       {
         key.Width = columnWidth;
       }
-      columnsPanel.jYUs(columns);
+      columnsPanel.AddControlRange(columns);
 
       cwp.AwM footer = new cwp.AwM(false, 20d, true, (IEnumerable<Qw3.kwG>) null);
       LOj.XOw optionCheckBox = new LOj.XOw(DfF.nf1.i2JE(fraD.xraI.qESJ(116200)), ControlSize.Regular, true, stateModel.I9u(), false, true);
@@ -114,11 +114,11 @@ namespace Qv2
       irxv.srxh location = new irxv.srxh(0d, 0d);
       foreach (YKY.YKi current in b)
       {
-        VVX.dVf key = new VVX.dVf(current.Oh8(), current.uoG(), B7o.O78.cq50().EqHg(), SelectedType.CheckBox, null);
+        ContextMenuItems.CheckBoxMenuItem key = new ContextMenuItems.CheckBoxMenuItem(current.Oh8(), current.uoG(), B7o.O78.cq50().EqHg(), SelectedType.CheckBox, null);
         key.Location = location;
         checkBoxStates.Add(key, current);
         key.eYmH(new EventHandler<P57.H55>(OnCheckBoxClicked));
-        key.eDv(new EventHandler(OnCheckBoxSelectedChanged));
+        key.SelectedChanged += new EventHandler(OnCheckBoxSelectedChanged);
         key.Height = key.Height;
         // Widest box seen so far, across all groups.
         c = Math.Max(c, key.Width);
@@ -146,7 +146,7 @@ namespace Qv2
 
     void OnCheckBoxSelectedChanged(object a, EventArgs b)
     {
-      VVX.dVf dVf = (VVX.dVf) a;
+      ContextMenuItems.CheckBoxMenuItem dVf = (ContextMenuItems.CheckBoxMenuItem) a;
       // The state always follows its box. Only the m9g call is skipped while suppressUpdates is
       // set.
       checkBoxStates[dVf].ahM(dVf.Selected, false);
@@ -157,7 +157,7 @@ namespace Qv2
 
     void OnCheckBoxClicked(object a, P57.H55 b)
     {
-      VVX.dVf dVf = (VVX.dVf) a;
+      ContextMenuItems.CheckBoxMenuItem dVf = (ContextMenuItems.CheckBoxMenuItem) a;
       // Only flips the box. The selection-changed handler pushes the new value to the state.
       dVf.Selected = !dVf.Selected;
     }

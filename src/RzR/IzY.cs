@@ -2,26 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
-using kHp = RzR.Lib.IzR.dKQ1;
-using s3D = RzR.Lib.IzR.XkmY;
-using FHt = RzR.Lib.IzR.Aktb;
-using M32 = RzR.Lib.IzR.J37N;
-using BGc = RzR.Lib.IzR.IGtE;
-using Wzf = RzR.Lib.QzvZ;
-using Hz3 = RzR.Lib.IzR.LzGf;
-using Jzi = RzR.Lib.FzfR;
-using OUX = RzR.Lib.IzR.OzIs;
-using gHU = RzR.Lib.IzR.TkFI;
-using UrNA = RzR.Lib.IzR.BuQ7;
-using SzW = RzR.Lib.EzkF.rz2;
-using UreI = RzR.Lib.Ezkb;
-using Kzq = RzR.Lib.Eztp;
 
 namespace RzR
 {
 public partial class IzY : Tz6.xzH , IDisposable
   {
-    private readonly M32.D37<Guid, IzY.trvN> packages;
+    private readonly Caching.Lru.LruCache<Guid, IzY.trvN> packages;
     private readonly BGc.IGt<IzY.trvN> packageList;
     private readonly Func<Hz3.Machine_, SzW.rz2, SzW.rz2> resolveMethod;
     private bool hasPriority;
@@ -47,15 +33,15 @@ public partial class IzY : Tz6.xzH , IDisposable
     {
       Lraj.eraw.uYtZJ6();
       this.resolving = new Stack<Hz3.Machine_>();
-      this.packages = new M32.D37<Guid, IzY.trvN>(initSize, (IDictionary<Guid, IzY.trvN>) null, false);
-      this.packages.b2le(new EventHandler<s3D.P3R<Guid, IzY.trvN>>(this.OnPackageEvicted));
+      this.packages = new Caching.Lru.LruCache<Guid, IzY.trvN>(initSize, null, false);
+      this.packages.Evicted += new EventHandler<Caching.Events.EvictedEventArgs<Guid, IzY.trvN>>(this.OnPackageEvicted);
       this.packageList = new BGc.IGt<IzY.trvN>();
       this.resolveMethod = resolveMethod;
     }
 
     private void OnPackageEvicted(
       object sender,
-      s3D.P3R<Guid, IzY.trvN> e)
+      Caching.Events.EvictedEventArgs<Guid, IzY.trvN> e)
     {
       IzY.trvN entry = e.Value;
       this.packageList.Remove(e.Value);
@@ -105,7 +91,7 @@ public partial class IzY : Tz6.xzH , IDisposable
     public void Clear()
     {
       // Keys are copied to a list first because RemovePackages changes the store being enumerated.
-      this.RemovePackages(FHt.jHD.c2ed<Guid>(this.packages.D2lY()));
+      this.RemovePackages(FHt.jHD.c2ed<Guid>(this.packages.Keys));
       this.packageList.Clear();
       this.packages.Clear();
       this.activePackage = (IzY.trvN) null;
@@ -120,7 +106,7 @@ public partial class IzY : Tz6.xzH , IDisposable
     {
       // Every key except packageId is removed; the active package is dropped unless it is that
       // package.
-      this.RemovePackages(FHt.jHD.n2EQ<Guid>(FHt.jHD.c2ed<Guid>(this.packages.D2lY()), new kHp.VHP<Guid, bool>(key => key == packageId)));
+      this.RemovePackages(FHt.jHD.n2EQ<Guid>(FHt.jHD.c2ed<Guid>(this.packages.Keys), new kHp.VHP<Guid, bool>(key => key == packageId)));
       if (this.activePackage == null || this.activePackage.Key == packageId)
         return;
       this.activePackage = (IzY.trvN) null;
@@ -136,7 +122,7 @@ public partial class IzY : Tz6.xzH , IDisposable
       if (FHt.jHD.pqo((object) guidList))
         this.Clear();
       else
-        this.RemovePackages(FHt.jHD.n2EQ<Guid>(FHt.jHD.c2ed<Guid>(this.packages.D2lY()), new kHp.VHP<Guid, bool>(guidList.Contains)));
+        this.RemovePackages(FHt.jHD.n2EQ<Guid>(FHt.jHD.c2ed<Guid>(this.packages.Keys), new kHp.VHP<Guid, bool>(guidList.Contains)));
       // An active package with the empty Guid as key is kept even when it is not among the kept
       // keys.
       if (this.activePackage == null || this.activePackage.Key == new Guid() || guidList.Contains(this.activePackage.Key))

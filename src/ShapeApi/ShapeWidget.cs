@@ -18,7 +18,7 @@ namespace ShapeApi
         private void ReadShapeType()
         {
             // Plain text rectangles are not vector shapes, so shapeType keeps its default value.
-            VectorShape vectorShape = sgZ<TextRectObject>() as VectorShape;
+            VectorShape vectorShape = q0F<TextRectObject>() as VectorShape;
             if (vectorShape == null)
                 return;
             SetShapeType((RPShapeType) vectorShape.Shape);

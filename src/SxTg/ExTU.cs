@@ -15,7 +15,7 @@ namespace SxTg
         private int order;
 
         public ExTU(string text = null, int order = 0)
-          : base((string) null, (string) null, (IEnumerable<VxTl>) null)
+          : base((fxTB) null, (string) null, (IImage) null)
         {
             txDm.oWct5B();
             // New menus start with the flag set to true.

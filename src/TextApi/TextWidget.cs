@@ -5,7 +5,7 @@ namespace TextApi
     /// <summary>
     /// Wraps either a plain text object or a text rectangle; Text checks which one is present.
     /// </summary>
-    public abstract class TextWidget : iJ.ao
+    public abstract class TextWidget : pX.Lp
     {
         internal TextWidget(PlainTextObject plainTextObject) : base(plainTextObject)
         {
@@ -21,16 +21,16 @@ namespace TextApi
             {
                 // A null result means the widget was built from a TextRectObject, so the rectangle
                 // path is used.
-                PlainTextObject plainTextObject = sgZ<PlainTextObject>();
-                return plainTextObject != null ? plainTextObject.Text : sgZ<TextRectObject>().Text;
+                PlainTextObject plainTextObject = q0F<PlainTextObject>();
+                return plainTextObject != null ? plainTextObject.Text : q0F<TextRectObject>().Text;
             }
             // Writes go to the same object the getter reads, keeping get and set symmetric.
             set
             {
-                PlainTextObject plainTextObject = sgZ<PlainTextObject>();
+                PlainTextObject plainTextObject = q0F<PlainTextObject>();
                 if (plainTextObject == null)
                 {
-                    sgZ<TextRectObject>().Text = value;
+                    q0F<TextRectObject>().Text = value;
                     return;
                 }
                 plainTextObject.Text = value;

@@ -9,9 +9,9 @@ public abstract class WindowBlur
     public static void EnableBlurBehind(IntPtr hwnd)
     {
         //Enable blur behind the window
-        var accentStructSize = Marshal.SizeOf<OrZV.drZK>();
-        var accent = new OrZV.drZK {
-            tEeo = AccentState.ACCENT_ENABLE_BLURBEHIND,
+        var accentStructSize = Marshal.SizeOf<Quaratia.Abstractions.AccentPolicy>();
+        var accent = new Quaratia.Abstractions.AccentPolicy {
+            AccentState = AccentState.ACCENT_ENABLE_BLURBEHIND,
         };
 
         // The accent struct is copied to unmanaged memory because the attribute data carries only
@@ -21,15 +21,15 @@ public abstract class WindowBlur
         try {
             Marshal.StructureToPtr(accent, pointerAccentStruct, false);
 
-            var data = new KrZN.xrZe {
-                tEeQ = WindowCompositionAttributeType.WCA_ACCENT_POLICY,
-                BEeh = accentStructSize,
-                dEeL = pointerAccentStruct,
+            var data = new rxeQ.WindowCompositionAttributeData {
+                Attribute = WindowCompositionAttributeType.WCA_ACCENT_POLICY,
+                SizeOfData = accentStructSize,
+                Data = pointerAccentStruct,
             };
 
             // The unmanaged copy only has to live for this call, so it is freed in finally even if
             // the call throws.
-            TrZr.xrZy.zEeU(hwnd, ref data);
+            Quaratia.Abstractions.CompositionNativeMethods.SetWindowCompositionAttribute(hwnd, ref data);
         }
         finally {
             Marshal.FreeHGlobal(pointerAccentStruct);

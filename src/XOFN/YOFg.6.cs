@@ -33,6 +33,8 @@ namespace XOFN
         // Where the last mouse event happened, in root coordinates; the host sets it before
         // dispatching (twin: SharedContext).
         public static global::Quaratia.Geometry.Vector2D WOjC;
+        // The control whose hint sOFA last showed.
+        private static YOFg toolTipControl;
         private bool zOb9;
         private SimpleWeakEvent iObH;
         private SimpleWeakEvent tObO;
@@ -112,6 +114,33 @@ namespace XOFN
         {
             get { return toolTip; }
             set { toolTip = value; }
+        }
+
+        /// <summary>
+        /// Shows the hint of the hovered control, or of its nearest ancestor that has one, at the
+        /// mouse point WOjC; null, or no hint above it, hides the hint shown before. Moving within
+        /// the control whose hint is shown changes nothing. Twins: GnV.JnP.ShowToolTip (B),
+        /// Qw3.UiElement.ShowToolTipFor (C), which also wait a delay before showing.
+        /// </summary>
+        public static void sOFA(YOFg control)
+        {
+            while (control != null && string.IsNullOrEmpty(control.ToolTip))
+            {
+                control = control.vO9I();
+            }
+            if (control == toolTipControl)
+            {
+                return;
+            }
+            if (toolTipControl != null)
+            {
+                toolTipControl.Host.HideToolTip();
+            }
+            toolTipControl = control;
+            if (control != null)
+            {
+                control.Host.ShowToolTip(control, control.UOFw(WOjC), control.ToolTip);
+            }
         }
 
         public Quaratia.Platform.Position Anchor

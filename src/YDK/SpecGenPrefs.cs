@@ -1435,8 +1435,8 @@ namespace YDK
 		public static void SyncAnnotationSelections(List<jryD.SelectableObject> selections, object fieldSet, IEnumerable<AnnotationTableSpecialField> leadingFields, IEnumerable<AnnotationTableSpecialField> trailingFields, object owner)
 		{
 			OldDocumentDatas.DocumentDataList annotationFields = (OldDocumentDatas.DocumentDataList)fieldSet;
-			List<string> headFields = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(leadingFields, ODe.hDr.CgAr));
-			List<string> tailSpecialFieldsList = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(trailingFields, ODe.hDr.CgAr));
+			List<string> headFields = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(leadingFields, AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName));
+			List<string> tailSpecialFieldsList = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(trailingFields, AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName));
 			List<string> fields = new List<string>();
 			fields.AddRange(headFields);
 			fields.AddRange(annotationFields.un6C());
@@ -1550,7 +1550,7 @@ namespace YDK
 				{
 					// The stored value is parsed into a special field and turned back into its
 					// name, so the key matches the names SyncAnnotationSelections produces.
-					string builtInName = ODe.hDr.CgAr(ODe.hDr.kgAj((string)entry.GetValue("Value")));
+					string builtInName = AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTables.AnnotationTableSpecialFieldText.FromKey((string)entry.GetValue("Value")));
 					AddSelection(selections, builtInName, isChecked);
 				}
 			}
@@ -1676,7 +1676,7 @@ namespace YDK
 				foreach (jryD.SelectableObject column in adaptiveTable.Columns)
 				{
 					string columnName = column.ynqp() as string;
-					if (columnName != null && (columnName == ODe.hDr.CgAr(AnnotationTableSpecialField.Name) || columnName == ODe.hDr.CgAr(AnnotationTableSpecialField.ListOptions)))
+					if (columnName != null && (columnName == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.Name) || columnName == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.ListOptions)))
 					{
 						column.Selected = true;
 					}

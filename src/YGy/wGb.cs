@@ -386,7 +386,7 @@ namespace YGy
 				case Quaratia.Constants.AxKeys.Escape:
 					if(!oCRB())
 					{
-						UTB.CTo stateNode=QFi() as UTB.CTo;
+						UTB.CTo stateNode=GetSelectedItem() as UTB.CTo;
 						if(stateNode!=null&&stateNode.mCRX())
 						{
 							if(stateNode.chmy())
@@ -430,7 +430,7 @@ namespace YGy
 		}
 		private bool EditSelectedState()
 		{
-			if(!OCUj()||QFi()==null)
+			if(!OCUj()||GetSelectedItem()==null)
 			{
 				return false;
 			}
@@ -440,14 +440,14 @@ namespace YGy
 			if(Wgh.zgc.Count(nFk())>1)
 			{
 				Quaratia.Platform.ObjectPersistanceContext.IxStyleState state=Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal;
-				UTB.CTo stateNode=QFi() as UTB.CTo;
+				UTB.CTo stateNode=GetSelectedItem() as UTB.CTo;
 				if(stateNode!=null)
 				{
 					state=stateNode.KhBv;
 				}
 				else
 				{
-					dTh.vTc groupNode=QFi() as dTh.vTc;
+					dTh.vTc groupNode=GetSelectedItem() as dTh.vTc;
 					if(groupNode!=null&&Wgh.zgc.PTqx<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(groupNode.OhBR()))
 					{
 						state=Wgh.zgc.First<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(groupNode.OhBR());
@@ -456,13 +456,13 @@ namespace YGy
 				gL3.GLV.dh5k(Client.Editor,state,widgets);
 				return true;
 			}
-			UTB.CTo selectedState=QFi() as UTB.CTo;
+			UTB.CTo selectedState=GetSelectedItem() as UTB.CTo;
 			if(selectedState!=null)
 			{
 				selectedState.GC4Z(!selectedState.mCRX(),false);
 				return true;
 			}
-			dTh.vTc selectedGroup=QFi() as dTh.vTc;
+			dTh.vTc selectedGroup=GetSelectedItem() as dTh.vTc;
 			if(selectedGroup!=null)
 			{
 				// First throws if the group has no state children, but groups are added to the
@@ -491,7 +491,7 @@ namespace YGy
 			{
 				return false;
 			}
-			UTB.CTo stateNode=QFi() as UTB.CTo;
+			UTB.CTo stateNode=GetSelectedItem() as UTB.CTo;
 			if(stateNode!=null)
 			{
 				// When a state node has focus, only the selected state nodes are deleted. Groups
@@ -500,7 +500,7 @@ namespace YGy
 				((LxTE.yxTh)(object)Client.DCA6().TriggerIxStyleEdit.Info).nWdN(edit,true);
 				return true;
 			}
-			if(!(QFi() is dTh.vTc))
+			if(!(GetSelectedItem() is dTh.vTc))
 			{
 				return false;
 			}
@@ -647,7 +647,7 @@ namespace YGy
 			if(!DVh())
 			{
 				GnV.JnP hostNode=Host?.Js2G();
-				nQS.jQM selectedNode=q9i(QFi());
+				nQS.jQM selectedNode=q9i(GetSelectedItem());
 				if(hostNode==null||(!object.ReferenceEquals(hostNode,selectedNode)&&!hostNode.IsDescendantOf(selectedNode)))
 				{
 					NFg(null);

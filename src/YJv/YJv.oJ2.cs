@@ -100,7 +100,7 @@ namespace YJv
                         case 0:
                             state = -1;
                             propertyEnumerator = Xxsz.fxsm.kmWw(
-                                owner.StyleSheet.dm1t(style).Omxv(nxde.UxdK.Ym1E()),
+                                owner.StyleSheet.dm1t(style).SelectProps(nxde.UxdK.Ym1E()),
                                 owner.Capabilities).GetEnumerator();
                             // The state is set to -3 only after the enumerator exists, so Dispose
                             // never touches a null enumerator from a half-finished start.

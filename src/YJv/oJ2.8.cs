@@ -103,7 +103,7 @@ namespace YJv
 
                 yield return AdaptiveStyle(view.Id);
 
-                view = view.PsXN();
+                view = view.GetParentView();
             }
         }
     }

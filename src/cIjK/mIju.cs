@@ -44,9 +44,9 @@ namespace cIjK
     using UVpG;
     using vAUD;
     using VVJB;
-    using wVXA;
+    using PackageErrors;
     using YVS5;
-    using YVXy;
+    using PackageAggregates;
     using zVPW;
 
     public class mIju
@@ -89,7 +89,7 @@ namespace cIjK
 
         private readonly SimpleWeakEvent finishingHandlers;
 
-        private List<GVXO> errors;
+        private List<PackageException> errors;
 
         private readonly StringBuilder optimizeLog;
 
@@ -252,14 +252,14 @@ namespace cIjK
             {
                 return null;
             }
-            return dVSP.lVSp<List<GVXO>>(new tVal<List<GVXO>>(this.SetErrors), null, new List<GVXO>());
+            return dVSP.lVSp<List<PackageException>>(new tVal<List<PackageException>>(this.SetErrors), null, new List<PackageException>());
         }
 
-        private tVXI CreateErrorReport()
+        private PackageAggregateException CreateErrorReport()
         {
-            if (eVaz.mVap.jV7v<GVXO>(this.errors))
+            if (eVaz.mVap.jV7v<PackageException>(this.errors))
             {
-                return new tVXI(lLQ0.ELQe.ULf1(269056), (IEnumerable<GVXO>)this.errors);
+                return new PackageAggregateException(lLQ0.ELQe.ULf1(269056), (IEnumerable<PackageException>)this.errors);
             }
             return null;
         }
@@ -305,10 +305,10 @@ namespace cIjK
                     {
                         return RIjn.Cancel(CreateErrorReport());
                     }
-                    IReadOnlyList<GVXO> fileErrors = file.DyhL();
-                    if (eVaz.mVap.jV7v<GVXO>(fileErrors) && IsCollectingErrors())
+                    IReadOnlyList<PackageException> fileErrors = file.DyhL();
+                    if (eVaz.mVap.jV7v<PackageException>(fileErrors) && IsCollectingErrors())
                     {
-                        errors.AddRange((IEnumerable<GVXO>)fileErrors);
+                        errors.AddRange((IEnumerable<PackageException>)fileErrors);
                     }
                 }
                 // The shared style sheet is written after all pages, so it can include what the
@@ -579,9 +579,9 @@ namespace cIjK
                         {
                             throw;
                         }
-                        GVXO error = new GVXO(lLQ0.ELQe.ULf1(270170), ex);
+                        PackageException error = new PackageException(lLQ0.ELQe.ULf1(270170), ex);
                         error.PackageId = item.PackageId;
-                        error.MVXq(item.Nyfe()?.zOal()?.SOlJ());
+                        error.SetPackageName(item.Nyfe()?.zOal()?.SOlJ());
                         errors.Add(error);
                     }
                 }
@@ -1623,7 +1623,7 @@ namespace cIjK
             }
         }
 
-        private void SetErrors(List<GVXO> value)
+        private void SetErrors(List<PackageException> value)
         {
             this.errors = value;
         }

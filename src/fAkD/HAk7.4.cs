@@ -348,7 +348,7 @@ namespace fAkD
 
 		private static VectorShapeRelation jA7i<lA7B>(IEnumerable<lA7B> a, List<List<lA7B>> b) where lA7B : iA8Z.nA8X
 		{
-			if (!FMqW.HMq0.KMqu<lA7B>(mVap.First<lA7B>(a).mAJg, b))
+			if (!global::Geometry.QuadrantSweep.ContainsPoint<lA7B>(mVap.First<lA7B>(a).mAJg, b))
 			{
 				return VectorShapeRelation.None;
 			}

@@ -413,7 +413,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts:
                     var path1z = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     path1z.AddRoundedRectangle((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
-                    var m1z = new AxShape.AxLinePen(!global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().fUgW() : zUBD().HUgS(), 1);
+                    var m1z = new AxShape.AxLinePen(!global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().ButtonBorderColor : zUBD().HUgS(), 1);
 
                     // The hover background RL4w is only used when enabled. Otherwise the
                     // background stays PrimaryBackgroundColor.
@@ -547,8 +547,8 @@ namespace gUig
                     var drawHeight2 = 11;
                     // The 7x11 arrow is centred in r's size only, not offset by r's location.
                     var drawBounds2 = new global::Geometry.Rect((r.Width - drawWidth2) / 2d, (r.Height - drawHeight2) / 2d, drawWidth2, drawHeight2);
-                    // Pressed and hover share MUN8. When disabled the arrow uses aUNz.
-                    var color6 = !enabled ? zUBD().aUNz() : (drawPressed || drawMouseOver ? zUBD().MUN8() : OUrW.oUr0.GUNC());
+                    // Pressed and hover share the selected icon colour. When disabled the arrow uses VUNN.
+                    var color6 = !enabled ? zUBD().VUNN() : (drawPressed || drawMouseOver ? zUBD().IconSelectedColor : OUrW.oUr0.GUNC());
                     var s6 = new AxShape.AxLinePen(color6, 1d);
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.PreviousArrow)
                         graphics.DFgZ(s6, new global::Quaratia.Geometry.Vector2D[] { drawBounds2.WA4F(), drawBounds2.NFNz(), drawBounds2.LA4T().Offset(0, 1) });

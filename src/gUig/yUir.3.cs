@@ -375,5 +375,85 @@ namespace gUig
                 a.nFgu((borderColor ?? zUBD().VUgp()).VABz(1), border);
             }
         }
+
+        /// <summary>
+        /// Draws the icon of a button centred in b less the arrow column a on the right, snapped
+        /// down to whole pixels and moved by f. Disabled icons are drawn at 0.2 opacity, toolbar
+        /// icons under the mouse at 0.8 (bitmaps only when not selected). A vector icon is
+        /// recoloured with h and i (or HUie and xUi0 when they are null) unless the control is in
+        /// its pressed look; its own transforms are put back after the draw.
+        /// </summary>
+        private void gUif(double a, Quaratia.Platform.ButtonRenderState b, global::Geometry.Rect c, xAkU.PAk1 d, EAkj.xAkT e, global::Quaratia.Geometry.Vector2D f, AUV7.yUVk g, Func<uABq.BrushBase, uABq.BrushBase> h, Func<AxShape.AxLinePen, AxShape.AxLinePen> i, global::Geometry.Size2D? j = null)
+        {
+            if (e == null)
+            {
+                return;
+            }
+            global::Geometry.Rect target = (eAZd.PAZt.Center(j ?? e.Size, c - new global::Geometry.Size2D(a, 0d)) + f).Sanitize();
+            SAQD.sAQ7 vector = e as SAQD.sAQ7;
+            if (vector != null)
+            {
+                double opacity = double.NaN;
+                if (global::Quaratia.Platform.PlatformEnumExtensions.Disabled(b))
+                {
+                    opacity = 0.2;
+                }
+                else if (g.sUV5() == Quaratia.Platform.ControlContext.Toolbar && global::Quaratia.Platform.PlatformEnumExtensions.MouseOver(b))
+                {
+                    opacity = 0.8;
+                }
+                Func<uABq.BrushBase, uABq.BrushBase> previousBrush = vector.aAfb();
+                Func<AxShape.AxLinePen, AxShape.AxLinePen> previousPen = vector.zAfY();
+                if (!g.sUIH())
+                {
+                    vector.oAfi(h ?? (brush => HUie(brush, b, null)));
+                    vector.iAf3(i ?? (pen => xUi0(pen, b, null)));
+                }
+                using (eAZd.PAZt.iAZm(d, target.Location, opacity))
+                {
+                    vector.TAfs(d, target.Size);
+                }
+                vector.oAfi(previousBrush);
+                vector.iAf3(previousPen);
+            }
+            else if (global::Quaratia.Platform.PlatformEnumExtensions.Disabled(b))
+            {
+                d.bFg8(e, target, 0.2);
+            }
+            else if (g.sUV5() == Quaratia.Platform.ControlContext.Toolbar && global::Quaratia.Platform.PlatformEnumExtensions.MouseOver(b) && !global::Quaratia.Platform.PlatformEnumExtensions.Selected(b))
+            {
+                d.bFg8(e, target, 0.8);
+            }
+            else
+            {
+                d.bFg8(e, target);
+            }
+        }
+
+        /// <summary>
+        /// Icon brush for a button state: a selected, enabled button draws the scheme's
+        /// replacement (kUGS) of a solid colour that has one; otherwise c is applied, or without c
+        /// the colour the scheme draws in its place (HUrZ).
+        /// </summary>
+        private static uABq.BrushBase HUie(uABq.BrushBase a, Quaratia.Platform.ButtonRenderState b, Func<uABq.BrushBase, uABq.BrushBase> c)
+        {
+            oABs.ColorBrush solid = a as oABs.ColorBrush;
+            if (solid != null && global::Quaratia.Platform.PlatformEnumExtensions.Selected(b) && !global::Quaratia.Platform.PlatformEnumExtensions.Disabled(b) && kUGS().ContainsKey(solid.Color))
+            {
+                return kUGS()[solid.Color].pABp();
+            }
+            return c == null ? zUBD().HUrZ(a.Color).pABp() : c(a);
+        }
+
+        /// <summary>Pen counterpart of HUie; every pen it makes is 1 unit wide.</summary>
+        private static AxShape.AxLinePen xUi0(AxShape.AxLinePen a, Quaratia.Platform.ButtonRenderState b, Func<AxShape.AxLinePen, AxShape.AxLinePen> c)
+        {
+            oABs.ColorBrush solid = a.Brush() as oABs.ColorBrush;
+            if (solid != null && global::Quaratia.Platform.PlatformEnumExtensions.Selected(b) && !global::Quaratia.Platform.PlatformEnumExtensions.Disabled(b) && kUGS().ContainsKey(solid.Color))
+            {
+                return kUGS()[solid.Color].VABz(1d);
+            }
+            return c == null ? zUBD().HUrZ(a.Color).VABz(1d) : c(a);
+        }
     }
 }

@@ -13,8 +13,8 @@ namespace gUig
             KABK.fABu selectionColor = KABK.fABu.Selection;
             KABK.fABu lineColor = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(((AUV7.yUVk)control).State) ? zUBD().MediumUiColor : zUBD().VUgg();
             if (((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.AdaptiveBar && ((OUIl.hUIK)control).EditAllAdaptive) lineColor = KABK.fABu.Selection;
-            var widths = eVaz.mVap.lVD1<double>(((OUIl.hUIK)control).QUIa());
-            var states = eVaz.mVap.lVD1<Quaratia.Platform.ControlState>(((OUIl.hUIK)control).UUID());
+            var widths = eVaz.mVap.lVD1<double>(((OUIl.hUIK)control).ButtonWidths);
+            var states = eVaz.mVap.lVD1<Quaratia.Platform.ControlState>(((OUIl.hUIK)control).ButtonStates);
             double offset = 0;
             int lastIndex = eVaz.mVap.CV6u(widths);
             System.Collections.Generic.List<global::Geometry.Rect> focusRects = new System.Collections.Generic.List<global::Geometry.Rect>();
@@ -46,7 +46,7 @@ namespace gUig
                     if (((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.AdaptiveBar)
                         fill = selectionColor.pABp();
                     else
-                        fill = (((OUIl.hUIK)control).zUyN() ? zUBD().nUgD() : isTab ? zUBD().mL40() : ((OUIl.hUIK)control).MUyU()).pABp();
+                        fill = (((OUIl.hUIK)control).zUyN() ? zUBD().ButtonGroupSelectedColor : isTab ? zUBD().mL40() : ((OUIl.hUIK)control).MUyU()).pABp();
                     ((xAkU.PAk1)painter).QFgk(fill, cellBorder);
                 }
                 else if ((isTab || ((OUIl.hUIK)control).zUyN()) && !((OUIl.hUIK)control).SUyI())
@@ -202,7 +202,7 @@ namespace gUig
             Quaratia.Platform.ControlState state = ((AUV7.yUVk)control).State;
             bool
             enabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state);
-            global::Quaratia.Platform.PlatformEnumExtensions.f1P4(state);
+            global::Quaratia.Platform.PlatformEnumExtensions.IsError(state);
             bool
             hovered = enabled && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state),
             focused = global::Quaratia.Platform.PlatformEnumExtensions.Y1PJ(state);
@@ -284,10 +284,64 @@ namespace gUig
             // The glyph is pushed further left, 15 instead of 8 units, when the extra condition
             // holds, leaving room at the right edge, except in the publish dialog.
             double glyphLeft = bounds.Width - glyphSize.Width - 1
-                - (global::Quaratia.Platform.PlatformEnumExtensions.N1R3(((AUV7.yUVk)control).TUVJ()) && ((AUV7.yUVk)control).sUV5() != Quaratia.Platform.ControlContext.PublishDialog ? 15 : 8);
+                - (global::Quaratia.Platform.PlatformEnumExtensions.IsRegularDoubleTall(((AUV7.yUVk)control).TUVJ()) && ((AUV7.yUVk)control).sUV5() != Quaratia.Platform.ControlContext.PublishDialog ? 15 : 8);
             global::Geometry.Rect
             glyphRect = new global::Geometry.Rect(glyphLeft, glyphTop, glyphSize);
             sUio(painter, glyphRect, ((AUV7.yUVk)control).sUV5(), enabled, false, marked && ((AUV7.yUVk)control).sUV5() != Quaratia.Platform.ControlContext.IconSelectList, isIconList);
+        }
+
+        /// <summary>
+        /// Paints an editable combo box through tUBL (readable twin: ControlPainter.DrawComboBox).
+        /// The control description of this build has no edit-all flag, so f is not passed on.
+        /// </summary>
+        public void VUBI(xAkU.PAk1 a, global::Geometry.Rect b, Quaratia.Platform.ButtonRenderState c, Quaratia.Platform.ControlSize d, Quaratia.Platform.ControlContext e, bool f)
+        {
+            AUV7.yUVk control = new AUV7.yUVk();
+            control.sUV4(e);
+            control.oUVC(Quaratia.Platform.ControlType.ComboBox);
+            control.State = global::Quaratia.Platform.PlatformEnumExtensions.L15r(c);
+            control.UUV2(d);
+            control.CUIN(b);
+            // The box draws no label of its own; the control paints its text itself.
+            control.Text = "";
+            tUBL(a, control);
+        }
+
+        /// <summary>
+        /// Draws a drop-down chevron, 3 units tall, whose tip sits at the bottom centre of b. With
+        /// e set, a mirrored chevron is also drawn at the top; with g set, a 4-high bar is filled
+        /// instead, starting 3 units above the bottom. f draws it in the highlight colour.
+        /// </summary>
+        private static void sUio(object a, global::Geometry.Rect b, Quaratia.Platform.ControlContext c, bool d = true, bool e = false, bool f = false, bool g = false)
+        {
+            AAfl.ShapePath path = new AAfl.ShapePath(g ? 0d : 1d, Quaratia.Platform.BoxModel.BorderBox);
+            if (g)
+            {
+                global::Geometry.Rect bar = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(b.Left, b.Bottom - 3d), new global::Geometry.Size2D(b.Width, 4d));
+                path.AddTriangle((NA5v.GA5f)bar, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
+                ((xAkU.PAk1)a).QFgk((d ? f ? zUBD().PrimaryUiAccentColor : zUBD().LL4z() : zUBD().MediumUiColor).pABp(), path);
+                return;
+            }
+            global::Quaratia.Geometry.Vector2D tip = new global::Quaratia.Geometry.Vector2D(b.X + b.Width / 2d, b.Bottom);
+            AxShape.AxLinePen pen = (d ? f ? zUBD().LL4R() : zUBD().LL4z() : zUBD().VUNN()).VABz(1.5);
+            path.AddLine(new global::Quaratia.Geometry.Vector2D(b.Left, tip.Y - 3d), tip);
+            path.AddLine(tip, new global::Quaratia.Geometry.Vector2D(b.Right, tip.Y - 3d));
+            if (e)
+            {
+                AAfl.ShapePath upper = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
+                global::Quaratia.Geometry.Vector2D upperTip = new global::Quaratia.Geometry.Vector2D(tip.X, b.Top);
+                upper.AddLine(new global::Quaratia.Geometry.Vector2D(b.Left, upperTip.Y + 3d), upperTip);
+                upper.AddLine(upperTip, new global::Quaratia.Geometry.Vector2D(b.Right, upperTip.Y + 3d));
+                ((xAkU.PAk1)a).nFgu(pen, upper);
+            }
+            ((xAkU.PAk1)a).nFgu(pen, path);
+        }
+
+        /// <summary>Outlines a focused segment in the focus colour, 1 unit wide, with corner radius c.</summary>
+        private static void DUBO(object a, global::Geometry.Rect b, double c)
+        {
+            AAfl.ShapePath outline = AAfl.ShapePath.CreateRoundedRectangle(b, new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, c);
+            ((xAkU.PAk1)a).nFgu(zUBD().StrongContrastUiColor.VABz(1d), outline);
         }
     }
 }

@@ -341,7 +341,7 @@ namespace gUig {
 
       KABK.fABu arrowColor = isHighlighted
         ? zUBD().LL4R()
-        : zUBD().pUcJ();
+        : zUBD().BUgJ();
 
       // c turns the arrow 90 degrees clockwise from its rest position.
       int angle = c
@@ -386,12 +386,12 @@ namespace gUig {
         lineWidth,
         lineHeight);
 
-      ((xAkU.PAk1)a).aFg7(zUBD().xUVg().pABp(),
+      ((xAkU.PAk1)a).aFg7(zUBD().ButtonGroupSelectedColor.pABp(),
         lineBounds
         );
 
       ((xAkU.PAk1)a).aFg7(
-        zUBD().xUVg().pABp(),
+        zUBD().ButtonGroupSelectedColor.pABp(),
         markBounds
         );
       }

@@ -59,7 +59,7 @@ namespace gUig
             {
                 // Rich text is drawn at offset only and does not move past the badge, unlike the
                 // plain text branch below.
-                B12G.C123.g12o(richTextSource, RichTextServices.LineHeightOptions.Default).Draw(p, rect + new global::Quaratia.Geometry.Vector2D(offset, -1), AxStringAlignment.Center, false, AxStringTrimming.Word);
+                B12G.C123.g12o(richTextSource, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).Draw(p, rect + new global::Quaratia.Geometry.Vector2D(offset, -1), AxStringAlignment.Center, false, AxStringTrimming.Word);
             }
             else
             {
@@ -292,12 +292,12 @@ namespace gUig
             g.hFgC();
             var textBlock = controlContext.RenderString;
             bool isDisabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(controlContext.State);
-            if (global::Quaratia.Platform.PlatformEnumExtensions.a1P2(controlContext.State))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.IsSelected(controlContext.State))
                 textBlock.Color = isDisabled ? zUBD().JUg1() : zUBD().yUgO();
             else if (!isDisabled)
                 textBlock.Color = zUBD().HUgI();
             bool trim = textFit == TreeNodeFit.Trim;
-            B12G.C123.T12Q(textBlock, RichTextServices.LineHeightOptions.Default).Draw(g, textRect, textAlignment, false, trim ? AxStringTrimming.EllipsisCharacter : AxStringTrimming.Word);
+            B12G.C123.T12Q(textBlock, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).Draw(g, textRect, textAlignment, false, trim ? AxStringTrimming.EllipsisCharacter : AxStringTrimming.Word);
             g.XFg0(context);
         }
         public void GUBv(xAkU.PAk1 g, global::Quaratia.Geometry.Vector2D p, IconModifierType modifierType, bool hasColor)
@@ -334,7 +334,7 @@ namespace gUig
                         return pU1q.HU1M.team_checkedout;
                     }
 
-                case IconModifierType.New:
+                case IconModifierType.NewLocal:
                     {
                         return pU1q.HU1M.team_new;
                     }
@@ -344,7 +344,7 @@ namespace gUig
                         return pU1q.HU1M.team_externalcheckedout;
                     }
 
-                case IconModifierType.Unsafe:
+                case IconModifierType.UnsafeCheckOut:
                     {
                         return pU1q.HU1M.team_unsafe;
                     }

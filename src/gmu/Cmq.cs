@@ -128,7 +128,7 @@ namespace gmu
         {
             foreach (var view in AdaptiveViews)
             {
-                if (view.PsXN() == a)
+                if (view.GetParentView() == a)
                     yield return view;
             }
         }
@@ -230,15 +230,15 @@ namespace gmu
             if (first.Id != second.Id)
                 return false;
             // Unlike uspU, this requires equal ids and also compares the default view and every
-            // listed view with asXi.
-            if (!first.DefaultAdaptiveView.asXi(second.DefaultAdaptiveView))
+            // listed view with IsSameAs.
+            if (!first.DefaultAdaptiveView.IsSameAs(second.DefaultAdaptiveView))
                 return false;
             if (!zgc.LTqb<Pma>((IEnumerable<Pma>)a, (IEnumerable<Pma>)b, false))
                 return false;
 
             for (int num = 0; num < zgc.Count((object)first.AdaptiveViews); num++)
             {
-                if (!zgc.uT4I<Pma>(first.AdaptiveViews, num).asXi(zgc.uT4I<Pma>(second.AdaptiveViews, num)))
+                if (!zgc.uT4I<Pma>(first.AdaptiveViews, num).IsSameAs(zgc.uT4I<Pma>(second.AdaptiveViews, num)))
                     return false;
             }
             return true;

@@ -119,6 +119,12 @@ namespace gzw
             document = value;
         }
 
+        /// <summary>The document's entry for this package; null without a document or entry.</summary>
+        public vzf.wzO VmMZ()
+        {
+            return document?.Wm04(PackageId);
+        }
+
         public override qzn qCEh()
         {
             if (IsSubPackage)

@@ -42,9 +42,9 @@ namespace hOX
 
 		public void FqMi(lrbk.FrbA renderTarget, ButtonRenderState renderState, bool borderVisible, bool paintBorderFirst, BrbP.Jrb4 image, irxv.srxh offset, DrxM.prxs r, ControlSize controlSize, ControlContext controlContext, double gapSpace, bool pressed, Func<PrKP.xrK4, PrKP.xrK4> transformColor = null, Func<Rendering.Stroke, Rendering.Stroke> transformUiColor = null, bool disabledCompoundButton = false, XrKJ.WrKo? tabBackgroundColor = null, double radius = 2)
 		{
-			// A positive gap is read as a check box, and the image is centred in the width left
-			// after the gap is removed.
-			var controlType = gapSpace > 0 ? ControlType.CheckBox : ControlType.Toggle;
+			// A positive gap (the drop-down part on the right) makes this a split button, as in the
+			// readable twin; the image is centred in the width left after the gap is removed.
+			var controlType = gapSpace > 0 ? ControlType.SplitButton : ControlType.Button;
 			var controlOptions = new g7i.Q7X();
 			controlOptions.PqsL(controlContext);
 			controlOptions.nqsK(controlSize);

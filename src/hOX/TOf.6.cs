@@ -75,7 +75,7 @@ namespace hOX {
         public double oqH9 => 20;
         public double tqHU => 20;
         public double mqHL => 104;
-        public double sqHo => 36;
+        public double sqHo() => 36;
         #endregion
 
         #region CalloutLine
@@ -83,9 +83,9 @@ namespace hOX {
         #endregion
 
         #region CheckBoxStyle
-        public double tqHZ => 26;
-        public double cqHW => 24;
-        public double GqHM => 20;
+        public double tqHZ() => 26;
+        public double cqHW() => 24;
+        public double GqHM() => 20;
         /// <summary>
         /// Returns the checkbox size per control size: Small 24, Mini and Micro 20, RegularTall 30
         /// (shared with the callout line value), RegularDoubleTall 36, and 26 for everything else.
@@ -98,20 +98,20 @@ namespace hOX {
                 switch (a)
                 {
                     case ControlSize.Small:
-                        return cqHW;
+                        return cqHW();
 
                     case ControlSize.Mini:
                     case ControlSize.Micro:
-                        return GqHM;
+                        return GqHM();
 
                     case ControlSize.RegularTall:
                         return OqHf;
 
                     case ControlSize.RegularDoubleTall:
-                        return sqHo;
+                        return sqHo();
 
                     default:
-                        return tqHZ;
+                        return tqHZ();
                 }
             }
         }
@@ -164,8 +164,8 @@ namespace hOX {
         #endregion
 
         #region HorizontalLineSidebackground
-        public double WqHN => 7;
-        public double bqHC => 0;
+        public double WqHN() => 7;
+        public double bqHC() => 0;
         public double AqHt => 4;
         public double uqVr => 3;
         public double wqV7 => 2;
@@ -244,10 +244,10 @@ namespace hOX {
         public xrnm.wrnp MqMK(ControlSize a)
         {
             var box = GqMo(a);
-            return new xrnm.wrnp(box.Width + 2 + rqVO, uqM9(a));
+            return new xrnm.wrnp(box.Width + 2 + rqVO(), uqM9(a));
         }
 
-        public double rqVO => 13;
+        public double rqVO() => 13;
 
         public double tqMf(ControlSize a)
         {
@@ -268,34 +268,34 @@ namespace hOX {
             return a == ControlSize.Mini ? 1 : 0;
         }
 
-        public double XqVc => 12;
+        public double XqVc() => 12;
         public double DqVE() => 4;
-        public double pqV1 => 5;
+        public double pqV1() => 5;
 
-        public static int xqVl => 200;
-        public static int xqVi => 300;
-        public static int VqVF => 300;
+        public static int xqVl() => 200;
+        public static int xqVi() => 300;
+        public static int VqVF() => 300;
 
         /// <summary>
         /// Caps the reported value at VqVF (300), so the result is never above 300.
         /// </summary>
         public static int xqMZ()
         {
-            return Math.Min(B7o.O78.Information.gFAs(), VqVF);
+            return Math.Min(B7o.O78.Information.gFAs(), VqVF());
         }
 
-        public static int jqV5 => 25;
-        public static int XqVJ => 200;
-        public static int jqVd => 200;
+        public static int jqV5() => 25;
+        public static int XqVJ() => 200;
+        public static int jqVd() => 200;
 
         public NrVy.prKz aqVA() => new NrVy.prKz(0, 14, 0, 14);
         public NrVy.prKz UqVs() => new NrVy.prKz(0, 14, 0, 14);
         public NrVy.prKz bqV9() => new NrVy.prKz(0, 10, 0, 0);
-        public NrVy.prKz rqVU => new NrVy.prKz(0, 0, 0, 5);
+        public NrVy.prKz rqVU() => new NrVy.prKz(0, 0, 0, 5);
 
         public double RqVL => 5;
-        public double fqVo => 15;
-        public double YqVf => 15;
+        public double fqVo() => 15;
+        public double YqVf() => 15;
 
         #region Shape (flow)
 
@@ -318,9 +318,9 @@ namespace hOX {
         #endregion
 
         #region AxHeaderStyle
-        public Quaratia.Platform.HeaderControlIndicatorType dqVZ => Quaratia.Platform.HeaderControlIndicatorType.Triangle;
+        public Quaratia.Platform.HeaderControlIndicatorType dqVZ() => Quaratia.Platform.HeaderControlIndicatorType.Triangle;
 
-        public orKY.DrKi qqVW => uqHr();
+        public orKY.DrKi qqVW() => uqHr();
         #endregion
 
         #region AxStyles
@@ -562,7 +562,7 @@ namespace hOX {
             var dotSize = b.Width / 14;
             var dotLocation = dotSize * 3;
 
-            var color = d == null ? (c ? jqD0 : BqDC) : d.Color;
+            var color = d == null ? (c ? primaryStyle : secondaryStyle) : d.Color;
             var dotStroke = new Rendering.Stroke(color, dotLocation);
 
             // Uses a square with side b.Width, centered in b, so the mark keeps its proportions in

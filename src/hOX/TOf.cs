@@ -6,7 +6,6 @@ namespace hOX {
   using System.ServiceModel;
 
   using Quaratia.Platform;
-  using Quaratia.Platform.CrossPlatFunctions.UI;
   using Quaratia.Platform.WindowlessControls;
 
   /// <summary>
@@ -364,11 +363,11 @@ namespace hOX {
       SetNormalFont(fonts.rF7U(kqah(), bqaw()));
       SetNormalBoldFont(fonts.rF7U(sqaK(), bqaw()));
       Rqa8().Dnw7().Weight = dqaT();
-      Rqa8().Dnw7().znWx = fraD.xraI.qESJ(392296);
+      Rqa8().Dnw7().FullName = fraD.xraI.qESJ(392296);
       SetMediumFont(fonts.rF7U(kqah(), dqaa()));
       SetMediumBoldFont(fonts.rF7U(sqaK(), dqaa()));
       HqHG().Dnw7().Weight = dqaT();
-      HqHG().Dnw7().znWx = fraD.xraI.qESJ(392296);
+      HqHG().Dnw7().FullName = fraD.xraI.qESJ(392296);
       SetSmallFont(fonts.rF7U(kqah(), hqaV()));
       SetExtraSmallFont(fonts.rF7U(kqah(), rqap()));
       // A separate font is created rather than reusing smallFont, so the spacing set below leaves

@@ -28,7 +28,7 @@ namespace hUXG
         }
         public void Sort(int column)
         {
-            fUXe(column, eVaz.mVap.yVRs<LM8d>(Columns, column).OM8k());
+            fUXe(column, eVaz.mVap.yVRs<ColumnInfo>(Columns, column).SortAscending);
         }
         /// <summary>
         /// currentOrder is the column's order before the click, so the new order is its negation;
@@ -36,13 +36,13 @@ namespace hUXG
         /// </summary>
         public void fUXe(int columnIndex, bool currentOrder)
         {
-            LM8d column = eVaz.mVap.yVRs<LM8d>(Columns, columnIndex);
-            foreach (LM8d other in Columns)
+            ColumnInfo column = eVaz.mVap.yVRs<ColumnInfo>(Columns, columnIndex);
+            foreach (ColumnInfo other in Columns)
             {
-                other.CM87(false);
+                other.SortAscending = false;
             }
-            column.CM87(!currentOrder);
-            Sort((IComparer<wOMe>)column.JM8K());
+            column.SortAscending = !currentOrder;
+            Sort((IComparer<wOMe>)column.Sorter);
             // The index is stored so HUX0 can sort again by the same column after the rows change.
             sUKR = columnIndex;
         }
@@ -89,12 +89,12 @@ namespace hUXG
             {
                 return;
             }
-            LM8d column = eVaz.mVap.yVRs<LM8d>(Columns, sUKR);
-            if (column.sM8C())
+            ColumnInfo column = eVaz.mVap.yVRs<ColumnInfo>(Columns, sUKR);
+            if (column.IsSorted)
             {
                 // Passing the negated order makes fUXe flip it back, so the column is sorted again
                 // in the order it already shows.
-                fUXe(sUKR, !column.OM8k());
+                fUXe(sUKR, !column.SortAscending);
             }
         }
         /// <summary>
@@ -179,13 +179,13 @@ namespace hUXG
                     titles.Add(rUKa);
                 }
                 int count = titles.Count;
-                List<LM8d> columns = new List<LM8d>(count);
+                List<ColumnInfo> columns = new List<ColumnInfo>(count);
                 for (int i = 0; i < count; i++)
                 {
-                    LM8d column = new LM8d();
+                    ColumnInfo column = new ColumnInfo();
                     column.Width = gLlr();
                     column.uM8S(false);
-                    column.uM8f(i);
+                    column.Index = i;
                     column.tM8R(sUKZ);
                     columns.Add(column);
                 }
@@ -259,7 +259,7 @@ namespace hUXG
         }
         protected void NUXS(int index, string title, bool isLast)
         {
-            LM8d column = OUSm()[index];
+            ColumnInfo column = OUSm()[index];
             kUX3 header = nLK5(title, column.Width, index, this, CUSA());
             if (hLlA())
             {
@@ -272,7 +272,7 @@ namespace hUXG
             }
             LUZV((TOLR)header);
             lUKQ.jOFu(index, (YOFg)header, true);
-            eVaz.mVap.yVRs<LM8d>(Columns, index).Header = header;
+            eVaz.mVap.yVRs<ColumnInfo>(Columns, index).Header = header;
         }
         private void YUXu()
         {
@@ -359,7 +359,7 @@ namespace hUXG
             {
                 YOFg header = lUKQ.mOFa(index);
                 header.RO9Q(header.AO9o() + delta);
-                LM8d column = eVaz.mVap.yVRs<LM8d>(Columns, index);
+                ColumnInfo column = eVaz.mVap.yVRs<ColumnInfo>(Columns, index);
                 column.Width = column.Width + delta;
             }
             if (hLlA())

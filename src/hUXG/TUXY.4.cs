@@ -39,7 +39,7 @@ namespace hUXG
       }
       // The column list moves in the same remove-then-insert way as the header, footer and every
       // row cell, so a column index stays valid across all of them.
-      LM8d column = this.OUSm()[from];
+      ColumnInfo column = this.OUSm()[from];
       this.OUSm().RemoveAt(from);
       this.OUSm().Insert(to, column);
       // Rows have one cell per column, so each row's cell must move by the same indices as the
@@ -64,7 +64,7 @@ namespace hUXG
       int first = Math.Min(from, to);
       int end = Math.Max(from, to);
       for (int index = first; index <= end; ++index)
-        this.OUSm()[index].uM8f(index);
+        this.OUSm()[index].Index = index;
     }
 
     protected void NUX8(int from, int to)
@@ -108,7 +108,7 @@ namespace hUXG
 
     protected YOFg NUZx(string text, double height, int columnIndex, bool useDerivedFont)
     {
-      LM8d column = this.OUSm()[columnIndex];
+      ColumnInfo column = this.OUSm()[columnIndex];
       yUdP label = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       label.UO9S(false);
       label.Text = text;

@@ -191,7 +191,7 @@ namespace hUXG
 
 			public TUXY<kUX3> lpv;
 
-			private List<LM8d>.Enumerator columns;
+			private List<ColumnInfo>.Enumerator columns;
 
 			[DebuggerHidden]
 			public bgf(int a)
@@ -240,14 +240,14 @@ namespace hUXG
 					}
 					if (columns.MoveNext())
 					{
-						LM8d column = columns.Current;
+						ColumnInfo column = columns.Current;
 						current = column.Width;
 						state = 1;
 						finished = true;
 						return true;
 					}
 					DisposeColumns();
-					columns = default(List<LM8d>.Enumerator);
+					columns = default(List<ColumnInfo>.Enumerator);
 					finished = true;
 					return false;
 				}

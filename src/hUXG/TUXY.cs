@@ -26,7 +26,7 @@ namespace hUXG {
         public static readonly string rUKa;
         public static readonly string dUKk;
         public static readonly BAW8.BoundingBox nUK7;
-        private System.Collections.Generic.List<TUXY<kUX3>.LM8d> RUKD;
+        private System.Collections.Generic.List<TUXY<kUX3>.ColumnInfo> RUKD;
         private bool eUKC;
         private int sUKR;
         public LVaf.gVah<string, bool> YUK6;
@@ -58,7 +58,7 @@ namespace hUXG {
         private readonly pIyO.SimpleWeakEvent LUl9;
         private static object y9la;
 
-        public System.Collections.Generic.IEnumerable<TUXY<kUX3>.LM8d> Columns {
+        public System.Collections.Generic.IEnumerable<TUXY<kUX3>.ColumnInfo> Columns {
             // The getter returns the stored list itself, so callers that cast it can change the
             // grid's columns without a refresh.
             get { return OUSm(); }
@@ -66,7 +66,7 @@ namespace hUXG {
                 // The setter stores a list built from the given sequence, so changes to the
                 // caller's collection afterwards do not reach the grid. The layout is refreshed
                 // after each assignment.
-                nUSh(new System.Collections.Generic.List<TUXY<kUX3>.LM8d>(value));
+                nUSh(new System.Collections.Generic.List<TUXY<kUX3>.ColumnInfo>(value));
                 bOFW();
             }
         }
@@ -176,12 +176,12 @@ namespace hUXG {
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        protected System.Collections.Generic.List<TUXY<kUX3>.LM8d> OUSm() {
+        protected System.Collections.Generic.List<TUXY<kUX3>.ColumnInfo> OUSm() {
             return RUKD;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void nUSh(System.Collections.Generic.List<TUXY<kUX3>.LM8d> columns) {
+        private void nUSh(System.Collections.Generic.List<TUXY<kUX3>.ColumnInfo> columns) {
             RUKD = columns;
         }
 
@@ -203,10 +203,10 @@ namespace hUXG {
             if (columnWidth > 30d) {
                 // Widths are set on the column objects of a list built from Columns, so the stored
                 // list is not replaced here.
-                List<TUXY<kUX3>.LM8d> columns = eVaz.mVap.lVD1<TUXY<kUX3>.LM8d>(Columns);
+                List<TUXY<kUX3>.ColumnInfo> columns = eVaz.mVap.lVD1<TUXY<kUX3>.ColumnInfo>(Columns);
                 int lastIndex = columns.Count - 1;
-                for (int index = 0; index < eVaz.mVap.Count<TUXY<kUX3>.LM8d>(columns); index++) {
-                    TUXY<kUX3>.LM8d column = columns[index];
+                for (int index = 0; index < eVaz.mVap.Count<TUXY<kUX3>.ColumnInfo>(columns); index++) {
+                    TUXY<kUX3>.ColumnInfo column = columns[index];
                     double width;
                     if (index == lastIndex) {
                         // The last column takes the remainder lost to flooring, so the widths add
@@ -242,7 +242,7 @@ namespace hUXG {
         public void hUXt(int index, bool value) {
             // This works on a list built from Columns and assigns it back, so the setter stores it
             // and refreshes the layout. No bounds check is made, so a bad index throws.
-            System.Collections.Generic.List<TUXY<kUX3>.LM8d> columns = eVaz.mVap.lVD1<TUXY<kUX3>.LM8d>(Columns);
+            System.Collections.Generic.List<TUXY<kUX3>.ColumnInfo> columns = eVaz.mVap.lVD1<TUXY<kUX3>.ColumnInfo>(Columns);
             columns[index].uM8S(value);
             Columns = columns;
         }
@@ -279,7 +279,7 @@ namespace hUXG {
         public void qUXm(int index, QVaW.VVav<object, object, int> comparer) {
             // Unlike VUXw, the index is not range-checked here, so an invalid index throws from
             // the list indexer.
-            OUSm()[index].EM8l(new SUl7.IUlk(index, comparer));
+            OUSm()[index].Sorter = new SUl7.IUlk(index, comparer);
         }
 
         public TUXY(string name = "[grid list panel]") {
@@ -429,7 +429,7 @@ namespace hUXG {
             if (Columns == null) {
                 return;
             }
-            foreach (TUXY<kUX3>.LM8d column in Columns) {
+            foreach (TUXY<kUX3>.ColumnInfo column in Columns) {
                 column.tM8R(sUKZ);
             }
         }

@@ -160,7 +160,7 @@ namespace iHx
             // Holds every file name handed out in this run, so two diagrams whose trimmed names
             // collide still get separate files.
             List<string> checkIfExistsList = new();
-            foreach (oBS.QBM item in new SBe.qBK(Client.PCAU(), U1T.fTzG()))
+            foreach (oBS.QBM item in new SBe.qBK(Client.PCAU(), U1T.AllPageFolderIds))
             {
                 // Each diagram is rendered inside its own scope so memory from one export can be
                 // released before the next one starts.

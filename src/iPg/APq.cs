@@ -83,7 +83,7 @@ namespace iPG
             orientationLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(158584));
 
             this.orientationGroup = new lCS.RadioButtonSet();
-            this.orientationGroup.aqNP(new EventHandler<B5z.g5l>(this.OnOrientationChanged));
+            this.orientationGroup.SelectedButtonChanged += new EventHandler<B5z.g5l>(this.OnOrientationChanged);
 
             cwp.AwM orientationPanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
             orientationPanel.Vertical = false;

@@ -288,18 +288,18 @@ namespace igaX
             dVSP batch = new dVSP(new dVau(LUZu), null);
             try
             {
-                List<hUXG.TUXY<KUlH>.LM8d> list = OUSm();
+                List<hUXG.TUXY<KUlH>.ColumnInfo> list = OUSm();
                 // Only columns with a stored index strictly greater than columnIndex are shifted
                 // up by one. This happens before the new column is inserted at columnIndex.
-                foreach (hUXG.TUXY<KUlH>.LM8d current in list.Where(column => column.yM8Q() - columnIndex > 0))
+                foreach (hUXG.TUXY<KUlH>.ColumnInfo current in list.Where(column => column.Index - columnIndex > 0))
                 {
-                    int num = current.yM8Q() + 1;
-                    current.uM8f(num);
+                    int num = current.Index + 1;
+                    current.Index = num;
                 }
-                hUXG.TUXY<KUlH>.LM8d inserted = new hUXG.TUXY<KUlH>.LM8d();
+                hUXG.TUXY<KUlH>.ColumnInfo inserted = new hUXG.TUXY<KUlH>.ColumnInfo();
                 inserted.Width = gLlr();
                 inserted.uM8S(false);
-                inserted.uM8f(columnIndex);
+                inserted.Index = columnIndex;
                 inserted.tM8R(sUKZ);
                 OUSm().Insert(columnIndex, inserted);
                 NUXS(columnIndex, tgDt().AIkC(columnIndex).Name, false);
@@ -348,13 +348,13 @@ namespace igaX
                     current.ALWB(cell);
                     cell.Dispose();
                 }
-                List<hUXG.TUXY<KUlH>.LM8d> list = OUSm();
+                List<hUXG.TUXY<KUlH>.ColumnInfo> list = OUSm();
                 // Columns after the removed one are shifted down by one before the entry at
                 // columnIndex is removed from the list.
-                foreach (hUXG.TUXY<KUlH>.LM8d current2 in list.Where(column => column.yM8Q() - columnIndex > 0))
+                foreach (hUXG.TUXY<KUlH>.ColumnInfo current2 in list.Where(column => column.Index - columnIndex > 0))
                 {
-                    int num = current2.yM8Q() - 1;
-                    current2.uM8f(num);
+                    int num = current2.Index - 1;
+                    current2.Index = num;
                 }
                 OUSm().RemoveAt(columnIndex);
             }

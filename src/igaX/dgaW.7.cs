@@ -41,9 +41,9 @@ namespace igaX
             /// <summary>
             /// Inclusive test: with columnIndex 2, columns at positions 2, 3 and later pass.
             /// </summary>
-            internal bool IsAtOrAfter(TUXY<KUlH>.LM8d col)
+            internal bool IsAtOrAfter(TUXY<KUlH>.ColumnInfo col)
             {
-                return col.yM8Q() >= columnIndex;
+                return col.Index >= columnIndex;
             }
         }
 
@@ -55,9 +55,9 @@ namespace igaX
             /// Strict test: with columnIndex 2, only positions 3 and later pass, so the column
             /// itself is excluded.
             /// </summary>
-            internal bool IsAfter(TUXY<KUlH>.LM8d col)
+            internal bool IsAfter(TUXY<KUlH>.ColumnInfo col)
             {
-                return col.yM8Q() > columnIndex;
+                return col.Index > columnIndex;
             }
         }
     }

@@ -17,7 +17,7 @@ namespace ii2 {
             column.MinimumHeight = 30d;
             column.HorizontalAlignment = LayoutAlignment.Center;
             column.Margin = new global::Quaratia.RectD(5d, 5d, 5d, 0d);
-            column.KtpZ((KTf.ATO)(object)uMIE().QFi());
+            column.KtpZ((KTf.ATO)(object)uMIE().GetSelectedItem());
 
             return column;
         }
@@ -30,7 +30,7 @@ namespace ii2 {
         /// The item is refreshed before base editors run so they read its current state.
         /// </summary>
         protected override void UpdateEditors() {
-            KTf.ATO item = (object)uMIE().QFi() as KTf.ATO;
+            KTf.ATO item = (object)uMIE().GetSelectedItem() as KTf.ATO;
 
             if (item != null) {
                 item.UpdateDataSetFromDiagram();

@@ -41,7 +41,7 @@ public xEM (double fontSize = 72, ControlSize thumbSize = ControlSize.Regular, b
   uYtZJ6();
   this.lYUx (new kwG (), true);
   this.lYUx (this.q7p9, true);
-  this.jYUs (this.properties_since_7 (U7pH));
+  this.AddControlRange (this.properties_since_7 (U7pH));
   this.lYUx (new kwG (), true);
   }
 

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using ICSharpCode.SharpZipLib.GZip;
-using VVJv;
+using Ext.IO.Streams;
 
 namespace lIcW
 {
@@ -33,19 +33,19 @@ namespace lIcW
 		/// </summary>
 		public static byte[] ToByteArray(this object stream)
 		{
-			HVJf pooled = stream as HVJf;
+			ChecksumOutputStream pooled = stream as ChecksumOutputStream;
 			if (pooled != null)
 			{
-				return pooled.aVJn();
+				return pooled.GetBytes();
 			}
 			MemoryStream memory = stream as MemoryStream;
 			if (memory != null)
 			{
 				return memory.ToArray();
 			}
-			HVJf buffer = new HVJf();
+			ChecksumOutputStream buffer = new ChecksumOutputStream();
 			((Stream)stream).CopyTo(buffer);
-			return buffer.aVJn();
+			return buffer.GetBytes();
 		}
 
 		public static void CopyAllFrom(object target, object source)

@@ -219,7 +219,7 @@ namespace lNT
 
         /// <summary>
         /// Returns the alternate text only for Interactions and WidgetText when alternate is set.
-        /// Every other case returns the standard name from ODe.hDr.CgAr.
+        /// Every other case returns the standard name from AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName.
         /// </summary>
         public static String jxr(AnnotationTableSpecialField field, bool alternate)
         {
@@ -234,7 +234,7 @@ namespace lNT
                     return DfF.nf1.i2JE(fraD.xraI.qESJ(28854));
                 }
             }
-            return ODe.hDr.CgAr(field);
+            return AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(field);
         }
 
         private void OnHeaderTextChanged(object sender, EventArgs e)

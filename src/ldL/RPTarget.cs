@@ -9,7 +9,7 @@ namespace ldL
     /// Wraps an interaction link target, translating its model values into the rendering-side
     /// target types.
     /// </summary>
-    public class RPTarget : ModelWrapper
+    public class RPTarget : gxf
     {
         internal RPTarget(IxTarget model) : base(model)
         { 
@@ -19,7 +19,7 @@ namespace ldL
         {
             get
             {
-                switch (GetModel<IxTarget>().TargetType)
+                switch (q0F<IxTarget>().TargetType)
                 {
                     case IxTargetType.WebUrl:
                         return RPTargetType.WebUrl;
@@ -38,12 +38,12 @@ namespace ldL
 
         public PackageHandle TargetPageId
         {
-            get { return new PackageHandle(GetModel<IxTarget>().TargetPagePackageId); }
+            get { return new PackageHandle(q0F<IxTarget>().TargetPagePackageId); }
         }
 
         public string Hyperlink
         {
-            get { return GetModel<IxTarget>().Hyperlink; }
+            get { return q0F<IxTarget>().Hyperlink; }
         }
     }
 }

@@ -307,19 +307,19 @@ namespace nCs
             {
                 case ControlSize.Micro:
                     Font = theme.EqHg();
-                    height = theme.GqHM;
+                    height = theme.GqHM();
                     break;
                 case ControlSize.RegularDoubleTall:
                     Font = theme.YqaX();
-                    height = theme.sqHo;
+                    height = theme.sqHo();
                     break;
                 case ControlSize.RegularDoubleTallRegularFont:
                     Font = theme.BqaN();
-                    height = theme.sqHo;
+                    height = theme.sqHo();
                     break;
                 default:
                     Font = theme.BqaN();
-                    height = theme.tqHZ;
+                    height = theme.tqHZ();
                     break;
             }
             Height = height;

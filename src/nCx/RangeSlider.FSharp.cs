@@ -80,7 +80,7 @@ namespace nCx
         {
             var canvas = painter.OqSN();
             var clip = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
-            clip.RoundedRectangle((zrxP.Erx4)CYQ8(), hOX.TOf.Current.XqVc / 2d, Quaratia.Platform.Position.All);
+            clip.RoundedRectangle((zrxP.Erx4)CYQ8(), hOX.TOf.Current.XqVc() / 2d, Quaratia.Platform.Position.All);
             // The rounded clip is set before either fill so the track and progress bar both take
             // the rounded corners.
             canvas.gFQB(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);

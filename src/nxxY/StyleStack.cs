@@ -299,7 +299,7 @@ namespace nxxY
       {
         // Only names known to this style type are cleared; the list is materialized before
         // clearing because Clear changes the head and the cache.
-        foreach (PName key in Wgh.zgc.ITqD<PName>(Wgh.zgc.cTur<PName>(names, StyleStack<TStyle>.GetAllPropNames())))
+        foreach (PName key in Wgh.zgc.ITqD<PName>(Wgh.zgc.Intersect<PName>(names, StyleStack<TStyle>.GetAllPropNames())))
           this.Clear(key);
       }
       finally

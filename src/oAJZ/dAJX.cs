@@ -42,6 +42,12 @@ namespace oAJZ
             return t;
         }
 
+        /// <summary>An empty arc for the copies made here, which set every field themselves.</summary>
+        private dAJX()
+        {
+            dLvA.DLvO.MTTr();
+        }
+
         public dAJX(dAPE start, dAPE end, dAPE center, double radius, bool counterClockwise)
         {
             dLvA.DLvO.MTTr();

@@ -204,7 +204,7 @@ namespace oyo
             if (!this.pageOption.Selected)
                 this.urlTextBox.Text = this.Target.HyperlinkDisplay;
             else if (this.pageTree.Ut8y() != System.Guid.Empty)
-                this.urlTextBox.Text = ((xuz.Rum)this.pageTree.QFi()).AC6u().rmhH() + wxDc.FxDB.bJku(72180);
+                this.urlTextBox.Text = ((xuz.Rum)this.pageTree.GetSelectedItem()).AC6u().rmhH() + wxDc.FxDB.bJku(72180);
             else
                 this.urlTextBox.Text = "";
         }
@@ -255,20 +255,20 @@ namespace oyo
         {
             // Selecting a page only records it; listeners are told only when a page is opened,
             // through OnPageOpenPressed.
-            if (this.pageTree.QFi() != null)
+            if (this.pageTree.GetSelectedItem() != null)
                 this.ApplySelectedPage(false);
         }
 
         private void OnPageOpenPressed(object a, tvx.evs b)
         {
-            if (this.pageTree.QFi() == null)
+            if (this.pageTree.GetSelectedItem() == null)
                 return;
             this.ApplySelectedPage(true);
         }
 
         private void ApplySelectedPage(bool a)
         {
-            xuz.Rum b = this.pageTree.QFi() as xuz.Rum;
+            xuz.Rum b = this.pageTree.GetSelectedItem() as xuz.Rum;
             if (b != null)
             {
                 this.urlTextBox.Text = b.AC6u().rmhH() + wxDc.FxDB.bJku(72180);

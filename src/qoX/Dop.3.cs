@@ -390,7 +390,7 @@ namespace qoX
             return reader.pmyo();
         }
 
-        private gzw.qzn R09y(Guid packageId, Guid versionId, bool flag, lzI.xz1 settings, gzw.qzn owner)
+        public gzw.qzn i0do(Guid packageId, bool flag, lzI.xz1 settings, Guid versionId, gzw.qzn owner)
         {
             using Stream stream = C0dt(packageId, versionId);
             if (stream == null)

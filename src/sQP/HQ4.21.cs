@@ -146,7 +146,7 @@ namespace sQP
 				return null;
 			}
 			sR1 result;
-			if (this.EOri.v2l7(location))
+			if (this.EOri.ContainsKey(location))
 			{
 				result = this.EOri[location];
 			}

@@ -59,9 +59,9 @@ namespace sQP
             KOrY = new EventHelpers.WeakEvent();
             iOrn = new EventHelpers.WeakEvent();
             // The three caches are keyed by point, each with a capacity of 1000.
-            zOrR = new M32.D37<irxv.srxh, object>(1000, null, false);
-            EOri = new M32.D37<irxv.srxh, FRF.sR1>(1000, null, false);
-            DOr3 = new M32.D37<irxv.srxh, FRF.sR1>(1000, null, false);
+            zOrR = new Caching.Lru.LruCache<irxv.srxh, object>(1000, null, false);
+            EOri = new Caching.Lru.LruCache<irxv.srxh, FRF.sR1>(1000, null, false);
+            DOr3 = new Caching.Lru.LruCache<irxv.srxh, FRF.sR1>(1000, null, false);
             eOrS = new BGc.IGt<FRF.sR1>();
             uOr5 = new List<DrxM.prxs>();
             nOrA = new List<No7.co5>();

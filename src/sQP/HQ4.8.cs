@@ -317,7 +317,7 @@ namespace sQP
 
                 // A null result is cached too, so repeated misses at the same point skip the scan
                 // until FGDn clears zOrR.
-                if (zOrR.v2l7(point))
+                if (zOrR.ContainsKey(point))
                 {
                     return zOrR[point];
                 }
@@ -390,7 +390,7 @@ namespace sQP
         /// </summary>
         private FRF.sR1 pGDe(irxv.srxh point)
         {
-            if (DOr3.v2l7(point))
+            if (DOr3.ContainsKey(point))
             {
                 return DOr3[point];
             }

@@ -57,9 +57,9 @@ namespace sQP
     private bool YOr1;
     private BGc.IGt<FRF.sR1> cOru;
     private BGc.IGt<FRF.sR1> HOrl;
-    private readonly M32.D37<irxv.srxh, object> zOrR;
-    private readonly M32.D37<irxv.srxh, FRF.sR1> EOri;
-    private readonly M32.D37<irxv.srxh, FRF.sR1> DOr3;
+    private readonly Caching.Lru.LruCache<irxv.srxh, object> zOrR;
+    private readonly Caching.Lru.LruCache<irxv.srxh, FRF.sR1> EOri;
+    private readonly Caching.Lru.LruCache<irxv.srxh, FRF.sR1> DOr3;
     private iej.eew qOrF;
     private readonly BGc.IGt<FRF.sR1> eOrS;
     private readonly List<DrxM.prxs> uOr5;

@@ -545,7 +545,7 @@ namespace sjL
         private void OnBaseViewSelected(object sender, tvx.evs e)
         {
             object selected = e.nvgd();
-            SelectedView.tsXS(((Cmd.Pmx)selected).Wspg());
+            SelectedView.SetParentView(((Cmd.Pmx)selected).Wspg());
             RefreshViewList();
         }
 
@@ -667,7 +667,7 @@ namespace sjL
             // existing names before it is added.
             Jm8.Pma view = new Jm8.Pma(ViewSet.Vmsi(), ViewSet);
             view.Name = norratra.HtN.Dvey(hVv.VV2.DT1g(wxDc.FxDB.bJku(100032)), Wgh.zgc.Select<Jm8.Pma, string>(views, new YgM.igb<Jm8.Pma, string>(existing => existing.Name)), false, false);
-            view.tsXS(SelectedView);
+            view.SetParentView(SelectedView);
             views.Add(view);
             RefreshViewList(view);
             nameBox.Focus();

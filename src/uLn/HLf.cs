@@ -819,8 +819,8 @@ namespace uLn
 			// diagram lists empty.
 			if (!ohcU())
 			{
-				packageIds.AddRange(Client.rCA5().fTzG());
-				packageIds.AddRange(Client.rCA5().qTzI());
+				packageIds.AddRange(Client.rCA5().AllPageFolderIds);
+				packageIds.AddRange(Client.rCA5().AllMasterFolderIds);
 				return;
 			}
 			OYs.oFz page;

@@ -49,12 +49,12 @@ namespace vrTi
         public prTb()
         {
             dLvA.DLvO.MTTr();
-            Popup newPopup = new Popup(prune: true);
+            Popup newPopup = new Popup(closeOnClickOutside: true);
             newPopup.sUpf = true;
             newPopup.CloseOnClickOutside = false;
             newPopup.fUpm = true;
-            newPopup.EU29(value: true);
-            newPopup.AU2B(value: false);
+            newPopup.ShowsInformation = true;
+            newPopup.HitTestEnabled = false;
             popup = newPopup;
             eOsH(BorderStyle.None);
             // The popup hosts this control itself, so Show and Hide act on the popup, not on a

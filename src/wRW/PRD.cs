@@ -132,8 +132,8 @@ namespace wRW
         private void OnTreeSelectionChanged(object a, tvx.evs b)
 		{
 			tQX.ElementBase v = IsNodeMode
-				? nodeTree.QFi()
-				: moduleTree.QFi();
+				? nodeTree.GetSelectedItem()
+				: moduleTree.GetSelectedItem();
 
 			// A null result means nothing is selected, so qhp5().Accept() is called only when a real
 			// item is chosen.

@@ -235,6 +235,12 @@ namespace yw0
             JYUA();
         }
 
+        /// <summary>Whether a resize made by the layout itself still re-aligns the children.</summary>
+        public void NY9q(bool value)
+        {
+            alignOnOwnResize = value;
+        }
+
         protected override void OnResize(e7a.X7Z e)
         {
             // A resize made by the layout itself re-aligns children only when alignOnOwnResize is on.

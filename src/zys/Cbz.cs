@@ -19,7 +19,7 @@ namespace zys
 			{
 				return false;
 			}
-			oeu.Ceq selection = iMGV().QFi() as oeu.Ceq;
+			oeu.Ceq selection = iMGV().GetSelectedItem() as oeu.Ceq;
 			if (selection == null || selection.DiagramObject == null)
 			{
 				return false;

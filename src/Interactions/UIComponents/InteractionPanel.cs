@@ -489,7 +489,7 @@ namespace Interactions.UIComponents
 
             InteractionTree.Focus();
             // When the tree has no current item after focusing, L9Q() is called.
-            if (InteractionTree.QFi() == null)
+            if (InteractionTree.GetSelectedItem() == null)
             {
                 InteractionTree.L9Q();
             }

@@ -1,7 +1,7 @@
 namespace NativeUI.Input
 {
     using static Quaratia.Win32Wrapper.User32;
-    using NativeUI.Interop;
+    using Quaratia.Win32Wrapper;
     using NativeUI.Runtime;
     using System;
     using System.Windows.Forms;

@@ -474,7 +474,7 @@ namespace Quaratia.Abstractions
         /// out exactly as the native side expects.
         /// </summary>
         [DllImport("user32", EntryPoint = "SetWindowCompositionAttribute", CharSet = CharSet.Unicode)]
-        internal static extern bool SetWindowCompositionAttribute(IntPtr hwnd, ref WindowCompositionAttributeData data);
+        internal static extern bool SetWindowCompositionAttribute(IntPtr hwnd, ref rxeQ.WindowCompositionAttributeData data);
     }
 
     public interface IDiagramCache : IDisposable

@@ -433,7 +433,7 @@ namespace Quaratia.Controls {
       this.WYUT(false, false);
     }
 
-    protected override void jFvL() {
+    protected override void OnLayoutUpdated() {
       if (this.headerControl == null)
         return;
       if (SectionHeading.HeaderControlOnLeft) {

@@ -87,7 +87,7 @@ namespace Quaratia.Controls
 		{
 			if (IsEditTextMode)
 				cC2p(E2k);
-			EHm(QFi(), -1);
+			EHm(GetSelectedItem(), -1);
 		}
 
 		public virtual void OnRowNodeEditComplete(tQX.ElementBase node, string newCommentText)

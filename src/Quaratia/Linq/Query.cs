@@ -584,12 +584,12 @@ namespace Quaratia.Linq
         /// <typeparam name="T"></typeparam>
         /// <typeparam name="TKey"></typeparam>
         /// <returns>An ordered sequence whose elements are sorted according to a key.</returns>
-        public static nVPO.kVP1<T> OrderBy<T, TKey>(this IEnumerable<T> source, LVaf.gVah<T, TKey> keySelector) 
+        public static CommonTypes.IOrderedSequence<T> OrderBy<T, TKey>(this IEnumerable<T> source, LVaf.gVah<T, TKey> keySelector) 
             where TKey : IComparable
         {
             // The local function widens the typed key to IComparable so the ordered sequence can
             // compare keys of any TKey that meets the constraint.
-            return new CVPE.VVP3<T>(source, new LVaf.gVah<T, IComparable>(keyExpr), Quaratia.Linq.Ordering.Ascending);
+            return new LinqOrdering.OrderedEnumerable<T>(source, new LVaf.gVah<T, IComparable>(keyExpr), Quaratia.Linq.Ordering.Ascending);
             
             IComparable keyExpr(T item) => keySelector(item);
         }
@@ -603,10 +603,10 @@ namespace Quaratia.Linq
         /// <typeparam name="T"></typeparam>
         /// <typeparam name="TKey"></typeparam>
         /// <returns>An ordered sequence whose elements are sorted in descending order according to a key.</returns>
-        public static nVPO.kVP1<T> OrderByDescending<T, TKey>(this IEnumerable<T> source, LVaf.gVah<T, TKey> keySelector) 
+        public static CommonTypes.IOrderedSequence<T> OrderByDescending<T, TKey>(this IEnumerable<T> source, LVaf.gVah<T, TKey> keySelector) 
             where TKey : IComparable
         {
-            return new CVPE.VVP3<T>(source, new LVaf.gVah<T, IComparable>(keyExpr), Quaratia.Linq.Ordering.Descending);
+            return new LinqOrdering.OrderedEnumerable<T>(source, new LVaf.gVah<T, IComparable>(keyExpr), Quaratia.Linq.Ordering.Descending);
 
             IComparable keyExpr(T item) => keySelector(item); 
         }
@@ -660,7 +660,7 @@ namespace Quaratia.Linq
         /// <returns>An <see cref="T:System.Collections.Generic.IEnumerable`1" /> that contains the joined elements of <paramref name="outer" /> and <paramref name="inner" />.</returns>
         public static IEnumerable<TResult> Join<TOuter, TInner, TKey, TResult>(this IEnumerable<TOuter> outer, IEnumerable<TInner> inner, LVaf.gVah<TOuter, TKey> outerKeySelector, LVaf.gVah<TInner, TKey> innerKeySelector, QVaW.VVav<TOuter, TInner, TResult> resultSelector)
         {
-            return new EVPH.hVPq<TOuter, TInner, TKey, TResult>(outer, inner, outerKeySelector, innerKeySelector, resultSelector);
+            return new LinqJoin.JoinEnumerable<TOuter, TInner, TKey, TResult>(outer, inner, outerKeySelector, innerKeySelector, resultSelector);
         }
         
         /// <summary>
@@ -679,7 +679,7 @@ namespace Quaratia.Linq
         public static IEnumerable<TResult> GroupJoin<TOuter, TInner, TKey, TResult>(this IEnumerable<TOuter> outer, IEnumerable<TInner> inner, LVaf.gVah<TOuter, TKey> outerKeySelector, LVaf.gVah<TInner, 
             TKey> innerKeySelector, QVaW.VVav<TOuter, IEnumerable<TInner>, TResult> resultSelector)
         {
-            return new EVPH.hVPq<TOuter, TInner, TKey, TResult>(outer, inner, outerKeySelector, innerKeySelector, resultSelector);
+            return new LinqJoin.JoinEnumerable<TOuter, TInner, TKey, TResult>(outer, inner, outerKeySelector, innerKeySelector, resultSelector);
         }
         
         /// <summary>
@@ -1151,7 +1151,7 @@ namespace Quaratia.Linq
         /// <exception cref="T:System.ArgumentNullException"><paramref name="source" /> is null.</exception>
         /// <exception cref="T:System.ArgumentNullException"><paramref name="predicate" /> is null.</exception>
         /// <exception cref="T:System.InvalidOperationException">No element satisfies the predicate.-or-The source sequence is empty.</exception>
-        public static T Last<T>(this IEnumerable<T> source, LVaf.gVah<T, bool> predicate) => First(JVRQ(source), predicate);
+        public static T Last<T>(this IEnumerable<T> source, LVaf.gVah<T, bool> predicate) => First(eVaz.mVap.JVRQ(source), predicate);
         
         /// <summary>
         /// Returns the last element of the List.
@@ -1181,7 +1181,7 @@ namespace Quaratia.Linq
                 throw new ArgumentNullException("source");
             // The sequence is handed to JVRQ and the first element of the result is taken, so the
             // last-element answer depends on JVRQ yielding the source from the end.
-            return FirstOrDefault(JVRQ(source));
+            return FirstOrDefault(eVaz.mVap.JVRQ(source));
         }
         #pragma warning disable 1591
         
@@ -1215,7 +1215,7 @@ namespace Quaratia.Linq
                 throw new ArgumentNullException("predicate");
             // The null checks run here, before JVRQ and the lookup, so a null argument fails at
             // the call rather than later.
-            return FirstOrDefault(JVRQ(source), predicate);
+            return FirstOrDefault(eVaz.mVap.JVRQ(source), predicate);
         }
 		#pragma warning disable 1591
 

@@ -1,4 +1,4 @@
-using qhR;
+using RepeaterColumnEdits;
 using UJo;
 
 namespace RepeaterEdits.Indexes
@@ -7,7 +7,7 @@ namespace RepeaterEdits.Indexes
     /// Inverse of the insert edit: the column is removed on commit and restored at the same index
     /// on rollback.
     /// </summary>
-    public class DeleteColumnEdit : Kh6
+    public class DeleteColumnEdit : RepeaterColumnEdit
     {
         public DeleteColumnEdit(BJY data, int columnIndex, bool includeTitles) : base (data, columnIndex, includeTitles) { }
 
@@ -19,7 +19,7 @@ namespace RepeaterEdits.Indexes
 
         public override void RollBack()
         {
-            svhF();
+            InsertColumn();
             base.RollBack();
         }
     }

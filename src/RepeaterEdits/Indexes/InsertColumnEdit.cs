@@ -1,4 +1,4 @@
-using qhR;
+using RepeaterColumnEdits;
 using UJo;
 
 namespace RepeaterEdits.Indexes
@@ -7,13 +7,13 @@ namespace RepeaterEdits.Indexes
     /// Commit and RollBack are mirror images: inserting on commit and deleting the same column on
     /// rollback, so the column index must still point at the inserted column when undone.
     /// </summary>
-    public class InsertColumnEdit : Kh6
+    public class InsertColumnEdit : RepeaterColumnEdit
     {
         public InsertColumnEdit(BJY data, int columnIndex, bool includeTitles = true) : base(data, columnIndex, includeTitles) { }
 
         public override void Commit()
         {
-            svhF();
+            InsertColumn();
             base.Commit();
         }
 

@@ -1,9 +1,9 @@
-using qhR;
+using RepeaterColumnEdits;
 using UJo;
 
 namespace RepeaterEdits.Indexes
 {
-    public class MoveColumnEdit : Kh6
+    public class MoveColumnEdit : RepeaterColumnEdit
     {
         private readonly int column;
         public int NewColumn => column;
@@ -20,13 +20,13 @@ namespace RepeaterEdits.Indexes
         /// </summary>
         public override void Commit()
         {
-            Data.bTjn(OldColumn, NewColumn, Xvhu);
+            Data.bTjn(OldColumn, NewColumn, isMajor);
             base.Commit();
         }
 
         public override void RollBack()
         {
-            Data.bTjn(NewColumn, OldColumn, Xvhu);
+            Data.bTjn(NewColumn, OldColumn, isMajor);
             base.RollBack();
         }
     }

@@ -1,4 +1,4 @@
-using ThC;
+using RepeaterDataEdits;
 using UJo;
 
 namespace RepeaterEdits.Rows
@@ -6,7 +6,7 @@ namespace RepeaterEdits.Rows
     /// <summary>
     /// Row edits keep both a row and a column index; the insert and delete helpers act on Row only.
     /// </summary>
-    public abstract class RowEdit : ghT
+    public abstract class RowEdit : RepeaterDataEdit
     {
         public int Row { get; }
         public int Column { get; }
@@ -19,12 +19,12 @@ namespace RepeaterEdits.Rows
 
         protected void InsertRow()
         {
-            Data.STjj(Row, Xvhu);
+            Data.STjj(Row, isMajor);
         }
 
         protected void DeleteRow()
         {
-            Data.DeleteRow(Row, Xvhu);
+            Data.DeleteRow(Row, isMajor);
         }
     }
 }

@@ -382,6 +382,47 @@ namespace Spec.ViewModels
         }
 
         /// <summary>
+        /// Saves the settings under the keys sLCA reads; the filters go flat, four entries each:
+        /// kind, name, comparison number, value.
+        /// </summary>
+        public override void TLCO()
+        {
+            qOR6().COZ3(ELQe.ULf1(312998), PreviewSelectedIndex);
+            qOR6().COZ3(ELQe.ULf1(313024), PreviewCount);
+            qOR6().COZ3(ELQe.ULf1(277092), Header);
+            qOR6().COZ3(ELQe.ULf1(299570), Fields);
+            qOR6().COZ3(ELQe.ULf1(313178), IncludeInterattributeSpecifications);
+            qOR6().COZ3(ELQe.ULf1(313210), IncludeHideFootnoteNumbers);
+            qOR6().COZ3(ELQe.ULf1(313254), IncludeTextField);
+            qOR6().COZ3(ELQe.ULf1(313292), OnlyWidgetsWithFootnotes);
+            qOR6().COZ3(ELQe.ULf1(313350), OnlyWidgetsWithCustomNotes);
+            qOR6().COZ3(ELQe.ULf1(313392), DefaultHideFootnoteNumbers);
+
+            var filters = new ValueList();
+            foreach (var filter in _dataFilter)
+            {
+                // An annotation field is saved by its name, for FieldMapping to find again; any
+                // other field is a special field saved by its language-neutral name.
+                if (filter.Field is DAHt of)
+                {
+                    filters.Add(YOPF.mOPL.owy(ELQe.ULf1(313078)));
+                    filters.Add(YOPF.mOPL.owy(of.Name));
+                }
+                else
+                {
+                    var name = (string)filter.Field;
+                    filters.Add(YOPF.mOPL.owy(ELQe.ULf1(79572)));
+                    filters.Add(YOPF.mOPL.owy(name == "" ? name : AnnotationSectionExtensions.ToInvariantString(AnnotationSectionExtensions.ToAnnotationTableSpecialField(name))));
+                }
+
+                filters.Add(YOPF.mOPL.Create((int)filter.Comparer));
+                filters.Add(YOPF.mOPL.owy(filter.Value));
+            }
+
+            qOR6().COZ3(ELQe.ULf1(313424), filters);
+        }
+
+        /// <summary>
         /// Restores saved settings. The preview position, header and fields are read from every
         /// saved version; the remaining switches and the filters are read only when the version
         /// check passes.
@@ -395,7 +436,7 @@ namespace Spec.ViewModels
 
             // Older saves have no filter data, so they get the same empty Equals filter a new
             // table starts with, and the switches keep their constructor defaults.
-            if (!(qOR6().mOSk().SOkZ() >= xIFS.RIsI))
+            if (!(lOR4().Services >= xIFS.RIsI))
             {
                 _dataFilter.Add(new DataFilterItem("", FilterComparitor.Equals, ""));
                 return;

@@ -28,7 +28,7 @@ public class Package : pxdB.IPackage
   /// <summary>
   /// Returns the identifier field set through SetIdentifier, which is separate from PackageId.
   /// </summary>
-  public Guid WCEd() => this.identifier;
+  public Guid GetId() => this.identifier;
 
   public void SetIdentifier(Guid value) { this.identifier = value; }
 

@@ -27,7 +27,7 @@ namespace Quaratia.Commands.Shortcuts {
 				throw new InvalidOperationException(fraD.xraI.qESJ(546406));
 			if (modifiers != AxKeys.None && KeyExtensions.GetModifiers(modifiers) == 0)
 				throw new InvalidOperationException(fraD.xraI.qESJ(546406));
-			O78.tqy7().QFAn(modifiers, key, out this.modifiers, out this.key);
+			O78.tqy7().KeysForCondition(modifiers, key, out this.modifiers, out this.key);
 		}
 
 		/// <summary>

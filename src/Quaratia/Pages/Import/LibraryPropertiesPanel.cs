@@ -119,7 +119,7 @@ namespace Quaratia.Pages.Import
             group.VerticalAlignment = LayoutAlignment.Fit;
             group.Content = new cwp.AwM(true, 10.0, true, new Qw3.kwG[] { itemRow, this.customIconPanel });
             group.PYL2(new NrVy.prKz(0.0, 0.0, 10.0, 15.0));
-            group.aqNP(new EventHandler<B5z.g5l>(this.OnIconModeChanged));
+            group.SelectedButtonChanged += new EventHandler<B5z.g5l>(this.OnIconModeChanged);
             hyperLink.B6m(group);
             this.lYUx(hyperLink, true);
         }

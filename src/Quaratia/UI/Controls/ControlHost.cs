@@ -1654,7 +1654,7 @@ namespace Quaratia.UI.Controls
 				}
 				message = global::Logging.Logger.HVzf(stackTrace, detail);
 			}
-			((global::Views.ZoomableView)recorder).wAPI(message);
+			((global::Views.ZoomableView)recorder).SetCaption(message);
 		}
 
 		private void SetHoverSuspended(bool value)

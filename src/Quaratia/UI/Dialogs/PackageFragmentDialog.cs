@@ -165,9 +165,9 @@ namespace Quaratia.UI.Dialogs
         {
             tQX.ElementBase item;
             if (!SecondSourceSelected)
-                item = firstTree.QFi();
+                item = firstTree.GetSelectedItem();
             else
-                item = secondTree.QFi();
+                item = secondTree.GetSelectedItem();
             // Activating empty space does nothing; only an actual item closes the host.
             if (item != null)
                 qhp5().Accept();

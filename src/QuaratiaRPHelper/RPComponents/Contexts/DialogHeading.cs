@@ -11,7 +11,7 @@ namespace QuaratiaRPHelper.RPComponents.Contexts
             Text = heading;
             bYLx(true);
             pYkr(Quaratia.Platform.AxStringAlignment.Center);
-            double lineHeight = hOX.TOf.Current.tqHZ;
+            double lineHeight = hOX.TOf.Current.tqHZ();
             double num = lineHeight;
             // The same line height goes to uYL4 and to Height, so the heading is exactly one line
             // tall.

@@ -44,7 +44,7 @@ namespace Quaratia.Platform.Design.Design
             cwp.AwM targetSection = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(184786)), null, true);
 
             targetGroup = new lCS.RadioButtonSet();
-            targetGroup.aqNP(new EventHandler<B5z.g5l>(OnTargetChanged));
+            targetGroup.SelectedButtonChanged += new EventHandler<B5z.g5l>(OnTargetChanged);
 
             targetGrid = new GridDefinitions.GridDefinition();
             targetGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
