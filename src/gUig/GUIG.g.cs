@@ -67,9 +67,9 @@ namespace gUig
 
         public static readonly double uUG5;
 
-        public static global::TwoWayCollections.TwoWayDictionary<ArrowStyle, WindowlessControls.CustomDrawType> HUG4;
+        public static global::TwoWayCollections.TwoWayDictionary<ArrowStyle, Quaratia.Platform.WindowlessControls.CustomDrawType> HUG4;
 
-        public static global::TwoWayCollections.TwoWayDictionary<ArrowStyle, WindowlessControls.CustomDrawType> iUG8;
+        public static global::TwoWayCollections.TwoWayDictionary<ArrowStyle, Quaratia.Platform.WindowlessControls.CustomDrawType> iUG8;
 
         internal static yUir J9Kq;
 
@@ -195,68 +195,68 @@ namespace gUig
 
             iUiy(fontProvider);
 
-            HUG4 = new global::TwoWayCollections.TwoWayDictionary<ArrowStyle, WindowlessControls.CustomDrawType>
+            HUG4 = new global::TwoWayCollections.TwoWayDictionary<ArrowStyle, Quaratia.Platform.WindowlessControls.CustomDrawType>
             {
-                [ArrowStyle.CrossBar] = WindowlessControls.CustomDrawType.CrossBar,
-                [ArrowStyle.Diamond] = WindowlessControls.CustomDrawType.Diamond,
-                [ArrowStyle.FilledTriangle] = WindowlessControls.CustomDrawType.FilledTriangle,
-                [ArrowStyle.ReverseCrow] = WindowlessControls.CustomDrawType.ReverseCrow,
-                [ArrowStyle.SkinnyTriangle] = WindowlessControls.CustomDrawType.SkinnyTriangle,
-                [ArrowStyle.Crow] = WindowlessControls.CustomDrawType.Crow,
-                [ArrowStyle.DoubleFilledTriangle] = WindowlessControls.CustomDrawType.DoubleFilledTriangle,
-                [ArrowStyle.DoubleHollowTriangle] = WindowlessControls.CustomDrawType.DoubleHollowTriangle,
-                [ArrowStyle.DoubleReverseCrow] = WindowlessControls.CustomDrawType.DoubleReverseCrow,
-                [ArrowStyle.DoubleCrossBar] = WindowlessControls.CustomDrawType.DoubleCrossBar,
-                [ArrowStyle.CrowHollowCircle] = WindowlessControls.CustomDrawType.CrowHollowCircle,
-                [ArrowStyle.HollowCircle] = WindowlessControls.CustomDrawType.HollowCircle,
-                [ArrowStyle.FilledCircle] = WindowlessControls.CustomDrawType.FilledCircle,
-                [ArrowStyle.HollowSquare] = WindowlessControls.CustomDrawType.HollowSquare,
-                [ArrowStyle.FilledSquare] = WindowlessControls.CustomDrawType.FilledSquare,
-                [ArrowStyle.HollowTriangle] = WindowlessControls.CustomDrawType.HollowTriangle,
-                [ArrowStyle.HalfReverseCrow] = WindowlessControls.CustomDrawType.HalfReverseCrow,
-                [ArrowStyle.CrossBarHollowCircle] = WindowlessControls.CustomDrawType.CrossBarHollowCircle,
-                [ArrowStyle.CrowCrossBar] = WindowlessControls.CustomDrawType.CrowCrossBar,
-                [ArrowStyle.HollowDiamond] = WindowlessControls.CustomDrawType.HollowDiamond,
-                [ArrowStyle.TBar] = WindowlessControls.CustomDrawType.TBar,
-                [ArrowStyle.TBarReverseCrow] = WindowlessControls.CustomDrawType.TBarReverseCrow,
-                [ArrowStyle.LargeHollowTriangle] = WindowlessControls.CustomDrawType.LargeHollowTriangle,
-                [ArrowStyle.LargeFilledTriangle] = WindowlessControls.CustomDrawType.LargeFilledTriangle,
-                [ArrowStyle.LargeHollowDiamond] = WindowlessControls.CustomDrawType.LargeHollowDiamond,
-                [ArrowStyle.LargeFilledDiamond] = WindowlessControls.CustomDrawType.LargeFilledDiamond,
-                [ArrowStyle.SlantedBar] = WindowlessControls.CustomDrawType.SlantedBar,
-                [ArrowStyle.CurvedReverseCrow] = WindowlessControls.CustomDrawType.CurvedReverseCrow
+                [ArrowStyle.CrossBar] = Quaratia.Platform.WindowlessControls.CustomDrawType.CrossBar,
+                [ArrowStyle.Diamond] = Quaratia.Platform.WindowlessControls.CustomDrawType.Diamond,
+                [ArrowStyle.FilledTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.FilledTriangle,
+                [ArrowStyle.ReverseCrow] = Quaratia.Platform.WindowlessControls.CustomDrawType.ReverseCrow,
+                [ArrowStyle.SkinnyTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.SkinnyTriangle,
+                [ArrowStyle.Crow] = Quaratia.Platform.WindowlessControls.CustomDrawType.Crow,
+                [ArrowStyle.DoubleFilledTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.DoubleFilledTriangle,
+                [ArrowStyle.DoubleHollowTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.DoubleHollowTriangle,
+                [ArrowStyle.DoubleReverseCrow] = Quaratia.Platform.WindowlessControls.CustomDrawType.DoubleReverseCrow,
+                [ArrowStyle.DoubleCrossBar] = Quaratia.Platform.WindowlessControls.CustomDrawType.DoubleCrossBar,
+                [ArrowStyle.CrowHollowCircle] = Quaratia.Platform.WindowlessControls.CustomDrawType.CrowHollowCircle,
+                [ArrowStyle.HollowCircle] = Quaratia.Platform.WindowlessControls.CustomDrawType.HollowCircle,
+                [ArrowStyle.FilledCircle] = Quaratia.Platform.WindowlessControls.CustomDrawType.FilledCircle,
+                [ArrowStyle.HollowSquare] = Quaratia.Platform.WindowlessControls.CustomDrawType.HollowSquare,
+                [ArrowStyle.FilledSquare] = Quaratia.Platform.WindowlessControls.CustomDrawType.FilledSquare,
+                [ArrowStyle.HollowTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.HollowTriangle,
+                [ArrowStyle.HalfReverseCrow] = Quaratia.Platform.WindowlessControls.CustomDrawType.HalfReverseCrow,
+                [ArrowStyle.CrossBarHollowCircle] = Quaratia.Platform.WindowlessControls.CustomDrawType.CrossBarHollowCircle,
+                [ArrowStyle.CrowCrossBar] = Quaratia.Platform.WindowlessControls.CustomDrawType.CrowCrossBar,
+                [ArrowStyle.HollowDiamond] = Quaratia.Platform.WindowlessControls.CustomDrawType.HollowDiamond,
+                [ArrowStyle.TBar] = Quaratia.Platform.WindowlessControls.CustomDrawType.TBar,
+                [ArrowStyle.TBarReverseCrow] = Quaratia.Platform.WindowlessControls.CustomDrawType.TBarReverseCrow,
+                [ArrowStyle.LargeHollowTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.LargeHollowTriangle,
+                [ArrowStyle.LargeFilledTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.LargeFilledTriangle,
+                [ArrowStyle.LargeHollowDiamond] = Quaratia.Platform.WindowlessControls.CustomDrawType.LargeHollowDiamond,
+                [ArrowStyle.LargeFilledDiamond] = Quaratia.Platform.WindowlessControls.CustomDrawType.LargeFilledDiamond,
+                [ArrowStyle.SlantedBar] = Quaratia.Platform.WindowlessControls.CustomDrawType.SlantedBar,
+                [ArrowStyle.CurvedReverseCrow] = Quaratia.Platform.WindowlessControls.CustomDrawType.CurvedReverseCrow
             };
 
-            iUG8 = new global::TwoWayCollections.TwoWayDictionary<ArrowStyle, WindowlessControls.CustomDrawType>
+            iUG8 = new global::TwoWayCollections.TwoWayDictionary<ArrowStyle, Quaratia.Platform.WindowlessControls.CustomDrawType>
             {
-                [ArrowStyle.CrossBar] = WindowlessControls.CustomDrawType.CrossBarRight,
-                [ArrowStyle.Diamond] = WindowlessControls.CustomDrawType.DiamondRight,
-                [ArrowStyle.FilledTriangle] = WindowlessControls.CustomDrawType.FilledTriangleRight,
-                [ArrowStyle.ReverseCrow] = WindowlessControls.CustomDrawType.ReverseCrowRight,
-                [ArrowStyle.SkinnyTriangle] = WindowlessControls.CustomDrawType.SkinnyTriangleRight,
-                [ArrowStyle.Crow] = WindowlessControls.CustomDrawType.CrowRight,
-                [ArrowStyle.DoubleFilledTriangle] = WindowlessControls.CustomDrawType.DoubleFilledTriangleRight,
-                [ArrowStyle.DoubleHollowTriangle] = WindowlessControls.CustomDrawType.DoubleHollowTriangleRight,
-                [ArrowStyle.DoubleReverseCrow] = WindowlessControls.CustomDrawType.DoubleReverseCrowRight,
-                [ArrowStyle.DoubleCrossBar] = WindowlessControls.CustomDrawType.DoubleCrossBarRight,
-                [ArrowStyle.CrowHollowCircle] = WindowlessControls.CustomDrawType.CrowHollowCircleRight,
-                [ArrowStyle.HollowCircle] = WindowlessControls.CustomDrawType.HollowCircleRight,
-                [ArrowStyle.FilledCircle] = WindowlessControls.CustomDrawType.FilledCircleRight,
-                [ArrowStyle.HollowSquare] = WindowlessControls.CustomDrawType.HollowSquareRight,
-                [ArrowStyle.FilledSquare] = WindowlessControls.CustomDrawType.FilledSquareRight,
-                [ArrowStyle.HollowTriangle] = WindowlessControls.CustomDrawType.HollowTriangleRight,
-                [ArrowStyle.HalfReverseCrow] = WindowlessControls.CustomDrawType.HalfReverseCrowRight,
-                [ArrowStyle.CrossBarHollowCircle] = WindowlessControls.CustomDrawType.CrossBarHollowCircleRight,
-                [ArrowStyle.CrowCrossBar] = WindowlessControls.CustomDrawType.CrowCrossBarRight,
-                [ArrowStyle.HollowDiamond] = WindowlessControls.CustomDrawType.HollowDiamondRight,
-                [ArrowStyle.TBar] = WindowlessControls.CustomDrawType.TBarRight,
-                [ArrowStyle.TBarReverseCrow] = WindowlessControls.CustomDrawType.TBarReverseCrowRight,
-                [ArrowStyle.LargeHollowTriangle] = WindowlessControls.CustomDrawType.LargeHollowTriangleRight,
-                [ArrowStyle.LargeFilledTriangle] = WindowlessControls.CustomDrawType.LargeFilledTriangleRight,
-                [ArrowStyle.LargeHollowDiamond] = WindowlessControls.CustomDrawType.LargeHollowDiamondRight,
-                [ArrowStyle.LargeFilledDiamond] = WindowlessControls.CustomDrawType.LargeFilledDiamondRight,
-                [ArrowStyle.SlantedBar] = WindowlessControls.CustomDrawType.SlantedBarRight,
-                [ArrowStyle.CurvedReverseCrow] = WindowlessControls.CustomDrawType.CurvedReverseCrowRight
+                [ArrowStyle.CrossBar] = Quaratia.Platform.WindowlessControls.CustomDrawType.CrossBarRight,
+                [ArrowStyle.Diamond] = Quaratia.Platform.WindowlessControls.CustomDrawType.DiamondRight,
+                [ArrowStyle.FilledTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.FilledTriangleRight,
+                [ArrowStyle.ReverseCrow] = Quaratia.Platform.WindowlessControls.CustomDrawType.ReverseCrowRight,
+                [ArrowStyle.SkinnyTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.SkinnyTriangleRight,
+                [ArrowStyle.Crow] = Quaratia.Platform.WindowlessControls.CustomDrawType.CrowRight,
+                [ArrowStyle.DoubleFilledTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.DoubleFilledTriangleRight,
+                [ArrowStyle.DoubleHollowTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.DoubleHollowTriangleRight,
+                [ArrowStyle.DoubleReverseCrow] = Quaratia.Platform.WindowlessControls.CustomDrawType.DoubleReverseCrowRight,
+                [ArrowStyle.DoubleCrossBar] = Quaratia.Platform.WindowlessControls.CustomDrawType.DoubleCrossBarRight,
+                [ArrowStyle.CrowHollowCircle] = Quaratia.Platform.WindowlessControls.CustomDrawType.CrowHollowCircleRight,
+                [ArrowStyle.HollowCircle] = Quaratia.Platform.WindowlessControls.CustomDrawType.HollowCircleRight,
+                [ArrowStyle.FilledCircle] = Quaratia.Platform.WindowlessControls.CustomDrawType.FilledCircleRight,
+                [ArrowStyle.HollowSquare] = Quaratia.Platform.WindowlessControls.CustomDrawType.HollowSquareRight,
+                [ArrowStyle.FilledSquare] = Quaratia.Platform.WindowlessControls.CustomDrawType.FilledSquareRight,
+                [ArrowStyle.HollowTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.HollowTriangleRight,
+                [ArrowStyle.HalfReverseCrow] = Quaratia.Platform.WindowlessControls.CustomDrawType.HalfReverseCrowRight,
+                [ArrowStyle.CrossBarHollowCircle] = Quaratia.Platform.WindowlessControls.CustomDrawType.CrossBarHollowCircleRight,
+                [ArrowStyle.CrowCrossBar] = Quaratia.Platform.WindowlessControls.CustomDrawType.CrowCrossBarRight,
+                [ArrowStyle.HollowDiamond] = Quaratia.Platform.WindowlessControls.CustomDrawType.HollowDiamondRight,
+                [ArrowStyle.TBar] = Quaratia.Platform.WindowlessControls.CustomDrawType.TBarRight,
+                [ArrowStyle.TBarReverseCrow] = Quaratia.Platform.WindowlessControls.CustomDrawType.TBarReverseCrowRight,
+                [ArrowStyle.LargeHollowTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.LargeHollowTriangleRight,
+                [ArrowStyle.LargeFilledTriangle] = Quaratia.Platform.WindowlessControls.CustomDrawType.LargeFilledTriangleRight,
+                [ArrowStyle.LargeHollowDiamond] = Quaratia.Platform.WindowlessControls.CustomDrawType.LargeHollowDiamondRight,
+                [ArrowStyle.LargeFilledDiamond] = Quaratia.Platform.WindowlessControls.CustomDrawType.LargeFilledDiamondRight,
+                [ArrowStyle.SlantedBar] = Quaratia.Platform.WindowlessControls.CustomDrawType.SlantedBarRight,
+                [ArrowStyle.CurvedReverseCrow] = Quaratia.Platform.WindowlessControls.CustomDrawType.CurvedReverseCrowRight
             };
         }
 

@@ -172,6 +172,21 @@ namespace hOX {
       pen.Dispose();
     }
 
+    /// <summary>Size of a tree node's expander.</summary>
+    public xrnm.wrnp jqDF() => new xrnm.wrnp(14d, 10d);
+    /// <summary>Size of a tree node's check box.</summary>
+    public xrnm.wrnp UqD5() => new xrnm.wrnp(12d, 12d);
+
+    /// <summary>
+    /// Draws the expand arrow of rqae one unit right of b, highlighted when c (expanded) is set;
+    /// the canvas state is restored afterwards.
+    /// </summary>
+    public void DqaJ(lrbk.FrbA a, DrxM.prxs b, bool c) {
+      Brbv.Jrbh saved = a.Save();
+      rqae(a, c, new DrxM.prxs(b.Location.X + 1, b.Location.Y, b.Size.Width, b.Size.Height));
+      a.MF5f(saved);
+    }
+
     /// <summary>
     /// The current theme's map of icon colours to the colours they take on a selected button
     /// (IconColorReplacements in the readable twin Quaratia/RP/Core/Theme.cs).

@@ -36,7 +36,7 @@ namespace iyW
 				Htpa(qyp);
 				qyp.State = b;
 			
-			qyp.KtpZ((Models.Interactions.Widgets.SetImageActionModel) uMIE().GetSelectedItem());
+			qyp.KtpZ((Models.Interactions.Widgets.SetImageActionModel)(object) uMIE().GetSelectedItem());
 
 				fyX.Qyp val = qyp;
 				// Indexer assignment, so rebuilding replaces the earlier editor for a state

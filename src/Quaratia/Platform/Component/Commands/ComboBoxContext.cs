@@ -7,7 +7,7 @@ namespace Quaratia.Platform.Component.Commands
     /// Drop-down list settings whose selection is stored in Value as the item string itself, not as
     /// an index.
     /// </summary>
-    public class ComboBoxContext : CommandContext
+    public class ComboBoxContext : CommandArgument
     {
         private readonly bool _editable;
         private string[] _items;

@@ -5,7 +5,7 @@ namespace Quaratia.Platform.Component.Commands
     /// <summary>
     /// Rectangle editor settings; Value must always be a RectangleValue.
     /// </summary>
-    public class RectangleContext : CommandContext
+    public class RectangleContext : CommandArgument
     {
         private readonly global::pIyO.SimpleWeakEvent _handlers = new global::pIyO.SimpleWeakEvent();
         private bool _xEnabled;

@@ -6,7 +6,7 @@ namespace Quaratia.Platform.UI.Controls
     /// <summary>
     /// Static label settings whose Value must be a string.
     /// </summary>
-    public class StaticText : CommandContext
+    public class StaticText : CommandArgument
     {
         private bool _showBorder;
 
