@@ -4,7 +4,7 @@ namespace kgcm
     /// Base of the panels that edit one interaction action: holds the edited item and refills the
     /// panel from it whenever it is set. Build C's twin is jGp.oGD.
     /// </summary>
-    public abstract class lgct<TTarget> : vUEa.oUEl where TTarget : ggTZ.kgTX
+    public abstract class lgct<TTarget> : vUEa.oUEl
     {
         /// <summary>Fills the panel's fields from the edited item.</summary>
         protected abstract void tLKO();
@@ -22,7 +22,7 @@ namespace kgcm
         /// Holds back the item's action-changed events until disposed: with null they fire once
         /// when the scope ends, with false they are dropped. Null while no item is set.
         /// </summary>
-        protected System.IDisposable sgcQ(bool? doFire = null) => Wgce()?.Action?.TrapActionChanged(doFire);
+        protected System.IDisposable sgcQ(bool? doFire = null) => (Wgce() as ggTZ.kgTX)?.Action?.TrapActionChanged(doFire);
 
         /// <summary>
         /// Setting the item always refills the panel, even when the same item is set again; the
