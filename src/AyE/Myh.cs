@@ -128,8 +128,8 @@ namespace AyE
 		{
 			h49.O4E dialog = new h49.O4E();
 			dialog.Title = hVv.VV2.DT1g("Link Configuration");
-			dialog.khX8(new global::Quaratia.SizeD(700.0, 350.0));
-			dialog.yhXZ(new global::Quaratia.SizeD(700.0, 300.0));
+			dialog.DialogSize = new global::Quaratia.SizeD(700.0, 350.0);
+			dialog.MinSize = new global::Quaratia.SizeD(700.0, 300.0);
 			yFn.SFf owner = (yFn.SFf)Target.qCEh();
 			w8h.B8c editor = new w8h.B8c(dialog, Client, owner.Diagram, Literal.Scope, linkTextBox.Text, context, null);
 			editor.KtnH((VJc.ProjectDocument)owner.uCEn());

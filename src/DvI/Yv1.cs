@@ -43,7 +43,7 @@ namespace DvI
 		/// Does nothing while style remembering is switched off, or when no remembered style exists
 		/// for this kind, so new shapes keep their defaults.
 		/// </summary>
-		public static void Uv1m(object source, object style) { if (!rememberStyles) { return; } if (style == null) { return; } ((XxxR.jxx6)style).smWr(((nxxY.StyleStack<HxxX.lxxp>)source).Omxv(vv1j), true, true); }
+		public static void Uv1m(object source, object style) { if (!rememberStyles) { return; } if (style == null) { return; } ((XxxR.jxx6)style).smWr(((nxxY.StyleStack<HxxX.lxxp>)source).SelectProps(vv1j), true, true); }
 		public static IEnumerable<dxd7.PropertyValue> zv1W(nxde.UxdK lookup = null) { return CollectStyleEntries(ConnectorStyle, lookup); } public static IEnumerable<dxd7.PropertyValue> tv1B(RememberedStyle kind, nxde.UxdK lookup = null) { return CollectStyleEntries(GetRememberedStyle(kind), lookup); }
 		/// <summary>
 		/// A null style gives an empty list rather than null, so callers can always enumerate the

@@ -226,7 +226,7 @@ namespace PEa
 			// when the edit was created.
 			this._revertStyle = (Rxx1.cxx5)CurrentStyle().Copy();
 			this._targetStyle = Rxx1.cxx5.Create(objects, wxDc.FxDB.bJku(359680), null);
-			this._previousSelection = Rxx1.cxx5.Create(page.f0aU().Omxv(Xxsz.fxsm.hmmp(objects)), wxDc.FxDB.bJku(359680), null);
+			this._previousSelection = Rxx1.cxx5.Create(page.f0aU().SelectProps(Xxsz.fxsm.hmmp(objects)), wxDc.FxDB.bJku(359680), null);
 			this._page = page;
 		}
 

@@ -745,7 +745,7 @@ namespace Jqt
             List<dxd7.PropertyValue> overrides = new List<dxd7.PropertyValue>();
             // An override is a value on the controller that is set and differs from the base
             // style's value for the same name.
-            foreach (dxd7.PropertyValue styleValue in Xxsz.fxsm.kmWw(StyleSheet.dm1t(GetCurrentStyle()).Omxv(nxde.UxdK.Ym1E()), Capabilities))
+            foreach (dxd7.PropertyValue styleValue in Xxsz.fxsm.kmWw(StyleSheet.dm1t(GetCurrentStyle()).SelectProps(nxde.UxdK.Ym1E()), Capabilities))
             {
                 dxd7.PropertyValue current = Controller.fWDG(styleValue.Name);
                 if (Jxxn.nxxf.Fm3h(current) && !current.SameValue(styleValue))

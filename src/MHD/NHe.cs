@@ -647,7 +647,7 @@ namespace MHD
 			{
 				command = Commands.ConnectorMode;
 			}
-			else if (jSk.DiagramModeExtMethods.fygt(tool))
+			else if (jSk.DiagramModeExtMethods.Pen(tool))
 			{
 				command = ((OSi.xSy)tool).Eyxa() ? Commands.VectorEditMode : Commands.VectorMode;
 			}

@@ -90,7 +90,7 @@ namespace OSb
                 {
                     return false;
                 }
-                return !jSk.DiagramModeExtMethods.fygt(GetContext());
+                return !jSk.DiagramModeExtMethods.Pen(GetContext());
             }
 
             /// <summary>

@@ -17,7 +17,7 @@ namespace OSb
 			{
 				return;
 			}
-			if (!jSk.DiagramModeExtMethods.fygt(Editor.cMjt()))
+			if (!jSk.DiagramModeExtMethods.Pen(Editor.cMjt()))
 			{
 				return;
 			}

@@ -146,7 +146,7 @@ namespace OSb
 					bxT8.rxTa cursor;
 					// Which cursor appears depends on the GetContext test and on whether points can be
 					// inserted at the closest spot on the path. Labels leave the cursor unchanged.
-					if (jSk.DiagramModeExtMethods.fygt(GetContext()))
+					if (jSk.DiagramModeExtMethods.Pen(GetContext()))
 						cursor = !canInsertPoints ? OSi.xSy.fyxm() : SyXi().wyRl() ? OSi.xSy.PyxB() : OSi.xSy.fyxm();
 					else
 						cursor = canInsertPoints ? null : OSi.xSy.lyx4();
@@ -220,7 +220,7 @@ namespace OSb
 
 			public override void Scaled(double a, double b, vxqL c)
 			{
-				if (!jSk.DiagramModeExtMethods.fygt(GetContext()) && !Shape.IsLocked)
+				if (!jSk.DiagramModeExtMethods.Pen(GetContext()) && !Shape.IsLocked)
 					Editor.fM6k(Shape);
 				base.Scaled(a, b, c);
 			}
@@ -289,7 +289,7 @@ namespace OSb
 		        if (!base.SCUa())
 		            return false;
 
-		        if (!jSk.DiagramModeExtMethods.fygt(GetContext()))
+		        if (!jSk.DiagramModeExtMethods.Pen(GetContext()))
 		            return false;
 		        return !Hidden;
 		    }

@@ -141,7 +141,7 @@ namespace OSb
 
         public void UyOW()
         {
-            if (DiagramModeExtMethods.fygt(Editor.cMjt()))
+            if (DiagramModeExtMethods.Pen(Editor.cMjt()))
             {
                 SameContainerObjectList selection = Editor.Selection;
                 if (selection.Count == 1 && selection.j0Wm(kyR5))
@@ -176,7 +176,7 @@ namespace OSb
         /// </summary>
         private bool EyOJ(object sender)
         {
-            if (!DiagramModeExtMethods.fygt(Editor.cMjt()))
+            if (!DiagramModeExtMethods.Pen(Editor.cMjt()))
             {
                 return true;
             }

@@ -223,7 +223,7 @@ namespace PM6
         }
 
         public bool JMAz() {
-            return jSk.DiagramModeExtMethods.fygt(cMjt());
+            return jSk.DiagramModeExtMethods.Pen(cMjt());
         }
 
         public void rMzL(EventHandler a) {

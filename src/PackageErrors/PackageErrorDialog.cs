@@ -34,7 +34,7 @@ namespace PackageErrors
             double width = Width;
             double height = Wgh.zgc.First<GnV.JnP>(rs7e()).MinimumHeight;
             var padding = Padding;
-            window.RhXe(new global::Quaratia.SizeD(width, height + padding.Height + 10d));
+            window.FixedSize = new global::Quaratia.SizeD(width, height + padding.Height + 10d);
         }
 
         private void DialogClosed(object sender, h2J.VariableEventArgs e)

@@ -61,7 +61,7 @@ namespace Preferences {
 		public override void ACRS() {
 			// The name is read before the configuration is replaced, so that the loaded defaults
 			// carry the current name and the project-based default paths stay the same.
-			string name = Configuration.M0Yw();
+			string name = Configuration.OutputFolderName;
 			jcQ.vcA defaults = (jcQ.vcA)DHZ.nH4.Ilg(Client, Configuration.PackageId);
 			defaults.T0Yt(name);
 			// Assigning through the property sends the defaults back through uCsc, which refreshes

@@ -159,7 +159,7 @@ namespace QJL
 			global::Quaratia.Writer.PrimitiveWriter.ObjectScope inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 			try
 			{
-				LTry(((nxxY.StyleStack<Rxx1.cxx5>)value).Omxv(props), writer, toFms, props);
+				LTry(((nxxY.StyleStack<Rxx1.cxx5>)value).SelectProps(props), writer, toFms, props);
 			}
 			finally
 			{

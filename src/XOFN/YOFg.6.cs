@@ -169,6 +169,12 @@ namespace XOFN
             return focusable && CO95() && !ReadOnly;
         }
 
+        /// <summary>Sets whether the element can take keyboard focus (read by jOsr).</summary>
+        public void yOsO(bool value)
+        {
+            focusable = value;
+        }
+
         /// <summary>The dotted path of this element through its parents, for messages.</summary>
         public string OOsw()
         {

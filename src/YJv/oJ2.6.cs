@@ -33,7 +33,7 @@ namespace YJv
                 foreach (Jm8.Pma state in RFO.SF0.J0xZ(this))
                 {
                     Sxxh.ixxc stateStyle = q0Ma(state);
-                    foreach (dxd7.PropertyValue property in stateStyle.Omxv(nxde.UxdK.Ym1E()))
+                    foreach (dxd7.PropertyValue property in stateStyle.SelectProps(nxde.UxdK.Ym1E()))
                     {
                         PName name = property.Name;
                         // The reference comparison, not value equality, is what tells an inherited

@@ -159,7 +159,7 @@ namespace YJv {
         }
     
         private void G0yB(Sxxh.ixxc head) {
-            head.Head.smWr(M00E().Omxv(HxxX.lxxp.gm4Q), true, true);
+            head.Head.smWr(M00E().SelectProps(HxxX.lxxp.gm4Q), true, true);
         }
     
         private void B0yJ(bool value) {

@@ -328,9 +328,9 @@ namespace gM2
         {
             OSb.VSR points;
 
-            // Points are rounded only when fygt accepts the current byil and dysf returns a
+            // Points are rounded only when Pen accepts the current byil and dysf returns a
             // non-null point set. Otherwise the command does nothing.
-            if (!jSk.DiagramModeExtMethods.fygt(NyBz().byil()))
+            if (!jSk.DiagramModeExtMethods.Pen(NyBz().byil()))
             {
                 return;
             }
@@ -349,7 +349,7 @@ namespace gM2
             OSb.VSR points;
 
             // Sharpening uses the same two guards as rounding.
-            if (!jSk.DiagramModeExtMethods.fygt(NyBz().byil()))
+            if (!jSk.DiagramModeExtMethods.Pen(NyBz().byil()))
             {
                 return;
             }

@@ -46,9 +46,9 @@ namespace iHx
         }
 
         private void Igo(object sender, EventArgs e) {
-            // When the current state fails kSN.fygt, the handler only opens ryPm and returns
+            // When the current state fails Pen, the handler only opens ryPm and returns
             // without refreshing the editor.
-            if (!DiagramModeExtMethods.fygt(Editor.cMjt())) {
+            if (!DiagramModeExtMethods.Pen(Editor.cMjt())) {
                 N3a().ThirdTool.Tyxy(false, Editor);
                 return;
             }
@@ -66,7 +66,7 @@ namespace iHx
         private void mg8(object sender, EventArgs e) {
             // Opens ryPm only when the check fails; qMnf() then runs on both paths, unlike Igo,
             // which refreshes only when the check passes.
-            if (!DiagramModeExtMethods.fygt(Editor.cMjt())) {
+            if (!DiagramModeExtMethods.Pen(Editor.cMjt())) {
                 N3a().ThirdTool.Tyxy(true, Editor);
             }
             Editor.qMnf();

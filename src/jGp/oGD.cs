@@ -41,8 +41,8 @@ namespace jGp
             };
 
             // Dialog sizes fixed here, e.g. 700 by 350 and 700 by 300.
-            dialog.khX8(new(700, 350));
-            dialog.yhXZ(new(700, 300));
+            dialog.DialogSize = new(700, 350);
+            dialog.MinSize = new(700, 300);
 
             var action = (yFn.SFf)((xTK.vTS)Itpl()).Action!.qCEh();
 

@@ -3,26 +3,108 @@ namespace kxTi
     /// <summary>
     /// The client's style controller (Xdn.Controller): the merged style of the selected objects,
     /// read and written by property name, with the text alignment and format commands. Declared
-    /// here under the name its callers use; its members are still to be written (see the style
-    /// panel Jqt.Jqv for the uses).
+    /// here under the name its callers use; build A's twin is TextFormatting.TextFormatController.
+    /// Its target half (applying the style to the focused editor) is still to be written.
     /// </summary>
     public class KxTy
     {
+        private readonly HxxX.lxxp style;
         private readonly jxTc.fxTB insertLink;
 
-        /// <summary>
-        /// Build A's twin (TextFormatting.TextFormatController) takes the style with it; the style
-        /// half is not written yet.
-        /// </summary>
-        public KxTy(jxTc.fxTB insertLink)
+        public KxTy(HxxX.lxxp style, jxTc.fxTB insertLink)
         {
+            this.style = style;
             this.insertLink = insertLink;
+        }
+
+        public HxxX.lxxp Style
+        {
+            get { return style; }
         }
 
         /// <summary>The insert-link command; the text editors fire it from their menus.</summary>
         public jxTc.fxTB InsertLink
         {
             get { return insertLink; }
+        }
+
+        /// <summary>
+        /// The typeface goes in as its closest real face, with the separate bold and italic
+        /// settings cleared, in one batch of changes.
+        /// </summary>
+        private void ApplyTypeface(xxAk.dxAN typeface)
+        {
+            using (Style.EmWn())
+            {
+                Style.Typeface = typeface.bmf0();
+                Style.Bold = Quaratia.Constants.BoolOverride.IGNORE;
+                Style.Italic = Quaratia.Constants.BoolOverride.IGNORE;
+            }
+        }
+
+        /// <summary>Toggle bold; a mixed weight turns bold on.</summary>
+        public void cWDl()
+        {
+            xxAk.dxAN typeface = Style.Typeface;
+            XWDZ(typeface.rmfa() || !typeface.Bold);
+        }
+
+        /// <summary>
+        /// Does nothing unless the family has both bold and non-bold faces. The style's italic
+        /// setting is folded into the typeface first.
+        /// </summary>
+        public void XWDZ(bool bold)
+        {
+            xxAk.dxAN typeface = Style.Typeface;
+            if (!typeface.Omfe())
+            {
+                return;
+            }
+            typeface.bm2Y((Bxdi.pxdy)Style[Quaratia.Constants.PName.ITALIC]);
+            typeface.Bold = bold;
+            ApplyTypeface(typeface);
+        }
+
+        /// <summary>Toggle italic; a mixed style turns italic on.</summary>
+        public void VWDC()
+        {
+            xxAk.dxAN typeface = Style.Typeface;
+            kWDb(typeface.qm5m || !typeface.Italic);
+        }
+
+        /// <summary>
+        /// Does nothing unless the family has both italic and upright faces. The style's bold
+        /// setting is folded into the typeface first.
+        /// </summary>
+        public void kWDb(bool italic)
+        {
+            xxAk.dxAN typeface = Style.Typeface;
+            if (!typeface.omfn())
+            {
+                return;
+            }
+            typeface.vm2n((Bxdi.pxdy)Style[Quaratia.Constants.PName.BOLD]);
+            typeface.Italic = italic;
+            ApplyTypeface(typeface);
+        }
+
+        /// <summary>Toggle underline; a mixed underline turns it on.</summary>
+        public void DWDD()
+        {
+            yxda.Cxdq<bool> underline = (yxda.Cxdq<bool>)Style[Quaratia.Constants.PName.UNDERLINE];
+            underline.jm3n(underline.Indeterminate || !underline.Value);
+        }
+
+        /// <summary>None is ignored.</summary>
+        public Quaratia.Platform.AxStringAlignment HorizontalAlignment
+        {
+            set
+            {
+                if (value != Quaratia.Platform.AxStringAlignment.None)
+                {
+                    ((yxda.Cxdq<Quaratia.Platform.AxStringAlignment>)Style[Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT]).jm3n(value);
+                }
+            }
         }
     }
 }

@@ -302,7 +302,7 @@ namespace lMo
 
     /// <summary>
     /// A press is ignored when the editor check fails. Under bygh it is always accepted. Otherwise
-    /// it is accepted only if fygt holds and the active controller reports PyRQ.
+    /// it is accepted only if Pen holds and the active controller reports PyRQ.
     /// </summary>
     private bool IsPressIgnored(Quaratia.Platform.AxMouseButtons buttons)
     {
@@ -312,10 +312,10 @@ namespace lMo
       if (jSk.DiagramModeExtMethods.bygh(byil())) {
         return false;
       }
-      if (!jSk.DiagramModeExtMethods.fygt(byil())) {
+      if (!jSk.DiagramModeExtMethods.Pen(byil())) {
         return true;
       }
-      // Execution reaches this line only when fygt holds, and it dereferences
+      // Execution reaches this line only when Pen holds, and it dereferences
       // ActiveShapeController without a null check, so a controller must already be active here.
       return !ActiveShapeController.PyRQ();
     }

@@ -73,7 +73,7 @@ namespace lMo
         [System.Runtime.CompilerServices.SpecialName]
         public override bool zCUP()
         {
-            return jSk.DiagramModeExtMethods.fygt(Editor.cMjt());
+            return jSk.DiagramModeExtMethods.Pen(Editor.cMjt());
         }
 
         public override bool Cut()
@@ -184,7 +184,7 @@ namespace lMo
                 return true;
             }
 
-            if (!jSk.DiagramModeExtMethods.fygt(byil()))
+            if (!jSk.DiagramModeExtMethods.Pen(byil()))
             {
                 return false;
             }
@@ -222,7 +222,7 @@ namespace lMo
                 return true;
             }
 
-            if (!jSk.DiagramModeExtMethods.fygt(byil()))
+            if (!jSk.DiagramModeExtMethods.Pen(byil()))
             {
                 return false;
             }
@@ -240,19 +240,19 @@ namespace lMo
 
         public bool oysG()
         {
-            return jSk.DiagramModeExtMethods.fygt(byil()) &&
+            return jSk.DiagramModeExtMethods.Pen(byil()) &&
                    byil().kCSZ(Editor);
         }
 
         public bool mysE()
         {
-            return jSk.DiagramModeExtMethods.fygt(byil()) &&
+            return jSk.DiagramModeExtMethods.Pen(byil()) &&
                    byil().DCSf(Editor);
         }
 
         public bool bysI(bool remove)
         {
-            if (jSk.DiagramModeExtMethods.fygt(byil()))
+            if (jSk.DiagramModeExtMethods.Pen(byil()))
             {
                 var pointEditor = dysf();
 

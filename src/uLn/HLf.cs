@@ -98,8 +98,8 @@ namespace uLn
 			UpdateSearchEnabled();
 			qhp5().YhXz(false);
 			qhp5().ShowButtons = false;
-			qhp5().khX8(new global::Quaratia.SizeD(540.0, 350.0));
-			qhp5().yhXZ(new global::Quaratia.SizeD(540.0, 320.0));
+			qhp5().DialogSize = new global::Quaratia.SizeD(540.0, 350.0);
+			qhp5().MinSize = new global::Quaratia.SizeD(540.0, 320.0);
 			qhp5().Shown += OnHostActivated;
 			qhp5().VhA8(OnHostChanged);
 			qhp5().EhAa(Quaratia.Client.Dialogs.DialogButton.None);
@@ -902,13 +902,13 @@ namespace uLn
 				if (Client.PCAU().Team.FvBh())
 				{
 					// Cancelling here leaves the using block, which also skips the completion
-					// message. On OK, the replace is narrowed to the packages cTur returns from
+					// message. On OK, the replace is narrowed to the packages Intersect returns from
 					// the collected ids and the chosen masters.
 					if (le7.feQ.OylM(Client, packageIds, true, out var masters) != Quaratia.Platform.AxDialogResult.OK)
 					{
 						return;
 					}
-					replaceParameters.PTYo(Wgh.zgc.cTur(packageIds, masters));
+					replaceParameters.PTYo(Wgh.zgc.Intersect(packageIds, masters));
 				}
 				using (new DalvoBex.LxHj.Dxj7())
 				{

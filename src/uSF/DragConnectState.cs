@@ -137,7 +137,7 @@ namespace uSF
         /// </summary>
         public virtual void vCUk(InteractionState state)
         {
-            bool flag = DiagramModeExtMethods.BygM(state) || DiagramModeExtMethods.EditConnectorPoints(state) || DiagramModeExtMethods.fygt(state) || DiagramModeExtMethods.Shape(state) || DiagramModeExtMethods.hygT(state);
+            bool flag = DiagramModeExtMethods.BygM(state) || DiagramModeExtMethods.EditConnectorPoints(state) || DiagramModeExtMethods.Pen(state) || DiagramModeExtMethods.Shape(state) || DiagramModeExtMethods.hygT(state);
             if (flag)
             {
                 return;

@@ -848,8 +848,8 @@ namespace uTC
         private void ShowCaseEditor(IxCase a, IFe.lFK b, bool c)
         {
             h49.O4E sizes = new h49.O4E();
-            sizes.khX8(new global::Quaratia.SizeD(790d, 400d));
-            sizes.yhXZ(new global::Quaratia.SizeD(700d, 250d));
+            sizes.DialogSize = new global::Quaratia.SizeD(790d, 400d);
+            sizes.MinSize = new global::Quaratia.SizeD(700d, 250d);
             pJE.tJh diagram = Mh0j();
             // Without a diagram context, the diagram comes from the case's package; a sub-package
             // is resolved through the client by its parent package id.

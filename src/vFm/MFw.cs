@@ -18,7 +18,7 @@ namespace vFm {
     /// Returns the value itself when it is a yYH. An oFz defers to its parent, climbing until a set
     /// is found, and gives null when the chain ends.
     /// </summary>
-    public static yYH AsDiagramObjectSet(this Object value) {
+    public static yYH AsDiagramObjectSet(this object value) {
       switch (value) {
         case yYH set: return set;
         case oFz relationship: return relationship.h0gM().AsDiagramObjectSet();
@@ -26,7 +26,7 @@ namespace vFm {
       return default(yYH);
     }
 
-    public static bool IsDiagramObjectSet(this Object value) {
+    public static bool IsDiagramObjectSet(this object value) {
       return value.AsDiagramObjectSet() != null;
     }
 
@@ -34,7 +34,7 @@ namespace vFm {
     /// A set whose repeater fails the predicate, or any non-oFz, is returned cast to tJh.
     /// Relationships climb to their parent.
     /// </summary>
-    public static tJh SelectLastRepeater(this Object value, igb<IIsolates, bool> predicate) {
+    public static tJh SelectLastRepeater(this object value, igb<IIsolates, bool> predicate) {
       switch (value) {
         case yYH set when predicate.Invoke(set.Repeater): return set;
         case oFz relationship: return relationship.h0gM().SelectLastRepeater(predicate);
@@ -46,7 +46,7 @@ namespace vFm {
     /// The walk starts at the relationship's parent, so an object never counts as its own ancestor.
     /// It stops at the first parent that is not an oFz.
     /// </summary>
-    public static bool Ances(this Object ancestor, Object relationship) {
+    public static bool Ances(this object ancestor, object relationship) {
       var current = ((oFz)relationship).h0gM();
 
       while (current != null) {
@@ -61,7 +61,7 @@ namespace vFm {
     /// <summary>
     /// True when value is the relationship's diagram or any ancestor of it.
     /// </summary>
-    public static bool CorrespondsTo(this Object value, Object relationship) {
+    public static bool CorrespondsTo(this object value, object relationship) {
       var diagram = ((oJ2)relationship).M0TD();
 
       if (diagram == value) return true;

@@ -51,7 +51,7 @@ namespace RP10.Core
             // The model from the base is cast, so a model that is not a TextProperty throws
             // InvalidCastException here.
             property = (TextProperty)qhp5();
-            qhp5().nhAs(false);
+            qhp5().AutoCreateButtons = false;
             Fhpj(true);
             // Must come after property is assigned, because BuildLayout reads property.Label and
             // property.Text.

@@ -1,16 +1,18 @@
 using System;
 using System.Collections.Generic;
 using S2p;
+using ContainerPanel = global::Quaratia.Platform.StackPanel;
+using Panel = global::Qw3.kwG;
 
 namespace Valdero.Dialogs {
   /// <summary>
   /// Base for dialog pages that report whether their input is complete through ValidityChanged.
   /// </summary>
   public abstract class MultiStateControl : ContainerPanel {
-    private readonly EventCollection<ValueEventArgs<bool>> _validityChanged;
+    private readonly global::Events.WeakEvent<ValueEventArgs<bool>> _validityChanged;
 
     protected MultiStateControl() : base(true, 0d, true, (IEnumerable<Panel>)null) {
-      _validityChanged = new EventCollection<ValueEventArgs<bool>>();
+      _validityChanged = new global::Events.WeakEvent<ValueEventArgs<bool>>();
     }
 
     public event EventHandler<ValueEventArgs<bool>> ValidityChanged {

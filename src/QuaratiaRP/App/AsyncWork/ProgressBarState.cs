@@ -44,11 +44,11 @@ namespace QuaratiaRP.App.AsyncWork
 		protected override void OnProgressChanged(EventArgs e)
 		{
 			// Raising on the UI thread lets handlers update controls directly.
-			UiDispatcher.Current.Invoke(new UiAction(() => base.OnProgressChanged(e)), true);
+			AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => base.OnProgressChanged(e)), true);
 		}
 		protected override void OnImpaceDisplayingTextChanged(EventArgs e)
 		{
-			UiDispatcher.Current.Invoke(new UiAction(() => base.OnImpaceDisplayingTextChanged(e)), true);
+			AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => base.OnImpaceDisplayingTextChanged(e)), true);
 		}
 	}
 }
