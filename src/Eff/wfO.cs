@@ -52,6 +52,7 @@ using Quaratia.Platform.WindowlessControls;
         private bool isSubtle;
         private bool alwaysFocusable;
         private double extraWidth;
+        private bool autoWidth;
         private rVz.qVm checkedChangedHandlers;
         private bool isChecked;
         private bool spaceClicks;
@@ -427,9 +428,32 @@ using Quaratia.Platform.WindowlessControls;
                     {
                         RecalculateTextSize();
                     }
+                    if (autoWidth)
+                    {
+                        UpdateWidth();
+                    }
                     Invalidate(false, false);
                 }
             }
+        }
+
+        /// <summary>
+        /// With auto-width on, the text sets the requested width: the text plus the padding on
+        /// both sides, never less than the renderer's minimum button width.
+        /// </summary>
+        public void GsKX(bool value)
+        {
+            autoWidth = value;
+            if (value)
+            {
+                UpdateWidth();
+            }
+        }
+
+        private void UpdateWidth()
+        {
+            global::Quaratia.SizeD size = GnV.JnP.AsDf(Text, Font, 10000d, true);
+            MinimumWidth = System.Math.Max(size.Width + norratra.HtN.Current.NvNU() * 2d, norratra.HtN.Current.kvN6());
         }
 
         protected override void LCle(EventArgs e)

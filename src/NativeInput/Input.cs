@@ -4,7 +4,7 @@ namespace NativeInput
 	{
 		public Quaratia.Win32Wrapper.User32.InputType Type;
 
-		public lLHH.KLH9 Data;
+		public NativeInterop.InputData Data;
 
 		/// <summary>
 		/// Only the hardware member of the data union is filled in.
@@ -15,14 +15,14 @@ namespace NativeInput
 			{
 				Type = Quaratia.Win32Wrapper.User32.InputType.INPUT_HARDWARE
 			};
-			lLHH.KLH9 data = default(lLHH.KLH9);
+			NativeInterop.InputData data = default(NativeInterop.InputData);
 			NativeHardwareInput.HardwareInput packet = new NativeHardwareInput.HardwareInput
 			{
 				Message = message,
 				ParamLow = low,
 				ParamHigh = high
 			};
-			data.YLHb = packet;
+			data.Hardware = packet;
 			input.Data = data;
 		}
 
@@ -44,9 +44,9 @@ namespace NativeInput
 			{
 				Type = Quaratia.Win32Wrapper.User32.InputType.INPUT_KEYBOARD
 			};
-			lLHH.KLH9 data = new lLHH.KLH9
+			NativeInterop.InputData data = new NativeInterop.InputData
 			{
-				yLHj = 
+				Keyboard = 
 				{
 					Time = time,
 					Flags = Quaratia.Win32Wrapper.User32.KeyboardInputFlags.KEYEVENTF_SCANCODE,
@@ -59,11 +59,11 @@ namespace NativeInput
 			// of it.
 			if (keyUp)
 			{
-				input.Data.yLHj.Flags |= Quaratia.Win32Wrapper.User32.KeyboardInputFlags.KEYEVENTF_KEYUP;
+				input.Data.Keyboard.Flags |= Quaratia.Win32Wrapper.User32.KeyboardInputFlags.KEYEVENTF_KEYUP;
 			}
 			if (extended)
 			{
-				input.Data.yLHj.Flags |= Quaratia.Win32Wrapper.User32.KeyboardInputFlags.KEYEVENTF_EXTENDEDKEY;
+				input.Data.Keyboard.Flags |= Quaratia.Win32Wrapper.User32.KeyboardInputFlags.KEYEVENTF_EXTENDEDKEY;
 			}
 		}
 
@@ -77,9 +77,9 @@ namespace NativeInput
 			{
 				Type = Quaratia.Win32Wrapper.User32.InputType.INPUT_KEYBOARD
 			};
-			lLHH.KLH9 data = new lLHH.KLH9
+			NativeInterop.InputData data = new NativeInterop.InputData
 			{
-				yLHj = 
+				Keyboard = 
 				{
 					Time = time,
 					Flags = Quaratia.Win32Wrapper.User32.KeyboardInputFlags.KEYEVENTF_UNICODE,
@@ -90,7 +90,7 @@ namespace NativeInput
 			input.Data = data;
 			if (keyUp)
 			{
-				input.Data.yLHj.Flags |= Quaratia.Win32Wrapper.User32.KeyboardInputFlags.KEYEVENTF_KEYUP;
+				input.Data.Keyboard.Flags |= Quaratia.Win32Wrapper.User32.KeyboardInputFlags.KEYEVENTF_KEYUP;
 			}
 		}
 
@@ -102,9 +102,9 @@ namespace NativeInput
 			};
 			// With flags set to zero, the record is a key-down. Key-up is added only when asked
 			// for.
-			lLHH.KLH9 data = new lLHH.KLH9
+			NativeInterop.InputData data = new NativeInterop.InputData
 			{
-				yLHj = 
+				Keyboard = 
 				{
 					Time = time,
 					Key = vkCode,
@@ -115,7 +115,7 @@ namespace NativeInput
 			input.Data = data;
 			if (keyUp)
 			{
-				input.Data.yLHj.Flags |= Quaratia.Win32Wrapper.User32.KeyboardInputFlags.KEYEVENTF_KEYUP;
+				input.Data.Keyboard.Flags |= Quaratia.Win32Wrapper.User32.KeyboardInputFlags.KEYEVENTF_KEYUP;
 			}
 		}
 
@@ -129,15 +129,15 @@ namespace NativeInput
 			{
 				Type = Quaratia.Win32Wrapper.User32.InputType.INPUT_MOUSE
 			};
-			lLHH.KLH9 data = new lLHH.KLH9
+			NativeInterop.InputData data = new NativeInterop.InputData
 			{
-				OLHT = 
+				Mouse = 
 				{
-					lLHI = time,
-					bLHg = dX,
-					mLHN = dY,
-					mLHc = mouseData,
-					QLHV = flags
+					Time = time,
+					Dx = dX,
+					Dy = dY,
+					MouseData = mouseData,
+					Flags = flags
 				}
 			};
 			input.Data = data;

@@ -2,7 +2,6 @@ namespace TLwF
 {
 	using dLvA;
 	using fLwJ;
-	using JLwG;
 	using nIFf;
 	using rVaK;
 	using System;
@@ -20,11 +19,11 @@ namespace TLwF
 		{
 			return () =>
 			{
-				if (!gLw3.bLwS(context))
+				if (!Quaratia.Win32Wrapper.Imm32.ImmGetOpenStatus(context))
 				{
-					gLw3.KLwu(context, true);
+					Quaratia.Win32Wrapper.Imm32.ImmSetOpenStatus(context, true);
 				}
-				gLw3.OLwv(window, context);
+				Quaratia.Win32Wrapper.Imm32.ImmReleaseContext(window, context);
 			};
 		}
 	
@@ -32,14 +31,14 @@ namespace TLwF
 		{
 			// A first call with a null buffer only asks for the length.
 			int
-				length = gLw3.iLwe(context, 16, null, 0U);
+				length = Quaratia.Win32Wrapper.Imm32.ImmGetCompositionBytes(context, 16, null, 0U);
 			if (length <= 0)
 			{
 				return KIFQ.lIFW;
 			}
 			byte[]
 				attributes = new byte[length];
-			gLw3.iLwe(context, 16, attributes, (uint)length);
+			Quaratia.Win32Wrapper.Imm32.ImmGetCompositionBytes(context, 16, attributes, (uint)length);
 			int
 				start = -1;
 			for (int index = 0; index < length; index++)
@@ -82,14 +81,14 @@ namespace TLwF
 		{
 			// The size is in bytes, so it is split into four-byte offsets.
 			int
-				size = gLw3.iLwe(context, 32, null, 0U);
+				size = Quaratia.Win32Wrapper.Imm32.ImmGetCompositionBytes(context, 32, null, 0U);
 			if (size <= 0)
 			{
 				yield break;
 			}
 			uint[]
 				clauses = new uint[size / 4];
-			gLw3.bLw0(context, 32, clauses, (uint)size);
+			Quaratia.Win32Wrapper.Imm32.ImmGetCompositionOffsets(context, 32, clauses, (uint)size);
 			// Each clause spans from one offset to the next, so N offsets give N - 1 clauses; a
 			// single offset gives none.
 			for (int index = 0; index < clauses.Length - 1; index++)
@@ -104,7 +103,7 @@ namespace TLwF
 	
 		public static int GetCompositionLength(nint context, Quaratia.Win32Wrapper.Imm32.CompositionValues kind)
 		{
-			return gLw3.HLwn(context, (int)kind, null, 0U);
+			return Quaratia.Win32Wrapper.Imm32.ImmGetCompositionString(context, (int)kind, null, 0U);
 		}
 	
 		public static string GetCompositionString(nint context, bool result)
@@ -129,7 +128,7 @@ namespace TLwF
 			// The length is in bytes; halving it gives UTF-16 chars, so 10 bytes give 5 chars.
 			char[]
 				buffer = new char[length / 2];
-			gLw3.HLwn(context, (int)kind, buffer, (uint)length);
+			Quaratia.Win32Wrapper.Imm32.ImmGetCompositionString(context, (int)kind, buffer, (uint)length);
 			return new string(buffer);
 		}
 	}

@@ -68,10 +68,10 @@ namespace bVl
         {
             XrKJ.WrKo color;
 
-            color = getColor(Pointer.TXb());
+            color = getColor(Pointer.Center);
             base.OnResize(resizeEvent);
             RenderGradient();
-            Pointer.iXN(GetPosition(color));
+            Pointer.Center = GetPosition(color);
         }
 
         public override void GFvf(K7T.C7v e)
@@ -84,7 +84,7 @@ namespace bVl
             Focus();
             if (Pointer.FYQh())
                 return;
-            Pointer.iXN(e.Location);
+            Pointer.Center = e.Location;
             WYUT(true, false);
             Pointer.Focus();
         }
@@ -133,15 +133,15 @@ namespace bVl
 
         public double Saturation
         {
-            get { return Pointer.TXb().X / Width; }
-            private set { Pointer.iXN(new irxv.srxh(value * Width, Pointer.TXb().Y)); }
+            get { return Pointer.Center.X / Width; }
+            private set { Pointer.Center = new irxv.srxh(value * Width, Pointer.Center.Y); }
         }
 
         public double Value
         {
             // Example: with Height 122, a pointer at y = 30.5 gives value 1 - 0.25 = 0.75.
-            get { return 1d - Pointer.TXb().Y / Height; }
-            private set { Pointer.iXN(new irxv.srxh(Pointer.TXb().X, (1d - value) * Height)); }
+            get { return 1d - Pointer.Center.Y / Height; }
+            private set { Pointer.Center = new irxv.srxh(Pointer.Center.X, (1d - value) * Height); }
         }
 
         /// <summary>
