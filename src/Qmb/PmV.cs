@@ -22,7 +22,7 @@ using Qmb;
 using Rendering;
 using Qw3;
 using lrbk;
-using s7f;
+using Theme = global::Quaratia.RP.Core.Theme;
 using ShapeGeometry;
 using GridDefinitions;
 
@@ -315,7 +315,7 @@ namespace Qmb
             {
                 base.OnPaint(e);
                 lrbk.FrbA graphics = e.OqSN();
-                s7f.D7d theme = hOX.TOf.Uqam();
+                global::Quaratia.RP.Core.Theme theme = hOX.TOf.Uqam();
                 // A selected cell is filled with the accent colour; otherwise only an outline is
                 // drawn, in the muted colour when yYLP() is false.
                 if (this.EOVO() && this.yYLP())

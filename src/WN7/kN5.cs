@@ -42,7 +42,7 @@ namespace WN7 {
       this.cornerSize = 6.0;
       // Starts with everything selected until a state is applied.
       this.Value = Position.All;
-      this.EUP(name);
+      this.SetName(name);
       this.uYkm(false);
       this.ToolTip = nf1.i2JE(xraI.qESJ(31630));
       wrnp size = new wrnp(20, 20);
@@ -52,7 +52,7 @@ namespace WN7 {
       // The container is 14x14, yet corners at offset 14 with size 6 reach 20, matching the outer
       // control size rather than the container.
       container.Size = new wrnp(14, 14);
-      this.dUa = container;
+      this.ContentGroup = container;
       MWO topLeft = new MWO();
       topLeft.JYke(true);
       topLeft.OYdK(CustomDrawType.Corner_TopLeft);
@@ -93,8 +93,8 @@ namespace WN7 {
       this.bottomRightCorner = bottomRight;
       this.bottomRightCorner.eYmH(new System.EventHandler<H55>(this.OnCornerClicked));
       // Hit testing in JFvA and PFvW uses the fields, not this add order.
-      this.dUa.LYU6(new kwG[] { this.topLeftCorner, this.bottomLeftCorner, this.topRightCorner, this.bottomRightCorner });
-      this.tFvq(new System.EventHandler(this.hUf));
+      this.ContentGroup.LYU6(new kwG[] { this.topLeftCorner, this.bottomLeftCorner, this.topRightCorner, this.bottomRightCorner });
+      this.tFvq(new System.EventHandler(this.OnContentChanged));
       this.TYoN(new System.EventHandler(this.sQY));
     }
 
@@ -117,19 +117,19 @@ namespace WN7 {
     private void OnCornerClicked(object sender, H55 e) {
       // Ignores clicks produced by applying a state so Indeterminate and the change notice only
       // follow user input.
-      if (this.VUH)
+      if (this.isUpdating)
         return;
       this.Indeterminate = false;
-      uUV.Raise(this, System.EventArgs.Empty);
-      this.dUa.WYUT(false, false);
+      valueChangedHandlers.Raise(this, System.EventArgs.Empty);
+      this.ContentGroup.WYUT(false, false);
     }
 
     public override void OnPaint(v7P e) {
-      this.dUa.OnPaint(e);
+      this.ContentGroup.OnPaint(e);
     }
 
     protected void sQY(object sender, System.EventArgs e) {
-      this.dUa.VYLW(this.yYLP());
+      this.ContentGroup.VYLW(this.yYLP());
     }
 
     protected override void JFvA(H55 e) {
@@ -158,9 +158,9 @@ namespace WN7 {
     }
 
     public override void sFr9(PropertyValue state) {
-      // VUH is set for the scope so lYka below does not count as user clicks; the finally restores
+      // isUpdating is set for the scope so lYka below does not count as user clicks; the finally restores
       // it even if the cast throws.
-      PUf scope = PUf.Q2nK(new JHH<bool>(this.SetUpdating), this.VUH);
+      PUf scope = PUf.Q2nK(new JHH<bool>(this.SetUpdating), this.isUpdating);
       try {
         this.Indeterminate = state.Indeterminate;
         // Casting fails for any state that is not GreV<Position>, with Indeterminate already
@@ -175,7 +175,7 @@ namespace WN7 {
         if (this.bottomRightCorner != null)
           this.bottomRightCorner.lYka(i5Q.CqRD(position));
         // One change notice per applied state, raised while still updating.
-        uUV.Raise(this, System.EventArgs.Empty);
+        valueChangedHandlers.Raise(this, System.EventArgs.Empty);
       } finally {
         if (scope != null)
           ((IDisposable) scope).Dispose();
@@ -197,7 +197,7 @@ namespace WN7 {
     }
 
     private void SetUpdating(bool updating) {
-      this.VUH = updating;
+      this.isUpdating = updating;
     }
 
   }

@@ -101,11 +101,11 @@ namespace hOX {
     /// <summary>
     /// The color theme matching the current color mode, cached until reset.
     /// </summary>
-    public static s7f.D7d Uqam() {
+    public static global::Quaratia.RP.Core.Theme Uqam() {
       TOf current = Current;
       // The theme is chosen once and kept in cachedTheme; jqwv must clear it before a mode change
       // becomes visible here.
-      return (current.cachedTheme ?? (current.cachedTheme = current.zqaQ() ? (s7f.D7d) current.rqDP : current.kqDZ));
+      return (current.cachedTheme ?? (current.cachedTheme = current.zqaQ() ? (global::Quaratia.RP.Core.Theme) current.rqDP : current.kqDZ));
     }
 
     public static TOf Current {
@@ -114,7 +114,7 @@ namespace hOX {
       }
     }
 
-    private s7f.D7d cachedTheme;
+    private global::Quaratia.RP.Core.Theme cachedTheme;
 
     public readonly nOG.EOq kqDZ;
 

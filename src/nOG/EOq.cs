@@ -7,7 +7,7 @@ namespace nOG
     /// <summary>
     /// This class maps UI elements to their colors.
     /// </summary>
-    public class EOq : s7f.D7d
+    public class EOq : global::Quaratia.RP.Core.Theme
     {
         /// <summary>
         /// The light scheme reuses this primary background for the toolbar, the welcome screen,

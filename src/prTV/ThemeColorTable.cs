@@ -1,7 +1,7 @@
 namespace prTV
 {
     using drv9;
-    using s7f;
+    using Theme = global::Quaratia.RP.Core.Theme;
     using System.Drawing;
     using System.Windows.Forms;
     using XrKJ;
@@ -12,7 +12,7 @@ namespace prTV
     /// </summary>
     public class ThemeColorTable : ProfessionalColorTable
     {
-		private static D7d Theme()
+		private static Theme Theme()
         {
             return hOX.TOf.Uqam();
         }

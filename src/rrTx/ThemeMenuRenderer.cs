@@ -1,7 +1,7 @@
 using drv9;
 using HrT4;
 using KrTS;
-using s7f;
+using Theme = global::Quaratia.RP.Core.Theme;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -25,7 +25,7 @@ namespace rrTx
             this.context = context;
         }
 
-        private static D7d Theme()
+        private static Theme Theme()
         {
             return hOX.TOf.Uqam();
         }
