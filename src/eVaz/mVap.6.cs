@@ -9,7 +9,7 @@ namespace eVaz
         /// <summary>
         /// Copies the sequence into a new list, running a lazy query once.
         /// </summary>
-        public static List<T> lVD1<T>(IEnumerable<T> source)
+        public static List<T> lVD1<T>(this IEnumerable<T> source)
         {
             return new List<T>(source);
         }
@@ -17,7 +17,7 @@ namespace eVaz
         /// <summary>
         /// Lazily keeps the items that pass the filter.
         /// </summary>
-        public static IEnumerable<T> CVkx<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        public static IEnumerable<T> CVkx<T>(this IEnumerable<T> source, gVah<T, bool> predicate)
         {
             return Enumerable.Where(source, item => predicate(item));
         }
@@ -25,7 +25,7 @@ namespace eVaz
         /// <summary>
         /// The items last to first, e.g. the innermost scope or the last disposable first.
         /// </summary>
-        public static IEnumerable<T> vVRd<T>(IEnumerable<T> source)
+        public static IEnumerable<T> vVRd<T>(this IEnumerable<T> source)
         {
             return Enumerable.Reverse(source);
         }

@@ -39,7 +39,7 @@ namespace eVaz
             return source.Select(item => selector(item));
         }
 
-        public static IEnumerable<TResult> mVkR<T, TResult>(IEnumerable<T> source, gVah<T, IEnumerable<TResult>> selector, bool ignoreNull)
+        public static IEnumerable<TResult> mVkR<T, TResult>(this IEnumerable<T> source, gVah<T, IEnumerable<TResult>> selector, bool ignoreNull)
         {
             return source.eVbb(selector, ignoreNull);
         }
@@ -221,12 +221,12 @@ namespace eVaz
             return owv(source);
         }
 
-        public static IEnumerable<T> qVk1<T>(IEnumerable source)
+        public static IEnumerable<T> qVk1<T>(this IEnumerable source)
         {
             return OfTypeIterator<T>(source);
         }
 
-        public static IEnumerable<T> qVkl<T>(IEnumerable source)
+        public static IEnumerable<T> qVkl<T>(this IEnumerable source)
         {
             return OfTypeIterator<T>(source);
         }
@@ -252,7 +252,7 @@ namespace eVaz
         /// <summary>
         /// Stable ascending sort by the key, run when the result is enumerated.
         /// </summary>
-        public static IEnumerable<T> vV7r<T, TKey>(IEnumerable<T> source, gVah<T, TKey> keySelector)
+        public static IEnumerable<T> vV7r<T, TKey>(this IEnumerable<T> source, gVah<T, TKey> keySelector)
         {
             return source.OrderBy(item => keySelector(item));
         }
