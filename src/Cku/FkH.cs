@@ -224,12 +224,12 @@ namespace Cku
 		public override void OnPaint(v7P e){
 			base.OnPaint(e);
 			if (R7ni()) {
-				e.OqSN().dF52(new Rendering.Stroke(hOX.TOf.Uqam().aFUq(), 1d), new srxh(0d, uFwO()), new srxh(Width, uFwO()));
+				e.OqSN().dF52(new Rendering.Stroke(hOX.TOf.Uqam().DataGridLineColor, 1d), new srxh(0d, uFwO()), new srxh(Width, uFwO()));
 			}
 			if (T7nO().A7YD()) {
 				e.OqSN().rF5z(new Rendering.Stroke(hOX.TOf.Uqam().PrimaryUiAccentColor, 2d), new prxs(0d, (double)a7ci().v7cO(), Width, Height - a7ci().l7cY()));
 			} else if (T7nO().HFdY()) {
-				e.OqSN().rF5z(new Rendering.Stroke(hOX.TOf.Uqam().aFUq(), 1d), new prxs(0d, (double)a7ci().v7cO(), Width, Height - a7ci().l7cY()));
+				e.OqSN().rF5z(new Rendering.Stroke(hOX.TOf.Uqam().DataGridLineColor, 1d), new prxs(0d, (double)a7ci().v7cO(), Width, Height - a7ci().l7cY()));
 			}
 		}
 		

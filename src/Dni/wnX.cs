@@ -118,7 +118,7 @@ namespace Dni
                 var canvas = g.OqSN();
                 // The base paint runs first, so the line drawn with rF5z lies on top of it.
                 base.OnPaint(g);
-                var colors = hOX.TOf.Uqam().fFU9();
+                var colors = hOX.TOf.Uqam().TextBoxBorderColor;
                 canvas.rF5z(colors.cnQc(1d), CYQ8());
             }
         }

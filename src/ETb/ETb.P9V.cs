@@ -406,7 +406,7 @@ namespace ETb {
             // rectangle is drawn.
             if (textBounds.Width > 0d) {
                 orKY.DrKi font = this.b7KO() ? this.Font : this.Font.gnWw();
-                XrKJ.WrKo color = !highlighted ? hOX.TOf.Uqam().GFUZ() : hOX.TOf.Uqam().LinkMouseoverColor;
+                XrKJ.WrKo color = !highlighted ? hOX.TOf.Uqam().DataGridTextColor : hOX.TOf.Uqam().LinkMouseoverColor;
 
                 graphics.FFQe(this.Text, font, color.mnQn(), textBounds, format);
             }

@@ -318,7 +318,7 @@ namespace HVP
             DrxM.prxs r = iconBounds;
             // The frame behind the icon extends 3 pixels beyond the icon on every side.
             r += new DrxM.prxs(-3, -3, 6, 6);
-            graph.kFQ9(hOX.TOf.Uqam().aFk4().mnQn(), ShapeGeometry.ShapePath.Rectangle(r, 5f));
+            graph.kFQ9(hOX.TOf.Uqam().FloatingDraggingHeaderColor.mnQn(), ShapeGeometry.ShapePath.Rectangle(r, 5f));
             if (icon != null)
             {
                 graph.YFQM(Icon, iconBounds);

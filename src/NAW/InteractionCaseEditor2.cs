@@ -425,7 +425,7 @@ namespace NAW {
 				DrxM.prxs third = new DrxM.prxs(second.Right + 20d, top, width * 155d / 600d, 12d);
 				DrxM.prxs fourth = new DrxM.prxs(third.Right + 20d, top, width * 200d / 600d, 12d);
 
-				PrKP.xrK4 brush = hOX.TOf.Uqam().aFUq().mnQn();
+				PrKP.xrK4 brush = hOX.TOf.Uqam().DataGridLineColor.mnQn();
 				e.OqSN().FFQD(brush, first);
 				e.OqSN().FFQD(brush, second);
 				e.OqSN().FFQD(brush, third);

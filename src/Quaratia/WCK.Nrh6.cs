@@ -901,16 +901,16 @@ namespace Quaratia
             {
                 // Each half is filled, then an arrow is drawn inside it, inset from the edges; the
                 // lower arrow is rotated by 180 degrees to point down.
-                a.FFQD(hOX.TOf.Uqam().fFU9().mnQn(),
+                a.FFQD(hOX.TOf.Uqam().TextBoxBorderColor.mnQn(),
                        new prxs(xYLk().X + 1, xYLk().Y + 1, xYLk().Width - 1, xYLk().Height / 2d - 2));
-                a.kFQ9(hOX.TOf.Uqam().cFUg().mnQn(),
+                a.kFQ9(hOX.TOf.Uqam().DataGridCellTextColor.mnQn(),
                        ShapeGeometry.ShapePath.Triangle(
                            new prxs((xYLk().X + 3), (xYLk().Y + 3), (this.Width - 5), (this.Height / 2d - 7)), 0,
                            null));
-                a.FFQD(hOX.TOf.Uqam().fFU9().mnQn(),
+                a.FFQD(hOX.TOf.Uqam().TextBoxBorderColor.mnQn(),
                        new prxs(xYLk().X + 1, ((xYLk().Y + xYLk().Height / 2d) + 2), xYLk().Width - 1,
                                 (xYLk().Height / 2d - 2)));
-                a.kFQ9(hOX.TOf.Uqam().cFUg().mnQn(),
+                a.kFQ9(hOX.TOf.Uqam().DataGridCellTextColor.mnQn(),
                        ShapeGeometry.ShapePath.Triangle(
                            new prxs((xYLk().X + 3), ((xYLk().Cc7L() + 5)), (this.Width - 5), (this.Height / 2d - 7)),
                            -180, null));

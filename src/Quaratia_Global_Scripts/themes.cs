@@ -18,7 +18,7 @@ namespace Quaratia_Global_Scripts
             }
             else
             {
-                color = Uqam().eFks();
+                color = Uqam().SecondaryBackgroundColor;
             }
 
             Rendering.Stroke lineStyle = color.cnQc(1d);
@@ -79,13 +79,13 @@ namespace Quaratia_Global_Scripts
         /// </summary>
         private static void DrawCheckboxMark(object a, object control, bool isDisabled)
         {
-            XrKJ.WrKo color = Uqam().eFks();
+            XrKJ.WrKo color = Uqam().SecondaryBackgroundColor;
             PrKP.xrK4 brush = color.mnQn();
             // The first branch catches checked and disabled, the second checked and enabled; the
             // default brush is used only when the state is not checked.
             if (isDisabled && l50.i5Q.Fqi8(((g7i.Q7X)control).State))
             {
-                brush = new FrKM.ErKs(Uqam().MFk8());
+                brush = new FrKM.ErKs(Uqam().MediumPlusUiColor);
             }
             else if (l50.i5Q.Fqi8(((g7i.Q7X)control).State))
             {
@@ -128,7 +128,7 @@ namespace Quaratia_Global_Scripts
             XrKJ.WrKo color;
             if (isHighlighted)
             {
-                color = Uqam().EFUl();
+                color = Uqam().TextBoxActiveBorderColor;
             }
             else
             {
@@ -388,7 +388,7 @@ namespace Quaratia_Global_Scripts
             // A disabled arrow ignores highlighting and always uses the MFk8 fill.
             if (!isEnabled)
             {
-                fill = new FrKM.ErKs(Uqam().MFk8());
+                fill = new FrKM.ErKs(Uqam().MediumPlusUiColor);
             }
             else
             {
@@ -413,11 +413,11 @@ namespace Quaratia_Global_Scripts
             XrKJ.WrKo textColor;
             if (isActive | isHovered)
             {
-                textColor = Uqam().SFkX();
+                textColor = Uqam().FloatingButtonMouseoverColor;
             }
             else
             {
-                textColor = Uqam().vFky();
+                textColor = Uqam().FloatingToolboxBackgroundColor;
             }
 
             TextFormatting.TextFormat format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
@@ -435,11 +435,11 @@ namespace Quaratia_Global_Scripts
 
             if (isActive)
             {
-                a.kFQ9(new FrKM.ErKs(Uqam().oFkW()), path);
+                a.kFQ9(new FrKM.ErKs(Uqam().TabGroupBackgroundColor), path);
             }
             else
             {
-                a.kFQ9(new FrKM.ErKs(Uqam().WFkH()), path);
+                a.kFQ9(new FrKM.ErKs(Uqam().PopupBackgroundColor), path);
             }
 
             // Nudges the text 3 right and 1 up after the bounds were worked out.
@@ -452,11 +452,11 @@ namespace Quaratia_Global_Scripts
             XrKJ.WrKo color;
             if (isHighlighted)
             {
-                color = Uqam().SFkX();
+                color = Uqam().FloatingButtonMouseoverColor;
             }
             else
             {
-                color = Uqam().vFky();
+                color = Uqam().FloatingToolboxBackgroundColor;
             }
 
             Rendering.Stroke lineStyle = new Rendering.Stroke(color.mnQn(), 1d);

@@ -35,7 +35,7 @@ namespace TBK
         
         private readonly List<r8j> rows;
 
-        public Rendering.Stroke bO5p() => new Rendering.Stroke(hOX.TOf.Uqam().bFUE(), 1d);
+        public Rendering.Stroke bO5p() => new Rendering.Stroke(hOX.TOf.Uqam().IconStrokeColor, 1d);
 
         /// <summary>
         /// Determines if the widget is a dynamic panel.
@@ -139,7 +139,7 @@ namespace TBK
             bounds = new DrxM.prxs(4d, 1d, textSize.Width + 4d, textSize.Height);
             zoneColor = zone.Color;
             // Text colour blends the zone colour with the bFUE theme colour at 0.5.
-            textColor = zoneColor.unQJ(hOX.TOf.Uqam().bFUE(), 0.5);
+            textColor = zoneColor.unQJ(hOX.TOf.Uqam().IconStrokeColor, 0.5);
             
             graphics.FFQe(text, cOy1, textColor.mnQn(), bounds);
         }
@@ -232,7 +232,7 @@ namespace TBK
             }
             else if (OO5b())
             {
-                color = hOX.TOf.Uqam().NFU6();
+                color = hOX.TOf.Uqam().DataGridSelectedRowColor;
             }
             else
             {

@@ -52,7 +52,7 @@ namespace WAA
             // Inset 16 px on each side, and 58 px tall inside the 80 px row; e.g. a 300 px wide
             // row gives a 268 px frame.
             prxs frame = new prxs(16, 10, Width - 32, 58);
-            graphics.FFQD(hOX.TOf.Uqam().cFkx().mnQn(), frame);
+            graphics.FFQD(hOX.TOf.Uqam().ToolbarBorderColor.mnQn(), frame);
 
             prxs title = new prxs(frame.Location + new srxh(0, 10), frame.Width, 20);
             graphics.FFQe(DfF.nf1.i2JE(fraD.xraI.qESJ(79848)), B7o.O78.cq50().EqHg(), hOX.TOf.Uqam().MediumTextColor.mnQn(), title, TextFormatting.TextFormat.Centered());

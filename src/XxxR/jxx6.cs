@@ -242,6 +242,24 @@ namespace XxxR
             }
         }
 
+        /// <summary>
+        /// A new, not default style of exactly the given type with the name. Build C holds two style
+        /// types; any other type throws (build B's twin: Vrr4.GroupElement.FromJsonName, whose
+        /// message is a hidden string with no C id known).
+        /// </summary>
+        public static T hmW7<T>(object name) where T : jxx6
+        {
+            jxx6 result;
+            System.Type specific = typeof(T);
+            if (specific == typeof(HxxX.lxxp))
+                result = new HxxX.lxxp(null, (string)name, false);
+            else if (specific == typeof(Rxx1.cxx5))
+                result = new Rxx1.cxx5(null, (string)name, false);
+            else
+                throw new NotSupportedException(specific.FullName);
+            return (T)result;
+        }
+
         /// <summary>Reading returns null for an absent name. Assigning null removes the entry.</summary>
         public PropertyValue this[PName a]
         {

@@ -340,7 +340,7 @@ namespace hOX
 				// BottomLeft; it spans the width minus the 12-unit arrow area.
 				Position mainCorners = ((corners & Position.BottomLeft) == Position.BottomLeft) ? (Position.TopLeft | Position.BottomLeft) : default(Position);
 				rrKI2.RoundedRectangle((zrxP.Erx4)(bounds - new xrnm.wrnp(12.0, 0.0)), cornerRadius, mainCorners);
-				((lrbk.FrbA)canvas).kFQ9(Uqam().iFUm().mnQn(), rrKI2);
+				((lrbk.FrbA)canvas).kFQ9(Uqam().PreviewToolbarBackgroundColor.mnQn(), rrKI2);
 			}
 			else if (arrowSelected & arrowEnabled)
 			{
@@ -349,7 +349,7 @@ namespace hOX
 				// The arrow part is the rightmost 12 units, e.g. width 80 gives an offset of 68.
 				double num = bounds.Width - 12.0;
 				rrKI3.RoundedRectangle((zrxP.Erx4)new DrxM.prxs(bounds.X + num, bounds.Y, bounds.Size - new xrnm.wrnp(num, 0.0)), cornerRadius, arrowCorners);
-				((lrbk.FrbA)canvas).kFQ9(Uqam().iFUm().mnQn(), rrKI3);
+				((lrbk.FrbA)canvas).kFQ9(Uqam().PreviewToolbarBackgroundColor.mnQn(), rrKI3);
 			}
 			if (!drawBorder)
 			{
@@ -375,7 +375,7 @@ namespace hOX
 				}
 				else if (isEnabled & isSelected)
 				{
-					((lrbk.FrbA)canvas).kFQ9(Uqam().iFUm().mnQn(), rrKI);
+					((lrbk.FrbA)canvas).kFQ9(Uqam().PreviewToolbarBackgroundColor.mnQn(), rrKI);
 				}
 			}
 			if (drawBorder)
@@ -386,7 +386,7 @@ namespace hOX
 
 		private static Rendering.Stroke xqM1(bool isSelected, bool isEnabled)
 		{
-			XrKJ.WrKo wrKo = (isSelected & isEnabled) ? Uqam().AFUd() : Uqam().MFUr();
+			XrKJ.WrKo wrKo = (isSelected & isEnabled) ? Uqam().PreviewToolbarTextColor : Uqam().PreviewToolbarBorderColor;
 			if (!isEnabled)
 			{
 				// Disabled colours are faded to 20% alpha.

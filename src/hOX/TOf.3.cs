@@ -15,7 +15,7 @@ namespace hOX
 			{
 				DrxM.prxs border = new DrxM.prxs(new irxv.srxh(r.Left, r.Bottom - 3), new xrnm.wrnp(r.Width, 4));
 				borderPen.Triangle(border, 180, TurnDirection.None);
-				(renderTarget as lrbk.FrbA).kFQ9(!brushFill ? new FrKM.ErKs(Uqam().MediumUiColor) : (!borderHighlight ? new FrKM.ErKs(Uqam().cFUg()) : new FrKM.ErKs(Uqam().PrimaryUiAccentColor)), borderPen);
+				(renderTarget as lrbk.FrbA).kFQ9(!brushFill ? new FrKM.ErKs(Uqam().MediumUiColor) : (!borderHighlight ? new FrKM.ErKs(Uqam().DataGridCellTextColor) : new FrKM.ErKs(Uqam().PrimaryUiAccentColor)), borderPen);
 				return;
 			}
 			// Two segments meet at the bottom edge point, with ends at Left and Right 3 units
@@ -23,7 +23,7 @@ namespace hOX
 			irxv.srxh topLeft = new irxv.srxh(r.wc7U(), r.Bottom);
 			irxv.srxh topRight = new irxv.srxh(r.Left, topLeft.Y - 3);
 			irxv.srxh topleft2 = new irxv.srxh(r.Right, topLeft.Y - 3);
-			Rendering.Stroke clr = (!brushFill) ? Uqam().fqkp().cnQc(1.5) : (!borderHighlight) ? Uqam().cFUg().cnQc(1.5) : Uqam().EFUl().cnQc(1.5);
+			Rendering.Stroke clr = (!brushFill) ? Uqam().fqkp().cnQc(1.5) : (!borderHighlight) ? Uqam().DataGridCellTextColor.cnQc(1.5) : Uqam().TextBoxActiveBorderColor.cnQc(1.5);
 			borderPen.LineTo(topRight, topLeft);
 			borderPen.LineTo(topLeft, topleft2);
 			if (brushBorder)

@@ -103,7 +103,7 @@ namespace hOX {
                         // any part of the handle inside the circle, and the ring is stroked last
                         // over both.
                         renderer.yF5q(color, handle);
-                        renderer.kFQ9(Uqam().eFks().mnQn(), circle);
+                        renderer.kFQ9(Uqam().SecondaryBackgroundColor.mnQn(), circle);
                         renderer.yF5q(color, circle);
                         return;
                     }
@@ -316,7 +316,7 @@ namespace hOX {
                         // OK, OKAlt and TourNextButton each choose from their own colour set.
                         // Within each set, disabled beats hover, and the final fallback set
                         // belongs to TourNextButton.
-                        var color = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OK) ? ((drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt) ? (l50.i5Q.Gqit(state) ? Uqam().MFk8() : ((!l50.i5Q.VqiC(state)) ? Uqam().eqkE() : Uqam().Hqk1())) : (l50.i5Q.Gqit(state) ? Uqam().BqkY() : ((!l50.i5Q.VqiC(state)) ? Uqam().pqk7() : Uqam().Hqkc()))) : (l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
+                        var color = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OK) ? ((drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt) ? (l50.i5Q.Gqit(state) ? Uqam().MediumPlusUiColor : ((!l50.i5Q.VqiC(state)) ? Uqam().eqkE() : Uqam().Hqk1())) : (l50.i5Q.Gqit(state) ? Uqam().BqkY() : ((!l50.i5Q.VqiC(state)) ? Uqam().pqk7() : Uqam().Hqkc()))) : (l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
                         var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
                         // The fill is painted before the stroke, so the outline stays visible over
@@ -474,7 +474,7 @@ namespace hOX {
                         var strokePaint = new Rendering.Stroke((l50.i5Q.Gqit(state) ? Uqam().lqkA() : Uqam().gqk4()), 1.0);
                         // The background is filled only on hover of an enabled control. Disabled
                         // and idle states use the primary background.
-                        var fillPaint = new FrKM.ErKs(((l50.i5Q.Gqit(state) || !l50.i5Q.VqiC(state)) ? Uqam().PrimaryBackgroundColor : Uqam().eFks()));
+                        var fillPaint = new FrKM.ErKs(((l50.i5Q.Gqit(state) || !l50.i5Q.VqiC(state)) ? Uqam().PrimaryBackgroundColor : Uqam().SecondaryBackgroundColor));
                         renderer.kFQ9(fillPaint, boxModel);
                         renderer.yF5q(strokePaint, boxModel);
                         var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
@@ -681,14 +681,14 @@ namespace hOX {
                         renderer.FFQD(backgroundPaint, rect);
                         var drawBlueMouseOver = drawSelectedCallout | drawMouseOver;
                         if (drawBlueMouseOver) {
-                            renderer.FFQD(Uqam().TFUi().mnQn(), rect);
+                            renderer.FFQD(Uqam().DataGridEditCellColor.mnQn(), rect);
                         }
 
                         // The header strip is mqDo high across the full width. Disabled beats
                         // hover in its colour.
                         var border = new DrxM.prxs(rect.Location, new xrnm.wrnp(rect.Width, mqDo));
-                        renderer.FFQD((!enabled) ? Uqam().MFk8().mnQn() : (!drawBlueMouseOver ? Uqam().UFUs().mnQn() : Uqam().DataGridHeaderMouseOverColor.mnQn()), border);
-                        var color = Uqam().XFUU().cnQc(1.0);
+                        renderer.FFQD((!enabled) ? Uqam().MediumPlusUiColor.mnQn() : (!drawBlueMouseOver ? Uqam().PanelBorderColor.mnQn() : Uqam().DataGridHeaderMouseOverColor.mnQn()), border);
+                        var color = Uqam().DataGridHeaderBorderColor.cnQc(1.0);
                         renderer.dF52(color, border.qc7s(), border.yc79());
                         // zqaQ chooses between the light and dark variants of the add image.
                         var image = !zqaQ() ? t7O.c77.datagrid_add_light : t7O.c77.datagrid_add_dark;
@@ -702,14 +702,14 @@ namespace hOX {
                         PrKP.xrK4 backgroundPaint = Uqam().PrimaryBackgroundColor.mnQn();
                         renderer.FFQD(backgroundPaint, rect);
                         if (drawSelectedCallout | drawMouseOver) {
-                            renderer.FFQD(Uqam().TFUi().mnQn(), rect);
+                            renderer.FFQD(Uqam().DataGridEditCellColor.mnQn(), rect);
                         }
 
                         var image = !zqaQ() ? t7O.c77.datagrid_add_light : t7O.c77.datagrid_add_dark;
                         // The add image sits 7 px right of the rect's left-centre point and is
                         // vertically centred there.
                         renderer.YFQM(image, new DrxM.prxs(rect.vFWO().ocrV(7.0, -image.Height / 2), image.Size));
-                        var color = Uqam().XFUU().cnQc(1.0);
+                        var color = Uqam().DataGridHeaderBorderColor.cnQc(1.0);
                         // Only the left and bottom edges are drawn; the column variant draws the
                         // top and right instead.
                         renderer.dF52(color, rect.OFWM(), rect.lFWF());

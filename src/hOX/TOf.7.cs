@@ -48,7 +48,7 @@ namespace hOX
                 // marks the arrow part.
                 ShapeGeometry.ShapePath pressedPath = item.Nq9i() ? fullPath : buttonPath;
                 canvas.yF5q(Uqam().PrimaryBorderColor.cnQc(1d), pressedPath);
-                canvas.kFQ9(Uqam().cFkx().mnQn(), pressedPath);
+                canvas.kFQ9(Uqam().ToolbarBorderColor.mnQn(), pressedPath);
             }
             else if (item.Xq9E())
             {
@@ -56,7 +56,7 @@ namespace hOX
                 // full rect instead.
                 ShapeGeometry.ShapePath hotPath = item.Nq9i() ? fullPath : textPath;
                 canvas.yF5q(Uqam().SoftContrastUiColor.cnQc(1d), hotPath);
-                canvas.kFQ9(Uqam().cFkx().mnQn(), hotPath);
+                canvas.kFQ9(Uqam().ToolbarBorderColor.mnQn(), hotPath);
             }
             else if (isHoveredOnly)
             {
@@ -110,28 +110,28 @@ namespace hOX
                     // kqst takes priority over hover when choosing the fill.
                     if (control.kqst())
                     {
-                        fillColor = Uqam().FFkG();
+                        fillColor = Uqam().ButtonMouseoverBackgroundColor;
                     }
                     else if (isHovered)
                     {
-                        fillColor = Uqam().NFUT();
+                        fillColor = Uqam().SelectListHoverColor;
                     }
                     else
                     {
-                        fillColor = Uqam().cFUP();
+                        fillColor = Uqam().SelectListBackColor;
                     }
                     canvas.FFQD(fillColor.mnQn(), rect);
 
                     // A non-active AnnEditor draws a border only while hovered.
                     if (isHovered)
                     {
-                        canvas.yF5q(Uqam().fFU9().cnQc(1d), borderPath);
+                        canvas.yF5q(Uqam().TextBoxBorderColor.cnQc(1d), borderPath);
                     }
                     return;
                 }
 
-                canvas.FFQD(Uqam().BFUn().mnQn(), rect);
-                canvas.yF5q(Uqam().EFUl().cnQc(1d), borderPath);
+                canvas.FFQD(Uqam().SelectListSelectedColor.mnQn(), rect);
+                canvas.yF5q(Uqam().TextBoxActiveBorderColor.cnQc(1d), borderPath);
                 return;
             }
 
@@ -142,7 +142,7 @@ namespace hOX
             }
             else
             {
-                backgroundColor = isEnabled ? Uqam().FFkG() : Uqam().mFkq();
+                backgroundColor = isEnabled ? Uqam().ButtonMouseoverBackgroundColor : Uqam().ButtonPressedBackgroundColor;
             }
             canvas.FFQD(backgroundColor.mnQn(), rect);
 
@@ -152,19 +152,19 @@ namespace hOX
             // those states.
             if (isActive)
             {
-                borderColor = Uqam().EFUl();
+                borderColor = Uqam().TextBoxActiveBorderColor;
             }
             else if (isHovered)
             {
-                borderColor = Uqam().fFU9();
+                borderColor = Uqam().TextBoxBorderColor;
             }
             else if (isEnabled)
             {
-                borderColor = Uqam().FFkG();
+                borderColor = Uqam().ButtonMouseoverBackgroundColor;
             }
             else
             {
-                borderColor = Uqam().mFkq();
+                borderColor = Uqam().ButtonPressedBackgroundColor;
             }
             canvas.yF5q(borderColor.cnQc(1d), borderPath);
         }
@@ -199,15 +199,15 @@ namespace hOX
             XrKJ.WrKo borderColor;
             if (isActive)
             {
-                borderColor = Uqam().EFUl();
+                borderColor = Uqam().TextBoxActiveBorderColor;
             }
             else if (isHovered)
             {
-                borderColor = isMainToolbar ? Uqam().AFUd() : Uqam().fFU9();
+                borderColor = isMainToolbar ? Uqam().PreviewToolbarTextColor : Uqam().TextBoxBorderColor;
             }
             else
             {
-                borderColor = isMainToolbar ? Uqam().MFUr() : Uqam().FFkG();
+                borderColor = isMainToolbar ? Uqam().PreviewToolbarBorderColor : Uqam().ButtonMouseoverBackgroundColor;
             }
             Rendering.Stroke borderPen = borderColor.cnQc(1d);
 
@@ -223,7 +223,7 @@ namespace hOX
                 }
                 else if (!isMainToolbar)
                 {
-                    XrKJ.WrKo fillColor = isEnabled ? Uqam().FFkG() : Uqam().mFkq();
+                    XrKJ.WrKo fillColor = isEnabled ? Uqam().ButtonMouseoverBackgroundColor : Uqam().ButtonPressedBackgroundColor;
                     canvas.FFQD(fillColor.mnQn(), rect);
                 }
 
@@ -278,7 +278,7 @@ namespace hOX
             PrKP.xrK4 fillBrush;
             if (!isEnabled)
             {
-                fillBrush = Uqam().nqds(Uqam().sFUB()).mnQn();
+                fillBrush = Uqam().nqds(Uqam().IxTreeNodeSelectedColor).mnQn();
             }
             else
             {
@@ -287,7 +287,7 @@ namespace hOX
                 fillBrush = control.mqsa();
                 if (fillBrush == null)
                 {
-                    fillBrush = new FrKM.ErKs(Uqam().sFUB());
+                    fillBrush = new FrKM.ErKs(Uqam().IxTreeNodeSelectedColor);
                 }
             }
 
@@ -347,14 +347,14 @@ namespace hOX
             PrKP.xrK4 fillBrush;
             if (!isEnabled)
             {
-                fillBrush = Uqam().MFk8().mnQn();
+                fillBrush = Uqam().MediumPlusUiColor.mnQn();
             }
             else
             {
                 fillBrush = control.mqsa();
                 if (fillBrush == null)
                 {
-                    fillBrush = new FrKM.ErKs(Uqam().UFUs());
+                    fillBrush = new FrKM.ErKs(Uqam().PanelBorderColor);
                 }
             }
 
@@ -367,7 +367,7 @@ namespace hOX
             }
 
             // Bottom line
-            canvas.dF52(Uqam().XFUU().cnQc(1d), control.NqsW().GFWh().ocrV(0d, -1d), control.NqsW().YFWe().ocrV(0d, -1d));
+            canvas.dF52(Uqam().DataGridHeaderBorderColor.cnQc(1d), control.NqsW().GFWh().ocrV(0d, -1d), control.NqsW().YFWe().ocrV(0d, -1d));
 
             if (!string.IsNullOrEmpty(control.Text))
             {
@@ -377,7 +377,7 @@ namespace hOX
                 format.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
 
                 DrxM.prxs textRect = rect - f;
-                canvas.FFQe(control.Text, (orKY.DrKi)c, Uqam().GFUZ().mnQn(), textRect, format);
+                canvas.FFQe(control.Text, (orKY.DrKi)c, Uqam().DataGridTextColor.mnQn(), textRect, format);
             }
         }
 
@@ -399,12 +399,12 @@ namespace hOX
                 fillBrush = control.mqsa();
                 if (fillBrush == null)
                 {
-                    fillBrush = Uqam().VFUb().mnQn();
+                    fillBrush = Uqam().PanelHeaderColor.mnQn();
                 }
             }
             else
             {
-                fillBrush = Uqam().MFk8().mnQn();
+                fillBrush = Uqam().MediumPlusUiColor.mnQn();
             }
 
             bool shouldFill = !control.Oqs0() || control.hqxj() && isHovered;

@@ -82,7 +82,7 @@ namespace hOX {
       petal.Triangle((zrxP.Erx4)lrVk.hrVA.Center(new xrnm.wrnp(4d, 6d), b), c ? 90 : 0, Quaratia.Platform.Drawing.TurnDirection.Clockwise);
       // A disabled state never highlights, even while hovered or pressed.
       bool highlighted = !l50.i5Q.Gqit(d) && (l50.i5Q.Bq3r(d) || l50.i5Q.VqiC(d) || l50.i5Q.Mq3j(d));
-      ((lrbk.FrbA)a).kFQ9((highlighted ? Uqam().EFUl() : Uqam().Jq6f()).mnQn(), petal);
+      ((lrbk.FrbA)a).kFQ9((highlighted ? Uqam().TextBoxActiveBorderColor : Uqam().Jq6f()).mnQn(), petal);
     }
 
     /// <summary>
@@ -100,7 +100,7 @@ namespace hOX {
       // The mark, a square inset by three inside the bqDh box, is filled only when checked; a
       // disabled control takes the disabled fill.
       if (l50.i5Q.Fqi8(state)) {
-        PrKP.xrK4 brush = l50.i5Q.Gqit(state) ? new FrKM.ErKs(Uqam().MFk8()) : Uqam().Lqkb().mnQn();
+        PrKP.xrK4 brush = l50.i5Q.Gqit(state) ? new FrKM.ErKs(Uqam().MediumPlusUiColor) : Uqam().Lqkb().mnQn();
         canvas.YFQo(brush, new DrxM.prxs(control.NqsW().Location + 3d, bqDh - new xrnm.wrnp(6d, 6d)));
       }
       canvas.MF5f(saved);
@@ -152,7 +152,7 @@ namespace hOX {
     /// colour.
     /// </summary>
     public void Iqa1(lrbk.FrbA a, string b, bool c, bool d, DrxM.prxs e) {
-      XrKJ.WrKo textColor = c | d ? Uqam().SFkX() : Uqam().vFky();
+      XrKJ.WrKo textColor = c | d ? Uqam().FloatingButtonMouseoverColor : Uqam().FloatingToolboxBackgroundColor;
       var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
       format.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
       format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
@@ -160,13 +160,13 @@ namespace hOX {
       var path = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
       path.Snas(new NrVy.prKz(0d));
       path.RoundedTopRectangle((zrxP.Erx4)(e - new xrnm.wrnp(1d, 1d)), 0d, 0d);
-      a.kFQ9(new FrKM.ErKs(c ? Uqam().oFkW() : Uqam().WFkH()), path);
+      a.kFQ9(new FrKM.ErKs(c ? Uqam().TabGroupBackgroundColor : Uqam().PopupBackgroundColor), path);
       a.FFQe(b, vqDi(), new FrKM.ErKs(textColor), textBounds + new irxv.srxh(3d, -1d), format);
     }
 
     /// <summary>Draws a tab's close cross, its two diagonals inset by 4 on every side of c.</summary>
     public void fqau(lrbk.FrbA a, bool b, DrxM.prxs c) {
-      var pen = new Rendering.Stroke((b ? Uqam().SFkX() : Uqam().vFky()).mnQn(), 1d);
+      var pen = new Rendering.Stroke((b ? Uqam().FloatingButtonMouseoverColor : Uqam().FloatingToolboxBackgroundColor).mnQn(), 1d);
       a.dF52(pen, c.X + 4d, c.Y + 4d, c.Right - 4d, c.Bottom - 4d);
       a.dF52(pen, c.Right - 4d, c.Y + 4d, c.X + 4d, c.Bottom - 4d);
       pen.Dispose();
@@ -201,7 +201,7 @@ namespace hOX {
       var control = (g7i.Q7X)b;
       DrxM.prxs bounds = control.NqsW() + new DrxM.prxs(1d, 1d, -1d, -1d);
       var size = new xrnm.wrnp(9d, 7d);
-      XrKJ.WrKo color = control.FqsQ() == Quaratia.Platform.ControlContext.WelcomeScreen ? Uqam().WelcomeScreenBackgroundColor : Uqam().eFks();
+      XrKJ.WrKo color = control.FqsQ() == Quaratia.Platform.ControlContext.WelcomeScreen ? Uqam().WelcomeScreenBackgroundColor : Uqam().SecondaryBackgroundColor;
       var mark = new DrxM.prxs(bounds.X + (bounds.Width - size.Width) / 2d, bounds.Y + (bounds.Height - size.Height) / 2d, size);
       var path = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
       path.Snas(new NrVy.prKz(0d));

@@ -12,13 +12,13 @@ namespace jn0 {
 			// keeps the fill inside its corners.
 			ShapeGeometry.ShapePath outline =ShapeGeometry.ShapePath.Rectangle(bounds,5,new NrVy.prKz(1),Quaratia.Platform.BoxModel.BorderBox,Quaratia.Platform.Position.All);
 			graphics.gFQB(outline,Quaratia.Platform.Drawing.CombineMode.Intersect);
-			XrKJ.WrKo themeColor =hOX.TOf.Uqam().BFU0();
+			XrKJ.WrKo themeColor =hOX.TOf.Uqam().AnnotationHeaderColor;
 			// A 13-unit strip is filled along the left edge, and a divider line is drawn at x = 13
 			// over the full height.
 			graphics.FFQD(themeColor.mnQn(),new DrxM.prxs(bounds.Location,new xrnm.wrnp(13,bounds.Height)));
-			themeColor =hOX.TOf.Uqam().DFUJ();
+			themeColor =hOX.TOf.Uqam().SelectListBorderColor;
 			graphics.dF52(themeColor.cnQc(1),13,0,13,bounds.Height);
-			themeColor =hOX.TOf.Uqam().DFUJ();
+			themeColor =hOX.TOf.Uqam().SelectListBorderColor;
 			graphics.yF5q(themeColor.cnQc(1),outline);
 			base.OnPaint(e);
 		}

@@ -28,6 +28,44 @@ namespace kxTi
             get { return insertLink; }
         }
 
+        /// <summary>The style setting itself, for the panels that edit it in place.</summary>
+        public dxd7.PropertyValue fWDG(Quaratia.Constants.PName name)
+        {
+            return Style[name];
+        }
+
+        /// <summary>The id of the base style; empty when the selection mixes base styles.</summary>
+        public System.Guid cWD2()
+        {
+            yxda.Cxdq<System.Guid> baseStyle = Style.qmBp();
+            return baseStyle.Indeterminate ? System.Guid.Empty : baseStyle.Value;
+        }
+
+        /// <summary>A null style is ignored.</summary>
+        public HxxX.lxxp BaseStyle
+        {
+            set
+            {
+                if (value != null)
+                {
+                    Style.BaseStyle = value;
+                }
+            }
+        }
+
+        /// <summary>Sets the font family, keeping the rendered weight, style and stretch.</summary>
+        public void TWDE(string family)
+        {
+            xxAk.dxAN typeface = Style.TypefaceForRender;
+            typeface.Family = family;
+            ApplyTypeface(typeface);
+        }
+
+        public void MWDI(xxAk.dxAN typeface)
+        {
+            ApplyTypeface(typeface);
+        }
+
         /// <summary>
         /// The typeface goes in as its closest real face, with the separate bold and italic
         /// settings cleared, in one batch of changes.
@@ -105,6 +143,40 @@ namespace kxTi
                     ((yxda.Cxdq<Quaratia.Platform.AxStringAlignment>)Style[Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT]).jm3n(value);
                 }
             }
+        }
+
+        /// <summary>None is ignored.</summary>
+        public Quaratia.Platform.AxStringAlignment VerticalAlignment
+        {
+            set
+            {
+                if (value != Quaratia.Platform.AxStringAlignment.None)
+                {
+                    ((yxda.Cxdq<Quaratia.Platform.AxStringAlignment>)Style[Quaratia.Constants.PName.VERTICAL_ALIGNMENT]).jm3n(value);
+                }
+            }
+        }
+
+        /// <summary>Only an alignment within the near-to-far range on both axes is taken.</summary>
+        public kxTj.XxTC ImageAlignment
+        {
+            set
+            {
+                if (value.IsPositional())
+                {
+                    ((yxda.Cxdq<kxTj.XxTC>)Style[Quaratia.Constants.PName.IMAGE_ALIGNMENT]).jm3n(value);
+                }
+            }
+        }
+
+        public Quaratia.Platform.Baseline TextBaseline
+        {
+            set { ((yxda.Cxdq<Quaratia.Platform.Baseline>)Style[Quaratia.Constants.PName.TEXT_BASELINE]).jm3n(value); }
+        }
+
+        public Quaratia.Platform.LetterCasing LetterCase
+        {
+            set { ((yxda.Cxdq<Quaratia.Platform.LetterCasing>)Style[Quaratia.Constants.PName.LETTER_CASE]).jm3n(value); }
         }
     }
 }

@@ -69,7 +69,7 @@ namespace lBE
         protected static XrKJ.WrKo GetBackgroundColorFromButtonState( ButtonRenderState state )
         {
             if ( i5Q.Disabled( state ) ) return hOX.TOf.eqMu( hOX.TOf.Uqam().ToolbarBackgroundColor );
-            if ( i5Q.MouseOver( state ) ) return hOX.TOf.Uqam().iFUm();
+            if ( i5Q.MouseOver( state ) ) return hOX.TOf.Uqam().PreviewToolbarBackgroundColor;
             return hOX.TOf.Uqam().ToolbarBackgroundColor;
         }
     }

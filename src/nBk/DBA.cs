@@ -16,7 +16,7 @@ namespace nBk
             lrbk.FrbA graphics = args.OqSN();
             Brbv.Jrbh state = graphics.Save();
             graphics.gFQB(new DrxM.prxs(0d, 0d, Width, Height), Quaratia.Platform.Drawing.CombineMode.Union);
-            graphics.FFQD(new FrKM.ErKs(hOX.TOf.Uqam().KFUw()), this.CYQ8());
+            graphics.FFQD(new FrKM.ErKs(hOX.TOf.Uqam().IconFillColor), this.CYQ8());
             if (Editor != null && (Editor.dG8D() != null || Editor.rG8v() != null))
             {
                 DrxM.prxs pageBounds = Editor.jOjj;
@@ -67,7 +67,7 @@ namespace nBk
         {
             if (end > start)
             {
-                graphics.FFQD(hOX.TOf.Uqam().hFUI().mnQn(), new DrxM.prxs(0d, start, this.CYQ8().Width, end - start));
+                graphics.FFQD(hOX.TOf.Uqam().ScrollbarThumbColor.mnQn(), new DrxM.prxs(0d, start, this.CYQ8().Width, end - start));
             }
         }
         
@@ -132,17 +132,17 @@ namespace nBk
             // edge.
             if (!this.VO5X() || this.fOyu.jc7M())
             {
-                return hOX.TOf.Uqam().bFUE();
+                return hOX.TOf.Uqam().IconStrokeColor;
             }
             if (position < this.fOyu.Top)
             {
-                return hOX.TOf.Uqam().bFUE();
+                return hOX.TOf.Uqam().IconStrokeColor;
             }
             if (position >= this.fOyu.Bottom)
             {
-                return hOX.TOf.Uqam().bFUE();
+                return hOX.TOf.Uqam().IconStrokeColor;
             }
-            return hOX.TOf.Uqam().rFU8();
+            return hOX.TOf.Uqam().ToolboxBackgroundColor;
         }
         
         public override void NF8m(irxv.srxh position)

@@ -327,7 +327,7 @@ public class OKq : Gwu
 				list6 = CrxQ.dcGb(preview.tceS, location);
 			}
 			preview.ycek = OutlineStroke;
-			preview.Icee().Fill = new Xrna(TOf.Uqam().eFks());
+			preview.Icee().Fill = new Xrna(TOf.Uqam().SecondaryBackgroundColor);
 			preview.IcEm(a, list, list3, list2, list4, jHD.G2Em(list5, (List<ErKC> loop) => jHD.F2en(loop)), jHD.G2Em(list6, (List<ErKC> loop) => jHD.F2en(loop)));
 		}
 		catch (Exception)

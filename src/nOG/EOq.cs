@@ -1,5 +1,4 @@
 using hOX;
-using mbE;
 using XrKJ;
 
 namespace nOG
@@ -16,10 +15,7 @@ namespace nOG
         /// </summary>
         public override WrKo PrimaryBackgroundColor => WrKo.WnfR();
 		public override WrKo PrimaryBorderColor => WrKo.NnTn();
-		protected override WrKo DFAu()
-		{
-			return WrKo.WnfR();
-		}
+		protected override WrKo FadeTargetColor => WrKo.WnfR();
 		public override WrKo HighlightColor => WrKo.QnTh();
 		public override WrKo GroupHighlightColor => WrKo.BnTK();
         /// <summary>
@@ -71,101 +67,101 @@ namespace nOG
         public override WrKo PreviewToolbarIconBackgroundColor => TRANSPARENT_COLOR;
         public override WrKo PopupBorderColor => ToolboxBorderColor;
         /// <summary>
-        /// Selected tabs are derived from eFks() through unQJ, so changing eFks() also changes the
+        /// Selected tabs are derived from SecondaryBackgroundColor through unQJ, so changing SecondaryBackgroundColor also changes the
         /// selected tab colour.
         /// </summary>
-        public override WrKo TabGroupSelectedTabColor => cFkx();
+        public override WrKo TabGroupSelectedTabColor => ToolbarBorderColor;
         public override WrKo FloatingEditorContainerMouseOverColor => WrKo.xnTq();
         public override WrKo SelectListInfoSectionBackColor => WrKo.QnQG(4294638330u);
 
-        public override WrKo GFkU() => WrKo.QnQG(4293848814u);
-        public override WrKo nFkA() => WrKo.QnQG(4294309365u);
-        public override WrKo MFk8() => WrKo.NnTn();
-        public override WrKo eFks() => WrKo.xnTq();
+        public override WrKo SecondaryBorderColor => WrKo.QnQG(4293848814u);
+        public override WrKo StrongBorderColor => WrKo.QnQG(4294309365u);
+        public override WrKo MediumPlusUiColor => WrKo.NnTn();
+        public override WrKo SecondaryBackgroundColor => WrKo.xnTq();
         /// <summary>
-        /// Computed on every read from eFks(), so the two stay tied together.
+        /// Computed on every read from SecondaryBackgroundColor, so the two stay tied together.
         /// </summary>
-        public override WrKo cFkx() => eFks().unQJ(WrKo.Black, 0.06);
-        public override WrKo MFkV() => PrimaryBorderColor;
-        public override WrKo MFUr() => WrKo.NnTn();
-        public override WrKo iFUm() => WrKo.xnTq();
-        public override WrKo AFUd() => WrKo.InTI();
-        public override WrKo oFkW() => WrKo.WnfR();
-        public override WrKo WFkH() => WrKo.xnTq();
-        public override WrKo SFkX() => WrKo.SnT3();
-        public override WrKo vFky() => WrKo.InTI();
-        public override WrKo NFkQ() => WrKo.NnTn();
-        public override WrKo aFk4() => TRANSPARENT_COLOR;
-        public override WrKo rFU8() => WrKo.WnfR();
+        public override WrKo ToolbarBorderColor => SecondaryBackgroundColor.unQJ(WrKo.Black, 0.06);
+        public override WrKo FloatingButtonBackgroundColor => PrimaryBorderColor;
+        public override WrKo PreviewToolbarBorderColor => WrKo.NnTn();
+        public override WrKo PreviewToolbarBackgroundColor => WrKo.xnTq();
+        public override WrKo PreviewToolbarTextColor => WrKo.InTI();
+        public override WrKo TabGroupBackgroundColor => WrKo.WnfR();
+        public override WrKo PopupBackgroundColor => WrKo.xnTq();
+        public override WrKo FloatingButtonMouseoverColor => WrKo.SnT3();
+        public override WrKo FloatingToolboxBackgroundColor => WrKo.InTI();
+        public override WrKo FloatingContainerBorderColor => WrKo.NnTn();
+        public override WrKo FloatingDraggingHeaderColor => TRANSPARENT_COLOR;
+        public override WrKo ToolboxBackgroundColor => WrKo.WnfR();
         /// <summary>
-        /// Built from Tq6r() with alpha 128, so it follows whatever the base returns there.
+        /// Built from SelectionColor with alpha 128, so it follows whatever the base returns there.
         /// </summary>
-        public override WrKo NFU6() => Tq6r().WithAlpha(128);
-        public override WrKo sFkt() => WrKo.WnfR();
+        public override WrKo DataGridSelectedRowColor => SelectionColor.WithAlpha(128);
+        public override WrKo ToolboxHeaderColor => WrKo.WnfR();
         /// <summary>
         /// These two read from the scheme returned by TOf.Uqam() rather than from this class, so
         /// they change when that scheme changes.
         /// </summary>
-        public override WrKo TFUY() => TOf.Uqam().MediumUiColor;
-        public override WrKo WFUv() => TOf.Uqam().SoftContrastUiColor;
-        public override WrKo kFUu() => WrKo.Edit;
-        public override WrKo sFUC() => MFk8();
-        public override WrKo FFkG() => WrKo.xnTq();
-        public override WrKo mFkq() => WrKo.xnTq();
-        public override WrKo EFUl() => PrimaryUiAccentColor;
-        public override WrKo fFU9() => WrKo.NnTn();
-        public override WrKo cFUg() => WrKo.BnTe();
-        public override WrKo QFUM() => PrimaryTextColor;
-        public override WrKo DFUz() => WrKo.QnQG(4294177779u);
-        public override WrKo uFAl() => WrKo.Black;
-        public override WrKo aFUq() => WrKo.fnfz();
+        public override WrKo SecondaryUiAccentColor => TOf.Uqam().MediumUiColor;
+        public override WrKo TertiaryUiAccentColor => TOf.Uqam().SoftContrastUiColor;
+        public override WrKo DataGridEditBorderColor => WrKo.Edit;
+        public override WrKo ScrollbarTrackColor => MediumPlusUiColor;
+        public override WrKo ButtonMouseoverBackgroundColor => WrKo.xnTq();
+        public override WrKo ButtonPressedBackgroundColor => WrKo.xnTq();
+        public override WrKo TextBoxActiveBorderColor => PrimaryUiAccentColor;
+        public override WrKo TextBoxBorderColor => WrKo.NnTn();
+        public override WrKo DataGridCellTextColor => WrKo.BnTe();
+        public override WrKo IxConditionTextColor => PrimaryTextColor;
+        public override WrKo DataGridHeaderBackColor => WrKo.QnQG(4294177779u);
+        public override WrKo DataGridHeaderForeColor => WrKo.Black;
+        public override WrKo DataGridLineColor => WrKo.fnfz();
         /// <summary>
-        /// Derived from DFUz() with a factor of 0.1; it follows DFUz() whenever that is changed.
+        /// Derived from DataGridHeaderBackColor with a factor of 0.1; it follows DataGridHeaderBackColor whenever that is changed.
         /// </summary>
-        public override WrKo jFAo() => DFUz().unQJ(WrKo.Black, 0.1);
-        public override WrKo kFA9() => WrKo.QnQG(4294177779u);
-        public override WrKo bFAD() => WrKo.QnQG(4294375158u);
-        public override WrKo aFUO() => WrKo.NnTn();
+        public override WrKo DataGridBorderColor => DataGridHeaderBackColor.unQJ(WrKo.Black, 0.1);
+        public override WrKo TabGroupTextColor => WrKo.QnQG(4294177779u);
+        public override WrKo ScrollbarColor => WrKo.QnQG(4294375158u);
+        public override WrKo AnnotationBorderColor => WrKo.NnTn();
         /// <summary>
         /// Several members below only forward to other members, so they move together with their
         /// sources.
         /// </summary>
-        public override WrKo BFU0() => eFks();
-        public override WrKo cFUP() => PrimaryBackgroundColor;
-        public override WrKo NFUT() => FFkG();
-        public override WrKo BFUn() => TextBoxActiveBackgroundColor;
-        public override WrKo DFUJ() => MediumUiColor;
-        public override WrKo sFUB() => WrKo.jnTx();
-        public override WrKo dFUX() => GroupHighlightColor;
-        public override WrKo nFUy() => WrKo.BnTe();
+        public override WrKo AnnotationHeaderColor => SecondaryBackgroundColor;
+        public override WrKo SelectListBackColor => PrimaryBackgroundColor;
+        public override WrKo SelectListHoverColor => ButtonMouseoverBackgroundColor;
+        public override WrKo SelectListSelectedColor => TextBoxActiveBackgroundColor;
+        public override WrKo SelectListBorderColor => MediumUiColor;
+        public override WrKo IxTreeNodeSelectedColor => WrKo.jnTx();
+        public override WrKo IxCaseTextColor => GroupHighlightColor;
+        public override WrKo SelectListTextColor => WrKo.BnTe();
         /// <summary>
         /// Alpha 100 of 255 makes these two UI colours partly transparent.
         /// </summary>
-        public override WrKo WFUf() => MediumUiColor.WithAlpha(100);
-        public override WrKo UFU4() => StrongContrastUiColor.WithAlpha(100);
-        public override WrKo aFU2() => SoftContrastUiColor;
-        public override WrKo gFUG() => WrKo.QnQG(4279014400u);
+        public override WrKo IxToolboxBorderColor => MediumUiColor.WithAlpha(100);
+        public override WrKo IxToolboxHeaderColor => StrongContrastUiColor.WithAlpha(100);
+        public override WrKo IxTreeNodeBackColor => SoftContrastUiColor;
+        public override WrKo IxEventTextColor => WrKo.QnQG(4279014400u);
         /// <summary>
         /// Alpha 175 of 255 keeps the border mostly opaque.
         /// </summary>
-        public override WrKo oFUp() => PrimaryBorderColor.WithAlpha(175);
-        public override WrKo hFUI() => bFAD();
-        public override WrKo KFUw() => WrKo.WnfR();
-        public override WrKo bFUE() => WrKo.InTI();
-        public override WrKo GFUZ() => PrimaryTextColor;
-        public override WrKo VFUb() => WrKo.xnT6();
-        public override WrKo UFUs() => WrKo.jnTx();
-        public override WrKo XFUU() => WrKo.InTI();
-        public override WrKo qFU7() => WrKo.Edit;
+        public override WrKo TabGroupBorderColor => PrimaryBorderColor.WithAlpha(175);
+        public override WrKo ScrollbarThumbColor => ScrollbarColor;
+        public override WrKo IconFillColor => WrKo.WnfR();
+        public override WrKo IconStrokeColor => WrKo.InTI();
+        public override WrKo DataGridTextColor => PrimaryTextColor;
+        public override WrKo PanelHeaderColor => WrKo.xnT6();
+        public override WrKo PanelBorderColor => WrKo.jnTx();
+        public override WrKo DataGridHeaderBorderColor => WrKo.InTI();
+        public override WrKo IxActionTextColor => WrKo.Edit;
         /// <summary>
         /// Passes this scheme's primary background to the scheme returned by TOf.Uqam() and returns
         /// its result.
         /// </summary>
-        public override WrKo TFUi() => TOf.Uqam().eqd6(PrimaryBackgroundColor);
+        public override WrKo DataGridEditCellColor => TOf.Uqam().eqd6(PrimaryBackgroundColor);
         /// <summary>
         /// Built with rnQO rather than QnQG, unlike the packed literals above.
         /// </summary>
-        public override WrKo EFUW() => WrKo.rnQO(859717182);
-        public override WrKo DFUH() => WrKo.rnQO(9868950);
+        public override WrKo IxTargetTextColor => WrKo.rnQO(859717182);
+        public override WrKo IxTreeLineColor => WrKo.rnQO(9868950);
     }
 }

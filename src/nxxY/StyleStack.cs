@@ -4,7 +4,6 @@ using Quaratia.Constants;
 using Quaratia.Platform.Controls;
 using cxTT;
 using dxd7;
-using exsH;
 using gzw;
 using Jr9;
 using Jxxn;
@@ -288,7 +287,7 @@ namespace nxxY
     private static IEnumerable<PName> GetAllPropNames()
     {
       if (typeof (TStyle) == typeof (cxx5))
-        return dxsd.cmTg;
+        return cxx5.Lm4D;
       return UxdK.Ym1E();
     }
 

@@ -39,7 +39,7 @@ namespace o0l
       // coloring stays plain when there is none.
       this.fOyu = prxs.Pc7C;
       FrbA a = p.OqSN();
-      a.FFQD(new ErKs(TOf.Uqam().KFUw()), this.CYQ8());
+      a.FFQD(new ErKs(TOf.Uqam().IconFillColor), this.CYQ8());
       if (this.Editor?.nG8B() != null)
       {
         prxs selection = this.Editor.jOjj;
@@ -99,7 +99,7 @@ namespace o0l
     private void ShadeRange(FrbA a, double b, double c)
     {
       if (c > b)
-        a.FFQD(TOf.Uqam().hFUI().mnQn(), new prxs(b, 0.0, c - b, this.CYQ8().Height));
+        a.FFQD(TOf.Uqam().ScrollbarThumbColor.mnQn(), new prxs(b, 0.0, c - b, this.CYQ8().Height));
     }
 
     private void DrawTicks(FrbA a)
@@ -150,8 +150,8 @@ namespace o0l
       // Ticks inside the selection get the highlight color only when the highlight range is
       // non-empty.
       if (this.VO5X() && !this.fOyu.jc7M() && a >= this.fOyu.Left && a < this.fOyu.Right)
-        return TOf.Uqam().rFU8();
-      return TOf.Uqam().bFUE();
+        return TOf.Uqam().ToolboxBackgroundColor;
+      return TOf.Uqam().IconStrokeColor;
     }
 
     public override void NF8m(srxh a)

@@ -154,7 +154,7 @@ namespace pkR
 
         protected virtual void iFwB(FrbA context, wHn<Ykd<vkY>> predicate)
         {
-            WrKo color = TOf.Uqam().dFUX();
+            WrKo color = TOf.Uqam().IxCaseTextColor;
             xrK4 brush = color.mnQn();
             prxs area;
             // A row that fails the predicate fills xYLk. A row that passes fills only the iFwT

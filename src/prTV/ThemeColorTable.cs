@@ -44,7 +44,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.GetDrawingColor(Theme().eFks());
+                return YrvR.GetDrawingColor(Theme().SecondaryBackgroundColor);
             }
         }
 
@@ -52,7 +52,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.GetDrawingColor(Theme().eFks());
+                return YrvR.GetDrawingColor(Theme().SecondaryBackgroundColor);
             }
         }
 
@@ -60,7 +60,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.GetDrawingColor(Theme().eFks());
+                return YrvR.GetDrawingColor(Theme().SecondaryBackgroundColor);
             }
         }
 
@@ -68,7 +68,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.GetDrawingColor(Theme().eFks());
+                return YrvR.GetDrawingColor(Theme().SecondaryBackgroundColor);
             }
         }
 

@@ -163,7 +163,7 @@ namespace qSS
 				}
 				else if (owner is XIe.CIr)
 				{
-					result.Color = hOX.TOf.Uqam().Tq6r();
+					result.Color = hOX.TOf.Uqam().SelectionColor;
 				}
 				return result;
 			}

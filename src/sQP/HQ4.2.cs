@@ -91,7 +91,7 @@ namespace sQP
                 else if (isPanel)
                     color = hOX.TOf.Uqam().MqAQ();
                 else if (isRepeater)
-                    color = hOX.TOf.Uqam().Tq6r();
+                    color = hOX.TOf.Uqam().SelectionColor;
                 else
                     color = hOX.TOf.Uqam().fqA5();
             }
@@ -104,7 +104,7 @@ namespace sQP
                 else if (isPanel)
                     color = hOX.TOf.Uqam().MqAQ();
                 else if (isRepeater)
-                    color = hOX.TOf.Uqam().Tq6r();
+                    color = hOX.TOf.Uqam().SelectionColor;
                 else
                     color = hOX.TOf.Uqam().FqAF();
             }

@@ -217,7 +217,7 @@ namespace sQP
                 frame = (paddedBounds);
             }
 
-            var stroke = new Rendering.Stroke(TOf.Uqam().Tq6r(), 1.0, AxDashStyle.Custom);
+            var stroke = new Rendering.Stroke(TOf.Uqam().SelectionColor, 1.0, AxDashStyle.Custom);
             // Dash pattern of 2 units drawn and 5 units skipped.
             stroke.hnHF(new double[] { 2.0, 5.0 });
             stroke.DashOffset = 0.5;

@@ -301,7 +301,7 @@ namespace tSp
                 }
                 frb.kFQ9(background.mnQn(), rrKI);
                 base.OnPaint(e);
-                XrKJ.WrKo border = hOX.TOf.Uqam().sFkt();
+                XrKJ.WrKo border = hOX.TOf.Uqam().ToolboxHeaderColor;
                 frb.rF5z(border.cnQc(hOX.TOf.Current.pqV1()), this.xYLk());
             }
         }

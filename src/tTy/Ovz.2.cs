@@ -52,7 +52,7 @@ namespace tTy
         {
             K57O area = getFrameOfOneDir(dir, frame);
             #region Draw Border and Shadow
-            a.kFQ9(new LinearGradient((Erx4)area, hOX.TOf.Uqam().EFUW(), hOX.TOf.Uqam().DFUH(), getDegree(dir)), ShapeGeometry.ShapePath.PlainRectangle(area, 0, Quaratia.Platform.BoxModel.BorderBox));
+            a.kFQ9(new LinearGradient((Erx4)area, hOX.TOf.Uqam().IxTargetTextColor, hOX.TOf.Uqam().IxTreeLineColor, getDegree(dir)), ShapeGeometry.ShapePath.PlainRectangle(area, 0, Quaratia.Platform.BoxModel.BorderBox));
             #endregion
         }
         /// <summary>

@@ -908,7 +908,7 @@ namespace uLn
 					{
 						return;
 					}
-					replaceParameters.PTYo(Wgh.zgc.Intersect(packageIds, masters));
+					replaceParameters.PTYo(Wgh.zgc.ITqD(Wgh.zgc.Intersect(packageIds, masters)));
 				}
 				using (new DalvoBex.LxHj.Dxj7())
 				{

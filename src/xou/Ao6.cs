@@ -479,12 +479,12 @@ namespace xou
 
         private static Color CaptionBackgroundColor()
         {
-            return Color.FromArgb(hOX.TOf.Uqam().DFUz().VnQg());
+            return Color.FromArgb(hOX.TOf.Uqam().DataGridHeaderBackColor.VnQg());
         }
 
         private static Color CloseHoverColor()
         {
-            return Color.FromArgb(hOX.TOf.Uqam().jFAo().VnQg());
+            return Color.FromArgb(hOX.TOf.Uqam().DataGridBorderColor.VnQg());
         }
 
         private static Color CloseCrossColor()
@@ -494,7 +494,7 @@ namespace xou
 
         private static Color CaptionTextColor()
         {
-            return Color.FromArgb(hOX.TOf.Uqam().uFAl().VnQg());
+            return Color.FromArgb(hOX.TOf.Uqam().DataGridHeaderForeColor.VnQg());
         }
 
         private static Color FrameBackgroundColor()

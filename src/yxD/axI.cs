@@ -139,7 +139,7 @@ namespace yxD
 			base.OnPaint(a);
 			FrbA value = a.OqSN();
 			prxs value2 = layoutPanel.CYQ8();
-			WrKo wrKo = TOf.Uqam().XFUU();
+			WrKo wrKo = TOf.Uqam().DataGridHeaderBorderColor;
 			Rendering.Stroke pen = wrKo.cnQc(1.0);
 			// Both lines end at the same point of the layout panel's bounds, so the right and
 			// bottom borders meet at one corner.

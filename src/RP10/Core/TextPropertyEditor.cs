@@ -56,7 +56,7 @@ namespace RP10.Core
             // Must come after property is assigned, because BuildLayout reads property.Label and
             // property.Text.
             BuildLayout();
-            property.RhXe(new PanelSize(270d, 52d));
+            property.FixedSize = new PanelSize(270d, 52d);
             property.Shown += new EventHandler(OnActivated);
         }
 

@@ -228,7 +228,7 @@ namespace MelsaVan.Modules.TextEditor
                     showCaret = false;
                     var caret = MIyH();
                     caret.X -= JIk1 * scale;
-                    color = hOX.TOf.Uqam().kFUu();
+                    color = hOX.TOf.Uqam().DataGridEditBorderColor;
                     ctxt.FFQD(color.mnQn(), caret);
                 }
 

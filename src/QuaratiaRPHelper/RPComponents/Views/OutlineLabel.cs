@@ -79,7 +79,7 @@ namespace QuaratiaRPHelper.RPComponents.Views
             // One 2-wide guide bar per depth level, 3 units apart, starting at x = 1.
             for (int level = 0; level < depth; level++)
             {
-                graphics.FFQD(hOX.TOf.Uqam().aFUO().mnQn(), new DrxM.prxs(level * 3 + 1, 0d, 2d, CYQ8().Height - 2d));
+                graphics.FFQD(hOX.TOf.Uqam().AnnotationBorderColor.mnQn(), new DrxM.prxs(level * 3 + 1, 0d, 2d, CYQ8().Height - 2d));
             }
             irxv.srxh offset;
             if (!(depth > 0d))
@@ -96,7 +96,7 @@ namespace QuaratiaRPHelper.RPComponents.Views
             PrKP.xrK4 fill;
             if (Active)
             {
-                fill = hOX.TOf.Uqam().aFUO().mnQn();
+                fill = hOX.TOf.Uqam().AnnotationBorderColor.mnQn();
             }
             else
             {
