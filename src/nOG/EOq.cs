@@ -157,7 +157,7 @@ namespace nOG
         /// Passes this scheme's primary background to the scheme returned by TOf.Uqam() and returns
         /// its result.
         /// </summary>
-        public override WrKo DataGridEditCellColor => TOf.Uqam().eqd6(PrimaryBackgroundColor);
+        public override WrKo DataGridEditCellColor => TOf.Uqam().GetAlternateThemeColor(PrimaryBackgroundColor);
         /// <summary>
         /// Built with rnQO rather than QnQG, unlike the packed literals above.
         /// </summary>
