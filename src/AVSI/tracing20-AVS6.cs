@@ -100,7 +100,7 @@ namespace SVST
 			// Reading a missing context key creates and seeds an entry, so even the Value getter
 			// can add entries.
 			if (!overrideMap.ContainsKey(AVSI.pVSV.MVSA()))
-				overrideMap[AVSI.pVSV.MVSA()] = this.Convert(this.vVSn());
+				overrideMap[AVSI.pVSV.MVSA()] = this.Convert(this.LVSf());
 			return overrideMap;
 		}
 		public IEnumerable<T> DVSB()
@@ -144,24 +144,24 @@ namespace SVST
 			// with null.
 			this.converter = convert;
 			this.Overridden  = true;
-			this.overrideIds.Push(info.aVSg);
+			this.overrideIds.Push(info.Index);
 			// Reusing an id replaces its map, discarding earlier per-key values for that id.
 			this.overrideMaps[this.dVSX()] = new Dictionary<string, T>();
 		}
 		public void sVSt(bVZ5 info)
 		{
 			// Pops only when this id is on top; otherwise just its map may be dropped.
-			if (info.aVSg == this.dVSX())
+			if (info.Index == this.dVSX())
 			{
 				this.overrideIds.Pop();
 				this.Overridden = this.overrideIds.Any();
 			}
-			if (info.JVSN)
-				this.overrideMaps.Remove(info.aVSg);
+			if (info.IsForced)
+				this.overrideMaps.Remove(info.Index);
 		}
 		public void EVSd(bVZ5 info)
 		{
-			this.overrideIds.Push(info.aVSg);
+			this.overrideIds.Push(info.Index);
 			this.Overridden = true;
 		}
 		public void dVSm(int overrideId, bool byId = false)
@@ -212,13 +212,13 @@ namespace SVST
 			{
 				this.EVSd(info);
 			}
-			else if (info.jVZz())
+			else if (info.HardReset())
 			{
-				this.dVSm(info.aVSg, false);
+				this.dVSm(info.Index, false);
 			}
 			else if (info.Reset && this.allowReset)
 			{
-				this.dVSm(info.aVSg, false);
+				this.dVSm(info.Index, false);
 			}
 		}
 	}

@@ -7,6 +7,11 @@ namespace BNr
 	{
 		private sealed partial class cq
 		{
+			internal mRL.NRt diagram;
+			internal bool setDiagram;
+			internal nNy cpa;
+			internal bool updateDiagram;
+
 			/// <summary>
 			/// Refreshes the diagram view; when setDiagram is set, the refresh runs inside an
 			/// editor transaction that is disposed even if the refresh throws.

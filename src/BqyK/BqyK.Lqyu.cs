@@ -34,7 +34,7 @@ namespace BqyK
         [System.Runtime.CompilerServices.SpecialName]
         private System.Drawing.SolidBrush GetBackgroundBrush()
         {
-            return oqVl.KqVK.RqV5(GetTheme().PrimaryBackgroundColor);
+            return new System.Drawing.SolidBrush(oqVl.KqVK.RqV5(GetTheme().PrimaryBackgroundColor));
         }
         
         [System.Runtime.CompilerServices.SpecialName]
@@ -46,43 +46,43 @@ namespace BqyK
         [System.Runtime.CompilerServices.SpecialName]
         private System.Drawing.SolidBrush GetToolStripBackgroundBrush()
         {
-            return oqVl.KqVK.RqV5(GetTheme().PrimaryBackgroundColor);
+            return new System.Drawing.SolidBrush(oqVl.KqVK.RqV5(GetTheme().PrimaryBackgroundColor));
         }
         
         [System.Runtime.CompilerServices.SpecialName]
         private System.Drawing.SolidBrush GetAccentBrush()
         {
-            return oqVl.KqVK.RqV5(GetTheme().PrimaryUiAccentColor);
+            return new System.Drawing.SolidBrush(oqVl.KqVK.RqV5(GetTheme().PrimaryUiAccentColor));
         }
         
         [System.Runtime.CompilerServices.SpecialName]
         private System.Drawing.SolidBrush GetTextBrush()
         {
-            return oqVl.KqVK.RqV5(GetTheme().PrimaryTextColor);
+            return new System.Drawing.SolidBrush(oqVl.KqVK.RqV5(GetTheme().PrimaryTextColor));
         }
         
         [System.Runtime.CompilerServices.SpecialName]
         private System.Drawing.SolidBrush GetMediumTextBrush()
         {
-            return oqVl.KqVK.RqV5(GetTheme().MediumTextColor);
+            return new System.Drawing.SolidBrush(oqVl.KqVK.RqV5(GetTheme().MediumTextColor));
         }
         
         [System.Runtime.CompilerServices.SpecialName]
         private System.Drawing.SolidBrush GetDisabledTextBrush()
         {
-            return oqVl.KqVK.RqV5(GetTheme().DisabledTextColor);
+            return new System.Drawing.SolidBrush(oqVl.KqVK.RqV5(GetTheme().DisabledTextColor));
         }
         
         [System.Runtime.CompilerServices.SpecialName]
         private System.Drawing.SolidBrush GetDisabledShortcutBrush()
         {
-            return oqVl.KqVK.RqV5(GetTheme().DisabledTextColor);
+            return new System.Drawing.SolidBrush(oqVl.KqVK.RqV5(GetTheme().DisabledTextColor));
         }
         
         [System.Runtime.CompilerServices.SpecialName]
         private System.Drawing.SolidBrush GetMarginBrush()
         {
-            return oqVl.KqVK.RqV5(GetTheme().RL4w());
+            return new System.Drawing.SolidBrush(oqVl.KqVK.RqV5(GetTheme().RL4w()));
         }
         
         private int ScaleValue(int value)

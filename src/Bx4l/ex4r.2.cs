@@ -357,19 +357,19 @@ namespace Bx4l
             // The style's name is a hidden string in build A (ULf1(552066)) whose build C id is not
             // known, so the style is made without one.
             HxxX.lxxp style = new HxxX.lxxp((gzw.qzn)null, (string)null, true);
-            style[Quaratia.Constants.PName.FONT_NAME].BoxedValue = sel.FontFamily;
-            style[Quaratia.Constants.PName.FONT_SIZE].BoxedValue = sel.FontSize.PixelsToPoints();
-            style[Quaratia.Constants.PName.FONT_WEIGHT].BoxedValue = sel.FontWeightValue;
-            style[Quaratia.Constants.PName.FONT_STYLE].BoxedValue = sel.PlatformFontStyle;
-            style[Quaratia.Constants.PName.FONT_STRETCH].BoxedValue = sel.FontStretchValue;
-            style[Quaratia.Constants.PName.UNDERLINE].BoxedValue = sel.HasUnderline;
-            style[Quaratia.Constants.PName.FORE_GROUND_FILL].BoxedValue = sel.Fill;
-            style[Quaratia.Constants.PName.CHARACTER_SPACING].BoxedValue = sel.CharacterSpacing.PixelsToPoints();
-            style[Quaratia.Constants.PName.STRIKETHROUGH].BoxedValue = sel.HasStrikethrough;
-            style[Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT].BoxedValue = sel.PlatformHorizontalAlignment;
-            style[Quaratia.Constants.PName.BULLETED_LIST].BoxedValue = sel.ListInfo;
-            style[Quaratia.Constants.PName.LINE_SPACING].BoxedValue = sel.LineSpacing.PixelsToPoints();
-            style[Quaratia.Constants.PName.TEXT_BASELINE].BoxedValue = sel.TextBaseline;
+            style[Quaratia.Constants.PName.FONT_NAME].UCyC(sel.FontFamily);
+            style[Quaratia.Constants.PName.FONT_SIZE].UCyC(sel.FontSize.PixelsToPoints());
+            style[Quaratia.Constants.PName.FONT_WEIGHT].UCyC(sel.FontWeightValue);
+            style[Quaratia.Constants.PName.FONT_STYLE].UCyC(sel.PlatformFontStyle);
+            style[Quaratia.Constants.PName.FONT_STRETCH].UCyC(sel.FontStretchValue);
+            style[Quaratia.Constants.PName.UNDERLINE].UCyC(sel.HasUnderline);
+            style[Quaratia.Constants.PName.FORE_GROUND_FILL].UCyC(sel.Fill);
+            style[Quaratia.Constants.PName.CHARACTER_SPACING].UCyC(sel.CharacterSpacing.PixelsToPoints());
+            style[Quaratia.Constants.PName.STRIKETHROUGH].UCyC(sel.HasStrikethrough);
+            style[Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT].UCyC(sel.PlatformHorizontalAlignment);
+            style[Quaratia.Constants.PName.BULLETED_LIST].UCyC(sel.ListInfo);
+            style[Quaratia.Constants.PName.LINE_SPACING].UCyC(sel.LineSpacing.PixelsToPoints());
+            style[Quaratia.Constants.PName.TEXT_BASELINE].UCyC(sel.TextBaseline);
             return style;
         }
 

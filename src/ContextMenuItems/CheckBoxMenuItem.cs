@@ -153,7 +153,7 @@ namespace ContextMenuItems
                         DrxM.prxs dotBounds = box.Vcjt(0);
                         ShapeGeometry.ShapePath dot = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
                         dot.Ellipse((zrxP.Erx4)dotBounds);
-                        renderTarget.kFQ9(hOX.TOf.Uqam().tqka().mnQn(), dot);
+                        renderTarget.kFQ9(hOX.TOf.Uqam().CanvasAccentColor.mnQn(), dot);
                         break;
 
                     case SelectedType.AltText:

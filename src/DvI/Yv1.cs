@@ -32,24 +32,24 @@ namespace DvI
 		/// changed.
 		/// </summary>
 		private static UiColorMode colorMode; public static UiColorMode xv1E() { return colorMode; } public static void Fv1I(UiColorMode value) { colorMode = value; norratra.HtN.Current.mvev(); }
-		public static void Nv10(object source, IEnumerable<PName> names) { Uv1m(source, ConnectorStyle); }
+		public static void Nv10(object source, IEnumerable<PName> names) { Uv1m(source, xv1a()); }
 		/// <summary>
 		/// None and any unlisted kind map to null, and Uv1m and CollectStyleEntries treat null as
 		/// having no remembered style.
 		/// </summary>
-		private static HxxX.lxxp GetRememberedStyle(RememberedStyle kind) { switch (kind) { case RememberedStyle.Vector: return VectorStyle; case RememberedStyle.Rect: return RectStyle; case RememberedStyle.Text: return TextStyle; case RememberedStyle.Misc: return ShapeStyle; default: return null; } }
+		private static HxxX.lxxp GetRememberedStyle(RememberedStyle kind) { switch (kind) { case RememberedStyle.Vector: return pv1Q(); case RememberedStyle.Rect: return zv11(); case RememberedStyle.Text: return Hv1k(); case RememberedStyle.Misc: return lv1g(); default: return null; } }
 		public static void Iv1s(object source, RememberedStyle kind) { Uv1m(source, GetRememberedStyle(kind)); }
 		/// <summary>
 		/// Does nothing while style remembering is switched off, or when no remembered style exists
 		/// for this kind, so new shapes keep their defaults.
 		/// </summary>
 		public static void Uv1m(object source, object style) { if (!rememberStyles) { return; } if (style == null) { return; } ((XxxR.jxx6)style).smWr(((nxxY.StyleStack<HxxX.lxxp>)source).SelectProps(vv1j), true, true); }
-		public static IEnumerable<dxd7.PropertyValue> zv1W(nxde.UxdK lookup = null) { return CollectStyleEntries(ConnectorStyle, lookup); } public static IEnumerable<dxd7.PropertyValue> tv1B(RememberedStyle kind, nxde.UxdK lookup = null) { return CollectStyleEntries(GetRememberedStyle(kind), lookup); }
+		public static IEnumerable<dxd7.PropertyValue> zv1W(nxde.UxdK lookup = null) { return CollectStyleEntries(xv1a(), lookup); } public static IEnumerable<dxd7.PropertyValue> tv1B(RememberedStyle kind, nxde.UxdK lookup = null) { return CollectStyleEntries(GetRememberedStyle(kind), lookup); }
 		/// <summary>
 		/// A null style gives an empty list rather than null, so callers can always enumerate the
 		/// result.
 		/// </summary>
-		private static IEnumerable<dxd7.PropertyValue> CollectStyleEntries(object style, object lookup) { if (style == null) { return new List<dxd7.PropertyValue>(); } var entries = Wgh.zgc.ITqD<dxd7.PropertyValue>(((XxxR.jxx6)style).SmBq()); var key = Xxsz.fxsm.omWs(entries); if (Jxxn.nxxf.Fm3h(key)) { if (lookup == null || ((txdp.QxdD<HxxX.lxxp>)lookup).em1A(key.Value, true) == null) { entries.Remove((dxd7.PropertyValue)key); } } return entries; }
+		private static IEnumerable<dxd7.PropertyValue> CollectStyleEntries(object style, object lookup) { if (style == null) { return new List<dxd7.PropertyValue>(); } var entries = Wgh.zgc.ITqD<dxd7.PropertyValue>(((HxxX.lxxp)style).SmBq()); var key = Xxsz.fxsm.omWs(entries); if (Jxxn.nxxf.Fm3h(key)) { if (lookup == null || ((txdp.QxdD<HxxX.lxxp>)lookup).em1A(key.Value, true) == null) { entries.Remove((dxd7.PropertyValue)key); } } return entries; }
 		public static bool CvK0; public static IDisposable Nv1u() { return RUk.lUN.kTWc(new ugr.Callback<bool>(value => CvK0 = value), CvK0); }
 		public static bool zvKs;
 		private static bool flag; public static bool Iv1Z() { return flag; } public static void ov1C(bool value) { flag = value; }
@@ -87,7 +87,7 @@ namespace DvI
 				// changes nothing.
 				TtF.CommunityLoginForQuaratia page; if (YvKa.TryGetValue(pageId, out page))
 				{
-					page.UvUQ(DateTime.UtcNow);
+					page.cachedDate = DateTime.UtcNow;
 				} return page;
 			} static readonly global::Events.WeakEvent<LxCD> pageCachedHandlers = new global::Events.WeakEvent<LxCD>(); public static void Vv1p(EventHandler<LxCD> handler) { pageCachedHandlers.Add(handler, true); } public static void fv1X(EventHandler<LxCD> handler) { pageCachedHandlers.Remove(handler); } static void RaisePageCached(LxCD e) { pageCachedHandlers.Raise(null, e); }
 

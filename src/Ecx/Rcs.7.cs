@@ -289,7 +289,7 @@ namespace Ecx
                 borderEntries,
                 new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jla),
                 new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jlb)));
-            IEnumerable<oP8.sPq<string, string>> radiusEntries = OBk.HBN.H02S(fill.tmkA().Value, null, 1d);
+            IEnumerable<oP8.sPq<string, string>> radiusEntries = OBk.HBN.H02S(fill.tmkA().LCyV(), null, 1d);
             Wgh.zgc.FT4e<string, string>(style, Wgh.zgc.mT49<oP8.sPq<string, string>, string, string>(
                 radiusEntries,
                 new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jlc),

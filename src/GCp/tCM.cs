@@ -34,7 +34,7 @@ namespace GCp
         {
             // Looked up again by name on every read, so renaming ElementName takes effect at the
             // next paint without caching.
-            get { return hOX.TOf.Uqam().Iqdx(ElementName); }
+            get { return hOX.TOf.Uqam().GetThemeColor(ElementName); }
         }
 
         public bool Vertical

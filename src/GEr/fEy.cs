@@ -154,7 +154,7 @@ namespace GEr
             // high, ending at +174), label at +183 (100 high). The bounds need about 283 of height
             // for the label to fit.
             var textRect = new DrxM.prxs(b.X, b.Y + 12, b.Width, 50);
-            var textColor = selected ? XrKJ.WrKo.QnQG(0xFF179AD7u) : hOX.TOf.Uqam().qqks();
+            var textColor = selected ? XrKJ.WrKo.QnQG(0xFF179AD7u) : hOX.TOf.Uqam().AccentColor;
             // The caption depends only on which card this is, not on whether it is selected.
             var caption = c
                 ? DfF.nf1.i2JE(fraD.xraI.qESJ(136400))

@@ -101,7 +101,7 @@ namespace GradientEditing {
                     StopHandle button = new StopHandle(this, stops[i]);
                     gradientBar.AddControl(button, true);
                     stopButtons.Add(button);
-                    button.ss8Y(new EventHandler(StopHandle_Changed));
+                    button.LocationChanged += new EventHandler(StopHandle_Changed);
                 }
                 // Offsets are forced back to -0.1 and 1.1 after sorting because an incoming stop
                 // beyond [0, 1] could have sorted ahead of a sentinel.
@@ -250,7 +250,7 @@ namespace GradientEditing {
                 // Radial needs exactly three points (both axis ends and the focus), otherwise a
                 // default set replaces them.
                 if (points == null || Wgh.zgc.Count<global::Geometry.Vector2D>((ICollection<global::Geometry.Vector2D>)points) != 3) {
-                    points = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Jx7p.ThreePointGradient.Rmj8);
+                    points = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Jx7p.ThreePointGradient.DefaultPoints);
                 }
                 Jx7p.ThreePointGradient gradient = new Jx7p.ThreePointGradient(points);
                 gradient.cmAO(new List<QxQ9.WxQE>(Stops));
@@ -336,7 +336,7 @@ namespace GradientEditing {
             SelectedButton = new StopHandle(this, stop);
             gradientBar.AddControl(SelectedButton, true);
             stopButtons.Add(SelectedButton);
-            SelectedButton.ss8Y(new EventHandler(StopHandle_Changed));
+            SelectedButton.LocationChanged += new EventHandler(StopHandle_Changed);
             InvalidateBar();
             owner.eph(true);
         }
@@ -438,6 +438,12 @@ namespace GradientEditing {
             private bool selected;
             public bool Removed;
             private bool draggedOut;
+
+            public StopHandle(GradientEditor editor, QxQ9.WxQE stop) {
+                this.editor = editor;
+                Stop = stop;
+                Size = new global::Quaratia.SizeD(15d, 15d);
+            }
 
             public bool Selected {
                 private get {

@@ -593,7 +593,7 @@ namespace H0E
 
                 XrKJ.WrKo color = hOX.TOf.Uqam().SoftContrastUiColor;
                 PrKP.xrK4 normalBrush = color.mnQn();
-                PrKP.xrK4 selectedBrush = new FrKM.ErKs(hOX.TOf.Uqam().eqAJ());
+                PrKP.xrK4 selectedBrush = new FrKM.ErKs(hOX.TOf.Uqam().SelectionBorderColor);
                 scaled = Editor.hGp5(new DrxM.prxs(0d, 0d, 1d, 1d));
                 double gap = scaled.Width;
                 double radius = 3d * gap;

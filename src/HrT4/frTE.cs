@@ -661,8 +661,8 @@ namespace HrT4
         this.jIcG();
       this.RIc8 = new ToolTip();
       this.RIc8.OwnerDraw = true;
-      this.RIc8.BackColor = System.Drawing.Color.FromArgb(TOf.Uqam().FqAO().VnQg());
-      this.RIc8.ForeColor = System.Drawing.Color.FromArgb(TOf.Uqam().VqA7().VnQg());
+      this.RIc8.BackColor = System.Drawing.Color.FromArgb(TOf.Uqam().TooltipBackgroundColor.VnQg());
+      this.RIc8.ForeColor = System.Drawing.Color.FromArgb(TOf.Uqam().TooltipTextColor.VnQg());
       this.RIc8.Draw += new DrawToolTipEventHandler(this.OnToolTipDraw);
       // location is in screen coordinates and is converted to client coordinates for ToolTip.Show.
       System.Drawing.Point client = this.PointToClient(YrvR.GetPoint(location));

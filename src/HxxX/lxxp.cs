@@ -284,7 +284,7 @@ namespace HxxX
         /// <summary>The value the style sets for the name (set here and of one value); null otherwise.</summary>
         public object ValueAsObject(PName name)
         {
-            return Jxxn.nxxf.Fm3h(this[name]) ? this[name].Value : null;
+            return Jxxn.nxxf.Fm3h(this[name]) ? this[name].LCyV() : null;
         }
 
         /// <summary>A typeface is built only when one of the font settings is set here.</summary>

@@ -6,17 +6,17 @@ namespace IrTB
     /// </summary>
     public class qrT0 : System.IDisposable
     {
-        private rrTI.OrT9 resourceManager;
+        private Rendering.CompositionSwapChain resourceManager;
         private SharpDX.Direct2D1.Device device;
         private SharpDX.Direct2D1.WindowRenderTarget target;
         private SharpDX.Direct2D1.DeviceContext deviceContext;
         [System.Runtime.CompilerServices.SpecialName]
-        public rrTI.OrT9 xII9()
+        public Rendering.CompositionSwapChain xII9()
         {
             return resourceManager;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetResourceManager(rrTI.OrT9 value)
+        private void SetResourceManager(Rendering.CompositionSwapChain value)
         {
             resourceManager = value;
         }
@@ -62,18 +62,18 @@ namespace IrTB
         /// <param name="hWnd"></param>
         /// <param name="resourceManager"></param>
         /// <param name="initSize"></param>
-        public void KIIA(nint hWnd, rrTI.OrT9 resourceManager, VraU.HraJ initSize)
+        public void KIIA(nint hWnd, Rendering.CompositionSwapChain resourceManager, VraU.HraJ initSize)
         {
             SharpDX.Direct2D1.HwndRenderTargetProperties chwndProps;
             SharpDX.Direct2D1.RenderTargetProperties renderTargetProperties;
             // In the window branch the resource manager is never stored, so later Dispose and
             // resize calls take the window path.
-            if (resourceManager.YI1E() != null)
+            if (resourceManager.GetSwapChain() != null)
             {
                 SetResourceManager(resourceManager);
                 // The Direct2D device needs Factory1, which is why the factory keeps both
                 // interfaces.
-                SetDevice(new SharpDX.Direct2D1.Device(urTp.SrTM.tIIO().sIIJ(), xII9().YI1E().GetDevice<SharpDX.DXGI.Device>()));
+                SetDevice(new SharpDX.Direct2D1.Device(urTp.SrTM.tIIO().sIIJ(), xII9().GetSwapChain().GetDevice<SharpDX.DXGI.Device>()));
                 RecreateTarget();
                 return;
             }
@@ -99,8 +99,8 @@ namespace IrTB
         {
             // The swap-chain check is repeated instead of stored, so a resource manager whose swap
             // chain later becomes null is treated as a window target.
-            rrTI.OrT9 dXGIResourceManager = xII9();
-            SharpDX.DXGI.SwapChain1 swapChain = ((dXGIResourceManager != null) ? dXGIResourceManager.YI1E() : null);
+            Rendering.CompositionSwapChain dXGIResourceManager = xII9();
+            SharpDX.DXGI.SwapChain1 swapChain = ((dXGIResourceManager != null) ? dXGIResourceManager.GetSwapChain() : null);
             if (swapChain != null)
             {
                 QIIs();
@@ -140,7 +140,7 @@ namespace IrTB
         {
             // The surface and bitmap are disposed at the end of the using blocks; the device
             // context keeps its own reference to the target.
-            using (SharpDX.DXGI.Surface surface = xII9().YI1E().GetBackBuffer<SharpDX.DXGI.Surface>(0))
+            using (SharpDX.DXGI.Surface surface = xII9().GetSwapChain().GetBackBuffer<SharpDX.DXGI.Surface>(0))
             {
                 // A new device context is created each call without releasing the previous one.
                 SetDeviceContext(new SharpDX.Direct2D1.DeviceContext(SIIQ(), SharpDX.Direct2D1.DeviceContextOptions.None));
@@ -156,8 +156,8 @@ namespace IrTB
         }
         public void QIIs()
         {
-            rrTI.OrT9 dXGIResourceManager = xII9();
-            SharpDX.DXGI.SwapChain1 swapChain = ((dXGIResourceManager != null) ? dXGIResourceManager.YI1E() : null);
+            Rendering.CompositionSwapChain dXGIResourceManager = xII9();
+            SharpDX.DXGI.SwapChain1 swapChain = ((dXGIResourceManager != null) ? dXGIResourceManager.GetSwapChain() : null);
             if (swapChain == null)
             {
                 return;
@@ -179,8 +179,8 @@ namespace IrTB
         /// <param name="height"></param>
         public void tIIx(int width, int height)
         {
-            rrTI.OrT9 dXGIResourceManager = xII9();
-            SharpDX.DXGI.SwapChain1 swapChain = ((dXGIResourceManager != null) ? dXGIResourceManager.YI1E() : null);
+            Rendering.CompositionSwapChain dXGIResourceManager = xII9();
+            SharpDX.DXGI.SwapChain1 swapChain = ((dXGIResourceManager != null) ? dXGIResourceManager.GetSwapChain() : null);
             if (swapChain != null)
             {
                 RecreateTarget();

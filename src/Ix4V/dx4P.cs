@@ -240,68 +240,68 @@ namespace Ix4V
             if (IsSet(style[PName.FONT_NAME]))
             {
                 props = props | DxTextProps.FontFamilyName;
-                format.SetFontFamily((string)style[PName.FONT_NAME].Value);
+                format.SetFontFamily((string)style[PName.FONT_NAME].LCyV());
             }
             if (IsSet(style[PName.FONT_SIZE]))
             {
                 props = props | DxTextProps.FontSize;
-                format.FontSize = ((double)style[PName.FONT_SIZE].Value).PointsToPixels();
+                format.FontSize = ((double)style[PName.FONT_SIZE].LCyV()).PointsToPixels();
             }
             if (IsSet(style[PName.FONT_WEIGHT]))
             {
                 props = props | DxTextProps.FontWeight;
-                format.FontWeight = (SharpDX.DirectWrite.FontWeight)(int)style[PName.FONT_WEIGHT].Value;
+                format.FontWeight = (SharpDX.DirectWrite.FontWeight)(int)style[PName.FONT_WEIGHT].LCyV();
             }
             if (IsSet(style[PName.FONT_STYLE]))
             {
                 props = props | DxTextProps.FontStyle;
-                format.FontStyle = ((Quaratia.Platform.AxFontStyle)style[PName.FONT_STYLE].Value).RBx4();
+                format.FontStyle = ((Quaratia.Platform.AxFontStyle)style[PName.FONT_STYLE].LCyV()).RBx4();
             }
             if (IsSet(style[PName.FONT_STRETCH]))
             {
                 props = props | DxTextProps.FontStretch;
-                format.FontStretch = (SharpDX.DirectWrite.FontStretch)(int)style[PName.FONT_STRETCH].Value;
+                format.FontStretch = (SharpDX.DirectWrite.FontStretch)(int)style[PName.FONT_STRETCH].LCyV();
             }
             if (IsSet(style[PName.UNDERLINE]))
             {
                 props = props | DxTextProps.HasUnderline;
-                format.SetUnderline((bool)style[PName.UNDERLINE].Value);
+                format.SetUnderline((bool)style[PName.UNDERLINE].LCyV());
             }
             if (IsSet(style[PName.FORE_GROUND_FILL]))
             {
                 props = props | DxTextProps.Color;
                 // Only the colour of the stored fill is copied.
-                format.Color = ((GxQJ.NxQk)style[PName.FORE_GROUND_FILL].Value).Color;
+                format.Color = ((GxQJ.NxQk)style[PName.FORE_GROUND_FILL].LCyV()).Color;
             }
             if (IsSet(style[PName.HORIZONTAL_ALIGNMENT]))
             {
                 props = props | DxTextProps.HorizontalAlignment;
-                format.HorizontalAlignment = ((Quaratia.Platform.AxStringAlignment)style[PName.HORIZONTAL_ALIGNMENT].Value).gBxR();
+                format.HorizontalAlignment = ((Quaratia.Platform.AxStringAlignment)style[PName.HORIZONTAL_ALIGNMENT].LCyV()).gBxR();
             }
             if (IsSet(style[PName.LINE_SPACING]))
             {
                 props = props | DxTextProps.LineSpacing;
-                format.LineSpacing = ((double)style[PName.LINE_SPACING].Value).PointsToPixels();
+                format.LineSpacing = ((double)style[PName.LINE_SPACING].LCyV()).PointsToPixels();
             }
             if (IsSet(style[PName.CHARACTER_SPACING]))
             {
                 props = props | DxTextProps.CharacterSpacing;
-                format.CharacterSpacing = ((double)style[PName.CHARACTER_SPACING].Value).PointsToPixels();
+                format.CharacterSpacing = ((double)style[PName.CHARACTER_SPACING].LCyV()).PointsToPixels();
             }
             if (IsSet(style[PName.STRIKETHROUGH]))
             {
                 props = props | DxTextProps.HasStrikethrough;
-                format.SetStrikethrough((bool)style[PName.STRIKETHROUGH].Value);
+                format.SetStrikethrough((bool)style[PName.STRIKETHROUGH].LCyV());
             }
             if (IsSet(style[PName.BULLETED_LIST]))
             {
                 props = props | DxTextProps.ListInfo;
-                format.ListInfo = (global::TextLists.TextListStyle)style[PName.BULLETED_LIST].Value;
+                format.ListInfo = (global::TextLists.TextListStyle)style[PName.BULLETED_LIST].LCyV();
             }
             if (IsSet(style[PName.TEXT_BASELINE]))
             {
                 props = props | DxTextProps.TextBaseline;
-                format.TextBaseline = (Quaratia.Platform.Baseline)style[PName.TEXT_BASELINE].Value;
+                format.TextBaseline = (Quaratia.Platform.Baseline)style[PName.TEXT_BASELINE].LCyV();
             }
             return (format, props);
         }

@@ -51,9 +51,9 @@ namespace KB8 {
             XrKJ.WrKo textColor;
             // Hover colour takes priority over the current-state colour, and only when enabled.
             if ( this.IsMouseOver && this.IsEnabled )
-                textColor = hOX.TOf.Uqam().tqka();
+                textColor = hOX.TOf.Uqam().CanvasAccentColor;
             else if ( this.PanelState == Editor.qGtw() )
-                textColor = hOX.TOf.Uqam().MqAQ();
+                textColor = hOX.TOf.Uqam().DynamicPanelColor;
             else
                 textColor = hOX.TOf.Uqam().DefaultTextColor;
 

@@ -498,6 +498,34 @@ namespace LUWj
 			bOFW();
 		}
 
+		/// <summary>
+		/// Removes the band at index with the controls in it, a row when property is the row index
+		/// and a column otherwise (the reverse of bUWn). Controls after it move one band back.
+		/// </summary>
+		public void YUWv(int index, NOib.cOiT<int> property)
+		{
+			var bands = property == ConnectionSettings.gUWs ? Rows : Columns;
+			var band = bands[index];
+
+			using (VOFf(true))
+			{
+				foreach (var control in new List<YOFg>(band.Controls))
+					base.ALWB(control);
+
+				bands.RemoveAt(index);
+				band.SizeChanged -= OnBandSizeChanged;
+				band.VisibleChanged -= OnBandVisibleChanged;
+
+				foreach (var control in mOsB())
+				{
+					var current = COix.tOiI<int>(control, property);
+					if (current > index)
+						COix.oOiN<int>(control, property, current - 1);
+				}
+			}
+			bOFW();
+		}
+
 		public void Clear()
 		{
 			jLpp();

@@ -16,9 +16,9 @@ namespace LayoutContainers
             return axis;
         }
 
-        private readonly List<LUWj.GridLayoutPanel<XOFN.YOFg>.AM4k> tracks;
+        private readonly List<LUWj.GridLayoutPanel<XOFN.YOFg>.Band> tracks;
 
-        protected List<LUWj.GridLayoutPanel<XOFN.YOFg>.AM4k> Tracks()
+        protected List<LUWj.GridLayoutPanel<XOFN.YOFg>.Band> Tracks()
         {
             return tracks;
         }
@@ -39,7 +39,7 @@ namespace LayoutContainers
             {
                 iUWR(new List<iU02.GridSize> { iU02.GridSize.PUWI });
                 axis = eUWF.ConnectionSettings.gUWs;
-                tracks = yUXO;
+                tracks = Rows;
             }
             else
             {
@@ -79,12 +79,12 @@ namespace LayoutContainers
         {
             // After swapping tracks, the items in both affected tracks get their axis position
             // rewritten so positions match list order again.
-            eVaz.mVap.uVD0<LUWj.GridLayoutPanel<XOFN.YOFg>.AM4k>(Tracks(), from, to);
-            foreach (var item in Tracks()[to].JM8t)
+            eVaz.mVap.uVD0<LUWj.GridLayoutPanel<XOFN.YOFg>.Band>(Tracks(), from, to);
+            foreach (var item in Tracks()[to].Controls)
             {
                 ROir.COix.oOiN<int>(item, Axis(), to);
             }
-            foreach (var item in Tracks()[from].JM8t)
+            foreach (var item in Tracks()[from].Controls)
             {
                 ROir.COix.oOiN<int>(item, Axis(), from);
             }

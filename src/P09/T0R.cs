@@ -323,9 +323,9 @@ namespace P09
             {
                 lrbk.FrbA graphics = (lrbk.FrbA)canvas;
                 graphics.MFQ1();
-                XrKJ.WrKo fill = hOX.TOf.Uqam().FqAF().WithAlpha(30);
+                XrKJ.WrKo fill = hOX.TOf.Uqam().ComponentFadedColor.WithAlpha(30);
                 graphics.FFQD(fill.mnQn(), area);
-                graphics.rF5z(hOX.TOf.Uqam().eqAJ().cnQc(1d), area);
+                graphics.rF5z(hOX.TOf.Uqam().SelectionBorderColor.cnQc(1d), area);
             }
         }
 

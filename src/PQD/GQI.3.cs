@@ -24,8 +24,8 @@ namespace PQD
                 using (lrVk.hrVA.vnvN(a, default(irxv.srxh)))
                 {
                     var shape = ShapeGeometry.ShapePath.Rectangle(bounds, null, Quaratia.Platform.BoxModel.BorderBox, 0d);
-                    a.kFQ9(hOX.TOf.Uqam().FqAO().mnQn(), shape);
-                    a.yF5q(hOX.TOf.Uqam().dqkP().cnQc(1d), shape);
+                    a.kFQ9(hOX.TOf.Uqam().TooltipBackgroundColor.mnQn(), shape);
+                    a.yF5q(hOX.TOf.Uqam().CanvasEmphasisColor.cnQc(1d), shape);
 
                     font = new orKY.DrKi(
                         B7o.O78.cq50().kqah(),
@@ -34,7 +34,7 @@ namespace PQD
                     a.FFQe(
                         cOvL,
                         font,
-                        hOX.TOf.Uqam().VqA7().mnQn(),
+                        hOX.TOf.Uqam().TooltipTextColor.mnQn(),
                         textRect);
                 }
             }

@@ -77,7 +77,7 @@ namespace QNH
             // Anything other than text, an I3t or an InstanceDescriptor is rejected here, so the
             // fallback call at the end is reached only if a new branch is left out below.
             if (!CanConvertFrom(context, value.GetType()))
-                throw new NotSupportedException(N3J.h3k.RTIS(wxDc.FxDB.bJku(256696)));
+                throw new NotSupportedException(hVv.VV2.DT1g(wxDc.FxDB.bJku(256696)));
 
             // An I3t is returned as the same object, not a copy.
             if (value is C30.I3t)
@@ -109,7 +109,7 @@ namespace QNH
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
             if (!CanConvertTo(context, destinationType))
-                throw new NotSupportedException(N3J.h3k.RTIS(wxDc.FxDB.bJku(256752)));
+                throw new NotSupportedException(hVv.VV2.DT1g(wxDc.FxDB.bJku(256752)));
 
             C30.I3t uri = value as C30.I3t;
 

@@ -208,7 +208,7 @@ namespace Qmb
                 return;
             PmV.k8v focused = this.FindCell(this.zGT2);
             if (focused != null)
-                e.OqSN().rF5z(new Rendering.Stroke(hOX.TOf.Uqam().mqk9(), 1.0), focused.xYLk());
+                e.OqSN().rF5z(new Rendering.Stroke(hOX.TOf.Uqam().EmphasisColor, 1.0), focused.xYLk());
         }
 
 		/// <summary>

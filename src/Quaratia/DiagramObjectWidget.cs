@@ -128,13 +128,13 @@ namespace Quaratia
 
                 // Shapes not handled in the switch reach here and are drawn through the shape
                 // renderer with a 1-width pen into the borderbox area.
-                pen = TOf.Uqam().dqkP();
+                pen = TOf.Uqam().CanvasEmphasisColor;
                 yrx9.wrxR shapeRenderer = yrx9.wrxR.Gc2k(null, vectorShape.Shape, shapeRect, pen.cnQc(1d).Width, BoxModel.BorderBox, null, 0d, false);
                 // Must run before zcgJ renders into the target.
                 shapeRenderer.PFWk();
                 erxY.zrxi target = new erxY.zrxi((FrbA)graphics);
                 // A fresh pen is fetched again rather than reusing the one above.
-                pen = TOf.Uqam().dqkP();
+                pen = TOf.Uqam().CanvasEmphasisColor;
                 shapeRenderer.zcgJ(target, pen.cnQc(1d), Yl3.ImageAsset.Default, null, false);
                 return;
             }
@@ -192,21 +192,21 @@ namespace Quaratia
                 // Shadow outline is the rect moved down 3 and shortened by 6, so it stays inset by
                 // 3 at top and bottom; corner radius 2.
                 ShapeGeometry.ShapePath shadow = ShapeGeometry.ShapePath.Rectangle(rect + new srxh(0d, 3d) - new wrnp(0d, 6d), 2d, null, BoxModel.BorderBox, Position.All);
-                pen = TOf.Uqam().dqkP();
+                pen = TOf.Uqam().CanvasEmphasisColor;
                 ((FrbA)graphics).yF5q(pen.cnQc(1d), shadow);
                 return;
             }
 
             if (obj is Screenshot)
             {
-                pen = TOf.Uqam().dqkP();
+                pen = TOf.Uqam().CanvasEmphasisColor;
                 ((FrbA)graphics).rF5z(pen.cnQc(1d), rect);
                 // Inner box is inset 4 horizontally and 3 vertically on each side; for a 40x30
                 // rect it becomes 32x24 at offset (4,3).
                 prxs innerRect = rect + new srxh(4d, 3d) - new wrnp(8d, 6d);
                 ShapeGeometry.ShapePath border = new ShapeGeometry.ShapePath(1d, BoxModel.BorderBox);
                 border.CutCornerRectangle((zrxP.Erx4)innerRect, 2d);
-                pen = TOf.Uqam().dqkP();
+                pen = TOf.Uqam().CanvasEmphasisColor;
                 ((FrbA)graphics).yF5q(pen.cnQc(1d), border);
                 return;
             }
@@ -259,15 +259,15 @@ namespace Quaratia
                 // size: two 9x4 boxes at (0,1) and (7,11) joined by an elbow path
                 // (4,5)->(4,8)->(11,8)->(11,11).
                 prxs connectorRect = rect;
-                pen = TOf.Uqam().dqkP();
+                pen = TOf.Uqam().CanvasEmphasisColor;
                 ((FrbA)graphics).rF5z(pen.cnQc(1d), new prxs(connectorRect.Location + new srxh(0d, 1d), new wrnp(9d, 4d)));
-                pen = TOf.Uqam().dqkP();
+                pen = TOf.Uqam().CanvasEmphasisColor;
                 ((FrbA)graphics).rF5z(pen.cnQc(1d), new prxs(connectorRect.Location + new srxh(7d, 11d), new wrnp(9d, 4d)));
-                pen = TOf.Uqam().dqkP();
+                pen = TOf.Uqam().CanvasEmphasisColor;
                 ((FrbA)graphics).dF52(pen.cnQc(1d), connectorRect.Location + new srxh(4d, 5d), connectorRect.Location + new srxh(4d, 8d));
-                pen = TOf.Uqam().dqkP();
+                pen = TOf.Uqam().CanvasEmphasisColor;
                 ((FrbA)graphics).dF52(pen.cnQc(1d), connectorRect.Location + new srxh(4d, 8d), connectorRect.Location + new srxh(11d, 8d));
-                pen = TOf.Uqam().dqkP();
+                pen = TOf.Uqam().CanvasEmphasisColor;
                 ((FrbA)graphics).dF52(pen.cnQc(1d), connectorRect.Location + new srxh(11d, 8d), connectorRect.Location + new srxh(11d, 11d));
                 return;
             }

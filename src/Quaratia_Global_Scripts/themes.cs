@@ -51,7 +51,7 @@ namespace Quaratia_Global_Scripts
             // Mq3j state; a disabled control always gets the plain outline.
             if (!l50.i5Q.Gqit(state) && (l50.i5Q.Fqi8(state) || l50.i5Q.Mq3j(state)))
             {
-                lineStyle = Uqam().Lqkb().cnQc(1d);
+                lineStyle = Uqam().CheckBoxCheckedColor.cnQc(1d);
             }
             else
             {
@@ -89,7 +89,7 @@ namespace Quaratia_Global_Scripts
             }
             else if (l50.i5Q.Fqi8(((g7i.Q7X)control).State))
             {
-                brush = Uqam().Lqkb().mnQn();
+                brush = Uqam().CheckBoxCheckedColor.mnQn();
             }
 
             DrxM.prxs c = ((g7i.Q7X)control).NqsW();

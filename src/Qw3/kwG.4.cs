@@ -323,7 +323,7 @@ namespace Qw3 {
 		}
 
 		public XrKJ.WrKo GetStateColor() {
-			return hOX.TOf.Uqam().Iqdx(GetStateName());
+			return hOX.TOf.Uqam().GetThemeColor(GetStateName());
 		}
 
 		public GrVi.drVX GetStateFill() {
@@ -340,7 +340,7 @@ namespace Qw3 {
 
 		public XrKJ.WrKo BackgroundColor {
 			get {
-				return hOX.TOf.Uqam().Iqdx(kFr0());
+				return hOX.TOf.Uqam().GetThemeColor(kFr0());
 			}
 		}
 
@@ -365,7 +365,7 @@ namespace Qw3 {
 		}
 
 		public XrKJ.WrKo GetBorderColor() {
-			return hOX.TOf.Uqam().Iqdx(GetBorderColorName());
+			return hOX.TOf.Uqam().GetThemeColor(GetBorderColorName());
 		}
 
 		public GrVi.drVX BorderFill {

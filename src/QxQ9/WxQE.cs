@@ -37,6 +37,7 @@ namespace QxQ9
         public nxAg.NxAU Color
         {
             get { return color; }
+            set { color = value; }
         }
 
         public override bool Equals(object b)

@@ -228,7 +228,7 @@ namespace TBK
             // Dynamic panel is tested before repeater, so it wins if both ever apply.
             if (VO5X())
             {
-                color = hOX.TOf.Uqam().MqAQ();
+                color = hOX.TOf.Uqam().DynamicPanelColor;
             }
             else if (OO5b())
             {

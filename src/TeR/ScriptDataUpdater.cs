@@ -114,7 +114,7 @@ namespace TeR
             string theirHash;
             try
             {
-                info = YOU.PingPayload.CollectPayload(a, b, false).sqWu();
+                info = YOU.PingPayload.CollectPayload(a, b, false).ToPostData();
                 DateTime d = DateTime.UtcNow;
                 n7l.f7j.LastUpdateCheckTime = d.Ticks;
                 ScriptDataUpdater.ScriptData = null;

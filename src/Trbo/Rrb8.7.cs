@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using arSO;
 using Quaratia.Platform.Drawing;
 using FHt;
@@ -144,7 +145,7 @@ namespace Trbo
                 }
             }
             var groups = new List<List<xrx6[]>>();
-            InCP(curvePairs, shape1.Rc3X, shape2.Rc3X, nodes, overlaps, shape1.Bc3z, groups);
+            InCP<TCurve>(curvePairs, shape1.Rc3X, shape2.Rc3X, nodes, overlaps, shape1.Bc3z, groups);
             // A flagged node keeps only one side: with Un8h set it drops its shape 2 data,
             // otherwise with bn8o set it drops its shape 1 data, and with neither it is removed.
             foreach (var node in nodes.G2Em(s => s.qn8d).c2ed())
@@ -260,7 +261,7 @@ namespace Trbo
                     var add = curve1Nodes[curve].G2Em(r => r.qn8d).c2ed();
                     add.AddRange(curve1Nodes[curve].G2Em(r => !r.qn8d).u2Et(r => r.xn8U));
                     var comp = add.G2Em(r => !r.qn8d).c2ed();
-                    var points = comp.Select(r => r.CrxC).c2ed();
+                    var points = comp.Select(r => r.ln8K).c2ed();
                     var sort = comp.Select(r => r.Vn8m).c2ed();
                     var cut = curve.FcGX(points, sort, 0.5d).T2ep();
                     Rrb8 previous = null;
@@ -365,7 +366,7 @@ namespace Trbo
                     var add = curve2Nodes[curve].G2Em(r => r.qn8d).c2ed();
                     add.AddRange(curve2Nodes[curve].G2Em(r => !r.qn8d).u2Et(r => r.Vn8m));
                     var comp = add.G2Em(r => !r.qn8d).c2ed();
-                    var points = comp.Select(r => r.CrxC).c2ed();
+                    var points = comp.Select(r => r.ln8K).c2ed();
                     var sort = comp.Select(r => r.xn8U).c2ed();
                     var cut = curve.FcGX(points, sort, 0.5d).T2ep();
                     Rrb8 previous = null;

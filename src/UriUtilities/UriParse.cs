@@ -346,6 +346,7 @@ namespace UriParsing
         private string cachedPort;
         private string cachedQuery;
         private string cachedUserInfo;
+        private string cachedTextWithoutFragment;
         #endregion
 
         #region Private properties/methods
@@ -373,6 +374,12 @@ namespace UriParsing
         /// Returns the absolute path of the URI.<p/>
         /// </summary>
         public string GetAbsolutePath() => this.GetCachedComponent(ref this.cachedAbsolutePath, Quaratia.Core.UriComponents.Path | Quaratia.Core.UriComponents.KeepDelimiter);
+
+        public string GetScheme() => this.uri.xTZ0();
+
+        public string GetText() => this.uri.ToString();
+
+        public string GetTextWithoutFragment() => this.GetCachedComponent(ref this.cachedTextWithoutFragment, Quaratia.Core.UriComponents.AbsoluteUri & ~Quaratia.Core.UriComponents.Fragment);
 
         /// <summary>
         /// Gets an absolute URI of the URI.<p/>

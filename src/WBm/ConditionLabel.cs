@@ -27,7 +27,7 @@ namespace WBm
                 // Half-transparent so the panel content behind the label stays visible.
                 XrKJ.WrKo backgroundColor = XrKJ.WrKo.WnfR().WithAlpha( 0.5 );
                 graphics.kFQ9( backgroundColor.mnQn(), outer );
-                graphics.FFQe( _labelText, this.Font, hOX.TOf.Uqam().MqAQ().mnQn(), bounds, TextFormatting.TextFormat.Centered() );
+                graphics.FFQe( _labelText, this.Font, hOX.TOf.Uqam().DynamicPanelColor.mnQn(), bounds, TextFormatting.TextFormat.Centered() );
             }
         }
 

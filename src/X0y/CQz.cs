@@ -12,7 +12,7 @@ namespace X0y
         /// </summary>
         private PrKP.xrK4 GetImage()
         {
-            var img = hOX.TOf.Uqam().Iqdx(iconName);
+            var img = hOX.TOf.Uqam().GetThemeColor(iconName);
             return img.mnQn();
         }
 

@@ -107,7 +107,7 @@ namespace YUp2
 			return;
 		  // The nested args carry the press location translated by gOF3, so the host sees
 		  // coordinates relative to this container.
-		  q1JU.P1J1 nestedMouseEventArgs = new q1JU.P1J1(e, new System.Nullable<global::Quaratia.Geometry.Vector2D>(this.gOF3(e.Location, true)));
+		  q1JU.P1J1 nestedMouseEventArgs = new q1JU.P1J1(e, this.gOF3(e.Location, true));
 		  Host.RaisePreviewMouseDown(nestedMouseEventArgs);
 		  // dOi8 runs only if lOiJ left the nested press unhandled.
 		  if (!nestedMouseEventArgs.V1Jd())
@@ -174,7 +174,7 @@ namespace YUp2
 		{
 		  if (hostNotifiedHandlers == null)
 			return;
-		  hostNotifiedHandlers.Raise((object) this, (object) e);
+		  hostNotifiedHandlers.Raise((object) this, e);
 		}
 
 		void HostNotified(object sender, System.EventArgs e)
@@ -243,7 +243,7 @@ namespace YUp2
 			{
 			  this.Content.jOHo(new System.EventHandler<m12L.X12q>(this.OnContentResized));
 			  this.Content.yOjF(new System.EventHandler<S18i.p18b>(this.OnContentRequest));
-			  this.Content.rO9c((XOFN.YOFg) null);
+			  this.Content.rO9c(null);
 			}
 			if (this.content != null)
 			  this.EUzH().AddControl(this.content);
@@ -261,7 +261,7 @@ namespace YUp2
 			  Quaratia.UI.Controls.ControlHost host = this.EUzH();
 			  host.RemoveControl(this.content, true);
 			}
-			this.Content.rO9c((XOFN.YOFg) this);
+			this.Content.rO9c(this);
 			this.Content.nO94(CO95());
 		  }
 		}
@@ -385,7 +385,7 @@ namespace YUp2
 
 		void RaiseScrolled(System.EventArgs e)
 		{
-		  scrolledHandlers?.Raise((object) this, (object) e);
+		  scrolledHandlers?.Raise((object) this, e);
 		}
 
 		void OnHostScrolled(object sender, System.EventArgs e)

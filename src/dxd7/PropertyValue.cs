@@ -30,19 +30,27 @@ namespace dxd7 {
 			VxDz.txDm.oWct5B();
 		}
 
-		public abstract object RawValue { get; set; }
+		/// <summary>The current value, as writers and renderers read it.</summary>
+		public abstract object xCyo();
 
-		public abstract object BoxedValue { get; set; }
+		public abstract void XCyj(object value);
 
-		public abstract object Value { get; protected set; }
+		public abstract object MCyp();
 
-		public abstract void Apply(object value);
+		public abstract void UCyC(object value);
+
+		public abstract object LCyV();
+
+		protected abstract void sCy7(object value);
+
+		public abstract void dCyw(object value);
 
 		public abstract bool IsSupported(Quaratia.Platform.Controls.Capabilities capabilities);
 
 		public abstract CmB.kmo Build(Wzu.ezq context);
 
-		public abstract void Write(QxsL.kxsj writer, fXY.SXF options);
+		/// <summary>Reads the value from its stored form (what Build writes under the value key).</summary>
+		public abstract void HCyT(QxsL.kxsj data, fXY.SXF version);
 
 		/// <summary>
 		/// Value types return as they are, because boxing already copies them; other types must be
@@ -290,26 +298,23 @@ namespace dxd7 {
 			PName propertyName = Name;
 			// Indeterminate and Overridden take part in Matches but not in the hash, which is
 			// allowed because equal objects still hash equally; a null Value throws here.
-			return propertyName.GetHashCode() * 397 ^ Value.GetHashCode();
+			return propertyName.GetHashCode() * 397 ^ LCyV().GetHashCode();
 		}
-		public bool SameValue(PropertyValue a) => object.Equals(Value, a.Value);
-		public bool IsValue(object a) => object.Equals(Value, a);
-		/// <summary>The current value, as writers and renderers read it.</summary>
-		public object xCyo() => Value;
-
+		public bool SameValue(PropertyValue a) => object.Equals(LCyV(), a.LCyV());
+		public bool IsValue(object a) => object.Equals(LCyV(), a);
 		/// <summary>
 		/// The flags are assigned after the value, and each setter raises Changed only when its
 		/// flag actually changes.
 		/// </summary>
 		public void SetValue(object a, bool b = true, bool c = false, bool d = false) {
-			object f = Value;
-			Value = CloneValue(a);
+			object f = LCyV();
+			sCy7(CloneValue(a));
 			Overridden = b;
 			Indeterminate = c;
 			// Changed is raised here only when the new value equals the old one, because an equal
 			// value would otherwise go unannounced; a different value relies on whatever the Value
 			// setter does.
-			if (d && object.Equals(f, Value)) {
+			if (d && object.Equals(f, LCyV())) {
 				OnChanged();
 			}
 		}
@@ -325,7 +330,7 @@ namespace dxd7 {
 			if (c) {
 				Indeterminate = a.Indeterminate;
 			}
-			Value = CloneValue(a.Value, d);
+			sCy7(CloneValue(a.LCyV(), d));
 		}
 
 		public void ResetOverride(PropertyValue a) {
@@ -335,7 +340,7 @@ namespace dxd7 {
 			if (op_Inequality(a, null) && a.Overridden) {
 				if (SameValue(a)) return;
 				Overridden = false;
-				Value = a.Value;
+				sCy7(a.LCyV());
 				return;
 			}
 			Overridden = false;
@@ -357,7 +362,7 @@ namespace dxd7 {
 			}
 			// The edit is a new object made by Create, which clones Value, so changing the edit
 			// leaves this property untouched.
-			var edit = Create(Name, Value, wxDc.FxDB.bJku(408846));
+			var edit = Create(Name, LCyV(), wxDc.FxDB.bJku(408846));
 			edit.Overridden = Overridden;
 			return edit;
 		}

@@ -218,7 +218,7 @@ namespace eCr
                 var text = this.AttributedString;
                 var attributes = new frrZ.JrrB(fraD.xraI.qESJ(392588), false)
                 {
-                    ForeGroundFill = new Mrn8.Xrna(hOX.TOf.Uqam().Iqdx(key))
+                    ForeGroundFill = new Mrn8.Xrna(hOX.TOf.Uqam().GetThemeColor(key))
                 };
                 text.Lqew(attributes);
             }

@@ -120,7 +120,7 @@ namespace eVe {
             // The highlight begins 15 pixels per level plus 10 from the left, e.g. indent 2 gives
             // 55; otherwise it spans the full row.
             int highlightLeft = LFrZ() ? (targetNode.Indent + 1) * 15 + 10 : 0;
-            XrKJ.WrKo highlightColor = hOX.TOf.Uqam().eqAJ();
+            XrKJ.WrKo highlightColor = hOX.TOf.Uqam().SelectionBorderColor;
             Rendering.Stroke highlightBrush = highlightColor.cnQc(1d);
             canvas.rF5z(highlightBrush, new DrxM.prxs(highlightLeft, highlightTop, targetRow.Width - highlightLeft, targetRow.Height));
             highlightBrush.Dispose();
@@ -158,12 +158,12 @@ namespace eVe {
     }
 
     private PrKP.xrK4 bZZ() {
-      XrKJ.WrKo color = hOX.TOf.Uqam().Iqdx(yFdu());
+      XrKJ.WrKo color = hOX.TOf.Uqam().GetThemeColor(yFdu());
       return color.mnQn();
     }
 
     private PrKP.xrK4 YZW() {
-      XrKJ.WrKo color = hOX.TOf.Uqam().Iqdx(fFdg());
+      XrKJ.WrKo color = hOX.TOf.Uqam().GetThemeColor(fFdg());
       return color.mnQn();
     }
 

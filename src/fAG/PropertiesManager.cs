@@ -208,7 +208,7 @@ namespace fAG {
 				((lrbk.FrbA)graphics).kFQ9 (fillBrush, path);
 
 			foreach (var path in paths)
-				((lrbk.FrbA)graphics).yF5q (hOX.TOf.Uqam ().dqkP ().cnQc (1d), path);
+				((lrbk.FrbA)graphics).yF5q (hOX.TOf.Uqam ().CanvasEmphasisColor.cnQc (1d), path);
 		}
 
 		/// <summary>
@@ -260,7 +260,7 @@ namespace fAG {
 
 			var renderer = yrx9.wrxR.Gc2k (null, shape, bounds, 1d, BoxModel.BorderBox, null, 0d, false);
 			renderer.PFWk ();
-			renderer.zcgJ (new erxY.zrxi (graphics), hOX.TOf.Uqam ().dqkP ().cnQc (1d), Yl3.ImageAsset.Default, null, false);
+			renderer.zcgJ (new erxY.zrxi (graphics), hOX.TOf.Uqam ().CanvasEmphasisColor.cnQc (1d), Yl3.ImageAsset.Default, null, false);
 		}
 
 		/// <summary>

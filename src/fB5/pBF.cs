@@ -100,7 +100,7 @@ public class pBF : Ywq.Gwu
         DrxM.prxs iconBounds = new DrxM.prxs(arrowBounds.Right - 1.0, arrowBounds.Y - 2.0, t7O.c77.dynamic_panel_icon.Size);
         canvas.YFQM(t7O.c77.dynamic_panel_icon, iconBounds);
         panelIcon.HnM1(panelIconColor);
-        XrKJ.WrKo dotColor = hOX.TOf.Uqam().MqAQ();
+        XrKJ.WrKo dotColor = hOX.TOf.Uqam().DynamicPanelColor;
         // The 4 by 4 dot is centred in an 11-wide strip just to the right of the panel icon.
         canvas.YFQo(dotColor.mnQn(), lrVk.hrVA.Center(new xrnm.wrnp(4.0, 4.0), new DrxM.prxs(iconBounds.Right + 1.0, bounds.Y - 1.0, 11.0, bounds.Height)));
     }

@@ -532,7 +532,7 @@ namespace hEV
 		public static wWE.mWT J7DA(TwoWayCollections.TwoWayDictionary<Qw3.kwG, LineStyle> map, bool showNone = false, bool basicOnly = false)
 		{
 			List<Qw3.kwG> list = new List<Qw3.kwG>();
-			Func<PrKP.xrK4, PrKP.xrK4> recolor = color => hOX.TOf.Current.zqaQ() ? hOX.TOf.Uqam().dqkP().mnQn() : color;
+			Func<PrKP.xrK4, PrKP.xrK4> recolor = color => hOX.TOf.Current.zqaQ() ? hOX.TOf.Uqam().CanvasEmphasisColor.mnQn() : color;
 			// Index 0 (None) is skipped because g7D5 adds its own "none" item; image names use i -
 			// 1, so the first image index is 0.
 			for (int i = 1; i < TEK.allLineStyles.Length; i++)

@@ -425,10 +425,10 @@ namespace hOX
 				ShapeGeometry.ShapePath rrKI = new ShapeGeometry.ShapePath(default(NrVy.prKz?), BoxModel.BorderBox);
 				rrKI.Snas(new NrVy.prKz(1.0));
 				rrKI.RoundedRectangle((zrxP.Erx4)bounds, 0.0, Position.All);
-				canvas.yF5q(Uqam().Fqkl().cnQc(1.0), rrKI);
+				canvas.yF5q(Uqam().AccentButtonColor.cnQc(1.0), rrKI);
 				// Without a background, a pressed button gets a 1-unit frame and a divider
 				// arrowWidth in from the right edge.
-				canvas.dF52(Uqam().Fqkl().cnQc(1.0), bounds.lFWF() - new irxv.srxh(arrowWidth, 0.0), bounds.YFWe() - new irxv.srxh(arrowWidth, 0.0));
+				canvas.dF52(Uqam().AccentButtonColor.cnQc(1.0), bounds.lFWF() - new irxv.srxh(arrowWidth, 0.0), bounds.YFWe() - new irxv.srxh(arrowWidth, 0.0));
 			}
 			OqM3(arrowWidth, state, bounds, canvas, arrowGlyph, glyphOffset, splitButton, null, null);
 			if (!drawBackground)

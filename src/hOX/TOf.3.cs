@@ -23,7 +23,7 @@ namespace hOX
 			irxv.srxh topLeft = new irxv.srxh(r.wc7U(), r.Bottom);
 			irxv.srxh topRight = new irxv.srxh(r.Left, topLeft.Y - 3);
 			irxv.srxh topleft2 = new irxv.srxh(r.Right, topLeft.Y - 3);
-			Rendering.Stroke clr = (!brushFill) ? Uqam().fqkp().cnQc(1.5) : (!borderHighlight) ? Uqam().DataGridCellTextColor.cnQc(1.5) : Uqam().TextBoxActiveBorderColor.cnQc(1.5);
+			Rendering.Stroke clr = (!brushFill) ? Uqam().CanvasGridColor.cnQc(1.5) : (!borderHighlight) ? Uqam().DataGridCellTextColor.cnQc(1.5) : Uqam().TextBoxActiveBorderColor.cnQc(1.5);
 			borderPen.LineTo(topRight, topLeft);
 			borderPen.LineTo(topLeft, topleft2);
 			if (brushBorder)

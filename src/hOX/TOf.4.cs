@@ -60,7 +60,7 @@ namespace hOX {
                         // a 24x24 rect centres the 12x14 icon at offset (6,5).
                         var offset = new irxv.srxh(global::MathUtilities.MathExtensions.Floor((rect.Width / 2.0) - (iconSize.Width / 2.0)), global::MathUtilities.MathExtensions.Floor((rect.Height / 2.0) - (iconSize.Height / 2.0)));
                         var iconRect = new DrxM.prxs(rect.Location + offset, iconSize);
-                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().tqka(), thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
+                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().CanvasAccentColor, thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
                         var box = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
                         box.RoundedRectangle(iconRect, 2.0, Quaratia.Platform.Position.All);
                         renderer.yF5q(color, box);
@@ -73,7 +73,7 @@ namespace hOX {
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Folder: {
                         var thickness = 1.0;
-                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().tqka(), thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
+                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().CanvasAccentColor, thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
                         xrnm.wrnp size = new xrnm.wrnp(13.0, 11.0);
                         // The same centring as the page icon. A 25x21 rect gives an offset of
                         // (6,5) for the 13x11 folder.
@@ -94,7 +94,7 @@ namespace hOX {
                         var angle = 0.7853981633974483;
                         var circle = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
                         var handle = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
-                        var color = l50.i5Q.Fqi8(state) ? Uqam().tqka().cnQc(1.0) : Uqam().dqkP().cnQc(1.0);
+                        var color = l50.i5Q.Fqi8(state) ? Uqam().CanvasAccentColor.cnQc(1.0) : Uqam().CanvasEmphasisColor.cnQc(1.0);
                         circle.EllipseBy(x, y, radius, radius);
                         // The handle starts on the circle edge at 45 degrees and ends at (x+11,
                         // y+11). With radius 5 it starts near (x+3.54, y+3.54).
@@ -111,7 +111,7 @@ namespace hOX {
                         var thickness = 3.0;
                         var gap = 2;
                         var left = 7;
-                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().tqka()) : new Rendering.Stroke(Uqam().StrongContrastUiColor);
+                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().CanvasAccentColor) : new Rendering.Stroke(Uqam().StrongContrastUiColor);
                         // The three squares use a fixed x of 7 and a top of 0, not the rect
                         // location. With thickness 3 and gap 2, the rows start at y = 0, 5 and 10.
                         renderer.uF54(color, new DrxM.prxs(left, 0.0, thickness, thickness));
@@ -134,7 +134,7 @@ namespace hOX {
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.HorizontalLine: {
                         var thickness = 2.0;
                         // Hover changes this line's colour; selection does not.
-                        var color = new Rendering.Stroke(((!drawMouseOver) ? Uqam().StrongContrastUiColor : Uqam().tqka()), thickness);
+                        var color = new Rendering.Stroke(((!drawMouseOver) ? Uqam().StrongContrastUiColor : Uqam().CanvasAccentColor), thickness);
                         renderer.dF52(color, rect.vFWO(), rect.mFWP());
                         return;
                     }
@@ -142,9 +142,9 @@ namespace hOX {
                         // A disabled control keeps the default border colour at alpha 100. When
                         // enabled, hover wins over selection, and selection wins over the plain
                         // colour.
-                        var borderOverlayColor = Uqam().fqkp().WithAlpha(100);
+                        var borderOverlayColor = Uqam().CanvasGridColor.WithAlpha(100);
                         if (enabled) {
-                            borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
+                            borderOverlayColor = drawMouseOver ? Uqam().CanvasAccentColor : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().CanvasGridColor);
                         }
 
                         var brush = new FrKM.ErKs(borderOverlayColor);
@@ -153,9 +153,9 @@ namespace hOX {
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.BorderHorizontalLine: {
                         // Same colour rule as the vertical border line.
-                        var borderOverlayColor = Uqam().fqkp().WithAlpha(100);
+                        var borderOverlayColor = Uqam().CanvasGridColor.WithAlpha(100);
                         if (enabled) {
-                            borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
+                            borderOverlayColor = drawMouseOver ? Uqam().CanvasAccentColor : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().CanvasGridColor);
                         }
 
                         var brush = new FrKM.ErKs(borderOverlayColor);
@@ -175,9 +175,9 @@ namespace hOX {
                         // The two middle points lie 90% of the way toward the corner, which rounds
                         // it slightly. The end points are pushed out 2 px along each edge.
                         boxModel.Bezier(new irxv.srxh[] { corner.GFWh() + new irxv.srxh(0.0, 2.0), lrVk.hrVA.HnX9(corner.GFWh(), corner.OFWM(), balance), lrVk.hrVA.HnX9(corner.lFWF(), corner.OFWM(), balance), corner.lFWF() + new irxv.srxh(2.0, 0.0) }, true);
-                        var borderOverlayColor = Uqam().fqkp().WithAlpha(100);
+                        var borderOverlayColor = Uqam().CanvasGridColor.WithAlpha(100);
                         if (enabled) {
-                            borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
+                            borderOverlayColor = drawMouseOver ? Uqam().CanvasAccentColor : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().CanvasGridColor);
                         }
 
                         var color = new Rendering.Stroke(borderOverlayColor, thickness);
@@ -193,9 +193,9 @@ namespace hOX {
                         var balance = 0.9;
                         var boxModel = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.Bezier(new irxv.srxh[] { corner.OFWM() - new irxv.srxh(0.0, 2.0), lrVk.hrVA.HnX9(corner.OFWM(), corner.GFWh(), balance), lrVk.hrVA.HnX9(corner.YFWe(), corner.GFWh(), balance), corner.YFWe() + new irxv.srxh(2.0, 0.0) }, true);
-                        var borderOverlayColor = Uqam().fqkp().WithAlpha(100);
+                        var borderOverlayColor = Uqam().CanvasGridColor.WithAlpha(100);
                         if (enabled) {
-                            borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
+                            borderOverlayColor = drawMouseOver ? Uqam().CanvasAccentColor : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().CanvasGridColor);
                         }
 
                         var color = new Rendering.Stroke(borderOverlayColor, thickness);
@@ -211,9 +211,9 @@ namespace hOX {
                         var balance = 0.9;
                         var boxModel = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.Bezier(new irxv.srxh[] { corner.OFWM() - new irxv.srxh(2.0, 0.0), lrVk.hrVA.HnX9(corner.OFWM(), corner.lFWF(), balance), lrVk.hrVA.HnX9(corner.YFWe(), corner.lFWF(), balance), corner.YFWe() + new irxv.srxh(0.0, 2.0) }, true);
-                        var borderOverlayColor = Uqam().fqkp().WithAlpha(100);
+                        var borderOverlayColor = Uqam().CanvasGridColor.WithAlpha(100);
                         if (enabled) {
-                            borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
+                            borderOverlayColor = drawMouseOver ? Uqam().CanvasAccentColor : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().CanvasGridColor);
                         }
 
                         var color = new Rendering.Stroke(borderOverlayColor, thickness);
@@ -229,9 +229,9 @@ namespace hOX {
                         var balance = 0.9;
                         var boxModel = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.Bezier(new irxv.srxh[] { corner.GFWh() - new irxv.srxh(2.0, 0.0), lrVk.hrVA.HnX9(corner.GFWh(), corner.YFWe(), balance), lrVk.hrVA.HnX9(corner.lFWF(), corner.YFWe(), balance), corner.lFWF() - new irxv.srxh(0.0, 2.0) }, true);
-                        var borderOverlayColor = Uqam().fqkp().WithAlpha(100);
+                        var borderOverlayColor = Uqam().CanvasGridColor.WithAlpha(100);
                         if (enabled) {
-                            borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
+                            borderOverlayColor = drawMouseOver ? Uqam().CanvasAccentColor : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().CanvasGridColor);
                         }
 
                         var color = new Rendering.Stroke(borderOverlayColor, thickness);
@@ -278,7 +278,7 @@ namespace hOX {
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CirclePlus: {
                         var thickness = 1.0;
-                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().tqka(), thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
+                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().CanvasAccentColor, thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
                         // The circle is forced to 12x12 at the rect's top-left, whatever rect size
                         // is passed in.
                         rect = new DrxM.prxs(rect.X, rect.Y, 12.0, 12.0);
@@ -290,12 +290,12 @@ namespace hOX {
                         var thickness = 1.0;
                         // The solid variant passes the outer colour and the contrast text colour
                         // to dqM4, with the same 3x3 cross size as the outline variant.
-                        var outerColor = (drawMouseOver | drawSelected) ? Uqam().tqka() : Uqam().StrongContrastUiColor;
+                        var outerColor = (drawMouseOver | drawSelected) ? Uqam().CanvasAccentColor : Uqam().StrongContrastUiColor;
                         dqM4(renderer, rect, outerColor, Uqam().StrongContrastTextColor, thickness, new NrVy.prKz(3.0, 3.0));
                         return;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CircleCross: {
-                        var outerColor = (drawMouseOver | drawSelected) ? Uqam().tqka() : Uqam().StrongContrastUiColor;
+                        var outerColor = (drawMouseOver | drawSelected) ? Uqam().CanvasAccentColor : Uqam().StrongContrastUiColor;
                         var fill = new FrKM.ErKs(outerColor);
                         renderer.YFQo(fill, rect);
 
@@ -316,7 +316,7 @@ namespace hOX {
                         // OK, OKAlt and TourNextButton each choose from their own colour set.
                         // Within each set, disabled beats hover, and the final fallback set
                         // belongs to TourNextButton.
-                        var color = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OK) ? ((drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt) ? (l50.i5Q.Gqit(state) ? Uqam().MediumPlusUiColor : ((!l50.i5Q.VqiC(state)) ? Uqam().eqkE() : Uqam().Hqk1())) : (l50.i5Q.Gqit(state) ? Uqam().BqkY() : ((!l50.i5Q.VqiC(state)) ? Uqam().pqk7() : Uqam().Hqkc()))) : (l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
+                        var color = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OK) ? ((drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt) ? (l50.i5Q.Gqit(state) ? Uqam().MediumPlusUiColor : ((!l50.i5Q.VqiC(state)) ? Uqam().TourPopUpHeader : Uqam().Hqk1())) : (l50.i5Q.Gqit(state) ? Uqam().BqkY() : ((!l50.i5Q.VqiC(state)) ? Uqam().DangerButtonColor : Uqam().DangerButtonPressedColor))) : (l50.i5Q.Gqit(state) ? Uqam().AccentButtonDisabledColor : ((!l50.i5Q.VqiC(state)) ? Uqam().AccentButtonColor : Uqam().AccentButtonPressedColor));
                         var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
                         // The fill is painted before the stroke, so the outline stays visible over
@@ -328,7 +328,7 @@ namespace hOX {
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
                         };
-                        var textColor = l50.i5Q.Gqit(state) ? Uqam().Sqk3() : Uqam().PrimaryButtonTextColor;
+                        var textColor = l50.i5Q.Gqit(state) ? Uqam().AccentButtonDisabledTextColor : Uqam().PrimaryButtonTextColor;
                         renderer.FFQe(caption, uqHr(), textColor.mnQn(), rect, format);
                         return;
                     }
@@ -369,7 +369,7 @@ namespace hOX {
                         // A disabled control uses one colour; otherwise hover picks a second
                         // colour and the rest a third. The same colour serves as both the outline
                         // and the text.
-                        var buttonColor = l50.i5Q.Gqit(state) ? Uqam().Pq6X() : (l50.i5Q.VqiC(state) ? Uqam().Eq6b() : Uqam().rq60());
+                        var buttonColor = l50.i5Q.Gqit(state) ? Uqam().SecondaryButtonDisabledBorderColor : (l50.i5Q.VqiC(state) ? Uqam().Eq6b() : Uqam().SecondaryButtonBorderColor);
                         var boxModel = new ShapeGeometry.ShapePath(2.0, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.RoundedRectangle(rect, 3.0, Quaratia.Platform.Position.All);
                         var strokePaint = new Rendering.Stroke(buttonColor, 2.0);
@@ -386,7 +386,7 @@ namespace hOX {
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.PrimaryButton: {
                         // Unlike the OK button, Mq3j counts as hover here, so both states get the
                         // hover colour.
-                        var buttonColor = l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((l50.i5Q.VqiC(state) || l50.i5Q.Mq3j(state)) ? Uqam().Tqky() : Uqam().Fqkl());
+                        var buttonColor = l50.i5Q.Gqit(state) ? Uqam().AccentButtonDisabledColor : ((l50.i5Q.VqiC(state) || l50.i5Q.Mq3j(state)) ? Uqam().AccentButtonPressedColor : Uqam().AccentButtonColor);
                         var boxModel = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.RoundedRectangle(rect, 2.0, Quaratia.Platform.Position.All);
                         renderer.kFQ9(new FrKM.ErKs(buttonColor), boxModel);
@@ -395,14 +395,14 @@ namespace hOX {
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
                         };
-                        var textColor = (l50.i5Q.Gqit(state) ? Uqam().Sqk3() : Uqam().PrimaryButtonTextColor);
+                        var textColor = (l50.i5Q.Gqit(state) ? Uqam().AccentButtonDisabledTextColor : Uqam().PrimaryButtonTextColor);
                         // The Micro size uses the uqHr font; every other size uses BqaN.
                         renderer.FFQe(caption, (controlSize != Quaratia.Platform.ControlSize.Micro) ? BqaN() : uqHr(), textColor.mnQn(), rect, format);
                         return;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRectPrime: {
                         // Mq3j counts as hover here too, as in the primary button.
-                        var buttonColor = l50.i5Q.Gqit(state) ? Uqam().Pq6X() : ((l50.i5Q.VqiC(state) || l50.i5Q.Mq3j(state)) ? Uqam().Eq6b() : Uqam().rq60());
+                        var buttonColor = l50.i5Q.Gqit(state) ? Uqam().SecondaryButtonDisabledBorderColor : ((l50.i5Q.VqiC(state) || l50.i5Q.Mq3j(state)) ? Uqam().Eq6b() : Uqam().SecondaryButtonBorderColor);
                         var boxModel = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.RoundedRectangle(rect, 3.0, Quaratia.Platform.Position.All);
                         renderer.kFQ9(new FrKM.ErKs(buttonColor), boxModel);
@@ -419,7 +419,7 @@ namespace hOX {
                         bool isWelcomeScreen = context == Quaratia.Platform.ControlContext.WelcomeScreen;
                         // On the welcome screen a fixed paint is used for both the icon and the
                         // text; elsewhere the theme colours apply.
-                        PrKP.xrK4 iconPaint = !isWelcomeScreen ? Uqam().dqkP().mnQn() : new FrKM.ErKs(XrKJ.WrKo.WnfR());
+                        PrKP.xrK4 iconPaint = !isWelcomeScreen ? Uqam().CanvasEmphasisColor.mnQn() : new FrKM.ErKs(XrKJ.WrKo.WnfR());
                         if (isWelcomeScreen) {
                             var userBoxModel = new ShapeGeometry.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
                             // The head and body shapes are drawn only on the welcome screen, from
@@ -471,7 +471,7 @@ namespace hOX {
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts: {
                         var boxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.RoundedRectangle(rect, 2.0, Quaratia.Platform.Position.All);
-                        var strokePaint = new Rendering.Stroke((l50.i5Q.Gqit(state) ? Uqam().lqkA() : Uqam().gqk4()), 1.0);
+                        var strokePaint = new Rendering.Stroke((l50.i5Q.Gqit(state) ? Uqam().ValidationNeutralColor : Uqam().SecondaryUiAccentColor), 1.0);
                         // The background is filled only on hover of an enabled control. Disabled
                         // and idle states use the primary background.
                         var fillPaint = new FrKM.ErKs(((l50.i5Q.Gqit(state) || !l50.i5Q.VqiC(state)) ? Uqam().PrimaryBackgroundColor : Uqam().SecondaryBackgroundColor));
@@ -482,7 +482,7 @@ namespace hOX {
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
                         };
-                        var textColor = (l50.i5Q.Gqit(state) ? Uqam().lqkA() : Uqam().SecondaryButtonTextColor);
+                        var textColor = (l50.i5Q.Gqit(state) ? Uqam().ValidationNeutralColor : Uqam().SecondaryButtonTextColor);
                         // Only ManageAccounts uses the EqHg font; Cancel uses uqHr.
                         renderer.FFQe(caption, (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts) ? uqHr() : EqHg(), new FrKM.ErKs(textColor), rect, format);
                         return;
@@ -491,7 +491,7 @@ namespace hOX {
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimaryAlt: {
                         var boxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.RoundedRectangle(rect, 2.0, Quaratia.Platform.Position.All);
-                        var color = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary) ? (l50.i5Q.Gqit(state) ? Uqam().BqkY() : ((!l50.i5Q.VqiC(state)) ? Uqam().pqk7() : Uqam().Hqkc())) : (l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
+                        var color = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary) ? (l50.i5Q.Gqit(state) ? Uqam().BqkY() : ((!l50.i5Q.VqiC(state)) ? Uqam().DangerButtonColor : Uqam().DangerButtonPressedColor)) : (l50.i5Q.Gqit(state) ? Uqam().AccentButtonDisabledColor : ((!l50.i5Q.VqiC(state)) ? Uqam().AccentButtonColor : Uqam().AccentButtonPressedColor));
                         var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
                         renderer.kFQ9(fillPaint, boxModel);
@@ -501,7 +501,7 @@ namespace hOX {
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
                         };
-                        var textColor = l50.i5Q.Gqit(state) ? Uqam().Sqk3() : Uqam().PrimaryButtonTextColor;
+                        var textColor = l50.i5Q.Gqit(state) ? Uqam().AccentButtonDisabledTextColor : Uqam().PrimaryButtonTextColor;
                         renderer.FFQe(caption, BqaN(), textColor.mnQn(), rect, format);
                         return;
                     }
@@ -514,7 +514,7 @@ namespace hOX {
                         };
                         // The secondary buttons draw only text, with no box. Disabled always uses
                         // the disabled text colour in both variants.
-                        var textColor = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountSecondary) ? (l50.i5Q.Gqit(state) ? Uqam().DisabledTextColor : ((!l50.i5Q.VqiC(state)) ? Uqam().pqk7() : Uqam().Hqkc())) : (l50.i5Q.Gqit(state) ? Uqam().DisabledTextColor : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
+                        var textColor = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountSecondary) ? (l50.i5Q.Gqit(state) ? Uqam().DisabledTextColor : ((!l50.i5Q.VqiC(state)) ? Uqam().DangerButtonColor : Uqam().DangerButtonPressedColor)) : (l50.i5Q.Gqit(state) ? Uqam().DisabledTextColor : ((!l50.i5Q.VqiC(state)) ? Uqam().AccentButtonColor : Uqam().AccentButtonPressedColor));
                         renderer.FFQe(caption, BqaN(), textColor.mnQn(), rect, format);
                         // The underline appears only on hover of an enabled control.
                         if (!l50.i5Q.Gqit(state) && l50.i5Q.VqiC(state)) {
@@ -615,7 +615,7 @@ namespace hOX {
                         var arrowRect = new DrxM.prxs((rect.Width - arrowWidth) / 2.0, (rect.Height - arrowHeight) / 2.0, arrowWidth, arrowHeight);
                         // Disabled beats everything else. An enabled arrow gets the highlight
                         // colour on either hover or the callout state.
-                        var color = !enabled ? Uqam().QqAw() : (!(drawSelectedCallout | drawMouseOver) ? Uqam().MqAQ() : Uqam().bqAT());
+                        var color = !enabled ? Uqam().QqAw() : (!(drawSelectedCallout | drawMouseOver) ? Uqam().DynamicPanelColor : Uqam().bqAT());
                         var strokePaint = new Rendering.Stroke(color, 1.0);
 
                         if (drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.PreviousArrow) {
@@ -633,7 +633,7 @@ namespace hOX {
                         // The box is rounded on the left side only, with angle 270; the right half
                         // below uses 90, so the two halves join as one pill.
                         boxModel.RoundedTopRectangle(rect, 2.0, 270.0);
-                        var color = l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky());
+                        var color = l50.i5Q.Gqit(state) ? Uqam().AccentButtonDisabledColor : ((!l50.i5Q.VqiC(state)) ? Uqam().AccentButtonColor : Uqam().AccentButtonPressedColor);
                         var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
                         renderer.kFQ9(fillPaint, boxModel);
@@ -646,14 +646,14 @@ namespace hOX {
                         var location = rect.Location;
                         // The caption is offset by calloutPadding but keeps the full rect size.
                         DrxM.prxs textRect = new DrxM.prxs(location + calloutPadding, rect.Size);
-                        var textColor = l50.i5Q.Gqit(state) ? Uqam().Sqk3() : Uqam().PrimaryButtonTextColor;
+                        var textColor = l50.i5Q.Gqit(state) ? Uqam().AccentButtonDisabledTextColor : Uqam().PrimaryButtonTextColor;
                         renderer.FFQe(caption, uqHr(), textColor.mnQn(), textRect, format);
                         return;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonRight: {
                         var boxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.RoundedTopRectangle(rect, 2.0, 90.0);
-                        var color = (l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
+                        var color = (l50.i5Q.Gqit(state) ? Uqam().AccentButtonDisabledColor : ((!l50.i5Q.VqiC(state)) ? Uqam().AccentButtonColor : Uqam().AccentButtonPressedColor));
                         var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
                         renderer.kFQ9(fillPaint, boxModel);
@@ -667,7 +667,7 @@ namespace hOX {
                         var arrowLocation = new irxv.srxh(left, top);
                         var arrowBoxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         arrowBoxModel.Triangle(new DrxM.prxs(arrowLocation, size), 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
-                        var accentTextColor = l50.i5Q.Gqit(state) ? Uqam().Sqk3() : Uqam().PrimaryButtonTextColor;
+                        var accentTextColor = l50.i5Q.Gqit(state) ? Uqam().AccentButtonDisabledTextColor : Uqam().PrimaryButtonTextColor;
                         // The triangle is stroked and then filled with the same colour, which
                         // keeps its edges from looking thin.
                         renderer.yF5q(accentTextColor.cnQc(1.0), arrowBoxModel);

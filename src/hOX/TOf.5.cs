@@ -194,7 +194,7 @@ namespace hOX
                 // When the glyph is hot or pressed, it uses the tqka colour instead of the
                 // strong-contrast colour.
                 Rendering.Stroke pen = (isHot | isPressed)
-                    ? new Rendering.Stroke(Uqam().tqka(), lineWidth)
+                    ? new Rendering.Stroke(Uqam().CanvasAccentColor, lineWidth)
                     : new Rendering.Stroke(Uqam().StrongContrastUiColor, lineWidth);
                 xrnm.wrnp glyphSize = size == Quaratia.Platform.ControlSize.Small
                     ? new xrnm.wrnp(9d, 11d)
@@ -237,7 +237,7 @@ namespace hOX
             /// </summary>
             private static void AqMs(object canvas, irxv.srxh center)
             {
-                XrKJ.WrKo color = Uqam().tqka();
+                XrKJ.WrKo color = Uqam().CanvasAccentColor;
                 Rendering.Stroke pen = color.cnQc(1d);
                 double x = center.X;
                 double y = center.Y;

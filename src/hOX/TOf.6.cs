@@ -357,7 +357,7 @@ namespace hOX {
                         {
                             var extBorder = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
                             extBorder.RoundedRectangle((zrxP.Erx4)l, 2, Position.All);
-                            a.kFQ9(Uqam().TqAi().mnQn(), extBorder);
+                            a.kFQ9(Uqam().PanelExtBackColor.mnQn(), extBorder);
                         }
                     }
                 }
@@ -368,7 +368,7 @@ namespace hOX {
             {
                 var selectedBorder = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
                 selectedBorder.RoundedRectangle((zrxP.Erx4)l, 2, Position.All);
-                a.kFQ9(Uqam().TqAi().mnQn(), selectedBorder);
+                a.kFQ9(Uqam().PanelExtBackColor.mnQn(), selectedBorder);
             }
 
             DrxM.prxs imageRect;
@@ -448,7 +448,7 @@ namespace hOX {
                 {
                     if (n == ControlContext.WelcomeScreen)
                     {
-                        a.FFQe((c + fraD.xraI.qESJ(392422)), e.UnWP(), Uqam().qqks().mnQn(), textRect, textFormat);
+                        a.FFQe((c + fraD.xraI.qESJ(392422)), e.UnWP(), Uqam().AccentColor.mnQn(), textRect, textFormat);
                     }
                     else
                     {
@@ -499,7 +499,7 @@ namespace hOX {
                 if (f == ControlContext.WelcomeScreen)
                 {
                     a.FFQe((c + fraD.xraI.qESJ(392422)), d.UnWP(),
-                        i5Q.cq3O(b, Uqam().qqks(), Uqam().LinkMouseoverColor, Uqam().DisabledTextColor),
+                        i5Q.cq3O(b, Uqam().AccentColor, Uqam().LinkMouseoverColor, Uqam().DisabledTextColor),
                         e, q);
                     return;
                 }
@@ -507,7 +507,7 @@ namespace hOX {
                 if (f == ControlContext.PanelExt)
                 {
                     a.FFQe(c, d,
-                        i5Q.cq3O(b, Uqam().qqks(), Uqam().LinkMouseoverColor, Uqam().MediumTextColor), e,
+                        i5Q.cq3O(b, Uqam().AccentColor, Uqam().LinkMouseoverColor, Uqam().MediumTextColor), e,
                         q);
                     return;
                 }
@@ -537,7 +537,7 @@ namespace hOX {
                     g == Quaratia.Platform.WindowlessControls.LinkUnderlineMode.Never
                     ? d
                     : d.gnWw(),
-                i5Q.cq3O(b, Uqam().qqks(), Uqam().LinkMouseoverColor, Uqam().MediumTextColor),
+                i5Q.cq3O(b, Uqam().AccentColor, Uqam().LinkMouseoverColor, Uqam().MediumTextColor),
                 e, q);
         }
         #endregion

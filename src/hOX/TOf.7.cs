@@ -278,7 +278,7 @@ namespace hOX
             PrKP.xrK4 fillBrush;
             if (!isEnabled)
             {
-                fillBrush = Uqam().nqds(Uqam().IxTreeNodeSelectedColor).mnQn();
+                fillBrush = Uqam().Fade(Uqam().IxTreeNodeSelectedColor).mnQn();
             }
             else
             {
@@ -435,7 +435,7 @@ namespace hOX
             }
             else if (l50.i5Q.Fqi8(state) || l50.i5Q.Mq3j(state) || control.FqsQ() == Quaratia.Platform.ControlContext.WelcomeScreen)
             {
-                borderColor = Uqam().Lqkb();
+                borderColor = Uqam().CheckBoxCheckedColor;
             }
             else
             {
@@ -448,7 +448,7 @@ namespace hOX
             {
                 // A focused frame is filled with the same colour as its border, so a disabled
                 // focused frame fills with the disabled colour.
-                fillColor = l50.i5Q.Gqit(state) ? Uqam().mqk8() : Uqam().Lqkb();
+                fillColor = l50.i5Q.Gqit(state) ? Uqam().mqk8() : Uqam().CheckBoxCheckedColor;
             }
             else if (control.FqsQ() == Quaratia.Platform.ControlContext.WelcomeScreen)
             {

@@ -95,12 +95,12 @@ namespace hOX {
       Brbv.Jrbh saved = canvas.Save();
       Quaratia.Platform.ControlState state = control.State;
       // A disabled control always gets the plain outline.
-      XrKJ.WrKo outline = !l50.i5Q.Gqit(state) && (l50.i5Q.Fqi8(state) || l50.i5Q.Mq3j(state)) ? Uqam().Lqkb() : Uqam().Yqk0();
+      XrKJ.WrKo outline = !l50.i5Q.Gqit(state) && (l50.i5Q.Fqi8(state) || l50.i5Q.Mq3j(state)) ? Uqam().CheckBoxCheckedColor : Uqam().Yqk0();
       canvas.uF54(outline.cnQc(1d), new DrxM.prxs(control.NqsW().Location + 1d, bqDh - new xrnm.wrnp(2d, 2d)));
       // The mark, a square inset by three inside the bqDh box, is filled only when checked; a
       // disabled control takes the disabled fill.
       if (l50.i5Q.Fqi8(state)) {
-        PrKP.xrK4 brush = l50.i5Q.Gqit(state) ? new FrKM.ErKs(Uqam().MediumPlusUiColor) : Uqam().Lqkb().mnQn();
+        PrKP.xrK4 brush = l50.i5Q.Gqit(state) ? new FrKM.ErKs(Uqam().MediumPlusUiColor) : Uqam().CheckBoxCheckedColor.mnQn();
         canvas.YFQo(brush, new DrxM.prxs(control.NqsW().Location + 3d, bqDh - new xrnm.wrnp(6d, 6d)));
       }
       canvas.MF5f(saved);

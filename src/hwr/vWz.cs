@@ -317,7 +317,7 @@ namespace hwr
         {
             // Looks up the style by its stored name each time, so a changed name takes effect on
             // the next call.
-            return TOf.Uqam().Iqdx(JY66());
+            return TOf.Uqam().GetThemeColor(JY66());
         }
        
         private bool primaryFlag;

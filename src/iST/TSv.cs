@@ -105,7 +105,7 @@ namespace iST
                 t5S.a5n renderString;
                 renderString = base . RenderString ;
                 // The colour is set on every read, overriding whatever the base string carried.
-                renderString . Color = hOX . TOf . Uqam ( ) . Tq6r ( ) ;
+                renderString . Color = hOX . TOf . Uqam ( ) . SelectionColor ;
                 if ( cH3 ( ) )
                 {
                     renderString . FontWeight = B7o . O78 . cq50 ( ) . dqaT ( ) ;

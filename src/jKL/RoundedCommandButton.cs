@@ -56,7 +56,7 @@ namespace jKL
 			d.RoundedRectangle(new DrxM.prxs(irxv.srxh.BcjK, new xrnm.wrnp(127, 32)), Face.CornerRadius, Quaratia.Platform.Position.All);
 			// Fill colour is chosen in priority order: the first state test, then the host
 			// control's state, then the default.
-			c.kFQ9(((yYLP()) ? hOX.TOf.Uqam().mqkS() : ((HostControl.FYQh()) ? hOX.TOf.Uqam().Fqkl() : hOX.TOf.Uqam().Tqky())).mnQn(), d);
+			c.kFQ9(((yYLP()) ? hOX.TOf.Uqam().AccentButtonDisabledColor : ((HostControl.FYQh()) ? hOX.TOf.Uqam().AccentButtonColor : hOX.TOf.Uqam().AccentButtonPressedColor)).mnQn(), d);
 		}
 		private void OnCommandChanged(object a, EventArgs b)
 		{

@@ -558,12 +558,12 @@ namespace kQu
             {
                 var box = new ShapeGeometry.ShapePath(new NrVy.prKz(1), Quaratia.Platform.BoxModel.BorderBox);
                 box.PlainRectangle((zrxP.Erx4)bounds);
-                graphics.kFQ9(new FrKM.ErKs(XrKJ.WrKo.fnUz(230, hOX.TOf.Uqam().FqAO())), box);
-                graphics.yF5q(hOX.TOf.Uqam().dqkP().cnQc(1), box);
+                graphics.kFQ9(new FrKM.ErKs(XrKJ.WrKo.fnUz(230, hOX.TOf.Uqam().TooltipBackgroundColor)), box);
+                graphics.yF5q(hOX.TOf.Uqam().CanvasEmphasisColor.cnQc(1), box);
                 var textBounds = new DrxM.prxs(bounds.X + 2, bounds.Y + 3, bounds.Width - 4, bounds.Height - 4);
                 var format = TextFormatting.TextFormat.Default;
                 format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
-                graphics.FFQe(Text, new orKY.DrKi(B7o.O78.cq50().kqah(), 9), hOX.TOf.Uqam().VqA7().mnQn(), textBounds, format);
+                graphics.FFQe(Text, new orKY.DrKi(B7o.O78.cq50().kqah(), 9), hOX.TOf.Uqam().TooltipTextColor.mnQn(), textBounds, format);
             }
         }
         /// <summary>

@@ -7,6 +7,29 @@ namespace kxQI
 {
 	public abstract partial class VxQ1 : CPathDataCommon
 	{
+        protected VxQ1(gxqi.Qxqy bounds, double strokeWidth, SxaK.txaS stroke, double[] dashes, SxaK.txaS fill, Quaratia.Platform.Drawing.FillRuleSvg fillRule) : base(strokeWidth, stroke, dashes, fill, fillRule)
+        {
+            this.Geometry = bounds;
+        }
+
+        protected VxQ1(global::Geometry.Vector2D location, global::Quaratia.SizeD size, double strokeWidth, SxaK.txaS stroke, double[] dashes, SxaK.txaS fill, Quaratia.Platform.Drawing.FillRuleSvg fillRule) : this(new gxqi.Qxqy(location, size), strokeWidth, stroke, dashes, fill, fillRule)
+        {
+        }
+
+        /// <summary>
+        /// A shape placed at a point, with no size yet.
+        /// </summary>
+        protected VxQ1(global::Geometry.Vector2D location, double strokeWidth) : this(new gxqi.Qxqy(location, 0.0, 0.0), strokeWidth, null, null, null, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified)
+        {
+        }
+
+        /// <summary>
+        /// A shape with no bounds yet (every component NaN) until its geometry is read.
+        /// </summary>
+        protected VxQ1(double strokeWidth) : this(gxqi.Qxqy.BWy2, strokeWidth, null, null, null, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified)
+        {
+        }
+
         protected abstract IEnumerable<lxAZ> XCxi(gxqi.Qxqy r);
 
         /// <summary>
@@ -15,27 +38,27 @@ namespace kxQI
         /// </summary>
         public IEnumerable<lxAZ> tmXX(bool includeStroke = true)
         {
-            var r = this.rmpw;
+            var r = this.Geometry;
             if(includeStroke)
             {
-                switch(this.vmpl)
+                switch(this.StrokeAlignment)
                 {
                     case StrokeAlignment.Centered:
-                        r = this.rmpw + this.WmpP*0.5;
+                        r = this.Geometry + this.StrokeWidth*0.5;
                         break;
                     case StrokeAlignment.Outwards:
-                        r = this.rmpw + this.WmpP;
+                        r = this.Geometry + this.StrokeWidth;
                         break;
                     default:
                         break;
                 }
             }
             var enumerable = this.XCxi(r);
-            // When AmrY returns a value, it transforms the outline points before they are
+            // When a transform is set, it transforms the outline points before they are
             // returned.
-            if(this.AmrY() != null)
+            if(this.Transform != null)
             {
-                var emrp = this.AmrY().tWaI(enumerable);
+                var emrp = this.Transform.tWaI(enumerable);
                 return emrp;
             }
             return enumerable;

@@ -86,8 +86,8 @@ namespace nCx
             canvas.gFQB(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);
 
             var loadingRect = LoadingRect();
-            canvas.FFQD(hOX.TOf.Uqam().lqA1().mnQn(), CYQ8());
-            canvas.FFQD(hOX.TOf.Uqam().HqAl().mnQn(), loadingRect);
+            canvas.FFQD(hOX.TOf.Uqam().SliderTrackColor.mnQn(), CYQ8());
+            canvas.FFQD(hOX.TOf.Uqam().SliderColor.mnQn(), loadingRect);
 
             if (!Animating)
             {

@@ -79,7 +79,7 @@ namespace oK1
 			get
 			{
 				// Resolved on every read, so a change to ColorKey takes effect at the next paint.
-				return TOf.Uqam().Iqdx(ColorKey);
+				return TOf.Uqam().GetThemeColor(ColorKey);
 			}
 		}
 		protected virtual void OnButtonMouseDown(object a, P57.H55 b)

@@ -125,8 +125,8 @@ namespace oP5 {
 
 				var tpMoreInfoButton=new KN6.DNH(t7O.c77.browse, fraD.xraI.qESJ ( 163268 ), 4);
 				tpMoreInfoButton.HUr(ControlSize.Small);
-				tpMoreInfoButton.Hmp(((PrKP.xrK4 tpAccentColor) => hOX.TOf.Uqam().tqka().mnQn()));
-				tpMoreInfoButton.AmH(((Rendering.Stroke tpSecondaryBackgroundColor) => hOX.TOf.Uqam().tqka().cnQc(1)));
+				tpMoreInfoButton.Hmp(((PrKP.xrK4 tpAccentColor) => hOX.TOf.Uqam().CanvasAccentColor.mnQn()));
+				tpMoreInfoButton.AmH(((Rendering.Stroke tpSecondaryBackgroundColor) => hOX.TOf.Uqam().CanvasAccentColor.cnQc(1)));
 				tpMoreInfoButton.PYL2 ( new NrVy.prKz ( 0, 9, 0, 0 ) );
 				tpMoreInfoButton.qmo ( new NrVy.prKz ( 0, 0, 0, 2 ) );
 				tpMoreInfoButton.eYmH(OnToggleMode);
@@ -188,8 +188,8 @@ namespace oP5 {
 				{
 					tpAddButton=new KN6.DNH(t7O.c77.add, fraD.xraI.qESJ ( 163400 ), 4);
 					tpAddButton.HUr(ControlSize.Small);
-					tpAddButton.Hmp(((PrKP.xrK4 tpAccentColor) => hOX.TOf.Uqam().tqka().mnQn()));
-					tpAddButton.AmH(((Rendering.Stroke tpSecondaryBackgroundColor) => hOX.TOf.Uqam().tqka().cnQc(1)));
+					tpAddButton.Hmp(((PrKP.xrK4 tpAccentColor) => hOX.TOf.Uqam().CanvasAccentColor.mnQn()));
+					tpAddButton.AmH(((Rendering.Stroke tpSecondaryBackgroundColor) => hOX.TOf.Uqam().CanvasAccentColor.cnQc(1)));
 					tpAddButton.PYL2 ( new NrVy.prKz ( 0, 7, 0, 0 ) );
 					tpAddButton.qmo ( new NrVy.prKz ( 0, 0, 0, 3 ) );
 					tpAddButton.eYmH(OnToggleMode);

@@ -66,7 +66,7 @@ namespace ow6
         /// Resolved from the color name on every read, so SetColorName takes effect at the next
         /// paint.
         /// </summary>
-        public WrKo Color => TOf.Uqam().Iqdx(GetColorName());
+        public WrKo Color => TOf.Uqam().GetThemeColor(GetColorName());
 
         public double Thickness
         {

@@ -469,7 +469,7 @@ namespace pCw
             {
                 using (hrVA.vnvb(graphics, default(srxh), yYLP() ? 1d : 0.6, double.NaN))
                 {
-                    graphics.FFQD((xrK4)new ErKs(TOf.Uqam().Mq6H()), DeleteButtonBounds);
+                    graphics.FFQD((xrK4)new ErKs(TOf.Uqam().ErrorColor), DeleteButtonBounds);
                     Rendering.Stroke pen = new Rendering.Stroke(WrKo.WnfR());
                     prxs button = DeleteButtonBounds;
                     // Glyph bounds are relative to the button's top-left corner. The two diagonals

@@ -89,24 +89,24 @@ namespace sQP
                 if (locked)
                     color = XrKJ.WrKo.Snf0();
                 else if (isPanel)
-                    color = hOX.TOf.Uqam().MqAQ();
+                    color = hOX.TOf.Uqam().DynamicPanelColor;
                 else if (isRepeater)
                     color = hOX.TOf.Uqam().SelectionColor;
                 else
-                    color = hOX.TOf.Uqam().fqA5();
+                    color = hOX.TOf.Uqam().ComponentColor;
             }
             else
             {
                 if (locked)
                     color = XrKJ.WrKo.Snf0();
                 else if (visible)
-                    color = hOX.TOf.Uqam().sqAA();
+                    color = hOX.TOf.Uqam().ComponentLightColor;
                 else if (isPanel)
-                    color = hOX.TOf.Uqam().MqAQ();
+                    color = hOX.TOf.Uqam().DynamicPanelColor;
                 else if (isRepeater)
                     color = hOX.TOf.Uqam().SelectionColor;
                 else
-                    color = hOX.TOf.Uqam().FqAF();
+                    color = hOX.TOf.Uqam().ComponentFadedColor;
             }
             var register = lrVk.hrVA.VnXy(shape.pFWB(), context).wcj8(false) - inset;
             var rect = (zrxP.Erx4)register;

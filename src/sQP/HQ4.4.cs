@@ -290,7 +290,7 @@ namespace sQP
                 frame = paddedBounds;
             }
 
-            var stroke = new Rendering.Stroke(TOf.Uqam().MqAQ(), 1.0, AxDashStyle.Custom);
+            var stroke = new Rendering.Stroke(TOf.Uqam().DynamicPanelColor, 1.0, AxDashStyle.Custom);
             stroke.hnHF(new double[] { 2.0, 5.0 });
             stroke.DashOffset = 0.5;
 

@@ -42,7 +42,7 @@ namespace sQP
             {
                 if (TGNO() || IGtS() || LGNj() || tGCN())
                 {
-                    Rendering.Stroke pen = Rendering.Stroke.CreateDashed(hOX.TOf.Uqam().eqAJ(), 1d);
+                    Rendering.Stroke pen = Rendering.Stroke.CreateDashed(hOX.TOf.Uqam().SelectionBorderColor, 1d);
                     ShapeGeometry.ShapePath brush = ShapeGeometry.ShapePath.PlainRectangle(area.Vcjt(0), 1d, Quaratia.Platform.BoxModel.BorderBox);
                     gfx.yF5q(pen, brush);
                 }

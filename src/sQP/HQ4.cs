@@ -518,11 +518,11 @@ namespace sQP
         // fainter colour.
         if (!layer.ogGT() && layer.ForceVisible)
         {
-          color = hOX.TOf.Uqam().sqAA().unQJ(XrKJ.WrKo.unfx(), 0.25);
+          color = hOX.TOf.Uqam().ComponentLightColor.unQJ(XrKJ.WrKo.unfx(), 0.25);
         }
         else
         {
-          color = hOX.TOf.Uqam().FqAF();
+          color = hOX.TOf.Uqam().ComponentFadedColor;
         }
         var pen = new Rendering.Stroke(color, highlighted ? 1.5 : 1);
         // The first corner is repeated to close the outline.

@@ -1105,7 +1105,7 @@ namespace sWC
 			{
 				return hOX.TOf.Uqam().RqdP();
 			}
-			return hOX.TOf.Uqam().Iqdx(iYkz());
+			return hOX.TOf.Uqam().GetThemeColor(iYkz());
 		}
 
 		private void OnPopupVisibleChanged(object sender, System.EventArgs args)
@@ -1191,7 +1191,7 @@ namespace sWC
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public XrKJ.WrKo NYAe()
 		{
-			return hOX.TOf.Uqam().Iqdx(lYAc());
+			return hOX.TOf.Uqam().GetThemeColor(lYAc());
 		}
 
 		/// <summary>

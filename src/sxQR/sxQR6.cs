@@ -212,7 +212,7 @@ namespace FxQy
             vxQD.Path shape = this as vxQD.Path;
             if (shape != null)
             {
-                shape.bmXB(full);
+                shape.Stroke(full);
             }
             rxaD.wxae transformableFill = this.Fill as rxaD.wxae;
             if (transformableFill != null)
@@ -231,7 +231,7 @@ namespace FxQy
             }
             global::Geometry.AffineTransform matrix = this.Transform.QWa7();
             double determinant = matrix.Determinant();
-            if (this.StrokeAlignment != StrokeAlignment.Center && full)
+            if (this.StrokeAlignment != StrokeAlignment.Centered && full)
             {
                 // When the stroke is not centred and full is true, StrokeWidth itself is halved,
                 // not a copy. Each full recalculation of a non-centred stroke halves it again, so

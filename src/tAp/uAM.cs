@@ -131,7 +131,7 @@ namespace tAp
         {
             FrbA g = e.OqSN();
             prxs bounds = new(17.0, 7.0, 11.0, 11.0);
-            WrKo iconColor = this.ljbP().yYLP() ? TOf.Uqam().dqkP() : TOf.Uqam().DisabledTextColor;
+            WrKo iconColor = this.ljbP().yYLP() ? TOf.Uqam().CanvasEmphasisColor : TOf.Uqam().DisabledTextColor;
             WrKo textColor = this.ljbP().yYLP() ? TOf.Uqam().PrimaryTextColor : TOf.Uqam().DisabledTextColor;
             if (this.ljbP().FYQh() && this.ljbP().yYLP())
             {

@@ -75,7 +75,7 @@ namespace xxax
 						if (clip.KWxm)
 						{
 							vxQD.Path clipShape = clip.AWxs.Copy();
-							clipShape.Umr6(transform);
+							clipShape.Transform = transform;
 							List<vxQD.Path> replaced = new List<vxQD.Path>();
 							replaced.Add(clipShape);
 							shapes = replaced;
@@ -97,20 +97,20 @@ namespace xxax
 							// Intersect path: the new clip and each existing shape are flattened
 							// into polygons before intersecting.
 							vxQD.Path clipShape2 = clip.AWxs.Copy();
-							clipShape2.Umr6(transform);
-							clipShape2.jmXm();
-							clipShape2.bmXB(true);
+							clipShape2.Transform = transform;
+							clipShape2.UpdateCurves();
+							clipShape2.Stroke(true);
 							List<rxAc.PathData> regions = new List<rxAc.PathData>();
 							foreach (vxQD.Path existing in shapes)
 							{
 								// Existing shapes are only flattened once; a shape that already
 								// has a polygon is reused.
-								if (existing.BmXK == null)
+								if (existing.Outlines == null)
 								{
-									existing.jmXm();
-									existing.bmXB(true);
+									existing.UpdateCurves();
+									existing.Stroke(true);
 								}
-								foreach (List<CxA6.lxAZ> intersection in rx7U.Jx7X.Intersection(clipShape2.BmXK, existing.BmXK))
+								foreach (List<CxA6.lxAZ> intersection in rx7U.Jx7X.Intersection(clipShape2.Outlines, existing.Outlines))
 								{
 									List<rxAc.PathData.PathDataItem> points = jxqo.yxqY.qWvG(intersection);
 									rxAc.PathData region = new rxAc.PathData(default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox);
@@ -123,7 +123,7 @@ namespace xxax
 							// earlier ones.
 							if (Wgh.zgc.PTqx<rxAc.PathData>(regions))
 							{
-								merged.smXq(regions, global::Geometry.AffineTransform.Identity());
+								merged.AddFillPaths(regions, global::Geometry.AffineTransform.Identity());
 								shapes = Wgh.zgc.WTqS<vxQD.Path>(merged);
 							}
 							else
@@ -142,7 +142,7 @@ namespace xxax
 				global::Geometry.AffineTransform inverse = matrix.Invert();
 				foreach (vxQD.Path shape in shapes)
 				{
-					shape.nmXk(new Txaa.Txau(inverse, null));
+					shape.ApplyTransform(new Txaa.Txau(inverse, null));
 				}
 			}
 			return shapes;
@@ -151,7 +151,7 @@ namespace xxax
 		private static void sWxB(object clip, object transform, List<vxQD.Path> shapes)
 		{
 			vxQD.Path shape = ((exuz.Yxum)clip).AWxs.Copy();
-			shape.Umr6((Kxaq.nxa7)transform);
+			shape.Transform = (Kxaq.nxa7)transform;
 			shapes.Add(shape);
 		}
 	}

@@ -37,21 +37,21 @@ namespace yxda
             get => this.currentValue;
             set
             {
-                // Equal values are ignored so cm3W only runs when the stored value actually
+                // Equal values are ignored so OnChanged only runs when the stored value actually
                 // changes.
                 if (!object.Equals((object) this.currentValue, (object) value))
                 {
                     this.currentValue = value;
-                    this.cm3W();
+                    this.OnChanged();
                 }
             }
         }
 
         private void ApplyValue(T newValue)
         {
-            // When um3F is false the incoming value is dropped; when it is true the value is
-            // stored without calling cm3W.
-            if (this.um3F)
+            // Unless busy (an edit request is being raised) the incoming value is dropped; while
+            // busy the value is stored without calling OnChanged.
+            if (this.busy)
             {
                 if (!object.Equals((object) this.currentValue, (object) newValue))
                     this.currentValue = newValue;
@@ -66,30 +66,30 @@ namespace yxda
 
         public void jm3n(T value)
         {
-            // While Gm3f is set, an equal value is still written and cm3W still runs; the flag is
-            // cleared afterwards.
-            if (!this.Gm3f)
+            // While the value is mixed, an equal value is still written and OnChanged still runs;
+            // the mixed flag is cleared directly (no change event of its own).
+            if (!this.indeterminate)
             {
                 if (object.Equals((object) this.currentValue, (object) value))
                     return;
             }
-            this.Gm3f = false;
+            this.indeterminate = false;
             this.currentValue = value;
-            this.cm3W();
+            this.OnChanged();
         }
 
         public void im3Y(T value)
         {
-            // The equality shortcut applies only once am35 is set, so the first call always stores
-            // and calls cm3W.
-            if (this.am35 && object.Equals((object) this.currentValue, (object) value))
+            // The equality shortcut applies only once the setting is overridden, so the first call
+            // always stores and calls OnChanged; the overridden flag is set directly.
+            if (this.overridden && object.Equals((object) this.currentValue, (object) value))
                 return;
-            this.am35 = true;
+            this.overridden = true;
             this.currentValue = value;
-            this.cm3W();
+            this.OnChanged();
         }
 
-        public override kmo sCyB(ezq context)
+        public override kmo Build(ezq context)
         {
             kmo kmo = new kmo();
             // The header entry records the name, whether the value is determinate, and the
@@ -100,6 +100,19 @@ namespace yxda
         }
 
         public override void HCyT(kxsj data, SXF version) => this.Value = LxHj.DmQS<T>(data, version);
+
+        /// <summary>
+        /// Reads back what Build writes: the packed key (determinate and overridden flags) and the
+        /// value. The flags are set directly, so loading raises no change event.
+        /// </summary>
+        protected void cm3c(PName name, kmo propDict, SXF version)
+        {
+            this.Name = name;
+            int key = (int) propDict.Vszu(FxDB.bJku(408606));
+            this.indeterminate = (key & int.MinValue) == 0;
+            this.overridden = (key & (1 << 30)) != 0;
+            this.HCyT(propDict.Vszu(FxDB.bJku(90226)), version);
+        }
 
         public static Cxdq<T> Load(PName name, kmo propDict, SXF version)
         {
@@ -141,7 +154,7 @@ namespace yxda
             }
         }
 
-        public override bool NCyX(Capabilities capabilities) => cxTT.QxTG.SupportsProperty(capabilities, this.Name, (object) this.Value);
+        public override bool IsSupported(Capabilities capabilities) => cxTT.QxTG.SupportsProperty(capabilities, this.Name, (object) this.Value);
 
         public override string ToString() => string.Format(FxDB.bJku(408918), (object) this.Name, (object) this.Value, (object) uUy.ToText(this.Overridden), (object) uUy.ToText(!this.Indeterminate));
     }

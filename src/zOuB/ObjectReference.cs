@@ -120,7 +120,7 @@ namespace zOuB
             // A DO7H uses its own package id and type; otherwise a package blob is needed.
             DO7H w;
             if ((w = this as DO7H) != null)
-                return new GR(w.GetPackageId(), w.PackageType());
+                return new GR(w.hO73(), w.PO7w());
             Package pkg;
             if ((pkg = (this.GetBlob() as Package)) != null)
                 return new GR(pkg.PackageId, pkg.TypeName);

@@ -163,9 +163,9 @@ namespace MelsaVan.Modules.TextEditor
             return lrVk.hrVA.lnv0(ctxt, clip, CombineMode.Intersect, default(irxv.srxh));
         }
 
-        private XrKJ.WrKo AccentColor => global::Quaratia.RP.Core.Theme.qqdm(BackgroundColor, BIdI());
+        private XrKJ.WrKo AccentColor => global::Quaratia.RP.Core.Theme.GetIconStrokeColor(BackgroundColor, BIdI());
 
-        private XrKJ.WrKo SelectionColor => global::Quaratia.RP.Core.Theme.VqdU(BackgroundColor, BIdI());
+        private XrKJ.WrKo SelectionColor => global::Quaratia.RP.Core.Theme.GetIconFillColor(BackgroundColor, BIdI());
 
         public override bool oFHV(lrbk.FrbA ctxt, List<DrxM.prxs> clips)
         {

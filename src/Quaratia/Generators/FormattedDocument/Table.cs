@@ -4,14 +4,14 @@ namespace Quaratia.Generators.FormattedDocument
 {
     public class Table : Block
     {
-        private List<Aki.tky> rows;
+        private List<TableRow> rows;
         private List<int> columnWidths;
 
-        public IEnumerable<Aki.tky> Rows
+        public IEnumerable<TableRow> Rows
         {
             get { return rows; }
             // Copies the given rows; rows get no parent here.
-            set { rows = new List<Aki.tky>(value); }
+            set { rows = new List<TableRow>(value); }
         }
 
         public int RowCount
@@ -28,30 +28,30 @@ namespace Quaratia.Generators.FormattedDocument
 
         public Table()
         {
-            rows = new List<Aki.tky>();
+            rows = new List<TableRow>();
             columnWidths = new List<int>();
         }
 
         /// <summary>
         /// Copies the given rows so later changes to the source are not seen.
         /// </summary>
-        public Table(IEnumerable<Aki.tky> rows)
+        public Table(IEnumerable<TableRow> rows)
         {
             columnWidths = new List<int>();
-            this.rows = new List<Aki.tky>(rows);
+            this.rows = new List<TableRow>(rows);
         }
 
-        public void AddRow(Aki.tky row)
+        public void AddRow(TableRow row)
         {
             rows.Add(row);
         }
 
-        public void AddRows(IEnumerable<Aki.tky> newRows)
+        public void AddRows(IEnumerable<TableRow> newRows)
         {
             rows.AddRange(newRows);
         }
 
-        public Aki.tky GetRow(int index)
+        public TableRow GetRow(int index)
         {
             // An index outside the range throws.
             return rows[index];

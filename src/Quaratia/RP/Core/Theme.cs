@@ -509,6 +509,80 @@ namespace Quaratia.RP.Core
 
         public ThemeColor UnsetColor => ThemeColor.NnLO();
 
+        // Build B's callers name the colours below by these names only; the values follow build C's
+        // twin (norratra.HtN and Themes.ColorTheme) where a twin call site was found.
+        public ThemeColor BqkY() => Fade(DangerButtonColor);
+
+        public ThemeColor Hqk1() => Darken(TourPopUpHeader);
+
+        public ThemeColor Eq6b() => Darken(SecondaryButtonBorderColor);
+
+        public ThemeColor bqAT() => PrimaryUiAccentColor;
+
+        public ThemeColor vqAP() => StrongContrastUiColor;
+
+        public ThemeColor QqAw() => SoftContrastUiColor;
+
+        public ThemeColor Yqk0() => StrongContrastUiColor;
+
+        public ThemeColor mqk8() => MediumPlusUiColor;
+
+        public ThemeColor bq6z() => WarningColor;
+
+        public ThemeColor Aqsj() => Darken(WarningColor);
+
+        public ThemeColor PqsG() => Fade(WarningColor);
+
+        public ThemeColor Bqdb() => ThemeColor.Hnf8();
+
+        public ThemeColor iqdp() => MediumPlusUiColor;
+
+        public ThemeColor dqAC() => SoftContrastUiColor;
+
+        public ThemeColor hqkw() => PrimaryBorderColor;
+
+        public ThemeColor Qq6S() => StrongContrastUiColor;
+
+        public ThemeColor vq6y() => PrimaryUiAccentColor;
+
+        public ThemeColor Mq6P() => HighlightColor;
+
+        public ThemeColor Lq6L() => PrimaryUiAccentColor;
+
+        public ThemeColor qq6o() => MediumTextColor;
+
+        public ThemeColor Lq6A() => HighlightColor;
+
+        public ThemeColor Jq6f() => MediumUiColor;
+
+        public ThemeColor GqkX() => PrimaryUiAccentColor;
+
+        public ThemeColor kqAt() => SecondaryBackgroundColor;
+
+        public ThemeColor jqAB() => StrongContrastUiColor;
+
+        public ThemeColor Xq6I() => PrimaryBorderColor;
+
+        public ThemeColor RqdP() => TabGroupSelectedTabColor;
+
+        public ThemeColor MqAh() => PrimaryUiAccentColor;
+
+        public ThemeColor DqAK() => SecondaryUiAccentColor;
+
+        public ThemeColor Gq6D() => PrimaryTextColor;
+
+        public ThemeColor Aqda() => PopupBackgroundColor;
+
+        /// <summary>
+        /// Returns the colour IconColorReplacements maps the input to, or the input itself.
+        /// </summary>
+        public ThemeColor SqdA(ThemeColor color)
+        {
+            ThemeColor replacement;
+
+            return IconColorReplacements.TryGetValue(color, out replacement) ? replacement : color;
+        }
+
         /// <summary>
         /// Static, so Darken, ShadowColor and CheckMarkColor use black in every theme.
         /// </summary>

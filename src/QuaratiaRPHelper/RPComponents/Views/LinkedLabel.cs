@@ -26,7 +26,7 @@ namespace QuaratiaRPHelper.RPComponents.Views
             // The hover background is painted before the text so the text stays on top.
             if (!l50.i5Q.Disabled(buttonState) && l50.i5Q.MouseOver(buttonState))
             {
-                graphics.FFQD(hOX.TOf.Uqam().eqAV().mnQn(), CYQ8());
+                graphics.FFQD(hOX.TOf.Uqam().ValidationInfoColor.mnQn(), CYQ8());
             }
             graphics.FFQe(text, font, color, CYQ8(), stringFormat);
             if (!showArrow)
