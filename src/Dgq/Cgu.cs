@@ -5,8 +5,7 @@ namespace Dgq
     /// <summary>
     /// Base of build B's long-running operations (the twin of build C's o8J.u8k and build A's
     /// hr2a.Ar2l): holds the progress, status text and running, complete and cancelled flags, and
-    /// raises progress, status and finished events. Subclasses do the work in bFIV and start it in
-    /// uFI7.
+    /// raises progress, status and finished events. Subclasses do the work in bFIV; uFI7 starts it.
     /// </summary>
     public abstract class Cgu
     {
@@ -48,8 +47,18 @@ namespace Dgq
         /// <summary>The work itself.</summary>
         protected abstract void bFIV();
 
-        /// <summary>Starts the operation.</summary>
-        public abstract void uFI7();
+        /// <summary>
+        /// Runs the work on the calling thread, then marks the operation complete and raises the
+        /// finished event. Operations that run elsewhere override this and finish on their own.
+        /// </summary>
+        public virtual void uFI7()
+        {
+            KjD3(true);
+            bFIV();
+            WjD5(true);
+            KjD3(false);
+            wFIH(EventArgs.Empty);
+        }
 
         public void OjDm(EventHandler handler)
         {

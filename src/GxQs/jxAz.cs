@@ -24,6 +24,22 @@ namespace GxQs
         jxAz[] children;
         double maxSpanX, maxSpanY;
 
+        /// <summary>
+        /// The stretch of the curve between parameters start and end; the bounds are left unset
+        /// (NaN) until tmUH first asks for them.
+        /// </summary>
+        internal jxAz(xxAf curve, double start, double end)
+        {
+            CmYw = curve;
+            AmY0 = start;
+            EmYv = end;
+            NmYh = curve.XCxR(start);
+            qmYM = curve.XCxR(end);
+            spanX = Math.Abs(qmYM.X - NmYh.X);
+            spanY = Math.Abs(qmYM.Y - NmYh.Y);
+            cachedBounds = Qxqy.BWy2;
+        }
+
         internal TxaE ymU9(vxqL point)
         {
             var bounds = tmUH();

@@ -58,6 +58,14 @@ namespace Kxaq
         }
 
         /// <summary>
+        /// The points moved by the whole chain (QWa7), parents included.
+        /// </summary>
+        public System.Collections.Generic.List<CxA6.lxAZ> tWaI(System.Collections.Generic.IEnumerable<CxA6.lxAZ> points)
+        {
+            return jxqo.yxqY.iWvE(QWa7(), points);
+        }
+
+        /// <summary>
         /// Applies only this step's own matrix; parents are ignored.
         /// </summary>
         public virtual global::Geometry.Vector2D XCh5(global::Geometry.Vector2D point)

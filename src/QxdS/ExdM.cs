@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.Platform.Controls;
 using CmB;
@@ -46,6 +47,27 @@ namespace QxdS
             ExdM objProp = (ExdM) PropertyValue.Create(PName.IX_STYLES, (object) new fmF(), (object) FxDB.bJku(408960));
             objProp.Overridden = this.Overridden;
             return this.Pm1w(state, other, objProp, capabilities);
+        }
+
+        /// <summary>
+        /// Puts into newProp the edit of this setting's style of the state against objProp's style
+        /// of the state, and tells whether there is one. A state the capabilities do not support,
+        /// or one this setting holds no style for, has none. When objProp holds no style for the
+        /// state, every setting this style overrides is part of the edit.
+        /// </summary>
+        private bool Pm1w(IxStyleState state, ExdM objProp, ExdM newProp, Capabilities capabilities)
+        {
+            if (!kmJ.Amk.IsSupported(state, capabilities))
+                return false;
+            HxxX.lxxp style = this.Value[state];
+            if (style == null)
+                return false;
+            HxxX.lxxp objStyle = objProp.Value == null ? null : objProp.Value[state];
+            List<PropertyValue> edits = objStyle == null ? Wgh.zgc.ITqD<PropertyValue>(style.SmBq()) : style.GetEdit(objStyle.Props, capabilities);
+            if (edits.Count == 0)
+                return false;
+            newProp.Value[state] = HxxX.lxxp.Create(edits, style.Name, style.Vmsi(), style.Capabilities);
+            return true;
         }
 
         public static ExdM Load(PName name, object propDict, object version)

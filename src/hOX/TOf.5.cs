@@ -270,7 +270,7 @@ namespace hOX
             {
                 ShapeGeometry.ShapePath shape = new ShapeGeometry.ShapePath(new NrVy.prKz(1d), Quaratia.Platform.BoxModel.BorderBox);
                 shape.RoundedRectangle((zrxP.Erx4)bounds, 3d + extraRadius, Quaratia.Platform.Position.All);
-                canvas.kFQ9(new FrKM.ErKs(onContent ? XrKJ.WrKo.NnTn().WithAlpha(215) : Uqam().ModalOverlayColor), shape);
+                canvas.kFQ9(new FrKM.ErKs(onContent ? XrKJ.WrKo.NnTn().WithAlpha(215) : Uqam().OverlayBackgroundColor), shape);
                 canvas.yF5q((onContent ? XrKJ.WrKo.WnfR() : Uqam().PrimaryBackgroundColor).cnQc(1d), shape);
             }
 
@@ -341,9 +341,9 @@ namespace hOX
                 {
                     XrKJ.WrKo borderColor;
                     if (!enabled)
-                        borderColor = Uqam().DisabledBorderColor;
+                        borderColor = Uqam().ValidationNeutralColor;
                     else if (!selected)
-                        borderColor = hovered ? Uqam().ButtonMouseOverBorderColor : Uqam().ButtonBorderColor;
+                        borderColor = hovered ? Uqam().TertiaryUiAccentColor : Uqam().SecondaryUiAccentColor;
                     else if (!pressed)
                         borderColor = hovered ? Uqam().StrongContrastUiColor : Uqam().SoftContrastUiColor;
                     else
@@ -357,7 +357,7 @@ namespace hOX
                 {
                     ShapeGeometry.ShapePath frame = new ShapeGeometry.ShapePath(new NrVy.prKz(1d), Quaratia.Platform.BoxModel.BorderBox);
                     frame.RoundedRectangle((zrxP.Erx4)bounds, radius, Quaratia.Platform.Position.All);
-                    target.yF5q(Uqam().FocusColor.cnQc(1d), frame);
+                    target.yF5q(Uqam().EmphasisColor.cnQc(1d), frame);
                 }
                 if (string.IsNullOrEmpty(info.Text))
                     return;
@@ -402,15 +402,15 @@ namespace hOX
                 }
                 bool dims = teamState != Quaratia.Platform.WindowlessControls.TeamButtonState.Operation;
                 if (dims && l50.i5Q.Disabled(state))
-                    fill = Uqam().DisabledVariant(fill);
+                    fill = Uqam().Fade(fill);
                 else if (dims && l50.i5Q.MouseOver(state))
-                    fill = Uqam().HoverVariant(fill);
+                    fill = Uqam().Darken(fill);
                 ShapeGeometry.ShapePath clip = new ShapeGeometry.ShapePath((NrVy.prKz?)null, Quaratia.Platform.BoxModel.BorderBox);
                 clip.RoundedRectangle((zrxP.Erx4)bounds, 2d, Quaratia.Platform.Position.All);
                 // The clip is intersected with the current one and left set afterwards.
                 target.gFQB(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);
                 target.YFQo(fill.mnQn(), bounds);
-                XrKJ.WrKo textColor = dims && l50.i5Q.Disabled(state) ? Uqam().TeamDisabledTextColor() : Uqam().PrimaryButtonTextColor;
+                XrKJ.WrKo textColor = dims && l50.i5Q.Disabled(state) ? Uqam().ButtonDisabledTextColor : Uqam().PrimaryButtonTextColor;
                 var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                     HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                     VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,

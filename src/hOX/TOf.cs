@@ -411,6 +411,7 @@ namespace hOX {
       Lraj.eraw.uYtZJ6();
       kqDZ = new nOG.EOq();
       rqDP = new U71.P7c();
+      new global::Quaratia.RP.Core.Style.Properties.ThemePool(kqDZ, rqDP);
       colorModeChangedHandlers = new EventHelpers.WeakEvent();
       primaryStyle = XrKJ.WrKo.NnTn();
       secondaryStyle = XrKJ.WrKo.InTI();

@@ -67,8 +67,8 @@ namespace nOG
         public override WrKo PreviewToolbarIconBackgroundColor => TRANSPARENT_COLOR;
         public override WrKo PopupBorderColor => ToolboxBorderColor;
         /// <summary>
-        /// Selected tabs are derived from SecondaryBackgroundColor through unQJ, so changing SecondaryBackgroundColor also changes the
-        /// selected tab colour.
+        /// Selected tabs are derived from SecondaryBackgroundColor through unQJ, so changing
+        /// SecondaryBackgroundColor also changes the selected tab colour.
         /// </summary>
         public override WrKo TabGroupSelectedTabColor => ToolbarBorderColor;
         public override WrKo FloatingEditorContainerMouseOverColor => WrKo.xnTq();

@@ -86,6 +86,13 @@ namespace wmY
             }
         }
 
+        /// <summary>The style of a state, stored under the state's name.</summary>
+        public lxxp this[Quaratia.Platform.ObjectPersistanceContext.IxStyleState state]
+        {
+            get { return this[kmJ.Amk.Name(state)]; }
+            set { this[kmJ.Amk.Name(state)] = value; }
+        }
+
         public bool csLz()
         {
             return zgc.All<lxxp>(StateStyles.Values, fxsm.ummn);

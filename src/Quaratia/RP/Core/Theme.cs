@@ -573,6 +573,20 @@ namespace Quaratia.RP.Core
 
         public ThemeColor Aqda() => PopupBackgroundColor;
 
+        public ThemeColor ButtonDisabledColor() => Fade(ButtonMouseoverColor);
+
+        public ThemeColor PanelExtPressedColor() => Darken(PanelExtBackColor);
+
+        public ThemeColor PanelExtHoverColor() => ExtHighlightColor;
+
+        public ThemeColor SelectedPressedTextColor() => PrimaryButtonTextColor;
+
+        public ThemeColor TeamCreateColor() => SuccessColor;
+
+        public ThemeColor TeamOperationColor() => InfoColor;
+
+        public ThemeColor TeamSaveColor() => PrimaryUiAccentColor;
+
         /// <summary>
         /// Returns the colour IconColorReplacements maps the input to, or the input itself.
         /// </summary>
