@@ -81,5 +81,20 @@ namespace Sxxh
             get => ((Cxdq<VxT4.pxTL>)this[PName.LINE_ENDS]).Value;
             set => SetProp(PName.LINE_ENDS, value);
         }
+
+        public Uxqk.uxqN InnerShadow
+        {
+            get => ((Cxdq<Uxqk.uxqN>)this[PName.INNER_SHADOW]).Value;
+        }
+
+        public Position BorderVisibility
+        {
+            get => ((Cxdq<Position>)this[PName.BORDER_VISIBILITY]).Value;
+        }
+
+        public Position CornerVisibility
+        {
+            get => ((Cxdq<Position>)this[PName.CORNER_VISIBILITY]).Value;
+        }
     }
 }

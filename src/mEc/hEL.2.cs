@@ -39,7 +39,7 @@ namespace mEc
             buttonRow.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             // When the dialog already has right padding, the button row gets no margin, so its edge
             // is not padded twice.
-            if (Padding.Right != 0d)
+            if (dYLO().Right != 0d)
             {
                 buttonRow.PYL2(NrVy.prKz.Enpm());
             }

@@ -50,27 +50,27 @@ namespace mZ4 {
 			// Checked in a fixed order, so if more than one option reports Selected, the first
 			// match wins. If none is selected, the stored browser is left unchanged.
 			if ( defaultBrowserOption.Selected ) {
-				ets.AppSettings.rvVj( Quaratia.Platform.Browser.Default );
+				ets.AppSettings.LastBrowser = Quaratia.Platform.Browser.Default;
 			} else if ( internetExplorerOption.Selected ) {
-				ets.AppSettings.rvVj( Quaratia.Platform.Browser.InternetExplorer );
+				ets.AppSettings.LastBrowser = Quaratia.Platform.Browser.InternetExplorer;
 			} else if ( firefoxOption.Selected ) {
-				ets.AppSettings.rvVj( Quaratia.Platform.Browser.Firefox );
+				ets.AppSettings.LastBrowser = Quaratia.Platform.Browser.Firefox;
 			} else if ( safariOption.Selected ) {
-				ets.AppSettings.rvVj( Quaratia.Platform.Browser.Safari );
+				ets.AppSettings.LastBrowser = Quaratia.Platform.Browser.Safari;
 			} else if ( chromeOption.Selected ) {
-				ets.AppSettings.rvVj( Quaratia.Platform.Browser.Chrome );
+				ets.AppSettings.LastBrowser = Quaratia.Platform.Browser.Chrome;
 			} else if ( edgeOption.Selected ) {
-				ets.AppSettings.rvVj( Quaratia.Platform.Browser.Edge );
+				ets.AppSettings.LastBrowser = Quaratia.Platform.Browser.Edge;
 			}
 
 			// The same rule applies to the view: the first selected option wins, and with none
 			// selected the stored view is unchanged.
 			if ( defaultViewOption.Selected ) {
-				ets.AppSettings.uv2w( Quaratia.Platform.PrototypeViewOptions.Default );
+				ets.AppSettings.LastViewOptions = Quaratia.Platform.PrototypeViewOptions.Default;
 			} else if ( pagesOpenViewOption.Selected ) {
-				ets.AppSettings.uv2w( Quaratia.Platform.PrototypeViewOptions.PagesOpen );
+				ets.AppSettings.LastViewOptions = Quaratia.Platform.PrototypeViewOptions.PagesOpen;
 			} else if ( playerMinimizedViewOption.Selected ) {
-				ets.AppSettings.uv2w( Quaratia.Platform.PrototypeViewOptions.PlayerMinimized );
+				ets.AppSettings.LastViewOptions = Quaratia.Platform.PrototypeViewOptions.PlayerMinimized;
 			}
 		}
 

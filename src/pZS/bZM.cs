@@ -96,7 +96,7 @@ namespace pZS {
             VnM.jni browserSection = new VnM.jni(true, 0.0, true, null);
             this.openInBrowserCheck = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             this.openInBrowserCheck.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147462));
-            this.openInBrowserCheck.Selected = ets.AppSettings.KvVU() != Quaratia.Platform.Browser.None;
+            this.openInBrowserCheck.Selected = ets.AppSettings.BrowserOnLastPublish != Quaratia.Platform.Browser.None;
             this.openInBrowserCheck.Av6m(new EventHandler(this.OpenInBrowserClicked));
             browserSection.AddControls(new GnV.JnP[] { this.openInBrowserCheck });
             this.AddControl(browserSection, true);
@@ -135,7 +135,7 @@ namespace pZS {
             selector.MinimumWidth = 115.0;
             // The starting item is found by matching display names rather than by enum value,
             // because this list's order depends on what the platform returns.
-            selector.Fsku(Wgh.zgc.ITqD<string>(selector.ls3X()).IndexOf(G2e.a2K.OvR2(ets.AppSettings.KvVU())));
+            selector.Fsku(Wgh.zgc.ITqD<string>(selector.ls3X()).IndexOf(G2e.a2K.OvR2(ets.AppSettings.BrowserOnLastPublish)));
             selector.Ns1g(new EventHandler(this.BrowserSelectionChanged));
             return selector;
         }
@@ -143,7 +143,7 @@ namespace pZS {
         private void BrowserSelectionChanged(object sender, EventArgs e) {
             // Maps the selected display name back to its browser. This only works while every
             // display name is unique.
-            ets.AppSettings.jvVY(this.browserNames.GetKeyFromValue(((Qf6.QfZ) sender).bskG()));
+            ets.AppSettings.BrowserOnLastPublish = this.browserNames.GetKeyFromValue(((Qf6.QfZ) sender).bskG());
         }
 
         private Qf6.QfZ CreateViewOptionSelector() {
@@ -156,13 +156,13 @@ namespace pZS {
             selector.MinimumWidth = 115.0;
             // Uses the stored option's integer value directly as the list index. See the
             // constructor.
-            selector.Fsku((int) ets.AppSettings.EvVr());
+            selector.Fsku((int) ets.AppSettings.PrototypeViewOptions);
             selector.Ns1g(new EventHandler(this.ViewOptionSelectionChanged));
             return selector;
         }
 
         private void ViewOptionSelectionChanged(object sender, EventArgs e) {
-            ets.AppSettings.HvVp(this.viewOptionNames.GetKeyFromValue(((Qf6.QfZ) sender).bskG()));
+            ets.AppSettings.PrototypeViewOptions = this.viewOptionNames.GetKeyFromValue(((Qf6.QfZ) sender).bskG());
         }
 
         private void BuildLocalCopySection() {
@@ -279,7 +279,7 @@ namespace pZS {
             } else {
                 browser = Quaratia.Platform.Browser.None;
             }
-            ets.AppSettings.jvVY(browser);
+            ets.AppSettings.BrowserOnLastPublish = browser;
         }
 
         /// <summary>

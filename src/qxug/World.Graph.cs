@@ -344,7 +344,7 @@ namespace qxug {
             // Outlines are built at the stroke width plus xW40 before any width changes below.
             var outlines = rxAc.PathData.FromCurves(segments, qW4W.Width + xW40, rW4m);
             var width = qW4W.Width;
-            using (RUk.lUN.kTWc(() => LWqA().BorderVisibility == BorderVisibility.All, graphics.sCyU())) {
+            using (RUk.lUN.kTWc(() => LWqA().BorderVisibility == Position.All, graphics.sCyU())) {
                 if (outlines.Any()) {
                     graphics.hCyh(qW4W, outlines);
                 }
@@ -353,7 +353,7 @@ namespace qxug {
                 // saved width, so the caller's stroke object is left unchanged.
                 qW4W.Width = 1;
                 var shapes = paths.Select(q => MWqS(q)).Concat(arcs.Select(q => fWqn(q))).ToList();
-                if (LWqA().BorderVisibility != BorderVisibility.None &&
+                if (LWqA().BorderVisibility != Position.None &&
                     LWqA().CornerVisibility != Position.Center && shapes.Any())
                     graphics.tCyO(qW4W.GmNH(), shapes);
                 qW4W.Width = width;

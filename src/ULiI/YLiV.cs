@@ -1,0 +1,5 @@
+namespace ULiI
+{
+    /// <summary>A window procedure (build C: Prototyping.Native.WindowProc).</summary>
+    public delegate nint YLiV(nint hwnd, uint msg, nint wParam, nint lParam);
+}
