@@ -1,4 +1,4 @@
-using hIg9;
+using PackageStore.Entries;
 using bVak;
 using pVaY;
 using eVaz;
@@ -29,9 +29,9 @@ namespace DINx
         }
 
         // items
-        private Dictionary<string, EIgs> items;
+        private Dictionary<string, EntryInfo> items;
 
-        public Dictionary<string, EIgs> Items
+        public Dictionary<string, EntryInfo> Items
         {
             get { return items; }
             set { items = value; }
@@ -41,7 +41,7 @@ namespace DINx
         /// With includeChildGroups false only this group's items are returned, and an empty list
         /// rather than null when Items is null.
         /// </summary>
-        public List<EIgs> GetItems(bool includeChildGroups = false)
+        public List<EntryInfo> GetItems(bool includeChildGroups = false)
         {
             // Get Items
             // includeChildGroups:true : include childgroup's items
@@ -50,23 +50,23 @@ namespace DINx
             {
                 if (Items == null)
                 {
-                    return new List<EIgs>();
+                    return new List<EntryInfo>();
                 }
 
-                return mVap.lVD1<EIgs>(Items.Values);
+                return mVap.lVD1<EntryInfo>(Items.Values);
             }
             else
             {
                 // Collects every item of this group and all descendant groups, this group's own
                 // items before those of its children.
-                var result = new List<EIgs>();
+                var result = new List<EntryInfo>();
                 ForEachItem(x => result.Add(x));
 
                 return result;
             }
         }
 
-        public void ForEachItem(tVal<EIgs> action)
+        public void ForEachItem(tVal<EntryInfo> action)
         {
             // Get items of this group and its descendant groups.
 
@@ -77,7 +77,7 @@ namespace DINx
         /// Recursion goes depth-first; a group with null Items or null ChildGroups is skipped for
         /// that part instead of failing.
         /// </summary>
-        private static void VisitItems(object group, tVal<EIgs> action)
+        private static void VisitItems(object group, tVal<EntryInfo> action)
         {
             if (((ItemGroup)(group)).Items != null)
             {
@@ -104,7 +104,7 @@ namespace DINx
             return GetFirstItem() != null;
         }
 
-        public EIgs GetFirstItem()
+        public EntryInfo GetFirstItem()
         {
             // Get the first item
 
@@ -116,7 +116,7 @@ namespace DINx
 
             // Returns the first item for which fIgf() is true, so an item that fails that check is
             // never returned even if it comes first.
-            return mVap.vV7G<EIgs>(items.Values, new jVai<EIgs>(item => item.fIgf()));
+            return mVap.vV7G<EntryInfo>(items.Values, new jVai<EntryInfo>(item => item.fIgf()));
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace DINx
                     return false;
                 }
 
-                if (Items is Dictionary<string, EIgs> items && !mVap.IsEmpty(items))
+                if (Items is Dictionary<string, EntryInfo> items && !mVap.IsEmpty(items))
                 {
                     return false;
                 }

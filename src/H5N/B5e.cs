@@ -22,7 +22,7 @@ namespace H5N
           System.Collections.Generic.IEnumerable<zFC.InlineElement> a,
           AxStringAlignment b,
           double c = 0.0,
-          zalrevo.TextIndent d = null)
+          zalrevo.TextIndent d = default(zalrevo.TextIndent))
           : base(a, (qrr0.BrrQ) null)
         {
             this.HorizontalAlignment = b;
@@ -145,7 +145,7 @@ namespace H5N
         };
 
         /// <summary>
-        /// After a trailing WFl a new plain run is added with the WFl's TqES() value; otherwise the
+        /// After a trailing WFl a new plain run is added with the WFl's owner (GetOwner()); otherwise the
         /// space is appended to the run from sFkB().
         /// </summary>
         public void YqEv()
@@ -154,7 +154,7 @@ namespace H5N
             if (rfo is QFz.WFl)
             {
                 var inline = new U5V.I5K(" ", this.sFkB());
-                inline.nqE5(rfo.TqES());
+                inline.SetOwner(rfo.GetOwner());
                 this.Inlines.Add(inline);
             }
             else

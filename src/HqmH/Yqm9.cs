@@ -1,7 +1,6 @@
 using KABK;
 using Quaratia.Platform.Win32.Direct2d.Text;
 using SharpDX.DirectWrite;
-using KABK.RdhK;
 using DAAo;
 using Rqdm;
 using gAlY;
@@ -117,7 +116,7 @@ namespace HqmH
 
         public double? CharacterSpacing => DxTextPropsExtensions.CharacterSpacing(Mask) ? Format.CharacterSpacing : (double?)null;
 
-        public TextAlignment? HorizontalAlignment => DxTextPropsExtensions.HorizontalAlignment(Mask) ? Format.HorizontalAlignment : (TextAlignment?)null;
+        public SharpDX.DirectWrite.TextAlignment? HorizontalAlignment => DxTextPropsExtensions.HorizontalAlignment(Mask) ? Format.HorizontalAlignment : (SharpDX.DirectWrite.TextAlignment?)null;
         /// <summary>
         /// Same alignment converted to the platform enum through aqsB.
         /// </summary>
@@ -127,7 +126,7 @@ namespace HqmH
 
         public LAAh? ListInfo => DxTextPropsExtensions.ListInfo(Mask) ? Format.ListInfo : (LAAh?)null;
 
-        public Baseline? TextBaseline => DxTextPropsExtensions.TextBaseline(Mask) ? Format.TextBaseline : (Baseline?)null;
+        public Quaratia.Platform.Baseline? TextBaseline => DxTextPropsExtensions.TextBaseline(Mask) ? Format.TextBaseline : (Quaratia.Platform.Baseline?)null;
 
 
         /// <summary>

@@ -54,6 +54,9 @@ namespace HxxX
             Id = id;
         }
 
+        /// <summary>The identity of the base style, cached by NCyu while it still resolves.</summary>
+        private sxsw.zxsn baseStyleInfo;
+
         public Guid LibraryId { get; set; }
 
         public string LibraryName { get; set; }
@@ -253,6 +256,72 @@ namespace HxxX
         public Cxdq<Guid> qmBp() => (Cxdq<Guid>)this[PName.BASE_STYLE];
 
         public QxdS.ExdM FmuK() => (QxdS.ExdM)this[PName.IX_STYLES];
+
+        public nxde.UxdK StyleSheet
+        {
+            get { return uCEn().StyleSheet; }
+        }
+
+        /// <summary>None when no base is set or it is the default style's id; otherwise looked up by id in the style sheet.</summary>
+        public override XxxR.jxx6 BaseStyle
+        {
+            get
+            {
+                Cxdq<Guid> baseStyleProp = qmBp();
+                if (baseStyleProp == null || baseStyleProp.Value == nxde.UxdK.nm1D)
+                {
+                    return null;
+                }
+                return StyleSheet.em1A(baseStyleProp.Value, true);
+            }
+        }
+
+        /// <summary>
+        /// Equal ids always match; otherwise a style whose library id and library name both differ
+        /// from the identity's fails, and the rest match by name.
+        /// </summary>
+        public bool IsVariantOf(sxsw.zxsn info)
+        {
+            if (Id == info.Id)
+            {
+                return true;
+            }
+            if (LibraryId != info.LibraryId && LibraryName != info.LibraryName)
+            {
+                return false;
+            }
+            return Name == info.Name;
+        }
+
+        /// <summary>Caches the base style's identity while it can still be resolved, for mCyL.</summary>
+        public void NCyu()
+        {
+            lxxp baseStyle = (lxxp)BaseStyle;
+            if (baseStyle != null)
+            {
+                baseStyleInfo = new sxsw.zxsn(baseStyle);
+            }
+        }
+
+        /// <summary>
+        /// Repairs the base style link after the styles changed: a base that still resolves is
+        /// kept; otherwise it is searched by the identity NCyu cached, and the link goes to the
+        /// default style when there is none or nothing is found.
+        /// </summary>
+        public void mCyL(Oxxk.dxxN state)
+        {
+            if (!cxTT.QxTG.StyleName(Capabilities))
+            {
+                return;
+            }
+            Cxdq<Guid> baseStyleProp = qmBp();
+            if (baseStyleProp == null || StyleSheet.em1A(baseStyleProp.Value, true) != null)
+            {
+                return;
+            }
+            lxxp match = baseStyleInfo != null ? StyleSheet.FindStyle(baseStyleInfo, state) : null;
+            baseStyleProp.Value = match != null ? match.Id : nxde.UxdK.nm1D;
+        }
 
         public void tm4g(Guid baseStyleId)
         {

@@ -10,6 +10,16 @@ namespace JHh
         private readonly global::TwoWayCollections.TwoWayDictionary<ArrowStyle, GnV.JnP> _styleToControl;
         private readonly List<ArrowStyle> _arrowStyles;
 
+        // The recovered source holds no code that builds the arrow item controls or fills these
+        // two collections, so the popup starts empty.
+        public XHc(Quaratia.Constants.PName name)
+            : base(name)
+        {
+            VxDz.txDm.oWct5B();
+            _styleToControl = new global::TwoWayCollections.TwoWayDictionary<ArrowStyle, GnV.JnP>();
+            _arrowStyles = new List<ArrowStyle>();
+        }
+
         private VxT4.pxTL SelectedArrows
         {
             get { return (VxT4.pxTL) Value; }

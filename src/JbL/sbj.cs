@@ -188,14 +188,14 @@ namespace JbL
         }
 
         /// <summary>The two controls side by side, above an anchor picker.</summary>
-        public static GridTrackSizeList PMGG(JnP first, JnP second, out bi7.GiQ anchorPicker)
+        public static GridTrackSizeList PMGG(JnP first, JnP second, out Editors.Positioning.PositionPicker anchorPicker)
         {
             GridTrackSizeList row = new GridTrackSizeList(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit }, new GridTrackSize[] { GridTrackSize.OneProportion });
             row.eshP(4.0);
             row.AddControls(new JnP[] { first, second });
             GridTrackSizeList grid = new GridTrackSizeList(new GridTrackSize[] { GridTrackSize.Fit }, new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fit });
             grid.eshP(18.0);
-            anchorPicker = new bi7.GiQ(2.95) { Size = new global::Geometry.Size2D(29.0, 29.0) };
+            anchorPicker = new Editors.Positioning.PositionPicker(2.95) { Size = new global::Quaratia.SizeD(29.0, 29.0) };
             grid.AddControls(new JnP[] { row, new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Center, new global::Quaratia.RectD(0.0, 6.0, 0.0, 0.0)) { Content = anchorPicker } });
             return grid;
         }

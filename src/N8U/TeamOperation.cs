@@ -205,7 +205,7 @@ namespace N8U
                         var error = exception.InnerException ?? exception;
                         // Falls back to a default share server when the team settings give no
                         // server URL.
-                        var serverUrl = File.Team.cvWj()?.esSe()?.ValdeRoServer ?? "https://share.example";
+                        var serverUrl = File.Team.cvWj()?.GreetingResponse?.ValdeRoServer ?? "https://share.example";
                         // If the handler reports the error as handled, the operation returns
                         // quietly. Otherwise the exception is rethrown unchanged.
                         if (HandleError(error, serverUrl))

@@ -1,4 +1,4 @@
-using hIg9;
+using PackageStore.Entries;
 using PackageStore.Keys;
 using rINE;
 using nIFf;
@@ -21,10 +21,10 @@ namespace PINj
             using (((nVp3)(writer)).aVpW())
             {
                 ((nVp3)(writer)).vLDT(ELQe.ULf1(229482), true);
-                ((PackageStore.Keys.KeyData)(((EIgs)(item)).Key)).WriteKey(writer);
+                ((PackageStore.Keys.KeyData)(((EntryInfo)(item)).Key)).WriteKey(writer);
 
-                ((nVp3)(writer)).dVpC(ELQe.ULf1(229492), ((EIgs)(item)).Id, true);
-                ((nVp3)(writer)).DVp7(ELQe.ULf1(229500), ((EIgs)(item)).LastWriteTime.ToString(ELQe.ULf1(229530)), true, true);
+                ((nVp3)(writer)).dVpC(ELQe.ULf1(229492), ((EntryInfo)(item)).Id, true);
+                ((nVp3)(writer)).DVp7(ELQe.ULf1(229500), ((EntryInfo)(item)).LastWriteTime.ToString(ELQe.ULf1(229530)), true, true);
 
                 ((nVp3)(writer)).vLDT(ELQe.ULf1(229536), true);
 
@@ -32,7 +32,7 @@ namespace PINj
                 // pIFZ in that order.
                 using (((nVp3)(writer)).tVpX())
                 {
-                    foreach (var range in ((EIgs)(item)).PageRanges)
+                    foreach (var range in ((EntryInfo)(item)).PageRanges)
                     {
                         using (((nVp3)(writer)).tVpX())
                         {
@@ -44,14 +44,14 @@ namespace PINj
 
                 // The start page field is written only when a value is present, so readers must
                 // allow it to be absent.
-                var startPage = ((EIgs)(item)).StartPage;
+                var startPage = ((EntryInfo)(item)).StartPage;
                 if (startPage.HasValue)
                 {
-                    ((nVp3)(writer)).dVpC(ELQe.ULf1(229560), ((EIgs)(item)).StartPage.Value, true);
+                    ((nVp3)(writer)).dVpC(ELQe.ULf1(229560), ((EntryInfo)(item)).StartPage.Value, true);
                 }
 
-                ((nVp3)(writer)).dVpC(ELQe.ULf1(229582), ((EIgs)(item)).Length, true);
-                ((nVp3)(writer)).dVpC(ELQe.ULf1(229598), ((EIgs)(item)).Crc32, true);
+                ((nVp3)(writer)).dVpC(ELQe.ULf1(229582), ((EntryInfo)(item)).Length, true);
+                ((nVp3)(writer)).dVpC(ELQe.ULf1(229598), ((EntryInfo)(item)).Crc32, true);
             }
         }
 
@@ -84,10 +84,10 @@ namespace PINj
             using (((nVp3)(writer)).aVpW())
             {
                 ((nVp3)(writer)).vLDT(ELQe.ULf1(229624), true);
-                ((ItemGroup)(((FING)(index)).Root)).WriteGroup(writer);
+                ((ItemGroup)(((fING)(index)).Root)).WriteGroup(writer);
 
                 ((nVp3)(writer)).vLDT(ELQe.ULf1(229636), true);
-                WriteHeap(((FING)(index)).Heap, writer);
+                WriteHeap(((fING)(index)).Heap, writer);
             }
         }
 
@@ -161,10 +161,10 @@ namespace PINj
                     {
                         foreach (var child in ((ItemGroup)(group)).Items)
                         {
-                            ((nVp3)(writer)).vLDT(((KeyValuePair<string, EIgs>)(child)).Key, true);
+                            ((nVp3)(writer)).vLDT(((KeyValuePair<string, EntryInfo>)(child)).Key, true);
                             // Each item is written under its dictionary key, which is stored
                             // separately from the item's own key path.
-                            WriteItem(((KeyValuePair<string, EIgs>)(child)).Value, writer);
+                            WriteItem(((KeyValuePair<string, EntryInfo>)(child)).Value, writer);
                         }
                     }
                 }

@@ -31,7 +31,7 @@ namespace RxQK
 
         public override string ToString()
         {
-            return string.Format(CultureInfo.InvariantCulture, wxDc.FxDB.bJku(442456), (object)rmpw);
+            return string.Format(CultureInfo.InvariantCulture, wxDc.FxDB.bJku(442456), (object)Geometry);
         }
 
         /// <summary>
@@ -128,22 +128,22 @@ namespace RxQK
 
         public XElement lmpp(out XElement definitions)
         {
-            var element = new XElement(sxQR.CWidgetBase.Rmpt + wxDc.FxDB.bJku(271818));
+            var element = new XElement(sxQR.CWidgetBase.PrimaryNamespace + wxDc.FxDB.bJku(271818));
 
             // The fill rule attribute is written only when one was set.
-            if (this.bmpi() != FillRuleSvg.Unspecified)
-                CPathDataCommon.WriteFillRule(element, this.bmpi());
+            if (this.FillRule != FillRuleSvg.Unspecified)
+                CPathDataCommon.WriteFillRule(element, this.FillRule);
 
             // Shared style attributes are collected first, so the position and size written after
             // them replace any key of the same name.
-            Dictionary<string, string> attributes = this.Nmps(out definitions);
-            attributes[wxDc.FxDB.bJku(80828)] = uUy.ToCultureString(this.rmpw.X);
-            attributes[wxDc.FxDB.bJku(80834)] = uUy.ToCultureString(this.rmpw.Y);
-            attributes[wxDc.FxDB.bJku(80840)] = uUy.ToCultureString(this.rmpw.Width);
-            attributes[wxDc.FxDB.bJku(80854)] = uUy.ToCultureString(this.rmpw.Height);
-            this.impm(attributes);
+            Dictionary<string, string> attributes = this.GetFillAttributes(out definitions);
+            attributes[wxDc.FxDB.bJku(80828)] = uUy.ToCultureString(this.Geometry.X);
+            attributes[wxDc.FxDB.bJku(80834)] = uUy.ToCultureString(this.Geometry.Y);
+            attributes[wxDc.FxDB.bJku(80840)] = uUy.ToCultureString(this.Geometry.Width);
+            attributes[wxDc.FxDB.bJku(80854)] = uUy.ToCultureString(this.Geometry.Height);
+            this.AddTransformAttribute(attributes);
 
-            CPathDataCommon.dmpW(attributes, element);
+            CPathDataCommon.WriteAttributes(attributes, element);
 
             return element;
         }

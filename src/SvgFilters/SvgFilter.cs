@@ -272,7 +272,7 @@ namespace SvgFilters
 
 		public XElement ToXml()
 		{
-			XElement xElement = new XElement(sxQR.CWidgetBase.Rmpt + wxDc.FxDB.bJku(287686));
+			XElement xElement = new XElement(sxQR.CWidgetBase.PrimaryNamespace + wxDc.FxDB.bJku(287686));
 			if (region.LWyC())
 			{
 				// Fixed region from -0.5 to 2.0 on both axes, which leaves room for the offset and

@@ -32,7 +32,7 @@ namespace UxQl
 
         public override string ToString()
         {
-            return string.Format(CultureInfo.InvariantCulture, FxDB.bJku(442770), this.rmpw);
+            return string.Format(CultureInfo.InvariantCulture, FxDB.bJku(442770), this.Geometry);
         }
 
         /// <summary>

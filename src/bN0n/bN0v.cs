@@ -2,7 +2,7 @@ namespace bN0n
 {
     using Quaratia.Platform;
 
-    using static AIVB;
+    using AIVB;
 
     /// <summary>
     /// Dialog that collects a folder or file path and a file type, and refuses to close on OK until
@@ -48,11 +48,11 @@ namespace bN0n
                 VerticalAlignment = LayoutAlignment.Fit
             };
             extensionBox = new Quaratia.Components.ComboBox{Width=130d};
-            extensionBox.HONE(true);
-            extensionBox.gOgF(false);
+            extensionBox.AutoSizeDropDownWidth = true;
+            extensionBox.IsEditable = false;
             extensionBox.PONF(new string[] { sIVi.UIVh(lLQ0.ELQe.ULf1(175130)), sIVi.UIVh(lLQ0.ELQe.ULf1(175156)), sIVi.UIVh(lLQ0.ELQe.ULf1(175182)), sIVi.UIVh(lLQ0.ELQe.ULf1(175208)) });
             extensionBox.MOrh(0);
-            extensionBox.fOg0(true);
+            extensionBox.OpenOnClick = true;
             extensionPanel.vOFS(extensionBox, true);
             pathPanel.vOFS(pathBox, true);
             pathRow.WOFX(new XOFN.YOFg[] { pathPanel, browseButton });

@@ -6,6 +6,7 @@ using iA8Z;
 using LVaf;
 using MV8j;
 using Utilities.Numerics;
+using Geometry.Vectors;
 using UMq8;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 
@@ -28,8 +29,8 @@ namespace fAkD
         HAk7 intersection = candidates[index];
         // OR keeps a mark already set by an earlier parallel neighbour, so a later pass over that
         // index cannot clear it.
-        selected[index] = selected[index] | (intersection.jADK && !intersection.SA7a(RelativeOrientation.Adjacent));
-        if (intersection.SA7a(RelativeOrientation.Parallel))
+        selected[index] = selected[index] | (intersection.jADK && !intersection.HasShape1Orientation(RelativeOrientation.Adjacent));
+        if (intersection.HasShape1Orientation(RelativeOrientation.Parallel))
         {
           selected[index] = true;
           HAk7 neighbour = intersection.zADD[ExitDirection.Shape1Higher];
@@ -55,14 +56,14 @@ namespace fAkD
         if (selected[i])
           selectedList.Add(candidates[i]);
       }
-      foreach (List<HAk7> group in iA77(candidates, selectedList))
+      foreach (List<HAk7> group in Merge(candidates, selectedList))
       {
         double bestDistance = 0.0;
         int intersections = 0;
         int side = 0;
         foreach (HAk7 member in group)
         {
-          if (!member.SA7a(RelativeOrientation.Adjacent) && !member.SA7a(RelativeOrientation.Parallel))
+          if (!member.HasShape1Orientation(RelativeOrientation.Adjacent) && !member.HasShape1Orientation(RelativeOrientation.Parallel))
           {
             HAk7 next = member.zADD[ExitDirection.Shape1Higher];
             nA8X curve = member.TADP;
@@ -418,17 +419,17 @@ namespace fAkD
         // a crossing.
         if (atCurve1Joint & atCurve2Joint)
         {
-          Dictionary<fAmb.WAmj, ExitDirection> dictionary = new Dictionary<fAmb.WAmj, ExitDirection>();
-          fAmb.WAmj key1 = new fAmb.WAmj(curve1Lower);
+          Dictionary<DirectionVector, ExitDirection> dictionary = new Dictionary<DirectionVector, ExitDirection>();
+          DirectionVector key1 = new DirectionVector(curve1Lower);
           dictionary[key1] = ExitDirection.Shape1Lower;
-          fAmb.WAmj key2 = new fAmb.WAmj(curve1Higher);
+          DirectionVector key2 = new DirectionVector(curve1Higher);
           dictionary[key2] = ExitDirection.Shape1Higher;
-          fAmb.WAmj key3 = new fAmb.WAmj(curve2Lower);
+          DirectionVector key3 = new DirectionVector(curve2Lower);
           dictionary[key3] = ExitDirection.Shape2Lower;
-          fAmb.WAmj key4 = new fAmb.WAmj(curve2Higher);
+          DirectionVector key4 = new DirectionVector(curve2Higher);
           dictionary[key4] = ExitDirection.Shape2Higher;
-          Dictionary<fAmb.WAmj, ExitDirection> dict = dictionary;
-          List<fAmb.WAmj> list = mVap.lVD1<fAmb.WAmj>(dict.Keys);
+          Dictionary<DirectionVector, ExitDirection> dict = dictionary;
+          List<DirectionVector> list = mVap.lVD1<DirectionVector>(dict.Keys);
           list.Sort();
           if (RAk4(dict[list[0]]) == RAk4(dict[list[1]]) || RAk4(dict[list[1]]) == RAk4(dict[list[2]]))
           {

@@ -3,6 +3,7 @@ using pxsC;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using u2I;
 using gzw;
 using Quaratia.Platform;
@@ -121,7 +122,7 @@ namespace gmu
             adaptiveViews.Clear();
             // The list is rebuilt from what Awf returns for the default view and the new views, so
             // its order and contents can differ from the input.
-            adaptiveViews.AddRange(new Awf(DefaultAdaptiveView, views).vspm());
+            adaptiveViews.AddRange(new Awf(DefaultAdaptiveView, views).ViewList);
         }
 
         public IEnumerable<Pma> Kspe(Pma a)
@@ -173,8 +174,8 @@ namespace gmu
             if (name == a)
                 return DefaultAdaptiveView;
             // The default view is matched by its DisplayName value, not by Name; all other views go
-            // through Qspt.
-            return AdaptiveViews.Qspt(a, true);
+            // through Find.
+            return AdaptiveViews.Find(a, true);
         }
 
         public Pma FspS(Guid a, string b = null)
@@ -185,12 +186,12 @@ namespace gmu
             if (view != null)
                 return view;
             // If the id matches nothing, the lookup falls back to the name, which may be null.
-            return AdaptiveViews.Qspt(b, true);
+            return AdaptiveViews.Find(b, true);
         }
 
         public Pma pspn(lmQ a)
         {
-            return FspS(a.uspV, a.vsp2);
+            return FspS(a.Id, a.Name);
         }
 
         public static bool uspU(object a, object b)

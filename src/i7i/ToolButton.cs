@@ -303,7 +303,7 @@ namespace i7i
 
             // The icon is centred in a box as wide as the icon and as tall as contentHeight,
             // starting at the origin.
-            HtN.Cveo(Graphics, Icon, dxQC.Center(Icon.Size, new Qxqy(0d, 0d, Icon.Width, contentHeight)).MWMV(0), IsCursor ? ButtonRenderState.Highlight : ButtonRenderState.Normal);
+            HtN.Cveo(Graphics, Icon, dxQC.Center(Icon.Size, new Qxqy(0d, 0d, Icon.Width, contentHeight)).MWMV(0), IsCursor ? ButtonRenderState.Selected : ButtonRenderState.Normal);
 
             if (uUy.IsNotEmpty(Text))
             {

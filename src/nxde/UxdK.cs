@@ -90,6 +90,20 @@ namespace nxde
             });
         }
         /// <summary>
+        /// A style by the identity: by its id among the public styles, else the first public style
+        /// that is a variant of it, else the one the state rebuilds from its saved settings (none
+        /// without a state).
+        /// </summary>
+        public global::HxxX.lxxp FindStyle(global::sxsw.zxsn info, global::Oxxk.dxxN state)
+        {
+            var style = this.em1A(info.Id, false) ?? global::System.Linq.Enumerable.FirstOrDefault(this.MmKJ, s => s.IsVariantOf(info));
+            if (style == null && state != null)
+            {
+                style = state.OmR7(info, this);
+            }
+            return style;
+        }
+        /// <summary>
         /// A new local style of the document, named after its template (after the default style
         /// without one), overriding none of its settings.
         /// </summary>

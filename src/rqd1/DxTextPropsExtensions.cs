@@ -286,7 +286,7 @@ namespace rqd1
 		{
 			global::Y1ko.g1kh span = new global::Y1ko.g1kh("", null);
 			ApplyTo(span, a);
-			global::M1kH.V1k9 paragraph = new global::M1kH.V1k9((global::System.Collections.Generic.IEnumerable<global::J1aX.q1aW>)new global::Y1ko.g1kh[] { span }, (global::global::Contracts.ITypefaceSource)null);
+			global::M1kH.V1k9 paragraph = new global::M1kH.V1k9((global::System.Collections.Generic.IEnumerable<global::J1aX.q1aW>)new global::Y1ko.g1kh[] { span }, (global::Contracts.ITypefaceSource)null);
 			paragraph.HorizontalAlignment = global::Quaratia.Platform.Tools.WindowsHelper.TextAlignment(((global::Rqdm.Dqdd)a).HorizontalAlignment);
 			paragraph.LineSpacing = ((global::Rqdm.Dqdd)a).LineSpacing;
 			paragraph.ListInfo = ((global::Rqdm.Dqdd)a).ListInfo;

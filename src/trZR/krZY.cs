@@ -20,6 +20,10 @@ namespace trZR
         [DllImport("imm32", EntryPoint = "ImmReleaseContext")]
         public static extern bool mEub(IntPtr hwnd, IntPtr hImc);
 
+        /// <summary>A property of the input method of a keyboard layout (ImmGetProperty; 4 is IGP_PROPERTY).</summary>
+        [DllImport("imm32", EntryPoint = "ImmGetProperty")]
+        public static extern uint lEut(IntPtr hkl, uint index);
+
         /// <summary>
         /// ImmGetCompositionStringW into a byte buffer (attributes); with a null buffer it returns the size in bytes.
         /// </summary>

@@ -39,7 +39,7 @@ namespace vxQD
 		/// </summary>
 		public Path Copy()
 		{
-			return new Path(new List<UxQf>(this.Operations), Cmpk, ampu(), vmpE, Fill, bmpi());
+			return new Path(new List<UxQf>(this.Operations), StrokeWidth, StrokeFill, StrokeDashArray, Fill, FillRule);
 		}
 
 		private void Add(UxQf op)
@@ -192,10 +192,10 @@ namespace vxQD
 
 			// Under the even-odd rule the loops are passed through one more step before bounds are
 			// taken, so the bounds are computed from the result of that step.
-			if (bmpi() == FillRuleSvg.EvenOdd)
+			if (FillRule == FillRuleSvg.EvenOdd)
 				this.pathLoops = rx7U.Jx7X.bmLw<xxAf>(this.pathLoops);
 
-			rmpw = exQj.dxQC.sm6X(
+			Geometry = exQj.dxQC.sm6X(
 				Wgh.zgc.Select<List<xxAf>, gxqi.Qxqy>(this.pathLoops,
 					pathLoop => exQj.dxQC.sm6X(Wgh.zgc.Select<xxAf, gxqi.Qxqy>(pathLoop, curve => curve.VCxa()), false)),
 				false);
@@ -290,9 +290,9 @@ namespace vxQD
 			// The offset is skipped for inward alignment, for a stroke width near zero (tolerance
 			// 1e-05), and for bounds with no size. Half the width is negated, so a width of 4
 			// gives a displacement of -2 from the center of the bounds.
-			if (applyAlignment && vmpl != Quaratia.Platform.StrokeAlignment.Inwards && !global::Shared.Numerics.NumberExtensions.IsZero(WmpP, 1e-05) && !rmpw.Size.IsEmpty())
+			if (applyAlignment && StrokeAlignment != Quaratia.Platform.StrokeAlignment.Inwards && !global::Shared.Numerics.NumberExtensions.IsZero(RenderedStrokeWidth, 1e-05) && !Geometry.Size.IsEmpty())
 			{
-				displacement = WmpP * -0.5;
+				displacement = RenderedStrokeWidth * -0.5;
 
 				// A single loop is offset about the overall bounds center; with several loops each
 				// loop uses its own center, and a loop with empty bounds is kept as it is.
@@ -300,7 +300,7 @@ namespace vxQD
 				{
 					this.pathLoops = new List<List<xxAf>>()
 					{
-						Wgh.zgc.ITqD<xxAf>(OffsetLoop(this.pathLoops[0], rmpw.Center, displacement))
+						Wgh.zgc.ITqD<xxAf>(OffsetLoop(this.pathLoops[0], Geometry.Center, displacement))
 					};
 				}
 				else
@@ -324,7 +324,7 @@ namespace vxQD
 			IEnumerable<List<CxA6.lxAZ>> outlines = Wgh.zgc.Select<List<xxAf>, List<CxA6.lxAZ>>(this.pathLoops, qxug.jxuU.SWqc<xxAf>);
 
 			// Outlines are moved by the current transform only when one is set.
-			if (AmrY() == null)
+			if (Transform == null)
 				this.Outlines = Wgh.zgc.ITqD<List<CxA6.lxAZ>>(outlines);
 			else
 				this.Outlines = Wgh.zgc.ITqD<List<CxA6.lxAZ>>(Wgh.zgc.Select<List<CxA6.lxAZ>, List<CxA6.lxAZ>>(outlines, TransformOutline));
@@ -362,7 +362,7 @@ namespace vxQD
 				this.AddFillPathElements(fillpath.qmNR());
 			}
 
-			Umr6(new Txaa.Txau(transform, (Kxaq.nxa7)null));
+			Transform = new Txaa.Txau(transform, (Kxaq.nxa7)null);
 		}
 
 		public XElement ToSvgElement(bool isClipPath, out XElement auxiliaryElement)
@@ -370,28 +370,28 @@ namespace vxQD
 			XElement result;
 			Dictionary<string, string> props;
 
-			result = new XElement(sxQR.CWidgetBase.Rmpt + wxDc.FxDB.bJku(265698));
+			result = new XElement(sxQR.CWidgetBase.PrimaryNamespace + wxDc.FxDB.bJku(265698));
 
 			Nxuv.vxu2.DWRv(result, wxDc.FxDB.bJku(442712), this.ToSvgPathData());
 
-			if (bmpi() != FillRuleSvg.Unspecified)
+			if (FillRule != FillRuleSvg.Unspecified)
 			{
-				FxQy.CPathDataCommon.WriteFillRule(result, bmpi());
+				FxQy.CPathDataCommon.WriteFillRule(result, FillRule);
 			}
 
 			if (isClipPath)
 			{
-				ympB(result);
-				props = Ompv(out auxiliaryElement);
+				WriteStrokeAttributes(result);
+				props = GetStrokeAttributes(out auxiliaryElement);
 			}
 			else
 			{
-				props = Nmps(out auxiliaryElement);
+				props = GetFillAttributes(out auxiliaryElement);
 			}
 
-			impm(props);
+			AddTransformAttribute(props);
 
-			FxQy.CPathDataCommon.dmpW(props, result);
+			FxQy.CPathDataCommon.WriteAttributes(props, result);
 
 			return result;
 		}
@@ -643,9 +643,9 @@ namespace vxQD
 		{
 			this.UpdateCurves();
 
-			GCxY(true);
+			Recalculate(true);
 
-			return Vmrz.mmp8();
+			return TransformedGeometry.mmp8();
 		}
 
 		#endregion Conversion Functions
@@ -656,31 +656,31 @@ namespace vxQD
 		{
 			global::Geometry.AffineTransform combined;
 
-			if (AmrY() == null)
+			if (Transform == null)
 			{
-				Umr6(newTransform);
+				Transform = newTransform;
 
 				return;
 			}
 
 			// When the new transform and the current one combine to the result that passes this
 			// check, the transform is cleared rather than stored.
-			combined = newTransform.QWa7() * AmrY().QWa7();
+			combined = newTransform.QWa7() * Transform.QWa7();
 
 			if (combined.IsIdentity())
 			{
-				Umr6(null);
+				Transform = null;
 
 				return;
 			}
 
-			newTransform.CWal(AmrY());
-			Umr6(newTransform);
+			newTransform.CWal(Transform);
+			Transform = newTransform;
 		}
 
 		private List<CxA6.lxAZ> TransformOutline(List<CxA6.lxAZ> m)
 		{
-			return AmrY().tWaI(m);
+			return Transform.tWaI(m);
 		}
 
 		#endregion Transformations

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System;
 
 using zFC;
@@ -21,15 +22,15 @@ namespace wFW
 			// Each child is told this group is its parent before options are applied, so children
 			// can already reach their parent.
 			foreach (InlineElement inline in Inlines)
-				inline.nqE5(this);
+				inline.SetOwner(this);
 			if (options != null)
 				OFYx(options);
 		}
 
 		public override void OFYx(qrr0.BrrQ options)
 		{
-			// Options can't be applied once cqEJ() reports true.
-			if (cqEJ())
+			// Options can't be applied once IsReadOnly() reports true.
+			if (IsReadOnly())
 				throw new Exception();
 			foreach (InlineElement inline in Inlines)
 				inline.OFYx(options);
@@ -129,7 +130,7 @@ namespace wFW
 			return true;
 		}
 		
-		protected IEnumerable<InlineElement> WqE9() => Inlines.Select(inline => (RFO)inline.Clone());
+		protected IEnumerable<InlineElement> WqE9() => Inlines.Select(inline => (InlineElement)inline.Clone());
 		
 		protected IEnumerable<InlineElement> oqEm(bool toUpper) => Inlines.Select(inline => inline.UFkY(toUpper));
 

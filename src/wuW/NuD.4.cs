@@ -403,7 +403,7 @@ namespace wuW
                 Htz.utm title = new Htz.utm(hVv.VV2.DT1g(wxDc.FxDB.bJku(191420)), ControlSize.Regular, true, false, false, true);
                 title.Uv6v(ControlSize.Small);
                 header = title;
-                Header.Av6m(new System.EventHandler(Ky9y));
+                Header.Av6m(new System.EventHandler(OnToggleSelectedChanged));
                 VnM.jni row = new VnM.jni(true, 0.0, true, null);
                 row.Vertical = false;
                 row.zsCZ(11.0);
@@ -414,16 +414,16 @@ namespace wuW
                 panX.Width = 29.0;
                 panX.TvjC(false);
                 panXEditor = panX;
-                panXEditor.LostFocus += new System.EventHandler(Fy9T);
-                panXEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(Fy9T));
+                panXEditor.LostFocus += new System.EventHandler(OnPanXValueChanged);
+                panXEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(OnPanXValueChanged));
                 R0q.G07 panY = new R0q.G07(true);
                 panY.nvLH(ControlSize.Regular);
                 panY.hvp5(true);
                 panY.Width = 29.0;
                 panY.TvjC(false);
                 panYEditor = panY;
-                panYEditor.LostFocus += new System.EventHandler(by9v);
-                panYEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(by9v));
+                panYEditor.LostFocus += new System.EventHandler(OnPanYValueChanged);
+                panYEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(OnPanYValueChanged));
                 R0q.G07 zoom = new R0q.G07(true);
                 zoom.nvLH(ControlSize.Regular);
                 zoom.hvp5(true);
@@ -433,8 +433,8 @@ namespace wuW
                 // against 29 for the pan editors.
                 zoom.GvLq(wxDc.FxDB.bJku(19288));
                 zoomEditor = zoom;
-                zoomEditor.LostFocus += new System.EventHandler(cy9m);
-                zoomEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(cy9m));
+                zoomEditor.LostFocus += new System.EventHandler(OnZoomValueChanged);
+                zoomEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(OnZoomValueChanged));
                 // Each editor is wrapped with a caption at micro size. The order pan X, pan Y,
                 // zoom sets the order they appear in the row.
                 EditorRow.AddControls(new GnV.JnP[]
@@ -458,18 +458,18 @@ namespace wuW
             /// </summary>
             public void sy9w(Screenshot screenShot)
             {
-                screenShot.PanChanged -= new System.EventHandler(My9h);
-                screenShot.ZoomChanged -= new System.EventHandler(zy9M);
+                screenShot.PanChanged -= new System.EventHandler(OnScreenshotPanChanged);
+                screenShot.ZoomChanged -= new System.EventHandler(OnScreenshotZoomChanged);
             }
 
             /// <summary>
-            /// Call this once for each sy9w call. Attaching twice without detaching would run My9h
-            /// and zy9M twice for each change.
+            /// Call this once for each sy9w call. Attaching twice without detaching would run OnScreenshotPanChanged
+            /// and OnScreenshotZoomChanged twice for each change.
             /// </summary>
             public void Ry9t(Screenshot screenShot)
             {
-                screenShot.PanChanged += new System.EventHandler(My9h);
-                screenShot.ZoomChanged += new System.EventHandler(zy9M);
+                screenShot.PanChanged += new System.EventHandler(OnScreenshotPanChanged);
+                screenShot.ZoomChanged += new System.EventHandler(OnScreenshotZoomChanged);
             }
         }
     }

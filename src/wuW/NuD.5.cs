@@ -17,15 +17,15 @@ namespace wuW
             {
                 // The sender must be a screenshot; any other sender makes the cast throw.
                 Quaratia.DocumentModel.Objects.Screenshot screenshot = (Quaratia.DocumentModel.Objects.Screenshot)sender;
-                Xy9i.Value = screenshot.PanX;
-                Yy9g.Value = screenshot.PanY;
+                panXEditor.Value = screenshot.PanX;
+                panYEditor.Value = screenshot.PanY;
             }
 
             private void OnScreenshotZoomChanged(object sender, EventArgs e)
             {
                 Quaratia.DocumentModel.Objects.Screenshot screenshot = (Quaratia.DocumentModel.Objects.Screenshot)sender;
                 // The model zoom is a factor, so 0.75 shows as 75 in the percentage control.
-                yy9P.Value = screenshot.Zoom * 100.0;
+                zoomEditor.Value = screenshot.Zoom * 100.0;
             }
 
             private void OnToggleSelectedChanged(object sender, EventArgs e)
@@ -35,7 +35,7 @@ namespace wuW
                 // back afterwards, so the change made through the diagram editor leaves the user's
                 // selection as it was.
                 vxqL objectFromSelection = Host.GCG9();
-                hGr.jGI.NtXH(Fy9k.DiagramEditor, Fy9k.Screenshots, selected);
+                hGr.jGI.NtXH(owner.DiagramEditor, owner.Screenshots, selected);
                 Host.NCGf(objectFromSelection);
             }
 
@@ -48,16 +48,16 @@ namespace wuW
 
             private void SetPanX(double value)
             {
-                IEnumerable<Quaratia.DocumentModel.Objects.Screenshot> screenshots = Fy9k.Screenshots;
+                IEnumerable<Quaratia.DocumentModel.Objects.Screenshot> screenshots = owner.Screenshots;
                 // The write is skipped when every selected screenshot already has this pan, so
                 // re-entering the shown value adds no change; when only some differ, all of them
                 // get the new value.
                 if (!zgc.All(screenshots, new igb<Quaratia.DocumentModel.Objects.Screenshot, bool>(screenshot => screenshot.PanX == value)))
                 {
-                    NuD nuD = Fy9k;
+                    NuD nuD = owner;
                     igb<Quaratia.DocumentModel.Objects.Screenshot, double> getter = new igb<Quaratia.DocumentModel.Objects.Screenshot, double>(obj => obj.PanX);
                     agl<Quaratia.DocumentModel.Objects.Screenshot, double> setter = new agl<Quaratia.DocumentModel.Objects.Screenshot, double>((obj, val) => obj.PanX = val);
-                    nuD.ltIT<double, Quaratia.DocumentModel.Objects.Screenshot>(screenshots, value, getter, setter, false);
+                    nuD.ApplyToObjects<double, Quaratia.DocumentModel.Objects.Screenshot>(screenshots, value, getter, setter, false);
                 }
             }
 
@@ -69,13 +69,13 @@ namespace wuW
 
             private void SetPanY(double value)
             {
-                IEnumerable<Quaratia.DocumentModel.Objects.Screenshot> screenshots = Fy9k.Screenshots;
+                IEnumerable<Quaratia.DocumentModel.Objects.Screenshot> screenshots = owner.Screenshots;
                 if (!zgc.All(screenshots, new igb<Quaratia.DocumentModel.Objects.Screenshot, bool>(screenshot => screenshot.PanY == value)))
                 {
-                    NuD nuD = Fy9k;
+                    NuD nuD = owner;
                     igb<Quaratia.DocumentModel.Objects.Screenshot, double> getter = new igb<Quaratia.DocumentModel.Objects.Screenshot, double>(obj => obj.PanY);
                     agl<Quaratia.DocumentModel.Objects.Screenshot, double> setter = new agl<Quaratia.DocumentModel.Objects.Screenshot, double>((obj, val) => obj.PanY = val);
-                    nuD.ltIT<double, Quaratia.DocumentModel.Objects.Screenshot>(screenshots, value, getter, setter, false);
+                    nuD.ApplyToObjects<double, Quaratia.DocumentModel.Objects.Screenshot>(screenshots, value, getter, setter, false);
                 }
             }
 
@@ -87,19 +87,19 @@ namespace wuW
 
             private void SetZoom(double value)
             {
-                IEnumerable<Quaratia.DocumentModel.Objects.Screenshot> screenshots = Fy9k.Screenshots;
+                IEnumerable<Quaratia.DocumentModel.Objects.Screenshot> screenshots = owner.Screenshots;
                 // Comparing against value / 100.0 rather than multiplying Zoom keeps the test
                 // identical to what would be written, so an unchanged percentage makes no update.
                 if (!zgc.All(screenshots, new igb<Quaratia.DocumentModel.Objects.Screenshot, bool>(screenshot => screenshot.Zoom == value / 100.0)))
                 {
-                    NuD nuD = Fy9k;
+                    NuD nuD = owner;
                     // The control shows zoom as a percentage while the model stores a factor, so
                     // 150 in the box becomes 1.5 on each screenshot; the check above divides the
                     // same way so the two stay in step.
                     double zoom = value / 100.0;
                     igb<Quaratia.DocumentModel.Objects.Screenshot, double> getter = new igb<Quaratia.DocumentModel.Objects.Screenshot, double>(obj => obj.Zoom);
                     agl<Quaratia.DocumentModel.Objects.Screenshot, double> setter = new agl<Quaratia.DocumentModel.Objects.Screenshot, double>((obj, val) => obj.Zoom = val);
-                    nuD.ltIT<double, Quaratia.DocumentModel.Objects.Screenshot>(screenshots, zoom, getter, setter, false);
+                    nuD.ApplyToObjects<double, Quaratia.DocumentModel.Objects.Screenshot>(screenshots, zoom, getter, setter, false);
                 }
             }
         }

@@ -1,4 +1,4 @@
-using Rt = Wxxr.Runtime;
+using Rt = Wxxr;
 using System.Collections.Generic;
 using GxQJ;
 using Quaratia.Constants;
@@ -126,15 +126,15 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
         {
             // Writes under the same PName key that BorderFillProperty reads. A getter and its
             // setter must always share one key, or the written value is never read back.
-            dmRp(PName.BORDER_FILL, value);
+            SetProp(PName.BORDER_FILL, value);
         }
 
         public double BorderWidth
         {
-            // Each read fetches the property from the store again, so a change made through dmRp
+            // Each read fetches the property from the store again, so a change made through SetProp
             // shows on the next read.
             get { return BorderWidthProperty().Value; }
-            set { dmRp(PName.BORDER_WIDTH, value); }
+            set { SetProp(PName.BORDER_WIDTH, value); }
         }
 
         public LineStyle GetLinePattern()
@@ -144,13 +144,13 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
 
         public void SetLinePattern(LineStyle value)
         {
-            dmRp(PName.LINE_PATTERN, value);
+            SetProp(PName.LINE_PATTERN, value);
         }
 
         public double CornerRadius
         {
             get { return CornerRadiusProperty().Value; }
-            set { dmRp(PName.CORNER_RADIUS, value); }
+            set { SetProp(PName.CORNER_RADIUS, value); }
         }
 
         public NxQk GetFill()
@@ -160,43 +160,43 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
 
         public void SetFill(NxQk value)
         {
-            dmRp(PName.FILL, value);
+            SetProp(PName.FILL, value);
         }
 
         public double PaddingLeft
         {
             get { return PaddingLeftProperty().Value; }
-            set { dmRp(PName.PADDING_LEFT, value); }
+            set { SetProp(PName.PADDING_LEFT, value); }
         }
 
         public double PaddingTop
         {
             get { return PaddingTopProperty().Value; }
-            set { dmRp(PName.PADDING_TOP, value); }
+            set { SetProp(PName.PADDING_TOP, value); }
         }
 
         public double PaddingRight
         {
             get { return PaddingRightProperty().Value; }
-            set { dmRp(PName.PADDING_RIGHT, value); }
+            set { SetProp(PName.PADDING_RIGHT, value); }
         }
 
         public double PaddingBottom
         {
             get { return PaddingBottomProperty().Value; }
-            set { dmRp(PName.PADDING_BOTTOM, value); }
+            set { SetProp(PName.PADDING_BOTTOM, value); }
         }
 
         public int Wrap
         {
             get { return WrapProperty().Value; }
-            set { dmRp(PName.WRAP, value); }
+            set { SetProp(PName.WRAP, value); }
         }
 
         public bool Vertical
         {
             get { return VerticalProperty().Value; }
-            set { dmRp(PName.VERTICAL, value); }
+            set { SetProp(PName.VERTICAL, value); }
         }
 
         public double GetHorizontalSpacing()
@@ -206,7 +206,7 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
 
         public void SetHorizontalSpacing(double value)
         {
-            dmRp(PName.HORIZONTAL_SPACING, value);
+            SetProp(PName.HORIZONTAL_SPACING, value);
         }
 
         public double GetVerticalSpacing()
@@ -216,7 +216,7 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
 
         public void SetVerticalSpacing(double value)
         {
-            dmRp(PName.VERTICAL_SPACING, value);
+            SetProp(PName.VERTICAL_SPACING, value);
         }
 
         public NxQk GetItemBackColor()
@@ -226,7 +226,7 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
 
         public void SetItemBackColor(NxQk value)
         {
-            dmRp(PName.ITEM_BACK_COLOR, value);
+            SetProp(PName.ITEM_BACK_COLOR, value);
         }
 
         public bool GetItemHasAltColor()
@@ -236,7 +236,7 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
 
         public void SetItemHasAltColor(bool value)
         {
-            dmRp(PName.ITEM_HAS_ALT_COLOR, value);
+            SetProp(PName.ITEM_HAS_ALT_COLOR, value);
         }
 
         public NxQk GetItemAltColor()
@@ -246,7 +246,7 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
 
         public void SetItemAltColor(NxQk value)
         {
-            dmRp(PName.ITEM_ALT_COLOR, value);
+            SetProp(PName.ITEM_ALT_COLOR, value);
         }
 
         public int GetItemsPerPage()
@@ -256,13 +256,13 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
 
         public void SetItemsPerPage(int value)
         {
-            dmRp(PName.ITEMS_PER_PAGE, value);
+            SetProp(PName.ITEMS_PER_PAGE, value);
         }
 
         public int StartPage
         {
             get { return StartPageProperty().Value; }
-            set { dmRp(PName.START_PAGE, value); }
+            set { SetProp(PName.START_PAGE, value); }
         }
 
         public bool GetLoadLocalDefault()
@@ -272,7 +272,7 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
 
         public void SetLoadLocalDefault(bool value)
         {
-            dmRp(PName.LOAD_LOCAL_DEFAULT, value);
+            SetProp(PName.LOAD_LOCAL_DEFAULT, value);
         }
     }
 }
