@@ -18,7 +18,7 @@ namespace AwX
             foreach (var item in ysSt(new string[] { (string)b, (string)a, @"data.js" }, d))
             {
                 VV5.HVg kk = item.Key;
-                string[] path = LsN5(c, QsNf(kk.Path));
+                string[] path = Prepend(c, StripRootFolder(kk.Path));
                 {
                     jVp.hVW.pTPl(d, kk.Path, path);
                 }
@@ -41,7 +41,7 @@ namespace AwX
 
         private void esSH(bool a)
         {
-            Osns = a;
+            suppressMessages = a;
         }
 
         iw1.bw5 WsSF()
@@ -49,8 +49,8 @@ namespace AwX
             iw1.bw5 shareInfo = null;
             try
             {
-                Hvl.kvr login = psNE();
-                string url = login.Host + @"api/Shortcuts/GetShare/" + this.esSe().Shortcut;
+                Hvl.kvr login = GetActiveAccount();
+                string url = login.Host + @"api/Shortcuts/GetShare/" + this.GreetingResponse.Shortcut;
                 iw1.bw5 share = null;
                 // share is assigned inside the callback; if the callback never runs, share stays
                 // null and the next line throws, which the catch logs and rethrows.
@@ -60,13 +60,13 @@ namespace AwX
                 // passes, so a missing or rejected value keeps the local one.
                 if (global::MelsaVan.StringExtensions.IsNotEmpty(share.AutoGenUrl))
                 {
-                    this.esSe().AutoGenUrl = share.AutoGenUrl;
+                    this.GreetingResponse.AutoGenUrl = share.AutoGenUrl;
                 }
 
                 // A null access setting from the server leaves the local setting unchanged.
                 if (share.IsUserOnly.HasValue)
                 {
-                    this.esSe().IsUserOnly = share.IsUserOnly.Value;
+                    this.GreetingResponse.IsUserOnly = share.IsUserOnly.Value;
                 }
                 shareInfo = share;
             }
@@ -74,7 +74,7 @@ namespace AwX
             {
                 // The message is logged before the exception is rethrown to the caller, so callers
                 // still see the original failure.
-                UVR.EV6.nTiJ(@"axpr管理を解除します。(Source=""GetShortcutInfo"", Shortcut=" + this.esSe()?.Shortcut + @", Error=""" + ex.Message);
+                UVR.EV6.nTiJ(@"axpr管理を解除します。(Source=""GetShortcutInfo"", Shortcut=" + this.GreetingResponse?.Shortcut + @", Error=""" + ex.Message);
                 throw;
             }
             return shareInfo;
@@ -97,7 +97,7 @@ namespace AwX
             /// Recomputed from Key on every read; a null Key gives a null Path, which the checks
             /// below treat as false.
             /// </summary>
-            public string[] Path { get { return Key == null ? null : JsNC(Key); } }
+            public string[] Path { get { return Key == null ? null : SplitPath(Key); } }
 
             public bool qBwf()
             {
@@ -171,7 +171,7 @@ namespace AwX
             public cxC9 hBwL(string[] path)
             {
                 cxC9 ret;
-                KeyInfos.TryGetValue(bsNZ(path), out ret);
+                KeyInfos.TryGetValue(JoinPath(path), out ret);
                 return ret;
             }
             public IEnumerable<string[]> Paths
@@ -180,7 +180,7 @@ namespace AwX
                 {
                     // Each path is rebuilt from its dictionary key, so the order follows the
                     // dictionary's enumeration.
-                    return KeyInfos.Select(x => JsNC(x.Key));
+                    return KeyInfos.Select(x => SplitPath(x.Key));
                 }
             }
         }

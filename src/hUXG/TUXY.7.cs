@@ -24,37 +24,37 @@ namespace hUXG
 
 			public int Top {
 				readonly get {
-					return VMJA;
+					return first;
 				}
 				private set {
-					VMJA = value;
+					first = value;
 				}
 			}
 
 			public int Right {
 				readonly get {
-					return dMJM;
+					return second;
 				}
 				private set {
-					dMJM = value;
+					second = value;
 				}
 			}
 
 			public int Bottom {
 				readonly get {
-					return CMJq;
+					return third;
 				}
 				private set {
-					CMJq = value;
+					third = value;
 				}
 			}
 
 			public int Left {
 				readonly get {
-					return cMJL;
+					return fourth;
 				}
 				private set {
-					cMJL = value;
+					fourth = value;
 				}
 			}
 
