@@ -49,9 +49,9 @@ namespace KrT3
             funcFilter: new System.Text.RegularExpressions.Regex("^QIRw."));
         static Or0P.Rr04 GetWindowFactory() => windowFactory;
         bool supportsTransparency;
-        rrTI.OrT9 presenter;
-        public rrTI.OrT9 IIE6() => presenter;
-        void SetPresenter(rrTI.OrT9 a) => presenter = a;
+        Rendering.CompositionSwapChain presenter;
+        public Rendering.CompositionSwapChain IIE6() => presenter;
+        void SetPresenter(Rendering.CompositionSwapChain a) => presenter = a;
         IrTB.qrT0 renderer;
         public IrTB.qrT0 yFHW() => renderer;
         void SetRenderer(IrTB.qrT0 a) => renderer = a;
@@ -116,8 +116,8 @@ namespace KrT3
         public void fIIC(VraU.HraJ a, bool b)
         {
             supportsTransparency = b;
-            SetPresenter(new rrTI.OrT9());
-            IIE6().UI1c(EI8h(), a, b);
+            SetPresenter(new Rendering.CompositionSwapChain());
+            IIE6().Initialize(EI8h(), a, b);
             SetRenderer(new IrTB.qrT0());
             yFHW().KIIA(EI8h(), IIE6(), a);
         }
@@ -248,7 +248,7 @@ namespace KrT3
                 return;
             VraU.HraJ size = EI8I();
             yFHW().QIIs();
-            IIE6().AI1I(size.pEFI, size.REFE);
+            IIE6().Resize(size.pEFI, size.REFE);
             yFHW().tIIx(size.pEFI, size.REFE);
             paintNodes.ForEach(x => x.bIib());
             foreach (QrEs.KrEP child in children)
@@ -413,8 +413,8 @@ namespace KrT3
             }
             // Present runs only after all the using scopes above have closed, so drawing is
             // finished when the frame is shown. Without a swap chain, the frame is not presented.
-            if (IIE6().YI1E() != null)
-                IIE6().YI1E().Present(0, SharpDX.DXGI.PresentFlags.None);
+            if (IIE6().GetSwapChain() != null)
+                IIE6().GetSwapChain().Present(0, SharpDX.DXGI.PresentFlags.None);
             // Scroll that has accumulated since the last frame is cleared only after a successful
             // frame. If the frame throws, it carries over.
             pendingScroll = irxv.srxh.BcjK;

@@ -309,7 +309,7 @@ namespace U5V
 		/// <param name="Conduit">The conduit to receive values from</param>
 		public override void OFYx(BrrQ Conduit)
 		{
-			if (cqEJ())
+			if (IsReadOnly())
 			{
 				throw new Exception(xraI.qESJ(366020));
 			}

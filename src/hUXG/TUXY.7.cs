@@ -405,7 +405,7 @@ namespace hUXG
 				for (int i = 0; i < path1.Count; i++)
 				{
 					var joint = path1[i];
-					if (l1RN.q16d(joint.Position) && (!l1RN.q16d(lastJoint.Position) || joint.Column == lastJoint.Column))
+					if (l1RN.IsBottomRight(joint.Position) && (!l1RN.IsBottomRight(lastJoint.Position) || joint.Column == lastJoint.Column))
 					{
 						if (joint.Row == row && joint.Column + 1 == column)
 						{
@@ -426,7 +426,7 @@ namespace hUXG
 										var pathJoint = path2[k];
 										if (pathJoint.Row == row && pathJoint.Column == column)
 										{
-											if (l1RN.i16h(pathJoint.Position))
+											if (l1RN.IsBottomLeft(pathJoint.Position))
 											{
 												completed = true;
 												continue;
@@ -488,9 +488,9 @@ namespace hUXG
 							result1 = mergedPath;
 						}
 					}
-					else if (l1RN.q16d(lastJoint.Position))
+					else if (l1RN.IsBottomRight(lastJoint.Position))
 					{
-						if (!l1RN.q16d(joint.Position) || joint.Row == lastJoint.Row)
+						if (!l1RN.IsBottomRight(joint.Position) || joint.Row == lastJoint.Row)
 						{
 							// The cell lies directly below this edge and within its columns, so it
 							// joins from above.
@@ -502,7 +502,7 @@ namespace hUXG
 									mergedPath.Add(new MMJF(row, column, Position.BottomRight));
 									joint = new MMJF(row, column, Position.BottomLeft);
 								}
-								else if (l1RN.q16d(joint.Position) && joint.Column + 1 == column)
+								else if (l1RN.IsBottomRight(joint.Position) && joint.Column + 1 == column)
 								{
 									if (lastJoint.Column == column)
 									{

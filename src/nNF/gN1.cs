@@ -43,7 +43,7 @@ namespace nNF {
       eraw.uYtZJ6();
       // Starts with every edge selected until a state is applied.
       this.Value = Position.All;
-      this.EUP(name);
+      this.SetName(name);
 
       MCy label;
       UIBase layout;
@@ -54,7 +54,7 @@ namespace nNF {
       this.uYkm(false);
       kwG container = new kwG();
       container.Size = new wrnp(80, 80);
-      this.dUa = container;
+      this.ContentGroup = container;
       MWO top = new MWO();
       top.JYke(true);
       // Top and bottom bars are 70 wide at x=5, so they stop short of the 5-wide side bars at x=0
@@ -97,15 +97,15 @@ namespace nNF {
 
       MCy caption = new MCy(nf1.i2JE(xraI.qESJ(31546)), null, AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Small, true);
       // Caption is inset 12 by 13 from the container (68x67) so its text clears the edge bars.
-      caption.Size = this.dUa.Size - new wrnp(12, 13);
+      caption.Size = this.ContentGroup.Size - new wrnp(12, 13);
       label = caption;
       UIBase captionLayout = new UIBase(LayoutAlignment.Center, LayoutAlignment.Center, default(prKz));
       captionLayout.Content = label;
-      captionLayout.Size = this.dUa.Size;
+      captionLayout.Size = this.ContentGroup.Size;
       layout = captionLayout;
       // The caption layout is added last, after the four bars.
-      this.dUa.LYU6(new kwG[] { this.leftLine, this.topLine, this.rightLine, this.bottomLine, layout });
-      this.tFvq(new System.EventHandler(this.hUf));
+      this.ContentGroup.LYU6(new kwG[] { this.leftLine, this.topLine, this.rightLine, this.bottomLine, layout });
+      this.tFvq(new System.EventHandler(this.OnContentChanged));
       this.TYoN(new System.EventHandler(this.tQj));
     }
 
@@ -126,11 +126,11 @@ namespace nNF {
     private void OnLineClicked(object sender, H55 e) {
       // A click raised while a state is being applied must not clear Indeterminate or report a
       // user change.
-      if (this.VUH)
+      if (this.isUpdating)
         return;
       this.Indeterminate = false;
-      uUV.Raise(this, System.EventArgs.Empty);
-      this.dUa.WYUT(false, false);
+      valueChangedHandlers.Raise(this, System.EventArgs.Empty);
+      this.ContentGroup.WYUT(false, false);
     }
 
     protected override void JFvA(H55 e) {
@@ -178,10 +178,10 @@ namespace nNF {
     }
 
     public override void sFr9(PropertyValue state) {
-      // The scope sets VUH for the duration so the lYka calls below do not run OnLineClicked as if
+      // The scope sets isUpdating for the duration so the lYka calls below do not run OnLineClicked as if
       // the user clicked; disposing it in finally applies the passed value even if the cast
       // throws.
-      PUf scope = PUf.Q2nK(new JHH<bool>(this.SetUpdating), this.VUH);
+      PUf scope = PUf.Q2nK(new JHH<bool>(this.SetUpdating), this.isUpdating);
       try {
         this.Indeterminate = state.Indeterminate;
         // The state must be a GreV<Position>; any other type throws here, after Indeterminate has
@@ -195,8 +195,8 @@ namespace nNF {
           this.leftLine.lYka(i5Q.wqR9(position));
         if (this.rightLine != null)
           this.rightLine.lYka(i5Q.YqRL(position));
-        // Raised once per applied state, while VUH is still set.
-        uUV.Raise(this, System.EventArgs.Empty);
+        // Raised once per applied state, while isUpdating is still set.
+        valueChangedHandlers.Raise(this, System.EventArgs.Empty);
       } finally {
         if (scope != null)
           ((IDisposable) scope).Dispose();
@@ -204,15 +204,15 @@ namespace nNF {
     }
 
     protected void tQj(object sender, System.EventArgs e) {
-      this.dUa.VYLW(this.yYLP());
+      this.ContentGroup.VYLW(this.yYLP());
     }
 
     public override void OnPaint(v7P e) {
-      this.dUa.OnPaint(e);
+      this.ContentGroup.OnPaint(e);
     }
 
     private void SetUpdating(bool updating) {
-      this.VUH = updating;
+      this.isUpdating = updating;
     }
 
   }
