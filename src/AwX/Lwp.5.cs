@@ -54,7 +54,7 @@ namespace AwX
                 iw1.bw5 share = null;
                 // share is assigned inside the callback; if the callback never runs, share stays
                 // null and the next line throws, which the catch logs and rethrows.
-                mw7.WebRequestHelper.Send(url, request => share = LsNd(request, login), false);
+                mw7.WebRequestHelper.Send(url, request => share = ReadWorkspaceInfo(request, login), false);
 
                 // The server's generated address only replaces the stored one when the check
                 // passes, so a missing or rejected value keeps the local one.

@@ -5,10 +5,12 @@ namespace v2g
     /// <summary>
     /// Build B's text editing control as the rest of the program sees it (VrEh.HrEk is the one the
     /// tree holds): its text, the selection (start IFS5, length jFSQ), the formatting it offers,
-    /// the document it edits (FFb8 / hFSq), its attributed text and its click, interaction and
-    /// text events. The generic control factory makes it as an R2e.t2r control.
+    /// the document it edits (FFb8 / hFSq) and its click and interaction events. The generic
+    /// control factory also treats it as an R2e.t2r control, and callers read and write its
+    /// attributed text (AttributedString, HFSW, AFSH, of type P5x.t5b); those are not listed
+    /// while R2e.t2r and P5x.t5b are not in the tree.
     /// </summary>
-    public interface k2S : R2e.t2r
+    public interface k2S
     {
         string Text { get; set; }
 
@@ -60,17 +62,5 @@ namespace v2g
 
         /// <summary>Removes an interaction handler.</summary>
         void yFYS(EventHandler a);
-
-        P5x.t5b AttributedString { get; set; }
-
-        /// <summary>The attributed text as the editor hands it out (VrEh.HrEk: its mI4L).</summary>
-        P5x.t5b HFSW();
-
-        /// <summary>Gives the editor new attributed text (VrEh.HrEk: its kI4h).</summary>
-        void AFSH(P5x.t5b value);
-
-        void LFSR(EventHandler<f5i.F5X> a);
-
-        void eFS7(EventHandler<f5i.F5X> a);
     }
 }
