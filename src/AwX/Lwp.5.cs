@@ -15,7 +15,7 @@ namespace AwX
         {
             // Enumerates entries for the data.js file under the folders taken from b then a, and
             // copies each one's path, remapped through c, within d.
-            foreach (var item in ysSt(new string[] { (string)b, (string)a, @"data.js" }, d))
+            foreach (var item in EnumeratePackageEntries(new string[] { (string)b, (string)a, @"data.js" }, (GVD.dVe)d))
             {
                 VV5.HVg kk = item.Key;
                 string[] path = Prepend(c, StripRootFolder(kk.Path));

@@ -18,7 +18,7 @@ namespace CaseApi
         /// <summary>
         /// Deferred: every enumeration creates fresh ActionItem wrappers.
         /// </summary>
-        internal IEnumerable<ActionItem> GetActions() => sgZ<IxCase>().GetActions().Select(CreateAction);
+        internal IEnumerable<ActionItem> GetActions() => sgZ<IxCase>().IxActions().Select(CreateAction);
 
         private ActionItem CreateAction(IxAction ixAction) => new ActionItem(ixAction, this);
 

@@ -521,7 +521,7 @@ namespace FRF
 
 			internal IEnumerable<IxAction> ifj(IxEvent e)
 			{
-				IEnumerable<IxCase> cases = e.GetCases();
+				IEnumerable<IxCase> cases = e.GetCaseEvents();
 				// Caches the case-to-actions selector in a static field on first use, then
 				// flattens the actions of every case of the event.
 				return jHD.D2EN<IxCase, IxAction>(cases, ieh ?? (ieh = ide.ifk), false);
@@ -529,7 +529,7 @@ namespace FRF
 
 			internal IEnumerable<IxAction> ifk(IxCase kase)
 			{
-				return kase.GetActions();
+				return kase.IxActions();
 			}
 
 			internal bool ifl(IxEvent e)

@@ -768,7 +768,7 @@ namespace IFe
             // to the target.
             if (raised == null || y.J04t(n)) { continue; }
 
-            PasteCasesIntoEvent(ev.GetCases(), raised, -1, b, y, z, true);
+            PasteCasesIntoEvent(ev.GetCaseEvents(), raised, -1, b, y, z, true);
           }
         }
         //################################################################
@@ -782,7 +782,7 @@ namespace IFe
             // restart at 0 in each new case.
             t = t +1;
             int j = 0;
-            foreach(var action in kase.GetActions())
+            foreach(var action in kase.IxActions())
             { 
               InsertChild(p, action.Copy(Vmsi()), caseCopy, j);
               j = j+1;
@@ -805,7 +805,7 @@ namespace IFe
           var conditionsIsEmpty = c.Count() == 1 && c.First().IsEmpty;
           if (conditionsIsEmpty)
           {
-            PasteActionsIntoEvent(c.First().GetActions(), r, g, z, updateDataValues);
+            PasteActionsIntoEvent(c.First().IxActions(), r, g, z, updateDataValues);
             return;
           }
 

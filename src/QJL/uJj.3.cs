@@ -165,7 +165,7 @@ namespace QJL
                 {
                     caseCount++;
                 }
-                foreach(var action in Wgh.zgc.JT4o(@case.GetActions()))
+                foreach(var action in Wgh.zgc.JT4o(@case.IxActions()))
                 {
                         if(action.CausesRepeaterRefresh)
                         {

@@ -73,7 +73,7 @@ namespace QJL
 					actionWriter = new ugr.Callback<IxAction>(WriteAction);
 				}
 
-				writer.UTaF<IxAction>(@case.GetActions(), actionWriter);
+				writer.UTaF<IxAction>(@case.IxActions(), actionWriter);
 			}
 
 			internal void WriteAction(IxAction action)

@@ -446,7 +446,7 @@ namespace YJv {
             /// created on first use and cached in iff.
             /// </summary>
             internal IEnumerable<Quaratia.DocumentModel.Interaction.IxAction> igh(Quaratia.DocumentModel.Interaction.IxEvent e) {
-                IEnumerable<Quaratia.DocumentModel.Interaction.IxCase> cases = e.GetCases();
+                IEnumerable<Quaratia.DocumentModel.Interaction.IxCase> cases = e.GetCaseEvents();
                 YgM.igb<Quaratia.DocumentModel.Interaction.IxCase, IEnumerable<Quaratia.DocumentModel.Interaction.IxAction>> selector = iff;
                 if (selector == null) {
                     selector = new YgM.igb<Quaratia.DocumentModel.Interaction.IxCase, IEnumerable<Quaratia.DocumentModel.Interaction.IxAction>>(ied.igi);
@@ -456,7 +456,7 @@ namespace YJv {
             }
 
             internal IEnumerable<Quaratia.DocumentModel.Interaction.IxAction> igi(Quaratia.DocumentModel.Interaction.IxCase kase) {
-                return kase.GetActions();
+                return kase.IxActions();
             }
 
             internal bool igj(Quaratia.DocumentModel.Interaction.IxEvent e) {

@@ -330,7 +330,7 @@ namespace YUp2
 		{
 		  if (Host != null)
 			eUz1(Host.View);
-		  qUzD.WindowlessControlHost.uOBl(this);
+		  qUzD.WindowlessControlHost.OwnerControl = this;
 		  base.NLXy(e);
 		}
 

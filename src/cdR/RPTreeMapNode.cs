@@ -10,7 +10,7 @@ using CF1;
 
 namespace cdR
 {
-    public partial class RPTreeMapNode : ModelWrapper
+    public partial class RPTreeMapNode : gxf
     {
         /// <summary>
         /// Used to resolve each node's model object and handed on unchanged to every child wrapper.
@@ -27,7 +27,7 @@ namespace cdR
                 if (_children == null)
                 {
                     _children = new List<RPTreeMapNode>();
-                    foreach (var kide in GetModel<TreeMapNodeModel>().Children)
+                    foreach (var kide in q0F<TreeMapNodeModel>().Children)
                     {
                         _children.Add(new RPTreeMapNode(kide, _context));
                     }
@@ -83,7 +83,7 @@ namespace cdR
         {
             get
             {
-                return _context.GetModel<IDocNodeLookup>().GetRequiredModelObject(GetModel<TreeMapNodeModel>());
+                return _context.GetModel<IDocNodeLookup>().GetRequiredModelObject(q0F<TreeMapNodeModel>());
             }
         }
     }

@@ -20,6 +20,14 @@ namespace sx7
         private Ax2 shapeType;
 
         /// <summary>
+        /// The shape type is read once here; later changes to the model shape are not reflected.
+        /// </summary>
+        internal DxQ(global::Quaratia.DocumentModel.Objects.TextRectObject textRectObject) : base(textRectObject)
+        {
+            this.ReadShapeType();
+        }
+
+        /// <summary>
         /// Leaves the shape type unchanged when the wrapped object is not a vector shape.
         /// </summary>
         private void ReadShapeType()

@@ -168,7 +168,7 @@ namespace uTC
             // When the copy was made with new ids, the event has to be looked up under its new id;
             // without a mapping the old id is still valid.
             Guid eventId = oldToNewIds != null ? oldToNewIds[ixEvent.EmsJ()] : ixEvent.EmsJ();
-            IxCase ixCase = Wgh.zgc.First<IxCase>(((IxEvent)copy.e01r(eventId)).GetCases());
+            IxCase ixCase = Wgh.zgc.First<IxCase>(((IxEvent)copy.e01r(eventId)).GetCaseEvents());
             ixCase.Description = "";
             ixCase.Condition = null;
             // The edited copy replaces the current one through a single command, so clearing the
@@ -475,7 +475,7 @@ namespace uTC
             {
                 IEnumerable<IxAction> actions = Wgh.zgc.ATqM<IxEvent, IxAction>(
                     Dhvx().T0qF(),
-                    ev => Wgh.zgc.ATqM<IxCase, IxAction>(ev.GetCases(), kase => kase.GetActions(), false),
+                    ev => Wgh.zgc.ATqM<IxCase, IxAction>(ev.GetCaseEvents(), kase => kase.IxActions(), false),
                     false);
                 foreach (IxAction ixAction in actions)
                 {

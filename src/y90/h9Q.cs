@@ -697,7 +697,7 @@ namespace y90
                 g9f sourceEventNode = sourceMap.SgJm(sourceEvent);
                 IxEvent targetEvent = GetOrAddMatchingEvent(targetMap, sourceEvent, false);
                 if (!(targetEvent == null) && !sourceMap.IsEventNodeEmpty(sourceEventNode))
-                    this.AddCasesToEvent(sourceEvent.GetCases(), targetEvent, -1, targetMap, sourceMap, durations, true);
+                    this.AddCasesToEvent(sourceEvent.GetCaseEvents(), targetEvent, -1, targetMap, sourceMap, durations, true);
             }
         }
 
@@ -713,7 +713,7 @@ namespace y90
                 AddClipNodeToApp(targetMap, caseCopy, targetEvent, index);
                 ++index;
                 int actionIndex = 0;
-                foreach (IxAction action in kase.GetActions())
+                foreach (IxAction action in kase.IxActions())
                 {
                     AddClipNodeToApp(targetMap, action.Copy(this.TngZ()), caseCopy, actionIndex);
                     ++actionIndex;
@@ -747,7 +747,7 @@ namespace y90
                 onlyEmptyCase = false;
             if (onlyEmptyCase)
             {
-                this.AddActionsToEvent(cases.First().GetActions(), targetEvent, targetMap, durations, updateDataSet);
+                this.AddActionsToEvent(cases.First().IxActions(), targetEvent, targetMap, durations, updateDataSet);
                 return;
             }
             g9f targetEventNode = targetMap.SgJm(targetEvent);

@@ -159,7 +159,7 @@ namespace yRh
                 if (ifCase.IsNewIfGroup)
                     ++groupIndex;
 
-                foreach (var action in FHt.jHD.B21A(ifCase.GetActions()))
+                foreach (var action in FHt.jHD.B21A(ifCase.IxActions()))
                 {
                     if (action.CausesRepeaterRefresh)
                     {

@@ -425,7 +425,7 @@ namespace Quaratia.DocumentModel.Interaction
 							{
 								using (this.PushDataSetEntryVisitedMarker(path, current.RaisedEventInfoId))
 								{
-									this.ApplyIxCaseActions(current.GetCases(), keyDOP);
+									this.ApplyIxCaseActions(current.GetCaseEvents(), keyDOP);
 								}
 							}
 						}
@@ -459,7 +459,7 @@ namespace Quaratia.DocumentModel.Interaction
 								{
 									this.r1Vz = null;
 								}
-								this.ApplyIxCaseActions(current2.GetCases(), keyDOP);
+								this.ApplyIxCaseActions(current2.GetCaseEvents(), keyDOP);
 							}
 						}
 					}

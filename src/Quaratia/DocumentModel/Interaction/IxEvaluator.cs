@@ -149,7 +149,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         private void EvaluateCase(IxCase a)
         {
-            foreach (IxAction item in a.GetActions())
+            foreach (IxAction item in a.IxActions())
             {
                 EvaluateAction(item);
             }

@@ -274,14 +274,14 @@ namespace Quaratia.DocumentModel.Objects
                     return pd;
 
                 IxEvent beforeItemLoad = GetInteractions().GetIxEvent(IxEventType.OnBeforeItemLoad, Guid.Empty, Guid.Empty);
-                eval.Evaluate(BaseDiagram, EnumerableUtils.OrEmpty(beforeItemLoad?.GetCases()), this, itemIndex, RootKey, false, false, true, null, true, true);
+                eval.Evaluate(BaseDiagram, EnumerableUtils.OrEmpty(beforeItemLoad?.GetCaseEvents()), this, itemIndex, RootKey, false, false, true, null, true, true);
                 // Stylesheet changes made by before-item-load cases are rolled back before
                 // item-load runs. Only changes made by item-load stay active while the item is
                 // measured.
                 eval.RestoreBackupStylesheetProperties();
 
                 IxEvent itemLoad = GetInteractions().GetIxEvent(IxEventType.OnItemLoad, Guid.Empty, Guid.Empty);
-                eval.Evaluate(BaseDiagram, EnumerableUtils.OrEmpty(itemLoad?.GetCases()), this, itemIndex, RootKey, false, false, true, null, true, true);
+                eval.Evaluate(BaseDiagram, EnumerableUtils.OrEmpty(itemLoad?.GetCaseEvents()), this, itemIndex, RootKey, false, false, true, null, true, true);
             }
             catch
             {

@@ -7,7 +7,7 @@ namespace Quaratia.Platform.UI.Controls
     /// <summary>
     /// Numeric spinner settings with a fixed range of 0 to 100 and a step of 1.
     /// </summary>
-    public class ProgressBar : CommandContext
+    public class ProgressBar : CommandArgument
     {
         private readonly string _point;
         private readonly double _minimum;
