@@ -187,9 +187,9 @@ namespace FNaU
         public static Quaratia.Components.ComboBox zNaH()
         {
             Quaratia.Components.ComboBox list = new Quaratia.Components.ComboBox();
-            list.gOgF(false);
-            list.fOg0(true);
-            list.HONE(true);
+            list.IsEditable = false;
+            list.OpenOnClick = true;
+            list.AutoSizeDropDownWidth = true;
             return list;
         }
         /// <summary>

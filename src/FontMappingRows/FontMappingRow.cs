@@ -143,7 +143,7 @@ namespace FontMappingRows
 			comboBox.BOgM(true);
 			comboBox.ROgD(true);
 			comboBox.mOg6(50);
-			comboBox.HONE(true);
+			comboBox.AutoSizeDropDownWidth = true;
 			comboBox.KO99(new Thickness(0.0, 0.0, 10.0, 0.0));
 			comboBox.SOrS(new Thickness?(Thickness.Zero));
 

@@ -19,7 +19,7 @@ namespace NNI1
             newPopup.IsDetached = false;
             newPopup.Owner = this;
             newPopup.Content = content;
-            newPopup.AU2B(false);
+            newPopup.HitTestEnabled = false;
             newPopup.cUJB(true);
             newPopup.PUJt(true);
             this.popup = newPopup;

@@ -15,9 +15,9 @@ namespace PN4R
 		{
 			action = setAdaptiveViewAction;
 			Quaratia.Components.ComboBox list = new Quaratia.Components.ComboBox();
-			list.HONE(true);
-			list.fOg0(true);
-			list.gOgF(false);
+			list.AutoSizeDropDownWidth = true;
+			list.OpenOnClick = true;
+			list.IsEditable = false;
 			viewList = list;
 			nUd5.yUdP treeViewWidget = new nUd5.yUdP(action.T1OD, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			// The default view is always listed at index 1, after the action's own entry at index

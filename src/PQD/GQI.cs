@@ -91,7 +91,7 @@ namespace PQD
             {
                 b5T.p5v toCopy = new b5T.p5v(false);
                 arNh.erNk.kndP(link.AttributedString, toCopy);
-                B7o.O78.jq5V().LFRS().fFRo(toCopy);
+                B7o.O78.jq5V().LFRS().setClipboardContent(toCopy);
                 return true;
             }
             return false;

@@ -652,7 +652,7 @@ namespace Quaratia
             protected virtual void LayoutText()
             {
                 double height = LineHeight;
-                textTop = global::Quaratia.Platform.PlatformEnumExtensions.N1R3(ControlSize)
+                textTop = global::Quaratia.Platform.PlatformEnumExtensions.IsRegularDoubleTall(ControlSize)
                     ? (textPanel.Height - height) / 2d
                     : textPanel.Height - height - textBottomMargin;
                 var location = new global::Quaratia.Geometry.Vector2D(TextPadding, textTop);
@@ -1106,7 +1106,7 @@ namespace Quaratia
                 return args.q154();
             }
 
-            public bool DropDownFocusable { get => Popup.LU2i(); set => Popup.AU2B(value); }
+            public bool DropDownFocusable { get => Popup.HitTestEnabled; set => Popup.HitTestEnabled = value; }
 
             public bool AlignDropDownToSelf
             {

@@ -166,10 +166,10 @@ namespace VariableEditors
             this.treeDropDown = new Quaratia.Components.ComboBox();
             this.treeDropDown.nON7(this.OnTreeDropDownValueChanged);
 
-            this.treeDropDown.gOgF(false);
-            this.treeDropDown.fOg0(true);
+            this.treeDropDown.IsEditable = false;
+            this.treeDropDown.OpenOnClick = true;
             this.treeDropDown.gOgH(false);
-            this.treeDropDown.HONE(true);
+            this.treeDropDown.AutoSizeDropDownWidth = true;
 
             this.useVariableRadioButton.Content = this.treeDropDown;
 

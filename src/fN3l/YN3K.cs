@@ -42,7 +42,7 @@ namespace fN3l
 
             itemList = new Quaratia.Components.ComboBox();
             itemList.RO9Q(125d);
-            itemList.HONE(true);
+            itemList.AutoSizeDropDownWidth = true;
             itemList.KO99(new BAW8.BoundingBox(0d, 0d, 4d, 0d));
             itemList.nON7(new EventHandler<B148.r144>(OnSelectedItemChanged));
 

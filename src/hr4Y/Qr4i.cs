@@ -248,9 +248,9 @@ namespace hr4Y
         {
             var dataObject = new b5T.p5v(false);
             dataObject.mqu0(@"GetData_ResultString", getDataResultString);
-            // The result is posted through MF7g and passed to fFRo there instead of on the calling
+            // The result is posted through MF7g and passed to setClipboardContent there instead of on the calling
             // thread.
-            B7o.O78.jq5V().MF7g(new gHU.FHJ(() => B7o.O78.jq5V().LFRS().fFRo(dataObject)), true);
+            B7o.O78.jq5V().MF7g(new gHU.FHJ(() => B7o.O78.jq5V().LFRS().setClipboardContent(dataObject)), true);
         }
     }
 }

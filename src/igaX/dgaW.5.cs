@@ -273,7 +273,7 @@ namespace igaX
       // so it sits above the thumbnail.
       popup.Position = new global::Quaratia.Geometry.Vector2D(control.Width, -panel.Height - 2.0);
       popup.IsDetached = true;
-      popup.AU2B(false);
+      popup.HitTestEnabled = false;
       control.XOF4(popup);
       // Marks that a preview is showing, so mouse-leave and similar handlers know to close it and
       // the reopen path knows to rebuild it.

@@ -32,10 +32,10 @@ namespace kcgX
 			defaultRadio = new kUwt(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31266)), Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 
 			Quaratia.Components.ComboBox comboBox = new Quaratia.Components.ComboBox();
-			comboBox.gOgF(false);
-			comboBox.fOg0(true);
+			comboBox.IsEditable = false;
+			comboBox.OpenOnClick = true;
 			comboBox.gOgH(false);
-			comboBox.HONE(true);
+			comboBox.AutoSizeDropDownWidth = true;
 			valueComboBox = comboBox;
 			valueComboBox.nON7(new EventHandler<r144>(OnValueSelected));
 

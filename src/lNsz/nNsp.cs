@@ -118,10 +118,10 @@ namespace lNsz
             browserNames.Add(Browser.None, global::Quaratia.Platform.PlatformEnumExtensions.V1R9(Browser.None));
 
             Quaratia.Components.ComboBox browserSelector = new Quaratia.Components.ComboBox();
-            browserSelector.HONE(true);
+            browserSelector.AutoSizeDropDownWidth = true;
             browserSelector.PONF(browserNames.Values);
-            browserSelector.gOgF(false);
-            browserSelector.fOg0(true);
+            browserSelector.IsEditable = false;
+            browserSelector.OpenOnClick = true;
             browserSelector.DOr8(ControlSize.Small);
             browserSelector.RO9Q(115);
             // The stored browser is found by its display name. IndexOf gives -1 when that name is
@@ -139,10 +139,10 @@ namespace lNsz
 
         private Quaratia.Components.ComboBox CreateViewOptionSelector() {
             Quaratia.Components.ComboBox viewOptionSelector = new Quaratia.Components.ComboBox();
-            viewOptionSelector.HONE(true);
+            viewOptionSelector.AutoSizeDropDownWidth = true;
             viewOptionSelector.PONF(viewOptionNames.Values);
-            viewOptionSelector.gOgF(false);
-            viewOptionSelector.fOg0(true);
+            viewOptionSelector.IsEditable = false;
+            viewOptionSelector.OpenOnClick = true;
             viewOptionSelector.DOr8(ControlSize.Small);
             viewOptionSelector.RO9Q(115);
             // The stored option is cast straight to an index, so the enum's order must match the

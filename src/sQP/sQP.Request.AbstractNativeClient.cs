@@ -71,7 +71,7 @@ namespace sQP
 				// done.
 				try
 				{
-					B7o.O78.jq5V().LFRS().fFRo(dataObject);
+					B7o.O78.jq5V().LFRS().setClipboardContent(dataObject);
 				}
 				catch
 				{
@@ -193,7 +193,7 @@ namespace sQP
 			{
 				if (Diagram == null)
 					return false;
-				b5T.p5v dataObject = B7o.O78.jq5V().LFRS().gFIG();
+				b5T.p5v dataObject = B7o.O78.jq5V().LFRS().getClipboardContent();
 				byte[] copyData = dataObject.OquX(x5M.i5s.wqlc) as byte[];
 				object obj = dataObject.Aquv(typeof(BrbP.Jrb4));
 				BrbP.Jrb4 bitmap = obj as BrbP.Jrb4;
@@ -359,7 +359,7 @@ namespace sQP
 
 			public void PasteAsTable()
 			{
-				b5T.p5v dataObject = B7o.O78.jq5V().LFRS().gFIG();
+				b5T.p5v dataObject = B7o.O78.jq5V().LFRS().getClipboardContent();
 				string text = dataObject.OquX(fraD.xraI.qESJ(113854)) as string;
 				if (text == null)
 					text = dataObject.OquX(fraD.xraI.qESJ(79806)) as string;
@@ -372,7 +372,7 @@ namespace sQP
 				M0m.A0p textEditor = Editor.dGCA() as M0m.A0p;
 				if (textEditor != null)
 					textEditor.FORJ(false);
-				b5T.p5v dataObject = B7o.O78.jq5V().LFRS().gFIG();
+				b5T.p5v dataObject = B7o.O78.jq5V().LFRS().getClipboardContent();
 				string text = dataObject.OquX(fraD.xraI.qESJ(113854)) as string;
 				if (text == null)
 					text = dataObject.OquX(fraD.xraI.qESJ(79806)) as string;
@@ -389,7 +389,7 @@ namespace sQP
 
 			public void PasteAsImage(irxv.srxh? location)
 			{
-				BrbP.Jrb4 image = B7o.O78.jq5V().LFRS().gFIG().Aquv(typeof(BrbP.Jrb4)) as BrbP.Jrb4;
+				BrbP.Jrb4 image = B7o.O78.jq5V().LFRS().getClipboardContent().Aquv(typeof(BrbP.Jrb4)) as BrbP.Jrb4;
 				if (image != null)
 				{
 					using (image)
@@ -399,7 +399,7 @@ namespace sQP
 
 			public void PasteIncludingLocked(irxv.srxh? location)
 			{
-				b5T.p5v dataObject = B7o.O78.jq5V().LFRS().gFIG();
+				b5T.p5v dataObject = B7o.O78.jq5V().LFRS().getClipboardContent();
 				byte[] copyData = dataObject.OquX(x5M.i5s.wqlc) as byte[];
 				if (copyData != null)
 				{
@@ -410,7 +410,7 @@ namespace sQP
 
 			public void PasteAsAnnotation()
 			{
-				byte[] copyData = B7o.O78.jq5V().LFRS().gFIG().OquX(x5M.i5s.wqlc) as byte[];
+				byte[] copyData = B7o.O78.jq5V().LFRS().getClipboardContent().OquX(x5M.i5s.wqlc) as byte[];
 				if (copyData == null)
 					return;
 				MemoryStream stream = new MemoryStream(copyData, false);
@@ -422,7 +422,7 @@ namespace sQP
 
 			public void PasteStyle()
 			{
-				byte[] copyData = B7o.O78.jq5V().LFRS().gFIG().OquX(x5M.i5s.wqlc) as byte[];
+				byte[] copyData = B7o.O78.jq5V().LFRS().getClipboardContent().OquX(x5M.i5s.wqlc) as byte[];
 				if (copyData == null)
 					return;
 				eIb.YIV pasteDiagram = (eIb.YIV) Client.MF3x().Ego3(new MemoryStream(copyData, false), Diagram.TngZ(),
