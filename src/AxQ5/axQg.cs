@@ -46,8 +46,8 @@ namespace AxQ5
                 UxQp.AxQW.DmXI(node, FxDB.bJku(80834), ref y);
                 // The first line with a position supplies the owner's location where the owner
                 // left it unset.
-                if (NumberExtensions.IsNaN(this.owner.rmpw.Location.X)) this.owner.rmpw.Location = new global::Geometry.Vector2D(x, this.owner.rmpw.Location.Y);
-                if (!NumberExtensions.IsNaN(y) && NumberExtensions.IsNaN(this.owner.rmpw.Location.Y)) this.owner.rmpw.Location = new global::Geometry.Vector2D(this.owner.rmpw.Location.X, y);
+                if (NumberExtensions.IsNaN(this.owner.Geometry.Location.X)) this.owner.Geometry.Location = new global::Geometry.Vector2D(x, this.owner.Geometry.Location.Y);
+                if (!NumberExtensions.IsNaN(y) && NumberExtensions.IsNaN(this.owner.Geometry.Location.Y)) this.owner.Geometry.Location = new global::Geometry.Vector2D(this.owner.Geometry.Location.X, y);
                 this.MmX6 = x;
                 this.GmXr = y;
                 pxAF.gxAJ parsedFont = null;

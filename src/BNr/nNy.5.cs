@@ -262,7 +262,7 @@ namespace BNr
 				return;
 			}
 			bool guideFlag = dialog.kG5F();
-			List<TIm.NIp> guides = new List<TIm.NIp>();
+			List<RulerGuides.RulerGuideInfo> guides = new List<RulerGuides.RulerGuideInfo>();
 			int x = dialog.uG52();
 			// Lays out vertical column guides from a start offset: one guide at the offset when it
 			// is positive, then per column a gutter edge (skipped before the first column) and a
@@ -272,7 +272,7 @@ namespace BNr
 			{
 				if (dialog.uG52() > 0)
 				{
-					guides.Add(new TIm.NIp(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, guideFlag));
+					guides.Add(new RulerGuides.RulerGuideInfo(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, guideFlag));
 				}
 				// Guides are only built when the column count is positive; a zero or negative
 				// count leaves x unused.
@@ -281,14 +281,14 @@ namespace BNr
 					if (column != 0)
 					{
 						x = x + dialog.YG57();
-						guides.Add(new TIm.NIp(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, guideFlag));
+						guides.Add(new RulerGuides.RulerGuideInfo(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, guideFlag));
 					}
 					x = x + dialog.TGSz();
-					guides.Add(new TIm.NIp(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, guideFlag));
+					guides.Add(new RulerGuides.RulerGuideInfo(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, guideFlag));
 				}
 				if (dialog.uG52() > 0)
 				{
-					guides.Add(new TIm.NIp(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Vertical, x + dialog.uG52(), false, guideFlag));
+					guides.Add(new RulerGuides.RulerGuideInfo(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Vertical, x + dialog.uG52(), false, guideFlag));
 				}
 			}
 			int y = dialog.rG5R();
@@ -298,17 +298,17 @@ namespace BNr
 			{
 				if (dialog.rG5R() > 0)
 				{
-					guides.Add(new TIm.NIp(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, guideFlag));
+					guides.Add(new RulerGuides.RulerGuideInfo(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, guideFlag));
 				}
 				for (int row = 0; row < dialog.RG5Y(); row++)
 				{
 					if (row != 0)
 					{
 						y = y + dialog.iG51();
-						guides.Add(new TIm.NIp(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, guideFlag));
+						guides.Add(new RulerGuides.RulerGuideInfo(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, guideFlag));
 					}
 					y = y + dialog.PG5I();
-					guides.Add(new TIm.NIp(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, guideFlag));
+					guides.Add(new RulerGuides.RulerGuideInfo(Guid.NewGuid(), owner, adaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, guideFlag));
 				}
 			}
 			// With no columns and no rows, nothing is sent to the editor.

@@ -11,14 +11,14 @@ namespace BackgroundImage
     {
         public readonly Qf6.QfZ RepeatDropdown;
         public readonly global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.ImageRepeat> RepeatValues;
-        public readonly bi7.GiQ PreviewIcon;
+        public readonly Editors.Positioning.PositionPicker PreviewIcon;
 
         public ImageRepeatSelector()
         {
             VxDz.txDm.oWct5B();
 
-            var icon = new bi7.GiQ(2.95);
-            icon.WMHo = new ValueTuple<int, int>(0, 0);
+            var icon = new Editors.Positioning.PositionPicker(2.95);
+            icon.SelectedCell = new ValueTuple<int, int>(0, 0);
 
             PreviewIcon = icon;
 

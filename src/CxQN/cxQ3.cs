@@ -27,7 +27,7 @@ namespace CxQN
         /// </summary>
         public void GetTransformedPoints(out vxqL start, out vxqL end)
         {
-            var transform = this.AmrY();
+            var transform = this.Transform;
             if (transform != null)
             {
                 var matrix = transform.QWa7();
@@ -43,25 +43,25 @@ namespace CxQN
 
         public XElement ToSvgElement(out XElement definitions)
         {
-            XElement element = new XElement(sxQR.CWidgetBase.Rmpt + "linearGradient");
+            XElement element = new XElement(sxQR.CWidgetBase.PrimaryNamespace + "linearGradient");
             // Attributes from the base are filled first so the point attributes below overwrite
             // any same-named keys.
-            Dictionary<string, string> attributes = this.Ompv(out definitions);
+            Dictionary<string, string> attributes = this.GetStrokeAttributes(out definitions);
             // Coordinates are the untransformed points; the transform is not applied here.
             attributes["x1"] = global::MelsaVan.StringExtensions.ToCultureString(this.Start.X);
             attributes["y1"] = global::MelsaVan.StringExtensions.ToCultureString(this.Start.Y);
             attributes["x2"] = global::MelsaVan.StringExtensions.ToCultureString(this.End.X);
             attributes["y2"] = global::MelsaVan.StringExtensions.ToCultureString(this.End.Y);
 
-            // The extra step is skipped only when WmpP is within 1E-05 of one, the tolerance
+            // The extra step is skipped only when RenderedStrokeWidth is within 1E-05 of zero, the tolerance
             // guarding against rounding noise.
-            if (!global::Shared.Numerics.NumberExtensions.IsZero(base.WmpP, 1E-05))
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(base.RenderedStrokeWidth, 1E-05))
             {
-                this.ympB(element);
+                this.WriteStrokeAttributes(element);
             }
 
-            this.impm(attributes);
-            CPathDataCommon.dmpW(attributes, element);
+            this.AddTransformAttribute(attributes);
+            CPathDataCommon.WriteAttributes(attributes, element);
             return element;
         }
 

@@ -714,7 +714,7 @@ namespace DirectXInterop
       // carries extra font details for diagnosis.
       if (axFont.Weight < 1 || axFont.Weight > 999)
         throw new Exception(string.Format("Font weight is out of range: {0} ({1}, {2}, {3})", font, axFont.YnPs(), BoolFormatter.l2q8(axFont.cnPm()), BoolFormatter.l2q8(!axFont.rnPL())));
-      return GraphicsFactories.JIIc().OIep(axFont.Family, axFont.Style, axFont.Weight, axFont.Stretch, axFont.znWx);
+      return GraphicsFactories.JIIc().OIep(axFont.Family, axFont.Style, axFont.Weight, axFont.Stretch, axFont.FullName);
     }
 
     public static AxFont ToAxFont(this object font)
@@ -723,7 +723,7 @@ namespace DirectXInterop
       SharpDX.DirectWrite.FontSimulations simulations = dwFont.Simulations;
       // The size is set to 0 because a DirectWrite font object carries no size.
       AxFont axFont = new AxFont(Name(dwFont.FontFamily.FamilyNames), (int) dwFont.Weight, dwFont.Style.ToAxFontStyle(), (int) dwFont.Stretch, 0.0);
-      axFont.znWx = Name(dwFont.FaceNames);
+      axFont.FullName = Name(dwFont.FaceNames);
       // The flag passed to rnPv records whether DirectWrite is simulating bold or oblique for this
       // face.
       axFont.rnPv(simulations.Bold() || simulations.Oblique());

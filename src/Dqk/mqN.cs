@@ -66,7 +66,7 @@ namespace Dqk
 
 		private void OnStyleValueChanged(object sender, S2p.ValueEventArgs<dxd7.PropertyValue> e)
 		{
-			ApplyChange(() => PageState.f0aU().dmRp(e.Value.Name, e.Value.LCyV()), false);
+			ApplyChange(() => PageState.f0aU().SetProp(e.Value.Name, e.Value.LCyV()), false);
 		}
 
 		private void OnStylePropertyChanged(object sender, uv8.Tvu<Quaratia.Constants.PName> e)
@@ -79,7 +79,7 @@ namespace Dqk
 					 // written.
 					 if (name == Quaratia.Constants.PName.OUTER_SHADOW)
 						 PageState.R0g6().u0hF(true, true);
-					 PageState.f0aU().dmRp(name, Style[name].LCyV());
+					 PageState.f0aU().SetProp(name, Style[name].LCyV());
 				 }, true);
 		}
 

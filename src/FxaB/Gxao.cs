@@ -17,10 +17,10 @@ namespace FxaB
         /// </summary>
         public override XElement qChn()
         {
-            var m = new XElement(sxQR.CWidgetBase.Rmpt + "GradientMapEffect");
+            var m = new XElement(sxQR.CWidgetBase.PrimaryNamespace + "GradientMapEffect");
             foreach (var gradientStop in fWiX)
             {
-                var item = new XElement(sxQR.CWidgetBase.Rmpt + "ColorPoint");
+                var item = new XElement(sxQR.CWidgetBase.PrimaryNamespace + "ColorPoint");
                 item.Add(gradientStop.TWiH("Color"));
                 m.Add(item);
             }

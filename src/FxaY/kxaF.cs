@@ -71,7 +71,7 @@ namespace FxaY
 
         public override System.Xml.Linq.XElement qChn()
         {
-            var ele = new System.Xml.Linq.XElement(sxQR.CWidgetBase.Rmpt + "PorterDuffEffect");
+            var ele = new System.Xml.Linq.XElement(sxQR.CWidgetBase.PrimaryNamespace + "PorterDuffEffect");
             // DWi6 must be set before serialising, since its TWiH result is added as the child
             // gradient map.
             ele.Add(DWi6.TWiH("ChildGradientMap"));

@@ -39,6 +39,14 @@ namespace H5N
         public zalrevo.TextIndent ListInfo { get; set; }
 
         /// <summary>
+        /// Paragraphs always wrap and never trim; net48 has no default interface members, so
+        /// these sit here rather than on ITextBlock.
+        /// </summary>
+        public AxWordWrapping Wrapping => AxWordWrapping.Wrap;
+
+        public AxStringTrimming Trimming => AxStringTrimming.None;
+
+        /// <summary>
         /// Only values present in the style are applied; absent ones keep the current settings.
         /// </summary>
         public override void OFYx(qrr0.BrrQ a)

@@ -119,7 +119,7 @@ namespace JOtS
 		{
 			// Selects items whose key text starts with the prefix. ToDictionary throws if two
 			// items share the same path array instance; string[] keys compare by reference.
-			return eVaz.mVap.CVkx<hIg9.EIgs>(store.Items,it=>it.Key.ToString().StartsWith(prefix)).ToDictionary(it=>it.Key.Path,it=>uOdZ(it.Key.Path,store,connectToRepository));
+			return eVaz.mVap.CVkx<PackageStore.Entries.EntryInfo>(store.Items,it=>it.Key.ToString().StartsWith(prefix)).ToDictionary(it=>it.Key.Path,it=>uOdZ(it.Key.Path,store,connectToRepository));
 		}
 		private static string lOdX(object value)
 		{

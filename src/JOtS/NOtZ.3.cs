@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using Quaratia.Platform.Storage.RevisionTracking;
 using B12G;
 using eVaz;
-using hIg9;
+using PackageStore.Entries;
 using iOhd;
 using LVaf;
 using MV8j;
@@ -72,9 +72,9 @@ namespace JOtS
             public static readonly Lambdas Instance;
             public static gVah<KeyInfo, Guid> PackageIdSelector;
             public static gVah<KeyInfo, KeyValuePair<string, KeyInfo>> KeyPairSelector;
-            public static gVah<EIgs, bool> KnownPrefixFilter;
-            public static Converter<EIgs, string[]> PathConverter;
-            public static gVah<EIgs, (string, string[])> JoinedPathSelector;
+            public static gVah<EntryInfo, bool> KnownPrefixFilter;
+            public static Converter<EntryInfo, string[]> PathConverter;
+            public static gVah<EntryInfo, (string, string[])> JoinedPathSelector;
             public static gVah<(string[] path, string mid, string prefix), (string[] path, string mid, string prefix)> WithPrefixSelector;
             public static gVah<(string[] path, string mid, string prefix), (string[] path, string prefix)> PathAndPrefixSelector;
             public static gVah<(string[] path, PreUploadInfo info), string[]> UploadPathSelector;
@@ -82,7 +82,7 @@ namespace JOtS
             public static gVah<string, bool> SuffixFilter;
             public static gVah<string, string[]> KeyPathSelector;
             public static gVah<KeyValuePair<Guid, aV89<string, Guid>?>, KeyValuePair<Guid, LockInfo>> LockInfoSelector;
-            public static Func<EIgs, string[]> ItemPathSelector;
+            public static Func<EntryInfo, string[]> ItemPathSelector;
             static Lambdas()
             {
                 dLvA.DLvO.MTTr();
@@ -100,15 +100,15 @@ namespace JOtS
             {
                 return new KeyValuePair<string, KeyInfo>(info.Key, info);
             }
-            internal bool HasKnownPrefix(EIgs item)
+            internal bool HasKnownPrefix(EntryInfo item)
             {
                 return mVap.First(item.Key.Path) == lLQ0.ELQe.ULf1(370686);
             }
-            internal string[] GetPath(EIgs item)
+            internal string[] GetPath(EntryInfo item)
             {
                 return item.Key.Path;
             }
-            internal (string, string[]) ToJoinedPath(EIgs info)
+            internal (string, string[]) ToJoinedPath(EntryInfo info)
             {
                 KeyData key = info.Key;
                 // Joins the transformed path segments with '/' and pairs the result with the raw
@@ -177,7 +177,7 @@ namespace JOtS
                 lockInfo.Id = id;
                 return new KeyValuePair<Guid, LockInfo>(key, lockInfo);
             }
-            internal string[] GetItemPath(EIgs item)
+            internal string[] GetItemPath(EntryInfo item)
             {
                 return item.Key.Path;
             }
@@ -300,12 +300,12 @@ namespace JOtS
             {
                 dLvA.DLvO.MTTr();
             }
-            internal bool HasPrefix(EIgs info)
+            internal bool HasPrefix(EntryInfo info)
             {
                 // The prefix is matched only against the first path segment.
                 return mVap.First(info.Key.Path) == prefix;
             }
-            internal vOht Resolve(EIgs item)
+            internal vOht Resolve(EntryInfo item)
             {
                 KeyData key = item.Key;
                 return owner.uOdZ(key.Path, store, connectToRepository);

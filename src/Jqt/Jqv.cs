@@ -29,7 +29,7 @@ namespace Jqt
         private Quaratia.Platform.Controls.Capabilities capabilities;
         private readonly hdw.Xdn client;
         protected readonly global::TwoWayCollections.TwoWayDictionary<Eff.wfO, PName> FtkX;
-        protected bi7.GiQ ItkA;
+        protected Editors.Positioning.PositionPicker ItkA;
         protected dOs.q0z rtkj;
         protected CHz.iHm btkL;
         protected AHw.nHn ftkz;
@@ -176,7 +176,7 @@ namespace Jqt
             }
             if (ItkA != null)
             {
-                ItkA.FMHH(OnImageAlignmentChanged);
+                ItkA.SelectionChanged += OnImageAlignmentChanged;
             }
             foreach (Htz.utm checkBox in checkBoxes.Keys)
             {
@@ -1152,7 +1152,7 @@ namespace Jqt
 
         private void OnImageAlignmentChanged(object sender, EventArgs e)
         {
-            ValueTuple<int, int> alignment = ItkA.WMHo;
+            ValueTuple<int, int> alignment = ItkA.SelectedCell;
             int horizontal = alignment.Item1;
             int vertical = alignment.Item2;
             // The stored integers are cast to LayoutAlignment. UpdateControl casts them back when
@@ -1748,7 +1748,7 @@ namespace Jqt
             if (imageAlignment != null)
             {
                 kxTj.XxTC alignment = (kxTj.XxTC)imageAlignment;
-                ItkA.WMHo = new ValueTuple<int, int>((int)alignment.wWDB, (int)alignment.eWDJ);
+                ItkA.SelectedCell = new ValueTuple<int, int>((int)alignment.wWDB, (int)alignment.eWDJ);
             }
         }
 

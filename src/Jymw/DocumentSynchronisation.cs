@@ -302,10 +302,10 @@ namespace Jymw
   {
    A10A(ELQe.ULf1(369896));
    List<System.String[]> result = new List<System.String[]>();
-   IEnumerable<hIg9.EIgs> items = this.M1XG().Items;
-   var packageItems = eVaz.mVap.CVkx<hIg9.EIgs>(items, IymE.n10V.aod.isd.itz);
+   IEnumerable<PackageStore.Entries.EntryInfo> items = this.M1XG().Items;
+   var packageItems = eVaz.mVap.CVkx<PackageStore.Entries.EntryInfo>(items, IymE.n10V.aod.isd.itz);
 
-   var itemPaths = eVaz.mVap.lVD1<System.String[]>(eVaz.mVap.Select<hIg9.EIgs, System.String[]>(packageItems, IymE.n10V.aod.isd.iua));
+   var itemPaths = eVaz.mVap.lVD1<System.String[]>(eVaz.mVap.Select<PackageStore.Entries.EntryInfo, System.String[]>(packageItems, IymE.n10V.aod.isd.iua));
 
    foreach (var id in commitIds)
    {

@@ -8,7 +8,7 @@ using BIAq;
 using CyeG;
 using dIDy;
 using eVaz;
-using hIg9;
+using PackageStore.Entries;
 
 namespace Jymw {
   public partial class IymE : BODs.jODF, IDisposable {
@@ -381,7 +381,7 @@ namespace Jymw {
         }
       }
 
-      private bool m10z(EIgs item, string[] prefix) {
+      private bool m10z(EntryInfo item, string[] prefix) {
         var key = item.Key;
         var array = key.Path;
         // Precondition: the key path must be at least as long as prefix, or indexing it throws.

@@ -17,7 +17,7 @@ namespace Jymw
     using EVXj;
     using fO0g;
     using Fyv4;
-    using hIg9;
+    using PackageStore.Entries;
     using JOtS;
     using l1pl;
     using lIcW;
@@ -298,7 +298,7 @@ namespace Jymw
 
             public static bool c1Ws(object package, out TV0l version, out string message)
             {
-                EIgs entry = J1W9(package);
+                EntryInfo entry = J1W9(package);
                 if (entry == null)
                 {
                     message = sIVi.UIVh(lLQ0.ELQe.ULf1(371334));
@@ -321,11 +321,11 @@ namespace Jymw
                 return flag;
             }
 
-            private static EIgs J1W9(object package)
+            private static EntryInfo J1W9(object package)
             {
                 // The package is passed as object and cast later, so anything other than the
                 // expected package type fails at the cast.
-                List<EIgs> entries = mVap.lVD1<EIgs>(Q1Wd(package));
+                List<EntryInfo> entries = mVap.lVD1<EntryInfo>(Q1Wd(package));
                 // An empty entry list yields null, which c1Ws turns into a localized error message
                 // and a null version.
                 if (mVap.owv(entries))
@@ -336,8 +336,8 @@ namespace Jymw
                 // Starting from AV0J, a version has to compare greater to be picked; if none does,
                 // the first entry is returned.
                 TV0l newestVersion = TV0l.AV0J();
-                EIgs newest = entries[0];
-                foreach (EIgs entry in entries)
+                EntryInfo newest = entries[0];
+                foreach (EntryInfo entry in entries)
                 {
                     TV0l version = TV0l.NV0k(mVap.Last<string>((IList<string>)entry.Key.Path));
                     if (version > newestVersion)

@@ -18,21 +18,21 @@ namespace Jymw
             private List<string[]> NewLocationsList()
             {
                 List<string[]> newLocationsList = new List<string[]>();
-                IEnumerable<hIg9.EIgs> sitemap = M1XG().Items;
+                IEnumerable<PackageStore.Entries.EntryInfo> sitemap = M1XG().Items;
                 // The delegate is created on first use and cached in a static field; later calls
                 // reuse it. S1Wa, e1Wk, S1W7 and CopyUpdatedPackages follow the same pattern.
-                LVaf.gVah<hIg9.EIgs, bool> filter = IymE.n10V.aod.itc;
+                LVaf.gVah<PackageStore.Entries.EntryInfo, bool> filter = IymE.n10V.aod.itc;
                 if (filter == null)
                 {
-                    filter = new LVaf.gVah<hIg9.EIgs, bool>(IymE.n10V.aod.isd.iuv);
+                    filter = new LVaf.gVah<PackageStore.Entries.EntryInfo, bool>(IymE.n10V.aod.isd.iuv);
                     IymE.n10V.aod.itc = filter;
                 }
-                IEnumerator<hIg9.EIgs> enumerator = eVaz.mVap.CVkx<hIg9.EIgs>(sitemap, filter).GetEnumerator();
+                IEnumerator<PackageStore.Entries.EntryInfo> enumerator = eVaz.mVap.CVkx<PackageStore.Entries.EntryInfo>(sitemap, filter).GetEnumerator();
                 try
                 {
                     while (enumerator.MoveNext())
                     {
-                        hIg9.EIgs packageFolderEntry = enumerator.Current;
+                        PackageStore.Entries.EntryInfo packageFolderEntry = enumerator.Current;
                         string name = string.Concat(lLQ0.ELQe.ULf1(372490), eVaz.mVap.Last<string>((IList<string>)packageFolderEntry.Key.Path));
                         if (!eVaz.mVap.IVRU<string>(OOa2.PackageContext.xO79, name) && !eVaz.mVap.Last<string>((IList<string>)packageFolderEntry.Key.Path).EndsWith(lLQ0.ELQe.ULf1(207240)))
                         {

@@ -14,7 +14,7 @@ using cymc;
 using cywb;
 using dIDy;
 using gymg;
-using hIg9;
+using PackageStore.Entries;
 using ICSharpCode.SharpZipLib.Zip;
 using lIcW;
 using lIy9;
@@ -564,7 +564,7 @@ namespace Jymw
             {
                 using (WIxj.HIxT hIxT = new WIxj.HIxT(File.OpenRead((string)source), AccessMode.Read, true))
                 {
-                    IEnumerable<EIgs> entries = n10V.Q1Wd(hIxT);
+                    IEnumerable<EntryInfo> entries = n10V.Q1Wd(hIxT);
                     return Xymh(entries.Select(apb.iyn.iyy).ToList());
                 }
             }

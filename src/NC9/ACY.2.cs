@@ -371,7 +371,7 @@ namespace NC9
         /// <summary>
         /// Fits the header and every row's cells to the column widths.
         /// </summary>
-        protected override void jFvL()
+        protected override void OnLayoutUpdated()
         {
             // The header is refitted only when its cell count matches the column count, since
             // widths are set by index.
@@ -420,7 +420,7 @@ namespace NC9
             }
 
             WYUT(false, false);
-            base.jFvL();
+            base.OnLayoutUpdated();
         }
 
         [SpecialName]

@@ -90,20 +90,20 @@ public class DxQt : NxQ2
 		if (shape != null && !(shape is AxQW))
 		{
 			SxaK.txaS stroke = shape.StrokeFill;
-			NxQk lineSeg = stroke?.YChF(shape.rmpw);
+			NxQk lineSeg = stroke?.YChF(shape.Geometry);
 			double radius = shape.BorderRadius;
-			NxQk fillBrush = shape.Fill?.YChF(shape.rmpw);
+			NxQk fillBrush = shape.Fill?.YChF(shape.Geometry);
 			List<PathData> outlineShapes = BuildOutlineShapes(group);
 			// Fill is drawn before the outline so the outline stays on top.
 			if (fillBrush != null && !fillBrush.IsTransparent)
 			{
-				GxAR fillComponent = fillBrush.MCx1(shape.rmpw, false);
+				GxAR fillComponent = fillBrush.MCx1(shape.Geometry, false);
 				((jx7C)graphics).tCyO(fillComponent, outlineShapes);
 			}
 			// The outline is drawn only for a non-zero, valid radius and a visible stroke.
 			if (!NumberExtensions.IsZero(radius, 1E-05) && !NumberExtensions.IsNaN(radius) && lineSeg != null && !lineSeg.IsTransparent)
 			{
-				zxA9 outlineComponent = new zxA9(lineSeg.MCx1(shape.rmpw, false), radius);
+				zxA9 outlineComponent = new zxA9(lineSeg.MCx1(shape.Geometry, false), radius);
 				((jx7C)graphics).hCyh(outlineComponent, outlineShapes);
 			}
 		}
@@ -120,7 +120,7 @@ public class DxQt : NxQ2
 		{
 			if (item is CxQN.cxQ3 segmentShape)
 			{
-				segmentShape.lmXj(out var start, out var end);
+				segmentShape.GetTransformedPoints(out var start, out var end);
 				NxqP.txql segment = new NxqP.txql(start, end);
 				// A lone segment becomes a one-item list, kept as it is and never merged.
 				outlines.Add(tmAd(zgc.WTqS(segment), reptation: true, tryToMergeSubshapes: false));
@@ -132,7 +132,7 @@ public class DxQt : NxQ2
 			}
 			else if (item is Path pathShape)
 			{
-				outlines.AddRange(zgc.Select(pathShape.BmXK, (List<lxAZ> loop) => tmAd(BuildLoopCurves(loop), reptation: false, tryToMergeSubshapes: false)));
+				outlines.AddRange(zgc.Select(pathShape.Outlines, (List<lxAZ> loop) => tmAd(BuildLoopCurves(loop), reptation: false, tryToMergeSubshapes: false)));
 			}
 		}
 		return outlines;
@@ -214,7 +214,7 @@ public class DxQt : NxQ2
 		{
 			CPathDataCommon vectorish = item as CPathDataCommon;
 			bool isVector = vectorish != null;
-			if (previousIsVector && isVector && HaveSameStyle(previous, vectorish) && !zgc.WTqi(currentGroup, (CWidgetBase other) => vectorish.Vmrz.Rmp7(other.Vmrz)))
+			if (previousIsVector && isVector && HaveSameStyle(previous, vectorish) && !zgc.WTqi(currentGroup, (CWidgetBase other) => vectorish.TransformedGeometry.Rmp7(other.TransformedGeometry)))
 			{
 				currentGroup.Add(item);
 			}
@@ -234,7 +234,7 @@ public class DxQt : NxQ2
 	{
 		if (SxaK.txaS.uWiy(((CPathDataCommon)first).Fill, ((CPathDataCommon)second).Fill) && SxaK.txaS.uWiy(((CPathDataCommon)first).StrokeFill, ((CPathDataCommon)second).StrokeFill) && NumberExtensions.IsNear(((CPathDataCommon)first).BorderRadius, ((CPathDataCommon)second).BorderRadius, 1E-05))
 		{
-			return NumberExtensions.IsNear(((CPathDataCommon)first).ImpC, ((CPathDataCommon)second).ImpC, 1E-05);
+			return NumberExtensions.IsNear(((CPathDataCommon)first).StrokeWidth, ((CPathDataCommon)second).StrokeWidth, 1E-05);
 		}
 		return false;
 	}
@@ -260,7 +260,7 @@ public class DxQt : NxQ2
 		}
 		else if (node is CWidgetBase shape && !(shape is AxQW))
 		{
-			shape.GCxY(false);
+			shape.Recalculate(false);
 			shapes.Add(shape);
 		}
 	}
@@ -326,33 +326,33 @@ public class DxQt : NxQ2
 			uxqN filteredFill;
 			if (withFilter.Filter.cWia(fillColor, out filteredFill))
 			{
-				// A filtered shape is folded into the first unfiltered shape sharing its Pmrj key;
+				// A filtered shape is folded into the first unfiltered shape sharing its ReferenceName key;
 				// without one it keeps the filtered fill itself and drops its plain fill.
-				List<CPathDataCommon> list2 = zgc.ITqD(zgc.bTuF(shapes, (CPathDataCommon x) => x.Filter == null && x.Pmrj != null && x.Pmrj.Equals(withFilter.Pmrj)));
+				List<CPathDataCommon> list2 = zgc.ITqD(zgc.bTuF(shapes, (CPathDataCommon x) => x.Filter == null && x.ReferenceName != null && x.ReferenceName.Equals(withFilter.ReferenceName)));
 				if (zgc.PTqx(list2))
 				{
 					CPathDataCommon target = zgc.First(list2);
 					merged.Add(withFilter);
-					target.VmpQ = filteredFill;
+					target.StrokeStyle = filteredFill;
 				}
 				else
 				{
-					withFilter.VmpQ = filteredFill;
+					withFilter.StrokeStyle = filteredFill;
 					withFilter.Fill = null;
 				}
 			}
 			else if (withFilter.Filter.jWik(fillColor, out filteredFill))
 			{
-				List<CPathDataCommon> list3 = zgc.ITqD(zgc.bTuF(shapes, (CPathDataCommon x) => x.Filter == null && x.Pmrj != null && x.Pmrj.Equals(withFilter.Pmrj)));
+				List<CPathDataCommon> list3 = zgc.ITqD(zgc.bTuF(shapes, (CPathDataCommon x) => x.Filter == null && x.ReferenceName != null && x.ReferenceName.Equals(withFilter.ReferenceName)));
 				if (zgc.PTqx(list3))
 				{
 					CPathDataCommon target = zgc.First(list3);
 					merged.Add(withFilter);
-					target.bmpG = filteredFill;
+					target.FillStyle = filteredFill;
 				}
 				else
 				{
-					withFilter.bmpG = filteredFill;
+					withFilter.FillStyle = filteredFill;
 					withFilter.Fill = null;
 				}
 			}
@@ -400,29 +400,29 @@ public class DxQt : NxQ2
 				{
 					Path strokedPath = stroked as Path;
 					Path unstrokedPath = unstroked as Path;
-					List<List<xxAf>> source = zgc.ITqD(Path.qmXW(strokedPath.tmX1));
-					List<xxAf> list2 = zgc.ITqD(zgc.VTqh(Path.qmXW(unstrokedPath.tmX1)));
+					List<List<xxAf>> source = zgc.ITqD(Path.ToPathLoops(strokedPath.Operations));
+					List<xxAf> list2 = zgc.ITqD(zgc.VTqh(Path.ToPathLoops(unstrokedPath.Operations)));
 					// The fill may sit anywhere inside the stroke band, so points of the stroked
 					// outline count as lying on the fill outline within half the stroke width,
 					// e.g. a stroke width of 4 allows a distance of 2.
-					double solidGreaterThanFillRange = strokedPath.WmpP * 0.5;
+					double solidGreaterThanFillRange = strokedPath.RenderedStrokeWidth * 0.5;
 					qxug.jxuU.fWqH(ref source);
 					mergedFill = CurvesLieOnCurves(source, list2, solidGreaterThanFillRange);
 					// A stroke laid exactly on the fill outline is only checked when the fill test
 					// failed and the stroked shape has no clip.
-					if (!mergedFill && stroked.MmpZ == null)
+					if (!mergedFill && stroked.StrokeAlignmentSource == null)
 					{
 						mergedStroke = CurvesLieOnCurves(source, list2);
 					}
 				}
 				else if (bothRects)
 				{
-					double halfStroke = stroked.WmpP * 0.5;
-					Qxqy strokedBounds = stroked.rmpw;
-					Qxqy unstrokedBounds = unstroked.rmpw;
+					double halfStroke = stroked.RenderedStrokeWidth * 0.5;
+					Qxqy strokedBounds = stroked.Geometry;
+					Qxqy unstrokedBounds = unstroked.Geometry;
 					// Identical bounds mean the stroke traces the fill edge; a zero-width stroke
 					// never merges.
-					mergedStroke = !NumberExtensions.IsZero(halfStroke, 1E-05) && strokedBounds == unstrokedBounds && stroked.MmpZ == null;
+					mergedStroke = !NumberExtensions.IsZero(halfStroke, 1E-05) && strokedBounds == unstrokedBounds && stroked.StrokeAlignmentSource == null;
 					// Each edge offset by half the stroke width means the stroke band surrounds
 					// the fill, e.g. half-stroke 2 gives edges 2 apart within 0.001.
 					if (!mergedStroke && NumberExtensions.IsNear(Math.Abs(strokedBounds.Left - unstrokedBounds.Left), halfStroke, 0.001) && NumberExtensions.IsNear(Math.Abs(strokedBounds.Right - unstrokedBounds.Right), halfStroke, 0.001) && NumberExtensions.IsNear(Math.Abs(strokedBounds.Top - unstrokedBounds.Top), halfStroke, 0.001) && NumberExtensions.IsNear(Math.Abs(strokedBounds.Bottom - unstrokedBounds.Bottom), halfStroke, 0.001))
@@ -437,9 +437,9 @@ public class DxQt : NxQ2
 						// The stroke width is doubled, so a stroked shape wider than the fill
 						// keeps only its inner half to cover the same band; otherwise the stroke
 						// stays centred.
-						unstroked.StrokeAlignment = ((!(stroked.rmpw.Width > unstroked.rmpw.Width)) ? StrokeAlignment.Centered : StrokeAlignment.Inside);
+						unstroked.StrokeAlignment = ((!(stroked.Geometry.Width > unstroked.Geometry.Width)) ? StrokeAlignment.Centered : StrokeAlignment.Inside);
 						TakeStroke(list, unstroked, stroked);
-						unstroked.WmpP *= 2.0;
+						unstroked.RenderedStrokeWidth *= 2.0;
 					}
 					else
 					{
@@ -456,21 +456,21 @@ public class DxQt : NxQ2
 		// Clip folding is skipped once a fill merge has already removed one of the pair.
 		if (!mergedFill)
 		{
-			foreach (CPathDataCommon withClip in zgc.bTuF(shapes, (CPathDataCommon x) => x.MmpZ != null))
+			foreach (CPathDataCommon withClip in zgc.bTuF(shapes, (CPathDataCommon x) => x.StrokeAlignmentSource != null))
 			{
-				withClip.tmp0();
-				List<CPathDataCommon> list3 = zgc.ITqD(zgc.bTuF(shapes, (CPathDataCommon x) => x.MmpZ == null && x.Pmrj != null && x.Pmrj.Equals(withClip.Pmrj)));
+				withClip.UpdateStrokeAlignment();
+				List<CPathDataCommon> list3 = zgc.ITqD(zgc.bTuF(shapes, (CPathDataCommon x) => x.StrokeAlignmentSource == null && x.ReferenceName != null && x.ReferenceName.Equals(withClip.ReferenceName)));
 				if (zgc.PTqx(list3))
 				{
 					CPathDataCommon unclipped = zgc.First(list3);
 					list.Add(unclipped);
-					if (unclipped.VmpQ != null && withClip.VmpQ == null)
+					if (unclipped.StrokeStyle != null && withClip.StrokeStyle == null)
 					{
-						withClip.VmpQ = unclipped.VmpQ;
+						withClip.StrokeStyle = unclipped.StrokeStyle;
 					}
-					if (unclipped.bmpG != null && withClip.bmpG == null)
+					if (unclipped.FillStyle != null && withClip.FillStyle == null)
 					{
-						withClip.bmpG = unclipped.bmpG;
+						withClip.FillStyle = unclipped.FillStyle;
 					}
 					// The clipped shape takes over the fill and filtered fills of the unclipped
 					// twin, which is then removed.
@@ -487,7 +487,7 @@ public class DxQt : NxQ2
 	private static void TakeStroke(List<CPathDataCommon> list, object shape, object newCurve)
 	{
 		list.Add((CPathDataCommon)newCurve);
-		((CPathDataCommon)shape).WmpP = ((CPathDataCommon)newCurve).WmpP;
+		((CPathDataCommon)shape).RenderedStrokeWidth = ((CPathDataCommon)newCurve).RenderedStrokeWidth;
 		((CPathDataCommon)shape).StrokeFill = ((CPathDataCommon)newCurve).StrokeFill;
 	}
 

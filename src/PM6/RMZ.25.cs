@@ -306,7 +306,7 @@ namespace PM6
 
 		private bool hMzO()
 		{
-			if (jSk.DiagramModeExtMethods.BygM(cMjt()) && xMjy().FourthTool.Eyky())
+			if (jSk.DiagramModeExtMethods.Pan(cMjt()) && xMjy().FourthTool.Eyky())
 			{
 				return true;
 			}
@@ -322,7 +322,7 @@ namespace PM6
 				return;
 			}
 
-			if (jSk.DiagramModeExtMethods.BygM(cMjt()))
+			if (jSk.DiagramModeExtMethods.Pan(cMjt()))
 			{
 				qMnf();
 				HMzM(cMjt().jCUE());
@@ -338,7 +338,7 @@ namespace PM6
 				return false;
 			}
 
-			if (!jSk.DiagramModeExtMethods.BygM(cMjt()) && !jSk.DiagramModeExtMethods.hygT(cMjt()))
+			if (!jSk.DiagramModeExtMethods.Pan(cMjt()) && !jSk.DiagramModeExtMethods.hygT(cMjt()))
 			{
 				bMnV(xMjy().FourthTool, true, false);
 				HMzM(cMjt().jCUE());

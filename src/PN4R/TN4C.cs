@@ -19,7 +19,7 @@ namespace PN4R
 			list.OpenOnClick = true;
 			list.IsEditable = false;
 			viewList = list;
-			nUd5.yUdP treeViewWidget = new nUd5.yUdP(action.T1OD, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			nUd5.yUdP treeViewWidget = new nUd5.yUdP(action.MatchingSizeViewText, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			// The default view is always listed at index 1, after the action's own entry at index
 			// 0.
 			COnD.eOn7 defaultAdaptiveView = (COnD.eOn7)uODH.DOD9.cOC4.PL6Y();
@@ -47,7 +47,7 @@ namespace PN4R
 			// Index 0 is the action's own entry, 1 the default view, and 2 onward the document's
 			// views; -1 leaves nothing selected.
 			int selectedIndex;
-			if (action.t1OC)
+			if (action.UsingMatchingSizeView)
 			{
 				selectedIndex = 0;
 			}
@@ -66,7 +66,7 @@ namespace PN4R
 				// selected.
 				if (selectedIndex < 0)
 				{
-					action.j1Oa(Guid.Empty, false);
+					action.SetAdaptiveView(Guid.Empty, false);
 				}
 				else
 				{
@@ -86,20 +86,20 @@ namespace PN4R
 			NOvD.wOv7 viewNode = viewList.hOrQ() as NOvD.wOv7;
 			if (viewNode != null)
 			{
-				action.j1Oa(viewNode.lOvC().Id, false);
+				action.SetAdaptiveView(viewNode.lOvC().Id, false);
 				return;
 			}
 			// The action's own entry is not a view node, so it is recognised by its text and
 			// stored as Guid.Empty with true.
-			if (viewList.hOrQ().Text.Equals(action.T1OD))
+			if (viewList.hOrQ().Text.Equals(action.MatchingSizeViewText))
 			{
-				action.j1Oa(Guid.Empty, true);
+				action.SetAdaptiveView(Guid.Empty, true);
 			}
 		}
 
 		public override void DLaA()
 		{
-			viewList.VOrF();
+			viewList.ShowDropDown();
 		}
 
 		private readonly IxSetAdaptiveViewAction action;

@@ -1489,17 +1489,17 @@ namespace PropertyPanels {
 		}
 
 		protected partial class AlignmentItem : PropertyItem<kxTj.XxTC> {
-			private readonly bi7.GiQ alignmentPicker;
+			private readonly Editors.Positioning.PositionPicker alignmentPicker;
 
 			protected override kxTj.XxTC Value {
 				get {
-					var w = alignmentPicker.WMHo;
+					var w = alignmentPicker.SelectedCell;
 					int horizontal = w.Item1;
 					int vertical = w.Item2;
 					return new kxTj.XxTC((LayoutAlignment) horizontal, (LayoutAlignment) vertical);
 				}
 				set {
-					alignmentPicker.WMHo = new ValueTuple<int, int>((int) value.wWDB, (int) value.eWDJ);
+					alignmentPicker.SelectedCell = new ValueTuple<int, int>((int) value.wWDB, (int) value.eWDJ);
 				}
 			}
 		}

@@ -352,7 +352,7 @@ namespace QOEi {
             var group = eVaz.mVap.bV6M<string, DINx.ItemGroup> (NOwT ().Groups, pkgId.ToString (lLQ0.ELQe.ULf1 (48948)), null);
             if (group == null)
                 return null;
-            return eVaz.mVap.kVC8<System.DateTime> (eVaz.mVap.Select<hIg9.EIgs, System.DateTime> (group.hINr (true), x => x.LastWriteTime));
+            return eVaz.mVap.kVC8<System.DateTime> (eVaz.mVap.Select<PackageStore.Entries.EntryInfo, System.DateTime> (group.GetItems (true), x => x.LastWriteTime));
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace QxaV
         /// </summary>
         public override System.Xml.Linq.XElement qChn()
         {
-            var ele = new System.Xml.Linq.XElement(sxQR.CWidgetBase.Rmpt + "InnerShadowEffect");
+            var ele = new System.Xml.Linq.XElement(sxQR.CWidgetBase.PrimaryNamespace + "InnerShadowEffect");
             Nxuv.vxu2.JWRy(ele, "BlurRadius", AWiN);
             Nxuv.vxu2.DWRv(ele, "KeepInnerColors", TWic ? "True" : "False");
             AWi8(ele);

@@ -45,22 +45,22 @@ namespace RulerGuides
         /// Creates a global or page guide tied to one adaptive view set and view. It starts
         /// unlocked and editable, with a new id.
         /// </summary>
-        public RulerGuide(SzW.rz2 owner, Quaratia.Platform.Orientation orientation, int value, System.Guid adaptiveViewSetId, System.Guid viewId, bool isPageGuide) : base(owner)
+        public RulerGuide(SzW.rz2 owner, Quaratia.Platform.Orientation orientation, int value, System.Guid adaptiveViewSetId, System.Guid viewId, bool isGlobal) : base(owner)
         {
             RulerGuideId = System.Guid.NewGuid();
             Orientation = orientation;
             Value = value;
             this.adaptiveViewSetId = adaptiveViewSetId;
             this.viewId = viewId;
-            Type = isPageGuide ? Quaratia.DocumentModel.GuideType.Page : Quaratia.DocumentModel.GuideType.Global;
+            Type = isGlobal ? Quaratia.DocumentModel.GuideType.Global : Quaratia.DocumentModel.GuideType.Page;
         }
 
         /// <summary>
         /// Rebuilds a guide from a snapshot and keeps the snapshot's id, so a restored guide
-        /// matches the one it was taken from. The snapshot's IsPageGuide is ignored in favour of
+        /// matches the one it was taken from. The snapshot's IsGlobal is ignored in favour of
         /// the argument.
         /// </summary>
-        public RulerGuide(SzW.rz2 owner, RulerGuideInfo info, bool isPageGuide) : base(owner)
+        public RulerGuide(SzW.rz2 owner, RulerGuideInfo info, bool isGlobal) : base(owner)
         {
             RulerGuideId = info.RulerGuideId;
             Orientation = info.Orientation;
@@ -68,7 +68,7 @@ namespace RulerGuides
             adaptiveViewSetId = info.AdaptiveViewSetId;
             viewId = info.ViewId;
             Locked = info.Locked;
-            Type = isPageGuide ? Quaratia.DocumentModel.GuideType.Page : Quaratia.DocumentModel.GuideType.Global;
+            Type = isGlobal ? Quaratia.DocumentModel.GuideType.Global : Quaratia.DocumentModel.GuideType.Page;
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace RulerGuides
       private readonly Guid rulerGuideId;
       private readonly Guid adaptiveViewSetId;
       private readonly Guid viewId;
-      private readonly bool isPageGuide;
+      private readonly bool isGlobal;
 
     public Quaratia.Platform.Orientation Orientation
     {
@@ -69,16 +69,16 @@ namespace RulerGuides
       get { return viewId; }
     }
 
-    public bool IsPageGuide()
+    public bool IsGlobal()
     {
-      return isPageGuide;
+      return isGlobal;
     }
 
     /// <summary>
     /// A null view set is stored as Guid.Empty, and a null view is stored as the same default view
     /// id that RulerGuide uses.
     /// </summary>
-    public RulerGuideInfo(Guid rulerGuideId, olb.ElV adaptiveViewSet, dln.ulx view, Quaratia.Platform.Orientation orientation, int value, bool locked, bool isPageGuide)
+    public RulerGuideInfo(Guid rulerGuideId, olb.ElV adaptiveViewSet, dln.ulx view, Quaratia.Platform.Orientation orientation, int value, bool locked, bool isGlobal)
     {
       this.rulerGuideId = rulerGuideId;
       Guid id;
@@ -104,7 +104,7 @@ namespace RulerGuides
       this.orientation = orientation;
       this.value = value;
       this.locked = locked;
-      this.isPageGuide = isPageGuide;
+      this.isGlobal = isGlobal;
     }
     }
 }

@@ -14,11 +14,11 @@ namespace Styles
 			
 			// Newer documents keep their styles in an embedded style sheet read from storage,
 			// while older ones keep them as stored property lists.
-			if (document.mOSk().SOkZ() >= xIFu.xIFS.uIsg)
+			if (document.GetProjRef().Services >= xIFu.xIFS.uIsg)
 			{
-				RIxs.VIxF storage = document.mOSk().YOkQ();
+				RIxs.VIxF storage = document.GetProjRef().Owner;
 				string[] path = new string[2];
-				path[0] = document.mOSk().dOku().ToString(lLQ0.ELQe.ULf1(48948));
+				path[0] = document.GetProjRef().OwnerPackageId.ToString(lLQ0.ELQe.ULf1(48948));
 				path[1] = lLQ0.ELQe.ULf1(321398);
 				System.IO.Stream stream = storage.gLD9(path);
 				OOa2.PackageContext loaded;

@@ -43,7 +43,7 @@ namespace TextShapes
 			var name = styleName.ToUpper();
 			foreach (var face in family.anWE())
 			{
-				var words = face.znWx.ToUpper().Split(' ');
+				var words = face.FullName.ToUpper().Split(' ');
 				// Contains is a substring test, so an empty word from a double space always
 				// matches.
 				if (words.Aggregate(true, (current, word) => current & name.Contains(word)))

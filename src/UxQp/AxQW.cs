@@ -51,7 +51,7 @@ namespace UxQp
             if (!string.IsNullOrWhiteSpace(padding))
                 x += pxad.sWxp(padding, pxad.Unit.pt, this.ImXb.nm5U());
             // The 1 by 1 size only anchors the location; the text itself gives the extent.
-            base.rmpw = new gxqi.Qxqy(x, y, 1d, 1d);
+            base.Geometry = new gxqi.Qxqy(x, y, 1d, 1d);
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace UxQp
         public AxQW(gxqi.Qxqy bounds, gxAJ font, AxStringAlignment alignment = AxStringAlignment.Near, double strokeWidth = double.NaN, txaS stroke = null, double[] dashes = null, txaS fill = null, FillRuleSvg fillRule = FillRuleSvg.Unspecified) : base(strokeWidth, stroke, dashes, fill, fillRule)
         {
             bmXo = double.NaN;
-            rmpw = bounds;
+            Geometry = bounds;
             ImXb = font;
             PmX7 = alignment;
         }

@@ -23,7 +23,7 @@ namespace UyyK
             Guid id = source.GetId();
             // Only the constructors that take (id, contextId) use this value. They get no parent,
             // unlike the others.
-            Guid contextId = source.mOSk().dOku();
+            Guid contextId = source.GetProjRef().OwnerPackageId;
             // The version is used only by the link-type branch further down. Every other type is
             // built the same way whatever version wrote the file.
             tV0a.TV0l version = source.LOSD();

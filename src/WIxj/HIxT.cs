@@ -5,7 +5,7 @@ using System.IO;
 using Newtonsoft.Json;
 using K4os.Compression.LZ4.Legacy;
 using Typed = DINx.ItemGroup;
-using haz = hIg9.EIgs;
+using haz = PackageStore.Entries.EntryInfo;
 using raz = rINE.fING;
 using yaz = DebugTools.DebugSettings;
 using vaz = Quaratia.IO.AccessMode;
@@ -440,7 +440,7 @@ namespace WIxj
 						var rangesArray = GetAllocatedPages().RangesArray;
 						// Page ranges are reversed before they are stored on the item.
 						Array.Reverse(rangesArray);
-						Info.rIgH(rangesArray);
+						Info.SetPageRanges(rangesArray);
 						Info.StartPage = StartPage;
 						// The index is updated only after the whole chain and its epilogue are on
 						// disk.
@@ -1059,7 +1059,7 @@ namespace WIxj
 			{
 				using (Lock())
 				{
-					return Header.Root.hINr(true);
+					return Header.Root.GetItems(true);
 				}
 			}
 		}
@@ -1255,7 +1255,7 @@ namespace WIxj
 			// Group time with no cached entry is the newest item time below it. The result is
 			// cached, and an empty group caches DateTime.MinValue.
 			var lastWriteTime = DateTime.MinValue;
-			Header.fINh(a, false, -1).uINg((haz x) =>
+			Header.fINh(a, false, -1).ForEachItem((haz x) =>
 			{
 				if (x.LastWriteTime > lastWriteTime)
 				{
@@ -1478,7 +1478,7 @@ namespace WIxj
 			{
 				// A group that has a package item is packed into one container item; groups
 				// without one are searched further down.
-				var info = item2.IINq();
+				var info = item2.GetFirstItem();
 				if (info == null)
 				{
 					PackGroups(item2, b, c);
@@ -1501,7 +1501,7 @@ namespace WIxj
 			// loop.
 			foreach (var item in eVaz.mVap.lVD1<Typed>(((Typed)a).ChildGroups.Values))
 			{
-				var value = item.IINq();
+				var value = item.GetFirstItem();
 				if (value == null)
 				{
 					PackGroupsInPlace(item, b);

@@ -372,7 +372,7 @@ namespace YJv
 					propertyName
 				});
 			}
-			i00W().dmRp(propertyName, value);
+			i00W().SetProp(propertyName, value);
 			r00O().HmRA(propertyName);
 			if (raiseChanged)
 			{
@@ -382,7 +382,7 @@ namespace YJv
 
 		public void N0Mu(Quaratia.Constants.PName propertyName, object value, Jm8.Pma view)
 		{
-			q0Ma(view).dmRp(propertyName, value);
+			q0Ma(view).SetProp(propertyName, value);
 			u0hF(true, true);
 		}
 
@@ -400,7 +400,7 @@ namespace YJv
 					dxd7.PropertyValue p = enumerator.Current;
 					if (p.xCyo() != null)
 					{
-						ixxc.dmRp(p.Name, p.xCyo());
+						ixxc.SetProp(p.Name, p.xCyo());
 					}
 				}
 			}

@@ -43,7 +43,7 @@ namespace YJv
                         {
                             // A copy from LCyV is stored, so the state style does not share the
                             // instance held by the style sheet.
-                            stateStyle.dmRp(name, newStyle[name].LCyV());
+                            stateStyle.SetProp(name, newStyle[name].LCyV());
                         }
                     }
                 }

@@ -70,12 +70,15 @@ namespace YFc
       get;
     }
 
-    /// <summary>
-    /// Default members: implementers that do not override them get wrapping on and no trimming.
-    /// </summary>
-    AxWordWrapping Wrapping => AxWordWrapping.Wrap;
+    AxWordWrapping Wrapping
+    {
+      get;
+    }
 
-    AxStringTrimming Trimming => AxStringTrimming.None;
+    AxStringTrimming Trimming
+    {
+      get;
+    }
   }
 }
 

@@ -49,7 +49,7 @@ namespace bxal
 
         public override XElement qChn()
         {
-            var m = new XElement(sxQR.CWidgetBase.Rmpt + "ColorMatrix");
+            var m = new XElement(sxQR.CWidgetBase.PrimaryNamespace + "ColorMatrix");
             Nxuv.vxu2.DWRv(m, "Type", "ColorMatrix");
             var builder = new StringBuilder();
             // Entries are space-separated and each row ends with an extra space, so rows are set

@@ -18,6 +18,11 @@ namespace cdR
         private readonly IDocContext _context;
         private List<RPTreeMapNode> _children;
 
+        internal RPTreeMapNode(TreeMapNodeModel model, IDocContext context) : base(model)
+        {
+            _context = context;
+        }
+
         public IEnumerable<RPTreeMapNode> Kids
         {
             get

@@ -12,9 +12,9 @@ namespace ecI
 
 		private readonly FIZ.BIB _otherTarget;
 
-		private readonly System.Collections.Generic.List<TIm.NIp> _matchingInfos;
+		private readonly System.Collections.Generic.List<RulerGuides.RulerGuideInfo> _matchingInfos;
 
-		private readonly System.Collections.Generic.List<TIm.NIp> _otherInfos;
+		private readonly System.Collections.Generic.List<RulerGuides.RulerGuideInfo> _otherInfos;
 
 		private System.Collections.Generic.List<RulerGuides.RulerGuide> _createdMatching;
 
@@ -42,16 +42,16 @@ namespace ecI
 		}
 
 		/// <summary>
-		/// Add constructor: guide infos are split by pgy6() into the matching and other targets;
+		/// Add constructor: guide infos are split by IsGlobal() into the matching and other targets;
 		/// Guides stays null until the first Commit.
 		/// </summary>
-		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, FIZ.BIB matchingTarget, FIZ.BIB otherTarget, System.Collections.Generic.IEnumerable<TIm.NIp> guides) : base(true)
+		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, FIZ.BIB matchingTarget, FIZ.BIB otherTarget, System.Collections.Generic.IEnumerable<RulerGuides.RulerGuideInfo> guides) : base(true)
 		{
 			_editType = crossingMode;
 			_matchingTarget = matchingTarget;
 			_otherTarget = otherTarget;
-			_matchingInfos = new System.Collections.Generic.List<TIm.NIp>(FHt.jHD.G2Em<TIm.NIp>(guides, (TIm.NIp guideInfo) => guideInfo.pgy6()));
-			_otherInfos = new System.Collections.Generic.List<TIm.NIp>(FHt.jHD.G2Em<TIm.NIp>(guides, (TIm.NIp guideInfo) => !guideInfo.pgy6()));
+			_matchingInfos = new System.Collections.Generic.List<RulerGuides.RulerGuideInfo>(FHt.jHD.G2Em<RulerGuides.RulerGuideInfo>(guides, (RulerGuides.RulerGuideInfo guideInfo) => guideInfo.IsGlobal()));
+			_otherInfos = new System.Collections.Generic.List<RulerGuides.RulerGuideInfo>(FHt.jHD.G2Em<RulerGuides.RulerGuideInfo>(guides, (RulerGuides.RulerGuideInfo guideInfo) => !guideInfo.IsGlobal()));
 		}
 
 		/// <summary>
@@ -75,9 +75,9 @@ namespace ecI
 
 		private FIZ.BIB OtherTarget => _otherTarget;
 
-		private System.Collections.Generic.List<TIm.NIp> MatchingInfos => _matchingInfos;
+		private System.Collections.Generic.List<RulerGuides.RulerGuideInfo> MatchingInfos => _matchingInfos;
 
-		private System.Collections.Generic.List<TIm.NIp> OtherInfos => _otherInfos;
+		private System.Collections.Generic.List<RulerGuides.RulerGuideInfo> OtherInfos => _otherInfos;
 
 		private System.Collections.Generic.List<RulerGuides.RulerGuide> CreatedMatching
 		{

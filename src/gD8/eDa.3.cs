@@ -381,7 +381,7 @@ namespace gD8
 				global::FIZ.BIB workingGuides = working.I28N();
 				global::FIZ.BIB targetGuides = target.I28N();
 				global::FIZ.BIB referenceGuides = reference.I28N();
-				List<TIm.NIp> addedGuides = new List<TIm.NIp>();
+				List<RulerGuides.RulerGuideInfo> addedGuides = new List<RulerGuides.RulerGuideInfo>();
 				// Guides found only in working are added. Guides already in target or in reference
 				// are skipped, so a guide deleted locally is not brought back.
 				foreach (RulerGuides.RulerGuide guide in workingGuides.vgyC())
@@ -392,7 +392,7 @@ namespace gD8
 					}
 					olb.ElV viewSet = target.CnOS(guide.AdaptiveViewSetId);
 					dln.ulx guideTarget = target.xnOJ(guide.AdaptiveViewSetId, guide.ViewId, null);
-					addedGuides.Add(new TIm.NIp(guide.RulerGuideId, viewSet, guideTarget, guide.Orientation, guide.Value, guide.Locked, true));
+					addedGuides.Add(new RulerGuides.RulerGuideInfo(guide.RulerGuideId, viewSet, guideTarget, guide.Orientation, guide.Value, guide.Locked, true));
 				}
 				if (addedGuides.Count > 0)
 				{

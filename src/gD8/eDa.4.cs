@@ -14,8 +14,8 @@ namespace gD8
                 FIZ.BIB sourceGuides = ((CRD.DesignDocument)source).I28N();
                 FIZ.BIB targetGuides = ((CRD.DesignDocument)target).I28N();
 
-                System.Collections.Generic.List<TIm.NIp> addedGuides =
-                    new System.Collections.Generic.List<TIm.NIp>();
+                System.Collections.Generic.List<RulerGuides.RulerGuideInfo> addedGuides =
+                    new System.Collections.Generic.List<RulerGuides.RulerGuideInfo>();
 
                 //update guidelines
                 foreach (RulerGuides.RulerGuide guide in AIP.HorizontalVerticalGuidesCollectionExtension.Regular(sourceGuides.vgyC()))
@@ -35,7 +35,7 @@ namespace gD8
 
                         if (!originalGuides.wgyv(guide.RulerGuideId))
                         {
-                            addedGuides.Add(new TIm.NIp(
+                            addedGuides.Add(new RulerGuides.RulerGuideInfo(
                                     guide.RulerGuideId,
                                     viewSet,
                                     viewport,
@@ -48,7 +48,7 @@ namespace gD8
                             RulerGuides.RulerGuide originalGuide = originalGuides.JgyX(guide.RulerGuideId);
                             if (guide.Value != originalGuide.Value)
                             {
-                                addedGuides.Add(new TIm.NIp(
+                                addedGuides.Add(new RulerGuides.RulerGuideInfo(
                                     guide.RulerGuideId,
                                     viewSet,
                                     viewport,

@@ -402,7 +402,7 @@ namespace igaX
         return;
       }
 
-      EventHandler ExpressionBuilderEvent = new EventHandler(closure.epw);
+      EventHandler ExpressionBuilderEvent = new EventHandler(closure.ShowDatasetEditorAtCell);
       command.A1wG(ExpressionBuilderEvent);
       command.h1wt(ExpressionBuilderEvent);
       GgaS(command);

@@ -9,6 +9,13 @@ namespace igaX
     {
         private sealed partial class pk
         {
+            // The grid and the drop cell that sg7W captures for the handler below.
+            internal dgaW epv;
+
+            internal int row;
+
+            internal int column;
+
             internal void ShowDatasetEditorAtCell(object obj, EventArgs ev)
             {
                 if (!epv.qgDL())

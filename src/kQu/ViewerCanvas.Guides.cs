@@ -772,11 +772,11 @@ namespace kQu
         private B9m.k9p CreateClipboardData(IEnumerable<RulerGuides.RulerGuide> guides)
         {
             var data = new B9m.k9p(Editor.Diagram.TngZ());
-            var items = new List<TIm.NIp>();
+            var items = new List<RulerGuides.RulerGuideInfo>();
             foreach (RulerGuides.RulerGuide guide in guides)
             {
                 // Clipboard items carry Guid.Empty because Paste always assigns a new id.
-                items.Add(new TIm.NIp(Guid.Empty, AdaptiveViewSet, View, guide.Orientation, guide.Value, guide.Locked, guide.Ug5D()));
+                items.Add(new RulerGuides.RulerGuideInfo(Guid.Empty, AdaptiveViewSet, View, guide.Orientation, guide.Value, guide.Locked, guide.Ug5D()));
             }
 
             data.ngey(items);
@@ -795,12 +795,12 @@ namespace kQu
             // though nothing was added.
             if (data.MgeJ().Count > 0)
             {
-                var items = new List<TIm.NIp>();
-                foreach (TIm.NIp item in data.MgeJ())
+                var items = new List<RulerGuides.RulerGuideInfo>();
+                foreach (RulerGuides.RulerGuideInfo item in data.MgeJ())
                 {
                     // Pasted guides get new ids and take the current adaptive view set and view,
                     // so they go on the current view and not the source's.
-                    items.Add(new TIm.NIp(Guid.NewGuid(), AdaptiveViewSet, View, item.Orientation, item.Value, item.Locked, item.pgy6()));
+                    items.Add(new RulerGuides.RulerGuideInfo(Guid.NewGuid(), AdaptiveViewSet, View, item.Orientation, item.Value, item.Locked, item.IsGlobal()));
                 }
                 if (items.Count > 0)
                 {
@@ -1022,13 +1022,13 @@ namespace kQu
                 AddGuide(guide);
             }
             AO2c();
-            guides.Bgyt(new EventHandler<NI0.GIQ>(OnGuidesAdded));
-            guides.QgJj(new EventHandler<NI0.GIQ>(OnGuidesRemoved));
+            guides.Bgyt(new EventHandler<RulerGuides.RulerGuidesEventArgs>(OnGuidesAdded));
+            guides.QgJj(new EventHandler<RulerGuides.RulerGuidesEventArgs>(OnGuidesRemoved));
         }
         private void DetachGuides(FIZ.BIB guides)
         {
-            guides.sgyz(new EventHandler<NI0.GIQ>(OnGuidesAdded));
-            guides.dgJ7(new EventHandler<NI0.GIQ>(OnGuidesRemoved));
+            guides.sgyz(new EventHandler<RulerGuides.RulerGuidesEventArgs>(OnGuidesAdded));
+            guides.dgJ7(new EventHandler<RulerGuides.RulerGuidesEventArgs>(OnGuidesRemoved));
             // Zones are gathered first and repainted after all removals. The zone list is copied
             // because RemoveZone changes the hot zones being walked.
             var removed = new List<u8Q>();
@@ -1089,14 +1089,14 @@ namespace kQu
             guide.LgyF = (EventHandler)Delegate.Combine(guide.LgyF, new EventHandler(OnGuideValueChanged));
             guide.fgy3 = (EventHandler)Delegate.Combine(guide.fgy3, new EventHandler(OnGuideChanged));
         }
-        private void OnGuidesAdded(object sender, NI0.GIQ e)
+        private void OnGuidesAdded(object sender, RulerGuides.RulerGuidesEventArgs e)
         {
             foreach (RulerGuides.RulerGuide guide in e.Guides)
             {
                 AddGuide(guide);
             }
         }
-        private void OnGuidesRemoved(object sender, NI0.GIQ e)
+        private void OnGuidesRemoved(object sender, RulerGuides.RulerGuidesEventArgs e)
         {
             foreach (RulerGuides.RulerGuide guide in e.Guides)
             {
@@ -1351,7 +1351,7 @@ namespace kQu
         }
         private void CreateGuide(bool global, Quaratia.Platform.Orientation orientation, double value)
         {
-            Editor.PGvG(FHt.jHD.B2eT<TIm.NIp>(new TIm.NIp(Guid.NewGuid(), AdaptiveViewSet, View, orientation, (int)value, false, global)));
+            Editor.PGvG(FHt.jHD.B2eT<RulerGuides.RulerGuideInfo>(new RulerGuides.RulerGuideInfo(Guid.NewGuid(), AdaptiveViewSet, View, orientation, (int)value, false, global)));
         }
         private void DeleteSelectedGuides()
         {

@@ -1094,7 +1094,7 @@ namespace le7
                         // The method returns with b still false.
                         if (stream == null || stream.Length == 0L)
                         {
-                            AppRuntime.AppHost.ShowWarningMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.TeamDirectoryNotFound, teamController.cvWj().esSe().Shortcut, ""), null);
+                            AppRuntime.AppHost.ShowWarningMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.TeamDirectoryNotFound, teamController.cvWj().GreetingResponse.Shortcut, ""), null);
                             return;
                         }
                         else

@@ -11,7 +11,7 @@ namespace lyb {
         private lFX.aFp degreesScope;
         private readonly Qf6.QfZ directionComboBox;
 
-        private readonly bi7.GiQ anchorPicker;
+        private readonly Editors.Positioning.PositionPicker anchorPicker;
         private readonly P0y.H0b offsetXTextBox;
         private lFX.aFp offsetXScope;
         private readonly P0y.H0b offsetYTextBox;
@@ -75,7 +75,7 @@ i=JbL.sbj.bMGB ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 80834 ) ),out offsetYTextBox,ou
 offsetYTextBox.qvzJ ( new System.EventHandler( OnOffsetYTextChanged ) );
 j.osDP ( new System.EventHandler<C20.a2t>( OnOffsetYExpressionClicked ) );
 global::MelsaVan.Models.Grid.GridTrackSizeList k=JbL.sbj.PMGG ( o,i,out anchorPicker );
-anchorPicker.FMHH ( new System.EventHandler<System.EventArgs>( OnAnchorChanged ) );
+anchorPicker.SelectionChanged += new System.EventHandler<System.EventArgs>( OnAnchorChanged );
 anchorSection.GEZ (  ).AddControl ( JbL.sbj.IMGv ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 180744 ) ),k,true ),true );
 Content.AddControl ( anchorSection,true );
 }
@@ -83,7 +83,7 @@ private void OnAnchorChanged ( object sender,System.EventArgs e ){
 // The refresh sets control values and these handlers fire; the guard keeps those programmatic
 // changes from being written back into the action.
 if ( btpb ) return;
-Itpl (  ).Anchor=anchorPicker.OMHZ (  );
+Itpl (  ).Anchor=anchorPicker.SelectedPosition;
 }
 private void OnEasingChanged ( object sender,System.EventArgs e ){
 if ( btpb ) return;
@@ -158,7 +158,7 @@ offsetXScope=Itpl (  ).OffsetX.Scope;
 offsetYTextBox.Text=Itpl (  ).OffsetY.LiteralTextValue;
 offsetYScope=Itpl (  ).OffsetY.Scope;
 // An empty anchor falls back to a fixed default so the picker always shows a selection.
-anchorPicker.uMHC ( global::MelsaVan.StringExtensions.IsEmpty ( Itpl (  ).Anchor )?wxDc.FxDB.bJku ( 180778 ):Itpl (  ).Anchor );
+anchorPicker.SelectedPosition = global::MelsaVan.StringExtensions.IsEmpty ( Itpl (  ).Anchor )?wxDc.FxDB.bJku ( 180778 ):Itpl (  ).Anchor;
 behaviorComboBox.SskE ( Itpl (  ).EhBD (  ) );
 durationInput.Text=Itpl (  ).UhBl (  );
 // Easing is set before the duration enable state is recomputed, which reads the easing from the

@@ -8,7 +8,6 @@ using FoP;
 using grNJ;
 using Jes;
 using Size2D = global::Geometry.Size2D;
-using nVPO;
 using pA5n = global::Geometry.Rect;
 using Qn4;
 using RL0;
@@ -189,7 +188,7 @@ namespace mrVY
             // Only groups on the same side at or beyond the chosen column move; other sides keep
             // their numbers.
             IEnumerable<DataDocker> source = eVaz.mVap.CVkx<DataDocker>(((CLe)container).xFb, l => l.grIs == dockStyle && l.Column >= containerColumn);
-            kVP1<lVPc<int, DataDocker>> groups;
+            CommonTypes.IOrderedSequence<lVPc<int, DataDocker>> groups;
             if (source != null)
             {
                 IEnumerable<lVPc<int, DataDocker>> byColumn = eVaz.mVap.rV7O<DataDocker, int, DataDocker>(source, l => l.Column, l => l);

@@ -9,7 +9,6 @@ using KABK;
 using AxShape;
 using Lc1K;
 using Size2D = global::Geometry.Size2D;
-using nVPO;
 using q1JU;
 using FontServices;
 using pA5n = global::Geometry.Rect;
@@ -102,7 +101,7 @@ namespace ocaw
             IEnumerable<JcwA.mcwO.RVTZ> visibleZones = mVap.CVkx<JcwA.mcwO.RVTZ>(
              this.nLkZ(),
              new LVaf.gVah<JcwA.mcwO.RVTZ, bool>(zone => zone.Visible && NumericExtensions.IsBetween(zone.vVji(), minValue, maxValue, true)));
-            kVP1<JcwA.mcwO.RVTZ> ordered = mVap.vV7r<JcwA.mcwO.RVTZ, double>(
+            CommonTypes.IOrderedSequence<JcwA.mcwO.RVTZ> ordered = mVap.vV7r<JcwA.mcwO.RVTZ, double>(
              visibleZones,
              new LVaf.gVah<JcwA.mcwO.RVTZ, double>(zone => zone.ccl3().UA8i().X));
             return ordered.ThenBy<int>(
@@ -117,7 +116,7 @@ namespace ocaw
             IEnumerable<JcwA.mcwO.RVTZ> visibleZones = mVap.CVkx<JcwA.mcwO.RVTZ>(
              this.nLkZ(),
              new LVaf.gVah<JcwA.mcwO.RVTZ, bool>(zone => zone.Visible && NumericExtensions.IsBetween(zone.vVji(), minValue, maxValue, true)));
-            kVP1<JcwA.mcwO.RVTZ> ordered = mVap.sV7c<JcwA.mcwO.RVTZ, double>(
+            CommonTypes.IOrderedSequence<JcwA.mcwO.RVTZ> ordered = mVap.sV7c<JcwA.mcwO.RVTZ, double>(
              visibleZones,
              new LVaf.gVah<JcwA.mcwO.RVTZ, double>(zone => zone.ccl3().UA8i().Y));
             return ordered.ThenBy<int>(

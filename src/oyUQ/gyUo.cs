@@ -1460,7 +1460,7 @@ namespace oyUQ
                     mVap.GV6c<Guid, Guid>(idMap, shotIds);
                 }
             }
-            List<AygU> references = mVap.lVD1<AygU>(mVap.qVk1<AygU>(mVap.Select<ProjectObjectReference, RORG>(qOR6().mOSk().JOkD(), new gVah<ProjectObjectReference, RORG>(context => context.GetBlob()))));
+            List<AygU> references = mVap.lVD1<AygU>(mVap.qVk1<AygU>(mVap.Select<ProjectObjectReference, RORG>(lOR4().Packages, new gVah<ProjectObjectReference, RORG>(context => context.GetBlob()))));
             gyUo owner = lyUF.QyUL.jyU9(this);
             // References found in a nested diagram are handed to the owning page so it can remap
             // them with its complete id map.

@@ -169,7 +169,7 @@ namespace qoX
                 }
                 else
                 {
-                    Mwc.ProjectPublishSettings qwB = lwp.esSe();
+                    Mwc.ProjectPublishSettings qwB = lwp.GreetingResponse;
                     if (qwB == null)
                     {
                         flag = null;
@@ -186,7 +186,7 @@ namespace qoX
                 }
                 else
                 {
-                    Mwc.ProjectPublishSettings qwB2 = lwp.esSe();
+                    Mwc.ProjectPublishSettings qwB2 = lwp.GreetingResponse;
                     text = qwB2?.Shortcut;
                 }
                 string item;
@@ -196,7 +196,7 @@ namespace qoX
                 }
                 else
                 {
-                    Mwc.ProjectPublishSettings qwB3 = lwp.esSe();
+                    Mwc.ProjectPublishSettings qwB3 = lwp.GreetingResponse;
                     item = qwB3?.AutoGenUrl;
                 }
                 // Missing shortcut or link becomes an empty string and a missing flag becomes

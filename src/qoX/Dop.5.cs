@@ -384,7 +384,7 @@ namespace qoX
 								if (writeTime > remoteWriteTime)
 								{
 									jVp.hVW.FTPI(hvBP.g09R().bser(), (VV5.HVg)path, ivWS(), (VV5.HVg)array);
-									pvBD.esSe().qs6i((VV5.HVg)path, null);
+									pvBD.GreetingResponse.qs6i((VV5.HVg)path, null);
 								}
 							}
 						}

@@ -51,7 +51,7 @@ namespace qyUr
 		{
 			// The widget is replaced before the base call, so the base logic sees the new widget;
 			// a missing document is passed on as null.
-			Widget = UyUc(LoadDocument(qOR6().mOSk().YOkQ(), PackageId), LORJ(), true);
+			Widget = UyUc(LoadDocument(lOR4().Owner, PackageId), LORJ(), true);
 			base.sLCA();
 		}
 

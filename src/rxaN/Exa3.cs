@@ -14,7 +14,7 @@ namespace rxaN
         /// </summary>
         public override XElement qChn()
         {
-            var m = new XElement(sxQR.CWidgetBase.Rmpt + "RectangularShadowEffect");
+            var m = new XElement(sxQR.CWidgetBase.PrimaryNamespace + "RectangularShadowEffect");
             Kxaq.nxa7.hWaC(m, RWiS, "Shadow", "Shadow");
             AWi8(m);
             return m;

@@ -198,13 +198,13 @@ namespace sQP
             }
         }
 
-        public void PGvG(IEnumerable<TIm.NIp> guides)
+        public void PGvG(IEnumerable<RulerGuides.RulerGuideInfo> guides)
         {
             SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Add, Client.MF3x().agK7().I28N(), Diagram.Xgrr(), guides), true);
             // Adding a guide of a given kind turns on display of that kind, so the new guide is
             // visible right away.
-            if (guides.Any(guide=> guide.UjDA==TIm.NIp.nwY.PageGuide)){Wrkl.irkj.ShowGlobalGuides.Info.Value=true;}
-            if (guides.Any(guide => guide.UjDA == TIm.NIp.nwY.PageSpecificGuide)) { Wrkl.irkj.ShowPageGuides.Info.Value = true; }
+            if (guides.Any(guide=> guide.IsGlobal())){Wrkl.irkj.ShowGlobalGuides.Info.Value=true;}
+            if (guides.Any(guide => !guide.IsGlobal())) { Wrkl.irkj.ShowPageGuides.Info.Value = true; }
         }
 
         public void EGvO(System.Collections.Generic.IEnumerable<Kdn.rdV<RulerGuides.RulerGuide, int>> moves)

@@ -137,7 +137,7 @@ namespace uSF
         /// </summary>
         public virtual void vCUk(InteractionState state)
         {
-            bool flag = DiagramModeExtMethods.BygM(state) || DiagramModeExtMethods.EditConnectorPoints(state) || DiagramModeExtMethods.Pen(state) || DiagramModeExtMethods.Shape(state) || DiagramModeExtMethods.hygT(state);
+            bool flag = DiagramModeExtMethods.Pan(state) || DiagramModeExtMethods.EditConnectorPoints(state) || DiagramModeExtMethods.Pen(state) || DiagramModeExtMethods.Shape(state) || DiagramModeExtMethods.hygT(state);
             if (flag)
             {
                 return;
@@ -403,9 +403,9 @@ namespace WSo
         }
         public override void xCUR(RMZ editor, InteractionState next)
         {
-            // The highlight is kept only when the next state passes kSN.BygM. For any other state
+            // The highlight is kept only when the next state passes DiagramModeExtMethods.Pan. For any other state
             // it is cleared.
-            bool flag = DiagramModeExtMethods.BygM(next);
+            bool flag = DiagramModeExtMethods.Pan(next);
             bool flag2 = flag;
             if (!flag2)
             {

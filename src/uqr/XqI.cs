@@ -94,7 +94,7 @@ namespace uqr
         {
             // Property edits are not submitted here; they accumulate in the pending instruction
             // until a reset or a later call submits it.
-            ApplyChange(() => GtO3().f0aU().dmRp(e.Value.Name, e.Value.LCyV()), submit: false);
+            ApplyChange(() => GtO3().f0aU().SetProp(e.Value.Name, e.Value.LCyV()), submit: false);
         }
 
         private void OnStylePropertiesReset(object sender, uv8.Tvu<PName> e)
@@ -103,7 +103,7 @@ namespace uqr
                 ApplyChange(() =>
                 {
                     PName name = Wgh.zgc.First<PName>(e.TvPH());
-                    GtO3().f0aU().dmRp(name, Style[name].LCyV());
+                    GtO3().f0aU().SetProp(name, Style[name].LCyV());
                 });
         }
 

@@ -93,7 +93,7 @@ namespace yxah
         /// </summary>
         private static bool HasName(object a, object b)
         {
-            return ((string)a).Equals(((sxQR.CWidgetBase)b).Pmrj);
+            return ((string)a).Equals(((sxQR.CWidgetBase)b).ReferenceName);
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace yxah
             /// </summary>
             internal bool IsInsideFrame(FxQy.CPathDataCommon elt)
             {
-                if (!elt.rmpw.qWMp(sordaOuterFrame))
+                if (!elt.Geometry.qWMp(sordaOuterFrame))
                 {
                     return false;
                 }

@@ -357,7 +357,7 @@ namespace PackageStore.Extensions
             ItemGroup group = root;
             if (group.ChildGroups.TryGetValue((string)name, out var childGroup))
             {
-                return childGroup.hINr(true);
+                return childGroup.GetItems(true);
             }
 
             List<EntryInfo> list = new List<EntryInfo>();

@@ -311,4 +311,12 @@ public static class IxConstants {
 	public static string KeyAsString(object a) {
 		return keyToStringStringBiMap.GetKeyFromValue((string)a);
 	}
+
+	/// <summary>
+	/// Stored values (anchors, directions, true/false) are kept unlocalized; this gives the text
+	/// shown for one: its entry in the translation table, or the value itself where there is none.
+	/// </summary>
+	public static string Localize(string text) {
+		return Quaratia.Localization.Localizer.Translate(text);
+	}
 }

@@ -263,7 +263,7 @@ namespace Quaratia.RP.Publish
 
             b.Add(fraD.xraI.qESJ(366526), (dryh.Vryk)font.Stretch);
 
-            b.Add(fraD.xraI.qESJ(74088), (dryh.Vryk)font.znWx);
+            b.Add(fraD.xraI.qESJ(74088), (dryh.Vryk)font.FullName);
 
             return b;
         }
