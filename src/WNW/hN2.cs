@@ -41,7 +41,7 @@ namespace WNW
 			panel.Vertical = true;
 			panel.Width = 260.0;
 			LYRm(panel);
-			hUU = panel;
+			ContentGroup = panel;
 
 			MWO link = new MWO();
 			link.Link = true;
@@ -78,25 +78,25 @@ namespace WNW
 			brightnessSlider.Bhw.phf.AddTextChangedHandler(new EventHandler(OnSettingChanged));
 			contrastSlider.Bhw.phf.AddTextChangedHandler(new EventHandler(OnSettingChanged));
 			hueSlider.Bhw.phf.AddTextChangedHandler(new EventHandler(OnSettingChanged));
-			// Fires on the event registered through OYi2 and clears the panel's hover look without
-			// checking the mouse.
+			// Fires on the event registered through OYi2 and repaints the panel, not recursively
+			// and not at once.
 			OYi2(new EventHandler(ClearHoverState));
 
 			cYR9().LYU6(new kwG[] { headerGrid, hueSlider, saturationSlider, brightnessSlider, contrastSlider });
-			tFvq(new EventHandler(jUJ));
-			bYi1(new EventHandler(mU4));
+			tFvq(new EventHandler(OnContentChanged));
+			bYi1(new EventHandler(OnVisibleChanged));
 		}
 
 		private void ClearHoverState(object sender, EventArgs e)
 		{
-			cYR9().WYUT(hovered: false, checkMouse: false);
+			cYR9().WYUT(false, false);
 		}
 
 		public override void sFr9(PropertyValue state)
 		{
-			// While this scope is open VUQ is true, so the slider and toggle writes below do not
+			// While this scope is open isUpdating is true, so the slider and toggle writes below do not
 			// re-enter OnSettingChanged and mark the state as user-edited.
-			using (PUf.Q2nK(new JHH<bool>(SetUpdating), VUQ))
+			using (PUf.Q2nK(new JHH<bool>(SetUpdating), isUpdating))
 			{
 				Indeterminate = state.Indeterminate;
 				SrVx settings = ((GreV<SrVx>)state).Value;
@@ -112,15 +112,15 @@ namespace WNW
 				contrastSlider.VYLW(enabled);
 				brightnessSlider.VYLW(enabled);
 				saturationSlider.VYLW(enabled);
-				DUL.Raise(this, EventArgs.Empty);
+				valueChangedHandlers.Raise(this, EventArgs.Empty);
 			}
 		}
 
 		private void OnSettingChanged(object sender, EventArgs e)
 		{
 			// Ignores changes raised while state is being loaded, so only user edits clear
-			// Indeterminate and raise DUL.
-			if (VUQ)
+			// Indeterminate and raise valueChangedHandlers.
+			if (isUpdating)
 			{
 				return;
 			}
@@ -130,8 +130,8 @@ namespace WNW
 			brightnessSlider.VYLW(enabled);
 			saturationSlider.VYLW(enabled);
 			Indeterminate = false;
-			DUL.Raise(this, EventArgs.Empty);
-			cYR9().WYUT(hovered: false, checkMouse: false);
+			valueChangedHandlers.Raise(this, EventArgs.Empty);
+			cYR9().WYUT(false, false);
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace WNW
 		/// </summary>
 		private void OnResetClicked(object sender, EventArgs e)
 		{
-			if (VUQ)
+			if (isUpdating)
 			{
 				return;
 			}
@@ -148,8 +148,8 @@ namespace WNW
 			contrastSlider.Value = 1.0;
 			hueSlider.Value = 0.0;
 			Indeterminate = false;
-			DUL.Raise(this, EventArgs.Empty);
-			cYR9().WYUT(hovered: false, checkMouse: false);
+			valueChangedHandlers.Raise(this, EventArgs.Empty);
+			cYR9().WYUT(false, false);
 		}
 
 		/// <summary>
@@ -169,7 +169,7 @@ namespace WNW
 
 		private void SetUpdating(bool updating)
 		{
-			VUQ = updating;
+			isUpdating = updating;
 		}
 	}
 }

@@ -347,22 +347,22 @@ namespace kWb {
 		}
 
 		public override void OnMouseEnter(C7v a) {
-			RYFJ.EFxJ();
+			RYFJ.TriggerPrimary();
 			base.OnMouseEnter(a);
 		}
 
 		public override void zFvX(EventArgs a) {
 			if (RYFJ != null)
-				RYFJ.vFxn();
+				RYFJ.TriggerSecondary();
 			base.zFvX(a);
 		}
 
 		public bool YYFG() {
-			return RYFJ.OFxP();
+			return RYFJ.GetIsActive();
 		}
 
 		public void eYFO(bool a) {
-			RYFJ.IFxT(a);
+			RYFJ.SetIsActive(a);
 		}
 
 		public event EventHandler Scrolled {
@@ -401,10 +401,10 @@ namespace kWb {
 		}
 		
 		public srxh uYFg() {
-			return RYFJ.yFxh();
+			return RYFJ.GetMode();
 		}
 		public void IYFq(srxh a) {
-			RYFJ.XFxe(a);
+			RYFJ.SetMode(a);
 		}
 
 		public void DY3M(prxs a) {
@@ -415,32 +415,32 @@ namespace kWb {
 		}
 
 		public wrnp wYFn() {
-			return RYFJ.RFxg();
+			return RYFJ.GetSecondary();
 		}
 		public prxs KYFI() {
 			return gY3X().hYZf();
 		}
 		public wrnp EYFe() {
-			return RYFJ.BFxM();
+			return RYFJ.GetCurrent();
 		}
 		public void qYF1(wrnp a) {
-			RYFJ.XFxF(a);
+			RYFJ.SetCurrent(a);
 		}
 		
 		public bool jYFl() {
-			return RYFJ.TFxO();
+			return RYFJ.GetFixedOption();
 		}
 		public void IYFR(bool a) {
-			RYFJ.oFx0(a);
+			RYFJ.SetFixedOption(a);
 		}
 
 		public void PY3H() {
 			if (RYFJ != null)
-				RYFJ.EFxJ();
+				RYFJ.TriggerPrimary();
 		}
 		public void QY3V() {
 			if (RYFJ != null)
-				RYFJ.vFxn();
+				RYFJ.TriggerSecondary();
 		}
 	}
 }

@@ -8,26 +8,26 @@ namespace m2k
     {
         iw7.tw5 WindowlessControlHost { get; }
 
-        void EFxJ();
+        void TriggerPrimary();
 
-        void vFxn();
+        void TriggerSecondary();
 
-        bool OFxP();
+        bool GetIsActive();
 
-        void IFxT(bool value);
+        void SetIsActive(bool value);
 
-        irxv.srxh yFxh();
+        irxv.srxh GetMode();
 
-        void XFxe(irxv.srxh value);
+        void SetMode(irxv.srxh value);
 
-        xrnm.wrnp RFxg();
+        xrnm.wrnp GetSecondary();
 
-        xrnm.wrnp BFxM();
+        xrnm.wrnp GetCurrent();
 
-        void XFxF(xrnm.wrnp value);
+        void SetCurrent(xrnm.wrnp value);
 
-        bool TFxO();
+        bool GetFixedOption();
 
-        void oFx0(bool value);
+        void SetFixedOption(bool value);
     }
 }
