@@ -48,7 +48,7 @@ namespace KEH
                 // Rollback values are copied into a list at construction, so later property
                 // changes do not affect what RollBack restores.
                 GetRollbackProps()[obj] = (from p
-                    in obj.f0aU().Cmx0(wxDc.FxDB.bJku(359594))
+                    in obj.f0aU().CreateStyle(wxDc.FxDB.bJku(359594))
                     .Props
                     select p).ToList();
             }

@@ -325,7 +325,7 @@ namespace YJv
 
 		public bool u0MB(IEnumerable<HxxX.lxxp> styles)
 		{
-			return Wgh.zgc.WTqi<HxxX.lxxp>(styles, new YgM.igb<HxxX.lxxp, bool>(r00O().zmRn));
+			return Wgh.zgc.WTqi<HxxX.lxxp>(styles, new YgM.igb<HxxX.lxxp, bool>(r00O().ContainsStyle));
 		}
 
 		protected nxde.UxdK StyleSheet
@@ -373,7 +373,7 @@ namespace YJv
 				});
 			}
 			i00W().SetProp(propertyName, value);
-			r00O().HmRA(propertyName);
+			r00O().RemoveResolved(propertyName);
 			if (raiseChanged)
 			{
 				d0tL(new uv8.Tvu<Quaratia.Constants.PName>(propertyName), true);
@@ -449,9 +449,9 @@ namespace YJv
 				global::Overrides.OverridableValue<Sxxh.ixxc> muu = this.e0sd;
 				Sxxh.ixxc ixxc = new Sxxh.ixxc(new HxxX.lxxp[]
 				{
-					chain.Cmx0("Layer Unassigned")
+					chain.CreateStyle("Layer Unassigned")
 				});
-				ixxc.Qmxi(false);
+				ixxc.SetInheritFromBase(false);
 				muu.Value = ixxc;
 				return;
 			}
@@ -465,7 +465,7 @@ namespace YJv
 			{
 				return;
 			}
-			this.e0sd.Value.Mmx3(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(x0MK));
+			this.e0sd.Value.AddPropsChangedHandler(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(x0MK));
 		}
 
 		public HxxX.lxxp MyStyle

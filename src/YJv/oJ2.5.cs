@@ -190,7 +190,7 @@ namespace YJv
 			{
 				global::Overrides.OverridableValue<Sxxh.ixxc> styleOverride = h00J();
 				Sxxh.ixxc styles = new Sxxh.ixxc(new HxxX.lxxp[] { new HxxX.lxxp(Vmsi(), wxDc.FxDB.bJku(293982), false), inheritedStyle });
-				styles.Qmxi(false);
+				styles.SetInheritFromBase(false);
 				styleOverride.Value = styles;
 				TextRectObject textRect = this as TextRectObject;
 				if (textRect != null)
