@@ -264,8 +264,8 @@ public void jyhb(IymE source, ICollection packages, IDictionary<Guid, Guid> idMa
 								}
 								// Sub-ids are remapped only when the document's own id is in
 								// idMap; subIdMap alone never triggers a rewrite.
-								if(idMap.ContainsKey(document.dOku())) {
-									document.YOkK(idMap[document.dOku()]);
+								if(idMap.ContainsKey(document.OwnerPackageId)) {
+									document.YOkK(idMap[document.OwnerPackageId]);
 									OOa2.PackageContext.HOkB(document, subIdMap);
 								}
 								fO0g.YO0r.Save(document, writer);

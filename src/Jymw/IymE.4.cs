@@ -344,7 +344,7 @@ namespace Jymw
             }
 
             OOa2.PackageContext.ResolveReferences(document, keepState);
-            Guid id = document.dOku();
+            Guid id = document.OwnerPackageId;
             string typeName = document.RootObjectTypeName;
 
             if (typeName == lLQ0.ELQe.ULf1(299776))

@@ -116,7 +116,7 @@ namespace SZF
             // The vertical position starts at 0 here; vSY then adds the node's row offset.
             popup.Position = new global::Quaratia.Geometry.Vector2D(left, 0.0);
             popup.IsDetached = true;
-            popup.AU2B(false);
+            popup.HitTestEnabled = false;
             this.mlB = popup;
             this.vSY(node, popup);
         }

@@ -844,7 +844,7 @@ namespace WIxj
 			long result;
 			using (Lock())
 			{
-				int? num = Header.Heap.BIct();
+				int? num = Header.Heap.TakeFirst();
 				if (num.HasValue)
 				{
 					result = num.Value;
@@ -852,7 +852,7 @@ namespace WIxj
 				else {
 					GrowHeap();
 
-					num = Header.Heap.BIct();
+					num = Header.Heap.TakeFirst();
 					result = num.Value;
 				}
             }

@@ -214,9 +214,9 @@ namespace WqUY
         {
             foreach (Form openForm in Application.OpenForms)
             {
-                // Filters are removed only when LU2i is set, which matches the condition under
+                // Filters are removed only when HitTestEnabled is set, which matches the condition under
                 // which QqUd installed them.
-                if (!(openForm is TqOI.DqOV popupForm) || popupForm == this || !ContainerInfo.LU2i())
+                if (!(openForm is TqOI.DqOV popupForm) || popupForm == this || !ContainerInfo.HitTestEnabled)
                     continue;
 
                 popupForm.Content.lLVc(outsideClickFilter);
@@ -235,7 +235,7 @@ namespace WqUY
 
         public void QqUd()
         {
-            if (ContainerInfo.LU2i())
+            if (ContainerInfo.HitTestEnabled)
             {
                 // One filter instance is shared by every form, so ClosePopup can remove the same
                 // object.

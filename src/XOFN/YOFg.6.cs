@@ -169,6 +169,12 @@ namespace XOFN
             return focusable && CO95() && !ReadOnly;
         }
 
+        /// <summary>Editable: effectively enabled and not read-only (C twin: GnV.JnP.OCUj).</summary>
+        public virtual bool nLad()
+        {
+            return CO95() && !ReadOnly;
+        }
+
         /// <summary>Sets whether the element can take keyboard focus (read by jOsr).</summary>
         public void yOsO(bool value)
         {

@@ -320,7 +320,7 @@ namespace XU44
             textTop = Height - textHeight - bottomPadding;
             if (B12G.C123.j1p9())
             {
-                if (global::Quaratia.Platform.PlatformEnumExtensions.N1R3(EU8M()))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.IsRegularDoubleTall(EU8M()))
                 {
                     textTop += 3;
                 }

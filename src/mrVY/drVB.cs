@@ -194,7 +194,7 @@ namespace mrVY
                 IEnumerable<lVPc<int, DataDocker>> byColumn = eVaz.mVap.rV7O<DataDocker, int, DataDocker>(source, l => l.Column, l => l);
                 // Columns are sorted so they are renumbered in order; groups that share a column
                 // keep sharing one.
-                groups = eVaz.mVap.vV7r<lVPc<int, DataDocker>, int>(byColumn, g => g.Key);
+                groups = Quaratia.Linq.Query.OrderBy<lVPc<int, DataDocker>, int>(byColumn, g => g.Key);
             }
             else
             {

@@ -101,7 +101,7 @@ namespace ocaw
             IEnumerable<JcwA.mcwO.RVTZ> visibleZones = mVap.CVkx<JcwA.mcwO.RVTZ>(
              this.nLkZ(),
              new LVaf.gVah<JcwA.mcwO.RVTZ, bool>(zone => zone.Visible && NumericExtensions.IsBetween(zone.vVji(), minValue, maxValue, true)));
-            CommonTypes.IOrderedSequence<JcwA.mcwO.RVTZ> ordered = mVap.vV7r<JcwA.mcwO.RVTZ, double>(
+            CommonTypes.IOrderedSequence<JcwA.mcwO.RVTZ> ordered = Quaratia.Linq.Query.OrderBy<JcwA.mcwO.RVTZ, double>(
              visibleZones,
              new LVaf.gVah<JcwA.mcwO.RVTZ, double>(zone => zone.ccl3().UA8i().X));
             return ordered.ThenBy<int>(
@@ -116,7 +116,7 @@ namespace ocaw
             IEnumerable<JcwA.mcwO.RVTZ> visibleZones = mVap.CVkx<JcwA.mcwO.RVTZ>(
              this.nLkZ(),
              new LVaf.gVah<JcwA.mcwO.RVTZ, bool>(zone => zone.Visible && NumericExtensions.IsBetween(zone.vVji(), minValue, maxValue, true)));
-            CommonTypes.IOrderedSequence<JcwA.mcwO.RVTZ> ordered = mVap.sV7c<JcwA.mcwO.RVTZ, double>(
+            CommonTypes.IOrderedSequence<JcwA.mcwO.RVTZ> ordered = Quaratia.Linq.Query.OrderByDescending<JcwA.mcwO.RVTZ, double>(
              visibleZones,
              new LVaf.gVah<JcwA.mcwO.RVTZ, double>(zone => zone.ccl3().UA8i().Y));
             return ordered.ThenBy<int>(
