@@ -218,7 +218,7 @@ namespace Lc1K
 				FI6j obj = (FI6j)sender;
 				if (Client.nLeF())
 				{
-					GVTj.Add(obj);
+					trackedObjects.Add(obj);
 					return;
 				}
 				RefreshObjects(mVap.yVDZ<FI6j>(obj), true);
@@ -226,20 +226,20 @@ namespace Lc1K
 
 			public void tVTM(bool select)
 			{
-				// The style queue takes priority. GVTj is passed along as the changed objects,
-				// which is why all three lists are cleared together. GVTj is refreshed alone only
+				// The style queue takes priority. trackedObjects is passed along as the changed objects,
+				// which is why all three lists are cleared together. trackedObjects is refreshed alone only
 				// when no style changes are pending.
 				if (mVap.yV7Q<FI6j>(PendingObjects))
 				{
-					ApplyStyleChanges(PendingObjects, PendingStyles, GVTj, select);
+					ApplyStyleChanges(PendingObjects, PendingStyles, trackedObjects, select);
 					PendingObjects.Clear();
 					PendingStyles.Clear();
-					GVTj.Clear();
+					trackedObjects.Clear();
 				}
-				else if (mVap.yV7Q<FI6j>(GVTj))
+				else if (mVap.yV7Q<FI6j>(trackedObjects))
 				{
-					RefreshObjects(GVTj, select);
-					GVTj.Clear();
+					RefreshObjects(trackedObjects, select);
+					trackedObjects.Clear();
 				}
 			}
 

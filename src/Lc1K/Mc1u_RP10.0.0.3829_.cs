@@ -340,17 +340,27 @@ namespace Lc1K
 		{
 			private readonly List<eI6b.FI6j> trackedObjects;
 
-			private void OnObjectAdded(object sender, LVWU.GVWy<eI6b.FI6j> e)
+			public kVHJ(Mc1u editor) : base(editor)
+			{
+				trackedObjects = new List<eI6b.FI6j>();
+				// Selection events drive forced visibility; the diagram object events are
+				// subscribed separately through kVTr.
+				Selection.Tyxp(new EventHandler<LVWU.GVWy<eI6b.FI6j>>(OnObjectSelected));
+				Selection.syrr(new EventHandler<LVWU.GVWy<eI6b.FI6j>>(OnObjectDeselected));
+				Selection.Cleared += new EventHandler<C18p.L18J<eI6b.FI6j>>(OnObjectsDeselected);
+			}
+
+			private void OnObjectSelected(object sender, LVWU.GVWy<eI6b.FI6j> e)
 			{
 				UpdateForceVisible(true, e.Value);
 			}
 
-			private void OnObjectRemoved(object sender, LVWU.GVWy<eI6b.FI6j> e)
+			private void OnObjectDeselected(object sender, LVWU.GVWy<eI6b.FI6j> e)
 			{
 				UpdateForceVisible(false, e.Value);
 			}
 
-			private void OnObjectsRemoved(object sender, C18p.L18J<eI6b.FI6j> e)
+			private void OnObjectsDeselected(object sender, C18p.L18J<eI6b.FI6j> e)
 			{
 				if (!e.IsEmpty()) UpdateForceVisible(false, eVaz.mVap.eVCO<eI6b.FI6j>(e.k1JV()));
 			}
