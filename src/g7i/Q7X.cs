@@ -48,15 +48,19 @@ namespace g7i
 
         public void Iqsw(DrxM.prxs value) => bounds = value;
 
-        /// <summary>True when no frame is drawn around the control.</summary>
+        /// <summary>True when no frame or fill is drawn around the control.</summary>
         public bool Oqs0() => flat;
 
-        public void gqsC(bool value) => flat = value;
+        /// <summary>Whether a flat control still shows the hover fill when highlighted.</summary>
+        public bool hqxj() => showsHover;
 
-        /// <summary>Whether the control shows the hover look.</summary>
-        public bool kqst() => showsHover;
+        public void gqsC(bool value) => showsHover = value;
 
-        public void Jqsb(bool value) => showsHover = value;
+        // C's twin of kqst is yvk.YvZO (its own option flag, set by VvZk); until B's setter for
+        // that flag is known, kqst reads the field set by Jqsb, as it did before.
+        public bool kqst() => flat;
+
+        public void Jqsb(bool value) => flat = value;
 
         public void oqx7(bool value) => compact = value;
 
