@@ -71,6 +71,7 @@ namespace t7O
         public static BrbP.Jrb4 add_action => hq9P(nameof(add_action));
         public static BrbP.Jrb4 add_event => hq9P(nameof(add_event));
         public static BrbP.Jrb4 add_folder => hq9P(nameof(add_folder));
+        public static BrbP.Jrb4 add_state => hq9P(nameof(add_state));
         public static BrbP.Jrb4 add_state_alt => hq9P(nameof(add_state_alt));
         public static BrbP.Jrb4 add_state_editor => hq9P(nameof(add_state_editor));
         public static BrbP.Jrb4 align_left => hq9P(nameof(align_left));
@@ -129,6 +130,7 @@ namespace t7O
         public static BrbP.Jrb4 fx_button => hq9P(nameof(fx_button));
         public static BrbP.Jrb4 gear_outline => hq9P(nameof(gear_outline));
         public static BrbP.Jrb4 hide => hq9P(nameof(hide));
+        public static BrbP.Jrb4 hide_layer => hq9P(nameof(hide_layer));
         public static BrbP.Jrb4 horizontal_line_icon => hq9P(nameof(horizontal_line_icon));
         public static BrbP.Jrb4 hotspot => hq9P(nameof(hotspot));
         public static BrbP.Jrb4 image_holder => hq9P(nameof(image_holder));
@@ -205,6 +207,7 @@ namespace t7O
         public static BrbP.Jrb4 settings_less => hq9P(nameof(settings_less));
         public static BrbP.Jrb4 settings_more => hq9P(nameof(settings_more));
         public static BrbP.Jrb4 show => hq9P(nameof(show));
+        public static BrbP.Jrb4 show_layer => hq9P(nameof(show_layer));
         public static BrbP.Jrb4 single_key_no => hq9P(nameof(single_key_no));
         public static BrbP.Jrb4 single_key_yes => hq9P(nameof(single_key_yes));
         public static BrbP.Jrb4 sitemap_flow_icon => hq9P(nameof(sitemap_flow_icon));
