@@ -4,7 +4,7 @@ namespace Kxaq
     /// A transform step of an imported SVG shape (build C), chained to its parent; the twin of build
     /// A's <c>SvgImport.Transforms.SvgTransform</c>.
     /// </summary>
-    public abstract class nxa7
+    public abstract partial class nxa7
     {
         /// <summary>This step's own matrix.</summary>
         public global::Geometry.AffineTransform TWa8;
@@ -55,14 +55,6 @@ namespace Kxaq
             }
             combined = true;
             return combinedMatrix;
-        }
-
-        /// <summary>
-        /// The points moved by the whole chain (QWa7), parents included.
-        /// </summary>
-        public System.Collections.Generic.List<CxA6.lxAZ> tWaI(System.Collections.Generic.IEnumerable<CxA6.lxAZ> points)
-        {
-            return jxqo.yxqY.iWvE(QWa7(), points);
         }
 
         /// <summary>
