@@ -91,7 +91,7 @@ namespace eVaz
             // Entries are copied before Clear, because clearing empties the dictionary the
             // snapshot was taken from; reinserting then rebuilds the internal layout with the same
             // contents.
-            List<KeyValuePair<TKey,TValue>> entries = lVD1<KeyValuePair<TKey,TValue>> (dictionary);
+            List<KeyValuePair<TKey,TValue>> entries = mVap.lVD1<KeyValuePair<TKey,TValue>> (dictionary);
             dictionary.Clear () ;
             using (List<KeyValuePair<TKey,TValue>>.Enumerator enumerator = entries.GetEnumerator())
             {
@@ -171,7 +171,7 @@ namespace eVaz
         {
             // Keys are copied to a list first because removing from the dictionary while
             // enumerating its live Keys would invalidate the enumerator.
-            using (List<TKey>.Enumerator enumerator = lVD1<TKey> (dict.Keys).GetEnumerator())
+            using (List<TKey>.Enumerator enumerator = mVap.lVD1<TKey> (dict.Keys).GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
@@ -224,7 +224,7 @@ namespace eVaz
         public static int CountUpTo<T> (this IEnumerable<T> source,Predicate<T> predicate,int limit)
         {
             int count = 0;
-            using (IEnumerator<T> enumerator = CVkx<T> (source,item => predicate.Invoke (item)).GetEnumerator())
+            using (IEnumerator<T> enumerator = mVap.CVkx<T> (source,item => predicate.Invoke (item)).GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
@@ -400,7 +400,7 @@ namespace eVaz
         {
             // The sequence is copied once so the emptiness check and the formatting pass read the
             // same items even when the source is lazy or single-use.
-            items = lVD1<T> (items);
+            items = mVap.lVD1<T> (items);
             if (items.IsEmpty())
             {
                 return "[]";
@@ -428,7 +428,7 @@ namespace eVaz
         {
             // Copied once so the emptiness check and the loop see the same pairs and a one-shot
             // source is not enumerated twice.
-            pairs = lVD1<KeyValuePair<TKey,TValue>> (pairs);
+            pairs = mVap.lVD1<KeyValuePair<TKey,TValue>> (pairs);
             if (pairs.IsEmpty())
             {
                 return string.Empty;
