@@ -9,7 +9,7 @@ namespace gzw
     /// package carries a package id besides its own id; two packages are equal when both ids
     /// are. Build B holds the same class as SzW.rz2, build A as cOam.GOad.
     /// </summary>
-    public abstract class qzn : pxsC.gxsT
+    public abstract partial class qzn : pxsC.gxsT
     {
         private Guid packageId;
         private string name;
@@ -117,12 +117,6 @@ namespace gzw
         public void SmMg(wxsG.ixs8 value)
         {
             document = value;
-        }
-
-        /// <summary>The document's entry for this package; null without a document or entry.</summary>
-        public vzf.wzO VmMZ()
-        {
-            return document?.Wm04(PackageId);
         }
 
         public override qzn qCEh()
