@@ -4,7 +4,7 @@ namespace vxCe
     /// Holds a description, an on/off flag and an extra text, read and written through plain
     /// accessor methods.
     /// </summary>
-    public class XxCK : kxCb.lxCR
+    public partial class XxCK : kxCb.lxCR
     {
         private string description;
 
@@ -42,15 +42,6 @@ namespace vxCe
         public void BWAl(string value)
         {
             this.extraText = value;
-        }
-
-        /// <summary>
-        /// Shows the folder dialog through the platform services, which write the chosen folder
-        /// back (as the save and open dialogs JxCi.txCy and DxCS.ixCM do).
-        /// </summary>
-        public Quaratia.Platform.AxDialogResult gWXf()
-        {
-            return AppRuntime.AppHost.Services.VCtd(this);
         }
 
         internal static XxCK FIyn;
