@@ -573,13 +573,13 @@ namespace Abw
 		{
 			string sourcePath = (string)source;
 			gD8.eDa document = new gD8.eDa();
-			document.cgKI(false);
+			document.UseFileLock = false;
 			if (!document.Load(sourcePath, out string error, true, Quaratia.IO.AccessMode.ReadWrite))
 			{
 				return;
 			}
 			document.agK7().Name = Path.GetFileName(sourcePath.Replace(fraD.xraI.qESJ(10384), ""));
-			document.Ugor((string)target, out error);
+			document.SaveAs((string)target, out error);
 		}
 
 		public void rjqw(string lprPath = null)
@@ -731,7 +731,7 @@ namespace Abw
 		private static FAn LoadLibraryFile(object path, object refPath, bool canEdit = true, bool disabled = false, bool isDisabledFile = false, ShortcutFileType projectType = ShortcutFileType.Unknown, string name = null, string shortcutId = null)
 		{
 			gD8.eDa document = new gD8.eDa();
-			document.cgKI(false);
+			document.UseFileLock = false;
 			bool loaded = document.Load((string)path, out string error, false, Quaratia.IO.AccessMode.Read);
 			if (!string.IsNullOrEmpty(error))
 			{
@@ -996,11 +996,11 @@ namespace Abw
 			{
 				if (response == null)
 				{
-					error = rfc.RfL.e2yK(ValderoErrorType.ServerNoResponse, "", "");
+					error = global::Quaratia.International.MessageText.GetValderoErrorMessage(ValderoErrorType.ServerNoResponse, "", "");
 				}
 				else if (response.ErrorType == ValderoErrorType.ShortcutTypeMissMatch)
 				{
-					error = rfc.RfL.e2yK(ValderoErrorType.ShortcutTypeMissMatch, DfF.nf1.i2JE(fraD.xraI.qESJ(50768)), (string)shortcutId);
+					error = global::Quaratia.International.MessageText.GetValderoErrorMessage(ValderoErrorType.ShortcutTypeMissMatch, DfF.nf1.i2JE(fraD.xraI.qESJ(50768)), (string)shortcutId);
 				}
 				else
 				{

@@ -10,7 +10,7 @@ namespace Accounts {
         public static hgN.age CheckAccount(object email, object serviceUrl) {
             // When D2qK reports the e-mail, no request is sent and AccountNotFound is returned.
             if (hUM.aUs.D2qK(email)) {
-                return new hgN.age(false, rfc.RfL.e2yK(Quaratia.International.ValderoErrorType.AccountNotFound, "", ""));
+                return new hgN.age(false, global::Quaratia.International.MessageText.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.AccountNotFound, "", ""));
             }
             var args = new hdO.ydF<string, string>() {
                 [fraD.xraI.qESJ(68730)] = (string)email
@@ -18,7 +18,7 @@ namespace Accounts {
             hdO.ydF<string, object> quaratiaResult = Dwz.fwl.hYWO((string)serviceUrl + fraD.xraI.qESJ(68744), args, null, null, null);
             // A null result from hYWO is reported as ServerNoResponse.
             if (quaratiaResult == null) {
-                return new hgN.age(false, rfc.RfL.e2yK(Quaratia.International.ValderoErrorType.ServerNoResponse, "", ""));
+                return new hgN.age(false, global::Quaratia.International.MessageText.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.ServerNoResponse, "", ""));
             }
             if ((bool)quaratiaResult[fraD.xraI.qESJ(68792)]) {
                 return new hgN.age(true, rfc.RfL.Q2Jj);
@@ -33,7 +33,7 @@ namespace Accounts {
             // With an error type, the message is built through e2yK; without one, the raw message
             // is returned.
             if (valderoErrorType != null) {
-                return new hgN.age(false, rfc.RfL.e2yK((Quaratia.International.ValderoErrorType)valderoErrorType, errorMessage, ""));
+                return new hgN.age(false, global::Quaratia.International.MessageText.GetValderoErrorMessage((Quaratia.International.ValderoErrorType)valderoErrorType, errorMessage, ""));
             } else {
                 return new hgN.age(false, errorMessage);
             }

@@ -160,7 +160,7 @@ namespace BNET
                 // The tree is filled from the settings source before the stored selection and
                 // other state are applied to it.
                 _itemTree.vrKX((DesignDocument) value.rFrX());
-                _itemTree.lLuq(((DesignDocument) value.rFrX()).cIDe());
+                _itemTree.lLuq(((DesignDocument) value.rFrX()).GetPackageTree());
                 _itemTree.nrSb(value.V1Lu());
                 // The tree is usable only when the panel itself is enabled and the all-items
                 // switch is off.

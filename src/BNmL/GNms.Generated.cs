@@ -51,7 +51,7 @@ namespace BNmL
          label = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
          label.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(158726));
          list = new Quaratia.Components.ComboBox();
-         list.gOgF(false);
+         list.IsEditable = false;
          list.DOr8(Quaratia.Platform.ControlSize.RegularTall);
          list.tONc(0d);
          list.HONE(true);

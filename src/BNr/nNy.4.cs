@@ -289,7 +289,7 @@ namespace BNr
             request.AdaptiveViewId = FjO.fj7.dYBF(X42.CurrentAdaptiveView);
 
             p9K.U9N selection = Editor.tG0S();
-            request.gl5(new List<Guid>(FHt.jHD.Select<FRF.sR1, Guid>(selection, item => item.Id)));
+            request.gl5(new List<Guid>(FHt.jHD.Select<FRF.sR1, Guid>(selection, item => item.GetId())));
             ceW.be2.Elm(tabId, request);
 
             TabManager.tjJi();
@@ -371,7 +371,7 @@ namespace BNr
                 X42.sn2o(new EventHandler<V56.i5U<int>>(OnItemCountChanged));
                 U4g.fg3Y(new EventHandler<u7n.R7b<Quaratia.Constants.PName>>(QSz));
 
-                jIK.zIN panelHost = U4g as jIK.zIN;
+                global::Quaratia.Diagram.Interface.PanelState panelHost = U4g as global::Quaratia.Diagram.Interface.PanelState;
                 if (panelHost != null)
                 {
                     Y4q = panelHost.jgFU();

@@ -330,7 +330,7 @@ namespace BNr
 			}
 			if (Editor.ShowGlobalGuides)
 			{
-				guides.AddRange(FHt.jHD.G2Em<RulerGuides.RulerGuide>(X42.I28N().vgyC(), new kHp.VHP<RulerGuides.RulerGuide, bool>(XJY)));
+				guides.AddRange(FHt.jHD.G2Em<RulerGuides.RulerGuide>(X42.DocumentReference.vgyC(), new kHp.VHP<RulerGuides.RulerGuide, bool>(XJY)));
 			}
 			if (guides.Count > 0)
 			{

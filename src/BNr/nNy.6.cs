@@ -12,7 +12,7 @@ namespace BNr
 			// Pending edits are committed first so the generated output reflects the current
 			// state.
 			Client.CommitOuterObject(true);
-			System.Guid targetId = Client.bF35().i2tG();
+			System.Guid targetId = Client.bF35().OfflineLibraryId;
 			JLV.oLK options;
 			if (yN4.LNE.lxJ(Client, targetId, out options, false, null))
 			{
@@ -132,7 +132,7 @@ namespace BNr
 			}
 			n7l.f7j.KqZe(dialog.XGFa());
 			List<string> usedNames = new List<string>();
-			foreach (dtm.ftp node in new Jt0.PtQ(Client.MF3x(), X42.V2tu()))
+			foreach (dtm.ftp node in new Jt0.PtQ(Client.MF3x(), X42.LinkablePageIds))
 			{
 				// Each page is rendered inside its own scope so that scope is released per page
 				// rather than once for the whole export.

@@ -357,7 +357,7 @@ namespace BNr
 			this.Client.xF3l(new System.EventHandler(this.NS8));
 			this.Client.pF31(new System.EventHandler(this.hSC));
 			this.Client.kF3O(new System.EventHandler<t5F.d51>(this.zyo));
-			this.Client.MF3x().VgKy(new System.EventHandler<C5a.j5B<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.Ryv));
+			this.Client.MF3x().DocumentChanged += new System.EventHandler<C5a.j5B<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.Ryv);
 			this.Client.Closed += new System.EventHandler(this.sSR);
 			this.Client.GF3z().W2gY(new qJU.eJJ(this.FJ2));
 			this.Client.GF3z().T2gI(new sJ6.cJH(this.tJg));

@@ -247,12 +247,12 @@ namespace BNr
                 if (FHt.jHD.L2ec<qreK.PropertyValue>(edits))
                 {
                     mc.wqrJ(current);
-                    // A styled cell or child resolves to its owning table through igOL; the set
+                    // A styled cell or child resolves to its owning table through GetParent; the set
                     // keeps each table once however many of its parts changed.
                     Table table = current as Table;
                     if (!(current is Table))
                     {
-                        table = (current.igOL() as Table);
+                        table = (current.GetParent() as Table);
                     }
 
                     Table table2 = table;
@@ -276,7 +276,7 @@ namespace BNr
             foreach (Table table3 in tables)
             {
                 mc.Nqrd(table3, new Table.TableState(table3));
-                table3.UpdateRowHeightsToMinimum();
+                table3.AutoResizeRows();
             }
 
             if (commit)

@@ -68,7 +68,7 @@ namespace BTm
 			// ones registered; the client is cleared only after its document event is detached.
 			this.D7NI().m7Cq(new EventHandler(this.OnDialogShown));
 			this.D7NI().s7CO(new EventHandler<F5X>(this.OnDialogClosing));
-			this.Client.MF3x().NgKJ(new EventHandler<j5B<DocumentChangeAction>>(this.OnDocumentChanged));
+			this.Client.MF3x().DocumentChanged -= new EventHandler<j5B<DocumentChangeAction>>(this.OnDocumentChanged);
 			this.Client = null;
 			base.Dispose();
 		}
@@ -217,15 +217,15 @@ namespace BTm
 			string name = c.fnrt();
 			if (name == fraD.xraI.qESJ(29440) || name == fraD.xraI.qESJ(29542))
 			{
-				this.G7ZR().R2tj(c.PackageId);
+				this.G7ZR().LoFidelityMasterId = c.PackageId;
 			}
 			else if (name == fraD.xraI.qESJ(29354))
 			{
-				this.G7ZR().E28t(c.PackageId);
+				this.G7ZR().HiFidelityMasterId = c.PackageId;
 			}
 			else if (name == fraD.xraI.qESJ(29644))
 			{
-				this.G7ZR().O2tO(c.PackageId);
+				this.G7ZR().OfflineLibraryId = c.PackageId;
 			}
 			this.RefreshList();
 		}
@@ -239,7 +239,7 @@ namespace BTm
 				O78.bq5P(nf1.i2JE(fraD.xraI.qESJ(129726)));
 				return;
 			}
-			this.G7ZR().J28a(guid);
+			this.G7ZR().RemovePackage(guid);
 			this.RefreshList();
 			this.documentList.dY7H();
 		}
@@ -254,7 +254,7 @@ namespace BTm
 			Guid guid = Guid.NewGuid();
 			mdoc2.inj7(text);
 			mdoc2.PackageId = guid;
-			this.G7ZR().o28M(guid);
+			this.G7ZR().AddPackage(guid);
 			this.G7ZR().GnOT(mdoc2);
 			this.AddRow(guid);
 			Dictionary<Guid, Guid> dictionary = new Dictionary<Guid, Guid>
@@ -263,7 +263,7 @@ namespace BTm
 			};
 			// Maps the source package id to the copy's id so the document links to the source are
 			// carried over to the duplicate.
-			this.File.Jgo5(this.File, new xzO[] { mdoc }, dictionary, new Dictionary<Guid, Guid>());
+			this.File.CopyPackagesFrom(this.File, new xzO[] { mdoc }, dictionary, new Dictionary<Guid, Guid>());
 		}
 
 		private void OnListSelectionChanged(object sender, EventArgs e)
@@ -300,7 +300,7 @@ namespace BTm
 			// registration.
 			this.G7ZR().YnO9(packageId, nhUt.TypeName, TOf.QqwV(this.GetDefaultName(nhUt.TypeName), this.GetPackageNames(), false, false));
 			this.File.Kghz(nhUt, null);
-			this.G7ZR().o28M(packageId);
+			this.G7ZR().AddPackage(packageId);
 			this.Client.BF3d();
 			this.AddRow(packageId);
 			// Selects the newly added last row and starts editing it so the user can rename it at
@@ -356,7 +356,7 @@ namespace BTm
 			{
 				throw new Exception(string.Format(fraD.xraI.qESJ(130116), mcy.Text, name, guid));
 			}
-			rz2 copy = this.File.Mgoi(mdoc.PackageId, mdoc.fnrt());
+			rz2 copy = this.File.OpenDocument(mdoc.PackageId, mdoc.fnrt());
 			if (copy == null)
 			{
 				throw new Exception(string.Format(fraD.xraI.qESJ(130256), new object[]
@@ -508,7 +508,7 @@ namespace BTm
 		private bool IsDefault(Guid packageId)
 		{
 			// A package counts as default if it is any of the three per-type defaults.
-			return packageId == this.G7ZR().a288() || packageId == this.G7ZR().H2tr() || packageId == this.G7ZR().i2tG();
+			return packageId == this.G7ZR().HiFidelityMasterId || packageId == this.G7ZR().LoFidelityMasterId || packageId == this.G7ZR().OfflineLibraryId;
 		}
 
 		private string GetPackageName(Guid id)

@@ -6,7 +6,7 @@ namespace BZn {
         /// <summary>
         /// The target id comes from the diagram reference and not from the node's object.
         /// </summary>
-        public override Guid GetTargetId() => ((jIK.zIN)diagramReference).vngU();
+        public override Guid GetTargetId() => ((global::Quaratia.Diagram.Interface.PanelState)diagramReference).vngU();
         public override string GetSourceName() => diagramReference.Name;
 
         public EIy.G9z GetReferencedDiagram() => diagramReference?.Diagram as EIy.G9z;

@@ -679,7 +679,7 @@ namespace Bay
         // visited.
         if (repeater != null)
         {
-            repeater.GetItemRects(true, null, false);
+            repeater.CalculateItemRects(true, null, false);
             return;
         }
 

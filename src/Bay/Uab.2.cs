@@ -433,7 +433,7 @@ namespace Bay
                 }
                 // Each new name is added to the taken set, so several duplicates made in one pass
                 // never receive the same name.
-                string panelName = dynamicPanel.GetNewPanelDiagramName(list4, I2a);
+                string panelName = dynamicPanel.GetNewStateName(list4, I2a);
                 list2.Add(new sPq<string, WY7.xYQ>(panelName, item));
                 list4.Add(panelName);
             }

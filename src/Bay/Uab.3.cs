@@ -38,7 +38,7 @@ namespace Bay
             // The edit list is every existing state plus one new entry whose state is null, which
             // marks the state to create.
             var collectItems2 = Object.PanelStates.Select((DynamicPanelState NameState) => new Pair<string, DynamicPanelState>(NameState.Name, NameState)).ToList();
-            string newStateName = Object.GetNewPanelDiagramName(null, I2a);
+            string newStateName = Object.GetNewStateName(null, I2a);
             collectItems2.Add(new Pair<string, DynamicPanelState>(newStateName, null));
             // Capture the selection before the edit so it can be put back once the command has
             // run.

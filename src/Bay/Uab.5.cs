@@ -215,7 +215,7 @@ namespace Bay
             {
                 // The repeater's own bad-reference state is refreshed before the warning is shown,
                 // so the repeater reflects the loop as well.
-                badRepeater.EnsureBadReferenceCheck();
+                badRepeater.InvalidateInnerRepeaterCheck();
                 g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)),
                     DiagramEditor.PointToScreen(badRepeater.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 return true;

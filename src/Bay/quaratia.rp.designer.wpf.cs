@@ -25,7 +25,7 @@ namespace Bay {
                     return RepeaterFunctions.GuardShouldCache(panel.CurrentPanelDiagram);
                 Repeater repeater = target as Repeater;
                 if (repeater != null)
-                    return repeater.GuardShouldCache();
+                    return repeater.PushShouldCache();
                 ReferenceDiagramObject reference = target as ReferenceDiagramObject;
                 if (reference != null)
                     return RepeaterFunctions.GuardShouldCache(reference.Diagram);

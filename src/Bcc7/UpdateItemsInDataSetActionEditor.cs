@@ -378,8 +378,8 @@ namespace Bcc7
 
                 Quaratia.Components.ComboBox typeList = new Quaratia.Components.ComboBox();
                 typeList.HONE(true);
-                typeList.gOgF(false);
-                typeList.fOg0(true);
+                typeList.IsEditable = false;
+                typeList.IsDropDownList = true;
                 typeList.PONF(new string[]
                 {
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89310)),

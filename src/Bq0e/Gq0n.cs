@@ -127,8 +127,8 @@ namespace Bq0e
 			// document default and retried once; a second failure throws.
 			if (generator == null)
 			{
-				app.DocumentSettings.SytI(app.hLn7().NIDB());
-				generator = (D1Fz.b1Fp)imG.Bm3.lmE(app, app.hLn7().NIDB());
+				app.DocumentSettings.SytI(app.hLn7().GetSitemapPackageId());
+				generator = (D1Fz.b1Fp)imG.Bm3.lmE(app, app.hLn7().GetSitemapPackageId());
 				if (generator == null)
 				{
 					throw new Exception(ELQe.ULf1(70444));

@@ -50,7 +50,7 @@ namespace C7o
         [SpecialName]
         protected override MF2.NF9 ACDX()
         {
-            return BtyY.wTz1();
+            return BtyY.DefaultConfiguration;
         }
 
         /// <summary>

@@ -348,7 +348,7 @@ namespace CBv
 					if (Editor.Selection.IsEmpty() || Editor.tGtf())
 					{
 						DynamicPanel panel = xOJe();
-						jIK.zIN currentPanelState = panel != null ? panel.CurrentPanelState : null;
+						global::Quaratia.Diagram.Interface.PanelState currentPanelState = panel != null ? panel.CurrentPanelState : null;
 						if (currentPanelState != null)
 						{
 							// The last remaining state is never deleted by the key; the key then
@@ -366,7 +366,7 @@ namespace CBv
 		}
 		internal void fOJO()
 		{
-			DynamicPanelStatesEdit fGCpi = DynamicPanelStatesEdit.DeleteStates(new jIK.zIN[] { xOJe().CurrentPanelState });
+			DynamicPanelStatesEdit fGCpi = DynamicPanelStatesEdit.DeleteStates(new global::Quaratia.Diagram.Interface.PanelState[] { xOJe().CurrentPanelState });
 			int num;
 			// Deleting the last state selects the one before it; any other selects the one after,
 			// so the target index exists whenever there are at least two states.
@@ -381,7 +381,7 @@ namespace CBv
 			int qY7 = num;
 			// The neighbour is selected before the delete runs, so the current state is never the
 			// one being removed.
-			Editor.jGXQ(xOJe().GetPanelDiagramAtIndex(qY7), null);
+			Editor.jGXQ(xOJe().GetPanelDiagram(qY7), null);
 			Editor.SGpA(fGCpi, true);
 		}
 		/// <summary>

@@ -179,7 +179,7 @@ namespace CNFY
 			grid.bUWD(rows);
 			mainGrid = grid;
 			Quaratia.Components.ComboBox dropDown = new Quaratia.Components.ComboBox();
-			dropDown.gOgF(false);
+			dropDown.IsEditable = false;
 			dropDown.RO9Q(150.0);
 			dropDown.HONE(true);
 			dropDown.OOrb(Quaratia.Platform.ControlContext.PublishDialog);
@@ -410,7 +410,7 @@ namespace CNFY
 					continue;
 				}
 				string text = info.SOlJ();
-				if (configId == Client.hLn7().NIDB())
+				if (configId == Client.hLn7().GetSitemapPackageId())
 				{
 					text = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(129802), text);
 					defaultIndex = index;
@@ -528,7 +528,7 @@ namespace CNFY
 			}
 			if (index == manageItemIndex)
 			{
-				configDropDown.XOrs();
+				configDropDown.CloseDropDown();
 				if (new fg5u.Lg5S(Client).cNUw() == AxDialogResult.Cancel)
 				{
 					ReloadConfigurations();

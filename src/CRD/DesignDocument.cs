@@ -12,16 +12,16 @@ namespace CRD {
     public class DesignDocument : mryS.bryn {
         #region Fields
 
-        private DocumentSpec documentReference;
+        private FIZ.BIB documentReference;
 
         private Guid hiFidelityMasterId;
         private Guid loFidelityMasterId;
         private Guid offlineLibraryId;
         private readonly List<Guid> libraries;
 
-        private Sitemap sitemap;
+        private KIJ.gIo sitemap;
 
-        private Region.Model region;
+        private a9G.P9q region;
 
         private readonly EventHandlerSet controlLibraryChangedHandlers;
         
@@ -34,7 +34,7 @@ namespace CRD {
 
         #region Properties
 
-        public DocumentSpec DocumentReference {
+        public FIZ.BIB DocumentReference {
             get { return documentReference; }
             private set {
                 documentReference = value;
@@ -69,19 +69,19 @@ namespace CRD {
             get { return this.libraries; }
         }
 
-        public IEnumerable<SitemapFileInfo> LibraryInfos {
+        public IEnumerable<MzC.xzO> LibraryInfos {
             // Maps each library id to its info; it is evaluated lazily on every enumeration.
-            get { return this.Libraries.Select(GetLibraryInfoById); }
+            get { return this.Libraries.Select(UnOh); }
         }
 
-        public Sitemap Sitemap {
+        public KIJ.gIo Sitemap {
             get { return sitemap; }
             set {
                 sitemap = value;
             }
         }
 
-        public Region.Model Region {
+        public a9G.P9q Region {
             get { return region; }
             private set {
                 region = value;
@@ -101,12 +101,12 @@ namespace CRD {
         public Guid[] RegionLinkIds {
             get {
                 var linkIds = new ArrayList();
-                TreeNode[] childNodes = this.Region.Tree.GetNodes();
+                s9X.g9f[] childNodes = this.Region.Tree.RguZ();
                 // Index 0 is skipped: the loop reads nodes 1 to Length-1, so the first node
                 // returned by GetNodes (the tree root) is never summarized. An empty node array
                 // gives an empty result.
                 for (var i = 0; i < childNodes.Length - 1; i++) {
-                    var obj = this.Region.GetSummary(childNodes[i + 1]);
+                    var obj = this.Region.agJs(childNodes[i + 1]);
                     if (obj is Guid) {
                         linkIds.Add((Guid)obj);
                     } else if (obj is RegionFolderSummary folderSummary) {
@@ -143,14 +143,14 @@ namespace CRD {
             this.libraries = new List<Guid>();
             this.controlLibraryChangedHandlers = new EventHandlerSet();
 
-            Sitemap sitemap = new Sitemap(this);
+            KIJ.gIo sitemap = new KIJ.gIo(this);
             // Every new document gets a sitemap root node that holds no page, shown with the "no
             // sitemap file" text.
-            var root = sitemap.AddRoot(null, sitemap.Tree, 0, Guid.NewGuid());
-            sitemap.AddExtraData(root, Quaratia.Resources.Strings.No_SiteMapFile);
+            var root = sitemap.SgJf(null, sitemap.Tree, 0, Guid.NewGuid());
+            sitemap.dFZx(root, Quaratia.Resources.Strings.No_SiteMapFile);
             this.Sitemap = sitemap;
 
-            Region = new Region.Model(this);
+            Region = new a9G.P9q(this);
 
             // Adds the ID annotations and ID global variable only if absent, so running this again
             // leaves existing entries alone.
@@ -158,7 +158,7 @@ namespace CRD {
             PageFragmentAnnotationFieldSet.Create().AddIfAbsent(Quaratia.Resources.Strings.REUSE_ID_ANNOTATION, Quaratia.Platform.DocumentDataType.Text, string.Empty);
             GlobalVariableSet.AddIfAbsent(Quaratia.Resources.Strings.ID_GLOBAL_VARIABLE, string.Empty);
 
-            var lib = new DocumentSpec(this);
+            var lib = new FIZ.BIB(this);
             // The document spec is filled with default settings before it becomes
             // DocumentReference.
             lib.GenerateDefault(true);
@@ -179,27 +179,27 @@ namespace CRD {
             using (var hiFidelityLibrary = new HumanInterfaceLibraryInfo(doc)) {
                 // Each library is registered, added to the library list and opened on the host;
                 // hi-fi, lite and offline set their master or library ids, sketch sets none.
-                doc.RegisterPackage(hiFidelityLibrary.PackageId, hiFidelityLibrary.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(291608)));
+                doc.YnO9(hiFidelityLibrary.PackageId, hiFidelityLibrary.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(291608)));
                 doc.HiFidelityMasterId = hiFidelityLibrary.PackageId;
                 doc.AddPackage(hiFidelityLibrary.PackageId);
                 ((DocumentHost)host).OpenPackage(hiFidelityLibrary, null);
             }
 
             using (var liteLibrary = new LiteLibraryInfo(doc)) {
-                doc.RegisterPackage(liteLibrary.PackageId, liteLibrary.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(291624)));
+                doc.YnO9(liteLibrary.PackageId, liteLibrary.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(291624)));
                 doc.LoFidelityMasterId = liteLibrary.PackageId;
                 doc.AddPackage(liteLibrary.PackageId);
                 ((DocumentHost)host).OpenPackage(liteLibrary, null);
             }
 
             using (var sketchLibrary = new SketchLibraryInfo(doc)) {
-                doc.RegisterPackage(sketchLibrary.PackageId, sketchLibrary.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(291648)));
+                doc.YnO9(sketchLibrary.PackageId, sketchLibrary.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(291648)));
                 doc.AddPackage(sketchLibrary.PackageId);
                 ((DocumentHost)host).OpenPackage(sketchLibrary, null);
             }
 
             using (var offlineLibrary = new OfflineLibraryInfo(doc)) {
-                doc.RegisterPackage(offlineLibrary.PackageId, offlineLibrary.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(291676)));
+                doc.YnO9(offlineLibrary.PackageId, offlineLibrary.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(291676)));
                 doc.OfflineLibraryId = offlineLibrary.PackageId;
                 doc.AddPackage(offlineLibrary.PackageId);
                 ((DocumentHost)host).OpenPackage(offlineLibrary, null);
@@ -220,7 +220,7 @@ namespace CRD {
         /// </summary>
         public void RemovePackage(Guid toRemove) {
             libraries.Remove(toRemove);
-            DeletePackage(toRemove);
+            bnOf(toRemove);
         }
 
         /// <summary>
@@ -229,8 +229,8 @@ namespace CRD {
         public void RefreshControlLibraries() {
             // Iterates over a copy because DeletePackage and AddPackageInfo change the package set
             // while the loop runs.
-            foreach (var info in new List<SitemapFileInfo>(GetPackageInfos())) {
-                if (!info.GetPackageTypeName().Equals(fraD.xraI.qESJ(13500)) && !info.GetPackageTypeName().Equals(fraD.xraI.qESJ(2338))) {
+            foreach (var info in new List<MzC.xzO>(qnOK())) {
+                if (!info.fnrt().Equals(fraD.xraI.qESJ(13500)) && !info.fnrt().Equals(fraD.xraI.qESJ(2338))) {
                     continue;
                 }
                 // The old id is kept before RegenerateId so the sitemap node that still holds it
@@ -238,11 +238,11 @@ namespace CRD {
                 var packageId = info.PackageId;
                 // Deletion uses the old id, so it must come before RegenerateId; after it, info no
                 // longer carries that id.
-                DeletePackage(packageId);
+                bnOf(packageId);
                 info.RegenerateId();
-                AddPackageInfo(info);
-                var node = this.Sitemap.FindNodeForData(packageId);
-                this.Sitemap.SetNodeData(node, info.PackageId);
+                GnOT(info);
+                var node = this.Sitemap.TgJU(packageId);
+                this.Sitemap.LFif(node, info.PackageId);
             }
             // Raised once after all libraries are relinked, even if no package matched.
             OnControlLibraryChanged(EventArgs.Empty);
@@ -287,11 +287,11 @@ namespace CRD {
         /// <param name="includeFolders">If set true then folder ids are returned as well</param>
         public Guid[] GetLinkableGuids(bool includeFolders = false) {
             var linkIds = new ArrayList();
-            TreeNode[] childNodes = Sitemap.Tree.GetNodes();
+            s9X.g9f[] childNodes = Sitemap.Tree.RguZ();
             // Starts past the first node, which is the root added by the constructor with no page
             // data. With three nodes, only nodes 1 and 2 are read.
             for (var i = 0; i < childNodes.Length - 1; i++) {
-                var obj = Sitemap.GetSummary(childNodes[i + 1]);
+                var obj = Sitemap.agJs(childNodes[i + 1]);
                 // A summary that is a bare Guid is a page link; other summary types are dropped
                 // unless they are folders and includeFolders is set.
                 if (obj is Guid) {
@@ -322,9 +322,9 @@ namespace CRD {
                 Guid guid = linkableGuids[i];
                 // Each linked id is looked up as a library info; if two packages share a name, the
                 // later one replaces the earlier entry.
-                SitemapFileInfo fileInfo = GetLibraryInfoById(guid);
+                MzC.xzO fileInfo = UnOh(guid);
                 if (fileInfo.HasPage(pageId)) {
-                    dictionary[fileInfo.GetName()] = guid;
+                    dictionary[fileInfo.jnjj()] = guid;
                 }
             }
             
@@ -342,9 +342,9 @@ namespace CRD {
                 Guid guid = array[i];
                 // Same lookup as the sitemap version; later ids with a repeated name replace
                 // earlier ones.
-                SitemapFileInfo fileInfo = GetLibraryInfoById(guid);
+                MzC.xzO fileInfo = UnOh(guid);
                 if (fileInfo.HasPage(pageId)) {
-                    dictionary[fileInfo.GetName()] = guid;
+                    dictionary[fileInfo.jnjj()] = guid;
                 }
             }
             return dictionary;
@@ -385,20 +385,20 @@ namespace CRD {
             // by id; the field is then cleared so they are applied once.
             if (this.pendingTypeNames != null) {
                 foreach (KeyValuePair<Guid, string> keyValuePair in this.pendingTypeNames) {
-                    this.GetLibraryInfoById(keyValuePair.Key).SetPackageTypeName(keyValuePair.Value);
+                    this.UnOh(keyValuePair.Key).fnrz(keyValuePair.Value);
                 }
                 this.pendingTypeNames = null;
             }
         }
 
-        public void UpgradeControlLibraries(Action<IPackage> addPackage) {
+        public void UpgradeControlLibraries(sHu.JHH<SzW.rz2> addPackage) {
             // A document with no libraries is left as it is; only documents that already have
             // libraries are upgraded.
             if (this.Libraries.Any()) {
-                if (!this.LibraryInfos.Any((SitemapFileInfo info) => info.GetPackageTypeName() == Quaratia.Resources.Strings.DJPacksName)) {
+                if (!this.LibraryInfos.Any((MzC.xzO info) => info.fnrt() == Quaratia.Resources.Strings.DJPacksName)) {
                     Log.Verbose("DJPacks upgrade");
                     var liteLibraryInfo = new LiteLibraryInfo(this);
-                    this.RegisterPackage(liteLibraryInfo.PackageId, liteLibraryInfo.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(292440)));
+                    this.YnO9(liteLibraryInfo.PackageId, liteLibraryInfo.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(292440)));
                     this.AddPackage(liteLibraryInfo.PackageId);
                     // The caller's callback receives the new package so it can open it; this runs
                     // before the lo-fi master id is switched to it.
@@ -407,11 +407,11 @@ namespace CRD {
                 }
                 // Looks for the UX library; when it is missing a new offline library is added and
                 // the method returns before the offline id check below.
-                SitemapFileInfo sitemapFileInfo = this.LibraryInfos.FirstOrDefault((SitemapFileInfo info) => info.GetPackageTypeName() == Quaratia.Resources.Strings.UXLibraryName);
+                MzC.xzO sitemapFileInfo = this.LibraryInfos.FirstOrDefault((MzC.xzO info) => info.fnrt() == Quaratia.Resources.Strings.UXLibraryName);
                 if (sitemapFileInfo == null) {
                     Log.Verbose("Sketch upgrade");
                     var offlineLibraryInfo = new OfflineLibraryInfo(this);
-                    this.RegisterPackage(offlineLibraryInfo.PackageId, offlineLibraryInfo.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(291676)));
+                    this.YnO9(offlineLibraryInfo.PackageId, offlineLibraryInfo.TypeName, DfF.nf1.i2JE(fraD.xraI.qESJ(291676)));
                     this.AddPackage(offlineLibraryInfo.PackageId);
                     addPackage(offlineLibraryInfo);
                     this.OfflineLibraryId = offlineLibraryInfo.PackageId;
@@ -420,7 +420,7 @@ namespace CRD {
                     return;
                 }
                 // An empty or dangling offline id is repointed at the existing UX library.
-                if (this.OfflineLibraryId == Guid.Empty || this.GetLibraryInfoById(this.OfflineLibraryId) == null) {
+                if (this.OfflineLibraryId == Guid.Empty || this.UnOh(this.OfflineLibraryId) == null) {
                     Log.Verbose("UX upgrade");
                     this.OfflineLibraryId = sitemapFileInfo.PackageId;
                 }
@@ -428,7 +428,7 @@ namespace CRD {
         }
 
         private string GetLibraryName(Guid id) {
-            return GetLibraryInfoById(id).GetName();
+            return UnOh(id).jnjj();
         }
     }
 }

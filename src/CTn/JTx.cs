@@ -198,7 +198,7 @@ namespace CTn
 				SetLibraryPath(locationTextBox.Text);
 				return true;
 			}
-			messageLabel.Text = rfc.RfL.C2yT(locationTextBox.Text);
+			messageLabel.Text = global::Quaratia.International.MessageText.GetLicenseTrackMessage(locationTextBox.Text);
 			return false;
 		}
 

@@ -54,17 +54,17 @@ namespace DVE
 				var firstAttribs = new TextRun(ArrayHelper.First<string>(words), null) {
 					Typeface = Theme.Current.Font.Bold.Typeface,
 					Size = Theme.Current.FontSize,
-					Color = Theme.Palette.MediumTextColor
+					Color = Theme.Current.MediumTextColor
 				};
 				var spaceAttribs = new TextRun(" ", null) {
 					Typeface = Theme.Current.Font.Typeface,
 					Size = Theme.Current.FontSize,
-					Color = Theme.Palette.MediumTextColor
+					Color = Theme.Current.MediumTextColor
 				};
 				var restAttribs = new TextRun(ArrayHelper.Remainder<string>(words), null) {
 					Typeface = Theme.Current.Font.Typeface,
 					Size = Theme.Current.FontSize,
-					Color = Theme.Palette.MediumTextColor
+					Color = Theme.Current.MediumTextColor
 				};
 
 				return AttributedString.Concat(new AttributedRun[] { firstAttribs, spaceAttribs, restAttribs });
@@ -101,11 +101,11 @@ namespace DVE
 			// LogInStateRequired chooses a snapped line in the popup border color instead of a
 			// 1-unit pen line in the primary border color.
 			if (LogInStateRequired) {
-				e.Graphics.DrawSnappedLine(Theme.Palette.PopupBorderColor.ToBrush(),
+				e.Graphics.DrawSnappedLine(Theme.Current.PopupBorderColor.ToBrush(),
 					indicatorRect.X + Theme.Spacing, indicatorRect.Y + 1d,
 					indicatorRect.Right - Theme.Spacing, indicatorRect.Y);
 			} else {
-				e.Graphics.DrawLine(Theme.Palette.PrimaryBorderColor.ToPen(1d),
+				e.Graphics.DrawLine(Theme.Current.PrimaryBorderColor.ToPen(1d),
 					indicatorRect.X + Theme.Spacing, indicatorRect.Y,
 					indicatorRect.Right - Theme.Spacing, indicatorRect.Y);
 			}
@@ -114,7 +114,7 @@ namespace DVE
 			Theme.Current.PaintPopupHeader(
 				e.Graphics, Text ?? "", GetBounds(),
 				!PopupRequiresHoverState, HeaderControlIndicatorType.down,
-				RenderContext.Current().Scale, RenderContext.Current().TextOptions, Theme.Palette.MediumTextColor.ToBrush(), null, state,
+				RenderContext.Current().Scale, RenderContext.Current().TextOptions, Theme.Current.MediumTextColor.ToBrush(), null, state,
 				HasReportsError ? AttributedString : null);
 		}
 

@@ -189,7 +189,7 @@ namespace DceS
 				var cell = selection[0] as TableCell;
 				if (cell != null)
 				{
-					tableModel.qy8o(cell, out row, out column);
+					tableModel.GetRowColumnIndex(cell, out row, out column);
 					// Asks only when the source would spill past the last row or column from the
 					// selected cell. Example: a 5-row table with the cell in row 3 leaves 2 rows,
 					// so a 3-row source triggers the prompt.
@@ -298,7 +298,7 @@ namespace DceS
 			if (cell == null)
 				return false;
 
-			tableModel.qy8o(cell, out int row, out int column);
+			tableModel.GetRowColumnIndex(cell, out int row, out int column);
 			switch (direction)
 			{
 				case Direction.Up:
@@ -321,11 +321,11 @@ namespace DceS
 			{
 				if (!extendSelection)
 				{
-					Editor.HcM2(tableModel.Ny8E(row, column), false, true);
+					Editor.HcM2(tableModel.GetCell(row, column), false, true);
 				}
 				else
 				{
-					var target = tableModel.Ny8E(row, column);
+					var target = tableModel.GetCell(row, column);
 
 					// When extending, the target is first passed to scMP if pcAb reports it, then
 					// added. This keeps the selection from holding the target in an inconsistent
@@ -354,10 +354,10 @@ namespace DceS
 			// Adding count before the modulo keeps the result non-negative for offset -1. Example:
 			// a 2 by 3 table (count 6) at index 0 with offset -1 gives (0 - 1 + 6) % 6 = 5, the
 			// last cell; index 5 with offset +1 wraps to 0.
-			int index = (tableModel.ty8Q(cell) + offset + count) % count;
+			int index = (tableModel.IndexOf(cell) + offset + count) % count;
 
 			// Cells are indexed row by row: index 4 with 3 columns is row 1, column 1.
-			var target = tableModel.Ny8E(index / columns, index % columns);
+			var target = tableModel.GetCell(index / columns, index % columns);
 
 			if (addToSelection)
 				Editor.AddToSelection(target);
@@ -600,7 +600,7 @@ namespace DceS
 
 					dLkf(MovementFreedom.Vertical);
 
-					var bottom = SVYy.xy8w(_Index).First().Bottom + location.Y;
+					var bottom = SVYy.GetCellsWithRow(_Index).First().Bottom + location.Y;
 
 					// The hit area is 6 units high and centred on the row's bottom edge, spanning
 					// the full table width.
@@ -612,7 +612,7 @@ namespace DceS
 
 					dLkf(MovementFreedom.Horizontal);
 
-					var right = SVYy.zy8t(_Index).First().Right + location.X;
+					var right = SVYy.GetCellsWithColumn(_Index).First().Right + location.X;
 
 					// The hit area is 6 units wide and centred on the column's right edge,
 					// spanning the full table height.
@@ -630,9 +630,9 @@ namespace DceS
 				wcdA();
 
 				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(_Orientation))
-					SVYy.Cy8u(_Index + 1, point - GetTableLocation());
+					SVYy.RelocateRow(_Index + 1, point - GetTableLocation());
 				else
-					SVYy.iy8Z(_Index + 1, point - GetTableLocation(), B12G.C123.B1pc());
+					SVYy.RelocateColumn(_Index + 1, point - GetTableLocation(), B12G.C123.B1pc());
 
 				base.VLan(dx, dy, point);
 			}
@@ -651,12 +651,12 @@ namespace DceS
 
 				// When the measured height equals the stored height within 0.00001, the base
 				// behaviour runs. Otherwise the row height is written inside the acdM scope.
-				var height = SVYy.ky8m(_Index);
+				var height = SVYy.GetRowMinimumHeight(_Index);
 				if (global::Utilities.Numerics.NumericExtensions.IsNear(height, SVYy.RowHeights.ElementAt(_Index), 0.00001))
 					return base.JLke();
 				using (acdM(true))
 				{
-					SVYy.sy8K(_Index, height);
+					SVYy.SetRowHeight(_Index, height);
 				}
 				return true;
 			}
@@ -828,14 +828,14 @@ namespace DceS
 					// header strip beside the table still finds the row it lines up with. The
 					// column branch below does the same with the height.
 					rect.Width = SVYy.Width + 50;
-					var rowCell = SVYy.zy8t(0).FirstOrDefault(cell => cell.zIPM(rect));
+					var rowCell = SVYy.GetCellsWithColumn(0).FirstOrDefault(cell => cell.zIPM(rect));
 					if (rowCell != null)
 						return rowCell.Row;
 					return -1;
 				}
 
 				rect.Height = SVYy.Height + 50;
-				var columnCell = SVYy.xy8w(0).FirstOrDefault(cell => cell.zIPM(rect));
+				var columnCell = SVYy.GetCellsWithRow(0).FirstOrDefault(cell => cell.zIPM(rect));
 				if (columnCell != null)
 					return columnCell.Column;
 				return -1;
@@ -880,8 +880,8 @@ namespace DceS
 			{
 				int value = index ?? GetIndexAtMouseDown();
 				if (!global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
-					return SVYy.zy8t(value);
-				return SVYy.xy8w(value);
+					return SVYy.GetCellsWithColumn(value);
+				return SVYy.GetCellsWithRow(value);
 			}
 
 			bool AreAllSelected(IEnumerable<TableCell> cells = null)
@@ -899,7 +899,7 @@ namespace DceS
 					{
 						for (int column = 0; column < SVYy.Columns; column++)
 						{
-							if (!selection.Yyxq(SVYy.Ny8E(GetIndexAtMouseDown(), column)))
+							if (!selection.Yyxq(SVYy.GetCell(GetIndexAtMouseDown(), column)))
 							{
 								allSelected = false;
 								break;
@@ -910,7 +910,7 @@ namespace DceS
 					{
 						for (int row = 0; row < SVYy.Rows; row++)
 						{
-							if (!selection.Yyxq(SVYy.Ny8E(row, GetIndexAtMouseDown())))
+							if (!selection.Yyxq(SVYy.GetCell(row, GetIndexAtMouseDown())))
 							{
 								allSelected = false;
 								break;
@@ -1168,7 +1168,7 @@ namespace DceS
 
 				for (int row = 0; row < SVYy.Rows; row++)
 				{
-					if (AreAllSelected(SVYy.xy8w(row)))
+					if (AreAllSelected(SVYy.GetCellsWithRow(row)))
 						rows.Add(row);
 				}
 				return rows;
@@ -1179,7 +1179,7 @@ namespace DceS
 				List<int> columns = new List<int>();
 				for (int column = 0; column < SVYy.Columns; column++)
 				{
-					if (AreAllSelected(SVYy.zy8t(column)))
+					if (AreAllSelected(SVYy.GetCellsWithColumn(column)))
 						columns.Add(column);
 				}
 				return columns;

@@ -91,7 +91,7 @@ namespace DiagramEditor
                 return;
 
             var states = dynPanel.PanelStates.Select(s => new Pair<string, PanelState>(s.Name, s)).ToList();
-            states.Add(new Pair<string, PanelState>(dynPanel.NextStateName(null, StateNameFormat), null));
+            states.Add(new Pair<string, PanelState>(dynPanel.GetNewStateName(null, StateNameFormat), null));
 
             var selectedIds = SelectedIds().ToList();
             ExecuteEdit(new DynamicPanelStatesEdit(dynPanel, dynPanel.Name, states, true));

@@ -80,7 +80,7 @@ namespace Dni
             _changedHandlers = new EventHelpers.WeakEvent();
             _client = client;
             Client.KF3R().SyncOuterObject.Info.ncof(OnSelectionChanged);
-            Client.MF3x().VgKy(OnDocumentChanged);
+            Client.MF3x().DocumentChanged += OnDocumentChanged;
             Client.FF3p(OnCurrentViewChanged);
             Client.kF3O(OnStyleChanged);
             Client.SFKz(OnDiagramClosing);

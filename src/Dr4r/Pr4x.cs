@@ -277,9 +277,9 @@ namespace Dr4r
             if (spec == null)
             {
                 // If the spec from the document's settings cannot be loaded, the settings fall
-                // back to NIDB, and an exception is thrown if that also fails.
-                document.DocumentSettings.SytI(document.hLn7().NIDB());
-                spec = (D1Fz.b1Fp)imG.Bm3.lmE(document, document.hLn7().NIDB());
+                // back to GetSitemapPackageId, and an exception is thrown if that also fails.
+                document.DocumentSettings.SytI(document.hLn7().GetSitemapPackageId());
+                spec = (D1Fz.b1Fp)imG.Bm3.lmE(document, document.hLn7().GetSitemapPackageId());
                 if (spec == null)
                 {
                     throw new Exception(lLQ0.ELQe.ULf1(70444));

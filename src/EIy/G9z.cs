@@ -145,11 +145,11 @@ namespace EIy
 			SetDynamicPanel(panel);
 		}
 
-		public jIK.zIN State
+		public global::Quaratia.Diagram.Interface.PanelState State
 		{
 			get
 			{
-				return (jIK.zIN)TngZ();
+				return (global::Quaratia.Diagram.Interface.PanelState)TngZ();
 			}
 		}
 

@@ -99,7 +99,7 @@ namespace ENds
 			comboBox.Visible = false;
 			eventComboBox = comboBox;
 			eventComboBox.nON7(OnEventChosen);
-			eventComboBox.KONz(OnEventBoxClosed);
+			eventComboBox.DropDownClosed += OnEventBoxClosed;
 			base.Content.WOFX(new XOFN.YOFg[3]
 			{
 				eventList,
@@ -117,12 +117,12 @@ namespace ENds
 			}
 			promptLabel.Visible = false;
 			eventComboBox.Visible = true;
-			eventComboBox.HOxu();
+			eventComboBox.ShowDropDown();
 		}
 
 		private void OnEventChosen(object sender, B148.r144 e)
 		{
-			eventComboBox.XOrs();
+			eventComboBox.CloseDropDown();
 			string text = eventComboBox.gOra();
 			if (EVXj.StringExtensions.IsNullOrEmpty(text))
 			{

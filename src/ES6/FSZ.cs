@@ -118,8 +118,8 @@ namespace ES6
         return false;
       Editor.EndEdit(true);
       Quaratia.DocumentModel.Objects.TreeNodeObject treeNodeObject = a2K.Up(direction)
-        ? this.treeNode.GetPreviousVisibleNode()
-        : this.treeNode.GetNextVisibleNode();
+        ? this.treeNode.SelectPreviousVisible()
+        : this.treeNode.SelectNextVisible();
       if (treeNodeObject == null)
         return false;
       Editor.SelectOnlyObject(treeNodeObject, false, true);
@@ -196,7 +196,7 @@ namespace ES6
 
       protected override void pCUc()
       {
-        Qxqy rectangle = this.QyXT.GetPlusMinusRectangle();
+        Qxqy rectangle = this.QyXT.BoundingRectangle_ExpandIcon();
         this.SetGeometry(rectangle.Translate(this.pyve()));
       }
 

@@ -215,7 +215,7 @@ namespace ETY
                     first = FHt.jHD.First<TreeNodeObject>(treeNodeObject.ChildNodes);
                 }
             }
-            return first.Pg2O();
+            return first.GetStyleChain();
         }
 
         protected override bool sFET()

@@ -214,7 +214,7 @@ namespace Ecx{
                 // The expand image comes from the root node, so every node in a tree shows the
                 // same plus/minus image; the expanded state is written right after it.
                 if(node.ShowPlusMinus){
-                    node.SetExpandImage(node.RootNode.RootPlusImage);
+                    node.SetPlusImage(node.RootNode.RootPlusImage);
                     U0nk(node.ExpandImageBox, generator, null);
                     P0Sf(node.ExpandImageBox, generator, node.IsExpanded);
                 }

@@ -66,11 +66,11 @@ namespace Ecx
             Qxqy bounds = HBN.y0ft(obj);
             if (orderedIds.Count != 0)
             {
-                using (repeater.TrapEnableOverride())
+                using (repeater.PushEnabledRootKey())
                 using (writer.e05I(repeater, id))
                 {
                     bool unknown = repeater.CachedUnknown;
-                    List<List<Qxqy>> itemRects = repeater.GetItemRects(!unknown, null, false);
+                    List<List<Qxqy>> itemRects = repeater.CalculateItemRects(!unknown, null, false);
                     vxqL offset = vxqL.Zero;
                     // Item rectangles are shifted back by the border width only when the repeater
                     // has the default box model and a visible, non-transparent border. Otherwise
@@ -100,7 +100,7 @@ namespace Ecx
                         int itemNumber = itemKey + 1;
                         // The item key is trapped only when the layout is known. using accepts the
                         // null scope, so for an unknown layout no key is set.
-                        IDisposable itemScope = unknown ? null : repeater.TrapItemKey(itemKey);
+                        IDisposable itemScope = unknown ? null : repeater.PushItemKey(itemKey);
                         using (itemScope)
                         {
                             // Sizes are rounded half away from zero before being written as

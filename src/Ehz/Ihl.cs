@@ -109,7 +109,7 @@ namespace Ehz
             View.Jjhv(ImportState.W7FR().agK7());
             if (ImportType == ImportType.Masters)
             {
-                View.dFIp(ImportState.W7FR().agK7().A2tE());
+                View.dFIp(ImportState.W7FR().agK7().Region);
                 View.jjQZ(ImportState.X7FT());
             }
             else

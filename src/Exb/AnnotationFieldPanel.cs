@@ -724,7 +724,7 @@ namespace Exb
                 return;
 
             if (l50.i5Q.Text(Target.StaticFields))
-                LinkedDocument.uggy(new EventHandler<C5a.j5B<object>>(OnLinkedTextChanged));
+                LinkedDocument.DataChanged += new EventHandler<C5a.j5B<object>>(OnLinkedTextChanged);
 
             if (l50.i5Q.Ix(Target.StaticFields))
             {
@@ -746,7 +746,7 @@ namespace Exb
                 return;
 
             if (l50.i5Q.Text(Target.StaticFields))
-                LinkedDocument.LggJ(new EventHandler<C5a.j5B<object>>(OnLinkedTextChanged));
+                LinkedDocument.DataChanged -= new EventHandler<C5a.j5B<object>>(OnLinkedTextChanged);
 
             if (l50.i5Q.Ix(Target.StaticFields))
             {

@@ -525,7 +525,7 @@ namespace ExportFootnote
             Guid[] result;
             if(this.settings.J1LX())
             {
-                result = this.settings.U1F9().FIDS();
+                result = this.settings.U1F9().GetPackageTreeIds();
             }
             else
             {

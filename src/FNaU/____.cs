@@ -260,8 +260,8 @@ namespace FNaU
         public static hOM0.wOMe XNai(out Quaratia.Components.ComboBox a)
         {
             a = aNa1.zNaH();
-            a.OFxC(new BAW8.BoundingBox(10.0, 5.0, 10.0, 5.0));
-            a.xOgN(0);
+            a.ItemPadding = new BAW8.BoundingBox(10.0, 5.0, 10.0, 5.0);
+            a.DefaultIndex = 0;
             return aNa1.zNaO(lLQ0.ELQe.ULf1(182648), a);
         }
         public static hOM0.wOMe VNaB(out Quaratia.Components.ComboBox a, out mUmu.NumericTextBox b)

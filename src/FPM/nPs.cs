@@ -30,7 +30,7 @@ namespace FPM
 			list.eYL5(250d);
 			list.uYL4(163d);
 			list.iYUB(true);
-			list.dwG(ControlSize.Small);
+			list.ItemSize = ControlSize.Small;
 			listView = list;
 			UIBase listHolder = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			listHolder.VerticalAlignment = LayoutAlignment.Fit;
@@ -55,7 +55,7 @@ namespace FPM
 			set
 			{
 				base.Configuration = value;
-				listView.wwr(value.KgDa());
+				listView.Entries = value.KgDa();
 			}
 		}
 

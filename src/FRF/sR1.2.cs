@@ -96,7 +96,7 @@ namespace FRF
 
         public prxs sgOg()
         {
-            NRt page = igOL() as NRt;
+            NRt page = GetParent() as NRt;
             prxs rect = Rect;
             if (page == null)
             {
@@ -108,7 +108,7 @@ namespace FRF
 
         public srxh ogOY()
         {
-            if (igOL() is NRt nRt)
+            if (GetParent() is NRt nRt)
             {
                 return nRt.kgrL;
             }
@@ -171,9 +171,9 @@ namespace FRF
         /// </summary>
         public prxs sgOc()
         {
-            if (zFih() != null)
+            if (GetParentObject() != null)
             {
-                return InvalidRect() - zFih().qgO7();
+                return InvalidRect() - GetParentObject().qgO7();
             }
 
             return InvalidRect() - OffsetToEditorDiagram();
@@ -181,9 +181,9 @@ namespace FRF
 
         public prxs xgjk(e94 context)
         {
-            if (zFih() != null)
+            if (GetParentObject() != null)
             {
-                return GetInvalidRect(context) - zFih().qgO7();
+                return GetInvalidRect(context) - GetParentObject().qgO7();
             }
 
             return GetInvalidRect(context) - OffsetToEditorDiagram();
@@ -231,7 +231,7 @@ namespace FRF
         public void Pgjs(bool includeData = true, bool includeChildren = true)
         {
             InternalClearCache(includeData, includeChildren);
-            for (sR1 parent = zFih(); parent != null; parent = parent.zFih())
+            for (sR1 parent = GetParentObject(); parent != null; parent = parent.GetParentObject())
             {
                 parent.InternalClearCache(includeData, false);
             }
@@ -255,7 +255,7 @@ namespace FRF
             // data and the data of the items from wg2r().P2ne().
             if (includeData && !IsContained)
             {
-                Pg2O().CnlR();
+                GetStyleChain().CnlR();
                 foreach (ObjectStyle item in wg2r().P2ne())
                 {
                     item.CnlR();
@@ -397,7 +397,7 @@ namespace FRF
 
         public bool sgOR()
         {
-            return Pg2O().Pnl0(false);
+            return GetStyleChain().Pnl0(false);
         }
 
         public void NgjK(e94 context)

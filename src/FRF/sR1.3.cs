@@ -37,14 +37,14 @@ namespace FRF
                 if (!IsContained)
                     return hgqA;
                 else
-                    return zFih().MyStyle;
+                    return GetParentObject().MyStyle;
             }
             set
             {
                 // Setting the style reapplies the current view's chain and records that view as
                 // the applied one.
                 hgqA = value;
-                Ag22(gg2R());
+                SetStyleChain(gg2R());
                 Qgqx = fj7.dYBF(CurrentAdaptiveView);
             }
         }
@@ -155,7 +155,7 @@ namespace FRF
             // handling below.
             if (scope.overridden)
             {
-                Pg2O().Head.Onnu(ag7q(view).Inl6(rrra.VneV), true, true);
+                GetStyleChain().Head.Onnu(ag7q(view).Inl6(rrra.VneV), true, true);
                 ng70(ref scope);
                 return;
             }
@@ -163,7 +163,7 @@ namespace FRF
             IxStyleState state = rg2J();
             if (state == IxStyleState.Normal)
             {
-                Ag22(ag7q(view));
+                SetStyleChain(ag7q(view));
             }
             else
             {
@@ -184,7 +184,7 @@ namespace FRF
         {
             var bounds = new prxs(wg2r().C2nS().Location, wg2r().C2nS().Size);
 
-            Position position = Pg2O().YniW();
+            Position position = GetStyleChain().YniW();
 
             // Horizontal anchor decides how a width change of the container moves the element:
             // stretch grows the width by the delta, centre shifts X by half of it, right shifts X
@@ -203,7 +203,7 @@ namespace FRF
                 bounds.X = bounds.X + (newSize.Width - oldSize.Width);
             }
 
-            position = Pg2O().Ania();
+            position = GetStyleChain().Ania();
 
             // Same rule on the vertical axis, applied to height and Y.
             if (i5Q.fqRT(position))
@@ -227,7 +227,7 @@ namespace FRF
         {
             // Rebuilds and reapplies the current view when the cache reports a change; the return
             // value tells the caller whether an update ran.
-            if (Xgj8(null) || cache.aF5O(Pg2O()))
+            if (Xgj8(null) || cache.aF5O(GetStyleChain()))
             {
                 RgjJ();
                 Update(pjF.pYXz(CurrentAdaptiveView));
@@ -255,7 +255,7 @@ namespace FRF
                 chain = gg2R();
             }
 
-            Ag22(chain);
+            SetStyleChain(chain);
             vgra(new R7b<PName>(), true);
             OnResized(EventArgs.Empty);
         }
@@ -324,7 +324,7 @@ namespace FRF
             if (IsContained == false)
                 return jHD.b2e3<rrra>(Gg7Y(view), InternalDefaultChain());
             else
-                return zFih().InternalFullAxChain(view);
+                return GetParentObject().InternalFullAxChain(view);
         }
 
         /// <summary>
@@ -413,7 +413,7 @@ namespace FRF
             if (markPlaced)
             {
                 eg7r(PName.PLACED, BoolOverride.IGNORE, false, true);
-                Pg2O().Placed = BoolOverride.TRUE;
+                GetStyleChain().Placed = BoolOverride.TRUE;
             }
             else vgra(new R7b<PName>(), true);
         }
@@ -422,7 +422,7 @@ namespace FRF
         {
             if (IsContained)
             {
-                zFih().Og7n(id, viewIds);
+                GetParentObject().Og7n(id, viewIds);
                 return;
             }
             else if (wg2r().Overridden == false)
@@ -473,7 +473,7 @@ namespace FRF
         {
             if (IsContained)
             {
-                zFih().kg7c();
+                GetParentObject().kg7c();
             }
             else if (wg2r().Overridden == false)
             {
@@ -493,7 +493,7 @@ namespace FRF
         {
             if (IsContained)
             {
-                zFih().vg7E(properties);
+                GetParentObject().vg7E(properties);
             }
             else if (wg2r().Overridden == false)
             {

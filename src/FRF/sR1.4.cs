@@ -100,7 +100,7 @@ namespace FRF
 
 		public void ApplyCurrentTransform(FrbA transform)
 		{
-			IDiagramObjectContainer container = igOL();
+			IDiagramObjectContainer container = GetParent();
 			if (container != null)
 			{
 				container.ApplyCurrentTransform(transform);
@@ -166,7 +166,7 @@ namespace FRF
 				// offsets them by the layer's location.
 				if (children == null && includeLayerObjects && layer != null)
 				{
-					children = layer.ObjectsDeep(false);
+					children = layer.GetNestedObjects(false);
 					origin = layer.Location;
 				}
 				if (children != null)
@@ -210,11 +210,11 @@ namespace FRF
 			{
 				return true;
 			}
-			if (igOL() is sR1 parent)
+			if (GetParent() is sR1 parent)
 			{
 				return parent.Rgg2();
 			}
-			U9j owner = igOL() as U9j;
+			U9j owner = GetParent() as U9j;
 			sR1 ownerObject = owner is null ? null : owner.EFsg();
 			if (ownerObject == null)
 			{
@@ -270,14 +270,14 @@ namespace FRF
 					vectorShape.InitializeNoDimension(false);
 				}
 			}
-			Pg2O().Placed = BoolOverride.TRUE;
+			GetStyleChain().Placed = BoolOverride.TRUE;
 			MgGK(true);
 			VisibleFromSettings = true;
 			Visible = true;
 			// Visible was set to true just above, so this branch runs only if the setter does not
 			// keep the value. The parent's style is then trapped as well, and both traps come back
 			// in one disposable.
-			if (!Visible && igOL() is sR1 parent)
+			if (!Visible && GetParent() is sR1 parent)
 			{
 				result = new IUD(new IDisposable[] { parent.TrapPreviewStyle(10), result });
 			}
@@ -434,7 +434,7 @@ namespace FRF
 		{
 			// Defaults are applied only when the style check passes. Otherwise the current border
 			// and fill are left unchanged.
-			if (!Pg2O().Pnl0(true))
+			if (!GetStyleChain().Pnl0(true))
 			{
 				return;
 			}

@@ -167,7 +167,7 @@ namespace FRF
 
         /// <summary>
         /// Returns a token whose disposal flushes batched property changes. A contained widget
-        /// defers on the widget returned by zFih(), so nested batches gather in one place. Returns
+        /// defers on the widget returned by GetParentObject(), so nested batches gather in one place. Returns
         /// null when a batch is already open on this widget, so only the outermost caller holds the
         /// real token.
         /// </summary>
@@ -178,7 +178,7 @@ namespace FRF
 
             if (IsContained)
             {
-                return zFih().DeferPropChanged();
+                return GetParentObject().DeferPropChanged();
             }
 
             if (pendingPropChanges != null)
@@ -290,11 +290,11 @@ namespace FRF
 
         public virtual void OnDataChanged(C5a.j5B<object> data, bool styleChanged = false)
         {
-            // A contained widget forwards to the widget from zFih() and never raises its own
+            // A contained widget forwards to the widget from GetParentObject() and never raises its own
             // DataChanged. The style flag is always passed on as false.
             if (IsContained)
             {
-                zFih().OnDataChanged(data, false);
+                GetParentObject().OnDataChanged(data, false);
                 return;
             }
 
@@ -360,7 +360,7 @@ namespace FRF
 
         protected virtual void OnParentChanged()
         {
-            if (igOL() != null)
+            if (GetParent() != null)
                 UpdateDataSetActions();
 
             if (!XngK())
@@ -393,10 +393,10 @@ namespace FRF
         {
             set
             {
-                // A contained widget hands link visibility to the widget from zFih(). Otherwise
+                // A contained widget hands link visibility to the widget from GetParentObject(). Otherwise
                 // each inline link is set directly.
                 if (IsContained)
-                    zFih().LinksVisible = value;
+                    GetParentObject().LinksVisible = value;
                 else
                 {
                     using (var intIterator = InlineLinks.GetEnumerator())

@@ -209,7 +209,7 @@ namespace FTd
             // that repeater differs from the one H7wh.rG8v returns.
             if (parent != null && parent.Repeater != this.H7wh.rG8v())
             {
-                parent.Repeater.ClearRepeaterCache();
+                parent.Repeater.ClearEvalCacheAllKeys();
             }
         }
 

@@ -54,7 +54,7 @@ namespace FontMappingRows
 			fontComboBox = CreateFontComboBox();
 			// An exact match selects the list entry. A font that is not in the list is shown as
 			// typed text instead, so the stored name survives.
-			int index = Sequences.lVD1<string>(fontComboBox.JONL()).IndexOf(Mapping.Font);
+			int index = Sequences.lVD1<string>(fontComboBox.ItemTexts).IndexOf(Mapping.Font);
 			if (index >= 0)
 			{
 				fontComboBox.MOrh(index);
@@ -142,10 +142,10 @@ namespace FontMappingRows
 			comboBox.QOgd(true);
 			comboBox.BOgM(true);
 			comboBox.ROgD(true);
-			comboBox.mOg6(50);
+			comboBox.MaxDropDownItems = 50;
 			comboBox.AutoSizeDropDownWidth = true;
 			comboBox.KO99(new Thickness(0.0, 0.0, 10.0, 0.0));
-			comboBox.SOrS(new Thickness?(Thickness.Zero));
+			comboBox.ItemMargin = new Thickness?(Thickness.Zero);
 
 			bNgR.TNgC.NNNT(comboBox);
 			bNgR.TNgC.hNNj(comboBox);
@@ -170,7 +170,7 @@ namespace FontMappingRows
 		{
 			List<Element> list = Sequences.lVD1<Element>(Sequences.qVkl<Element>(TypefaceInfo.XAm4(font)));
 			var item = new Label(Strings.ULf1(144086), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, false);
-			ROir.COix.oOiN<double>(item, ComboBox.nOcI, 10.0);
+			ROir.COix.oOiN<double>(item, ComboBox.IndentProperty, 10.0);
 			// The placeholder goes in at index 0, ahead of the typefaces, so every real typeface
 			// sits at index 1 or above.
 			list.Insert(0, item);

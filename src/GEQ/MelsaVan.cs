@@ -70,7 +70,7 @@ namespace GEQ
 				// state.
 				this.zvJz = (Wxxr.ExxI)repeater.MyRepeaterStyle.XCaG();
 				this._adaptiveStyles = new Dictionary<Guid, Wxxr.ExxI>();
-				foreach (KeyValuePair<Guid, Wxxr.ExxI> entry in repeater._AdaptiveRepeaterStyles)
+				foreach (KeyValuePair<Guid, Wxxr.ExxI> entry in repeater.AdaptiveStyles)
 				{
 					this._adaptiveStyles[entry.Key] = (Wxxr.ExxI)entry.Value.XCaG();
 				}
@@ -97,7 +97,7 @@ namespace GEQ
 					return true;
 				}
 				// Reports a change if any current adaptive style differs from its saved copy.
-				return !Wgh.zgc.All<KeyValuePair<Guid, Wxxr.ExxI>>((IEnumerable<KeyValuePair<Guid, Wxxr.ExxI>>)repeater._AdaptiveRepeaterStyles, new YgM.igb<KeyValuePair<Guid, Wxxr.ExxI>, bool>(this.MatchesSavedStyle));
+				return !Wgh.zgc.All<KeyValuePair<Guid, Wxxr.ExxI>>((IEnumerable<KeyValuePair<Guid, Wxxr.ExxI>>)repeater.AdaptiveStyles, new YgM.igb<KeyValuePair<Guid, Wxxr.ExxI>, bool>(this.MatchesSavedStyle));
 			}
 			bool MatchesSavedStyle(KeyValuePair<Guid, Wxxr.ExxI> entry)
 			{

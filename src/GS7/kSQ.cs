@@ -81,7 +81,7 @@ namespace GS7
 			// only when the final widget is created.
 			if (bindData)
 			{
-				repeater.ResetDataSetWith(Quaratia.DocumentModel.Objects.RepeaterFunctions.LinkableDiagramObjectData(repeater), rows);
+				repeater.CreateDataFromWidgets(Quaratia.DocumentModel.Objects.RepeaterFunctions.LinkableDiagramObjectData(repeater), rows);
 				kSQ.FillSampleData(repeater);
 				return repeater;
 			}
@@ -111,7 +111,7 @@ namespace GS7
 				vectorShape2,
 				vectorShape3
 			});
-			repeater.ResetDataSetWith(Quaratia.DocumentModel.Objects.RepeaterFunctions.LinkableDiagramObjectData(repeater), 3);
+			repeater.CreateDataFromWidgets(Quaratia.DocumentModel.Objects.RepeaterFunctions.LinkableDiagramObjectData(repeater), 3);
 			kSQ.FillSampleData(repeater);
 			return repeater;
 		}

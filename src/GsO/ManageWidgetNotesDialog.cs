@@ -111,7 +111,7 @@ namespace GsO
 			if (rbSiblings.Selected)
 				return TreeNodeObject.GetSiblings(SelectedWidgets);
 			if (rbSiblingsAndDescendants.Selected)
-				return TreeNodeObject.GetSiblingsAndDescendants(SelectedWidgets);
+				return TreeNodeObject.GetParentDescendants(SelectedWidgets);
 			// Reached only if no option is selected; callers then get null rather than an empty
 			// sequence.
 			return null;

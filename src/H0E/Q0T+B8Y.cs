@@ -13,12 +13,12 @@ namespace H0E
             public readonly Quaratia.DocumentModel.Objects.Table fObQ;
 
             /// <summary>
-            /// Returns the object that selection relations are tested against: zFih of the table
+            /// Returns the object that selection relations are tested against: GetParentObject of the table
             /// when it is non-null, otherwise the table itself.
             /// </summary>
             public FRF.sR1 GObJ()
             {
-                return this.fObQ.zFih() ?? this.fObQ;
+                return this.fObQ.GetParentObject() ?? this.fObQ;
             }
 
             protected G8i(Quaratia.DocumentModel.Objects.Table table, PQD.GQI host) : base(table, host)
@@ -133,7 +133,7 @@ namespace H0E
                 if (this.orientation == Orientation.Horizontal)
                 {
                     rect.Width = this.fObQ.Width + 50d;
-                    Quaratia.DocumentModel.Objects.TableCell rowCell = FHt.jHD.i2e2<Quaratia.DocumentModel.Objects.TableCell>(this.fObQ.GetColumn(0), cell => cell.JgjL(rect));
+                    Quaratia.DocumentModel.Objects.TableCell rowCell = FHt.jHD.i2e2<Quaratia.DocumentModel.Objects.TableCell>(this.fObQ.GetCellsWithColumn(0), cell => cell.JgjL(rect));
                     if (rowCell != null)
                     {
                         return rowCell.Row;
@@ -143,7 +143,7 @@ namespace H0E
                 }
 
                 rect.Height = this.fObQ.Height + 50d;
-                Quaratia.DocumentModel.Objects.TableCell columnCell = FHt.jHD.i2e2<Quaratia.DocumentModel.Objects.TableCell>(this.fObQ.GetRow(0), cell => cell.JgjL(rect));
+                Quaratia.DocumentModel.Objects.TableCell columnCell = FHt.jHD.i2e2<Quaratia.DocumentModel.Objects.TableCell>(this.fObQ.GetCellsWithRow(0), cell => cell.JgjL(rect));
                 if (columnCell != null)
                 {
                     return columnCell.Column;
@@ -213,10 +213,10 @@ namespace H0E
                 int line = index ?? this.CurrentIndex;
                 if (!l50.i5Q.Horizontal(this.orientation))
                 {
-                    return this.fObQ.GetColumn(line);
+                    return this.fObQ.GetCellsWithColumn(line);
                 }
 
-                return this.fObQ.GetRow(line);
+                return this.fObQ.GetCellsWithRow(line);
             }
 
             private bool IsFullySelected(IEnumerable<Quaratia.DocumentModel.Objects.TableCell> cells = null)
@@ -240,7 +240,7 @@ namespace H0E
                     {
                         for (int column = 0; column < this.fObQ.Columns; column++)
                         {
-                            if (!selection.HgY8(this.fObQ.GetTableCell(this.CurrentIndex, column)))
+                            if (!selection.HgY8(this.fObQ.GetCell(this.CurrentIndex, column)))
                             {
                                 allSelected = false;
                                 break;
@@ -251,7 +251,7 @@ namespace H0E
                     {
                         for (int row = 0; row < this.fObQ.Rows; row++)
                         {
-                            if (!selection.HgY8(this.fObQ.GetTableCell(row, this.CurrentIndex)))
+                            if (!selection.HgY8(this.fObQ.GetCell(row, this.CurrentIndex)))
                             {
                                 allSelected = false;
                                 break;
@@ -546,7 +546,7 @@ namespace H0E
                     List<int> list = new List<int>();
                     for (int i = 0; i < this.fObQ.Rows; i++)
                     {
-                        if (this.IsFullySelected(this.fObQ.GetRow(i)))
+                        if (this.IsFullySelected(this.fObQ.GetCellsWithRow(i)))
                         {
                             list.Add(i);
                         }
@@ -563,7 +563,7 @@ namespace H0E
                     List<int> list = new List<int>();
                     for (int i = 0; i < this.fObQ.Columns; i++)
                     {
-                        if (this.IsFullySelected(this.fObQ.GetColumn(i)))
+                        if (this.IsFullySelected(this.fObQ.GetCellsWithColumn(i)))
                         {
                             list.Add(i);
                         }
@@ -669,14 +669,14 @@ namespace H0E
                     this.SF8B(MovementFreedom.Horizontal);
                     // The handle is a 6-unit band centred on the right edge of the column, or on
                     // the bottom edge of the row below, spanning the whole table.
-                    double x = FHt.jHD.First<Quaratia.DocumentModel.Objects.TableCell>(this.fObQ.GetColumn(this._Index)).Right + origin.X;
+                    double x = FHt.jHD.First<Quaratia.DocumentModel.Objects.TableCell>(this.fObQ.GetCellsWithColumn(this._Index)).Right + origin.X;
                     this.LOSZ(new DrxM.prxs(x - 3d, origin.Y, 6d, this.fObQ.Height));
                     return;
                 }
 
                 this.qFj5(srkn.frkx.Pc9y());
                 this.SF8B(MovementFreedom.Vertical);
-                double y = FHt.jHD.First<Quaratia.DocumentModel.Objects.TableCell>(this.fObQ.GetRow(this._Index)).Bottom + origin.Y;
+                double y = FHt.jHD.First<Quaratia.DocumentModel.Objects.TableCell>(this.fObQ.GetCellsWithRow(this._Index)).Bottom + origin.Y;
                 this.LOSZ(new DrxM.prxs(origin.X, y - 3d, this.fObQ.Width, 6d));
             }
 
@@ -692,11 +692,11 @@ namespace H0E
                 {
                     // The table counts borders from the top or left edge, so the border after line
                     // index is border index + 1.
-                    this.fObQ.MoveRowBorder(this._Index + 1, location - this.XObs());
+                    this.fObQ.RelocateRow(this._Index + 1, location - this.XObs());
                 }
                 else
                 {
-                    this.fObQ.MoveColumnBorder(this._Index + 1, location - this.XObs(), B7o.O78.bqyO());
+                    this.fObQ.RelocateColumn(this._Index + 1, location - this.XObs(), B7o.O78.bqyO());
                 }
 
                 base.EFjY(dx, dy, location);
@@ -721,7 +721,7 @@ namespace H0E
                     return base.CF83();
                 }
 
-                double minimumHeight = this.fObQ.GetMinimumRowHeight(this._Index);
+                double minimumHeight = this.fObQ.GetRowMinimumHeight(this._Index);
                 if (global::MathUtilities.MathExtensions.IsClose(minimumHeight, FHt.jHD.S21S<double>(this.fObQ.RowHeights, this._Index), 1e-05))
                 {
                     return base.CF83();

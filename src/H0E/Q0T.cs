@@ -240,7 +240,7 @@ namespace H0E
                 return B7o.O78.jq5V().kFRq(DfF.nf1.i2JE(fraD.xraI.qESJ(195830)), DfF.nf1.i2JE(fraD.xraI.qESJ(20994)), AxMessageBoxButtons.YesNo, AxMessageBoxIcon.Question) != AxDialogResult.No;
             }
 
-            this.table.GetPosition(cell, out row, out column);
+            this.table.GetRowColumnIndex(cell, out row, out column);
             // The pasted table would run past the right or bottom edge. Example: this table has 5
             // rows, the target row is 3 and the source has 3 rows; 5 - 3 = 2 < 3, so the user is
             // asked.
@@ -319,7 +319,7 @@ namespace H0E
                 return cell;
             }
 
-            Quaratia.DocumentModel.Objects.IDiagramObjectContainer container = Editor.Selection[0].igOL();
+            Quaratia.DocumentModel.Objects.IDiagramObjectContainer container = Editor.Selection[0].GetParent();
             while (container != null && !(container is mRL.NRt))
             {
                 Quaratia.DocumentModel.Objects.TableCell parentCell = container as Quaratia.DocumentModel.Objects.TableCell;
@@ -328,7 +328,7 @@ namespace H0E
                     return parentCell;
                 }
 
-                container = ((FRF.sR1)container).igOL();
+                container = ((FRF.sR1)container).GetParent();
             }
 
             return cell;
@@ -362,7 +362,7 @@ namespace H0E
 
             int row;
             int column;
-            this.table.GetPosition(cell, out row, out column);
+            this.table.GetRowColumnIndex(cell, out row, out column);
             switch (direction)
             {
                 case Direction.Left:
@@ -386,7 +386,7 @@ namespace H0E
                 // otherwise the selection becomes that single cell.
                 if (extend)
                 {
-                    Quaratia.DocumentModel.Objects.TableCell target = this.table.GetTableCell(row, column);
+                    Quaratia.DocumentModel.Objects.TableCell target = this.table.GetCell(row, column);
                     if (Editor.KGDP(target, false, false))
                     {
                         Editor.XGvE(target, false);
@@ -396,7 +396,7 @@ namespace H0E
                 }
                 else
                 {
-                    Editor.PGv3(this.table.GetTableCell(row, column), false, true);
+                    Editor.PGv3(this.table.GetCell(row, column), false, true);
                 }
             }
 
@@ -422,8 +422,8 @@ namespace H0E
             // Adding count keeps the left operand non-negative for step >= -count. Example: in a 3
             // x 4 table (count 12), index 11 + 1 wraps to 0, and index 0 - 1 gives (0 - 1 + 12) %
             // 12 = 11, which is row 2, column 3.
-            int index = (this.table.GetPosition(cell) + step + count) % count;
-            Quaratia.DocumentModel.Objects.TableCell target = this.table.GetTableCell(index / columns, index % columns);
+            int index = (this.table.IndexOf(cell) + step + count) % count;
+            Quaratia.DocumentModel.Objects.TableCell target = this.table.GetCell(index / columns, index % columns);
             if (extend)
             {
                 Editor.qGvu(target);

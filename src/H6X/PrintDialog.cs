@@ -277,11 +277,11 @@ namespace H6X
 
             PYj.qYC pagesConfig = Configuration.PrintPagesConfig;
             PYj.qYC mastersConfig = Configuration.PrintMastersConfig;
-            List<Guid> pageIds = Project.Sitemap.D019();
+            List<Guid> pageIds = Project.Sitemap.PageIds;
             // Only ids that exist in the sitemap are kept, so stale ids in the configuration are
             // dropped; pages are added before masters.
             var idsToPrint = new List<Guid>(pagesConfig.PrintAll ? pageIds : pageIds.Intersect(pagesConfig.IdsToPrint));
-            List<Guid> masterIds = Project.wTz1().Y0xB();
+            List<Guid> masterIds = Project.DefaultConfiguration.Y0xB();
             idsToPrint.AddRange(mastersConfig.PrintAll ? masterIds : masterIds.Intersect(mastersConfig.IdsToPrint));
 
             // Items whose package is neither of the two supported types give a null fragment and
@@ -348,7 +348,7 @@ namespace H6X
             int defaultIndex = 0;
             int index = 0;
 
-            foreach (Guid id in Client.rCA5().nTza())
+            foreach (Guid id in Client.rCA5().DocumentFolderIds)
             {
                 vzf.wzO package = Client.rCA5().Wm04(id);
                 if (package.gmh8() != wxDc.FxDB.bJku(29644))
@@ -357,7 +357,7 @@ namespace H6X
                 }
 
                 string name = package.rmhH();
-                if (id == Client.rCA5().OTzW())
+                if (id == Client.rCA5().LibrarySourcePackageId)
                 {
                     name = hVv.VV2.IT1i(wxDc.FxDB.bJku(131038), new object[] { name });
                     defaultIndex = index;
@@ -514,7 +514,7 @@ namespace H6X
             Guid packageId = configuration.PackageId;
             Client.rCA5().Am0W(packageId, configuration.TypeName, name);
             Client.PCAU().b0da(configuration, null);
-            Client.rCA5().HTLj(packageId);
+            Client.rCA5().AddDocumentFolder(packageId);
             Client.UCAX();
             LoadConfigurations();
         }
@@ -531,7 +531,7 @@ namespace H6X
 
                 // With no configuration selected yet, this falls back to the project's default
                 // package id.
-                return Client.PCAU().Q09P().fTzO();
+                return Client.PCAU().Q09P().RibbonWidgetLibraryFolderId;
             }
         }
 

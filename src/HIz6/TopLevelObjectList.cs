@@ -79,7 +79,7 @@ namespace HIz6
 
             // A layer is refused when anything returned by its fyRL(true) is already listed, so a
             // layer never joins below its own listed content.
-            if (layer != null && mVap.lV7l<FI6j>(layer.fyRL(true), this))
+            if (layer != null && mVap.lV7l<FI6j>(layer.GetNestedObjects(true), this))
                 return false;
 
             Quaratia.DocumentModel.Objects.Layer parent = obj.yI8y();

@@ -177,7 +177,7 @@ namespace Hgv3 {
             if ((dialog.cNUw() == Quaratia.Platform.AxDialogResult.OK)) {
                 // Disposing the transaction in the finally block closes the undoable step even if
                 // an assignment throws.
-                global::System.IDisposable transaction = ((qsM.MsA)(editor)).n9F(true, null);
+                global::System.IDisposable transaction = ((qsM.MsA)(editor)).BeginEdit(true, null);
                 try {
                     ((iOnT.AdaptiveViewSet)(viewSet)).DefaultAdaptiveView = dialog.defaultView;
                     ((iOnT.AdaptiveViewSet)(viewSet)).AdaptiveViews = dialog.views;
@@ -231,7 +231,7 @@ namespace Hgv3 {
             AdaptiveViewsDialog dialog = new AdaptiveViewsDialog(viewSet, null, false);
             dialog.TNUd()[lLQ0.ELQe.ULf1(98600)] = editor;
             if ((dialog.cNUw() == Quaratia.Platform.AxDialogResult.OK)) {
-                global::System.IDisposable transaction = ((qsM.MsA)(editor)).n9F(true, null);
+                global::System.IDisposable transaction = ((qsM.MsA)(editor)).BeginEdit(true, null);
                 try {
                     viewSet.DefaultAdaptiveView = dialog.defaultView;
                     viewSet.AdaptiveViews = dialog.views;
@@ -262,7 +262,7 @@ namespace Hgv3 {
             AdaptiveViewsDialog dialog = new AdaptiveViewsDialog(viewSet, selectedView, true);
             dialog.TNUd()[lLQ0.ELQe.ULf1(98600)] = editor;
             if ((dialog.cNUw() == Quaratia.Platform.AxDialogResult.OK)) {
-                global::System.IDisposable transaction = ((qsM.MsA)(editor)).n9F(true, null);
+                global::System.IDisposable transaction = ((qsM.MsA)(editor)).BeginEdit(true, null);
                 try {
                     viewSet.DefaultAdaptiveView = dialog.defaultView;
                     viewSet.AdaptiveViews = dialog.views;
@@ -342,9 +342,9 @@ namespace Hgv3 {
                         this.viewList});
             this.presetComboBox = new Quaratia.Components.ComboBox();
             this.presetComboBox.HONE(true);
-            this.presetComboBox.fOg0(true);
-            this.presetComboBox.gOgF(false);
-            this.presetComboBox.OFxC(new BAW8.BoundingBox(10, 5, 10, 5));
+            this.presetComboBox.IsDropDownList = true;
+            this.presetComboBox.IsEditable = false;
+            this.presetComboBox.ItemPadding = new BAW8.BoundingBox(10, 5, 10, 5);
             this.presetComboBox.Items = eVaz.mVap.Select<global::System.Collections.Generic.KeyValuePair<string, Qy7.Uyl<double, double>>, nUd5.yUdP>(DevicePresets, new LVaf.gVah<global::System.Collections.Generic.KeyValuePair<string, Qy7.Uyl<double, double>>, nUd5.yUdP>(CreatePresetItem));
             this.presetComboBox.KO99(new BAW8.BoundingBox(0, 0, 0, 5));
             this.presetComboBox.nON7(new global::System.EventHandler<B148.r144>(this.OnPresetSelected));
@@ -359,8 +359,8 @@ namespace Hgv3 {
             this.nameTextBox.OOjM(new global::System.EventHandler(this.OnNameChanged));
             this.baseViewComboBox = new Quaratia.Components.ComboBox();
             this.baseViewComboBox.HONE(true);
-            this.baseViewComboBox.fOg0(true);
-            this.baseViewComboBox.gOgF(false);
+            this.baseViewComboBox.IsDropDownList = true;
+            this.baseViewComboBox.IsEditable = false;
             this.baseViewComboBox.nON7(new global::System.EventHandler<B148.r144>(this.OnBaseViewSelected));
             WUWq.GridDefinition details = new WUWq.GridDefinition();
             details.bUWD(new iU02.GridSize[] {
@@ -565,7 +565,7 @@ namespace Hgv3 {
                     comboBox.dOrf(selectedItem);
                 }
                 else {
-                    this.baseViewComboBox.eOrg();
+                    this.baseViewComboBox.ClearItems();
                     this.baseViewComboBox.Text = "";
                 }
             }

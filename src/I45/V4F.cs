@@ -962,7 +962,7 @@ namespace I45 {
 			string existingId = (string)response[fraD.xraI.qESJ(50614)];
 			object errorType = response[fraD.xraI.qESJ(68856)];
 			error = ((errorType != null)
-				? rfc.RfL.e2yK((Quaratia.International.ValderoErrorType)errorType, "", PrototypeId)
+				? global::Quaratia.International.MessageText.GetValderoErrorMessage((Quaratia.International.ValderoErrorType)errorType, "", PrototypeId)
 				: ((string)response[fraD.xraI.qESJ(68828)]));
 			// Failure returns true only for Overwrite when the server reports an existing id.
 			return existingId != null && AG2n() == Quaratia.Platform.WindowlessControls.PublishType.Overwrite;

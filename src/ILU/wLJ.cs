@@ -300,7 +300,7 @@ namespace ILU
 			{
 				// Objects go into the diagram list just after the layer's last member, so the
 				// layer stays contiguous in z-order. The index is read before the layer grows.
-				int num = Mgts().LastIndexIn(Diagram.DiagramObjects) + 1;
+				int num = Mgts().GetLastIndexIn(Diagram.DiagramObjects) + 1;
 				Mgts().Add((System.Collections.Generic.IEnumerable<FRF.sR1>)Objects);
 				Diagram.DiagramObjects.lgYN(num, Objects);
 				zgtp().Add((FRF.sR1)Mgts());
@@ -460,7 +460,7 @@ namespace ILU
 			Quaratia.DocumentModel.Objects.Repeater repeater;
 			if (TryGetEditedRepeater(out repeater))
 			{
-				repeater.ClearRepeaterCache();
+				repeater.ClearEvalCacheAllKeys();
 			}
 		}
 
@@ -540,15 +540,15 @@ namespace ILU
 			{
 				P9J.f9o master = reference.ReferredMaster;
 				// Masters with no package, or whose package is already present, need nothing.
-				if (master == null || dRI.A28p(master.PackageId))
+				if (master == null || dRI.IsIdInRegion(master.PackageId))
 				{
 					continue;
 				}
 				// Changes to the package tree are batched; the batch is ended below only if it is
 				// still open.
-				if (!dRI.A2tE().BgJb())
+				if (!dRI.Region.BgJb())
 				{
-					dRI.A2tE().YgJL();
+					dRI.Region.YgJL();
 				}
 				MzC.xzO xzO = dRI.UnOh(master.PackageId);
 				if (xzO == null)
@@ -562,11 +562,11 @@ namespace ILU
 					}
 					dRI.GnOT(xzO);
 				}
-				dRI.A2tE().LFif(dRI.A2tE().Tree.pguy(), (object)xzO.PackageId);
+				dRI.Region.LFif(dRI.Region.Tree.pguy(), (object)xzO.PackageId);
 			}
-			if (dRI.A2tE().BgJb())
+			if (dRI.Region.BgJb())
 			{
-				dRI.A2tE().TgJh();
+				dRI.Region.TgJh();
 			}
 		}
 

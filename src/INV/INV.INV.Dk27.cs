@@ -401,7 +401,7 @@ namespace INV
 			Client.Closed += new EventHandler(OnClientClosed);
 			Client.pF31(new EventHandler(OnClientNotification));
 			Document.NgK6(new EventHandler(OnDocumentSaved));
-			Document.VgKy(new EventHandler<C5a.j5B<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged));
+			Document.DocumentChanged += new EventHandler<C5a.j5B<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged);
 			Document.agKQ(new EventHandler(OnDocumentFileNameChanged));
 			Team.Aqn0(new EventHandler(OnTeamStateChanged));
 			Client.KF3R().SyncOuterObject.Info.ncof(new EventHandler(OnSyncOuterObject));
@@ -1134,7 +1134,7 @@ namespace INV
 		private bool SaveDocument()
 		{
 			Platform.Versioning.VersionNumber currentVersion = xiV.HiK.V29b();
-			Platform.Versioning.VersionNumber documentVersion = Client.MF3x().VgKq();
+			Platform.Versioning.VersionNumber documentVersion = Client.MF3x().CurrentSaveVersion;
 			if ((object)documentVersion == null)
 			{
 				documentVersion = xiV.HiK.V29b();
@@ -1149,7 +1149,7 @@ namespace INV
 			}
 			// An untitled document, or one where XgKR is true, goes to Save As with its current
 			// name kept.
-			if (Client.MF3x().FileName.Length <= 0 || Client.MF3x().XgKR())
+			if (Client.MF3x().FileName.Length <= 0 || Client.MF3x().IsTemporary)
 			{
 				return SaveDocumentAs(true);
 			}
@@ -1199,7 +1199,7 @@ namespace INV
 			// with its defaults.
 			try
 			{
-				if (document.FileName.Length > 0 && !document.XgKR())
+				if (document.FileName.Length > 0 && !document.IsTemporary)
 				{
 					FileInfo file = new FileInfo(document.FileName);
 					dialog.lcNE(file.Directory.FullName);
@@ -1254,7 +1254,7 @@ namespace INV
 			StopTimers();
 			ClearAutoSaveFiles();
 			ShowStatus(DfF.nf1.i2JE(fraD.xraI.qESJ(23752)));
-			if (document.Ugor(dialog.FileName, out string error))
+			if (document.SaveAs(dialog.FileName, out string error))
 			{
 				ShowStatus(DfF.nf1.i2JE(fraD.xraI.qESJ(24016)));
 				// After a successful write, CurrentFile points at the new name and a first backup
@@ -1324,7 +1324,7 @@ namespace INV
 			try
 			{
 				other = new gD8.eDa();
-				other.cgKI(false);
+				other.UseFileLock = false;
 				string error;
 				if (Gfg.FileHelper.K2RJ(dialog.FileName))
 				{
@@ -1338,7 +1338,7 @@ namespace INV
 				{
 					B7o.O78.fq5Z(error, null);
 				}
-				Platform.Versioning.VersionNumber version = other.VgKq();
+				Platform.Versioning.VersionNumber version = other.CurrentSaveVersion;
 				if (!CheckVersionCompatible(version))
 				{
 					return;
@@ -1595,7 +1595,7 @@ namespace INV
 		private void OnGenerateSpecification(object sender, EventArgs e)
 		{
 			Client.CommitOuterObject(true);
-			if (yN4.LNE.lxJ(Client, Client.bF35().H2tr(), out JLV.oLK options, false, null))
+			if (yN4.LNE.lxJ(Client, Client.bF35().LoFidelityMasterId, out JLV.oLK options, false, null))
 			{
 				yN4.LNE.Generate(Client.MF3x(), options, Client);
 			}
@@ -1660,8 +1660,8 @@ namespace INV
 				return;
 			}
 			Client.CommitOuterObject(true);
-			K95.f9F package = (K95.f9F)(object)Client.MF3x().Mgoi(node.PackageId, node.fnrt());
-			XLx.eLb settings = (XLx.eLb)(object)yN4.LNE.pxS(Client, Client.bF35().a288());
+			K95.f9F package = (K95.f9F)(object)Client.MF3x().OpenDocument(node.PackageId, node.fnrt());
+			XLx.eLb settings = (XLx.eLb)(object)yN4.LNE.pxS(Client, Client.bF35().HiFidelityMasterId);
 			string folder = settings.dgvj();
 			gD8.eDa.tFx team = Client.MF3x().Team;
 			if (team.NqnW())
@@ -2222,7 +2222,7 @@ namespace INV
 			{
 				return;
 			}
-			if (Client.MF3x().XgKR())
+			if (Client.MF3x().IsTemporary)
 			{
 				return;
 			}

@@ -314,7 +314,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		Guid selectedId = oMwK() != Guid.Empty ? oMwK() : Client.PCAU().DocumentSettings.ValderoPrototypeConfigId;
 		int defaultIndex = 0;
 		int index = 0;
-		foreach (Guid id in Client.rCA5().nTza())
+		foreach (Guid id in Client.rCA5().DocumentFolderIds)
 		{
 			vzf.wzO entry = Client.rCA5().Wm04(id);
 			if (entry.gmh8() != OC44())
@@ -322,7 +322,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 				continue;
 			}
 			string name = entry.rmhH();
-			if (id == Client.rCA5().OTzW())
+			if (id == Client.rCA5().LibrarySourcePackageId)
 			{
 				name = hVv.VV2.IT1i(wxDc.FxDB.bJku(131038), new object[] { name });
 				defaultIndex = index;
@@ -539,7 +539,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 
 		Client.rCA5().Am0W(packageId, created.TypeName, A_0);
 		Client.PCAU().b0da(created, null);
-		Client.rCA5().HTLj(packageId);
+		Client.rCA5().AddDocumentFolder(packageId);
 
 		Client.UCAX();
 

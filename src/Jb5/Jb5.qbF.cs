@@ -178,7 +178,7 @@ namespace Jb5
 
 		public override void RFvU()
 		{
-			Client.MF3x().VgKy(OnDocumentChanged);
+			Client.MF3x().DocumentChanged += OnDocumentChanged;
 		}
 
 		private void UpdateSearchResultsLabel(string query)
@@ -658,7 +658,7 @@ namespace Jb5
 					}
 					if (item3 != Quaratia.Platform.ShortcutFileType.Lib && item3 != Quaratia.Platform.ShortcutFileType.TeamLib)
 					{
-						B7o.O78.bq5P(rfc.RfL.C2yT(item.Url));
+						B7o.O78.bq5P(global::Quaratia.International.MessageText.GetLicenseTrackMessage(item.Url));
 						return;
 					}
 					item.FileType = item3;
@@ -981,7 +981,7 @@ namespace Jb5
 				document.Kghz(page, page.GgRU());
 				index++;
 			}
-			document.Ugor(fraD.xraI.qESJ(42200), out _);
+			document.SaveAs(fraD.xraI.qESJ(42200), out _);
 			document.Close();
 		}
 
@@ -1271,7 +1271,7 @@ namespace Jb5
 				List<FRF.sR1> objects = FHt.jHD.c2ed<FRF.sR1>(CRj.LogicExtensions.Flattened(page.Diagram.DiagramObjects, false, true, true, true, false, false, null));
 				List<InlineLink> inlineLinks = FHt.jHD.c2ed<InlineLink>(FHt.jHD.D2EN<FRF.sR1, InlineLink>(objects, obj => obj.InlineLinks, false));
 				List<DynamicPanel> panels = FHt.jHD.c2ed<DynamicPanel>(FHt.jHD.S2Eh<DynamicPanel>(objects));
-				List<jIK.zIN> panelStates = FHt.jHD.c2ed<jIK.zIN>(FHt.jHD.D2EN<DynamicPanel, jIK.zIN>(panels, panel => panel.PanelStates, false));
+				List<global::Quaratia.Diagram.Interface.PanelState> panelStates = FHt.jHD.c2ed<global::Quaratia.Diagram.Interface.PanelState>(FHt.jHD.D2EN<DynamicPanel, global::Quaratia.Diagram.Interface.PanelState>(panels, panel => panel.PanelStates, false));
 				List<ReferenceDiagramObject> references = FHt.jHD.c2ed<ReferenceDiagramObject>(FHt.jHD.S2Eh<ReferenceDiagramObject>(objects));
 				List<FRF.sR1> referencedObjects = FHt.jHD.c2ed<FRF.sR1>(FHt.jHD.D2EN<ReferenceDiagramObject, FRF.sR1>(references, rdo => CRj.LogicExtensions.Flattened(rdo.DiagramObjects, false, true, false, true, false, false, null), false));
 				List<Layer> layers = FHt.jHD.c2ed<Layer>(FHt.jHD.S2Eh<Layer>(objects));

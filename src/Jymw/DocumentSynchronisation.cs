@@ -338,11 +338,11 @@ namespace Jymw
   {
    var nodeIds = cy9b.uy9j.vy9a(i1Xp.gyor().Sitemap);
    // Entries from the second source override sitemap entries that share a key.
-   foreach (var entry in cy9b.uy9j.vy9a(i1Xp.gyor().cIDe()))
+   foreach (var entry in cy9b.uy9j.vy9a(i1Xp.gyor().GetPackageTree()))
     nodeIds[entry.Key] = entry.Value;
 
    var nodesById = cy9b.uy9j.xy9l(i1Xp.gyor().Sitemap);
-   foreach (var entry in cy9b.uy9j.xy9l(i1Xp.gyor().cIDe()))
+   foreach (var entry in cy9b.uy9j.xy9l(i1Xp.gyor().GetPackageTree()))
     nodesById[entry.Key] = entry.Value;
 
    PVPe<System.Guid> candidates = new PVPe<System.Guid>();

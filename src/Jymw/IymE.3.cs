@@ -326,7 +326,7 @@ private IEnumerable<Guid> Vyh3() {
 	if(gyor() != null) {
 		PVPe<Guid> ids = new PVPe<Guid>();
 		ids.Add(gyor().GetPageIds());
-		ids.Add(gyor().FIDS());
+		ids.Add(gyor().GetPackageTreeIds());
 		ids.Add(gyor().GetPackageIds());
 		return ids;
 	}

@@ -514,8 +514,8 @@ namespace Jymw
                     }
                     this.i1Xp.gyor().Sitemap.Iy9o();
                     this.i1Xp.gyor().Sitemap.vy9Q();
-                    this.i1Xp.gyor().cIDe().Iy9o();
-                    this.i1Xp.gyor().cIDe().vy9Q();
+                    this.i1Xp.gyor().GetPackageTree().Iy9o();
+                    this.i1Xp.gyor().GetPackageTree().vy9Q();
                     this.C10I();
                     if (this.O1XW())
                     {

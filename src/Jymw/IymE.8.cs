@@ -209,32 +209,32 @@ namespace Jymw
                 zVPW.PVPe<Guid> workingPackages = new zVPW.PVPe<Guid>(working.GetPackageIds());
                 zVPW.PVPe<Guid> currentPackages = new zVPW.PVPe<Guid>(currentDoc.GetPackageIds());
                 zVPW.PVPe<Guid> referencePackages = new zVPW.PVPe<Guid>(reference.GetPackageIds());
-                // Holds the ids from NIDB, iIDG and nIDt that differ from the base on either side.
+                // Holds the ids from GetSitemapPackageId, GetMastersPackageId and GetPrototypesPackageId that differ from the base on either side.
                 // These ids bypass the normal keep/remove rules below.
                 zVPW.PVPe<Guid> changedPackages = new zVPW.PVPe<Guid>();
-                if (currentDoc.NIDB() != reference.NIDB())
+                if (currentDoc.GetSitemapPackageId() != reference.GetSitemapPackageId())
                 {
-                    changedPackages.Add(currentDoc.NIDB());
+                    changedPackages.Add(currentDoc.GetSitemapPackageId());
                 }
-                if (currentDoc.iIDG() != reference.iIDG())
+                if (currentDoc.GetMastersPackageId() != reference.GetMastersPackageId())
                 {
-                    changedPackages.Add(currentDoc.iIDG());
+                    changedPackages.Add(currentDoc.GetMastersPackageId());
                 }
-                if (currentDoc.nIDt() != reference.nIDt())
+                if (currentDoc.GetPrototypesPackageId() != reference.GetPrototypesPackageId())
                 {
-                    changedPackages.Add(currentDoc.nIDt());
+                    changedPackages.Add(currentDoc.GetPrototypesPackageId());
                 }
-                if (working.NIDB() != reference.NIDB())
+                if (working.GetSitemapPackageId() != reference.GetSitemapPackageId())
                 {
-                    changedPackages.Add(working.NIDB());
+                    changedPackages.Add(working.GetSitemapPackageId());
                 }
-                if (working.iIDG() != reference.iIDG())
+                if (working.GetMastersPackageId() != reference.GetMastersPackageId())
                 {
-                    changedPackages.Add(working.iIDG());
+                    changedPackages.Add(working.GetMastersPackageId());
                 }
-                if (working.nIDt() != reference.nIDt())
+                if (working.GetPrototypesPackageId() != reference.GetPrototypesPackageId())
                 {
-                    changedPackages.Add(working.nIDt());
+                    changedPackages.Add(working.GetPrototypesPackageId());
                 }
 
                 // An id in `working` that neither the local copy nor the base has is new upstream
@@ -279,17 +279,17 @@ namespace Jymw
 
                 // Take the upstream value only when the local value still equals the base. A local
                 // change to any of these three always wins.
-                if (currentDoc.NIDB() == reference.NIDB())
+                if (currentDoc.GetSitemapPackageId() == reference.GetSitemapPackageId())
                 {
-                    currentDoc.TIDY(working.NIDB());
+                    currentDoc.SetSitemapPackageId(working.GetSitemapPackageId());
                 }
-                if (currentDoc.iIDG() == reference.iIDG())
+                if (currentDoc.GetMastersPackageId() == reference.GetMastersPackageId())
                 {
-                    currentDoc.iIDE(working.iIDG());
+                    currentDoc.SetMastersPackageId(working.GetMastersPackageId());
                 }
-                if (currentDoc.nIDt() == reference.nIDt())
+                if (currentDoc.GetPrototypesPackageId() == reference.GetPrototypesPackageId())
                 {
-                    currentDoc.YIDd(working.nIDt());
+                    currentDoc.SetPrototypesPackageId(working.GetPrototypesPackageId());
                 }
                 // These steps run after package membership is settled, so they can look up the
                 // packages just added.

@@ -294,7 +294,7 @@ namespace Jymw
                         this.jyhO(isFirstPageLoad);
                     }
 
-                    page?.MIDH(this.ayhC);
+                    page?.EnsureRequiredPackages(this.ayhC);
 
                     if (alteringDocument)
                     {

@@ -482,17 +482,17 @@ namespace Jymw
 				PVPe<Guid> pVPe4 = new PVPe<Guid>();
 				// Ids whose settings changed locally are recorded so the copy loop below re-adds
 				// them even when the base already had them.
-				if (val2.NIDB() != val3.NIDB())
+				if (val2.GetSitemapPackageId() != val3.GetSitemapPackageId())
 				{
-					pVPe4.Add(val2.NIDB());
+					pVPe4.Add(val2.GetSitemapPackageId());
 				}
-				if (val2.iIDG() != val3.iIDG())
+				if (val2.GetMastersPackageId() != val3.GetMastersPackageId())
 				{
-					pVPe4.Add(val2.iIDG());
+					pVPe4.Add(val2.GetMastersPackageId());
 				}
-				if (val2.nIDt() != val3.nIDt())
+				if (val2.GetPrototypesPackageId() != val3.GetPrototypesPackageId())
 				{
-					pVPe4.Add(val2.nIDt());
+					pVPe4.Add(val2.GetPrototypesPackageId());
 				}
 				foreach (Guid current3 in val2.GetPackageIds())
 				{
@@ -532,20 +532,20 @@ namespace Jymw
 						val4.RemovePackage(current5);
 					}
 				}
-				if (val2.NIDB() != val3.NIDB())
+				if (val2.GetSitemapPackageId() != val3.GetSitemapPackageId())
 				{
 					val.tyn3(true);
-					val4.TIDY(val2.NIDB());
+					val4.SetSitemapPackageId(val2.GetSitemapPackageId());
 				}
-				if (val2.iIDG() != val3.iIDG())
+				if (val2.GetMastersPackageId() != val3.GetMastersPackageId())
 				{
 					val.tyn3(true);
-					val4.iIDE(val2.iIDG());
+					val4.SetMastersPackageId(val2.GetMastersPackageId());
 				}
-				if (val2.nIDt() != val3.nIDt())
+				if (val2.GetPrototypesPackageId() != val3.GetPrototypesPackageId())
 				{
 					val.tyn3(true);
-					val4.YIDd(val2.nIDt());
+					val4.SetPrototypesPackageId(val2.GetPrototypesPackageId());
 				}
 				IEnumerable<mOlh> enumerable3 = F1W4(selectedIds, val2, val4, val4);
 				val.yynw(!eVaz.mVap.IsEmpty(enumerable3));

@@ -28,39 +28,39 @@ namespace KLs
             // leaving it armed.
             if (!a2K.Left(e.HvP5()))
             {
-                if (this.bho3())
-                    this.ahbH(false);
-                if (this.WhoK())
-                    this.lhbd(false);
+                if (this.IsColumnDragPending())
+                    this.EndColumnDrag(false);
+                if (this.IsRowDragPending())
+                    this.EndRowDrag(false);
                 return;
             }
-            if (this.bho3() || this.jhoi())
+            if (this.IsColumnDragPending() || this.IsColumnDragging())
             {
                 vxqL location = e.Location;
                 double x = location.X + this.osyp().X;
                 this.ph8k = x - this.Ch8P;
                 // A move counts as a drag only after more than 2 units of travel, so a plain click
                 // does not start one.
-                if (this.bho3() && Math.Abs(this.ph8k) > 2.0)
-                    this.Rhb9();
-                if (this.jhoi())
+                if (this.IsColumnDragPending() && Math.Abs(this.ph8k) > 2.0)
+                    this.StartColumnDrag();
+                if (this.IsColumnDragging())
                 {
-                    this.Th8i = this.MhbF(x);
+                    this.Th8i = this.ColumnIndexAt(x);
                     this.jhb5();
                 }
             }
-            else if (this.WhoK() || this.uhoP())
+            else if (this.IsRowDragPending() || this.IsRowDragging())
             {
                 vxqL location = e.Location;
                 // Pointer y is taken into content space: scroll added, and the header band EsyL
                 // removed.
                 double y = location.Y + this.osyp().Y - this.EsyL();
                 this.bh8I = y - this.Kh8E;
-                if (this.WhoK() && Math.Abs(this.bh8I) > 2.0)
-                    this.qhb8();
-                if (this.uhoP())
+                if (this.IsRowDragPending() && Math.Abs(this.bh8I) > 2.0)
+                    this.StartRowDrag();
+                if (this.IsRowDragging())
                 {
-                    this.Jh8Q = this.ChbV(y);
+                    this.Jh8Q = this.RowIndexAt(y);
                     this.jhb5();
                 }
             }
@@ -78,10 +78,10 @@ namespace KLs
         {
             this.esTW(false);
             // The drop is committed only if the drag had actually started.
-            if (this.bho3() || this.jhoi())
-                this.ahbH(this.jhoi());
-            if (this.WhoK() || this.uhoP())
-                this.lhbd(this.uhoP());
+            if (this.IsColumnDragPending() || this.IsColumnDragging())
+                this.EndColumnDrag(this.IsColumnDragging());
+            if (this.IsRowDragPending() || this.IsRowDragging())
+                this.EndRowDrag(this.IsRowDragging());
         }
 
         private bool KhoG() => this.ps0q() != this.Width;
@@ -271,13 +271,13 @@ namespace KLs
                 Ojz.WhbS(graphics, Ds0X.Bounds, Direction.Up);
             if (this.bho7())
                 Ojz.WhbS(graphics, this.ClientRectangle, Direction.Down);
-            if (this.jhoi())
+            if (this.IsColumnDragging())
             {
                 this.EhbY(graphics);
             }
             else
             {
-                if (!this.uhoP())
+                if (!this.IsRowDragging())
                     return;
                 this.Phb6(graphics);
             }
@@ -288,13 +288,13 @@ namespace KLs
             jx7C graphics = e.uvkq();
             if (!this.mh7U())
                 this.Yhbn(graphics, this.Hsyk().YsgE());
-            if (this.jhoi())
+            if (this.IsColumnDragging())
             {
                 this.Lhbp(graphics);
             }
             else
             {
-                if (!this.uhoP())
+                if (!this.IsRowDragging())
                     return;
                 this.ohbr(graphics);
             }

@@ -357,7 +357,7 @@ namespace KLs
 				}
 				// The first sitemap page whose name matches exactly is used. If none matches, the
 				// value stays plain text.
-				using (List<Guid>.Enumerator enumerator = Client.rCA5().Sitemap.D019().GetEnumerator())
+				using (List<Guid>.Enumerator enumerator = Client.rCA5().Sitemap.PageIds.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{

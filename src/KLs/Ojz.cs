@@ -228,7 +228,7 @@ namespace KLs {
             Host.LsFN(bxT8.rxTa.aWbx(), false);
         }
 
-        private void CancelRowDrag() {
+        private void StartRowDrag() {
             JsTQ(null);
             ah8Z.My5X(true);
             jhb5();
@@ -247,7 +247,7 @@ namespace KLs {
             jhb5();
         }
 
-        private void CancelColumnDrag() {
+        private void StartColumnDrag() {
             jh81.Chba(true);
 
             if (fC43()) {

@@ -20,9 +20,9 @@ namespace KSQ
         {
             return sjTf() as EIy.G9z;
         }
-        public jIK.zIN mjTo()
+        public global::Quaratia.Diagram.Interface.PanelState mjTo()
         {
-            return njTW() as jIK.zIN;
+            return njTW() as global::Quaratia.Diagram.Interface.PanelState;
         }
 
         public Mret.DreD sjTf()

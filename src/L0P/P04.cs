@@ -107,11 +107,11 @@ namespace L0P
 			Quaratia.DocumentModel.Objects.TreeNodeObject target;
 			if (l50.i5Q.Up(direction))
 			{
-				target = treeNode.GetPreviousVisibleNode();
+				target = treeNode.SelectPreviousVisible();
 			}
 			else
 			{
-				target = treeNode.GetNextVisibleNode();
+				target = treeNode.SelectNextVisible();
 			}
 			if (target == null)
 			{
@@ -189,7 +189,7 @@ namespace L0P
 
 			protected override void RFjx()
 			{
-				mOSP(node.GetPlusMinusRectangle().Translate(SOqj()));
+				mOSP(node.BoundingRectangle_ExpandIcon().Translate(SOqj()));
 			}
 
 			public override srkn.frkx RFjd()

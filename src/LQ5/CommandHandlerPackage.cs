@@ -145,7 +145,7 @@ namespace LQ5
         private static IEnumerable<sR1> GetContainerWidgets()
         {
             MryA.pryg view = Client.sFYo();
-            jIK.zIN panelEditor = view as jIK.zIN;
+            global::Quaratia.Diagram.Interface.PanelState panelEditor = view as global::Quaratia.Diagram.Interface.PanelState;
             EIy.G9z panelView = panelEditor != null ? panelEditor.vgFh() : view as EIy.G9z;
             if (panelView != null)
                 return jHD.B2eT<DynamicPanel>(panelView.PgFn());

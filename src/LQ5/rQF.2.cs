@@ -181,7 +181,7 @@ namespace LQ5 {
       }
       // The clicked cell's row and column replace the values set through kOIX, and LOnT then
       // refreshes the labels for the current selection.
-      table.GetPosition(cell, out row, out column);
+      table.GetRowColumnIndex(cell, out row, out column);
       SOeY = row;
       LOeq = column;
       LOnT();
@@ -277,7 +277,7 @@ namespace LQ5 {
       // size rather than selection size.
       for (int row = 0; row < table.Rows; row = row + 1) {
         for (int column = 0; column < table.Columns; column = column + 1) {
-          cell = table.GetTableCell(row, column);
+          cell = table.GetCell(row, column);
           if (FHt.jHD.D21i<FRF.sR1>(cells, cell)) {
             minRow = System.Math.Min(minRow, row);
             minColumn = System.Math.Min(minColumn, column);
@@ -312,8 +312,8 @@ namespace LQ5 {
       columnOffset = minColumn;
       for (int row = 0; row < ((Quaratia.DocumentModel.Objects.Table)source).Rows; row = row + 1) {
         for (int column = 0; column < ((Quaratia.DocumentModel.Objects.Table)source).Columns; column = column + 1) {
-          copied = ((Quaratia.DocumentModel.Objects.Table)source).GetTableCell(row, column);
-          existing = target.GetTableCell(row + minRow, column + minColumn);
+          copied = ((Quaratia.DocumentModel.Objects.Table)source).GetCell(row, column);
+          existing = target.GetCell(row + minRow, column + minColumn);
           // Only non-empty copied cells need a target cell; an empty-paste cell may fall past the
           // table edge, where existing is null.
           if (existing == null && !copied.IsEmptyPaste) {

@@ -118,7 +118,7 @@ Table table = selected as Table;
 if (table != null) {
 // A selected table resolves to its menu through its owner, which may not be a menu and then gives
 // null.
-return table.zFih() as MenuObject;
+return table.GetParentObject() as MenuObject;
 }
 TableCell cell = selected as TableCell;
 if (cell != null) {
@@ -151,7 +151,7 @@ static int GetSelectedMenuItemIndex() {
 MenuObject menu = GetSelectedMenu();
 int row;
 int column;
-menu.ContainedTable.GetPosition(XOID(), out row, out column);
+menu.ContainedTable.GetRowColumnIndex(XOID(), out row, out column);
 // Items of a vertical menu are table rows; items of a horizontal menu are columns. The same choice
 // drives insert and delete below.
 if (l50.i5Q.Vertical(menu.Orientation)) {

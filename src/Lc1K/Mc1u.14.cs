@@ -58,7 +58,7 @@ namespace Lc1K
       int index = selection[0].eI4e();
       state.selectionDeep = mVap.lVD1<FI6j>(rcAT(true));
       xID2 page = DiagramObjectExtensions.FirstDiagram(selection);
-      string defaultName = Client.hLn7().cIDe().Vy15();
+      string defaultName = Client.hLn7().GetPackageTree().Vy15();
       string name = defaultName;
       // The user is asked for a name only when auto-naming is off; cancelling the dialog aborts
       // with nothing changed.
@@ -331,7 +331,7 @@ namespace Lc1K
       this.ycMd(this.KcO5(Diagram, selection, false, out Guid[] ids, true, true), -location, repeater.BaseDiagram, true);
       // The new repeater is filled with its default data and a count of three before it is
       // inserted.
-      repeater.cy5F(RepeaterFunctions.oyPv(repeater), 3);
+      repeater.CreateDataFromWidgets(RepeaterFunctions.oyPv(repeater), 3);
       Dictionary<eOn7, IDictionary<FI6j, zO8b>> dictionary = Mc1u.CaptureViewStyles(page, list);
       this.ycM1(new e1dU(mVap.yVDZ<Repeater>(repeater), page, null, new D1wy[]
       {
@@ -354,7 +354,7 @@ namespace Lc1K
         {
           return false;
         }
-        ((Repeater)repeaterObject).cy5F(dialog.hNf8(), dialog.CNf2());
+        ((Repeater)repeaterObject).CreateDataFromWidgets(dialog.hNf8(), dialog.CNf2());
       }
       return true;
     }

@@ -32,7 +32,7 @@ namespace Lc1K
 			foreach (Repeater repeater in LcLq())
 			{
 				repeater.BaseDiagram.nIRH(false);
-				repeater.Yy5O();
+				repeater.ClearEvalCacheAllKeys();
 			}
 
 			foreach (DynamicPanel panel in UcLM())
@@ -73,7 +73,7 @@ namespace Lc1K
 				// instead of the item's.
 				if (xid is ayMD mdPanel) xid = mdPanel.Repeater.OI4z();
 
-				panel.CurrentPanelIndex = panel.Uy72(xid.bORZ());
+				panel.CurrentPanelIndex = panel.GetPanelStateDiagramIndex(xid.bORZ());
 				panel.CurrentPanelDiagram.nIRH(true);
 				panel.rIPI(true, true);
 				// Each later panel resolves its state from the previous panel in the list, so the
@@ -85,7 +85,7 @@ namespace Lc1K
 			foreach (Repeater repeater in LcLq())
 			{
 				repeater.BaseDiagram.nIRH(true);
-				repeater.Yy5O();
+				repeater.ClearEvalCacheAllKeys();
 			}
 
 			// :== restore opencontainer chain
@@ -287,11 +287,11 @@ namespace Lc1K
 						var scope = this.HcLb();
 						try
 						{
-							this.qcsI(false);
-							if (this.Tcs9())
+							this.ClampToPositiveCanvas = false;
+							if (this.ShowNegativeCanvas)
 							{
 								this.Scsf().dcEp();
-								this.qcsI(false);
+								this.ClampToPositiveCanvas = false;
 							}
 						}
 						finally

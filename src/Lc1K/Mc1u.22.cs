@@ -230,7 +230,7 @@ namespace Lc1K
 
 		private void acLo(xAkU.PAk1 args)
 		{
-			using (Client.n9F(true, null))
+			using (Client.BeginEdit(true, null))
 			{
 				fcqZ(args, lcsk() ? GeometryEditType.Copy : GeometryEditType.Move);
 				if (KcYP == null)
@@ -263,7 +263,7 @@ namespace Lc1K
 		public void jcLQ(zVPW.PVPe<eI6b.FI6j> objects, global::Quaratia.Geometry.Vector2D offset, bool startEdit = true, bool notifyMove = false)
 		{
 			bool flag = false;
-			using (Client.n9F(true, null))
+			using (Client.BeginEdit(true, null))
 			{
 				// Each branch calls DcF7 on the objects. This one also starts and registers a
 				// fresh edit.

@@ -204,7 +204,7 @@ namespace Lc1K
 				FI6j obj = (FI6j)sender;
 				// During a client update, changes are only queued here. tVTM later applies them in
 				// one pass, so the canvas is not refreshed once per object.
-				if (Client.nLeF())
+				if (Client.ValidateEditProvider)
 				{
 					PendingObjects.Add(obj);
 					PendingStyles.AddRange(e.k1JV());
@@ -216,7 +216,7 @@ namespace Lc1K
 			private void OnObjectChanged(object sender, EventArgs e)
 			{
 				FI6j obj = (FI6j)sender;
-				if (Client.nLeF())
+				if (Client.ValidateEditProvider)
 				{
 					trackedObjects.Add(obj);
 					return;

@@ -294,7 +294,7 @@ namespace Lc1K
 		{
 			// While the client is in a batch (nLeF), the refresh is only flagged; a reload request
 			// is kept with OR so a later plain request cannot clear it.
-			if (this.Client.nLeF())
+			if (this.Client.ValidateEditProvider)
 			{
 				this.Ycie = true;
 				this.Vci0 = (this.Vci0 || reloadAndRelayout);
@@ -341,7 +341,7 @@ namespace Lc1K
 
 		private void McOx(global::Geometry.Rect point)
 		{
-			if (this.Client.nLeF())
+			if (this.Client.ValidateEditProvider)
 			{
 				// Points requested during a batch are queued in PciX rather than laid out straight
 				// away.
@@ -358,7 +358,7 @@ namespace Lc1K
 
 		public void qcOg(global::Geometry.Rect? centerPoint = default(global::Geometry.Rect?))
 		{
-			if (this.Client.nLeF())
+			if (this.Client.ValidateEditProvider)
 			{
 				this.Ycie = true;
 				this.Vci0 = true;

@@ -91,7 +91,7 @@ namespace Lc1K
 		/// </summary>
 		public void RequestRefresh()
 		{
-			if (Client.nLeF())
+			if (Client.ValidateEditProvider)
 			{
 				jciZ = true;
 				return;
@@ -125,7 +125,7 @@ namespace Lc1K
 			objects = mVap.lVD1<FI6j>(objects);
 			// While the client is busy, the objects are queued in ycBF and no regions are
 			// computed.
-			if (Client.nLeF())
+			if (Client.ValidateEditProvider)
 			{
 				ycBF.Add(objects);
 				return;
@@ -180,7 +180,7 @@ namespace Lc1K
 
 		public void InvalidateObject(FI6j obj, PAk1 scope = null)
 		{
-			if (Client.nLeF())
+			if (Client.ValidateEditProvider)
 			{
 				ycBF.Add(obj);
 				return;

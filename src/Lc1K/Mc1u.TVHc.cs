@@ -78,15 +78,15 @@ namespace Lc1K
                     table.jI6P(new global::Geometry.Size2D(100, 20), true, true);
                     table.Rows = cells.Rows;
                     table.Columns = cells.Columns;
-                    table.ny8l();
+                    table.InitializeTable();
                     for (int row = 0; row < cells.Rows; row++)
                     {
                         for (int col = 0; col < cells.Columns; col++)
-                            table.Ny8E(row, col).Text = cells[row, col];
+                            table.GetCell(row, col).Text = cells[row, col];
                     }
 
                     table.BI6D(eAZd.PAZt.Center(table.Size, sVHe()).Location, true, true);
-                    table.Ay8W();
+                    table.AutoResizeRows();
                     // If the active editor accepts the table as its paste, no separate table
                     // object is added.
                     if (!Editor.ics0().Paste(eVaz.mVap.yVDZ<eI6b.FI6j>(table)))

@@ -318,7 +318,7 @@ namespace Lc1K
         {
             // While the client is in this state, the scale change is only recorded in a flag, and
             // the canvas scale is not updated or repainted.
-            if (Client.nLeF())
+            if (Client.ValidateEditProvider)
             {
                 uciG = true;
                 return;

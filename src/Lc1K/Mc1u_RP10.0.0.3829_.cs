@@ -258,7 +258,7 @@ namespace Lc1K
 				{
 					kOSb.MasterBlobLink widgetNote2 = (kOSb.MasterBlobLink)widgetNote;
 					uOlo.mOlh dup = widgetNoteServer.gODS(widgetNote2.PackageId);
-					if ((dup == null) || (!widgetNoteServer.nIDF(dup.PackageId)))
+					if ((dup == null) || (!widgetNoteServer.ContainsPackageTreeItem(dup.PackageId)))
 					{ // new or inconsistent?
 						// The widget-note tree is opened for change once, before the first copy,
 						// and closed after the loop only if something was copied.
@@ -375,7 +375,7 @@ namespace Lc1K
 					Quaratia.DocumentModel.Objects.Layer layer = obj as Quaratia.DocumentModel.Objects.Layer;
 					if (layer != null)
 					{
-						foreach (eI6b.FI6j layerObj in layer.fyRL(false))
+						foreach (eI6b.FI6j layerObj in layer.GetNestedObjects(false))
 						{
 							// Children of a layer become force-visible only if their own check
 							// allows it; hiding always clears the flag.

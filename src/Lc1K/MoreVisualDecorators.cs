@@ -105,7 +105,7 @@ namespace Lc1K {
             // IsEmpty check below treats as having no clipping test.
             global::Geometry.Rect visibleRect = GcB1 ? PcTR() * BcTy() : global::Geometry.Rect.Empty;
             global::Geometry.Rect itemsRect = eIpl.DiagramObjectExtensions.VisualBounds(repeater.PlacedObjects, false, false, false, false, true);
-            global::Geometry.Rect repeaterRect = repeater.EyPp(false, true);
+            global::Geometry.Rect repeaterRect = repeater.GetContentBounds(false, true);
 
             // A negative origin means content or the repeater sits left of or above the origin, so
             // that edge overflows. Right and bottom compare the repeater's extent with the items'
@@ -240,7 +240,7 @@ namespace Lc1K {
             // offset and scaled.
             if (editContainer is Quaratia.DocumentModel.Objects.Repeater repeater)
             {
-                rect = useContentBounds ? repeater.EyPp(true, false) : repeater.fyP2();
+                rect = useContentBounds ? repeater.GetContentBounds(true, false) : repeater.fyP2();
             }
             else if (editContainer is SyMy.ByMI widget)
             {

@@ -452,8 +452,8 @@ namespace LgAZ
 			{
 				Quaratia.Components.ComboBox tabs = new Quaratia.Components.ComboBox();
 				tabs.HONE(true);
-				tabs.gOgF(false);
-				tabs.fOg0(true);
+				tabs.IsEditable = false;
+				tabs.IsDropDownList = true;
 				tabs.PONF(AllOperators);
 				tabs.MOrh(0);
 				tabs.RO9Q(150d);
@@ -651,7 +651,7 @@ namespace LgAZ
 				// one is chosen. For example, going from "variable" to "check state" keeps an
 				// equality operator but drops a text comparison.
 				string toSelect = eVaz.mVap.IVRU<string>(operators, selected) ? selected : operators[0];
-				operatorTabs.MOrh(eVaz.mVap.eVRb<string>(operatorTabs.JONL(), toSelect));
+				operatorTabs.MOrh(eVaz.mVap.eVRb<string>(operatorTabs.ItemTexts, toSelect));
 			}
 			operatorTabs.nO94(true);
 		}
@@ -1581,7 +1581,7 @@ namespace LgAZ
 			}
 			// Picks the tab by its display text, so the lookup depends on the tabs holding the
 			// same localized operator strings.
-			operatorTabs.MOrh(eVaz.mVap.eVRb<string>(operatorTabs.JONL(), AIVB.sIVi.UIVh(isType ? IxConstants.d1YL : IxConstants.s1Yq)));
+			operatorTabs.MOrh(eVaz.mVap.eVRb<string>(operatorTabs.ItemTexts, AIVB.sIVi.UIVh(isType ? IxConstants.d1YL : IxConstants.s1Yq)));
 		}
 
 		private void LoadAction(FCall expr)

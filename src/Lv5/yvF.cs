@@ -172,7 +172,7 @@ namespace Lv5
                     e.nq3w(true);
                     // For hosted and on-premises servers, the generic no-response text is replaced
                     // by the dialog's own message.
-                    string message = UsesCustomServer && result.GetMessage() == rfc.RfL.e2yK(Quaratia.International.ValderoErrorType.ServerNoResponse, "", "")
+                    string message = UsesCustomServer && result.GetMessage() == global::Quaratia.International.MessageText.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.ServerNoResponse, "", "")
                         ? _serverNoResponseMessage
                         : result.GetMessage();
                     // During sign-up, email and password errors go next to their fields and the

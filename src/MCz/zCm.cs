@@ -109,7 +109,7 @@ namespace MCz
 		private void LoadContents()
 		{
 			this.contentTree.Rt8B(EC4R().Rhi8().Q09P());
-			// Pages use the package Sitemap and Chij(), while masters use wTz1() and uhgw().
+			// Pages use the package Sitemap and Chij(), while masters use DefaultConfiguration and uhgw().
 			// Together with Rt8B, these feed the tree from one package source.
 			if (OC44() != ImportType.Masters)
 			{
@@ -118,7 +118,7 @@ namespace MCz
 			}
 			else
 			{
-				this.contentTree.QCDk(EC4R().Rhi8().Q09P().wTz1());
+				this.contentTree.QCDk(EC4R().Rhi8().Q09P().DefaultConfiguration);
 				this.contentTree.ot7t(EC4R().uhgw());
 			}
 		}

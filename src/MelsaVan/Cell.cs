@@ -59,7 +59,7 @@ namespace MelsaVan {
             // The shape count must already equal the column count before data is bound, because
             // FillHeaderTexts indexes the shapes by column.
             if (bindData) {
-                repeater.ResetDataSetWith(RepeaterFunctions.LinkableDiagramObjectData(repeater), rows);
+                repeater.CreateDataFromWidgets(RepeaterFunctions.LinkableDiagramObjectData(repeater), rows);
                 FillData(repeater);
             } else {
                 for (int row = 0; row < rows; row++) {
@@ -81,7 +81,7 @@ namespace MelsaVan {
             third.Bgj3(new DrxM.prxs(238d, -1d, 54d, 30d), true);
             repeater.BaseDiagram.DiagramObjects.bgYX(new VectorShape[] { first, second, third });
             // The default grid has exactly three rows and three columns.
-            repeater.ResetDataSetWith(RepeaterFunctions.LinkableDiagramObjectData(repeater), 3);
+            repeater.CreateDataFromWidgets(RepeaterFunctions.LinkableDiagramObjectData(repeater), 3);
             FillData(repeater);
             return repeater;
         }

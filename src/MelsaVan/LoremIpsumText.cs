@@ -34,7 +34,7 @@ namespace MelsaVan {
             // This records the height of one placeholder block, which sF89 later uses as the
             // divisor.
             loremIpsumHeight = this.IO11().LoremIpsumSize().Size.LcI6();
-            this.hO1W.Pg2O().VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
+            this.hO1W.GetStyleChain().VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
         }
         protected override void sF89(sQP.HQ4 context, lrbk.FrbA args) {
             base.sF89(context, args);

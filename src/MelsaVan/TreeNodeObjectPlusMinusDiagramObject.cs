@@ -115,7 +115,7 @@ namespace MelsaVan
             }
             // Any text edit in progress is committed before the selection moves.
             Editor.FinishEditing(true);
-            TreeNodeObject newSelect = DirectionHelper.Up(direction) ? treeNode.GetPreviousSibling() : treeNode.GetNextSibling();
+            TreeNodeObject newSelect = DirectionHelper.Up(direction) ? treeNode.SiblingBefore : treeNode.SiblingAfter;
             if (newSelect == null)
             {
                 return false;

@@ -28,7 +28,7 @@ namespace MelsaVan
 
             protected override void UpdateBounds()
             {
-                var plusMinusBounds = TreeNodeObject.GetPlusMinusBounds();
+                var plusMinusBounds = TreeNodeObject.BoundingRectangle_ExpandIcon();
                 // The node's toggle bounds are mapped through the current transform so the hit
                 // area follows zoom and scroll.
                 SetDynamicBounds(plusMinusBounds.Transform(GetTransform()));

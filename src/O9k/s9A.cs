@@ -169,10 +169,10 @@ namespace O9k
             using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetComputing), ngcM))
             {
                 errR.jrri<Err8.rrra> a0 = element.Eg75(a);
-                Quaratia.Model.Style.ObjectStyle a1 = new Quaratia.Model.Style.ObjectStyle(FHt.jHD.b2e3<Err8.rrra>(a0, element.Pg2O()));
-                // The count is the base count from Pg2O() plus the number of entries in the
+                Quaratia.Model.Style.ObjectStyle a1 = new Quaratia.Model.Style.ObjectStyle(FHt.jHD.b2e3<Err8.rrra>(a0, element.GetStyleChain()));
+                // The count is the base count from GetStyleChain() plus the number of entries in the
                 // override list.
-                a1.CnlU(element.Pg2O().jnlm() + a0.Count);
+                a1.CnlU(element.GetStyleChain().jnlm() + a0.Count);
                 return new OverrideValues.OverridableValue<Quaratia.Model.Style.ObjectStyle>(a1, true);
             }
         }

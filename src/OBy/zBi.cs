@@ -52,7 +52,7 @@ namespace oBY
 			CL3.EditBase edit;
 			// Text in a table cell goes through the table's paste edit so the change is applied to
 			// the cells FHt.jHD.B2eT returns for the object.
-			if ((object)((sR1) a).zFih() is Quaratia.DocumentModel.Objects.Table table)
+			if ((object)((sR1) a).GetParentObject() is Quaratia.DocumentModel.Objects.Table table)
 			{
 				edit = Quaratia.DocumentModel.Objects.Table.PasteEdit.GetTextEdit(table, "", (t5b) b, FHt.jHD.B2eT((sR1) a).Cast<TableCell>());
 			}

@@ -199,8 +199,8 @@ namespace OR9
                 // diagrams as the source.
                 for (int i = 0; i < System.Linq.Enumerable.Count<EIy.G9z>(panel.PanelDiagrams); i++)
                 {
-                    sources.AddRange(panel.GetPanelDiagramAtIndex(i).DiagramObjects);
-                    targets.AddRange(targetPanel.GetPanelDiagramAtIndex(i).DiagramObjects);
+                    sources.AddRange(panel.GetPanelDiagram(i).DiagramObjects);
+                    targets.AddRange(targetPanel.GetPanelDiagram(i).DiagramObjects);
                 }
             }
             for (int j = 0; j < sources.Count; j++)

@@ -650,7 +650,7 @@ namespace OZk
 				bool flag = sr.ActualTypeName == fraD.xraI.qESJ(16486);
 				if (flag)
 				{
-					foreach (jIK.zIN zIN in ((Quaratia.DocumentModel.Objects.DynamicPanel)diagramObject).PanelStates)
+					foreach (global::Quaratia.Diagram.Interface.PanelState zIN in ((Quaratia.DocumentModel.Objects.DynamicPanel)diagramObject).PanelStates)
 					{
 						BZn.DiagramTargetNode dZx = new BZn.DiagramTargetNode(zIN);
 						dZx.rVO(this);

@@ -372,7 +372,7 @@ namespace OrmC
             {
                 return;
             }
-            using (Client.n9F(false, null))
+            using (Client.BeginEdit(false, null))
             {
                 yUir.FUiH(Controller.Style.nO2q(), Hrh6().grZA().Text);
             }
@@ -472,7 +472,7 @@ namespace OrmC
         private bool ApplyGeometry(IEnumerable<FI6j> objects, gVah<FI6j, pA5n> getRectangle, bool killAutoWidth = false, bool killAutoHeight = false)
         {
             bool result = false;
-            using (Client.n9F(false, null))
+            using (Client.BeginEdit(false, null))
             {
                 // yroQ is static, so every instance shares it. A new one is built when T1p7.P1zs()
                 // holds, when T1p7.f1zR is false, or when none exists yet. Otherwise the
@@ -521,9 +521,9 @@ namespace OrmC
                             // width and row height; its location is ignored. When two selected
                             // cells share a column or row, the later cell's value is applied last.
                             pA5n cellRect = getRectangle(cell);
-                            containingTable.qy8o(cell, out int row, out int column);
-                            containingTable.vy8S(column, cellRect.Width, true);
-                            containingTable.sy8K(row, cellRect.Height);
+                            containingTable.GetRowColumnIndex(cell, out int row, out int column);
+                            containingTable.SetColumnWidth(column, cellRect.Width, true);
+                            containingTable.SetRowHeight(row, cellRect.Height);
                         }
                     }
                     else
@@ -574,7 +574,7 @@ namespace OrmC
                             // Children not tracked in yroQ.x1t7 are left as they are.
                             if (item.Size != rect.Size)
                             {
-                                Dictionary<FI6j, pA5n> childRects = IxEvaluator.p1Nq(layer, rect.Size, lLQ0.ELQe.ULf1(57022));
+                                Dictionary<FI6j, pA5n> childRects = IxEvaluator.CalculateSpacing(layer, rect.Size, lLQ0.ELQe.ULf1(57022));
                                 foreach (FI6j child in childRects.Keys)
                                 {
                                     if (yroQ.x1t7.Contains(child))
@@ -594,8 +594,8 @@ namespace OrmC
                             // (5, -2). The full child list goes to Move as the set moving
                             // together.
                             dAPE offset = rect.Location - item.Location;
-                            IEnumerable<FI6j> children = layer.fyRL(false);
-                            foreach (FI6j child in layer.fyRL(false))
+                            IEnumerable<FI6j> children = layer.GetNestedObjects(false);
+                            foreach (FI6j child in layer.GetNestedObjects(false))
                             {
                                 if (yroQ.x1t7.Contains(child))
                                 {

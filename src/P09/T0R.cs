@@ -226,7 +226,7 @@ namespace P09
                 // objects at any depth. A hit selects the shape and ends the press.
                 if (FHt.jHD.o2eY<Layer>(Selection, out layer))
                 {
-                    FRF.sR1 shape = LOFk(CRj.LogicExtensions.ExpandContainers(layer.ObjectsDeep(false)), FOFV());
+                    FRF.sR1 shape = LOFk(CRj.LogicExtensions.ExpandContainers(layer.GetNestedObjects(false)), FOFV());
                     if (shape != null)
                     {
                         LOSG.PGv3(shape, false, false);

@@ -236,15 +236,15 @@ namespace PM6
                 table.Columns = strings.Columns;
                 // Initialize must run after Rows and Columns are set and before any cell is
                 // accessed.
-                table.Initialize();
+                table.InitializeTable();
                 for (var row = 0; row < strings.Rows; row++)
                     for (var col = 0; col < strings.Columns; col++)
-                        table.GetTableCell(row, col).Text = strings[row, col];
+                        table.GetCell(row, col).Text = strings[row, col];
                 // Position the shape
                 table.q0h3(exQj.dxQC.Center(table.Size, RynF()).Location, true, true);
 
                 // Autosize row heights
-                table.UpdateRowHeightsToMinimum();
+                table.AutoResizeRows();
 
                 // Give the editor a chance to paste the table first
                 if (Editor.pMp3().Paste(Wgh.zgc.WTqS<YJv.oJ2>(table)))

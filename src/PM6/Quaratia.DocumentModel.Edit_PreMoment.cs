@@ -84,7 +84,7 @@ namespace PM6
         /// </summary>
         public void AddRulerGuides(IEnumerable<rYS.RulerGuideInfo> guides)
         {
-            mMUh(new ChB.RulerGuideEdit(RulerGuideEditType.Add, Client.PCAU().Q09P().BTzv(), Diagram.e0tu(), guides), true);
+            mMUh(new ChB.RulerGuideEdit(RulerGuideEditType.Add, Client.PCAU().Q09P().DefaultViewDefinitions, Diagram.e0tu(), guides), true);
             // Adding a global or page guide turns on its display, so a newly added guide is never
             // hidden.
             if (Wgh.zgc.WTqi(guides, IsGlobalGuide))
@@ -187,7 +187,7 @@ namespace PM6
                 hashList.Add(KYb.jYR.e0kL(KYb.jYR.q0kj(KYb.jYR.r0kA(Diagram.e0tu().X01O(), componentSize, componentOffset), vertical), 0));
             }
 
-            List<TYi.RulerGuide> global = KYb.jYR.q0kj(KYb.jYR.r0kA(Diagram.uCEn().BTzv().X01O(), componentSize, componentOffset), vertical).ToList();
+            List<TYi.RulerGuide> global = KYb.jYR.q0kj(KYb.jYR.r0kA(Diagram.uCEn().DefaultViewDefinitions.X01O(), componentSize, componentOffset), vertical).ToList();
             if (ShowGlobalGuides)
             {
                 hashList.Add(KYb.jYR.e0kL(KYb.jYR.Regular(global), origin));

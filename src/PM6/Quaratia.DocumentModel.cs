@@ -415,7 +415,7 @@ namespace PM6
                 foreach (Quaratia.DocumentModel.Objects.Repeater repeater in this.repeaters)
                 {
                     // Repeater caches are cleared last, so they rebuild from the restored styles.
-                    repeater.ClearRepeaterCache();
+                    repeater.ClearEvalCacheAllKeys();
                 }
             }
         }

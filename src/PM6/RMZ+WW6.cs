@@ -231,24 +231,24 @@ namespace PM6
                 {
                     wzO wzO = fJB.Wm04(current.PackageId);
                     // A package is imported only when it is absent or not registered in the tree.
-                    if (wzO == null || !fJB.wTzh(wzO.PackageId))
+                    if (wzO == null || !fJB.IsMasterFolder(wzO.PackageId))
                     {
                         // The package tree update is opened once, before the first import, and
                         // closed once at the end. A batch with nothing to import never opens it.
                         if (!flag)
                         {
-                            fJB.wTz1().v01p();
+                            fJB.DefaultConfiguration.v01p();
                             flag = true;
                         }
                         wzO = (wzO)current.Copy(fJB);
                         fJB.im0a(wzO);
-                        iFk.TreeMapNode node = fJB.wTz1().Tree.C0OD();
-                        fJB.wTz1().WCa1(node, wzO.PackageId);
+                        iFk.TreeMapNode node = fJB.DefaultConfiguration.Tree.C0OD();
+                        fJB.DefaultConfiguration.WCa1(node, wzO.PackageId);
                     }
                 }
                 if (flag)
                 {
-                    fJB.wTz1().k01X();
+                    fJB.DefaultConfiguration.k01X();
                 }
             }
 

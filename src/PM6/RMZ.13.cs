@@ -235,7 +235,7 @@ namespace PM6
             // walked.
             if (this.GetActiveLayer() == null)
                 return this.WMXM();
-            return this.GetActiveLayer().RecurseLayers(false);
+            return this.GetActiveLayer().GetNestedObjects(false);
         }
 
         public bool SelectAll()

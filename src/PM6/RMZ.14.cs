@@ -31,7 +31,7 @@ namespace PM6
       // exactly these objects.
       state.selectionDeep = Wgh.zgc.ITqD<YJv.oJ2>(this.GetSelectedObjects(true));
       pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(selection1);
-      string defaultValue = Client.rCA5().wTz1().O0xs();
+      string defaultValue = Client.rCA5().DefaultConfiguration.O0xs();
       string masterName = defaultValue;
       // With AutoNameMasters set, no dialog is shown and the default name is used; cancelling the
       // dialog aborts before anything is created.
@@ -271,7 +271,7 @@ namespace PM6
       Guid[] copiedIds;
       RMZ.CopyObjectsToDiagram((object) this.JMS6(this.Diagram, jFQ, false, out copiedIds, true, true), -location, (object) m.BaseDiagram, true);
       // The new repeater's data set is filled from the linkable objects with a row count of 3.
-      m.ResetDataSetWith(RepeaterFunctions.LinkableDiagramObjectData(m), 3);
+      m.CreateDataFromWidgets(RepeaterFunctions.LinkableDiagramObjectData(m), 3);
       Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> dictionary = RMZ.CaptureObjectRects((object) diagram, list);
       this.mMUh(new dhq.Uh7(Wgh.zgc.WTqS<Repeater>(m), diagram, null, new global::MelsaVanLib.Edits.CommandEditBase[3]{ this.fMUv(list, false, Quaratia.DocumentModel.RetainAnn.All), this.OMYW(m, layer, location, null), wEP.uEl.fv0S(diagram, m, depth) }), true);
       RMZ.ApplySubDiagramViewState((object) diagram, (object) m, (object) m.BaseDiagram, dictionary);
@@ -283,7 +283,7 @@ namespace PM6
       {
         if (Quaratia.Platform.AxDialogResult.OK == dialog.Khp2())
         {
-          ((Repeater) repeater).ResetDataSetWith(dialog.OMxQ(), dialog.OMxE());
+          ((Repeater) repeater).CreateDataFromWidgets(dialog.OMxQ(), dialog.OMxE());
           return true;
         }
         return false;

@@ -339,7 +339,7 @@ namespace PM6
                     {
                         rect = dynamicPanel.Rect.WWyQ();
                     }
-                    dynamicPanel.DrawPanelBackground(panelContext, rect, panelDiagram);
+                    dynamicPanel.RenderBackground(panelContext, rect, panelDiagram);
                 }
             }
         }
@@ -408,7 +408,7 @@ namespace PM6
                 Ix7j.jx7C repeaterContext = FMNO(context);
                 using (EnterContext(repeaterContext, true))
                 {
-                    repeaterDiagram.Repeater.DrawRepeaterBackground(repeaterContext, OMpT().ss2q() / BMAA(), true, true);
+                    repeaterDiagram.Repeater.PaintBackground(repeaterContext, OMpT().ss2q() / BMAA(), true, true);
                 }
             }
         }

@@ -608,7 +608,7 @@ namespace PM6
             foreach (Repeater repeater in GetOpenRepeaters())
             {
                 repeater.BaseDiagram.m0tw(false);
-                repeater.ClearRepeaterCache();
+                repeater.ClearEvalCacheAllKeys();
             }
         }
     }

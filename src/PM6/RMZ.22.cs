@@ -19,7 +19,7 @@ namespace PM6
             {
                 // The active panel is pointed at the state holding the diagram now being edited
                 // (Pyho), so the edited page is visible inside it.
-                GetOpenDynamicPanel().CurrentPanelIndex = GetOpenDynamicPanel().GetPanelDiagramIndex(Pyho.EmsJ());
+                GetOpenDynamicPanel().CurrentPanelIndex = GetOpenDynamicPanel().GetPanelStateDiagramIndex(Pyho.EmsJ());
                 GetOpenDynamicPanel().CurrentPanelDiagram.m0tw(true);
                 GetOpenDynamicPanel().u0hF(true, true);
             }
@@ -38,7 +38,7 @@ namespace PM6
                 // is used to find the state instead.
                 if (repeaterDiagram != null)
                     childDiagram = repeaterDiagram.Repeater.M0TD();
-                dynamicPanel.CurrentPanelIndex = dynamicPanel.GetPanelDiagramIndex(childDiagram.EmsJ());
+                dynamicPanel.CurrentPanelIndex = dynamicPanel.GetPanelStateDiagramIndex(childDiagram.EmsJ());
                 dynamicPanel.CurrentPanelDiagram.m0tw(true);
                 dynamicPanel.u0hF(true, true);
                 child = dynamicPanel;
@@ -47,7 +47,7 @@ namespace PM6
             foreach (Repeater repeater in mM6y())
             {
                 repeater.BaseDiagram.m0tw(true);
-                repeater.ClearRepeaterCache();
+                repeater.ClearEvalCacheAllKeys();
             }
 
             List<IEditContainer> editContainerList = GetOpenEditContainers();

@@ -190,8 +190,8 @@ namespace PM6
 
 				internal bool ezx(Quaratia.DocumentModel.Objects.Repeater repeater)
 				{
-					repeater.EnsureBadReferenceCheck();
-					return repeater.IsInnerRepeaterInside(ezs.iynp(), true);
+					repeater.InvalidateInnerRepeaterCheck();
+					return repeater.CheckInnerRepeater(ezs.iynp(), true);
 				}
 
 				internal static bool sy1v()
@@ -359,7 +359,7 @@ namespace PM6
 					Layer layer = obj as Layer;
 					if (layer != null)
 					{
-						foreach (oJ2 child in layer.ObjectsDeep(false))
+						foreach (oJ2 child in layer.GetNestedObjects(false))
 						{
 							// Children of a layer are shown only if their own check allows it. On
 							// deselect they are always set back to false.

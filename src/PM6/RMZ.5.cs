@@ -147,7 +147,7 @@ namespace PM6
             {
                 if (!fitRect)
                 {
-                    result = repeater.GetBaseRepeaterItemBounds();
+                    result = repeater.GetItemTemplateBounds();
                 }
                 else
                 {

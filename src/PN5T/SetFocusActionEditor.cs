@@ -28,7 +28,7 @@ namespace PN5T
       this.selectTextCheckBox.uUtw(new EventHandler(this.OnSelectTextChanged));
       // Initial enabled state comes from the action's stored object paths, since the live
       // selection may not be set yet.
-      this.UpdateSelectTextEnabled(this.fNDg().IcJz(eVaz.mVap.WV7Y<iygO.AygU>(((IxDiagramObjectPathsAction) this.JNDL).DiagramObjectPaths)));
+      this.UpdateSelectTextEnabled(this.fNDg().FindNode(eVaz.mVap.WV7Y<iygO.AygU>(((IxDiagramObjectPathsAction) this.JNDL).DiagramObjectPaths)));
       this.NNDq.vOFS(this.selectTextCheckBox, true);
     }
 

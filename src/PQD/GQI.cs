@@ -122,10 +122,10 @@ namespace PQD
                 {
                     // Cells are looked up in the source table because the selection holds source
                     // cells, not their copies.
-                    TableCell cell = (TableCell)sourceTable.GetTableCell(r, c);
+                    TableCell cell = (TableCell)sourceTable.GetCell(r, c);
                     if (!copies.Contains(cell))
                     {
-                        copyTable.GetTableCell(r, c).IsEmptyPaste = true;
+                        copyTable.GetCell(r, c).IsEmptyPaste = true;
                     }
                 }
             }
@@ -150,7 +150,7 @@ namespace PQD
             {
                 copyTable.DeleteColumn(0);
             }
-            csvData = copyTable.GetCsv();
+            csvData = copyTable.CopyText();
             eIb.YIV edit = new eIb.YIV(sourceTable.TngZ(), ((iej.eew)clipboardSerializer).pFY0());
             edit.tgFZ(copyTable);
             return edit;
@@ -347,7 +347,7 @@ namespace PQD
         /// </summary>
         public bool Paste(List<FRF.sR1> objects)
         {
-            if (FHt.jHD.F2en<FRF.sR1>(Selection) && Selection[0].igOL() is Table table)
+            if (FHt.jHD.F2en<FRF.sR1>(Selection) && Selection[0].GetParent() is Table table)
             {
                 NOqm(table).Paste(objects);
                 return true;
@@ -357,7 +357,7 @@ namespace PQD
 
         public bool Paste(string text, P5x.t5b attrString)
         {
-            if (FHt.jHD.F2en<FRF.sR1>(Selection) && Selection[0].igOL() is Table table)
+            if (FHt.jHD.F2en<FRF.sR1>(Selection) && Selection[0].GetParent() is Table table)
             {
                 NOqm(table).Paste(text, attrString);
                 return true;

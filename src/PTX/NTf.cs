@@ -255,7 +255,7 @@ namespace PTX
         {
             if (y7w6() != pT3.StyleMode.Menu)
             {
-                return TreeNodeObject.GetSiblingsAndDescendants(y7wi());
+                return TreeNodeObject.GetParentDescendants(y7wi());
             }
             return MenuObject.GetSiblingsAndDescendants(y7wi());
         }

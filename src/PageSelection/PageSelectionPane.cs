@@ -118,7 +118,7 @@ namespace PageSelection {
                 // The model is loaded before the selection is restored, so that ot7t can find the
                 // saved page nodes.
                 pageTree.Rt8B((VJc.ProjectDocument)value.uCEn());
-                pageTree.QCDk(((VJc.ProjectDocument)value.uCEn()).wTz1());
+                pageTree.QCDk(((VJc.ProjectDocument)value.uCEn()).DefaultConfiguration);
                 pageTree.ot7t(value.L0nA());
                 // The tree is enabled only if this pane is itself enabled and the stored flag is
                 // off.

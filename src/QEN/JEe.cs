@@ -4,7 +4,7 @@ namespace QEN
     using Quaratia.DocumentModel.Objects;
     using Quaratia.Platform;
     using FRF;
-    using rdV = Kdn.rdV<string, jIK.zIN>;
+    using rdV = Kdn.rdV<string, global::Quaratia.Diagram.Interface.PanelState>;
 
     /// <summary>
     /// Dialog for a dynamic panel's name and states; the states list is kept index-aligned with the
@@ -42,7 +42,7 @@ namespace QEN
 
         private readonly List<sR1> removedObjects;
 
-        private readonly Dictionary<jIK.zIN, CR0.cRQ> duplicatedStates;
+        private readonly Dictionary<global::Quaratia.Diagram.Interface.PanelState, CR0.cRQ> duplicatedStates;
 
         private void BuildLayout()
         {
@@ -222,11 +222,11 @@ namespace QEN
             // The insertion index points just past the source item, so the state being duplicated
             // is the entry at index - 1.
             rdV source = O7Vw()[index - 1];
-            jIK.zIN original = source.D2ld();
+            global::Quaratia.Diagram.Interface.PanelState original = source.D2ld();
             CR0.cRQ duplicateInfo = null;
             // An entry whose state object is null, as one created by Add, is duplicated as another
             // null entry with no copy.
-            jIK.zIN copy = original != null
+            global::Quaratia.Diagram.Interface.PanelState copy = original != null
                 ? original.Duplicate(original.pFVH(), original.TngZ().PFVq(), out duplicateInfo)
                 : null;
 
@@ -293,7 +293,7 @@ namespace QEN
             }
 
             rdV entry = O7Vw()[stateList.HYeG()];
-            jIK.zIN state = entry.D2ld();
+            global::Quaratia.Diagram.Interface.PanelState state = entry.D2ld();
             if (state != null)
             {
                 // A state that has an entry in the duplicated-states map only drops that entry;
@@ -418,7 +418,7 @@ namespace QEN
             return removedObjects;
         }
 
-        public Dictionary<jIK.zIN, CR0.cRQ> k7VC()
+        public Dictionary<global::Quaratia.Diagram.Interface.PanelState, CR0.cRQ> k7VC()
         {
             return duplicatedStates;
         }

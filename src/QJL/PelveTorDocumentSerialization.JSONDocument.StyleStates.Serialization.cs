@@ -107,7 +107,7 @@ namespace QJL {
                     // value is written as it is.
                     while (stateIndex < panel.NumberOfPanelStates)
                     {
-                        if (panel.GetPanelDiagramAtIndex(stateIndex) == panelState) break;
+                        if (panel.GetPanelDiagram(stateIndex) == panelState) break;
                         stateIndex += 1;
                     }
 
@@ -363,7 +363,7 @@ namespace QJL {
                 var itemsScope = writer.aTaH();
                 try
                 {
-                    var range = repeater.EffectiveStartEndItems();
+                    var range = repeater.ItemsToShowRange();
                     // The range is inclusive at both ends. For example, First 2 and OTRD() 4
                     // writes the items 2, 3 and 4.
                     for (int item = range.First; item <= range.OTRD(); item += 1) writer.JC5l(item, false);

@@ -113,13 +113,13 @@ namespace QJL
 					while (enumerator.MoveNext())
 					{
 						KeyValuePair<oFZ, SetPanelStateInfo> current = enumerator.Current;
-						DynamicPanel panelFromPath = ((IxSetPanelStateAction)action).GetPanelFromPath(current.Key);
+						DynamicPanel panelFromPath = ((IxSetPanelStateAction)action).WidgetListElement(current.Key);
 						SetPanelStateInfo value = current.Value;
 						if (panelFromPath == null) { continue; }
 						// A diagram-type state change whose diagram id no longer exists on the
 						// panel is dropped, as is any path with no panel, so no entry ever refers
 						// to a missing panel or diagram.
-						if (value.SetStateType == SetPanelStateAction.SetPanelStateType.Diagram && panelFromPath.GetPanelDiagramFromId(value.DiagramId) == null) { continue; }
+						if (value.SetStateType == SetPanelStateAction.SetPanelStateType.Diagram && panelFromPath.GetPanelDiagram(value.DiagramId) == null) { continue; }
 						using (writer.zTa9())
 						{
 							writer.oC5t(FxDB.bJku(286424), false);

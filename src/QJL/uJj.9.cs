@@ -197,7 +197,7 @@ namespace QJL
 				writer.NTac(wxDc.FxDB.bJku(360470), uJj.FTp0(stateInfo.SetStateType), false, false);
 				// GetPanelDiagramIndex is offset by one, so the first diagram (index 0) is written
 				// as 1. Readers of this value must expect a one-based number.
-				writer.KTaN(wxDc.FxDB.bJku(360498), dObj.GetPanelDiagramIndex(stateInfo.DiagramId) + 1, false);
+				writer.KTaN(wxDc.FxDB.bJku(360498), dObj.GetPanelStateDiagramIndex(stateInfo.DiagramId) + 1, false);
 				writer.oC5t(wxDc.FxDB.bJku(360524), false);
 				uJj.VTpi(stateInfo.StateValue, writer, hrc);
 				writer.LTaU(wxDc.FxDB.bJku(349644), stateInfo.Loop, false);

@@ -27,7 +27,7 @@ namespace Qht
         private readonly rhO settings;
         /// <summary>
         /// Set while UpdatePreserveModifications assigns the checkbox. This keeps the change
-        /// handler from pushing fWp/RWv back into the selectors that caused the update.
+        /// handler from pushing SelectAll/DeselectAll back into the selectors that caused the update.
         /// </summary>
         private bool updating;
 
@@ -53,14 +53,14 @@ namespace Qht
             overridePagesOption.fqBU(ControlSize.Small);
             overridePagesOption.Text = nf1.i2JE("Override shared styles on pages and in shared libraries with shared styles in the import");
             this.pageStylesSelector = new CheckItemList();
-            this.pageStylesSelector.wwr(this.fFwi().r73N());
-            // The handler is attached after wwr loads the stored value. If loading raised the
+            this.pageStylesSelector.Entries = this.fFwi().r73N();
+            // The handler is attached after Entries loads the stored value. If loading raised the
             // event first, UpdatePreserveModifications would run before
             // preserveModificationsCheckBox exists.
-            this.pageStylesSelector.bwn(new EventHandler(OnPageStylesChanged));
+            this.pageStylesSelector.SelectionChanged += new EventHandler(OnPageStylesChanged);
             this.sharedStylesSelector = new CheckItemList();
-            this.sharedStylesSelector.wwr(this.fFwi().y738());
-            this.sharedStylesSelector.bwn(new EventHandler(OnSharedStylesChanged));
+            this.sharedStylesSelector.Entries = this.fFwi().y738();
+            this.sharedStylesSelector.SelectionChanged += new EventHandler(OnSharedStylesChanged);
             this.preserveModificationsCheckBox = new XOw("", ControlSize.Regular, true, false, false, true);
             this.preserveModificationsCheckBox.Text = nf1.i2JE("Preserve local modifications");
             this.preserveModificationsCheckBox.eqvX(new EventHandler(OnPreserveModificationsChanged));
@@ -115,22 +115,22 @@ namespace Qht
             // its change event, and that event recomputes the checkbox under the guard.
             if (this.preserveModificationsCheckBox.Selected)
             {
-                this.pageStylesSelector.fWp();
-                this.sharedStylesSelector.fWp();
+                this.pageStylesSelector.SelectAll();
+                this.sharedStylesSelector.SelectAll();
             }
             else
             {
-                this.pageStylesSelector.RWv();
-                this.sharedStylesSelector.RWv();
+                this.pageStylesSelector.DeselectAll();
+                this.sharedStylesSelector.DeselectAll();
             }
         }
 
         private void UpdatePreserveModifications()
         {
             this.updating = true;
-            // Selected only when both selectors report tWX. If either one is off, the box is
+            // Selected only when both selectors report AreAllSelected. If either one is off, the box is
             // cleared, and the guard keeps that clear from resetting the other selector.
-            this.preserveModificationsCheckBox.Selected = (this.pageStylesSelector.tWX() && this.sharedStylesSelector.tWX());
+            this.preserveModificationsCheckBox.Selected = (this.pageStylesSelector.AreAllSelected() && this.sharedStylesSelector.AreAllSelected());
             this.updating = false;
         }
 

@@ -454,7 +454,7 @@ namespace Quaratia
 					{
 						additionalChanges.Add((ChangeRecord)ChangeFactory.ForDuplicate(item.Owner(), result, null));
 					}
-					string newStateName = panel.GetNewPanelDiagramName(names, this.NewStateName);
+					string newStateName = panel.GetNewStateName(names, this.NewStateName);
 					list.Add(new Pair<string, DynamicPanelState>(newStateName, copy));
 					names.Add(newStateName);
 				}

@@ -43,7 +43,7 @@ namespace Quaratia
             {
                 for (int s = 0; s < pasted.Columns; s++)
                 {
-                    var sourceCell = pasted.Ny8E(r, s);
+                    var sourceCell = pasted.GetCell(r, s);
                     var targetCell = table.Ny8E(r + firstRow, s + firstCol);
                     // A missing target cell means the block runs past the table edge. This only
                     // fails the paste when the source cell holds data.
@@ -217,7 +217,7 @@ namespace Quaratia
             MenuObject menu = _ParentMenu();
             MenuOrientation mo = menu.Orientation;
             int siblingMenus, siblingTables;
-            menu.ContainedTable.qy8o(jcfb(), out siblingTables, out siblingMenus);
+            menu.ContainedTable.GetRowColumnIndex(jcfb(), out siblingTables, out siblingMenus);
             if (mo.Vertical())
                 return siblingTables;
             return siblingMenus;

@@ -551,7 +551,7 @@ namespace Quaratia
             {
                 repeater.BaseDiagram.SetEditing(false);
                 // Repeater caches are cleared so the repeated items are rebuilt once editing ends.
-                repeater.ClearRepeaterCache();
+                repeater.ClearEvalCacheAllKeys();
             }
         }
 

@@ -157,8 +157,8 @@ namespace Quaratia
 					}
 					Uqc7.agK7().Sitemap.YgJL();
 					Uqc7.agK7().Sitemap.TgJh();
-					Uqc7.agK7().A2tE().YgJL();
-					Uqc7.agK7().A2tE().TgJh();
+					Uqc7.agK7().Region.YgJL();
+					Uqc7.agK7().Region.TgJh();
 					// Runs only when the caller asks for it and the value from VgKq is below the
 					// stored threshold; the document is saved and then reloaded.
 					if (c && Uqc7.VgKq() < xiV.HiK.B2mk)

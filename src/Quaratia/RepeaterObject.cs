@@ -124,7 +124,7 @@ namespace Quaratia
         protected override void RefreshResource()
         {
             base.RefreshResource();
-            Repeater.RefreshRepeater();
+            Repeater.RefreshItems();
         }
         /// <summary>
         /// One pair per data column, column Guid to column name, in column order; null, not empty,

@@ -252,7 +252,7 @@ namespace Quaratia {
       if (response == null) {
         LoginResult failed = new LoginResult();
         failed.Success = false;
-        failed.SetMessage(rfc.RfL.e2yK(ValderoErrorType.ServerNoResponse, "", ""));
+        failed.SetMessage(global::Quaratia.International.MessageText.GetValderoErrorMessage(ValderoErrorType.ServerNoResponse, "", ""));
         failed.ErrorType = ValderoErrorType.ServerNoResponse;
         return failed;
       }
@@ -266,7 +266,7 @@ namespace Quaratia {
         ValderoErrorType errorType = (ValderoErrorType)((int?)response[fraD.xraI.qESJ(68856)]).GetValueOrDefault();
         LoginResult rejected = new LoginResult();
         rejected.Success = false;
-        rejected.SetMessage(rfc.RfL.e2yK(errorType, text, ""));
+        rejected.SetMessage(global::Quaratia.International.MessageText.GetValderoErrorMessage(errorType, text, ""));
         rejected.ErrorType = errorType;
         rejected.SetAdminEmail(response[fraD.xraI.qESJ(369268)] as string);
         return rejected;

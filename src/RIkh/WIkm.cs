@@ -59,7 +59,7 @@ namespace RIkh {
  public void PIkZ(FI6j source, FI6j copy){RIkS(source.bORZ(),copy.bORZ());
  var sourceChildren=new List<FI6j>();var copyChildren=new List<FI6j>();if(source is IDiagramObjectContainer container){sourceChildren.AddRange(container.DiagramObjects);copyChildren.AddRange(((IDiagramObjectContainer)copy).DiagramObjects);}
  if(source is ReferenceDiagramObject reference){sourceChildren.AddRange(reference.ReferredPage.Diagram.DiagramObjects);copyChildren.AddRange(((ReferenceDiagramObject)copy).ReferredPage.Diagram.DiagramObjects);}
- if(source is DynamicPanel panel){var copyPanel=(DynamicPanel)copy;for(int i=0;i<panel.PanelDiagrams.Count();i++){sourceChildren.AddRange(panel.Ky7P(i).DiagramObjects);copyChildren.AddRange(copyPanel.Ky7P(i).DiagramObjects);}}
+ if(source is DynamicPanel panel){var copyPanel=(DynamicPanel)copy;for(int i=0;i<panel.PanelDiagrams.Count();i++){sourceChildren.AddRange(panel.GetPanelDiagram(i).DiagramObjects);copyChildren.AddRange(copyPanel.GetPanelDiagram(i).DiagramObjects);}}
  // Recursion happens before the repeater step, so nested widgets are mapped before this repeater's
  // data is rebound.
  for (var i= 0; i< sourceChildren.Count; i++){PIkZ(sourceChildren[i], copyChildren[i]); }
@@ -145,8 +145,8 @@ namespace RIkh {
  // Throws if the owner widget is not a Repeater or the index is out of range. An existing link is
  // removed from the repeater before the new path is set.
  wIaH column=AIkC(index);var repeater=uI7E() as Repeater;
- if(column.pIa3()){repeater.uy5Y(column);}
- column.BIaB(linkedWidgetPath);repeater.ny5i(column);}
+ if(column.pIa3()){repeater.RemoveItemLoadActions(column);}
+ column.BIaB(linkedWidgetPath);repeater.AddItemLoadAction(column);}
  private string NextColumnName(){return uI7N(1).First();}
  /// <summary>
  /// Yields the lowest unused numbers after the prefix. With columns named prefix+1 and prefix+3 and

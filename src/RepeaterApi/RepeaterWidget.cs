@@ -29,7 +29,7 @@ namespace RepeaterApi
             }
         }
 
-        internal IDisposable TrapEnableOverride() => Repeater.TrapEnableOverride();
+        internal IDisposable TrapEnableOverride() => Repeater.PushEnabledRootKey();
 
         internal bool Cache
         {

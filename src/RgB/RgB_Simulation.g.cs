@@ -240,7 +240,7 @@ namespace RgB
 
                 using (B7o.O78.jq5V().uF7Y(Quaratia.GarbageCollection.GCLevel.Normal))
                 {
-                    var document = diagram.Mgoi(obj.PackageId, obj.fnrt());
+                    var document = diagram.OpenDocument(obj.PackageId, obj.fnrt());
                     if (document != null)
                     {
                         Stream stream = null;

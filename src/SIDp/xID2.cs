@@ -69,6 +69,63 @@ namespace SIDp
             }
         }
 
+        /// <summary>The widgets on the diagram that are placed in the current view.</summary>
+        public IEnumerable<eI6b.FI6j> DIRw()
+        {
+            return eIpl.DiagramObjectExtensions.Placed(this.DiagramObjects);
+        }
+
+        /// <summary>
+        /// The top-level widgets as the widget tree lists them: a widget in a layer shows as its
+        /// topmost layer.
+        /// </summary>
+        public IEnumerable<eI6b.FI6j> OICb()
+        {
+            return eIpl.DiagramObjectExtensions.NotInLayers(this.DiagramObjects);
+        }
+
+        /// <summary>The combined sizing rect of the placed widgets.</summary>
+        public global::Geometry.Rect Bounds
+        {
+            get
+            {
+                return eIpl.DiagramObjectExtensions.OutlineBounds(this.DIRw());
+            }
+        }
+
+        /// <summary>
+        /// The visual bounds of the placed widgets, shadows, borders and fixed widgets included;
+        /// footnote markers only when asked.
+        /// </summary>
+        public global::Geometry.Rect IICi(bool footnotes)
+        {
+            return eIpl.DiagramObjectExtensions.VisualBounds(this.DIRw(), true, true, footnotes, false, true);
+        }
+
+        /// <summary>The content bounds of the placed widgets, without decorations.</summary>
+        public global::Geometry.Rect rICB(bool @fixed)
+        {
+            return eIpl.DiagramObjectExtensions.ContentBounds(this.DIRw(), @fixed);
+        }
+
+        /// <summary>This diagram when the widget lies on it, else null (CommonDiagram's reduction step).</summary>
+        public xID2 DIDz(eI6b.FI6j widget)
+        {
+            return widget.OI4z() == this ? this : null;
+        }
+
+        /// <summary>Updates every widget on the diagram with the same update info.</summary>
+        public void Update(cOf5.oOfP info)
+        {
+            using (info.hOfJ(this))
+            {
+                foreach (eI6b.FI6j widget in this.DiagramObjects)
+                {
+                    widget.Update(info);
+                }
+            }
+        }
+
         /// <summary>
         /// The widgets of type T on the diagram and, as asked, inside dynamic panels, masters and
         /// repeaters (the flags go to eIpl.DiagramObjectExtensions.Descendants in the order build

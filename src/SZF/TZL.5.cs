@@ -104,7 +104,7 @@ namespace SZF
         [System.Runtime.CompilerServices.SpecialName]
         private bool fu5()
         {
-            return (clI?.nLeF() ?? false);
+            return (clI?.ValidateEditProvider ?? false);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace SpecGeneration
         {
             // Fit-to-content panels are sized from their location plus the computed content size
             // plus padding; other panels use bounds from elsewhere.
-            global::Geometry.Rect bounds = ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).FitToContent ? new global::Geometry.Rect(((eI6b.FI6j)panel).Location, ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).by7R(0, true, false, false, false, false, false) + ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).DYNAMIC_PANEL_PADDING) : Sy0I.Fy0V.dy0o(panel);
+            global::Geometry.Rect bounds = ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).FitToContent ? new global::Geometry.Rect(((eI6b.FI6j)panel).Location, ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).GetFitSize(0, true, false, false, false, false, false) + ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).DYNAMIC_PANEL_PADDING) : Sy0I.Fy0V.dy0o(panel);
             Dictionary<string, string> style = new Dictionary<string, string>
             {
                 { "display", "block" }

@@ -173,7 +173,7 @@ namespace SyMy
             }
             else if (OpenChildContainer is Repeater repeater)
             {
-                rect = eAZd.PAZt.zAZk(rect, repeater.EyPp(true, false), true);
+                rect = eAZd.PAZt.zAZk(rect, repeater.GetContentBounds(true, false), true);
             }
             return rect;
         }

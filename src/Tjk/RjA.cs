@@ -16,7 +16,6 @@ using OUX;
 using Qfp;
 using qrN8;
 using Qzj;
-using rfc;
 using RrNZ;
 using Sf7;
 using sHu;
@@ -816,7 +815,7 @@ namespace Tjk
             message = reader.ReadContentAsString();
           }
           else
-            message = RfL.G2yP(version, flag);
+            message = global::Quaratia.International.MessageText.GetVersionMismatchMessage(version, flag);
           return result;
         }
         if (name == xraI.qESJ(399106))

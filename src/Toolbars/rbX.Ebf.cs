@@ -342,7 +342,7 @@ namespace Toolbars
                 CreateStyleToggleButton(PName.UNDERLINE, ToolbarIcons.underline, true, false, NoOffset, LangResources.FormatString("accessibility.underline", new Object[] { AppServices.GetShortcutFormatter().Format(new KeyConstantPair(AxKeys.Control, AxKeys.U)) }))
             });
 
-            ToolbarButton textColorButton = CreateColorPickerButton(ToolbarIcons.text_color, Theme.GetCurrent().PrimaryTextColor, PName.FORE_GROUND_FILL, ToolbarControlSize, ToolbarControlContext, LangResources.GetString("accessibility.textColor"));
+            ToolbarButton textColorButton = CreateColorPickerButton(ToolbarIcons.text_color, Theme.GetColors().PrimaryTextColor, PName.FORE_GROUND_FILL, ToolbarControlSize, ToolbarControlContext, LangResources.GetString("accessibility.textColor"));
             textColorButton.Image = ToolbarIcons.text_color;
             textColorButton.SetMargin(ControlMargin);
             textColorButton.SetTabStop(false);
@@ -467,7 +467,7 @@ namespace Toolbars
             NumberBox borderWidthBox = CreateNumberBox(0L, 10000L, 34.0, PName.BORDER_WIDTH, LangResources.GetString(LangResources.GetString("widgetEditor.borderStyle3")), ControlSize.Small, false, null);
             borderWidthBox.SetMargin(ControlMargin);
 
-            ToolbarButton borderColorButton = CreateColorPickerButton(ToolbarIcons.fill_color_12, Theme.GetCurrent().PrimaryBackgroundColor, PName.BORDER_FILL, ToolbarControlSize, ToolbarControlContext, LangResources.GetString("widgetEditor.borderColor"));
+            ToolbarButton borderColorButton = CreateColorPickerButton(ToolbarIcons.fill_color_12, Theme.GetColors().PrimaryBackgroundColor, PName.BORDER_FILL, ToolbarControlSize, ToolbarControlContext, LangResources.GetString("widgetEditor.borderColor"));
             borderColorButton.SetMargin(ControlMargin);
 
             ComboBoxView linePatternComboBox = CreateOptionComboBox("widgetEditor.linePattern5", LineStyle.None, PName.LINE_PATTERN, 0, new ViewElement[]

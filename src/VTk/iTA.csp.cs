@@ -267,7 +267,7 @@ namespace VTk
                 }
                 return true;
             }
-            string message = rfc.RfL.r2yZ(error, Configurations.ProductName(true, false));
+            string message = global::Quaratia.International.MessageText.GetLicenseErrorMessage(error, Configurations.ProductName(true, false));
             // A licensee error is shown under the name field. Frozen-account and not-found errors
             // use the rich message form; everything else goes to the general label.
             if (error == LicenseErrorType.IncorrectLicensee)
@@ -297,11 +297,11 @@ namespace VTk
                 k7yk.FF7y(fraD.xraI.qESJ(93964));
                 if (string.IsNullOrWhiteSpace(G7ye().Email))
                 {
-                    k7yk.Text = rfc.RfL.e2yK(ValderoErrorType.EmailIsInvalid, "", "");
+                    k7yk.Text = global::Quaratia.International.MessageText.GetValderoErrorMessage(ValderoErrorType.EmailIsInvalid, "", "");
                 }
                 else if (string.IsNullOrWhiteSpace(e7yJ.Password))
                 {
-                    k7yk.Text = rfc.RfL.e2yK(ValderoErrorType.EmptyPassword, "", "");
+                    k7yk.Text = global::Quaratia.International.MessageText.GetValderoErrorMessage(ValderoErrorType.EmptyPassword, "", "");
                 }
                 else
                 {
@@ -320,7 +320,7 @@ namespace VTk
             if (G7ye().IsLoggedIn())
             {
                 k7yk.FF7y(fraD.xraI.qESJ(93964));
-                k7yk.Text = rfc.RfL.r2yZ(LicenseErrorType.NoSubscription, "");
+                k7yk.Text = global::Quaratia.International.MessageText.GetLicenseErrorMessage(LicenseErrorType.NoSubscription, "");
             }
         }
     }

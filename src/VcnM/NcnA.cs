@@ -6,21 +6,21 @@ namespace VcnM
     public abstract class NcnA : xcSS.tcSZ
     {
         /// <summary>
-        /// This does nothing if either editor check is true. Otherwise it resets selection, scrolls
-        /// the view by (-30, -30), then finishes.
+        /// This does nothing while the negative canvas is shown or positive clamping is on.
+        /// Otherwise it turns clamping on, moves the canvas origin to (-30, -30), then finishes.
         /// </summary>
         public virtual void FL0X()
         {
-            if (Editor.Tcs9())
+            if (Editor.ShowNegativeCanvas)
             {
                 return;
             }
-            if (Editor.IcsV())
+            if (Editor.ClampToPositiveCanvas)
             {
                 return;
             }
-            Editor.qcsI(true);
-            Lc1K.Mc1u.bcsN(new dAPE(-30.0, -30.0));
+            Editor.ClampToPositiveCanvas = true;
+            Lc1K.Mc1u.CanvasOrigin = new dAPE(-30.0, -30.0);
             Editor.XcAQ();
         }
         protected NcnA(Lc1K.Mc1u a)

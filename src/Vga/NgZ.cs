@@ -103,7 +103,7 @@ namespace Vga
                 string masterName = master.jnjj();
                 builder.AppendFormat(fraD.xraI.qESJ(76844), fraD.xraI.qESJ(76832), masterName);
                 builder.AppendFormat(fraD.xraI.qESJ(76884), fraD.xraI.qESJ(76832), masterName);
-                object package = this.document.MF3x().Mgoi(master.PackageId, master.fnrt());
+                object package = this.document.MF3x().OpenDocument(master.PackageId, master.fnrt());
                 E92.f9C diagramPackage = package as E92.f9C;
                 if (diagramPackage != null)
                 {

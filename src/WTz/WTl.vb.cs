@@ -53,7 +53,7 @@ namespace WTz
             OYUP();
             // Setting the style to null detaches the property handler from the current style.
             Style = null;
-            Client.MF3x().NgKJ(new System.EventHandler<j5B<DocumentChangeAction>>(this.OnDocumentChanged));
+            Client.MF3x().DocumentChanged -= new System.EventHandler<j5B<DocumentChangeAction>>(this.OnDocumentChanged);
 
             // Focus must move before Client is cleared, because the editor is reached through
             // Client.

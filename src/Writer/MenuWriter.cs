@@ -43,7 +43,7 @@ namespace Writer
             _menuObject.ContainedTable.Resized += ContainedTable_Resized;
             // The table is initialized before its view is built so the view sees its initial
             // state.
-            _menuObject.ContainedTable.Initialize();
+            _menuObject.ContainedTable.InitializeTable();
             _submenu = new TableViewObject(_menuObject.ContainedTable, EditorView, true);
             foreach (var submenuObject in _menuObject.SubMenuObjects)
             {

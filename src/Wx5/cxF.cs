@@ -44,7 +44,7 @@ namespace Wx5
 
             Client.KF3R().SyncOuterObject.Info.ncof(new EventHandler(OnAccessChanged));
 
-            Client.MF3x().VgKy(new EventHandler<j5B<DocumentChangeAction>>(OnDocumentChanged));
+            Client.MF3x().DocumentChanged += new EventHandler<j5B<DocumentChangeAction>>(OnDocumentChanged);
             Client.FF3p(new EventHandler(OnActiveViewChanged));
             Client.kF3O(new EventHandler<d51>(OnViewSettingChanged));
             activeView = null;

@@ -87,7 +87,7 @@ namespace XN0i
 				// A null value is ignored, so it clears no existing check.
 				if (value != null)
 				{
-					Jc8D.kc87 node = this.templateTree.IcJz(value);
+					Jc8D.kc87 node = this.templateTree.FindNode(value);
 					if (node != null)
 						node.YCT(ButtonState.Selected);
 					// Refresh calls run even when no node matches the value.

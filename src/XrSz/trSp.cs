@@ -608,7 +608,7 @@ namespace XrSz
 
         protected override cy9b.uy9j QLuB()
         {
-            return Client.hLn7().cIDe();
+            return Client.hLn7().GetPackageTree();
         }
 
         public override zVPW.PVPe<Guid> XLXY()
@@ -711,7 +711,7 @@ namespace XrSz
                     break;
                 }
 
-                foreach (Guid otherId in qrKW().FIDS())
+                foreach (Guid otherId in qrKW().GetPackageTreeIds())
                 {
                     // A component is not counted as in use when the only user is another component
                     // in the same list, so a group of components that refer to each other can be
@@ -748,7 +748,7 @@ namespace XrSz
 
         protected override void KLuA(object sender, J1fs.n1fF args)
         {
-            IEnumerable<object> items = Client.hLn7().cIDe().gy9w(args.X1f9());
+            IEnumerable<object> items = Client.hLn7().GetPackageTree().gy9w(args.X1f9());
             bool cancel = args.Cancel;
             // The check only runs when every dragged item is a Guid; mixed items pass without it.
             // An earlier cancel is kept and is never undone.
@@ -762,7 +762,7 @@ namespace XrSz
             if (nodes.Count == 1)
             {
                 byyy.NyyI node = ((DrZd.ErZt)nodes[0]).NrZQ();
-                object id = Client.hLn7().cIDe().dy9E(node);
+                object id = Client.hLn7().GetPackageTree().dy9E(node);
 
                 if (id is Guid masterId)
                 {

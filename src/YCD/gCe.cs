@@ -50,7 +50,7 @@ namespace YCD
 
 		public int Nh4S()
 		{
-			Quaratia.DocumentModel.Interaction.SetStateType stateType = ntp7().GetStateType(VylF());
+			Quaratia.DocumentModel.Interaction.SetStateType stateType = ntp7().GetSetStateType(VylF());
 		
 			// Index layout: panel states take 0..stateCount-1, then Next, Previous, Current and
 			// Value take stateCount..stateCount+3, matching the order qh4c yields them. With 3
@@ -73,7 +73,7 @@ namespace YCD
 				return stateCount + 3;
 			}
 			// The action targets a specific panel state, so the stored index is used directly.
-			return ntp7().GetStateIndex(VylF());
+			return ntp7().DestinationStateIndex(VylF());
 		}
 		
 		/// <summary>
@@ -88,46 +88,46 @@ namespace YCD
 
 			if ( (value == stateCount))
 			{
-				ntp7().SetPanelPathToStateType(VylF(), Quaratia.DocumentModel.Interaction.SetStateType.Next);
+				ntp7().SetSetStateType(VylF(), Quaratia.DocumentModel.Interaction.SetStateType.Next);
 				return;
 			}
 			if (value == (stateCount + 1))
 			{
-				ntp7().SetPanelPathToStateType(VylF(), Quaratia.DocumentModel.Interaction.SetStateType.Previous);
+				ntp7().SetSetStateType(VylF(), Quaratia.DocumentModel.Interaction.SetStateType.Previous);
 				return;
 			}
 			if (value == stateCount + 2)
 			{
-				ntp7().SetPanelPathToStateType(VylF(), Quaratia.DocumentModel.Interaction.SetStateType.Current);
+				ntp7().SetSetStateType(VylF(), Quaratia.DocumentModel.Interaction.SetStateType.Current);
 				return;
 			}
 			if ( value == stateCount + 3)
 			{
-				ntp7().SetPanelPathToStateType(VylF(), Quaratia.DocumentModel.Interaction.SetStateType.Value);
+				ntp7().SetSetStateType(VylF(), Quaratia.DocumentModel.Interaction.SetStateType.Value);
 				return;
 			}
 			// The key check stops an out-of-range index from reaching the indexer.
 			if (stateIdsByIndex.ContainsKey(value))
 			{
 				stateId = stateIdsByIndex[value];
-				ntp7().SetPanelPathToDiagramAssociation(VylF(), stateId);
+				ntp7().SetDestinationStateGuid(VylF(), stateId);
 				return;
 			}
 		}
 		
 		public string Kh4Y()
 		{
-			return ntp7().GetStateText(VylF());
+			return ntp7().StateValueRaw(VylF());
 		}
 
 		public global::lFX.aFp Yh4r()
 		{
-			return ntp7().GetStateScope(VylF());
+			return ntp7().StateValueScope(VylF());
 		}
 		
 		public void qh45(string value, global::lFX.aFp scope)
 		{
-			ntp7().SetStateValue(VylF(), value, scope);
+			ntp7().SetStateValueExpression(VylF(), value, scope);
 		}
 
 		/// <summary>
@@ -136,83 +136,83 @@ namespace YCD
 		/// </summary>
 		public int uh4X()
 		{
-			return (int)ntp7().GetEnterEasing(VylF());
+			return (int)ntp7().EaseInType(VylF());
 		}
 		
 		public void ph4A(int value)
 		{
-			ntp7().SetEnterEasing(VylF(), (Quaratia.DocumentModel.Expressions.FadeEasingType)value);
+			ntp7().SetEaseInType(VylF(), (Quaratia.DocumentModel.Expressions.FadeEasingType)value);
 		}
 
 		public int oh4L()
 		{
-			return (int)ntp7().GetEnterAnimation(VylF());
+			return (int)ntp7().EaseInAnimation(VylF());
 		}
 		
 		public void wh4z(int value)
 		{
-			ntp7().SetEnterAnimation(VylF(), (Quaratia.DocumentModel.Expressions.AnimationEasing)value);
+			ntp7().SetEaseInAnimation(VylF(), (Quaratia.DocumentModel.Expressions.AnimationEasing)value);
 		}
 
 		public double bhOt()
 		{
-			return ntp7().GetEnterDuration(VylF());
+			return ntp7().EaseInDuration(VylF());
 		}
 		
 		public void YhOh(double value)
 		{
-			ntp7().SetEnterDuration(VylF(), value);
+			ntp7().SetEaseInDuration(VylF(), value);
 		}
 
 		public int YhOy()
 		{
-			return (int)ntp7().GetExitEasing(VylF());
+			return (int)ntp7().EaseOutType(VylF());
 		}
 		
 		public void lhOT(int value)
 		{
-			ntp7().SetExitEasing(VylF(), (Quaratia.DocumentModel.Expressions.FadeEasingType)value);
+			ntp7().SetEaseOutType(VylF(), (Quaratia.DocumentModel.Expressions.FadeEasingType)value);
 		}
 
 		public int WhOv()
 		{
-			return (int)ntp7().GetExitAnimation(VylF());
+			return (int)ntp7().EaseOutAnimation(VylF());
 		}
 		
 		public void ahOs(int value)
 		{
-			ntp7().SetExitAnimation(VylF(), (Quaratia.DocumentModel.Expressions.AnimationEasing)value);
+			ntp7().SetEaseOutAnimation(VylF(), (Quaratia.DocumentModel.Expressions.AnimationEasing)value);
 		}
 
 		public double NhOW()
 		{
-			return ntp7().GetExitDuration(VylF());
+			return ntp7().EaseOutDuration(VylF());
 		}
 		
 		public void ChOB(double value)
 		{
-			ntp7().SetExitDuration(VylF(), value);
+			ntp7().SetEaseOutDuration(VylF(), value);
 		}
 
 		public bool ChOu()
 		{
-			return ntp7().GetLoop(VylF());
+			return ntp7().LoopSubPanels(VylF());
 		}
 		
 		public void XhOq(bool value)
 		{
-			ntp7().SetLoop(VylF(), value);
+			ntp7().SetLoopSubPanels(VylF(), value);
 		}
 
 		public bool Repeat
 		{
-			get { return ntp7().GetRepeat(VylF()); }
+			get { return ntp7().Repeat(VylF()); }
 			set { ntp7().SetRepeat(VylF(), value); }
 		}
 		
 		public double UhOx()
 		{
-			return ntp7().GetRepeatInterval(VylF());
+			return ntp7().RepeatInterval(VylF());
 		}
 		
 		public void uhOa(double value)
@@ -222,7 +222,7 @@ namespace YCD
 
 		public bool fhOg()
 		{
-			return ntp7().GetRepeatSkipFirst(VylF());
+			return ntp7().RepeatSkipFirst(VylF());
 		}
 		
 		public void ihOP(bool value)
@@ -232,7 +232,7 @@ namespace YCD
 
 		public bool QhO3()
 		{
-			return ntp7().GetShowWhenSet(VylF());
+			return ntp7().ShowWhenSet(VylF());
 		}
 		
 		public void dhO1(bool value)
@@ -242,7 +242,7 @@ namespace YCD
 
 		public bool IhOQ()
 		{
-			return ntp7().GetCompress(VylF());
+			return ntp7().Compress(VylF());
 		}
 		
 		public void AhOG(bool value)
@@ -252,7 +252,7 @@ namespace YCD
 
 		public int ThOI()
 		{
-			return (int)ntp7().GetCompressEasing(VylF());
+			return (int)ntp7().CompressEasing(VylF());
 		}
 		
 		public void XhOl(int value)
@@ -262,23 +262,23 @@ namespace YCD
 
 		public double WhOC()
 		{
-			return ntp7().GetCompressDuration(VylF());
+			return ntp7().CompressDuration(VylF());
 		}
 		
 		public void RhOb(double value)
 		{
-			ntp7().SetCompressDuration(VylF(), value);
+			ntp7().SetEasingDuration(VylF(), value);
 		}
 
 		public bool Vertical
 		{
-			get { return ntp7().GetVertical(VylF()); }
+			get { return ntp7().Vertical(VylF()); }
 			set { ntp7().SetVertical(VylF(), value); }
 		}
 		
 		public Quaratia.DocumentModel.Interaction.CompressDistance FhO8()
 		{
-			return ntp7().GetCompressDistanceType(VylF());
+			return ntp7().CompressDistanceType(VylF());
 		}
 		
 		public void HhOd(Quaratia.DocumentModel.Interaction.CompressDistance value)
@@ -293,12 +293,12 @@ namespace YCD
 		
 		public global::lFX.aFp FhOH()
 		{
-			return ntp7().GetCustomCompressScope(VylF());
+			return ntp7().CustomCompressValueScope(VylF());
 		}
 		
 		public string thOV()
 		{
-			return ntp7().GetCustomCompressText(VylF());
+			return ntp7().CustomCompressValueRaw(VylF());
 		}
 		
 		public gCe()

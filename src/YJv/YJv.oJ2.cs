@@ -205,7 +205,7 @@ namespace YJv
             public int repeaterLimit;
             internal System.IDisposable iio(Quaratia.DocumentModel.Objects.Repeater repeater)
             {
-                return repeater.TrapRenderLimit(repeaterLimit);
+                return repeater.PushRenderLimit(repeaterLimit);
             }
         }
 

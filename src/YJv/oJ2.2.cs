@@ -101,7 +101,7 @@ namespace YJv
             // The area accumulates by union until GetAndClearInvalidArea takes it.
             l0si = exQj.dxQC.Em6r(l0si, InvalidRect(true), true);
         }
-        public void InvalidateArea(Rect rect)
+        public void e0h8(Rect rect)
         {
             l0si = exQj.dxQC.Em6r(l0si, rect, true);
         }
@@ -168,7 +168,7 @@ namespace YJv
 
         public IEnumerable<SizeRect> GetHitRects() => GetEnclosingRects(false, false, false, true, true).Select(n0yT);
 
-        public void ClearCaches(bool layout = true, bool states = true)
+        public void u0hF(bool layout = true, bool states = true)
         {
             // Only this element drops its state caches. Ancestors drop layout caches only, because
             // their bounds include this element's.

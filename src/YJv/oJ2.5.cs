@@ -102,7 +102,7 @@ namespace YJv
 				// offset becomes Location minus that origin.
 				if (children == null && deep && layer != null)
 				{
-					children = layer.ObjectsDeep(false);
+					children = layer.GetNestedObjects(false);
 					origin = layer.Location;
 				}
 				if (children != null)

@@ -160,7 +160,7 @@ namespace YJv
                 {
                     change = null;
                 }
-                NotifyDataChanged(false, change);
+                k0hw(false, change);
             }
             // RotationChanged is raised only when ROTATION is among the changed properties, and
             // only if someone has subscribed.
@@ -209,7 +209,7 @@ namespace YJv
         /// <summary>
         /// Wraps OnDataChanged with the parameter order swapped and defaults for both arguments.
         /// </summary>
-        public void NotifyDataChanged(bool fullUpdate = false, S2p.ValueEventArgs<object> change = null)
+        public void k0hw(bool fullUpdate = false, S2p.ValueEventArgs<object> change = null)
         {
             OnDataChanged(change, fullUpdate);
         }
@@ -269,7 +269,7 @@ namespace YJv
         /// <summary>
         /// Invalidate the space occupied by the specified rectangles
         /// </summary>
-        public void Invalidate(params gxqi.Qxqy[] rects)
+        public void D0ht(params gxqi.Qxqy[] rects)
         {
             RaiseInvalidate(new uv8.Tvu<gxqi.Qxqy>((System.Collections.Generic.IEnumerable<gxqi.Qxqy>)rects));
         }
@@ -709,7 +709,7 @@ namespace YJv
             Quaratia.DocumentModel.Objects.ConnectorPoint anchor = ConnectorPoints[anchorId];
             global::Geometry.Vector2D offset = target - ToAbsolute(anchor.UnitRelativeLocation);
             OffsetConnectorPoints(ids, offset);
-            NotifyDataChanged(false, null);
+            k0hw(false, null);
         }
 
         public void OffsetConnectorPoints(System.Collections.Generic.IEnumerable<System.Guid> ids, global::Geometry.Vector2D offset)
@@ -759,7 +759,7 @@ namespace YJv
         /// scaled to unit coordinates before being stored under a new Guid. ConnectorPoints must
         /// not be null here.
         /// </summary>
-        public void AddConnectorPoint(global::Geometry.Vector2D location, out System.Guid id)
+        public void r0hW(global::Geometry.Vector2D location, out System.Guid id)
         {
             id = System.Guid.NewGuid();
             nxqb.IPointQuad rect = SizingRect;
@@ -778,7 +778,7 @@ namespace YJv
             return exQj.dxQC.Jmrh(rect, unitLocation);
         }
 
-        public global::Geometry.Vector2D GetConnectorLocation(System.Guid id)
+        public global::Geometry.Vector2D v0hu(System.Guid id)
         {
             return GetPointLocation(ConnectorPoints[id]);
         }

@@ -92,9 +92,9 @@ namespace YNzs
 			// further down.
 			Content = new wOMe(yUap: true, 14, vUar: true);
 			wOMe visibilityPanel = FNaU.aNa1.zNaO(sIVi.UIVh(ELQe.ULf1(53856)));
-			visibilityDropDown.gOgF(false);
+			visibilityDropDown.IsEditable = false;
 			visibilityDropDown.HONE(value: true);
-			visibilityDropDown.fOg0(true);
+			visibilityDropDown.IsDropDownList = true;
 			visibilityDropDown.nON7(VisibilityDropDown_Changed);
 			MOVH valueButton = new MOVH();
 			valueButton.wOVj(value: true);

@@ -112,7 +112,7 @@ namespace YgcR
                     combo.jOgI(true);
                     combo.zOgU(true);
                     combo.OOjM(this.OnComboValueChanged);
-                    combo.vONJ(this.OnGroupComboDropDown);
+                    combo.DropDownOpening += this.OnGroupComboDropDown;
                     combo.JOjU(this.OnGroupComboActivated);
                     break;
                 }
@@ -122,19 +122,19 @@ namespace YgcR
                 // group combos.
                 case Quaratia.Platform.Controls.WidgetSpecificProps.DPScrollBars:
                 {
-                    combo.gOgF(false);
-                    combo.fOg0(true);
+                    combo.IsEditable = false;
+                    combo.IsDropDownList = true;
                     combo.PONF(Quaratia.DocumentModel.Objects.PanelFunctions.ScrollBarNames);
-                    combo.fONW(this.OnComboValueChanged);
+                    combo.SelectedIndexChanged += this.OnComboValueChanged;
                     break;
                 }
 
                 case Quaratia.Platform.Controls.WidgetSpecificProps.InputType:
                 {
-                    combo.gOgF(false);
-                    combo.fOg0(true);
+                    combo.IsEditable = false;
+                    combo.IsDropDownList = true;
                     combo.PONF(eVaz.mVap.Select<Quaratia.DocumentModel.Objects.InputType, string>(Quaratia.DocumentModel.Objects.InputTypeFunctions.vy6O(), Quaratia.DocumentModel.Objects.InputTypeFunctions.fy6l));
-                    combo.fONW(this.OnComboValueChanged);
+                    combo.SelectedIndexChanged += this.OnComboValueChanged;
                     break;
                 }
             }

@@ -84,7 +84,7 @@ namespace YgcR
 
     public static void jgIU(object editor, object table, int index)
     {
-      ((Mc1u)editor).ncMp(((Table)table).xy8w(index), false, true);
+      ((Mc1u)editor).ncMp(((Table)table).GetCellsWithRow(index), false, true);
     }
 
     void OnInsertRowAbove(object sender, EventArgs e)
@@ -155,7 +155,7 @@ namespace YgcR
 
     public static void SgI9(object editor, object table, int index)
     {
-      ((Mc1u)editor).ncMp(((Table)table).zy8t(index), false, false);
+      ((Mc1u)editor).ncMp(((Table)table).GetCellsWithColumn(index), false, false);
     }
 
     void OnInsertColumnLeft(object sender, EventArgs e)
@@ -258,7 +258,7 @@ namespace YgcR
       TNS2 dialog;
       TreeNodeObjectEdit edit;
       nodes=eVaz.mVap.lVD1<TreeNodeObject>(nodes);
-      dialog=new TNS2(eIpl.DiagramObjectExtensions.GetNormalOrInstanceStyle(eVaz.mVap.Select<TreeNodeObject, ImageBox>(nodes, node=>node.Icon), ELQe.ULf1(86590), Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal).IO2r());
+      dialog=new TNS2(eIpl.DiagramObjectExtensions.GetNormalOrInstanceStyle(eVaz.mVap.Select<TreeNodeObject, ImageBox>(nodes, node=>node.IconImageBox), ELQe.ULf1(86590), Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal).IO2r());
       dialog.DNuA(nodes);
       // The icon edit is applied only when the dialog returns OK and KNuy() is true. Cancelling
       // leaves the nodes unchanged and adds nothing to undo.
@@ -400,7 +400,7 @@ namespace YgcR
     {
       // Moving up is allowed only when every selected node has an index above 0; if any node is
       // already first among its siblings, the whole move is skipped rather than partly applied.
-      return eVaz.mVap.yV7Q<TreeNodeObject>(nodes)&&eVaz.mVap.All<TreeNodeObject>(nodes, node=>node.INn1>0);
+      return eVaz.mVap.yV7Q<TreeNodeObject>(nodes)&&eVaz.mVap.All<TreeNodeObject>(nodes, node=>node.IndexInParent()>0);
     }
 
     void OnMoveNodesDown(object sender, EventArgs e)
@@ -427,7 +427,7 @@ namespace YgcR
       // give last = 3, and moving down is allowed only if every selected node's index is below 3.
       // The first node's parent is taken as the parent for all selected nodes.
       int last=nodes[0].ParentNode.NumberChildren - 1;
-      return eVaz.mVap.All<TreeNodeObject>(nodes, node=>node.INn1<last);
+      return eVaz.mVap.All<TreeNodeObject>(nodes, node=>node.IndexInParent()<last);
     }
 
     void OnIndentNodes(object sender, EventArgs e)

@@ -101,7 +101,7 @@ namespace YgcR {
                             uwm.Selected = sgVM(false, GIpK.SelectionFilter<DynamicPanel>(Widgets, collection), (DynamicPanel q) => q.FitToContent);
                             break;
                         case WidgetSpecificProps.FitToHtmlContent:
-                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<Repeater>(Widgets, collection), (Repeater q) => q.FitToHtmlContent);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<Repeater>(Widgets, collection), (Repeater q) => q.FitToContent);
                             break;
                         case WidgetSpecificProps.Propagate:
                             uwm.Selected = sgVM(false, egVO(collection), (FI6j q) => q.Propagate);
@@ -120,12 +120,12 @@ namespace YgcR {
                             // which of the two is read depends on whether the type name from
                             // ULf1(15480) appears among this editor's types.
                             uwm.Selected = collection.Contains(lLQ0.ELQe.ULf1(15480))
-                                ? sgVM(false, GIpK.SelectionFilter<Repeater>(Widgets, collection), (Repeater q) => q.HasIxIsolateGroup)
+                                ? sgVM(false, GIpK.SelectionFilter<Repeater>(Widgets, collection), (Repeater q) => q.IsolateRadioGroups)
                                 : sgVM(false, GIpK.SelectionFilter<ReferenceDiagramObject>(Widgets, collection), (ReferenceDiagramObject q) => q.HasIxIsolateGroup);
                             break;
                         case WidgetSpecificProps.IsolateSelectionButtons:
                             uwm.Selected = collection.Contains(lLQ0.ELQe.ULf1(15480))
-                                ? sgVM(false, GIpK.SelectionFilter<Repeater>(Widgets, collection), (Repeater q) => q.HasIxIsolateSelection)
+                                ? sgVM(false, GIpK.SelectionFilter<Repeater>(Widgets, collection), (Repeater q) => q.IsolateSelectionGroups)
                                 : sgVM(false, GIpK.SelectionFilter<ReferenceDiagramObject>(Widgets, collection), (ReferenceDiagramObject q) => q.HasIxIsolateSelection);
                             break;
                         case WidgetSpecificProps.AutoFitWidth:
@@ -159,7 +159,7 @@ namespace YgcR {
                         }
                         break;
                     case WidgetSpecificProps.DPScrollBars:
-                        ((Quaratia.Components.ComboBox)entry.Key).MOrh(sgVM(0, GIpK.SelectionFilter<DynamicPanel>(Widgets, collection), (DynamicPanel q) => (int)q.ScrollBars));
+                        ((Quaratia.Components.ComboBox)entry.Key).MOrh(sgVM(0, GIpK.SelectionFilter<DynamicPanel>(Widgets, collection), (DynamicPanel q) => (int)q.Scrollbars));
                         break;
                     case WidgetSpecificProps.InputType:
                         ((Quaratia.Components.ComboBox)entry.Key).MOrh(sgVM(0, GIpK.SelectionFilter<TextBox>(Widgets, collection), (TextBox q) => (int)q.InputType));
@@ -211,7 +211,7 @@ namespace YgcR {
                             IUwm selected = expandCollapse.IVUY();
                             // The expanded state is also passed on to the control returned by
                             // tVUi, so both stay in step.
-                            selected.Selected = sgVM(false, GIpK.SelectionFilter<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => q.Expanded);
+                            selected.Selected = sgVM(false, GIpK.SelectionFilter<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => q.IsExpanded);
                             expandCollapse.tVUi().nO94(selected.Selected);
                             // The two icon pickers show the collapsed and expanded icons
                             // respectively, and each falls back to the matching built-in tree

@@ -472,14 +472,14 @@ namespace AkN
             {
                 if (client != null)
                 {
-                    Client.MF3x().GgKk(OnDocumentOpened);
-                    Client.MF3x().NgKJ(OnDocumentClosed);
+                    Client.MF3x().DocumentChangeReceived -= OnDocumentOpened;
+                    Client.MF3x().DocumentChanged -= OnDocumentClosed;
                 }
                 client = value;
                 if (client != null)
                 {
-                    Client.MF3x().PgKd(OnDocumentOpened);
-                    Client.MF3x().VgKy(OnDocumentClosed);
+                    Client.MF3x().DocumentChangeReceived += OnDocumentOpened;
+                    Client.MF3x().DocumentChanged += OnDocumentClosed;
                 }
             }
         }
@@ -840,7 +840,7 @@ namespace AkN
                             global::Quaratia.DocumentModel.Objects.DynamicPanel panel = (global::Quaratia.DocumentModel.Objects.DynamicPanel)(object)pair.First.vgct(null);
                             if (panel != null)
                             {
-                                panelDiagram = panel.GetPanelDiagramFromId(pair.D2ld());
+                                panelDiagram = panel.GetPanelDiagram(pair.D2ld());
                             }
                         }
                         if (panelDiagram != null)
@@ -1226,7 +1226,7 @@ namespace AkN
                             }
                             else
                             {
-                                SetValue(global::P5x.t5b.oqeM(text, textObject != null ? textObject.Pg2O() : null));
+                                SetValue(global::P5x.t5b.oqeM(text, textObject != null ? textObject.GetStyleChain() : null));
                             }
                             richTextButton.Visible = true;
                             SetValueLabel(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89838)));

@@ -40,7 +40,7 @@ namespace agp
 
                 B7o.O78.jq5V().NFIW();
 
-                if (LjHU.Mgoi(info.PackageId, info.fnrt()) is E92.f9C tab)
+                if (LjHU.OpenDocument(info.PackageId, info.fnrt()) is E92.f9C tab)
                 {
                     // The page is disposed once its style keys are copied out.
                     using (tab)

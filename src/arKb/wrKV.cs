@@ -846,7 +846,7 @@ namespace arKb
                             string error;
                             if (LastResponse == null)
                             {
-                                error = rfc.RfL.e2yK(ValderoErrorType.ServerNoResponse, "", "");
+                                error = global::Quaratia.International.MessageText.GetValderoErrorMessage(ValderoErrorType.ServerNoResponse, "", "");
                             }
                             else
                             {
@@ -868,7 +868,7 @@ namespace arKb
                             }
                             else
                             {
-                                error = rfc.RfL.e2yK(ValderoErrorType.ServerNoResponse, "", "");
+                                error = global::Quaratia.International.MessageText.GetValderoErrorMessage(ValderoErrorType.ServerNoResponse, "", "");
                             }
                             LastErrorMessage = error;
                             if (LastResponse != null && LastResponse.ErrorType == ValderoErrorType.AuthenticationFailed)

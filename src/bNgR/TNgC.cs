@@ -356,7 +356,7 @@ namespace bNgR {
                 icon.Image = pU1q.HU1M.DU1L(iconName);
                 icon.JOyk(false);
                 icon.nOIp(Quaratia.Platform.ControlSize.Regular);
-                comboBox.EOxW(icon);
+                comboBox.SetAdornment(icon);
                 comboBox.BO9L(icon.Size);
             }
 
@@ -369,7 +369,7 @@ namespace bNgR {
             // are needed or First throws.
             double itemWidth = eVaz.mVap.First<XOFN.YOFg>(eVaz.mVap.qVCM<XOFN.YOFg>(list, 1)).Width;
             var comboBox = new Quaratia.Components.ComboBox();
-            comboBox.mOg6(100);
+            comboBox.MaxDropDownItems = 100;
             comboBox.EOgo(flag);
             comboBox.qOgZ(true);
             comboBox.eOgK(true);
@@ -378,9 +378,9 @@ namespace bNgR {
             global::Geometry.Size2D size = B12G.C123.v128().MUiP(sNNu());
             comboBox.Width = size.Width;
             comboBox.Items = list;
-            comboBox.fOg0(true);
-            comboBox.xOgN(selectedIndex);
-            comboBox.qOgx(itemWidth);
+            comboBox.IsDropDownList = true;
+            comboBox.DefaultIndex = selectedIndex;
+            comboBox.DropDownWidth = itemWidth;
             comboBox.gOgH(false);
             comboBox.eOsH(Quaratia.Platform.BorderStyle.None);
             comboBox.DOgY(true);
@@ -473,10 +473,10 @@ namespace bNgR {
             comboBox.QOgd(true);
             comboBox.BOgM(true);
             comboBox.ROgD(true);
-            comboBox.mOg6(50);
+            comboBox.MaxDropDownItems = 50;
             comboBox.HONE(true);
             comboBox.gOgH(false);
-            comboBox.SOrS(new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero));
+            comboBox.ItemMargin = new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero);
             if (mixed) {
                 comboBox.UOrU(aNcU(), false);
             }
@@ -514,11 +514,11 @@ namespace bNgR {
             comboBox.DOr8(size);
             comboBox.OOrb(context);
             comboBox.Width = width;
-            comboBox.gOgF(false);
+            comboBox.IsEditable = false;
             comboBox.ROgD(true);
-            comboBox.fOg0(true);
+            comboBox.IsDropDownList = true;
             comboBox.HONE(true);
-            comboBox.mOg6(20);
+            comboBox.MaxDropDownItems = 20;
             comboBox.Items = gAm5.fAmP.lAhx();
             return comboBox;
         }
@@ -529,7 +529,7 @@ namespace bNgR {
             comboBox.OOrb(context);
             comboBox.Width = width;
             comboBox.ROgD(true);
-            comboBox.mOg6(20);
+            comboBox.MaxDropDownItems = 20;
             comboBox.HONE(true);
             comboBox.PONF(gUig.yUir.hUG7);
             return comboBox;
@@ -544,9 +544,9 @@ namespace bNgR {
                 Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.Baseline.Subscript);
             var comboBox = new Quaratia.Components.ComboBox();
             comboBox.Width = 141d;
-            comboBox.gOgF(false);
+            comboBox.IsEditable = false;
             comboBox.ROgD(true);
-            comboBox.fOg0(true);
+            comboBox.IsDropDownList = true;
             comboBox.Items = map.Keys;
             comboBox.DOr8(sNNu());
             return comboBox;
@@ -561,9 +561,9 @@ namespace bNgR {
                 Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.LetterCasing.Lowercase);
             var comboBox = new Quaratia.Components.ComboBox();
             comboBox.Width = 141d;
-            comboBox.gOgF(false);
+            comboBox.IsEditable = false;
             comboBox.ROgD(true);
-            comboBox.fOg0(true);
+            comboBox.IsDropDownList = true;
             comboBox.Items = map.Keys;
             comboBox.DOr8(sNNu());
             return comboBox;
@@ -572,8 +572,8 @@ namespace bNgR {
         public static Quaratia.Components.ComboBox rNN3(System.Collections.Generic.IEnumerable<string> suggestions = null, double width = 140d, bool editable = true) {
             var comboBox = new Quaratia.Components.ComboBox();
             comboBox.HONE(true);
-            comboBox.fOg0(!editable);
-            comboBox.gOgF(editable);
+            comboBox.IsDropDownList = !editable;
+            comboBox.IsEditable = editable;
             comboBox.ROgD(true);
             comboBox.Width = width;
             comboBox.DOr8(PNND());
@@ -1386,10 +1386,10 @@ namespace bNgR {
                 valueMap = map;
                 dpi = unitDpi;
                 LVFx.nON7(new System.EventHandler<B148.r144>(OnEditFinished));
-                LVFx.KONz(new System.EventHandler(HVqJ));
-                LVFx.hON5(new System.EventHandler<B148.r144>(rVq8));
+                LVFx.DropDownClosed += new System.EventHandler(HVqJ);
+                LVFx.DropDownOpened += new System.EventHandler<B148.r144>(rVq8);
                 LVFx.cONS(new System.EventHandler(OnTextChanged));
-                LVFx.WONl(new System.EventHandler(OnTextChanged));
+                LVFx.TextEdited += new System.EventHandler(OnTextChanged);
             }
 
             private void OnEditFinished(object sender, B148.r144 e) {

@@ -203,10 +203,10 @@ diagramObject=value;
 public e8m (RQU parent, FRF.sR1 target): base(parent){
 owner=parent;
 DiagramObject=target;
-DiagramObject.uggy(OnDiagramObjectChanged);
-DiagramObject.Jgg6(OnDiagramObjectChanged);
-// Only objects whose igOL is an NRt can be dragged. All others are fixed.
-SF8B(DiagramObject.igOL() is mRL.NRt? Quaratia.Platform.MovementFreedom.Both: Quaratia.Platform.MovementFreedom.None);
+DiagramObject.DataChanged += OnDiagramObjectChanged;
+DiagramObject.MovedOrSized += OnDiagramObjectChanged;
+// Only objects whose GetParent is an NRt can be dragged. All others are fixed.
+SF8B(DiagramObject.GetParent() is mRL.NRt? Quaratia.Platform.MovementFreedom.Both: Quaratia.Platform.MovementFreedom.None);
 vOSX(16);
 }
 public override int qFjB(){

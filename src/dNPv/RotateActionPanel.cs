@@ -62,8 +62,8 @@ namespace dNPv
       lay1.pUWp(10.0);
 
       this.moveBehaviorDropdown = new Quaratia.Components.ComboBox();
-      this.moveBehaviorDropdown.gOgF(false);
-      this.moveBehaviorDropdown.fOg0(true);
+      this.moveBehaviorDropdown.IsEditable = false;
+      this.moveBehaviorDropdown.IsDropDownList = true;
       this.moveBehaviorDropdown.HONE(true);
       // Items come from MoveBehaviors, so reordering that array changes which behavior each entry
       // stands for.
@@ -71,8 +71,8 @@ namespace dNPv
       this.moveBehaviorDropdown.KO99(new BAW8.BoundingBox(0.0, 0.0, 5.0, 0.0));
       this.moveBehaviorDropdown.nON7(new EventHandler<B148.r144>(this.OnMoveBehaviorChanged));
       this.directionDropdown = new Quaratia.Components.ComboBox();
-      this.directionDropdown.gOgF(false);
-      this.directionDropdown.fOg0(true);
+      this.directionDropdown.IsEditable = false;
+      this.directionDropdown.IsDropDownList = true;
       this.directionDropdown.HONE(true);
       // Index 0 is treated as clockwise and index 1 as counter-clockwise by OnDirectionChanged and
       // tLKO; keep the two strings in this order.

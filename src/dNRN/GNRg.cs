@@ -106,7 +106,7 @@ namespace dNRN
                     // unselected.
                     foreach (AygU aygU in this.VNRY().TLa9())
                     {
-                        kc87 buttonInstance = this.uNa6().IcJz(aygU);
+                        kc87 buttonInstance = this.uNa6().FindNode(aygU);
                         if (buttonInstance != null)
                         {
                             buttonInstance.YCT(ButtonState.Selected);

@@ -7,7 +7,7 @@ namespace dRW
 	public static class BR2
 	{
 		/// <summary>
-		/// Walks up via zFih until it reaches an element that can be selected; when strict, that
+		/// Walks up via GetParentObject until it reaches an element that can be selected; when strict, that
 		/// element must also pass IgjO. Returns null if no such element lies above.
 		/// </summary>
 		public static sR1 cgqH(this object element, bool strict = false)
@@ -20,7 +20,7 @@ namespace dRW
 			}
 			else if (!current.CanBeSelected)
 			{
-				result = current.zFih().cgqH(strict);
+				result = current.GetParentObject().cgqH(strict);
 			}
 			else if (!strict || current.IgjO())
 			{
@@ -28,7 +28,7 @@ namespace dRW
 			}
 			else
 			{
-				result = current.zFih().cgqH(strict);
+				result = current.GetParentObject().cgqH(strict);
 			}
 			return result;
 		}
@@ -44,7 +44,7 @@ namespace dRW
 				{
 					return true;
 				}
-				element = ((sR1)element).zFih();
+				element = ((sR1)element).GetParentObject();
 			}
 			return false;
 		}

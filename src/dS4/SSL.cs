@@ -173,7 +173,7 @@ namespace dS4
             TableCell cell = selection.Count == 1 ? selection[0] as TableCell : null;
             if (cell != null)
             {
-                tableModel.GetPosition(cell, out row, out column);
+                tableModel.GetRowColumnIndex(cell, out row, out column);
                 // The pasted table must fit between the selected cell and the bottom-right corner.
                 // Example: 5x4 table, cell at (3,1), a 2x3 source fits since 5-3=2 and 4-1=3.
                 if (tableModel.Rows - row >= source.Rows && tableModel.Columns - column >= source.Columns)
@@ -262,7 +262,7 @@ namespace dS4
             {
                 return false;
             }
-            tableModel.GetPosition(cell, out int row, out int column);
+            tableModel.GetRowColumnIndex(cell, out int row, out int column);
             switch (direction)
             {
                 case Direction.Left:
@@ -284,7 +284,7 @@ namespace dS4
             {
                 if (extend)
                 {
-                    TableCell target = tableModel.GetTableCell(row, column);
+                    TableCell target = tableModel.GetCell(row, column);
                     // When extending onto a cell already selected, that cell is dropped first
                     // before being selected again.
                     if (Editor.IsSelected(target, false, false))
@@ -295,7 +295,7 @@ namespace dS4
                 }
                 else
                 {
-                    Editor.SelectOnlyObject(tableModel.GetTableCell(row, column), false, true);
+                    Editor.SelectOnlyObject(tableModel.GetCell(row, column), false, true);
                 }
             }
             Editor.Focus();
@@ -316,8 +316,8 @@ namespace dS4
             // Wraps around the table in reading order; adding count keeps the dividend
             // non-negative for step -1. Example: 3x4 table, cell index 0, step -1 gives
             // (0-1+12)%12 = 11, i.e. row 2, column 3.
-            int index = (tableModel.GetPosition(cell) + step + count) % count;
-            TableCell target = tableModel.GetTableCell(index / columns, index % columns);
+            int index = (tableModel.IndexOf(cell) + step + count) % count;
+            TableCell target = tableModel.GetCell(index / columns, index % columns);
             if (extend)
             {
                 Editor.AddObjectToSelection(target);
@@ -533,11 +533,11 @@ namespace dS4
                 if (G2e.a2K.Horizontal(orientation))
                 {
                     rect.Width = typH.Width + 50.0;
-                    TableCell rowCell = Wgh.zgc.dTqq<TableCell>(typH.GetColumn(0), cell => cell.t0hc(rect));
+                    TableCell rowCell = Wgh.zgc.dTqq<TableCell>(typH.GetCellsWithColumn(0), cell => cell.t0hc(rect));
                     return rowCell != null ? rowCell.Row : -1;
                 }
                 rect.Height = typH.Height + 50.0;
-                TableCell columnCell = Wgh.zgc.dTqq<TableCell>(typH.GetRow(0), cell => cell.t0hc(rect));
+                TableCell columnCell = Wgh.zgc.dTqq<TableCell>(typH.GetCellsWithRow(0), cell => cell.t0hc(rect));
                 return columnCell != null ? columnCell.Column : -1;
             }
 
@@ -581,9 +581,9 @@ namespace dS4
                 int value = index ?? CurrentIndex();
                 if (!G2e.a2K.Horizontal(orientation))
                 {
-                    return typH.GetColumn(value);
+                    return typH.GetCellsWithColumn(value);
                 }
-                return typH.GetRow(value);
+                return typH.GetCellsWithRow(value);
             }
 
             private bool AllSelected(IEnumerable<TableCell> cells = null)
@@ -603,7 +603,7 @@ namespace dS4
                     {
                         for (int column = 0; column < typH.Columns; column++)
                         {
-                            if (!selection.j0Wm(typH.GetTableCell(CurrentIndex(), column)))
+                            if (!selection.j0Wm(typH.GetCell(CurrentIndex(), column)))
                             {
                                 allSelected = false;
                                 break;
@@ -614,7 +614,7 @@ namespace dS4
                     {
                         for (int row = 0; row < typH.Rows; row++)
                         {
-                            if (!selection.j0Wm(typH.GetTableCell(row, CurrentIndex())))
+                            if (!selection.j0Wm(typH.GetCell(row, CurrentIndex())))
                             {
                                 allSelected = false;
                                 break;
@@ -868,7 +868,7 @@ namespace dS4
                 List<int> rows = new List<int>();
                 for (int row = 0; row < typH.Rows; row++)
                 {
-                    if (AllSelected(typH.GetRow(row)))
+                    if (AllSelected(typH.GetCellsWithRow(row)))
                     {
                         rows.Add(row);
                     }
@@ -881,7 +881,7 @@ namespace dS4
                 List<int> columns = new List<int>();
                 for (int column = 0; column < typH.Columns; column++)
                 {
-                    if (AllSelected(typH.GetColumn(column)))
+                    if (AllSelected(typH.GetCellsWithColumn(column)))
                     {
                         columns.Add(column);
                     }
@@ -965,7 +965,7 @@ namespace dS4
                 {
                     SetStyle(bxT8.rxTa.DWb0());
                     SetMovementFreedom(MovementFreedom.Vertical);
-                    double bottom = Wgh.zgc.First<TableCell>(typH.GetRow(_Index)).Bottom + origin.Y;
+                    double bottom = Wgh.zgc.First<TableCell>(typH.GetCellsWithRow(_Index)).Bottom + origin.Y;
                     // The border handle is a 6-unit strip centred on the bottom edge of its row,
                     // spanning the full table width.
                     SetRectangle(new gxqi.Qxqy(origin.X, bottom - 3.0, typH.Width, 6.0));
@@ -974,7 +974,7 @@ namespace dS4
                 {
                     SetStyle(bxT8.rxTa.gWbs());
                     SetMovementFreedom(MovementFreedom.Horizontal);
-                    double right = Wgh.zgc.First<TableCell>(typH.GetColumn(_Index)).Right + origin.X;
+                    double right = Wgh.zgc.First<TableCell>(typH.GetCellsWithColumn(_Index)).Right + origin.X;
                     // The border handle is a 6-unit strip centred on the right edge of its column,
                     // spanning the full table height.
                     SetRectangle(new gxqi.Qxqy(right - 3.0, origin.Y, 6.0, typH.Height));
@@ -992,11 +992,11 @@ namespace dS4
                 if (G2e.a2K.Horizontal(_Orientation))
                 {
                     // Index + 1 because a row's bottom border is the top border of the next row.
-                    typH.MoveRowBorder(_Index + 1, point - Qyp7());
+                    typH.RelocateRow(_Index + 1, point - Qyp7());
                 }
                 else
                 {
-                    typH.MoveColumnBorder(_Index + 1, point - Qyp7(), AppRuntime.AppHost.IsControlKeyDown);
+                    typH.RelocateColumn(_Index + 1, point - Qyp7(), AppRuntime.AppHost.IsControlKeyDown);
                 }
                 base.Scaled(dx, dy, point);
             }
@@ -1012,7 +1012,7 @@ namespace dS4
             {
                 if (G2e.a2K.Horizontal(_Orientation))
                 {
-                    double height = typH.GetMinimumRowHeight(_Index);
+                    double height = typH.GetRowMinimumHeight(_Index);
                     // When the row is taller than its content minimum (beyond a 1E-05 tolerance),
                     // the row is shrunk to that minimum and the action counts as handled.
                     if (!global::Shared.Numerics.NumberExtensions.IsNear(height, Wgh.zgc.uT4I<double>(typH.RowHeights, _Index), 1E-05))

@@ -33,7 +33,7 @@ namespace eRg
             temptReferPanel.psgq(false);
             temptReferPanel.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0);
             OMgu = new Wej.keC();
-            OMgu.AddItemEventHandler(OnItemChecked);
+            OMgu.iVu(OnItemChecked);
             temptReferPanel.Content = OMgu;
             TMgW.AddControls(new GnV.JnP[] { vMgB, searchBox, temptReferPanel });
             Content = TMgW;

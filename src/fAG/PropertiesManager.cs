@@ -309,7 +309,7 @@ namespace fAG {
 				var badScreenShot = screenshotList.FirstOrDefault (screenshot => screenshot.HasCircularReference (info));
 				if (badScreenShot != null) {
 					string title = rfc.RfL.r2yM;
-					string message = rfc.RfL.p2yo (badScreenShot.CircularChainIds.Select (chainId => badScreenShot.GetChainPageName (chainId)).ToList (), true);
+					string message = global::Quaratia.International.MessageText.BuildTrace (badScreenShot.CircularChainIds.Select (chainId => badScreenShot.GetChainPageName (chainId)).ToList (), true);
 					var rect = badScreenShot.Rect;
 					// The message is placed 10 units to the right of the offending screenshot.
 					dC8.FCa.lqzn (title, message, ((Qw3.kwG)editor).HYUR (rect.lFWF () + new irxv.srxh (10d, 0d)), true);

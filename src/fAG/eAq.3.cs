@@ -92,7 +92,7 @@ namespace fAG
             Table table = (Table)b;
             int index = c;
             // This passes true for dono, whereas the column version passes false.
-            obj.TGvF(table.GetRow(index), ctrlHiddenPropOnly: false, dono: true);
+            obj.TGvF(table.GetCellsWithRow(index), ctrlHiddenPropOnly: false, dono: true);
         }
 
         private void rj0k(object sender, EventArgs e)
@@ -172,7 +172,7 @@ namespace fAG
             Table table = (Table)b;
             int index = c;
             // This passes false for dono, unlike the row version, which passes true.
-            obj.TGvF(table.GetColumn(index), ctrlHiddenPropOnly: false, dono: false);
+            obj.TGvF(table.GetCellsWithColumn(index), ctrlHiddenPropOnly: false, dono: false);
         }
 
         private void Yj0Q(object sender, EventArgs e)

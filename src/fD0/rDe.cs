@@ -22,6 +22,7 @@ namespace fD0
         private bool draggable = true, iconVisible = true, enabled = true;
         private Quaratia.Platform.ButtonState buttonState;
         private string iconName;
+        private bool lastSpecialRow;
 
         public abstract Guid XLZw();
 
@@ -42,6 +43,9 @@ namespace fD0
         public void rDP(bool value) { iconVisible = value; }
         public void ICc(bool value) { isGroup = value; }
         public void SDa(bool value) { locked = value; }
+        // Set on the last of the special rows above the widgets (see kcJS.mcJZ); no reader is
+        // known in any build.
+        public void aCq(bool value) { lastSpecialRow = value; }
         public void qC6(int value) { level = value; }
         public void gLZf(bool value) { renaming = value; }
 

@@ -40,12 +40,12 @@ namespace fQd
             P2y = value;
         }
 
-        private tQX.ElementBase GetPrimaryItem()
+        private tQX.ElementBase TFn()
         {
             return y9g( nFf() );
         }
 
-        private tQX.ElementBase GetSecondaryItem()
+        protected tQX.ElementBase yFC()
         {
             return y9g( HFc() );
         }
@@ -101,7 +101,7 @@ namespace fQd
             return total;
         }
 
-        private global::Geometry.Vector2D ToNodeLocation( nQS.jQM node, global::Geometry.Vector2D location )
+        private global::Geometry.Vector2D e9N( nQS.jQM node, global::Geometry.Vector2D location )
         {
             // Converts a control coordinate into one relative to the row's top. For example, Y 130
             // on a row at 104 gives 26.
@@ -167,12 +167,12 @@ namespace fQd
                 nQS.jQM? node = A9K( index );
                 if( node != null )
                 {
-                    global::Geometry.Vector2D location = ToNodeLocation( node, eventArgs.Location );
+                    global::Geometry.Vector2D location = e9N( node, eventArgs.Location );
                     node.mCRh( location );
                 }
             }
 
-            if( G2e.a2K.Left( eventArgs.HvP5() ) && RsD1 != eventArgs.Location && zVo )
+            if( G2e.a2K.Left( eventArgs.HvP5() ) && mouseDownLocation != eventArgs.Location && zVo )
             {
                 using( RUk.lUN.HTWS<bool>( new ugr.Callback<bool>( THf ), vs7Q(), false ) )
                 {
@@ -413,23 +413,17 @@ namespace fQd
                 node.PCRH();
             }
 
-            double contentHeight;
+            double contentWidth;
             if( cVd.Count <= 0 )
             {
-                contentHeight = 0d;
+                contentWidth = 0d;
             }
             else
             {
-                YgM.igb<nQS.jQM, double> selector = wQx.eb.cuy;
-                if( selector == null )
-                {
-                    selector = new YgM.igb<nQS.jQM, double>( wQx.eb.cuu.cvi );
-                    wQx.eb.cuy = selector;
-                }
-                contentHeight = Wgh.zgc.iT43<nQS.jQM, double>( cVd, selector );
+                contentWidth = Wgh.zgc.iT43<nQS.jQM, double>( cVd, new YgM.igb<nQS.jQM, double>( node => node.Width ) );
             }
 
-            GC2U( (int)contentHeight );
+            GC2U( (int)contentWidth );
             UpdateSize();
 
             foreach( nQS.jQM node in nodes )
@@ -508,7 +502,7 @@ namespace fQd
                         nQS.jQM? node = A9K( index );
                         if( node != null )
                         {
-                            node.ECRE( ToNodeLocation( node, eventArgs.Location ) );
+                            node.ECRE( e9N( node, eventArgs.Location ) );
                             eventArgs.evkM( true );
                         }
                     }
@@ -525,7 +519,7 @@ namespace fQd
 
             global::Geometry.Vector2D location = a.yvgG();
             int index = p95( location.Y, false );
-            int pressedIndex = p95( RsD1.Y, false );
+            int pressedIndex = p95( mouseDownLocation.Y, false );
 
             // The click reaches a row only when press and release land on the same valid row
             // index.
@@ -536,7 +530,7 @@ namespace fQd
             if( node == null )
                 return;
 
-            node.pCRG( ToNodeLocation( node, location ) );
+            node.pCRG( e9N( node, location ) );
         }
         #endregion
     }

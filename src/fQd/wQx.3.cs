@@ -51,7 +51,7 @@ namespace fQd
             var collapsedCollection = new jeL();
             foreach (var n in nodes)
             {
-                collapsedCollection.Add(hVH.ByDK(n));
+                collapsedCollection.UnionWith(hVH.ByDK(n));
                 n.SetExpanded(false);
             }
 
@@ -333,7 +333,7 @@ namespace fQd
 
                 if (selectFirstFilteredNode)
                 {
-                    NFg(Wgh.zgc.dTqq<tQX.ElementBase>(hVH, new HgT.ag8<tQX.ElementBase>(eb.cuu.cvl)));
+                    NFg(Wgh.zgc.dTqq<tQX.ElementBase>(hVH, new HgT.ag8<tQX.ElementBase>(node => s2x(node))));
                 }
             }
 
@@ -351,8 +351,8 @@ namespace fQd
         {
             // Applies the remembered collapsed ids, stored by TCRV and removed by xCRC, to the
             // given nodes.
-            IEnumerable<tQX.ElementBase> a1 = Wgh.zgc.CTuX<tQX.ElementBase, Guid>(nodes, wCRj(), new YgM.igb<tQX.ElementBase, Guid>(eb.cuu.cvm));
-            Collapse(Wgh.zgc.bTuF<tQX.ElementBase>(a1, new YgM.igb<tQX.ElementBase, bool>(eb.cuu.cvn)));
+            IEnumerable<tQX.ElementBase> a1 = Wgh.zgc.CTuX<tQX.ElementBase, Guid>(nodes, wCRj(), new YgM.igb<tQX.ElementBase, Guid>(node => node.GetId()));
+            Collapse(Wgh.zgc.bTuF<tQX.ElementBase>(a1, new YgM.igb<tQX.ElementBase, bool>(node => node.IsExpanded())));
         }
 
         public virtual void xCRC(tQX.ElementBase node) => m2g.Remove(node.GetId());
@@ -365,7 +365,7 @@ namespace fQd
             // by kHx.
             if (EFj())
             {
-                A24.Add(nodes);
+                A24.UnionWith(nodes);
             }
             else
             {
@@ -437,7 +437,7 @@ namespace fQd
             A24 = new jeL();
             F2O = new jeL();
             x2R = new rVz.qVm();
-            s2x = eb.cuu.cvo;
+            s2x = node => true;
             m2g = new Jr9.brh<Guid>();
             XF0(true);
             ReadOnly = true;

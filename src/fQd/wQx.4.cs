@@ -223,7 +223,7 @@ namespace fQd
       {
         ElementBase row = this.F91(i);
         // The first row outside the parent ends the scan; the drop goes just before it.
-        if (!this.DHl(parent, row))
+        if (!DHl(parent, row))
         {
           this.SVC = i - 1;
           return;

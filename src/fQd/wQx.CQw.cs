@@ -8,7 +8,7 @@ namespace fQd
         {
             // Only the first item matching the predicate is passed to AHP, and nothing happens
             // when none matches, but u9z still runs in either case.
-            tQX.ElementBase item = Wgh.zgc.dTqq<tQX.ElementBase>(J2v.zHS(), new HgT.ag8<tQX.ElementBase>(eb.cuu.cvj));
+            tQX.ElementBase item = Wgh.zgc.dTqq<tQX.ElementBase>(J2v.zHS(), new HgT.ag8<tQX.ElementBase>(node => node.GetId() == f20));
             if (item != null)
             {
                 J2v.AHP(item);
@@ -26,7 +26,7 @@ namespace fQd
             // by ITqD. Invalidate runs either way, even when that step was skipped.
             if (!tC26())
             {
-                bC25(Wgh.zgc.ITqD<System.Guid>(Wgh.zgc.Select<tQX.ElementBase, System.Guid>(hVH, new YgM.igb<tQX.ElementBase, System.Guid>(eb.cuu.cvk))));
+                bC25(Wgh.zgc.ITqD<System.Guid>(Wgh.zgc.Select<tQX.ElementBase, System.Guid>(hVH, new YgM.igb<tQX.ElementBase, System.Guid>(node => node.GetId()))));
             }
             Invalidate(false, false);
         }

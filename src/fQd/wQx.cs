@@ -7,27 +7,27 @@ namespace fQd
 {
 public partial class wQx : Gnl.Unr
 {
-	public readonly cxCd.qxCx Context;
+	public readonly cxCd.qxCx HVl;
 
-	private int updateVersion = 0;
+	private int DVZ;
 
-	private int suspendCount = 0;
+	private int SVC;
 
-	private int pendingUpdateCount = 0;
+	private int RVb;
 
-	private bool updateStarted = false;
+	private bool aVz;
 
-	public bool TracksChanges = false;
+	public bool TV7;
 
-	private bool isDirty = false;
+	private bool zVo;
 
-	private global::Geometry.Vector2D layoutState;
+	private global::Geometry.Vector2D YV8;
 
-	public readonly List<nQS.jQM> Models;
+	public readonly List<nQS.jQM> cVd;
 
-	protected V0H.TextLabel renderState;
+	protected V0H.TextLabel gV9;
 
-	protected readonly SeK children;
+	protected readonly SeK hVH;
 
 	private double scale;
 
@@ -47,143 +47,151 @@ public partial class wQx : Gnl.Unr
 
 	private bool isDetached = false;
 
-	private readonly List<Guid> selectedIds = new List<Guid>();
+	private readonly List<Guid> oVn;
 
-	private readonly rVz.qVm selectedHandlers = new rVz.qVm();
+	private readonly rVz.qVm XVU;
 
-	private readonly rVz.qVm selectionChangedHandlers = new rVz.qVm();
+	private readonly rVz.qVm YVY;
 
-	private readonly global::Events.WeakEvent<Pee> itemEventHandlers = new global::Events.WeakEvent<Pee>();
+	private readonly global::Events.WeakEvent<Pee> wV6;
 
-	private readonly global::Events.WeakEvent<tvx.evs> modelEventHandlers = new global::Events.WeakEvent<tvx.evs>();
+	private readonly global::Events.WeakEvent<tvx.evs> yVr;
 
-	private readonly global::Events.WeakEvent<VTQ.WTA> changeHandlers = new global::Events.WeakEvent<VTQ.WTA>();
+	private readonly global::Events.WeakEvent<VTQ.WTA> UVp;
 
-	private readonly global::Events.WeakEvent<tvx.evs> childModelEventHandlers = new global::Events.WeakEvent<tvx.evs>();
+	private readonly global::Events.WeakEvent<tvx.evs> GVX;
 
-	private readonly rVz.qVm updatedHandlers = new rVz.qVm();
+	private readonly rVz.qVm RVA;
 
-	private int pendingVersion;
+	private int jVj;
 
-	private bool isInitialized = false;
+	private bool sVD;
 
 	public bool AllowsSelection = true;
 
-	private bool isClosing;
+	private bool wVL;
 
-	private static readonly LO1.jO5 DefaultStyle;
+	private bool z2G;
 
-	private static bool staticInitialized;
+	private static readonly LO1.jO5 O2t;
 
-	private Guid ownerId;
+	private static bool S2h;
 
-	private Guid parentId;
+	private Guid t2M;
 
-	private static readonly LO1.jO5 EmptyStyle;
+	private Guid P2y;
 
-	private Guid linkedId;
+	private static readonly LO1.jO5 A2T;
 
-	private static wQx lastInstance;
+	private static Guid f20;
 
-	private string title;
+	private static wQx J2v;
 
-	private string label;
+	private string T2s;
 
-	private hdw.Xdn metadata = null;
+	private string L2m;
 
-	protected bool isReadOnly;
+	private hdw.Xdn u2W;
 
-	protected bool isTemplate;
+	private bool c2J;
 
-	private global::Geometry.Vector2D savedLayoutState = null;
+	private bool P2B;
 
-	private Guid sourceId;
+	private global::Geometry.Vector2D P2u;
 
-	private readonly Jr9.brh<VQp> childChanges;
+	private Guid C2q;
 
-	internal readonly Jr9.brh<VQp> pendingChildren;
+	private readonly Jr9.brh<VQp> A24;
 
-	private readonly rVz.qVm refreshHandlers = new rVz.qVm();
+	private readonly Jr9.brh<VQp> F2O;
 
-	protected System.Predicate<VQp> itemFilter;
+	private readonly rVz.qVm x2R;
 
-	protected string sortToken;
+	private System.Predicate<VQp> s2x;
 
-	protected Jr9.brh<VQp> subItems;
+	private string I2a;
 
-	protected readonly Jr9.brh<Guid> references;
+	private Jr9.brh<VQp> L2i;
 
-	private VQp hoverItem = null;
+	private readonly Jr9.brh<Guid> m2g;
 
-	private GOm.vOw dragState;
+	private VQp o2P;
 
-	private tOu.ICachedVectorSource constraintChange = tOu.ICachedVectorSource.None;
+	private GOm.vOw E2k;
 
-	private bool hasPendingLayout = false;
+	private tOu.ICachedVectorSource o23;
 
-	private bool isMeasured = false;
+	private bool V2w;
 
-	private nfA.afH treeSelectionTarget;
+	private bool g21;
 
-	private bool isRestoring;
+	private nfA.afH n2Q;
 
-	private static wQx clipboardParent = null;
+	private bool h2K;
 
-		public nQS.jQM FindModel(VQp item)
+	private static wQx UOF;
+
+		public nQS.jQM q9i(VQp item)
 		{
-			ea closure = new ea();
-			closure.tn = item;
-			return Wgh.zgc.dTqq<nQS.jQM>(Models, new HgT.ag8<nQS.jQM>(closure.cus));
+			return Wgh.zgc.dTqq<nQS.jQM>(cVd, new HgT.ag8<nQS.jQM>(model => model.Aes() == item));
 		}
 
-		public IEnumerable<VQp> GetChildren()
+		public IEnumerable<VQp> zHS()
 		{
-			return children;
+			return hVH;
 		}
 
-		public IEnumerable<VQp> GetChildrenSnapshot()
+		public IEnumerable<VQp> dHU()
 		{
-			return children.QyDo();
+			return hVH.QyDo();
 		}
 
-		public int GetChildCount()
+		/// <summary>
+		/// The selected items in row order over all rows, hidden ones included.
+		/// </summary>
+		public IEnumerable<VQp> KF1()
 		{
-			return children.Count;
+			return Wgh.zgc.bTuF<VQp>(hVH.QyDo(), new YgM.igb<VQp, bool>(item => z9I(item.GetId())));
 		}
 
-		public VQp GetFirstChild()
+		public int GH6()
 		{
-			return GetChildAt(0);
+			return hVH.Count;
 		}
 
-		public VQp GetChild(Guid id)
+		public VQp UHp()
 		{
-			return children.hyDE(id);
+			return F91(0);
 		}
 
-		protected internal int AddChild(VQp item)
+		public VQp y9g(Guid id)
 		{
-			return children.qyDP(item);
+			return hVH.hyDE(id);
 		}
 
-		public int IndexOfChild(Guid id)
+		protected internal int m9P(VQp item)
 		{
-			return children.tyDk(id);
+			return hVH.qyDP(item);
+		}
+
+		public int X9k(Guid id)
+		{
+			return hVH.tyDk(id);
 		}
 
 		protected bool ContainsChild(VQp item)
 		{
-			return Wgh.zgc.zT4Q<VQp>(children, item);
+			return Wgh.zgc.zT4Q<VQp>(hVH, item);
 		}
 
-		public VQp GetChildAt(int index)
+		public VQp F91(int index)
 		{
-			return children[index];
+			return hVH[index];
 		}
 
-		protected nQS.jQM GetModelAt(int index)
+		protected nQS.jQM A9K(int index)
 		{
-			return FindModel(GetChildAt(index));
+			return q9i(F91(index));
 		}
 
 		public virtual bool CanApplyPresets()
@@ -201,12 +209,12 @@ public partial class wQx : Gnl.Unr
 			return true;
 		}
 
-		public double GetScale()
+		public double pHA()
 		{
 			return scale;
 		}
 
-		public void SetScale(double value)
+		public void dHj(double value)
 		{
 			scale = value;
 		}
@@ -276,12 +284,12 @@ public partial class wQx : Gnl.Unr
 			alignment = value;
 		}
 
-		public TreeNodeFit GetTreeNodeFit()
+		public TreeNodeFit PFq()
 		{
 			return treeNodeFit;
 		}
 
-		public void SetTreeNodeFit(TreeNodeFit value)
+		public void UF4(TreeNodeFit value)
 		{
 			treeNodeFit = value;
 		}
@@ -289,16 +297,6 @@ public partial class wQx : Gnl.Unr
 		public virtual bool IsSelectable()
 		{
 			return true;
-		}
-
-		protected virtual int GetSortIndex()
-		{
-			return nFF();
-		}
-
-		protected virtual void SetSortIndex(int value)
-		{
-			oFV(value);
 		}
 
 		private bool IsDetached()
@@ -316,13 +314,13 @@ public partial class wQx : Gnl.Unr
 			return false;
 		}
 
-		public void SelectFirstChild()
+		public void L9Q()
 		{
-			// On an empty collection nothing happens; GetFirstChild would otherwise call the
+			// On an empty collection nothing happens; UHp would otherwise call the
 			// indexer with 0 on an empty collection.
-			if (GetChildCount() > 0)
+			if (GH6() > 0)
 			{
-				Select(GetFirstChild());
+				NFg(UHp());
 				zHT();
 			}
 		}
@@ -331,45 +329,45 @@ public partial class wQx : Gnl.Unr
 		{
 			// Children are visited in order and the first one for which Ncp returns true is
 			// selected; when none qualifies, the selection stays as it was.
-			foreach (VQp item in GetChildren())
+			foreach (VQp item in zHS())
 			{
 				if (item.Ncp())
 				{
-					Select(item);
+					NFg(item);
 					return;
 				}
 			}
 		}
 
-		public bool IsFirstChildSelected()
+		public bool E9E()
 		{
-			if (GetChildCount() <= 0)
+			if (GH6() <= 0)
 			{
 				return false;
 			}
 			// Reference equality is used, so this is true only when the first selected id resolves
 			// to the very same object as child 0.
-			return ReferenceEquals(GetSelectedItem(), GetFirstChild());
+			return ReferenceEquals(GetSelectedItem(), UHp());
 		}
 
 		public VQp GetSelectedItem()
 		{
-			if (GetSelectedIds().Count <= 0)
+			if (xFQ().Count <= 0)
 			{
 				return null;
 			}
 			// Only the first id counts as "the" selected item; GetChild may still return null when
 			// that id no longer names a child.
-			return GetChild(GetSelectedIds()[0]);
+			return y9g(xFQ()[0]);
 		}
 
 		/// <summary>
 		/// Selects the item.
 		/// </summary>
 		/// <param name="item">The item.</param>
-		public void Select(VQp item)
+		public void NFg(VQp item)
 		{
-			// A null item maps to Guid.Empty, which SelectOnly treats as clearing the selection.
+			// A null item maps to Guid.Empty, which fFE treats as clearing the selection.
 			Guid id;
 			if (item == null)
 			{
@@ -379,107 +377,107 @@ public partial class wQx : Gnl.Unr
 			{
 				id = item.GetId();
 			}
-			SelectOnly(id);
+			fFE(id);
 		}
 
-		public IEnumerable<VQp> GetSelectedItems()
+		public IEnumerable<VQp> nFk()
 		{
 			// Ids are mapped through GetChild, so an id whose child is gone passes whatever
 			// GetChild returns into the sequence.
-			return Wgh.zgc.ATuf<VQp>(Wgh.zgc.Select<Guid, VQp>(GetSelectedIds(), new YgM.igb<Guid, VQp>(GetChild)));
+			return Wgh.zgc.ATuf<VQp>(Wgh.zgc.Select<Guid, VQp>(xFQ(), new YgM.igb<Guid, VQp>(y9g)));
 		}
 
 		/// <summary>
 		/// Gets the selected designIds.
 		/// </summary>
 		/// <returns>A <see cref="T:System.Collections.Generic.List`1" /> of GUIDs containing the designIds of this collection's members that are selected.</returns>
-		public List<Guid> GetSelectedIds()
+		public List<Guid> xFQ()
 		{
 			// The live backing list is returned, not a copy, so callers that edit it bypass the
 			// lock check, the refresh and the change notification.
-			return selectedIds;
+			return oVn;
 		}
 
 		/// <summary>
 		/// This method replaces the selection with the passed-in items.
 		/// </summary>
 		/// <param name="ids">The list.</param>
-		protected virtual void SetSelection(IReadOnlyCollection<Guid> ids)
+		protected virtual void bC25(IReadOnlyCollection<Guid> ids)
 		{
-			// A locked selection ignores every replacement; SelectOnly still goes on to raise
+			// A locked selection ignores every replacement; fFE still goes on to raise
 			// Selected afterwards.
 			if (IsSelectionLocked())
 			{
 				return;
 			}
 			// When the new ids match the current ones, nothing is cleared, refreshed or announced.
-			if (Wgh.zgc.LTqb<Guid>(GetSelectedIds(), ids, false))
+			if (Wgh.zgc.LTqb<Guid>(xFQ(), ids, false))
 			{
 				return;
 			}
-			// The old ids are copied before Clear, because GetSelectedIds returns the live list
+			// The old ids are copied before Clear, because xFQ returns the live list
 			// and clearing it would also empty the comparison source.
-			List<Guid> previous = Wgh.zgc.ITqD<Guid>(GetSelectedIds());
-			GetSelectedIds().Clear();
-			GetSelectedIds().AddRange(ids);
+			List<Guid> previous = Wgh.zgc.ITqD<Guid>(xFQ());
+			xFQ().Clear();
+			xFQ().AddRange(ids);
 			// Only ids present before and absent now are refreshed here; newly selected items are
 			// left for the caller to refresh.
 			foreach (Guid id in Wgh.zgc.vTqG<Guid>(previous, ids))
 			{
-				EHm(GetChild(id), -1);
+				EHm(y9g(id), -1);
 			}
-			OnSelectionChanged(SelectionType.Set);
+			oC2Y(SelectionType.Set);
 		}
 
 		/// <summary>
 		/// Selects the design ID specified.
 		/// </summary>
 		/// <param name="designId">The designid.</param>
-		protected virtual void AddToSelection(Guid designId)
+		protected virtual void qC2F(Guid designId)
 		{
 			if (IsSelectionLocked())
 			{
 				return;
 			}
 			// Add does not check for duplicates, so adding an id that is already selected leaves
-			// it in the list twice, and RemoveFromSelection takes out only one copy per call.
-			GetSelectedIds().Add(designId);
-			EHm(GetChild(designId), -1);
-			OnSelectionChanged(SelectionType.Add);
+			// it in the list twice, and LC2c takes out only one copy per call.
+			xFQ().Add(designId);
+			EHm(y9g(designId), -1);
+			oC2Y(SelectionType.Add);
 		}
 
 		/// <summary>
 		/// Unselects the specified design of this collection.
 		/// </summary>
 		/// <param name="designId">The designid.</param>
-		protected virtual void RemoveFromSelection(Guid designId)
+		protected virtual void LC2c(Guid designId)
 		{
 			// Removing an id that is not selected does nothing and raises no event; unlike adding,
 			// removal ignores the selection lock.
-			if (!GetSelectedIds().Contains(designId))
+			if (!xFQ().Contains(designId))
 			{
 				return;
 			}
-			GetSelectedIds().Remove(designId);
-			EHm(GetChild(designId), -1);
-			OnSelectionChanged(SelectionType.Remove);
+			xFQ().Remove(designId);
+			EHm(y9g(designId), -1);
+			oC2Y(SelectionType.Remove);
 		}
 
 		/// <summary>
 		/// Selects the design id specified.
 		/// </summary>
 		/// <param name="designId">The designid.</param>
-		public void SelectOnly(Guid designId)
+		public void fFE(Guid designId)
 		{
 			// An empty selection asked to select Guid.Empty is already in the requested state, so
 			// this returns before opening a batch or raising any event.
-			if (Wgh.zgc.prs(GetSelectedIds()) && designId == Guid.Empty)
+			if (Wgh.zgc.prs(xFQ()) && designId == Guid.Empty)
 			{
 				return;
 			}
 			// Reselecting the sole selected id is a no-op; without this check every click on the
 			// current item would refresh it and raise Selected again.
-			if (GetSelectedIds().Count == 1 && GetSelectedIds()[0] == designId)
+			if (xFQ().Count == 1 && xFQ()[0] == designId)
 			{
 				return;
 			}
@@ -488,32 +486,32 @@ public partial class wQx : Gnl.Unr
 			using (IDisposable batch = Host.rCEY())
 			{
 				// Refreshing before the change redraws the items that are about to lose their
-				// selection, since SetSelection only refreshes ids that drop out of the old list.
-				RefreshSelectedItems();
+				// selection, since bC25 only refreshes ids that drop out of the old list.
+				LC2a();
 				// Guid.Empty stands for "select nothing" and becomes an empty list rather than a
 				// one-element list holding Guid.Empty.
 				Guid[] ids = designId == Guid.Empty ? new Guid[0] : new Guid[] { designId };
-				SetSelection(ids);
+				bC25(ids);
 				// The second refresh runs only when the new selection is not empty, and it draws
 				// the newly selected item.
-				if (Wgh.zgc.PTqx<Guid>(GetSelectedIds()))
+				if (Wgh.zgc.PTqx<Guid>(xFQ()))
 				{
-					RefreshSelectedItems();
+					LC2a();
 				}
-				// Selected is raised even when SetSelection returned early because the selection
+				// Selected is raised even when bC25 returned early because the selection
 				// is locked, so listeners may see it without any change.
-				OnSelected(EventArgs.Empty);
+				b9Z(EventArgs.Empty);
 			}
 		}
 
-		internal bool IsSelected(Guid designId)
+		internal bool z9I(Guid designId)
 		{
-			return GetSelectedIds().Contains(designId);
+			return xFQ().Contains(designId);
 		}
 
-		protected virtual void RefreshSelectedItems()
+		protected virtual void LC2a()
 		{
-			IEnumerator<VQp> enumerator = GetSelectedItems().GetEnumerator();
+			IEnumerator<VQp> enumerator = nFk().GetEnumerator();
 			try
 			{
 				while (enumerator.MoveNext())
@@ -531,7 +529,7 @@ public partial class wQx : Gnl.Unr
 			}
 		}
 
-		public void RefreshItem(VQp item, bool recursive = false)
+		public void j9l(VQp item, bool recursive = false)
 		{
 			EHm(item, -1);
 			if (recursive)
@@ -539,7 +537,7 @@ public partial class wQx : Gnl.Unr
 				// The recursion has no cycle guard and relies on DNJ describing a tree.
 				foreach (VQp child in item.GetChildren())
 				{
-					RefreshItem(child, true);
+					j9l(child, true);
 				}
 			}
 		}
@@ -551,123 +549,123 @@ public partial class wQx : Gnl.Unr
 		public bool HasSelection()
 		{
 			// This counts resolved items, not ids, so its answer can differ from checking whether
-			// GetSelectedIds is empty.
-			return Wgh.zgc.PTqx<VQp>(GetSelectedItems());
+			// xFQ is empty.
+			return Wgh.zgc.PTqx<VQp>(nFk());
 		}
 
 		public VQp GetFirstSelectedItem()
 		{
-			return Wgh.zgc.First<VQp>(GetSelectedItems());
+			return Wgh.zgc.First<VQp>(nFk());
 		}
 
 		public void AddSelectedHandler(EventHandler handler)
 		{
-			selectedHandlers.Add(handler, true);
+			XVU.Add(handler, true);
 		}
 
 		public void RemoveSelectedHandler(EventHandler handler)
 		{
-			selectedHandlers.Remove(handler);
+			XVU.Remove(handler);
 		}
 
-		protected void OnSelected(EventArgs args)
+		protected void b9Z(EventArgs args)
 		{
-			selectedHandlers.Raise(this, args);
+			XVU.Raise(this, args);
 		}
 
-		public void AddSelectionChangedHandler(EventHandler handler)
+		public void nVv(EventHandler handler)
 		{
-			selectionChangedHandlers.Add(handler, true);
+			YVY.Add(handler, true);
 		}
 
 		public void RemoveSelectionChangedHandler(EventHandler handler)
 		{
-			selectionChangedHandlers.Remove(handler);
+			YVY.Remove(handler);
 		}
 
-		protected virtual void OnSelectionChanged(SelectionType type)
+		protected virtual void oC2Y(SelectionType type)
 		{
-			selectionChangedHandlers.Raise(this, EventArgs.Empty);
+			YVY.Raise(this, EventArgs.Empty);
 		}
 
-		public void AddItemEventHandler(EventHandler<Pee> handler)
+		public void iVu(EventHandler<Pee> handler)
 		{
-			itemEventHandlers.Add(handler, true);
+			wV6.Add(handler, true);
 		}
 
 		public void RemoveItemEventHandler(EventHandler<Pee> handler)
 		{
-			itemEventHandlers.Remove(handler);
+			wV6.Remove(handler);
 		}
 
-		public virtual void RaiseItemEvent(Pee args)
+		public virtual void XC2i(Pee args)
 		{
-			itemEventHandlers.Raise(this, args);
+			wV6.Raise(this, args);
 		}
 
-		public void AddModelEventHandler(EventHandler<tvx.evs> handler)
+		public void TVP(EventHandler<tvx.evs> handler)
 		{
-			modelEventHandlers.Add(handler, true);
+			yVr.Add(handler, true);
 		}
 
 		public void RemoveModelEventHandler(EventHandler<tvx.evs> handler)
 		{
-			modelEventHandlers.Remove(handler);
+			yVr.Remove(handler);
 		}
 
-		public virtual void RaiseModelEvent(tvx.evs args)
+		public virtual void KC2e(tvx.evs args)
 		{
-			modelEventHandlers.Raise(this, args);
+			yVr.Raise(this, args);
 		}
 
 		public void AddChangeHandler(EventHandler<VTQ.WTA> handler)
 		{
-			changeHandlers.Add(handler, true);
+			UVp.Add(handler, true);
 		}
 
 		public void RemoveChangeHandler(EventHandler<VTQ.WTA> handler)
 		{
-			changeHandlers.Remove(handler);
+			UVp.Remove(handler);
 		}
 
-		public virtual void RaiseChange(VTQ.WTA args)
+		public virtual void NC2n(VTQ.WTA args)
 		{
-			changeHandlers.Raise(this, args);
+			UVp.Raise(this, args);
 		}
 
-		public void AddChildModelEventHandler(EventHandler<tvx.evs> handler)
+		public void MVO(EventHandler<tvx.evs> handler)
 		{
-			childModelEventHandlers.Add(handler, true);
+			GVX.Add(handler, true);
 		}
 
 		public void RemoveChildModelEventHandler(EventHandler<tvx.evs> handler)
 		{
-			childModelEventHandlers.Remove(handler);
+			GVX.Remove(handler);
 		}
 
-		public void RaiseChildModelEvent(tvx.evs args)
+		public void c9C(tvx.evs args)
 		{
-			childModelEventHandlers.Raise(this, args);
+			GVX.Raise(this, args);
 		}
 
 		public void AddUpdatedHandler(EventHandler handler)
 		{
-			updatedHandlers.Add(handler, true);
+			RVA.Add(handler, true);
 		}
 
 		public void RemoveUpdatedHandler(EventHandler handler)
 		{
-			updatedHandlers.Remove(handler);
+			RVA.Remove(handler);
 		}
 
-		protected void OnUpdated(EventArgs args)
+		protected void X9b(EventArgs args)
 		{
-			updatedHandlers.Raise(this, args);
+			RVA.Raise(this, args);
 		}
 
 		public IEnumerable<VQp> GetFilteredChildren()
 		{
-			return Wgh.zgc.bTuF<VQp>(children.QyDo(), new YgM.igb<VQp, bool>(eb.cuu.cvf));
+			return Wgh.zgc.bTuF<VQp>(hVH.QyDo(), new YgM.igb<VQp, bool>(item => s2x(item)));
 		}
 
 		public virtual void OnActivated()
@@ -693,6 +691,208 @@ public partial class wQx : Gnl.Unr
 		{
 			Q9D(args);
 			base.OnKeyStroke(args);
+		}
+
+		/// <summary>
+		/// Arrow, page, Home and End keys move the current row; with Shift held the selection is
+		/// extended instead of replaced. Other keys are left unhandled.
+		/// </summary>
+		public void Q9D(Cvq.gv7 args)
+		{
+			bool extend = DNa.wNu.aTbz(AppRuntime.AppHost.Services.yCtE());
+			switch (args.ivPu())
+			{
+				case Quaratia.Constants.AxKeys.Up:
+					SetCurrentIndex(-1, extend);
+					break;
+				case Quaratia.Constants.AxKeys.Down:
+					SetCurrentIndex(1, extend);
+					break;
+				case Quaratia.Constants.AxKeys.PageUp:
+					SetCurrentIndex(-RowsPerPage, extend);
+					break;
+				case Quaratia.Constants.AxKeys.PageDown:
+					SetCurrentIndex(RowsPerPage, extend);
+					break;
+				case Quaratia.Constants.AxKeys.Home:
+					SetCurrentIndex(-GH6(), extend);
+					break;
+				case Quaratia.Constants.AxKeys.End:
+					SetCurrentIndex(GH6(), extend);
+					break;
+				default:
+					return;
+			}
+			args.RvPa(true);
+		}
+
+		static wQx()
+		{
+			// Both timers run once per start: O2t marks the end of a scroll pause, A2T ends the
+			// pause after a click on a selected row before its text is edited.
+			O2t = AppRuntime.AppHost.TimeoutInvoke(500.0, false, new EventHandler(OnScrollTimerElapsed), string.Empty, false);
+			A2T = AppRuntime.AppHost.TimeoutInvoke(500.0, false, new EventHandler(AHt), string.Empty, false);
+		}
+
+		/// <summary>
+		/// The widest row view, set by W9r after each layout; the tree is at least this wide.
+		/// </summary>
+		private int contentWidth;
+
+		protected virtual int VC2s()
+		{
+			return contentWidth;
+		}
+
+		protected virtual void GC2U(int value)
+		{
+			contentWidth = value;
+		}
+
+		/// <summary>
+		/// While set, resizing does not rebuild the row views and host updates drive the rebuild.
+		/// </summary>
+		public virtual bool cC24()
+		{
+			return false;
+		}
+
+		/// <summary>Whether Ctrl and Shift clicks may select more than one row.</summary>
+		public virtual bool kC2P()
+		{
+			return false;
+		}
+
+		/// <summary>Whether a selection of several rows must keep to one parent.</summary>
+		public virtual bool tC26()
+		{
+			return false;
+		}
+
+		/// <summary>Whether a drop may go under another row rather than only between rows.</summary>
+		public virtual bool QC2R()
+		{
+			return true;
+		}
+
+		/// <summary>Whether the current and hover fills behind the rows are left out.</summary>
+		protected virtual bool HC2S()
+		{
+			return false;
+		}
+
+		/// <summary>Whether the drop-parent highlight starts after the row's indent.</summary>
+		public virtual bool mC22()
+		{
+			return false;
+		}
+
+		/// <summary>Whether the rows may be edited; each row also checks its own lock.</summary>
+		public virtual bool UC2M()
+		{
+			return true;
+		}
+
+		private bool selectionFillHidden;
+
+		public bool cFR()
+		{
+			return selectionFillHidden;
+		}
+
+		public void iFm(bool value)
+		{
+			selectionFillHidden = value;
+		}
+
+		private bool focusFollowsClick;
+
+		public bool lFl()
+		{
+			return focusFollowsClick;
+		}
+
+		public void XF0(bool value)
+		{
+			focusFollowsClick = value;
+		}
+
+		private bool acceptsExternalData;
+
+		public bool dFh()
+		{
+			return acceptsExternalData;
+		}
+
+		public void kFw(bool value)
+		{
+			acceptsExternalData = value;
+		}
+
+		private bool outlinesShown;
+
+		public bool JFT()
+		{
+			return outlinesShown;
+		}
+
+		public void fFM(bool value)
+		{
+			outlinesShown = value;
+		}
+
+		private bool rowDragEnabled;
+
+		public bool XHz()
+		{
+			return rowDragEnabled;
+		}
+
+		public void bVT(bool value)
+		{
+			rowDragEnabled = value;
+		}
+
+		/// <summary>
+		/// Ends a text edit when the editor loses focus: the node leaves edit mode, is told the
+		/// final text and the editor is taken off the tree.
+		/// </summary>
+		private void vH3(object sender, EventArgs e)
+		{
+			VQp node = o2P;
+			o2P = null;
+			if (node == null)
+			{
+				return;
+			}
+			node.SetEditing(false);
+			OnRowNodeEditComplete(node, o23.Text);
+			cC2p(E2k);
+			EHm(node, -1);
+		}
+
+		/// <summary>
+		/// Groups the nodes by the id of their parent (Guid.Empty for top-level nodes), each group
+		/// in sibling order.
+		/// </summary>
+		private IEnumerable<KeyValuePair<Guid, IEnumerable<VQp>>> N92(IEnumerable<VQp> nodes)
+		{
+			Dictionary<Guid, List<VQp>> groups = new Dictionary<Guid, List<VQp>>();
+			foreach (VQp node in nodes)
+			{
+				Guid parentId = node.GetParent() == null ? Guid.Empty : node.GetParent().GetId();
+				if (!groups.TryGetValue(parentId, out List<VQp> group))
+				{
+					group = new List<VQp>();
+					groups.Add(parentId, group);
+				}
+				group.Add(node);
+			}
+			foreach (KeyValuePair<Guid, List<VQp>> group in groups)
+			{
+				group.Value.Sort((a, b) => a.GetIndex().CompareTo(b.GetIndex()));
+				yield return new KeyValuePair<Guid, IEnumerable<VQp>>(group.Key, group.Value);
+			}
 		}
 }
 }

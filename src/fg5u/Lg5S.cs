@@ -190,15 +190,15 @@ namespace fg5u
             // outside these four are ignored and the tree is still reloaded.
             if (type == "D8F4007019343FB3B468E5000476EF42" || type == "A5C1E56C208438C185D82E37212C9D3B")
             {
-                qg4O().iIDE(package.PackageId);
+                qg4O().SetMastersPackageId(package.PackageId);
             }
             else if (type == "DB9E770F6920616A2044255ED650C7EA")
             {
-                qg4O().YIDd(package.PackageId);
+                qg4O().SetPrototypesPackageId(package.PackageId);
             }
             else if (type == "8D4D6A741BFBB79AA8FB4930F36299D2")
             {
-                qg4O().TIDY(package.PackageId);
+                qg4O().SetSitemapPackageId(package.PackageId);
             }
             LoadTree();
         }
@@ -453,7 +453,7 @@ namespace fg5u
         /// <summary>
         /// A package is a default if it matches any of the three default slots kept by the model.
         /// </summary>
-        private bool IsDefault(Guid packageId) => packageId == qg4O().NIDB() || packageId == qg4O().iIDG() || packageId == qg4O().nIDt();
+        private bool IsDefault(Guid packageId) => packageId == qg4O().GetSitemapPackageId() || packageId == qg4O().GetMastersPackageId() || packageId == qg4O().GetPrototypesPackageId();
         private string GetPackageName(Guid packageId) => qg4O().gODS(packageId).SOlJ();
         #endregion
     }

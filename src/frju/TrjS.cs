@@ -22,7 +22,7 @@ namespace frju
 		{
 			previewStyles = new Dictionary<FI6j, IDisposable>();
 			client = new MsA();
-			initiallyDeferred = client.nLeF();
+			initiallyDeferred = client.ValidateEditProvider;
 		}
 
 		public bool srja()
@@ -41,7 +41,7 @@ namespace frju
 		/// </summary>
 		public void erjK(List<FI6j> a)
 		{
-			using (client.n9F(true, null))
+			using (client.BeginEdit(true, null))
 			{
 				foreach (FI6j item in DiagramObjectExtensions.ExceptObjects<FI6j>(a, previewStyles.Keys))
 				{
@@ -53,7 +53,7 @@ namespace frju
 
 		public void Xrjl()
 		{
-			using (client.n9F(true, null))
+			using (client.BeginEdit(true, null))
 			{
 				foreach (KeyValuePair<FI6j, IDisposable> entry in previewStyles)
 				{

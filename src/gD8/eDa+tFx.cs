@@ -18,7 +18,7 @@ using (tXp.aXM.Time(fraD.xraI.qESJ(364416)))
                 {
 using (Stream axinput = HfI.sf9.F2yx(input))
             {
-            {            var package1=Uqc7.Ego3(axinput,null,false,null);
+            {            var package1=Uqc7.LoadDocument(axinput,null,false,null);
             return package1 as CRD.DesignDocument;
 }
             }
@@ -567,10 +567,10 @@ using (Stream axinput = HfI.sf9.F2yx(input))
                         shRdel.Add(i);
                     }
 
-                var Wfs=ModifySet(before1.A2tE(),m1.A2tE(),m1.A2tE(),sfts);     
-                    var WFUnMod=    ModifySet(before1.A2tE(),m1.A2tE(),m1.A2tE(),m1.A2tE(),new BGc.IGt<Guid>(),true);
-                var WFRoot=RootThirdRight(before1.A2tE(),m1.A2tE(),m1.A2tE(),m1.A2tE(),new BGc.IGt<Guid>());
-                    var WFRename=RenameSet(before1.A2tE(),m1.A2tE(),m1.A2tE());
+                var Wfs=ModifySet(before1.Region,m1.Region,m1.Region,sfts);     
+                    var WFUnMod=    ModifySet(before1.Region,m1.Region,m1.Region,m1.Region,new BGc.IGt<Guid>(),true);
+                var WFRoot=RootThirdRight(before1.Region,m1.Region,m1.Region,m1.Region,new BGc.IGt<Guid>());
+                    var WFRename=RenameSet(before1.Region,m1.Region,m1.Region);
                     List<Guid> WRdel=new List<Guid>();
                     foreach(var i in Wfs)
                     {
@@ -584,27 +584,27 @@ using (Stream axinput = HfI.sf9.F2yx(input))
                     fordel.AddRange(shRdel);
                     fordel.AddRange(WRdel);
                 var removedRes     =new  BGc.IGt<Guid>(before2.Libraries);
-                var addedRes       =new  BGc.IGt<Guid>(before1.U2tg()) ;
+                var addedRes       =new  BGc.IGt<Guid>(before1.Libraries) ;
                 var modifyRes      =new  BGc.IGt<Guid>(m1.Libraries);
 
                 var ResDel      = removedRes.V2uc(addedRes);
                 var forsiteres=new BGc.IGt<Guid>();
                 // Resources currently named in the three site settings are forced to be copied
                 // below, even when the base copy had removed them.
-                if(before1.a288()!=before2.a288())
+                if(before1.HiFidelityMasterId!=before2.HiFidelityMasterId)
                 {
-                    forsiteres.Add(before1.a288());
+                    forsiteres.Add(before1.HiFidelityMasterId);
                 }
-                if(before1.H2tr()!=before2.H2tr())
-                {  forsiteres.Add(before1.H2tr());
+                if(before1.LoFidelityMasterId!=before2.LoFidelityMasterId)
+                {  forsiteres.Add(before1.LoFidelityMasterId);
  }
-                if(before1.i2tG()!=before2.i2tG())
+                if(before1.OfflineLibraryId!=before2.OfflineLibraryId)
                 {
-                    forsiteres.Add(before1.i2tG());
+                    forsiteres.Add(before1.OfflineLibraryId);
                 }
                 // A resource in the open document but not in the working copy is copied in if it
                 // is new since the base, or if it backs a changed site setting.
-                foreach(var res in before1.U2tg())
+                foreach(var res in before1.Libraries)
                 {
                     if(!modifyRes.Contains(res))
                     {
@@ -615,7 +615,7 @@ using (Stream axinput = HfI.sf9.F2yx(input))
                             m1.GnOT(nRes);
                             // This clears a removal mark for the copied resource after it is
                             // added. The ids are also reported in the delete list.
-                            m1.o28M(res);
+                            m1.AddPackage(res);
                             fordel.Add(res);
                         }
                     }
@@ -641,26 +641,26 @@ using (Stream axinput = HfI.sf9.F2yx(input))
                     if(modifyRes.Contains(res))
                     {
                         result.ogTT(true);
-                        m1.J28a(res);
+                        m1.RemovePackage(res);
                     }
                 }
 
-                if(before1.a288()!=before2.a288())
+                if(before1.HiFidelityMasterId!=before2.HiFidelityMasterId)
                 {
                     result.ogTT(true);
-                    m1.E28t(before1.a288());
+                    m1.HiFidelityMasterId = before1.HiFidelityMasterId;
                 }
 
-                if(before1.H2tr()!=before2.H2tr())
+                if(before1.LoFidelityMasterId!=before2.LoFidelityMasterId)
                 {
                     result.ogTT(true);
-                    m1.R2tj(before1.H2tr());
+                    m1.LoFidelityMasterId = before1.LoFidelityMasterId;
                 }
 
-                if(before1.i2tG()!=before2.i2tG())
+                if(before1.OfflineLibraryId!=before2.OfflineLibraryId)
                 {
                     result.ogTT(true);
-                    m1.O2tO(before1.i2tG());
+                    m1.OfflineLibraryId = before1.OfflineLibraryId;
                 }
             
                 var  Arr    =Mqnr(ts,before1,m1,m1);

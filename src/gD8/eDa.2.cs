@@ -90,11 +90,11 @@ namespace gD8
                 b = "";
                 if (i7U.c7J.LqyM(new FileInfo(a)))
                 {
-                    b = rfc.RfL.e2yK(ValderoErrorType.OpenFileReadOnly, "", "");
+                    b = global::Quaratia.International.MessageText.GetValderoErrorMessage(ValderoErrorType.OpenFileReadOnly, "", "");
                     return false;
                 }
                 UDM.VDs openArgs = new UDM.VDs(a);
-                Uqc7.AghK(openArgs);
+                Uqc7.OnWidgetsUpdated(openArgs);
                 if (openArgs.Cancel)
                 {
                     b = openArgs.Mgh3();
@@ -102,7 +102,7 @@ namespace gD8
                 }
                 // The previous store and name are captured before Vgoj and xgh9 replace them, so
                 // they can be put back if no version is found.
-                RjA previousStore = Uqc7.Sgo8();
+                RjA previousStore = Uqc7.DocPackage;
                 string previousName = Uqc7.lgKP;
                 Uqc7.Vgoj();
                 Uqc7.FileName = a;
@@ -112,7 +112,7 @@ namespace gD8
                 using (Stream stream = file.BF6H(Jqc2))
                 {
                     DateTime? dateTime = null;
-                    using Stream stream2 = Uqc7.Sgo8().lYMu().X2Fl(xraI.qESJ(223468), dateTime);
+                    using Stream stream2 = Uqc7.DocPackage.lYMu().X2Fl(xraI.qESJ(223468), dateTime);
 
                     stream.CopyTo(stream2);
                 }
@@ -122,7 +122,7 @@ namespace gD8
                 if (c)
                 {
                     Uqc7.KgoF();
-                    Uqc7.hgKi(false);
+                    Uqc7.IsTemporary = false;
 
                     using (Stream stream3 = sf9.F2yx(file.BF6H(Wqc6)))
                     {
@@ -134,19 +134,19 @@ namespace gD8
                         container.Jn73();
                         UqnU((ttG.qtq)container.Rn78());
                     }
-                    Uqc7.xgoI(true);
-                    Uqc7.Lghh(DocumentChangeAction.FileLoad);
+                    Uqc7.LoadDocumentSettings(true);
+                    Uqc7.OnDocumentChanged(DocumentChangeAction.FileLoad);
                 }
                 else
                 {
-                    Uqc7.ogon(DocumentChangeAction.FileLoad, true, c);
+                    Uqc7.Reload(DocumentChangeAction.FileLoad, true, c);
                 }
                 // The version is read only after the content is loaded. When none is found, the
                 // previous store and name are restored.
                 zqYs(file, out VersionNumber version, out string message);
                 if (version == null)
                 {
-                    Uqc7.Dgot(previousStore);
+                    Uqc7.DocPackage = previousStore;
                     Uqc7.lgKP = previousName;
                     Uqc7.Igo7();
                     return false;
@@ -396,7 +396,7 @@ namespace gD8
 
             private void JqYo()
             {
-                mjn.Ljx.HYwr(Uqc7.Sgo8().lYMu());
+                mjn.Ljx.HYwr(Uqc7.DocPackage.lYMu());
             }
 
             /// <summary>

@@ -258,17 +258,17 @@ namespace gD8
 				// Copies of the sitemap and masters are taken before any change, so move and
 				// remove detection can compare against the state before the merge.
 				KIJ.gIo sitemapCopy = (KIJ.gIo)currentDoc.Sitemap.Copy();
-				a9G.P9q mastersCopy = (a9G.P9q)currentDoc.A2tE().Copy();
+				a9G.P9q mastersCopy = (a9G.P9q)currentDoc.Region.Copy();
 				CRD.DesignDocument working = workingDoc ?? LoadDesignDocFromPath(Xqcq.Path, Eqns());
 				CRD.DesignDocument reference = refDoc ?? LoadDesignDocFromPath(bqcg.Path, Eqns());
 				IEnumerable<Guid> addedPages = hqn7(working.Sitemap, currentDoc.Sitemap, reference.Sitemap);
 				IEnumerable<Guid> movedPages = uqnO(working.Sitemap, currentDoc.Sitemap, sitemapCopy, reference.Sitemap, checkedOutPagesMasters, false);
 				List<Guid> removedPages = new List<Guid>(MqnY(working.Sitemap, currentDoc.Sitemap, sitemapCopy, reference.Sitemap, checkedOutPagesMasters));
 				IEnumerable<Guid> renamedPages = zqnc(working.Sitemap, currentDoc.Sitemap, reference.Sitemap);
-				IEnumerable<Guid> addedMasters = hqn7(working.A2tE(), currentDoc.A2tE(), reference.A2tE());
-				IEnumerable<Guid> movedMasters = uqnO(working.A2tE(), currentDoc.A2tE(), mastersCopy, reference.A2tE(), checkedOutPagesMasters, false);
-				List<Guid> removedMasters = new List<Guid>(MqnY(working.A2tE(), currentDoc.A2tE(), mastersCopy, reference.A2tE(), checkedOutPagesMasters));
-				IEnumerable<Guid> renamedMasters = zqnc(working.A2tE(), currentDoc.A2tE(), reference.A2tE());
+				IEnumerable<Guid> addedMasters = hqn7(working.Region, currentDoc.Region, reference.Region);
+				IEnumerable<Guid> movedMasters = uqnO(working.Region, currentDoc.Region, mastersCopy, reference.Region, checkedOutPagesMasters, false);
+				List<Guid> removedMasters = new List<Guid>(MqnY(working.Region, currentDoc.Region, mastersCopy, reference.Region, checkedOutPagesMasters));
+				IEnumerable<Guid> renamedMasters = zqnc(working.Region, currentDoc.Region, reference.Region);
 				iqYS(new List<Guid>(), TeamPackageAction.StatusChanged);
 				iqYS(addedPages, TeamPackageAction.Added);
 				iqYS(movedPages, TeamPackageAction.Moved);
@@ -285,37 +285,37 @@ namespace gD8
 				// An id counts as changed when either the current or the working document differs
 				// from the reference. Changed ids are re-imported from working and protected from
 				// removal below.
-				if (currentDoc.a288() != reference.a288())
+				if (currentDoc.HiFidelityMasterId != reference.HiFidelityMasterId)
 				{
-					changedIds.Add(currentDoc.a288());
+					changedIds.Add(currentDoc.HiFidelityMasterId);
 				}
-				if (currentDoc.H2tr() != reference.H2tr())
+				if (currentDoc.LoFidelityMasterId != reference.LoFidelityMasterId)
 				{
-					changedIds.Add(currentDoc.H2tr());
+					changedIds.Add(currentDoc.LoFidelityMasterId);
 				}
-				if (currentDoc.i2tG() != reference.i2tG())
+				if (currentDoc.OfflineLibraryId != reference.OfflineLibraryId)
 				{
-					changedIds.Add(currentDoc.i2tG());
+					changedIds.Add(currentDoc.OfflineLibraryId);
 				}
-				if (working.a288() != reference.a288())
+				if (working.HiFidelityMasterId != reference.HiFidelityMasterId)
 				{
-					changedIds.Add(working.a288());
+					changedIds.Add(working.HiFidelityMasterId);
 				}
-				if (working.H2tr() != reference.H2tr())
+				if (working.LoFidelityMasterId != reference.LoFidelityMasterId)
 				{
-					changedIds.Add(working.H2tr());
+					changedIds.Add(working.LoFidelityMasterId);
 				}
-				if (working.i2tG() != reference.i2tG())
+				if (working.OfflineLibraryId != reference.OfflineLibraryId)
 				{
-					changedIds.Add(working.i2tG());
+					changedIds.Add(working.OfflineLibraryId);
 				}
 				foreach (Guid id in workingIds)
 				{
 					// A package that is new in working (absent from both current and reference) is
-					// always copied in. o28M runs first to clear any stale entry with the same id.
+					// always copied in. AddPackage lists the id first.
 					if (!currentIds.Contains(id) && !referenceIds.Contains(id))
 					{
-						currentDoc.o28M(id);
+						currentDoc.AddPackage(id);
 						MzC.xzO copy = (MzC.xzO)working.UnOh(id).Copy(currentDoc);
 						currentDoc.GnOT(copy);
 					}
@@ -324,12 +324,12 @@ namespace gD8
 						MzC.xzO copy2 = (MzC.xzO)working.UnOh(id).Copy(currentDoc);
 						if (changedIds.Contains(id))
 						{
-							currentDoc.o28M(id);
+							currentDoc.AddPackage(id);
 							currentDoc.GnOT(copy2);
 						}
 						else if (pqqo(id).agZH())
 						{
-							currentDoc.o28M(id);
+							currentDoc.AddPackage(id);
 							currentDoc.GnOT(copy2);
 						}
 					}
@@ -340,22 +340,22 @@ namespace gD8
 					// had it. Checked-out and changed ids are kept.
 					if (!workingIds.Contains(id) && referenceIds.Contains(id) && !checkedOutPagesMasters.Contains(id) && !changedIds.Contains(id))
 					{
-						currentDoc.J28a(id);
+						currentDoc.RemovePackage(id);
 					}
 				}
 				// Each value is taken from working only when current still holds the reference
 				// value, so a local change wins over the shared one.
-				if (currentDoc.a288() == reference.a288())
+				if (currentDoc.HiFidelityMasterId == reference.HiFidelityMasterId)
 				{
-					currentDoc.E28t(working.a288());
+					currentDoc.HiFidelityMasterId = working.HiFidelityMasterId;
 				}
-				if (currentDoc.H2tr() == reference.H2tr())
+				if (currentDoc.LoFidelityMasterId == reference.LoFidelityMasterId)
 				{
-					currentDoc.R2tj(working.H2tr());
+					currentDoc.LoFidelityMasterId = working.LoFidelityMasterId;
 				}
-				if (currentDoc.i2tG() == reference.i2tG())
+				if (currentDoc.OfflineLibraryId == reference.OfflineLibraryId)
 				{
-					currentDoc.O2tO(working.i2tG());
+					currentDoc.OfflineLibraryId = working.OfflineLibraryId;
 				}
 				JqnR(working, currentDoc, reference);
 				XqnF(working, currentDoc, reference);
@@ -365,11 +365,11 @@ namespace gD8
 				YqYt(reference, fraD.xraI.qESJ(364320));
 				IEnumerable<Guid> packagesToSync = FHt.jHD.G2Em(updatedPackages, (Guid packageId) => !checkedOutPagesMasters.Contains(packageId));
 				Mqnr(packagesToSync, working, currentDoc, reference);
-				xqY5(currentDoc, lqcO.Path, Uqc7.Sgo8().lYMu());
+				xqY5(currentDoc, lqcO.Path, Uqc7.DocPackage.lYMu());
 				// Refreshing the document can reset its name, so the name is saved first and set
 				// again afterwards.
 				string name = Uqc7.agK7().Name;
-				Uqc7.Ggha(currentDoc, DocumentChangeAction.Refresh, true, false);
+				Uqc7.MarkDirty(currentDoc, DocumentChangeAction.Refresh, true, false);
 				Uqc7.agK7().Name = name;
 				working.Dispose();
 				reference.Dispose();
@@ -378,9 +378,9 @@ namespace gD8
 
 			private void TqYz(CRD.DesignDocument working, CRD.DesignDocument target, CRD.DesignDocument reference)
 			{
-				global::FIZ.BIB workingGuides = working.I28N();
-				global::FIZ.BIB targetGuides = target.I28N();
-				global::FIZ.BIB referenceGuides = reference.I28N();
+				global::FIZ.BIB workingGuides = working.DocumentReference;
+				global::FIZ.BIB targetGuides = target.DocumentReference;
+				global::FIZ.BIB referenceGuides = reference.DocumentReference;
 				List<RulerGuides.RulerGuideInfo> addedGuides = new List<RulerGuides.RulerGuideInfo>();
 				// Guides found only in working are added. Guides already in target or in reference
 				// are skipped, so a guide deleted locally is not brought back.
@@ -468,7 +468,7 @@ namespace gD8
 						result.Add(id);
 					}
 				}
-				foreach (Guid id in doc.A2tE().lglz())
+				foreach (Guid id in doc.Region.lglz())
 				{
 					otd.Pt3 state = pqqo(id);
 					if (state.MgZB() || state.PgZM())

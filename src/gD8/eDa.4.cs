@@ -10,9 +10,9 @@ namespace gD8
         {
             static void vqne(Object merge, Object target, Object original, Object source)
             {
-                FIZ.BIB originalGuides = ((CRD.DesignDocument)original).I28N();
-                FIZ.BIB sourceGuides = ((CRD.DesignDocument)source).I28N();
-                FIZ.BIB targetGuides = ((CRD.DesignDocument)target).I28N();
+                FIZ.BIB originalGuides = ((CRD.DesignDocument)original).DocumentReference;
+                FIZ.BIB sourceGuides = ((CRD.DesignDocument)source).DocumentReference;
+                FIZ.BIB targetGuides = ((CRD.DesignDocument)target).DocumentReference;
 
                 System.Collections.Generic.List<RulerGuides.RulerGuideInfo> addedGuides =
                     new System.Collections.Generic.List<RulerGuides.RulerGuideInfo>();

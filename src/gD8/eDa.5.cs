@@ -19,7 +19,7 @@ namespace gD8
     /// </summary>
     private IEnumerable<rdV<Guid, If0>> EnumeratePackages(Guid pkgId)
     {
-      using (Stream data = Ljx.SYWt(this.Sgo8(), pkgId, new Guid(), null))
+      using (Stream data = Ljx.SYWt(this.DocPackage, pkgId, new Guid(), null))
       {
         // A missing stream or one under 1024 bytes yields nothing.
         if (data == null || data.Length < 1024L)
@@ -56,10 +56,10 @@ namespace gD8
     {
       foreach (Guid documentId in this.Qgok())
       {
-        foreach (ljS item in this.Sgo8().jYwJ(documentId))
+        foreach (ljS item in this.DocPackage.jYwJ(documentId))
           yield return item;
       }
-      foreach (ljS item in this.Sgo8().BYw4())
+      foreach (ljS item in this.DocPackage.BYw4())
         yield return item;
     }
   }

@@ -165,12 +165,12 @@ public partial class eDa
 					var packageIdList = all ? packageIds.ToList() : Cqqh().Where(package => package.IsModified).Select(package => package.PackageId).ToList();
 					foreach (var packageId in packageIdList)
 					{
-						foreach (var packageEntry in Uqc7.Sgo8().jYwJ(packageId))
+						foreach (var packageEntry in Uqc7.DocPackage.jYwJ(packageId))
 						{
 							var packagePath = packageEntry.EYwY().Path;
 							var projectPath = Aj8.tja.BYHY(packagePath);
 
-							var packageWriteTime = Uqc7.Sgo8().lYMu().b2FA(packagePath);
+							var packageWriteTime = Uqc7.DocPackage.lYMu().b2FA(packagePath);
 							var projectWriteTime = Eqns().b2FA(projectPath);
 
 							// A file is copied from the package store to the project store only
@@ -178,7 +178,7 @@ public partial class eDa
 							// project file untouched.
 							if (packageWriteTime > projectWriteTime)
 							{
-								Ofa.hfZ.h2SS(Uqc7.Sgo8().lYMu(), (global::Storage.FileKey)packagePath, Eqns(), (global::Storage.FileKey)projectPath);
+								Ofa.hfZ.h2SS(Uqc7.DocPackage.lYMu(), (global::Storage.FileKey)packagePath, Eqns(), (global::Storage.FileKey)projectPath);
 								kqcu.eYVq().aYvZ((global::Storage.FileKey)packagePath, null);
 							}
 						}
@@ -223,7 +223,7 @@ public partial class eDa
 						using var projectStream = Eqns().BF6H(projectPath);
 						// The head item's LastWriteTime is passed along with the copy, so the
 						// baseline keeps the project timestamp.
-						using var packageStream = Uqc7.Sgo8().lYMu().U2FR(packagePath, headItem.LastWriteTime);
+						using var packageStream = Uqc7.DocPackage.lYMu().U2FR(packagePath, headItem.LastWriteTime);
 						projectStream.CopyTo(packageStream);
 					}
 				}
@@ -236,7 +236,7 @@ public partial class eDa
 				qqqd("Updating timestamps.");
 				zqYR(Eqns(), skipDesignDocument);
 				CqYi(Eqns(), skipDesignDocument);
-				Uqc7.ogon(changeAction, true, false);
+				Uqc7.Reload(changeAction, true, false);
 			}
 
 			private void zqYR(UfB.If0 source, bool skipDesignDocument)
@@ -252,7 +252,7 @@ public partial class eDa
 					{
 						// A package entry with no matching project path is deleted, so packages
 						// are pruned to match the source.
-						Uqc7.Sgo8().Delete(packageEntry);
+						Uqc7.DocPackage.Delete(packageEntry);
 					}
 				}
 			}
@@ -273,7 +273,7 @@ public partial class eDa
 				{
 					var packagePath = Aj8.tja.SYH2(projectPath);
 					using var projectStream = source.BF6H(projectPath);
-					using var packageStream = Uqc7.Sgo8().lYMu().U2FR(packagePath, null);
+					using var packageStream = Uqc7.DocPackage.lYMu().U2FR(packagePath, null);
 					projectStream.CopyTo(packageStream);
 				}
 			}
@@ -332,7 +332,7 @@ public partial class eDa
 				foreach (var packageEntry in Uqc7.Sgos())
 				{
 					var projectPath = Aj8.tja.BYHY(packageEntry.EYwY().Path);
-					using var packageStream = Uqc7.Sgo8().pYwy(packageEntry);
+					using var packageStream = Uqc7.DocPackage.pYwy(packageEntry);
 					using var projectStream = Eqns().U2FR(projectPath, null);
 					packageStream.CopyTo(projectStream);
 				}
@@ -342,7 +342,7 @@ public partial class eDa
 			{
 				// The design document entry is looked up with empty package and item ids and the
 				// name pqnz.
-				using var designDocumentStream = Uqc7.Sgo8().pYwy(vjg.ljS.eYwg(Guid.Empty, Guid.Empty, pqnz));
+				using var designDocumentStream = Uqc7.DocPackage.pYwy(vjg.ljS.eYwg(Guid.Empty, Guid.Empty, pqnz));
 				using var projectStream = Eqns().U2FR(path, null);
 				designDocumentStream.CopyTo(projectStream);
 			}

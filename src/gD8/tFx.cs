@@ -35,15 +35,15 @@ namespace gD8
             private IEnumerable<Guid> Sqqp(List<Guid> activeFolderIds)
             {
                 var server2Local = OIq.LgJD(Uqc7.agK7().Sitemap);
-                foreach (var (k, v) in OIq.LgJD(Uqc7.agK7().A2tE()))
+                foreach (var (k, v) in OIq.LgJD(Uqc7.agK7().Region))
                 {
-                    // Entries from A2tE overwrite Sitemap entries with the same key, so the later
+                    // Entries from Region overwrite Sitemap entries with the same key, so the later
                     // source wins on duplicates.
                     server2Local[k] = v;
                 }
 
                 var local2Server = OIq.XgJV(Uqc7.agK7().Sitemap);
-                foreach (var (k, v) in OIq.XgJV(Uqc7.agK7().A2tE()))
+                foreach (var (k, v) in OIq.XgJV(Uqc7.agK7().Region))
                 {
                     local2Server[k] = v;
                 }
@@ -432,7 +432,7 @@ namespace gD8
 
                 RqYr(true);
                 var serverPageIds = Uqc7.agK7().qnOK().Select(pkg => pkg.PackageId);
-                using (var SitemapudOp = Uqc7.OghD())
+                using (var SitemapudOp = Uqc7.SuspendChangeTracking())
                 {
                     SyncDesignDocument(localSiteMapToGuidMap, serverPageIds, null, null);
                     lqYl(true, DocumentChangeAction.Refresh);

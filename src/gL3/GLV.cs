@@ -259,7 +259,7 @@ namespace gL3
             // IsMenuOrTree returned true.
             if (this.Ch5h() != ELP.JLl.StyleMode.Menu)
             {
-                return Quaratia.DocumentModel.Objects.TreeNodeObject.GetSiblingsAndDescendants(this.lhfY());
+                return Quaratia.DocumentModel.Objects.TreeNodeObject.GetParentDescendants(this.lhfY());
             }
 
             return Quaratia.DocumentModel.Objects.MenuObject.GetSiblingsAndDescendants(this.lhfY());

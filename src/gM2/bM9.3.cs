@@ -130,7 +130,7 @@ namespace gM2
         {
             int column, row;
             var tableCellMenu = TableCellMenu;
-            tableCellMenu.ContainedTable.GetPosition(HyJb(), out column, out row);
+            tableCellMenu.ContainedTable.GetRowColumnIndex(HyJb(), out column, out row);
             // A vertical menu lays its items out in rows, so its position along the menu is the
             // column index; a horizontal menu uses the row index.
             return G2e.a2K.Vertical(tableCellMenu.Orientation) ? column : row;

@@ -105,7 +105,7 @@ namespace grj8
 		public void Update() {
 			// While the client is deferring, the refresh is queued with the editor instead of
 			// running now.
-			if (Client.nLeF())
+			if (Client.ValidateEditProvider)
 			{
 				Client.Editor.BcAU(this);
 				return;

@@ -189,7 +189,7 @@ namespace gxl
 		public void ujJg(iej.eew a)
 		{
 			Client = a;
-			Client.MF3x().VgKy(new EventHandler<C5a.j5B<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged));
+			Client.MF3x().DocumentChanged += new EventHandler<C5a.j5B<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged);
 			CreateMenus();
 			Client.KF3R().NextOuterObject.Info.ncof(new EventHandler(OnNextOuterObject));
 			Client.KF3R().PreviousOuterObject.Info.ncof(new EventHandler(OnPreviousOuterObject));

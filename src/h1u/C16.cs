@@ -347,14 +347,14 @@ namespace h1u
             if (jHD.F2en(missing))
             {
                 // Additions are bracketed by YgJL and TgJh, and only when something is missing.
-                doc.A2tE().YgJL();
+                doc.Region.YgJL();
                 foreach (xzO rd_pkg in missing)
                 {
                     doc.GnOT((xzO)rd_pkg.Copy(rd_pkg.TngZ()));
-                    g9f n = doc.A2tE().Tree.pguy();
-                    doc.A2tE().LFif(n, rd_pkg.PackageId);
+                    g9f n = doc.Region.Tree.pguy();
+                    doc.Region.LFif(n, rd_pkg.PackageId);
                 }
-                doc.A2tE().TgJh();
+                doc.Region.TgJh();
             }
 
             // Nested packages go back before the node is reinserted under its old parent.

@@ -95,7 +95,7 @@ namespace hGr
 
         public static void SelectRow(object diagram, object table, int row)
         {
-            ((DiagramCanvas) diagram).SelectObject(((Table) table).GetRow(row), false, true);
+            ((DiagramCanvas) diagram).SelectObject(((Table) table).GetCellsWithRow(row), false, true);
         }
 
         private void AddRowAboveButton_Click(object sender, EventArgs e)
@@ -163,7 +163,7 @@ namespace hGr
 
         public static void SelectColumn(object diagram, object table, int column)
         {
-            ((DiagramCanvas) diagram).SelectObject(((Table) table).GetColumn(column), false, false);
+            ((DiagramCanvas) diagram).SelectObject(((Table) table).GetCellsWithColumn(column), false, false);
         }
 
         private void AddColumnLeftButton_Click(object sender, EventArgs e)

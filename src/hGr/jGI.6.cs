@@ -74,7 +74,7 @@ namespace hGr
                                 checkBox.Selected = jtpL<bool, ImageBox>(false, LJz.DiagramObjectExtensions.OfTypeName<ImageBox>(Widgets, typeNames), (ImageBox widget) => widget.FitToImage);
                                 break;
                             case WidgetSpecificProps.FitToHtmlContent:
-                                checkBox.Selected = jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.FitToHtmlContent);
+                                checkBox.Selected = jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.FitToContent);
                                 break;
                             case WidgetSpecificProps.Propagate:
                                 checkBox.Selected = jtpL<bool, YJv.oJ2>(false, dtpj(typeNames), (YJv.oJ2 widget) => widget.Propagate);
@@ -86,21 +86,21 @@ namespace hGr
                                 checkBox.Selected = jtpL<bool, PlainTextObject>(false, LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(Widgets, typeNames), (PlainTextObject widget) => widget.Readonly);
                                 break;
                             case WidgetSpecificProps.ShowTreeNodeIcon:
-                                checkBox.Selected = jtpL<bool, TreeNodeObject>(false, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.ShowTreeNodeIcon);
+                                checkBox.Selected = jtpL<bool, TreeNodeObject>(false, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.ShowIcon);
                                 break;
                             case WidgetSpecificProps.IsolateRadioButtons:
                                 // The source type is chosen by whether typeNames contains this
                                 // name. If it does, Repeater values are read; otherwise
                                 // ReferenceDiagramObject values are read.
                                 checkBox.Selected = typeNames.Contains(wxDc.FxDB.bJku(16426))
-                                    ? jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.IsolateRadioButtons)
+                                    ? jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.IsolateRadioGroups)
                                     : jtpL<bool, ReferenceDiagramObject>(false, LJz.DiagramObjectExtensions.OfTypeName<ReferenceDiagramObject>(Widgets, typeNames), (ReferenceDiagramObject widget) => widget.IsolateRadioButtons);
                                 break;
                             case WidgetSpecificProps.IsolateSelectionButtons:
                                 // The same type-based choice as for IsolateRadioButtons applies
                                 // here.
                                 checkBox.Selected = typeNames.Contains(wxDc.FxDB.bJku(16426))
-                                    ? jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.IsolateSelectionButtons)
+                                    ? jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.IsolateSelectionGroups)
                                     : jtpL<bool, ReferenceDiagramObject>(false, LJz.DiagramObjectExtensions.OfTypeName<ReferenceDiagramObject>(Widgets, typeNames), (ReferenceDiagramObject widget) => widget.IsolateSelectionButtons);
                                 break;
                             case WidgetSpecificProps.AutoFitWidth:
@@ -264,7 +264,7 @@ namespace hGr
                                     Qf6.QfZ obj = (Qf6.QfZ)(object)cachedEditor.Key;
                                     // ScrollBars is passed as an int in the same way as InputType,
                                     // with 0 as the fallback.
-                                    obj.Fsku(jtpL<int, DynamicPanel>(0, LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => (int)widget.ScrollBars));
+                                    obj.Fsku(jtpL<int, DynamicPanel>(0, LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => (int)widget.Scrollbars));
                                     break;
                                 }
                             case WidgetSpecificProps.PinToBrowser:

@@ -48,7 +48,7 @@ namespace hN5c
       // The easing enum value is used as the dropdown index, so the list order must match the
       // enum.
       this.easingDropdown.MOrh((int) this.ScrollAction.Easing);
-      this.easingDropdown.fONW(new EventHandler(this.OnEasingChanged));
+      this.easingDropdown.SelectedIndexChanged += new EventHandler(this.OnEasingChanged);
       // The duration is loaded before its handler is attached so loading does not write back.
       this.durationInput.Text = this.ScrollAction.Duration.ToString();
       this.durationInput.AddTextEdited(new EventHandler(this.OnDurationChanged));

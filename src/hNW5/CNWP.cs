@@ -79,8 +79,8 @@ namespace hNW5
 
 			presetDropDown = new Quaratia.Components.ComboBox();
 			presetDropDown.RO9Q(170.0);
-			presetDropDown.gOgF(false);
-			presetDropDown.fOg0(true);
+			presetDropDown.IsEditable = false;
+			presetDropDown.IsDropDownList = true;
 			// The order of these four entries must match the indexes 0 to 3 tested in
 			// OnPresetChanged.
 			presetDropDown.PONF(new string[4]
@@ -92,7 +92,7 @@ namespace hNW5
 			});
 			presetDropDown.HONE(true);
 			// The preset handler is attached only after the item list is set.
-			presetDropDown.fONW(new EventHandler(OnPresetChanged));
+			presetDropDown.SelectedIndexChanged += new EventHandler(OnPresetChanged);
 
 			wOMe groupsRow = new wOMe(true, 0.0, true, (IEnumerable<YOFg>)null);
 			groupsRow.Vertical = false;

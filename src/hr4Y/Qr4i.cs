@@ -93,7 +93,7 @@ namespace hr4Y
                 // the id if the lookup finds none.
                 using (_viewModel.bF35().unOs(null))
                 {
-                    cachedPage = _viewModel.MF3x().Mgoi(pageViewId, "WireframePageViewModel") as K95.f9F;
+                    cachedPage = _viewModel.MF3x().OpenDocument(pageViewId, "WireframePageViewModel") as K95.f9F;
                 }
                 if (cachedPage == null)
                 {
@@ -108,9 +108,9 @@ namespace hr4Y
             // and the lookup repeated once before failing.
             if (projectSettings == null)
             {
-                _viewModel.DocumentSettings.VgQd(_viewModel.bF35().a288());
+                _viewModel.DocumentSettings.VgQd(_viewModel.bF35().HiFidelityMasterId);
 
-                projectSettings = (XLx.eLb)yN4.LNE.pxS(_viewModel, _viewModel.bF35().a288());
+                projectSettings = (XLx.eLb)yN4.LNE.pxS(_viewModel, _viewModel.bF35().HiFidelityMasterId);
                 if (projectSettings == null)
                 {
                     throw new Exception("ProjectSettings object is null! Cannot generate prototype.");

@@ -367,7 +367,7 @@ namespace hus {
 						Table table = firstCell.ContainingTable;
 						foreach (TableCell cell in objects) {
 							Qxqy cellRect = getRectangle(cell);
-							table.GetPosition(cell, out int row, out int column);
+							table.GetRowColumnIndex(cell, out int row, out int column);
 							table.SetColumnWidth(column, cellRect.Width, true);
 							table.SetRowHeight(row, cellRect.Height);
 						}
@@ -406,7 +406,7 @@ namespace hus {
 									// A resized layer resizes its children proportionally. Only
 									// children that NtQR tracks are updated; the others are
 									// ignored.
-									Dictionary<oJ2, Qxqy> childRects = IxEvaluator.DoMultiObjectResize(layer, rect.Size, FxDB.bJku(58004));
+									Dictionary<oJ2, Qxqy> childRects = IxEvaluator.CalculateSpacing(layer, rect.Size, FxDB.bJku(58004));
 									foreach (oJ2 child in childRects.Keys) {
 										if (NtQR.evtn.Contains(child)) {
 											child.j0hZ(childRects[child], obj.uCEn().EditAllAdaptive);
@@ -418,8 +418,8 @@ namespace hus {
 									// offset. For example, moving from (10,20) to (40,25) adds
 									// (30,5) to each one.
 									vxqL offset = rect.Location - obj.Location;
-									IEnumerable<oJ2> movedObjects = layer.ObjectsDeep(false);
-									foreach (oJ2 child in layer.ObjectsDeep(false)) {
+									IEnumerable<oJ2> movedObjects = layer.GetNestedObjects(false);
+									foreach (oJ2 child in layer.GetNestedObjects(false)) {
 										if (NtQR.evtn.Contains(child)) {
 											child.Move(offset, movedObjects, obj.uCEn().EditAllAdaptive, false, true);
 										}

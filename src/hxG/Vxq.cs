@@ -186,7 +186,7 @@ namespace hxG
       set
       {
         this.client = value;
-        this.client.MF3x().VgKy(new EventHandler<C5a.j5B<DocumentChangeAction>>(OnDocumentChanged));
+        this.client.MF3x().DocumentChanged += new EventHandler<C5a.j5B<DocumentChangeAction>>(OnDocumentChanged);
         this.client.kF3O(new EventHandler<t5F.d51>(OnClientRefresh));
         this.Client.KF3R().SyncOuterObject.Info.ncof(new EventHandler(OnSelectionChanged));
       }
@@ -275,7 +275,7 @@ namespace hxG
     /// Selections of this kind clear the panel; anything that is not a page or master also gives
     /// null.
     /// </summary>
-    private void OnSelectionChanged(object a, EventArgs b) => this.ujlO(this.Client.sFYo() is jIK.zIN ? (E92.f9C) null : this.Client.sFYo() as E92.f9C);
+    private void OnSelectionChanged(object a, EventArgs b) => this.ujlO(this.Client.sFYo() is global::Quaratia.Diagram.Interface.PanelState ? (E92.f9C) null : this.Client.sFYo() as E92.f9C);
 
     private void OnClientRefresh(object a, t5F.d51 b) => this.OYUP();
 

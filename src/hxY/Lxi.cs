@@ -103,7 +103,7 @@ namespace hxY
 
     hrrJ.Yrro Style => (hrrJ.Yrro)(object)this.yjR8.Style;
 
-    jIK.zIN State => this.journey.State;
+    global::Quaratia.Diagram.Interface.PanelState State => this.journey.State;
 
     public void AjRb(EIy.G9z j) {
       // Loading a new journey's values into the editor must not be taken as user edits.
@@ -130,12 +130,12 @@ namespace hxY
       // panel.
       set {
         if (this.client != null) {
-          this.client.MF3x().NgKJ(this.ClientDocumentChange);
+          this.client.MF3x().DocumentChanged -= this.ClientDocumentChange;
           this.client.MF30(this.AppUndoStateChanged);
         }
         this.client = value;
         if (this.client != null) {
-          this.client.MF3x().VgKy(this.ClientDocumentChange);
+          this.client.MF3x().DocumentChanged += this.ClientDocumentChange;
           this.client.kF3O(this.AppUndoStateChanged);
         }
       }

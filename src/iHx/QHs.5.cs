@@ -23,7 +23,7 @@ namespace iHx
             // The outer object is committed before the scope is read, so generation works on
             // current edits.
             Client.CommitOuterObject(commitProperties: true);
-            Guid guid = Client.rCA5().fTzO();
+            Guid guid = Client.rCA5().RibbonWidgetLibraryFolderId;
             // Generation runs only when the lookup for this scope succeeds and yields a result.
             if (DHZ.nH4.rl3(Client, guid, out Icq.SpecSettings result, false, null))
             {

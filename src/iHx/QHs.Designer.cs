@@ -303,7 +303,7 @@ namespace iHx
 			}
 			if (Editor.ShowGlobalGuides)
 			{
-				guides.AddRange(Wgh.zgc.bTuF<TYi.RulerGuide>(U1T.BTzv().X01O(), new YgM.igb<TYi.RulerGuide, bool>(C3s)));
+				guides.AddRange(Wgh.zgc.bTuF<TYi.RulerGuide>(U1T.DefaultViewDefinitions.X01O(), new YgM.igb<TYi.RulerGuide, bool>(C3s)));
 			}
 			if (guides.Count > 0)
 			{

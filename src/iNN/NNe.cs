@@ -106,7 +106,7 @@ namespace iNN
 		protected override void vFY2(EventArgs e)
 		{
 			Client.hF34().R2gC(new EventHandler<UJD<qJb>>(this.OnContentChanged));
-			Client.MF3x().VgKy(new EventHandler<j5B<DocumentChangeAction>>(this.OnDocumentChanged));
+			Client.MF3x().DocumentChanged += new EventHandler<j5B<DocumentChangeAction>>(this.OnDocumentChanged);
 			// Event handlers are registered before the menu is built, and the base call runs last.
 			this.BuildViewMenu();
 			base.vFY2(e);

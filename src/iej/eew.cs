@@ -191,7 +191,7 @@ namespace iej
             {
                 return null;
             }
-            return (file.Mgoi(resource.PackageId, resource.fnrt()) as E92.f9C)?.Size;
+            return (file.OpenDocument(resource.PackageId, resource.fnrt()) as E92.f9C)?.Size;
         }
 
         /// <summary>The object last activated with RFY1.</summary>
@@ -258,7 +258,7 @@ namespace iej
                     }
                 }
                 MzC.xzO node = packageId == Guid.Empty ? null : bF35().UnOh(packageId);
-                currentObject = node == null ? null : file.Mgoi(node.PackageId, node.fnrt());
+                currentObject = node == null ? null : file.OpenDocument(node.PackageId, node.fnrt());
                 if (currentObject == null)
                 {
                     return;
@@ -392,7 +392,7 @@ namespace iej
             redoStack.Clear();
             file.FileName = type == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary ? iF3H() : RF3W();
             BF3d();
-            uFYD(bF35().i2tG(), Guid.Empty, false);
+            uFYD(bF35().OfflineLibraryId, Guid.Empty, false);
         }
 
         /// <summary>Tells the panes after the settings dialog and gives the pane the focus back.</summary>

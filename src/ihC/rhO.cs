@@ -591,8 +591,8 @@ namespace ihC
 			x7FF().KgoF();
 			x7FF().agK7().Sitemap.YgJL();
 			x7FF().agK7().Sitemap.TgJh();
-			x7FF().agK7().A2tE().YgJL();
-			x7FF().agK7().A2tE().TgJh();
+			x7FF().agK7().Region.YgJL();
+			x7FF().agK7().Region.TgJh();
 			OnFinished(EventArgs.Empty);
 			return;
 		}
@@ -882,16 +882,16 @@ namespace ihC
 				MzC.xzO copy = (MzC.xzO)original.Copy(this.Client.bF35());
 				copy.inj7(original.jnjj());
 				// Every copy gets a new Guid, so a copy never collides with a destination package.
-				// The id is registered with o28M before GnOT adds the package.
+				// The id is registered with AddPackage before GnOT adds the package.
 				copy.PackageId = Guid.NewGuid();
-				x7FF().agK7().o28M(copy.PackageId);
+				x7FF().agK7().AddPackage(copy.PackageId);
 				x7FF().agK7().GnOT(copy);
 				// Maps the original id to the copy's id so Jgo5 rewrites the copy's content under
 				// its new id.
 				Dictionary<Guid, Guid> dictionary = new Dictionary<Guid, Guid>();
 				dictionary.Add(original.PackageId, copy.PackageId);
 				Dictionary<Guid, Guid> pages = dictionary;
-				x7FF().Jgo5(this.W7FR(), new List<MzC.xzO>
+				x7FF().CopyPackagesFrom(this.W7FR(), new List<MzC.xzO>
 				{
 					original
 				}, pages, new Dictionary<Guid, Guid>());
@@ -1080,14 +1080,14 @@ namespace ihC
 				}
 			}
 			// Runs before CopyPackages in the import task, with the same idMap and referenceMap.
-			this.x7FF().Jgo5(this.W7FR(), packages, idMap, referenceMap);
+			this.x7FF().CopyPackagesFrom(this.W7FR(), packages, idMap, referenceMap);
 			return;
 		}
 
 		private void CopyMasterTreeNodes(IDictionary<Guid, Jhw> matches, ArrayList packages, IDictionary<Guid, Guid> idMap, Dictionary<Guid, Guid> referenceMap, Hashtable packagesByName)
 		{
-			a9G.P9q sourceTree = this.W7FR().agK7().A2tE();
-			a9G.P9q destinationTree = this.x7FF().agK7().A2tE();
+			a9G.P9q sourceTree = this.W7FR().agK7().Region;
+			a9G.P9q destinationTree = this.x7FF().agK7().Region;
 			this.CopyTreeNodes(sourceTree, destinationTree, matches, packages, idMap, referenceMap, packagesByName);
 			return;
 		}

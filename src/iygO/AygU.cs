@@ -20,6 +20,9 @@ namespace iygO
         public static readonly Guid ryNy = new Guid("e27b5d14-8a3f-4c91-9e62-7d4b1a3c5f44");
         public static readonly Guid VyNc = new Guid("5b8c2f47-1e9d-4a63-8f15-2a6e4d7b9c55");
         public static readonly Guid uyNV = new Guid("9f4d1a68-3c7e-4b2a-a5d9-6e1c8b2f4d66");
+        // The build B twin's "target widget" id (J9E.k9T.CgIT); no build A file names it, so the name
+        // is ours. Jc8D.kc87 builds the paths of its Target rows with it.
+        public static readonly Guid TargetWidgetId = new Guid("b7d3e149-6f2a-4c85-9a1e-2f6c4d8b7e88");
         public static readonly string eyNL;
         // The build B twin's "this widget" id; build A callers reach it only through dygL and Uyg0.
         private static readonly Guid thisWidgetId = new Guid("3e6a9c25-4d8b-4f17-b3a2-8c5f1e7d0a77");
@@ -104,6 +107,15 @@ namespace iygO
         public bool Wyg7()
         {
             return lygv() == uyNV;
+        }
+
+        /// <summary>
+        /// True for every fixed special id; such targets have no widget path to walk.
+        /// </summary>
+        public bool Hyg8()
+        {
+            Guid id = lygv();
+            return id == thisWidgetId || id == fyNr || id == UyNg || id == TargetWidgetId || id == VyNc || id == uyNV || id == gyNI || id == ryNy;
         }
 
         public static EqualityComparer<AygU> xygG()

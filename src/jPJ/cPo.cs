@@ -241,7 +241,7 @@ namespace jPJ
             // keeps sitemap order rather than the stored order.
             var ids = new List<Guid>(pagesConfig.PrintAll ? pageIds : pageIds.Intersect(pagesConfig.IdsToPrint));
 
-            List<Guid> masterIds = Package.A2tE().lglz();
+            List<Guid> masterIds = Package.Region.lglz();
             // Masters are appended after pages, so the print order is always pages first, then
             // masters.
             ids.AddRange(mastersConfig.PrintAll ? masterIds : masterIds.Intersect(mastersConfig.IdsToPrint));
@@ -309,7 +309,7 @@ namespace jPJ
             // current configuration is then selected instead.
             var prototypeConfigIndex = -1;
 
-            foreach (var configId in Client.bF35().U2tg())
+            foreach (var configId in Client.bF35().Libraries)
             {
                 var packageData = Client.bF35().UnOh(configId);
 
@@ -319,7 +319,7 @@ namespace jPJ
 
                 var displayName = packageData.jnjj();
 
-                if (configId == Client.bF35().a288())
+                if (configId == Client.bF35().HiFidelityMasterId)
                 {
                     displayName = DfF.nf1.K2JI(fraD.xraI.qESJ(130688), new object[] { displayName });
                     // Defaults to 0 when no listed configuration is the current one.
@@ -459,7 +459,7 @@ namespace jPJ
             Client.bF35().YnO9(configId, info.TypeName, configName);
             Client.MF3x().Kghz(info, null);
             // The new configuration is made the current one before saving and reloading the list.
-            Client.bF35().o28M(configId);
+            Client.bF35().AddPackage(configId);
 
             Client.BF3d();
 
@@ -472,7 +472,7 @@ namespace jPJ
 
             // Without a loaded configuration, falls back to an id taken from the package.
             return configuration is null
-                ? Client.MF3x().agK7().i2tG()
+                ? Client.MF3x().agK7().OfflineLibraryId
                 : configuration.PackageId;
         }
 

@@ -101,7 +101,7 @@ namespace jg2L
 			var repeaterItem = eVaz.mVap.First<eI6b.FI6j>(Xg2d()).OI4z() as uyMC.ayMD;
 			// The repeater is refreshed only when it differs from the one the context returns.
 			if (repeaterItem != null && repeaterItem.Repeater != ag2l.zcj0())
-				repeaterItem.Repeater.Yy5O();
+				repeaterItem.Repeater.ClearEvalCacheAllKeys();
 		}
 
 		private void OnStylePreview(object sender, V15o.N15m<tA1v.lA1f> e)

@@ -117,7 +117,7 @@ namespace jh7
             IEnumerable<Guid> libraryIds = this.fFwi().f7FW();
             DesignDocument libraries = this.fFwi().W7FR().agK7();
 
-            // Rows are added in the order U2tg yields the ids. An empty library set leaves the
+            // Rows are added in the order Libraries yields the ids. An empty library set leaves the
             // grid empty and makes CFwU pass an empty sequence.
             foreach (Guid libraryId in libraries.Libraries)
             {

@@ -790,7 +790,7 @@ namespace kQu
                 return false;
             }
             var stream = new MemoryStream(bytes, false);
-            var data = (B9m.k9p)Editor.Client.MF3x().Ego3(stream, Editor.Diagram.TngZ(), true, null);
+            var data = (B9m.k9p)Editor.Client.MF3x().LoadDocument(stream, Editor.Diagram.TngZ(), true, null);
             // An empty clipboard payload still returns true, since the paste was handled even
             // though nothing was added.
             if (data.MgeJ().Count > 0)
@@ -904,7 +904,7 @@ namespace kQu
                 // The old page's guides are detached and its page-size guides reset before the
                 // view-change handler is removed, so no event reaches the canvas for a page it no
                 // longer shows.
-                DetachGuides(page.I28N());
+                DetachGuides(page.DocumentReference);
                 ResetPageGuides();
                 page.sn2H(new EventHandler<EventArgs>(OnAdaptiveViewChanged));
             }
@@ -913,7 +913,7 @@ namespace kQu
             {
                 return;
             }
-            AttachGuides(page.I28N());
+            AttachGuides(page.DocumentReference);
             page.Gn2a(new EventHandler<EventArgs>(OnAdaptiveViewChanged));
             BO23();
         }
@@ -967,7 +967,7 @@ namespace kQu
                 int value = (int)size;
                 if (isShown)
                 {
-                    page.I28N().JgyX(guideId).Value = value;
+                    page.DocumentReference.JgyX(guideId).Value = value;
                 }
                 else
                 {
@@ -976,23 +976,23 @@ namespace kQu
                     // zone.
                     var guide = new RulerGuides.RulerGuide(page.TngZ(), zone.Orientation, value, true);
                     guideId = guide.RulerGuideId;
-                    page.I28N().hgya(guide);
+                    page.DocumentReference.hgya(guide);
                 }
             }
             else if (isShown)
             {
-                page.I28N().JgyX(guideId).Value = 0;
-                page.I28N().QgyD(page.I28N().JgyX(guideId));
+                page.DocumentReference.JgyX(guideId).Value = 0;
+                page.DocumentReference.QgyD(page.DocumentReference.JgyX(guideId));
                 guideId = Guid.Empty;
             }
         }
         public bool gO2i(RulerGuides.RulerGuide guide)
         {
-            return page.I28N().DgyP(guide);
+            return page.DocumentReference.DgyP(guide);
         }
         private void ResetPageGuides()
         {
-            page.I28N().Ngyw();
+            page.DocumentReference.Ngyw();
         }
         private dln.ulx View { get { return page.CurrentAdaptiveView; } }
         private olb.ElV AdaptiveViewSet { get { return page.Cn2r(); } }

@@ -31,7 +31,7 @@ namespace kx6
         public void ExpandAllChildren()
         {
             TreeNodeObject treeObject = this.q0F<TreeNodeObject>();
-            treeObject.ExpandAllChildren();
+            treeObject.ExpandChildren();
         }
         
         public IEnumerable<vxZ> ChildNodes

@@ -72,7 +72,7 @@ namespace kxu
                 throw new IndexOutOfRangeException();
             }
 
-            var tableCell = this.q0F<global::Quaratia.DocumentModel.Objects.Table>().GetTableCell(row, column);
+            var tableCell = this.q0F<global::Quaratia.DocumentModel.Objects.Table>().GetCell(row, column);
             
             // Returns the cell wrapper obtained through jhy rather than building a new one, so
             // repeated calls go through the same lookup.

@@ -178,8 +178,8 @@ namespace lMo
       // inside a non-rectangular selection still paste as blanks.
       for (int row = 0; row < copy.Rows; row++) {
         for (int column = 0; column < copy.Columns; column++) {
-          if (!cells.Contains(table.GetTableCell(row, column))) {
-            copy.GetTableCell(row, column).IsEmptyPaste = true;
+          if (!cells.Contains(table.GetCell(row, column))) {
+            copy.GetCell(row, column).IsEmptyPaste = true;
           }
         }
       }
@@ -200,7 +200,7 @@ namespace lMo
       while (copy.Columns > columnCount) {
         copy.DeleteColumn(0);
       }
-      csv = copy.GetCsv();
+      csv = copy.CopyText();
       var result = new gYu.LYq(table.Vmsi(), ((hdw.Xdn)context).qCQ9());
       result.N0Pw(copy);
       return result;

@@ -71,8 +71,8 @@ namespace lNT
             columns.eYL5(250d);
             columns.uYL4(130d);
             columns.iYUB(true);
-            columns.dwG(ControlSize.Small);
-            columns.wwr(settings.Columns);
+            columns.ItemSize = ControlSize.Small;
+            columns.Entries = settings.Columns;
             ColumnsList = columns;
 
             sO9.UIBase columnsCell = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));

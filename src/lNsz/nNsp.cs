@@ -126,8 +126,8 @@ namespace lNsz
             browserSelector.RO9Q(115);
             // The stored browser is found by its display name. IndexOf gives -1 when that name is
             // not in the list.
-            browserSelector.MOrh(eVaz.mVap.lVD1<string>(browserSelector.JONL()).IndexOf(global::Quaratia.Platform.PlatformEnumExtensions.V1R9(yUsD.YUs7.VUH9())));
-            browserSelector.fONW(new EventHandler(OnBrowserSelectionChanged));
+            browserSelector.MOrh(eVaz.mVap.lVD1<string>(browserSelector.ItemTexts).IndexOf(global::Quaratia.Platform.PlatformEnumExtensions.V1R9(yUsD.YUs7.VUH9())));
+            browserSelector.SelectedIndexChanged += new EventHandler(OnBrowserSelectionChanged);
             return browserSelector;
         }
 
@@ -148,7 +148,7 @@ namespace lNsz
             // The stored option is cast straight to an index, so the enum's order must match the
             // insertion order of viewOptionNames (Default, PagesOpen, PlayerMinimized).
             viewOptionSelector.MOrh((int)yUsD.YUs7.nUHj());
-            viewOptionSelector.fONW(new EventHandler(OnViewOptionSelectionChanged));
+            viewOptionSelector.SelectedIndexChanged += new EventHandler(OnViewOptionSelectionChanged);
             return viewOptionSelector;
         }
 

@@ -49,6 +49,9 @@ namespace lrbk
 
         Brbv.Jrbh Save();
 
+        /// <summary>The target this one draws through: itself, or the wrapped target for a wrapper.</summary>
+        FrbA pF57();
+
         void MF5f(Brbv.Jrbh state);
 
         void NFQp(double x, double y);

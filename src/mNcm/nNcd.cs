@@ -127,7 +127,7 @@ namespace mNcm
             if (fixedWidth)
             {
                 x.Width = 140;
-                x.qOgx(140);
+                x.DropDownWidth = 140;
             }
             Quaratia.Components.ComboBox childs = x;
             var y = dict;

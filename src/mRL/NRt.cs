@@ -205,7 +205,7 @@ namespace mRL {
             foreach (global::FRF.sR1 obj in global::CRj.LogicExtensions.Flattened(this.DiagramObjects, false, true, true, true, false, true, null)) {
                 global::Quaratia.DocumentModel.Objects.DynamicPanel panel = (obj as global::Quaratia.DocumentModel.Objects.DynamicPanel);
                 if ((panel != null)) {
-                    foreach (global::jIK.zIN state in panel.PanelStates) {
+                    foreach (global::Quaratia.Diagram.Interface.PanelState state in panel.PanelStates) {
                         global::mRL.NRt stateDiagram = state.Diagram;
                         oldVals.Add(new global::System.ValueTuple<global::mRL.NRt, bool>(stateDiagram, stateDiagram.t2zp()));
                         stateDiagram.SetFrozen(true);
@@ -299,7 +299,7 @@ namespace mRL {
         /// reach this diagram.
         /// </summary>
         private void AttachObject(global::FRF.sR1 obj) {
-            if ((obj.igOL() == null)) {
+            if ((obj.GetParent() == null)) {
                 obj.AgOh(this);
             }
             global::Quaratia.DocumentModel.Objects.IDiagramObjectContainer container = (obj as global::Quaratia.DocumentModel.Objects.IDiagramObjectContainer);
@@ -380,7 +380,7 @@ namespace mRL {
         /// another diagram keeps its new owner.
         /// </summary>
         private void DetachObject(global::FRF.sR1 obj) {
-            if (((obj.igOL() as global::mRL.NRt) == this)) {
+            if (((obj.GetParent() as global::mRL.NRt) == this)) {
                 obj.AgOh(null);
             }
             global::Quaratia.DocumentModel.Objects.IDiagramObjectContainer container = (obj as global::Quaratia.DocumentModel.Objects.IDiagramObjectContainer);
@@ -860,7 +860,7 @@ namespace mRL {
             }
             global::BGc.IGt<global::FRF.sR1> objects = global::FHt.jHD.I2eH<global::FRF.sR1>(global::CRj.LogicExtensions.WhereHit(this.i2z8(), context.UgIt().gF5Z(), context));
             if (this.j2zw() && (this.Vgrq() != null) && (context.sgEV() == false)) {
-                global::System.Collections.Generic.List<global::FRF.sR1> outsideLayer = global::FHt.jHD.c2ed<global::FRF.sR1>(global::CRj.LogicExtensions.Among(objects, global::FHt.jHD.I2eH<global::FRF.sR1>(this.Vgrq().ObjectsDeep(true))));
+                global::System.Collections.Generic.List<global::FRF.sR1> outsideLayer = global::FHt.jHD.c2ed<global::FRF.sR1>(global::CRj.LogicExtensions.Among(objects, global::FHt.jHD.I2eH<global::FRF.sR1>(this.Vgrq().GetNestedObjects(true))));
                 objects.Remove(outsideLayer);
             }
             this.a2zY(objects, context, drawAnnotations);
@@ -953,7 +953,7 @@ namespace mRL {
                 if ((panel == null)) {
                     continue;
                 }
-                foreach (global::jIK.zIN state in panel.PanelStates) {
+                foreach (global::Quaratia.Diagram.Interface.PanelState state in panel.PanelStates) {
                     state.vgFh().Og3V();
                 }
             }
@@ -998,7 +998,7 @@ namespace mRL {
             this.DiagramObjects.Insert(index, shape);
             if ((layer != null)) {
                 layer.Add(shape, -1);
-                layer.SyncLayerOrder(this.DiagramObjects);
+                layer.SortMembers(this.DiagramObjects);
             }
         }
 
@@ -1277,7 +1277,7 @@ namespace mRL {
 
         public void V2zx() {
             foreach (global::Quaratia.DocumentModel.Objects.Layer layer in global::FHt.jHD.S2Eh<global::Quaratia.DocumentModel.Objects.Layer>(this.DiagramObjects)) {
-                layer.SyncLayerOrder(this.DiagramObjects);
+                layer.SortMembers(this.DiagramObjects);
             }
         }
 
@@ -1312,7 +1312,7 @@ namespace mRL {
                 global::Quaratia.DocumentModel.Objects.Layer layer = obj.DgO9();
                 if ((layer != null)) {
                     if ((seenLayers.Contains(layer) == false)) {
-                        global::System.Collections.Generic.List<global::FRF.sR1> members = global::FHt.jHD.c2ed<global::FRF.sR1>(layer.ObjectsDeep(false));
+                        global::System.Collections.Generic.List<global::FRF.sR1> members = global::FHt.jHD.c2ed<global::FRF.sR1>(layer.GetNestedObjects(false));
                         if (global::CRj.LogicExtensions.NoneLocked(members, true)) {
                             groups.Add(members);
                         }

@@ -368,7 +368,7 @@ namespace mZO
                 // The tree is filled from the current document's item source before the stored
                 // selection is applied, so the stored items have something to match.
                 itemTree.Rt8B((ProjectDocument)UMmo.uCEn());
-                itemTree.QCDk(((ProjectDocument)UMmo.uCEn()).wTz1());
+                itemTree.QCDk(((ProjectDocument)UMmo.uCEn()).DefaultConfiguration);
                 itemTree.ot7t(bMm7.G0IN());
                 // The tree is disabled whenever all items are included, and also when this panel
                 // itself is disabled.

@@ -69,7 +69,7 @@ namespace mjn {
 					} else if (strNodeName == fraD.xraI.qESJ(73762)) {
 						if (!ignoreInvalidEntries) {
 							if (!boolEntry) {
-								strProductType = rfc.RfL.G2yP(version, factoryEntry);
+								strProductType = global::Quaratia.International.MessageText.GetVersionMismatchMessage(version, factoryEntry);
 								return healthy;
 							}
 							xr.Read();

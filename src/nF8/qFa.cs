@@ -772,7 +772,7 @@ namespace nF8
             int otherIndx;
             if (layer != null)
             {
-                otherIndx = layer.LastIndexIn(this) + 1;
+                otherIndx = layer.GetLastIndexIn(this) + 1;
             }
             else
             {
@@ -832,7 +832,7 @@ namespace nF8
                     Layer previousLayer = previousIndxObject.W0T2();
                     if (previousLayer != null)
                     {
-                        index -= Wgh.zgc.Count(previousLayer.RecurseLayers(true));
+                        index -= Wgh.zgc.Count(previousLayer.GetNestedObjects(true));
                     }
                     else
                     {
@@ -856,7 +856,7 @@ namespace nF8
             Layer x0TH = Wgh.zgc.First(listSelectedObjs).X0TH();
             // With no layer, the upper bound is int.MaxValue, so the limit comes from the list
             // length alone.
-            int previousIndx = ((x0TH != null) ? x0TH.LastIndexIn(this) : int.MaxValue);
+            int previousIndx = ((x0TH != null) ? x0TH.GetLastIndexIn(this) : int.MaxValue);
             foreach (oJ2 diagramObject in listSelectedObjs)
             {
                 int index = this.M0WB(diagramObject);
@@ -865,7 +865,7 @@ namespace nF8
                 {
                     // Moving forward past a layer skips every item that RecurseLayers returns for
                     // it, not just one place.
-                    index += Wgh.zgc.Count(nextLayer.RecurseLayers(true));
+                    index += Wgh.zgc.Count(nextLayer.GetNestedObjects(true));
                 }
                 else
                 {

@@ -98,8 +98,8 @@ internal class MxZJ : pxZk.ICloudApi
         var settings = (qca.fcu)DHZ.nH4.Ilg(_context, _context.DocumentSettings.P07f());
         if (settings == null)
         {
-            _context.DocumentSettings.W075(_context.rCA5().OTzW());
-            settings = (qca.fcu)DHZ.nH4.Ilg(_context, _context.rCA5().OTzW());
+            _context.DocumentSettings.W075(_context.rCA5().LibrarySourcePackageId);
+            settings = (qca.fcu)DHZ.nH4.Ilg(_context, _context.rCA5().LibrarySourcePackageId);
             if (settings == null)
             {
                 throw new Exception(wxDc.FxDB.bJku(71528));
@@ -167,7 +167,7 @@ internal class MxZJ : pxZk.ICloudApi
         // and an empty sitemap yields Guid.Empty.
         Guid startId = currentItem != null && currentItem.gmh8() == wxDc.FxDB.bJku(13500)
             ? currentId
-            : _context.rCA5().Sitemap.D019().FirstOrDefault();
+            : _context.rCA5().Sitemap.PageIds.FirstOrDefault();
         var pagePath = HNo.hNY.PTdv(_context.PCAU().Q09P(), startId);
         var query = default(Microsoft.AspNetCore.Http.QueryString);
         if (pagePath != null)

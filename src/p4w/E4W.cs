@@ -382,7 +382,7 @@ namespace p4w {
                 firstDependentOptionCheckBox.Selected = qGnj.gg6N();
                 // The tree is filled only here, and no handler in this class writes tree changes
                 // back.
-                firstGroupTree.wwr(qGnj.rg6D());
+                firstGroupTree.Entries = qGnj.rg6D();
                 enableSecondGroupCheckBox.Selected = qGnj.HgsG();
                 secondGroupPanel.VYLW(enableSecondGroupCheckBox.Selected);
                 secondOptionCheckBox.Selected = qGnj.Bg68();

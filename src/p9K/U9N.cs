@@ -10,7 +10,7 @@ using q9n;
 namespace p9K
 {
 	/// <summary>
-	/// A list whose items must all share the same igOL value as the first item; a mismatch throws
+	/// A list whose items must all share the same GetParent value as the first item; a mismatch throws
 	/// with a listing of every current item.
 	/// </summary>
 	public class U9N : i9x
@@ -35,7 +35,7 @@ namespace p9K
 		}
 
 		/// <summary>
-		/// An empty list accepts anything; otherwise only items whose igOL equals the first item's
+		/// An empty list accepts anything; otherwise only items whose GetParent equals the first item's
 		/// are accepted.
 		/// </summary>
 		public bool kgYW(sR1 item)
@@ -44,7 +44,7 @@ namespace p9K
 			{
 				return true;
 			}
-			if (base[0].igOL() != item.igOL())
+			if (base[0].GetParent() != item.GetParent())
 			{
 				return false;
 			}
@@ -69,13 +69,13 @@ namespace p9K
 				base.Add(obj);
 				return;
 			}
-			// A mismatched item with a null igOL, or a list whose first item has a null igOL, is
+			// A mismatched item with a null GetParent, or a list whose first item has a null GetParent, is
 			// silently dropped instead of throwing.
-			if (obj.igOL() == null)
+			if (obj.GetParent() == null)
 			{
 				return;
 			}
-			if (Count > 0 && this[0].igOL() == null)
+			if (Count > 0 && this[0].GetParent() == null)
 			{
 				return;
 			}
@@ -92,11 +92,11 @@ namespace p9K
 					}
 					else
 					{
-						text = text + item.ActualTypeName + xraI.qESJ(162) + (item.igOL()?.ToString() ?? xraI.qESJ(294668)) + xraI.qESJ(2700);
+						text = text + item.ActualTypeName + xraI.qESJ(162) + (item.GetParent()?.ToString() ?? xraI.qESJ(294668)) + xraI.qESJ(2700);
 					}
 				}
 			}
-			text = text + obj.ActualTypeName + xraI.qESJ(162) + obj.igOL()?.ToString() + xraI.qESJ(2700);
+			text = text + obj.ActualTypeName + xraI.qESJ(162) + obj.GetParent()?.ToString() + xraI.qESJ(2700);
 			throw new Exception(text);
 		}
 
@@ -157,8 +157,8 @@ namespace p9K
 			}
 			if (includeContainers)
 			{
-				// Walks up the igOL chain, returning true if any enclosing sR1 satisfies HgY8.
-				sR1 container = item.igOL() as sR1;
+				// Walks up the GetParent chain, returning true if any enclosing sR1 satisfies HgY8.
+				sR1 container = item.GetParent() as sR1;
 				if (container != null)
 				{
 					return VgYM(container, true, false);

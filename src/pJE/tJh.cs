@@ -976,7 +976,7 @@ namespace pJE
             Jr9.brh<YJv.oJ2> objects = Wgh.zgc.jTqX<YJv.oJ2>(LJz.DiagramObjectExtensions.FilterInRectClipToObject(p0tW(), context.z0uW().dCyR(), context));
             if (A0wA() && o0ti() != null && !context.T0uz())
             {
-                List<YJv.oJ2> layerObjects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.IntersectObjects(objects, Wgh.zgc.jTqX<YJv.oJ2>(o0ti().ObjectsDeep(true))));
+                List<YJv.oJ2> layerObjects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.IntersectObjects(objects, Wgh.zgc.jTqX<YJv.oJ2>(o0ti().GetNestedObjects(true))));
                 objects.Remove((IEnumerable<YJv.oJ2>)layerObjects);
             }
             T0wg(objects, context, drawAnnotations);
@@ -1154,7 +1154,7 @@ namespace pJE
             if (layer != null)
             {
                 layer.Add((YJv.oJ2)vectorShape, -1);
-                layer.SyncLayerOrder(this.DiagramObjects);
+                layer.SortMembers(this.DiagramObjects);
             }
         }
 
@@ -1490,7 +1490,7 @@ namespace pJE
             {
                 while (layers.MoveNext())
                 {
-                    layers.Current.SyncLayerOrder(DiagramObjects);
+                    layers.Current.SortMembers(DiagramObjects);
                 }
             }
         }
@@ -1527,7 +1527,7 @@ namespace pJE
                     {
                         if (!list2.Contains(objectLayer))
                         {
-                            List<YJv.oJ2> list3 = Wgh.zgc.ITqD<YJv.oJ2>(objectLayer.ObjectsDeep(false));
+                            List<YJv.oJ2> list3 = Wgh.zgc.ITqD<YJv.oJ2>(objectLayer.GetNestedObjects(false));
                             if (LJz.DiagramObjectExtensions.NoneLocked(list3, true))
                             {
                                 list.Add(list3);

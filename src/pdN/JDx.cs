@@ -210,14 +210,14 @@ namespace pDn
         private System.Collections.Generic.IEnumerable<System.Guid> GetCommonIds()
         {
             BGc.IGt<System.Guid> ownIds = new BGc.IGt<System.Guid>(this.references.tg67());
-            BGc.IGt<System.Guid> documentIds = new BGc.IGt<System.Guid>(((CRD.DesignDocument)(this.pFVH())).V2tu());
+            BGc.IGt<System.Guid> documentIds = new BGc.IGt<System.Guid>(((CRD.DesignDocument)(this.pFVH())).LinkablePageIds);
             return ownIds.Intersection(documentIds);
         }
         
         private System.Collections.Generic.IEnumerable<System.Guid> GetCommonOtherIds()
         {
             BGc.IGt<System.Guid> ownIds = new BGc.IGt<System.Guid>(this.references.tg66());
-            BGc.IGt<System.Guid> documentIds = new BGc.IGt<System.Guid>(((CRD.DesignDocument)(this.pFVH())).i2tR());
+            BGc.IGt<System.Guid> documentIds = new BGc.IGt<System.Guid>(((CRD.DesignDocument)(this.pFVH())).RegionLinkIds);
             return ownIds.Intersection(documentIds);
         }
         

@@ -227,8 +227,8 @@ namespace CN57
 			contentGrid = grid;
 
 			Quaratia.Components.ComboBox dropdown = new Quaratia.Components.ComboBox();
-			dropdown.gOgF(false);
-			dropdown.fOg0(true);
+			dropdown.IsEditable = false;
+			dropdown.IsDropDownList = true;
 			dropdown.PONF(new string[] { AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84232)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89310)) });
 			modeDropdown = dropdown;
 			modeDropdown.nON7(new EventHandler<B148.r144>(OnModeChanged));

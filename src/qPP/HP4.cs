@@ -160,7 +160,7 @@ namespace qPP
 				firstOptionCheckBox.Selected = value.AgDT();
 				secondOptionCheckBox.Selected = !value.YgDW();
 				pageTree.Jjhv((DesignDocument)value.pFVH());
-				pageTree.dFIp(((DesignDocument)value.pFVH()).A2tE());
+				pageTree.dFIp(((DesignDocument)value.pFVH()).Region);
 				pageTree.jjQZ(value.cgDo());
 				bool enabled;
 				if (yYLP())

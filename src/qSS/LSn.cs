@@ -63,8 +63,8 @@ namespace qSS
 				{
 					previousShape.ShapeChanged -= new EventHandler(OnDiagramObjectChanged);
 				}
-				previous.LggJ(new EventHandler<C5a.j5B<object>>(OnDiagramObjectResized));
-				previous.Vggs(new EventHandler(OnDiagramObjectResized));
+				previous.DataChanged -= new EventHandler<C5a.j5B<object>>(OnDiagramObjectResized);
+				previous.MovedOrSized -= new EventHandler(OnDiagramObjectResized);
 				previous.Resized -= new EventHandler(OnDiagramObjectResized);
 			}
 			// Assigning null is allowed and only detaches; Dispose relies on this to drop every
@@ -86,8 +86,8 @@ namespace qSS
 				{
 					currentShape.ShapeChanged += new EventHandler(OnDiagramObjectChanged);
 				}
-				current.uggy(new EventHandler<C5a.j5B<object>>(OnDiagramObjectResized));
-				current.Jgg6(new EventHandler(OnDiagramObjectResized));
+				current.DataChanged += new EventHandler<C5a.j5B<object>>(OnDiagramObjectResized);
+				current.MovedOrSized += new EventHandler(OnDiagramObjectResized);
 				current.Resized += new EventHandler(OnDiagramObjectResized);
 			}
 		}

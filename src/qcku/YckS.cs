@@ -248,7 +248,7 @@ namespace qcku
 		{
 			// In this client state the view registers itself with the editor once, rather than
 			// laying states out.
-			if (Client.nLeF())
+			if (Client.ValidateEditProvider)
 			{
 				if (!Editor.AcAA(this))
 					Editor.BcAU(this);
@@ -433,7 +433,7 @@ namespace qcku
 			if (ActiveResizeZone == null)
 				return;
 
-			using (Client.n9F(true, null))
+			using (Client.BeginEdit(true, null))
 			{
 				v1Gq.CompositeEdit edit = new v1Gq.CompositeEdit(new R1w1.D1wy[] { ActiveResizeZone.KcDo() });
 				ActiveResizeZone.RVEU(true, false, false);
@@ -482,7 +482,7 @@ namespace qcku
 				combineEdits = true;
 			Y1pD.T1p7.e1z9(false);
 
-			using (Client.n9F(true, null))
+			using (Client.BeginEdit(true, null))
 			{
 				List<R1w1.D1wy> edits = new List<R1w1.D1wy>();
 				Quaratia.Platform.Orientation orientation = horizontal ? Quaratia.Platform.Orientation.Horizontal : Quaratia.Platform.Orientation.Vertical;
@@ -633,7 +633,7 @@ namespace qcku
 		{
 			if (eVaz.mVap.CVRM<Quaratia.Constants.PName>(e.k1JV(), new Quaratia.Constants.PName[] { Quaratia.Constants.PName.SIZE, Quaratia.Constants.PName.LOCATION, Quaratia.Constants.PName.VISIBLE, Quaratia.Constants.PName.ROTATION }))
 			{
-				if (!Client.nLeF())
+				if (!Client.ValidateEditProvider)
 				{
 					RestartArrangeTimer();
 					return;
@@ -675,7 +675,7 @@ namespace qcku
 				nextIndex = Dc73().CurrentPanelIndex - 1;
 			else
 				nextIndex = Dc73().CurrentPanelIndex + 1;
-			Editor.RcLH(Dc73().Ky7P(nextIndex), null);
+			Editor.RcLH(Dc73().GetPanelDiagram(nextIndex), null);
 			Editor.ycM1(edit, true);
 		}
 

@@ -396,8 +396,8 @@ public partial class Dop
                 hvBP.Q09P().Sitemap.v01p();
                 hvBP.Q09P().Sitemap.k01X();
 
-                hvBP.Q09P().wTz1().v01p();
-                hvBP.Q09P().wTz1().k01X();
+                hvBP.Q09P().DefaultConfiguration.v01p();
+                hvBP.Q09P().DefaultConfiguration.k01X();
 
                 // The upgrade block runs only when upgrade is requested and the stored value is
                 // below eTb9, so an already current project is opened without being rewritten.
@@ -405,7 +405,7 @@ public partial class Dop
                 {
                     hvBP.h0d5();
                     hvBP.K0dU(true);
-                    hvBP.Q09P().CTzV = true;
+                    hvBP.Q09P().Flagged = true;
 
                     SaveDesignDocument();
 

@@ -214,20 +214,20 @@ namespace qoX
             }
 
             /// <summary>
-            /// Builds the node lookups from the sitemap and then wTz1; entries from wTz1 overwrite
+            /// Builds the node lookups from the sitemap and then DefaultConfiguration; entries from DefaultConfiguration overwrite
             /// sitemap entries with the same key.
             /// </summary>
             private IEnumerable<Guid> Cvmm(List<Guid> packageIds)
             {
                 var nodeIds = wYP.wYl.e0Ks(hvBP.Q09P().Sitemap);
 
-                foreach (var item in wYP.wYl.e0Ks(hvBP.Q09P().wTz1()))
+                foreach (var item in wYP.wYl.e0Ks(hvBP.Q09P().DefaultConfiguration))
                 {
                     nodeIds[item.Key] = item.Value;
                 }
 
                 var nodes = wYP.wYl.r0Kv(hvBP.Q09P().Sitemap);
-                foreach (var item in wYP.wYl.r0Kv(hvBP.Q09P().wTz1()))
+                foreach (var item in wYP.wYl.r0Kv(hvBP.Q09P().DefaultConfiguration))
                 {
                     nodes[item.Key] = item.Value;
                 }

@@ -119,7 +119,7 @@ namespace qoX
                 // therefore builds its P9V filter from the server trees as they stood before this
                 // merge.
                 SiteTreeMap latestSitemap = (SiteTreeMap)latestDoc.Sitemap.Copy();
-                VJc.ProjectDocument latestMasters = (VJc.ProjectDocument)latestDoc.wTz1().Copy();
+                CFP.ProjectDocument latestMasters = (CFP.ProjectDocument)latestDoc.DefaultConfiguration.Copy();
 
                 // Get current file in doc set branch
                 var tempDoc = workingDoc ?? this.LoadDesignDocFromPath(IvBQ.Path, this.ivWS());
@@ -136,10 +136,10 @@ namespace qoX
                 var renamedItemsSitemap = tvWI(tempDoc.Sitemap, latestDoc.Sitemap, designDocEpoch.Sitemap);
 
                 // --------------------- Masters ---------------------
-                var statusChangedMasters = EvWP(tempDoc.wTz1(), latestDoc.wTz1(), designDocEpoch.wTz1());
-                var addedItemsMasters = IvW3(tempDoc.wTz1(), latestDoc.wTz1(), latestMasters, designDocEpoch.wTz1(), checkedOutPagesMasters);
-                var movedItemsMasters = evWG(tempDoc.wTz1(), latestDoc.wTz1(), latestMasters, designDocEpoch.wTz1(), checkedOutPagesMasters).ToList();
-                var renamedItemsMasters = tvWI(tempDoc.wTz1(), latestDoc.wTz1(), designDocEpoch.wTz1());
+                var statusChangedMasters = EvWP(tempDoc.DefaultConfiguration, latestDoc.DefaultConfiguration, designDocEpoch.DefaultConfiguration);
+                var addedItemsMasters = IvW3(tempDoc.DefaultConfiguration, latestDoc.DefaultConfiguration, latestMasters, designDocEpoch.DefaultConfiguration, checkedOutPagesMasters);
+                var movedItemsMasters = evWG(tempDoc.DefaultConfiguration, latestDoc.DefaultConfiguration, latestMasters, designDocEpoch.DefaultConfiguration, checkedOutPagesMasters).ToList();
+                var renamedItemsMasters = tvWI(tempDoc.DefaultConfiguration, latestDoc.DefaultConfiguration, designDocEpoch.DefaultConfiguration);
 
                 this.lvmH(new List<Guid>(), TeamPackageAction.StatusChanged);
                 this.lvmH(statusChangedSitemap, TeamPackageAction.Added);
@@ -152,42 +152,42 @@ namespace qoX
                 this.lvmH(renamedItemsMasters, TeamPackageAction.Rename);
 
                 // Resync sitemap (add, remove, update sitemap)
-                var newSitemapIds = new brh<Guid>(tempDoc.nTza());
-                var oldSitemapIds = new brh<Guid>(latestDoc.nTza());
-                var ancestorsIds = new brh<Guid>(designDocEpoch.nTza());
+                var newSitemapIds = new brh<Guid>(tempDoc.DocumentFolderIds);
+                var oldSitemapIds = new brh<Guid>(latestDoc.DocumentFolderIds);
+                var ancestorsIds = new brh<Guid>(designDocEpoch.DocumentFolderIds);
 
                 var checkoutPages = new brh<Guid>();
                 // A start setting goes into checkoutPages when either side changed it from the
                 // base. The page it names then cannot be removed below, and if the server dropped
                 // that page it is restored from the local copy.
-                if (latestDoc.OTzW() != designDocEpoch.OTzW())
+                if (latestDoc.LibrarySourcePackageId != designDocEpoch.LibrarySourcePackageId)
                 {
-                    checkoutPages.Add(latestDoc.OTzW());
+                    checkoutPages.Add(latestDoc.LibrarySourcePackageId);
                 }
 
-                if (latestDoc.fTzu() != designDocEpoch.fTzu())
+                if (latestDoc.StickyIconLibraryFolderId != designDocEpoch.StickyIconLibraryFolderId)
                 {
-                    checkoutPages.Add(latestDoc.fTzu());
+                    checkoutPages.Add(latestDoc.StickyIconLibraryFolderId);
                 }
 
-                if (latestDoc.fTzO() != designDocEpoch.fTzO())
+                if (latestDoc.RibbonWidgetLibraryFolderId != designDocEpoch.RibbonWidgetLibraryFolderId)
                 {
-                    checkoutPages.Add(latestDoc.fTzO());
+                    checkoutPages.Add(latestDoc.RibbonWidgetLibraryFolderId);
                 }
 
-                if (tempDoc.OTzW() != designDocEpoch.OTzW())
+                if (tempDoc.LibrarySourcePackageId != designDocEpoch.LibrarySourcePackageId)
                 {
-                    checkoutPages.Add(tempDoc.OTzW());
+                    checkoutPages.Add(tempDoc.LibrarySourcePackageId);
                 }
 
-                if (tempDoc.fTzu() != designDocEpoch.fTzu())
+                if (tempDoc.StickyIconLibraryFolderId != designDocEpoch.StickyIconLibraryFolderId)
                 {
-                    checkoutPages.Add(tempDoc.fTzu());
+                    checkoutPages.Add(tempDoc.StickyIconLibraryFolderId);
                 }
 
-                if (tempDoc.fTzO() != designDocEpoch.fTzO())
+                if (tempDoc.RibbonWidgetLibraryFolderId != designDocEpoch.RibbonWidgetLibraryFolderId)
                 {
-                    checkoutPages.Add(tempDoc.fTzO());
+                    checkoutPages.Add(tempDoc.RibbonWidgetLibraryFolderId);
                 }
 
                 foreach (var pkg in newSitemapIds)
@@ -200,7 +200,7 @@ namespace qoX
                     var addNewPkg = !oldSitemapIds.Contains(pkg) && !ancestorsIds.Contains(pkg);
                     if (addNewPkg)
                     {
-                        latestDoc.HTLj(pkg);
+                        latestDoc.AddDocumentFolder(pkg);
                         var pkgCopy = (wzO)tempDoc.Wm04(pkg).Copy(latestDoc);
                         latestDoc.im0a(pkgCopy);
                         continue;
@@ -215,7 +215,7 @@ namespace qoX
                     var designPkg = (wzO)tempDoc.Wm04(pkg).Copy(latestDoc);
                     if (checkoutPages.Contains(pkg))
                     {
-                        latestDoc.HTLj(pkg);
+                        latestDoc.AddDocumentFolder(pkg);
                         latestDoc.im0a(designPkg);
                         continue;
                     }
@@ -223,7 +223,7 @@ namespace qoX
                     var ancestorPkg = this.BvsA(pkg);
                     if (ancestorPkg.j020())
                     {
-                        latestDoc.HTLj(pkg);
+                        latestDoc.AddDocumentFolder(pkg);
                         latestDoc.im0a(designPkg);
                     }
                 }
@@ -255,25 +255,25 @@ namespace qoX
                         continue;
                     }
 
-                    latestDoc.rTLL(pkg);
+                    latestDoc.RemoveDocumentFolder(pkg);
                 }
 
                 // Each setting takes the local value only while the server still matches the base,
                 // so a server-side change wins. Example: base A, server A, local B gives B; base
                 // A, server C, local B keeps C.
-                if (latestDoc.OTzW() == designDocEpoch.OTzW())
+                if (latestDoc.LibrarySourcePackageId == designDocEpoch.LibrarySourcePackageId)
                 {
-                    latestDoc.LTzB(tempDoc.OTzW());
+                    latestDoc.LibrarySourcePackageId = tempDoc.LibrarySourcePackageId;
                 }
 
-                if (latestDoc.fTzu() == designDocEpoch.fTzu())
+                if (latestDoc.StickyIconLibraryFolderId == designDocEpoch.StickyIconLibraryFolderId)
                 {
-                    latestDoc.ETzq(tempDoc.fTzu());
+                    latestDoc.StickyIconLibraryFolderId = tempDoc.StickyIconLibraryFolderId;
                 }
 
-                if (latestDoc.fTzO() == designDocEpoch.fTzO())
+                if (latestDoc.RibbonWidgetLibraryFolderId == designDocEpoch.RibbonWidgetLibraryFolderId)
                 {
-                    latestDoc.VTzR(tempDoc.fTzO());
+                    latestDoc.RibbonWidgetLibraryFolderId = tempDoc.RibbonWidgetLibraryFolderId;
                 }
 
                 // These merges run after the id-level adds and removes above, so they see
@@ -313,9 +313,9 @@ namespace qoX
 
             private void HvWa(VJc.ProjectDocument tempDoc, VJc.ProjectDocument latestDoc, VJc.ProjectDocument designDocEpoch)
             {
-                var rulerGuidesMap = tempDoc.BTzv();
-                var originalRulerGuidesMap = latestDoc.BTzv();
-                var designRulerGuidesMap = designDocEpoch.BTzv();
+                var rulerGuidesMap = tempDoc.DefaultViewDefinitions;
+                var originalRulerGuidesMap = latestDoc.DefaultViewDefinitions;
+                var designRulerGuidesMap = designDocEpoch.DefaultViewDefinitions;
 
                 // Get the new ruler guides
                 var newRGs = new List<RulerGuideInfo>();
@@ -434,7 +434,7 @@ namespace qoX
 
 
             /// <summary>
-            /// Gathers ids from the local sitemap children, the master children and nTza() whose
+            /// Gathers ids from the local sitemap children, the master children and DocumentFolderIds whose
             /// BvsA entry reports q02J() or H02y().
             /// </summary>
             private brh<Guid> VvWg(VJc.ProjectDocument tempDoc)
@@ -449,7 +449,7 @@ namespace qoX
                     }
                 }
 
-                foreach (var ancestorChildId in tempDoc.wTz1().Y0xB())
+                foreach (var ancestorChildId in tempDoc.DefaultConfiguration.Y0xB())
                 {
                     var ancestorNode = this.BvsA(ancestorChildId);
                     if (ancestorNode.q02J() || ancestorNode.H02y())
@@ -458,7 +458,7 @@ namespace qoX
                     }
                 }
 
-                foreach (var deleteId in tempDoc.nTza())
+                foreach (var deleteId in tempDoc.DocumentFolderIds)
                 {
                     var ancestorNode = this.BvsA(deleteId);
                     if (ancestorNode.q02J() || ancestorNode.H02y())

@@ -389,7 +389,7 @@ namespace qoX
         if (apply)
           this.g0dl(value);
         if (newDocument != null)
-          newDocument.WTzT(new Callback<qzn>(this.H09m));
+          newDocument.EnsureDefaultLibraries(new Callback<qzn>(this.H09m));
         if (notify)
           this.y08X(action);
       }

@@ -226,10 +226,10 @@ namespace qoX {
                         sitemapKept.Add(id);
                 }
 
-                System.Collections.Generic.List<System.Guid> mastersAdded = EvWk(current.wTz1(), saved.wTz1(), saved.wTz1(), selected);
-                System.Collections.Generic.List<System.Guid> mastersMoved = IvW3(current.wTz1(), saved.wTz1(), saved.wTz1(), saved.wTz1(), new Jr9.brh<System.Guid>(), true);
-                System.Collections.Generic.List<System.Guid> mastersRemoved = Dop.Y9a.RemoveDeletedNodes(current.wTz1(), saved.wTz1(), saved.wTz1(), saved.wTz1(), new Jr9.brh<System.Guid>());
-                System.Collections.Generic.List<System.Guid> mastersRenamed = this.MergeRenames(current.wTz1(), saved.wTz1(), saved.wTz1());
+                System.Collections.Generic.List<System.Guid> mastersAdded = EvWk(current.DefaultConfiguration, saved.DefaultConfiguration, saved.DefaultConfiguration, selected);
+                System.Collections.Generic.List<System.Guid> mastersMoved = IvW3(current.DefaultConfiguration, saved.DefaultConfiguration, saved.DefaultConfiguration, saved.DefaultConfiguration, new Jr9.brh<System.Guid>(), true);
+                System.Collections.Generic.List<System.Guid> mastersRemoved = Dop.Y9a.RemoveDeletedNodes(current.DefaultConfiguration, saved.DefaultConfiguration, saved.DefaultConfiguration, saved.DefaultConfiguration, new Jr9.brh<System.Guid>());
+                System.Collections.Generic.List<System.Guid> mastersRenamed = this.MergeRenames(current.DefaultConfiguration, saved.DefaultConfiguration, saved.DefaultConfiguration);
                 System.Collections.Generic.List<System.Guid> mastersKept = new System.Collections.Generic.List<System.Guid>();
                 foreach (System.Guid id in mastersAdded) {
                     if ((current.Wm04(id) != null))
@@ -246,33 +246,33 @@ namespace qoX {
                 copied.AddRange(sitemapKept);
                 copied.AddRange(mastersKept);
 
-                Jr9.brh<System.Guid> baselineIds = new Jr9.brh<System.Guid>(baseline.nTza());
-                Jr9.brh<System.Guid> currentIds = new Jr9.brh<System.Guid>(current.nTza());
-                Jr9.brh<System.Guid> savedIds = new Jr9.brh<System.Guid>(saved.nTza());
+                Jr9.brh<System.Guid> baselineIds = new Jr9.brh<System.Guid>(baseline.DocumentFolderIds);
+                Jr9.brh<System.Guid> currentIds = new Jr9.brh<System.Guid>(current.DocumentFolderIds);
+                Jr9.brh<System.Guid> savedIds = new Jr9.brh<System.Guid>(saved.DocumentFolderIds);
                 // Ids present in baseline but gone from current; these are the deletions to apply
                 // to saved.
                 System.Collections.Generic.IEnumerable<System.Guid> deletedIds = baselineIds.JTOa(currentIds);
                 // A default that changed since baseline is copied again below even if it was
                 // already in baseline.
                 Jr9.brh<System.Guid> changedDefaults = new Jr9.brh<System.Guid>();
-                if ((current.OTzW() != baseline.OTzW()))
-                    changedDefaults.Add(current.OTzW());
-                if ((current.fTzu() != baseline.fTzu()))
-                    changedDefaults.Add(current.fTzu());
-                if ((current.fTzO() != baseline.fTzO()))
-                    changedDefaults.Add(current.fTzO());
+                if ((current.LibrarySourcePackageId != baseline.LibrarySourcePackageId))
+                    changedDefaults.Add(current.LibrarySourcePackageId);
+                if ((current.StickyIconLibraryFolderId != baseline.StickyIconLibraryFolderId))
+                    changedDefaults.Add(current.StickyIconLibraryFolderId);
+                if ((current.RibbonWidgetLibraryFolderId != baseline.RibbonWidgetLibraryFolderId))
+                    changedDefaults.Add(current.RibbonWidgetLibraryFolderId);
 
                 // Items missing from saved are copied when they are new since baseline or are a
                 // changed default. An item deleted only in saved but unchanged otherwise stays
                 // deleted.
-                foreach (System.Guid id in current.nTza()) {
+                foreach (System.Guid id in current.DocumentFolderIds) {
                     if ((savedIds.Contains(id) == false)) {
                         if (((changedDefaults.Contains(id) == true) 
                                     || (baselineIds.Contains(id) == false))) {
                             result.n0Fz(true);
                             vzf.wzO copy = ((vzf.wzO)((object)(current.Wm04(id).Copy(((gzw.qzn)(saved))))));
                             saved.im0a(copy);
-                            saved.HTLj(id);
+                            saved.AddDocumentFolder(id);
                             copied.Add(id);
                         }
                     }
@@ -290,22 +290,22 @@ namespace qoX {
                 foreach (System.Guid id in deletedIds) {
                     if ((savedIds.Contains(id) == true)) {
                         result.n0Fz(true);
-                        saved.rTLL(id);
+                        saved.RemoveDocumentFolder(id);
                     }
                 }
 
                 // Defaults are set after copying, so the new default id already exists in saved.
-                if ((current.OTzW() != baseline.OTzW())) {
+                if ((current.LibrarySourcePackageId != baseline.LibrarySourcePackageId)) {
                     result.n0Fz(true);
-                    saved.LTzB(current.OTzW());
+                    saved.LibrarySourcePackageId = current.LibrarySourcePackageId;
                 }
-                if ((current.fTzu() != baseline.fTzu())) {
+                if ((current.StickyIconLibraryFolderId != baseline.StickyIconLibraryFolderId)) {
                     result.n0Fz(true);
-                    saved.ETzq(current.fTzu());
+                    saved.StickyIconLibraryFolderId = current.StickyIconLibraryFolderId;
                 }
-                if ((current.fTzO() != baseline.fTzO())) {
+                if ((current.RibbonWidgetLibraryFolderId != baseline.RibbonWidgetLibraryFolderId)) {
                     result.n0Fz(true);
-                    saved.VTzR(current.fTzO());
+                    saved.RibbonWidgetLibraryFolderId = current.RibbonWidgetLibraryFolderId;
                 }
 
                 // Saved is passed twice, so it serves as both target and base for the
@@ -332,9 +332,9 @@ namespace qoX {
             /// source but still in target are removed. Any change sets a0Fb on result.
             /// </summary>
             private static void MergeRulerGuides(object result, object target, object baseline, object source) {
-                BYW.RulerGuideSpecification baselineGuides = ((VJc.ProjectDocument)(baseline)).BTzv();
-                BYW.RulerGuideSpecification sourceGuides = ((VJc.ProjectDocument)(source)).BTzv();
-                BYW.RulerGuideSpecification targetGuides = ((VJc.ProjectDocument)(target)).BTzv();
+                BYW.RulerGuideSpecification baselineGuides = ((VJc.ProjectDocument)(baseline)).DefaultViewDefinitions;
+                BYW.RulerGuideSpecification sourceGuides = ((VJc.ProjectDocument)(source)).DefaultViewDefinitions;
+                BYW.RulerGuideSpecification targetGuides = ((VJc.ProjectDocument)(target)).DefaultViewDefinitions;
                 System.Collections.Generic.List<rYS.RulerGuideInfo> added = new System.Collections.Generic.List<rYS.RulerGuideInfo>();
                 System.Collections.Generic.IEnumerator<TYi.RulerGuide> guides = KYb.jYR.Regular(sourceGuides.X01O()).GetEnumerator();
                 try {

@@ -65,8 +65,8 @@ namespace qrEU {
             this.Client.fLns(this.OnClientNotified);
             this.activeView = null;
             Quaratia.Components.ComboBox c = new Quaratia.Components.ComboBox();
-            c.gOgF(false);
-            c.fOg0(true);
+            c.IsEditable = false;
+            c.IsDropDownList = true;
             c.Width = 157;
             c.DOr8(ControlSize.RegularDoubleTall);
             c.HONE(true);

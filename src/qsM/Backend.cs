@@ -4,7 +4,7 @@ using System.Diagnostics;
 
 namespace qsM
 {
-    public abstract partial class Backend : rVnT.aVnH
+    public abstract partial class MsA : rVnT.aVnH
 	{
 		public bool ValidateEditProvider
 		{

@@ -369,7 +369,7 @@ namespace qsM
 		[System.Runtime.CompilerServices.SpecialName]
 		public bool hLeL()
 		{
-			if (this.nLeF())
+			if (this.ValidateEditProvider)
 			{
 				return true;
 			}

@@ -211,7 +211,7 @@ namespace qsM
                 return;
             }
             this.gHZ(false);
-            if (this.nLeF()) {
+            if (this.ValidateEditProvider) {
                 return;
             }
             this.U9L();

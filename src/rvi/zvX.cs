@@ -121,8 +121,8 @@ namespace rvi
             moveUpButton.VYLW(optionsEditor.FYe0());
             moveDownButton.VYLW(optionsEditor.zYet());
             deleteButton.VYLW(optionsEditor.pY1j());
-            optionsEditor.wwr(listOptions);
-            optionsEditor.bW8(syncAllOptionsCheckBox.Selected);
+            optionsEditor.Entries = listOptions;
+            optionsEditor.AllowMultipleSelection = syncAllOptionsCheckBox.Selected;
             optionsEditor.qY1A(OnCanMoveUpChanged);
             optionsEditor.dY1x(OnCanMoveDownChanged);
             optionsEditor.MY1U(OnCanDeleteChanged);
@@ -161,7 +161,7 @@ namespace rvi
 
         private void SyncAllOptionsCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            optionsEditor.bW8(syncAllOptionsCheckBox.Selected);
+            optionsEditor.AllowMultipleSelection = syncAllOptionsCheckBox.Selected;
         }
 
         private System.Collections.Generic.IEnumerable<string> GetOptionTexts()
@@ -250,7 +250,7 @@ namespace rvi
             if (idx == -1) // If no index selected
                 idx = optionsEditor.GetItemCount() - 1;
 
-            optionsEditor.mWH(idx + 1, new jryD.SelectableObject(selectedListObjects[0].TngZ(), name, false));
+            optionsEditor.InsertEntry(idx + 1, new jryD.SelectableObject(selectedListObjects[0].TngZ(), name, false));
             // The inserted option becomes the selection, so repeated adds follow one another.
             optionsEditor.SelectedIndex = idx + 1;
             optionsEditor.oYEW(null);
@@ -293,28 +293,28 @@ namespace rvi
             var keyValuePairSelection = new nMK.yMN(optionsEditor);
             // The selected texts are captured before the bulk-edit dialog runs, so the selection
             // can be restored by text afterwards.
-            var iii_selectedOptionText = optionsEditor.Rwq().Select(obj => obj.PnqN());
+            var iii_selectedOptionText = optionsEditor.SelectedEntries.Select(obj => obj.PnqN());
             // A set is used so that each former text reselects at most one row; the Remove in the
             // loop consumes the entry once it has been used.
             var iii_formerSelection = iii_selectedOptionText.ToHashSet();
             if (keyValuePairSelection.J7Nn() == Quaratia.Platform.AxDialogResult.OK)
             {
                 string valuesAsNewlineSepStr = hUM.aUs.v2q6(keyValuePairSelection.nGdU());
-                int prevItemsLen = optionsEditor.kWz().Count;
+                int prevItemsLen = optionsEditor.Entries.Count;
                 // Splitting only on '\n' leaves '\r' at the end of the lines, and blank lines are
                 // dropped. Example: "a\n\nb" gives ["a","b"].
                 string[] valueArray = valuesAsNewlineSepStr.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 // Option objects are reused by position, so an option keeps its GUID when only its
                 // text changes. This lets the index map in OkButton_Click track renamed options.
                 SetOptionTexts(listOptions, valueArray);
-                optionsEditor.wwr(listOptions);
-                var newLen = optionsEditor.kWz().Count;
+                optionsEditor.Entries = listOptions;
+                var newLen = optionsEditor.Entries.Count;
                 // After the list grows, or when the current selection is past its new end,
                 // selection moves to the last item. Example: 5 items with index 4 selected, shrunk
                 // to 3, selects index 2.
                 if (newLen > prevItemsLen || newLen <= optionsEditor.HYeG())
                     optionsEditor.SelectedIndex = newLen - 1;
-                optionsEditor.RWv();
+                optionsEditor.DeselectAll();
 
                 // Rows are matched by text, so when texts repeat, only the first matching row is
                 // reselected.

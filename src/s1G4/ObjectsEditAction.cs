@@ -310,7 +310,7 @@ namespace s1G4 {
 			if (ParentLayer != null) {
 				// The objects are inserted just after the parent layer's position in the diagram
 				// list, so they stay next to their layer.
-				int index = ParentLayer.CyRT(Diagram.DiagramObjects) + 1;
+				int index = ParentLayer.GetLastIndexIn(Diagram.DiagramObjects) + 1;
 				ParentLayer.Add((IEnumerable<eI6b.FI6j>)Objects);
 				Diagram.DiagramObjects.EyxO(index, Objects);
 				AffectedObjects.Add(ParentLayer);
@@ -445,7 +445,7 @@ namespace s1G4 {
 
 			Repeater repeater;
 			if (TryGetRepeater(out repeater))
-				repeater.Yy5O();
+				repeater.ClearEvalCacheAllKeys();
 		}
 
 		private bool TryGetRepeater(out Repeater repeater) {
@@ -496,7 +496,7 @@ namespace s1G4 {
 			foreach (var reference in eIpl.DiagramObjectExtensions.MasterInstances(Objects)) {
 				var master = reference.ReferredMaster;
 				// Packages that are already loaded, and references without a master, are skipped.
-				if (master == null || site.nIDF(master.PackageId))
+				if (master == null || site.ContainsPackageTreeItem(master.PackageId))
 					continue;
 
 				// An open update on the tree is reused; otherwise one is started here and ended at

@@ -168,7 +168,7 @@ namespace sQP
           Layer layer = o as Layer;
           if (layer != null)
           {
-            foreach (DrawingObject child in layer.ObjectsDeep(false))
+            foreach (DrawingObject child in layer.GetNestedObjects(false))
             {
               // Layer children are forced visible only if they are visible in the editor, so
               // hidden members of a selected layer stay hidden. On deselect, pin is false, which

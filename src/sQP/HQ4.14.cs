@@ -68,7 +68,7 @@ namespace sQP {
 			int order = selection[0].wgOr();
 			state.selectionDeep = FHt.jHD.c2ed<FRF.sR1>(rGDT(true));
 			var diagram = CRj.LogicExtensions.Diagram(selection);
-			string defaultName = Client.bF35().A2tE().DglC();
+			string defaultName = Client.bF35().Region.DglC();
 			string masterName = defaultName;
 			if (!Gei.deX.AutoNameMasters) {
 				var nameDialog = new Yv6.YvH(defaultName);
@@ -266,7 +266,7 @@ namespace sQP {
 			pGpD(eGDi(Diagram, selection, false, out Guid[] copiedIds, true, true), -location, repeater.BaseDiagram, true);
 			// The repeater starts with a data set of three rows built from its own linkable
 			// objects.
-			repeater.ResetDataSetWith(Quaratia.DocumentModel.Objects.RepeaterFunctions.LinkableDiagramObjectData(repeater), 3);
+			repeater.CreateDataFromWidgets(Quaratia.DocumentModel.Objects.RepeaterFunctions.LinkableDiagramObjectData(repeater), 3);
 			var adaptiveViewState = KGpW(diagram, list2);
 			SGpA(new icV.ycK(FHt.jHD.B2eT<Quaratia.DocumentModel.Objects.Repeater>(repeater), diagram, null, new CL3.EditBase[] {
 				dGpm(list2, false, Quaratia.DocumentModel.RetainAnn.All),
@@ -280,7 +280,7 @@ namespace sQP {
 			using (var dataDialog = new Usg.ksS((Quaratia.DocumentModel.Objects.Repeater)repeater)) {
 				if (dataDialog.J7Nn() != Quaratia.Platform.AxDialogResult.OK)
 					return false;
-				((Quaratia.DocumentModel.Objects.Repeater)repeater).ResetDataSetWith(dataDialog.PGRB(), dataDialog.zGRN());
+				((Quaratia.DocumentModel.Objects.Repeater)repeater).CreateDataFromWidgets(dataDialog.PGRB(), dataDialog.zGRN());
 			}
 			return true;
 		}

@@ -15,7 +15,6 @@ using hUM;
 using icN;
 using irxv;
 using J9E;
-using jIK;
 using Kdn;
 using kHp;
 using XRB = AnnotationModel.Annotation;
@@ -113,7 +112,7 @@ namespace sQP
         if (state.rdo.IsNullOrBadMaster || state.rdo.DiagramObjects.IsEmpty())
           continue;
         NRt originalContainer = state.rdo.EgOy();
-        var master = (f9C)Client.MF3x().Mgoi(state.rdo.ReferredPackageId, state.rdo.ReferredPage.TypeName);
+        var master = (f9C)Client.MF3x().OpenDocument(state.rdo.ReferredPackageId, state.rdo.ReferredPage.TypeName);
         state.diagram = master.Diagram;
         state.viewToObjectsToStyles = new Dictionary<ulx, IDictionary<sR1, rrra>>(new k8p());
         N97.agRR(state.diagram, new JHH<ulx>(state.ffv), true, false);
@@ -233,8 +232,8 @@ namespace sQP
         {
           DynamicPanel fromPanel = state.panel;
           string name = state.panel.Name;
-          IEnumerable<zIN> remainingStates = jHD.b2ev(state.panel.PanelStates, 1);
-          VHP<zIN, rdV<string, zIN>> selector = sq.fan ?? (sq.fan = new VHP<zIN, rdV<string, zIN>>(sq.ezj.fct));
+          IEnumerable<global::Quaratia.Diagram.Interface.PanelState> remainingStates = jHD.b2ev(state.panel.PanelStates, 1);
+          VHP<global::Quaratia.Diagram.Interface.PanelState, rdV<string, global::Quaratia.Diagram.Interface.PanelState>> selector = sq.fan ?? (sq.fan = new VHP<global::Quaratia.Diagram.Interface.PanelState, rdV<string, global::Quaratia.Diagram.Interface.PanelState>>(sq.ezj.fct));
           stateEdit = new DynamicPanelStatesEdit(fromPanel, name, jHD.c2ed(jHD.Select(remainingStates, selector)), true);
         }
         // With remaining states the panel stays in place, so the new objects go just after it.

@@ -284,7 +284,7 @@ namespace sQP
             // origin, for example an object at (120,80) with bounds at (100,50) lands at (20,30).
             if (package.HYte() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget)
             {
-                P9J.f9o widget = (P9J.f9o) Client.MF3x().Mgoi(uf.master.PackageId, uf.master.TypeName);
+                P9J.f9o widget = (P9J.f9o) Client.MF3x().OpenDocument(uf.master.PackageId, uf.master.TypeName);
                 mRL.NRt widgetDiagram = widget.Diagram;
                 DrxM.prxs bounds = widgetDiagram.DiagramObjects.YgnU();
                 foreach (FRF.sR1 obj in widgetDiagram.DiagramObjects)

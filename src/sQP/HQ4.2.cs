@@ -50,7 +50,7 @@ namespace sQP
             foreach (var inlineLink in FHt.jHD.S2Eh<InlineLink>(items))
             {
                 foreach (var boundingRect in inlineLink.Bounds)
-                    DrawOutline(context, boundingRect + inlineLink.zFih().qgO7(), nested, false, false, false, false);
+                    DrawOutline(context, boundingRect + inlineLink.GetParentObject().qgO7(), nested, false, false, false, false);
             }
         }
 
@@ -322,7 +322,7 @@ namespace sQP
                 var itemContext = qGHP(context);
                 using (eGVt(itemContext, true))
                 {
-                    panel.DrawPanelBackground(itemContext,
+                    panel.RenderBackground(itemContext,
                         panel.FitToContent
                             ? WGb9().hYZf() / xGCy()
                             : panel.Rect.Jc7W(), panelDiagram);

@@ -307,7 +307,7 @@ namespace sQP
 				{
 					owner = repeaterItem.Repeater.EgOy();
 				}
-				panel.CurrentPanelIndex = panel.GetPanelDiagramIndex(owner.vngU());
+				panel.CurrentPanelIndex = panel.GetPanelStateDiagramIndex(owner.vngU());
 				panel.CurrentPanelDiagram.A2zV(true);
 				panel.Pgjs(true, true);
 				child = panel;
@@ -315,7 +315,7 @@ namespace sQP
 			foreach (Repeater repeater in VGXs())
 			{
 				repeater.BaseDiagram.A2zV(true);
-				repeater.ClearRepeaterCache();
+				repeater.ClearEvalCacheAllKeys();
 			}
 			IEditContainer openChild = null;
 			// Links each container to the one opened inside it; the first in the sequence gets

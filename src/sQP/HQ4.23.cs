@@ -199,15 +199,15 @@ namespace sQP
 			else if (!this.Selection.HgY8(clicked))
 			{
 				FRF.sR1 hit = CRj.LogicExtensions.IncludedAtPoint(this.Selection, this.EG8k(), null);
-				if (hit == null || hit.IsLocked || this.FHt.jHD.i2Ef<mRL.NRt>(this.FHt.jHD.First<FRF.sR1>(this.Selection).igOL()))
+				if (hit == null || hit.IsLocked || FHt.jHD.i2Ef<mRL.NRt>(FHt.jHD.First<FRF.sR1>(this.Selection).GetParent()))
 				{
 					base.PGv3(clicked, false, true);
 				}
 			}
-			this.vO7r = this.FHt.jHD.I2eH<FRF.sR1>(CRj.LogicExtensions.PickFrom(CRj.LogicExtensions.WhereNotLocked(CRj.LogicExtensions.ExpandLayers(this.Selection, false), true), this.DiagramObjects));
-			if (this.FHt.jHD.F2en<FRF.sR1>(this.vO7r))
+			this.vO7r = FHt.jHD.I2eH<FRF.sR1>(CRj.LogicExtensions.PickFrom(CRj.LogicExtensions.WhereNotLocked(CRj.LogicExtensions.ExpandLayers(this.Selection, false), true), this.DiagramObjects));
+			if (FHt.jHD.F2en<FRF.sR1>(this.vO7r))
 			{
-				this.NOjz = new Fcc.NcL(this.vO7r, this.FHt.jHD.I2eH<Connector>(this.FHt.jHD.S2Eh<Connector>(this.BG8H().DiagramObjects)));
+				this.NOjz = new Fcc.NcL(this.vO7r, FHt.jHD.I2eH<Connector>(FHt.jHD.S2Eh<Connector>(this.BG8H().DiagramObjects)));
 				lrbk.FrbA frame = this.SGVC(true);
 				try
 				{
@@ -287,7 +287,7 @@ namespace sQP
 			{
 				if (startMove && (B76.u7H.oqJE() || !B76.u7H.VqJH || this.NOjz == null || !this.NOjz.IqG9))
 				{
-					this.NOjz = new Fcc.NcL(state.objects, this.FHt.jHD.I2eH<Connector>(this.FHt.jHD.S2Eh<Connector>(this.BG8H().DiagramObjects)));
+					this.NOjz = new Fcc.NcL(state.objects, FHt.jHD.I2eH<Connector>(FHt.jHD.S2Eh<Connector>(this.BG8H().DiagramObjects)));
 					this.KGB8(ref state);
 					this.SGpA(this.NOjz, false);
 					flag = true;

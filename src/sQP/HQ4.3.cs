@@ -30,7 +30,7 @@ namespace sQP
             var background = ApplyDesignColorTransform(g);
             using (eGVt(background, true))
             {
-                repeaterDiagram.Repeater.DrawRepeaterBackground(background,
+                repeaterDiagram.Repeater.PaintBackground(background,
                     WGb9().hYZf() / xGCy(), true, true);
             }
         }

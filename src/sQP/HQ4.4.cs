@@ -360,7 +360,7 @@ namespace sQP
                 {
                     // The inner bounds of a repeater are those of its base item, not of the whole
                     // repeated area.
-                    bounds = repeater.GetBaseRepeaterItemBounds();
+                    bounds = repeater.GetItemTemplateBounds();
                 }
             }
             else

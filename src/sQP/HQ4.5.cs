@@ -142,7 +142,7 @@ namespace sQP
             FRF.sR1 selectedObject = a;
             var containers = new List<FRF.sR1> { selectedObject };
             bool flag = true;
-            foreach (FRF.sR1 candidate in FHt.jHD.B21A<FRF.sR1>(FHt.jHD.v2eb<FRF.sR1>(Diagram.DiagramObjects, o => (o as Quaratia.DocumentModel.Objects.DiagramObject)?.Id == selectedObject.Id)))
+            foreach (FRF.sR1 candidate in FHt.jHD.B21A<FRF.sR1>(FHt.jHD.v2eb<FRF.sR1>(Diagram.DiagramObjects, o => (o as Quaratia.DocumentModel.Objects.DiagramObject)?.Id == selectedObject.GetId())))
             {
                 FRF.sR1 innermost = FHt.jHD.Last<FRF.sR1>(containers);
                 // A candidate counts as a container only if it strictly encloses the innermost one

@@ -141,15 +141,15 @@ public partial class HQ4 : GridDefinitions.GridDefinition
         {
             if (qOrF != null)
             {
-                qOrF.MF3x().NgKJ(GGDd);
-                qOrF.MF3x().GgKk(XGD4);
+                qOrF.MF3x().DocumentChanged -= GGDd;
+                qOrF.MF3x().DocumentChangeReceived -= XGD4;
                 qOrF.GF3z().m2gu(NGDJ);
             }
             qOrF = value;
             if (qOrF != null)
             {
-                qOrF.MF3x().VgKy(GGDd);
-                qOrF.MF3x().PgKd(XGD4);
+                qOrF.MF3x().DocumentChanged += GGDd;
+                qOrF.MF3x().DocumentChangeReceived += XGD4;
                 qOrF.GF3z().g2g1(NGDJ);
             }
         }

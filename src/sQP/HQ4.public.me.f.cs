@@ -269,7 +269,7 @@ namespace sQP
                 // handled first.
                 UODk(locks);
 
-                var session = (eIb.YIV)Client.MF3x().Ego3(new MemoryStream(pasteData, false), Diagram.TngZ(), false, Client.HF3S());
+                var session = (eIb.YIV)Client.MF3x().LoadDocument(new MemoryStream(pasteData, false), Diagram.TngZ(), false, Client.HF3S());
 
                 var listPreClone = session.DiagramObjects;
 
@@ -331,14 +331,14 @@ namespace sQP
                     if (badRdo.ContainsInnerRepeater)
                         dC8.FCa.lqzn(rfc.RfL.H2ya, DfF.nf1.i2JE(fraD.xraI.qESJ(67880)), Editor.HYUR(badRdo.Location + offset + new Point(10, 0)), true);
                     else
-                        dC8.FCa.lqzn(rfc.RfL.u2yw, rfc.RfL.p2yo(FHt.jHD.Select(badRdo.CircularChainIds, x => session.RepeaterToDisplayName(x)), false), Editor.HYUR(badRdo.Location + offset + new Point(10, 0)), true);
+                        dC8.FCa.lqzn(rfc.RfL.u2yw, global::Quaratia.International.MessageText.BuildTrace(FHt.jHD.Select(badRdo.CircularChainIds, x => session.RepeaterToDisplayName(x)), false), Editor.HYUR(badRdo.Location + offset + new Point(10, 0)), true);
                     return;
                 }
                 // A screenshot with any circular chain id is rejected the same way.
                 var badScreenshot = FHt.jHD.i2e2(session.Diagram.t2tN<Screenshot>(true, false, true), x => FHt.jHD.L2ec(x.CircularChainIds));
                 if (badScreenshot != null)
                 {
-                    dC8.FCa.lqzn(rfc.RfL.r2yM, rfc.RfL.p2yo(FHt.jHD.Select(badScreenshot.CircularChainIds, x => session.RepeaterToDisplayName(x)), true), Editor.HYUR(badScreenshot.Location + offset + new Point(10, 0)), true);
+                    dC8.FCa.lqzn(rfc.RfL.r2yM, global::Quaratia.International.MessageText.BuildTrace(FHt.jHD.Select(badScreenshot.CircularChainIds, x => session.RepeaterToDisplayName(x)), true), Editor.HYUR(badScreenshot.Location + offset + new Point(10, 0)), true);
                     return;
                 }
 
@@ -487,7 +487,7 @@ namespace sQP
             {
                 // Returns the existing objects whose id matches a pasted object, for the duplicate
                 // prompt.
-                return FHt.jHD.G2Em(existingObjects, x => FHt.jHD.K2eo(pasteDataObjects, y => y.Id == x.Id));
+                return FHt.jHD.G2Em(existingObjects, x => FHt.jHD.K2eo(pasteDataObjects, y => y.GetId() == x.GetId()));
             }
 
             public void UODk(System.Collections.ICollection locks)
@@ -516,11 +516,11 @@ namespace sQP
                     // A package is copied in when absent or when the outline check on its id
                     // fails; the tree update is opened once for all copies and closed only if
                     // opened.
-                    if (existing == null || !outline.A28p(existing.PackageId))
+                    if (existing == null || !outline.IsIdInRegion(existing.PackageId))
                     {
                         if (!started)
                         {
-                            outline.A2tE().YgJL();
+                            outline.Region.YgJL();
                             started = true;
                         }
 
@@ -528,13 +528,13 @@ namespace sQP
 
                         outline.GnOT(existing);
 
-                        s9X.g9f root = outline.A2tE().Tree.pguy();
-                        outline.A2tE().LFif(root, existing.PackageId);
+                        s9X.g9f root = outline.Region.Tree.pguy();
+                        outline.Region.LFif(root, existing.PackageId);
                     }
                 }
                 if (started)
                 {
-                    outline.A2tE().TgJh();
+                    outline.Region.TgJh();
                 }
             }
 

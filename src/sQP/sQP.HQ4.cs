@@ -200,7 +200,7 @@ namespace sQP
 
         public void PGvG(IEnumerable<RulerGuides.RulerGuideInfo> guides)
         {
-            SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Add, Client.MF3x().agK7().I28N(), Diagram.Xgrr(), guides), true);
+            SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Add, Client.MF3x().agK7().DocumentReference, Diagram.Xgrr(), guides), true);
             // Adding a guide of a given kind turns on display of that kind, so the new guide is
             // visible right away.
             if (guides.Any(guide=> guide.IsGlobal())){Wrkl.irkj.ShowGlobalGuides.Info.Value=true;}
@@ -282,7 +282,7 @@ namespace sQP
             }
 
             // global guides
-            List<RulerGuides.RulerGuide> globalGuides=AIP.HorizontalVerticalGuidesCollectionExtension.Wg5K(AIP.HorizontalVerticalGuidesCollectionExtension.ForView(Diagram.pFVH().I28N().vgyC(), scaleTransform, rotationTransform), bXAxisGuide).ToList();
+            List<RulerGuides.RulerGuide> globalGuides=AIP.HorizontalVerticalGuidesCollectionExtension.Wg5K(AIP.HorizontalVerticalGuidesCollectionExtension.ForView(Diagram.pFVH().DocumentReference.vgyC(), scaleTransform, rotationTransform), bXAxisGuide).ToList();
             if (ShowGlobalGuides)
             {
                 iementAndStrengths.Add(AIP.HorizontalVerticalGuidesCollectionExtension.Lg5f(AIP.HorizontalVerticalGuidesCollectionExtension.Regular(globalGuides), adaptiveAspectGuideStrength));

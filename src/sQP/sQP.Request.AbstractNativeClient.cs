@@ -175,7 +175,7 @@ namespace sQP
 
 			private static void AddAnnotations(object client, object annotations)
 			{
-				((iej.eew) client).MF3x().qghw((ICollection) annotations);
+				((iej.eew) client).MF3x().SavePackages((ICollection) annotations);
 			}
 
 			private static CR0.cRQ CreateAnnotationTreeFragment(IDictionary<FRF.sR1, FRF.sR1> copyMap, object diagram)
@@ -293,14 +293,14 @@ namespace sQP
 			public void ApplyStyleData(byte[] data)
 			{
 				MemoryStream stream = new MemoryStream(data, false);
-				Err8.rrra style = (Err8.rrra) Editor.Client.MF3x().Ego3(stream, Diagram.TngZ(), true, Client.HF3S());
+				Err8.rrra style = (Err8.rrra) Editor.Client.MF3x().LoadDocument(stream, Diagram.TngZ(), true, Client.HF3S());
 				tAp.uAM.tjb6(style);
 				uc7.mc5 styleEdit = new uc7.mc5(Selection, false, null);
 				foreach (FRF.sR1 item in Selection)
 				{
 					// Each selected object receives only the properties of the pasted style that
 					// apply to its own kind; empty edits are skipped.
-					List<qreK.PropertyValue> props = style.GetEdit<Err8.rrra>((errR.jrri<Err8.rrra>) item.Pg2O());
+					List<qreK.PropertyValue> props = style.GetEdit<Err8.rrra>((errR.jrri<Err8.rrra>) item.GetStyleChain());
 					if (FHt.jHD.F2en<qreK.PropertyValue>(props))
 						item.SetStyle(props, false);
 				}
@@ -333,7 +333,7 @@ namespace sQP
 					{
 						if (keyValuePair.Key is VectorShape vectorShape)
 						{
-							vectorShape.Pg2O().BackImage = keyValuePair.Value;
+							vectorShape.GetStyleChain().BackImage = keyValuePair.Value;
 							continue;
 						}
 
@@ -414,7 +414,7 @@ namespace sQP
 				if (copyData == null)
 					return;
 				MemoryStream stream = new MemoryStream(copyData, false);
-				eIb.YIV pasteDiagram = (eIb.YIV) Client.MF3x().Ego3(stream, Diagram.TngZ(), true, Client.HF3S());
+				eIb.YIV pasteDiagram = (eIb.YIV) Client.MF3x().LoadDocument(stream, Diagram.TngZ(), true, Client.HF3S());
 				List<FRF.sR1> targets = FHt.jHD.c2ed<FRF.sR1>(FHt.jHD.G2Em<FRF.sR1>(Selection, si.eyt.eyy));
 				if (FHt.jHD.F2en<FRF.sR1>(targets) && pasteDiagram.AnnTreeFrag.J2bp())
 					Editor.SGpA(TLQ.aLm.og84(Editor.Diagram, pasteDiagram.AnnTreeFrag, targets), true);
@@ -425,7 +425,7 @@ namespace sQP
 				byte[] copyData = B7o.O78.jq5V().LFRS().getClipboardContent().OquX(x5M.i5s.wqlc) as byte[];
 				if (copyData == null)
 					return;
-				eIb.YIV pasteDiagram = (eIb.YIV) Client.MF3x().Ego3(new MemoryStream(copyData, false), Diagram.TngZ(),
+				eIb.YIV pasteDiagram = (eIb.YIV) Client.MF3x().LoadDocument(new MemoryStream(copyData, false), Diagram.TngZ(),
 					false, Client.HF3S());
 				if (pasteDiagram.StyleProps == null)
 					return;
@@ -489,16 +489,16 @@ namespace sQP
 					table.fgju(new xrnm.wrnp(100d, 20d), true, true);
 					table.Rows = data.Rows;
 					table.Columns = data.Columns;
-					table.Initialize();
+					table.InitializeTable();
 					for (int row = 0; row < data.Rows; row++)
 					{
 						for (int column = 0; column < data.Columns; column++)
-							table.GetTableCell(row, column).Text = data[row, column];
+							table.GetCell(row, column).Text = data[row, column];
 					}
 
 					DrxM.prxs centered = lrVk.hrVA.Center(table.Size, SODL());
 					table.lgjI(centered.Location, true, true);
-					table.UpdateRowHeightsToMinimum();
+					table.AutoResizeRows();
 					// When a selected target accepts the table, it is not also added as a new
 					// object.
 					if (Editor.CGbp().Paste(FHt.jHD.B2eT<FRF.sR1>(table)))

@@ -450,7 +450,7 @@ namespace tAp
                     QkL group = stateNode == null ? (QkL)ovo : stateNode.S7co();
                     foreach (sR1 widget in group.Widgets)
                     {
-                        List<PropertyValue> edit1 = edit.GetEdit<rrra>(widget.Pg2O());
+                        List<PropertyValue> edit1 = edit.GetEdit<rrra>(widget.GetStyleChain());
                         if (edit1.F2en())
                             edits.Add(uc7.mc5.FqGk(widget, edit1));
                     }

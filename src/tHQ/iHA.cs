@@ -1319,7 +1319,7 @@ namespace tHQ
         {
             Icq.SpecSettings settings;
             Client.CommitOuterObject(true);
-            if (DHZ.nH4.rl3(Client, Client.rCA5().fTzu(), out settings, false, null))
+            if (DHZ.nH4.rl3(Client, Client.rCA5().StickyIconLibraryFolderId, out settings, false, null))
             {
                 DHZ.nH4.Generate(Client.PCAU(), settings, Client);
             }
@@ -1379,7 +1379,7 @@ namespace tHQ
             }
             Client.CommitOuterObject(true);
             dFt.oFv package = (dFt.oFv)Client.PCAU().a0d8(page.PackageId, page.gmh8());
-            qca.fcu settings = (qca.fcu)DHZ.nH4.Ilg(Client, Client.rCA5().OTzW());
+            qca.fcu settings = (qca.fcu)DHZ.nH4.Ilg(Client, Client.rCA5().LibrarySourcePackageId);
             string folder = settings.i0Yg();
             qoX.Dop.Y9a team = Client.PCAU().Team;
             if (team.FvBh())

@@ -59,7 +59,7 @@ namespace tNpM
             Content = content;
 
             resizeModeDropDown = FNaU.aNa1.zNaH();
-            resizeModeDropDown.xOgN(0);
+            resizeModeDropDown.DefaultIndex = 0;
             resizeModeDropDown.nON7(new EventHandler<B148.r144>(OnResizeModeChanged));
             resizeModeSection = FNaU.aNa1.zNaO(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(186134)), resizeModeDropDown, true);
             Content.vOFS(resizeModeSection, true);
@@ -74,8 +74,8 @@ namespace tNpM
             moveLabel.KO99(new BAW8.BoundingBox(0d, 3d, 0d, 0d));
 
             moveBehaviorDropDown = new Quaratia.Components.ComboBox();
-            moveBehaviorDropDown.gOgF(false);
-            moveBehaviorDropDown.fOg0(true);
+            moveBehaviorDropDown.IsEditable = false;
+            moveBehaviorDropDown.IsDropDownList = true;
             moveBehaviorDropDown.HONE(true);
             // The basic list is shown until an event type is assigned.
             moveBehaviorDropDown.PONF(NNpq(basicMoveBehaviors));
@@ -102,8 +102,8 @@ namespace tNpM
             Content.vOFS(animationRow, true);
 
             trajectoryDropDown = new Quaratia.Components.ComboBox();
-            trajectoryDropDown.gOgF(false);
-            trajectoryDropDown.fOg0(true);
+            trajectoryDropDown.IsEditable = false;
+            trajectoryDropDown.IsDropDownList = true;
             trajectoryDropDown.HONE(true);
             trajectoryDropDown.PONF(IxConstants.h1B7());
             trajectoryDropDown.nON7(new EventHandler<B148.r144>(OnTrajectoryChanged));
@@ -640,20 +640,20 @@ namespace tNpM
                 directionDropDown.HONE(true);
                 directionDropDown.PONF(DirectionNames);
                 directionDropDown.sOrk(direction == null ? DefaultDirection : IxConstants.a1BQ(direction));
-                directionDropDown.fOg0(true);
-                directionDropDown.gOgF(false);
+                directionDropDown.IsDropDownList = true;
+                directionDropDown.IsEditable = false;
                 directionDropDown.Width = 52d;
-                directionDropDown.fONW(new EventHandler(OnValueChanged));
+                directionDropDown.SelectedIndexChanged += new EventHandler(OnValueChanged);
 
                 comparisonDropDown = new Quaratia.Components.ComboBox();
                 comparisonDropDown.HONE(true);
-                comparisonDropDown.gOgF(false);
+                comparisonDropDown.IsEditable = false;
                 comparisonDropDown.Size = new global::Geometry.Size2D(130d, 20d);
-                comparisonDropDown.fOg0(true);
+                comparisonDropDown.IsDropDownList = true;
                 comparisonDropDown.PONF(ComparisonNames);
                 comparisonDropDown.sOrk(comparison ?? DefaultComparison);
                 comparisonDropDown.RO9Q(92d);
-                comparisonDropDown.fONW(new EventHandler(OnValueChanged));
+                comparisonDropDown.SelectedIndexChanged += new EventHandler(OnValueChanged);
 
                 valueTextBox = new KUQl.PUQK();
                 valueTextBox.VUvY(ControlSize.Regular);

@@ -10,7 +10,6 @@ using FRF;
 using gHU;
 using iST;
 using irxv;
-using jIK;
 using jVJ;
 using KJL;
 using KSQ;
@@ -288,7 +287,7 @@ namespace tSp
             string actualTypeName = obj.ActualTypeName;
             if (actualTypeName == fraD.xraI.qESJ(16486))
             {
-                foreach (zIN item in ((Quaratia.DocumentModel.Objects.DynamicPanel)obj).PanelStates)
+                foreach (global::Quaratia.Diagram.Interface.PanelState item in ((Quaratia.DocumentModel.Objects.DynamicPanel)obj).PanelStates)
                 {
                     Guid packageId = item.PackageId;
                     eSm stateItem = new eSm();

@@ -65,7 +65,7 @@ namespace tSp
                 }
                 else
                 {
-                    dC8.FCa.lqzn(rfc.RfL.u2yw, rfc.RfL.p2yo(FHt.jHD.Select<Guid, string>(ky.badRdo.CircularChainIds, new kHp.VHP<Guid, string>(ky.dvx)), false), DiagramEditor.HYUR(ky.badRdo.Location + new irxv.srxh(10.0, 0.0)), true);
+                    dC8.FCa.lqzn(rfc.RfL.u2yw, global::Quaratia.International.MessageText.BuildTrace(FHt.jHD.Select<Guid, string>(ky.badRdo.CircularChainIds, new kHp.VHP<Guid, string>(ky.dvx)), false), DiagramEditor.HYUR(ky.badRdo.Location + new irxv.srxh(10.0, 0.0)), true);
                 }
                 return true;
             }
@@ -74,7 +74,7 @@ namespace tSp
             ky.badScreenshot = FHt.jHD.i2e2<Screenshot>(FHt.jHD.S2Eh<Screenshot>(CRj.LogicExtensions.Flattened(objects, false, true, false, true, false, false, null)), new rHg.wHn<Screenshot>(ky.dvy));
             if (ky.badScreenshot != null)
             {
-                dC8.FCa.lqzn(rfc.RfL.r2yM, rfc.RfL.p2yo(FHt.jHD.Select<Guid, string>(ky.badScreenshot.CircularChainIds, new kHp.VHP<Guid, string>(ky.dvz)), true), DiagramEditor.HYUR(ky.badScreenshot.Location + new irxv.srxh(10.0, 0.0)), true);
+                dC8.FCa.lqzn(rfc.RfL.r2yM, global::Quaratia.International.MessageText.BuildTrace(FHt.jHD.Select<Guid, string>(ky.badScreenshot.CircularChainIds, new kHp.VHP<Guid, string>(ky.dvz)), true), DiagramEditor.HYUR(ky.badScreenshot.Location + new irxv.srxh(10.0, 0.0)), true);
                 return true;
             }
             // The repeater search passes different flags to the object walk than the reference and
@@ -83,7 +83,7 @@ namespace tSp
             if (repeater != null)
             {
                 // The repeater's bad-reference state is ensured before the warning is shown.
-                repeater.EnsureBadReferenceCheck();
+                repeater.InvalidateInnerRepeaterCheck();
                 dC8.FCa.lqzn(rfc.RfL.H2ya, DfF.nf1.i2JE(fraD.xraI.qESJ(67880)), DiagramEditor.HYUR(repeater.Location + new irxv.srxh(10.0, 0.0)), true);
                 return true;
             }
@@ -524,7 +524,7 @@ namespace tSp
                 Repeater repeater = widget as Repeater;
                 if (repeater != null)
                 {
-                    return repeater.GuardShouldCache();
+                    return repeater.PushShouldCache();
                 }
                 ReferenceDiagramObject referenceDiagramObject = widget as ReferenceDiagramObject;
                 if (referenceDiagramObject != null)

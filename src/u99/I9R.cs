@@ -263,7 +263,7 @@ namespace u99 {
             if (Is(290538)) return new oRG.Column(context, id);
             if (Is(290684)) return new ERd.ColumnCollection(context, id);
             if (Is(301246)) return new OIE.Folder(id, referenceId);
-            if (Is(18378)) return new jIK.zIN(id, referenceId);
+            if (Is(18378)) return new global::Quaratia.Diagram.Interface.PanelState(id, referenceId);
 
             // Every name not matched above ends here. The thrown message includes the offending
             // name, so one unknown element stops the whole load instead of being skipped.

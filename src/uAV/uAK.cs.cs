@@ -56,7 +56,7 @@ namespace uAV
 			{
 				// Saving the document is best effort; a failed save still reports the change as
 				// applied.
-				document.Ngoc();
+				document.SaveDocumentSettings();
 			}
 			catch (System.Exception)
 			{

@@ -181,7 +181,7 @@ namespace uSF
                 bool flag4 = Wgh.zgc.rTqR<Layer>(this.Selection, out layer);
                 if (flag4)
                 {
-                    oJ2 hit = this.GetObjectAtPoint(LJz.DiagramObjectExtensions.FlattenContainers(layer.ObjectsDeep(false)), this.GetMousePoint());
+                    oJ2 hit = this.GetObjectAtPoint(LJz.DiagramObjectExtensions.FlattenContainers(layer.GetNestedObjects(false)), this.GetMousePoint());
                     bool flag5 = hit != null;
                     if (flag5)
                     {

@@ -244,7 +244,7 @@ namespace B6W
 					}
 					else
 					{
-						container.QCDk(((VJc.ProjectDocument)value.uCEn()).wTz1());
+						container.QCDk(((VJc.ProjectDocument)value.uCEn()).DefaultConfiguration);
 					}
 					container.ot7t(printConfig.IdsToPrint);
 					// The tree is enabled only when os8R() is true and PrintAll is off. Checking

@@ -41,7 +41,7 @@ namespace vMr
 
 			// The table is initialized before the adorner is built on it, so the adorner sees an
 			// initialized table.
-			GetTable().Initialize();
+			GetTable().InitializeTable();
 
 			tableAdorner=new dS4.SSL(GetTable(), Wyv3(), true);
 

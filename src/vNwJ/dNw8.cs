@@ -48,8 +48,8 @@ namespace vNwJ {
 			nUd5.yUdP paperSizeLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			paperSizeLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(156904));
 			this.paperSizeCombo = new Quaratia.Components.ComboBox();
-			this.paperSizeCombo.gOgF(false);
-			this.paperSizeCombo.fOg0(true);
+			this.paperSizeCombo.IsEditable = false;
+			this.paperSizeCombo.IsDropDownList = true;
 			this.paperSizeCombo.RO9Q(74d);
 			this.paperSizeCombo.HONE(true);
 			this.paperSizeCombo.nON7(new System.EventHandler<B148.r144>(this.OnPaperSizeChanged));
@@ -63,8 +63,8 @@ namespace vNwJ {
 			nUd5.yUdP unitsLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			unitsLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(156930));
 			this.unitsCombo = new Quaratia.Components.ComboBox();
-			this.unitsCombo.gOgF(false);
-			this.unitsCombo.fOg0(true);
+			this.unitsCombo.IsEditable = false;
+			this.unitsCombo.IsDropDownList = true;
 			this.unitsCombo.RO9Q(74d);
 			this.unitsCombo.HONE(true);
 			this.unitsCombo.PONF(new string[]{

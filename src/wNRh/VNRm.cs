@@ -228,7 +228,7 @@ namespace wNRh
         {
             // This sets the value without raising the change event, unlike XN6g, and also moves
             // the tree's selection to the frame.
-            if (uNa6() != null) { uNa6().Cu9(frame == null ? null : uNa6().IcJz(frame)); }
+            if (uNa6() != null) { uNa6().Cu9(frame == null ? null : uNa6().FindNode(frame)); }
             selected = frame;
             UpdateText(frame);
         }
@@ -450,7 +450,7 @@ namespace wNRh
 
         private void SelectInTree()
         {
-            uNa6().Cu9(hN6r() == null ? null : uNa6().IcJz(hN6r()));
+            uNa6().Cu9(hN6r() == null ? null : uNa6().FindNode(hN6r()));
         }
 
         private void OnSearch(object sender, V15o.N15m<bool> e)

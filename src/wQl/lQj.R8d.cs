@@ -19,7 +19,6 @@ using GridSizing;
 using HV8;
 using iej;
 using irxv;
-using jIK;
 using jVJ;
 using KOt;
 using KSQ;
@@ -640,7 +639,7 @@ namespace wQl
 				YOBn();
 			}
 
-			private void ShowState(zIN state)
+			private void ShowState(global::Quaratia.Diagram.Interface.PanelState state)
 			{
 				if (state != null)
 				{

@@ -76,7 +76,7 @@ namespace wZK
         private static void ShowNotTeamProjectError()
         {
             B7o.O78.bq5P(
-                rfc.RfL.e2yK(
+                global::Quaratia.International.MessageText.GetValderoErrorMessage(
                     ValderoErrorType.NotATeamProject,
                     "",
                     ""
@@ -134,7 +134,7 @@ namespace wZK
             team.BqYe(selectedIds, false);
             try
             {
-                using (((coO)client).MF3x().OghD())
+                using (((coO)client).MF3x().SuspendChangeTracking())
                 {
                     team.eqqC(
                         selectedIds,
@@ -502,7 +502,7 @@ namespace wZK
                 if (connected)
                 {
                     team.BqYe(packageIds, false);
-                    using (((coO)client).MF3x().OghD())
+                    using (((coO)client).MF3x().SuspendChangeTracking())
                     {
                         team.eqqC(
                             packageIds,
@@ -556,7 +556,7 @@ namespace wZK
                             var str = "";
                             foreach (var name in ownNames) str = string.Concat(str, name, "\n");
                             B7o.O78.bq5P(
-                                rfc.RfL.e2yK(
+                                global::Quaratia.International.MessageText.GetValderoErrorMessage(
                                     ValderoErrorType.FilesCheckedOutByOthers,
                                     str,
                                     ""
@@ -636,7 +636,7 @@ namespace wZK
             try
             {
                 var fileList = new List<Guid>(packageIds);
-                using (((coO)client).MF3x().OghD())
+                using (((coO)client).MF3x().SuspendChangeTracking())
                 {
                     // lqYO runs before the fetch so the local edits are discarded before the
                     // server copies are pulled down. aqYq then releases the locks.
@@ -676,7 +676,7 @@ namespace wZK
 
             if (found)
                 B7o.O78.fq5Z(
-                    rfc.RfL.e2yK(
+                    global::Quaratia.International.MessageText.GetValderoErrorMessage(
                         ValderoErrorType.HaveConflicts,
                         text,
                         ""
@@ -799,7 +799,7 @@ namespace wZK
             if ((svnError != null && svnError.tYpz() == 155004) ||
                 ((Exception)error).GetType().Name == "FileLockedException")
             {
-                text = rfc.RfL.e2yK(
+                text = global::Quaratia.International.MessageText.GetValderoErrorMessage(
                     ValderoErrorType.WorkingCopyLocked,
                     (string)source,
                     ""
@@ -847,7 +847,7 @@ namespace wZK
 
             if (!found) return;
             B7o.O78.bq5P(
-                rfc.RfL.e2yK(
+                global::Quaratia.International.MessageText.GetValderoErrorMessage(
                     ValderoErrorType.FilesDeleted,
                     text,
                     ""
@@ -971,7 +971,7 @@ namespace wZK
             if (fileInfo.Exists && i7U.c7J.LqyM(fileInfo))
             {
                 B7o.O78.bq5P(
-                    rfc.RfL.e2yK(
+                    global::Quaratia.International.MessageText.GetValderoErrorMessage(
                         ValderoErrorType.ExportPathReadOnly,
                         "",
                         ""
@@ -1138,7 +1138,7 @@ namespace wZK
             {
                 case RevisionProviderState.Offline:
                     B7o.O78.bq5P(
-                        rfc.RfL.e2yK(
+                        global::Quaratia.International.MessageText.GetValderoErrorMessage(
                             ValderoErrorType.ConnectionErrorOffline,
                             (string)fileName,
                             ""
@@ -1147,7 +1147,7 @@ namespace wZK
                     return false;
                 case RevisionProviderState.PartiallyOnline:
                     B7o.O78.bq5P(
-                        rfc.RfL.e2yK(
+                        global::Quaratia.International.MessageText.GetValderoErrorMessage(
                             ValderoErrorType.SVNCannotFindTeamDirectory,
                             (string)fileName,
                             ""
@@ -1157,7 +1157,7 @@ namespace wZK
                 case RevisionProviderState.ReadOnly:
                     if (allowReadOnly) return true;
                     B7o.O78.bq5P(
-                        rfc.RfL.e2yK(
+                        global::Quaratia.International.MessageText.GetValderoErrorMessage(
                             ValderoErrorType.InReadonlyMode,
                             "",
                             ""
@@ -1198,7 +1198,7 @@ namespace wZK
                         if (stream == null || stream.Length == 0)
                         {
                             B7o.O78.fq5Z(
-                                rfc.RfL.e2yK(
+                                global::Quaratia.International.MessageText.GetValderoErrorMessage(
                                     ValderoErrorType.TeamDirectoryNotFound,
                                     team.HqnK().eYVq().Shortcut,
                                     ""

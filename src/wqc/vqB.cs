@@ -201,7 +201,7 @@ namespace wqc
 
             if (clearCache)
             {
-                Repeater.ClearRepeaterCache();
+                Repeater.ClearEvalCacheAllKeys();
             }
 
             if (refreshEditor && Client.cCAx() is zYA.yYH)

@@ -1546,7 +1546,7 @@ namespace x3P
 		{
 			Client.CommitOuterObject(true);
 			l1FS.R1FZ settings;
-			if (imG.Bm3.nmd(Client, Client.hLn7().iIDG(), out settings, false, null))
+			if (imG.Bm3.nmd(Client, Client.hLn7().GetMastersPackageId(), out settings, false, null))
 			{
 				imG.Bm3.Generate(Client.QLna(), settings, Client);
 			}
@@ -1620,7 +1620,7 @@ namespace x3P
 
 			Client.CommitOuterObject(true);
 			qyUr.IyUx page = (qyUr.IyUx)(object)Client.QLna().jyh9(pageInfo.PackageId, pageInfo.fOl5());
-			D1Fz.b1Fp settings = (D1Fz.b1Fp)(object)imG.Bm3.lmE(Client, Client.hLn7().NIDB());
+			D1Fz.b1Fp settings = (D1Fz.b1Fp)(object)imG.Bm3.lmE(Client, Client.hLn7().GetSitemapPackageId());
 			string rootPath = settings.a1sA();
 			IymE.n10V team = Client.QLna().Team;
 			if (team.O1XW())

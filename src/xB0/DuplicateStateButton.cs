@@ -41,7 +41,7 @@ namespace xB0
             // The duplicate result is applied first so the index lookup runs against the updated
             // panel.
             Editor.SGpA( result, true );
-            this.Panel.GetPanelDiagramAtIndex( numberStateBeingCopied ).Update( lj5.pjF.Normal( Editor.UGNy(), true, false, false, true ) );
+            this.Panel.GetPanelDiagram( numberStateBeingCopied ).Update( lj5.pjF.Normal( Editor.UGNy(), true, false, false, true ) );
             return true;
         }
     }

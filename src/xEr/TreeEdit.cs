@@ -344,14 +344,14 @@ namespace xEr
       // Skips the v01p/k01X bracket when nothing is missing.
       if (Wgh.zgc.PTqx<vzf.wzO>(missingPackages))
       {
-        doc.wTz1().v01p();
+        doc.DefaultConfiguration.v01p();
         foreach (vzf.wzO package in missingPackages)
         {
           doc.im0a((vzf.wzO) package.Copy(package.Vmsi()));
-          iFk.TreeMapNode packageNode = doc.wTz1().Tree.C0OD();
-          doc.wTz1().WCa1(packageNode, (object) package.PackageId);
+          iFk.TreeMapNode packageNode = doc.DefaultConfiguration.Tree.C0OD();
+          doc.DefaultConfiguration.WCa1(packageNode, (object) package.PackageId);
         }
-        doc.wTz1().k01X();
+        doc.DefaultConfiguration.k01X();
       }
       this.RestoreDeletedPackages();
       iFk.TreeMapNode parent = ((List<iFk.TreeMapNode>) this.UndoState[(object) wxDc.FxDB.bJku(359874)])[0];

@@ -66,8 +66,8 @@ namespace xcrY
 
             // Build the column selector.
             this.FootprintOptions = new Quaratia.Components.ComboBox();
-            this.FootprintOptions.gOgF(false);
-            this.FootprintOptions.fOg0(true);
+            this.FootprintOptions.IsEditable = false;
+            this.FootprintOptions.IsDropDownList = true;
             this.FootprintOptions.gOgH(false);
             this.FootprintOptions.HONE(true);
             this.FootprintOptions.nON7(new EventHandler<B148.r144>(this.ValueLabel_AliasColumn_Combo_Changed_2));

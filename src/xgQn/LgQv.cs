@@ -95,7 +95,7 @@ public class LgQv : WUWq.GridDefinition, Igmq.WgmM
         }
         else
         {
-            tree.lLuq(wLKK().mghC().gyor().cIDe());
+            tree.lLuq(wLKK().mghC().gyor().GetPackageTree());
             tree.nrSb(wLKK().agoq());
         }
     }

@@ -222,7 +222,7 @@ namespace yIS3
                 writer.DVp7(lLQ0.ELQe.ULf1(368248), pIuk(stateInfo.SetStateType), false, false);
                 // Uy72 returns a zero-based position, and one is added because the output numbers
                 // states from 1; for example the third state, at index 2, is written as 3.
-                writer.BVpD(lLQ0.ELQe.ULf1(368276), dObj.Uy72(stateInfo.DiagramId) + 1, false);
+                writer.BVpD(lLQ0.ELQe.ULf1(368276), dObj.GetPanelStateDiagramIndex(stateInfo.DiagramId) + 1, false);
                 writer.vLDT(lLQ0.ELQe.ULf1(368302), false);
                 hIKx(stateInfo.StateValue, writer, hrc);
                 writer.BVp6(lLQ0.ELQe.ULf1(357248), stateInfo.Loop, false);

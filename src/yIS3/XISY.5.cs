@@ -21,12 +21,12 @@ namespace yIS3
             {
                 foreach (KeyValuePair<iygO.AygU, SetPanelStateInfo> entry in ((IxPathInfoMapAction<SetPanelStateInfo>)action).X1UK)
                 {
-                    DynamicPanel panel = ((IxSetPanelStateAction)action).K1Aa(entry.Key);
+                    DynamicPanel panel = ((IxSetPanelStateAction)action).WidgetListElement(entry.Key);
                     SetPanelStateInfo stateInfo = entry.Value;
                     // Entries are written only when the panel resolves and either the state type
                     // is not the default or the lookup by DiagramId finds something; any other
                     // entry is skipped silently and leaves no empty scope behind.
-                    if (panel != null && (stateInfo.SetStateType != default || panel.jy7J(stateInfo.DiagramId) != null))
+                    if (panel != null && (stateInfo.SetStateType != default || panel.GetPanelDiagram(stateInfo.DiagramId) != null))
                     {
                         // Each entry gets its own scope. It is disposed before the next entry, so
                         // the entries stay siblings inside the map.

@@ -265,13 +265,13 @@ namespace yRh
 			((ufv.Qfh)writer).OF6y(fraD.xraI.qESJ(286042), false);
 			using (((ufv.Qfh)writer).s2i9()) {
 				foreach (KeyValuePair<J9E.k9T, SetPanelStateInfo> actualPathInfoKVP in ((Quaratia.DocumentModel.Interaction.IxPathInfoMapAction<Quaratia.DocumentModel.Interaction.SetPanelStateInfo>)action).PathsInfoMap) {
-					DynamicPanel datingCyclesDPanel = ((Quaratia.DocumentModel.Interaction.IxSetPanelStateAction)action).GetPanelFromPath(actualPathInfoKVP.Key);
+					DynamicPanel datingCyclesDPanel = ((Quaratia.DocumentModel.Interaction.IxSetPanelStateAction)action).WidgetListElement(actualPathInfoKVP.Key);
 					SetPanelStateInfo datingCyclesInfo = actualPathInfoKVP.Value;
 					if (datingCyclesDPanel != null) {
 						// A set-state entry of kind 0 whose diagram id no longer resolves on the
 						// panel is skipped entirely, so no heading or path is written for a state
 						// that cannot be shown.
-						if ((int)datingCyclesInfo.SetStateType == 0 && datingCyclesDPanel.GetPanelDiagramFromId(datingCyclesInfo.DiagramId) == null) {
+						if ((int)datingCyclesInfo.SetStateType == 0 && datingCyclesDPanel.GetPanelDiagram(datingCyclesInfo.DiagramId) == null) {
 							continue;
 						}
 						using (((ufv.Qfh)writer).h2ix()) {

@@ -30,7 +30,7 @@ namespace yYg {
                         continue;
 
                     var xid = J01S(node);
-                    // Ids of type MF5 are skipped. Any other non-Guid id would throw at the cast
+                    // Ids of type CF1.MF5 are skipped. Any other non-Guid id would throw at the cast
                     // below.
                     if (xid is CF1.MF5)
                         continue;

@@ -274,7 +274,7 @@ namespace yrEC
             {
                 dropDown.OOjM(OnDropDownValueCommitted);
                 dropDown.nON7(OnDropDownItemSelected);
-                dropDown.RONR(OnDropDownTextCommitted);
+                dropDown.EnterPressed += OnDropDownTextCommitted;
                 if (attachDropDownPreview)
                 {
                     if (zLSt())
@@ -285,11 +285,11 @@ namespace yrEC
                         }
                         else
                         {
-                            dropDown.hON5(OnDropDownOpened);
+                            dropDown.DropDownOpened += OnDropDownOpened;
                         }
                         dropDown.cONS(OnDropDownHighlightChanged);
-                        dropDown.WONl(OnDropDownTextChanged);
-                        dropDown.KONz(OnDropDownClosed);
+                        dropDown.TextEdited += OnDropDownTextChanged;
+                        dropDown.DropDownClosed += OnDropDownClosed;
                     }
                 }
             }
@@ -691,7 +691,7 @@ namespace yrEC
                 return;
             }
 
-            using (Client.n9F(true))
+            using (Client.BeginEdit(true))
             using (Y1pD.T1p7.k1p2())
             {
                 var prop = editor.Name;
@@ -1047,21 +1047,21 @@ namespace yrEC
             List<XOFN.YOFg> allItems = eVaz.mVap.lVD1<XOFN.YOFg>(items);
             allItems.Insert(0, label);
             Quaratia.Components.ComboBox dropDown = new Quaratia.Components.ComboBox();
-            dropDown.mOg6(100);
+            dropDown.MaxDropDownItems = 100;
             dropDown.EOgo(true);
             dropDown.eOgK(false);
             dropDown.DOr8(size);
             dropDown.OOrb(context);
             dropDown.Width = 118;
             dropDown.Items = allItems;
-            dropDown.fOg0(true);
-            dropDown.xOgN(width);
+            dropDown.IsDropDownList = true;
+            dropDown.DefaultIndex = width;
             dropDown.ToolTip = toolTip;
-            dropDown.qOgx(85d);
+            dropDown.DropDownWidth = 85d;
             dropDown.gOgH(true);
 
             dropDown.nON7(OnDropDownItemSelected);
-            dropDown.vONJ(OnDropDownSyncRequested);
+            dropDown.DropDownOpening += OnDropDownSyncRequested;
             rrdc[dropDown] = property;
 
             return dropDown;
@@ -1086,7 +1086,7 @@ namespace yrEC
             List<XOFN.YOFg> allItems = eVaz.mVap.lVD1<XOFN.YOFg>(items);
             allItems.Insert(0, label);
             Quaratia.Components.ComboBox dropDown = new Quaratia.Components.ComboBox();
-            dropDown.mOg6(100);
+            dropDown.MaxDropDownItems = 100;
             dropDown.EOgo(true);
             dropDown.qOgZ(true);
             dropDown.eOgK(true);
@@ -1095,15 +1095,15 @@ namespace yrEC
             global::Geometry.Size2D controlSize = B12G.C123.v128().MUiP(size);
             dropDown.Width = controlSize.Width;
             dropDown.Items = allItems;
-            dropDown.fOg0(true);
-            dropDown.xOgN(width);
+            dropDown.IsDropDownList = true;
+            dropDown.DefaultIndex = width;
             dropDown.ToolTip = toolTip;
-            dropDown.qOgx(85d);
+            dropDown.DropDownWidth = 85d;
             dropDown.gOgH(true);
 
-            dropDown.EOxW(iconButton);
+            dropDown.SetAdornment(iconButton);
             dropDown.nON7(OnDropDownItemSelected);
-            dropDown.vONJ(OnDropDownSyncRequested);
+            dropDown.DropDownOpening += OnDropDownSyncRequested;
             rrdc[dropDown] = property;
 
             return dropDown;
@@ -1137,7 +1137,7 @@ namespace yrEC
             Quaratia.Components.ComboBox dropDown = new Quaratia.Components.ComboBox();
             dropDown.bOrp(gUig.yUir.Current.IU3b());
             dropDown.EOgo(true);
-            dropDown.fOg0(true);
+            dropDown.IsDropDownList = true;
             dropDown.qOgZ(true);
             dropDown.Size = jrt7;
             dropDown.Location = new global::Quaratia.Geometry.Vector2D(location.X + label.Width, location.Y);  // side by side with label
@@ -1150,7 +1150,7 @@ namespace yrEC
             iconButton.Image = ((oOIL.zOIq)eVaz.mVap.First<XOFN.YOFg>(items)).Image;
             iconButton.NOyQ(false);
             iconButton.JOyk(false);
-            dropDown.EOxW(iconButton);
+            dropDown.SetAdornment(iconButton);
 
             container.vOFS(label, true);
             container.vOFS(dropDown, true);

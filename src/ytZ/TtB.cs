@@ -52,7 +52,7 @@ namespace ytZ
 				stream = new MemoryStream(bytes, false);
 				// The stream is read-only over the stored bytes; a null source also passes null as
 				// the last argument.
-				image = ((gD8.eDa)document).Ego3(stream, (SzW.rz2)source, true, (source == null) ? null : ((SzW.rz2)source).HF3S());
+				image = ((gD8.eDa)document).LoadDocument(stream, (SzW.rz2)source, true, (source == null) ? null : ((SzW.rz2)source).HF3S());
 			}
 			return image;
 		}

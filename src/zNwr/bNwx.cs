@@ -147,7 +147,7 @@ namespace zNwr
             newConfigurationPanel.WOFX(new XOFN.YOFg[] { newConfigurationTextBox, cancelLink, addConfigurationButton });
 
             configurationCombo = new Quaratia.Components.ComboBox();
-            configurationCombo.gOgF(false);
+            configurationCombo.IsEditable = false;
             configurationCombo.HONE(true);
             configurationCombo.RO9Q(90);
             configurationCombo.OOrb(Quaratia.Platform.ControlContext.PublishDialog);
@@ -338,7 +338,7 @@ namespace zNwr
 
                 string name = package.SOlJ();
 
-                if (id == Client.hLn7().NIDB())
+                if (id == Client.hLn7().GetSitemapPackageId())
                 {
                     name = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(129802), new object[] { name });
                     currentIndex = index;
@@ -512,7 +512,7 @@ namespace zNwr
             }
 
             // With no configuration selected, the id comes from the file's database instead.
-            return Client.QLna().gyor().nIDt();
+            return Client.QLna().gyor().GetPrototypesPackageId();
         }
 
         public LyLG.vyL3 Configuration

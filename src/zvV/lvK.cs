@@ -39,14 +39,14 @@ namespace zvV
         private void CreateVariablesView()
         {
             _destination = new CheckItemList();
-            _destination.wwr(ImportState.M73D());
+            _destination.Entries = ImportState.M73D();
 
-            _destination.bwn(_destination_CheckedChanged);
+            _destination.SelectionChanged += _destination_CheckedChanged;
 
             _source = new CheckItemList();
-            _source.wwr(ImportState.x73X());
+            _source.Entries = ImportState.x73X();
 
-            _source.bwn(_source_CheckedChanged);
+            _source.SelectionChanged += _source_CheckedChanged;
 
             //override checkbox related
             _cbOverride = new XOw("", ControlSize.Regular, true, false, false, true);
@@ -68,14 +68,14 @@ namespace zvV
         }
         
         /// <summary>
-        /// Checkbox is selected only when tWX() holds for both lists. _isUpdating stops this
+        /// Checkbox is selected only when AreAllSelected() holds for both lists. _isUpdating stops this
         /// assignment from triggering override_CheckedChanged, which would otherwise select or
         /// clear every item again.
         /// </summary>
         private void SetConflictOptions()
         {
             _isUpdating = true;
-            _cbOverride.Selected = _destination.tWX() && _source.tWX();
+            _cbOverride.Selected = _destination.AreAllSelected() && _source.AreAllSelected();
             _isUpdating = false;
         }
 
@@ -114,16 +114,16 @@ namespace zvV
             // lists.
             if (_isUpdating)
                 return;
-            // Acts on both lists together: fWp when selected, RWv when cleared.
+            // Acts on both lists together: SelectAll when selected, DeselectAll when cleared.
             if (_cbOverride.Selected)
             {
-                _destination.fWp();
-                _source.fWp();
+                _destination.SelectAll();
+                _source.SelectAll();
             }
             else
             {
-                _destination.RWv();
-                _source.RWv();
+                _destination.DeselectAll();
+                _source.DeselectAll();
             }
         }
 

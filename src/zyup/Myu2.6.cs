@@ -163,13 +163,13 @@ namespace zyup
 						{
 							// The fitted size is state-specific, measured for this index, and the
 							// panel padding is then added to it.
-							global::Geometry.Size2D size = panel.by7R(index, true, false, false, false, false, false) + panel.DYNAMIC_PANEL_PADDING;
+							global::Geometry.Size2D size = panel.GetFitSize(index, true, false, false, false, false, false) + panel.DYNAMIC_PANEL_PADDING;
 							stateBounds = size.ToRect();
 							Dictionary<string, string> stateAttributes = new Dictionary<string, string>();
 							YyK7(platformObject, state.nyOu(), false, stateId, stateAttributes);
 							// Hy7p decides per state whether one extra style is set on top of the
 							// ones YyK7 wrote.
-							if (panel.Hy7p(state))
+							if (panel.HasShapedOutline(state))
 							{
 								stateAttributes[lLQ0.ELQe.ULf1(323902)] = lLQ0.ELQe.ULf1(325166);
 							}

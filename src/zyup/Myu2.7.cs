@@ -47,7 +47,7 @@ namespace zyup
                 using (atc.EnterRepeater(re, id))
                 {
                     var unknown = re.CachedUnknown;
-                    var lists = re.ty51(!unknown, null, false);
+                    var lists = re.CalculateItemRects(!unknown, null, false);
                     var offset = global::Quaratia.Geometry.Vector2D.Zero;
                     // The inside-border shift applies only when a border is actually drawn: a
                     // non-None style and a non-transparent colour.
@@ -73,7 +73,7 @@ namespace zyup
                         var itemId = itemIndex + 1;
                         // When the item set is unknown no per-item scope is entered; using on a
                         // null value simply skips disposal.
-                        using (unknown ? null : re.MyPl(itemIndex))
+                        using (unknown ? null : re.PushItemKey(itemIndex))
                         {
                             // Sizes are rounded half away from zero to whole pixels, so 10.5
                             // becomes 11 and 10.4 becomes 10.

@@ -239,7 +239,7 @@ namespace zyup
                     // Fit-to-content states get bounds measured from that state's own content plus
                     // the panel padding, so each state can differ in size; only state 0 is flagged
                     // as the initially shown one.
-                    global::Geometry.Size2D stateBounds = dynamicPanel.by7R(stateIndex, true, false, false, false, false, false) + dynamicPanel.DYNAMIC_PANEL_PADDING;
+                    global::Geometry.Size2D stateBounds = dynamicPanel.GetFitSize(stateIndex, true, false, false, false, false, false) + dynamicPanel.DYNAMIC_PANEL_PADDING;
                     global::Geometry.Rect stateRect = stateBounds.ToRect();
                     ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ky0G(string.Concat(stateId, lLQ0.ELQe.ULf1(1512), ((OutputGeneration.HtmlOutputGenerator)context).StateSetId), stateRect, stateIndex == 0, styles);
                 }

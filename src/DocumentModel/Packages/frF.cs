@@ -278,12 +278,12 @@ namespace DocumentModel.Documents
 
 		public IEnumerable<string> GetPrimaryKeys(p1z id)
 		{
-			return DocumentFile.gyor().bIDs(id.Value).Keys;
+			return DocumentFile.gyor().GetPagesByName(id.Value).Keys;
 		}
 
 		public IEnumerable<string> GetSecondaryKeys(p1z id)
 		{
-			return DocumentFile.gyor().kID9(id.Value).Keys;
+			return DocumentFile.gyor().GetPackageTreeItemsByName(id.Value).Keys;
 		}
 	}
 }

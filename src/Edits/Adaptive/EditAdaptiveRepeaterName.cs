@@ -79,7 +79,7 @@ namespace Edits.Adaptive
         savedDefaultAdaptiveRepeaterStyle = (RepeaterStyle)repeater.MyRepeaterStyle.Copy();
         savedAdaptiveRepeaterStyles = new Dictionary<Guid, RepeaterStyle>();
         // Each style is copied so later edits to the live repeater cannot alter the snapshot.
-        foreach (KeyValuePair<Guid, RepeaterStyle> pair in repeater._AdaptiveRepeaterStyles)
+        foreach (KeyValuePair<Guid, RepeaterStyle> pair in repeater.AdaptiveStyles)
           savedAdaptiveRepeaterStyles[pair.Key] = (RepeaterStyle)pair.Value.Copy();
       }
 
@@ -100,7 +100,7 @@ namespace Edits.Adaptive
           return true;
         // The indexer throws if the repeater gained an adaptive key not present in the snapshot;
         // keys that were removed are not detected.
-        return !r._AdaptiveRepeaterStyles.All(pair => pair.Value.IsSameStyle(savedAdaptiveRepeaterStyles[pair.Key]));
+        return !r.AdaptiveStyles.All(pair => pair.Value.IsSameStyle(savedAdaptiveRepeaterStyles[pair.Key]));
       }
     }
   }

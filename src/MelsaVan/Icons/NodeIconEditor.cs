@@ -145,7 +145,7 @@ namespace MelsaVan.Icons
             }
             if (_siblingsAndDescendantsRadio.Selected)
             {
-                return TreeNodeObject.GetSiblingsAndDescendants(Nodes);
+                return TreeNodeObject.GetParentDescendants(Nodes);
             }
             return null;
         }

@@ -199,7 +199,7 @@ namespace MelsaVan.Reflection
 			// Only padding, layout, wrap, spacing and pagination edits pass true here.
 			if (relatedToRepeaterStyle)
 			{
-				this.Repeater.Yy5O();
+				this.Repeater.ClearEvalCacheAllKeys();
 			}
 			// Both conditions must hold: the caller asked for it, and the client's current object
 			// is a uyMC.ayMD.

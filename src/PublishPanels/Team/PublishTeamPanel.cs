@@ -175,7 +175,7 @@ namespace PublishPanels.Team
             // This draws the same 1-unit border with radius 2 as the update panel's URL row, here
             // around the URL box.
             pen.rimAt((Rect)g.WholeRectangle(), 2d, Position.All);
-            var borderColor = Theme.Colors().PrimaryBorderColor;
+            var borderColor = Theme.GetColors().PrimaryBorderColor;
             context.Stroke(borderColor.FromAlpha(1d), pen);
         }
     }

@@ -284,7 +284,7 @@ namespace PublishPanels.Update
             // A 1-unit border with corner radius 2 is drawn around the whole URL row on each draw.
             var pen = new MutablePen(1d, BoxModel.BorderBox);
             pen.rimAt((Rect)g.WholeRectangle(), 2d, Position.All);
-            var borderColor = Theme.Colors().PrimaryBorderColor;
+            var borderColor = Theme.GetColors().PrimaryBorderColor;
             context.Stroke(borderColor.FromAlpha(1d), pen);
         }
     }

@@ -181,7 +181,7 @@ namespace Quaratia.App
 					Jyud.SetEnabled(t.Columns != 1);
 				}
 				int row, column;
-				t.GetPosition(cell, out row, out column);
+				t.GetRowColumnIndex(cell, out row, out column);
 				// Row and column are stored separately here, while CellIndex and UpdateTableMenu
 				// store one index in both.
 				Wyu6 = row;
@@ -282,7 +282,7 @@ namespace Quaratia.App
 			{
 				for (int c = 0; c < table.Columns; c++)
 				{
-					TableCell cell = table.GetTableCell(r, c);
+					TableCell cell = table.GetCell(r, c);
 					// A cell counts only if it is in items, so the range is the bounding box of
 					// the selected cells; with none selected top and left stay int.MaxValue and
 					// bottom and right int.MinValue.
@@ -309,10 +309,10 @@ namespace Quaratia.App
 			{
 				for (int c = 0; c < pasted.Columns; c++)
 				{
-					TableCell from = pasted.GetTableCell(r, c);
+					TableCell from = pasted.GetCell(r, c);
 					// The pasted block is anchored at the top-left of the selection range, so
 					// pasted cell (r, c) lands on (r + row, c + column).
-					TableCell to = table.GetTableCell(r + row, c + column);
+					TableCell to = table.GetCell(r + row, c + column);
 					// A non-empty pasted cell that falls outside the table means the paste does
 					// not fit.
 					if (to == null && !from.IsEmptyPaste)

@@ -299,7 +299,7 @@ namespace Quaratia.Axvg
 		{
 			var dynamicPanel = new DynamicPanel(diagram.GetObjectIds());
 
-			var dynamicPanelState = dynamicPanel.GetState(0);
+			var dynamicPanelState = dynamicPanel.GetPanelState(0);
 			dynamicPanelState.Diagram = diagram.CreateSubDiagram();
 
 			diagram.DiagramObjects.Add(dynamicPanel);
@@ -616,7 +616,7 @@ namespace Quaratia.Axvg
 
 			dynamicPanels.Push(dynamicPanel);
 
-			var state = dynamicPanel.GetState(0);
+			var state = dynamicPanel.GetPanelState(0);
 			state.Diagram = diagram.CreateSubDiagram();
 
 			var location = shape.Rect.Location;

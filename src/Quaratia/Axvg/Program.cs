@@ -179,7 +179,7 @@ namespace Quaratia.Axvg
 
                 // Panel state 0 is used as the container for the shapes that follow, which go into
                 // its diagram rather than the page's.
-                var d = pnl.GetPanelStateAtIndex(0);
+                var d = pnl.GetPanelState(0);
 
                 var vs5 = new VectorShape(d, Shape.Rectangle);
                 vs5.SetBounds(new Rectangle(50, 50, 200, 200), true);

@@ -200,7 +200,7 @@ namespace Quaratia.DocumentModel
 
 			// The clicked cell's position replaces any index set earlier, with the row in vcvX and
 			// the column in fcvW.
-			t.GetCellPosition(cell, out int row, out int column);
+			t.GetRowColumnIndex(cell, out int row, out int column);
 			vcvX = row;
 			fcvW = column;
 			UpdateTableMenuTexts();

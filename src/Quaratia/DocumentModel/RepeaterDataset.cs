@@ -250,8 +250,8 @@ namespace Quaratia.DocumentModel
                 // as the original.
                 for (int i = 0; i < originalPanel.PanelDiagrams.Count(); i++)
                 {
-                    originalChildren.AddRange(originalPanel.GetPanelDiagramAtIndex(i).DiagramObjects);
-                    copiedChildren.AddRange(copiedPanel.GetPanelDiagramAtIndex(i).DiagramObjects);
+                    originalChildren.AddRange(originalPanel.GetPanelDiagram(i).DiagramObjects);
+                    copiedChildren.AddRange(copiedPanel.GetPanelDiagram(i).DiagramObjects);
                 }
             }
 

@@ -115,7 +115,7 @@ namespace Quaratia.Generation {
                 // base style is written, so the exported size follows the content rather than the
                 // stored size.
                 if (obj is DynamicPanel dp1 && dp1.FitToContent)
-                    ((IDiagramObject)obj).SetSize(dp1.GetStateSize(0, true, false, false, false, false, false) + dp1.DYNAMIC_PANEL_PADDING, false, true);
+                    ((IDiagramObject)obj).SetSize(dp1.GetFitSize(0, true, false, false, false, false, false) + dp1.DYNAMIC_PANEL_PADDING, false, true);
 
                 output.Element("styleProperties", false);
                 AddStyle(((IDiagramObject)obj).MyStyle, writer, context, StyleProperties, false, null);
@@ -146,7 +146,7 @@ namespace Quaratia.Generation {
                             // every per-state style is written with the size measured under that
                             // state.
                             if(obj is DynamicPanel dp2 && dp2.FitToContent)
-                                ((IDiagramObject)obj).SetSize(dp2.GetStateSize(0, true, false, false, false, false, false) + dp2.DYNAMIC_PANEL_PADDING, false, true);
+                                ((IDiagramObject)obj).SetSize(dp2.GetFitSize(0, true, false, false, false, false, false) + dp2.DYNAMIC_PANEL_PADDING, false, true);
 
                             AddStyle(state.Value, writer, context, StyleProperties, false, ((IDiagramObject)obj).GetStyleStateDescription());
                         }

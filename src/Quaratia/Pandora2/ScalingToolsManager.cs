@@ -968,7 +968,7 @@ namespace Quaratia.Pandora2
                         var childLocation = newRect.Location;
                         if (pinInfo != null && pinInfo.HasPin() && childrenRect.Size != newRect.Size)
                         {
-                            var pinnedRect = IxEvaluator.ApplyPin(pinInfo, startObjectBounds, childrenRect.Offset(childLocation), Position);
+                            var pinnedRect = IxEvaluator.ApplyPinning(pinInfo, startObjectBounds, childrenRect.Offset(childLocation), Position);
                             var pinnedLocation = pinnedRect.Location + (offset ?? Point.Zero);
                             // The pinned location is only used on an axis where the children's
                             // size really differs, within 1e-05.
@@ -1225,7 +1225,7 @@ namespace Quaratia.Pandora2
                         // proportionally along the handle's orientation.
                         delta.KeepAspectRatio(bounds, freedom, PositionHelper.ToOrientation(Position));
                     }
-                    var newBounds = IxEvaluator.ScaleBounds(bounds, Edit.GetStartRect(obj), delta, Position, IsScaling ? MovementFreedom.All : freedom, out _, false);
+                    var newBounds = IxEvaluator.ScaleRect(bounds, Edit.GetStartRect(obj), delta, Position, IsScaling ? MovementFreedom.All : freedom, out _, false);
                     connector.ScalePoints(connector, bounds, delta, freedom, newBounds, Position);
                 }
                 else

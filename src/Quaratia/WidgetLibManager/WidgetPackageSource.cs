@@ -10,52 +10,52 @@ using Quaratia.Platform;
 
 using ICSharpCode.SharpZipLib.Zip;
 
-namespace Quaratia.WidgetLibManager
+namespace gD8
 {
-    public partial class WidgetPackageSource : fryx.hryb, IDisposable
+    public partial class eDa : fryx.hryb, IDisposable
     {
-        public WidgetPackageSource()
+        public eDa()
             : base()
         {
             // The lock object must exist before Reload, which locks on it.
-            DesignDocLock = new object();
-            filePath = "";
-            dirtyWidgetIds = new BGc.IGt<Guid>();
+            wgKT = new object();
+            lgKP = "";
+            TgKW = new BGc.IGt<Guid>();
             documentChanged = new WeakEvents.WeakEvent<C5a.j5B<DocumentChangeAction>>();
-            documentChangeReceived = new WeakEvents.WeakEvent<C5a.j5B<DocumentChangeAction>>();
+            agKa = new WeakEvents.WeakEvent<C5a.j5B<DocumentChangeAction>>();
             reloaded = new EventHelpers.WeakEvent();
             widgetsUpdated = new WeakEvents.WeakEvent<UDM.VDs>();
             widgetsSaved = new EventHelpers.WeakEvent();
             widgetsImported = new EventHelpers.WeakEvent();
-            isCurrent = true;
-            // Reload runs before savingHelper is assigned, so nothing reached from Reload may rely
-            // on savingHelper.
+            IgK0 = true;
+            // Reload runs before fgK8 is assigned, so nothing reached from Reload may rely
+            // on fgK8.
             Reload();
-            savingHelper = new tFx(this);
+            fgK8 = new tFx(this);
         }
 
         #region Members
 
-        private readonly object DesignDocLock;
+        private readonly object wgKT;
 
-        private string filePath;
-        private readonly BGc.IGt<Guid> dirtyWidgetIds;
+        private string lgKP;
+        private readonly BGc.IGt<Guid> TgKW;
         private Tjk.RjA docPackage;
         private readonly WeakEvents.WeakEvent<C5a.j5B<DocumentChangeAction>> documentChanged;
-        private readonly WeakEvents.WeakEvent<C5a.j5B<DocumentChangeAction>> documentChangeReceived;
+        private readonly WeakEvents.WeakEvent<C5a.j5B<DocumentChangeAction>> agKa;
         private readonly EventHelpers.WeakEvent reloaded;
         private readonly WeakEvents.WeakEvent<UDM.VDs> widgetsUpdated;
         private readonly EventHelpers.WeakEvent widgetsSaved;
         private readonly EventHelpers.WeakEvent widgetsImported;
         private bool isLoaded;
         private bool isLoading;
-        private global::Platform.Versioning.VersionNumber packageVersion;
-        private bool isCurrent;
+        private global::Platform.Versioning.VersionNumber ugKN;
+        private bool IgK0;
         private bool isReadOnly;
-        private readonly tFx savingHelper;
+        private readonly tFx fgK8;
         private List<sUP.cU4> filters;
         private IEnumerable<Guid> pendingWidgetIds;
-        private static WidgetPackageSource instance;
+        private static eDa instance;
 
         string widgetLibraryDirectory;
         string WidgetLibraryDirectory
@@ -98,10 +98,16 @@ namespace Quaratia.WidgetLibManager
 
         public Quaratia.Core.Document DocumentSettings { get; private set; }
 
-        public CRD.DesignDocument RepeaterWidgetSet
+        private CRD.DesignDocument designDocument;
+
+        public CRD.DesignDocument agK7()
         {
-            get;
-            private set;
+            return designDocument;
+        }
+
+        private void dgKG(CRD.DesignDocument value)
+        {
+            designDocument = value;
         }
         #endregion
 
@@ -121,8 +127,8 @@ namespace Quaratia.WidgetLibManager
 
         public event EventHandler<C5a.j5B<DocumentChangeAction>> DocumentChangeReceived
         {
-            add { documentChangeReceived.Add(value, true); }
-            remove { documentChangeReceived.Remove(value); }
+            add { agKa.Add(value, true); }
+            remove { agKa.Remove(value); }
         }
 
         public event EventHandler Reloaded
@@ -178,14 +184,14 @@ namespace Quaratia.WidgetLibManager
             {
                 // The ref flag is set only once the lock is actually taken, so the finally block
                 // releases it only in that case.
-                Monitor.Enter(DesignDocLock, ref locked);
+                Monitor.Enter(wgKT, ref locked);
 
                 ReopenDocPackage();
             }
             finally
             {
                 if (locked)
-                    Monitor.Exit(DesignDocLock);
+                    Monitor.Exit(wgKT);
             }
         }
 
@@ -206,7 +212,7 @@ namespace Quaratia.WidgetLibManager
             // The new package is opened fully before it is assigned. If EYM7 throws, DocPackage
             // still refers to the old package, which has already been closed.
             var newPackage = new Tjk.RjA(AccessMode.ReadWrite);
-            newPackage.EYM7(cgKc());
+            newPackage.EYM7(UseFileLock);
             DocPackage = newPackage;
         }
 
@@ -329,7 +335,7 @@ namespace Quaratia.WidgetLibManager
             if (widgets.Count <= 0)
                 return;
 
-            lock (DesignDocLock)
+            lock (wgKT)
             {
                 foreach (MzC.xzO widget in widgets)
                 {
@@ -358,7 +364,7 @@ namespace Quaratia.WidgetLibManager
 
         public void UpdateWidgets(Guid packageId)
         {
-            lock (DesignDocLock)
+            lock (wgKT)
             {
                 // A prefix match on the "N" form of the id picks up every file that SaveWidgets
                 // wrote for this package.
@@ -383,15 +389,15 @@ namespace Quaratia.WidgetLibManager
 
         public void Dispose()
         {
-            lock (DesignDocLock)
+            lock (wgKT)
             {
                 try
                 {
                     // The package is closed only when a widget set is loaded and its document type
                     // is not WidgetLibrary. Otherwise the package is left open.
                     if (DocPackage != null
-                        && RepeaterWidgetSet != null
-                        && RepeaterWidgetSet.anOM() != Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+                        && agK7() != null
+                        && agK7().anOM() != Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
                     {
                         DocPackage.Close();
                     }

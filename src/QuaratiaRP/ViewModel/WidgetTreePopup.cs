@@ -118,7 +118,7 @@ namespace QuaratiaRP.ViewModel
     {
       set
       {
-        var node = tree.IcJz(value);
+        var node = tree.FindNode(value);
         tree.Cu9(node);
       }
     }

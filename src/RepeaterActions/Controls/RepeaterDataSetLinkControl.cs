@@ -161,9 +161,9 @@ namespace RepeaterActions.Controls
             label.Text = sIVi.UIVh(ELQe.ULf1(188900));
 
             this.dataSetDropDown = new Quaratia.Components.ComboBox();
-            this.dataSetDropDown.qOgx(200);
-            this.dataSetDropDown.gOgF(false);
-            this.dataSetDropDown.fOg0(true);
+            this.dataSetDropDown.DropDownWidth = 200;
+            this.dataSetDropDown.IsEditable = false;
+            this.dataSetDropDown.IsDropDownList = true;
             this.dataSetDropDown.nON7(this.OnDataSetDropDownValueChanged);
 
             // Source is still null here, so UseDefault is false and the table starts enabled.

@@ -40,7 +40,7 @@ namespace VectorDesigner.VectorShapes
             menu.DiagramObjects.Tyxp(new EventHandler<LVWU.GVWy<eI6b.FI6j>>(OnDiagramObjectAdded));
             menu.Resized += new EventHandler(OnMenuResized);
             GetContainedTable().Resized += new EventHandler(OnContainedTableResized);
-            GetContainedTable().ny8l();
+            GetContainedTable().InitializeTable();
             tableViewer = new DceS.rceZ(GetContainedTable(), Fct4(), true);
             // Submenus that exist now are wrapped here; later ones arrive through
             // OnDiagramObjectAdded.

@@ -123,7 +123,7 @@ namespace VectorDesigner.VectorShapes
         internal IDisposable Edit(bool getFocus = true)
         {
             BeginEdit();
-            return new YVS5.dVSP(new rVaK.dVau(() => kLkc(getFocus)), Client.n9F(true, null));
+            return new YVS5.dVSP(new rVaK.dVau(() => kLkc(getFocus)), Client.BeginEdit(true, null));
         }
 
         public virtual bool kLap()

@@ -218,7 +218,7 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
             geometry.BoxModel = BoxModel.BorderBox;
             geometry.SetBounds((RotatedRectangle) rect);
             geometry.Update();
-            renderer.FillGeometry(new AxSolidBrush(AxColor.FromAlpha(230, Theme.Current.Colors.StrongContrastUiColor)), geometry);
+            renderer.FillGeometry(new AxSolidBrush(AxColor.FromAlpha(230, Theme.Current.StrongContrastUiColor)), geometry);
 
             AxColor borderColor = Theme.Current.Colors.GetBorderColor();
             renderer.DrawGeometry(borderColor.ToPen(1d), geometry);
@@ -761,7 +761,7 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
                                 if (!_initialRectsByObject.ContainsKey(obj))
                                     _initialRectsByObject[obj] = obj.SizingRect.BoundingRect;
 
-                                Rectangle desiredResizingRect = IxEvaluator.DoMultiObjectResize(obj, Edit.GetRectangle(obj), _initialRectsByObject[obj],
+                                Rectangle desiredResizingRect = IxEvaluator.ApplyPinning(obj, Edit.GetRectangle(obj), _initialRectsByObject[obj],
                                     new Vector(dx, dy), selectionRect, Position, freedom, _keepAspectRatio && !resizedWithParent, orientation, pinInfo);
 
                                 // A layer gets only a ResizingRect and its new rectangle is
@@ -1036,7 +1036,7 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
                     }
 
                     Vector unused;
-                    Rectangle desiredRect = IxEvaluator.GetDesiredSizingRectangle(sizingRect, Edit.GetRectangle(obj), delta, Position,
+                    Rectangle desiredRect = IxEvaluator.ScaleRect(sizingRect, Edit.GetRectangle(obj), delta, Position,
                         _keepAspectRatio ? MovementFreedom.All : freedom, out unused, false);
                     connector.ConnectorOnResize(connector, sizingRect, delta, freedom, desiredRect, Position);
                 }

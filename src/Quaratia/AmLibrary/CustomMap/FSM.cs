@@ -366,7 +366,7 @@ namespace Quaratia.AmLibrary.CustomMap
             var dynamicPanel = widget as DynamicPanel;
             if (repeater != null)
             {
-                repeater.GetItemRects(true, null, false);
+                repeater.CalculateItemRects(true, null, false);
                 return;
             }
 

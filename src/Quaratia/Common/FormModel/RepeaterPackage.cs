@@ -81,7 +81,7 @@ namespace Quaratia.Common.FormModel
             base.OnLoadComplete();
             // Runs after the base load so the repeater's references are checked once the load is
             // complete.
-            Repeater.EnsureBadReferenceCheck();
+            Repeater.InvalidateInnerRepeaterCheck();
         }
 
         public override IEnumerable<Pair<Guid, string>> Columns

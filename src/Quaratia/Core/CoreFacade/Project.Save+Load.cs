@@ -5,9 +5,9 @@ using System.IO;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.IO;
 
-namespace Quaratia.Core.CoreFacade
+namespace gD8
 {
-    public partial class Project
+    public partial class eDa
     {
         public void MarkDirty(CRD.DesignDocument data, DocumentChangeAction action, bool isOn, bool updateProjectLabel = false)
         {
@@ -29,16 +29,16 @@ namespace Quaratia.Core.CoreFacade
 
                 if (updateProjectLabel)
                 {
-                    xgoI(isOn);
+                    LoadDocumentSettings(isOn);
                 }
 
-                data?.o28B(new sHu.JHH<SzW.rz2>(ngop));
+                data?.UpgradeControlLibraries(new sHu.JHH<SzW.rz2>(ngop));
 
                 // The second notification runs last, after the label and the data have been
                 // brought up to date.
                 if (isDirty)
                 {
-                    Lghh(action);
+                    OnDocumentChanged(action);
                 }
             }
         }
@@ -67,7 +67,7 @@ namespace Quaratia.Core.CoreFacade
                 }
 
                 agKa.Raise(this, new C5a.j5B<DocumentChangeAction>(DocumentChangeAction.Refresh));
-                Lghh(DocumentChangeAction.Refresh);
+                OnDocumentChanged(DocumentChangeAction.Refresh);
                 kgKb = false;
             }
         }
@@ -100,7 +100,7 @@ namespace Quaratia.Core.CoreFacade
         {
             foreach (var guid in guids)
             {
-                if (!Sgo8().kYwF(guid, default(Guid)))
+                if (!DocPackage.kYwF(guid, default(Guid)))
                 {
                     CreateEmptyEntry(guid);
                 }
@@ -109,7 +109,7 @@ namespace Quaratia.Core.CoreFacade
 
         private void CreateEmptyEntry(Guid guid)
         {
-            using (Stream stream = HfI.sf9.b2ys(Sgo8().Create(guid, default(Guid), fraD.xraI.qESJ(214878))))
+            using (Stream stream = HfI.sf9.b2ys(DocPackage.Create(guid, default(Guid), fraD.xraI.qESJ(214878))))
             {
                 // A single zero byte makes the new entry non-empty.
                 stream.WriteByte(0);
@@ -221,8 +221,8 @@ namespace Quaratia.Core.CoreFacade
                 {
                     using (WgoA())
                     {
-                        Ngoc();
-                        Sgo8().Save(new Func<string, bool>(ygo6));
+                        SaveDocumentSettings();
+                        DocPackage.Save(new Func<string, bool>(ygo6));
                     }
                 }
 
@@ -236,7 +236,7 @@ namespace Quaratia.Core.CoreFacade
 
         public IDisposable OpenProviderScope()
         {
-            return Sgo8().TYwZ();
+            return DocPackage.TYwZ();
         }
 
         public void SaveCopy(string fileName, bool option = false)
@@ -245,7 +245,7 @@ namespace Quaratia.Core.CoreFacade
             {
                 using (WgoA())
                 {
-                    Sgo8().kYwo(fileName, option, new Func<string, bool>(ygo6));
+                    DocPackage.kYwo(fileName, option, new Func<string, bool>(ygo6));
                 }
             }
         }
@@ -313,7 +313,7 @@ namespace Quaratia.Core.CoreFacade
                 var previousFileName = lgKP;
                 lgKP = fileName;
                 IsTemporary = false;
-                Sgo8().LYw3(lgKP, out errorMessage);
+                DocPackage.LYw3(lgKP, out errorMessage);
                 if (errorMessage == null)
                 {
                     // Raise the name-changed event directly, since the field was set without going
@@ -373,7 +373,7 @@ namespace Quaratia.Core.CoreFacade
             lock (wgKT)
             {
                 var loader = new UDM.VDs(fileName);
-                AghK(loader);
+                OnWidgetsUpdated(loader);
                 if (loader.Cancel)
                 {
                     errorMessage = loader.Mgh3();
@@ -382,14 +382,14 @@ namespace Quaratia.Core.CoreFacade
 
                 // Keep the current provider and file name so they can be put back if the new file
                 // cannot be read.
-                var previousProvider = Sgo8();
-                Dgot(newProvider);
+                var previousProvider = DocPackage;
+                DocPackage = newProvider;
                 var previousFileName = lgKP;
                 lgKP = fileName;
 
                 try
                 {
-                    var version = Sgo8().VYwm(lgKP, out errorMessage);
+                    var version = DocPackage.VYwm(lgKP, out errorMessage);
                     if (version == null)
                     {
                         // A null version means the provider could not read the file; go back to
@@ -400,7 +400,7 @@ namespace Quaratia.Core.CoreFacade
                     }
 
                     CurrentSaveVersion = version;
-                    ogon(DocumentChangeAction.FileLoad, false, true);
+                    Reload(DocumentChangeAction.FileLoad, false, true);
                     if (fullConvert)
                     {
                         UpgradePackages(CurrentSaveVersion);
@@ -439,8 +439,8 @@ namespace Quaratia.Core.CoreFacade
                 qghm();
                 // Reload keeps the current provider and file; its result is only whether an error
                 // message came back.
-                Sgo8().VYwm(fileName, out errorMessage);
-                ogon(DocumentChangeAction.FileLoad, false, false);
+                DocPackage.VYwm(fileName, out errorMessage);
+                Reload(DocumentChangeAction.FileLoad, false, false);
                 return hUM.aUs.D2qK(errorMessage);
             }
         }
@@ -453,13 +453,13 @@ namespace Quaratia.Core.CoreFacade
         {
             try
             {
-                Sgo8().Close();
+                DocPackage.Close();
             }
             catch (Exception)
             {
             }
 
-            Dgot(provider);
+            DocPackage = provider;
             lgKP = fileName;
         }
 

@@ -79,7 +79,7 @@ namespace Quaratia.Diagram.Interface
         /// <summary>
         /// Position of this state within its panel; needs DynamicPanel to be set.
         /// </summary>
-        public int StateIndex { get { return DynamicPanel.GetStateIndex(this); } }
+        public int StateIndex { get { return DynamicPanel.GetPanelStateIndex(this); } }
 
         Guid IPackageDiagram.PackageId { get { return PackageId; } }
 

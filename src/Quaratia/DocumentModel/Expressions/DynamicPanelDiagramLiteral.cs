@@ -51,7 +51,7 @@ namespace Quaratia.DocumentModel.Expressions
                 // Shows "missing" when the path no longer resolves to a dynamic panel or the node
                 // is gone.
                 if (dp == null) return Localizer.Instance.GetText("Element_Missing");
-                var node = dp.GetDiagramNode(m_NodeId);
+                var node = dp.GetPanelDiagram(m_NodeId);
                 if (node != null)
                     return node.Name;
                 return Localizer.Instance.GetText("Element_Missing");
@@ -92,7 +92,7 @@ namespace Quaratia.DocumentModel.Expressions
             {
                 var dp = DynamicPanelPath.GetElement(null) as DynamicPanel;
                 if (dp != null)
-                    return dp.GetDiagramNodeIndex(m_NodeId);
+                    return dp.GetPanelStateDiagramIndex(m_NodeId);
                 // A missing panel yields 0, the same as the first node, so callers cannot tell the
                 // two apart.
                 return 0;

@@ -146,8 +146,8 @@ namespace Quaratia.DocumentModel.Interaction
                                               {
                                                   Typeface = UserPreferences.Instance.GetCommentTypeface().GetTypeface(),
                                                   Color = !bUseExpressionDefault
-                                                  ? Theme.Active.DisabledTextColor
-                                                  : Theme.Active.IxTreeNodeTextColor,
+                                                  ? Theme.Current.DisabledTextColor
+                                                  : Theme.Current.IxTreeNodeTextColor,
                                                   Size = UserPreferences.Instance.GetCommentSize()
                                               }});
             }
@@ -255,7 +255,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public static Color DefaultDisplayColor
         {
-            get { return Theme.Active.MediumUiColor; }
+            get { return Theme.Current.MediumUiColor; }
         }
 
         public Color MyColor

@@ -50,7 +50,7 @@ namespace Quaratia.DocumentModel.Interaction
 					{
 						diagramObject.UL6c(new RenderInvalidateOptions(OverridableAction.HardReset, i1V5, false, true));
 					}
-					repeater.Yy5O();
+					repeater.ClearEvalCacheAllKeys();
 					// Reference contexts are entered in path order and disposed from the stack in
 					// reverse, so the innermost one closes first.
 					Stack<IDisposable> stack = new Stack<IDisposable>();

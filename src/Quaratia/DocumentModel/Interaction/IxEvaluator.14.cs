@@ -65,10 +65,10 @@ namespace Quaratia.DocumentModel.Interaction
             int max = panel.NumberOfPanelStates;
             int idx = -1;
             string val = null;
-            switch (action.W1Ak(path))
+            switch (action.GetSetStateType(path))
             {
                 case SetStateType.Diagram:
-                    idx = panel.Uy72(action.j1AD(path));
+                    idx = panel.GetPanelStateDiagramIndex(action.DestinationStateGuid(path));
                     if (idx == -1)
                     {
                         Error();
@@ -81,7 +81,7 @@ namespace Quaratia.DocumentModel.Interaction
                         // Past the last state, j1Az chooses between wrapping to the first state
                         // and staying on the last; with 3 states and current 2, the result is 0 or
                         // 2.
-                        idx = action.j1Az(path) ? 0 : max - 1;
+                        idx = action.LoopSubPanels(path) ? 0 : max - 1;
                     }
                     break;
                 case SetStateType.Previous:
@@ -90,7 +90,7 @@ namespace Quaratia.DocumentModel.Interaction
                     {
                         // Before the first state, the same flag wraps to the last state or stays
                         // at 0.
-                        idx = action.j1Az(path) ? max - 1 : 0;
+                        idx = action.LoopSubPanels(path) ? max - 1 : 0;
                     }
                     break;
                 case SetStateType.Value:
@@ -98,7 +98,7 @@ namespace Quaratia.DocumentModel.Interaction
                     // the using block ends that scope before the result is inspected.
                     using (m1g7(panel, fullPath))
                     {
-                        val = g1NJ(action.R1AR(path));
+                        val = g1NJ(action.StateValueExpression(path));
                     }
                     // W1Va is raised during evaluation and is cleared here so it does not leak
                     // into later actions; the method then returns -1.

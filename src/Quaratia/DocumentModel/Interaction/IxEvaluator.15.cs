@@ -24,7 +24,7 @@ namespace Quaratia.DocumentModel.Interaction
                         move = move - layer.Location;
                     // Children are moved one by one instead of the layer itself, and OnMove is
                     // raised once for the layer after all of them have moved.
-                    foreach (var child in layer.fyRL(false))
+                    foreach (var child in layer.GetNestedObjects(false))
                         kpy.h1c0(path, child, move, false, true);
                     // The previous R1Iy is kept so that nested move events can each restore what
                     // was there before them.
@@ -122,11 +122,11 @@ namespace Quaratia.DocumentModel.Interaction
                 if (changed)
                 {
                     panel.CurrentPanelIndex = newIndex;
-                    kqg.e1c3(panel, path, Quaratia.Constants.IxEventType.OnPanelStateChange);
+                    kqg.RaiseEvent(panel, path, Quaratia.Constants.IxEventType.OnPanelStateChange);
                 }
                 var panelFlag = panel.pI4L();
                 // Only applies when the action asks for it for this key and the panel flag is off.
-                var applied = info.o1MN(key) ? !panelFlag : false;
+                var applied = info.ShowWhenSet(key) ? !panelFlag : false;
                 if (applied)
                     kqg.v1c7(path, panel, true);
                 var needsUpdate = applied;
@@ -135,8 +135,8 @@ namespace Quaratia.DocumentModel.Interaction
                 // they differ.
                 if (changed && panel.FitToContent)
                 {
-                    var newSize = panel.xy7C(newIndex, true, false);
-                    if (newSize != panel.xy7C(oldIndex, true, false))
+                    var newSize = panel.GetPanelSize(newIndex, true, false);
+                    if (newSize != panel.GetPanelSize(oldIndex, true, false))
                     {
                         kqg.t1cu(path, panel, newSize, true);
                         // A resize only forces the layout refresh when the panel flag is set, or
@@ -149,8 +149,8 @@ namespace Quaratia.DocumentModel.Interaction
                 if (!needsUpdate)
                     return;
                 kqg.o1NV(path, panel);
-                if (info.S1Mc(key))
-                    kqg.R1NI(panel, oldIndex, newIndex, applied, info.b1My(key), path);
+                if (info.Compress(key))
+                    kqg.PushPullWidgets(panel, oldIndex, newIndex, applied, info.Vertical(key), path);
             }
         }
 
@@ -181,14 +181,14 @@ namespace Quaratia.DocumentModel.Interaction
                 {
                     // For a layer, each child gets its own new rectangle from p1Nq, so the
                     // children scale around the anchor and are not simply moved.
-                    var bounds = IxEvaluator.p1Nq(layer, size, anchor);
+                    var bounds = IxEvaluator.CalculateSpacing(layer, size, anchor);
                     foreach (var child in bounds.Keys)
                     {
                         var rect = bounds[child];
                         kqi.h1c0(path, child, rect.Location, true, true);
                         kqi.t1cu(path, child, rect.Size, false);
                     }
-                    kqi.e1c3(layer, path, Quaratia.Constants.IxEventType.OnResize);
+                    kqi.RaiseEvent(layer, path, Quaratia.Constants.IxEventType.OnResize);
                 }
                 else
                 {
@@ -261,7 +261,7 @@ namespace Quaratia.DocumentModel.Interaction
                         pivot.X = pivot.X + offsetX.Value;
                     if (offsetY.HasValue)
                         pivot.Y = pivot.Y + offsetY.Value;
-                    foreach (var child in layer.fyRL(false))
+                    foreach (var child in layer.GetNestedObjects(false))
                     {
                         var center = child.Rect.Center;
                         // Moves the child by however far its center travels when rotated about the
@@ -271,7 +271,7 @@ namespace Quaratia.DocumentModel.Interaction
                         kqk.h1c0(path, child, location, true, true);
                         kqk.U1cl(path, child, angle, false);
                     }
-                    kqk.e1c3(layer, path, Quaratia.Constants.IxEventType.OnRotate);
+                    kqk.RaiseEvent(layer, path, Quaratia.Constants.IxEventType.OnRotate);
                 }
                 else
                 {

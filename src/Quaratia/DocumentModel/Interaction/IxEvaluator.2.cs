@@ -143,13 +143,13 @@ namespace Quaratia.DocumentModel.Interaction
 
         private void PushPullWidgets(DynamicPanel panel, int oldState, int newState, bool fromHidden, bool vertical, DiagramObjectPath path)
         {
-            var oldSize = panel.GetStateSize(oldState, true, false);
+            var oldSize = panel.GetPanelSize(oldState, true, false);
             // A panel shown from hidden took no room along the push axis before, so siblings move
             // by its full new size.
             if (fromHidden)
                 oldSize = vertical ? new SizeD(oldSize.Width, 0d) : new SizeD(0d, oldSize.Height);
 
-            var newSize = panel.GetStateSize(newState, true, false);
+            var newSize = panel.GetPanelSize(newState, true, false);
             PushPullSiblings(panel, oldSize, newSize, panel.Location, vertical, path);
         }
 
@@ -347,7 +347,7 @@ namespace Quaratia.DocumentModel.Interaction
             else if (anchorString.Contains("Bottom"))
                 change.Y = change.Y - delta.Y;
 
-            foreach (var panelObject in ((Layer)dynamicPanelState).GetChildren(false))
+            foreach (var panelObject in ((Layer)dynamicPanelState).GetNestedObjects(false))
             {
                 // Children are pinned to the bottom-right with full freedom. The anchor shift is
                 // added afterwards so every child moves by the same amount.

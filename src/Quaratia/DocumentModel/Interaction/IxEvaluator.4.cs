@@ -421,9 +421,9 @@ namespace Quaratia.DocumentModel.Interaction
 							// The visited marker stops a raised event from running again while it
 							// is already running for this path, which keeps recursive event chains
 							// finite.
-							if (!this.IfDataSetEntryAlreadyVisited(path, current.RaisedEventInfoId))
+							if (!this.IsIdRaised(path, current.RaisedEventInfoId))
 							{
-								using (this.PushDataSetEntryVisitedMarker(path, current.RaisedEventInfoId))
+								using (this.TrapId(path, current.RaisedEventInfoId))
 								{
 									this.ApplyIxCaseActions(current.GetCaseEvents(), keyDOP);
 								}
@@ -438,9 +438,9 @@ namespace Quaratia.DocumentModel.Interaction
 					{
 						// The same guard as above, keyed by event type, stops an event from firing
 						// itself again within its own run.
-						if (!this.IfEventContextAlreadyVisited(path, current2.EventType))
+						if (!this.IsEventRaised(path, current2.EventType))
 						{
-							using (this.PushEventContextVisitedMarker(path, current2.EventType))
+							using (this.TrapEvent(path, current2.EventType))
 							{
 								// Mouse down records the key path with the flag set; mouse over,
 								// hover and move record it with the flag cleared; any other event

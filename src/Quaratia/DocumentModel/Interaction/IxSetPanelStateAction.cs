@@ -74,7 +74,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// An empty element, or a widget that is not a DynamicPanel, gets Guid.Empty as its
 			// state. Otherwise the panel's first diagram becomes the default target.
 			DynamicPanel panel = element.IsEmpty() ? null : WidgetListElement(element);
-			Guid diagramId = panel != null ? panel.GetDiagram(0).GetGuid() : Guid.Empty;
+			Guid diagramId = panel != null ? panel.GetPanelDiagram(0).GetGuid() : Guid.Empty;
 			return new SetPanelStateInfo(diagramId, Document(),
 				LoadDefaultDuration("IxSetPanelStateAction_SetEaseInDuration_EaseInDuration", 500d),
 				LoadDefaultDuration("IxSetPanelStateAction_SetEaseOutDuration_EaseOutDuration", 500d),
@@ -101,7 +101,7 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			// Returns -1 when the element does not resolve to a DynamicPanel.
 			var destination = WidgetListElement(element);
-			if (destination != null) return destination.GetStateIndex(this[element].DiagramId);
+			if (destination != null) return destination.GetPanelStateDiagramIndex(this[element].DiagramId);
 			return -1;
 		}
 

@@ -154,10 +154,10 @@ namespace Quaratia.DocumentModel.Objects
                     var toPoint = seg.ToPoint;
                     var unitSize = new SizeD(1d, 1d);
 
-                    var adapted = IxEvaluator.GetAdaptedBounds(pageRelativeBounds, new RectD(fromPoint, unitSize), pageRelativeLocation, containerPosition, freedoms, out _, false);
+                    var adapted = IxEvaluator.ScaleRect(pageRelativeBounds, new RectD(fromPoint, unitSize), pageRelativeLocation, containerPosition, freedoms, out _, false);
                     var fromBounds = adapted.Round(0);
 
-                    adapted = IxEvaluator.GetAdaptedBounds(pageRelativeBounds, new RectD(toPoint, unitSize), pageRelativeLocation, containerPosition, freedoms, out _, false);
+                    adapted = IxEvaluator.ScaleRect(pageRelativeBounds, new RectD(toPoint, unitSize), pageRelativeLocation, containerPosition, freedoms, out _, false);
                     var toBounds = adapted.Round(0);
 
                     adaptedSegments.Add(new ConnectorSegment(seg.GetDirection(), fromBounds.Location, toBounds.Location));

@@ -1011,7 +1011,7 @@ namespace Quaratia.DocumentModel.Objects
             // ones, are left out of the render.
             if (IsolateActiveLayer && ActiveLayer != null && !context.ShowAll)
             {
-                List<DiagramObject> outside = objects.NotIn(ActiveLayer.GetMembers(true).ToOrderedSet()).ToList();
+                List<DiagramObject> outside = objects.NotIn(ActiveLayer.GetNestedObjects(true).ToOrderedSet()).ToList();
                 objects.Remove(outside);
             }
 
@@ -1567,7 +1567,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (obj is Layer layer)
                 {
-                    groups.Add(layer.GetMembers(false).ToList());
+                    groups.Add(layer.GetNestedObjects(false).ToList());
                 }
                 else
                 {

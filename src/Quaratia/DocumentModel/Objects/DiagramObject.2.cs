@@ -95,7 +95,7 @@ public abstract partial class DiagramObject : IInteractive, IEvaluationContext, 
 			// offset by the layer's own location.
 			if (children == null && renderLayerChildren && layer != null)
 			{
-				children = layer.GetChildObjects(false);
+				children = layer.GetNestedObjects(false);
 				offset = layer.Location;
 			}
 

@@ -1184,7 +1184,7 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
 
         // Panel states are not children in the base tree, so they are added after the base
         // results.
-        IEnumerable<PanelState> panelStates = CollectionUtils.SelectMany(Diagram.FindObjects<DynamicPanel>(true, false, true), panel => panel.PanelStates, false);
+        IEnumerable<PanelState> panelStates = CollectionUtils.SelectMany(Diagram.GetAllWidgets<DynamicPanel>(true, false, true), panel => panel.PanelStates, false);
         foreach (PanelState panelState in panelStates)
         {
             yield return panelState;
@@ -1200,7 +1200,7 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
 
         // Recurses through each referenced master, so nested masters are included. A master
         // reached more than once is listed again.
-        IEnumerable<ProjectObject> masterObjects = CollectionUtils.SelectMany(Diagram.FindObjects<ReferenceDiagramObject>(true, true, true), rdo => rdo.ReferredMaster.GetObjectsIncludingMasters(true), false);
+        IEnumerable<ProjectObject> masterObjects = CollectionUtils.SelectMany(Diagram.GetAllWidgets<ReferenceDiagramObject>(true, true, true), rdo => rdo.ReferredMaster.GetObjectsIncludingMasters(true), false);
         foreach (ProjectObject obj in masterObjects)
         {
             yield return obj;
@@ -1282,7 +1282,7 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
             ResetLegacyInteractionMaps();
         }
 
-        List<Connector> connectors = CollectionUtils.ToList(CollectionUtils.Where(Diagram.FindObjects<Connector>(true, false, true), connector => connector.MustInitializeSegments));
+        List<Connector> connectors = CollectionUtils.ToList(CollectionUtils.Where(Diagram.GetAllWidgets<Connector>(true, false, true), connector => connector.MustInitializeSegments));
         // Segments are initialized in one batch, then the flags are cleared so later passes skip
         // these connectors.
         Connector.BatchInitializeSegments(connectors, false);
@@ -1380,7 +1380,7 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
                     }
                 }
 
-                foreach (DynamicPanel dynamicPanel in Diagram.FindObjects<DynamicPanel>(true, false, true))
+                foreach (DynamicPanel dynamicPanel in Diagram.GetAllWidgets<DynamicPanel>(true, false, true))
                 {
                     foreach (PanelState panelState in dynamicPanel.PanelStates)
                     {
@@ -1396,7 +1396,7 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
                 }
             }
 
-            foreach (ReferenceDiagramObject rdo in Diagram.FindObjects<ReferenceDiagramObject>(true, false, true))
+            foreach (ReferenceDiagramObject rdo in Diagram.GetAllWidgets<ReferenceDiagramObject>(true, false, true))
             {
                 Master referredMaster = rdo.ReferredMaster;
                 if (referredMaster == null || !referredMaster.HasAdaptiveViewSet)
@@ -1437,7 +1437,7 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
     {
         get
         {
-            IEnumerable<DiagramObject> withInteractions = CollectionUtils.Where(Diagram.FindObjects<DiagramObject>(true, true, true), obj => obj.HasInteractions());
+            IEnumerable<DiagramObject> withInteractions = CollectionUtils.Where(Diagram.GetAllWidgets<DiagramObject>(true, true, true), obj => obj.HasInteractions());
             IEnumerable<IIxHost> hosts = CollectionUtils.Append(CollectionUtils.Select(withInteractions, obj => (IIxHost)obj), new IIxHost[] { this });
             return CollectionUtils.SelectMany(hosts, host => host.IxMap.AllActions(), false);
         }
@@ -1638,7 +1638,7 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
             return;
         }
 
-        foreach (DiagramObject obj in Diagram.FindObjects<DiagramObject>(true, false, true))
+        foreach (DiagramObject obj in Diagram.GetAllWidgets<DiagramObject>(true, false, true))
         {
             // Table cells, tree descendants and menu items carry their own maps, so they are reset
             // along with their parent.
@@ -1677,7 +1677,7 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
         }
 
         // The list is copied first, because migration may change the diagram.
-        foreach (LegacyRichTextPanel panel in CollectionUtils.ToList(Diagram.FindObjects<LegacyRichTextPanel>(true, false, false)))
+        foreach (LegacyRichTextPanel panel in CollectionUtils.ToList(Diagram.GetAllWidgets<LegacyRichTextPanel>(true, false, false)))
         {
             panel.Behavior().MigrateLegacy(panel);
         }
@@ -1692,7 +1692,7 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
             return;
         }
 
-        foreach (Button button in CollectionUtils.ToList(Diagram.FindObjects<Button>(true, false, true)))
+        foreach (Button button in CollectionUtils.ToList(Diagram.GetAllWidgets<Button>(true, false, true)))
         {
             button.Behavior().MigrateLegacy(button);
         }

@@ -12,7 +12,7 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// A panel object that can be dynamically displayed amongst multiple states.
     /// </summary>
-    public class DynamicPanel : BasicObject, IPanel, IContainsPackages, IDocumentObject, IPropagates, IEditContainer
+    public class DynamicPanel : DiagramObject, IPanel, IContainsPackages, IDocumentObject, IPropagates, IEditContainer
     {
         public static readonly string DEFAULT_BASE_PANEL_NAME = Localizer.Translate("Panel_");
 
@@ -378,7 +378,7 @@ namespace Quaratia.DocumentModel.Objects
                 return (Shape)shape;
             }
 
-            var inflated = BasicObject.InflateForShadow(((Shape)shape).GetBounds(), outerShadow, 0d);
+            var inflated = DiagramObject.InflateForShadow(((Shape)shape).GetBounds(), outerShadow, 0d);
             if (MathUtil.IsZero(((Shape)shape).Rotation))
             {
                 return (Shape)inflated;
@@ -851,7 +851,7 @@ namespace Quaratia.DocumentModel.Objects
         #endregion
 
         #region Contains
-        public bool Contains(BasicObject diagramObject)
+        public bool Contains(DiagramObject diagramObject)
         {
             return CurrentPanelDiagram.DiagramObjects.Contains(diagramObject);
         }
@@ -859,7 +859,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns an enumeration of the objects directly contained in this dynamic panel.
         /// </summary>
-        public IEnumerable<BasicObject> DiagramObjects
+        public IEnumerable<DiagramObject> DiagramObjects
         {
             get
             {
@@ -917,12 +917,12 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns an enumeration of all placed objects in the CurrentPanelDiagram.
         /// </summary>
-        public IEnumerable<BasicObject> CurrentPlacedObjects { get { return CurrentPanelDiagram.GetPlacedObjects(); } }
+        public IEnumerable<DiagramObject> CurrentPlacedObjects { get { return CurrentPanelDiagram.GetPlacedObjects(); } }
 
         /// <summary>
         /// Returns an enumeration of all placed objects in each state of this panel.
         /// </summary>
-        IEnumerable<BasicObject> AllPlacedObjects
+        IEnumerable<DiagramObject> AllPlacedObjects
         {
             get
             {
@@ -933,7 +933,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns an enumeration of all objects in each state of this panel.
         /// </summary>
-        public IEnumerable<BasicObject> AllObjects
+        public IEnumerable<DiagramObject> AllObjects
         {
             get
             {
@@ -944,7 +944,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns an enumeration of all pinned objects in each state of this panel.
         /// </summary>
-        public IEnumerable<BasicObject> AllPinnedObjects
+        public IEnumerable<DiagramObject> AllPinnedObjects
         {
             get
             {
@@ -955,7 +955,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns an enumeration of all fixed dimension objects in each state of this panel.
         /// </summary>
-        public IEnumerable<BasicObject> AllFixedDimensionObjects
+        public IEnumerable<DiagramObject> AllFixedDimensionObjects
         {
             get
             {
@@ -966,7 +966,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns an enumeration of all constrained objects in each state of this panel.
         /// </summary>
-        public IEnumerable<BasicObject> AllConstrainedObjects
+        public IEnumerable<DiagramObject> AllConstrainedObjects
         {
             get
             {
@@ -1175,7 +1175,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     // The border is drawn in a second pass, after the contents. This keeps the
                     // border on top of the child objects instead of under them.
-                    var border = BasicObject.CreateBorderPaint(rect, borderWidth, Quaratia.Platform.BoxModel.BorderBox, style.GetBorderColor().Value, LineStyle.Solid);
+                    var border = DiagramObject.CreateBorderPaint(rect, borderWidth, Quaratia.Platform.BoxModel.BorderBox, style.GetBorderColor().Value, LineStyle.Solid);
                     boxRenderer.Render(fill, border, style.GetBackgroundImage().Value, null, true, false);
                 }
 
@@ -1308,7 +1308,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The shadow area is the padded bounds enlarged by the shadow plus 10. The outline is
             // filled white under the shadow layer, clipped to the outline together with that area.
-            Rect shadowBounds = BasicObject.InflateForShadow(bounds, outerShadow, 10d);
+            Rect shadowBounds = DiagramObject.InflateForShadow(bounds, outerShadow, 10d);
             var shadowGeometry = new Geometry((Shape)shadowBounds);
             shadowGeometry.Prepare();
 
@@ -1376,7 +1376,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             else if (context.MaskHiddenObjects)
             {
-                context.GetRenderTarget().FillRect((Brush)BasicObject.HiddenMaskBrush, rect + DYNAMIC_PANEL_PADDING);
+                context.GetRenderTarget().FillRect((Brush)DiagramObject.HiddenMaskBrush, rect + DYNAMIC_PANEL_PADDING);
             }
 
             if (DebugSettings.ShowObjectBounds)
@@ -2030,7 +2030,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns whether no panel state contains an object matching the filter.
         /// </summary>
-        public bool IsEmpty(Func<BasicObject, bool> filterObject)
+        public bool IsEmpty(Func<DiagramObject, bool> filterObject)
         {
             // A panel with no states counts as empty. Otherwise it is empty only when no object in
             // any state passes the filter.

@@ -14,7 +14,7 @@ using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public class Layer : InteractiveObject, IPropagates, IEditContainer
+    public class Layer : DiagramObject, IPropagates, IEditContainer
     {
         public override IEnumerable<IxEventType> SupportedIxEventTypes
         {
@@ -37,7 +37,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool _isTerminalParent;
         private bool _propagate;
-        private ListWithEvents<InteractiveObject> _diagramObjects;
+        private ListWithEvents<DiagramObject> _diagramObjects;
         private Rect _simpleRectToRenderSaved;
         private IEditContainer _containerChildBeingEdited;
         private readonly ValueTracker<double> TempRotationBacking;
@@ -133,7 +133,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public IEnumerable<InteractiveObject> CurrentPlacedObjects
+        public IEnumerable<DiagramObject> CurrentPlacedObjects
         {
             get { return DiagramObjects.Placed(); }
         }
@@ -242,18 +242,18 @@ namespace Quaratia.DocumentModel.Objects
 
         public override IEnumerable<HasManagedStyle> SubObjects { get { return DiagramObjects; } }
 
-        private ListWithEvents<InteractiveObject> _DiagramObjects
+        private ListWithEvents<DiagramObject> _DiagramObjects
         {
             get { return _diagramObjects; }
             set { _diagramObjects = value; }
         }
 
-        public IEnumerable<InteractiveObject> DiagramObjects
+        public IEnumerable<DiagramObject> DiagramObjects
         {
             get { return _DiagramObjects; }
         }
 
-        public IEnumerable<InteractiveObject> GetPlaceableObjects(bool enableSpecialBounds = true)
+        public IEnumerable<DiagramObject> GetPlaceableObjects(bool enableSpecialBounds = true)
         {
             return DiagramObjects.GetPlaceableObjects(enableSpecialBounds);
         }
@@ -262,7 +262,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Yields depth-first with the layer itself first when includeLayers is true, so the count
         /// includes this layer.
         /// </summary>
-        public override IEnumerable<InteractiveObject> GetNestedObjects(bool includeLayers = true)
+        public override IEnumerable<DiagramObject> GetNestedObjects(bool includeLayers = true)
         {
             if (includeLayers) yield return this;
             foreach (var obj in DiagramObjects.SelectMany(child => child.GetNestedObjects(includeLayers)))
@@ -271,7 +271,7 @@ namespace Quaratia.DocumentModel.Objects
 
         /// <summary>
         /// Both object parameters are cast without checks: lists must be a non-empty ListWithEvents
-        /// of InteractiveObject, and containingLayer must be a Layer or null. With null, candidate
+        /// of DiagramObject, and containingLayer must be a Layer or null. With null, candidate
         /// layers are the diagram's top-level layers; otherwise the direct child layers of the
         /// given layer.
         /// </summary>
@@ -279,7 +279,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             var ret = new Dictionary<Layer, List<Guid>>();
 
-            var objects = (ListWithEvents<InteractiveObject>)lists;
+            var objects = (ListWithEvents<DiagramObject>)lists;
             var diagram = objects[0].GetDiagram();
             var page = diagram.GetPage();
             var allLayers = containingLayer == null
@@ -351,7 +351,7 @@ namespace Quaratia.DocumentModel.Objects
         /// An object already present is not inserted again, but its container is still reset to
         /// this layer.
         /// </summary>
-        public void Add(InteractiveObject obj, int index = -1)
+        public void Add(DiagramObject obj, int index = -1)
         {
             if (!_DiagramObjects.Contains(obj))
             {
@@ -364,7 +364,7 @@ namespace Quaratia.DocumentModel.Objects
             MarkDependentsUpdated(true, true);
         }
 
-        public void Add(IEnumerable<InteractiveObject> objs)
+        public void Add(IEnumerable<DiagramObject> objs)
         {
             // Drops objects already in this layer so the batch adds no duplicates; ToList fixes
             // the filtered set so the same objects are added and then told their container.
@@ -380,14 +380,14 @@ namespace Quaratia.DocumentModel.Objects
         /// The container is cleared before the object leaves the list, and dependents are marked
         /// updated even when the object was not a member.
         /// </summary>
-        public void Remove(InteractiveObject obj)
+        public void Remove(DiagramObject obj)
         {
             obj.UpdateContainer(null);
             _DiagramObjects.Remove(obj);
             MarkDependentsUpdated(true, true);
         }
 
-        public void Remove(IEnumerable<InteractiveObject> objs)
+        public void Remove(IEnumerable<DiagramObject> objs)
         {
             foreach (var obj in objs)
                 obj.UpdateContainer(null);
@@ -395,7 +395,7 @@ namespace Quaratia.DocumentModel.Objects
             MarkDependentsUpdated(true, true);
         }
 
-        public bool Contains(InteractiveObject child)
+        public bool Contains(DiagramObject child)
         {
             return _DiagramObjects.Contains(child);
         }
@@ -444,7 +444,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Returns this layer when the object lies in it, otherwise the first of this layer's own
         /// layers that also holds the object, or null when the object is in no layer.
         /// </summary>
-        public Layer GetLayerIfCurrent(InteractiveObject obj)
+        public Layer GetLayerIfCurrent(DiagramObject obj)
         {
             var layers = obj.GetAllLayers().ToList();
             if (layers.IsNullOrEmpty()) return null;
@@ -456,21 +456,33 @@ namespace Quaratia.DocumentModel.Objects
         /// Index of the last nested object when this layer and its nested objects lie contiguously
         /// after the layer's own position.
         /// </summary>
-        public int GetLastIndexIn(IEnumerable<InteractiveObject> objects)
+        public int GetLastIndexIn(IEnumerable<DiagramObject> objects)
         {
             return objects.IndexOf(this) + GetNestedObjects(true).Count() - 1;
         }
 
-        public int GetNextIndexIn(IEnumerable<InteractiveObject> objects)
+        public int GetNextIndexIn(IEnumerable<DiagramObject> objects)
         {
             return objects.IndexOf(this) + 1;
+        }
+
+        /// <summary>
+        /// Puts the members in the order they have in the given list (the diagram's objects);
+        /// members missing from it keep their relative order after the others.
+        /// </summary>
+        public void SortMembers(IEnumerable<DiagramObject> order)
+        {
+            var positions = order.ToList();
+            var sorted = _DiagramObjects.OrderBy(obj => positions.IndexOf(obj) < 0 ? int.MaxValue : positions.IndexOf(obj)).ToList();
+            _DiagramObjects.Remove(sorted);
+            _DiagramObjects.AddRange(sorted);
         }
 
         /// <summary>
         /// Trims override data on this layer's members, then repeats for each nested layer down the
         /// tree.
         /// </summary>
-        public void TrimViewIdsIfNeeded(IEnumerable<InteractiveObject> interactiveObjects)
+        public void TrimViewIdsIfNeeded(IEnumerable<DiagramObject> interactiveObjects)
         {
             _DiagramObjects.TrimOverrideAstsToSelection(interactiveObjects);
             foreach (var layer in DiagramObjects.OfType<Layer>())

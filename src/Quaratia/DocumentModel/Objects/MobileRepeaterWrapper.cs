@@ -62,7 +62,7 @@ namespace Quaratia.DocumentModel.Objects
 
         protected override void OnLoadComplete()
         {
-            { base.OnLoadComplete(); this.Repeater.EnsureBadReferenceCheck(); }
+            { base.OnLoadComplete(); this.Repeater.InvalidateInnerRepeaterCheck(); }
         }
         /// <summary>
         /// Each column of the repeater's data becomes a pair of its id and name, in column order.

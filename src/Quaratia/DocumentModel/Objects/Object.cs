@@ -51,11 +51,11 @@ namespace Quaratia.DocumentModel.Objects
 
         public virtual void Render(p9P.e94 rendering)
         {
-            if (rendering.cgEu() && rendering.CgEO() && this.igOL() is mRL.NRt)
+            if (rendering.cgEu() && rendering.CgEO() && this.GetParent() is mRL.NRt)
             {
                 this.RenderRectangle(rendering.JgEr(), dgql);
             }
-            if (rendering.TgEF() && rendering.CgEO() && this.igOL() is mRL.NRt)
+            if (rendering.TgEF() && rendering.CgEO() && this.GetParent() is mRL.NRt)
             {
                 this.RenderRectangle(rendering.JgEr(), mgqR);
             }
@@ -314,7 +314,7 @@ namespace Quaratia.DocumentModel.Objects
             // Walks up the containers until it reaches a design. Any container that is not a
             // design must be an Object, or the cast on the recursive call throws. Returns null for
             // a detached object.
-            Quaratia.DocumentModel.Objects.IDiagramObjectContainer container = this.igOL();
+            Quaratia.DocumentModel.Objects.IDiagramObjectContainer container = this.GetParent();
             if (container == null)
             {
                 return null;
@@ -403,10 +403,10 @@ namespace Quaratia.DocumentModel.Objects
 
         private void ClearAdorner()
         {
-            this.Pg2O().Rniw(Quaratia.Platform.Position.None);
-            this.Pg2O().EniH(Quaratia.Platform.Position.None);
-            this.Pg2O().DniB(false);
-            this.Pg2O().rnip(false);
+            this.GetStyleChain().Rniw(Quaratia.Platform.Position.None);
+            this.GetStyleChain().EniH(Quaratia.Platform.Position.None);
+            this.GetStyleChain().DniB(false);
+            this.GetStyleChain().rnip(false);
         }
 
         [SpecialName]

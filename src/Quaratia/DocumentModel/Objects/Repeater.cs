@@ -29,7 +29,7 @@ namespace Quaratia.DocumentModel.Objects
     /// Represents a canvas object that repeats its internal diagram so that the diagram's
     /// children can be operated against their corresponding data.
     /// </summary>
-    public class Repeater : WidgetModel, IRepeaterModel, IContainsReference, IIsolates, IEditContainer, IPropagates
+    public class Repeater : DiagramObject, IRepeaterModel, IContainsReference, IIsolates, IEditContainer, IPropagates
     {
         private static readonly IxEventType[] SupportedEventTypes = new[]
                                                              {
@@ -53,7 +53,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private readonly OverridableValue<AugmentedElementChain> _repeaterChain = new OverridableValue<AugmentedElementChain>(null, true);
         private readonly EventHandlerList<PropertyChangedEventArgs<PName>> _repeaterStyleChanged = new EventHandlerList<PropertyChangedEventArgs<PName>>();
-        private readonly List<WidgetModel> _watchedChildren = new List<WidgetModel>();
+        private readonly List<DiagramObject> _watchedChildren = new List<DiagramObject>();
         private readonly Dictionary<string, bool> _sizeValid = new Dictionary<string, bool>();
         private readonly Dictionary<string, Size> _cachedSizes = new Dictionary<string, Size>();
         private readonly Dictionary<string, List<List<Rect>>> _cachedItemRects = new Dictionary<string, List<List<Rect>>>();
@@ -187,12 +187,12 @@ namespace Quaratia.DocumentModel.Objects
 
         #region Repeater Object Handling
 
-        private void RepeaterObjectAdded(object sender, NotifyCollectionChangedEventArgs<WidgetModel> e)
+        private void RepeaterObjectAdded(object sender, NotifyCollectionChangedEventArgs<DiagramObject> e)
         {
             RepeaterObjectAdded(e.Value);
         }
 
-        private void RepeaterObjectAdded(WidgetModel obj)
+        private void RepeaterObjectAdded(DiagramObject obj)
         {
             if (!(obj is IRepeaterModel))
                 return;
@@ -498,7 +498,7 @@ namespace Quaratia.DocumentModel.Objects
                 AdaptiveStyles.Remove(oldViewId);
             }
 
-            foreach (WidgetModel obj in DiagramObjects)
+            foreach (DiagramObject obj in DiagramObjects)
                 obj.ReplaceViewId(oldViewId, newViewId);
         }
 
@@ -510,7 +510,7 @@ namespace Quaratia.DocumentModel.Objects
 
             ResetAdaptiveStyles();
 
-            foreach (WidgetModel obj in BaseDiagram.DiagramObjects)
+            foreach (DiagramObject obj in BaseDiagram.DiagramObjects)
             {
                 obj.ResetStylesForView(view, false);
             }
@@ -691,7 +691,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public RepeaterBaseDiagram BaseDiagram { get; set; }
 
-        public bool Contains(WidgetModel otherObject)
+        public bool Contains(DiagramObject otherObject)
         {
             return DiagramObjects.Contains(otherObject);
         }
@@ -763,9 +763,9 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool ShouldInvalidateFullBounds => false;
 
-        public IEnumerable<WidgetModel> DiagramObjects => BaseDiagram.DiagramObjects;
+        public IEnumerable<DiagramObject> DiagramObjects => BaseDiagram.DiagramObjects;
 
-        public IEnumerable<WidgetModel> PlacedObjects => BaseDiagram.GetPlacedObjects();
+        public IEnumerable<DiagramObject> PlacedObjects => BaseDiagram.GetPlacedObjects();
 
         public IEnumerable<ISubdiagram> SubDiagrams
         {
@@ -1061,7 +1061,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (recursive)
             {
-                foreach (WidgetModel child in DiagramObjects.Descendants(false, true, true, false, false, false, null))
+                foreach (DiagramObject child in DiagramObjects.Descendants(false, true, true, false, false, false, null))
                 {
                     child.ResetState(resetValues, true);
                 }
@@ -1119,7 +1119,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private void WatchChildren()
         {
-            foreach (WidgetModel child in DiagramObjects)
+            foreach (DiagramObject child in DiagramObjects)
             {
                 child.ModelChanged += OnWatchedChildChanged;
             }
@@ -1129,7 +1129,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private void UnwatchChildren()
         {
-            foreach (WidgetModel child in _watchedChildren)
+            foreach (DiagramObject child in _watchedChildren)
             {
                 child.ModelChanged -= OnWatchedChildChanged;
             }
@@ -1143,13 +1143,13 @@ namespace Quaratia.DocumentModel.Objects
 
             // The watched list is reconciled with the current children in both directions; ToList
             // takes a snapshot because the loops change _watchedChildren.
-            foreach (WidgetModel added in DiagramObjects.Except(_watchedChildren).ToList())
+            foreach (DiagramObject added in DiagramObjects.Except(_watchedChildren).ToList())
             {
                 added.ModelChanged += OnWatchedChildChanged;
                 _watchedChildren.Add(added);
             }
 
-            foreach (WidgetModel removed in _watchedChildren.Except(DiagramObjects).ToList())
+            foreach (DiagramObject removed in _watchedChildren.Except(DiagramObjects).ToList())
             {
                 removed.ModelChanged -= OnWatchedChildChanged;
                 _watchedChildren.Remove(removed);
@@ -1739,7 +1739,7 @@ namespace Quaratia.DocumentModel.Objects
                 for (int i = 0; i < widgetCount; i++)
                 {
                     DataWidget widget = widgetArray[i];
-                    WidgetModel diagramObject = widget.DiagramObject;
+                    DiagramObject diagramObject = widget.DiagramObject;
                     string name = diagramObject.Name;
 
                     string columnName = RepeaterDataSet.ColumnName(ref name, data.GetColumnNames(), out _)
@@ -1827,7 +1827,7 @@ namespace Quaratia.DocumentModel.Objects
             action.SetExpression(column.GetTargetPath(), call);
         }
 
-        private void AddItemLoadAction(DataColumn column, InteractionNode caseNode, WidgetModel widget)
+        private void AddItemLoadAction(DataColumn column, InteractionNode caseNode, DiagramObject widget)
         {
             if (IxSetImageAction.SupportedTypeNames.Contains(widget.ActualTypeName))
             {
@@ -1843,7 +1843,7 @@ namespace Quaratia.DocumentModel.Objects
             if (column == null || !column.HasTarget())
                 return;
 
-            WidgetModel widget = column.GetTargetPath().Resolve(BaseDiagram);
+            DiagramObject widget = column.GetTargetPath().Resolve(BaseDiagram);
 
             if (widget != null)
                 AddItemLoadAction(column, caseNode, widget);

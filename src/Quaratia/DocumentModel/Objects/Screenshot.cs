@@ -496,7 +496,7 @@ namespace Quaratia.DocumentModel.Objects
             List<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> result =
                 eVaz.mVap.lVD1<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>>(GetRepeaterStates());
             foreach (var state in result)
-                state.BV8v().Yy5O();
+                state.BV8v().ClearEvalCacheAllKeys();
 
             return result;
         }
@@ -984,7 +984,7 @@ namespace Quaratia.DocumentModel.Objects
                     IDisposable stateTrap = RepeaterPathHelper(evaluator, g.First);
                     try
                     {
-                        g.BV8v().ty51(true, evaluator, true);
+                        g.BV8v().CalculateItemRects(true, evaluator, true);
                     }
                     finally
                     {

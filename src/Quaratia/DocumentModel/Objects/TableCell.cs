@@ -229,7 +229,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 int a;
                 int b;
-                this.ContainingTable.qy8o(this, out a, out b);
+                this.ContainingTable.GetRowColumnIndex(this, out a, out b);
                 return a;
             }
         }
@@ -240,7 +240,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 int num;
                 int a;
-                this.ContainingTable.qy8o(this, out num, out a);
+                this.ContainingTable.GetRowColumnIndex(this, out num, out a);
                 return a;
             }
         }
@@ -295,7 +295,7 @@ namespace Quaratia.DocumentModel.Objects
             // Without a table, row and column are shown as -1.
             if (this.ContainingTable != null)
             {
-                this.ContainingTable.qy8o(this, out a, out num);
+                this.ContainingTable.GetRowColumnIndex(this, out a, out num);
             }
             return string.Format(lLQ0.ELQe.ULf1(338078), new object[]
             {
@@ -431,12 +431,12 @@ namespace Quaratia.DocumentModel.Objects
             }
             int row;
             int column;
-            containingTable.qy8o(this, out row, out column);
+            containingTable.GetRowColumnIndex(this, out row, out column);
             // Each shared edge is copied onto the neighbour's facing side, so both cells agree on
             // the width. A neighbour in excludedCells is left untouched.
             if (column > 0)
             {
-                TableCell left = containingTable.Ny8E(row, column - 1);
+                TableCell left = containingTable.GetCell(row, column - 1);
                 if (this.excludedCells == null || !this.excludedCells.Contains(left))
                 {
                     left.RightBorderWidth = this.LeftBorderWidth;
@@ -447,7 +447,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             if (row > 0)
             {
-                TableCell above = containingTable.Ny8E(row - 1, column);
+                TableCell above = containingTable.GetCell(row - 1, column);
                 if (this.excludedCells == null || !this.excludedCells.Contains(above))
                 {
                     above.BottomBorderWidth = this.TopBorderWidth;
@@ -456,7 +456,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             if (column < containingTable.Columns - 1)
             {
-                TableCell right = containingTable.Ny8E(row, column + 1);
+                TableCell right = containingTable.GetCell(row, column + 1);
                 if (this.excludedCells == null || !this.excludedCells.Contains(right))
                 {
                     right.LeftBorderWidth = this.RightBorderWidth;
@@ -465,7 +465,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             if (row < containingTable.Rows - 1)
             {
-                TableCell below = containingTable.Ny8E(row + 1, column);
+                TableCell below = containingTable.GetCell(row + 1, column);
                 if (this.excludedCells == null || !this.excludedCells.Contains(below))
                 {
                     below.TopBorderWidth = this.BottomBorderWidth;
@@ -487,12 +487,12 @@ namespace Quaratia.DocumentModel.Objects
             }
             int row;
             int column;
-            containingTable.qy8o(this, out row, out column);
+            containingTable.GetRowColumnIndex(this, out row, out column);
             // This mirrors PropagateBorderWidths, but copies colours onto each neighbour's facing
             // side.
             if (column > 0)
             {
-                TableCell left = containingTable.Ny8E(row, column - 1);
+                TableCell left = containingTable.GetCell(row, column - 1);
                 if (this.excludedCells == null || !this.excludedCells.Contains(left))
                 {
                     left.RightBorderColor = this.LeftBorderColor;
@@ -501,7 +501,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             if (row > 0)
             {
-                TableCell above = containingTable.Ny8E(row - 1, column);
+                TableCell above = containingTable.GetCell(row - 1, column);
                 if (this.excludedCells == null || !this.excludedCells.Contains(above))
                 {
                     above.BottomBorderColor = this.TopBorderColor;
@@ -510,7 +510,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             if (column < containingTable.Columns - 1)
             {
-                TableCell right = containingTable.Ny8E(row, column + 1);
+                TableCell right = containingTable.GetCell(row, column + 1);
                 if (this.excludedCells == null || !this.excludedCells.Contains(right))
                 {
                     right.LeftBorderColor = this.RightBorderColor;
@@ -519,7 +519,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             if (row < containingTable.Rows - 1)
             {
-                TableCell below = containingTable.Ny8E(row + 1, column);
+                TableCell below = containingTable.GetCell(row + 1, column);
                 if (this.excludedCells == null || !this.excludedCells.Contains(below))
                 {
                     below.TopBorderColor = this.BottomBorderColor;
@@ -600,7 +600,7 @@ namespace Quaratia.DocumentModel.Objects
             double verticalEndInset = 0d;
             int row;
             int column;
-            this.ContainingTable.qy8o(this, out row, out column);
+            this.ContainingTable.GetRowColumnIndex(this, out row, out column);
             // A cell draws its right border only in the last column, or when SoloDraw is set.
             // Otherwise the neighbour's left border, which PropagateBorderWidths keeps equal to
             // this cell's right border, draws that shared edge once.

@@ -10,6 +10,7 @@ namespace Quaratia.DocumentModel.Objects {
 	using Quaratia.Platform;
 	using Quaratia.Platform.Controls;
 	using Quaratia.Platform.ObjectPersistanceContext;
+	using Quaratia.Utils;
 	
 	/// <summary>
 	/// Provides all the support for a single TreeNode in a Tree 
@@ -611,7 +612,7 @@ namespace Quaratia.DocumentModel.Objects {
 				SuspendUpdate = true;
 				
 				var child = sourceIndexPair.First;
-				var newIndex = sourceIndexPair.GetSecond();
+				var newIndex = sourceIndexPair.Second;
 				
 				// Remove the child from it's old parent.
 				RemoveChildNodes(Enumerable.Repeat(child, 1));

@@ -83,11 +83,11 @@ public class TreeNodeObjectEdit : UndoableEdit
                     // On redo the node made by the first Commit is put back, not a new copy, so
                     // later steps that refer to that node still find it.
                     if (mDuplicateObjectHash.ContainsKey (tno))
-                        tno.ParentNode.AddChildNode (tno.ParentNode.GetIndex (tno), mDuplicateObjectHash [tno]) ;
+                        tno.ParentNode.AddChildNode (tno.ParentNode.IndexOfTreeNode (tno), mDuplicateObjectHash [tno]) ;
                     else
                     {
-                        TreeNodeObject newNode = tno.ParentNode.AddChildNode (tno.ParentNode.GetIndex (tno)) ;
-                        newNode.CopyObjectData (tno) ;
+                        TreeNodeObject newNode = tno.ParentNode.AddChildNode (tno.ParentNode.IndexOfTreeNode (tno)) ;
+                        newNode.CopyNodeState (tno) ;
                         mDuplicateObjectHash.Add (tno, newNode) ;
                     }
                 }
@@ -96,11 +96,11 @@ public class TreeNodeObjectEdit : UndoableEdit
                 foreach (TreeNodeObject tno in mTreeNodeObjects)
                 {
                     if (mDuplicateObjectHash.ContainsKey (tno))
-                        tno.ParentNode.AddChildNode (tno.ParentNode.GetIndex (tno) + 1 , mDuplicateObjectHash [tno]) ;
+                        tno.ParentNode.AddChildNode (tno.ParentNode.IndexOfTreeNode (tno) + 1 , mDuplicateObjectHash [tno]) ;
                     else
                     {
-                        TreeNodeObject newNode = tno.ParentNode.AddChildNode (tno.ParentNode.GetIndex (tno) + 1) ;
-                        newNode.CopyObjectData (tno) ;
+                        TreeNodeObject newNode = tno.ParentNode.AddChildNode (tno.ParentNode.IndexOfTreeNode (tno) + 1) ;
+                        newNode.CopyNodeState (tno) ;
                         mDuplicateObjectHash.Add (tno, newNode) ;
                     }
                 }
@@ -115,7 +115,7 @@ public class TreeNodeObjectEdit : UndoableEdit
                     else
                     {
                         TreeNodeObject newNode = tno.AddChildNode () ;
-                        newNode.CopyObjectData (tno) ;
+                        newNode.CopyNodeState (tno) ;
                         mDuplicateObjectHash.Add (tno, newNode) ;
                     }
                 }
@@ -125,7 +125,7 @@ public class TreeNodeObjectEdit : UndoableEdit
                 // must not be empty, or indexing element 0 throws.
                 TreeNodeObject ?tempNode=(TreeNodeObject ?)mTreeNodeObjects [0] ;
                 // Parent and original indexes are recorded only on the first Commit. On redo the
-                // nodes are gone from the parent, so GetIndex could not find them.
+                // nodes are gone from the parent, so IndexOfTreeNode could not find them.
                 if (mParentObject == null)
                 {
                     mParentObject = tempNode.ParentNode ;
@@ -134,10 +134,10 @@ public class TreeNodeObjectEdit : UndoableEdit
                         // The keys are the original sibling indexes, so the table lists the nodes
                         // in tree order. A repeated node in the input gives the same key twice and
                         // makes Add throw.
-                        mSummaryTable.Add (mParentObject.GetIndex (tno), tno) ;
+                        mSummaryTable.Add (mParentObject.IndexOfTreeNode (tno), tno) ;
                     }
                 }
-                mParentObject.DeleteChildNodes (mTreeNodeObjects) ;
+                mParentObject.RemoveChildNodes (mTreeNodeObjects) ;
                 break ;
             case TreeNodeObjectEditType.MoveUp:
                 tempNode = ( TreeNodeObject ?)mTreeNodeObjects [0] ;
@@ -146,13 +146,13 @@ public class TreeNodeObjectEdit : UndoableEdit
                     mParentObject = tempNode.ParentNode ;
                     foreach (TreeNodeObject tno in mTreeNodeObjects)
                     {
-                        mSummaryTable.Add (mParentObject.GetIndex (tno), tno) ;
+                        mSummaryTable.Add (mParentObject.IndexOfTreeNode (tno), tno) ;
                     }
                 }
                 List<Pair<TreeNodeObject, int>> children = new () ;
                 foreach (int key in mSummaryTable.Keys)
                     children.Add (new Pair<TreeNodeObject, int> (mSummaryTable [key] , key - 1)) ;
-                tempNode.ParentNode.MoveObjectToIndex (children , mParentObject) ;
+                tempNode.ParentNode.ReorganizeChildNodes (children , mParentObject) ;
                 break ;
             case TreeNodeObjectEditType.MoveDown:
                 tempNode = ( TreeNodeObject ?)mTreeNodeObjects [0] ;
@@ -161,7 +161,7 @@ public class TreeNodeObjectEdit : UndoableEdit
                     mParentObject = tempNode.ParentNode ;
                     foreach (TreeNodeObject tno in mTreeNodeObjects)
                     {
-                        mSummaryTable.Add (mParentObject.GetIndex (tno), tno) ;
+                        mSummaryTable.Add (mParentObject.IndexOfTreeNode (tno), tno) ;
                     }
                 }
                 children = new () ;
@@ -170,7 +170,7 @@ public class TreeNodeObjectEdit : UndoableEdit
                 // Moving down is applied from the bottom node up, so a node never lands in a slot
                 // that another selected node still holds.
                 children.Reverse () ;
-                tempNode.ParentNode.MoveObjectToIndex (children , mParentObject) ;
+                tempNode.ParentNode.ReorganizeChildNodes (children , mParentObject) ;
                 break ;
             case TreeNodeObjectEditType.Indent:
                 tempNode = ( TreeNodeObject ?)mTreeNodeObjects [0] ;
@@ -179,7 +179,7 @@ public class TreeNodeObjectEdit : UndoableEdit
                     mParentObject = tempNode.ParentNode ;
                     foreach (TreeNodeObject tno in mTreeNodeObjects)
                     {
-                        mSummaryTable.Add (mParentObject.GetIndex (tno), tno) ;
+                        mSummaryTable.Add (mParentObject.IndexOfTreeNode (tno), tno) ;
                     }
                 }
                 // The new parent is the sibling just before the first selected node, the one with
@@ -199,7 +199,7 @@ public class TreeNodeObjectEdit : UndoableEdit
                     children.Add (new Pair<TreeNodeObject, int> (mSummaryTable [key] , index)) ;
                     index++ ;
                 }
-                tempNode.ParentNode.MoveObjectToIndex (children , parentOutlineObject) ;
+                tempNode.ParentNode.ReorganizeChildNodes (children , parentOutlineObject) ;
                 break ;
             case TreeNodeObjectEditType.Outdent:
                 tempNode = ( TreeNodeObject ?)mTreeNodeObjects [0] ;
@@ -208,13 +208,13 @@ public class TreeNodeObjectEdit : UndoableEdit
                     mParentObject = tempNode.ParentNode ;
                     foreach (TreeNodeObject tno in mTreeNodeObjects)
                     {
-                        mSummaryTable.Add (mParentObject.GetIndex (tno), tno) ;
+                        mSummaryTable.Add (mParentObject.IndexOfTreeNode (tno), tno) ;
                     }
                 }
                 // The nodes are moved into the grandparent, right after their old parent. E.g. if
                 // the parent is at index 4, they go to 5, 6 and so on.
                 TreeNodeObject ?newParentOutlineObject = mParentObject.ParentNode ;
-                int newParentIndex = newParentOutlineObject.GetIndex (mParentObject) ;
+                int newParentIndex = newParentOutlineObject.IndexOfTreeNode (mParentObject) ;
                 children = new () ;
                 index = 1 ;
                 foreach (int key in mSummaryTable.Keys)
@@ -222,7 +222,7 @@ public class TreeNodeObjectEdit : UndoableEdit
                     children.Add (new Pair<TreeNodeObject, int> (mSummaryTable [key] , newParentIndex+index)) ;
                     index++ ;
                 }
-                tempNode.ParentNode.MoveObjectToIndex (children , newParentOutlineObject) ;
+                tempNode.ParentNode.ReorganizeChildNodes (children , newParentOutlineObject) ;
                 break ;
             case TreeNodeObjectEditType.Icon:
                 foreach (TreeNodeObject tno in mTreeNodeObjects)
@@ -248,24 +248,24 @@ public class TreeNodeObjectEdit : UndoableEdit
             case TreeNodeObjectEditType.InsertSiblingBefore:
                 foreach (TreeNodeObject tno in mTreeNodeObjects)
                 {
-                    int index = tno.ParentNode.GetIndex (tno);
+                    int index = tno.ParentNode.IndexOfTreeNode (tno);
                     // Undo removes the sibling at one below the original node, where the inserted
                     // copy sits.
-                    tno.ParentNode.RemoveFromParentNodeWithoutRefresh (index - 1) ;
+                    tno.ParentNode.RemoveChildNode (index - 1) ;
                 }
                 break ;
             case TreeNodeObjectEditType.InsertSiblingAfter:
                 foreach (TreeNodeObject tno in mTreeNodeObjects)
                 {
-                    int index = tno.ParentNode.GetIndex (tno) ;
-                    tno.ParentNode.RemoveFromParentNodeWithoutRefresh (index + 1) ;
+                    int index = tno.ParentNode.IndexOfTreeNode (tno) ;
+                    tno.ParentNode.RemoveChildNode (index + 1) ;
                 }
                 break ;
             case TreeNodeObjectEditType.InsertChild:
                 foreach (TreeNodeObject tno in mTreeNodeObjects)
                 {
                     // Undo assumes the inserted child is still the last child of the node.
-                    tno.RemoveFromParentNodeWithoutRefresh (tno.NumberChildren - 1) ;
+                    tno.RemoveChildNode (tno.NumberChildren - 1) ;
                 }
                 break ;
             case TreeNodeObjectEditType.Delete:
@@ -284,13 +284,13 @@ public class TreeNodeObjectEdit : UndoableEdit
                 // Undoing a move up places the nodes in descending order, the reverse of the
                 // Commit order.
                 children.Reverse () ;
-                mParentObject.MoveObjectToIndex (children , mParentObject) ;
+                mParentObject.ReorganizeChildNodes (children , mParentObject) ;
                 break ;
             case TreeNodeObjectEditType.MoveDown:
                 children = new () ;
                 foreach (int key in mSummaryTable.Keys)
                     children.Add (new Pair<TreeNodeObject, int> (mSummaryTable [key] , key)) ;
-                mParentObject.MoveObjectToIndex (children , mParentObject) ;
+                mParentObject.ReorganizeChildNodes (children , mParentObject) ;
                 break ;
             case TreeNodeObjectEditType.Indent:
             case TreeNodeObjectEditType.Outdent:
@@ -300,7 +300,7 @@ public class TreeNodeObjectEdit : UndoableEdit
                 children = new () ;
                 foreach (int key in mSummaryTable.Keys)
                     children.Add (new Pair<TreeNodeObject, int> (mSummaryTable [key] , key)) ;
-                tempNode.ParentNode.MoveObjectToIndex (children , mParentObject) ;
+                tempNode.ParentNode.ReorganizeChildNodes (children , mParentObject) ;
                 break ;
             case TreeNodeObjectEditType.Icon:
                 foreach (TreeNodeObject tno in mNewImages.Keys)

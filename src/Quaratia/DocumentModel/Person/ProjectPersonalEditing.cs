@@ -4,17 +4,17 @@ using System.Collections.Generic;
 using System.IO;
 using Quaratia.DocumentModel.Saving;
 
-namespace Quaratia.DocumentModel.Person
+namespace gD8
 {
-    public partial class ProjectPersonalEditing : fryx.hryb, IDisposable
+    public partial class eDa : fryx.hryb, IDisposable
     {
         /// <summary>
-        /// Callback entry point: owner must be a ProjectPersonalEditing and package an MzC.xzO,
+        /// Callback entry point: owner must be an eDa and package an MzC.xzO,
         /// otherwise the casts throw InvalidCastException.
         /// </summary>
         public static void ProcessPackage(object owner, object package)
         {
-            var editing = (ProjectPersonalEditing)owner;
+            var editing = (eDa)owner;
             var info = (MzC.xzO)package;
 
             SzW.rz2 document = editing.OpenDocument(info.PackageId, info.fnrt());
@@ -59,15 +59,15 @@ namespace Quaratia.DocumentModel.Person
 
         private void Reload(DocumentChangeAction action, bool b = false, bool c = false)
         {
-            hgKi(false);
-            Ggha(Load(false), action, b, c);
+            IsTemporary = false;
+            MarkDirty(Load(false), action, b, c);
         }
 
         public void SaveDocumentSettings()
         {
             // When the storage reports gYMi(), nothing is written and the stored settings stay as
             // they are.
-            if (Sgo8().gYMi())
+            if (DocPackage.gYMi())
             {
                 return;
             }
@@ -80,7 +80,7 @@ namespace Quaratia.DocumentModel.Person
                 settings.Gn7W(false);
                 settings.Dn7n();
 
-                var storage = Sgo8();
+                var storage = DocPackage;
                 // Settings are stored under an entry with empty package and target ids, the same
                 // key LoadDocumentSettings reads.
                 using (Stream stream = HfI.sf9.b2ys(storage.Create(Guid.Empty, Guid.Empty, fraD.xraI.qESJ(223500))))
@@ -96,7 +96,7 @@ namespace Quaratia.DocumentModel.Person
             // settings, the team's DocumentSettings are copied instead.
             if (!useTeamSettings)
             {
-                var storage = Sgo8();
+                var storage = DocPackage;
                 Stream source = storage.pYwy(vjg.ljS.eYwg(Guid.Empty, Guid.Empty, fraD.xraI.qESJ(223500)));
                 // No stored entry yields fresh default settings rather than an error.
                 if (source == null)
@@ -143,7 +143,7 @@ namespace Quaratia.DocumentModel.Person
         {
             lock (wgKT)
             {
-                return Sgo8().iYw9(packageId);
+                return DocPackage.iYw9(packageId);
             }
         }
 
@@ -233,12 +233,12 @@ namespace Quaratia.DocumentModel.Person
         {
             lock (wgKT)
             {
-                // The state from XgKR and the project name are saved before Reload and put back
+                // The IsTemporary state and the project name are saved before Reload and put back
                 // afterwards, because reloading resets them.
-                var state = XgKR();
+                var state = IsTemporary;
                 var name = agK7().Name;
                 Reload(DocumentChangeAction.Refresh, false, false);
-                hgKi(state);
+                IsTemporary = state;
                 agK7().Name = name;
             }
         }
@@ -249,9 +249,9 @@ namespace Quaratia.DocumentModel.Person
             {
                 // Documents are cleared first, then Vgoj runs, then storage is closed and the file
                 // name is emptied; later calls see an empty FileName.
-                Ggha(null, DocumentChangeAction.FileLoad, false, false);
+                MarkDirty(null, DocumentChangeAction.FileLoad, false, false);
                 Vgoj();
-                Sgo8().Close();
+                DocPackage.Close();
                 FileName = "";
             }
         }
@@ -267,7 +267,7 @@ namespace Quaratia.DocumentModel.Person
             }
         }
 
-        public void CopyPackagesFrom(ProjectPersonalEditing source, ICollection packages, IDictionary<Guid, Guid> idMap, Dictionary<Guid, Guid> pageMap)
+        public void CopyPackagesFrom(eDa source, ICollection packages, IDictionary<Guid, Guid> idMap, Dictionary<Guid, Guid> pageMap)
         {
             lock (wgKT)
             {
@@ -277,7 +277,7 @@ namespace Quaratia.DocumentModel.Person
                 {
                     foreach (MzC.xzO package in packages)
                     {
-                        var entries = FHt.jHD.c2ed<vjg.ljS>(source.Sgo8().vYwk(package.PackageId, Guid.Empty, null));
+                        var entries = FHt.jHD.c2ed<vjg.ljS>(source.DocPackage.vYwk(package.PackageId, Guid.Empty, null));
                         foreach (var entry in entries)
                         {
                             var target = entry;
@@ -288,7 +288,7 @@ namespace Quaratia.DocumentModel.Person
                                 target = entry.Copy(idMap[package.PackageId]);
                             }
 
-                            using (Stream input = source.Sgo8().pYwy(entry))
+                            using (Stream input = source.DocPackage.pYwy(entry))
                             {
                                 // Only entries whose type matches that constant and that JghW
                                 // accepts are deserialised to remap ids; all others are copied
@@ -296,7 +296,7 @@ namespace Quaratia.DocumentModel.Person
                                 if (entry.JYwe() == fraD.xraI.qESJ(214878) && JghW(input))
                                 {
                                     using (Stream reader = HfI.sf9.F2yx(input))
-                                    using (Stream writer = HfI.sf9.b2ys(Sgo8().Create(target)))
+                                    using (Stream writer = HfI.sf9.b2ys(DocPackage.Create(target)))
                                     {
                                         Qzj.ezw settings;
                                         try
@@ -333,7 +333,7 @@ namespace Quaratia.DocumentModel.Person
                                     }
                                 }
 
-                                using (Stream output = Sgo8().Create(target))
+                                using (Stream output = DocPackage.Create(target))
                                 {
                                     input.CopyTo(output);
                                 }
@@ -390,9 +390,9 @@ namespace Quaratia.DocumentModel.Person
             }
 
             var ids = new BGc.IGt<Guid>();
-            ids.Add((IEnumerable<Guid>)agK7().V2tu());
-            ids.Add((IEnumerable<Guid>)agK7().i2tR());
-            ids.Add(agK7().U2tg());
+            ids.Add((IEnumerable<Guid>)agK7().LinkablePageIds);
+            ids.Add((IEnumerable<Guid>)agK7().RegionLinkIds);
+            ids.Add(agK7().Libraries);
             return ids;
         }
 

@@ -146,7 +146,7 @@ namespace Quaratia.Generators.PM
 				builder.Append(caption);
 			}
 			Table table = DocumentBuilder.CreateTable();
-			table.SetColumnWidths(this.GetColumnWidths(list, width));
+			table.ColumnWidths = this.GetColumnWidths(list, width);
 			// The header row goes first, and each data row must hold one cell per column in the
 			// same order.
 			table.AddRow(this.BuildHeaderRow(list));

@@ -90,7 +90,7 @@ namespace Quaratia.Generators.SVG
                 int stateIndex = 0;
                 for (; stateIndex < ownerPanel.NumberOfPanelStates; stateIndex++)
                 {
-                    if (ownerPanel.GetPanelDiagramAtIndex(stateIndex) == stateDiagram)
+                    if (ownerPanel.GetPanelDiagram(stateIndex) == stateDiagram)
                         break;
                 }
                 parent.UseInfo(StringTable.Get(283370), stateIndex);
@@ -310,7 +310,7 @@ namespace Quaratia.Generators.SVG
 
             parent.OpenInfoList("items");
             {
-                var repeatingRange = alias.EffectiveStartEndItems();
+                var repeatingRange = alias.ItemsToShowRange();
                 // The range is inclusive at both ends: First 1 and second 3 write items 1, 2 and
                 // 3. A first value above the second writes an empty list.
                 for (int index = repeatingRange.First; index <= repeatingRange.GetSecond(); index++)

@@ -1007,7 +1007,7 @@ namespace Quaratia.Platform.Controls
             }
             else
             {
-                this.EditBox.SetTextColor(Theme.Palette().DisabledTextColor);
+                this.EditBox.SetTextColor(Theme.GetColors().DisabledTextColor);
             }
             this.editorHost.SetEditor(this.myEditbox);
             if (this.IsListOnly() || !this.HasTextEditor())

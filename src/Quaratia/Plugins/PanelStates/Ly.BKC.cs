@@ -480,7 +480,7 @@ namespace Quaratia.Plugins.PanelStates
 			{
 				nextIndex = CurrentPanel.CurrentPanelIndex + 1;
 			}
-			Editor.OpenDiagram(CurrentPanel.GetPanelDiagramAtIndex(nextIndex), null);
+			Editor.OpenDiagram(CurrentPanel.GetPanelDiagram(nextIndex), null);
 			Editor.ApplyEdit(edit, true);
 		}
 

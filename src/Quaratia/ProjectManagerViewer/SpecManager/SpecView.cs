@@ -160,15 +160,15 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             // own slot. Types not listed here change nothing, yet the list still reloads.
             if (type == wxDc.FxDB.bJku(29440) || type == wxDc.FxDB.bJku(29542))
             {
-                Project.ETzq(config.PackageId);
+                Project.StickyIconLibraryFolderId = config.PackageId;
             }
             else if (type == wxDc.FxDB.bJku(29354))
             {
-                Project.LTzB(config.PackageId);
+                Project.LibrarySourcePackageId = config.PackageId;
             }
             else if (type == wxDc.FxDB.bJku(29644))
             {
-                Project.VTzR(config.PackageId);
+                Project.RibbonWidgetLibraryFolderId = config.PackageId;
             }
             LoadSpecs();
         }
@@ -183,7 +183,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
                 AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(130076)));
                 return;
             }
-            Project.rTLL(configId);
+            Project.RemoveDocumentFolder(configId);
             LoadSpecs();
             // Called after LoadSpecs because the deleted row's selection is gone and the tree
             // needs a fresh selection state.
@@ -200,7 +200,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             var cloneId = Guid.NewGuid();
             clone.QmhF(name);
             clone.PackageId = cloneId;
-            Project.HTLj(cloneId);
+            Project.AddDocumentFolder(cloneId);
             Project.im0a(clone);
             AddSpecItem(cloneId);
 
@@ -244,7 +244,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             // list, so a new setting never collides with a filtered one.
             Project.Am0W(configId, config.TypeName, norratra.HtN.Dvey(GetDefaultSpecName(config.TypeName), GetSpecNames(), false, false));
             File.b0da(config, null);
-            Project.HTLj(configId);
+            Project.AddDocumentFolder(configId);
             Client.UCAX();
             AddSpecItem(configId);
             // Selects the row just appended, which is the last row; this holds only because
@@ -278,7 +278,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
 
         private IEnumerable<string> GetSpecNames()
         {
-            return Wgh.zgc.Select<Guid, string>(Project.nTza(), new YgM.igb<Guid, string>(GetSpecName));
+            return Wgh.zgc.Select<Guid, string>(Project.DocumentFolderIds, new YgM.igb<Guid, string>(GetSpecName));
         }
 
         private void SpecTree_ItemSelectionChangeCommited(object sender, EventArgs e)
@@ -341,7 +341,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
         }
 
         /// <summary>
-        /// Rebuilds the tree from Project.nTza(); the row map is replaced, not cleared, so stale
+        /// Rebuilds the tree from Project.DocumentFolderIds; the row map is replaced, not cleared, so stale
         /// rows from the previous load can never resolve to an id.
         /// </summary>
         private void LoadSpecs()
@@ -351,7 +351,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             ItemLinkedArtifact = new Dictionary<GnV.JnP, Guid>();
             // Rows are added in the project's own order, which the tree keeps; AddSpecItem may
             // skip entries, so the row count can be smaller than the id count.
-            foreach (var configId in Project.nTza())
+            foreach (var configId in Project.DocumentFolderIds)
             {
                 AddSpecItem(configId);
             }
@@ -436,9 +436,9 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
         /// </summary>
         private bool IsDefaultSpec(Guid configId)
         {
-            return configId == Project.OTzW()
-                || configId == Project.fTzu()
-                || configId == Project.fTzO();
+            return configId == Project.LibrarySourcePackageId
+                || configId == Project.StickyIconLibraryFolderId
+                || configId == Project.RibbonWidgetLibraryFolderId;
         }
 
         private string GetSpecName(Guid configId)

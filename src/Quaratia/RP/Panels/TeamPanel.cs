@@ -233,7 +233,7 @@ namespace Quaratia.RP.Panels
             if (!ShowBottomBorder) return;
 
             //underline
-            dc.DrawLine(new DrawPen(Theme.Palette.PrimaryBorderColor), 0, Height - 1, Width - 1, Height - 1);
+            dc.DrawLine(new DrawPen(Theme.Current.PrimaryBorderColor), 0, Height - 1, Width - 1, Height - 1);
         }
 
         protected override void OnResize(ResizeEventArgs args)
@@ -438,7 +438,7 @@ namespace Quaratia.RP.Panels
                 // Text is kept clear of the arrow area at the right edge of the button.
                 DrawRect buttonRect = new DrawRect(3, 2, Width - 14 - 4, Height - 4);
                 DrawFont drawFont = Colors.Theme.SmallFont;
-                DrawBrush textBrush = IsEnabled ? new DrawBrush(Theme.Palette.PrimaryTextColor) : new DrawBrush(Theme.Palette.MediumTextColor);
+                DrawBrush textBrush = IsEnabled ? new DrawBrush(Theme.Current.PrimaryTextColor) : new DrawBrush(Theme.Current.MediumTextColor);
 
                 dc.DrawString(Text, drawFont, textBrush, buttonRect, AxStringFormat.NoWrap);
             }

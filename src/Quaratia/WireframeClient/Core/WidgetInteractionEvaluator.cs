@@ -84,7 +84,7 @@ namespace Quaratia.WireframeClient.Core
                         }
                     }
 
-                    foreach (DiagramObject obj in diagram.GetDiagramObjects<DiagramObject>(true, false, true))
+                    foreach (DiagramObject obj in diagram.GetAllWidgets<DiagramObject>(true, false, true))
                     {
                         if (obj.IsCustomTemplateObject)
                         {
@@ -108,7 +108,7 @@ namespace Quaratia.WireframeClient.Core
                     PerformFormOperationsAfterFirstEvaluate(diagram, actions);
                 }
 
-                foreach (ReferenceDiagramObject refDiagramObject in diagram.GetDiagramObjects<ReferenceDiagramObject>(true, false, true))
+                foreach (ReferenceDiagramObject refDiagramObject in diagram.GetAllWidgets<ReferenceDiagramObject>(true, false, true))
                 {
                     if (!refDiagramObject.IsNullOrBadMaster)
                     {
@@ -466,7 +466,7 @@ namespace Quaratia.WireframeClient.Core
             // page already on the current path are skipped. Each branch gets its own copy, so
             // sibling frames may still load the same page.
             traveledDiagrams.Add(diagram.TreeID);
-            IEnumerable<InlineFrame> inlines = diagram.GetDiagramObjects<InlineFrame>(true, true, true);
+            IEnumerable<InlineFrame> inlines = diagram.GetAllWidgets<InlineFrame>(true, true, true);
             foreach (InlineFrame inline in inlines)
             {
                 IxTarget defaultTarget = inline.DefaultTarget;
@@ -495,7 +495,7 @@ namespace Quaratia.WireframeClient.Core
             // performance optimization: create link actions only for linking additional pages.
             List<IxAction> additionalLinkActions = new List<IxAction>(GetIxActionsByType(actions, typeof(IxLinkFrameAction)));
 
-            foreach (InlineFrame inline in diagram.GetDiagramObjects<InlineFrame>(true, true, true))
+            foreach (InlineFrame inline in diagram.GetAllWidgets<InlineFrame>(true, true, true))
             {
                 IxTarget foundLinkActionTarget = null;
                 foreach(IxAction linkAction in additionalLinkActions)

@@ -471,7 +471,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
             b5T.p5v data = CreateClipboardData(nodesToCopy, pkgs);
             // qghw receives the same package list that was serialized.
             B7o.O78.jq5V().LFRS().fFRo(data);
-            Client.MF3x().qghw(pkgs);
+            Client.MF3x().SavePackages(pkgs);
         }
 
         private List<MzC.xzO> GetPackages(s9X.g9f treeNode)
@@ -548,7 +548,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
 
             s91.ActionFolder childToPaste;
             using (MemoryStream ms = new MemoryStream(nodes, false)) {
-                childToPaste = (s91.ActionFolder)Client.MF3x().Ego3(ms, Client.bF35(), false, null);
+                childToPaste = (s91.ActionFolder)Client.MF3x().LoadDocument(ms, Client.bF35(), false, null);
             }
 
             // Clipboard content whose TypeName or vngU differs from this tree's model is ignored.
@@ -563,7 +563,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
             }
             else {
                 using (MemoryStream ms = new MemoryStream(pkg, false)) {
-                    C9D.LibraryActionFolder pkgCol = (C9D.LibraryActionFolder)Client.MF3x().Ego3(ms, Client.bF35(), false, null);
+                    C9D.LibraryActionFolder pkgCol = (C9D.LibraryActionFolder)Client.MF3x().LoadDocument(ms, Client.bF35(), false, null);
                     pkgs = FHt.jHD.c2ed<MzC.xzO>(FHt.jHD.S2Eh<MzC.xzO>(pkgCol.Ugub()));
                 }
             }
@@ -611,7 +611,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
                 object resultNodeIdentifier = SFIc().agJs(nodeToPaste);
 
                 if (pkgs.Count > 0) {
-                    Client.MF3x().Jgo5(Client.MF3x(), pkgs, oldIdToNewIdMap, oldIdToNewIdMap);
+                    Client.MF3x().CopyPackagesFrom(Client.MF3x(), pkgs, oldIdToNewIdMap, oldIdToNewIdMap);
                     foreach (MzC.xzO pkgToCopy in pkgsToCopy) {
                         Client.bF35().GnOT(pkgToCopy);
                     }
@@ -749,7 +749,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
             }
 
             if (pkgsToCopy.Count > 0) {
-                Client.MF3x().Jgo5(Client.MF3x(), pkgsToCopy, packagesIdMap, packagesIdMap);
+                Client.MF3x().CopyPackagesFrom(Client.MF3x(), pkgsToCopy, packagesIdMap, packagesIdMap);
                 foreach (MzC.xzO pkgInstance in pkgInfosToCopy) {
                     Client.bF35().GnOT(pkgInstance);
                 }
@@ -1186,9 +1186,8 @@ namespace Quaratia.Client.Controls.TreeExplorers
                 // assignment would target the new client and leave the old one still calling into
                 // this panel.
                 if (Client != null) {
-                    Client.MF3x().NgKJ(
-                        new System.EventHandler<C5a.j5B<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(rjhj)
-                        );
+                    Client.MF3x().DocumentChanged -=
+                        new System.EventHandler<C5a.j5B<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(rjhj);
                     Client.KF3R().SyncOuterObject.Info.qcoT(
                         new System.EventHandler(OnSyncInfoChanged)
                         );
@@ -1205,9 +1204,8 @@ namespace Quaratia.Client.Controls.TreeExplorers
                 if (Client == null) {
                     return;
                 }
-                Client.MF3x().VgKy(
-                    new System.EventHandler<C5a.j5B<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(rjhj)
-                );
+                Client.MF3x().DocumentChanged +=
+                    new System.EventHandler<C5a.j5B<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(rjhj);
                 Client.KF3R().SyncOuterObject.Info.ncof(
                     new System.EventHandler(OnSyncInfoChanged)
                 );
@@ -1241,16 +1239,12 @@ namespace Quaratia.Client.Controls.TreeExplorers
             // The handler comes off the previous store before switching, so a replaced store no
             // longer refreshes this tree.
             if (Wjhp() != null) {
-                Wjhp().s2tF(
-                    new System.EventHandler(OnPackagesChanged)
-                );
+                Wjhp().ControlLibraryChanged -= new System.EventHandler(OnPackagesChanged);
             }
             packageStore = store;
 
             if (Wjhp() != null) {
-                Wjhp().y2t3(
-                    new System.EventHandler(OnPackagesChanged)
-                );
+                Wjhp().ControlLibraryChanged += new System.EventHandler(OnPackagesChanged);
             }
         }
 

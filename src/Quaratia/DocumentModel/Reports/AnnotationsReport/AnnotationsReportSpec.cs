@@ -276,7 +276,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
         /// it would throw.
         /// </summary>
         private void RemoveMissingPages() {
-            Guid[] pageIds = this.PageSpec.V2tu();
+            Guid[] pageIds = this.PageSpec.LinkablePageIds;
             ArrayList missingIds = new ArrayList();
             foreach (Guid pageId in this.selectedPageIds) {
                 if (Array.IndexOf<Guid>(pageIds, pageId) < 0)

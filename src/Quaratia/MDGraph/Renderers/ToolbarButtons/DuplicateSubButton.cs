@@ -40,7 +40,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
                 var edit = DynamicPanelStatesEdit.DuplicateState(GetDynamicPanel().CurrentPanelState, out var newIndex);
                 Editor.mMUh(edit, true);
                 // Refreshes the duplicated diagram so that it renders immediately.
-                GetDynamicPanel().GetPanelDiagramAtIndex(newIndex).Update(Qwt.awv.Normal(Editor.wMpA(), true, false, false, true));
+                GetDynamicPanel().GetPanelDiagram(newIndex).Update(Qwt.awv.Normal(Editor.wMpA(), true, false, false, true));
                 return true;
             }
             // When disabled, the click falls through to the base handling instead of being

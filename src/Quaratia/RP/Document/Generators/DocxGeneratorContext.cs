@@ -430,7 +430,7 @@ namespace Quaratia.RP.Document.Generators
             // The grid takes its column count from the first row. The column widths list must hold
             // at least that many entries, or indexing it throws.
             var columnCount = block.GetRow(0).Count;
-            var list = new List<int>(block.GetColumnWidths());
+            var list = new List<int>(block.ColumnWidths);
             for (var num = 0; num < columnCount; num++)
             {
                 WriteElement("gridCol", "w", list[num].ToString());
@@ -443,7 +443,7 @@ namespace Quaratia.RP.Document.Generators
             // index: odd indices such as 1 and 3 get the alternate band, and even indices such as
             // 2 and 4 get the normal one. A table with no rows fails at GetRow(0).
             WriteTableRow(block.GetRow(0), true, false);
-            for (var i = 1; i < block.GetRowCount(); i++)
+            for (var i = 1; i < block.RowCount; i++)
             {
                 WriteTableRow(block.GetRow(i), false, i % 2 != 0);
             }

@@ -714,7 +714,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
             oP8.sPq<CF6.oFZ, Guid> panelAndDiagram = (oP8.sPq<CF6.oFZ, Guid>) value;
             Quaratia.DocumentModel.Objects.DynamicPanel panel = panelAndDiagram.First.j0JW(null) as Quaratia.DocumentModel.Objects.DynamicPanel;
             if (panel != null)
-              diagram = panel.GetPanelDiagramFromId(panelAndDiagram.OTRD());
+              diagram = panel.GetPanelDiagram(panelAndDiagram.OTRD());
           }
           if (diagram != null)
           {

@@ -233,7 +233,7 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
       box.SetBounds((Quad)bounds);
       box.Update();
 
-      renderer.Fill(new SolidFill(AxColor.WithAlpha(230, Theme.Current.Palette.StrongContrastUiColor)), box);
+      renderer.Fill(new SolidFill(AxColor.WithAlpha(230, Theme.Current.StrongContrastUiColor)), box);
       var borderColor = Theme.Current.Palette.BorderColor();
       renderer.Stroke(borderColor.ToPen(1d), box);
 
@@ -700,7 +700,7 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
                     originalBounds[obj] = obj.SizingRect.BoundingRect;
                   }
 
-                  var resizedBounds = IxEvaluator.DoMultiObjectResize(obj, Edit.OriginalRect(obj), originalBounds[obj], new Vector(dx, dy), rectOffset, Position, Freedom, keepAspectRatio, lockedOrientation, pinInfo);
+                  var resizedBounds = IxEvaluator.ApplyPinning(obj, Edit.OriginalRect(obj), originalBounds[obj], new Vector(dx, dy), rectOffset, Position, Freedom, keepAspectRatio, lockedOrientation, pinInfo);
                   using (Edit.BeginObjectEdit(obj, false))
                   {
                     ApplyResize(obj, resizedBounds, dx, dy, includeLocked);
@@ -953,7 +953,7 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
         }
 
         Vector mouseLocation;
-        var desiredRectangle = IxEvaluator.GetDesiredSizingRectangle(resizingRect, Edit.OriginalRect(selected), mouse, Position,
+        var desiredRectangle = IxEvaluator.ScaleRect(resizingRect, Edit.OriginalRect(selected), mouse, Position,
           keepAspectRatio ? MovementFreedom.All : movementFreedom, out mouseLocation, false);
         connector.ConnectorOnResize(connector, resizingRect, mouse, movementFreedom, desiredRectangle, Position);
         Editor.InvalidateObject(selected, null);

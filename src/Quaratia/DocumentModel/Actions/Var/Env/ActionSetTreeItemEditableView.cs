@@ -147,10 +147,10 @@ namespace Quaratia.DocumentModel.Actions.Var.Env
                 return TreeItems;
 
             if (__itemAndSiblingsButton.Selected)
-                return TreeNodeObject.WithSiblings(TreeItems);
+                return TreeNodeObject.GetSiblings(TreeItems);
 
             if (__itemSiblingsAndChildrenButton.Selected)
-                return TreeNodeObject.WithSiblingsAndDescendants(TreeItems);
+                return TreeNodeObject.GetParentDescendants(TreeItems);
 
             return null;
         }

@@ -65,13 +65,13 @@ namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
                     ycfK.Info.SetValue(panels.All(mc => !mc.Scrollbars));
                     // Panels with three or more states qualify; a panel with two states or fewer
                     // disables these entries.
-                    Client.Menus().TriggerMouseIxCommand.Info.SetValue(panels.All(mc => mc.States.Count > 2));
+                    Client.Menus().TriggerMouseIxCommand.Info.SetValue(panels.All(mc => mc.NumberOfPanelStates > 2));
                     xcfC.Info.SetValue(panels.All(mc => !mc.Is3DMaterial));
                     ccfR.Info.SetValue(panels.All(mc => !mc.Scrollbars && !mc.FitToContent));
                     Tcfa.Info.SetValue(panels.All(mc => !mc.Scrollbars && !mc.FitToContent));
-                    mcfk.Info.SetValue(panels.All(mc => mc.States.Count > 2));
+                    mcfk.Info.SetValue(panels.All(mc => mc.NumberOfPanelStates > 2));
                     Rcf7.Info.SetValue(panels.All(mc => mc.Scrollbars || mc.FitToContent));
-                    xcfD.Info.SetValue(panels.All(mc => mc.States.Count > 2));
+                    xcfD.Info.SetValue(panels.All(mc => mc.NumberOfPanelStates > 2));
                     break;
                 case ReferenceDiagramObject:
                     // Disabled once any selected reference already points at a Flow master item.

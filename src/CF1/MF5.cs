@@ -4,20 +4,23 @@ using pxsC;
 using gzw;
 using rVz;
 
-namespace Folders
+namespace CF1
 {
-    public class Folder : gxsT
+    /// <summary>
+    /// A sitemap folder: its id and its name. Build B holds the same class as j9Z.C9U.
+    /// </summary>
+    public class MF5 : gxsT
     {
         Guid folderId;
         string folderName;
         qVm changedHandlers;
-        public Folder(qzn diagramObject, string name) : base(diagramObject)
+        public MF5(qzn diagramObject, string name) : base(diagramObject)
         {
             Name = name;
             FolderId = Guid.NewGuid();
         }
 
-        public Folder(qzn diagramObject, Guid id) : base(diagramObject, id)
+        public MF5(qzn diagramObject, Guid id) : base(diagramObject, id)
         {
         }
 

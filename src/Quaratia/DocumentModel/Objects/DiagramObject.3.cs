@@ -10,8 +10,9 @@ using EventHandlerUtils;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
 using AdaptiveView = global::dln.ulx;
+using Vector = global::Quaratia.Geometry.Vector2D;
 
-namespace Quaratia.RP.Controls.Shapes
+namespace Quaratia.DocumentModel.Objects
 {
   public abstract partial class DiagramObject {
 

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-namespace Quaratia.Core.Framework
+namespace fQd
 {
-	public partial class OutlinePanel : Gnl.Unr
+	public partial class wQx : Gnl.Unr
     {
         protected virtual bool MoveNodes(MoveNodesDirection moveNodesDirection, bool majorChange = false)
         {
@@ -79,7 +79,7 @@ namespace Quaratia.Core.Framework
                 if (this.tC26() && Wgh.zgc.Count<global::MelsaVanLib.Edits.CommandEditBase>(changes) > 1)
                 {
                     List<tQX.ElementBase> firstRange = Wgh.zgc.First<List<tQX.ElementBase>>(ranges);
-                    selectedIds = Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(firstRange, new YgM.igb<tQX.ElementBase, Guid>(eb.cuu.cvg)));
+                    selectedIds = Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(firstRange, new YgM.igb<tQX.ElementBase, Guid>(node => node.GetId())));
                 }
             }
             else if (moveNodesDirection == MoveNodesDirection.Outdent)
@@ -126,7 +126,7 @@ namespace Quaratia.Core.Framework
             {
                 return false;
             }
-            OutlinePanel outlinePanel = this;
+            wQx outlinePanel = this;
             List<tQX.ElementBase> list = new List<tQX.ElementBase>();
             list.Add(node);
             return outlinePanel.BCR6(list, node.GetParent().GetParent());
@@ -137,7 +137,7 @@ namespace Quaratia.Core.Framework
             tQX.ElementBase vqp = node.hNb();
             if (vqp != null)
             {
-                OutlinePanel outlinePanel = this;
+                wQx outlinePanel = this;
                 List<tQX.ElementBase> list = new List<tQX.ElementBase>();
                 list.Add(node);
                 return outlinePanel.BCR6(list, vqp);
@@ -163,12 +163,12 @@ namespace Quaratia.Core.Framework
                 bool isRoot = true;
                 foreach (tQX.ElementBase root in onlyRoots)
                 {
-                    if (this.OHZ(node, root))
+                    if (OHZ(node, root))
                     {
                         isRoot = false;
                         break;
                     }
-                    if (this.DHl(node, root))
+                    if (DHl(node, root))
                     {
                         covered.Add(root);
                     }
@@ -236,7 +236,7 @@ namespace Quaratia.Core.Framework
                 global::Quaratia.SizeD size = Host.SCGZ();
                 // The visible height is divided by the height of the first row, minus one. This
                 // leaves one row of overlap between pages.
-                return (int)(size.Height / this.RowHeight(this.hVH[0]) - 1.0);
+                return (int)(size.Height / this.UC2H(this.hVH[0]) - 1.0);
             }
         }
 
@@ -302,11 +302,11 @@ namespace Quaratia.Core.Framework
         {
             get
             {
-                return Wgh.zgc.bTuF<tQX.ElementBase>(this.zHS(), new YgM.igb<tQX.ElementBase, bool>(eb.cuu.cvh));
+                return Wgh.zgc.bTuF<tQX.ElementBase>(this.zHS(), new YgM.igb<tQX.ElementBase, bool>(node => node.GetParent() == null));
             }
         }
 
-        protected virtual int RowHeight(tQX.ElementBase node)
+        protected virtual int UC2H(tQX.ElementBase node)
         {
             if (!G2e.a2K.Wrap(this.PFq()))
             {
@@ -326,11 +326,11 @@ namespace Quaratia.Core.Framework
             return (int)Math.Max(26.0, node.GetRowHeight());
         }
 
-        private int IndexAtY(double y, bool addingPage = false)
+        private int p95(double y, bool addingPage = false)
         {
             // While a page is being added, a height of zero or an unchanged height is not yet
             // reliable, so the full content height is used as the limit instead.
-            double num = (addingPage && (this.Height == 0.0 || this.Height == this.pHA())) ? this.TotalHeight : this.Height;
+            double num = (addingPage && (this.Height == 0.0 || this.Height == this.pHA())) ? this.zF9() : this.Height;
             if (y > num)
             {
                 return -1;
@@ -340,18 +340,18 @@ namespace Quaratia.Core.Framework
             {
                 // The row bands are half-open, so a y value on a boundary belongs to the lower
                 // row.
-                if (y >= num2 && y < num2 + this.RowHeight(node))
+                if (y >= num2 && y < num2 + this.UC2H(node))
                 {
                     return this.m9P(node);
                 }
-                num2 += this.RowHeight(node);
+                num2 += this.UC2H(node);
             }
             return -1;
         }
 
-        private tQX.ElementBase HitTest(double y)
+        private tQX.ElementBase k9e(double y)
         {
-            int num = this.IndexAtY(y, false);
+            int num = this.p95(y, false);
             if (num == -1)
             {
                 return null;
@@ -365,23 +365,20 @@ namespace Quaratia.Core.Framework
             return this.F91(num);
         }
 
-        public int TotalHeight
+        public int zF9()
         {
-            get
+            // Without this flag, every row has the fixed height of 26, so the sum is just the
+            // row count times 26.
+            if (!this.HFz())
             {
-                // Without this flag, every row has the fixed height of 26, so the sum is just the
-                // row count times 26.
-                if (!this.HFz())
-                {
-                    return Wgh.zgc.Count(this.zHS()) * 26;
-                }
-                double num = 0.0;
-                foreach (tQX.ElementBase node in this.zHS())
-                {
-                    num += this.RowHeight(node);
-                }
-                return (int)num;
+                return Wgh.zgc.Count(this.zHS()) * 26;
             }
+            double num = 0.0;
+            foreach (tQX.ElementBase node in this.zHS())
+            {
+                num += this.UC2H(node);
+            }
+            return (int)num;
         }
 
         public int OrderRevision

@@ -4,9 +4,9 @@ using System.Linq;
 using Quaratia.Constants;
 using Quaratia.Platform;
 
-namespace Quaratia.Controls
+namespace fQd
 {
-	public partial class TreeNavView : Gnl.Unr
+	public partial class wQx : Gnl.Unr
 	{
 		public override void Dispose()
 		{
@@ -21,13 +21,14 @@ namespace Quaratia.Controls
 			E2k = null;
 		}
 
-		public override bool EditMode => IsEditTextMode;
-
-		public virtual bool IsEditTextMode => IsEditorAttached;
+		public virtual bool oCRB()
+		{
+			return IsEditorAttached;
+		}
 
 		public bool IsEditorAttached => rs7e().Contains<GnV.JnP>(E2k);
 
-		private void OnEditTextKeyDown(object sender, Cvq.gv7 e)
+		private void zHg(object sender, Cvq.gv7 e)
 		{
 			// Enter and Escape are marked handled. Escape first restores the node's text, then
 			// moving focus back to the tree ends the edit.
@@ -38,7 +39,7 @@ namespace Quaratia.Controls
 				Focus();
 		}
 
-		public void BeginEditNode(tQX.ElementBase node)
+		public void AHP(tQX.ElementBase node)
 		{
 			if (!node.CanEdit())
 				return;
@@ -85,7 +86,7 @@ namespace Quaratia.Controls
 
 		private void UpdateEditingPosition()
 		{
-			if (IsEditTextMode)
+			if (oCRB())
 				cC2p(E2k);
 			EHm(GetSelectedItem(), -1);
 		}
@@ -121,7 +122,7 @@ namespace Quaratia.Controls
 			return null;
 		}
 
-		public virtual void DisplayToolTip(tQX.ElementBase node)
+		public virtual void WCRW(tQX.ElementBase node)
 		{
 			// The previous popup is hidden on every call, even when no new preview is shown, so a
 			// null node clears the preview.
@@ -172,7 +173,7 @@ namespace Quaratia.Controls
 			Host.vsF2(popUp);
 		}
 
-		internal void ShowInfoDisplayControl(tQX.ElementBase node, string text, bool alignToRow = false)
+		internal void kHE(tQX.ElementBase node, string text, bool alignToRow = false)
 		{
 			int rowIndex = m9P(node);
 			EQe.wQK row = q9i(node) as EQe.wQK;
@@ -193,12 +194,12 @@ namespace Quaratia.Controls
 			Host.HCEr(this, new global::Geometry.Vector2D(x, y), text);
 		}
 
-		internal void HideInfoDisplayControl()
+		internal void cHI()
 		{
 			Host.qCEv();
 		}
 
-		public static bool IsAncestor(object possibleAncestor, object node)
+		public static bool DHl(object possibleAncestor, object node)
 		{
 			// A node is never its own ancestor. Node must be a tQX.ElementBase, otherwise the cast throws.
 			if (possibleAncestor.Equals(node))
@@ -213,7 +214,7 @@ namespace Quaratia.Controls
 			return false;
 		}
 
-		public static bool IsDescendant(object node, object possibleAncestor)
+		public static bool OHZ(object node, object possibleAncestor)
 		{
 			if (node.Equals(possibleAncestor))
 				return false;
@@ -231,7 +232,7 @@ namespace Quaratia.Controls
 		{
 			if (!ms71())
 				return base.GetDragData();
-			tQX.ElementBase hitNode = k9e(RsD1.Y);
+			tQX.ElementBase hitNode = k9e(mouseDownLocation.Y);
 			if (hitNode == null)
 				return base.GetDragData();
 			// Dragging an unselected row adds it to the selection, so the drag always contains the
@@ -257,7 +258,7 @@ namespace Quaratia.Controls
 		{
 		}
 
-		protected internal override void OnDragDrop(pvQ.DragDropEventArgs e)
+		protected internal override void yCRA(pvQ.DragDropEventArgs e)
 		{
 			if (sVD)
 			{
@@ -270,7 +271,7 @@ namespace Quaratia.Controls
 			if (!Qs7I())
 				return;
 			tQX.ElementBase target = RVb == -1 ? null : F91(RVb);
-			if (dFh() && CanAcceptExternalData(e.Data))
+			if (dFh() && XCR2(e.Data))
 			{
 				OnExternalDrop(e.Data, target, GetDropIndex(target));
 				return;
@@ -314,7 +315,7 @@ namespace Quaratia.Controls
 			return result;
 		}
 
-		protected virtual global::MelsaVanLib.Edits.CommandEditBase CreateDropCommand(List<tQX.ElementBase> nodes, tQX.ElementBase target, int index)
+		protected virtual global::MelsaVanLib.Edits.CommandEditBase GCRQ(List<tQX.ElementBase> nodes, tQX.ElementBase target, int index)
 		{
 			return null;
 		}
@@ -327,7 +328,7 @@ namespace Quaratia.Controls
 		{
 			if (nodes == null)
 				return;
-			global::MelsaVanLib.Edits.CommandEditBase command = CreateDropCommand(nodes, target, index);
+			global::MelsaVanLib.Edits.CommandEditBase command = GCRQ(nodes, target, index);
 			if (NcI.Tc1.hvwK(command))
 			{
 				// The selection is captured before the command runs and restored afterwards,
@@ -339,7 +340,7 @@ namespace Quaratia.Controls
 			Focus();
 		}
 
-		protected virtual bool CanAcceptExternalData(I2Z.b24 data)
+		protected virtual bool XCR2(I2Z.b24 data)
 		{
 			return false;
 		}
@@ -348,13 +349,13 @@ namespace Quaratia.Controls
 		{
 		}
 
-		protected internal override void OnDragOver(pvQ.DragDropEventArgs e)
+		protected internal override void NCRP(pvQ.DragDropEventArgs e)
 		{
 			e.ShowIndicator = true;
 			if (Qs7I())
 			{
 				sVD = false;
-				if (dFh() && CanAcceptExternalData(e.Data))
+				if (dFh() && XCR2(e.Data))
 				{
 					sVD = true;
 					// A node list found in the same data overrides this with Move.

@@ -1,0 +1,153 @@
+using System;
+
+namespace FRF
+{
+    public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
+    {
+        /// <summary>The layer the object is placed in, or null.</summary>
+        public Quaratia.DocumentModel.Objects.Layer CgO6()
+        {
+            return GgqS;
+        }
+
+        /// <summary>
+        /// The diagram that holds the object, directly or through its parents; null when the
+        /// object has no parent.
+        /// </summary>
+        public mRL.NRt EgOy()
+        {
+            Quaratia.DocumentModel.Objects.IDiagramObjectContainer parent = GetParent();
+            if (parent == null)
+            {
+                return null;
+            }
+            mRL.NRt diagram = parent as mRL.NRt;
+            if (diagram != null)
+            {
+                return diagram;
+            }
+            // Any other parent is taken as a diagram object and the search walks up.
+            return ((sR1)parent).EgOy();
+        }
+
+        /// <summary>The stored type name the object shows itself as; kinds that share a stored type override it.</summary>
+        public virtual string ActualTypeName
+        {
+            get { return TypeName; }
+        }
+
+        public event EventHandler Resized
+        {
+            add
+            {
+                if (sgqG == null)
+                {
+                    sgqG = new EventHelpers.WeakEvent();
+                }
+                sgqG.Add(value, true);
+            }
+            remove
+            {
+                sgqG?.Remove(value);
+            }
+        }
+
+        /// <summary>
+        /// The location, rounded to whole units: a contained object keeps its own value and rounds
+        /// halves to even, the others read it from the style chain and round halves away from zero.
+        /// </summary>
+        public virtual irxv.srxh Location
+        {
+            get
+            {
+                irxv.srxh location = IsContained ? Egq7.Value : GetStyleChain().Location;
+                return location.kcrv(0, IsContained ? MidpointRounding.ToEven : MidpointRounding.AwayFromZero);
+            }
+        }
+
+        public virtual xrnm.wrnp Size
+        {
+            get
+            {
+                xrnm.wrnp size = IsContained ? Ygq2.Value : GetStyleChain().Size;
+                return size.IcIE(0, MidpointRounding.AwayFromZero);
+            }
+        }
+
+        public virtual DrxM.prxs Rect
+        {
+            get { return new DrxM.prxs(Location, Size); }
+        }
+
+        public double X
+        {
+            get { return Location.X; }
+        }
+
+        public double Y
+        {
+            get { return Location.Y; }
+        }
+
+        public double Height
+        {
+            get { return Size.Height; }
+        }
+
+        public double Width
+        {
+            get { return Size.Width; }
+        }
+
+        public double Right
+        {
+            get { return Location.X + Size.Width; }
+        }
+
+        public double Bottom
+        {
+            get { return Location.Y + Size.Height; }
+        }
+
+        /// <summary>
+        /// Ygqg at its default value (the one O1W restores) means no rotation override is active;
+        /// then the rotation comes from the style chain for objects that can rotate, and is zero
+        /// for the others.
+        /// </summary>
+        public virtual double Rotation
+        {
+            get
+            {
+                if (Ygqg != -3.702276e+07)
+                {
+                    return Ygqg;
+                }
+                if (Capabilities.HasFlag(Quaratia.Platform.Controls.Capabilities.Rotation))
+                {
+                    return GetStyleChain().Rotation;
+                }
+                return 0d;
+            }
+        }
+
+        /// <summary>The location on the editing surface of the root diagram.</summary>
+        public irxv.srxh qgO7()
+        {
+            return LocationInDiagram + OffsetToEditorDiagram(null);
+        }
+
+        /// <summary>The location relative to the outermost parent object.</summary>
+        public virtual irxv.srxh LocationInDiagram
+        {
+            get
+            {
+                sR1 parent = GetParentObject();
+                if (parent == null)
+                {
+                    return Location;
+                }
+                return Location + parent.LocationInDiagram;
+            }
+        }
+    }
+}

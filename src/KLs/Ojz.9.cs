@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+
+namespace KLs
+{
+    public partial class Ojz : G0o.j0F<E0c.G0B>
+    {
+        // Column drag: the header being dragged, its width, start index and left edge, the index
+        // under the pointer, the grab point and the offset travelled since the drag began.
+        private pjm.ajw jh81;
+        private double Fh8g;
+        private int lh8a;
+        private int Th8i;
+        private double lh83;
+        private double Ch8P;
+        private double ph8k;
+
+        // Row drag: the same values for a dragged row header.
+        private nDD ah8Z;
+        private double bh8G;
+        private int Vh8K;
+        private int Jh8Q;
+        private double Vh8l;
+        private double Kh8E;
+        private double bh8I;
+
+        // Auto-scroll: the timer and the pointer positions its ticks compare.
+        private LO1.jO5 nh84;
+        private global::Geometry.Vector2D kh8R;
+        private global::Geometry.Vector2D qh8O;
+
+        /// <summary>Offsets of the drop-line glyphs, set in the static constructor.</summary>
+        private static double Nh8C;
+        private static double Vh8b;
+
+        private static Ojz zKC;
+
+        /// <summary>The table data the grid shows.</summary>
+        private UJo.BJY data;
+
+        public UJo.BJY qhoT()
+        {
+            return data;
+        }
+
+        private bool Sh8D;
+        private readonly HashSet<int> fh8T = new HashSet<int>();
+        private GnV.JnP Hh87;
+
+        /// <summary>Set while a preview popup is open.</summary>
+        private bool khdh;
+
+        private readonly List<UDe> Uhdt = new List<UDe>();
+        private readonly Events.WeakEvent<Mjn.ljf> xhdw = new Events.WeakEvent<Mjn.ljf>();
+        private readonly Events.WeakEvent<uv8.Tvu<int>> qhdM = new Events.WeakEvent<uv8.Tvu<int>>();
+        private IDictionary<Guid, Guid> qhdy;
+
+        // Context menus: the full menu, the row-only menu and the column-only menu.
+        private yxTX.GxTp sh8o;
+        private yxTX.GxTp oh8d;
+        private yxTX.GxTp Ah88;
+
+        // Menu actions and the menu items that show them.
+        private jxTc.fxTB ch8n;
+        private jxTc.fxTB Nh8U;
+        private jxTc.fxTB rh8Y;
+        private jxTc.fxTB Eh86;
+        private jxTc.fxTB Wh8r;
+        private jxTc.fxTB wh8p;
+        private jxTc.fxTB Oh8X;
+        private jxTc.fxTB lh8A;
+        private jxTc.fxTB Bh8j;
+        private jxTc.fxTB Kh8L;
+        private jxTc.fxTB Xh8z;
+        private mxTP.VxTl lh89;
+        private mxTP.VxTl Qh8H;
+        private mxTP.VxTl sh8F;
+        private mxTP.VxTl lh8V;
+        private mxTP.VxTl Uh82;
+        private mxTP.VxTl Ah8f;
+        private mxTP.VxTl mh85;
+        private mxTP.VxTl Xh8e;
+        private mxTP.VxTl gh8c;
+        private mxTP.VxTl ch8N;
+        private mxTP.VxTl wh8S;
+    }
+}
