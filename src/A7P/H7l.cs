@@ -536,7 +536,7 @@ namespace A7P
                 return hVv.VV2.DT1g(wxDc.FxDB.bJku(36644));
             if(Client.cCAx() is yYd.cYx)
                 return hVv.VV2.DT1g(wxDc.FxDB.bJku(36664));
-            if(Client.cCAx() is WY7.xYQ)
+            if(Client.cCAx() is global::Quaratia.Diagram.Interface.PanelState)
                 return hVv.VV2.DT1g(wxDc.FxDB.bJku(36664));
             if(Client.cCAx() is xFg.gFU)
                 return hVv.VV2.DT1g(wxDc.FxDB.bJku(36690));

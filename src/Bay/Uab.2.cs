@@ -29,7 +29,6 @@ using oP8;
 using pxdB;
 using QvZ;
 using vxqL = global::Geometry.Vector2D;
-using WY7;
 using Wgh;
 using hdw;
 using System;
@@ -87,7 +86,7 @@ namespace Bay
             // node, so an empty list would throw here.
             List<Kai> list = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(nodes));
             DynamicPanel dynamicPanel = list[0].gtHj().R0g6();
-            List<WY7.xYQ> list2 = new List<WY7.xYQ>();
+            List<global::Quaratia.Diagram.Interface.PanelState> list2 = new List<global::Quaratia.Diagram.Interface.PanelState>();
             foreach (Kai item in list)
             {
                 list2.Add(item.gtHj());
@@ -243,24 +242,24 @@ namespace Bay
                 // Renaming the panel resubmits every state under its current name, since
                 // DynamicPanelStatesEdit replaces the panel name and the whole state list in a
                 // single edit.
-                List<sPq<string, WY7.xYQ>> list3 = new List<sPq<string, WY7.xYQ>>();
-                foreach (WY7.xYQ state in dynamicPanel2.PanelStates)
+                List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> list3 = new List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>>();
+                foreach (global::Quaratia.Diagram.Interface.PanelState state in dynamicPanel2.PanelStates)
                 {
-                    list3.Add(new sPq<string, WY7.xYQ>(state.Name, state));
+                    list3.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(state.Name, state));
                 }
                 tt9q(dynamicPanel2, name, list3);
             }
             else if (node is Kai kai2)
             {
                 DynamicPanel dynamicPanel = kai2.gtHj().R0g6();
-                List<sPq<string, WY7.xYQ>> list4 = new List<sPq<string, WY7.xYQ>>();
-                foreach (WY7.xYQ item in dynamicPanel.PanelStates)
+                List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> list4 = new List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>>();
+                foreach (global::Quaratia.Diagram.Interface.PanelState item in dynamicPanel.PanelStates)
                 {
                     // Every other state keeps its name and its place, so only the renamed state
                     // changes and the order stays the same.
                     if (item != kai2.gtHj())
                     {
-                        list4.Add(new sPq<string, WY7.xYQ>(item.Name, item));
+                        list4.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(item.Name, item));
                     }
                     else
                     {
@@ -270,7 +269,7 @@ namespace Bay
                         {
                             return;
                         }
-                        list4.Add(new sPq<string, WY7.xYQ>(name, item));
+                        list4.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(name, item));
                     }
                 }
                 tt9q(dynamicPanel, dynamicPanel.Name, list4);
@@ -289,7 +288,7 @@ namespace Bay
             bC25(list2);
         }
 
-        private void tt9q(DynamicPanel dynamicPanel, string name, List<sPq<string, WY7.xYQ>> states, List<CommandEditBase> extraEdits = null)
+        private void tt9q(DynamicPanel dynamicPanel, string name, List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> states, List<CommandEditBase> extraEdits = null)
         {
             DynamicPanelStatesEdit dynamicPanelStatesEdit = new DynamicPanelStatesEdit(dynamicPanel, name, states, false);
             // Extra edits are grouped with the state edit into one composite, so a single undo
@@ -324,7 +323,7 @@ namespace Bay
             // compares each surviving state's index against it. Example: deleting the states at
             // indexes 2 and 4 gives anchor 2, so a state at index 3 counts as "after" it.
             int index = Wgh.zgc.ST44(Wgh.zgc.Select<Kai, int>(list, (Kai state) => state.gtHj().R0g6().PanelStates.IndexOf(state.gtHj())));
-            WY7.xYQ[] deletedStates = Wgh.zgc.vTqL<WY7.xYQ>(Wgh.zgc.Select<Kai, WY7.xYQ>(list, (Kai state) => state.gtHj()));
+            global::Quaratia.Diagram.Interface.PanelState[] deletedStates = Wgh.zgc.vTqL<global::Quaratia.Diagram.Interface.PanelState>(Wgh.zgc.Select<Kai, global::Quaratia.Diagram.Interface.PanelState>(list, (Kai state) => state.gtHj()));
             if (OtHs())
             {
                 DynamicPanelStatesEdit e2 = DynamicPanelStatesEdit.DeleteStates(deletedStates);
@@ -360,10 +359,10 @@ namespace Bay
             RCQS(e);
         }
 
-        private static sPq<string, WY7.xYQ> ut9O(object state)
+        private static sPq<string, global::Quaratia.Diagram.Interface.PanelState> ut9O(object state)
         {
             qzn qzn = (qzn)state;
-            return new sPq<string, WY7.xYQ>(qzn.Name, (WY7.xYQ)state);
+            return new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(qzn.Name, (global::Quaratia.Diagram.Interface.PanelState)state);
         }
 
         private void vt9R()
@@ -407,12 +406,12 @@ namespace Bay
         {
             List<Guid> list = Wgh.zgc.ITqD<Guid>(xFQ());
             DynamicPanel dynamicPanel = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(nFk()))[0].gtHj().R0g6();
-            List<sPq<string, WY7.xYQ>> list2 = new List<sPq<string, WY7.xYQ>>();
+            List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> list2 = new List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>>();
             brh<string> list4 = Wgh.zgc.jTqX<string>(Wgh.zgc.Select<cYx, string>(dynamicPanel.PanelDiagrams, (cYx diagram) => diagram.Name));
             List<CommandEditBase> list3 = new List<CommandEditBase>();
-            foreach (WY7.xYQ item2 in dynamicPanel.PanelStates)
+            foreach (global::Quaratia.Diagram.Interface.PanelState item2 in dynamicPanel.PanelStates)
             {
-                list2.Add(new sPq<string, WY7.xYQ>(item2.Name, item2));
+                list2.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(item2.Name, item2));
                 // Every existing state is kept in its order. Each selected state is followed at
                 // once by its duplicate, so copies appear directly after their sources.
                 if (!list.Contains(item2.SubPackageId))
@@ -420,7 +419,7 @@ namespace Bay
                     continue;
                 }
                 DJK dIK = null;
-                WY7.xYQ item = duplicate ? item2.Duplicate(item2.uCEn(), item2.WCEd(), out dIK) : null;
+                global::Quaratia.Diagram.Interface.PanelState item = duplicate ? item2.Duplicate(item2.uCEn(), item2.WCEd(), out dIK) : null;
                 if (duplicate)
                 {
                     RepeaterFunctions.SetShouldCache(item.Diagram, true);
@@ -434,7 +433,7 @@ namespace Bay
                 // Each new name is added to the taken set, so several duplicates made in one pass
                 // never receive the same name.
                 string panelName = dynamicPanel.GetNewStateName(list4, I2a);
-                list2.Add(new sPq<string, WY7.xYQ>(panelName, item));
+                list2.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(panelName, item));
                 list4.Add(panelName);
             }
             tt9q(dynamicPanel, dynamicPanel.Name, list2, list3);

@@ -13,16 +13,16 @@ namespace COxV
 		{
 			get
 			{
-				// When the inner text box has no kUnV yet, the value cached in VOcs is returned
+				// When the inner text box has no kUnV yet, the value cached in storedText is returned
 				// instead, and a null result becomes an empty string.
-				return (this.InnerTextBox().kUnV != null ? this.InnerTextBox().Text : VOcs) ?? "";
+				return (this.InnerTextBox().kUnV != null ? this.InnerTextBox().Text : storedText) ?? "";
 			}
 			set
 			{
-				// The RONy(true)/RONy(false) pair brackets both writes so that VOcs and the inner
+				// The RONy(true)/RONy(false) pair brackets both writes so that storedText and the inner
 				// text box are updated together.
 				this.RONy(true);
-				VOcs = value;
+				storedText = value;
 				if (this.InnerTextBox().kUnV != null)
 				{
 					this.InnerTextBox().Text = value;
@@ -34,23 +34,23 @@ namespace COxV
 		public cOxc()
 		{
 			dLvA.DLvO.MTTr();
-			this.gOgF(false);
+			this.IsEditable = false;
 			this.jOgI(false);
-			this.fOg0(true);
+			this.IsDropDownList = true;
 			this.InnerTextBox().Text = "";
-			this.sOrR().uURY.CloseOnClickOutside = true;
-			this.sOrR().uURY.JUJD(BAW8.BoundingBox.Zero);
-			this.sOrR().uURY.Content = textBox;
+			this.ItemList.Popup.CloseOnClickOutside = true;
+			this.ItemList.Popup.JUJD(BAW8.BoundingBox.Zero);
+			this.ItemList.Popup.Content = textBox;
 			textBox.yOjF(new EventHandler<S18i.p18b>(this.ForwardTextBoxEvent));
 			this.InnerTextBox().JOjU(new EventHandler(this.OnTextBoxGotFocus));
 			this.InnerTextBox().OOjM(new EventHandler(this.OnTextBoxLostFocus));
 			textBox.MU7t(new EventHandler<V15o.N15m<int>>(this.OnTextBoxValueChanged));
 		}
-		protected override void aFxK()
+		protected override void CreateListScroller()
 		{
-			VOcY = new PU7X.TU70<XOFN.YOFg>(lLQ0.ELQe.ULf1(404802));
-			VOcY.SUzs(new BAW8.BoundingBox(1.0));
-			this.textBox = new dU7A.CU7U<XOFN.YOFg>(this.VOcY, true);
+			listScroller = new PU7X.TU70<XOFN.YOFg>(lLQ0.ELQe.ULf1(404802));
+			listScroller.SUzs(new BAW8.BoundingBox(1.0));
+			this.textBox = new dU7A.CU7U<XOFN.YOFg>(this.listScroller, true);
 			this.pOFV(this.textBox);
 		}
 		private void OnTextBoxValueChanged(object sender, V15o.N15m<int> e)
@@ -63,7 +63,7 @@ namespace COxV
 			// cannot re-enter this handler.
 			using (YVS5.dVSP.QVS4((bool updating) => this.isUpdatingSelection = updating, this.isUpdatingSelection))
 			{
-				this.BFx7();
+				this.MeasureDropDown();
 				if (!this.QONI() && this.JOgA() && this.rOrK() != null && EVXj.StringExtensions.IsNotNullOrEmpty(this.COxF()) && this.rOrK().Text.StartsWith(this.COxF()))
 				{
 					int value = e.Value;
@@ -85,36 +85,36 @@ namespace COxV
 		protected override void aFxk(double value)
 		{
 			this.QOxs(null);
-			foreach (XOFN.YOFg current in eVaz.mVap.gVkc<XOFN.YOFg>(this.sOrR().mOsB(), f => f.Visible))
+			foreach (XOFN.YOFg current in eVaz.mVap.gVkc<XOFN.YOFg>(this.ItemList.mOsB(), f => f.Visible))
 			{
 				current.Visible = true;
 			}
 			this.uOrP().XUJh(new global::Quaratia.Geometry.Vector2D(0.0, 0.0));
-			if (!this.HOxB() && EVXj.StringExtensions.IsNotNullOrEmpty(this.VOcs))
+			if (!this.HOxB() && EVXj.StringExtensions.IsNotNullOrEmpty(this.storedText))
 			{
-				this.eOxC(this.VOcs, true, false);
+				this.SelectByText(this.storedText, true, false);
 			}
 		}
-		protected override global::Geometry.Size2D BFx7()
+		protected override global::Geometry.Size2D MeasureDropDown()
 		{
-			double val = this.sOrR().AUC4();
+			double val = this.ItemList.AUC4();
 			if (this.YOg5() > 0.0)
 			{
 				val = Math.Min(val, this.YOg5());
 			}
 			// The width is never narrower than the control, and the height is the list height
 			// rounded up plus the text box height and top offset.
-			global::Geometry.Size2D size = new global::Geometry.Size2D(Math.Max(val, this.Width), Math.Ceiling(this.sOrR().Height) + this.VOcY.SUzF().Height + this.VOcY.Top);
-			if (this.uOgR() > 0 && this.sOrR().UUDQ() > this.uOgR())
+			global::Geometry.Size2D size = new global::Geometry.Size2D(Math.Max(val, this.Width), Math.Ceiling(this.ItemList.Height) + this.listScroller.SUzF().Height + this.listScroller.Top);
+			if (this.MaxDropDownItems > 0 && this.ItemList.UUDQ() > this.MaxDropDownItems)
 			{
 				// With more rows than uOgR, the height stops at the bottom edge of the last
 				// allowed row.
-				double bottom = this.sOrR().eUDo(this.uOgR() - 1).Bottom;
-				size.Height = global::Utilities.Numerics.NumericExtensions.Min(bottom, this.sOrR().Height) + this.VOcY.Top;
+				double bottom = this.ItemList.eUDo(this.MaxDropDownItems - 1).Bottom;
+				size.Height = global::Utilities.Numerics.NumericExtensions.Min(bottom, this.ItemList.Height) + this.listScroller.Top;
 			}
-			size = WOrH(size);
+			size = LimitDropDownSize(size);
 			this.textBox.Height = size.Height;
-			this.qOgx(size.Width);
+			this.DropDownWidth = size.Width;
 			return size;
 		}
 		public override XOFN.YOFg cLen()
@@ -124,13 +124,13 @@ namespace COxV
 		private void OnTextBoxLostFocus(object sender, EventArgs e)
 		{
 			// The typed text is kept only if an item matches it exactly; otherwise the previous
-			// committed value VOcs is restored.
-			if (EVXj.StringExtensions.IsNotNullOrEmpty(this.gOra()) && this.VOcs != this.gOra())
+			// committed value storedText is restored.
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(this.gOra()) && this.storedText != this.gOra())
 			{
 				int num = eVaz.mVap.BV7w<XOFN.YOFg>(this.Items, this.MatchesEditedText);
 				if (num < 0)
 				{
-					this.sOrk(this.VOcs);
+					this.sOrk(this.storedText);
 				}
 				else
 				{
@@ -138,7 +138,7 @@ namespace COxV
 					{
 						this.MOrh(num);
 					}
-					this.VOcs = this.gOra();
+					this.storedText = this.gOra();
 				}
 			}
 			this.InnerTextBox().Text = "";
@@ -153,7 +153,7 @@ namespace COxV
 			{
 				return;
 			}
-			this.dOca = Text;
+			this.savedText = Text;
 			this.VOrF();
 			using (YVS5.dVSP.QVS4((bool focusing) => this.isFocusing = focusing, this.isFocusing))
 			{
@@ -161,7 +161,7 @@ namespace COxV
 			}
 			this.OnGotFocus(e);
 			this.COF6(true, false);
-			this.ROcl = this.cOrm();
+			this.savedIndex = this.cOrm();
 		}
 		private void ForwardTextBoxEvent(object sender, S18i.p18b e)
 		{
@@ -193,7 +193,7 @@ namespace COxV
 		}
 		public void LOxb(bool value)
 		{
-			this.sOrR().uURY.FU2G(value);
+			this.ItemList.Popup.FU2G(value);
 		}
 		public bool HOxB()
 		{

@@ -124,7 +124,7 @@ namespace Dg9N
                 this.buttonHost = host;
                 new kUe9.QUes(this.addConditionsButton, kUe9.QUes.CalloutId.AddConditions, new global::Quaratia.Geometry.Vector2D(-25.0, 0.0), new global::Quaratia.Geometry.Vector2D(-kUe9.QUes.AUev, 10.0), tAU.EA1.HAL());
                 ROir.COix.oOiN<bool>(this.buttonHost, Quaratia.Components.ComboBox.IsSelectableProperty, false);
-                this.sOrR().aUD9(0, this.buttonHost);
+                this.ItemList.aUD9(0, this.buttonHost);
                 this.addConditionsButton.GOLJ(new EventHandler<b14t.c14w>(this.OnAddConditionsClicked));
                 this.KONz(new EventHandler(this.OnClosed));
             }

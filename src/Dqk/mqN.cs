@@ -91,7 +91,7 @@ namespace Dqk
 		}
 		private mxxg.PxxU Style { get { return (mxxg.PxxU)StyleEditor.Style; } }
 
-		private WY7.xYQ PageState
+		private global::Quaratia.Diagram.Interface.PanelState PageState
 		{
 			get { return page.State; }
 		}

@@ -166,7 +166,7 @@ namespace Ecx
                 // The state index is used in the state id suffix, for the fit size lookup and to
                 // pick the first state. It must increase once per state in PanelStates order.
                 int stateIndex = 0;
-                foreach (WY7.xYQ state in panel.PanelStates)
+                foreach (global::Quaratia.Diagram.Interface.PanelState state in panel.PanelStates)
                 {
                     // Each state is written inside its own M0ay scope for the current view.
                     using (state.M0ay(view))

@@ -36,6 +36,62 @@ namespace FRF
             get { return TypeName; }
         }
 
+        /// <summary>
+        /// Placed in the current view: only an explicit TRUE in the style chain counts, and never
+        /// while the unplaced override (aggz) is set.
+        /// </summary>
+        public bool Placed
+        {
+            get
+            {
+                if (aggz)
+                {
+                    return false;
+                }
+                return Quaratia.Constants.BoolOverrideExtensions.True(GetStyleChain().Placed);
+            }
+        }
+
+        /// <summary>Translates the object's texts; objects without texts have nothing to do.</summary>
+        public virtual void Translate()
+        {
+        }
+
+        /// <summary>The texts of the object that a translation covers; none by default.</summary>
+        public virtual System.Collections.Generic.IEnumerable<string> GetTranslationStrings()
+        {
+            yield break;
+        }
+
+        /// <summary>The readable name of the object's type, looked up from ActualTypeName.</summary>
+        public virtual string FriendlyTypeName
+        {
+            get { return llg.GlS.RYNU(ActualTypeName); }
+        }
+
+        public event EventHandler VisibleChanged
+        {
+            add
+            {
+                // The handler list is created on the first subscription; OnVisibleChanged does
+                // nothing while it is null.
+                if (Igg0 == null)
+                {
+                    Igg0 = new EventHelpers.WeakEvent();
+                }
+                Igg0.Add(value, true);
+            }
+            remove
+            {
+                Igg0?.Remove(value);
+            }
+        }
+
+        public virtual void OnVisibleChanged()
+        {
+            Igg0?.Raise(this, EventArgs.Empty);
+        }
+
         public event EventHandler Resized
         {
             add

@@ -6,7 +6,6 @@ using hPL;
 using oeu;
 using pxdB;
 using Wej;
-using WY7;
 using yeT;
 using Ye6;
 using yPj;
@@ -25,7 +24,7 @@ namespace Ge8
         /// </summary>
         public override Guid cCSc()
         {
-            return ((xYQ)(object)source).EmsJ();
+            return ((global::Quaratia.Diagram.Interface.PanelState)(object)source).EmsJ();
         }
 
 

@@ -281,7 +281,7 @@ namespace H6X
             // Only ids that exist in the sitemap are kept, so stale ids in the configuration are
             // dropped; pages are added before masters.
             var idsToPrint = new List<Guid>(pagesConfig.PrintAll ? pageIds : pageIds.Intersect(pagesConfig.IdsToPrint));
-            List<Guid> masterIds = Project.DefaultConfiguration.Y0xB();
+            List<Guid> masterIds = Project.DefaultConfiguration.GetTopLevelIds();
             idsToPrint.AddRange(mastersConfig.PrintAll ? masterIds : masterIds.Intersect(mastersConfig.IdsToPrint));
 
             // Items whose package is neither of the two supported types give a null fragment and

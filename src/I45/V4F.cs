@@ -977,7 +977,7 @@ namespace I45 {
 			string text2 = System.IO.Path.Combine(text, CreateTempFolderName());
 			System.IO.Directory.CreateDirectory(text2);
 			SetProjectFilePath(System.IO.Path.Combine(text2, string.Concat(Client.bF35().Name, fraD.xraI.qESJ(1512), Client.bF35().znOW() ? fraD.xraI.qESJ(24116) : fraD.xraI.qESJ(24142))));
-			Client.MF3x().Pgh0(uG2u(), false);
+			Client.MF3x().SaveCopy(uG2u(), false);
 		}
 		
 		private bool HandleLoginExpired(hdO.ydF<string, object> response)

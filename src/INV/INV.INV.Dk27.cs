@@ -33,7 +33,7 @@ namespace INV
 				try
 				{
 					string path = GetAutoSavePath(file);
-					owner.Client.MF3x().Pgh0(path, false);
+					owner.Client.MF3x().SaveCopy(path, false);
 					// The copy is recorded before trimming, so the newest path is always at the
 					// end of the list and the oldest is removed first.
 					owner.autoSaveFiles.Add(path);

@@ -145,10 +145,6 @@ namespace Jc8D
                     return reference.ReferredPage.Name;
                 return reference.Name + lLQ0.ELQe.ULf1(21116) + reference.FriendlyTypeName + lLQ0.ELQe.ULf1(21124);
             }
-            // Build B's label id 202124 taken to build A by the distance between the builds' ids of
-            // the labels that follow it (202150..202320 in B are 207346..207516 in A).
-            if (This)
-                return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(207320));
             if (Target)
                 return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(79896));
             if (focused)

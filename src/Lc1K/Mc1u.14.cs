@@ -367,7 +367,7 @@ namespace Lc1K
         this.AcAC();
       }
       this.lcOT();
-      TopLevelObjectList selection = this.fcHN();
+      TopLevelObjectList selection = this.Selection;
       List<D1wy> t = new List<D1wy>();
       t.Add(this.hcMq(selection, true, RetainAnn.All));
       List<D1wy> list = t;

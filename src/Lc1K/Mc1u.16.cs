@@ -254,7 +254,7 @@ namespace Lc1K
 			// One z-order edit is built for each layer within each diagram of the selection, so
 			// reordering stays inside its own layer.
 			List<K1vE> list = new List<K1vE>();
-			using (IEnumerator<lVPc<xID2, FI6j>> enumerator = DiagramObjectExtensions.GroupByDiagram(this.fcHN()).GetEnumerator())
+			using (IEnumerator<lVPc<xID2, FI6j>> enumerator = DiagramObjectExtensions.GroupByDiagram(this.Selection).GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{

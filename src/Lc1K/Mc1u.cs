@@ -193,6 +193,18 @@ namespace Lc1K
         private DynamicPanel bc3T;
         internal static Mc1u pFSi;
 
+        /// <summary>The widgets selected in the editor.</summary>
+        public HIz6.TopLevelObjectList Selection
+        {
+            get { return FcBv; }
+        }
+
+        /// <summary>The diagram the editor shows.</summary>
+        public SIDp.xID2 Diagram
+        {
+            get { return AcBj; }
+        }
+
         public void Lc1l(IEnumerable<eI6b.FI6j> objects, SIDp.xID2 targetDiagram)
         {
             ycM1(Qc1a(objects, targetDiagram, null, -1, null), true);

@@ -8,7 +8,6 @@ using bMm;
 using global::MelsaVan.Models.Grid;
 using gxqi;
 using lMo;
-using WY7;
 using YJv;
 using pJE;
 using vxqL = global::Geometry.Vector2D;
@@ -456,7 +455,7 @@ namespace PM6
 
 			private void OnPanelStatesRemoved(object sender, PanelStatesEventArgs e)
 			{
-				foreach (xYQ state in e.PanelStates)
+				foreach (global::Quaratia.Diagram.Interface.PanelState state in e.PanelStates)
 				{
 					XyUy(state.U0gX(), false);
 				}
@@ -464,7 +463,7 @@ namespace PM6
 
 			private void OnPanelStateAdded(object sender, PanelStatesEventArgs e)
 			{
-				foreach (xYQ state in e.PanelStates)
+				foreach (global::Quaratia.Diagram.Interface.PanelState state in e.PanelStates)
 				{
 					fyUM(state.U0gX());
 				}

@@ -27,7 +27,6 @@ using rx7U;
 using rYS;
 using SxqS;
 using vxqL = global::Geometry.Vector2D;
-using WY7;
 using wxDc;
 using Xxsz;
 using YgM;
@@ -181,7 +180,7 @@ namespace PM6
             public static igb<oJ2, KeyValuePair<oJ2, lxxp>> fba;
             public static igb<oJ2, KeyValuePair<oJ2, lxxp>> fbb;
             public static igb<oJ2, KeyValuePair<oJ2, lxxp>> fbc;
-            public static igb<xYQ, sPq<string, xYQ>> fbd;
+            public static igb<global::Quaratia.Diagram.Interface.PanelState, sPq<string, global::Quaratia.Diagram.Interface.PanelState>> fbd;
             public static igb<VectorShape, int> fbe;
             public static igb<VectorShape, List<List<lxAZ>>> fbg;
             public static igb<List<lxAZ>, int> fbh;
@@ -284,7 +283,7 @@ namespace PM6
 
             internal KeyValuePair<oJ2, lxxp> fdn(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(fxsm.GmWT(obj.r00O()), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
 
-            internal sPq<string, xYQ> fdo(xYQ p) => new sPq<string, xYQ>(p.Name, p);
+            internal sPq<string, global::Quaratia.Diagram.Interface.PanelState> fdo(global::Quaratia.Diagram.Interface.PanelState p) => new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(p.Name, p);
 
             internal int fdp(VectorShape x) => x.U0TJ();
 

@@ -33,7 +33,7 @@ namespace QJL
         global::Quaratia.Writer.PrimitiveWriter.ArrayScope states = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
         try
         {
-          foreach (WY7.xYQ state in ((DynamicPanel) element).PanelStates)
+          foreach (global::Quaratia.Diagram.Interface.PanelState state in ((DynamicPanel) element).PanelStates)
             CT6z(state, writer, context);
         }
         finally

@@ -15,15 +15,15 @@ namespace Rhz
             get
             {
                 // The edited object itself is reported as the only outer object, which requires
-                // Wvt9 to be a WY7.xYQ.
-                return new[] { (WY7.xYQ)Wvt9 };
+                // Wvt9 to be a global::Quaratia.Diagram.Interface.PanelState.
+                return new[] { (global::Quaratia.Diagram.Interface.PanelState)Wvt9 };
             }
         }
 
         public override IEnumerable<oJ2> GetObjectsToSelect(bool flag = false)
         {
             // Selection goes to the object that R0g6 returns, not to the edited object.
-            yield return ((WY7.xYQ)Wvt9).R0g6();
+            yield return ((global::Quaratia.Diagram.Interface.PanelState)Wvt9).R0g6();
         }
     }
 }

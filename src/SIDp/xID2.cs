@@ -114,6 +114,12 @@ namespace SIDp
             return widget.OI4z() == this ? this : null;
         }
 
+        /// <summary>True when any widget on the diagram holds a style of its own for the view.</summary>
+        public bool YICT(COnD.eOn7 view)
+        {
+            return eVaz.mVap.AV7e<eI6b.FI6j>(this.DiagramObjects, widget => widget.tLRR(view));
+        }
+
         /// <summary>Updates every widget on the diagram with the same update info.</summary>
         public void Update(cOf5.oOfP info)
         {

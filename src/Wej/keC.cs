@@ -98,7 +98,6 @@ using AFm;
 using FcI;
 using PY1I;
 using LbO;
-using WY7;
 namespace Wej
 {
     public class keC : fQd.wQx
@@ -859,7 +858,7 @@ namespace Wej
             // panel state gets its own row, with the state's widgets nested under it.
             if (widget != null && widget.ActualTypeName == wxDc.FxDB.bJku(16486))
             {
-                foreach (WY7.xYQ panelState in ((DynamicPanel)diagramObject).PanelStates)
+                foreach (global::Quaratia.Diagram.Interface.PanelState panelState in ((DynamicPanel)diagramObject).PanelStates)
                 {
                     Ge8.Qea stateNode = new Ge8.Qea(panelState);
                     stateNode.cNR(this);

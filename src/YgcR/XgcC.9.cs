@@ -153,8 +153,8 @@ namespace YgcR
 				this.editor = editor;
 				this.path = path;
 				DOr8(Quaratia.Platform.ControlSize.Regular);
-				gOgF(false);
-				fOg0(true);
+				IsEditable = false;
+				IsDropDownList = true;
 				HONE(true);
 				List<string> items = new List<string>();
 				items.Add(sIVi.UIVh(ELQe.ULf1(208808)));

@@ -121,13 +121,13 @@ namespace fn3
             }
             if (_target != null)
             {
-                _target.IggT(new EventHandler(OnTargetChanged));
+                _target.VisibleChanged -= new EventHandler(OnTargetChanged);
             }
             ResetState();
             _target = target;
             if (_target != null)
             {
-                _target.rggf(new EventHandler(OnTargetChanged));
+                _target.VisibleChanged += new EventHandler(OnTargetChanged);
             }
         }
 

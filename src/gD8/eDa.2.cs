@@ -44,7 +44,7 @@ namespace gD8
                 }
                 else
                 {
-                    Uqc7.Vgoj();
+                    Uqc7.ReleaseFileLock();
                     if (a)
                     {
                         Dqnm().DocumentSettings = Uqc7.DocumentSettings;
@@ -73,7 +73,7 @@ namespace gD8
                         }
                     }
                     Eqns().Save();
-                    Uqc7.Igo7();
+                    Uqc7.RenewFileLock();
                 }
             }
 
@@ -104,7 +104,7 @@ namespace gD8
                 // they can be put back if no version is found.
                 RjA previousStore = Uqc7.DocPackage;
                 string previousName = Uqc7.lgKP;
-                Uqc7.Vgoj();
+                Uqc7.ReleaseFileLock();
                 Uqc7.FileName = a;
                 Uqc7.xgh9();
 
@@ -148,7 +148,7 @@ namespace gD8
                 {
                     Uqc7.DocPackage = previousStore;
                     Uqc7.lgKP = previousName;
-                    Uqc7.Igo7();
+                    Uqc7.RenewFileLock();
                     return false;
                 }
                 Uqc7.CgKY(version);
@@ -158,7 +158,7 @@ namespace gD8
                     // Otherwise the file is closed with Close(false).
                     Eqcj = path;
                     mqnx(file);
-                    Uqc7.Igo7();
+                    Uqc7.RenewFileLock();
                 }
                 else
                 {

@@ -72,7 +72,7 @@ namespace gD8
 					if (kind == fraD.xraI.qESJ(23094))
 					{
 						changeExtension = Uqc7.agK7().znOW();
-						Uqc7.Pgh0(tempFile, false);
+						Uqc7.SaveCopy(tempFile, false);
 					}
 					else
 					{

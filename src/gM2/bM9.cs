@@ -156,7 +156,7 @@ namespace gM2
             // exposes a container, then a bare container, then a repeater context. The first match
             // wins, so a container context never reaches the repeater branch.
             pxsC.gxsT context = Client.cCAx();
-            WY7.xYQ wrapper = context as WY7.xYQ;
+            global::Quaratia.Diagram.Interface.PanelState wrapper = context as global::Quaratia.Diagram.Interface.PanelState;
             yYd.cYx container;
             if (wrapper != null)
             {

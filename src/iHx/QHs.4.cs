@@ -247,7 +247,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
             this.E10.G0ik(new EventHandler<u2I.d25<int>>(this.DgL));
             this.U1T.LmvO(new EventHandler<u2I.d25<int>>(this.DgL));
             this.E10.Q0ii(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz));
-            WY7.xYQ panelView = this.E10 as WY7.xYQ;
+            global::Quaratia.Diagram.Interface.PanelState panelView = this.E10 as global::Quaratia.Diagram.Interface.PanelState;
             if (panelView != null) {
                 this.O1v = panelView.R0g6();
                 this.O1v.Resized += new EventHandler(this.zgz);

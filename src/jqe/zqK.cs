@@ -45,7 +45,7 @@ namespace jqe
                 foreach (oJ2 item in Wgh.zgc.FTuY<oJ2>(a, trappedStyles.Keys))
                 {
                     trappedStyles.Add(item, item.TrapPreviewStyle(-1));
-                    item.Invalidate();
+                    item.D0ht();
                 }
             }
         }
@@ -60,7 +60,7 @@ namespace jqe
                     // covers the area the overridden style drew.
                     Qxqy qxqy = item.Key.InvalidRect(true);
                     item.Value.Dispose();
-                    item.Key.Invalidate(qxqy);
+                    item.Key.D0ht(qxqy);
                 }
 
                 // Cleared after every handle is disposed, so a later call restores nothing twice.

@@ -12,7 +12,6 @@ namespace kaM
     using daG;
     using GxHH;
     using baK;
-    using WY7;
     using LaU;
     using tQX;
 
@@ -29,9 +28,9 @@ namespace kaM
             return this.XtHz() as yYd.cYx;
         }
 
-        public WY7.xYQ gtHj()
+        public global::Quaratia.Diagram.Interface.PanelState gtHj()
         {
-            return this.WtFM() as WY7.xYQ;
+            return this.WtFM() as global::Quaratia.Diagram.Interface.PanelState;
         }
 
         public dxdh.jxdc XtHz()

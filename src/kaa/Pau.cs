@@ -76,7 +76,7 @@ namespace kaa {
 				if (previousShape != null) {
 					previousShape.ShapeChanged -= new EventHandler(this.OnShapeChanged);
 				}
-				previous.h0v7(new EventHandler<ValueEventArgs<object>>(this.OnObjectChanged));
+				previous.DataChanged -= new EventHandler<ValueEventArgs<object>>(this.OnObjectChanged);
 				previous.G0vF(new EventHandler(this.OnObjectChanged));
 				previous.Resized -= new EventHandler(this.OnObjectChanged);
 			}
@@ -94,7 +94,7 @@ namespace kaa {
 				if (currentShape != null) {
 					currentShape.ShapeChanged += new EventHandler(this.OnShapeChanged);
 				}
-				current.B0vD(new EventHandler<ValueEventArgs<object>>(this.OnObjectChanged));
+				current.DataChanged += new EventHandler<ValueEventArgs<object>>(this.OnObjectChanged);
 				current.n0vH(new EventHandler(this.OnObjectChanged));
 				current.Resized += new EventHandler(this.OnObjectChanged);
 			}

@@ -18,7 +18,6 @@ using uv8;
 using UVR;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
-using WY7;
 using wxDc;
 using xFg;
 using yFn;
@@ -640,9 +639,9 @@ namespace nF8
                             while (enumerator2.MoveNext())
                             {
                                 Yz2 dPanelDiagram = enumerator2.Current;
-                                xYQ dstate;
+                                global::Quaratia.Diagram.Interface.PanelState dstate;
                                 qFa diagramObjects;
-                                if ((dstate = (dPanelDiagram as xYQ)) == null)
+                                if ((dstate = (dPanelDiagram as global::Quaratia.Diagram.Interface.PanelState)) == null)
                                 {
                                     diagramObjects = ((tJh)dPanelDiagram).DiagramObjects;
                                 }
@@ -689,7 +688,7 @@ namespace nF8
                 Repeater rep;
                 if (panel != null)
                 {
-                    using (IEnumerator<xYQ> enumerator2 = panel.PanelStates.GetEnumerator())
+                    using (IEnumerator<global::Quaratia.Diagram.Interface.PanelState> enumerator2 = panel.PanelStates.GetEnumerator())
                     {
                         while (enumerator2.MoveNext())
                         {

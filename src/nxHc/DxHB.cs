@@ -96,7 +96,6 @@ using PRC;
 using AGO;
 using YlUm;
 using txMo;
-using qzn;
 using Qwtq;
 using Den;
 using Xxp;

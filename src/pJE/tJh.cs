@@ -232,7 +232,7 @@ namespace pJE
                 {
                     continue;
                 }
-                foreach (WY7.xYQ state in panel.PanelStates)
+                foreach (global::Quaratia.Diagram.Interface.PanelState state in panel.PanelStates)
                 {
                     tJh diagram = state.Diagram;
                     previousValues.Add((diagram, diagram.E0th()));
@@ -1097,7 +1097,7 @@ namespace pJE
                         Quaratia.DocumentModel.Objects.DynamicPanel dynamicPanel = current as Quaratia.DocumentModel.Objects.DynamicPanel;
                         if (dynamicPanel != null)
                         {
-                            using (IEnumerator<WY7.xYQ> states = dynamicPanel.PanelStates.GetEnumerator())
+                            using (IEnumerator<global::Quaratia.Diagram.Interface.PanelState> states = dynamicPanel.PanelStates.GetEnumerator())
                                 while (states.MoveNext())
                                 {
                                     states.Current.U0gX().o0iz();

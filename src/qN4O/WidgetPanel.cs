@@ -101,7 +101,7 @@ namespace NN4i
 			Content.vOFS(SNaf(), true);
 			// Attached after the dropdown has written its own handler, so by the time this runs
 			// the action already holds the new link type.
-			linkTypeDropdown.fONW(new EventHandler(OnLinkTypeChanged));
+			linkTypeDropdown.SelectedIndexChanged += new EventHandler(OnLinkTypeChanged);
 		}
 
 		private void OnLinkTypeChanged(object sender, EventArgs e)
@@ -138,8 +138,8 @@ namespace gN4w
 			linkWindowAction = action;
 			HONE(true);
 			PONF(new string[] { AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89792)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89824)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89856)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89884)) });
-			gOgF(false);
-			fOg0(true);
+			IsEditable = false;
+			IsDropDownList = true;
 			// Any link type outside the four cases leaves the initial selection untouched before
 			// the handler is attached, so nothing is written back to the action here.
 			Quaratia.DocumentModel.Interaction.LinkType linkType = linkWindowAction.CurrentLinkType;
@@ -161,7 +161,7 @@ namespace gN4w
 
 			// Subscribed only after the initial selection so setting it does not write the type
 			// back into the action.
-			fONW(new EventHandler(OnSelectionChanged));
+			SelectedIndexChanged += new EventHandler(OnSelectionChanged);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]

@@ -191,7 +191,7 @@ namespace qoX
 
 			private static List<Guid> cvmf(object state)
 			{
-				return ((NF9)state).Y0xB();
+				return ((NF9)state).GetTopLevelIds();
 			}
 
 			private static IEnumerable<Guid> Ovm5(object state)

@@ -440,7 +440,7 @@ namespace qoX
             private brh<Guid> VvWg(VJc.ProjectDocument tempDoc)
             {
                 var modifiedServerPages = new brh<Guid>();
-                foreach (var ancestorChildId in tempDoc.Sitemap.Y0xB())
+                foreach (var ancestorChildId in tempDoc.Sitemap.GetTopLevelIds())
                 {
                     var ancestorNode = this.BvsA(ancestorChildId);
                     if (ancestorNode.q02J() || ancestorNode.H02y())
@@ -449,7 +449,7 @@ namespace qoX
                     }
                 }
 
-                foreach (var ancestorChildId in tempDoc.DefaultConfiguration.Y0xB())
+                foreach (var ancestorChildId in tempDoc.DefaultConfiguration.GetTopLevelIds())
                 {
                     var ancestorNode = this.BvsA(ancestorChildId);
                     if (ancestorNode.q02J() || ancestorNode.H02y())

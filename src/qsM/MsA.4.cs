@@ -63,7 +63,6 @@ namespace qsM
 			}
 			QLna().Team.M1XS(true);
 }
-        private void OnIgnoredEvent(object sender, EventArgs e) { }
         private void OnAdaptiveViewChanged(object sender, EventArgs e) {
 			pLeV();
 			DocumentSettings.CurrentAdaptiveView = cOvH.nOv9.jOvj(hLn7().CurrentAdaptiveView);

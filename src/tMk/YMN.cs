@@ -18,7 +18,7 @@ namespace tMk
 			{
 				if (diagramObject!=null)
 				{
-					diagramObject.h0v7(OnObjectModified);
+					diagramObject.DataChanged -= OnObjectModified;
 					myvj.iyvz(this);
 				}
 
@@ -26,7 +26,7 @@ namespace tMk
 
 				if (diagramObject!=null)
 				{
-					diagramObject.B0vD(OnObjectModified);
+					diagramObject.DataChanged += OnObjectModified;
 					myvj.hyvL(this);
 				}
 			}
@@ -119,7 +119,7 @@ namespace tMk
 
 			if (diagramObject!=null)
 			{
-				diagramObject.h0v7(OnObjectModified);
+				diagramObject.DataChanged -= OnObjectModified;
 				myvj.iyvz(this);
 			}
 		}

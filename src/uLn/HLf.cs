@@ -828,9 +828,9 @@ namespace uLn
 			{
 				page = (OYs.oFz)Client.cCAx();
 			}
-			else if (Client.cCAx() is WY7.xYQ)
+			else if (Client.cCAx() is global::Quaratia.Diagram.Interface.PanelState)
 			{
-				page = (OYs.oFz)((WY7.xYQ)Client.cCAx()).Diagram;
+				page = (OYs.oFz)((global::Quaratia.Diagram.Interface.PanelState)Client.cCAx()).Diagram;
 			}
 			else
 			{

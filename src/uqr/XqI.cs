@@ -292,7 +292,7 @@ namespace uqr
                 // that excluded type and non-page objects both clear the current page.
                 Client.DCA6().SyncOuterObject.Info.uW9Q(delegate
                 {
-                    PtO1(Client.cCAx() is WY7.xYQ ? null : Client.cCAx() as yFn.SFf);
+                    PtO1(Client.cCAx() is global::Quaratia.Diagram.Interface.PanelState ? null : Client.cCAx() as yFn.SFf);
                 });
             }
         }

@@ -64,9 +64,9 @@ namespace vuV
 
         private void OnSelectionChanged(object a, EventArgs b)
         {
-            // Selection of type WY7.xYQ, or any selection that is not a yFn.SFf, leaves selected
+            // Selection of type global::Quaratia.Diagram.Interface.PanelState, or any selection that is not a yFn.SFf, leaves selected
             // null, so the view is given null.
-            yFn.SFf selected = (this.Client.cCAx() is WY7.xYQ) ? null : this.Client.cCAx() as yFn.SFf;
+            yFn.SFf selected = (this.Client.cCAx() is global::Quaratia.Diagram.Interface.PanelState) ? null : this.Client.cCAx() as yFn.SFf;
             this.UtZl().btGY(selected == null ? null : selected.jCaS());
             using (RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSuspended), false))
             {

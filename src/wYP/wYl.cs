@@ -16,11 +16,6 @@ namespace wYP
     /// sitemap (MF2.NF9), the interaction map (IFe.lFK) and the item tree (VJX.JJp) derive from it.
     /// Build B holds the same class as fIG.OIq.
     /// </summary>
-    /// <remarks>
-    /// The ids 304614, 304734, 304754 and 304900 are build B's (304264, 304384, 304404, 304550)
-    /// taken to build C by the distance between the builds' ids seen elsewhere (B 141324 is C
-    /// 141674, B 202124 is C 202474, B 294964 is C 295314); no build C file names them.
-    /// </remarks>
     public abstract class wYl : pxsC.gxsT
     {
         private Dictionary<TreeMapNode, object> nodeItems;
@@ -148,7 +143,7 @@ namespace wYP
             {
                 // Tree access throws rather than returning null after Dispose.
                 if (N0Km())
-                    throw new Exception(string.Format(wxDc.FxDB.bJku(304614), this, tree));
+                    throw new ObjectDisposedException(GetType().Name);
                 return tree;
             }
             private set { tree = value; }
@@ -347,18 +342,16 @@ namespace wYP
         }
 
         /// <summary>
-        /// A non-empty name from lCFc wins. Only page and folder items get a numbered unique name;
-        /// any other item gets one fixed name with no uniqueness check.
+        /// A non-empty name from lCFc wins. Only page and folder items given a base name get a numbered
+        /// unique name; any other item gets one fixed name with no uniqueness check.
         /// </summary>
         protected virtual string DCaE(TreeMapNode node, object item, brh<string> usedNames, string baseName = null)
         {
             string text = lCFc(node);
             if (text.Length > 0)
                 return text;
-            if (item is Guid)
-                return D0KM(baseName ?? hVv.VV2.DT1g(wxDc.FxDB.bJku(304734)), usedNames);
-            if (item is MF5)
-                return D0KM(baseName ?? hVv.VV2.DT1g(wxDc.FxDB.bJku(304754)), usedNames);
+            if ((item is Guid || item is MF5) && baseName != null)
+                return D0KM(baseName, usedNames);
             return hVv.VV2.DT1g(wxDc.FxDB.bJku(20938));
         }
 
@@ -390,7 +383,7 @@ namespace wYP
 
         public virtual Guid SCay(TreeMapNode node)
         {
-            throw new Exception(wxDc.FxDB.bJku(304900));
+            throw new NotSupportedException();
         }
 
         /// <summary>

@@ -216,7 +216,7 @@ namespace wZK
                             // The remembered comment is cleared only after a successful commit, so
                             // a cancelled or failed attempt keeps the text for the next dialog.
                             lastCommitComment = null;
-                            ((coO)client).MF3x().KgoS(commitIds.Concat(unlockOnlyIds));
+                            ((coO)client).MF3x().RemovePackageIds(commitIds.Concat(unlockOnlyIds));
                         }
                     }
 
@@ -651,7 +651,7 @@ namespace wZK
                     team.qqqU(false);
                 }
 
-                ((coO)client).MF3x().KgoS(fileList);
+                ((coO)client).MF3x().RemovePackageIds(fileList);
             }
             catch (Exception ex)
             {

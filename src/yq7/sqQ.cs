@@ -889,7 +889,7 @@ namespace yq7
 			}
 			if (G2e.a2K.Text(ntB8().StaticFields))
 			{
-				Owner.B0vD(new EventHandler<S2p.ValueEventArgs<object>>(OnOwnerTextChanged));
+				Owner.DataChanged += new EventHandler<S2p.ValueEventArgs<object>>(OnOwnerTextChanged);
 			}
 			if (G2e.a2K.Ix(ntB8().StaticFields))
 			{
@@ -912,7 +912,7 @@ namespace yq7
 			}
 			if (G2e.a2K.Text(ntB8().StaticFields))
 			{
-				Owner.h0v7(new EventHandler<S2p.ValueEventArgs<object>>(OnOwnerTextChanged));
+				Owner.DataChanged -= new EventHandler<S2p.ValueEventArgs<object>>(OnOwnerTextChanged);
 			}
 			if (G2e.a2K.Ix(ntB8().StaticFields))
 			{

@@ -454,7 +454,7 @@ namespace yrjO
 					// header.
 					int insertIndex = num + 1;
 					num = insertIndex;
-					this.sOrR().aUD9(insertIndex, item);
+					this.ItemList.aUD9(insertIndex, item);
 				}
 				this.RefreshFilter();
 			}
@@ -481,9 +481,9 @@ namespace yrjO
 		private int InsertHeader(ErTo.KrTh header)
 		{
 			int insertIndex = -1;
-			for (int i = 0; i < this.sOrR().UUDQ(); i++)
+			for (int i = 0; i < this.ItemList.UUDQ(); i++)
 			{
-				ErTo.KrTh existing = this.sOrR().zUDh(i) as ErTo.KrTh;
+				ErTo.KrTh existing = this.ItemList.zUDh(i) as ErTo.KrTh;
 				if (existing == null)
 				{
 					continue;
@@ -502,7 +502,7 @@ namespace yrjO
 			{
 				insertIndex = eVaz.mVap.Count(this.Items);
 			}
-			this.sOrR().aUD9(insertIndex, header);
+			this.ItemList.aUD9(insertIndex, header);
 			return insertIndex;
 		}
 
@@ -515,10 +515,10 @@ namespace yrjO
 			}
 			// The header is removed only when it is last or directly followed by another header,
 			// meaning it has no items left under it.
-			XOFN.YOFg next = this.sOrR().zUDh(index + 1);
+			XOFN.YOFg next = this.ItemList.zUDh(index + 1);
 			if (next == null || next is ErTo.KrTh)
 			{
-				this.sOrR().zUDt(index);
+				this.ItemList.zUDt(index);
 			}
 		}
 
@@ -538,7 +538,7 @@ namespace yrjO
 					{
 						foreach (XOFN.YOFg current in list)
 						{
-							this.sOrR().lUDE(current);
+							this.ItemList.lUDE(current);
 						}
 						// Only the host and current user can own items under the shared host
 						// header, so only then can it be left empty.
@@ -562,9 +562,9 @@ namespace yrjO
 			}
 			if (EVXj.StringExtensions.IsNotNullOrEmpty(this.COxF()))
 			{
-				this.sOrR().bU7z(this.COxF(), false);
+				this.ItemList.bU7z(this.COxF(), false);
 			}
-			this.BFx7();
+			this.MeasureDropDown();
 		}
 
 		private Pglm.Cgld.YVMi CreateNode(VVJB.cVJj<string, object> metaData, fD0.rDe parent, out object children)

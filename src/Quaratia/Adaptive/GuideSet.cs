@@ -1570,14 +1570,14 @@ namespace Quaratia.Adaptive
             {
                 AxBoxShape box = new AxBoxShape(new AxThickness?(new AxThickness(1d)), BoxModel.BorderBox);
                 box.SetBounds((AxBoxBounds)bounds);
-                graphics.Fill(new AxSolidBrush(AxColor.FromArgb(230, Theme.Current.ToolTipBackground)), box);
+                graphics.Fill(new AxSolidBrush(AxColor.FromArgb(230, Theme.Current.TooltipBackgroundColor)), box);
                 graphics.Stroke(Theme.Current.ToolTipBorder.ToPen(1d), box);
 
                 // The text is inset inside the border and centred horizontally.
                 AxRect textBounds = new AxRect(bounds.X + 2d, bounds.Y + 3d, bounds.Width - 4d, bounds.Height - 4d);
                 AxTextFormat format = AxTextFormat.Default;
                 format.HorizontalAlignment = AxStringAlignment.Center;
-                graphics.DrawString(Text, new AxFont(App.Instance.Fonts.DefaultFamily, 9d), Theme.Current.ToolTipText.ToBrush(), textBounds, format);
+                graphics.DrawString(Text, new AxFont(App.Instance.Fonts.DefaultFamily, 9d), Theme.Current.TooltipTextColor.ToBrush(), textBounds, format);
             }
         }
     }

@@ -23,7 +23,6 @@ using x2q;
 using Y2a;
 using z4Iv;
 using nxAg;
-using WY7;
 using XYN;
 using KST4;
 

@@ -29,7 +29,7 @@ namespace Quaratia.Client.WindowlessControls
                 FontName = DefaultControlTextStyle.Theme.SystemListBoxFont,
                 FontSize = DefaultControlTextStyle.Theme.SystemListBoxTextSize,
                 Bold = BoolOverride.TRUE,
-                ForeGroundFill = new AxSolidFill(Theme.QuaratiaTheme.TreeTextColors.NodeTextColor),
+                ForeGroundFill = new AxSolidFill(Theme.Current.NodeTextColor),
             };
 
             FontAction = new TextRunStyle("Default Text", false)

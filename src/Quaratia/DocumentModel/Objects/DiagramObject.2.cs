@@ -275,7 +275,7 @@ public abstract partial class DiagramObject : IInteractive, IEvaluationContext, 
 		{
 			return false;
 		}
-		var connectorPoints = GetConnectorPoints();
+		var connectorPoints = ConnectorPoints;
 		// A differing count of connector points is taken as interpolated without comparing each
 		// point.
 		if (iI2n.Count() != connectorPoints.Count())

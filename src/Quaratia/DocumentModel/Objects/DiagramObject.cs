@@ -10,7 +10,7 @@ using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public abstract partial class DiagramObject : RP10Object, IControlSize, IControlRect, IDiagramNode
+    public abstract partial class DiagramObject : wORE.RORG, IControlSize, IControlRect, IDiagramNode
     {
         #region Properties
 

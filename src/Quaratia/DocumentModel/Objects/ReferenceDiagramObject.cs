@@ -947,15 +947,15 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </summary>
 	/// <param name="id">The identifier.</param>
 	/// <returns></returns>
-	public MasterOverrides ry66(iygO.AygU id) {
+	public MasterOverrides GetMasterOverrides(iygO.AygU id) {
 		if (this.VyP9.ContainsKey(id)) {
 			return this.VyP9[id];
 		} else
 			return null;
 	}
 
-	public string dy6P(iygO.AygU id) {
-		MasterOverrides masterOverrides = this.ry66(id);
+	public string GetTextOverride(iygO.AygU id) {
+		MasterOverrides masterOverrides = this.GetMasterOverrides(id);
 
 		if (masterOverrides == null)
 			return null;
@@ -969,9 +969,9 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="id">The identifier.</param>
 	/// <param name="text">The text.</param>
 	/// <returns>The new MasterOverrides</returns>
-	public MasterOverrides Py65(iygO.AygU id, string text) {
+	public MasterOverrides GetNewOverrideForText(iygO.AygU id, string text) {
 
-		MasterOverrides masterOverrides = this.ry66(id);
+		MasterOverrides masterOverrides = this.GetMasterOverrides(id);
 
 		//If nothing to override, then don't
 		if (masterOverrides == null) {
@@ -996,9 +996,9 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </summary>
 	/// <param name="id">The identifier.</param>
 	/// <returns></returns>
-	public SOWk.CacheableImageSource? qy64(iygO.AygU id) {
+	public SOWk.CacheableImageSource? GetImageOverride(iygO.AygU id) {
 
-		MasterOverrides masterOverrides = ry66(id);
+		MasterOverrides masterOverrides = GetMasterOverrides(id);
 
 		if (masterOverrides == null) {
 			return default(SOWk.CacheableImageSource?);
@@ -1013,10 +1013,10 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="id">The identifier.</param>
 	/// <param name="img">The img.</param>
 	/// <returns>The new MasterOverrides</returns>
-	public MasterOverrides qy68(iygO.AygU id, SOWk.CacheableImageSource img) {
+	public MasterOverrides GetNewOverrideForImage(iygO.AygU id, SOWk.CacheableImageSource img) {
 
 		//If nothing to override, then don't
-		MasterOverrides masterOverrides = this.ry66(id);
+		MasterOverrides masterOverrides = this.GetMasterOverrides(id);
 
 		if (masterOverrides == null) {
 			if (img.IsEmpty())
@@ -1041,8 +1041,8 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </summary>
 	/// <param name="id">The identifier.</param>
 	/// <returns></returns>
-	public Guid? uy6J(iygO.AygU id) {
-		MasterOverrides masterOverrides = this.ry66(id);
+	public Guid? GetViewOverride(iygO.AygU id) {
+		MasterOverrides masterOverrides = this.GetMasterOverrides(id);
 		if (masterOverrides == null)
 			return default(Guid?);
 		return masterOverrides.ViewId;
@@ -1054,10 +1054,10 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="id">The identifier.</param>
 	/// <param name="viewId">The view id.</param>
 	/// <returns>The new MasterOverrides</returns>
-	public MasterOverrides Gy62(iygO.AygU id, Guid viewId) {
+	public MasterOverrides GeNewOverrideForView(iygO.AygU id, Guid viewId) {
 
 
-		MasterOverrides masterOverrides = this.ry66(id);
+		MasterOverrides masterOverrides = this.GetMasterOverrides(id);
 
 		//If nothing to override, then don't
 		if (masterOverrides == null) {

@@ -293,7 +293,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public IDisposable PushItemKey(int itemIdx)
         {
-            return IxEvaluator.PushCurrentKey(GetModelId(), itemIdx);
+            return IxEvaluator.PushItem(GetModelId(), itemIdx);
         }
 
         public IDisposable PushEnabledRootKey()

@@ -250,7 +250,7 @@ namespace gD8
                 // Documents are cleared first, then Vgoj runs, then storage is closed and the file
                 // name is emptied; later calls see an empty FileName.
                 MarkDirty(null, DocumentChangeAction.FileLoad, false, false);
-                Vgoj();
+                ReleaseFileLock();
                 DocPackage.Close();
                 FileName = "";
             }

@@ -738,7 +738,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 UpdateArrowButtons();
             }
 
-            private void ShowState(WY7.xYQ state)
+            private void ShowState(global::Quaratia.Diagram.Interface.PanelState state)
             {
                 if (state != null)
                 {

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+
+namespace mryS
+{
+    /// <summary>
+    /// The document's package infos: one MzC.xzO for each package of the project, keyed by the
+    /// package id (build C keeps them the same way in wxsG.ixs8, build A in uODH.DOD9).
+    /// </summary>
+    public abstract partial class bryn
+    {
+        private readonly Dictionary<Guid, MzC.xzO> packageInfos = new Dictionary<Guid, MzC.xzO>();
+
+        /// <summary>
+        /// Stores a new info for the package, replacing any info held for the same id.
+        /// </summary>
+        public MzC.xzO YnO9(Guid packageId, string type, string name)
+        {
+            MzC.xzO info = new MzC.xzO(this, Guid.NewGuid());
+            info.PackageId = packageId;
+            info.fnrz(type);
+            info.inj7(name);
+            packageInfos[packageId] = info;
+            return info;
+        }
+
+        /// <summary>Null when the document has no package with that id.</summary>
+        public MzC.xzO UnOh(Guid packageId) => packageInfos.TryGetValue(packageId, out MzC.xzO info) ? info : null;
+
+        public IEnumerable<MzC.xzO> qnOK() => packageInfos.Values;
+
+        /// <summary>An unknown id throws.</summary>
+        public void bnOf(Guid packageId)
+        {
+            MzC.xzO info = packageInfos[packageId];
+            packageInfos.Remove(info.PackageId);
+        }
+
+        /// <summary>Replaces any info held for the same package id.</summary>
+        public void GnOT(MzC.xzO info)
+        {
+            packageInfos[info.PackageId] = info;
+        }
+    }
+}
