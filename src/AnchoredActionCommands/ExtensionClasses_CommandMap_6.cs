@@ -336,7 +336,7 @@ namespace AnchoredActionEditors {
             anchorGrid.AddSelectionChanged(OnAnchorChanged);
             Content.vOFS(FNaU.aNa1.zNaO(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(187026)), a2, true), true);
             hOM0.wOMe animationRow = FNaU.aNa1.WNaT(out easingList, out durationBox, null, 18.0);
-            easingList.PONF(IxConstants.t1Bu());
+            easingList.PONF(IxConstants.ValidAnimationEasings());
             easingList.nON7(OnEasingChanged);
             durationBox.AddTextEdited(OnDurationChanged);
             Content.vOFS(animationRow, true);

@@ -1402,7 +1402,7 @@ namespace AxfCommonLib
 
             if (type == ShortcutFileType.Unknown)
             {
-                if (zV2Y.bV2B.dV2t(sourceUri))
+                if (FileHelpers.FileUtils.MatchesRegex5Or7(sourceUri))
                 {
                     onFinished?.Invoke();
                     message = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(49762));

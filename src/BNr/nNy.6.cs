@@ -251,7 +251,7 @@ namespace BNr
 			{
 				// The stack holds the chain of open layers; if this item's parent is not the
 				// innermost open layer, that layer is popped, so only one level closes per item.
-				if (FHt.jHD.F2en<Quaratia.DocumentModel.Objects.Layer>(layerStack) && item.CgO6() != FHt.jHD.Last<Quaratia.DocumentModel.Objects.Layer>(layerStack))
+				if (FHt.jHD.F2en<Quaratia.DocumentModel.Objects.Layer>(layerStack) && item.GetLayer() != FHt.jHD.Last<Quaratia.DocumentModel.Objects.Layer>(layerStack))
 				{
 					FHt.jHD.y2eM<Quaratia.DocumentModel.Objects.Layer>(layerStack);
 				}

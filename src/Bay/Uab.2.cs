@@ -85,7 +85,7 @@ namespace Bay
             // All nodes are assumed to be states of one panel. The panel is taken from the first
             // node, so an empty list would throw here.
             List<Kai> list = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(nodes));
-            DynamicPanel dynamicPanel = list[0].gtHj().R0g6();
+            DynamicPanel dynamicPanel = list[0].gtHj().DynamicPanel;
             List<global::Quaratia.Diagram.Interface.PanelState> list2 = new List<global::Quaratia.Diagram.Interface.PanelState>();
             foreach (Kai item in list)
             {
@@ -251,7 +251,7 @@ namespace Bay
             }
             else if (node is Kai kai2)
             {
-                DynamicPanel dynamicPanel = kai2.gtHj().R0g6();
+                DynamicPanel dynamicPanel = kai2.gtHj().DynamicPanel;
                 List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> list4 = new List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>>();
                 foreach (global::Quaratia.Diagram.Interface.PanelState item in dynamicPanel.PanelStates)
                 {
@@ -312,7 +312,7 @@ namespace Bay
             {
                 return;
             }
-            DynamicPanel dynPanel = list[0].gtHj().R0g6();
+            DynamicPanel dynPanel = list[0].gtHj().DynamicPanel;
             // Nothing is deleted when every state of the panel is selected, because a dynamic
             // panel keeps at least one state here.
             if (Wgh.zgc.Count((object)dynPanel.PanelStateIds) == list.Count)
@@ -322,7 +322,7 @@ namespace Bay
             // Anchor is the lowest panel index among the selected states; the successor search
             // compares each surviving state's index against it. Example: deleting the states at
             // indexes 2 and 4 gives anchor 2, so a state at index 3 counts as "after" it.
-            int index = Wgh.zgc.ST44(Wgh.zgc.Select<Kai, int>(list, (Kai state) => state.gtHj().R0g6().PanelStates.IndexOf(state.gtHj())));
+            int index = Wgh.zgc.ST44(Wgh.zgc.Select<Kai, int>(list, (Kai state) => state.gtHj().DynamicPanel.PanelStates.IndexOf(state.gtHj())));
             global::Quaratia.Diagram.Interface.PanelState[] deletedStates = Wgh.zgc.vTqL<global::Quaratia.Diagram.Interface.PanelState>(Wgh.zgc.Select<Kai, global::Quaratia.Diagram.Interface.PanelState>(list, (Kai state) => state.gtHj()));
             if (OtHs())
             {
@@ -331,12 +331,12 @@ namespace Bay
                 // The next selection is picked before the delete edit runs, while the deleted
                 // states still sit in PanelStates, so IndexOf still gives their old positions. The
                 // first later state of the same panel wins.
-                tQX.ElementBase nextNode = Wgh.zgc.dTqq<tQX.ElementBase>(nodes, (tQX.ElementBase node) => node is Kai state && state.gtHj().R0g6() == dynPanel && dynPanel.PanelStates.IndexOf(state.gtHj()) > index);
+                tQX.ElementBase nextNode = Wgh.zgc.dTqq<tQX.ElementBase>(nodes, (tQX.ElementBase node) => node is Kai state && state.gtHj().DynamicPanel == dynPanel && dynPanel.PanelStates.IndexOf(state.gtHj()) > index);
                 // With no later state, the node list is reversed so the nearest earlier state is
                 // chosen instead.
                 if (nextNode == null)
                 {
-                    nextNode = Wgh.zgc.dTqq<tQX.ElementBase>(Wgh.zgc.eT4D<tQX.ElementBase>(nodes), (tQX.ElementBase node) => node is Kai state && state.gtHj().R0g6() == dynPanel && dynPanel.PanelStates.IndexOf(state.gtHj()) < index);
+                    nextNode = Wgh.zgc.dTqq<tQX.ElementBase>(Wgh.zgc.eT4D<tQX.ElementBase>(nodes), (tQX.ElementBase node) => node is Kai state && state.gtHj().DynamicPanel == dynPanel && dynPanel.PanelStates.IndexOf(state.gtHj()) < index);
                 }
                 // The selection moves first, so the outline never points at a state node the edit
                 // is about to remove.
@@ -405,7 +405,7 @@ namespace Bay
         private void rt9x(bool duplicate)
         {
             List<Guid> list = Wgh.zgc.ITqD<Guid>(xFQ());
-            DynamicPanel dynamicPanel = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(nFk()))[0].gtHj().R0g6();
+            DynamicPanel dynamicPanel = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(nFk()))[0].gtHj().DynamicPanel;
             List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> list2 = new List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>>();
             brh<string> list4 = Wgh.zgc.jTqX<string>(Wgh.zgc.Select<cYx, string>(dynamicPanel.PanelDiagrams, (cYx diagram) => diagram.Name));
             List<CommandEditBase> list3 = new List<CommandEditBase>();
@@ -428,7 +428,7 @@ namespace Bay
                 // as the new states.
                 if (dIK != null && dIK.vTXh())
                 {
-                    list3.Add((CommandEditBase)lcK.ScS.u0Lf(item2.U0gX(), dIK, null));
+                    list3.Add((CommandEditBase)lcK.ScS.u0Lf(item2.StateDiagram, dIK, null));
                 }
                 // Each new name is added to the taken set, so several duplicates made in one pass
                 // never receive the same name.

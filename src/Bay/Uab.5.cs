@@ -37,7 +37,7 @@ namespace Bay
                 {
                     // When pasting after sibling c-1, the new position follows that sibling. For
                     // example, a sibling at position 3 puts the paste at 4.
-                    position = ((kaM.Kai)b.GetChild(c - 1)).gtHj().y0gj() + 1;
+                    position = ((kaM.Kai)b.GetChild(c - 1)).gtHj().StateIndex + 1;
                 }
                 else
                 {

@@ -222,7 +222,7 @@ namespace Bay
                 HVl.KWr0().eWdI(true);
                 // Delete is enabled only while at least one state would remain; e.g. 3 states with
                 // 2 selected allows it, 3 of 3 does not.
-                HVl.delete.eWdI(Wgh.zgc.Count(panels[0].gtHj().R0g6().PanelStateIds) > nodes.Count);
+                HVl.delete.eWdI(Wgh.zgc.Count(panels[0].gtHj().DynamicPanel.PanelStateIds) > nodes.Count);
                 HVl.FWru().eWdI(true);
                 HVl.lWr4().eWdI(true);
                 HVl.GWrR().eWdI(true);

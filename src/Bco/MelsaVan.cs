@@ -507,7 +507,7 @@ namespace FcR
                     }
                     rects[item] = item.Rect;
                     rotations[item] = item.Rotation;
-                    Quaratia.DocumentModel.Objects.Layer layer = item.CgO6();
+                    Quaratia.DocumentModel.Objects.Layer layer = item.GetLayer();
                     // Null when the object has no layer, so Oq74 returns no rectangle instead of
                     // throwing.
                     layerRects[item] = ((object)layer != null) ? new DrxM.prxs?(layer.Rect) : default(DrxM.prxs?);

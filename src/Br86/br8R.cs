@@ -45,7 +45,7 @@ namespace Br86
 			// folder path is kept as the output root, a file path contributes its containing
 			// folder.
 			this.application = (qsM.MsA)application;
-			isFolder = !zV2Y.bV2B.OV2G(path);
+			isFolder = !FileHelpers.FileUtils.MatchesRegex1(path);
 			currentPath = path;
 			folder = ((!isFolder) ? FileHelpers.FileUtils.Folder(path) : path);
 		}
@@ -68,7 +68,7 @@ namespace Br86
 						gVZ9.MVZn(lLQ0.ELQe.ULf1(74346), (Action)RunShapeStressTest);
 						return;
 					}
-					List<string> list = (isFolder ? eVaz.mVap.lVD1<string>(eVaz.mVap.CVkx<string>(Directory.GetFiles(folder), (string file) => zV2Y.bV2B.OV2G(file))) : eVaz.mVap.yVDZ<string>(currentPath));
+					List<string> list = (isFolder ? eVaz.mVap.lVD1<string>(eVaz.mVap.CVkx<string>(Directory.GetFiles(folder), (string file) => FileHelpers.FileUtils.MatchesRegex1(file))) : eVaz.mVap.yVDZ<string>(currentPath));
 					// An empty folder gives a zero count, so the division yields infinity; no file
 					// runs and no step uses it.
 					double deltaPerFile = 100.0 / (double)list.Count;

@@ -58,7 +58,7 @@ namespace Doc
             }
             if (Client.bF35() != null)
             {
-                return Client.bF35().anOM();
+                return Client.bF35().DocumentType;
             }
             return Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard;
         }

@@ -59,7 +59,7 @@ namespace Dqk
 			// SetUpdatingForEdit.
 			using (RUk.lUN.kTWc(SetUpdatingForEdit, updating))
 				action();
-			PageState.R0g6().D0ht(Array.Empty<gxqi.Qxqy>());
+			PageState.DynamicPanel.D0ht(Array.Empty<gxqi.Qxqy>());
 			if (releaseShortcuts)
 				ReleaseShortcuts();
 		}
@@ -78,7 +78,7 @@ namespace Dqk
 					 // An outer shadow change runs an extra state call before the value is
 					 // written.
 					 if (name == Quaratia.Constants.PName.OUTER_SHADOW)
-						 PageState.R0g6().u0hF(true, true);
+						 PageState.DynamicPanel.u0hF(true, true);
 					 PageState.f0aU().SetProp(name, Style[name].LCyV());
 				 }, true);
 		}

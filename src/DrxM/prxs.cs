@@ -265,6 +265,8 @@ namespace DrxM
         public static prxs operator -(prxs r, wrnp s) => new prxs(r.X, r.Y, r.Width - s.Width, r.Height - s.Height);
         /// <summary>Adds each of the four values, e.g. (6, 5, -6, -5) moves the corner in and keeps the far edges.</summary>
         public static prxs operator +(prxs a, prxs b) => new prxs(a.X + b.X, a.Y + b.Y, a.Width + b.Width, a.Height + b.Height);
+        /// <summary>Subtracts each of the four values, e.g. (-2, -2, 4, 4) shrinks the rectangle by 2 on every side.</summary>
+        public static prxs operator -(prxs a, prxs b) => new prxs(a.X - b.X, a.Y - b.Y, a.Width - b.Width, a.Height - b.Height);
         public static prxs operator -(prxs r, NrVy.prKz t) => new prxs(r.X + t.Left, r.Y + t.Top, r.Width - t.Left - t.Right, r.Height - t.Top - t.Bottom);
         public static prxs operator *(prxs r, double d) => r.Scale(d);
         public static prxs operator /(prxs r, double d) => r.Scale(1d / d);

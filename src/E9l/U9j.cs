@@ -109,7 +109,7 @@ namespace E9l
         {
             return 
                 (EFsg() != null
-                 ? EFsg()!.EgOy()
+                 ? EFsg()!.GetContainingDesign()
                  : cFsC());
         }
 

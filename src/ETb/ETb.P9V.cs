@@ -123,7 +123,7 @@ namespace ETb {
                     oldShape.Resized -= new System.EventHandler(this.OnShapeResized);
                 }
                 if (this.target is Quaratia.DocumentModel.Objects.TextRectObject oldText) {
-                    oldText.LggJ(new System.EventHandler<C5a.j5B<object>>(this.OnTextChanged));
+                    oldText.DataChanged -= new System.EventHandler<C5a.j5B<object>>(this.OnTextChanged);
                 }
             }
 
@@ -138,7 +138,7 @@ namespace ETb {
                     newShape.Resized += new System.EventHandler(this.OnShapeResized);
                 }
                 if (this.target is Quaratia.DocumentModel.Objects.TextRectObject newText) {
-                    newText.uggy(new System.EventHandler<C5a.j5B<object>>(this.OnTextChanged));
+                    newText.DataChanged += new System.EventHandler<C5a.j5B<object>>(this.OnTextChanged);
                 }
             }
 

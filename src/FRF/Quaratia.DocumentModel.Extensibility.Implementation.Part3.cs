@@ -19,7 +19,7 @@ namespace FRF {
                 // a null layer stays null.
                 layer = layer is null ? null : layer.CommonLayer(this);
             }
-            Quaratia.DocumentModel.Objects.Layer occurrenceHLs = this.CgO6();
+            Quaratia.DocumentModel.Objects.Layer occurrenceHLs = this.GetLayer();
             // An object with no layer occurrence, or one already in the requested layer, answers
             // for itself.
             if (occurrenceHLs == null || occurrenceHLs == layer) {
@@ -29,7 +29,7 @@ namespace FRF {
         }
 
         public sR1 FindForLayer(Quaratia.DocumentModel.Objects.Layer layer) {
-            Quaratia.DocumentModel.Objects.Layer occurrence = this.CgO6();
+            Quaratia.DocumentModel.Objects.Layer occurrence = this.GetLayer();
             // Returns null when the layer chain runs out without meeting the requested layer, so
             // callers must handle a missing copy.
             if (occurrence == layer) {
@@ -160,8 +160,8 @@ namespace FRF {
             // take precedence and background is only the last fallback.
             if (backgroundOverridesLayer && this.IsBackground) {
                 return true;
-            } else if (CgO6() != null && !CgO6().IsCurrentLayer) {
-                return CgO6().IsLocked;
+            } else if (GetLayer() != null && !GetLayer().IsCurrentLayer) {
+                return GetLayer().IsLocked;
             } else if (this.fgq4) {
                 return true;
             } else {

@@ -47,7 +47,7 @@ namespace FRF
             }
 
             srxh offset = srxh.BcjK;
-            U9j container = EgOy() as U9j;
+            U9j container = GetContainingDesign() as U9j;
             // The walk stops at the target diagram, when a container has no owner, or at a group
             // whose EgFu() is true. The offset accumulated up to that point is returned.
             while (container != null && container != diagram)
@@ -75,7 +75,7 @@ namespace FRF
                     offset = offset + repeater.PaddingLocation;
                 }
 
-                container = owner.EgOy() as U9j;
+                container = owner.GetContainingDesign() as U9j;
             }
 
             return offset;
@@ -83,7 +83,7 @@ namespace FRF
 
         public srxh tgOO()
         {
-            U9j container = EgOy() as U9j;
+            U9j container = GetContainingDesign() as U9j;
             if (container != null)
             {
                 // Recursive: each enclosing container's owner adds its own location. EFsg() must
@@ -236,13 +236,13 @@ namespace FRF
                 parent.InternalClearCache(includeData, false);
             }
 
-            Quaratia.DocumentModel.Objects.Layer layer = CgO6();
+            Quaratia.DocumentModel.Objects.Layer layer = GetLayer();
             if (layer != null)
             {
                 layer.Pgjs(false, false);
             }
 
-            G9z group = EgOy() as G9z;
+            G9z group = GetContainingDesign() as G9z;
             if (group != null && group.PgFn() != null && group.PgFn().FitToContent)
             {
                 group.PgFn().Pgjs(false, true);

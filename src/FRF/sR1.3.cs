@@ -108,13 +108,13 @@ namespace FRF
                     else
                         return ig2c();
                 }
-                else if (EgOy() == null)
+                else if (GetContainingDesign() == null)
                 {
                     return pFVH().CurrentAdaptiveView;
                 }
                 else
                 {
-                    return EgOy().PageFragment.CurrentAdaptiveView;
+                    return GetContainingDesign().PageFragment.CurrentAdaptiveView;
                 }
             }
         }

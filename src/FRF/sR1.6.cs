@@ -125,7 +125,7 @@ namespace FRF
 		/// </summary>
 		public IEnumerable<XRB> Ngge()
 		{
-			mRL.NRt diagram = EgOy();
+			mRL.NRt diagram = GetContainingDesign();
 			IEnumerable<XRB> notes = ((diagram != null) ? jHD.G2Em<XRB>(diagram.OFbe(), WgGG) : null);
 			return notes ?? new XRB[0];
 		}
@@ -136,12 +136,12 @@ namespace FRF
 		/// </summary>
 		public bool TFiH()
 		{
-			if (EgOy() != null)
+			if (GetContainingDesign() != null)
 			{
-				mRL.NRt baseDiagram = EgOy().BaseDiagram;
+				mRL.NRt baseDiagram = GetContainingDesign().BaseDiagram;
 				if (baseDiagram != null)
 				{
-					return jHD.b2eI<XRB>(EgOy().OFbe(), LgGO);
+					return jHD.b2eI<XRB>(GetContainingDesign().OFbe(), LgGO);
 				}
 			}
 			return false;
@@ -153,7 +153,7 @@ namespace FRF
 		/// </summary>
 		public List<XRB> Uggu()
 		{
-			return EgOy()?.v2zJ(this) ?? new List<XRB>();
+			return GetContainingDesign()?.v2zJ(this) ?? new List<XRB>();
 		}
 
 		public bool XFiX()
@@ -170,7 +170,7 @@ namespace FRF
 			XRB xRB = new XRB(TngZ());
 			xRB.OwnerId = vngU();
 			xRB.SetKind(fraD.xraI.qESJ(52584));
-			EgOy().B2zR(xRB);
+			GetContainingDesign().B2zR(xRB);
 			return xRB;
 		}
 

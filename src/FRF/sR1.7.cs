@@ -4,32 +4,6 @@ namespace FRF
 {
     public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
     {
-        /// <summary>The layer the object is placed in, or null.</summary>
-        public Quaratia.DocumentModel.Objects.Layer CgO6()
-        {
-            return GgqS;
-        }
-
-        /// <summary>
-        /// The diagram that holds the object, directly or through its parents; null when the
-        /// object has no parent.
-        /// </summary>
-        public mRL.NRt EgOy()
-        {
-            Quaratia.DocumentModel.Objects.IDiagramObjectContainer parent = GetParent();
-            if (parent == null)
-            {
-                return null;
-            }
-            mRL.NRt diagram = parent as mRL.NRt;
-            if (diagram != null)
-            {
-                return diagram;
-            }
-            // Any other parent is taken as a diagram object and the search walks up.
-            return ((sR1)parent).EgOy();
-        }
-
         /// <summary>The stored type name the object shows itself as; kinds that share a stored type override it.</summary>
         public virtual string ActualTypeName
         {
@@ -106,6 +80,11 @@ namespace FRF
             {
                 sgqG?.Remove(value);
             }
+        }
+
+        protected virtual void OnResized(EventArgs e)
+        {
+            sgqG?.Raise(this, e);
         }
 
         /// <summary>

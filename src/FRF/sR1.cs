@@ -302,9 +302,9 @@ namespace FRF
 
             dataChangedHandlers?.Raise(this, data);
 
-            // Data rects are pushed only when EgOy() returns a sizing object for which t2zp() is
+            // Data rects are pushed only when GetContainingDesign() returns a sizing object for which t2zp() is
             // false. Data that is not a List of rects yields an empty rect set rather than null.
-            mRL.NRt sizing = EgOy();
+            mRL.NRt sizing = GetContainingDesign();
             if (sizing != null && !sizing.t2zp())
             {
                 OnDataRectsChanged(new u7n.R7b<DrxM.prxs>(data?.Value as List<DrxM.prxs> ?? new List<DrxM.prxs>()));

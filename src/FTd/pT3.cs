@@ -204,7 +204,7 @@ namespace FTd
             {
                 return;
             }
-            CIr parent = FHt.jHD.First<sR1>(this.G7wS()).EgOy() as CIr;
+            CIr parent = FHt.jHD.First<sR1>(this.G7wS()).GetContainingDesign() as CIr;
             // Only the first object's parent is checked; the repeater cache is cleared only when
             // that repeater differs from the one H7wh.rG8v returns.
             if (parent != null && parent.Repeater != this.H7wh.rG8v())

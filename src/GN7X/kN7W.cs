@@ -40,7 +40,7 @@ namespace GN7X
 			hOM0.wOMe label = FNaU.aNa1.zNaO(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55604)), batchField, true);
 			Content.vOFS(label, true);
 			hOM0.wOMe optionRow = FNaU.aNa1.WNaT(out optionDropdown, out valueField, null, 18.0);
-			optionDropdown.PONF(Quaratia.DocumentModel.Expressions.IxConstants.t1Bu());
+			optionDropdown.PONF(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
 			optionDropdown.nON7(new EventHandler<B148.r144>(OnOptionSelected));
 			valueField.AddTextEdited(new EventHandler(OnValueChanged));
 			Content.vOFS(optionRow, true);

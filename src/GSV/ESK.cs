@@ -367,7 +367,7 @@ namespace GSV
 		{
 			if (Client != null && Client.bF35() != null)
 			{
-				return Client.bF35().anOM();
+				return Client.bF35().DocumentType;
 			}
 			return Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard;
 		}

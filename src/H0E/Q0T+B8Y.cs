@@ -65,7 +65,7 @@ namespace H0E
 
             private bool IsInCurrentDiagram()
             {
-                return this.fObQ.EgOy() == Editor.BG8H();
+                return this.fObQ.GetContainingDesign() == Editor.BG8H();
             }
 
             private bool IsRelatedTo(FRF.sR1 item)

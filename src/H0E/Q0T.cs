@@ -36,7 +36,7 @@ namespace H0E
             this.table = table;
             // Each subscription made here is undone in Clear. A handler left attached would keep
             // this editor alive and updating after the table is deselected.
-            this.table.uggy(new EventHandler<C5a.j5B<object>>(this.OnTableChanged));
+            this.table.DataChanged += new EventHandler<C5a.j5B<object>>(this.OnTableChanged);
             this.table.Resized += new EventHandler(this.OnTableChanged);
             this.table.UpdateRequested += new EventHandler(this.OnUpdateRequested);
             Editor.cGzE(new EventHandler(this.OnRevalidate));
@@ -78,7 +78,7 @@ namespace H0E
         public override void Clear()
         {
             base.Clear();
-            this.table.LggJ(new EventHandler<C5a.j5B<object>>(this.OnTableChanged));
+            this.table.DataChanged -= new EventHandler<C5a.j5B<object>>(this.OnTableChanged);
             this.table.Resized -= new EventHandler(this.OnTableChanged);
             this.table.UpdateRequested -= new EventHandler(this.OnUpdateRequested);
             Editor.fGze(new EventHandler(this.OnRevalidate));

@@ -56,7 +56,7 @@ namespace ILU
 			// affected container, so their bounds are refreshed with their members.
 			foreach (FRF.sR1 item in c)
 			{
-				for (Quaratia.DocumentModel.Objects.Layer layer = item.CgO6(); layer != null; layer = layer.CgO6())
+				for (Quaratia.DocumentModel.Objects.Layer layer = item.GetLayer(); layer != null; layer = layer.GetLayer())
 				{
 					zgtp().Add((FRF.sR1)layer);
 				}
@@ -439,8 +439,8 @@ namespace ILU
 			// layer takes its members with it.
 			foreach (FRF.sR1 obj in FHt.jHD.G2Em(Objects, new kHp.VHP<FRF.sR1, bool>(IsInOtherLayer)))
 			{
-				dictionary[obj] = obj.CgO6();
-				obj.CgO6().Remove(obj);
+				dictionary[obj] = obj.GetLayer();
+				obj.GetLayer().Remove(obj);
 			}
 			jgtK()[fraD.xraI.qESJ(359192)] = dictionary;
 			Diagram.DiagramObjects.ugYB(Objects);
@@ -583,7 +583,7 @@ namespace ILU
 
 		private static void InitializeSegments(System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.Connector> a)
 		{
-			Quaratia.DocumentModel.Objects.Connector.BatchInitializeSegments(a, init: true);
+			Quaratia.DocumentModel.Objects.Connector.BatchInitializeSegments(a, redoIntersections: true);
 		}
 
 		private void RestoreConnectors()
@@ -633,11 +633,11 @@ namespace ILU
 
 		private bool IsInOtherLayer(FRF.sR1 a)
 		{
-			if (a.CgO6() == null)
+			if (a.GetLayer() == null)
 			{
 				return false;
 			}
-			return !Objects.HgY8(a.CgO6());
+			return !Objects.HgY8(a.GetLayer());
 		}
 
 		private MzC.xzO GetMasterPackage(Quaratia.DocumentModel.Objects.ReferenceDiagramObject a)

@@ -1193,7 +1193,7 @@ namespace INV
 		private bool SaveDocumentAs(bool keepFileName = true)
 		{
 			prhM.Yrhs dialog = new prhM.Yrhs();
-			Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType documentType = Client.bF35().anOM();
+			Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType documentType = Client.bF35().DocumentType;
 			gD8.eDa document = Client.MF3x();
 			// Any failure while preparing the starting folder is ignored, and the dialog opens
 			// with its defaults.
@@ -1246,7 +1246,7 @@ namespace INV
 				return false;
 			}
 			// The chosen folder is remembered per document type as the next default.
-			Gei.deX.bYa(Client.bF35().anOM(), Gfg.FileHelper.Folder(dialog.FileName));
+			Gei.deX.bYa(Client.bF35().DocumentType, Gfg.FileHelper.Folder(dialog.FileName));
 			Client.CommitOuterObject(true);
 			// Timers stop and the autosave list is cleared before writing, so old rotation copies
 			// are not tied to the new file name. The timers resume whether or not the write

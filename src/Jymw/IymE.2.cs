@@ -21,7 +21,6 @@ using VOPp;
 using wORE;
 using fO0g;
 using EVXj;
-using zV2Y;
 using B12G;
 using cymc;
 using cywb;
@@ -490,7 +489,7 @@ namespace Jymw
 					}
 					// The old file is released, and the old access closed, only after the new file
 					// has loaded, so a failed load never loses the current file.
-					if (bV2B.dV2t(previousFileName))
+					if (FileHelpers.FileUtils.MatchesRegex5Or7(previousFileName))
 					{
 						C123.O127().CL22(previousFileName);
 					}

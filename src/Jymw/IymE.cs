@@ -560,7 +560,7 @@ namespace Jymw
             // Dispatch order matters: the first check reads entry versions from an archive, the
             // second reads a folder layout, then a sized source gets version (width, height, 0,
             // 0), and anything else falls back to symo.
-            if (zV2Y.bV2B.dV2t(source))
+            if (FileHelpers.FileUtils.MatchesRegex5Or7(source))
             {
                 using (WIxj.HIxT hIxT = new WIxj.HIxT(File.OpenRead((string)source), AccessMode.Read, true))
                 {
@@ -569,7 +569,7 @@ namespace Jymw
                 }
             }
 
-            if (zV2Y.bV2B.mV2m(source))
+            if (FileHelpers.FileUtils.MatchesRegex6Or7(source))
             {
                 return symo(source);
             }
@@ -610,7 +610,7 @@ namespace Jymw
         {
             string text = "";
 
-            if (zV2Y.bV2B.mV2m(source))
+            if (FileHelpers.FileUtils.MatchesRegex6Or7(source))
             {
                 // For a folder, the version is the name, without extension, of the last matching
                 // entry in a sibling folder; there is no sorting, so the last entry is the one

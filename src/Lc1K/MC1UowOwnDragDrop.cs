@@ -148,7 +148,7 @@ namespace Lc1K
                 }
                 else if (e.Data.X1CW(lLQ0.ELQe.ULf1(65678))
                          || (e.Data.X1CW(lLQ0.ELQe.ULf1(195614))
-                             && zV2Y.bV2B.QV2e(((string[]) e.Data.H1Cf(lLQ0.ELQe.ULf1(195614)))[0])))
+                             && FileHelpers.FileUtils.MatchesRegex8(((string[]) e.Data.H1Cf(lLQ0.ELQe.ULf1(195614)))[0])))
                 {
                     // Only a flag is set for file or image drops; the data is read at drop time in
                     // qcqt rather than here.
@@ -267,7 +267,7 @@ namespace Lc1K
                 // wrapped into a list so both path forms go through XVHH.
                 if (droppedImage != null)
                 {
-                    this.Eci5.NVHs(droppedImage, new global::Quaratia.Geometry.Vector2D?(e.Location / this.BcTy()), 1d);
+                    this.Eci5.NVHs(droppedImage, new global::Quaratia.Geometry.Vector2D?(e.Location / this.Zoom), 1d);
                     e.P18L(AxDragDropEffects.Copy);
                 }
 
@@ -275,7 +275,7 @@ namespace Lc1K
                     droppedPaths = new List<string> { droppedPath };
                 if (droppedPaths != null)
                 {
-                    this.Eci5.XVHH(droppedPaths, new global::Quaratia.Geometry.Vector2D?(e.Location / this.BcTy()), false);
+                    this.Eci5.XVHH(droppedPaths, new global::Quaratia.Geometry.Vector2D?(e.Location / this.Zoom), false);
                     e.P18L(AxDragDropEffects.Copy);
                 }
 
@@ -289,9 +289,9 @@ namespace Lc1K
                 // The image drop prefers the file path over the bitmap, so the source file is
                 // imported when one is known.
                 if (EVXj.StringExtensions.IsNotNullOrEmpty(this.mcY3))
-                    this.Eci5.XVHH(new List<string> { this.mcY3 }, new global::Quaratia.Geometry.Vector2D?(e.Location / this.BcTy()), false);
+                    this.Eci5.XVHH(new List<string> { this.mcY3 }, new global::Quaratia.Geometry.Vector2D?(e.Location / this.Zoom), false);
                 else if (this.KcYY != null)
-                    this.Eci5.NVHs(this.KcYY, new global::Quaratia.Geometry.Vector2D?(e.Location / this.BcTy()), 1d);
+                    this.Eci5.NVHs(this.KcYY, new global::Quaratia.Geometry.Vector2D?(e.Location / this.Zoom), 1d);
                 e.P18L(AxDragDropEffects.Copy);
                 this.mcY3 = null;
                 this.KcYY = null;

@@ -332,14 +332,14 @@ namespace Lc1K {
         {
             get
             {
-                // The scroll position is kept scaled in the view, so it is divided by BcTy here
+                // The scroll position is kept scaled in the view, so it is divided by Zoom here
                 // and multiplied on set to give unscaled coordinates.
-                return Hcsj().ScrollLocation / BcTy();
+                return Hcsj().ScrollLocation / Zoom;
             }
 
             set
             {
-                Hcsj().ScrollLocation = value * BcTy();
+                Hcsj().ScrollLocation = value * Zoom;
             }
         }
 
@@ -347,12 +347,12 @@ namespace Lc1K {
         {
             get
             {
-                return Hcsj().ScrollOrigin / BcTy();
+                return Hcsj().ScrollOrigin / Zoom;
             }
 
             set
             {
-                Hcsj().ScrollOrigin = value * BcTy();
+                Hcsj().ScrollOrigin = value * Zoom;
             }
         }
 
@@ -380,8 +380,8 @@ namespace Lc1K {
 
         public global::Geometry.Rect ycT3()
         {
-            // The same rectangle as ncTE, but divided by BcTy to give unscaled coordinates.
-            return Hcsj().ViewportBounds / BcTy();
+            // The same rectangle as ncTE, but divided by Zoom to give unscaled coordinates.
+            return Hcsj().ViewportBounds / Zoom;
         }
 
         public global::Geometry.Rect ncTE()

@@ -48,13 +48,13 @@ state.parentToMasterView = new System.Collections.Generic.Dictionary<COnD.eOn7, 
 // Each view of the current page is mapped to the master view this instance uses in it, so per-view
 // styles can be resolved from the master side.
 foreach (COnD.eOn7 view in lyUF.QyUL.WyUi (currentPage)) {
-state.parentToMasterView[view] = state.rdo.qy6u (view);
+state.parentToMasterView[view] = state.rdo.GetMasterViewForParentView (view);
 }
 KIK0.AnnotationCollection annotations = copy.AnnTreeFrag.Copy (oldToNew, parent.FORD ());
 global::Quaratia.Geometry.Vector2D location = state.rdo.nI4W ();
 // Each override entry is keyed by a sub path; the filter selects the originals that path
 // addresses.
-foreach (System.Collections.Generic.KeyValuePair<iygO.AygU, Quaratia.DocumentModel.Objects.MasterOverrides> entry in state.rdo.VyP9) {
+foreach (System.Collections.Generic.KeyValuePair<iygO.AygU, Quaratia.DocumentModel.Objects.MasterOverrides> entry in state.rdo.ObjectOverrides) {
 Mc1u.tm overrideState = new Mc1u.tm ();
 overrideState.subPath = entry.Key;
 Quaratia.DocumentModel.Objects.MasterOverrides overrides = entry.Value;

@@ -127,7 +127,7 @@ namespace Lc1K
 
 		public void jcMK(IEnumerable<Fysc> guides)
 		{
-			this.ycM1(new V1h0(RulerGuideEditType.Add, this.Client.QLna().gyor().sIDj(), this.Diagram.vIRn(), guides), true);
+			this.ycM1(new V1h0(RulerGuideEditType.Add, this.Client.QLna().gyor().GetSettings(), this.Diagram.vIRn(), guides), true);
 			// Adding a guide of a given kind switches on the matching guide display so the new
 			// guide is visible.
 			bool flag = mVap.AV7e<Fysc>(guides, Mc1u.sh.faj ?? (Mc1u.sh.faj = new gVah<Fysc, bool>(Mc1u.sh.eyr.fcs)));
@@ -229,7 +229,7 @@ namespace Lc1K
 			}
 			// The global guides are always collected, because the regular, adaptive and print sets
 			// are all derived from them.
-			globalGuides = mVap.lVD1<CyFj>(kyFF.wyFH(kyFF.byF9(((DesignDocument)this.Diagram.rFrX()).sIDj().RysK(), viewState, viewport), vertical));
+			globalGuides = mVap.lVD1<CyFj>(kyFF.wyFH(kyFF.byF9(((DesignDocument)this.Diagram.rFrX()).GetSettings().RysK(), viewState, viewport), vertical));
 			bool showGlobalGuides = this.ShowGlobalGuides;
 			if (showGlobalGuides)
 			{

@@ -187,10 +187,10 @@ namespace Lc1K
             double lineLength = lineSize.Width;
             double lineShift = 0d;
             // With this box model setting, lines at the End location are shifted by half of
-            // BcTy(), passed through XVu7.
+            // Zoom, passed through XVu7.
             if (global::Quaratia.Platform.PlatformEnumExtensions.u1RL(Diagram.rFrX().BoxModel))
             {
-                lineShift = global::Utilities.Numerics.NumericExtensions.Floor(0.5 * BcTy());
+                lineShift = global::Utilities.Numerics.NumericExtensions.Floor(0.5 * Zoom);
             }
 
             // Horizontal lines come only from object snapping; a guide or grid snap leaves the

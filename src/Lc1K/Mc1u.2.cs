@@ -178,7 +178,7 @@ namespace Lc1K
             {
                 layer.KLZy(graphics);
             }
-            using (eAZd.PAZt.iAZm(e.a1Jl(), vcsg() * BcTy(), double.NaN, double.NaN))
+            using (eAZd.PAZt.iAZm(e.a1Jl(), vcsg() * Zoom, double.NaN, double.NaN))
             {
                 ROir.COix.gOis(eVaz.mVap.gVkc(HciR.mOsB(), sh.eys ?? (sh.eys = sh.eyr.fba)), e.a1Jl(), HciR.GO90().mA4m());
             }
@@ -215,11 +215,11 @@ namespace Lc1K
                     }
                     global::Geometry.Rect bounds = graphics.dFgj();
                     global::Geometry.Size2D size = Icid.ToSize();
-                    global::Geometry.Rect scaledBounds = bounds / BcTy() - size;
-                    global::Geometry.Rect offsetBounds = bounds - size / BcTy();
-                    // Icid is stored in scaled units by ocUN, so it is divided by BcTy() to match
+                    global::Geometry.Rect scaledBounds = bounds / Zoom - size;
+                    global::Geometry.Rect offsetBounds = bounds - size / Zoom;
+                    // Icid is stored in scaled units by ocUN, so it is divided by Zoom to match
                     // this unscaled drawing.
-                    graphics.jFgP(Icid / BcTy());
+                    graphics.jFgP(Icid / Zoom);
                     eAZd.PAZt.OASh(graphics, fcim, scaledBounds, offsetBounds, new pAZ3.PAZY
                     {
                         qAZG = global::Alignment.AlignmentPair.Default,
@@ -238,7 +238,7 @@ namespace Lc1K
 
         private global::Geometry.Rect wcUr(iA1F.HA1L style)
         {
-            global::Geometry.Rect bounds = Hcsj().ViewportBounds / BcTy();
+            global::Geometry.Rect bounds = Hcsj().ViewportBounds / Zoom;
             global::Geometry.Size2D size = hcUA();
             // With a positive height, the background takes that size and its top is clamped to at
             // least 0.
@@ -308,7 +308,7 @@ namespace Lc1K
                 bounds.X = Math.Min(bounds.X, 0d);
                 bounds.Y = Math.Min(bounds.Y, 0d);
             }
-            global::Quaratia.Geometry.Vector2D origin = eAZd.PAZt.MASQ<OOzw.gOzE>(style, bounds * BcTy(), true, BcTy(), out global::Quaratia.Geometry.Vector2D extent);
+            global::Quaratia.Geometry.Vector2D origin = eAZd.PAZt.MASQ<OOzw.gOzE>(style, bounds * Zoom, true, Zoom, out global::Quaratia.Geometry.Vector2D extent);
             Icid = origin;
             // Gcih is the far corner: the extent added to the origin.
             Gcih = extent + origin;
@@ -346,7 +346,7 @@ namespace Lc1K
                 // FitToContent uses the visible area in unscaled units; otherwise the
                 // placeholder's own rectangle is used.
                 global::Geometry.Rect bounds = placeholder.FitToContent ?
-                    Hcsj().ViewportBounds / BcTy() : placeholder.Rect.mA4m();
+                    Hcsj().ViewportBounds / Zoom : placeholder.Rect.mA4m();
                 placeholder.HyDN(target, bounds, master);
             }
         }
@@ -415,7 +415,7 @@ namespace Lc1K
                 target = ucU9(graphics);
                 using (vcOf(target, true))
                 {
-                    repeatingDiagram.Repeater.gy5L(target, Hcsj().ViewportBounds / BcTy(), true, true);
+                    repeatingDiagram.Repeater.gy5L(target, Hcsj().ViewportBounds / Zoom, true, true);
                 }
             }
         }

@@ -221,7 +221,7 @@ namespace Lc1K
 		public void dcq4(global::Geometry.Rect a)
 		{
 			// Example: with a = 2 and a factor of 1.5 the value passed is 2 * 1.5 + 10 = 13.
-			Hcsj().ScrollIntoView(a * BcTy() + 10d, true);
+			Hcsj().ScrollIntoView(a * Zoom + 10d, true);
 		}
 
 		public void Ccq8(eI6b.FI6j a, int b, int c)

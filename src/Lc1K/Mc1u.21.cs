@@ -360,7 +360,7 @@ namespace Lc1K
 				cmsMenu = Ocmk.Hcma.gcQX(a);
 			}
 
-			dAPE clientMouseLocation = HciR.uOFt(GcYv - vcsg() * BcTy());
+			dAPE clientMouseLocation = HciR.uOFt(GcYv - vcsg() * Zoom);
 
 			if (cmsMenu != null)
 			{
@@ -375,8 +375,8 @@ namespace Lc1K
 		public void JcLY(JU8a.Popup a, dAPE b)
 		{
 			// Converts the point from canvas space to client space: the offset vcsg is subtracted
-			// first, then the result is scaled by BcTy.
-			a.Position = (b - vcsg()) * this.BcTy();
+			// first, then the result is scaled by Zoom.
+			a.Position = (b - vcsg()) * this.Zoom;
 			this.HciR.XOF4(a);
 		}
 		

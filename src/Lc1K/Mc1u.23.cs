@@ -350,9 +350,9 @@ namespace Lc1K {
         scrollLocationYChange = e.d1Jj();
       }
 
-      // Dividing by BcTy() turns the wheel delta into view units, so the scroll distance on screen
+      // Dividing by Zoom turns the wheel delta into view units, so the scroll distance on screen
       // does not depend on zoom.
-      ScrollLocation = ScrollLocation - new global::Quaratia.Geometry.Vector2D(scrollLocationXChange, scrollLocationYChange) / BcTy();
+      ScrollLocation = ScrollLocation - new global::Quaratia.Geometry.Vector2D(scrollLocationXChange, scrollLocationYChange) / Zoom;
 
       e.b1Jm(true);
     }

@@ -14,7 +14,7 @@ namespace Lc1K
 			bool startedAtUnity = false;
 			if (!YcbB())
 			{
-				double current = BcTy();
+				double current = Zoom;
 				zc3U = current;
 				Dc31 = current;
 				if (continuous)
@@ -64,7 +64,7 @@ namespace Lc1K
 				Dc31 = 1d;
 			}
 
-			double scale = Dc31 / BcTy();
+			double scale = Dc31 / Zoom;
 			global::Quaratia.Geometry.Vector2D size = vcsg() * Dc31;
 			global::Geometry.Size2D bounds = lciS * Dc31 - HciR.Host.ViewportSize;
 			global::Quaratia.Geometry.Vector2D limit = bounds.ToPoint();
@@ -115,7 +115,7 @@ namespace Lc1K
 			{
 				LcT1(Dc31);
 				HciR.Host.ScrollLocation = Nc3O;
-				double current = BcTy();
+				double current = Zoom;
 				zc3U = current;
 				Dc31 = current;
 				aciY.Zoom(1d, Nc3O, global::Quaratia.Geometry.Vector2D.Zero, true);
@@ -129,7 +129,7 @@ namespace Lc1K
 		/// </summary>
 		private void ocFg()
 		{
-			double current = BcTy();
+			double current = Zoom;
 			for (int index = 0; index < hc3M.Length; index++)
 			{
 				double level = hc3M[index];
@@ -147,7 +147,7 @@ namespace Lc1K
 		/// </summary>
 		private void DcFN()
 		{
-			double current = BcTy();
+			double current = Zoom;
 			for (int index = hc3M.Length - 1; index >= 0; index--)
 			{
 				double level = hc3M[index];

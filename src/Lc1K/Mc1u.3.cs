@@ -35,8 +35,8 @@ public partial class Mc1u : GridDefinition
 {
 	private bool ncF4()
 	{
-		// Dots are drawn only when TcbS() holds and BcTy() is at least 0.45.
-		return TcbS() && BcTy() >= 0.45;
+		// Dots are drawn only when TcbS() holds and Zoom is at least 0.45.
+		return TcbS() && Zoom >= 0.45;
 	}
 
 	private void lcUU(object sender, i1Ju e)
@@ -85,14 +85,14 @@ public partial class Mc1u : GridDefinition
 			BrushBase brush = shade.pABp();
 			pA5n visible = ycT3();
 			tAkO state = null;
-			// Under YcbB() the transform is rescaled by Dc31 / BcTy() and shifted, so the visible
+			// Under YcbB() the transform is rescaled by Dc31 / Zoom and shifted, so the visible
 			// rectangle is recomputed in that space; the saved state is restored at the end.
 			if (YcbB())
 			{
 				state = graphics.Save();
-				graphics.DFg6(Dc31 / BcTy(), Dc31 / BcTy());
-				graphics.jFgP(-Nc3O / Dc31 + visible.Location * BcTy() / Dc31);
-				visible = new pA5n(Nc3O / Dc31, (visible * BcTy() / Dc31).Size);
+				graphics.DFg6(Dc31 / Zoom, Dc31 / Zoom);
+				graphics.jFgP(-Nc3O / Dc31 + visible.Location * Zoom / Dc31);
+				visible = new pA5n(Nc3O / Dc31, (visible * Zoom / Dc31).Size);
 			}
 			double topHeight = 0.0;
 			if (visible.Y < 0.0)
@@ -186,8 +186,8 @@ public partial class Mc1u : GridDefinition
 			state = graphics.Save();
 			dAPE offset = -Nc3O;
 			pA5n visible = ycT3();
-			graphics.jFgP(offset + visible.Location * BcTy());
-			graphics.DFg6(Dc31 / BcTy(), Dc31 / BcTy());
+			graphics.jFgP(offset + visible.Location * Zoom);
+			graphics.DFg6(Dc31 / Zoom, Dc31 / Zoom);
 		}
 		pA5n contentBounds = hcUX(true);
 		FcUF(graphics, contentBounds);
@@ -255,9 +255,9 @@ public partial class Mc1u : GridDefinition
 	private void ycUT(PAk1 graphics, xAkT image)
 	{
 		pA5n destination = graphics.dFgj();
-		// The destination is divided by BcTy() to get the tiled source, so the tiles stay the same
+		// The destination is divided by Zoom to get the tiled source, so the tiles stay the same
 		// size in content units at any zoom.
-		pA5n source = destination / BcTy();
+		pA5n source = destination / Zoom;
 		PAZY options = default(PAZY);
 		options.qAZG = AlignmentPair.Default;
 		options.UAZw = ImageRepeat.Repeat;
@@ -284,13 +284,13 @@ public partial class Mc1u : GridDefinition
 		// With repeats 10 and subdivision 1, a tile is 10 by 10 units.
 		Size2D tile = new Size2D(repeats * subdivision, repeats * subdivision);
 		pA5n extents = Host.ViewportBounds;
-		Size2D size = extents.Size / (2.0 * BcTy());
+		Size2D size = extents.Size / (2.0 * Zoom);
 		size = size.Floor(tile);
 		Size2D snapped = size.Max(tile);
 		// The side length is capped at 700 units.
 		double side = NumericExtensions.Max(NumericExtensions.Min(snapped.Width, snapped.Height), 700.0);
 		Size2D imageSize = new Size2D(side, side);
-		xAkT image = C123.D1px().QFND(imageSize * BcTy(), LineHeightOptions.Browser, out PAk1 imageGraphics, false, true);
+		xAkT image = C123.D1px().QFND(imageSize * Zoom, LineHeightOptions.Browser, out PAk1 imageGraphics, false, true);
 		using (image)
 		{
 			using (vcOf(imageGraphics, setMatrix: true))
@@ -337,10 +337,10 @@ public partial class Mc1u : GridDefinition
 	private void gcUB()
 	{
 		pA5n extents = Host.ViewportBounds;
-		Size2D size = extents.Size / (2.0 * BcTy());
+		Size2D size = extents.Size / (2.0 * Zoom);
 		size = size.Floor(GridSize);
 		Size2D tileSize = size.Max(GridSize);
-		xAkT image = C123.D1px().QFND(tileSize * BcTy(), LineHeightOptions.Browser, out PAk1 imageGraphics, false, true);
+		xAkT image = C123.D1px().QFND(tileSize * Zoom, LineHeightOptions.Browser, out PAk1 imageGraphics, false, true);
 		using (image)
 		{
 			using (vcOf(imageGraphics, setMatrix: true))

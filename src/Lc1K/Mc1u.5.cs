@@ -30,8 +30,8 @@ namespace Lc1K
 			if (this.YcbB())
 			{
 				undoItem = args.Save();
-				args.jFgP(-Nc3O + this.ycT3().Location * this.BcTy());
-				args.DFg6(Dc31 / this.BcTy(), Dc31 / this.BcTy());
+				args.jFgP(-Nc3O + this.ycT3().Location * this.Zoom);
+				args.DFg6(Dc31 / this.Zoom, Dc31 / this.Zoom);
 			}
 			if (this.jcjX() != null)
 			{

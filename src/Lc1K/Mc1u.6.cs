@@ -75,7 +75,7 @@ namespace Lc1K
 				{
 					bounds = PAZt.zAZk(bounds, PcTR(), true);
 				}
-				List<pA5n> regions = mVap.lVD1<pA5n>(container.AL6l(bounds, BcTy()));
+				List<pA5n> regions = mVap.lVD1<pA5n>(container.AL6l(bounds, Zoom));
 				// IcU5 is called only when the container produced at least one region.
 				if (mVap.yV7Q<pA5n>(regions))
 				{
@@ -234,7 +234,7 @@ namespace Lc1K
 				pA5n screen = PAZt.WAZz(padded.WA5K(false), scope);
 				// Below a zoom of 0.15, one more screen unit is added so rounding cannot leave a
 				// stale edge pixel.
-				if (BcTy() < 0.15)
+				if (Zoom < 0.15)
 				{
 					screen = screen + 1d;
 				}
@@ -304,7 +304,7 @@ namespace Lc1K
 		/// </summary>
 		public fABu? SampleColor(dAPE screenPoint)
 		{
-			dAPE canvasPoint = HciR.UOFd(screenPoint) + CanvasOrigin * BcTy();
+			dAPE canvasPoint = HciR.UOFd(screenPoint) + CanvasOrigin * Zoom;
 			// The point is rounded to whole units, away from zero, so it maps to one pixel.
 			dAPE point = canvasPoint.Round(0, MidpointRounding.AwayFromZero);
 			pA5n visible = ncTE();

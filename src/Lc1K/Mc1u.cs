@@ -205,6 +205,35 @@ namespace Lc1K
             get { return AcBj; }
         }
 
+        /// <summary>The inner diagram opened for editing (a panel state, say); null while the page's own diagram is edited.</summary>
+        public SIDp.xID2 acjm()
+        {
+            return FcYa;
+        }
+
+        /// <summary>The diagram edits go to: the opened inner diagram, else the page's own.</summary>
+        public SIDp.xID2 Ccjf()
+        {
+            return FcYa ?? Diagram;
+        }
+
+        /// <summary>The control host that scrolls the editor's view.</summary>
+        public Quaratia.UI.Controls.ControlHost Hcsj()
+        {
+            return HciR.Host;
+        }
+
+        /// <summary>The dynamic panel whose state diagram is opened for editing, or null.</summary>
+        public DynamicPanel Ucjn()
+        {
+            SyMy.ByMI panelDiagram = FcYa as SyMy.ByMI;
+            if (panelDiagram == null)
+            {
+                return null;
+            }
+            return panelDiagram.dyMB();
+        }
+
         public void Lc1l(IEnumerable<eI6b.FI6j> objects, SIDp.xID2 targetDiagram)
         {
             ycM1(Qc1a(objects, targetDiagram, null, -1, null), true);
@@ -335,7 +364,7 @@ namespace Lc1K
                 uciG = true;
                 return;
             }
-            aciY.Scale = BcTy();
+            aciY.Scale = Zoom;
             WcU2();
         }
 
@@ -359,7 +388,7 @@ namespace Lc1K
             // The client is cast to this type without a check, so this call expects the client to
             // always be of that type.
             options.wycx(((AppUI.IAppWindow)Client.KLnS()).ContentScale);
-            options.JycN(BcTy());
+            options.JycN(Zoom);
             options.BycU(true);
             return options;
         }

@@ -103,7 +103,7 @@ namespace Lc1K {
         {
             // The visible area is used only when GcB1 is set. Otherwise it stays RA4K, which the
             // IsEmpty check below treats as having no clipping test.
-            global::Geometry.Rect visibleRect = GcB1 ? PcTR() * BcTy() : global::Geometry.Rect.Empty;
+            global::Geometry.Rect visibleRect = GcB1 ? PcTR() * Zoom : global::Geometry.Rect.Empty;
             global::Geometry.Rect itemsRect = eIpl.DiagramObjectExtensions.VisualBounds(repeater.PlacedObjects, false, false, false, false, true);
             global::Geometry.Rect repeaterRect = repeater.GetContentBounds(false, true);
 
@@ -164,7 +164,7 @@ namespace Lc1K {
             // The visible area applies only when this widget is the current one (Ccjf) and GcB1 or
             // AcsC is set.
             global::Geometry.Rect visibleRect = Ccjf() == currentWidget && (GcB1 || AcsC())
-                ? PcTR() * BcTy()
+                ? PcTR() * Zoom
                 : global::Geometry.Rect.Empty;
 
             // The solid outline is drawn here, before the early return below. So even a widget
@@ -255,9 +255,9 @@ namespace Lc1K {
                 rect = layer.BoundingRect;
             }
             // The rectangle is offset by the container's position relative to Diagram and then
-            // scaled by BcTy. For example, with a rect at (10,10), an offset of (5,0) and a scale
+            // scaled by Zoom. For example, with a rect at (10,10), an offset of (5,0) and a scale
             // of 2, the result is at (30,20).
-            return (rect + editContainer.FLRY(Diagram)) * BcTy();
+            return (rect + editContainer.FLRY(Diagram)) * Zoom;
         }
     }
 }

@@ -228,9 +228,9 @@ namespace LcZV
         private void UpdateBorders()
         {
             var bounds = this.Editor.ncTE();
-            this.leftBorder.jclM(new global::Geometry.Rect(bounds.Location, new global::Geometry.Size2D(3.0, bounds.Height)) / this.Editor.BcTy());
-            this.rightBorder.jclM(new global::Geometry.Rect(bounds.lFNJ() - new global::Quaratia.Geometry.Vector2D(3.0, 0.0), new global::Geometry.Size2D(3.0, bounds.Height)) / this.Editor.BcTy());
-            this.bottomBorder.jclM(new global::Geometry.Rect(bounds.SFN2() - new global::Quaratia.Geometry.Vector2D(0.0, 3.0), new global::Geometry.Size2D(bounds.Width, 3.0)) / this.Editor.BcTy());
+            this.leftBorder.jclM(new global::Geometry.Rect(bounds.Location, new global::Geometry.Size2D(3.0, bounds.Height)) / this.Editor.Zoom);
+            this.rightBorder.jclM(new global::Geometry.Rect(bounds.lFNJ() - new global::Quaratia.Geometry.Vector2D(3.0, 0.0), new global::Geometry.Size2D(3.0, bounds.Height)) / this.Editor.Zoom);
+            this.bottomBorder.jclM(new global::Geometry.Rect(bounds.SFN2() - new global::Quaratia.Geometry.Vector2D(0.0, 3.0), new global::Geometry.Size2D(bounds.Width, 3.0)) / this.Editor.Zoom);
             this.toolbar.Update(this.sliceType, bounds);
         }
 
@@ -705,7 +705,7 @@ namespace LcZV
                 var inside = this.Visible && this.KclL(mouse);
                 // The handle hit area is a fixed size on screen, so it is divided by the zoom
                 // factor to get canvas units.
-                var handleSize = 3d / this.Editor.BcTy();
+                var handleSize = 3d / this.Editor.Zoom;
                 var bounds = this.IVGy();
 
                 // Tested in a fixed order; where handle squares overlap on a tiny frame the

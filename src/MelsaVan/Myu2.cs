@@ -196,10 +196,10 @@ namespace MelsaVan
                 catch (Exception ex)
                 {
                     global::Logging.Logger.zVzF(string.Format(lLQ0.ELQe.ULf1(331736), extension, fileName, ex));
-                    // After a failed save, a PNG retry happens only when sV2Q rejects the
+                    // After a failed save, a PNG retry happens only when MatchesRegex9 rejects the
                     // extension and the extension is not empty. The retry renames the file before
                     // saving.
-                    if (!zV2Y.bV2B.sV2Q(extension))
+                    if (!FileHelpers.FileUtils.MatchesRegex9(extension))
                     {
                         try
                         {

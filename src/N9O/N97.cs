@@ -110,7 +110,7 @@ namespace N9O
 
         public static E92.f9C OgRy(this object a)
         {
-            return ((FRF.sR1)a).EgOy()?.PageFragment;
+            return ((FRF.sR1)a).GetContainingDesign()?.PageFragment;
         }
 
         public static void HgRJ

@@ -73,7 +73,7 @@ namespace NrCD
 			zVPW.PVPe<eI6b.FI6j> selection = new zVPW.PVPe<eI6b.FI6j>();
 			// Selected objects come first, in selection order. They are recorded so that the pass
 			// over the whole diagram, sorted by location, does not yield them a second time.
-			foreach (eI6b.FI6j selected in GetHost().Editor.fcHN())
+			foreach (eI6b.FI6j selected in GetHost().Editor.Selection)
 			{
 				selection.Add(selected);
 				yield return selected;

@@ -68,7 +68,7 @@ namespace oBY
 				.Where(old => !newLinks.Contains(old.vngU())).ToList();
 			if (removed.Any())
 			{
-				aLm unlinkEdit = aLm.sg8y(((sR1) a).EgOy(), removed);
+				aLm unlinkEdit = aLm.sg8y(((sR1) a).GetContainingDesign(), removed);
 				if (unlinkEdit != null)
 				{
 					edit = new yLB.CompositeEdit(new CL3.EditBase[] { edit, unlinkEdit });

@@ -205,7 +205,7 @@ namespace PM6
 				// With one state or fewer the panel itself is deleted; otherwise only the first
 				// state is split off and the remaining states stay on the panel, so the new
 				// objects go one layer above it.
-				global::MelsaVanLib.Edits.CommandEditBase lcP = ((current.NumberOfPanelStates <= 1) ? sMU0(current, Quaratia.DocumentModel.RetainAnn.Children) : new Quaratia.DocumentModel.Objects.DynamicPanelStatesEdit(current, current.Name, Wgh.zgc.ITqD<oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>>(Wgh.zgc.Select<global::Quaratia.Diagram.Interface.PanelState, oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>>(Wgh.zgc.fTqz<global::Quaratia.Diagram.Interface.PanelState>(current.PanelStates, 1), (global::Quaratia.Diagram.Interface.PanelState ps) => new oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>(ps.n15a, ps))), true));
+				global::MelsaVanLib.Edits.CommandEditBase lcP = ((current.NumberOfPanelStates <= 1) ? sMU0(current, Quaratia.DocumentModel.RetainAnn.Children) : new Quaratia.DocumentModel.Objects.DynamicPanelStatesEdit(current, current.Name, Wgh.zgc.ITqD<oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>>(Wgh.zgc.Select<global::Quaratia.Diagram.Interface.PanelState, oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>>(Wgh.zgc.fTqz<global::Quaratia.Diagram.Interface.PanelState>(current.PanelStates, 1), (global::Quaratia.Diagram.Interface.PanelState ps) => new oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>(ps.Name, ps))), true));
 				global::MelsaVanLib.Edits.CommandEditBase iO = lcP;
 				// Example: a panel at index 4 with three states puts its copies at 5, above the
 				// kept panel; with one state they take index 4, the slot the deleted panel frees.

@@ -423,12 +423,12 @@ namespace PM6
 
 		private gxqi.Qxqy zMYI()
 		{
-			// When Lyhv is set, locked ife items are kept out of the placed bounds.
+			// When Lyhv is set, locked master references are kept out of the placed bounds.
 			if (!this.Lyhv)
 			{
 				return LJz.DiagramObjectExtensions.SizingBounds(LJz.DiagramObjectExtensions.Placed(this.Oyhf));
 			}
-			return LJz.DiagramObjectExtensions.SizingBounds(Wgh.zgc.vTqG<YJv.oJ2>(LJz.DiagramObjectExtensions.Placed(this.Oyhf), Wgh.zgc.bTuF<YJv.oJ2>(this.Oyhf, (YJv.oJ2 a) => !((a is yFn.ife) && a.IsLocked))));
+			return LJz.DiagramObjectExtensions.SizingBounds(Wgh.zgc.vTqG<YJv.oJ2>(LJz.DiagramObjectExtensions.Placed(this.Oyhf), Wgh.zgc.bTuF<YJv.oJ2>(this.Oyhf, (YJv.oJ2 a) => !((a is global::Quaratia.DocumentModel.Objects.ReferenceDiagramObject) && a.IsLocked))));
 		}
 
 		private void jMYl(bool selected)

@@ -421,7 +421,7 @@ namespace PM6
 
 			private void HookObject(oJ2 obj)
 			{
-				obj.c0v8(new EventHandler<Tvu<Qxqy>>(OnBoundsChanged));
+				obj.InvalidateRequested += new EventHandler<Tvu<Qxqy>>(OnBoundsChanged);
 				obj.n0vH(new EventHandler(OnObjectChanged));
 				IDiagramObjectContainer container = obj as IDiagramObjectContainer;
 				if (container != null)
@@ -457,7 +457,7 @@ namespace PM6
 			{
 				foreach (global::Quaratia.Diagram.Interface.PanelState state in e.PanelStates)
 				{
-					XyUy(state.U0gX(), false);
+					XyUy(state.StateDiagram, false);
 				}
 			}
 
@@ -465,7 +465,7 @@ namespace PM6
 			{
 				foreach (global::Quaratia.Diagram.Interface.PanelState state in e.PanelStates)
 				{
-					fyUM(state.U0gX());
+					fyUM(state.StateDiagram);
 				}
 			}
 
@@ -493,7 +493,7 @@ namespace PM6
 						Editor.qMnf();
 					}
 				}
-				obj.Q0vd(new EventHandler<Tvu<Qxqy>>(OnBoundsChanged));
+				obj.InvalidateRequested -= new EventHandler<Tvu<Qxqy>>(OnBoundsChanged);
 				obj.G0vF(new EventHandler(OnObjectChanged));
 				DynamicPanel panel = obj as DynamicPanel;
 				if (panel != null)

@@ -63,7 +63,7 @@ namespace PQD
             {
                 this.owner = owner;
                 image = imageBox;
-                image.uggy(new EventHandler<C5a.j5B<object>>(OnImageChanged));
+                image.DataChanged += new EventHandler<C5a.j5B<object>>(OnImageChanged);
 
                 topGuide = new aov(image, Quaratia.Platform.Orientation.Horizontal, owner);
                 AddHandle(topGuide);

@@ -334,7 +334,7 @@ namespace PQD {
                 base.Clear();
                 // Detaches the change handler when the list is cleared, so the connector no longer
                 // triggers Update on this object.
-                connector.LggJ(OnConnectorChanged);
+                connector.DataChanged -= OnConnectorChanged;
             }
         }
     }

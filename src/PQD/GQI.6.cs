@@ -131,7 +131,7 @@ namespace PQD
 				// connector, and reused by every later step of the same drag.
 				if (VOgb() && nOXm().IsOrthogonal)
 				{
-					grid = new ConnectorGrid(nOXm().EgOy(), default(irxv.srxh));
+					grid = new ConnectorGrid(nOXm().GetContainingDesign(), default(irxv.srxh));
 				}
 
 				// The new point is the edit snapshot's endpoint plus the cumulative offset, so

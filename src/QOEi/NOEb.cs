@@ -132,7 +132,7 @@ namespace QOEi {
 
             // Location has already changed at this point, even when the path passes neither check
             // and nothing is saved.
-            if (!zV2Y.bV2B.bV2E (path) && !zV2Y.bV2B.CV2w (path))
+            if (!FileHelpers.FileUtils.MatchesRegex3Or6 (path) && !FileHelpers.FileUtils.MatchesRegex4Or6 (path))
                 return;
 
             var fi = new System.IO.FileInfo (Location);
@@ -363,7 +363,7 @@ namespace QOEi {
             Location = path;
             // Existing directories, and paths that pass neither check, are imported as folders
             // rather than opened as package files.
-            if (!new System.IO.DirectoryInfo (path).Exists && (zV2Y.bV2B.bV2E (path) || zV2Y.bV2B.CV2w (path))) {
+            if (!new System.IO.DirectoryInfo (path).Exists && (FileHelpers.FileUtils.MatchesRegex3Or6 (path) || FileHelpers.FileUtils.MatchesRegex4Or6 (path))) {
                 var version = OpenPackageFile (path, out message);
                 // On failure the new location is released and the previous one is restored.
                 if (version == null) {
@@ -620,7 +620,7 @@ namespace QOEi {
                     loaded = NVJl.EVJK.Load (path, out GOw0, out message);
                 } else {
                     SetStore (new WIxj.HIxT (System.IO.File.Open (newDir, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite), Quaratia.IO.AccessMode.ReadWrite, false));
-                    loaded = WIxj.HIxT.GIx6 (fileStream, NOwT (), zV2Y.bV2B.CV2w (path), out message, null);
+                    loaded = WIxj.HIxT.GIx6 (fileStream, NOwT (), FileHelpers.FileUtils.MatchesRegex4Or6 (path), out message, null);
                 }
             }
 
@@ -653,7 +653,7 @@ namespace QOEi {
             var fi = new System.IO.FileInfo ((string) path);
             if (!fi.Exists)
                 return false;
-            if (!zV2Y.bV2B.bV2E (path) && !zV2Y.bV2B.CV2w (path))
+            if (!FileHelpers.FileUtils.MatchesRegex3Or6 (path) && !FileHelpers.FileUtils.MatchesRegex4Or6 (path))
                 return false;
             using (var stream = fi.OpenRead ()) {
                 return IsZip (stream);

@@ -1,10 +1,11 @@
 using System;
+using Quaratia;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 
-namespace Quaratia
+namespace sQP
 {
-    public partial class PageView
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         #region Text Editing
 

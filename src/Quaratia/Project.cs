@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-namespace Quaratia
+namespace gD8
 {
-	public partial class Project
+	public partial class eDa
 	{
-		public partial class TeamProjectObserver
+		public partial class tFx
 		{
 			public void qqqU(bool a)
 			{
@@ -124,7 +124,7 @@ namespace Quaratia
 				try
 				{
 					yqqf();
-					OUX.PUf j = Uqc7.OghD();
+					OUX.PUf j = Uqc7.SuspendChangeTracking();
 					try
 					{
 						// On failure b holds the reason, IqnZ(false) is called and nothing else is
@@ -159,9 +159,9 @@ namespace Quaratia
 					Uqc7.agK7().Sitemap.TgJh();
 					Uqc7.agK7().Region.YgJL();
 					Uqc7.agK7().Region.TgJh();
-					// Runs only when the caller asks for it and the value from VgKq is below the
+					// Runs only when the caller asks for it and the current save version is below the
 					// stored threshold; the document is saved and then reloaded.
-					if (c && Uqc7.VgKq() < xiV.HiK.B2mk)
+					if (c && Uqc7.CurrentSaveVersion < xiV.HiK.B2mk)
 					{
 						Uqc7.Cgod();
 						Uqc7.jgo9(true);
@@ -341,7 +341,7 @@ namespace Quaratia
 			}
 			public string rqqH(string a, string b, string c, Quaratia.Platform.ShortcutFileType d, Quaratia.User e, string f = null)
 			{
-				TeamProjectObserver l = this;
+				tFx l = this;
 				ttG.qtq m = new ttG.qtq((SzW.rz2)Uqc7.agK7());
 				m.egZq(a);
 				m.WorkspaceName = b;
@@ -353,7 +353,7 @@ namespace Quaratia
 					// The file name is the project name plus the extension for the given shortcut
 					// type.
 					Eqcj = System.IO.Path.Combine(c, string.Concat(a, Aj8.tja.bYVr(d)));
-					TeamProjectObserver n = this;
+					tFx n = this;
 					UfB.If0 o = new UfB.If0(System.IO.File.Create(Eqcj), Quaratia.IO.AccessMode.ReadWrite, true);
 					UfB.If0 i;
 					UfB.If0 j = o;
@@ -493,7 +493,7 @@ namespace Quaratia
 				FqYD();
 				HqnK().Commit(a, Eqns(), logMessage, releaseLocalLocks);
 				BqY3();
-				TeamProjectObserver e = this;
+				tFx e = this;
 				bool f = false;
 				System.Nullable<bool> c;
 				c = default(System.Nullable<bool>);

@@ -120,7 +120,7 @@ namespace Resizing
 			foreach (KeyValuePair<Guid, ConnectorPoint> entry in shape.ConnectorPoints)
 			{
 				vxqL unit = entry.Value.UnitRelativeLocation;
-				vxqL point = shape.b0hB(unit);
+				vxqL point = shape.ToAbsolute(unit);
 				if (zgc.zT4Q<Guid>(movingPointIds, entry.Key))
 				{
 					AddMovingPoint(point, index);

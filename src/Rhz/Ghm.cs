@@ -22,8 +22,8 @@ namespace Rhz
 
         public override IEnumerable<oJ2> GetObjectsToSelect(bool flag = false)
         {
-            // Selection goes to the object that R0g6 returns, not to the edited object.
-            yield return ((global::Quaratia.Diagram.Interface.PanelState)Wvt9).R0g6();
+            // Selection goes to the object that DynamicPanel returns, not to the edited object.
+            yield return ((global::Quaratia.Diagram.Interface.PanelState)Wvt9).DynamicPanel;
         }
     }
 }

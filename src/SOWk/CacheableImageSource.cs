@@ -20,7 +20,6 @@ using pA5n = global::Geometry.Rect;
 using QMyS;
 using SAQD;
 using xAkU;
-using zV2Y;
 
 namespace SOWk
 {
@@ -451,7 +450,7 @@ namespace SOWk
 
         public bool IsMissingOrVector()
         {
-            return IsMissing() || bV2B.QV2e(GetContentType());
+            return IsMissing() || FileHelpers.FileUtils.MatchesRegex8(GetContentType());
         }
 
         public bool IsMissing()
@@ -461,12 +460,12 @@ namespace SOWk
 
         public bool IsSpecialType()
         {
-            return bV2B.sV2Q(GetContentType());
+            return FileHelpers.FileUtils.MatchesRegex9(GetContentType());
         }
 
         public bool IsVector()
         {
-            return bV2B.QV2e(GetContentType());
+            return FileHelpers.FileUtils.MatchesRegex8(GetContentType());
         }
 
         public static bool operator ==(CacheableImageSource left, CacheableImageSource right)

@@ -320,7 +320,7 @@ namespace T7F
             {
                 // When that state flag is set, the node is accepted right away, skipping the
                 // interactive and search checks.
-                if (stateNode != null && stateNode.gtHj().h0gz)
+                if (stateNode != null && stateNode.gtHj().IsExpanded)
                 {
                     return true;
                 }

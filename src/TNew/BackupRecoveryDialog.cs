@@ -222,7 +222,7 @@ namespace TNew
             if (row == null) return "";
             string backupPath = this.backupFiles[row];
 
-            bool alternateFormat = zV2Y.bV2B.CV2w(backupPath);
+            bool alternateFormat = FileHelpers.FileUtils.MatchesRegex4Or6(backupPath);
             string fileName = FileHelpers.FileUtils.FileName(backupPath, false);
             // Cuts the name one character before its last '-'; a name with no '-' makes
             // LastIndexOf return -1 and Remove throws.
@@ -257,14 +257,14 @@ namespace TNew
             // right extension gets the matching suffix added.
             if (alternateFormat)
             {
-                if (!zV2Y.bV2B.CV2w(targetFile))
+                if (!FileHelpers.FileUtils.MatchesRegex4Or6(targetFile))
                 {
                     targetFile = targetFile + lLQ0.ELQe.ULf1(10466);
                 }
             }
             else
             {
-                if (!zV2Y.bV2B.bV2E(targetFile))
+                if (!FileHelpers.FileUtils.MatchesRegex3Or6(targetFile))
                 {
                     targetFile = targetFile + lLQ0.ELQe.ULf1(8570);
                 }

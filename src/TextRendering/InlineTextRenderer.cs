@@ -24,6 +24,6 @@ namespace TextRendering
             return inlineText;
         }
 
-        public static BrbP.Jrb4 GetInlineText(object source, bool flag) => ((FRF.sR1) source).EgOy().K2t8((FRF.sR1) source, flag);
+        public static BrbP.Jrb4 GetInlineText(object source, bool flag) => ((FRF.sR1) source).GetContainingDesign().K2t8((FRF.sR1) source, flag);
     }
 }

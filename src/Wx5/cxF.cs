@@ -288,7 +288,7 @@ namespace Wx5
                 }
 
                 this.target = a;
-                this.Diagram = ((a != null) ? a.EgOy() : null);
+                this.Diagram = ((a != null) ? a.GetContainingDesign() : null);
                 this.RebuildLayout();
                 // Editing is only on for a target that allows annotation; no target means
                 // read-only.

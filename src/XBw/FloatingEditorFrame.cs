@@ -15,8 +15,6 @@ namespace XBw
     using vQ_H;
     using YnV;
     using e7a;
-    using DrxM.PBmh;
-    using DrxM.PZml;
     using DrxM;
     using Gtn.GsQx;
     using Gtn.Gx3w;

@@ -38,7 +38,7 @@ namespace XIe
                 {
                     if (repeater != null)
                     {
-                        orderedPanelParent = repeater.EgOy();
+                        orderedPanelParent = repeater.GetContainingDesign();
                     }
                     repeater = value;
                     if (repeater != null)

@@ -118,7 +118,7 @@ namespace YJv
 
         public virtual Rect InvalidRect(bool includeState = true)
         {
-            var r = GetBoundingRect(true, true, includeState, true, true) + OffsetToEditorDiagram();
+            var r = w0h9(true, true, includeState, true, true) + OffsetToEditorDiagram();
             return r;
         }
 
@@ -149,11 +149,11 @@ namespace YJv
         {
             get
             {
-                return GetBoundingRect(false, false, false, true, true);
+                return w0h9(false, false, false, true, true);
             }
         }
 
-        public Rect GetBoundingRect(bool includeChildren = true, bool includeOuterShadow = true, bool includeStates = true, bool includeHidden = true, bool includeEvents = true)
+        public Rect w0h9(bool includeChildren = true, bool includeOuterShadow = true, bool includeStates = true, bool includeHidden = true, bool includeEvents = true)
         {
             // The key covers every flag plus the override key and r0vu(), so overridden and normal
             // results are cached separately.
@@ -232,7 +232,7 @@ namespace YJv
             return rects;
         }
 
-        public static Rect ExpandRect(Rect rect, object margin, double spread)
+        public static Rect w0h2(Rect rect, object margin, double spread)
         {
             var extent = ((Uxqk.uxqN)margin).eW02(rect);
             // An empty margin extent leaves the rect unchanged.
@@ -297,7 +297,7 @@ namespace YJv
         #endregion
         #region 缓存与渲染
 
-        public void Paint(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image)
+        public void k0hn(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image)
         {
             // A forced-visible element is rendered normally even when it would otherwise be
             // hidden, but only for images that allow this.

@@ -22,7 +22,7 @@ namespace YJv
 
         public IFe.lFK jCaS()
         {
-            return attachedService;
+            return R0sA;
         }
 
         /// <summary>
@@ -102,9 +102,9 @@ namespace YJv
             {
                 // Any value other than the sentinel overrides the stored rotation, even when the
                 // object does not support rotation.
-                if (cachedMeasure != -3.702276e+07)
+                if (a0sx != -3.702276e+07)
                 {
-                    return cachedMeasure;
+                    return a0sx;
                 }
                 if (!cxTT.QxTG.Rotation(Capabilities))
                 {

@@ -35,9 +35,9 @@ namespace YJv
 
         private rVz.qVm rotationChangedHandlers;
 
-        private Jr9.brh<Quaratia.Constants.PName> pendingPropChanges;
+        private Jr9.brh<Quaratia.Constants.PName> W0vX;
 
-        private bool hasPendingPropChanges;
+        private bool Q0vA;
 
         public void OnConnectorPointsChanged(System.EventArgs e)
         {
@@ -85,14 +85,14 @@ namespace YJv
             }
             // A queue that already exists means a batch is open. Returning null here keeps the
             // outer batch as the only one that flushes.
-            if (pendingPropChanges != null)
+            if (W0vX != null)
             {
                 return null;
             }
             // Resets the flag so that a batch in which nothing changed can be told apart from one
             // that queued properties.
-            pendingPropChanges = new Jr9.brh<Quaratia.Constants.PName>();
-            hasPendingPropChanges = false;
+            W0vX = new Jr9.brh<Quaratia.Constants.PName>();
+            Q0vA = false;
             System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.InlineLink> links = InlineLinks;
             // The selector delegate is created once and stored in a static field, so later batches
             // reuse it instead of allocating a new one.
@@ -111,25 +111,25 @@ namespace YJv
         }
 
         /// <summary>
-        /// While a batch is open, changes are only recorded and hasPendingPropChanges is set.
+        /// While a batch is open, changes are only recorded and Q0vA is set.
         /// Outside a batch they are applied at once.
         /// </summary>
-        private void QueuePropChanged(uv8.Tvu<Quaratia.Constants.PName> changedProps, bool raiseDataChanged = true)
+        private void d0tL(uv8.Tvu<Quaratia.Constants.PName> changedProps, bool raiseDataChanged = true)
         {
-            if (pendingPropChanges != null)
+            if (W0vX != null)
             {
-                hasPendingPropChanges = true;
-                pendingPropChanges.Add(changedProps.TvPH());
+                Q0vA = true;
+                W0vX.Add(changedProps.TvPH());
                 return;
             }
-            ApplyPropChanged(changedProps, raiseDataChanged);
+            b0tz(changedProps, raiseDataChanged);
         }
 
         /// <summary>
         /// Order matters here. Interaction styles and the style update run before
         /// PropChangedInternal, so overrides and DataChanged handlers see refreshed styles.
         /// </summary>
-        private void ApplyPropChanged(uv8.Tvu<Quaratia.Constants.PName> changedProps, bool raiseDataChanged = true)
+        private void b0tz(uv8.Tvu<Quaratia.Constants.PName> changedProps, bool raiseDataChanged = true)
         {
             // The argument passed to u0hF is true only when BASE_STYLE is among the changed
             // properties.
@@ -377,7 +377,7 @@ namespace YJv
             }
         }
 
-        protected double cachedMeasure;
+        protected double a0sx;
 
         private readonly global::Overrides.OverridableValue<bool> S0sy;
 
@@ -385,25 +385,58 @@ namespace YJv
 
         private readonly global::Overrides.OverridableValue<bool> s0sJ;
 
-        private rVz.qVm eventHandlersA;
+        private rVz.qVm v0sD;
 
         private readonly global::Overrides.OverridableValue<bool> u0ss;
 
         private System.Nullable<bool> K0sm;
 
-        private bool flagA;
+        private bool P0s8;
 
-        private bool flagB;
+        private bool K0so;
 
         private readonly global::Overrides.OverridableValue<bool> n0se;
 
-        private rVz.qVm eventHandlersB;
+        private rVz.qVm l0sj;
 
         public bool MarkerFlag;
 
         private readonly global::Overrides.OverridableValue<global::Geometry.Vector2D> cachedPoint;
 
-        private rVz.qVm eventHandlersC;
+        private rVz.qVm resizedHandlers;
+
+        /// <summary>
+        /// Raised by OnResized after a change that needs the layout to pick up a new size.
+        /// </summary>
+        public event System.EventHandler Resized
+        {
+            add
+            {
+                if (resizedHandlers == null)
+                {
+                    resizedHandlers = new rVz.qVm();
+                }
+                resizedHandlers.Add(value, true);
+            }
+            remove
+            {
+                rVz.qVm handlers = resizedHandlers;
+                if (handlers == null)
+                {
+                    return;
+                }
+                handlers.Remove(value);
+            }
+        }
+
+        protected internal virtual void OnResized(System.EventArgs e)
+        {
+            rVz.qVm handlers = resizedHandlers;
+            if (handlers != null)
+            {
+                handlers.Raise(this, e);
+            }
+        }
 
         private rVz.qVm eventHandlersD;
 
@@ -427,7 +460,7 @@ namespace YJv
 
         public static readonly bxAi.MxAy X0sl;
 
-        private Quaratia.DocumentModel.Objects.Layer layer;
+        private Quaratia.DocumentModel.Objects.Layer q0sC;
 
         private Quaratia.DocumentModel.Objects.IDiagramObjectContainer j0sb;
 
@@ -437,15 +470,15 @@ namespace YJv
 
         protected static bool N0sZ;
 
-        private bool flagC;
+        private bool V0sn;
 
-        private bool flagD;
+        private bool f0sf;
 
         private readonly global::Overrides.OverridableValue<Sxxh.ixxc> e0sd;
 
-        private HxxX.lxxp renderingA;
+        private HxxX.lxxp r0s9;
 
-        private Jm8.Pma renderKey;
+        private Jm8.Pma W0sH;
 
         internal readonly System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp> G0sF;
 
@@ -467,7 +500,7 @@ namespace YJv
 
         public bool ExtraFlag;
 
-        private YJW.mJD attachedHelper;
+        private YJW.mJD a0sY;
 
         internal bBg.PropertyTransfer serializedState;
 
@@ -477,7 +510,7 @@ namespace YJv
 
         private readonly Jr9.brh<Quaratia.Constants.IxEventType> u0sX;
 
-        private IFe.lFK attachedService;
+        private IFe.lFK R0sA;
 
         private rVz.qVm eventHandlersF;
 
@@ -492,7 +525,7 @@ namespace YJv
             n0se = new global::Overrides.OverridableValue<bool>(true, true);
             cachedPoint = new global::Overrides.OverridableValue<global::Geometry.Vector2D>(global::Geometry.Vector2D.Zero, true);
             cachedGeometry = new global::Overrides.OverridableValue<global::Quaratia.SizeD>(global::Quaratia.SizeD.Zero, true);
-            cachedMeasure = -3.702276e+07;
+            a0sx = -3.702276e+07;
             Q0sa = new System.Collections.Generic.Dictionary<System.Guid, gxqi.Qxqy>();
             l0sg = new System.Collections.Generic.Dictionary<oJ2.BEm, gxqi.Qxqy>();
             M0sP = new System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.IPointQuad>>();
@@ -512,7 +545,7 @@ namespace YJv
             if (jCaS() != null)
             {
                 jCaS().Dispose();
-                attachedService = null;
+                R0sA = null;
             }
             base.Dispose();
         }
@@ -633,15 +666,15 @@ namespace YJv
                 {
                     return null;
                 }
-                if (connectorPoints == null)
+                if (N0sM == null)
                 {
-                    connectorPoints = CreateDefaultConnectorPoints();
+                    N0sM = CreateDefaultConnectorPoints();
                 }
-                return connectorPoints;
+                return N0sM;
             }
         }
 
-        private System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> connectorPoints;
+        private System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> N0sM;
 
         /// <summary>
         /// Each ConnectorPoint is rebuilt from its unit-relative location, so changing the copy
@@ -673,7 +706,7 @@ namespace YJv
         /// </summary>
         public void SetConnectorPoints(System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint>> points)
         {
-            connectorPoints = Wgh.zgc.HT4V<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint>(points, false);
+            N0sM = Wgh.zgc.HT4V<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint>(points, false);
             OnConnectorPointsChanged(System.EventArgs.Empty);
         }
 
@@ -733,9 +766,9 @@ namespace YJv
                     bounds = new gxqi.Qxqy(0d, 0d, 1d - 1d / rect.Width, 1d - 1d / rect.Height);
                 }
                 global::Geometry.Vector2D moved = point.UnitRelativeLocation + unitOffset;
-                // Writes through connectorPoints. The field is already created by the
+                // Writes through N0sM. The field is already created by the
                 // ConnectorPoints read just above.
-                connectorPoints[id] = new Quaratia.DocumentModel.Objects.ConnectorPoint(moved.Clamp(bounds));
+                N0sM[id] = new Quaratia.DocumentModel.Objects.ConnectorPoint(moved.Clamp(bounds));
             }
             OnConnectorPointsChanged(System.EventArgs.Empty);
         }
@@ -748,7 +781,7 @@ namespace YJv
                 // nothing was removed.
                 if (ConnectorPoints.ContainsKey(id))
                 {
-                    connectorPoints.Remove(id);
+                    N0sM.Remove(id);
                 }
             }
             OnConnectorPointsChanged(System.EventArgs.Empty);

@@ -125,15 +125,15 @@ namespace YNzs
 			visibilityPanel.WOFX(visibilityDropDown, valueGrid, optionCheckBox);
 			Content.vOFS(visibilityPanel, vUar: true);
 			wOMe showAnimationPanel = FNaU.aNa1.TNab(out showAnimationDropDown, out showEasingDropDown, out showDurationBox, sIVi.UIVh(ELQe.ULf1(186506)));
-			showAnimationDropDown.PONF(IxConstants.y1BW());
+			showAnimationDropDown.PONF(IxConstants.AllEasings());
 			showAnimationDropDown.nON7(ShowAnimationDropDown_Changed);
 			showEasingDropDown.nON7(ShowEasingDropDown_Changed);
-			showEasingDropDown.PONF(IxConstants.t1Bu());
+			showEasingDropDown.PONF(IxConstants.ValidAnimationEasings());
 			showDurationBox.AddTextEdited(ShowDurationBox_Changed);
 			wOMe hideAnimationPanel = FNaU.aNa1.TNab(out hideAnimationDropDown, out hideEasingDropDown, out hideDurationBox, sIVi.UIVh(ELQe.ULf1(186530)));
-			hideAnimationDropDown.PONF(IxConstants.y1BW());
+			hideAnimationDropDown.PONF(IxConstants.AllEasings());
 			hideAnimationDropDown.nON7(HideAnimationDropDown_Changed);
-			hideEasingDropDown.PONF(IxConstants.t1Bu());
+			hideEasingDropDown.PONF(IxConstants.ValidAnimationEasings());
 			hideEasingDropDown.nON7(HideEasingDropDown_Changed);
 			hideDurationBox.AddTextEdited(HideDurationBox_Changed);
 			Content.WOFX(showAnimationPanel, hideAnimationPanel);
@@ -177,7 +177,7 @@ namespace YNzs
 			compressValueButton.GOLJ(CompressValueButton_Click);
 			compressAnimationPanel = FNaU.aNa1.VNaB(out compressEasingDropDown, out compressDurationBox);
 			compressAnimationPanel.Visible = false;
-			compressEasingDropDown.PONF(IxConstants.t1Bu());
+			compressEasingDropDown.PONF(IxConstants.ValidAnimationEasings());
 			compressEasingDropDown.nON7(CompressEasingDropDown_Changed);
 			compressDurationBox.AddTextEdited(CompressDurationBox_Changed);
 			// These rows go into the owner control rather than into Content directly, and the

@@ -80,8 +80,8 @@ namespace aBX
 			POdO().RtfEditor = control;
 			Textedit.UYuR(control);
 			control.gFSG(true, POdO().AcceptsReturn, POdO().StripsNewlines, false);
-			control.dFx1(jOd7().EgOy().j2zN() / 2d);
-			control.dFx1(jOd7().EgOy().j2zN());
+			control.dFx1(jOd7().GetContainingDesign().j2zN() / 2d);
+			control.dFx1(jOd7().GetContainingDesign().j2zN());
 			control.AttributedString = jOd7().AttributedString;
 			// With no stored selection, all text is selected.
 			if (jOdq() != null)
@@ -114,7 +114,7 @@ namespace aBX
 			}
 			else
 			{
-				NRt editorState = jOd7().EgOy();
+				NRt editorState = jOd7().GetContainingDesign();
 				zoom = editorState != null ? editorState.j2zN() : 1d;
 			}
 			POdO().UpdateSize(true);

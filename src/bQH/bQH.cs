@@ -139,7 +139,7 @@ var ids=FHt.jHD.I2eH<System.Guid>(FHt.jHD.b2e3<System.Guid>(ownerIds, FHt.jHD.Se
 foreach(var shown in FHt.jHD.c2ed<FRF.sR1>(overlays.Keys)){
 // An overlay survives only if its object is still wanted and still belongs to the current page.
 // Otherwise it is removed even if its id is still listed.
-if (ids.Contains(shown.vngU()) && !MryA.pryg.op_Inequality(shown.EgOy(), current)){
+if (ids.Contains(shown.vngU()) && !MryA.pryg.op_Inequality(shown.GetContainingDesign(), current)){
 continue;
 }
 RemoveOverlay(shown);
@@ -157,7 +157,7 @@ var found=current.DiagramObjects.pgnS(id, true, false, true);
 if (!MryA.pryg.op_Inequality(found, null)){
 continue;
 }
-if (!MryA.pryg.op_Equality(found.EgOy(), current)){
+if (!MryA.pryg.op_Equality(found.GetContainingDesign(), current)){
 continue;
 }
 AddOverlay(found);

@@ -72,7 +72,7 @@ namespace cyNs
                 // Dropping the head before matching keeps each level's path relative to that
                 // level: it holds only what lies beneath it.
                 idPath.RemoveAt(0);
-                foreach (var keyValuePair in referenceDiagramObject.VyP9)
+                foreach (var keyValuePair in referenceDiagramObject.ObjectOverrides)
                 {
                     AygU key = keyValuePair.Key;
                     MasterOverrides value = keyValuePair.Value;

@@ -49,13 +49,13 @@ public class zBt : GridDefinitions.GridDefinition
         bool flag = this.panelView.POBT() != null;
         if (flag)
         {
-            this.panelView.POBT().LggJ(new EventHandler<C5a.j5B<object>>(this.OnPanelChanged));
+            this.panelView.POBT().DataChanged -= new EventHandler<C5a.j5B<object>>(this.OnPanelChanged);
         }
         this.panelView.sOBZ(value);
         bool flag2 = this.panelView.POBT() != null;
         if (flag2)
         {
-            this.panelView.POBT().uggy(new EventHandler<C5a.j5B<object>>(this.OnPanelChanged));
+            this.panelView.POBT().DataChanged += new EventHandler<C5a.j5B<object>>(this.OnPanelChanged);
         }
     }
 

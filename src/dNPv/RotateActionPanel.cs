@@ -112,7 +112,7 @@ namespace dNPv
 
       hOM0.wOMe layout = FNaU.aNa1.WNaT(out this.easingDropdown, out this.durationInput, null, 10.0);
       this.easingDropdown.nON7(new EventHandler<B148.r144>(this.OnEasingChanged));
-      this.easingDropdown.PONF(IxConstants.t1Bu());
+      this.easingDropdown.PONF(IxConstants.ValidAnimationEasings());
       this.durationInput.FUv8(new EventHandler(this.OnDurationChanged));
       this.Content.vOFS(layout, true);
 

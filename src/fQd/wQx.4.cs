@@ -269,7 +269,7 @@ namespace fQd
       bool flag = false;
       for (int i = this.SVC + 1; i < this.GH6(); i++)
       {
-        if (this.F91(i).DCPw() == null)
+        if (this.F91(i).GetParent() == null)
         {
           this.SVC = i - 1;
           flag = true;

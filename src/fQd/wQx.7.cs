@@ -41,7 +41,7 @@ namespace fQd
                 ranges = Wgh.zgc.JT4o<List<tQX.ElementBase>>(ranges);
                 foreach (List<tQX.ElementBase> range in ranges)
                 {
-                    tQX.ElementBase parent = Wgh.zgc.First<tQX.ElementBase>(range).DCPw();
+                    tQX.ElementBase parent = Wgh.zgc.First<tQX.ElementBase>(range).GetParent();
                     // Top-level nodes have no parent, so their sibling count comes from the
                     // panel's own children.
                     int siblingCount = parent != null ? parent.GetChildCount() : Wgh.zgc.Count(this.Children);
@@ -66,7 +66,7 @@ namespace fQd
                     tQX.ElementBase first = Wgh.zgc.First<tQX.ElementBase>(range);
                     if (this.BulidLastPageDep(first))
                     {
-                        tQX.ElementBase newParent = first.hNb();
+                        tQX.ElementBase newParent = first.GetPreviousSibling();
                         global::MelsaVanLib.Edits.CommandEditBase change = this.GCRQ(range, newParent, newParent.GetChildCount());
                         if (NcI.Tc1.hvwK(change))
                         {
@@ -134,7 +134,7 @@ namespace fQd
 
         private bool BulidLastPageDep(tQX.ElementBase node)
         {
-            tQX.ElementBase vqp = node.hNb();
+            tQX.ElementBase vqp = node.GetPreviousSibling();
             if (vqp != null)
             {
                 wQx outlinePanel = this;
@@ -280,20 +280,20 @@ namespace fQd
             {
                 if (currentIndex + direction >= this.GH6() - 1)
                 {
-                    result = this.F91(this.GH6() - 1).kCP7();
+                    result = this.F91(this.GH6() - 1).GetId();
                 }
                 else
                 {
-                    result = this.F91(currentIndex + direction).kCP7();
+                    result = this.F91(currentIndex + direction).GetId();
                 }
             }
             else if (currentIndex + direction <= 0)
             {
-                result = this.F91(0).kCP7();
+                result = this.F91(0).GetId();
             }
             else
             {
-                result = this.F91(currentIndex + direction).kCP7();
+                result = this.F91(currentIndex + direction).GetId();
             }
             return result;
         }

@@ -34,7 +34,7 @@ namespace fQd
 			// moving focus back to the tree ends the edit.
 			e.RvPa(e.ivPu() == AxKeys.Enter || e.ivPu() == AxKeys.Escape);
 			if (e.ivPu() == AxKeys.Escape)
-				o23.Text = o2P.HCPg();
+				o23.Text = o2P.GetEditText();
 			if (e.rvPx())
 				Focus();
 		}

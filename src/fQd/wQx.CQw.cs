@@ -116,7 +116,7 @@ namespace fQd
                 }
             }
             else if ((first.GetParent() == null && last.GetParent() == null)
-                || (first.GetParent() != null && Wgh.zgc.zT4Q<tQX.ElementBase>(first.GetParent().DNJ(), last)))
+                || (first.GetParent() != null && Wgh.zgc.zT4Q<tQX.ElementBase>(first.GetParent().GetChildren(), last)))
             {
                 int index = first.GetIndex();
                 int lastIndex = last.GetIndex();
@@ -149,7 +149,7 @@ namespace fQd
                     }
                     else
                     {
-                        current = current.cNZ();
+                        current = current.GetNextSibling();
                     }
                 }
             }

@@ -160,7 +160,7 @@ namespace gM2
             yYd.cYx container;
             if (wrapper != null)
             {
-                container = wrapper.U0gX();
+                container = wrapper.StateDiagram;
             }
             else
             {

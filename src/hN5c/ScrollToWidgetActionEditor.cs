@@ -44,7 +44,7 @@ namespace hN5c
       directionGroup.SelectionChanged += new EventHandler(this.OnDirectionChanged);
       this.container.vOFS(directionGroup, true);
       hOM0.wOMe easingLayout = FNaU.aNa1.WNaT(out this.easingDropdown, out this.durationInput, null, 18.0);
-      this.easingDropdown.PONF(IxConstants.t1Bu());
+      this.easingDropdown.PONF(IxConstants.ValidAnimationEasings());
       // The easing enum value is used as the dropdown index, so the list order must match the
       // enum.
       this.easingDropdown.MOrh((int) this.ScrollAction.Easing);

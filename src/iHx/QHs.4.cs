@@ -249,7 +249,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
             this.E10.Q0ii(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz));
             global::Quaratia.Diagram.Interface.PanelState panelView = this.E10 as global::Quaratia.Diagram.Interface.PanelState;
             if (panelView != null) {
-                this.O1v = panelView.R0g6();
+                this.O1v = panelView.DynamicPanel;
                 this.O1v.Resized += new EventHandler(this.zgz);
                 this.O1v.t0v2(new EventHandler(this.zgz));
             }

@@ -132,7 +132,7 @@ namespace kaM
         {
             // A change to the diagram itself sets this flag on the node's object before the redraw
             // request; changes to individual objects only request the redraw.
-            this.gtHj().h0gz = true;
+            this.gtHj().IsExpanded = true;
             this.RNO().QCRL();
         }
 

@@ -428,8 +428,8 @@ namespace mRL {
         /// The object leaves its layer before it leaves the page collection.
         /// </summary>
         public void Remove(global::FRF.sR1 obj) {
-            if ((obj.CgO6() != null)) {
-                obj.CgO6().Remove(obj);
+            if ((obj.GetLayer() != null)) {
+                obj.GetLayer().Remove(obj);
             }
             this.DiagramObjects.Remove(obj);
         }
@@ -884,7 +884,7 @@ namespace mRL {
             objects = global::FHt.jHD.c2ed<global::FRF.sR1>(objects);
             global::lrbk.FrbA graphics = context.JgEr();
             foreach (global::FRF.sR1 obj in objects) {
-                if ((obj.EgOy() != this)) {
+                if ((obj.GetContainingDesign() != this)) {
                     using (global::lrVk.hrVA.vnvb(graphics, obj.OffsetToEditorDiagram(null), double.NaN, double.NaN)) {
                         obj.Lg79(context, false);
                         continue;
@@ -989,7 +989,7 @@ namespace mRL {
         /// </summary>
         internal void t2zu(global::Quaratia.DocumentModel.Objects.Button button) {
             int index = button.wgOr();
-            global::Quaratia.DocumentModel.Objects.Layer layer = button.CgO6();
+            global::Quaratia.DocumentModel.Objects.Layer layer = button.GetLayer();
             if ((layer != null)) {
                 layer.Remove(button);
             }

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Platform.ObjectPersistanceContext;
 
 namespace mryS
 {
     /// <summary>
     /// The document's package infos: one MzC.xzO for each package of the project, keyed by the
-    /// package id (build C keeps them the same way in wxsG.ixs8, build A in uODH.DOD9).
+    /// package id (build C keeps them the same way in wxsG.ixs8, build A in uODH.DOD9), and the
+    /// document's kind and current adaptive view set.
     /// </summary>
     public abstract partial class bryn
     {
@@ -41,5 +44,18 @@ namespace mryS
         {
             packageInfos[info.PackageId] = info;
         }
+
+        /// <summary>Whether the document is a widget library.</summary>
+        public bool znOW() => DocumentType == DesignDocumentType.WidgetLibrary;
+
+        /// <summary>Runs before OnLoadComplete once the document and its packages are read.</summary>
+        public virtual void PreLoadComplete()
+        {
+        }
+
+        /// <summary>The view set of the current layout, or null.</summary>
+        public olb.ElV Cn2r() => adaptiveViewSet;
+
+        public olb.ElV CnOS(Guid setId) => adaptiveViewSets.FirstOrDefault(set => set.Id == setId);
     }
 }

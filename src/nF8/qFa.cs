@@ -592,7 +592,7 @@ namespace nF8
                 {
                     // The point's unit-relative location is converted by b0hB before it is tested
                     // against the box centred on p.
-                    if (boxRect.Contains(diagramObject.b0hB(connectorPoint.Value.UnitRelativeLocation)))
+                    if (boxRect.Contains(diagramObject.ToAbsolute(connectorPoint.Value.UnitRelativeLocation)))
                     {
                         yield return new sPq<oJ2, Guid>(diagramObject, connectorPoint.Key);
                     }
@@ -692,7 +692,7 @@ namespace nF8
                     {
                         while (enumerator2.MoveNext())
                         {
-                            enumerator2.Current.U0gX().DiagramObjects.CollectInReadingOrder(newlyOrderedItems, unsortedItems);
+                            enumerator2.Current.StateDiagram.DiagramObjects.CollectInReadingOrder(newlyOrderedItems, unsortedItems);
                         }
                         // Panels skip the repeater check.
                         continue;

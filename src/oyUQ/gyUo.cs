@@ -257,7 +257,7 @@ namespace oyUQ
                     ReferenceDiagramObject rdo = obj as ReferenceDiagramObject;
                     if (rdo != null)
                     {
-                        rdo.Dy6X();
+                        rdo.DisposeMaster();
                     }
                 }
             }

@@ -1100,7 +1100,7 @@ namespace pJE
                             using (IEnumerator<global::Quaratia.Diagram.Interface.PanelState> states = dynamicPanel.PanelStates.GetEnumerator())
                                 while (states.MoveNext())
                                 {
-                                    states.Current.U0gX().o0iz();
+                                    states.Current.StateDiagram.o0iz();
                                 }
                         }
                     }

@@ -13,7 +13,7 @@ namespace qDH
     /// </summary>
     public static IEnumerable<sR1> Sgfq(this object diagram, bool reverse = false)
     {
-      IEnumerable<sR1> source = ((DreD) diagram).DiagramObjects.OfType<sR1>().Where<sR1>(obj => obj.CgO6() == null);
+      IEnumerable<sR1> source = ((DreD) diagram).DiagramObjects.OfType<sR1>().Where<sR1>(obj => obj.GetLayer() == null);
       if (!reverse)
         return source;
       return source.Reverse<sR1>();

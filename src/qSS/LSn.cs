@@ -156,7 +156,7 @@ namespace qSS
 				}
 				// An owner of any other type leaves the colour from the base render string
 				// unchanged.
-				mRL.NRt owner = xFIJ().EgOy();
+				mRL.NRt owner = xFIJ().GetContainingDesign();
 				if (owner is EIy.G9z)
 				{
 					result.Color = hOX.TOf.Uqam().PanelUIColor;

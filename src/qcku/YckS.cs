@@ -135,7 +135,7 @@ namespace qcku
 		{
 			// Margin of 50 by 100 at zoom 1, divided by the zoom factor so it stays the same on
 			// screen; at zoom 2 it becomes 25 by 50.
-			return new global::Quaratia.Geometry.Vector2D(50d, 100d) / Editor.BcTy();
+			return new global::Quaratia.Geometry.Vector2D(50d, 100d) / Editor.Zoom;
 		}
 
 		private global::Quaratia.Geometry.Vector2D GetContentOrigin()

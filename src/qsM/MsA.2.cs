@@ -242,7 +242,7 @@ namespace qsM
 				this.QLna().FileName = this.qHY();
 				this.QLna().gyor().Name = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(8550));
 			}
-			this.QLna().gyor().XIDM();
+			this.QLna().gyor().ReloadMastersAndPrototypes();
 			this.QLna().zyoT(true);
 			r91();
 			QLna().fym6();

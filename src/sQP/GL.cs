@@ -12,11 +12,11 @@ using Quaratia.Platform;
 
 namespace sQP
 {
-	public partial class Editor : IServiceConsumer
+	public partial class HQ4 : IServiceConsumer
 	{
-    internal partial class PasteActions : ObjectActionsBase
+    internal partial class r8E : n84
     {
-      static PasteActions()
+      static r8E()
       {
         YODZ = new PName[] { PName.LOCATION, PName.SIZE, PName.BUTTON_SIZE, PName.VISIBLE, PName.PLACED, PName.ROTATION, PName.TEXT_ROTATION };
       }
@@ -75,16 +75,16 @@ namespace sQP
       }
     }
 
-    internal abstract class ObjectActionsBase
+    internal abstract class n84
     {
-      private readonly Editor editor;
+      private readonly HQ4 editor;
 
-      protected ObjectActionsBase(Editor editor)
+      protected n84(HQ4 editor)
       {
         this.editor = editor;
       }
 
-      protected Editor Editor
+      protected HQ4 Editor
       {
         get { return editor; }
       }
@@ -120,11 +120,11 @@ namespace sQP
       }
     }
 
-    private partial class ActionManager : ObjectActionsBase
+    private partial class X8P : n84
     {
       private readonly List<DrawingObject> deferredObjects;
 
-      public ActionManager(Editor editor) : base(editor)
+      public X8P(HQ4 editor) : base(editor)
       {
         deferredObjects = new List<DrawingObject>();
         // Selection events drive forced visibility, so objects pinned here are unpinned only
@@ -200,7 +200,7 @@ namespace sQP
         // An empty set means nothing visibly changed, so the invalidate call is skipped.
         if (SeqUtil.Any(changed))
         {
-          Editor.InvalidateObjects(changed, null);
+          Editor.DGV9(changed, null);
         }
       }
 
@@ -298,7 +298,7 @@ namespace sQP
         {
           if (Selection.Contains(obj))
           {
-            Editor.Deselect(obj, false);
+            Editor.XGvE(obj, false);
           }
           ObjectRegistry.Unregister(obj);
           // The connector and pen tools may refer to the removed object, so the editor falls back

@@ -227,7 +227,7 @@ namespace sQP
                 // The remove, add, rebind and reorder steps for each image are kept in this order
                 // in one change list, so one undo restores the original.
                 changes.Add(bGp9(imageBox, RetainAnn.All));
-                changes.Add(uGvL(componentToChange, imageBox.CgO6(), default(irxv.srxh), null));
+                changes.Add(uGvL(componentToChange, imageBox.GetLayer(), default(irxv.srxh), null));
                 foreach (var binder in imageBox.Uggu())
                 {
                     changes.Add(new CRM.iRs(binder, diagram.BaseDiagram, componentToChange));
@@ -414,7 +414,7 @@ namespace sQP
                 // that piece, so the other pieces have empty text.
                 firstPiece.AttributedString = item.AttributedString;
                 piecesByImage[item] = pieces;
-                changes.Add(iGvh(pieces, item.CgO6(), default(irxv.srxh), null, false));
+                changes.Add(iGvh(pieces, item.GetLayer(), default(irxv.srxh), null, false));
                 foreach (var binder in item.Uggu())
                 {
                     changes.Add(new CRM.iRs(binder, diagram.BaseDiagram, firstPiece));

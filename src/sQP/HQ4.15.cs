@@ -56,7 +56,7 @@ namespace sQP
         // resolution.
         ImageBox newObj = ImageBox.CopyShapeToImage((TextRectObject)shape, svg, Math.Max(((o23)Client.CF3A()).ContentScale, 1d));
         state.newObjects.Add(newObj);
-        edits.Add(uGvL(newObj, shape.CgO6(), default(srxh), null));
+        edits.Add(uGvL(newObj, shape.GetLayer(), default(srxh), null));
         edits.Add(D1q.vq2s(dia, newObj, shape.wgOr()));
         foreach (XRB connRel in shape.Uggu())
           edits.Add(new iRs(connRel, dia.BaseDiagram, newObj));
@@ -111,7 +111,7 @@ namespace sQP
         // Instances whose master cannot be resolved or that are empty are left intact.
         if (state.rdo.IsNullOrBadMaster || state.rdo.DiagramObjects.IsEmpty())
           continue;
-        NRt originalContainer = state.rdo.EgOy();
+        NRt originalContainer = state.rdo.GetContainingDesign();
         var master = (f9C)Client.MF3x().OpenDocument(state.rdo.ReferredPackageId, state.rdo.ReferredPage.TypeName);
         state.diagram = master.Diagram;
         state.viewToObjectsToStyles = new Dictionary<ulx, IDictionary<sR1, rrra>>(new k8p());
@@ -158,7 +158,7 @@ namespace sQP
         SGpA(new Hce(jHD.S2Eh<DynamicPanel>(newObjects), originalContainer, new JHH<ulx>(state.ffw), new EditBase[]
         {
           bGp9(state.rdo, RetainAnn.None),
-          iGvh(newObjects, state.rdo.CgO6(), transform, null, false),
+          iGvh(newObjects, state.rdo.GetLayer(), transform, null, false),
           aLm.og84(originalContainer, history, null),
           D1q.gq2x(originalContainer, newObjects, state.rdo.wgOr())
         }), true);
@@ -214,7 +214,7 @@ namespace sQP
       {
         var state = new tz();
         state.panel = p;
-        NRt originalDiagram = state.panel.EgOy();
+        NRt originalDiagram = state.panel.GetContainingDesign();
         state.diagram = state.panel.CurrentPanelDiagram;
         state.viewToObjectsToStyles = new Dictionary<ulx, IDictionary<sR1, rrra>>();
         N97.agRR(state.diagram, new JHH<ulx>(state.fga), true, false);
@@ -241,7 +241,7 @@ namespace sQP
         SGpA(new Hce(jHD.S2Eh<DynamicPanel>(newObjects), originalDiagram, new JHH<ulx>(state.fgb), new EditBase[]
         {
           stateEdit,
-          iGvh(newObjects, state.panel.CgO6(), state.panel.qgO7(), null, false),
+          iGvh(newObjects, state.panel.GetLayer(), state.panel.qgO7(), null, false),
           D1q.gq2x(originalDiagram, newObjects, index)
         }), true);
       }

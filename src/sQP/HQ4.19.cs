@@ -125,7 +125,7 @@ namespace sQP
             K95.f9F library = (K95.f9F) data;
             // Only widget-library items bring their styles, variables and annotation fields into
             // the project, before the objects are inserted.
-            if (item.pjDY().agK7().anOM() == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+            if (item.pjDY().agK7().DocumentType == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
             {
                 this.JGvT(item.pjDY(), library);
             }

@@ -373,7 +373,7 @@ namespace sQP
 			Quaratia.DocumentModel.Objects.Layer layer = target as Quaratia.DocumentModel.Objects.Layer;
 			if (layer != null)
 			{
-				this.jGXQ(layer.EgOy(), layer);
+				this.jGXQ(layer.GetContainingDesign(), layer);
 				return true;
 			}
 			Quaratia.DocumentModel.Objects.DynamicPanel dynamicPanel = target as Quaratia.DocumentModel.Objects.DynamicPanel;

@@ -49,7 +49,7 @@ namespace sQP
 			{
 				if (element != null)
 				{
-					jGXQ(element.EgOy(), element.CgO6());
+					jGXQ(element.GetContainingDesign(), element.GetLayer());
 				}
 				if (refreshSelection)
 				{
@@ -301,11 +301,11 @@ namespace sQP
 				{
 					continue;
 				}
-				mRL.NRt owner = child.EgOy();
+				mRL.NRt owner = child.GetContainingDesign();
 				XIe.CIr repeaterItem = owner as XIe.CIr;
 				if (repeaterItem != null)
 				{
-					owner = repeaterItem.Repeater.EgOy();
+					owner = repeaterItem.Repeater.GetContainingDesign();
 				}
 				panel.CurrentPanelIndex = panel.GetPanelStateDiagramIndex(owner.vngU());
 				panel.CurrentPanelDiagram.A2zV(true);

@@ -325,7 +325,7 @@ namespace sQP
 
         public static EIy.G9z GetRenderDiagram(object value)
         {
-            return FindRenderDiagram(((FRF.sR1)value).EgOy() as E9l.U9j);
+            return FindRenderDiagram(((FRF.sR1)value).GetContainingDesign() as E9l.U9j);
         }
 
         /// <summary>
@@ -343,7 +343,7 @@ namespace sQP
                     return renderDiagram;
                 }
                 FRF.sR1 renderableObject = ((E9l.U9j)component).EFsg();
-                NRt = renderableObject is null ? null : renderableObject.EgOy();
+                NRt = renderableObject is null ? null : renderableObject.GetContainingDesign();
                 component = NRt as E9l.U9j;
             }
             return null;

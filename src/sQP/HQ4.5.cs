@@ -366,7 +366,7 @@ namespace sQP
                                 // Each strip keeps its X and width but is stretched to the panel's
                                 // full scaled height, so the whole vertical extent of the panel is
                                 // repainted.
-                                OGV3(cGzA, FHt.jHD.c2ed(FHt.jHD.Select<DrxM.prxs, DrxM.prxs>(updateRects, o => new DrxM.prxs(o.ExR3, pd.FitBoundingRectInEditor().Y * xGCy(), o.Width, pd.FitBoundingRectInEditor().Height * xGCy()))));
+                                OGV3(cGzA, FHt.jHD.c2ed(FHt.jHD.Select<DrxM.prxs, DrxM.prxs>(updateRects, o => new DrxM.prxs(o.X, pd.FitBoundingRectInEditor().Y * xGCy(), o.Width, pd.FitBoundingRectInEditor().Height * xGCy()))));
                             }
                             else
                             {

@@ -106,7 +106,7 @@ namespace sQP
             {
                 // Every enclosing layer, up to the outermost, is refreshed too, even when the
                 // object itself added no bounds.
-                for (Quaratia.DocumentModel.Objects.Layer layer = obj.CgO6(); layer != null; layer = layer.CgO6())
+                for (Quaratia.DocumentModel.Objects.Layer layer = obj.GetLayer(); layer != null; layer = layer.GetLayer())
                 {
                     jGVK(layer);
                 }

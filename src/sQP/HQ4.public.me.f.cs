@@ -358,8 +358,8 @@ namespace sQP
                     // instead of pasted twice.
                     if (reference != null && reference.IsBackground && Diagram.DiagramObjects.DgnI(reference.ReferredMaster))
                     {
-                        if (reference.CgO6() != null)
-                            reference.CgO6().Remove(reference);
+                        if (reference.GetLayer() != null)
+                            reference.GetLayer().Remove(reference);
                     }
                     else
                     {

@@ -33,7 +33,7 @@ namespace sQP
         /// </summary>
         private IEnumerable<CL3.EditBase> BreakApartActions(Quaratia.DocumentModel.Objects.VectorShape shape)
         {
-            mRL.NRt owner=shape.EgOy();
+            mRL.NRt owner=shape.GetContainingDesign();
             List<List<prKE.frKT>> worldPoints=shape.WorldPoints().ToList();
             if (!worldPoints.Any())
             {
@@ -59,7 +59,7 @@ namespace sQP
                 // first path.
                 if (points.Any(p=>p.FromModel==prKE.frKT.H4le.IXwg))
                 {
-                    Quaratia.DocumentModel.Objects.VectorShape newShape = new Quaratia.DocumentModel.Objects.VectorShape (shape.EgOy().TngZ(), Quaratia.Platform.Shape.Vector, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
+                    Quaratia.DocumentModel.Objects.VectorShape newShape = new Quaratia.DocumentModel.Objects.VectorShape (shape.GetContainingDesign().TngZ(), Quaratia.Platform.Shape.Vector, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
                     newShape.SetLocSizeAndControlPoints(new List<List<prKE.frKT>>{points }, false);
                     // Copies the source shape's properties onto the new shape so the pieces keep
                     // its look.
@@ -68,7 +68,7 @@ namespace sQP
                     newShape.ggjS(0, 0);
                 }
             }
-            news.Add(iGvh(newShapes, shape.CgO6(), default(irxv.srxh), null, false));
+            news.Add(iGvh(newShapes, shape.GetLayer(), default(irxv.srxh), null, false));
             // New shapes are inserted one above the original's stacking index. For example, a
             // source at index 4 puts its pieces at 5, so they sit just above the shape they came
             // from.
@@ -93,11 +93,11 @@ namespace sQP
                                                         // In merge mode every shape in Shapes is removed.
                                                         // Its paths have already been copied into
                                                         // combinedShape's points.
-                                                        return vGvQ(new[]{shape}, shape.CgO6(), Quaratia.DocumentModel.RetainAnn.None);
+                                                        return vGvQ(new[]{shape}, shape.GetLayer(), Quaratia.DocumentModel.RetainAnn.None);
                                                     }).Nonnull().ToList();
             if(deleting)
             {
-                newActions.Add(vGvQ(new[]{combinedShape}, combinedShape.CgO6(), Quaratia.DocumentModel.RetainAnn.None));
+                newActions.Add(vGvQ(new[]{combinedShape}, combinedShape.GetLayer(), Quaratia.DocumentModel.RetainAnn.None));
             }
             else
             {

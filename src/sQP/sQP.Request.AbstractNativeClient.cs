@@ -118,9 +118,9 @@ namespace sQP
 				// relative to the editor diagram.
 				foreach (FRF.sR1 item in diagramObjectGroup)
 				{
-					if (!(item.EgOy() != diagram))
+					if (!(item.GetContainingDesign() != diagram))
 						continue;
-					if (!(item.EgOy() is EIy.G9z) && !(item.EgOy() is XIe.CIr))
+					if (!(item.GetContainingDesign() is EIy.G9z) && !(item.GetContainingDesign() is XIe.CIr))
 						continue;
 					EIy.G9z nestedEditorDiagram = ((iej.eew) client).Editor.MGta() ? HQ4.OGBZ(item) : null;
 					irxv.srxh offset = item.OffsetToEditorDiagram((mRL.NRt) diagram);
@@ -128,7 +128,7 @@ namespace sQP
 					if (nestedEditorDiagram != null)
 						copyDiagram.ObjectIdToEditorOffset[item.vngU()] =
 							item.LocationInDiagram + item.OffsetToEditorDiagram(nestedEditorDiagram);
-					else if (item.EgOy() is E9l.U9j ownerDiagram)
+					else if (item.GetContainingDesign() is E9l.U9j ownerDiagram)
 						copyDiagram.ObjectIdToEditorOffset[item.vngU()] =
 							item.LocationInDiagram + item.OffsetToEditorDiagram(ownerDiagram);
 				}

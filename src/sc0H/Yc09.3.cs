@@ -150,7 +150,7 @@ public partial class Yc09 : dctP.uct6
                     rotationAngle = 0;
                     break;
             }
-            eAZd.PAZt.MASH(a, this.ccl3(), rotationAngle, this.Editor.BcTy(), true);
+            eAZd.PAZt.MASH(a, this.ccl3(), rotationAngle, this.Editor.Zoom, true);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -277,7 +277,7 @@ public partial class Yc09 : dctP.uct6
         protected override void oLa2()
         {
             double snapDistance;
-            snapDistance = Editor.BcTy();
+            snapDistance = Editor.Zoom;
             double minSnapDistance;
             // Keeps a hit margin of about 3 screen pixels: at a factor of 4 the margin is 0.75
             // units, while factors near zero or below 1 use a fixed 3 so the area never grows too
@@ -317,7 +317,7 @@ public partial class Yc09 : dctP.uct6
             // applies.
             if (!Shape.QyzF())
             {
-                global::Quaratia.Geometry.Vector2D localPoint = Shape.TyzO(a - Ncdj(), Editor.BcTy());
+                global::Quaratia.Geometry.Vector2D localPoint = Shape.TyzO(a - Ncdj(), Editor.Zoom);
                 bool hit = localPoint.IsZero;
                 BMwZ.mMwX cursor;
                 if (Bcum.mcud.mcuo(Pcl9()))

@@ -19,7 +19,7 @@ namespace sc0H
                     // Both the marker size and the stroke width are multiplied by num, the inverse
                     // of the editor scale, so the close marker keeps a constant on-screen size at
                     // any zoom.
-                    double num = 1.0 / Editor.BcTy();
+                    double num = 1.0 / Editor.Zoom;
                     var markerBounds = scXy.zABy.SquareAt(15.0 * num, Quaratia.Platform.Position.Center);
                     AAfl.ShapePath markerBox = AAfl.ShapePath.CreateRoundedRectangle(markerBounds, default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox, 0.0);
                     context.nFgu(new AxShape.AxLinePen(KABK.fABu.nAwY(), 2.0 * num), markerBox);

@@ -76,7 +76,7 @@ namespace t9w
             U9j d;
 
             return 
-            (r = ((sR1)b).EgOy()) == a ||
+            (r = ((sR1)b).GetContainingDesign()) == a ||
             ((d = r as U9j) != null &&
              a.yg3a(d));
         }

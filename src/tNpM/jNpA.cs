@@ -98,7 +98,7 @@ namespace tNpM
             animationRow = FNaU.aNa1.WNaT(out easingDropDown, out durationEditor, null, 18d);
             easingDropDown.nON7(new EventHandler<B148.r144>(OnEasingChanged));
             durationEditor.AddTextEdited(new EventHandler(OnDurationChanged));
-            easingDropDown.PONF(IxConstants.t1Bu());
+            easingDropDown.PONF(IxConstants.ValidAnimationEasings());
             Content.vOFS(animationRow, true);
 
             trajectoryDropDown = new Quaratia.Components.ComboBox();

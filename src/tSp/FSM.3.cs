@@ -517,7 +517,7 @@ namespace tSp
             {
                 return null;
             }
-            return obj.EgOy();
+            return obj.GetContainingDesign();
         }
 
         /// <summary>
@@ -609,7 +609,7 @@ namespace tSp
             NRt rNL2 = null;
             if (layer != null)
             {
-                rNL2 = layer.EgOy();
+                rNL2 = layer.GetContainingDesign();
             }
             else if (target is eSm stateItem)
             {

@@ -105,7 +105,7 @@ namespace tSp
                 Layer parent = layer.DgO9();
                 if (parent != null)
                 {
-                    diagram = parent.EgOy();
+                    diagram = parent.GetContainingDesign();
                 }
             }
             // Only diagrams of type EIy.G9z or XIe.CIr are returned; any other diagram type yields

@@ -158,9 +158,9 @@ namespace tSp
 
         private List<FRF.sR1> NjKs(IEnumerable<OVo> nodes, bool inDiagram)
         {
-            // Drops LjTk, items with no EgOy value and qSS.LSn nodes; the inDiagram argument is
+            // Drops LjTk, items with no GetContainingDesign value and qSS.LSn nodes; the inDiagram argument is
             // not used.
-            return nodes.G2Em((OVo n) => n != LjTk).Select((OVo n) => (FRF.sR1)n).G2Em((FRF.sR1 n) => n.EgOy() != null && !(n is qSS.LSn))
+            return nodes.G2Em((OVo n) => n != LjTk).Select((OVo n) => (FRF.sR1)n).G2Em((FRF.sR1 n) => n.GetContainingDesign() != null && !(n is qSS.LSn))
                 .c2ed();
         }
 
@@ -226,7 +226,7 @@ namespace tSp
                 cPi.NcXs().fchP(cPi.JcXd().echZ());
                 // The menu entry is relabelled only when the node's diagram differs from the one
                 // open in the editor; its text and visibility follow the same TJH() check.
-                if (lSn.xFIJ().EgOy() != DiagramEditor.Diagram)
+                if (lSn.xFIJ().GetContainingDesign() != DiagramEditor.Diagram)
                 {
                     urkG.hrkq hrkq = OjTE;
                     string text;
@@ -344,7 +344,7 @@ namespace tSp
         void wjKK(qSS.LSn node)
         {
             FRF.sR1 sR = node.xFIJ();
-            Client.uFYD(DiagramEditor.Diagram.TngZ().PFVq(), gjKo(node, sR.EgOy()), false);
+            Client.uFYD(DiagramEditor.Diagram.TngZ().PFVq(), gjKo(node, sR.GetContainingDesign()), false);
         }
 
         private void IjKf(object sender, EventArgs e)
@@ -393,7 +393,7 @@ namespace tSp
             {
                 return;
             }
-            sQP.HQ4.r8E.vOD2(Client, list[0].EgOy(), list, DiagramEditor.pG0I(), false);
+            sQP.HQ4.r8E.vOD2(Client, list[0].GetContainingDesign(), list, DiagramEditor.pG0I(), false);
         }
 
         void GjKa()

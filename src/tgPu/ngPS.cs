@@ -167,7 +167,7 @@ namespace tgPu {
 
 				// First() throws if no page ids come back, so this relies on the page created
 				// above.
-				Guid firstPageId = Client.hLn7().XIDL(false).First();
+				Guid firstPageId = Client.hLn7().GetSitemapNodeIds(false).First();
 				Client.nLec(firstPageId, default(Guid), false);
 			}
 

@@ -318,6 +318,12 @@ namespace uODH
             adaptiveViewSets.RemoveAt(index);
         }
 
+        /// <summary>Adds a new view set to the document's sets.</summary>
+        public void EOD0(iOnT.AdaptiveViewSet set)
+        {
+            adaptiveViewSets.Add(set);
+        }
+
         /// <summary>
         /// Drops a current set that is no longer listed, then looks the current view up again by
         /// id in the current set; when it is missing the view becomes null.

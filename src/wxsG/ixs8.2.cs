@@ -12,13 +12,15 @@ namespace wxsG
     {
         private readonly Dictionary<Guid, vzf.wzO> packageInfos = new Dictionary<Guid, vzf.wzO>();
 
-        /// <summary>A new document of the given type and name, with an empty style sheet and note field sets.</summary>
+        /// <summary>A new document of the given type and name, with empty style sheets, variables and note field sets.</summary>
         protected ixs8(DesignDocumentType type, string name) : base(Guid.NewGuid(), Guid.NewGuid())
         {
             SmMg(this);
             documentType = type;
             Name = name;
             StyleSheet = new nxde.UxdK(this);
+            PageStyleSheet = new exsH.dxsd(this);
+            GlobalVariableSet = new dml.smr(this);
             DiagramObjectAnnotationFieldSet = new wxHE.VxHh(this);
             PageFragmentAnnotationFieldSet = new wxHE.VxHh(this);
         }

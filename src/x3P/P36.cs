@@ -992,15 +992,15 @@ namespace x3P
 				rM5m.mM5x(new string[]
 				{
 					AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22150)),
-					zV2Y.bV2B.HV2p,
+					FileHelpers.FileUtils.Pattern1,
 					AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(9116)),
-					zV2Y.bV2B.YV2z,
+					FileHelpers.FileUtils.Pattern3,
 					AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22190)),
-					zV2Y.bV2B.jVpr,
+					FileHelpers.FileUtils.Pattern6,
 					AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22230)),
-					zV2Y.bV2B.xVpg,
+					FileHelpers.FileUtils.Pattern5,
 					AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22278)),
-					zV2Y.bV2B.jVpN
+					FileHelpers.FileUtils.Pattern7
 				});
 			}
 			else
@@ -1008,13 +1008,13 @@ namespace x3P
 				rM5m.mM5x(new string[]
 				{
 					AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22150)),
-					zV2Y.bV2B.fV22,
+					FileHelpers.FileUtils.Pattern2,
 					AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(9116)),
-					zV2Y.bV2B.YV2z,
+					FileHelpers.FileUtils.Pattern3,
 					AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22190)),
-					zV2Y.bV2B.BVpx,
+					FileHelpers.FileUtils.Pattern4,
 					AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22278)),
-					zV2Y.bV2B.jVpN
+					FileHelpers.FileUtils.Pattern7
 				});
 			}
 
@@ -1065,8 +1065,8 @@ namespace x3P
 
 			Client.CommitOuterObject(true);
 			FileInfo fileInfo = new FileInfo(Client.QLna().FileName);
-			// Names that xV2h matches cannot be saved in place, so Save As is forced.
-			if (zV2Y.bV2B.xV2h(fileInfo.Name))
+			// Known names (IsKnownName) cannot be saved in place, so Save As is forced.
+			if (FileHelpers.FileUtils.IsKnownName(fileInfo.Name))
 			{
 				B12G.C123.u12S(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22624)));
 				return SaveDocumentAs(true);
@@ -1214,13 +1214,13 @@ namespace x3P
 			rM5m.mM5x(new string[]
 			{
 				AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22150)),
-				zV2Y.bV2B.HV2p,
+				FileHelpers.FileUtils.Pattern1,
 				AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(9116)),
-				zV2Y.bV2B.YV2z,
+				FileHelpers.FileUtils.Pattern3,
 				AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22190)),
-				zV2Y.bV2B.jVpr,
+				FileHelpers.FileUtils.Pattern6,
 				AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(22230)),
-				zV2Y.bV2B.xVpg
+				FileHelpers.FileUtils.Pattern5
 			});
 			if (rM5m.rM5N() != AxDialogResult.OK)
 			{
@@ -1252,7 +1252,7 @@ namespace x3P
 				iymE = new IymE();
 				iymE.nyoM(false);
 				string message;
-				if (zV2Y.bV2B.dV2t(rM5m.FileName))
+				if (FileHelpers.FileUtils.MatchesRegex5Or7(rM5m.FileName))
 				{
 					iymE.Team.x1WF(rM5m.FileName, out message, IymE.n10V.TeamLoadType.Import);
 				}
@@ -2220,7 +2220,7 @@ namespace x3P
 
 		/// <summary>
 		/// Copies the saved document into the backup rotation. It skips files that do not exist,
-		/// names that dV2t matches, the untitled default names, and documents for which FyoH is
+		/// names that MatchesRegex5Or7 matches, the untitled default names, and documents for which FyoH is
 		/// true.
 		/// </summary>
 		private void CreateBackup()
@@ -2232,7 +2232,7 @@ namespace x3P
 
 			FileInfo fileInfo = new FileInfo(Client.QLna().FileName);
 			string untitledName = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(8550));
-			if (zV2Y.bV2B.dV2t(fileInfo.Name))
+			if (FileHelpers.FileUtils.MatchesRegex5Or7(fileInfo.Name))
 			{
 				return;
 			}

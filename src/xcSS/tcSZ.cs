@@ -428,7 +428,7 @@ namespace xcSS
                 {
                     // Scale factor from the editor, added to bounds so the redrawn area covers
                     // edge pixels at the current zoom.
-                    double scale = 1 * Editor.BcTy();
+                    double scale = 1 * Editor.Zoom;
                     pA5n bounds = zone.wclU();
 
                     if (zone is hVBW)

@@ -107,7 +107,7 @@ namespace yb0
             {
                 if (SzW.rz2.op_Inequality(Client.bF35(), null))
                 {
-                    return Client.bF35().anOM();
+                    return Client.bF35().DocumentType;
                 }
             }
             return Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard;

@@ -129,7 +129,7 @@ namespace zcCs
 	/// </summary>
 	private double GetTrailingMargin()
 	{
-	    return global::Utilities.Numerics.NumericExtensions.Round(8d * (1d / Editor.BcTy()), 0
+	    return global::Utilities.Numerics.NumericExtensions.Round(8d * (1d / Editor.Zoom), 0
 		, System.MidpointRounding.AwayFromZero);
 	}
 

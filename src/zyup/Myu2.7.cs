@@ -208,7 +208,7 @@ namespace zyup
             // The reference object is pushed onto a stack before its master's components are
             // written and popped at the end, so nested references see the right parent.
             eVaz.mVap.WVDJ<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)b).ReferenceDiagramObjects, (Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a);
-            ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a).Uy6k();
+            ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a).SetUpHtmlOffsets();
             // A bad master writes no components, but the closing element and the stack pop still
             // happen.
             if (!((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a).BadMaster)

@@ -200,12 +200,12 @@ namespace zyup
             // The reference is pushed on OyXD() for the nested walk and popped at the end, even
             // for a bad master, so push and pop always pair.
             eVaz.mVap.WVDJ<ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)context).ReferenceDiagramObjects, (ReferenceDiagramObject)reference);
-            ((ReferenceDiagramObject)reference).Uy6k();
+            ((ReferenceDiagramObject)reference).SetUpHtmlOffsets();
             // A bad master registers nothing and its page is not walked.
             if (!((ReferenceDiagramObject)reference).BadMaster)
             {
                 ((OutputGeneration.HtmlOutputGenerator)context).AddImageData(((ReferenceDiagramObject)reference).ReferredMaster.QL6A());
-                ((ReferenceDiagramObject)reference).vy6K();
+                ((ReferenceDiagramObject)reference).UpdateView();
                 KyKg(((ReferenceDiagramObject)reference).ReferredPage.Diagram, context);
             }
             eVaz.mVap.lVDz<ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)context).ReferenceDiagramObjects);

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 
-namespace Quaratia.Interfaces
+namespace sQP
 {
-    public partial class MoveObjectsMouseController : GridDefinitions.GridDefinition
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         internal irxv.srxh DragStartLocation => mOji;
 

@@ -397,7 +397,7 @@ namespace gD8
                     // is not WidgetLibrary. Otherwise the package is left open.
                     if (DocPackage != null
                         && agK7() != null
-                        && agK7().anOM() != Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+                        && agK7().DocumentType != Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
                     {
                         DocPackage.Close();
                     }

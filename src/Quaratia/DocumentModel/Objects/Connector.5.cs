@@ -327,10 +327,10 @@ namespace Quaratia.DocumentModel.Objects
 
         /// <summary>
         /// With redoIntersections set, a crossing refresh is requested along with the update. When
-        /// pIzf holds for the set, HIz0's items are handed to state.jhd; otherwise fyaj updates the
+        /// pIzf holds for the set, HIz0's items are handed to state.jhd; otherwise RerouteConnectors updates the
         /// connectors directly.
         /// </summary>
-        public static void UpdateConnectors(IEnumerable<Connector> connectors, bool redoIntersections = false)
+        public static void BatchInitializeSegments(IEnumerable<Connector> connectors, bool redoIntersections = false)
         {
             var state = new aqq();
             state.redoIntersections = redoIntersections;
@@ -342,7 +342,7 @@ namespace Quaratia.DocumentModel.Objects
                 return;
             }
 
-            fyaj(connectors, state.redoIntersections);
+            RerouteConnectors(connectors, state.redoIntersections);
         }
     }
 }

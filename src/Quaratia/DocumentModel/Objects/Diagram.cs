@@ -1146,7 +1146,7 @@ namespace Quaratia.DocumentModel.Objects
             int index = legacyRichText.GetIndex();
 
             DiagramObjects.Remove(legacyRichText);
-            VectorShape vs = VectorShape.FromLegacyRichText(legacyRichText);
+            VectorShape vs = VectorShape.CreateFromLegacyRichTextPanel(legacyRichText);
             DiagramObjects.Insert(index, vs);
 
             // Annotations follow the object by id, so they are moved to the new shape's id or they
@@ -1182,7 +1182,7 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             DiagramObjects.Remove(button);
-            VectorShape vs = VectorShape.FromLegacyButton(button);
+            VectorShape vs = VectorShape.CreateFromLegacyHTMLButton(button);
             DiagramObjects.Insert(index, vs);
 
             if (layer != null)

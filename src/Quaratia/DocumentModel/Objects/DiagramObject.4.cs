@@ -21,6 +21,10 @@ namespace Quaratia.DocumentModel.Objects
         private bool oIpI;
         private Dictionary<Guid, ConnectorPoint> connectorPoints;
 
+        public string ToolTip { get; set; }
+
+        public string SelectedStyleGroup { get; set; }
+
         public virtual bool SnapToThis => true;
 
         public virtual bool CanAlwaysEdit => false;

@@ -33,15 +33,15 @@ namespace Quaratia.DocumentModel.Objects
     {
       // A null new value means removal; when both old and new are null, commit and rollback leave
       // the map untouched.
-      if(_new != null) Rdo.MasterOverrides[_name] = _new;
-      else if(_old != null) Rdo.MasterOverrides.Remove(_name);
+      if(_new != null) Rdo.ObjectOverrides[_name] = _new;
+      else if(_old != null) Rdo.ObjectOverrides.Remove(_name);
       base.Commit();
     }
 
     public override void Rollback()
     {
-      if(_old != null) Rdo.MasterOverrides[_name] = _old;
-      else if(_new != null) Rdo.MasterOverrides.Remove(_name);
+      if(_old != null) Rdo.ObjectOverrides[_name] = _old;
+      else if(_new != null) Rdo.ObjectOverrides.Remove(_name);
       base.Rollback();
     }
 

@@ -3,9 +3,11 @@ using System;
 using System.Runtime.CompilerServices;
 using Quaratia.Platform.RichTextServices;
 
-namespace Quaratia.DocumentModel.Objects
+namespace FRF
 {
-    public abstract partial class Object : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
+    using Quaratia.DocumentModel.Objects;
+
+    public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
     {
         #region render
 
@@ -226,11 +228,11 @@ namespace Quaratia.DocumentModel.Objects
             Rendering.Stroke result;
             if (style != null)
             {
-                result = Object.CreateStroke(position, style.BorderWidth, this.BoxModel, style.BorderFill, style.LinePattern);
+                result = sR1.CreateStroke(position, style.BorderWidth, this.BoxModel, style.BorderFill, style.LinePattern);
             }
             else
             {
-                result = Object.CreateStroke(position, this.BorderWidth, this.BoxModel, this.BorderFill, this.LinePattern);
+                result = sR1.CreateStroke(position, this.BorderWidth, this.BoxModel, this.BorderFill, this.LinePattern);
             }
             return result;
         }
@@ -312,7 +314,7 @@ namespace Quaratia.DocumentModel.Objects
         public mRL.NRt GetContainingDesign()
         {
             // Walks up the containers until it reaches a design. Any container that is not a
-            // design must be an Object, or the cast on the recursive call throws. Returns null for
+            // design must be an sR1, or the cast on the recursive call throws. Returns null for
             // a detached object.
             Quaratia.DocumentModel.Objects.IDiagramObjectContainer container = this.GetParent();
             if (container == null)
@@ -324,12 +326,12 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return design;
             }
-            return ((Object)container).GetContainingDesign();
+            return ((sR1)container).GetContainingDesign();
         }
 
         protected void NotifyResized()
         {
-            Object rootObject = this.GetRootObject();
+            sR1 rootObject = this.GetTopLevelObject();
             if (rootObject != null)
             {
                 // Refreshes the root first so the resize event sees updated state.
@@ -340,7 +342,7 @@ namespace Quaratia.DocumentModel.Objects
 
         protected void RefreshRoot()
         {
-            Object rootObject = this.GetRootObject();
+            sR1 rootObject = this.GetTopLevelObject();
             if (rootObject != null)
             {
                 rootObject.RgjJ();
@@ -351,7 +353,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Returns this when the containing design itself passes j2zZ. Otherwise it climbs through
         /// the layer design's owner. It returns null when the chain ends without one.
         /// </summary>
-        public Object GetRootObject()
+        public sR1 GetTopLevelObject()
         {
             mRL.NRt design = this.GetContainingDesign();
             if (design != null && design.j2zZ())
@@ -363,12 +365,12 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return null;
             }
-            Object parent = layerDesign.EFsg();
+            sR1 parent = layerDesign.EFsg();
             if (parent == null)
             {
                 return null;
             }
-            return parent.GetRootObject();
+            return parent.GetTopLevelObject();
         }
 
         [SpecialName]
@@ -420,7 +422,7 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         [SpecialName]
-        public Object GetReferencedObject()
+        public sR1 GetReferencedObject()
         {
             // Without a design there is nothing to resolve, so the object refers to itself.
             if (this.GetContainingDesign() == null)

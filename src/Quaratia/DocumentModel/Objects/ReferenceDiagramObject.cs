@@ -53,7 +53,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// <summary>
 		/// Mapping of masters to their overridden properties.
 		/// </summary>
-		public Dictionary<iygO.AygU, MasterOverrides> VyP9 = new Dictionary<iygO.AygU, MasterOverrides>(iygO.AygU.xygG());
+		public Dictionary<iygO.AygU, MasterOverrides> ObjectOverrides = new Dictionary<iygO.AygU, MasterOverrides>(iygO.AygU.xygG());
 
 	static ReferenceDiagramObject()
 	{
@@ -215,7 +215,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// Disposes the referred Page or Master if it has not been disposed yet and drops the reference to it.
 	/// </summary>
-	public void Dy6X() {
+	public void DisposeMaster() {
 		if (this.referredPage != null && !this.referredPage.XOaW()) {
 			this.referredPage.Dispose();
 			this.referredPage = null;
@@ -310,11 +310,11 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </summary>
 	public bool BadMaster {
 		get {
-			 return this.By6Z(this.FORD(), base.OI4z(), this.ReferredPage);
+			 return this.IsBadMaster(this.FORD(), base.OI4z(), this.ReferredPage);
 		}
 	}
 
-	public bool By6Z(cOam.GOad owner, SIDp.xID2 diagram, oyUQ.gyUo page) {
+	public bool IsBadMaster(cOam.GOad owner, SIDp.xID2 diagram, oyUQ.gyUo page) {
 
 		// A null page is not treated as a bad master here; IsNullOrBadMaster covers the null case.
 		if (page == null) {
@@ -434,11 +434,11 @@ namespace Quaratia.DocumentModel.Objects {
 		// When pOv3 is true for the view, null is stored instead of the view.
 		this.viewOverride.Value = ((!cOvH.nOv9.pOv3(view)) ? view : null);
 
-		vy6K();
+		UpdateView();
 		ResizeDiagramObjects();
 	}
 
-	public COnD.eOn7 qy6u(COnD.eOn7 view) {
+	public COnD.eOn7 GetMasterViewForParentView(COnD.eOn7 view) {
 		iOnT.AdaptiveViewSet masterViews = this.MasterViews;
 		if (masterViews == null) {
 			return null;
@@ -468,7 +468,7 @@ namespace Quaratia.DocumentModel.Objects {
 		}
 	}
 
-	public void vy6K() {
+	public void UpdateView() {
 		// When syAx is false, the page is forced to the null view. UpdateReferredPage runs only
 		// when the target view differs from the page's current one, so repeated calls are cheap.
 		COnD.eOn7 currentView = this.ReferredPage.syAx() ? this.CurrentView : null;
@@ -634,7 +634,7 @@ namespace Quaratia.DocumentModel.Objects {
 	}
 
 
-	public void Uy6k() {
+	public void SetUpHtmlOffsets() {
 		this.Diagram.LI6A = this.xI4u().Location;
 	}
 
@@ -686,10 +686,10 @@ namespace Quaratia.DocumentModel.Objects {
 	/// This version doesn't limit the max width/height (this breaks border drawing bounds)
 	/// </summary>
 	protected override global::Geometry.Rect RectInDiagramInternal {
-		// vy6K must run before Size is read so that bounds reflect the current view. The page is
+		// UpdateView must run before Size is read so that bounds reflect the current view. The page is
 		// then updated with a null view after the rectangle has been captured.
 		get {
-			this.vy6K();
+			this.UpdateView();
 			global::Geometry.Rect rect = new global::Geometry.Rect(this.LocationInDiagram, this.Size);
 			this.UpdateReferredPage(cOf5.oOfP.Normal(null, true, false, false, true));
 			return rect;
@@ -709,7 +709,7 @@ namespace Quaratia.DocumentModel.Objects {
 				yield return command;
 		}
 
-		this.vy6K();
+		this.UpdateView();
 		global::Quaratia.Geometry.Vector2D location = this.LocationInDiagram;
 
 		using (Interaction.IxEvaluator.h1cf(bORZ(), null)) {
@@ -831,7 +831,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="renderer">The canvas to render upon</param>
 	public override void KLZy(cyNs.RenderContext renderer)
 	{
-		this.vy6K();
+		this.UpdateView();
 
 		// The renderer's background and foreground flags are saved here and restored at the end,
 		// so any early exit added between these points would leave them changed.
@@ -912,7 +912,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// location of its own.
 	/// </summary>
 	private global::Geometry.Rect IncludeOverriddenText(global::Geometry.Rect val, ReferenceDiagramObject refObj, global::Quaratia.Geometry.Vector2D offset) {
-		foreach (KeyValuePair<iygO.AygU, MasterOverrides> current in refObj.VyP9) {
+		foreach (KeyValuePair<iygO.AygU, MasterOverrides> current in refObj.ObjectOverrides) {
 			iygO.AygU key = current.Key;
 			MasterOverrides value = current.Value;
 
@@ -948,8 +948,8 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="id">The identifier.</param>
 	/// <returns></returns>
 	public MasterOverrides GetMasterOverrides(iygO.AygU id) {
-		if (this.VyP9.ContainsKey(id)) {
-			return this.VyP9[id];
+		if (this.ObjectOverrides.ContainsKey(id)) {
+			return this.ObjectOverrides[id];
 		} else
 			return null;
 	}

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 
 using Quaratia.Math2D;
 
@@ -28,30 +27,6 @@ namespace Quaratia.DocumentModel.Objects
             {
                 yield return LineEndGeometry.Build(shape.EndPointPath(endPointLarge), shape.BorderWidth, true);
             }
-        }
-
-        /// <summary>
-        /// Whether two sets of control-point loops hold the same points in the same order; two
-        /// missing sets count as the same.
-        /// </summary>
-        public static bool SameControlPoints<T>(List<List<T>> a, List<List<T>> b)
-        {
-            if (a == null || b == null)
-            {
-                return a == b;
-            }
-            if (a.Count != b.Count)
-            {
-                return false;
-            }
-            for (int i = 0; i < a.Count; i++)
-            {
-                if (a[i] == null || b[i] == null ? a[i] != b[i] : !a[i].SequenceEqual(b[i]))
-                {
-                    return false;
-                }
-            }
-            return true;
         }
     }
 }

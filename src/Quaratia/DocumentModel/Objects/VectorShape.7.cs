@@ -300,12 +300,12 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         public mOlh ReferencePagePackageInfo =>
-            ReferencePageOrFolderId != Guid.Empty && ((DesignDocument)rFrX()).eIDq(ReferencePageOrFolderId)
+            ReferencePageOrFolderId != Guid.Empty && ((DesignDocument)rFrX()).ContainsPage(ReferencePageOrFolderId)
                 ? rFrX().gODS(ReferencePageOrFolderId)
                 : null;
 
         private tyIX ReferenceFolder => 
-            ReferencePageOrFolderId != Guid.Empty && Array.IndexOf(((DesignDocument) rFrX()).XIDL(true), ReferencePageOrFolderId) > -1 
+            ReferencePageOrFolderId != Guid.Empty && Array.IndexOf(((DesignDocument) rFrX()).GetSitemapNodeIds(true), ReferencePageOrFolderId) > -1 
                 ? ((DesignDocument)rFrX()).Sitemap.oy9h(ReferencePageOrFolderId) as tyIX
                 : null;
 

@@ -125,7 +125,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public static VectorShape CreateFromTextObject(object obj)
+        public static VectorShape CreateFromLegacyRichTextPanel(object obj)
         {
             ((DiagramObjectContainer)obj).DiagramObjects.Clear();
             DocumentObject documentObject = (DocumentObject)obj;
@@ -149,7 +149,7 @@ namespace Quaratia.DocumentModel.Objects
             return unit;
         }
 
-        public static VectorShape CreateFromSketchRectangle(object sketchRectangle)
+        public static VectorShape CreateFromLegacyHTMLButton(object sketchRectangle)
         {
             DocumentObject documentObject = (DocumentObject)sketchRectangle;
             DiagramObject diagramObject = (DiagramObject)sketchRectangle;

@@ -120,7 +120,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public List<List<zAia.PathAdjuster>> VectorPointsInternal(double increaseBorderSizeTemporaryBy = 0.0)
+        public List<List<zAia.PathAdjuster>> MultipleControlPoints(double increaseBorderSizeTemporaryBy = 0.0)
         {
             // Only shapes for which d1PB is false regenerate their points from the shape geometry
             // on every call; the others keep their stored vector points.
@@ -133,7 +133,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Equality is by position: same ring count, same lengths, and pairwise equal points in
         /// order.
         /// </summary>
-        public static bool VectorsTheSame(List<List<zAia.PathAdjuster>> v1, List<List<zAia.PathAdjuster>> v2)
+        public static bool SameControlPoints<T>(List<List<T>> v1, List<List<T>> v2)
         {
             if (v1.Count != v2.Count)
                 return false;
@@ -143,7 +143,7 @@ namespace Quaratia.DocumentModel.Objects
                     return false;
                 for (var j = 0; j < v1[i].Count; j++)
                 {
-                    if (v1[i][j] != v2[i][j])
+                    if (!Equals(v1[i][j], v2[i][j]))
                         return false;
                 }
             }

@@ -210,7 +210,7 @@ namespace Quaratia.Editing.VectorShape
 				AAfl.ShapePath globalArea = AAfl.ShapePath.CreateEllipse(new global::Geometry.Rect(new FA45.EA4P(bounds, transform.PFcc(), transform.Rotation).Center - bounds.Size / 2d, bounds.Size), 1d, Quaratia.Platform.BoxModel.BorderBox);
 				KABK.fABu color = hovered ? gUig.yUir.zUBD().PrimaryBackgroundColor : gUig.yUir.zUBD().SoftContrastUiColor;
 				g.QFgk(color.pABp(), globalArea);
-				AxShape.AxLinePen stroke = new AxShape.AxLinePen(KABK.fABu.Black, 1d / Editor.BcTy());
+				AxShape.AxLinePen stroke = new AxShape.AxLinePen(KABK.fABu.Black, 1d / Editor.Zoom);
 				g.nFgu(stroke, globalArea);
 			}
 		}

@@ -150,7 +150,7 @@ namespace Quaratia.Pages.Import
             K95.f9F canvas = this.client.sFYo() as K95.f9F;
             // Only widget library documents keep their settings on the canvas; any other document
             // gets a detached settings object so edits never reach it.
-            if (canvas != null && canvas.pFVH().anOM() == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+            if (canvas != null && canvas.pFVH().DocumentType == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
             {
                 // A library canvas with no settings gets a fresh object first, so later edits are
                 // stored on the canvas rather than lost.

@@ -1,8 +1,8 @@
 using System;
 
-namespace Quaratia.App.ProjectContent.Widgets
+namespace sQP
 {
-    public partial class DesignerView : GridDefinitions.GridDefinition
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         #region --- Zoom methods ---
 
@@ -201,7 +201,7 @@ namespace Quaratia.App.ProjectContent.Widgets
                 else
                 {
                     Quaratia.DocumentModel.Objects.Layer layer = nGt7();
-                    jGXQ(BG8H(), layer.CgO6());
+                    jGXQ(BG8H(), layer.GetLayer());
                     PGv3(layer, false, true);
                 }
             }

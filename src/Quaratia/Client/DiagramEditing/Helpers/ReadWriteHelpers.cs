@@ -775,7 +775,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
                 // & evaluates both sides. Vector-format files are read as raw data only when
                 // onlyVector is set; otherwise they fall through to raster reading.
-                if (zV2Y.bV2B.QV2e(extension) & onlyVector)
+                if (FileHelpers.FileUtils.MatchesRegex8(extension) & onlyVector)
                 {
                     if (File.Exists((string)source))
                     {

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace wxsG
+{
+    /// <summary>
+    /// The document's page style sheet, global variables and adaptive view sets (build A keeps
+    /// them the same way in uODH.DOD9).
+    /// </summary>
+    public abstract partial class ixs8
+    {
+        /// <summary>The baseline view, used when no adaptive view set is active.</summary>
+        public static readonly Jm8.Pma DmvG = new Jm8.Pma((gzw.qzn)null, (gmu.Cmq)null) { Default = true };
+
+        private List<gmu.Cmq> adaptiveViewSets = new List<gmu.Cmq>();
+
+        private gmu.Cmq adaptiveViewSet;
+
+        private bool editAllAdaptive;
+
+        private Jm8.Pma forcedAdaptiveView;
+
+        public exsH.dxsd PageStyleSheet { get; set; }
+
+        public dml.smr GlobalVariableSet { get; set; }
+
+        /// <summary>Whether the document holds a package with that id.</summary>
+        public bool Jm0O(Guid packageId) => Wm04(packageId) != null;
+
+        /// <summary>Assigning null stores an empty list, so this is never null.</summary>
+        public IEnumerable<gmu.Cmq> AdaptiveViewSets
+        {
+            get => adaptiveViewSets;
+            set => adaptiveViewSets = value == null ? new List<gmu.Cmq>() : value.ToList();
+        }
+
+        /// <summary>The view set of the current layout, or null.</summary>
+        public gmu.Cmq bm09() => adaptiveViewSet;
+
+        public void PmTX(gmu.Cmq set)
+        {
+            if (adaptiveViewSet == set)
+                return;
+            adaptiveViewSet = set;
+            // A forced view belongs to the previous set.
+            sm0X(null);
+        }
+
+        /// <summary>Adds a new view set to the document's sets.</summary>
+        public void Bm0B(gmu.Cmq set)
+        {
+            adaptiveViewSets.Add(set);
+        }
+
+        /// <summary>
+        /// The default view of the current set, or the baseline view when there is none.
+        /// </summary>
+        public Jm8.Pma DefaultAdaptiveView => adaptiveViewSet != null ? adaptiveViewSet.DefaultAdaptiveView : DmvG;
+
+        /// <summary>
+        /// Whether edits apply to every adaptive view: always so with no set or a set without
+        /// views, since there is only one layout then.
+        /// </summary>
+        public bool EditAllAdaptive
+        {
+            get
+            {
+                if (editAllAdaptive || adaptiveViewSet == null)
+                    return true;
+                return !adaptiveViewSet.AdaptiveViews.Any();
+            }
+            set => editAllAdaptive = value;
+        }
+
+        public gmu.Cmq KmTz(Guid setId) => adaptiveViewSets.FirstOrDefault(set => set.Id == setId);
+
+        /// <summary>
+        /// The view of the set by id, else by name; null when the set is not found.
+        /// </summary>
+        public Jm8.Pma qm0h(Guid setId, Guid viewId, string viewName = null) => KmTz(setId)?.FspS(viewId, viewName);
+
+        /// <summary>
+        /// Switches the current view when it differs or when always is set; the transaction runs
+        /// either way.
+        /// </summary>
+        public void vm0T(Jm8.Pma view, Lg5.Ogg transaction = null, bool always = false)
+        {
+            if (CurrentAdaptiveView != view || always)
+                CurrentAdaptiveView = view;
+            transaction?.Invoke();
+        }
+
+        /// <summary>The view forced on the document, or null.</summary>
+        public Jm8.Pma Im0p() => forcedAdaptiveView;
+
+        public void sm0X(Jm8.Pma view)
+        {
+            forcedAdaptiveView = view;
+        }
+    }
+}
