@@ -165,7 +165,7 @@ namespace gD8
 					{
 						Uqc7.Cgod();
 						Uqc7.jgo9(true);
-						Uqc7.agK7().d2ts = true;
+						Uqc7.agK7().IsMarked = true;
 						SaveDesignDocument();
 						System.IO.Stream f = Eqns().BF6H(bqcg);
 						try

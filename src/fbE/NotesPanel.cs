@@ -32,7 +32,7 @@ namespace fbE {
     using System.Collections.Generic;
     using UJo;
 
-    public partial class NotesPanel : yb0.pbQ {
+    public partial class NotesPanel : tb4 {
         private readonly ToolBoxContext toolBoxContext;
 
         public wnX AnnotationsView { get; private set; }

@@ -112,7 +112,7 @@ namespace Quaratia.DocumentModel.Interaction
             // RemoveLastContext changes the path in place, so it works on a copy and the caller's
             // path is left alone.
             path = (DiagramObjectPath)path.Copy();
-            var diagram = widget.GetDiagram();
+            var diagram = widget.OwningDiagram;
             var state = diagram as DynamicPanelState;
 
             while (state == null)
@@ -170,7 +170,7 @@ namespace Quaratia.DocumentModel.Interaction
             var extent = vertical ? Math.Max(oldSize.Width, newSize.Width) : Math.Max(oldSize.Height, newSize.Height);
             var change = vertical ? newSize.Height - oldSize.Height : newSize.Width - oldSize.Width;
 
-            var diagram = widget.GetDiagram();
+            var diagram = widget.OwningDiagram;
             var layer = widget.GetLayer();
             var contextPath = (DiagramObjectPath)path.Copy();
             var isRoot = IsPushPullRoot(diagram, contextPath);

@@ -1042,7 +1042,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // Objects that belong to a nested diagram are drawn on the root canvas, shifted by
                 // their offset in the root, so they land where they appear on the page.
-                if (obj.ContainingDiagram != this)
+                if (obj.OwningDiagram != this)
                 {
                     using (CanvasExtensions.PushTranslation(canvas, obj.GetOffsetInRoot(null), double.NaN, double.NaN))
                     {

@@ -73,7 +73,7 @@ namespace Quaratia.Generators.SVG
         {
             parent.OpenInfo();
 
-            var stateDiagram = obj.GetParentDiagram() as PanelStateDiagram;
+            var stateDiagram = obj.OwningDiagram as PanelStateDiagram;
             DynamicPanel ownerPanel = stateDiagram != null ? stateDiagram.GetOwnerPanel() : null;
 
             parent.UseInfo(StringTable.Get(53298), obj.GetGuid());

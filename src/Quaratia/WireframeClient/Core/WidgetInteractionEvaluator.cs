@@ -647,7 +647,7 @@ namespace Quaratia.WireframeClient.Core
 
             PointD newScreenLocation = widget.Location;
 
-            Quaratia.DocumentModel.Objects.Diagram parentDiagram = widget.GetParentDiagram();
+            Quaratia.DocumentModel.Objects.Diagram parentDiagram = widget.OwningDiagram;
 
             PointD deltaInPanel = new PointD(0, 0);
 
@@ -669,7 +669,7 @@ namespace Quaratia.WireframeClient.Core
                     return PointD.Empty;
                 }
                 panels.Add(panel);
-                parentDiagram = panel.GetParentDiagram();
+                parentDiagram = panel.OwningDiagram;
 
                 RectangleD oldPanelBounds = panel.Bounds;
 
