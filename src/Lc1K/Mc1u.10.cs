@@ -23,6 +23,70 @@ namespace Lc1K
             }
         }
         
+        public Quaratia.Platform.GridStyle GridStyle
+        {
+            get
+            {
+                return ClientSettings.GridStyle;
+            }
+            set
+            {
+                if (ClientSettings.GridStyle == value && this.zcBX == value)
+                    return;
+                this.zcBX = value;
+                ClientSettings.GridStyle = value;
+                EcAd();
+            }
+        }
+
+        public KABK.fABu GridDotColor
+        {
+            get
+            {
+                return ClientSettings.GridDotColor;
+            }
+            set
+            {
+                if (ClientSettings.GridDotColor == value && !(kcB0 != value))
+                    return;
+                this.kcB0 = value;
+                ClientSettings.GridDotColor = value;
+                EcAd();
+            }
+        }
+
+        public KABK.fABu GridLineColor
+        {
+            get
+            {
+                return ClientSettings.GridLineColor;
+            }
+            set
+            {
+                if (ClientSettings.GridLineColor == value && !(vcBW != value))
+                    return;
+                this.vcBW = value;
+                ClientSettings.GridLineColor = value;
+                EcAd();
+            }
+        }
+
+        public bool SnapToGrid
+        {
+            get
+            {
+                return ClientSettings.SnapToGrid;
+            }
+        }
+
+        public bool ShowBackgroundStyles
+        {
+            get
+            {
+                return ClientSettings.ShowBackgroundStyles;
+            }
+        }
+
         /// <summary>
         /// Reloads the grid colours, style and size from client settings, then drops the cached
         /// grid so it is rebuilt.

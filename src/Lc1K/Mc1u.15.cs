@@ -133,7 +133,7 @@ copy.sIPW (style, (COnD.eOn7) (view));
 Quaratia.DocumentModel.Objects.TextRectObject text = copy as Quaratia.DocumentModel.Objects.TextRectObject;
 if (text != null) {
 // Text rectangles need this extra call after a style is set from the master view.
-text.hLPr (true);
+text.UpdateRect (true);
 }
 }
 }

@@ -174,7 +174,7 @@ namespace Quaratia.DocumentModel.Interaction
             obj.jI6P(size, false, true);
             TextRectObject text = obj as TextRectObject;
             if (text != null)
-                text.hLPr(false);
+                text.UpdateRect(false);
             if (broadcast)
                 e1c3(obj, path, IxEventType.OnResize);
         }

@@ -480,7 +480,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override bool ForceUpdate => true;
 
-        public override void hLPr(bool makeBig = true)
+        public override void UpdateRect(bool makeBig = true)
         {
             RichTextPanel.yy4q(new Size(100, 20));
             ayl7();
@@ -496,7 +496,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             RichTextPanel.Xy4M();
 
-            hLPr();
+            UpdateRect();
         }
 
         private void ayl7()

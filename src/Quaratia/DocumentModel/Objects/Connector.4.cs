@@ -231,7 +231,7 @@ namespace Quaratia.DocumentModel.Objects
 		protected void HandleDesendants()
 		{
 			rIPI(true, true);
-			hLPr(true);
+			UpdateRect(true);
 			lI6G(false, null);
 		}
 	    public void ReplaceSegment(ConnectorSegment segment, PointF offset, bool move = false)

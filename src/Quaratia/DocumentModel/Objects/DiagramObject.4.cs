@@ -21,6 +21,15 @@ namespace Quaratia.DocumentModel.Objects
         private bool oIpI;
         private Dictionary<Guid, ConnectorPoint> connectorPoints;
 
+        private string tIpV;
+
+        /// <summary>The object's name; a missing name reads as an empty string, never null.</summary>
+        public virtual string Name
+        {
+            get => tIpV ?? "";
+            set => tIpV = value;
+        }
+
         public string ToolTip { get; set; }
 
         public string SelectedStyleGroup { get; set; }
@@ -52,6 +61,14 @@ namespace Quaratia.DocumentModel.Objects
         public virtual IEnumerable<(IxEventType eventType, string label)> CommonInteractions => new (IxEventType, string)[0];
 
         public virtual IEnumerable<IxStyleState> CommonStyleEffects => new IxStyleState[0];
+
+        /// <summary>
+        /// Refits the object's rectangle to its content after a style or text change; only kinds
+        /// that lay out text (text rectangles, connector labels) have anything to refit.
+        /// </summary>
+        public virtual void UpdateRect(bool remeasureLines = true)
+        {
+        }
 
         public bool IsContained
         {

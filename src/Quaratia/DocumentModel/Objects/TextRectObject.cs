@@ -138,7 +138,7 @@ namespace Quaratia.DocumentModel.Objects
           return;
         }
         _autoFitHeight = value;
-        hLPr(true);
+        UpdateRect(true);
       }
     }
 
@@ -201,7 +201,7 @@ namespace Quaratia.DocumentModel.Objects
 
     protected override void GLRL(EventArgs a)
     {
-      hLPr(true);
+      UpdateRect(true);
       base.GLRL(a);
     }
 
@@ -213,7 +213,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    public override void hLPr(bool remeasureLines = true)
+    public override void UpdateRect(bool remeasureLines = true)
     {
       // A reentry guard stops recursion, because resizing through xI6J and rIPI can raise property
       // changes that call back into this method. _updating is set for the scope below and reset
@@ -387,7 +387,7 @@ namespace Quaratia.DocumentModel.Objects
         return;
       }
       this.RichTextPanel.Xy4y();
-      hLPr(true);
+      UpdateRect(true);
     }
 
     public override bool TLRC(tArH.eAr9 a)
@@ -414,14 +414,14 @@ namespace Quaratia.DocumentModel.Objects
       if (!_updating && includeChildren && !IsContained && (eVaz.mVap.Count((object)a.k1JV()) != 1 || eVaz.mVap.First<PName>(a.k1JV()) != PName.LOCATION))
       {
         FlushConvertedObjects();
-        hLPr(false);
+        UpdateRect(false);
       }
       base.JLC6(a, includeChildren);
     }
 
     public override void aLCP()
     {
-      hLPr(false);
+      UpdateRect(false);
       base.aLCP();
     }
 
@@ -725,7 +725,7 @@ namespace Quaratia.DocumentModel.Objects
       // other cases only the panel sizing is reapplied.
       if (LORJ() < xIFu.xIFS.LIsH || (QyJe && !(this is TableCell)))
       {
-        hLPr(true);
+        UpdateRect(true);
         return;
       }
       ApplyRichTextPanelSizing();
