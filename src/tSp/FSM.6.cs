@@ -1,3 +1,4 @@
+using Quaratia;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Lib;
@@ -12,7 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Quaratia
+namespace tSp
 {
 	public partial class FSM
 	{
