@@ -135,7 +135,7 @@ namespace hdw
 			}
 			if (targetDesign is AXa.EXu || targetDesign is QKn.LKf || G2e.a2K.AviT(((AXq.IX7)targetDesign).FCMQ()))
 			{
-				this.TiK.Add((IEnumerable<gzw.qzn>)Wgh.zgc.mTq7<gzw.qzn>(changes.EditedOuterObjects));
+				this.TiK.JTOa(Wgh.zgc.mTq7<gzw.qzn>(changes.EditedOuterObjects));
 				this.TiK.Add(this.Editor.GetActiveDiagram().Vmsi());
 			}
 			this.JxG(true);
@@ -194,9 +194,9 @@ namespace hdw
 
 		public void RestoreState(fcl.Dcr info)
 		{
-			this.DCAH(info.hvwQ, default(Guid), false);
-			this.rCA5().om00(info.dvwI, null);
-			this.rCA5().EditAllAdaptive = info.Yvwl;
+			this.DCAH(info.First, default(Guid), false);
+			this.rCA5().om00(info.Fourth, null);
+			this.rCA5().EditAllAdaptive = info.Flag;
 			this.RestoreActiveDiagram(info);
 		}
 
@@ -207,20 +207,20 @@ namespace hdw
 			{
 				return;
 			}
-			if (diagram.EmsJ() != info.yvwE)
+			if (diagram.EmsJ() != info.Second)
 			{
-				pJE.tJh activeDiagram = diagram.DiagramObjects.T0WV(info.yvwE) as pJE.tJh;
+				pJE.tJh activeDiagram = diagram.DiagramObjects.T0WV(info.Second) as pJE.tJh;
 				if (activeDiagram != null)
 				{
 					diagram = activeDiagram;
-					Quaratia.DocumentModel.Objects.DynamicPanel masterPanel = Xdn.wxg(activeDiagram as OYs.oFz, info.WvwZ);
+					Quaratia.DocumentModel.Objects.DynamicPanel masterPanel = Xdn.wxg(activeDiagram as OYs.oFz, info.Extra);
 					if (masterPanel != null)
 					{
 						masterPanel.InAllStatesMode = true;
 					}
 				}
 			}
-			Quaratia.DocumentModel.Objects.Layer activeLayer = diagram.DiagramObjects.B0WC(info.xvwG, true, false, false) as Quaratia.DocumentModel.Objects.Layer;
+			Quaratia.DocumentModel.Objects.Layer activeLayer = diagram.DiagramObjects.B0WC(info.Third, true, false, false) as Quaratia.DocumentModel.Objects.Layer;
 			this.Editor.eM6m(diagram, activeLayer);
 		}
 
@@ -288,7 +288,7 @@ namespace hdw
 			{
 				return;
 			}
-			Wgh.zgc.cTq5<global::MelsaVanLib.Edits.CommandEditBase>(changes);
+			Wgh.zgc.dTqr<global::MelsaVanLib.Edits.CommandEditBase>(changes);
 			using (this.BeginHistoryChange(true, null))
 			{
 				this.TrackChanges(redoChanges, targetRedoUnit, false);
@@ -327,7 +327,7 @@ namespace hdw
 			{
 				return;
 			}
-			Wgh.zgc.cTq5<global::MelsaVanLib.Edits.CommandEditBase>(changes);
+			Wgh.zgc.dTqr<global::MelsaVanLib.Edits.CommandEditBase>(changes);
 			using (this.BeginHistoryChange(true, null))
 			{
 				this.TrackChanges(undoChanges, targetUndoUnit, false);

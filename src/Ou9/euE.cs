@@ -1,0 +1,6 @@
+namespace Ou9
+{
+	public abstract class euE : tQX.ElementBase
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace dax
+{
+	public abstract class tas : fQd.wQx
+	{
+	}
+}

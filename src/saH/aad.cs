@@ -1,0 +1,6 @@
+namespace saH
+{
+	public class aad : xuz.Rum
+	{
+	}
+}

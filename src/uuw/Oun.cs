@@ -1,0 +1,6 @@
+namespace uuw
+{
+	public class Oun : dax.tas
+	{
+	}
+}
