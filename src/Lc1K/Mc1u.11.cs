@@ -196,10 +196,10 @@ namespace Lc1K
         private void ApplyZoom()
         {
             double zoom = Zoom;
-            Hcsj().aOYN(vcsg() * zoom);
+            Hcsj().aOYN(CanvasOrigin * zoom);
             Hcsj().ContentSize = lciS * zoom;
-            SizeD size = dcsL();
-            HciR.JO9W(size.SizeMove(vcsg()) * zoom);
+            SizeD size = CanvasExtent;
+            HciR.JO9W(size.SizeMove(CanvasOrigin) * zoom);
             // The ratio of new to old ruler zoom rescales the stored ruler range. Example: going
             // from 1 to 2 doubles its size; this must be read before the rulers get the new zoom.
             double ratio = zoom / RciD.Lca8();

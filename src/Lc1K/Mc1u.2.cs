@@ -178,7 +178,7 @@ namespace Lc1K
             {
                 layer.KLZy(graphics);
             }
-            using (eAZd.PAZt.iAZm(e.a1Jl(), vcsg() * Zoom, double.NaN, double.NaN))
+            using (eAZd.PAZt.iAZm(e.a1Jl(), CanvasOrigin * Zoom, double.NaN, double.NaN))
             {
                 ROir.COix.gOis(eVaz.mVap.gVkc(HciR.mOsB(), sh.eys ?? (sh.eys = sh.eyr.fba)), e.a1Jl(), HciR.GO90().mA4m());
             }

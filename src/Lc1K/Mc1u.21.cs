@@ -360,7 +360,7 @@ namespace Lc1K
 				cmsMenu = Ocmk.Hcma.gcQX(a);
 			}
 
-			dAPE clientMouseLocation = HciR.uOFt(GcYv - vcsg() * Zoom);
+			dAPE clientMouseLocation = HciR.uOFt(GcYv - CanvasOrigin * Zoom);
 
 			if (cmsMenu != null)
 			{
@@ -374,9 +374,9 @@ namespace Lc1K
 
 		public void JcLY(JU8a.Popup a, dAPE b)
 		{
-			// Converts the point from canvas space to client space: the offset vcsg is subtracted
+			// Converts the point from canvas space to client space: the offset CanvasOrigin is subtracted
 			// first, then the result is scaled by Zoom.
-			a.Position = (b - vcsg()) * this.Zoom;
+			a.Position = (b - CanvasOrigin) * this.Zoom;
 			this.HciR.XOF4(a);
 		}
 		

@@ -65,7 +65,7 @@ namespace Lc1K
 			}
 
 			double scale = Dc31 / Zoom;
-			global::Quaratia.Geometry.Vector2D size = vcsg() * Dc31;
+			global::Quaratia.Geometry.Vector2D size = CanvasOrigin * Dc31;
 			global::Geometry.Size2D bounds = lciS * Dc31 - HciR.Host.ViewportSize;
 			global::Quaratia.Geometry.Vector2D limit = bounds.ToPoint();
 			// Shifts the scroll so the anchor stays under the same screen point: the anchor scaled

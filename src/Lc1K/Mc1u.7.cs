@@ -81,7 +81,7 @@ namespace Lc1K
             fciC.fcaf(100, 1.0, ELQe.ULf1(195070));
             fcA3();
             McsB(JUpJ.XUpz(HciR, Client.KLnS()));
-            HciR.Size = dcsL();
+            HciR.Size = CanvasExtent;
             Hcsj().Scrolled += ocOH;
             Hcsj().Layout += ucO9;
             // The same two options are passed to both calls.

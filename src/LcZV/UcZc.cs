@@ -467,11 +467,11 @@ namespace LcZV
                 global::Geometry.Rect line;
                 if (!global::Quaratia.Platform.PlatformEnumExtensions.Vertical(this.Orientation))
                 {
-                    line = new global::Geometry.Rect(Lc1K.Mc1u.vcsg().X, this.owner.Editor.gcbb().Y, Lc1K.Mc1u.dcsL().Width, 1.0);
+                    line = new global::Geometry.Rect(Lc1K.Mc1u.CanvasOrigin.X, this.owner.Editor.gcbb().Y, Lc1K.Mc1u.CanvasExtent.Width, 1.0);
                 }
                 else
                 {
-                    line = new global::Geometry.Rect(this.owner.Editor.gcbb().X, Lc1K.Mc1u.vcsg().Y, 1.0, Lc1K.Mc1u.dcsL().Height);
+                    line = new global::Geometry.Rect(this.owner.Editor.gcbb().X, Lc1K.Mc1u.CanvasOrigin.Y, 1.0, Lc1K.Mc1u.CanvasExtent.Height);
                 }
 
                 this.jclM(line);

@@ -578,7 +578,7 @@ namespace MHD
 			// The initial selection command is item 0 when pdN.Yd3.yBC is set and item 1
 			// otherwise, and it is highlighted right away.
 			int selectedIndex = pdN.Yd3.yBC ? 0 : 1;
-			tAn.VAf selectionButton = new tAn.VAf(host, Commands.bWfo(), key, title, true, true, false, Wgh.zgc.uT4I<jxTc.fxTB>(Commands.bWfo(), selectedIndex).Name);
+			tAn.VAf selectionButton = new tAn.VAf(host, Commands.Modes(), key, title, true, true, false, Wgh.zgc.uT4I<jxTc.fxTB>(Commands.Modes(), selectedIndex).Name);
 			uAE.NAh connectorButton = new uAE.NAh(Commands.ConnectorMode, true, true, true, null, 4d);
 			connectorButton.j8s(hVv.VV2.DT1g(wxDc.FxDB.bJku(31306)));
 			modeButtons.Add(selectionButton);

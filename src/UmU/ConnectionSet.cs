@@ -38,22 +38,20 @@ namespace UmU
 			this.uniqueKey = "";
 		}
 
-		public event EventHandler NameChanged
+		public void uCa3(EventHandler value)
 		{
-			add
+			if (this.nameChanged == null)
 			{
-				if (this.nameChanged == null)
-				{
-					this.nameChanged = new qVm();
-				}
-				this.nameChanged.Add(value, true);
+				this.nameChanged = new qVm();
 			}
-			remove
+			this.nameChanged.Add(value, true);
+		}
+
+		public void rCam(EventHandler value)
+		{
+			if (this.nameChanged != null)
 			{
-				if (this.nameChanged != null)
-				{
-					this.nameChanged.Remove(value);
-				}
+				this.nameChanged.Remove(value);
 			}
 		}
 

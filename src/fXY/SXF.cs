@@ -81,6 +81,15 @@ namespace fXY
         }
 
         /// <summary>
+        /// The version as shown to the user: major.minor, or the major part alone when the minor
+        /// is 0 (as the readable twin AppVersion.ToDisplayString).
+        /// </summary>
+        public string WTv9()
+        {
+            return iTvd(Minor > 0 ? 3 : 4);
+        }
+
+        /// <summary>
         /// The most significant part in which the versions differ: 4 major, 3 minor, 2 build, 1
         /// revision, 0 all the same.
         /// </summary>

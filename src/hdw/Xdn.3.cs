@@ -373,9 +373,9 @@ namespace hdw
             }
             if (widget.EmsJ() == cg.allStatesPanelId)
             {
-                return (DynamicPanel)widget;
+                return (DynamicPanel)(object)widget;
             }
-            return Wgh.zgc.dTqq<DynamicPanel>(widget.c0To(), new Predicate<DynamicPanel>(cg.cns));
+            return Wgh.zgc.dTqq<DynamicPanel>(widget.c0To(), new HgT.ag8<DynamicPanel>(cg.cns));
         }
 
         internal static bool t7G()

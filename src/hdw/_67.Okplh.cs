@@ -83,7 +83,7 @@ namespace hdw
                 // are upgraded. skipUpgradeWarning gives that consent in advance.
                 if (archiveVersion < iNq.lN7.LTbc)
                 {
-                    if (!skipUpgradeWarning && !AppRuntime.AppHost.AskYesQuestion(hVv.VV2.IT1i(wxDc.FxDB.bJku(10712), new object[] { archiveVersion.WTv9(), Quaratia.Platform.Configuration.Configurations.ProductName(true, false) }), null))
+                    if (!skipUpgradeWarning && !AppRuntime.AppHost.AskYesQuestion(hVv.VV2.IT1i(wxDc.FxDB.bJku(10712), new object[] { archiveVersion.WTv9(), Quaratia.Platform.Configuration.Configurations.AppendVersion(true, false) }), null))
                         return;
                     upgrade = true;
                 }
@@ -264,9 +264,9 @@ namespace hdw
             }
         }
 
-        private void YRO(Object sender, qoW.soD e)
+        private void YRO(Object sender, Quaratia.Team.TeamPackageActionsEventArgs e)
         {
-            if (e.f08c(ipv.sp2.fTTA(this)))
+            if (e.f08c(OxA()))
                 DCA6().SyncOuterObject.Info.Value = true;
         }
 
@@ -397,11 +397,11 @@ namespace hdw
                 // through its screenshots, before the document changes.
                 if (ICAd() != null)
                 {
-                    RepeaterFunctions.SetShouldCache(ICAd(), false);
+                    RepeaterFunctions.AllowEveryCache(ICAd(), false);
                     IEnumerable<Screenshot> screenshots = ICAd().T0wv<Screenshot>(true, true, true);
                     var selector = new YgM.igb<Screenshot, pJE.tJh>(Xdn.cc.cmi.cnd);
                     foreach (var diagram in Wgh.zgc.ATuf<pJE.tJh>(Wgh.zgc.Select<Screenshot, pJE.tJh>(screenshots, selector)))
-                        RepeaterFunctions.SetShouldCache(diagram, false);
+                        RepeaterFunctions.AllowEveryCache(diagram, false);
                 }
 
                 GR4(package);

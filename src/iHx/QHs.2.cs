@@ -397,10 +397,10 @@ namespace iHx
 				Client.DCA6( ).VWVt( ).Info.uW9Q( new System.EventHandler( gkv ) );
 			}
 			{
-				((nxT0.SxTt)(object)Client.DCA6( ).AlignWidgetsOption.Info).Image = uvO.Hv0.align_left;
+				((MelsaVan.Commands.Controls.CommandCheckbox)(object)Client.DCA6( ).AlignWidgetsOption.Info).Image = uvO.Hv0.align_left;
 			}
 			{
-				((nxT0.SxTt)(object)Client.DCA6( ).DistributeWidgetsOption.Info).Image = uvO.Hv0.distribute_horizontally;
+				((MelsaVan.Commands.Controls.CommandCheckbox)(object)Client.DCA6( ).DistributeWidgetsOption.Info).Image = uvO.Hv0.distribute_horizontally;
 			}
 			{
 				// This loop pairs handlers and commands by position, so the names, handlers and

@@ -323,7 +323,7 @@ namespace iHx
         }
 
         /// <summary>
-        /// The menu is built on first use and reused afterwards. The sender must be an nxT0.SxTt.
+        /// The menu is built on first use and reused afterwards. The sender must be an MelsaVan.Commands.Controls.CommandCheckbox.
         /// </summary>
         private void rPL(object a, EventArgs args)
         {
@@ -331,7 +331,7 @@ namespace iHx
             {
                 v1J = yxTX.GxTp.cW7X(wxDc.FxDB.bJku(19144), a1P, 0);
             }
-            Client.ShowContextMenu(v1J, ((nxT0.SxTt)a).MWdp());
+            Client.ShowContextMenu(v1J, ((MelsaVan.Commands.Controls.CommandCheckbox)a).Text);
         }
 
 
@@ -341,7 +341,7 @@ namespace iHx
             {
                 y1u = yxTX.GxTp.cW7X(wxDc.FxDB.bJku(19164), t1k, 0);
             }
-            Client.ShowContextMenu(y1u, ((nxT0.SxTt)a).MWdp());
+            Client.ShowContextMenu(y1u, ((MelsaVan.Commands.Controls.CommandCheckbox)a).Text);
         }
 
         /// <summary>

@@ -490,5 +490,14 @@ namespace qoX
     }
 
     public string f09C() => this.w0du(this.FileName);
+
+    /// <summary>
+    /// Records whether the loaded file is one of the built-in files (the readable twin's
+    /// SetTPBased, which the client sets after every load).
+    /// </summary>
+    public void o098(bool value)
+    {
+      this.otherFlag = value;
+    }
   }
 }

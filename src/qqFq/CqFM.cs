@@ -1438,7 +1438,7 @@ namespace qqFq
                     RawRectangleF contentBounds;
                     if (_limitLayerBounds)
                     {
-                        contentBounds = global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(new global::Geometry.Rect(Lc1K.Mc1u.vcsg(), Lc1K.Mc1u.dcsL()));
+                        contentBounds = global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(new global::Geometry.Rect(Lc1K.Mc1u.CanvasOrigin, Lc1K.Mc1u.CanvasExtent));
                     }
                     else
                     {

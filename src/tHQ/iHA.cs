@@ -1302,12 +1302,12 @@ namespace tHQ
 
         private void OnShowContextMenu(object a, EventArgs b)
         {
-            Client.ShowContextMenu(contextMenu, ((nxT0.SxTt)a).MWdp());
+            Client.ShowContextMenu(contextMenu, ((MelsaVan.Commands.Controls.CommandCheckbox)a).Text);
         }
 
         private void OnShowToolboxContextMenu(object a, EventArgs b)
         {
-            Client.ShowContextMenu(toolboxContextMenu, ((nxT0.SxTt)a).MWdp());
+            Client.ShowContextMenu(toolboxContextMenu, ((MelsaVan.Commands.Controls.CommandCheckbox)a).Text);
         }
 
         private void OnPublishTo(object a, EventArgs b)

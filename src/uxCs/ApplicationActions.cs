@@ -39,17 +39,20 @@ namespace uxCs
 
 
         /// <summary>
-        /// Exposed as a get and set method pair rather than a property. Callers read it with
-        /// getAssignTextFunction() and cannot assign it, because the setter is private.
+        /// The text mode command, exposed as a get and set method pair rather than a property.
+        /// Callers read it with BWfM() and cannot assign it, because the setter is private.
         /// </summary>
-        public jxTc.fxTB getAssignTextFunction() { return kWnn; }
-        private void setAssignTextFunction(jxTc.fxTB value)
+        public jxTc.fxTB BWfM() { return kWnn; }
+        private void dWfy(jxTc.fxTB value)
         {
             kWnn = value;
         }
 
-        public jxTc.fxTB getChooseTextFunction() { return MWnU; }
-        private void setChooseTextFunction(jxTc.fxTB value)
+        /// <summary>
+        /// The custom shape command, read with dWf0().
+        /// </summary>
+        public jxTc.fxTB dWf0() { return MWnU; }
+        private void uWfv(jxTc.fxTB value)
         {
             MWnU = value;
         }
@@ -93,11 +96,11 @@ namespace uxCs
         public jxTc.fxTB PageStyleDialog { get { return PWUs; } private set { PWUs = value; } }
         public jxTc.fxTB CustomFieldsDialog { get { return hWUm; } private set { hWUm = value; } }
         /// <summary>
-        /// Uses the same get and set method pattern as the text functions. Only code inside this
-        /// partial class can replace the variable list action.
+        /// Uses the same get and set method pattern as the text mode command. Only code inside
+        /// this partial class can replace this tools-menu dialog command.
         /// </summary>
-        public jxTc.fxTB getVariableListAction() { return TWUW; }
-        private void setVariableListAction(jxTc.fxTB value)
+        public jxTc.fxTB QWfN() { return TWUW; }
+        private void FWfS(jxTc.fxTB value)
         {
             TWUW = value;
         }
@@ -110,19 +113,10 @@ namespace uxCs
         public jxTc.fxTB ValdeRo { get { return uWU4; } private set { uWU4 = value; } }
         public jxTc.fxTB SignInValdeRo { get { return SWUO; } private set { SWUO = value; } }
         /// <summary>
-        /// Static, unlike every other command here, so one ValdeRo function is shared across all
+        /// Static, unlike every other command here, so one sign-out command is shared across all
         /// instances and can be read without one. It stays null until the private setter has run.
         /// </summary>
-        public static jxTc.fxTB getValdeRoFunction() { return jxTz.OWUR; }
-        /// <summary>
-        /// Takes Object and casts it, so a value of any other type throws InvalidCastException when
-        /// the setter runs, not when the value is read. Null passes the cast and clears the shared
-        /// function.
-        /// </summary>
-        private static void setValdeRoFunction(Object value)
-        {
-            jxTz.OWUR = (jxTc.fxTB)value;
-        }
+        public static jxTc.fxTB SignOutValdeRo { get { return jxTz.OWUR; } private set { jxTz.OWUR = value; } }
 
         public jxTc.fxTB ProxySettings { get { return vWUx; } private set { vWUx = value; } }
         public jxTc.fxTB ManageServers { get { return SWUa; } private set { SWUa = value; } }

@@ -6,7 +6,6 @@ using Quaratia.Platform.Component.Commands;
 using MelsaVan.Commands;
 using hVv;
 using ixT2;
-using nxT0;
 using sPO;
 using uxTo;
 using UxTF;
@@ -61,38 +60,38 @@ namespace uxCs
             AWY2 = new Dictionary<AxKeys, jxTc.fxTB>();
             nWYf = new Dictionary<AxKeys, jxTc.fxTB>();
             TWY5 = new Dictionary<AxKeys, jxTc.fxTB>();
-            SWNf = TWHM(FxDB.bJku(546672));
+            syncOuterObject = TWHM(FxDB.bJku(546672));
 
-            IWN5 = TWHM(FxDB.bJku(546706));
+            updateEditors = TWHM(FxDB.bJku(546706));
 
             // The second shortcut combination passed after the four nulls is a Windows form and
             // the last one a Mac form (MacControl), so one command can carry a shortcut for each
             // platform.
-            CWNe = hWHt(FxDB.bJku(546736), AxKeys.Control | AxKeys.U | AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.LineFeed | AxKeys.Capital, null, null, null, null, AxKeys.Control | AxKeys.U | AxKeys.Back, AxKeys.MacControl | AxKeys.U | AxKeys.Back);
+            closeOuterObject = hWHt(FxDB.bJku(546736), AxKeys.Control | AxKeys.U | AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.LineFeed | AxKeys.Capital, null, null, null, null, AxKeys.Control | AxKeys.U | AxKeys.Back, AxKeys.MacControl | AxKeys.U | AxKeys.Back);
 
-            hWNc = hWHt(FxDB.bJku(546772), AxKeys.Control | AxKeys.Shift | AxKeys.U | AxKeys.Back, null, null, null, null, AxKeys.MacControl | AxKeys.Alt | AxKeys.Shift | AxKeys.U | AxKeys.Back);
+            closeAllTabs = hWHt(FxDB.bJku(546772), AxKeys.Control | AxKeys.Shift | AxKeys.U | AxKeys.Back, null, null, null, null, AxKeys.MacControl | AxKeys.Alt | AxKeys.Shift | AxKeys.U | AxKeys.Back);
 
-            YWNN = TWHM(FxDB.bJku(546800), new MelsaVan.Commands.Command(CommandType.StaticText));
+            setCurrentNotesView = TWHM(FxDB.bJku(546800), new MelsaVan.Commands.Command(CommandType.StaticText));
 
-            DWNS = hWHt(FxDB.bJku(546842), AxKeys.Control | AxKeys.Cancel | AxKeys.Back, null, null, null, null, AxKeys.MacControl | AxKeys.Cancel | AxKeys.Back);
+            nextOuterObject = hWHt(FxDB.bJku(546842), AxKeys.Control | AxKeys.Cancel | AxKeys.Back, null, null, null, null, AxKeys.MacControl | AxKeys.Cancel | AxKeys.Back);
 
-            SWNn = hWHt(FxDB.bJku(546876), AxKeys.Control | AxKeys.Cancel | AxKeys.Shift | AxKeys.Back, null, null, null, null, AxKeys.MacControl | AxKeys.Cancel | AxKeys.Shift | AxKeys.Back);
+            previousOuterObject = hWHt(FxDB.bJku(546876), AxKeys.Control | AxKeys.Cancel | AxKeys.Shift | AxKeys.Back, null, null, null, null, AxKeys.MacControl | AxKeys.Cancel | AxKeys.Shift | AxKeys.Back);
 
-            mWNU = hWHt(FxDB.bJku(546918), AxKeys.Control | AxKeys.Alt | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Cancel, null, null, null, null, AxKeys.MacControl | AxKeys.Alt | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Cancel);
+            nextOuterObjectVisibleOrder = hWHt(FxDB.bJku(546918), AxKeys.Control | AxKeys.Alt | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Cancel, null, null, null, null, AxKeys.MacControl | AxKeys.Alt | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Cancel);
 
-            MWNY = hWHt(FxDB.bJku(546976), AxKeys.Control | AxKeys.Alt | AxKeys.LineFeed | AxKeys.ImeAccept | AxKeys.Cancel | AxKeys.Back, null, null, null, null, AxKeys.MacControl | AxKeys.Alt | AxKeys.LineFeed | AxKeys.ImeAccept | AxKeys.Cancel | AxKeys.Back);
+            previousOuterObjectVisibleOrder = hWHt(FxDB.bJku(546976), AxKeys.Control | AxKeys.Alt | AxKeys.LineFeed | AxKeys.ImeAccept | AxKeys.Cancel | AxKeys.Back, null, null, null, null, AxKeys.MacControl | AxKeys.Alt | AxKeys.LineFeed | AxKeys.ImeAccept | AxKeys.Cancel | AxKeys.Back);
 
-            lWN6 = TWHM(FxDB.bJku(547042));
+            printSetup = TWHM(FxDB.bJku(547042));
 
-            pWNr = TWHM(FxDB.bJku(21974));
+            printOuterObject = TWHM(FxDB.bJku(21974));
 
             // A shortcut given as a key and modifier pair (Control with P), with no second chord
             // and an empty array of extra shortcuts.
-            jWNp = TWHM(FxDB.bJku(22466), new NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.P), null, new MelsaVan.Commands.Shortcuts.CommandShortcut[0]));
+            printDocument = TWHM(FxDB.bJku(22466), new NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.P), null, new MelsaVan.Commands.Shortcuts.CommandShortcut[0]));
 
-            SWNX = TWHM(FxDB.bJku(22010));
+            exportToImageOuterObject = TWHM(FxDB.bJku(22010));
 
-            SWNA = TWHM(FxDB.bJku(22548));
+            exportToImageDocument = TWHM(FxDB.bJku(22548));
 
             FWNj = TWHM(FxDB.bJku(547066), new yxTJ());
 
@@ -102,9 +101,9 @@ namespace uxCs
 
             sWNz = TWHM(FxDB.bJku(547174), new NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.ControlAlt, AxKeys.Oem6), null, new MelsaVan.Commands.Shortcuts.CommandShortcut[0]), VV2.DT1g(FxDB.bJku(547218)), "", VV2.DT1g(FxDB.bJku(63054)), FxDB.bJku(381344));
 
-            // SxTt(false) gives this command a state object built with false, unlike the plain
+            // CommandCheckbox(false) gives this command a state object built with false, unlike the plain
             // commands above that take no state argument.
-            JWSw = TWHM(FxDB.bJku(547258), new SxTt(false), VV2.DT1g(FxDB.bJku(246840)), "", VV2.DT1g(FxDB.bJku(246840)), FxDB.bJku(381344));
+            JWSw = TWHM(FxDB.bJku(547258), new MelsaVan.Commands.Controls.CommandCheckbox(false), VV2.DT1g(FxDB.bJku(246840)), "", VV2.DT1g(FxDB.bJku(246840)), FxDB.bJku(381344));
 
             iWSt = TWHM(FxDB.bJku(547286));
 
@@ -141,7 +140,7 @@ namespace uxCs
             // The group builders run after the editor commands so that every field those builders
             // read is already set. Each builder assigns its own group of commands.
             sW9Y();
-            UW9p();
+            InitializeTextAlignCommands();
             uW9L();
             fWHw();
             uW9X();
@@ -149,7 +148,7 @@ namespace uxCs
             UW9j();
             mW96();
             // mW96 runs late and builds the static command read through CWFx.
-            yW9r();
+            InitializeArrangeCommands();
         }
 
         public jxTc.fxTB FileNew

@@ -1,12 +1,7 @@
 using Quaratia.Constants;
-using Quaratia.RP.Base;
 using Quaratia.RP.Core;
-using Quaratia.RP.Core.Kernel;
-using Quaratia.RP.Core.SitePlan;
 using hVv;
 using kmJ;
-using oRC;
-using Rorschach;
 using System;
 using System.Windows.Forms;
 using wxDc;
@@ -22,21 +17,21 @@ namespace uxCs
         {
                 // Help is the only command in this group built with hWHt. It takes F1 as its
                 // shortcut and passes an empty alternates array, not null.
-                Help = hWHt(FxDB.bJku(186688U), AxKeys.F1, null, null, null, null, Array.Empty<AxKeys>());
+                Help = hWHt(FxDB.bJku(186688), AxKeys.F1, null, null, null, null, Array.Empty<AxKeys>());
                 // The remaining help and account commands go through TWHM with only a name. None
                 // of them gets a keyboard shortcut.
-                Search = TWHM(FxDB.bJku(36116U), null, null, null, null, null);
-                Tutorials = TWHM(FxDB.bJku(549564U), null, null, null, null, null);
-                Videos = TWHM(FxDB.bJku(549586U), null, null, null, null, null);
-                Forum = TWHM(FxDB.bJku(144116U), null, null, null, null, null);
-                GettingStarted = TWHM(FxDB.bJku(549602U), null, null, null, null, null);
-                SubmitFeedback = TWHM(FxDB.bJku(549634U), null, null, null, null, null);
-                ManageLicenseKey = TWHM(FxDB.bJku(549666U), null, null, null, null, null);
-                StartEnterpriseTrial = TWHM(FxDB.bJku(549702U), null, null, null, null, null);
-                AboutUbiquity = TWHM(FxDB.bJku(549746U), null, null, null, null, null);
-                StartDialog = TWHM(FxDB.bJku(549776U), null, null, null, null, null);
-                ThanksDialog = TWHM(FxDB.bJku(549802U), null, null, null, null, null);
-                CheckForUpdate = TWHM(FxDB.bJku(7472U), null, null, null, null, null);
+                Search = TWHM(FxDB.bJku(36116), null, null, null, null, null);
+                Tutorials = TWHM(FxDB.bJku(549564), null, null, null, null, null);
+                Videos = TWHM(FxDB.bJku(549586), null, null, null, null, null);
+                Forum = TWHM(FxDB.bJku(144116), null, null, null, null, null);
+                GettingStarted = TWHM(FxDB.bJku(549602), null, null, null, null, null);
+                SubmitFeedback = TWHM(FxDB.bJku(549634), null, null, null, null, null);
+                ManageLicenseKey = TWHM(FxDB.bJku(549666), null, null, null, null, null);
+                StartEnterpriseTrial = TWHM(FxDB.bJku(549702), null, null, null, null, null);
+                AboutUbiquity = TWHM(FxDB.bJku(549746), null, null, null, null, null);
+                StartDialog = TWHM(FxDB.bJku(549776), null, null, null, null, null);
+                ThanksDialog = TWHM(FxDB.bJku(549802), null, null, null, null, null);
+                CheckForUpdate = TWHM(FxDB.bJku(7472), null, null, null, null, null);
         } 
 
             /// <summary>
@@ -241,23 +236,23 @@ namespace uxCs
             /// </summary>
             public void  VW9A()
         {
-                AddTeamProject = TWHM(FxDB.bJku(549830U), null, null, null, null, null);
-                GetTeamProject = TWHM(FxDB.bJku(549862U), null, null, null, null, null);
-                UpdateTeamProject = TWHM(FxDB.bJku(21752U), null, null, null, null, null);
-                CommitTeamProject = TWHM(FxDB.bJku(549894U), null, null, null, null, null);
-                CheckInTeamProject = TWHM(FxDB.bJku(21790U), null, null, null, null, null);
-                CheckOutTeamProject = TWHM(FxDB.bJku(549932U), null, null, null, null, null);
-                UndoCheckOutTeamProject = TWHM(FxDB.bJku(549974U), null, null, null, null, null);
-                UndoCheckOutOuterObject = TWHM(FxDB.bJku(550024U), null, null, null, null, null);
-                UpdateOuterObject = TWHM(FxDB.bJku(550074U), null, null, null, null, null);
-                CommitOuterObject = TWHM(FxDB.bJku(550112U), null, null, null, null, null);
-                CheckInOuterObject = TWHM(FxDB.bJku(550150U), null, null, null, null, null);
-                CheckOutOuterObject = TWHM(FxDB.bJku(550190U), null, null, null, null, null);
-                TeamGuide = TWHM(FxDB.bJku(550232U), null, null, null, null, null);
-                TeamProjectManager = TWHM(FxDB.bJku(550254U), null, null, null, null, null);
-                TeamGetHistoryBrowser = TWHM(FxDB.bJku(550294U), null, null, null, null, null);
-                TeamInviteUsers = TWHM(FxDB.bJku(550340U), null, null, null, null, null);
-                TeamRepointProject = TWHM(FxDB.bJku(550374U), null, null, null, null, null);
+                AddTeamProject = TWHM(FxDB.bJku(549830), null, null, null, null, null);
+                GetTeamProject = TWHM(FxDB.bJku(549862), null, null, null, null, null);
+                UpdateTeamProject = TWHM(FxDB.bJku(21752), null, null, null, null, null);
+                CommitTeamProject = TWHM(FxDB.bJku(549894), null, null, null, null, null);
+                CheckInTeamProject = TWHM(FxDB.bJku(21790), null, null, null, null, null);
+                CheckOutTeamProject = TWHM(FxDB.bJku(549932), null, null, null, null, null);
+                UndoCheckOutTeamProject = TWHM(FxDB.bJku(549974), null, null, null, null, null);
+                UndoCheckOutOuterObject = TWHM(FxDB.bJku(550024), null, null, null, null, null);
+                UpdateOuterObject = TWHM(FxDB.bJku(550074), null, null, null, null, null);
+                CommitOuterObject = TWHM(FxDB.bJku(550112), null, null, null, null, null);
+                CheckInOuterObject = TWHM(FxDB.bJku(550150), null, null, null, null, null);
+                CheckOutOuterObject = TWHM(FxDB.bJku(550190), null, null, null, null, null);
+                TeamGuide = TWHM(FxDB.bJku(550232), null, null, null, null, null);
+                TeamProjectManager = TWHM(FxDB.bJku(550254), null, null, null, null, null);
+                TeamGetHistoryBrowser = TWHM(FxDB.bJku(550294), null, null, null, null, null);
+                TeamInviteUsers = TWHM(FxDB.bJku(550340), null, null, null, null, null);
+                TeamRepointProject = TWHM(FxDB.bJku(550374), null, null, null, null, null);
             }  
 
             /// <summary>
@@ -408,28 +403,28 @@ namespace uxCs
                 // commands leave null. The first is derived from the same FxDB.bJku id as the
                 // command name, so changing one id without the other splits the name from that
                 // value.
-                Undo = hWHt(FxDB.bJku(21008U), AxKeys.Cancel | AxKeys.LineFeed | AxKeys.U | AxKeys.Control, null, null, VV2.DT1g(FxDB.bJku(21008U)), FxDB.bJku(374240U), new AxKeys[] { AxKeys.Cancel | AxKeys.LineFeed | AxKeys.U | AxKeys.MacControl });
+                Undo = hWHt(FxDB.bJku(21008), AxKeys.Cancel | AxKeys.LineFeed | AxKeys.U | AxKeys.Control, null, null, VV2.DT1g(FxDB.bJku(21008)), FxDB.bJku(374240), new AxKeys[] { AxKeys.Cancel | AxKeys.LineFeed | AxKeys.U | AxKeys.MacControl });
                 // Redo is the only command with two alternates: a Shift plus Control combination
                 // and a MacControl one. Both stay in the array, so both combinations trigger Redo.
-                Redo = hWHt(FxDB.bJku(21020U), AxKeys.LineFeed | AxKeys.U | AxKeys.Control, null, null, VV2.DT1g(FxDB.bJku(21020U)), FxDB.bJku(374218U), new AxKeys[] { AxKeys.Cancel | AxKeys.LineFeed | AxKeys.U | AxKeys.Shift | AxKeys.Control, AxKeys.LineFeed | AxKeys.U | AxKeys.MacControl });
-                Cut = hWHt(FxDB.bJku(20972U), AxKeys.Cancel | AxKeys.Back | AxKeys.U | AxKeys.Control, null, null, VV2.DT1g(FxDB.bJku(20972U)), FxDB.bJku(374068U), new AxKeys[] { AxKeys.Cancel | AxKeys.Back | AxKeys.U | AxKeys.MacControl });
-                Copy = hWHt(FxDB.bJku(20982U), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control, null, null, VV2.DT1g(FxDB.bJku(20982U)), FxDB.bJku(374046U), new AxKeys[] { AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.MacControl });
-                Paste = hWHt(FxDB.bJku(20994U), AxKeys.Cancel | AxKeys.U | AxKeys.Control, null, null, VV2.DT1g(FxDB.bJku(20994U)), FxDB.bJku(374194U), new AxKeys[] { AxKeys.Cancel | AxKeys.U | AxKeys.MacControl });
+                Redo = hWHt(FxDB.bJku(21020), AxKeys.LineFeed | AxKeys.U | AxKeys.Control, null, null, VV2.DT1g(FxDB.bJku(21020)), FxDB.bJku(374218), new AxKeys[] { AxKeys.Cancel | AxKeys.LineFeed | AxKeys.U | AxKeys.Shift | AxKeys.Control, AxKeys.LineFeed | AxKeys.U | AxKeys.MacControl });
+                Cut = hWHt(FxDB.bJku(20972), AxKeys.Cancel | AxKeys.Back | AxKeys.U | AxKeys.Control, null, null, VV2.DT1g(FxDB.bJku(20972)), FxDB.bJku(374068), new AxKeys[] { AxKeys.Cancel | AxKeys.Back | AxKeys.U | AxKeys.MacControl });
+                Copy = hWHt(FxDB.bJku(20982), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control, null, null, VV2.DT1g(FxDB.bJku(20982)), FxDB.bJku(374046), new AxKeys[] { AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.MacControl });
+                Paste = hWHt(FxDB.bJku(20994), AxKeys.Cancel | AxKeys.U | AxKeys.Control, null, null, VV2.DT1g(FxDB.bJku(20994)), FxDB.bJku(374194), new AxKeys[] { AxKeys.Cancel | AxKeys.U | AxKeys.MacControl });
                 // This command has no property. It is stored through SetEditCommand and read back
                 // through sW2J(), so callers reach it by that method and not by a named member.
-                SetEditCommand(hWHt(FxDB.bJku(26396U), AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null, null, null, new AxKeys[] { AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.MacControl }));
-                SelectAll = hWHt(FxDB.bJku(15918U), AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control, null, null, null, null, new AxKeys[] { AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.MacControl });
+                SetEditCommand(hWHt(FxDB.bJku(26396), AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null, null, null, new AxKeys[] { AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.MacControl }));
+                SelectAll = hWHt(FxDB.bJku(15918), AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control, null, null, null, null, new AxKeys[] { AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.MacControl });
                 // Delete gets only a name, with no shortcut and no alternates.
-                Delete = TWHM(FxDB.bJku(37800U), null, null, null, null, null);
-                Find = hWHt(FxDB.bJku(28150U), AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null, null, null, new AxKeys[] { AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.MacControl });
+                Delete = TWHM(FxDB.bJku(37800), null, null, null, null, null);
+                Find = hWHt(FxDB.bJku(28150), AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null, null, null, new AxKeys[] { AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.MacControl });
                 // FindAll uses Find's key combination with Shift added, in both the Control and
                 // the MacControl form. Changing Find's keys without changing these leaves the two
                 // out of step.
-                FindAll = hWHt(FxDB.bJku(550414U), AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control, null, null, null, null, new AxKeys[] { AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.MacControl });
+                FindAll = hWHt(FxDB.bJku(550414), AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control, null, null, null, null, new AxKeys[] { AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.MacControl });
                 // Here the alternate combination is not the primary with Control swapped for
                 // MacControl, as it is for the other commands. Its flags differ from the
                 // primary's.
-                Replace = hWHt(FxDB.bJku(28162U), AxKeys.Cancel | AxKeys.Back | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null, null, null, new AxKeys[] { AxKeys.Cancel | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.MacControl });
+                Replace = hWHt(FxDB.bJku(28162), AxKeys.Cancel | AxKeys.Back | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null, null, null, new AxKeys[] { AxKeys.Cancel | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.MacControl });
             }  
 
             /// <summary>

@@ -91,6 +91,12 @@ namespace wxsG
             transaction?.Invoke();
         }
 
+        /// <summary>
+        /// Switches to the view of the current set with that id (null, the default view, when
+        /// there is no set).
+        /// </summary>
+        public void om00(Guid viewId, Lg5.Ogg transaction = null) => vm0T(adaptiveViewSet?.FspS(viewId), transaction);
+
         /// <summary>The view forced on the document, or null.</summary>
         public Jm8.Pma Im0p() => forcedAdaptiveView;
 

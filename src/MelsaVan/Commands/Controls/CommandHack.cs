@@ -15,6 +15,15 @@ namespace MelsaVan.Commands.Controls
         {
         }
 
+        /// <summary>
+        /// The option buttons of the command set (view, publish, align and distribute options):
+        /// a drop-down button whose value starts as the given flag.
+        /// </summary>
+        public CommandCheckbox(bool a) : this(global::Quaratia.Platform.Component.Commands.CommandType.DropDownButton)
+        {
+            Value = a;
+        }
+
         public global::Geometry.Vector2D Text
         {
             get
@@ -305,6 +314,15 @@ namespace MelsaVan.Commands
         {
             get { return isReadOnly; }
             set { this.isReadOnly = value; }
+        }
+
+        private bool marked;
+        /// <summary>
+        /// Sets the marked flag (build B's SetMarked): the command set marks DeleteFavoriteFill.
+        /// </summary>
+        public void JW9k(bool a)
+        {
+            marked = a;
         }
 
         internal void Fire()

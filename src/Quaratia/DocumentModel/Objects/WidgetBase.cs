@@ -950,9 +950,9 @@ namespace Quaratia.DocumentModel.Objects
                 return;
             if (_idRemap == null)
                 _idRemap = new Dictionary<Guid, Guid>();
-            DiagramObject container = obj.GetParentObject();
+            DiagramObject container = obj.TopParent;
             while (container.IsContained)
-                container = container.GetParentObject();
+                container = container.TopParent;
             _idRemap[obj.GetObjectId()] = container.GetObjectId();
         }
 

@@ -669,7 +669,7 @@ namespace Quaratia.WireframeClient.Core
                     return PointD.Empty;
                 }
                 panels.Add(panel);
-                parentDiagram = panel.OwningDiagram;
+                parentDiagram = panel.GetParentDiagram();
 
                 RectangleD oldPanelBounds = panel.Bounds;
 
