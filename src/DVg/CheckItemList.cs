@@ -50,7 +50,7 @@ namespace DVg
 			this.selectionChangedHandlers = new WeakEvent();
 			this.Checkable = true;
 			this.AllowMultipleSelection = true;
-			this.qY1P.kYKG(new EventHandler<y7K>(this.HandleKeyDown));
+			this.ListData.KeyDown += new EventHandler<y7K>(this.HandleKeyDown);
 		}
 
 		private void HandleKeyDown(object sender, y7K e)
@@ -113,7 +113,7 @@ namespace DVg
 			{
 				// Old items are unhooked from HandleItemSelectedChanged before clearing, so a
 				// discarded item can no longer write into the new entries list by index.
-				this.qY1P.QYUJ(true);
+				this.ListData.BeginUpdate(true);
 				foreach (kwG item in FHt.jHD.c2ed<kwG>(this.Items))
 				{
 					XOw checkItem = item as XOw;
@@ -122,7 +122,7 @@ namespace DVg
 						checkItem.eqvB(new EventHandler(this.HandleItemSelectedChanged));
 					}
 				}
-				this.qY1P.vYnD();
+				this.ListData.ClearItems();
 				bool flag2 = value != null;
 				if (flag2)
 				{
@@ -131,7 +131,7 @@ namespace DVg
 					{
 						foreach (SelectableObject item2 in value)
 						{
-							this.qY1P.rYnK(this.CreateItem(item2));
+							this.ListData.AddItem(this.CreateItem(item2));
 						}
 					}
 					else
@@ -141,7 +141,7 @@ namespace DVg
 							// In non-checkable mode items are plain labels with no
 							// selected-changed hook, so checked state lives only on the entries
 							// and ToggleSelection flips the entry directly.
-							this.qY1P.rYnK(new MCy(item3.PnqN(), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
+							this.ListData.AddItem(new MCy(item3.GetName(), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
 						}
 					}
 					this.entries = value;
@@ -155,7 +155,7 @@ namespace DVg
 				// A new entry set may arrive with several entries already checked; with single
 				// selection only the first checked item is kept.
 				this.EnforceSingleSelection();
-				this.qY1P.cYU4();
+				this.ListData.EndUpdate();
 			}
 		}
 
@@ -214,7 +214,7 @@ namespace DVg
 		{
 			get
 			{
-				return (this.qY1P.mYcv() != -1) ? this.entries[this.qY1P.mYcv()] : null;
+				return (this.ListData.SelectedIndex != -1) ? this.entries[this.ListData.SelectedIndex] : null;
 			}
 		}
 
@@ -236,7 +236,7 @@ namespace DVg
 			}
 			// Entry state is written after the other items are cleared; each cleared item raises
 			// this handler again, so SelectionChanged can fire once per item that changes.
-			this.entries[this.qY1P.yYnH(xOw)].Selected = xOw.Selected;
+			this.entries[this.ListData.IndexOf(xOw)].Selected = xOw.Selected;
 			this.OnSelectionChanged(EventArgs.Empty);
 		}
 
@@ -244,13 +244,13 @@ namespace DVg
 		{
 			// Appending inserts at the current item count, so the new item and entry land at the
 			// same index.
-			this.InsertEntry(this.qY1P.CYna(), a);
+			this.InsertEntry(this.ListData.GetItemCount(), a);
 		}
 
 		public void InsertEntry(int a, SelectableObject b)
 		{
 			XOw xOw = this.CreateItem(b);
-			this.qY1P.UYnQ(a, xOw);
+			this.ListData.InsertItem(a, xOw);
 			this.entries.Insert(a, b);
 		}
 
@@ -262,26 +262,26 @@ namespace DVg
 		{
 			// The entry is removed first because the index lookup needs the item still in the
 			// list.
-			this.entries.RemoveAt(this.qY1P.yYnH(a));
-			this.qY1P.gYnZ(a);
+			this.entries.RemoveAt(this.ListData.IndexOf(a));
+			this.ListData.RemoveItem(a);
 		}
 
 		protected override void MoveSelectedItem(int a)
 		{
-			int num = this.qY1P.mYcv();
+			int num = this.ListData.SelectedIndex;
 			bool flag = num < 0;
 			if (!flag)
 			{
 				int num2 = num + a;
-				bool flag2 = num2 < 0 || num2 >= this.qY1P.SYUU();
+				bool flag2 = num2 < 0 || num2 >= this.ListData.GetItemCount();
 				if (!flag2)
 				{
-					kwG item = this.qY1P.QYcP();
+					kwG item = this.ListData.SelectedItem;
 					// The base removal is used so that this override does not also remove the
 					// entry; the entries list is moved separately below.
 					base.RemoveItem(item);
-					this.qY1P.UYnQ(num2, item);
-					this.qY1P.CYcX(num2);
+					this.ListData.InsertItem(num2, item);
+					this.ListData.SelectedIndex = num2;
 					SelectableObject item2 = this.entries[num];
 					this.entries.RemoveAt(num);
 					this.entries.Insert(num2, item2);
@@ -292,23 +292,23 @@ namespace DVg
 		protected override void MoveSelectedItemsTo(int a)
 		{
 			int targetIndex = a;
-			bool flag = FHt.jHD.IsEmpty(this.qY1P);
+			bool flag = FHt.jHD.IsEmpty(this.ListData);
 			if (!flag)
 			{
 				using (this.cYUy(true))
 				{
-					List<int> list = FHt.jHD.N2eA<int>(this.qY1P.cYIX);
+					List<int> list = FHt.jHD.N2eA<int>(this.ListData.selectedIndices);
 					// Indices are reversed so that inserting each one at the same position
 					// rebuilds the original order.
 					list.Reverse();
 					// The target is shifted down by the number of moved items that sat above it.
 					// For example, moving indices 1 and 3 to target 5 inserts at 5 - 2 = 3.
 					int num = targetIndex - FHt.jHD.Count<int>(list, index => index < targetIndex);
-					List<kwG> list2 = FHt.jHD.c2ed<kwG>(FHt.jHD.Select<int, kwG>(list, i => this.qY1P.kYnw(i)));
+					List<kwG> list2 = FHt.jHD.c2ed<kwG>(FHt.jHD.Select<int, kwG>(list, i => this.ListData.GetItem(i)));
 					List<SelectableObject> list3 = FHt.jHD.c2ed<SelectableObject>(FHt.jHD.Select<int, SelectableObject>(list, i => this.entries[i]));
 					foreach (kwG b in list2)
 					{
-						this.qY1P.gYnZ(b);
+						this.ListData.RemoveItem(b);
 					}
 					foreach (SelectableObject a2 in list3)
 					{
@@ -316,14 +316,14 @@ namespace DVg
 					}
 					foreach (kwG b2 in list2)
 					{
-						this.qY1P.UYnQ(num, b2);
+						this.ListData.InsertItem(num, b2);
 					}
 					foreach (SelectableObject a3 in list3)
 					{
 						this.entries.Insert(num, a3);
 					}
-					this.MYEp(num, num + this.dYeg().Count - 1);
-					this.EYED(EventArgs.Empty);
+					this.SelectItemRange(num, num + this.SelectedIndices.Count - 1);
+					this.OnItemsMoved(EventArgs.Empty);
 				}
 			}
 		}
@@ -333,7 +333,7 @@ namespace DVg
 			bool flag = !this.Checkable;
 			if (flag)
 			{
-				int num = this.qY1P.mYcv();
+				int num = this.ListData.SelectedIndex;
 				bool flag2 = num >= 0 && num < this.entries.Count;
 				if (flag2)
 				{
@@ -344,7 +344,7 @@ namespace DVg
 			else
 			{
 				// With nothing current the cast gives null and the toggle does nothing.
-				XOw xOw = (XOw)this.qY1P.QYcP();
+				XOw xOw = (XOw)this.ListData.SelectedItem;
 				bool flag3 = xOw == null;
 				if (flag3)
 				{
@@ -401,7 +401,7 @@ namespace DVg
 		{
 			int num = this.entries.IndexOf(a);
 			// An entry not in the list gives index -1, which is passed on unchecked.
-			this.qY1P.kYnw(num).FF7y(b);
+			this.ListData.GetItem(num).FF7y(b);
 		}
 	}
 }

@@ -84,17 +84,17 @@ public class uB7 : H29.T2R
         Size = new xrnm.wrnp(listWidth, Math.Min(FHt.jHD.Count(panels), 10) * 28);
         // The inner content holds every row, so 15 panels give 15 * 28 = 420 in height, against
         // 280 visible.
-        qY1P.Size = new xrnm.wrnp(Math.Max(HOk5(), 190.0), FHt.jHD.Count(panels) * 28);
+        ListData.Size = new xrnm.wrnp(Math.Max(HOk5(), 190.0), FHt.jHD.Count(panels) * 28);
         double viewWidth = HOk5() - 2.0;
         double viewHeight;
         if (isScrollable)
         {
             // When scrolling, the view is 9 taller than the content; otherwise it is 2 shorter.
-            viewHeight = qY1P.Height + 9.0;
+            viewHeight = ListData.Height + 9.0;
         }
         else
         {
-            viewHeight = qY1P.Height - 2.0;
+            viewHeight = ListData.Height - 2.0;
         }
 
         qYF1(new xrnm.wrnp(viewWidth, viewHeight));

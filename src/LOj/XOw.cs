@@ -150,6 +150,16 @@ namespace LOj
             this.Fqv3(Quaratia.Platform.Alignment.Left);
         }
 
+        /// <summary>
+        /// A check box for a list entry: it shows the entry's name and starts in the entry's
+        /// chosen state. Later changes are not written back; callers hook the selected-changed
+        /// event for that.
+        /// </summary>
+        public XOw(jryD.SelectableObject entry)
+            : this(entry.GetName(), Quaratia.Platform.ControlSize.Regular, true, entry.Selected, false, true)
+        {
+        }
+
         [System.Runtime.CompilerServices.SpecialName]
         public Quaratia.Platform.ControlContext fqvS()
         {

@@ -780,7 +780,7 @@ namespace NAW {
 
 			private void OnRowsReordered(object sender, G7N.I7e e) {
 				List<ConditionRow> rows = new List<ConditionRow>();
-				foreach (y2p.X2s<Qw3.kwG> item in _rowsTable.qY1P) {
+				foreach (y2p.X2s<Qw3.kwG> item in _rowsTable.ListData) {
 					ConditionRow row = item.Content as ConditionRow;
 					if (row != null) {
 						rows.Add(row);
@@ -833,7 +833,7 @@ namespace NAW {
 				protected override b5T.p5v DFdI() {
 					// When the current item is the table's last one, no drag source is offered.
 					// The trailing item cannot be picked up.
-					if (qY1P.mYcv() == FHt.jHD.Count((object)qY1P) - 1) {
+					if (ListData.SelectedIndex == FHt.jHD.Count((object)ListData) - 1) {
 						return null;
 					}
 					return base.DFdI();
@@ -842,7 +842,7 @@ namespace NAW {
 				protected internal override void yFdj(G7N.I7e actionArgs) {
 					// A drop is passed on only when its position differs from the item count.
 					// Dropping beyond the last item is ignored.
-					if (UY1e() != FHt.jHD.Count((object)qY1P)) {
+					if (DropIndex != FHt.jHD.Count((object)ListData)) {
 						base.yFdj(actionArgs);
 					}
 				}

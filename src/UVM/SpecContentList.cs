@@ -24,9 +24,9 @@ namespace UVM
 
         private void LoadContent(List<Kdn.rdV<ContentType, object>> items)
         {
-            // Existing rows are cleared between the two calls on qY1P, so a reload replaces rather
+            // Existing rows are cleared between the two calls on ListData, so a reload replaces rather
             // than appends.
-            this.qY1P.QYUJ(true);
+            this.ListData.BeginUpdate(true);
             foreach (Qw3.kwG item in FHt.jHD.c2ed<Qw3.kwG>(this.Items))
             {
                 this.RemoveItem(item);
@@ -42,7 +42,7 @@ namespace UVM
             {
                 this.contentItems = new List<Kdn.rdV<ContentType, object>>();
             }
-            this.qY1P.cYU4();
+            this.ListData.EndUpdate();
         }
 
         /// <summary>
@@ -56,33 +56,33 @@ namespace UVM
                 switch (entry.First)
                 {
                     case ContentType.ColumnBreak:
-                        this.UYEw(new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(32942)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
+                        this.AddItem(new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(32942)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                         break;
                     case ContentType.PageNote:
                         {
                             DocumentDataNames.PropertyNameData pageNote = (DocumentDataNames.PropertyNameData)entry.D2ld();
-                            this.UYEw(new eCr.MCy(string.Concat(pageNote.Name, fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32738))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
+                            this.AddItem(new eCr.MCy(string.Concat(pageNote.Name, fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32738))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                             break;
                         }
                     case ContentType.PageInteractions:
-                        this.UYEw(new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(32764)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
+                        this.AddItem(new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(32764)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                         break;
                     case ContentType.Screenshot:
                         // Screenshot, master list and master usage rows take their name from the
                         // section, not from the entry's payload.
-                        this.UYEw(new eCr.MCy(string.Concat(this.GetSection().ScreenshotHeading, fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32844))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
+                        this.AddItem(new eCr.MCy(string.Concat(this.GetSection().ScreenshotHeading, fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32844))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                         break;
                     case ContentType.WidgetTable:
                         {
                             GIl.YIj widgetTable = (GIl.YIj)entry.D2ld();
-                            this.UYEw(new eCr.MCy(string.Concat(widgetTable.Header, fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32872))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
+                            this.AddItem(new eCr.MCy(string.Concat(widgetTable.Header, fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32872))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                             break;
                         }
                     case ContentType.MasterList:
-                        this.UYEw(new eCr.MCy(string.Concat(this.GetSection().qg6R(), fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32904))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
+                        this.AddItem(new eCr.MCy(string.Concat(this.GetSection().qg6R(), fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32904))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                         break;
                     case ContentType.MasterUsage:
-                        this.UYEw(new eCr.MCy(string.Concat(this.GetSection().sgx9(), fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32806))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
+                        this.AddItem(new eCr.MCy(string.Concat(this.GetSection().sgx9(), fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32806))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                         break;
                 }
             }
@@ -91,7 +91,7 @@ namespace UVM
         protected override void MoveSelectedItem(int offset)
         {
             // A negative index means no row is selected.
-            int index = this.HYeG();
+            int index = this.SelectedIndex;
             if (index < 0)
             {
                 return;
@@ -99,7 +99,7 @@ namespace UVM
             // The target must stay within the row count, so moving the first row up or the last
             // row down does nothing.
             int newIndex = index + offset;
-            if (newIndex > -1 && newIndex < this.qY1P.SYUU())
+            if (newIndex > -1 && newIndex < this.ListData.GetItemCount())
             {
                 Qw3.kwG item = this.SelectedItem;
                 this.RemoveItem(item);
@@ -116,7 +116,7 @@ namespace UVM
         protected override void MoveSelectedItemsTo(int targetIndex)
         {
             // With nothing selected there is no group to move.
-            if (FHt.jHD.IsEmpty((object)this.qY1P))
+            if (FHt.jHD.IsEmpty((object)this.ListData))
             {
                 return;
             }
@@ -124,14 +124,14 @@ namespace UVM
             // grouped together.
             using (this.cYUy(true))
             {
-                List<int> list = FHt.jHD.N2eA<int>(this.qY1P.cYIX);
+                List<int> list = FHt.jHD.N2eA<int>(this.ListData.selectedIndices);
                 // Inserting each item at the same index pushes earlier ones down, so reversed
                 // order leaves the group in its original order after insertion.
                 list.Reverse();
                 // Rows before the target shift up once the selection is removed. Example: selected
                 // rows 1 and 3 dropped at 5 give an insert point of 5 - 2 = 3.
                 int num = targetIndex - FHt.jHD.Count<int>(list, new Predicate<int>(index => index < targetIndex));
-                List<Qw3.kwG> list2 = FHt.jHD.c2ed<Qw3.kwG>(FHt.jHD.Select<int, Qw3.kwG>(list, i => this.qY1P.kYnw(i)));
+                List<Qw3.kwG> list2 = FHt.jHD.c2ed<Qw3.kwG>(FHt.jHD.Select<int, Qw3.kwG>(list, i => this.ListData.GetItem(i)));
                 // Entries are captured by selected index before any removal, since removing shifts
                 // the indices.
                 List<Kdn.rdV<ContentType, object>> list3 = FHt.jHD.c2ed<Kdn.rdV<ContentType, object>>(FHt.jHD.Select<int, Kdn.rdV<ContentType, object>>(list, i => this.contentItems[i]));
@@ -153,8 +153,8 @@ namespace UVM
                 }
                 // The moved group occupies a contiguous range starting at the insert point, which
                 // is reselected.
-                this.MYEp(num, num + this.dYeg().Count - 1);
-                this.EYED(EventArgs.Empty);
+                this.SelectItemRange(num, num + this.SelectedIndices.Count - 1);
+                this.OnItemsMoved(EventArgs.Empty);
             }
         }
 

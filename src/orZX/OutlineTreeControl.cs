@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace orZX
 {
-    public class OutlineTreeControl : TreeControl
+    public class OutlineTreeControl : SZF.TZL
     {
         private readonly EventSource outlineChanged;
         protected readonly EventSource<EditEventArgs<DocumentEdit>> EditPerformingSource;

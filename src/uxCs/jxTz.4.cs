@@ -5,122 +5,73 @@ namespace uxCs
     public partial class jxTz
     {
         /// <summary>
-        /// Static, so there is one value for the whole process, shared by all jxTz instances. Only
-        /// vW5Q assigns it through this pair.
+        /// The view toggles are static, so there is one value for the whole process, shared by all
+        /// jxTz instances; only this class assigns them.
         /// </summary>
-        public static jxTc.fxTB FW5K()
+        public static jxTc.fxTB MaskHiddenObjects
         {
-            return jxTz.gWUE;
+            get { return jxTz.gWUE; }
+            private set { jxTz.gWUE = value; }
         }
 
-        /// <summary>
-        /// Takes object and casts it, so an argument that is not a jxTc.fxTB throws
-        /// InvalidCastException before the assignment, and gWUE keeps its old value. The other
-        /// object-taking setters here behave the same.
-        /// </summary>
-        private static void vW5Q(object a)
+        public static jxTc.fxTB MaskMasters
         {
-            jxTz.gWUE = (jxTc.fxTB)a;
+            get { return jxTz.XWUI; }
+            private set { jxTz.XWUI = value; }
         }
 
-        public static jxTc.fxTB bW5G()
+        public static jxTc.fxTB MaskDynamicPanels
         {
-            return jxTz.XWUI;
+            get { return jxTz.hWUl; }
+            private set { jxTz.hWUl = value; }
         }
 
-        private static void IW5E(object a)
+        public static jxTc.fxTB MaskRepeaters
         {
-            jxTz.XWUI = (jxTc.fxTB)a;
+            get { return jxTz.NWUZ; }
+            private set { jxTz.NWUZ = value; }
         }
 
-        public static jxTc.fxTB kW5I()
+        public static jxTc.fxTB MaskHyperlinks
         {
-            return jxTz.hWUl;
+            get { return jxTz.SWUC; }
+            private set { jxTz.SWUC = value; }
         }
 
-        private static void gW5l(object a)
+        public static jxTc.fxTB MaskImageMaps
         {
-            jxTz.hWUl = (jxTc.fxTB)a;
+            get { return jxTz.MWUb; }
+            private set { jxTz.MWUb = value; }
         }
 
-        public static jxTc.fxTB qW5Z()
+        public static jxTc.fxTB ShowFootnotes
         {
-            return jxTz.NWUZ;
+            get { return jxTz.jWUD; }
+            private set { jxTz.jWUD = value; }
         }
 
-        private static void aW5C(object a)
+        public static jxTc.fxTB ShowHalo
         {
-            jxTz.NWUZ = (jxTc.fxTB)a;
+            get { return jxTz.gWU7; }
+            private set { jxTz.gWU7 = value; }
         }
 
-        public static jxTc.fxTB zW5b()
+        public static jxTc.fxTB ShowLocSizeTooltip
         {
-            return jxTz.SWUC;
+            get { return jxTz.DWUo; }
+            private set { jxTz.DWUo = value; }
         }
 
-        private static void bW5D(object a)
+        public static jxTc.fxTB ShowBackgroundStyles
         {
-            jxTz.SWUC = (jxTc.fxTB)a;
+            get { return jxTz.TWU8; }
+            private set { jxTz.TWU8 = value; }
         }
 
-        public static jxTc.fxTB UW57()
+        public static jxTc.fxTB ShowRulers
         {
-            return jxTz.MWUb;
-        }
-
-        private static void AW5o(object a)
-        {
-            jxTz.MWUb = (jxTc.fxTB)a;
-        }
-
-        public static jxTc.fxTB mW58()
-        {
-            return jxTz.jWUD;
-        }
-
-        private static void fW5d(object a)
-        {
-            jxTz.jWUD = (jxTc.fxTB)a;
-        }
-
-        public static jxTc.fxTB dW59()
-        {
-            return jxTz.gWU7;
-        }
-
-        private static void SW5H(object a)
-        {
-            jxTz.gWU7 = (jxTc.fxTB)a;
-        }
-
-        public static jxTc.fxTB SW5F()
-        {
-            return jxTz.DWUo;
-        }
-
-        private static void MW5V(object a)
-        {
-            jxTz.DWUo = (jxTc.fxTB)a;
-        }
-
-        public static jxTc.fxTB RW52()
-        {
-            return jxTz.TWU8;
-        }
-
-        private static void sW5f(object a)
-        {
-            jxTz.TWU8 = (jxTc.fxTB)a;
-        }
-
-        public static jxTc.fxTB zW5e()
-        {
-            return jxTz.dWUd;
-        }
-
-        private static void gW5c(object a)
-        {
-            jxTz.dWUd = (jxTc.fxTB)a;
+            get { return jxTz.dWUd; }
+            private set { jxTz.dWUd = value; }
         }
 
         /// <summary>
@@ -141,34 +92,22 @@ namespace uxCs
             this.lWU9 = a;
         }
 
-        public static jxTc.fxTB RW5U()
+        public static jxTc.fxTB ShowGrid
         {
-            return jxTz.IWUH;
+            get { return jxTz.IWUH; }
+            private set { jxTz.IWUH = value; }
         }
 
-        private static void uW5Y(object a)
+        public static jxTc.fxTB SnapToGrid
         {
-            jxTz.IWUH = (jxTc.fxTB)a;
+            get { return jxTz.pWUF; }
+            private set { jxTz.pWUF = value; }
         }
 
-        public static jxTc.fxTB jW56()
+        public static jxTc.fxTB ShowGlobalGuides
         {
-            return jxTz.pWUF;
-        }
-
-        private static void gW5r(object a)
-        {
-            jxTz.pWUF = (jxTc.fxTB)a;
-        }
-
-        public static jxTc.fxTB KW5p()
-        {
-            return jxTz.hWUV;
-        }
-
-        private static void zW5X(object a)
-        {
-            jxTz.hWUV = (jxTc.fxTB)a;
+            get { return jxTz.hWUV; }
+            private set { jxTz.hWUV = value; }
         }
 
         /// <summary>
@@ -208,74 +147,46 @@ namespace uxCs
             jxTz.HWU5 = (jxTc.fxTB)a;
         }
 
-        public static jxTc.fxTB xWey()
+        public static jxTc.fxTB ShowPageGuides
         {
-            return jxTz.iWUe;
+            get { return jxTz.iWUe; }
+            private set { jxTz.iWUe = value; }
         }
 
-        private static void vWeT(object a)
+        public static jxTc.fxTB ShowAdaptiveGuides
         {
-            jxTz.iWUe = (jxTc.fxTB)a;
+            get { return jxTz.JWUc; }
+            private set { jxTz.JWUc = value; }
         }
 
-        public static jxTc.fxTB FWe0()
+        public static jxTc.fxTB ShowPrintGuides
         {
-            return jxTz.JWUc;
+            get { return jxTz.hWUN; }
+            private set { jxTz.hWUN = value; }
         }
 
-        private static void oWev(object a)
+        public static jxTc.fxTB SnapToGuides
         {
-            jxTz.JWUc = (jxTc.fxTB)a;
+            get { return jxTz.fWUS; }
+            private set { jxTz.fWUS = value; }
         }
 
-        public static jxTc.fxTB WWes()
+        public static jxTc.fxTB RenderGuidesInBack
         {
-            return jxTz.hWUN;
+            get { return jxTz.oWUn; }
+            private set { jxTz.oWUn = value; }
         }
 
-        private static void nWem(object a)
+        public static jxTc.fxTB LockGuides
         {
-            jxTz.hWUN = (jxTc.fxTB)a;
+            get { return jxTz.gWUU; }
+            private set { jxTz.gWUU = value; }
         }
 
-        public static jxTc.fxTB eWeW()
+        public static jxTc.fxTB ShowGuideLocations
         {
-            return jxTz.fWUS;
-        }
-
-        private static void xWeB(object a)
-        {
-            jxTz.fWUS = (jxTc.fxTB)a;
-        }
-
-        public static jxTc.fxTB tWeJ()
-        {
-            return jxTz.oWUn;
-        }
-
-        private static void SWeu(object a)
-        {
-            jxTz.oWUn = (jxTc.fxTB)a;
-        }
-
-        public static jxTc.fxTB PWeq()
-        {
-            return jxTz.gWUU;
-        }
-
-        private static void UWe4(object a)
-        {
-            jxTz.gWUU = (jxTc.fxTB)a;
-        }
-
-        public static jxTc.fxTB iWeO()
-        {
-            return jxTz.DWUY;
-        }
-
-        private static void gWeR(object a)
-        {
-            jxTz.DWUY = (jxTc.fxTB)a;
+            get { return jxTz.DWUY; }
+            private set { jxTz.DWUY = value; }
         }
 
         public static jxTc.fxTB nWex()
@@ -310,14 +221,10 @@ namespace uxCs
             private set { this.iWUX = value; }
         }
 
-        public static jxTc.fxTB zWeK()
+        public static jxTc.fxTB SnapToObjects
         {
-            return jxTz.nWUA;
-        }
-
-        private static void fWeQ(object a)
-        {
-            jxTz.nWUA = (jxTc.fxTB)a;
+            get { return jxTz.nWUA; }
+            private set { jxTz.nWUA = value; }
         }
 
         /// <summary>

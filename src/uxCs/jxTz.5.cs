@@ -1,5 +1,15 @@
 namespace uxCs {
 public partial class jxTz {
+    // The obfuscator's guards around the singleton slot SIyR, which nothing assigns: oIy7() is
+    // true and SIyr() null while it is empty, so uW9L builds every command.
+    internal static bool oIy7() {
+        return SIyR == null;
+    }
+
+    internal static jxTz SIyr() {
+        return SIyR;
+    }
+
     /// <summary>
     /// Builds every editor command and assigns it to its property, one command per state. The loop
     /// always ends at state 60. A state whose next step depends on oIy7 or SIyr may skip ahead, so
