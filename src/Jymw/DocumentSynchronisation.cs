@@ -41,7 +41,7 @@ namespace Jymw
     M1XG().Close(false);
     u10y();
     h1XE(null);
-    w1X2 = null;
+    currentText = null;
    }
 
    #endregion
@@ -49,33 +49,33 @@ namespace Jymw
    #region p10G
    private void p10G(System.Object sender, V15o.N15m<System.Int32> e)
    {
-    if (g1Zy == null)
+    if (primaryHandle == null)
      return;
 
     // The timer is stopped while its value changes and then started again, so the new value takes
     // effect from now.
-    g1Zy.Stop();
-    g1Zy.bFxM(e.Value);
-    g1Zy.Start();
+    primaryHandle.Stop();
+    primaryHandle.bFxM(e.Value);
+    primaryHandle.Start();
    }
    #endregion
 
    public void T10E()
   {
-   if (g1Zy != null)
+   if (primaryHandle != null)
    {
-    g1Zy.Dispose();
-    g1Zy = null;
-    T1ZT.Clear();
+    primaryHandle.Dispose();
+    primaryHandle = null;
+    cachedStatuses.Clear();
     // The handler is detached only when the timer existed, matching the place it was attached.
     this.L1Xf().zOmY(this.p10G);
    }
 
-   if (T1Z1 != null)
+   if (secondaryHandle != null)
    {
-    T1Z1.Stop();
-    T1Z1.JFxL(l10X);
-    T1Z1.Dispose();
+    secondaryHandle.Stop();
+    secondaryHandle.JFxL(l10X);
+    secondaryHandle.Dispose();
    }
   }
   
@@ -112,13 +112,13 @@ namespace Jymw
    {
     if (O1Zj && this.L1Xf().nOds())
     {
-     T1ZT.Clear();
+     cachedStatuses.Clear();
      B10j(L1Xf().DOmT());
     }
 
     Task<bool> saveTask = L1Xf().aOdF();
     if (saveTask != null)
-     saveTask.ContinueWith(U1Xb);
+     saveTask.ContinueWith(OnSwitchCompleted);
 
     M1XG().Save();
    }
@@ -134,7 +134,7 @@ namespace Jymw
   {
    CyeG.Rye3 status;
    // Cached statuses win. Otherwise the status is computed.
-   if (T1ZT.TryGetValue(packageId, out status))
+   if (cachedStatuses.TryGetValue(packageId, out status))
     return status;
 
    return this.J10B(packageId);
@@ -150,7 +150,7 @@ namespace Jymw
   public (System.Guid, yUET.bUEH) n10h(System.Guid packageId)
   {
    CyeG.Rye3 status;
-   if (T1ZT.TryGetValue(packageId, out status) == false)
+   if (cachedStatuses.TryGetValue(packageId, out status) == false)
     status = J10B(packageId);
 
    System.Guid id;
@@ -190,7 +190,7 @@ namespace Jymw
   #region S10o
   public System.String S10o(System.String projectName, System.String workspaceName, System.String folder, Quaratia.Platform.ShortcutFileType fileType, LoginAccount login, System.String shortcut = null)
   {
-   FynD.Hyn7 settings = new FynD.Hyn7(i1Xp.gyor());
+   FynD.Hyn7 settings = new FynD.Hyn7(this.owner.gyor());
    settings.fyn5(projectName);
    settings.WorkspaceName = workspaceName;
    settings.lyeO(fileType);
@@ -199,8 +199,8 @@ namespace Jymw
    try
    {
     // The file name is the project name plus the extension for the shortcut file type.
-    w1X2 = System.IO.Path.Combine(folder, projectName + JOtS.NOtZ.nOd2(fileType));
-    WIxj.HIxT store = new WIxj.HIxT(System.IO.File.Create(w1X2), Quaratia.IO.AccessMode.ReadWrite, true);
+    currentText = System.IO.Path.Combine(folder, projectName + JOtS.NOtZ.nOd2(fileType));
+    WIxj.HIxT store = new WIxj.HIxT(System.IO.File.Create(currentText), Quaratia.IO.AccessMode.ReadWrite, true);
     this.h1XE(store);
 
     using (store)
@@ -209,13 +209,13 @@ namespace Jymw
      {
       this.L1Xf().eOdr(this.M1XG(), login, shortcut);
 
-      i1Xp.tym0(System.EventArgs.Empty);
-      e1Xt().DocumentSettings = i1Xp.DocumentSettings;
+      this.owner.tym0(System.EventArgs.Empty);
+      e1Xt().DocumentSettings = this.owner.DocumentSettings;
 
-      i1Xp.UyhY();
+      this.owner.UyhY();
       SaveDesignDocument();
-      i1Xp.Oyhm(true);
-      i1Xp.gymD();
+      this.owner.Oyhm(true);
+      this.owner.gymD();
       b1WG();
       P1W1();
 
@@ -226,11 +226,11 @@ namespace Jymw
      }
     }
 
-    return w1X2;
+    return currentText;
    }
    finally
    {
-    w1X2 = null;
+    currentText = null;
     this.h1XE(null);
    }
   }
@@ -336,17 +336,17 @@ namespace Jymw
   #region u10v 
   private System.Collections.Generic.IEnumerable<System.Guid> u10v(List<System.Guid> ids)
   {
-   var nodeIds = cy9b.uy9j.vy9a(i1Xp.gyor().Sitemap);
+   var nodeIds = cy9b.uy9j.vy9a(this.owner.gyor().Sitemap);
    // Entries from the second source override sitemap entries that share a key.
-   foreach (var entry in cy9b.uy9j.vy9a(i1Xp.gyor().GetPackageTree()))
+   foreach (var entry in cy9b.uy9j.vy9a(this.owner.gyor().GetPackageTree()))
     nodeIds[entry.Key] = entry.Value;
 
-   var nodesById = cy9b.uy9j.xy9l(i1Xp.gyor().Sitemap);
-   foreach (var entry in cy9b.uy9j.xy9l(i1Xp.gyor().GetPackageTree()))
+   var nodesById = cy9b.uy9j.xy9l(this.owner.gyor().Sitemap);
+   foreach (var entry in cy9b.uy9j.xy9l(this.owner.gyor().GetPackageTree()))
     nodesById[entry.Key] = entry.Value;
 
    PVPe<System.Guid> candidates = new PVPe<System.Guid>();
-   foreach (var item in i1Xp.gyor().zODK())
+   foreach (var item in this.owner.gyor().zODK())
    {
     if (item.fOl5() != ELQe.ULf1(12554) && item.fOl5() != ELQe.ULf1(2338))
      continue;
@@ -357,7 +357,7 @@ namespace Jymw
 
    PVPe<System.Guid> result = new PVPe<System.Guid>();
 
-   foreach (var item in i1Xp.gyor().zODK())
+   foreach (var item in this.owner.gyor().zODK())
    {
     if (item.fOl5() != ELQe.ULf1(12554))
      continue;
@@ -365,7 +365,7 @@ namespace Jymw
     if (!status.Gyee())
      continue;
 
-    var node = i1Xp.gyor().Sitemap.Dy9m(item.PackageId);
+    var node = this.owner.gyor().Sitemap.Dy9m(item.PackageId);
     if (node == null)
      continue;
 
@@ -373,7 +373,7 @@ namespace Jymw
     // so its chain is walked as well.
     foreach (var child in node.Children)
     {
-     var childId = i1Xp.gyor().Sitemap.EL6G(child);
+     var childId = this.owner.gyor().Sitemap.EL6G(child);
      var childStatus = J10B(childId);
      if (childStatus.OyeW() || childStatus.qyeu())
      {
@@ -424,7 +424,7 @@ namespace Jymw
      parent = parent.ParentNode;
     }
 
-    var owner = i1Xp.gyor().gODS(id);
+    var owner = this.owner.gyor().gODS(id);
     if (owner == null)
      continue;
 
@@ -468,9 +468,9 @@ namespace Jymw
     var tempStore = new WIxj.HIxT(System.IO.File.Create(System.IO.Path.Combine(IymE.n10V.p1ZB, storeName.ToString(ELQe.ULf1(48948)) + ELQe.ULf1(321362))), Quaratia.IO.AccessMode.ReadWrite, false);
     string[] docPath = cIrR.kIrC.hIg1(id);
     using (Stream target = tempStore.nIxn(docPath, default(System.Nullable<System.DateTime>)))
-     WIxj.HIxT.pIx2(i1Xp.GyhJ().NOwT().Header.fINh(new string[] { id.ToString(ELQe.ULf1(48948)) }, false, -1), source, target, null);
+     WIxj.HIxT.pIx2(this.owner.GyhJ().NOwT().Header.fINh(new string[] { id.ToString(ELQe.ULf1(48948)) }, false, -1), source, target, null);
     // The store is only queued here. The background drain moves it into the project later.
-    IymE.n10V.U1Zi.Enqueue((new string[][] { docPath }, tempStore));
+    IymE.n10V.pendingWrites.Enqueue((new string[][] { docPath }, tempStore));
    }
    catch (System.Exception ex)
    {
@@ -503,7 +503,7 @@ namespace Jymw
    // running loop picks up their entries because it repeats until the queue is empty.
    if (t1ZY)
     return;
-   if (eVaz.mVap.IsEmpty(IymE.n10V.U1Zi))
+   if (eVaz.mVap.IsEmpty(IymE.n10V.pendingWrites))
     return;
 
    t1ZY = true;
@@ -519,22 +519,22 @@ namespace Jymw
    {
     do
     {
-     eVaz.mVap.wVDf<Task>(IymE.n10V.q1Zb, IymE.n10V.aod.isd.iuc);
+     eVaz.mVap.wVDf<Task>(IymE.n10V.pendingTasks, IymE.n10V.aod.isd.iuc);
 
      // Remove the finished tasks first, so the cap below counts only work that is still running.
-     if (IymE.n10V.q1Zb.Count >= 10)
+     if (IymE.n10V.pendingTasks.Count >= 10)
      {
-      int index = System.Threading.Tasks.Task.WaitAny(IymE.n10V.q1Zb.ToArray());
-      IymE.n10V.q1Zb.RemoveAt(index);
+      int index = System.Threading.Tasks.Task.WaitAny(IymE.n10V.pendingTasks.ToArray());
+      IymE.n10V.pendingTasks.RemoveAt(index);
      }
 
-     if (IymE.n10V.U1Zi.TryDequeue(out var entry))
+     if (IymE.n10V.pendingWrites.TryDequeue(out var entry))
      {
       System.Threading.Tasks.Task worker = this.O10W(entry.Item1, entry.Item2);
-      IymE.n10V.q1Zb.Add(worker);
+      IymE.n10V.pendingTasks.Add(worker);
      }
     }
-    while (!eVaz.mVap.IsEmpty(IymE.n10V.U1Zi));
+    while (!eVaz.mVap.IsEmpty(IymE.n10V.pendingWrites));
    }
    catch (System.Exception ex)
    {
@@ -560,7 +560,7 @@ namespace Jymw
    List<System.Guid> owned = new List<System.Guid>();
 
    V10u();
-   var designItems = m1W8(i1Xp.gyor());
+   var designItems = GetFlaggedPackageIds(this.owner.gyor());
 
    var (updatedIds, changedPackages, otherPackages,
      firstDocument, secondDocument) = g10K();
@@ -618,7 +618,7 @@ namespace Jymw
   private void V10u()
   {
    // An unmodified design document needs no preparation before the update.
-   if (J10B(i1Xp.gyor().PackageId).IsModified == false)
+   if (J10B(this.owner.gyor().PackageId).IsModified == false)
     return;
    this.L1Xf().xOdo(IymE.n10V.m1ZN.Path, M1XG());
   }

@@ -184,7 +184,7 @@ namespace Jymw
 
             private bool IsOtherId(Guid id)
             {
-                return id != this.j1Xz;
+                return id != this.currentId;
             }
 
             private class DocumentPackageMaps

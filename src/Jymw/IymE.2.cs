@@ -259,7 +259,7 @@ namespace Jymw
 				Monitor.Enter(obj, ref flag);
 				items = mVap.lVD1<GOad>(items);
 				Dictionary<Dependency, object> dictionary;
-				this.wyhn(items, out dictionary, stream);
+				this.SavePackages(items, out dictionary, stream);
 			}
 			finally
 			{

@@ -168,7 +168,7 @@ public cOam.GOad Lyhs(Guid packageId, bool option = true, eOKA.DOKO context = nu
 	lock(gyoK)
 	{
 		try {
-			return cyhK(packageId, relatedId, option, context, existing);
+			return LoadPackage(packageId, relatedId, option, context, existing);
 		} catch(PackageException ex) {
 			ex.PackageId = packageId;
 			ex.SetPackageName(gyor()?.gODS(packageId)?.SOlJ());
@@ -186,7 +186,7 @@ public cOam.GOad jyh9(Guid packageId, string name) {
 }
 
 public RORG kyhH(Stream stream, cOam.GOad package, bool flag, eOKA.DOKO context = null) {
-	return Dyhu(stream, package, flag, context, null);
+	return ReadPackage(stream, package, flag, context, null);
 }
 
 /// <summary>
@@ -335,7 +335,7 @@ private IEnumerable<Guid> Vyh3() {
 
 private YVS5.dVSP yyhG() {
 	xyQV = Vyh3();
-	return new YVS5.dVSP(new rVaK.dVau(tyhR), null);
+	return new YVS5.dVSP(new rVaK.dVau(ClearPendingPackageIds), null);
 }
 
 /// <summary>
@@ -400,10 +400,10 @@ private void Nyhh() {
 		jyhv(gyor(), out Dictionary<yOlc.Dependency, object> items);
 		visited.Add(gyor(), new object());
 		if(Team.O1XW()) {
-			System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>> filtered = eVaz.mVap.Select(eVaz.mVap.CVkx(eVaz.mVap.Select(items, new LVaf.gVah<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, agr<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>>(wyh6)), apb.iyr ?? (apb.iyr = new LVaf.gVah<agr<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>, bool>(apb.iyn.izb))), apb.iys ?? (apb.iys = new LVaf.gVah<agr<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>, System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>>(apb.iyn.izc)));
-			pyhS(filtered, visited);
+			System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>> filtered = eVaz.mVap.Select(eVaz.mVap.CVkx(eVaz.mVap.Select(items, new LVaf.gVah<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, agr<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>>(GetReferenceStatus)), apb.iyr ?? (apb.iyr = new LVaf.gVah<agr<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>, bool>(apb.iyn.izb))), apb.iys ?? (apb.iys = new LVaf.gVah<agr<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>, System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>>(apb.iyn.izc)));
+			CollectReferencedPackages(filtered, visited);
 		} else {
-			pyhS(items, visited);
+			CollectReferencedPackages(items, visited);
 		}
 	}
 }
@@ -438,7 +438,7 @@ public bool dyhf(cOam.GOad package) {
 }
 
 private void jyhv(cOam.GOad package, out Dictionary<yOlc.Dependency, object> items, Stream stream = null) {
-	wyhn(new cOam.GOad[]{package}, out items, stream);
+	SavePackages(new cOam.GOad[]{package}, out items, stream);
 }
 }
 

@@ -426,39 +426,39 @@ namespace Jymw
         public partial class n10V
         {
             private static bool staticFlag;
-            private static readonly string staticText;
+            private static readonly string p1ZB = System.IO.Path.GetTempPath();
             private WIxj.HIxT packageStore;
             private string currentText;
             private readonly IymE owner;
             private Guid currentId;
-            private static readonly PackageStore.Keys.KeyData descriptorA;
-            private static readonly PackageStore.Keys.KeyData descriptorB;
-            private static readonly PackageStore.Keys.KeyData descriptorC;
-            private static readonly PackageStore.Keys.KeyData descriptorD;
-            private Dictionary<Guid, CyeG.Rye3> localStatuses;
-            private Dictionary<Guid, CyeG.Rye3> remoteStatuses;
+            private static readonly PackageStore.Keys.KeyData m1ZN;
+            private static readonly PackageStore.Keys.KeyData m1Zg;
+            private static readonly PackageStore.Keys.KeyData t1Zr;
+            private static readonly PackageStore.Keys.KeyData z1Zx;
+            private Dictionary<Guid, CyeG.Rye3> A1ZV;
+            private Dictionary<Guid, CyeG.Rye3> n1Zc;
             private readonly List<MV8j.aV89<Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>> pendingPackageActions;
             private zUR5.xURP primaryHandle;
             private zUR5.xURP secondaryHandle;
             private FynD.Hyn7 helper;
-            private bool firstState;
+            private bool f1ZM;
             private JOtS.NOtZ session;
-            private bool secondState;
+            private bool O1Zj;
             private readonly lIy9.WeakEvent<kym9.zyms> firstEvent;
             private readonly lIy9.WeakEvent<EventArgs> changedEvent;
             private readonly lIy9.WeakEvent<uymb.jymj> thirdEvent;
             private readonly pIyO.SimpleWeakEvent synchronizer;
-            private bool thirdState;
-            private bool fourthState;
+            private bool q1ZE;
+            private bool X1ZO;
             private readonly Dictionary<Guid, CyeG.Rye3> cachedStatuses;
-            private bool fifthState;
-            private static readonly List<System.Threading.Tasks.Task> pendingTasks;
-            private static readonly System.Collections.Concurrent.ConcurrentQueue<ValueTuple<IReadOnlyList<string[]>, WIxj.HIxT>> pendingWrites;
-            private static readonly string staticLabel;
-            private bool sixthState;
+            private bool i1Z9;
+            private static readonly List<System.Threading.Tasks.Task> pendingTasks = new List<System.Threading.Tasks.Task>();
+            private static readonly System.Collections.Concurrent.ConcurrentQueue<ValueTuple<IReadOnlyList<string[]>, WIxj.HIxT>> pendingWrites = new System.Collections.Concurrent.ConcurrentQueue<ValueTuple<IReadOnlyList<string[]>, WIxj.HIxT>>();
+            private static readonly string N1X8;
+            private bool e1ZG;
             public static readonly string[] x1Z3;
-            private bool seventhState;
-            private bool eighthState;
+            private bool d1ZH;
+            private bool t1ZY;
 
             public static bool r1XB()
             {

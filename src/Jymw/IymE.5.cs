@@ -9,25 +9,25 @@ namespace Jymw
             private void C10I()
             {
                 this.u10y();
-                B12G.C123.O127().HLpg(this.w1X2);
+                B12G.C123.O127().HLpg(this.currentText);
             }
 
             private void u10y()
             {
-                if (!EVXj.StringExtensions.IsNullOrEmpty(this.w1X2))
+                if (!EVXj.StringExtensions.IsNullOrEmpty(this.currentText))
                 {
-                    B12G.C123.O127().CL22(this.w1X2);
+                    B12G.C123.O127().CL22(this.currentText);
                 }
             }
 
             public WIxj.HIxT M1XG()
             {
-                return this.H1XJ;
+                return this.packageStore;
             }
 
             private void h1XE(WIxj.HIxT value)
             {
-                this.H1XJ = value;
+                this.packageStore = value;
             }
 
             /// <summary>
@@ -38,25 +38,25 @@ namespace Jymw
             {
                 dLvA.DLvO.MTTr();
                 this.A1ZV = new Dictionary<System.Guid, CyeG.Rye3>();
-                this.v1ZI = new List<MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>();
-                this.Q1Zq = new lIy9.WeakEvent<kym9.zyms>();
-                this.i1ZL = new lIy9.WeakEvent<System.EventArgs>();
-                this.S1ZF = new lIy9.WeakEvent<uymb.jymj>();
-                this.L1Zs = new pIyO.SimpleWeakEvent();
-                this.T1ZT = new Dictionary<System.Guid, CyeG.Rye3>();
+                this.pendingPackageActions = new List<MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>();
+                this.firstEvent = new lIy9.WeakEvent<kym9.zyms>();
+                this.changedEvent = new lIy9.WeakEvent<System.EventArgs>();
+                this.thirdEvent = new lIy9.WeakEvent<uymb.jymj>();
+                this.synchronizer = new pIyO.SimpleWeakEvent();
+                this.cachedStatuses = new Dictionary<System.Guid, CyeG.Rye3>();
                 this.q1ZE = true;
-                this.i1Xp = project;
-                this.i1Xp.QyoE(new System.EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.O10s));
+                this.owner = project;
+                this.owner.QyoE(new System.EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.O10s));
             }
 
             public FynD.Hyn7 e1Xt()
             {
-                return this.m1ZU;
+                return this.helper;
             }
 
             private void y1Xd(FynD.Hyn7 value)
             {
-                this.m1ZU = value;
+                this.helper = value;
             }
 
             public bool j1Xh()
@@ -120,12 +120,12 @@ namespace Jymw
             /// </summary>
             public JOtS.NOtZ L1Xf()
             {
-                if (this.o1ZA == null)
+                if (this.session == null)
                 {
-                    this.o1ZA = new JOtS.NOtZ();
-                    this.o1ZA.Message += new NOtn.cOtv(this.W10M);
+                    this.session = new JOtS.NOtZ();
+                    this.session.Message += new NOtn.cOtv(this.W10M);
                 }
-                return this.o1ZA;
+                return this.session;
             }
 
             private bool l1Xn()
@@ -166,17 +166,17 @@ namespace Jymw
             {
                 add
                 {
-                    this.Q1Zq.Add(value, true);
+                    this.firstEvent.Add(value, true);
                 }
                 remove
                 {
-                    this.Q1Zq.Remove(value);
+                    this.firstEvent.Remove(value);
                 }
             }
 
             public void X10O(kym9.zyms e)
             {
-                this.Q1Zq.vIyi(this, e);
+                this.firstEvent.vIyi(this, e);
             }
 
             protected void A10A(string message)
@@ -190,27 +190,27 @@ namespace Jymw
 
             public void I1Xa(System.EventHandler<System.EventArgs> a)
             {
-                this.i1ZL.Add(a, true);
+                this.changedEvent.Add(a, true);
             }
 
             public void W1Xk(System.EventHandler<System.EventArgs> a)
             {
-                this.i1ZL.Remove(a);
+                this.changedEvent.Remove(a);
             }
 
             private void s10q(System.EventArgs e)
             {
-                this.i1ZL.vIyi(this, e);
+                this.changedEvent.vIyi(this, e);
             }
 
             public void t1XD(System.EventHandler<uymb.jymj> a)
             {
-                this.S1ZF.Add(a, true);
+                this.thirdEvent.Add(a, true);
             }
 
             public void r1XC(System.EventHandler<uymb.jymj> a)
             {
-                this.S1ZF.Remove(a);
+                this.thirdEvent.Remove(a);
             }
 
             /// <summary>
@@ -223,23 +223,23 @@ namespace Jymw
                 {
                     return;
                 }
-                this.S1ZF.vIyi(this, a);
+                this.thirdEvent.vIyi(this, a);
                 this.s10q(System.EventArgs.Empty);
             }
 
             public void Q1X6(System.EventHandler a)
             {
-                this.L1Zs.Add(a, true);
+                this.synchronizer.Add(a, true);
             }
 
             public void s1XP(System.EventHandler a)
             {
-                this.L1Zs.Remove(a);
+                this.synchronizer.Remove(a);
             }
 
             public void x10F()
             {
-                this.L1Zs.vIyi(this, System.EventArgs.Empty);
+                this.synchronizer.vIyi(this, System.EventArgs.Empty);
             }
 
             /// <summary>
@@ -311,28 +311,28 @@ namespace Jymw
                     {
                         CyeG.Rye3 change = enumerator.Current;
                         // The project's own package is skipped here, as it is in B10j.
-                        if (change.PackageId == this.i1Xp.gyor().PackageId)
+                        if (change.PackageId == this.owner.gyor().PackageId)
                         {
                             continue;
                         }
                         CyeG.Rye3 local;
                         // A package whose entry exists in both snapshots and that lyeE says is
                         // unchanged is still reported when flag is set and its cached status in
-                        // T1ZT differs.
+                        // cachedStatuses differs.
                         if (this.n1Zc.TryGetValue(change.PackageId, out local) && !change.lyeE(local))
                         {
                             CyeG.Rye3 prev;
-                            if (!flag || !this.T1ZT.TryGetValue(change.PackageId, out prev) || !prev.lyeE(change))
+                            if (!flag || !this.cachedStatuses.TryGetValue(change.PackageId, out prev) || !prev.lyeE(change))
                             {
                                 continue;
                             }
                         }
                         // This is reached for packages missing from the new snapshot and for ones
                         // that changed.
-                        this.v1ZI.Add(new MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(change.PackageId, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
+                        this.pendingPackageActions.Add(new MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(change.PackageId, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
                         if (flag)
                         {
-                            this.T1ZT[change.PackageId] = this.R10b(change.PackageId, change.nyez().tOhS());
+                            this.cachedStatuses[change.PackageId] = this.R10b(change.PackageId, change.nyez().tOhS());
                         }
                     }
                 }
@@ -342,24 +342,24 @@ namespace Jymw
                     while (enumerator2.MoveNext())
                     {
                         System.Guid p = enumerator2.Current;
-                        this.v1ZI.Add(new MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(p, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
+                        this.pendingPackageActions.Add(new MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(p, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
                         if (flag)
                         {
-                            this.T1ZT[p] = this.R10b(p, this.L10d(p).nyez().tOhS());
+                            this.cachedStatuses[p] = this.R10b(p, this.L10d(p).nyez().tOhS());
                         }
                     }
                 }
                 // The busy flag must be cleared before n10L, because n10L raises nothing while
                 // j1Xh is true.
                 this.I1Xo(false);
-                if (eVaz.mVap.yV7Q<MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>(this.v1ZI))
+                if (eVaz.mVap.yV7Q<MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>(this.pendingPackageActions))
                 {
-                    this.n10L(new uymb.jymj(this.v1ZI, false));
+                    this.n10L(new uymb.jymj(this.pendingPackageActions, false));
                 }
                 // The order matters. A1ZV is replaced and n1Zc set to null only after the
                 // comparison, because J10B reads n1Zc while it is non-null.
                 this.A1ZV = new Dictionary<System.Guid, CyeG.Rye3>(this.n1Zc);
-                this.v1ZI.Clear();
+                this.pendingPackageActions.Clear();
                 this.n1Zc = null;
                 this.C10I();
                 this.C1WL(true);
@@ -386,7 +386,7 @@ namespace Jymw
                     while (enumerator.MoveNext())
                     {
                         KeyValuePair<System.Guid, CyeG.Rye3> kv = enumerator.Current;
-                        if (kv.Key != this.i1Xp.gyor().PackageId)
+                        if (kv.Key != this.owner.gyor().PackageId)
                         {
                             CyeG.Rye3 o = this.L10d(kv.Key);
                             // A package is recomputed if the lock info lists it or its current
@@ -396,13 +396,13 @@ namespace Jymw
                             {
                                 CyeG.Rye3 n = this.R10b(kv.Key, kv.Value.nyez().tOhS());
                                 CyeG.Rye3 prev;
-                                this.T1ZT.TryGetValue(kv.Key, out prev);
+                                this.cachedStatuses.TryGetValue(kv.Key, out prev);
                                 // A package with no cached entry always counts as changed;
                                 // otherwise the action is queued only when lyeE reports a
                                 // difference from the cached entry.
                                 if (prev == null || prev.lyeE(n))
                                 {
-                                    this.T1ZT[kv.Key] = n;
+                                    this.cachedStatuses[kv.Key] = n;
                                     context.actions.Add(new MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(kv.Key, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
                                 }
                             }
@@ -438,7 +438,7 @@ namespace Jymw
 
             public IEnumerable<CyeG.Rye3> r10i()
             {
-                IEnumerable<ags<uOlo.mOlh, CyeG.Rye3>> enumerable = eVaz.mVap.Select<uOlo.mOlh, ags<uOlo.mOlh, CyeG.Rye3>>(this.i1Xp.gyor().zODK(), new LVaf.gVah<uOlo.mOlh, ags<uOlo.mOlh, CyeG.Rye3>>(this.U1XT));
+                IEnumerable<ags<uOlo.mOlh, CyeG.Rye3>> enumerable = eVaz.mVap.Select<uOlo.mOlh, ags<uOlo.mOlh, CyeG.Rye3>>(this.owner.gyor().zODK(), new LVaf.gVah<uOlo.mOlh, ags<uOlo.mOlh, CyeG.Rye3>>(this.WithTeamInfo));
                 LVaf.gVah<ags<uOlo.mOlh, CyeG.Rye3>, CyeG.Rye3> teamPackageChange = IymE.n10V.aod.ise;
                 if (teamPackageChange == null)
                 {
@@ -490,10 +490,10 @@ namespace Jymw
                 {
                     teamLib.Reset();
                 }
-                using (YVS5.dVSP scope = YVS5.dVSP.QVS4(new bVak.tVal<bool>(this.S1Xj), this.i1Z9))
+                using (YVS5.dVSP scope = YVS5.dVSP.QVS4(new bVak.tVal<bool>(this.SetFlag), this.i1Z9))
                 {
                     this.w103();
-                    using (YVS5.dVSP loading = this.i1Xp.nym7(false))
+                    using (YVS5.dVSP loading = this.owner.nym7(false))
                     {
                         if (!this.x1WF(path, out error, IymE.n10V.TeamLoadType.Open))
                         {
@@ -504,18 +504,18 @@ namespace Jymw
                         // A full snapshot is built once and adopted directly as the baseline, so
                         // opening a project raises no change events.
                         this.n1Zc = new Dictionary<System.Guid, CyeG.Rye3>();
-                        this.v1ZI.Clear();
+                        this.pendingPackageActions.Clear();
                         this.y10a(false, default(bool?));
                         this.A1ZV = new Dictionary<System.Guid, CyeG.Rye3>(this.n1Zc);
                         this.n1Zc = null;
-                        this.T1ZT.Clear();
+                        this.cachedStatuses.Clear();
                         this.W1Xe(true);
-                        this.i1Xp.QyhT();
+                        this.owner.QyhT();
                     }
-                    this.i1Xp.gyor().Sitemap.Iy9o();
-                    this.i1Xp.gyor().Sitemap.vy9Q();
-                    this.i1Xp.gyor().GetPackageTree().Iy9o();
-                    this.i1Xp.gyor().GetPackageTree().vy9Q();
+                    this.owner.gyor().Sitemap.Iy9o();
+                    this.owner.gyor().Sitemap.vy9Q();
+                    this.owner.gyor().GetPackageTree().Iy9o();
+                    this.owner.gyor().GetPackageTree().vy9Q();
                     this.C10I();
                     if (this.O1XW())
                     {
@@ -531,8 +531,8 @@ namespace Jymw
                         // The first status pass runs in the background so the open call does not
                         // wait for it.
                         System.Threading.Tasks.Task.Factory.StartNew(new System.Action(this.i10t));
-                        this.g1Zy = B12G.C123.h12m(connected.YOms(), true, new System.EventHandler(this.R10w), lLQ0.ELQe.ULf1(369640), true);
-                        this.T1Z1 = B12G.C123.h12m(2000d, true, new System.EventHandler(this.l10X), lLQ0.ELQe.ULf1(369676), true);
+                        this.primaryHandle = B12G.C123.h12m(connected.YOms(), true, new System.EventHandler(this.R10w), lLQ0.ELQe.ULf1(369640), true);
+                        this.secondaryHandle = B12G.C123.h12m(2000d, true, new System.EventHandler(this.l10X), lLQ0.ELQe.ULf1(369676), true);
                     }
                     this.M1XG().Save();
                     return true;

@@ -20,13 +20,13 @@ namespace Jymw {
       private (IEnumerable<System.Guid> updatedFromUnknownTeamPackages, IEnumerable<uOlo.mOlh> onlineWidgets, IEnumerable<uOlo.mOlh> onlineWidgetsFromDefinitions, DesignDocument currentWidgetDoc, DesignDocument oldWidgetDoc) g10K() {
         A10A(lLQ0.ELQe.ULf1(370330));
         IEnumerable<System.Guid> enumerable = null;
-        if (J10B(i1Xp.gyor().PackageId).Syev()) {
+        if (J10B(this.owner.gyor().PackageId).Syev()) {
           L1Xf().xOdo(m1ZN.Path, M1XG());
           enumerable = L1Xf().Update(M1XG(), false);
         }
 
         foreach (var status in L1Xf().GetStatus(m1ZN.Path, M1XG(), false).Where(y5if)) {
-          G1WK(new PackageStore.Keys.KeyData(status.JOhR()), m1ZN);
+          MovePackage(new PackageStore.Keys.KeyData(status.JOhR()), m1ZN);
         }
 
         var c = M1XG().cIxX(m1ZN);
@@ -59,16 +59,16 @@ namespace Jymw {
         c102();
         V10u();
         var actionDirectory = m1ZN.Path;
-        var onlineFrames = m1W8(i1Xp.gyor());
+        var onlineFrames = GetFlaggedPackageIds(this.owner.gyor());
         A10A(lLQ0.ELQe.ULf1(370502));
         // onlineFrames is captured before the update and passed to SyncDesignDocument afterwards,
         // so the sync sees the pre-update frames.
         L1Xf().Update(M1XG(), force);
 
-        // After the update, each status selected by y5ig is handled by Q1Wl for the action
+        // After the update, each status selected by y5ig is handled by MovePackagePath for the action
         // directory and then passed to mOda.
         foreach (var status in L1Xf().GetStatus(m1ZN.Path, M1XG(), false).Where(y5ig)) {
-          Q1Wl(status.JOhR(), actionDirectory);
+          MovePackagePath(status.JOhR(), actionDirectory);
           L1Xf().mOda(status.tOhS(), M1XG(), false);
         }
 
@@ -76,9 +76,9 @@ namespace Jymw {
         // A full status refresh (b true) runs before the document is re-synced, so the sync sees
         // the refreshed package states.
         y10a(true);
-        var ownedPackages = i1Xp.gyor().zODK().Select(y5iv);
+        var ownedPackages = this.owner.gyor().zODK().Select(y5iv);
         // The refresh of working files runs inside nym7, with force passed to it.
-        using (i1Xp.nym7(force)) {
+        using (this.owner.nym7(force)) {
           SyncDesignDocument(onlineFrames, ownedPackages);
           E1Wr(true, DocumentChangeAction.Refresh);
         }
@@ -97,8 +97,8 @@ namespace Jymw {
           }
 
           // A package id is parsed from the status's repository path; the status that oOhJ() flags
-          // is mapped to j1Xz instead, so it never reaches the Guid parse.
-          var packageId = !status.oOhJ() ? new System.Guid(JOtS.NOtZ.DOdO(status.tOhS())) : j1Xz;
+          // is mapped to currentId instead, so it never reaches the Guid parse.
+          var packageId = !status.oOhJ() ? new System.Guid(JOtS.NOtZ.DOdO(status.tOhS())) : currentId;
           stillExisting.Add(packageId);
           var statusChanged = new Rye3 { PackageId = packageId };
           statusChanged.xy0x(status);
@@ -149,7 +149,7 @@ namespace Jymw {
       public IEnumerable<System.Guid> z10k() {
         var ret = new List<System.Guid>();
         foreach (var packageId in A1ZV.Keys) {
-          if (i1Xp.gyor().gODS(packageId) != null) {
+          if (this.owner.gyor().gODS(packageId) != null) {
             var tp = J10B(packageId);
             if (tp.tyeh()) {
               ret.Add(tp.PackageId);
@@ -167,7 +167,7 @@ namespace Jymw {
 
         var ret = new List<System.Guid>();
         foreach (var packageId in packageIds) {
-          if (i1Xp.gyor().gODS(packageId) != null) {
+          if (this.owner.gyor().gODS(packageId) != null) {
             var tp = J10B(packageId);
             if (tp != null && tp.tyeh()) {
               ret.Add(packageId);
@@ -192,20 +192,20 @@ namespace Jymw {
 
         L1Xf().xOdo(m1ZN.Path, M1XG());
         DesignDocument dDoc = LoadDesignDocFromPath(m1ZN.Path, M1XG());
-        DesignDocument dDoc2 = i1Xp.gyor();
-        F1W4(packageIds, dDoc, dDoc2, dDoc2);
+        DesignDocument dDoc2 = this.owner.gyor();
+        CopyUpdatedPackages(packageIds, dDoc, dDoc2, dDoc2);
 
         SaveDesignDocument();
-        // The loaded repository copy is disposed only after F1W4 has used it and the document is
+        // The loaded repository copy is disposed only after CopyUpdatedPackages has used it and the document is
         // saved; the live document from gyor() is left open.
         dDoc.Dispose();
         foreach (Rye3 item in list) {
           string file = JOtS.NOtZ.DOdO(item.nyez().JOhR());
           string file2 = item.nyez().JOhR().First();
           string file3 = item.nyez().tOhS().First();
-          // Each package's file is handled by Q1Wl with a source path built from JOhR() and a
+          // Each package's file is handled by MovePackagePath with a source path built from JOhR() and a
           // target path built from tOhS().
-          Q1Wl(new[] {file2, file, lLQ0.ELQe.ULf1(229098)}, new[] {file3, file, lLQ0.ELQe.ULf1(229098)});
+          MovePackagePath(new[] {file2, file, lLQ0.ELQe.ULf1(229098)}, new[] {file3, file, lLQ0.ELQe.ULf1(229098)});
           L1Xf().mOda(item.nyez().tOhS(), M1XG(), false);
         }
 
@@ -225,12 +225,12 @@ namespace Jymw {
 
         L1Xf().xOdo(m1ZN.Path, M1XG());
         DesignDocument dDocRef = LoadDesignDocFromPath(m1ZN.Path, M1XG());
-        DesignDocument dDoc = i1Xp.gyor();
-        F1W4(packageIds, dDocRef, dDoc, dDoc);
+        DesignDocument dDoc = this.owner.gyor();
+        CopyUpdatedPackages(packageIds, dDocRef, dDoc, dDoc);
 
         SaveDesignDocument();
         dDocRef.Dispose();
-        // VOdQ runs only after F1W4 and the save, so it acts on the files as just written.
+        // VOdQ runs only after CopyUpdatedPackages and the save, so it acts on the files as just written.
         L1Xf().VOdQ(list.Select(y5jd), M1XG());
         u1Wx(packageIds);
         y10a(false);
@@ -346,8 +346,8 @@ namespace Jymw {
         // return.
         using (M1XG().nIx3()) {
           SaveDesignDocument();
-          i1Xp.gymD();
-          i1Xp.Oyhm(false);
+          this.owner.gymD();
+          this.owner.Oyhm(false);
           if (packageIds.IsEmpty()) {
             return;
           }
@@ -364,8 +364,8 @@ namespace Jymw {
             var array = X1Wn(packageId, null);
             var dateTime = M1XG().bIxC(array);
             var dateTime2 = DateTime.MinValue;
-            foreach (var item in i1Xp.GyhJ().iOEw(packageId)) {
-              var dateTime3 = i1Xp.GyhJ().NOwT().bIxC(item.VOEO().Path);
+            foreach (var item in this.owner.GyhJ().iOEw(packageId)) {
+              var dateTime3 = this.owner.GyhJ().NOwT().bIxC(item.VOEO().Path);
               if (dateTime3 > dateTime2) {
                 dateTime2 = dateTime3;
               }
@@ -375,7 +375,7 @@ namespace Jymw {
             // its stored copy; DateTime.MinValue means a package with no files is never exported.
             if (dateTime2 > dateTime) {
               B1WU(new PackageStore.Keys.KeyData(new[] {packageId.ToString(lLQ0.ELQe.ULf1(48948)), lLQ0.ELQe.ULf1(220468)}));
-              o1ZA.SOmc().NOQQ(new PackageStore.Keys.KeyData(JOtS.NOtZ.qOdc(array)), null);
+              session.SOmc().NOQQ(new PackageStore.Keys.KeyData(JOtS.NOtZ.qOdc(array)), null);
             }
           }
         }
@@ -396,26 +396,26 @@ namespace Jymw {
 
       public void u1Wx(IEnumerable<System.Guid> packageIds) {
         A10A(lLQ0.ELQe.ULf1(371110) + packageIds.Count());
-        foreach (var packageId in packageIds.Where(l1Xi)) {
-          var package = i1Xp.gyor().gODS(packageId);
+        foreach (var packageId in packageIds.Where(IsOtherId)) {
+          var package = this.owner.gyor().gODS(packageId);
           var array = X1Wn(packageId, package);
           if (M1XG().kIxK(array, false)) {
-            M1XG().BIxu(new PackageStore.Keys.KeyData(array), i1Xp.GyhJ().NOwT(), true);
+            M1XG().BIxu(new PackageStore.Keys.KeyData(array), this.owner.GyhJ().NOwT(), true);
           }
         }
 
-        i1Xp.QyhT();
+        this.owner.QyhT();
       }
 
       public void E1Wr(bool keepContainers, DocumentChangeAction action) {
         A10A(lLQ0.ELQe.ULf1(371182));
         n1Wg(M1XG(), keepContainers);
         i1WN(M1XG(), keepContainers);
-        i1Xp.Eyh1(action, true, false);
+        this.owner.Eyh1(action, true, false);
       }
 
       private void n1Wg(WIxj.HIxT storage, bool keepContainers) {
-        foreach (var f in i1Xp.yyhw()) {
+        foreach (var f in this.owner.yyhw()) {
           var array = JOtS.NOtZ.aOdy(f.VOEO().Path);
           // Files still present in storage are kept; with keepContainers, files whose last path
           // segment equals N1X8 are kept too. All others are deleted.
@@ -423,7 +423,7 @@ namespace Jymw {
             continue;
           }
 
-          i1Xp.GyhJ().Delete(f);
+          this.owner.GyhJ().Delete(f);
         }
       }
 
@@ -439,11 +439,11 @@ namespace Jymw {
         foreach (var array in collection) {
           var targetPath = JOtS.NOtZ.qOdc(array);
           if (cIrR.kIrC.VIr4(array)) {
-            storage.BIxu(new PackageStore.Keys.KeyData(array), i1Xp.GyhJ().NOwT(), false);
+            storage.BIxu(new PackageStore.Keys.KeyData(array), this.owner.GyhJ().NOwT(), false);
           }
           else {
             using (var stream = storage.gLD9(array)) {
-              using (var stream2 = i1Xp.GyhJ().NOwT().nIxn(targetPath, null)) {
+              using (var stream2 = this.owner.GyhJ().NOwT().nIxn(targetPath, null)) {
                 stream.CopyTo(stream2);
               }
             }

@@ -44,9 +44,9 @@ namespace Jymw
                 {
                     // Nyhh runs first so the package written by q1WO reflects the current
                     // document; the package id is then recorded.
-                    this.i1Xp.Nyhh();
+                    this.owner.Nyhh();
                     this.q1WO(t1Zr.Path);
-                    this.j1Xz = this.i1Xp.gyor().PackageId;
+                    this.currentId = this.owner.gyor().PackageId;
                 }
             }
 
@@ -54,7 +54,7 @@ namespace Jymw
             {
                 // The modified document is written out before NIrP uses the package, so NIrP sees
                 // current content.
-                if (this.J10B(this.i1Xp.gyor().PackageId).IsModified)
+                if (this.J10B(this.owner.gyor().PackageId).IsModified)
                 {
                     this.L1Xf().xOdo(m1ZN.Path, this.M1XG());
                 }
@@ -64,12 +64,12 @@ namespace Jymw
 
             private void X1WV()
             {
-                // Only when the package lacks m1Zg is the document written and G1WK called to
+                // Only when the package lacks m1Zg is the document written and MovePackage called to
                 // produce it.
                 if (!this.M1XG().FIxa(m1Zg, false))
                 {
                     this.L1Xf().xOdo(m1ZN.Path, this.M1XG());
-                    this.G1WK(m1ZN, m1Zg);
+                    this.MovePackage(m1ZN, m1Zg);
                 }
             }
 
@@ -77,7 +77,7 @@ namespace Jymw
             {
                 foreach (Guid guid in ids)
                 {
-                    this.v1ZI.Add(new aV89<Guid, TeamPackageAction>(guid, action));
+                    this.pendingPackageActions.Add(new aV89<Guid, TeamPackageAction>(guid, action));
                 }
             }
 
@@ -89,14 +89,14 @@ namespace Jymw
                     writer.pOkf(package);
                     writer.lOke(true);
                     writer.QOkN();
-                    this.i1Xp.Vyhk(writer, document);
+                    this.owner.Vyhk(writer, document);
                     fO0g.YO0r.Save(writer, stream);
                 }
             }
 
             private void P1W1()
             {
-                foreach (KeyData key in this.i1Xp.zyht())
+                foreach (KeyData key in this.owner.zyht())
                 {
                     this.B1WU(key);
                 }
@@ -111,7 +111,7 @@ namespace Jymw
                     string[] path = NOtZ.aOdy(cIrR.kIrC.BIgy(key.Path));
                     using (Stream stream = this.M1XG().nIxn(path, null))
                     {
-                        HIxT.pIx2(this.i1Xp.GyhJ().NOwT().Header.rINm(key, false), this.i1Xp.GyhJ().NOwT(), stream, null);
+                        HIxT.pIx2(this.owner.GyhJ().NOwT().Header.rINm(key, false), this.owner.GyhJ().NOwT(), stream, null);
                     }
 
                     return;
@@ -120,7 +120,7 @@ namespace Jymw
                 if (!cIrR.kIrC.uIgx(key))
                 {
                     string[] path = NOtZ.aOdy(key.Path);
-                    using (Stream stream2 = this.i1Xp.GyhJ().FOEE((AOEI)key))
+                    using (Stream stream2 = this.owner.GyhJ().FOEE((AOEI)key))
                     {
                         using (Stream stream3 = this.M1XG().nIxn(path, null))
                         {
@@ -134,7 +134,7 @@ namespace Jymw
             {
                 // The store entry with empty ids and N1X8 is copied into the package under the
                 // given path.
-                using (Stream stream = this.i1Xp.GyhJ().FOEE(AOEI.NOE1(Guid.Empty, Guid.Empty, N1X8)))
+                using (Stream stream = this.owner.GyhJ().FOEE(AOEI.NOE1(Guid.Empty, Guid.Empty, N1X8)))
                 {
                     using (Stream stream2 = this.M1XG().nIxn(path, null))
                     {
@@ -158,10 +158,10 @@ namespace Jymw
                     return;
                 }
 
-                this.i1Xp.Xyhx();
+                this.owner.Xyhx();
                 if (updateSettings)
                 {
-                    this.e1Xt().DocumentSettings = this.i1Xp.DocumentSettings;
+                    this.e1Xt().DocumentSettings = this.owner.DocumentSettings;
                 }
 
                 // Settings are written before the package's own Save so they end up in the saved
@@ -178,7 +178,7 @@ namespace Jymw
                 // byhr runs only after the package is saved, at the same point as after a
                 // successful load.
                 this.M1XG().Save();
-                this.i1Xp.byhr();
+                this.owner.byhr();
             }
 
             public bool x1WF(string fileName, out string error, TeamLoadType loadType)
@@ -196,7 +196,7 @@ namespace Jymw
                 }
 
                 MymN loadingArgs = new MymN(fileName);
-                this.i1Xp.Gymv(loadingArgs);
+                this.owner.Gymv(loadingArgs);
                 // A handler of the loading event can cancel; its message becomes the error and
                 // nothing has been changed yet.
                 if (loadingArgs.Cancel)
@@ -205,14 +205,14 @@ namespace Jymw
                     return false;
                 }
 
-                QOEi.NOEb previousStore = this.i1Xp.GyhJ();
-                string previousName = this.i1Xp.Byoa;
-                this.i1Xp.Xyhx();
-                this.i1Xp.FileName = fileName;
-                this.i1Xp.kymt();
+                QOEi.NOEb previousStore = this.owner.GyhJ();
+                string previousName = this.owner.Byoa;
+                this.owner.Xyhx();
+                this.owner.FileName = fileName;
+                this.owner.kymt();
                 using (Stream stream = package.gLD9(t1Zr))
                 {
-                    using (Stream stream2 = this.i1Xp.GyhJ().NOwT().PIxv(lLQ0.ELQe.ULf1(229136), null))
+                    using (Stream stream2 = this.owner.GyhJ().NOwT().PIxv(lLQ0.ELQe.ULf1(229136), null))
                     {
                         stream.CopyTo(stream2);
                     }
@@ -225,37 +225,37 @@ namespace Jymw
                 switch (loadType)
                 {
                     case TeamLoadType.Open:
-                        this.i1Xp.QyhT();
-                        this.i1Xp.zyoT(false);
+                        this.owner.QyhT();
+                        this.owner.zyoT(false);
                         using (Stream stream3 = lIcW.StreamExtensions.CreateGZipInput(package.gLD9(x1Z3)))
                         {
                             PackageContext foaJ = (PackageContext)YO0r.Load(stream3, 72.0, false);
-                            foaJ.GOkA(this.i1Xp.gyor());
+                            foaJ.GOkA(this.owner.gyor());
                             PackageContext.ResolveReferences(foaJ, false);
                             foaJ.xOkM();
                             foaJ.kOkq();
                             this.y1Xd(foaJ.jOk6());
                         }
 
-                        this.i1Xp.jyhO(true);
-                        this.i1Xp.oymQ(DocumentChangeAction.FileLoad);
+                        this.owner.jyhO(true);
+                        this.owner.oymQ(DocumentChangeAction.FileLoad);
                         break;
                     case TeamLoadType.Import:
-                        this.i1Xp.Eyh1(DocumentChangeAction.FileLoad, true, false);
+                        this.owner.Eyh1(DocumentChangeAction.FileLoad, true, false);
                         break;
                     case TeamLoadType.Upgrade:
-                        this.i1Xp.Eyh1(DocumentChangeAction.FileLoad, true, false);
+                        this.owner.Eyh1(DocumentChangeAction.FileLoad, true, false);
                         using (Stream stream4 = lIcW.StreamExtensions.CreateGZipInput(package.gLD9(x1Z3)))
                         {
                             PackageContext foaJ2 = (PackageContext)YO0r.Load(stream4, 72.0, false);
-                            foaJ2.GOkA(this.i1Xp.gyor());
+                            foaJ2.GOkA(this.owner.gyor());
                             PackageContext.ResolveReferences(foaJ2, false);
                             foaJ2.xOkM();
                             foaJ2.kOkq();
                             this.y1Xd(foaJ2.jOk6());
                         }
 
-                        this.i1Xp.jyhO(true);
+                        this.owner.jyhO(true);
                         break;
                     default:
                         throw new ArgumentOutOfRangeException(lLQ0.ELQe.ULf1(371284));
@@ -271,20 +271,20 @@ namespace Jymw
                 {
                     // No readable version in the package: the previous store and name are put
                     // back, so a failed load leaves the open document as it was.
-                    this.i1Xp.Jyh2(previousStore);
-                    this.i1Xp.Byoa = previousName;
-                    this.i1Xp.byhr();
+                    this.owner.Jyh2(previousStore);
+                    this.owner.Byoa = previousName;
+                    this.owner.byhr();
                     return false;
                 }
 
-                this.i1Xp.xyoU(version);
+                this.owner.xyoU(version);
                 switch (loadType)
                 {
                     case TeamLoadType.Open:
                     case TeamLoadType.Upgrade:
-                        this.w1X2 = fileName;
+                        this.currentText = fileName;
                         this.h1XE(package);
-                        this.i1Xp.byhr();
+                        this.owner.byhr();
                         break;
                     // Import keeps no link to the package, so it is closed here; Open and Upgrade
                     // keep the file name and pass the package on to h1XE.
@@ -447,7 +447,7 @@ namespace Jymw
 
                 foreach (Guid current in ids)
                 {
-                    mOlh item = this.i1Xp.gyor().gODS(current);
+                    mOlh item = this.owner.gyor().gODS(current);
                     Rye3 state = this.J10B(current);
                     string text;
                     // A missing state is reported with the same label as one flagged by Gyee, so

@@ -37,7 +37,7 @@ namespace Jymw
                         if (!eVaz.mVap.IVRU<string>(OOa2.PackageContext.xO79, name) && !eVaz.mVap.Last<string>((IList<string>)packageFolderEntry.Key.Path).EndsWith(lLQ0.ELQe.ULf1(207240)))
                         {
                             Guid key = new Guid(JOtS.NOtZ.DOdO(packageFolderEntry.Key.Path));
-                            if (i1Xp.gyor().gODS(key) == null)
+                            if (this.owner.gyor().gODS(key) == null)
                             {
                                 newLocationsList.Add(packageFolderEntry.Key.Path);
                             }
@@ -172,7 +172,7 @@ namespace Jymw
                 IymE.n10V.aos closure = new IymE.n10V.aos();
                 closure.checkedOutPagesMasters = checkedOutPagesMasters;
                 A10A(lLQ0.ELQe.ULf1(372506));
-                dIDy.DesignDocument currentDoc = i1Xp.gyor();
+                dIDy.DesignDocument currentDoc = this.owner.gyor();
                 // Snapshots are taken before any merge step runs, so move and remove detection
                 // compares against the local tree as it was, not as it becomes partway through the
                 // merge.
@@ -293,22 +293,22 @@ namespace Jymw
                 }
                 // These steps run after package membership is settled, so they can look up the
                 // packages just added.
-                c1XA(working, currentDoc, reference);
-                n1XL(working, currentDoc, reference);
-                e1Xq(working, currentDoc, reference);
-                e1XU(working, currentDoc, reference);
+                MergeAdaptiveViewSets(working, currentDoc, reference);
+                MergeStyleSheets(working, currentDoc, reference);
+                MergeAnnotations(working, currentDoc, reference);
+                MergeGlobalVariables(working, currentDoc, reference);
                 SyncRulerGuides(working, currentDoc, reference);
                 E1WP(reference, lLQ0.ELQe.ULf1(372546));
                 // Only updated packages accepted by the closure's ixn test are copied; the closure
                 // holds `checkedOutPagesMasters`.
                 IEnumerable<Guid> packagesToCopy = eVaz.mVap.CVkx<Guid>(updatedPackages, new LVaf.gVah<Guid, bool>(closure.ixn));
                 CopyUpdatedPackages(packagesToCopy, working, currentDoc, reference);
-                X1Wy(currentDoc, z1Zx.Path, i1Xp.GyhJ().NOwT());
+                X1Wy(currentDoc, z1Zx.Path, this.owner.GyhJ().NOwT());
                 // The refresh through xyml may replace the document name, so it is saved here and
                 // put back right after.
-                string name = i1Xp.gyor().Name;
-                i1Xp.xyml(currentDoc, DocumentChangeAction.Refresh, true, false);
-                i1Xp.gyor().Name = name;
+                string name = this.owner.gyor().Name;
+                this.owner.xyml(currentDoc, DocumentChangeAction.Refresh, true, false);
+                this.owner.gyor().Name = name;
                 working.Dispose();
                 reference.Dispose();
                 A10A(lLQ0.ELQe.ULf1(372594));
@@ -472,7 +472,7 @@ namespace Jymw
                     {
                         using (Stream stream = lIcW.StreamExtensions.CreateGZipInput(packageStream))
                         {
-                            document = i1Xp.kyhH(stream, null, false, null);
+                            document = this.owner.kyhH(stream, null, false, null);
                         }
                     }
                 }
@@ -542,7 +542,7 @@ namespace Jymw
                 {
                     movedIds.AddRange((IEnumerable<Guid>)U1Xr(source, target, reference, checkedOutPagesMasters, sourceIdSet, referenceIds, targetNodes, sourceNodeIds, targetNodeIds));
                 }
-                IymE.n10V.j1lo comparer = new IymE.n10V.j1lo((cy9b.uy9j)targetCopy, (cy9b.uy9j)reference);
+                IymE.n10V.DocumentPackageMaps comparer = new IymE.n10V.DocumentPackageMaps((cy9b.uy9j)targetCopy, (cy9b.uy9j)reference);
                 foreach (Guid id in sourceIds)
                 {
                     if (simpleMode)

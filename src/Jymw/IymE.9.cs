@@ -35,7 +35,7 @@ namespace Jymw
             /// </summary>
             private void MergeAdaptiveViewSets(uODH.DOD9 source, uODH.DOD9 target, uODH.DOD9 original)
             {
-                target.AdaptiveViewSets = y1Xs<iOnT.AdaptiveViewSet, Guid
+                target.AdaptiveViewSets = MergeThreeWay<iOnT.AdaptiveViewSet, Guid
                 >(eVaz.mVap.lVD1<iOnT.AdaptiveViewSet>(source.AdaptiveViewSets), eVaz.mVap.lVD1<iOnT.AdaptiveViewSet>(target.AdaptiveViewSets), eVaz.mVap.lVD1<iOnT.AdaptiveViewSet>(original.AdaptiveViewSets), target, 
                     new LVaf.gVah<iOnT.AdaptiveViewSet, Guid>(aod.isd.ivg), new QVaW.VVav<iOnT.AdaptiveViewSet, iOnT.AdaptiveViewSet, bool
                 >(iOnT.AdaptiveViewSet.bOnE));
@@ -100,11 +100,11 @@ namespace Jymw
                 if (!UO8i.zO8b.PO83(source.StyleSheet.DefaultStyle, original.StyleSheet.DefaultStyle)) {
                     target.StyleSheet.DefaultStyle = (UO8i.zO8b)source.StyleSheet.DefaultStyle.uORh(target, false);
                 }
-                target.StyleSheet.WAAM = y1Xs<UO8i.zO8b, Guid>(source.StyleSheet.WAAM, target.StyleSheet.WAAM, original.StyleSheet.WAAM, target, 
+                target.StyleSheet.WAAM = MergeThreeWay<UO8i.zO8b, Guid>(source.StyleSheet.WAAM, target.StyleSheet.WAAM, original.StyleSheet.WAAM, target, 
                     new LVaf.gVah<UO8i.zO8b, Guid>(aod.isd.ivh), new QVaW.VVav<UO8i.zO8b, UO8i.zO8b, bool
                 >(UO8i.zO8b.PO83));
-                target.StyleSheet.rAAq = y1Xs<UO8i.zO8b, Guid>(source.StyleSheet.rAAq, target.StyleSheet.rAAq, original.StyleSheet.rAAq, target, 
-                    new LVaf.gVah<UO8i.zO8b, Guid>(aod.isd.ivi), new QVaW.VVav<UO8i.zO8b, UO8i.zO8b, bool
+                target.StyleSheet.rAAq = MergeThreeWay<UO8i.zO8b, Guid>(source.StyleSheet.rAAq, target.StyleSheet.rAAq, original.StyleSheet.rAAq, target, 
+                    new LVaf.gVah<UO8i.zO8b, Guid>(aod.isd.ivh), new QVaW.VVav<UO8i.zO8b, UO8i.zO8b, bool
                 >(UO8i.zO8b.PO83));
                 // After the three-way merge, any entry in rAAq whose Id also shows up in uAAc() of
                 // the same sheet is dropped, so one Id never ends up in both places.
@@ -131,11 +131,11 @@ namespace Jymw
                 {
                     target.PageStyleSheet.DefaultStyle = (OOzw.gOzE)source.PageStyleSheet.DefaultStyle.uORh(target, false);
                 }
-                target.PageStyleSheet.WAAM = y1Xs<OOzw.gOzE, Guid>(source.PageStyleSheet.WAAM, target.PageStyleSheet.WAAM, original.PageStyleSheet.WAAM, target, 
+                target.PageStyleSheet.WAAM = MergeThreeWay<OOzw.gOzE, Guid>(source.PageStyleSheet.WAAM, target.PageStyleSheet.WAAM, original.PageStyleSheet.WAAM, target, 
                     new LVaf.gVah<OOzw.gOzE, Guid>(aod.isd.ivj), new QVaW.VVav<OOzw.gOzE, OOzw.gOzE, bool
                 >(OOzw.gOzE.eOzt));
-                target.PageStyleSheet.rAAq = y1Xs<OOzw.gOzE, Guid>(source.PageStyleSheet.rAAq, target.PageStyleSheet.rAAq, original.PageStyleSheet.rAAq, target, 
-                    new LVaf.gVah<OOzw.gOzE, Guid>(aod.isd.ivk), new QVaW.VVav<OOzw.gOzE, OOzw.gOzE, bool
+                target.PageStyleSheet.rAAq = MergeThreeWay<OOzw.gOzE, Guid>(source.PageStyleSheet.rAAq, target.PageStyleSheet.rAAq, original.PageStyleSheet.rAAq, target, 
+                    new LVaf.gVah<OOzw.gOzE, Guid>(aod.isd.ivj), new QVaW.VVav<OOzw.gOzE, OOzw.gOzE, bool
                 >(OOzw.gOzE.eOzt));
                 // Same rule for page styles: a merged rAAq entry whose Id is already in uAAc() is
                 // removed, and the loop runs over a copy so removal inside it is allowed.

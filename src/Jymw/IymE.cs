@@ -34,6 +34,36 @@ namespace Jymw
 {
     public partial class IymE : jODF, IDisposable
     {
+        /// <summary>
+        /// The shared lambdas of IymE and the delegates cached from them on first use.
+        /// </summary>
+        private sealed class apb
+        {
+            public static readonly apb iyn = new apb();
+
+            public static LVaf.gVah<mOlh, Guid> iyq;
+
+            public static LVaf.gVah<agr<KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>, bool> iyr;
+
+            public static LVaf.gVah<agr<KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>, KeyValuePair<yOlc.Dependency, object>> iys;
+
+            /// <summary>A stored version entry is named by its version, the last part of its path.</summary>
+            public string iyy(EntryInfo entry)
+            {
+                return eVaz.mVap.Last<string>((IList<string>)entry.Key.Path);
+            }
+
+            public Guid iza(mOlh package)
+            {
+                return package.PackageId;
+            }
+
+            public KeyValuePair<yOlc.Dependency, object> izc(agr<KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3> item)
+            {
+                return item.reference;
+            }
+        }
+
         private readonly object gyoK;
         private string syol;
         private string Byoa;
@@ -252,7 +282,7 @@ namespace Jymw
         private IDisposable VymK(DocumentChangeAction changeAction)
         {
             return dVSP.lVSp<DocumentChangeAction>(
-                new tVal<DocumentChangeAction>(this.CyhD),
+                new tVal<DocumentChangeAction>(this.SetDocumentChangeAction),
                 this.Lyo2,
                 changeAction);
         }
@@ -294,7 +324,7 @@ namespace Jymw
                         this.jyhO(isFirstPageLoad);
                     }
 
-                    page?.EnsureRequiredPackages(this.ayhC);
+                    page?.EnsureRequiredPackages(this.RefreshPackage);
 
                     if (alteringDocument)
                     {

@@ -18,6 +18,179 @@ namespace Jymw
 	{
 		public partial class n10V
 		{
+			/// <summary>How x1WF came to load a team file: opened, imported or upgraded.</summary>
+			public enum TeamLoadType
+			{
+				Open,
+				Import,
+				Upgrade
+			}
+
+			/// <summary>
+			/// The shared lambdas of n10V and the delegates cached from them on first use.
+			/// </summary>
+			private sealed class aod
+			{
+				public static readonly aod isd = new aod();
+
+				public static LVaf.gVah<ags<mOlh, CyeG.Rye3>, CyeG.Rye3> ise;
+
+				public static LVaf.gVah<PackageStore.Entries.EntryInfo, bool> itc;
+
+				public static LVaf.gVah<CyeG.Rye3, bool> itd;
+
+				public static LVaf.gVah<CyeG.Rye3, bool> itf;
+
+				public static LVaf.gVah<CyeG.Rye3, bool> itg;
+
+				public static LVaf.gVah<agu<agt<Guid, mOlh>, mOlh>, bool> itn;
+
+				public static LVaf.gVah<agu<agt<Guid, mOlh>, mOlh>, mOlh> ito;
+
+				public CyeG.Rye3 ity(ags<mOlh, CyeG.Rye3> item)
+				{
+					return item.status;
+				}
+
+				/// <summary>Only ids that the source document holds a package for are copied.</summary>
+				public bool ive(agu<agt<Guid, mOlh>, mOlh> item)
+				{
+					return item.source.package != null;
+				}
+
+				public mOlh ivf(agu<agt<Guid, mOlh>, mOlh> item)
+				{
+					return item.source.package;
+				}
+
+				public string[] iua(PackageStore.Entries.EntryInfo entry)
+				{
+					return entry.Key.Path;
+				}
+
+				/// <summary>Each path goes with the package id read from it.</summary>
+				public (string[], string) iub(string[] path)
+				{
+					return (path, JOtS.NOtZ.DOdO(path));
+				}
+
+				/// <summary>Finished tasks are dropped from the running list.</summary>
+				public bool iuc(System.Threading.Tasks.Task task)
+				{
+					return task.IsCompleted;
+				}
+
+				public Guid iud(mOlh package)
+				{
+					return package.PackageId;
+				}
+
+				public Guid ivg(iOnT.AdaptiveViewSet viewSet)
+				{
+					return viewSet.Id;
+				}
+
+				public Guid ivh(UO8i.zO8b style)
+				{
+					return style.bORZ();
+				}
+
+				public Guid ivj(OOzw.gOzE style)
+				{
+					return style.bORZ();
+				}
+			}
+
+			/// <summary>The status changes B10j collected, raised later in one event.</summary>
+			private sealed class aoc
+			{
+				public n10V isb;
+
+				public List<MV8j.aV89<Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>> actions;
+
+				public void isc()
+				{
+					isb.n10L(new uymb.jymj(actions, false));
+				}
+			}
+
+			/// <summary>The requested packages V10S works on.</summary>
+			private sealed class aoh
+			{
+				public n10V ivz;
+
+				public PVPe<Guid> pkgIdSet;
+
+				/// <summary>Keeps the packages that were asked for.</summary>
+				public bool iwa(mOlh package)
+				{
+					return pkgIdSet.Contains(package.PackageId);
+				}
+
+				/// <summary>Keeps the updated packages whose status passes tyeh, the check V10S also makes on the requested ids.</summary>
+				public bool iwc(Guid id)
+				{
+					return ivz.J10B(id).tyeh();
+				}
+			}
+
+			/// <summary>Packages checked out here are kept as they are by SyncDesignDocument.</summary>
+			private sealed class aos
+			{
+				public PVPe<Guid> checkedOutPagesMasters;
+
+				public bool ixn(Guid id)
+				{
+					return !checkedOutPagesMasters.Contains(id);
+				}
+			}
+
+			/// <summary>Pairs each id with its package in the source and in the target document.</summary>
+			private sealed class aot
+			{
+				public DesignDocument dDocSrc;
+
+				public DesignDocument dDocTarget;
+
+				public agt<Guid, mOlh> ixo(Guid id)
+				{
+					return new agt<Guid, mOlh>(id, dDocSrc.gODS(id));
+				}
+
+				public agu<agt<Guid, mOlh>, mOlh> ixp(agt<Guid, mOlh> item)
+				{
+					return new agu<agt<Guid, mOlh>, mOlh>(item, dDocTarget.gODS(item.id));
+				}
+			}
+
+			/// <summary>Matches the item paths that belong to one package.</summary>
+			private sealed class aoe
+			{
+				public Guid id;
+
+				public bool ivp(string[] path)
+				{
+					return Guid.TryParse(JOtS.NOtZ.DOdO(path), out Guid packageId) && packageId == id;
+				}
+			}
+
+			/// <summary>
+			/// A queued store being sent: once the send has ended, the store is closed and its
+			/// temporary file deleted.
+			/// </summary>
+			private sealed class aog
+			{
+				public WIxj.HIxT tempStore;
+
+				public string storePath;
+
+				public void ivy(System.Threading.Tasks.Task task)
+				{
+					tempStore.Dispose();
+					System.IO.File.Delete(storePath);
+				}
+			}
+
 			/// <summary>
 			/// Repositions a node in the target tree after a sibling it follows in the source tree.
 			/// The returned ids are non-empty only when that repositioning happened.
@@ -275,7 +448,7 @@ namespace Jymw
 				// The list is reversed so that later nodes, which include descendants after their
 				// ancestors, are removed before their parents.
 				list5.Reverse();
-				j1lo nodeMaps = new j1lo((uy9j)thirdTree, (uy9j)fourthTree);
+				DocumentPackageMaps nodeMaps = new DocumentPackageMaps((uy9j)thirdTree, (uy9j)fourthTree);
 				foreach (Guid current2 in list5)
 				{
 					if (!m1XN(current2, nodeMaps))
@@ -301,10 +474,10 @@ namespace Jymw
 			/// </summary>
 			private static bool m1XN(Guid id, object maps)
 			{
-				Dictionary<Guid, NyyI> dictionary = ((j1lo)maps).p1lQ();
-				Dictionary<Guid, NyyI> dictionary2 = ((j1lo)maps).g1ln();
-				Dictionary<NyyI, Guid> dictionary3 = ((j1lo)maps).e1lW();
-				Dictionary<NyyI, Guid> dictionary4 = ((j1lo)maps).y1lS();
+				Dictionary<Guid, NyyI> dictionary = ((DocumentPackageMaps)maps).LocalDocumentPackages;
+				Dictionary<Guid, NyyI> dictionary2 = ((DocumentPackageMaps)maps).RemoteDocumentPackages;
+				Dictionary<NyyI, Guid> dictionary3 = ((DocumentPackageMaps)maps).LocalPackageDocuments;
+				Dictionary<NyyI, Guid> dictionary4 = ((DocumentPackageMaps)maps).RemotePackageDocuments;
 				if (!dictionary2.ContainsKey(id))
 				{
 					return true;
@@ -440,14 +613,14 @@ namespace Jymw
 				string[] path = obj.Path;
 				obj = m1Zg;
 				string[] path2 = obj.Path;
-				DesignDocument val2 = i1Xp.gyor();
+				DesignDocument val2 = this.owner.gyor();
 				DesignDocument val3 = LoadDesignDocFromPath(path2, M1XG());
 				DesignDocument val4 = LoadDesignDocFromPath(path, M1XG());
 				val.oynQ(U1Wi(val3, val2, val4));
 				// One filtered selection list feeds both the sitemap pass and the masters pass.
 				IEnumerable<Guid> enumerable = new List<Guid>(d10f(new List<Guid>(selectedIds)));
-				List<Guid> list2 = O1W2(val2.Sitemap, val4.Sitemap, val4.Sitemap, enumerable);
-				List<Guid> list3 = p1Wp(val2.Sitemap, val4.Sitemap, val4.Sitemap, val4.Sitemap, new PVPe<Guid>(), true);
+				List<Guid> list2 = AddMissingNodes(val2.Sitemap, val4.Sitemap, val4.Sitemap, enumerable);
+				List<Guid> list3 = GetMovedPackages(val2.Sitemap, val4.Sitemap, val4.Sitemap, val4.Sitemap, new PVPe<Guid>(), true);
 				List<Guid> list4 = X1Xg(val2.Sitemap, val4.Sitemap, val4.Sitemap, val4.Sitemap, new PVPe<Guid>());
 				List<Guid> list5 = X1Xc(val2.Sitemap, val4.Sitemap, val4.Sitemap);
 				List<Guid> list6 = new List<Guid>();
@@ -459,8 +632,8 @@ namespace Jymw
 						list6.Add(current);
 					}
 				}
-				List<Guid> list7 = O1W2(val2.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), enumerable);
-				List<Guid> list8 = p1Wp(val2.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), new PVPe<Guid>(), true);
+				List<Guid> list7 = AddMissingNodes(val2.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), enumerable);
+				List<Guid> list8 = GetMovedPackages(val2.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), new PVPe<Guid>(), true);
 				List<Guid> list9 = X1Xg(val2.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), new PVPe<Guid>());
 				List<Guid> list10 = X1Xc(val2.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree());
 				List<Guid> list11 = new List<Guid>();
@@ -547,13 +720,13 @@ namespace Jymw
 					val.tyn3(true);
 					val4.SetPrototypesPackageId(val2.GetPrototypesPackageId());
 				}
-				IEnumerable<mOlh> enumerable3 = F1W4(selectedIds, val2, val4, val4);
+				IEnumerable<mOlh> enumerable3 = CopyUpdatedPackages(selectedIds, val2, val4, val4);
 				val.yynw(!eVaz.mVap.IsEmpty(enumerable3));
-				Q1X1(val, val2, val3, val4);
-				G1Xy(val, val4, val3, val2);
-				W1XF(val, val2, val3, val4);
-				s1XO(val, val2, val3, val4);
-				S1XM(val, val2, val3, val4);
+				CopyAdaptiveViewSetsIfModified(val, val2, val3, val4);
+				MergeRulerGuides(val, val4, val3, val2);
+				CopyStyleSheetsIfModified(val, val2, val3, val4);
+				CopyAnnotationFieldSetsIfModified(val, val2, val3, val4);
+				ApplyGlobalVariables(val, val2, val3, val4);
 				// The copy is saved only when some step marked the result as changed. It is then
 				// reloaded from path either way.
 				if (val.cyv8())

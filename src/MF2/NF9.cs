@@ -209,7 +209,7 @@ namespace MF2
             return xsb.Value;
         }
 
-        protected DesignDocumentType GetDesignDocumentType() { return Vmsi().sm03(); }
+        protected DesignDocumentType GetDesignDocumentType() { return Vmsi().uCEn().sm03(); }
 
         public override bool BCR6(ArrayList dfOffLimits, TreeMapNode n)
         {

@@ -341,29 +341,29 @@ namespace MHD
 
 			tAn.VAf alignButton = new tAn.VAf(host, new jxTc.fxTB[]
 			{
-				Commands.sWFH(),
-				Commands.tWF2(),
-				Commands.yWFe(),
-				Commands.DWFS(),
+				Commands.AlignWidgetsLeft,
+				Commands.AlignWidgetsCenter,
+				Commands.AlignWidgetsRight,
+				Commands.AlignWidgetsTop,
 				Commands.AlignWidgetsVertMiddle,
-				Commands.CWFr()
+				Commands.AlignWidgetsBottom
 			}, Commands.AlignWidgetsOption.Name, Commands.AlignWidgetsOption.qWdg(), true, true, true, "");
 			AlignGroup = new List<HAk.ToolbarItem> { alignButton };
 			leftGroups.Add(AlignGroup);
 
 			HorizontalAlignGroup = new List<HAk.ToolbarItem>
 			{
-				CreateHintedButton(Commands.sWFH()),
-				CreateHintedButton(Commands.tWF2()),
-				CreateHintedButton(Commands.yWFe())
+				CreateHintedButton(Commands.AlignWidgetsLeft),
+				CreateHintedButton(Commands.AlignWidgetsCenter),
+				CreateHintedButton(Commands.AlignWidgetsRight)
 			};
 			leftGroups.Add(HorizontalAlignGroup);
 
 			VerticalAlignGroup = new List<HAk.ToolbarItem>
 			{
-				CreateHintedButton(Commands.DWFS()),
+				CreateHintedButton(Commands.AlignWidgetsTop),
 				CreateHintedButton(Commands.AlignWidgetsVertMiddle),
-				CreateHintedButton(Commands.CWFr())
+				CreateHintedButton(Commands.AlignWidgetsBottom)
 			};
 			leftGroups.Add(VerticalAlignGroup);
 
@@ -373,16 +373,16 @@ namespace MHD
 
 			tAn.VAf distributeButton = new tAn.VAf(host, new jxTc.fxTB[]
 			{
-				Commands.WWFL(),
-				Commands.VWVt()
+				Commands.DistributeWidgetsHorizontally,
+				Commands.DistributeWidgetsVertically
 			}, Commands.DistributeWidgetsOption.Name, Commands.DistributeWidgetsOption.qWdg(), true, true, true, "");
 			DistributeGroup = new List<HAk.ToolbarItem> { distributeButton };
 			leftGroups.Add(DistributeGroup);
 
 			DistributeButtonsGroup = new List<HAk.ToolbarItem>
 			{
-				CreateHintedButton(Commands.WWFL()),
-				CreateHintedButton(Commands.VWVt())
+				CreateHintedButton(Commands.DistributeWidgetsHorizontally),
+				CreateHintedButton(Commands.DistributeWidgetsVertically)
 			};
 			leftGroups.Add(DistributeButtonsGroup);
 

@@ -30,7 +30,7 @@ namespace NC9
         public AwM LYj8(IEnumerable<string> texts, int index, bool emphasized = false)
         {
             var row = DYjt(texts, emphasized);
-            bYG2().InsertItem(index, row);
+            GridList.InsertItem(index, row);
             if (UYGI())
                 iY7y();
             qY7G();
@@ -305,7 +305,7 @@ namespace NC9
                     HY7F(new Kdn.rdV<int, int>(EYGN(), JYO2()));
                 }
                 GYGp(true);
-                bYG2().Focus();
+                GridList.Focus();
             }
         }
 
@@ -365,7 +365,7 @@ namespace NC9
         protected int EYGN()
         {
             // One less than cYEQ() on the item list, so an empty list gives -1.
-            return bYG2().GetItemCount() - 1;
+            return GridList.GetItemCount() - 1;
         }
 
         /// <summary>

@@ -114,7 +114,7 @@ namespace NC9
             // When not editing, the key is passed to the list itself unchanged.
             if (!UYGI())
             {
-                bYG2().DYEP((T2W)sender, args);
+                GridList.HandleEditorKeyDown((T2W)sender, args);
                 return;
             }
             KYgj = false;
@@ -133,11 +133,11 @@ namespace NC9
             if (key == AxKeys.Up || key == AxKeys.Down)
             {
                 KYgj = true;
-                if (bYG2() == null)
+                if (GridList == null)
                 {
                     throw new NullReferenceException(fraD.xraI.qESJ(393058));
                 }
-                bYG2().Focus();
+                GridList.Focus();
                 XYjD(args);
                 args.CqFz(true);
             }
@@ -169,11 +169,11 @@ namespace NC9
                 QYG8(true);
             }
             KYgj = true;
-            if (bYG2() == null)
+            if (GridList == null)
             {
                 throw new NullReferenceException(fraD.xraI.qESJ(393126));
             }
-            bYG2().Focus();
+            GridList.Focus();
             if (widget.SYUU() != 0)
             {
                 kwG firstChild = widget.YYUQ(0);
@@ -190,7 +190,7 @@ namespace NC9
                 return;
             }
             // Enter moves to the next row, except on the last row.
-            if (args.sqFb() == AxKeys.Enter && EYO7() < bYG2().GetItemCount() - 1)
+            if (args.sqFb() == AxKeys.Enter && EYO7() < GridList.GetItemCount() - 1)
             {
                 FYOG(EYO7() + 1);
             }
@@ -237,13 +237,13 @@ namespace NC9
         [System.Runtime.CompilerServices.SpecialName]
         public int EYO7()
         {
-            return bYG2().HYeG();
+            return GridList.SelectedIndex;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
         public void FYOG(int value)
         {
-            if (bYG2().HYeG() == value)
+            if (GridList.SelectedIndex == value)
             {
                 return;
             }
@@ -254,7 +254,7 @@ namespace NC9
                 rY7i(value, JYO2());
                 return;
             }
-            bYG2().SelectedIndex = value;
+            GridList.SelectedIndex = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -378,10 +378,10 @@ namespace NC9
             if (EYO7() == -1 && topLevel)
             {
                 bounds.Y = 0d;
-                bounds.X += bYG2().LYEt().yFxh().X;
+                bounds.X += GridList.Host.yFxh().X;
             }
             // Scrolls so the widget's bounds come into view, with a margin of 10 units.
-            bYG2().LYEt().LYTy(widget.Size.hcIq(bounds) + 10d, true);
+            GridList.Host.LYTy(widget.Size.hcIq(bounds) + 10d, true);
         }
 
         protected void rY7i(int rowIndex, int columnIndex)
@@ -393,7 +393,7 @@ namespace NC9
             }
             if (rowIndex != -1)
             {
-                TYOn(columnIndex != -1 ? FHt.jHD.S21S<kwG>(bYG2(), rowIndex).YYUQ(columnIndex) : null);
+                TYOn(columnIndex != -1 ? FHt.jHD.S21S<kwG>(GridList, rowIndex).YYUQ(columnIndex) : null);
                 return;
             }
             TYOn(columnIndex != -1 ? FHt.jHD.S21S<kwG>(LY2U, columnIndex) : null);

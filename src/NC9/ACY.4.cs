@@ -196,7 +196,7 @@ namespace NC9
             bool allColumns = firstColumn == 0 && columnSpan == columnCount;
             // A whole-column selection spans the header row (-1) plus every data row, so the span
             // is the data row count + 1.
-            bool allRows = firstRow == -1 && rowSpan == this.bYG2().GetItemCount() + 1;
+            bool allRows = firstRow == -1 && rowSpan == this.GridList.GetItemCount() + 1;
             for (int i = 0; i < rowSpan; i++)
             {
                 bool wholeRow = true;
@@ -204,7 +204,7 @@ namespace NC9
                 int rowIndex = i + firstRow;
                 // No row item is looked up for the header row. Header cells are styled through
                 // lY7d instead.
-                kwG rowItem = (rowIndex != -1) ? this.bYG2().qY1P.YYUQ(rowIndex).YYUQ(0) : null;
+                kwG rowItem = (rowIndex != -1) ? this.GridList.ListData.GetControl(rowIndex).YYUQ(0) : null;
                 for (int j = 0; j < columnSpan; j++)
                 {
                     int columnIndex = j + firstColumn;
@@ -331,9 +331,9 @@ namespace NC9
                 {
                     return null;
                 }
-                if (row < this.bYG2().GetItemCount())
+                if (row < this.GridList.GetItemCount())
                 {
-                    kwG rowItem = jHD.S21S<kwG>(this.bYG2(), row);
+                    kwG rowItem = jHD.S21S<kwG>(this.GridList, row);
                     if (column < 0)
                     {
                         return null;
@@ -436,7 +436,7 @@ namespace NC9
             {
                 return;
             }
-            if (row >= this.bYG2().GetItemCount())
+            if (row >= this.GridList.GetItemCount())
             {
                 return;
             }
@@ -444,7 +444,7 @@ namespace NC9
             {
                 return;
             }
-            kwG cell = jHD.S21S<kwG>(this.bYG2(), row).YYUQ(column);
+            kwG cell = jHD.S21S<kwG>(this.GridList, row).YYUQ(column);
             kwG last = cell.YYUQ(cell.SYUU() - 1);
             if (last is AwM)
             {
@@ -488,7 +488,7 @@ namespace NC9
             {
                 return null;
             }
-            if (row >= this.bYG2().GetItemCount())
+            if (row >= this.GridList.GetItemCount())
             {
                 return null;
             }
@@ -496,7 +496,7 @@ namespace NC9
             {
                 return null;
             }
-            kwG cell = jHD.S21S<kwG>(this.bYG2(), row).YYUQ(column);
+            kwG cell = jHD.S21S<kwG>(this.GridList, row).YYUQ(column);
             // Only a cell whose first child is an AwM stack is unwrapped. Otherwise nothing
             // changes and null is returned.
             AwM stack = cell.YYUQ(0) as AwM;
@@ -530,9 +530,9 @@ namespace NC9
             {
                 return null;
             }
-            if (row < this.bYG2().GetItemCount() && column < count)
+            if (row < this.GridList.GetItemCount() && column < count)
             {
-                AwM stack = jHD.S21S<kwG>(this.bYG2(), row).YYUQ(column).YYUQ(0) as AwM;
+                AwM stack = jHD.S21S<kwG>(this.GridList, row).YYUQ(column).YYUQ(0) as AwM;
                 if (stack == null)
                 {
                     return null;

@@ -30,18 +30,18 @@ namespace NC9
 
 		public void dY7Z()
 		{
-			bYG2().tYEo();
+			GridList.BeginUpdate();
 			QYUJ(true);
 		}
 
 		public void mY7P()
 		{
-			bYG2().bYEK();
+			GridList.EndUpdate();
 			cYU4();
 		}
 
 		/// <summary>
-		/// Returns true if aYLv() holds. Otherwise the result comes from bYG2().
+		/// Returns true if aYLv() holds. Otherwise the result comes from GridList.
 		/// </summary>
 		public bool nYO6()
 		{
@@ -49,14 +49,14 @@ namespace NC9
 			{
 				return true;
 			}
-			return bYG2().yYed();
+			return GridList.IsFocusWithin;
 		}
 
 		public IEnumerable<cwp.AwM> Items
 		{
 			get
 			{
-				return bYG2().vYRg();
+				return GridList.vYRg();
 			}
 		}
 
@@ -71,36 +71,36 @@ namespace NC9
 			kY2m.Clear();
 			RY2f.oFSc();
 			yYgc.Xc8u(PYjU);
-			if (bYG2().GetItemCount() == 0)
+			if (GridList.GetItemCount() == 0)
 			{
 				return;
 			}
-			bYG2().Clear();
+			GridList.Clear();
 		}
 
 		public int FY7w()
 		{
-			return bYG2().GetItemCount();
+			return GridList.GetItemCount();
 		}
 
 		public cwp.AwM wY7M(int index)
 		{
-			return (cwp.AwM)FHt.jHD.S21S<Qw3.kwG>(bYG2(), index);
+			return (cwp.AwM)FHt.jHD.S21S<Qw3.kwG>(GridList, index);
 		}
 
 		public int QY7a(Qw3.kwG item)
 		{
-			return bYG2().qY1P.yYnH(item);
+			return GridList.ListData.IndexOf(item);
 		}
 
 		public cwp.AwM bYO9()
 		{
-			return (cwp.AwM)bYG2().SelectedItem;
+			return (cwp.AwM)GridList.SelectedItem;
 		}
 
 		public void cYOm(cwp.AwM item)
 		{
-			bYG2().fYen(item);
+			GridList.SelectedItem = item;
 		}
 
 		/// <summary>
@@ -110,7 +110,7 @@ namespace NC9
 		public IEnumerable<cwp.AwM> vYOQ()
 		{
 			List<cwp.AwM> result = new List<cwp.AwM>();
-			foreach (Qw3.kwG item in bYG2().qY1P.tYcM())
+			foreach (Qw3.kwG item in GridList.ListData.SelectedItems)
 			{
 				result.Add((cwp.AwM)item);
 			}
@@ -121,7 +121,7 @@ namespace NC9
 		{
 			while (true)
 			{
-				bYG2().aYEL(false, false);
+				GridList.SelectNone(false, false);
 				break;
 			}
 		}
@@ -134,7 +134,7 @@ namespace NC9
 		{
 			if (!UYGI())
 			{
-				bYG2().oYEW(null);
+				GridList.EditSelectedItem(null);
 				return;
 			}
 			Qw3.kwG root = YYOY();
@@ -155,29 +155,29 @@ namespace NC9
 
 		public IEnumerable<Quaratia.Constants.AxKeys> PYOh()
 		{
-			return bYG2().qY1P.vYc5();
+			return GridList.ListData.CommitKeys;
 		}
 
 		public void PYOo(IEnumerable<Quaratia.Constants.AxKeys> keys)
 		{
-			bYG2().qY1P.eYcy(keys);
+			GridList.ListData.CommitKeys = keys;
 		}
 
 		public IEnumerable<Quaratia.Constants.AxKeys> BYOf()
 		{
-			return bYG2().qY1P.QYc4();
+			return GridList.ListData.CancelKeys;
 		}
 
 		public void bYOT(IEnumerable<Quaratia.Constants.AxKeys> keys)
 		{
-			bYG2().qY1P.BYcd(keys);
+			GridList.ListData.CancelKeys = keys;
 		}
 
 		public void jY7D()
 		{
 			while (true)
 			{
-				bYG2().uYEv();
+				GridList.MoveSelectedItemsUp();
 				break;
 			}
 		}
@@ -186,7 +186,7 @@ namespace NC9
 		{
 			while (true)
 			{
-				bYG2().uYEX();
+				GridList.MoveSelectedItemsDown();
 				break;
 			}
 		}
@@ -336,60 +336,60 @@ namespace NC9
 
 		public bool KYOP()
 		{
-			return bYG2().FYe0();
+			return GridList.CanMoveUp;
 		}
 
 		public void xYOW(bool value)
 		{
-			bYG2().dYeC(value);
+			GridList.CanMoveUp = value;
 		}
 
 		public bool KYOM()
 		{
-			return bYG2().zYet();
+			return GridList.CanMoveDown;
 		}
 
 		public void CYOa(bool value)
 		{
 			while (true)
 			{
-				bYG2().CYez(value);
+				GridList.CanMoveDown = value;
 				break;
 			}
 		}
 
 		public bool lYOV()
 		{
-			return bYG2().pY1j();
+			return GridList.CanRemoveSelection;
 		}
 
 		public void qYOD(bool value)
 		{
 			while (true)
 			{
-				bYG2().uY17(value);
+				GridList.CanRemoveSelection = value;
 				break;
 			}
 		}
 
 		public bool nYOv()
 		{
-			return bYG2().eY1O();
+			return GridList.HasSingleSelection;
 		}
 
 		public void dYOX(bool value)
 		{
-			bYG2().JY12(value);
+			GridList.HasSingleSelection = value;
 		}
 
 		public bool UYOb()
 		{
-			return bYG2().RY1q();
+			return GridList.CanEditSelection;
 		}
 
 		public void eYON(bool value)
 		{
-			bYG2().FY1Y(value);
+			GridList.CanEditSelection = value;
 		}
 
 		/// <summary>
@@ -408,15 +408,15 @@ namespace NC9
 		}
 
 		/// <summary>
-		/// Sends the text on to bYG2() and to LY2U and OY2L. Each receiver is skipped while it is
+		/// Sends the text on to GridList and to LY2U and OY2L. Each receiver is skipped while it is
 		/// null.
 		/// </summary>
 		public override void MFS9(string text)
 		{
 			base.MFS9(text);
-			if (bYG2() != null)
+			if (GridList != null)
 			{
-				bYG2().MFS9(text);
+				GridList.MFS9(text);
 			}
 			if (LY2U != null)
 			{
@@ -452,9 +452,9 @@ namespace NC9
 			NrVy.prKz bounds;
 			double height;
 			height = bFwa() + (TFED() ? OY2h.fYLJ() : 0.0);
-			size = bYG2().EYFe();
+			size = GridList.EYFe();
 			double result = height + (double)size.Height;
-			bounds = bYG2().OY3D();
+			bounds = GridList.OY3D();
 			double result2 = result + (double)bounds.Height;
 			return result2;
 		}

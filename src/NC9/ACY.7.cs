@@ -215,7 +215,7 @@ namespace NC9 {
             }
         }
         /// <summary>
-        /// Same state machine as bgm, over bYG2().Items. Each item is cast to cwp.AwM as it is
+        /// Same state machine as bgm, over GridList.Items. Each item is cast to cwp.AwM as it is
         /// reached.
         /// </summary>
         private sealed class bgo : IEnumerable<cwp.AwM>, IEnumerable, IEnumerator<cwp.AwM>, IEnumerator, IDisposable
@@ -256,7 +256,7 @@ namespace NC9 {
                     {
                     case 0:
                         state = -1;
-                        items = mha.bYG2().Items.GetEnumerator();
+                        items = mha.GridList.Items.GetEnumerator();
                         state = -3;
                         break;
                     case 1:

@@ -27,17 +27,17 @@ namespace NC9 {
       return;
     // Every row is taken out and added back in comparer order, because the item list is rebuilt
     // instead of sorted in place. The selection is saved first and restored after the rows return.
-    bYG2().tYEo();
-    Qw3.kwG selected = bYG2().SelectedItem;
+    GridList.BeginUpdate();
+    Qw3.kwG selected = GridList.SelectedItem;
     System.Collections.Generic.List<cwp.AwM> rows = FHt.jHD.c2ed<cwp.AwM>(Items);
     foreach (cwp.AwM row in rows)
-      bYG2().RemoveItem(row);
+      GridList.RemoveItem(row);
     FHt.jHD.h2ex<cwp.AwM>(rows, comparer);
     foreach (cwp.AwM row in rows)
-      bYG2().UYEw(row);
-    bYG2().fYen(selected);
-    bYG2().aYEL(false, false);
-    bYG2().bYEK();
+      GridList.AddItem(row);
+    GridList.SelectedItem = selected;
+    GridList.SelectNone(false, false);
+    GridList.EndUpdate();
   }
 
   /// <summary>
@@ -58,11 +58,11 @@ namespace NC9 {
 
   private void OnContentScrolled(object sender, System.EventArgs e)
   {
-    irxv.srxh offset = bYG2().uYFg();
+    irxv.srxh offset = GridList.uYFg();
     // Header rows are moved by the negative scroll offset so they stay aligned with the content.
     // Each row is only updated when its offset really changed.
     double x = -offset.X;
-    offset = bYG2().uYFg();
+    offset = GridList.uYFg();
     double y = -offset.Y;
     if (LY2U != null && LY2U.X != x)
     {
@@ -79,7 +79,7 @@ namespace NC9 {
       RY2f.Y = y;
       LY2K.WYUT(false, false);
     }
-    bYG2().Content.WYUT(false, false);
+    GridList.Content.WYUT(false, false);
   }
 
   private void OnItemsPointerMoved(object sender, N7s.v7P e)
@@ -87,9 +87,9 @@ namespace NC9 {
     if (!UYGI())
       return;
     lrbk.FrbA position = e.OqSN();
-    Qw3.kwG firstRow = FHt.jHD.Q2eO<Qw3.kwG>(bYG2().Items);
+    Qw3.kwG firstRow = FHt.jHD.Q2eO<Qw3.kwG>(GridList.Items);
     double rowHeight = firstRow != null ? firstRow.xYQN().Height : RFwy();
-    DrxM.prxs area = new DrxM.prxs(irxv.srxh.BcjK, bYG2().EYFe());
+    DrxM.prxs area = new DrxM.prxs(irxv.srxh.BcjK, GridList.EYFe());
     B7o.O78.cq50().xqMV(position, area, rowHeight, jFwz());
     if (MFw4() > 0d)
       B7o.O78.cq50().JqMD(position, area, CYGL(), MFw4());
@@ -153,7 +153,7 @@ namespace NC9 {
       cwp.AwM headerRow = new cwp.AwM(true, 0d, true, null);
       headerRow.Vertical = false;
       headerRow.Height = bFwa();
-      irxv.srxh offset = bYG2().uYFg();
+      irxv.srxh offset = GridList.uYFg();
       // A new header row starts at the current scroll offset, so it lines up even when it is
       // created while the content is scrolled.
       headerRow.X = -offset.X;
@@ -172,7 +172,7 @@ namespace NC9 {
         vYjZ(index, titles[index], isLast);
       }
       eYL5(LY2U.OYLS());
-      bYG2().eYL5(LY2U.OYLS());
+      GridList.eYL5(LY2U.OYLS());
       lYUx(OY2L, true);
     }
   }
@@ -214,7 +214,7 @@ namespace NC9 {
     cwp.AwM row = new cwp.AwM(true, 0d, true, null);
     row.Vertical = false;
     row.Height = bFwa();
-    irxv.srxh offset = bYG2().uYFg();
+    irxv.srxh offset = GridList.uYFg();
     row.X = -offset.X;
     row.NYxC(MFw4());
     eY2Q = row;
@@ -288,21 +288,21 @@ namespace NC9 {
     {
       if (SYGd())
       {
-        Qw3.kwG lastRow = bYG2().xYQN();
+        Qw3.kwG lastRow = GridList.xYQN();
         lastRow.eYL5(lastRow.OYLS() + delta);
       }
-      H29.T2R body = bYG2();
-      double height = bYG2().Height;
-      NrVy.prKz extent = bYG2().dYLO();
+      H29.T2R body = GridList;
+      double height = GridList.Height;
+      NrVy.prKz extent = GridList.dYLO();
       body.uYL4(height + extent.Height);
-      H29.T2R shrinking = bYG2();
+      H29.T2R shrinking = GridList;
       // Widen by delta minus one, then add one back, so the width always changes twice and a zero
       // net change still forces a new layout.
       shrinking.eYL5(shrinking.OYLS() + (delta - 1d));
-      H29.T2R growing = bYG2();
+      H29.T2R growing = GridList;
       double width = growing.OYLS();
       growing.eYL5(width + 1d);
-      bYG2().Width = bYG2().OYLS();
+      GridList.Width = GridList.OYLS();
     }
     WYUT(false, false);
     iY7y();

@@ -72,7 +72,7 @@ namespace NC9
 			H29.T2R grid = new H29.T2R(name);
 			grid.xFEv(fraD.xraI.qESJ(31478));
 			grid.PYL2(new NrVy.prKz(0d, -1d, 0d, 0d));
-			grid.UYe1(new NrVy.prKz(0d, 5d, 0d, 5d));
+			grid.Padding = new NrVy.prKz(0d, 5d, 0d, 5d);
 			_gridList = grid;
 			// Grid input is forwarded only when this check holds at construction time.
 			if (B7o.O78.HqyR())
@@ -106,11 +106,11 @@ namespace NC9
 			GridList.Scrolled += new EventHandler(vYjK);
 			GridList.SelectionChanged += new EventHandler(XY7K);
 			GridList.ItemChanged += new EventHandler<M52.L5O<Qw3.kwG>>(OY7T);
-			GridList.qY1A(new EventHandler(cY7N));
-			GridList.dY1x(new EventHandler(FY7b));
-			GridList.MY1U(new EventHandler(cY7X));
-			GridList.AY1f(new EventHandler(MY7B));
-			GridList.jY13(new EventHandler<K7T.C7v>(uY7v));
+			GridList.CanMoveUpChanged += new EventHandler(cY7N);
+			GridList.CanMoveDownChanged += new EventHandler(FY7b);
+			GridList.CanRemoveSelectionChanged += new EventHandler(cY7X);
+			GridList.CanEditSelectionChanged += new EventHandler(MY7B);
+			GridList.ItemClick += new EventHandler<K7T.C7v>(uY7v);
 			dYKu(new EventHandler<B5z.g5l>(aY7f));
 			FirstColumnVisible = false;
 			MFS9(fraD.xraI.qESJ(145478));
@@ -120,8 +120,8 @@ namespace NC9
 
 		public int CurrentIndex
 		{
-			get { return GridList.WYeB(); }
-			set { GridList.rYeb(value); }
+			get { return GridList.MinimumItemCount; }
+			set { GridList.MinimumItemCount = value; }
 		}
 
 		protected H29.T2R GridList
@@ -176,12 +176,12 @@ namespace NC9
 			}
 			set
 			{
-				// Turning compact on also clears bYIN and zeroes the padding. Turning it off only
+				// Turning compact on also clears selectionEnabled and zeroes the padding. Turning it off only
 				// calls MYcT, so that padding and flag stay as they were.
 				if (value)
 				{
-					GridList.qY1P.bYIN = false;
-					GridList.UYe1(NrVy.prKz.Enpm());
+					GridList.ListData.selectionEnabled = false;
+					GridList.Padding = NrVy.prKz.Enpm();
 				}
 				GridList.qY1P.MYcT(value);
 			}
@@ -349,7 +349,7 @@ namespace NC9
 		public void DistributeColumnWidths()
 		{
 			xrnm.wrnp size = GridList.wYFn();
-			NrVy.prKz padding = GridList.QYee();
+			NrVy.prKz padding = GridList.Padding;
 			double available = size.Width - padding.Width;
 			// Double division does not throw on zero columns: the loop simply has nothing to set.
 			// With 305 available and three columns, each gets floor(101.67) = 101.

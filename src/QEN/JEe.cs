@@ -122,8 +122,8 @@ namespace QEN
             deleteButton.eYmH(OnDeleteClick);
 
             H29.T2R list = new H29.T2R();
-            list.CYe6(true);
-            list.rYeb(1);
+            list.AllowMultiSelect = true;
+            list.MinimumItemCount = 1;
             stateList = list;
             stateList.ItemChanged += OnItemDoubleClick;
             stateList.dYKu(OnItemRenamed);
@@ -134,9 +134,9 @@ namespace QEN
             nameTextBox.Text = M7VX();
             // The Edit button starts enabled only if the list reports a usable selection, and
             // later follows selection changes.
-            editButton.VYLW(stateList.RY1q());
+            editButton.VYLW(stateList.CanEditSelection);
             nameTextBox.uq8N(OnNameTextChanged);
-            stateList.AY1f(OnSelectionChanged);
+            stateList.CanEditSelectionChanged += OnSelectionChanged;
 
             toolbarGrid.LYU6(new Qw3.kwG[] { addButton, duplicateButton, editButton, editAllButton, moveUpButton, moveDownButton, deleteContainer });
             bodyGrid.LYU6(new Qw3.kwG[] { toolbarGrid, stateList });
@@ -152,7 +152,7 @@ namespace QEN
 
         private void OnSelectionChanged(object sender, System.EventArgs e)
         {
-            editButton.VYLW(stateList.RY1q());
+            editButton.VYLW(stateList.CanEditSelection);
         }
 
         private void OnShown(object sender, System.EventArgs e)
@@ -181,10 +181,10 @@ namespace QEN
             // first event.
             if (B7VT())
             {
-                stateList.MY1U(UpdateDeleteButton);
-                stateList.qY1A(UpdateMoveUpButton);
-                stateList.dY1x(UpdateMoveDownButton);
-                stateList.QY1h(UpdateDuplicateButton);
+                stateList.CanRemoveSelectionChanged += UpdateDeleteButton;
+                stateList.CanMoveUpChanged += UpdateMoveUpButton;
+                stateList.CanMoveDownChanged += UpdateMoveDownButton;
+                stateList.HasSingleSelectionChanged += UpdateDuplicateButton;
                 UpdateDeleteButton(this, System.EventArgs.Empty);
                 UpdateMoveUpButton(this, System.EventArgs.Empty);
                 UpdateMoveDownButton(this, System.EventArgs.Empty);
@@ -205,20 +205,20 @@ namespace QEN
         private void OnAddClick(object sender, P57.H55 e)
         {
             // The default name is made unique against the names already in the list.
-            string name = hOX.TOf.QqwV(DfF.nf1.i2JE(fraD.xraI.qESJ(54474)), stateList.NYef(), true, false);
-            int index = stateList.qY1P.aYIO();
+            string name = hOX.TOf.QqwV(DfF.nf1.i2JE(fraD.xraI.qESJ(54474)), stateList.ItemTexts, true, false);
+            int index = stateList.ListData.InsertionIndex;
             // New states start with a null state object, and the generated name goes into both the
             // states list and the item list at the same index.
             O7Vw().Insert(index, new rdV(name, null));
-            stateList.qY1P.OYnT(index, name);
+            stateList.ListData.InsertText(index, name);
             stateList.SelectedIndex = index;
-            stateList.oYEW(null);
+            stateList.EditSelectedItem(null);
         }
 
         private void OnDuplicateClick(object sender, P57.H55 e)
         {
-            string name = hOX.TOf.QqwV(DfF.nf1.i2JE(fraD.xraI.qESJ(54474)), stateList.NYef(), true, false);
-            int index = stateList.qY1P.aYIO();
+            string name = hOX.TOf.QqwV(DfF.nf1.i2JE(fraD.xraI.qESJ(54474)), stateList.ItemTexts, true, false);
+            int index = stateList.ListData.InsertionIndex;
             // The insertion index points just past the source item, so the state being duplicated
             // is the entry at index - 1.
             rdV source = O7Vw()[index - 1];
@@ -242,36 +242,36 @@ namespace QEN
             }
 
             O7Vw().Insert(index, new rdV(name, copy));
-            stateList.qY1P.OYnT(index, name);
+            stateList.ListData.InsertText(index, name);
             stateList.SelectedIndex = index;
-            stateList.oYEW(null);
+            stateList.EditSelectedItem(null);
         }
 
         private void OnMoveUpClick(object sender, P57.H55 e)
         {
             // The states entry is moved before the list item is moved, so both use the same
             // starting index.
-            int index = stateList.HYeG();
+            int index = stateList.SelectedIndex;
             rdV entry = O7Vw()[index];
             O7Vw().Remove(entry);
             O7Vw().Insert(index - 1, entry);
-            stateList.uYEv();
+            stateList.MoveSelectedItemsUp();
         }
 
         private void OnMoveDownClick(object sender, P57.H55 e)
         {
-            int index = stateList.HYeG();
+            int index = stateList.SelectedIndex;
             rdV entry = O7Vw()[index];
             O7Vw().Remove(entry);
             O7Vw().Insert(index + 1, entry);
-            stateList.uYEX();
+            stateList.MoveSelectedItemsDown();
         }
 
         private void OnEditClick(object sender, P57.H55 e)
         {
             // The chosen index is saved before V7Nw() runs, so callers reading K7Va() see the
             // state to open.
-            SetSelectedIndex(stateList.HYeG());
+            SetSelectedIndex(stateList.SelectedIndex);
             D7NI().V7Nw();
         }
 
@@ -292,7 +292,7 @@ namespace QEN
                 return;
             }
 
-            rdV entry = O7Vw()[stateList.HYeG()];
+            rdV entry = O7Vw()[stateList.SelectedIndex];
             global::Quaratia.Diagram.Interface.PanelState state = entry.D2ld();
             if (state != null)
             {
@@ -310,9 +310,9 @@ namespace QEN
 
             // The entry is taken out of the states list while the selected index still refers to
             // it; removing the list item afterwards changes the selection.
-            O7Vw().RemoveAt(stateList.HYeG());
+            O7Vw().RemoveAt(stateList.SelectedIndex);
             stateList.RemoveItem(stateList.SelectedItem);
-            stateList.aYEL(false, false);
+            stateList.SelectNone(false, false);
             // Deleting can bring the list down to one item, so the delete tooltip is refreshed
             // here.
             UpdateDeleteToolTip();
@@ -322,7 +322,7 @@ namespace QEN
         {
             e.IqF5(true);
             // The index comes from the double-clicked item, not from the current selection.
-            SetSelectedIndex(stateList.qY1P.yYnH(e.GqF3()));
+            SetSelectedIndex(stateList.ListData.IndexOf(e.GqF3()));
             D7NI().V7Nw();
         }
 
@@ -341,8 +341,8 @@ namespace QEN
             {
                 // A rename builds a new entry that keeps the existing state object and changes
                 // only its name.
-                rdV entry = O7Vw()[stateList.HYeG()];
-                O7Vw()[stateList.HYeG()] = new rdV(newName, entry.D2ld());
+                rdV entry = O7Vw()[stateList.SelectedIndex];
+                O7Vw()[stateList.SelectedIndex] = new rdV(newName, entry.D2ld());
                 label.Text = newName;
                 return;
             }
@@ -425,22 +425,22 @@ namespace QEN
 
         private void UpdateDeleteButton(object sender, System.EventArgs e)
         {
-            deleteButton.VYLW(stateList.pY1j());
+            deleteButton.VYLW(stateList.CanRemoveSelection);
         }
 
         private void UpdateMoveUpButton(object sender, System.EventArgs e)
         {
-            moveUpButton.VYLW(stateList.FYe0());
+            moveUpButton.VYLW(stateList.CanMoveUp);
         }
 
         private void UpdateMoveDownButton(object sender, System.EventArgs e)
         {
-            moveDownButton.VYLW(stateList.zYet());
+            moveDownButton.VYLW(stateList.CanMoveDown);
         }
 
         private void UpdateDuplicateButton(object sender, System.EventArgs e)
         {
-            duplicateButton.VYLW(stateList.eY1O());
+            duplicateButton.VYLW(stateList.HasSingleSelection);
         }
     }
 }

@@ -81,7 +81,7 @@ namespace QaQ
 			get
 			{
 				var client = Client;
-				return client?.DiagramEditor;
+				return (PM6.RMZ) client?.DiagramEditor;
 			}
 		}
 
@@ -89,14 +89,17 @@ namespace QaQ
 		/// Returns false when the client's FaP() is true; otherwise true when this pane's center
 		/// lies to the right of the diagram editor's center.
 		/// </summary>
-		protected override bool BCRq()
+		protected override bool ShowPopupLeftSide
 		{
-			if (this.Client != null && this.Client.FaP())
+			get
 			{
-				return false;
-			}
+				if (this.Client != null && this.Client.FaP())
+				{
+					return false;
+				}
 
-			return GetCenter(this).X > GetCenter(this.DiagramEditor).X;
+				return GetCenter(this).X > GetCenter(this.DiagramEditor).X;
+			}
 		}
 
 		protected override xuz.Rum WC69()
@@ -434,7 +437,7 @@ namespace QaQ
 		/// that page or folder by id, onto the clipboard in two forms: as a typed object and as a
 		/// serialized stream. A multi-node drag, or no open diagram, adds nothing.
 		/// </summary>
-		protected override void TCRv(List<tQX.ElementBase> dragObjects, I2Z.b24 structuredClipboard)
+		protected override void CheckFilters(List<tQX.ElementBase> dragObjects, I2Z.b24 structuredClipboard)
 		{
 			if (Client.cCAx() != null && dragObjects.Count == 1)
 			{

@@ -1236,7 +1236,7 @@ namespace W20
                         T2R editor = this.wYQX() as T2R;
                         if (editor != null)
                         {
-                            editor.oYEW(null);
+                            editor.EditSelectedItem(null);
                         }
                     }
                     a.CqFz(true);

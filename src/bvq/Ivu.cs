@@ -601,17 +601,17 @@ namespace bvq
 			deleteColumnHost.Content = this.deleteColumnButton;
 			this.deleteColumnButton.eYmH(new EventHandler<H55>(this.OnDeleteColumn));
 			T2R list = new T2R();
-			list.CYe6(true);
-			list.rYeb(1);
+			list.AllowMultiSelect = true;
+			list.MinimumItemCount = 1;
 			this.columnList = list;
 			this.columnList.dYKu(new EventHandler<g5l>(this.OnColumnRenamed));
 			this.columnList.SelectionChanged += new EventHandler(this.OnColumnSelectionChanged);
-			this.moveColumnUpButton.VYLW(this.columnList.FYe0());
-			this.moveColumnDownButton.VYLW(this.columnList.zYet());
-			this.deleteColumnButton.VYLW(this.columnList.pY1j());
-			this.columnList.qY1A(new EventHandler(this.UpdateMoveColumnUpButton));
-			this.columnList.dY1x(new EventHandler(this.UpdateMoveColumnDownButton));
-			this.columnList.MY1U(new EventHandler(this.UpdateDeleteColumnButton));
+			this.moveColumnUpButton.VYLW(this.columnList.CanMoveUp);
+			this.moveColumnDownButton.VYLW(this.columnList.CanMoveDown);
+			this.deleteColumnButton.VYLW(this.columnList.CanRemoveSelection);
+			this.columnList.CanMoveUpChanged += new EventHandler(this.UpdateMoveColumnUpButton);
+			this.columnList.CanMoveDownChanged += new EventHandler(this.UpdateMoveColumnDownButton);
+			this.columnList.CanRemoveSelectionChanged += new EventHandler(this.UpdateDeleteColumnButton);
 			toolbar.LYU6(new kwG[]
 			{
 				addColumnButton,
@@ -633,17 +633,17 @@ namespace bvq
 
 		private void UpdateMoveColumnUpButton(object sender, EventArgs args)
 		{
-			this.moveColumnUpButton.VYLW(this.columnList.FYe0());
+			this.moveColumnUpButton.VYLW(this.columnList.CanMoveUp);
 		}
 
 		private void UpdateMoveColumnDownButton(object sender, EventArgs args)
 		{
-			this.moveColumnDownButton.VYLW(this.columnList.zYet());
+			this.moveColumnDownButton.VYLW(this.columnList.CanMoveDown);
 		}
 
 		private void UpdateDeleteColumnButton(object sender, EventArgs args)
 		{
-			this.deleteColumnButton.VYLW(this.columnList.pY1j());
+			this.deleteColumnButton.VYLW(this.columnList.CanRemoveSelection);
 		}
 
 		/// <summary>
@@ -655,14 +655,14 @@ namespace bvq
 			this.v7sg().Dn6r().xn6L(hOX.TOf.QqwV(nf1.i2JE(xraI.qESJ(108756)), this.v7sg().Dn6r().un6C(), false, false), DocumentDataType.Text, "");
 			this.RefreshColumnList();
 			this.columnList.SelectedIndex = this.columnList.GetItemCount() - 1;
-			this.columnList.oYEW(null);
+			this.columnList.EditSelectedItem(null);
 		}
 
 		private void OnMoveColumnUp(object sender, H55 args)
 		{
 			// The index is read before RefreshColumnList rebuilds the list, so the selection can
 			// be restored after the move.
-			int index = this.columnList.HYeG();
+			int index = this.columnList.SelectedIndex;
 			if (this.v7sg().Dn6r().kn6h(((eCr.MCy)this.columnList.SelectedItem).Text, -1))
 			{
 				this.RefreshColumnList();
@@ -672,7 +672,7 @@ namespace bvq
 
 		private void OnMoveColumnDown(object sender, H55 args)
 		{
-			int index = this.columnList.HYeG();
+			int index = this.columnList.SelectedIndex;
 			if (this.v7sg().Dn6r().kn6h(((eCr.MCy)this.columnList.SelectedItem).Text, 1))
 			{
 				this.RefreshColumnList();
@@ -687,17 +687,17 @@ namespace bvq
 				this.v7sg().Dn6r().pn6K(((eCr.MCy)this.columnList.SelectedItem).Text);
 				this.RefreshColumnList();
 				// After a delete, the column list selection and the delete hint are reset.
-				this.columnList.aYEL(false, false);
+				this.columnList.SelectNone(false, false);
 				this.UpdateDeleteColumnToolTip();
 			}
 		}
 
 		private void RefreshColumnList()
 		{
-			this.columnList.tYEo();
+			this.columnList.BeginUpdate();
 			this.columnList.Clear();
 			this.columnList.ItemTexts = this.v7sg().Dn6r().un6C();
-			this.columnList.bYEK();
+			this.columnList.EndUpdate();
 		}
 
 		private void UpdateDeleteColumnToolTip()
@@ -816,16 +816,16 @@ namespace bvq
 			deleteViewHost.Content = this.deleteViewButton;
 			this.deleteViewButton.eYmH(new EventHandler<H55>(this.OnDeleteView));
 			T2R list = new T2R();
-			list.CYe6(true);
+			list.AllowMultiSelect = true;
 			this.viewList = list;
 			this.viewList.SelectionChanged += new EventHandler(this.OnViewSelectionChanged);
 			this.viewList.dYKu(new EventHandler<g5l>(this.OnViewRenamed));
-			this.moveViewUpButton.VYLW(this.viewList.FYe0());
-			this.moveViewDownButton.VYLW(this.viewList.zYet());
-			this.deleteViewButton.VYLW(this.viewList.pY1j());
-			this.viewList.qY1A(new EventHandler(this.UpdateMoveViewUpButton));
-			this.viewList.dY1x(new EventHandler(this.UpdateMoveViewDownButton));
-			this.viewList.MY1U(new EventHandler(this.UpdateDeleteViewButton));
+			this.moveViewUpButton.VYLW(this.viewList.CanMoveUp);
+			this.moveViewDownButton.VYLW(this.viewList.CanMoveDown);
+			this.deleteViewButton.VYLW(this.viewList.CanRemoveSelection);
+			this.viewList.CanMoveUpChanged += new EventHandler(this.UpdateMoveViewUpButton);
+			this.viewList.CanMoveDownChanged += new EventHandler(this.UpdateMoveViewDownButton);
+			this.viewList.CanRemoveSelectionChanged += new EventHandler(this.UpdateDeleteViewButton);
 			this.viewFieldsPanel = this.CreateViewFieldsPanel();
 			toolbar.LYU6(new kwG[]
 			{
@@ -934,7 +934,7 @@ namespace bvq
 			this.views.Add(value);
 			this.RefreshViewList();
 			this.viewList.SelectedIndex = this.viewList.GetItemCount() - 1;
-			this.viewList.oYEW(null);
+			this.viewList.EditSelectedItem(null);
 		}
 
 		private void OnMoveViewUp(object sender, H55 args)
@@ -979,7 +979,7 @@ namespace bvq
 			{
 				this.views.Remove(this.FindView(((eCr.MCy)this.viewList.SelectedItem).Text));
 				this.RefreshViewList();
-				this.viewList.aYEL(false, false);
+				this.viewList.SelectNone(false, false);
 			}
 		}
 
@@ -987,7 +987,7 @@ namespace bvq
 		{
 			// The view fields panel is enabled only while a view is selected, which keeps
 			// currentView non-null in its handlers.
-			bool hasSelection = this.viewList.HYeG() >= 0;
+			bool hasSelection = this.viewList.SelectedIndex >= 0;
 			if (hasSelection)
 			{
 				this.currentView = this.FindView(((eCr.MCy)this.viewList.SelectedItem).Text);
@@ -1135,25 +1135,25 @@ namespace bvq
 
 		private void UpdateMoveViewUpButton(object sender, EventArgs args)
 		{
-			this.moveViewUpButton.VYLW(this.viewList.FYe0());
+			this.moveViewUpButton.VYLW(this.viewList.CanMoveUp);
 		}
 
 		private void UpdateMoveViewDownButton(object sender, EventArgs args)
 		{
-			this.moveViewDownButton.VYLW(this.viewList.zYet());
+			this.moveViewDownButton.VYLW(this.viewList.CanMoveDown);
 		}
 
 		private void UpdateDeleteViewButton(object sender, EventArgs args)
 		{
-			this.deleteViewButton.VYLW(this.viewList.pY1j());
+			this.deleteViewButton.VYLW(this.viewList.CanRemoveSelection);
 		}
 
 		private void RefreshViewList()
 		{
-			this.viewList.tYEo();
+			this.viewList.BeginUpdate();
 			this.viewList.Clear();
 			this.viewList.ItemTexts = this.GetViewNames();
-			this.viewList.bYEK();
+			this.viewList.EndUpdate();
 		}
 
 		/// <summary>

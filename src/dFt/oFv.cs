@@ -25,7 +25,10 @@ namespace dFt
         /// A new page of the document with a new id and no package id yet; callers give it its
         /// package id (hmMk) right after making it, as for the master (xFg.gFU).
         /// </summary>
-        public oFv(wxsG.ixs8 document, lzI.xz1 cache) : base(Guid.NewGuid(), Guid.Empty) { }
+        public oFv(wxsG.ixs8 document, lzI.xz1 cache) : base(Guid.NewGuid(), Guid.Empty)
+        {
+            BindDocument(document, cache);
+        }
 
         public override string TypeName
         {

@@ -1,6 +1,375 @@
 namespace dax
 {
+	using System;
+	using System.Collections.Generic;
+	using System.Linq;
+
+	using Quaratia.DocumentModel.Edit;
+	using Quaratia.Platform;
+
+	/// <summary>
+	/// Tree of one tree-map model of a project document (the sitemap or the masters tree). One row
+	/// is built for each model node; edits are not run here but handed to the owner through the
+	/// edit-requested event.
+	/// </summary>
 	public abstract class tas : fQd.wQx
 	{
+		private wYP.wYl model;
+		private VJc.ProjectDocument document;
+		private bool opensOnSelect = true;
+		private bool selectingInternally;
+		private readonly global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> editRequested = new global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>();
+		private readonly global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> editCompleted = new global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>();
+
+		protected tas()
+		{
+			VxDz.txDm.oWct5B();
+			HVl.qW6y().hWds(new EventHandler(OnDeleteCommand));
+		}
+
+		public virtual wYP.wYl CCD8()
+		{
+			return model;
+		}
+
+		/// <summary>
+		/// The change handler is taken off the old model before the new one is stored, so a
+		/// replaced model no longer rebuilds this tree.
+		/// </summary>
+		public virtual void QCDk(wYP.wYl value)
+		{
+			if (model != null)
+			{
+				model.N0KE(new EventHandler(OnModelChanged));
+			}
+			model = value;
+			if (model != null)
+			{
+				model.J0KG(new EventHandler(OnModelChanged));
+			}
+			QCRL();
+		}
+
+		/// <summary>
+		/// The model this tree shows for the current client's document.
+		/// </summary>
+		protected virtual wYP.wYl CC6K()
+		{
+			return CCD8();
+		}
+
+		/// <summary>
+		/// Reloads the model from the client, after the client's document changed.
+		/// </summary>
+		public void xH1()
+		{
+			QCDk(Client != null && Client.rCA5() != null ? CC6K() : null);
+			SCDT();
+		}
+
+		/// <summary>
+		/// Runs after the document was reloaded, so menu texts can follow the document's type.
+		/// </summary>
+		protected virtual void SCDT()
+		{
+		}
+
+		public abstract CommandContext wCDK();
+
+		/// <summary>
+		/// Row for a page of the model.
+		/// </summary>
+		protected abstract xuz.Rum WC69();
+
+		/// <summary>
+		/// Creates a new page of this tree's kind, with its definition added to the document.
+		/// </summary>
+		protected abstract yFn.SFf WC6f(string name);
+
+		/// <summary>
+		/// Document used when the tree has no client, as in dialogs that pick pages.
+		/// </summary>
+		public void Rt8B(VJc.ProjectDocument value)
+		{
+			document = value;
+		}
+
+		public VJc.ProjectDocument yt8W()
+		{
+			return Client != null ? Client.rCA5() : document;
+		}
+
+		protected doj.UoC DocumentSettings
+		{
+			get { return Client.DocumentSettings; }
+		}
+
+		/// <summary>
+		/// Whether selecting a page opens it; dialogs that only pick pages turn this off.
+		/// </summary>
+		public void Yt8s(bool value)
+		{
+			opensOnSelect = value;
+		}
+
+		/// <summary>
+		/// True while the tree changes the selection itself (restoring saved ids), as opposed to
+		/// the user picking a node.
+		/// </summary>
+		protected bool Et8t()
+		{
+			return selectingInternally;
+		}
+
+		public void Et7q(EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> handler)
+		{
+			editRequested.Add(handler, true);
+		}
+
+		public void Gt7R(EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> handler)
+		{
+			editCompleted.Add(handler, true);
+		}
+
+		/// <summary>
+		/// Hands an edit to the owner, which runs it; the completed event follows once the owner
+		/// has returned.
+		/// </summary>
+		public virtual void JCDQ(S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> changes)
+		{
+			editRequested.Raise(this, changes);
+			editCompleted.Raise(this, changes);
+		}
+
+		private void OnModelChanged(object sender, EventArgs e)
+		{
+			QCRL();
+		}
+
+		/// <summary>
+		/// Rows are rebuilt from the model before every refresh, in model order, each expanded
+		/// unless its id was remembered as collapsed.
+		/// </summary>
+		protected override void OCRK()
+		{
+			base.OCRK();
+			foreach (tQX.ElementBase row in hVH.QyDo())
+			{
+				row.Dispose();
+			}
+			hVH.Clear();
+			if (model == null)
+			{
+				return;
+			}
+			List<tQX.ElementBase> rows = new List<tQX.ElementBase>();
+			foreach (iFk.TreeMapNode child in model.Tree.Children)
+			{
+				AddRows(child, null, 0, rows);
+			}
+			HCRp(rows);
+		}
+
+		private void AddRows(iFk.TreeMapNode source, tQX.ElementBase parent, int depth, List<tQX.ElementBase> rows)
+		{
+			Ou9.euE row = dCDA(source, this);
+			if (row == null)
+			{
+				return;
+			}
+			row.SetTreeNode(source);
+			row.SetParent(parent);
+			row.SetDepth(depth);
+			row.SetHasChildren(source.GetChildrenCount() > 0);
+			row.SetExpanded(true);
+			oHu(row, rows.Count);
+			rows.Add(row);
+			foreach (iFk.TreeMapNode child in source.Children)
+			{
+				AddRows(child, row, depth + 1, rows);
+			}
+		}
+
+		/// <summary>
+		/// A page (an item that is a package id) gets a WC69 row bound to its definition; a folder
+		/// gets a plain row with the folder's name.
+		/// </summary>
+		protected internal virtual Ou9.euE dCDA(iFk.TreeMapNode source, fQd.wQx parent)
+		{
+			object item = model.J01S(source);
+			VJc.ProjectDocument doc = yt8W();
+			xuz.Rum row = item is Guid ? WC69() : new xuz.Rum();
+			row.Client = Client;
+			if (item is Guid && doc != null && doc.Wm04((Guid) item) != null)
+			{
+				row.iC6I(doc.Wm04((Guid) item));
+			}
+			else
+			{
+				row.Text = model.lCFc(source);
+			}
+			return row;
+		}
+
+		/// <summary>
+		/// The model nodes of the selected rows, in selection order.
+		/// </summary>
+		public List<iFk.TreeMapNode> Kt7M()
+		{
+			return nFk().OfType<Ou9.euE>().Select(row => row.ltDO()).Where(node => node != null).ToList();
+		}
+
+		/// <summary>
+		/// Ids of the selected pages; selected folders are left out.
+		/// </summary>
+		public IEnumerable<Guid> Jt7m()
+		{
+			return Kt7M().Select(node => model.J01S(node)).OfType<Guid>().ToList();
+		}
+
+		/// <summary>
+		/// Ids of the selected pages in row order (Jt7m keeps selection order); ot7t takes them
+		/// back.
+		/// </summary>
+		public IEnumerable<Guid> Qt7w()
+		{
+			return KF1().OfType<Ou9.euE>().Where(row => row.ltDO() != null).Select(row => model.J01S(row.ltDO())).OfType<Guid>().ToList();
+		}
+
+		/// <summary>
+		/// Id of the selected page, or Guid.Empty when the selection is no page.
+		/// </summary>
+		public Guid Ut8y()
+		{
+			Ou9.euE row = GetSelectedItem() as Ou9.euE;
+			if (row == null || row.ltDO() == null)
+			{
+				return Guid.Empty;
+			}
+			object item = model.J01S(row.ltDO());
+			return item is Guid ? (Guid) item : Guid.Empty;
+		}
+
+		/// <summary>
+		/// Selects the row of the page with the id; Guid.Empty or an unknown id clears the
+		/// selection.
+		/// </summary>
+		public void kt8T(Guid pageId)
+		{
+			selectingInternally = true;
+			try
+			{
+				NFg(FindPageRow(pageId));
+			}
+			finally
+			{
+				selectingInternally = false;
+			}
+		}
+
+		/// <summary>
+		/// Selects the rows of the pages with the given ids; ids not in the tree are skipped.
+		/// </summary>
+		public void ot7t(IEnumerable<Guid> pageIds)
+		{
+			selectingInternally = true;
+			try
+			{
+				bC25(pageIds.Select(FindPageRow).Where(row => row != null).Select(row => row.GetId()).ToList());
+			}
+			finally
+			{
+				selectingInternally = false;
+			}
+		}
+
+		private tQX.ElementBase FindPageRow(Guid pageId)
+		{
+			if (pageId == Guid.Empty || model == null)
+			{
+				return null;
+			}
+			return hVH.QyDo().OfType<Ou9.euE>().FirstOrDefault(row => row.ltDO() != null && pageId.Equals(model.J01S(row.ltDO())));
+		}
+
+		/// <summary>
+		/// Enables the tree's commands for the current selection; the add, move and delete
+		/// commands need an editable tree.
+		/// </summary>
+		public virtual void gC6L()
+		{
+			bool editable = OCUj();
+			bool hasSelection = HasSelection();
+			HVl.sWYA().eWdI(editable);
+			HVl.TWYL().eWdI(editable && hasSelection);
+			HVl.UW6w().eWdI(editable);
+			HVl.NW6x().eWdI(editable);
+			HVl.QWYS().eWdI(editable && MoveNodes(MoveNodesDirection.Up, false));
+			HVl.cWYU().eWdI(editable && MoveNodes(MoveNodesDirection.Down, false));
+			HVl.DWY6().eWdI(editable && MoveNodes(MoveNodesDirection.Indent, false));
+			HVl.nWYp().eWdI(editable && MoveNodes(MoveNodesDirection.Outdent, false));
+			HVl.qW6y().eWdI(editable && hasSelection);
+		}
+
+		private void OnDeleteCommand(object sender, EventArgs e)
+		{
+			yCDR();
+		}
+
+		public virtual bool yCDR()
+		{
+			return yCDR(false);
+		}
+
+		/// <summary>
+		/// Deletes the selected nodes as one tree edit; nothing happens when the tree is not
+		/// editable or nothing is selected.
+		/// </summary>
+		protected virtual bool yCDR(bool p_Silent)
+		{
+			List<iFk.TreeMapNode> nodes = Kt7M();
+			if (!OCUj() || nodes.Count == 0)
+			{
+				return false;
+			}
+			JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(new xEr.TreeEdit(TreeEditType.DeleteNode, model, nodes)));
+			return true;
+		}
+
+		protected override void oC2Y(SelectionType type)
+		{
+			base.oC2Y(type);
+			if (GH6() > 0 && Wgh.zgc.Count(nFk()) == 1)
+			{
+				sCD3(GetSelectedItem());
+			}
+		}
+
+		/// <summary>
+		/// Runs when one row becomes the selection: a page row opens its page when the tree opens
+		/// pages on select and has a client.
+		/// </summary>
+		protected virtual void sCD3(tQX.ElementBase p_UiTreeNode)
+		{
+			xuz.Rum row = p_UiTreeNode as xuz.Rum;
+			if (!opensOnSelect || Client == null || row == null || row.AC6u() == null)
+			{
+				return;
+			}
+			MCDO();
+			Open(row);
+		}
+
+		/// <summary>
+		/// Runs before a page is opened, while the previous page is still open.
+		/// </summary>
+		protected virtual void MCDO()
+		{
+		}
+
+		protected virtual void Open(xuz.Rum ptn)
+		{
+			Client.DCAH(ptn.AC6u().PackageId);
+		}
 	}
 }

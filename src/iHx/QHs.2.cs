@@ -98,16 +98,16 @@ namespace iHx
 			MelsaVan.Commands.Command[] commands;
 			jxTc.fxTB listCommand;
 			int index;
-			TxCT.pxCG listItems;
+			ValueListControls.ValueListControl listItems;
 			{
 				// mg2 runs before any of the handler wiring below.
 				mg2( );
 			}
 			{
-				Client.DCA6( ).LimboObjects.Info.uW9Q( new System.EventHandler( Xku ) );
+				Client.DCA6( ).LimboObjects.Info.uW9Q( new System.EventHandler( Limbo_OnClicked ) );
 			}
 			{
-				Client.DCA6( ).Hidden.Info.uW9Q( new System.EventHandler( SkJ ) );
+				Client.DCA6( ).Hidden.Info.uW9Q( new System.EventHandler( EditState_OnClicked ) );
 			}
 			{
 				Client.DCA6( ).LockObjects.Info.uW9Q( new System.EventHandler( OPc ) );
@@ -320,11 +320,11 @@ namespace iHx
 					wxDc.FxDB.bJku( 15918 ), wxDc.FxDB.bJku( 15940 ), wxDc.FxDB.bJku( 15972 ), wxDc.FxDB.bJku( 16004 ), wxDc.FxDB.bJku( 16026 ), wxDc.FxDB.bJku( 16062 ), wxDc.FxDB.bJku( 16090 ) };
 				// There are 27 handlers, in the same order as names and commands. The loop below
 				// sizes itself from this array.
-				handlers = new System.EventHandler[] { new System.EventHandler( FPs ), new System.EventHandler( APW ), new System.EventHandler( Bkq ), new System.EventHandler( Jk4 ),
-					new System.EventHandler( uks ), new System.EventHandler( skm ), new System.EventHandler( ykW ), new System.EventHandler( rkB ), new System.EventHandler( tkn ),
+				handlers = new System.EventHandler[] { new System.EventHandler( FPs ), new System.EventHandler( APW ), new System.EventHandler( AddStateInOutline_OnClicked ), new System.EventHandler( OpenPanelStates_OnClicked ),
+					new System.EventHandler( Cut_OnClicked ), new System.EventHandler( Copy_OnClicked ), new System.EventHandler( Paste_OnClicked ), new System.EventHandler( Delete_OnClicked ), new System.EventHandler( tkn ),
 					new System.EventHandler( KPS ), new System.EventHandler( kPp ), new System.EventHandler( KPX ), new System.EventHandler( WPA ), new System.EventHandler( TPj ),
-					new System.EventHandler( KkR ), new System.EventHandler( okO ), new System.EventHandler( Tkx ), new System.EventHandler( Hka ), new System.EventHandler( zki ),
-					new System.EventHandler( Xkg ), new System.EventHandler( skP ), new System.EventHandler( Dkk ), new System.EventHandler( zk3 ), new System.EventHandler( gPU ),
+					new System.EventHandler( PasteAsPlainText_OnClicked ), new System.EventHandler( PasteAsImage_OnClicked ), new System.EventHandler( PasteAsTable_OnClicked ), new System.EventHandler( PasteAsAnnotation_OnClicked ), new System.EventHandler( PasteIncludingLocked_OnClicked ),
+					new System.EventHandler( PasteStyle_OnClicked ), new System.EventHandler( SelectAll_OnClicked ), new System.EventHandler( SelectAllBelow_OnClicked ), new System.EventHandler( SelectAllAbove_OnClicked ), new System.EventHandler( gPU ),
 					new System.EventHandler( lPr ), new System.EventHandler( TPY ), new System.EventHandler( GP6 ) };
 				// Most entries are uxTo.NxTY with no shortcut. Index 8 is instead an ixT2.vxT9
 				// constructed with false. A few entries carry key bindings, such as
@@ -370,31 +370,31 @@ namespace iHx
 				Client.DCA6( ).AlignWidgetsOption.Info.uW9Q( new System.EventHandler( rPL ) );
 			}
 			{
-				Client.DCA6( ).sWFH( ).Info.uW9Q( new System.EventHandler( Kkw ) );
+				Client.DCA6( ).AlignWidgetsLeft.Info.uW9Q( new System.EventHandler( Kkw ) );
 			}
 			{
-				Client.DCA6( ).tWF2( ).Info.uW9Q( new System.EventHandler( ykt ) );
+				Client.DCA6( ).AlignWidgetsCenter.Info.uW9Q( new System.EventHandler( ykt ) );
 			}
 			{
-				Client.DCA6( ).yWFe( ).Info.uW9Q( new System.EventHandler( Akh ) );
+				Client.DCA6( ).AlignWidgetsRight.Info.uW9Q( new System.EventHandler( Akh ) );
 			}
 			{
-				Client.DCA6( ).DWFS( ).Info.uW9Q( new System.EventHandler( dkM ) );
+				Client.DCA6( ).AlignWidgetsTop.Info.uW9Q( new System.EventHandler( dkM ) );
 			}
 			{
 				Client.DCA6( ).AlignWidgetsVertMiddle.Info.uW9Q( new System.EventHandler( oky ) );
 			}
 			{
-				Client.DCA6( ).CWFr( ).Info.uW9Q( new System.EventHandler( ckT ) );
+				Client.DCA6( ).AlignWidgetsBottom.Info.uW9Q( new System.EventHandler( AlignBottom_OnClicked ) );
 			}
 			{
 				Client.DCA6( ).DistributeWidgetsOption.Info.uW9Q( new System.EventHandler( UPz ) );
 			}
 			{
-				Client.DCA6( ).WWFL( ).Info.uW9Q( new System.EventHandler( sk0 ) );
+				Client.DCA6( ).DistributeWidgetsHorizontally.Info.uW9Q( new System.EventHandler( DistributeHorizontally_OnClicked ) );
 			}
 			{
-				Client.DCA6( ).VWVt( ).Info.uW9Q( new System.EventHandler( gkv ) );
+				Client.DCA6( ).DistributeWidgetsVertically.Info.uW9Q( new System.EventHandler( DistributeVertically_OnClicked ) );
 			}
 			{
 				((MelsaVan.Commands.Controls.CommandCheckbox)(object)Client.DCA6( ).AlignWidgetsOption.Info).Image = uvO.Hv0.align_left;
@@ -433,7 +433,7 @@ namespace iHx
 			{
 				// This is a single-item list whose only value is Guid.Empty, with index 0
 				// preselected. SPn receives its selection changes.
-				listItems = new TxCT.pxCG( Quaratia.Platform.Component.Commands.ListStyle.List, new string[] { hVv.VV2.DT1g( wxDc.FxDB.bJku( 16122) ) }, new object[] { System.Guid.Empty }, 0, false, true );
+				listItems = new ValueListControls.ValueListControl( Quaratia.Platform.Component.Commands.ListStyle.List, new string[] { hVv.VV2.DT1g( wxDc.FxDB.bJku( 16122) ) }, new object[] { System.Guid.Empty }, 0, false, true );
 				listItems.uW9Q( new System.EventHandler( SPn ) );
 				// The list command wraps listItems. It is registered below as the only entry
 				// passed to rW73.

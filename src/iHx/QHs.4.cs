@@ -9,7 +9,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         this.Xgn(isTree);
         // Every type group is hidden first, so an early return below leaves no stale widgets
         // showing.
-        foreach (SxTg.ExTU group in this.J19.Values) {
+        foreach (SxTg.ExTU group in this.entriesByKey.Values) {
             mxTP.VxTl[] groupWidgets = group.UWoc();
             for (int i = 0; i < groupWidgets.Length; ++i) {
                 groupWidgets[i].Visible = false;
@@ -18,12 +18,12 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         if (!this.Editor.IsEditable()) {
             return;
         }
-        if (this.B1m == null) {
+        if (this.attachedModel == null) {
             return;
         }
         QHs.cj ccj = new QHs.cj();
-        ccj.typeName = this.B1m.ActualTypeName;
-        if (!this.J19.ContainsKey(ccj.typeName)) {
+        ccj.typeName = this.attachedModel.ActualTypeName;
+        if (!this.entriesByKey.ContainsKey(ccj.typeName)) {
             return;
         }
         // Type-specific widgets appear only when every selected item passes the cj check. A single
@@ -31,7 +31,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         if (!Wgh.zgc.All<YJv.oJ2>(this.Editor.Selection, new YgM.igb<YJv.oJ2, bool>(ccj.cnv))) {
             return;
         }
-        mxTP.VxTl[] widgets = this.J19[ccj.typeName].UWoc();
+        mxTP.VxTl[] widgets = this.entriesByKey[ccj.typeName].UWoc();
         for (int i = 0; i < widgets.Length; ++i) {
             widgets[i].Visible = true;
         }
@@ -39,27 +39,27 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
     }
 
     private void jgc() {
-        // All four lists must exist before bgS or egN run, since both index C1H directly.
-        this.C1H[QHs.ItemType.NonTree] = new List<mxTP.VxTl>();
-        this.C1H[QHs.ItemType.Multi] = new List<mxTP.VxTl>();
-        this.C1H[QHs.ItemType.Single] = new List<mxTP.VxTl>();
-        this.C1H[QHs.ItemType.SinglePanel] = new List<mxTP.VxTl>();
+        // All four lists must exist before bgS or egN run, since both index itemsByType directly.
+        this.itemsByType[QHs.ItemType.NonTree] = new List<mxTP.VxTl>();
+        this.itemsByType[QHs.ItemType.Multi] = new List<mxTP.VxTl>();
+        this.itemsByType[QHs.ItemType.Single] = new List<mxTP.VxTl>();
+        this.itemsByType[QHs.ItemType.SinglePanel] = new List<mxTP.VxTl>();
     }
 
     private List<mxTP.VxTl> egN(QHs.ItemType itemType) {
         List<mxTP.VxTl> list;
         switch (itemType) {
             case QHs.ItemType.NonTree:
-                list = this.C1H[QHs.ItemType.NonTree];
+                list = this.itemsByType[QHs.ItemType.NonTree];
                 break;
             case QHs.ItemType.Multi:
-                list = this.C1H[QHs.ItemType.Multi];
+                list = this.itemsByType[QHs.ItemType.Multi];
                 break;
             case QHs.ItemType.Single:
-                list = this.C1H[QHs.ItemType.Single];
+                list = this.itemsByType[QHs.ItemType.Single];
                 break;
             case QHs.ItemType.SinglePanel:
-                list = this.C1H[QHs.ItemType.SinglePanel];
+                list = this.itemsByType[QHs.ItemType.SinglePanel];
                 break;
             // A type that is none of the four single values returns null. Xgn passes only single
             // values, and shown.Contains would fail on null.
@@ -72,22 +72,22 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
 
     /// <summary>
     /// A widget can belong to several lists because itemTypes is tested as flags. It is always
-    /// added to R1F, so Xgn can hide it when it is not in the chosen list.
+    /// added to allItems, so Xgn can hide it when it is not in the chosen list.
     /// </summary>
     private void bgS(mxTP.VxTl widget, QHs.ItemType itemTypes) {
         if ((itemTypes & QHs.ItemType.NonTree) != 0) {
-            this.C1H[QHs.ItemType.NonTree].Add(widget);
+            this.itemsByType[QHs.ItemType.NonTree].Add(widget);
         }
         if ((itemTypes & QHs.ItemType.Multi) != 0) {
-            this.C1H[QHs.ItemType.Multi].Add(widget);
+            this.itemsByType[QHs.ItemType.Multi].Add(widget);
         }
         if ((itemTypes & QHs.ItemType.Single) != 0) {
-            this.C1H[QHs.ItemType.Single].Add(widget);
+            this.itemsByType[QHs.ItemType.Single].Add(widget);
         }
         if ((itemTypes & QHs.ItemType.SinglePanel) != 0) {
-            this.C1H[QHs.ItemType.SinglePanel].Add(widget);
+            this.itemsByType[QHs.ItemType.SinglePanel].Add(widget);
         }
-        this.R1F.Add(widget);
+        this.allItems.Add(widget);
     }
 
     private void Xgn(bool isTree) {
@@ -106,7 +106,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         List<mxTP.VxTl> shown = this.egN(itemType);
         // The hidden list is every registered widget minus those in the chosen list. The shown
         // ones are turned on and all the rest are turned off.
-        List<mxTP.VxTl> hidden = Wgh.zgc.ITqD<mxTP.VxTl>(this.R1F);
+        List<mxTP.VxTl> hidden = Wgh.zgc.ITqD<mxTP.VxTl>(this.allItems);
         hidden.RemoveAll(new Predicate<mxTP.VxTl>(shown.Contains));
         foreach (mxTP.VxTl widget in shown) {
             widget.Visible = true;
@@ -115,12 +115,12 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
             widget.Visible = false;
         }
         if (isTree) {
-            this.A1B.OWoi(wxDc.FxDB.bJku(15464)).Visible = true;
+            this.currentEntry.OWoi(wxDc.FxDB.bJku(15464)).Visible = true;
         }
     }
 
     private void CgU() {
-        nxTk.KxTN resource = nxTk.KxTN.HW87(hVv.VV2.DT1g(wxDc.FxDB.bJku(18240)), this.w1a, 2, 2);
+        nxTk.KxTN resource = nxTk.KxTN.HW87(hVv.VV2.DT1g(wxDc.FxDB.bJku(18240)), this.secondEntries, 2, 2);
         this.JCQv().oW7E(resource);
     }
 
@@ -128,8 +128,8 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
     }
 
     private void xg6(object sender, Quaratia.Team.TeamPackageActionsEventArgs e) {
-        this.r3L.Ey0D(this.U1T);
-        this.W1t.syTF(this.U1T);
+        this.settingsExtension.Ey0D(this.auxiliaryView);
+        this.baseExtension.syTF(this.auxiliaryView);
         if (e.f08c(ipv.sp2.fTTA(this.Client))) {
             this.ygr();
             // The diagram is reloaded only when e.s08n is false, after the rights have been
@@ -144,10 +144,10 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         Guid projectId = this.Client.ux6();
         vB3.EBV teamState = this.Client.PCAU().Team.BvsA(projectId);
         bool isOwner = teamState.v02W();
-        // l1w.Jy3g gets true only for a user who is not the owner and for whom f02h is false.
-        this.l1w.Jy3g(!isOwner && !teamState.f02h());
-        // l1w.Qyi1 gets true for the owner, or when f02h and Q02O are both true.
-        this.l1w.Qyi1(isOwner || (teamState.f02h() && teamState.Q02O()));
+        // notifyingExtension.Jy3g gets true only for a user who is not the owner and for whom f02h is false.
+        this.notifyingExtension.Jy3g(!isOwner && !teamState.f02h());
+        // notifyingExtension.Qyi1 gets true for the owner, or when f02h and Q02O are both true.
+        this.notifyingExtension.Qyi1(isOwner || (teamState.f02h() && teamState.Q02O()));
         bool flag = teamState.Y02P();
         this.Editor.SetEditable(flag);
         this.Editor.AMXJ(flag);
@@ -170,7 +170,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
     }
 
     public void egp() {
-        if (this.U1T == null) {
+        if (this.auxiliaryView == null) {
             return;
         }
         Guid tabId = this.TabManager.Pt1B();
@@ -181,9 +181,9 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         tab.xOq(this.Editor.DMrU());
         tab.SOR(PM6.RMZ.GMrN());
         tab.YOs(this.Editor.BMAA());
-        // The tab records the view's current adaptive view, so the saved state depends on U1T and
+        // The tab records the view's current adaptive view, so the saved state depends on auxiliaryView and
         // not just on the editor.
-        tab.AdaptiveViewId = WwO.Gw0.BinId(this.U1T.CurrentAdaptiveView);
+        tab.AdaptiveViewId = WwO.Gw0.BinId(this.auxiliaryView.CurrentAdaptiveView);
         hF7.SameContainerObjectList selection = this.Editor.GetSelection();
         // Only the Guid of each selected item is stored, not the items themselves.
         tab.AOP(new List<Guid>(Wgh.zgc.Select<YJv.oJ2, Guid>(selection, new YgM.igb<YJv.oJ2, Guid>(QHs.ck.cnw.cog))));
@@ -198,7 +198,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
     }
 
     private void PgA(object sender, EventArgs e) {
-        if (this.I1W) {
+        if (this.stateFlag) {
             return;
         }
         YJv.oJ2 item = this.Client.lCAh() as YJv.oJ2;
@@ -213,59 +213,59 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
 
     private void sgj(object sender, EventArgs e) {
         this.TabManager.st3H();
-        // Handlers are detached from the old view, its panel and its repeater before U1s is
+        // Handlers are detached from the old view, its panel and its repeater before attachedState is
         // replaced. If this were skipped, the old objects would still call zgz and DgL after the
         // switch.
-        if (this.U1s != null) {
-            this.E10.J0ig(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz));
-            this.E10.R0i3(new EventHandler<u2I.d25<int>>(this.DgL));
-            this.U1T.EmvR(new EventHandler<u2I.d25<int>>(this.DgL));
-            if (this.O1v != null) {
+        if (this.attachedState != null) {
+            this.attachedView.J0ig(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz));
+            this.attachedView.R0i3(new EventHandler<u2I.d25<int>>(this.DgL));
+            this.auxiliaryView.EmvR(new EventHandler<u2I.d25<int>>(this.DgL));
+            if (this.dynamicPanel != null) {
                 // The Resized handler is removed here because it was added with += below. The J0vf
                 // call undoes the t0v2 registration made alongside it.
-                this.O1v.Resized -= new EventHandler(this.zgz);
-                this.O1v.J0vf(new EventHandler(this.zgz));
-                this.O1v = null;
+                this.dynamicPanel.Resized -= new EventHandler(this.zgz);
+                this.dynamicPanel.J0vf(new EventHandler(this.zgz));
+                this.dynamicPanel = null;
             }
-            zYA.yYH oldRepeaterView = this.U1s as zYA.yYH;
+            zYA.yYH oldRepeaterView = this.attachedState as zYA.yYH;
             if (oldRepeaterView != null) {
                 oldRepeaterView.Repeater.RepeaterStyleChanged -= new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz);
             }
         }
-        this.U1s = this.Client.cCAx();
-        this.U1T.Pm07(this.Client.cCAx());
-        // With no current view, E10 and the diagram are cleared, so handlers that read them must
+        this.attachedState = this.Client.cCAx();
+        this.auxiliaryView.Pm07(this.Client.cCAx());
+        // With no current view, attachedView and the diagram are cleared, so handlers that read them must
         // cope with null.
         if (this.Client.cCAx() == null) {
-            this.E10 = null;
+            this.attachedView = null;
             this.Editor.Diagram = null;
             this.f33(true);
             this.SPt();
         } else {
             this.f33(false);
-            this.E10 = this.Client.OxA();
-            this.E10.G0ik(new EventHandler<u2I.d25<int>>(this.DgL));
-            this.U1T.LmvO(new EventHandler<u2I.d25<int>>(this.DgL));
-            this.E10.Q0ii(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz));
-            global::Quaratia.Diagram.Interface.PanelState panelView = this.E10 as global::Quaratia.Diagram.Interface.PanelState;
+            this.attachedView = this.Client.OxA();
+            this.attachedView.G0ik(new EventHandler<u2I.d25<int>>(this.DgL));
+            this.auxiliaryView.LmvO(new EventHandler<u2I.d25<int>>(this.DgL));
+            this.attachedView.Q0ii(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz));
+            global::Quaratia.Diagram.Interface.PanelState panelView = this.attachedView as global::Quaratia.Diagram.Interface.PanelState;
             if (panelView != null) {
-                this.O1v = panelView.DynamicPanel;
-                this.O1v.Resized += new EventHandler(this.zgz);
-                this.O1v.t0v2(new EventHandler(this.zgz));
+                this.dynamicPanel = panelView.DynamicPanel;
+                this.dynamicPanel.Resized += new EventHandler(this.zgz);
+                this.dynamicPanel.t0v2(new EventHandler(this.zgz));
             }
-            zYA.yYH repeaterView = this.U1s as zYA.yYH;
+            zYA.yYH repeaterView = this.attachedState as zYA.yYH;
             if (repeaterView != null) {
                 repeaterView.Repeater.RepeaterStyleChanged += new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz);
             }
-            this.E10.a0aE();
+            this.attachedView.a0aE();
             this.vPw(this.Client.ICAd(), true);
-            // When the team state is available, ygr sets the rights. Otherwise l1w is set with
+            // When the team state is available, ygr sets the rights. Otherwise notifyingExtension is set with
             // Jy3g(true), unless Gy3i already reports it.
             if (this.Client.PCAU().Team.FvBh()) {
                 this.ygr();
             } else {
-                if (!this.l1w.Gy3i()) {
-                    this.l1w.Jy3g(true);
+                if (!this.notifyingExtension.Gy3i()) {
+                    this.notifyingExtension.Jy3g(true);
                 }
                 this.SPt();
             }
@@ -278,13 +278,24 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         // This acts only when the count moves from above zero to zero or below, that is, when the
         // last item goes. A change between two positive counts does nothing.
         if (e.OviL() > 0 && e.YviA() <= 0) {
-            this.w3A.rib(false);
+            this.notificationBar.rib(false);
         }
     }
 
     private void zgz(object sender, EventArgs e) {
-        this.r3L.XyTX();
+        this.settingsExtension.XyTX();
         this.Editor.UMUt(true);
+    }
+
+    /// <summary>
+    /// Holds the type name of the object under the pointer for mge's check on the selection.
+    /// </summary>
+    private sealed class cj {
+        internal string typeName;
+
+        internal bool cnv(YJv.oJ2 item) {
+            return item.ActualTypeName == this.typeName;
+        }
     }
 }
 }

@@ -160,7 +160,7 @@ namespace iHx
             // Holds every file name handed out in this run, so two diagrams whose trimmed names
             // collide still get separate files.
             List<string> checkIfExistsList = new();
-            foreach (oBS.QBM item in new SBe.qBK(Client.PCAU(), U1T.AllPageFolderIds))
+            foreach (oBS.QBM item in new SBe.qBK(Client.PCAU(), auxiliaryView.AllPageFolderIds))
             {
                 // Each diagram is rendered inside its own scope so memory from one export can be
                 // released before the next one starts.
@@ -256,15 +256,15 @@ namespace iHx
             Client.DCA6().Group.eWdI(false);
             Client.DCA6().Ungroup.eWdI(false);
             Client.DCA6().AlignWidgetsOption.eWdI(false);
-            Client.DCA6().sWFH().eWdI(false);
-            Client.DCA6().tWF2().eWdI(false);
-            Client.DCA6().yWFe().eWdI(false);
-            Client.DCA6().DWFS().eWdI(false);
+            Client.DCA6().AlignWidgetsLeft.eWdI(false);
+            Client.DCA6().AlignWidgetsCenter.eWdI(false);
+            Client.DCA6().AlignWidgetsRight.eWdI(false);
+            Client.DCA6().AlignWidgetsTop.eWdI(false);
             Client.DCA6().AlignWidgetsVertMiddle.eWdI(false);
-            Client.DCA6().CWFr().eWdI(false);
+            Client.DCA6().AlignWidgetsBottom.eWdI(false);
             Client.DCA6().DistributeWidgetsOption.eWdI(false);
-            Client.DCA6().WWFL().eWdI(false);
-            Client.DCA6().VWVt().eWdI(false);
+            Client.DCA6().DistributeWidgetsHorizontally.eWdI(false);
+            Client.DCA6().DistributeWidgetsVertically.eWdI(false);
             JCQv().YW7K(wxDc.FxDB.bJku(15586)).eWdI(false);
             JCQv().YW7K(wxDc.FxDB.bJku(15556)).eWdI(false);
             JCQv().YW7K(wxDc.FxDB.bJku(16004)).eWdI(false);
@@ -296,7 +296,7 @@ namespace iHx
         /// </summary>
         private void RefreshCommandListCombo()
         {
-            TxCT.pxCG info = (TxCT.pxCG)JCQv().YW7K(wxDc.FxDB.bJku(16138)).Info;
+            ValueListControls.ValueListControl info = (ValueListControls.ValueListControl)JCQv().YW7K(wxDc.FxDB.bJku(16138)).Info;
             IEnumerable<YJv.oJ2> list2 = Wgh.zgc.bTuF<YJv.oJ2>(
                 LJz.DiagramObjectExtensions.Objects(Editor.jMp5(), null),
                 new YgM.igb<YJv.oJ2, bool>(t3m)
@@ -324,22 +324,22 @@ namespace iHx
                     Wgh.zgc.bTq6<Quaratia.DocumentModel.Objects.Layer>(list3, value);
                 }
             }
-            info.hWpX(list);
+            info.ValueItems = list;
             // Marks the entries that match the current editor selection, keyed by the same object
             // used for each list entry.
-            info.GWpr(Wgh.zgc.vTqL<object>(
+            info.DataItems = (Wgh.zgc.vTqL<object>(
                 Wgh.zgc.Select<YJv.oJ2, object>(Editor.Selection, (YJv.oJ2 x) => x.EmsJ())
             ));
         }
 
         public bool U3c()
         {
-            // Returns false at once when U1s is null, before the second check runs.
-            if (!pxsC.gxsT.op_Inequality(U1s, null))
+            // Returns false at once when attachedState is null, before the second check runs.
+            if (!pxsC.gxsT.op_Inequality(attachedState, null))
             {
                 return false;
             }
-            return pxsC.gxsT.op_Inequality(U1T.bm09(), null);
+            return pxsC.gxsT.op_Inequality(auxiliaryView.bm09(), null);
         }
     }
 }

@@ -9,18 +9,18 @@ namespace iHx
     public partial class QHs
     {
         private void APo() {
-            // When this check fails, FPD handles the state and none of the command flags below are
+            // When this check fails, HideAllCommands handles the state and none of the command flags below are
             // touched.
             if (!Editor.IsEditable())
             {
-                FPD();
+                HideAllCommands();
                 return;
             }
 
             int m;
             // n gates the arrange commands (n > 0), and m gates alignment (m > 1) and distribution
             // (m > 2).
-            int n = hPb(out m);
+            int n = CountSelection(out m);
             IEnumerable<YJv.oJ2> selection = Editor.Selection;
 
             bool b;
@@ -70,7 +70,7 @@ namespace iHx
 
             bool limboVisible = U3c();
 
-            mxTP.VxTl limboMenuItem = A1B.OWoi(wxDc.FxDB.bJku(15464));
+            mxTP.VxTl limboMenuItem = currentEntry.OWoi(wxDc.FxDB.bJku(15464));
             JCQv().YW7K(wxDc.FxDB.bJku(15464)).eWdI(Wgh.zgc.PTqx(selection));
             JCQv().YW7K(wxDc.FxDB.bJku(15464)).Visible = U3c();
             limboMenuItem.Visible = limboVisible;
@@ -80,7 +80,7 @@ namespace iHx
                 : hVv.VV2.DT1g(wxDc.FxDB.bJku(17524));
 
             Client.DCA6().LimboObjects.eWdI(cxTT.QxTG.Limbo(Capabilities));
-            A1B.OWoi(Client.DCA6().LimboObjects.Name).Visible = limboVisible;
+            currentEntry.OWoi(Client.DCA6().LimboObjects.Name).Visible = limboVisible;
 
             bool hiddenVisible = cxTT.QxTG.Visible(Capabilities);
 
@@ -88,7 +88,7 @@ namespace iHx
 
             if (hiddenVisible)
             {
-                mxTP.VxTl hiddenMenuItem = A1B.OWoi(Client.DCA6().Hidden.Name);
+                mxTP.VxTl hiddenMenuItem = currentEntry.OWoi(Client.DCA6().Hidden.Name);
                 hiddenMenuItem.Text = Wgh.zgc.WTqi(selection, ck.cnw.cok)
                     ? hVv.VV2.DT1g(wxDc.FxDB.bJku(19108))
                     : hVv.VV2.DT1g(wxDc.FxDB.bJku(19082));
@@ -107,12 +107,12 @@ namespace iHx
             Client.DCA6().Group.eWdI(editable);
             Client.DCA6().Ungroup.eWdI(ungroup);
 
-            A1B.vWoa(Client.DCA6().Group).Visible = editable;
-            A1B.vWoa(Client.DCA6().Ungroup).Visible = ungroup;
+            currentEntry.vWoa(Client.DCA6().Group).Visible = editable;
+            currentEntry.vWoa(Client.DCA6().Ungroup).Visible = ungroup;
             // Aligning needs at least two widgets and distributing at least three. These
             // visibility rules must match the enable rules set further down.
-            A1B.vWoa(Client.DCA6().AlignWidgetsOption).Visible = m > 1 && editable;
-            A1B.vWoa(Client.DCA6().DistributeWidgetsOption).Visible = m > 2 && editable;
+            currentEntry.vWoa(Client.DCA6().AlignWidgetsOption).Visible = m > 1 && editable;
+            currentEntry.vWoa(Client.DCA6().DistributeWidgetsOption).Visible = m > 2 && editable;
 
             Client.DCA6().BringToFront.eWdI(n > 0 && editable);
             Client.DCA6().SendToBack.eWdI(n > 0 && editable);
@@ -120,16 +120,16 @@ namespace iHx
             Client.DCA6().SendBackward.eWdI(n > 0 && editable);
 
             Client.DCA6().AlignWidgetsOption.eWdI(m > 1 && editable);
-            Client.DCA6().sWFH().eWdI(m > 1 && editable);
-            Client.DCA6().tWF2().eWdI(m > 1 && editable);
-            Client.DCA6().yWFe().eWdI(m > 1 && editable);
-            Client.DCA6().DWFS().eWdI(m > 1 && editable);
+            Client.DCA6().AlignWidgetsLeft.eWdI(m > 1 && editable);
+            Client.DCA6().AlignWidgetsCenter.eWdI(m > 1 && editable);
+            Client.DCA6().AlignWidgetsRight.eWdI(m > 1 && editable);
+            Client.DCA6().AlignWidgetsTop.eWdI(m > 1 && editable);
             Client.DCA6().AlignWidgetsVertMiddle.eWdI(m > 1 && editable);
-            Client.DCA6().CWFr().eWdI(m > 1 && editable);
+            Client.DCA6().AlignWidgetsBottom.eWdI(m > 1 && editable);
 
             Client.DCA6().DistributeWidgetsOption.eWdI(m > 2 && editable);
-            Client.DCA6().WWFL().eWdI(m > 2 && editable);
-            Client.DCA6().VWVt().eWdI(m > 2 && editable);
+            Client.DCA6().DistributeWidgetsHorizontally.eWdI(m > 2 && editable);
+            Client.DCA6().DistributeWidgetsVertically.eWdI(m > 2 && editable);
 
             // Enabled only for a selection of exactly one object.
             JCQv().YW7K(wxDc.FxDB.bJku(15586)).eWdI(Wgh.zgc.Count(selection) == 1);
@@ -166,25 +166,25 @@ namespace iHx
         }
 
         /// <summary>
-        /// TPd runs first so that B1m holds the clicked object. The menu is then picked by whether
+        /// TPd runs first so that attachedModel holds the clicked object. The menu is then picked by whether
         /// that object is null.
         /// </summary>
         private void LP8(object a, mS1.DiagramObjectEventArgs b)
         {
             TPd(b.DiagramObject, false);
             
-            Client.ShowContextMenu(JCQv().IW7R(B1m != null ? wxDc.FxDB.bJku(17506) : wxDc.FxDB.bJku(17638)), b.Location);
+            Client.ShowContextMenu(JCQv().IW7R(attachedModel != null ? wxDc.FxDB.bJku(17506) : wxDc.FxDB.bJku(17638)), b.Location);
         }
 
         /// <summary>
-        /// Order matters: B1m is stored before YP7 and APo run, and mge comes last, after command
+        /// Order matters: attachedModel is stored before RefreshCommandListCombo and APo run, and mge comes last, after command
         /// availability is refreshed.
         /// </summary>
         public void TPd(YJv.oJ2 source, bool update = false)
         {
-            B1m = source;
+            attachedModel = source;
 
-            YP7();
+            RefreshCommandListCombo();
 
             APo();
 
@@ -265,7 +265,7 @@ namespace iHx
         private void SPn(object a, EventArgs ev)
         {
             // The sender's Value must be a Guid, otherwise this cast throws InvalidCastException.
-            var oid = (Guid)((TxCT.pxCG)a).Value;
+            var oid = (Guid)((ValueListControls.ValueListControl)a).Value;
             var objs = new List<YJv.oJ2>();
             objs.Add(Editor.Diagram.DiagramObjects.B0WC(oid, true, true, false));
             
@@ -329,7 +329,7 @@ namespace iHx
         {
             if (v1J == null)
             {
-                v1J = yxTX.GxTp.cW7X(wxDc.FxDB.bJku(19144), a1P, 0);
+                v1J = yxTX.GxTp.cW7X(wxDc.FxDB.bJku(19144), fifthEntries, 0);
             }
             Client.ShowContextMenu(v1J, ((MelsaVan.Commands.Controls.CommandCheckbox)a).Text);
         }
@@ -339,7 +339,7 @@ namespace iHx
         {
             if (y1u == null)
             {
-                y1u = yxTX.GxTp.cW7X(wxDc.FxDB.bJku(19164), t1k, 0);
+                y1u = yxTX.GxTp.cW7X(wxDc.FxDB.bJku(19164), sixthEntries, 0);
             }
             Client.ShowContextMenu(y1u, ((MelsaVan.Commands.Controls.CommandCheckbox)a).Text);
         }

@@ -254,7 +254,7 @@ namespace iHx
 		{
 			// Ignored while a refresh is under way, so pane updates do not loop back into style
 			// edits.
-			if (b12)
+			if (flagA)
 				return;
 			ApplyStyle(Editor.GetSelection(), style, false, true);
 		}
@@ -288,7 +288,7 @@ namespace iHx
 
 		public void XCQ4(EventHandler handler)
 		{
-			EventHandler current = R1V;
+			EventHandler current = stateChanged;
 			EventHandler previous;
 			do
 			{
@@ -297,14 +297,14 @@ namespace iHx
 				// Lock-free add: if another thread swapped the delegate since it was read,
 				// CompareExchange returns that newer value, the loop retries, and no concurrent
 				// subscription is lost.
-				current = Interlocked.CompareExchange(ref R1V, combined, previous);
+				current = Interlocked.CompareExchange(ref stateChanged, combined, previous);
 			}
 			while (!ReferenceEquals(current, previous));
 		}
 
 		public void YCQs(EventHandler handler)
 		{
-			EventHandler current = R1V;
+			EventHandler current = stateChanged;
 			EventHandler previous;
 			do
 			{
@@ -312,7 +312,7 @@ namespace iHx
 				// Same retry loop as the add; removing a handler that is not subscribed leaves the
 				// list unchanged, so the exchange succeeds on the first pass.
 				EventHandler removed = (EventHandler)Delegate.Remove(previous, handler);
-				current = Interlocked.CompareExchange(ref R1V, removed, previous);
+				current = Interlocked.CompareExchange(ref stateChanged, removed, previous);
 			}
 			while (!ReferenceEquals(current, previous));
 		}
@@ -323,19 +323,19 @@ namespace iHx
 
 		private void OnPropertiesChanged(object sender, uv8.Tvu<Quaratia.Constants.PName> e)
 		{
-			if (!b12)
+			if (!flagA)
 				RefreshProperties(e.TvPH());
 		}
 
 		private void OnEditorChanged(object sender, EventArgs e)
 		{
-			if (!b12)
+			if (!flagA)
 				RefreshBindings();
 		}
 
 		private void OnEditorUpdated(object sender, EventArgs e)
 		{
-			if (!b12)
+			if (!flagA)
 				RefreshBindings();
 		}
 
@@ -345,14 +345,14 @@ namespace iHx
 			RefreshBindings();
 			// Only a single selected object is passed on; zero or several selections clear it to
 			// null.
-			B1m = Editor.Selection.Count != 1 ? null : Editor.Selection[0];
-			if (!I1W)
+			attachedModel = Editor.Selection.Count != 1 ? null : Editor.Selection[0];
+			if (!stateFlag)
 			{
 				// Guards against re-entry: if RCAO raises another selection change, the nested
 				// call skips forwarding instead of recursing.
-				I1W = true;
-				Client.RCAO(B1m);
-				I1W = false;
+				stateFlag = true;
+				Client.RCAO(attachedModel);
+				stateFlag = false;
 			}
 			APo();
 			mge(false);
@@ -365,9 +365,9 @@ namespace iHx
 			if (Client.XCQZ() || Editor.vMLB() != null || !ReferenceEquals(Controller.CWD8(), this))
 				return;
 
-			// z3W holds the value of b12 for the duration of the block; the handlers that check
-			// b12 skip work while it is set.
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(z3W), b12))
+			// z3W holds the value of flagA for the duration of the block; the handlers that check
+			// flagA skip work while it is set.
+			using (RUk.lUN.kTWc(new ugr.Callback<bool>(z3W), flagA))
 			{
 				// With wMXR false, every command is turned off whatever is selected.
 				Capabilities = Editor.IsEditable()
@@ -382,7 +382,7 @@ namespace iHx
 			if (Client.XCQZ() || Editor.vMLB() != null || !ReferenceEquals(Controller.CWD8(), this))
 				return;
 
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(l3B), b12))
+			using (RUk.lUN.kTWc(new ugr.Callback<bool>(l3B), flagA))
 			{
 				Controller.xWD3(LJz.DiagramObjectExtensions.CombineStyles(Editor.Selection, wxDc.FxDB.bJku(19242), properties).SmBq());
 			}
@@ -417,42 +417,42 @@ namespace iHx
 
 		public bool JCQF()
 		{
-			return N1f;
+			return flagB;
 		}
 
 		public void l3U(bool value)
 		{
-			N1f = value;
+			flagB = value;
 		}
 
 		public bool BCQc()
 		{
-			return p15;
+			return flagC;
 		}
 
 		public void e3Y(bool value)
 		{
-			p15 = value;
+			flagC = value;
 		}
 
 		public bool vCQa()
 		{
-			return E1e;
+			return flagD;
 		}
 
 		public void H36(bool value)
 		{
-			E1e = value;
+			flagD = value;
 		}
 
 		public bool dCQY()
 		{
-			return q1c;
+			return flagE;
 		}
 
 		public void E3r(bool value)
 		{
-			q1c = value;
+			flagE = value;
 		}
 
 		#endregion

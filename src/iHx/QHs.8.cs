@@ -42,11 +42,11 @@ namespace iHx
 
         public Guid ECQn()
         {
-            if (E10 == null)
+            if (attachedView == null)
             {
                 return Guid.Empty;
             }
-            return E10.WCEd();
+            return attachedView.WCEd();
         }
 
         private void sk8(object sender, L2v.n22 e)
@@ -163,23 +163,23 @@ namespace iHx
         /// </summary>
         public void YkY(bool value)
         {
-            if (U1T != null)
+            if (auxiliaryView != null)
             {
-                U1T.hmvk(new EventHandler<u2I.d25<int>>(sk6));
+                auxiliaryView.hmvk(new EventHandler<u2I.d25<int>>(sk6));
             }
-            U1T = Client.rCA5();
-            if (U1T != null)
+            auxiliaryView = Client.rCA5();
+            if (auxiliaryView != null)
             {
                 // Page notes are loaded only when the active configuration allows them.
                 if (Quaratia.Platform.Configuration.Configurations.Active.AllowPageNotes)
                 {
                     GgY();
                 }
-                r3L.Ey0D(U1T);
-                W1t.syTF(U1T);
-                U1T.XmvP(new EventHandler<u2I.d25<int>>(sk6));
+                settingsExtension.Ey0D(auxiliaryView);
+                baseExtension.syTF(auxiliaryView);
+                auxiliaryView.XmvP(new EventHandler<u2I.d25<int>>(sk6));
             }
-            w3A.Uip(U1T);
+            notificationBar.Uip(auxiliaryView);
             TabManager.ut3o(value);
         }
 
@@ -197,14 +197,14 @@ namespace iHx
             bool value = U3c();
             if (value)
             {
-                if (!w3A.Visible)
+                if (!notificationBar.Visible)
                 {
-                    w3A.Visible = true;
+                    notificationBar.Visible = true;
                 }
             }
-            else if (w3A.Visible)
+            else if (notificationBar.Visible)
             {
-                w3A.Visible = false;
+                notificationBar.Visible = false;
             }
         }
 
@@ -375,12 +375,12 @@ namespace iHx
 
         private void z3W(bool value)
         {
-            b12 = value;
+            flagA = value;
         }
 
         private void l3B(bool value)
         {
-            b12 = value;
+            flagA = value;
         }
 
         /// <summary>

@@ -26,15 +26,15 @@ namespace iHx
 			}
 			Kd0.Bdt state = odf.LdO.SOb(TabManager.Pt1B());
 			Kd0.Bdt current = state;
-			U1T.PmTX(RFO.SF0.AdaptiveViewSet(closure.diagram));
+			auxiliaryView.PmTX(RFO.SF0.AdaptiveViewSet(closure.diagram));
 			closure.updateDiagram = !closure.setDiagram;
-			if (U1T.bm09() != null)
+			if (auxiliaryView.bm09() != null)
 			{
-				U1T.om00((current == null) ? Jm8.Pma.BaseId : current.AdaptiveViewId, new Lg5.Ogg(closure.cot));
+				auxiliaryView.om00((current == null) ? Jm8.Pma.BaseId : current.AdaptiveViewId, new Lg5.Ogg(closure.cot));
 			}
 			else
 			{
-				U1T.vm0T(null, new Lg5.Ogg(closure.cou), false);
+				auxiliaryView.vm0T(null, new Lg5.Ogg(closure.cou), false);
 			}
 			if (closure.setDiagram)
 			{
@@ -42,8 +42,8 @@ namespace iHx
 				Editor.SetEditable(true);
 				Editor.AMXJ(true);
 			}
-			w3A.jie();
-			r3L.oyTz();
+			notificationBar.jie();
+			settingsExtension.oyTz();
 			if (state != null)
 			{
 				Editor.RMAj(state.iOv());
@@ -88,7 +88,7 @@ namespace iHx
 			bool enabled;
 			if (Editor.IsEditable())
 			{
-				enabled = E10 is xFg.gFU;
+				enabled = attachedView is xFg.gFU;
 			}
 			else
 			{
@@ -126,7 +126,7 @@ namespace iHx
 
 		private void WPv(object sender, System.EventArgs e)
 		{
-			xFg.gFU target = E10 as xFg.gFU;
+			xFg.gFU target = attachedView as xFg.gFU;
 			if (target != null)
 			{
 				new g6k.N6N(Client, target).Khp2();
@@ -303,7 +303,7 @@ namespace iHx
 			}
 			if (Editor.ShowGlobalGuides)
 			{
-				guides.AddRange(Wgh.zgc.bTuF<TYi.RulerGuide>(U1T.DefaultViewDefinitions.X01O(), new YgM.igb<TYi.RulerGuide, bool>(C3s)));
+				guides.AddRange(Wgh.zgc.bTuF<TYi.RulerGuide>(auxiliaryView.DefaultViewDefinitions.X01O(), new YgM.igb<TYi.RulerGuide, bool>(C3s)));
 			}
 			if (guides.Count > 0)
 			{
@@ -319,13 +319,13 @@ namespace iHx
 				return;
 			}
 			dialog.EMJ3();
-			r3L.jy0M();
+			settingsExtension.jy0M();
 		}
 
 		private void TPG(object sender, System.EventArgs e)
 		{
 			Client.CommitOuterObject(true);
-			if (E10 != null)
+			if (attachedView != null)
 			{
 				new H6X.PrintDialog(Client, true).Khp2();
 			}
@@ -334,6 +334,67 @@ namespace iHx
 				AppRuntime.AppHost.Services.dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(18414)), hVv.VV2.DT1g(wxDc.FxDB.bJku(18488)), Quaratia.Platform.AxMessageBoxButtons.OK, Quaratia.Platform.AxMessageBoxIcon.Asterisk);
 			}
 		}
+
+		/// <summary>
+		/// Prints the whole document: the dialog is opened with printCurrentOnly false, so it lists
+		/// the print configurations. Pending edits are committed first, as for TPG.
+		/// </summary>
+		private void JPE(object sender, System.EventArgs e)
+		{
+			Client.CommitOuterObject(true);
+			new H6X.PrintDialog(Client, false).Khp2();
+		}
         #endregion
+
+		/// <summary>
+		/// State of one vPw call, read when the adaptive view has been applied.
+		/// </summary>
+		private sealed class cl
+		{
+			internal pJE.tJh diagram;
+			internal bool setDiagram;
+			internal QHs cos;
+			internal bool updateDiagram;
+
+			/// <summary>
+			/// Refreshes the diagram's page view; when setDiagram is set, the refresh runs inside an
+			/// editor update scope that is disposed even if the refresh throws.
+			/// </summary>
+			internal void cot()
+			{
+				yFn.SFf view = diagram.PageFragment;
+				IDisposable scope = setDiagram ? cos.Editor.RMNL(false) : null;
+				try
+				{
+					view.s0xj(true, false, false, updateDiagram);
+					view.G0xz(true, null);
+				}
+				finally
+				{
+					if (scope != null)
+					{
+						scope.Dispose();
+					}
+				}
+			}
+
+			internal void cou()
+			{
+				yFn.SFf view = diagram.PageFragment;
+				IDisposable scope = setDiagram ? cos.Editor.RMNL(false) : null;
+				try
+				{
+					view.s0xj(true, false, false, updateDiagram);
+					view.G0xz(true, null);
+				}
+				finally
+				{
+					if (scope != null)
+					{
+						scope.Dispose();
+					}
+				}
+			}
+		}
 	}
 }

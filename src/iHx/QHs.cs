@@ -182,7 +182,7 @@ namespace iHx
             SetCommandExtension(new UKd.SKx(Editor));
             Editor.JMnL(J3q());
             settingsExtension = new pM1.mM5(Editor, Client.DCA6());
-            settingsExtension.Yy0e(new System.EventHandler(bk1));
+            settingsExtension.Yy0e(new System.EventHandler(OnCommandClicked));
             Editor.JMnL(settingsExtension);
             auxiliaryExtension = new bMm.tMw(Editor);
             Editor.JMnL(auxiliaryExtension);
@@ -203,9 +203,9 @@ namespace iHx
             Editor.AddHandlerThree(new System.EventHandler(TP9));
             Editor.eMzd(new System.EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>>(Akp));
             Editor.qMzF(new System.EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.Repeater>>(lkX));
-            Editor.hMzf(new System.EventHandler(Qkb));
-            Client.DCA6().UpdateEditors.Info.uW9Q(new System.EventHandler(SkC));
-            Editor.AddHandlerTwo(new System.EventHandler(rko));
+            Editor.hMzf(new System.EventHandler(OnSelectionChanged));
+            Client.DCA6().UpdateEditors.Info.uW9Q(new System.EventHandler(OnEditorUpdated));
+            Editor.AddHandlerTwo(new System.EventHandler(OnCapabilitiesChanged));
             // This runs after every extension is attached, so N3a(), which reads from the editor,
             // sees the full set.
             N3a().FirstTool.zygp(pdN.Yd3.yBC);
@@ -308,15 +308,15 @@ namespace iHx
             Client.VCAy().WTvR(new eX5.VXg(f3T));
             Client.VCAy().uTvi(new zXI.kX1(h30));
             Client.PCAU().Team.GvBJ(new System.EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(xg6));
-            Client.Controller.eWDr(new System.EventHandler(XkZ));
-            Client.Controller.gWDA(new System.EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(Ukl));
+            Client.Controller.eWDr(new System.EventHandler(OnEditorChanged));
+            Client.Controller.gWDA(new System.EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(OnPropertiesChanged));
             // Print and export commands are raised as global settings events, so each page handles
             // its own requests.
             Client.DCA6().PrintSetup.Info.uW9Q(new System.EventHandler(PrintSetup));
             Client.DCA6().PrintOuterObject.Info.uW9Q(new System.EventHandler(TPG));
-            Client.DCA6().ExportToImageOuterObject.Info.uW9Q(new System.EventHandler(yPl));
+            Client.DCA6().ExportToImageOuterObject.Info.uW9Q(new System.EventHandler(OnExportImage));
             Client.DCA6().PrintDocument.Info.uW9Q(new System.EventHandler(JPE));
-            Client.DCA6().ExportToImageDocument.Info.uW9Q(new System.EventHandler(WPZ));
+            Client.DCA6().ExportToImageDocument.Info.uW9Q(new System.EventHandler(OnExportAllImages));
             // The tab strip binds to the same client whose events the page has just subscribed to.
             TabManager.ht3Q(Client);
         }

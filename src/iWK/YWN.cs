@@ -52,7 +52,7 @@ namespace iWK
             itemList.InsertItemRange(list);
             // Sizes the list 2 larger than its content in each direction; the same padding is
             // reapplied after a rename and in lY3S.
-            itemList.Size = new xrnm.wrnp(itemList.qY1P.GYIg() + 2.0, itemList.ContentHeight + 2.0);
+            itemList.Size = new xrnm.wrnp(itemList.ListData.WidestItemWidth + 2.0, itemList.ContentHeight + 2.0);
             itemList.ItemChanged += new EventHandler<M52.L5O<eCr.MCy>>(OnItemClicked);
             return itemList;
         }
@@ -89,7 +89,7 @@ namespace iWK
             list.cYea(false);
             // Width of each item row is EY3y().Width plus SY34(), which is 11 + 0 = 11 with the
             // values returned here.
-            list.UYe1(new NrVy.prKz(EY3y().Width + SY34(), (double)itemHeight));
+            list.Padding = new NrVy.prKz(EY3y().Width + SY34(), (double)itemHeight);
             list.PYL2(new NrVy.prKz(0.0, 7.0));
             itemList = list;
         }
@@ -125,7 +125,7 @@ namespace iWK
                 // A renamed item takes the style from B7o.O78.cq50().uqHr(), not itemStyle, so a
                 // style passed to the constructor is not kept for it.
                 itemList.InsertItem(index, new eCr.MCy(newText, B7o.O78.cq50().uqHr(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true));
-                itemList.Size = new xrnm.wrnp(itemList.qY1P.GYIg() + 2.0, itemList.ContentHeight + 2.0);
+                itemList.Size = new xrnm.wrnp(itemList.ListData.WidestItemWidth + 2.0, itemList.ContentHeight + 2.0);
             }
         }
 
@@ -133,7 +133,7 @@ namespace iWK
         {
             // Width never drops below the content width plus 2, so a smaller minWidth has no
             // effect.
-            itemList.Width = Math.Max(minWidth, itemList.qY1P.GYIg() + 2.0);
+            itemList.Width = Math.Max(minWidth, itemList.ListData.WidestItemWidth + 2.0);
         }
 
         private eCr.MCy CreateItem(string text) {

@@ -204,12 +204,12 @@ namespace pqj
 			bool flag = oFv != null && oFv.uCEn().sm03() == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary;
 			if (flag)
 			{
-				bool flag2 = oFv.u0xk() == null;
+				bool flag2 = oFv.SitemapInner == null;
 				if (flag2)
 				{
-					oFv.r0x3(new JcW());
+					oFv.SitemapInner = new JcW();
 				}
-				this.iconSettings = oFv.u0xk();
+				this.iconSettings = oFv.SitemapInner;
 			}
 			else
 			{

@@ -96,6 +96,22 @@ namespace pxsC
             storedData = data;
         }
 
+        /// <summary>
+        /// True while the object is being read: the loader attaches its stored data around
+        /// LoadObjectData (see AttachStoredData), and handlers that would react to changes stay
+        /// quiet meanwhile.
+        /// </summary>
+        public bool YmsR()
+        {
+            return storedData != null;
+        }
+
+        /// <summary>The file format version the object was stored with: its owner's.</summary>
+        public virtual fXY.SXF LmsG()
+        {
+            return owner.LmsG();
+        }
+
         /// <summary>Reads the object's own data after it was loaded; objects without data of their own do nothing.</summary>
         public virtual void LoadObjectData()
         {

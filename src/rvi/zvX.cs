@@ -101,7 +101,7 @@ namespace rvi
 
             {
                 DVg.CheckItemList obj = new();
-                obj.CYe6(true);
+                obj.AllowMultiSelect = true;
                 optionsEditor = obj;
             }
             optionsEditor.dYKu(OptionsEditor_CellEdited);
@@ -118,14 +118,14 @@ namespace rvi
 
             // The button states are set once at build time. From then on, the Can*Changed handlers
             // keep them current.
-            moveUpButton.VYLW(optionsEditor.FYe0());
-            moveDownButton.VYLW(optionsEditor.zYet());
-            deleteButton.VYLW(optionsEditor.pY1j());
+            moveUpButton.VYLW(optionsEditor.CanMoveUp);
+            moveDownButton.VYLW(optionsEditor.CanMoveDown);
+            deleteButton.VYLW(optionsEditor.CanRemoveSelection);
             optionsEditor.Entries = listOptions;
             optionsEditor.AllowMultipleSelection = syncAllOptionsCheckBox.Selected;
-            optionsEditor.qY1A(OnCanMoveUpChanged);
-            optionsEditor.dY1x(OnCanMoveDownChanged);
-            optionsEditor.MY1U(OnCanDeleteChanged);
+            optionsEditor.CanMoveUpChanged += OnCanMoveUpChanged;
+            optionsEditor.CanMoveDownChanged += OnCanMoveDownChanged;
+            optionsEditor.CanRemoveSelectionChanged += OnCanDeleteChanged;
             syncAllOptionsCheckBox.eqvX(SyncAllOptionsCheckBox_CheckedChanged);
 
             btnsLyt.LYU6(new Qw3.kwG[] { addItemBtn, editItemsButton, moveUpButton, moveDownButton, deleteButtonHolder });
@@ -146,17 +146,17 @@ namespace rvi
 
         private void OnCanMoveUpChanged(object sender, EventArgs e)
         {
-            moveUpButton.VYLW(optionsEditor.FYe0());
+            moveUpButton.VYLW(optionsEditor.CanMoveUp);
         }
 
         private void OnCanMoveDownChanged(object sender, EventArgs e)
         {
-            moveDownButton.VYLW(optionsEditor.zYet());
+            moveDownButton.VYLW(optionsEditor.CanMoveDown);
         }
 
         private void OnCanDeleteChanged(object sender, EventArgs e)
         {
-            deleteButton.VYLW(optionsEditor.pY1j());
+            deleteButton.VYLW(optionsEditor.CanRemoveSelection);
         }
 
         private void SyncAllOptionsCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -244,7 +244,7 @@ namespace rvi
             // The new name is built against the existing option texts, so it can take them into
             // account.
             string name = hOX.TOf.QqwV(DfF.nf1.i2JE(fraD.xraI.qESJ(113270)), GetOptionTexts(), true, false);
-            int idx = optionsEditor.HYeG();
+            int idx = optionsEditor.SelectedIndex;
             // With no selection, idx becomes the last index, so the insert at idx + 1 appends. An
             // empty list gives -1, and the insert then goes at 0.
             if (idx == -1) // If no index selected
@@ -253,18 +253,18 @@ namespace rvi
             optionsEditor.InsertEntry(idx + 1, new jryD.SelectableObject(selectedListObjects[0].TngZ(), name, false));
             // The inserted option becomes the selection, so repeated adds follow one another.
             optionsEditor.SelectedIndex = idx + 1;
-            optionsEditor.oYEW(null);
+            optionsEditor.EditSelectedItem(null);
             UpdateItems();
         }
 
         private void MoveUpButton_Click(object sender, P57.H55 e)
         {
-            optionsEditor.uYEv();
+            optionsEditor.MoveSelectedItemsUp();
         }
 
         private void MoveDownButton_Click(object sender, P57.H55 e)
         {
-            optionsEditor.uYEX();
+            optionsEditor.MoveSelectedItemsDown();
         }
 
         private void DeleteButton_Click(object sender, P57.H55 e)
@@ -272,14 +272,14 @@ namespace rvi
             optionsEditor.RemoveItem(optionsEditor.SelectedItem);
             // Deleting changes what is selected, so the editor state is refreshed right after the
             // removal.
-            optionsEditor.aYEL(false, false);
+            optionsEditor.SelectNone(false, false);
             UpdateItems();
         }
 
         private void ClearOptions_Click(object sender, P57.H55 e)
         {
             optionsEditor.Clear();
-            optionsEditor.aYEL(false, false);
+            optionsEditor.SelectNone(false, false);
             UpdateItems();
         }
 
@@ -312,7 +312,7 @@ namespace rvi
                 // After the list grows, or when the current selection is past its new end,
                 // selection moves to the last item. Example: 5 items with index 4 selected, shrunk
                 // to 3, selects index 2.
-                if (newLen > prevItemsLen || newLen <= optionsEditor.HYeG())
+                if (newLen > prevItemsLen || newLen <= optionsEditor.SelectedIndex)
                     optionsEditor.SelectedIndex = newLen - 1;
                 optionsEditor.DeselectAll();
 
@@ -366,7 +366,7 @@ namespace rvi
             {
                 // The edited row is located by the current selection index, so this relies on the
                 // edited cell being the selected row.
-                listOptions[optionsEditor.HYeG()].nnq0(newText);
+                listOptions[optionsEditor.SelectedIndex].nnq0(newText);
                 textControl.Text = newText;
             }
             else

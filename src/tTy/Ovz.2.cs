@@ -142,12 +142,12 @@ namespace tTy
         /// </summary>
         private bool s7hO()
         {
-            return E7h7() && (bYG2().KYFI().Right) != (bYG2().EYFe().Width);
+            return E7h7() && (GridList.KYFI().Right) != (GridList.EYFe().Width);
         }
         private bool q7hg()
         {
             // A left shadow shows once the view is scrolled off its zero X origin.
-            return E7h7() && (0) != (bYG2().uYFg().X);
+            return E7h7() && (0) != (GridList.uYFg().X);
         }
         private bool x7hY()
         {
@@ -156,22 +156,22 @@ namespace tTy
         private bool u7hc()
         {
             // Top and bottom shadows need x7hY, that is rYOt differing from Height.
-            return x7hY() && (bYG2().KYFI().Bottom) != (bYG2().EYFe().Height);
+            return x7hY() && (GridList.KYFI().Bottom) != (GridList.EYFe().Height);
         }
         private bool e7hE()
         {
-            return x7hY() && 0 != bYG2().uYFg().Y;
+            return x7hY() && 0 != GridList.uYFg().Y;
         }
         private void drawScrollingElement(object o, v7P renderPage)
         {
             lrbk.FrbA path = renderPage.OqSN();
             if(!p7Lk())
             {
-                drawBorderAndShadowAboutScrollBar(path, bYG2().KYFI());
+                drawBorderAndShadowAboutScrollBar(path, GridList.KYFI());
             }
             if(R7LN())
             {
-                double height = bYG2().EYFe().Height;
+                double height = GridList.EYFe().Height;
                 // Without a non-negative U7ha the bar offset is only clamped at zero, so a
                 // negative offset can never push it left of the view.
                 double xOffset = Math.Max(W7hH + U7ha, 0);
@@ -179,7 +179,7 @@ namespace tTy
                 {
                     // With a non-negative U7ha the offset is capped so the j7hw-wide bar stays
                     // inside the EYFe width.
-                    xOffset = Math.Min(W7hH + U7ha, bYG2().EYFe().Width - j7hw);
+                    xOffset = Math.Min(W7hH + U7ha, GridList.EYFe().Width - j7hw);
                 }
                 path.FFQD(hOX.TOf.Uqam().Lq6A().mnQn(), xOffset, 0, j7hw, height);
                 if(C7hW != A7hP)
@@ -195,12 +195,12 @@ namespace tTy
             }
             else if(e7LC())
             {
-                double width = bYG2().EYFe().Width;
+                double width = GridList.EYFe().Width;
                 double yOffset = Math.Max(e7hb + g7hB, 0);
                 if(g7hB >= 0)
                 {
                     // The row bar is capped so its B7hv height stays inside the EYFe height.
-                    yOffset = Math.Min(e7hb + g7hB, bYG2().EYFe().Height - B7hv);
+                    yOffset = Math.Min(e7hb + g7hB, GridList.EYFe().Height - B7hv);
                 }
                 path.FFQD(hOX.TOf.Uqam().Lq6A().mnQn(), 0, yOffset, width, B7hv);
                 if(T7hp != r7hD)

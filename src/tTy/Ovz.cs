@@ -7,32 +7,32 @@ namespace tTy
         {
             // The view scrolls only while the pointer is outside the cell area, which starts 30
             // units from the left and ends at the view's width and height.
-            if (a7hT.X > 30d && a7hT.X <= bYG2().wYFn().Width && a7hT.Y > 0d && a7hT.Y <= Height)
+            if (a7hT.X > 30d && a7hT.X <= GridList.wYFn().Width && a7hT.Y > 0d && a7hT.Y <= Height)
                 return;
 
             // Steps one fifth of the given delta per call, so the scroll speed grows with how far
             // past the edge the pointer is.
             irxv.srxh offset = (irxv.srxh)new System.ValueTuple<double, double>(a.X / 5d, 0d);
             // Clamped so the dragged column's offset stays within the content width.
-            U7ha = global::MathUtilities.MathExtensions.Clamp(U7ha + offset.X, -n7hM, bYG2().EYFe().Width - n7hM);
+            U7ha = global::MathUtilities.MathExtensions.Clamp(U7ha + offset.X, -n7hM, GridList.EYFe().Width - n7hM);
             C7hW = V7Uy(U7ha + n7hM);
-            H29.T2R view = bYG2();
+            H29.T2R view = GridList;
             view.IYFq(view.uYFg() + offset);
-            bYG2().Content.WYUT(false, false);
+            GridList.Content.WYUT(false, false);
         }
 
         private void u7Uu(irxv.srxh a)
         {
             // For rows the top edge is BYGZ(), so the header band counts as outside.
-            if (a7hT.X > 0d && a7hT.X <= bYG2().wYFn().Width && a7hT.Y > BYGZ() && a7hT.Y <= Height)
+            if (a7hT.X > 0d && a7hT.X <= GridList.wYFn().Width && a7hT.Y > BYGZ() && a7hT.Y <= Height)
                 return;
 
             irxv.srxh offset = (irxv.srxh)new System.ValueTuple<double, double>(0d, a.Y / 5d);
-            g7hB = global::MathUtilities.MathExtensions.Clamp(g7hB + offset.Y, -m7hX, bYG2().EYFe().Height - m7hX);
+            g7hB = global::MathUtilities.MathExtensions.Clamp(g7hB + offset.Y, -m7hX, GridList.EYFe().Height - m7hX);
             T7hp = B7UJ(g7hB + m7hX);
-            H29.T2R view = bYG2();
+            H29.T2R view = GridList;
             view.IYFq(view.uYFg() + offset);
-            bYG2().Content.WYUT(false, false);
+            GridList.Content.WYUT(false, false);
         }
 
         private void G7Ul(irxv.srxh a)
@@ -151,7 +151,7 @@ namespace tTy
         {
             TYOn(null);
             e7hN.AOwp(true);
-            bYG2().Content.WYUT(false, false);
+            GridList.Content.WYUT(false, false);
         }
 
         private void y7UF(bool a = false)
@@ -165,7 +165,7 @@ namespace tTy
             Host.VYT1();
             e7hN.AOwp(false);
             e7hN = null;
-            bYG2().Content.WYUT(false, false);
+            GridList.Content.WYUT(false, false);
         }
 
         private void L7US()
@@ -178,7 +178,7 @@ namespace tTy
                     header.i7ob(true);
             }
             TYOn(null);
-            bYG2().Content.WYUT(false, false);
+            GridList.Content.WYUT(false, false);
         }
 
         private void H7U5(bool a = false)
@@ -207,7 +207,7 @@ namespace tTy
                     header.i7ob(false);
             }
             c7hV = null;
-            bYG2().Content.WYUT(false, false);
+            GridList.Content.WYUT(false, false);
         }
 
         private int V7Uy(double a)
@@ -279,7 +279,7 @@ namespace tTy
                 if (R7LN())
                 {
                     C7hW = V7Uy(x);
-                    bYG2().Content.WYUT(false, false);
+                    GridList.Content.WYUT(false, false);
                 }
                 return;
             }
@@ -294,7 +294,7 @@ namespace tTy
                 if (e7LC())
                 {
                     T7hp = B7UJ(y);
-                    bYG2().Content.WYUT(false, false);
+                    GridList.Content.WYUT(false, false);
                 }
             }
         }

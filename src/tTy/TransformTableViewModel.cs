@@ -607,7 +607,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
         // The transform is disposed in finally, even if the bounds test throws.
         try
         {
-            DrxM.prxs visibleBounds = lrVk.hrVA.WnX5(bYG2().xYLk(), transform);
+            DrxM.prxs visibleBounds = lrVk.hrVA.WnX5(GridList.xYLk(), transform);
             // The pointer inside the visible bounds stops scrolling, and outside it starts
             // scrolling. Repeated moves outside do not restart the timer, because StartAutoScroll
             // returns early while scrolling.
@@ -645,7 +645,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
             return;
         }
 
-        bYG2().PY3H();
+        GridList.PY3H();
         if (_AutoScrollTimer == null)
         {
             // The timer is created once with a 100 ms interval and reused by later scrolls.
@@ -675,9 +675,9 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
         }
 
         // QY3V pairs with the PY3H call in StartAutoScroll and runs only while FYQh is false.
-        if (!bYG2().FYQh())
+        if (!GridList.FYQh())
         {
-            bYG2().QY3V();
+            GridList.QY3V();
         }
 
         if (_AutoScrollTimer != null)

@@ -20,6 +20,11 @@ namespace vzf
         {
         }
 
+        /// <summary>A new package info with a new id, as for a page or master just made.</summary>
+        public wzO(gzw.qzn context) : base(context)
+        {
+        }
+
         /// <summary>
         /// The handler list is created on first subscription, so removing or raising before that
         /// does nothing.

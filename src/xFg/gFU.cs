@@ -12,6 +12,7 @@ namespace xFg
         /// <summary>A new master with a new id and no package id yet.</summary>
         public gFU(wxsG.ixs8 document, lzI.xz1 cache) : base(Guid.NewGuid(), Guid.Empty)
         {
+            BindDocument(document, cache);
         }
 
         /// <summary>The events this master raises (GetRaisedEvents).</summary>

@@ -81,14 +81,91 @@ namespace yFn
         {
             foreach (Jm8.Pma view in RFO.SF0.AdaptiveViews(this))
             {
-                Rxx1.cxx5 style;
-                if (!adaptiveStyles.TryGetValue(view.Id, out style))
-                {
-                    style = new Rxx1.cxx5(this, Guid.NewGuid());
-                    adaptiveStyles[view.Id] = style;
-                }
-                yield return new KeyValuePair<Guid, Rxx1.cxx5>(view.Id, style);
+                yield return new KeyValuePair<Guid, Rxx1.cxx5>(view.Id, AdaptiveStyle(view.Id));
             }
+        }
+
+        /// <summary>The style of the view with the id; a view without one gets an empty style.</summary>
+        private Rxx1.cxx5 AdaptiveStyle(Guid viewId)
+        {
+            Rxx1.cxx5 style;
+            if (!adaptiveStyles.TryGetValue(viewId, out style))
+            {
+                style = new Rxx1.cxx5(this, Guid.NewGuid());
+                adaptiveStyles[viewId] = style;
+            }
+            return style;
+        }
+
+        /// <summary>
+        /// The styles in force in view: the view's own style and those of the views it is based
+        /// on, most specific first and stopping at the default view (which has none of its own),
+        /// then the object's own style and its default style.
+        /// </summary>
+        public IxxO.hxx0 x0aT(Jm8.Pma view)
+        {
+            List<Rxx1.cxx5> styles = new List<Rxx1.cxx5>();
+            for (; view != null && !view.Default; view = view.GetParentView())
+            {
+                styles.Add(AdaptiveStyle(view.Id));
+            }
+            styles.Add(f0aU());
+            styles.Add(DefaultStyle);
+            return new IxxO.hxx0(styles);
+        }
+
+        /// <summary>
+        /// Moves the style of view fromId to view toId (a copied view set gives its views new
+        /// ids). An empty or missing target is replaced outright; otherwise the moved style takes
+        /// over and the target's own settings are written back on top. The objects of the diagram
+        /// are always told to move theirs.
+        /// </summary>
+        public void V0aO(Guid fromId, Guid toId)
+        {
+            if (adaptiveStyles.ContainsKey(fromId) && fromId != toId)
+            {
+                Rxx1.cxx5 target;
+                List<dxd7.PropertyValue> existing = adaptiveStyles.TryGetValue(toId, out target) && !target.IsEmpty()
+                    ? new List<dxd7.PropertyValue>(target.Props)
+                    : new List<dxd7.PropertyValue>();
+                adaptiveStyles[toId] = adaptiveStyles[fromId];
+                foreach (dxd7.PropertyValue prop in existing)
+                {
+                    adaptiveStyles[toId].OmWp(prop);
+                }
+                adaptiveStyles.Remove(fromId);
+            }
+            foreach (YJv.oJ2 obj in DiagramObjects)
+            {
+                obj.MoveAdaptiveStyle(fromId, toId);
+            }
+        }
+
+        /// <summary>
+        /// A copy of set for owner with a new set id and new view ids; idReallocations maps each
+        /// old view id to its new one. Base view links are rewritten through the map, and a link
+        /// to a view outside the set falls back to the default view.
+        /// </summary>
+        public static gmu.Cmq u0aP(gmu.Cmq set, SFf owner, out Dictionary<Guid, Guid> idReallocations)
+        {
+            gmu.Cmq copy = new gmu.Cmq(owner);
+            copy.Aspz(set.bspL());
+            idReallocations = new Dictionary<Guid, Guid>();
+            List<Jm8.Pma> views = new List<Jm8.Pma>();
+            foreach (Jm8.Pma view in set.AdaptiveViews)
+            {
+                Jm8.Pma viewCopy = (Jm8.Pma)view.Copy(owner);
+                viewCopy.Id = Guid.NewGuid();
+                idReallocations[view.Id] = viewCopy.Id;
+                views.Add(viewCopy);
+            }
+            foreach (Jm8.Pma view in views)
+            {
+                Guid baseViewId;
+                view.BaseViewId = idReallocations.TryGetValue(view.BaseViewId, out baseViewId) ? baseViewId : Jm8.Pma.BaseId;
+            }
+            copy.AdaptiveViews = views;
+            return copy;
         }
 
         /// <summary>The object's interaction map; an object that has none yet gets an empty one.</summary>
@@ -206,6 +283,88 @@ namespace yFn
         public IEnumerable<IxEventType> u0ix()
         {
             return supportedEvents;
+        }
+
+        /// <summary>
+        /// Disposes the objects that own further packages: repeaters, the states of dynamic
+        /// panels and the masters behind references. Does nothing without a diagram.
+        /// </summary>
+        public void g0x2()
+        {
+            if (Diagram == null)
+            {
+                return;
+            }
+            // The owners are copied into a list first, so disposing them cannot disturb the
+            // enumeration.
+            List<YJv.oJ2> owners = new List<YJv.oJ2>();
+            foreach (YJv.oJ2 obj in LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, true, true, true, true, false, false, null))
+            {
+                if (obj is Quaratia.DocumentModel.Objects.ReferenceDiagramObject || obj is Quaratia.DocumentModel.Objects.DynamicPanel || obj is Quaratia.DocumentModel.Objects.Repeater)
+                {
+                    owners.Add(obj);
+                }
+            }
+            foreach (YJv.oJ2 obj in owners)
+            {
+                Quaratia.DocumentModel.Objects.Repeater repeater = obj as Quaratia.DocumentModel.Objects.Repeater;
+                Quaratia.DocumentModel.Objects.DynamicPanel dynamicPanel = obj as Quaratia.DocumentModel.Objects.DynamicPanel;
+                if (repeater != null)
+                {
+                    repeater.Dispose();
+                }
+                else if (dynamicPanel != null)
+                {
+                    foreach (global::Quaratia.Diagram.Interface.PanelState state in dynamicPanel.PanelStates)
+                    {
+                        state.Dispose();
+                    }
+                }
+                else
+                {
+                    ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)obj).DisposeMaster();
+                }
+            }
+        }
+
+        /// <summary>A JPEG thumbnail of the diagram, fitted within 256 with a floor of 16.</summary>
+        public System.IO.Stream e0x5()
+        {
+            gxqi.Qxqy bounds = Diagram.b0wT(false);
+            ox7b.IImage image = g0xe(exQj.dxQC.Xmra(bounds.Size, 256d, 16d), true);
+            return image.GetStream(Quaratia.Platform.AxImageFormat.Jpg, false);
+        }
+
+        /// <summary>
+        /// The diagram drawn into maxSize. An empty or missing diagram still gives a white image
+        /// of that size, so callers always get one.
+        /// </summary>
+        public ox7b.IImage g0xe(global::Quaratia.SizeD maxSize, bool wholeDiagram = true)
+        {
+            if (Diagram != null && !DiagramObjects.IsEmpty())
+            {
+                // Repeater caching is guarded for the render call only.
+                using (Quaratia.DocumentModel.Objects.RepeaterFunctions.GuardShouldCache(Diagram))
+                {
+                    return Diagram.F0wa(maxSize, true);
+                }
+            }
+            Ix7j.jx7C canvas;
+            ox7b.IImage result = AppRuntime.AppHost.DebugConsole.iCx8(maxSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out canvas, false, wholeDiagram);
+            canvas.Clear(nxAg.NxAU.Um7F(255, 255, 255));
+            // Only the canvas is disposed here; the image belongs to the caller.
+            canvas.Dispose();
+            return result;
+        }
+
+        /// <summary>
+        /// Brings the diagram up to the document's current adaptive view (none without a view
+        /// set).
+        /// </summary>
+        public void s0xj(bool recurseIntoPanels = true, bool bubbleToContainingFeatures = false, bool bubbleUpOnly = false, bool suppressUpdate = true)
+        {
+            Jm8.Pma view = W0is() ? uCEn().CurrentAdaptiveView : null;
+            Diagram.Update(Qwt.awv.Normal(view, recurseIntoPanels, bubbleToContainingFeatures, bubbleUpOnly, suppressUpdate));
         }
 
         public virtual bool CanAnnotate

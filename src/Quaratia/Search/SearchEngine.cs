@@ -244,12 +244,12 @@ namespace Quaratia.Search
         /// This walks the Parent chain and stops at the first parent that is not a DiagramObject.
         /// </summary>
         private bool IsAncestor(DiagramObject ancestor, DiagramObject obj) {
-            var parent = obj.Parent as DiagramObject;
+            var parent = obj.GetParent() as DiagramObject;
             while (parent != null) {
                 if (parent == ancestor) {
                     return true;
                 }
-                parent = parent.Parent as DiagramObject;
+                parent = parent.GetParent() as DiagramObject;
             }
             return false;
         }

@@ -93,14 +93,14 @@ namespace Quaratia.DocumentModel.Objects
 
     /// <summary>
     /// Returns <b>true</b> if the diagram object is visible from settings.
-    /// Optionally the <see cref="Parent"/>'s visibility is also taken into consideration.
+    /// Optionally the <see cref="TopParent"/>'s visibility is also taken into consideration.
     /// </summary>
     /// <param name="includeParents">Determines whether the visibility of the parents is taken into account or not.</param>
     public bool IsVisibleFromSettings(bool includeParents = false) {
       if(!VisibleFromSettings) return false;
       if(!includeParents) return true;
-      // A null Parent ends the walk, so a root's answer depends only on its own setting.
-      return Parent == null || Parent.IsVisibleFromSettings(true);
+      // A null TopParent ends the walk, so a root's answer depends only on its own setting.
+      return TopParent == null || TopParent.IsVisibleFromSettings(true);
     }
 
     public event EventHandler? LocationChanged {

@@ -30,6 +30,13 @@ namespace Quaratia.DocumentModel.Objects
             set => tIpV = value;
         }
 
+        /// <summary>The default implementation returns null if no text is present; kinds with text override it.</summary>
+        public virtual string Text
+        {
+            get => null;
+            set => throw new NotImplementedException("Set Text for " + ActualTypeName + " is not yet supported");
+        }
+
         public string ToolTip { get; set; }
 
         public string SelectedStyleGroup { get; set; }

@@ -1,0 +1,6 @@
+namespace Yrum
+{
+    public class trud : orZX.OutlineTreeControl
+    {
+    }
+}
