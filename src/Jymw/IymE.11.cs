@@ -18,6 +18,22 @@ namespace Jymw
 {
 	public partial class IymE : jODF, IDisposable
 	{
+		/// <summary>The keys of the stored packages, read lazily through aph.</summary>
+		private IEnumerable<KeyData> zyht()
+		{
+			aph iterator = new aph(-2);
+			iterator.jav = this;
+			return iterator;
+		}
+
+		/// <summary>The stored package entries, read lazily through apg.</summary>
+		private IEnumerable<AOEI> yyhw()
+		{
+			apg iterator = new apg(-2);
+			iterator.jam = this;
+			return iterator;
+		}
+
 		private sealed partial class aph : IEnumerable<KeyData>, IEnumerable, IEnumerator<KeyData>, IEnumerator, IDisposable
 		{
 			private int jas;
@@ -160,6 +176,40 @@ namespace Jymw
 				}
 			}
 
+			object IEnumerator.Current
+			{
+				[DebuggerHidden]
+				get
+				{
+					return jat;
+				}
+			}
+
+			[DebuggerHidden]
+			IEnumerator<KeyData> IEnumerable<KeyData>.GetEnumerator()
+			{
+				aph aph;
+				// The same instance is reused only on its first call on the creating thread. Any
+				// other call gets a fresh copy, so two loops never share a cursor.
+				if (jas == -2 && jau == Environment.CurrentManagedThreadId)
+				{
+					jas = 0;
+					aph = this;
+				}
+				else
+				{
+					aph = new aph(0);
+					aph.jav = jav;
+				}
+				return aph;
+			}
+
+			[DebuggerHidden]
+			IEnumerator IEnumerable.GetEnumerator()
+			{
+				return ((IEnumerable<KeyData>)this).GetEnumerator();
+			}
+
 			[DebuggerHidden]
 			void IEnumerator.Reset()
 			{
@@ -182,6 +232,14 @@ namespace Jymw
 			private IEnumerator<AOEI> items;
 
 			internal static apg H9sh;
+
+			[DebuggerHidden]
+			public apg(int A_1)
+			{
+				DLvO.MTTr();
+				jaj = A_1;
+				jal = Environment.CurrentManagedThreadId;
+			}
 
 			[DebuggerHidden]
 			void IDisposable.Dispose()

@@ -556,7 +556,7 @@ namespace Jymw
 			{
 				foreach (mOlh item in EyhI(mVap.lVD1<mOlh>(this.gyor().GetPackageInfos()), new List<Guid>()))
 				{
-					this.vyhy(this, item);
+					vyhy(this, item);
 				}
 				this.xyoU(xIFS.rIFl());
 			}

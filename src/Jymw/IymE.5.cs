@@ -149,7 +149,7 @@ namespace Jymw
                     this.w103();
                 }
                 this.x10F();
-                this.x1XY(this.f1ZM);
+                x1XY(this.f1ZM);
             }
 
             public bool O1XW()

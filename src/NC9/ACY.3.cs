@@ -79,7 +79,7 @@ namespace NC9
             // change between add and remove.
             if (B7o.O78.HqyR())
             {
-                child.bYKn(new EventHandler<z7M>(KY7n));
+                child.KeyPress += new EventHandler<z7M>(KY7n);
             }
         }
 

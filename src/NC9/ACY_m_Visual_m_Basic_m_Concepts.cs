@@ -77,7 +77,7 @@ namespace NC9
 			// Grid input is forwarded only when this check holds at construction time.
 			if (B7o.O78.HqyR())
 			{
-				GridList.bYKn(new EventHandler<c7p.z7M>(OnGridInput));
+				GridList.KeyPress += new EventHandler<c7p.z7M>(OnGridInput);
 			}
 			dY7Z();
 			// The first column's 30 matches the gutter stack width set below.
@@ -111,7 +111,7 @@ namespace NC9
 			GridList.CanRemoveSelectionChanged += new EventHandler(cY7X);
 			GridList.CanEditSelectionChanged += new EventHandler(MY7B);
 			GridList.ItemClick += new EventHandler<K7T.C7v>(uY7v);
-			dYKu(new EventHandler<B5z.g5l>(aY7f));
+			Changed += new EventHandler<B5z.g5l>(aY7f);
 			FirstColumnVisible = false;
 			MFS9(fraD.xraI.qESJ(145478));
 			hOX.TOf.Current.WqDA(new EventHandler(OnEnvironmentChanged));

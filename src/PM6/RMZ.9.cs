@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
 using Quaratia.DocumentModel;
-using Quaratia.DocumentModel.Utils;
-using Quaratia.UserControls;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.Objects.RepeaterData;
 
 namespace PM6
 {

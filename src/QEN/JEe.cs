@@ -126,7 +126,7 @@ namespace QEN
             list.MinimumItemCount = 1;
             stateList = list;
             stateList.ItemChanged += OnItemDoubleClick;
-            stateList.dYKu(OnItemRenamed);
+            stateList.Changed += OnItemRenamed;
             stateList.SelectionChanged += OnItemsChanged;
 
             // The name is filled in before the change handler is attached, so this initial

@@ -27,6 +27,13 @@ namespace QaQ
 		private mxTP.VxTl pageOptionItem;
 		private global::Quaratia.SizeD pageSize;
 
+		public maA()
+		{
+			VxDz.txDm.oWct5B();
+			this.AttachCommandHandlers();
+			this.CreateMenuItems();
+		}
+
 		public override wYP.wYl CCD8()
 		{
 			return base.CCD8();
@@ -161,7 +168,7 @@ namespace QaQ
 			}
 
 			tYX.SiteTreeMapEditContext command = new tYX.SiteTreeMapEditContext((yYg.SiteTreeMap) this.CCD8(), allSelectedNodes, SiteTreeMapEditType.SetDiagramType);
-			command.b01Z(DiagramType.Wireframe);
+			command.DiagramType = DiagramType.Wireframe;
 			this.JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(command));
 		}
 
@@ -171,7 +178,7 @@ namespace QaQ
 			if (selectedNodes.Count > 0)
 			{
 				tYX.SiteTreeMapEditContext command = new tYX.SiteTreeMapEditContext((yYg.SiteTreeMap) this.CCD8(), selectedNodes, SiteTreeMapEditType.SetDiagramType);
-				command.b01Z(DiagramType.Flow);
+				command.DiagramType = DiagramType.Flow;
 				this.JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(command));
 			}
 		}

@@ -229,7 +229,7 @@ namespace bvq
 			this.fieldGrid = grid;
 			// Column 1 of the field grid is read back as the type name in OnFieldSelectionChanged.
 			this.fieldGrid.oYGG(1);
-			this.fieldGrid.dYKu(new EventHandler<g5l>(this.OnFieldRenamed));
+			this.fieldGrid.Changed += new EventHandler<g5l>(this.OnFieldRenamed);
 			this.fieldGrid.LY2E(new EventHandler(this.OnFieldSelectionChanged));
 			this.moveFieldUpButton.VYLW(this.fieldGrid.KYOP());
 			this.moveFieldDownButton.VYLW(this.fieldGrid.KYOM());
@@ -604,7 +604,7 @@ namespace bvq
 			list.AllowMultiSelect = true;
 			list.MinimumItemCount = 1;
 			this.columnList = list;
-			this.columnList.dYKu(new EventHandler<g5l>(this.OnColumnRenamed));
+			this.columnList.Changed += new EventHandler<g5l>(this.OnColumnRenamed);
 			this.columnList.SelectionChanged += new EventHandler(this.OnColumnSelectionChanged);
 			this.moveColumnUpButton.VYLW(this.columnList.CanMoveUp);
 			this.moveColumnDownButton.VYLW(this.columnList.CanMoveDown);
@@ -819,7 +819,7 @@ namespace bvq
 			list.AllowMultiSelect = true;
 			this.viewList = list;
 			this.viewList.SelectionChanged += new EventHandler(this.OnViewSelectionChanged);
-			this.viewList.dYKu(new EventHandler<g5l>(this.OnViewRenamed));
+			this.viewList.Changed += new EventHandler<g5l>(this.OnViewRenamed);
 			this.moveViewUpButton.VYLW(this.viewList.CanMoveUp);
 			this.moveViewDownButton.VYLW(this.viewList.CanMoveDown);
 			this.deleteViewButton.VYLW(this.viewList.CanRemoveSelection);

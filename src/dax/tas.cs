@@ -25,6 +25,10 @@ namespace dax
 		{
 			VxDz.txDm.oWct5B();
 			HVl.qW6y().hWds(new EventHandler(OnDeleteCommand));
+			HVl.QWYS().hWds(new EventHandler(OnMoveUpCommand));
+			HVl.cWYU().hWds(new EventHandler(OnMoveDownCommand));
+			HVl.DWY6().hWds(new EventHandler(OnIndentCommand));
+			HVl.nWYp().hWds(new EventHandler(OnOutdentCommand));
 		}
 
 		public virtual wYP.wYl CCD8()
@@ -56,6 +60,19 @@ namespace dax
 		protected virtual wYP.wYl CC6K()
 		{
 			return CCD8();
+		}
+
+		/// <summary>
+		/// A new client brings its document's model along.
+		/// </summary>
+		public override hdw.Xdn Client
+		{
+			get { return base.Client; }
+			set
+			{
+				base.Client = value;
+				xH1();
+			}
 		}
 
 		/// <summary>
@@ -314,6 +331,54 @@ namespace dax
 		private void OnDeleteCommand(object sender, EventArgs e)
 		{
 			yCDR();
+		}
+
+		private void OnMoveUpCommand(object sender, EventArgs e)
+		{
+			MoveNodes(MoveNodesDirection.Up, true);
+		}
+
+		private void OnMoveDownCommand(object sender, EventArgs e)
+		{
+			MoveNodes(MoveNodesDirection.Down, true);
+		}
+
+		private void OnIndentCommand(object sender, EventArgs e)
+		{
+			MoveNodes(MoveNodesDirection.Indent, true);
+		}
+
+		private void OnOutdentCommand(object sender, EventArgs e)
+		{
+			MoveNodes(MoveNodesDirection.Outdent, true);
+		}
+
+		/// <summary>
+		/// A move (from the move commands or a drop) of the rows' model nodes under the target
+		/// row's node, or under the model's root when the target is the top level.
+		/// </summary>
+		protected override global::MelsaVanLib.Edits.CommandEditBase GCRQ(List<tQX.ElementBase> nodes, tQX.ElementBase target, int index)
+		{
+			List<iFk.TreeMapNode> moved = nodes.OfType<Ou9.euE>().Select(row => row.ltDO()).Where(node => node != null).ToList();
+			if (model == null || moved.Count == 0)
+			{
+				return null;
+			}
+			Ou9.euE parentRow = target as Ou9.euE;
+			xEr.TreeEdit edit = new xEr.TreeEdit(TreeEditType.MoveNode, model, moved);
+			edit.TargetParent = parentRow != null ? parentRow.ltDO() : model.Tree;
+			edit.InsertIndex = index;
+			return edit;
+		}
+
+		protected override void CommitMove(global::MelsaVanLib.Edits.CommandEditBase change)
+		{
+			JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(change));
+		}
+
+		public override void ExecuteDropCommand(global::MelsaVanLib.Edits.CommandEditBase command)
+		{
+			JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(command));
 		}
 
 		public virtual bool yCDR()

@@ -220,7 +220,7 @@ namespace hdw
 					}
 				}
 			}
-			Quaratia.DocumentModel.Objects.Layer activeLayer = (object)diagram.DiagramObjects.B0WC(info.Third, true, false, false) as Quaratia.DocumentModel.Objects.Layer;
+			Quaratia.DocumentModel.Objects.Layer activeLayer = diagram.DiagramObjects.B0WC(info.Third, true, false, false) as Quaratia.DocumentModel.Objects.Layer;
 			this.Editor.eM6m(diagram, activeLayer);
 		}
 

@@ -373,7 +373,7 @@ namespace hdw
             }
             if (widget.EmsJ() == cg.allStatesPanelId)
             {
-                return (DynamicPanel)(object)widget;
+                return (DynamicPanel)widget;
             }
             return Wgh.zgc.dTqq<DynamicPanel>(widget.c0To(), new HgT.ag8<DynamicPanel>(cg.cns));
         }

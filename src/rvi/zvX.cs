@@ -104,7 +104,7 @@ namespace rvi
                 obj.AllowMultiSelect = true;
                 optionsEditor = obj;
             }
-            optionsEditor.dYKu(OptionsEditor_CellEdited);
+            optionsEditor.Changed += OptionsEditor_CellEdited;
             optionsEditor.SelectionChanged += OptionsEditor_SelectionChanged;
 
             {

@@ -150,6 +150,8 @@ namespace yFn
         {
             gmu.Cmq copy = new gmu.Cmq(owner);
             copy.Aspz(set.bspL());
+            // The default view keeps its fixed id (Pma.BaseId).
+            copy.DefaultAdaptiveView = (Jm8.Pma)set.DefaultAdaptiveView.Copy(owner);
             idReallocations = new Dictionary<Guid, Guid>();
             List<Jm8.Pma> views = new List<Jm8.Pma>();
             foreach (Jm8.Pma view in set.AdaptiveViews)
