@@ -3,29 +3,35 @@ namespace Ou9
 	using System;
 
 	/// <summary>
-	/// Row of a tree that stands for one node of a tree-map model; the tree binds the node after
-	/// creating the row.
+	/// Row of a tree that stands for one node of a tree-map model. The tree binds the node after
+	/// creating the row; a new row that is not committed yet has no node and reports KtDu.
 	/// </summary>
 	public abstract class euE : tQX.ElementBase
 	{
 		private iFk.TreeMapNode treeNode;
+		private bool isNew;
 
 		public iFk.TreeMapNode ltDO()
 		{
 			return treeNode;
 		}
 
-		internal void SetTreeNode(iFk.TreeMapNode node)
+		public void htDR(iFk.TreeMapNode node)
 		{
 			treeNode = node;
 		}
 
 		/// <summary>
-		/// True for a row not yet bound to a model node (a new entry that is not committed).
+		/// True for a new entry whose edit is not committed yet.
 		/// </summary>
 		public bool KtDu()
 		{
-			return treeNode == null;
+			return isNew;
+		}
+
+		public void itDq(bool value)
+		{
+			isNew = value;
 		}
 
 		/// <summary>

@@ -194,7 +194,7 @@ namespace dax
 			{
 				return;
 			}
-			row.SetTreeNode(source);
+			row.htDR(source);
 			row.SetParent(parent);
 			row.SetDepth(depth);
 			row.SetHasChildren(source.GetChildrenCount() > 0);
@@ -381,16 +381,12 @@ namespace dax
 			JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(command));
 		}
 
-		public virtual bool yCDR()
-		{
-			return yCDR(false);
-		}
-
 		/// <summary>
 		/// Deletes the selected nodes as one tree edit; nothing happens when the tree is not
-		/// editable or nothing is selected.
+		/// editable or nothing is selected. Subclasses that ask first override yCDR(bool) and
+		/// end in this method.
 		/// </summary>
-		protected virtual bool yCDR(bool p_Silent)
+		public virtual bool yCDR()
 		{
 			List<iFk.TreeMapNode> nodes = Kt7M();
 			if (!OCUj() || nodes.Count == 0)
@@ -399,6 +395,14 @@ namespace dax
 			}
 			JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(new xEr.TreeEdit(TreeEditType.DeleteNode, model, nodes)));
 			return true;
+		}
+
+		/// <summary>
+		/// Delete with or without asking; this tree never asks, so both are the same here.
+		/// </summary>
+		protected virtual bool yCDR(bool p_Silent)
+		{
+			return yCDR();
 		}
 
 		protected override void oC2Y(SelectionType type)
