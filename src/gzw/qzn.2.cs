@@ -7,7 +7,6 @@ namespace gzw
     public abstract partial class qzn
     {
         private lzI.xz1 packageCache;
-        private fXY.SXF fileVersion = iNq.lN7.TTb0();
 
         /// <summary>
         /// Raised by LmMi with (package id, diagram id) pairs for the diagrams that left the
@@ -28,10 +27,13 @@ namespace gzw
             packageCache = cache;
         }
 
-        /// <summary>The file format version the package was stored with; a new package has the current one.</summary>
+        /// <summary>
+        /// The file format version the package was stored with. Build C's loader records no
+        /// version on the package yet, so every package reports the current one (lN7.TTb0).
+        /// </summary>
         public override fXY.SXF LmsG()
         {
-            return fileVersion;
+            return iNq.lN7.TTb0();
         }
 
         /// <summary>
