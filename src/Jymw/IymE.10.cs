@@ -99,11 +99,11 @@ namespace Jymw
             MergeThreeWay<TItem, TKey>(List<TItem> remote, List<TItem> local, List<TItem> original, cOam.GOad owner, gVah<TItem, TKey> selector,
             VVav<TItem, TItem, bool> isSame) where TItem : wORE.RORG
             {
-                var localIds = local.Select(selector).
+                var localIds = local.Select(x => selector(x)).
                 lVD1();
-                var remoteIds = remote.Select(selector).
+                var remoteIds = remote.Select(x => selector(x)).
                 lVD1();
-                var originalIds = original.Select(selector).
+                var originalIds = original.Select(x => selector(x)).
                 lVD1();
                 var merged = new List<KeyValuePair<int, TItem>>();
                 for (var index = 0; index < remoteIds.Count; index++)

@@ -381,7 +381,7 @@ namespace Jymw
 
             return new dVSP(
                 new dVau(
-                    delegate (object state)
+                    delegate
                     {
                         // Guards against a second dispose of the scope raising another Refresh.
                         if (!i0.zyop)

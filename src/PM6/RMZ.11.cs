@@ -367,6 +367,11 @@ namespace PM6
             return Fytr;
         }
 
+        /// <summary>The select tool, the first of the editor's tools.</summary>
+        internal iSc.ySB mMpG() {
+            return xMjy().FirstTool;
+        }
+
 
     }
 }

@@ -177,7 +177,7 @@ namespace PM6
                 // Rounding the quotient and multiplying back gives the offset to the nearest print
                 // guide multiple; with a spacing of 100, Y = 149 gives -49 and Y = 150 gives +50,
                 // because midpoints round away from zero.
-                double diffY = global::Shared.Numerics.NumberExtensions.Round(position.Y / gMjQ(), 0, MidpointRounding.AwayFromZero) * gMjQ() - position.Y;
+                double diffY = global::Shared.Numerics.NumberExtensions.Round(position.Y / GetPrintableHeight(), 0, MidpointRounding.AwayFromZero) * GetPrintableHeight() - position.Y;
                 if (Math.Abs(diffY) <= threshold)
                 {
                     snapY = true;
@@ -224,7 +224,7 @@ namespace PM6
             // snap horizontally to print guides
             if (ShowPrintGuides && !snapX)
             {
-                double diffX = global::Shared.Numerics.NumberExtensions.Round(position.X / aMj1(), 0, MidpointRounding.AwayFromZero) * aMj1() - position.X;
+                double diffX = global::Shared.Numerics.NumberExtensions.Round(position.X / GetPrintableWidth(), 0, MidpointRounding.AwayFromZero) * GetPrintableWidth() - position.X;
                 if (Math.Abs(diffX) <= threshold)
                 {
                     snapX = true;

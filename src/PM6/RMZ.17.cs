@@ -31,8 +31,8 @@ namespace PM6
 			snappedToGuide = false;
 
 			vxqL offset = vxqL.Zero;
-			double pageHeight = gMjQ();
-			double pageWidth = aMj1();
+			double pageHeight = GetPrintableHeight();
+			double pageWidth = GetPrintableWidth();
 
 			if (a2K.fvxM(direction))
 			{

@@ -313,6 +313,132 @@ namespace PM6
 			}
 		}
 
+		/// <summary>
+		/// Draws labelled distance guides from bounds to other. Guides sit on the centre of the
+		/// overlap between the two rectangles, or on the centre of bounds when they do not overlap
+		/// on that axis; a zero distance means the edges line up and draws nothing.
+		/// </summary>
+		private void YMNQ(jx7C context, Qxqy other, Qxqy bounds, bool showVertical = true, bool showHorizontal = true)
+		{
+			double overlapLeft = Math.Max(bounds.Left, other.Left);
+			double overlapRight = Math.Min(bounds.Right, other.Right);
+			double centerX = overlapRight >= overlapLeft ? overlapLeft + (overlapRight - overlapLeft) / 2 : bounds.Left + bounds.Width / 2;
+			double overlapTop = Math.Max(bounds.Top, other.Top);
+			double overlapBottom = Math.Min(bounds.Bottom, other.Bottom);
+			double centerY = overlapBottom >= overlapTop ? overlapTop + (overlapBottom - overlapTop) / 2 : bounds.Top + bounds.Height / 2;
+			double start;
+			double distance;
+			if (showVertical)
+			{
+				if (bounds.Bottom > other.Top)
+				{
+					// Wholly below other: the gap from other's bottom to bounds' top; otherwise the
+					// offset between the two top edges.
+					if (bounds.Top > other.Bottom)
+					{
+						start = other.Bottom;
+						distance = bounds.Top - other.Bottom;
+					}
+					else
+					{
+						start = Math.Min(bounds.Top, other.Top);
+						distance = Math.Abs(other.Top - bounds.Top);
+					}
+					if (distance > 0)
+						this.DrawVerticalDistance(context, centerX, start, distance);
+				}
+				if (bounds.Top < other.Bottom)
+				{
+					if (bounds.Bottom < other.Top)
+					{
+						start = bounds.Bottom;
+						distance = other.Top - bounds.Bottom;
+					}
+					else
+					{
+						start = Math.Min(bounds.Bottom, other.Bottom);
+						distance = Math.Abs(other.Bottom - bounds.Bottom);
+					}
+					if (distance > 0)
+						this.DrawVerticalDistance(context, centerX, start, distance);
+				}
+			}
+			if (showHorizontal)
+			{
+				if (bounds.Right > other.Left)
+				{
+					if (bounds.Left > other.Right)
+					{
+						start = other.Right;
+						distance = bounds.Left - other.Right;
+					}
+					else
+					{
+						start = Math.Min(bounds.Left, other.Left);
+						distance = Math.Abs(other.Left - bounds.Left);
+					}
+					if (distance > 0)
+						this.DrawHorizontalDistance(context, start, centerY, distance);
+				}
+				if (bounds.Left < other.Right)
+				{
+					if (bounds.Right < other.Left)
+					{
+						start = bounds.Right;
+						distance = other.Left - bounds.Right;
+					}
+					else
+					{
+						start = Math.Min(bounds.Right, other.Right);
+						distance = Math.Abs(other.Right - bounds.Right);
+					}
+					if (distance > 0)
+						this.DrawHorizontalDistance(context, start, centerY, distance);
+				}
+			}
+		}
+
+		/// <summary>
+		/// A horizontal guide of distance units from (x, y), with a terminal at each end and the
+		/// distance written above its middle, drawn in page units without the diagram transform.
+		/// The end is distance - 1 from the start, so x 10 and distance 5 end at 14.
+		/// </summary>
+		private void DrawHorizontalDistance(jx7C context, double x, double y, double distance)
+		{
+			vxqL start = dxQC.ymrJ(new vxqL(x, y), context);
+			vxqL end = dxQC.ymrJ(new vxqL(x + (distance - 1), y), context);
+			zxA9 pen = new zxA9(Yd3.ObjectSnapLineColor);
+			using (this.EnterContext(context, false))
+			{
+				double lineY = start.Y;
+				// With an odd pen width a fractional Y is floored onto a pixel row.
+				if (pen.Width.IsOdd() && !(lineY % 1).IsZero(1E-05))
+					lineY = Math.Floor(lineY);
+				context.oCyy(pen, start.X, lineY - 3, start.X, lineY + 3 + 1);
+				context.oCyy(pen, end.X, lineY - 3, end.X, lineY + 3 + 1);
+				context.oCyy(pen, start.X, lineY, end.X, lineY);
+				context.fCxL(distance.ToString(System.Globalization.CultureInfo.InvariantCulture), norratra.HtN.Current.BvNx(), new bxAi.MxAy(Yd3.ObjectSnapLineColor), new Qxqy((start.X + end.X) / 2.0 - 10, lineY - 20, 1000, 30));
+			}
+		}
+
+		/// <summary>The vertical counterpart of DrawHorizontalDistance; the label sits 10 to the right of the line.</summary>
+		private void DrawVerticalDistance(jx7C context, double x, double y, double distance)
+		{
+			vxqL start = dxQC.ymrJ(new vxqL(x, y), context);
+			vxqL end = dxQC.ymrJ(new vxqL(x, y + distance - 1), context);
+			zxA9 pen = new zxA9(Yd3.ObjectSnapLineColor);
+			using (this.EnterContext(context, false))
+			{
+				double lineX = start.X;
+				if (pen.Width.IsOdd() && !(lineX % 1).IsZero(1E-05))
+					lineX = Math.Floor(lineX);
+				context.oCyy(pen, lineX - 3, start.Y, lineX + 3 + 1, start.Y);
+				context.oCyy(pen, lineX - 3, end.Y, lineX + 3 + 1, end.Y);
+				context.oCyy(pen, lineX, start.Y, lineX, end.Y);
+				context.fCxL(distance.ToString(System.Globalization.CultureInfo.InvariantCulture), norratra.HtN.Current.BvNx(), new bxAi.MxAy(Yd3.ObjectSnapLineColor), new Qxqy(lineX + 10, (start.Y + end.Y) / 2.0 - 6, 1000, 30));
+			}
+		}
+
 		internal List<txql> GetSnapLines(jx7C context)
 		{
 			RMZ.sr closure = new RMZ.sr();

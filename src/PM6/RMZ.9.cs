@@ -54,5 +54,23 @@ namespace PM6
     {
       return mywd.Host;
     }
+
+    /// <summary>
+    /// Each of these returns the first mode of oyw2 of the wanted type.
+    /// </summary>
+    internal lMo.IMY pMp3()
+    {
+      return Wgh.zgc.First<lMo.IMY>(Wgh.zgc.ATu5<lMo.IMY>(oyw2));
+    }
+
+    internal pMg.WMU bMpi()
+    {
+      return Wgh.zgc.First<pMg.WMU>(Wgh.zgc.ATu5<pMg.WMU>(oyw2));
+    }
+
+    internal KKc.DKB uMpO()
+    {
+      return Wgh.zgc.First<KKc.DKB>(Wgh.zgc.ATu5<KKc.DKB>(oyw2));
+    }
   }
 }

@@ -189,13 +189,59 @@ namespace Yrum
             vrKX(null);
         }
 
+        public override qsM.MsA Client
+        {
+            get
+            {
+                return base.Client;
+            }
+            set
+            {
+                // The handler comes off the old client before base.Client changes, so the old
+                // client no longer calls into this tree.
+                if (Client != null)
+                {
+                    Client.QLna().Eyo3(new EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged));
+                }
+                base.Client = value;
+                // With a null client nothing is subscribed, so the handler can assume a live
+                // client.
+                if (Client == null)
+                {
+                    return;
+                }
+                Client.QLna().EyoY(new EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged));
+            }
+        }
+
+        private void OnDocumentChanged(object sender, V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
+        {
+            // The store is rebound to the client's current document, so OnPackagesChanged follows
+            // the document open now.
+            vrKX(Client.hLn7());
+            RefreshTree();
+            MLSQ();
+        }
+
         private void OnPackagesChanged(object sender, EventArgs e)
+        {
+            RefreshTree();
+        }
+
+        private void RefreshTree()
         {
             // There is no refresh when the client has no document.
             if (Client.hLn7() != null)
             {
                 lLuq(QLuB());
             }
+        }
+
+        /// <summary>
+        /// Runs after the document changed, so subclasses can adapt their menus to the document.
+        /// </summary>
+        protected virtual void MLSQ()
+        {
         }
     }
 }

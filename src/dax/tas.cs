@@ -78,7 +78,7 @@ namespace dax
 		/// <summary>
 		/// Reloads the model from the client, after the client's document changed.
 		/// </summary>
-		public void xH1()
+		public override void xH1()
 		{
 			QCDk(Client != null && Client.rCA5() != null ? CC6K() : null);
 			SCDT();

@@ -293,6 +293,15 @@ namespace fQd
             KCRo(I2a);
         }
         /// <summary>
+        /// Runs when the client's state changed; trees that take their rows from the client's
+        /// document reload them here.
+        /// </summary>
+        public virtual void xH1()
+        {
+            QCRL();
+        }
+
+        /// <summary>
         ///  This method is called before element is refreshed. Derived trees will override this method to perform specific pre tree refresh tasks.
         /// </summary>
         protected virtual void OCRK()
