@@ -357,7 +357,7 @@ namespace Jymw {
             list = packageIds.lVD1();
           }
           else {
-            list = r10i().Where(y5jp).Select(y5jq).lVD1();
+            list = r10i().Where(y5jp).Select(y5jl).lVD1();
           }
 
           foreach (var packageId in list) {

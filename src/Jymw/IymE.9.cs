@@ -58,7 +58,7 @@ namespace Jymw
                 if(IsModified<UO8i.zO8b>(eVaz.mVap.lVD1<UO8i.zO8b>(source.StyleSheet.rAAq), eVaz.mVap.lVD1<UO8i.zO8b>(original.StyleSheet.rAAq), new QVaW.VVav<UO8i.zO8b, UO8i.zO8b, bool
                 >(UO8i.zO8b.PO83)))
                 {
-                    closure.dDocTemp.StyleSheet.rAAq = eVaz.mVap.lVD1<UO8i.zO8b>(eVaz.mVap.Select<UO8i.zO8b, UO8i.zO8b>((IEnumerable<UO8i.zO8b>)source.StyleSheet.rAAq, new LVaf.gVah<UO8i.zO8b, UO8i.zO8b>(closure.ixs
+                    closure.dDocTemp.StyleSheet.rAAq = eVaz.mVap.lVD1<UO8i.zO8b>(eVaz.mVap.Select<UO8i.zO8b, UO8i.zO8b>((IEnumerable<UO8i.zO8b>)source.StyleSheet.rAAq, new LVaf.gVah<UO8i.zO8b, UO8i.zO8b>(closure.ixr
                     )));
                     // A change in rAAq alone also marks the style sheet as modified, even when the
                     // uAAc() comparison found no change.
@@ -79,7 +79,7 @@ namespace Jymw
                 >(OOzw.gOzE.eOzt)))
                 {
                     closure.dDocTemp.PageStyleSheet.rAAq = eVaz.mVap.lVD1<OOzw.gOzE>(eVaz.mVap.Select<OOzw.gOzE, OOzw.gOzE>((IEnumerable<OOzw.gOzE>)source.PageStyleSheet.rAAq, new LVaf.gVah<OOzw.gOzE, OOzw.gOzE>(
-                        closure.ixu)));
+                        closure.ixt)));
                     // As with widget styles, a change in rAAq alone marks the page style sheet as
                     // modified.
                     changes.iynO(true);

@@ -163,6 +163,38 @@ namespace Jymw
 				}
 			}
 
+			private static Guid y5jl(CyeG.Rye3 status)
+			{
+				return status.PackageId;
+			}
+
+			/// <summary>Copies view sets for the document they are written into.</summary>
+			private sealed class aou
+			{
+				public uODH.DOD9 dDocTemp;
+
+				public iOnT.AdaptiveViewSet ixq(iOnT.AdaptiveViewSet viewSet)
+				{
+					return (iOnT.AdaptiveViewSet)viewSet.uORh(dDocTemp, false);
+				}
+			}
+
+			/// <summary>Copies styles for the document they are written into.</summary>
+			private sealed class aov
+			{
+				public uODH.DOD9 dDocTemp;
+
+				public UO8i.zO8b ixr(UO8i.zO8b style)
+				{
+					return (UO8i.zO8b)style.uORh(dDocTemp, false);
+				}
+
+				public OOzw.gOzE ixt(OOzw.gOzE style)
+				{
+					return (OOzw.gOzE)style.uORh(dDocTemp, false);
+				}
+			}
+
 			/// <summary>Matches the item paths that belong to one package.</summary>
 			private sealed class aoe
 			{

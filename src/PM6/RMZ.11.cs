@@ -247,7 +247,7 @@ namespace PM6
         }
 
         public IDisposable iMnF() {
-            return RUk.lUN.kTWc(new ugr.Callback<bool>(bMrK), eytU);
+            return RUk.lUN.kTWc(new ugr.Callback<bool>(SetTracking), eytU);
         }
 
         /// <summary>
@@ -260,7 +260,7 @@ namespace PM6
                 return;
             }
 
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(bMrQ), mytY))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetModified), mytY))
             {
                 if (cMjt() == vm)
                 {
@@ -314,7 +314,7 @@ namespace PM6
         }
 
         internal RUk.lUN yMn2() {
-            RUk.lUN lunA = RUk.lUN.kTWc(new ugr.Callback<bool>(jMrG), false);
+            RUk.lUN lunA = RUk.lUN.kTWc(new ugr.Callback<bool>(SetHandled), false);
             return lunA;
         }
 

@@ -117,7 +117,7 @@ namespace PM6
 
 		private void SM66()
 		{
-			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(cMrD), oytc))
+			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(SetActive), oytc))
 			{
 				RMAj(ryhL);
 				mywd.Host.NCGf(cyMw);

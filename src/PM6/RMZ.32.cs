@@ -4,26 +4,14 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml.Linq;
 using SharpDX.Direct2D1;
-using NW;
 using YJv;
 using global::MelsaVan.Models.Grid;
 using gxqi;
-using Oa;
-using Qs;
-using VW;
-using Wab;
-using Xi;
 using Shared.Numerics;
 using Jr9;
 using R0q;
-using P2;
 using vxqL = global::Geometry.Vector2D;
-using Kzf;
 using System.Runtime.ExceptionServices;
-using Azs;
-using Svc;
-using J0v;
-using Dhj;
 namespace PM6
 {
 	public partial class RMZ : GridTrackSizeList
@@ -154,6 +142,9 @@ namespace PM6
 			{
 				return ((IEnumerable<Qxqy>)this).GetEnumerator();
 			}
+
+			// The obfuscator's static slot read by kyd1 and pyda; nothing sets it, so it stays null.
+			private static uf FydO;
 
 			internal static bool kyd1()
 			{

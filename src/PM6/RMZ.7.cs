@@ -46,6 +46,13 @@ namespace PM6
 			this.TywU.Raise(this, a);
 		}
 
+		private void sMSI(EventArgs a)
+		{
+			// pMSf(true) runs before the event is raised, so handlers see its effect.
+			this.pMSf(true);
+			this.OywY.Raise(this, a);
+		}
+
 		public void MMzC(EventHandler<mS1.DiagramObjectEventArgs> a)
 		{
 			this.Ryw5.Add(a, true);

@@ -1,19 +1,10 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Quaratia.Constants;
-using Quaratia.CopyPaste;
 using Quaratia.DocumentModel;
-using Quaratia.DocumentModel.Interactions;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.Objects.RepeaterData;
-using Quaratia.DocumentModel.Operations;
 using Quaratia.DocumentModel.Saving;
-using Quaratia.DocumentModel.Saving.Serializable;
-using Quaratia.DocumentModel.Saving.SvgExport;
-using Quaratia.DocumentModel.Utils;
 using Quaratia.Licensing;
-using Quaratia.Themes;
-using Quaratia.UserControls;
 using Microsoft.Win32;
 using Point = System.Drawing.Point;
 

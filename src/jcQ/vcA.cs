@@ -47,6 +47,12 @@ namespace jcQ
 			InitializeDefaults();
 		}
 
+		/// <summary>New settings of the document, in a package of their own.</summary>
+		public vcA(wxsG.ixs8 document) : this(Guid.NewGuid(), Guid.NewGuid())
+		{
+			SmMg(document);
+		}
+
 		/// <summary>
 		/// Sets the defaults every new instance starts with; flags not set here (flag4, flag8 and
 		/// the footnote filter) keep false.
