@@ -145,7 +145,7 @@ namespace BNET
         private void SaveSelection()
         {
             // Saves the Guids from the tree's krSj result as the new selection.
-            Configuration.d1LK(mVap.lVD1<Guid>(_itemTree.krSj()));
+            Configuration.d1LK(mVap.lVD1<Guid>(_itemTree.ExpandedNodeIds));
         }
 
         public override R1LB Configuration
@@ -160,8 +160,8 @@ namespace BNET
                 // The tree is filled from the settings source before the stored selection and
                 // other state are applied to it.
                 _itemTree.vrKX((DesignDocument) value.rFrX());
-                _itemTree.lLuq(((DesignDocument) value.rFrX()).GetPackageTree());
-                _itemTree.nrSb(value.V1Lu());
+                _itemTree.Document = ((DesignDocument) value.rFrX()).GetPackageTree();
+                _itemTree.ExpandedNodeIds = value.V1Lu();
                 // The tree is usable only when the panel itself is enabled and the all-items
                 // switch is off.
                 _itemTree.nO94(CO95() && !value.J1LX());

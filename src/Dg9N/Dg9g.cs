@@ -328,7 +328,7 @@ namespace Dg9N
             }
 
             IxEventType eventType;
-            if (this.qrSM() != null && this.MrSF())
+            if (this.RootNode != null && this.HideRootNode)
             {
                 eventType = eVaz.mVap.First<IxEvent>(this.HgH1().GyVx()).EventType;
             }
@@ -351,9 +351,9 @@ namespace Dg9N
             return !AI9M.TI9A.UI9T(eventType);
         }
 
-        public override CommandContext OLSY()
+        public override CommandContext CommandContext
         {
-            return CommandContext.Interaction;
+            get { return CommandContext.Interaction; }
         }
 
         private void HookCommands()
@@ -371,7 +371,7 @@ namespace Dg9N
         /// </summary>
         private void ClearCondition(object sender, EventArgs e)
         {
-            IxEvent ixEvent = this.HgH1().dy9E(this.grS1()) as IxEvent;
+            IxEvent ixEvent = this.HgH1().dy9E(this.SelectedOutlineNode) as IxEvent;
             if (ixEvent == null)
             {
                 return;
@@ -472,8 +472,8 @@ namespace Dg9N
                 return this.GetActionInfoMenu();
             }
 
-            this.yKE.FMD7().oMvq(this.nLad() && this.lLWz(SZF.TZL.MoveNodesDirection.Up, false));
-            this.yKE.iMDC().oMvq(this.nLad() && this.lLWz(SZF.TZL.MoveNodesDirection.Down, false));
+            this.yKE.FMD7().oMvq(this.nLad() && this.IndentInternal(SZF.TZL.MoveNodesDirection.Up, false));
+            this.yKE.iMDC().oMvq(this.nLad() && this.IndentInternal(SZF.TZL.MoveNodesDirection.Down, false));
 
             ygtk.ogta eventNode = a as ygtk.ogta;
             // Copy and cut on an event row are enabled only when it has children.
@@ -566,9 +566,9 @@ namespace Dg9N
             this.actionInfoMenu = menu;
         }
 
-        protected internal override DrZd.ErZt FLSX(byyy.NyyI a, SZF.TZL b)
+        protected internal override DrZd.ErZt CreateNodeModel(byyy.NyyI a, SZF.TZL b)
         {
-            object item = this.xLuM().dy9E(a);
+            object item = this.Document.dy9E(a);
 
             IxEvent ixEvent = item as IxEvent;
             if (ixEvent != null)
@@ -601,7 +601,7 @@ namespace Dg9N
 
         public TycJ.pyc8 HgH1()
         {
-            return (TycJ.pyc8) this.xLuM();
+            return (TycJ.pyc8) this.Document;
         }
 
         private BIpd.yIpt GetOwner()
@@ -620,44 +620,47 @@ namespace Dg9N
         }
 
         /// <summary>
-        /// Rebinds to a new interaction set. The owner-changed handler is removed before base.lLuq
+        /// Rebinds to a new interaction set. The owner-changed handler is removed before base.Document
         /// and added again afterwards, so that it is attached exactly once to the current owner.
         /// </summary>
-        public override void lLuq(cy9b.uy9j a)
+        public override cy9b.uy9j Document
         {
-            using (this.Jg9G())
+            set
             {
-                if (this.xLuM() != null)
+                using (this.Jg9G())
                 {
-                    if (this.GetOwner() != null)
+                    if (this.Document != null)
                     {
-                        this.GetOwner().FL6L(new EventHandler(this.OnOwnerChanged));
-                    }
-
-                    // When reload is not suppressed and the owner differs from the previous set,
-                    // yL6U is called on the owner, but only if the owner's current set is this
-                    // one.
-                    if (!this.suppressReload && (a == null || this.GetOwner() != ((TycJ.pyc8) a).GyV4()))
-                    {
-                        if (this.GetOwner() != null && this.GetOwner().QL6A() == this.HgH1())
+                        if (this.GetOwner() != null)
                         {
-                            this.GetOwner().yL6U();
+                            this.GetOwner().FL6L(new EventHandler(this.OnOwnerChanged));
+                        }
+
+                        // When reload is not suppressed and the owner differs from the previous set,
+                        // yL6U is called on the owner, but only if the owner's current set is this
+                        // one.
+                        if (!this.suppressReload && (value == null || this.GetOwner() != ((TycJ.pyc8) value).GyV4()))
+                        {
+                            if (this.GetOwner() != null && this.GetOwner().QL6A() == this.HgH1())
+                            {
+                                this.GetOwner().yL6U();
+                            }
                         }
                     }
-                }
 
-                base.lLuq(a);
-                // The picker's extended list is used only for the type name tested here.
-                this.NgHn.WVO0(this.HgH1() != null && this.HgH1().PFrl().TypeName == lLQ0.ELQe.ULf1(2338));
+                    base.Document = value;
+                    // The picker's extended list is used only for the type name tested here.
+                    this.NgHn.WVO0(this.HgH1() != null && this.HgH1().PFrl().TypeName == lLQ0.ELQe.ULf1(2338));
 
-                if (this.xLuM() != null)
-                {
-                    if (this.GetOwner() != null)
+                    if (this.Document != null)
                     {
-                        this.GetOwner().AL6q(new EventHandler(this.OnOwnerChanged));
-                    }
+                        if (this.GetOwner() != null)
+                        {
+                            this.GetOwner().AL6q(new EventHandler(this.OnOwnerChanged));
+                        }
 
-                    this.ApplyActionDurations(Quaratia.Client.ClientSettings.ActionDurations);
+                        this.ApplyActionDurations(Quaratia.Client.ClientSettings.ActionDurations);
+                    }
                 }
             }
         }
@@ -710,7 +713,7 @@ namespace Dg9N
         {
             if (this.GetOwner() != null)
             {
-                this.lLuq(this.GetOwner().QL6A());
+                this.Document = this.GetOwner().QL6A();
             }
         }
 
@@ -723,7 +726,7 @@ namespace Dg9N
         {
             using (this.Jg9G())
             {
-                this.DrSq(this.xLuM().qy9d(ixCase));
+                this.RootNode = this.Document.qy9d(ixCase);
             }
         }
 
@@ -734,7 +737,7 @@ namespace Dg9N
                 return;
             }
 
-            this.du3(this.xLuM().qy9d(ixAction).bORZ());
+            this.du3(this.Document.qy9d(ixAction).bORZ());
         }
 
         public override zVPW.PVPe<Guid> XLXY()
@@ -775,14 +778,14 @@ namespace Dg9N
         {
             Q1wJ.C1w8 change = this.Lg9s(original, changed, ids, default(Guid));
             change.O1t1(reopen);
-            this.MLSZ(new V15o.N15m<R1w1.D1wy>(change));
+            this.PerformEdit(new V15o.N15m<R1w1.D1wy>(change));
         }
 
         /// <summary>
         /// Finds an owner to notify when a change is applied. It tries this panel first, then the
         /// change itself, then the first single change inside a group.
         /// </summary>
-        protected override void XLSS(object a, EventArgs b)
+        protected override void OnEditFinished(object a, EventArgs b)
         {
             BIpd.yIpt owner = this.GetOwner();
             if (owner == null)
@@ -812,7 +815,7 @@ namespace Dg9N
                 owner.cL6O();
             }
 
-            base.XLSS(a, b);
+            base.OnEditFinished(a, b);
         }
 
         private void RestoreView(List<Guid> expanded, double scrollY, Guid selectedId, Guid focusedId)
@@ -833,7 +836,7 @@ namespace Dg9N
                 TycJ.pyc8 copy = this.yLKM(out ids);
                 byyy.NyyI added = copy.fy9n(null, copy.Tree, copy.Tree.MyyE(), new IxEvent(copy.FORD(), eventType));
                 this.CLKL(this.HgH1(), copy, ids, false);
-                this.Cu9(this.arSr(added));
+                this.Cu9(this.FindNodeModel(added));
                 this.ELK9(this.Sus());
                 return;
             }
@@ -843,8 +846,8 @@ namespace Dg9N
                 return;
             }
 
-            this.Cu9(this.arSr(eventNode));
-            this.bLSu();
+            this.Cu9(this.FindNodeModel(eventNode));
+            this.UpdateMoveCommands();
         }
 
         public void fg9T(Guid raisedEventInfoId)
@@ -862,8 +865,8 @@ namespace Dg9N
             {
                 if (existing.MyyE() == 0)
                 {
-                    this.Cu9(this.arSr(existing));
-                    this.bLSu();
+                    this.Cu9(this.FindNodeModel(existing));
+                    this.UpdateMoveCommands();
                 }
                 return;
             }
@@ -877,7 +880,7 @@ namespace Dg9N
             };
             byyy.NyyI added = copy.fy9n(null, copy.Tree, copy.Tree.MyyE(), raised);
             this.CLKL(this.HgH1(), copy, ids, false);
-            this.Cu9(this.arSr(added));
+            this.Cu9(this.FindNodeModel(added));
             this.ELK9(this.Sus());
         }
 
@@ -908,7 +911,7 @@ namespace Dg9N
             }
 
             this.CLKL(this.HgH1(), copy, ids, false);
-            this.Cu9(this.arSr(caseNode));
+            this.Cu9(this.FindNodeModel(caseNode));
             this.USr();
             this.ELK9(this.Sus());
             return caseNode;
@@ -919,14 +922,14 @@ namespace Dg9N
         /// walking up the tree. If none is selected, it falls back to the first top-level event. It
         /// then adds or reuses a case there through og9j.
         /// </summary>
-        public override void bLSu()
+        public override void UpdateMoveCommands()
         {
             if (!this.nLad())
             {
                 return;
             }
 
-            byyy.NyyI node = this.grS1() == null ? null : this.GetSelectedEditorNode().NrZQ();
+            byyy.NyyI node = this.SelectedOutlineNode == null ? null : this.GetSelectedEditorNode().NrZQ();
             IxEvent ixEvent = null;
 
             if (node != null)
@@ -984,11 +987,11 @@ namespace Dg9N
         /// next, then the parent action) and lets the action remove the info by id. In restricted
         /// mode, event rows cannot be deleted.
         /// </summary>
-        public override bool pLSK()
+        public override bool DeleteSelectedNodes()
         {
             if (!this.nLad() || !this.VuE())
             {
-                return base.pLSK();
+                return base.DeleteSelectedNodes();
             }
 
             if (!(this.Sus() is kgHz.pgHp))
@@ -1003,7 +1006,7 @@ namespace Dg9N
                     return false;
                 }
 
-                return base.pLSK();
+                return base.DeleteSelectedNodes();
             }
 
             sgwh.Bgwm actionNode = (sgwh.Bgwm) this.Sus().yLZt();
@@ -1035,7 +1038,7 @@ namespace Dg9N
         public virtual void KLKF(IxAction ixAction, wORE.RORG info, bool expand = true)
         {
             byyy.NyyI actionNode = this.HgH1().qy9d(ixAction);
-            fD0.rDe actionTreeNode = this.arSr(actionNode);
+            fD0.rDe actionTreeNode = this.FindNodeModel(actionNode);
 
             fD0.rDe found;
             if (info == null)
@@ -1241,7 +1244,7 @@ namespace Dg9N
         {
             List<fD0.rDe> selected;
             this.GZe(this.FuT(), out selected);
-            List<byyy.NyyI> nodes = orZX.OutlineTreeControl.OrZp(selected);
+            List<byyy.NyyI> nodes = orZX.OutlineTreeControl.ToOutlineNodes(selected);
             Dictionary<Guid, Guid> ids;
             TycJ.pyc8 copy = this.yLKM(out ids);
             List<Q1wJ.C1w8> changes = new List<Q1wJ.C1w8>();
@@ -1265,7 +1268,7 @@ namespace Dg9N
                 changes.Add(this.Lg9s(this.HgH1(), copy, ids, node.bORZ()));
             }
 
-            this.MLSZ(new V15o.N15m<R1w1.D1wy>(new x1wR.n1wC(changes)));
+            this.PerformEdit(new V15o.N15m<R1w1.D1wy>(new x1wR.n1wC(changes)));
         }
 
         /// <summary>
@@ -1279,7 +1282,7 @@ namespace Dg9N
 
             if (key == AxKeys.Back || key == AxKeys.Delete)
             {
-                a.J18n(!this.qLXm() && this.pLSK());
+                a.J18n(!this.qLXm() && this.DeleteSelectedNodes());
             }
             else if (key == AxKeys.Enter)
             {
@@ -1354,7 +1357,7 @@ namespace Dg9N
             return true;
         }
 
-        public override bool kLu9(string a)
+        public override bool IsValidNodeName(string a)
         {
             return true;
         }
@@ -1365,7 +1368,7 @@ namespace Dg9N
         public void hg9d()
         {
             this.Kg9h();
-            this.pLSK();
+            this.DeleteSelectedNodes();
         }
 
         private void OnCopy(object sender, EventArgs e)
@@ -1375,15 +1378,15 @@ namespace Dg9N
 
         public void Kg9h()
         {
-            byyy.NyyI node = this.grS1();
+            byyy.NyyI node = this.SelectedOutlineNode;
 
             if (node == null)
             {
                 return;
             }
 
-            // Copies the node via the set, using OrS3() as the second argument.
-            this.HgH1().xyVX(node, this.OrS3());
+            // Copies the node via the set, using DocumentSettings as the second argument.
+            this.HgH1().xyVX(node, this.DocumentSettings);
         }
 
         public bool og9o()
@@ -1393,7 +1396,7 @@ namespace Dg9N
 
         /// <summary>
         /// Pastes into node a, otherwise into the selection, otherwise (only in restricted mode)
-        /// into qrSM(). If NyVE yields no change, restricted mode resets through RSq(Guid.Empty).
+        /// into RootNode. If NyVE yields no change, restricted mode resets through RSq(Guid.Empty).
         /// </summary>
         public void ng9Q(byyy.NyyI a = null, bool b = false)
         {
@@ -1408,17 +1411,17 @@ namespace Dg9N
             byyy.NyyI target = a;
             if (target is null)
             {
-                target = this.grS1();
+                target = this.SelectedOutlineNode;
                 if (target is null)
                 {
-                    target = this.ag9R() ? this.qrSM() : null;
+                    target = this.ag9R() ? this.RootNode : null;
                 }
             }
 
             R1w1.D1wy change = this.HgH1().NyVE(this.Client.QLna(), target, Quaratia.Client.ClientSettings.ActionDurations, this.ag9R(), b, copy, ids);
             if (change != null)
             {
-                this.MLSZ(new V15o.N15m<R1w1.D1wy>(change));
+                this.PerformEdit(new V15o.N15m<R1w1.D1wy>(change));
                 return;
             }
 
@@ -1475,7 +1478,7 @@ namespace Dg9N
         /// Clears the selection on lost focus unless focus moved to the selected row's view or
         /// inside it.
         /// </summary>
-        public override void cLSa(EventArgs a)
+        public override void OnTreeReloading(EventArgs a)
         {
             if (this.dLKs())
             {
@@ -1488,7 +1491,7 @@ namespace Dg9N
                 }
             }
 
-            base.cLSa(a);
+            base.OnTreeReloading(a);
         }
 
         /// <summary>
@@ -1626,7 +1629,7 @@ namespace Dg9N
         /// Inserts one info row per ActionInfo directly after its action, in order. The
         /// pre-increment keeps each row after the previous one.
         /// </summary>
-        public override List<fD0.rDe> cLSl()
+        public override List<fD0.rDe> GetExtraRows()
         {
             List<fD0.rDe> list = new List<fD0.rDe>();
 
@@ -1643,7 +1646,7 @@ namespace Dg9N
                 }
             }
 
-            list.AddRange(base.cLSl());
+            list.AddRange(base.GetExtraRows());
             return list;
         }
 
@@ -1770,7 +1773,7 @@ namespace Dg9N
             // The change must be applied before selecting, because actionNode belongs to the copy.
             // The tree only shows it after CLKL.
             this.CLKL(this.HgH1(), copy, ids, false);
-            this.PrSU(actionNode);
+            this.SelectedOutlineNode = actionNode;
             this.USr();
             this.KLKF(ixAction, info, true);
         }

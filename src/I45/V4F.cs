@@ -84,7 +84,7 @@ namespace I45 {
 			J7zp(serverDropDown);
 			// The shortcuts helper and drop-down are registered for disposal together with the
 			// dialog.
-			RYmB(new IDisposable[] {shortcuts, serverDropDown});
+			AddDisposables(new IDisposable[] {shortcuts, serverDropDown});
 			PopulateServers(localOnly);
 			if (h7z8())
 			{
@@ -606,7 +606,7 @@ namespace I45 {
 			publishButton.AYxq(iFEQ);
 			publishButton.lYxc(OnPublishTypeChanged);
 			publishButton.yYxF(hasPrototype);
-			RYmB(new IDisposable[] {localPublishButton, publishButton});
+			AddDisposables(new IDisposable[] {localPublishButton, publishButton});
 		}
 
 		protected override void nFEx()
@@ -621,13 +621,13 @@ namespace I45 {
 			overwritePanel = new P4Z.OverwritePublishPanel();
 			overwritePanel.pGjC(OnOverwriteShortcut);
 			overwritePanel.cGjb(OnPrototypeUrlChanged);
-			RYmB(new IDisposable[] {newPrototypePanel, updatePanel, overwritePanel, localPanel});
+			AddDisposables(new IDisposable[] {newPrototypePanel, updatePanel, overwritePanel, localPanel});
 			if (h7z8())
 			{
 				teamUserPanel = new W4g.z4S(Client.MF3x().Team.Dqnm().YgZg(), Client.MF3x().Team.Dqnm().WorkspaceName ?? "");
 				teamSharedPanel = new N4H.UpdateProjectDescriptionSharedPanel(Client.MF3x().Team.Dqnm().YgZg(), Client.MF3x().Team.Dqnm().WorkspaceName ?? "");
 				RefreshTeamWorkspace(Client.MF3x().Team.HqnK());
-				RYmB(new IDisposable[] {teamUserPanel, teamSharedPanel});
+				AddDisposables(new IDisposable[] {teamUserPanel, teamSharedPanel});
 			}
 
 			CreateOptionsPanels();

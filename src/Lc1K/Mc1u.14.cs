@@ -71,7 +71,7 @@ namespace Lc1K
         }
         // The typed name is used only when the check on it passes; otherwise the default name is
         // kept.
-        if (OutlineTreeControl.irSN(dialog.fgZy()))
+        if (OutlineTreeControl.IsNotBlank(dialog.fgZy()))
         {
           name = dialog.fgZy();
         }

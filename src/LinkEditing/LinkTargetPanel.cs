@@ -153,7 +153,7 @@ namespace LinkEditing
                     if (this.PagePicker.qrKW() == null)
                     {
                         this.PagePicker.vrKX((dIDy.DesignDocument)this.Target.rFrX());
-                        this.PagePicker.lLuq(((dIDy.DesignDocument)this.Target.rFrX()).Sitemap);
+                        this.PagePicker.Document = ((dIDy.DesignDocument)this.Target.rFrX()).Sitemap;
                     }
                     // The type is set before the page id, because only Page targets carry a page
                     // to preselect.

@@ -72,5 +72,10 @@ namespace PM6
     {
       return Wgh.zgc.First<KKc.DKB>(Wgh.zgc.ATu5<KKc.DKB>(oyw2));
     }
+
+    internal tSd.NSx qMpP()
+    {
+      return Wgh.zgc.First<tSd.NSx>(Wgh.zgc.ATu5<tSd.NSx>(oyw2));
+    }
   }
 }

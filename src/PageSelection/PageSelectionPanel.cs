@@ -87,7 +87,7 @@ namespace PageSelection
 
         private void UpdateTargetPage()
         {
-            Action.p1sv(pageTree.krSj());
+            Action.p1sv(pageTree.ExpandedNodeIds);
         }
 
         public D1Fz.b1Fp Action
@@ -102,8 +102,8 @@ namespace PageSelection
                 // rFrX() is cast to IIDI, so an action whose value is not an IIDI throws
                 // InvalidCastException here.
                 pageTree.vrKX((dIDy.DesignDocument)action.rFrX());
-                pageTree.lLuq(((dIDy.DesignDocument)action.rFrX()).Sitemap);
-                pageTree.nrSb(action.O1sf());
+                pageTree.Document = ((dIDy.DesignDocument)action.rFrX()).Sitemap;
+                pageTree.ExpandedNodeIds = action.O1sf();
                 // The tree's state and the checkbox are both derived from the same x1sw() value
                 // and stay in step on load.
                 pageTree.nO94(!action.x1sw());

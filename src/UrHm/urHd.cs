@@ -23,9 +23,9 @@ namespace UrHm
 			return true;
 		}
 		
-		public override Quaratia.Platform.CommandContext OLSY()
+		public override Quaratia.Platform.CommandContext CommandContext
 		{
-			return Quaratia.Platform.CommandContext.Interaction;
+			get { return Quaratia.Platform.CommandContext.Interaction; }
 		}
 		
 		private void InitializeComponent()
@@ -72,7 +72,7 @@ namespace UrHm
 			// otherwise it is disabled outright.
 			if (nLad())
 			{
-				yKE.CMD5().oMvq(lLWz(SZF.TZL.MoveNodesDirection.Outdent, false));
+				yKE.CMD5().oMvq(IndentInternal(SZF.TZL.MoveNodesDirection.Outdent, false));
 			}
 			else
 			{
@@ -81,7 +81,7 @@ namespace UrHm
 			
 			if (nLad())
 			{
-				yKE.BMD6().oMvq(lLWz(SZF.TZL.MoveNodesDirection.Indent, false));
+				yKE.BMD6().oMvq(IndentInternal(SZF.TZL.MoveNodesDirection.Indent, false));
 			}
 			else
 			{
@@ -90,7 +90,7 @@ namespace UrHm
 			
 			if (nLad())
 			{
-				yKE.FMD7().oMvq(lLWz(SZF.TZL.MoveNodesDirection.Up, false));
+				yKE.FMD7().oMvq(IndentInternal(SZF.TZL.MoveNodesDirection.Up, false));
 			}
 			else
 			{
@@ -99,7 +99,7 @@ namespace UrHm
 			
 			if (nLad())
 			{
-				yKE.iMDC().oMvq(lLWz(SZF.TZL.MoveNodesDirection.Down, false));
+				yKE.iMDC().oMvq(IndentInternal(SZF.TZL.MoveNodesDirection.Down, false));
 			}
 			else
 			{
@@ -112,9 +112,9 @@ namespace UrHm
 			return GetContextMenu();
 		}
 		
-		protected internal override DrZd.ErZt FLSX(byyy.NyyI location, SZF.TZL mode)
+		protected internal override DrZd.ErZt CreateNodeModel(byyy.NyyI location, SZF.TZL mode)
 		{
-			var dropTarget = xLuM().dy9E(location);
+			var dropTarget = Document.dy9E(location);
 			
 			// The dropped entry wraps whatever is under the location; the cast gives a null
 			// Annotation when that is not a QIK2.
@@ -126,7 +126,7 @@ namespace UrHm
 		
 		public pIlu.rIlS srHS()
 		{
-			return (pIlu.rIlS)xLuM();
+			return (pIlu.rIlS)Document;
 		}
 		
 		private DrZd.ErZt GetSelectedItem()
@@ -157,14 +157,14 @@ namespace UrHm
 			DocumentSettings.QywD(doc.XLZw());
 		}
 		
-		public override void MLSZ(V15o.N15m<R1w1.D1wy> visitor)
+		public override void PerformEdit(V15o.N15m<R1w1.D1wy> visitor)
 		{
-			base.MLSZ(visitor);
+			base.PerformEdit(visitor);
 		}
 		
-		protected override void XLSS(System.Object sender, System.EventArgs e)
+		protected override void OnEditFinished(System.Object sender, System.EventArgs e)
 		{
-			base.XLSS(sender, e);
+			base.OnEditFinished(sender, e);
 		}
 		
 		/// <summary>
@@ -180,7 +180,7 @@ namespace UrHm
 			zuK(clickedGuid);
 		}
 		
-		public override void bLSu()
+		public override void UpdateMoveCommands()
 		{
 		}
 		
@@ -210,7 +210,7 @@ namespace UrHm
 		{
 			var annotation = new mIKp.QIK2(srHS().FORD());
 			annotation.vIlO(lLQ0.ELQe.ULf1(51804));
-			frZR(annotation);
+			InsertNode(annotation);
 		}
 		
 		public override System.Boolean qLXm()
@@ -238,7 +238,7 @@ namespace UrHm
 			{
 				// qLXm() is checked a second time here, so e is marked handled only when the
 				// delete actually ran.
-				e.J18n(qLXm() ? false : pLSK());
+				e.J18n(qLXm() ? false : DeleteSelectedNodes());
 			}
 			else if (keycode == (Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Control)
 				|| keycode == (Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Control))
@@ -250,7 +250,7 @@ namespace UrHm
 			base.OL0r(e);
 		}
 		
-		public override System.Boolean pLSK()
+		public override System.Boolean DeleteSelectedNodes()
 		{
 			// While any child tr9p control reports crHB(), delete is refused and returns false.
 			if (eVaz.mVap.AV7e<Lr9z.tr9p>(eVaz.mVap.qVkl<Lr9z.tr9p>(WKf), control => control.crHB()))
@@ -265,7 +265,7 @@ namespace UrHm
 			{
 				xLW7(eVaz.mVap.lVD1<System.Guid>(eVaz.mVap.Select<Ar9R.Br9C, System.Guid>(nodes, node => node.XLZw())));
 			}
-			return base.pLSK();
+			return base.DeleteSelectedNodes();
 		}
 		
 		public override System.Boolean oLW0()
@@ -309,11 +309,11 @@ namespace UrHm
 			}
 		}
 		
-		public override System.Collections.Generic.List<fD0.rDe> cLSl()
+		public override System.Collections.Generic.List<fD0.rDe> GetExtraRows()
 		{
 			// The list always starts with one synthetic "new item" entry ahead of the base
 			// entries; with no current document its annotation's OwnerId is Guid.Empty.
-			MrZ7();
+			LevelsIndent();
 			
 			var doc = Client.nLeg() as eI6b.FI6j;
 			var ownerId = doc == null ? System.Guid.Empty : doc.bORZ();
@@ -328,14 +328,14 @@ namespace UrHm
 			newSiteAnnotation.JCy(true);
 			newSiteAnnotation.drZh(true);
 			JSA(newSiteAnnotation);
-			// Indent is assigned after JSA so the synthetic entry takes the panel's GrSl indent
+			// Indent is assigned after JSA so the synthetic entry takes the panel's CurrentLevel indent
 			// rather than anything JSA may set.
-			newSiteAnnotation.Indent = GrSl;
+			newSiteAnnotation.Indent = CurrentLevel;
 			var list = new System.Collections.Generic.List<fD0.rDe>();
 			list.Add(newSiteAnnotation);
 			// Base entries follow the synthetic one, so index 0 is never a real node from the base
 			// list.
-			list.AddRange(base.cLSl());
+			list.AddRange(base.GetExtraRows());
 			return list;
 		}
 		
@@ -371,11 +371,11 @@ namespace UrHm
 			}
 		}
 		
-		public override void cLSa(System.EventArgs e)
+		public override void OnTreeReloading(System.EventArgs e)
 		{
 			// Cu9 is cleared before the base handler runs.
 			Cu9(null);
-			base.cLSa(e);
+			base.OnTreeReloading(e);
 		}
 		
 		/// <summary>

@@ -124,14 +124,10 @@ namespace XrSz
             return diagram;
         }
 
-        public override cy9b.uy9j xLuM()
+        public override cy9b.uy9j Document
         {
-            return base.xLuM();
-        }
-
-        public override void lLuq(cy9b.uy9j value)
-        {
-            base.lLuq(value);
+            get { return base.Document; }
+            set { base.Document = value; }
         }
 
         public override Quaratia.Platform.CommandContext OLSY()
@@ -151,49 +147,49 @@ namespace XrSz
 
         private void SetMasterAsNormal(object sender, EventArgs e)
         {
-            List<byyy.NyyI> selection = srSB();
+            List<byyy.NyyI> selection = SelectedOutlineNodes;
 
             if (selection.Count <= 0)
             {
                 return;
             }
 
-            CyI5.CyIP edit = new CyI5.CyIP((IyyN.Byyg)xLuM(), selection, MasterTreeMapEditType.SetMode);
+            CyI5.CyIP edit = new CyI5.CyIP((IyyN.Byyg)Document, selection, MasterTreeMapEditType.SetMode);
             edit.YyI8(Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal);
-            MLSZ(new V15o.N15m<R1w1.D1wy>(edit));
+            PerformEdit(new V15o.N15m<R1w1.D1wy>(edit));
         }
 
         private void SetMasterAsBackground(object sender, EventArgs e)
         {
-            List<byyy.NyyI> selection = srSB();
+            List<byyy.NyyI> selection = SelectedOutlineNodes;
 
             if (selection.Count <= 0)
             {
                 return;
             }
 
-            CyI5.CyIP edit = new CyI5.CyIP((IyyN.Byyg)xLuM(), selection, MasterTreeMapEditType.SetMode);
+            CyI5.CyIP edit = new CyI5.CyIP((IyyN.Byyg)Document, selection, MasterTreeMapEditType.SetMode);
             edit.YyI8(Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background);
-            MLSZ(new V15o.N15m<R1w1.D1wy>(edit));
+            PerformEdit(new V15o.N15m<R1w1.D1wy>(edit));
         }
 
         private void SetMasterAsCustomWidget(object sender, EventArgs e)
         {
-            List<byyy.NyyI> selection = srSB();
+            List<byyy.NyyI> selection = SelectedOutlineNodes;
 
             if (selection.Count <= 0)
             {
                 return;
             }
 
-            CyI5.CyIP edit = new CyI5.CyIP((IyyN.Byyg)xLuM(), selection, MasterTreeMapEditType.SetMode);
+            CyI5.CyIP edit = new CyI5.CyIP((IyyN.Byyg)Document, selection, MasterTreeMapEditType.SetMode);
             edit.YyI8(Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget);
-            MLSZ(new V15o.N15m<R1w1.D1wy>(edit));
+            PerformEdit(new V15o.N15m<R1w1.D1wy>(edit));
         }
 
         private void ApplyMasterToPages(object sender, EventArgs e)
         {
-            Guid masterId = zrSE();
+            Guid masterId = FocusedNodeGuid;
 
             // Guid.Empty means no single component is selected, so there is nothing to place and
             // no dialog is shown.
@@ -344,7 +340,7 @@ namespace XrSz
 
         private void RemoveMasterFromPages(object sender, EventArgs e)
         {
-            Guid masterId = zrSE();
+            Guid masterId = FocusedNodeGuid;
 
             if (masterId == Guid.Empty)
             {
@@ -439,14 +435,14 @@ namespace XrSz
             // Commits pending edits so the report counts usage that was only just made.
             Client.CommitOuterObject(true);
 
-            List<byyy.NyyI> selection = srSB();
+            List<byyy.NyyI> selection = SelectedOutlineNodes;
             List<Guid> masterIds = new List<Guid>();
 
             foreach (var node in selection)
             {
                 // Selected nodes that don't map to a Guid, such as folders, are left out of the
                 // report.
-                if (xLuM().dy9E(node) is Guid masterId)
+                if (Document.dy9E(node) is Guid masterId)
                 {
                     masterIds.Add(masterId);
                 }
@@ -547,7 +543,7 @@ namespace XrSz
             // Add, add child, apply and remove only make sense for one selected node; mode and
             // report work on several components at once.
             bool singleSelection = eVaz.mVap.Count((object)FuT()) == 1;
-            List<Guid> masterIds = eVaz.mVap.lVD1<Guid>(crSt());
+            List<Guid> masterIds = eVaz.mVap.lVD1<Guid>(SelectedNodeGuids);
             bool hasMasters = masterIds.Count > 0;
 
             addItem.Visible = singleSelection;
@@ -657,11 +653,11 @@ namespace XrSz
                 return base.pLSK();
             }
 
-            List<byyy.NyyI> selection = srSB();
+            List<byyy.NyyI> selection = SelectedOutlineNodes;
 
             // The selected nodes are expanded to the components they contain. If any of them is
             // still used, deletion stops and the usage report is shown.
-            if (!ConfirmMastersNotInUse(eVaz.mVap.qVk1<Guid>(eVaz.mVap.Select<byyy.NyyI, object>(eVaz.mVap.mVkR<byyy.NyyI, byyy.NyyI>(selection, node => node.lyyt(), false), xLuM().dy9E))))
+            if (!ConfirmMastersNotInUse(eVaz.mVap.qVk1<Guid>(eVaz.mVap.Select<byyy.NyyI, object>(eVaz.mVap.mVkR<byyy.NyyI, byyy.NyyI>(selection, node => node.lyyt(), false), Document.dy9E))))
             {
                 return false;
             }

@@ -67,7 +67,7 @@ namespace YgcR
 			// as it is.
 			if (screenshot == null || screenshot.PreviewMap == null)
 			{
-				previewEditor.lLuq(null);
+				previewEditor.Document = null;
 				return;
 			}
 			// Keeps the screenshot's diagram in scope while the editor is loaded from it.
@@ -77,8 +77,8 @@ namespace YgcR
 				header.Visible = true;
 				header.nO94(hasPackage);
 				previewEditor.Visible = hasPackage;
-				previewEditor.lLuq(screenshot.PreviewMap);
-				previewEditor.DrSq(null);
+				previewEditor.Document = screenshot.PreviewMap;
+				previewEditor.RootNode = null;
 				// A diagram is only passed on when a package is referred to. Otherwise the editor
 				// is hidden and keeps only the map.
 				if (hasPackage)

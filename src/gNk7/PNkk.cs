@@ -74,7 +74,7 @@ namespace gNk7
 
         private static readonly BrushBase placeholderBrush;
 
-        private TycJ.pyc8 Target => (TycJ.pyc8)interactionTree.xLuM();
+        private TycJ.pyc8 Target => (TycJ.pyc8)interactionTree.Document;
 
         private Guid SelectionId => selectionId;
 
@@ -109,13 +109,13 @@ namespace gNk7
             tree.UuA(TreeNodeFit.Wrap);
             // The tree must receive its target before the event and action lists are built,
             // because Target reads back from the tree.
-            tree.lLuq(target);
+            tree.Document = target;
             interactionTree = tree;
             // Handlers are attached after the target is set, so loading the target here does not
             // fire them.
             interactionTree.FKN(OnSelectionChanged);
             interactionTree.MgHb(OnTreeChanged);
-            interactionTree.crSQ(OnItemEdited);
+            interactionTree.EditPerforming += OnItemEdited;
             interactionTree.OOH6(PaintTreePlaceholder);
             emptyIndicator = PAZt.kASq(pU1q.HU1M.empty_ix_indicator, new Size2D(13.0, 13.0), true);
 
@@ -307,7 +307,7 @@ namespace gNk7
             else
             {
                 // Selects the matching existing event and then applies the selection.
-                interactionTree.PrSU(Target.qyVO(item.GVc2));
+                interactionTree.SelectedOutlineNode = Target.qyVO(item.GVc2);
                 interactionTree.USr();
             }
             // Marks the choice as handled.
@@ -373,7 +373,7 @@ namespace gNk7
             // disposed.
             using (IDisposable update = interactionTree.Wg9M())
             {
-                interactionTree.lLuq(null);
+                interactionTree.Document = null;
             }
             interactionTree.Dispose();
         }

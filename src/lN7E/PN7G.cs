@@ -57,10 +57,10 @@ namespace lN7E
 			// the data is replaced.
 			RSq(Guid.Empty);
 			Focus();
-			XrSu.vIyi(this, new N15m<R1w1.D1wy>(null));
+			EditPerformingSource.vIyi(this, new N15m<R1w1.D1wy>(null));
 		}
 
-		public override void MLSZ(N15m<R1w1.D1wy> cliboard)
+		public override void PerformEdit(N15m<R1w1.D1wy> cliboard)
 		{
 			R1w1.D1wy image = cliboard.Value;
 			// The clipboard may hold no image; Commit runs only when one is present.
@@ -70,12 +70,12 @@ namespace lN7E
 			}
 			RSq(Guid.Empty);
 			Focus();
-			XrSu.vIyi(this, new N15m<R1w1.D1wy>(null));
+			EditPerformingSource.vIyi(this, new N15m<R1w1.D1wy>(null));
 		}
 
-		public override bool pLSK()
+		public override bool DeleteSelectedNodes()
 		{
-			bool ret = base.pLSK();
+			bool ret = base.DeleteSelectedNodes();
 			if (ret)
 			{
 				// Listeners are notified only when the base operation reports success.
@@ -87,7 +87,7 @@ namespace lN7E
 		public override void KLKF(Quaratia.DocumentModel.Interaction.IxAction activeAction, wORE.RORG actionXml, bool supportGenMode = true)
 		{
 			byyy.NyyI guiIp = HgH1().qy9d(activeAction);
-			sgwh.Bgwm controlMethod = (sgwh.Bgwm)arSr(guiIp);
+			sgwh.Bgwm controlMethod = (sgwh.Bgwm)FindNodeModel(guiIp);
 			sgwh.Bgwm.RVA9 generator = LZs(controlMethod) as sgwh.Bgwm.RVA9;
 			if (generator == null)
 			{

@@ -8,14 +8,24 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using OutlineNode = byyy.NyyI;
+using OutlineNodeModel = DrZd.ErZt;
+using OutlineDocument = cy9b.uy9j;
+using TreeNodeModel = fD0.rDe;
+using TreeControl = SZF.TZL;
+using DocumentEdit = R1w1.D1wy;
+using CompositeEdit = v1Gq.CompositeEdit;
+using EventSource = pIyO.SimpleWeakEvent;
+using AxMouseEventArgs = q1JU.P1J1;
+using TreeDragEventArgs = k18N.u18g;
 
 namespace orZX
 {
     public class OutlineTreeControl : SZF.TZL
     {
         private readonly EventSource outlineChanged;
-        protected readonly EventSource<EditEventArgs<DocumentEdit>> EditPerformingSource;
-        private readonly EventSource<EditEventArgs<DocumentEdit>> editCompleted;
+        protected readonly lIy9.WeakEvent<V15o.N15m<DocumentEdit>> EditPerformingSource;
+        private readonly lIy9.WeakEvent<V15o.N15m<DocumentEdit>> editCompleted;
         public int CurrentLevel;
         private OutlineNode rootNode;
         private bool hideRootNode;
@@ -29,9 +39,9 @@ namespace orZX
         {
             get
             {
-                OutlineNodeModel node = (OutlineNodeModel)GetSelectedNode();
+                OutlineNodeModel node = (OutlineNodeModel)Sus();
                 if (node != null)
-                    return node.GetOutlineNode();
+                    return node.NrZQ();
                 return null;
             }
             set
@@ -40,7 +50,7 @@ namespace orZX
                     return;
                 if (value == null)
                     return;
-                SelectNodeById(value.GetId());
+                du3(value.bORZ());
             }
         }
 
@@ -55,7 +65,7 @@ namespace orZX
             outlineChanged.Raise(this, e);
         }
 
-        public event EventHandler<EditEventArgs<DocumentEdit>> EditPerforming
+        public event EventHandler<V15o.N15m<DocumentEdit>> EditPerforming
         {
             add { EditPerformingSource.Add(value, true); }
             remove { EditPerformingSource.Remove(value); }
@@ -66,15 +76,15 @@ namespace orZX
         /// also set IsEditing and raise EditCompleted. Handlers are added on each call, so an edit
         /// object passed here twice gets them twice.
         /// </summary>
-        public virtual void PerformEdit(EditEventArgs<DocumentEdit> e)
+        public virtual void PerformEdit(V15o.N15m<DocumentEdit> e)
         {
-            e.Value.Executing += OnEditStarting;
-            e.Value.Undoing += OnEditStarting;
-            e.Value.Executed += OnEditFinished;
-            e.Value.Undone += OnEditFinished;
+            e.Value.IL5Y(OnEditStarting);
+            e.Value.lL5G(OnEditStarting);
+            e.Value.A1wG(OnEditFinished);
+            e.Value.h1wt(OnEditFinished);
             // Handlers of EditPerforming run inside an update batch, so tree changes caused by the
             // edit are applied together when the batch ends.
-            using (BeginUpdate())
+            using (lZa())
             {
                 EditPerformingSource.Raise(this, e);
             }
@@ -85,7 +95,7 @@ namespace orZX
             IsEditing = true;
         }
 
-        public event EventHandler<EditEventArgs<DocumentEdit>> EditCompleted
+        public event EventHandler<V15o.N15m<DocumentEdit>> EditCompleted
         {
             add { editCompleted.Add(value, true); }
             remove { editCompleted.Remove(value); }
@@ -94,14 +104,14 @@ namespace orZX
         protected virtual void OnEditFinished(object sender, EventArgs e)
         {
             // Raised before the editing flag is cleared, so handlers still see IsEditing as true.
-            editCompleted.Raise(this, new EditEventArgs<DocumentEdit>((DocumentEdit)sender));
+            editCompleted.Raise(this, new V15o.N15m<DocumentEdit>((DocumentEdit)sender));
 
             // For a composite edit only its last inner edit picks the node reported to
             // OnEditApplied. For a multi-node delete that is the last node deleted.
             CompositeEdit composite = sender as CompositeEdit;
             object edit;
             if (composite != null)
-                edit = composite.Edits.Last();
+                edit = composite.GetEdits().Last();
             else
                 edit = sender;
 
@@ -114,12 +124,12 @@ namespace orZX
                 switch (treeEdit.Type)
                 {
                     case TreeEditType.AddNode:
-                        nodeId = treeEdit.AddedNodes.Last().GetId();
+                        nodeId = treeEdit.AddedNodes.Last().bORZ();
                         break;
                     case TreeEditType.DeleteNode:
                     case TreeEditType.MoveNode:
                     case TreeEditType.RenameNode:
-                        nodeId = treeEdit.EditNode.GetId();
+                        nodeId = treeEdit.EditNode.bORZ();
                         break;
                     case TreeEditType.EditNodeObject:
                         // An object edit that changed nothing clears the editing flag and returns
@@ -140,9 +150,19 @@ namespace orZX
 
         #endregion
 
-        public DocumentSettings DocumentSettings
+        public cywb.aywj DocumentSettings
         {
-            get { return Client.GetDocument().DocumentSettings; }
+            get { return Client.QLna().DocumentSettings; }
+        }
+
+        public OutlineTreeControl()
+        {
+            outlineChanged = new EventSource();
+            EditPerformingSource = new lIy9.WeakEvent<V15o.N15m<DocumentEdit>>();
+            editCompleted = new lIy9.WeakEvent<V15o.N15m<DocumentEdit>>();
+            treeReloading = new EventSource();
+            expandedNodeIds = new List<Guid>();
+            RegisterCommands();
         }
 
         public override void Dispose()
@@ -229,7 +249,7 @@ namespace orZX
 
         protected override List<TreeNodeModel> FilterTreeMenu(List<TreeNodeModel> items)
         {
-            items.RemoveAll(node => ((OutlineNodeModel)node).IsPlaceholder());
+            items.RemoveAll(node => ((OutlineNodeModel)node).NrZm());
             return items;
         }
 
@@ -237,7 +257,7 @@ namespace orZX
         {
             if (isSubs)
             {
-                var hasIndentNode = GetSelectedItems().OfType<OutlineNodeModel>().Where((node) => node.IsPlaceholder()).Any();
+                var hasIndentNode = FuT().OfType<OutlineNodeModel>().Where((node) => node.NrZm()).Any();
                 if (hasIndentNode)
                 {
                     switch (direction)
@@ -256,7 +276,7 @@ namespace orZX
                     }
 
                     LevelsIndent();
-                    var nodes = GetSelectedRows().OfType<OutlineNodeModel>().Where((node) => node.IsPlaceholder());
+                    var nodes = GetSelectedRows().OfType<OutlineNodeModel>().Where((node) => node.NrZm());
                     foreach (var sub in nodes)
                     {
                         sub.Indent = CurrentLevel;
@@ -276,7 +296,7 @@ namespace orZX
             // The upper bound is one deeper than the first visible non-placeholder row. With that
             // row at indent 2, CurrentLevel is kept in 0..3. With no such row the bound is 0, so
             // the level is pinned to 0.
-            OutlineNodeModel firstNode = GetVisibleRows().OfType<OutlineNodeModel>().FirstOrDefault(node => !node.IsPlaceholder());
+            OutlineNodeModel firstNode = GetVisibleRows().OfType<OutlineNodeModel>().FirstOrDefault(node => !node.NrZm());
             int indent = firstNode == null ? -1 : firstNode.Indent;
             this.CurrentLevel = Math.Min(Math.Max(CurrentLevel, 0), indent + 1);
         }
@@ -294,21 +314,21 @@ namespace orZX
 
         private void OnAddSiblingBeforeNode()
         {
-            if (!HasFocusedNode())
+            if (!VuE())
                 return;
 
-            TreeNodeModel parentNode = GetFocusedNode().GetParent();
-            int siblingIndex = ((OutlineNodeModel)GetFocusedNode()).GetOutlineNode().IndexInParent;
+            TreeNodeModel parentNode = yut().yLZt();
+            int siblingIndex = ((OutlineNodeModel)yut()).NrZQ().IndexInParent;
             AddNode(parentNode, siblingIndex, Guid.NewGuid(), null);
         }
 
         protected void OnAddSiblingAfterNode()
         {
             Guid name = Guid.NewGuid();
-            if (HasFocusedNode())
+            if (VuE())
             {
-                TreeNodeModel parentNode = GetFocusedNode().GetParent();
-                int siblingIndex = ((OutlineNodeModel)GetFocusedNode()).GetOutlineNode().IndexInParent + 1;
+                TreeNodeModel parentNode = yut().yLZt();
+                int siblingIndex = ((OutlineNodeModel)yut()).NrZQ().IndexInParent + 1;
                 AddNode(parentNode, siblingIndex, name, null);
             }
             else
@@ -324,17 +344,17 @@ namespace orZX
 
         public void AddNodeAfterSelection(object name)
         {
-            if (HasFocusedNode())
+            if (VuE())
             {
-                TreeNodeModel parentNode = GetFocusedNode().GetParent();
-                int siblingIndex = ((OutlineNodeModel)GetFocusedNode()).GetOutlineNode().IndexInParent + 1;
+                TreeNodeModel parentNode = yut().yLZt();
+                int siblingIndex = ((OutlineNodeModel)yut()).NrZQ().IndexInParent + 1;
                 AddNode(parentNode, siblingIndex, name, null);
             }
             else
             {
                 // With nothing focused the node is appended after the last child of the document
                 // tree.
-                AddNode(null, Document.Tree.GetChildCount(), name, null);
+                AddNode(null, Document.Tree.MyyE(), name, null);
             }
         }
 
@@ -343,13 +363,13 @@ namespace orZX
             OutlineNode parentNode;
             int siblingIndex;
 
-            if (HasFocusedNode())
+            if (VuE())
             {
-                Document.GetInsertPosition(((OutlineNodeModel)GetFocusedNode()).GetOutlineNode(), out parentNode, out siblingIndex);
+                Document.GetInsertPosition(((OutlineNodeModel)yut()).NrZQ(), out parentNode, out siblingIndex);
                 // The document chooses the parent and index, and its parent is mapped back to a
                 // row by id. If that parent has no row, null is passed and the node goes under the
                 // document tree.
-                AddNode(FindNodeById(parentNode.GetId()), siblingIndex, name, null);
+                AddNode(vZ9(parentNode.bORZ()), siblingIndex, name, null);
             }
             else
             {
@@ -365,7 +385,7 @@ namespace orZX
             if (parentNode == null)
                 parent = null;
             else
-                parent = FindNodeById(parentNode.GetId());
+                parent = vZ9(parentNode.bORZ());
             this.AddNode(parent, siblingIndex, name, node);
         }
 
@@ -384,7 +404,7 @@ namespace orZX
 
             OutlineNode parentNode;
             if (parent != null)
-                parentNode = ((OutlineNodeModel)parent).GetOutlineNode();
+                parentNode = ((OutlineNodeModel)parent).NrZQ();
             else
                 parentNode = Document.Tree;
 
@@ -401,7 +421,7 @@ namespace orZX
             }
 
             modification.NodeAddedCallback = new EventHandler<NodeAddedEventArgs>(NodeAdded);
-            PerformEdit(new EditEventArgs<DocumentEdit>(modification));
+            PerformEdit(new V15o.N15m<DocumentEdit>(modification));
 
             // AddedNodes is read after PerformEdit returns, so the edit has to run synchronously
             // within the EditPerforming handlers.
@@ -416,10 +436,10 @@ namespace orZX
             }
 
             Client.ExecuteCommand(Client.GetCommandRegistry().Get(lLQ0.ELQe.ULf1(7922)), null);
-            ScrollIntoView(node1);
-            SelectNode(node1, new AxMouseEventArgs(AxMouseButtons.Left, 0L, AxKeys.None, 0d, 0d, 0d, 0d, false), true);
+            ESg(node1);
+            GZp(node1, new AxMouseEventArgs(AxMouseButtons.Left, 0L, new global::Quaratia.Geometry.Vector2D(0d, 0d), 0d, 0d, 0d, 0d, false), true);
             // Rename starts last, after the row has been scrolled into view and selected.
-            StartRename(node1);
+            tSH(node1);
         }
 
         protected virtual void OnAfterEditingTreeStructure(TreeNodeModel newlyAddedNode)
@@ -445,11 +465,11 @@ namespace orZX
         {
             if (!CanDeleteNodes())
                 return false;
-            if (!HasFocusedNode())
+            if (!VuE())
                 return false;
 
             List<TreeNodeModel> nodes;
-            GetDeletableNodes(GetSelectedItems(), out nodes);
+            GZe(FuT(), out nodes);
             DeleteNodes(nodes, false);
             return true;
         }
@@ -470,12 +490,12 @@ namespace orZX
                     // selected node: next sibling, then previous sibling, then parent, leaving out
                     // any node being deleted. Missing neighbours may add nulls to this list.
                     List<TreeNodeModel> neighbours = new List<TreeNodeModel>();
-                    neighbours.Add(GetSelectedNode().GetNextSibling());
-                    neighbours.Add(GetSelectedNode().GetPreviousSibling());
-                    neighbours.Add(GetSelectedNode().GetParent());
+                    neighbours.Add(Sus().CC2());
+                    neighbours.Add(Sus().wCz());
+                    neighbours.Add(Sus().yLZt());
                     SelectNodes(neighbours.Distinct().Except(nodes).ToList());
                 }
-                PerformEdit(new EditEventArgs<DocumentEdit>(edit));
+                PerformEdit(new V15o.N15m<DocumentEdit>(edit));
                 Focus();
             }
         }
@@ -484,7 +504,7 @@ namespace orZX
 
         protected override void IssueEdit(DocumentEdit edit)
         {
-            PerformEdit(new EditEventArgs<DocumentEdit>(edit));
+            PerformEdit(new V15o.N15m<DocumentEdit>(edit));
         }
 
         /// <summary>
@@ -493,8 +513,8 @@ namespace orZX
         /// </summary>
         private IEnumerable<OutlineNode> OrderByTreePosition(IEnumerable<TreeNodeModel> nodes)
         {
-            OutlineNode[] allNodes = Document.Tree.GetSelfAndDescendants();
-            List<OutlineNode> wanted = nodes.Select(node => ((OutlineNodeModel)node).GetOutlineNode()).ToList();
+            OutlineNode[] allNodes = Document.Tree.lyyt();
+            List<OutlineNode> wanted = nodes.Select(node => ((OutlineNodeModel)node).NrZQ()).ToList();
             int count = wanted.Count;
             List<OutlineNode> ordered = new List<OutlineNode>();
             int found = 0;
@@ -516,16 +536,16 @@ namespace orZX
 
         private void RenameNode()
         {
-            if (!HasFocusedNode())
+            if (!VuE())
             {
                 return;
             }
-            StartRename(GetFocusedNode());
+            tSH(yut());
         }
 
-        public override void CommitRename(TreeNodeModel node, string name)
+        public override void tLXh(TreeNodeModel node, string name)
         {
-            OutlineNode outlineNode = ((OutlineNodeModel)node).GetOutlineNode();
+            OutlineNode outlineNode = ((OutlineNodeModel)node).NrZQ();
             // Surrounding whitespace is trimmed before comparing, so a name that differs only by
             // spaces makes no edit.
             name = name.Trim();
@@ -535,7 +555,7 @@ namespace orZX
                 {
                     TreeEdit edit = CreateTreeEdit(TreeEditType.RenameNode, outlineNode);
                     edit.Name = name;
-                    PerformEdit(new EditEventArgs<DocumentEdit>(edit));
+                    PerformEdit(new V15o.N15m<DocumentEdit>(edit));
                 }
                 else
                 {
@@ -550,8 +570,8 @@ namespace orZX
             {
                 return;
             }
-            ScrollIntoView(renamedNode);
-            SelectNode(renamedNode, new AxMouseEventArgs(AxMouseButtons.Left, 0L, AxKeys.None, 0d, 0d, 0d, 0d, false), true);
+            ESg(renamedNode);
+            GZp(renamedNode, new AxMouseEventArgs(AxMouseButtons.Left, 0L, new global::Quaratia.Geometry.Vector2D(0d, 0d), 0d, 0d, 0d, 0d, false), true);
         }
 
         public virtual bool IsValidNodeName(string name)
@@ -580,14 +600,14 @@ namespace orZX
                     return;
                 }
                 rootNode = value;
-                ReloadTree();
+                aLXb();
             }
         }
 
         public bool HideRootNode
         {
             get { return hideRootNode; }
-            // Changing this does not reload. The new value takes effect on the next ReloadTree.
+            // Changing this does not reload. The new value takes effect on the next aLXb.
             set { hideRootNode = value; }
         }
 
@@ -600,14 +620,14 @@ namespace orZX
             {
                 if (document != null)
                 {
-                    document.Changed -= HandleDocumentChanged;
+                    document.syHI(HandleDocumentChanged);
                 }
                 document = value;
                 if (document != null)
                 {
-                    document.Changed += HandleDocumentChanged;
+                    document.GyHV(HandleDocumentChanged);
                 }
-                ReloadTree();
+                aLXb();
             }
         }
 
@@ -623,7 +643,7 @@ namespace orZX
 
         private void HandleDocumentChanged(object sender, EventArgs e)
         {
-            ReloadTree();
+            aLXb();
             OnOutlineChanged(EventArgs.Empty);
         }
 
@@ -641,7 +661,7 @@ namespace orZX
 
         protected static List<OutlineNode> ToOutlineNodes(IEnumerable<TreeNodeModel> items)
         {
-            return items.Cast<OutlineNodeModel>().Select(node => node.GetOutlineNode()).ToList();
+            return items.Cast<OutlineNodeModel>().Select(node => node.NrZQ()).ToList();
         }
 
         #region Loading
@@ -657,39 +677,39 @@ namespace orZX
             treeReloading.Raise(this, e);
         }
 
-        public override void ReloadTree()
+        public override void aLXb()
         {
             // While the client suspends updates, the reload is only marked pending, so a series of
             // document changes does not rebuild the rows each time.
-            if (Client != null && Client.IsUpdateSuspended())
+            if (Client != null && Client.ValidateEditProvider)
             {
-                isReloadPending = true;
+                vl1 = true;
                 return;
             }
 
-            isReloadPending = false;
+            vl1 = false;
             OnTreeReloading(EventArgs.Empty);
             // Rows are cleared before the document check, so a null or disposed document leaves an
             // empty tree.
-            ClearRows();
+            TS1();
 
             OutlineDocument outline = Document;
-            if (outline == null || outline.IsDisposed())
+            if (outline == null || outline.Ky9k())
             {
                 return;
             }
 
-            if (!outline.Tree.IsEmpty())
+            if (!outline.Tree.Myyj())
             {
                 IEnumerable<OutlineNode> nodes;
                 // The first node from GetSelfAndDescendants is the start node itself. Skip(1)
                 // leaves it out when no root is set or the root is hidden.
                 if (RootNode == null)
-                    nodes = outline.Tree.GetSelfAndDescendants().Skip(1);
+                    nodes = outline.Tree.lyyt().Skip(1);
                 else if (HideRootNode)
-                    nodes = RootNode.GetSelfAndDescendants().Skip(1);
+                    nodes = RootNode.lyyt().Skip(1);
                 else
-                    nodes = RootNode.GetSelfAndDescendants();
+                    nodes = RootNode.lyyt();
 
                 // Indent is node depth minus this base. Skipping the document tree or a hidden
                 // root puts its children at indent 0. For a visible root at depth 2 the base is 2,
@@ -698,9 +718,9 @@ namespace orZX
                 if (RootNode == null)
                     baseDepth = 1;
                 else if (HideRootNode)
-                    baseDepth = RootNode.GetDepth() + 1;
+                    baseDepth = RootNode.kyyB() + 1;
                 else
-                    baseDepth = RootNode.GetDepth();
+                    baseDepth = RootNode.kyyB();
 
                 // Maps each indent level to the most recent row at that level. Rows arrive in
                 // depth-first order, so a row at indent n belongs under the last row seen at
@@ -711,7 +731,7 @@ namespace orZX
                 {
                     OutlineNodeModel row = CreateRow(node, baseDepth);
                     // A null row ends the reload at once. The rows added so far stay, and
-                    // GetExtraRows, base.ReloadTree and UpdateMoveCommands do not run. The base
+                    // GetExtraRows, base.aLXb and UpdateMoveCommands do not run. The base
                     // CreateNodeModel always returns null, so a subclass must override it before
                     // any rows appear.
                     if (row == null)
@@ -724,18 +744,18 @@ namespace orZX
                     // and stays at the top of the row list.
                     if (lastRowByIndent.ContainsKey(indent - 1))
                     {
-                        row.SetParent(lastRowByIndent[indent - 1]);
+                        row.YLZd(lastRowByIndent[indent - 1]);
                     }
 
                     // Replaces any earlier row at this indent, so later siblings and their
                     // children attach to the newest row at each level.
                     lastRowByIndent[indent] = row;
-                    AddRow(row);
+                    JSA(row);
                 }
             }
 
             GetExtraRows();
-            base.ReloadTree();
+            base.aLXb();
             UpdateMoveCommands();
         }
 
@@ -747,7 +767,7 @@ namespace orZX
             row.SetOutlineNode(node);
             row.Client = Client;
             row.SetLoaded(true);
-            row.Indent = node.GetDepth() - baseDepth;
+            row.Indent = node.kyyB() - baseDepth;
             return row;
         }
 
@@ -780,7 +800,7 @@ namespace orZX
                     TreeNodeModel node = FindNodeModel(id);
                     if (node != null)
                     {
-                        node.SetExpanded(true);
+                        node.CLZi(true);
                     }
                 }
             }
@@ -789,10 +809,10 @@ namespace orZX
         public override void OnNodeToggled(NodeToggleEventArgs e)
         {
             OutlineNodeModel node = (OutlineNodeModel)e.Node;
-            Guid id = Document.GetNodeGuid(node.GetOutlineNode());
+            Guid id = Document.EL6G(node.NrZQ());
             // Empty ids are never stored. A collapsed node, or one with an empty id, has its id
             // removed if present.
-            if (node.IsExpanded() && id != Guid.Empty)
+            if (node.bLX2() && id != Guid.Empty)
             {
                 if (!expandedNodeIds.Contains(id))
                 {
@@ -813,7 +833,7 @@ namespace orZX
 
         public override void ExpandAll()
         {
-            OutlineNode[] nodes = Document.Tree.GetSelfAndDescendants();
+            OutlineNode[] nodes = Document.Tree.lyyt();
             for (int i = 0; i < nodes.Length; i++)
             {
                 OutlineNode node = nodes[i];
@@ -824,7 +844,7 @@ namespace orZX
                     continue;
                 }
 
-                Guid id = Document.GetNodeGuid(node);
+                Guid id = Document.EL6G(node);
                 // Ids already stored are skipped, so the list holds each id at most once.
                 if (id == Guid.Empty || expandedNodeIds.Contains(id))
                 {
@@ -832,10 +852,10 @@ namespace orZX
                 }
 
                 expandedNodeIds.Add(id);
-                TreeNodeModel model = FindNodeById(node.GetId());
+                TreeNodeModel model = vZ9(node.bORZ());
                 if (model != null)
                 {
-                    model.SetExpanded(true);
+                    model.CLZi(true);
                 }
             }
         }
@@ -847,23 +867,23 @@ namespace orZX
             foreach (Guid id in new List<Guid>(expandedNodeIds))
             {
                 expandedNodeIds.Remove(id);
-                OutlineNode node = Document.GetNodeByGuid(id);
+                OutlineNode node = Document.Dy9m(id);
                 if (node == null)
                 {
                     continue;
                 }
 
-                TreeNodeModel model = FindNodeById(node.GetId());
+                TreeNodeModel model = vZ9(node.bORZ());
                 if (model != null)
                 {
-                    model.SetExpanded(false);
+                    model.CLZi(false);
                 }
             }
         }
 
         public override void ExpandSubtree(TreeNodeModel node)
         {
-            OutlineNode[] nodes = ((OutlineNodeModel)node).GetOutlineNode().GetSelfAndDescendants();
+            OutlineNode[] nodes = ((OutlineNodeModel)node).NrZQ().lyyt();
             for (int i = 0; i < nodes.Length; i++)
             {
                 OutlineNode outlineNode = nodes[i];
@@ -872,28 +892,28 @@ namespace orZX
                     continue;
                 }
 
-                Guid id = Document.GetNodeGuid(outlineNode);
+                Guid id = Document.EL6G(outlineNode);
                 if (id == Guid.Empty || expandedNodeIds.Contains(id))
                 {
                     continue;
                 }
 
                 expandedNodeIds.Add(id);
-                TreeNodeModel model = FindNodeById(outlineNode.GetId());
+                TreeNodeModel model = vZ9(outlineNode.bORZ());
                 if (model != null)
                 {
-                    model.SetExpanded(true);
+                    model.CLZi(true);
                 }
             }
         }
 
         public override void CollapseSubtree(TreeNodeModel node)
         {
-            OutlineNode[] nodes = ((OutlineNodeModel)node).GetOutlineNode().GetSelfAndDescendants();
+            OutlineNode[] nodes = ((OutlineNodeModel)node).NrZQ().lyyt();
             for (int i = 0; i < nodes.Length; i++)
             {
                 OutlineNode outlineNode = nodes[i];
-                Guid id = Document.GetNodeGuid(outlineNode);
+                Guid id = Document.EL6G(outlineNode);
                 // Only nodes whose ids are stored are collapsed, so rows expanded some other way
                 // keep their state.
                 if (id == Guid.Empty || !expandedNodeIds.Contains(id))
@@ -902,10 +922,10 @@ namespace orZX
                 }
 
                 expandedNodeIds.Remove(id);
-                TreeNodeModel model = FindNodeById(outlineNode.GetId());
+                TreeNodeModel model = vZ9(outlineNode.bORZ());
                 if (model != null)
                 {
-                    model.SetExpanded(false);
+                    model.CLZi(false);
                 }
             }
         }
@@ -916,7 +936,7 @@ namespace orZX
 
         public TreeNodeModel FindNodeModel(Guid id)
         {
-            return FindNodeModel(Document.FindNode(id));
+            return FindNodeModel(Document.Dy9m(id));
         }
 
         public TreeNodeModel FindNodeModel(OutlineNode node)
@@ -925,7 +945,7 @@ namespace orZX
             {
                 return null;
             }
-            return FindNodeById(node.GetId());
+            return vZ9(node.bORZ());
         }
 
         public TreeEdit CreateTreeEdit(TreeEditType type, OutlineNode node)
@@ -940,34 +960,34 @@ namespace orZX
 
         protected List<OutlineNode> SelectedOutlineNodes
         {
-            get { return ToOutlineNodes(GetSelectedItems()); }
+            get { return ToOutlineNodes(FuT()); }
         }
 
         protected IEnumerable<OutlineNode> AllOutlineNodes
         {
-            get { return GetAllRows().Cast<OutlineNodeModel>().Select(node => node.GetOutlineNode()); }
+            get { return SSl().Cast<OutlineNodeModel>().Select(node => node.NrZQ()); }
         }
 
         protected Guid FocusedNodeGuid
         {
             get
             {
-                if (!HasFocusedNode())
+                if (!VuE())
                 {
                     return Guid.Empty;
                 }
-                IOutlineNodeView node = GetFocusedNode() as IOutlineNodeView;
+                IOutlineNodeView node = yut() as IOutlineNodeView;
                 if (node == null)
                 {
                     return Guid.Empty;
                 }
-                return Document.GetNodeGuid(node.GetOutlineNode());
+                return Document.EL6G(node.NrZQ());
             }
         }
 
         protected IEnumerable<Guid> SelectedNodeGuids
         {
-            get { return GetSelectedItems().OfType<IOutlineNodeView>().Select(GetNodeGuid); }
+            get { return FuT().OfType<IOutlineNodeView>().Select(GetNodeGuid); }
         }
 
         private TreeEdit CreateDeleteEdit(OutlineNode node)
@@ -977,32 +997,32 @@ namespace orZX
 
         private Guid GetNodeGuid(IOutlineNodeView node)
         {
-            return Document.GetNodeGuid(node.GetOutlineNode());
+            return Document.EL6G(node.NrZQ());
         }
 
         #endregion
 
         #region Drag and drop
 
-        protected internal override void HandleDragOver(TreeDragEventArgs e)
+        protected internal override void zLXK(TreeDragEventArgs e)
         {
             // Only a list of tree rows with no placeholder row can go to the base handler.
             // Anything else is marked handled and refused.
-            List<TreeNodeModel> nodes = e.Data.GetData<List<TreeNodeModel>>(lLQ0.ELQe.ULf1(31638));
-            if (nodes != null && !nodes.Any(node => node is OutlineNodeModel && ((OutlineNodeModel)node).IsPlaceholder()))
+            List<TreeNodeModel> nodes = e.Data.p1Cv<List<TreeNodeModel>>(lLQ0.ELQe.ULf1(31638));
+            if (nodes != null && !nodes.Any(node => node is OutlineNodeModel && ((OutlineNodeModel)node).NrZm()))
             {
-                base.HandleDragOver(e);
+                base.zLXK(e);
                 return;
             }
 
-            e.Handled = true;
-            e.Effect = AxDragDropEffects.None;
+            e.j18U(true);
+            e.P18L(AxDragDropEffects.None);
         }
 
-        public override bool CanDropNodes(List<TreeNodeModel> nodes, TreeNodeModel target)
+        public override bool qLXl(List<TreeNodeModel> nodes, TreeNodeModel target)
         {
             // Placeholder rows are never drop targets.
-            if (target != null && ((OutlineNodeModel)target).IsPlaceholder())
+            if (target != null && ((OutlineNodeModel)target).NrZm())
             {
                 return false;
             }
@@ -1020,11 +1040,11 @@ namespace orZX
             else
             {
                 OutlineNodeModel targetModel = (OutlineNodeModel)target;
-                if (targetModel.IsPlaceholder())
+                if (targetModel.NrZm())
                 {
                     return false;
                 }
-                targetNode = targetModel.GetOutlineNode();
+                targetNode = targetModel.NrZQ();
                 if (targetNode == null)
                 {
                     return false;
@@ -1033,7 +1053,7 @@ namespace orZX
             return Document.CanMoveNodes(OrderByTreePosition(nodes), targetNode);
         }
 
-        protected override DocumentEdit CreateMoveEdit(List<TreeNodeModel> nodes, TreeNodeModel target, int index)
+        protected override DocumentEdit aLXW(List<TreeNodeModel> nodes, TreeNodeModel target, int index)
         {
             TreeEdit edit = CreateTreeEditForNodes(TreeEditType.MoveNode, OrderByTreePosition(nodes));
             OutlineNode targetParent;
@@ -1043,7 +1063,7 @@ namespace orZX
             }
             else
             {
-                targetParent = ((OutlineNodeModel)target).GetOutlineNode();
+                targetParent = ((OutlineNodeModel)target).NrZQ();
             }
             edit.TargetParent = targetParent;
 
@@ -1056,7 +1076,7 @@ namespace orZX
                     // The sibling index comes from the child before the drop point, not from the
                     // row index, because rows and document children may differ. Index 2 below a
                     // node whose second child has IndexInParent 4 gives 5.
-                    OutlineNode previousNode = ((OutlineNodeModel)target.GetChild(index - 1)).GetOutlineNode();
+                    OutlineNode previousNode = ((OutlineNodeModel)target.UDX(index - 1)).NrZQ();
                     if (previousNode == null)
                     {
                         // A missing node for that child cancels the move by returning no edit.
@@ -1067,9 +1087,9 @@ namespace orZX
                 else
                 {
                     OutlineNodeModel previousRow = (OutlineNodeModel)Children.ElementAt(index - 1);
-                    if (!previousRow.IsPlaceholder())
+                    if (!previousRow.NrZm())
                     {
-                        siblingIndex = previousRow.GetOutlineNode().IndexInParent + 1;
+                        siblingIndex = previousRow.NrZQ().IndexInParent + 1;
                     }
                     else
                     {
@@ -1084,9 +1104,9 @@ namespace orZX
             return edit;
         }
 
-        public override void ApplyEdit(DocumentEdit edit)
+        public override void gLXX(DocumentEdit edit)
         {
-            PerformEdit(new EditEventArgs<DocumentEdit>(edit));
+            PerformEdit(new V15o.N15m<DocumentEdit>(edit));
         }
 
         #endregion

@@ -189,7 +189,7 @@ namespace sgwh
                     }
                     return;
                 }
-                B1fY.V1fB v = new B1fY.V1fB(wgbq().xLuM(), Action, NrZQ(), TreeEditType.EditNodeObject);
+                B1fY.V1fB v = new B1fY.V1fB(wgbq().Document, Action, NrZQ(), TreeEditType.EditNodeObject);
                 // The edit gets the old snapshot as its "before" state, then the snapshot moves
                 // forward so the next edit starts from the current action.
                 v.x1fE(actionSnapshot);

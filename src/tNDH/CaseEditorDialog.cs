@@ -131,7 +131,7 @@ namespace tNDH
 			this.caseTree = tree;
 			this.caseTree.FKN(new EventHandler(this.OnTreeSelectionChanged));
 			this.caseTree.MgHb(new EventHandler(this.OnTreeEditCondition));
-			this.caseTree.crSQ(new EventHandler<V15o.N15m<R1w1.D1wy>>(this.OnNodeEdited));
+			this.caseTree.EditPerforming += new EventHandler<V15o.N15m<R1w1.D1wy>>(this.OnNodeEdited);
 
 			grid = new WUWq.GridDefinition();
 			grid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
@@ -202,7 +202,7 @@ namespace tNDH
 		/// </summary>
 		private void OnClearTreeSelection(object sender, O155.J15P e)
 		{
-			this.caseTree.lLuq(null);
+			this.caseTree.Document = null;
 		}
 
 		/// <summary>
@@ -229,7 +229,7 @@ namespace tNDH
 		{
 			this.caseTree.XKc(new EventHandler(this.OnTreeSelectionChanged));
 			this.caseTree.DgHi(new EventHandler(this.OnTreeEditCondition));
-			this.caseTree.RrSf(new EventHandler<V15o.N15m<R1w1.D1wy>>(this.OnNodeEdited));
+			this.caseTree.EditPerforming -= new EventHandler<V15o.N15m<R1w1.D1wy>>(this.OnNodeEdited);
 			base.Dispose();
 		}
 
@@ -512,7 +512,7 @@ namespace tNDH
 		private void OnTreeSelectionChanged(object sender, EventArgs e)
 		{
 			this.editorHost.Content.Dispose();
-			byyy.NyyI node = this.caseTree.grS1();
+			byyy.NyyI node = this.caseTree.SelectedOutlineNode;
 			this.selectedAction = (node != null) ? (this.Model.dy9E(node) as IxAction) : null;
 			// With no node selected, or with a node that is not an action (such as the case node),
 			// the placeholder shows a prompt instead of an editor.

@@ -36,16 +36,10 @@ namespace urKz
             this.BuildContextMenu();
         }
 
-        [SpecialName]
-        public override uy9j xLuM()
+        public override uy9j Document
         {
-            return base.xLuM();
-        }
-
-        [SpecialName]
-        public override void lLuq(uy9j value)
-        {
-            base.lLuq(value);
+            get { return base.Document; }
+            set { base.Document = value; }
         }
 
         protected override void ULXB(string text)
@@ -166,25 +160,25 @@ namespace urKz
 
         private void SetPageAsWireframe()
         {
-            List<NyyI> sitemapNodeList = this.srSB();
+            List<NyyI> sitemapNodeList = this.SelectedOutlineNodes;
             // An empty selection returns before any edit is built, so no empty edit reaches MLSZ.
             if (sitemapNodeList.Count <= 0)
                 return;
-            pys2.SysJ sysJ = new pys2.SysJ((ay9O.Ry9U)(object)this.xLuM(), sitemapNodeList, SiteTreeMapEditType.SetDiagramType);
+            pys2.SysJ sysJ = new pys2.SysJ((ay9O.Ry9U)(object)this.Document, sitemapNodeList, SiteTreeMapEditType.SetDiagramType);
             sysJ.iy9r(DiagramType.Wireframe);
-            this.MLSZ(new V15o.N15m<R1w1.D1wy>(sysJ));
+            this.PerformEdit(new V15o.N15m<R1w1.D1wy>(sysJ));
         }
 
         private void SetPageAsFlow()
         {
-            List<NyyI> sitemapNodeList = this.srSB();
+            List<NyyI> sitemapNodeList = this.SelectedOutlineNodes;
             if (sitemapNodeList.Count <= 0)
                 return;
             // This builds the same set-diagram-type edit as the wireframe command and differs only
             // in the DiagramType passed.
-            pys2.SysJ sysJ = new pys2.SysJ((ay9O.Ry9U)(object)this.xLuM(), sitemapNodeList, SiteTreeMapEditType.SetDiagramType);
+            pys2.SysJ sysJ = new pys2.SysJ((ay9O.Ry9U)(object)this.Document, sitemapNodeList, SiteTreeMapEditType.SetDiagramType);
             sysJ.iy9r(DiagramType.Flow);
-            this.MLSZ(new V15o.N15m<R1w1.D1wy>(sysJ));
+            this.PerformEdit(new V15o.N15m<R1w1.D1wy>(sysJ));
         }
 
         private void CreateFlowFromPageBranch()
@@ -302,7 +296,7 @@ namespace urKz
             // The single-node entries and flow generation only apply when exactly one node is
             // selected.
             bool singleSelection = eVaz.mVap.Count((object)this.FuT()) == 1;
-            bool flag1 = eVaz.mVap.yV7Q<Guid>(this.crSt());
+            bool flag1 = eVaz.mVap.yV7Q<Guid>(this.SelectedNodeGuids);
             this.diagramTypeMenu.Visible = flag1;
             this.singleNodeItem.Visible = singleSelection;
             this.singleNodeMenu.Visible = singleSelection;
@@ -446,7 +440,7 @@ namespace urKz
             // A confirmation is requested only outside drop menus, when nLad holds and a selected
             // node fails Myyj; declining it stops the base action.
             if (this.nLad()
-                && eVaz.mVap.AV7e<NyyI>(this.srSB(), node => !node.Myyj())
+                && eVaz.mVap.AV7e<NyyI>(this.SelectedOutlineNodes, node => !node.Myyj())
                 && !isDropMenu
                 && !B12G.C123.S12e(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66538)), null))
             {

@@ -23,12 +23,12 @@ namespace wNCy
         {
             // Presenter mode clears the preview map by passing null, so previews stop following
             // the screenshot while presenting.
-            this.ClientManager.lLuq(null);
+            this.ClientManager.Document = null;
         }
 
         private void PreviewScreenshot_PreviewMapChanged(object sender, EventArgs e)
         {
-            this.ClientManager.lLuq(PreviewScreenshot.PreviewMap);
+            this.ClientManager.Document = PreviewScreenshot.PreviewMap;
         }
 
         private void ClientManager_UDPEventFired(object sender, N15m<D1wy> e)
@@ -44,7 +44,7 @@ namespace wNCy
         {
             // Handlers are detached before base disposal so neither source keeps this binding
             // alive or calls into it afterwards.
-            ClientManager.RrSf(new EventHandler<N15m<D1wy>>(this.ClientManager_UDPEventFired));
+            ClientManager.EditPerforming -= new EventHandler<N15m<D1wy>>(this.ClientManager_UDPEventFired);
             PreviewScreenshot.PreviewMapChanged -= this.PreviewScreenshot_PreviewMapChanged;
             base.Dispose();
         }

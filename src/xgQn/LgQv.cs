@@ -73,11 +73,11 @@ public class LgQv : WUWq.GridDefinition, Igmq.WgmM
     {
         if (HLK7() == Quaratia.Client.Import.ImportType.Masters)
         {
-            wLKK().agoA(tree.krSj());
+            wLKK().agoA(tree.ExpandedNodeIds);
         }
         else
         {
-            wLKK().QgoL(tree.krSj());
+            wLKK().QgoL(tree.ExpandedNodeIds);
         }
     }
 
@@ -90,13 +90,13 @@ public class LgQv : WUWq.GridDefinition, Igmq.WgmM
         tree.vrKX(wLKK().mghC().gyor());
         if (HLK7() != Quaratia.Client.Import.ImportType.Masters)
         {
-            tree.lLuq(wLKK().mghC().gyor().Sitemap);
-            tree.nrSb(wLKK().tgoO());
+            tree.Document = wLKK().mghC().gyor().Sitemap;
+            tree.ExpandedNodeIds = wLKK().tgoO();
         }
         else
         {
-            tree.lLuq(wLKK().mghC().gyor().GetPackageTree());
-            tree.nrSb(wLKK().agoq());
+            tree.Document = wLKK().mghC().gyor().GetPackageTree();
+            tree.ExpandedNodeIds = wLKK().agoq();
         }
     }
 

@@ -282,7 +282,7 @@ namespace Quaratia.Viewer.Components {
       /// </summary>
       public void LoadPages(rVnT.aVnH projectModel) {
         PageTree.vrKX(projectModel.hLn7());
-        PageTree.lLuq(projectModel.hLn7().Sitemap);
+        PageTree.Document = projectModel.hLn7().Sitemap;
         ApplySearch(false);
       }
 
@@ -348,7 +348,7 @@ namespace Quaratia.Viewer.Components {
       private void OnPopupVisibleChanged(object sender, System.EventArgs e) {
         if (!PopupHost.Visible) {
           PageTree.vrKX(null);
-          PageTree.lLuq(null);
+          PageTree.Document = null;
         }
       }
 

@@ -257,7 +257,7 @@ namespace QuaratiaRP.Web.ContextMenu
 			p.KO99(new BAW8.BoundingBox(0, 5, 0, 0));
 
 			c.Content = tree;
-			tree.lLuq(GetId());
+			tree.Document = GetId();
 
 			// Controls are seeded before the handlers below are attached; moving the subscriptions
 			// above this block would run each handler during setup and write the seeded values
@@ -300,7 +300,7 @@ namespace QuaratiaRP.Web.ContextMenu
 
 		private void OnTreeSelectionChanged(object a, O155.J15P b)
 		{
-			SetSelectedIds(tree.krSj());
+			SetSelectedIds(tree.ExpandedNodeIds);
 		}
 
 		private void OnPlaceInBackgroundChanged(object a, System.EventArgs b)
