@@ -400,7 +400,7 @@ namespace AqS
             string id = ioDataAccess[wxDc.FxDB.bJku(53670)] as string;
             // A node counts as a folder exactly when its data has a children entry.
             Xjt.gjv.fDK node = new Xjt.gjv.fDK(host, id, flag ? Xjt.gjv.fDK.NodeType.Folder : Xjt.gjv.fDK.NodeType.File);
-            node.CCPX(actualLibrary);
+            node.SetParent(actualLibrary);
             // Top-level nodes have indent 0 and each nested level adds 1. For example, a file
             // inside a folder inside the root gets indent 2.
             node.Indent = actualLibrary == null ? 0 : actualLibrary.Indent + 1;

@@ -747,8 +747,8 @@ namespace Bay
 
         var client = ( iHx.QHs)(object) this.Client.nCA0();
 
-        // When GN8 is true no toolbar is shown at all.
-        if(panel.GN8() == true)
+        // When IsDisposed is true no toolbar is shown at all.
+        if(panel.IsDisposed() == true)
         {
             return
                 null;

@@ -223,9 +223,9 @@ namespace Bay
 
         protected override void SelectAll()
         {
-            if (Wgh.zgc.PTqx<tQX.ElementBase>(nFk()) && GetSelectedItem().DCPw() != null)
+            if (Wgh.zgc.PTqx<tQX.ElementBase>(nFk()) && GetSelectedItem().GetParent() != null)
             {
-                bC25(Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(GetSelectedItem().DCPw().DNJ(), (tQX.ElementBase node) => node.RmsZ())));
+                bC25(Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(GetSelectedItem().GetParent().GetChildren(), (tQX.ElementBase node) => node.GetId())));
             }
         }
 
@@ -349,7 +349,7 @@ namespace Bay
             tQX.ElementBase panelNode = Wgh.zgc.dTqq<tQX.ElementBase>(zHS(), (tQX.ElementBase node) => node is la8 panel && panel.VtdJ() == dynPanel);
             Guid panelNodeId = panelNode != null ? panelNode.GetId() : Guid.Empty;
             DynamicPanelStatesEdit e = DynamicPanelStatesEdit.DeleteStates(deletedStates);
-            List<Kai> states = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(y9g(panelNodeId).DNJ()));
+            List<Kai> states = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(y9g(panelNodeId).GetChildren()));
             Kai nextState = Wgh.zgc.dTqq<Kai>(states, (Kai state) => dynPanel.PanelStates.IndexOf(state.gtHj()) > index);
             if (nextState == null)
             {
@@ -394,7 +394,7 @@ namespace Bay
             Kai kai = Wgh.zgc.First<tQX.ElementBase>(nFk()) as Kai;
             if (kai != null)
             {
-                Kai kai2 = kai.cNZ() as Kai;
+                Kai kai2 = kai.GetNextSibling() as Kai;
                 if (kai2 != null)
                 {
                     Ct9u(kai2);

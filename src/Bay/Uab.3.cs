@@ -51,7 +51,7 @@ namespace Bay
             var newStateItem = Wgh.zgc.RTqu<TreeViewItem>(nFk());
             if (newStateItem is DiagramTreePanelState && newStateItem.BCRt())
             {
-                Ct9u(newStateItem.DNJ().Last());
+                Ct9u(newStateItem.GetChildren().Last());
             }
             else if (OtHs())
             {
@@ -214,7 +214,7 @@ namespace Bay
             var shownItems = new List<TreeViewItem>();
             foreach (TreeViewItem treeViewItem in hVH.QyDo())
             {
-                if (this.L2i.Contains(treeViewItem) || !treeViewItem.zCPo())
+                if (this.L2i.Contains(treeViewItem) || !treeViewItem.CanEditInController())
                 {
                     continue;
                 }
@@ -280,14 +280,14 @@ namespace Bay
             }
             // Walk up the ancestors until one is visible, collecting the collapsed ones on the
             // way. For a path A>B>C with only A visible, the list becomes [B, A].
-            TreeViewItem treeNode_ = this.GetSelectedItem().DCPw();
+            TreeViewItem treeNode_ = this.GetSelectedItem().GetParent();
             if (!treeNode_.BCRt())
             {
                 this.MtHD.Add(treeNode_);
             }
             while (this.m9P(treeNode_) < 0)
             {
-                treeNode_ = treeNode_.DCPw();
+                treeNode_ = treeNode_.GetParent();
                 if (!treeNode_.BCRt())
                 {
                     this.MtHD.Add(treeNode_);

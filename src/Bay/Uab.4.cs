@@ -317,15 +317,15 @@ namespace Bay
                 {
                     var stateId = state.PackageId;
                     var stateNode = new kaM.Kai();
-                    stateNode.cNR(this);
+                    stateNode.SetController(this);
                     stateNode.Client = Client;
                     stateNode.atFy(state);
                     stateNode.Text = state.Name ?? "";
                     // Only the state whose package is the current diagram's package is passed
                     // true.
                     stateNode.Kcd(WtHO().Vmsi().PackageId == stateId);
-                    stateNode.CCPX(parent);
-                    stateNode.CNK(!OtHs() ? 1 : 2);
+                    stateNode.SetParent(parent);
+                    stateNode.SetDepth(!OtHs() ? 1 : 2);
                     stateNode.gcf(!OtHs());
                     if (parent != null)
                     {
@@ -401,7 +401,7 @@ namespace Bay
             if (parent != null)
             {
                 node.Indent = parent.Indent + 1;
-                node.CCPX(parent);
+                node.SetParent(parent);
             }
         }
         /// <summary>
@@ -425,7 +425,7 @@ namespace Bay
             // document root, a state or a repeater.
             while (container is WaZ.aa4 layerNode)
             {
-                container = layerNode.DCPw();
+                container = layerNode.GetParent();
             }
             if (!(container is haR.za6 || container is kaM.Kai || container is iaL.gaj))
             {
@@ -433,7 +433,7 @@ namespace Bay
             }
 
             // A layer cannot be dropped into itself or into any layer nested inside it.
-            for (WaZ.aa4 ancestor = target as WaZ.aa4; ancestor != null; ancestor = ancestor.DCPw() as WaZ.aa4)
+            for (WaZ.aa4 ancestor = target as WaZ.aa4; ancestor != null; ancestor = ancestor.GetParent() as WaZ.aa4)
             {
                 if (nodes.Contains(ancestor)) return false;
             }

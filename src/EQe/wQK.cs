@@ -53,14 +53,14 @@ namespace EQe
 
 		protected wQx cex()
 		{
-			return Aes().RNO();
+			return Aes().GetController();
 		}
 
 		protected bool Current => Aes().Current;
 
 		protected bool Feg()
 		{
-			return Aes().qcS();
+			return Aes().IsClickable();
 		}
 
 		private bool IsEditSuppressed()
@@ -87,17 +87,17 @@ namespace EQe
 
 		private bool CanEdit()
 		{
-			return Aes().JNT();
+			return Aes().CanEdit();
 		}
 
 		private bool GetToggleState()
 		{
-			return Aes().Ncp();
+			return Aes().IsSelected();
 		}
 
 		private void SetToggleState(bool value)
 		{
-			Aes().RcX(value);
+			Aes().SetSelected(value);
 		}
 
 		public Qxqy DeC()
@@ -186,7 +186,7 @@ namespace EQe
 
 		protected bool pe4(int a)
 		{
-			return Aes().Acu(a);
+			return Aes().HasLevelMark(a);
 		}
 
 		protected void feO(jx7C a, Qxqy b)
@@ -208,7 +208,7 @@ namespace EQe
 				Qxqy button = FeV[i];
 				if (button.Contains(a) && !pe4(i))
 				{
-					Aes().BCPq(i, button);
+					Aes().HandleInput(i, button);
 					handled = true;
 					break;
 				}
@@ -263,7 +263,7 @@ namespace EQe
 				if (!YCRk(a))
 				{
 					cex().c9C(new evs(this));
-					Aes().yCPB();
+					Aes().OnToggle();
 				}
 			}
 		}
@@ -294,13 +294,13 @@ namespace EQe
 				}
 			}
 			bool overLabel = Pef.Contains(a);
-			if (Wgh.zgc.tTqa<char>(Aes().sCPV()))
+			if (Wgh.zgc.tTqa<char>(Aes().GetToolTip()))
 			{
 				if (overLabel)
 				{
 					if (!wasOverLabel)
 					{
-						cex().kHE(Aes(), Aes().sCPV(), true);
+						cex().kHE(Aes(), Aes().GetToolTip(), true);
 					}
 				}
 				else if (wasOverLabel)
@@ -324,7 +324,7 @@ namespace EQe
 				}
 				else
 				{
-					string text = Aes().dCP2(ce7());
+					string text = Aes().GetHoverText(ce7());
 					if (!string.IsNullOrEmpty(text))
 					{
 						cex().kHE(Aes(), text, false);
@@ -355,7 +355,7 @@ namespace EQe
 		{
 			for (int i = 0; i < FeV.Count; i++)
 			{
-				if (!pe4(i) && Aes().DCPf(i, MouseOver))
+				if (!pe4(i) && Aes().AcceptsClick(i, MouseOver))
 				{
 					return FeV[i];
 				}

@@ -52,7 +52,7 @@ namespace Ge8
         }
 
 
-        public override string ICPp()
+        public override string GetName()
         {
             IPackage item = source;
             jxdc val;
@@ -78,7 +78,7 @@ namespace Ge8
         /// <summary>
         /// Intentionally empty, so text edits on this node are ignored.
         /// </summary>
-        public override void aCPC(string text)
+        public override void SetName(string text)
         {
         }
 

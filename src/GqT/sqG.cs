@@ -190,7 +190,7 @@ public VJX.JJp GtuX() {
         list = nFk().OfType<wqu.Eqq>().Where(n => !n.KtDu()).ToList();
         if (list.Count == nFk().Count()) return base.yCDR();
 
-        bC25(list.Select(n => n.kCP7()).ToList());
+        bC25(list.Select(n => n.GetId()).ToList());
         return base.yCDR();
     }
 

@@ -422,7 +422,7 @@ namespace Hbg {
 			HTb hTb = interactionTree.GetSelectedItem() as HTb;
 			if (hTb != null)
 			{
-				fTi fTi = (fTi)hTb.zCPs();
+				fTi fTi = (fTi)hTb.CreateView();
 				fTi.ahso();
 				propertiesPanel.Content = fTi.JhsN();
 			}

@@ -38,8 +38,8 @@ namespace JGG
         /// </summary>
         protected override void UCMD(C20.a2t args)
         {
-            uTC.ETT target = (uTC.ETT)rule.RNO();
-            Kt66(target.X9k(rule.kCP7()));
+            uTC.ETT target = (uTC.ETT)rule.GetController();
+            Kt66(target.X9k(rule.GetId()));
             target.Jh0N(this, EventArgs.Empty);
             args.BvgC(true);
         }

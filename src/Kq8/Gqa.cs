@@ -20,14 +20,14 @@ namespace Kq8
 
 		private GqT.sqG GetDiagram()
 		{
-			return (GqT.sqG)Aes().RNO();
+			return (GqT.sqG)Aes().GetController();
 		}
 
 		private hdw.Xdn Client
 		{
 			get
 			{
-				return Aes().RNO().Client;
+				return Aes().GetController().Client;
 			}
 		}
 
@@ -136,9 +136,9 @@ namespace Kq8
 		{
 			GetDiagram().Ntqw(false);
 			GetNodeModel().itDq(false);
-			// The id is read before the tree node is attached, while kCP7 still falls back to the
+			// The id is read before the tree node is attached, while GetId still falls back to the
 			// annotation's id.
-			Guid guid = GetNodeModel().kCP7();
+			Guid guid = GetNodeModel().GetId();
 			GetNodeModel().htDR(GetAnnotations().H01Y(annotation));
 			GetDiagram().tHO(guid);
 			ztuk();
@@ -223,10 +223,10 @@ namespace Kq8
 			// The 1-based rank of this entry among the uncommitted entries is added to the
 			// existing child count. Two new entries under a parent with 3 children read #4 and #5.
 			int num = Wgh.zgc.GT4Z<tQX.ElementBase>(Wgh.zgc.bTuF<tQX.ElementBase>(GetDiagram().dHU(), node => ((Ou9.euE)node).KtDu()), Aes()) + 1;
-			bool flag = GetNodeModel().DCPw() != null;
+			bool flag = GetNodeModel().GetParent() != null;
 			if (flag)
 			{
-				YJW.mJD parentAnnotation = ((wqu.Eqq)GetNodeModel().DCPw()).Annotation;
+				YJW.mJD parentAnnotation = ((wqu.Eqq)GetNodeModel().GetParent()).Annotation;
 				string arg = GetAnnotations().RTXz(parentAnnotation);
 				return string.Format("> On `{0}`#{1}", arg, GetAnnotations().H01Y(parentAnnotation).Children.Count + num);
 			}
@@ -289,7 +289,7 @@ namespace Kq8
 			editControl.Width = Width;
 			// The height is asked from the node model, which in turn reads it back from this
 			// control.
-			Height = Aes().RCPU();
+			Height = Aes().GetRowHeight();
 			base.PCRH();
 		}
 

@@ -45,7 +45,7 @@ namespace NTq
         {
             readonly Guid id;
 
-            public override Guid kCP7()
+            public override Guid GetId()
             {
                 return id;
             }
@@ -62,15 +62,15 @@ namespace NTq
             /// Toggling flips between collapse and expand on the owning tree, based on the current
             /// state.
             /// </summary>
-            public override void yCPB()
+            public override void OnToggle()
             {
                 if (BCRt())
                 {
-                    RNO().Collapse(this, true, true);
+                    GetController().Collapse(this, true, true);
                 }
                 else
                 {
-                    RNO().Expand(this, true, true, true);
+                    GetController().Expand(this, true, true, true);
                 }
             }
         }
@@ -83,7 +83,7 @@ namespace NTq
             readonly Guid id;
             string key;
 
-            public override Guid kCP7()
+            public override Guid GetId()
             {
                 return id;
             }
@@ -97,7 +97,7 @@ namespace NTq
 
             public mDL()
             {
-                CNK(1);
+                SetDepth(1);
                 qN0(false);
                 ScQ(false);
                 id = Guid.NewGuid();
@@ -106,7 +106,7 @@ namespace NTq
             /// <summary>
             /// Draws a small marker in the first column only when the row is selected.
             /// </summary>
-            public override void ECPT(jx7C graphics, int column, bool selected, int state)
+            public override void DrawIcon(jx7C graphics, int column, bool selected, int state)
             {
                 if (column == 0 && selected)
                 {
@@ -247,7 +247,7 @@ namespace NTq
             {
                 GroupItem group = new GroupItem();
                 group.Text = item;
-                group.cNR(this);
+                group.SetController(this);
                 GroupItem o = group;
                 TH4(o);
                 // Each root name must have an entry in groups, or the indexer throws.
@@ -275,7 +275,7 @@ namespace NTq
                             mDL leaf = new mDL();
                             leaf.Text = displayNames[item];
                             leaf.Fy2F(item);
-                            leaf.cNR(this);
+                            leaf.SetController(this);
                             leaf.Indent = (level + 1);
                             mDL o = leaf;
                             TH4(o);
@@ -285,7 +285,7 @@ namespace NTq
                             mDL node = new mDL();
                             node.Text = displayNames[item];
                             node.Fy2F(item);
-                            node.cNR(this);
+                            node.SetController(this);
                             node.Indent = (level + 1);
                             mDL o = node;
                             TH4(o);
@@ -295,7 +295,7 @@ namespace NTq
                         {
                             GroupItem group = new GroupItem();
                             group.Text = item;
-                            group.cNR(this);
+                            group.SetController(this);
                             group.Indent = (level + 1);
                             GroupItem o2 = group;
                             TH4(o2);

@@ -54,8 +54,8 @@ namespace OGC
         /// </summary>
         protected override void UCMD(C20.a2t g)
         {
-            uTC.ETT target = (uTC.ETT)itemOption.RNO();
-            Kt66(target.X9k(itemOption.kCP7()));
+            uTC.ETT target = (uTC.ETT)itemOption.GetController();
+            Kt66(target.X9k(itemOption.GetId()));
             target.Jh0N(this, EventArgs.Empty);
         }
 
@@ -65,7 +65,7 @@ namespace OGC
             Ix7j.jx7C graphics = g.uvkq();
             // Marker x is 30 when the option flag is set and 36 otherwise, so such rows shift 6 px
             // left.
-            gxqi.Qxqy marker = new gxqi.Qxqy(27 + (itemOption.sCPS() ? 0 : 6) + 3, 6.0, 7.0, 7.0);
+            gxqi.Qxqy marker = new gxqi.Qxqy(27 + (itemOption.IsHidden() ? 0 : 6) + 3, 6.0, 7.0, 7.0);
             nxAg.NxAU textColor = norratra.HtN.avcn().IxTreeNodeTextColor;
             // When both row states hold, text replaces the square marker. The text rect is widened
             // to 60 x 13 and lifted 5 px.

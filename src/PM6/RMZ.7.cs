@@ -232,14 +232,14 @@ namespace PM6
 
 		private void SetSelected(bool value)
 		{
-			// The dependent state is recomputed only when the selection actually changes, but oygU
+			// The dependent state is recomputed only when the selection actually changes, but allowPick
 			// is cleared on every call.
 			if (this.kywA != value)
 			{
 				this.kywA = value;
 				this.SMjC(this.FMzQ() && this.kywA && this.GetOpenDynamicPanel() == this.zMzx());
 			}
-			this.mMpG().oygU = false;
+			this.mMpG().allowPick = false;
 		}
 
 		public bool CanInteract()

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.DocumentModel.Objects.RepeaterData;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Saving;
-using Quaratia.DocumentModel.Utils;
-using Quaratia.Masters;
-using Quaratia.UserControls;
 using Quaratia.DocumentModel;
 using Quaratia.Licensing;
 using Point = System.Drawing.Point;
@@ -162,7 +158,7 @@ namespace PM6
         if (!QytN && jSk.DiagramModeExtMethods.Shape(cMjt()))
           qMnf();
 
-        mMpG().cygY = null;
+        mMpG().hoverObject = null;
 
         pMSf(false);
 

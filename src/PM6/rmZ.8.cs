@@ -130,8 +130,8 @@ namespace PM6 {
 		}
 		
 		/// <summary>
-		/// Lytw, the point-to-object cache, is always cleared. The visible-object lists, the Myg6
-		/// set and the other point caches are dropped only when clearAll is true.
+		/// Lytw, the point-to-object cache, is always cleared. The visible-object lists, the select tool's hitCache
+		/// and the other point caches are dropped only when clearAll is true.
 		/// </summary>
 		internal void pMSf(bool clearAll = true)
 		{
@@ -142,7 +142,7 @@ namespace PM6 {
 				
 				this.hywz = null;
 				
-				this.mMpG().Myg6.Clear();
+				this.mMpG().hitCache.Clear();
 				
 				this.nytt.Clear();
 				
@@ -309,7 +309,7 @@ namespace PM6 {
 		
 		internal YJv.oJ2 UMSS(global::Geometry.Vector2D point)
 		{
-			return this.mMpG().WygW(point);
+			return this.mMpG().GetObjectAtPointCached(point);
 		}
 		
 		public void WMSn(YJv.oJ2 item, bool flag = default)

@@ -82,7 +82,7 @@ namespace PageSelection {
         private void OnPageSelectionChanged(object sender, fQd.wQx.Pee e) {
             tQX.ElementBase node = e.ayD2();
             if (node != null) {
-                if (node.Ncp())
+                if (node.IsSelected())
                     UpdateParent(node);
                 else
                     pageTree.jC2G(node);
@@ -100,8 +100,8 @@ namespace PageSelection {
                 UpdateParent(parent);
                 return;
             }
-            if (parent != null && !parent.Ncp())
-                parent.RcX(true);
+            if (parent != null && !parent.IsSelected())
+                parent.SetSelected(true);
         }
 
         private void SaveSelectedPages() {

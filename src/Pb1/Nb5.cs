@@ -117,10 +117,10 @@ namespace Pb1
             }
 
             tQX.ElementBase removePath = null;
-            // A null path means the node's own DNJ result is used instead of looking the path up.
+            // A null path means the node's own GetChildren result is used instead of looking the path up.
             if (path == null)
             {
-                removePath = Wgh.zgc.RTqu<tQX.ElementBase>(actionNode.DNJ());
+                removePath = Wgh.zgc.RTqu<tQX.ElementBase>(actionNode.GetChildren());
             }
             else
             {
@@ -159,9 +159,9 @@ namespace Pb1
             }
 
             List<tQX.ElementBase> listslide = new List<tQX.ElementBase>();
-            listslide.Add(p.cNZ());
-            listslide.Add(p.hNb());
-            listslide.Add(p.DCPw());
+            listslide.Add(p.GetNextSibling());
+            listslide.Add(p.GetPreviousSibling());
+            listslide.Add(p.GetParent());
             // Selection moves to a node built from the three neighbours before p is removed.
             NFg(Wgh.zgc.RTqu<tQX.ElementBase>(Wgh.zgc.ATuf<tQX.ElementBase>(listslide)));
             FMIv(p);

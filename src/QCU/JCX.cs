@@ -16,7 +16,7 @@ using QWu = global::Quaratia.SizeD;
 using QW5 = fQd.wQx;
 
 /// <summary>
-/// List entry for one interaction case; the row is hidden when sCPS() is true, with no case, no
+/// List entry for one interaction case; the row is hidden when IsHidden() is true, with no case, no
 /// map, or an empty case that is the only one left.
 /// </summary>
 public class JCX : QQY
@@ -33,7 +33,7 @@ public class JCX : QQY
     #region Member [Color]
     public QUM xhR1()
     {
-        return !sCPS()
+        return !IsHidden()
             ? IxCase.MyColor
             : Quaratia.DocumentModel.Interaction.IxCase.DefaultDisplayColor;
     }
@@ -70,7 +70,7 @@ public class JCX : QQY
     #region Member [OnCaseChanged]
     private void OnCaseChanged(Object sender, EventArgs e)
     {
-        RNO().SHR(kCP7());
+        GetController().SHR(GetId());
     }
 
     #endregion
@@ -79,7 +79,7 @@ public class JCX : QQY
     {
         // Detach from the layout event before clearing the case; otherwise a layout change after
         // disposal would still reach this entry.
-        RNO().Resize -= OnLayoutChanged;
+        GetController().Resize -= OnLayoutChanged;
         IxCase = null;
         base.Dispose();
     }
@@ -99,13 +99,13 @@ public class JCX : QQY
     public JCX(QN3 ixCase, QW5 parent)
     {
         VxDz.txDm.oWct5B();
-        CNK(0);
+        SetDepth(0);
         qN0(true);
         pci(false);
-        cNR(parent);
+        SetController(parent);
         IxCase = ixCase;
 
-        RNO().Resize += OnLayoutChanged;
+        GetController().Resize += OnLayoutChanged;
     }
 
     #endregion
@@ -114,7 +114,7 @@ public class JCX : QQY
     {
         get
         {
-            if (sCPS())
+            if (IsHidden())
             {
                 return "";
             }
@@ -128,7 +128,7 @@ public class JCX : QQY
 
     #endregion
     #region Member [ICPp]
-    public override string ICPp()
+    public override string GetName()
     {
         return QKX.bJku(93144);
     }
@@ -136,9 +136,9 @@ public class JCX : QQY
     #endregion
 
     #region Member [aCPC]
-    public override void aCPC(string caseName)
+    public override void SetName(string caseName)
     {
-        base.aCPC(caseName);
+        base.SetName(caseName);
     }
 
     #endregion
@@ -146,10 +146,10 @@ public class JCX : QQY
 
     #region Member [zCPs]
     /// <summary>
-    /// Reuses the view unless there is none or Ls7z() is true, then sets visibility from sCPS()
+    /// Reuses the view unless there is none or Ls7z() is true, then sets visibility from IsHidden()
     /// again on each call.
     /// </summary>
-    public override nQS.jQM zCPs()
+    public override nQS.jQM CreateView()
     {
         if (caseView == null || caseView.Ls7z())
         {
@@ -160,14 +160,14 @@ public class JCX : QQY
             caseView.PCRH();
         }
 
-        caseView.Visible = !sCPS();
+        caseView.Visible = !IsHidden();
         
         return caseView;
     }
 
     #endregion
     #region Member [yCPB]
-    public override void yCPB()
+    public override void OnToggle()
     {
         if (EhWq())
         {
@@ -175,24 +175,24 @@ public class JCX : QQY
             return;
         }
 
-        base.yCPB();
+        base.OnToggle();
     }
     #endregion
     #region Member [kCPr]
-    public override void kCPr(String item)
+    public override void CommitEdit(String item)
     {
-        GCPW(false);
-        RNO().uCRT(this, item);
+        SetEditing(false);
+        GetController().uCRT(this, item);
     }
     #endregion
 
     #region Property [CaseAdded]
-    public override bool iCP0()
+    public override bool IsEditing()
     {
         return caseAdded;
     }
 
-    public override void GCPW(bool value)
+    public override void SetEditing(bool value)
     {
         // Only a change to true acts, and only hides MhRY on a visible, live view.
         if (caseAdded == value) return;
@@ -200,7 +200,7 @@ public class JCX : QQY
         caseAdded = value;
         if (caseAdded)
         {
-            if (!sCPS())
+            if (!IsHidden())
             {
                 if (caseView != null && !caseView.Ls7z())
                 {
@@ -212,7 +212,7 @@ public class JCX : QQY
     #endregion
 
     #region Member [sCPS]
-    public override bool sCPS()
+    public override bool IsHidden()
     {
         if (IxCase != null && IxCase.IxMap != null)
         {
@@ -225,7 +225,7 @@ public class JCX : QQY
             return false;
         }
         // No case, or a case outside any map, is always hidden, so the members below that read
-        // IxCase assume sCPS() is false.
+        // IxCase assume IsHidden() is false.
         return true;
     }
 
@@ -235,7 +235,7 @@ public class JCX : QQY
     {
         if (BCRt())
         {
-            if (sCPS() || WNW())
+            if (IsHidden() || WNW())
             {
                 return false;
             }
@@ -288,7 +288,7 @@ public class JCX : QQY
     public int fhRE()
     {
         // Text width is the list width less dhWl() and a 13-pixel margin.
-        return (int)RNO().Width - dhWl() - 13;
+        return (int)GetController().Width - dhWl() - 13;
     }
 
     #endregion
@@ -297,9 +297,9 @@ public class JCX : QQY
     /// Hidden entries take no height; a live view reports its own height; otherwise the computed
     /// height is cached in UhRb.
     /// </summary>
-    public override double RCPU()
+    public override double GetRowHeight()
     {
-        if (sCPS())
+        if (IsHidden())
         {
             return 0;
         }
@@ -320,7 +320,7 @@ public class JCX : QQY
     #region Member [OnLayoutChanged]
     private void OnLayoutChanged(object sender, EventArgs e)
     {
-        // Cleared so the next RCPU() recomputes the height against the new list width.
+        // Cleared so the next GetRowHeight() recomputes the height against the new list width.
         UhRb = null;
     }
 

@@ -203,7 +203,7 @@ namespace QuaratiaRP
             if (searchFilter(node))
                 return true;
             // A reference node that fails the text test on its own is tested again through the
-            // node returned by DCPw.
+            // node returned by GetParent.
             if (!isReference)
                 return false;
             return searchFilter(node.GetParent());
@@ -217,7 +217,7 @@ namespace QuaratiaRP
             kaa.Pau parent = node.GetParent() as kaa.Pau;
             kaM.Kai container = node.GetParent() as kaM.Kai;
             if (container != null)
-                parent = (kaa.Pau)container.DCPw();
+                parent = (kaa.Pau)container.GetParent();
             return parent;
         }
 

@@ -41,9 +41,9 @@ namespace RepeaterDataSetActionViewModels
 
       protected override void hCPj()
       {
-	 // Adds or removes this repeater's path depending on Ncp, then refreshes the text before the
+	 // Adds or removes this repeater's path depending on IsSelected, then refreshes the text before the
 	 // base call so the base sees the updated state.
-	 if(this.Ncp())
+	 if(this.IsSelected())
 	 {
 	    this.GetAction().AddRepeaterPathToSetRepeaterInfo(this.VylF());
 	 }

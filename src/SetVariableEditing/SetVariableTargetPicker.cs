@@ -25,7 +25,7 @@ namespace SetVariableEditing
 		{
 			get
 			{
-				return (Pb1.Nb5)this.actionItem.RNO();
+				return (Pb1.Nb5)this.actionItem.GetController();
 			}
 		}
 
@@ -46,8 +46,8 @@ namespace SetVariableEditing
 			{
 				return;
 			}
-			// When either GN8() or ANs() is true, closing the popup changes nothing.
-			if (this.actionItem.GN8())
+			// When either IsDisposed() or ANs() is true, closing the popup changes nothing.
+			if (this.actionItem.IsDisposed())
 			{
 				return;
 			}
@@ -55,10 +55,10 @@ namespace SetVariableEditing
 			{
 				return;
 			}
-			// After a dummy info is added, GN8() is checked again and the panel is rebuilt through
+			// After a dummy info is added, IsDisposed() is checked again and the panel is rebuilt through
 			// QCRL() instead of focusing the new row.
 			var actionInfo = this.SetFunction.AddActionInfoWithDummyPath();
-			if (this.actionItem.GN8())
+			if (this.actionItem.IsDisposed())
 			{
 				this.ActionPanel.QCRL();
 				return;
@@ -79,7 +79,7 @@ namespace SetVariableEditing
 			{
 				return;
 			}
-			item.Aes().RcX(!item.Aes().Ncp());
+			item.Aes().SetSelected(!item.Aes().IsSelected());
 		}
 
 		protected override void ECs8()
@@ -114,7 +114,7 @@ namespace SetVariableEditing
 					{
 						if (this.SetFunction.ContainsVariable(current.XMbg()))
 						{
-							current.RcX(true);
+							current.SetSelected(true);
 						}
 					}
 				}
@@ -133,7 +133,7 @@ namespace SetVariableEditing
 			Quaratia.DocumentModel.Interaction.IxActionSetFunction function = this.SetFunction;
 			using (function.TrapActionChanged((bool?)null))
 			{
-				if (item.Ncp())
+				if (item.IsSelected())
 				{
 					Quaratia.DocumentModel.Interaction.ActionInfo singleInfo = (this.SetFunction.InfoCounts != 1)
 						? null
@@ -143,7 +143,7 @@ namespace SetVariableEditing
 					if (singleInfo != null && this.SetFunction.GetVarFromInfoId(singleInfo.EmsJ()).esjB())
 					{
 						this.SetFunction.DeleteActionInfo(singleInfo.EmsJ(), false);
-						this.ActionPanel.FMIv(this.actionItem.DNJ().First());
+						this.ActionPanel.FMIv(this.actionItem.GetChildren().First());
 					}
 					// A stored expression is reused so the previously entered value survives
 					// unchecking and checking again.

@@ -361,7 +361,7 @@ namespace T7F
             kaM.Kai stateNode = node.GetParent() as kaM.Kai;
             if (stateNode != null)
             {
-                parent = (kaa.Pau)stateNode.DCPw();
+                parent = (kaa.Pau)stateNode.GetParent();
             }
             return parent;
         }

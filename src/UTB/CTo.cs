@@ -11,20 +11,20 @@ namespace UTB
         private List<YJv.oJ2> widgets;
         public static readonly Dictionary<IxStyleState, string> LhBW;
 
-        public override Guid kCP7() =>
+        public override Guid GetId() =>
             this.rowId;
 
         public dTh.vTc fhWj() =>
-            (dTh.vTc)this.DCPw();
+            (dTh.vTc)this.GetParent();
 
         public YGy.wGb RhWz() =>
-            (YGy.wGb)this.RNO();
+            (YGy.wGb)this.GetController();
 
         public override WTr.mTI RC6d() =>
             this.RhWz().RC6d();
 
         public override bool mCRX() =>
-            this.RC6d().jhmp(this.kCP7());
+            this.RC6d().jhmp(this.GetId());
 
         public List<YJv.oJ2> Widgets
         {
@@ -51,7 +51,7 @@ namespace UTB
             this.Widgets = Wgh.zgc.ITqD<YJv.oJ2>(items);
         }
 
-        public override nQS.jQM zCPs()
+        public override nQS.jQM CreateView()
         {
             // An existing panel that passes the check is reused and relaid out instead of rebuilt.
             if (this.ohm0() != null && !this.ohm0().Ls7z())
@@ -71,7 +71,7 @@ namespace UTB
         /// <summary>
         /// An expanded row with no usable panel builds one here so its real height can be reported.
         /// </summary>
-        public override double RCPU()
+        public override double GetRowHeight()
         {
             if (this.ohm0() != null && !this.ohm0().Ls7z())
             {
@@ -79,7 +79,7 @@ namespace UTB
             }
             if (this.mCRX())
             {
-                this.zCPs();
+                this.CreateView();
                 return this.ohm0().Height;
             }
             // A collapsed row without a panel uses the fixed 26 unit row height.
@@ -99,7 +99,7 @@ namespace UTB
                 // recorded.
                 this.RhWz().ktrV(true);
             }
-            this.RhWz().RC6d().uhmr(this.kCP7(), expanded, flag);
+            this.RhWz().RC6d().uhmr(this.GetId(), expanded, flag);
             if (this.ohm0() != null && !this.ohm0().Ls7z())
             {
                 this.ohm0().QC4V();
@@ -108,19 +108,19 @@ namespace UTB
             }
             // The owning list is asked to relayout after any change, since the row height depends
             // on the expanded state.
-            this.RNO().X96(false);
+            this.GetController().X96(false);
         }
 
         public override void tC49()
         {
             global::MelsaVanLib.Edits.CommandEditBase old = this.RhWz().Jtre(this.Widgets, new CTo[1] { this });
-            ((LxTE.yxTh)this.RNO().Client.DCA6().TriggerIxStyleEdit.Info).nWdN(old, true);
+            ((LxTE.yxTh)this.GetController().Client.DCA6().TriggerIxStyleEdit.Info).nWdN(old, true);
         }
 
         public void ohWX()
         {
             // Collapsing here records the state and drops the editor, but the panel is kept.
-            this.RhWz().RC6d().uhmr(this.kCP7(), false, false);
+            this.RhWz().RC6d().uhmr(this.GetId(), false, false);
             if (this.ohm0() != null && !this.ohm0().Ls7z())
             {
                 ((pDZ)this.ohm0()).fyfO(null);
@@ -139,7 +139,7 @@ namespace UTB
                 return panel.kyf4().Style.qmBH("Bar_Background");
             }
             // With no widgets on the row, the editor's current selection is used.
-            List<YJv.oJ2> items = this.Widgets ?? Wgh.zgc.ITqD<YJv.oJ2>(this.RNO().Client.Editor.Selection);
+            List<YJv.oJ2> items = this.Widgets ?? Wgh.zgc.ITqD<YJv.oJ2>(this.GetController().Client.Editor.Selection);
             // Returns null when j0mm holds for these items and this state.
             if (LJz.DiagramObjectExtensions.HasMixedStyles(items, this.KhBv))
             {
@@ -148,9 +148,9 @@ namespace UTB
             return ELP.JLl.MhfN(items, this.KhBv);
         }
 
-        public override void yCPB()
+        public override void OnToggle()
         {
-            if (!this.RNO().OCUj())
+            if (!this.GetController().OCUj())
             {
                 return;
             }
@@ -166,7 +166,7 @@ namespace UTB
                 panel.kyf4().zh9j.PerformClick();
                 return;
             }
-            gL3.GLV.dh5k(this.RNO().Client.Editor, this.KhBv, this.Widgets);
+            gL3.GLV.dh5k(this.GetController().Client.Editor, this.KhBv, this.Widgets);
         }
 
         /// <summary>

@@ -167,7 +167,7 @@ namespace UTB
             {
                 // Width is clamped from below at 0 in case the owning list reports a negative
                 // width.
-                this.Width = global::Shared.Numerics.NumberExtensions.Max(this.Row().RNO().Width, 0.0);
+                this.Width = global::Shared.Numerics.NumberExtensions.Max(this.Row().GetController().Width, 0.0);
                 this.mhmC().X = 35.0;
                 this.mhmC().Y = 5.0;
                 // The label is kept at least 50 wide.
@@ -207,7 +207,7 @@ namespace UTB
             {
                 this.kyf4().kh9p(new EventHandler<S2p.ValueEventArgs<bool>>(this.OnEditorToggled));
                 this.kyf4().Resize += new EventHandler<Uvp.DvW>(this.OnEditorHeightChanged);
-                this.Aes().RNO().nVv(new EventHandler(this.OnRowChanged));
+                this.Aes().GetController().nVv(new EventHandler(this.OnRowChanged));
             }
 
             private void OnRowChanged(object sender, EventArgs e)
@@ -223,7 +223,7 @@ namespace UTB
             {
                 // Handlers removed here must match the three added in JyfM.
                 this.kyf4().ch9X(new EventHandler<S2p.ValueEventArgs<bool>>(this.OnEditorToggled));
-                this.Aes().RNO().SVs(new EventHandler(this.OnRowChanged));
+                this.Aes().GetController().SVs(new EventHandler(this.OnRowChanged));
                 this.kyf4().Resize -= new EventHandler<Uvp.DvW>(this.OnEditorHeightChanged);
             }
 
@@ -237,7 +237,7 @@ namespace UTB
                 if (this.editorHeight == this.kyf4().Height)
                     return;
                 this.editorHeight = this.kyf4().Height;
-                this.Aes().RNO().X96(false);
+                this.Aes().GetController().X96(false);
             }
 
             protected override void XC2O(EventArgs a)

@@ -144,12 +144,12 @@ namespace gT3
 
         public TElement phWW()
         {
-            return (TElement)RNO();
+            return (TElement)GetController();
         }
 
         public VTP<TElement> ehWJ()
         {
-            return (VTP<TElement>)DCPw();
+            return (VTP<TElement>)GetParent();
         }
 
         public bool EhWq()
@@ -257,7 +257,7 @@ namespace gT3
             return 0;
         }
 
-        public override int GCP5()
+        public override int GetTopMargin()
         {
             return zC4I();
         }
@@ -266,23 +266,23 @@ namespace gT3
         {
             if (shWO())
             {
-                // Hover counts only while neither sCPS nor GN8 holds.
-                if (!sCPS()) return !GN8();
+                // Hover counts only while neither IsHidden nor IsDisposed holds.
+                if (!IsHidden()) return !IsDisposed();
             }
             return false;
         }
 
         /// <summary>
-        /// Either sCPS or GN8 rules it out first; after that, Current is enough, and otherwise rNM
+        /// Either IsHidden or IsDisposed rules it out first; after that, Current is enough, and otherwise IsAncestorCurrent
         /// decides.
         /// </summary>
         public virtual bool JC4X()
         {
-            if (sCPS())
+            if (IsHidden())
             {
                 return false;
             }
-            if (GN8())
+            if (IsDisposed())
             {
                 return false;
             }
@@ -290,27 +290,27 @@ namespace gT3
             {
                 return true;
             }
-            return rNM();
+            return IsAncestorCurrent();
         }
 
         public virtual bool eC4A()
         {
-            return Wgh.zgc.cTq1<tQX.ElementBase>(DCPw().DNJ()) == this;
+            return Wgh.zgc.cTq1<tQX.ElementBase>(GetParent().GetChildren()) == this;
         }
 
         public virtual bool fC4Q()
         {
-            return Wgh.zgc.RTqu<tQX.ElementBase>(DCPw().DNJ()) == this;
+            return Wgh.zgc.RTqu<tQX.ElementBase>(GetParent().GetChildren()) == this;
         }
 
-        public override void yCPB()
+        public override void OnToggle()
         {
             // Nothing happens unless OCUj holds; Oh0k is never called for Pb1.Nb5 elements.
-            if (!RNO().OCUj())
+            if (!GetController().OCUj())
             {
                 return;
             }
-            var element = RNO() as uTC.ETT;
+            var element = GetController() as uTC.ETT;
             if (element != null && !EhWq())
             {
                 element.Oh0k();
@@ -435,8 +435,8 @@ namespace OTJ
 
         public void ehWb(Ix7j.jx7C canvas)
         {
-            // Nothing is drawn while sCPS or GN8 holds, matching the checks in JC4X.
-            if (Aes().GN8() || Aes().sCPS())
+            // Nothing is drawn while IsHidden or IsDisposed holds, matching the checks in JC4X.
+            if (Aes().IsDisposed() || Aes().IsHidden())
             {
                 return;
             }

@@ -807,7 +807,7 @@ namespace Wej
             yNode.kcn(jFs());
             yNode.bylI(!right);
             yNode.IylC(right);
-            yNode.aCPC(wxDc.FxDB.bJku(202670));
+            yNode.SetName(wxDc.FxDB.bJku(202670));
             yNode.gcf(true);
             return yNode;
         }
@@ -861,10 +861,10 @@ namespace Wej
                 foreach (global::Quaratia.Diagram.Interface.PanelState panelState in ((DynamicPanel)diagramObject).PanelStates)
                 {
                     Ge8.Qea stateNode = new Ge8.Qea(panelState);
-                    stateNode.cNR(this);
+                    stateNode.SetController(this);
                     // A state with no name falls back to a localised default label.
                     stateNode.Text = (panelState.Name == null) ? hVv.VV2.DT1g(wxDc.FxDB.bJku(16504)) : panelState.Name;
-                    stateNode.CCPX(parentNode);
+                    stateNode.SetParent(parentNode);
                     stateNode.Hyl9(dyZk());
                     stateNode.gcf(true);
                     // State rows under a root-level panel keep the default indent and HcF value.
@@ -914,13 +914,13 @@ namespace Wej
         public override void dC2l()
         {
             base.dC2l();
-            // After the base call, every node's RcX flag is cleared.
+            // After the base call, every node's SetSelected flag is cleared.
             IEnumerator<tQX.ElementBase> yEnumerator = dHU().GetEnumerator();
             try
             {
                 while (yEnumerator.MoveNext())
                 {
-                    yEnumerator.Current.RcX(false);
+                    yEnumerator.Current.SetSelected(false);
                 }
             }
             finally
@@ -1158,7 +1158,7 @@ namespace Wej
                 oeu.Ceq newNode = new oeu.Ceq();
                 newNode.Hyl9(dyZk());
                 newNode.DiagramObject = a;
-                newNode.cNR(this);
+                newNode.SetController(this);
                 newNode.HcF(true);
                 newNode.qN0(false);
                 yChildNode = newNode;

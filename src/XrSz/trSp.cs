@@ -130,9 +130,9 @@ namespace XrSz
             set { base.Document = value; }
         }
 
-        public override Quaratia.Platform.CommandContext OLSY()
+        public override Quaratia.Platform.CommandContext CommandContext
         {
-            return Quaratia.Platform.CommandContext.Mastermap;
+            get { return Quaratia.Platform.CommandContext.Mastermap; }
         }
 
         private void RegisterCommandHandlers()
@@ -639,7 +639,7 @@ namespace XrSz
             DocumentSettings.Hywi(node.XLZw());
         }
 
-        public override bool pLSK()
+        public override bool DeleteSelectedNodes()
         {
             return pLSK(false);
         }
@@ -650,7 +650,7 @@ namespace XrSz
             // in-use check.
             if (!nLad())
             {
-                return base.pLSK();
+                return base.DeleteSelectedNodes();
             }
 
             List<byyy.NyyI> selection = SelectedOutlineNodes;
@@ -665,17 +665,17 @@ namespace XrSz
             // If every selected node passes this check, no extra confirmation is asked for.
             if (!eVaz.mVap.AV7e<byyy.NyyI>(selection, node => !node.Myyj()))
             {
-                return base.pLSK();
+                return base.DeleteSelectedNodes();
             }
 
             if (skipConfirmation)
             {
-                return base.pLSK();
+                return base.DeleteSelectedNodes();
             }
 
             if (B12G.C123.S12e(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65004)), null))
             {
-                return base.pLSK();
+                return base.DeleteSelectedNodes();
             }
 
             return false;

@@ -35,9 +35,9 @@ namespace YCI
         
         public PC1(IxEvent a, fQd.wQx b)
         {
-			// Calls run in this order so the event setter, which reads phWW(), runs after cNR(b).
+			// Calls run in this order so the event setter, which reads phWW(), runs after SetController(b).
 			qN0(false);
-			cNR(b);
+			SetController(b);
 			IxEvent = a;
         }
         
@@ -48,13 +48,13 @@ namespace YCI
 			return PhRp(out var cases) || Wgh.zgc.qTOt(cases);
 		}
 
-        public override string ICPp() { return wxDc.FxDB.bJku(93268); }
-        public override void aCPC(string a) { base.aCPC(a); }
-        internal override bool zCPo() => !yhxw();
+        public override string GetName() { return wxDc.FxDB.bJku(93268); }
+        public override void SetName(string a) { base.SetName(a); }
+        internal override bool CanEditInController() => !yhxw();
         /// <summary>
-        /// Only the sole item in RNO() counts; with zero items or another item this is false.
+        /// Only the sole item in GetController() counts; with zero items or another item this is false.
         /// </summary>
-        public override bool fC4Q() { return RNO().GH6() > 0 && RNO().UHp() == this; }
+        public override bool fC4Q() { return GetController().GH6() > 0 && GetController().UHp() == this; }
 
         public override bool eC4A()
         {
@@ -70,7 +70,7 @@ namespace YCI
 
         public override int nC4g() { return 0; }
         public override int QC40() { return 16; }
-        public override int ICP6() { return bhW1()+4; }
+        public override int GetVerticalMargin() { return bhW1()+4; }
 
 		public override bool cC4u()
 		{
@@ -79,7 +79,7 @@ namespace YCI
 
 		public override int zC4I() { return cC4u() ? JGG.YG8.ht6V : 0; }
 
-		public override double RCPU()
+		public override double GetRowHeight()
 		{
 			// Rows for which BCRt() is false always get 23 + mhWE() + 1.
 			if (!BCRt()) return 23 + mhWE() + 1;
@@ -91,7 +91,7 @@ namespace YCI
         
 		public override gxAJ Font => norratra.HtN.Current.BvNx();
         
-		public override jQM zCPs() => new RDb(this);
+		public override jQM CreateView() => new RDb(this);
         
 		public bool PhRp(out IEnumerable<IxCase> a) => EventOwner().L04w(ltDO(), out a);
         
@@ -152,8 +152,8 @@ namespace YCI
 			
 			public override void OnPaint(pvb a)
 			{
-				if (Aes().GN8()) return;
-				if (Aes().sCPS()) return;
+				if (Aes().IsDisposed()) return;
+				if (Aes().IsHidden()) return;
 				base.OnPaint(a);
 			}
 
@@ -162,9 +162,9 @@ namespace YCI
 				Width = cex().Width;
 
 				Vyfe.X = Item().QC40() + 5;
-				Vyfe.Y = Item().ICP6();
+				Vyfe.Y = Item().GetVerticalMargin();
 				
-				if (Item().zCPo())
+				if (Item().CanEditInController())
 				{
 					expander.Visible = true;
 					expander.Bounds = new Qxqy(0, jhWd().bhW1() + 2, 20, 20);
@@ -177,7 +177,7 @@ namespace YCI
 				Xyfc.Location = new vxqL(cex().Width - Xyfc.Width - Item().fC4W(), JhWo(Xyfc.Height));
 
 				ShWn(Item().cC4u());
-				Height = Item().RCPU();
+				Height = Item().GetRowHeight();
 				
 				// Keep ShW6 along the bottom edge at full width after the height changes.
 				if (LhWS())

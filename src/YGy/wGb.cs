@@ -343,7 +343,7 @@ namespace YGy
 					Guid stateId=Quaratia.DocumentModel.Interaction.IxAction.ModifyGuidByIndex(widget.EmsJ(),
 						Wgh.zgc.GT4Z<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(ELP.JLl.Ah5i.Keys,state));
 					UTB.CTo stateNode= new UTB.CTo(state,group.Group,stateId);
-					stateNode.CCPX(groupNode);
+					stateNode.SetParent(groupNode);
 					TH4(stateNode);
 				}
 			}
@@ -724,7 +724,7 @@ namespace YGy
 			{
 				return null;
 			}
-			return Wgh.zgc.dTqq<UTB.CTo>(Wgh.zgc.ATu5<UTB.CTo>(vTc.DNJ()),
+			return Wgh.zgc.dTqq<UTB.CTo>(Wgh.zgc.ATu5<UTB.CTo>(vTc.GetChildren()),
 				(UTB.CTo child)=>child.KhBv==state);
 		}
 		/// <summary>

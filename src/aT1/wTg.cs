@@ -39,7 +39,7 @@ namespace aT1
 		[System.Runtime.CompilerServices.SpecialName]
 		protected hdw.Xdn GetClient()
 		{
-			return Aes().RNO().Client;
+			return Aes().GetController().Client;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -102,7 +102,7 @@ namespace aT1
 			{
 				return;
 			}
-			Aes().RNO().NFg(Aes());
+			Aes().GetController().NFg(Aes());
 		}
 
 		public virtual bool LC4L(global::Geometry.Vector2D a)

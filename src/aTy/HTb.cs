@@ -7,7 +7,7 @@ namespace aTy {
         private Guid guid;
         public double? CachedHeight;
 
-        public override Guid kCP7() {
+        public override Guid GetId() {
             return Guid;
         }
         public override WTr.mTI RC6d() {
@@ -21,7 +21,7 @@ namespace aTy {
         /// </summary>
         public lCp.WCW Model {
             get {
-                return (lCp.WCW)DCPw();
+                return (lCp.WCW)GetParent();
             }
         }
         public IxAction Action {
@@ -76,12 +76,12 @@ namespace aTy {
             pci(true);
         }
 
-        public override string ICPp() {
+        public override string GetName() {
             return wxDc.FxDB.bJku(92752);
         }
 
-        public override void aCPC(string name) {
-            base.aCPC(name);
+        public override void SetName(string name) {
+            base.SetName(name);
         }
         public override void GC4Z(bool selected, bool extend = false) {
             if (EhWq()) {
@@ -106,9 +106,9 @@ namespace aTy {
                     ohm0().Host.HsVB();
                 }
             }
-            RNO().X96(false);
+            GetController().X96(false);
         }
-        public override nQS.jQM zCPs() {
+        public override nQS.jQM CreateView() {
             if (ohm0() != null && !ohm0().Ls7z()) {
                 ohm0().PCRH();
             } else {
@@ -116,7 +116,7 @@ namespace aTy {
             }
             return ohm0();
         }
-        public override double RCPU() {
+        public override double GetRowHeight() {
             // A live editor control, when present, gives the height directly, ahead of both the
             // selected path and the cache.
             if (ohm0() != null && !ohm0().Ls7z()) {
@@ -125,7 +125,7 @@ namespace aTy {
             // A selected item always builds its editor control first so its height comes from that
             // control and not from the cache.
             if (mCRX()) {
-                zCPs();
+                CreateView();
                 return ohm0().Height;
             }
             if (CachedHeight.HasValue) {
@@ -137,7 +137,7 @@ namespace aTy {
             string textFull = string.Concat(IxAction.RemoveDisplayInfoMarkup(displayInfo.Item1), wxDc.FxDB.bJku(3272), displayInfo.Item2);
             double width = phWW().Width;
             int leftOffset = 27;
-            int iconOffset = Model.LhRs().sCPS() ? 8 : 16;
+            int iconOffset = Model.LhRs().IsHidden() ? 8 : 16;
             // The usable text width is the panel width less a 27 left offset, the icon offset and
             // a 15 margin. With a 300 panel and a 16 icon offset that leaves 242.
             double maxWidth = width - (leftOffset + iconOffset + 15);
@@ -163,7 +163,7 @@ namespace aTy {
             if (cC4u()) {
                 // Gives 0 whenever cC4u() is false, so the cast is only reached when the model has
                 // been checked.
-                return OGC.HGT.Vt62((QCU.JCX)Model.DCPw());
+                return OGC.HGT.Vt62((QCU.JCX)Model.GetParent());
             }
             return 0;
         }
@@ -179,7 +179,7 @@ namespace aTy {
 
         public override void tC49() {
             // Passes only this item's own guid, wrapped in a one-element array.
-            Model.LhOc(new Guid[] { kCP7() });
+            Model.LhOc(new Guid[] { GetId() });
         }
     }
 }

@@ -90,9 +90,9 @@ namespace bC5
 		public override void PC4M()
 		{
 			base.PC4M();
-			// The mark menu shows only when the condition text meets hTsc, iCP0 is false and peW
+			// The mark menu shows only when the condition text meets hTsc, IsEditing is false and peW
 			// holds; CC42 hides it again.
-			MhRY.Visible = (global::MelsaVan.StringExtensions.IsEmpty(conditionLabel.Text) && !WhRV().iCP0() && peW());
+			MhRY.Visible = (global::MelsaVan.StringExtensions.IsEmpty(conditionLabel.Text) && !WhRV().IsEditing() && peW());
 		}
 
 		protected override void CC42()
@@ -146,7 +146,7 @@ namespace bC5
 		public sealed override void PCRH()
 		{
 			int a;
-			if (Aes().sCPS())
+			if (Aes().IsHidden())
 			{
 				return;
 			}
@@ -254,11 +254,11 @@ namespace bC5
 
 		public override void OnPaint(rvy.pvb a)
 		{
-			if (Aes().GN8())
+			if (Aes().IsDisposed())
 			{
 				return;
 			}
-			if (Aes().sCPS())
+			if (Aes().IsHidden())
 			{
 				return;
 			}

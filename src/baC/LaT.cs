@@ -35,7 +35,7 @@ namespace baC {
 		}
 
 		private void OnReferredPackageChanged(object a, EventArgs b) {
-			this.RNO().QCRL();
+			this.GetController().QCRL();
 		}
 
 		public override void Dispose() {

@@ -42,7 +42,7 @@ namespace dTh
 
         public override int Indent => 0;
 
-        public override Guid kCP7() => id;
+        public override Guid GetId() => id;
 
 	public List<oJ2> Widgets
 	{
@@ -60,7 +60,7 @@ namespace dTh
 	/// Without a header the entry is always treated as hidden. With one, it hides only when ANs()
 	/// is false.
 	/// </summary>
-	public override bool sCPS()
+	public override bool IsHidden()
 	{
 		if (showHeader)
 		{
@@ -69,7 +69,7 @@ namespace dTh
 		return true;
 	}
 
-	public IEnumerable<IxStyleState> OhBR() => RNO().hHF(this).OfType<CTo>().Select((CTo n) => n.KhBv);
+	public IEnumerable<IxStyleState> OhBR() => GetController().hHF(this).OfType<CTo>().Select((CTo n) => n.KhBv);
 
         public vTc(IEnumerable<oJ2> widgets, bool showHeader)
         {
@@ -82,9 +82,9 @@ namespace dTh
         /// A hidden entry takes no height. A shown entry gets a fixed 26-unit row, the same height
         /// its header control is built with.
         /// </summary>
-        public override double RCPU() => sCPS() ? default(double) : 26.0;
+        public override double GetRowHeight() => IsHidden() ? default(double) : 26.0;
 
-        public override jQM zCPs() => new mD6(this);
+        public override jQM CreateView() => new mD6(this);
 
         /// <summary>
         /// Joins one phrase per distinct type, in order of first appearance, then strips the
@@ -150,7 +150,7 @@ namespace dTh
             public eH7 SyfK;
 
             /// <summary>
-            /// The cast holds only while this control is created for a vTc, as zCPs does.
+            /// The cast holds only while this control is created for a vTc, as CreateView does.
             /// </summary>
             private vTc GroupNode => (vTc)Aes();
 
@@ -178,14 +178,14 @@ namespace dTh
 
                 if (SyfK.oEX())
                 {
-                    Aes().RNO().Collapse(Aes(), true, true);
+                    Aes().GetController().Collapse(Aes(), true, true);
                 }
                 else
                 {
-                    Aes().RNO().Expand(Aes(), true, true, true);
+                    Aes().GetController().Expand(Aes(), true, true, true);
                 }
 
-                Aes().RNO().NFg(Aes());
+                Aes().GetController().NFg(Aes());
             }
 
             /// <summary>
@@ -194,12 +194,12 @@ namespace dTh
             /// </summary>
             public override void PCRH()
             {
-                if (Aes().sCPS())
+                if (Aes().IsHidden())
                 {
                     return;
                 }
 
-                Width = Aes().RNO().Width;
+                Width = Aes().GetController().Width;
                 Height = SyfK.Height;
                 SyfK.Location = new vxqL(16.0, 0.0);
                 SyfK.Number = GroupNode.Widgets.Count.ToString();

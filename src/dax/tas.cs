@@ -18,7 +18,7 @@ namespace dax
 		private VJc.ProjectDocument document;
 		private bool opensOnSelect = true;
 		private bool selectingInternally;
-		private readonly global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> editRequested = new global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>();
+		protected readonly global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> Et73 = new global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>();
 		private readonly global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> editCompleted = new global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>();
 
 		protected tas()
@@ -140,7 +140,7 @@ namespace dax
 
 		public void Et7q(EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> handler)
 		{
-			editRequested.Add(handler, true);
+			Et73.Add(handler, true);
 		}
 
 		public void Gt7R(EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> handler)
@@ -154,7 +154,7 @@ namespace dax
 		/// </summary>
 		public virtual void JCDQ(S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> changes)
 		{
-			editRequested.Raise(this, changes);
+			Et73.Raise(this, changes);
 			editCompleted.Raise(this, changes);
 		}
 

@@ -65,7 +65,7 @@ namespace eRg
                 // below.
                 if (select != null)
                 {
-                    select.gc6(Quaratia.Platform.ButtonState.Selected);
+                    select.SetButtonState(Quaratia.Platform.ButtonState.Selected);
                 }
                 OMgu.T9G();
                 OMgu.zHT();
@@ -77,13 +77,13 @@ namespace eRg
             var node = (oeu.Ceq)b.ayD2();
             // Single-select only applies when an item becomes selected; unchecking never touches
             // the others.
-            if (G2e.a2K.Selected(node.wcY()) && VMgq)
+            if (G2e.a2K.Selected(node.GetButtonState()) && VMgq)
             {
                 // Every other item is unselected, so exactly the newly checked node remains
                 // selected.
                 foreach (var n in OMgu.hFD().Where(n => n != node))
                 {
-                    n.gc6(Quaratia.Platform.ButtonState.Unselected);
+                    n.SetButtonState(Quaratia.Platform.ButtonState.Unselected);
                 }
             }
         }

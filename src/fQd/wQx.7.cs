@@ -318,7 +318,7 @@ namespace fQd
                 }
                 return 26;
             }
-            if (node.sCPS())
+            if (node.IsHidden())
             {
                 // When wrapping is on, rows that report themselves as hidden take up no height.
                 return 0;

@@ -304,7 +304,7 @@ namespace fQd
                 {
                     int indent = target.Indent;
                     markerY = V9c(SVC + 1);
-                    int offset = SVC <= -1 ? 0 : F91(SVC).GCP5();
+                    int offset = SVC <= -1 ? 0 : F91(SVC).GetTopMargin();
                     markerY = markerY - offset;
                     // The indent sets the marker's left edge, for example indent 1 gives (1 + 2) *
                     // 18 = 54.

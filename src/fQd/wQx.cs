@@ -327,11 +327,11 @@ public partial class wQx : Gnl.Unr
 
 		public void SelectFirstEligibleChild()
 		{
-			// Children are visited in order and the first one for which Ncp returns true is
+			// Children are visited in order and the first one for which IsSelected returns true is
 			// selected; when none qualifies, the selection stays as it was.
 			foreach (VQp item in zHS())
 			{
-				if (item.Ncp())
+				if (item.IsSelected())
 				{
 					NFg(item);
 					return;
@@ -534,7 +534,7 @@ public partial class wQx : Gnl.Unr
 			EHm(item, -1);
 			if (recursive)
 			{
-				// The recursion has no cycle guard and relies on DNJ describing a tree.
+				// The recursion has no cycle guard and relies on GetChildren describing a tree.
 				foreach (VQp child in item.GetChildren())
 				{
 					j9l(child, true);

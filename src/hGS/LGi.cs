@@ -67,7 +67,7 @@ namespace hGS
             ((oeu.Ceq)instance).Hyl9(context.iMGV().dyZk());
             ((vaq.wa7)instance).DiagramObject = diagramObject;
             ((xTK.vTS)instance).Action = context.LMZo();
-            ((tQX.ElementBase)instance).cNR(context.iMGV());
+            ((tQX.ElementBase)instance).SetController(context.iMGV());
             return instance;
         }
     }

@@ -84,14 +84,14 @@ namespace iSc
             {
                 return true;
             }
-            // On commit, continue only if the press set oygU; otherwise the press already finished
+            // On commit, continue only if the press set allowPick; otherwise the press already finished
             // the work and nothing remains.
-            if (commit && !this.oygU)
+            if (commit && !this.allowPick)
             {
                 return false;
             }
             // Clear the flag first so each commit consumes at most one deferred press.
-            this.oygU = false;
+            this.allowPick = false;
             if (this.fygf())
             {
                 if (this.KygN.GetOpenContainerWidget() != null)
@@ -111,7 +111,7 @@ namespace iSc
                 // the commit.
                 if (!commit)
                 {
-                    this.oygU = true;
+                    this.allowPick = true;
                     return false;
                 }
                 oJ2 target = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(this.Selection, this.UygC(), null);
@@ -125,7 +125,7 @@ namespace iSc
                     }
                     else if (this.Selection.Count == 1)
                     {
-                        oJ2 commentableAncestor = base.WygW(this.UygC());
+                        oJ2 commentableAncestor = base.GetObjectAtPointCached(this.UygC());
                         // With a single selection, a commentable ancestor under the cursor
                         // replaces the target only if it is distinct and R0sz relates it to the
                         // target.
@@ -147,11 +147,11 @@ namespace iSc
                 {
                     this.nygS = this.KygD();
                 }
-                this.oygU = !retain;
+                this.allowPick = !retain;
                 return false;
             }
 
-            oJ2 hit = base.WygW(this.UygC());
+            oJ2 hit = base.GetObjectAtPointCached(this.UygC());
             if (!commit)
             {
                 // With a hit, the press leaves the context when the hit lies on another diagram
@@ -161,7 +161,7 @@ namespace iSc
                     : this.KygN.GetOpenDynamicPanel() != null;
                 if (leavesContext && !this.KygN.PMzt())
                 {
-                    this.oygU = true;
+                    this.allowPick = true;
                     return false;
                 }
             }
@@ -189,22 +189,22 @@ namespace iSc
                 // begin.
                 if (hit == null && this.pygi() != null)
                 {
-                    this.oygU = true;
+                    this.allowPick = true;
                     return false;
                 }
                 if (hit != null && hit.IsLocked)
                 {
-                    this.oygU = true;
+                    this.allowPick = true;
                     return false;
                 }
             }
 
             hit = this.Cygj(hit, G2e.a2K.Right(button));
-            base.cygY = pressedItem ?? hit;
+            base.hoverObject = pressedItem ?? hit;
             // Layers never become the press target.
-            if (base.cygY is Layer)
+            if (base.hoverObject is Layer)
             {
-                base.cygY = null;
+                base.hoverObject = null;
             }
             if (G2e.a2K.Right(button))
             {

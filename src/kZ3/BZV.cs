@@ -213,7 +213,7 @@ namespace oZk
 			{
 				// A checked node makes its ancestors checked too; an unchecked node is handed to
 				// jC2G.
-				if (node.Ncp())
+				if (node.IsSelected())
 				{
 					ExpandParent(node);
 				}
@@ -238,9 +238,9 @@ namespace oZk
 			}
 			// Only an unchecked parent is set, so no redundant check is raised for one already
 			// checked.
-			if (parent != null && !parent.Ncp())
+			if (parent != null && !parent.IsSelected())
 			{
-				parent.RcX(true);
+				parent.SetSelected(true);
 			}
 		}
 

@@ -46,10 +46,10 @@ namespace kaM
 
         protected Bay.Uab utFt()
         {
-            return (Bay.Uab)(this.RNO());
+            return (Bay.Uab)(this.GetController());
         }
 
-        public override void yCPB()
+        public override void OnToggle()
         {
             this.utFt().Edit();
         }
@@ -82,7 +82,7 @@ namespace kaM
                 // When the linked diagram equals the client's own diagram, no handlers are
                 // attached, but the detach step above still runs for it on the next relink.
                 bool isClientDiagram = this.utFt().Client.cCAx().Equals(this.XtHz());
-                this.aCPC(diagram.TypeName);
+                this.SetName(diagram.TypeName);
                 if (!isClientDiagram)
                 {
                     diagram.uCa3(new EventHandler(this.OnDiagramChanged));
@@ -101,7 +101,7 @@ namespace kaM
             this.atFy(null);
         }
 
-        public override Guid kCP7()
+        public override Guid GetId()
         {
             pxdB.IPackage node = this.WtFM();
             if (node == null)
@@ -119,7 +119,7 @@ namespace kaM
 
         public GxHH.HxHd ptFs()
         {
-            return ((daG.la8)( this.DCPw())).Btdq();
+            return ((daG.la8)( this.GetParent())).Btdq();
         }
 
         public Ppf.opO Client
@@ -133,33 +133,33 @@ namespace kaM
             // A change to the diagram itself sets this flag on the node's object before the redraw
             // request; changes to individual objects only request the redraw.
             this.gtHj().IsExpanded = true;
-            this.RNO().QCRL();
+            this.GetController().QCRL();
         }
 
         private void OnDiagramObjectsChanged(object sender, uv8.Tvu<YJv.oJ2> e)
         {
-            this.RNO().QCRL();
+            this.GetController().QCRL();
         }
 
         private void OnDiagramObjectChanged(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
         {
-            this.RNO().QCRL();
+            this.GetController().QCRL();
         }
 
         /// <summary>
         /// Leaves edit mode first, so an empty or whitespace-only entry ends the edit and shows a
         /// message instead of applying the text.
         /// </summary>
-        public override void kCPr(string text)
+        public override void CommitEdit(string text)
         {
-            this.GCPW(false);
+            this.SetEditing(false);
             if (Wgh.zgc.IsEmpty(text.Trim()))
             {
                 AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(68358)));
                 return;
             }
 
-            this.RNO().uCRT(this, text);
+            this.GetController().uCRT(this, text);
         }
 
         private bool IsFirstButton(int buttonIndex)
@@ -171,23 +171,23 @@ namespace kaM
         /// Returns false for every button while disabled; otherwise the answer is the same for
         /// every index.
         /// </summary>
-        public override bool DCPf(int buttonIndex, bool enabled)
+        public override bool AcceptsClick(int buttonIndex, bool enabled)
         {
             if (!enabled)
             {
                 return false;
             }
 
-            return this.RNO().OCUj();
+            return this.GetController().OCUj();
         }
 
         /// <summary>
         /// Index 0 is drawn with one glyph, offset two units down; every other index uses the
         /// second glyph. Both use a 13 by 13 box.
         /// </summary>
-        public override void ECPT(Ix7j.jx7C graphics, int minIndex, bool horizontal, int activeIndex)
+        public override void DrawIcon(Ix7j.jx7C graphics, int minIndex, bool horizontal, int activeIndex)
         {
-            if (!this.DCPf(minIndex, horizontal))
+            if (!this.AcceptsClick(minIndex, horizontal))
             {
                 return;
             }
@@ -206,7 +206,7 @@ namespace kaM
         /// Nothing happens in read-only mode. Button 0 sets the flag of the first action and any
         /// other index sets the delete flag, each only when the matching check passes.
         /// </summary>
-        public override void BCPq(int buttonIndex, Qxqy bounds)
+        public override void HandleInput(int buttonIndex, Qxqy bounds)
         {
             Uab uab = this.utFt();
             if (uab.ReadOnly)
@@ -214,30 +214,30 @@ namespace kaM
                 return;
             }
 
-            if (!uab.z9I(this.kCP7()))
+            if (!uab.z9I(this.GetId()))
             {
                 uab.NFg(this);
             }
 
             if (this.IsFirstButton(buttonIndex))
             {
-                if (this.RNO().HVl.lWr4().gWdE())
+                if (this.GetController().HVl.lWr4().gWdE())
                 {
-                    this.RNO().HVl.lWr4().Info.Value = true;
+                    this.GetController().HVl.lWr4().Info.Value = true;
                 }
             }
-            else if (this.RNO().HVl.delete.gWdE())
+            else if (this.GetController().HVl.delete.gWdE())
             {
-                this.RNO().HVl.delete.Info.Value = true;
+                this.GetController().HVl.delete.Info.Value = true;
             }
         }
 
         /// <summary>
         /// Returns an empty tooltip under the same condition that disables the buttons.
         /// </summary>
-        public override string dCP2(int buttonIndex)
+        public override string GetHoverText(int buttonIndex)
         {
-            if (!this.RNO().OCUj())
+            if (!this.GetController().OCUj())
             {
                 return "";
             }

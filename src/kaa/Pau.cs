@@ -42,17 +42,17 @@ namespace kaa {
 
 		[SpecialName]
 		protected Uab FtdM() {
-			return (Uab) this.RNO();
+			return (Uab) this.GetController();
 		}
 
-		public override void yCPB() {
+		public override void OnToggle() {
 			this.FtdM().Edit();
 		}
 
 		public Pau() {
 			VxDz.txDm.oWct5B();
 			this.gcf(true);
-			this.CNK(2);
+			this.SetDepth(2);
 		}
 
 		public override void Dispose() {
@@ -101,7 +101,7 @@ namespace kaa {
 		}
 
 		[SpecialName]
-		public override Guid kCP7() {
+		public override Guid GetId() {
 			oJ2 b = this.nC6p();
 			if ((object) b != null) {
 				return b.EmsJ();
@@ -125,7 +125,7 @@ namespace kaa {
 				return;
 			}
 			this.Text = this.XC6V();
-			wQx target = this.RNO();
+			wQx target = this.GetController();
 			if (target != null) {
 				target.EHm(this, -1);
 			}
@@ -154,7 +154,7 @@ namespace kaa {
 		}
 
 		[SpecialName]
-		public override NxAU WCPA() {
+		public override NxAU GetTextColor() {
 			oJ2 b = this.nC6p();
 			tJh model = null;
 			if ((object) b != null) {
@@ -166,7 +166,7 @@ namespace kaa {
 			if (model is yYH) {
 				return HtN.avcn().dvIi();
 			}
-			return base.WCPA();
+			return base.GetTextColor();
 		}
 
 		private void OnObjectChanged(object a, EventArgs b) {
@@ -214,23 +214,23 @@ namespace kaa {
 		/// Slot 1 stays visible whenever the object is hidden, so hidden items can be spotted
 		/// without hovering.
 		/// </summary>
-		public override bool DCPf(int a, bool b) {
+		public override bool AcceptsClick(int a, bool b) {
 			switch (a) {
 			case 0:
-				return b && this.RNO().OCUj();
+				return b && this.GetController().OCUj();
 			case 1:
-				if (b && this.RNO().OCUj()) {
+				if (b && this.GetController().OCUj()) {
 					return true;
 				}
 				return !this.VisibleFromSettings;
 			}
-			return base.DCPf(a, b);
+			return base.AcceptsClick(a, b);
 		}
 
-		public override void ECPT(jx7C a, int b, bool c, int d) {
+		public override void DrawIcon(jx7C a, int b, bool c, int d) {
 			// Icons are drawn in a fixed 13 by 13 box.
 			Qxqy f = new Qxqy(0.0, 0.0, 13.0, 13.0);
-			if (!this.DCPf(b, c)) {
+			if (!this.AcceptsClick(b, c)) {
 				return;
 			}
 			if (b == 1) {
@@ -242,11 +242,11 @@ namespace kaa {
 			}
 		}
 
-		public override void BCPq(int a, Qxqy b) {
+		public override void HandleInput(int a, Qxqy b) {
 			Uab c = this.FtdM();
 			switch (a) {
 			case 0:
-				if (!c.z9I(this.kCP7())) {
+				if (!c.z9I(this.GetId())) {
 					c.NFg(this);
 				}
 				if (this.nC6p() != null && this.FtdM().HVl.FWru().gWdE()) {
@@ -279,9 +279,9 @@ namespace kaa {
 			return (Pau) node;
 		}
 
-		public override string dCP2(int a) {
+		public override string GetHoverText(int a) {
 			if (a == 1) {
-				if (this.Acu(1)) {
+				if (this.HasLevelMark(1)) {
 					return "";
 				}
 				if (this.VisibleFromSettings) {
@@ -290,7 +290,7 @@ namespace kaa {
 				return VV2.DT1g(FxDB.bJku(67842));
 			}
 			if (a == 0) {
-				if (this.Acu(0)) {
+				if (this.HasLevelMark(0)) {
 					return "";
 				}
 				return VV2.DT1g(FxDB.bJku(67902));
@@ -298,14 +298,14 @@ namespace kaa {
 			return "";
 		}
 
-		public override string HCPg() {
+		public override string GetEditText() {
 			return this.nC6p().Name;
 		}
 
-		public override void kCPr(string a) {
-			// GCPW(false) runs before the rename is passed on.
-			this.GCPW(false);
-			this.RNO().uCRT(this, a);
+		public override void CommitEdit(string a) {
+			// SetEditing(false) runs before the rename is passed on.
+			this.SetEditing(false);
+			this.GetController().uCRT(this, a);
 		}
 	}
 }

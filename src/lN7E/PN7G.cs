@@ -57,7 +57,7 @@ namespace lN7E
 			// the data is replaced.
 			RSq(Guid.Empty);
 			Focus();
-			EditPerformingSource.vIyi(this, new N15m<R1w1.D1wy>(null));
+			EditPerformingSource.Raise(this, new N15m<R1w1.D1wy>(null));
 		}
 
 		public override void PerformEdit(N15m<R1w1.D1wy> cliboard)
@@ -70,7 +70,7 @@ namespace lN7E
 			}
 			RSq(Guid.Empty);
 			Focus();
-			EditPerformingSource.vIyi(this, new N15m<R1w1.D1wy>(null));
+			EditPerformingSource.Raise(this, new N15m<R1w1.D1wy>(null));
 		}
 
 		public override bool DeleteSelectedNodes()

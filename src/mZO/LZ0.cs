@@ -290,7 +290,7 @@ namespace mZO
             {
                 // An item that reports true here has its ancestors expanded; otherwise the tree
                 // handles it through jC2G.
-                if (item.Ncp())
+                if (item.IsSelected())
                 {
                     ExpandParent(item);
                 }
@@ -318,9 +318,9 @@ namespace mZO
 
             // Stops at the first ancestor that is not Yut, and only acts on it if it is not null
             // and reports false here.
-            if (parent != null && !parent.Ncp())
+            if (parent != null && !parent.IsSelected())
             {
-                parent.RcX(true);
+                parent.SetSelected(true);
             }
         }
 

@@ -68,17 +68,17 @@ namespace oeu
         }
 
 
-        public override ElementBase DCPw()
+        public override ElementBase GetParent()
         {
-            return base.DCPw();
+            return base.GetParent();
         }
 
 
-        public override void CCPX(ElementBase parent)
+        public override void SetParent(ElementBase parent)
         {
             // Reparenting changes every ancestor, so the cached scope is dropped and rebuilt on
             // the next VylF call.
-            base.CCPX(parent);
+            base.SetParent(parent);
             cachedScope = null;
         }
 
@@ -325,13 +325,13 @@ namespace oeu
             List<Guid> list2 = new List<Guid>();
             // With no Ceq parent both lists stay empty, so a root node scopes to nothing but its
             // own identifier.
-            Ceq ceq = DCPw() as Ceq;
+            Ceq ceq = GetParent() as Ceq;
             if (ceq != null)
             {
                 Qea qea = ceq as Qea;
                 if (qea != null)
                 {
-                    ceq = (Ceq)(object)qea.DCPw();
+                    ceq = (Ceq)(object)qea.GetParent();
                 }
 
                 CF6.oFZ parentScope = ceq.VylF();
@@ -369,7 +369,7 @@ namespace oeu
         }
 
 
-        public override Guid kCP7()
+        public override Guid GetId()
         {
             return nodeId;
         }
@@ -393,7 +393,7 @@ namespace oeu
         /// </summary>
         protected bool Gyl2()
         {
-            keC keC = RNO() as keC;
+            keC keC = GetController() as keC;
             if (keC != null)
             {
                 return keC.RyZR(DiagramObject);

@@ -183,11 +183,11 @@ namespace orZX
 
         private void RegisterCommands()
         {
-            TreeCommands.Edit.AddHandler(new EventHandler(EditNode));
-            TreeCommands.MoveUp.AddHandler(new EventHandler(MoveNodeUp));
-            TreeCommands.MoveDown.AddHandler(new EventHandler(MoveNodeDown));
-            TreeCommands.Indent.AddHandler(new EventHandler(DemoteNode));
-            TreeCommands.Outdent.AddHandler(new EventHandler(PromoteNode));
+            yKE.vMCN().dMf6(new EventHandler(EditNode));
+            yKE.FMD7().dMf6(new EventHandler(MoveNodeUp));
+            yKE.iMDC().dMf6(new EventHandler(MoveNodeDown));
+            yKE.BMD6().dMf6(new EventHandler(DemoteNode));
+            yKE.CMD5().dMf6(new EventHandler(PromoteNode));
             TreeCommands.Delete.AddHandler(new EventHandler(DeleteNode));
             TreeCommands.AddChild.AddHandler(new EventHandler(AddChildNode));
             TreeCommands.AddSiblingBefore.AddHandler(new EventHandler(AddSiblingBeforeNode));
@@ -653,10 +653,10 @@ namespace orZX
         {
             // IndentInternal is called with isSubs false here, so these checks never change
             // CurrentLevel or placeholder indents. They only test whether each move is possible.
-            TreeCommands.MoveUp.SetEnabled(IndentInternal(MoveNodesDirection.Up, false));
-            TreeCommands.MoveDown.SetEnabled(IndentInternal(MoveNodesDirection.Down, false));
-            TreeCommands.Indent.SetEnabled(IndentInternal(MoveNodesDirection.Indent, false));
-            TreeCommands.Outdent.SetEnabled(IndentInternal(MoveNodesDirection.Outdent, false));
+            yKE.FMD7().oMvq(IndentInternal(MoveNodesDirection.Up, false));
+            yKE.iMDC().oMvq(IndentInternal(MoveNodesDirection.Down, false));
+            yKE.BMD6().oMvq(IndentInternal(MoveNodesDirection.Indent, false));
+            yKE.CMD5().oMvq(IndentInternal(MoveNodesDirection.Outdent, false));
         }
 
         protected static List<OutlineNode> ToOutlineNodes(IEnumerable<TreeNodeModel> items)

@@ -13,7 +13,7 @@ namespace qio {
 		/// Only a selected action is shown; any other state clears the editor.
 		/// </summary>
 		private void ShowAction(mCZ.fC4 a) {
-			if (a != null && a.wcY() != ButtonState.Selected) {
+			if (a != null && a.GetButtonState() != ButtonState.Selected) {
 				a = null;
 			}
 
@@ -29,7 +29,7 @@ namespace qio {
 			p.Hyl9(((Nbb.Nb6<Wej.keC>)c).iMGV().dyZk());
 			p.DiagramObject = (Gxd9.MxdE)a;
 			p.ehqg((IxSetRepeaterToDataSetAction)(object)((kbm.bbw)c).LMZo());
-			p.cNR(((Nbb.Nb6<Wej.keC>)c).iMGV());
+			p.SetController(((Nbb.Nb6<Wej.keC>)c).iMGV());
 			return p;
 		}
 	}

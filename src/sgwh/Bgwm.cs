@@ -214,7 +214,7 @@ namespace sgwh
             }
             // Otherwise the row is only made current in the tree, and the tree handles the rest.
             wgbq().Cu9(this);
-            wgbq().pLSK();
+            wgbq().DeleteSelectedNodes();
         }
         public pgHp jgwv(Guid a)
         {

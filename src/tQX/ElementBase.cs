@@ -210,7 +210,7 @@ namespace tQX {
         }
 
         public void SetSelected(bool value) {
-            this.SetButtonState(value ? ButtonState.Down : ButtonState.Up);
+            this.SetButtonState(value ? ButtonState.Selected : ButtonState.Unselected);
         }
 
         public virtual string GetName() {
@@ -673,7 +673,7 @@ namespace tQX {
             return 26.0;
         }
 
-        public virtual bool HasOverlay() {
+        public virtual bool IsHidden() {
             return false;
         }
 

@@ -280,8 +280,8 @@ namespace uTC
                 return null;
             }
             // Clear condition is offered only when the event has exactly one case and that case's
-            // row does not meet sCPS().
-            HVl.AW60().eWdI(Wgh.zgc.Count(eventNode.DNJ()) == 1 && !Wgh.zgc.First<tQX.ElementBase>(eventNode.DNJ()).sCPS());
+            // row does not meet IsHidden().
+            HVl.AW60().eWdI(Wgh.zgc.Count(eventNode.GetChildren()) == 1 && !Wgh.zgc.First<tQX.ElementBase>(eventNode.GetChildren()).IsHidden());
             HVl.AW60().Visible = HVl.AW60().gWdE();
             jxTc.fxTB item = HVl.qW6y();
             // While the panel is locked or bound to a diagram context, delete, the first event
@@ -741,12 +741,12 @@ namespace uTC
             // to the next row, else the previous row, else the parent, whichever is still present.
             if (GetSelectedItem() is aTy.HTb)
             {
-                lCp.WCW actionNode = (lCp.WCW)GetSelectedItem().DCPw();
+                lCp.WCW actionNode = (lCp.WCW)GetSelectedItem().GetParent();
                 Guid[] ids = Wgh.zgc.vTqL<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(nFk(), n => n.GetId()));
                 List<tQX.ElementBase> range = new List<tQX.ElementBase>();
-                range.Add(GetSelectedItem().cNZ());
-                range.Add(GetSelectedItem().hNb());
-                range.Add(GetSelectedItem().DCPw());
+                range.Add(GetSelectedItem().GetNextSibling());
+                range.Add(GetSelectedItem().GetPreviousSibling());
+                range.Add(GetSelectedItem().GetParent());
                 NFg(Wgh.zgc.RTqu<tQX.ElementBase>(Wgh.zgc.iTuS<tQX.ElementBase>(Wgh.zgc.ATuf<tQX.ElementBase>(range), nFk())));
                 actionNode.LhOc(ids);
                 return true;
@@ -783,7 +783,7 @@ namespace uTC
                 found = Wgh.zgc.dTqq<tQX.ElementBase>(actionNode.GetChildren(), tn =>
                 {
                     aTy.HTb node = tn as aTy.HTb;
-                    return node != null && node.kCP7() == b.EmsJ();
+                    return node != null && node.GetId() == b.EmsJ();
                 });
             }
             aTy.HTb infoNode = (aTy.HTb)found;
@@ -1301,7 +1301,7 @@ namespace uTC
             node.QhsQ(a);
             node.Client = Client;
             node.HcF(true);
-            node.CCPX(b);
+            node.SetParent(b);
             node.itDq(false);
             return node;
         }
@@ -1459,7 +1459,7 @@ namespace uTC
                     {
                         // On an action row, or on one of its info rows, the new action goes right
                         // after that action in the same case.
-                        index = Wgh.zgc.GT4Z<tQX.ElementBase>(parentCase.DNJ(), node) + 1;
+                        index = Wgh.zgc.GT4Z<tQX.ElementBase>(parentCase.GetChildren(), node) + 1;
                         parent = b.C016(c == null ? parentCase.IxCase.EmsJ() : c[parentCase.IxCase.EmsJ()]);
                     }
                     else
@@ -1467,10 +1467,10 @@ namespace uTC
                         aTy.HTb infoNode = node as aTy.HTb;
                         if (infoNode != null)
                         {
-                            tQX.ElementBase actionNode = infoNode.DCPw();
+                            tQX.ElementBase actionNode = infoNode.GetParent();
                             QCU.JCX ownerCase = (QCU.JCX)actionNode.GetParent();
                             parent = b.C016(c == null ? ownerCase.IxCase.EmsJ() : c[ownerCase.IxCase.EmsJ()]);
-                            index = Wgh.zgc.GT4Z<tQX.ElementBase>(ownerCase.DNJ(), actionNode) + 1;
+                            index = Wgh.zgc.GT4Z<tQX.ElementBase>(ownerCase.GetChildren(), actionNode) + 1;
                         }
                     }
                 }
@@ -1492,9 +1492,9 @@ namespace uTC
         protected virtual void kC4N(tQX.ElementBase a)
         {
             QCU.JCX caseNode = a as QCU.JCX;
-            if (caseNode != null && !caseNode.sCPS())
+            if (caseNode != null && !caseNode.IsHidden())
             {
-                // A new case that does not meet sCPS() is selected with a synthetic left click and
+                // A new case that does not meet IsHidden() is selected with a synthetic left click and
                 // then passed to AHP; for an event the quick pick opens on its row.
                 qHh(caseNode, new QvZ.Sv4(AxMouseButtons.Left, 0L, global::Geometry.Vector2D.Zero, 0d, 0d, 0d, 0d, false), true);
                 AHP(caseNode);
@@ -1523,7 +1523,7 @@ namespace uTC
 
         private bool IsNavigable(tQX.ElementBase a)
         {
-            if (a.sCPS())
+            if (a.IsHidden())
             {
                 return false;
             }

@@ -130,10 +130,9 @@ namespace urKz
             return result;
         }
 
-        [SpecialName]
-        public override CommandContext OLSY()
+        public override CommandContext CommandContext
         {
-            return CommandContext.Sitemap;
+            get { return CommandContext.Sitemap; }
         }
 
         private void RegisterCommandHandlers()
@@ -430,7 +429,7 @@ namespace urKz
             }
         }
 
-        public override bool pLSK()
+        public override bool DeleteSelectedNodes()
         {
             return this.pLSK(false);
         }
@@ -446,7 +445,7 @@ namespace urKz
             {
                 return false;
             }
-            return base.pLSK();
+            return base.DeleteSelectedNodes();
         }
 
         protected override void zLuO(fD0.rDe node)

@@ -13,7 +13,7 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     private lCp.WCW GetActionNode()
     {
-        return (lCp.WCW)(object)Aes().DCPw();
+        return (lCp.WCW)(object)Aes().GetParent();
     }
 
     public aTy.HTb shs2()
@@ -91,7 +91,7 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     public override kGL.FGj jC4K()
     {
-        return new OGC.HGT((QCU.JCX)(object)this.GetActionNode().DCPw());
+        return new OGC.HGT((QCU.JCX)(object)this.GetActionNode().GetParent());
     }
 
     protected override void mC2Q(EventArgs e)
@@ -168,7 +168,7 @@ public class fTi : aT1.wTg<uTC.ETT>
                 qxqy2.Height -= this.jhWd().ShWQ();
             }
         }
-        else if (!this.GetActionNode().LhRs().sCPS() && childPredicate(this.GetActionNode().LhRs()))
+        else if (!this.GetActionNode().LhRs().IsHidden() && childPredicate(this.GetActionNode().LhRs()))
         {
             flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A());
         }
@@ -210,7 +210,7 @@ public class fTi : aT1.wTg<uTC.ETT>
                     qxqy.Height -= this.jhWd().ShWQ();
                 }
             }
-            else if (!this.GetActionNode().LhRs().sCPS() && childPredicate(this.GetActionNode().LhRs()))
+            else if (!this.GetActionNode().LhRs().IsHidden() && childPredicate(this.GetActionNode().LhRs()))
             {
                 flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A());
             }
@@ -467,7 +467,7 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     public override void KCRy(global::Geometry.Vector2D point)
     {
-        this.Aes().RNO().NFg(this.Aes());
+        this.Aes().GetController().NFg(this.Aes());
         yxTX.GxTp gxTp = this.UhWH().xCR9(this.Aes());
         if (gxTp == null)
         {
@@ -542,9 +542,9 @@ public class fTi : aT1.wTg<uTC.ETT>
             else
             {
                 this.Xhme.Visible = true;
-                // The x offset is 27 plus 16 when the LhRs node is not sCPS, else plus 8, giving
+                // The x offset is 27 plus 16 when the LhRs node is not IsHidden, else plus 8, giving
                 // 43 or 35.
-                this.Xhme.Location = new global::Geometry.Vector2D(27 + ((!this.shs2().lhsR().LhRs().sCPS()) ? 16 : 8), 6.0);
+                this.Xhme.Location = new global::Geometry.Vector2D(27 + ((!this.shs2().lhsR().LhRs().IsHidden()) ? 16 : 8), 6.0);
                 this.mhmC().SetStyleName(wxDc.FxDB.bJku(63758));
                 this.mhmC().Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(92838));
                 this.mhmC().X = this.Xhme.Right + 4.0;
@@ -564,7 +564,7 @@ public class fTi : aT1.wTg<uTC.ETT>
             }
             else
             {
-                this.mhmC().X = 27 + ((!this.shs2().lhsR().LhRs().sCPS()) ? 16 : 8);
+                this.mhmC().X = 27 + ((!this.shs2().lhsR().LhRs().IsHidden()) ? 16 : 8);
                 this.mhmC().Y = this.shs2().Jhsi();
             }
         }

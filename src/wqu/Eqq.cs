@@ -39,14 +39,14 @@ namespace wqu
 			pNi(false);
 		}
 
-		public override nQS.jQM zCPs()
+		public override nQS.jQM CreateView()
 		{
 			return new Kq8.Gqa(this);
 		}
 
-		public override double RCPU()
+		public override double GetRowHeight()
 		{
-			nQS.jQM jQM = RNO().q9i(this);
+			nQS.jQM jQM = GetController().q9i(this);
 			if (jQM != null)
 			{
 				// The last measured height is cached, so 150 (or the previous value) is returned
@@ -66,14 +66,14 @@ namespace wqu
 			set
 			{
 				base.Indent = value;
-				bool flag = RNO() != null;
+				bool flag = GetController() != null;
 				if (flag)
 				{
 					int parentIndent = Indent - 1;
 					// The parent becomes the first diagram node one indent level shallower. At
 					// indent 0 the parent is cleared.
-					CCPX(parentIndent == -1 ? null : Wgh.zgc.First<tQX.ElementBase>(Wgh.zgc.JT4o<tQX.ElementBase>(RNO().zHS()), parent => parent.Indent == parentIndent));
-					Kq8.Gqa gqa = (Kq8.Gqa)RNO().q9i(this);
+					SetParent(parentIndent == -1 ? null : Wgh.zgc.First<tQX.ElementBase>(Wgh.zgc.JT4o<tQX.ElementBase>(GetController().zHS()), parent => parent.Indent == parentIndent));
+					Kq8.Gqa gqa = (Kq8.Gqa)GetController().q9i(this);
 					bool flag2 = gqa != null;
 					if (flag2)
 					{
@@ -83,7 +83,7 @@ namespace wqu
 			}
 		}
 
-        public override System.Guid kCP7()
+        public override System.Guid GetId()
         {
 			// The tree node's id takes precedence. The annotation's id is used only before the
 			// node is attached, and Guid.Empty is returned when both are absent.
@@ -102,7 +102,7 @@ namespace wqu
 
 		public void gtum(YJv.oJ2 a)
 		{
-			Kq8.Gqa gqa = (Kq8.Gqa)RNO().q9i(this);
+			Kq8.Gqa gqa = (Kq8.Gqa)GetController().q9i(this);
 			bool flag = gqa != null;
 			if (flag)
 			{
@@ -112,7 +112,7 @@ namespace wqu
 
 		public luT.duG ttuW(global::DocumentNames.DocumentNameProperty a)
 		{
-			Kq8.Gqa gqa = (Kq8.Gqa)RNO().q9i(this);
+			Kq8.Gqa gqa = (Kq8.Gqa)GetController().q9i(this);
 			bool flag = gqa != null;
 			if (flag)
 			{

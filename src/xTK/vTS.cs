@@ -87,7 +87,7 @@ namespace xTK
         /// </summary>
         internal IEnumerable<TInfo> fhsX<TInfo>() where TInfo : ActionInfo
         {
-            hdw.Xdn client = RNO().Client;
+            hdw.Xdn client = GetController().Client;
             IEnumerable<IFe.lFK> maps = client.ICAd().T0wv<YJv.oJ2>(true, true, true)
                 .Select(diagramObject => diagramObject.IxMap)
                 .Concat(new IFe.lFK[] { (client.OxA() as uJ0.ILifeCycleItem)?.GetState() })

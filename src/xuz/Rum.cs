@@ -29,7 +29,7 @@ namespace xuz
             if (_package != null)
             {
                 Text = _package.rmhH();
-                aCPC(a.ymh2());
+                SetName(a.ymh2());
                 _package.amMt(new EventHandler(OnPackageChanged));
                 Popup().QsaZ(new EventHandler(OnPopupVisibleChanged));
             }
@@ -47,18 +47,18 @@ namespace xuz
                 _client = value;
                 // A new client only refreshes the icon when it has an active team connection; with
                 // a null client nothing is queried.
-                if (DCPf(0, false))
+                if (AcceptsClick(0, false))
                 {
                     mt7n();
                 }
             }
         }
 
-        public override bool DCPf(int a, bool b) => Client != null ? Client.PCAU().Team.FvBh() : false;
+        public override bool AcceptsClick(int a, bool b) => Client != null ? Client.PCAU().Team.FvBh() : false;
 
-        public override void ECPT(Ix7j.jx7C a, int b, bool c, int d)
+        public override void DrawIcon(Ix7j.jx7C a, int b, bool c, int d)
         {
-            if (DCPf(b, c))
+            if (AcceptsClick(b, c))
             {
                 norratra.HtN.Current.Lvco(a, new global::Geometry.Vector2D(0.0, 0.0), Ct7r());
             }
@@ -85,7 +85,7 @@ namespace xuz
                 if (Popup().Visible)
                 {
                     var info = GetConflictInfo();
-                    ((q45.t4g)Popup().gsxS()).hhY4(RNO().HVl, Ct7r(), info.Item1, info.Item2, info.Item3);
+                    ((q45.t4g)Popup().gsxS()).hhY4(GetController().HVl, Ct7r(), info.Item1, info.Item2, info.Item3);
                 }
             }
         }
@@ -96,17 +96,17 @@ namespace xuz
         [System.Runtime.CompilerServices.SpecialName]
         private nfA.afH Popup() => _popup;
 
-        public override void BCPq(int a, gxqi.Qxqy b)
+        public override void HandleInput(int a, gxqi.Qxqy b)
         {
-            if (DCPf(a, true))
+            if (AcceptsClick(a, true))
             {
                 // Content is created and shown only when Isx0 allows it, so a repeated request
                 // does not stack content.
                 if (Popup().Isx0())
                 {
-                    RNO().NFg(this);
+                    GetController().NFg(this);
                     Popup().fsxn(CreatePopupContent());
-                    AppRuntime.AppHost.Services.xCti(Popup(), RNO().q9i(this).PointToScreen(b.LChf()), null);
+                    AppRuntime.AppHost.Services.xCti(Popup(), GetController().q9i(this).PointToScreen(b.LChf()), null);
                 }
             }
         }
@@ -114,7 +114,7 @@ namespace xuz
         private GnV.JnP CreatePopupContent()
         {
             var tuple = GetConflictInfo();
-            return new q45.t4g(Popup(), RNO().HVl, Ct7r(), tuple.Item1, tuple.Item2, tuple.Item3);
+            return new q45.t4g(Popup(), GetController().HVl, Ct7r(), tuple.Item1, tuple.Item2, tuple.Item3);
         }
 
         private (TtF.CommunityLoginForQuaratia, Guid, System.Collections.Generic.IEnumerable<mxTP.VxTl>) GetConflictInfo()
@@ -130,7 +130,7 @@ namespace xuz
             }
             // Related items are filled only when the owner is a dax.tas editor; otherwise the
             // third value stays null.
-            if (RNO() is dax.tas editor)
+            if (GetController() is dax.tas editor)
             {
                 editor.gC6L();
                 item3 = Wgh.zgc.bTuF(editor.Itof().UWoc(), m => m.SWoF().gWdE());
@@ -148,7 +148,7 @@ namespace xuz
 
         private void OnPackageChanged(object a, EventArgs b)
         {
-            RNO().EHm(this, -1);
+            GetController().EHm(this, -1);
         }
 
         public Rum()
@@ -157,17 +157,17 @@ namespace xuz
             var popup = new nfA.afH(true);
             popup.dsRp(true);
             _popup = popup;
-            CNK(1);
+            SetDepth(1);
             gcf(true);
         }
 
         private void OnPopupVisibleChanged(object a, EventArgs b)
         {
             // The owner is told the opposite of the popup's visibility.
-            RNO().bVT(!Popup().Visible);
+            GetController().bVT(!Popup().Visible);
         }
 
-        public override void yCPB()
+        public override void OnToggle()
         {
             if (Client != null)
             {
@@ -176,10 +176,10 @@ namespace xuz
             }
         }
 
-        public override void kCPr(string a)
+        public override void CommitEdit(string a)
         {
-            GCPW(false);
-            RNO().uCRT(this, a);
+            SetEditing(false);
+            GetController().uCRT(this, a);
         }
     }
 }

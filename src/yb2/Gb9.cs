@@ -174,7 +174,7 @@ namespace yb2
 				valueEditor.lhhs(call);
 			}
 			// The editor is enabled only as far as the entry allows.
-			valueEditor.SetActive(entry.Ncp());
+			valueEditor.SetActive(entry.IsSelected());
 		}
 
 		/// <summary>
@@ -290,7 +290,7 @@ namespace yb2
 					FCall call = owner.FindAssignment(entry.LMlA());
 					// Entries are marked by whether the action already assigns their variable;
 					// only those take over the existing call.
-					entry.RcX(call != null);
+					entry.SetSelected(call != null);
 					if (call != null)
 					{
 						entry.Expr = call;

@@ -274,7 +274,7 @@ namespace yq7
 
 		/// <summary>
 		/// Draws the rounded background inset 9 on each side. For diagram objects it also draws a
-		/// separator line inset 14, unless a marker exists with neither DCPw() nor a nonzero pNI().
+		/// separator line inset 14, unless a marker exists with neither GetParent() nor a nonzero pNI().
 		/// </summary>
 		public override void OnPaint(rvy.pvb e)
 		{
@@ -288,7 +288,7 @@ namespace yq7
 			bounds.Y += 4d;
 			box.AddRoundedRectangle((nxqb.IPointQuad)bounds, 5d, Quaratia.Platform.Position.All);
 
-			if (IsDiagramObject && (ntBC() == null || ntBC().DCPw() != null || ntBC().pNI() != 0))
+			if (IsDiagramObject && (ntBC() == null || ntBC().GetParent() != null || ntBC().pNI() != 0))
 			{
 				bounds = ClientRectangle;
 				inset = 14;

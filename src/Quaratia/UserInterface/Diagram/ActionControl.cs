@@ -37,8 +37,8 @@ namespace Quaratia.UserInterface.Diagram {
 
 		public ActionControl(IxAction action, fQd.wQx host) {
 			VxDz.txDm.oWct5B();
-			cNR(host);
-			CNK(0);
+			SetController(host);
+			SetDepth(0);
 			qN0(false);
 			pci(true);
 			Action = action;
@@ -88,7 +88,7 @@ namespace Quaratia.UserInterface.Diagram {
 				System.Guid packageId = Action.Vmsi().WCEd();
 				gzw.qzn package;
 				if (Action.Vmsi().IsSubPackage) {
-					lzI.xz1 packages = RNO().Client.aCAs();
+					lzI.xz1 packages = GetController().Client.aCAs();
 					package = packages[packageId, default(System.Guid)];
 				} else {
 					package = Action.Vmsi();
@@ -108,7 +108,7 @@ namespace Quaratia.UserInterface.Diagram {
 				return;
 			}
 			RefreshEditPanel(false);
-			System.Collections.Generic.List<tQX.ElementBase> controls = Wgh.zgc.ITqD<tQX.ElementBase>(DNJ());
+			System.Collections.Generic.List<tQX.ElementBase> controls = Wgh.zgc.ITqD<tQX.ElementBase>(GetChildren());
 			bool changed = EhWq();
 			System.Collections.Generic.List<ActionInfo> infos = Wgh.zgc.ITqD<ActionInfo>(Action.GetActionInfos());
 			for (int index = 0; index < infos.Count; index++) {
@@ -142,7 +142,7 @@ namespace Quaratia.UserInterface.Diagram {
 			if (!changed) {
 				return;
 			}
-			RNO().X96(false);
+			GetController().X96(false);
 		}
 
 		/// <summary>
@@ -190,11 +190,11 @@ namespace Quaratia.UserInterface.Diagram {
 		}
 
 		public aTy.HTb FindInfoControl(System.Guid id) {
-			return (aTy.HTb)(object)Wgh.zgc.dTqq<tQX.ElementBase>(DNJ(), new HgT.ag8<tQX.ElementBase>(control => control is aTy.HTb infoControl && infoControl.kCP7() == id));
+			return (aTy.HTb)(object)Wgh.zgc.dTqq<tQX.ElementBase>(GetChildren(), new HgT.ag8<tQX.ElementBase>(control => control is aTy.HTb infoControl && infoControl.GetId() == id));
 		}
 
 		public aTy.HTb FindAnyInfoControl(System.Guid id) {
-			return (aTy.HTb)(object)Wgh.zgc.dTqq<tQX.ElementBase>(INq(), new HgT.ag8<tQX.ElementBase>(control => control is aTy.HTb infoControl && infoControl.kCP7() == id));
+			return (aTy.HTb)(object)Wgh.zgc.dTqq<tQX.ElementBase>(GetDescendants(), new HgT.ag8<tQX.ElementBase>(control => control is aTy.HTb infoControl && infoControl.GetId() == id));
 		}
 
 		#endregion
@@ -207,12 +207,12 @@ namespace Quaratia.UserInterface.Diagram {
 			base.Dispose();
 		}
 
-		public override string ICPp() {
+		public override string GetName() {
 			return wxDc.FxDB.bJku(92752);
 		}
 
-		public override void aCPC(string a) {
-			base.aCPC(a);
+		public override void SetName(string a) {
+			base.SetName(a);
 		}
 
 		public bool IsEmptySingleInfoAction() {
@@ -243,7 +243,7 @@ namespace Quaratia.UserInterface.Diagram {
 			if (!cC4u()) {
 				return 0;
 			}
-			return OGC.HGT.Vt62((QCU.JCX)(object)DCPw());
+			return OGC.HGT.Vt62((QCU.JCX)(object)GetParent());
 		}
 
 		public override bool QC4w() {
@@ -253,7 +253,7 @@ namespace Quaratia.UserInterface.Diagram {
 			return true;
 		}
 
-		public override double RCPU() {
+		public override double GetRowHeight() {
 			// The row height is a fixed 23 plus mhWE. For example, when mhWE is 4 the height is
 			// 27.
 			return 23 + mhWE();
@@ -278,7 +278,7 @@ namespace Quaratia.UserInterface.Diagram {
 		}
 
 		public QCU.JCX LinkedControl() {
-			return (QCU.JCX)(object)DCPw();
+			return (QCU.JCX)(object)GetParent();
 		}
 
 		public nxAg.NxAU LinkedControlColor() {
@@ -286,7 +286,7 @@ namespace Quaratia.UserInterface.Diagram {
 		}
 
 		public bool IsLinkedControlIdle() {
-			return !LinkedControl().sCPS();
+			return !LinkedControl().IsHidden();
 		}
 
 		public bool HasActiveInfos() {
@@ -294,7 +294,7 @@ namespace Quaratia.UserInterface.Diagram {
 			return phWW().RC6d().uhWw(infoIds);
 		}
 
-		public override nQS.jQM zCPs() {
+		public override nQS.jQM CreateView() {
 			if (_header == null || _header.Ls7z()) {
 				_header = new ActionControl.ActionHeader(this);
 			} else {
@@ -336,7 +336,7 @@ namespace Quaratia.UserInterface.Diagram {
 
 		private void TargetPage_Changed(object sender, System.EventArgs e) {
 			SetText();
-			RNO().EHm(this, -1);
+			GetController().EHm(this, -1);
 		}
 
 		public void SetText() {
@@ -358,7 +358,7 @@ namespace Quaratia.UserInterface.Diagram {
 			phWW().RC6d().uhmr(info.EmsJ(), true, true);
 			phWW().fFE(info.EmsJ());
 			RefreshEditPanel(true);
-			aTy.HTb infoControl = (aTy.HTb)(object)RNO().y9g(info.EmsJ());
+			aTy.HTb infoControl = (aTy.HTb)(object)GetController().y9g(info.EmsJ());
 			phWW().TH0(infoControl);
 			infoControl.ahsO();
 		}
@@ -450,7 +450,7 @@ namespace Quaratia.UserInterface.Diagram {
 				return new gxqi.Qxqy(0d, (double)Owner.bhW1(), Width, Height - Owner.mhWE());
 			}
 			public override void OnPaint(rvy.pvb a) {
-				if (Aes().GN8() || Aes().sCPS()) {
+				if (Aes().IsDisposed() || Aes().IsHidden()) {
 					return;
 				}
 				base.OnPaint(a);
@@ -476,7 +476,7 @@ namespace Quaratia.UserInterface.Diagram {
                 bool highlight = false;
                 if (!Aes().WNW() && jhWd().eC4A())
                 {
-                    if (!Owner.LinkedControl().sCPS() && c(Owner.LinkedControl()))
+                    if (!Owner.LinkedControl().IsHidden() && c(Owner.LinkedControl()))
                     {
                         highlight = true;
                         bounds.Height = bounds.Height - Owner.ShWQ();
@@ -490,15 +490,15 @@ namespace Quaratia.UserInterface.Diagram {
             }
 
 			public override kGL.FGj jC4K() {
-				return new OGC.HGT((QCU.JCX)(object)Aes().DCPw());
+				return new OGC.HGT((QCU.JCX)(object)Aes().GetParent());
 			}
 			public sealed override void PCRH() {
 				Width = cex().Width;
-				Height = Owner.RCPU();
+				Height = Owner.GetRowHeight();
 				Owner.SetText();
-				// The title shifts left by 8 when the linked control's sCPS holds: an x of 28
+				// The title shifts left by 8 when the linked control's IsHidden holds: an x of 28
 				// against 36.
-				TitleLabel.X = 27 + (Owner.LinkedControl().sCPS() ? 1 : 9);
+				TitleLabel.X = 27 + (Owner.LinkedControl().IsHidden() ? 1 : 9);
 				TitleLabel.Y = JhWo(TitleLabel.Height);
 				if (ActionButton != null) {
 					ActionButton.Location = new global::Geometry.Vector2D(cex().Width - Owner.fC4W() - ActionButton.Width, JhWo(ActionButton.Height));
