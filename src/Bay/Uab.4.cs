@@ -214,7 +214,7 @@ namespace Bay
                     {
                         // With a whole document open, only the first root node is passed true; in
                         // single-panel mode nothing is.
-                        if (GH6() > 0 && !OtHs()) F91(0).Kcd(true);
+                        if (GH6() > 0 && !OtHs()) F91(0).SetHighlighted(true);
                     }
                     else
                     {
@@ -224,7 +224,7 @@ namespace Bay
                         var targetNode = y9g(target.EmsJ());
                         if (targetNode != null)
                         {
-                            targetNode.Kcd(true);
+                            targetNode.SetHighlighted(true);
                         }
                     }
                 }
@@ -323,7 +323,7 @@ namespace Bay
                     stateNode.Text = state.Name ?? "";
                     // Only the state whose package is the current diagram's package is passed
                     // true.
-                    stateNode.Kcd(WtHO().Vmsi().PackageId == stateId);
+                    stateNode.SetHighlighted(WtHO().Vmsi().PackageId == stateId);
                     stateNode.SetParent(parent);
                     stateNode.SetDepth(!OtHs() ? 1 : 2);
                     stateNode.gcf(!OtHs());

@@ -52,7 +52,7 @@ namespace NTq
 
             public GroupItem()
             {
-                Kcd(true);
+                SetHighlighted(true);
                 qN0(false);
                 ScQ(false);
                 id = Guid.NewGuid();

@@ -11,6 +11,8 @@ namespace Ou9
 		private iFk.TreeMapNode treeNode;
 		private bool isNew;
 
+		public virtual hdw.Xdn Client { get; set; }
+
 		public iFk.TreeMapNode ltDO()
 		{
 			return treeNode;

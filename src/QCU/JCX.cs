@@ -235,7 +235,7 @@ public class JCX : QQY
     {
         if (BCRt())
         {
-            if (IsHidden() || WNW())
+            if (IsHidden() || HasVisibleChildren())
             {
                 return false;
             }
@@ -252,9 +252,9 @@ public class JCX : QQY
         {
             return OGC.HGT.Vt62(this);
         }
-        // Even when cC4u() is false, an entry where EhWq() is true and WNW() is false still
-        // reports 1.
-        if (EhWq() && !WNW())
+        // Even when cC4u() is false, an entry where EhWq() is true and HasVisibleChildren() is
+        // false still reports 1.
+        if (EhWq() && !HasVisibleChildren())
         {
             return 1;
         }

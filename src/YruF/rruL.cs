@@ -41,7 +41,7 @@ namespace YruF
         {
             if (package != null) {
                 package .COa9 (new EventHandler (OnPackageChanged));
-                GetPanel ().VisibleChanged += new EventHandler (OnPanelVisibleChanged);
+                GetPanel ().VisibleChanged -= new EventHandler (OnPanelVisibleChanged);
             }
             package = value;
             if (package != null) {

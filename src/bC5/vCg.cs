@@ -284,10 +284,10 @@ namespace bC5
 		{
 			if (c(jhWd()))
 			{
-				XhW7(a, b, Bounds, true, !Aes().WNW(), true, true);
+				XhW7(a, b, Bounds, true, !Aes().HasVisibleChildren(), true, true);
 				return;
 			}
-			bool flag = jhWd().eC4A() && !Aes().WNW();
+			bool flag = jhWd().eC4A() && !Aes().HasVisibleChildren();
 			XhW7(a, b, Bounds, false, flag, true, true);
 		}
 

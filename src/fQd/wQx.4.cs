@@ -228,7 +228,7 @@ namespace fQd
           this.SVC = i - 1;
           return;
         }
-        if (row.WNW())
+        if (row.HasVisibleChildren())
         {
           continue;
         }

@@ -146,7 +146,7 @@ namespace kaa {
 				if (placed.HasValue && !placed.GetValueOrDefault()) {
 					a.Color = NxAU.vm72(0xFFFF6666u);
 				}
-				if (this.rcZ()) {
+				if (this.IsHighlighted()) {
 					a.FontWeight = AppHost.Assets.vvcj();
 				}
 				return a;
@@ -199,14 +199,14 @@ namespace kaa {
 			// Icon slot 1 is shown only when the given view accepts the object; slot 0 is shown
 			// only for la8 nodes with an object.
 			if (this.nC6p() != null && a.Wt99(this.nC6p())) {
-				this.fcx(1);
+				this.RemoveLevelMark(1);
 			} else {
-				this.NcR(1);
+				this.AddLevelMark(1);
 			}
 			if (this.nC6p() != null && this is la8) {
-				this.fcx(0);
+				this.RemoveLevelMark(0);
 			} else {
-				this.NcR(0);
+				this.AddLevelMark(0);
 			}
 		}
 

@@ -73,7 +73,7 @@ namespace orZX
 
         /// <summary>
         /// Execute and undo both route through the same start and finish handlers, so redo and undo
-        /// also set IsEditing and raise EditCompleted. Handlers are added on each call, so an edit
+        /// also set HK8 and raise EditCompleted. Handlers are added on each call, so an edit
         /// object passed here twice gets them twice.
         /// </summary>
         public virtual void PerformEdit(V15o.N15m<DocumentEdit> e)
@@ -92,7 +92,7 @@ namespace orZX
 
         private void OnEditStarting(object sender, EventArgs e)
         {
-            IsEditing = true;
+            HK8 = true;
         }
 
         public event EventHandler<V15o.N15m<DocumentEdit>> EditCompleted
@@ -103,11 +103,11 @@ namespace orZX
 
         protected virtual void OnEditFinished(object sender, EventArgs e)
         {
-            // Raised before the editing flag is cleared, so handlers still see IsEditing as true.
+            // Raised before the editing flag is cleared, so handlers still see HK8 as true.
             editCompleted.Raise(this, new V15o.N15m<DocumentEdit>((DocumentEdit)sender));
 
             // For a composite edit only its last inner edit picks the node reported to
-            // OnEditApplied. For a multi-node delete that is the last node deleted.
+            // RSq. For a multi-node delete that is the last node deleted.
             CompositeEdit composite = sender as CompositeEdit;
             object edit;
             if (composite != null)
@@ -116,7 +116,7 @@ namespace orZX
                 edit = sender;
 
             // Stays Guid.Empty for edit types not listed below and for edits that are not tree
-            // edits. OnEditApplied still runs with that value.
+            // edits. RSq still runs with that value.
             Guid nodeId = Guid.Empty;
             TreeEdit treeEdit = edit as TreeEdit;
             if (treeEdit != null)
@@ -133,19 +133,19 @@ namespace orZX
                         break;
                     case TreeEditType.EditNodeObject:
                         // An object edit that changed nothing clears the editing flag and returns
-                        // without calling OnEditApplied. The EditCompleted event above has already
+                        // without calling RSq. The EditCompleted event above has already
                         // been raised.
                         if (!treeEdit.IsObjectChanged())
                         {
-                            IsEditing = false;
+                            HK8 = false;
                             return;
                         }
                         break;
                 }
             }
 
-            IsEditing = false;
-            OnEditApplied(nodeId);
+            HK8 = false;
+            RSq(nodeId);
         }
 
         #endregion
@@ -482,7 +482,7 @@ namespace orZX
             CompositeEdit edit = new CompositeEdit((IEnumerable<DocumentEdit>)ToOutlineNodes(nodes).Select(CreateDeleteEdit));
             // If validation rejects the composite edit, nothing is deleted and the selection is
             // unchanged.
-            if (EditValidation.CanPerform(edit))
+            if (A1E2.e1EJ.s1Ep(edit))
             {
                 if (!keepSelection)
                 {

@@ -281,7 +281,10 @@ namespace tQX {
             return this.GetController().gHV(this);
         }
 
-        public bool IsConfirmedByController() {
+        /// <summary>
+        /// True when the next visible row is deeper, so the entry shows its children.
+        /// </summary>
+        public bool HasVisibleChildren() {
             return this.GetController().yH2(this);
         }
 

@@ -469,12 +469,12 @@ namespace Quaratia.UserInterface.Diagram {
                 if (c(jhWd()))
                 {
                     var itemBounds = qC4o() + Location;
-                    XhW7(a, b, itemBounds, true, !Aes().WNW(), true, true);
+                    XhW7(a, b, itemBounds, true, !Aes().HasVisibleChildren(), true, true);
                     return;
                 }
                 gxqi.Qxqy bounds = Bounds;
                 bool highlight = false;
-                if (!Aes().WNW() && jhWd().eC4A())
+                if (!Aes().HasVisibleChildren() && jhWd().eC4A())
                 {
                     if (!Owner.LinkedControl().IsHidden() && c(Owner.LinkedControl()))
                     {
