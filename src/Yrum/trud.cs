@@ -36,7 +36,7 @@ namespace Yrum
         /// </summary>
         protected virtual bool pLSK(bool a)
         {
-            return pLSK();
+            return base.DeleteSelectedNodes();
         }
 
         protected virtual void Open(YruF.rruL ptn)
@@ -49,16 +49,16 @@ namespace Yrum
             Client.nLec(ptn.DLuH().PackageId, Guid.Empty, false);
         }
 
-        protected override void zLuO(fD0.rDe node)
+        protected override void OnAfterEditingTreeStructure(fD0.rDe node)
         {
             Open(node as YruF.rruL);
-            base.zLuO(node);
+            base.OnAfterEditingTreeStructure(node);
         }
 
-        protected internal override DrZd.ErZt FLSX(byyy.NyyI node, SZF.TZL owner)
+        protected internal override DrZd.ErZt CreateNodeModel(byyy.NyyI node, SZF.TZL owner)
         {
             // Folders get their own row type and need no package lookup.
-            NyIZ.tyIX folder = xLuM().dy9E(node) as NyIZ.tyIX;
+            NyIZ.tyIX folder = Document.dy9E(node) as NyIZ.tyIX;
             if (folder != null)
             {
                 krS6.FrSR folderRow = new krS6.FrSR(folder);
@@ -68,7 +68,7 @@ namespace Yrum
 
             YruF.rruL row = ILuj();
             row.tCu(owner);
-            Guid packageId = xLuM().EL6G(node);
+            Guid packageId = Document.EL6G(node);
             // Without a client the package is looked up in the store set through vrKX. An unknown
             // id yields no row.
             uOlo.mOlh package = Client == null ? qrKW().gODS(packageId) : Client.hLn7().gODS(packageId);
@@ -103,7 +103,7 @@ namespace Yrum
                 case AxKeys.Back:
                 case AxKeys.Delete:
                     // Back and Delete delete only while no row is being renamed.
-                    args.J18n(!qLXm() && pLSK());
+                    args.J18n(!qLXm() && DeleteSelectedNodes());
                     break;
                 case AxKeys.Enter:
                     args.J18n(OpenSelected());
@@ -153,7 +153,7 @@ namespace Yrum
             {
                 return;
             }
-            byyy.NyyI node = xLuM().Dy9m(id);
+            byyy.NyyI node = Document.Dy9m(id);
             if (node != null)
             {
                 du3(node.bORZ());
@@ -233,7 +233,7 @@ namespace Yrum
             // There is no refresh when the client has no document.
             if (Client.hLn7() != null)
             {
-                lLuq(QLuB());
+                Document = QLuB();
             }
         }
 
