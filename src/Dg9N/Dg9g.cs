@@ -1583,7 +1583,7 @@ namespace Dg9N
 
             foreach (Ngb0.igbn<Dg9g> view in eVaz.mVap.qVk1<Ngb0.igbn<Dg9g>>(ROir.COix.Visible(this.WKf)))
             {
-                view.XgbW(graphics);
+                view.NLKG(graphics);
 
                 if (this.YOs7() && view.fgbK().yLKm())
                 {
@@ -1602,7 +1602,7 @@ namespace Dg9N
 
             foreach (Ngb0.igbn<Dg9g> view in eVaz.mVap.qVk1<Ngb0.igbn<Dg9g>>(ROir.COix.Visible(this.WKf)))
             {
-                view.XgbW(graphics);
+                view.NLKG(graphics);
 
                 if (hasMarked && view.fgbK().MLKh())
                 {

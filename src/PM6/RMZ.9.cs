@@ -77,5 +77,10 @@ namespace PM6
     {
       return Wgh.zgc.First<tSd.NSx>(Wgh.zgc.ATu5<tSd.NSx>(oyw2));
     }
+
+    internal KKj.BKC cMpx()
+    {
+      return Wgh.zgc.First<KKj.BKC>(Wgh.zgc.ATu5<KKj.BKC>(oyw2));
+    }
   }
 }

@@ -44,7 +44,7 @@ namespace cgTJ
         }
 
         /// <summary>
-        /// While qgjN holds this always answers false, ahead of the base and fgbF checks.
+        /// While qgjN holds this always answers false, ahead of the base and ParentWrapper checks.
         /// </summary>
         public override bool yLKm()
         {
@@ -58,7 +58,7 @@ namespace cgTJ
                 return true;
             }
 
-            return this.fgbF().yLKm();
+            return this.ParentWrapper().yLKm();
         }
 
         public override bool MLKh()

@@ -171,6 +171,8 @@ namespace fD0
 
         public virtual KABK.fABu SLZ0() { return gUig.yUir.zUBD().NodeTextColor; }
 
+        public virtual FontServices.FontSpec Font { get { return B12G.C123.v128().cUYj(); } }
+
         /// <summary>
         /// A new render string on every get; attributed text carries its own styling.
         /// </summary>
@@ -180,7 +182,7 @@ namespace fD0
             {
                 if (usesAttributedText && attributedText != null)
                     return new T1Db.CompositeTextSpan(attributedText, (VMcZ.XMcX)null);
-                return new T1Db.CompositeTextSpan(plainText, B12G.C123.v128().cUYj(), SLZ0(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxWordWrapping.Wrap, Quaratia.Platform.AxStringTrimming.None);
+                return new T1Db.CompositeTextSpan(plainText, Font, SLZ0(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxWordWrapping.Wrap, Quaratia.Platform.AxStringTrimming.None);
             }
         }
 

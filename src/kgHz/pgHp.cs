@@ -21,7 +21,7 @@ namespace kgHz {
         }
 
         public override FgjD vLKy () {
-            return this.wgbq ().vLKy ();
+            return this.TargetShape ().vLKy ();
         }
 
         public override bool zLXd () {
@@ -96,7 +96,7 @@ namespace kgHz {
         /// avoids reopening the editor.
         /// </summary>
         public override void NLKH (bool selected, bool extend = false) {
-            if (this.Pgb9 ()) {
+            if (this.IsFrameShape ()) {
                 return;
             }
 
@@ -106,10 +106,10 @@ namespace kgHz {
 
             // Eg9c runs before the selection is recorded, and only when selecting.
             if (selected) {
-                this.wgbq ().Eg9c (true);
+                this.TargetShape ().Eg9c (true);
             }
 
-            this.wgbq ().vLKy ().OgjP (this.Id, selected, extend);
+            this.TargetShape ().vLKy ().OgjP (this.Id, selected, extend);
 
             // A live editor is refreshed and given focus so that it matches the new selection
             // state.
@@ -162,12 +162,12 @@ namespace kgHz {
             var text = string.Concat (IxAction.m1xZ (sourceType), lLQ0.ELQe.ULf1 (3272), targetType);
             // The wrap width is the list width minus fixed gutters of 27 + 8 + 15 or 27 + 16 + 15;
             // at width 300 this leaves 250 or 242.
-            var actionsPadding = this.wgbq ().Width - (27 + (this.ActionItem.ngw8 ().XLZD () ? 8 : 16) + 15);
+            var actionsPadding = this.TargetShape ().Width - (27 + (this.ActionItem.ngw8 ().XLZD () ? 8 : 16) + 15);
 
             var size = TextRendering.TextRendererBase.MeasureText (text, ggjI<Dg9N.Dg9g>.OgjG (), LineHeightOptions.Default, actionsPadding, true);
             // The measured height plus 7 padding passes through jVu5 with 23, for example 16 + 7 =
-            // 23, before agbh is added.
-            var height = global::Utilities.Numerics.NumericExtensions.Max (size.Height + this.IndentPad, 23d) + this.agbh ();
+            // 23, before VerticalInset is added.
+            var height = global::Utilities.Numerics.NumericExtensions.Max (size.Height + this.IndentPad, 23d) + this.VerticalInset ();
             this.CachedHeight = height;
             return height;
         }
@@ -176,7 +176,7 @@ namespace kgHz {
         /// Dragging requires both this row and its parent action item to allow it.
         /// </summary>
         public override bool LLKT () {
-            if (this.Pgb9 ()) {
+            if (this.IsFrameShape ()) {
                 return false;
             }
 

@@ -18,6 +18,7 @@ using CompositeEdit = v1Gq.CompositeEdit;
 using EventSource = pIyO.SimpleWeakEvent;
 using AxMouseEventArgs = q1JU.P1J1;
 using TreeDragEventArgs = k18N.u18g;
+using NodeToggleEventArgs = SZF.TZL.BVxn;
 
 namespace orZX
 {
@@ -183,16 +184,16 @@ namespace orZX
 
         private void RegisterCommands()
         {
-            yKE.vMCN().dMf6(new EventHandler(EditNode));
+            yKE.KMDa().dMf6(new EventHandler(EditNode));
             yKE.FMD7().dMf6(new EventHandler(MoveNodeUp));
             yKE.iMDC().dMf6(new EventHandler(MoveNodeDown));
             yKE.BMD6().dMf6(new EventHandler(DemoteNode));
             yKE.CMD5().dMf6(new EventHandler(PromoteNode));
-            TreeCommands.Delete.AddHandler(new EventHandler(DeleteNode));
-            TreeCommands.AddChild.AddHandler(new EventHandler(AddChildNode));
-            TreeCommands.AddSiblingBefore.AddHandler(new EventHandler(AddSiblingBeforeNode));
-            TreeCommands.AddSiblingAfter.AddHandler(new EventHandler(AddSiblingAfterNode));
-            TreeCommands.Rename.AddHandler(new EventHandler(RenameNode));
+            yKE.vMCN().dMf6(new EventHandler(DeleteNode));
+            yKE.AMD8().dMf6(new EventHandler(AddChildNode));
+            yKE.uMD2().dMf6(new EventHandler(AddSiblingBeforeNode));
+            yKE.WMDz().dMf6(new EventHandler(AddSiblingAfterNode));
+            yKE.AMCT().dMf6(new EventHandler(RenameNode));
         }
 
         private void RenameNode(object sender, EventArgs e)
@@ -276,13 +277,13 @@ namespace orZX
                     }
 
                     LevelsIndent();
-                    var nodes = GetSelectedRows().OfType<OutlineNodeModel>().Where((node) => node.NrZm());
+                    var nodes = pSk().OfType<OutlineNodeModel>().Where((node) => node.NrZm());
                     foreach (var sub in nodes)
                     {
                         sub.Indent = CurrentLevel;
                     }
 
-                    OnTreeSelectionChanged(false);
+                    YZD(false);
                 }
             }
 
@@ -296,7 +297,7 @@ namespace orZX
             // The upper bound is one deeper than the first visible non-placeholder row. With that
             // row at indent 2, CurrentLevel is kept in 0..3. With no such row the bound is 0, so
             // the level is pinned to 0.
-            OutlineNodeModel firstNode = GetVisibleRows().OfType<OutlineNodeModel>().FirstOrDefault(node => !node.NrZm());
+            OutlineNodeModel firstNode = SSl().OfType<OutlineNodeModel>().FirstOrDefault(node => !node.NrZm());
             int indent = firstNode == null ? -1 : firstNode.Indent;
             this.CurrentLevel = Math.Min(Math.Max(CurrentLevel, 0), indent + 1);
         }
@@ -415,9 +416,9 @@ namespace orZX
 
             // A default name is applied only when no node objects are given. Inserted existing
             // nodes keep their own names.
-            if (nodes == null && !string.IsNullOrEmpty(DefaultNodeName))
+            if (nodes == null && !string.IsNullOrEmpty(klF))
             {
-                modification.Name = DefaultNodeName;
+                modification.Name = klF;
             }
 
             modification.NodeAddedCallback = new EventHandler<NodeAddedEventArgs>(NodeAdded);
@@ -463,7 +464,7 @@ namespace orZX
 
         public virtual bool DeleteSelectedNodes()
         {
-            if (!CanDeleteNodes())
+            if (!nLad())
                 return false;
             if (!VuE())
                 return false;
@@ -493,7 +494,7 @@ namespace orZX
                     neighbours.Add(Sus().CC2());
                     neighbours.Add(Sus().wCz());
                     neighbours.Add(Sus().yLZt());
-                    SelectNodes(neighbours.Distinct().Except(nodes).ToList());
+                    Cu9(neighbours.Distinct().Except(nodes).FirstOrDefault());
                 }
                 PerformEdit(new V15o.N15m<DocumentEdit>(edit));
                 Focus();
@@ -806,7 +807,7 @@ namespace orZX
             }
         }
 
-        public override void OnNodeToggled(NodeToggleEventArgs e)
+        public override void lLWP(NodeToggleEventArgs e)
         {
             OutlineNodeModel node = (OutlineNodeModel)e.Node;
             Guid id = Document.EL6G(node.NrZQ());
@@ -823,7 +824,7 @@ namespace orZX
             {
                 expandedNodeIds.Remove(id);
             }
-            base.OnNodeToggled(e);
+            base.lLWP(e);
         }
 
         public virtual bool CanExpandNode(OutlineNode node)
@@ -831,13 +832,13 @@ namespace orZX
             return true;
         }
 
-        public override void ExpandAll()
+        public override void dLW8()
         {
             OutlineNode[] nodes = Document.Tree.lyyt();
             for (int i = 0; i < nodes.Length; i++)
             {
                 OutlineNode node = nodes[i];
-                // Leaf nodes and nodes refused by CanExpandNode are skipped. ExpandSubtree below
+                // Leaf nodes and nodes refused by CanExpandNode are skipped. tLW2 below
                 // does not check for leaf nodes.
                 if (node is OutlineLeafNode || !CanExpandNode(node))
                 {
@@ -860,7 +861,7 @@ namespace orZX
             }
         }
 
-        public override void CollapseAll()
+        public override void aLWJ()
         {
             // Iterates over a copy because ids are removed from the list inside the loop. Ids
             // whose node is gone are still removed.
@@ -881,7 +882,7 @@ namespace orZX
             }
         }
 
-        public override void ExpandSubtree(TreeNodeModel node)
+        public override void tLW2(TreeNodeModel node)
         {
             OutlineNode[] nodes = ((OutlineNodeModel)node).NrZQ().lyyt();
             for (int i = 0; i < nodes.Length; i++)
@@ -907,7 +908,7 @@ namespace orZX
             }
         }
 
-        public override void CollapseSubtree(TreeNodeModel node)
+        public override void kLWp(TreeNodeModel node)
         {
             OutlineNode[] nodes = ((OutlineNodeModel)node).NrZQ().lyyt();
             for (int i = 0; i < nodes.Length; i++)

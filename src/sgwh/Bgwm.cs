@@ -103,7 +103,7 @@ namespace sgwh
         }
         private xID2 TreeDiagram()
         {
-            return wgbq().xg97();
+            return TargetShape().xg97();
         }
         public xID2 Diagram
         {
@@ -133,14 +133,14 @@ namespace sgwh
             // sees the action as it is now.
             FgwQ(false);
             List<rDe> c = mVap.lVD1<rDe>(cC0());
-            bool value = Pgb9();
+            bool value = IsFrameShape();
             List<ActionInfo> k = mVap.lVD1<ActionInfo>(Action.kLPZ());
             // Children and action items are paired by position, so this assumes the row holds at
             // least as many child entries as the action has items, in the same order.
             for (int i = 0; i < k.Count; i++)
             {
                 pgHp h = (pgHp)c[i];
-                XgT9 e = (XgT9)wgbq().LZs(h);
+                XgT9 e = (XgT9)TargetShape().LZs(h);
                 double? height = e?.Height;
                 ActionInfo info = k[i];
                 // When an item's id changed, the child is rekeyed and the tree is told the old and
@@ -149,7 +149,7 @@ namespace sgwh
                 {
                     Guid value2 = h.HgTO();
                     h.GgTA(info.bORZ());
-                    wgbq().Hg9n(value2, info.bORZ());
+                    TargetShape().Hg9n(value2, info.bORZ());
                     e?.xgTG();
                 }
                 // While an edit is being recorded, layout refresh is skipped; otherwise any change
@@ -181,21 +181,21 @@ namespace sgwh
             {
                 // No edit is recorded in these states; with a set, the tree's selection is still
                 // reset to an empty id.
-                if (wgbq().ag9R() || Pgb9())
+                if (TargetShape().ag9R() || IsFrameShape())
                 {
                     if (a)
                     {
-                        wgbq().RSq(Guid.Empty);
+                        TargetShape().RSq(Guid.Empty);
                     }
                     return;
                 }
-                B1fY.V1fB v = new B1fY.V1fB(wgbq().Document, Action, NrZQ(), TreeEditType.EditNodeObject);
+                B1fY.V1fB v = new B1fY.V1fB(TargetShape().Document, Action, NrZQ(), TreeEditType.EditNodeObject);
                 // The edit gets the old snapshot as its "before" state, then the snapshot moves
                 // forward so the next edit starts from the current action.
                 v.x1fE(actionSnapshot);
                 actionSnapshot = (Action)Action.PL6Y();
                 v.h1v1(a);
-                wgbq().MLSZ(new N15m<R1w1.D1wy>(v));
+                TargetShape().MLSZ(new N15m<R1w1.D1wy>(v));
             }
         }
         public void cgwf(params Guid[] infoIds)
@@ -213,8 +213,8 @@ namespace sgwh
                 return;
             }
             // Otherwise the row is only made current in the tree, and the tree handles the rest.
-            wgbq().Cu9(this);
-            wgbq().DeleteSelectedNodes();
+            TargetShape().Cu9(this);
+            TargetShape().DeleteSelectedNodes();
         }
         public pgHp jgwv(Guid a)
         {
@@ -267,7 +267,7 @@ namespace sgwh
             {
                 return false;
             }
-            return !Pgb9();
+            return !IsFrameShape();
         }
         /// <summary>
         /// Returns 0 whenever the row is not in that empty state.
@@ -284,18 +284,18 @@ namespace sgwh
         {
             if (!base.yLKm())
             {
-                return fgbF().yLKm();
+                return ParentWrapper().yLKm();
             }
             return true;
         }
         public override double KLZ7()
         {
             // Row height is 23 plus the extra amount from the base class.
-            return 23 + agbh();
+            return 23 + VerticalInset();
         }
         public bool Lgw6()
         {
-            if (Pgb9())
+            if (IsFrameShape())
             {
                 return false;
             }
@@ -303,7 +303,7 @@ namespace sgwh
         }
         public bool Ggw5()
         {
-            if (!Pgb9())
+            if (!IsFrameShape())
             {
                 return false;
             }
@@ -331,7 +331,7 @@ namespace sgwh
         {
             IEnumerable<ActionInfo> c = Action.kLPZ();
             IEnumerable<Guid> infoIds = mVap.Select<ActionInfo, Guid>(c, new gVah<ActionInfo, Guid>(info => info.bORZ()));
-            return wgbq().vLKy().zgbx(infoIds);
+            return TargetShape().vLKy().zgbx(infoIds);
         }
         public override i7G BLZk()
         {
@@ -393,12 +393,12 @@ namespace sgwh
         public void jgwZ()
         {
             RORG info = Action.LLPS();
-            wgbq().Eg9c(true);
-            wgbq().vLKy().OgjP(info.bORZ(), true, true);
-            wgbq().du3(info.bORZ());
+            TargetShape().Eg9c(true);
+            TargetShape().vLKy().OgjP(info.bORZ(), true, true);
+            TargetShape().du3(info.bORZ());
             FgwQ(a: true);
             pgHp pgHp = (pgHp)nCS().vZ9(info.bORZ());
-            wgbq().ESg(pgHp);
+            TargetShape().ESg(pgHp);
             pgHp.kgTx();
         }
         public class RVA9 : igbn<Dg9g>
@@ -492,7 +492,7 @@ namespace sgwh
             }
             public override global::Geometry.Rect pLK3()
             {
-                return new global::Geometry.Rect(0.0, OwnerNode().Lgbw(), Width, Height - OwnerNode().agbh());
+                return new global::Geometry.Rect(0.0, OwnerNode().TopInset(), Width, Height - OwnerNode().VerticalInset());
             }
             public override void OnPaint(i1Ju a)
             {
@@ -534,9 +534,9 @@ namespace sgwh
                     if (!OwnerNode().ngw8().XLZD() && c(OwnerNode().ngw8()))
                     {
                         flag = true;
-                        // The height is shortened by fgbd so the outline does not overlap the next
+                        // The height is shortened by BottomInset so the outline does not overlap the next
                         // entry.
-                        pA5n2.Height = pA5n2.Height - OwnerNode().fgbd();
+                        pA5n2.Height = pA5n2.Height - OwnerNode().BottomInset();
                     }
                     else if (OwnerNode().ngw8().tLKX())
                     {
@@ -561,11 +561,11 @@ namespace sgwh
                 CVAd.Y = IgbS(CVAd.Height);
                 if (iVAm != null)
                 {
-                    // The button is right-aligned, inset by qLKn, and centered vertically.
-                    iVAm.Location = (dAPE)new ValueTuple<double, double>(c7X().Width - OwnerNode().qLKn() - iVAm.Width, IgbS(iVAm.Height));
+                    // The button is right-aligned, inset by HorizontalPadding, and centered vertically.
+                    iVAm.Location = (dAPE)new ValueTuple<double, double>(c7X().Width - OwnerNode().HorizontalPadding() - iVAm.Width, IgbS(iVAm.Height));
                     // In the second state the popup visibility is left to its own events rather
                     // than recomputed.
-                    if (!OwnerNode().Pgb9())
+                    if (!OwnerNode().IsFrameShape())
                     {
                         SetPopupOpen(OwnerNode().kgtr());
                     }

@@ -499,9 +499,9 @@ namespace urKz
             ApplySavedSize();
         }
 
-        protected override void nLuU()
+        protected override void OnBeforeEditingTreeStructure()
         {
-            base.nLuU();
+            base.OnBeforeEditingTreeStructure();
             // The saved size is cleared first, so that when hrKm holds no earlier size survives to
             // be applied.
             ResetSavedSize();

@@ -1,11 +1,11 @@
-namespace MelsaVan.Shape.Basic
+namespace YgbA
 {
-    public abstract class ShapeWrapperBase<TShape> : DrZd.ErZt
+    public abstract class ugbU<TShape> : DrZd.ErZt
         where TShape : SZF.TZL
     {
         public TShape TargetShape() => (TShape)nCS();
 
-        public ShapeWrapperBase<TShape> ParentWrapper() => (ShapeWrapperBase<TShape>)yLZt();
+        public ugbU<TShape> ParentWrapper() => (ugbU<TShape>)yLZt();
         public bool IsFrameShape() => TargetShape() is lN7E.PN7G;
 
         #region FrameType
@@ -22,7 +22,7 @@ namespace MelsaVan.Shape.Basic
 
         #endregion
 
-        protected ShapeWrapperBase()
+        protected ugbU()
         {
             dLvA.DLvO.MTTr();
         }
@@ -74,23 +74,29 @@ namespace MelsaVan.Shape.Basic
 
         public override int GLZC() => BorderInset();
 
-        public virtual bool CanShowTransitory()
-        {
-            // Needs the transitory flag set and both checks false; a wrapper that is not
-            // transitory never shows.
-            if (IsTransitory() && !XLZD()) return !pRN();
-            return false;
-        }
+        /// <summary>
+        /// Selected rows get the fill drawn beneath the tree (see Ngb0.igbn.wgbX).
+        /// </summary>
+        public virtual bool yLKm() => Current;
 
-        public virtual bool CanShowNote()
-        {
-            // The two checks here suppress the note even for the current wrapper.
-            if (XLZD()) return false;
-            if (pRN()) return false;
-            if (Current) return true;
+        /// <summary>
+        /// Selected rows get the outline drawn on top of the tree.
+        /// </summary>
+        public virtual bool MLKh() => Current;
 
-            return OCd();
-        }
+        /// <summary>
+        /// True for the last row among its siblings, where a group's outline closes.
+        /// </summary>
+        public virtual bool tLKX() => CC2() == null;
+
+        /// <summary>
+        /// Whether the row shows its placeholder item below it; none by default.
+        /// </summary>
+        public virtual bool LLKT() => false;
+
+        public virtual int vLKj() => 0;
+
+        public virtual int BLKe() => 0;
 
         public virtual bool IsPrimaryWrapper() =>
             ReferenceEquals(
