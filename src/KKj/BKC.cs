@@ -4,7 +4,6 @@ using System.Linq;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.MDGraph.Renderers.ToolbarButtons;
-using Quaratia.Platform;
 using cSr;
 using vxqL = global::Geometry.Vector2D;
 

@@ -19,6 +19,7 @@ using EventSource = pIyO.SimpleWeakEvent;
 using AxMouseEventArgs = q1JU.P1J1;
 using TreeDragEventArgs = k18N.u18g;
 using NodeToggleEventArgs = SZF.TZL.BVxn;
+using IOutlineNodeView = YruF.rruL;
 
 namespace orZX
 {

@@ -1,5 +1,3 @@
-using GridSizing;
-
 namespace yxO
 {
 	/// <summary>
@@ -15,8 +13,8 @@ namespace yxO
 		public static GridDefinitions.GridDefinition Qj5t(object label, object control, int spacing = 2, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Micro)
 		{
 			GridDefinitions.GridDefinition grid = new GridDefinitions.GridDefinition();
-			grid.qYrN(new GridSize[] { GridSize.Fit });
-			grid.CYrC(new GridSize[] { GridSize.Fit, GridSize.Fixed(((Qw3.kwG)control).Width, double.MinValue) });
+			grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+			grid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fixed(((Qw3.kwG)control).Width, double.MinValue) });
 			grid.tYj7(spacing);
 			eCr.MCy caption = new eCr.MCy((string)label, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, size, true);
 			grid.LYU6(new Qw3.kwG[] { caption, (Qw3.kwG)control });
