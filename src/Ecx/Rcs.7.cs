@@ -285,12 +285,12 @@ namespace Ecx
             writer.k0es().P0fs<Rxx1.cxx5>(writer, fill, isSelected, false, true, (string)elementId, style, out _);
             // Borders are read as solid with a scale of 1.
             IEnumerable<oP8.sPq<string, string>> borderEntries = OBk.HBN.G02Y(fill.dmkc().Value, Quaratia.Platform.LineStyle.Solid, fill.emkS().Value, fill.Vmk6().Value, fill.jmkU().Value, fill.smkp().Value, writer.BoxModel, 1d);
-            Wgh.zgc.FT4e<string, string>(style, Wgh.zgc.mT49<oP8.sPq<string, string>, string, string>(
+            Wgh.zgc.kT45<string, string>(style, Wgh.zgc.mT49<oP8.sPq<string, string>, string, string>(
                 borderEntries,
                 new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jla),
                 new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jlb)));
             IEnumerable<oP8.sPq<string, string>> radiusEntries = OBk.HBN.H02S(fill.tmkA().LCyV(), null, 1d);
-            Wgh.zgc.FT4e<string, string>(style, Wgh.zgc.mT49<oP8.sPq<string, string>, string, string>(
+            Wgh.zgc.kT45<string, string>(style, Wgh.zgc.mT49<oP8.sPq<string, string>, string, string>(
                 radiusEntries,
                 new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jlc),
                 new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jld)));

@@ -152,7 +152,7 @@ namespace wEq
 			CurrentStyle().AmWY(TargetStyle(), false, false);
 			foreach (YJv.oJ2 obj in this.evtn)
 			{
-				obj.r00O().ImxM();
+				obj.r00O().RefreshResolved();
 			}
 			this.Diagram.PageFragment.G0xz(true, null);
 			this.Diagram.uCEn().StyleSheet.kmKw(EventArgs.Empty);

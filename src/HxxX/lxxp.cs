@@ -257,6 +257,22 @@ namespace HxxX
 
         public QxdS.ExdM FmuK() => (QxdS.ExdM)this[PName.IX_STYLES];
 
+        public Cxdq<double> amuG() => (Cxdq<double>)this[PName.ROTATION];
+
+        public Cxdq<BmV.ImageAsset> ImageProperty() => (Cxdq<BmV.ImageAsset>)this[PName.IMAGE];
+
+        /// <summary>Drops every setting the style does not override.</summary>
+        public void emW2()
+        {
+            foreach (PropertyValue prop in new List<PropertyValue>(Props))
+            {
+                if (!prop.Overridden)
+                {
+                    props.Remove(prop.Name);
+                }
+            }
+        }
+
         public nxde.UxdK StyleSheet
         {
             get { return uCEn().StyleSheet; }

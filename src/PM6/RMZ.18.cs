@@ -474,7 +474,7 @@ namespace PM6 {
             {
                 // Masters used inside the library item are copied in first, so the placed objects
                 // resolve to existing masters.
-                System.Collections.Generic.List<vzf.wzO> dependentMasters = Wgh.zgc.ITqD<vzf.wzO>(Wgh.zgc.bTuF<vzf.wzO>(libraryItem.uCEn().Dm0R(), (vzf.wzO v) => dependentMasterIds.xsr(v.Id)));
+                System.Collections.Generic.List<vzf.wzO> dependentMasters = Wgh.zgc.ITqD<vzf.wzO>(Wgh.zgc.bTuF<vzf.wzO>(libraryItem.uCEn().Dm0R(), (vzf.wzO v) => dependentMasterIds.xsr(v.PackageId)));
 
                 data.BtSE().S0dM(dependentMasters);
                 SywF.VynC(dependentMasterIds);

@@ -44,7 +44,7 @@ namespace PM6
 			{
 				// If the table sits in a dynamic panel whose diagrams include the current Diagram,
 				// this returns early and skips table selection and the object selection below.
-				if (Wgh.zgc.rTqR<Quaratia.DocumentModel.Objects.DynamicPanel>(table.Objects, out Quaratia.DocumentModel.Objects.DynamicPanel panel) && Wgh.zgc.ITqP<tJh>(panel.PanelDiagrams, Diagram))
+				if (Wgh.zgc.rTqR<Quaratia.DocumentModel.Objects.DynamicPanel>(table.Objects, out Quaratia.DocumentModel.Objects.DynamicPanel panel) && Wgh.zgc.zT4Q<tJh>(panel.PanelDiagrams, Diagram))
 				{
 					GMNj(false);
 					return;

@@ -265,7 +265,7 @@ namespace PM6
 
             internal bool fdd(oJ2 obj) => obj.M0hP();
 
-            internal KeyValuePair<oJ2, lxxp> fde(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(obj.r00O().Umxs(new PName[] { PName.PLACED }), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
+            internal KeyValuePair<oJ2, lxxp> fde(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(obj.r00O().GetProps(new PName[] { PName.PLACED }), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
 
             internal bool fdf(ReferenceDiagramObject rdo) => !rdo.IsBackground;
 
@@ -273,7 +273,7 @@ namespace PM6
 
             internal KeyValuePair<oJ2, lxxp> fdh(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(fxsm.GmWT(obj.r00O()), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
 
-            internal KeyValuePair<oJ2, lxxp> fdi(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(obj.r00O().SelectProps(Wgh.zgc.STqI<PName>(fxsm.NmWQ, new PName[] { PName.ROTATION })), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
+            internal KeyValuePair<oJ2, lxxp> fdi(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(obj.r00O().SelectProps(Wgh.zgc.vTql<PName>(fxsm.NmWQ, new PName[] { PName.ROTATION })), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
 
             internal SxqM fdk(lxxp style) => style.zmJh().gChW(style.Rotation);
 

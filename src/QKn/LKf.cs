@@ -87,7 +87,7 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
   {
     if (GetCache() != null)
     {
-      GetCache().Cs2b(new EventHandler(OnHostActivity));
+      GetCache().Is2d(new EventHandler(OnHostActivity));
       GetCache().Bs2S(new EventHandler<QvZ.Sv4>(OnHostNotification));
     }
   }
@@ -96,7 +96,7 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
   {
     if (GetCache() != null)
     {
-      GetCache().ts2D(new EventHandler(OnHostActivity));
+      GetCache().xs29(new EventHandler(OnHostActivity));
       GetCache().es2n(new EventHandler<QvZ.Sv4>(OnHostNotification));
     }
   }

@@ -15,6 +15,8 @@ namespace SIDp
         private readonly vyxV.tyxc diagramObjects = new vyxV.tyxc();
         private global::Quaratia.Geometry.Vector2D offset;
         private readonly List<mIKp.QIK2> annotations = new List<mIKp.QIK2>();
+        private double scale = 1.0;
+        private global::Quaratia.DocumentModel.Objects.Layer activeLayer;
 
         /// <summary>A new diagram of package with a fresh id.</summary>
         public xID2(cOam.GOad package) : this(package, Guid.NewGuid())
@@ -207,6 +209,34 @@ namespace SIDp
             this.annotations.Remove(annotation);
         }
 
+        /// <summary>The zoom the diagram is drawn at; 1 until a scope changes it.</summary>
+        public double gIR3()
+        {
+            return this.scale;
+        }
+
+        /// <summary>Draws the diagram at the given zoom until the returned scope is disposed.</summary>
+        public IDisposable iICj(double zoom)
+        {
+            return new ScaleScope(this, zoom);
+        }
+
+        /// <summary>The layer new widgets go to, or null.</summary>
+        public global::Quaratia.DocumentModel.Objects.Layer TIRu()
+        {
+            return this.activeLayer;
+        }
+
+        /// <summary>A layer that is not on the diagram is ignored; null clears the active layer.</summary>
+        public void nIRK(global::Quaratia.DocumentModel.Objects.Layer layer)
+        {
+            if (layer != null && !eVaz.mVap.AV7e<eI6b.FI6j>(this.DiagramObjects, widget => (object)widget == layer))
+            {
+                return;
+            }
+            this.activeLayer = layer;
+        }
+
         /// <summary>Raises the change notice on BaseDiagram's handlers.</summary>
         protected void RaisePropagate(object sender, EventArgs args)
         {
@@ -219,6 +249,25 @@ namespace SIDp
             if (handlers != null)
             {
                 handlers(sender, args);
+            }
+        }
+
+        /// <summary>Sets a diagram's zoom and puts the previous zoom back when disposed.</summary>
+        private class ScaleScope : IDisposable
+        {
+            private readonly xID2 diagram;
+            private readonly double previousScale;
+
+            public ScaleScope(xID2 diagram, double zoom)
+            {
+                this.diagram = diagram;
+                this.previousScale = diagram.scale;
+                diagram.scale = zoom;
+            }
+
+            public void Dispose()
+            {
+                this.diagram.scale = this.previousScale;
             }
         }
     }

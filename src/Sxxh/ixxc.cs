@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.Platform;
@@ -32,6 +33,8 @@ namespace Sxxh
         /// </summary>
         public bool Rmxo(System.Guid styleId) => Wgh.zgc.WTqi<HxxX.lxxp>(this, s => Jxxn.nxxf.Fm3h(s.qmBp()) && s.qmBp().Value == styleId);
 
+        public Cxdq<Guid> tmx8() => (Cxdq<Guid>)this[PName.BASE_STYLE];
+
         public Cxdq<string> WmxH() => (Cxdq<string>)this[PName.FONT_NAME];
 
         public Cxdq<int> pmat() => (Cxdq<int>)this[PName.FONT_WEIGHT];
@@ -39,6 +42,24 @@ namespace Sxxh
         public Cxdq<AxFontStyle> jmaM() => (Cxdq<AxFontStyle>)this[PName.FONT_STYLE];
 
         public Cxdq<int> MmaT() => (Cxdq<int>)this[PName.FONT_STRETCH];
+
+        public xxAk.dxAN Typeface => new xxAk.dxAN(WmxH(), pmat(), jmaM(), MmaT());
+
+        public global::Geometry.Vector2D Location => ((Cxdq<global::Geometry.Vector2D>)this[PName.LOCATION]).Value;
+
+        public void Ami3(Position a) => SetProp(PName.PIN_HORIZONTAL, a);
+
+        public void VmiQ(Position a) => SetProp(PName.PIN_VERTICAL, a);
+
+        public void FmiC(bool a) => SetProp(PName.FIXED_HEIGHT, a);
+
+        public void umiI(bool a) => SetProp(PName.FIXED_WIDTH, a);
+
+        public BoolOverride Placed
+        {
+            get => ((Cxdq<BoolOverride>)this[PName.PLACED]).Value;
+            set => SetProp(PName.PLACED, value);
+        }
 
         public int FontWeight
         {
@@ -70,6 +91,20 @@ namespace Sxxh
             set => SetProp(PName.FILL, value);
         }
 
+        public GxQJ.NxQk BorderFill => ((Cxdq<GxQJ.NxQk>)this[PName.BORDER_FILL]).Value;
+
+        public double Opacity => ((Cxdq<double>)this[PName.OPACITY]).Value;
+
+        public double CornerRadius => ((Cxdq<double>)this[PName.CORNER_RADIUS]).Value;
+
+        public AxStringAlignment VerticalAlignment
+        {
+            get => ((Cxdq<AxStringAlignment>)this[PName.VERTICAL_ALIGNMENT]).Value;
+            set => SetProp(PName.VERTICAL_ALIGNMENT, value);
+        }
+
+        public double BorderWidth => ((Cxdq<double>)this[PName.BORDER_WIDTH]).Value;
+
         public LineStyle LinePattern
         {
             get => ((Cxdq<LineStyle>)this[PName.LINE_PATTERN]).Value;
@@ -81,6 +116,16 @@ namespace Sxxh
             get => ((Cxdq<VxT4.pxTL>)this[PName.LINE_ENDS]).Value;
             set => SetProp(PName.LINE_ENDS, value);
         }
+
+        public BmV.ImageAsset Image
+        {
+            get => ((Cxdq<BmV.ImageAsset>)this[PName.IMAGE]).Value;
+            set => SetProp(PName.IMAGE, value);
+        }
+
+        public kxTj.XxTC ImageAlignment => ((Cxdq<kxTj.XxTC>)this[PName.IMAGE_ALIGNMENT]).Value;
+
+        public ImageRepeat ImageRepeat => ((Cxdq<ImageRepeat>)this[PName.IMAGE_REPEAT]).Value;
 
         public Uxqk.uxqN InnerShadow
         {
@@ -95,6 +140,21 @@ namespace Sxxh
         public Position CornerVisibility
         {
             get => ((Cxdq<Position>)this[PName.CORNER_VISIBILITY]).Value;
+        }
+
+        /// <summary>
+        /// True when the border would not show: near-zero opacity (unless the flag skips that
+        /// test), a width of zero or less, no line pattern, or a transparent border fill.
+        /// </summary>
+        public bool gmx7(bool a = false)
+        {
+            if (global::Shared.Numerics.NumberExtensions.IsZero(Opacity, 0.00001) && !a)
+                return true;
+            if (BorderWidth <= 0)
+                return true;
+            if (LinePattern == LineStyle.None)
+                return true;
+            return BorderFill.IsTransparent;
         }
     }
 }

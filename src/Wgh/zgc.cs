@@ -126,7 +126,7 @@ namespace Wgh
         }
 
         /// <summary>The items that pass the test (Where).</summary>
-        public static IEnumerable<T> bTuF<T>(IEnumerable<T> source, igb<T, bool> predicate)
+        public static IEnumerable<T> bTuF<T>(this IEnumerable<T> source, igb<T, bool> predicate)
         {
             foreach (T item in source)
             {
@@ -770,18 +770,24 @@ namespace Wgh
         /// </summary>
         public static IEnumerable<DrW.grK<TKey, T>> STqm<T, TKey>(IEnumerable<T> source, igb<T, TKey> keySelector)
         {
-            List<Grouping<TKey, T>> groups = new List<Grouping<TKey, T>>();
-            Dictionary<TKey, Grouping<TKey, T>> byKey = new Dictionary<TKey, Grouping<TKey, T>>();
-            Grouping<TKey, T> nullGroup = null;
+            return GTqW(source, keySelector, item => item);
+        }
+
+        /// <summary>The same grouping, each group holding the element chosen from each item.</summary>
+        public static IEnumerable<DrW.grK<TKey, TElement>> GTqW<T, TKey, TElement>(IEnumerable<T> source, igb<T, TKey> keySelector, igb<T, TElement> elementSelector)
+        {
+            List<Grouping<TKey, TElement>> groups = new List<Grouping<TKey, TElement>>();
+            Dictionary<TKey, Grouping<TKey, TElement>> byKey = new Dictionary<TKey, Grouping<TKey, TElement>>();
+            Grouping<TKey, TElement> nullGroup = null;
             foreach (T item in source)
             {
                 TKey key = keySelector(item);
-                Grouping<TKey, T> group;
+                Grouping<TKey, TElement> group;
                 // A dictionary takes no null key, so the items with a null key share one group
                 // kept apart.
                 if (key == null ? (group = nullGroup) == null : !byKey.TryGetValue(key, out group))
                 {
-                    group = new Grouping<TKey, T>(key);
+                    group = new Grouping<TKey, TElement>(key);
                     groups.Add(group);
                     if (key == null)
                     {
@@ -792,9 +798,9 @@ namespace Wgh
                         byKey.Add(key, group);
                     }
                 }
-                group.Items.Add(item);
+                group.Items.Add(elementSelector(item));
             }
-            foreach (Grouping<TKey, T> group in groups)
+            foreach (Grouping<TKey, TElement> group in groups)
             {
                 yield return group;
             }
@@ -1315,6 +1321,195 @@ namespace Wgh
                 throw new InvalidOperationException("The sequence contains no elements.");
             }
             return max;
+        }
+
+        /// <summary>
+        /// A dictionary of the pairs the selector makes from the items; with overwrite a later
+        /// pair replaces an equal key, without it an equal key throws.
+        /// </summary>
+        public static Dictionary<TKey, TValue> mT4H<T, TKey, TValue>(IEnumerable<T> source, igb<T, KeyValuePair<TKey, TValue>> selector, bool overwrite)
+        {
+            Dictionary<TKey, TValue> result = new Dictionary<TKey, TValue>();
+            foreach (T item in source)
+            {
+                KeyValuePair<TKey, TValue> pair = selector(item);
+                if (overwrite)
+                {
+                    result[pair.Key] = pair.Value;
+                }
+                else
+                {
+                    result.Add(pair.Key, pair.Value);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>A dictionary of the pairs, as mT4H does.</summary>
+        public static Dictionary<TKey, TValue> HT4V<TKey, TValue>(IEnumerable<KeyValuePair<TKey, TValue>> pairs, bool overwrite)
+        {
+            return mT4H(pairs, pair => pair, overwrite);
+        }
+
+        /// <summary>A dictionary from a key and a value chosen from each item; an equal key throws.</summary>
+        public static Dictionary<TKey, TValue> mT49<T, TKey, TValue>(IEnumerable<T> source, igb<T, TKey> keySelector, igb<T, TValue> valueSelector)
+        {
+            return mT4H(source, item => new KeyValuePair<TKey, TValue>(keySelector(item), valueSelector(item)), false);
+        }
+
+        /// <summary>The first key that holds the value, or the default key.</summary>
+        public static TKey KT46<TKey, TValue>(IDictionary<TKey, TValue> dictionary, TValue value)
+        {
+            foreach (KeyValuePair<TKey, TValue> pair in dictionary)
+            {
+                if (EqualityComparer<TValue>.Default.Equals(pair.Value, value))
+                {
+                    return pair.Key;
+                }
+            }
+            return default(TKey);
+        }
+
+        /// <summary>The values of the dictionary whose keys are not among the excluded keys.</summary>
+        public static IEnumerable<TValue> jT4U<TKey, TValue>(IDictionary<TKey, TValue> dictionary, IEnumerable<TKey> excludedKeys)
+        {
+            HashSet<TKey> excluded = new HashSet<TKey>(excludedKeys);
+            foreach (KeyValuePair<TKey, TValue> pair in dictionary)
+            {
+                if (!excluded.Contains(pair.Key))
+                {
+                    yield return pair.Value;
+                }
+            }
+        }
+
+        /// <summary>Whether any of the values is among the items.</summary>
+        public static bool rTqk<T>(IEnumerable<T> source, IEnumerable<T> values)
+        {
+            HashSet<T> set = new HashSet<T>(source);
+            foreach (T value in values)
+            {
+                if (set.Contains(value))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>Whether every item is among the values (true for no items).</summary>
+        public static bool ST4G<T>(IEnumerable<T> source, ICollection<T> values)
+        {
+            foreach (T item in source)
+            {
+                if (!values.Contains(item))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>The items whose key is not among the keys.</summary>
+        public static IEnumerable<T> XTuU<T, TKey>(IEnumerable<T> source, IEnumerable<TKey> keys, igb<T, TKey> keySelector)
+        {
+            HashSet<TKey> set = new HashSet<TKey>(keys);
+            foreach (T item in source)
+            {
+                if (!set.Contains(keySelector(item)))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>The items whose key is among the keys.</summary>
+        public static IEnumerable<T> CTuX<T, TKey>(IEnumerable<T> source, IEnumerable<TKey> keys, igb<T, TKey> keySelector)
+        {
+            HashSet<TKey> set = new HashSet<TKey>(keys);
+            foreach (T item in source)
+            {
+                if (set.Contains(keySelector(item)))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>The items that are not keys of the dictionary.</summary>
+        public static IEnumerable<T> YTu6<T, TValue>(IEnumerable<T> source, IDictionary<T, TValue> dictionary)
+        {
+            foreach (T item in source)
+            {
+                if (!dictionary.ContainsKey(item))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>Removes the items at the given indices from the list.</summary>
+        public static void oTqf<T>(IList<T> list, IEnumerable<int> indices)
+        {
+            List<int> sorted = new List<int>(indices);
+            sorted.Sort();
+            for (int i = sorted.Count - 1; i >= 0; i--)
+            {
+                list.RemoveAt(sorted[i]);
+            }
+        }
+
+        /// <summary>
+        /// Removes in place every item that equals an earlier one, keeping the first of each.
+        /// </summary>
+        public static void bTqc<T>(List<T> list, Jg4.VgC<T, T> equals)
+        {
+            for (int i = list.Count - 1; i > 0; i--)
+            {
+                for (int j = 0; j < i; j++)
+                {
+                    if (equals(list[j], list[i]))
+                    {
+                        list.RemoveAt(i);
+                        break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>Stable in-place sort: items the comparer calls equal keep their order.</summary>
+        public static void iTq9<T>(List<T> list, IComparer<T> comparer)
+        {
+            List<T> sorted = iTq8(list, comparer.Compare);
+            list.Clear();
+            list.AddRange(sorted);
+        }
+
+        /// <summary>A new list of the items sorted by the comparison; equal items keep their order.</summary>
+        public static List<T> iTq8<T>(IEnumerable<T> source, Comparison<T> comparison)
+        {
+            List<KeyValuePair<int, T>> indexed = new List<KeyValuePair<int, T>>();
+            foreach (T item in source)
+            {
+                indexed.Add(new KeyValuePair<int, T>(indexed.Count, item));
+            }
+            indexed.Sort((x, y) =>
+            {
+                int result = comparison(x.Value, y.Value);
+                return result != 0 ? result : x.Key - y.Key;
+            });
+            List<T> sorted = new List<T>(indexed.Count);
+            foreach (KeyValuePair<int, T> pair in indexed)
+            {
+                sorted.Add(pair.Value);
+            }
+            return sorted;
+        }
+
+        /// <summary>The largest value the selector gives for the items (Max); an empty sequence throws.</summary>
+        public static TResult iT43<T, TResult>(this IEnumerable<T> source, igb<T, TResult> selector)
+        {
+            return rT4k(Select(source, selector));
         }
     }
 }

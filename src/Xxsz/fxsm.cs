@@ -63,6 +63,47 @@ namespace Xxsz
             return style != null && ((XxxR.jxx6)style).Id == EmptyStyleId;
         }
 
+        /// <summary>Whether the style is one of its style sheet's hidden styles (build A's oOP2.tO5i); a non-null non-style throws.</summary>
+        public static bool Lmm6(this object style)
+        {
+            return style != null && ((HxxX.lxxp)style).StyleSheet.vmKu.FirstOrDefault(s => s.Id == ((XxxR.jxx6)style).Id) != null;
+        }
+
+        public static Vxs9.Exsh<T> imme<T>(this IEnumerable<Vxs9.Exsh<T>> items, Guid id) where T : XxxR.jxx6
+        {
+            return items.FirstOrDefault(item => item.Style.Id == id);
+        }
+
+        /// <summary>
+        /// One style the given styles combine to, for editing several at once (build A's
+        /// oOP2.NO5m): the first style seeds the settings, and a setting stays overridden only
+        /// where every later style overrides it; with no styles the new, reset style is returned.
+        /// </summary>
+        public static T gmWt<T>(this IEnumerable<T> styles, object name) where T : XxxR.jxx6
+        {
+            List<T> list = styles.ToList();
+            T result = XxxR.jxx6.hmW7<T>(name);
+            result.omBQ = true;
+            result.uCMR();
+            foreach (PropertyValue prop in result.Props)
+            {
+                prop.Overridden = false;
+            }
+            if (list.Count == 0)
+            {
+                return result;
+            }
+            result.smWr(list[0].Props, true, false);
+            foreach (T style in list.Skip(1))
+            {
+                foreach (PropertyValue prop in result.Props)
+                {
+                    prop.ResetOverride(style[prop.Name]);
+                }
+            }
+            return result;
+        }
+
         public static bool ummn(this object style)
         {
             return style == null;
@@ -161,6 +202,20 @@ namespace Xxsz
                 result.SetHeadIndex(chain.GetHeadIndex() + 1);
             }
             return result;
+        }
+
+        /// <summary>
+        /// Whether the page style overrides its colour style with anything but Normal (build A's
+        /// oOP2.TO5C); no style gives false.
+        /// </summary>
+        public static bool QmWR(object style)
+        {
+            if (style == null)
+            {
+                return false;
+            }
+            Cxdq<Quaratia.Platform.Drawing.ColorStyle> colorStyle = (Cxdq<Quaratia.Platform.Drawing.ColorStyle>)((lxxt.cxx2<Rxx1.cxx5>)style)[PName.COLOR_STYLE];
+            return Jxxn.nxxf.Overridden(colorStyle) && (int)colorStyle.Value != 0;
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace YJW
 {
@@ -17,6 +19,7 @@ namespace YJW
         /// <summary>The text style of a note field editor (build B's DefaultStyle, which is left unset there too).</summary>
         public static readonly PxxW.gxxD lTX2;
 
+        private readonly Dictionary<Guid, Y2a.I2u> fieldValues = new Dictionary<Guid, Y2a.I2u>();
         private string kind;
         private Guid ownerId;
         private Quaratia.Platform.AnnotationFieldFilter staticFields;
@@ -65,9 +68,92 @@ namespace YJW
             }
         }
 
+        /// <summary>A note on a widget (build B's IsDiagramObjectAnnotation).</summary>
         public bool FTXE()
         {
+            return kind == wxDc.FxDB.bJku(52948);
+        }
+
+        /// <summary>A note on a page fragment.</summary>
+        public bool mTXl()
+        {
+            return kind == wxDc.FxDB.bJku(35520);
+        }
+
+        public bool wTXQ()
+        {
             return OwnerId != Guid.Empty;
+        }
+
+        /// <summary>The field set is picked by kind; any other kind has none (null).</summary>
+        public AxHn.NamespaceManager aTXC()
+        {
+            if (FTXE())
+            {
+                return uCEn().DiagramObjectAnnotationFieldSet.jmIH();
+            }
+            if (mTXl())
+            {
+                return uCEn().PageFragmentAnnotationFieldSet.jmIH();
+            }
+            return null;
+        }
+
+        public bool IsEmpty => aTXC().mmlH().All(IsFieldEmpty);
+
+        /// <summary>A field that has never been set counts as empty.</summary>
+        private bool IsFieldEmpty(Guid fieldId)
+        {
+            return !fieldValues.TryGetValue(fieldId, out Y2a.I2u value) || value.IsEmpty();
+        }
+
+        public bool ETXm(string fieldName)
+        {
+            return IsFieldEmpty(aTXC().Cml3(fieldName));
+        }
+
+        /// <summary>
+        /// Passing null clears the field. The change event is raised on every call, even when the
+        /// stored value did not change.
+        /// </summary>
+        public void VTXW(string fieldName, Y2a.I2u value)
+        {
+            Guid fieldId = aTXC().Cml3(fieldName);
+            if (value != null)
+            {
+                fieldValues[fieldId] = value;
+            }
+            else
+            {
+                fieldValues.Remove(fieldId);
+            }
+            valueChanged?.Raise(this, EventArgs.Empty);
+        }
+
+        /// <summary>Unknown names and unset fields both read as the empty value, never null.</summary>
+        public Y2a.I2u mTXB(string fieldName)
+        {
+            AxHn.NamespaceManager fieldSet = aTXC();
+            if (fieldSet.omli(fieldName) && fieldValues.TryGetValue(fieldSet.Cml3(fieldName), out Y2a.I2u value))
+            {
+                return value;
+            }
+            return RTX4();
+        }
+
+        public string TTXJ(string fieldName)
+        {
+            return mTXB(fieldName).Text;
+        }
+
+        /// <summary>A field id outside the current field set reads as empty, even if a value is stored under it.</summary>
+        public Y2a.I2u OTXu(Guid fieldId)
+        {
+            if (aTXC().Mmlg(fieldId) && fieldValues.TryGetValue(fieldId, out Y2a.I2u value))
+            {
+                return value;
+            }
+            return RTX4();
         }
 
         public Quaratia.Platform.AnnotationFieldFilter StaticFields

@@ -195,9 +195,9 @@ namespace YJv
             // every state.
             if (layout && !IsContained)
             {
-                r00O().dmRX();
+                r00O().ClearResolved();
                 foreach (var state in h00J().qTWP())
-                    state.dmRX();
+                    state.ClearResolved();
             }
             K0sm = default;
             M0sP.Clear();

@@ -266,21 +266,21 @@ namespace YJv
 		/// </summary>
 		public IEnumerable<HxxX.lxxp> p00y()
 		{
-			IEnumerable<HxxX.lxxp> enumerable = Wgh.zgc.STqI<HxxX.lxxp>(W00C(), new HxxX.lxxp[]
+			IEnumerable<HxxX.lxxp> enumerable = Wgh.zgc.vTql<HxxX.lxxp>(W00C(), new HxxX.lxxp[]
 			{
 				MyStyle
 			});
-			Jr9.brh<HxxX.lxxp> styles = new Jr9.brh<HxxX.lxxp>(Wgh.zgc.ATuf<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(enumerable, new YgM.igb<HxxX.lxxp, HxxX.lxxp>(x => x.gm4k()))));
+			Jr9.brh<HxxX.lxxp> styles = new Jr9.brh<HxxX.lxxp>(Wgh.zgc.ATuf<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(enumerable, new YgM.igb<HxxX.lxxp, HxxX.lxxp>(x => (HxxX.lxxp)x.BaseStyle))));
 			foreach (HxxX.lxxp style in G0sF.Values)
 			{
-				HxxX.lxxp resolvedStyle = style.gm4k();
+				HxxX.lxxp resolvedStyle = (HxxX.lxxp)style.BaseStyle;
 				if (resolvedStyle != null)
 				{
 					styles.Add(resolvedStyle);
 				}
 				if (Jxxn.nxxf.Fm3h(style.FmuK()))
 				{
-					styles.Add(Wgh.zgc.ATuf<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(style.nm4T(), new YgM.igb<HxxX.lxxp, HxxX.lxxp>(x => x.Im4p()))));
+					styles.Add(Wgh.zgc.ATuf<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(style.nm4T(), new YgM.igb<HxxX.lxxp, HxxX.lxxp>(x => (HxxX.lxxp)x.BaseStyle))));
 				}
 			}
 			return styles;

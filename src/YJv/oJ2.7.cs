@@ -376,11 +376,11 @@ namespace YJv {
             }
 
             internal HxxX.lxxp ift(HxxX.lxxp style) {
-                return style.gm4k();
+                return (HxxX.lxxp)style.BaseStyle;
             }
 
             internal HxxX.lxxp ifu(HxxX.lxxp style) {
-                return style.gm4k();
+                return (HxxX.lxxp)style.BaseStyle;
             }
 
             internal bool ifv(HxxX.lxxp style) {

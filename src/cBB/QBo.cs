@@ -164,7 +164,7 @@ namespace cBB
             if (!obj.IsContained)
             {
                 classes.Add(GetStyleName(obj.DefaultStyle));
-                HxxX.lxxp style = obj.MyStyle.gm4k();
+                HxxX.lxxp style = (HxxX.lxxp)obj.MyStyle.BaseStyle;
                 if (style != null)
                 {
                     classes.Add(GetStyleName(style));

@@ -53,6 +53,24 @@ namespace exQj
         }
 
         /// <summary>
+        /// Saves the drawing state, combines the clip with rect by mode and then moves the origin
+        /// by offset (unless it is the zero point). Dispose puts the saved state back (build A's
+        /// twin is eAZd.PAZt.bAZo).
+        /// </summary>
+        public static IDisposable wm69(object graphics, gxqi.Qxqy rect, Quaratia.Platform.Drawing.CombineMode mode = Quaratia.Platform.Drawing.CombineMode.Intersect, global::Geometry.Vector2D offset = default(global::Geometry.Vector2D))
+        {
+            var gfx = (Ix7j.jx7C)graphics;
+            var state = gfx.Save();
+            gfx.UCx7(rect, mode);
+            if (offset != default(global::Geometry.Vector2D))
+            {
+                gfx.BCxN(offset);
+            }
+
+            return new RUk.lUN(() => gfx.kCyG(state), null);
+        }
+
+        /// <summary>
         /// The rectangle taken from world to page units through graphics. Only the top-left and
         /// bottom-right corners are moved, so a rotation is not carried into the result (build A's
         /// twin is eAZd.PAZt.WAZz).

@@ -333,5 +333,79 @@ namespace exQj
                 (position & Quaratia.Platform.Position.Right) != 0 ? radius : 0.0,
                 (position & Quaratia.Platform.Position.Bottom) != 0 ? radius : 0.0);
         }
+
+        /// <summary>
+        /// Turns point about pivot by the angle whose sine and cosine are given; no turn (sine 0,
+        /// cosine 1) gives the point back (build A's PAZt.zASv).
+        /// </summary>
+        public static global::Geometry.Vector2D umr9(global::Geometry.Vector2D point, global::Geometry.Vector2D pivot, double sine, double cosine)
+        {
+            if (Math.Abs(sine) <= 0.00001 && Math.Abs(cosine - 1d) <= 0.00001)
+            {
+                return point;
+            }
+            double x = point.X - pivot.X;
+            double y = point.Y - pivot.Y;
+            return new global::Geometry.Vector2D(pivot.X + x * cosine - y * sine, pivot.Y + x * sine + y * cosine);
+        }
+
+        /// <summary>
+        /// A thumbnail size for content of the given size: scaled down to fit maxSize, a thin side
+        /// stretched up to minSize (never past maxSize) while the other keeps at least 1, 2 or 4
+        /// as the original was under 2, under 10 or larger; rounded up. An empty size gives
+        /// minSize square (build A's PAZt.YASM).
+        /// </summary>
+        public static global::Quaratia.SizeD Xmra(global::Quaratia.SizeD size, double maxSize = 256, double minSize = 16)
+        {
+            if (size.IsEmpty())
+            {
+                return new global::Quaratia.SizeD(minSize, minSize);
+            }
+            int minWidth = size.Width >= 10d ? 4 : size.Width >= 2d ? 2 : 1;
+            int minHeight = size.Height >= 10d ? 4 : size.Height >= 2d ? 2 : 1;
+            if (size.Width > maxSize)
+            {
+                size.Height = size.Height * (maxSize / size.Width);
+                size.Width = maxSize;
+            }
+            if (size.Height > maxSize)
+            {
+                size.Width = size.Width * (maxSize / size.Height);
+                size.Height = maxSize;
+            }
+            if (size.Width < minSize)
+            {
+                double height = Math.Min(size.Height * minSize / size.Width, maxSize);
+                size.Width = Math.Max(size.Width * height / size.Height, minWidth);
+                size.Height = height;
+            }
+            if (size.Height < minSize)
+            {
+                double width = Math.Min(size.Width * minSize / size.Height, maxSize);
+                size.Height = Math.Max(size.Height * width / size.Width, minHeight);
+                size.Width = width;
+            }
+            return size.Ceiling();
+        }
+
+        /// <summary>
+        /// Where the image sits when fitted into size: scaled down only, never up, and centred; a
+        /// null image fills all of size (build A's PAZt.YASL).
+        /// </summary>
+        public static Qxqy qmrg(ox7b.IImage image, global::Quaratia.SizeD size)
+        {
+            if (image == null)
+            {
+                return size.ToRect();
+            }
+            double xRatio = image.Width / size.Width;
+            double yRatio = image.Height / size.Height;
+            Qxqy area = size.ToRect();
+            if (xRatio > 1 || yRatio > 1)
+            {
+                return xRatio > yRatio ? Center(new global::Quaratia.SizeD(size.Width, image.Height / xRatio), area) : Center(new global::Quaratia.SizeD(image.Width / yRatio, size.Height), area);
+            }
+            return Center(new global::Quaratia.SizeD(image.Width, image.Height), area);
+        }
     }
 }

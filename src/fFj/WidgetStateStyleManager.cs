@@ -241,7 +241,7 @@ namespace fFj
         StyleStack<lxxp> styles = this.widget.h0Mb(state);
         ixxc style = new ixxc(zgc.vTqG<lxxp>(styles, this.widget.r00O()));
         // For example, a base count of 3 with 2 state styles gives 5.
-        style.DmxJ(this.widget.r00O().pmxB() + styles.Count);
+        style.SetHeadIndex(this.widget.r00O().GetHeadIndex() + styles.Count);
         return new global::Overrides.OverridableValue<ixxc>(style, true);
       }
     }

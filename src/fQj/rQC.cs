@@ -325,7 +325,7 @@ namespace fQj
 			{
 				lQL lastControl = Wgh.zgc.Last(headerControls);
 				cC2p(lastControl);
-				Wgh.zgc.cTq5(headerControls);
+				Wgh.zgc.dTqr(headerControls);
 			}
 			Invalidate(false, false);
 		}

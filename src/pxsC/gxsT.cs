@@ -151,6 +151,19 @@ namespace pxsC
             return copy;
         }
 
+        /// <summary>
+        /// A copy for newOwner that keeps the id (build A's RORG.uORh), so it equals the source
+        /// under ==. This copy shares the source's field values, so saveExternally (sub-packages
+        /// stored apart rather than inside) changes nothing here.
+        /// </summary>
+        public gxsT Xmsh(gzw.qzn newOwner, bool saveExternally = false)
+        {
+            gxsT copy = (gxsT)MemberwiseClone();
+            copy.owner = newOwner;
+            copy.storedData = null;
+            return copy;
+        }
+
         /// <summary>Runs once the whole document has been loaded.</summary>
         protected virtual void OnLoadComplete()
         {

@@ -79,14 +79,14 @@ namespace qc4h
 				// client this panel no longer uses.
 				if (this.client != null)
 				{
-					this.client.Components.Remove(this.actionMenu);
+					this.client.XLn4().Remove(this.actionMenu);
 					this.client.QLna().Eyo3(new EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
 					this.Client.QLna().Team.r1XC(new EventHandler<uymb.jymj>(this.OnTeamRepositoryUpdated));
 				}
 				this.client = value;
 				if (this.client != null)
 				{
-					this.client.Components.Add(this.actionMenu);
+					this.client.XLn4().Add(this.actionMenu);
 					this.client.QLna().EyoY(new EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
 					this.Client.QLna().Team.t1XD(new EventHandler<uymb.jymj>(this.OnTeamRepositoryUpdated));
 				}

@@ -32,7 +32,7 @@ namespace qoX
 					cvWj().UsSG(status.vsUQ(), ivWS(), false);
 				}
 				Hvmi(true, null);
-				IEnumerable<Guid> packageIds = Wgh.zgc.Select(hvBP.Q09P().Dm0R(), p => p.Id);
+				IEnumerable<Guid> packageIds = Wgh.zgc.Select(hvBP.Q09P().Dm0R(), p => p.PackageId);
 				// Document sync and the Refresh change run inside the Y0ds scope, so both happen
 				// as one unit.
 				using (hvBP.Y0ds())

@@ -41,5 +41,29 @@ namespace qsM
         {
             return layoutState;
         }
+
+        /// <summary>The current page.</summary>
+        public oVno.pVnh OLnh()
+        {
+            return currentPage;
+        }
+
+        /// <summary>The current state (editor) of the page, or null.</summary>
+        public wORE.RORG fLer()
+        {
+            return primaryRegion;
+        }
+
+        /// <summary>The window that hosts the client.</summary>
+        public yVnf.pVnQ KLnS()
+        {
+            return pageService;
+        }
+
+        /// <summary>Whether the document may be edited.</summary>
+        public bool DLeb()
+        {
+            return !isReadOnly;
+        }
     }
 }

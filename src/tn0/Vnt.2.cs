@@ -32,6 +32,10 @@ namespace tn0
 
         private global::Events.WeakEvent<YvD.Ave> scrolled;
 
+        private bool hoverSuspended;
+
+        private bool hoverRefreshPending;
+
         private readonly List<Gnl.Unr> pressedButtons = new List<Gnl.Unr>();
 
         /// <summary>
@@ -534,11 +538,32 @@ namespace tn0
         }
 
         /// <summary>
+        /// Suspends hover while set (a scroll bar is dragged); a refresh asked for meanwhile runs
+        /// when the suspension ends.
+        /// </summary>
+        public void os2k(bool value)
+        {
+            if (hoverSuspended != value)
+            {
+                hoverSuspended = value;
+                if (!hoverSuspended && hoverRefreshPending)
+                {
+                    HsVB();
+                }
+            }
+        }
+
+        /// <summary>
         /// Works hover out again at the current mouse position, but only when the pointer lies
         /// within the viewport, edges included.
         /// </summary>
         public void HsVB()
         {
+            if (hoverSuspended)
+            {
+                hoverRefreshPending = true;
+                return;
+            }
             global::Geometry.Vector2D location = XCEg(yCE5());
             global::Quaratia.SizeD size = SCGZ();
             if (size.IsEmpty())

@@ -22,6 +22,12 @@ namespace tn0
 
         private GnV.JnP focusedControl;
 
+        private rVz.qVm focusedControlChanged;
+
+        private global::Geometry.Vector2D contentOrigin;
+
+        private global::Geometry.Vector2D scrollOrigin;
+
         /// <summary>Whether a search is running; shared by every host.</summary>
         public static bool Psfw;
 
@@ -230,17 +236,56 @@ namespace tn0
         {
             FCEa();
             focusedControl = control;
+            // As in build A, the handlers run on every assignment, even of the same control.
+            focusedControlChanged?.Raise(this, System.EventArgs.Empty);
         }
 
         /// <summary>
-        /// Keeps the scroll position between the origin and the content size less the viewport
-        /// size; where the viewport is larger than the content, the position settles at 0.
+        /// Adds a handler raised when the focused control is set (Focus).
+        /// </summary>
+        public void fs2p(System.EventHandler handler)
+        {
+            if (focusedControlChanged == null)
+            {
+                focusedControlChanged = new rVz.qVm();
+            }
+            focusedControlChanged.Add(handler, true);
+        }
+
+        public void Es2X(System.EventHandler handler)
+        {
+            focusedControlChanged?.Remove(handler);
+        }
+
+        /// <summary>
+        /// Where the content starts: the scroll position is kept at or past it (with ds2a).
+        /// </summary>
+        public void as2m(global::Geometry.Vector2D value)
+        {
+            contentOrigin = value;
+        }
+
+        public global::Geometry.Vector2D ds2a()
+        {
+            return scrollOrigin;
+        }
+
+        public void xs2i(global::Geometry.Vector2D value)
+        {
+            scrollOrigin = value;
+        }
+
+        /// <summary>
+        /// Keeps the scroll position between the scroll origin plus the content origin and the
+        /// content size less the viewport size; where the viewport is larger than the content, the
+        /// position settles at the origins.
         /// </summary>
         private global::Geometry.Vector2D ClampLocation(global::Geometry.Vector2D location)
         {
             global::Quaratia.SizeD viewport = SCGZ();
-            return new global::Geometry.Vector2D(Clamp(location.X, 0d, contentSize.Width - viewport.Width),
-                Clamp(location.Y, 0d, contentSize.Height - viewport.Height));
+            global::Geometry.Vector2D origin = scrollOrigin + contentOrigin;
+            return new global::Geometry.Vector2D(Clamp(location.X, origin.X, contentSize.Width - viewport.Width),
+                Clamp(location.Y, origin.Y, contentSize.Height - viewport.Height));
         }
 
         private static double Clamp(double value, double min, double max)

@@ -58,6 +58,9 @@ namespace vzf
         /// <summary>The package's type text, e.g. the type name of the page or master it holds.</summary>
         public string gmh8() => packageText;
 
+        /// <summary>The short text of PackageId in radix 36, as page file names use it.</summary>
+        public string Tmh7() => NumberFormatting.RadixConverter.EncodeGuidShort(PackageId, 36u);
+
         public void Mmhd(string value) => packageText = value;
 
         public string rmhH() => packageName;

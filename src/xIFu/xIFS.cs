@@ -18,8 +18,17 @@ namespace xIFu
 
         public static readonly TV0l uIsg = new TV0l(4, 7, 0, 0);
 
+        /// <summary>Fills of older files are wrapped as they load (build C's lN7.WTb1).</summary>
+        public static readonly TV0l qIsN = new TV0l(4, 8, 0, 0);
+
+        /// <summary>Fills of files up to this version are resolved once loading ends (build C's lN7.UTbK).</summary>
+        public static readonly TV0l FIsc = new TV0l(5, 2, 0, 0);
+
         /// <summary>From this version a stored text set also holds its two options (build C's lN7.wTbG).</summary>
         public static readonly TV0l RIsI = new TV0l(6, 0, 0, 0);
+
+        /// <summary>From this version link styles are stored as a map (build C's lN7.xTbD).</summary>
+        public static readonly TV0l aIsq = new TV0l(7, 0, 0, 0);
 
         public static readonly TV0l LIsH = new TV0l(8, 0, 0, 0);
 

@@ -39,6 +39,18 @@ namespace yYd
             }
         }
 
+        /// <summary>The state object this diagram belongs to.</summary>
+        public global::Quaratia.Diagram.Interface.PanelState State
+        {
+            get { return (global::Quaratia.Diagram.Interface.PanelState)(object)Vmsi(); }
+        }
+
+        /// <summary>True while the panel shows all its states at once.</summary>
+        public bool p0gZ()
+        {
+            return j0gK().InAllStatesMode;
+        }
+
         protected override pJE.tJh NCYN()
         {
             return lastPanelDiagram;

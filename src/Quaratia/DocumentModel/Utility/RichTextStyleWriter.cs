@@ -77,7 +77,7 @@ namespace Quaratia.DocumentModel.Utility
             if (!textObject.IsContained)
             {
                 classNames.Add(this.GetStyleName(textObject.DefaultStyle));
-                lxxp style = textObject.MyStyle.gm4k();
+                lxxp style = (lxxp)textObject.MyStyle.BaseStyle;
                 if (style != null)
                 {
                     classNames.Add(this.GetStyleName(style));
