@@ -223,6 +223,32 @@ namespace CA2X
 			}
 		}
 
+		/// <summary>
+		/// Treats the points as a closed loop, starting with the curve from the last point to the
+		/// first. A curve whose four points all coincide is dropped unless includeDegenerate is set.
+		/// </summary>
+		public static IEnumerable<iA8Z.nA8X> pA27(List<PathAdjuster> points, bool includeDegenerate = false)
+		{
+			PathAdjuster previous = points.Last();
+			List<iA8Z.nA8X> curves = new List<iA8Z.nA8X>();
+			foreach (PathAdjuster current in points)
+			{
+				dAPE control1 = previous.ConnectorStart.HasNaN ? previous.Start : previous.ConnectorStart;
+				dAPE control2 = current.End.HasNaN ? current.Start : current.End;
+				if (previous.Start != current.Start || previous.Start != control1 || control2 != current.Start || includeDegenerate)
+				{
+					curves.Add(new CAed.aAet(previous, current));
+				}
+				previous = current;
+			}
+			return curves;
+		}
+
+		public static IEnumerable<iA8Z.nA8X> HA2D(List<PathAdjuster> points, kVK3 matrix, bool includeDegenerate = false)
+		{
+			return pA27(VA2z(matrix, points), includeDegenerate);
+		}
+
 		public static List<ShapePath.PathSegment> cA22(kVK3 matrix, IEnumerable<PathAdjuster> loop)
 		{
 			return MA2p(VA2z(matrix, loop));
@@ -399,6 +425,31 @@ namespace CA2X
 		internal static List<List<PathAdjuster>> FApd(IEnumerable<dAPE> points)
 		{
 			return new List<List<PathAdjuster>> { PathAdjuster.CreateForStartingList(points).ToList() };
+		}
+
+		/// <summary>
+		/// Only fills wider or taller than 4096 are cropped, to the visible pixels plus a margin of
+		/// 100. If the result is still too large, the render scale drops to the requested scale
+		/// capped at 1; in every other case it stays 1.
+		/// </summary>
+		internal static pA5n sApZ(pA5n visible, pA5n bounds, double requestedScale, out double scale)
+		{
+			pA5n result = bounds;
+			scale = 1.0;
+			if (IsTooLarge(bounds))
+			{
+				result = bounds.Intersection(visible.ToPixelBounds(false) + 100.0);
+				if (IsTooLarge(result))
+				{
+					scale = Math.Min(requestedScale, 1.0);
+				}
+			}
+			return result;
+		}
+
+		private static bool IsTooLarge(pA5n rect)
+		{
+			return rect.Width > 4096.0 || rect.Height > 4096.0;
 		}
 
 		public static dAPE wApm(dAPE point)

@@ -71,6 +71,17 @@ namespace exQj
         }
 
         /// <summary>
+        /// Fills rect with fill and outlines it with a line of the given colour and width (build
+        /// B's twin is lrVk.hrVA.jnXV).
+        /// </summary>
+        public static void XmrZ(object graphics, gxqi.Qxqy rect, yxAb.GxAR fill, nxAg.NxAU lineColor, double lineWidth)
+        {
+            var gfx = (Ix7j.jx7C)graphics;
+            gfx.tCym(fill, rect);
+            gfx.JCyH(new global::Strokes.StrokePen(lineColor, lineWidth), rect);
+        }
+
+        /// <summary>
         /// The rectangle taken from world to page units through graphics. Only the top-left and
         /// bottom-right corners are moved, so a rotation is not carried into the result (build A's
         /// twin is eAZd.PAZt.WAZz).

@@ -407,5 +407,109 @@ namespace exQj
             }
             return Center(new global::Quaratia.SizeD(image.Width, image.Height), area);
         }
+
+        /// <summary>
+        /// The image at the given size. With letterbox false it is drawn stretched onto a new
+        /// image of that size; otherwise it is fitted inside as qmrg places it, and an image
+        /// already of that size comes back as the same instance, not a copy (build B's twin is
+        /// lrVk.hrVA.XnXh).
+        /// </summary>
+        public static ox7b.IImage omri(object image, global::Quaratia.SizeD size, bool letterbox)
+        {
+            ox7b.IImage source = (ox7b.IImage)image;
+            Qxqy target;
+            if (!letterbox)
+            {
+                target = size.ToRect();
+            }
+            else
+            {
+                if (source.Size == size)
+                {
+                    return source;
+                }
+                target = qmrg(source, size);
+            }
+            Ix7j.jx7C graphics;
+            ox7b.IImage result = AppRuntime.AppHost.DebugConsole.iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out graphics, false, true);
+            graphics.yCxI(source, target);
+            // The graphics must be disposed before the image is used.
+            graphics.Dispose();
+            return result;
+        }
+
+        /// <summary>
+        /// Where the style's background image of the given natural size goes inside area, by the
+        /// style's image alignment and repeat (build B's twin is lrVk.hrVA.wnXD).
+        /// </summary>
+        public static Qxqy AmrC<T>(Qxqy area, lxxt.cxx2<T> style, global::Quaratia.SizeD imageSize)
+            where T : Rxx1.cxx5
+        {
+            kxTj.XxTC alignment = style.umk7().Value;
+            Quaratia.Platform.ImageRepeat repeat = style.Cmk8().Value;
+            return PlaceImage(area, imageSize, alignment.Horizontal, alignment.Vertical, repeat);
+        }
+
+        /// <summary>
+        /// Places an image of the given size in area. Stretch fills the area; StretchCover scales
+        /// the image to cover the area and aligns the overflow; every other mode scales it to fit
+        /// the area keeping its aspect ratio and aligns it on the side with room. Fit and
+        /// FitCenter are not alignments an image takes.
+        /// </summary>
+        private static Qxqy PlaceImage(Qxqy area, global::Quaratia.SizeD size, Quaratia.Platform.LayoutAlignment horizontal, Quaratia.Platform.LayoutAlignment vertical, Quaratia.Platform.ImageRepeat repeat)
+        {
+            if (horizontal == Quaratia.Platform.LayoutAlignment.Fit || horizontal == Quaratia.Platform.LayoutAlignment.FitCenter)
+            {
+                throw new ArgumentOutOfRangeException(nameof(horizontal));
+            }
+            if (vertical == Quaratia.Platform.LayoutAlignment.Fit || vertical == Quaratia.Platform.LayoutAlignment.FitCenter)
+            {
+                throw new ArgumentOutOfRangeException(nameof(vertical));
+            }
+            if (repeat == Quaratia.Platform.ImageRepeat.Stretch)
+            {
+                return area;
+            }
+            if (repeat == Quaratia.Platform.ImageRepeat.StretchCover)
+            {
+                double scale = Math.Max(area.Width / size.Width, area.Height / size.Height);
+                double coverWidth = size.Width * scale;
+                double coverHeight = size.Height * scale;
+                double offsetX = coverWidth > area.Width ? AlignOffset(horizontal, area.Width - coverWidth) : 0;
+                double offsetY = coverHeight > area.Height ? AlignOffset(vertical, area.Height - coverHeight) : 0;
+                return new Qxqy(area.Left + offsetX, area.Top + offsetY, coverWidth, coverHeight);
+            }
+            if (size == area.Size)
+            {
+                return area;
+            }
+            // Fit by width first; if the height then overflows, fit by height.
+            double ratio = size.Width / size.Height;
+            double width = area.Width;
+            double height = area.Width / ratio;
+            if (height > area.Height)
+            {
+                width = area.Height * ratio;
+                height = area.Height;
+            }
+            double x = width < area.Width ? AlignOffset(horizontal, area.Width - width) : 0;
+            double y = height < area.Height ? AlignOffset(vertical, area.Height - height) : 0;
+            return new Qxqy(area.X + x, area.Y + y, width, height);
+        }
+
+        /// <summary>The offset that aligns a span within the slack: none for near, half for centre and fill, all for far.</summary>
+        private static double AlignOffset(Quaratia.Platform.LayoutAlignment alignment, double slack)
+        {
+            switch (alignment)
+            {
+                case Quaratia.Platform.LayoutAlignment.Center:
+                case Quaratia.Platform.LayoutAlignment.Fill:
+                    return slack / 2;
+                case Quaratia.Platform.LayoutAlignment.Far:
+                    return slack;
+                default:
+                    return 0;
+            }
+        }
     }
 }

@@ -11,6 +11,7 @@ namespace yYd
     {
         private DynamicPanel dynamicPanel;
         private pJE.tJh lastPanelDiagram;
+        private global::Geometry.Vector2D locationInDiagram;
 
         public cYx(gzw.qzn owner, Guid id) : base(owner, id)
         {
@@ -49,6 +50,25 @@ namespace yYd
         public bool p0gZ()
         {
             return j0gK().InAllStatesMode;
+        }
+
+        /// <summary>
+        /// In all-states mode each state keeps its own location (set by LFsM); otherwise every
+        /// state shares the panel's location.
+        /// </summary>
+        public global::Geometry.Vector2D LocationInDiagram
+        {
+            get { return p0gZ() ? locationInDiagram : E0gT(); }
+        }
+
+        public void LFsM(global::Geometry.Vector2D location)
+        {
+            locationInDiagram = location;
+        }
+
+        public gxqi.Qxqy BoundingRect
+        {
+            get { return S0w0(false); }
         }
 
         protected override pJE.tJh NCYN()
