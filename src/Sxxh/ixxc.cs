@@ -11,7 +11,7 @@ namespace Sxxh
     /// looked up by its PName, and the typed accessors cast that entry to the value type its name
     /// carries, so a cast fails at run time when an entry of another type is stored there.
     /// </summary>
-    public class ixxc : nxxY.StyleStack<HxxX.lxxp>
+    public class ixxc : nxxY.StyleStack<HxxX.lxxp>, txxe.IMaster
     {
         public ixxc(params HxxX.lxxp[] styles) : base(styles)
         {
@@ -43,7 +43,34 @@ namespace Sxxh
 
         public Cxdq<int> MmaT() => (Cxdq<int>)this[PName.FONT_STRETCH];
 
+        /// <summary>True when one of the settings that shape the typeface is set: name, weight, style, stretch, bold or italic.</summary>
+        public bool MustGenerateTypeface
+        {
+            get
+            {
+                return Jxxn.nxxf.Fm3h(this[PName.FONT_NAME]) || Jxxn.nxxf.Fm3h(this[PName.FONT_WEIGHT]) || Jxxn.nxxf.Fm3h(this[PName.FONT_STYLE])
+                    || Jxxn.nxxf.Fm3h(this[PName.FONT_STRETCH]) || Jxxn.nxxf.Fm3h(this[PName.BOLD]) || Jxxn.nxxf.Fm3h(this[PName.ITALIC]);
+            }
+        }
+
         public xxAk.dxAN Typeface => new xxAk.dxAN(WmxH(), pmat(), jmaM(), MmaT());
+
+        /// <summary>Bold and italic are folded into the typeface only when one of them is set.</summary>
+        public xxAk.dxAN TypefaceForRender
+        {
+            get
+            {
+                xxAk.dxAN typeface = Typeface;
+                Bxdi.pxdy bold = this[PName.BOLD] as Bxdi.pxdy;
+                Bxdi.pxdy italic = this[PName.ITALIC] as Bxdi.pxdy;
+                if (Jxxn.nxxf.Xm3y(bold) || Jxxn.nxxf.Xm3y(italic))
+                {
+                    typeface.vm2n(bold);
+                    typeface.bm2Y(italic);
+                }
+                return typeface;
+            }
+        }
 
         public global::Geometry.Vector2D Location => ((Cxdq<global::Geometry.Vector2D>)this[PName.LOCATION]).Value;
 

@@ -511,5 +511,284 @@ namespace exQj
                     return 0;
             }
         }
+
+        /// <summary>
+        /// Pre-renders the style's background image as a tile strip at least 300 pixels across
+        /// on each axis (a whole number of tiles, never below one tile), shrunk to a single tile
+        /// on an axis that does not repeat. With applyFilter the strip is drawn through the
+        /// colour adjustments of filterStyle. An empty image gives null (build B's twin is
+        /// lrVk.hrVA.ynXv).
+        /// </summary>
+        public static ox7b.IImage WmrD<T>(lxxt.cxx2<T> style, object filterStyle, bool applyFilter)
+            where T : Rxx1.cxx5
+        {
+            BmV.ImageAsset asset = style.Image;
+            if (asset.IsEmpty())
+            {
+                return null;
+            }
+            ox7b.IImage image = asset.GetImage();
+            int width = image.Width;
+            int height = image.Height;
+            Quaratia.Platform.ImageRepeat repeat = style.Cmk8().Value;
+            Qxqy area = new Qxqy(0, 0, Math.Max(300 - 300 % width, width), Math.Max(300 - 300 % height, height));
+            if (repeat == Quaratia.Platform.ImageRepeat.RepeatX)
+            {
+                area.Height = height;
+            }
+            if (repeat == Quaratia.Platform.ImageRepeat.RepeatY)
+            {
+                area.Width = width;
+            }
+            Ix7j.jx7C graphics;
+            ox7b.IImage strip = AppRuntime.AppHost.DebugConsole.iCx8(area.Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out graphics, false, true);
+            TileImage(ixuW.hxuD.LWuE(graphics, filterStyle, applyFilter), image, area, repeat);
+            graphics.Dispose();
+            return strip;
+        }
+
+        /// <summary>
+        /// Tiles image from the top-left of area in the repeating directions. A tile that starts
+        /// before Right or Bottom is drawn in full, so the last one can overhang the area.
+        /// </summary>
+        private static void TileImage(Ix7j.jx7C graphics, ox7b.IImage image, Qxqy area, Quaratia.Platform.ImageRepeat repeat)
+        {
+            int width = image.Width;
+            int height = image.Height;
+            global::Geometry.Vector2D location = area.Location;
+            if (repeat == Quaratia.Platform.ImageRepeat.None)
+            {
+                graphics.yCxI(image, location);
+                return;
+            }
+            // Zero-width or zero-height images never move the location forward, so these loops
+            // would not end.
+            if (repeat == Quaratia.Platform.ImageRepeat.Repeat)
+            {
+                while (location.X < area.Right)
+                {
+                    while (location.Y < area.Bottom)
+                    {
+                        graphics.yCxI(image, location);
+                        location.Y += height;
+                    }
+                    location.Y = area.Y;
+                    location.X += width;
+                }
+                return;
+            }
+            if (repeat == Quaratia.Platform.ImageRepeat.RepeatX)
+            {
+                while (location.X < area.Right)
+                {
+                    graphics.yCxI(image, location);
+                    location.X += width;
+                }
+                return;
+            }
+            if (repeat == Quaratia.Platform.ImageRepeat.RepeatY)
+            {
+                while (location.Y < area.Bottom)
+                {
+                    graphics.yCxI(image, location);
+                    location.Y += height;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The origin of the style's background image scaled by scale in area. phase gets the
+        /// area's location rounded down to whole tiles on the repeating axes; on those axes the
+        /// result is moved back by whole tiles so tiling starts at or before the area (relative to
+        /// the area when relative is set). A stretched image starts at the origin (build B's twin
+        /// is lrVk.hrVA.wnXN).
+        /// </summary>
+        public static global::Geometry.Vector2D Dmrd<T>(lxxt.cxx2<T> style, Qxqy area, bool relative, double scale, out global::Geometry.Vector2D phase)
+            where T : Rxx1.cxx5
+        {
+            phase = default(global::Geometry.Vector2D);
+            Quaratia.Platform.ImageRepeat repeat = style.Cmk8().Value;
+            if (repeat == Quaratia.Platform.ImageRepeat.Stretch || repeat == Quaratia.Platform.ImageRepeat.StretchContain || repeat == Quaratia.Platform.ImageRepeat.StretchCover)
+            {
+                return global::Geometry.Vector2D.Zero;
+            }
+            global::Quaratia.SizeD size = style.Image.Size;
+            double tileWidth = size.Width * scale;
+            double tileHeight = size.Height * scale;
+            global::Geometry.Vector2D location = area.Location;
+            bool repeatsX = repeat == Quaratia.Platform.ImageRepeat.RepeatX || repeat == Quaratia.Platform.ImageRepeat.Repeat;
+            bool repeatsY = repeat == Quaratia.Platform.ImageRepeat.RepeatY || repeat == Quaratia.Platform.ImageRepeat.Repeat;
+            if (repeatsX)
+            {
+                phase.X = location.X - location.X % tileWidth;
+            }
+            if (repeatsY)
+            {
+                phase.Y = location.Y - location.Y % tileHeight;
+            }
+            global::Geometry.Vector2D result = global::Geometry.Vector2D.Zero;
+            kxTj.XxTC alignment = style.umk7().Value;
+            switch (alignment.Horizontal)
+            {
+                case Quaratia.Platform.LayoutAlignment.Near:
+                    result.X = area.X;
+                    break;
+                case Quaratia.Platform.LayoutAlignment.Center:
+                    result.X = (area.Width - tileWidth) / 2 + area.X;
+                    break;
+                case Quaratia.Platform.LayoutAlignment.Far:
+                    result.X = area.Width - tileWidth + area.X;
+                    break;
+            }
+            switch (alignment.Vertical)
+            {
+                case Quaratia.Platform.LayoutAlignment.Near:
+                    result.Y = area.Y;
+                    break;
+                case Quaratia.Platform.LayoutAlignment.Center:
+                    result.Y = (area.Height - tileHeight) / 2 + area.Y;
+                    break;
+                case Quaratia.Platform.LayoutAlignment.Far:
+                    result.Y = area.Height - tileHeight + area.Y;
+                    break;
+            }
+            // Only Y is clamped to 0; X can stay negative.
+            if (result.Y < 0)
+            {
+                result.Y = 0;
+            }
+            if (repeatsX)
+            {
+                double anchor = result.X;
+                double start = relative ? anchor - area.X % tileWidth : anchor;
+                result.X = anchor - Math.Ceiling(start / tileWidth) * tileWidth;
+            }
+            if (repeatsY)
+            {
+                double anchor = result.Y;
+                double start = relative ? anchor - area.Y % tileHeight : anchor;
+                result.Y = anchor - Math.Ceiling(start / tileHeight) * tileHeight;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Draws image into target the way the options say: with no repeat once at the aligned
+        /// offset, otherwise tiled outward from that anchor in the repeating directions until the
+        /// clip rectangle clip is covered. The anchor is clamped so an image larger than target
+        /// still starts at its left or top edge (build B's twin is lrVk.hrVA.YnXB).
+        /// </summary>
+        public static void rmro(object graphics, object image, Qxqy target, Qxqy clip, XxQT.oxQG options)
+        {
+            Ix7j.jx7C gfx = (Ix7j.jx7C)graphics;
+            ox7b.IImage img = (ox7b.IImage)image;
+            global::Quaratia.SizeD size = img.Size;
+            double tileWidth = size.Width;
+            double tileHeight = size.Height;
+            double anchorWidth = tileWidth;
+            double anchorHeight = tileHeight;
+            if (options.ym67.HasValue)
+            {
+                anchorWidth = options.ym67.Value.Width;
+                anchorHeight = options.ym67.Value.Height;
+            }
+            int x;
+            Quaratia.Platform.LayoutAlignment alignment = options.zm6D.Horizontal;
+            if (alignment == Quaratia.Platform.LayoutAlignment.Center)
+            {
+                x = (int)((target.Width - anchorWidth) / 2);
+            }
+            else if (alignment == Quaratia.Platform.LayoutAlignment.Far)
+            {
+                x = (int)(target.Width - anchorWidth);
+            }
+            else
+            {
+                x = 0;
+            }
+            int y;
+            alignment = options.zm6D.Vertical;
+            if (alignment == Quaratia.Platform.LayoutAlignment.Center)
+            {
+                y = (int)((target.Height - anchorHeight) / 2);
+            }
+            else if (alignment == Quaratia.Platform.LayoutAlignment.Far)
+            {
+                y = (int)(target.Height - anchorHeight);
+            }
+            else
+            {
+                y = 0;
+            }
+            if (x < 0)
+            {
+                x = 0;
+            }
+            if (y < 0)
+            {
+                y = 0;
+            }
+            gfx.yCxI(img, x, y, (int)tileWidth, (int)tileHeight);
+            double column;
+            switch (options.sm6o)
+            {
+                case Quaratia.Platform.ImageRepeat.Repeat:
+                    DrawTileColumn(gfx, img, tileWidth, tileHeight, x, y, clip);
+                    // Steps left from the anchor while any part of the tile is still right of
+                    // clip.X, then right until clip.Right.
+                    column = x - tileWidth;
+                    while (column + tileWidth > clip.X)
+                    {
+                        gfx.yCxI(img, column, y, tileWidth, tileHeight);
+                        DrawTileColumn(gfx, img, tileWidth, tileHeight, column, y, clip);
+                        column -= tileWidth;
+                    }
+                    column = x + tileWidth;
+                    while (column < clip.Right)
+                    {
+                        gfx.yCxI(img, column, y, tileWidth, tileHeight);
+                        DrawTileColumn(gfx, img, tileWidth, tileHeight, column, y, clip);
+                        column += tileWidth;
+                    }
+                    break;
+                case Quaratia.Platform.ImageRepeat.RepeatX:
+                    column = x - tileWidth;
+                    while (column + tileWidth > clip.X)
+                    {
+                        gfx.yCxI(img, column, y, tileWidth, tileHeight);
+                        column -= tileWidth;
+                    }
+                    column = x + tileWidth;
+                    while (column < clip.Right)
+                    {
+                        gfx.yCxI(img, column, y, tileWidth, tileHeight);
+                        column += tileWidth;
+                    }
+                    break;
+                case Quaratia.Platform.ImageRepeat.RepeatY:
+                    DrawTileColumn(gfx, img, tileWidth, tileHeight, x, y, clip);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Draws one column of tiles above and below the anchor tile at (x, y), leaving out the
+        /// anchor itself.
+        /// </summary>
+        private static void DrawTileColumn(Ix7j.jx7C gfx, ox7b.IImage image, double width, double height, double x, double y, Qxqy clip)
+        {
+            double row = y - height;
+            while (row + height > clip.Y)
+            {
+                gfx.yCxI(image, x, row, width, height);
+                row -= height;
+            }
+            row = y + height;
+            while (row < clip.Bottom)
+            {
+                gfx.yCxI(image, x, row, width, height);
+                row += height;
+            }
+        }
     }
 }
