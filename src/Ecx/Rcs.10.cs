@@ -12,7 +12,7 @@ namespace Ecx {
             /// Each instance opens a hyperlink in the output and its Dispose closes it, so markup
             /// written between construction and disposal lands inside the link.
             /// </summary>
-            c9g(YJv.oJ2 shape, QBo context, IxLinkAction linkAction) {
+            c9g(YJv.oJ2 shape, IOutput context, IxLinkAction linkAction) {
                 this.QvJc = context;
                 string title = "";
                 var data = Wgh.zgc.RTqu<mJD>(shape.a0v1());

@@ -102,7 +102,7 @@ namespace Ecx
 
             // Here the skip also needs the context to hold exactly one element, unlike the
             // plain-text case.
-            bool forcebb = !shape.U0ME(currentAdaptive) && adaptive == null && c.U0cb.Count() == 1;
+            bool forcebb = !shape.U0ME(currentAdaptive) && adaptive == null && c.UniqueNames.Count() == 1;
 
             var styleId = c.a054(shape);
             var di = styleId + wxDc.FxDB.bJku(315996);

@@ -48,7 +48,7 @@ namespace Lc1K
                             // Each id in Dcit must name a ReferenceDiagramObject in the current
                             // diagram, or this cast throws.
                             Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference = (Quaratia.DocumentModel.Objects.ReferenceDiagramObject)
-                                diagram.DiagramObjects.nyxl(id, false);
+                                diagram.DiagramObjects.eyxn(id, false);
                             // Dcit is walked outermost first, since each step descends into the
                             // referenced diagram. With FLRY zero, references at (10,0) then (5,5)
                             // give an offset of (15,5).

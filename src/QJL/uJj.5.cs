@@ -96,11 +96,11 @@ namespace QJL
             writer.oC5t((string)propertyName, false);
             using (writer.zTa9())
             {
-                // A static image is written once per key in hrc.U0cb, so every key gets its own
+                // A static image is written once per key in hrc.UniqueNames, so every key gets its own
                 // resolved value. Any other image is written as one literal.
                 if (imageState.IsStaticImage)
                 {
-                    foreach (var key in hrc.U0cb)
+                    foreach (var key in hrc.UniqueNames)
                     {
                         var staticImage = imageState.StaticImage;
                         writer.NTac(key, hrc.U058(staticImage.fsLx(), key), false, false);

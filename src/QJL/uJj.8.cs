@@ -250,7 +250,7 @@ namespace QJL
                   writer.oC5t(wxDc.FxDB.bJku(289880), false);
                   using (writer.zTa9())
                   {
-                     foreach (var varName in hrc.U0cb)
+                     foreach (var varName in hrc.UniqueNames)
                      {
                         // The page is fetched on every variable; each variable's value is resolved
                         // against that page.

@@ -23,6 +23,7 @@ namespace fD0
         private Quaratia.Platform.ButtonState buttonState;
         private string iconName;
         private bool lastSpecialRow;
+        private readonly global::Geometry.Size2D iconSize = new global::Geometry.Size2D(14, 14);
 
         public abstract Guid XLZw();
 
@@ -48,6 +49,13 @@ namespace fD0
         public void aCq(bool value) { lastSpecialRow = value; }
         public void qC6(int value) { level = value; }
         public void gLZf(bool value) { renaming = value; }
+        public virtual bool tLZQ() { return renaming; }
+        public global::Geometry.Size2D PCY() { return iconSize; }
+
+        /// <summary>
+        /// The row's own flag is honoured only when the tree shows icons.
+        /// </summary>
+        public bool OCU() { return nCS().tur() && iconVisible; }
 
         /// <summary>
         /// Only a row that is not locked may be renamed in place.
@@ -210,6 +218,13 @@ namespace fD0
         public virtual void DLZu(xAkU.PAk1 graphics, global::Geometry.Rect bounds) { }
         public virtual void hLZh(xAkU.PAk1 graphics, int index, bool visible, int selectedIndex) { }
         public virtual bool XLZD() { return false; }
+
+        /// <summary>
+        /// Level times 18, plus 13 for nested rows or 3 at the top: level 2 gives 49, level 0 gives 3.
+        /// </summary>
+        public virtual int eLZa() { return level * 18 + (level > 0 ? 13 : 3); }
+        public virtual int oLZl() { return 5; }
+        public virtual int HLZK() { return 16; }
         public virtual double KLZ7() { return 26; }
         public virtual int GLZC() { return 0; }
         public virtual l7E.i7G BLZk() { return new MITEVEX.cDA(this); }

@@ -18,6 +18,12 @@ namespace vyxV
 
         private readonly List<FI6j> items;
 
+        private lIy9.WeakEvent<LVWU.GVWy<FI6j>> insertedHandlers;
+
+        private lIy9.WeakEvent<LVWU.GVWy<FI6j>> removedHandlers;
+
+        private lIy9.WeakEvent<C18p.L18J<FI6j>> changedHandlers;
+
         public tyxc()
         {
             this.objectsByGuid = new Dictionary<Guid, FI6j>();
@@ -160,6 +166,31 @@ namespace vyxV
             }
         }
 
+        public List<FI6j> nyxd()
+        {
+            return this.items;
+        }
+
+        /// <summary>
+        /// Inserts the objects in their given order starting at index.
+        /// </summary>
+        public void EyxO(int index, IEnumerable<FI6j> collection)
+        {
+            foreach (FI6j item in collection)
+            {
+                this.Insert(index++, item);
+            }
+            // A further changed event is raised once after all the inserts.
+            this.RaiseChanged(new C18p.L18J<FI6j>());
+        }
+
+        public void SendToBack(FI6j obj)
+        {
+            this.Cyx9(this.dyxF(obj), 0);
+            // The changed event carries only the moved object.
+            this.RaiseChanged(new C18p.L18J<FI6j>(obj));
+        }
+
         public int dyxF(FI6j item)
         {
             return this.items.IndexOf(item);
@@ -173,6 +204,84 @@ namespace vyxV
             }
             this.items.Insert(index, item);
             this.objectsByGuid[item.bORZ()] = item;
+            // An inserted event is raised and then a changed event, once for each object.
+            this.RaiseInserted(index, item);
+            this.RaiseChanged(new C18p.L18J<FI6j>());
+        }
+
+        public void Tyxp(EventHandler<LVWU.GVWy<FI6j>> value)
+        {
+            if (insertedHandlers == null)
+            {
+                insertedHandlers = new lIy9.WeakEvent<LVWU.GVWy<FI6j>>();
+            }
+            insertedHandlers.Add(value, true);
+        }
+
+        public void uyxz(EventHandler<LVWU.GVWy<FI6j>> value)
+        {
+            if (insertedHandlers != null)
+            {
+                insertedHandlers.Remove(value);
+            }
+        }
+
+        public void syrr(EventHandler<LVWU.GVWy<FI6j>> value)
+        {
+            if (removedHandlers == null)
+            {
+                removedHandlers = new lIy9.WeakEvent<LVWU.GVWy<FI6j>>();
+            }
+            removedHandlers.Add(value, true);
+        }
+
+        public void xyrg(EventHandler<LVWU.GVWy<FI6j>> value)
+        {
+            if (removedHandlers != null)
+            {
+                removedHandlers.Remove(value);
+            }
+        }
+
+        public void byrc(EventHandler<C18p.L18J<FI6j>> value)
+        {
+            if (changedHandlers == null)
+            {
+                changedHandlers = new lIy9.WeakEvent<C18p.L18J<FI6j>>();
+            }
+            changedHandlers.Add(value, true);
+        }
+
+        public void DyrV(EventHandler<C18p.L18J<FI6j>> value)
+        {
+            if (changedHandlers != null)
+            {
+                changedHandlers.Remove(value);
+            }
+        }
+
+        private void RaiseInserted(int index, FI6j obj)
+        {
+            if (insertedHandlers != null)
+            {
+                insertedHandlers.Raise(this, new LVWU.GVWy<FI6j>(index, obj));
+            }
+        }
+
+        private void RaiseRemoved(int index, FI6j obj)
+        {
+            if (removedHandlers != null)
+            {
+                removedHandlers.Raise(this, new LVWU.GVWy<FI6j>(index, obj));
+            }
+        }
+
+        private void RaiseChanged(C18p.L18J<FI6j> e)
+        {
+            if (changedHandlers != null)
+            {
+                changedHandlers.Raise(this, e);
+            }
         }
 
         public virtual void Clear()
@@ -205,6 +314,7 @@ namespace vyxV
             this.items.RemoveAt(index);
             // This removes the id entry even if another object in the list shares that id.
             this.objectsByGuid.Remove(diagramObject.bORZ());
+            this.RaiseRemoved(index, diagramObject);
         }
 
         public bool Remove(FI6j item)
