@@ -13,10 +13,10 @@ namespace Ecx
         Jm8.Pma CurrentAdaptiveView { get; }
 
         /// <summary>Image hashes cached by image key.</summary>
-        Dictionary<BB0.pBt, string> J0cN { get; }
+        Dictionary<BB0.pBt, string> ResourceNames { get; }
 
         /// <summary>Saved file names keyed by image content key.</summary>
-        Dictionary<string, string> S0cc { get; }
+        Dictionary<string, string> FileMap { get; }
 
         MasterOverrides s051(Guid id);
 
@@ -28,30 +28,30 @@ namespace Ecx
 
         bool P0eI();
 
-        bool g0ek();
+        bool IsInRepeater { get; }
 
         Dictionary<Guid, string> K0eB();
 
         string a054(YJv.oJ2 obj);
 
-        string B05x(YJv.oJ2 obj);
+        string CreatePathId(YJv.oJ2 obj);
 
         OBh.dBc k0eT();
 
         OBk.HBN k0es();
 
-        string x05C(string fileName, string prefix);
+        string PrefixFileName(string fileName, string prefix);
 
-        string d05b(string fileName, BmV.ImageAsset image = default);
+        string GetImagePath(string fileName, BmV.ImageAsset image = default);
 
-        string m05Z(string relativePath);
+        string GetOutputPath(string relativePath);
 
-        void g05N(YJv.oJ2 obj, IxStyleState state, string path);
+        void RecordActionPathString(YJv.oJ2 obj, IxStyleState state, string path);
 
         /// <summary>The value stored for a key under the current view suffix.</summary>
-        string J057(string key);
+        string GetViewValue(string key);
 
-        void c05D(string key, string value);
+        void SetViewValue(string key, string value);
 
         void F05d(YJv.oJ2 obj, string path, object value, string qualifier = null, string tag = null);
     }

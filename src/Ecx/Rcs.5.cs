@@ -49,7 +49,7 @@ namespace Ecx
 				// each state's variant is keyed to one element.
 				var elementIdAlwaysDefault = elementId + "_text";
 				var hasToolTip = "";
-				if (((cBB.QBo)context).g0ek() && shape.yCae())
+				if (((cBB.QBo)context).IsInRepeater && shape.yCae())
 				{
 					var linkAction = shape.f0vk();
 					if (linkAction == null || !linkAction.IsDynamicLink)

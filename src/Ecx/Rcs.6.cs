@@ -142,13 +142,13 @@ namespace Ecx{
         public static string v0Sp(this object source, object generator){
             cBB.QBo gen = (cBB.QBo)generator;
             Quaratia.DocumentModel.Objects.InlineLink link = (Quaratia.DocumentModel.Objects.InlineLink)((D2x.C2s)source).NvuA();
-            string elementId = gen.B05x(link);
+            string elementId = gen.CreatePathId(link);
             OBh.dBc output = new OBh.dBc();
             output.g0Nd = gen.Y0e9();
             Quaratia.DocumentModel.Interaction.IxLinkAction action = null;
             // A link action is looked up only when the generator allows it; otherwise the link is
             // written as plain text with no target.
-            if(gen.g0ek()){
+            if(gen.IsInRepeater){
                 action = link.f0vk();
             }
             // Dynamic links are also written without a hyperlink.

@@ -41,13 +41,13 @@ namespace Ecx
 						// Every non-empty piece builds the same key from the widget, view
 						// transform and overrides, so once the key is cached each later piece
 						// reuses that cached image rather than its own.
-						if (!context.J0cN.ContainsKey((ImageKey)key))
+						if (!context.ResourceNames.ContainsKey((ImageKey)key))
 						{
 							vi = new ImageResult(piece);
 						}
 						else
 						{
-							vi = new ImageResult(context.J0cN[(ImageKey)key]);
+							vi = new ImageResult(context.ResourceNames[(ImageKey)key]);
 						}
 						ImageResult result = vi;
 						try
@@ -56,10 +56,10 @@ namespace Ecx
 							// before the view and state suffixes are added.
 							string text = string.Format(".{0}", num);
 							string pieceName = Rcs.v0n4(output, (string)name + text, state);
-							string value2 = Rcs.r0na(result.B0NL, context.x05C(pieceName, ((Widget)widget).Name), output);
+							string value2 = Rcs.r0na(result.B0NL, context.PrefixFileName(pieceName, ((Widget)widget).Name), output);
 							widget.s0ni(output, result, pieceName);
-							string text2 = context.x05C(fileName, ((Widget)widget).Name);
-							string.Concat(context.d05b(text2, default(RenderedImage)), PathHelper.Extension(value2));
+							string text2 = context.PrefixFileName(fileName, ((Widget)widget).Name);
+							string.Concat(context.GetImagePath(text2, default(RenderedImage)), PathHelper.Extension(value2));
 							list.Add(value2);
 							string cssFile;
 							if (context.k0er() != null)
@@ -101,7 +101,7 @@ namespace Ecx
 				using (((Widget)widget).c0hC(0.0))
 				{
 					fileName = widget.y0nO(output, rect + ((Widget)widget).u0hj(context.h0eV(), true, false), Rcs.v0n4(output, name, state), double.NaN);
-					context.g05N((Widget)widget, state, fileName);
+					context.RecordActionPathString((Widget)widget, state, fileName);
 				}
 			}
 			context.F05d((Widget)widget, fileName, state, null, (context.k0er() != null) ? (string)name : null);
@@ -178,9 +178,9 @@ namespace Ecx
 				return new ImageResult(imageBox.Image);
 			}
 			ImageKey imageKey = ImageKey.n0Nz(widget, context.h0eV(), masterOverrides);
-			if (imageKey != null && context.J0cN.ContainsKey(imageKey))
+			if (imageKey != null && context.ResourceNames.ContainsKey(imageKey))
 			{
-				return new ImageResult(context.J0cN[imageKey]);
+				return new ImageResult(context.ResourceNames[imageKey]);
 			}
 			RenderedImage image;
 			if (imageBox != null)
@@ -220,7 +220,7 @@ namespace Ecx
 			}
 			if (imageKey != null)
 			{
-				context.J0cN[imageKey] = image.fsLx();
+				context.ResourceNames[imageKey] = image.fsLx();
 			}
 			return new ImageResult(image);
 		}
@@ -245,10 +245,10 @@ namespace Ecx
 			{
 				return Rcs.W0ng(new ImageResult(image), name, output);
 			}
-			string key = context.J057(image.fsLx());
-			if (context.S0cc.ContainsKey(key))
+			string key = context.GetViewValue(image.fsLx());
+			if (context.FileMap.ContainsKey(key))
 			{
-				return context.S0cc[key];
+				return context.FileMap[key];
 			}
 			DrawingSurface surface;
 			using (RenderedBitmap bitmap = AppRuntime.AppHost.DebugConsole.iCx8(image.Vsjp(), LineHeightOptions.Browser, out surface, false, true))
@@ -263,14 +263,14 @@ namespace Ecx
 				surface.Dispose();
 				ImageResult result = new ImageResult(ImageFactory.CvCf(bitmap));
 				name = Rcs.W0ng(result, name, output);
-				context.c05D(image.fsLx(), result.g0Nj);
+				context.SetViewValue(image.fsLx(), result.g0Nj);
 				return (string)name;
 			}
 		}
 
 		private static string s0ni(this object widget, object output, object image, object name)
 		{
-			return Rcs.W0ng(image, ((IOutput)output).x05C((string)name, ((Widget)widget).Name), output);
+			return Rcs.W0ng(image, ((IOutput)output).PrefixFileName((string)name, ((Widget)widget).Name), output);
 		}
 
 		/// <summary>
@@ -282,9 +282,9 @@ namespace Ecx
 			ImageResult result = (ImageResult)imageResult;
 			IOutput context = (IOutput)output;
 			string key = result.g0Nj;
-			if (context.S0cc.ContainsKey(key))
+			if (context.FileMap.ContainsKey(key))
 			{
-				return context.S0cc[key];
+				return context.FileMap[key];
 			}
 			RenderedImage image = result.B0NL;
 			// Null or empty images are never written and get the placeholder name. Nothing is
@@ -294,8 +294,8 @@ namespace Ecx
 				return Rcs.L0nE;
 			}
 			string value = image.isLJ();
-			name = context.d05b((string)name, image) + value;
-			Func<string, string> resolvePath = new Func<string, string>(context.m05Z);
+			name = context.GetImagePath((string)name, image) + value;
+			Func<string, string> resolvePath = new Func<string, string>(context.GetOutputPath);
 			// Images that carry their source stream are copied byte for byte from its start. The
 			// position is rewound because earlier reads may have moved it.
 			if (image.rsjL())
@@ -337,7 +337,7 @@ namespace Ecx
 			}
 			// The name is cached even when both save attempts failed, so the same key is not
 			// retried later in this output.
-			context.S0cc[key] = (string)name;
+			context.FileMap[key] = (string)name;
 			return (string)name;
 		}
 
@@ -367,7 +367,7 @@ namespace Ecx
 		private static void U0nk(this object widget, object output, string name = null)
 		{
 			((IOutput)output).k0eT().E0N1((Widget)widget, name);
-			((IOutput)output).B05x((Widget)widget);
+			((IOutput)output).CreatePathId((Widget)widget);
 		}
 
 		private static bool S0n3(this object widget)
@@ -408,7 +408,7 @@ namespace Ecx
 			/// </summary>
 			internal static Rcs.c9g xvJe(object widget, object output)
 			{
-				if (!((IOutput)output).g0ek())
+				if (!((IOutput)output).IsInRepeater)
 				{
 					return null;
 				}

@@ -143,7 +143,7 @@ namespace YJv
             renderer.V0qM = editor.U0eR();
             if (this is Screenshot screenshot)
             {
-                renderer.A0qP = new hFi.LFy(editor.D0cy(), editor.x0eq());
+                renderer.A0qP = new hFi.LFy(editor.RelativeFolder, editor.PageIdToNameMapping);
                 // The extra path is set only when the editor maps the referenced package id to a
                 // string.
                 if (editor.K0eB()[screenshot.ReferredPackageId] is string path)

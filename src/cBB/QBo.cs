@@ -31,8 +31,8 @@ namespace cBB
         private readonly string _outputRoot;
         private string _imagesFolder;
         private readonly Dictionary<string, string> _viewValues;
-        public readonly Dictionary<string, string> FileMap;
-        public readonly Dictionary<BB0.pBt, string> ResourceNames;
+        public Dictionary<string, string> FileMap { get; }
+        public Dictionary<BB0.pBt, string> ResourceNames { get; }
         private int _nextImage;
         private readonly Dictionary<string, Dictionary<int, Dictionary<string, string>>> _stringPaths;
 
@@ -1046,32 +1046,6 @@ namespace cBB
 
         public bool W0cw() => IsInRepeater;
 
-        /// <summary>Whether widgets write their own links; build A gates links on IsInRepeater here.</summary>
-        public bool g0ek() => IsInRepeater;
-
-        public string B05x(YJv.oJ2 obj) => CreatePathId(obj);
-
-        /// <summary>The folder links are written relative to.</summary>
-        public string D0cy() => RelativeFolder;
-
-        /// <summary>Style and view names keyed by id.</summary>
-        public Dictionary<Guid, string> x0eq() => PageIdToNameMapping;
-
-        public Dictionary<BB0.pBt, string> J0cN => ResourceNames;
-
-        public void g05N(YJv.oJ2 obj, IxStyleState state, string path) => RecordActionPathString(obj, state, path);
-
-        public string J057(string key) => GetViewValue(key);
-
-        public void c05D(string key, string value) => SetViewValue(key, value);
-
-        public Dictionary<string, string> S0cc => FileMap;
-
-        public string x05C(string fileName, string prefix) => PrefixFileName(fileName, prefix);
-
-        public string d05b(string fileName, BmV.ImageAsset image = default) => GetImagePath(fileName, image);
-
-        public string m05Z(string relativePath) => GetOutputPath(relativePath);
 
         public string s0eX() => CurrentMasterId;
 
