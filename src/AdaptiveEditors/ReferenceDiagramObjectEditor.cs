@@ -143,7 +143,7 @@ namespace AdaptiveEditors
                         _viewSelect.SetSelectedView(current ?? GetReferenceDiagramObject().MasterViews.DefaultAdaptiveView);
                     }
 
-                    var objects = GetReferenceDiagramObject().DiagramObjects.GetObjectsAndAllDescendants(false, true, false, false, false, false, null).ToList();
+                    var objects = global::eIpl.DiagramObjectExtensions.Descendants(GetReferenceDiagramObject().DiagramObjects, false, true, false, false, false, false, null).ToList();
 
                     foreach (var diagramObject in objects)
                     {
@@ -377,7 +377,7 @@ namespace AdaptiveEditors
                 AlignmentPanel buttonPanel = new AlignmentPanel(LayoutAlignment.Fill, LayoutAlignment.Fill, default(Thickness));
                 buttonPanel.HorizontalAlignment = LayoutAlignment.Fill;
                 buttonPanel.VerticalAlignment = LayoutAlignment.Center;
-                buttonPanel.Add(importButton, true);
+                buttonPanel.AddControl(importButton, true);
 
                 SetChildren(new InspectorElement[] { buttonPanel, ImagePreview });
             }

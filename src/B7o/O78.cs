@@ -84,6 +84,18 @@ namespace B7o
             return Information.MFAA();
         }
 
+        /// <summary>Whether the program runs on Windows.</summary>
+        public static bool yqy3()
+        {
+            return Gqyu() == OS.PC;
+        }
+
+        /// <summary>Whether the program runs on a Mac.</summary>
+        public static bool HqyR()
+        {
+            return Gqyu() == OS.Mac;
+        }
+
         /// <summary>
         /// The argument must be the platform services object; the cast throws InvalidCastException
         /// for anything else.

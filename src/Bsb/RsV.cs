@@ -421,7 +421,7 @@ public abstract class RsV : mEc.hEL
         }
 
         _contentHost.Padding = new NrVy.prKz(0.0, padding, 0.0, 0.0);
-        _contentHost.fYUd();
+        _contentHost.ForceUpdate();
     }
 
     /// <summary>

@@ -32,13 +32,6 @@ namespace CF6
         private List<Guid> pathIds;
         private Guid targetId;
 
-        // The id is build B's (294964) taken to build C by the distance between the builds'
-        // repeater style names (B and A differ by 8082 here, A and C by 7732).
-        public override string TypeName
-        {
-            get { return wxDc.FxDB.bJku(295314); }
-        }
-
         /// <summary>
         /// Null path or scope becomes a new empty list; a default target of Guid.Empty is stored
         /// unchanged.
@@ -90,6 +83,12 @@ namespace CF6
         public bool L0JC()
         {
             return d0J3() == W0JU;
+        }
+
+        /// <summary>Whether the target is the template (master) itself rather than a widget.</summary>
+        public bool Q0JD()
+        {
+            return d0J3() == m0J6;
         }
 
         public bool R0Jd()

@@ -101,18 +101,18 @@ namespace DVE
 			// LogInStateRequired chooses a snapped line in the popup border color instead of a
 			// 1-unit pen line in the primary border color.
 			if (LogInStateRequired) {
-				e.Graphics.DrawSnappedLine(Theme.Current.PopupBorderColor.ToBrush(),
+				e.OqSN().DrawSnappedLine(Theme.Current.PopupBorderColor.ToBrush(),
 					indicatorRect.X + Theme.Spacing, indicatorRect.Y + 1d,
 					indicatorRect.Right - Theme.Spacing, indicatorRect.Y);
 			} else {
-				e.Graphics.DrawLine(Theme.Current.PrimaryBorderColor.ToPen(1d),
+				e.OqSN().DrawLine(Theme.Current.PrimaryBorderColor.ToPen(1d),
 					indicatorRect.X + Theme.Spacing, indicatorRect.Y,
 					indicatorRect.Right - Theme.Spacing, indicatorRect.Y);
 			}
 
 			var state = ControlStates.Get(this);
 			Theme.Current.PaintPopupHeader(
-				e.Graphics, Text ?? "", GetBounds(),
+				e.OqSN(), Text ?? "", GetBounds(),
 				!PopupRequiresHoverState, HeaderControlIndicatorType.down,
 				RenderContext.Current().Scale, RenderContext.Current().TextOptions, Theme.Current.MediumTextColor.ToBrush(), null, state,
 				HasReportsError ? AttributedString : null);

@@ -113,7 +113,7 @@ namespace Dqk
 					if (page != null)
 					{
 						page.State.Q0ii(OnCssMappingsChanged);
-						Style.xmW6<Rxx1.cxx5>(page.f0gI(), true);
+						Style.xmW6<Rxx1.cxx5>(page.y0wn(), true);
 					}
 				}
 			}

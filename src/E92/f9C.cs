@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
+using Quaratia.Constants;
 
 namespace E92
 {
-    public abstract class f9C : SzW.rz2
+    public abstract partial class f9C : SzW.rz2
     {
         protected f9C(Guid id, Guid packageId) : base(id, packageId)
         {
@@ -18,5 +20,29 @@ namespace E92
         {
             adaptiveViewSetId = id;
         }
+
+        private static readonly IxEventType[] supportedEvents =
+        {
+            IxEventType.OnLoad, IxEventType.OnResize, IxEventType.OnScroll, IxEventType.OnScrollUp,
+            IxEventType.OnScrollDown, IxEventType.OnClick, IxEventType.OnDoubleClick, IxEventType.OnContextMenu,
+            IxEventType.OnMouseMove, IxEventType.OnKeyDown, IxEventType.OnKeyUp, IxEventType.OnAdaptiveViewChange
+        };
+
+        private EventHandler<u7n.R7b<PName>> styleChanged;
+        private EventHandler<V56.i5U<int>> viewSetChanged;
+
+        public bool? ng3m;
+
+        /// <summary>The interaction events a page offers.</summary>
+        public IEnumerable<IxEventType> jg3g() => supportedEvents;
+
+        public void jg3n(EventHandler<u7n.R7b<PName>> handler) => styleChanged += handler;
+
+        public void fg3Y(EventHandler<u7n.R7b<PName>> handler) => styleChanged -= handler;
+
+        /// <summary>Handlers get the old and new view counts of the view set, -1 meaning no set.</summary>
+        public void Wg3E(EventHandler<V56.i5U<int>> handler) => viewSetChanged += handler;
+
+        public void ng3I(EventHandler<V56.i5U<int>> handler) => viewSetChanged -= handler;
     }
 }

@@ -588,7 +588,7 @@ namespace EIy
 					result = true;
 				} else
 				{
-					bool hasImage = mgFe().qnSb().Value.PYCR();
+					bool hasImage = mgFe().qnSb().Value.HasSource();
 					if (hasImage)
 					{
 						result = true;

@@ -160,6 +160,14 @@ namespace EVXj
                         return StripRegex.Replace((string)text, "");
                 }
 
+                /// <summary>
+                /// The text without leading and trailing white space.
+                /// </summary>
+                public static string EVXw(this object text)
+                {
+                        return ((string)text).Trim();
+                }
+
                 public static string Substitute(this object text)
                 {
                         return SubstituteRegex.Replace((string)text, lLQ0.ELQe.ULf1(67674));

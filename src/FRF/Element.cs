@@ -93,7 +93,7 @@ namespace FRF
             var oldView = ActiveAdaptiveView;
             // A normal state outside the default view is forced through SetStateStyle, because the
             // state may equal CurrentState while the view's styles still differ.
-            var forceRefresh = state.Normal() && !view.IsDefault();
+            var forceRefresh = state.Normal() && !view.Default;
             var oldVisible = Visible;
             // The image override is captured up front so the restore step can tell whether the
             // element still shows the same overridden image.
@@ -139,7 +139,7 @@ namespace FRF
                 {
                     return true;
                 }
-                view = view.Parent();
+                view = view.gYNn();
             }
             return false;
         }

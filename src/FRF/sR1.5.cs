@@ -50,7 +50,7 @@ public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
 					}
 					// A copy of the named style's value is stored, so the element does not share
 					// the style sheet's instance.
-					properties.znll(name, namedStyle[name].uF5J());
+					properties.znll(name, namedStyle[name].Value);
 				}
 			}
 		}

@@ -14,6 +14,9 @@ namespace FrKM
 
         public override XrKJ.WrKo Color => color;
 
+        /// <summary>A solid brush paints nothing when its colour has no alpha.</summary>
+        public override bool IsTransparent => color.A == 0;
+
         protected override PrKP.xrK4 mF56(double saturation)
         {
             return new ErKs(color.hnQI(saturation));

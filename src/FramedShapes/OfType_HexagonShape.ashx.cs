@@ -30,8 +30,8 @@ namespace FramedShapes
             // inset bounds.
             if (G2e.a2K.TvRF(boxModel) | isUnitHeight)
             {
-                this.outerBounds = this.UWsD().qChQ(this.HWmw);
-                this.innerBounds = isUnitHeight ? ((nxqb.IPointQuad)this.UWsD()) : this.UWsD().qChQ(this.rWmt);
+                this.outerBounds = this.UWsD().Minus(this.HWmw);
+                this.innerBounds = isUnitHeight ? ((nxqb.IPointQuad)this.UWsD()) : this.UWsD().Minus(this.rWmt);
             }
             else if (G2e.a2K.evRV(boxModel))
             {

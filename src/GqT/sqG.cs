@@ -266,7 +266,7 @@ public override bool tC26() {
         {
             // Only controls whose Aes().Current is true get a frame.
             if (!control.Aes().Current) continue;
-            new rxAc.PathData(2, Quaratia.Platform.BoxModel.BorderBox).Amce((nxqb.IPointQuad)control.Bounds);
+            new rxAc.PathData(2, Quaratia.Platform.BoxModel.BorderBox).AddRectangle((nxqb.IPointQuad)control.Bounds);
             var brush = norratra.HtN.avcn().VvI6();
             // The frame is drawn 4 units higher than the control's ms8t value, with a width of 2.
             canvas.JCyH(brush.lm7n(2), control.Bounds - new global::Quaratia.SizeD(0, 4));

@@ -12,6 +12,42 @@ namespace Gryj
     public static class sryw
     {
         /// <summary>
+        /// The id both shared empty styles carry (build A: a stored id hidden in its string table;
+        /// here one made per run). DnYg matches on it alone.
+        /// </summary>
+        private static readonly System.Guid EmptyStyleId = System.Guid.NewGuid();
+
+        /// <summary>One instance shared by every caller of TnY2.</summary>
+        private static readonly Vrr4.GroupElement EmptyWidgetStyle = new Err8.rrra(null, EmptyStyleId) { Id = EmptyStyleId };
+
+        private static readonly Vrr4.GroupElement EmptyFilterStyle = new errH.zrrU(null, EmptyStyleId) { Id = EmptyStyleId };
+
+        /// <summary>
+        /// The empty placeholder style: the filter one for errH.zrrU, the widget one for any other
+        /// type, where the cast throws unless it is Err8.rrra.
+        /// </summary>
+        public static T TnY2<T>() where T : Vrr4.GroupElement
+        {
+            if (typeof(T) != typeof(errH.zrrU))
+            {
+                return (T)(object)EmptyWidgetStyle;
+            }
+            return (T)(object)EmptyFilterStyle;
+        }
+
+        /// <summary>True for either empty placeholder; a non-null non-style throws on the cast.</summary>
+        public static bool DnYg(object style)
+        {
+            return style != null && ((Vrr4.GroupElement)style).Id == EmptyStyleId;
+        }
+
+        /// <summary>The first item whose style has the id, or null.</summary>
+        public static Uryc.xryt<T> bnYq<T>(IEnumerable<Uryc.xryt<T>> items, System.Guid id) where T : Vrr4.GroupElement
+        {
+            return items.FirstOrDefault(item => item.Style.Id == id);
+        }
+
+        /// <summary>
         /// The placement settings: placed, visible, pinning and fixed size. A layer's inherited
         /// style keeps only these.
         /// </summary>
@@ -77,6 +113,38 @@ namespace Gryj
             return 0.0;
         }
 
+        /// <summary>True for a style that has content: the opposite of anYc.</summary>
+        public static bool jnYE(object style)
+        {
+            return !anYc(style);
+        }
+
+        /// <summary>
+        /// True when the page style is one of its style sheet's removed styles (build A:
+        /// oOP2.PO5B); a non-null style of another type throws on the cast.
+        /// </summary>
+        public static bool QnYu(object style)
+        {
+            return style != null && ((errH.zrrU)style).StyleSheet.RnJu(((Vrr4.GroupElement)style).Id) != null;
+        }
+
+        /// <summary>
+        /// The style sheet lookup picked by the style's type (build A: oOP2.wO5b); any other
+        /// object, null included, gives false.
+        /// </summary>
+        public static bool FnYe(object style)
+        {
+            if (style is Err8.rrra widgetStyle)
+            {
+                return widgetStyle.pFVH().StyleSheet.RnJu(widgetStyle.Id) != null;
+            }
+            if (style is errH.zrrU pageStyle)
+            {
+                return QnYu(pageStyle);
+            }
+            return false;
+        }
+
         /// <summary>True when there is no style.</summary>
         public static bool pnYI(object style)
         {
@@ -135,6 +203,12 @@ namespace Gryj
         public static IEnumerable<qreK.PropertyValue> Overridden(IEnumerable<qreK.PropertyValue> props)
         {
             return props.Where(prop => prop.Overridden);
+        }
+
+        /// <summary>The property values that are overridden and not indeterminate.</summary>
+        public static IEnumerable<qreK.PropertyValue> TnYS(IEnumerable<qreK.PropertyValue> props)
+        {
+            return props.Where(prop => prop.Overridden && !prop.Indeterminate);
         }
 
         /// <summary>The property values that are indeterminate.</summary>

@@ -84,7 +84,7 @@ namespace HrrX
 
 			foreach (var set in a)
 			{
-				this.Props[set.Id] = FHt.jHD.c2ed<PropertyValue>(FHt.jHD.Select<PropertyValue, PropertyValue>(set.YnnL(), prop => PropertyValue.Create(prop.Name, prop.uF5J(), fraD.xraI.qESJ(302726))));
+				this.Props[set.Id] = FHt.jHD.c2ed<PropertyValue>(FHt.jHD.Select<PropertyValue, PropertyValue>(set.YnnL(), prop => PropertyValue.Create(prop.Name, prop.Value, fraD.xraI.qESJ(302726))));
 				this.Infos[set.Id] = new wry2(set, null);
 			}
 		}
@@ -124,7 +124,7 @@ namespace HrrX
 
 			var d = new Xl9();
 			d.Add(fraD.xraI.qESJ(408424), (dryh)b);
-			d.Add(fraD.xraI.qESJ(408436), new lzJ(FHt.jHD.Select<PropertyValue, Xl9>(a, prop => prop.FF5Y(ctx))));
+			d.Add(fraD.xraI.qESJ(408436), new lzJ(FHt.jHD.Select<PropertyValue, Xl9>(a, prop => prop.CreateView(ctx))));
 
 			return d;
 		}

@@ -277,6 +277,12 @@ namespace Hvl
             return !OvQh();
         }
 
+        /// <summary>Whether the login can sign in or already holds a token (build A's LoginAccount.HasLogin).</summary>
+        public bool dvKC()
+        {
+            return nvKl() || MelsaVan.StringExtensions.IsNotEmpty(Token);
+        }
+
         /// <summary>An observer-mode login that holds a token.</summary>
         public bool hvKZ()
         {

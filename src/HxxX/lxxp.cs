@@ -38,9 +38,9 @@ namespace HxxX
 
         /// <summary>
         /// The default style, with every setting of gm4Q that has a default at its default value.
-        /// Its name id is build A's (419034) moved as the style label's (A 418722, C 407902).
+        /// Its name is a hidden string whose build C id is not known, so it is left unset.
         /// </summary>
-        public static readonly lxxp om4G = new lxxp(null, wxDc.FxDB.bJku(408214), true);
+        public static readonly lxxp om4G = new lxxp(null, null, true);
 
         public lxxp(gzw.qzn owner, string name, bool isDefault = false)
             : base(owner, name, isDefault)
@@ -63,13 +63,6 @@ namespace HxxX
 
         /// <summary>The name the style had in files of the older format.</summary>
         public string LegacyName { get; set; }
-
-        public override string TypeName
-        {
-            // The id is build A's (307674) moved by the distance between the two builds' repeater
-            // style names (A 307270, C 299538).
-            get { return wxDc.FxDB.bJku(299942); }
-        }
 
         public override XxxR.jxx6 DefaultStyle
         {

@@ -35,6 +35,12 @@ namespace I2Z
             return data.CCnO(format) ? data.sCnb(format) : null;
         }
 
+        /// <summary>The data of the format as T, or default when it holds none of that type.</summary>
+        public T wvRJ<T>(string format)
+        {
+            return BvRB(format) is T value ? value : default(T);
+        }
+
         public void gvR4(string format, object value)
         {
             data.GCn3(format, value);

@@ -297,7 +297,7 @@ namespace IFe
         public IEnumerable<Quaratia.DocumentModel.Interaction.IxAction> u0qn(Quaratia.DocumentModel.Interaction.IxCase c)
         {
           var parent = H01Y(c);
-          if (parent != null && !parent.v0Of())
+          if (parent != null && !parent.IsLeafNode())
           { 
             return parent.Children.Select(child => J01S(child)).OfType<Quaratia.DocumentModel.Interaction.IxAction>(); 
           }
@@ -752,7 +752,7 @@ namespace IFe
 
             // The count returned by t0OU is discarded here, so this call has no effect on the
             // paste below.
-            H01Y(raised).t0OU();
+            H01Y(raised).GetChildrenCount();
             PasteCasesIntoEvent(a.Y0q5(ev), raised, -1, this, a, null, false);
           }
         }
@@ -811,7 +811,7 @@ namespace IFe
 
           var emptyEvent = g.H01Y(r);
           // When the target event has no cases, the pasted cases start at index 0.
-          if ( emptyEvent.v0Of()) // Is empty
+          if ( emptyEvent.IsLeafNode()) // Is empty
           {
             PasteCases(c, g, 0, r);
             return;
@@ -825,7 +825,7 @@ namespace IFe
           }
 
           // An index of -1 means "append after the last case".
-          if ( n == -1 ) { n = emptyEvent.t0OU(); }
+          if ( n == -1 ) { n = emptyEvent.GetChildrenCount(); }
           PasteCases(c, g, n, r);
         }
         //################################################################
@@ -1256,7 +1256,7 @@ namespace IFe
             {
               foreach(var actionNode in u0qn(kase).OfType<Quaratia.DocumentModel.Interaction.IxOnLoadVariableAction>().Select(a => H01Y(a)))
               {
-                if (actionNode.IndexInParent != 0) { actionNode.G0O9(H01Y(kase), 0); }
+                if (actionNode.IndexInParent != 0) { actionNode.MoveTo(H01Y(kase), 0); }
                 break;
               }
             }
@@ -1303,9 +1303,9 @@ namespace IFe
             using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetBaseFlag), F0K9))
             {
               // ToList takes a snapshot, because event nodes are removed inside the loop.
-              foreach (var eventNode in Tree.Children.Where(node => node.t0OU() <= 1).ToList())
+              foreach (var eventNode in Tree.Children.Where(node => node.GetChildrenCount() <= 1).ToList())
               {
-                if (eventNode.t0OU() == 0) { a0Kw(eventNode); continue; }
+                if (eventNode.GetChildrenCount() == 0) { a0Kw(eventNode); continue; }
 
                 var caseNode = eventNode.Children.First();
                 var kase = (Quaratia.DocumentModel.Interaction.IxCase)J01S(caseNode);
@@ -1313,7 +1313,7 @@ namespace IFe
                 if (kase.Description != hVv.VV2.DT1g("If ...")) { continue; }
 
                 kase.Description = "";
-                if (caseNode.v0Of()) { a0Kw(eventNode); }
+                if (caseNode.IsLeafNode()) { a0Kw(eventNode); }
               }
             }
           }

@@ -131,6 +131,9 @@ namespace Ix7j
         /// <summary>Starts a shadow pass: offset, blur and color of the shadow of what follows.</summary>
         void HCxV(double offsetX, double offsetY, double blur, nxAg.NxAU color, bool start = false);
 
+        /// <summary>The rectangle grown to cover the shadow it casts.</summary>
+        gxqi.Qxqy ACxj(gxqi.Qxqy rect, Uxqk.uxqN shadow);
+
         /// <summary>Pushes a clip layer made of the paths, combined with the current clip.</summary>
         void UCx7(IEnumerable<rxAc.PathData> paths, Quaratia.Platform.Drawing.CombineMode mode, bool antialias);
 

@@ -60,14 +60,14 @@ namespace JLV
 			FHt.jHD.p2eK<jryD.SelectableObject>(annotationSelectFieldsList, object.Equals);
 			// Entries whose field no longer exists in the special, collection or tail list are
 			// removed, so selections follow the current field set.
-			annotationSelectFieldsList.RemoveAll((jryD.SelectableObject select) => !fields.Contains(select.PnqN()));
+			annotationSelectFieldsList.RemoveAll((jryD.SelectableObject select) => !fields.Contains(select.GetName()));
 			// Counts the tail-special entries already present; new collection fields are inserted
 			// before them so tail entries stay last.
-			int num = annotationSelectFieldsList.Count((jryD.SelectableObject select) => tailSpecialFieldsList2.Contains(select.PnqN()));
+			int num = annotationSelectFieldsList.Count((jryD.SelectableObject select) => tailSpecialFieldsList2.Contains(select.GetName()));
 			for (int i = 0; i < fields.Count; i++)
 			{
 				string keyName = fields[i];
-				if (!FHt.jHD.b2eI<jryD.SelectableObject>(annotationSelectFieldsList, (jryD.SelectableObject select) => select.PnqN() == keyName))
+				if (!FHt.jHD.b2eI<jryD.SelectableObject>(annotationSelectFieldsList, (jryD.SelectableObject select) => select.GetName() == keyName))
 				{
 					if (FHt.jHD.D21i<string>(collection.un6C(), keyName))
 					{
@@ -97,7 +97,7 @@ namespace JLV
 			{
 				ElI.PersistMap xl = new ElI.PersistMap();
 				lzJ.PYzA(xl);
-				DocumentDataNames.PropertyNameData qrNj2 = annotationSelectField.ynqp() as DocumentDataNames.PropertyNameData;
+				DocumentDataNames.PropertyNameData qrNj2 = annotationSelectField.GetItem() as DocumentDataNames.PropertyNameData;
 				if (qrNj2 != null)
 				{
 					xl.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(305182));
@@ -106,7 +106,7 @@ namespace JLV
 				else
 				{
 					xl.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(80100));
-					xl.SetValue(fraD.xraI.qESJ(305250), AnnotationTables.AnnotationTableSpecialFieldText.ToKey(AnnotationTables.AnnotationTableSpecialFieldText.FromDisplayName((string)annotationSelectField.ynqp())));
+					xl.SetValue(fraD.xraI.qESJ(305250), AnnotationTables.AnnotationTableSpecialFieldText.ToKey(AnnotationTables.AnnotationTableSpecialFieldText.FromDisplayName((string)annotationSelectField.GetItem())));
 				}
 				xl.SetValue(fraD.xraI.qESJ(283454), annotationSelectField.Selected.ToString());
 			}
@@ -116,7 +116,7 @@ namespace JLV
 			{
 				ElI.PersistMap xl2 = new ElI.PersistMap();
 				lzJ2.PYzA(xl2);
-				DocumentDataNames.PropertyNameData qrNj3 = pageFragmentAnnotationSelectField.ynqp() as DocumentDataNames.PropertyNameData;
+				DocumentDataNames.PropertyNameData qrNj3 = pageFragmentAnnotationSelectField.GetItem() as DocumentDataNames.PropertyNameData;
 				if (qrNj3 != null)
 				{
 					xl2.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(305182));
@@ -125,7 +125,7 @@ namespace JLV
 				else
 				{
 					xl2.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(80100));
-					xl2.SetValue(fraD.xraI.qESJ(305250), AnnotationTables.AnnotationTableSpecialFieldText.ToKey(AnnotationTables.AnnotationTableSpecialFieldText.FromDisplayName((string)pageFragmentAnnotationSelectField.ynqp())));
+					xl2.SetValue(fraD.xraI.qESJ(305250), AnnotationTables.AnnotationTableSpecialFieldText.ToKey(AnnotationTables.AnnotationTableSpecialFieldText.FromDisplayName((string)pageFragmentAnnotationSelectField.GetItem())));
 				}
 				xl2.SetValue(fraD.xraI.qESJ(283454), pageFragmentAnnotationSelectField.Selected.ToString());
 			}

@@ -1288,7 +1288,7 @@ namespace Jb5
 				List<Repeater> repeaters = FHt.jHD.c2ed<Repeater>(FHt.jHD.S2Eh<Repeater>(objects));
 				foreach (OR9.TRR data in FHt.jHD.Select<Repeater, OR9.TRR>(repeaters, rep => rep.Data))
 				{
-					repeaterImageBytes += FHt.jHD.M21O<Yl3.ImageAsset>(FHt.jHD.G2Em<Yl3.ImageAsset>(data.i2Cc(), imgRef => imgRef.PYCR()), imgRef => imgRef.GetDataSize());
+					repeaterImageBytes += FHt.jHD.M21O<Yl3.ImageAsset>(FHt.jHD.G2Em<Yl3.ImageAsset>(data.i2Cc(), imgRef => imgRef.HasSource()), imgRef => imgRef.GetDataSize());
 					repeaterRowTotal += data.K2C4();
 					repeaterColumnTotal += data.I2CZ();
 				}

@@ -28,7 +28,7 @@ namespace Lc1K
                 // they are.
                 if (mcHA() == 0)
                     return;
-                bounds = Selection.yyxD();
+                bounds = global::eIpl.DiagramObjectExtensions.OutlineBounds(Selection);
             }
             else
             {
@@ -93,7 +93,7 @@ namespace Lc1K
             {
                 if (mcHA() == 0)
                     return;
-                RectD selectionBounds = Selection.yyxD() * Zoom;
+                RectD selectionBounds = global::eIpl.DiagramObjectExtensions.OutlineBounds(Selection) * Zoom;
                 RectD client = ncTE();
                 RectD selectionCenter = eAZd.PAZt.Center(selectionBounds, client.mA4m());
                 Hcsj().ScrollLocation = new PointD(selectionBounds.X - selectionCenter.X, selectionBounds.Y - selectionCenter.Y);

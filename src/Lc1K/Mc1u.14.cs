@@ -252,7 +252,7 @@ namespace Lc1K
       int index = selection[0].eI4e();
       List<FI6j> objects = mVap.lVD1<FI6j>(this.rcAT(true));
       xID2 page = DiagramObjectExtensions.FirstDiagram(selection);
-      pA5n bounds = selection.yyxD();
+      pA5n bounds = global::eIpl.DiagramObjectExtensions.OutlineBounds(selection);
       dAPE location = bounds.Location;
       DynamicPanel dynamicPanel = new DynamicPanel(page.FORD())
       {
@@ -325,7 +325,7 @@ namespace Lc1K
       Layer layer = DiagramObjectExtensions.CommonLayer(selection);
       int index = selection[0].eI4e();
       xID2 page = DiagramObjectExtensions.FirstDiagram(selection);
-      pA5n bounds = selection.yyxD();
+      pA5n bounds = global::eIpl.DiagramObjectExtensions.OutlineBounds(selection);
       dAPE location = bounds.Location;
       Repeater repeater = new Repeater(page.FORD());
       this.ycMd(this.KcO5(Diagram, selection, false, out Guid[] ids, true, true), -location, repeater.BaseDiagram, true);

@@ -260,7 +260,7 @@ namespace Lc1K
 
         private global::Geometry.Rect GetResizedBounds(global::Quaratia.Geometry.Vector2D point)
         {
-            var newBounds = Selection.yyxD();
+            var newBounds = global::eIpl.DiagramObjectExtensions.OutlineBounds(Selection);
             // Height over width. A zero width makes this infinite or NaN in double arithmetic.
             double aspectRatio = newBounds.Height / newBounds.Width;
 

@@ -149,7 +149,7 @@ namespace Lc1K
             }
             else if (GcYI)
             {
-                area = Selection.yyxD();
+                area = global::eIpl.DiagramObjectExtensions.OutlineBounds(Selection);
             }
             if (!area.xA4n())
             {

@@ -126,7 +126,7 @@ namespace Lc1K
                 // returns false and the size measure of the diagram objects is 2.5e+07 or more.
                 // For example, 3e+07 skips the image unless the platform check passes.
                 bool tooLarge = !global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.Information.oLJQ())
-                    && !(bundle.DiagramObjects.yyxD().IA4t() < 2.5e+07);
+                    && !(global::eIpl.DiagramObjectExtensions.OutlineBounds(bundle.DiagramObjects).IA4t() < 2.5e+07);
                 if (!tooLarge)
                 {
                     // The image is disposed when this block ends, so the transfer object must have

@@ -110,9 +110,9 @@ namespace Lc1K
                     // Each horizontal guide runs from 10 units left of the view to 10 units right
                     // of it, so the dashed line overshoots the visible edges.
                     list.AddRange(from h in Qc3L
-                        select new XAJd(new pA5n(graphics.j1aD - 10f, h.J1nJ, 20.0, 0.0), new pA5n(graphics.r1a7() + 10f, h.J1nJ, 20.0, 0.0)));
+                        select new XAJd(new pA5n(graphics.dFgj().Left - 10f, h.J1nJ, 20.0, 0.0), new pA5n(graphics.dFgj().Right + 10f, h.J1nJ, 20.0, 0.0)));
                     list.AddRange(from v in Lc3q
-                        select new XAJd(new pA5n(v.H1eg, graphics.R1an() - 10f, 0.0, 20.0), new pA5n(v.H1eg, graphics.s1az() + 10f, 0.0, 20.0)));
+                        select new XAJd(new pA5n(v.H1eg, graphics.dFgj().Top - 10f, 0.0, 20.0), new pA5n(v.H1eg, graphics.dFgj().Bottom + 10f, 0.0, 20.0)));
                     break;
                 // With no graphics context there are no view edges, so each line spans a fixed
                 // 20000 units, from -10000 to 10000, to cover any page.
@@ -211,8 +211,8 @@ namespace Lc1K
             // for drawing.
             using (IDisposable ignored = vcOf(graphics, true))
             {
-                list = Qc3L.Select(h => new pA5n(graphics.j1aD, h.J1nJ, graphics.r1a7() - graphics.j1aD, 0.0)).ToList();
-                list.AddRange(Lc3q.Select(v => new pA5n(v.H1eg, graphics.R1an(), 0.0, graphics.s1az() - graphics.R1an())));
+                list = Qc3L.Select(h => new pA5n(graphics.dFgj().Left, h.J1nJ, graphics.dFgj().Right - graphics.dFgj().Left, 0.0)).ToList();
+                list.AddRange(Lc3q.Select(v => new pA5n(v.H1eg, graphics.dFgj().Top, 0.0, graphics.dFgj().Bottom - graphics.dFgj().Top)));
             }
 
             using (IDisposable ignored2 = vcOf(graphics, false))

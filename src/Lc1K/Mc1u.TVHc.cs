@@ -152,22 +152,22 @@ namespace Lc1K
                     if (!info.HasValue)
                         return false;
 
-                    var source = info.Value.VOXO();
+                    var source = info.Value.GetImage();
                     // Files with no source image get a placeholder size of 200 by 200.
                     var size = new sb { size = source == null ? new global::Geometry.Size2D(200, 200) : VUyP.qUy6.IU11(source) };
                     var bounds = fVHf(ref placement, ref size);
-                    if (info.Value.qOXN())
+                    if (info.Value.HasValue())
                     {
                         try
                         {
                             // Replace the provisional size with the file's own size and recompute
                             // the bounds to match.
-                            size.size = info.Value.SOWz();
+                            size.size = info.Value.GetSize();
                             bounds = fVHf(ref placement, ref size);
                             // Only the first warning is kept, so a batch of files reports once.
                             if (locationWarning is null)
                             {
-                                if (info.Value.oOWp() is { } warning)
+                                if (info.Value.GetConversionWarning() is { } warning)
                                     locationWarning = new(warning.Item1, warning.Item2, Editor.uOFt(bounds.Location + global::Quaratia.Geometry.Vector2D.Ten));
                             }
                         }
@@ -364,7 +364,7 @@ namespace Lc1K
                 }
 
                 DVHd(paste.Iyq9());
-                var bounds = paste.DiagramObjects.yyxD();
+                var bounds = global::eIpl.DiagramObjectExtensions.OutlineBounds(paste.DiagramObjects);
                 if (!location.HasValue)
                 {
                     var view = sVHe();

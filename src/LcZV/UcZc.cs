@@ -802,7 +802,7 @@ namespace LcZV
             public void MVGx()
             {
                 this.SetMoving(false);
-                var selection = this.owner.Editor.Selection.yyxD();
+                var selection = global::eIpl.DiagramObjectExtensions.OutlineBounds(this.owner.Editor.Selection);
                 this.SetBounds(selection);
                 this.owner.SizeLabel.RVEa(selection);
             }

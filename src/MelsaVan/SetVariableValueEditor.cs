@@ -44,7 +44,7 @@ namespace MelsaVan
 
       TextLabel titleLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       titleLabel.Text = Localizer.GetString(EncryptedStrings.Get(179800));
-      titleLabel.SetAutoSize(true);
+      titleLabel.Qs8T(true);
 
       LayoutPanel linkPanel = new LayoutPanel(LayoutAlignment.Fit, LayoutAlignment.Fit, default(Thickness));
       linkPanel.HorizontalAlignment = LayoutAlignment.Far;
@@ -63,7 +63,7 @@ namespace MelsaVan
 
       TextLabel valueLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       valueLabel.Text = Localizer.GetString(EncryptedStrings.Get(179886));
-      valueLabel.SetAutoSize(true);
+      valueLabel.Qs8T(true);
 
       LayoutPanel editorPanel = new LayoutPanel(LayoutAlignment.Fit, LayoutAlignment.Fit, default(Thickness));
       editorPanel.SetHeight(50d);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace MzC
 {
@@ -13,6 +14,7 @@ namespace MzC
         private string name;
         private string packageTypeName;
         private EventHandler changedHandlers;
+        private List<yOlc.Dependency> dependencies = new List<yOlc.Dependency>();
 
         public xzO(SzW.rz2 document) : base(document)
         {
@@ -53,5 +55,84 @@ namespace MzC
         public void BnjF(EventHandler handler) => changedHandlers += handler;
 
         public void nnjS(EventHandler handler) => changedHandlers -= handler;
+
+        /// <summary>The short text of PackageId in radix 36, as page links use it.</summary>
+        public string MnrC() => NumberFormatting.RadixConverter.EncodeGuidShort(PackageId, 36u);
+
+        /// <summary>
+        /// Gives the package a fresh id without touching its dependencies. Other packages that
+        /// point to the old id keep that old id.
+        /// </summary>
+        public void RegenerateId()
+        {
+            PackageId = Guid.NewGuid();
+        }
+
+        /// <summary>The packages this one links to (build A: uOlo.mOlh.hOa1).</summary>
+        public IReadOnlyList<yOlc.Dependency> Wnje() => dependencies;
+
+        /// <summary>
+        /// The ids of the packages this one links to directly: strong links when includeStrong
+        /// is set, weak links when includeWeak is.
+        /// </summary>
+        public HashSet<Guid> nnrQ(bool includeStrong = true, bool includeWeak = true)
+        {
+            HashSet<Guid> ids = new HashSet<Guid>();
+            foreach (yOlc.Dependency dependency in dependencies)
+            {
+                if (includeStrong && dependency.IsStrong || includeWeak && dependency.IsWeak)
+                {
+                    ids.Add(dependency.PackageId);
+                }
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// Like nnrQ, but follows the links through the document's packages, so the result holds
+        /// indirect links too. An id with no package in the document is skipped with everything
+        /// below it.
+        /// </summary>
+        public HashSet<Guid> inrL(bool includeStrong = true, bool includeWeak = true)
+        {
+            HashSet<Guid> ids = new HashSet<Guid>();
+            CollectDependencies(this, ids, includeStrong, includeWeak);
+            return ids;
+        }
+
+        private void CollectDependencies(xzO package, HashSet<Guid> result, bool includeStrong, bool includeWeak)
+        {
+            foreach (yOlc.Dependency dependency in package.dependencies)
+            {
+                if (includeStrong && dependency.IsStrong || includeWeak && dependency.IsWeak)
+                {
+                    xzO linked = (TngZ() as mryS.bryn)?.UnOh(dependency.PackageId);
+                    // The id is added before the walk goes down, so a cycle stops at a known id.
+                    if (linked == null || !result.Add(dependency.PackageId))
+                    {
+                        continue;
+                    }
+                    CollectDependencies(linked, result, includeStrong, includeWeak);
+                }
+            }
+        }
+
+        /// <summary>True when the package links the page strongly and directly.</summary>
+        public bool HasPage(Guid pageId) => nnrQ(true, false).Contains(pageId);
+
+        /// <summary>
+        /// Points links at new ids after a copy. Ids missing from idMap keep their current
+        /// target.
+        /// </summary>
+        public void anrT(IDictionary<Guid, Guid> idMap)
+        {
+            foreach (yOlc.Dependency dependency in dependencies)
+            {
+                if (idMap.ContainsKey(dependency.PackageId))
+                {
+                    dependency.PackageId = idMap[dependency.PackageId];
+                }
+            }
+        }
     }
 }

@@ -1055,7 +1055,7 @@ namespace OBk
             // When anchoring is off, or the image is not stretched and sits at the near vertical
             // edge, the first attachment value is used. Otherwise the second is used.
             declarations[wxDc.FxDB.bJku(317702)] = ((!anchorImage || (!stretched && style.umk7().Value.eWDJ == LayoutAlignment.Near)) ? wxDc.FxDB.bJku(317748) : wxDc.FxDB.bJku(317764));
-            UxuM size = style.Rmkb().Value.Vsjp();
+            UxuM size = style.Rmkb().Value.GetSize();
             declarations[wxDc.FxDB.bJku(316822)] = (stretched ? NBF.y0fe(style.Cmk8().Value) : string.Format(wxDc.FxDB.bJku(316856), size.Width, size.Height));
             declarations[wxDc.FxDB.bJku(317778)] = wxDc.FxDB.bJku(316310);
             return image;

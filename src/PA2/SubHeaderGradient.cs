@@ -68,7 +68,7 @@ namespace PA2
 			if (Vertical)
 				return;
 
-			IteratorContext renderer = e.Renderer;
+			IteratorContext renderer = e.OqSN();
 			ShapePath arrow = new ShapePath(0, BoxModel.BorderBox);
 			BoxSize arrowSize = new BoxSize(5, 4);
 			// With a 5x4 arrow on a 30-high header, the box starts 11 from the right edge at y =

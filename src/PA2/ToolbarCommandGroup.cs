@@ -63,7 +63,7 @@ namespace PA2
 		public override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			IteratorContext renderer = e.Renderer;
+			IteratorContext renderer = e.OqSN();
 			ThemeColor borderColor = ButtonRenderer.GetTheme().PrimaryBorderColor;
 			// Only the left edge gets a line, which separates this group from the one before it.
 			renderer.DrawLine(borderColor.ToPen(1), Bounds.TopLeft, Bounds.BottomLeft);

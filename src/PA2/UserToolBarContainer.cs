@@ -126,7 +126,7 @@ namespace PA2
 		{
 			const int caretGap = 4;
 			base.OnPaint(e);
-			IteratorContext renderer = e.Renderer;
+			IteratorContext renderer = e.OqSN();
 			// The login button has no menu, so it gets no caret.
 			if (ShowingGlobalAvatar)
 				return;

@@ -409,7 +409,7 @@ namespace PM6 {
                 {
                     YJW.mJD annotation = annotations.Current;
 
-                    annotationFields.Add(System.Linq.Enumerable.Where<string>(sourceDocument.DiagramObjectAnnotationFieldSet.jmIH().umlo(), (string z) => annotation.otnr(z)));
+                    annotationFields.Add(System.Linq.Enumerable.Where<string>(sourceDocument.DiagramObjectAnnotationFieldSet.jmIH().umlo(), (string z) => !annotation.ETXm(z)));
                 }
             }
             finally
@@ -616,7 +616,9 @@ namespace PM6 {
                 }
 
                 EMYu(widget.Diagram, null);
-                widget.d0xY();
+                // The loaded widget is released as other loaded packages are: its package owners, then itself.
+                widget.g0x2();
+                widget.Dispose();
 
                 return;
             }

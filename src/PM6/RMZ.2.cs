@@ -312,7 +312,7 @@ namespace PM6
             }
             if (Diagram is yYd.cYx panelDiagram)
             {
-                IxxO.hxx0 background = panelDiagram.f0gI();
+                IxxO.hxx0 background = panelDiagram.y0wn();
                 hxuX.Dxup fill = background.omkZ().Value as hxuX.Dxup;
                 BmV.ImageAsset image = background.Rmkb().Value;
                 // A panel with no opaque fill and no image has nothing to draw, so nothing is
@@ -355,7 +355,7 @@ namespace PM6
             {
                 return;
             }
-            IxxO.hxx0 background = panelDiagram.f0gI();
+            IxxO.hxx0 background = panelDiagram.y0wn();
             BmV.ImageAsset image = background.Rmkb().Value;
             if (image.IsEmpty())
             {

@@ -9,6 +9,9 @@ namespace PrKP
         /// <summary>The brush's colour; for a gradient, its first stop's colour.</summary>
         public abstract XrKJ.WrKo Color { get; }
 
+        /// <summary>Whether the brush paints nothing; only a solid brush can be, so gradients say no.</summary>
+        public virtual bool IsTransparent => false;
+
         public xrK4 jnUh(double amount)
         {
             if (global::MathUtilities.MathExtensions.IsOne(amount, 1E-05))

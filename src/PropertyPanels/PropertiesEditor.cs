@@ -599,10 +599,10 @@ namespace PropertyPanels {
 				typeface.Pm5t = true;
 			// The four font properties are written inside one EmWn scope.
 			using (Style.EmWn()) {
-				Style[PName.FONT_NAME].Im34(typeface.Family, typeface.Pm5t, typeface.zm5h, false);
-				Style[PName.FONT_WEIGHT].Im34(typeface.Weight, typeface.emfO(), typeface.rmfa(), true);
-				Style[PName.FONT_STYLE].Im34(typeface.Style, typeface.fm5s, typeface.qm5m, true);
-				Style[PName.FONT_STRETCH].Im34(typeface.Stretch, typeface.Em5B, typeface.Sm5J, true);
+				Style[PName.FONT_NAME].SetValue(typeface.Family, typeface.Pm5t, typeface.zm5h, false);
+				Style[PName.FONT_WEIGHT].SetValue(typeface.Weight, typeface.emfO(), typeface.rmfa(), true);
+				Style[PName.FONT_STYLE].SetValue(typeface.Style, typeface.fm5s, typeface.qm5m, true);
+				Style[PName.FONT_STRETCH].SetValue(typeface.Stretch, typeface.Em5B, typeface.Sm5J, true);
 			}
 		}
 
@@ -902,7 +902,7 @@ namespace PropertyPanels {
 				if (!IsEditing)
 					return;
 				if (HasPendingValue)
-					ModelProp.Hm3B(PendingValue);
+					ModelProp.RequestEdit(PendingValue);
 			}
 
 			/// <summary>
@@ -976,7 +976,7 @@ namespace PropertyPanels {
 					if (isEditing)
 						OldValue = ModelProp.Value;
 					else
-						ModelProp.Im34(Value, true, false, true);
+						ModelProp.SetValue(Value, true, false, true);
 				}
 			}
 
@@ -1157,10 +1157,10 @@ namespace PropertyPanels {
 			protected override void CommitValue() {
 				if (!IsEditing || !HasPendingValue)
 					return;
-				Style[PName.FONT_NAME].Hm3B(PendingValue.Family);
-				Style[PName.FONT_WEIGHT].Hm3B(PendingValue.Weight);
-				Style[PName.FONT_STYLE].Hm3B(PendingValue.Style);
-				Style[PName.FONT_STRETCH].Hm3B(PendingValue.Stretch);
+				Style[PName.FONT_NAME].RequestEdit(PendingValue.Family);
+				Style[PName.FONT_WEIGHT].RequestEdit(PendingValue.Weight);
+				Style[PName.FONT_STYLE].RequestEdit(PendingValue.Style);
+				Style[PName.FONT_STRETCH].RequestEdit(PendingValue.Stretch);
 			}
 
 			internal void SetTypefaceProp(yxda.Cxdq<xxAk.dxAN> prop, Capabilities capabilities) {

@@ -781,6 +781,42 @@ namespace PxAo
             WriteColor(color);
         }
 
+        /// <summary>
+        /// Grows a rectangle to cover its shadow, as the Direct2D surface (mxL9.QxLE.ACxj) does:
+        /// negative offsets move the origin by twice the offset.
+        /// </summary>
+        public gxqi.Qxqy ACxj(gxqi.Qxqy a, Uxqk.uxqN b)
+        {
+            gxqi.Qxqy result = a;
+            if (result.IsEmpty(false))
+            {
+                result = default(gxqi.Qxqy);
+            }
+            result.X -= b.BlurRadius;
+            result.Y -= b.BlurRadius;
+            result.Width += 3.0 * b.BlurRadius;
+            result.Height += 3.0 * b.BlurRadius;
+            if (b.OffsetX < 0.0)
+            {
+                result.X += 2.0 * b.OffsetX;
+                result.Width -= b.OffsetX;
+            }
+            else
+            {
+                result.Width += b.OffsetX;
+            }
+            if (b.OffsetY < 0.0)
+            {
+                result.Y += 2.0 * b.OffsetY;
+                result.Height -= b.OffsetY;
+            }
+            else
+            {
+                result.Height += b.OffsetY;
+            }
+            return result;
+        }
+
         public void BCyE(global::Strokes.StrokePen a, gxqi.Qxqy b)
         {
             WriteInstruction(Instructions.GfxDrawEllipse);
@@ -970,6 +1006,14 @@ namespace PxAo
         public long GetRevision()
         {
             return _length;
+        }
+
+        /// <summary>
+        /// A recorded graphic has no pixel format of its own; it is drawn at 32 bits per pixel.
+        /// </summary>
+        public int GetBitsPerPixel()
+        {
+            return 32;
         }
 
         public global::Quaratia.SizeD Size

@@ -220,7 +220,7 @@ public class JCX : QQY
             {
                 // An empty case counts as a placeholder only while the count of cases is at most
                 // one; once other cases exist it is shown with EMPTY_CASE_TEXT.
-                return ehWJ().ltDO().t0OU() <= 1;
+                return ehWJ().ltDO().GetChildrenCount() <= 1;
             }
             return false;
         }

@@ -385,15 +385,17 @@ public partial class oMVg
             // block.
             LMIe.Width = 1d;
             List<AAfl.ShapePath> list = eVaz.mVap.lVD1<AAfl.ShapePath>(eVaz.mVap.IV74<AAfl.ShapePath>(
-                eVaz.mVap.Select<List<global::PathGeometry.PathSegment>, AAfl.ShapePath>(b, (List<global::PathGeometry.PathSegment> l) => new AAfl.ShapePath
+                eVaz.mVap.Select<List<global::PathGeometry.PathSegment>, AAfl.ShapePath>(b, (List<global::PathGeometry.PathSegment> l) =>
                 {
-                    WAgq = l,
-                    zAg2 = false
+                    AAfl.ShapePath path = new AAfl.ShapePath();
+                    path.AddSegments(l, false);
+                    return path;
                 }),
-                eVaz.mVap.Select<List<global::PathGeometry.PathSegment>, AAfl.ShapePath>(c, (List<global::PathGeometry.PathSegment> l) => new AAfl.ShapePath
+                eVaz.mVap.Select<List<global::PathGeometry.PathSegment>, AAfl.ShapePath>(c, (List<global::PathGeometry.PathSegment> l) =>
                 {
-                    WAgq = l,
-                    zAg2 = true
+                    AAfl.ShapePath path = new AAfl.ShapePath();
+                    path.AddSegments(l, true);
+                    return path;
                 })));
 
             // The border is drawn only if visible, not centered and there is at least one shape.

@@ -107,7 +107,7 @@ namespace QY8
 		private Wrd.Drq<List<string>, List<List<object>>> BuildTableContent(GIl.YIj table, List<RYz> anns)
 		{
 			IEnumerable<jryD.SelectableObject> selectedColumns = FHt.jHD.G2Em<jryD.SelectableObject>(table.Columns, col => col.Selected);
-			List<string> colNames = new List<string>(FHt.jHD.Select<jryD.SelectableObject, string>(selectedColumns, col => col.PnqN()));
+			List<string> colNames = new List<string>(FHt.jHD.Select<jryD.SelectableObject, string>(selectedColumns, col => col.GetName()));
 			// When dgdp is set, columns with no value in any annotation are removed before the
 			// rows are built, so each row's width matches the trimmed colNames.
 			if (table.dgdp())
@@ -369,10 +369,10 @@ namespace QY8
 
 				// Only text, tooltip, list-option and location columns count as widget columns
 				// here; name and type do not.
-				if (column.PnqN() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.WidgetText)
-					|| column.PnqN() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.WidgetTooltip)
-					|| column.PnqN() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.ListOptions)
-					|| column.PnqN() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.LocationAndSize))
+				if (column.GetName() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.WidgetText)
+					|| column.GetName() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.WidgetTooltip)
+					|| column.GetName() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.ListOptions)
+					|| column.GetName() == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.LocationAndSize))
 				{
 					return true;
 				}

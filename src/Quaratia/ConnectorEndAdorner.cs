@@ -115,7 +115,7 @@ public class ConnectorEndAdorner : QuaratiaControl
     public override void OnPaint(PaintEventArgs a)
     {
         base.OnPaint(a);
-        var g = a.Graphics;
+        var g = a.OqSN();
         var b2 = new BoxShape(0, BoxModel.BorderBox);
         b2.SetRectangle(ClientBounds);
         using (GraphicsTransform.Push(g, default(Point), double.NaN, double.NaN))

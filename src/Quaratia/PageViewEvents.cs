@@ -511,7 +511,7 @@ namespace sQP
             {
                 // An undefined stored origin falls back to the container position, which is the
                 // inverse of ContainerOffset.
-                if (aOjb.IsUndefined())
+                if (aOjb.Kcjm())
                 {
                     return -ContainerOffset;
                 }

@@ -38,7 +38,7 @@ public class PinDecorator : QuaratiaControl
     public override void OnPaint(PaintEventArgs e)
     {
         base.OnPaint(e);
-        var g = e.Graphics;
+        var g = e.OqSN();
         var box = new BoxShape(1, BoxModel.BorderBox);
         // Radius 3 rounds all four corners.
         box.SetRoundedRectangle(ClientBounds, 3, Position.All);

@@ -459,19 +459,19 @@ namespace Quaratia
             AxGraphics graphics = e.Graphics;
             // Gradient and logo are painted in the panel's own coordinates. The title starts at x
             // 130, just past the logo's right edge at 27 + 84 = 111.
-            graphics.FillRectangle(new AxLinearGradientBrush(new AxRect(AxPoint.Zero, LogoPanelSize), AxColor.FromArgb(0xFF8D38D5), AxColor.FromArgb(0xFF3E43C7), 0d), new AxRect(AxPoint.Zero, LogoPanelSize));
-            graphics.DrawImage(Images.rp_logo, new AxRect(27d, 25d, 84d, 84d));
+            graphics.FFQD(new AxLinearGradientBrush(new AxRect(AxPoint.Zero, LogoPanelSize), AxColor.FromArgb(0xFF8D38D5), AxColor.FromArgb(0xFF3E43C7), 0d), new AxRect(AxPoint.Zero, LogoPanelSize));
+            graphics.YFQM(Images.rp_logo, new AxRect(27d, 25d, 84d, 84d));
 
             string productName = Quaratia.Platform.Configuration.Configurations.ProductName(true, false);
             AxFont titleFont = new AxFont(Theme.Current.FontFamily(), 22.5);
             // A 10000 width keeps the name on one line, so the measured size is used as is for the
             // drawing rectangle.
             AxSize titleSize = App.MeasureText(productName, titleFont, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
-            graphics.DrawString(productName, titleFont, AxColor.White.ToBrush(), new AxRect(130d, 33d, titleSize));
+            graphics.FFQe(productName, titleFont, AxColor.White.ToBrush(), new AxRect(130d, 33d, titleSize));
 
             string version = GetVersionText();
             AxSize versionSize = App.MeasureText(version, Theme.Current.SmallFont(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
-            graphics.DrawString(version, Theme.Current.SmallFont(), AxColor.White.ToBrush(), new AxRect(132d, 73d, versionSize));
+            graphics.FFQe(version, Theme.Current.SmallFont(), AxColor.White.ToBrush(), new AxRect(132d, 73d, versionSize));
         }
 
         private void Banner_Paint(object sender, Ux8.Controls.DrawEventArgs e)

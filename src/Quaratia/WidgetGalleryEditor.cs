@@ -350,7 +350,7 @@ namespace Quaratia
                     {
                         panel.SetDiagram(screenshot.Diagram);
                     }
-                    IEnumerable<IxCase> enumerable = screenshot.PreviewMap.GetCases(IxEventType.OnLoad);
+                    IEnumerable<IxCase> enumerable = screenshot.PreviewMap.RyVN(IxEventType.OnLoad);
                     if (enumerable.Any())
                     {
                         panel.SelectCase(enumerable.First());

@@ -103,7 +103,7 @@ namespace QuaratiaRP
 
         public override void OnPaint(PaintEventArgs e)
         {
-            var gfx = e.Graphics;
+            var gfx = e.OqSN();
             var ibox = new InteractionBox(1, BoxModel.BorderBox);
             var bounds = this.CalculateRectangleBound();
             // Rounds the outline with radius 2 on every corner; fill and stroke below both use

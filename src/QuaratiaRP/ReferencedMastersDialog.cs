@@ -213,13 +213,13 @@ namespace QuaratiaRP
 			switcher.ShiftOrder = true;
 			// Base is appended to the adaptive views so that it can be picked, and it is the
 			// fallback selection when no override or matching view exists.
-			switcher.Items = AdaptiveViewSwitcher.ItemsFrom<AdaptiveView>(EnumerableExtensions.Combine(@object.MasterViews.AdaptiveViews, new[] { AdaptiveView.Base }));
+			switcher.Items = AdaptiveViewSwitcher.ItemsFrom<AdaptiveView>(EnumerableExtensions.Combine(@object.MasterViews.AdaptiveViews, new[] { AdaptiveView.None }));
 			var key = new MasterOverrideKey(Master.ReferredMaster, EnumerableExtensions.Snapshot(_viewGuids), null, @object.Id);
 			Guid? viewId = Master.GetViewOverride(key);
 			// A stored view id that is no longer among the master's views finds nothing, and the
 			// switcher falls back to Base.
 			AdaptiveView view = viewId.HasValue ? @object.MasterViews.FindView(viewId.Value, null) : null;
-			switcher.SelectedValue = view ?? AdaptiveView.Base;
+			switcher.SelectedValue = view ?? AdaptiveView.None;
 			switcher.SelectedItemChanged += MasterViewSwitcher_SelectedItemChanged;
 			EditorOverrideKeys[switcher] = key;
 			return switcher;

@@ -339,7 +339,7 @@ namespace ReK
             {
                 // Points are mapped relative to the icon rectangle before the per-shape adjustment
                 // below is applied.
-                List<zAia.PathAdjuster> n = eVaz.mVap.lVD1<zAia.PathAdjuster>(eVaz.mVap.Select<zAia.PathAdjuster, zAia.PathAdjuster>(item, axPoint => axPoint.fAiR(point => eAZd.PAZt.HAZ8(rect, point))));
+                List<zAia.PathAdjuster> n = eVaz.mVap.lVD1<zAia.PathAdjuster>(eVaz.mVap.Select<zAia.PathAdjuster, zAia.PathAdjuster>(item, axPoint => axPoint.Transform(point => eAZd.PAZt.HAZ8(rect, point))));
                 switch (a)
                 {
                     case Shape.Actor:

@@ -17,6 +17,7 @@ namespace SIDp
         private readonly List<mIKp.QIK2> annotations = new List<mIKp.QIK2>();
         private double scale = 1.0;
         private global::Quaratia.DocumentModel.Objects.Layer activeLayer;
+        private bool shownInEditor;
 
         /// <summary>A new diagram of package with a fresh id.</summary>
         public xID2(cOam.GOad package) : this(package, Guid.NewGuid())
@@ -235,6 +236,54 @@ namespace SIDp
                 return;
             }
             this.activeLayer = layer;
+        }
+
+        /// <summary>Takes the widget off the diagram.</summary>
+        public void Remove(eI6b.FI6j widget)
+        {
+            this.DiagramObjects.Remove(widget);
+        }
+
+        /// <summary>The page's box style: background fill and image.</summary>
+        public iA1F.HA1L VIRW()
+        {
+            return this.PageFragment.nyOu();
+        }
+
+        /// <summary>The box style of the diagram's owner (page, panel or repeater widget).</summary>
+        public iA1F.HA1L TIRU()
+        {
+            return lyUF.QyUL.jyU9(this).nyOu();
+        }
+
+        /// <summary>The box style the background is drawn with: a nested diagram takes its parent diagram's.</summary>
+        public iA1F.HA1L TLCn()
+        {
+            HyA8.lyA4 nested = this as HyA8.lyA4;
+            return nested != null ? nested.zyAp().VIRW() : this.VIRW();
+        }
+
+        /// <summary>The background fill of the box style.</summary>
+        public gAlY.qAlB pLCv()
+        {
+            return this.VIRW().sAyK().Value;
+        }
+
+        /// <summary>The offset of the diagram's content; a plain diagram's content starts at its origin.</summary>
+        public virtual global::Quaratia.Geometry.Vector2D CLCo()
+        {
+            return global::Quaratia.Geometry.Vector2D.Zero;
+        }
+
+        /// <summary>True while the editor shows this diagram (the open panel state or repeater diagram).</summary>
+        public bool EIRL()
+        {
+            return this.shownInEditor;
+        }
+
+        public void nIRH(bool shown)
+        {
+            this.shownInEditor = shown;
         }
 
         /// <summary>Raises the change notice on BaseDiagram's handlers.</summary>

@@ -217,12 +217,12 @@ namespace T7F
         {
             if (document != null)
             {
-                document.pmvK(OnDocumentContentChanged);
+                document.Changed -= OnDocumentContentChanged;
             }
             document = Client.rCA5();
             if (document != null)
             {
-                document.Dmv1(OnDocumentContentChanged);
+                document.Changed += OnDocumentContentChanged;
             }
         }
 

@@ -75,7 +75,7 @@ namespace TeamControls
 
 		public override void OnPaint(PaintEventArgs e)
 		{
-			TeamButton.DrawInternal(e.Graphics, this.State, this.Bounds, this.Text, this.ComputeButtonRenderState());
+			TeamButton.DrawInternal(e.OqSN(), this.State, this.Bounds, this.Text, this.ComputeButtonRenderState());
 
 			base.OnPaint(e);
 		}

@@ -113,6 +113,23 @@ namespace UO8i
 
         public StylesProperty OO2A() => (StylesProperty)this[PName.IX_STYLES];
 
+        public DataProperty<double> nO2q() => (DataProperty<double>)this[PName.ROTATION];
+
+        /// <summary>The style sheet of the style's document.</summary>
+        public vAUD.LAU7 StyleSheet => rFrX().StyleSheet;
+
+        /// <summary>
+        /// The id of the base style: the one set here, else the default style's.
+        /// </summary>
+        public Guid COzV()
+        {
+            if (XA19.eA1s.eA1T(cO8X()))
+            {
+                return cO8X().Value;
+            }
+            return UOzq.COzV();
+        }
+
         public void LOzI(Guid baseStyleId)
         {
             dO4j(PName.BASE_STYLE, baseStyleId);
@@ -463,6 +480,58 @@ namespace UO8i
             }
             style.Capabilities = capabilities;
             return style;
+        }
+
+        /// <summary>
+        /// Compares against the identity of the other style (see cO8Y).
+        /// </summary>
+        public bool JO8B(zO8b other, Guid? masterView)
+        {
+            return cO8Y(new HOPP.BOP6(other, masterView));
+        }
+
+        /// <summary>
+        /// Equal ids always match. Otherwise a style that is not a library override fails only
+        /// when both its library id and its library name differ from the other's; in every other
+        /// case the two match when their names are equal.
+        /// </summary>
+        public bool cO8Y(HOPP.BOP6 styleInfo)
+        {
+            if (Id == styleInfo.Id)
+            {
+                return true;
+            }
+            if (!LFrJ() && LibraryId != styleInfo.LibraryId && LibraryName != styleInfo.LibraryName)
+            {
+                return false;
+            }
+            return Name == styleInfo.Name;
+        }
+
+        /// <summary>
+        /// Takes over the settings of the style (the default style when null) that the
+        /// capabilities allow; a setting the style lacks is removed here. Settings the
+        /// capabilities exclude are left alone.
+        /// </summary>
+        public void pO8Q(zO8b style, Capabilities filter)
+        {
+            if (style == null)
+            {
+                style = UOzq;
+            }
+            // A copy of the list, since removing a setting changes Props.
+            foreach (tA1v.lA1f prop in new List<tA1v.lA1f>(Props).FindAll(prop => prop.jFgO(filter)))
+            {
+                tA1v.lA1f value = style[prop.Name];
+                if (value == null)
+                {
+                    TO4i(prop.Name);
+                }
+                else
+                {
+                    prop.OA1S(value, false, false, null);
+                }
+            }
         }
 
         /// <summary>

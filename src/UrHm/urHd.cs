@@ -365,7 +365,7 @@ namespace UrHm
 				// bounds.
 				if (control.h7t().Current)
 				{
-					new AAfl.ShapePath(2.0, Quaratia.Platform.BoxModel.BorderBox).qAvM((NA5v.GA5f)control.GO90());
+					new AAfl.ShapePath(2.0, Quaratia.Platform.BoxModel.BorderBox).AddRectangle((NA5v.GA5f)control.GO90());
 					g.tFgK(gUig.yUir.zUBD().YUcP().VABz(2.0), control.GO90() - new global::Geometry.Size2D(0.0, 4.0));
 				}
 			}

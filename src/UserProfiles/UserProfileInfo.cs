@@ -187,7 +187,7 @@ namespace UserProfiles
 					}
 				}
 			}
-			Y1pD.T1p7.F1pp(((SsoResponse)userProfile).userId, profile);
+			Y1pD.T1p7.Add(((SsoResponse)userProfile).userId, profile);
 		}
 		
 		/// <summary>

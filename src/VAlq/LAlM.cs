@@ -44,7 +44,7 @@ namespace VAlq
         protected override IEnumerable<PathAdjuster> jFNo(pA5n bounds)
         {
             global::Geometry.Matrix matrix = bounds.VFcL();
-            return eVaz.mVap.Select<PathAdjuster, PathAdjuster>(PathAdjuster.CreateForStartingList(CAed.aAet.gA00), axBezierPoint => axBezierPoint.fAiR(point => matrix * point));
+            return eVaz.mVap.Select<PathAdjuster, PathAdjuster>(PathAdjuster.CreateForStartingList(CAed.aAet.gA00), axBezierPoint => axBezierPoint.Transform(point => matrix * point));
         }
     }
 }

@@ -195,7 +195,7 @@ namespace Wtt
 			foreach (jryD.SelectableObject formControlOption in options)
 			{
 				string propertyType = id + fraD.xraI.qESJ(318970);
-				this.WriteOption(formControlOption.Selected, formControlOption.PnqN(), propertyType);
+				this.WriteOption(formControlOption.Selected, formControlOption.GetName(), propertyType);
 			}
 			this.CloseTag(fraD.xraI.qESJ(318934), false);
 		}

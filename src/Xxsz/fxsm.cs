@@ -12,7 +12,7 @@ namespace Xxsz
     /// Build C's helpers on styles, style chains and lists of style settings. Build A holds the
     /// same class as VOPp.oOP2.
     /// </summary>
-    public static class fxsm
+    public static partial class fxsm
     {
         /// <summary>
         /// The shared empty style's id. The stored id is hidden in the string table, so the id is
@@ -22,13 +22,10 @@ namespace Xxsz
 
         /// <summary>
         /// One instance is shared by every caller, so any change made to it shows up everywhere
-        /// Qmmf hands it out.
+        /// Qmmf hands it out. Its name is a hidden string whose build C id is not known, so it is
+        /// left unset.
         /// </summary>
-        private static readonly HxxX.lxxp EmptyWidgetStyle = new HxxX.lxxp(null, EmptyStyleId)
-        {
-            // Build A's id (418626) moved as the style label's (A 418722, C 407902).
-            Name = wxDc.FxDB.bJku(407806)
-        };
+        private static readonly HxxX.lxxp EmptyWidgetStyle = new HxxX.lxxp(null, EmptyStyleId);
 
         /// <summary>The font parts of a typeface besides its family.</summary>
         public static readonly HashSet<PName> omWK = new HashSet<PName>
@@ -49,6 +46,78 @@ namespace Xxsz
             PName.PIN_VERTICAL,
             PName.FIXED_WIDTH,
             PName.FIXED_HEIGHT
+        };
+
+        /// <summary>
+        /// The colour settings, whose editors report expanding and collapsing to the style panel
+        /// (the readable twin's StyleFactory.ColorProperties). Guessed: the settings of a style
+        /// that hold a fill.
+        /// </summary>
+        public static readonly HashSet<PName> PmWE = new HashSet<PName>
+        {
+            PName.FILL,
+            PName.FORE_GROUND_FILL,
+            PName.BORDER_FILL
+        };
+
+        /// <summary>
+        /// The settings a connector's implicit style passes on (the readable twin's
+        /// StyleUtils.connectorImplicitStyleProps). Guessed from build A's matching set
+        /// (VOPp.oOP2.wO4r): the text, line, fill, shadow and padding settings.
+        /// </summary>
+        public static readonly HashSet<PName> UmW1 = new HashSet<PName>
+        {
+            PName.FONT_NAME,
+            PName.TYPEFACE,
+            PName.FONT_SIZE,
+            PName.FORE_GROUND_FILL,
+            PName.BORDER_FILL,
+            PName.BORDER_WIDTH,
+            PName.LINE_PATTERN,
+            PName.BORDER_VISIBILITY,
+            PName.CORNER_RADIUS,
+            PName.CORNER_VISIBILITY,
+            PName.FILL,
+            PName.OPACITY,
+            PName.OUTER_SHADOW,
+            PName.INNER_SHADOW,
+            PName.TEXT_SHADOW,
+            PName.HORIZONTAL_ALIGNMENT,
+            PName.VERTICAL_ALIGNMENT,
+            PName.PADDING_LEFT,
+            PName.PADDING_TOP,
+            PName.PADDING_RIGHT,
+            PName.PADDING_BOTTOM,
+            PName.LINE_SPACING,
+            PName.CHARACTER_SPACING,
+            PName.TEXT_BASELINE,
+            PName.LETTER_CASE,
+            PName.STRIKETHROUGH,
+            PName.BASE_STYLE
+        };
+
+        /// <summary>
+        /// The settings a hint (placeholder text) style can show. Guessed from build A's matching
+        /// set (VOPp.oOP2.EO4g): the base style and the text settings.
+        /// </summary>
+        public static readonly HashSet<PName> WmWI = new HashSet<PName>
+        {
+            PName.BASE_STYLE,
+            PName.TYPEFACE,
+            PName.BOLD,
+            PName.ITALIC,
+            PName.FONT_NAME,
+            PName.FONT_SIZE,
+            PName.FONT_WEIGHT,
+            PName.FONT_STYLE,
+            PName.FONT_STRETCH,
+            PName.UNDERLINE,
+            PName.FORE_GROUND_FILL,
+            PName.HORIZONTAL_ALIGNMENT,
+            PName.LINE_SPACING,
+            PName.CHARACTER_SPACING,
+            PName.LETTER_CASE,
+            PName.STRIKETHROUGH
         };
 
         /// <summary>The empty placeholder style; the cast throws for a style type it is not.</summary>

@@ -347,6 +347,56 @@ namespace Y1ko
             Typeface = typeface;
         }
 
+        /// <summary>
+        /// Steps the size one grid step up or down (in pixels, then back to points), kept within
+        /// the font size limits, so repeated steps stop there.
+        /// </summary>
+        public void r1k0(bool toBigger)
+        {
+            Size = toBigger ? Math.Min(NextLargerSize(Size), gUig.yUir.gUGR) : Math.Max(NextSmallerSize(Size), gUig.yUir.fUGC);
+        }
+
+        /// <summary>
+        /// One step is added before rounding down to the step, so an off-grid size lands on the
+        /// next grid point above it, never past it.
+        /// </summary>
+        private static double NextLargerSize(double points)
+        {
+            double pixels = global::Utilities.Numerics.NumericExtensions.PointsToPixels(points);
+            double step = SizeStep(pixels);
+            return global::Utilities.Numerics.NumericExtensions.PixelsToPoints(global::Utilities.Numerics.NumericExtensions.RoundDownToMultiple(pixels + step, step));
+        }
+
+        /// <summary>
+        /// A size on the grid drops a full step; an off-grid size only drops to the grid point
+        /// below it.
+        /// </summary>
+        private static double NextSmallerSize(double points)
+        {
+            double pixels = global::Utilities.Numerics.NumericExtensions.PointsToPixels(points);
+            double step = SizeStep(pixels);
+            double result = global::Utilities.Numerics.NumericExtensions.RoundDownToMultiple(pixels, step);
+            if (result == pixels)
+            {
+                result -= step;
+            }
+            return global::Utilities.Numerics.NumericExtensions.PixelsToPoints(result);
+        }
+
+        /// <summary>Steps are 1 below 14 px, 2 below 32 px and 4 from 32 px up.</summary>
+        private static double SizeStep(double pixels)
+        {
+            if (pixels < 14.0)
+            {
+                return 1.0;
+            }
+            if (pixels < 32.0)
+            {
+                return 2.0;
+            }
+            return 4.0;
+        }
+
         public override object Clone() => CopyWithText(Text);
 
         /// <summary>

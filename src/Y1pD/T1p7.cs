@@ -31,7 +31,7 @@ namespace Y1pD
             }
         }
 
-        private static readonly ConcurrentDictionary<Guid, yUET.bUEH> users = new ConcurrentDictionary<Guid, yUET.bUEH>();
+        private static readonly ConcurrentDictionary<Guid, UserProfiles.UserProfileInfo> users = new ConcurrentDictionary<Guid, UserProfiles.UserProfileInfo>();
 
         private static readonly lIy9.WeakEvent<RM4x> userCached = new lIy9.WeakEvent<RM4x>();
 
@@ -50,6 +50,8 @@ namespace Y1pD
         public static string DefaultTeamPath { get; set; }
 
         public static string DefaultReportPath { get; set; }
+
+        public static string CurrentLibraryName { get; set; }
 
         public static string DefaultSpecificationPath { get; set; }
 
@@ -98,17 +100,17 @@ namespace Y1pD
         /// <summary>
         /// The cached profile of the user, or null when none has been fetched.
         /// </summary>
-        public static yUET.bUEH S1pz(Guid userId)
+        public static UserProfiles.UserProfileInfo S1pz(Guid userId)
         {
-            yUET.bUEH info;
+            UserProfiles.UserProfileInfo info;
             return users.TryGetValue(userId, out info) ? info : null;
         }
 
         /// <summary>
         /// Stores (or replaces) a user's profile, then tells the handlers; the profile class
-        /// (yUET.bUEH) fills the cache through this, as build B's profiles do through u7H.Add.
+        /// (UserProfiles.UserProfileInfo) fills the cache through this, as build B's profiles do through u7H.Add.
         /// </summary>
-        public static void Add(Guid userId, yUET.bUEH info)
+        public static void Add(Guid userId, UserProfiles.UserProfileInfo info)
         {
             users[userId] = info;
             userCached.Raise(null, new RM4x(userId));

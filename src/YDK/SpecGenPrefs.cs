@@ -413,7 +413,7 @@ namespace YDK
 						bool found = false;
 						foreach (jryD.SelectableObject selection in PageNoteSelection)
 						{
-							if (selection.ynqp() == prop)
+							if (selection.GetItem() == prop)
 							{
 								found = true;
 								if (generatePageNotes && selection.Selected)
@@ -518,7 +518,7 @@ namespace YDK
 					{
 						continue;
 					}
-					Kdn.rdV<ContentType, object> pageNote = new Kdn.rdV<ContentType, object>(ContentType.PageNote, selection.ynqp());
+					Kdn.rdV<ContentType, object> pageNote = new Kdn.rdV<ContentType, object>(ContentType.PageNote, selection.GetItem());
 					if (contents.Contains(pageNote))
 					{
 						position = contents.IndexOf(pageNote) + 1;
@@ -1441,15 +1441,15 @@ namespace YDK
 			fields.AddRange(headFields);
 			fields.AddRange(annotationFields.un6C());
 			fields.AddRange(tailSpecialFieldsList);
-			selections.RemoveAll(select => !fields.Contains(select.PnqN()));
+			selections.RemoveAll(select => !fields.Contains(select.GetName()));
 			// Counted once, before any inserts. New annotation fields go in front of the trailing
 			// special fields already present. For example, with 5 selections of which 2 are
 			// trailing, a new field goes in at index 3.
-			int tailCount = FHt.jHD.Count<jryD.SelectableObject>(selections, select => tailSpecialFieldsList.Contains(select.PnqN()));
+			int tailCount = FHt.jHD.Count<jryD.SelectableObject>(selections, select => tailSpecialFieldsList.Contains(select.GetName()));
 			for (int index = 0; index < fields.Count; index++)
 			{
 				string keyName = fields[index];
-				if (!FHt.jHD.b2eI<jryD.SelectableObject>(selections, select => select.PnqN() == keyName))
+				if (!FHt.jHD.b2eI<jryD.SelectableObject>(selections, select => select.GetName() == keyName))
 				{
 					if (FHt.jHD.D21i<string>(annotationFields.un6C(), keyName))
 					{
@@ -1562,7 +1562,7 @@ namespace YDK
 		/// </summary>
 		private void AddSelection(List<jryD.SelectableObject> selections, object prop, bool isChecked)
 		{
-			if (FHt.jHD.All<jryD.SelectableObject>(selections, selectObject => selectObject.ynqp() != prop))
+			if (FHt.jHD.All<jryD.SelectableObject>(selections, selectObject => selectObject.GetItem() != prop))
 			{
 				selections.Add(new jryD.SelectableObject(TngZ(), prop, isChecked));
 			}
@@ -1582,7 +1582,7 @@ namespace YDK
 				jryD.SelectableObject selection = FindPageNoteSelection(id);
 				if (selection != null && selection.Selected)
 				{
-					contents[index] = new Kdn.rdV<ContentType, object>(ContentType.PageNote, selection.ynqp());
+					contents[index] = new Kdn.rdV<ContentType, object>(ContentType.PageNote, selection.GetItem());
 				}
 				else
 				{
@@ -1615,7 +1615,7 @@ namespace YDK
 			{
 				return null;
 			}
-			return FHt.jHD.i2e2<jryD.SelectableObject>(pageNoteSelection, selectObject => selectObject.ynqp().Equals(field));
+			return FHt.jHD.i2e2<jryD.SelectableObject>(pageNoteSelection, selectObject => selectObject.GetItem().Equals(field));
 		}
 
 		public void RestorePageNoteSelection()
@@ -1675,7 +1675,7 @@ namespace YDK
 				adaptiveTable.cgdb(true);
 				foreach (jryD.SelectableObject column in adaptiveTable.Columns)
 				{
-					string columnName = column.ynqp() as string;
+					string columnName = column.GetItem() as string;
 					if (columnName != null && (columnName == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.Name) || columnName == AnnotationTables.AnnotationTableSpecialFieldText.ToDisplayName(AnnotationTableSpecialField.ListOptions)))
 					{
 						column.Selected = true;

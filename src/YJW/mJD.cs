@@ -19,6 +19,9 @@ namespace YJW
         /// <summary>The text style of a note field editor (build B's DefaultStyle, which is left unset there too).</summary>
         public static readonly PxxW.gxxD lTX2;
 
+        /// <summary>The name of the default note field (build B's DefaultFieldName, which is left unset there too).</summary>
+        public static readonly string dTXf;
+
         private readonly Dictionary<Guid, Y2a.I2u> fieldValues = new Dictionary<Guid, Y2a.I2u>();
         private string kind;
         private Guid ownerId;
@@ -35,10 +38,6 @@ namespace YJW
             : base(owner, id)
         {
         }
-
-        // The id is build B's (289638) moved by the distance the two builds' ids have in this
-        // range (+350, as for the path flags B 289230 and C 289580).
-        public override string TypeName => wxDc.FxDB.bJku(289988);
 
         public static Y2a.I2u RTX4()
         {

@@ -112,7 +112,7 @@ namespace YJv
             // Swapping these two steps would return only the current rect and lose what was
             // accumulated.
             var r = exQj.dxQC.Em6r(l0si, InvalidRect(true), true);
-            l0si = Rect.Empty;
+            l0si = Rect.rWyH;
             return r;
         }
 
@@ -266,7 +266,7 @@ namespace YJv
 
         public bool IntersectsHitRects(Rect area)
         {
-            return GetHitRects().Any(rect => rect.Intersect(area));
+            return GetHitRects().Any(rect => rect.MChw(area));
         }
         public bool IntersectsInvalidRect(Rect area) => InvalidRect(true).MChw(area);
 

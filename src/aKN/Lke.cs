@@ -553,7 +553,7 @@ namespace AkN
             {
                 options = new List<global::jryD.SelectableObject>(value);
                 optionDropDown.mYJO(OnOptionSelected);
-                optionDropDown.bYyf(global::FHt.jHD.Select<global::jryD.SelectableObject, string>(options, option => option.PnqN()));
+                optionDropDown.bYyf(global::FHt.jHD.Select<global::jryD.SelectableObject, string>(options, option => option.GetName()));
                 optionDropDown.TYJG(OnOptionSelected);
             }
         }
@@ -808,7 +808,7 @@ namespace AkN
                         }
                         if (option != null)
                         {
-                            optionDropDown.hY5I(option.PnqN());
+                            optionDropDown.hY5I(option.GetName());
                         }
                         else if (global::FHt.jHD.IsEmpty((object)optionDropDown.EYyK()))
                         {
@@ -1752,7 +1752,7 @@ namespace AkN
                 return;
             }
             global::jryD.SelectableObject option = optionLiteral.Option;
-            string optionText = option.PnqN();
+            string optionText = option.GetName();
             // With no option list the literal loads as plain text; an option missing from the list
             // is matched by display text, then replaced by the first option.
             if (options == null)
@@ -1761,7 +1761,7 @@ namespace AkN
             }
             else if (!options.Contains(option))
             {
-                option = global::FHt.jHD.i2e2<global::jryD.SelectableObject>(Options, currOption => currOption.PnqN() == optionText) ?? global::FHt.jHD.Q2eO<global::jryD.SelectableObject>(Options);
+                option = global::FHt.jHD.i2e2<global::jryD.SelectableObject>(Options, currOption => currOption.GetName() == optionText) ?? global::FHt.jHD.Q2eO<global::jryD.SelectableObject>(Options);
             }
             if (option != null)
             {

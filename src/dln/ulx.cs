@@ -16,6 +16,12 @@ namespace dln
         /// <summary>The name shown for a default view that has none.</summary>
         public static readonly string DYN6;
 
+        /// <summary>
+        /// The shared automatic view, offered where no view is chosen; it has no document and no
+        /// set, so it has no base (build A: fOen).
+        /// </summary>
+        public static readonly ulx None;
+
         private Guid id;
         private string name;
         private Guid baseViewId;
@@ -25,6 +31,9 @@ namespace dln
         {
             Lraj.eraw.uYtZJ6();
             DYN6 = DfF.nf1.i2JE("nameScreen");
+            None = new ulx((SzW.rz2)null, (olb.ElV)null);
+            None.Id = new Guid("ccb723b7-cb86-43f3-847a-bce15b005e10");
+            None.Name = DfF.nf1.i2JE("auto");
         }
 
         /// <summary>A new view of the set with a fresh id, based on the default view.</summary>
@@ -41,6 +50,17 @@ namespace dln
         {
             Lraj.eraw.uYtZJ6();
         }
+
+        /// <summary>A default view outside any set, for use where no set is active.</summary>
+        public static ulx CreateBaseline()
+        {
+            ulx view = new ulx((SzW.rz2)null, (olb.ElV)null);
+            view.Id = JYNA;
+            return view;
+        }
+
+        /// <summary>Raised when the size changes, through Width and Height too.</summary>
+        public event EventHandler Changed;
 
         public olb.ElV ParentAdaptiveViewSet { get; set; }
 
@@ -71,7 +91,11 @@ namespace dln
         public xrnm.wrnp Size
         {
             get { return size; }
-            set { size = value; }
+            set
+            {
+                size = value;
+                Changed?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         public double Width

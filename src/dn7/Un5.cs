@@ -78,10 +78,10 @@ namespace dn7
         /// </summary>
         public virtual void KFN6(CommandEventArgs e)
         {
-            e.Value.bFs6(new EventHandler(CommandStarting));
-            e.Value.CFsb(new EventHandler(CommandStarting));
-            e.Value.lgzs(new EventHandler(lFNZ));
-            e.Value.Ngzm(new EventHandler(lFNZ));
+            e.Value.Committing += new EventHandler(CommandStarting);
+            e.Value.RollingBack += new EventHandler(CommandStarting);
+            e.Value.Committed += new EventHandler(lFNZ);
+            e.Value.RolledBack += new EventHandler(lFNZ);
             using (sfo())
             {
                 _CommandExecuting.Raise(this, e);

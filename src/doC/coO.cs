@@ -40,6 +40,13 @@ namespace doC
         void vF3i(pJN.kJe pane, t5F.d51 e);
         void UFYC(BNr.nNy pane);
         void kFYw(string url);
+        /// <summary>
+        /// Opens the file at filename; when skipUpgradeWarning is true the warning for older
+        /// documents is not shown.
+        /// </summary>
+        void OpenDocument(string filename, bool skipUpgradeWarning = false);
+        /// <summary>Generates the prototype of the open document.</summary>
+        System.Threading.Tasks.Task VF3v();
         void ShowContextMenu(urkG.hrkq menu, irxv.srxh location);
         void pF31(EventHandler handler);
         void MFK2(EventHandler handler);

@@ -1437,7 +1437,7 @@ namespace eAZd
             }
 
 
-            var g = a.rAya().Value.iOXV().Size;
+            var g = a.rAya().Value.GetRenderedImage().Size;
             var h = g.Width*d;
             var i = g.Height*d;
             var j = b.Location;

@@ -176,5 +176,103 @@ namespace exQj
                 gfx.kCyG(state);
             }, null);
         }
+
+        /// <summary>
+        /// Starts a drop shadow under what is drawn next: the shadow's offset, blur and colour are
+        /// set on the graphics and a pass begins over bounds grown to hold the blur and offset.
+        /// Dispose ends the pass and composites the shadow. A missing shadow or one that is off
+        /// does nothing and gives null, which a using block accepts (build B's twin is
+        /// lrVk.hrVA.xnvt).
+        /// </summary>
+        public static IDisposable am6V(object graphics, Uxqk.uxqN shadow, gxqi.Qxqy bounds)
+        {
+            if (shadow == null || !shadow.On)
+            {
+                return null;
+            }
+
+            var gfx = (Ix7j.jx7C)graphics;
+            gfx.HCxV(shadow.OffsetX, shadow.OffsetY, shadow.BlurRadius, shadow.Color, false);
+            gfx.OCxK(gfx.ACxj(bounds, shadow));
+            return new RUk.lUN(() => gfx.fCxo(), null);
+        }
+
+        /// <summary>A square handle (build A's twin is eAZd.PAZt.sASb); dynamicPanel outlines it in the dynamic-panel colour.</summary>
+        public static void hmrG(object graphics, gxqi.Qxqy rect, bool inactive, bool selected = false, bool dynamicPanel = false)
+        {
+            DrawHandle(graphics, rect, HandleFill(inactive, selected, 1), dynamicPanel ? norratra.HtN.avcn().DynamicPanelColor : norratra.HtN.avcn().SelectionBorderColor, 1);
+        }
+
+        /// <summary>A diamond handle (build A's twin is eAZd.PAZt.hASi).</summary>
+        public static void hmrE(object graphics, gxqi.Qxqy rect, bool inactive, bool selected = false)
+        {
+            DrawHandle(graphics, rect, HandleFill(inactive, selected, 2), norratra.HtN.avcn().SelectionBorderColor, 2);
+        }
+
+        /// <summary>A round handle (build A's twin is eAZd.PAZt.vASB).</summary>
+        public static void rmrI(object graphics, gxqi.Qxqy rect, bool inactive, bool selected = false)
+        {
+            DrawHandle(graphics, rect, HandleFill(inactive, selected, 3), norratra.HtN.avcn().SelectionBorderColor, 3);
+        }
+
+        /// <summary>
+        /// A marker turned with the shape: the rect is centred on the shape's bounds, taken to page
+        /// units and turned by angle degrees more; round when round is set, else a triangle (build
+        /// A's twin is eAZd.PAZt.MASH; the zoom is not used).
+        /// </summary>
+        public static void vmr1(object graphics, object shape, double angle, double zoom, bool round = false)
+        {
+            var quad = (SxqS.SxqM)shape;
+            quad = new SxqS.SxqM(quad.pWTJ() + (quad.BoundingRect.Center - quad.pWTJ().Center), quad.Rotation);
+            shape = new SxqS.SxqM(wmrv(quad.pWTJ(), graphics), quad.Rotation + angle);
+            DrawHandle(graphics, shape, norratra.HtN.avcn().SelectionHandleColor, norratra.HtN.avcn().SelectionBorderColor, round ? 3 : 4);
+        }
+
+        /// <summary>
+        /// inactive takes priority over selected. Only style 1 uses a separate colour when selected.
+        /// </summary>
+        private static nxAg.NxAU HandleFill(bool inactive, bool selected, int style)
+        {
+            if (inactive)
+            {
+                return norratra.HtN.avcn().InactiveColor;
+            }
+            if (!selected)
+            {
+                return norratra.HtN.avcn().PrimaryBackgroundColor;
+            }
+            return style == 1 ? norratra.HtN.avcn().SelectionHandleColor : norratra.HtN.avcn().SelectionColor;
+        }
+
+        /// <summary>
+        /// Fills and outlines the handle in page units; style picks the shape: 1 rectangle, 2
+        /// diamond, 3 ellipse, 4 triangle.
+        /// </summary>
+        private static void DrawHandle(object graphics, object shape, nxAg.NxAU fill, nxAg.NxAU outline, int style)
+        {
+            var gfx = (Ix7j.jx7C)graphics;
+            using (fm6d(graphics))
+            {
+                rxAc.PathData path;
+                switch (style)
+                {
+                    case 1:
+                        path = rxAc.PathData.FromRectangle(shape, 1, Quaratia.Platform.BoxModel.BorderBox);
+                        break;
+                    case 2:
+                        path = rxAc.PathData.FromDiamond(shape, 1, Quaratia.Platform.BoxModel.BorderBox);
+                        break;
+                    case 3:
+                        path = rxAc.PathData.FromEllipse(shape, 1, Quaratia.Platform.BoxModel.BorderBox);
+                        break;
+                    default:
+                        path = rxAc.PathData.FromTriangle(shape, 1, null);
+                        break;
+                }
+
+                gfx.gCy3(fill.Pm7S(), path);
+                gfx.tCyd(new global::Strokes.StrokePen(outline, 1), path);
+            }
+        }
     }
 }

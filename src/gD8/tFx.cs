@@ -148,7 +148,7 @@ namespace gD8
                     {
                         foreach (var interactionTarget in activeShape.Wnje())
                         {
-                            var targetGuid = interactionTarget.Inr5();
+                            var targetGuid = interactionTarget.PackageId;
                             // Only retained targets not yet needed are taken, which also keeps the
                             // recursion from revisiting ids.
                             if (allNeedPkgIds.Contains(targetGuid) || !allRetainedPkgIds.Contains(targetGuid))

@@ -245,7 +245,7 @@ namespace gR7
 			// With the header hidden, the content keeps a fixed top inset of 30.
 			double top = value ? uCsG() : 30d;
 			contentHost.Padding = new global::Quaratia.RectD(0d, top, 0d, 0d);
-			contentHost.ms7w();
+			contentHost.FlushUpdates();
 		}
 
 		public override void OnPaint(rvy.pvb ea)

@@ -64,7 +64,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.AspectRatio:
                     // Selected shows the lock_ratio icon and unselected shows unlock_ratio.
                     var asp = drawSelected ? (EAkj.xAkT)pU1q.HU1M.lock_ratio : pU1q.HU1M.unlock_ratio;
-                    (asp as SAQD.sAQ7).oAfi(s => s.CL76(DyRt.MtRV.BFfO));
+                    (asp as SAQD.sAQ7).oAfi(s => new oABs.ColorBrush(DyRt.MtRV.BFfO));
                     // The icon is drawn at its own size, not stretched to r. Only the location is
                     // nudged, by (3,0) outside the toolbar and (2,5) inside it.
                     r.Size = asp.Size;
@@ -517,7 +517,7 @@ namespace gUig
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.MoreLessInfo:
                     var toggleIcon = drawSelected ? (EAkj.xAkT)pU1q.HU1M.settings_less : pU1q.HU1M.settings_more;
-                    (toggleIcon as SAQD.sAQ7).oAfi(s => s.CL76(y5Ga));
+                    (toggleIcon as SAQD.sAQ7).oAfi(s => new oABs.ColorBrush(y5Ga));
                     graphics.bFg8(drawSelected ? (EAkj.xAkT)pU1q.HU1M.settings_less : pU1q.HU1M.settings_more, r, drawMouseOver ? 0.8 : 1);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SliceBoth:

@@ -283,7 +283,7 @@ namespace gn8
            // descriptions are read.
            using (var noteBook = NoteBookScope.Open(screenshot.Diagram))
            {
-              foreach (var action in screenshot.PreviewMap.Values)
+              foreach (var action in screenshot.PreviewMap.yyVI())
               {
                  gjxU.AddControl(new Label_Control_Plugin(action.Description,
                      Theme.Current.GetTextColor(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)

@@ -637,6 +637,15 @@ namespace gxqi
             return rWyH;
         }
 
+        /// <summary>
+        /// The rect cut by fractional insets: start moves the top-left corner in by that share of
+        /// the size, end (zero or negative) moves the bottom-right corner in the same way.
+        /// </summary>
+        public Qxqy ApplyInsets(global::Geometry.Vector2D start, global::Geometry.Vector2D end)
+        {
+            return new Qxqy(X + start.X * Width, Y + start.Y * Height, Width * (1d - start.X + end.X), Height * (1d - start.Y + end.Y));
+        }
+
         public bool MChw(Qxqy other)
         {
             return RWMn(other);

@@ -139,7 +139,7 @@ namespace hGr
 					}
 					// Only the first OnLoad case is handed to the viewer. With no OnLoad cases,
 					// the viewer gets no case at all.
-					IEnumerable<IxCase> cases = screenshot.PreviewMap.X0qf(Constants.IxEventType.OnLoad);
+					IEnumerable<IxCase> cases = screenshot.PreviewMap.RyVN(Constants.IxEventType.OnLoad);
 					if (Wgh.zgc.PTqx<IxCase>(cases))
 					{
 						viewer.jhv3(Wgh.zgc.First<IxCase>(cases));

@@ -420,8 +420,8 @@ namespace hKg
             }
             // The insets are clamped into the unit rectangle as fractions of the image. The
             // trailing inset is negative, so it is clamped by negating it twice.
-            PointD start = leadingInset.Clamp(RectD.Unit);
-            PointD end = -(-trailingInset).Clamp(RectD.Unit);
+            PointD start = leadingInset.Clamp(RectD.LWyF);
+            PointD end = -(-trailingInset).Clamp(RectD.LWyF);
             double maxStart = Math.Max(start.X, start.Y);
             double minEnd = Math.Min(end.X, end.Y);
             // A leading inset of at least 1, or a trailing inset of at most -1, means the clip
@@ -433,7 +433,7 @@ namespace hKg
                 try
                 {
                     // A fully clipped image is reduced to a one-unit crop and a one-unit sizing.
-                    svgImage.Bitmap = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(hidden, "", -1d, true), RectD.Unit);
+                    svgImage.Bitmap = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(hidden, "", -1d, true), RectD.LWyF);
                 }
                 finally
                 {

@@ -281,9 +281,9 @@ namespace hRA
 					text = text + dRf.t20a() + xraI.qESJ(208264);
 					typedText = typedText + string.Format(xraI.qESJ(283190), mR6.a203(dRf.Type), dRf.t20p()) + xraI.qESJ(208264);
 					if (dRf.Type == DataType.Image) {
-						images.Add(sf9.W2yA(dRf.GetImage().pYC6()));
+						images.Add(sf9.W2yA(dRf.GetImage().GetSource()));
 						if (!flag) {
-							firstImage = dRf.GetImage().pYC6();
+							firstImage = dRf.GetImage().GetSource();
 							flag = true;
 						}
 					}

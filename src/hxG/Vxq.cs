@@ -217,7 +217,7 @@ namespace hxG
 
     private void OnStylePropertyChanged(object a, C5a.j5B<qreK.PropertyValue> b)
     {
-      this.ApplyChange(new gHU.FHJ(() => this.WjlG().bgif().znll(b.Value.Name, b.Value.uF5J())), false);
+      this.ApplyChange(new gHU.FHJ(() => this.WjlG().bgif().znll(b.Value.Name, b.Value.Value)), false);
     }
 
     private void OnStylePropertiesChanged(object a, u7n.R7b<PName> b)
@@ -228,7 +228,7 @@ namespace hxG
       this.ApplyChange(new gHU.FHJ(() =>
       {
         PName name = FHt.jHD.First<PName>(b.sqSS());
-        this.WjlG().bgif().znll(name, this.Style[name].uF5J());
+        this.WjlG().bgif().znll(name, this.Style[name].Value);
       }), true);
     }
 

@@ -76,7 +76,7 @@ namespace hxY
 
     void StyleReset(object sender, C5a.j5B<qreK.PropertyValue> e) {
       // A reset is not committed on its own; it rides along with the next committed change.
-      this.RequestStateMutate(() => this.State.bgif().znll(e.Value.Name, e.Value.uF5J()), false);
+      this.RequestStateMutate(() => this.State.bgif().znll(e.Value.Name, e.Value.Value), false);
     }
 
     void StyleModified(object sender, u7n.R7b<PName> e) {
@@ -90,7 +90,7 @@ namespace hxY
         if (name == PName.OUTER_SHADOW) {
           this.State.jgFU().Pgjs(true, true);
         }
-        this.State.bgif().znll(name, this.Style[name].uF5J());
+        this.State.bgif().znll(name, this.Style[name].Value);
       });
     }
 

@@ -153,7 +153,7 @@ namespace iHx
 			gcD.wce dialog = gM2.bM9.uyWg(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(Editor.Diagram.DiagramObjects));
 			if (NcI.Tc1.hvwK(dialog))
 			{
-				dialog.hvwe(new System.EventHandler(kPm));
+				dialog.Changed += new System.EventHandler(kPm);
 				Client.BCQf(this, dialog);
 			}
 		}

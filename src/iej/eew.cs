@@ -227,6 +227,19 @@ namespace iej
             notificationHandlers?.Invoke((object)pane ?? this, e);
         }
 
+        /// <summary>
+        /// Makes this the current client, activates the pane when one is given, and raises the
+        /// notification that the annotations tree view skips (build C: XCAQ).
+        /// </summary>
+        public void oF3b(pJN.kJe pane = null)
+        {
+            if (pane != null)
+            {
+                HRD(pane);
+            }
+            vF3i(pane, new t5F.d51(t5F.d51.HandlingType.SkipAnnTreeView));
+        }
+
         public hrN1.hrNc UF3X() => activeField;
 
         public void vF3y(hrN1.hrNc field)

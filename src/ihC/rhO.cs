@@ -347,7 +347,7 @@ namespace ihC
 			{
 				if (current.Selected)
 				{
-					yield return current.PnqN();
+					yield return current.GetName();
 				}
 			}
 			yield break;
@@ -359,7 +359,7 @@ namespace ihC
 			{
 				if (current.Selected)
 				{
-					yield return current.PnqN();
+					yield return current.GetName();
 				}
 			}
 			yield break;
@@ -371,7 +371,7 @@ namespace ihC
 			{
 				if (current.Selected)
 				{
-					yield return current.PnqN();
+					yield return current.GetName();
 				}
 			}
 			yield break;

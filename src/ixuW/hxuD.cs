@@ -75,6 +75,8 @@ namespace ixuW
 
         public void Clear(nxAg.NxAU color) => innerSurface.Clear(color);
 
+        public gxqi.Qxqy ACxj(gxqi.Qxqy rect, Uxqk.uxqN shadow) => innerSurface.ACxj(rect, shadow);
+
         public void oCyy(global::Strokes.StrokePen pen, global::Geometry.Vector2D start, global::Geometry.Vector2D end) => innerSurface.oCyy(pen.WithOpacity(Saturation), start, end);
 
         public void oCyy(global::Strokes.StrokePen pen, double x1, double y1, double x2, double y2) => innerSurface.oCyy(pen.WithOpacity(Saturation), x1, y1, x2, y2);

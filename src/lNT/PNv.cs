@@ -123,8 +123,8 @@ namespace lNT
             // index also indexes columnValues in OnFilterColumnChanged.
             foreach (jryD.SelectableObject column in settings.Columns)
             {
-                columnValues.Add(column.ynqp());
-                columnNames.Add(column.PnqN());
+                columnValues.Add(column.GetItem());
+                columnNames.Add(column.GetName());
             }
             filterColumnComboBox.bYyf(columnNames);
 

@@ -321,7 +321,7 @@ namespace orEo
 			}
 			// Text is skipped when its largest font would be under one device pixel at the current
 			// scale.
-			if (RenderString.GetMaxFontSize() * renderTarget.GetScale() < 1d)
+			if (RenderString.GetMaxFontSize() * renderTarget.gF5Q() < 1d)
 			{
 				return;
 			}
@@ -330,7 +330,7 @@ namespace orEo
 			// device context.
 			if (renderTarget is qrnZ.BrnB)
 			{
-				renderTarget = renderTarget.Unwrap();
+				renderTarget = renderTarget.pF57();
 			}
 			SharpDX.Direct2D1.DeviceContext d2DRenderTarget = ((FrTc.prTL)(object)renderTarget).GetD2DRenderTarget();
 			DrawLines(d2DRenderTarget, textLayout, rect, alignment, clip, null);

@@ -307,6 +307,19 @@ namespace orK9
                     throw new ArgumentOutOfRangeException(nameof(format));
             }
         }
+
+        /// <summary>
+        /// Copies the encoded data from its start, as IFQN's recorded-format stream is left at
+        /// its end.
+        /// </summary>
+        public void XFQI(Stream stream, Quaratia.Platform.AxImageFormat format, bool leaveOpen = false)
+        {
+            using (Stream data = IFQN(format, false))
+            {
+                data.Seek(0L, SeekOrigin.Begin);
+                data.CopyTo(stream);
+            }
+        }
         #endregion
         #region IAxImageSource Members
 

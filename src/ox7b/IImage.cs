@@ -11,6 +11,10 @@ namespace ox7b
         bool GetIsAnimated();
         AxImageFormat GetFormat();
         long GetDataLength();
+        /// <summary>
+        /// The bit depth of the decoded pixels, so callers can spot 48- and 64-bit images.
+        /// </summary>
+        int GetBitsPerPixel();
         global::Quaratia.SizeD Size { get;  }
         int Width { get;  }
         int Height { get;  }

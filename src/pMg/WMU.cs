@@ -32,12 +32,12 @@ namespace pMg
     {
       if(source!=null)
       {
-        source.pmvK(new EventHandler<EventArgs>(OnSourceChanged));
+        source.Changed -= OnSourceChanged;
       }
       source=a;
       if(source!=null)
       {
-        source.Dmv1(new EventHandler<EventArgs>(OnSourceChanged));
+        source.Changed += OnSourceChanged;
       }
     }
 

@@ -78,5 +78,32 @@ namespace q0Y
         {
             return mode is eQJ.CQo;
         }
+
+        public static bool EditConnectorPoints(object mode)
+        {
+            return mode is N0D.Q0I;
+        }
+
+        /// <summary>
+        /// True for the pen tool, the KOFS tool and connector point editing.
+        /// </summary>
+        public static bool WOF5(object mode)
+        {
+            if (KOFR(mode) || KOFS(mode))
+            {
+                return true;
+            }
+            return EditConnectorPoints(mode);
+        }
+
+        public static bool mOFy(object mode, object key)
+        {
+            C0n.i0x insertMode = mode as C0n.i0x;
+            if (insertMode == null)
+            {
+                return false;
+            }
+            return insertMode.kO1K() == (string)key;
+        }
     }
 }

@@ -607,8 +607,8 @@ namespace qoX
                     // same id. In that case wvW1 only reconciles the order within that parent.
                     // Otherwise xvWK moves the node under its local parent, and the id is always
                     // reported.
-                    if (tempElementParent.f0OV() == latestElementParent.f0OV()
-                        && (tempElementParent.f0OV() && latestElementParent.f0OV()
+                    if (tempElementParent.IsRoot() == latestElementParent.IsRoot()
+                        && (tempElementParent.IsRoot() && latestElementParent.IsRoot()
                             || parents[tempElementParent] == latestObjectParents[latestElementParent]))
                     {
                         addPackages.AddRange(wvW1(tSId, tempSitemapSet, tempElements, latestElements, parents, latestObjectParents));

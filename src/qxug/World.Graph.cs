@@ -91,7 +91,7 @@ namespace qxug {
                         }
 
                         corner = previous.kWTe;
-                        var neighbour = previous.emUg();
+                        var neighbour = previous.GetStartRange();
                         global::Geometry.Vector2D neighbourDirection;
                         if (neighbour != null) {
                             neighbourDirection = neighbour.kWTe - neighbour.VWT5;
@@ -116,7 +116,7 @@ namespace qxug {
                         }
 
                         corner = previous.VWT5;
-                        var neighbour = previous.imUk();
+                        var neighbour = previous.GetEndRange();
                         global::Geometry.Vector2D neighbourDirection;
                         if (neighbour != null) {
                             neighbourDirection = neighbour.VWT5 - neighbour.kWTe;
@@ -146,7 +146,7 @@ namespace qxug {
                         }
 
                         if (invert) {
-                            var next = segments[index].imUk();
+                            var next = segments[index].GetEndRange();
                             if (next != null) {
                                 var nextDirection = next.VWT5 - next.kWTe;
                                 if (!tangent.IsNaN()) {
@@ -173,7 +173,7 @@ namespace qxug {
                             }
                         }
                         else {
-                            var next = segments[index].emUg();
+                            var next = segments[index].GetStartRange();
                             if (next != null) {
                                 var nextDirection = next.kWTe - next.VWT5;
                                 if (!tangent.IsNaN()) {

@@ -493,8 +493,8 @@ namespace qxug
 			OffsetCurve first = (OffsetCurve)a;
 			OffsetCurve second = (OffsetCurve)b;
 			bool linked = second.side != -1;
-			vxqL incoming = first.emUg().VWT5 - first.kWTe;
-			vxqL outgoing = second.VWT5 - second.imUk().kWTe;
+			vxqL incoming = first.GetStartRange().VWT5 - first.kWTe;
+			vxqL outgoing = second.VWT5 - second.GetEndRange().kWTe;
 			// AmUZ and UmUl are always set to opposite values. When the link (umU1 != -1) and a
 			// positive ^ turn agree, AmUZ is true.
 			bool turnsLeft = (incoming ^ outgoing) > 0.0;

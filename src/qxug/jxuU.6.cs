@@ -140,20 +140,20 @@ namespace qxug
                     Axqg lastOffset;
                     if (forward == false)
                     {
-                        lastOffset = lastOwner.imUk().xChP(spacing, reversed);
+                        lastOffset = lastOwner.GetEndRange().xChP(spacing, reversed);
                     }
                     else
                     {
-                        lastOffset = lastOwner.emUg().xChP(spacing, reversed);
+                        lastOffset = lastOwner.GetStartRange().xChP(spacing, reversed);
                     }
                     Axqg firstOffset;
                     if (forward == false)
                     {
-                        firstOffset = firstOwner.emUg().xChP(spacing, reversed);
+                        firstOffset = firstOwner.GetStartRange().xChP(spacing, reversed);
                     }
                     else
                     {
-                        firstOffset = firstOwner.imUk().xChP(spacing, reversed);
+                        firstOffset = firstOwner.GetEndRange().xChP(spacing, reversed);
                     }
 
                     // vxqL.NaN acts as the "unset" junction, and vWMO() reports it as unset. If
@@ -217,14 +217,14 @@ namespace qxug
                 int whichOneIsNearStart;
                 if (forward)
                 {
-                    startSegment = lastOwner.emUg();
-                    endSegment = firstOwner.imUk();
+                    startSegment = lastOwner.GetStartRange();
+                    endSegment = firstOwner.GetEndRange();
                     whichOneIsNearStart = 0;
                 }
                 else
                 {
-                    startSegment = lastOwner.imUk();
-                    endSegment = firstOwner.emUg();
+                    startSegment = lastOwner.GetEndRange();
+                    endSegment = firstOwner.GetStartRange();
                     whichOneIsNearStart = 1;
                 }
                 List<vxqL> nearPoints = new List<vxqL>();

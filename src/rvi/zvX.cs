@@ -166,7 +166,7 @@ namespace rvi
 
         private System.Collections.Generic.IEnumerable<string> GetOptionTexts()
         {
-            return listOptions.Select(option => option.PnqN());
+            return listOptions.Select(option => option.GetName());
         }
 
         private void UpdateItems() { }
@@ -293,7 +293,7 @@ namespace rvi
             var keyValuePairSelection = new nMK.yMN(optionsEditor);
             // The selected texts are captured before the bulk-edit dialog runs, so the selection
             // can be restored by text afterwards.
-            var iii_selectedOptionText = optionsEditor.SelectedEntries.Select(obj => obj.PnqN());
+            var iii_selectedOptionText = optionsEditor.SelectedEntries.Select(obj => obj.GetName());
             // A set is used so that each former text reselects at most one row; the Remove in the
             // loop consumes the entry once it has been used.
             var iii_formerSelection = iii_selectedOptionText.ToHashSet();
@@ -346,7 +346,7 @@ namespace rvi
 
             for (int i = 0; i < b.Length; i++)
             {
-                a[i].nnq0(b[i]);
+                a[i].SetName(b[i]);
             }
         }
 
@@ -366,7 +366,7 @@ namespace rvi
             {
                 // The edited row is located by the current selection index, so this relies on the
                 // edited cell being the selected row.
-                listOptions[optionsEditor.SelectedIndex].nnq0(newText);
+                listOptions[optionsEditor.SelectedIndex].SetName(newText);
                 textControl.Text = newText;
             }
             else

@@ -98,10 +98,10 @@ namespace sQP {
 				}
 				// Handlers are attached before the edit is passed to the client, so events raised
 				// while it is applied already reach this canvas.
-				edit.lgzs ( NGBm );
-				edit.Ngzm ( wGBU );
-				edit.LgzL ( pGBK );
-				edit.wgzK ( QGpx );
+				edit.Committed += NGBm;
+				edit.RolledBack += wGBU;
+				edit.Finished += DetachEditEventHandlers;
+				edit.ErrorOccurred += QGpx;
 				Client.riH ( ).WFYV ( edit );
 				if ( getFocus ) {
 					Focus ( );
@@ -126,7 +126,7 @@ namespace sQP {
 			return view.PFV5 ( );
 		}
 
-		private void QGpx ( object sender , CL3.EditBase.IFH e ) { 
+		private void QGpx ( object sender , CL3.EditBase.EditErrorEventArgs e ) { 
 			B7o.O78.bq5P ( e.Message );
 		}
 		

@@ -353,12 +353,12 @@ namespace sQP
                 return;
 
             var image = Diagram.dgrG().qnSb().Value;
-            if (!image.PYCR())
+            if (!image.HasSource())
             {
                 if (!(Diagram is EIy.G9z))
                     return;
                 image = Diagram.IFbu().qnSb().Value;
-                if (!image.PYCR())
+                if (!image.HasSource())
                     return;
                 // When both alignment values of the fallback panel image are near zero, nothing is
                 // refreshed.

@@ -163,7 +163,7 @@ namespace sQP
                 return;
             }
 
-            List<FRF.sR1> selection = FHt.jHD.j2ek<FRF.sR1>(_event.JFsE());
+            List<FRF.sR1> selection = FHt.jHD.j2ek<FRF.sR1>(_event.GetObjectsToSelect());
             if (FHt.jHD.F2en<FRF.sR1>(selection))
             {
                 UpdateEditors();
@@ -223,10 +223,10 @@ namespace sQP
         private void DetachEditEventHandlers(object sender, EventArgs e)
         {
             var editEvent = (CL3.EditBase)sender;
-            editEvent.Jgzx(NGBm);
-            editEvent.OgzU(wGBU);
-            editEvent.qgzh(DetachEditEventHandlers);
-            editEvent.bgzf(QGpx);
+            editEvent.Committed -= NGBm;
+            editEvent.RolledBack -= wGBU;
+            editEvent.Finished -= DetachEditEventHandlers;
+            editEvent.ErrorOccurred -= QGpx;
         }
 
         public event EventHandler DynamicPanelInEditorChanged

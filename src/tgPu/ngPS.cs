@@ -131,7 +131,7 @@ namespace tgPu {
 				backButton.Visible = currentStep != 0;
 				// Steps 9, 10 and 11 get a taller title row (230 instead of 190). These indices
 				// depend on the order of the list in CreateSteps.
-				layoutGrid.KUWb(titleLabel.vO9I()).Size = (currentStep == 9 || currentStep == 10 || currentStep == 11 ? 230 : 190);
+				layoutGrid.GetRow(titleLabel.vO9I()).Size = (currentStep == 9 || currentStep == 10 || currentStep == 11 ? 230 : 190);
 				nextButton.Text = ((currentStep == steps.Count - 1) ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(117986)) : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(117860)));
 				Ng5A.hg5O step = steps[currentStep];
 				// The tip row and its header are hidden together whenever the step's tip text

@@ -92,6 +92,11 @@ namespace txLz
 			return this.fileSize;
 		}
 
+		public int GetBitsPerPixel()
+		{
+			return this.bitsPerPixel;
+		}
+
 		private void SetFileSize(long value)
 		{
 			this.fileSize = value;

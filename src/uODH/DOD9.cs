@@ -33,6 +33,8 @@ namespace uODH
 
         private bool editAllAdaptive;
 
+        private bool? editAllAdaptiveOverride;
+
         private COnD.eOn7 currentAdaptiveView;
 
         private COnD.eOn7 forcedAdaptiveView;
@@ -162,6 +164,8 @@ namespace uODH
 
         public Quaratia.Platform.BoxModel BoxModel => Quaratia.Platform.BoxModel.BorderBox;
 
+        public Quaratia.Platform.DiagramUnits MeasurementUnits => Quaratia.Platform.DiagramUnits.Pixels;
+
         public vAUD.LAU7 StyleSheet { get; set; }
 
         public UO7f.QO7Q PageStyleSheet { get; set; }
@@ -234,19 +238,35 @@ namespace uODH
         public COnD.eOn7 DefaultAdaptiveView => AdaptiveViewSet != null ? AdaptiveViewSet.DefaultAdaptiveView : cOC4;
 
         /// <summary>
-        /// Whether edits apply to every adaptive view: always so with no set or a set without
-        /// views, since there is only one layout then.
+        /// Sets EditAllAdaptive to value until the returned scope is disposed, which restores the
+        /// previous override.
+        /// </summary>
+        public IDisposable GOD3(bool value)
+        {
+            bool? oldValue = editAllAdaptiveOverride;
+            editAllAdaptiveOverride = value;
+            return new YVS5.dVSP(() => editAllAdaptiveOverride = oldValue);
+        }
+
+        /// <summary>
+        /// Whether edits apply to every adaptive view: an override from GOD3 wins; otherwise
+        /// always so with no set or a set without views, since there is only one layout then.
         /// </summary>
         public bool EditAllAdaptive
         {
             get
             {
+                if (editAllAdaptiveOverride.HasValue)
+                    return editAllAdaptiveOverride.Value;
                 if (editAllAdaptive || AdaptiveViewSet == null)
                     return true;
                 return !AdaptiveViewSet.AdaptiveViews.Any();
             }
             set => editAllAdaptive = value;
         }
+
+        /// <summary>The views of every set, set by set.</summary>
+        public IEnumerable<COnD.eOn7> rODt() => adaptiveViewSets.SelectMany(set => set.AdaptiveViews);
 
         public iOnT.AdaptiveViewSet FODE(Guid setId) => adaptiveViewSets.FirstOrDefault(set => set.Id == setId);
 

@@ -386,6 +386,91 @@ namespace vyxV
             return list;
         }
 
+        /// <summary>
+        /// Fills pkgIdToMaster (a new one when none is given) with every master reached from these
+        /// objects, keyed by package id: through panel diagrams, repeaters, layers, containers
+        /// and the masters themselves. Lookups here walk the tree (see eyxn), so the returned
+        /// scope has no index to clear.
+        /// </summary>
+        public IDisposable hyxX(Dictionary<Guid, MasterEvents.MasterRootObject> pkgIdToMaster = null)
+        {
+            if (pkgIdToMaster == null)
+            {
+                pkgIdToMaster = new Dictionary<Guid, MasterEvents.MasterRootObject>();
+            }
+            tyxc.CollectMasters(this, pkgIdToMaster);
+            return new YVS5.dVSP(() => { });
+        }
+
+        private static void CollectMasters(IEnumerable<FI6j> diagramObjects, Dictionary<Guid, MasterEvents.MasterRootObject> masters)
+        {
+            foreach (FI6j diagramObject in eIpl.DiagramObjectExtensions.Descendants(diagramObjects, true, true, false, true, true, false, null))
+            {
+                global::Quaratia.DocumentModel.Objects.ReferenceDiagramObject referenceDiagram = diagramObject as global::Quaratia.DocumentModel.Objects.ReferenceDiagramObject;
+                if (referenceDiagram == null)
+                {
+                    continue;
+                }
+                MasterEvents.MasterRootObject master = referenceDiagram.ReferredMaster;
+                // Each master is added once, which also ends the recursion when masters refer to
+                // each other.
+                if (master != null && !masters.ContainsKey(master.PackageId))
+                {
+                    masters.Add(master.PackageId, master);
+                    tyxc.CollectMasters(master.Diagram.DiagramObjects, masters);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The panel state diagram or repeater diagram with the id, searched through the panels
+        /// and repeaters here and the objects inside them; null when there is none.
+        /// </summary>
+        public SIDp.xID2 Iyxa(Guid guid)
+        {
+            return tyxc.FindDiagram(guid, this);
+        }
+
+        private static SIDp.xID2 FindDiagram(Guid id, IEnumerable<FI6j> diagramObjects)
+        {
+            foreach (FI6j diagramObject in diagramObjects)
+            {
+                global::Quaratia.DocumentModel.Objects.DynamicPanel panel = diagramObject as global::Quaratia.DocumentModel.Objects.DynamicPanel;
+                if (panel != null)
+                {
+                    foreach (SyMy.ByMI panelDiagram in panel.PanelDiagrams)
+                    {
+                        // Panel diagrams are matched by their own id before their contents are
+                        // searched.
+                        if (panelDiagram.bORZ() == id)
+                        {
+                            return panelDiagram;
+                        }
+                        SIDp.xID2 found = tyxc.FindDiagram(id, panelDiagram.DiagramObjects);
+                        if (found != null)
+                        {
+                            return found;
+                        }
+                    }
+                }
+                global::Quaratia.DocumentModel.Objects.Repeater repeater = diagramObject as global::Quaratia.DocumentModel.Objects.Repeater;
+                if (repeater != null)
+                {
+                    SIDp.xID2 itemDiagram = repeater.BaseDiagram;
+                    if (itemDiagram.bORZ() == id)
+                    {
+                        return itemDiagram;
+                    }
+                    SIDp.xID2 found = tyxc.FindDiagram(id, itemDiagram.DiagramObjects);
+                    if (found != null)
+                    {
+                        return found;
+                    }
+                }
+            }
+            return null;
+        }
+
         public IEnumerator<FI6j> GetEnumerator()
         {
             return this.items.GetEnumerator();

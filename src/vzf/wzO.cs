@@ -78,6 +78,8 @@ namespace vzf
             OnPackageInfoChanged(EventArgs.Empty);
         }
 
+        public Quaratia.Platform.DiagramType umh5() => diagramType;
+
         /// <summary>
         /// Listeners are notified only when the type actually changes.
         /// </summary>

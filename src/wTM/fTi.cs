@@ -102,7 +102,7 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     private void OnValidationWarning(object sender, rvy.pvb e)
     {
-        hKg.eKU.IyKk(uvO.Hv0.warning, "", 0, true).OsLh(e.uvkq(), exQj.dxQC.Center(uvO.Hv0.warning.Size, this.Xhme.ClientRectangle), 1.0, true);
+        hKg.eKU.IyKk(uvO.Hv0.warning, "", 0, true).Draw(e.uvkq(), exQj.dxQC.Center(uvO.Hv0.warning.Size, this.Xhme.ClientRectangle), 1.0, true);
     }
 
     public void jhsD()

@@ -220,7 +220,7 @@ namespace wuW {
             // Labels are created inside a scope tied to the screenshot's diagram and are appended
             // in the order o0qc yields them.
             using (CF6.oFZ.f0J0(screenshot.Diagram)) {
-                foreach (var interaction in screenshot.PreviewMap.o0qc()) {
+                foreach (var interaction in screenshot.PreviewMap.yyVI()) {
                     var label = new V0H.TextLabel(interaction.Description, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                     label.SetStyleName(wxDc.FxDB.bJku(63758));
                     btlr.AddControl(label, true);

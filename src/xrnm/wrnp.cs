@@ -79,6 +79,12 @@ namespace xrnm
         /// <summary>The larger side.</summary>
         public double mcIh() => Math.Max(Width, Height);
 
+        /// <summary>The area, width times height.</summary>
+        public double LcI6() => Width * Height;
+
+        /// <summary>Each side clamped between min's and max's.</summary>
+        public wrnp LcII(wrnp min, wrnp max) => new wrnp(Math.Min(Math.Max(Width, min.Width), max.Width), Math.Min(Math.Max(Height, min.Height), max.Height));
+
         /// <summary>True when either side is larger than limit.</summary>
         public bool CcIl(double limit) => Width > limit || Height > limit;
 

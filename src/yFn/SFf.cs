@@ -53,6 +53,7 @@ namespace yFn
         private gmu.Cmq adaptiveViewSet;
         private readonly Dictionary<Guid, Rxx1.cxx5> adaptiveStyles = new Dictionary<Guid, Rxx1.cxx5>();
         private IFe.lFK ixMap;
+        private readonly global::Events.WeakEvent<u2I.d25<int>> viewSetChangedHandlers = new global::Events.WeakEvent<u2I.d25<int>>();
 
         /// <summary>
         /// The id of the adaptive view set a page uses, found in its document; a master holds its
@@ -112,6 +113,23 @@ namespace yFn
             styles.Add(f0aU());
             styles.Add(DefaultStyle);
             return new IxxO.hxx0(styles);
+        }
+
+        /// <summary>
+        /// The base style named by the first style in force in the current view that sets one;
+        /// null when none does.
+        /// </summary>
+        public Rxx1.cxx5 x0aA()
+        {
+            foreach (Rxx1.cxx5 style in x0aT(CurrentAdaptiveView))
+            {
+                dxd7.PropertyValue baseStyle = style[PName.BASE_STYLE];
+                if (baseStyle != null)
+                {
+                    return uCEn().PageStyleSheet.em1A((Guid)baseStyle.LCyV(), true);
+                }
+            }
+            return null;
         }
 
         /// <summary>
@@ -205,11 +223,22 @@ namespace yFn
             }
         }
 
-        /// <summary>Gives a master its own view set (a page's comes from its document).</summary>
+        /// <summary>
+        /// Gives a master its own view set (a page's comes from its document). Handlers get the
+        /// old and new view counts, with -1 meaning no set, and are raised before the field
+        /// changes.
+        /// </summary>
         public void i0aW(gmu.Cmq set)
         {
+            viewSetChangedHandlers.Raise(this, new u2I.d25<int>(adaptiveViewSet != null ? adaptiveViewSet.Count() : -1, set != null ? set.Count() : -1));
             adaptiveViewSet = set;
         }
+
+        /// <summary>Adds a handler for a change of the object's own view set (see i0aW).</summary>
+        public void G0ik(EventHandler<u2I.d25<int>> handler) => viewSetChangedHandlers.Add(handler, true);
+
+        /// <summary>Removes a handler that G0ik added.</summary>
+        public void R0i3(EventHandler<u2I.d25<int>> handler) => viewSetChangedHandlers.Remove(handler);
 
         /// <summary>True when the object has an adaptive view set.</summary>
         public bool W0is()

@@ -71,6 +71,58 @@ namespace yYd
             get { return S0w0(false); }
         }
 
+        /// <summary>The shadow drawn round a state in all-states mode (build B's G9z.EgFJ).</summary>
+        public readonly Uxqk.uxqN q0gF = new Uxqk.uxqN(true, 2.0, 2.0, 3.0, 0.0, null);
+
+        /// <summary>The rect grown by the shadow.</summary>
+        public gxqi.Qxqy H0g1(gxqi.Qxqy rect, Uxqk.uxqN shadow)
+        {
+            return YJv.oJ2.w0h2(rect, shadow, 0.0);
+        }
+
+        /// <summary>
+        /// True only in all-states mode, and only for the state that is the panel's current
+        /// diagram.
+        /// </summary>
+        public bool j2zw()
+        {
+            return p0gZ() && (object)j0gK().CurrentPanelDiagram == this;
+        }
+
+        /// <summary>
+        /// The panel rect in diagram space. Outside all-states mode it is the panel's own rect. In
+        /// all-states mode it is either fitted to the state's content or the panel rect moved to
+        /// this state's location.
+        /// </summary>
+        private gxqi.Qxqy PanelRect()
+        {
+            if (!p0gZ())
+            {
+                return PCYZ().BoundingRect;
+            }
+            return j0gK().FitToContent ? BoundingRect + LocationInDiagram : new gxqi.Qxqy(LocationInDiagram, PCYZ().BoundingRect.Size);
+        }
+
+        /// <summary>The panel rect in the editor's diagram.</summary>
+        public gxqi.Qxqy qgFG()
+        {
+            return PanelRect() + OffsetToEditorDiagram(null);
+        }
+
+        /// <summary>
+        /// The panel rect joined with this state's own bounds, so content outside the panel still
+        /// counts, in the editor's diagram.
+        /// </summary>
+        public gxqi.Qxqy FitBoundingRectInEditor()
+        {
+            return exQj.dxQC.Em6r(PanelRect(), BoundingRect + LocationInDiagram, true) + OffsetToEditorDiagram(null);
+        }
+
+        public bool D0gP(global::Geometry.Vector2D point)
+        {
+            return FitBoundingRectInEditor().Contains(point);
+        }
+
         protected override pJE.tJh NCYN()
         {
             return lastPanelDiagram;

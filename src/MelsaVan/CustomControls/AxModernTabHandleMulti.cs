@@ -446,9 +446,9 @@ namespace MelsaVan.CustomControls
 			// Runs from the strip's left edge to this control's right edge, so the line still
 			// spans the full width when the tabs are narrower.
 			AxPoint end = new AxPoint(bounds.Right, start.Y);
-			AxGraphics graphics = e.GetGraphics();
+			AxGraphics graphics = e.OqSN();
 			AxColor color = UiTheme.Instance.GetColors().MediumUiColor;
-			graphics.DrawLine(color.ToPen(1d), start, end);
+			graphics.dF52(color.ToPen(1d), start, end);
 		}
 
 		public bool TabWidthsLocked

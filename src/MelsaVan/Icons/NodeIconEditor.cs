@@ -51,7 +51,7 @@ namespace MelsaVan.Icons
 
             AlignmentPanel buttonsHost = new AlignmentPanel(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(Thickness));
             buttonsHost.VerticalAlignment = LayoutAlignment.Center;
-            buttonsHost.SetWidth(300d);
+            buttonsHost.Width = 300d;
 
             StackPanel buttons = new StackPanel(true, 0d, true, (IEnumerable<UiElement>)null);
             buttons.Vertical = false;
@@ -102,7 +102,7 @@ namespace MelsaVan.Icons
             scopeBorder.SetChild(scopeOptions, true);
             scopeGroup.SetChild(scopeBorder, true);
             buttons.AddChildren(new UiElement[] { chooseButton, clearButton });
-            buttonsHost.SetChild(buttons, true);
+            buttonsHost.AddControl(buttons, true);
             iconRow.AddChildren(new UiElement[] { _iconPicker, buttonsHost });
             // The four rows declared on the grid match these four children in order: caption, icon
             // row, scope group, note.

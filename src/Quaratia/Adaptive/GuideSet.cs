@@ -1249,8 +1249,8 @@ namespace Quaratia.Adaptive
                     if (IsLocked)
                         return AxCursor.Lock;
                     if (Orientation.IsHorizontal())
-                        return AxCursor.SizeNS;
-                    return AxCursor.SizeWE;
+                        return AxCursor.hc9u();
+                    return AxCursor.jc93();
                 }
                 set
                 {

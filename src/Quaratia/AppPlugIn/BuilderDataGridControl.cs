@@ -139,7 +139,7 @@ namespace Quaratia.AppPlugIn
 		public override void OnPaint(PaintEventArgs a)
 		{
 			base.OnPaint(a);
-            var paint = a.Graphics;
+            var paint = a.OqSN();
             // Only the top, bottom and right edges of the panel are drawn. The left edge is left
             // open.
             var r = outerMarginPanel.Bounds;

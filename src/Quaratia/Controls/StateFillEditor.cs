@@ -59,7 +59,7 @@ namespace Quaratia.Controls
             title.SetWordWrap(true);
             title.VerticalAlignment = AxStringAlignment.Center;
             title.Font = InspectorSection.HeaderFont;
-            title.SetStyleClass(ResourceStrings.Get(32816));
+            title.SetStyleName(ResourceStrings.Get(32816));
             _titleLabel = title;
 
             var grid = new GridPanel();

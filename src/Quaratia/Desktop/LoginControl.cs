@@ -169,7 +169,7 @@ namespace Quaratia.Desktop
         {
             AxGraphics graphics = e.GetGraphics();
             AxImage logo = Theme.Current.IsDarkMode() ? Images.quaratia_dark_mode : Images.quaratia;
-            graphics.DrawImage(logo, PointD.Zero);
+            graphics.YFQM(logo, PointD.Zero);
         }
 
         private void onBannerPaint(object sender, DrawEventArgs e)
@@ -178,7 +178,7 @@ namespace Quaratia.Desktop
             AxImage banner = _isCreateAccount ? Images.create_left_banner_2x : Images.login_left_banner_2x;
             SizeD size = this.Size;
             // The banner is always 256 wide and stretched to the control's current height.
-            graphics.DrawImage(banner, new RectangleD(PointD.Zero, 256, size.Height));
+            graphics.YFQM(banner, new RectangleD(PointD.Zero, 256, size.Height));
         }
 
         /// <summary>

@@ -407,7 +407,7 @@ namespace Quaratia.Diagram
       {
         return;
       }
-      DrawingSurface _surface = e.GetGraphics();
+      DrawingSurface _surface = e.OqSN();
       if (CanScrollRight)
       {
         // Shadows sit on the edge where more content lies; the left one starts at x = 30 so it

@@ -452,7 +452,7 @@ namespace Quaratia.Platform
         /// </summary>
         public void DrawImage(AxImage image, double x, double y, double width, double height)
         {
-            if (image.GetFormat() == AxImageFormat.Svg)
+            if (image.AFQ3() == AxImageFormat.Svg)
             {
                 return;
             }
@@ -470,11 +470,11 @@ namespace Quaratia.Platform
         private XElement CreateImageElement(AxImage image, double x, double y, double width, double height)
         {
             bool lossless;
-            if (image.GetFormat() == AxImageFormat.Png)
+            if (image.AFQ3() == AxImageFormat.Png)
             {
                 lossless = true;
             }
-            else if (image.GetFormat() == AxImageFormat.Jpg)
+            else if (image.AFQ3() == AxImageFormat.Jpg)
             {
                 lossless = false;
             }
@@ -486,7 +486,7 @@ namespace Quaratia.Platform
             }
 
             string mimeType = lossless ? StringTable.Get(518114) : StringTable.Get(518066);
-            Stream stream = image.Encode(lossless ? AxImageFormat.Png : AxImageFormat.Jpg, false);
+            Stream stream = image.IFQN(lossless ? AxImageFormat.Png : AxImageFormat.Jpg, false);
             // The hash is taken over the encoded bytes, so the stream has to be rewound before the
             // same bytes are embedded.
             string imageHash = AxResourceStream.ComputeHash(stream);

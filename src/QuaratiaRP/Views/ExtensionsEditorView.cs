@@ -123,7 +123,7 @@ namespace QuaratiaRP.Views {
             addButton.SetEnabled(true);
             addButton.Font = FontCache.Instance.GetDefaultFont().ToLinkFont();
             addButton.Click += OnAddClicked;
-            addRow.Add(addButton, true);
+            addRow.AddControl(addButton, true);
 
             content.Add(header, true);
             content.Add(addRow, true);

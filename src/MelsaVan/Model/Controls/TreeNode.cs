@@ -312,11 +312,11 @@ namespace MelsaVan.Model.Controls
 			AxPen pen = new AxPen(Theme.GetPalette().GetTreeLineColor(), 1d, global::Quaratia.Platform.AxDashStyle.Solid);
 			// The tree guide line at x 4 covers the full height of the row; on hover a second line
 			// at x 12 starts 15 px lower.
-			g.DrawLine(pen, new global::Quaratia.Types.Point(4d, GetBounds().Y), new global::Quaratia.Types.Point(4d, GetBounds().Bottom));
+			g.dF52(pen, new global::Quaratia.Types.Point(4d, GetBounds().Y), new global::Quaratia.Types.Point(4d, GetBounds().Bottom));
 			if (IsMouseOver())
 			{
 				pen.Color = Anno.GetHighlightColor();
-				g.DrawLine(pen, new global::Quaratia.Types.Point(12d, GetBounds().Y + 15d), new global::Quaratia.Types.Point(12d, GetBounds().Bottom));
+				g.dF52(pen, new global::Quaratia.Types.Point(12d, GetBounds().Y + 15d), new global::Quaratia.Types.Point(12d, GetBounds().Bottom));
 			}
 		}
 
@@ -335,7 +335,7 @@ namespace MelsaVan.Model.Controls
 		protected override void DrawHoverBackground(AxGraphics g, PartFilter<ModelPart<TreeControl>> isSelected)
 		{
 			ThemeFill fill = Theme.GetPalette().GetHoverFill();
-			g.FillRectangle(fill.GetBrush(), GetBounds());
+			g.FFQD(fill.GetBrush(), GetBounds());
 		}
 	}
 }

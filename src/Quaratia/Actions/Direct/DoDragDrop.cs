@@ -297,7 +297,7 @@ namespace Quaratia.Actions.Direct
             {
                 MasterEvents.MasterRootObject localMaster = (MasterEvents.MasterRootObject)Client.QLna().jyh9(master.PackageId, master.TypeName);
                 SIDp.xID2 masterDiagram = localMaster.Diagram;
-                global::Geometry.Rect bounds = masterDiagram.DiagramObjects.yyxD();
+                global::Geometry.Rect bounds = global::eIpl.DiagramObjectExtensions.OutlineBounds(masterDiagram.DiagramObjects);
                 foreach (eI6b.FI6j diagramObject in masterDiagram.DiagramObjects)
                 {
                     if (diagramObject.IsBackground)

@@ -407,7 +407,7 @@ namespace Quaratia.Client.Views
         this.AddSubview(this.fOperatorComboBox);
         TextLabel label = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
         label.SetWraps(false);
-        label.SetWidth(40d);
+        label.Width = 40d;
         label.Text = Localizer.Translate(StringTable.Get(88602));
         this.fOperatorLabel = label;
         AttachedProperties.SetValue<int>(this.fOperatorLabel, GridProperties.Row, 0);
@@ -592,7 +592,7 @@ namespace Quaratia.Client.Views
       // attach the combo box.
       if (!this.fIsActionsMode && !this.fIsPlaceholderInputConditionMode)
         return;
-      if (this.fOperatorLabel.Superview != null)
+      if (this.fOperatorLabel.Parent != null)
         this.RemoveSubview(this.fOperatorLabel);
       if (this.fOperatorComboBox.Superview != null)
         return;
@@ -620,7 +620,7 @@ namespace Quaratia.Client.Views
         return;
       if (this.fOperatorComboBox.Superview != null)
         this.RemoveSubview(this.fOperatorComboBox);
-      if (this.fOperatorLabel.Superview != null)
+      if (this.fOperatorLabel.Parent != null)
         return;
       this.AttachSubview(this.fOperatorLabel, true);
     }

@@ -63,6 +63,6 @@ namespace Quaratia.DocumentModel.Expressions
         /// A missing view maps to AdaptiveView.DefaultViewId, so callers never get an empty Guid
         /// from this.
         /// </summary>
-        public Guid ViewId => _adaptiveView == null ? AdaptiveView.DefaultViewId : _adaptiveView.Id;
+        public Guid ViewId => _adaptiveView == null ? AdaptiveView.JYNA : _adaptiveView.Id;
     }
 }

@@ -46,7 +46,7 @@ namespace Quaratia.DocumentModel.Objects
         private EventList<ChangedPropertiesEventArgs<PName>> _styleChanged;
         private AxStyle _myStyle;
         internal readonly Dictionary<Guid, AxStyle> _gUIDtoBaseStyleUnfiltered = new Dictionary<Guid, AxStyle>();
-        private Guid _currentAdaptiveViewGuid = AdaptiveView.DefaultId;
+        private Guid _currentAdaptiveViewGuid = AdaptiveView.JYNA;
         private StyleCache _styleCache;
         private AdaptiveViewSet _adaptiveViewSet;
         internal Guid _adaptiveViewSetId = Guid.Empty;
@@ -213,7 +213,7 @@ namespace Quaratia.DocumentModel.Objects
             AxGraphics graphics;
             AxBitmap bitmap = ImageEngine.GetInstance().CreateBitmap(targetSize, LineHeightOptions.Browser, out graphics, false, hatchRepeaters);
             AxColor background = AxColor.GetDefault();
-            graphics.FillRectangle(background.ToBrush(), (targetSize + 1d).ToRect());
+            graphics.FFQD(background.ToBrush(), (targetSize + 1d).ToRect());
             graphics.Dispose();
             return bitmap;
         }
@@ -601,7 +601,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Walks the base views up to, but not including, the default view. Every view visited
             // gets an adaptive style created if it has none.
-            for (AdaptiveView view = adaptiveView; view != null && !view.Default; view = view.GetBaseView())
+            for (AdaptiveView view = adaptiveView; view != null && !view.Default; view = view.gYNn())
                 yield return AdaptiveStyle(view.Id);
         }
 
@@ -1000,7 +1000,7 @@ namespace Quaratia.DocumentModel.Objects
             // does not see a view change and rebuild the styles.
             bool remapped = RemapAdaptiveViews();
             AxStyle head = Styles.Head;
-            Guid headViewId = AdaptiveView.DefaultId;
+            Guid headViewId = AdaptiveView.JYNA;
             foreach (KeyValuePair<Guid, AxStyle> pair in _gUIDtoBaseStyleUnfiltered)
             {
                 if (pair.Value == head)
@@ -1162,7 +1162,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 Guid baseViewId;
                 if (!idMap.TryGetValue(view.BaseViewId, out baseViewId))
-                    baseViewId = AdaptiveView.DefaultId;
+                    baseViewId = AdaptiveView.JYNA;
                 view.BaseViewId = baseViewId;
             }
             return copy;
@@ -1188,7 +1188,7 @@ namespace Quaratia.DocumentModel.Objects
             if ((master.GetBehavior().IsBackground() && !wasBackground) || (!master.GetBehavior().IsBackground() & wasBackground))
             {
                 PointD offset;
-                if (master.ViewOffsets.TryGetValue(view.GetKey(), out offset) && !offset.IsZero())
+                if (master.ViewOffsets.TryGetValue(view.Id, out offset) && !offset.IsZero())
                 {
                     if (!wasBackground)
                         offset = -offset;

@@ -157,7 +157,7 @@ namespace Quaratia.Editors.Variables
             addLink.Font = ThemeFonts.Instance().DefaultFont();
             addLink.Clicked += this.OnAddClicked;
 
-            linkHolder.AddChild(addLink, true);
+            linkHolder.AddControl(addLink, true);
             grid.AddChild(header, true);
             grid.AddChild(linkHolder, true);
             grid.AddChild(this.variableList, true);

@@ -34,9 +34,9 @@ namespace Quaratia.Generators.SVG
             string baseKey = null;
             // The root view has no base, so neither its key nor a base key is written for it. A
             // missing base view gives an empty base key rather than none.
-            if (view.Id != AdaptiveView.RootId)
+            if (view.Id != AdaptiveView.JYNA)
             {
-                var baseView = view.GetBaseView();
+                var baseView = view.gYNn();
                 if (baseView == null)
                     baseKey = "";
                 else if (!useNames)
@@ -47,11 +47,11 @@ namespace Quaratia.Generators.SVG
                 parent.UseInfo(StringTable.Get(53298), viewKey);
             }
 
-            parent.UseInfo(StringTable.Get(53306), view.Id != AdaptiveView.RootId ? view.Name : view.DefaultName());
+            parent.UseInfo(StringTable.Get(53306), view.Id != AdaptiveView.JYNA ? view.Name : view.JYb8());
 
             // The base key is written only when the base is a real view other than the root, so
             // views derived straight from the root carry no base entry.
-            if (baseKey != null && view.BaseViewId != AdaptiveView.RootId)
+            if (baseKey != null && view.BaseViewId != AdaptiveView.JYNA)
             {
                 parent.UseInfo(StringTable.Get(283252), baseKey);
             }

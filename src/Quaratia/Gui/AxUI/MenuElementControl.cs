@@ -15,7 +15,7 @@ namespace Quaratia.Gui.AxUI
         {
             // The element's own type name is passed, so painting before an element is set or after
             // Dispose fails.
-            MenuElementRenderer.Render(element, a.Graphics(), GetBounds(), element.TypeName);
+            MenuElementRenderer.Render(element, a.OqSN(), GetBounds(), element.TypeName);
             base.OnPaint(a);
         }
 

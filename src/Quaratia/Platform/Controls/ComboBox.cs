@@ -1662,7 +1662,7 @@ namespace Quaratia.Platform.Controls
             if (graphics != null)
             {
                 font = new AxDrawingFont(text, Theme.Current.GetMinimumFontSize());
-                AxSize measured = graphics.MeasureText(text, font, 65000d, true);
+                var measured = graphics.YFQT(text, font, 65000d, true);
                 size.Height = measured.Height;
             }
             TextItem item = new TextItem(text, font, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, false);
@@ -2116,7 +2116,7 @@ namespace Quaratia.Platform.Controls
         /// </summary>
         public override void OnPaint(PaintEventArgs e)
         {
-            AxGraphics graphics = e.GetGraphics();
+            AxGraphics graphics = e.OqSN();
             ButtonRenderState state = ButtonRenderState.Normal;
             if (this.myEditbox != null)
             {
@@ -2141,7 +2141,7 @@ namespace Quaratia.Platform.Controls
 
             if (this.GetButtonStyle())
             {
-                Theme.Current.DrawButton(e.GetGraphics(), state, this.GetDrawBackground(), false, null, this.GetContentOffset(), this.GetBounds(), this.GetControlSize(), this.GetEditContext(), 0d, false, null, null, this.GetFlatStyle(), null, 2d);
+                Theme.Current.DrawButton(e.OqSN(), state, this.GetDrawBackground(), false, null, this.GetContentOffset(), this.GetBounds(), this.GetControlSize(), this.GetEditContext(), 0d, false, null, null, this.GetFlatStyle(), null, 2d);
             }
             else if (!this.IsListOnly() && this.IsEditable())
             {
@@ -2165,11 +2165,11 @@ namespace Quaratia.Platform.Controls
                 {
                     framed = Seq.IsEmpty(this.Text);
                 }
-                Services.Renderer().DrawField(e.GetGraphics(), this.GetBounds(), state, this.GetControlSize(), this.GetEditContext(), !framed);
+                Services.Renderer().DrawField(e.OqSN(), this.GetBounds(), state, this.GetControlSize(), this.GetEditContext(), !framed);
             }
             else
             {
-                Services.Renderer().DrawDropDown(e.GetGraphics(), this.GetBounds(), state, this.GetControlSize(), this.GetEditContext(), this.GetUsePlaceholderStyle());
+                Services.Renderer().DrawDropDown(e.OqSN(), this.GetBounds(), state, this.GetControlSize(), this.GetEditContext(), this.GetUsePlaceholderStyle());
             }
 
             Control selectedItem = this.GetSelectedItem();
@@ -2178,7 +2178,7 @@ namespace Quaratia.Platform.Controls
             if (this.IsListOnly() && selectedItem != null && !this.GetOwnerDraw())
             {
                 GraphicsState saved = graphics.Save();
-                graphics.Translate(Math.Max(Math.Floor((this.contentPanel.Width - selectedItem.Width) / 2d - this.dropButtonWidth), 0d), Math.Max(Math.Floor((this.contentPanel.Height - selectedItem.Height) / 2d), 0d));
+                graphics.jFQu(Math.Max(Math.Floor((this.contentPanel.Width - selectedItem.Width) / 2d - this.dropButtonWidth), 0d), Math.Max(Math.Floor((this.contentPanel.Height - selectedItem.Height) / 2d), 0d));
                 string styleName;
                 if (this.GetEditContext() == ControlContext.AnnEditor)
                 {
@@ -2192,12 +2192,12 @@ namespace Quaratia.Platform.Controls
                 {
                     selectedItem.SetStyleName(styleName);
                 }
-                selectedItem.Paint(e.GetGraphics());
+                selectedItem.Paint(e.OqSN());
                 if (selectedItem is TextItem)
                 {
                     selectedItem.SetStyleName(EncodedStrings.Get(53154));
                 }
-                graphics.Restore(saved);
+                graphics.MF5f(saved);
             }
             base.OnPaint(e);
         }
@@ -2277,12 +2277,12 @@ namespace Quaratia.Platform.Controls
                 foreground = appearance.GetForeground();
                 text = this.GetPlaceholder();
                 font = this.Font;
-                Services.Renderer().DrawText(e.GetGraphics(), text, font, foreground, format, this.IsEnabled(), bounds, true);
+                Services.Renderer().DrawText(e.OqSN(), text, font, foreground, format, this.IsEnabled(), bounds, true);
                 return;
             }
             // Surrounding whitespace is trimmed for display only. Text itself is unchanged.
             text = text != null ? text.Trim() : null;
-            AxGraphics graphics = e.GetGraphics();
+            AxGraphics graphics = e.OqSN();
             using (RenderScope.PushOpacity(graphics, default(AxPoint), this.GetTextOpacity(), double.NaN))
             {
                 Services.Renderer().DrawText(graphics, text, font, foreground, format, this.IsEnabled(), bounds, true);

@@ -322,10 +322,10 @@ namespace Quaratia.Platform.Handles {
                         // these two.
                         Quaratia.Platform.MovementFreedom freedom = Orientations.Rotated(DrawOrientation, Rotation);
                         if (freedom == Quaratia.Platform.MovementFreedom.Horizontal) {
-                            return AxCursor.SizeWE;
+                            return AxCursor.jc93();
                         }
                         if (freedom == Quaratia.Platform.MovementFreedom.Vertical) {
-                            return AxCursor.SizeNS;
+                            return AxCursor.hc9u();
                         }
                         throw new ArgumentOutOfRangeException();
                     }

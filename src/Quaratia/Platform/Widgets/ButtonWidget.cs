@@ -1131,7 +1131,7 @@ namespace Quaratia.Platform.Widgets
         {
             base.OnPaint(e);
 
-            Renderer renderer = e.GetRenderer();
+            Renderer renderer = e.OqSN();
             ButtonSkin skin = ButtonSkin.Current;
             ButtonRenderState state = GetRenderState();
 

@@ -32,7 +32,7 @@ namespace Quaratia.Shell.UIComponents
         /// </summary>
         public override void OnPaint(PaintEventArgs paintEventArgs)
         {
-            IRenderTarget renderTarget = paintEventArgs.RenderTarget;
+            IRenderTarget renderTarget = paintEventArgs.OqSN();
 
             Boundary border = new Boundary(default(Thickness?), BoxModel.BorderBox);
             border.SetRoundedRectangle(this.ClientBounds, 3, Position.All);

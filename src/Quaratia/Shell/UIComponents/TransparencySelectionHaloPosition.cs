@@ -40,7 +40,7 @@ namespace Quaratia.Shell.UIComponents
         {
             base.OnPaint(e);
 
-            IRenderTarget canvas = e.RenderTarget;
+            IRenderTarget canvas = e.OqSN();
 
             Boundary bounds = new Boundary(0, BoxModel.BorderBox);
             bounds.SetRectangle(this.ClientBounds);

@@ -42,7 +42,7 @@ namespace Quaratia.Shell.UIComponents
         {
             base.OnPaint(paintEventArgs);
 
-            IRenderTarget renderTarget = paintEventArgs.RenderTarget;
+            IRenderTarget renderTarget = paintEventArgs.OqSN();
 
             Boundary border = new Boundary(0, BoxModel.BorderBox);
 

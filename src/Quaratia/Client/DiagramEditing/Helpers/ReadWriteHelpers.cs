@@ -1176,7 +1176,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             // When optimization does not yield data, the unoptimized result is still returned,
             // with a message saying it stays too large.
             var optimizedImage = B12G.C123.O127().OptimizeImage(image);
-            if (!optimizedImage.COXx())
+            if (!optimizedImage.HasValue())
             {
                 message = AIVB.sIVi.CIVm("The image {0} could not be optimized any more but is still too large.", new object[] { imageName });
                 return optimizedImage;

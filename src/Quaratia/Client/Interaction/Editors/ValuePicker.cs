@@ -365,7 +365,7 @@ namespace Quaratia.Client.Interaction.Editors
 
         private void OnWidgetPickerButtonPaint(object sender, PaintEventArgs e)
         {
-            var graphics = e.Graphics;
+            var graphics = e.OqSN();
             Theme.Current.DrawDropDownArrow(graphics, new Rect(5d, 5d, 10d, 10d), false);
         }
 
@@ -569,11 +569,11 @@ namespace Quaratia.Client.Interaction.Editors
             // Index 0 always maps to the base view id, even when the document has no adaptive view
             // set. Named views start at index 1. With two views, the indexes are 0 for the base or
             // default view, 1 for the first view and 2 for the second.
-            _adaptiveViewIdByIndex[0] = AdaptiveView.BaseViewId;
+            _adaptiveViewIdByIndex[0] = AdaptiveView.JYNA;
             var viewSet = AdaptiveViewQueries.AdaptiveViewSet(_host);
             if (viewSet == null)
             {
-                names.Add(AdaptiveView.BaseViewName);
+                names.Add(AdaptiveView.DYN6);
             }
             else
             {

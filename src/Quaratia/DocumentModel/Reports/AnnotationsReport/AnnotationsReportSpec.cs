@@ -295,14 +295,14 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
 
         /// <summary>
         /// After loading, the widget and page-fragment field lists are synced before the base class
-        /// finishes loading. Then any widget field whose PnqN value equals one localized string
+        /// finishes loading. Then any widget field whose name equals one localized string
         /// gets its value replaced with another.
         /// </summary>
         protected override void OnLoadComplete() {
             this.SyncAnnotationFields(this.widgetAnnotationOrder, this.pageFragmentAnnotationFields);
             foreach (SelectableObject field in this.widgetAnnotationOrder) {
-                if (field.PnqN() == DfF.nf1.i2JE(fraD.xraI.qESJ(109462)))
-                    field.nnq0(DfF.nf1.i2JE(fraD.xraI.qESJ(36214)));
+                if (field.GetName() == DfF.nf1.i2JE(fraD.xraI.qESJ(109462)))
+                    field.SetName(DfF.nf1.i2JE(fraD.xraI.qESJ(36214)));
             }
             base.OnLoadComplete();
         }

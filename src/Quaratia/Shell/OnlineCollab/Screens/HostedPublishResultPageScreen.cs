@@ -193,7 +193,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
         private void ViewPageRow_Paint(object sender, PaintEventArgs e)
         {
             var row = (GridLayout)sender;
-            var graphics = e.Graphics;
+            var graphics = e.OqSN();
             // The 1-unit rounded border is rebuilt from the row's current bounds on every paint,
             // so it follows resizes.
             var border = new BorderShape(1d, BoxModel.BorderBox);

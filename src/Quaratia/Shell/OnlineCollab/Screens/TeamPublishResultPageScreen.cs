@@ -174,7 +174,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
         private void PathBox_Paint(object sender, PaintEventArgs e)
         {
             var box = (FlowLayout)sender;
-            var graphics = e.Graphics;
+            var graphics = e.OqSN();
             var border = new BorderShape(1d, BoxModel.BorderBox);
             border.SetRoundedRectangle(box.Bounds, 2d, Position.All);
             var borderColor = Fonts.MasterLayoutControllerProvider.Colors().PrimaryBorderColor;

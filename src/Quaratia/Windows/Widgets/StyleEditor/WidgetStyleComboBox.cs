@@ -288,7 +288,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       this.keyPressBox.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(90358));
       this.keyPressBox.osDP(new EventHandler<C20.a2t>(this.OnKeyPressBoxClicked));
       this.keyPressBox.KeyStroke += new EventHandler<Cvq.gv7>(this.OnKeyPressBoxKeyDown);
-      this.keyPressBox.us9c(new EventHandler<Cvq.gv7>(this.OnKeyPressBoxKeyUp));
+      this.keyPressBox.KeyRelease += new EventHandler<Cvq.gv7>(this.OnKeyPressBoxKeyUp);
       this.keyPressBox.GotFocus += new EventHandler(this.OnKeyPressBoxEntered);
       this.keyPressBox.LostFocus += new EventHandler(this.OnKeyPressBoxLeft);
 

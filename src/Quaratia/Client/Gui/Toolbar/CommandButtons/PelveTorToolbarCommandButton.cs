@@ -60,7 +60,7 @@ namespace Quaratia.Client.Gui.Toolbar.CommandButtons
       AxRect iconArea = new AxRect(AxPoint.Zero, new AxSize(bounds.Width, contentSize.Height));
       AxSize iconSize = IconSize;
       AxRect iconRect = iconSize.CenteredAt(iconArea.Center);
-      AxTheme.DrawIcon(args.Graphics, iconRect, mButton.IsHovered, mButton.IsEnabled, UseAlternateIcon(), true, CornerVisibility, CornerRadius, IconColor, IconOverlayColor);
+      AxTheme.DrawIcon(args.OqSN(), iconRect, mButton.IsHovered, mButton.IsEnabled, UseAlternateIcon(), true, CornerVisibility, CornerRadius, IconColor, IconOverlayColor);
     }
 
     public override string ToolTip
@@ -166,11 +166,11 @@ namespace Quaratia.Client.Gui.Toolbar.CommandButtons
     {
       if (!mIsIconButton && IsEnabled && IsHovered)
       {
-        AxGraphics graphics = args.Graphics;
+        AxGraphics graphics = args.OqSN();
         AxColor color = AxTheme.Current.HighlightColor;
         // The highlight is inset by one pixel on each side, so a 40x24 button gets a 38x22 fill
         // starting at (1,1).
-        graphics.FillRectangle(color.ToBrush(), new AxRect(new AxPoint(1d, 1d), Size - new AxSize(2d, 2d)));
+        graphics.FFQD(color.ToBrush(), new AxRect(new AxPoint(1d, 1d), Size - new AxSize(2d, 2d)));
       }
       base.OnPaint(args);
     }

@@ -73,14 +73,14 @@ namespace Quaratia.Client.Gui.Toolbar.DropDownButtons
       if (mIsIconButton)
         return;
 
-      AxGraphics graphics = args.Graphics;
+      AxGraphics graphics = args.OqSN();
       AxPath path = new AxPath(0d, Quaratia.Platform.BoxModel.BorderBox);
       AxSize arrowSize = new AxSize(5d, 4d);
       AxRect arrowRect = new AxRect(Width - arrowSize.Width - 6d, Height / 2d - arrowSize.Height / 2d + 1d, arrowSize);
       AxRect arrowBounds = arrowRect.Inflate(0);
       path.AddArrow((AxGeometry)arrowBounds, 90d, Quaratia.Platform.Drawing.TurnDirection.None);
       AxColor color = AxColor.Black();
-      graphics.FillPath(color.ToBrush(), path);
+      graphics.kFQ9(color.ToBrush(), path);
     }
 
     public override IEnumerable<PelveTorToolbarCommandButton> CreateOverflowItems()

@@ -53,7 +53,7 @@ namespace Quaratia.Client.Gui.Toolbar.FrameButtons
     /// </summary>
     private void OnFramePaint(object sender, AxPaintEventArgs args)
     {
-      AxGraphics graphics = args.Graphics;
+      AxGraphics graphics = args.OqSN();
       AxColor fillColor, borderColor;
       AxPath path = new AxPath(1d, Quaratia.Platform.BoxModel.BorderBox);
       path.AddRoundedRectangle((AxGeometry)Frame.GetBounds(), Button.CornerRadius, Quaratia.Platform.Position.All);
@@ -72,10 +72,10 @@ namespace Quaratia.Client.Gui.Toolbar.FrameButtons
         color = AxTheme.Current.TRANSPARENT_COLOR;
       }
       fillColor = color;
-      graphics.FillPath(fillColor.ToBrush(), path);
+      graphics.kFQ9(fillColor.ToBrush(), path);
 
       borderColor = AxTheme.Current.BorderColor;
-      graphics.DrawPath(borderColor.ToPen(1d), path);
+      graphics.yF5q(borderColor.ToPen(1d), path);
     }
 
     /// <summary>

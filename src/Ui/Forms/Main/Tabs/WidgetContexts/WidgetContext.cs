@@ -243,15 +243,15 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 			base.OnPaint(e);
 			if (HasContent)
 			{
-				e.Graphics.DrawLine(new DrawingPen(UIHelper.Settings.SeparatorColor, 1.0), new Point(0, TitleBarOffsetY), new Point(Width, TitleBarOffsetY));
+				e.OqSN().DrawLine(new DrawingPen(UIHelper.Settings.SeparatorColor, 1.0), new Point(0, TitleBarOffsetY), new Point(Width, TitleBarOffsetY));
 			}
 			if (WidgetContextObject.IsHighlighted())
 			{
-				e.Graphics.DrawRectangle(new DrawingPen(UIHelper.Settings.PrimaryUiAccentColor, 2.0), new RectD(0, ContextObject.TopMargin, Width, Height - ContextObject.BottomMargin));
+				e.OqSN().DrawRectangle(new DrawingPen(UIHelper.Settings.PrimaryUiAccentColor, 2.0), new RectD(0, ContextObject.TopMargin, Width, Height - ContextObject.BottomMargin));
 			}
 			else if (WidgetContextObject.Expanded)
 			{
-				e.Graphics.DrawRectangle(new DrawingPen(UIHelper.Settings.SeparatorColor, 1.0), new RectD(0, ContextObject.TopMargin, Width, Height - ContextObject.BottomMargin));
+				e.OqSN().DrawRectangle(new DrawingPen(UIHelper.Settings.SeparatorColor, 1.0), new RectD(0, ContextObject.TopMargin, Width, Height - ContextObject.BottomMargin));
 			}
 		}
 
@@ -299,20 +299,20 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 
 		private void doneTabPaint(object sender, PaintEventArgs e)
 		{
-			AxGraphics graphics = e.Graphics;
+			AxGraphics graphics = e.OqSN();
 			RectD bounds = doneTab.CYQ8();
-			graphics.FillShape(new SolidDrawingBrush(UIHelper.Settings.PrimaryUiAccentColor), ShapeBuilder.RoundedRectangle(bounds, 3, new CornerRadii(0), BoxModel.BorderBox, Position.TopLeft));
+			graphics.kFQ9(new SolidDrawingBrush(UIHelper.Settings.PrimaryUiAccentColor), ShapeBuilder.RoundedRectangle(bounds, 3, new CornerRadii(0), BoxModel.BorderBox, Position.TopLeft));
 
 			DrawingPen pen = new DrawingPen(AxColor.White, 1.5);
 			// A small 6 by 3 chevron near the tab's left edge; the text is drawn in the remaining
 			// width, offset by 12.
 			RectD chevron = new RectD(bounds.X + 6, bounds.CenterY - 1, 6, 3);
-			graphics.DrawLine(pen, MathEx.Round(chevron.CenterX), chevron.Y, chevron.Left, chevron.Bottom);
-			graphics.DrawLine(pen, MathEx.Round(chevron.CenterX), chevron.Y, chevron.Right, chevron.Bottom);
+			graphics.dF52(pen, MathEx.Round(chevron.CenterX), chevron.Y, chevron.Left, chevron.Bottom);
+			graphics.dF52(pen, MathEx.Round(chevron.CenterX), chevron.Y, chevron.Right, chevron.Bottom);
 
 			string text = Localizer.Translate(ProtectedStrings.Get(92002));
 			AxColor textColor = UIHelper.Settings.TextColor;
-			graphics.DrawString(text, AxFonts.Small, textColor.ToBrush(), bounds + new RectD(12, 0, -12, 0), TextFormats.CenterCenter());
+			graphics.FFQe(text, AxFonts.Small, textColor.ToBrush(), bounds + new RectD(12, 0, -12, 0), TextFormats.CenterCenter());
 		}
 
 		public bool HitTestButtons(Point point)
