@@ -137,7 +137,7 @@ namespace BGQ
 			{
 				document.Q09P().Jmvm(hVv.VV2.IT11());
 			}
-			if (docFile.Q09P().Sitemap.Tree.t0OU() > 0)
+			if (docFile.Q09P().Sitemap.Tree.GetChildrenCount() > 0)
 			{
 				AddSitemapNode(docFile.Q09P().Sitemap.Tree.Children[0], Name, "", Guid.NewGuid());
 			}

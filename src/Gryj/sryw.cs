@@ -82,6 +82,42 @@ namespace Gryj
         };
 
         /// <summary>
+        /// The colour settings, whose editors report expanding and collapsing to the interaction
+        /// style panel (the readable twin's StyleFactory.ColorProperties). Guessed, as in build C's
+        /// Xxsz.fxsm.PmWE: the settings that hold a fill.
+        /// </summary>
+        public static readonly BGc.IGt<PName> SnYp = new BGc.IGt<PName>
+        {
+            PName.FILL,
+            PName.FORE_GROUND_FILL,
+            PName.BORDER_FILL
+        };
+
+        /// <summary>
+        /// The settings the hint (placeholder text) state shows: the base style and the text
+        /// settings (build A's VOPp.oOP2.EO4g, build C's Xxsz.fxsm.WmWI).
+        /// </summary>
+        public static readonly BGc.IGt<PName> TnYv = new BGc.IGt<PName>
+        {
+            PName.BASE_STYLE,
+            PName.TYPEFACE,
+            PName.BOLD,
+            PName.ITALIC,
+            PName.FONT_NAME,
+            PName.FONT_SIZE,
+            PName.FONT_WEIGHT,
+            PName.FONT_STYLE,
+            PName.FONT_STRETCH,
+            PName.UNDERLINE,
+            PName.FORE_GROUND_FILL,
+            PName.HORIZONTAL_ALIGNMENT,
+            PName.LINE_SPACING,
+            PName.CHARACTER_SPACING,
+            PName.LETTER_CASE,
+            PName.STRIKETHROUGH
+        };
+
+        /// <summary>
         /// True when the style overrides its colour style with a value other than the first
         /// (plain colour); null gives false. A style that is not a background style throws on the
         /// cast.

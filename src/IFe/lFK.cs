@@ -186,7 +186,7 @@ namespace IFe
           // different masters can, the later child overwrites the earlier one.
           System.Collections.Generic.Dictionary<Quaratia.Constants.IxEventType, iFk.TreeMapNode> result = new ();
           
-          if ( Tree.v0Of() ) { return result; }
+          if ( Tree.IsLeafNode() ) { return result; }
           
           foreach(var node in Tree.Children)
           {
@@ -200,7 +200,7 @@ namespace IFe
         //################################################################
         public System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Interaction.IxEvent> T0qF()
         {
-          if ( !Tree.v0Of() ) { return Tree.Children.Select(child => J01S(child))
+          if ( !Tree.IsLeafNode() ) { return Tree.Children.Select(child => J01S(child))
                                               .Cast<Quaratia.DocumentModel.Interaction.IxEvent>();
                               }
           else { System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Interaction.IxEvent> results = new List<Quaratia.DocumentModel.Interaction.IxEvent>(); 
@@ -214,7 +214,7 @@ namespace IFe
                                                             System.Guid                                 raisedEventInfoId   = new System.Guid()
                                                            )
         {
-          if ( Tree.v0Of() ) { return null; }
+          if ( Tree.IsLeafNode() ) { return null; }
           
           foreach(var child in Tree.Children)
           {
@@ -308,7 +308,7 @@ namespace IFe
         //################################################################
         public iFk.TreeMapNode g0qU(Quaratia.Constants.IxEventType eventType)
         {
-          if ( Tree.v0Of() ) { return null; }
+          if ( Tree.IsLeafNode() ) { return null; }
 
           // This returns the node of the first event of the given type. For raised events, which
           // can share a type, use x0qr.
@@ -321,7 +321,7 @@ namespace IFe
           if ( e != null ) { return e; }
           // An existing event of this type is reused. Otherwise a new event is appended as the
           // last root child.
-          return A01L(null, Tree, Tree.t0OU(), new Quaratia.DocumentModel.Interaction.IxEvent(Vmsi(), t));
+          return A01L(null, Tree, Tree.GetChildrenCount(), new Quaratia.DocumentModel.Interaction.IxEvent(Vmsi(), t));
         }
         //################################################################
         public iFk.TreeMapNode e0q6(System.Guid masterContainingRaisedEventId, System.Guid raisedEventInfoId)
@@ -337,13 +337,13 @@ namespace IFe
               MasterContainingRaisedEvent = page,
               RaisedEventInfoId = raisedEventInfoId,
             };
-            return A01L(null, Tree, Tree.t0OU(), new_event);
+            return A01L(null, Tree, Tree.GetChildrenCount(), new_event);
           }
         }
         //################################################################
         public iFk.TreeMapNode x0qr(System.Guid masterContainingRaisedEventId, System.Guid raisedEventInfoId)
         {
-          if (Tree.v0Of()) { return null; }
+          if (Tree.IsLeafNode()) { return null; }
 
           foreach(var node in Tree.Children)
           {
@@ -750,7 +750,7 @@ namespace IFe
             var raised = FindOrCreateEvent(this, ev);
             if ( raised == null) { continue;}
 
-            // The count returned by t0OU is discarded here, so this call has no effect on the
+            // The count returned by GetChildrenCount is discarded here, so this call has no effect on the
             // paste below.
             H01Y(raised).GetChildrenCount();
             PasteCasesIntoEvent(a.Y0q5(ev), raised, -1, this, a, null, false);
@@ -1014,7 +1014,7 @@ namespace IFe
           if ( Enumerable.Contains(((lFK)o).V04H(), t))
           {
             r = new Quaratia.DocumentModel.Interaction.IxEvent(((pxsC.gxsT)o).Vmsi(),t);
-            ((wYP.wYl)o).A01L(null, ((wYP.wYl)o).Tree, ((wYP.wYl)o).Tree.t0OU(), r);
+            ((wYP.wYl)o).A01L(null, ((wYP.wYl)o).Tree, ((wYP.wYl)o).Tree.GetChildrenCount(), r);
             return r;
           }
 
@@ -1032,7 +1032,7 @@ namespace IFe
             // member is a reference object with a referred master.
             r.MasterContainingRaisedEvent = ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)((lFK)o).MemberDiagramObjectReference).ReferredMaster;
             r.RaisedEventInfoId          = ev.RaisedEventInfoId;
-            ((wYP.wYl)o).A01L(null, ((wYP.wYl)o).Tree, ((wYP.wYl)o).Tree.t0OU(), r);
+            ((wYP.wYl)o).A01L(null, ((wYP.wYl)o).Tree, ((wYP.wYl)o).Tree.GetChildrenCount(), r);
             return r;
           }
 
@@ -1044,7 +1044,7 @@ namespace IFe
         static Quaratia.DocumentModel.Interaction.IxEvent FindOrCreateDefaultEvent(object o)
         {
           Quaratia.DocumentModel.Interaction.IxEvent r = null;
-          if ( !((wYP.wYl)o).Tree.v0Of())
+          if ( !((wYP.wYl)o).Tree.IsLeafNode())
           {
              // The first existing event is used as the default. Otherwise one is created from the
              // first supported type, and failing that from the master's first raised event. If all
@@ -1056,7 +1056,7 @@ namespace IFe
             if (((lFK)o).V04H().Any()) // If there's a predefined event to create
             {
               r = new Quaratia.DocumentModel.Interaction.IxEvent(((pxsC.gxsT)o).Vmsi(), ((lFK)o).V04H().First());
-              ((wYP.wYl)o).A01L(null, ((wYP.wYl)o).Tree, ((wYP.wYl)o).Tree.t0OU(), r);
+              ((wYP.wYl)o).A01L(null, ((wYP.wYl)o).Tree, ((wYP.wYl)o).Tree.GetChildrenCount(), r);
             }
             else
             {
@@ -1067,7 +1067,7 @@ namespace IFe
                   MasterContainingRaisedEvent = ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)((lFK)o).MemberDiagramObjectReference).ReferredMaster,
                   RaisedEventInfoId = ((lFK)o).e04V().First().RaisedEventInfoId,
                 };
-                ((wYP.wYl)o).A01L(null, ((wYP.wYl)o).Tree, ((wYP.wYl)o).Tree.t0OU(), r);
+                ((wYP.wYl)o).A01L(null, ((wYP.wYl)o).Tree, ((wYP.wYl)o).Tree.GetChildrenCount(), r);
               }
             }
           }
@@ -1297,7 +1297,7 @@ namespace IFe
           }
 
           // Remove empty events and clear the placeholder description of unconditional cases
-          if (LmsG() < iNq.lN7.LTbc && !Tree.v0Of())
+          if (LmsG() < iNq.lN7.LTbc && !Tree.IsLeafNode())
           {
             // F0K9 is set through SetBaseFlag for the span of the cleanup.
             using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetBaseFlag), F0K9))

@@ -40,7 +40,7 @@ namespace MF2
             var guids = new List<Guid>();
 
             // Children of type KFV are skipped, so they add no id to the result.
-            foreach (var child in Tree.A0O6())
+            foreach (var child in Tree.GetAllNodesInSubTree())
             {
                 if (child is TreeMap) continue;
 

@@ -8,7 +8,7 @@ namespace MzC
     /// id, its name and the type name it is stored under (build C: vzf.wzO). Changing the name
     /// raises the changed handlers.
     /// </summary>
-    public class xzO : MryA.pryg
+    public partial class xzO : MryA.pryg
     {
         private Guid packageId;
         private string name;
@@ -86,35 +86,6 @@ namespace MzC
                 }
             }
             return ids;
-        }
-
-        /// <summary>
-        /// Like nnrQ, but follows the links through the document's packages, so the result holds
-        /// indirect links too. An id with no package in the document is skipped with everything
-        /// below it.
-        /// </summary>
-        public HashSet<Guid> inrL(bool includeStrong = true, bool includeWeak = true)
-        {
-            HashSet<Guid> ids = new HashSet<Guid>();
-            CollectDependencies(this, ids, includeStrong, includeWeak);
-            return ids;
-        }
-
-        private void CollectDependencies(xzO package, HashSet<Guid> result, bool includeStrong, bool includeWeak)
-        {
-            foreach (yOlc.Dependency dependency in package.dependencies)
-            {
-                if (includeStrong && dependency.IsStrong || includeWeak && dependency.IsWeak)
-                {
-                    xzO linked = (TngZ() as mryS.bryn)?.UnOh(dependency.PackageId);
-                    // The id is added before the walk goes down, so a cycle stops at a known id.
-                    if (linked == null || !result.Add(dependency.PackageId))
-                    {
-                        continue;
-                    }
-                    CollectDependencies(linked, result, includeStrong, includeWeak);
-                }
-            }
         }
 
         /// <summary>True when the package links the page strongly and directly.</summary>

@@ -71,7 +71,7 @@ namespace P8D
                 // that follow read from it.
                 app.OpenDocument(file, false);
                 // An empty sitemap still yields the header and closing lines for the library.
-                if (app.rCA5().Sitemap.Tree.t0OU() > 0)
+                if (app.rCA5().Sitemap.Tree.GetChildrenCount() > 0)
                 {
                     AppendNodeHelp(app.rCA5().Sitemap.Tree.Children[0], helpFileContent);
                 }

@@ -242,7 +242,7 @@ namespace PM6
                         }
                         wzO = (wzO)current.Copy(fJB);
                         fJB.im0a(wzO);
-                        iFk.TreeMapNode node = fJB.DefaultConfiguration.Tree.C0OD();
+                        iFk.TreeMapNode node = fJB.DefaultConfiguration.Tree.CreateChild();
                         fJB.DefaultConfiguration.WCa1(node, wzO.PackageId);
                     }
                 }

@@ -409,7 +409,7 @@ namespace PM6 {
                 {
                     YJW.mJD annotation = annotations.Current;
 
-                    annotationFields.Add(System.Linq.Enumerable.Where<string>(sourceDocument.DiagramObjectAnnotationFieldSet.jmIH().umlo(), (string z) => !annotation.ETXm(z)));
+                    annotationFields.UnionWith(System.Linq.Enumerable.Where<string>(sourceDocument.DiagramObjectAnnotationFieldSet.jmIH().umlo(), (string z) => !annotation.ETXm(z)));
                 }
             }
             finally

@@ -66,7 +66,7 @@ namespace VJX
 
 		public void Add(mJD ann)
 		{
-			this.A01L(null, this.Tree, this.Tree.t0OU(), ann);
+			this.A01L(null, this.Tree, this.Tree.GetChildrenCount(), ann);
 		}
 
 		public bool Remove(mJD ann)
@@ -174,7 +174,7 @@ namespace VJX
 		{
 			// The fragment is inserted under the note whose id equals the recorded root. When no
 			// note matches, it goes at the top of the tree.
-			TreeMapNode kfn = zgc.dTqq<TreeMapNode>(this.Tree.A0O6(), new ag8<TreeMapNode>(node =>
+			TreeMapNode kfn = zgc.dTqq<TreeMapNode>(this.Tree.GetAllNodesInSubTree(), new ag8<TreeMapNode>(node =>
 			{
 				mJD candidate = this.J01S(node) as mJD;
 				return candidate != null && candidate.EmsJ() == fragment.Root;
@@ -208,7 +208,7 @@ namespace VJX
 		{
 			// Linear scan that builds a path string for every node; the first match wins, and null
 			// means no node matched.
-			foreach (TreeMapNode kfn in this.Tree.H0Op())
+			foreach (TreeMapNode kfn in this.Tree.GetAllNodesInSubTreeViaPreOrderTraversal())
 			{
 				if (this.FTAw(kfn) == path)
 				{

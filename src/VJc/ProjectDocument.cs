@@ -113,6 +113,14 @@ namespace VJc
       private set { _defaultConfiguration = value; }
     }
 
+    /// <summary>
+    /// True for a team project: it is saved as a team project file and edited through check-outs.
+    /// </summary>
+    public bool Wm0P()
+    {
+      return sm03() == DesignDocumentType.TeamProject;
+    }
+
     public Guid[] AllPageFolderIds
     {
       get { return GetPageFolderIds(false); }
@@ -123,9 +131,10 @@ namespace VJc
       get 
       { 
         ArrayList masterFolderIds = new ArrayList();
-        iFk.TreeMapNode[] folders = DefaultConfiguration.Tree.A0O6();
-        // The loop starts at index 1 and runs Length - 1 times, so the first node returned by A0O6
-        // is skipped; an empty array yields no iterations and an empty result.
+        iFk.TreeMapNode[] folders = DefaultConfiguration.Tree.GetAllNodesInSubTree();
+        // The loop starts at index 1 and runs Length - 1 times, so the first node returned by
+        // GetAllNodesInSubTree (the root itself) is skipped; an empty array yields no iterations
+        // and an empty result.
         for (int i = 0; i < folders.Length - 1; i++)
         {
           // Only Guid values and xFg.gFU entries are collected; any other node value is ignored
@@ -304,7 +313,7 @@ namespace VJc
     public Guid[] GetPageFolderIds(bool includeFolders = false)
     {
       ArrayList list = new ArrayList();
-      iFk.TreeMapNode[] children = Sitemap.Tree.A0O6();
+      iFk.TreeMapNode[] children = Sitemap.Tree.GetAllNodesInSubTree();
       // As in AllMasterFolderIds, entry 0 of the tree listing is skipped, and folder nodes of type
       // CF1.MF5 are included only when includeFolders is true.
       for (int i = 0; i < children.Length - 1; i++)

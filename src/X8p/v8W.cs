@@ -25,7 +25,7 @@ namespace X8p
         {
             // Stays null if no top-level folder is named "Group". In that case nothing is walked.
             iFk.TreeMapNode node = null;
-            iFk.TreeMapNode[] array = editorDocument.rCA5().Sitemap.Tree.A0O6();
+            iFk.TreeMapNode[] array = editorDocument.rCA5().Sitemap.Tree.GetAllNodesInSubTree();
             for (int i = 0; i < array.Length; i++)
             {
                 iFk.TreeMapNode node2 = array[i];

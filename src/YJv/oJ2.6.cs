@@ -133,7 +133,7 @@ namespace YJv
         {
             akr state = new akr();
             // With no map, or an empty tree, every common interaction counts as available.
-            if (IxMap == null || IxMap.Tree.t0OU() == 0)
+            if (IxMap == null || IxMap.Tree.GetChildrenCount() == 0)
             {
                 return CommonInteractions;
             }
@@ -308,7 +308,7 @@ namespace YJv
                 return false;
             }
             // An empty tree counts as no match.
-            if (IxMap.Tree.t0OU() > 0)
+            if (IxMap.Tree.GetChildrenCount() > 0)
             {
                 return Wgh.zgc.WTqi<iFk.TreeMapNode>(IxMap.Tree.Children, (YgM.igb<iFk.TreeMapNode, bool>)X0yq);
             }

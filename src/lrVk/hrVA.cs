@@ -882,6 +882,82 @@ namespace lrVk
         }
 
         /// <summary>
+        /// A square handle (build A: eAZd.PAZt.sASb, build C: exQj.dxQC.hmrG); dynamicPanel
+        /// outlines it in the dynamic-panel colour.
+        /// </summary>
+        public static void qnXw(object graphics, prxs rect, bool inactive, bool selected = false, bool dynamicPanel = false)
+        {
+            global::Quaratia.RP.Core.Theme theme = hOX.TOf.Uqam();
+            DrawHandle(graphics, rect, HandleFill(inactive, selected, 1), dynamicPanel ? theme.DynamicPanelColor : theme.SelectionBorderColor, 1);
+        }
+
+        /// <summary>A diamond handle (build A: eAZd.PAZt.hASi, build C: exQj.dxQC.hmrE).</summary>
+        public static void snXa(object graphics, prxs rect, bool inactive, bool selected = false)
+        {
+            DrawHandle(graphics, rect, HandleFill(inactive, selected, 2), hOX.TOf.Uqam().SelectionBorderColor, 2);
+        }
+
+        /// <summary>
+        /// A marker turned with the shape: the rect is centred on the shape's bounds, taken to page
+        /// units and turned by angle degrees more; round when round is set, else a triangle (build
+        /// A: eAZd.PAZt.MASH, build C: exQj.dxQC.vmr1; the zoom is not used).
+        /// </summary>
+        public static void pnXZ(object graphics, object shape, double angle, double zoom, bool round = false)
+        {
+            qrxm.Irxp quad = (qrxm.Irxp)shape;
+            quad = new qrxm.Irxp(quad.pcG6() + (quad.BoundingRect.Center - quad.pcG6().Center), quad.Rotation);
+            shape = new qrxm.Irxp(bnXJ(quad.pcG6(), graphics), quad.Rotation + angle);
+            DrawHandle(graphics, shape, hOX.TOf.Uqam().SelectionHandleColor, hOX.TOf.Uqam().SelectionBorderColor, round ? 3 : 4);
+        }
+
+        /// <summary>
+        /// inactive takes priority over selected. Only style 1 uses a separate colour when selected.
+        /// </summary>
+        private static XrKJ.WrKo HandleFill(bool inactive, bool selected, int style)
+        {
+            if (inactive)
+            {
+                return XrKJ.WrKo.GnKQ();
+            }
+            if (!selected)
+            {
+                return hOX.TOf.Uqam().PrimaryBackgroundColor;
+            }
+            return style == 1 ? hOX.TOf.Uqam().SelectionHandleColor : hOX.TOf.Uqam().SelectionColor;
+        }
+
+        /// <summary>
+        /// Fills and outlines the handle in page units; style picks the shape: 1 rectangle, 2
+        /// diamond, 3 ellipse, 4 triangle.
+        /// </summary>
+        private static void DrawHandle(object graphics, object shape, XrKJ.WrKo fill, XrKJ.WrKo outline, int style)
+        {
+            lrbk.FrbA gfx = (lrbk.FrbA)graphics;
+            using (vnvN(graphics))
+            {
+                ShapeGeometry.ShapePath path;
+                switch (style)
+                {
+                    case 1:
+                        path = ShapeGeometry.ShapePath.PlainRectangle(shape, 1d, BoxModel.BorderBox);
+                        break;
+                    case 2:
+                        path = ShapeGeometry.ShapePath.Diamond(shape, 1d, BoxModel.BorderBox);
+                        break;
+                    case 3:
+                        path = ShapeGeometry.ShapePath.Ellipse(shape, 1d, BoxModel.BorderBox);
+                        break;
+                    default:
+                        path = ShapeGeometry.ShapePath.Triangle(shape, 1d, null);
+                        break;
+                }
+
+                gfx.kFQ9(fill.mnQn(), path);
+                gfx.yF5q(new Rendering.Stroke(outline, 1d), path);
+            }
+        }
+
+        /// <summary>
         /// Fills rect with fill and outlines it with a line of the given colour and width.
         /// </summary>
         public static void jnXV(object graphics, prxs rect, PrKP.xrK4 fill, XrKJ.WrKo lineColor, double lineWidth)

@@ -181,7 +181,7 @@ namespace qoX {
                     // Only the direct children returned by A0O6 on the target root are searched,
                     // not the whole tree.
                     System.Guid ancestorId = ((wYP.wYl)(source)).SCay(ancestor);
-                    iFk.TreeMapNode[] candidates = ((wYP.wYl)(target)).Tree.A0O6();
+                    iFk.TreeMapNode[] candidates = ((wYP.wYl)(target)).Tree.GetAllNodesInSubTree();
                     for (int index = 0; (index < candidates.Length); index = (index + 1)) {
                         iFk.TreeMapNode candidate = candidates[index];
                         if (((candidate.IsRoot() == false) 

@@ -30,7 +30,7 @@ namespace tSp
 				List<DiagramObject> list = SelectedDiagramObjects();
 				// Page editing stays blocked until the delete finishes; the finally block releases
 				// the block even if switching diagrams or deleting throws.
-				IDisposable disposable = Client.DisallowEditPages(true, null);
+				IDisposable disposable = Client.mRo(true, null);
 				try
 				{
 					// The delete acts on the diagram being edited, so a page from another diagram
@@ -205,17 +205,17 @@ namespace tSp
 					// key still reaches the diagram editor below.
 					e.SetCancel(this.CanDelete() && this.DeleteNode(KeyHelper.IsAllViewsKey(e.ShortcutKey())));
 				}
-				if (e.ShortcutKey() == Client.ClientKeys().Cut.Shortcut)
+				if (e.ShortcutKey() == Client.KF3R().Cut.Shortcut)
 				{
 					this.CutSelection();
 					e.SetCancel(true);
 				}
-				else if (e.ShortcutKey() == Client.ClientKeys().Copy.Shortcut)
+				else if (e.ShortcutKey() == Client.KF3R().Copy.Shortcut)
 				{
 					this.CopySelection();
 					e.SetCancel(true);
 				}
-				else if (e.ShortcutKey() == Client.ClientKeys().Paste.Shortcut)
+				else if (e.ShortcutKey() == Client.KF3R().Paste.Shortcut)
 				{
 					this.PasteSelection();
 					e.SetCancel(true);
@@ -400,9 +400,9 @@ namespace tSp
 			}
 			foreach (PageReference page in pages)
 			{
-				this.Client.GoToPage(page.Id(), page.PackageId, false);
+				this.Client.uFYD(page.Id(), page.PackageId, false);
 			}
-			this.Client.GoToPage(pages[0].Id(), pages[0].PackageId, false);
+			this.Client.uFYD(pages[0].Id(), pages[0].PackageId, false);
 		}
 
 		private void DuplicateState(object sender, EventArgs e)

@@ -186,6 +186,15 @@ namespace tn0
         }
 
         /// <summary>
+        /// Opens the menu at the point of the control, moved into the host's coordinates, as a
+        /// zero-size trigger box (the readable twin's ControlHost.ShowContextMenuAt).
+        /// </summary>
+        public void BsFp(GnV.JnP control, global::Geometry.Vector2D location, mxTP.VxTl menu)
+        {
+            FsVc().ShowContextMenu(menu, new gxqi.Qxqy(control.PointToHost(location, true), global::Quaratia.SizeD.Zero));
+        }
+
+        /// <summary>
         /// Sets the size of the scrollable content; the scroll position is then clamped to it.
         /// </summary>
         public void Ms2R(global::Quaratia.SizeD value)

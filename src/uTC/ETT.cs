@@ -616,7 +616,7 @@ namespace uTC
             IFe.lFK copy = FC6m(out Dictionary<Guid, Guid> oldToNewIds);
             // The new event goes to the end of the top-level list, because its index is the
             // current child count.
-            iFk.TreeMapNode added = copy.A01L(null, copy.Tree, copy.Tree.t0OU(), new IxEvent(copy.Vmsi(), a));
+            iFk.TreeMapNode added = copy.A01L(null, copy.Tree, copy.Tree.GetChildrenCount(), new IxEvent(copy.Vmsi(), a));
             DC6k(Dhvx(), copy, oldToNewIds, false);
             NFg(btDV(added));
             kC4N(GetSelectedItem());
@@ -643,7 +643,7 @@ namespace uTC
             IxEvent raised = new IxEvent(copy.Vmsi(), IxEventType.Raised);
             raised.MasterContainingRaisedEvent = fixedContainer;
             raised.RaisedEventInfoId = a;
-            iFk.TreeMapNode added = copy.A01L(null, copy.Tree, copy.Tree.t0OU(), raised);
+            iFk.TreeMapNode added = copy.A01L(null, copy.Tree, copy.Tree.GetChildrenCount(), raised);
             DC6k(Dhvx(), copy, oldToNewIds, false);
             NFg(btDV(added));
             kC4N(GetSelectedItem());
@@ -707,7 +707,7 @@ namespace uTC
             }
             // With nothing usable selected, the first event in the tree is used; an empty tree
             // adds nothing.
-            if (ixEvent == null && Dhvx().Tree.t0OU() > 0)
+            if (ixEvent == null && Dhvx().Tree.GetChildrenCount() > 0)
             {
                 node = Dhvx().Tree.Children[0];
                 ixEvent = Dhvx().J01S(node) as IxEvent;
@@ -1219,7 +1219,7 @@ namespace uTC
                 {
                     return true;
                 }
-                return Dhvx().Tree.v0Of();
+                return Dhvx().Tree.IsLeafNode();
             }
         }
 

@@ -348,7 +348,7 @@ namespace xEr
         foreach (vzf.wzO package in missingPackages)
         {
           doc.im0a((vzf.wzO) package.Copy(package.Vmsi()));
-          iFk.TreeMapNode packageNode = doc.DefaultConfiguration.Tree.C0OD();
+          iFk.TreeMapNode packageNode = doc.DefaultConfiguration.Tree.CreateChild();
           doc.DefaultConfiguration.WCa1(packageNode, (object) package.PackageId);
         }
         doc.DefaultConfiguration.k01X();

@@ -22,7 +22,7 @@ namespace yYg {
             get {
                 var a = new List<Guid>();
 
-                var trees = Tree.A0O6();
+                var trees = Tree.GetAllNodesInSubTree();
                 foreach (var node in trees)
                 {
                     // KFV nodes are skipped.
