@@ -134,6 +134,12 @@ namespace Ix7j
         /// <summary>The rectangle grown to cover the shadow it casts.</summary>
         gxqi.Qxqy ACxj(gxqi.Qxqy rect, Uxqk.uxqN shadow);
 
+        /// <summary>Starts a shadow pass over the area: what follows is drawn offscreen until fCxo.</summary>
+        void OCxK(gxqi.Qxqy area = default(gxqi.Qxqy));
+
+        /// <summary>Ends the shadow pass started by OCxK and draws the shadow and the content back.</summary>
+        void fCxo();
+
         /// <summary>Pushes a clip layer made of the paths, combined with the current clip.</summary>
         void UCx7(IEnumerable<rxAc.PathData> paths, Quaratia.Platform.Drawing.CombineMode mode, bool antialias);
 

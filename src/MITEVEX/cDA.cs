@@ -56,7 +56,7 @@ namespace MITEVEX
 
         private bool IsActive()
         {
-            return h7t().wD6();
+            return h7t().BCb();
         }
 
         private bool IsFocused()

@@ -47,6 +47,7 @@ namespace fD0
         // Set on the last of the special rows above the widgets (see kcJS.mcJZ); no reader is
         // known in any build.
         public void aCq(bool value) { lastSpecialRow = value; }
+        public int lCR() { return level; }
         public void qC6(int value) { level = value; }
         public void gLZf(bool value) { renaming = value; }
         public virtual bool tLZQ() { return renaming; }

@@ -77,6 +77,10 @@ namespace ixuW
 
         public gxqi.Qxqy ACxj(gxqi.Qxqy rect, Uxqk.uxqN shadow) => innerSurface.ACxj(rect, shadow);
 
+        public void OCxK(gxqi.Qxqy area = default(gxqi.Qxqy)) => innerSurface.OCxK(area);
+
+        public void fCxo() => innerSurface.fCxo();
+
         public void oCyy(global::Strokes.StrokePen pen, global::Geometry.Vector2D start, global::Geometry.Vector2D end) => innerSurface.oCyy(pen.WithOpacity(Saturation), start, end);
 
         public void oCyy(global::Strokes.StrokePen pen, double x1, double y1, double x2, double y2) => innerSurface.oCyy(pen.WithOpacity(Saturation), x1, y1, x2, y2);

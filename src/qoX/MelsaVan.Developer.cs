@@ -178,8 +178,8 @@ namespace qoX {
                 while ((match == null)) {
                     if (ancestor.IsRoot())
                         return ((wYP.wYl)(target)).Tree;
-                    // Only the direct children returned by A0O6 on the target root are searched,
-                    // not the whole tree.
+                    // Every node of the target tree is searched (GetAllNodesInSubTree), the root
+                    // excepted.
                     System.Guid ancestorId = ((wYP.wYl)(source)).SCay(ancestor);
                     iFk.TreeMapNode[] candidates = ((wYP.wYl)(target)).Tree.GetAllNodesInSubTree();
                     for (int index = 0; (index < candidates.Length); index = (index + 1)) {
