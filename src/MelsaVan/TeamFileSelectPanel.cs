@@ -43,7 +43,7 @@ namespace MelsaVan
             TextLabel target1 = new TextLabel("", null, global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true);
             target1.Text = Localizer.Translate(StringTable.Get(165932));
             target1.SetSize(global::Quaratia.Platform.ControlSize.RegularDoubleTall);
-            target1.Margin = new Margin(5d, 0.0, 0.0, 0.0);
+            target1.Margin = new global::Quaratia.RectD(5d, 0.0, 0.0, 0.0);
             this.m_FileLabel = target1;
             LinkLabel target2 = new LinkLabel();
             target2.SetMargin(new Margin(0.0, 8.0, 10.0, 8.0));

@@ -39,7 +39,7 @@ namespace MelsaVan
             hintLabel.SetSize(global::Quaratia.Platform.ControlSize.Regular);
             hintLabel.Text = Localizer.Translate(StringTable.Get(167466));
             hintLabel.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
-            hintLabel.Margin = new Margin(0d, 19d, 0d, 0d);
+            hintLabel.Margin = new global::Quaratia.RectD(0d, 19d, 0d, 0d);
 
             ImageBox pointerImage = new ImageBox();
             pointerImage.SetImage(ImageLoader.Load(Images.info_pointer, "", -1d, true));

@@ -117,7 +117,7 @@ namespace QuaratiaRP.Views {
 
             TextLabel separatorLabel = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             separatorLabel.Text = StringTable.Get(79654);
-            separatorLabel.Margin = new Thickness(11d, 0d, 0d, 0d);
+            separatorLabel.Margin = new global::Quaratia.RectD(11d, 0d, 0d, 0d);
             Add(separatorLabel, true);
 
             Add(readValueActions, true);

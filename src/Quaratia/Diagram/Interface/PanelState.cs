@@ -12,7 +12,7 @@ namespace Quaratia.Diagram.Interface
     /// One state of a dynamic panel; its diagram is always a PanelStateDiagram, which StateDiagram
     /// casts to.
     /// </summary>
-    public class PanelState : Package, IPackageDiagram
+    public class PanelState : yFn.SFf, IPackageDiagram
     {
         public bool IsExpanded;
 

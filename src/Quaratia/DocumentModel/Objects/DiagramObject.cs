@@ -10,7 +10,7 @@ using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public abstract partial class DiagramObject : wORE.RORG, IControlSize, IControlRect, IDiagramNode
+    public abstract partial class DiagramObject : YJv.oJ2, IControlSize, IControlRect, IDiagramNode
     {
         #region Properties
 

@@ -149,7 +149,7 @@ namespace Quaratia.Editors.Variables
 
             TextLabel equalsLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             equalsLabel.Text = ProtectedStrings.Get(80042);
-            equalsLabel.Margin = new Thickness(11d, 0d, 0d, 0d);
+            equalsLabel.Margin = new global::Quaratia.RectD(11d, 0d, 0d, 0d);
             this.AddChild(equalsLabel, true);
 
             this.AddChild(this.expressionEditor, true);

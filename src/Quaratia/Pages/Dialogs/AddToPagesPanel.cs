@@ -214,7 +214,7 @@ namespace Quaratia.Pages.Dialogs
             var xLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             xLabel.Text = LocalReader.Read(StringTable.Get(100646));
             // The left margin indents the coordinate row under the radio options.
-            xLabel.Margin = new Margin(23d, 0d, 0d, 0d);
+            xLabel.Margin = new global::Quaratia.RectD(23d, 0d, 0d, 0d);
 
             _xSpinner = new SpinBox(true);
             // Both spinners allow -1000 to 10000, so the stored locations stay in that range when
@@ -229,7 +229,7 @@ namespace Quaratia.Pages.Dialogs
             var yLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             yLabel.Text = LocalReader.Read(StringTable.Get(100668));
             // A small left gap separates the Y fields from the X unit label.
-            yLabel.Margin = new Margin(5d, 0d, 0d, 0d);
+            yLabel.Margin = new global::Quaratia.RectD(5d, 0d, 0d, 0d);
 
             _ySpinner = new SpinBox(true);
             _ySpinner.SetMaximum(10000d);
@@ -257,7 +257,7 @@ namespace Quaratia.Pages.Dialogs
 
             var noteLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             noteLabel.Text = LocalReader.Read(StringTable.Get(100848));
-            noteLabel.Margin = new Margin(0d, 5d, 0d, 0d);
+            noteLabel.Margin = new global::Quaratia.RectD(0d, 5d, 0d, 0d);
 
             // The tree is placed in its frame before it is bound to the document.
             treeFrame.Content = _pageTree;
