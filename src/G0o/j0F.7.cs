@@ -27,6 +27,9 @@ namespace G0o
         private VnM.jni ls0A;
         protected GnV.JnP Ds0X;
 
+        /// <summary>The scrolling list of rows under the header rows (see Hsyk).</summary>
+        private readonly QOo.LOY rows = new QOo.LOY();
+
         private List<xxCP> columns = new List<xxCP>();
         /// <summary>Whether new columns start sortable.</summary>
         protected bool zs0L;
@@ -76,6 +79,12 @@ namespace G0o
         /// <summary>
         /// The columns; a new list replaces the old one as it is (column widths included).
         /// </summary>
+        /// <summary>The scrolling list that holds the rows.</summary>
+        public QOo.LOY Hsyk()
+        {
+            return rows;
+        }
+
         public new List<xxCP> Columns
         {
             get { return columns; }

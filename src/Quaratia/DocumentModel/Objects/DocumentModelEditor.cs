@@ -239,7 +239,7 @@ namespace Quaratia.DocumentModel.Objects
                 InfoLink.Click += OnInfoLinkActivated;
                 // Hovering and clicking both open the popup. CanShow stops it from being shown
                 // again while it cannot be shown.
-                InfoLink.MouseEnter += OnInfoLinkActivated;
+                InfoLink.MouseHover += OnInfoLinkActivated;
 
                 Append(new Control[]
                        {
