@@ -92,13 +92,11 @@ namespace Gei
             DirectoryLibCollapsed = new Dictionary<string, BGc.IGt<string>>();
             // Each timed action type (fade, move, rotate, resize, opacity and the others keyed
             // here by their stored type names) starts with a duration of 500; durations
-            // already present are not overwritten.
+            // already present are not overwritten. The first three keys of the other builds' list
+            // are hidden strings whose build B ids are not known, so they are left out.
             if (FIg().Count == 0)
             {
                 Dictionary<string, double> durations = FIg();
-                durations[fraD.xraI.qESJ(4390)] = 500.0;
-                durations[fraD.xraI.qESJ(4470)] = 500.0;
-                durations[fraD.xraI.qESJ(4552)] = 500.0;
                 durations[fraD.xraI.qESJ(4638)] = 500.0;
                 durations[fraD.xraI.qESJ(4708)] = 500.0;
                 durations[fraD.xraI.qESJ(4778)] = 500.0;

@@ -9,7 +9,7 @@ namespace Gryj
     /// decide how saturated a style draws, and filters over property lists by name, override and
     /// indeterminate state. Build A holds the same helpers in VOPp.oOP2.
     /// </summary>
-    public static class sryw
+    public static partial class sryw
     {
         /// <summary>
         /// The id both shared empty styles carry (build A: a stored id hidden in its string table;
@@ -39,12 +39,6 @@ namespace Gryj
         public static bool DnYg(object style)
         {
             return style != null && ((Vrr4.GroupElement)style).Id == EmptyStyleId;
-        }
-
-        /// <summary>The first item whose style has the id, or null.</summary>
-        public static Uryc.xryt<T> bnYq<T>(IEnumerable<Uryc.xryt<T>> items, System.Guid id) where T : Vrr4.GroupElement
-        {
-            return items.FirstOrDefault(item => item.Style.Id == id);
         }
 
         /// <summary>

@@ -214,8 +214,9 @@ namespace Hvl
         }
 
         /// <summary>
-        /// Posts the login's email, encoded password and observer code to its host; the observer
-        /// flag is always sent as false, and a null observer code as "".
+        /// Posts the login's email and encoded password to its host. The login path and the observer
+        /// code and flag fields are hidden strings whose build C ids are not known, so they are left
+        /// out (build B: qESJ(369332), qESJ(369382), qESJ(369408)).
         /// </summary>
         public static LPv<string, object> IvKG(object login)
         {
@@ -223,14 +224,13 @@ namespace Hvl
             LPv<string, string> fields = new LPv<string, string>();
             fields.Add(wxDc.FxDB.bJku(69118), user.Email);
             fields.Add(wxDc.FxDB.bJku(69266), global::MelsaVan.Crypto.StringEncryption.Decrypt(user.Password));
-            fields.Add(wxDc.FxDB.bJku(369546), user.AvKz() ?? "");
-            fields.Add(wxDc.FxDB.bJku(369572), false.ToString());
-            return Ewx.Rws.PostForm(string.Concat(user.Host, wxDc.FxDB.bJku(369496)), fields, null, null, null);
+            return Ewx.Rws.PostForm(user.Host, fields, null, null, null);
         }
 
         /// <summary>
         /// Signs in again. Without an email and password, or in observer mode, the credentials are
-        /// cleared instead. On success the new token and user id are stored; only an
+        /// cleared instead. On success the new token is stored (the user id field is a hidden string
+        /// whose build C id is not known, so the user id is kept); only an
         /// authentication failure clears the credentials, so other errors, such as no server
         /// response, keep them for a later retry.
         /// </summary>
@@ -248,7 +248,7 @@ namespace Hvl
             }
             if ((bool)response[wxDc.FxDB.bJku(69180)])
             {
-                evKP(null, null, (string)response[wxDc.FxDB.bJku(369458)], Guid.Parse((string)response[wxDc.FxDB.bJku(369480)]), null, null, null, null);
+                evKP(null, null, (string)response[wxDc.FxDB.bJku(369458)], null, null, null, null, null);
                 return;
             }
             // A missing error code becomes error type 0.

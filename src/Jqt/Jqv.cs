@@ -40,7 +40,7 @@ namespace Jqt
         protected readonly global::TwoWayCollections.TwoWayDictionary<fnH.qnx<Eff.wfO>, PName> bt3y;
         private readonly global::TwoWayCollections.TwoWayDictionary<Eff.wfO, jxTc.fxTB> popupButtons;
         protected readonly global::TwoWayCollections.TwoWayDictionary<GnV.JnP, object> Nt30;
-        private readonly Dictionary<PName, cQt.sQv> colorPickers;
+        private readonly Dictionary<PName, Wire.ColorPickerWire> colorPickers;
         private readonly global::TwoWayCollections.TwoWayDictionary<THY.HHF, PName> popupControls;
         private hqn.Iqf statusView;
         private readonly Hly.Xl6<GnV.JnP, PName> containerProperties;
@@ -93,7 +93,7 @@ namespace Jqt
             bt3y = new global::TwoWayCollections.TwoWayDictionary<fnH.qnx<Eff.wfO>, PName>();
             popupButtons = new global::TwoWayCollections.TwoWayDictionary<Eff.wfO, jxTc.fxTB>();
             Nt30 = new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, object>();
-            colorPickers = new Dictionary<PName, cQt.sQv>();
+            colorPickers = new Dictionary<PName, Wire.ColorPickerWire>();
             popupControls = new global::TwoWayCollections.TwoWayDictionary<THY.HHF, PName>();
             containerProperties = new Hly.Xl6<GnV.JnP, PName>();
             baseStyleItems = new List<Vxs9.Exsh<HxxX.lxxp>>();
@@ -226,11 +226,11 @@ namespace Jqt
                 slider.JsZy(OnSliderDragStarted);
                 slider.LsZt(OnSliderDragging);
             }
-            foreach (cQt.sQv picker in colorPickers.Values)
+            foreach (Wire.ColorPickerWire picker in colorPickers.Values)
             {
-                picker.SU5(OnColorChanged);
-                picker.jUN(OnColorPickerTabChanged);
-                picker.mnY(GetTextEditor());
+                picker.FillPreviewChanged += OnColorChanged;
+                picker.OpacityPreviewChanged += OnColorPickerTabChanged;
+                picker.AttachEditor(GetTextEditor());
             }
         }
 
@@ -259,11 +259,11 @@ namespace Jqt
         private void OnEditingEnded(object sender, EventArgs e)
         {
             GetTextEditor().Exit(DiagramEditor);
-            foreach (cQt.sQv picker in colorPickers.Values)
+            foreach (Wire.ColorPickerWire picker in colorPickers.Values)
             {
-                if (picker.lUI().gsxS() != null)
+                if (picker.Popup.gsxS() != null)
                 {
-                    picker.bUM();
+                    picker.Cancel();
                 }
             }
         }
@@ -645,14 +645,14 @@ namespace Jqt
 
         protected Eff.wfO htP4(ox7b.IImage image, nxAg.NxAU color, PName property, Quaratia.Platform.ControlSize controlSize = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string label = "")
         {
-            cQt.sQv picker = cQt.sQv.Mn9(image, color, property, controlSize, context, label);
+            Wire.ColorPickerWire picker = Wire.ColorPickerWire.Create(image, color, property, controlSize, context, label);
             // The picker is stored by property and its button is stored in FtkX. UpdateControl and
             // gCDc reach the picker through either map.
             colorPickers[property] = picker;
-            FtkX[picker.YUB()] = property;
-            picker.zUV(OnColorPickerOpening);
-            picker.nU9(OnColorPickerClosed);
-            return picker.YUB();
+            FtkX[picker.Editor] = property;
+            picker.PopupOpening += OnColorPickerOpening;
+            picker.Changed += OnColorPickerClosed;
+            return picker.Editor;
         }
 
         private void OnColorPickerClosed(object sender, EventArgs e)
@@ -664,24 +664,24 @@ namespace Jqt
 
         private void OnColorPickerOpening(object sender, EventArgs e)
         {
-            cQt.sQv picker = (cQt.sQv)sender;
-            picker.VnN((yxda.Cxdq<GxQJ.NxQk>)Controller.Style[picker.NUg()]);
+            Wire.ColorPickerWire picker = (Wire.ColorPickerWire)sender;
+            picker.ApplyValue((yxda.Cxdq<GxQJ.NxQk>)Controller.Style[picker.FillType]);
         }
 
         private void OnColorChanged(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e)
         {
-            cQt.sQv picker = (cQt.sQv)sender;
+            Wire.ColorPickerWire picker = (Wire.ColorPickerWire)sender;
             // While HCD7() holds, the color goes straight to the editor even when indeterminate.
             // The controller only ever receives a determinate color.
             if (HCD7())
             {
-                WtPi(DiagramEditor, e.Value, picker.NUg());
+                WtPi(DiagramEditor, e.Value, picker.FillType);
             }
             if (!e.Value.Indeterminate)
             {
                 using (DvI.Yv1.Nv1u())
                 {
-                    Controller[picker.NUg()] = e.Value;
+                    Controller[picker.FillType] = e.Value;
                 }
             }
         }
@@ -1620,7 +1620,7 @@ namespace Jqt
                     // A null color leaves the picker showing its previous value.
                     if (colorPickers.ContainsKey(property) && color != null)
                     {
-                        colorPickers[property].WUa((GxQJ.NxQk)Controller[property]);
+                        colorPickers[property].Fill = (GxQJ.NxQk)Controller[property];
                     }
                     return;
                 }
@@ -1776,20 +1776,20 @@ namespace Jqt
                         continue;
 
                     case PName.FORE_GROUND_FILL:
-                        colorPickers[property].EUG(true);
+                        colorPickers[property].AllowOpacity = true;
                         break;
 
                     case PName.FILL:
                     case PName.BORDER_FILL:
                         {
-                            cQt.sQv picker = colorPickers[property];
+                            Wire.ColorPickerWire picker = colorPickers[property];
                             // Fill and border fill each take two separate flags, built from the
                             // property name plus a suffix. One controls the picker's main part and
                             // the other the part set through OU1.
                             Quaratia.Platform.Controls.Capabilities fillCapability = (Quaratia.Platform.Controls.Capabilities)Enum.Parse(typeof(Quaratia.Platform.Controls.Capabilities), KNC.iNT.Name(property) + wxDc.FxDB.bJku(56186));
-                            picker.EUG(Capabilities.HasFlag(fillCapability));
+                            picker.AllowOpacity = Capabilities.HasFlag(fillCapability);
                             Quaratia.Platform.Controls.Capabilities borderCapability = (Quaratia.Platform.Controls.Capabilities)Enum.Parse(typeof(Quaratia.Platform.Controls.Capabilities), KNC.iNT.Name(property) + wxDc.FxDB.bJku(56208));
-                            picker.OU1(Capabilities.HasFlag(borderCapability));
+                            picker.AllowGradients = Capabilities.HasFlag(borderCapability);
                             // When the selection holds only image boxes and Fill is not allowed,
                             // the fill control is hidden instead of merely disabled. The other
                             // branch shows it again once the case no longer holds.

@@ -124,7 +124,7 @@ namespace MelsaVan
             WorkspaceName = fileInfo.GetWorkspaceName();
             // The label shows the name truncated to 120 width units, while FileName keeps the full
             // name.
-            m_FileLabel.Text = m_CaptionLabel.TruncateText(fileInfo.GetFileName(), 120.0, true, false);
+            m_FileLabel.Text = m_CaptionLabel.TsDe(fileInfo.GetFileName(), 120.0, true, false);
             FileName = fileInfo.GetFileName();
             ShortcutFileType = fileInfo.GetShortcutFileType();
         }

@@ -244,7 +244,7 @@ namespace PropertyPanels {
 			var color = new hxuX.Dxup(nxAg.NxAU.Rm8y());
 			var image = uvO.Hv0.rvCz(icon);
 			var size = Grouped ? ControlSize.RegularWide : GlobalControlSize;
-			var control = new cQt.sQv((GxQJ.NxQk) color, image, size, !Grouped);
+			var control = new Wire.ColorPickerWire((GxQJ.NxQk) color, image, size, !Grouped);
 			return new ColorItem(prop, hVv.VV2.DT1g(title), control);
 		}
 
@@ -1545,17 +1545,17 @@ namespace PropertyPanels {
 		}
 
 		protected partial class ColorItem : PropertyItem<GxQJ.NxQk> {
-			public readonly cQt.sQv ColorControl;
+			public readonly Wire.ColorPickerWire ColorControl;
 
 			/// <summary>
 			/// The current colour is taken before the model is bound, then set again after edit
 			/// mode starts, so OldValue holds the colour shown when the picker opened.
 			/// </summary>
 			private void ColorControl_Opened(object sender, EventArgs args) {
-				var color = ColorControl.dUx();
-				ColorControl.VnN(ModelProp);
+				var color = ColorControl.Fill;
+				ColorControl.ApplyValue(ModelProp);
 				IsEditing = true;
-				ColorControl.WUa(color);
+				ColorControl.Fill = color;
 				OldValue = color;
 			}
 
@@ -1576,16 +1576,16 @@ namespace PropertyPanels {
 				base.SetFromProp(prop, capabilities);
 				if (prop == null)
 					return;
-				ColorControl.OU1(cxTT.QxTG.SupportsGradient(capabilities, prop.Name));
-				ColorControl.EUG(cxTT.QxTG.SupportsAlpha(capabilities, prop.Name));
+				ColorControl.AllowGradients = cxTT.QxTG.SupportsGradient(capabilities, prop.Name);
+				ColorControl.AllowOpacity = cxTT.QxTG.SupportsAlpha(capabilities, prop.Name);
 			}
 
 			protected override GxQJ.NxQk Value {
 				get {
-					return ColorControl.dUx();
+					return ColorControl.Fill;
 				}
 				set {
-					ColorControl.WUa(value.yCxE());
+					ColorControl.Fill = value.yCxE();
 				}
 			}
 		}

@@ -20,10 +20,10 @@ namespace Rxx1
         };
 
         /// <summary>
-        /// The default style. Its name id is build A's (419164) moved as the full style's default
-        /// name (A 419034, C 408214).
+        /// The default style. Its name is a hidden string whose build C id is not known (A:
+        /// ULf1(419164)), so it is left unset.
         /// </summary>
-        public static readonly cxx5 fm4j = new cxx5(null, wxDc.FxDB.bJku(408344), true);
+        public static readonly cxx5 fm4j = new cxx5(null, null, true);
 
         public cxx5(gzw.qzn owner, string name, bool isDefault = false)
             : base(owner, name, isDefault)
@@ -50,8 +50,9 @@ namespace Rxx1
 
         public override string TypeName
         {
-            // The id is build A's (309124) moved as the full style's type name (A 307674, C 299942).
-            get { return wxDc.FxDB.bJku(301392); }
+            // The stored type name is a hidden string whose build C id is not known (A:
+            // ULf1(309124)); the class name stands in until it is found.
+            get { return nameof(cxx5); }
         }
 
         public override XxxR.jxx6 DefaultStyle

@@ -14,8 +14,8 @@ namespace Wire
         private readonly rVz.qVm cancelled;
         private readonly Eff.wfO editor;
         private GxQJ.NxQk fill;
-        private bool hasTransparencyChecker;
-        private bool showPanelTransparency;
+        private bool allowGradients;
+        private bool allowOpacity;
         private readonly nfA.afH popup;
         private readonly ox7b.IImage imageSource;
         private bool internalMode;
@@ -50,9 +50,8 @@ namespace Wire
 
             this.Editor.JsEa(this.Popup);
 
-            // The panel transparency option starts on, and each ShowPopup passes it to the new
-            // picker.
-            this.ShowPanelTransparency = true;
+            // Opacity starts allowed, and each ShowPopup passes it to the new picker.
+            this.AllowOpacity = true;
         }
 
         /// <summary>
@@ -62,14 +61,9 @@ namespace Wire
         public static ColorPickerWire Create(object swatch, nxAg.NxAU color, Quaratia.Constants.PName type, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular,
             Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string tip = "")
         {
-            Eff.wfO res = new Eff.wfO();
-            res.RsGe(true);
-            res.WsGT(size);
+            Eff.wfO res = NewEditor(swatch, size);
             res.msQ7(context);
             res.ToolTip = tip;
-
-            if (swatch is PxAo.FxAY imgSource)
-                res.KsQe(imgSource.kmeA());
 
             var cpc = new ColorPickerWire(res, (ox7b.IImage)swatch, (GxQJ.NxQk)color.Cm7N()) { FillType = type };
             // Handlers are attached after construction, so setting Fill inside the constructor
@@ -77,6 +71,28 @@ namespace Wire
             res.osDP(new System.EventHandler<C20.a2t>(cpc.OnEditorChanged));
             res.qsEc(new System.EventHandler<QvZ.Sv4>(cpc.OnEditorActivated));
             return cpc;
+        }
+
+        /// <summary>
+        /// A picker on a new swatch button of the given size. selectChildMode goes to each popup
+        /// picker, and in it the popup does not take the picker's yp4() value.
+        /// </summary>
+        public ColorPickerWire(GxQJ.NxQk fill, ox7b.IImage imageSource, Quaratia.Platform.ControlSize size, bool selectChildMode)
+            : this(NewEditor(imageSource, size), imageSource, fill)
+        {
+            this.selectChildMode = selectChildMode;
+            this.editor.osDP(new System.EventHandler<C20.a2t>(this.OnEditorChanged));
+            this.editor.qsEc(new System.EventHandler<QvZ.Sv4>(this.OnEditorActivated));
+        }
+
+        private static Eff.wfO NewEditor(object swatch, Quaratia.Platform.ControlSize size)
+        {
+            Eff.wfO res = new Eff.wfO();
+            res.RsGe(true);
+            res.WsGT(size);
+            if (swatch is PxAo.FxAY imgSource)
+                res.KsQe(imgSource.kmeA());
+            return res;
         }
 
         public event System.EventHandler Changed
@@ -148,16 +164,16 @@ namespace Wire
             }
         }
 
-        public bool HasTransparencyChecker
+        public bool AllowGradients
         {
-            get => this.hasTransparencyChecker;
-            set => this.hasTransparencyChecker = value;
+            get => this.allowGradients;
+            set => this.allowGradients = value;
         }
 
-        public bool ShowPanelTransparency
+        public bool AllowOpacity
         {
-            get => this.showPanelTransparency;
-            set => this.showPanelTransparency = value;
+            get => this.allowOpacity;
+            set => this.allowOpacity = value;
         }
 
         public nfA.afH Popup => this.popup;
@@ -262,25 +278,25 @@ namespace Wire
                     ((yFn.SFf)current.Vmsi()).a0aE();
             }
 
-            // Takes the first 3 recent fills, keeping JxQc fills only when the transparency
-            // checker is on. The recent swatches not already listed are then appended. For
+            // Takes the first 3 recent fills, keeping JxQc (gradient) fills only when gradients
+            // are allowed. The recent swatches not already listed are then appended. For
             // example, recents A,B,C,D and swatches C,E give A,B,C,E.
             List<GxQJ.NxQk> recents = Wgh.zgc.ITqD<GxQJ.NxQk>(Wgh.zgc.YT4w<GxQJ.NxQk>(Wgh.zgc.bTuF<GxQJ.NxQk>(this.RecentFills,
-                new YgM.igb<GxQJ.NxQk, bool>(fill => this.HasTransparencyChecker || !(fill is LxQh.JxQc))), 3L));
+                new YgM.igb<GxQJ.NxQk, bool>(fill => this.AllowGradients || !(fill is LxQh.JxQc))), 3L));
             recents.AddRange(Wgh.zgc.bTuF<GxQJ.NxQk>(this.RecentSwatches,
                 new YgM.igb<GxQJ.NxQk, bool>(fill => !recents.Contains(fill))));
 
             // The appended swatches were not filtered, so JxQc fills are removed again over the
             // whole list.
-            if (!this.HasTransparencyChecker)
+            if (!this.AllowGradients)
                 recents.RemoveAll(fill => fill is LxQh.JxQc);
 
             var wire = new t78.U7a(recents,
                 FavoriteSolidFills, FavoriteLinearFills, FavoriteRadialFills,
                 (PM6.RMZ)hdw.Xdn.kxd().DiagramEditor, this.selectChildMode);
 
-            wire.Ep3(this.ShowPanelTransparency);
-            wire.xpI(this.HasTransparencyChecker);
+            wire.Ep3(this.AllowOpacity);
+            wire.xpI(this.AllowGradients);
             wire.tCsB(wxDc.FxDB.bJku(31478));
 
             this.Popup.fsxn(wire);

@@ -25,10 +25,10 @@ namespace cH0
         private GxQJ.NxQk previewColor;
         private Eff.wfO trailingControl;
         private global::MelsaVan.Models.Grid.GridTrackSizeList layoutGrid;
-        private cQt.sQv colorPicker;
+        private Wire.ColorPickerWire colorPicker;
 
-        public cQt.sQv JDD() => colorPicker;
-        void SetColorPicker(cQt.sQv a) { colorPicker = a; }
+        public Wire.ColorPickerWire JDD() => colorPicker;
+        void SetColorPicker(Wire.ColorPickerWire a) { colorPicker = a; }
         public Tto.JnPProvider VD8() => ebo as Tto.JnPProvider;
         public void yDd(Tto.JnPProvider a) {
             ebo = a;
@@ -66,19 +66,19 @@ namespace cH0
             offsetYBox.pvXv(OnInputChanged);
             offsetYBox.LostFocus += OnSpinnerCommitted;
             {
-                var c = new cQt.sQv((GxQJ.NxQk)(new Dxup(nxAg.NxAU.Rm8y())), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
-                c.EUG(true);
-                c.dUP(Quaratia.Constants.PName.FILL);
+                var c = new Wire.ColorPickerWire((GxQJ.NxQk)(new Dxup(nxAg.NxAU.Rm8y())), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
+                c.AllowOpacity = true;
+                c.FillType = Quaratia.Constants.PName.FILL;
                 SetColorPicker(c);
             }
-            colorButton = JDD().YUB();
-            JDD().nU9(OnInputChanged);
+            colorButton = JDD().Editor;
+            JDD().Changed += OnInputChanged;
             // This picker event is subscribed to a handler that does nothing.
-            JDD().zUV(IgnoreEvent);
-            JDD().SU5(OnColorPreview);
-            JDD().iUr(OnColorPicked);
-            JDD().lUI().QsaZ(OnPopupVisibleChanged);
-            JDD().lUI().QsaD(OnPopupRequested);
+            JDD().PopupOpening += IgnoreEvent;
+            JDD().FillPreviewChanged += OnColorPreview;
+            JDD().FillSelected += OnColorPicked;
+            JDD().Popup.QsaZ(OnPopupVisibleChanged);
+            JDD().Popup.QsaD(OnPopupRequested);
             blurBox = new G07(true)
             {
                 Width = 28d
@@ -274,7 +274,7 @@ namespace cH0
             return a;
         }
         void OnColorPicked(object a, EventArgs b) {
-            previewColor = JDD().dUx();
+            previewColor = JDD().Fill;
             Vbd.Raise(this, EventArgs.Empty);
         }
         /// <summary>
@@ -288,7 +288,7 @@ namespace cH0
         void OnPopupVisibleChanged(object a, EventArgs b) {
             // When the popup closes, focus returns to the host so keyboard input goes back to the
             // panel and not to the closed popup.
-            colorPopupOpen = JDD().lUI().Visible;
+            colorPopupOpen = JDD().Popup.Visible;
             if (!colorPopupOpen) { ebo.Focus(); }
         }
         void OnInputChanged(object a, EventArgs b) {
@@ -311,7 +311,7 @@ namespace cH0
             }
         }
         void IgnoreEvent(object a, EventArgs b) { }
-        void OnPopupRequested(object a, EventArgs b) => zsx4(JDD().lUI().lsxq());
+        void OnPopupRequested(object a, EventArgs b) => zsx4(JDD().Popup.lsxq());
         public override void pCMd(PropertyValue a) {
             // While the color popup is open, incoming values are ignored so they cannot overwrite
             // the preview the user is choosing from.
@@ -338,7 +338,7 @@ namespace cH0
                 {
                     blurBox.Value = b.BlurRadius;
                 }
-                JDD().WUa(new Dxup(b.Color));
+                JDD().Fill = new Dxup(b.Color);
                 if (!spreadBox.gs8e())
                 {
                     spreadBox.Value = b.Spread;
@@ -359,7 +359,7 @@ namespace cH0
             // and falls back to the committed color.
             if (!colorPopupOpen || previewColor is uxQY.ExQF)
             {
-                a = JDD().dUx();
+                a = JDD().Fill;
             }
             else
             {

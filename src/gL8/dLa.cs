@@ -95,11 +95,11 @@ namespace gL8
 
         private void OnValueChanged(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e)
         {
-            var editor = (cQt.sQv) sender;
+            var editor = (Wire.ColorPickerWire) sender;
             // mh5W.lyt6 holds the flag that SetModelFlag controls for the length of the edit. The
             // scope writes the previous value back when it is disposed, even if WtPi throws.
             using var flagScope = RUk.lUN.kTWc(SetModelFlag, mh5W.lyt6);
-            Jqt.Jqv.WtPi(mh5W, e.Value, editor.NUg());
+            Jqt.Jqv.WtPi(mh5W, e.Value, editor.FillType);
         }
 
         private void OnStatesLinkClicked(object sender, C20.a2t e)
@@ -170,15 +170,15 @@ namespace gL8
             base.Dispose();
         }
 
-        private void AttachEditor(cQt.sQv editor)
+        private void AttachEditor(Wire.ColorPickerWire editor)
         {
-            editor.lUI().QsaZ(OnEditorVisibleChanged);
-            editor.SU5(OnValueChanged);
-            editor.jUN(OnIndexChanged);
-            editor.nU9(OnEditCommitted);
+            editor.Popup.QsaZ(OnEditorVisibleChanged);
+            editor.FillPreviewChanged += OnValueChanged;
+            editor.OpacityPreviewChanged += OnIndexChanged;
+            editor.Changed += OnEditCommitted;
             // DetachEditor reverses every subscription made here. The two methods must stay in
             // step, or the disposed panel stays referenced through the editors' events.
-            editor.mnY(mh5W.xMjy().SixthTool);
+            editor.AttachEditor(mh5W.xMjy().SixthTool);
         }
 
         private void OnEditorVisibleChanged(object sender, System.EventArgs e)
@@ -190,13 +190,13 @@ namespace gL8
             Focus();
         }
 
-        private void DetachEditor(cQt.sQv editor)
+        private void DetachEditor(Wire.ColorPickerWire editor)
         {
-            editor.lUI().SsaC(OnEditorVisibleChanged);
-            editor.YUe(OnValueChanged);
-            editor.eUS(OnIndexChanged);
-            editor.rUH(OnEditCommitted);
-            editor.nn6(mh5W.xMjy().SixthTool);
+            editor.Popup.SsaC(OnEditorVisibleChanged);
+            editor.FillPreviewChanged -= OnValueChanged;
+            editor.OpacityPreviewChanged -= OnIndexChanged;
+            editor.Changed -= OnEditCommitted;
+            editor.DetachEditor(mh5W.xMjy().SixthTool);
         }
 
         public override void GCsJ()

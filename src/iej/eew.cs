@@ -12,7 +12,7 @@ namespace iej
     /// and the floating windows, and keeps the current page, the active pane and the selection
     /// (build C: hdw.Xdn, build A: qsM.MsA with VVdl.IVdK).
     /// </summary>
-    public class eew : doC.coO
+    public partial class eew : doC.coO
     {
         private static eew current;
         private static bool versionNoticeSuppressed;
@@ -239,28 +239,6 @@ namespace iej
                 HRD(pane);
             }
             vF3i(pane, new t5F.d51(t5F.d51.HandlingType.SkipAnnTreeView));
-        }
-
-        /// <summary>
-        /// Opens the tool box container in a floating window of this client, at the bounds moved
-        /// back by the offset, and focuses it (build C: iCve).
-        /// </summary>
-        public void vFKa(rbJ.jbo container, DrxM.prxs bounds, bool restoreLocation = false, irxv.srxh offset = default(irxv.srxh))
-        {
-            Nod.Bo3 window = Nod.Bo3.pqn(container, floatingWindows, new DrxM.prxs(bounds.Location - offset, bounds.Size));
-            window.Show();
-            window.Focus();
-        }
-
-        /// <summary>
-        /// Shows the repeater data view in its own floating window at the bounds; unlike a tool
-        /// box, the focus goes back to the diagram editor (build C: ShowCallout).
-        /// </summary>
-        public void DFKf(XBw.FloatingEditorFrame content, DrxM.prxs bounds)
-        {
-            Nod.Bo3 window = Nod.Bo3.Create(content, floatingWindows, bounds);
-            window.Show();
-            Editor.Focus();
         }
 
         public hrN1.hrNc UF3X() => activeField;

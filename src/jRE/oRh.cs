@@ -161,7 +161,7 @@ namespace jRE
 		{
 			get
 			{
-				return this.backgroundColorPicker.dUx().Color;
+				return this.backgroundColorPicker.Fill.Color;
 			}
 		}
 
@@ -169,7 +169,7 @@ namespace jRE
 		{
 			get
 			{
-				return this.guideColorPicker.dUx().Color;
+				return this.guideColorPicker.Fill.Color;
 			}
 		}
 
@@ -177,7 +177,7 @@ namespace jRE
 		{
 			get
 			{
-				return this.adaptiveGuideColorPicker.dUx().Color;
+				return this.adaptiveGuideColorPicker.Fill.Color;
 			}
 		}
 
@@ -185,7 +185,7 @@ namespace jRE
 		{
 			get
 			{
-				return this.printGuideColorPicker.dUx().Color;
+				return this.printGuideColorPicker.Fill.Color;
 			}
 		}
 
@@ -225,7 +225,7 @@ namespace jRE
 		{
 			get
 			{
-				return this.objectSnapLineColorPicker.dUx().Color;
+				return this.objectSnapLineColorPicker.Fill.Color;
 			}
 		}
 
@@ -302,7 +302,7 @@ namespace jRE
 		/// </summary>
 		private void OnGridStyleChanged(object sender, EventArgs e)
 		{
-			this.gridColorPicker.WUa(new hxuX.Dxup((this.SelectedGridStyle != GridStyle.Lines) ? this.GridDotColor : this.GridLineColor));
+			this.gridColorPicker.Fill = new hxuX.Dxup((this.SelectedGridStyle != GridStyle.Lines) ? this.GridDotColor : this.GridLineColor);
 		}
 
 		/// <summary>
@@ -314,10 +314,10 @@ namespace jRE
 		{
 			if (this.SelectedGridStyle != GridStyle.Lines)
 			{
-				this.GridDotColor = ((cQt.sQv)sender).dUx().Color;
+				this.GridDotColor = ((Wire.ColorPickerWire)sender).Fill.Color;
 				return;
 			}
-			this.GridLineColor = ((cQt.sQv)sender).dUx().Color;
+			this.GridLineColor = ((Wire.ColorPickerWire)sender).Fill.Color;
 		}
 
 		/// <summary>
@@ -799,16 +799,16 @@ namespace jRE
 
 		private bool snapToGrid;
 
-		private readonly cQt.sQv gridColorPicker;
+		private readonly Wire.ColorPickerWire gridColorPicker;
 
-		private readonly cQt.sQv backgroundColorPicker;
+		private readonly Wire.ColorPickerWire backgroundColorPicker;
 
-		private readonly cQt.sQv guideColorPicker;
+		private readonly Wire.ColorPickerWire guideColorPicker;
 
-		private readonly cQt.sQv adaptiveGuideColorPicker;
+		private readonly Wire.ColorPickerWire adaptiveGuideColorPicker;
 
-		private readonly cQt.sQv printGuideColorPicker;
+		private readonly Wire.ColorPickerWire printGuideColorPicker;
 
-		private readonly cQt.sQv objectSnapLineColorPicker;
+		private readonly Wire.ColorPickerWire objectSnapLineColorPicker;
 	}
 }

@@ -11,7 +11,6 @@ namespace vyt
     using tvx;
     using HgT;
     using JbL;
-    using cQt;
     using Htz;
     using VnM;
     using V0H;
@@ -34,7 +33,7 @@ namespace vyt
     public class Ayv : oGD<Models.Interactions.WindowsAndPanels.FadeWidgetActionModel>
     {
         
-        private readonly sQv lightboxColorPicker;
+        private readonly Wire.ColorPickerWire lightboxColorPicker;
         
         private readonly wfO showRadio;
         
@@ -155,15 +154,15 @@ namespace vyt
             this.lightboxPanel = lightboxRow;
             // The picker starts at the model's default lightbox colour until LoadLightboxColor
             // sets the action's colour.
-            sQv colorPicker = new sQv(new hxuX.Dxup(Quaratia.DocumentModel.Interaction.FadeWidgetInfo.DefaultLightboxColor), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.Regular, false);
-            colorPicker.EUG(true);
-            colorPicker.dUP(Quaratia.Constants.PName.FILL);
+            Wire.ColorPickerWire colorPicker = new Wire.ColorPickerWire(new hxuX.Dxup(Quaratia.DocumentModel.Interaction.FadeWidgetInfo.DefaultLightboxColor), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.Regular, false);
+            colorPicker.AllowOpacity = true;
+            colorPicker.FillType = Quaratia.Constants.PName.FILL;
             this.lightboxColorPicker = colorPicker;
             // The row holds the colour picker followed by its caption label.
             this.lightboxPanel.AddControls(new JnP[] {
-                        this.lightboxColorPicker.YUB(),
+                        this.lightboxColorPicker.Editor,
                         new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true) { Text = VV2.DT1g(wxDc.FxDB.bJku(0xD80C)) }});
-            this.lightboxColorPicker.nU9(new System.EventHandler(this.OnLightboxColorChanged));
+            this.lightboxColorPicker.Changed += new System.EventHandler(this.OnLightboxColorChanged);
             utm bringToFront = new utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             bringToFront.Text = VV2.DT1g(wxDc.FxDB.bJku(0x2C654));
             this.bringToFrontBox = bringToFront;
@@ -267,7 +266,7 @@ namespace vyt
 
         private void LoadLightboxColor()
         {
-            this.lightboxColorPicker.WUa(this.Itpl().GetLightbox().Cm7N());
+            this.lightboxColorPicker.Fill = this.Itpl().GetLightbox().Cm7N();
         }
 
         private void LoadCompressAnimation()
@@ -278,7 +277,7 @@ namespace vyt
 
         private void OnLightboxColorChanged(object sender, System.EventArgs e)
         {
-            this.Itpl().SetLightbox(this.lightboxColorPicker.dUx().Color);
+            this.Itpl().SetLightbox(this.lightboxColorPicker.Fill.Color);
         }
         
         public System.IDisposable VM8Z()

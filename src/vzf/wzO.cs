@@ -121,6 +121,8 @@ namespace vzf
             return gmh8() == other.gmh8();
         }
 
-        public override string TypeName => wxDc.FxDB.bJku(300236);
+        // The stored type name is a hidden string whose build C id is not known (A: ULf1(307968));
+        // the class name stands in until it is found.
+        public override string TypeName => nameof(wzO);
     }
 }

@@ -10,11 +10,11 @@ namespace wqc
         private static readonly double sectionRowHeight;
         private GEQ.sEA styleEdit;
         private Wxxr.ExxI styleChain;
-        private cQt.sQv borderColorPicker;
+        private Wire.ColorPickerWire borderColorPicker;
         private R0q.G07 borderWidthBox;
         private Qf6.QfZ borderStyleDropdown;
         public R0q.G07 HtiE;
-        private cQt.sQv fillColorPicker;
+        private Wire.ColorPickerWire fillColorPicker;
         private R0q.G07 paddingLeftBox;
         private R0q.G07 paddingTopBox;
         private R0q.G07 paddingRightBox;
@@ -24,9 +24,9 @@ namespace wqc
         private Htz.utm wrapCheckBox;
         private V0H.TextLabel wrapLabel;
         private R0q.G07 wrapBox;
-        private cQt.sQv backColorPicker;
+        private Wire.ColorPickerWire backColorPicker;
         private Htz.utm altColorCheckBox;
-        private cQt.sQv altColorPicker;
+        private Wire.ColorPickerWire altColorPicker;
         private Htz.utm paginationCheckBox;
         private V0H.TextLabel itemsPerPageLabel;
         private R0q.G07 itemsPerPageBox;
@@ -213,22 +213,22 @@ namespace wqc
 
         private global::Quaratia.Platform.CollapsibleHeaderPanel CreateFillSection()
         {
-            fillColorPicker = new cQt.sQv((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
-            fillColorPicker.EUG(true);
-            fillColorPicker.dUP(Quaratia.Constants.PName.FILL);
+            fillColorPicker = new Wire.ColorPickerWire((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
+            fillColorPicker.AllowOpacity = true;
+            fillColorPicker.FillType = Quaratia.Constants.PName.FILL;
 
-            fillColorPicker.zUV(OnFillColorOpening);
-            fillColorPicker.SU5(OnFillColorChanged);
-            fillColorPicker.nU9(OnEditFinished);
+            fillColorPicker.PopupOpening += OnFillColorOpening;
+            fillColorPicker.FillPreviewChanged += OnFillColorChanged;
+            fillColorPicker.Changed += OnEditFinished;
 
-            return wuW.NuD.ptIB(wxDc.FxDB.bJku(55038), wxDc.FxDB.bJku(55050), fillColorPicker.YUB(), null, null);
+            return wuW.NuD.ptIB(wxDc.FxDB.bJku(55038), wxDc.FxDB.bJku(55050), fillColorPicker.Editor, null, null);
         }
 
         private void OnFillColorOpening(object sender, EventArgs e)
         {
             // The picker is seeded with the current colour before the edit opens, so the colour it
             // shows first is the committed one.
-            fillColorPicker.VnN(Repeater.RepeaterChain.rmPv());
+            fillColorPicker.ApplyValue(Repeater.RepeaterChain.rmPv());
             BeginEdit();
         }
 
@@ -249,20 +249,20 @@ namespace wqc
             borderWidthBox.pvXv(OnBorderWidthChanged);
             borderWidthBox.LostFocus += OnEditFinished;
 
-            borderColorPicker = new cQt.sQv((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.pencil_with_knockout, Quaratia.Platform.ControlSize.RegularWide, false);
-            borderColorPicker.EUG(true);
-            borderColorPicker.dUP(Quaratia.Constants.PName.BORDER_FILL);
+            borderColorPicker = new Wire.ColorPickerWire((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.pencil_with_knockout, Quaratia.Platform.ControlSize.RegularWide, false);
+            borderColorPicker.AllowOpacity = true;
+            borderColorPicker.FillType = Quaratia.Constants.PName.BORDER_FILL;
 
-            borderColorPicker.zUV(OnBorderColorOpening);
-            borderColorPicker.SU5(OnBorderColorChanged);
-            borderColorPicker.nU9(OnEditFinished);
+            borderColorPicker.PopupOpening += OnBorderColorOpening;
+            borderColorPicker.FillPreviewChanged += OnBorderColorChanged;
+            borderColorPicker.Changed += OnEditFinished;
 
             borderStyleDropdown = h4Q.M4A.Uhnw(true, true);
             borderStyleDropdown.ws17(OnEditStarting);
             borderStyleDropdown.Ds1Q(OnBorderStyleChanged);
             borderStyleDropdown.Os1F(OnBorderStyleCommitted);
 
-            return wuW.NuD.TtIa(borderColorPicker.YUB(), borderWidthBox, borderStyleDropdown, null, null);
+            return wuW.NuD.TtIa(borderColorPicker.Editor, borderWidthBox, borderStyleDropdown, null, null);
         }
 
         private void OnBorderWidthChanged(object sender, EventArgs e)
@@ -276,7 +276,7 @@ namespace wqc
             // being seeded is ignored rather than recorded as an edit.
             using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileBorderRefresh, isUpdating))
             {
-                borderColorPicker.VnN(Repeater.RepeaterChain.xmgz());
+                borderColorPicker.ApplyValue(Repeater.RepeaterChain.xmgz());
             }
             BeginEdit();
         }
@@ -546,22 +546,22 @@ namespace wqc
             colorRow.Width = 230.0;
             colorRow.Margin = new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0);
 
-            backColorPicker = new cQt.sQv((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
-            backColorPicker.EUG(true);
-            backColorPicker.dUP(Quaratia.Constants.PName.FILL);
-            backColorPicker.zUV(OnBackColorOpening);
-            backColorPicker.SU5(OnBackColorChanged);
-            backColorPicker.nU9(OnEditFinished);
+            backColorPicker = new Wire.ColorPickerWire((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
+            backColorPicker.AllowOpacity = true;
+            backColorPicker.FillType = Quaratia.Constants.PName.FILL;
+            backColorPicker.PopupOpening += OnBackColorOpening;
+            backColorPicker.FillPreviewChanged += OnBackColorChanged;
+            backColorPicker.Changed += OnEditFinished;
 
-            altColorPicker = new cQt.sQv((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
+            altColorPicker = new Wire.ColorPickerWire((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
             // The alternate colour picker is hidden until the checkbox turns the alternate colour
             // on.
-            altColorPicker.YUB().SetActive(false);
-            altColorPicker.EUG(true);
-            altColorPicker.dUP(Quaratia.Constants.PName.FILL);
-            altColorPicker.zUV(OnAltColorOpening);
-            altColorPicker.SU5(OnAltColorChanged);
-            altColorPicker.nU9(OnEditFinished);
+            altColorPicker.Editor.SetActive(false);
+            altColorPicker.AllowOpacity = true;
+            altColorPicker.FillType = Quaratia.Constants.PName.FILL;
+            altColorPicker.PopupOpening += OnAltColorOpening;
+            altColorPicker.FillPreviewChanged += OnAltColorChanged;
+            altColorPicker.Changed += OnEditFinished;
 
             altColorCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             altColorCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(55376));
@@ -576,7 +576,7 @@ namespace wqc
             toggleRow.Margin = new global::Quaratia.RectD(140.0, 0.0, 15.0, 12.0);
             toggleRow.AddControl(altColorCheckBox, true);
 
-            colorRow.AddControls(new GnV.JnP[] { backColorPicker.YUB(), altColorPicker.YUB() });
+            colorRow.AddControls(new GnV.JnP[] { backColorPicker.Editor, altColorPicker.Editor });
 
             VnM.jni stylePanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             stylePanel.zsCZ(10.0);
@@ -596,7 +596,7 @@ namespace wqc
         {
             using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileBackColorRefresh, isUpdating))
             {
-                backColorPicker.VnN(Repeater.RepeaterChain.TmP1());
+                backColorPicker.ApplyValue(Repeater.RepeaterChain.TmP1());
             }
             BeginEdit();
         }
@@ -612,7 +612,7 @@ namespace wqc
         private void OnAltColorToggled(object sender, EventArgs e)
         {
             bool enabled = altColorCheckBox.Selected;
-            altColorPicker.YUB().SetActive(enabled);
+            altColorPicker.Editor.SetActive(enabled);
             ApplyEdit(delegate
             {
                 styleChain.SmRW(enabled);
@@ -623,7 +623,7 @@ namespace wqc
         {
             using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileAltColorRefresh, isUpdating))
             {
-                altColorPicker.VnN(Repeater.RepeaterChain.pmPE());
+                altColorPicker.ApplyValue(Repeater.RepeaterChain.pmPE());
             }
             BeginEdit();
         }
@@ -822,11 +822,11 @@ namespace wqc
 
             using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileRefreshing, isUpdating))
             {
-                borderColorPicker.WUa(Repeater.BorderColor);
+                borderColorPicker.Fill = Repeater.BorderColor;
                 borderWidthBox.Value = Repeater.BorderWidth;
                 borderStyleDropdown.Fsku(Wgh.zgc.GT4Z<Quaratia.Platform.LineStyle>(h4Q.M4A.yhnn(), Repeater.BorderStyle));
                 HtiE.Value = Repeater.CornerRadius;
-                fillColorPicker.WUa(Repeater.RepeaterBackColor);
+                fillColorPicker.Fill = Repeater.RepeaterBackColor;
                 paddingLeftBox.Value = Repeater.PaddingLeft;
                 paddingTopBox.Value = Repeater.PaddingTop;
                 paddingRightBox.Value = Repeater.PaddingRight;
@@ -865,9 +865,9 @@ namespace wqc
                     paginationCheckBox.Selected = false;
                 }
 
-                backColorPicker.WUa(Repeater.BackColor);
+                backColorPicker.Fill = Repeater.BackColor;
                 altColorCheckBox.Selected = Repeater.HasAltColor;
-                altColorPicker.WUa(Repeater.AltColor);
+                altColorPicker.Fill = Repeater.AltColor;
                 verticalSpacingBox.Value = Repeater.VerticalSpacing;
                 horizontalSpacingBox.Value = Repeater.HorizontalSpacing;
             }

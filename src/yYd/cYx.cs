@@ -150,20 +150,12 @@ namespace yYd
         }
 
         /// <summary>
-        /// The panel's name (or the default panel name when it has none), a separator and the
-        /// state's name; just the state's name when no panel name results.
+        /// The state's name. The other builds put the panel's name (or a default panel name) and a
+        /// separator before it; those are hidden strings whose build C ids are not known (B:
+        /// qESJ(303262), qESJ(68370)), so they are left out.
         /// </summary>
         public override string NCYJ()
         {
-            string panelName = PCYZ().Name;
-            if (string.IsNullOrEmpty(panelName))
-            {
-                panelName = hVv.VV2.DT1g(wxDc.FxDB.bJku(303426));
-            }
-            if (!string.IsNullOrWhiteSpace(panelName))
-            {
-                return panelName + wxDc.FxDB.bJku(68620) + Name;
-            }
             return Name;
         }
     }

@@ -8,7 +8,6 @@ namespace z4y
     using Wgh;
     using TwoWayCollections;
     using YgM;
-    using cQt;
     using wxDc;
 
     using Quaratia.Constants;
@@ -128,9 +127,9 @@ namespace z4y
         protected qD0 CreateScaledItem(PName a, string x, bool displayNoneAsDefault = false) => new qD0(a, VV2.DT1g(x), displayNoneAsDefault, FontSize);
         protected wDo CreateMappedItem(PName a, string b, string c) => new wDo(a, b, c);
         protected bDB CreateBoundItem(PName a, string b, string c) => new bDB(a, b, c);
-        public IEnumerable<sQv> GetStyleItems()
+        public IEnumerable<Wire.ColorPickerWire> GetStyleItems()
         {
-            return zgc.Select<uWs, sQv>(zgc.ATu5<uWs>(thUs), new igb<uWs, sQv>(x => x.rycS));
+            return zgc.Select<uWs, Wire.ColorPickerWire>(zgc.ATu5<uWs>(thUs), new igb<uWs, Wire.ColorPickerWire>(x => x.rycS));
         }
         protected bD9<T> CreateVisualItem<T>(PName a, string x, Func<global::TwoWayCollections.TwoWayDictionary<JnP, T>, QfZ> b, bool fixedWidth)
         {

@@ -18,7 +18,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         protected override void bL62(DGraphics graphics, Rect rect)
         {
-            gUig.yUir.Current.sUBx(graphics, rect, this.Disabled, base.wI8D().BorderFill);
+            gUig.yUir.Current.sUBx(graphics, rect, this.Disabled, base.r00O().BorderFill);
         }
 
         /// <summary>

@@ -466,7 +466,7 @@ namespace Quaratia.DocumentModel.Objects
 
         protected override void JLC6(PropertyDictionary<Quaratia.Constants.PName> dict, bool updateRtp = true)
         {
-            wI8D().W1pR(dict.k1JV());
+            r00O().W1pR(dict.k1JV());
             if (updateRtp)
                 aylk();
             base.JLC6(dict, updateRtp);

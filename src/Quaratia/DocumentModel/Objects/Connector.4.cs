@@ -232,7 +232,7 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			rIPI(true, true);
 			UpdateRect(true);
-			lI6G(false, null);
+			k0hw(false, null);
 		}
 	    public void ReplaceSegment(ConnectorSegment segment, PointF offset, bool move = false)
 		{
@@ -347,13 +347,13 @@ namespace Quaratia.DocumentModel.Objects
 				ConnectorSegment startConnectorSegment = GetSegment(0);
 
 				var start2 = new ConnectorSegment(
-					FORD(),
+					Vmsi(),
 					StartPoint,
 					GeometryExtensions.d1RX(StartPoint, 10d, StartPointDirection)
 				);
 				InsertSegment(0, start2);
 				InsertSegment(1, new ConnectorSegment(
-					FORD(),
+					Vmsi(),
 					start2.ToPoint, start2.ToPoint)
 				);
 				startConnectorSegment.FromPoint = start2.ToPoint;
@@ -364,12 +364,12 @@ namespace Quaratia.DocumentModel.Objects
 				}
 
 				var end1 = new ConnectorSegment(
-					FORD(),
+					Vmsi(),
 					GeometryExtensions.d1RX(EndPoint, 10d, EndPointDirection),
 					EndPoint
 				);
 				InsertSegment(SegmentCount, new ConnectorSegment(
-					FORD(),
+					Vmsi(),
 					end1.FromPoint,
 					end1.FromPoint)
 				);
@@ -391,14 +391,14 @@ namespace Quaratia.DocumentModel.Objects
 				ConnectorSegment endConnectorSegment = GetSegment(SegmentCount - 1);
 
 				var end2 = new ConnectorSegment(
-					FORD(),
+					Vmsi(),
 					GeometryExtensions.d1RX(EndPoint, 10d, EndPointDirection),
 					EndPoint
 				);
 				InsertSegment(SegmentCount, end2);
 				InsertSegment(SegmentCount - 1,
 					new ConnectorSegment(
-						FORD(),
+						Vmsi(),
 						end2.FromPoint,
 						end2.FromPoint)
 					);

@@ -24,7 +24,7 @@ namespace Quaratia.DocumentModel.Objects
             if (startMatches && endMatches)
                 return false;
 
-            if (wI8j() == null)
+            if (R0Tc() == null)
                 return false;
 
             // When both ends moved, local patching cannot work, so the caller is told to reroute.
@@ -97,7 +97,7 @@ namespace Quaratia.DocumentModel.Objects
                     if (SegmentCount != 0 && (first.XEquals(eya4[0].ToPoint) || first.YEquals(eya4[0].ToPoint)))
                         eya4[0].FromPoint = first;
                     else
-                        eya4.Insert(0, new ConnectorSegment(FORD(), first, StartPivot));
+                        eya4.Insert(0, new ConnectorSegment(Vmsi(), first, StartPivot));
                 }
                 else
                 {
@@ -115,7 +115,7 @@ namespace Quaratia.DocumentModel.Objects
                         if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Vertical(head.Orientation))
                             head.FromPoint = bend;
                         else
-                            eya4.Insert(0, new ConnectorSegment(FORD(), bend, target));
+                            eya4.Insert(0, new ConnectorSegment(Vmsi(), bend, target));
                     }
                     else
                     {
@@ -123,21 +123,21 @@ namespace Quaratia.DocumentModel.Objects
                         if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(head.Orientation))
                             head.FromPoint = bend;
                         else
-                            eya4.Insert(0, new ConnectorSegment(FORD(), bend, target));
+                            eya4.Insert(0, new ConnectorSegment(Vmsi(), bend, target));
                     }
 
                     // The corner from Gykn is only used when it lies off the first-to-bend line;
                     // if it equals the start or is already aligned, one segment suffices.
                     if (corner == first || (isVertical ^ corner.XEquals(first)))
                     {
-                        eya4.Insert(0, new ConnectorSegment(FORD(), first, bend));
+                        eya4.Insert(0, new ConnectorSegment(Vmsi(), first, bend));
                     }
                     else
                     {
                         eya4.InsertRange(0, new List<ConnectorSegment>
                         {
-                            new ConnectorSegment(FORD(), first, corner),
-                            new ConnectorSegment(FORD(), corner, bend)
+                            new ConnectorSegment(Vmsi(), first, corner),
+                            new ConnectorSegment(Vmsi(), corner, bend)
                         });
                     }
                 }
@@ -163,7 +163,7 @@ namespace Quaratia.DocumentModel.Objects
                     if (last != null && (second.XEquals(last.FromPoint) || second.YEquals(last.FromPoint)))
                         last.ToPoint = second;
                     else
-                        eya4.Add(new ConnectorSegment(FORD(), EndPivot, second));
+                        eya4.Add(new ConnectorSegment(Vmsi(), EndPivot, second));
                 }
                 else
                 {
@@ -180,7 +180,7 @@ namespace Quaratia.DocumentModel.Objects
                         if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Vertical(tail.Orientation))
                             tail.ToPoint = bend;
                         else
-                            eya4.Add(new ConnectorSegment(FORD(), origin, bend));
+                            eya4.Add(new ConnectorSegment(Vmsi(), origin, bend));
                     }
                     else
                     {
@@ -188,19 +188,19 @@ namespace Quaratia.DocumentModel.Objects
                         if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(tail.Orientation))
                             tail.ToPoint = bend;
                         else
-                            eya4.Add(new ConnectorSegment(FORD(), origin, bend));
+                            eya4.Add(new ConnectorSegment(Vmsi(), origin, bend));
                     }
 
                     // Same test as the start side: add two legs through the corner only when it
                     // breaks the straight run to EndPoint.
                     if (corner == second || (isVertical ^ corner.XEquals(second)))
                     {
-                        eya4.Add(new ConnectorSegment(FORD(), bend, second));
+                        eya4.Add(new ConnectorSegment(Vmsi(), bend, second));
                     }
                     else
                     {
-                        eya4.Add(new ConnectorSegment(FORD(), bend, corner));
-                        eya4.Add(new ConnectorSegment(FORD(), corner, second));
+                        eya4.Add(new ConnectorSegment(Vmsi(), bend, corner));
+                        eya4.Add(new ConnectorSegment(Vmsi(), corner, second));
                     }
                 }
             }

@@ -31,7 +31,7 @@ namespace Quaratia.DocumentModel.Objects
             // segment in eya4 is left untouched.
             if (segmentIndex == SegmentCount - 1)
             {
-                segment = (ConnectorSegment)segment.Copy(segment.FORD());
+                segment = (ConnectorSegment)segment.Copy(segment.Vmsi());
                 segment.ToPoint = EndPoint;
             }
 

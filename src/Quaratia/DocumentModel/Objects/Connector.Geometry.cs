@@ -66,7 +66,7 @@ namespace Quaratia.DocumentModel.Objects
                 // path. Only the others are sent to the grid router.
                 if (connector.ByaL(connector.StartPoint, connector.EndPoint))
                 {
-                    simplifiedConnections[connector.bORZ()] = new List<Point>
+                    simplifiedConnections[connector.EmsJ()] = new List<Point>
                         {connector.StartPoint, connector.EndPoint};
                 }
                 else
@@ -81,7 +81,7 @@ namespace Quaratia.DocumentModel.Objects
                 y1uY = c.AssignedStartPointDirection,
                 h1u3 = c.EndPoint,
                 Y1uG = c.AssignedEndPointDirection,
-                O1uE = c.bORZ(),
+                O1uE = c.EmsJ(),
                 I1uw = c.StartObj,
                 n1ut = c.EndObj
             }));
@@ -89,7 +89,7 @@ namespace Quaratia.DocumentModel.Objects
 
             var routedPaths = ConnectorGrid.MykO(grid, queries, default(Point));
             // Direct paths are merged into the router's result so the loop below can look up every
-            // connector by bORZ().
+            // connector by EmsJ().
             foreach (var key in simplifiedConnections.Keys)
             {
                 routedPaths[key] = simplifiedConnections[key];
@@ -117,12 +117,12 @@ namespace Quaratia.DocumentModel.Objects
                 connector.Cya8 = ELQe.ULf1(333706);
 
                 // create new segments
-                var path = routedPaths[connector.bORZ()];
+                var path = routedPaths[connector.EmsJ()];
                 // A path of n points yields n - 1 segments; a path with fewer than two points
                 // leaves the connector with no segments.
                 for (int i = 0; i < path.Count - 1; i++)
                 {
-                    connector.eya4.Add(new ConnectorSegment(connector.FORD(),
+                    connector.eya4.Add(new ConnectorSegment(connector.Vmsi(),
                                                              path[i],
                                                              path[i + 1]));
                 }
@@ -160,7 +160,7 @@ namespace Quaratia.DocumentModel.Objects
                     y1uY = AssignedStartPointDirection,
                     h1u3 = EndPoint,
                     Y1uG = AssignedEndPointDirection,
-                    O1uE = bORZ(),
+                    O1uE = EmsJ(),
                     I1uw = StartObj,
                     n1ut = EndObj
                 };
@@ -168,14 +168,14 @@ namespace Quaratia.DocumentModel.Objects
                 List<Point> pathFound = mVap.lVD1<Point>(grid.sykU(query).iykT(query));
                 for (int i = 0; i < pathFound.Count - 1; i++)
                 {
-                    eya4.Add(new ConnectorSegment(FORD(),
+                    eya4.Add(new ConnectorSegment(Vmsi(),
                                                              pathFound[i],
                                                              pathFound[i + 1]));
                 }
             }
             else
             {
-                eya4.Add(new ConnectorSegment(FORD(),
+                eya4.Add(new ConnectorSegment(Vmsi(),
                                                          StartPoint,
                                                          EndPoint));
             }
@@ -191,7 +191,7 @@ namespace Quaratia.DocumentModel.Objects
         public Boolean CyaB(Boolean redoIntersections)
         {
             Moving = !redoIntersections;
-            if (wI8j() == null)
+            if (R0Tc() == null)
             {
                 return true;
             }
@@ -461,7 +461,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (i == SegmentCount - 1)
                 {
                     // Special case for the end point.
-                    nextSegment = (ConnectorSegment)nextSegment.Copy(nextSegment.FORD());
+                    nextSegment = (ConnectorSegment)nextSegment.Copy(nextSegment.Vmsi());
                     nextSegment.ToPoint = EndPoint;
                 }
                 Point point3 = nextSegment.ToPoint + offset;

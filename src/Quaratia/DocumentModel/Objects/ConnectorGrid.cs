@@ -456,7 +456,7 @@ public partial class ConnectorGrid
 			var rect = current.BoundingRect + offset;
 			if (!rect.xA4n())
 			{
-				dictionary[current.bORZ()] = rect;
+				dictionary[current.EmsJ()] = rect;
 			}
 		}
 		// This only runs when extent is above 20 and there are exactly two objects. The last
@@ -465,7 +465,7 @@ public partial class ConnectorGrid
 		if (extent > 20.0 && objects.Count() == 2)
 		{
 			var last = objects.Last();
-			dictionary[last.bORZ()] = last.BoundingRect + offset + extent - 10.0;
+			dictionary[last.EmsJ()] = last.BoundingRect + offset + extent - 10.0;
 		}
 		// Edges are only mapped to line indexes after every line exists, because the indexes
 		// depend on the complete sorted lists.

@@ -110,7 +110,7 @@ namespace Quaratia.DocumentModel.Objects
         internal void Calculate()
         {
             this.intersections = new List<Intersection>();
-            var container = this.owner.OI4z();
+            var container = this.owner.M0TD();
             if (container == null)
             {
                 return;

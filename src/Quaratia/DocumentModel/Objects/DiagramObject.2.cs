@@ -74,7 +74,7 @@ public abstract partial class DiagramObject : IInteractive, IEvaluationContext, 
 		}
 	}
 
-	protected virtual bool DelayRender => false;
+	protected override bool DelayRender => false;
 
 	public void Render(RenderContext context, bool renderLayerChildren = false)
 	{
@@ -152,7 +152,7 @@ public abstract partial class DiagramObject : IInteractive, IEvaluationContext, 
 		return new DisposableAction(ClearPin, null);
 	}
 
-	public IDisposable TrapPreviewStyle(int repeaterLimit = 10)
+	public new IDisposable TrapPreviewStyle(int repeaterLimit = 10)
 	{
 		var disposable = new HashListDisposable(Array.Empty<IDisposable>());
 		if (this is Layer layer)
@@ -208,7 +208,7 @@ public abstract partial class DiagramObject : IInteractive, IEvaluationContext, 
 	private IDisposable TrapOverrides(IDisposable extraTrap) =>
 		TrapOverrides(OverrideKeys.Next(), extraTrap);
 
-	public IDisposable TrapOverrides(int rootKey, IDisposable extraTrap)
+	public new IDisposable TrapOverrides(int rootKey, IDisposable extraTrap)
 	{
 		HandleOverride(new OverrideRequest(OverridableAction.Override, rootKey, true, false));
 		return new DisposableAction(() => ReleaseOverride(rootKey), extraTrap);

@@ -35,7 +35,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    public bool Placed {
+    public new bool Placed {
       get {
         // A shape counts as placed only when its state says true and UnplacedOverride is not set.
         return Quaratia.Constants.BoolOverrideExtensions.True(SpecState.Placed) && !UnplacedOverride;
@@ -121,7 +121,7 @@ namespace Quaratia.DocumentModel.Objects
       get { return !IsContained ? SpecState.Location : uI2k.Value; }
     }
 
-    public virtual Vector Location {
+    public new virtual Vector Location {
       // Contained objects round half to even and others round half away from zero, so a stored 2.5
       // reads as 2 inside a container but 3 outside it.
       get { return LocalLocation.Round(0, IsContained ? MidpointRounding.ToEven : MidpointRounding.AwayFromZero); }
@@ -160,7 +160,7 @@ namespace Quaratia.DocumentModel.Objects
       return GetSpecState(view).Location;
     }
 
-    public event EventHandler? Resized {
+    public new event EventHandler? Resized {
       add {
         if(UI27 == null) UI27 = new global::pIyO.SimpleWeakEvent();
         UI27.Add(value, true);
@@ -170,7 +170,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    protected virtual void OnResized(EventArgs? e) {
+    protected internal override void OnResized(EventArgs? e) {
       UI27?.Raise(this, e);
     }
 
@@ -192,7 +192,7 @@ namespace Quaratia.DocumentModel.Objects
       get { return !IsContained ? SpecState.Size : kI2C.Value; }
     }
 
-    public virtual Size Size {
+    public new virtual Size Size {
       get { return LocalSize.Round(0, MidpointRounding.AwayFromZero); }
     }
 
@@ -244,7 +244,7 @@ namespace Quaratia.DocumentModel.Objects
       return GetSpecState(view).Size;
     }
 
-    public virtual Rect Rect {
+    public new virtual Rect Rect {
       get {
         return new Rect(Location, Size);
       }
@@ -259,29 +259,29 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    public double X {
+    public new double X {
       get { return Location.X; }
     }
 
-    public double Y {
+    public new double Y {
       get { return Location.Y; }
     }
 
-    public double Height {
+    public new double Height {
       get { return Size.Height; }
     }
 
-    public double Width {
+    public new double Width {
       get { return Size.Width; }
     }
 
-    public double Right {
+    public new double Right {
       get {
         return Location.X + Size.Width;
       }
     }
 
-    public double Bottom {
+    public new double Bottom {
       get {
         return Location.Y + Size.Height;
       }
@@ -293,7 +293,7 @@ namespace Quaratia.DocumentModel.Objects
       return new ChangeRotation(this, dR);
     }
 
-    public virtual double Rotation {
+    public override double Rotation {
       get {
         // Any value other than this sentinel overrides the stored rotation, even when rotation is
         // not supported.
@@ -341,7 +341,7 @@ namespace Quaratia.DocumentModel.Objects
 
     protected virtual Rect RectInDiagramInternal => new Rect(LocationInDiagram, Size);
 
-    public virtual Vector LocationInDiagram {
+    public new virtual Vector LocationInDiagram {
       get {
         var p = Container as DiagramObject;
         // Offsets add up through every DiagramObject container; the chain ends at a container that

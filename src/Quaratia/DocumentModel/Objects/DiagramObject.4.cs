@@ -24,50 +24,47 @@ namespace Quaratia.DocumentModel.Objects
         private string tIpV;
 
         /// <summary>The object's name; a missing name reads as an empty string, never null.</summary>
-        public virtual string Name
+        public new virtual string Name
         {
             get => tIpV ?? "";
             set => tIpV = value;
         }
 
         /// <summary>The default implementation returns null if no text is present; kinds with text override it.</summary>
-        public virtual string Text
+        public override string Text
         {
             get => null;
             set => throw new NotImplementedException("Set Text for " + ActualTypeName + " is not yet supported");
         }
 
-        public string ToolTip { get; set; }
+        public new string ToolTip { get; set; }
 
-        public string SelectedStyleGroup { get; set; }
+        public new string SelectedStyleGroup { get; set; }
 
-        public virtual bool SnapToThis => true;
+        public override bool SnapToThis => true;
 
-        public virtual bool CanAlwaysEdit => false;
+        public override bool CanAlwaysEdit => false;
 
-        public virtual bool CanAnnotate => true;
+        public override bool CanAnnotate => true;
 
-        public virtual bool NaturalFocus => false;
 
-        public virtual MovementFreedom SizingFreedoms => MovementFreedom.All;
+        public override MovementFreedom SizingFreedoms => MovementFreedom.All;
 
         /// <summary>The style features the object supports; a plain object supports none.</summary>
-        public virtual Capabilities Capabilities => Capabilities.None;
+        public override Capabilities Capabilities => Capabilities.None;
 
         /// <summary>The stored type name the object shows itself as; kinds that share a stored type override it.</summary>
-        public virtual string ActualTypeName => TypeName;
+        public override string ActualTypeName => TypeName;
 
-        public virtual string StyleTypeName => TypeName;
+        public override string StyleTypeName => TypeName;
 
-        public virtual IEnumerable<InlineLink> InlineLinks => new List<InlineLink>();
+        public override IEnumerable<InlineLink> InlineLinks => new List<InlineLink>();
 
-        public virtual IEnumerable<IxEventType> SupportedIxEventTypes => NoIxEventTypes;
+        public override IEnumerable<IxEventType> SupportedIxEventTypes => NoIxEventTypes;
 
-        protected virtual IEnumerable<IxEventType> PrimaryInteractionEventTypes => NoIxEventTypes;
+        protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes => NoIxEventTypes;
 
-        public virtual IEnumerable<(IxEventType eventType, string label)> CommonInteractions => new (IxEventType, string)[0];
 
-        public virtual IEnumerable<IxStyleState> CommonStyleEffects => new IxStyleState[0];
 
         /// <summary>
         /// Refits the object's rectangle to its content after a style or text change; only kinds
@@ -77,15 +74,15 @@ namespace Quaratia.DocumentModel.Objects
         {
         }
 
-        public bool IsContained
+        public new bool IsContained
         {
             get => EIpy;
             set => EIpy = value;
         }
 
-        public virtual bool CanBeSelected => !IsContained;
+        public override bool CanBeSelected => !IsContained;
 
-        public bool IsLocked
+        public new bool IsLocked
         {
             get => Locked();
             // The setter stores only the object's own flag; the getter may still report true
@@ -109,21 +106,21 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>Only kinds that can be background objects (references) take a value.</summary>
-        public virtual bool IsBackground
+        public override bool IsBackground
         {
             get => false;
             set => throw new NotImplementedException();
         }
 
         /// <summary>
-        /// Null unless the kind allows connection points (ILC2); the four side midpoints are made
+        /// Null unless the kind allows connection points (AllowConnectorPoints); the four side midpoints are made
         /// on first access.
         /// </summary>
-        public Dictionary<Guid, ConnectorPoint> ConnectorPoints
+        public new Dictionary<Guid, ConnectorPoint> ConnectorPoints
         {
             get
             {
-                if (!ILC2())
+                if (!AllowConnectorPoints())
                     return null;
                 if (connectorPoints == null)
                     connectorPoints = CreateDefaultConnectorPoints();
@@ -132,7 +129,7 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>Whether the object takes connection points; off for a plain object.</summary>
-        public virtual bool ILC2()
+        public override bool AllowConnectorPoints()
         {
             return false;
         }

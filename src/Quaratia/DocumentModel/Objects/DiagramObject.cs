@@ -26,7 +26,7 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         ///<inheritdoc/>
-        public virtual double MinWidth
+        public override double MinWidth
         {
             get
             {
@@ -35,7 +35,7 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         ///<inheritdoc/>
-        public virtual double MinHeight
+        public override double MinHeight
         {
             get
             {
@@ -46,7 +46,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Gets the data of the repeater this object belongs to, if any.
         /// </summary>
-        public virtual Model.Repeater Data
+        public new virtual Model.Repeater Data
         {
             get
             {

@@ -171,7 +171,7 @@ namespace Quaratia.DocumentModel.Objects {
 			if (this.referredPage != null && this.referredPage.XOaW() && this.CacheService != null) {
 				Guid packageId = this.referredPage.PackageId;
 
-				if (this.FORD().XOaW()) {
+				if (this.Vmsi().XOaW()) {
 					this.referredPage = null;
 				} else {
 					// The cached entry is used when present; otherwise tL66 loads the page. Events
@@ -249,7 +249,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>The Bounds of the content of the referred page.</summary>
 	public global::Geometry.Rect Bounds {
 		get {
-			using (Interaction.IxEvaluator.h1cf(this.bORZ(), null)) {
+			using (Interaction.IxEvaluator.h1cf(this.EmsJ(), null)) {
 				return this.Diagram.Bounds;
 			}
 		}
@@ -310,7 +310,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </summary>
 	public bool BadMaster {
 		get {
-			 return this.IsBadMaster(this.FORD(), base.OI4z(), this.ReferredPage);
+			 return this.IsBadMaster(this.Vmsi(), base.M0TD(), this.ReferredPage);
 		}
 	}
 
@@ -327,8 +327,8 @@ namespace Quaratia.DocumentModel.Objects {
 		if (this.objectChainHasChanged) {
 			this.objectChainHasChanged = false;
 
-			if (rFrX() != null) {
-				this.ContainsCircularChain = rFrX().zODj(owner.kFra(), page.PackageId, true, out ByPV);
+			if (uCEn() != null) {
+				this.ContainsCircularChain = uCEn().zODj(owner.kFra(), page.PackageId, true, out ByPV);
 			} else {
 				this.ContainsCircularChain = false;
 			}
@@ -369,8 +369,8 @@ namespace Quaratia.DocumentModel.Objects {
 	/// Marks whether the object chain needs to be checked again.
 	/// </summary>
 	protected override void fLC4() {
-		// The chain is rechecked only while both wI8j and the referred page are present.
-		this.objectChainHasChanged = (this.wI8j() != null) && this.ReferredPage != null;
+		// The chain is rechecked only while both R0Tc() and the referred page are present.
+		this.objectChainHasChanged = (this.R0Tc() != null) && this.ReferredPage != null;
 
 		base.fLC4();
 	}
@@ -544,7 +544,7 @@ namespace Quaratia.DocumentModel.Objects {
 		// When a change is reported the object is refreshed one way; when it is not, rIPI runs
 		// instead.
 		if (flag) {
-			this.lI6G(false, null);
+			this.k0hw(false, null);
 		} else {
 			this.rIPI(false, true);
 		}
@@ -552,8 +552,8 @@ namespace Quaratia.DocumentModel.Objects {
 		return flag;
 	}
 
-	public override void UL6c(KVZ4.bVZ5 a) {
-		int key = a.aVSg;
+	public override void UpdateOverrides(BUW.DUD a) {
+		int key = a.JTWm;
 
 		// The counter for each key is reference-counted. An Override or Enable only passes through
 		// when the count goes from 0 to 1; later calls just raise the count and return early.
@@ -568,11 +568,11 @@ namespace Quaratia.DocumentModel.Objects {
 				return;
 		}
 
-		// When JVSN is set, a Disable resets the count and always passes through. Otherwise it
+		// When eTWW is set, a Disable resets the count and always passes through. Otherwise it
 		// decrements and passes through only when the count reaches 0 or below. For example, two
 		// Enables followed by one Disable leave a count of 1, and the call returns early.
 		if (a.Disable) {
-			if (a.JVSN) {
+			if (a.eTWW) {
 				this.updateCounters[key] = 0;
 			} else {
 				if (!this.updateCounters.ContainsKey(key))
@@ -600,7 +600,7 @@ namespace Quaratia.DocumentModel.Objects {
 		if (this.ReferredPage != null)
 			this.ReferredPage.SyU8(a);
 
-		base.UL6c(a);
+		base.UpdateOverrides(a);
 	}
 
 	/// <summary>
@@ -712,7 +712,7 @@ namespace Quaratia.DocumentModel.Objects {
 		this.UpdateView();
 		global::Quaratia.Geometry.Vector2D location = this.LocationInDiagram;
 
-		using (Interaction.IxEvaluator.h1cf(bORZ(), null)) {
+		using (Interaction.IxEvaluator.h1cf(EmsJ(), null)) {
 			bool hasCommands = false;
 
 			// Background content is drawn at its own coordinates. Foreground commands are shifted
@@ -876,7 +876,7 @@ namespace Quaratia.DocumentModel.Objects {
 			// These scopes nest in this order and are disposed in reverse. EnterRepeaterScope can
 			// return null, which a using statement accepts.
 			using (eAZd.PAZt.iAZm(canvas, rect.Location, double.NaN, double.NaN))
-			using (this.ReferredPage.Diagram.iICj(this.OI4z().gIR3()))
+			using (this.ReferredPage.Diagram.iICj(this.M0TD().gIR3()))
 			using (renderer.GetEvaluator().u1Vw(this, null))
 			using (renderer.FyNT(this))
 			using (this.EnterRepeaterScope(renderer.GetEvaluator()))
@@ -1085,14 +1085,14 @@ namespace Quaratia.DocumentModel.Objects {
 
 		// The repeater scope is entered only for repeaters whose id, as a string, appears in MVSA;
 		// all other cases return null.
-		if (!AVSI.pVSV.MVSA().Contains(repeater.bORZ().ToString()))
+		if (!AVSI.pVSV.MVSA().Contains(repeater.EmsJ().ToString()))
 			return null;
 
 		return evaluator.v1g5(Diagram);
 	}
 
 	private string DescribeChainLink(Guid packageId) {
-		return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(268272), new object[] { rFrX().gODS(packageId).SOlJ() });
+		return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(268272), new object[] { uCEn().gODS(packageId).SOlJ() });
 	}
 }
 }

@@ -77,10 +77,10 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void CreatePreviewMap()
         {
-            var map = new TycJ.pyc8(FORD(), (BIpd.yIpt)this);
+            var map = new TycJ.pyc8(Vmsi(), (BIpd.yIpt)this);
             map.PackageMode = true;
-            byyy.NyyI loadEvent = map.fy9n(null, map.Tree, 0, new IxEvent(FORD(), IxEventType.OnLoad));
-            var ixCase = new IxCase(FORD());
+            byyy.NyyI loadEvent = map.fy9n(null, map.Tree, 0, new IxEvent(Vmsi(), IxEventType.OnLoad));
+            var ixCase = new IxCase(Vmsi());
             var names = new zVPW.PVPe<string>();
             map.fy9f(null, loadEvent, loadEvent.MyyE(), ixCase, names, null);
             PreviewMap = map;
@@ -103,7 +103,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override bool ILC2()
+        public override bool AllowConnectorPoints()
         {
             return true;
         }
@@ -176,7 +176,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return Diagram != null && Diagram.FORD() is MasterEvents.MasterRootObject;
+                return Diagram != null && Diagram.Vmsi() is MasterEvents.MasterRootObject;
             }
         }
 
@@ -192,7 +192,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return rFrX().gODS(ReferredPackageId);
+                return uCEn().gODS(ReferredPackageId);
             }
         }
 
@@ -293,8 +293,8 @@ namespace Quaratia.DocumentModel.Objects
                 if (scaleToFit == value)
                     return;
                 scaleToFit = value;
-                // Toggling fitting changes the layout, so lI6G is called to update it.
-                lI6G(false, null);
+                // Toggling fitting changes the layout, so k0hw is called to update it.
+                k0hw(false, null);
             }
         }
 
@@ -384,9 +384,9 @@ namespace Quaratia.DocumentModel.Objects
             base.aLCP();
         }
 
-        public override void UL6c(KVZ4.bVZ5 a)
+        public override void UpdateOverrides(BUW.DUD a)
         {
-            base.UL6c(a);
+            base.UpdateOverrides(a);
             if (a.Disable)
                 InvalidateImage();
         }
@@ -427,7 +427,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // Global variables are overridden under this element's own overrideId, so the Disable
             // call in the teardown removes only the values pushed here.
-            rFrX().GlobalVariableSet.GOWG(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Override, overrideId, false, true));
+            uCEn().GlobalVariableSet.GOWG(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Override, overrideId, false, true));
             var onStates = LoadSelectedStates();
             IDisposable pathTrap = AVSI.pVSV.mVS1("");
             pan.TVSQ(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Override, overrideId, false, true), null);
@@ -445,7 +445,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 evaluator.Finish();
                 eVaz.mVap.VVkz<IDisposable>(repeaterTraps);
-                rFrX().GlobalVariableSet.GOWG(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true));
+                uCEn().GlobalVariableSet.GOWG(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true));
                 pageTrap.Dispose();
                 pathTrap.Dispose();
                 pan.TVSQ(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true), null);
@@ -636,7 +636,7 @@ namespace Quaratia.DocumentModel.Objects
 
         /// <summary>
         /// Link toggling is only passed to the base when the reference resolves and is not
-        /// circular; a change triggers lI6G.
+        /// circular; a change triggers k0hw.
         /// </summary>
         public override bool TLRC(tArH.eAr9 a)
         {
@@ -646,7 +646,7 @@ namespace Quaratia.DocumentModel.Objects
                 isLinkTurnedOn |= base.TLRC(a);
             }
             if (isLinkTurnedOn)
-                lI6G(false, null);
+                k0hw(false, null);
             return isLinkTurnedOn;
         }
 
@@ -769,7 +769,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 var brdrFillAttrs = AAfl.ShapePath.CreateRoundedCornersRectangle(pA5n4, c, new BAW8.BoundingBox(num), BoxModel, quaratiaCornerVisibility);
 
-                var hideBorder = wI8D().TAgu(renderForCanvas);
+                var hideBorder = r00O().gmx7(renderForCanvas);
                 IDisposable clipState = eAZd.PAZt.iAZm(C, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN);
                 try
                 {
@@ -896,8 +896,8 @@ namespace Quaratia.DocumentModel.Objects
                 circularChainDirty = false;
                 // Without a document service there is nothing to walk, so the chain is treated as
                 // absent rather than failing.
-                ContainsCircularChain = rFrX() != null
-                    ? rFrX().zODj(referringPage.kFra(), referendPackage.PackageId, true, out CircularChainDiagramIds)
+                ContainsCircularChain = uCEn() != null
+                    ? uCEn().zODj(referringPage.kFra(), referendPackage.PackageId, true, out CircularChainDiagramIds)
                     : false;
             }
             return ContainsCircularChain;
@@ -908,15 +908,15 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 return ReferredPackageInfo == null ||
-                    HasCircularChain(FORD(), OI4z(), ReferredPackageInfo);
+                    HasCircularChain(Vmsi(), M0TD(), ReferredPackageInfo);
             }
         }
 
         protected override void fLC4()
         {
-            // The chain is rechecked only when the element is attached (wI8j is set) and refers to
+            // The chain is rechecked only when the element is attached (R0Tc() is set) and refers to
             // a package; otherwise the cached answer stays unchanged.
-            circularChainDirty = wI8j() != null && ReferredPackageInfo != null;
+            circularChainDirty = R0Tc() != null && ReferredPackageInfo != null;
             base.fLC4();
         }
 
@@ -1040,9 +1040,9 @@ namespace Quaratia.DocumentModel.Objects
                 gAlY.qAlB fill;
                 // A master page with its own non-transparent fill uses that fill. Otherwise the
                 // referred diagram's background is used.
-                if (!wI8D().Fill.IsTransparent)
+                if (!r00O().Fill.IsTransparent)
                 {
-                    fill = !IsMaster ? Diagram.pLCv() : wI8D().Fill;
+                    fill = !IsMaster ? Diagram.pLCv() : r00O().Fill;
                 }
                 else
                     fill = Diagram.pLCv();
@@ -1106,7 +1106,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return FORD() == null ? null : FORD().GLnl();
+                return Vmsi() == null ? null : Vmsi().GLnl();
             }
         }
 

@@ -85,7 +85,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public double ButtonSize
         {
-            get { return wI8D().ButtonSize; }
+            get { return r00O().ButtonSize; }
         }
 
         private global::Geometry.Size2D SELECTION_BUTTON_SIZE
@@ -109,7 +109,7 @@ namespace Quaratia.DocumentModel.Objects
                     // The text is laid out again because its left offset depends on which side the
                     // button is on.
                     ELPt();
-                    lI6G(false, null);
+                    k0hw(false, null);
                 }
             }
         }
@@ -215,7 +215,7 @@ namespace Quaratia.DocumentModel.Objects
                 var style = rI8k();
                 using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), style.Value.Opacity, double.NaN))
                 {
-                    SOWk.CacheableImageSource image = wI8D().Image;
+                    SOWk.CacheableImageSource image = r00O().Image;
                     global::Geometry.Rect buttonRect = CalculateButtonRect(graphics);
                     // The graphics state is saved here and restored after the button and mark are
                     // painted, before the base class draws the text.
@@ -243,7 +243,7 @@ namespace Quaratia.DocumentModel.Objects
                         SOWk.CacheableImageSource normalImage;
                         using (iIP6(IxStyleState.Normal))
                         {
-                            normalImage = wI8D().Image;
+                            normalImage = r00O().Image;
                         }
                         // The mark is drawn only when there is no state image, or when the state
                         // image is the same as the normal one. A distinct state image is assumed

@@ -173,7 +173,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return this.ContainingTable.wI8j() is MenuObject;
+                return this.ContainingTable.R0Tc() is MenuObject;
             }
         }
 
@@ -181,7 +181,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return this.ContainingTable.wI8j() as MenuObject;
+                return this.ContainingTable.R0Tc() as MenuObject;
             }
         }
 
@@ -219,7 +219,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // This is a direct cast, so the parent must be a Table or null. Any other type
                 // throws.
-                return (Table)this.wI8j();
+                return (Table)this.R0Tc();
             }
         }
 
@@ -283,7 +283,7 @@ namespace Quaratia.DocumentModel.Objects
             set
             {
                 this.isEmptyPaste = value;
-                this.wI8D().ResetAllProps();
+                this.r00O().ResetAllProps();
                 this.Text = "";
             }
         }
@@ -339,9 +339,9 @@ namespace Quaratia.DocumentModel.Objects
             base.aLCP();
         }
 
-        public override void UL6c(KVZ4.bVZ5 a)
+        public override void UpdateOverrides(BUW.DUD a)
         {
-            base.UL6c(a);
+            base.UpdateOverrides(a);
             if (a.Disable)
             {
                 this.jy8J(true);
@@ -412,7 +412,7 @@ namespace Quaratia.DocumentModel.Objects
                 this.Yy8p(a);
                 c17M.P17A source = a.AttributedString;
                 // A null source string stays null. Otherwise it is copied rather than shared.
-                this.AttributedString = source == null ? null : DAqb.rAqj.Copy(source, this.FORD());
+                this.AttributedString = source == null ? null : DAqb.rAqj.Copy(source, this.Vmsi());
             }
         }
 
@@ -442,7 +442,7 @@ namespace Quaratia.DocumentModel.Objects
                     left.RightBorderWidth = this.LeftBorderWidth;
                     // The neighbour is refreshed after its side is changed so it redraws with the
                     // new width.
-                    left.lI6G(false, null);
+                    left.k0hw(false, null);
                 }
             }
             if (row > 0)
@@ -451,7 +451,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (this.excludedCells == null || !this.excludedCells.Contains(above))
                 {
                     above.BottomBorderWidth = this.TopBorderWidth;
-                    above.lI6G(false, null);
+                    above.k0hw(false, null);
                 }
             }
             if (column < containingTable.Columns - 1)
@@ -460,7 +460,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (this.excludedCells == null || !this.excludedCells.Contains(right))
                 {
                     right.LeftBorderWidth = this.RightBorderWidth;
-                    right.lI6G(false, null);
+                    right.k0hw(false, null);
                 }
             }
             if (row < containingTable.Rows - 1)
@@ -469,7 +469,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (this.excludedCells == null || !this.excludedCells.Contains(below))
                 {
                     below.TopBorderWidth = this.BottomBorderWidth;
-                    below.lI6G(false, null);
+                    below.k0hw(false, null);
                 }
             }
         }
@@ -496,7 +496,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (this.excludedCells == null || !this.excludedCells.Contains(left))
                 {
                     left.RightBorderColor = this.LeftBorderColor;
-                    left.lI6G(false, null);
+                    left.k0hw(false, null);
                 }
             }
             if (row > 0)
@@ -505,7 +505,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (this.excludedCells == null || !this.excludedCells.Contains(above))
                 {
                     above.BottomBorderColor = this.TopBorderColor;
-                    above.lI6G(false, null);
+                    above.k0hw(false, null);
                 }
             }
             if (column < containingTable.Columns - 1)
@@ -514,7 +514,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (this.excludedCells == null || !this.excludedCells.Contains(right))
                 {
                     right.LeftBorderColor = this.RightBorderColor;
-                    right.lI6G(false, null);
+                    right.k0hw(false, null);
                 }
             }
             if (row < containingTable.Rows - 1)
@@ -523,7 +523,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (this.excludedCells == null || !this.excludedCells.Contains(below))
                 {
                     below.TopBorderColor = this.BottomBorderColor;
-                    below.lI6G(false, null);
+                    below.k0hw(false, null);
                 }
             }
         }
@@ -535,7 +535,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public double syJN()
         {
-            if (this.wI8j() == null)
+            if (this.R0Tc() == null)
             {
                 return 0d;
             }
@@ -663,15 +663,15 @@ namespace Quaratia.DocumentModel.Objects
             a.XFg0(state);
         }
 
-        protected override void yLCi()
+        protected override void OnLoadComplete()
         {
-            // For objects older than that version, the style is registered with the style sheet
+            // For objects stored before version 8, the style is registered with the style sheet
             // before the base load continues.
-            if (this.LORJ() < xIFu.xIFS.LIsH)
+            if (this.LmsG() < new fXY.SXF(8))
             {
                 this.StyleSheet.OAOV(this.MyStyle);
             }
-            base.yLCi();
+            base.OnLoadComplete();
         }
 
         static TableCell()

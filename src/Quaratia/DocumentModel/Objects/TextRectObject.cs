@@ -441,7 +441,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    public override void UL6c(KVZ4.bVZ5 styleMask)
+    public override void UpdateOverrides(BUW.DUD styleMask)
     {
       if (styleMask.Override)
       {
@@ -457,11 +457,11 @@ namespace Quaratia.DocumentModel.Objects
       {
         _richTextPanel.TVSQ(styleMask, null);
       }
-      else if (styleMask.jVZz())
+      else if (styleMask.fTW0())
       {
-        RestoreRichTextPanel(styleMask.aVSg);
+        RestoreRichTextPanel(styleMask.JTWm);
       }
-      base.UL6c(styleMask);
+      base.UpdateOverrides(styleMask);
     }
 
     public void RestoreRichTextPanel(int? overrideBase = null)
@@ -480,7 +480,7 @@ namespace Quaratia.DocumentModel.Objects
       var textBlock = rotatedRect.Size;
 
       Func<string, string> casingFunction;
-      casingFunction = GetCasingFunction(wI8D().LetterCase);
+      casingFunction = GetCasingFunction(r00O().LetterCase);
 
       global::Geometry.Size2D textBlockLimits = new global::Geometry.Size2D(
           textBlock.Width - PaddingLeft - PaddingRight,
@@ -514,7 +514,7 @@ namespace Quaratia.DocumentModel.Objects
       }
 
       int visibleLength = Math.Max(lLQ0.ELQe.ULf1(246096).Length - overflowLength, 0);
-      return BuildAttributedString(overrideText + lLQ0.ELQe.ULf1(246096).Substring(0, visibleLength), wI8D());
+      return BuildAttributedString(overrideText + lLQ0.ELQe.ULf1(246096).Substring(0, visibleLength), r00O());
     }
 
     private global::Geometry.Size2D StretchMeasure(Func<string, string> casingFunction, global::Geometry.Size2D textBlockLimits, out double scaleFactor, out int numberOfLines, out int newlineLimit)
@@ -561,7 +561,7 @@ namespace Quaratia.DocumentModel.Objects
     public void AdjustStretchTextToWidth(double limitWidth)
     {
       Func<string, string> casingFunction;
-      casingFunction = GetCasingFunction(wI8D().LetterCase);
+      casingFunction = GetCasingFunction(r00O().LetterCase);
       global::Geometry.Size2D textBlockLimits = new global::Geometry.Size2D(
           limitWidth - PaddingLeft - PaddingRight,
           10000d);
@@ -576,7 +576,7 @@ namespace Quaratia.DocumentModel.Objects
       {
         var linesNeeded = Math.Ceiling(stretchAndScalingInfo.Height / scaleFactor);
         jI6P(new global::Geometry.Size2D(limitWidth, ((linesNeeded) + PaddingTop + PaddingBottom)), true, true);
-        AttributedString = BuildAttributedString(lLQ0.ELQe.ULf1(246096).Substring(0, newlineLimit), wI8D());
+        AttributedString = BuildAttributedString(lLQ0.ELQe.ULf1(246096).Substring(0, newlineLimit), r00O());
       }
       else
       {
@@ -624,18 +624,18 @@ namespace Quaratia.DocumentModel.Objects
       {
         return;
       }
-      AttributedString = BuildAttributedString(BuildRepeatedLines(lines).ToString(), wI8D());
+      AttributedString = BuildAttributedString(BuildRepeatedLines(lines).ToString(), r00O());
     }
 
     private TextRendering.TextRendererBase CreateTextLayout(string text)
     {
-      T1Db.CompositeTextSpan textSource = new T1Db.CompositeTextSpan(c17M.P17A.g17T(text, wI8D()), (VMcZ.XMcX)null);
+      T1Db.CompositeTextSpan textSource = new T1Db.CompositeTextSpan(c17M.P17A.g17T(text, r00O()), (VMcZ.XMcX)null);
       return B12G.C123.O127().hL2k(textSource, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
     }
 
     public TextRendering.TextRendererBase.LayoutResult MeasureSampleLines()
     {
-      return CreateTextLayout(GetCasingFunction(wI8D().LetterCase).Invoke(lLQ0.ELQe.ULf1(246096))).Layout(10000d, true);
+      return CreateTextLayout(GetCasingFunction(r00O().LetterCase).Invoke(lLQ0.ELQe.ULf1(246096))).Layout(10000d, true);
     }
 
     private Func<string, string> GetCasingFunction(Quaratia.Platform.LetterCasing letterCasing)
@@ -690,7 +690,7 @@ namespace Quaratia.DocumentModel.Objects
       return result;
     }
 
-    public virtual SOWk.CacheableImageSource Image { get { return this.wI8D().Image; } set { this.wI8D().Image = value; } }
+    public virtual SOWk.CacheableImageSource Image { get { return this.r00O().Image; } set { this.r00O().Image = value; } }
 
     internal static System.IDisposable PushRotation(object a, global::Quaratia.Geometry.Vector2D b, double c)
     {
@@ -707,23 +707,23 @@ namespace Quaratia.DocumentModel.Objects
       }, null);
     }
 
-    protected override void yLCi()
+    protected override void OnLoadComplete()
     {
-      base.yLCi();
+      base.OnLoadComplete();
       if (IsEmpty || IsContained)
       {
         return;
       }
 
-      var image = (object)this.FORD() as oyUQ.gyUo;
+      var image = (object)this.Vmsi() as oyUQ.gyUo;
       if (image == null || image.lyU5(this))
       {
         FlushConvertedObjects();
       }
 
-      // A full re-fit runs for states below LIsH or when QyJe is set, except on table cells. In
+      // A full re-fit runs for files stored before version 8 or when QyJe is set, except on table cells. In
       // other cases only the panel sizing is reapplied.
-      if (LORJ() < xIFu.xIFS.LIsH || (QyJe && !(this is TableCell)))
+      if (LmsG() < new fXY.SXF(8) || (QyJe && !(this is TableCell)))
       {
         UpdateRect(true);
         return;

@@ -24,7 +24,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return;
             }
-            if (OI4z() == null)
+            if (M0TD() == null)
             {
                 return;
             }
@@ -98,7 +98,7 @@ namespace Quaratia.DocumentModel.Objects
 
         internal void syp3(global::Quaratia.Geometry.Vector2D origin, global::Quaratia.Geometry.Vector2D delta)
         {
-            if (OI4z() == null)
+            if (M0TD() == null)
             {
                 return;
             }

@@ -12,9 +12,9 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void zypo(KABK.fABu context)
         {
-            // An opacity of about zero, within 1e-05, is forced to 1 on wI8D() for the frame pass.
+            // An opacity of about zero, within 1e-05, is forced to 1 on r00O() for the frame pass.
             if (global::Utilities.Numerics.NumericExtensions.IsZero(Opacity, 1e-05))
-                wI8D().Opacity = 1d;
+                r00O().Opacity = 1d;
 
             bool needsFrame = false;
             double frameWidth = BorderWidth;
@@ -68,14 +68,14 @@ namespace Quaratia.DocumentModel.Objects
 
             SOWk.CacheableImageSource image = Image;
             if (!Image.IsEmpty())
-                image = context.tyN9(bORZ()).xyPB(image);
+                image = context.tyN9(EmsJ()).xyPB(image);
 
             double opacity = global::Utilities.Numerics.NumericExtensions.IsNaN(R1xq) ? Opacity : R1xq;
 
             global::Geometry.Rect shadowMargin;
             if (OuterShadow.On)
             {
-                iA1F.HA1L owner = OI4z() != null ? OI4z().bIRy() : null;
+                iA1F.HA1L owner = M0TD() != null ? M0TD().bIRy() : null;
                 shadowMargin = dIPB(owner, true, false).WA5K(false);
             }
             else

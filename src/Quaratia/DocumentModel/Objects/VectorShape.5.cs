@@ -134,7 +134,7 @@ namespace Quaratia.DocumentModel.Objects
             // When zVuS holds for the combined width the snap target shifts by half a pixel, so a
             // 1-unit stroke lands on a pixel centre rather than straddling two pixels.
             double pixelOffset = global::Utilities.Numerics.NumericExtensions.IsOdd(totalWidth) ? 0.5 : 0.0;
-            bool contain = OI4z() != null;
+            bool contain = M0TD() != null;
             double leftest  = double.NaN,
                    rightest = double.NaN,
                    upest    = double.NaN,

@@ -43,7 +43,7 @@ namespace Quaratia.DocumentModel.Objects
             // each child is later remapped from these old values.
             var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<EA4P, BoundingBox, double>>();
 
-            var adaptiveViews = rFrX().AdaptiveViewSets.First().AdaptiveViews;
+            var adaptiveViews = uCEn().AdaptiveViewSets.First().AdaptiveViews;
 
             if (adaptiveViews.Any())
                 eVaz.mVap.QV6r(oldPathRendererBoundingPolys, nyzB(adaptiveViews, baseRotation));
@@ -212,7 +212,7 @@ namespace Quaratia.DocumentModel.Objects
             // Each call removes its root and any descendants found in the list, so the loop ends
             // and no view is recorded twice as a root.
             while (sorted.Any())
-                iyzY(sorted, sorted.First(), wI8D(), oldPathRendererBoundingPolys, baseRotation);
+                iyzY(sorted, sorted.First(), r00O(), oldPathRendererBoundingPolys, baseRotation);
 
             return oldPathRendererBoundingPolys;
         }
@@ -258,7 +258,7 @@ namespace Quaratia.DocumentModel.Objects
         public override void Dispose()
         {
             // Links are detached unless XOaW reports true.
-            if (!rFrX().XOaW())
+            if (!uCEn().XOaW())
                 dyzG();
 
             base.Dispose();
@@ -300,13 +300,13 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         public mOlh ReferencePagePackageInfo =>
-            ReferencePageOrFolderId != Guid.Empty && ((DesignDocument)rFrX()).ContainsPage(ReferencePageOrFolderId)
-                ? rFrX().gODS(ReferencePageOrFolderId)
+            ReferencePageOrFolderId != Guid.Empty && ((DesignDocument)uCEn()).ContainsPage(ReferencePageOrFolderId)
+                ? uCEn().gODS(ReferencePageOrFolderId)
                 : null;
 
         private tyIX ReferenceFolder => 
-            ReferencePageOrFolderId != Guid.Empty && Array.IndexOf(((DesignDocument) rFrX()).GetSitemapNodeIds(true), ReferencePageOrFolderId) > -1 
-                ? ((DesignDocument)rFrX()).Sitemap.oy9h(ReferencePageOrFolderId) as tyIX
+            ReferencePageOrFolderId != Guid.Empty && Array.IndexOf(((DesignDocument) uCEn()).GetSitemapNodeIds(true), ReferencePageOrFolderId) > -1 
+                ? ((DesignDocument)uCEn()).Sitemap.oy9h(ReferencePageOrFolderId) as tyIX
                 : null;
 
         private void Myz3()

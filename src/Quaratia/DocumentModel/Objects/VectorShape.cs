@@ -51,7 +51,7 @@ namespace Quaratia.DocumentModel.Objects
 
         protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes => primaryEventTypes;
 
-        public override bool ILC2()
+        public override bool AllowConnectorPoints()
         {
             return true;
         }
@@ -183,7 +183,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 wypY(Shape, true, false, true);
             }
-            Y1pD.T1p7.T1pP(wI8D(), rememberedStyle);
+            Y1pD.T1p7.T1pP(r00O(), rememberedStyle);
             base.OnPropertyChanged(properties, add_to_history);
         }
 

@@ -837,7 +837,7 @@ namespace Quaratia.Client.Interaction.Editors
                     // A null or non-Guid value selects the base view at index 0. GetKeyFromValue
                     // does a reverse lookup, so the view id must be one the last
                     // RefreshAdaptiveViews put into the map.
-                    _adaptiveViewComboBox.SelectedIndex = _adaptiveViewIdByIndex.GetKeyFromValue(viewId ?? AdaptiveView.BaseViewId);
+                    _adaptiveViewComboBox.SelectedIndex = _adaptiveViewIdByIndex.GetKeyFromValue(viewId ?? AdaptiveView.JYNA);
                     break;
                 }
             }

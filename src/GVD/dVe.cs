@@ -1,0 +1,6 @@
+namespace GVD
+{
+    public class dVe
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace NJe
+{
+    public class DJK
+    {
+    }
+}

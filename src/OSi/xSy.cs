@@ -1,0 +1,6 @@
+namespace OSi
+{
+    public class xSy
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace UKd
+{
+    public class SKx
+    {
+        public class dWw
+        {
+        }
+
+        public class PWn
+        {
+        }
+    }
+}

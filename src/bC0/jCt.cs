@@ -1,0 +1,6 @@
+namespace bC0
+{
+    public class jCt
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace eh0
+{
+    public class dht
+    {
+    }
+}

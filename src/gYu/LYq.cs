@@ -1,0 +1,6 @@
+namespace gYu
+{
+    public class LYq
+    {
+    }
+}

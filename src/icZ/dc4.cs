@@ -1,0 +1,6 @@
+namespace icZ
+{
+    public class dc4
+    {
+    }
+}

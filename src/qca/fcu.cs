@@ -1,0 +1,6 @@
+namespace qca
+{
+    public class fcu
+    {
+    }
+}

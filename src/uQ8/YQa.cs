@@ -1,0 +1,6 @@
+namespace uQ8
+{
+    public class YQa
+    {
+    }
+}
