@@ -233,7 +233,7 @@ namespace AZb {
         /// Counts as in scope when no page-level owner is found.
         /// </summary>
         protected bool IsInScope() {
-            if (VVG() is OZk.tZA pagec) {
+            if (GetTree() is OZk.tZA pagec) {
                 return pagec.pOxI(DiagramObject);
             }
             return true;

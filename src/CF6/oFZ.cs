@@ -238,5 +238,9 @@ namespace CF6
                 return hash;
             }
         }
+
+        // The stored type name is a hidden string whose build C id is not known;
+        // the class name stands in until it is found.
+        public override string TypeName => nameof(oFZ);
     }
 }

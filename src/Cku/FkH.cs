@@ -55,7 +55,7 @@ namespace Cku
 		[SpecialName]
 		protected eew X7ng(){
 			eew return_v = null;
-			return_v = JM0().VVG().Client;
+			return_v = JM0().GetTree().Client;
 			return return_v;
 		}
 		
@@ -110,7 +110,7 @@ namespace Cku
 			} else if (JM0().Current) {
 				
 			} else if ((Host.EYZp() == this) || Host.EYZp().PYU3(this)) {
-				JM0().VVG().jZY(JM0());
+				JM0().GetTree().jZY(JM0());
 			}
 		}
 		

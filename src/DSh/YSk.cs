@@ -31,7 +31,7 @@ namespace DSh
 
 		private void OnReferencedPackageChanged(object a, EventArgs b)
 		{
-			VVG().dFdO();
+			GetTree().dFdO();
 		}
 
 		public override void Dispose()

@@ -55,7 +55,7 @@ namespace Fkc
 
         public IEnumerable<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> x7cC()
         {
-          return this.VVG().AT6(this).OfType<Lkt.CkD>().Select((n) => { return n.r7cH; });
+          return this.GetTree().AT6(this).OfType<Lkt.CkD>().Select((n) => { return n.r7cH; });
         }
 
         public QkL(IEnumerable<FRF.sR1> a, bool b)
@@ -224,15 +224,15 @@ namespace Fkc
 
             if (this.KOWF.m60())
             {
-              this.JM0().VVG().Collapse(this.JM0(), true, true);
+              this.JM0().GetTree().Collapse(this.JM0(), true, true);
             }
             else
             {
-              this.JM0().VVG().Expand(this.JM0(), true, true, true);
+              this.JM0().GetTree().Expand(this.JM0(), true, true, true);
             }
 
             // Runs after either branch, so jZY sees the node already collapsed or expanded.
-            this.JM0().VVG().jZY(this.JM0());
+            this.JM0().GetTree().jZY(this.JM0());
           }
 
           /// <summary>
@@ -246,7 +246,7 @@ namespace Fkc
               return;
             }
 
-            this.Width = this.JM0().VVG().Width;
+            this.Width = this.JM0().GetTree().Width;
             this.Height = this.KOWF.Height;
             // The toggle sits 16 units in and its width is Width minus that offset. For example,
             // Width 300 gives 284, so it ends flush with the right edge.

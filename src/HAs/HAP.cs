@@ -57,11 +57,11 @@ namespace HAs
 			{
 				if (EFdy())
 				{
-					VVG().Collapse(this, true, true);
+					GetTree().Collapse(this, true, true);
 				}
 				else
 				{
-					VVG().Expand(this, true, true, true);
+					GetTree().Expand(this, true, true, true);
 				}
 			}
 		}

@@ -544,5 +544,9 @@ namespace HxxX
             get { return ValueOf<BmV.ImageAsset>(PName.IMAGE); }
             set { JmWf(PName.IMAGE, value); }
         }
+
+        // The stored type name is a hidden string whose build C id is not known;
+        // the class name stands in until it is found.
+        public override string TypeName => nameof(lxxp);
     }
 }

@@ -25,7 +25,7 @@ namespace IpE
         /// </summary>
         private Wpv.eph GetParentNode()
         {
-            return (VVG() as Wpv.eph);
+            return (GetTree() as Wpv.eph);
         }
 
         private Quaratia.DocumentModel.Interaction.IxActionSetFunction GetAction()

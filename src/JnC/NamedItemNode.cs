@@ -52,9 +52,9 @@ namespace JnC
             if (this.EFdy()) {
                 // The expanded state alone picks the direction, so each call reverses the previous
                 // one.
-                this.VVG().Collapse(((jVJ.OVo)(this)), true, true);
+                this.GetTree().Collapse(((jVJ.OVo)(this)), true, true);
             } else {
-                this.VVG().Expand(this, true, true, true);
+                this.GetTree().Expand(this, true, true, true);
             }
         }
         
@@ -63,7 +63,7 @@ namespace JnC
             // Leaves the edit state before handing the new name to the owner, which decides what
             // to do with it.
             this.VFmI(false);
-            this.VVG().RFdr(this, text);
+            this.GetTree().RFdr(this, text);
         }
     }
     

@@ -101,15 +101,15 @@ namespace KSQ
         void OnPanelChanged(object sender, EventArgs e)
         {
             mjTo().PgFT = true;
-            VVG().dFdO();
+            GetTree().dFdO();
         }
         void OnDiagramObjectsUpdated(object sender, u7n.R7b<FRF.sR1> e)
         {
-            VVG().dFdO();
+            GetTree().dFdO();
         }
         void OnDiagramObjectsChanged(object sender, KJL.UJD<FRF.sR1> e)
         {
-            VVG().dFdO();
+            GetTree().dFdO();
         }
         #endregion constructors/destructors
 
@@ -135,7 +135,7 @@ namespace KSQ
                 B7o.O78.bq5P(DfF.nf1.i2JE(fraD.xraI.qESJ(67970)));
                 return;
             }
-            VVG().RFdr(this, name);
+            GetTree().RFdr(this, name);
         }
 
         private bool IsFirstButton(int index)
@@ -152,7 +152,7 @@ namespace KSQ
             {
                 return false;
             }
-            return VVG().wFjP();
+            return GetTree().wFjP();
         }
         /// <summary>
         /// Button 0 is drawn with Gqas and every other index with Iqax; the hot state applies only
@@ -185,13 +185,13 @@ namespace KSQ
                 fsm.jZY(this);
             if (IsFirstButton(buttonIndex))
             {
-                if (VVG().cPi.NcXA().echZ())
-                    VVG().cPi.NcXA().Info.Value = true;
+                if (GetTree().cPi.NcXA().echZ())
+                    GetTree().cPi.NcXA().Info.Value = true;
             }
             else
             {
-                if (VVG().cPi.delete.echZ())
-                    VVG().cPi.delete.Info.Value = true;
+                if (GetTree().cPi.delete.echZ())
+                    GetTree().cPi.delete.Info.Value = true;
             }
         }
 
@@ -201,7 +201,7 @@ namespace KSQ
         /// </summary>
         public override string LFmb(int buttonIndex)
         {
-            if (!VVG().wFjP())
+            if (!GetTree().wFjP())
                 return "";
             if (IsFirstButton(buttonIndex))
                 return DfF.nf1.i2JE(fraD.xraI.qESJ(67774));
@@ -228,7 +228,7 @@ namespace KSQ
 
         protected tSp.FSM RjTZ()
         {
-            return (tSp.FSM)VVG();
+            return (tSp.FSM)GetTree();
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace NSA
 		{
 			// A state move can change the child states, so the whole tree is refreshed rather than
 			// this one node.
-			VVG().dFdO();
+			GetTree().dFdO();
 		}
 
 		public override t5S.a5n RenderString

@@ -19,7 +19,7 @@ namespace NkX
 
 		public Pkf T7np()
 		{
-			return (Pkf)VVG();
+			return (Pkf)GetTree();
 		}
 
 		public Ykd<Pkf> X7nX()
@@ -199,11 +199,11 @@ namespace NkX
 		/// </summary>
 		public override void qFmr()
 		{
-			if (!VVG().wFjP())
+			if (!GetTree().wFjP())
 			{
 				return;
 			}
-			gkk owner = VVG() as gkk;
+			gkk owner = GetTree() as gkk;
 			if (owner != null && !X7nb())
 			{
 				owner.A7g7();

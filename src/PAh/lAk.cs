@@ -43,7 +43,7 @@ namespace PAh
 
         protected override void JFvA(H55 provider)
         {
-            gkk owner = (gkk)node.VVG();
+            gkk owner = (gkk)node.GetTree();
             djBm(owner.efc(node.aFm3()));
             owner.a7gA(this, EventArgs.Empty);
         }

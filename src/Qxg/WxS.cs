@@ -29,10 +29,10 @@ namespace Qxg
 
         private hxk.bxA GetView()
         {
-            return (hxk.bxA)JM0().VVG();
+            return (hxk.bxA)JM0().GetTree();
         }
 
-        private eew Client => JM0().VVG().Client;
+        private eew Client => JM0().GetTree().Client;
 
         private URa GetDocument()
         {

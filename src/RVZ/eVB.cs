@@ -66,7 +66,7 @@ namespace RVZ
         
         protected eVe.AVr Qa2()
         {
-            return this.JM0().VVG();
+            return this.JM0().GetTree();
         }
         
         protected bool Current

@@ -32,7 +32,7 @@ namespace vSs
         [System.Runtime.CompilerServices.SpecialName]
         protected FSM NjKc ( )
         {
-            return ( VVG ( ) as FSM );
+            return ( GetTree() as FSM );
         }
         public override void qFmr ( )
         {
@@ -94,7 +94,7 @@ namespace vSs
             Text = SjKE().jnjj();
             // Refreshes this node in its owner after the name changes; -1 is passed as the owner
             // expects.
-            VVG().hfC(this, -1);
+            GetTree().hfC(this, -1);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public override bool HFm0()

@@ -38,7 +38,7 @@ namespace WAA
 
         protected override void JFvA(H55 provider)
         {
-            gkk owner = (gkk)contentType.VVG();
+            gkk owner = (gkk)contentType.GetTree();
             // The index must be set before the owner is notified, so listeners see the final
             // position.
             djBm(owner.efc(contentType.aFm3()));

@@ -8,7 +8,7 @@ namespace Wzu
     /// values by key (the dictionary it is), which the object writes in CommitObjectData and
     /// reads back in LoadObjectData.
     /// </summary>
-    public class ezq : CmB.kmo
+    public partial class ezq : CmB.kmo
     {
         private readonly Guid id;
 

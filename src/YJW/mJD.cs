@@ -183,5 +183,9 @@ namespace YJW
         {
             ownerChanged?.Remove(handler);
         }
+
+        // The stored type name is a hidden string whose build C id is not known;
+        // the class name stands in until it is found.
+        public override string TypeName => nameof(mJD);
     }
 }

@@ -40,21 +40,21 @@ namespace bV0
         {
             // If the owner is not part of a multiple selection, it becomes selected alone, so the
             // action applies to it rather than to an unrelated selection.
-            IEnumerable<jVJ.OVo> selection = this.GetOwner().VVG().bZc();
+            IEnumerable<jVJ.OVo> selection = this.GetOwner().GetTree().bZc();
             if (FHt.jHD.Count((object)selection) <= 1 || !FHt.jHD.D21i<jVJ.OVo>(selection, this.GetOwner()))
             {
-                this.GetOwner().VVG().jZY(this.GetOwner());
+                this.GetOwner().GetTree().jZY(this.GetOwner());
             }
-            // The action runs only when the check on VVG passes after selection.
-            if (!this.GetOwner().VVG().XTH())
+            // The action runs only when the check on GetTree passes after selection.
+            if (!this.GetOwner().GetTree().XTH())
             {
                 return;
             }
-            Vrk8.mrka target = this.GetOwner().VVG().HFdh(this.GetOwner());
+            Vrk8.mrka target = this.GetOwner().GetTree().HFdh(this.GetOwner());
             // A null target means there is nothing to run the action on.
             if (target != null)
             {
-                this.GetOwner().VVG().fT1(this.GetOwner(), args, target);
+                this.GetOwner().GetTree().fT1(this.GetOwner(), args, target);
             }
         }
 

@@ -202,9 +202,9 @@ namespace eVe
             {
                 return;
             }
-            // Only rows dragged from this same panel are handled here; rows whose VVG is another
+            // Only rows dragged from this same panel are handled here; rows whose GetTree is another
             // panel are ignored.
-            if (items.Count > 0 && !ReferenceEquals(items[0].VVG(), this))
+            if (items.Count > 0 && !ReferenceEquals(items[0].GetTree(), this))
             {
                 return;
             }
@@ -305,7 +305,7 @@ namespace eVe
                 List<jVJ.OVo> items = args.Data.rquB<List<jVJ.OVo>>(fraD.xraI.qESJ(32518));
                 if (items != null)
                 {
-                    if (items.Count > 0 && !ReferenceEquals(items[0].VVG(), this))
+                    if (items.Count > 0 && !ReferenceEquals(items[0].GetTree(), this))
                     {
                         args.UqFf(AxDragDropEffects.None);
                         return;

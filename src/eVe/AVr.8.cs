@@ -72,7 +72,7 @@ namespace eVe
       }
 
       // Items owned by another container are refused; an empty list is refused as well.
-      if ( items != null && ( items.Count < 1 || !ReferenceEquals( items[0].VVG(), this ) ) )
+      if ( items != null && ( items.Count < 1 || !ReferenceEquals( items[0].GetTree(), this ) ) )
       {
         a.UqFf( Quaratia.Platform.AxDragDropEffects.None );
         InvalidateDropRows( oldTarget, oldParent, a.kqFK() );

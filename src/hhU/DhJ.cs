@@ -59,12 +59,12 @@ namespace hhU
 
 		private void OnCaseChanged(object sender, EventArgs e)
 		{
-			VVG().zTO(aFm3());
+			GetTree().zTO(aFm3());
 		}
 
 		public override void Dispose()
 		{
-			VVG().GYhS(OnMeasureInvalidated);
+			GetTree().GYhS(OnMeasureInvalidated);
 			base.Dispose();
 			// Clearing the case detaches OnCaseChanged from it.
 			IxCase = null;
@@ -134,7 +134,7 @@ namespace hhU
 		public override void lFmE(string a)
 		{
 			VFmI(a: false);
-			VVG().RFdr(this, a);
+			GetTree().RFdr(this, a);
 		}
 
 		[SpecialName]
@@ -218,7 +218,7 @@ namespace hhU
 		public int Q7RY()
 		{
 			// This is the text wrap width: panel width less k7cc() and a 13-pixel margin.
-			return (int)VVG().Width - k7cc() - 13;
+			return (int)GetTree().Width - k7cc() - 13;
 		}
 
 		public override double lFm7()

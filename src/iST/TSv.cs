@@ -88,15 +88,15 @@ namespace iST
         }
         /// <summary>
         /// Any change to the object collection triggers a full refresh through the owner returned
-        /// by VVG.
+        /// by GetTree.
         /// </summary>
         private void OnDiagramObjectsChanged ( object sender , u7n . R7b < FRF . sR1 > e )
         {
-            VVG ( ) . dFdO ( );
+            GetTree() . dFdO ( );
         }
         private void OnDiagramObjectChanged ( object sender , KJL . UJD < FRF . sR1 > e )
         {
-            VVG ( ) . dFdO ( );
+            GetTree() . dFdO ( );
         }
         public override t5S . a5n RenderString
         {

@@ -30,7 +30,7 @@ namespace pMw
         /// <summary>
         /// Gets the view model.
         /// </summary>
-        private RMu.MM6 GetViewModel() => (RMu.MM6)mModelResolver.VVG();
+        private RMu.MM6 GetViewModel() => (RMu.MM6)mModelResolver.GetTree();
 
         #endregion
         #region Construtor

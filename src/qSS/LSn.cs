@@ -24,7 +24,7 @@ namespace qSS
 
 		protected tSp.FSM jjoW()
 		{
-			return (tSp.FSM)VVG();
+			return (tSp.FSM)GetTree();
 		}
 
 		public override void qFmr()
@@ -121,7 +121,7 @@ namespace qSS
 			if (MryA.pryg.op_Inequality((object)xFIJ(), (object)null))
 			{
 				Text = pFIK();
-				eVe.AVr aVr = VVG();
+				eVe.AVr aVr = GetTree();
 				if (aVr != null)
 				{
 					aVr.hfC(this, -1);
@@ -222,11 +222,11 @@ namespace qSS
 			switch (button)
 			{
 			case 0:
-				return enabled && VVG().wFjP();
+				return enabled && GetTree().wFjP();
 			case 1:
 				// The visibility button stays visible for a hidden element even when the editor
 				// flag is off, so hidden state is never concealed.
-				if (enabled && VVG().wFjP())
+				if (enabled && GetTree().wFjP())
 				{
 					return true;
 				}
@@ -331,7 +331,7 @@ namespace qSS
 		{
 			// The flag is cleared before the new name is handed on.
 			VFmI(false);
-			VVG().RFdr(this, a);
+			GetTree().RFdr(this, a);
 		}
 	}
 }

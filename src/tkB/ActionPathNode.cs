@@ -109,11 +109,11 @@ namespace tkB
         {
             // Gathers pages with the three true flags, keeps only those whose vg7p() is true, then
             // appends the editor's HGNR() model last, so its infos follow all page infos.
-            IEnumerable<FRF.sR1> pages = VVG().Client.Editor.JGN3().t2tN<FRF.sR1>(true, true, true);
+            IEnumerable<FRF.sR1> pages = GetTree().Client.Editor.JGN3().t2tN<FRF.sR1>(true, true, true);
             IEnumerable<FRF.sR1> pagesWithInteractions = FHt.jHD.G2Em<FRF.sR1>(pages, new kHp.VHP<FRF.sR1, bool>(page => page.vg7p()));
             IEnumerable<gR7.TR5> models = FHt.jHD.h2eS<gR7.TR5>(
                 FHt.jHD.Select<FRF.sR1, gR7.TR5>(pagesWithInteractions, new kHp.VHP<FRF.sR1, gR7.TR5>(page => page)),
-                new gR7.TR5[] { VVG().Client.Editor.HGNR() });
+                new gR7.TR5[] { GetTree().Client.Editor.HGNR() });
             // Each model yields at most one info per path map action; S2Eh keeps only items of
             // type TInfo, so a null or other-typed result from GetInfoByPath should not reach the
             // caller.

@@ -24,7 +24,7 @@ namespace Quaratia.Diagram.Interface
             set
             {
                 StateDiagram.DynamicPanel = value;
-                ParentPackageId = value.PackageId;
+                hmMk(value.PackageId);
             }
         }
 

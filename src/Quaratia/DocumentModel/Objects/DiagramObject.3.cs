@@ -287,7 +287,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    protected bool IsRotated() { return sI2R != -3.702276e+07; }
+    protected bool IsRotated() { return a0sx != -3.702276e+07; }
 
     public ChangeRotation BeginRotationChange(double dR = 0) {
       return new ChangeRotation(this, dR);
@@ -297,7 +297,7 @@ namespace Quaratia.DocumentModel.Objects
       get {
         // Any value other than this sentinel overrides the stored rotation, even when rotation is
         // not supported.
-        if(IsRotated()) return sI2R;
+        if(IsRotated()) return a0sx;
         if(!Capabilities.SupportsRotation()) return 0;
         return SpecState.Rotation;
       }

@@ -47,7 +47,6 @@ namespace Quaratia.DocumentModel.Objects
 
         public override bool CanAnnotate => true;
 
-
         public override MovementFreedom SizingFreedoms => MovementFreedom.All;
 
         /// <summary>The style features the object supports; a plain object supports none.</summary>
@@ -63,8 +62,6 @@ namespace Quaratia.DocumentModel.Objects
         public override IEnumerable<IxEventType> SupportedIxEventTypes => NoIxEventTypes;
 
         protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes => NoIxEventTypes;
-
-
 
         /// <summary>
         /// Refits the object's rectangle to its content after a style or text change; only kinds

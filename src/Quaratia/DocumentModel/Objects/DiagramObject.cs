@@ -12,6 +12,10 @@ namespace Quaratia.DocumentModel.Objects
 {
     public abstract partial class DiagramObject : YJv.oJ2, IControlSize, IControlRect, IDiagramNode
     {
+        protected DiagramObject(gzw.qzn document, Guid id) : base(document, id)
+        {
+        }
+
         #region Properties
 
         /// <summary>

@@ -397,13 +397,13 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override Shape SizingRectInEditorDiagram
+        public override nxqb.IPointQuad SizingRectInEditorDiagram
         {
             get
             {
                 if (InAllStatesMode)
                 {
-                    return (Shape)CurrentPanelDiagram.GetSizingRect();
+                    return (nxqb.IPointQuad)CurrentPanelDiagram.GetSizingRect();
                 }
                 return base.SizingRectInEditorDiagram;
             }

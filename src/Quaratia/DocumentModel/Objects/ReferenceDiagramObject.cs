@@ -5,7 +5,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// An object placed on a diagram that references a Page or Master.
 	/// </summary>
-	public class ReferenceDiagramObject : eI6b.FI6j, IIsolates, tOlG.cOl3, IContainsReference
+	public class ReferenceDiagramObject : DiagramObject, IIsolates, tOlG.cOl3, IContainsReference
 {
 
 		private eOKA.DOKO cacheService;
@@ -110,7 +110,7 @@ namespace Quaratia.DocumentModel.Objects {
 
 	}
 
-	public ReferenceDiagramObject(cOam.GOad parent, Guid id)
+	public ReferenceDiagramObject(gzw.qzn parent, Guid id)
 			 : base(parent, id) {
 		dLvA.DLvO.MTTr();
 		this.objectChainHasChanged = true;

@@ -6,7 +6,7 @@ using Quaratia.DocumentModel.Interaction;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public class Screenshot : eI6b.FI6j, IContainsReference, tOlG.cOl3
+    public class Screenshot : DiagramObject, IContainsReference, tOlG.cOl3
     {
         readonly pIyO.SimpleWeakEvent PreviewMapChangedEvent = new pIyO.SimpleWeakEvent();
         readonly pIyO.SimpleWeakEvent PanChangedEvent = new pIyO.SimpleWeakEvent();
@@ -67,7 +67,7 @@ namespace Quaratia.DocumentModel.Objects
             IxEventType.OnMouseOut
         };
 
-        public Screenshot(cOam.GOad page, Guid id) : base(page, id)
+        public Screenshot(gzw.qzn page, Guid id) : base(page, id)
         {
         }
 

@@ -1,0 +1,83 @@
+namespace GVD
+{
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Linq;
+    using Quaratia.IO;
+    using K4os.Compression.LZ4.Legacy;
+    using Newtonsoft.Json;
+
+    /// <summary>
+    /// Reading and writing the store's header: LZ4 (legacy framing) over JSON, in the item with id
+    /// 0 that starts at page 0. Needs the K4os.Compression.LZ4.Legacy package and
+    /// FileTreeSerialization.FileTreeSummaryWriter.
+    /// </summary>
+    public partial class dVe
+    {
+        private static XVU.lVX HeaderInfo()
+        {
+            var info = new XVU.lVX();
+            info.Id = 0;
+            info.StartPage = 0;
+            info.PageRanges = new VNQ.sNA[] { new VNQ.sNA(0, 1) };
+            return info;
+        }
+
+        partial void LoadHeader()
+        {
+            using (this.AcquireLock())
+            using (var store = new PageStream(this, HeaderInfo(), AccessMode.Read))
+            using (var lz4Stream = LZ4Legacy.Decode(store))
+            using (var reader = new StreamReader(lz4Stream))
+            using (var headreader = new JsonTextReader(reader))
+            {
+                // The header may start with a 4-byte signature (221, 169, product major and
+                // minor); without it the content is read again from offset 0.
+                var buffer = new byte[4];
+                store.Read(buffer, 0, 4);
+                if (buffer[0] != 221 || buffer[1] != 169)
+                    store.Seek(0, SeekOrigin.Begin);
+
+                this.Header = XVJ.zVk.WT3s(headreader);
+
+                // Pages of the current header are kept so the next save can reuse them.
+                if (this.accessMode != AccessMode.Read)
+                    this.headerPages.AddRange(store.Pages);
+            }
+        }
+
+        partial void SaveHeader()
+        {
+            using (this.AcquireLock())
+            using (var bufferStream = new MemoryStream())
+            {
+                using (var lz4Out = LZ4Legacy.Encode(bufferStream, leaveOpen: true))
+                using (var writer = new StreamWriter(lz4Out))
+                {
+                    FileTreeSerialization.FileTreeSummaryWriter.WriteTree(this.Header, new tVy.TVb(writer));
+                    writer.Flush();
+                }
+
+                // The header is compressed fully in memory first, so its size is known before any
+                // page is overwritten. While it is written, the free heap holds only the old
+                // header's pages (less page 0), so it never takes pages items may still use.
+                bufferStream.Seek(0L, SeekOrigin.Begin);
+                var oldRanges = this.Header.Heap.Ranges.ToList();
+                this.Header.Heap.UT3k(ToRanges(this.headerPages.Where(p => p != 0).OrderByDescending(p => p)).ToList());
+                this.headerPages.Clear();
+
+                // The file is rounded up to a whole page first; 5000 bytes become 8192.
+                if (this.stream.Length % 4096 != 0)
+                    this.stream.SetLength((this.stream.Length / 4096 + 1) * 4096);
+
+                var outStream = new PageStream(this, HeaderInfo(), AccessMode.Write);
+                bufferStream.CopyTo(outStream);
+                outStream.Close();
+                this.Header.Heap.UT3k(oldRanges);
+
+                this.stream.Flush();
+                this.headerPages.AddRange(outStream.Pages);
+            }
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+
+namespace Wzu
+{
+    /// <summary>
+    /// The half of the stored data that ties it to its package context (zzz.yzm) and to the
+    /// object it belongs to (build B's nzb.TzV.cYtm and BYtK).
+    /// </summary>
+    public partial class ezq
+    {
+        private readonly zzz.yzm context;
+
+        private pxsC.gxsT storedObject;
+
+        /// <summary>Data read back for context, before the object it belongs to exists.</summary>
+        public ezq(zzz.yzm context, Guid id, string typeName) : this(id, typeName)
+        {
+            this.context = context;
+        }
+
+        /// <summary>Data for value, taking its id and the name its type is stored under.</summary>
+        public ezq(zzz.yzm context, pxsC.gxsT value) : this(value.EmsJ(), value.TypeName)
+        {
+            this.context = context;
+            storedObject = value;
+        }
+
+        /// <summary>The package context the data was saved or loaded with.</summary>
+        public zzz.yzm omwB()
+        {
+            return context;
+        }
+
+        /// <summary>The object the data belongs to.</summary>
+        public pxsC.gxsT VmwR()
+        {
+            return storedObject;
+        }
+    }
+}

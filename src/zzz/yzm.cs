@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Platform.ObjectPersistanceContext;
+
+namespace zzz
+{
+    /// <summary>
+    /// Build C's package context: a root object with the stored data (Wzu.ezq) of every object
+    /// that saving it takes along, or, after Quaratia.Platform.ObjectPersistence.Load, the stored
+    /// data read back, which fmMA and ImMj hand to the objects and take away again. Build B holds
+    /// the same class as Qzj.ezw, build A as OOa2.PackageContext.
+    /// </summary>
+    public class yzm
+    {
+        private readonly Dictionary<pxsC.gxsT, Wzu.ezq> packagesByObject = new Dictionary<pxsC.gxsT, Wzu.ezq>();
+        private readonly Dictionary<Wzu.ezq, pxsC.gxsT> objectsByPackage = new Dictionary<Wzu.ezq, pxsC.gxsT>();
+        private Wzu.ezq rootPackage;
+        private PVM.MVi owner;
+        private lzI.xz1 settings;
+        private bool isIsolated;
+        private readonly fXY.SXF version;
+        private Guid rootObjectId = Guid.Empty;
+        private Guid rootObjectPackageId = Guid.Empty;
+        private IEnumerable<Wzu.ezq> packages = new Wzu.ezq[0];
+        private pxsC.gxsT rootObject;
+        private SubPackageHandling subPackageHandling;
+        private IEnumerable<Wzu.ezq> OtherPackages => packages.Where(x => !ReferenceEquals(x, rootPackage));
+
+        /// <summary>
+        /// A context made here starts isolated. Without a version it is the one this program
+        /// writes.
+        /// </summary>
+        public yzm(pxsC.gxsT root, fXY.SXF version = null)
+        {
+            isIsolated = true;
+            this.version = version ?? iNq.lN7.TTb0();
+            SetRootObject(root);
+        }
+
+        private void SetRootObject(pxsC.gxsT root)
+        {
+            rootObject = root;
+            if (root != null)
+            {
+                rootObjectPackageId = root.EmsJ();
+            }
+        }
+
+        /// <summary>The file version the data was written in (or is to be written in).</summary>
+        public fXY.SXF JmyK() => version;
+
+        /// <summary>
+        /// The id of the root object as it is saved: the root's stored data, else the root object,
+        /// else the id the file named the root by (XmyZ).
+        /// </summary>
+        public Guid amyl() => rootPackage != null ? rootPackage.xmw4() : rootObject != null ? rootObject.EmsJ() : rootObjectId;
+
+        public void XmyZ(Guid value) => rootObjectId = value;
+
+        public Guid jmyG() => rootObjectPackageId;
+
+        public void zmyE(Guid value) => rootObjectPackageId = value;
+
+        public IEnumerable<Wzu.ezq> Gmyb() => packages;
+
+        /// <summary>
+        /// Unless keepAsIs is set (a lazy load), the sequence is read at once into a list, so later
+        /// changes to it do not show through Gmyb.
+        /// </summary>
+        public void BmMU(IEnumerable<Wzu.ezq> value, bool keepAsIs = false)
+        {
+            packages = keepAsIs ? value : value.ToList();
+        }
+
+        /// <summary>
+        /// Stored data for the loader to read into. Only one root is allowed; data that is not the
+        /// root is returned without being registered.
+        /// </summary>
+        public Wzu.ezq nmMn(Guid id, string name, bool isRoot)
+        {
+            var package = new Wzu.ezq(this, id, name);
+            if (isRoot)
+            {
+                if (rootPackage != null) throw new InvalidOperationException();
+                rootPackage = package;
+            }
+            return package;
+        }
+
+        public void nmyP(bool value) => isIsolated = value;
+
+        /// <summary>The project store the context was saved from or is saved into.</summary>
+        public PVM.MVi Lmyx() => owner;
+
+        public void nmya(PVM.MVi value) => owner = value;
+
+        public void Kmy5(SubPackageHandling value) => subPackageHandling = value;
+
+        /// <summary>The packages already loaded for the document.</summary>
+        public void amyO(lzI.xz1 value) => settings = value;
+
+        public pxsC.gxsT pmyo() => rootObject;
+
+        /// <summary>The name the root object's type is stored under.</summary>
+        public string Umy3() => rootPackage.hmwi();
+
+        /// <summary>
+        /// Builds the stored data afresh from the root object: each object is attached to its data
+        /// while it writes into it (CommitObjectData) and is detached again. The root is registered
+        /// before the walk, so an internal reference back to it counts as already there. The maps
+        /// are not cleared first, so a second call adds the root again and Add throws on the
+        /// duplicate key.
+        /// </summary>
+        public void fmMN()
+        {
+            rootPackage = new Wzu.ezq(this, rootObject);
+            AddPackage(rootPackage, rootObject);
+            CollectPackages(rootPackage);
+            packages = objectsByPackage.Keys.ToList();
+        }
+
+        private void AddPackage(Wzu.ezq package, pxsC.gxsT value)
+        {
+            value.AttachStoredData(package);
+            value.CommitObjectData();
+            value.AttachStoredData(null);
+            objectsByPackage.Add(package, value);
+            packagesByObject.Add(value, package);
+        }
+
+        /// <summary>
+        /// Internal references bring their objects in, each walked in turn; objects already
+        /// registered are skipped, which ends cycles. Other values are leaves here.
+        /// </summary>
+        private void CollectPackages(QxsL.kxsj node)
+        {
+            var reference = node as Uz4.TzL;
+            if (reference != null)
+            {
+                var target = reference.vCE1();
+                if (reference.Type != ObjectReferenceType.Internal || target == null || packagesByObject.ContainsKey(target)) return;
+                var package = new Wzu.ezq(this, target);
+                AddPackage(package, target);
+                CollectPackages(package);
+                return;
+            }
+            var list = node as yz5.Azg;
+            if (list != null) { foreach (var item in list) CollectPackages(item); return; }
+            var map = node as CmB.kmo;
+            if (map != null) { foreach (var entry in map) CollectPackages(entry.Value); }
+        }
+
+        /// <summary>Attaches every object to its stored data and has it read it (the root first).</summary>
+        public void fmMA()
+        {
+            rootPackage.VmwR().AttachStoredData(rootPackage);
+            rootPackage.VmwR().LoadObjectData();
+            foreach (var package in OtherPackages)
+            {
+                package.VmwR().AttachStoredData(package);
+                package.VmwR().LoadObjectData();
+            }
+        }
+
+        /// <summary>
+        /// Detaches every object from its stored data: the other packages before the root, which
+        /// comes last, after everything that depends on it.
+        /// </summary>
+        public void ImMj()
+        {
+            foreach (var package in OtherPackages)
+            {
+                package.VmwR().AttachStoredData(null);
+            }
+            rootPackage.VmwR().AttachStoredData(null);
+        }
+    }
+}
