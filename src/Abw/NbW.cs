@@ -363,7 +363,7 @@ namespace Abw
 			string infoPath = Path.Combine(kjYv, Path.GetFileName(downloadPath) + fraD.xraI.qESJ(3522));
 			WriteCacheInfo(info, infoPath);
 			isConverting = true;
-			xeq.peu.AYg().rFKS(new string[] { fraD.xraI.qESJ(3354) }).ContinueWith(task => isConverting = false);
+			xeq.peu.AYg().ForkChildProcessAsync(new string[] { fraD.xraI.qESJ(3354) }).ContinueWith(task => isConverting = false);
 		}
 
 		/// <summary>
@@ -959,7 +959,7 @@ namespace Abw
 			File.Copy(sourceUri, pendingPath);
 			WriteCacheInfo(info, infoPath);
 			isConverting = true;
-			xeq.peu.AYg().rFKS(new string[] { fraD.xraI.qESJ(3354) }).ContinueWith(task =>
+			xeq.peu.AYg().ForkChildProcessAsync(new string[] { fraD.xraI.qESJ(3354) }).ContinueWith(task =>
 			{
 				isConverting = false;
 			});
@@ -1433,7 +1433,7 @@ namespace Abw
 				// run, so listeners see the converted libraries.
 				if (needsConversion)
 				{
-					xeq.peu.AYg().rFKS(new string[] { fraD.xraI.qESJ(3354) }).ContinueWith(OnConversionFinished);
+					xeq.peu.AYg().ForkChildProcessAsync(new string[] { fraD.xraI.qESJ(3354) }).ContinueWith(OnConversionFinished);
 					return;
 				}
 				B7o.O78.jq5V().MF7g(new gHU.FHJ(Owner.OnLoadCompleted), true);

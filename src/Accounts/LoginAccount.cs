@@ -108,7 +108,7 @@ namespace Accounts
         public string Host
         {
             // Quaratia logins ignore the stored host and always resolve it at read time.
-            get => IsQuaratiaLogin() ? sO3u.SO3S.eOGU() : _host;
+            get => IsQuaratiaLogin() ? Sitemap.CloudServices.CloudServiceHttp.ServerUrl : _host;
             set => _host = value;
         }
 
@@ -301,7 +301,7 @@ namespace Accounts
             data.Add("key", key);
             // The flag is sent as bool.ToString(), that is "True" or "False".
             data.Add("log", log.ToString());
-            return sO3u.SO3S.yO37(path, data, null, null, null);
+            return Sitemap.CloudServices.CloudServiceHttp.PostForm(path, data, null, null, null);
         }
 
         public void Login()

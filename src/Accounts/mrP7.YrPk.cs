@@ -19,7 +19,7 @@ namespace Accounts
             parameters = new VVJB.cVJj<string, string>();
             parameters["email"] = (string)email;
             // A null response means the request failed or the reply was not a dictionary.
-            var response = sO3u.SO3S.yO37((string)host + "/accounts/check-email-available", parameters, null, null, null) as VVJB.cVJj<string, object>;
+            var response = Sitemap.CloudServices.CloudServiceHttp.PostForm((string)host + "/accounts/check-email-available", parameters, null, null, null) as VVJB.cVJj<string, object>;
             if (response == null)
             {
                 return new Results.OperationResult(false, SIc5.eIcP.AIc8(Quaratia.International.ValderoErrorType.ServerNoResponse, "", ""));
@@ -63,7 +63,7 @@ namespace Accounts
             VVJB.cVJj<string, string> parameters = null;
             Accounts.LoginAccount.LoginResult response = null;
 
-            ((Accounts.LoginAccount)account).Update(null, null, null, null, null, null, null, sO3u.SO3S.eOGU());
+            ((Accounts.LoginAccount)account).Update(null, null, null, null, null, null, null, Sitemap.CloudServices.CloudServiceHttp.ServerUrl);
 
             parameters = new VVJB.cVJj<string, string>();
             parameters["email"] = (string)email;
@@ -72,7 +72,7 @@ namespace Accounts
             parameters["client_id"] = "password";
             parameters["application"] = AIVB.sIVi.IIVW;
 
-            response = Accounts.LoginAccount.ParseLoginResult(sO3u.SO3S.yO37(((Accounts.LoginAccount)account).Host + "/authentication/login", parameters, null, null, null));
+            response = Accounts.LoginAccount.ParseLoginResult(Sitemap.CloudServices.CloudServiceHttp.PostForm(((Accounts.LoginAccount)account).Host + "/authentication/login", parameters, null, null, null));
             LoginResults.LoginResult result = new LoginResults.LoginResult(response);
 
             if (result.Success)
@@ -88,9 +88,9 @@ namespace Accounts
 
         public static lr5A.Pr5O LogIn(object account, object email, object password, bool remember)
         {
-            ((Accounts.LoginAccount)account).Update(null, null, null, null, null, null, null, sO3u.SO3S.eOGU());
+            ((Accounts.LoginAccount)account).Update(null, null, null, null, null, null, null, Sitemap.CloudServices.CloudServiceHttp.ServerUrl);
 
-            Accounts.LoginAccount.LoginResult response = Accounts.LoginAccount.ParseLoginResult(Accounts.LoginAccount.PostTokenRequest(email, password, sO3u.SO3S.eOGU(), false, string.Empty));
+            Accounts.LoginAccount.LoginResult response = Accounts.LoginAccount.ParseLoginResult(Accounts.LoginAccount.PostTokenRequest(email, password, Sitemap.CloudServices.CloudServiceHttp.ServerUrl, false, string.Empty));
 
             lr5A.Pr5O result = new lr5A.Pr5O(response);
 

@@ -1463,13 +1463,13 @@ namespace AxfCommonLib
                 if (account != null)
                 {
                     cookies = new CookieContainer();
-                    sO3u.SO3S.gO3k(cookies, account);
+                    Sitemap.CloudServices.CloudServiceHttp.AddTokenCookie(cookies, account);
                 }
             }
 
             try
             {
-                if (!sO3u.SO3S.WOGg(downloadUrl, cacheFile, false, cookies))
+                if (!Sitemap.CloudServices.CloudServiceHttp.DownloadFile(downloadUrl, cacheFile, false, cookies))
                 {
                     message = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(49536));
                     onFinished?.Invoke();
@@ -1809,7 +1809,7 @@ namespace AxfCommonLib
             parameters[lLQ0.ELQe.ULf1(50290)] = prototypeId.ToString();
             parameters[lLQ0.ELQe.ULf1(50320)] = ((int)type).ToString(CultureInfo.InvariantCulture);
 
-            return sO3u.SO3S.qOGy<Tuple<string, Guid, string>>(lLQ0.ELQe.ULf1(50352), parameters, account, lLQ0.ELQe.ULf1(50402), false, false, false, null, false, null);
+            return Sitemap.CloudServices.CloudServiceHttp.CallApi<Tuple<string, Guid, string>>(lLQ0.ELQe.ULf1(50352), parameters, account, lLQ0.ELQe.ULf1(50402), false, false, false, null, false, null);
         }
 
         internal static RpResponseObject<Tuple<string, Guid, string>> RequestCloudLibrarySource(object shortcutId, Guid prototypeId, ShortcutFileType type)
@@ -1819,7 +1819,7 @@ namespace AxfCommonLib
             parameters[lLQ0.ELQe.ULf1(50290)] = prototypeId.ToString();
             parameters[lLQ0.ELQe.ULf1(50320)] = ((int)type).ToString(CultureInfo.InvariantCulture);
 
-            var response = sO3u.SO3S.yO3p<RpResponseObject<Tuple<string, Guid, string>>>(sO3u.SO3S.eOGU() + lLQ0.ELQe.ULf1(50424), parameters, null, null, true, false, null);
+            var response = Sitemap.CloudServices.CloudServiceHttp.Post<RpResponseObject<Tuple<string, Guid, string>>>(Sitemap.CloudServices.CloudServiceHttp.ServerUrl + lLQ0.ELQe.ULf1(50424), parameters, null, null, true, false, null);
             if (response == null)
             {
                 response = new RpResponseObject<Tuple<string, Guid, string>>();

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CIa2;
+using RepeaterValues;
 using hUXG;
 using MV8j;
 using RIkh;
@@ -10,16 +10,16 @@ namespace B1dh
 {
     public class J1dm : t1dH.n1d9
     {
-        private Dictionary<(int, int), SIaJ> previousValues;
+        private Dictionary<(int, int), CellValue> previousValues;
         private readonly global::Quaratia.Geometry.Vector2D scrollLocation;
         private readonly TUXY<KUlH>.KMJB selection;
 
-        public Dictionary<(int, int), SIaJ> M1df()
+        public Dictionary<(int, int), CellValue> M1df()
         {
             return previousValues;
         }
 
-        public void h1dv(Dictionary<(int, int), SIaJ> values)
+        public void h1dv(Dictionary<(int, int), CellValue> values)
         {
             previousValues = values;
         }
@@ -115,13 +115,13 @@ namespace B1dh
             {
                 (int r, int c) = patch.Key;
                 var before = patch.Value;
-                F1dj(before, new SIaJ(""), r, c, false, g1dt);
+                F1dj(before, new CellValue(""), r, c, false, g1dt);
             }
         }
 
         private void ClearCell(int row, int column)
         {
-            F1dj(new SIaJ(""), M1df()[(row, column)], row, column, false, g1dt);
+            F1dj(new CellValue(""), M1df()[(row, column)], row, column, false, g1dt);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace BackgroundImage
                 hVv.VV2.DT1g(wxDc.FxDB.bJku(139912)),
                 hVv.VV2.DT1g(wxDc.FxDB.bJku(139952))
             };
-            RepeatDropdown = h4Q.M4A.OhnW(labels, 140d, false);
+            RepeatDropdown = PropertyPanels.PropertiesEditor.CreateEditableCombo(labels, 140d, false);
             RepeatDropdown.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(140018));
 
             // Seven values for seven labels; reordering either list alone maps a label to the

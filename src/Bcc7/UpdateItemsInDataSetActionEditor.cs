@@ -103,7 +103,7 @@ namespace Bcc7
             // The row is found by its name in column 0. Names are taken as unique; with
             // duplicates, the first match wins.
             int rowIndex = FindRowIndex(rowName);
-            CIa2.SIaJ value = table.II7T(rowIndex, 1);
+            RepeaterValues.CellValue value = table.II7T(rowIndex, 1);
             RowEditor row = CreateRowEditor(value, rowName);
             // The editor is inserted at the table position of the row, so the panel order keeps
             // matching the table order that FindRowIndex relies on.
@@ -120,7 +120,7 @@ namespace Bcc7
         {
             for (int z = 0; z < table.pI7c(); z++)
             {
-                if (rowName == table.II7T(z, 0).xIkc())
+                if (rowName == table.II7T(z, 0).GetText())
                     return z;
             }
 
@@ -137,14 +137,14 @@ namespace Bcc7
 
             for (int z = 0; z < table.pI7c(); z++)
             {
-                CIa2.SIaJ value = table.II7T(z, 1);
-                string rowName = table.II7T(z, 0).xIkc();
+                RepeaterValues.CellValue value = table.II7T(z, 1);
+                string rowName = table.II7T(z, 0).GetText();
 
                 rowsPanel.vOFS(CreateRowEditor(value, rowName), true);
             }
         }
 
-        RowEditor CreateRowEditor(CIa2.SIaJ value, string rowName)
+        RowEditor CreateRowEditor(RepeaterValues.CellValue value, string rowName)
         {
             var row = new RowEditor(this, value, rowName);
             row.ValueChanged += new EventHandler(RowEditor_ValueChanged);
@@ -254,9 +254,9 @@ namespace Bcc7
             hOM0.wOMe imageEditor;
             BUaS.PUaZ imagePicker;
             readonly UpdateItemsInDataSetActionEditor owner;
-            CIa2.SIaJ literalValue;
-            CIa2.SIaJ imageValue;
-            CIa2.SIaJ currentValue;
+            RepeaterValues.CellValue literalValue;
+            RepeaterValues.CellValue imageValue;
+            RepeaterValues.CellValue currentValue;
             uOlo.mOlh selectedPage;
             readonly pIyO.SimpleWeakEvent valueChangedHandlers;
             readonly pIyO.SimpleWeakEvent removeClickedHandlers;
@@ -320,7 +320,7 @@ namespace Bcc7
                 get { return RepeaterTable ?? owner.table; }
             }
 
-            public CIa2.SIaJ Value
+            public RepeaterValues.CellValue Value
             {
                 get { return currentValue; }
                 // Every assignment raises ValueChanged, even when the value is equal, so the owner
@@ -344,7 +344,7 @@ namespace Bcc7
                 remove { removeClickedHandlers.Remove(value); }
             }
 
-            public RowEditor(UpdateItemsInDataSetActionEditor owner, CIa2.SIaJ value, string rowName)
+            public RowEditor(UpdateItemsInDataSetActionEditor owner, RepeaterValues.CellValue value, string rowName)
             {
                 valueChangedHandlers = new pIyO.SimpleWeakEvent();
                 removeClickedHandlers = new pIyO.SimpleWeakEvent();
@@ -492,7 +492,7 @@ namespace Bcc7
                 // types never carries a foreign value into it.
                 if (Value.Type == Quaratia.DocumentModel.DataType.Literal)
                 {
-                    Quaratia.DocumentModel.Expressions.StringLiteral literal = Value.TIky();
+                    Quaratia.DocumentModel.Expressions.StringLiteral literal = Value.GetLiteral();
                     if (literal != null)
                     {
                         literal.RepeaterScope = ScopeTable;
@@ -507,7 +507,7 @@ namespace Bcc7
                 else if (Value.Type == Quaratia.DocumentModel.DataType.Text)
                 {
                     literalValue = Value;
-                    literalTextBox.Text = Value.xIkc();
+                    literalTextBox.Text = Value.GetText();
                 }
                 else
                     literalValue = RIkh.WIkm.II7A("");
@@ -521,7 +521,7 @@ namespace Bcc7
                 if (isUpdatingText)
                     return;
 
-                Quaratia.DocumentModel.Expressions.StringLiteral literal = Value.TIky();
+                Quaratia.DocumentModel.Expressions.StringLiteral literal = Value.GetLiteral();
                 // The scope of the current literal is kept, so typing changes only the text and
                 // not the expression scope.
                 lyIT.IyIH scope = literal?.Scope;
@@ -539,7 +539,7 @@ namespace Bcc7
                 dialog.qNOh(this);
 
                 oyUQ.gyUo document = (oyUQ.gyUo)(object)Document;
-                Quaratia.DocumentModel.Expressions.StringLiteral literal = Value.TIky();
+                Quaratia.DocumentModel.Expressions.StringLiteral literal = Value.GetLiteral();
                 // Without a current literal, an empty one provides the scope and text for the
                 // dialog.
                 if (literal == null)
@@ -581,7 +581,7 @@ namespace Bcc7
                 // A non-image value starts the image editor with the oOXu image and an empty name.
                 if (Value.Type == Quaratia.DocumentModel.DataType.Image)
                 {
-                    imagePicker.aUk9(Value.AIkI());
+                    imagePicker.aUk9(Value.GetImage());
                     imageValue = Value;
                 }
                 else
@@ -629,7 +629,7 @@ namespace Bcc7
                 if (Value.Type != Quaratia.DocumentModel.DataType.Page)
                     page = null;
                 else
-                    page = Project.hLn7().gODS(Value.WIkV());
+                    page = Project.hLn7().gODS(Value.GetPageId());
 
                 SelectedPage = page;
             }
@@ -676,7 +676,7 @@ namespace Bcc7
                 // When the page changes, it is looked up again by the id stored in the value,
                 // which refreshes the shown name and moves the handler to the current page object.
                 if (SelectedPage != null)
-                    SelectedPage = Project.hLn7().gODS(Value.WIkV());
+                    SelectedPage = Project.hLn7().gODS(Value.GetPageId());
             }
         }
     }

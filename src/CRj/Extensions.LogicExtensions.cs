@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
 using Rect = global::Geometry.Rect;
+using Seq = global::Wgh.zgc;
 
 namespace CRj
 {
@@ -15,17 +16,17 @@ namespace CRj
 
 		public static IEnumerable<PageObject> WhereCanSet(this IEnumerable<PageObject> objects, PName pname)
 		{
-			return Seq.Where(objects, obj => PropertyAccess.CanSet(obj.Capabilities, pname, null));
+			return Seq.bTuF(objects, obj => PropertyAccess.CanSet(obj.Capabilities, pname, null));
 		}
 
 		public static Quaratia.Platform.Controls.Capabilities Capabilities(this IEnumerable<PageObject> objects)
 		{
-			return Seq.Aggregate<PageObject, Quaratia.Platform.Controls.Capabilities>(ExpandLayers(objects, true), (Quaratia.Platform.Controls.Capabilities)0L, (current, obj) => current | obj.Capabilities);
+			return Seq.OT4v<PageObject, Quaratia.Platform.Controls.Capabilities>(ExpandLayers(objects, true), (Quaratia.Platform.Controls.Capabilities)0L, (current, obj) => current | obj.Capabilities);
 		}
 
 		public static ObjectStyle CombinedStyle(this IEnumerable<PageObject> objects, object name, IEnumerable<PName> properties = null)
 		{
-			objects = Seq.ToList(objects);
+			objects = Seq.ITqD(objects);
 			if (Seq.IsEmpty(objects))
 			{
 				return ObjectStyle.Empty;
@@ -43,8 +44,8 @@ namespace CRj
 
 		public static ObjectStyle StyleForState(this IEnumerable<PageObject> objects, object name, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal)
 		{
-			objects = Seq.ToList(objects);
-			ObjectStyle style = StyleMerger.Merge<ObjectStyle>(Seq.ToArray<ObjectStyle>(Seq.Select<PageObject, ObjectStyle>(objects, obj => obj.GetStyleForState(state, false))), name);
+			objects = Seq.ITqD(objects);
+			ObjectStyle style = StyleMerger.Merge<ObjectStyle>(Seq.vTqL<ObjectStyle>(Seq.Select<PageObject, ObjectStyle>(objects, obj => obj.GetStyleForState(state, false))), name);
 			style.SetBase(Seq.First(objects).BaseStyle());
 			style.Capabilities = Capabilities(objects);
 			return style;
@@ -52,13 +53,13 @@ namespace CRj
 
 		public static bool StylesDiffer(this IEnumerable<PageObject> objects, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
 		{
-			objects = Seq.ToList(objects);
+			objects = Seq.ITqD(objects);
 			if (Seq.Count(objects) == 1)
 			{
 				return false;
 			}
 			StyleValues first = Seq.First(objects).PersistedState().StyleValues();
-			foreach (PageObject obj in Seq.Skip(objects, 1))
+			foreach (PageObject obj in Seq.fTqz(objects, 1))
 			{
 				StyleValues other = obj.PersistedState().StyleValues();
 				if (first.AnyF(other, state, obj.Capabilities))
@@ -71,24 +72,24 @@ namespace CRj
 
 		public static IEnumerable<PageObject> Included(this IEnumerable<PageObject> objects)
 		{
-			return Seq.Where(objects, obj => obj.IsIncluded());
+			return Seq.bTuF(objects, obj => obj.IsIncluded());
 		}
 
 		public static IEnumerable<PageObject> Placed(this IEnumerable<PageObject> objects)
 		{
-			return Seq.Where(objects, obj => obj.IsPlaced());
+			return Seq.bTuF(objects, obj => obj.IsPlaced());
 		}
 
 		public static IEnumerable<PageObject> WherePlacementIgnored(this IEnumerable<PageObject> objects)
 		{
-			return Seq.Where(objects, obj => Placement.Ignore(obj.PersistedState().Placed));
+			return Seq.bTuF(objects, obj => Placement.Ignore(obj.PersistedState().Placed));
 		}
 
 		public static Rect CombinedSizingRect(this IEnumerable<PageObject> objects)
 		{
 			if (!Seq.IsEmpty(objects))
 			{
-				return RectMath.Bounds(Seq.SelectMany<PageObject, SizingBox>(objects, obj => obj.SizingRects(), false));
+				return RectMath.Bounds(Seq.ATqM<PageObject, SizingBox>(objects, obj => obj.SizingRects(), false));
 			}
 			return Rect.Empty;
 		}
@@ -113,7 +114,7 @@ namespace CRj
 
 		public static SizingBox ContentRect(this IEnumerable<PageObject> objects)
 		{
-			objects = Seq.ToList(Included(objects));
+			objects = Seq.ITqD(Included(objects));
 			if (Seq.IsEmpty(objects))
 			{
 				return (SizingBox)Rect.Empty;
@@ -127,7 +128,7 @@ namespace CRj
 
 		public static SizingBox ControlRect(this IEnumerable<PageObject> objects)
 		{
-			objects = Seq.ToList(Included(objects));
+			objects = Seq.ITqD(Included(objects));
 			if (Seq.IsEmpty(objects))
 			{
 				return (SizingBox)Rect.Empty;
@@ -143,24 +144,24 @@ namespace CRj
 		{
 			if (!hit)
 			{
-				return Seq.Where(InLayer(objects, (Layer)layer, false), obj => rect.Contains(obj.Location()));
+				return Seq.bTuF(InLayer(objects, (Layer)layer, false), obj => rect.Contains(obj.Location()));
 			}
-			return Seq.Where(objects, obj => obj.Intersects(rect));
+			return Seq.bTuF(objects, obj => obj.Intersects(rect));
 		}
 
 		public static IEnumerable<PageObject> WhereHit(this IEnumerable<PageObject> objects, Rect rect, object ctx)
 		{
 			HitContext context = (HitContext)ctx;
-			return Seq.Where(objects, obj => obj.HitTest(rect, context));
+			return Seq.bTuF(objects, obj => obj.HitTest(rect, context));
 		}
 
 		public static Bag<PageObject> HitTest(this IEnumerable<PageObject> objects, Bag<Rect> rects, IEnumerable<IEditContainer> activeContainers = null, IEditContainer boundingContainer = null)
 		{
 			rects = Seq.OrEmpty<Rect>(rects);
 			Bag<PageObject> hits = new Bag<PageObject>();
-			if (Seq.IsNullOrEmpty(activeContainers))
+			if (Seq.qTOt(activeContainers))
 			{
-				CollectHits(hits, objects, obj => obj.IsIncluded() && Seq.Any<Rect>(rects, obj.Overlaps), activeContainers, boundingContainer);
+				CollectHits(hits, objects, obj => obj.IsIncluded() && Seq.WTqi<Rect>(rects, obj.Overlaps), activeContainers, boundingContainer);
 			}
 			else
 			{
@@ -174,10 +175,10 @@ namespace CRj
 			IEditContainer found = null;
 			foreach (PageObject obj in ExpandLayers(objects, true))
 			{
-				if (found == null && Seq.HasItems<IEditContainer>(activeContainers))
+				if (found == null && Seq.tTqa<IEditContainer>(activeContainers))
 				{
 					IEditContainer container = obj as IEditContainer;
-					if (container != null && Seq.Contains<IEditContainer>(activeContainers, container) && !(obj is Layer))
+					if (container != null && Seq.zT4Q<IEditContainer>(activeContainers, container) && !(obj is Layer))
 					{
 						found = container;
 						continue;
@@ -209,18 +210,18 @@ namespace CRj
 
 		public static PageObject AtPoint(this IEnumerable<PageObject> objects, Point point, IEditContainer container = null)
 		{
-			return Seq.Find<PageObject>(InHitOrder(objects, container), obj => obj.IsAtPoint(point, false));
+			return Seq.STqQ<PageObject>(InHitOrder(objects, container), obj => obj.IsAtPoint(point, false));
 		}
 
 		public static PageObject CandidateAtPoint(this IEnumerable<PageObject> objects, Point point, object dragging)
 		{
 			PageObject current = (PageObject)dragging;
-			return Seq.Find<PageObject>(Seq.Skip(Seq.SkipWhile<PageObject>(InHitOrder(objects, null), obj => obj != current), 1), obj => obj.IsAtPoint(point, false));
+			return Seq.STqQ<PageObject>(Seq.fTqz(Seq.SkipWhile<PageObject>(InHitOrder(objects, null), obj => obj != current), 1), obj => obj.IsAtPoint(point, false));
 		}
 
 		public static IEnumerable<PageObject> InHitOrder(this IEnumerable<PageObject> objects, IEditContainer container = null)
 		{
-			List<PageObject> list = Seq.ToList(Seq.Reverse(objects));
+			List<PageObject> list = Seq.ITqD(Seq.JT4o(objects));
 			if (container != null)
 			{
 				Layer layer;
@@ -240,7 +241,7 @@ namespace CRj
 			HashSet<PageObject> pending = new HashSet<PageObject>(list);
 			foreach (PageObject obj in list)
 			{
-				foreach (Layer ancestor in Seq.Reverse(obj.AncestorLayers()))
+				foreach (Layer ancestor in Seq.JT4o(obj.AncestorLayers()))
 				{
 					if (pending.Remove((PageObject)ancestor))
 					{
@@ -307,17 +308,17 @@ namespace CRj
 
 		public static IEnumerable<PageObject> Foreground(this IEnumerable<PageObject> objects)
 		{
-			return Seq.Where(objects, obj => !obj.IsBackground);
+			return Seq.bTuF(objects, obj => !obj.IsBackground);
 		}
 
 		public static IEnumerable<PageObject> WhereNotLocked(this IEnumerable<PageObject> objects, bool backgroundOverridesLayer = true)
 		{
-			return Seq.Where(objects, obj => !obj.Locked(backgroundOverridesLayer));
+			return Seq.bTuF(objects, obj => !obj.Locked(backgroundOverridesLayer));
 		}
 
 		public static IEnumerable<PageObject> Locked(this IEnumerable<PageObject> objects, bool backgroundOverridesLayer = true)
 		{
-			return new PageObjectSet(Seq.Where(objects, obj => obj.Locked(backgroundOverridesLayer)));
+			return new PageObjectSet(Seq.bTuF(objects, obj => obj.Locked(backgroundOverridesLayer)));
 		}
 
 		public static bool AllLocked(this IEnumerable<PageObject> objects, bool backgroundOverridesLayer = true)
@@ -334,29 +335,29 @@ namespace CRj
 		{
 			if (types != null)
 			{
-				return Seq.Where(objects, obj => types.Contains(obj.ActualTypeName));
+				return Seq.bTuF(objects, obj => types.Contains(obj.ActualTypeName));
 			}
 			return objects;
 		}
 
 		public static IEnumerable<T> OfTypeNames<T>(this IEnumerable<PageObject> objects, ICollection<string> types) where T : PageObject
 		{
-			return Seq.Cast<T>(OfTypeNames(objects, types));
+			return Seq.dTqw<T>(OfTypeNames(objects, types));
 		}
 
 		public static IEnumerable<PageObject> OfKind<T>(this IEnumerable<PageObject> objects) where T : PageObject
 		{
-			return Seq.WhereOfType<PageObject>(objects, typeof(T));
+			return Seq.STue<PageObject>(objects, typeof(T));
 		}
 
 		public static IEnumerable<PageObject> Uncontained(this IEnumerable<PageObject> objects)
 		{
-			return Seq.Where(objects, obj => !obj.IsContained);
+			return Seq.bTuF(objects, obj => !obj.IsContained);
 		}
 
 		public static IEnumerable<PageObject> Contained(this IEnumerable<PageObject> objects)
 		{
-			return Seq.Where(objects, obj => obj.IsContained);
+			return Seq.bTuF(objects, obj => obj.IsContained);
 		}
 
 		private static void AddExpanded(IEnumerable<PageObject> objects, Bag<PageObject> result, bool includeLayers = true)
@@ -382,7 +383,7 @@ namespace CRj
 		public static IEnumerable<PageObject> ExpandContainers(this IEnumerable<PageObject> objects, bool includeContainers = true, Predicate<PageObject> filter = null)
 		{
 			Bag<PageObject> result = new Bag<PageObject>();
-			foreach (PageObject obj in Seq.Where(objects, o => filter == null || filter(o)))
+			foreach (PageObject obj in Seq.bTuF(objects, o => filter == null || filter(o)))
 			{
 				IEditContainer container = obj as IEditContainer;
 				if (container != null)
@@ -415,17 +416,17 @@ namespace CRj
 
 		public static IEnumerable<PageObject> InLayer(this IEnumerable<PageObject> objects, Layer layer = null, bool reverse = false)
 		{
-			IEnumerable<PageObject> result = Seq.Distinct(Seq.Select<PageObject, PageObject>(objects, obj => obj.TopmostIn(layer, false)));
+			IEnumerable<PageObject> result = Seq.KTqA(Seq.Select<PageObject, PageObject>(objects, obj => obj.TopmostIn(layer, false)));
 			if (!reverse)
 			{
 				return result;
 			}
-			return Seq.Reverse(result);
+			return Seq.JT4o(result);
 		}
 
 		public static Layer CommonLayer(this IEnumerable<PageObject> objects)
 		{
-			objects = Seq.ToList(objects);
+			objects = Seq.ITqD(objects);
 			Layer layer = Seq.First(objects).ParentLayer();
 			foreach (PageObject obj in objects)
 			{
@@ -440,7 +441,7 @@ namespace CRj
 
 		public static DiagramModel CommonDiagram(this IEnumerable<PageObject> objects)
 		{
-			objects = Seq.ToList(objects);
+			objects = Seq.ITqD(objects);
 			DiagramModel diagram = Diagram(objects);
 			foreach (PageObject obj in objects)
 			{
@@ -466,7 +467,7 @@ namespace CRj
 					Rect bounds = layer.BoundingRect;
 					BoxOutline outline = new BoxOutline(new Thickness?(new Thickness(1d)), Quaratia.Platform.BoxModel.BorderBox);
 					outline.Add((SizingBox)bounds);
-					List<BoxOutline.Edge> edges = Seq.ToList(Seq.Cast<BoxOutline.Edge>(outline.Edges()));
+					List<BoxOutline.Edge> edges = Seq.ITqD(Seq.dTqw<BoxOutline.Edge>(outline.Edges()));
 					yield return new Rect(edges[0].Start, bounds.Width, 10d);
 					yield return new Rect(edges[1].Start, 1d, bounds.Height);
 					yield return new Rect(edges[2].End, bounds.Width, 1d);
@@ -489,12 +490,12 @@ namespace CRj
 				}
 			}
 			List<Rect> list = new List<Rect>();
-			foreach (Layer layer in Seq.Reverse(hashSet))
+			foreach (Layer layer in Seq.JT4o(hashSet))
 			{
 				Rect bounds = layer.BoundingRect;
 				BoxOutline outline = new BoxOutline(new Thickness?(new Thickness(1d)), Quaratia.Platform.BoxModel.BorderBox);
 				outline.Add((SizingBox)bounds);
-				List<BoxOutline.Edge> edges = Seq.ToList(Seq.Cast<BoxOutline.Edge>(outline.Edges()));
+				List<BoxOutline.Edge> edges = Seq.ITqD(Seq.dTqw<BoxOutline.Edge>(outline.Edges()));
 				list.Add(new Rect(edges[0].Start, bounds.Width, 10d));
 				list.Add(new Rect(edges[1].Start, 1d, bounds.Height));
 				list.Add(new Rect(edges[2].End, bounds.Width, 1d));
@@ -505,7 +506,7 @@ namespace CRj
 
 		public static DiagramModel Diagram(this IEnumerable<PageObject> objects)
 		{
-			PageObject pageObject = Seq.FirstOrDefault(objects);
+			PageObject pageObject = Seq.RTqu(objects);
 			if (pageObject == null)
 			{
 				return null;
@@ -515,7 +516,7 @@ namespace CRj
 
 		public static IEnumerable<ReferenceDiagramObject> ReferencedPages(this IEnumerable<PageObject> objects)
 		{
-			return Seq.OfType<ReferenceDiagramObject>(Flattened(objects, false, true, true, true, false, false, null));
+			return Seq.ATu5<ReferenceDiagramObject>(Flattened(objects, false, true, true, true, false, false, null));
 		}
 
 		public static IEnumerable<PageObject> Flattened(this IEnumerable<PageObject> objects, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, bool recurseLayers, bool recurseVisStates = false, List<PageRef> seenMasterInstances = null)
@@ -546,11 +547,11 @@ namespace CRj
 						{
 							throw new Exception("Flattened: panel.PanelDiagrams was null");
 						}
-						if (Seq.Any<PanelDiagram>(panel.PanelDiagrams, p => p == null))
+						if (Seq.WTqi<PanelDiagram>(panel.PanelDiagrams, p => p == null))
 						{
 							throw new Exception("Flattened: panel.PanelDiagrams has a null");
 						}
-						if (Seq.Any<PanelDiagram>(panel.PanelDiagrams, p => p.DiagramObjects == null))
+						if (Seq.WTqi<PanelDiagram>(panel.PanelDiagrams, p => p.DiagramObjects == null))
 						{
 							throw new Exception("Flattened: panel.PanelDiagrams has a diagram with DiagramObjects null");
 						}
@@ -563,7 +564,7 @@ namespace CRj
 						}
 						else
 						{
-							foreach (PageObject child in Seq.SelectMany<PanelDiagram, PageObject>(panel.PanelDiagrams, diagram => Flattened(diagram.DiagramObjects, recurse, true, recurseMasters, recurseRepeaters, recurseLayers, false, seenMasterInstances), false))
+							foreach (PageObject child in Seq.ATqM<PanelDiagram, PageObject>(panel.PanelDiagrams, diagram => Flattened(diagram.DiagramObjects, recurse, true, recurseMasters, recurseRepeaters, recurseLayers, false, seenMasterInstances), false))
 							{
 								yield return child;
 							}
@@ -580,7 +581,7 @@ namespace CRj
 						{
 							continue;
 						}
-						if (Seq.Any<PageRef>(seenMasterInstances, seen => (object)seen == (object)rdo.ReferredPage))
+						if (Seq.WTqi<PageRef>(seenMasterInstances, seen => (object)seen == (object)rdo.ReferredPage))
 						{
 							continue;
 						}
@@ -639,12 +640,12 @@ namespace CRj
 
 		public static IEnumerable<PageObject> FlattenedFrom(this object a, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<PageRef> seenMasterInstances = null)
 		{
-			return Flattened(Seq.Yield<PageObject>((PageObject)a), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
+			return Flattened(Seq.OTqY<PageObject>((PageObject)a), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
 		}
 
 		public static IEnumerable<PageObject> WithDescendants(this IEnumerable<PageObject> objects)
 		{
-			return Seq.SelectMany<PageObject, PageObject>(objects, SelfAndDescendants, false);
+			return Seq.ATqM<PageObject, PageObject>(objects, SelfAndDescendants, false);
 		}
 
 		public static IEnumerable<PageObject> SelfAndDescendants(this object a)

@@ -39,7 +39,7 @@ public class Tps : xAo.HAa<BkF.Rk1>
         };
     }
 
-    public Tps(iej.eew context, hNx.oNb anchorPanel)
+    public Tps(iej.eew context, Quaratia.Controls.SectionHeading anchorPanel)
     {
         Lraj.eraw.uYtZJ6();
         this.context = context;
@@ -125,7 +125,7 @@ public class Tps : xAo.HAa<BkF.Rk1>
         // anchorPanel, so anchorPanel is both changed here and placed in this panel's content.
         GridDefinitions.GridDefinition panelParent = rMT.uMv.YGkb(left, right, out anchorPicker);
         anchorPicker.bGTg(new EventHandler<EventArgs>(OnAnchorChanged));
-        anchorPanel.a69().lYUx(rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(180394)), panelParent, true), true);
+        anchorPanel.Content.lYUx(rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(180394)), panelParent, true), true);
         Content.lYUx(anchorPanel, true);
     }
 

@@ -105,7 +105,7 @@ namespace DVE
 					indicatorRect.X + Theme.Spacing, indicatorRect.Y + 1d,
 					indicatorRect.Right - Theme.Spacing, indicatorRect.Y);
 			} else {
-				e.OqSN().DrawLine(Theme.Current.PrimaryBorderColor.ToPen(1d),
+				e.OqSN().dF52(Theme.Current.PrimaryBorderColor.ToPen(1d),
 					indicatorRect.X + Theme.Spacing, indicatorRect.Y,
 					indicatorRect.Right - Theme.Spacing, indicatorRect.Y);
 			}

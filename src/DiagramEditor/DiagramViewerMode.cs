@@ -10,6 +10,7 @@ using Quaratia.DocumentModel.Objects;
 using Reinforced.Typings.Attributes;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 using Quaratia.Utils;
+using IDiagramObject = global::Gxd9.MxdE;
 
 namespace DiagramEditor
 {

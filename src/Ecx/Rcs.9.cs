@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
+using RectD = global::gxqi.Qxqy;
 
 namespace Ecx
 {

@@ -8,6 +8,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.AxDM.StyleInternal;
 using AxBrush = global::PrKP.xrK4;
 using AdaptiveView = global::dln.ulx;
+using Seq = global::Wgh.zgc;
 
 namespace FRF
 {
@@ -288,7 +289,7 @@ namespace FRF
                 }
                 else
                 {
-                    chain = new StyleChain(Seq.Concat(adaptive_states, BaseStyleChain()));
+                    chain = new StyleChain(Seq.vTql(adaptive_states, BaseStyleChain()));
                     chain.SetPrefixCount(adaptive_states.Count);
                 }
                 SetStyleChain(chain);
@@ -318,12 +319,12 @@ namespace FRF
         /// <param name="props">A set of styling properties to assign.</param>
         public virtual void SetStyle(IEnumerable<StyleProperty> props, Boolean unstyled = false)
         {
-            SetStyleCore(Seq.ToList(props), unstyled);
+            SetStyleCore(Seq.ITqD(props), unstyled);
         }
 
         internal void SetStyleCore(List<StyleProperty> props, Boolean unstyled)
         {
-            if (Seq.IsNull(props))
+            if (Seq.prs(props))
                 return;
 
             if (IsContained)
@@ -376,7 +377,7 @@ namespace FRF
         {
             // A null property list means all style properties.
             props = props ?? StyleProperties.All();
-            style.PropertyAssignFromDict(EffectiveStyle, skipUnstyled ? Seq.Where(props, StyleProperties.IsStyled) : props);
+            style.PropertyAssignFromDict(EffectiveStyle, skipUnstyled ? Seq.bTuF(props, StyleProperties.IsStyled) : props);
         }
 
         /// <summary>
@@ -392,7 +393,7 @@ namespace FRF
 
         public static List<StyleProperty> DefaultBaseStyle(object s)
         {
-            return Seq.ListOf(StyleProperty.Create(PName.BASE_STYLE, ((Style)s).Id, StringTable.Get(293596)));
+            return Seq.WTqS(StyleProperty.Create(PName.BASE_STYLE, ((Style)s).Id, StringTable.Get(293596)));
         }
 
         /// <summary>
@@ -713,7 +714,7 @@ namespace FRF
                     return true;
                 }
 
-                if (layeredFill != null && Seq.Any(layeredFill.Layers(), LayerNeedsShadowBitmap))
+                if (layeredFill != null && Seq.WTqi(layeredFill.Layers(), LayerNeedsShadowBitmap))
                 {
                     return true;
                 }
@@ -726,7 +727,7 @@ namespace FRF
             }
 
             var layeredBrush = fillBrush as LayeredBrush;
-            if (layeredBrush != null && Seq.Any(layeredBrush.Layers(), LayerNeedsBitmap))
+            if (layeredBrush != null && Seq.WTqi(layeredBrush.Layers(), LayerNeedsBitmap))
             {
                 return true;
             }

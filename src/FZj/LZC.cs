@@ -36,7 +36,7 @@ namespace FZj
             // clear the weight and style loaded from the mapping.
             this.fontComboBox.Bs1I(new EventHandler<tvx.evs>(this.OnFontChanged));
 
-            this.typefaceComboBox = h4Q.M4A.Thn0(190.0, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form);
+            this.typefaceComboBox = PropertyPanels.PropertiesEditor.CreateTypefaceCombo(190.0, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form);
             this.typefaceComboBox.Items = this.GetTypefaceItems(this.Mapping.Font);
             this.typefaceComboBox.SskE(this.Mapping.TypefaceName);
             // Same order as for the font: the stored typeface is selected before listening, so the
@@ -121,8 +121,8 @@ namespace FZj
             comboBox.Cs1s(true);
             comboBox.Margin = new global::Quaratia.RectD(0.0, 0.0, 10.0, 0.0);
             comboBox.esk3(new Nullable<global::Quaratia.RectD>(global::Quaratia.RectD.Zero));
-            h4Q.M4A.phny(comboBox);
-            h4Q.M4A.GhnT(comboBox);
+            PropertyPanels.PropertiesEditor.AddStandardSizes(comboBox);
+            PropertyPanels.PropertiesEditor.AddExtraSizes(comboBox);
             // Start with the same default font that new mappings use, so a fresh row and its
             // mapping agree.
             comboBox.SskE(xxAk.dxAN.smfz);

@@ -195,7 +195,7 @@ namespace Fkc
         /// </summary>
         public class zaE : pkR.Mki<tAp.uAM>
         {
-          public hNx.oNb KOWF;
+          public Quaratia.Controls.SectionHeading KOWF;
 
           private QkL OwnerNode()
           {
@@ -205,11 +205,11 @@ namespace Fkc
           public zaE(jVJ.OVo a)
               : base(a)
           {
-            hNx.oNb kOWF = new hNx.oNb("", null, false, false, 26d, false);
+            Quaratia.Controls.SectionHeading kOWF = new Quaratia.Controls.SectionHeading("", null, false, false, 26d, false);
             kOWF.Indent = 0.0;
-            kOWF.t6Z(false);
+            kOWF.ShowSeparator = false;
             this.KOWF = kOWF;
-            this.KOWF.u6t((EventHandler)this.OnToggled);
+            this.KOWF.CollapsedChanged += (EventHandler)this.OnToggled;
             this.lYUx(this.KOWF, true);
           }
 
@@ -217,12 +217,12 @@ namespace Fkc
           {
             // Acts only when the toggle state equals BM8. Any other call returns without expanding
             // or collapsing.
-            if (this.KOWF.m60() != this.BM8())
+            if (this.KOWF.IsCollapsed != this.BM8())
             {
               return;
             }
 
-            if (this.KOWF.m60())
+            if (this.KOWF.IsCollapsed)
             {
               this.JM0().GetTree().Collapse(this.JM0(), true, true);
             }
@@ -254,7 +254,7 @@ namespace Fkc
             int number = this.OwnerNode().Widgets.Count;
             this.KOWF.Number = number.ToString();
             this.KOWF.Text = this.OwnerNode().m7cv();
-            hNx.oNb kOWF = this.KOWF;
+            Quaratia.Controls.SectionHeading kOWF = this.KOWF;
             double width = this.Width;
             irxv.srxh location = this.KOWF.Location;
             kOWF.Width = width - location.X;

@@ -8,7 +8,7 @@ namespace FormatPanels
     using fraD;
     using DWZ = QuaratiaRPHelper.RPComponents.Contexts.FunctionButton;
     using GridSizing;
-    using hNx;
+    using Quaratia.Controls;
     using hOX;
     using hUM;
     using nCs;
@@ -28,7 +28,7 @@ namespace FormatPanels
     public abstract class FormatPanel : UIBase
     {
         private readonly double minimumHeight;
-        private oNb textFormat;
+        private SectionHeading textFormat;
         public static readonly orKY.DrKi HeaderFont;
         public static readonly orKY.DrKi CaptionFont;
 
@@ -44,9 +44,9 @@ namespace FormatPanels
         /// </summary>
         public double GetLayoutHeight() => MathExtensions.Max(base.Height, GetMinimumHeight());
 
-        public oNb GetTextFormat() => textFormat;
+        public SectionHeading GetTextFormat() => textFormat;
 
-        public void SetTextFormat(oNb format) => textFormat = format;
+        public void SetTextFormat(SectionHeading format) => textFormat = format;
 
         public virtual void Refresh()
         {
@@ -342,22 +342,22 @@ namespace FormatPanels
             };
         }
 
-        public static oNb CreateDefaultTextFormat()
+        public static SectionHeading CreateDefaultTextFormat()
         {
-            oNb format = new oNb(nf1.i2JE(xraI.qESJ(178400)), null, true, true, -1.0, true);
-            format.l6J(HeaderFont);
-            format.t6Z(false);
+            SectionHeading format = new SectionHeading(nf1.i2JE(xraI.qESJ(178400)), null, true, true, -1.0, true);
+            format.HeaderFont = HeaderFont;
+            format.ShowSeparator = false;
             format.Indent = 0.0;
-            format.z6b(0.0);
+            format.ContentIndent = 0.0;
             // The text color is read from the current theme when this method runs, so a format
             // made earlier keeps the color from that time.
             var textColor = TOf.Uqam().PrimaryTextColor;
-            format.G6k(textColor.mnQn());
+            format.Foreground = textColor.mnQn();
             // This spacer has a spacing of 14 and a top padding of 14, which sets the gap the
             // format adds.
             AwM spacer = new AwM(true, 14.0, true, null);
             spacer.PYL2(new NrVy.prKz(0.0, 14.0, 0.0, 0.0));
-            format.B6m(spacer);
+            format.Content = spacer;
             return format;
         }
 

@@ -92,9 +92,9 @@ namespace GEr
             // A click outside both cards changes no items, but WYUT below still runs.
             if (isYesClicked || isNoClicked)
             {
-                // Every item from JFKk gets the same bool: true for Yes, false for No. An empty
+                // Every item from Clients gets the same bool: true for Yes, false for No. An empty
                 // collection leaves nothing changed.
-                foreach (var value in xeq.peu.AYg().JFKk())
+                foreach (var value in xeq.peu.AYg().Clients)
                     value.lF37(isYesClicked);
             }
 
@@ -181,7 +181,7 @@ namespace GEr
         private void OnSelectAllClick(object a, EventArgs b)
         {
             var c = (LOj.XOw) a;
-            foreach (var value in xeq.peu.AYg().JFKk())
+            foreach (var value in xeq.peu.AYg().Clients)
                 value.lF37(c.Selected);
         }
 

@@ -253,27 +253,27 @@ namespace GISr
         /// <param name="typed">Whether the cells carry a type prefix.</param>
         /// <param name="images">The image bytes for image cells.</param>
         /// <returns></returns>
-        public static CIa2.SIaJ[][] LoadData(object text, bool typed, List<byte[]> images = null)
+        public static RepeaterValues.CellValue[][] LoadData(object text, bool typed, List<byte[]> images = null)
         {
             // The same pattern is used by LoadData and LoadDataFile and is passed to Read as the
             // field delimiter.
             return ParseData(text, new Regex("^(\\[\\[)(.*)(\\]\\])(.*)"), typed, images);
         }
 
-        public static CIa2.SIaJ[][] LoadDataFile(object path)
+        public static RepeaterValues.CellValue[][] LoadDataFile(object path)
         {
             return ParseData(File.ReadAllText((string)path), new Regex("^(\\[\\[)(.*)(\\]\\])(.*)"), false, null);
         }
 
-        private static CIa2.SIaJ[][] ParseData(object text, object fieldDelimiter, bool typed, List<byte[]> images = null)
+        private static RepeaterValues.CellValue[][] ParseData(object text, object fieldDelimiter, bool typed, List<byte[]> images = null)
         {
             var grid = Read(text, fieldDelimiter, null);
             var imageIndex = 0;
             var imageCount = images?.Count ?? 0;
-            var result = new CIa2.SIaJ[grid.Rows][];
+            var result = new RepeaterValues.CellValue[grid.Rows][];
             for (var row = 0; row < grid.Rows; row++)
             {
-                result[row] = new CIa2.SIaJ[grid.Columns];
+                result[row] = new RepeaterValues.CellValue[grid.Columns];
                 var cells = grid.BIZD(row);
                 var column = 0;
                 using (var enumerator = cells.GetEnumerator())
@@ -284,7 +284,7 @@ namespace GISr
                         // Untyped cells keep their raw text. Typed cells share imageIndex across
                         // the whole grid, so images are assigned to image cells in row-major
                         // order.
-                        result[row][column] = !typed ? new CIa2.SIaJ(cell) : ParseTypedCell(cell, images, ref imageIndex, ref imageCount);
+                        result[row][column] = !typed ? new RepeaterValues.CellValue(cell) : ParseTypedCell(cell, images, ref imageIndex, ref imageCount);
                         column++;
                     }
                 }
@@ -292,7 +292,7 @@ namespace GISr
             return result;
         }
 
-        private static CIa2.SIaJ ParseTypedCell(object cell, List<byte[]> images, ref int imageIndex, ref int imageCount)
+        private static RepeaterValues.CellValue ParseTypedCell(object cell, List<byte[]> images, ref int imageIndex, ref int imageCount)
         {
             // The cell is split at the first space only, so the value may itself contain spaces. A
             // cell without a space leaves array with a single element, and array[1] then throws.
@@ -304,10 +304,10 @@ namespace GISr
             switch (type)
             {
                 case DataType.Text:
-                    return new CIa2.SIaJ(value);
+                    return new RepeaterValues.CellValue(value);
                 case DataType.Page:
                     // The value must be a Guid string, or the constructor throws.
-                    return new CIa2.SIaJ(new Guid(value));
+                    return new RepeaterValues.CellValue(new Guid(value));
                 case DataType.Image:
                     {
                         // An image cell that has no remaining bytes falls back to this default
@@ -322,14 +322,14 @@ namespace GISr
                             // text stored with the cell.
                             image = new SOWk.CacheableImageSource(stream, FileHelpers.FileUtils.Extension(value), null, true);
                         }
-                        return new CIa2.SIaJ(image, value);
+                        return new RepeaterValues.CellValue(image, value);
                     }
                 default:
-                    return new CIa2.SIaJ(value);
+                    return new RepeaterValues.CellValue(value);
             }
         }
 
-        public static void WriteData(IEnumerable<CIa2.SIaJ[]> rows, out string values, out string typedValues, out List<byte[]> images, out Stream firstImage)
+        public static void WriteData(IEnumerable<RepeaterValues.CellValue[]> rows, out string values, out string typedValues, out List<byte[]> images, out Stream firstImage)
         {
             values = "";
             typedValues = "";
@@ -346,14 +346,14 @@ namespace GISr
                     for (var j = 0; j < row.Length; j++)
                     {
                         var cell = row[j];
-                        values = values + cell.xIkc() + "Literal";
-                        typedValues = typedValues + string.Format("TypeArg", yIam.VIad.jIah(cell.Type), cell.xIk1()) + "Literal";
+                        values = values + cell.GetText() + "Literal";
+                        typedValues = typedValues + string.Format("TypeArg", yIam.VIad.jIah(cell.Type), cell.GetComparisonValue()) + "Literal";
                         if (cell.Type == DataType.Image)
                         {
-                            images.Add(lIcW.StreamExtensions.ToByteArray(cell.AIkI().SOXM()));
+                            images.Add(lIcW.StreamExtensions.ToByteArray(cell.GetImage().SOXM()));
                             if (!hasFirstImage)
                             {
-                                firstImage = cell.AIkI().SOXM();
+                                firstImage = cell.GetImage().SOXM();
                                 hasFirstImage = true;
                             }
                         }

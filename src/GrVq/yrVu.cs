@@ -38,7 +38,7 @@ namespace GrVq
 
         public override string ToString()
         {
-            return string.Format(CultureInfo.InvariantCulture, xraI.qESJ(442692), this.HnBR);
+            return string.Format(CultureInfo.InvariantCulture, xraI.qESJ(442692), this.Geometry);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace ISP
 			{
 				if (Selection.Count == 1)
 				{
-					return ExtensionMethods.First<IDiagramObject>((IEnumerable<IDiagramObject>)Selection).Rotation;
+					return ExtensionMethods.First<YJv.oJ2>((IEnumerable<YJv.oJ2>)Selection).Rotation;
 				}
 				return 0.0;
 			}

@@ -18,7 +18,7 @@ using MOtd;
 using MV8j;
 using Newtonsoft.Json;
 using OOwz;
-using sO3u;
+using Sitemap.CloudServices;
 using sVXr;
 using V15o;
 using VVJB;
@@ -256,7 +256,7 @@ namespace JOtS
 				bool result = false;
 				LoginAccount login = hOtK();
 				Manifest manifest = rOmr().QOhV();
-				RpResponseObject<cVJj<string, string>> rpResponseObject = SO3S.qOGy<cVJj<string, string>>(ELQe.ULf1(411510), new cVJj<string, string>
+				RpResponseObject<cVJj<string, string>> rpResponseObject = CloudServiceHttp.CallApi<cVJj<string, string>>(ELQe.ULf1(411510), new cVJj<string, string>
 				{
 					[ELQe.ULf1(50270)] = rOmr().yOh1().Shortcut,
 					[ELQe.ULf1(50256)] = login.Token,
@@ -334,7 +334,7 @@ namespace JOtS
 				if (newManifest == null)
 				{
 					LoginAccount login = hOtK();
-					RpResponseObject<Manifest> response = SO3S.qOGy<Manifest>(ELQe.ULf1(411174), new cVJj<string, string>
+					RpResponseObject<Manifest> response = CloudServiceHttp.CallApi<Manifest>(ELQe.ULf1(411174), new cVJj<string, string>
 					{
 						{
 							ELQe.ULf1(50270),

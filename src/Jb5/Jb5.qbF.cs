@@ -1163,10 +1163,10 @@ namespace Jb5
 			{
 				using (B7o.O78.jq5V().uF7Y(Quaratia.GarbageCollection.GCLevel.Normal))
 				{
-					var startClients = FHt.jHD.I2eH<doC.coO>(xeq.peu.AYg().JFKk());
+					var startClients = FHt.jHD.I2eH<doC.coO>(xeq.peu.AYg().Clients);
 					Client.hFYu(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard, false);
 					MemoryManagement.MemoryCollector.ForceCollect();
-					foreach (doC.coO item in FHt.jHD.G2Em<doC.coO>(xeq.peu.AYg().JFKk(), x => !startClients.Contains(x)))
+					foreach (doC.coO item in FHt.jHD.G2Em<doC.coO>(xeq.peu.AYg().Clients, x => !startClients.Contains(x)))
 					{
 						item.CloseClient();
 					}

@@ -894,7 +894,7 @@ namespace Jqt
             }
             // The list is rebuilt with new item objects, so the combo's selection is synced again
             // afterwards.
-            baseStyleItems = h4Q.M4A.Ghnx<HxxX.lxxp>(StyleSheet.emKy(), StyleSheet.DefaultStyle, false);
+            baseStyleItems = PropertyPanels.PropertiesEditor.CreateStyleItems<HxxX.lxxp>(StyleSheet.emKy(), StyleSheet.DefaultStyle, false);
             GetBaseStyleCombo().Items = baseStyleItems;
             Controller.YWDK();
             UpdateBaseStyleCombo();
@@ -994,7 +994,7 @@ namespace Jqt
 
         protected Eff.wfO ktPb(object pairKey, ox7b.IImage pairValue)
         {
-            return h4Q.M4A.YhSj<object>(pairKey, pairValue, Nt30, AdjustIconForTheme);
+            return PropertyPanels.PropertiesEditor.CreateIconItem<object>(pairKey, pairValue, Nt30, AdjustIconForTheme);
         }
 
         private void OnComboDropDown(object sender, tvx.evs e)
@@ -1924,12 +1924,12 @@ namespace Jqt
 
         protected global::Quaratia.Platform.CollapsibleHeaderPanel Mtkq(bool fromOkDialog)
         {
-            Qf6.QfZ fontNameCombo = h4Q.M4A.nhnM(230.0, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form, false, false);
+            Qf6.QfZ fontNameCombo = PropertyPanels.PropertiesEditor.CreateFontFamilyCombo(230.0, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form, false, false);
             kt3w[fontNameCombo] = PName.FONT_NAME;
             VnM.jni fontNameRow = new VnM.jni(true, 0.0, true, null);
             fontNameRow.Vertical = false;
             fontNameRow.AddControls(new GnV.JnP[] { fontNameCombo });
-            Qf6.QfZ typefaceCombo = h4Q.M4A.Thn0(162.0, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form);
+            Qf6.QfZ typefaceCombo = PropertyPanels.PropertiesEditor.CreateTypefaceCombo(162.0, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form);
             kt3w[typefaceCombo] = PName.TYPEFACE;
             // The size box is limited to the range set by HtN's minimum and maximum constants.
             R0q.G07 fontSizeBox = xtPF((long)norratra.HtN.mvnU, (long)norratra.HtN.CvnY, 48.0, PName.FONT_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null);
@@ -2092,7 +2092,7 @@ namespace Jqt
                 StPd(PName.STRIKETHROUGH, uvO.Hv0.strikethrough, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56390)))
             });
             styleButtons.Margin = new global::Quaratia.RectD(padding, 0.0, padding, 0.0);
-            Qf6.QfZ baselineCombo = h4Q.M4A.yhns(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.Baseline>());
+            Qf6.QfZ baselineCombo = PropertyPanels.PropertiesEditor.CreateBaselineCombo(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.Baseline>());
             V0H.TextLabel baselineLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56938)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             baselineLabel.SetStyleName(wxDc.FxDB.bJku(32304));
             VnM.jni baselinePanel = new VnM.jni(true, 0.0, true, null);
@@ -2100,7 +2100,7 @@ namespace Jqt
             baselinePanel.AddControls(new GnV.JnP[] { baselineLabel, baselineCombo });
             baselinePanel.Margin = new global::Quaratia.RectD(padding, 0.0, padding, 15.0);
             kt3w[baselineCombo] = PName.TEXT_BASELINE;
-            Qf6.QfZ letterCaseCombo = h4Q.M4A.zhnm(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.LetterCasing>());
+            Qf6.QfZ letterCaseCombo = PropertyPanels.PropertiesEditor.CreateLetterCasingCombo(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.LetterCasing>());
             V0H.TextLabel letterCaseLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56958)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             letterCaseLabel.SetStyleName(wxDc.FxDB.bJku(32304));
             letterCaseLabel.Margin = new global::Quaratia.RectD(0.0, 6.0, 0.0, 0.0);

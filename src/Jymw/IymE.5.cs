@@ -392,7 +392,7 @@ namespace Jymw
                             // A package is recomputed if the lock info lists it or its current
                             // status still shows a lock, so a lock that was just released is also
                             // picked up.
-                            if (lockInfo.ContainsKey(kv.Key) || o.ryeJ() != Quaratia.Platform.Storage.RevisionTracking.RepositoryLockType.None)
+                            if (lockInfo.ContainsKey(kv.Key) || o.ryeJ() != Quaratia.DocumentModel.Saving.Team.TeamLockType.None)
                             {
                                 CyeG.Rye3 n = this.R10b(kv.Key, kv.Value.nyez().tOhS());
                                 CyeG.Rye3 prev;

@@ -324,7 +324,7 @@ namespace Jymw
                 IysG.pys3 referenceGuides = referenceDoc.GetSettings();
 
                 List<VysV.Fysc> addedGuides = new List<VysV.Fysc>();
-                foreach (zyFb.CyFj guide in sourceGuides.RysK())
+                foreach (MelsaVan.Project.PageGuides.RulerGuide guide in sourceGuides.RysK())
                 {
                     // Skip a guide the target already has, or one the base has; the latter means
                     // it was deleted locally, so it stays deleted.
@@ -343,15 +343,15 @@ namespace Jymw
                     targetGuides.jyso(addedGuides);
                 }
 
-                List<zyFb.CyFj> removedGuides = new List<zyFb.CyFj>();
-                foreach (zyFb.CyFj guide in targetGuides.RysK())
+                List<MelsaVan.Project.PageGuides.RulerGuide> removedGuides = new List<MelsaVan.Project.PageGuides.RulerGuide>();
+                foreach (MelsaVan.Project.PageGuides.RulerGuide guide in targetGuides.RysK())
                 {
                     // Guides absent from the base were added locally and are left untouched.
                     if (!referenceGuides.yys0(guide.RulerGuideId))
                     {
                         continue;
                     }
-                    zyFb.CyFj referenceGuide = referenceGuides.RysW(guide.RulerGuideId);
+                    MelsaVan.Project.PageGuides.RulerGuide referenceGuide = referenceGuides.RysW(guide.RulerGuideId);
                     // A guide whose value differs from the base was moved locally, and the local
                     // position wins over any upstream change.
                     if (guide.Value != referenceGuide.Value)
@@ -362,7 +362,7 @@ namespace Jymw
                     // guide if upstream deleted it.
                     if (sourceGuides.yys0(guide.RulerGuideId))
                     {
-                        zyFb.CyFj sourceGuide = sourceGuides.RysW(guide.RulerGuideId);
+                        MelsaVan.Project.PageGuides.RulerGuide sourceGuide = sourceGuides.RysW(guide.RulerGuideId);
                         guide.Value = sourceGuide.Value;
                     }
                     else

@@ -191,7 +191,7 @@ namespace Jymw
                 IysG.pys3 sourceGuides = ((dIDy.DesignDocument)source).GetSettings();
                 IysG.pys3 targetGuides = ((dIDy.DesignDocument)target).GetSettings();
                 List<VysV.Fysc> addedGuides = new List<VysV.Fysc>();
-                foreach (zyFb.CyFj guide in oyFs.kyFF.Regular(sourceGuides.RysK()))
+                foreach (MelsaVan.Project.PageGuides.RulerGuide guide in oyFs.kyFF.Regular(sourceGuides.RysK()))
                 {
                     if(targetGuides.yys0(guide.RulerGuideId))
                     {
@@ -201,7 +201,7 @@ namespace Jymw
                             // is left alone; the target's value wins.
                             continue;
                         }
-                        zyFb.CyFj referenceGuide = referenceGuides.RysW(guide.RulerGuideId);
+                        MelsaVan.Project.PageGuides.RulerGuide referenceGuide = referenceGuides.RysW(guide.RulerGuideId);
                         // Only a value that differs from the reference counts as a source edit; if
                         // the source still matches the reference, the target keeps its own value.
                         if(guide.Value != referenceGuide.Value)
@@ -219,7 +219,7 @@ namespace Jymw
                         // added back.
                         if(referenceGuides.yys0(guide.RulerGuideId))
                         {
-                            zyFb.CyFj referenceGuide = referenceGuides.RysW(guide.RulerGuideId);
+                            MelsaVan.Project.PageGuides.RulerGuide referenceGuide = referenceGuides.RysW(guide.RulerGuideId);
                             if(guide.Value == referenceGuide.Value)
                             {
                                 continue;
@@ -235,11 +235,11 @@ namespace Jymw
                     targetGuides.jyso(addedGuides);
                     ((Fyv4.byv5)changes).syvp(true);
                 }
-                List<zyFb.CyFj> removedGuides = new List<zyFb.CyFj>();
+                List<MelsaVan.Project.PageGuides.RulerGuide> removedGuides = new List<MelsaVan.Project.PageGuides.RulerGuide>();
                 // Only reference guides passing aysd are checked for removal; a guide in the
                 // reference that is gone from the source is also removed from the target, if the
                 // target has it.
-                foreach (zyFb.CyFj guide in eVaz.mVap.gVkc<zyFb.CyFj>(referenceGuides.RysK(), new LVaf.gVah<zyFb.CyFj, bool>(referenceGuides.aysd)))
+                foreach (MelsaVan.Project.PageGuides.RulerGuide guide in eVaz.mVap.gVkc<MelsaVan.Project.PageGuides.RulerGuide>(referenceGuides.RysK(), new LVaf.gVah<MelsaVan.Project.PageGuides.RulerGuide, bool>(referenceGuides.aysd)))
                 {
                     if(sourceGuides.yys0(guide.RulerGuideId))
                     {

@@ -1,4 +1,4 @@
-using CIa2;
+using RepeaterValues;
 using RIkh;
 
 namespace L1d7
@@ -7,23 +7,23 @@ namespace L1d7
     {
         private readonly int row;
         private readonly int column;
-        private readonly SIaJ oldValue;
-        private readonly SIaJ newValue;
+        private readonly CellValue oldValue;
+        private readonly CellValue newValue;
 
         public int Row => row;
         public int Column => column;
 
-        public SIaJ c1d6()
+        public CellValue c1d6()
         {
             return oldValue;
         }
 
-        public SIaJ x1d5()
+        public CellValue x1d5()
         {
             return newValue;
         }
 
-        public E1dk(WIkm data, int row, int column, SIaJ value, WIkm context, WIkm owner, bool refresh = true) : base(data, refresh)
+        public E1dk(WIkm data, int row, int column, CellValue value, WIkm context, WIkm owner, bool refresh = true) : base(data, refresh)
         {
             this.row = row;
             this.column = column;
@@ -34,7 +34,7 @@ namespace L1d7
             if (row == -1)
             {
                 var cc = Data.AIkC(column);
-                SIaJ np;
+                CellValue np;
                 if (cc == null)
                 {
                     np = WIkm.mI75;
@@ -54,7 +54,7 @@ namespace L1d7
             // undo restores a typed value rather than nothing; a null context falls back to mI75.
             if (c1d6().IsEmpty())
             {
-                SIaJ nq;
+                CellValue nq;
                 if (context == null)
                 {
                     nq = WIkm.mI75;
@@ -82,7 +82,7 @@ namespace L1d7
             base.vLCy();
         }
 
-        private void SetValue(SIaJ value, SIaJ previous)
+        private void SetValue(CellValue value, CellValue previous)
         {
             X1dT(value, previous, Row, Column, true);
         }

@@ -30,26 +30,26 @@ namespace LJz
     public static class DiagramObjectExtensions
     {
         public static Query Q(this object objects) {
-            return new Query((IEnumerable<IDiagramObject>) objects);
+            return new Query((IEnumerable<DiagramObject>) objects);
         }
 
-        public static IEnumerable<IDiagramObject> WithCapability(this IEnumerable<IDiagramObject> objects, PName pname) {
+        public static IEnumerable<DiagramObject> WithCapability(this IEnumerable<DiagramObject> objects, PName pname) {
             return Sequence.Where(objects, obj => CapabilityRules.Supports(obj.Capabilities, pname, null));
         }
 
         /// <summary>
         /// Gets the capabilities for the specified diagram objects.
         /// </summary>
-        /// <param name="objects">A collection of <see cref="IDiagramObject"/> objects.</param>
+        /// <param name="objects">A collection of <see cref="DiagramObject"/> objects.</param>
         /// <returns>The combined capabilities of all the diagram objects, layers flattened.</returns>
-        public static Capabilities Capabilities(this IEnumerable<IDiagramObject> objects) {
-            IEnumerable<IDiagramObject> input = FlattenLayers(objects, true);
+        public static Capabilities Capabilities(this IEnumerable<DiagramObject> objects) {
+            IEnumerable<DiagramObject> input = FlattenLayers(objects, true);
             // ORs the capability flags together, starting from the default value, so an empty
             // input gives the default.
             return Sequence.Aggregate(input, default(Capabilities), (current, obj) => current | obj.Capabilities);
         }
 
-        public static PropertyGridSupport CombineStyles(this IEnumerable<IDiagramObject> objects, object name, IEnumerable<PName> properties = null) {
+        public static PropertyGridSupport CombineStyles(this IEnumerable<DiagramObject> objects, object name, IEnumerable<PName> properties = null) {
             // The input is materialized so the emptiness check and the loop do not enumerate a
             // lazy source twice.
             objects = Sequence.ToList(objects);
@@ -67,7 +67,7 @@ namespace LJz
             return style;
         }
 
-        public static PropertyGridSupport MergedStyle(this IEnumerable<IDiagramObject> objects, object name, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
+        public static PropertyGridSupport MergedStyle(this IEnumerable<DiagramObject> objects, object name, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
             objects = Sequence.ToList(objects);
             // Unlike CombineStyles, there is no empty check here. The First call below throws when
             // the input is empty.
@@ -78,7 +78,7 @@ namespace LJz
             return style;
         }
 
-        public static bool HasMixedStyles(this IEnumerable<IDiagramObject> objects, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state) {
+        public static bool HasMixedStyles(this IEnumerable<DiagramObject> objects, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state) {
             objects = Sequence.ToList(objects);
             // A single object never has mixed styles. An empty input reaches First and throws.
             if (Sequence.Count(objects) == 1) {
@@ -98,24 +98,24 @@ namespace LJz
             return false;
         }
 
-        public static IEnumerable<IDiagramObject> Visible(this IEnumerable<IDiagramObject> objects) {
+        public static IEnumerable<DiagramObject> Visible(this IEnumerable<DiagramObject> objects) {
             return Sequence.Where(objects, obj => obj.IsVisible());
         }
 
         /// <summary>
         /// Selects from the collection only the placed diagram objects.
         /// </summary>
-        /// <param name="objects">A collection of <see cref="IDiagramObject"/> objects.</param>
+        /// <param name="objects">A collection of <see cref="DiagramObject"/> objects.</param>
         /// <returns>The placed objects.</returns>
-        public static IEnumerable<IDiagramObject> Placed(this IEnumerable<IDiagramObject> objects) {
+        public static IEnumerable<DiagramObject> Placed(this IEnumerable<DiagramObject> objects) {
             return Sequence.Where(objects, obj => obj.IsPlaced());
         }
 
-        public static IEnumerable<IDiagramObject> PlacementIgnored(this IEnumerable<IDiagramObject> objects) {
+        public static IEnumerable<DiagramObject> PlacementIgnored(this IEnumerable<DiagramObject> objects) {
             return Sequence.Where(objects, obj => PropertyValue.Ignore(obj.GetModel().Placed));
         }
 
-        public static Rect SizingBounds(this IEnumerable<IDiagramObject> objects) {
+        public static Rect SizingBounds(this IEnumerable<DiagramObject> objects) {
             if (!Sequence.IsEmpty(objects)) {
                 // An empty input gives Rect.Empty. BoundingRect and PlainBoundingRect return
                 // Rect.None, so callers must check for the matching sentinel.
@@ -124,7 +124,7 @@ namespace LJz
             return Rect.Empty;
         }
 
-        public static Rect BoundingRect(this IEnumerable<IDiagramObject> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true) {
+        public static Rect BoundingRect(this IEnumerable<DiagramObject> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true) {
             if (!Sequence.IsEmpty(objects)) {
                 return RectMath.Union(Sequence.Select(objects, obj => obj.GetBoundingRect(shadow, border, footnote, hidden, @fixed)), true);
             }
@@ -132,14 +132,14 @@ namespace LJz
             return Rect.None;
         }
 
-        public static Rect PlainBoundingRect(this IEnumerable<IDiagramObject> objects, bool @fixed = false) {
+        public static Rect PlainBoundingRect(this IEnumerable<DiagramObject> objects, bool @fixed = false) {
             if (!Sequence.IsEmpty(objects)) {
                 return RectMath.Union(Sequence.Select(objects, obj => obj.GetBoundingRect(false, false, false, false, @fixed)), true);
             }
             return Rect.None;
         }
 
-        public static RotatedRect SizingRect(this IEnumerable<IDiagramObject> objects) {
+        public static RotatedRect SizingRect(this IEnumerable<DiagramObject> objects) {
             // Only visible objects count here. With exactly one, its own rotated rect is returned
             // unchanged, while several are combined into an axis-aligned union.
             objects = Sequence.ToList(Visible(objects));
@@ -152,7 +152,7 @@ namespace LJz
             return (RotatedRect) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRect));
         }
 
-        public static RotatedRect SizingRectInEditorDiagram(this IEnumerable<IDiagramObject> objects) {
+        public static RotatedRect SizingRectInEditorDiagram(this IEnumerable<DiagramObject> objects) {
             objects = Sequence.ToList(Visible(objects));
             if (Sequence.IsEmpty(objects)) {
                 return (RotatedRect) Rect.Empty;
@@ -163,7 +163,7 @@ namespace LJz
             return (RotatedRect) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRectInEditorDiagram));
         }
 
-        public static IEnumerable<IDiagramObject> FilterInRect(this IEnumerable<IDiagramObject> objects, Rect rect, bool intersect, object layer) {
+        public static IEnumerable<DiagramObject> FilterInRect(this IEnumerable<DiagramObject> objects, Rect rect, bool intersect, object layer) {
             // Containment is tested against top-level objects, so a child counts through its
             // top-level parent. Intersection tests the objects as given.
             if (!intersect) {
@@ -172,16 +172,16 @@ namespace LJz
             return Sequence.Where(objects, obj => obj.IntersectsRect(rect));
         }
 
-        public static IEnumerable<IDiagramObject> FilterInRectClipToObject(this IEnumerable<IDiagramObject> objects, Rect rect, object ctx) {
+        public static IEnumerable<DiagramObject> FilterInRectClipToObject(this IEnumerable<DiagramObject> objects, Rect rect, object ctx) {
             var renderContext = (DiagramRenderContext) ctx;
             return Sequence.Where(objects, obj => obj.ContainsRectThatUsesReferenceTransform(rect, renderContext));
         }
 
-        public static FastList<IDiagramObject> FilterRectsActiveContainer(this IEnumerable<IDiagramObject> objects, FastList<Rect> rects, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
+        public static FastList<DiagramObject> FilterRectsActiveContainer(this IEnumerable<DiagramObject> objects, FastList<Rect> rects, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
             // The rects are materialized once because the filter enumerates them again for every
             // object.
             rects = Sequence.Materialize(rects);
-            var temp = new FastList<IDiagramObject>();
+            var temp = new FastList<DiagramObject>();
             if (Sequence.HasElements(activeContainers)) {
                 // With active containers, only visible objects count. Without them, hidden objects
                 // can match a rect too.
@@ -194,7 +194,7 @@ namespace LJz
             return temp;
         }
 
-        public static void ActiveContainerFilterHelper(ICollection<IDiagramObject> results, IEnumerable<IDiagramObject> objects, Func<IDiagramObject, bool> filter, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
+        public static void ActiveContainerFilterHelper(ICollection<DiagramObject> results, IEnumerable<DiagramObject> objects, Func<DiagramObject, bool> filter, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
             IEditContainer containerToInclude = null;
             // Containers are looked for after layers are flattened. Layers themselves are
             // excluded, so only a non-layer active container can be picked.
@@ -216,7 +216,7 @@ namespace LJz
             }
 
             if (containerToInclude != null) {
-                if (containerToInclude is IDiagramObject containerObject) {
+                if (containerToInclude is DiagramObject containerObject) {
                     results.Add(containerObject);
                 }
 
@@ -229,16 +229,16 @@ namespace LJz
             }
         }
 
-        public static IDiagramObject GetSingleObjectAtPoint(this IEnumerable<IDiagramObject> objects, DiagramPoint point, IEditContainer container = null) {
+        public static DiagramObject GetSingleObjectAtPoint(this IEnumerable<DiagramObject> objects, DiagramPoint point, IEditContainer container = null) {
             return ObjectAtPoint(Visible(objects), point, container);
         }
 
-        public static IDiagramObject ObjectAtPoint(this IEnumerable<IDiagramObject> objects, DiagramPoint point, IEditContainer container = null) {
+        public static DiagramObject ObjectAtPoint(this IEnumerable<DiagramObject> objects, DiagramPoint point, IEditContainer container = null) {
             return Sequence.FirstOrDefault(Objects(objects, container), obj => obj.IsAtPoint(point, false));
         }
 
-        public static IDiagramObject NextObjectAtPoint(this IEnumerable<IDiagramObject> objects, DiagramPoint point, object currentObject) {
-            var current = (IDiagramObject) currentObject;
+        public static DiagramObject NextObjectAtPoint(this IEnumerable<DiagramObject> objects, DiagramPoint point, object currentObject) {
+            var current = (DiagramObject) currentObject;
             // The current object is filtered out, then one more object is skipped, before the hit
             // test runs on the topmost-first order.
             return Sequence.FirstOrDefault(
@@ -246,14 +246,14 @@ namespace LJz
                 obj => obj.IsAtPoint(point, false));
         }
 
-        public static IEnumerable<IDiagramObject> Objects(this IEnumerable<IDiagramObject> objects, IEditContainer container = null) {
+        public static IEnumerable<DiagramObject> Objects(this IEnumerable<DiagramObject> objects, IEditContainer container = null) {
             // The input is taken as back-to-front z order, so reversing it puts the topmost object
             // first, which suits hit testing.
             var reversed = Sequence.ToList(Sequence.Reverse(objects));
             if (container != null) {
                 var layer = container as Layer;
                 if (layer == null) {
-                    layer = container is IDiagramObject containerObject ? containerObject.GetParentLayer() : null;
+                    layer = container is DiagramObject containerObject ? containerObject.GetParentLayer() : null;
                 }
 
                 // Removes the container's layer and all of its ancestor layers from the
@@ -267,7 +267,7 @@ namespace LJz
 
             // Each object is yielded at most once. An object's ancestor layers come just before
             // it, outermost first, unless they were removed above or already yielded.
-            var remaining = new HashSet<IDiagramObject>(reversed);
+            var remaining = new HashSet<DiagramObject>(reversed);
             foreach (var obj in reversed) {
                 foreach (var ancestor in Sequence.Reverse(obj.AncestorLayers())) {
                     if (remaining.Remove(ancestor)) {
@@ -281,16 +281,16 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<IDiagramObject> IntersectFrom(this IEnumerable<IDiagramObject> objects, IEnumerable<IDiagramObject> others) {
+        public static IEnumerable<DiagramObject> IntersectFrom(this IEnumerable<DiagramObject> objects, IEnumerable<DiagramObject> others) {
             var set = new DiagramObjectSet(objects);
             return IntersectWithSet(others, set);
         }
 
-        public static IEnumerable<IDiagramObject> IntersectObjects(this IEnumerable<IDiagramObject> objects, IEnumerable<IDiagramObject> others) {
+        public static IEnumerable<DiagramObject> IntersectObjects(this IEnumerable<DiagramObject> objects, IEnumerable<DiagramObject> others) {
             return IntersectWithSet(objects, ToObjectSet(others));
         }
 
-        public static IEnumerable<IDiagramObject> IntersectWithSet(this IEnumerable<IDiagramObject> source, object other) {
+        public static IEnumerable<DiagramObject> IntersectWithSet(this IEnumerable<DiagramObject> source, object other) {
             var set = (DiagramObjectSet) other;
             foreach (var obj in source) {
                 if (set.Contains(obj)) {
@@ -299,11 +299,11 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<T> ExceptObjects<T>(this IEnumerable<T> source, IEnumerable<IDiagramObject> other) where T : IDiagramObject {
+        public static IEnumerable<T> ExceptObjects<T>(this IEnumerable<T> source, IEnumerable<DiagramObject> other) where T : DiagramObject {
             return ExceptSet<T>(source, ToObjectSet(other));
         }
 
-        public static IEnumerable<T> ExceptSet<T>(this IEnumerable<T> source, object other) where T : IDiagramObject {
+        public static IEnumerable<T> ExceptSet<T>(this IEnumerable<T> source, object other) where T : DiagramObject {
             var set = (DiagramObjectSet) other;
             foreach (var obj in source) {
                 if (!set.Contains(obj)) {
@@ -312,7 +312,7 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<T> ExceptList<T>(this IEnumerable<T> source, FastList<IDiagramObject> other) where T : IDiagramObject {
+        public static IEnumerable<T> ExceptList<T>(this IEnumerable<T> source, FastList<DiagramObject> other) where T : DiagramObject {
             foreach (var obj in source) {
                 if (!other.Contains(obj)) {
                     yield return obj;
@@ -320,30 +320,30 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<IDiagramObject> NotBackground(this IEnumerable<IDiagramObject> objects) {
+        public static IEnumerable<DiagramObject> NotBackground(this IEnumerable<DiagramObject> objects) {
             return Sequence.Where(objects, obj => !obj.IsBackground);
         }
 
-        public static IEnumerable<IDiagramObject> Unlocked(this IEnumerable<IDiagramObject> objects, bool backgroundOverridesLayer = true) {
+        public static IEnumerable<DiagramObject> Unlocked(this IEnumerable<DiagramObject> objects, bool backgroundOverridesLayer = true) {
             return Sequence.Where(objects, obj => !obj.Locked(backgroundOverridesLayer));
         }
 
-        public static IEnumerable<IDiagramObject> Locked(this IEnumerable<IDiagramObject> objects, bool backgroundOverridesLayer = true) {
+        public static IEnumerable<DiagramObject> Locked(this IEnumerable<DiagramObject> objects, bool backgroundOverridesLayer = true) {
             // The result is a set, which callers can hand to ExceptSet or IntersectWithSet without
             // building a copy.
             return new DiagramObjectSet(Sequence.Where(objects, obj => obj.Locked(backgroundOverridesLayer)));
         }
 
-        public static bool AllLocked(this IEnumerable<IDiagramObject> objects, bool backgroundOverridesLayer = true) {
+        public static bool AllLocked(this IEnumerable<DiagramObject> objects, bool backgroundOverridesLayer = true) {
             return Sequence.All(objects, obj => obj.Locked(backgroundOverridesLayer));
         }
 
-        public static bool NoneLocked(this IEnumerable<IDiagramObject> objects, bool backgroundOverridesLayer = true) {
+        public static bool NoneLocked(this IEnumerable<DiagramObject> objects, bool backgroundOverridesLayer = true) {
             // An empty input is true both here and in AllLocked.
             return Sequence.All(objects, obj => !obj.Locked(backgroundOverridesLayer));
         }
 
-        public static IEnumerable<IDiagramObject> OfTypeName(this IEnumerable<IDiagramObject> objects, ICollection<string> types) {
+        public static IEnumerable<DiagramObject> OfTypeName(this IEnumerable<DiagramObject> objects, ICollection<string> types) {
             // A null type list means no filtering, so the input is returned as is.
             if (types != null) {
                 return Sequence.Where(objects, obj => types.Contains(obj.ActualTypeName));
@@ -351,23 +351,23 @@ namespace LJz
             return objects;
         }
 
-        public static IEnumerable<T> OfTypeName<T>(this IEnumerable<IDiagramObject> objects, ICollection<string> types) where T : IDiagramObject {
+        public static IEnumerable<T> OfTypeName<T>(this IEnumerable<DiagramObject> objects, ICollection<string> types) where T : DiagramObject {
             return Sequence.Cast<T>(OfTypeName(objects, types));
         }
 
-        public static IEnumerable<IDiagramObject> WhereType<T>(this IEnumerable<IDiagramObject> objects) where T : IDiagramObject {
+        public static IEnumerable<DiagramObject> WhereType<T>(this IEnumerable<DiagramObject> objects) where T : DiagramObject {
             return Sequence.OfType(objects, typeof(T));
         }
 
-        public static IEnumerable<IDiagramObject> NotContained(this IEnumerable<IDiagramObject> objects) {
+        public static IEnumerable<DiagramObject> NotContained(this IEnumerable<DiagramObject> objects) {
             return Sequence.Where(objects, obj => !obj.IsContained);
         }
 
-        public static IEnumerable<IDiagramObject> Contained(this IEnumerable<IDiagramObject> objects) {
+        public static IEnumerable<DiagramObject> Contained(this IEnumerable<DiagramObject> objects) {
             return Sequence.Where(objects, obj => obj.IsContained);
         }
 
-        private static void FlattenLayersInto(IEnumerable<IDiagramObject> objects, FastList<IDiagramObject> list, bool includeLayers = true) {
+        private static void FlattenLayersInto(IEnumerable<DiagramObject> objects, FastList<DiagramObject> list, bool includeLayers = true) {
             foreach (var o in objects) {
                 // A layer is listed before its children, so parents precede their contents.
                 if (o is Layer layer) {
@@ -389,9 +389,9 @@ namespace LJz
         /// <param name="includeContainers">Whether or not to include containers in the returned list as well as their children</param>
         /// <param name="filter">An optional filter that selects the objects to include and recurse into.</param>
         /// <returns>A list of the flattened diagram objects</returns>
-        public static IEnumerable<IDiagramObject> FlattenContainers(this IEnumerable<IDiagramObject> objects, bool includeContainers = true,
-            Predicate<IDiagramObject> filter = null) {
-            var list = new FastList<IDiagramObject>();
+        public static IEnumerable<DiagramObject> FlattenContainers(this IEnumerable<DiagramObject> objects, bool includeContainers = true,
+            Predicate<DiagramObject> filter = null) {
+            var list = new FastList<DiagramObject>();
             // The filter decides both inclusion and recursion, so a rejected container hides its
             // whole subtree.
             foreach (var diagramObject in Sequence.Where(objects, o => filter == null || filter(o))) {
@@ -408,17 +408,17 @@ namespace LJz
             return list;
         }
 
-        public static IEnumerable<IDiagramObject> FlattenLayers(this IEnumerable<IDiagramObject> objects, bool includeLayers = true) {
-            var list = new FastList<IDiagramObject>();
+        public static IEnumerable<DiagramObject> FlattenLayers(this IEnumerable<DiagramObject> objects, bool includeLayers = true) {
+            var list = new FastList<DiagramObject>();
             FlattenLayersInto(objects, list, includeLayers);
             return list;
         }
 
-        public static IEnumerable<IDiagramObject> TopLevel(this IEnumerable<IDiagramObject> objects) {
+        public static IEnumerable<DiagramObject> TopLevel(this IEnumerable<DiagramObject> objects) {
             return TopLevelObjects(objects, null, false);
         }
 
-        public static IEnumerable<IDiagramObject> TopLevelObjects(this IEnumerable<IDiagramObject> objects, Layer layer = null, bool reverse = false) {
+        public static IEnumerable<DiagramObject> TopLevelObjects(this IEnumerable<DiagramObject> objects, Layer layer = null, bool reverse = false) {
             // Duplicates are removed once objects are mapped to their top-level ancestor, so
             // several children of one group give a single entry.
             var topLevel = Sequence.Distinct(Sequence.Select(objects, obj => obj.GetTopLevelObject(layer, false)));
@@ -428,7 +428,7 @@ namespace LJz
             return Sequence.Reverse(topLevel);
         }
 
-        public static Layer CommonLayer(this IEnumerable<IDiagramObject> objects) {
+        public static Layer CommonLayer(this IEnumerable<DiagramObject> objects) {
             objects = Sequence.ToList(objects);
             // The seed is the first object's parent layer. The loop narrows it with each object,
             // and it becomes null when there is no shared layer. Throws on an empty input.
@@ -444,7 +444,7 @@ namespace LJz
             return result;
         }
 
-        public static PageDiagram CommonDiagram(this IEnumerable<IDiagramObject> objects) {
+        public static PageDiagram CommonDiagram(this IEnumerable<DiagramObject> objects) {
             objects = Sequence.ToList(objects);
             var result = Diagram(objects);
             foreach (var obj in objects) {
@@ -461,7 +461,7 @@ namespace LJz
         /// <summary>
         /// Gets the edge rectangles of the ancestor layers of the supplied objects.
         /// </summary>
-        public static IEnumerable<Rect> AncestorLayerEdges(this IEnumerable<IDiagramObject> objects) {
+        public static IEnumerable<Rect> AncestorLayerEdges(this IEnumerable<DiagramObject> objects) {
             var seenLayers = new HashSet<Layer>();
             foreach (var obj in objects) {
                 foreach (var layer in obj.AncestorLayers()) {
@@ -486,7 +486,7 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<Rect> LayerEdges(this IEnumerable<IDiagramObject> objects, IEnumerable<IDiagramObject> others) {
+        public static IEnumerable<Rect> LayerEdges(this IEnumerable<DiagramObject> objects, IEnumerable<DiagramObject> others) {
             var layers = new HashSet<Layer>();
             foreach (var obj in others) {
                 foreach (var layer in obj.AncestorLayers()) {
@@ -515,7 +515,7 @@ namespace LJz
             return edges;
         }
 
-        public static PageDiagram Diagram(this IEnumerable<IDiagramObject> objects) {
+        public static PageDiagram Diagram(this IEnumerable<DiagramObject> objects) {
             // Only the first object is used, and an empty input gives null.
             var first = Sequence.FirstOrDefault(objects);
             if (first == null) {
@@ -524,7 +524,7 @@ namespace LJz
             return first.GetDiagram();
         }
 
-        public static IEnumerable<ReferenceDiagramObject> Refs(this IEnumerable<IDiagramObject> objects) {
+        public static IEnumerable<ReferenceDiagramObject> Refs(this IEnumerable<DiagramObject> objects) {
             // Walks panel states, masters and repeaters but not layers, without general recursion,
             // then keeps only reference objects.
             return Sequence.OfType<ReferenceDiagramObject>(FlattenObjects(objects, false, true, true, true, false, false, null));
@@ -542,7 +542,7 @@ namespace LJz
         /// <param name="recurseVisStates">Whether or not to recurse only into the current panel state.</param>
         /// <param name="seenMasterInstances">The masters already recursed into.</param>
         /// <returns>A collection of diagram objects.</returns>
-        public static IEnumerable<IDiagramObject> FlattenObjects(this IEnumerable<IDiagramObject> objects, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, bool recurseLayers, bool recurseVisStates = false, List<ISymbol> seenMasterInstances = null) {
+        public static IEnumerable<DiagramObject> FlattenObjects(this IEnumerable<DiagramObject> objects, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, bool recurseLayers, bool recurseVisStates = false, List<ISymbol> seenMasterInstances = null) {
             // Callers may pass null. A fresh list then tracks masters for this enumeration only.
             if (seenMasterInstances == null) {
                 seenMasterInstances = new List<ISymbol>();
@@ -660,16 +660,16 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<IDiagramObject> FlattenObject(this object diagramObject, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<ISymbol> seenMasterInstances = null) {
-            return FlattenObjects(Sequence.Yield((IDiagramObject) diagramObject), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
+        public static IEnumerable<DiagramObject> FlattenObject(this object diagramObject, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<ISymbol> seenMasterInstances = null) {
+            return FlattenObjects(Sequence.Yield((DiagramObject) diagramObject), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
         }
 
-        public static IEnumerable<IDiagramObject> AllWithDescendants(this IEnumerable<IDiagramObject> objects) {
+        public static IEnumerable<DiagramObject> AllWithDescendants(this IEnumerable<DiagramObject> objects) {
             return Sequence.SelectMany(objects, obj => SelfAndDescendants(obj), false);
         }
 
-        public static IEnumerable<IDiagramObject> SelfAndDescendants(this object diagramObject) {
-            var obj = (IDiagramObject) diagramObject;
+        public static IEnumerable<DiagramObject> SelfAndDescendants(this object diagramObject) {
+            var obj = (DiagramObject) diagramObject;
             yield return obj;
 
             // The walk is depth-first and pre-order, with each parent before its descendants.
@@ -680,20 +680,20 @@ namespace LJz
             }
         }
 
-        public static DiagramObjectSet ToObjectSet(this IEnumerable<IDiagramObject> objects) {
+        public static DiagramObjectSet ToObjectSet(this IEnumerable<DiagramObject> objects) {
             // An existing set is reused rather than copied.
             return objects as DiagramObjectSet ?? new DiagramObjectSet(objects);
         }
 
-        public static Dictionary<PageDiagram, List<IDiagramObject>> GroupByDiagram(this IEnumerable<IDiagramObject> objects, object diagram) {
-            var groups = new Dictionary<PageDiagram, List<IDiagramObject>>();
+        public static Dictionary<PageDiagram, List<DiagramObject>> GroupByDiagram(this IEnumerable<DiagramObject> objects, object diagram) {
+            var groups = new Dictionary<PageDiagram, List<DiagramObject>>();
             // The objects are walked in the diagram's flattened order across all panel states and
             // repeaters, and only those in the given collection are kept. Each is grouped by the
             // diagram it actually lives on.
             foreach (var obj in IntersectObjects(FlattenObjects(((PageDiagram) diagram).DiagramObjects, false, true, false, true, false, false, null), objects)) {
                 var objectDiagram = obj.GetDiagram();
                 if (!groups.ContainsKey(objectDiagram)) {
-                    groups[objectDiagram] = new List<IDiagramObject>();
+                    groups[objectDiagram] = new List<DiagramObject>();
                 }
                 groups[objectDiagram].Add(obj);
             }

@@ -123,7 +123,7 @@ namespace Lc1K
                 return;
             SIDp.xID2 draggedItem = (SIDp.xID2) e.Data.g1CQ(typeof(SIDp.xID2));
             Mr2o.jr2h draggedMaster = (Mr2o.jr2h) e.Data.g1CQ(typeof(Mr2o.jr2h));
-            zyFb.CyFj draggedLibraryItem = (zyFb.CyFj) e.Data.g1CQ(typeof(zyFb.CyFj));
+            MelsaVan.Project.PageGuides.RulerGuide draggedLibraryItem = (MelsaVan.Project.PageGuides.RulerGuide) e.Data.g1CQ(typeof(MelsaVan.Project.PageGuides.RulerGuide));
             if (!this.lcsk() && draggedItem == null && draggedMaster == null && draggedLibraryItem == null)
             {
                 // At most one of the info-text, image and file cases is taken, in this order, and
@@ -331,13 +331,13 @@ namespace Lc1K
         }
 
         [SpecialName]
-        public zyFb.CyFj NcTa()
+        public MelsaVan.Project.PageGuides.RulerGuide NcTa()
         {
             return this.zcYj;
         }
 
         [SpecialName]
-        public void EcTk(zyFb.CyFj value)
+        public void EcTk(MelsaVan.Project.PageGuides.RulerGuide value)
         {
             this.zcYj = value;
         }

@@ -31,7 +31,7 @@ using WUWq;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using zAia;
 using zVPW;
-using zyFb;
+using MelsaVan.Project.PageGuides;
 
 namespace Lc1K
 {
@@ -142,22 +142,22 @@ namespace Lc1K
 			}
 		}
 
-		public void bcMl(IEnumerable<aV89<CyFj, int>> moves)
+		public void bcMl(IEnumerable<aV89<RulerGuide, int>> moves)
 		{
 			this.ycM1(new V1h0(RulerGuideEditType.Move, moves), true);
 		}
 
-		public void VcMa(IEnumerable<CyFj> guides)
+		public void VcMa(IEnumerable<RulerGuide> guides)
 		{
 			this.ycM1(new V1h0(RulerGuideEditType.Remove, guides), true);
 		}
 
-		public void acMk(IEnumerable<CyFj> guides)
+		public void acMk(IEnumerable<RulerGuide> guides)
 		{
 			this.ycM1(new V1h0(RulerGuideEditType.Lock, guides), true);
 		}
 
-		public void LcM7(IEnumerable<CyFj> guides)
+		public void LcM7(IEnumerable<RulerGuide> guides)
 		{
 			this.ycM1(new V1h0(RulerGuideEditType.UnLock, guides), true);
 		}
@@ -206,7 +206,7 @@ namespace Lc1K
 			eOn7 viewport = this.pc9U();
 			double num;
 			dAPE origin;
-			List<CyFj> globalGuides;
+			List<RulerGuide> globalGuides;
 			if (vertical)
 			{
 				origin = this.Diagram.CLCo();
@@ -229,7 +229,7 @@ namespace Lc1K
 			}
 			// The global guides are always collected, because the regular, adaptive and print sets
 			// are all derived from them.
-			globalGuides = mVap.lVD1<CyFj>(kyFF.wyFH(kyFF.byF9(((DesignDocument)this.Diagram.rFrX()).GetSettings().RysK(), viewState, viewport), vertical));
+			globalGuides = mVap.lVD1<RulerGuide>(kyFF.wyFH(kyFF.byF9(((DesignDocument)this.Diagram.rFrX()).GetSettings().RysK(), viewState, viewport), vertical));
 			bool showGlobalGuides = this.ShowGlobalGuides;
 			if (showGlobalGuides)
 			{

@@ -129,7 +129,7 @@ namespace Lc1K
         private bool ScY9;
         private SIDp.xID2 UcYH;
         private bool DcYT;
-        private zyFb.CyFj zcYj;
+        private MelsaVan.Project.PageGuides.RulerGuide zcYj;
         private bool YcYb;
         private bool vcYi;
         private global::Geometry.Rect hcYB;

@@ -1,3 +1,4 @@
+using Localizer = global::Quaratia.Localization.Localizer;
 namespace LibrariesUi
 {
     using System;
@@ -1465,7 +1466,7 @@ namespace LibrariesUi
         private void OnExportStrings(object sender, EventArgs e)
         {
             Localizer.ExportMissingStrings();
-            Localizer.ReloadStrings();
+            Localizer.LoadTranslations();
         }
 
         private void OnDiagnostics(object sender, EventArgs e)

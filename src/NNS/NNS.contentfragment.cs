@@ -1,6 +1,6 @@
 namespace NNS
 {
-	public class ContentFragment : hNx.oNb
+	public class ContentFragment : Quaratia.Controls.SectionHeading
 	{
 		/// <summary>
 		/// Shared slot read by HasNoCurrent and GetCurrent; nothing in this class assigns it, so it
@@ -11,16 +11,15 @@ namespace NNS
 		public ContentFragment(string text, string tag = null, bool visible = true, bool flag = false) : base(text, tag, flag, false, 20d, false)
 		{
 			Lraj.eraw.uYtZJ6();
-			t6Z(visible);
+			ShowSeparator = visible;
 			// Indent is forced to zero regardless of the base constructor.
 			Indent = 0d;
-			z6b(0d);
+			ContentIndent = 0d;
 		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		protected override double JFv1()
+		protected override double HeaderControlRightMargin
 		{
-			return 0d;
+			get { return 0d; }
 		}
 
 		internal static bool HasNoCurrent()

@@ -277,51 +277,51 @@ namespace Guides
 	using COnD;
 	using iOnT;
 	using LVaf;
-	using zyFb;
+	using MelsaVan.Project.PageGuides;
 
 	public static partial class GuideExtensions
 	{
-		public static IEnumerable<CyFj> ForView(this IEnumerable<CyFj> guides, object viewSetObj, object viewObj)
+		public static IEnumerable<RulerGuide> ForView(this IEnumerable<RulerGuide> guides, object viewSetObj, object viewObj)
 		{
 			// Both casts throw if the arguments are not of the expected types. They run when the
 			// method is called, not when the result is enumerated.
 			AdaptiveViewSet viewSet = (AdaptiveViewSet)viewSetObj;
 			eOn7 view = (eOn7)viewObj;
-			return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => guide.JyFi(viewSet, view)));
+			return eVaz.mVap.CVkx<RulerGuide>(guides, new gVah<RulerGuide, bool>((RulerGuide guide) => guide.IsInScope(viewSet, view)));
 		}
 
-		public static IEnumerable<CyFj> ByOrientation(this IEnumerable<CyFj> guides, bool vertical)
+		public static IEnumerable<RulerGuide> ByOrientation(this IEnumerable<RulerGuide> guides, bool vertical)
 		{
 			// False keeps only horizontal guides and true keeps only vertical ones.
 			if (!vertical)
 			{
-				return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(guide.Orientation)));
+				return eVaz.mVap.CVkx<RulerGuide>(guides, new gVah<RulerGuide, bool>((RulerGuide guide) => global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(guide.Orientation)));
 			}
-			return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => global::Quaratia.Platform.PlatformEnumExtensions.Vertical(guide.Orientation)));
+			return eVaz.mVap.CVkx<RulerGuide>(guides, new gVah<RulerGuide, bool>((RulerGuide guide) => global::Quaratia.Platform.PlatformEnumExtensions.Vertical(guide.Orientation)));
 		}
 
-		public static IEnumerable<CyFj> Regular(this IEnumerable<CyFj> guides)
+		public static IEnumerable<RulerGuide> Regular(this IEnumerable<RulerGuide> guides)
 		{
-			return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => !guide.xyFf()));
+			return eVaz.mVap.CVkx<RulerGuide>(guides, new gVah<RulerGuide, bool>((RulerGuide guide) => !guide.AllowedOnHtmlPages));
 		}
 
-		public static IEnumerable<CyFj> Adaptive(this IEnumerable<CyFj> guides)
+		public static IEnumerable<RulerGuide> Adaptive(this IEnumerable<RulerGuide> guides)
 		{
-			return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => guide.QyF0()));
+			return eVaz.mVap.CVkx<RulerGuide>(guides, new gVah<RulerGuide, bool>((RulerGuide guide) => guide.IsAdaptive));
 		}
 
-		public static IEnumerable<CyFj> Print(this IEnumerable<CyFj> guides)
+		public static IEnumerable<RulerGuide> Print(this IEnumerable<RulerGuide> guides)
 		{
-			return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => guide.yyFn()));
+			return eVaz.mVap.CVkx<RulerGuide>(guides, new gVah<RulerGuide, bool>((RulerGuide guide) => guide.IsPrint));
 		}
 
 		/// <summary>
 		/// Shifts every position by subtracting the offset, so a guide at 120 with offset 20 yields
 		/// 100. The default of 0 returns the raw values.
 		/// </summary>
-		public static IEnumerable<int> Values(this IEnumerable<CyFj> guides, int offset = 0)
+		public static IEnumerable<int> Values(this IEnumerable<RulerGuide> guides, int offset = 0)
 		{
-			return eVaz.mVap.Select<CyFj, int>(guides, new gVah<CyFj, int>((CyFj guide) => guide.Value - offset));
+			return eVaz.mVap.Select<RulerGuide, int>(guides, new gVah<RulerGuide, int>((RulerGuide guide) => guide.Value - offset));
 		}
 	}
 }

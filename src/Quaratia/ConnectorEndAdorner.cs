@@ -123,8 +123,8 @@ public class ConnectorEndAdorner : QuaratiaControl
             // The fill samples the connector's color under the handle center, so moving the handle
             // changes what it shows.
             var fill = _connector.GetColorAt(Center);
-            g.FillRectangle(fill.ToBrush(), ClientBounds);
-            g.DrawShadow(0, 0, 4, Color.Black, true);
+            g.FFQD(fill.ToBrush(), ClientBounds);
+            g.gFQJ(0, 0, 4, Color.Black, true);
             g.Draw(new Pen(Color.White, 2.5), b2);
         }
     }

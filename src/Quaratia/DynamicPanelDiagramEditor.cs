@@ -7,6 +7,7 @@ using Quaratia.Widgets.Editor.Actions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using IDiagramObject = global::Gxd9.MxdE;
 
 namespace Quaratia
 {

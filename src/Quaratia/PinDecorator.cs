@@ -44,14 +44,14 @@ public class PinDecorator : QuaratiaControl
         box.SetRoundedRectangle(ClientBounds, 3, Position.All);
         // Clipping to the rounded box keeps the checkerboard and the fill inside the rounded
         // corners.
-        g.SetClip(box, CombineMode.Replace);
-        g.DrawImage(AM_Resources.transparency_checkerbox, ClientBounds, ClientBounds, null);
+        g.gFQB(box, CombineMode.Replace);
+        g.YFQM(AM_Resources.transparency_checkerbox, ClientBounds, ClientBounds, null);
         // Only fully transparent colors get the background fill and a diagonal warning stroke
         // instead of the checkerboard showing through.
         if (Color == Color.Transparent && Color.A == 0)
         {
             g.Fill(new SolidBrush(UiTheme.Current.PrimaryBackgroundColor), box);
-            g.DrawLine(new Pen(UiTheme.Current.WarningColor, 1), new Point(-1, ClientBounds.Height), new Point(ClientBounds.Width - 1, 0));
+            g.dF52(new Pen(UiTheme.Current.WarningColor, 1), new Point(-1, ClientBounds.Height), new Point(ClientBounds.Width - 1, 0));
         }
         else
         {

@@ -183,15 +183,15 @@ namespace Quaratia
         #region Events
         private void Subscribe()
         {
-            Client.CurrentProject.Changed += OnProjectChanged;
-            Client.CurrentProject.Team.StatusChanged += OnTeamStatusChanged;
+            hdw.Xdn.kxd().PCAU().Changed += OnProjectChanged;
+            hdw.Xdn.kxd().PCAU().Team.StatusChanged += OnTeamStatusChanged;
             Client.MainWindow.ResetView.Info.Changed += OnResetViewChanged;
         }
 
         private void Unsubscribe()
         {
-            Client.CurrentProject.Changed -= OnProjectChanged;
-            Client.CurrentProject.Team.StatusChanged -= OnTeamStatusChanged;
+            hdw.Xdn.kxd().PCAU().Changed -= OnProjectChanged;
+            hdw.Xdn.kxd().PCAU().Team.StatusChanged -= OnTeamStatusChanged;
             Client.MainWindow.ResetView.Info.Changed -= OnResetViewChanged;
         }
 

@@ -82,7 +82,7 @@ namespace Quaratia
             Form.ShowInTaskbar = false;
             Form.Title = Quaratia.Localization.Localizer.GetText(StringPool.Get(149622));
             _lastConfiguration = Configurations.Active;
-            _originalPrototypeId = Client.GetDocument().DocumentSettings.PrototypeId;
+            _originalPrototypeId = hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeId;
             // An existing prototype id makes Update the starting type. Otherwise a new prototype
             // is created, unless a local publish was asked for.
             _initialPublishType = publishLocally
@@ -107,10 +107,10 @@ namespace Quaratia
             LoadServers(publishLocally);
             if (IsTeamDocument)
             {
-                var teamProject = Client.GetDocument().Team.GetProject();
+                var teamProject = hdw.Xdn.kxd().PCAU().Team.cvWj();
                 if (teamProject != null)
                 {
-                    var publishState = Client.GetDocument().Team.GetPublishState();
+                    var publishState = hdw.Xdn.kxd().PCAU().Team.GetPublishState();
                     var autoGenUrl = publishState.Item2;
                     var isUserOnly = publishState.Item3;
                     // Shows the cached team publish state straight away. The async request below
@@ -124,8 +124,8 @@ namespace Quaratia
                     // Polls the team publish info every 10 seconds for as long as the dialog is
                     // open. The timer is stopped in OnDialogClosing.
                     _teamRefreshTimer = App.CreateTimer(10000d, true, OnTeamRefreshTick, StringPool.Get(149656), true);
-                    _teamArea.LoadProject(Client.GetDocument().Team.GetProject().GetProjectId());
-                    _teamProjectArea.LoadProject(Client.GetDocument().Team.GetProject().GetProjectId());
+                    _teamArea.LoadProject(hdw.Xdn.kxd().PCAU().Team.cvWj().GetProjectId());
+                    _teamProjectArea.LoadProject(hdw.Xdn.kxd().PCAU().Team.cvWj().GetProjectId());
                 }
             }
 
@@ -234,9 +234,9 @@ namespace Quaratia
 
         private Login FindLastUsedLogin()
         {
-            var team = Client.GetDocument().Team;
-            var teamLogin = team?.GetProject()?.GetLogin();
-            var settings = Client.GetDocument().DocumentSettings;
+            var team = hdw.Xdn.kxd().PCAU().Team;
+            var teamLogin = team?.cvWj()?.GetLogin();
+            var settings = hdw.Xdn.kxd().PCAU().DocumentSettings;
             var loginById = settings.LastUsedLoginId != Guid.Empty ? LoginStore.FindById(settings.LastUsedLoginId) : null;
             var loginByHost = StringUtil.IsEmpty(settings.LastUsedPublishHost) ? null : LoginStore.Find(settings.LastUsedPublishHost, false);
             var loginByAddress = StringUtil.IsEmpty(settings.LastUsedPublishAddress) ? null : LoginStore.Find(settings.LastUsedPublishAddress, true);
@@ -316,7 +316,7 @@ namespace Quaratia
             }
             else
             {
-                var hasPrototype = StringUtil.HasText(Client.GetDocument().DocumentSettings.PrototypeId);
+                var hasPrototype = StringUtil.HasText(hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeId);
                 var teamArea = IsTeamProject ? (AxControl)_teamProjectArea : _teamArea;
                 // An existing prototype always goes to the update area. Team documents without one
                 // go to the team area that matches IsTeamProject.
@@ -358,7 +358,7 @@ namespace Quaratia
         {
             if (!IsTeamDocument)
                 return;
-            var teamProject = Client.GetDocument().Team.GetProject();
+            var teamProject = hdw.Xdn.kxd().PCAU().Team.cvWj();
             if (teamProject != null)
                 RequestTeamPublishInfo(teamProject);
         }
@@ -367,7 +367,7 @@ namespace Quaratia
         {
             if (!IsTeamDocument)
                 return;
-            var teamProject = Client.GetDocument().Team.GetProject();
+            var teamProject = hdw.Xdn.kxd().PCAU().Team.cvWj();
             if (teamProject == null)
                 return;
             var login = teamProject.GetLogin();
@@ -455,11 +455,11 @@ namespace Quaratia
             {
                 _teamProjectArea.SetProject(info.ProjectId, info.WorkspaceName);
                 _teamArea.SetProject(info.ProjectId, info.WorkspaceName);
-                Client.GetDocument().Team.GetSettings().SetProjectId(info.ProjectId);
+                hdw.Xdn.kxd().PCAU().Team.JvWY().SetProjectId(info.ProjectId);
             }
 
             if (info.WorkspaceName != null)
-                Client.GetDocument().Team.GetSettings().WorkspaceName = info.WorkspaceName;
+                hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName = info.WorkspaceName;
             if (info.IsUserOnly.HasValue)
                 IsTeamProject = !info.IsUserOnly.Value;
         }
@@ -492,7 +492,7 @@ namespace Quaratia
                 Width = 228d
             };
             _localPublishButton.AddClickHandler(OnPublishClicked);
-            _publishButton = new PublishSplitButton(Client.GetDocument().Team.CanPublishToTeam())
+            _publishButton = new PublishSplitButton(hdw.Xdn.kxd().PCAU().Team.FvBh())
             {
                 Height = 26d,
                 Width = 228d
@@ -506,19 +506,19 @@ namespace Quaratia
         protected override void CreateControls()
         {
             _createArea = new CreatePublishArea();
-            _createArea.SetDocumentName(Client.GetDocument().GetName());
+            _createArea.SetDocumentName(hdw.Xdn.kxd().PCAU().f09C());
             _createArea.AddBrowseHandler(OnCreateAreaBrowse);
             _createArea.AddNameChangedHandler(OnCreateAreaNameChanged);
             _localArea = new LocalPublishArea(IsTeamDocument);
             // Falls back to the id, and then to an empty string, so the update area always gets a
             // non-null name.
-            var prototypeName = Client.GetDocument().DocumentSettings.PrototypeName
-                                ?? Client.GetDocument().DocumentSettings.PrototypeId
+            var prototypeName = hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeName
+                                ?? hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeId
                                 ?? "";
-            var workspaceName = Client.GetDocument().DocumentSettings.WorkspaceName ?? "";
+            var workspaceName = hdw.Xdn.kxd().PCAU().DocumentSettings.WorkspaceName ?? "";
             _updateArea = new UpdatePublishArea(prototypeName, workspaceName)
             {
-                LastPublishAddress = Client.GetDocument().DocumentSettings.LastUsedPublishAddress
+                LastPublishAddress = hdw.Xdn.kxd().PCAU().DocumentSettings.LastUsedPublishAddress
             };
             _overwriteArea = new OverwritePublishArea();
             _overwriteArea.AddBrowseHandler(OnOverwriteAreaBrowse);
@@ -526,10 +526,10 @@ namespace Quaratia
             AddDisposables(new IDisposable[] { _createArea, _updateArea, _overwriteArea, _localArea });
             if (IsTeamDocument)
             {
-                var teamSettings = Client.GetDocument().Team.GetSettings();
-                _teamArea = new TeamPublishArea(teamSettings.GetProjectName(), Client.GetDocument().Team.GetSettings().WorkspaceName ?? "");
-                _teamProjectArea = new TeamProjectPublishArea(Client.GetDocument().Team.GetSettings().GetProjectName(), Client.GetDocument().Team.GetSettings().WorkspaceName ?? "");
-                RequestTeamPublishInfo(Client.GetDocument().Team.GetProject());
+                var teamSettings = hdw.Xdn.kxd().PCAU().Team.JvWY();
+                _teamArea = new TeamPublishArea(teamSettings.GetProjectName(), hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
+                _teamProjectArea = new TeamProjectPublishArea(hdw.Xdn.kxd().PCAU().Team.JvWY().GetProjectName(), hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
+                RequestTeamPublishInfo(hdw.Xdn.kxd().PCAU().Team.cvWj());
                 AddDisposables(new IDisposable[] { _teamArea, _teamProjectArea });
             }
 
@@ -567,8 +567,8 @@ namespace Quaratia
                     SetArea(_localArea);
                     return;
                 case PublishType.Team:
-                    _teamArea.LoadProject(Client.GetDocument().Team.GetProject().GetProjectId());
-                    _teamProjectArea.LoadProject(Client.GetDocument().Team.GetProject().GetProjectId());
+                    _teamArea.LoadProject(hdw.Xdn.kxd().PCAU().Team.cvWj().GetProjectId());
+                    _teamProjectArea.LoadProject(hdw.Xdn.kxd().PCAU().Team.cvWj().GetProjectId());
                     SetArea(IsTeamProject ? (AxControl)_teamProjectArea : _teamArea);
                     return;
                 default:
@@ -709,7 +709,7 @@ namespace Quaratia
             {
                 // The team area hands publishing to the shell and does not go through the normal
                 // publish click.
-                App.GetShell().PublishTeamProject(Client.GetDocument().Team.GetProject().GetProjectId());
+                App.GetShell().PublishTeamProject(hdw.Xdn.kxd().PCAU().Team.cvWj().GetProjectId());
                 return;
             }
 
@@ -754,22 +754,22 @@ namespace Quaratia
                 }
 
                 GetPublishController().SetPublishing(true);
-                Client.GetDocument().Team.Publish(true);
+                hdw.Xdn.kxd().PCAU().Team.Wvmc(true);
                 return;
             }
 
             // The names are written into the document settings before committing and preparing the
             // document, so the saved copy carries them.
             if (PublishType == PublishType.Initial)
-                Client.GetDocument().DocumentSettings.PrototypeName = _createArea.PrototypeName;
+                hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeName = _createArea.PrototypeName;
             else if (PublishType == PublishType.Overwrite)
-                Client.GetDocument().DocumentSettings.PrototypeName = _overwriteArea.PrototypeName;
+                hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeName = _overwriteArea.PrototypeName;
 
             if (StringUtil.HasText(WorkspaceName))
-                Client.GetDocument().DocumentSettings.WorkspaceName = WorkspaceName;
+                hdw.Xdn.kxd().PCAU().DocumentSettings.WorkspaceName = WorkspaceName;
 
             Client.CommitOuterObject(true);
-            Client.GetDocument().PrepareForPublish();
+            hdw.Xdn.kxd().PCAU().SaveDocumentSettings();
 
             string error;
             if (PublishType == PublishType.Local)
@@ -815,11 +815,11 @@ namespace Quaratia
                         data[StringPool.Get(74542)] = FolderId;
                     break;
                 case PublishType.Update:
-                    data[StringPool.Get(74562)] = Client.GetDocument().DocumentSettings.PrototypeId;
+                    data[StringPool.Get(74562)] = hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeId;
                     break;
                 case PublishType.Overwrite:
                     data[StringPool.Get(74562)] = PrototypeId;
-                    data[StringPool.Get(150248)] = Client.GetDocument().GetName();
+                    data[StringPool.Get(150248)] = hdw.Xdn.kxd().PCAU().f09C();
                     break;
             }
 
@@ -850,7 +850,7 @@ namespace Quaratia
                 }
             }
 
-            Client.GetDocument().DocumentSettings.ValderoPrototypeConfigId = GetPrototypeConfigId();
+            hdw.Xdn.kxd().PCAU().DocumentSettings.ValderoPrototypeConfigId = GetPrototypeConfigId();
             ShareApi.PrepareRequest();
             var response = ShareApi.Post(string.Concat(SelectedLogin.Host, StringPool.Get(150348)), data, null, null, null);
             // On failure the error message comes from the response. An expired session clears the
@@ -885,9 +885,9 @@ namespace Quaratia
             // overwritten.
             var uploadFolder = Path.Combine(uploadRoot, CreateTempFolderName());
             Directory.CreateDirectory(uploadFolder);
-            var extension = Client.GetProject().IsLibrary() ? StringPool.Get(24116) : StringPool.Get(24142);
-            LocalFilePath = Path.Combine(uploadFolder, string.Concat(Client.GetProject().Name, StringPool.Get(1512), extension));
-            Client.GetDocument().SaveCopy(LocalFilePath, false);
+            var extension = hdw.Xdn.kxd().rCA5().IsLibrary() ? StringPool.Get(24116) : StringPool.Get(24142);
+            LocalFilePath = Path.Combine(uploadFolder, string.Concat(hdw.Xdn.kxd().rCA5().Name, StringPool.Get(1512), extension));
+            hdw.Xdn.kxd().PCAU().SaveCopy(LocalFilePath, false);
         }
 
         private bool HandleSessionExpired(OrderedMap<string, object> response)
@@ -905,7 +905,7 @@ namespace Quaratia
         {
             error = null;
             // A project with no pages cannot be published locally.
-            if (EnumerableUtil.IsNullOrEmpty(Client.GetProject().Sitemap.Tree.Children))
+            if (EnumerableUtil.IsNullOrEmpty(hdw.Xdn.kxd().rCA5().Sitemap.Tree.Children))
             {
                 error = Messages.EmptySitemap;
                 return false;
@@ -984,11 +984,11 @@ namespace Quaratia
             var editor = (DiagramEditorView)Client.DiagramEditor;
             var editorLocation = editor.Location;
             var editorRight = editorLocation.X + editor.Size.Width;
-            var offsetX = editorRight - ((MainWindow)Client.GetMainWindow()).Rect.Width;
+            var offsetX = editorRight - ((MainWindow)hdw.Xdn.kxd().RCAD()).Rect.Width;
             // On Windows the notification is shifted a further 16 units.
             if (App.Information.OperatingSystem == OS.PC)
                 offsetX = offsetX + 16d;
-            notification.Window.SetOwner(Client.GetMainWindow());
+            notification.Window.SetOwner(hdw.Xdn.kxd().RCAD());
             notification.Window.StartupLocation = StartupLocationMode.BottomRightOwner;
             notification.Window.Offset = new AxPoint(offsetX - 10d, -10d);
             // Only one notification is shown at a time. The previous one is hidden first.

@@ -854,7 +854,7 @@ namespace QuaratiaRP
         {
             using (YVS5.dVSP scope = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetSignInRequestBusy), requestInProgress))
             {
-                IOGu.OOGS.HOGK(string.Format(lLQ0.ELQe.ULf1(191606), sO3u.SO3S.dOGL(), requestId), new Action<HttpWebRequest>(OnSignInResponse), true);
+                IOGu.OOGS.HOGK(string.Format(lLQ0.ELQe.ULf1(191606), Sitemap.CloudServices.CloudServiceHttp.dOGL(), requestId), new Action<HttpWebRequest>(OnSignInResponse), true);
             }
         }
 
@@ -862,7 +862,7 @@ namespace QuaratiaRP
         {
             using (YVS5.dVSP scope = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetLicenseRequestBusy), requestInProgress))
             {
-                IOGu.OOGS.HOGK(string.Format(lLQ0.ELQe.ULf1(191674), sO3u.SO3S.dOGL(), requestId), new Action<HttpWebRequest>(OnLicenseResponse), true);
+                IOGu.OOGS.HOGK(string.Format(lLQ0.ELQe.ULf1(191674), Sitemap.CloudServices.CloudServiceHttp.dOGL(), requestId), new Action<HttpWebRequest>(OnLicenseResponse), true);
             }
         }
 

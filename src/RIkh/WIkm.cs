@@ -7,7 +7,7 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Objects;
 using AIaf;
 using AIVB;
-using CIa2;
+using RepeaterValues;
 using CIaT;
 using cIkj;
 using cOam;
@@ -25,7 +25,7 @@ using UqpC;
 using wORE;
 using wqp6;
 namespace RIkh {
- public class WIkm: RORG,OqpR{public static SIaJ mI75;private readonly Dictionary<string, string> nameByImageKey=new Dictionary<string, string>();private readonly Dictionary<string, CacheableImageSource> imageByName=new Dictionary<string, CacheableImageSource>();private readonly Dictionary<string, int> imageUseCounts=new Dictionary<string, int>();private FI6j ownerWidget;private WIkm sourceData;private readonly Dictionary<Guid, List<Guid>> copiedIds=new Dictionary<Guid, List<Guid>>();private readonly WeakEvent<zIkT> cellValueChanging=new WeakEvent<zIkT>();private readonly WeakEvent<zIkT> cellValueChanged=new WeakEvent<zIkT>();private readonly SimpleWeakEvent dataChanging=new SimpleWeakEvent();private readonly kVS9<List<wIaH>> columns=new kVS9<List<wIaH>>(null,true);private readonly kVS9<List<YIa7>> rows=new kVS9<List<YIa7>>(null,true);private readonly SimpleWeakEvent dataUpdated=new SimpleWeakEvent();
+ public class WIkm: RORG,OqpR{public static CellValue mI75;private readonly Dictionary<string, string> nameByImageKey=new Dictionary<string, string>();private readonly Dictionary<string, CacheableImageSource> imageByName=new Dictionary<string, CacheableImageSource>();private readonly Dictionary<string, int> imageUseCounts=new Dictionary<string, int>();private FI6j ownerWidget;private WIkm sourceData;private readonly Dictionary<Guid, List<Guid>> copiedIds=new Dictionary<Guid, List<Guid>>();private readonly WeakEvent<zIkT> cellValueChanging=new WeakEvent<zIkT>();private readonly WeakEvent<zIkT> cellValueChanged=new WeakEvent<zIkT>();private readonly SimpleWeakEvent dataChanging=new SimpleWeakEvent();private readonly kVS9<List<wIaH>> columns=new kVS9<List<wIaH>>(null,true);private readonly kVS9<List<YIa7>> rows=new kVS9<List<YIa7>>(null,true);private readonly SimpleWeakEvent dataUpdated=new SimpleWeakEvent();
  public IEnumerable<string> BIko(){return nameByImageKey.Keys;}
  public IEnumerable<CacheableImageSource> wIkQ(){return imageByName.Values;}
  public FI6j uI7E(){return ownerWidget;}public void LI7w(FI6j widget){ownerWidget=widget;}
@@ -89,8 +89,8 @@ namespace RIkh {
  /// current cell, at the first page that is not found.
  /// </summary>
  public void gIkk(){for(var row=0;row<pI7c();row++){for(var column=0;column<GIk7();column++){var value=II7T(row,column);if(value.Type!=DataType.Page){continue;}
- var page=FORD().rFrX().gODS(value.WIkV());if(page==null){return;}
- pI7b(row,column,new SIaJ(value.WIkV(),page.SOlJ()));}}}
+ var page=FORD().rFrX().gODS(value.GetPageId());if(page==null){return;}
+ pI7b(row,column,new CellValue(value.GetPageId(),page.SOlJ()));}}}
  public List<wIaH> Columns{get{return columns.Value;}private set{columns.Value=value;}}
  public int GIk7(){return Columns.Count;}
  public wIaH hIkD(Guid id){return AIkC(HIk5(id));}public wIaH AIkC(int index){if(index<0||index>=GIk7()){return null;}return Columns[index];}
@@ -179,16 +179,16 @@ namespace RIkh {
  /// Sorting sends no change notification, unlike the other row edits.
  /// </summary>
  public void fI7O(Comparison<YIa7> comparison){Rows.Sort(comparison);}
- public static SIaJ II7A(object text){return new SIaJ((string)text);}
- public static SIaJ BI7M(Guid id){return new SIaJ(id);}
- public static SIaJ zI7q(CacheableImageSource image,object text){return new SIaJ(image,(string)text);}
- public static SIaJ PI7L(object literal){return new SIaJ((StringLiteral)literal);}
+ public static CellValue II7A(object text){return new CellValue((string)text);}
+ public static CellValue BI7M(Guid id){return new CellValue(id);}
+ public static CellValue zI7q(CacheableImageSource image,object text){return new CellValue(image,(string)text);}
+ public static CellValue PI7L(object literal){return new CellValue((StringLiteral)literal);}
  /// <summary>
  /// An image box gives an image value, or the empty value when the box has no image. Any other
  /// widget gives its text, and a cast failure throws.
  /// </summary>
- public static SIaJ XI7F(object widget){var imageBox=widget as ImageBox;if(imageBox!=null){var image=imageBox.Image;if(image.IsEmpty()){return SIaJ.bIks;}else{return zI7q(imageBox.Image,sIVi.UIVh(ELQe.ULf1(204774)));}}
- var text=((FI6j)widget).Text;if(StringExtensions.IsNullOrEmpty(text)){return SIaJ.bIks;}
+ public static CellValue XI7F(object widget){var imageBox=widget as ImageBox;if(imageBox!=null){var image=imageBox.Image;if(image.IsEmpty()){return CellValue.Empty;}else{return zI7q(imageBox.Image,sIVi.UIVh(ELQe.ULf1(204774)));}}
+ var text=((FI6j)widget).Text;if(StringExtensions.IsNullOrEmpty(text)){return CellValue.Empty;}
  return II7A(text);}
  public XIaQ SI7s(int rowIndex,int columnIndex){if(columnIndex>=Columns.Count){return null;}
  return GetCell(rowIndex,Columns[columnIndex]);}
@@ -198,20 +198,20 @@ namespace RIkh {
  /// <summary>
  /// Row -1 stands for the header and returns the column name.
  /// </summary>
- public SIaJ II7T(int rowIndex,int columnIndex){if(rowIndex==-1){wIaH column=AIkC(columnIndex);if(column!=null){return new SIaJ(column.Name);}
- return SIaJ.bIks;}
- XIaQ cell=SI7s(rowIndex,columnIndex);if(cell==null){return SIaJ.bIks;}
+ public CellValue II7T(int rowIndex,int columnIndex){if(rowIndex==-1){wIaH column=AIkC(columnIndex);if(column!=null){return new CellValue(column.Name);}
+ return CellValue.Empty;}
+ XIaQ cell=SI7s(rowIndex,columnIndex);if(cell==null){return CellValue.Empty;}
  return cell.XIaX();}
  /// <summary>
  /// Column renames fire cell events with row -1, which is the same convention as the header in
  /// II7T.
  /// </summary>
- public void EI7j(int index,string name,bool fireEvents=true){var column=AIkC(index);var args=new zIkT(new SIaJ(column.Name),new SIaJ(name),-1,index);if(fireEvents){OnCellValueChanging(args);}
+ public void EI7j(int index,string name,bool fireEvents=true){var column=AIkC(index);var args=new zIkT(new CellValue(column.Name),new CellValue(name),-1,index);if(fireEvents){OnCellValueChanging(args);}
  column.Name=name;
  if(fireEvents){OnCellValueChanged(args);}}
- public void pI7b(int rowIndex,int columnIndex,SIaJ value,bool fireEvents=true,bool fireCellEvents=true){
+ public void pI7b(int rowIndex,int columnIndex,CellValue value,bool fireEvents=true,bool fireCellEvents=true){
  lI7i(rowIndex,Columns[columnIndex],value,fireEvents,fireCellEvents);}
- public void lI7i(int rowIndex,wIaH column,SIaJ value,bool fireEvents=true,bool fireCellEvents=true){if(rowIndex<0){return;}
+ public void lI7i(int rowIndex,wIaH column,CellValue value,bool fireEvents=true,bool fireCellEvents=true){if(rowIndex<0){return;}
  if(rowIndex>=Rows.Count){return;}
  if(column==null){return;}
  if(fireEvents){OnDataChanging();}
@@ -232,10 +232,10 @@ namespace RIkh {
  /// Rebuilds image registration and use counts from every image cell before the base class runs.
  /// SIkf reuses an entry whose key is already known.
  /// </summary>
- protected override void yLCi(){foreach(var cell in AllCells()){var value=cell.XIaX();var image=value.AIkI();
+ protected override void yLCi(){foreach(var cell in AllCells()){var value=cell.XIaX();var image=value.GetImage();
  if(value.Type!=DataType.Image){continue;}
  if(image==CacheableImageSource.Empty){continue;}
- SIkf(image,value.xIkc());kIk0(image);}
+ SIkf(image,value.GetText());kIk0(image);}
  base.yLCi();}
  private XIaQ CreateEmptyCell(wIaH column){return new XIaQ(column.bLCT(),"",FORD());}}
 }

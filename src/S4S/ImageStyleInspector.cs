@@ -5,14 +5,14 @@ using Quaratia.Platform;
 
 namespace S4S
 {
-    public class ImageStyleInspector : h4Q.M4A
+    public class ImageStyleInspector : PropertyPanels.PropertiesEditor
     {
         #region Fields
         private readonly double rowHeight;
         private global::Quaratia.Platform.CollapsibleHeaderPanel baseStyleSection;
         private global::Quaratia.Platform.CollapsibleHeaderPanel pageAlignmentSection;
         private nfA.afH borderOptionsPopup;
-        private h4Q.M4A.gDp borderVisibilityItem;
+        private PropertyPanels.PropertiesEditor.GridItem borderVisibilityItem;
         private global::Quaratia.Platform.CollapsibleHeaderPanel fillSection;
         private CHz.iHm imageFillButton;
         private readonly oP8.sPq<string, string>[] pageAlignmentOptions;
@@ -24,7 +24,7 @@ namespace S4S
         {
             // Every item made here is built with the second argument false, which differs from the
             // sections below that all pass true.
-            return Wgh.zgc.Select(names, new YgM.igb<PName, h4Q.M4A.gDp>(CreateItem));
+            return Wgh.zgc.Select(names, new YgM.igb<PName, PropertyPanels.PropertiesEditor.GridItem>(CreateItem));
         }
 
         public void SetFillOnly(bool fillOnly)
@@ -108,7 +108,7 @@ namespace S4S
             var layout = new Tto.JnPProvider(LayoutAlignment.Near, LayoutAlignment.Center, default(global::Quaratia.RectD));
             layout.Height = rowHeight;
             layout.Width = wuW.NuD.WtIj();
-            layout.AddControl(OhSY(PName.PAGE_ALIGNMENT, true, -1d), true);
+            layout.AddControl(FindGridItem(PName.PAGE_ALIGNMENT, true, -1d), true);
 
             var section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(139354)), wxDc.FxDB.bJku(139378), false, false, 38d, false);
             section.nEI(layout);
@@ -125,7 +125,7 @@ namespace S4S
         private void AddColorStyleSection()
         {
             var layout = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(global::Quaratia.RectD));
-            layout.Content = OhSY(PName.COLOR_STYLE, true, -1d);
+            layout.Content = FindGridItem(PName.COLOR_STYLE, true, -1d);
             layout.Margin = new global::Quaratia.RectD(0d, 0d, 15d, 0d);
 
             var section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(139408)), wxDc.FxDB.bJku(139442), false, false, -1d, false);
@@ -145,9 +145,9 @@ namespace S4S
         /// </summary>
         private void AddBorderSection(bool expanded = true)
         {
-            h4Q.M4A.gDp borderWidthItem = OhSY(PName.BORDER_WIDTH, true, 30d);
-            h4Q.M4A.gDp borderFillItem = OhSY(PName.BORDER_FILL, true, -1d);
-            borderVisibilityItem = OhSY(PName.BORDER_VISIBILITY, true, -1d);
+            PropertyPanels.PropertiesEditor.GridItem borderWidthItem = FindGridItem(PName.BORDER_WIDTH, true, 30d);
+            PropertyPanels.PropertiesEditor.GridItem borderFillItem = FindGridItem(PName.BORDER_FILL, true, -1d);
+            borderVisibilityItem = FindGridItem(PName.BORDER_VISIBILITY, true, -1d);
 
             var optionsButton = new Eff.wfO(uvO.Hv0.overflow_icon, global::Quaratia.SizeD.Zero, false, false, null);
             optionsButton.esGr(false);
@@ -206,7 +206,7 @@ namespace S4S
 
         private void AddShadowSection(bool expanded = true)
         {
-            global::Quaratia.Platform.CollapsibleHeaderPanel section = wuW.NuD.VtIO(hVv.VV2.DT1g(wxDc.FxDB.bJku(63978)), wxDc.FxDB.bJku(37190), OhSY(PName.OUTER_SHADOW, true, -1d), null);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = wuW.NuD.VtIO(hVv.VV2.DT1g(wxDc.FxDB.bJku(63978)), wxDc.FxDB.bJku(37190), FindGridItem(PName.OUTER_SHADOW, true, -1d), null);
             section.PEF(expanded);
             AddControl(section, true);
         }
@@ -230,7 +230,7 @@ namespace S4S
                 hint.Font = norratra.HtN.Current.ovNQ();
             }
 
-            global::Quaratia.Platform.CollapsibleHeaderPanel section = wuW.NuD.ptIB(hVv.VV2.DT1g(wxDc.FxDB.bJku(55038)), wxDc.FxDB.bJku(55050), OhSY(PName.FILL, true, -1d), imageFillButton, hint);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = wuW.NuD.ptIB(hVv.VV2.DT1g(wxDc.FxDB.bJku(55038)), wxDc.FxDB.bJku(55050), FindGridItem(PName.FILL, true, -1d), imageFillButton, hint);
             section.PEF(expanded);
             section.kEc(separated);
             AddControl(section, true);
@@ -253,11 +253,11 @@ namespace S4S
         {
             // The cast assumes the IMAGE item was registered as an image item, as AddItems does.
             // Any other item type would make this cast throw.
-            var imageItem = (h4Q.M4A.eWQ)OhSY(PName.IMAGE, true, -1d);
+            var imageItem = (PropertyPanels.PropertiesEditor.AnchorPickerItem)FindGridItem(PName.IMAGE, true, -1d);
             // The image item stores the popup so it can be reached from the item, and the same
             // popup also hosts this form.
             imageItem.Info = popup;
-            return wuW.NuD.AtIu(imageItem, OhSY(PName.IMAGE_ALIGNMENT, true, -1d), OhSY(PName.IMAGE_REPEAT, true, 144d));
+            return wuW.NuD.AtIu(imageItem, FindGridItem(PName.IMAGE_ALIGNMENT, true, -1d), FindGridItem(PName.IMAGE_REPEAT, true, 144d));
         }
 
         #endregion
@@ -266,27 +266,27 @@ namespace S4S
 
         private void AddItems(bool enabled, bool borderWidthDropdown)
         {
-            var baseStyleItem = new h4Q.M4A.iDh<Rxx1.cxx5>(PName.BASE_STYLE, hVv.VV2.DT1g(wxDc.FxDB.bJku(139596)), h4Q.M4A.OhnW(null, 140d, true), enabled, LayoutAlignment.Near);
+            var baseStyleItem = new PropertyPanels.PropertiesEditor.StyleComboItem<Rxx1.cxx5>(PName.BASE_STYLE, hVv.VV2.DT1g(wxDc.FxDB.bJku(139596)), PropertyPanels.PropertiesEditor.CreateEditableCombo(null, 140d, true), enabled, LayoutAlignment.Near);
             baseStyleItem.Lyc4(new EventHandler(OnBaseStyleChanged));
-            KhSU(baseStyleItem);
+            AddGridItem(baseStyleItem);
 
-            h4Q.M4A.wDn<LayoutAlignment> pageAlignmentItem = this.EhSz<LayoutAlignment>(PName.PAGE_ALIGNMENT, wxDc.FxDB.bJku(139620), pageAlignmentOptions);
-            pageAlignmentItem.Syc5.Rslt(ControlContext.AlignmentControl);
-            Wgh.zgc.IT4E<Eff.wfO>(pageAlignmentItem.Syc5.AsI5(), button => button.msQ7(ControlContext.AlignmentControl));
-            KhSU(pageAlignmentItem);
+            PropertyPanels.PropertiesEditor.IconSelectorItem<LayoutAlignment> pageAlignmentItem = this.CreateIconSelectorItem<LayoutAlignment>(PName.PAGE_ALIGNMENT, wxDc.FxDB.bJku(139620), pageAlignmentOptions);
+            pageAlignmentItem.Selector.Rslt(ControlContext.AlignmentControl);
+            Wgh.zgc.IT4E<Eff.wfO>(pageAlignmentItem.Selector.AsI5(), button => button.msQ7(ControlContext.AlignmentControl));
+            AddGridItem(pageAlignmentItem);
 
             AddFillItem(PName.FILL, wxDc.FxDB.bJku(139644), wxDc.FxDB.bJku(138150));
             // The button must exist before the IMAGE item below, which takes it as an argument.
             CreateImageFillButton();
-            KhSU(new h4Q.M4A.eWQ(PName.IMAGE, hVv.VV2.DT1g(wxDc.FxDB.bJku(85148)), new global::Quaratia.SizeD(190d, 108d), imageFillButton, true, true));
+            AddGridItem(new PropertyPanels.PropertiesEditor.AnchorPickerItem(PName.IMAGE, hVv.VV2.DT1g(wxDc.FxDB.bJku(85148)), new global::Quaratia.SizeD(190d, 108d), imageFillButton, true, true));
 
             var imageOptions = new l4D.R4e();
-            KhSU(new h4Q.M4A.yDO(PName.IMAGE_ALIGNMENT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139658)), imageOptions.FhYh));
-            KhSU(new h4Q.M4A.bD9<ImageRepeat>(PName.IMAGE_REPEAT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139684)), imageOptions.shYw, imageOptions.JhYt, 72d, LayoutAlignment.Near));
-            KhSU(new h4Q.M4A.BDf(enabled));
+            AddGridItem(new PropertyPanels.PropertiesEditor.AlignmentItem(PName.IMAGE_ALIGNMENT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139658)), imageOptions.FhYh));
+            AddGridItem(new PropertyPanels.PropertiesEditor.ComboItem<ImageRepeat>(PName.IMAGE_REPEAT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139684)), imageOptions.shYw, imageOptions.JhYt, 72d, LayoutAlignment.Near));
+            AddGridItem(new PropertyPanels.PropertiesEditor.BDf(enabled));
 
-            Qf6.QfZ textControl = h4Q.M4A.nhnM(140d, h4Q.M4A.PhnZ(), ControlContext.Form, true, false);
-            KhSU(h4Q.M4A.whSp<string>(
+            Qf6.QfZ textControl = PropertyPanels.PropertiesEditor.CreateFontFamilyCombo(140d, PropertyPanels.PropertiesEditor.GlobalControlSize, ControlContext.Form, true, false);
+            AddGridItem(PropertyPanels.PropertiesEditor.CreateComboItem<string>(
                 PName.OPACITY,
                 wxDc.FxDB.bJku(56738),
                 textControl,
@@ -305,25 +305,25 @@ namespace S4S
             // The border width is either a fixed list of options or a free numeric field of width
             // 72. Only one item is registered under BORDER_WIDTH either way.
             if (borderWidthDropdown)
-                KhSU(this.EhSz<double>(PName.BORDER_WIDTH, wxDc.FxDB.bJku(139700), borderWidthOptions));
+                AddGridItem(this.CreateIconSelectorItem<double>(PName.BORDER_WIDTH, wxDc.FxDB.bJku(139700), borderWidthOptions));
             else
-                KhSU(new h4Q.M4A.qD0(PName.BORDER_WIDTH, hVv.VV2.DT1g(wxDc.FxDB.bJku(139700)), false, 72d));
+                AddGridItem(new PropertyPanels.PropertiesEditor.NumberItem(PName.BORDER_WIDTH, hVv.VV2.DT1g(wxDc.FxDB.bJku(139700)), false, 72d));
 
-            KhSU(this.yhSr<Position>(PName.BORDER_VISIBILITY, wxDc.FxDB.bJku(138714), wxDc.FxDB.bJku(139724), ControlSize.Regular));
-            KhSU(new h4Q.M4A.qD0(PName.CORNER_RADIUS, "", false, 72d));
-            KhSU(this.yhSr<Position>(PName.CORNER_VISIBILITY, wxDc.FxDB.bJku(138776), wxDc.FxDB.bJku(138814), ControlSize.Regular));
+            AddGridItem(this.yhSr<Position>(PName.BORDER_VISIBILITY, wxDc.FxDB.bJku(138714), wxDc.FxDB.bJku(139724), ControlSize.Regular));
+            AddGridItem(new PropertyPanels.PropertiesEditor.NumberItem(PName.CORNER_RADIUS, "", false, 72d));
+            AddGridItem(this.yhSr<Position>(PName.CORNER_VISIBILITY, wxDc.FxDB.bJku(138776), wxDc.FxDB.bJku(138814), ControlSize.Regular));
             AddFillItem(PName.BORDER_FILL, wxDc.FxDB.bJku(37228), wxDc.FxDB.bJku(138276));
-            KhSU(new h4Q.M4A.JWx<Uxqk.uxqN>(PName.OUTER_SHADOW, hVv.VV2.DT1g(wxDc.FxDB.bJku(37162)), new cH0.yHt(PName.OUTER_SHADOW, true, null)));
+            AddGridItem(new PropertyPanels.PropertiesEditor.DropDownItem<Uxqk.uxqN>(PName.OUTER_SHADOW, hVv.VV2.DT1g(wxDc.FxDB.bJku(37162)), new cH0.yHt(PName.OUTER_SHADOW, true, null)));
         }
 
         private void AddFillItem(PName name, string label, string key)
         {
-            KhSU(uhS6(name, label, key));
+            AddGridItem(uhS6(name, label, key));
         }
 
         private void AddDropdownItem<T>(PName name, string label, fnH.qnx<Eff.wfO> options)
         {
-            KhSU(new h4Q.M4A.wDn<T>(name, label, options));
+            AddGridItem(new PropertyPanels.PropertiesEditor.IconSelectorItem<T>(name, label, options));
         }
 
         private void OnBaseStyleChanged(object sender, EventArgs e)
@@ -331,9 +331,9 @@ namespace S4S
             baseStyleChangedHandlers.Raise(sender, e);
         }
 
-        private h4Q.M4A.gDp CreateItem(PName name)
+        private PropertyPanels.PropertiesEditor.GridItem CreateItem(PName name)
         {
-            return OhSY(name, false, -1d);
+            return FindGridItem(name, false, -1d);
         }
 
         #endregion

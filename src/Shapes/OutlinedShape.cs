@@ -1,38 +1,38 @@
 namespace Shapes
 {
-	public abstract class OutlinedShape : irVs.crVP
+	public abstract class OutlinedShape : Quaratia.View.Core.VectorShape
 	{
 		protected abstract System.Collections.Generic.IEnumerable<prKE.frKT> BuildPaths(DrxM.prxs p0);
 		protected OutlinedShape(DrxM.prxs a, double b, MrSQ.brSm c, double[] d, MrSQ.brSm e, Quaratia.Platform.Drawing.FillRuleSvg f) : base(b, c, d, e, f)
 		{
-		    HnBR = a;
+		    Geometry = a;
 		}
 		
 		/// <summary>
-		/// With a set, the bounds grow to cover the stroke: by half of QnBK when centred, by all of
+		/// With a set, the bounds grow to cover the stroke: by half of ScaledStrokeWidth when centred, by all of
 		/// it when outwards, unchanged otherwise.
 		/// </summary>
 		public System.Collections.Generic.IEnumerable<prKE.frKT> GetPaths(bool a = true)
 		{
-		    DrxM.prxs d = HnBR;
+		    DrxM.prxs d = Geometry;
 		    if (a)
 		    {
-			switch (BnBH)
+			switch (Alignment)
 			{
 			    case Quaratia.Platform.StrokeAlignment.Centered:
-				d = HnBR + this.QnBK * 0.5;
+				d = Geometry + this.ScaledStrokeWidth * 0.5;
 				break;
 			    case Quaratia.Platform.StrokeAlignment.Outwards:
-				d = HnBR + this.QnBK;
+				d = Geometry + this.ScaledStrokeWidth;
 				break;
 			}
 		    }
 		    
 		    var c = BuildPaths(d);
-		    // When NnBY returns non-null, the paths pass through its icRa before being returned.
-		    if (NnBY() != null)
+		    // When Filter is non-null, the paths pass through its icRa before being returned.
+		    if (Filter != null)
 		    {
-			    var e = NnBY().icRa(c);
+			    var e = Filter.icRa(c);
 			    return e;
 		    }
 		    return c;

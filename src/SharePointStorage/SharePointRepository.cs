@@ -345,7 +345,7 @@ namespace SharePointStorage
         }
         private static Quaratia.Platform.Configuration.RpResponseObject<bool?> RequestServerState(object session)
         {
-            return sO3u.SO3S.qOGy<System.Nullable<System.Boolean>>("oldSPRequest/server_state", new VVJB.cVJj<string, string>(), session, "JObject", true, false, false, null, false, null);
+            return Sitemap.CloudServices.CloudServiceHttp.CallApi<System.Nullable<System.Boolean>>("oldSPRequest/server_state", new VVJB.cVJj<string, string>(), session, "JObject", true, false, false, null, false, null);
         }
         /// <summary>
         /// Records that a file's update is finished. With resetOnly set, only the reset call is
@@ -387,7 +387,7 @@ namespace SharePointStorage
                 { "project", (string)project },
                 { "localOnly", localOnly.ToString() },
             };
-            return sO3u.SO3S.qOGy<Manifest>("oldSPRequest/get_latestmanifest", parameters, session, "JObject", true, true, false, null, false, null).Payload;
+            return Sitemap.CloudServices.CloudServiceHttp.CallApi<Manifest>("oldSPRequest/get_latestmanifest", parameters, session, "JObject", true, true, false, null, false, null).Payload;
         }
         private static void UpdateKeyInfos(object store, object manifest, object currentManifest)
         {

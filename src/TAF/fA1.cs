@@ -6,7 +6,7 @@ using EventHelpers;
 using FHt;
 using fraD;
 using FRF;
-using hNx;
+using Quaratia.Controls;
 using kHp;
 using P57;
 using Qw3;
@@ -100,11 +100,11 @@ namespace TAF
             this.children.Add(child);
         }
 
-        public oNb Header { get; private set; }
+        public SectionHeading Header { get; private set; }
 
         public AwM Dj8v()
         {
-            return (AwM)this.Header.a69();
+            return (AwM)this.Header.Content;
         }
 
         public MWO Qj8B()
@@ -117,19 +117,19 @@ namespace TAF
             this.toggleButton = value;
         }
 
-        public void qj8m(oNb header, MWO toggle)
+        public void qj8m(SectionHeading header, MWO toggle)
         {
             this.Header = header;
             this.SetToggleButton(toggle);
-            this.Header.u6t(new EventHandler(this.OnHeaderClick));
+            this.Header.CollapsedChanged += new EventHandler(this.OnHeaderClick);
             this.Qj8B().eYmH(new EventHandler<H55>(this.OnToggle));
         }
 
         private void OnHeaderClick(object sender, EventArgs e)
         {
-            // When the header reports m60, the click goes to the header's a69 object instead of
+            // When the header reports IsCollapsed, the click goes to the header's Content object instead of
             // the listeners. In either case JYUA runs afterwards.
-            if (this.Header.m60())
+            if (this.Header.IsCollapsed)
             {
                 this.Dj8v().oFSc();
             }
@@ -263,7 +263,7 @@ namespace TAF
                 }
                 this.Header.Number = number;
                 this.Header.Text = this.gj8t();
-                this.Header.t6Z(hasPrevious);
+                this.Header.ShowSeparator = hasPrevious;
                 hasPrevious = true;
                 if (this.Header.Visible)
                 {

@@ -47,13 +47,13 @@ namespace TextRuns
 		    TextShapes.TextShape.ReadLength(b, "shapeLeft", ref d);
 		    double f = Double.NaN;
 			TextShapes.TextShape.ReadLength(b, "shapeTop", ref f);
-			if (Double.IsNaN(shape.HnBR.Location.X))
-			    shape.HnBR.Location = new irxv.srxh(d, shape.HnBR.Location.Y);
+			if (Double.IsNaN(shape.Geometry.Location.X))
+			    shape.Geometry.Location = new irxv.srxh(d, shape.Geometry.Location.Y);
 
 			if (!Double.IsNaN(f))
 			{			    
-			    if (Double.IsNaN(shape.HnBR.Location.Y))
-				shape.HnBR.Location = new irxv.srxh(shape.HnBR.Location.X, f);
+			    if (Double.IsNaN(shape.Geometry.Location.Y))
+				shape.Geometry.Location = new irxv.srxh(shape.Geometry.Location.X, f);
 			}
 			Left = d;
 			Top = f;

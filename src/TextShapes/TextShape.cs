@@ -5,7 +5,7 @@ using SharpDX;
 
 namespace TextShapes
 {
-	public class TextShape : irVs.crVP
+	public class TextShape : Quaratia.View.Core.VectorShape
 	{
 		public List<TextRuns.TextRun> Runs;
 		public readonly orKY.DrKi DefaultFont;
@@ -30,7 +30,7 @@ namespace TextShapes
 			var g = a.VcRf("offsetTop");
 			if (!String.IsNullOrWhiteSpace(g))
 				c = c + (erSr.BrSy.wcRI(g, erSr.BrSy.Unit.pt, DefaultFont.onwq()));
-			HnBR = new DrxM.prxs(c, d, 1d, 1d);
+			Geometry = new DrxM.prxs(c, d, 1d, 1d);
 		}
 		
 		/// <summary>
@@ -178,7 +178,7 @@ namespace TextShapes
 		Quaratia.Platform.Drawing.FillRuleSvg i = Quaratia.Platform.Drawing.FillRuleSvg.Unspecified) : base(d, e, f, g, i)
 		{
 			UnderlineGap = Double.NaN;
-			HnBR = a;
+			Geometry = a;
 			DefaultFont = b;
 			Alignment = c;
 		}

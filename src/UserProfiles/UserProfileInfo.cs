@@ -6,7 +6,7 @@ using EAkj;
 using vOe8;
 using lLQ0;
 using VVJB;
-using sO3u;
+using Sitemap.CloudServices;
 using Size2D = global::Geometry.Size2D;
 using B12G;
 using Accounts;
@@ -111,7 +111,7 @@ namespace UserProfiles
 						{
 							endPoint = ELQe.ULf1(545740);
 						}
-						RpResponseObject<SsoResponse> rpResponseObject = SO3S.qOGy<SsoResponse>(endPoint, parameters, userLogin, ELQe.ULf1(407040), false, false, true, null, false, null);
+						RpResponseObject<SsoResponse> rpResponseObject = CloudServiceHttp.CallApi<SsoResponse>(endPoint, parameters, userLogin, ELQe.ULf1(407040), false, false, true, null, false, null);
 						SsoResponse payload = rpResponseObject != null ? rpResponseObject.Payload : null;
 						if (payload == null || !rpResponseObject.success)
 						{

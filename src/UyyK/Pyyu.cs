@@ -133,7 +133,7 @@ namespace UyyK
             if (type == ELQe.ULf1(309070)) return new EyGR.VyGC(parent, id);
             if (type == ELQe.ULf1(309124)) return new OOzw.gOzE(parent, id);
             if (type == ELQe.ULf1(309158)) return new IysG.pys3(parent, id);
-            if (type == ELQe.ULf1(309200)) return new zyFb.CyFj(parent, id);
+            if (type == ELQe.ULf1(309200)) return new MelsaVan.Project.PageGuides.RulerGuide(parent, id);
             if (type == ELQe.ULf1(309236)) return new UO7f.QO7Q(parent, id);
             if (type == ELQe.ULf1(309280)) return new TALo.AALh(parent, id);
             if (type == ELQe.ULf1(299454)) return new RIkh.WIkm(parent, id);

@@ -11,6 +11,7 @@ using Quaratia.Widgets.Primitives;
 using Quaratia.Localization;
 using AxControl = global::Qw3.kwG;
 using Icons = global::t7O.c77;
+using Seq = global::Wgh.zgc;
 
 namespace WidgetEditor
 {
@@ -271,7 +272,7 @@ public partial class MediaWidget : BaseVisualWidget
         FilterHeader.DiagramObjects = value;
         // Selection is expanded before the kind flags are worked out, so every "none of" and "all"
         // flag below is judged on the expanded list, not on the raw selection.
-        List<DiagramObject> objects = Seq.ToList(DiagramObjectFilter.Expand(value, true));
+        List<DiagramObject> objects = Seq.ITqD(DiagramObjectFilter.Expand(value, true));
         _diagramObjects = objects;
         SelectionTracker.Notify(Client, objects);
         // An empty selection clears every flag, including the "none of" flags that would otherwise
@@ -290,28 +291,28 @@ public partial class MediaWidget : BaseVisualWidget
         }
         else
         {
-          _anyOfKindA = Seq.Any(objects, IsKindA);
-          _noneOfKindB = !Seq.Any(objects, IsKindB);
+          _anyOfKindA = Seq.WTqi(objects, IsKindA);
+          _noneOfKindB = !Seq.WTqi(objects, IsKindB);
           // This flag alone reads the raw selection, not the expanded list, so kind C objects
           // count here only when they are selected directly.
-          _anyOfKindC = Seq.Any(value, IsKindC);
-          _noneOfKindD = !Seq.Any(objects, IsKindD);
-          _noneOfKindE = !Seq.Any(objects, IsKindE);
-          _noneOfKindF = !Seq.Any(objects, IsKindF);
-          _noneOfKindG = !Seq.Any(objects, IsKindG);
+          _anyOfKindC = Seq.WTqi(value, IsKindC);
+          _noneOfKindD = !Seq.WTqi(objects, IsKindD);
+          _noneOfKindE = !Seq.WTqi(objects, IsKindE);
+          _noneOfKindF = !Seq.WTqi(objects, IsKindF);
+          _noneOfKindG = !Seq.WTqi(objects, IsKindG);
           // True only when every object is a tree node; the cast on the next lines relies on this
           // check having passed.
-          _allTreeNodes = !Seq.Any(objects, IsNotTreeNode);
+          _allTreeNodes = !Seq.WTqi(objects, IsNotTreeNode);
           if (_allTreeNodes)
           {
             // Only the first object is checked, so with several tree nodes the root toggle follows
             // whichever node comes first in the list.
             _treeRootToggle.Visible = !((TreeNodeObject)Seq.First(objects)).IsTreeRoot;
           }
-          _allMenuItems = !Seq.Any(objects, IsNotMenuItem);
+          _allMenuItems = !Seq.WTqi(objects, IsNotMenuItem);
           // A selection made only of menu children also counts as menu items, but only when the
           // first object's parent is a menu; the other children's parents are not checked.
-          if (!Seq.Any(objects, IsNotMenuChild) && Seq.First(objects).GetParent() is MenuObject)
+          if (!Seq.WTqi(objects, IsNotMenuChild) && Seq.First(objects).GetParent() is MenuObject)
           {
             _allMenuItems = true;
           }

@@ -31,6 +31,18 @@ namespace Wzu
             return context;
         }
 
+        /// <summary>The file version the data was written in: its context's.</summary>
+        public fXY.SXF smwu()
+        {
+            return context.JmyK();
+        }
+
+        /// <summary>True when the data was written in the 8.1 form (iNq.lN7.gTbq).</summary>
+        public bool Tmwm()
+        {
+            return smwu() == iNq.lN7.gTbq();
+        }
+
         /// <summary>The object the data belongs to.</summary>
         public pxsC.gxsT VmwR()
         {

@@ -671,12 +671,12 @@ namespace YuN {
 
 			private GnV.JnP BuildToolbar()
 			{
-				fontNameBox = h4Q.M4A.nhnM(97.0, GetControlSize(), GetControlContext(), false, true);
+				fontNameBox = PropertyPanels.PropertiesEditor.CreateFontFamilyCombo(97.0, GetControlSize(), GetControlContext(), false, true);
 				fontNameBox.SetStyleName(wxDc.FxDB.bJku(203346));
 				at3q = new global::TwoWayCollections.TwoWayDictionary<string, string>();
 				at3q.Add(YJW.mJD.dTXf, hVv.VV2.DT1g(wxDc.FxDB.bJku(51570)));
 				kt3w[fontNameBox] = Quaratia.Constants.PName.FONT_NAME;
-				typefaceBox = h4Q.M4A.Thn0(90.0, GetControlSize(), GetControlContext());
+				typefaceBox = PropertyPanels.PropertiesEditor.CreateTypefaceCombo(90.0, GetControlSize(), GetControlContext());
 				typefaceBox.SetStyleName(wxDc.FxDB.bJku(203346));
 				typefaceBox.Margin = new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0);
 				kt3w[typefaceBox] = Quaratia.Constants.PName.TYPEFACE;

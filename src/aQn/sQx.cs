@@ -36,7 +36,7 @@ namespace aQn
             if (OXk.DebugSettings.I2kc())
                 return AxDialogResult.None;
             // Resolved once and reused if the dialog is reopened.
-            var optionLibrary = FHt.jHD.Q2eO<coO>(peu.AYg().JFKk());
+            var optionLibrary = FHt.jHD.Q2eO<coO>(peu.AYg().Clients);
             var baseDialog = CreateDialog(target, stratchToContents, detailed, advancedViewShown, optionLibrary);
             var dialogResult = baseDialog.J7Nn();
             // If the DQA dialog asks for it, a stretched kQS dialog opens, and its result replaces

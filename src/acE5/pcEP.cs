@@ -1,3 +1,4 @@
+using IDiagramObject = global::Gxd9.MxdE;
 namespace acE5;
 
 using System;

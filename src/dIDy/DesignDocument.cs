@@ -307,18 +307,18 @@ namespace dIDy {
             // adaptive view set exists; all moved settings go to the first view set.
             if (this.upgradeAdaptiveViews && this.AdaptiveViewSets.yV7Q<iOnT.AdaptiveViewSet>()) {
                 iOnT.AdaptiveViewSet viewSet = this.AdaptiveViewSets.First<iOnT.AdaptiveViewSet>();
-                List<zyFb.CyFj> upgraded = new List<zyFb.CyFj>();
+                List<MelsaVan.Project.PageGuides.RulerGuide> upgraded = new List<MelsaVan.Project.PageGuides.RulerGuide>();
                 using (var enumerator = this.GetSettings().RysK().GetEnumerator()) while (enumerator.MoveNext()) {
-                        zyFb.CyFj setting = enumerator.Current;
+                        MelsaVan.Project.PageGuides.RulerGuide setting = enumerator.Current;
                         // Only settings whose ViewId equals COnD.eOn7.bOeu are copied. Each copy
-                        // keeps its orientation, value and byFm() result but takes the first view
+                        // keeps its orientation, value and IsGlobal result but takes the first view
                         // set's id.
                         if (setting.ViewId != COnD.eOn7.bOeu) continue;
-                        upgraded.Add(new zyFb.CyFj(this, setting.Orientation, setting.Value, viewSet.Id, COnD.eOn7.bOeu, setting.byFm()));
+                        upgraded.Add(new MelsaVan.Project.PageGuides.RulerGuide(this, setting.Orientation, setting.Value, viewSet.Id, COnD.eOn7.bOeu, setting.IsGlobal));
                     }
                 // Mysf is called only when at least one setting was copied, so an empty result
                 // leaves the settings untouched.
-                if (upgraded.yV7Q<zyFb.CyFj>()) {
+                if (upgraded.yV7Q<MelsaVan.Project.PageGuides.RulerGuide>()) {
                     this.GetSettings().Mysf(upgraded);
                 }
             }

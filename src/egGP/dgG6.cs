@@ -43,7 +43,7 @@ namespace egGP
         {
             Ggca().DeleteColumn(OcJ9(), index);
         }
-        public void FgGp(int key, int value, CIa2.SIaJ columnValueType)
+        public void FgGp(int key, int value, RepeaterValues.CellValue columnValueType)
         {
             Ggca().D1LI(OcJ9(), key, value, columnValueType);
         }

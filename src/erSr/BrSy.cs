@@ -469,7 +469,7 @@ namespace erSr
                     // Only the first converted shape is kept. A clip reference on the referencing
                     // element is then applied to it by the id in the url.
                     shape = referencedShapes.FirstOrDefault();
-                    if (shape is irVs.crVP clipped)
+                    if (shape is Quaratia.View.Core.VectorShape clipped)
                     {
                         var clipReference = bcRq(element.Attributes().FirstOrDefault(attribute =>
                             attribute.Name.LocalName == fraD.xraI.qESJ(530392) ||
@@ -478,7 +478,7 @@ namespace erSr
                         if (clipMatch.Success)
                         {
                             var clipId = clipMatch.Groups[1].Value.Trim();
-                            clipsById.TryGetValue(clipId, out clipped.HnBV);
+                            clipsById.TryGetValue(clipId, out clipped.StyleSheet);
                         }
                     }
 
@@ -558,7 +558,7 @@ namespace erSr
 
                             var picture = new JrVo.grV8
                             {
-                                HnBR = new DrxM.prxs(tcRu(x, y), CreateSize(width, height)),
+                                Geometry = new DrxM.prxs(tcRu(x, y), CreateSize(width, height)),
                                 anb0 = image,
                                 cnbC = largeImageChoice,
                                 znbN = format
@@ -619,10 +619,10 @@ namespace erSr
             if (!isGroup && !isReference)
             {
                 shape.Effects = GetTransform(element, transform);
-                if (shape is irVs.crVP filtered)
+                if (shape is Quaratia.View.Core.VectorShape filtered)
                 {
                     filtered.Filter = GetFilter(style);
-                    filtered.GnBD = svgElementOpacity;
+                    filtered.Extent = svgElementOpacity;
                 }
             }
 

@@ -57,7 +57,7 @@ namespace fAG
             }
 
             // The content and its spacing are set up before the section is created, then attached
-            // with B6m.
+            // as Content.
             cwp.AwM content = new cwp.AwM(true, 0d, true, null);
             content.NYxC(18d);
 
@@ -74,18 +74,18 @@ namespace fAG
                 suffix = DfF.nf1.i2JE(fraD.xraI.qESJ(85490));
             }
 
-            hNx.oNb section = new hNx.oNb(string.Concat(title, suffix), null, false, false, -1d, false);
-            section.t6Z(true);
-            section.z6b(0d);
-            section.B6m(content);
-            section.N6H(true);
+            Quaratia.Controls.SectionHeading section = new Quaratia.Controls.SectionHeading(string.Concat(title, suffix), null, false, false, -1d, false);
+            section.ShowSeparator = true;
+            section.ContentIndent = 0d;
+            section.Content = content;
+            section.AlwaysExpanded = true;
 
             sWC.MWO toggleButton = new sWC.MWO(DfF.nf1.i2JE(fraD.xraI.qESJ(35408)), Quaratia.Platform.ControlSize.Micro, true, true, Quaratia.Platform.ControlContext.Panel);
             // The header button is set as a toggle before it is added, so it keeps an on or off
             // state instead of acting as a plain button.
             toggleButton.Toggle = true;
 
-            section.s6s(toggleButton);
+            section.HeaderControl = toggleButton;
             // The section and its toggle button are handed to the diagram object, which keeps the
             // link between them.
             diagramObject.qj8m(section, toggleButton);

@@ -299,7 +299,7 @@ namespace fAG
                     content.oFSc();
                     // Only expanded headers get their content rebuilt, and the last such section
                     // supplies the control to focus.
-                    if (!section.Header.m60())
+                    if (!section.Header.IsCollapsed)
                         focusTarget = RjCJ(section, ref content);
                     bj8I.lYUx(section.Header, true);
                     if (focusTarget != null)

@@ -214,22 +214,22 @@ namespace erSt
 {
 	public class FrSD : Quaratia.View.Core.VectorElement
 	{
-		public List<irVs.crVP> Nc3F;
+		public List<Quaratia.View.Core.VectorShape> Nc3F;
 
 		internal void Qc3e(IEnumerable<ArVF.grV1> items)
 		{
-			Nc3F = new List<irVs.crVP>();
+			Nc3F = new List<Quaratia.View.Core.VectorShape>();
 			CollectPaths(items, Nc3F);
 		}
 
 		/// <summary>
 		/// Walks nested groups depth-first and keeps paths in document order.
 		/// </summary>
-		private static void CollectPaths(IEnumerable<ArVF.grV1> items, ICollection<irVs.crVP> paths)
+		private static void CollectPaths(IEnumerable<ArVF.grV1> items, ICollection<Quaratia.View.Core.VectorShape> paths)
 		{
 			foreach (ArVF.grV1 item in items)
 			{
-				irVs.crVP path = item as irVs.crVP;
+				Quaratia.View.Core.VectorShape path = item as Quaratia.View.Core.VectorShape;
 				if (path != null)
 				{
 					paths.Add(path);
@@ -261,7 +261,7 @@ namespace erSt
 
 		private bool HasInnerMarker(string name)
 		{
-			return FHt.jHD.b2eI<irVs.crVP>(Nc3F, new kHp.VHP<irVs.crVP, bool>(elt => NameMatches(name, elt) && FillColorIs(elt, XrKJ.WrKo.WnfR())));
+			return FHt.jHD.b2eI<Quaratia.View.Core.VectorShape>(Nc3F, new kHp.VHP<Quaratia.View.Core.VectorShape, bool>(elt => NameMatches(name, elt) && FillColorIs(elt, XrKJ.WrKo.WnfR())));
 		}
 
 		/// <summary>
@@ -270,11 +270,11 @@ namespace erSt
 		/// </summary>
 		private bool HasOuterMarker(string name, DrxM.prxs sordaOuterFrame)
 		{
-			if (!FHt.jHD.b2eI<irVs.crVP>(Nc3F, new kHp.VHP<irVs.crVP, bool>(elt => elt.HnBR.Tc7I(sordaOuterFrame) && FillColorIs(elt, XrKJ.WrKo.WnfR()))))
+			if (!FHt.jHD.b2eI<Quaratia.View.Core.VectorShape>(Nc3F, new kHp.VHP<Quaratia.View.Core.VectorShape, bool>(elt => elt.Geometry.Tc7I(sordaOuterFrame) && FillColorIs(elt, XrKJ.WrKo.WnfR()))))
 			{
 				return false;
 			}
-			return FHt.jHD.b2eI<irVs.crVP>(Nc3F, new kHp.VHP<irVs.crVP, bool>(elt => NameMatches(name, elt) && FillColorIs(elt, XrKJ.WrKo.Black)));
+			return FHt.jHD.b2eI<Quaratia.View.Core.VectorShape>(Nc3F, new kHp.VHP<Quaratia.View.Core.VectorShape, bool>(elt => NameMatches(name, elt) && FillColorIs(elt, XrKJ.WrKo.Black)));
 		}
 
 		private static bool NameMatches(object name, object element)
@@ -287,7 +287,7 @@ namespace erSt
 		/// </summary>
 		private static bool FillColorIs(object element, XrKJ.WrKo color)
 		{
-			MrSQ.brSm fill = element != null ? ((irVs.crVP)element).Fill : null;
+			MrSQ.brSm fill = element != null ? ((Quaratia.View.Core.VectorShape)element).Fill : null;
 			ArSa.PrSZ solidFill = fill as ArSa.PrSZ;
 			if (solidFill == null)
 			{

@@ -5,7 +5,6 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.ObjectPersistanceContext;
 using GxQJ;
-using h4Q.M4A;
 using HxxX;
 using nxAg;
 using uv8;
@@ -215,7 +214,7 @@ namespace gL8
                 }
             }
             if (allHidden)
-                dhfS().tCsC(true, xh97());
+                dhfS().SetItemsVisible(true, xh97());
         }
 
         protected override void eCsN(object sender, Tvu<PName> e)
@@ -274,7 +273,7 @@ namespace gL8
             /// A null result from the base is returned unchanged. None of the wiring below runs for
             /// a property the base could not build.
             /// </summary>
-            protected override h4Q.M4A.gDp kCsw(Quaratia.Constants.PName name)
+            protected override PropertyPanels.PropertiesEditor.GridItem kCsw(Quaratia.Constants.PName name)
             {
                 var editor = base.kCsw(name);
                 if (editor == null) return editor;
@@ -282,15 +281,15 @@ namespace gL8
                     ApplyProperty(Style[name], Style.Capabilities);
                 if (Xxsz.fxsm.PmWE.Contains(name))
                     editor.TyeI(owner.ahff);
-                if (editor is h4Q.M4A.uWs styledEditor)
-                    owner.AttachEditor(styledEditor.rycS);
+                if (editor is PropertyPanels.PropertiesEditor.ColorItem styledEditor)
+                    owner.AttachEditor(styledEditor.ColorControl);
                 return editor;
             }
 
-            private h4Q.M4A.gDp GetOrAddEditor(Quaratia.Constants.PName name)
+            private PropertyPanels.PropertiesEditor.GridItem GetOrAddEditor(Quaratia.Constants.PName name)
             {
                 // An existing editor is reused, so each property name has at most one editor.
-                var existing = OhSY(name, false, -1);
+                var existing = FindGridItem(name, false, -1);
                 if (existing != null) return existing;
 
                 var editor = kCsw(name);
@@ -299,25 +298,25 @@ namespace gL8
                 // The new editor is placed before the first existing editor that comes later in
                 // YhUg. When there is none, it goes at the end, so the display order follows YhUg.
                 int index = Wgh.zgc.GT4Z<Quaratia.Constants.PName>(YhUg, name);
-                var control = Wgh.zgc.dTqq<h4Q.M4A.gDp>(Wgh.zgc.ATu5<h4Q.M4A.gDp>(rs7e()), IsAfter);
+                var control = Wgh.zgc.dTqq<PropertyPanels.PropertiesEditor.GridItem>(Wgh.zgc.ATu5<PropertyPanels.PropertiesEditor.GridItem>(rs7e()), IsAfter);
 
                 InsertControl(control == null ? Wgh.zgc.Count((object)rs7e()) : Wgh.zgc.GT4Z<GnV.JnP>(rs7e(), control), editor, true);
                 return editor;
 
-                bool IsAfter(h4Q.M4A.gDp other)
+                bool IsAfter(PropertyPanels.PropertiesEditor.GridItem other)
                 {
-                    return Wgh.zgc.GT4Z<Quaratia.Constants.PName>(YhUg, other.Uyeu()) > index;
+                    return Wgh.zgc.GT4Z<Quaratia.Constants.PName>(YhUg, other.PropName) > index;
                 }
             }
 
-            public override void tCsC(bool visible, params Quaratia.Constants.PName[] names)
+            public override void SetItemsVisible(bool visible, params Quaratia.Constants.PName[] names)
             {
                 for (var i = 0; i < names.Length; i++) {
                     var name = names[i];
                     if (!visible)
                     {
                         // Hiding never creates an editor. A name with no editor is skipped.
-                        var shown = OhSY(name, false, -1);
+                        var shown = FindGridItem(name, false, -1);
                         if (shown == null) continue;
                         shown.Visible = false;
                     }
@@ -341,8 +340,8 @@ namespace gL8
                 // Properties whose name fails the capability check for this element are ignored
                 // entirely.
                 if (property == null || !cxTT.QxTG.SupportsProperty(capabilities, property.Name, null)) return;
-                if (!property.Overridden && OhSY(property.Name, false, -1) == null) return;
-                GetOrAddEditor(property.Name)?.wCSb(property, capabilities);
+                if (!property.Overridden && FindGridItem(property.Name, false, -1) == null) return;
+                GetOrAddEditor(property.Name)?.SetFromProp(property, capabilities);
             }
 
             private void AddProperty(Quaratia.Constants.PName name)

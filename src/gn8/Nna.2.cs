@@ -240,8 +240,8 @@ namespace gn8
             sO9.UIBase container = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Fill, default(NrVy.prKz));
             container.PYL2(new NrVy.prKz(0.0, 0.0, 15.0, 15.0));
             container.Content = content;
-            hNx.oNb section = new hNx.oNb(DfF.nf1.i2JE(fraD.xraI.qESJ(62582)), null, false, false, -1.0, false);
-            section.B6m(container);
+            Quaratia.Controls.SectionHeading section = new Quaratia.Controls.SectionHeading(DfF.nf1.i2JE(fraD.xraI.qESJ(62582)), null, false, false, -1.0, false);
+            section.Content = container;
             // The section is kept in xjs8 so that UpdateSectionVisibility can toggle it by the
             // OjsC flag.
             this.xjs8 = section;

@@ -12,7 +12,7 @@ namespace gn8
 		/// </summary>
 		public static Qw3.kwG kj6t(object fill, object thickness, object trailing, Qw3.kwG spare1 = null, Qw3.kwG spare2 = null)
 		{
-			var section = new hNx.oNb(DfF.nf1.i2JE(fraD.xraI.qESJ(63606)), fraD.xraI.qESJ(36966), false, false, -1d, false);
+			var section = new Quaratia.Controls.SectionHeading(DfF.nf1.i2JE(fraD.xraI.qESJ(63606)), fraD.xraI.qESJ(36966), false, false, -1d, false);
 			var outerGrid = new GridDefinitions.GridDefinition();
 			outerGrid.Width = 230d;
 			outerGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
@@ -35,7 +35,7 @@ namespace gn8
 			outerGrid.LYU6(new Qw3.kwG[] { fillHost, thicknessGrid, (Qw3.kwG)trailing });
 			var gridHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
 			gridHost.Content = outerGrid;
-			section.B6m(gridHost);
+			section.Content = gridHost;
 			return section;
 		}
 
@@ -152,9 +152,9 @@ namespace gn8
 		/// Builds a section with an editor row and, only when a toggle is given, a second labelled
 		/// row indented by 24 units. With a null toggle the row holds the editor alone.
 		/// </summary>
-		public static hNx.oNb AjsG(object editor, Qw3.kwG toggle = null)
+		public static Quaratia.Controls.SectionHeading AjsG(object editor, Qw3.kwG toggle = null)
 		{
-			var section = new hNx.oNb(DfF.nf1.i2JE(fraD.xraI.qESJ(63782)), fraD.xraI.qESJ(63798), false, false, -1d, false);
+			var section = new Quaratia.Controls.SectionHeading(DfF.nf1.i2JE(fraD.xraI.qESJ(63782)), fraD.xraI.qESJ(63798), false, false, -1d, false);
 			cwp.AwM editorRow = yxO.zx7.oj58(editor, DfF.nf1.i2JE(fraD.xraI.qESJ(63828)));
 			var row = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
 			row.Vertical = false;
@@ -170,18 +170,18 @@ namespace gn8
 			column.NYxC(17d);
 			column.Width = Ajso();
 			column.lYUx(row, true);
-			section.s6s(column);
+			section.HeaderControl = column;
 			return section;
 		}
 
-		private hNx.oNb njsO()
+		private Quaratia.Controls.SectionHeading njsO()
 		{
 			return AjsG(bj5S(0L, 10000L, 32d, Quaratia.Constants.PName.CORNER_RADIUS, null, Quaratia.Platform.ControlSize.Regular, false, null), gjSZ(t7O.c77.corner_toggle, Quaratia.Constants.PName.CORNER_VISIBILITY, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Panel, "", "", true));
 		}
 
-		private hNx.oNb djs2()
+		private Quaratia.Controls.SectionHeading djs2()
 		{
-			var section = new hNx.oNb(DfF.nf1.i2JE(fraD.xraI.qESJ(63844)), fraD.xraI.qESJ(56222), false, false, -1d, false);
+			var section = new Quaratia.Controls.SectionHeading(DfF.nf1.i2JE(fraD.xraI.qESJ(63844)), fraD.xraI.qESJ(56222), false, false, -1d, false);
 			var column = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
 			column.Vertical = true;
 			column.NYxC(17d);
@@ -192,14 +192,14 @@ namespace gn8
 			column.lYUx(opacity, true);
 			var columnHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
 			columnHost.Content = column;
-			section.B6m(columnHost);
+			section.Content = columnHost;
 			return section;
 		}
 
-		private hNx.oNb Qjsg()
+		private Quaratia.Controls.SectionHeading Qjsg()
 		{
-			var section = new hNx.oNb(DfF.nf1.i2JE(fraD.xraI.qESJ(63862)), null, false, false, -1d, false);
-			section.s6s(Fj5i(Quaratia.Constants.PName.BULLETS, t7O.c77.bullets, true, true, default(irxv.srxh), DfF.nf1.i2JE(fraD.xraI.qESJ(36522))));
+			var section = new Quaratia.Controls.SectionHeading(DfF.nf1.i2JE(fraD.xraI.qESJ(63862)), null, false, false, -1d, false);
+			section.HeaderControl = Fj5i(Quaratia.Constants.PName.BULLETS, t7O.c77.bullets, true, true, default(irxv.srxh), DfF.nf1.i2JE(fraD.xraI.qESJ(36522)));
 			return section;
 		}
 

@@ -7,7 +7,7 @@ using cwp;
 using Quaratia;
 using eCr;
 using FRF;
-using hNx;
+using Quaratia.Controls;
 using irxv;
 using LOj;
 using nWe;
@@ -338,11 +338,11 @@ public partial class Nna : zx7
 		gjs4().Height = 69.0;
 		gjs4().PYL2(new prKz(0.0, 0.0, 15.0, 10.0));
 		gjs4().njnF(yj6G);
-		oNb section = new oNb(DfF.nf1.i2JE(fraD.xraI.qESJ(62280)).ToUpper(), fraD.xraI.qESJ(62324), applyDefaultStyle: false, icons_enabled: false, -1.0, item_panel_enabled: false);
-		section.B6m(new UIBase(LayoutAlignment.Stretch, LayoutAlignment.Top, default(prKz))
+		SectionHeading section = new SectionHeading(DfF.nf1.i2JE(fraD.xraI.qESJ(62280)).ToUpper(), fraD.xraI.qESJ(62324), collapsedByDefault: false, fitHeightToText: false, -1.0, showCount: false);
+		section.Content = new UIBase(LayoutAlignment.Stretch, LayoutAlignment.Top, default(prKz))
 		{
 			Content = gjs4()
-		});
+		};
 		cjsH = section;
 		return cjsH;
 	}

@@ -52,22 +52,22 @@ namespace igaX
 
             var data = new G1Ch.m1Cm(false);
             bool[,] selected = mUZQ(out int rowOffset, out int columnOffset, out int rowCount, out int columnCount);
-            var table = new CIa2.SIaJ[rowCount][];
+            var table = new RepeaterValues.CellValue[rowCount][];
             for (int row = 0; row < rowCount; row++)
             {
-                table[row] = new CIa2.SIaJ[columnCount];
+                table[row] = new RepeaterValues.CellValue[columnCount];
                 for (int column = 0; column < columnCount; column++)
                 {
                     // Unselected positions still get an entry, the shared mI75 value, so every row
                     // has exactly columnCount items.
                     if (selected[row, column])
                     {
-                        CIa2.SIaJ cell = tgDt().II7T(row + rowOffset, column + columnOffset);
-                        // Image cells are rebuilt through zI7q from their AIkI and xIkc parts, and
+                        RepeaterValues.CellValue cell = tgDt().II7T(row + rowOffset, column + columnOffset);
+                        // Image cells are rebuilt through zI7q from their GetImage and GetText parts, and
                         // that new cell is stored instead of the original.
                         if (cell.Type == Quaratia.DocumentModel.DataType.Image)
                         {
-                            cell = RIkh.WIkm.zI7q(cell.AIkI(), cell.xIkc());
+                            cell = RIkh.WIkm.zI7q(cell.GetImage(), cell.GetText());
                         }
                         table[row][column] = cell;
                     }
@@ -97,8 +97,8 @@ namespace igaX
                 return;
             if (HUuA() == null)
                 return;
-            var table = B12G.C123.O127().uL2e().wLKc().H1Cf(lLQ0.ELQe.ULf1(116030)) as CIa2.SIaJ[][];
-            // A missing table, an entry that is not a jagged SIaJ array, or an empty one leaves
+            var table = B12G.C123.O127().uL2e().wLKc().H1Cf(lLQ0.ELQe.ULf1(116030)) as RepeaterValues.CellValue[][];
+            // A missing table, an entry that is not a jagged CellValue array, or an empty one leaves
             // the grid as it is.
             if (table == null || table.Length == 0)
                 return;
@@ -141,7 +141,7 @@ namespace igaX
             if (string.IsNullOrEmpty(fileName) || !File.Exists(fileName))
                 return;
 
-            CIa2.SIaJ[][] table;
+            RepeaterValues.CellValue[][] table;
             try
             {
                 table = GISr.CsvReader.LoadDataFile(fileName);
@@ -158,7 +158,7 @@ namespace igaX
             KgkB(table, 0, 0);
         }
 
-        private bool agki(CIa2.SIaJ[][] table)
+        private bool agki(RepeaterValues.CellValue[][] table)
         {
             bool confirmed = false;
             // The confirmation is asked at most once: the first filled cell found ends the scan,
@@ -170,7 +170,7 @@ namespace igaX
                 {
                     // Imported data always lands at the top-left, so row and column here index the
                     // stored table directly with no offset.
-                    CIa2.SIaJ existing = tgDt().II7T(row, column);
+                    RepeaterValues.CellValue existing = tgDt().II7T(row, column);
                     // Only cells that are neither empty nor flagged by cIkU count as filled; the
                     // prompt never appears if every target cell is free.
                     if (!existing.IsEmpty() && !existing.cIkU())
@@ -187,7 +187,7 @@ namespace igaX
             return true;
         }
 
-        private void KgkB(CIa2.SIaJ[][] items, int rowOffset, int columnOffset)
+        private void KgkB(RepeaterValues.CellValue[][] items, int rowOffset, int columnOffset)
         {
             // The change gets the grid, the new cells and both offsets; note that columnOffset
             // goes in before rowOffset.

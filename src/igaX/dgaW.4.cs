@@ -99,7 +99,7 @@ namespace igaX
 				{
 					if (!string.IsNullOrEmpty(sUZt(row, column)))
 					{
-						E1dk clearCell = new E1dk(tgDt(), row, column, "", agkF(column), Egks(column), false);
+						E1dk clearCell = new E1dk(tgDt(), row, column, new RepeaterValues.CellValue(""), agkF(column), Egks(column), false);
 						operation.Add(clearCell);
 					}
 				}
@@ -212,7 +212,7 @@ namespace igaX
 				{
 					if (!string.IsNullOrEmpty(sUZt(row, column)))
 					{
-						E1dk clearCell = new E1dk(tgDt(), row, column, "", agkF(column), Egks(column), false);
+						E1dk clearCell = new E1dk(tgDt(), row, column, new RepeaterValues.CellValue(""), agkF(column), Egks(column), false);
 						operation.Add(clearCell);
 					}
 				}
@@ -320,7 +320,7 @@ namespace igaX
 
 		private void LinkToPage(int row, int column)
 		{
-			Guid currentPage = tgDt().II7T(row, column).WIkV();
+			Guid currentPage = tgDt().II7T(row, column).GetPageId();
 			TargetPicker dialog = new TargetPicker(Client.hLn7(), currentPage, false);
 			if (dialog.cNUw() != Quaratia.Platform.AxDialogResult.OK)
 			{

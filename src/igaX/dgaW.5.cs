@@ -11,8 +11,8 @@ namespace igaX
     private void sg7B(MV8j.aV89<Guid, Guid> ids)
     {
       MV8j.aV89<int, int> cell = tgDt().OI7B(ids.First, ids.BV8v());
-      CIa2.SIaJ value = tgDt().II7T(cell.First, cell.BV8v());
-      uOlo.mOlh page = Client.hLn7().gODS(value.WIkV());
+      RepeaterValues.CellValue value = tgDt().II7T(cell.First, cell.BV8v());
+      uOlo.mOlh page = Client.hLn7().gODS(value.GetPageId());
 
       if (value.Type != Quaratia.DocumentModel.DataType.Page || page == null) { return; }
       else
@@ -24,8 +24,8 @@ namespace igaX
 
     private void Jg7Y(cIkj.zIkT cell)
     {
-      CIa2.SIaJ previous = cell.LIkb();
-      uOlo.mOlh page = Client.hLn7().gODS(previous.WIkV());
+      RepeaterValues.CellValue previous = cell.LIkb();
+      uOlo.mOlh page = Client.hLn7().gODS(previous.GetPageId());
 
       if (previous.Type != Quaratia.DocumentModel.DataType.Page || page == null)
       {
@@ -49,9 +49,9 @@ namespace igaX
 
     private void Lg73(cIkj.zIkT cell)
     {
-      CIa2.SIaJ value = cell.kIkB();
-      CIa2.SIaJ previous = cell.LIkb();
-      uOlo.mOlh page = Client.hLn7().gODS(value.WIkV());
+      RepeaterValues.CellValue value = cell.kIkB();
+      RepeaterValues.CellValue previous = cell.LIkb();
+      uOlo.mOlh page = Client.hLn7().gODS(value.GetPageId());
 
       bool isLinkedPage;
       if (value.Type == Quaratia.DocumentModel.DataType.Page)
@@ -63,7 +63,7 @@ namespace igaX
         isLinkedPage = false;
       }
 
-      SOWk.CacheableImageSource image = value.AIkI();
+      SOWk.CacheableImageSource image = value.GetImage();
       bool hasImage;
       if (value.Type == Quaratia.DocumentModel.DataType.Image)
       {
@@ -74,7 +74,7 @@ namespace igaX
         hasImage = false;
       }
 
-      Quaratia.DocumentModel.Expressions.StringLiteral literal = value.TIky();
+      Quaratia.DocumentModel.Expressions.StringLiteral literal = value.GetLiteral();
       bool hasLiteral;
       if (value.Type == Quaratia.DocumentModel.DataType.Literal)
       {
@@ -115,7 +115,7 @@ namespace igaX
         // A page reference whose page cannot be found is replaced by an empty value, so the text
         // lookup below never runs on a missing page and the change event carries the cleared
         // value.
-        value = new CIa2.SIaJ(string.Empty);
+        value = new RepeaterValues.CellValue(string.Empty);
       }
 
       string text;
@@ -123,11 +123,11 @@ namespace igaX
       {
         // Only reached for a page that resolved above, since an unresolved page value was replaced
         // with an empty one.
-        text = Client.hLn7().gODS(value.WIkV()).SOlJ();
+        text = Client.hLn7().gODS(value.GetPageId()).SOlJ();
       }
       else
       {
-        text = value.xIkc();
+        text = value.GetText();
       }
 
       eUZd(cell.Row, cell.Column, text);
@@ -172,7 +172,7 @@ namespace igaX
       Quaratia.DocumentModel.Expressions.StringLiteral literal;
       if (existing != null)
       {
-        literal = existing.XIaX().TIky();
+        literal = existing.XIaX().GetLiteral();
       }
       else
       {
@@ -230,8 +230,8 @@ namespace igaX
     private void kg7m(XOFN.YOFg control)
     {
       MV8j.aV89<int, int> cell = Sg7f(control);
-      CIa2.SIaJ value = tgDt().II7T(cell.First, cell.BV8v());
-      SOWk.CacheableImageSource image = value.AIkI();
+      RepeaterValues.CellValue value = tgDt().II7T(cell.First, cell.BV8v());
+      SOWk.CacheableImageSource image = value.GetImage();
 
       if (value.Type != Quaratia.DocumentModel.DataType.Image)
       {
@@ -341,7 +341,7 @@ namespace igaX
     private void Mg7e(int row, int column)
     {
       var value = tgDt().II7T(row, column);
-      var image = value.AIkI();
+      var image = value.GetImage();
       BUaS.PUaZ thumbnail = new BUaS.PUaZ();
       thumbnail.dUaa(false);
       thumbnail.SUa2(false);

@@ -429,8 +429,8 @@ namespace igaX
             {
                 return sgDc(RIkh.WIkm.II7A(text), row, column, false, false, true);
             }
-            CIa2.SIaJ cell = ngDG().II7T(row, column);
-            StringLiteral stringLiteral = cell.TIky();
+            RepeaterValues.CellValue cell = ngDG().II7T(row, column);
+            StringLiteral stringLiteral = cell.GetLiteral();
             // The new literal reuses the scope of the literal already in the cell. If the cell
             // holds no literal, the scope is null.
             lyIT.IyIH scope = (stringLiteral != null) ? stringLiteral.Scope : null;

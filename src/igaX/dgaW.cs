@@ -324,7 +324,7 @@ namespace igaX
 				{
 					var pages = Client.hLn7();
 					var cell = tgDt().II7T(cellLink.Row, cellLink.Column);
-					var page = pages.gODS(cell.WIkV());
+					var page = pages.gODS(cell.GetPageId());
 					if(page != null)
 					{
 						page.HOaL(cellLink.qVMZ());
@@ -367,7 +367,7 @@ namespace igaX
 						switch(cell.Type)
 						{
 							case DataType.Text:
-								value = cell.xIkc();
+								value = cell.GetText();
 								if(HgCd.Contains(column))
 								{
 									// Plain text in the columns listed in HgCd is rewritten in the
@@ -380,7 +380,7 @@ namespace igaX
 							case DataType.Page:
 								var pages = Client.hLn7();
 								cell = tgDt().II7T(row, column);
-								var page = pages.gODS(cell.WIkV());
+								var page = pages.gODS(cell.GetPageId());
 								if(page != null)
 								{
 									value = page.SOlJ();
@@ -391,14 +391,14 @@ namespace igaX
 								}
 								break;
 							case DataType.Image:
-								if(cell.AIkI() != SOWk.CacheableImageSource.Empty)
+								if(cell.GetImage() != SOWk.CacheableImageSource.Empty)
 								{
-									value = cell.xIkc();
+									value = cell.GetText();
 									imageCells.Add(new MV8j.aV89<int, int>(row, column));
 								}
 								break;
 							case DataType.Literal:
-								var literal = cell.TIky();
+								var literal = cell.GetLiteral();
 								if(literal != null)
 								{
 									literal.RepeaterScope = ngDG();

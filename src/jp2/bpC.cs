@@ -21,7 +21,7 @@ namespace jp2
     using DWZ = QuaratiaRPHelper.RPComponents.Contexts.FunctionButton;
     using H5N;
     using GridSizing;
-    using hNx;
+    using Quaratia.Controls;
     using hOX;
     using iej;
     using j9Z;
@@ -70,7 +70,7 @@ namespace jp2
         private static readonly MoveBehavior[] moveEventBehaviors;
         private static readonly MoveBehavior[] allBehaviors;
 
-        public bpC(eew context, oNb container)
+        public bpC(eew context, SectionHeading container)
         {
             this.boundaryRows = new List<BoundaryRow>();
             this.editorContext = context;
@@ -129,7 +129,7 @@ namespace jp2
             this.addBoundaryLink = addLink;
             this.addBoundaryLink.eYmH(new EventHandler<H55>(this.OnAddBoundaryClicked));
             boundaryRow.lYUx(this.addBoundaryLink, true);
-            container.a69().LYU6(new kwG[] { uMv.OGkU(nf1.i2JE(xraI.qESJ(181758)), this.trajectoryBox, true), boundaryRow });
+            container.Content.LYU6(new kwG[] { uMv.OGkU(nf1.i2JE(xraI.qESJ(181758)), this.trajectoryBox, true), boundaryRow });
             layout.lYUx(container, true);
         }
 

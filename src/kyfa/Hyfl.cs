@@ -1,7 +1,7 @@
 using System.IO;
 using Quaratia.DocumentModel;
 using B12G;
-using CIa2;
+using RepeaterValues;
 using cOam;
 using DAqb;
 using Jymw;
@@ -17,10 +17,10 @@ namespace kyfa
         internal static Hyfl nsPA;
 
         /// <summary>
-        /// Builds a record of the value's type code, the result of xIkc and one payload entry
+        /// Builds a record of the value's type code, the result of GetText and one payload entry
         /// chosen by type; an empty value yields an empty record.
         /// </summary>
-        public static iOZi vyfk(SIaJ data)
+        public static iOZi vyfk(CellValue data)
         {
             iOZi result = new iOZi();
             if (data.IsEmpty())
@@ -29,22 +29,22 @@ namespace kyfa
             }
 
             result.Add(ELQe.ULf1(95358), (int)data.Type);
-            result.Add(ELQe.ULf1(79278), data.xIkc());
+            result.Add(ELQe.ULf1(79278), data.GetText());
             DataType type = data.Type;
             switch (type)
             {
                 case DataType.Text:
-                    result.Add(ELQe.ULf1(35566), data.WIkV());
+                    result.Add(ELQe.ULf1(35566), data.GetPageId());
                     break;
 
                 case DataType.Image:
-                    result.Add(ELQe.ULf1(84232), rAqj.OAqZ(data.AIkI()));
+                    result.Add(ELQe.ULf1(84232), rAqj.OAqZ(data.GetImage()));
                     break;
 
                 // Only Text, Image and Event add a payload; any other type keeps just the type
-                // code and xIkc entry.
+                // code and GetText entry.
                 case DataType.Event:
-                    result.Add(ELQe.ULf1(321570), new InternalObjectReference((RORG)data.TIky()));
+                    result.Add(ELQe.ULf1(321570), new InternalObjectReference((RORG)data.GetLiteral()));
                     break;
             }
 

@@ -60,20 +60,20 @@ namespace lrV7
         private static void DrawSameStyleGroup(object gfx, List<Quaratia.View.Core.VectorElement> sameStyleGroup)
         {
             // The whole group is painted with the first shape's style. This holds because
-            // GroupBySameStyle only groups shapes whose fill, stroke, stroke weight and GnBD
+            // GroupBySameStyle only groups shapes whose fill, stroke, stroke weight and Extent
             // match.
-            switch (FHt.jHD.First(sameStyleGroup) as irVs.crVP)
+            switch (FHt.jHD.First(sameStyleGroup) as Quaratia.View.Core.VectorShape)
             {
-                case irVs.crVP vector when !(vector is frVa.krVZ):
-                    var strokeBrush = vector.cnBs()?.pFWS(vector.HnBR);
-                    var strokeWeight = vector.TnBf;
-                    var fillBrush = vector.Fill?.pFWS(vector.HnBR);
+                case Quaratia.View.Core.VectorShape vector when !(vector is frVa.krVZ):
+                    var strokeBrush = vector.Line?.pFWS(vector.Geometry);
+                    var strokeWeight = vector.StrokeWidth;
+                    var fillBrush = vector.Fill?.pFWS(vector.Geometry);
                     var convert     = ToRenderNodes(sameStyleGroup);
                     // The fill is painted before the stroke, so the stroke lies on top. A
                     // transparent fill is skipped.
                     if (fillBrush != null && !fillBrush.IsTransparent)
                     {
-                        ((lrbk.FrbA) gfx).GFQl(fillBrush.CFQa(vector.HnBR, false), convert);
+                        ((lrbk.FrbA) gfx).GFQl(fillBrush.CFQa(vector.Geometry, false), convert);
                     }
 
                     // No stroke is drawn when the weight is within 1E-05 of zero or fails o2c1, or
@@ -83,7 +83,7 @@ namespace lrV7
                         break;
                     }
 
-                    ((lrbk.FrbA) gfx).aF5G(new Rendering.Stroke(strokeBrush.CFQa(vector.HnBR, false), strokeWeight), convert);
+                    ((lrbk.FrbA) gfx).aF5G(new Rendering.Stroke(strokeBrush.CFQa(vector.Geometry, false), strokeWeight), convert);
                     break;
                 default:
                     // Only vector shapes that are not krVZ are expected here. Anything else stops
@@ -215,10 +215,10 @@ namespace lrV7
 
             var first = FHt.jHD.First(regions);
             var group = new List<Quaratia.View.Core.VectorElement> {first};
-            var vectorLike = first as irVs.crVP;
+            var vectorLike = first as Quaratia.View.Core.VectorShape;
             foreach (var region in FHt.jHD.b2ev(regions, 1))
             {
-                var nextVectorLike = region as irVs.crVP;
+                var nextVectorLike = region as Quaratia.View.Core.VectorShape;
                 if (vectorLike != null && nextVectorLike != null &&
                     HaveSameStyle(vectorLike, nextVectorLike) &&
                     !FHt.jHD.b2eI(group, other => nextVectorLike.Derived.VnBX(other.Derived)))
@@ -242,26 +242,26 @@ namespace lrV7
 
         private static bool HaveSameStyle(object obj, object other)
         {
-            var vector = (irVs.crVP) obj;
-            var otherVector = (irVs.crVP) other;
+            var vector = (Quaratia.View.Core.VectorShape) obj;
+            var otherVector = (Quaratia.View.Core.VectorShape) other;
             if (!MrSQ.brSm.PciS(vector.Fill, otherVector.Fill))
             {
                 return false;
             }
 
-            if (!MrSQ.brSm.PciS(vector.cnBs(), otherVector.cnBs()))
+            if (!MrSQ.brSm.PciS(vector.Line, otherVector.Line))
             {
                 return false;
             }
 
-            if (!vector.TnBf.IsClose(otherVector.TnBf, 1E-05))
+            if (!vector.StrokeWidth.IsClose(otherVector.StrokeWidth, 1E-05))
             {
                 return false;
             }
 
-            // Stroke weight and GnBD are compared with a tolerance of 1E-05. Fill and stroke are
+            // Stroke weight and Extent are compared with a tolerance of 1E-05. Fill and stroke are
             // compared through PciS.
-            return vector.GnBD.IsClose(otherVector.GnBD, 1E-05);
+            return vector.Extent.IsClose(otherVector.Extent, 1E-05);
         }
 
         private static void CollectRegions(object source, ref List<Quaratia.View.Core.VectorElement> regions)
@@ -311,7 +311,7 @@ namespace lrV7
             var list = new List<Quaratia.View.Core.VectorElement>();
             foreach (var run in FHt.jHD.c2ed(SplitVectorRuns(regions)))
             {
-                var vectors = FHt.jHD.S2Eh<irVs.crVP>(run);
+                var vectors = FHt.jHD.S2Eh<Quaratia.View.Core.VectorShape>(run);
                 if (!FHt.jHD.F2en(vectors))
                 {
                     // A run without vectors passes through unchanged.
@@ -339,7 +339,7 @@ namespace lrV7
 
             foreach (var region in regions)
             {
-                if (region is irVs.crVP)
+                if (region is Quaratia.View.Core.VectorShape)
                 {
                     currentList.Add(region);
                     continue;
@@ -367,13 +367,13 @@ namespace lrV7
         /// first such shape and is removed. With no partner, the shape keeps the brush itself and
         /// loses its fill.
         /// </summary>
-        private static IEnumerable<irVs.crVP> ApplyFilters(List<irVs.crVP> vectors)
+        private static IEnumerable<Quaratia.View.Core.VectorShape> ApplyFilters(List<Quaratia.View.Core.VectorShape> vectors)
         {
-            var list = new List<irVs.crVP>();
+            var list = new List<Quaratia.View.Core.VectorShape>();
             foreach (var withFilter in FHt.jHD.G2Em(vectors, static x => x.Filter != null))
             {
                 var brush = withFilter.Fill.VFW5();
-                // hciL gives a brush for MnBW and ncif one for onBw. hciL is tried first.
+                // hciL gives a brush for StartMarker and ncif one for EndMarker. hciL is tried first.
                 if (withFilter.Filter.hciL(brush, out var filterBrush))
                 {
                     var source = FHt.jHD.c2ed(FHt.jHD.G2Em(
@@ -383,11 +383,11 @@ namespace lrV7
                     {
                         var first = FHt.jHD.First(source);
                         list.Add(withFilter);
-                        first.MnBW = filterBrush;
+                        first.StartMarker = filterBrush;
                     }
                     else
                     {
-                        withFilter.MnBW = filterBrush;
+                        withFilter.StartMarker = filterBrush;
                         withFilter.Fill = null;
                     }
                 }
@@ -400,11 +400,11 @@ namespace lrV7
                     {
                         var first = FHt.jHD.First(source);
                         list.Add(withFilter);
-                        first.onBw = filterBrush;
+                        first.EndMarker = filterBrush;
                     }
                     else
                     {
-                        withFilter.onBw = filterBrush;
+                        withFilter.EndMarker = filterBrush;
                         withFilter.Fill = null;
                     }
                 }
@@ -424,22 +424,22 @@ namespace lrV7
         /// Folds a fill-only shape and a stroke-only outline into one shape. Only pairs are
         /// considered.
         /// </summary>
-        private static void MergeStrokeAndFill(List<irVs.crVP> vectors, bool keepFillShape)
+        private static void MergeStrokeAndFill(List<Quaratia.View.Core.VectorShape> vectors, bool keepFillShape)
         {
-            var  list = new List<irVs.crVP>();
+            var  list = new List<Quaratia.View.Core.VectorShape>();
             var merge = false;
             var coincide = false;
             if (vectors.Count == 2)
             {
                 var bothHot = vectors[0] is prVB.NrV0 && vectors[1] is prVB.NrV0;
                 var bothCircles = vectors[0] is rrV6.LrVH && vectors[1] is rrV6.LrVH;
-                irVs.crVP stroked   = null;
-                irVs.crVP unstroked = null;
+                Quaratia.View.Core.VectorShape stroked   = null;
+                Quaratia.View.Core.VectorShape unstroked = null;
                 for (var i = 0; i < 2; i++)
                 {
                     // Exactly one of the two must have no stroke. If both lack one, the second
                     // pass resets the pair and nothing is merged.
-                    if (vectors[i].cnBs() == null)
+                    if (vectors[i].Line == null)
                     {
                         if (stroked != null)
                         {
@@ -464,25 +464,25 @@ namespace lrV7
                         var fillCurves = FHt.jHD.c2ed(FHt.jHD.D2Eb(prVB.NrV0.Inbk(fillPath.KnbZ)));
                         // The stroke outline should lie half a stroke width from the fill path. A
                         // weight of 4 puts it at a distance of 2.
-                        var halfStroke = strokedPath.QnBK * 0.5;
+                        var halfStroke = strokedPath.ScaledStrokeWidth * 0.5;
                         drnJ.trno.wcEC(ref strokeContours);
                         merge = ContoursOnPath(strokeContours, fillCurves, halfStroke);
                         // If the outlines only lie on top of each other, the stroke is moved
                         // across as a centered stroke. This is only tried when the stroked shape
-                        // has no HnBV.
-                        if (!merge && stroked.HnBV == null)
+                        // has no StyleSheet.
+                        if (!merge && stroked.StyleSheet == null)
                         {
                             coincide = ContoursOnPath(strokeContours, fillCurves, 0.0);
                         }
                     }
                     else if (bothCircles)
                     {
-                        var halfStroke  = stroked.QnBK * 0.5;
-                        var strokeBounds = stroked.HnBR;
-                        var fillBounds   = unstroked.HnBR;
+                        var halfStroke  = stroked.ScaledStrokeWidth * 0.5;
+                        var strokeBounds = stroked.Geometry;
+                        var fillBounds   = unstroked.Geometry;
                         coincide =
                             !halfStroke.IsZero(1E-05) && strokeBounds == fillBounds &&
-                            stroked.HnBV == null;
+                            stroked.StyleSheet == null;
                         // A merge needs every edge of the bounds to differ by half the stroke,
                         // within 0.001. For a weight of 2, each side must be 1 apart.
                         merge = !coincide &&
@@ -498,13 +498,13 @@ namespace lrV7
                         {
                             // The stroke goes inside when the stroked outline is no wider than the
                             // fill. Otherwise it goes outside.
-                            unstroked.BnBH = stroked.HnBR.Width <= unstroked.HnBR.Width
+                            unstroked.Alignment = stroked.Geometry.Width <= unstroked.Geometry.Width
                                 ? Quaratia.Platform.StrokeAlignment.Inner
                                 : Quaratia.Platform.StrokeAlignment.Outer;
                             MoveStroke(list, unstroked, stroked);
                             // The weight is doubled after the move. A stroke of 3 becomes 6 on the
                             // fill shape.
-                            unstroked.QnBK *= 2.0;
+                            unstroked.ScaledStrokeWidth *= 2.0;
                             break;
                         }
                         // Without keepFillShape, the stroked shape stays and takes the fill
@@ -517,7 +517,7 @@ namespace lrV7
                             if (coincide)
                             {
                                 MoveStroke(list, unstroked, stroked);
-                                unstroked.BnBH = Quaratia.Platform.StrokeAlignment.Centered;
+                                unstroked.Alignment = Quaratia.Platform.StrokeAlignment.Centered;
                             }
 
                             break;
@@ -531,13 +531,13 @@ namespace lrV7
             // kept.
             if (!merge)
             {
-                foreach (var withClip in FHt.jHD.G2Em(vectors, static x => x.HnBV != null))
+                foreach (var withClip in FHt.jHD.G2Em(vectors, static x => x.StyleSheet != null))
                 {
-                    withClip.tnBy();
+                    withClip.ResolveStrokeAlignment();
                     var source = FHt.jHD.c2ed(
                         FHt.jHD.G2Em(
                             vectors,
-                            other => other.HnBV == null && other.StyleClass != null && other.StyleClass.Equals(withClip.StyleClass)));
+                            other => other.StyleSheet == null && other.StyleClass != null && other.StyleClass.Equals(withClip.StyleClass)));
                     if (!FHt.jHD.F2en(source))
                     {
                         continue;
@@ -545,14 +545,14 @@ namespace lrV7
 
                     var first = FHt.jHD.First(source);
                     list.Add(first);
-                    if (first.MnBW != null && withClip.MnBW == null)
+                    if (first.StartMarker != null && withClip.StartMarker == null)
                     {
-                        withClip.MnBW = first.MnBW;
+                        withClip.StartMarker = first.StartMarker;
                     }
 
-                    if (first.onBw != null && withClip.onBw == null)
+                    if (first.EndMarker != null && withClip.EndMarker == null)
                     {
-                        withClip.onBw = first.onBw;
+                        withClip.EndMarker = first.EndMarker;
                     }
 
                     withClip.Fill = first.Fill;
@@ -565,17 +565,17 @@ namespace lrV7
             }
         }
 
-        private static void MoveStroke(List<irVs.crVP> removed, object target, object source)
+        private static void MoveStroke(List<Quaratia.View.Core.VectorShape> removed, object target, object source)
         {
-            removed.Add((irVs.crVP) source);
-            ((irVs.crVP) target).QnBK = ((irVs.crVP) source).QnBK;
-            ((irVs.crVP) target).bnBx(((irVs.crVP) source).cnBs());
+            removed.Add((Quaratia.View.Core.VectorShape) source);
+            ((Quaratia.View.Core.VectorShape) target).ScaledStrokeWidth = ((Quaratia.View.Core.VectorShape) source).ScaledStrokeWidth;
+            ((Quaratia.View.Core.VectorShape) target).Line = ((Quaratia.View.Core.VectorShape) source).Line;
         }
 
-        private static void MoveFill(List<irVs.crVP> removed, object target, object source)
+        private static void MoveFill(List<Quaratia.View.Core.VectorShape> removed, object target, object source)
         {
-            removed.Add((irVs.crVP) source);
-            ((irVs.crVP) target).Fill = ((irVs.crVP) source).Fill;
+            removed.Add((Quaratia.View.Core.VectorShape) source);
+            ((Quaratia.View.Core.VectorShape) target).Fill = ((Quaratia.View.Core.VectorShape) source).Fill;
         }
 
         /// <summary>

@@ -8,14 +8,14 @@ namespace mS1
 	/// </summary>
 	public class DiagramObjectEventArgs : EventArgs
 	{
-		private readonly IDiagramObject _diagramObject;
+		private readonly YJv.oJ2 _diagramObject;
 		private readonly PmtPoint _location;
-		public DiagramObjectEventArgs(IDiagramObject diagramObject, PmtPoint location)
+		public DiagramObjectEventArgs(YJv.oJ2 diagramObject, PmtPoint location)
 		{
 			_diagramObject = diagramObject;
 			_location = location;
 		}
-		public IDiagramObject DiagramObject
+		public YJv.oJ2 DiagramObject
 		{
 			get
 			{

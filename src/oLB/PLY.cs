@@ -12,7 +12,7 @@ using gfv;
 using GnV;
 using h2J;
 using H4h;
-using h4Q;
+using PropertyPanels;
 using HgT;
 using hVv;
 using norratra;
@@ -60,7 +60,7 @@ namespace oLB
 
         private TextLabel headerLabel;
 
-        private readonly M4A styleEditor = new M4A();
+        private readonly PropertiesEditor styleEditor = new PropertiesEditor();
 
         private qOE<Exsh<TStyle>> defaultStyleList;
 
@@ -104,7 +104,7 @@ namespace oLB
 
         protected List<TStyle> wheR() => qCsu().MmKJ;
 
-        protected M4A Ohea() => styleEditor;
+        protected PropertiesEditor Ohea() => styleEditor;
 
         private wfO GetDeleteButton() => deleteButton;
 
@@ -289,7 +289,7 @@ namespace oLB
 
             headerLabel = new TextLabel(FxDB.bJku(3272), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             Ohea().Phng(false);
-            Ohea().tCsC(false, new PName[1]);
+            Ohea().SetItemsVisible(false, new PName[1]);
             Ohea().dhSN(qCsu());
 
             var footer = new GridTrackSizeList();
@@ -360,10 +360,10 @@ namespace oLB
 
         private void RefreshLists(bool afterRemoval = false)
         {
-            defaultStyleList.Items = M4A.Ghnx(zgc.WTqS(whe4()), whe4(), false);
+            defaultStyleList.Items = PropertiesEditor.CreateStyleItems(zgc.WTqS(whe4()), whe4(), false);
             // The default list is made 2 units taller than its reported size.
             defaultStyleList.MinimumHeight = defaultStyleList.Gs4s() + 2.0;
-            styleList.Items = M4A.Ghnx(wheR(), whe4(), false);
+            styleList.Items = PropertiesEditor.CreateStyleItems(wheR(), whe4(), false);
             // afterRemoval is passed on so the active list can adjust its selection once rows are
             // gone.
             GetActiveList().Dsu6(true, afterRemoval);

@@ -2,7 +2,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.View.Core;
 using fraD;
 using hUM;
-using irVs;
+using Quaratia.View.Core;
 using irxv;
 using MrSQ;
 using NU7;
@@ -13,7 +13,7 @@ using System.Xml.Linq;
 
 namespace prV5
 {
-    public class wrVd : crVP
+    public class wrVd : VectorShape
     {
         public wrVd(srxh startPoint, srxh endPoint, double lineWidth, brSm lineColor, double[] lineDashPattern) : base(lineWidth, lineColor, lineDashPattern, null, FillRuleSvg.Unspecified)
         {
@@ -44,21 +44,21 @@ namespace prV5
         public XElement lnNu(out XElement extraElement)
         {
             XElement xelement = new XElement(VectorElement.StandardNamespace + xraI.qESJ(442722));
-            Dictionary<string, string> attributes = this.vnBJ(out extraElement);
+            Dictionary<string, string> attributes = this.GetLineAttributes(out extraElement);
             attributes[xraI.qESJ(442734)] = aUs.f2Y2(this.anNl.X);
             attributes[xraI.qESJ(442742)] = aUs.f2Y2(this.anNl.Y);
             attributes[xraI.qESJ(442750)] = aUs.f2Y2(this.vnNR.X);
             attributes[xraI.qESJ(442758)] = aUs.f2Y2(this.vnNR.Y);
             // The element is only touched when the value differs from one by more than 1E-05, so
             // an effectively unit value adds nothing.
-            if (!MathExtensions.IsZero(this.QnBK, 1E-05))
+            if (!MathExtensions.IsZero(this.ScaledStrokeWidth, 1E-05))
             {
-                this.ynBA(xelement);
+                this.WriteStroke(xelement);
             }
             // Shared attributes are added after the endpoint coordinates and before being copied
             // onto the element.
-            this.enBd(attributes);
-            crVP.vnBk(attributes, xelement);
+            this.AddTransformAttribute(attributes);
+            VectorShape.SetAttributes(attributes, xelement);
             return xelement;
         }
 

@@ -9,7 +9,7 @@ using BrxG;
 using DrxM;
 using Quaratia.View.Core;
 using erbb;
-using irVs;
+using Quaratia.View.Core;
 using irxv;
 using IrVl;
 using lrVk;
@@ -29,7 +29,7 @@ using zrxP;
 
 namespace prVB
 {
-    public class NrV0 : crVP
+    public class NrV0 : VectorShape
     {
         public readonly List<QrVC> KnbZ;
 
@@ -55,7 +55,7 @@ namespace prVB
         /// </summary>
         public NrV0 Copy()
         {
-            return new NrV0(new List<QrVC>(KnbZ), TnBf, cnBs(), znBM, Fill, mnBh());
+            return new NrV0(new List<QrVC>(KnbZ), StrokeWidth, Line, DashArray, Fill, FillRule);
         }
 
         private void Add(QrVC op)
@@ -201,11 +201,11 @@ namespace prVB
         public void Hnbd()
         {
             curveLoops = Inbk(KnbZ);
-            if (mnBh() == FillRuleSvg.EvenOdd)
+            if (FillRule == FillRuleSvg.EvenOdd)
             {
                 curveLoops = Trbo.Rrb8.XnCR<ErKC>(curveLoops);
             }
-            HnBR = hrVA.vnXE(curveLoops.Select(loop => hrVA.vnXE(loop.Select(curve => curve.XFQV()), false)), false);
+            Geometry = hrVA.vnXE(curveLoops.Select(loop => hrVA.vnXE(loop.Select(curve => curve.XFQV()), false)), false);
         }
 
         /// <summary>
@@ -271,18 +271,18 @@ namespace prVB
         /// </summary>
         public void znbA(bool applyStrokeOffset)
         {
-            if (applyStrokeOffset && BnBH != Quaratia.Platform.StrokeAlignment.Inwards && !global::MathUtilities.MathExtensions.IsZero(QnBK, 1E-05))
+            if (applyStrokeOffset && Alignment != Quaratia.Platform.StrokeAlignment.Inwards && !global::MathUtilities.MathExtensions.IsZero(ScaledStrokeWidth, 1E-05))
             {
-                wrnp size = HnBR.Size;
+                wrnp size = Geometry.Size;
                 if (!size.vcIx())
                 {
                     // For example, a width of 4 gives -2.
-                    double displacement = QnBK * -0.5;
+                    double displacement = ScaledStrokeWidth * -0.5;
                     if (curveLoops.Count == 1)
                     {
                         curveLoops = new List<List<ErKC>>
                         {
-                            FHt.jHD.c2ed(DisplaceCurves(curveLoops[0], HnBR.Center, displacement))
+                            FHt.jHD.c2ed(DisplaceCurves(curveLoops[0], Geometry.Center, displacement))
                         };
                     }
                     else
@@ -353,17 +353,17 @@ namespace prVB
         {
             XElement xElement = new XElement(VectorElement.StandardNamespace + "path");
             MrnF.Trn1.LcuJ(xElement, "d", lnbU());
-            if (mnBh() != FillRuleSvg.Unspecified)
+            if (FillRule != FillRuleSvg.Unspecified)
             {
-                crVP.lnB5(xElement, mnBh());
+                VectorShape.WriteFillRule(xElement, FillRule);
             }
             if (a)
             {
-                ynBA(xElement);
+                WriteStroke(xElement);
             }
-            Dictionary<string, string> dictionary = a ? vnBJ(out b) : onB4(out b);
-            enBd(dictionary);
-            crVP.vnBk(dictionary, xElement);
+            Dictionary<string, string> dictionary = a ? GetLineAttributes(out b) : GetFillAttributes(out b);
+            AddTransformAttribute(dictionary);
+            VectorShape.SetAttributes(dictionary, xElement);
             return xElement;
         }
 

@@ -39,7 +39,7 @@ namespace prVQ
         /// </summary>
         public override string ToString()
         {
-            return String.Format(CultureInfo.InvariantCulture, fraD.xraI.qESJ(442378), HnBR);
+            return String.Format(CultureInfo.InvariantCulture, fraD.xraI.qESJ(442378), Geometry);
         }
 
         /// <param name="a">Maximum allowed width</param>
@@ -164,19 +164,19 @@ namespace prVQ
 
             // The fill rule is written only when it was set, so unspecified shapes leave that
             // attribute out.
-            if (mnBh() != Quaratia.Platform.Drawing.FillRuleSvg.Unspecified)
-                irVs.crVP.lnB5(resultNode, mnBh());
+            if (FillRule != Quaratia.Platform.Drawing.FillRuleSvg.Unspecified)
+                Quaratia.View.Core.VectorShape.WriteFillRule(resultNode, FillRule);
 
-            Dictionary<string, string> shapeGeom = onB4(out shapeAttibutes);
-            // The position and size come from HnBR and overwrite any values onB4 already put under
+            Dictionary<string, string> shapeGeom = GetFillAttributes(out shapeAttibutes);
+            // The position and size come from Geometry and overwrite any values GetFillAttributes already put under
             // the same keys.
-            shapeGeom[fraD.xraI.qESJ(80440)] = hUM.aUs.f2Y2(HnBR.X);
-            shapeGeom[fraD.xraI.qESJ(80446)] = hUM.aUs.f2Y2(HnBR.Y);
-            shapeGeom[fraD.xraI.qESJ(80452)] = hUM.aUs.f2Y2(HnBR.Width);
-            shapeGeom[fraD.xraI.qESJ(80466)] = hUM.aUs.f2Y2(HnBR.Height);
-            enBd(shapeGeom);
+            shapeGeom[fraD.xraI.qESJ(80440)] = hUM.aUs.f2Y2(Geometry.X);
+            shapeGeom[fraD.xraI.qESJ(80446)] = hUM.aUs.f2Y2(Geometry.Y);
+            shapeGeom[fraD.xraI.qESJ(80452)] = hUM.aUs.f2Y2(Geometry.Width);
+            shapeGeom[fraD.xraI.qESJ(80466)] = hUM.aUs.f2Y2(Geometry.Height);
+            AddTransformAttribute(shapeGeom);
 
-            irVs.crVP.vnBk(shapeGeom, resultNode);
+            Quaratia.View.Core.VectorShape.SetAttributes(shapeGeom, resultNode);
             return resultNode;
         }
     }

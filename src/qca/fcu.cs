@@ -1,6 +1,106 @@
 namespace qca
 {
-    public class fcu
-    {
-    }
+	using System;
+	using System.Collections.Generic;
+	using Bxsc;
+	using Quaratia.DocumentModel.Generators;
+
+	/// <summary>
+	/// Settings of an HTML prototype publish, kept in a package of the project: where the output
+	/// goes (and a local copy of it), which pages, how prototype links show their targets, and the
+	/// generator's options. The web fonts and font mappings are in fcu.2.cs.
+	/// </summary>
+	public partial class fcu : Icq.SpecSettings
+	{
+		private PrototypeLinkStyle linkStyle;
+		private bool showLinksOption;
+		private bool showTargetsOption;
+		private bool publishOptionA;
+		private bool publishOptionB;
+		private bool firstOption;
+		private bool secondOption;
+		private bool thirdOption;
+		private bool fourthOption;
+		private bool generatorFlag;
+		private string outputRoot;
+		private string outputFolder;
+		private bool localCopy;
+		private string localCopyFolder;
+		private string teamFolder;
+		private string projectLabel;
+		private bool includeAllPages;
+		private IEnumerable<Guid> pageIds = new List<Guid>();
+		private List<sxsB> firstColumns = new List<sxsB>();
+		private List<sxsB> secondColumns = new List<sxsB>();
+		private bool copied;
+		private List<Guid> copiedPackageIds = new List<Guid>();
+
+		public fcu(Guid a, Guid b) : base(a, b)
+		{
+		}
+
+		/// <summary>New settings of the document, in a package of their own.</summary>
+		public fcu(wxsG.ixs8 document) : base(document)
+		{
+		}
+
+		public override string TypeName { get { return wxDc.FxDB.bJku(29354); } }
+
+		public PrototypeLinkStyle e06W() { return linkStyle; }
+		public void U06B(PrototypeLinkStyle a) { linkStyle = a; }
+
+		public bool t06u() { return showLinksOption; }
+		public void r06q(bool a) { showLinksOption = a; }
+
+		public bool y06O() { return showTargetsOption; }
+		public void A06R(bool a) { showTargetsOption = a; }
+
+		public bool h06d() { return publishOptionA; }
+
+		public bool J06F() { return publishOptionB; }
+
+		public bool U06t() { return firstOption; }
+		public void G06h(bool a) { firstOption = a; }
+
+		public bool d06v() { return secondOption; }
+		public void T06s(bool a) { secondOption = a; }
+
+		public bool F0YU() { return thirdOption; }
+		public void s0YY(bool a) { thirdOption = a; }
+
+		public bool Q0YA() { return fourthOption; }
+		public void j0Yj(bool a) { fourthOption = a; }
+
+		public void v06N(bool a) { generatorFlag = a; }
+
+		public string T0YC() { return outputRoot; }
+
+		public string Y0YM() { return outputFolder; }
+		public void T0YP(string a) { outputFolder = a; }
+
+		public bool e0Y3() { return localCopy; }
+		public void Y0Y1(bool a) { localCopy = a; }
+
+		public string f0YQ() { return localCopyFolder; }
+		public void x0YG(string a) { localCopyFolder = a; }
+
+		public string i0Yg() { return teamFolder; }
+
+		public string M0Yw() { return projectLabel; }
+		public void T0Yt(string a) { projectLabel = a; }
+
+		public bool w0Y8() { return includeAllPages; }
+		public void i0Yd(bool a) { includeAllPages = a; }
+
+		public IEnumerable<Guid> F0Yf() { return pageIds; }
+		public void t0Y5(IEnumerable<Guid> a) { pageIds = a; }
+
+		public List<sxsB> A0Yz() { return firstColumns; }
+
+		public List<sxsB> F0Yr() { return secondColumns; }
+
+		public void b0Yl(bool a) { copied = a; }
+
+		public List<Guid> f0YH() { return copiedPackageIds; }
+	}
 }

@@ -237,7 +237,7 @@ namespace rvp
                     {
                         try
                         {
-                            if (!xeq.peu.AYg().FFKA(installerPath, installerArguments))
+                            if (!xeq.peu.AYg().TryUpdate(installerPath, installerArguments))
                             {
                                 ShowInstallError();
                             }
@@ -406,7 +406,7 @@ namespace rvp
                     string[] parts = value.Split('|');
                     installerUri = new Uri(parts[0]);
                     installerArguments = parts[1];
-                    if (installerUri != null && xeq.peu.AYg().IFKU())
+                    if (installerUri != null && xeq.peu.AYg().IsInstalledOnAos())
                     {
                         updateButton.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(102152));
                     }
@@ -527,7 +527,7 @@ namespace rvp
                 OpenDownloadPage();
                 return;
             }
-            if (xeq.peu.AYg().IFKU())
+            if (xeq.peu.AYg().IsInstalledOnAos())
             {
                 B7o.O78.jq5V().MF7g(new gHU.FHJ(ShowDownloading), true);
                 if (hUM.aUs.Y2qf(OXk.DebugSettings.J2k5()))

@@ -257,7 +257,7 @@ namespace wqc
             borderColorPicker.FillPreviewChanged += OnBorderColorChanged;
             borderColorPicker.Changed += OnEditFinished;
 
-            borderStyleDropdown = h4Q.M4A.Uhnw(true, true);
+            borderStyleDropdown = PropertyPanels.PropertiesEditor.CreateLineStyleCombo(true, true);
             borderStyleDropdown.ws17(OnEditStarting);
             borderStyleDropdown.Ds1Q(OnBorderStyleChanged);
             borderStyleDropdown.Os1F(OnBorderStyleCommitted);
@@ -824,7 +824,7 @@ namespace wqc
             {
                 borderColorPicker.Fill = Repeater.BorderColor;
                 borderWidthBox.Value = Repeater.BorderWidth;
-                borderStyleDropdown.Fsku(Wgh.zgc.GT4Z<Quaratia.Platform.LineStyle>(h4Q.M4A.yhnn(), Repeater.BorderStyle));
+                borderStyleDropdown.Fsku(Wgh.zgc.GT4Z<Quaratia.Platform.LineStyle>(PropertyPanels.PropertiesEditor.LimitedLineStyles, Repeater.BorderStyle));
                 HtiE.Value = Repeater.CornerRadius;
                 fillColorPicker.Fill = Repeater.RepeaterBackColor;
                 paddingLeftBox.Value = Repeater.PaddingLeft;
@@ -894,12 +894,12 @@ namespace wqc
 
         private void ApplyBorderStyle()
         {
-            styleChain.nmOV(Wgh.zgc.uT4I<Quaratia.Platform.LineStyle>(h4Q.M4A.yhnn(), borderStyleDropdown.dski()));
+            styleChain.nmOV(Wgh.zgc.uT4I<Quaratia.Platform.LineStyle>(PropertyPanels.PropertiesEditor.LimitedLineStyles, borderStyleDropdown.dski()));
         }
 
         private void ApplyCommittedBorderStyle()
         {
-            styleChain.nmOV(Wgh.zgc.uT4I<Quaratia.Platform.LineStyle>(h4Q.M4A.yhnn(), borderStyleDropdown.sskJ()));
+            styleChain.nmOV(Wgh.zgc.uT4I<Quaratia.Platform.LineStyle>(PropertyPanels.PropertiesEditor.LimitedLineStyles, borderStyleDropdown.sskJ()));
         }
 
         private void ApplyCornerRadius()

@@ -300,7 +300,7 @@ namespace wuW
         {
             // The preview is kept in a field, and the popup is attached to it through Info a few
             // lines below, so the preview's handlers can reach the popup they sit in.
-            rtkj = h4Q.M4A.mhna(new global::Quaratia.SizeD(190.0, 108.0), true);
+            rtkj = PropertyPanels.PropertiesEditor.CreateAlignmentPicker(new global::Quaratia.SizeD(190.0, 108.0), true);
             iOd.wOx preview = new iOd.wOx(rtkj);
             rtkj.OsmU.osDP(new System.EventHandler<C20.a2t>(EtPL));
             rtkj.Qsmn.lsmI(new System.EventHandler(ctPz));

@@ -337,9 +337,9 @@ namespace yIS3
                         {
                             for (int row = 0; row < values.pI7c(); row++)
                             {
-                                CIa2.SIaJ columnCell = values.II7T(row, 0);
-                                string column = columnCell.xIkc();
-                                CIa2.SIaJ value = values.II7T(row, 1);
+                                RepeaterValues.CellValue columnCell = values.II7T(row, 0);
+                                string column = columnCell.GetText();
+                                RepeaterValues.CellValue value = values.II7T(row, 1);
                                 UIKy(writer, context, column, value);
                             }
                         }

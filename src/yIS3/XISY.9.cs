@@ -217,7 +217,7 @@ namespace yIS3
                 int column = 0;
                 for (; column < ((RIkh.WIkm)table).GIk7(); column = column + 1)
                 {
-                    CIa2.SIaJ cell;
+                    RepeaterValues.CellValue cell;
                     cell = ((RIkh.WIkm)table).II7T(row, column);
                     // The column index picks the widget name. A name list shorter than the column
                     // count throws here.
@@ -234,11 +234,11 @@ namespace yIS3
              object writer,
              object hrc,
              object widgetName,
-             CIa2.SIaJ cell)
+             RepeaterValues.CellValue cell)
         {
             // A cell is skipped only when it has no text and an empty Guid. A cell with either one
             // is written.
-            if (string.IsNullOrEmpty(cell.xIkc()) && cell.WIkV() == Guid.Empty)
+            if (string.IsNullOrEmpty(cell.GetText()) && cell.GetPageId() == Guid.Empty)
             {
                 return;
             }
@@ -251,13 +251,13 @@ namespace yIS3
             try
             {
                 // Null text is written as an empty string, so the text property is always present.
-                string text = cell.xIkc() ?? "";
-                output.DVp7(lLQ0.ELQe.ULf1(220278), cell.QIkM(), false, false);
+                string text = cell.GetText() ?? "";
+                output.DVp7(lLQ0.ELQe.ULf1(220278), cell.GetTypeDisplayName(), false, false);
                 output.DVp7(lLQ0.ELQe.ULf1(79990), text, false, false);
                 switch (cell.Type)
                 {
                     case DataType.Page:
-                        Guid target = cell.WIkV();
+                        Guid target = cell.GetPageId();
                         // A page target is written only when the map knows its Guid. Unknown
                         // targets are left out without an error.
                         if (map.Ids.ContainsKey(target))
@@ -274,7 +274,7 @@ namespace yIS3
                             // itself as the property name.
                             foreach (string key in map.UsedNames)
                             {
-                                SOWk.CacheableImageSource reference = cell.AIkI();
+                                SOWk.CacheableImageSource reference = cell.GetImage();
                                 output.DVp7(key, map.GetResourcePathForVariant(reference.GetHash(), key), false, false);
                             }
                         }
@@ -285,7 +285,7 @@ namespace yIS3
                         break;
                     case DataType.RichText:
                         output.vLDT(lLQ0.ELQe.ULf1(294772), false);
-                        hIKx(cell.TIky(), writer, hrc);
+                        hIKx(cell.GetLiteral(), writer, hrc);
                         break;
                 }
             }

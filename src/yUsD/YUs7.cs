@@ -301,7 +301,7 @@ namespace yUsD
             if (parts == null)
             {
                 LoginAccount created = new LoginAccount(index, LoginType.Quaratia, Guid.NewGuid());
-                created.Host = sO3u.SO3S.eOGU();
+                created.Host = Sitemap.CloudServices.CloudServiceHttp.ServerUrl;
                 HU9M(created, index);
                 return created;
             }

@@ -127,7 +127,7 @@ namespace yrjO
 		{
 			try
 			{
-				Quaratia.Platform.Configuration.ResponseObject<Quaratia.Platform.Configuration.CloudLibrariesJs> response = tO3b.oO3j.RO3Y<Quaratia.Platform.Configuration.ResponseObject<Quaratia.Platform.Configuration.CloudLibrariesJs>>(sO3u.SO3S.DOGi(), false);
+				Quaratia.Platform.Configuration.ResponseObject<Quaratia.Platform.Configuration.CloudLibrariesJs> response = tO3b.oO3j.RO3Y<Quaratia.Platform.Configuration.ResponseObject<Quaratia.Platform.Configuration.CloudLibrariesJs>>(Sitemap.CloudServices.CloudServiceHttp.DOGi(), false);
 				List<Pglm.Cgld.YVMi> list = new List<Pglm.Cgld.YVMi>();
 				if (response.success)
 				{
@@ -428,7 +428,7 @@ namespace yrjO
 				string label;
 				if (forQuaratiaHosted)
 				{
-					label = sO3u.SO3S.eOGU() + lLQ0.ELQe.ULf1(28644);
+					label = Sitemap.CloudServices.CloudServiceHttp.ServerUrl + lLQ0.ELQe.ULf1(28644);
 				}
 				else if (login != null && EVXj.StringExtensions.IsNotNullOrEmpty(login.Host))
 				{

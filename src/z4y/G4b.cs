@@ -1,7 +1,7 @@
 namespace z4y
 {
     using GnV;
-    using h4Q;
+    using PropertyPanels;
     using hVv;
     using oP8;
     using Qf6;
@@ -15,13 +15,13 @@ namespace z4y
     using Quaratia.Platform;
     using System.Collections.Generic;
 
-    public class G4b : M4A
+    public class G4b : PropertiesEditor
     {
         /// <summary>
-        /// Sets Visible on the item OhSY returns for each name in turn; an empty names array
+        /// Sets Visible on the item FindGridItem returns for each name in turn; an empty names array
         /// changes nothing.
         /// </summary>
-        public override void tCsC(bool a, params PName[] names) { for (int k = 0; k < names.Length; k++) { var name = names[k]; OhSY(name, false, -1d).Visible = a; } }
+        public override void SetItemsVisible(bool a, params PName[] names) { for (int k = 0; k < names.Length; k++) { var name = names[k]; FindGridItem(name, false, -1d).Visible = a; } }
 
         public readonly PName[] WidthAffectingPNames;
 
@@ -113,25 +113,25 @@ namespace z4y
             AddControlRange(SelectStyleGroups(WidthAffectingPNames));
             AddControl(new JnP(), true);
         }
-        private IEnumerable<gDp> SelectStyleGroups(params PName[] pNames)
+        private IEnumerable<GridItem> SelectStyleGroups(params PName[] pNames)
         {
-            // Maps each name to a gDp through kCsw, in the order given; an empty array yields an
+            // Maps each name to a GridItem through kCsw, in the order given; an empty array yields an
             // empty sequence.
-            return zgc.Select<PName, gDp>(pNames, new igb<PName, gDp>(kCsw));
+            return zgc.Select<PName, GridItem>(pNames, new igb<PName, GridItem>(kCsw));
         }
 
         /// <summary>
         /// Passes this control's FontSize to the item, so items from a G4b built with the default
         /// use 72.
         /// </summary>
-        protected qD0 CreateScaledItem(PName a, string x, bool displayNoneAsDefault = false) => new qD0(a, VV2.DT1g(x), displayNoneAsDefault, FontSize);
+        protected NumberItem CreateScaledItem(PName a, string x, bool displayNoneAsDefault = false) => new NumberItem(a, VV2.DT1g(x), displayNoneAsDefault, FontSize);
         protected wDo CreateMappedItem(PName a, string b, string c) => new wDo(a, b, c);
         protected bDB CreateBoundItem(PName a, string b, string c) => new bDB(a, b, c);
         public IEnumerable<Wire.ColorPickerWire> GetStyleItems()
         {
-            return zgc.Select<uWs, Wire.ColorPickerWire>(zgc.ATu5<uWs>(thUs), new igb<uWs, Wire.ColorPickerWire>(x => x.rycS));
+            return zgc.Select<ColorItem, Wire.ColorPickerWire>(zgc.ATu5<ColorItem>(thUs), new igb<ColorItem, Wire.ColorPickerWire>(x => x.ColorControl));
         }
-        protected bD9<T> CreateVisualItem<T>(PName a, string x, Func<global::TwoWayCollections.TwoWayDictionary<JnP, T>, QfZ> b, bool fixedWidth)
+        protected ComboItem<T> CreateVisualItem<T>(PName a, string x, Func<global::TwoWayCollections.TwoWayDictionary<JnP, T>, QfZ> b, bool fixedWidth)
         {
             var dict = new global::TwoWayCollections.TwoWayDictionary<JnP, T>();
             var visual = b(dict);
@@ -143,7 +143,7 @@ namespace z4y
                 visual.VskV(140d);
             }
             // The item is always given 72 here, whatever FontSize this control was built with.
-            return new bD9<T>(
+            return new ComboItem<T>(
                            a,
                            VV2.DT1g(x),
                            visual,

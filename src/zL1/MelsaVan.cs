@@ -55,7 +55,7 @@ namespace zL1
                 SetUpdateInfo(null);
                 String responseStr = null;
                 String theirHash = null;
-                IOGu.OOGS.HOGK(FileHelpers.FileUtils.CombineUrl(new String[] { sO3u.SO3S.sOGH(), lLQ0.ELQe.ULf1(7562) }), delegate(HttpWebRequest webRequest)
+                IOGu.OOGS.HOGK(FileHelpers.FileUtils.CombineUrl(new String[] { Sitemap.CloudServices.CloudServiceHttp.sOGH(), lLQ0.ELQe.ULf1(7562) }), delegate(HttpWebRequest webRequest)
                 {
                     webRequest.Method = lLQ0.ELQe.ULf1(68400);
                     webRequest.ContentType = lLQ0.ELQe.ULf1(207596);

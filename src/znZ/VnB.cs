@@ -32,7 +32,7 @@ namespace znZ
 			return this.interactionEditor;
 		}
 
-		public hNx.oNb UjA3()
+		public Quaratia.Controls.SectionHeading UjA3()
 		{
 			return this.titleLabel;
 		}
@@ -806,7 +806,7 @@ namespace znZ
 
 		private readonly Mkh.gkk interactionEditor;
 
-		private readonly hNx.oNb titleLabel;
+		private readonly Quaratia.Controls.SectionHeading titleLabel;
 
 		private readonly cwp.AwM headerPanel;
 

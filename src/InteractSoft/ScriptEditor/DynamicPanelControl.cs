@@ -8,6 +8,7 @@ using Quaratia.DocumentModel.Outlines;
 using QuaratiaRP;
 using Quaratia.Diagram;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
+using IDiagramObject = global::Gxd9.MxdE;
 
 namespace InteractSoft.ScriptEditor
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
+using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.App
 {

@@ -145,9 +145,9 @@ namespace Quaratia.AppPlugIn
             var r = outerMarginPanel.Bounds;
             var color = BuilderParams.Instance.GreyStrokeColor;
             var brush = color.ToBrush(1d);
-            paint.DrawLine(brush, r.TopLeft, r.TopRight);
-            paint.DrawLine(brush, r.BottomLeft, r.BottomRight);
-            paint.DrawLine(brush, r.TopRight, r.BottomRight);
+            paint.dF52(brush, r.TopLeft, r.TopRight);
+            paint.dF52(brush, r.BottomLeft, r.BottomRight);
+            paint.dF52(brush, r.TopRight, r.BottomRight);
 		}
 
         private void HookFocusEvents()

@@ -365,7 +365,7 @@ namespace Quaratia.Client
 
 	private void Banner_Paint(object sender, PaintEventArgs e)
 	{
-	    e.OqSN().DrawImage(BackgroundImage, new RectD(PointD.Zero, BackgroundImage.Size / 2d));
+	    e.OqSN().YFQM(BackgroundImage, new RectD(PointD.Zero, BackgroundImage.Size / 2d));
 	}
 
 	private void OpenLastDocument_Click(object sender, ClickEventArgs e)
@@ -623,22 +623,22 @@ namespace Quaratia.Client
 
 	private void RpFileIcon_Paint(object sender, PaintEventArgs e)
 	{
-	    e.OqSN().DrawImage(Resources.rp_file_icon, PointD.Zero);
+	    e.OqSN().YFQM(Resources.rp_file_icon, PointD.Zero);
 	}
 
 	private void TeamFileIcon_Paint(object sender, PaintEventArgs e)
 	{
-	    e.OqSN().DrawImage(Resources.team_file_icon, PointD.Zero);
+	    e.OqSN().YFQM(Resources.team_file_icon, PointD.Zero);
 	}
 
 	private void RpLibFileIcon_Paint(object sender, PaintEventArgs e)
 	{
-	    e.OqSN().DrawImage(Resources.rp_lib_file_icon, PointD.Zero);
+	    e.OqSN().YFQM(Resources.rp_lib_file_icon, PointD.Zero);
 	}
 
 	private void TeamLibFileIcon_Paint(object sender, PaintEventArgs e)
 	{
-	    e.OqSN().DrawImage(Resources.team_lib_file_icon, PointD.Zero);
+	    e.OqSN().YFQM(Resources.team_lib_file_icon, PointD.Zero);
 	}
 
 	private void RecentFile_Click(object sender, ClickEventArgs e)

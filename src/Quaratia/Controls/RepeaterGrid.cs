@@ -317,15 +317,15 @@ namespace Quaratia.Controls
             // sitemap; with no match the value passes on as plain text.
             if (current.Type == DataType.Page && isText)
             {
-                var currentPage = Client.Document.GetPage(current.PageId);
+                var currentPage = hdw.Xdn.kxd().rCA5().GetPage(current.PageId);
                 string pageName = value.Text;
                 if (currentPage != null && currentPage.Name == pageName)
                 {
                     return null;
                 }
-                foreach (Guid pageId in Client.Document.Sitemap.GetPageIds())
+                foreach (Guid pageId in hdw.Xdn.kxd().rCA5().Sitemap.GetPageIds())
                 {
-                    if (Client.Document.GetPage(pageId).Name == pageName)
+                    if (hdw.Xdn.kxd().rCA5().GetPage(pageId).Name == pageName)
                     {
                         value.PageId = pageId;
                         return value;
@@ -351,7 +351,7 @@ namespace Quaratia.Controls
             // exists.
             if (row == -1 && value.Type == DataType.Page)
             {
-                var page = Client.Document.GetPage(value.PageId);
+                var page = hdw.Xdn.kxd().rCA5().GetPage(value.PageId);
                 value.Text = page != null ? page.Name : string.Empty;
                 return value;
             }

@@ -134,7 +134,7 @@ namespace Quaratia.Core
         {
             CellData cell = DataModel.CellAt(row, column);
             Guid pageId = cell.PageId;
-            AxSelectPageDialog dialog = new AxSelectPageDialog(Client.Current, pageId, false);
+            AxSelectPageDialog dialog = new AxSelectPageDialog(hdw.Xdn.kxd().rCA5(), pageId, false);
             if (dialog.ShowDialog() != AxDialogResult.OK)
                 return;
             Guid selectedPageId = dialog.SelectedPageId;
@@ -237,7 +237,7 @@ namespace Quaratia.Core
         {
             Pair<int, int> coordinates = DataModel.IndexOf(ids.First, ids.Second);
             CellData cell = DataModel.CellAt(coordinates.First, coordinates.Second);
-            AxPageInfo page = Client.Current.GetPage(cell.PageId);
+            AxPageInfo page = hdw.Xdn.kxd().rCA5().GetPage(cell.PageId);
             // Unless the cell is still a page link to an existing page, its text is left as it is.
             if (cell.Type != DataType.Page || page == null)
                 return;
@@ -247,7 +247,7 @@ namespace Quaratia.Core
         private void OnCellChanging(CellValueEventArgs e)
         {
             CellData cell = e.OldValue;
-            AxPageInfo page = Client.Current.GetPage(cell.PageId);
+            AxPageInfo page = hdw.Xdn.kxd().rCA5().GetPage(cell.PageId);
             // Only page cells with an existing page have a rename subscription to remove.
             if (cell.Type != DataType.Page)
                 return;
@@ -270,7 +270,7 @@ namespace Quaratia.Core
         {
             CellData newCell = e.NewValue;
             CellData oldCell = e.OldValue;
-            AxPageInfo page = Client.Current.GetPage(newCell.PageId);
+            AxPageInfo page = hdw.Xdn.kxd().rCA5().GetPage(newCell.PageId);
             bool isPage = newCell.Type == DataType.Page && page != null;
             ImageId imageId = newCell.ImageId;
             bool isImage = newCell.Type == DataType.Image && imageId != ImageId.Empty;
@@ -328,7 +328,7 @@ namespace Quaratia.Core
 
             string text;
             if (newCell.Type == DataType.Page)
-                text = Client.Current.GetPage(newCell.PageId).Name;
+                text = hdw.Xdn.kxd().rCA5().GetPage(newCell.PageId).Name;
             else
                 text = newCell.Text;
             SetCellText(e.Row, e.Column, text);

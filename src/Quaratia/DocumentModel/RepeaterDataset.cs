@@ -12,6 +12,7 @@ using QuaratiaReferences;
 using Plugins;
 using Wintellect.PowerCollections;
 using StringUtil = global::MelsaVan.StringExtensions;
+using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentPanel
 {

@@ -75,14 +75,14 @@ namespace Quaratia.Generation {
             var output = (OutputWriter)writer;
             var generationContext = (GenerationContext)context;
             using(output.BeginObject()) {
-                var parentState = ((IDiagramObject)obj).GetParentDiagram() as PanelState;
+                var parentState = ((DiagramObject)obj).GetParentDiagram() as PanelState;
                 var parentPanel = parentState != null ? parentState.GetOwnerPanel() : null;
 
                 output.SetId("id", ((ModelObject)obj).GetId(), false);
-                output.SetString("friendlyName", ((IDiagramObject)obj).Name, false, false);
-                output.SetString("friendlyType", ((IDiagramObject)obj).FriendlyTypeName, false, false);
+                output.SetString("friendlyName", ((DiagramObject)obj).Name, false, false);
+                output.SetString("friendlyType", ((DiagramObject)obj).FriendlyTypeName, false, false);
 
-                if(((IDiagramObject)obj).IsContained)
+                if(((DiagramObject)obj).IsContained)
                     output.SetBool("contained", true, false);
 
                 if(parentPanel != null) {
@@ -98,38 +98,38 @@ namespace Quaratia.Generation {
 
                 // Strips the naming suffix from the type and style names before simplifying them.
                 output.SetString("type", SimplifyTypeName(((ModelObject)obj).TypeName.Replace(NamingContext.Current.GetObjectSuffix(), "")), false, false);
-                output.SetString("style", SimplifyTypeName(((IDiagramObject)obj).StyleTypeName.Replace(NamingContext.Current.GetObjectSuffix(), "")), false, false);
+                output.SetString("style", SimplifyTypeName(((DiagramObject)obj).StyleTypeName.Replace(NamingContext.Current.GetObjectSuffix(), "")), false, false);
 
-                if(((IDiagramObject)obj).Disabled)
+                if(((DiagramObject)obj).Disabled)
                     output.SetBool("disabled", true, false);
 
-                output.SetBool("location", ((IDiagramObject)obj).IsLocationFixed(), false);
+                output.SetBool("location", ((DiagramObject)obj).IsLocationFixed(), false);
                 
-                if (((IDiagramObject)obj).Selected)
+                if (((DiagramObject)obj).Selected)
                     output.SetBool("selected", true, false);
 
-                if(((IDiagramObject)obj).Error)
+                if(((DiagramObject)obj).Error)
                     output.SetBool("error", true, false);
 
                 // Resizes the fit-to-content panel to its state 0 size plus padding before its
                 // base style is written, so the exported size follows the content rather than the
                 // stored size.
                 if (obj is DynamicPanel dp1 && dp1.FitToContent)
-                    ((IDiagramObject)obj).SetSize(dp1.GetFitSize(0, true, false, false, false, false, false) + dp1.DYNAMIC_PANEL_PADDING, false, true);
+                    ((DiagramObject)obj).SetSize(dp1.GetFitSize(0, true, false, false, false, false, false) + dp1.DYNAMIC_PANEL_PADDING, false, true);
 
                 output.Element("styleProperties", false);
-                AddStyle(((IDiagramObject)obj).MyStyle, writer, context, StyleProperties, false, null);
+                AddStyle(((DiagramObject)obj).MyStyle, writer, context, StyleProperties, false, null);
 
                 if (obj is PlainTextObject pto)
                     output.SetBool("hinttoplaceholder", pto.HideHintOnFocus, false);
 
 				// Only write text rotation if it's different from object rotation.
-                if(Capabilities.TextRotation(((IDiagramObject)obj).Capabilities) && !DoubleUtil.AreClose(((IDiagramObject)obj).TextRotation - ((IDiagramObject)obj).Rotation, 1e-05))
+                if(Capabilities.TextRotation(((DiagramObject)obj).Capabilities) && !DoubleUtil.AreClose(((DiagramObject)obj).TextRotation - ((DiagramObject)obj).Rotation, 1e-05))
                     output.SetBool("textRotation", true, false);
 
                 output.Element("stateStyles", false);
                 using(output.BeginObject()) {
-                    foreach(var state in ((IDiagramObject)obj).GetStateStyles()) {
+                    foreach(var state in ((DiagramObject)obj).GetStateStyles()) {
                         string styleStateName;
                         // Edit-mode projects key style states by the raw view Guid in "D" format;
                         // other projects use the context's state name, and a null name drops that
@@ -146,16 +146,16 @@ namespace Quaratia.Generation {
                             // every per-state style is written with the size measured under that
                             // state.
                             if(obj is DynamicPanel dp2 && dp2.FitToContent)
-                                ((IDiagramObject)obj).SetSize(dp2.GetFitSize(0, true, false, false, false, false, false) + dp2.DYNAMIC_PANEL_PADDING, false, true);
+                                ((DiagramObject)obj).SetSize(dp2.GetFitSize(0, true, false, false, false, false, false) + dp2.DYNAMIC_PANEL_PADDING, false, true);
 
-                            AddStyle(state.Value, writer, context, StyleProperties, false, ((IDiagramObject)obj).GetStyleStateDescription());
+                            AddStyle(state.Value, writer, context, StyleProperties, false, ((DiagramObject)obj).GetStyleStateDescription());
                         }
                     }
                 }
 
                 output.Element("pages", false);
                 using(output.BeginObject()) {
-                    foreach(var pageName in generationContext.GetPages((IDiagramObject)obj)) {
+                    foreach(var pageName in generationContext.GetPages((DiagramObject)obj)) {
                         foreach(var siblingIndex in generationContext.GetSiblingIndexes(pageName)) {
                             // A sibling index of -1 keeps the bare page name; any other index is
                             // appended, so page "Home" with index 2 becomes "Home_2".
@@ -174,14 +174,14 @@ namespace Quaratia.Generation {
                 var diagramObjectContainer1 = obj as IDiagramObjectContainer;
                 // Non-containers start from a null list, so for them only the inline links end up
                 // in the list.
-                var subDiagramObjects = obj is IDiagramObjectContainer ? Sequence.ToList<IDiagramObject>(diagramObjectContainer1.DiagramObjects) : null;
+                var subDiagramObjects = obj is IDiagramObjectContainer ? Sequence.ToList<DiagramObject>(diagramObjectContainer1.DiagramObjects) : null;
                 // Tables keep only their own diagram objects; every other object also gets its
                 // inline links appended to the child list.
-                if(!(obj is Table)) subDiagramObjects = Sequence.ToList<IDiagramObject>(Sequence.Concat<IDiagramObject>(subDiagramObjects, ((IDiagramObject)obj).InlineLinks));
-                if(Sequence.Any<IDiagramObject>(subDiagramObjects)) AddDiagramObjects(subDiagramObjects, writer, context, false);
+                if(!(obj is Table)) subDiagramObjects = Sequence.ToList<DiagramObject>(Sequence.Concat<DiagramObject>(subDiagramObjects, ((DiagramObject)obj).InlineLinks));
+                if(Sequence.Any<DiagramObject>(subDiagramObjects)) AddDiagramObjects(subDiagramObjects, writer, context, false);
 
                 // Add action added by the submit button
-                var submitAction1 = ((IDiagramObject)obj).SubmitButton;
+                var submitAction1 = ((DiagramObject)obj).SubmitButton;
                 // Writes the submit action only when the button has action groups; the id written
                 // is the button's target path, not the object id.
                 if(submitAction1 != null && submitAction1.ActionGroups(null) != null) {
@@ -196,22 +196,22 @@ namespace Quaratia.Generation {
                 }
 
                 // Add any extra properties added by the widget itself
-                if(((IDiagramObject)obj).HasPropertiesCallback()) {
+                if(((DiagramObject)obj).HasPropertiesCallback()) {
                     output.Element("extProperties", false);
-                    AddExtendedProperties(((IDiagramObject)obj).GetExtendedProperties(), writer, context);
+                    AddExtendedProperties(((DiagramObject)obj).GetExtendedProperties(), writer, context);
                     // With a properties callback, focusable is set when a focus override exists
                     // and focus is not natural.
-                    if(((IDiagramObject)obj).HasFocusOverride() && !((IDiagramObject)obj).NaturalFocus)
+                    if(((DiagramObject)obj).HasFocusOverride() && !((DiagramObject)obj).NaturalFocus)
                         output.SetBool("focusable", true, false);
                 }
 
                 // Without an override, a widget that accepts focus but lacks natural focus is
                 // marked focusable; the two checks never both fire because one requires
                 // HasFocusOverride and the other its absence.
-                if(!((IDiagramObject)obj).NaturalFocus && ((IDiagramObject)obj).AcceptsFocus() && !((IDiagramObject)obj).HasFocusOverride())
+                if(!((DiagramObject)obj).NaturalFocus && ((DiagramObject)obj).AcceptsFocus() && !((DiagramObject)obj).HasFocusOverride())
                     output.SetBool("focusable", true, false);
 
-                var viewOverrides = generationContext.GetViewOverrides((IDiagramObject)obj);
+                var viewOverrides = generationContext.GetViewOverrides((DiagramObject)obj);
                 if(viewOverrides != null) {
                     output.Element("viewOverrides", false);
                     using(output.BeginObject()) {
@@ -375,14 +375,14 @@ namespace Quaratia.Generation {
 
             // Export column names for repeater item
             output.Element("columns", false);
-            ((IDiagramObject)obj).Data.EnsureEvaluated();
-            addRepeaterData(((IDiagramObject)obj).Data, writer, context);
+            ((DiagramObject)obj).Data.EnsureEvaluated();
+            addRepeaterData(((DiagramObject)obj).Data, writer, context);
 
             // Output property with list of columns used during generation for this repeater
             output.Element("columnsUsed", false);
             // Lists only the columns that generation actually used, each mapped through
             // RepeatDataSet.GetName.
-            output.AddStrings(Sequence.Select<string, string>(((IDiagramObject)obj).Data.UsedColumnNames(), RepeatDataSet.GetName));
+            output.AddStrings(Sequence.Select<string, string>(((DiagramObject)obj).Data.UsedColumnNames(), RepeatDataSet.GetName));
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ using StringUtil = global::MelsaVan.StringExtensions;
 using TextUtil = global::MelsaVan.StringExtensions;
 using Quaratia.Utils;
 using AdaptiveView = global::dln.ulx;
+using Seq = global::Wgh.zgc;
 
 namespace Quaratia.HtmlProto
 {
@@ -219,7 +220,7 @@ namespace Quaratia.HtmlProto
         /// </summary>
         private ErrorReport BuildErrorReport()
         {
-            if (Seq.Any(_errors))
+            if (Seq.PTqx(_errors))
                 return new ErrorReport(StringTable.Get(262226), _errors);
             return null;
         }
@@ -261,7 +262,7 @@ namespace Quaratia.HtmlProto
                     if (!GeneratePages(file, pageIdsToGenerate, googleFonts, sketchFonts))
                         return GenerationResult.Cancel(BuildErrorReport());
                     var errors = file.Errors();
-                    if (Seq.Any(errors) && CollectsErrors)
+                    if (Seq.PTqx(errors) && CollectsErrors)
                         _errors.AddRange(errors);
                 }
 
@@ -526,7 +527,7 @@ namespace Quaratia.HtmlProto
                 if (pageIdsToGenerate != null)
                     pageIds = Seq.Intersect(pageIds, pageIdsToGenerate);
 
-                foreach (var entry in Seq.Of<PageEntry>(new PageSequence(file, pageIds)))
+                foreach (var entry in Seq.OTqY<PageEntry>(new PageSequence(file, pageIds)))
                 {
                     // In a partial run, the image lists are cleared before each page. As a result,
                     // when images are optimized at the end, the list holds only what the last page
@@ -554,7 +555,7 @@ namespace Quaratia.HtmlProto
                 }
 
                 // Images shared by several pages are optimized once.
-                OptimizeImages(Seq.Distinct(_context.ImageFiles.Values));
+                OptimizeImages(Seq.KTqA(_context.ImageFiles.Values));
             }
 
             return true;
@@ -621,7 +622,7 @@ namespace Quaratia.HtmlProto
             if (!_settings.ShowFootnotes() && !_settings.ShowNotesPane())
                 noteFields = new List<string>();
             else
-                noteFields = Seq.ToList(Seq.Select(Seq.Where(_settings.NoteFields(), field => field.Selected && StringUtil.HasText(field.FieldName())), field => field.FieldName()));
+                noteFields = Seq.ITqD(Seq.Select(Seq.bTuF(_settings.NoteFields(), field => field.Selected && StringUtil.HasText(field.FieldName())), field => field.FieldName()));
             context.SetNoteFields(noteFields);
             _context = context;
         }
@@ -663,8 +664,8 @@ namespace Quaratia.HtmlProto
             }
             else
             {
-                Seq.ForEach(LibraryScripts, AddScript);
-                Seq.ForEach(CoreScripts, AddScript);
+                Seq.IT4E(LibraryScripts, AddScript);
+                Seq.IT4E(CoreScripts, AddScript);
                 _context.Html().AddScript(StringTable.Get(262604), null);
                 _context.Html().AddScript(FileUtil.Combine(new[] { _context.RelativeRoot(), StringTable.Get(264348) }), null);
             }
@@ -993,7 +994,7 @@ namespace Quaratia.HtmlProto
             writer.WriteName(StringTable.Get(265474), false);
             using (writer.BuildObject())
             {
-                foreach (var field in Seq.Where(_settings.AnnotationFields(), f => f.Selected))
+                foreach (var field in Seq.bTuF(_settings.AnnotationFields(), f => f.Selected))
                 {
                     var fieldName = field.FieldName();
                     var value = document.Annotation.Field(fieldName);
@@ -1160,7 +1161,7 @@ namespace Quaratia.HtmlProto
         /// </summary>
         private ItemSet<Guid> CollectParentIds(IEnumerable<List<Guid>> paths)
         {
-            return new ItemSet<Guid>(Seq.SelectMany(paths, path => Seq.Skip(Seq.Reverse(path), 1), false));
+            return new ItemSet<Guid>(Seq.ATqM(paths, path => Seq.fTqz(Seq.JT4o(path), 1), false));
         }
 
         /// <summary>
@@ -1171,7 +1172,7 @@ namespace Quaratia.HtmlProto
         private void WriteIdTree(JsWriter writer)
         {
             writer.OpenObject();
-            var entries = Seq.ToList(_context.IdPaths());
+            var entries = Seq.ITqD(_context.IdPaths());
             var parentIds = CollectParentIds(Seq.Select(entries, entry => entry.First));
             var current = new List<Guid>();
             foreach (var entry in entries)
@@ -1269,16 +1270,16 @@ namespace Quaratia.HtmlProto
             if (!UseCombinedScripts)
             {
                 FileUtil.CopyDirectory(sourcePrototypeResDir, targetDir, null);
-                Seq.ForEach(PlayerScripts, js => preStartHtml.AddScript(js, null));
+                Seq.IT4E(PlayerScripts, js => preStartHtml.AddScript(js, null));
             }
             else if (writeStartPage)
             {
-                var libraryPaths = Seq.ToList(Seq.Select(LibraryScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
-                var corePaths = Seq.ToList(Seq.Select(CoreScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
-                var playerPaths = Seq.ToList(Seq.Select(PlayerScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
-                var pluginPaths = Seq.ToList(Seq.Select(PluginScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
-                var allJsSourcePaths = Seq.Concat(Seq.Concat(Seq.Concat(libraryPaths, corePaths), pluginPaths), pluginPaths);
-                FileUtil.CopyDirectory(sourcePrototypeResDir, targetDir, info => Seq.Contains(allJsSourcePaths, info.FullName));
+                var libraryPaths = Seq.ITqD(Seq.Select(LibraryScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
+                var corePaths = Seq.ITqD(Seq.Select(CoreScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
+                var playerPaths = Seq.ITqD(Seq.Select(PlayerScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
+                var pluginPaths = Seq.ITqD(Seq.Select(PluginScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
+                var allJsSourcePaths = Seq.vTql(Seq.vTql(Seq.vTql(libraryPaths, corePaths), pluginPaths), pluginPaths);
+                FileUtil.CopyDirectory(sourcePrototypeResDir, targetDir, info => Seq.zT4Q(allJsSourcePaths, info.FullName));
                 File.Copy(Path.Combine(sourcePrototypeResDir, StringTable.Get(265784)), Path.Combine((string)targetDir, StringTable.Get(265784)), true);
                 CombineFiles(libraryPaths, Path.Combine((string)targetDir, StringTable.Get(264206)));
                 CombineFiles(corePaths, Path.Combine((string)targetDir, StringTable.Get(264276)));
@@ -1391,7 +1392,7 @@ namespace Quaratia.HtmlProto
                 writer.WriteString(StringTable.Get(152), pageType != StringTable.Get(66250)
                     ? string.Concat(GetPageFileName(_settings.Document(), pageId, _usedFileNames, FileNamesForPageIds), StringTable.Get(71792))
                     : "", false, false);
-                if (Seq.HasItems(node.Children))
+                if (Seq.tTqa(node.Children))
                 {
                     writer.WriteName(StringTable.Get(53278), false);
                     writer.WriteArray(() =>
@@ -1444,7 +1445,7 @@ namespace Quaratia.HtmlProto
                     lookup.Add(name, pageId);
             }
 
-            if (Seq.HasItems(((SitemapNode)node).Children))
+            if (Seq.tTqa(((SitemapNode)node).Children))
             {
                 foreach (var child in ((SitemapNode)node).Children)
                     CollectFileNames(document, child, usedNames, fileNames, lookup, lowerCase);
@@ -1504,7 +1505,7 @@ namespace Quaratia.HtmlProto
             if (!_settings.OptimizePng)
                 return;
 
-            var images = Seq.ToList(Seq.Select(Seq.Where(imageFiles, path => path.EndsWith(StringTable.Get(2594))), ToOutputPath));
+            var images = Seq.ITqD(Seq.Select(Seq.bTuF(imageFiles, path => path.EndsWith(StringTable.Get(2594))), ToOutputPath));
             if (Seq.IsEmpty(images))
                 return;
 

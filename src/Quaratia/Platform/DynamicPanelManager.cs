@@ -9,6 +9,7 @@ using Quaratia.SystemProvider;
 using Quaratia.Utility;
 using Quaratia.Widgets;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.Platform
 {

@@ -268,7 +268,7 @@ namespace Studio.PropGrid
 
 			private void IconOnPaint(object sender, PaintEventArgs e)
 			{
-				e.OqSN().DrawImage(Icons.ix_style, new PointD(0d, 0d));
+				e.OqSN().YFQM(Icons.ix_style, new PointD(0d, 0d));
 			}
 
 			private void OnLabelMouseDown(object sender, MouseEventArgs e)

@@ -56,9 +56,9 @@ namespace MelsaVan.Project.PageGuides
 
         /// <summary>
         /// A guide built here is always locked, always counted in base scope and allowed on HTML
-        /// pages; isGlobal picks Global over Page.
+        /// pages; isAdaptive picks Adaptive over Print.
         /// </summary>
-        public RulerGuide(GOad owner, Orientation guideOrientation, int position, bool isGlobal)
+        public RulerGuide(GOad owner, Orientation guideOrientation, int position, bool isAdaptive)
             : base(owner)
         {
             // Every constructor resets the view set to empty and the view to eOn7.bOeu before
@@ -73,14 +73,14 @@ namespace MelsaVan.Project.PageGuides
             includeInBaseScope = true;
             allowedOnHtmlPages = true;
             Locked = true;
-            Type = (isGlobal ? GuideType.Global : GuideType.Page);
+            Type = (isAdaptive ? GuideType.Adaptive : GuideType.Print);
         }
 
         /// <summary>
         /// Unlike the other constructor, this one leaves Locked at false, and the view set and view
         /// given here replace the defaults set just above.
         /// </summary>
-        public RulerGuide(GOad owner, Orientation guideOrientation, int position, Guid viewSet, Guid view, bool isPrint)
+        public RulerGuide(GOad owner, Orientation guideOrientation, int position, Guid viewSet, Guid view, bool isGlobal)
             : base(owner)
         {
             DLvO.MTTr();
@@ -91,14 +91,14 @@ namespace MelsaVan.Project.PageGuides
             Value = position;
             adaptiveViewSetId = viewSet;
             viewId = view;
-            Type = (isPrint ? GuideType.Print : GuideType.Adaptive);
+            Type = (isGlobal ? GuideType.Global : GuideType.Page);
         }
 
         /// <summary>
         /// Keeps the packet's guide id rather than making a new one, so a guide that goes through a
         /// packet and back keeps its identity.
         /// </summary>
-        public RulerGuide(GOad owner, RulerGuidePacket packet, bool isPrint)
+        public RulerGuide(GOad owner, RulerGuidePacket packet, bool isGlobal)
             : base(owner)
         {
             DLvO.MTTr();
@@ -110,7 +110,7 @@ namespace MelsaVan.Project.PageGuides
             adaptiveViewSetId = packet.AdaptiveViewSetId;
             viewId = packet.ViewId;
             Locked = packet.Locked;
-            Type = (isPrint ? GuideType.Print : GuideType.Adaptive);
+            Type = (isGlobal ? GuideType.Global : GuideType.Page);
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using Quaratia.Platform.RichTextServices;
 using Passer.Cynobex.Geometry;
 using Passer.Cynobex.Rendering;
 using Passer.Cynobex.Styles;
+using RectD = global::DrxM.prxs;
 
 namespace Passer.Cynobex.ShapeEffects
 {

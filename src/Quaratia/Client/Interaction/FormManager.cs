@@ -15,6 +15,7 @@ using Quaratia.Platform;
 using V0H;
 using Size = global::Geometry.Size2D;
 using Grid = global::Quaratia.Platform.GridPanel;
+using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.Client.Interaction
 {

@@ -17,6 +17,7 @@ using AxSize = global::Geometry.Size2D;
 using AxImage = global::BrbP.Jrb4;
 using ModelObject = global::eI6b.FI6j;
 using Quaratia.Utils;
+using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.Client.Views
 {

@@ -24,7 +24,7 @@ namespace Quaratia.Diagram.Interface
             set
             {
                 StateDiagram.DynamicPanel = value;
-                hmMk(value.PackageId);
+                hmMk(value.WCEd());
             }
         }
 

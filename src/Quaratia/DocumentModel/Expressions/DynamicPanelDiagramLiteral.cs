@@ -1,3 +1,4 @@
+using Localizer = global::Quaratia.Localization.Localizer;
 namespace Quaratia.DocumentModel.Expressions
 {
     using Quaratia.DocumentModel.Objects;

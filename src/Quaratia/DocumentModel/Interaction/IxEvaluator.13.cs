@@ -8,6 +8,7 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Rect = global::Geometry.Rect;
+using WidgetPath = global::iygO.AygU;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -150,7 +150,7 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					return Error();
 				}
-				CIa2.SIaJ cIa = z1cx(varByName);
+				RepeaterValues.CellValue cIa = z1cx(varByName);
 				if (cIa.IsEmpty())
 				{
 					return Error();
@@ -158,11 +158,11 @@ namespace Quaratia.DocumentModel.Interaction
 				string text = a.FLrG().Name;
 				if (text == "text")
 				{
-					return cIa.xIkc();
+					return cIa.GetText();
 				}
 				if (text == "ItemId")
 				{
-					H1VS = cIa.AIkI();
+					H1VS = cIa.GetImage();
 					return "ItemId";
 				}
 				if (text == "Count")

@@ -1,6 +1,7 @@
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
 using System.Collections.Generic;
+using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -1,3 +1,4 @@
+using WidgetPath = global::CF6.oFZ;
 namespace Quaratia.DocumentModel.Interaction
 {
 	using Quaratia;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Interaction;
 using RIkh;
-using CIa2;
+using RepeaterValues;
 using CIaT;
 using AIVB;
 using c17M;
@@ -68,8 +68,8 @@ namespace Quaratia.DocumentModel.Interaction
 				string columnCaption = columnNames[i];
 				for (int row = 0; row < UpdateItemsDataSet.pI7c(); ++row)
 				{
-					SIaJ controlLable = UpdateItemsDataSet.II7T(row, 0);
-					if (controlLable.xIkc() == columnCaption)
+					CellValue controlLable = UpdateItemsDataSet.II7T(row, 0);
+					if (controlLable.GetText() == columnCaption)
 					{
 						UpdateItemsDataSet.DeleteRow(row, true);
 						break;
@@ -94,8 +94,8 @@ namespace Quaratia.DocumentModel.Interaction
 					// earlier is not matched twice.
 					for (int row = position; row < UpdateItemsDataSet.pI7c(); ++row)
 					{
-						SIaJ controlLable = UpdateItemsDataSet.II7T(row, 0);
-						if (oldName != controlLable.xIkc())
+						CellValue controlLable = UpdateItemsDataSet.II7T(row, 0);
+						if (oldName != controlLable.GetText())
 							continue;
 
 						if (row != position)
@@ -109,7 +109,7 @@ namespace Quaratia.DocumentModel.Interaction
 							changed = true;
 							// Renames the row caption so it keeps matching the column after a
 							// rename.
-							UpdateItemsDataSet.pI7b(position, 0, new SIaJ(column.Name), true, true);
+							UpdateItemsDataSet.pI7b(position, 0, new CellValue(column.Name), true, true);
 						}
 
 						++position;
@@ -134,10 +134,10 @@ namespace Quaratia.DocumentModel.Interaction
 			string text = "";
 			for (int i = 0; i < UpdateItemsDataSet.pI7c(); ++i)
 			{
-				SIaJ valueView = UpdateItemsDataSet.SI7s(i, 0).XIaX();
-				string value2 = valueView.xIkc();
-				SIaJ controlLable = UpdateItemsDataSet.SI7s(i, 1).XIaX();
-				string value3 = controlLable.xIkc();
+				CellValue valueView = UpdateItemsDataSet.SI7s(i, 0).XIaX();
+				string value2 = valueView.GetText();
+				CellValue controlLable = UpdateItemsDataSet.SI7s(i, 1).XIaX();
+				string value3 = controlLable.GetText();
 				if (text.Length > 0)
 				{
                     text += ", ";
@@ -204,7 +204,7 @@ namespace Quaratia.DocumentModel.Interaction
 					bool flag = false;
 					for (int index = 0; index < UpdateItemsDataSet.pI7c(); ++index)
 					{
-						if (item == UpdateItemsDataSet.SI7s(index, 0).XIaX().xIkc())
+						if (item == UpdateItemsDataSet.SI7s(index, 0).XIaX().GetText())
 						{
 							flag = true;
 							break;
@@ -228,7 +228,7 @@ namespace Quaratia.DocumentModel.Interaction
 					bool flag = false;
 					for (int index = 0; index < UpdateItemsDataSet.pI7c(); ++index)
 					{
-						if (item == UpdateItemsDataSet.SI7s(index, 0).XIaX().xIkc())
+						if (item == UpdateItemsDataSet.SI7s(index, 0).XIaX().GetText())
 						{
 							flag = true;
 							break;
@@ -254,18 +254,18 @@ namespace Quaratia.DocumentModel.Interaction
             int index1 = columnIds.IndexOf(a);
 			string text = columnNames[index1];
 			int row = 0;
-			string objValue = UpdateItemsDataSet.II7T(row, 0).xIkc();
+			string objValue = UpdateItemsDataSet.II7T(row, 0).GetText();
 			for (int index2 = 0; index2 < index1; ++index2)
 			{
 				if (objValue == columnNames[index2])
 				{
 					++row;
-					objValue = UpdateItemsDataSet.II7T(row, 0).xIkc();
+					objValue = UpdateItemsDataSet.II7T(row, 0).GetText();
 				}
 			}
 
 			UpdateItemsDataSet.fI71(row, true);
-			UpdateItemsDataSet.pI7b(row, 0, new SIaJ(text), true, true);
+			UpdateItemsDataSet.pI7b(row, 0, new CellValue(text), true, true);
 		}
 
 		public void m1L9(int a)
@@ -273,7 +273,7 @@ namespace Quaratia.DocumentModel.Interaction
 			UpdateItemsDataSet.DeleteRow(a, true);
 		}
 
-		public void m1LH(int a, int b, SIaJ c)
+		public void m1LH(int a, int b, CellValue c)
 		{
 			UpdateItemsDataSet.pI7b(a, b, c, true, true);
 		}

@@ -309,7 +309,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return;
             }
-            ShapeBounds sizingRect = ((eI6b.FI6j)a).SizingRect;
+            ShapeBounds sizingRect = ((YJv.oJ2)a).SizingRect;
             if (MathHelper.IsZero(sizingRect.Rotation, 1e-05))
             {
                 return;

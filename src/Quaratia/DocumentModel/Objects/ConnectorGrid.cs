@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using eAZd;
 using Utilities.Numerics;
-using BoundedObject = eI6b.FI6j;
+using BoundedObject = YJv.oJ2;
 using GridSource = SIDp.xID2;
 using XPoint = global::Quaratia.Geometry.Vector2D;
 using XRect = global::Geometry.Rect;

@@ -160,20 +160,6 @@ namespace Quaratia.DocumentModel.Objects
       return GetSpecState(view).Location;
     }
 
-    public new event EventHandler? Resized {
-      add {
-        if(UI27 == null) UI27 = new global::pIyO.SimpleWeakEvent();
-        UI27.Add(value, true);
-      }
-      remove {
-        UI27?.Remove(value);
-      }
-    }
-
-    protected internal override void OnResized(EventArgs? e) {
-      UI27?.Raise(this, e);
-    }
-
     public event EventHandler? OverriddenResized {
       add {
         if(qI2D == null) qI2D = new global::pIyO.SimpleWeakEvent();

@@ -6,6 +6,7 @@ using Quaratia.Platform;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
+using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Objects
 {

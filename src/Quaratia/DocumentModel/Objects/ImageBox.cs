@@ -24,6 +24,7 @@ using Quaratia.Platform.RichTextServices;
 using Quaratia.Util;
 using YLib.Collections;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Styles;
 using Quaratia.Mathematics.Algebra;
 using Quaratia.Platform;
 using Rect = global::Geometry.Rect;
+using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Objects
 {

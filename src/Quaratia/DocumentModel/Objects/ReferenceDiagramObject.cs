@@ -209,7 +209,7 @@ namespace Quaratia.DocumentModel.Objects {
 		this.ReferredPackageId = this.referredPage == null ? Guid.Empty : this.referredPage.PackageId;
 		this.objectChainHasChanged = true;
 		LinkRaisedEvents();
-		this.rIPI(false, false);
+		this.u0hF(false, false);
 	}
 
 	/// <summary>
@@ -420,8 +420,8 @@ namespace Quaratia.DocumentModel.Objects {
 				// A background reference is also locked; the two flags change together.
 				this.IsLocked = value;
 				this.isBackground = value;
-				rIPI(false, true);
-				GLRL(EventArgs.Empty);
+				u0hF(false, true);
+				OnResized(EventArgs.Empty);
 			}
 		}
 	}
@@ -541,12 +541,12 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 		}
 
-		// When a change is reported the object is refreshed one way; when it is not, rIPI runs
+		// When a change is reported the object is refreshed one way; when it is not, u0hF runs
 		// instead.
 		if (flag) {
 			this.k0hw(false, null);
 		} else {
-			this.rIPI(false, true);
+			this.u0hF(false, true);
 		}
 
 		return flag;
@@ -635,7 +635,7 @@ namespace Quaratia.DocumentModel.Objects {
 
 
 	public void SetUpHtmlOffsets() {
-		this.Diagram.LI6A = this.xI4u().Location;
+		this.Diagram.LI6A = this.GetRectInOwner().Location;
 	}
 
 	/// <summary>
@@ -738,7 +738,7 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 
 			if (footnote) {
-				yield return (NA5v.GA5f)GIPA();
+				yield return (NA5v.GA5f)GetStatesAndEventsRect();
 			}
 		}
 	}
@@ -751,7 +751,7 @@ namespace Quaratia.DocumentModel.Objects {
 		// Each failed precondition throws instead of returning, so callers such as the
 		// ReferredPage getter and OnReferredPageChanged fail loudly when the interactions, the
 		// master, or an event entry is missing or disposed.
-		TycJ.pyc8 interactions = this.QL6A();
+		IFe.lFK interactions = this.jCaS();
 		if (interactions == null) {
 			throw new Exception(lLQ0.ELQe.ULf1(336828));
 		}
@@ -793,7 +793,7 @@ namespace Quaratia.DocumentModel.Objects {
 				interactions.Tree.Children[i].Eyyq();
 		}
 		if (!eVaz.mVap.yV7Q<Interaction.IxEvent>(interactions.GyVx())) {
-			this.hI5B(Quaratia.Constants.IxEventType.Raised);
+			this.RemoveTrackedEvent(Quaratia.Constants.IxEventType.Raised);
 		}
 	}
 

@@ -52,7 +52,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
         
-        public static void InsertTimingInCaches(this IEnumerable<IDiagramObject> os)
+        public static void InsertTimingInCaches(this IEnumerable<Gxd9.MxdE> os)
         {
             foreach (var r in os.CoverAll(false, true, true, false, false, false, null).OfType<Repeater>())
                 r.ReadTimeIntoPayloadsInDiagramScoped();

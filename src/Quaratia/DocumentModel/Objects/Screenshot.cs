@@ -367,15 +367,15 @@ namespace Quaratia.DocumentModel.Objects
             prevPadding = Padding;
         }
 
-        protected override void JLC6(C18p.L18J<PName> props, bool index = true)
+        protected override void PropChangedInternal(uv8.Tvu<PName> props, bool index = true)
         {
             // A change that is only LOCATION moves the element without altering the snapshot, so
             // the cache is kept; any other property, or more than one at once, drops it.
             if (!props.IsEmpty())
-                if (eVaz.mVap.Count(props.k1JV()) > 1 || !props.e1JN(PName.LOCATION))
+                if (eVaz.mVap.Count(props.TvPH()) > 1 || !props.FvP9(PName.LOCATION))
                     InvalidateImage();
 
-            base.JLC6(props, index);
+            base.PropChangedInternal(props, index);
         }
 
         public override void aLCP()
@@ -553,7 +553,7 @@ namespace Quaratia.DocumentModel.Objects
                         IDisposable repeaterItemTrap = evaluator.u1Vw(repeater, index);
                         try
                         {
-                            IxEvent firstEvent = repeater.QL6A().uyVr((Constants.IxEventType)291, new System.Guid(), new System.Guid());
+                            IxEvent firstEvent = repeater.jCaS().uyVr((Constants.IxEventType)291, new System.Guid(), new System.Guid());
                             // A repeater with no case for the event is still evaluated, with null
                             // cases, so the item scope is still passed through.
                             evaluator.E1gX(
@@ -569,7 +569,7 @@ namespace Quaratia.DocumentModel.Objects
                                 true,
                                 true);
                             evaluator.Finish();
-                            IxEvent secondEvent = repeater.QL6A().uyVr((Constants.IxEventType)289, new System.Guid(), new System.Guid());
+                            IxEvent secondEvent = repeater.jCaS().uyVr((Constants.IxEventType)289, new System.Guid(), new System.Guid());
                             evaluator.E1gX(
                                 repeater.BaseDiagram,
                                 secondEvent == null ? null : eVaz.mVap.QVDO<IxCase>(secondEvent.K1IY()),

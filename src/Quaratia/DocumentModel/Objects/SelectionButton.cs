@@ -114,15 +114,15 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        protected override void JLC6(C18p.L18J<PName> changedProperties, bool update = true)
+        protected override void PropChangedInternal(uv8.Tvu<PName> changedProperties, bool update = true)
         {
             // When the button grows wider than the object, the object is resized so it fits the
             // button plus the existing text width before the base class handles the change.
-            if (changedProperties.e1JN(PName.BUTTON_SIZE) && !IsEmpty && ButtonSize > Width)
+            if (changedProperties.FvP9(PName.BUTTON_SIZE) && !IsEmpty && ButtonSize > Width)
             {
                 jI6P(new global::Geometry.Size2D(ButtonSize + RichTextPanel.Width, Height), false, true);
             }
-            base.JLC6(changedProperties, update);
+            base.PropChangedInternal(changedProperties, update);
         }
 
         protected override double AdditionalWidthPadding

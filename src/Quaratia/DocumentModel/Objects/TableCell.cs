@@ -314,19 +314,19 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        protected override void JLC6(C18p.L18J<PName> a, bool b = true)
+        protected override void PropChangedInternal(uv8.Tvu<PName> a, bool b = true)
         {
             // An empty change set is treated as "everything changed". Border widths are reset only
             // when the width or the base style changed.
-            if (a.IsEmpty() || a.e1JN(PName.BORDER_WIDTH) || a.e1JN(PName.BASE_STYLE))
+            if (a.IsEmpty() || a.FvP9(PName.BORDER_WIDTH) || a.FvP9(PName.BASE_STYLE))
             {
                 this.jy8J(false);
             }
-            if (a.IsEmpty() || a.e1JN(PName.BORDER_FILL) || a.e1JN(PName.BASE_STYLE))
+            if (a.IsEmpty() || a.FvP9(PName.BORDER_FILL) || a.FvP9(PName.BASE_STYLE))
             {
                 this.yy82(false);
             }
-            base.JLC6(a, b);
+            base.PropChangedInternal(a, b);
         }
 
         /// <summary>

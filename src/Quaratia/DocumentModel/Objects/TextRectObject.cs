@@ -199,10 +199,10 @@ namespace Quaratia.DocumentModel.Objects
       return new global::Geometry.Size2D(width, height);
     }
 
-    protected override void GLRL(EventArgs a)
+    protected internal override void OnResized(EventArgs a)
     {
       UpdateRect(true);
-      base.GLRL(a);
+      base.OnResized(a);
     }
 
     public override bool ForceUpdate
@@ -409,14 +409,14 @@ namespace Quaratia.DocumentModel.Objects
       return eVaz.mVap.AV7e<InlineLink>(this.InlineLinks, link => link.tLRR(a));
     }
 
-    protected override void JLC6(C18p.L18J<PName> a, bool includeChildren = true)
+    protected override void PropChangedInternal(uv8.Tvu<PName> a, bool includeChildren = true)
     {
-      if (!_updating && includeChildren && !IsContained && (eVaz.mVap.Count((object)a.k1JV()) != 1 || eVaz.mVap.First<PName>(a.k1JV()) != PName.LOCATION))
+      if (!_updating && includeChildren && !IsContained && (eVaz.mVap.Count((object)a.TvPH()) != 1 || eVaz.mVap.First<PName>(a.TvPH()) != PName.LOCATION))
       {
         FlushConvertedObjects();
         UpdateRect(false);
       }
-      base.JLC6(a, includeChildren);
+      base.PropChangedInternal(a, includeChildren);
     }
 
     public override void aLCP()

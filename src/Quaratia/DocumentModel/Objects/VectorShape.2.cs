@@ -76,7 +76,7 @@ namespace Quaratia.DocumentModel.Objects
             // Silent calls update the sizes without raising the change event.
             if (!silent)
             {
-                GLRL(EventArgs.Empty);
+                OnResized(EventArgs.Empty);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 NIP0(Quaratia.Constants.PName.SIZE, pair.Value, pair.Key);
             }
-            GLRL(EventArgs.Empty);
+            OnResized(EventArgs.Empty);
         }
 
         private void QypG(ref global::Geometry.Rect rect, FA45.EA4P transform, global::Quaratia.Geometry.Vector2D origin, global::Quaratia.Geometry.Vector2D delta)

@@ -785,7 +785,7 @@ namespace Quaratia.Editor.WindowlessControls
             Editor.SelectionChanged += EditorChanged;
             Editor.ViewChanged += EditorChanged;
             // Attach and Detach must stay paired, because the same project team is read in both.
-            Client.GetProject().Team.MembersChanged += TeamMembersChanged;
+            iej.eew.diK().MF3x().Team.MembersChanged += TeamMembersChanged;
             base.Attach();
         }
 
@@ -793,7 +793,7 @@ namespace Quaratia.Editor.WindowlessControls
         {
             Editor.SelectionChanged -= EditorChanged;
             Editor.ViewChanged -= EditorChanged;
-            Client.GetProject().Team.MembersChanged -= TeamMembersChanged;
+            iej.eew.diK().MF3x().Team.MembersChanged -= TeamMembersChanged;
             base.Detach();
         }
 
@@ -839,7 +839,7 @@ namespace Quaratia.Editor.WindowlessControls
         private void TeamMembersChanged(object sender, TeamChangedEventArgs args)
         {
             Guid userId = Client.UserId;
-            TeamMember member = Client.GetProject().Team.GetMember(userId);
+            TeamMember member = iej.eew.diK().MF3x().Team.GetMember(userId);
             // Throws if the current user is no longer a team member, because GetMember's result is
             // used without a null check.
             _host.SetUserColor(member.GetColor());

@@ -11,6 +11,7 @@ using Quaratia.Generators.Info;
 using Quaratia.Generators.Common;
 using Quaratia.Generators.Extension;
 using AdaptiveView = global::dln.ulx;
+using Seq = global::Wgh.zgc;
 
 namespace Quaratia.Generators.SVG
 {
@@ -176,14 +177,14 @@ namespace Quaratia.Generators.SVG
             parent.CloseInfo();
 
             var container = obj as IDiagramObjectContainer;
-            List<DiagramObject> children = obj is IDiagramObjectContainer ? Seq.ToList<DiagramObject>(container.DiagramObjects) : null;
+            List<DiagramObject> children = obj is IDiagramObjectContainer ? Seq.ITqD<DiagramObject>(container.DiagramObjects) : null;
             // Tables write only their own child objects; every other object also lists its inline
             // links as children.
             if (!(obj is Table))
             {
-                children = Seq.ToList<DiagramObject>(Seq.Concat<DiagramObject>(children, obj.InlineLinks));
+                children = Seq.ITqD<DiagramObject>(Seq.vTql<DiagramObject>(children, obj.InlineLinks));
             }
-            if (Seq.Any<DiagramObject>(children))
+            if (Seq.PTqx<DiagramObject>(children))
             {
                 AddObjectsInfo(children, parent, scope, false);
             }

@@ -160,7 +160,7 @@ namespace Quaratia.Ide.Controls
         {
             Client.ProjectLoaded += new EventHandler<ProjectLoadedEventArgs>(HandleProjectLoaded);
             pageView.Client = Client;
-            Client.GetWorkspace().ActiveDocumentChanged += new EventHandler<ValueChangedEventArgs<DocumentChangeAction>>(HandleActiveDocumentChanged);
+            hdw.Xdn.kxd().PCAU().X09V(new EventHandler<S2p.ValueEventArgs<DocumentChangeAction>>(HandleActiveDocumentChanged));
             // Goes through the property setter, so the button's active state matches the saved
             // filter. This runs after CreateSearchPanel in Initialize, which creates the button;
             // without it the setter's null check would skip the update.
@@ -169,7 +169,7 @@ namespace Quaratia.Ide.Controls
             teamFilterPicker.FilterChanged += new EventHandler(HandleTeamFilterChanged);
             // Applies the saved team filter at once, before the user opens the search box.
             UpdateFilter();
-            Client.GetWorkspace().Team.LockStateChanged += new EventHandler<EventArgs>(HandleLockstateChanged);
+            hdw.Xdn.kxd().PCAU().Team.rvBm(new EventHandler<EventArgs>(HandleLockstateChanged));
         }
 
         private ToolbarPanel CreateSearchPanel()
@@ -325,7 +325,7 @@ namespace Quaratia.Ide.Controls
 
         #region Model Event Handling
 
-        private void HandleActiveDocumentChanged(object sender, ValueChangedEventArgs<DocumentChangeAction> e)
+        private void HandleActiveDocumentChanged(object sender, S2p.ValueEventArgs<DocumentChangeAction> e)
         {
             // Detaches from the page tree of the previous document before attaching again below,
             // so the title handlers are never hooked twice. The first call finds currentDoc null
@@ -340,13 +340,13 @@ namespace Quaratia.Ide.Controls
             OnTitleChanged(EventArgs.Empty);
             UpdateResourceList();
 
-            currentDoc = Client.GetWorkspace().GetActiveDocument();
+            currentDoc = hdw.Xdn.kxd().rCA5();
             pageTree.PageAdded += new EventHandler<PageEventArgs>(HandlePageAdded);
             pageTree.PageRemoved += new EventHandler<PageEventArgs>(HandlePageRemoved);
             pageTree.PagesCleared += new EventHandler(HandlePagesCleared);
             // The team filter button is only shown for team projects; its active look still
             // follows the saved filter.
-            teamFilterButton.Visible = Client.GetWorkspace().Team.IsTeamProject();
+            teamFilterButton.Visible = hdw.Xdn.kxd().PCAU().Team.FvBh();
         }
 
         protected virtual void UpdateResourceList()
@@ -386,7 +386,7 @@ namespace Quaratia.Ide.Controls
         {
             // Outside a team project the team filter never hides anything, whatever value was
             // saved in the settings. A null Client means InitializeClient has not run yet.
-            if (Client == null || !Client.GetWorkspace().Team.IsTeamProject())
+            if (Client == null || !hdw.Xdn.kxd().PCAU().Team.FvBh())
                 return true;
 
             ILocalNode lnode = node as ILocalNode;

@@ -13,6 +13,7 @@ using Quaratia.DocumentModel.Search;
 using Quaratia.DocumentModel.Packages;
 using Quaratia.Client.Dialogs;
 using Size = global::Geometry.Size2D;
+using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.IDE.Dialogs
 {

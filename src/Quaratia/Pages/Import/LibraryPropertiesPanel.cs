@@ -79,9 +79,9 @@ namespace Quaratia.Pages.Import
         }
         private void BuildTextSection()
         {
-            hNx.oNb hyperLink = new hNx.oNb(DfF.nf1.i2JE(fraD.xraI.qESJ(52874)), null, false, false, -1.0, false);
+            Quaratia.Controls.SectionHeading hyperLink = new Quaratia.Controls.SectionHeading(DfF.nf1.i2JE(fraD.xraI.qESJ(52874)), null, false, false, -1.0, false);
             hyperLink.PYL2(new NrVy.prKz(0.0, 0.0, 0.0, 0.0));
-            hyperLink.N6H(true);
+            hyperLink.AlwaysExpanded = true;
             cwp.AwM container = new cwp.AwM(true, 0.0, true, (System.Collections.Generic.IEnumerable<Qw3.kwG>)null);
             container.PYL2(new NrVy.prKz(0.0, 0.0, 14.0, 15.0));
             this.textBox = new nCs.HCP();
@@ -90,7 +90,7 @@ namespace Quaratia.Pages.Import
             this.textBox.AqCP(false);
             this.textBox.SYKr(new EventHandler(this.OnTextChanged));
             container.lYUx(this.textBox, true);
-            hyperLink.B6m(container);
+            hyperLink.Content = container;
             this.lYUx(hyperLink, true);
         }
         private void BuildIconSection()
@@ -107,10 +107,10 @@ namespace Quaratia.Pages.Import
             cwp.AwM panel = new cwp.AwM(true, 7.0, true, Items);
             panel.PYL2(new NrVy.prKz(0.0, 0.0));
             this.customIconPanel = panel;
-            hNx.oNb hyperLink = new hNx.oNb(DfF.nf1.i2JE(fraD.xraI.qESJ(53034)), null, false, false, -1.0, false);
+            Quaratia.Controls.SectionHeading hyperLink = new Quaratia.Controls.SectionHeading(DfF.nf1.i2JE(fraD.xraI.qESJ(53034)), null, false, false, -1.0, false);
             hyperLink.PYL2(new NrVy.prKz(0.0, 0.0, 0.0, 0.0));
-            hyperLink.t6Z(false);
-            hyperLink.N6H(true);
+            hyperLink.ShowSeparator = false;
+            hyperLink.AlwaysExpanded = true;
             this.defaultIconItem = new wOW.HO2(DfF.nf1.i2JE(fraD.xraI.qESJ(53046)), itemSize, true, false, false, true);
             this.customIconItem = new wOW.HO2(DfF.nf1.i2JE(fraD.xraI.qESJ(53084)), itemSize, true, false, false, true);
             cwp.AwM itemRow = new cwp.AwM(false, 15.0, true, new Qw3.kwG[] { this.defaultIconItem, this.customIconItem });
@@ -120,7 +120,7 @@ namespace Quaratia.Pages.Import
             group.Content = new cwp.AwM(true, 10.0, true, new Qw3.kwG[] { itemRow, this.customIconPanel });
             group.PYL2(new NrVy.prKz(0.0, 0.0, 10.0, 15.0));
             group.SelectedButtonChanged += new EventHandler<B5z.g5l>(this.OnIconModeChanged);
-            hyperLink.B6m(group);
+            hyperLink.Content = group;
             this.lYUx(hyperLink, true);
         }
         private cwp.AwM CreateImagePicker(out pCw.ECW imageButton, EventHandler<P57.H55> clickHandler, EventHandler doubleClickHandler)

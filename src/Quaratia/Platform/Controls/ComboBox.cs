@@ -7,6 +7,7 @@ using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
 using AxCursor = global::srkn.frkx;
 using Theme = global::Quaratia.RP.Core.Theme;
+using Seq = global::Wgh.zgc;
 
 namespace Quaratia.Platform.Controls
 {
@@ -1496,7 +1497,7 @@ namespace Quaratia.Platform.Controls
         /// </summary>
         public bool HasSelectableItems()
         {
-            return Seq.Any<ListEntry<Control>>(this.ItemLib, entry => !ItemUtil.IsInactive(entry));
+            return Seq.WTqi<ListEntry<Control>>(this.ItemLib, entry => !ItemUtil.IsInactive(entry));
         }
 
         public IEnumerable<Control> Items
@@ -1538,7 +1539,7 @@ namespace Quaratia.Platform.Controls
         /// </summary>
         public bool ContainsText(string text)
         {
-            return Seq.Contains<string>(this.GetItemTexts(), text);
+            return Seq.zT4Q<string>(this.GetItemTexts(), text);
         }
 
         /// <summary>
@@ -1577,7 +1578,7 @@ namespace Quaratia.Platform.Controls
         /// </summary>
         public IEnumerable<string> GetItemTexts()
         {
-            return Seq.Cache<string>(Seq.Select<Control, string>(this.Items, item => item.Text));
+            return Seq.ITqD<string>(Seq.Select<Control, string>(this.Items, item => item.Text));
         }
 
         public void SetItemTexts(IEnumerable<string> texts)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform.WindowlessControls;
 using S2p;
+using Seq = global::Wgh.zgc;
 
 namespace Quaratia.Platform.ListWidgets
 {
@@ -376,7 +377,7 @@ namespace Quaratia.Platform.ListWidgets
             // widths in place; the grid is still invalidated either way.
             if (columnWidth > 30d)
             {
-                List<Column> columns = Seq.ToList(Columns);
+                List<Column> columns = Seq.ITqD(Columns);
                 int lastIndex = columns.Count - 1;
                 for (int index = 0; index < Seq.Count(columns); index++)
                 {
@@ -404,7 +405,7 @@ namespace Quaratia.Platform.ListWidgets
         {
             // Works on a copy and reassigns it through Columns so the setter rebuilds the list and
             // invalidates the grid. An out-of-range index throws here, unlike SetColumnWidth.
-            List<Column> cols = Seq.ToList(Columns);
+            List<Column> cols = Seq.ITqD(Columns);
             cols[column].SetVisible(flag);
             Columns = cols;
         }
@@ -587,12 +588,12 @@ namespace Quaratia.Platform.ListWidgets
         {
             // Reads the column's stored flag, which SortByColumn leaves inverted, so repeated
             // calls alternate between ascending and descending.
-            SortByColumn(column, Seq.ElementAt(Columns, column).IsSortAscending());
+            SortByColumn(column, Seq.uT4I(Columns, column).IsSortAscending());
         }
 
         public void SortByColumn(int column, bool ascending)
         {
-            Column sortColumn = Seq.ElementAt(Columns, column);
+            Column sortColumn = Seq.uT4I(Columns, column);
             // Every column is cleared first so only the sorted column carries a sort direction
             // afterwards.
             foreach (Column col in Columns)

@@ -9,6 +9,7 @@ using AxControl = global::Qw3.kwG;
 using AxMouseEventArgs = global::K7T.C7v;
 using S2p;
 using Icons = global::t7O.c77;
+using Seq = global::Wgh.zgc;
 
 namespace Quaratia.Toolbox.Documentation
 {
@@ -469,7 +470,7 @@ namespace Quaratia.Toolbox.Documentation
                             ShowFilterPopup();
                             a.Handled = true;
                         }
-                        else if (Seq.Any<OutlineNode>(Tree.SelectedNodes()))
+                        else if (Seq.PTqx<OutlineNode>(Tree.SelectedNodes()))
                         {
                             // Enter activates the tree's focused node, but only when something is
                             // selected.

@@ -3,6 +3,7 @@ using Quaratia.UI.PlatformLayoutEngine;
 using Quaratia.DocumentModel.Interaction;
 using System;
 using Quaratia.UI.DocumentModel;
+using WidgetPath = global::CF6.oFZ;
 
 #pragma warning disable 1591
 

@@ -18,6 +18,7 @@ using Quaratia.Platform.WindowlessControls.Extension;
 using Quaratia.Platform.WindowlessControls.Layout;
 using DiagramObjectPath = global::iygO.AygU;
 using StringUtils = global::MelsaVan.StringExtensions;
+using IDiagramObject = global::Gxd9.MxdE;
 
 namespace Quaratia.Client.DiagramManagers.CaseProperties
 {

@@ -20,6 +20,7 @@ using Quaratia.Utils;
 using Theme = global::Quaratia.RP.Core.Theme;
 using AdaptiveView = global::dln.ulx;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.Client.Interaction.Editors
 {
@@ -786,7 +787,7 @@ namespace Quaratia.Client.Interaction.Editors
                             // The incoming pair is matched against the known literals by path
                             // equality and state id. Value is set only on a match, so it can stay
                             // as it was when no literal fits.
-                            if (WidgetPathComparer.AreEqual(literalTarget.First, valueTarget.First) && literalTarget.Second == valueTarget.Second)
+                            if (WidgetPath.s0Jq().Equals(literalTarget.First, valueTarget.First) && literalTarget.Second == valueTarget.Second)
                             {
                                 _panelDiagramComboBox.SelectText(literal.ToString());
                                 Value = literal;

@@ -67,7 +67,7 @@ namespace Quaratia.Client.UI.Dialogs
             Window.Resizable = false;
             Window.Title = Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(147682));
             lastConfiguration = Configurations.Active;
-            documentPrototypeId = Client.Active.DocumentSettings.PrototypeId;
+            documentPrototypeId = hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeId;
             // Export-only forces local publishing; otherwise a stored prototype id selects update
             // and none selects create.
             publishType = exportOnly ? PublishType.Local : (documentPrototypeId.HasText() ? PublishType.Update : PublishType.Initial);
@@ -95,11 +95,11 @@ namespace Quaratia.Client.UI.Dialogs
 
             if (IsTeam)
             {
-                TeamConnection connection = Client.Active.Team.GetConnection();
+                TeamConnection connection = hdw.Xdn.kxd().PCAU().Team.cvWj();
 
                 if (connection != null)
                 {
-                    var (_, autoGenUrl, isUserOnly) = Client.Active.Team.GetAutoGenSettings();
+                    var (_, autoGenUrl, isUserOnly) = hdw.Xdn.kxd().PCAU().Team.dvsV();
 
                     AutoGenInfo autoGenInfo = new AutoGenInfo();
                     autoGenInfo.AutoGenUrl = autoGenUrl;
@@ -114,8 +114,8 @@ namespace Quaratia.Client.UI.Dialogs
                     networkChangedTimer = PlatformServices.CreateTimer(10000d, true, OnNetworkChangedTimerTick, StringTable.Get(147716), true);
 
                     // These team panels exist only when CreatePanels ran with IsTeam true.
-                    teamPanel.ProjectId = Client.Active.Team.GetConnection().ProjectId;
-                    teamAutoGenPanel.ProjectId = Client.Active.Team.GetConnection().ProjectId;
+                    teamPanel.ProjectId = hdw.Xdn.kxd().PCAU().Team.cvWj().ProjectId;
+                    teamAutoGenPanel.ProjectId = hdw.Xdn.kxd().PCAU().Team.cvWj().ProjectId;
                 }
             }
 
@@ -225,17 +225,17 @@ namespace Quaratia.Client.UI.Dialogs
         private Login GetLastUsedLogin()
         {
             Login teamLogin = null;
-            var team = Client.Active.Team;
+            var team = hdw.Xdn.kxd().PCAU().Team;
             if (team != null)
             {
-                TeamConnection connection = team.GetConnection();
+                TeamConnection connection = team.cvWj();
                 if (connection != null)
                 {
                     teamLogin = connection.GetLogin();
                 }
             }
 
-            var settings = Client.Active.DocumentSettings;
+            var settings = hdw.Xdn.kxd().PCAU().DocumentSettings;
             Login loginById = settings.LastUsedLoginId != Guid.Empty ? LoginStore.FindById(settings.LastUsedLoginId) : null;
             Login loginByHost = settings.LastUsedPublishHost.HasNoText() ? null : LoginStore.Find(settings.LastUsedPublishHost, false, false);
             Login loginByAddress = settings.LastUsedPublishAddress.HasNoText() ? null : LoginStore.Find(settings.LastUsedPublishAddress, true, false);
@@ -325,7 +325,7 @@ namespace Quaratia.Client.UI.Dialogs
             }
             else
             {
-                bool hasPrototype = Client.Active.DocumentSettings.PrototypeId.HasText();
+                bool hasPrototype = hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeId.HasText();
                 Qw3.kwG teamTargetPanel = IsSharedAutoGen ? (Qw3.kwG)teamAutoGenPanel : teamPanel;
 
                 if (hasPrototype)
@@ -386,7 +386,7 @@ namespace Quaratia.Client.UI.Dialogs
                 return;
             }
 
-            TeamConnection connection = Client.Active.Team.GetConnection();
+            TeamConnection connection = hdw.Xdn.kxd().PCAU().Team.cvWj();
             if (connection != null)
             {
                 CheckAutoGen(connection);
@@ -400,7 +400,7 @@ namespace Quaratia.Client.UI.Dialogs
                 return;
             }
 
-            TeamConnection connection = Client.Active.Team.GetConnection();
+            TeamConnection connection = hdw.Xdn.kxd().PCAU().Team.cvWj();
             if (connection == null)
             {
                 return;
@@ -510,12 +510,12 @@ namespace Quaratia.Client.UI.Dialogs
             {
                 teamAutoGenPanel.SetProject(autoGenInfo.ProjectName, autoGenInfo.WorkspaceName);
                 teamPanel.SetProject(autoGenInfo.ProjectName, autoGenInfo.WorkspaceName);
-                Client.Active.Team.Settings.ProjectName = autoGenInfo.ProjectName;
+                hdw.Xdn.kxd().PCAU().Team.JvWY().ProjectName = autoGenInfo.ProjectName;
             }
 
             if (autoGenInfo.WorkspaceName != null)
             {
-                Client.Active.Team.Settings.WorkspaceName = autoGenInfo.WorkspaceName;
+                hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName = autoGenInfo.WorkspaceName;
             }
 
             if (autoGenInfo.IsUserOnly.HasValue)
@@ -554,7 +554,7 @@ namespace Quaratia.Client.UI.Dialogs
             localButton.Width = 228d;
             localButton.Click += OnPublishClicked;
 
-            publishButton = new PublishSplitButton(Client.Active.Team.IsEnabled());
+            publishButton = new PublishSplitButton(hdw.Xdn.kxd().PCAU().Team.FvBh());
             publishButton.Height = 26d;
             publishButton.Width = 228d;
             publishButton.Click += OnPublishClicked;
@@ -567,16 +567,16 @@ namespace Quaratia.Client.UI.Dialogs
         protected override void CreatePanels()
         {
             createPanel = new CreatePrototypePanel();
-            createPanel.PrototypeName = Client.Active.GetDocumentName();
+            createPanel.PrototypeName = hdw.Xdn.kxd().PCAU().f09C();
             createPanel.BrowseRequested += OnCreateBrowseRequested;
             createPanel.NameChanged += OnCreateNameChanged;
 
             localPanel = new LocalPublishPanel(IsTeam);
 
-            string prototypeName = Client.Active.DocumentSettings.PrototypeName ?? Client.Active.DocumentSettings.PrototypeId ?? "";
-            string workspaceName = Client.Active.DocumentSettings.WorkspaceName ?? "";
+            string prototypeName = hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeName ?? hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeId ?? "";
+            string workspaceName = hdw.Xdn.kxd().PCAU().DocumentSettings.WorkspaceName ?? "";
             updatePanel = new UpdatePrototypePanel(prototypeName, workspaceName);
-            updatePanel.LastUsedAddress = Client.Active.DocumentSettings.LastUsedPublishAddress;
+            updatePanel.LastUsedAddress = hdw.Xdn.kxd().PCAU().DocumentSettings.LastUsedPublishAddress;
 
             overwritePanel = new OverwritePrototypePanel();
             overwritePanel.BrowseRequested += OnOverwriteBrowseRequested;
@@ -586,9 +586,9 @@ namespace Quaratia.Client.UI.Dialogs
 
             if (IsTeam)
             {
-                teamPanel = new TeamPublishPanel(Client.Active.Team.Settings.ProjectName, Client.Active.Team.Settings.WorkspaceName ?? "");
-                teamAutoGenPanel = new TeamAutoGenPanel(Client.Active.Team.Settings.ProjectName, Client.Active.Team.Settings.WorkspaceName ?? "");
-                CheckAutoGen(Client.Active.Team.GetConnection());
+                teamPanel = new TeamPublishPanel(hdw.Xdn.kxd().PCAU().Team.JvWY().ProjectName, hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
+                teamAutoGenPanel = new TeamAutoGenPanel(hdw.Xdn.kxd().PCAU().Team.JvWY().ProjectName, hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
+                CheckAutoGen(hdw.Xdn.kxd().PCAU().Team.cvWj());
                 AddDisposables(new IDisposable[] { teamPanel, teamAutoGenPanel });
             }
 
@@ -627,8 +627,8 @@ namespace Quaratia.Client.UI.Dialogs
                     ShowPanel(localPanel);
                     break;
                 case PublishType.Team:
-                    teamPanel.ProjectId = Client.Active.Team.GetConnection().ProjectId;
-                    teamAutoGenPanel.ProjectId = Client.Active.Team.GetConnection().ProjectId;
+                    teamPanel.ProjectId = hdw.Xdn.kxd().PCAU().Team.cvWj().ProjectId;
+                    teamAutoGenPanel.ProjectId = hdw.Xdn.kxd().PCAU().Team.cvWj().ProjectId;
                     Qw3.kwG teamTargetPanel = isSharedAutoGen ? (Qw3.kwG)teamAutoGenPanel : teamPanel;
                     ShowPanel(teamTargetPanel);
                     break;
@@ -790,7 +790,7 @@ namespace Quaratia.Client.UI.Dialogs
         {
             if (CurrentPanel == teamPanel)
             {
-                PlatformServices.Shell.ShowTeamProjectPublish(Client.Active.Team.GetConnection().ProjectId);
+                PlatformServices.Shell.ShowTeamProjectPublish(hdw.Xdn.kxd().PCAU().Team.cvWj().ProjectId);
                 return;
             }
 
@@ -839,28 +839,28 @@ namespace Quaratia.Client.UI.Dialogs
                 }
 
                 GetPublisher().SetPublishToTeam(true);
-                Client.Active.Team.SetAutoGenPending(true);
+                hdw.Xdn.kxd().PCAU().Team.Wvmc(true);
                 return;
             }
 
             if (CurrentPublishType == PublishType.Initial)
             {
-                Client.Active.DocumentSettings.PrototypeName = createPanel.PrototypeName;
+                hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeName = createPanel.PrototypeName;
             }
             else if (CurrentPublishType == PublishType.Overwrite)
             {
-                Client.Active.DocumentSettings.PrototypeName = overwritePanel.PrototypeName;
+                hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeName = overwritePanel.PrototypeName;
             }
 
             if (WorkspaceName.HasText())
             {
-                Client.Active.DocumentSettings.WorkspaceName = WorkspaceName;
+                hdw.Xdn.kxd().PCAU().DocumentSettings.WorkspaceName = WorkspaceName;
             }
 
             // Names are committed and settings saved before validation, so they persist even when
             // the close is cancelled below.
             Client.CommitOuterObject(true);
-            Client.Active.SaveSettings();
+            hdw.Xdn.kxd().PCAU().SaveDocumentSettings();
 
             string error;
             if (CurrentPublishType == PublishType.Local)
@@ -912,11 +912,11 @@ namespace Quaratia.Client.UI.Dialogs
                     }
                     break;
                 case PublishType.Update:
-                    parameters[StringTable.Get(73646)] = Client.Active.DocumentSettings.PrototypeId;
+                    parameters[StringTable.Get(73646)] = hdw.Xdn.kxd().PCAU().DocumentSettings.PrototypeId;
                     break;
                 case PublishType.Overwrite:
                     parameters[StringTable.Get(73646)] = PrototypeId;
-                    parameters[StringTable.Get(148308)] = Client.Active.GetDocumentName();
+                    parameters[StringTable.Get(148308)] = hdw.Xdn.kxd().PCAU().f09C();
                     break;
             }
 
@@ -948,7 +948,7 @@ namespace Quaratia.Client.UI.Dialogs
                 }
             }
 
-            Client.Active.DocumentSettings.ValderoPrototypeConfigId = GetConfigurationId();
+            hdw.Xdn.kxd().PCAU().DocumentSettings.ValderoPrototypeConfigId = GetConfigurationId();
             CloudService.ResetErrors();
             OrderedMap<string, object> response = CloudService.Post(string.Concat(SelectedLogin.Host, StringTable.Get(148408)), parameters, null, null, null);
 
@@ -990,11 +990,11 @@ namespace Quaratia.Client.UI.Dialogs
             string folder = Path.Combine(tempRoot, GenerateFolderName());
             Directory.CreateDirectory(folder);
 
-            string extension = Client.GetDocument().IsLibrary() ? StringTable.Get(23154) : StringTable.Get(23180);
+            string extension = hdw.Xdn.kxd().rCA5().IsLibrary() ? StringTable.Get(23154) : StringTable.Get(23180);
             // Each export goes into a new tick-named folder under a fixed temp root, so repeated
             // publishes do not overwrite each other's copies.
-            LocalFilePath = Path.Combine(folder, string.Concat(Client.GetDocument().Name, StringTable.Get(1512), extension));
-            Client.Active.SaveCopy(LocalFilePath, false);
+            LocalFilePath = Path.Combine(folder, string.Concat(hdw.Xdn.kxd().rCA5().Name, StringTable.Get(1512), extension));
+            hdw.Xdn.kxd().PCAU().SaveCopy(LocalFilePath, false);
         }
 
         private bool HandleExpiredLogin(OrderedMap<string, object> response)
@@ -1012,7 +1012,7 @@ namespace Quaratia.Client.UI.Dialogs
         {
             error = null;
 
-            if (EnumerableHelper.IsNullOrEmpty(Client.GetDocument().Sitemap.Tree.Children))
+            if (EnumerableHelper.IsNullOrEmpty(hdw.Xdn.kxd().rCA5().Sitemap.Tree.Children))
             {
                 error = Messages.Current.NoPagesToPublish;
                 return false;
@@ -1103,13 +1103,13 @@ namespace Quaratia.Client.UI.Dialogs
             AxPoint editorLocation = editor.Location;
             // The offset lines the popup's right edge up with the editor's right edge inside the
             // main window. Windows adds 16 more.
-            double offset = editorLocation.X + editor.Bounds.Width - ((MainWindowView)Client.GetMainWindow()).Rect.Width;
+            double offset = editorLocation.X + editor.Bounds.Width - ((MainWindowView)hdw.Xdn.kxd().RCAD()).Rect.Width;
             if (PlatformServices.Information.OperatingSystem == OS.PC)
             {
                 offset = offset + 16d;
             }
 
-            popup.Placement.SetOwner(Client.GetMainWindow());
+            popup.Placement.SetOwner(hdw.Xdn.kxd().RCAD());
             popup.Placement.StartupLocation = StartupLocationMode.BottomRightOwner;
             popup.Placement.Offset = new AxPoint(offset - 10d, -10d);
 

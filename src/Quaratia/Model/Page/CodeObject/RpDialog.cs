@@ -183,7 +183,7 @@ namespace Quaratia.Model.Page.CodeObject
             IAxBrush broker2 = new AxBrushSolid(broker, 1);
             // The line spans the full dialog width at the separator's top edge, not just the width
             // of the separator row.
-            e.OqSN().DrawLine(broker2, left, top, right, top);
+            e.OqSN().dF52(broker2, left, top, right, top);
         }
 
         public AxDialogResult ShowDialog()

@@ -1,5 +1,6 @@
 using System;
 using Quaratia.Platform;
+using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.RP.UI.Properties.Pages
 {

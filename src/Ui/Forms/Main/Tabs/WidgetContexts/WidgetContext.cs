@@ -243,15 +243,15 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 			base.OnPaint(e);
 			if (HasContent)
 			{
-				e.OqSN().DrawLine(new DrawingPen(UIHelper.Settings.SeparatorColor, 1.0), new Point(0, TitleBarOffsetY), new Point(Width, TitleBarOffsetY));
+				e.OqSN().dF52(new DrawingPen(UIHelper.Settings.SeparatorColor, 1.0), new Point(0, TitleBarOffsetY), new Point(Width, TitleBarOffsetY));
 			}
 			if (WidgetContextObject.IsHighlighted())
 			{
-				e.OqSN().DrawRectangle(new DrawingPen(UIHelper.Settings.PrimaryUiAccentColor, 2.0), new RectD(0, ContextObject.TopMargin, Width, Height - ContextObject.BottomMargin));
+				e.OqSN().rF5z(new DrawingPen(UIHelper.Settings.PrimaryUiAccentColor, 2.0), new RectD(0, ContextObject.TopMargin, Width, Height - ContextObject.BottomMargin));
 			}
 			else if (WidgetContextObject.Expanded)
 			{
-				e.OqSN().DrawRectangle(new DrawingPen(UIHelper.Settings.SeparatorColor, 1.0), new RectD(0, ContextObject.TopMargin, Width, Height - ContextObject.BottomMargin));
+				e.OqSN().rF5z(new DrawingPen(UIHelper.Settings.SeparatorColor, 1.0), new RectD(0, ContextObject.TopMargin, Width, Height - ContextObject.BottomMargin));
 			}
 		}
 

@@ -4,6 +4,7 @@ using System.Linq;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Localization;
+using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
 {
@@ -31,27 +32,27 @@ namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
             // Repeater entries only make sense for exactly one element, so they are both hidden
             // and disabled for a multi-selection.
             var singleSelection = selection.Count() == 1;
-            Client.Menus().MenuItemEnvRepeater().Visible = singleSelection;
-            Client.Menus().MenuItemEnvRepeater().SetEnabled(singleSelection);
-            Client.Menus().MenuItemSrcRepeater().Visible = singleSelection;
-            Client.Menus().MenuItemSrcRepeater().SetEnabled(singleSelection);
+            hdw.Xdn.kxd().DCA6().aWeb().Visible = singleSelection;
+            hdw.Xdn.kxd().DCA6().aWeb().eWdI(singleSelection);
+            hdw.Xdn.kxd().DCA6().XWe9().Visible = singleSelection;
+            hdw.Xdn.kxd().DCA6().XWe9().eWdI(singleSelection);
 
             // Paste Inside needs just one container in the selection, while Paste Children needs
             // every element to be one.
-            Client.Menus().MenuItemPasteInside().Info.SetValue(selection.Any(item => item.IsContainer));
-            Client.Menus().MenuItemPasteAfter().Info.SetValue(selection.All(item => item.HasParent));
-            Client.Menus().MenuItemPasteBefore().Info.SetValue(selection.All(item => item.HasParent));
-            Client.Menus().MenuItemPasteChildren().Info.SetValue(selection.All(item => item.IsContainer));
+            hdw.Xdn.kxd().DCA6().LWef().Info.gW9T(selection.Any(item => item.IsContainer));
+            hdw.Xdn.kxd().DCA6().ERROR.Info.gW9T(selection.All(item => item.HasParent));
+            hdw.Xdn.kxd().DCA6().pWeS().Info.gW9T(selection.All(item => item.HasParent));
+            hdw.Xdn.kxd().DCA6().pWeY().Info.gW9T(selection.All(item => item.IsContainer));
             // The first element must itself be a PlainTextObject. Without that check, All over an
             // empty OfType result would be true for a selection with no text objects at all.
-            Client.Menus().MenuItemPasteToolTips().Info.SetValue((firstItem is PlainTextObject) && selection.OfType<PlainTextObject>().All(item => item.IsPasteToolTipEnabled));
+            hdw.Xdn.kxd().DCA6().MWeA().Info.gW9T((firstItem is PlainTextObject) && selection.OfType<PlainTextObject>().All(item => item.IsPasteToolTipEnabled));
 
 
             // Delete, submit-button and remove-style state read only the first element, so a mixed
             // selection reflects that element alone.
-            Client.Menus().MenuItemDelete().Info.SetValue(!string.IsNullOrEmpty(firstItem.ToolTip));
-            Client.Menus().MenuItemConfigureSubmitButton().Info.SetValue(firstItem.SubmitButton != null);
-            Client.Menus().MenuItemRemoveStyle().Info.SetValue(!string.IsNullOrEmpty(firstItem.SelectedStyleGroup));
+            hdw.Xdn.kxd().DCA6().xWcH().Info.gW9T(!string.IsNullOrEmpty(firstItem.ToolTip));
+            hdw.Xdn.kxd().DCA6().pWc2().Info.gW9T(firstItem.SubmitButton != null);
+            hdw.Xdn.kxd().DCA6().RWce().Info.gW9T(!string.IsNullOrEmpty(firstItem.SelectedStyleGroup));
 
             // Only the first element's kind picks a branch. Elements of other kinds are dropped by
             // OfType, so each All or Any covers only the matching subset.
@@ -60,39 +61,39 @@ namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
                 case DynamicPanel:
                     var panels = selection.OfType<DynamicPanel>().ToList();
 
-                    ccfu.SetEnabled(singleSelection);
+                    ccfu.eWdI(singleSelection);
                     ccfu.Visible = singleSelection;
-                    ycfK.Info.SetValue(panels.All(mc => !mc.Scrollbars));
+                    ycfK.Info.gW9T(panels.All(mc => !mc.Scrollbars));
                     // Panels with three or more states qualify; a panel with two states or fewer
                     // disables these entries.
-                    Client.Menus().TriggerMouseIxCommand.Info.SetValue(panels.All(mc => mc.NumberOfPanelStates > 2));
-                    xcfC.Info.SetValue(panels.All(mc => !mc.Is3DMaterial));
-                    ccfR.Info.SetValue(panels.All(mc => !mc.Scrollbars && !mc.FitToContent));
-                    Tcfa.Info.SetValue(panels.All(mc => !mc.Scrollbars && !mc.FitToContent));
-                    mcfk.Info.SetValue(panels.All(mc => mc.NumberOfPanelStates > 2));
-                    Rcf7.Info.SetValue(panels.All(mc => mc.Scrollbars || mc.FitToContent));
-                    xcfD.Info.SetValue(panels.All(mc => mc.NumberOfPanelStates > 2));
+                    hdw.Xdn.kxd().DCA6().TriggerMouseIxCommand.Info.gW9T(panels.All(mc => mc.NumberOfPanelStates > 2));
+                    xcfC.Info.gW9T(panels.All(mc => !mc.Is3DMaterial));
+                    ccfR.Info.gW9T(panels.All(mc => !mc.Scrollbars && !mc.FitToContent));
+                    Tcfa.Info.gW9T(panels.All(mc => !mc.Scrollbars && !mc.FitToContent));
+                    mcfk.Info.gW9T(panels.All(mc => mc.NumberOfPanelStates > 2));
+                    Rcf7.Info.gW9T(panels.All(mc => mc.Scrollbars || mc.FitToContent));
+                    xcfD.Info.gW9T(panels.All(mc => mc.NumberOfPanelStates > 2));
                     break;
                 case ReferenceDiagramObject:
                     // Disabled once any selected reference already points at a Flow master item.
-                    Client.Menus().MenuItemConvertToFlow().Info.SetValue(selection.OfType<ReferenceDiagramObject>().All(refDia => refDia.MasterItem.Type != MasterItemType.Flow));
+                    hdw.Xdn.kxd().DCA6().rWcK().Info.gW9T(selection.OfType<ReferenceDiagramObject>().All(refDia => refDia.MasterItem.Type != MasterItemType.Flow));
                     break;
                 case Layer:
                     var layers = selection.OfType<Layer>().ToList();
 
-                    Client.Menus().TriggerMouseIxCommand.Info.SetValue(layers.All(layer => layer.IsContainer));
+                    hdw.Xdn.kxd().DCA6().TriggerMouseIxCommand.Info.gW9T(layers.All(layer => layer.IsContainer));
                     break;
                 case InlineFrame:
                     var selectedItemsCountIsOne = selection.Count() == 1;
 
-                    gcvy.SetEnabled(selectedItemsCountIsOne);
+                    gcvy.eWdI(selectedItemsCountIsOne);
                     gcvy.Visible = selectedItemsCountIsOne;
 
                     var inlineFrames = selection.OfType<InlineFrame>().ToList();
 
-                    AcvU.Info.SetValue(inlineFrames.All(frame => frame.CanTriggerShowHideFrame));
-                    LcvO.Info.SetValue(inlineFrames.All(frame => frame.Preview != FramePreview.Fit));
-                    TcvA.Info.SetValue(inlineFrames.All(frame => frame.Preview != FramePreview.Fit));
+                    AcvU.Info.gW9T(inlineFrames.All(frame => frame.CanTriggerShowHideFrame));
+                    LcvO.Info.gW9T(inlineFrames.All(frame => frame.Preview != FramePreview.Fit));
+                    TcvA.Info.gW9T(inlineFrames.All(frame => frame.Preview != FramePreview.Fit));
 
                     // The direct cast is valid because this branch is entered only when firstItem
                     // is an InlineFrame. The preview choice shows the first frame's mode only.
@@ -100,7 +101,7 @@ namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
                     var preview = inlineFrame.Preview;
                     ((ChoiceMenuItemInfo) ucvM.Info).SetCheckedItems(new[] { InlineFrame.GetPreviewName(preview) });
 
-                    ucvM.Info.SetValue(InlineFrame.GetPreviewName(preview));
+                    ucvM.Info.gW9T(InlineFrame.GetPreviewName(preview));
                     break;
                 case TextBox:
                     var inputType = ((TextBox) firstItem).Type;
@@ -110,42 +111,42 @@ namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
                     // Scaled version needs any screenshot on the new phone template, whereas 2x
                     // versions need all of them.
                     var canCreateScaledVersion = selection.OfType<Screenshot>().Any(s => s.UsesNewPhoneTemplate);
-                    Client.Menus().MenuItemCreateScaledVersion().Info.SetValue(canCreateScaledVersion);
-                    Client.Menus().MenuItemCreate2xVersions().Info.SetValue(selection.OfType<Screenshot>().All(s => s.UsesNewPhoneTemplate));
+                    hdw.Xdn.kxd().DCA6().MWcZ().Info.gW9T(canCreateScaledVersion);
+                    hdw.Xdn.kxd().DCA6().JWcD().Info.gW9T(selection.OfType<Screenshot>().All(s => s.UsesNewPhoneTemplate));
                     break;
                 case ImageBox:
                     var imageSelection = selection.ToList();
-                    Client.Menus().MenuItemCreatePinWidgets().Info.SetValue(imageSelection.OfType<ImageBox>().All(s => s.UsesNewPhoneTemplate));
+                    hdw.Xdn.kxd().DCA6().bWcT().Info.gW9T(imageSelection.OfType<ImageBox>().All(s => s.UsesNewPhoneTemplate));
 
                     var imageboxes = imageSelection.OfType<ImageBox>().ToList();
                     // These entries stay disabled until at least one selected image box holds an
                     // image, even though Create Pin Widgets was set from the template check just
                     // above.
                     var hasImages = imageboxes.Any(s => s.HasImage);
-                    HcfW.SetEnabled(hasImages);
-                    pcfZ.SetEnabled(hasImages);
-                    kcfX.SetEnabled(hasImages);
-                    Client.Menus().MenuItemCreatePinWidgets().SetEnabled(hasImages);
+                    HcfW.eWdI(hasImages);
+                    pcfZ.eWdI(hasImages);
+                    kcfX.eWdI(hasImages);
+                    hdw.Xdn.kxd().DCA6().bWcT().eWdI(hasImages);
 
-                    Client.Menus().MenuItemCenter().SetEnabled(imageboxes.Any(s => s.HasImage));
+                    hdw.Xdn.kxd().DCA6().YWck().eWdI(imageboxes.Any(s => s.HasImage));
 
                     break;
                 case SelectionButton:
                     // Each entry is offered only when some selected button can change to that
                     // state.
-                    QcvF.SetEnabled(selection.OfType<SelectionButton>().Any(button => button.IsSelected));
-                    Ccvs.SetEnabled(selection.OfType<SelectionButton>().Any(button => !button.IsSelected));
+                    QcvF.eWdI(selection.OfType<SelectionButton>().Any(button => button.IsSelected));
+                    Ccvs.eWdI(selection.OfType<SelectionButton>().Any(button => !button.IsSelected));
                     break;
                 case VectorShape:
                     var vectors = selection.OfType<VectorShape>().ToList();
                     var hasVector = selection.Any(o => o is VectorShape);
-                    Client.Menus().MenuItemSwapDefaults().SetEnabled(hasVector);
+                    hdw.Xdn.kxd().DCA6().UWN0().eWdI(hasVector);
                     var hasClosedVectors = vectors.Any(it => it.IsClosed);
-                    Client.Menus().MenuItemVectorEdit().SetEnabled(hasVector);
-                    Ocnc.SetEnabled(hasClosedVectors);
-                    Client.Menus().MenuItemVectorTransform().SetEnabled(hasVector);
-                    YcnV.SetEnabled(hasClosedVectors);
-                    BcnI.SetEnabled(hasVector);
+                    hdw.Xdn.kxd().DCA6().BWNx().eWdI(hasVector);
+                    Ocnc.eWdI(hasClosedVectors);
+                    hdw.Xdn.kxd().DCA6().kWNg().eWdI(hasVector);
+                    YcnV.eWdI(hasClosedVectors);
+                    BcnI.eWdI(hasVector);
                     // Here vectors holds at least the first element, so this is true in this
                     // branch.
                     var booleanOperatorEnabled = !vectors.IsNullOrEmpty();
@@ -155,12 +156,12 @@ namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
                     // two.
                     var falseOperatorCount = vectors.Count(it => it.FalseOperatorStart >= 0);
                     var hasFalseOperators = falseOperatorCount > 1;
-                    Client.Menus().MenuItemEditConnectors().SetEnabled(falseOperatorCount > 0 && booleanOperatorEnabled);
-                    Client.Menus().MenuItemSingleDehydrateWithChildren().SetEnabled(hasFalseOperators && booleanOperatorEnabled);
-                    Client.Menus().MenuItemSingleDehydrateWithoutChildren().SetEnabled(hasFalseOperators && booleanOperatorEnabled);
-                    Client.Menus().MenuItemMultipleDehydrateWithChildren().SetEnabled(hasFalseOperators && booleanOperatorEnabled);
-                    Client.Menus().MenuItemMultipleDehydrateWithoutChildren().SetEnabled(vectors.Count > 1 && booleanOperatorEnabled);
-                    Client.Menus().MenuItemVectorCurve().Info.SetValue(vectors.Any(it => it.HasCurves));
+                    hdw.Xdn.kxd().DCA6().UWcS().eWdI(falseOperatorCount > 0 && booleanOperatorEnabled);
+                    hdw.Xdn.kxd().DCA6().AWcp().eWdI(hasFalseOperators && booleanOperatorEnabled);
+                    hdw.Xdn.kxd().DCA6().RWcY().eWdI(hasFalseOperators && booleanOperatorEnabled);
+                    hdw.Xdn.kxd().DCA6().IWNM().eWdI(hasFalseOperators && booleanOperatorEnabled);
+                    hdw.Xdn.kxd().DCA6().HWcj().eWdI(vectors.Count > 1 && booleanOperatorEnabled);
+                    hdw.Xdn.kxd().DCA6().nWcE().Info.gW9T(vectors.Any(it => it.HasCurves));
                     break;
             }
         }

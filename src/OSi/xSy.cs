@@ -1,6 +1,0 @@
-namespace OSi
-{
-    public class xSy
-    {
-    }
-}

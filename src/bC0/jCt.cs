@@ -1,6 +1,0 @@
-namespace bC0
-{
-    public class jCt
-    {
-    }
-}

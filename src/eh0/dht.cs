@@ -1,6 +1,0 @@
-namespace eh0
-{
-    public class dht
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace gYu
-{
-    public class LYq
-    {
-    }
-}
