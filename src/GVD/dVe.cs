@@ -141,13 +141,6 @@ namespace GVD
                 return CollectItems(this.Header.Root).Select(x => x.Key).ToList();
         }
 
-        /// <summary>The names of the root items that hold "clone-of-".</summary>
-        public List<string> hTgE()
-        {
-            using (this.AcquireLock())
-                return this.Header.Root.Items?.Keys.Where(x => x.Contains("clone-of-")).ToList() ?? new List<string>();
-        }
-
         public XVU.lVX LTgI(VV5.HVg key)
         {
             using (this.AcquireLock())
@@ -231,7 +224,7 @@ namespace GVD
         /// <summary>The cached write time of a path, else its item's; default when neither.</summary>
         public DateTime yTgo(string[] path)
         {
-            if (this.folderWriteTimes.TryGetValue(string.Join("/", path), out var t))
+            if (this.folderWriteTimes.TryGetValue(new VV5.HVg(path).ToString(), out var t))
                 return t;
 
             var e = this.GetItem(new VV5.HVg(path));
@@ -244,7 +237,7 @@ namespace GVD
         /// </summary>
         public DateTime eTg8(string[] path)
         {
-            var c = string.Join("/", path);
+            var c = new VV5.HVg(path).ToString();
             if (this.folderWriteTimes.TryGetValue(c, out var t))
                 return t;
 
@@ -324,7 +317,7 @@ namespace GVD
 
                 // Only the folders above the item get its time.
                 for (int d = 0; d < info.Key.Path.Length - 1; ++d)
-                    this.folderWriteTimes[string.Join("/", info.Key.Path.Take(d + 1))] = info.LastWriteTime;
+                    this.folderWriteTimes[new VV5.HVg(info.Key.Path.Take(d + 1).ToArray()).ToString()] = info.LastWriteTime;
 
                 this.isDirty = true;
             }

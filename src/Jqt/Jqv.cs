@@ -1924,7 +1924,7 @@ namespace Jqt
 
         protected global::Quaratia.Platform.CollapsibleHeaderPanel Mtkq(bool fromOkDialog)
         {
-            Qf6.QfZ fontNameCombo = PropertyPanels.PropertiesEditor.CreateFontFamilyCombo(230.0, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form, false, false);
+            Qf6.QfZ fontNameCombo = PropertyPanels.PropertiesEditor.CreateFontSizeCombo(230.0, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form, false, false);
             kt3w[fontNameCombo] = PName.FONT_NAME;
             VnM.jni fontNameRow = new VnM.jni(true, 0.0, true, null);
             fontNameRow.Vertical = false;

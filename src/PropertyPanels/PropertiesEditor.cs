@@ -417,7 +417,7 @@ namespace PropertyPanels {
 			}
 		}
 
-		public static Qf6.QfZ CreateFontFamilyCombo(double width, ControlSize size = ControlSize.Regular, ControlContext context = ControlContext.Form, bool alternateDefault = false, bool allowAuto = false) {
+		public static Qf6.QfZ CreateFontSizeCombo(double width, ControlSize size = ControlSize.Regular, ControlContext context = ControlContext.Form, bool alternateDefault = false, bool allowAuto = false) {
 			var combo = new Qf6.QfZ();
 			combo.ksk8(size);
 			combo.Mskh(context);
@@ -471,7 +471,7 @@ namespace PropertyPanels {
 			return combo;
 		}
 
-		public static Qf6.QfZ CreateFontSizeCombo(double width, ControlSize size = ControlSize.Regular, ControlContext context = ControlContext.Form) {
+		public static Qf6.QfZ CreateFontNameCombo(double width, ControlSize size = ControlSize.Regular, ControlContext context = ControlContext.Form) {
 			var combo = new Qf6.QfZ();
 			combo.ksk8(size);
 			combo.Mskh(context);

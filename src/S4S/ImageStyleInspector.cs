@@ -285,7 +285,7 @@ namespace S4S
             AddGridItem(new PropertyPanels.PropertiesEditor.ComboItem<ImageRepeat>(PName.IMAGE_REPEAT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139684)), imageOptions.shYw, imageOptions.JhYt, 72d, LayoutAlignment.Near));
             AddGridItem(new PropertyPanels.PropertiesEditor.BDf(enabled));
 
-            Qf6.QfZ textControl = PropertyPanels.PropertiesEditor.CreateFontFamilyCombo(140d, PropertyPanels.PropertiesEditor.GlobalControlSize, ControlContext.Form, true, false);
+            Qf6.QfZ textControl = PropertyPanels.PropertiesEditor.CreateFontSizeCombo(140d, PropertyPanels.PropertiesEditor.GlobalControlSize, ControlContext.Form, true, false);
             AddGridItem(PropertyPanels.PropertiesEditor.CreateComboItem<string>(
                 PName.OPACITY,
                 wxDc.FxDB.bJku(56738),

@@ -671,7 +671,7 @@ namespace YuN {
 
 			private GnV.JnP BuildToolbar()
 			{
-				fontNameBox = PropertyPanels.PropertiesEditor.CreateFontFamilyCombo(97.0, GetControlSize(), GetControlContext(), false, true);
+				fontNameBox = PropertyPanels.PropertiesEditor.CreateFontSizeCombo(97.0, GetControlSize(), GetControlContext(), false, true);
 				fontNameBox.SetStyleName(wxDc.FxDB.bJku(203346));
 				at3q = new global::TwoWayCollections.TwoWayDictionary<string, string>();
 				at3q.Add(YJW.mJD.dTXf, hVv.VV2.DT1g(wxDc.FxDB.bJku(51570)));

@@ -314,13 +314,13 @@ namespace n73
 
         private VnM.jni CreateFontGroup()
         {
-            fontNameComboBox = PropertyPanels.PropertiesEditor.CreateFontFamilyCombo(92.0, ptMJ(), ttMq(), false, false);
+            fontNameComboBox = PropertyPanels.PropertiesEditor.CreateFontSizeCombo(92.0, ptMJ(), ttMq(), false, false);
             fontNameComboBox.Margin = GetControlMargin();
             kt3w[fontNameComboBox] = PName.FONT_NAME;
             Qf6.QfZ typefaceComboBox = PropertyPanels.PropertiesEditor.CreateTypefaceCombo(92.0, ptMJ(), ttMq());
             typefaceComboBox.Margin = GetControlMargin();
             kt3w[typefaceComboBox] = PName.TYPEFACE;
-            Qf6.QfZ fontSizeComboBox = PropertyPanels.PropertiesEditor.CreateFontSizeCombo(44.0, ptMJ(), ttMq());
+            Qf6.QfZ fontSizeComboBox = PropertyPanels.PropertiesEditor.CreateFontNameCombo(44.0, ptMJ(), ttMq());
             fontSizeComboBox.Margin = GetControlMargin();
             kt3w[fontSizeComboBox] = PName.FONT_SIZE;
             VnM.jni emphasisButtons = new VnM.jni(false, 8.0, true, null);
