@@ -52,7 +52,7 @@ namespace JOtS
 		{
 			// The deleted-mapping entry is removed and saved only when one exists for this path.
 			if(rOmr()==null){pOmg(qOtz(store));}var item=store.cIxX((PackageStore.Keys.KeyData)path);PackageStore.Keys.KeyData key=item.Key;var localPath=qOdc(key.Path);var original=EOdI(localPath);if(!store.kIxK(original,false)){store.Delete(key.Path,false);return;
-			}cIrR.kIrC.NIrP(store,(PackageStore.Keys.KeyData)original,(PackageStore.Keys.KeyData)key.Path);var keyInfo=rOmr().UOhg().GetKeyInfo(localPath);rOmr().yOh1().FOQ9(localPath,keyInfo.Revision,keyInfo.Checksum);if(rOmr().yOh1().hOQ3(localPath)){rOmr().yOh1().POQY(localPath);rOmr().yOh1().Save();
+			}PackageStore.Extensions.KeyHelper.CopyEntry(store,(PackageStore.Keys.KeyData)original,(PackageStore.Keys.KeyData)key.Path);var keyInfo=rOmr().UOhg().GetKeyInfo(localPath);rOmr().yOh1().FOQ9(localPath,keyInfo.Revision,keyInfo.Checksum);if(rOmr().yOh1().hOQ3(localPath)){rOmr().yOh1().POQY(localPath);rOmr().yOh1().Save();
 			}
 		}
 		public void VOdQ(System.Collections.Generic.IEnumerable<string[]> paths,WIxj.HIxT store)

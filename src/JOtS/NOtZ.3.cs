@@ -94,7 +94,7 @@ namespace JOtS
             }
             internal Guid GetPackageId(KeyInfo info)
             {
-                return cIrR.kIrC.PackageId(info.Path);
+                return PackageStore.Extensions.KeyHelper.PackageId(info.Path);
             }
             internal KeyValuePair<string, KeyInfo> ToKeyPair(KeyInfo info)
             {

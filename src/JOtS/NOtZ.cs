@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using Quaratia.International;
 using Quaratia.Platform.Configuration;
 using BIAq;
-using cIrR;
 using EVXj;
 using lIcW;
 using lLQ0;
@@ -463,12 +462,12 @@ namespace JOtS
 					// Version parts are copied to both locations with no conflict check.
 					if (tempStoreKeyinfo.IsVersion)
 					{
-						kIrC.NIrP(store, (KeyData)array, (KeyData)localPath);
-						kIrC.NIrP(store, (KeyData)array, (KeyData)path);
+						PackageStore.Extensions.KeyHelper.CopyEntry(store, (KeyData)array, (KeyData)localPath);
+						PackageStore.Extensions.KeyHelper.CopyEntry(store, (KeyData)array, (KeyData)path);
 						continue;
 					}
 					string text = (tempStoreKeyinfo.IsDdoc ? pOdH(store, array) : DOdO(tempStoreKeyinfo.Path));
-					kIrC.NIrP(store, (KeyData)array, (KeyData)localPath);
+					PackageStore.Extensions.KeyHelper.CopyEntry(store, (KeyData)array, (KeyData)localPath);
 					// From here storage has been changed. If the method leaves before needSave is
 					// set, the finally block logs the interrupted update.
 					upgradeFailed = true;
@@ -482,7 +481,7 @@ namespace JOtS
 						rOmr().yOh1().DOQL(text);
 						continue;
 					}
-					kIrC.NIrP(store, (KeyData)array, (KeyData)path);
+					PackageStore.Extensions.KeyHelper.CopyEntry(store, (KeyData)array, (KeyData)path);
 					r.Add(Guid.Parse(text));
 					rOmr().yOh1().FOQ9(tempStoreKeyinfo.Path, tempStoreKeyinfo.Revision, tempStoreKeyinfo.Checksum);
 				}

@@ -262,7 +262,7 @@ namespace Jymw
      sync.eOdr(docStoreFile, login, shortcut);
     }
 
-    cIrR.kIrC.NIrP(docStoreFile, m1ZN, t1Zr);
+    PackageStore.Extensions.KeyHelper.CopyEntry(docStoreFile, m1ZN, t1Zr);
    }
   }
 
@@ -466,7 +466,7 @@ namespace Jymw
     // Each export gets its own temporary store with a fresh random name, so queued stores never
     // collide.
     var tempStore = new WIxj.HIxT(System.IO.File.Create(System.IO.Path.Combine(IymE.n10V.p1ZB, storeName.ToString(ELQe.ULf1(48948)) + ELQe.ULf1(321362))), Quaratia.IO.AccessMode.ReadWrite, false);
-    string[] docPath = cIrR.kIrC.hIg1(id);
+    string[] docPath = PackageStore.Extensions.KeyHelper.PackageRootPath(id);
     using (Stream target = tempStore.nIxn(docPath, default(System.Nullable<System.DateTime>)))
      WIxj.HIxT.pIx2(this.owner.GyhJ().NOwT().Header.fINh(new string[] { id.ToString(ELQe.ULf1(48948)) }, false, -1), source, target, null);
     // The store is only queued here. The background drain moves it into the project later.

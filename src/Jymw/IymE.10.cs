@@ -43,7 +43,7 @@ namespace Jymw
                 var remoteUserAnnotations = remote.DiagramObjectAnnotationFieldSet.lAs7();
                 var localUserAnnotations = local.DiagramObjectAnnotationFieldSet.lAs7();
                 var originalUserAnnotations = original.DiagramObjectAnnotationFieldSet.lAs7();
-                var userAnnotations = this.MergeThreeWay<jA9V, Guid>(remoteUserAnnotations, localUserAnnotations, originalUserAnnotations, local, x => x.Id, FAso.PAse);
+                var userAnnotations = this.MergeThreeWay<jA9V, Guid>(remoteUserAnnotations, localUserAnnotations, originalUserAnnotations, local, x => x.bORZ(), FAso.PAse);
                 // User annotations are de-duplicated by RepositoryId, not by the Id used as the
                 // merge key.
                 seen.Clear();

@@ -438,7 +438,7 @@ namespace Jymw {
         collection.Reverse();
         foreach (var array in collection) {
           var targetPath = JOtS.NOtZ.qOdc(array);
-          if (cIrR.kIrC.VIr4(array)) {
+          if (PackageStore.Extensions.KeyHelper.IsPackageRoot(array)) {
             storage.BIxu(new PackageStore.Keys.KeyData(array), this.owner.GyhJ().NOwT(), false);
           }
           else {

@@ -8,7 +8,6 @@ namespace Jymw
     using Quaratia.DocumentModel.Saving;
     using Quaratia.International;
     using BODs;
-    using cIrR;
     using cOam;
     using CyeG;
     using cymc;
@@ -59,7 +58,7 @@ namespace Jymw
                     this.L1Xf().xOdo(m1ZN.Path, this.M1XG());
                 }
 
-                cIrR.kIrC.NIrP(this.M1XG(), (KeyData)m1ZN.Path, (KeyData)m1Zg.Path);
+                PackageStore.Extensions.KeyHelper.CopyEntry(this.M1XG(), (KeyData)m1ZN.Path, (KeyData)m1Zg.Path);
             }
 
             private void X1WV()
@@ -106,9 +105,9 @@ namespace Jymw
             {
                 // Keys of the first kind are serialized from the store header; keys matched by
                 // uIgx are skipped; all others are copied byte for byte.
-                if (cIrR.kIrC.lIr8(key))
+                if (PackageStore.Extensions.KeyHelper.IsPackage(key))
                 {
-                    string[] path = NOtZ.aOdy(cIrR.kIrC.BIgy(key.Path));
+                    string[] path = NOtZ.aOdy(PackageStore.Extensions.KeyHelper.PackageRootPath(key.Path));
                     using (Stream stream = this.M1XG().nIxn(path, null))
                     {
                         HIxT.pIx2(this.owner.GyhJ().NOwT().Header.rINm(key, false), this.owner.GyhJ().NOwT(), stream, null);

@@ -63,7 +63,7 @@ namespace Jymw
 
             private void MovePackagePath(string[] oldpath, string[] newpath)
             {
-                cIrR.kIrC.NIrP(M1XG(), (PackageStore.Keys.KeyData)oldpath, (PackageStore.Keys.KeyData)newpath);
+                PackageStore.Extensions.KeyHelper.CopyEntry(M1XG(), (PackageStore.Keys.KeyData)oldpath, (PackageStore.Keys.KeyData)newpath);
             }
 
             /// <summary>

@@ -11,7 +11,7 @@ namespace PM6
     {
         private sealed partial class tl
         {
-            internal void fgm(Quaratia.Diagrams.AxDiagramPageView view)
+            internal void fgm(Jm8.Pma view)
             {
                 var
                 diagrams =
@@ -23,7 +23,7 @@ namespace PM6
                 var bounds = exQj.dxQC.em6p(
                     Wgh.zgc.Select(
                         Wgh.zgc.jT4U(diagrams, LJz.DiagramObjectExtensions.WhereType<Quaratia.DocumentModel.Objects.Layer>(diagrams.Keys)),
-                        new YgM.igb<Quaratia.DocumentModel.BasicDiagramObjectStyle, SxqS.SxqM>(si.faa.fdk)));
+                        new YgM.igb<HxxX.lxxp, SxqS.SxqM>(si.faa.fdk)));
 
                 var location = bounds.Location;
 
@@ -42,40 +42,40 @@ namespace PM6
             /// <summary>
             /// Finds the object in the sub diagram that matches the given one under Qmsw.
             /// </summary>
-            internal Quaratia.DocumentModel.Objects.DiagramObject fgn(Quaratia.DocumentModel.Objects.DiagramObject oldObject) =>
+            internal YJv.oJ2 fgn(YJv.oJ2 oldObject) =>
                 Wgh.zgc.dTqq(
                     subDiagram.DiagramObjects,
-                    new HgT.ag8<Quaratia.DocumentModel.Objects.DiagramObject>(oldObject.Qmsw));
+                    new HgT.ag8<YJv.oJ2>(oldObject.Qmsw));
         }
 
         private sealed class tm
         {
-            public Dictionary<Quaratia.Diagrams.AxDiagramPageView, IDictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.BasicDiagramObjectStyle>> viewToObjectsToStyles;
+            public Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> viewToObjectsToStyles;
             public hF7.SameContainerObjectList objects;
-            public List<Quaratia.DocumentModel.Objects.DiagramObject> newObjects;
+            public List<YJv.oJ2> newObjects;
 
-            internal void fgo(Quaratia.Diagrams.AxDiagramPageView view)
+            internal void fgo(Jm8.Pma view)
             {
                 // Captures one style per object for this view, so the restore pass can later
                 // replay location, size and placement onto the copies.
                 viewToObjectsToStyles[view] =
-                (IDictionary<Quaratia.DocumentModel.Objects.DiagramObject,
-                Quaratia.DocumentModel.BasicDiagramObjectStyle>)Wgh.zgc.mT4H<Quaratia.DocumentModel.Objects.DiagramObject,
-                Quaratia.DocumentModel.Objects.DiagramObject,
-                Quaratia.DocumentModel.BasicDiagramObjectStyle>(
+                (IDictionary<YJv.oJ2,
+                HxxX.lxxp>)Wgh.zgc.mT4H<YJv.oJ2,
+                YJv.oJ2,
+                HxxX.lxxp>(
                 objects,
                 si.faa.fdl,
                 false);
             }
 
-            internal void fgq(Quaratia.Diagrams.AxDiagramPageView view)
+            internal void fgq(Jm8.Pma view)
             {
                 // Runs after the matching snapshot has filled this view's entry; a view with no
                 // entry throws on the dictionary lookup.
                 foreach
                 (
-                KeyValuePair<Quaratia.DocumentModel.Objects.DiagramObject,
-                Quaratia.DocumentModel.BasicDiagramObjectStyle>
+                KeyValuePair<YJv.oJ2,
+                HxxX.lxxp>
                 p
                 in
                 viewToObjectsToStyles
@@ -84,13 +84,13 @@ namespace PM6
                 {
                     // First throws when no new object matches the old key, so every snapshotted
                     // object must have a counterpart in newObjects.
-                    Quaratia.DocumentModel.Objects.DiagramObject
+                    YJv.oJ2
                     obj1 =
                     Wgh.zgc.First(
                     newObjects,
-                    new YgM.igb<Quaratia.DocumentModel.Objects.DiagramObject, bool>(p.Key.Qmsw));
+                    new YgM.igb<YJv.oJ2, bool>(p.Key.Qmsw));
 
-                    Quaratia.DocumentModel.BasicDiagramObjectStyle
+                    HxxX.lxxp
                     style=
                     p .Value;
 
@@ -118,12 +118,12 @@ namespace PM6
         private sealed class tp
         {
             public Quaratia.DocumentModel.Objects.ReferenceDiagramObject rdo;
-            public Dictionary<Quaratia.Diagrams.AxDiagramPageView, IDictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.BasicDiagramObjectStyle>> viewToObjectsToStyles;
+            public Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> viewToObjectsToStyles;
             public pJE.tJh diagram;
-            public Dictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.Objects.DiagramObject> oldToNewDeep;
-            public Dictionary<Quaratia.Diagrams.AxDiagramPageView, Quaratia.Diagrams.AxDiagramPageView> parentToMasterView;
+            public Dictionary<YJv.oJ2, YJv.oJ2> oldToNewDeep;
+            public Dictionary<Jm8.Pma, Jm8.Pma> parentToMasterView;
 
-            internal void fgr(Quaratia.Diagrams.AxDiagramPageView view)
+            internal void fgr(Jm8.Pma view)
             {
                 // Offset of the reference object in this view; it is added to the stored locations
                 // below.
@@ -134,18 +134,18 @@ namespace PM6
 
                 viewToObjectsToStyles
                 [view] =
-                (IDictionary<Quaratia.DocumentModel.Objects.DiagramObject,
-                Quaratia.DocumentModel.BasicDiagramObjectStyle>)Wgh.zgc.mT4H<Quaratia.DocumentModel.Objects.DiagramObject,
-                Quaratia.DocumentModel.Objects.DiagramObject,
-                Quaratia.DocumentModel.BasicDiagramObjectStyle>(
+                (IDictionary<YJv.oJ2,
+                HxxX.lxxp>)Wgh.zgc.mT4H<YJv.oJ2,
+                YJv.oJ2,
+                HxxX.lxxp>(
                 LJz.DiagramObjectExtensions.FlattenObjects(diagram.DiagramObjects, false, true, false, false, false, false, null),
                 si.faa.fdm,
                 false);
 
                 foreach
                 (
-                KeyValuePair<Quaratia.DocumentModel.Objects.DiagramObject,
-                Quaratia.DocumentModel.BasicDiagramObjectStyle>
+                KeyValuePair<YJv.oJ2,
+                HxxX.lxxp>
                 p2
                 in
                 viewToObjectsToStyles
@@ -156,7 +156,7 @@ namespace PM6
                     // rest keep their stored location.
                     if (p2.Key.M0TD() == diagram)
                     {
-                        Quaratia.DocumentModel.BasicDiagramObjectStyle
+                        HxxX.lxxp
                         dios=
                         p2 .Value;
 
@@ -170,7 +170,7 @@ namespace PM6
                 }
             }
 
-            internal void fgs(Quaratia.Diagrams.AxDiagramPageView view)
+            internal void fgs(Jm8.Pma view)
             {
                 // The map from old to new objects pairs the snapshot with the copies, and the
                 // parent to master view map goes along.
@@ -183,32 +183,32 @@ namespace PM6
         private sealed class tq
         {
             public CF6.oFZ subPath;
-            public YgM.igb<Quaratia.DocumentModel.Objects.DiagramObject, bool> fgt;
+            public YgM.igb<YJv.oJ2, bool> fgt;
 
-            internal bool fgu(Quaratia.DocumentModel.Objects.DiagramObject obj) =>
+            internal bool fgu(YJv.oJ2 obj) =>
             subPath .v0Js(Wgh.zgc.WTqS<Guid>(obj
             .EmsJ()));
         }
 
         private sealed class tr
         {
-            public Dictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.Objects.DiagramObject> oldToNew;
+            public Dictionary<YJv.oJ2, YJv.oJ2> oldToNew;
 
             /// <summary>
             /// The indexer throws when the old object was never mapped.
             /// </summary>
-            internal Quaratia.DocumentModel.Objects.DiagramObject fgv(Quaratia.DocumentModel.Objects.DiagramObject oldObject) =>
+            internal YJv.oJ2 fgv(YJv.oJ2 oldObject) =>
             oldToNew [oldObject];
         }
 
         private sealed class ts
         {
             public Quaratia.DocumentModel.Objects.DynamicPanel panel;
-            public Dictionary<Quaratia.Diagrams.AxDiagramPageView, IDictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.BasicDiagramObjectStyle>> viewToObjectsToStyles;
+            public Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> viewToObjectsToStyles;
             public yYd.cYx diagram;
-            public Dictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.Objects.DiagramObject> oldToNew;
+            public Dictionary<YJv.oJ2, YJv.oJ2> oldToNew;
 
-            internal void fgw(Quaratia.Diagrams.AxDiagramPageView view)
+            internal void fgw(Jm8.Pma view)
             {
                 // Offset of the panel in this view; every captured style below is moved by it.
                 var vector =
@@ -216,17 +216,17 @@ namespace PM6
 
                 viewToObjectsToStyles
                     [view] =
-                    (IDictionary<Quaratia.DocumentModel.Objects.DiagramObject,
-                    Quaratia.DocumentModel.BasicDiagramObjectStyle>)Wgh.zgc.mT4H<Quaratia.DocumentModel.Objects.DiagramObject,
-                    Quaratia.DocumentModel.Objects.DiagramObject,
-                    Quaratia.DocumentModel.BasicDiagramObjectStyle>(
+                    (IDictionary<YJv.oJ2,
+                    HxxX.lxxp>)Wgh.zgc.mT4H<YJv.oJ2,
+                    YJv.oJ2,
+                    HxxX.lxxp>(
                     diagram
                     .DiagramObjects,
                     si.faa.fdn,
                     false);
 
                 foreach
-                ( Quaratia.DocumentModel.BasicDiagramObjectStyle style in
+                ( HxxX.lxxp style in
                 viewToObjectsToStyles
                     [view].Values)
                 {
@@ -236,7 +236,7 @@ namespace PM6
                     style .Location + vector;
                 }
             }
-            internal void fgx(Quaratia.Diagrams.AxDiagramPageView view)
+            internal void fgx(Jm8.Pma view)
             {
                 // No view map is passed here, unlike the reference object case.
                 RMZ.tMUK
@@ -250,7 +250,7 @@ namespace PM6
             public RMZ fgy;
             public bool deleting;
 
-            internal IfHistorian fgz(Quaratia.DocumentModel.Objects.VectorShape s)
+            internal global::MelsaVanLib.Edits.CommandEditBase fgz(Quaratia.DocumentModel.Objects.VectorShape s)
             {
                 // A deletion keeps the forward direction and any other change keeps the reverse.
                 return this.fgy.uMYm(
@@ -264,7 +264,7 @@ namespace PM6
         {
             public bool isHorizontal;
 
-            internal IfHistorian fha(
+            internal global::MelsaVanLib.Edits.CommandEditBase fha(
             Quaratia.DocumentModel.Objects.VectorShape vector) =>
             Quaratia.DocumentModel.
             Objects
@@ -276,21 +276,21 @@ namespace PM6
         {
             public hF7.SameContainerObjectList newSelection;
             public Quaratia.DocumentModel.Objects.Layer layer;
-            public YgM.igb<Quaratia.DocumentModel.Objects.DiagramObject, bool> fhb;
+            public YgM.igb<YJv.oJ2, bool> fhb;
 
-            internal bool fhc(Quaratia.DocumentModel.Objects.DiagramObject obj)
+            internal bool fhc(YJv.oJ2 obj)
             {
 
                 // A null object is never counted as part of the new selection.
-                return obj != null ? this.newSelection.z0mp(obj) : false;
+                return obj != null ? this.newSelection.j0Wm(obj) : false;
             }
 
-            internal Quaratia.DocumentModel.Objects.DiagramObject fhd(Quaratia.DocumentModel.Objects.DiagramObject obj)
+            internal YJv.oJ2 fhd(YJv.oJ2 obj)
             {
                 return obj.R0M0(this.layer);
             }
 
-            internal Quaratia.DocumentModel.Objects.DiagramObject fhe(Quaratia.DocumentModel.Objects.DiagramObject obj)
+            internal YJv.oJ2 fhe(YJv.oJ2 obj)
             {
                 return obj.R0M0(LJz.DiagramObjectExtensions.CommonLayer(this.newSelection));
             }
@@ -323,7 +323,7 @@ namespace PM6
             public xFg.gFU master;
             public Quaratia.DocumentModel.Objects.ReferenceDiagramObject rdo;
 
-            internal void fhj(Quaratia.Diagrams.AxDiagramPageView view)
+            internal void fhj(Jm8.Pma view)
             {
                 this.fhi.SMYx(this.rdo,
                 this.master, view);
@@ -334,14 +334,14 @@ namespace PM6
         {
             public Quaratia.DocumentModel.Objects.DynamicPanel activePanel;
             public Quaratia.DocumentModel.Objects.Layer currentLayer;
-            public YgM.igb<Quaratia.DocumentModel.Objects.DiagramObject, bool> fhk;
+            public YgM.igb<YJv.oJ2, bool> fhk;
 
             /// <summary>
             /// Decides whether an object can be a snap target. Objects with snapping turned off,
             /// objects failing m0yf, an active panel that fits to content, and the current layer
             /// are all left out.
             /// </summary>
-            internal bool fhm(Quaratia.DocumentModel.Objects.DiagramObject obj)
+            internal bool fhm(YJv.oJ2 obj)
             {
                 if (!obj.SnapToThis)
                     return false;
@@ -372,7 +372,7 @@ namespace PM6
         {
             public bool val;
 
-            internal void fho(Quaratia.DocumentModel.Objects.DiagramObject obj)
+            internal void fho(YJv.oJ2 obj)
             {
                 obj.w0s2 = val;
             }
@@ -382,17 +382,17 @@ namespace PM6
         {
             public nxde.UxdK targetSheet;
             public nxde.UxdK sourceSheet;
-            public Quaratia.DocumentModel.BasicDiagramObjectStyle originalDefaultStyle;
-            public List<Quaratia.DocumentModel.BasicDiagramObjectStyle> originalCustomStyles;
+            public HxxX.lxxp originalDefaultStyle;
+            public List<HxxX.lxxp> originalCustomStyles;
             public Dictionary<Guid, Guid> originalIdToDuplicate;
-            public Dictionary<Quaratia.DocumentModel.Objects.DiagramObject, Guid> dict;
+            public Dictionary<YJv.oJ2, Guid> dict;
             public IEnumerable<Quaratia.DocumentModel.Objects.Repeater> repeaters;
 
             /// <summary>
             /// Falls back to the given style when the target sheet has no match for it.
             /// </summary>
-            internal Quaratia.DocumentModel.BasicDiagramObjectStyle fhp(Quaratia.DocumentModel.BasicDiagramObjectStyle style) =>
-                this.targetSheet.Em1v(style) ?? style;
+            internal HxxX.lxxp fhp(HxxX.lxxp style) =>
+                this.targetSheet.em1A(style.Id) ?? style;
 
             /// <summary>
             /// Puts the source sheet back as it was before an aborted change: its default style,
@@ -404,7 +404,7 @@ namespace PM6
                 this.sourceSheet.MmKJ = originalCustomStyles;
                 this.sourceSheet.WmKq = originalIdToDuplicate;
 
-                foreach (KeyValuePair<Quaratia.DocumentModel.Objects.DiagramObject, Guid> keyValuePair in this.dict)
+                foreach (KeyValuePair<YJv.oJ2, Guid> keyValuePair in this.dict)
                 {
                     keyValuePair.Key.MyStyle.qmBp().Value = keyValuePair.Value;
                 }
@@ -431,15 +431,15 @@ namespace PM6
             == key;
         }
 
-        private sealed partial class uf : IEnumerable<GeometryManager.CollisionRect>, IEnumerable, IEnumerator<GeometryManager.CollisionRect>, IEnumerator, IDisposable
+        private sealed partial class uf : IEnumerable<gxqi.Qxqy>, IEnumerable, IEnumerator<gxqi.Qxqy>, IEnumerator, IDisposable
         {
             private int fht;
-            private GeometryManager.CollisionRect fhu;
+            private gxqi.Qxqy fhu;
             private int fhv;
-            private GeometryManager.CollisionRect targetRect;
-            public GeometryManager.CollisionRect fhw;
-            private GeometryManager.CollisionRect baseRect;
-            public GeometryManager.CollisionRect fhx;
+            private gxqi.Qxqy targetRect;
+            public gxqi.Qxqy fhw;
+            private gxqi.Qxqy baseRect;
+            public gxqi.Qxqy fhx;
 
             [DebuggerHidden]
             public uf(int a)

@@ -100,7 +100,7 @@ namespace PM6
 						// loaded; the view refresh after it runs either way.
 						RefreshObjects( this.DiagramObjects.Where( doc => doc.IsTopLevel ), null );
 					}
-					RefreshView( );
+					JMNr( );
 				}
 			}
 		}
@@ -117,7 +117,7 @@ namespace PM6
 				{
 					pytR = value;
 					pdN.Yd3.MaskMasters = value;
-					RefreshView( );
+					JMNr( );
 				}
 			}
 		}
@@ -134,7 +134,7 @@ namespace PM6
 				{
 					eytx = value;
 					pdN.Yd3.MaskDynamicPanels = value;
-					RefreshView( );
+					JMNr( );
 				}
 			}
 		}
@@ -151,7 +151,7 @@ namespace PM6
 				{
 					Syta = value;
 					pdN.Yd3.MaskRepeaters = value;
-					RefreshView( );
+					JMNr( );
 				}
 			}
 		}
@@ -168,7 +168,7 @@ namespace PM6
 				{
 					Tyti = value;
 					pdN.Yd3.MaskHyperlinks = value;
-					RefreshView( );
+					JMNr( );
 				}
 			}
 		}
@@ -185,7 +185,7 @@ namespace PM6
 				{
 					mytg = value;
 					pdN.Yd3.MaskImageMaps = value;
-					RefreshView( );
+					JMNr( );
 				}
 			}
 		}

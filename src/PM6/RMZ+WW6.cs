@@ -327,7 +327,7 @@ namespace PM6
 
             static WW6()
             {
-                aync = new PName[]
+                CopiedProperties = new PName[]
                 {
                 PName.LOCATION,
                 PName.SIZE,

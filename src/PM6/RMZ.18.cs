@@ -264,7 +264,7 @@ namespace PM6 {
 
             iMSx();
             state = JMS6(Diagram, Selection, false, out var ids, false, false);
-            SywF.lynI(state, true, default(global::Geometry.Vector2D), false, true);
+            SywF.PasteData(state, true, default(global::Geometry.Vector2D), false, true);
 
             return true;
         }
@@ -286,7 +286,7 @@ namespace PM6 {
                     state.B0PF(Wgh.zgc.ITqD<System.Guid>(selectedIds));
                 }
 
-                SywF.lynI(state, false, myhM, false, false);
+                SywF.PasteData(state, false, myhM, false, false);
             }
 
             SetSelected(false);

@@ -303,7 +303,7 @@ namespace PM6
 				}
 
 				if (this.LMLz())
-					this.SywF.lynI(copied, false, default(global::Geometry.Vector2D), false, false);
+					this.SywF.PasteData(copied, false, default(global::Geometry.Vector2D), false, false);
 				else
 					this.oM6Q(copied);
 			}
@@ -330,7 +330,7 @@ namespace PM6
 				changes.ClientState.yvwE = diagram.EmsJ();
 			using (global::MelsaVanLib.Edits.CommandEditBase.CreateCombineScope())
 			{
-				this.SywF.lynI(copied, false, default(global::Geometry.Vector2D), false, false);
+				this.SywF.PasteData(copied, false, default(global::Geometry.Vector2D), false, false);
 			}
 		}
 

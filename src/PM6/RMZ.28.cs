@@ -143,6 +143,11 @@ namespace PM6
             private global::Geometry.Vector2D dragOffset;
             private bool isDragging;
             internal static RMZ.WW6 Instance;
+            // Cascade state: the last paste id, its offset, and the clipboard paste id with its copied panel id.
+            private Guid myn2;
+            private global::Geometry.Vector2D zynf;
+            private Guid hyn5;
+            private Guid Eyne;
 
             private static double ImageScale
             {
@@ -447,7 +452,7 @@ namespace PM6
                         tableSource = packageText;
                     }
 
-                    YJa.Grid<string> table = Lynx(tableSource, text != null);
+                    YJa.Grid<string> table = ParseTable(tableSource, text != null);
                     // A single cell is not treated as a table and falls through to the later
                     // branches.
                     if (table.Rows > 1 || table.Columns > 1)
@@ -457,7 +462,7 @@ namespace PM6
                         if (bitmap == null ||
                             AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(208384)), hVv.VV2.DT1g(wxDc.FxDB.bJku(208588))))
                         {
-                            byni(table);
+                            PasteTable(table);
                         }
                         else
                         {
@@ -470,7 +475,7 @@ namespace PM6
 
                 if (vectorShape != null)
                 {
-                    Fyn1(null, vectorShape, location);
+                    PasteText(null, vectorShape, location);
                 }
                 else if (!string.IsNullOrEmpty(widgetJson) || !string.IsNullOrEmpty(text) && text.StartsWith(jsonPrefix))
                 {
@@ -510,11 +515,11 @@ namespace PM6
                         {
                             if (Selection.Count > 0 && Selection[0] is TableCell && text.Contains(wxDc.FxDB.bJku(208620)))
                             {
-                                byni(Lynx(text, true));
+                                PasteTable(ParseTable(text, true));
                             }
                             else
                             {
-                                Fyn1(text, null, location);
+                                PasteText(text, null, location);
                             }
                         }
                     }
@@ -592,7 +597,7 @@ namespace PM6
                     location = centered.Location.Clamp(global::Geometry.Vector2D.Zero) - bounds.Location;
                 }
 
-                lynI(package, false, location.Value, true, false);
+                PasteData(package, false, location.Value, true, false);
             }
         }
     }

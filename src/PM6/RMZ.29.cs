@@ -39,12 +39,12 @@ namespace PM6
 
 			internal static bool gz0()
 			{
-				return yzJ == null;
+				return Instance == null;
 			}
 
 			internal static RMZ.WW6 DzE()
 			{
-				return yzJ;
+				return Instance;
 			}
 
 			internal sealed class sb

@@ -237,7 +237,7 @@ namespace Quaratia
 				return;
 			}
 			IDiagramObject panelTreeNode = Linq.FirstOrDefault(GetTopNodes(), node => node is DynamicPanelNode candidate && candidate.GetPanel() == dynPanel);
-			Guid panelId = panelTreeNode != null ? panelTreeNode.GetId() : Guid.Empty;
+			Guid panelId = panelTreeNode != null ? panelTreeNode.UniqueIdentifier : Guid.Empty;
 			DynamicPanelStatesEdit deleteEdit = DynamicPanelStatesEdit.DeleteStates(panelStates);
 			List<DynamicPanelState> siblings = Linq.ToList(Linq.OfType<DynamicPanelState>(FindTreeNode(panelId).GetChildren()));
 			DynamicPanelState nextState = Linq.FirstOrDefault(siblings, state => state.Index > index);

@@ -1090,7 +1090,7 @@ namespace WIxj
                 var haz2 = Header.SINe(a);
                 // When the key is missing, it is looked up inside a packed group container if its
                 // package id is set and the container exists.
-                if (haz2 == null && cIrR.kIrC.PackageId(a) != Guid.Empty && FIxa(cIrR.kIrC.FIgV(a), false))
+                if (haz2 == null && PackageStore.Extensions.KeyHelper.PackageId(a) != Guid.Empty && FIxa(PackageStore.Extensions.KeyHelper.PackageRootKey(a), false))
                 {
                     return OpenPackagedItem(a);
                 }
@@ -1102,14 +1102,14 @@ namespace WIxj
 		{
 			using (Lock())
 			{
-				var @in = cIrR.kIrC.BIgy(a.Path);
+				var @in = PackageStore.Extensions.KeyHelper.PackageRootPath(a.Path);
 				using (var stream = gLD9(@in))
 				{
 					if (!NVJl.EVJK.oww(stream, out NVJl.EVJK cache, out string _))
 					{
 						return null;
 					}
-					using (var stream2 = cache.gLD9(cIrR.kIrC.JIgU(a.Path)))
+					using (var stream2 = cache.gLD9(PackageStore.Extensions.KeyHelper.RelativePath(a.Path)))
 					{
 						if (stream2 == null)
 						{
@@ -1137,11 +1137,11 @@ namespace WIxj
 						throw new Exception(error);
 					}
 					var lastWriteTime = cIxX(a).LastWriteTime;
-					var guid = cIrR.kIrC.PackageId(a);
+					var guid = PackageStore.Extensions.KeyHelper.PackageId(a);
 					foreach (var key in cache.hV2g())
 					{
 						using var stream3 = cache.gLD9(key);
-						using var stream2 = b.lLDG(cIrR.kIrC.XIgA(key, guid), c ? new DateTime?(lastWriteTime) : ((DateTime?)null));
+						using var stream2 = b.lLDG(PackageStore.Extensions.KeyHelper.PrependPackageId(key, guid), c ? new DateTime?(lastWriteTime) : ((DateTime?)null));
 						stream3.CopyTo(stream2);
 					}
 				}
@@ -1176,11 +1176,11 @@ namespace WIxj
 
 		private bool PackageContains(PackageStore.Keys.KeyData a)
 		{
-			if (cIrR.kIrC.PackageId(a) == Guid.Empty)
+			if (PackageStore.Extensions.KeyHelper.PackageId(a) == Guid.Empty)
 			{
 				return false;
 			}
-			var num = cIrR.kIrC.FIgV(a);
+			var num = PackageStore.Extensions.KeyHelper.PackageRootKey(a);
 			if (!FIxa(num, false))
             {
                 return false;
@@ -1190,7 +1190,7 @@ namespace WIxj
             {
                 if (NVJl.EVJK.oww(stream, out NVJl.EVJK cache, out string _))
                 {
-                    return eVaz.mVap.IVRU<PackageStore.Keys.KeyData>(cache.hV2g(), cIrR.kIrC.fIgO(a));
+                    return eVaz.mVap.IVRU<PackageStore.Keys.KeyData>(cache.hV2g(), PackageStore.Extensions.KeyHelper.RelativeKey(a));
                 }
             }
             return false;
@@ -1467,7 +1467,7 @@ namespace WIxj
 			{
 				foreach (var item in ((Typed)a).Items.Values)
 				{
-					cIrR.kIrC.tIr6(b, item.Key, c, item.Key);
+					PackageStore.Extensions.KeyHelper.CopyEntry(b, item.Key, c, item.Key);
 				}
 			}
 			if (eVaz.mVap.WV67(((Typed)a).ChildGroups))
@@ -1484,7 +1484,7 @@ namespace WIxj
 					PackGroups(item2, b, c);
 					continue;
 				}
-				using (var stream = ((HIxT)c).lLDG(cIrR.kIrC.FIgV(info.Key), info.LastWriteTime))
+				using (var stream = ((HIxT)c).lLDG(PackageStore.Extensions.KeyHelper.PackageRootKey(info.Key), info.LastWriteTime))
 				{
 					pIx2(item2, b, stream, null);
 				}
@@ -1513,7 +1513,7 @@ namespace WIxj
 					// the items about to be removed.
 					pIx2(item, b, memoryStream, null);
 					((HIxT)b).Delete(eVaz.mVap.eVCO<string>(eVaz.mVap.bVCL<string>(value.Key.Path, value.Key.Path.Length - 1)), true);
-					using Stream stream = ((HIxT)b).lLDG(cIrR.kIrC.FIgV(value.Key), value.LastWriteTime);
+					using Stream stream = ((HIxT)b).lLDG(PackageStore.Extensions.KeyHelper.PackageRootKey(value.Key), value.LastWriteTime);
 					memoryStream.Seek(0L, SeekOrigin.Begin);
 					memoryStream.CopyTo(stream);
 				}
@@ -1535,7 +1535,7 @@ namespace WIxj
 					}
 					else
 					{
-						cIrR.kIrC.tIr6(b, item.Key, c, item.Key);
+						PackageStore.Extensions.KeyHelper.CopyEntry(b, item.Key, c, item.Key);
 					}
 				}
 			}

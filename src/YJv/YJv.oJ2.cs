@@ -41,7 +41,7 @@ namespace YJv
                 if (doUpdate && !oldVisible) iie.y0yn(false);
                 if (doUpdate && hasOverridenImage) iie.r00O().Image = oldImage;
                 // The drawing-chain flag is restored unconditionally, even when doUpdate is false.
-                iie.q0sS.G0BA = oldBlockDrawingChain;
+                iie.q0sS.IsResolvingStyle = oldBlockDrawingChain;
             }
         }
 

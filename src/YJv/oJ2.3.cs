@@ -303,7 +303,7 @@ namespace YJv
                 }
                 if (!this.YmsR())
                 {
-                    this.q0sS.N0BK(true);
+                    this.q0sS.ResetStyleCache(true);
                 }
             }
         }

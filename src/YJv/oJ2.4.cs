@@ -443,7 +443,7 @@ namespace YJv
 			}
 			// An overridden chain is not replaced. It is rebuilt around a single style taken from
 			// the new chain, and change notification is not attached.
-			this.q0sS.N0BK(false);
+			this.q0sS.ResetStyleCache(false);
 			if (this.e0sd.Overridden)
 			{
 				global::Overrides.OverridableValue<Sxxh.ixxc> muu = this.e0sd;

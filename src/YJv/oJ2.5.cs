@@ -273,7 +273,7 @@ namespace YJv
 			{
 				return;
 			}
-			q0sS.N0BK(false);
+			q0sS.ResetStyleCache(false);
 			e0sd.fTWE(update, new YgM.igb<Sxxh.ixxc, Sxxh.ixxc>(X0yW));
 			if (update.Reset)
 			{

@@ -122,16 +122,25 @@ namespace YJv
         public GxQJ.NxQk Fill
         {
             get { return StyleValue<GxQJ.NxQk>(PName.FILL); }
+            set { r00O().SetProp(PName.FILL, value); }
         }
 
         public GxQJ.NxQk BorderFill
         {
             get { return StyleValue<GxQJ.NxQk>(PName.BORDER_FILL); }
+            set { r00O().SetProp(PName.BORDER_FILL, value); }
         }
 
         public double BorderWidth
         {
             get { return StyleValue<double>(PName.BORDER_WIDTH); }
+            set { r00O().SetProp(PName.BORDER_WIDTH, value); }
+        }
+
+        public Quaratia.Platform.LineStyle LinePattern
+        {
+            get { return StyleValue<Quaratia.Platform.LineStyle>(PName.LINE_PATTERN); }
+            set { r00O().SetProp(PName.LINE_PATTERN, value); }
         }
 
         public Uxqk.uxqN OuterShadow

@@ -119,7 +119,7 @@ namespace YJv
             if (W0vX != null)
             {
                 Q0vA = true;
-                W0vX.Add(changedProps.TvPH());
+                W0vX.UnionWith(changedProps.TvPH());
                 return;
             }
             b0tz(changedProps, raiseDataChanged);
@@ -135,7 +135,7 @@ namespace YJv
             // properties.
             if (changedProps.FvP9(Quaratia.Constants.PName.IX_STYLES))
             {
-                InteractionStyles.N0BK(true);
+                InteractionStyles.ResetStyleCache(true);
             }
             u0hF(changedProps.FvP9(Quaratia.Constants.PName.BASE_STYLE), true);
             PropChangedInternal(changedProps, raiseDataChanged);
@@ -335,7 +335,7 @@ namespace YJv
             }
             if (!YmsR())
             {
-                InteractionStyles.N0BK(true);
+                InteractionStyles.ResetStyleCache(true);
             }
         }
 
@@ -726,10 +726,10 @@ namespace YJv
         private System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> CreateDefaultConnectorPoints()
         {
             System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> points = new System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint>();
-            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.TOPGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new global::Geometry.Vector2D(0.5, 0d)));
-            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.LEFTGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new global::Geometry.Vector2D(0d, 0.5)));
-            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.RIGHTGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new global::Geometry.Vector2D(1d, 0.5)));
-            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.BOTTOMGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new global::Geometry.Vector2D(0.5, 1d)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.North, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Quaratia.DocumentModel.Objects.UnitPoint(0.5, 0d)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.West, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Quaratia.DocumentModel.Objects.UnitPoint(0d, 0.5)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.East, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Quaratia.DocumentModel.Objects.UnitPoint(1d, 0.5)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.South, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Quaratia.DocumentModel.Objects.UnitPoint(0.5, 1d)));
             return points;
         }
 
@@ -765,10 +765,11 @@ namespace YJv
                 {
                     bounds = new gxqi.Qxqy(0d, 0d, 1d - 1d / rect.Width, 1d - 1d / rect.Height);
                 }
-                global::Geometry.Vector2D moved = point.UnitRelativeLocation + unitOffset;
+                global::Geometry.Vector2D moved = (point.UnitRelativeLocation.X, point.UnitRelativeLocation.Y) + unitOffset;
                 // Writes through N0sM. The field is already created by the
                 // ConnectorPoints read just above.
-                N0sM[id] = new Quaratia.DocumentModel.Objects.ConnectorPoint(moved.Clamp(bounds));
+                moved = moved.Clamp(bounds);
+                N0sM[id] = new Quaratia.DocumentModel.Objects.ConnectorPoint(new Quaratia.DocumentModel.Objects.UnitPoint(moved.X, moved.Y));
             }
             OnConnectorPointsChanged(System.EventArgs.Empty);
         }
@@ -797,16 +798,16 @@ namespace YJv
             id = System.Guid.NewGuid();
             nxqb.IPointQuad rect = SizingRect;
             global::Geometry.Vector2D unitLocation = rect.PChB(location - rect.wChI());
-            ConnectorPoints.Add(id, new Quaratia.DocumentModel.Objects.ConnectorPoint(unitLocation));
+            ConnectorPoints.Add(id, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Quaratia.DocumentModel.Objects.UnitPoint(unitLocation.X, unitLocation.Y)));
             OnConnectorPointsChanged(System.EventArgs.Empty);
         }
 
-        public global::Geometry.Vector2D ToAbsolute(global::Geometry.Vector2D unitLocation)
+        public global::Geometry.Vector2D ToAbsolute(Quaratia.DocumentModel.Objects.UnitPoint unitLocation)
         {
-            return ToAbsolute(unitLocation, SizingRect);
+            return ToAbsolute((unitLocation.X, unitLocation.Y), SizingRect);
         }
 
-        protected static global::Geometry.Vector2D ToAbsolute(global::Geometry.Vector2D unitLocation, object rect)
+        protected static global::Geometry.Vector2D ToAbsolute(global::Geometry.Vector2D unitLocation, nxqb.IPointQuad rect)
         {
             return exQj.dxQC.Jmrh(rect, unitLocation);
         }

@@ -144,7 +144,7 @@ using Quaratia.Authoring.Widgets;
                     // An overlay is dropped when its object is no longer wanted or now belongs to
                     // a diagram other than the active one, so overlays never outlive a page
                     // switch.
-                    if (!overlayGuids.Contains(dw.GetGuid()) || dw.GetDiagram() != diagram)
+                    if (!overlayGuids.Contains(dw.UniqueIdentifier) || dw.VCau() != diagram)
                     {
                         RemoveOverlay(dw);
                     }
@@ -152,7 +152,7 @@ using Quaratia.Authoring.Widgets;
 
                 // Lazy query: it reads the dictionary again on each Contains, so overlays added
                 // earlier in the loop below count as existing and are not added twice.
-                var currentOverlayGuids = overlays.Keys.Select(dw => dw.GetGuid());
+                var currentOverlayGuids = overlays.Keys.Select(dw => dw.UniqueIdentifier);
 
                 foreach (var guid in overlayGuids)
                 {
@@ -164,7 +164,7 @@ using Quaratia.Authoring.Widgets;
                     IDiagramObject dw = diagram.DiagramObjects.FindByGuid(guid, true, false, true);
                     // FindByGuid can return null or an object from another diagram; either case is
                     // skipped, with no overlay made.
-                    if (dw != null && dw.GetDiagram() == diagram)
+                    if (dw != null && dw.VCau() == diagram)
                     {
                         AddWidget(dw);
                     }

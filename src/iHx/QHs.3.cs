@@ -42,7 +42,7 @@ namespace iHx
         }
 
         private void eg7(object sender, EventArgs e) {
-            IgV(N3a().HyPs);
+            IgV(N3a().SecondTool);
         }
 
         private void Igo(object sender, EventArgs e) {
@@ -73,19 +73,19 @@ namespace iHx
         }
 
         private void Cgd(object sender, EventArgs e) {
-            IgV(N3a().CyPq);
+            IgV(N3a().RectangleTool);
         }
 
         private void yg9(object sender, EventArgs e) {
-            IgV(N3a().ayPO);
+            IgV(N3a().EllipseTool);
         }
 
         private void IgH(object sender, EventArgs e) {
-            IgV(N3a().PyP4);
+            IgV(N3a().EighthTool);
         }
 
         private void SgF(object sender, EventArgs e) {
-            IgV(N3a().yyPR);
+            IgV(N3a().NinthTool);
         }
 
         private void IgV(InteractionState state) {

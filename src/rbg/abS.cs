@@ -68,7 +68,7 @@ namespace rbg
 
         private ebN documentColors;
 
-        private ENn swatchSection;
+        private ContentFragment swatchSection;
 
         private kwG header;
 
@@ -333,8 +333,8 @@ namespace rbg
         private void InitializeComponents(IEnumerable<drVX> documentFills, IEnumerable<Xrna> solidFills, IEnumerable<lrb0> linearFills, IEnumerable<RadialGradient> radialFills)
         {
             Width = 236.0;
-            ENn documentSection;
-            ENn recentSection;
+            ContentFragment documentSection;
+            ContentFragment recentSection;
             AwM sectionsPanel;
             GridDefinitions.GridDefinition headerBar = new GridDefinitions.GridDefinition();
             headerBar.Width = 236.0;
@@ -379,19 +379,19 @@ namespace rbg
             colorPicker.XbS.QCM(new EventHandler(OnPickerChanged));
             colorPicker.XbS.DiagramEditor = Q0J;
             CreateSwatchLists(solidFills, linearFills, radialFills);
-            swatchSection = new ENn(nf1.i2JE(xraI.qESJ(34042)).ToUpper(), xraI.qESJ(34064), false, false);
-            swatchSection.B6m(solidSwatches);
+            swatchSection = new ContentFragment(nf1.i2JE(xraI.qESJ(34042)).ToUpper(), xraI.qESJ(34064), false, false);
+            swatchSection.Content = solidSwatches;
             ebN.vZ8 documentView = new ebN.vZ8(this, documentFills, 8, 2, false, false);
             documentView.PYL2(swatchPadding);
             documentColors = documentView;
             documentColors.HB9(new EventHandler(OnSwatchSelected));
-            documentSection = new ENn(nf1.i2JE(xraI.qESJ(34094)).ToUpper(), xraI.qESJ(34112), false, false);
-            documentSection.B6m(documentColors);
+            documentSection = new ContentFragment(nf1.i2JE(xraI.qESJ(34094)).ToUpper(), xraI.qESJ(34112), false, false);
+            documentSection.Content = documentColors;
             recentColors = new ebN.jZU(this, 8, 1);
             recentColors.PYL2(new prKz(0.0, 5.0, 0.0, 0.0));
             recentColors.HB9(new EventHandler(OnSwatchSelected));
-            recentSection = new ENn(nf1.i2JE(xraI.qESJ(34138)).ToUpper(), xraI.qESJ(34160), false, false);
-            recentSection.B6m(recentColors);
+            recentSection = new ContentFragment(nf1.i2JE(xraI.qESJ(34138)).ToUpper(), xraI.qESJ(34160), false, false);
+            recentSection.Content = recentColors;
             sectionsPanel = new AwM(true, 0.0, true, (IEnumerable<kwG>)null);
             sectionsPanel.PYL2(new prKz(16.0, 5.0, 16.0, 27.0));
             titleLabel = new MCy(nf1.i2JE(xraI.qESJ(34192)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -827,7 +827,7 @@ namespace rbg
 
         private void ShowSwatches(ebN swatches)
         {
-            swatchSection.B6m(swatches);
+            swatchSection.Content = swatches;
         }
 
         public void vNp(EventHandler<j5B<drVX>> handler)

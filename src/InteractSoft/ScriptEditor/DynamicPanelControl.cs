@@ -290,7 +290,7 @@ namespace InteractSoft.ScriptEditor
         private void ShowWidgetDiagram(WidgetNode node)
         {
             IDiagramObject diagramObject = node.GetDiagramObject();
-            Client.OpenDiagram(DiagramEditor.Diagram.GetDocument().GetId(), GetDiagramId(node, diagramObject.GetDiagram()), false);
+            Client.OpenDiagram(DiagramEditor.Diagram.GetDocument().GetId(), GetDiagramId(node, diagramObject.VCau()), false);
         }
 
         private void CutClicked(object sender, EventArgs e)
@@ -336,7 +336,7 @@ namespace InteractSoft.ScriptEditor
             if (objects == null || objects.Count == 0)
                 return;
             // The first object's diagram is passed as the source for all copied objects.
-            DiagramEditorControl.ClipboardHelper.Copy(Client, objects[0].GetDiagram(), objects, DiagramEditor.GetCopyContext(), false);
+            DiagramEditorControl.ClipboardHelper.Copy(Client, objects[0].VCau(), objects, DiagramEditor.GetCopyContext(), false);
         }
 
         private void PasteObjects()

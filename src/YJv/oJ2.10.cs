@@ -1,0 +1,77 @@
+using System;
+
+namespace YJv
+{
+    /// <summary>
+    /// Visibility notification and forced drawing of a diagram object. The shape of these members
+    /// follows the twins FRF.sR1 (VisibleChanged) and eI6b.FI6j (ForceVisible).
+    /// </summary>
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
+    {
+        private rVz.qVm visibleChangedHandlers;
+
+        private bool forceVisible;
+
+        public event EventHandler VisibleChanged
+        {
+            add
+            {
+                // The handler list is created on the first subscription; OnVisibleChanged does
+                // nothing while it is null.
+                if (visibleChangedHandlers == null)
+                {
+                    visibleChangedHandlers = new rVz.qVm();
+                }
+                visibleChangedHandlers.Add(value, true);
+            }
+            remove
+            {
+                rVz.qVm handlers = visibleChangedHandlers;
+                if (handlers == null)
+                {
+                    return;
+                }
+                handlers.Remove(value);
+            }
+        }
+
+        public virtual void OnVisibleChanged()
+        {
+            rVz.qVm handlers = visibleChangedHandlers;
+            if (handlers == null)
+            {
+                return;
+            }
+            handlers.Raise(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Draws the widget even where it is hidden. Only a widget that is not held by another
+        /// stores the flag; a held widget reads and writes its holder's, so the whole tree shares
+        /// one value. A change is announced like any other change of the widget.
+        /// </summary>
+        public virtual bool ForceVisible
+        {
+            get
+            {
+                oJ2 parent = JCa9();
+                return parent == null ? forceVisible : parent.ForceVisible;
+            }
+            set
+            {
+                oJ2 parent = JCa9();
+                if (parent != null)
+                {
+                    parent.ForceVisible = value;
+                    return;
+                }
+                if (forceVisible == value)
+                {
+                    return;
+                }
+                forceVisible = value;
+                k0hw(false, null);
+            }
+        }
+    }
+}
