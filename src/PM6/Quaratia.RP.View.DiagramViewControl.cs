@@ -39,7 +39,7 @@ namespace PM6
 			// is also cancelled when the client stays editable but no diagram is loaded.
 			if ( !IsEditable( ) )
 			{
-				CancelInteraction( true );
+				EndEdit( true );
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace PM6
 			byt4 = value;
 			if ( !byt4 )
 			{
-				CancelInteraction( true );
+				EndEdit( true );
 			}
 		}
 

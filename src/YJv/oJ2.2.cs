@@ -1,16 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.Design.User.Helper;
 using Quaratia.Geometry;
-using Quaratia.Design.Pro;
-using Quaratia.Platform.CommonService;
-using Quaratia.Application.UI;
-using RP = Quaratia.RP;
 using Quaratia.Platform;
-using Quaratia.Design.UI;
-using Quaratia.Platform.Graphics;
-using Quaratia.Design.User.DOME;
 using Quaratia.RP;
 using Rect = gxqi.Qxqy;
 using Vector = global::Geometry.Vector2D;
@@ -245,7 +237,7 @@ namespace YJv
             return exQj.dxQC.Em6r(rect, extent, true);
         }
 
-        protected void PaintBoxModel(RP.Platform.Graphics.IPainter painter)
+        protected void PaintBoxModel(Ix7j.jx7C painter)
         {
             if (a3j.f3C.kTEF)
             {
@@ -338,7 +330,7 @@ namespace YJv
 
             using (var bitmap = AppRuntime.AppHost.DebugConsole.iCx8(bitmapSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, true, true))
             {
-                graphics.tCym((yxAb.GxAR)new Color(nxAg.NxAU.Lmoe()), 0d, 0d, bitmap.Width, bitmap.Height);
+                graphics.tCym(new bxAi.MxAy(nxAg.NxAU.Lmoe()), 0d, 0d, bitmap.Width, bitmap.Height);
                 graphics.LCxJ(4d, 4d);
                 // Shifts drawing so the bounds origin, moved by the shadow offset, lands at the
                 // bitmap origin. The rendered content then fills the bitmap from its top-left
@@ -372,7 +364,7 @@ namespace YJv
 
             FillOverlay(image.U0uJ(), J0s1);
         }
-        protected void FillOverlay(RP.Platform.Graphics.IPainter render, Color color) => i0hX(render, color, Rect);
+        protected void FillOverlay(Ix7j.jx7C render, bxAi.MxAy color) => i0hX(render, color, Rect);
 
         #endregion
     }

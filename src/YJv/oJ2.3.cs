@@ -3,9 +3,7 @@ using System.Collections.Generic;
 
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.Translation;
 using Quaratia.Platform;
-using Quaratia.Renderers.Core;
 
 namespace YJv
 {

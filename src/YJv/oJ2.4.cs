@@ -280,7 +280,7 @@ namespace YJv
 				}
 				if (Jxxn.nxxf.Fm3h(style.FmuK()))
 				{
-					styles.Add(Wgh.zgc.ATuf<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(style.nm4T(), new YgM.igb<HxxX.lxxp, HxxX.lxxp>(x => (HxxX.lxxp)x.BaseStyle))));
+					styles.UnionWith(Wgh.zgc.ATuf<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(style.nm4T(), new YgM.igb<HxxX.lxxp, HxxX.lxxp>(x => (HxxX.lxxp)x.BaseStyle))));
 				}
 			}
 			return styles;
@@ -320,7 +320,7 @@ namespace YJv
 		{
 			// Returns the base of the first style in the chain whose own base is null. That base
 			// is always null, so this yields null or throws when no style matches.
-			return r00O().First((HxxX.lxxp x) => x.BaseStyle == null).BaseStyle;
+			return (HxxX.lxxp)r00O().First((HxxX.lxxp x) => x.BaseStyle == null).BaseStyle;
 		}
 
 		public bool u0MB(IEnumerable<HxxX.lxxp> styles)
@@ -409,9 +409,9 @@ namespace YJv
 
 		protected global::Overrides.OverridableValue<Sxxh.ixxc> h00J()
 		{
-			if (q0sS.S0Bd() && q0sS.g0Bl() != null)
+			if (q0sS.IsOverrideActive() && q0sS.GetOverrideStyle() != null)
 			{
-				return q0sS.g0Bl();
+				return q0sS.GetOverrideStyle();
 			}
 			return this.e0sd;
 		}

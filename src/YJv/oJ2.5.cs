@@ -87,7 +87,7 @@ namespace YJv
 			{
 				return;
 			}
-			using (q0sS.Q0Bg(renderer))
+			using (q0sS.BeginStateScope(renderer))
 			{
 				if (!DelayRender)
 				{

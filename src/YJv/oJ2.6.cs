@@ -190,7 +190,7 @@ namespace YJv
                 // tracked types nor calls u0hF. The next line adds the types instead.
                 SetIxMap(new IFe.lFK(Vmsi(), (uJ0.ILifeCycleItem)this), false, false);
             }
-            u0sX.Add(Wgh.zgc.Select<IxEvent, IxEventType>(IxMap.T0qF(), ajx.ied.igf));
+            u0sX.UnionWith(Wgh.zgc.Select<IxEvent, IxEventType>(IxMap.T0qF(), ajx.ied.igf));
         }
 
         public IFe.lFK IxMap
@@ -220,7 +220,7 @@ namespace YJv
                 IxMap.N04o(this);
                 if (updateDependents)
                 {
-                    u0sX.Add(Wgh.zgc.Select<IxEvent, IxEventType>(IxMap.T0qF(), ajx.ied.igg));
+                    u0sX.UnionWith(Wgh.zgc.Select<IxEvent, IxEventType>(IxMap.T0qF(), ajx.ied.igg));
                 }
             }
             if (updateDependents)

@@ -186,7 +186,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
         tab.AdaptiveViewId = WwO.Gw0.BinId(this.auxiliaryView.CurrentAdaptiveView);
         hF7.SameContainerObjectList selection = this.Editor.GetSelection();
         // Only the Guid of each selected item is stored, not the items themselves.
-        tab.AOP(new List<Guid>(Wgh.zgc.Select<YJv.oJ2, Guid>(selection, new YgM.igb<YJv.oJ2, Guid>(QHs.ck.cnw.cog))));
+        tab.AOP(new List<Guid>(Wgh.zgc.Select<YJv.oJ2, Guid>(selection, item => item.EmsJ())));
         odf.LdO.LOC(tabId, tab);
         this.TabManager.kt3d();
     }

@@ -22,7 +22,7 @@ namespace iHx
         {
             // The outer object is committed before the scope is read, so generation works on
             // current edits.
-            Client.CommitOuterObject(commitProperties: true);
+            Client.CommitOuterObject(true);
             Guid guid = Client.rCA5().RibbonWidgetLibraryFolderId;
             // Generation runs only when the lookup for this scope succeeds and yields a result.
             if (DHZ.nH4.rl3(Client, guid, out Icq.SpecSettings result, false, null))
@@ -68,7 +68,7 @@ namespace iHx
                 return;
             }
             // Pending edits are committed first so the exported image shows them.
-            Client.CommitOuterObject(commitProperties: true);
+            Client.CommitOuterObject(true);
             string defaultFilename = wxDc.FxDB.bJku(18596);
             // A page that is a sub-package does not give its name; the later branches and the
             // fallback name apply instead.
@@ -132,7 +132,7 @@ namespace iHx
         /// <param name="e"></param>
         private void OnExportAllImages(object sender, EventArgs e)
         {
-            Client.CommitOuterObject(commitProperties: true);
+            Client.CommitOuterObject(true);
             rR1.CR5 folderDialog = new(true);
             if (folderDialog.Khp2() != AxDialogResult.OK)
             {

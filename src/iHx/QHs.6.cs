@@ -156,9 +156,9 @@ namespace iHx
 
             Client.DCA6().InsertLink.eWdI(false);
 
-            Client.DCA6().mWNI().eWdI(Wgh.zgc.WTqi(selection, ck.cnw.com));
+            Client.DCA6().mWNI().eWdI(Wgh.zgc.WTqi(selection, item => item is Quaratia.DocumentModel.Objects.ImageBox));
 
-            Client.DCA6().vWNC().eWdI(Wgh.zgc.WTqi(selection, ck.cnw.cop));
+            Client.DCA6().vWNC().eWdI(Wgh.zgc.WTqi(selection, item => item is Quaratia.DocumentModel.Objects.ImageBox));
 
             Client.DCA6().FWN3().eWdI(Wgh.zgc.WTqi(selection, ck.cnw.coq));
 
