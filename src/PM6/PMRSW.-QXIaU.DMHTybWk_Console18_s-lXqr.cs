@@ -6,13 +6,16 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Quaratia.Constants;
-using Quaratia.Globalization;
 namespace PM6
 {
     public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         internal partial class WW6 : RMZ.VWR
         {
+            // Where the last text paste was placed, and whether the canvas has scrolled since.
+            private global::Geometry.Vector2D PynN;
+            private bool UynS;
+
             /// <summary>
             /// Provides the user-interface for pasting table shapes
             /// </summary>
@@ -69,7 +72,7 @@ namespace PM6
                     // to it.
                     using (image)
                     {
-                        Vyng(image, location, Gyn9());
+                        Vyng(image, location, ImageScale);
                     }
                 }
             }
@@ -84,7 +87,7 @@ namespace PM6
                 var xml = data.BvRB(R2i.w2y.XvRI) as byte[];
                 if (xml != null)
                 {
-                    var objParentGuids = data.BvRB(PMV6.k7y0) as Guid[];
+                    var objParentGuids = data.BvRB(wxDc.FxDB.bJku(208286)) as Guid[];
                     PasteObjects(xml, objParentGuids, true, true, location);
                 }
             }
@@ -106,7 +109,7 @@ namespace PM6
                     // Retrieve diagram objects from xml
                     var fileFrag = (gYu.LYq)Client.PCAU().e0dd(memoryStream, Diagram.Vmsi(), true /*initialize*/, Client.aCAs());
 
-                    var objects = Selection.WhereType<RTr.qT9R>().ToList();
+                    var objects = Wgh.zgc.ATu5<RTr.qT9R>(Selection).ToList();
                     // Annotations are loaded only when at least one qT9R object is selected and
                     // the fragment carries annotations.
                     if (objects.Any() && fileFrag.AnnTreeFrag.vTXh())
@@ -191,7 +194,7 @@ namespace PM6
                 // The argument must be a jxx6, or the cast throws.
                 var je = (XxxR.jxx6)a;
                 foreach (var prop in je.Props)
-                    if (aync.Contains(prop.Name))
+                    if (CopiedProperties.Contains(prop.Name))
                         prop.Overridden = false;
             }
 
@@ -241,7 +244,7 @@ namespace PM6
                     for (var col = 0; col < strings.Columns; col++)
                         table.GetCell(row, col).Text = strings[row, col];
                 // Position the shape
-                table.q0h3(exQj.dxQC.Center(table.Size, RynF()).Location, true, true);
+                table.q0h3(exQj.dxQC.Center(table.Size, VisibleArea).Location, true, true);
 
                 // Autosize row heights
                 table.AutoResizeRows();
@@ -267,7 +270,7 @@ namespace PM6
                 var imageBox = new Quaratia.DocumentModel.Objects.ImageBox(Diagram.Vmsi());
                 var bounds = location.HasValue
                     ? new gxqi.Qxqy(location.Value, size)
-                    : exQj.dxQC.Center(size, RynF());
+                    : exQj.dxQC.Center(size, VisibleArea);
                 imageBox.j0hZ(bounds, true);
                 var update = hKg.eKU.myKK(imageBox, imageData);
                 update.Commit();
@@ -319,12 +322,15 @@ namespace PM6
                     var imageSize = img != null ? lvt.gvv.kvCX(img) : new global::Quaratia.SizeD(200, 200);
 
                     // get the location of the image
-                    var normalSize = kynd(location, totalObjects, imageSize);
+                    var placement = new RMZ.WW6.se { location = location, ezr = this, offset = totalObjects };
+                    var sizing = new RMZ.WW6.sf { size = imageSize };
+                    var normalSize = kynd(ref placement, ref sizing);
 
                     if (imageData.IsSvg())
                         try
                         {
-                            normalSize = kynd(location, totalObjects, imageData.GetSize());
+                            sizing.size = imageData.GetSize();
+                            normalSize = kynd(ref placement, ref sizing);
                             // Only the first image warning is kept. A parse failure below
                             // overwrites it, so the last failure is the one shown.
                             if (ppgTopZOrderWarning == null)
@@ -463,7 +469,7 @@ namespace PM6
                     }
                     else if (myn2 != guid || UynS)
                     {
-                        PynN = exQj.dxQC.Center(vectorLabel.Size, RynF()).Location;
+                        PynN = exQj.dxQC.Center(vectorLabel.Size, VisibleArea).Location;
                     }
 
                     // After a scroll, the remembered Guid is cleared so the next paste of the same
@@ -476,7 +482,7 @@ namespace PM6
                     // Only pastes without a location are recorded with their Guid, so positioned
                     // pastes do not affect where the next repeat lands.
                     if (location == null)
-                        byn7(new nF8.qFa((YJv.oJ2)vectorLabel), Guid.Empty, Guid.Empty, guid);
+                        CascadePastedObjects(new nF8.qFa((YJv.oJ2)vectorLabel), Guid.Empty, Guid.Empty, guid);
                 }
 
                 Editor.qMYv(vectorLabel);
@@ -514,7 +520,7 @@ namespace PM6
             private void PasteObjects(byte[] xml, System.Collections.ICollection parentGuids, bool select, bool includeLocked, global::Geometry.Vector2D? location)
             {
                 // Parent Guids are passed to VynC before the fragment is parsed.
-                VynC(parentGuids);
+                ReloadMissingPackages(parentGuids);
 
                 // Create a default frag, and determine if any items are locked
 
@@ -530,7 +536,7 @@ namespace PM6
                             fileFrag.T0Ph(obj);
                 }
 
-                vynb(fileFrag.p0Ps());
+                ImportPackages(fileFrag.p0Ps());
 
                 // determine the size of our contents
                 var contentsRect = fileFrag.DiagramObjects.g0W5();
@@ -538,19 +544,19 @@ namespace PM6
                 if (!location.HasValue)
                 {
                     // Keep the contents' own location if it is still within the viewport
-                    var viewport = RynF();
+                    var viewport = VisibleArea;
                     // Contents still fully inside the viewport keep their own position. Otherwise
                     // they are centred in it.
                     if (!viewport.MChw(contentsRect))
                     {
                         // Calculate new paste location
-                        viewport = exQj.dxQC.Center(contentsRect, RynF());
+                        viewport = exQj.dxQC.Center(contentsRect, VisibleArea);
                         location = viewport.Location;
                         if (select)
                         {
                             // When selecting, the centred location is shifted by zynf.
                             location += zynf;
-                            myno();
+                            AdvanceCascadeOffset();
                         }
                     }
                 }
@@ -560,7 +566,7 @@ namespace PM6
 
                 // perform the paste
                 select = location == null && select;
-                lynI(fileFrag, select, translate);
+                PasteData(fileFrag, select, translate);
 
                 // The temporary diagram behind the fragment is disposed once its objects have been
                 // pasted.

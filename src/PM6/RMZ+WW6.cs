@@ -8,22 +8,13 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Package;
 using Quaratia.Platform;
 
-using VMp;
 using vxqL = global::Geometry.Vector2D;
 using gYu;
-using g_i;
 using nF8;
-using ph3;
 using pxsC;
 using vzf;
 using VJc;
-using Quaratia.Special;
 using System;
-using vsG;
-using nFc;
-using nFd;
-using sLQ;
-using aNP;
 
 namespace PM6
 {

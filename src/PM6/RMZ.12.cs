@@ -98,7 +98,7 @@ namespace PM6 {
             // then removed again. This applies for a preview and for keepBounds.
             if (preview | keepBounds) {
                 diagram.DiagramObjects.f0WM(croppedImages.Values);
-                RMZ.WW6.rynB(Client, Diagram, croppedImages.Values, false, false);
+                RMZ.WW6.CopyToClipboard(Client, Diagram, croppedImages.Values, false, false);
                 diagram.DiagramObjects.T0Wy(croppedImages.Values);
             }
             if (preview) {

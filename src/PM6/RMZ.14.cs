@@ -1,14 +1,7 @@
-using Quaratia.Chiron.DocActions;
 using Quaratia.DocumentModel;
-using Quaratia.DocumentModel.ClassBehaviors;
-using Quaratia.DocumentModel.Controllers;
-using Quaratia.DocumentModel.DocActions;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.Verbs;
 using Quaratia.Platform;
-using Quaratia.Platform.Clipboard;
 using Quaratia.Utilities;
-using Quaratia.Utilities.Packets;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -62,7 +55,7 @@ namespace PM6
       gYu.LYq diagramAllObjects = this.JMS6(diagram, selection1, false, out copiedIds, true, true);
       // An empty offset keeps the copied objects at their diagram coordinates inside the master.
       state.oldToNew = RMZ.CopyObjectsToDiagram((object) diagramAllObjects, global::Geometry.Vector2D.Zero, (object) state.newMaster.Diagram, false);
-      this.SywF.vynb(Wgh.zgc.WTqS<vzf.wzO>(wzO));
+      this.SywF.ImportPackages(Wgh.zgc.WTqS<vzf.wzO>(wzO));
       state.viewToObjectsToStyles = new Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>>();
       state.viewToOffset = new Dictionary<Jm8.Pma, global::Geometry.Vector2D>();
       // Rectangles and offsets are recorded for every adaptive view before the originals are
@@ -357,7 +350,7 @@ namespace PM6
       ((pJE.tJh) newDiagram).DiagramObjects.f0WM(objs1);
       // When instance notes are preserved, the annotation tree is not rebuilt for the copies.
       if (!preserveInstanceNotes)
-        RMZ.WW6.SynD(newDiagram, ((gYu.LYq) thisRef).AnnTreeFrag, oldToNew);
+        RMZ.WW6.ApplyAnnotations(newDiagram, ((gYu.LYq) thisRef).AnnTreeFrag, oldToNew);
       return oldToNew;
     }
   }

@@ -44,10 +44,10 @@ namespace PM6
 				RFO.SF0.V0xE(diagram, (Jm8.Pma view) => {
 					Dictionary<YJv.oJ2, HxxX.lxxp> dictionary = new Dictionary<YJv.oJ2, HxxX.lxxp>();
 					viewToObjectsToStyles[view] = dictionary;
-				}, includeMasters: true, multithreaded: false);
+				}, true, false);
 				// Copy recursively with fresh ids so the new objects never share identity with the
 				// master's.
-				gYu.LYq lYq = this.JMS6(diagram, diagram.DiagramObjects, removeAllReferences: false, out System.Guid[] array, recursiveCopy: true, recursiveIds: true);
+				gYu.LYq lYq = this.JMS6(diagram, diagram.DiagramObjects, false, out System.Guid[] array, true, true);
 				Dictionary<YJv.oJ2, YJv.oJ2> oldToNew = new Dictionary<YJv.oJ2, YJv.oJ2>();
 				List<YJv.oJ2> dmObjects = Wgh.zgc.ITqD<YJv.oJ2>(lYq.Diagram.DiagramObjects.M0Wx(tJh.Vmsi(), oldToNew, didRemapIds: false));
 				// A deep map also covers objects nested inside the copies, so overrides on inner
@@ -101,7 +101,7 @@ namespace PM6
 				mMUh(new chQ.VhA(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DynamicPanel>(dmObjects), tJh, (Jm8.Pma view) => tMUK(viewToObjectsToStyles, view, oldToNewDeep, parentToMasterView), new global::MelsaVanLib.Edits.CommandEditBase[]
 				{
 					sMU0(current, Quaratia.DocumentModel.RetainAnn.None),
-					NMYB(dmObjects, current.X0TH(), vxqL, null, coalesce: false),
+					NMYB(dmObjects, current.X0TH(), vxqL, null, keepOffset: false),
 					lcK.ScS.u0Lf(tJh, annotations, null),
 					wEP.uEl.vv0n(tJh, dmObjects, current.U0TJ())
 				}), true);
@@ -196,10 +196,10 @@ namespace PM6
 				RFO.SF0.V0xE(diagram, (Jm8.Pma view) => {
 					Dictionary<YJv.oJ2, HxxX.lxxp> value = new Dictionary<YJv.oJ2, HxxX.lxxp>();
 					viewToObjectsToStyles[view] = value;
-				}, includeMasters: true, multithreaded: false);
+				}, true, false);
 				// Ids are already remapped during the copy, hence didRemapIds: true in the next
 				// step.
-				gYu.LYq lYq = this.JMS6(diagram, diagram.DiagramObjects, removeAllReferences: false, out System.Guid[] array, recursiveCopy: true, recursiveIds: true);
+				gYu.LYq lYq = this.JMS6(diagram, diagram.DiagramObjects, false, out System.Guid[] array, true, true);
 				Dictionary<YJv.oJ2, YJv.oJ2> oldToNew = new Dictionary<YJv.oJ2, YJv.oJ2>();
 				List<YJv.oJ2> list3 = Wgh.zgc.ITqD<YJv.oJ2>(lYq.Diagram.DiagramObjects.M0Wx(tJh.Vmsi(), oldToNew, didRemapIds: true));
 				// With one state or fewer the panel itself is deleted; otherwise only the first
@@ -214,7 +214,7 @@ namespace PM6
 				mMUh(new chQ.VhA(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DynamicPanel>(list3), tJh, (Jm8.Pma view) => tMUK(viewToObjectsToStyles, view, oldToNew, null), new global::MelsaVanLib.Edits.CommandEditBase[]
 				{
 					iO,
-					NMYB(list3, current.X0TH(), current.W0Tq(), null, coalesce: false),
+					NMYB(list3, current.X0TH(), current.W0Tq(), null, keepOffset: false),
 					wEP.uEl.vv0n(tJh, list3, num2)
 				}), true);
 			}
@@ -336,7 +336,7 @@ namespace PM6
 					vectorShape.A0hb(0.0, 0.0);
 				}
 			}
-			list.Add(NMYB(list2, a.X0TH(), default(global::Geometry.Vector2D), null, coalesce: false));
+			list.Add(NMYB(list2, a.X0TH(), default(global::Geometry.Vector2D), null, keepOffset: false));
 			// New shapes sit directly above the original.
 			list.Add(wEP.uEl.vv0n(tJh, list2, a.U0TJ() + 1));
 			return list;

@@ -4,7 +4,6 @@ using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Host;
 using Quaratia.Platform;
-using Quaratia.Program;
 using Quaratia.Util;
 
 namespace PM6

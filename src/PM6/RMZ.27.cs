@@ -16,7 +16,6 @@ using Pcy;
 using pJE;
 using Qc5;
 using rVz;
-using scR;
 using tcJ;
 using uJ0;
 using UcM;

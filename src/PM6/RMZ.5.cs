@@ -2,13 +2,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.Objects.PageLogic;
 using Quaratia.Platform;
-using Quaratia.Platform.Contracts;
 using Quaratia.Platform.Data;
-using FSharpExts;
-using PMExt;
 using Position = Quaratia.Platform.Position;
+using IContext = global::Ix7j.jx7C;
+using Path = global::LSO.Zone;
+using Rect = global::gxqi.Qxqy;
+using Node = global::Strokes.StrokePen;
+using PageDiag = global::yYd.cYx;
 
 namespace PM6
 {

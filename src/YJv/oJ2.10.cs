@@ -35,6 +35,21 @@ namespace YJv
             }
         }
 
+        /// <summary>
+        /// The label lists and trees show: the name, or the friendly type name while the object
+        /// is unnamed (as Jm8.Pma.DisplayName falls back to its default name).
+        /// </summary>
+        public virtual string DisplayName
+        {
+            get { return global::MelsaVan.StringExtensions.IfEmptyUse(Name, FriendlyTypeName); }
+        }
+
+        /// <summary>The objects this one holds, to walk the object tree; a plain object holds none.</summary>
+        public virtual System.Collections.Generic.IEnumerable<Gxd9.MxdE> SubObjects
+        {
+            get { return new Gxd9.MxdE[0]; }
+        }
+
         public virtual void OnVisibleChanged()
         {
             rVz.qVm handlers = visibleChangedHandlers;

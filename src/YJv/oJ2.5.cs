@@ -176,13 +176,13 @@ namespace YJv
 			Layer layer = this as Layer;
 			if (layer != null)
 			{
-				traps.XTWY(Wgh.zgc.Select<oJ2, IDisposable>(layer.DiagramObjects, new YgM.igb<oJ2, IDisposable>(ifz)));
+				traps.XTWY(Wgh.zgc.Select<oJ2, IDisposable>(layer.DiagramObjects, new YgM.igb<oJ2, IDisposable>(ajx.ied.ifz)));
 			}
 			// Passing -1 skips trapping repeaters; any other value is handed to each repeater as
 			// its limit.
 			if (repeaterLimit != -1)
 			{
-				traps.XTWY(Wgh.zgc.Select<Repeater, IDisposable>(Wgh.zgc.ATu5<Repeater>(LJz.DiagramObjectExtensions.FlattenObject(this, false, true, true, false, null)), new YgM.igb<Repeater, IDisposable>(repeater => iio(repeater, repeaterLimit))));
+				traps.XTWY(Wgh.zgc.Select<Repeater, IDisposable>(Wgh.zgc.ATu5<Repeater>(LJz.DiagramObjectExtensions.FlattenObject(this, false, true, true, false, null)), new YgM.igb<Repeater, IDisposable>(new ako { repeaterLimit = repeaterLimit }.iio)));
 			}
 			IDisposable trap = TrapOverrides((IDisposable)traps);
 			HxxX.lxxp inheritedStyle = PlacedStyleToInherit;
@@ -251,7 +251,7 @@ namespace YJv
 		public IDisposable TrapOverrides(int rootKey, IDisposable extraTrap)
 		{
 			UpdateOverrides(new BUW.DUD(OverridableAction.Override, rootKey, true, false));
-			return new RUk.lUN(new Lg5.Ogg(() => iir(rootKey)), extraTrap);
+			return new RUk.lUN(new Lg5.Ogg(new akp { iiq = this, rootKey = rootKey }.iir), extraTrap);
 		}
 
 		/// <summary>
@@ -260,7 +260,7 @@ namespace YJv
 		public IDisposable E0MN(int rootKey)
 		{
 			UpdateOverrides(new BUW.DUD(OverridableAction.Disable, rootKey, false, false));
-			return new RUk.lUN(new Lg5.Ogg(() => iit(rootKey)), null);
+			return new RUk.lUN(new Lg5.Ogg(new akq { iis = this, rootKey = rootKey }.iit), null);
 		}
 
 		/// <summary>
@@ -331,7 +331,7 @@ namespace YJv
 			{
 				return false;
 			}
-			Dictionary<Guid, ConnectorPoint> points = M0h0();
+			Dictionary<Guid, ConnectorPoint> points = ConnectorPoints;
 			if (Wgh.zgc.Count<KeyValuePair<Guid, ConnectorPoint>>((ICollection<KeyValuePair<Guid, ConnectorPoint>>)N0sM) != Wgh.zgc.Count<KeyValuePair<Guid, ConnectorPoint>>((ICollection<KeyValuePair<Guid, ConnectorPoint>>)points))
 			{
 				return true;
@@ -342,7 +342,7 @@ namespace YJv
 				{
 					return true;
 				}
-				if (!(N0sM[key].UnitRelativeLocation == points[key].UnitRelativeLocation))
+				if (!N0sM[key].UnitRelativeLocation.Equals(points[key].UnitRelativeLocation))
 				{
 					return true;
 				}

@@ -135,7 +135,7 @@ namespace iHx
 
 		private void FPs(object sender, System.EventArgs e)
 		{
-			lcK.ScS item = lcK.ScS.I0Le(Editor.Diagram);
+			lcK.ScS item = lcK.ScS.ForPasteAfterEvent(Editor.Diagram);
 			if (item != null)
 			{
 				RCQS(item);
@@ -242,48 +242,48 @@ namespace iHx
 			{
 				return;
 			}
-			bool global = dialog.sMPr();
+			bool global = dialog.OptionSelected;
 			List<rYS.RulerGuideInfo> guides = new List<rYS.RulerGuideInfo>();
-			int x = dialog.YMP9();
-			if (dialog.MMPl() > 0)
+			int x = dialog.FirstValue4;
+			if (dialog.FirstValue1 > 0)
 			{
-				if (dialog.YMP9() > 0)
+				if (dialog.FirstValue4 > 0)
 				{
 					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
 				}
 				int column = 0;
-				while (column < dialog.MMPl())
+				while (column < dialog.FirstValue1)
 				{
 					if (column != 0)
 					{
-						x += dialog.YMPo();
+						x += dialog.FirstValue3;
 						guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
 					}
-					x += dialog.tMPb();
+					x += dialog.FirstValue2;
 					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
 					column++;
 				}
-				if (dialog.YMP9() > 0)
+				if (dialog.FirstValue4 > 0)
 				{
-					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x + dialog.YMP9(), false, global));
+					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x + dialog.FirstValue4, false, global));
 				}
 			}
-			int y = dialog.PMPU();
-			if (dialog.iMPV() > 0)
+			int y = dialog.SecondValue4;
+			if (dialog.SecondValue1 > 0)
 			{
-				if (dialog.PMPU() > 0)
+				if (dialog.SecondValue4 > 0)
 				{
 					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
 				}
 				int row = 0;
-				while (row < dialog.iMPV())
+				while (row < dialog.SecondValue1)
 				{
 					if (row != 0)
 					{
-						y += dialog.iMPN();
+						y += dialog.SecondValue3;
 						guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
 					}
-					y += dialog.pMP5();
+					y += dialog.SecondValue2;
 					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
 					row++;
 				}
@@ -299,11 +299,11 @@ namespace iHx
 			List<TYi.RulerGuide> guides = new List<TYi.RulerGuide>();
 			if (Editor.ShowPageGuides && Editor.Diagram != null)
 			{
-				guides.AddRange(Wgh.zgc.bTuF<TYi.RulerGuide>(Editor.Diagram.e0tu().X01O(), new YgM.igb<TYi.RulerGuide, bool>(V3v)));
+				guides.AddRange(Wgh.zgc.bTuF<TYi.RulerGuide>(Editor.Diagram.e0tu().RulerGuides, new YgM.igb<TYi.RulerGuide, bool>(V3v)));
 			}
 			if (Editor.ShowGlobalGuides)
 			{
-				guides.AddRange(Wgh.zgc.bTuF<TYi.RulerGuide>(auxiliaryView.DefaultViewDefinitions.X01O(), new YgM.igb<TYi.RulerGuide, bool>(C3s)));
+				guides.AddRange(Wgh.zgc.bTuF<TYi.RulerGuide>(auxiliaryView.DefaultViewDefinitions.RulerGuides, new YgM.igb<TYi.RulerGuide, bool>(C3s)));
 			}
 			if (guides.Count > 0)
 			{
@@ -318,7 +318,7 @@ namespace iHx
 			{
 				return;
 			}
-			dialog.EMJ3();
+			dialog.SaveChanges();
 			settingsExtension.jy0M();
 		}
 

@@ -15,7 +15,7 @@ namespace ojl
 		private bool _modified;
 		private int _selectedIndex;
 
-		public Mjr(dml.smr variables, Ppf.opO client) : base()
+		public Mjr(Ppf.opO client, dml.smr variables) : base()
 		{
 			// The grid is created here so the field is never null before layout runs; BuildLayout
 			// replaces it with a fresh instance.

@@ -8,12 +8,11 @@ namespace uJ0
     /// </summary>
     public interface ILifeCycleItem
     {
-        void AddProcessingStateChanged(EventHandler handler);
-        void RemoveProcessingStateChanged(EventHandler handler);
-        IFe.lFK GetState();
+        event EventHandler IxMapChanged;
+        IFe.lFK jCaS();
+        void RemoveTrackedEvents();
         void UpdateIxMap();
-        void Refresh();
         string TypeName { get;  }
-        qzn GetIxMap();
+        qzn KCcA();
     }
 }

@@ -90,7 +90,7 @@ namespace xTK
             hdw.Xdn client = GetController().Client;
             IEnumerable<IFe.lFK> maps = client.ICAd().T0wv<YJv.oJ2>(true, true, true)
                 .Select(diagramObject => diagramObject.IxMap)
-                .Concat(new IFe.lFK[] { (client.OxA() as uJ0.ILifeCycleItem)?.GetState() })
+                .Concat(new IFe.lFK[] { (client.OxA() as uJ0.ILifeCycleItem)?.jCaS() })
                 .Where(map => map != null);
             CF6.oFZ path = VylF();
             // Each action is asked only for the info at this node's path; OfType drops the nulls

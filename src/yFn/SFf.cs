@@ -133,6 +133,39 @@ namespace yFn
         }
 
         /// <summary>
+        /// Applies the settings to the object's style, a base style setting first. In edit-all
+        /// mode the overridden names are cleared from every view style and the settings go to the
+        /// object's own style; else to the styles in force in the current view. With merge set, a
+        /// new base style also clears what it sets (every name when the sheet lacks it).
+        /// </summary>
+        public void p0am(List<dxd7.PropertyValue> props, bool merge = false)
+        {
+            yxda.Cxdq<Guid> baseStyle = Xxsz.fxsm.omWs(props);
+            IEnumerable<PName> clearNames = null;
+            if (Jxxn.nxxf.Overridden(baseStyle))
+            {
+                if (merge)
+                {
+                    Rxx1.cxx5 style = uCEn().PageStyleSheet.em1A(baseStyle.Value, true);
+                    clearNames = style != null ? style.QmBB() : Rxx1.cxx5.Lm4D;
+                }
+                props.Remove(baseStyle);
+                props.Insert(0, baseStyle);
+            }
+            if (uCEn().EditAllAdaptive)
+            {
+                List<PName> names = new List<PName>(Xxsz.fxsm.hmmp(Xxsz.fxsm.Pmmz(props)));
+                foreach (Rxx1.cxx5 style in adaptiveStyles.Values)
+                {
+                    new IxxO.hxx0(style).ClearProps(names);
+                }
+                new IxxO.hxx0(f0aU(), DefaultStyle).ApplyProps(props, clearNames, null);
+                return;
+            }
+            x0aT(CurrentAdaptiveView).ApplyProps(props, clearNames, null);
+        }
+
+        /// <summary>
         /// Moves the style of view fromId to view toId (a copied view set gives its views new
         /// ids). An empty or missing target is replaced outright; otherwise the moved style takes
         /// over and the target's own settings are written back on top. The objects of the diagram
@@ -396,6 +429,16 @@ namespace yFn
         {
             Jm8.Pma view = W0is() ? uCEn().CurrentAdaptiveView : null;
             Diagram.Update(Qwt.awv.Normal(view, recurseIntoPanels, bubbleToContainingFeatures, bubbleUpOnly, suppressUpdate));
+        }
+
+        /// <summary>
+        /// Drops the diagram without disposing it (a master page loaded only to copy from). Build
+        /// A also stamps its unique id with the time and the caller's stack; that id's separator
+        /// is a hidden string, so that part is left out.
+        /// </summary>
+        public void d0xY()
+        {
+            diagram = null;
         }
 
         public virtual bool CanAnnotate
