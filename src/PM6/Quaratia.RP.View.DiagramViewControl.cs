@@ -340,7 +340,7 @@ namespace PM6
 				vyh1 = value;
 				// Every assignment raises the change notification, even when the same instance is
 				// assigned again.
-				CapabilitiesChanged( System.EventArgs.Empty );
+				XMS1( System.EventArgs.Empty );
 			}
 		}
 

@@ -97,6 +97,15 @@ namespace PM6
         }
 
         /// <summary>
+        /// Raises the capability change (Eywn, whose handlers AddHandlerTwo registers); starting or
+        /// ending a text edit changes what the editor can do.
+        /// </summary>
+        private void XMS1(EventArgs e)
+        {
+            Eywn.Raise(this, e);
+        }
+
+        /// <summary>
         /// Of the two drag kinds, only the first one clears itself here. The later resets run in
         /// both cases, so no drag state survives this call.
         /// </summary>

@@ -23,7 +23,7 @@ namespace PM6
                 GetOpenDynamicPanel().u0hF(true, true);
             }
 
-            List<DynamicPanel> dynamicPanelList = xM6M();
+            List<DynamicPanel> dynamicPanelList = GetOpenDynamicPanels();
             YJv.oJ2 child = GetOpenContainerWidget();
             // Walks the nested panels outward: each panel selects the state containing the
             // previous child, so every enclosing panel shows the path down to the edited diagram.
@@ -43,7 +43,7 @@ namespace PM6
                 child = dynamicPanel;
             }
 
-            foreach (Repeater repeater in mM6y())
+            foreach (Repeater repeater in GetOpenRepeaters())
             {
                 repeater.BaseDiagram.m0tw(true);
                 repeater.ClearEvalCacheAllKeys();
@@ -176,6 +176,11 @@ namespace PM6
         private void mM6W(EventArgs e)
         {
             Qyhd.Raise(this, e);
+        }
+
+        private void JMS3(mS1.DiagramObjectEventArgs e)
+        {
+            Ryw5.Raise(this, e);
         }
 
         private void PM6B(pJE.tJh diagram, Layer layer)

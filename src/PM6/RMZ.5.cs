@@ -193,6 +193,94 @@ namespace PM6
             return (result + container.OffsetToEditorDiagram(Diagram)) * BMAA();
         }
 
+        /// <summary>
+        /// Outlines the rect on the given sides (build A's twin is Lc1K.MoreVisualDecorators
+        /// DrawBorderWithPosition, build B's sQP.HQ4.HGVj). The rect is taken into page units and
+        /// shrunk by inset: -0.5 puts a solid outline half a pixel outside, 0.5 the dashed markers
+        /// inside.
+        /// </summary>
+        private void QMN7(IContext context, Rect rect, Node pen, double inset, Position position = Position.All)
+        {
+            // An empty rect still gets a visible 100 by 100 outline at its location.
+            if (rect.Size.IsEmpty())
+            {
+                rect = new Rect(rect.Location, new global::Quaratia.SizeD(100.0, 100.0));
+            }
+            var outline = exQj.dxQC.Cmr0(rect, context) - inset;
+            var topLeft = outline[Position.TopLeft];
+            var topRight = outline[Position.TopRight];
+            var bottomRight = outline[Position.BottomRight];
+            var bottomLeft = outline[Position.BottomLeft];
+            using (EnterContext(context, false))
+            {
+                // FillHorizontal and FillVertical draw two separate lines, never joined at a corner.
+                if (position == Position.FillHorizontal)
+                {
+                    context.tCyd(pen, new rxAc.PathData(topLeft, bottomLeft));
+                    context.tCyd(pen, new rxAc.PathData(topRight, bottomRight));
+                }
+                else if (position == Position.FillVertical)
+                {
+                    context.tCyd(pen, new rxAc.PathData(topLeft, topRight));
+                    context.tCyd(pen, new rxAc.PathData(bottomLeft, bottomRight));
+                }
+                else if (!global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
+                {
+                    // Each open path starts just after its missing side, so the remaining sides
+                    // join into one unbroken line.
+                    var path = new rxAc.PathData(null, BoxModel.BorderBox);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
+                        path.AddLine(topLeft, topRight);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
+                        path.AddLine(topRight, bottomRight);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
+                        path.AddLine(bottomRight, bottomLeft);
+                    context.tCyd(pen, path);
+                }
+                else if (!global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
+                {
+                    var path = new rxAc.PathData(null, BoxModel.BorderBox);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
+                        path.AddLine(topRight, bottomRight);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
+                        path.AddLine(bottomRight, bottomLeft);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
+                        path.AddLine(bottomLeft, topLeft);
+                    context.tCyd(pen, path);
+                }
+                else if (!global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
+                {
+                    var path = new rxAc.PathData(null, BoxModel.BorderBox);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
+                        path.AddLine(bottomRight, bottomLeft);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
+                        path.AddLine(bottomLeft, topLeft);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
+                        path.AddLine(topLeft, topRight);
+                    context.tCyd(pen, path);
+                }
+                else if (!global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
+                {
+                    var path = new rxAc.PathData(null, BoxModel.BorderBox);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
+                        path.AddLine(bottomLeft, topLeft);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
+                        path.AddLine(topLeft, topRight);
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
+                        path.AddLine(topRight, bottomRight);
+                    context.tCyd(pen, path);
+                }
+                else
+                {
+                    // With every side present the rect is one closed figure, so all four corners
+                    // join.
+                    var path = new rxAc.PathData(topLeft, topRight, bottomRight, bottomLeft, topLeft);
+                    path.ClosePath();
+                    context.tCyd(pen, path);
+                }
+            }
+        }
+
         private void JMNF(IContext context)
         {
             if (Diagram == null || fMXv())

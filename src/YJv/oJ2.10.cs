@@ -12,6 +12,18 @@ namespace YJv
 
         private bool forceVisible;
 
+        private bool settingStateStyle;
+
+        /// <summary>
+        /// True only while the state style is being set. A contained object reports its
+        /// container's flag (twins: FRF.Element.SettingStateStyle, Quaratia.widget).
+        /// </summary>
+        public virtual bool SettingStateStyle
+        {
+            get { return IsContained ? JCa9().settingStateStyle : settingStateStyle; }
+            private set { settingStateStyle = value; }
+        }
+
         public event EventHandler VisibleChanged
         {
             add

@@ -270,7 +270,7 @@ namespace YJv
             {
                 foreach (var rect in rects)
                 {
-                    if (rect.Contains(point.X, point.Y))
+                    if (rect.Contains(point))
                         return true;
                 }
                 return false;

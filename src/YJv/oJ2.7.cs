@@ -418,7 +418,7 @@ namespace YJv {
             /// location; igc and igd do the reverse.
             /// </summary>
             internal QxsL.kxsj iga(Quaratia.DocumentModel.Objects.ConnectorPoint point) {
-                return DalvoBex.LxHj.JmGM(point.UnitRelativeLocation);
+                return DalvoBex.LxHj.JmGM((point.UnitRelativeLocation.X, point.UnitRelativeLocation.Y));
             }
 
             internal Quaratia.DocumentModel.Objects.ConnectorPoint igc(QxsL.kxsj saveable) {
@@ -604,28 +604,6 @@ namespace YJv {
             internal static aka TdsA() {
                 return Udsd;
             }
-        }
-
-        private sealed partial class akb: IEnumerable<nxqb.IPointQuad>, IEnumerable, IEnumerator<nxqb.IPointQuad>, IEnumerator, IDisposable {
-            private int igp;
-            private nxqb.IPointQuad igq;
-            private int igr;
-            public oJ2 igs;
-            private bool border;
-            public bool igt;
-            private bool shadow;
-            public bool igu;
-            internal static akb MdsR;
-
-            [System.Diagnostics.DebuggerHiddenAttribute]
-            public akb(int initialState) {
-                VxDz.txDm.oWct5B();
-                igp = initialState;
-                igr = Environment.CurrentManagedThreadId;
-            }
-    
-            [System.Diagnostics.DebuggerHiddenAttribute]
-            void IDisposable.Dispose() {}
         }
     }
 }

@@ -34,6 +34,39 @@ namespace kxTi
             return Style[name];
         }
 
+        private global::Events.WeakEvent<uv8.Tvu<Quaratia.Constants.PName>> propertyChangedHandlers;
+
+        public void gWDA(System.EventHandler<uv8.Tvu<Quaratia.Constants.PName>> handler)
+        {
+            propertyChangedHandlers ??= new global::Events.WeakEvent<uv8.Tvu<Quaratia.Constants.PName>>();
+            propertyChangedHandlers.Add(handler, true);
+        }
+
+        public void iWDQ(uv8.Tvu<Quaratia.Constants.PName> e)
+        {
+            propertyChangedHandlers?.Raise(this, e);
+        }
+
+        /// <summary>The value of a style setting by property name.</summary>
+        public object this[Quaratia.Constants.PName name]
+        {
+            get { return Style[name].MCyp(); }
+            set { Style[name].UCyC(value); }
+        }
+
+        /// <summary>
+        /// Sets the opacity; asking for zero when it is already zero gives full opacity instead.
+        /// </summary>
+        public void PWD7(double opacity)
+        {
+            double current = 1.0;
+            if (this[Quaratia.Constants.PName.OPACITY] != null)
+            {
+                current = (double)this[Quaratia.Constants.PName.OPACITY];
+            }
+            this[Quaratia.Constants.PName.OPACITY] = global::Shared.Numerics.NumberExtensions.IsZero(current, 0.00001) && global::Shared.Numerics.NumberExtensions.IsZero(opacity, 0.00001) ? 1.0 : opacity;
+        }
+
         /// <summary>The id of the base style; empty when the selection mixes base styles.</summary>
         public System.Guid cWD2()
         {

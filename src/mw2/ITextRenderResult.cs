@@ -6,6 +6,6 @@ namespace mw2
     public interface ITextRenderResult
     {
         void Update(Qwt.awv info);
-        wxsG.ixs8 GetText();
+        wxsG.ixs8 uCEn();
     }
 }

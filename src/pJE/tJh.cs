@@ -36,12 +36,13 @@ namespace pJE
 
         public IxxO.hxx0 y0wn()
         {
-            return PageFragment.f0aU();
+            return PageFragment.x0aT(PageFragment.CurrentAdaptiveView);
         }
 
         public IxxO.hxx0 i0wY()
         {
-            return RFO.SF0.X0xG(this).f0aU();
+            yFn.SFf page = RFO.SF0.X0xG(this);
+            return page.x0aT(page.CurrentAdaptiveView);
         }
 
         public virtual Guid RCFy() { return Guid.Empty; }
@@ -1381,7 +1382,7 @@ namespace pJE
             {
                 this.RepairItemOrder(tree, child, ref changed);
             }
-            Hly.Xl6<YJv.oJ2, iFk.TreeMapNode> owned = new Hly.Xl6<YJv.oJ2, iFk.TreeMapNode>();
+            global::Common.Collections.MultiValueDictionary<YJv.oJ2, iFk.TreeMapNode> owned = new global::Common.Collections.MultiValueDictionary<YJv.oJ2, iFk.TreeMapNode>();
             List<iFk.TreeMapNode> unowned = new List<iFk.TreeMapNode>();
             foreach (iFk.TreeMapNode child in children)
             {
@@ -1405,7 +1406,7 @@ namespace pJE
             // unowned ones.
             int position = 0;
             MoveItems(unowned, tree, node, ref position);
-            using (List<YJv.oJ2>.Enumerator owners = DiagramObjects.w0W3(owned.pTOF()).GetEnumerator())
+            using (List<YJv.oJ2>.Enumerator owners = DiagramObjects.w0W3(owned.Keys).GetEnumerator())
             {
                 while (owners.MoveNext())
                 {

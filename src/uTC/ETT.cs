@@ -411,7 +411,7 @@ namespace uTC
                         // The handler is removed from the old model before the base class switches
                         // documents and is attached again afterwards, so one model never holds it
                         // twice.
-                        GetModel().RemoveProcessingStateChanged(new EventHandler(OnModelChanged));
+                        GetModel().IxMapChanged -= new EventHandler(OnModelChanged);
                     }
                     // The model is reloaded only when reloading is not suppressed, the model
                     // differs from the one of the previous document, and the model still points
@@ -419,9 +419,9 @@ namespace uTC
                     if (!suppressReload
                         && (a == null || !ReferenceEquals(GetModel(), ((IFe.lFK)a).y047()))
                         && GetModel() != null
-                        && GetModel().GetState() == Dhvx())
+                        && GetModel().jCaS() == Dhvx())
                     {
-                        GetModel().zCas();
+                        GetModel().UpdateIxMap();
                     }
                 }
                 base.QCDk(a);
@@ -432,7 +432,7 @@ namespace uTC
                 {
                     if (GetModel() != null)
                     {
-                        GetModel().AddProcessingStateChanged(new EventHandler(OnModelChanged));
+                        GetModel().IxMapChanged += new EventHandler(OnModelChanged);
                     }
                     ApplyDurations(pdN.Yd3.CB0());
                 }
@@ -490,7 +490,7 @@ namespace uTC
             {
                 return;
             }
-            QCDk(GetModel().GetState());
+            QCDk(GetModel().jCaS());
         }
 
         [SpecialName]

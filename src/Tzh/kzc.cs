@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Tzh
+{
+    /// <summary>An object that holds diagrams of its own (repeaters, dynamic panels).</summary>
+    public interface kzc
+    {
+        IEnumerable<Guid> AllContainedDiagramIds { get; }
+    }
+}
