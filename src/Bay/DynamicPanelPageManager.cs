@@ -588,11 +588,11 @@ namespace Bay
 		}
 
 		var size
-			= this.Tt9e(this);
+			= Tt9e(this);
 
 		return
 			size.X
-				> this.Tt9e(this.DiagramEditor).X;
+				> Tt9e(this.DiagramEditor).X;
 	}
 
     #endregion Client Helpers.

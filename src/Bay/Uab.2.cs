@@ -2,23 +2,10 @@ using Quaratia;
 using Quaratia.Constants;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.GUI;
-using Quaratia.Interactions.Conditions;
 using Quaratia.Platform;
-using BoltFunctionEditor;
-using Canvas_BoltConfigs;
-using Canvas_Dependencies;
-using Canvas_Layers;
-using Canvas_Other;
-using Canvas_RMB;
-using Canvas_Shapes;
 using Cvq;
 using DNa;
-using FlowDiagram;
-using FlowDiagramMVC;
-using FPRPC;
 using HgT;
-using hG0;
 using Jr9;
 using kaa;
 using kaM;
@@ -72,12 +59,12 @@ namespace Bay
 
         private void Et9m(object sender, EventArgs e)
         {
-            f98();
+            MoveNodes(MoveNodesDirection.Down, true);
         }
 
         private void yt9W(object sender, EventArgs e)
         {
-            I9d();
+            MoveNodes(MoveNodesDirection.Up, true);
         }
 
         private DynamicPanelStateOrderEdit rt9B(List<tQX.ElementBase> nodes, int index)

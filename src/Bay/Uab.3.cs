@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel.Objects;
-using RPCSchema;
-using Executable;
 using Interop;
-using Utility;
 
 namespace Bay
 {
@@ -16,12 +13,12 @@ namespace Bay
             // Only the first selected item is considered; its panel takes precedence over the
             // argument.
             var oldStateIndexes = nFk().ToList();
-            TreeViewItem oldStateIndex;
-            if (Wgh.zgc.PTqx<TreeViewItem>(oldStateIndexes))
+            tQX.ElementBase oldStateIndex;
+            if (Wgh.zgc.PTqx<tQX.ElementBase>(oldStateIndexes))
                 oldStateIndex = oldStateIndexes[0];
             else
                 oldStateIndex = null;
-            var panelStateItem = oldStateIndex as DiagramTreePanelState;
+            var panelStateItem = oldStateIndex as daG.la8;
 
             DynamicPanel Object;
             if (panelStateItem != null)
@@ -37,9 +34,9 @@ namespace Bay
 
             // The edit list is every existing state plus one new entry whose state is null, which
             // marks the state to create.
-            var collectItems2 = Object.PanelStates.Select((DynamicPanelState NameState) => new Pair<string, DynamicPanelState>(NameState.Name, NameState)).ToList();
+            var collectItems2 = Object.PanelStates.Select((global::Quaratia.Diagram.Interface.PanelState NameState) => new oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>(NameState.Name, NameState)).ToList();
             string newStateName = Object.GetNewStateName(null, I2a);
-            collectItems2.Add(new Pair<string, DynamicPanelState>(newStateName, null));
+            collectItems2.Add(new oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>(newStateName, null));
             // Capture the selection before the edit so it can be put back once the command has
             // run.
             var selectedIds = xFQ().ToList();
@@ -48,8 +45,8 @@ namespace Bay
 
             // If the selected state item is expanded, select its last child, which is taken to be
             // the new state; otherwise fall back to the last item from zHS.
-            var newStateItem = Wgh.zgc.RTqu<TreeViewItem>(nFk());
-            if (newStateItem is DiagramTreePanelState && newStateItem.BCRt())
+            var newStateItem = Wgh.zgc.RTqu<tQX.ElementBase>(nFk());
+            if (newStateItem is daG.la8 && newStateItem.BCRt())
             {
                 Ct9u(newStateItem.GetChildren().Last());
             }
@@ -64,19 +61,9 @@ namespace Bay
             qt9a(a, b);
         }
 
-        protected override void RCQS(ICommand a)
+        protected void RCQS(global::MelsaVanLib.Edits.CommandEditBase a)
         {
-            var op = a as BayOperation;
-            if (op == null)
-            {
-                var opFolder = a as BayOperationFolder;
-                if (opFolder != null)
-                {
-                    opFolder.C0Lr().First();
-                }
-            }
-
-            ((IBayOperationHost)this.Client.nCA0()).OCQ5(a, false);
+            ((iHx.QHs)this.Client.nCA0()).OCQ5(a, false);
         }
 
         public override bool kC2P()
@@ -106,36 +93,36 @@ namespace Bay
         {
             // Before switching diagrams, save the tree state under the id of the diagram being
             // left and detach its handlers, so the old diagram stops driving this tree.
-            if (QtH3 != null)
+            if (diagram != null)
             {
-                ktH1[OtHK] = Host.GCG9();
-                this.QtH3.DiagramObjects.Y0WX(Rt9G);
-                this.QtH3.DiagramObjects.a0WL(Ht9Q);
-                this.QtH3.DiagramObjects.h0Bt(pt9E);
-                this.QtH3.s0tC(bt9I);
+                cachedSizes[packageGuid] = Host.GCG9();
+                this.diagram.DiagramObjects.Y0WX(Rt9G);
+                this.diagram.DiagramObjects.a0WL(Ht9Q);
+                this.diagram.DiagramObjects.h0Bt(pt9E);
+                this.diagram.s0tC(bt9I);
             }
 
             var object_ = this.Client.cCAx();
             if (object_ == null)
             {
-                // With no current diagram the tree is emptied, and QtH3 is nulled so the next call
+                // With no current diagram the tree is emptied, and diagram is nulled so the next call
                 // skips the detach step above.
                 this.YHJ();
-                this.QtH3 = null;
+                this.diagram = null;
                 return;
             }
 
-            var editorView = object_ as DiagramEditorView;
+            var editorView = object_ as yFn.SFf;
             if (editorView != null)
             {
-                this.QtH3 = editorView.Diagram;
+                this.diagram = editorView.Diagram;
             }
             else
             {
-                this.QtH3 = (Quaratia.Diagram)object_;
+                this.diagram = (pJE.tJh)object_;
             }
             btHi().Clear();
-            utHg(LJz.DiagramObjectExtensions.ToObjectSet(this.QtH3.T0wv<DiagramObject>(true, false, true)));
+            utHg(LJz.DiagramObjectExtensions.ToObjectSet(this.diagram.T0wv<DiagramObject>(true, false, true)));
             this.QCRL();
 
             var object1 = this.Client.nCA0();
@@ -153,12 +140,12 @@ namespace Bay
 
             // Attach the same four handlers that were detached above, so each diagram is
             // subscribed only while it is shown.
-            if (this.QtH3 != null)
+            if (this.diagram != null)
             {
-                this.QtH3.DiagramObjects.w0Wp(Rt9G);
-                this.QtH3.DiagramObjects.m0Wj(Ht9Q);
-                this.QtH3.DiagramObjects.J0Bw(pt9E);
-                this.QtH3.o0tZ(bt9I);
+                this.diagram.DiagramObjects.w0Wp(Rt9G);
+                this.diagram.DiagramObjects.m0Wj(Ht9Q);
+                this.diagram.DiagramObjects.J0Bw(pt9E);
+                this.diagram.o0tZ(bt9I);
 
                 Guid idOfDiagramToDisplay;
                 if (editorView != null)
@@ -171,8 +158,8 @@ namespace Bay
                 }
                 // Restore the tree state saved for this diagram, then record its id so the next
                 // switch saves under the right key.
-                Host.NCGf(ktH1[idOfDiagramToDisplay]);
-                OtHK = idOfDiagramToDisplay;
+                Host.NCGf(cachedSizes[idOfDiagramToDisplay]);
+                packageGuid = idOfDiagramToDisplay;
             }
 
             this.TH0(this.y9g(this.Client.cCAx().EmsJ()));
@@ -180,11 +167,11 @@ namespace Bay
 
         private void mt9k(object a, System.EventArgs b)
         {
-            // ptHk guards against re-entry. The scope is disposed in finally, so it closes even if
+            // stateFlag guards against re-entry. The scope is disposed in finally, so it closes even if
             // an update step throws.
-            if (!ptHk)
+            if (!stateFlag)
             {
-                RUk.lUN updateScope = RUk.lUN.kTWc(at9N, ptHk);
+                RUk.lUN updateScope = RUk.lUN.kTWc(at9N, stateFlag);
                 try
                 {
                     Yt9K(false);
@@ -209,10 +196,10 @@ namespace Bay
                 return;
             }
 
-            var collapsedItems = new List<TreeViewItem>();
-            var expandedItems = new List<TreeViewItem>();
-            var shownItems = new List<TreeViewItem>();
-            foreach (TreeViewItem treeViewItem in hVH.QyDo())
+            var collapsedItems = new List<tQX.ElementBase>();
+            var expandedItems = new List<tQX.ElementBase>();
+            var shownItems = new List<tQX.ElementBase>();
+            foreach (tQX.ElementBase treeViewItem in hVH.QyDo())
             {
                 if (this.L2i.Contains(treeViewItem) || !treeViewItem.CanEditInController())
                 {
@@ -233,24 +220,24 @@ namespace Bay
             // them and then collapse them again.
             if (Wgh.zgc.prs(expandedItems))
             {
-                foreach (TreeViewItem treeViewItem3 in collapsedItems)
+                foreach (tQX.ElementBase treeViewItem3 in collapsedItems)
                 {
                     this.Expand(treeViewItem3, false, true, false);
                 }
-                this.UHi(Wgh.zgc.ITqD<TreeViewItem>(hVH.QyDo()));
+                this.UHi(Wgh.zgc.ITqD<tQX.ElementBase>(hVH.QyDo()));
                 this.X96(false);
             }
             else
             {
-                foreach (TreeViewItem treeViewItem3 in shownItems)
+                foreach (tQX.ElementBase treeViewItem3 in shownItems)
                 {
                     this.Expand(treeViewItem3, false, true, false);
                 }
-                this.UHi(Wgh.zgc.ITqD<TreeViewItem>(hVH.QyDo()));
+                this.UHi(Wgh.zgc.ITqD<tQX.ElementBase>(hVH.QyDo()));
                 this.X96(false);
                 // Collapse in reverse order so deeper nodes are collapsed before their ancestors.
                 shownItems.Reverse();
-                foreach (TreeViewItem treeViewItem2 in shownItems)
+                foreach (tQX.ElementBase treeViewItem2 in shownItems)
                 {
                     this.Collapse(treeViewItem2, false, true);
                 }
@@ -280,29 +267,29 @@ namespace Bay
             }
             // Walk up the ancestors until one is visible, collecting the collapsed ones on the
             // way. For a path A>B>C with only A visible, the list becomes [B, A].
-            TreeViewItem treeNode_ = this.GetSelectedItem().GetParent();
+            tQX.ElementBase treeNode_ = this.GetSelectedItem().GetParent();
             if (!treeNode_.BCRt())
             {
-                this.MtHD.Add(treeNode_);
+                this.objectList.Add(treeNode_);
             }
             while (this.m9P(treeNode_) < 0)
             {
                 treeNode_ = treeNode_.GetParent();
                 if (!treeNode_.BCRt())
                 {
-                    this.MtHD.Add(treeNode_);
+                    this.objectList.Add(treeNode_);
                 }
             }
             // Expand from the end of the list, so the outermost ancestor opens first, then clear
             // the list so it is empty for the next call.
-            int padding = this.MtHD.Count() - 1;
+            int padding = this.objectList.Count() - 1;
             while (padding >= 0)
             {
-                TreeViewItem treeNode = MtHD[padding];
+                tQX.ElementBase treeNode = objectList[padding];
                 this.Expand(treeNode, true, true, true);
                 padding -= 1;
             }
-            this.MtHD.Clear();
+            this.objectList.Clear();
         }
 
         protected override void bC25(IReadOnlyCollection<Guid> a)
@@ -310,21 +297,21 @@ namespace Bay
             // After the base selection change, refresh both dependent views.
             base.bC25(a);
             this.ctde();
-            this.Jtd5();
+            this.UpdateHighlightedGroups();
         }
 
         protected override void qC2F(Guid a)
         {
             base.qC2F(a);
             this.ctde();
-            this.Jtd5();
+            this.UpdateHighlightedGroups();
         }
 
         protected override void LC2c(Guid a)
         {
             base.LC2c(a);
             this.ctde();
-            this.Jtd5();
+            this.UpdateHighlightedGroups();
         }
     }
 }

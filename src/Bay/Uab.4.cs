@@ -28,7 +28,7 @@ namespace Bay
             }
             if (Wgh.zgc.PTqx<YJv.oJ2>(selection) || DiagramEditor.GetOpenContainerWidget() == null)
             {
-                bC25(Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<YJv.oJ2, Guid>(DiagramEditor.Selection, ko.dur ?? (ko.dur = ko.duf.dve))));
+                bC25(Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<YJv.oJ2, Guid>(DiagramEditor.Selection, item => item.EmsJ())));
                 return;
             }
             if (DiagramEditor.GetOpenDynamicPanel() != null)
@@ -95,7 +95,7 @@ namespace Bay
         }
         public bool OtHs()
         {
-            return ktHc != null;
+            return this.dynamicPanel != null;
         }
         /// <summary>
         /// Switches to single-panel mode. From now on OtHs() is true and QCRL lists only this
@@ -103,35 +103,35 @@ namespace Bay
         /// </summary>
         public void St9l(Quaratia.DocumentModel.Objects.DynamicPanel panel)
         {
-            ktHc = panel;
-            btH5 = false;
-            NtHe = false;
+            this.dynamicPanel = panel;
+            isEnabled = false;
+            isActive = false;
             vCRu(wxDc.FxDB.bJku(32850));
             zCRN(wxDc.FxDB.bJku(68226));
         }
         public override bool UC2M()
         {
-            return btH5;
+            return isEnabled;
         }
         public override bool mC22()
         {
-            return NtHe;
+            return isActive;
         }
         public bool AtHW()
         {
-            return DtHN;
+            return copyFlag;
         }
         public void itHB(bool value)
         {
-            DtHN = value;
+            copyFlag = value;
         }
         public Quaratia.Platform.OrderSort ztHu()
         {
-            return YtHS;
+            return orderSort;
         }
         public void LtHq(Quaratia.Platform.OrderSort value)
         {
-            YtHS = value;
+            orderSort = value;
         }
         private bool Ht9Z()
         {
@@ -158,23 +158,23 @@ namespace Bay
             EHm(node, -1);
         }
         /// <summary>
-        /// Sets gtHn for the length of a rebuild. Disposing the returned object runs ht9S, so
+        /// Sets deferredFlag for the length of a rebuild. Disposing the returned object runs ht9S, so
         /// callers must wrap the rebuild in using to keep the guard from staying on.
         /// </summary>
         private IDisposable Ct9b()
         {
             hVH.xyDb(false);
-            gtHn = true;
+            deferredFlag = true;
             return new RUk.lUN(new Lg5.Ogg(ht9S), null);
         }
         /// <summary>
-        /// Returns at once while gtHn is set, so a rebuild triggered by the rebuild itself is
+        /// Returns at once while deferredFlag is set, so a rebuild triggered by the rebuild itself is
         /// dropped. If Client.cCQu() holds, only c2J is recorded, and qt9C then ignores node
         /// updates until a later rebuild.
         /// </summary>
         public override void QCRL()
         {
-            if (gtHn) return;
+            if (deferredFlag) return;
             if (Client.cCQu())
             {
                 c2J = Client.qxz();
@@ -194,21 +194,21 @@ namespace Bay
                 {
                     if (!OtHs())
                     {
-                        BtHb = new haR.za6();
-                        var document = Client.rCA5().Wm04(Bt9Y());
+                        trackedObject = new haR.za6();
+                        var document = Client.rCA5().Wm04(PackageId);
                         if (document == null)
                         {
                             // Leaving here still disposes the guard but skips base.QCRL and every
                             // step after the using block.
                             return;
                         }
-                        BtHb.Utdb(document);
-                        BtHb.Client = Client;
-                        TH4(BtHb);
+                        trackedObject.Utdb(document);
+                        trackedObject.Client = Client;
+                        TH4(trackedObject);
                     }
                     foreach (var item in items)
                     {
-                        Qt9D(item, BtHb);
+                        Qt9D(item, trackedObject);
                     }
                     if (Client.cCAx() is yFn.SFf)
                     {
@@ -237,14 +237,14 @@ namespace Bay
             WtdU();
             Host.HsVB();
             ctde();
-            Jtd5();
+            UpdateHighlightedGroups();
         }
         public override Jr9.brh<Guid> wCRj()
         {
-            return Wgh.zgc.jTqX<Guid>(Wgh.zgc.iTuS<Guid>(DocumentSettings.T07P(otHx()), Wgh.zgc.Select<tQX.ElementBase, Guid>(MtHD, ko.dus ?? (ko.dus = ko.duf.dvf))));
+            return Wgh.zgc.jTqX<Guid>(Wgh.zgc.iTuS<Guid>(DocumentSettings.T07P(otHx()), Wgh.zgc.Select<tQX.ElementBase, Guid>(objectList, node => node.GetId())));
         }
         /// <summary>
-        /// Settings entries are keyed by otHx(), a pair of Bt9Y() and an empty Guid, so entries
+        /// Settings entries are keyed by otHx(), a pair of PackageId and an empty Guid, so entries
         /// belong to that key and not to the tree.
         /// </summary>
         public override void xCRC(tQX.ElementBase node)
@@ -270,24 +270,24 @@ namespace Bay
         private IEnumerable<YJv.oJ2> Ct9H(bool frontToBack)
         {
             if (Client.cCAx() == null) return null;
-            if (OtHs()) return Wgh.zgc.WTqS<Quaratia.DocumentModel.Objects.DynamicPanel>(ktHc);
+            if (OtHs()) return Wgh.zgc.WTqS<Quaratia.DocumentModel.Objects.DynamicPanel>(this.dynamicPanel);
             var document = (Client.cCAx() as yFn.SFf) ?? (yFn.SFf) Client.cCAx().Vmsi();
-            // A sub-package does not use its own Diagram. It looks up the diagram keyed by Bt9Y()
+            // A sub-package does not use its own Diagram. It looks up the diagram keyed by PackageId
             // with an empty second Guid.
-            dxdh.jxdc diagram = (document.IsSubPackage == false) ? document.Diagram : Client.aCAs().DCYw(Bt9Y(), Guid.Empty).Diagram;
+            dxdh.jxdc diagram = (document.IsSubPackage == false) ? document.Diagram : Client.aCAs().DCYw(PackageId, Guid.Empty).Diagram;
             return diagram == null ? null : xo1.Mo5.x0HQ(diagram, frontToBack);
         }
         public oP8.sPq<Guid, Guid> otHx()
         {
-            return new oP8.sPq<Guid, Guid>(Bt9Y(), Guid.Empty);
+            return new oP8.sPq<Guid, Guid>(PackageId, Guid.Empty);
         }
         public nF8.qFa btHi()
         {
-            return XtHU;
+            return pendingData;
         }
         private void utHg(nF8.qFa value)
         {
-            XtHU = value;
+            pendingData = value;
         }
         /// <summary>
         /// In single-panel mode the panel gets no node of its own, and its states become root nodes

@@ -251,7 +251,7 @@ namespace Bay
             return diagram as zYA.yYH;
         }
 
-        public override void BCRM(global::MelsaVanLib.Edits.CommandEditBase a)
+        public override void ExecuteDropCommand(global::MelsaVanLib.Edits.CommandEditBase a)
         {
             RCQS(a);
         }
@@ -308,17 +308,17 @@ namespace Bay
 
         private void zt9c(bool a)
         {
-            ptHk = a;
+            stateFlag = a;
         }
 
         private void at9N(bool a)
         {
-            ptHk = a;
+            stateFlag = a;
         }
 
         private void ht9S()
         {
-            gtHn = false;
+            deferredFlag = false;
             hVH.xyDb(true);
         }
 

@@ -10,8 +10,8 @@ namespace Bay
         {
             // Snapshot of the previous auto-selection; whatever is not re-added below is
             // deselected at the end, so nodes selected both times are never toggled off and on.
-            var toBeDeselected = new HashSet<tQX.ElementBase>(dtH7);
-            dtH7.Clear();
+            var toBeDeselected = new HashSet<tQX.ElementBase>(highlightedObjects);
+            highlightedObjects.Clear();
             foreach (Guid id in xFQ())
             {
                 tQX.ElementBase node = y9g(id);
@@ -19,7 +19,7 @@ namespace Bay
                 // its parent added.
                 if (node == null || ReferenceEquals(node, UHp())) continue;
                 // These four node kinds only have their non-current children selected; they are
-                // not added to dtH7 themselves.
+                // not added to highlightedObjects themselves.
                 if (node is daG.la8 || node is kaM.Kai || node is WaZ.aa4 || node is iaL.gaj)
                 {
                     Ctdc(node);
@@ -33,14 +33,14 @@ namespace Bay
                 {
                     tQX.ElementBase parent = node.GetParent();
                     parent.SetSelected(true);
-                    dtH7.Add(parent);
+                    highlightedObjects.Add(parent);
                     Ctdc(parent);
                 }
             }
 
             // Removing the nodes just selected leaves only those that dropped out, so hcI(false)
             // runs once per node that really lost selection.
-            toBeDeselected.ExceptWith(dtH7);
+            toBeDeselected.ExceptWith(highlightedObjects);
             foreach (var deselect in toBeDeselected)
             {
                 deselect.SetSelected(false);
@@ -53,24 +53,24 @@ namespace Bay
             {
                 // The current child is left out, so only the other children are marked selected.
                 if (child.Current) continue;
-                dtH7.Add(child);
+                highlightedObjects.Add(child);
                 child.SetSelected(true);
             }
         }
 
         protected override void oC2Y(fQd.wQx.SelectionType selectionType)
         {
-            // While ptHk is set, the selection is not pushed to the diagram; only the action
+            // While stateFlag is set, the selection is not pushed to the diagram; only the action
             // states are refreshed.
-            if (ptHk)
+            if (stateFlag)
             {
                 WtdU();
                 base.oC2Y(selectionType);
                 return;
             }
-            // The scope ties ptHk to zt9c, so selection changes made inside it come back through
+            // The scope ties stateFlag to zt9c, so selection changes made inside it come back through
             // the early return above instead of recursing.
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(zt9c), ptHk))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(zt9c), stateFlag))
             {
                 Et91();
                 if (GetSelectedItem() != null && !mHv(GetSelectedItem()))
@@ -98,10 +98,10 @@ namespace Bay
                 {
                     case fQd.wQx.SelectionType.Set:
                         // With nothing else to select under a set, the selection falls back to
-                        // ktHc, subject to the OtHs and A0wA checks.
-                        if (Wgh.zgc.prs(allNodes) && OtHs() && !ktHc.CurrentPanelDiagram.A0wA())
+                        // this.dynamicPanel, subject to the OtHs and A0wA checks.
+                        if (Wgh.zgc.prs(allNodes) && OtHs() && !this.dynamicPanel.CurrentPanelDiagram.A0wA())
                         {
-                            allNodes = Wgh.zgc.WTqS<YJv.oJ2>(ktHc);
+                            allNodes = Wgh.zgc.WTqS<YJv.oJ2>(this.dynamicPanel);
                         }
                         vtdS(allNodes);
                         break;
@@ -118,16 +118,22 @@ namespace Bay
             base.oC2Y(selectionType);
         }
 
+        private IEnumerable<YJv.oJ2> PtdN(kaM.Kai state)
+        {
+            // A state stands for the objects on its own diagram.
+            return state.ztHX().DiagramObjects;
+        }
+
         private void vtdS(IReadOnlyList<YJv.oJ2> nodes)
         {
             // When the nodes differ from what the diagram already holds, the diagram selection is
             // replaced; otherwise it is re-applied only if it holds a DynamicPanel.
             if (!Wgh.zgc.LTqb<YJv.oJ2>(nodes, DiagramEditor.GetSelection(), false))
             {
-                if (OtHs() && !ktHc.CurrentPanelDiagram.A0wA())
+                if (OtHs() && !this.dynamicPanel.CurrentPanelDiagram.A0wA())
                 {
                     List<YJv.oJ2> nodestemp = new List<YJv.oJ2>();
-                    nodestemp.Add(ktHc);
+                    nodestemp.Add(this.dynamicPanel);
                     nodes = nodestemp;
                 }
 
@@ -159,8 +165,8 @@ namespace Bay
                 // Assigning the same value is a no-op, so no refresh runs.
                 if (value == ReadOnly) return;
                 base.ReadOnly = value;
-                // Action states are refreshed only once FtH8 is set.
-                if (FtH8)
+                // Action states are refreshed only once commandsInitialized is set.
+                if (commandsInitialized)
                 {
                     WtdU();
                 }
@@ -176,8 +182,8 @@ namespace Bay
             tQX.ElementBase node = Wgh.zgc.RTqu<tQX.ElementBase>(nodes);
             bool single = Wgh.zgc.Count(nFk()) == 1;
 
-            HVl.RWrs().eWdI(mC2E(fQd.wQx.MoveNodesDirection.Up, false));
-            HVl.pWrW().eWdI(mC2E(fQd.wQx.MoveNodesDirection.Down, false));
+            HVl.RWrs().eWdI(MoveNodes(fQd.wQx.MoveNodesDirection.Up, false));
+            HVl.pWrW().eWdI(MoveNodes(fQd.wQx.MoveNodesDirection.Down, false));
 
             tQX.ElementBase parent = node == null ? null : node.GetParent();
             // Without a parent and with OtHs() false, every state and edit action is disabled and
@@ -188,7 +194,7 @@ namespace Bay
                 HVl.FWru().eWdI(false);
                 HVl.lWr4().eWdI(false);
                 HVl.delete.eWdI(false);
-                JtHH.eWdI(false);
+                auxiliaryCommand.eWdI(false);
                 HVl.GWrR().eWdI(false);
                 return;
             }
@@ -200,7 +206,7 @@ namespace Bay
                 bool isPlaced = single && container.nC6p().Placed;
                 HVl.KWr0().eWdI(isPlaced);
                 HVl.delete.eWdI(true);
-                JtHH.eWdI(true);
+                auxiliaryCommand.eWdI(true);
                 HVl.FWru().eWdI(isPlaced && node is daG.la8);
                 HVl.lWr4().eWdI(false);
                 // GWrR follows whatever FWru was just set to.
@@ -209,10 +215,10 @@ namespace Bay
                 // belongs to another diagram.
                 if (container.nC6p().M0TD() != DiagramEditor.Diagram)
                 {
-                    ctHC.Text = ((iHx.QHs)Client.nCA0()).U3c()
+                    menuCommand6.Text = ((iHx.QHs)Client.nCA0()).U3c()
                         ? hVv.VV2.DT1g(wxDc.FxDB.bJku(68116))
                         : hVv.VV2.DT1g(wxDc.FxDB.bJku(37800));
-                    ctHC.Visible = ((iHx.QHs)Client.nCA0()).U3c();
+                    menuCommand6.Visible = ((iHx.QHs)Client.nCA0()).U3c();
                 }
             }
             else if (node is kaM.Kai)
@@ -250,40 +256,40 @@ namespace Bay
             action.eWdI(action.gWdE() & OCUj());
             action = HVl.delete;
             action.eWdI(action.gWdE() & OCUj());
-            // Cut and atHd take OCUj() directly, overriding the earlier values.
-            JtHH.eWdI(OCUj());
-            atHd.eWdI(OCUj());
+            // Cut and unlimboCommand take OCUj() directly, overriding the earlier values.
+            auxiliaryCommand.eWdI(OCUj());
+            unlimboCommand.eWdI(OCUj());
         }
 
         private void ztd6()
         {
-            Dt9L(null);
+            NFg(null);
         }
 
         private void ttdr()
         {
-            FtHG = new mxTP.VxTl(HVl.RWrs(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37760)), uvO.Hv0.move_dynamic_panel_state_up);
-            ktHE = new mxTP.VxTl(HVl.pWrW(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37778)), uvO.Hv0.move_dynamic_panel_state_down);
-            XtHI = new mxTP.VxTl(HVl.delete, hVv.VV2.DT1g(wxDc.FxDB.bJku(37800)), uvO.Hv0.SvH9());
-            MtHl = new mxTP.VxTl(HVl.FWru(), hVv.VV2.DT1g(wxDc.FxDB.bJku(67902)), uvO.Hv0.qvHb());
-            xtHZ = new mxTP.VxTl(HVl.lWr4(), hVv.VV2.DT1g(wxDc.FxDB.bJku(68162)), uvO.Hv0.duplicate_dynamic_panel_state_alt);
+            menuCommand1 = new mxTP.VxTl(HVl.RWrs(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37760)), uvO.Hv0.move_dynamic_panel_state_up);
+            menuCommand2 = new mxTP.VxTl(HVl.pWrW(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37778)), uvO.Hv0.move_dynamic_panel_state_down);
+            menuCommand3 = new mxTP.VxTl(HVl.delete, hVv.VV2.DT1g(wxDc.FxDB.bJku(37800)), uvO.Hv0.SvH9());
+            menuCommand4 = new mxTP.VxTl(HVl.FWru(), hVv.VV2.DT1g(wxDc.FxDB.bJku(67902)), uvO.Hv0.qvHb());
+            menuCommand5 = new mxTP.VxTl(HVl.lWr4(), hVv.VV2.DT1g(wxDc.FxDB.bJku(68162)), uvO.Hv0.duplicate_dynamic_panel_state_alt);
 
             yxTX.GxTp menu = new yxTX.GxTp(null);
-            menu.aWoN(new mxTP.VxTl[] { MtHl, xtHZ, FtHG, ktHE, XtHI });
-            vtHQ = menu;
+            menu.aWoN(new mxTP.VxTl[] { menuCommand4, menuCommand5, menuCommand1, menuCommand2, menuCommand3 });
+            hotspotToolbar = menu;
         }
 
         private void Ltdp()
         {
             // Shares the delete action and its label with the state menu built in ttdr.
-            ctHC = new mxTP.VxTl(HVl.delete, hVv.VV2.DT1g(wxDc.FxDB.bJku(37800)), uvO.Hv0.SvH9());
+            menuCommand6 = new mxTP.VxTl(HVl.delete, hVv.VV2.DT1g(wxDc.FxDB.bJku(37800)), uvO.Hv0.SvH9());
         }
 
         private void DtdX()
         {
             yxTX.GxTp menu = new yxTX.GxTp(null);
-            menu.aWoN(new mxTP.VxTl[] { new mxTP.VxTl(atHd, hVv.VV2.DT1g(wxDc.FxDB.bJku(68196)), null) });
-            BtHM(menu);
+            menu.aWoN(new mxTP.VxTl[] { new mxTP.VxTl(unlimboCommand, hVv.VV2.DT1g(wxDc.FxDB.bJku(68196)), null) });
+            DefaultToolbar = menu;
         }
 
         private void BtdA()
@@ -291,11 +297,11 @@ namespace Bay
             yxTX.GxTp menu = new yxTX.GxTp(null);
             menu.aWoN(new mxTP.VxTl[]
             {
-                new mxTP.VxTl(JtHH, hVv.VV2.DT1g(wxDc.FxDB.bJku(20972)), uvO.Hv0.cut_16),
-                new mxTP.VxTl(ptHF, hVv.VV2.DT1g(wxDc.FxDB.bJku(20982)), uvO.Hv0.copy_16),
-                ctHC
+                new mxTP.VxTl(auxiliaryCommand, hVv.VV2.DT1g(wxDc.FxDB.bJku(20972)), uvO.Hv0.cut_16),
+                new mxTP.VxTl(stateCommand, hVv.VV2.DT1g(wxDc.FxDB.bJku(20982)), uvO.Hv0.copy_16),
+                menuCommand6
             });
-            ktH0(menu);
+            SelectionToolbar = menu;
         }
 
         private void Unlimbo(object sender, EventArgs e)

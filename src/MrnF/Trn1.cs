@@ -543,9 +543,9 @@ namespace MrnF {
 			{
 				return;
 			}
-			zrSS.crSn viewBoxTransform;
+			SvgImport.Translations.TranslateTransform viewBoxTransform;
 			lrV7.TrV5 viewBox = erSr.BrSy.yclx(svgRoot, rect.Size, out viewBoxTransform);
-			XElement group = CreateGroup(acuf() * NU7.LU5.b2c0(rect.Location.X, rect.Location.Y) * viewBoxTransform.dcRX());
+			XElement group = CreateGroup(acuf() * NU7.LU5.b2c0(rect.Location.X, rect.Location.Y) * viewBoxTransform.GetCombinedMatrix());
 			prVB.NrV0 clipPath = new prVB.NrV0(double.NaN, (MrSQ.brSm)null, (double[])null, (MrSQ.brSm)null, FillRuleSvg.EvenOdd);
 			clipPath.xnbL((zrxP.Erx4)viewBox.wn0n, NU7.LU5.s2Ii());
 			string clipId = CreateClipPath(clipPath, false);
@@ -606,7 +606,7 @@ namespace MrnF {
 			prVf.wrVd line = new prVf.wrVd(start, end, pen);
 			if (!transform.G2cb())
 			{
-				line.znBn(new vrSx.BrSb(transform, (wrSV.XrSK)null));
+				line.znBn(new SvgImport.MatrixTransforms.MatrixTransform(transform, (SvgImport.Transforms.Transform)null));
 				start = transform * start;
 				end = transform * end;
 			}
@@ -746,7 +746,7 @@ namespace MrnF {
 		{
 			if (!transform.G2cb())
 			{
-				LcuJ(element, xraI.qESJ(317784), vrSx.BrSb.UcRC(transform));
+				LcuJ(element, xraI.qESJ(317784), SvgImport.MatrixTransforms.MatrixTransform.FormatMatrix(transform));
 			}
 		}
 
@@ -1055,7 +1055,7 @@ namespace MrnF {
 			DrxM.prxs area = rect;
 			if (!transform.G2cb())
 			{
-				rectangle.znBn(new vrSx.BrSb(transform, (wrSV.XrSK)null));
+				rectangle.znBn(new SvgImport.MatrixTransforms.MatrixTransform(transform, (SvgImport.Transforms.Transform)null));
 				area = new mrVp.MrVM(rect, rectangle.NnBY()).vnBb();
 			}
 			XElement definition;
@@ -1128,7 +1128,7 @@ namespace MrnF {
 
 		public void vFQc(double angle)
 		{
-			AddTransform(new ErSh.YrSk(angle, null));
+			AddTransform(new SvgImport.Rotations.RotateTransform(angle, null));
 		}
 
 		public Brbv.Jrbh Save()
@@ -1138,10 +1138,10 @@ namespace MrnF {
 
 		public void NFQp(double scaleX, double scaleY)
 		{
-			AddTransform(new OrSA.ErSg(scaleX, scaleY, (wrSV.XrSK)null));
+			AddTransform(new SvgImport.Scaling.ScaleTransform(scaleX, scaleY, (SvgImport.Transforms.Transform)null));
 		}
 
-		private void AddTransform(wrSV.XrSK transform)
+		private void AddTransform(SvgImport.Transforms.Transform transform)
 		{
 			arnC.SrnO operation = new arnC.SrnO();
 			operation.VclS = transform;
@@ -1264,12 +1264,12 @@ namespace MrnF {
 
 		public void jFQu(irxv.srxh offset)
 		{
-			AddTransform(new zrSS.crSn(offset, (wrSV.XrSK)null));
+			AddTransform(new SvgImport.Translations.TranslateTransform(offset, (SvgImport.Transforms.Transform)null));
 		}
 
 		public void jFQu(double dx, double dy)
 		{
-			AddTransform(new zrSS.crSn(dx, dy, (wrSV.XrSK)null));
+			AddTransform(new SvgImport.Translations.TranslateTransform(dx, dy, (SvgImport.Transforms.Transform)null));
 		}
 
 		/// <summary>
@@ -1280,7 +1280,7 @@ namespace MrnF {
 		public NU7.LU5 acuf()
 		{
 			IEnumerable<arnC.SrnO> transforms = FHt.jHD.S2Eh<arnC.SrnO>(state.Mcl6);
-			return FHt.jHD.Q2et<arnC.SrnO, NU7.LU5>(transforms, NU7.LU5.s2Ii(), new lHZ.KHm<NU7.LU5, arnC.SrnO, NU7.LU5>((current, operation) => current * operation.VclS.ecRb));
+			return FHt.jHD.Q2et<arnC.SrnO, NU7.LU5>(transforms, NU7.LU5.s2Ii(), new lHZ.KHm<NU7.LU5, arnC.SrnO, NU7.LU5>((current, operation) => current * operation.VclS.LocalMatrix));
 		}
 
 		/// <summary>

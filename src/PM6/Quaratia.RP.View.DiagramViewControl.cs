@@ -25,7 +25,7 @@ namespace PM6
 
 		public bool IsEditable( )
 		{
-			if ( !this.Client.IsEditable( ) )
+			if ( !this.Client.IsEditMode )
 			{
 				return false;
 			}
@@ -34,7 +34,7 @@ namespace PM6
 
 		public void SetEditable( bool value )
 		{
-			this.Client.SetEditable( value );
+			this.Client.SetEditMode( value );
 			// Reads back through IsEditable rather than trusting the value, so an open interaction
 			// is also cancelled when the client stays editable but no diagram is loaded.
 			if ( !IsEditable( ) )
@@ -43,11 +43,11 @@ namespace PM6
 			}
 		}
 
-		public override bool CanAcceptInput( )
+		public override bool OCUj( )
 		{
 			// Input is refused while any text edit, drag, tracking or busy state is active; the
 			// order only short-circuits and changes no result.
-			if ( !IsEditable( ) || IsTextEditing( ) || IsDragging( ) || IsTracking( ) || IsBusy( ) )
+			if ( !IsEditable( ) || IsTextEditing( ) || OMLw( ) || GetOptionA( ) || GetOptionB( ) )
 			{
 				return false;
 			}
@@ -98,7 +98,7 @@ namespace PM6
 					{
 						// Only top-level objects are refreshed here, and only when a diagram is
 						// loaded; the view refresh after it runs either way.
-						RefreshObjects( this.DiagramObjects.Where( doc => doc.IsTopLevel ), null );
+						kMST( this.DiagramObjects.Where( doc => doc.IsTopLevel ), null );
 					}
 					JMNr( );
 				}
@@ -212,17 +212,17 @@ namespace PM6
 				pdN.Yd3.ShowFootnotes = value;
 				if ( this.Diagram != null )
 				{
-					GetFootnoteManager( ).Invalidate( );
+					bMpi( ).dyTD( );
 					// Footnotes can change object extents, so a relayout follows the invalidation
 					// rather than a plain redraw.
-					RelayoutView( );
+					XMNA( );
 				}
 			}
 		}
 
 		public void RefreshFootnote( )
 		{
-			GetFootnoteManager( ).Invalidate( );
+			bMpi( ).dyTD( );
 		}
 
 		#endregion

@@ -427,8 +427,8 @@ namespace PM6 {
                 System.Collections.Generic.List<vzf.wzO> dependentMasters = Wgh.zgc.ITqD<vzf.wzO>(Wgh.zgc.bTuF<vzf.wzO>(libraryItem.uCEn().Dm0R(), (vzf.wzO v) => dependentMasterIds.xsr(v.PackageId)));
 
                 data.BtSE().S0dM(dependentMasters);
-                SywF.VynC(dependentMasterIds);
-                SywF.vynb(dependentMasters);
+                SywF.ReloadMissingPackages(dependentMasterIds);
+                SywF.ImportPackages(dependentMasters);
             }
 
             gxqi.Qxqy bounds = libraryItem.Diagram.Bounds;

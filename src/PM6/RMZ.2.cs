@@ -214,7 +214,7 @@ namespace PM6
                     gxqi.Qxqy targetBounds = clipBounds - imageOffset / BMAA();
                     context.BCxN(aywR / BMAA());
                     XxQT.oxQG options = default(XxQT.oxQG);
-                    options.zm6D = kxTj.XxTC.RWDu;
+                    options.zm6D = kxTj.XxTC.Default;
                     options.sm6o = background.Cmk8().Value;
                     options.ym67 = image.Size;
                     exQj.dxQC.rmro(context, zywx, sourceBounds, targetBounds, options);
@@ -286,9 +286,9 @@ namespace PM6
                 return;
             }
             gxqi.Qxqy rect = fMNw(background);
-            // When eWDJ is at its default, the rect origin is clamped to at most zero so the image
+            // When the vertical alignment is at its default, the rect origin is clamped to at most zero so the image
             // never starts right of or below the canvas origin.
-            if (background.umk7().Value.eWDJ == default)
+            if (background.umk7().Value.Vertical == default)
             {
                 rect.X = Math.Min(rect.X, 0.0);
                 rect.Y = Math.Min(rect.Y, 0.0);
@@ -389,7 +389,7 @@ namespace PM6
                 {
                     return;
                 }
-                if (G2e.a2K.Near(Diagram.aCcJ().umk7().Value.wWDB) && G2e.a2K.Near(Diagram.aCcJ().umk7().Value.eWDJ))
+                if (G2e.a2K.Near(Diagram.aCcJ().umk7().Value.Horizontal) && G2e.a2K.Near(Diagram.aCcJ().umk7().Value.Vertical))
                 {
                     return;
                 }

@@ -325,14 +325,14 @@ namespace PM6
             if (selected is Quaratia.DocumentModel.Objects.Screenshot screenshot)
             {
                 // The dialog from ytX9 opens when the screenshot has no referred package or when
-                // it scales to fit. Otherwise oysy gets the screenshot.
+                // it scales to fit. Otherwise ShowScreenshotHotZone gets the screenshot.
                 if (screenshot.ReferredPackageInfo == null || screenshot.ScaleToFit)
                 {
                     hGr.jGI.ytX9(this, Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Screenshot>(Selection));
                 }
                 else
                 {
-                    pMp3().oysy(screenshot);
+                    pMp3().ShowScreenshotHotZone(screenshot);
                 }
                 return true;
             }

@@ -176,8 +176,8 @@ namespace PM6
                 targetId = Guid.Empty;
                 containerId = Guid.Empty;
 
-                Editor.mywd.TextChanged -= bynK;
-                Editor.mywd.EnabledChanged -= NynQ;
+                Editor.mywd.TextChanged -= OnCanvasMouseEnter;
+                Editor.mywd.EnabledChanged -= OnCanvasMouseLeave;
             }
 
             public void IynW()
@@ -202,9 +202,9 @@ namespace PM6
             internal static bool CopyToClipboard(object client, object diagram, IEnumerable<YJv.oJ2> selection, bool renderAll, bool copyText = false)
             {
                 Guid[] masterIds = null;
-                // When LysO yields a package, masterIds stays null and the text comes from LysO,
+                // When CopyTableCells yields a package, masterIds stays null and the text comes from it,
                 // so no masters are gathered.
-                gYu.LYq package = lMo.IMY.LysO(selection, client, out string text);
+                gYu.LYq package = lMo.IMY.CopyTableCells(selection, client, out string text);
                 if (package == null)
                 {
                     package = fynJ(client, diagram, selection, true, out masterIds, true, true, true, out text);
@@ -428,7 +428,7 @@ namespace PM6
                 {
                     // A package paste wins over every other format on the clipboard and returns
                     // right away.
-                    RynE(packageBytes, dataObject.BvRB(wxDc.FxDB.bJku(208286)) as Guid[], true, false, location);
+                    PasteObjects(packageBytes, dataObject.BvRB(wxDc.FxDB.bJku(208286)) as Guid[], true, false, location);
                     return true;
                 }
 

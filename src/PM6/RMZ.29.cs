@@ -34,7 +34,7 @@ namespace PM6
 					// instead.
 					return new gxqi.Qxqy(placement.location.Value + new global::Geometry.Vector2D(10 * placement.offset, 10 * placement.offset), sizing.size);
 				}
-				return exQj.dxQC.Center(sizing.size, RynF());
+				return exQj.dxQC.Center(sizing.size, VisibleArea);
 			}
 
 			internal static bool gz0()
@@ -449,7 +449,7 @@ namespace PM6
 				// They are unregistered again in UnhookObject and OnObjectRemoved.
 				if (obj.R0Tc() is tJh)
 				{
-					PynY().EysW(obj);
+					PynY().MakeController(obj);
 				}
 			}
 
@@ -485,7 +485,7 @@ namespace PM6
 					{
 						Editor.SelectObject(obj, false);
 					}
-					PynY().JysJ(obj);
+					PynY().RemoveController(obj);
 					// When the active tool is either of these two tools of the same tool set, it
 					// is reset, since it may still refer to the removed object.
 					if (ReferenceEquals(Editor.cMjt(), Editor.xMjy().ThirdTool) || ReferenceEquals(Editor.cMjt(), Editor.xMjy().SeventhTool))
@@ -534,7 +534,7 @@ namespace PM6
 				UnhookObject(obj, false);
 				// Unregistered again here, after UnhookObject has already done so for non-nested
 				// removal.
-				Editor.pMp3().JysJ(obj);
+				Editor.pMp3().RemoveController(obj);
 				Editor.pMSf(true);
 			}
 

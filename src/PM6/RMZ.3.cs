@@ -219,7 +219,7 @@ namespace PM6 {
             // filling the device clip.
             gxqi.Qxqy target = clip / BMAA();
             XxQT.oxQG texturePaint = default(XxQT.oxQG);
-            texturePaint.zm6D = kxTj.XxTC.RWDu;
+            texturePaint.zm6D = kxTj.XxTC.Default;
             texturePaint.sm6o = ImageRepeat.Repeat;
             exQj.dxQC.rmro(graphics, tile, target, clip, texturePaint);
         }

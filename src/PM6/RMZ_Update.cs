@@ -117,20 +117,20 @@ namespace PM6
 
     public void UpdateEditors()
     {
-      // While the client is not loaded, the request is only recorded in tyt0; YMSX retries it
+      // While XCQZ() is true (undo or freeze under way), the request is only recorded in tyt0; YMSX retries it
       // later.
-      if (!Client.Loaded)
+      if (Client.XCQZ())
       {
         tyt0 = true;
         return;
       }
 
-      Client.Cache.UpdateEditors.Fire();
+      Client.DCA6().UpdateEditors.Fire();
     }
 
     public void vMSA()
     {
-      if (!Client.Loaded)
+      if (Client.XCQZ())
       {
         vytv = true;
         return;
@@ -141,7 +141,7 @@ namespace PM6
 
     public void aMSj(EventArgs a)
     {
-      if (!Client.Loaded)
+      if (Client.XCQZ())
       {
         eyts = true;
         return;
@@ -205,7 +205,7 @@ namespace PM6
 
       // Updating is suspended so that the panel update, menu refresh and reselection happen as one
       // batch.
-      using (Client.SuspendUpdating(false, null))
+      using (Client.OR8(false, null))
       {
         CMpU().Update(new Qwt.awv(wMpA(), Diagram, true, false, false, FMzQ(), false, false));
 
@@ -332,7 +332,7 @@ namespace PM6
         EndEdit(true);
         KMYj();
         ClearSelection(false, false);
-        pMp3().RysB();
+        pMp3().ClearControllers();
         PMnW();
         eM6m(null, null);
       }

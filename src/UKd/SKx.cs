@@ -21,12 +21,17 @@ namespace UKd
     public class SKx : DiagramMode
     {
         private bool allLocked;
+        /// <summary>
+        /// The objects taking part in the current resize.
+        /// </summary>
+        public readonly List<Quaratia.DocumentModel.Objects.DiagramObject> OykG;
         private readonly dWw resizeTooltip;
 
         public SKx(RMZ editor)
             : base(editor, true)
         {
             allLocked = true;
+            OykG = new List<Quaratia.DocumentModel.Objects.DiagramObject>();
             AddHotZone(new PWn(this, Position.TopLeft));
             AddHotZone(new PWn(this, Position.Top));
             AddHotZone(new PWn(this, Position.TopRight));
@@ -42,12 +47,20 @@ namespace UKd
             editor.AddHandlerFour(new EventHandler(OnRefreshNeeded));
         }
 
+        /// <summary>
+        /// Whether a component (dynamic panel) instance is being edited in place.
+        /// </summary>
+        internal bool Aykg()
+        {
+            return Editor.UMzg();
+        }
+
         private IEnumerable<PWn> ResizingZones => HotZones.OfType<PWn>();
 
         private void OnRefreshNeeded(object sender, EventArgs e)
         {
             resizeTooltip.Visible = false;
-            UpdateZones();
+            XykR();
         }
 
         private void PositionZones(IPointQuad rect)
@@ -69,23 +82,26 @@ namespace UKd
         /// <summary>
         /// One object gives its own turned box; several give the rectangle round all of them.
         /// </summary>
-        private static IPointQuad GetSelectionBounds(IList<oJ2> selection)
+        private static IPointQuad GetSelectionBounds(nF8.qFa selection)
         {
             if (selection.Count == 1)
             {
                 return selection[0].SizingRect;
             }
-            Qxqy bounds = Qxqy.rWyH;
-            foreach (oJ2 obj in selection)
-            {
-                bounds = exQj.dxQC.Em6r(bounds, obj.SizingRect.BoundingRect, true);
-            }
-            return bounds;
+            return selection.g0W5();
         }
 
-        public void UpdateZones()
+        public void XykR()
         {
-            IList<oJ2> selection = Editor.Selection;
+            nF8.qFa selection;
+            if (!Aykg())
+            {
+                selection = Editor.Selection;
+            }
+            else
+            {
+                selection = new nF8.qFa(Editor.zMzx());
+            }
             // With no selection, or a selection not directly on a page, every handle is hidden and
             // the selection counts as locked, so the handles give the default cursor.
             if (selection == null || selection.Count == 0 || !(selection[0].R0Tc() is pJE.tJh))
@@ -219,7 +235,7 @@ namespace UKd
             /// </summary>
             public void gyjT()
             {
-                owner.UpdateZones();
+                owner.XykR();
                 owner.resizeTooltip.Visible = false;
             }
         }

@@ -178,6 +178,8 @@ namespace YJv {
             return note.OwnerId == EmsJ();
         }
     
+        internal static oJ2 AyCj;
+
         internal static bool yyCc() {
             return AyCj is null;
         }

@@ -138,7 +138,7 @@ namespace erSr
         /// missing or non-positive width takes the height, and the reverse. When both are invalid,
         /// both stay invalid, and without a viewBox the scale then falls back to 1 below.
         /// </summary>
-        internal static lrV7.TrV5 yclx(object rootr, xrnm.wrnp defaultSize, out zrSS.crSn rootTransform)
+        internal static lrV7.TrV5 yclx(object rootr, xrnm.wrnp defaultSize, out SvgImport.Translations.TranslateTransform rootTransform)
         {
             var root = (XElement)rootr;
             var widthAttribute = root.Attribute(fraD.xraI.qESJ(80452));
@@ -207,22 +207,22 @@ namespace erSr
                 offsetX = (scaleX - scaleY) * viewBox.Width * 0.5;
             }
 
-            var centering = new zrSS.crSn(offsetX, offsetY, null);
-            var scaling = new OrSA.ErSg(scale, centering);
+            var centering = new SvgImport.Translations.TranslateTransform(offsetX, offsetY, null);
+            var scaling = new SvgImport.Scaling.ScaleTransform(scale, centering);
             // The innermost step moves the viewBox origin to zero, then the scaling applies, then
             // the centering offset. Each constructor takes the outer transform as its last
             // argument.
-            rootTransform = new zrSS.crSn(-viewBox.Location.X, -viewBox.Location.Y, scaling);
+            rootTransform = new SvgImport.Translations.TranslateTransform(-viewBox.Location.X, -viewBox.Location.Y, scaling);
             return new lrV7.TrV5(size, viewBox);
         }
 
-        private void AddElements(IList<Quaratia.View.Core.VectorElement> shapes, IEnumerable<XElement> elements, yrSN.mrSe style, wrSV.XrSK transform, bool ignoreUnsupported = false)
+        private void AddElements(IList<Quaratia.View.Core.VectorElement> shapes, IEnumerable<XElement> elements, yrSN.mrSe style, SvgImport.Transforms.Transform transform, bool ignoreUnsupported = false)
         {
             foreach (var element in elements)
                 AddElement(shapes, element, style, transform, ignoreUnsupported);
         }
 
-        private void ReadDefinitions(IEnumerable<XElement> elements, wrSV.XrSK transform, yrSN.mrSe style)
+        private void ReadDefinitions(IEnumerable<XElement> elements, SvgImport.Transforms.Transform transform, yrSN.mrSe style)
         {
             foreach (var element in elements)
             {
@@ -253,7 +253,7 @@ namespace erSr
             brushesById[id] = (MrSQ.brSm)erSs.MrSP.ycic(chain);
         }
 
-        private void AddClip(XElement element, wrSV.XrSK transform, yrSN.mrSe inherited, string id)
+        private void AddClip(XElement element, SvgImport.Transforms.Transform transform, yrSN.mrSe inherited, string id)
         {
             var clip = new erSt.FrSD();
             var children = new List<Quaratia.View.Core.VectorElement>();
@@ -314,7 +314,7 @@ namespace erSr
         /// shares them. Unknown names throw unless they are on the ignore list or this subtree was
         /// opened with ignoreUnsupported.
         /// </summary>
-        private void AddElement(IList<Quaratia.View.Core.VectorElement> shapes, XElement element, yrSN.mrSe inherited, wrSV.XrSK transform, bool ignoreUnsupported = false)
+        private void AddElement(IList<Quaratia.View.Core.VectorElement> shapes, XElement element, yrSN.mrSe inherited, SvgImport.Transforms.Transform transform, bool ignoreUnsupported = false)
         {
             Quaratia.View.Core.VectorElement shape = null;
             var style = CreateStyle(element, inherited);
@@ -444,12 +444,12 @@ namespace erSr
                     // built so the parent's transform object is not changed.
                     if (transform == null)
                     {
-                        transform = new zrSS.crSn(new xrnm.wrnp(offsetX, offsetY), null);
+                        transform = new SvgImport.Translations.TranslateTransform(new xrnm.wrnp(offsetX, offsetY), null);
                     }
                     else
                     {
-                        var offsetTransform = new vrSx.BrSb(transform.WcRN);
-                        offsetTransform.ecRb = transform.ecRb * NU7.LU5.b2c0(offsetX, offsetY);
+                        var offsetTransform = new SvgImport.MatrixTransforms.MatrixTransform(transform.Parent);
+                        offsetTransform.LocalMatrix = transform.LocalMatrix * NU7.LU5.b2c0(offsetX, offsetY);
                         transform = offsetTransform;
                     }
 
@@ -767,14 +767,14 @@ namespace erSr
         /// attached so the shared parent is not changed. With no own transform, the parent object
         /// itself is returned.
         /// </summary>
-        private static wrSV.XrSK GetTransform(XElement element, wrSV.XrSK parent)
+        private static SvgImport.Transforms.Transform GetTransform(XElement element, SvgImport.Transforms.Transform parent)
         {
             var transform = GclN(bcRq(element.Attribute(fraD.xraI.qESJ(317784)), ""));
             if (transform == null)
                 return parent;
             if (parent == null)
                 return transform;
-            transform.fcRH(parent.Clone());
+            transform.AppendParent(parent.Clone());
             return transform;
         }
 
@@ -1034,24 +1034,24 @@ namespace erSr
         /// function needs exactly six numbers. A single translate argument leaves y at 0, and a
         /// single scale argument scales both axes.
         /// </summary>
-        internal static wrSV.XrSK GclN(object text)
+        internal static SvgImport.Transforms.Transform GclN(object text)
         {
             if (string.IsNullOrWhiteSpace((string)text))
                 return null;
 
             var parts = ((string)text).Trim().Split(new[] { ')' }, StringSplitOptions.RemoveEmptyEntries);
-            wrSV.XrSK transform = null;
+            SvgImport.Transforms.Transform transform = null;
             for (var index = 0; index < parts.Length; index++)
             {
                 var part = parts[index];
                 var arguments = part.Split(new[] { '(', ',', ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 var function = arguments[0];
-                wrSV.XrSK next;
+                SvgImport.Transforms.Transform next;
                 if (function == fraD.xraI.qESJ(532716))
                 {
                     if (arguments.Length != 7)
                         throw new ArgumentException(DfF.nf1.i2JE(string.Concat(fraD.xraI.qESJ(532796), part)));
-                    next = new vrSx.BrSb(new[]
+                    next = new SvgImport.MatrixTransforms.MatrixTransform(new[]
                     {
                         UcRE(arguments[1], true), UcRE(arguments[2], true), UcRE(arguments[3], true),
                         UcRE(arguments[4], true), UcRE(arguments[5], true), UcRE(arguments[6], true)
@@ -1060,9 +1060,9 @@ namespace erSr
                 else if (function == fraD.xraI.qESJ(532732))
                 {
                     if (arguments.Length >= 3)
-                        next = new zrSS.crSn(new xrnm.wrnp(UcRE(arguments[1], true), UcRE(arguments[2], true)), transform);
+                        next = new SvgImport.Translations.TranslateTransform(new xrnm.wrnp(UcRE(arguments[1], true), UcRE(arguments[2], true)), transform);
                     else if (arguments.Length >= 2)
-                        next = new zrSS.crSn(new xrnm.wrnp(UcRE(arguments[1], true), 0d), transform);
+                        next = new SvgImport.Translations.TranslateTransform(new xrnm.wrnp(UcRE(arguments[1], true), 0d), transform);
                     else
                         throw new ArgumentException(DfF.nf1.i2JE(string.Concat(fraD.xraI.qESJ(532884), part)));
                 }
@@ -1070,12 +1070,12 @@ namespace erSr
                 {
                     if (arguments.Length >= 3)
                     {
-                        next = new OrSA.ErSg(new xrnm.wrnp(UcRE(arguments[1], true), UcRE(arguments[2], true)), transform);
+                        next = new SvgImport.Scaling.ScaleTransform(new xrnm.wrnp(UcRE(arguments[1], true), UcRE(arguments[2], true)), transform);
                     }
                     else if (arguments.Length >= 2)
                     {
                         var scale = UcRE(arguments[1], true);
-                        next = new OrSA.ErSg(new xrnm.wrnp(scale, scale), transform);
+                        next = new SvgImport.Scaling.ScaleTransform(new xrnm.wrnp(scale, scale), transform);
                     }
                     else
                     {
@@ -1089,7 +1089,7 @@ namespace erSr
                     var angle = UcRE(arguments[1], true);
                     if (arguments.Length < 4)
                     {
-                        next = new ErSh.YrSk(angle, transform);
+                        next = new SvgImport.Rotations.RotateTransform(angle, transform);
                     }
                     else
                     {
@@ -1097,22 +1097,22 @@ namespace erSr
                         // rotation, then a move back by the negated centre.
                         var centerX = UcRE(arguments[2], true);
                         var centerY = UcRE(arguments[3], true);
-                        var toCenter = new zrSS.crSn(new xrnm.wrnp(centerX, centerY), transform);
-                        var rotation = new ErSh.YrSk(angle, toCenter);
-                        next = new zrSS.crSn(new xrnm.wrnp(-centerX, -centerY), rotation);
+                        var toCenter = new SvgImport.Translations.TranslateTransform(new xrnm.wrnp(centerX, centerY), transform);
+                        var rotation = new SvgImport.Rotations.RotateTransform(angle, toCenter);
+                        next = new SvgImport.Translations.TranslateTransform(new xrnm.wrnp(-centerX, -centerY), rotation);
                     }
                 }
                 else if (function == fraD.xraI.qESJ(532768))
                 {
                     if (arguments.Length < 2)
                         throw new ArgumentException(DfF.nf1.i2JE(string.Concat(fraD.xraI.qESJ(533086), part)));
-                    next = new nrST.YrSv(UcRE(arguments[1], true), false, null);
+                    next = new SvgImport.Skewing.SkewTransform(UcRE(arguments[1], true), false, null);
                 }
                 else if (function == fraD.xraI.qESJ(532782))
                 {
                     if (arguments.Length < 2)
                         throw new ArgumentException(DfF.nf1.i2JE(string.Concat(fraD.xraI.qESJ(533150), part)));
-                    next = new nrST.YrSv(UcRE(arguments[1], true), true, null);
+                    next = new SvgImport.Skewing.SkewTransform(UcRE(arguments[1], true), true, null);
                 }
                 else
                 {

@@ -289,9 +289,9 @@ namespace erSs
             // Rotation angle comes from the unit direction of axisX. A zero-length axisX divides
             // by zero here.
             LU5 rotation = srxh.Gcj4(yciE, axisX.Y / length, axisX.X / length);
-            wrSV.XrSK.TcRD(element, yciE, fraD.xraI.qESJ(271502), fraD.xraI.qESJ(271510));
+            SvgImport.Transforms.Transform.AssignCoordinates(element, yciE, fraD.xraI.qESJ(271502), fraD.xraI.qESJ(271510));
             MrnF.Trn1.CcuS(element, fraD.xraI.qESJ(270480), markWidth);
-            MrnF.Trn1.LcuJ(element, fraD.xraI.qESJ(537796), vrSx.BrSb.UcRC(rotation * scaleAroundCenter));
+            MrnF.Trn1.LcuJ(element, fraD.xraI.qESJ(537796), SvgImport.MatrixTransforms.MatrixTransform.FormatMatrix(rotation * scaleAroundCenter));
             MrnF.Trn1.LcuJ(element, fraD.xraI.qESJ(537718), fraD.xraI.qESJ(537764));
             return kciA(flag, element, fraD.xraI.qESJ(537834));
         }

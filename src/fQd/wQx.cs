@@ -93,9 +93,9 @@ public partial class wQx : Gnl.Unr
 
 	private hdw.Xdn u2W;
 
-	private bool c2J;
+	protected bool c2J;
 
-	private bool P2B;
+	protected bool P2B;
 
 	private global::Geometry.Vector2D P2u;
 
@@ -109,9 +109,9 @@ public partial class wQx : Gnl.Unr
 
 	private System.Predicate<VQp> s2x;
 
-	private string I2a;
+	protected string I2a;
 
-	private Jr9.brh<VQp> L2i;
+	protected Jr9.brh<VQp> L2i;
 
 	private readonly Jr9.brh<Guid> m2g;
 

@@ -93,7 +93,7 @@ namespace MrSf
 		public override System.Xml.Linq.XElement dFWH()
 		{
 			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531352));
-			wrSV.XrSK.TcRD(xElement, dc32, fraD.xraI.qESJ(403908), fraD.xraI.qESJ(533726));
+			SvgImport.Transforms.Transform.AssignCoordinates(xElement, dc32, fraD.xraI.qESJ(403908), fraD.xraI.qESJ(533726));
 			Kcib(xElement);
 			return xElement;
 		}

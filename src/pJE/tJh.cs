@@ -429,7 +429,7 @@ namespace pJE
         /// </summary>
         private void OnObjectAdded(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> change)
         {
-            Quaratia.DocumentModel.Objects.RepeaterFunctions.SetShouldCache(change.Value, true);
+            Quaratia.DocumentModel.Objects.RepeaterFunctions.WithTemporaryCachePermission(change.Value, true);
             AttachObject(change.Value);
             if (!DiagramObjects.X0Wc())
             {

@@ -31,7 +31,7 @@ namespace prV5
             endPoint = this.vnNR;
             if (this.Effects != null)
             {
-                LU5 lu = this.Effects.dcRX();
+                LU5 lu = this.Effects.GetCombinedMatrix();
                 startPoint = lu * this.anNl;
                 endPoint = lu * this.vnNR;
             }

@@ -21,8 +21,6 @@ using prKE;
 using qrbe;
 using RrV2;
 using vrby;
-using vrSx;
-using wrSV;
 using xrnm;
 using zrbK;
 using zrxP;
@@ -342,7 +340,7 @@ namespace prVB
             {
                 AddPathData(item.TnaU());
             }
-            Effects = new BrSb(b, (XrSK)null);
+            Effects = new SvgImport.MatrixTransforms.MatrixTransform(b, (SvgImport.Transforms.Transform)null);
         }
 
         /// <summary>
@@ -580,15 +578,15 @@ namespace prVB
         /// Combines the new transform with the current one. If the product is identity, the
         /// transform is cleared instead of storing a no-op.
         /// </summary>
-        public void Rnbf(XrSK a)
+        public void Rnbf(SvgImport.Transforms.Transform a)
         {
             if (Effects == null)
             {
                 Effects = a;
                 return;
             }
-            LU5 lU = a.dcRX();
-            LU5 lU2 = Effects.dcRX();
+            LU5 lU = a.GetCombinedMatrix();
+            LU5 lU2 = Effects.GetCombinedMatrix();
             LU5 combined = lU * lU2;
             if (combined.G2cb())
             {
@@ -596,14 +594,14 @@ namespace prVB
             }
             else
             {
-                a.fcRH(Effects);
+                a.AppendParent(Effects);
                 Effects = a;
             }
         }
 
         private List<frKT> TransformLoop(List<frKT> loop)
         {
-            return Effects.icRa(loop);
+            return Effects.ApplyToAll(loop);
         }
     }
 }

@@ -36,7 +36,13 @@ namespace yFn
 
         protected SFf(Guid id, Guid packageId) : base(id, packageId)
         {
-            diagram = new pJE.tJh(this, new YJv.oJ2[0]);
+            diagram = CreateDiagram();
+        }
+
+        /// <summary>The empty diagram a new object starts with; a panel state makes its own kind.</summary>
+        protected virtual pJE.tJh CreateDiagram()
+        {
+            return new pJE.tJh(this, new YJv.oJ2[0]);
         }
 
         public pJE.tJh Diagram
@@ -408,7 +414,7 @@ namespace yFn
             if (Diagram != null && !DiagramObjects.IsEmpty())
             {
                 // Repeater caching is guarded for the render call only.
-                using (Quaratia.DocumentModel.Objects.RepeaterFunctions.GuardShouldCache(Diagram))
+                using (Quaratia.DocumentModel.Objects.RepeaterFunctions.WithTemporaryCachePermission(Diagram))
                 {
                     return Diagram.F0wa(maxSize, true);
                 }

@@ -28,6 +28,17 @@ namespace SvgImport.Scaling
             Factors = factors;
         }
 
+        /// <summary>Scales both axes by the same factor.</summary>
+        public ScaleTransform(double factor, Transform parent = null)
+            : this(new xrnm.wrnp(factor, factor), parent)
+        {
+        }
+
+        public ScaleTransform(double scaleX, double scaleY, Transform parent = null)
+            : this(new xrnm.wrnp(scaleX, scaleY), parent)
+        {
+        }
+
         protected override string Describe()
         {
             return string.Format(CultureInfo.InvariantCulture, fraD.xraI.qESJ(534238), Factors.Width, Factors.Height);

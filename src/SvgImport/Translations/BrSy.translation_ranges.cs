@@ -26,6 +26,11 @@ namespace SvgImport.Translations
             LocalMatrix = NU7.LU5.b2c0(size.Width, size.Height);
         }
 
+        public TranslateTransform(double x, double y, Transform parent = null)
+            : this(new irxv.srxh(x, y), parent)
+        {
+        }
+
         public TranslateTransform(irxv.srxh offset, Transform parent = null)
             : base(parent)
         {

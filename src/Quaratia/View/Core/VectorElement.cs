@@ -14,7 +14,7 @@ namespace Quaratia.View.Core
         private static int nameCounter = 0;
         private string id;
         public string StyleClass;
-        private wrSV.XrSK effects;
+        private SvgImport.Transforms.Transform effects;
         public mrVp.MrVM Derived;
         public DrxM.prxs Geometry;
         
@@ -26,7 +26,7 @@ namespace Quaratia.View.Core
             }
         }
 
-        public wrSV.XrSK Effects
+        public SvgImport.Transforms.Transform Effects
         {
             get
             {

@@ -113,7 +113,7 @@ namespace Quaratia.View.Core
                 ScaledStrokeWidth = StrokeWidth;
                 return;
             }
-            NU7.LU5 transform = Effects.dcRX();
+            NU7.LU5 transform = Effects.GetCombinedMatrix();
             double scale = transform.k2ct();
             // Non-middle alignment halves StrokeWidth itself, not a copy, so each call with
             // updateBounds true halves it again: 4 becomes 2, then 1.
@@ -166,13 +166,13 @@ namespace Quaratia.View.Core
             {
                 return;
             }
-            transform = Effects.dcRX();
+            transform = Effects.GetCombinedMatrix();
             // The transform attribute is only written when the check on the transform fails, so
             // shapes under that transform carry no transform attribute.
             if (!transform.G2cb())
             {
                 attributeMap[fraD.xraI.qESJ(317784)] = 
-                    vrSx.BrSb.UcRC(transform);
+                    SvgImport.MatrixTransforms.MatrixTransform.FormatMatrix(transform);
             }
         }
 
