@@ -304,7 +304,7 @@ namespace PM6
 				isDuplicate = source is xFg.gFU;
 				sourceDiagram = source.Diagram;
 			}
-			Quaratia.DocumentModel.Objects.RepeaterFunctions.SetShouldCache(sourceDiagram, true);
+			Quaratia.DocumentModel.Objects.RepeaterFunctions.AllowEveryCache(sourceDiagram, true);
 			// The source page takes on the target page's styles only while the dragged items are
 			// built, and gets its own back in finally, even if building throws.
 			IDisposable styleRestore = this.FMYZ(sourceDiagram);

@@ -233,7 +233,7 @@ namespace PM6
             Diagram.V0t3(DMnJ);
           }
 
-          RepeaterFunctions.SetShouldCache(value, true);
+          RepeaterFunctions.AllowEveryCache(value, true);
 
           WMnM();
           jytm = value;

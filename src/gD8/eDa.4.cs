@@ -352,7 +352,7 @@ namespace gD8
             }
 
             /// <summary>
-            /// Global variables are merged keyed by their Variable string, not by a Guid.
+            /// Global variables are merged keyed by their name, not by a Guid.
             /// </summary>
             void XqnF(CRD.DesignDocument source, CRD.DesignDocument target, CRD.DesignDocument original)
             {
@@ -361,7 +361,7 @@ namespace gD8
                                             FHt.jHD.c2ed<ql6.llH>(target.GlobalVariableSet.VY00()),
                                             FHt.jHD.c2ed<ql6.llH>(original.GlobalVariableSet.VY00()),
                                             target,
-                                            variable => variable.Variable,
+                                            variable => variable.Name,
                                             glq.ylu.tY0M));
             }
 

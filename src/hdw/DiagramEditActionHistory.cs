@@ -162,7 +162,7 @@ namespace hdw
 			}
 			else
 			{
-				panelId = new Guid?(editingPanel.bORZ());
+				panelId = new Guid?(editingPanel.EmsJ());
 			}
 			return new fcl.Dcr(selectedId, activeDiagramId, activeLayerId, currentAdaptiveViewId, editAllAdaptive, panelId);
 		}
@@ -188,7 +188,7 @@ namespace hdw
 				{
 					return Guid.Empty;
 				}
-				return activeDiagram.o0ti().bORZ();
+				return activeDiagram.o0ti().EmsJ();
 			}
 		}
 

@@ -9,7 +9,7 @@ namespace hdw {
 			/// True only for the panel whose identifier equals allStatesPanelId; all others are
 			/// rejected.
 			/// </summary>
-			internal Boolean cns(DynamicPanel p) { return p.bORZ() == allStatesPanelId; }
+			internal Boolean cns(DynamicPanel p) { return p.EmsJ() == allStatesPanelId; }
 		}
 		private sealed class ci {
 			public Stopwatch stopwatch;

@@ -151,7 +151,7 @@ namespace iHx
 		private void APW(object sender, System.EventArgs e)
 		{
 			gcD.wce dialog = gM2.bM9.uyWg(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(Editor.Diagram.DiagramObjects));
-			if (NcI.Tc1.hvwK(dialog))
+			if (NcI.Tc1.IsValid(dialog))
 			{
 				dialog.Changed += new System.EventHandler(kPm);
 				Client.BCQf(this, dialog);
