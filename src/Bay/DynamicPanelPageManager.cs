@@ -578,10 +578,12 @@ namespace Bay
 	// =====
 	protected override
 		bool
-		BCRq()
+		ShowPopupLeftSide
 	{
+		get
+		{
 		// While the client's FaP check is true this always reports false. Otherwise it reports
-		// true only when this control is wider than the diagram editor.
+		// true only when this control's centre lies right of the diagram editor's.
 		if(this.Client != null && this.Client.FaP() == true)
 		{
 			return false;
@@ -593,6 +595,7 @@ namespace Bay
 		return
 			size.X
 				> Tt9e(this.DiagramEditor).X;
+		}
 	}
 
     #endregion Client Helpers.
@@ -601,7 +604,7 @@ namespace Bay
 	// ===============
 	
 	// =====
-	protected override GnV.JnP xCR0( tQX.ElementBase diagramObject )
+	protected override GnV.JnP NodePreview( tQX.ElementBase diagramObject )
 	{
 		var dynPanel 
             = diagramObject as kaa.Pau;

@@ -309,7 +309,7 @@ namespace Bay
             // Anchor is the lowest panel index among the selected states; the successor search
             // compares each surviving state's index against it. Example: deleting the states at
             // indexes 2 and 4 gives anchor 2, so a state at index 3 counts as "after" it.
-            int index = Wgh.zgc.ST44(Wgh.zgc.Select<Kai, int>(list, (Kai state) => state.gtHj().DynamicPanel.PanelStates.IndexOf(state.gtHj())));
+            int index = Wgh.zgc.ST44(Wgh.zgc.Select<Kai, int>(list, (Kai state) => Wgh.zgc.GT4Z(state.gtHj().DynamicPanel.PanelStates, state.gtHj())));
             global::Quaratia.Diagram.Interface.PanelState[] deletedStates = Wgh.zgc.vTqL<global::Quaratia.Diagram.Interface.PanelState>(Wgh.zgc.Select<Kai, global::Quaratia.Diagram.Interface.PanelState>(list, (Kai state) => state.gtHj()));
             if (OtHs())
             {
@@ -318,12 +318,12 @@ namespace Bay
                 // The next selection is picked before the delete edit runs, while the deleted
                 // states still sit in PanelStates, so IndexOf still gives their old positions. The
                 // first later state of the same panel wins.
-                tQX.ElementBase nextNode = Wgh.zgc.dTqq<tQX.ElementBase>(nodes, (tQX.ElementBase node) => node is Kai state && state.gtHj().DynamicPanel == dynPanel && dynPanel.PanelStates.IndexOf(state.gtHj()) > index);
+                tQX.ElementBase nextNode = Wgh.zgc.dTqq<tQX.ElementBase>(nodes, (tQX.ElementBase node) => node is Kai state && state.gtHj().DynamicPanel == dynPanel && Wgh.zgc.GT4Z(dynPanel.PanelStates, state.gtHj()) > index);
                 // With no later state, the node list is reversed so the nearest earlier state is
                 // chosen instead.
                 if (nextNode == null)
                 {
-                    nextNode = Wgh.zgc.dTqq<tQX.ElementBase>(Wgh.zgc.eT4D<tQX.ElementBase>(nodes), (tQX.ElementBase node) => node is Kai state && state.gtHj().DynamicPanel == dynPanel && dynPanel.PanelStates.IndexOf(state.gtHj()) < index);
+                    nextNode = Wgh.zgc.dTqq<tQX.ElementBase>(Wgh.zgc.eT4D<tQX.ElementBase>(nodes), (tQX.ElementBase node) => node is Kai state && state.gtHj().DynamicPanel == dynPanel && Wgh.zgc.GT4Z(dynPanel.PanelStates, state.gtHj()) < index);
                 }
                 // The selection moves first, so the outline never points at a state node the edit
                 // is about to remove.
@@ -337,10 +337,10 @@ namespace Bay
             Guid panelNodeId = panelNode != null ? panelNode.GetId() : Guid.Empty;
             DynamicPanelStatesEdit e = DynamicPanelStatesEdit.DeleteStates(deletedStates);
             List<Kai> states = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(y9g(panelNodeId).GetChildren()));
-            Kai nextState = Wgh.zgc.dTqq<Kai>(states, (Kai state) => dynPanel.PanelStates.IndexOf(state.gtHj()) > index);
+            Kai nextState = Wgh.zgc.dTqq<Kai>(states, (Kai state) => Wgh.zgc.GT4Z(dynPanel.PanelStates, state.gtHj()) > index);
             if (nextState == null)
             {
-                nextState = Wgh.zgc.dTqq<Kai>(Wgh.zgc.eT4D<Kai>(states), (Kai state) => dynPanel.PanelStates.IndexOf(state.gtHj()) < index);
+                nextState = Wgh.zgc.dTqq<Kai>(Wgh.zgc.eT4D<Kai>(states), (Kai state) => Wgh.zgc.GT4Z(dynPanel.PanelStates, state.gtHj()) < index);
             }
             NFg(nextState);
             RCQS(e);
@@ -394,14 +394,14 @@ namespace Bay
             List<Guid> list = Wgh.zgc.ITqD<Guid>(xFQ());
             DynamicPanel dynamicPanel = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(nFk()))[0].gtHj().DynamicPanel;
             List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> list2 = new List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>>();
-            brh<string> list4 = Wgh.zgc.jTqX<string>(Wgh.zgc.Select<cYx, string>(dynamicPanel.PanelDiagrams, (cYx diagram) => diagram.Name));
+            brh<string> list4 = Wgh.zgc.jTqX<string>(Wgh.zgc.Select(dynamicPanel.PanelDiagrams, diagram => diagram.Name));
             List<CommandEditBase> list3 = new List<CommandEditBase>();
             foreach (global::Quaratia.Diagram.Interface.PanelState item2 in dynamicPanel.PanelStates)
             {
                 list2.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(item2.Name, item2));
                 // Every existing state is kept in its order. Each selected state is followed at
                 // once by its duplicate, so copies appear directly after their sources.
-                if (!list.Contains(item2.SubPackageId))
+                if (!list.Contains(item2.PackageId))
                 {
                     continue;
                 }

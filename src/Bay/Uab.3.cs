@@ -46,7 +46,7 @@ namespace Bay
             // If the selected state item is expanded, select its last child, which is taken to be
             // the new state; otherwise fall back to the last item from zHS.
             var newStateItem = Wgh.zgc.RTqu<tQX.ElementBase>(nFk());
-            if (newStateItem is daG.la8 && newStateItem.BCRt())
+            if (newStateItem is daG.la8 && newStateItem.IsExpanded())
             {
                 Ct9u(newStateItem.GetChildren().Last());
             }
@@ -205,7 +205,7 @@ namespace Bay
                 {
                     continue;
                 }
-                if (treeViewItem.BCRt())
+                if (treeViewItem.IsExpanded())
                 {
                     expandedItems.Add(treeViewItem);
                 }
@@ -268,14 +268,14 @@ namespace Bay
             // Walk up the ancestors until one is visible, collecting the collapsed ones on the
             // way. For a path A>B>C with only A visible, the list becomes [B, A].
             tQX.ElementBase treeNode_ = this.GetSelectedItem().GetParent();
-            if (!treeNode_.BCRt())
+            if (!treeNode_.IsExpanded())
             {
                 this.objectList.Add(treeNode_);
             }
             while (this.m9P(treeNode_) < 0)
             {
                 treeNode_ = treeNode_.GetParent();
-                if (!treeNode_.BCRt())
+                if (!treeNode_.IsExpanded())
                 {
                     this.objectList.Add(treeNode_);
                 }

@@ -342,7 +342,7 @@ namespace Bay
                 JCSG();
             }
 
-            protected override void QCS1(object a, rvy.pvb b)
+            protected override void PaintContent(object a, rvy.pvb b)
             {
                 Ix7j.jx7C graphics = ixuW.hxuD.LWuE(b.uvkq(), rCSt(), Xxsz.fxsm.QmWR(rCSt()));
                 gxqi.Qxqy bounds = Bounds;

@@ -149,9 +149,10 @@ namespace Bay
 
         private List<YJv.oJ2> ftdn(IEnumerable<tQX.ElementBase> roots, bool inDiagram)
         {
-            IEnumerable<tQX.ElementBase> matching = Wgh.zgc.bTuF<tQX.ElementBase>(roots, root => inDiagram == (root.Diagram == DiagramEditor.Diagram));
-            IEnumerable<YJv.oJ2> converted = Wgh.zgc.Select<tQX.ElementBase, YJv.oJ2>(matching, root => root as YJv.oJ2);
-            return Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(converted, root => root != null));
+            // Only container nodes stand for diagram objects; their objects are kept by whether
+            // they sit on the open diagram.
+            IEnumerable<YJv.oJ2> converted = Wgh.zgc.Select<tQX.ElementBase, YJv.oJ2>(roots, root => root is kaa.Pau container ? container.nC6p() : null);
+            return Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(converted, item => item != null && inDiagram == (item.M0TD() == DiagramEditor.Diagram)));
         }
 
         public override bool ReadOnly

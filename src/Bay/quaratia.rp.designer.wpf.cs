@@ -10,16 +10,16 @@ namespace Bay {
             /// </summary>
             public override void zCSl(Ix7j.jx7C context) {
                 using (IDisposable cacheGuard = this.CreateCacheGuard()) {
-                    using (IDisposable previewStyle = this.Py92.TrapPreviewStyle(10)) {
+                    using (IDisposable previewStyle = this.diagramObject.TrapPreviewStyle(10)) {
                         using (RUk.lUN scope = lvt.gvv.bvC6()) {
-                            this.Py92.S0M2(this.eCSE(context), true);
+                            this.diagramObject.S0M2(this.eCSE(context), true);
                         }
                     }
                 }
             }
 
             IDisposable CreateCacheGuard() {
-                YJv.oJ2 target = this.Py92;
+                YJv.oJ2 target = this.diagramObject;
                 DynamicPanel panel = target as DynamicPanel;
                 if (panel != null)
                     return RepeaterFunctions.GuardShouldCache(panel.CurrentPanelDiagram);

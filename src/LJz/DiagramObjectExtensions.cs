@@ -23,17 +23,17 @@ using HxxX;
 using cxTT;
 using YJv;
 using Xxsz;
-using Rect = global::Geometry.Rect;
+using Rect = gxqi.Qxqy;
 
 namespace LJz
 {
     public static class DiagramObjectExtensions
     {
         public static Query Q(this object objects) {
-            return new Query((IEnumerable<DiagramObject>) objects);
+            return new Query((IEnumerable<oJ2>) objects);
         }
 
-        public static IEnumerable<DiagramObject> WithCapability(this IEnumerable<DiagramObject> objects, PName pname) {
+        public static IEnumerable<oJ2> WithCapability(this IEnumerable<oJ2> objects, PName pname) {
             return Sequence.Where(objects, obj => CapabilityRules.Supports(obj.Capabilities, pname, null));
         }
 
@@ -42,14 +42,14 @@ namespace LJz
         /// </summary>
         /// <param name="objects">A collection of <see cref="DiagramObject"/> objects.</param>
         /// <returns>The combined capabilities of all the diagram objects, layers flattened.</returns>
-        public static Capabilities Capabilities(this IEnumerable<DiagramObject> objects) {
-            IEnumerable<DiagramObject> input = FlattenLayers(objects, true);
+        public static Capabilities Capabilities(this IEnumerable<oJ2> objects) {
+            IEnumerable<oJ2> input = FlattenLayers(objects, true);
             // ORs the capability flags together, starting from the default value, so an empty
             // input gives the default.
             return Sequence.Aggregate(input, default(Capabilities), (current, obj) => current | obj.Capabilities);
         }
 
-        public static PropertyGridSupport CombineStyles(this IEnumerable<DiagramObject> objects, object name, IEnumerable<PName> properties = null) {
+        public static PropertyGridSupport CombineStyles(this IEnumerable<oJ2> objects, object name, IEnumerable<PName> properties = null) {
             // The input is materialized so the emptiness check and the loop do not enumerate a
             // lazy source twice.
             objects = Sequence.ToList(objects);
@@ -67,7 +67,7 @@ namespace LJz
             return style;
         }
 
-        public static PropertyGridSupport MergedStyle(this IEnumerable<DiagramObject> objects, object name, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
+        public static PropertyGridSupport MergedStyle(this IEnumerable<oJ2> objects, object name, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
             objects = Sequence.ToList(objects);
             // Unlike CombineStyles, there is no empty check here. The First call below throws when
             // the input is empty.
@@ -78,7 +78,7 @@ namespace LJz
             return style;
         }
 
-        public static bool HasMixedStyles(this IEnumerable<DiagramObject> objects, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state) {
+        public static bool HasMixedStyles(this IEnumerable<oJ2> objects, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state) {
             objects = Sequence.ToList(objects);
             // A single object never has mixed styles. An empty input reaches First and throws.
             if (Sequence.Count(objects) == 1) {
@@ -98,7 +98,7 @@ namespace LJz
             return false;
         }
 
-        public static IEnumerable<DiagramObject> Visible(this IEnumerable<DiagramObject> objects) {
+        public static IEnumerable<oJ2> Visible(this IEnumerable<oJ2> objects) {
             return Sequence.Where(objects, obj => obj.IsVisible());
         }
 
@@ -107,15 +107,15 @@ namespace LJz
         /// </summary>
         /// <param name="objects">A collection of <see cref="DiagramObject"/> objects.</param>
         /// <returns>The placed objects.</returns>
-        public static IEnumerable<DiagramObject> Placed(this IEnumerable<DiagramObject> objects) {
+        public static IEnumerable<oJ2> Placed(this IEnumerable<oJ2> objects) {
             return Sequence.Where(objects, obj => obj.IsPlaced());
         }
 
-        public static IEnumerable<DiagramObject> PlacementIgnored(this IEnumerable<DiagramObject> objects) {
+        public static IEnumerable<oJ2> PlacementIgnored(this IEnumerable<oJ2> objects) {
             return Sequence.Where(objects, obj => PropertyValue.Ignore(obj.GetModel().Placed));
         }
 
-        public static Rect SizingBounds(this IEnumerable<DiagramObject> objects) {
+        public static Rect SizingBounds(this IEnumerable<oJ2> objects) {
             if (!Sequence.IsEmpty(objects)) {
                 // An empty input gives Rect.Empty. BoundingRect and PlainBoundingRect return
                 // Rect.None, so callers must check for the matching sentinel.
@@ -124,7 +124,7 @@ namespace LJz
             return Rect.Empty;
         }
 
-        public static Rect BoundingRect(this IEnumerable<DiagramObject> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true) {
+        public static Rect BoundingRect(this IEnumerable<oJ2> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true) {
             if (!Sequence.IsEmpty(objects)) {
                 return RectMath.Union(Sequence.Select(objects, obj => obj.GetBoundingRect(shadow, border, footnote, hidden, @fixed)), true);
             }
@@ -132,14 +132,14 @@ namespace LJz
             return Rect.None;
         }
 
-        public static Rect PlainBoundingRect(this IEnumerable<DiagramObject> objects, bool @fixed = false) {
+        public static Rect PlainBoundingRect(this IEnumerable<oJ2> objects, bool @fixed = false) {
             if (!Sequence.IsEmpty(objects)) {
                 return RectMath.Union(Sequence.Select(objects, obj => obj.GetBoundingRect(false, false, false, false, @fixed)), true);
             }
             return Rect.None;
         }
 
-        public static RotatedRect SizingRect(this IEnumerable<DiagramObject> objects) {
+        public static RotatedRect SizingRect(this IEnumerable<oJ2> objects) {
             // Only visible objects count here. With exactly one, its own rotated rect is returned
             // unchanged, while several are combined into an axis-aligned union.
             objects = Sequence.ToList(Visible(objects));
@@ -152,7 +152,7 @@ namespace LJz
             return (RotatedRect) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRect));
         }
 
-        public static RotatedRect SizingRectInEditorDiagram(this IEnumerable<DiagramObject> objects) {
+        public static RotatedRect SizingRectInEditorDiagram(this IEnumerable<oJ2> objects) {
             objects = Sequence.ToList(Visible(objects));
             if (Sequence.IsEmpty(objects)) {
                 return (RotatedRect) Rect.Empty;
@@ -163,7 +163,7 @@ namespace LJz
             return (RotatedRect) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRectInEditorDiagram));
         }
 
-        public static IEnumerable<DiagramObject> FilterInRect(this IEnumerable<DiagramObject> objects, Rect rect, bool intersect, object layer) {
+        public static IEnumerable<oJ2> FilterInRect(this IEnumerable<oJ2> objects, Rect rect, bool intersect, object layer) {
             // Containment is tested against top-level objects, so a child counts through its
             // top-level parent. Intersection tests the objects as given.
             if (!intersect) {
@@ -172,16 +172,16 @@ namespace LJz
             return Sequence.Where(objects, obj => obj.IntersectsRect(rect));
         }
 
-        public static IEnumerable<DiagramObject> FilterInRectClipToObject(this IEnumerable<DiagramObject> objects, Rect rect, object ctx) {
+        public static IEnumerable<oJ2> FilterInRectClipToObject(this IEnumerable<oJ2> objects, Rect rect, object ctx) {
             var renderContext = (DiagramRenderContext) ctx;
             return Sequence.Where(objects, obj => obj.ContainsRectThatUsesReferenceTransform(rect, renderContext));
         }
 
-        public static FastList<DiagramObject> FilterRectsActiveContainer(this IEnumerable<DiagramObject> objects, FastList<Rect> rects, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
+        public static FastList<oJ2> FilterRectsActiveContainer(this IEnumerable<oJ2> objects, FastList<Rect> rects, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
             // The rects are materialized once because the filter enumerates them again for every
             // object.
             rects = Sequence.Materialize(rects);
-            var temp = new FastList<DiagramObject>();
+            var temp = new FastList<oJ2>();
             if (Sequence.HasElements(activeContainers)) {
                 // With active containers, only visible objects count. Without them, hidden objects
                 // can match a rect too.
@@ -194,7 +194,7 @@ namespace LJz
             return temp;
         }
 
-        public static void ActiveContainerFilterHelper(ICollection<DiagramObject> results, IEnumerable<DiagramObject> objects, Func<DiagramObject, bool> filter, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
+        public static void ActiveContainerFilterHelper(ICollection<oJ2> results, IEnumerable<oJ2> objects, Func<oJ2, bool> filter, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
             IEditContainer containerToInclude = null;
             // Containers are looked for after layers are flattened. Layers themselves are
             // excluded, so only a non-layer active container can be picked.
@@ -216,7 +216,7 @@ namespace LJz
             }
 
             if (containerToInclude != null) {
-                if (containerToInclude is DiagramObject containerObject) {
+                if (containerToInclude is oJ2 containerObject) {
                     results.Add(containerObject);
                 }
 
@@ -229,16 +229,16 @@ namespace LJz
             }
         }
 
-        public static DiagramObject GetSingleObjectAtPoint(this IEnumerable<DiagramObject> objects, DiagramPoint point, IEditContainer container = null) {
+        public static oJ2 GetSingleObjectAtPoint(this IEnumerable<oJ2> objects, DiagramPoint point, IEditContainer container = null) {
             return ObjectAtPoint(Visible(objects), point, container);
         }
 
-        public static DiagramObject ObjectAtPoint(this IEnumerable<DiagramObject> objects, DiagramPoint point, IEditContainer container = null) {
+        public static oJ2 ObjectAtPoint(this IEnumerable<oJ2> objects, DiagramPoint point, IEditContainer container = null) {
             return Sequence.FirstOrDefault(Objects(objects, container), obj => obj.IsAtPoint(point, false));
         }
 
-        public static DiagramObject NextObjectAtPoint(this IEnumerable<DiagramObject> objects, DiagramPoint point, object currentObject) {
-            var current = (DiagramObject) currentObject;
+        public static oJ2 NextObjectAtPoint(this IEnumerable<oJ2> objects, DiagramPoint point, object currentObject) {
+            var current = (oJ2) currentObject;
             // The current object is filtered out, then one more object is skipped, before the hit
             // test runs on the topmost-first order.
             return Sequence.FirstOrDefault(
@@ -246,14 +246,14 @@ namespace LJz
                 obj => obj.IsAtPoint(point, false));
         }
 
-        public static IEnumerable<DiagramObject> Objects(this IEnumerable<DiagramObject> objects, IEditContainer container = null) {
+        public static IEnumerable<oJ2> Objects(this IEnumerable<oJ2> objects, IEditContainer container = null) {
             // The input is taken as back-to-front z order, so reversing it puts the topmost object
             // first, which suits hit testing.
             var reversed = Sequence.ToList(Sequence.Reverse(objects));
             if (container != null) {
                 var layer = container as Layer;
                 if (layer == null) {
-                    layer = container is DiagramObject containerObject ? containerObject.GetParentLayer() : null;
+                    layer = container is oJ2 containerObject ? containerObject.GetParentLayer() : null;
                 }
 
                 // Removes the container's layer and all of its ancestor layers from the
@@ -267,7 +267,7 @@ namespace LJz
 
             // Each object is yielded at most once. An object's ancestor layers come just before
             // it, outermost first, unless they were removed above or already yielded.
-            var remaining = new HashSet<DiagramObject>(reversed);
+            var remaining = new HashSet<oJ2>(reversed);
             foreach (var obj in reversed) {
                 foreach (var ancestor in Sequence.Reverse(obj.AncestorLayers())) {
                     if (remaining.Remove(ancestor)) {
@@ -281,16 +281,16 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<DiagramObject> IntersectFrom(this IEnumerable<DiagramObject> objects, IEnumerable<DiagramObject> others) {
+        public static IEnumerable<oJ2> IntersectFrom(this IEnumerable<oJ2> objects, IEnumerable<oJ2> others) {
             var set = new DiagramObjectSet(objects);
             return IntersectWithSet(others, set);
         }
 
-        public static IEnumerable<DiagramObject> IntersectObjects(this IEnumerable<DiagramObject> objects, IEnumerable<DiagramObject> others) {
+        public static IEnumerable<oJ2> IntersectObjects(this IEnumerable<oJ2> objects, IEnumerable<oJ2> others) {
             return IntersectWithSet(objects, ToObjectSet(others));
         }
 
-        public static IEnumerable<DiagramObject> IntersectWithSet(this IEnumerable<DiagramObject> source, object other) {
+        public static IEnumerable<oJ2> IntersectWithSet(this IEnumerable<oJ2> source, object other) {
             var set = (DiagramObjectSet) other;
             foreach (var obj in source) {
                 if (set.Contains(obj)) {
@@ -299,11 +299,11 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<T> ExceptObjects<T>(this IEnumerable<T> source, IEnumerable<DiagramObject> other) where T : DiagramObject {
+        public static IEnumerable<T> ExceptObjects<T>(this IEnumerable<T> source, IEnumerable<oJ2> other) where T : oJ2 {
             return ExceptSet<T>(source, ToObjectSet(other));
         }
 
-        public static IEnumerable<T> ExceptSet<T>(this IEnumerable<T> source, object other) where T : DiagramObject {
+        public static IEnumerable<T> ExceptSet<T>(this IEnumerable<T> source, object other) where T : oJ2 {
             var set = (DiagramObjectSet) other;
             foreach (var obj in source) {
                 if (!set.Contains(obj)) {
@@ -312,7 +312,7 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<T> ExceptList<T>(this IEnumerable<T> source, FastList<DiagramObject> other) where T : DiagramObject {
+        public static IEnumerable<T> ExceptList<T>(this IEnumerable<T> source, FastList<oJ2> other) where T : oJ2 {
             foreach (var obj in source) {
                 if (!other.Contains(obj)) {
                     yield return obj;
@@ -320,30 +320,30 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<DiagramObject> NotBackground(this IEnumerable<DiagramObject> objects) {
+        public static IEnumerable<oJ2> NotBackground(this IEnumerable<oJ2> objects) {
             return Sequence.Where(objects, obj => !obj.IsBackground);
         }
 
-        public static IEnumerable<DiagramObject> Unlocked(this IEnumerable<DiagramObject> objects, bool backgroundOverridesLayer = true) {
+        public static IEnumerable<oJ2> Unlocked(this IEnumerable<oJ2> objects, bool backgroundOverridesLayer = true) {
             return Sequence.Where(objects, obj => !obj.Locked(backgroundOverridesLayer));
         }
 
-        public static IEnumerable<DiagramObject> Locked(this IEnumerable<DiagramObject> objects, bool backgroundOverridesLayer = true) {
+        public static IEnumerable<oJ2> Locked(this IEnumerable<oJ2> objects, bool backgroundOverridesLayer = true) {
             // The result is a set, which callers can hand to ExceptSet or IntersectWithSet without
             // building a copy.
             return new DiagramObjectSet(Sequence.Where(objects, obj => obj.Locked(backgroundOverridesLayer)));
         }
 
-        public static bool AllLocked(this IEnumerable<DiagramObject> objects, bool backgroundOverridesLayer = true) {
+        public static bool AllLocked(this IEnumerable<oJ2> objects, bool backgroundOverridesLayer = true) {
             return Sequence.All(objects, obj => obj.Locked(backgroundOverridesLayer));
         }
 
-        public static bool NoneLocked(this IEnumerable<DiagramObject> objects, bool backgroundOverridesLayer = true) {
+        public static bool NoneLocked(this IEnumerable<oJ2> objects, bool backgroundOverridesLayer = true) {
             // An empty input is true both here and in AllLocked.
             return Sequence.All(objects, obj => !obj.Locked(backgroundOverridesLayer));
         }
 
-        public static IEnumerable<DiagramObject> OfTypeName(this IEnumerable<DiagramObject> objects, ICollection<string> types) {
+        public static IEnumerable<oJ2> OfTypeName(this IEnumerable<oJ2> objects, ICollection<string> types) {
             // A null type list means no filtering, so the input is returned as is.
             if (types != null) {
                 return Sequence.Where(objects, obj => types.Contains(obj.ActualTypeName));
@@ -351,23 +351,23 @@ namespace LJz
             return objects;
         }
 
-        public static IEnumerable<T> OfTypeName<T>(this IEnumerable<DiagramObject> objects, ICollection<string> types) where T : DiagramObject {
+        public static IEnumerable<T> OfTypeName<T>(this IEnumerable<oJ2> objects, ICollection<string> types) where T : oJ2 {
             return Sequence.Cast<T>(OfTypeName(objects, types));
         }
 
-        public static IEnumerable<DiagramObject> WhereType<T>(this IEnumerable<DiagramObject> objects) where T : DiagramObject {
+        public static IEnumerable<oJ2> WhereType<T>(this IEnumerable<oJ2> objects) where T : oJ2 {
             return Sequence.OfType(objects, typeof(T));
         }
 
-        public static IEnumerable<DiagramObject> NotContained(this IEnumerable<DiagramObject> objects) {
+        public static IEnumerable<oJ2> NotContained(this IEnumerable<oJ2> objects) {
             return Sequence.Where(objects, obj => !obj.IsContained);
         }
 
-        public static IEnumerable<DiagramObject> Contained(this IEnumerable<DiagramObject> objects) {
+        public static IEnumerable<oJ2> Contained(this IEnumerable<oJ2> objects) {
             return Sequence.Where(objects, obj => obj.IsContained);
         }
 
-        private static void FlattenLayersInto(IEnumerable<DiagramObject> objects, FastList<DiagramObject> list, bool includeLayers = true) {
+        private static void FlattenLayersInto(IEnumerable<oJ2> objects, FastList<oJ2> list, bool includeLayers = true) {
             foreach (var o in objects) {
                 // A layer is listed before its children, so parents precede their contents.
                 if (o is Layer layer) {
@@ -389,9 +389,9 @@ namespace LJz
         /// <param name="includeContainers">Whether or not to include containers in the returned list as well as their children</param>
         /// <param name="filter">An optional filter that selects the objects to include and recurse into.</param>
         /// <returns>A list of the flattened diagram objects</returns>
-        public static IEnumerable<DiagramObject> FlattenContainers(this IEnumerable<DiagramObject> objects, bool includeContainers = true,
-            Predicate<DiagramObject> filter = null) {
-            var list = new FastList<DiagramObject>();
+        public static IEnumerable<oJ2> FlattenContainers(this IEnumerable<oJ2> objects, bool includeContainers = true,
+            Predicate<oJ2> filter = null) {
+            var list = new FastList<oJ2>();
             // The filter decides both inclusion and recursion, so a rejected container hides its
             // whole subtree.
             foreach (var diagramObject in Sequence.Where(objects, o => filter == null || filter(o))) {
@@ -408,17 +408,17 @@ namespace LJz
             return list;
         }
 
-        public static IEnumerable<DiagramObject> FlattenLayers(this IEnumerable<DiagramObject> objects, bool includeLayers = true) {
-            var list = new FastList<DiagramObject>();
+        public static IEnumerable<oJ2> FlattenLayers(this IEnumerable<oJ2> objects, bool includeLayers = true) {
+            var list = new FastList<oJ2>();
             FlattenLayersInto(objects, list, includeLayers);
             return list;
         }
 
-        public static IEnumerable<DiagramObject> TopLevel(this IEnumerable<DiagramObject> objects) {
+        public static IEnumerable<oJ2> TopLevel(this IEnumerable<oJ2> objects) {
             return TopLevelObjects(objects, null, false);
         }
 
-        public static IEnumerable<DiagramObject> TopLevelObjects(this IEnumerable<DiagramObject> objects, Layer layer = null, bool reverse = false) {
+        public static IEnumerable<oJ2> TopLevelObjects(this IEnumerable<oJ2> objects, Layer layer = null, bool reverse = false) {
             // Duplicates are removed once objects are mapped to their top-level ancestor, so
             // several children of one group give a single entry.
             var topLevel = Sequence.Distinct(Sequence.Select(objects, obj => obj.GetTopLevelObject(layer, false)));
@@ -428,7 +428,7 @@ namespace LJz
             return Sequence.Reverse(topLevel);
         }
 
-        public static Layer CommonLayer(this IEnumerable<DiagramObject> objects) {
+        public static Layer CommonLayer(this IEnumerable<oJ2> objects) {
             objects = Sequence.ToList(objects);
             // The seed is the first object's parent layer. The loop narrows it with each object,
             // and it becomes null when there is no shared layer. Throws on an empty input.
@@ -444,7 +444,7 @@ namespace LJz
             return result;
         }
 
-        public static PageDiagram CommonDiagram(this IEnumerable<DiagramObject> objects) {
+        public static PageDiagram CommonDiagram(this IEnumerable<oJ2> objects) {
             objects = Sequence.ToList(objects);
             var result = Diagram(objects);
             foreach (var obj in objects) {
@@ -461,7 +461,7 @@ namespace LJz
         /// <summary>
         /// Gets the edge rectangles of the ancestor layers of the supplied objects.
         /// </summary>
-        public static IEnumerable<Rect> AncestorLayerEdges(this IEnumerable<DiagramObject> objects) {
+        public static IEnumerable<Rect> AncestorLayerEdges(this IEnumerable<oJ2> objects) {
             var seenLayers = new HashSet<Layer>();
             foreach (var obj in objects) {
                 foreach (var layer in obj.AncestorLayers()) {
@@ -486,7 +486,7 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<Rect> LayerEdges(this IEnumerable<DiagramObject> objects, IEnumerable<DiagramObject> others) {
+        public static IEnumerable<Rect> LayerEdges(this IEnumerable<oJ2> objects, IEnumerable<oJ2> others) {
             var layers = new HashSet<Layer>();
             foreach (var obj in others) {
                 foreach (var layer in obj.AncestorLayers()) {
@@ -515,7 +515,7 @@ namespace LJz
             return edges;
         }
 
-        public static PageDiagram Diagram(this IEnumerable<DiagramObject> objects) {
+        public static PageDiagram Diagram(this IEnumerable<oJ2> objects) {
             // Only the first object is used, and an empty input gives null.
             var first = Sequence.FirstOrDefault(objects);
             if (first == null) {
@@ -524,7 +524,7 @@ namespace LJz
             return first.GetDiagram();
         }
 
-        public static IEnumerable<ReferenceDiagramObject> Refs(this IEnumerable<DiagramObject> objects) {
+        public static IEnumerable<ReferenceDiagramObject> Refs(this IEnumerable<oJ2> objects) {
             // Walks panel states, masters and repeaters but not layers, without general recursion,
             // then keeps only reference objects.
             return Sequence.OfType<ReferenceDiagramObject>(FlattenObjects(objects, false, true, true, true, false, false, null));
@@ -542,7 +542,7 @@ namespace LJz
         /// <param name="recurseVisStates">Whether or not to recurse only into the current panel state.</param>
         /// <param name="seenMasterInstances">The masters already recursed into.</param>
         /// <returns>A collection of diagram objects.</returns>
-        public static IEnumerable<DiagramObject> FlattenObjects(this IEnumerable<DiagramObject> objects, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, bool recurseLayers, bool recurseVisStates = false, List<ISymbol> seenMasterInstances = null) {
+        public static IEnumerable<oJ2> FlattenObjects(this IEnumerable<oJ2> objects, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, bool recurseLayers, bool recurseVisStates = false, List<ISymbol> seenMasterInstances = null) {
             // Callers may pass null. A fresh list then tracks masters for this enumeration only.
             if (seenMasterInstances == null) {
                 seenMasterInstances = new List<ISymbol>();
@@ -660,16 +660,16 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<DiagramObject> FlattenObject(this object diagramObject, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<ISymbol> seenMasterInstances = null) {
-            return FlattenObjects(Sequence.Yield((DiagramObject) diagramObject), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
+        public static IEnumerable<oJ2> FlattenObject(this object diagramObject, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<ISymbol> seenMasterInstances = null) {
+            return FlattenObjects(Sequence.Yield((oJ2) diagramObject), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
         }
 
-        public static IEnumerable<DiagramObject> AllWithDescendants(this IEnumerable<DiagramObject> objects) {
+        public static IEnumerable<oJ2> AllWithDescendants(this IEnumerable<oJ2> objects) {
             return Sequence.SelectMany(objects, obj => SelfAndDescendants(obj), false);
         }
 
-        public static IEnumerable<DiagramObject> SelfAndDescendants(this object diagramObject) {
-            var obj = (DiagramObject) diagramObject;
+        public static IEnumerable<oJ2> SelfAndDescendants(this object diagramObject) {
+            var obj = (oJ2) diagramObject;
             yield return obj;
 
             // The walk is depth-first and pre-order, with each parent before its descendants.
@@ -680,20 +680,20 @@ namespace LJz
             }
         }
 
-        public static DiagramObjectSet ToObjectSet(this IEnumerable<DiagramObject> objects) {
+        public static DiagramObjectSet ToObjectSet(this IEnumerable<oJ2> objects) {
             // An existing set is reused rather than copied.
             return objects as DiagramObjectSet ?? new DiagramObjectSet(objects);
         }
 
-        public static Dictionary<PageDiagram, List<DiagramObject>> GroupByDiagram(this IEnumerable<DiagramObject> objects, object diagram) {
-            var groups = new Dictionary<PageDiagram, List<DiagramObject>>();
+        public static Dictionary<PageDiagram, List<oJ2>> GroupByDiagram(this IEnumerable<oJ2> objects, object diagram) {
+            var groups = new Dictionary<PageDiagram, List<oJ2>>();
             // The objects are walked in the diagram's flattened order across all panel states and
             // repeaters, and only those in the given collection are kept. Each is grouped by the
             // diagram it actually lives on.
             foreach (var obj in IntersectObjects(FlattenObjects(((PageDiagram) diagram).DiagramObjects, false, true, false, true, false, false, null), objects)) {
                 var objectDiagram = obj.GetDiagram();
                 if (!groups.ContainsKey(objectDiagram)) {
-                    groups[objectDiagram] = new List<DiagramObject>();
+                    groups[objectDiagram] = new List<oJ2>();
                 }
                 groups[objectDiagram].Add(obj);
             }

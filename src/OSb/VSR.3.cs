@@ -13,7 +13,7 @@ namespace OSb
 		public void YyOc(bool sizing = false)
 		{
 			this.eyRn = this.kyR5.SizingRect;
-			if (!sizing && jSk.DiagramModeExtMethods.bygh(Editor.cMjt()))
+			if (!sizing && jSk.DiagramModeExtMethods.OpenPen(Editor.cMjt()))
 			{
 				return;
 			}

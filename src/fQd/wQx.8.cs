@@ -95,6 +95,11 @@ namespace fQd
 		{
 		}
 
+		// A node hands its committed name here; panes whose nodes can be renamed override it.
+		public virtual void uCRT(tQX.ElementBase node, string name)
+		{
+		}
+
 		public void OnCommentHover(tQX.ElementBase node, global::Geometry.Vector2D commentCellPoint, yxTX.GxTp commentTextSize)
 		{
 			if (!XHz())

@@ -103,7 +103,7 @@ public partial class wQx : Gnl.Unr
 
 	private readonly Jr9.brh<VQp> A24;
 
-	private readonly Jr9.brh<VQp> F2O;
+	protected readonly Jr9.brh<VQp> F2O;
 
 	private readonly rVz.qVm x2R;
 

@@ -15,7 +15,7 @@ namespace hdw
             // The handler returns false without acting whenever any of these three checks on the
             // editor's current object holds. Digits then reach that object instead of changing
             // zoom.
-            if (jSk.DiagramModeExtMethods.bygh(Editor.cMjt()) || jSk.DiagramModeExtMethods.Shape(Editor.cMjt()) || jSk.DiagramModeExtMethods.hygT(Editor.cMjt()))
+            if (jSk.DiagramModeExtMethods.OpenPen(Editor.cMjt()) || jSk.DiagramModeExtMethods.Shape(Editor.cMjt()) || jSk.DiagramModeExtMethods.hygT(Editor.cMjt()))
             {
                 return false;
             }

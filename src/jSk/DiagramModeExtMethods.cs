@@ -102,6 +102,14 @@ namespace jSk
 			}
 			return EditConnectorPoints(mode);
 		}
+		/// <summary>
+		/// True for the gradient editing tool (the editor's sixth tool, which takes the colour
+		/// picker's stop index).
+		/// </summary>
+		public static bool hygT(this object mode)
+		{
+			return mode is gMX.BMp;
+		}
 		public static bool Repeater(this object mode)
 		{
 			return mode is RepeaterMode;

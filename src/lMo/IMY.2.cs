@@ -301,7 +301,7 @@ namespace lMo
     }
 
     /// <summary>
-    /// A press is ignored when the editor check fails. Under bygh it is always accepted. Otherwise
+    /// A press is ignored when the editor check fails. Under OpenPen it is always accepted. Otherwise
     /// it is accepted only if Pen holds and the active controller reports PyRQ.
     /// </summary>
     private bool IsPressIgnored(Quaratia.Platform.AxMouseButtons buttons)
@@ -309,7 +309,7 @@ namespace lMo
       if (!Editor.IsEditable()) {
         return true;
       }
-      if (jSk.DiagramModeExtMethods.bygh(byil())) {
+      if (jSk.DiagramModeExtMethods.OpenPen(byil())) {
         return false;
       }
       if (!jSk.DiagramModeExtMethods.Pen(byil())) {
@@ -328,7 +328,7 @@ namespace lMo
       if (ActiveShapeController == null) {
         return false;
       }
-      if (!jSk.DiagramModeExtMethods.bygh(byil())) {
+      if (!jSk.DiagramModeExtMethods.OpenPen(byil())) {
         return false;
       }
       if (G2e.a2K.Left(e.HvP5())) {
@@ -361,7 +361,7 @@ namespace lMo
 
     public override void xCUR()
     {
-      if (jSk.DiagramModeExtMethods.bygh(byil())) {
+      if (jSk.DiagramModeExtMethods.OpenPen(byil())) {
         var controller = ActiveShapeController;
         if (controller != null) {
           controller.fyO9(true);

@@ -192,7 +192,7 @@ namespace lMo
             // This branch and the one below each call a different point-editor operation. A null
             // point editor is skipped, yet the key still counts as handled because point-editing
             // mode is active.
-            if (jSk.DiagramModeExtMethods.bygh(byil()))
+            if (jSk.DiagramModeExtMethods.OpenPen(byil()))
             {
                 var pointEditor = dysf();
                 if (pointEditor != null)

@@ -293,7 +293,7 @@ namespace y0m
 		/// text is shown as a hint. An image fitted to the content size is drawn from the asset's
 		/// copy rendered at that size.
 		/// </summary>
-		private void PaintContent(object sender, rvy.pvb e)
+		protected virtual void PaintContent(object sender, rvy.pvb e)
 		{
 			Ix7j.jx7C graphics = e.uvkq();
 			GnV.JnP content = (GnV.JnP)sender;
