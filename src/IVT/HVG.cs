@@ -16,8 +16,7 @@ namespace IVT
         private static readonly char DirectorySeparator = Path.DirectorySeparatorChar;
 
         /// <summary>
-        /// The extensions JTxE accepts. The ids are build B's; those above 70000 are moved by the
-        /// distance the two builds' ids have there (+388, as for B 68140 and C 68528).
+        /// The extensions JTxE accepts: the same list as TGH.zGd's.
         /// </summary>
         private static readonly string[] NameList = new string[]
         {
