@@ -354,7 +354,7 @@ namespace Bay
 
         private void vt9R()
         {
-            List<IPackage> list = Wgh.zgc.ITqD<IPackage>(Wgh.zgc.Select<Kai, IPackage>(Wgh.zgc.dTqw<Kai>(nFk()), (Kai state) => state.ztHX()));
+            List<IPackage> list = Wgh.zgc.ITqD<IPackage>(Wgh.zgc.Select<Kai, IPackage>(Wgh.zgc.dTqw<Kai>(nFk()), (Kai state) => state.WtFM()));
             DiagramEditor.EndEdit(true);
             // A single state opens in the current editor. Several states open one after another,
             // and then the first is opened again so it ends up active.

@@ -292,11 +292,11 @@ namespace PM6
 
     }
 
-    public IEnumerable<DiagramObject> mMpz()
+    public IEnumerable<YJv.oJ2> mMpz()
     {
       if(Diagram == null)
       {
-        return Enumerable.Empty<DiagramObject>();
+        return Enumerable.Empty<YJv.oJ2>();
       }
       if (GetOpenContainerWidget() != null && wMAo())
       {
@@ -309,7 +309,7 @@ namespace PM6
       return Diagram.L0wy();
     }
 
-    public IEnumerable<DiagramObject> dMXt()
+    public IEnumerable<YJv.oJ2> dMXt()
     {
       return Diagram.p0tW();
     }

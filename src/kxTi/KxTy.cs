@@ -11,6 +11,12 @@ namespace kxTi
         private readonly HxxX.lxxp style;
         private readonly jxTc.fxTB insertLink;
 
+        /// <summary>
+        /// The default target: the client's most recently added document editor (build A's
+        /// DefaultTarget), for when no other editor has the style.
+        /// </summary>
+        public AXa.EXu IWDz;
+
         public KxTy(HxxX.lxxp style, jxTc.fxTB insertLink)
         {
             this.style = style;

@@ -41,7 +41,7 @@ namespace Quaratia.Diagram.Interface
 
         public override bool IsSubPackage { get { return true; } }
 
-        protected override BaseDiagram CreateDiagram()
+        protected override pJE.tJh CreateDiagram()
         {
             return new PanelStateDiagram(this);
         }

@@ -15,7 +15,7 @@ namespace Quaratia.DocumentModel.Objects
         readonly int overrideId = AVSI.pVSV.cVSy();
 
         Guid referredPackageId;
-        oyUQ.gyUo referredPage;
+        yFn.SFf referredPage;
         double zoom;
         bool scaleToFit;
         bool autoUpdate;
@@ -180,7 +180,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public SIDp.xID2 Diagram
+        public pJE.tJh Diagram
         {
             get
             {
@@ -200,7 +200,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Refetches the page from the cache service when the stored one is null or XOaW reports it
         /// is no longer usable. Returns null while the reference is missing or circular.
         /// </summary>
-        private oyUQ.gyUo ReferredPage
+        private yFn.SFf ReferredPage
         {
             get
             {
@@ -210,7 +210,7 @@ namespace Quaratia.DocumentModel.Objects
                     return null;
                 if (referredPage == null || referredPage.XOaW())
                     referredPage = rOKq.AOKM.mOKL(CacheService, ReferredPackageId, Guid.Empty,
-                        null) as oyUQ.gyUo;
+                        null) as yFn.SFf;
                 return referredPage;
             }
         }
