@@ -85,9 +85,9 @@ namespace LJz
                 return false;
             }
 
-            var firstStyle = Sequence.First(objects).GetModel().GetStyleData();
+            var firstStyle = Sequence.First(objects).r00O().GetStyleData();
             foreach (var obj in Sequence.Skip(objects, 1)) {
-                var otherStyle = obj.GetModel().GetStyleData();
+                var otherStyle = obj.r00O().GetStyleData();
                 // Every style is compared against the first object's style, using the capabilities
                 // of the object being compared.
                 if (firstStyle.Differs(otherStyle, state, obj.Capabilities)) {
@@ -99,7 +99,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> Visible(this IEnumerable<oJ2> objects) {
-            return Sequence.Where(objects, obj => obj.IsVisible());
+            return Sequence.Where(objects, obj => obj.IsStateVisible());
         }
 
         /// <summary>
@@ -108,11 +108,11 @@ namespace LJz
         /// <param name="objects">A collection of <see cref="DiagramObject"/> objects.</param>
         /// <returns>The placed objects.</returns>
         public static IEnumerable<oJ2> Placed(this IEnumerable<oJ2> objects) {
-            return Sequence.Where(objects, obj => obj.IsPlaced());
+            return Sequence.Where(objects, obj => obj.Placed);
         }
 
         public static IEnumerable<oJ2> PlacementIgnored(this IEnumerable<oJ2> objects) {
-            return Sequence.Where(objects, obj => PropertyValue.Ignore(obj.GetModel().Placed));
+            return Sequence.Where(objects, obj => PropertyValue.Ignore(obj.r00O().Placed));
         }
 
         public static Rect SizingBounds(this IEnumerable<oJ2> objects) {
@@ -121,46 +121,46 @@ namespace LJz
                 // Rect.None, so callers must check for the matching sentinel.
                 return RectMath.Union(Sequence.SelectMany(objects, obj => obj.GetSizingRects(), false));
             }
-            return Rect.Empty;
+            return Rect.rWyH;
         }
 
         public static Rect BoundingRect(this IEnumerable<oJ2> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true) {
             if (!Sequence.IsEmpty(objects)) {
-                return RectMath.Union(Sequence.Select(objects, obj => obj.GetBoundingRect(shadow, border, footnote, hidden, @fixed)), true);
+                return RectMath.Union(Sequence.Select(objects, obj => obj.w0h9(shadow, border, footnote, hidden, @fixed)), true);
             }
             // An empty input gives Rect.None.
-            return Rect.None;
+            return Rect.BWy2;
         }
 
         public static Rect PlainBoundingRect(this IEnumerable<oJ2> objects, bool @fixed = false) {
             if (!Sequence.IsEmpty(objects)) {
-                return RectMath.Union(Sequence.Select(objects, obj => obj.GetBoundingRect(false, false, false, false, @fixed)), true);
+                return RectMath.Union(Sequence.Select(objects, obj => obj.w0h9(false, false, false, false, @fixed)), true);
             }
-            return Rect.None;
+            return Rect.BWy2;
         }
 
-        public static RotatedRect SizingRect(this IEnumerable<oJ2> objects) {
+        public static IPointQuad SizingRect(this IEnumerable<oJ2> objects) {
             // Only visible objects count here. With exactly one, its own rotated rect is returned
             // unchanged, while several are combined into an axis-aligned union.
             objects = Sequence.ToList(Visible(objects));
             if (Sequence.IsEmpty(objects)) {
-                return (RotatedRect) Rect.Empty;
+                return (IPointQuad) Rect.rWyH;
             }
             if (Sequence.Count(objects) == 1) {
                 return Sequence.First(objects).SizingRect;
             }
-            return (RotatedRect) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRect));
+            return (IPointQuad) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRect));
         }
 
-        public static RotatedRect SizingRectInEditorDiagram(this IEnumerable<oJ2> objects) {
+        public static IPointQuad SizingRectInEditorDiagram(this IEnumerable<oJ2> objects) {
             objects = Sequence.ToList(Visible(objects));
             if (Sequence.IsEmpty(objects)) {
-                return (RotatedRect) Rect.Empty;
+                return (IPointQuad) Rect.rWyH;
             }
             if (Sequence.Count(objects) == 1) {
                 return Sequence.First(objects).SizingRectInEditorDiagram;
             }
-            return (RotatedRect) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRectInEditorDiagram));
+            return (IPointQuad) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRectInEditorDiagram));
         }
 
         public static IEnumerable<oJ2> FilterInRect(this IEnumerable<oJ2> objects, Rect rect, bool intersect, object layer) {
@@ -177,15 +177,15 @@ namespace LJz
             return Sequence.Where(objects, obj => obj.ContainsRectThatUsesReferenceTransform(rect, renderContext));
         }
 
-        public static FastList<oJ2> FilterRectsActiveContainer(this IEnumerable<oJ2> objects, FastList<Rect> rects, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
+        public static brh<oJ2> FilterRectsActiveContainer(this IEnumerable<oJ2> objects, brh<Rect> rects, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
             // The rects are materialized once because the filter enumerates them again for every
             // object.
             rects = Sequence.Materialize(rects);
-            var temp = new FastList<oJ2>();
+            var temp = new brh<oJ2>();
             if (Sequence.HasElements(activeContainers)) {
                 // With active containers, only visible objects count. Without them, hidden objects
                 // can match a rect too.
-                ActiveContainerFilterHelper(temp, objects, obj => obj.IsVisible() && Sequence.Any(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
+                ActiveContainerFilterHelper(temp, objects, obj => obj.IsStateVisible() && Sequence.Any(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
             }
             else {
                 ActiveContainerFilterHelper(temp, objects, obj => Sequence.Any(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
@@ -229,15 +229,15 @@ namespace LJz
             }
         }
 
-        public static oJ2 GetSingleObjectAtPoint(this IEnumerable<oJ2> objects, DiagramPoint point, IEditContainer container = null) {
+        public static oJ2 GetSingleObjectAtPoint(this IEnumerable<oJ2> objects, vxqL point, IEditContainer container = null) {
             return ObjectAtPoint(Visible(objects), point, container);
         }
 
-        public static oJ2 ObjectAtPoint(this IEnumerable<oJ2> objects, DiagramPoint point, IEditContainer container = null) {
+        public static oJ2 ObjectAtPoint(this IEnumerable<oJ2> objects, vxqL point, IEditContainer container = null) {
             return Sequence.FirstOrDefault(Objects(objects, container), obj => obj.IsAtPoint(point, false));
         }
 
-        public static oJ2 NextObjectAtPoint(this IEnumerable<oJ2> objects, DiagramPoint point, object currentObject) {
+        public static oJ2 NextObjectAtPoint(this IEnumerable<oJ2> objects, vxqL point, object currentObject) {
             var current = (oJ2) currentObject;
             // The current object is filtered out, then one more object is skipped, before the hit
             // test runs on the topmost-first order.
@@ -253,7 +253,7 @@ namespace LJz
             if (container != null) {
                 var layer = container as Layer;
                 if (layer == null) {
-                    layer = container is oJ2 containerObject ? containerObject.GetParentLayer() : null;
+                    layer = container is oJ2 containerObject ? containerObject.X0TH() : null;
                 }
 
                 // Removes the container's layer and all of its ancestor layers from the
@@ -261,7 +261,7 @@ namespace LJz
                 // something inside the container.
                 while (layer != null) {
                     reversed.Remove(layer);
-                    layer = layer.GetParentLayer();
+                    layer = layer.X0TH();
                 }
             }
 
@@ -269,7 +269,7 @@ namespace LJz
             // it, outermost first, unless they were removed above or already yielded.
             var remaining = new HashSet<oJ2>(reversed);
             foreach (var obj in reversed) {
-                foreach (var ancestor in Sequence.Reverse(obj.AncestorLayers())) {
+                foreach (var ancestor in Sequence.Reverse(obj.V0Td())) {
                     if (remaining.Remove(ancestor)) {
                         yield return ancestor;
                     }
@@ -282,7 +282,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> IntersectFrom(this IEnumerable<oJ2> objects, IEnumerable<oJ2> others) {
-            var set = new DiagramObjectSet(objects);
+            var set = new qFa(objects);
             return IntersectWithSet(others, set);
         }
 
@@ -291,7 +291,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> IntersectWithSet(this IEnumerable<oJ2> source, object other) {
-            var set = (DiagramObjectSet) other;
+            var set = (qFa) other;
             foreach (var obj in source) {
                 if (set.Contains(obj)) {
                     yield return obj;
@@ -304,7 +304,7 @@ namespace LJz
         }
 
         public static IEnumerable<T> ExceptSet<T>(this IEnumerable<T> source, object other) where T : oJ2 {
-            var set = (DiagramObjectSet) other;
+            var set = (qFa) other;
             foreach (var obj in source) {
                 if (!set.Contains(obj)) {
                     yield return obj;
@@ -312,7 +312,7 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<T> ExceptList<T>(this IEnumerable<T> source, FastList<oJ2> other) where T : oJ2 {
+        public static IEnumerable<T> ExceptList<T>(this IEnumerable<T> source, brh<oJ2> other) where T : oJ2 {
             foreach (var obj in source) {
                 if (!other.Contains(obj)) {
                     yield return obj;
@@ -331,7 +331,7 @@ namespace LJz
         public static IEnumerable<oJ2> Locked(this IEnumerable<oJ2> objects, bool backgroundOverridesLayer = true) {
             // The result is a set, which callers can hand to ExceptSet or IntersectWithSet without
             // building a copy.
-            return new DiagramObjectSet(Sequence.Where(objects, obj => obj.Locked(backgroundOverridesLayer)));
+            return new qFa(Sequence.Where(objects, obj => obj.Locked(backgroundOverridesLayer)));
         }
 
         public static bool AllLocked(this IEnumerable<oJ2> objects, bool backgroundOverridesLayer = true) {
@@ -367,7 +367,7 @@ namespace LJz
             return Sequence.Where(objects, obj => obj.IsContained);
         }
 
-        private static void FlattenLayersInto(IEnumerable<oJ2> objects, FastList<oJ2> list, bool includeLayers = true) {
+        private static void FlattenLayersInto(IEnumerable<oJ2> objects, brh<oJ2> list, bool includeLayers = true) {
             foreach (var o in objects) {
                 // A layer is listed before its children, so parents precede their contents.
                 if (o is Layer layer) {
@@ -391,7 +391,7 @@ namespace LJz
         /// <returns>A list of the flattened diagram objects</returns>
         public static IEnumerable<oJ2> FlattenContainers(this IEnumerable<oJ2> objects, bool includeContainers = true,
             Predicate<oJ2> filter = null) {
-            var list = new FastList<oJ2>();
+            var list = new brh<oJ2>();
             // The filter decides both inclusion and recursion, so a rejected container hides its
             // whole subtree.
             foreach (var diagramObject in Sequence.Where(objects, o => filter == null || filter(o))) {
@@ -409,7 +409,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> FlattenLayers(this IEnumerable<oJ2> objects, bool includeLayers = true) {
-            var list = new FastList<oJ2>();
+            var list = new brh<oJ2>();
             FlattenLayersInto(objects, list, includeLayers);
             return list;
         }
@@ -421,7 +421,7 @@ namespace LJz
         public static IEnumerable<oJ2> TopLevelObjects(this IEnumerable<oJ2> objects, Layer layer = null, bool reverse = false) {
             // Duplicates are removed once objects are mapped to their top-level ancestor, so
             // several children of one group give a single entry.
-            var topLevel = Sequence.Distinct(Sequence.Select(objects, obj => obj.GetTopLevelObject(layer, false)));
+            var topLevel = Sequence.Distinct(Sequence.Select(objects, obj => obj.Y0MT(layer, false)));
             if (!reverse) {
                 return topLevel;
             }
@@ -432,7 +432,7 @@ namespace LJz
             objects = Sequence.ToList(objects);
             // The seed is the first object's parent layer. The loop narrows it with each object,
             // and it becomes null when there is no shared layer. Throws on an empty input.
-            var result = Sequence.First(objects).GetParentLayer();
+            var result = Sequence.First(objects).X0TH();
             foreach (var obj in objects) {
                 if (result == null) {
                     return null;
@@ -444,13 +444,13 @@ namespace LJz
             return result;
         }
 
-        public static PageDiagram CommonDiagram(this IEnumerable<oJ2> objects) {
+        public static tJh CommonDiagram(this IEnumerable<oJ2> objects) {
             objects = Sequence.ToList(objects);
             var result = Diagram(objects);
             foreach (var obj in objects) {
                 // Returns null when the diagram of the first object is null or when any object is
                 // on a different diagram.
-                if (result == null || result != obj.GetDiagram()) {
+                if (result == null || result != obj.M0TD()) {
                     return null;
                 }
             }
@@ -464,7 +464,7 @@ namespace LJz
         public static IEnumerable<Rect> AncestorLayerEdges(this IEnumerable<oJ2> objects) {
             var seenLayers = new HashSet<Layer>();
             foreach (var obj in objects) {
-                foreach (var layer in obj.AncestorLayers()) {
+                foreach (var layer in obj.V0Td()) {
                     // A layer already seen means its ancestors were handled for an earlier object
                     // as well, so the walk stops for this object.
                     if (!seenLayers.Add(layer)) {
@@ -476,7 +476,7 @@ namespace LJz
                     // bounds, so a 100 by 50 layer gives strips 100 wide and 50 tall.
                     var layerRect = layer.BoundingRect;
                     var borderBox = new BoxOutline(new Distance?(new Distance(1d)), BoxModel.BorderBox);
-                    borderBox.SetRect((RotatedRect) layerRect);
+                    borderBox.SetRect((IPointQuad) layerRect);
                     var segments = Sequence.ToList(Sequence.Cast<BoxOutline.Edge>(borderBox.GetEdges()));
                     yield return new Rect(segments[0].Start, layerRect.Width, 10d);
                     yield return new Rect(segments[1].Start, 1d, layerRect.Height);
@@ -489,7 +489,7 @@ namespace LJz
         public static IEnumerable<Rect> LayerEdges(this IEnumerable<oJ2> objects, IEnumerable<oJ2> others) {
             var layers = new HashSet<Layer>();
             foreach (var obj in others) {
-                foreach (var layer in obj.AncestorLayers()) {
+                foreach (var layer in obj.V0Td()) {
                     // Stops the walk up the layer chain at the first layer already collected,
                     // because its ancestors are already in the set.
                     if (!layers.Add(layer)) {
@@ -504,7 +504,7 @@ namespace LJz
             foreach (var layer in Sequence.Reverse(layers)) {
                 var layerRect = layer.BoundingRect;
                 var borderBox = new BoxOutline(new Distance?(new Distance(1d)), BoxModel.BorderBox);
-                borderBox.SetRect((RotatedRect) layerRect);
+                borderBox.SetRect((IPointQuad) layerRect);
                 var segments = Sequence.ToList(Sequence.Cast<BoxOutline.Edge>(borderBox.GetEdges()));
                 edges.Add(new Rect(segments[0].Start, layerRect.Width, 10d));
                 edges.Add(new Rect(segments[1].Start, 1d, layerRect.Height));
@@ -515,13 +515,13 @@ namespace LJz
             return edges;
         }
 
-        public static PageDiagram Diagram(this IEnumerable<oJ2> objects) {
+        public static tJh Diagram(this IEnumerable<oJ2> objects) {
             // Only the first object is used, and an empty input gives null.
             var first = Sequence.FirstOrDefault(objects);
             if (first == null) {
                 return null;
             }
-            return first.GetDiagram();
+            return first.M0TD();
         }
 
         public static IEnumerable<ReferenceDiagramObject> Refs(this IEnumerable<oJ2> objects) {
@@ -542,10 +542,10 @@ namespace LJz
         /// <param name="recurseVisStates">Whether or not to recurse only into the current panel state.</param>
         /// <param name="seenMasterInstances">The masters already recursed into.</param>
         /// <returns>A collection of diagram objects.</returns>
-        public static IEnumerable<oJ2> FlattenObjects(this IEnumerable<oJ2> objects, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, bool recurseLayers, bool recurseVisStates = false, List<ISymbol> seenMasterInstances = null) {
+        public static IEnumerable<oJ2> FlattenObjects(this IEnumerable<oJ2> objects, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, bool recurseLayers, bool recurseVisStates = false, List<oyUQ.gyUo> seenMasterInstances = null) {
             // Callers may pass null. A fresh list then tracks masters for this enumeration only.
             if (seenMasterInstances == null) {
-                seenMasterInstances = new List<ISymbol>();
+                seenMasterInstances = new List<oyUQ.gyUo>();
             }
 
             foreach (var diagramObject in objects) {
@@ -660,7 +660,7 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<oJ2> FlattenObject(this object diagramObject, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<ISymbol> seenMasterInstances = null) {
+        public static IEnumerable<oJ2> FlattenObject(this object diagramObject, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<oyUQ.gyUo> seenMasterInstances = null) {
             return FlattenObjects(Sequence.Yield((oJ2) diagramObject), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
         }
 
@@ -680,18 +680,18 @@ namespace LJz
             }
         }
 
-        public static DiagramObjectSet ToObjectSet(this IEnumerable<oJ2> objects) {
+        public static qFa ToObjectSet(this IEnumerable<oJ2> objects) {
             // An existing set is reused rather than copied.
-            return objects as DiagramObjectSet ?? new DiagramObjectSet(objects);
+            return objects as qFa ?? new qFa(objects);
         }
 
-        public static Dictionary<PageDiagram, List<oJ2>> GroupByDiagram(this IEnumerable<oJ2> objects, object diagram) {
-            var groups = new Dictionary<PageDiagram, List<oJ2>>();
+        public static Dictionary<tJh, List<oJ2>> GroupByDiagram(this IEnumerable<oJ2> objects, object diagram) {
+            var groups = new Dictionary<tJh, List<oJ2>>();
             // The objects are walked in the diagram's flattened order across all panel states and
             // repeaters, and only those in the given collection are kept. Each is grouped by the
             // diagram it actually lives on.
-            foreach (var obj in IntersectObjects(FlattenObjects(((PageDiagram) diagram).DiagramObjects, false, true, false, true, false, false, null), objects)) {
-                var objectDiagram = obj.GetDiagram();
+            foreach (var obj in IntersectObjects(FlattenObjects(((tJh) diagram).DiagramObjects, false, true, false, true, false, false, null), objects)) {
+                var objectDiagram = obj.M0TD();
                 if (!groups.ContainsKey(objectDiagram)) {
                     groups[objectDiagram] = new List<oJ2>();
                 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
-using UKd.SKx;
+using static UKd.SKx;
 using gxqi;
 using Shared.Numerics;
 using vxqL = global::Geometry.Vector2D;

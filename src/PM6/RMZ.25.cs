@@ -250,7 +250,7 @@ namespace PM6
 
 		private bool QM6j()
 		{
-			if (cMjt().DCSf(this) || SMYX())
+			if (cMjt().DCSf(this) || TryEndEditOnReturn())
 			{
 				return true;
 			}

@@ -7,7 +7,7 @@ namespace haR
     {
         private vzf.wzO document;
 
-        public Ppf.opO Client { get; set; }
+        public hdw.Xdn Client { get; set; }
 
         public void Utdb(vzf.wzO a)
         {

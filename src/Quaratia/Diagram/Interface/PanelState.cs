@@ -9,8 +9,8 @@ using Quaratia.DocumentModel.Utility;
 namespace Quaratia.Diagram.Interface
 {
     /// <summary>
-    /// One state of a dynamic panel; its diagram is always a PanelStateDiagram, which StateDiagram
-    /// casts to.
+    /// One state of a dynamic panel; its diagram is always a yYd.cYx (build C's panel state
+    /// diagram), which StateDiagram casts to.
     /// </summary>
     public class PanelState : yFn.SFf, IPackageDiagram
     {
@@ -18,23 +18,23 @@ namespace Quaratia.Diagram.Interface
 
         public DynamicPanel DynamicPanel
         {
-            get { return StateDiagram.DynamicPanel; }
+            get { return StateDiagram.j0gK(); }
             // The value must not be null; it also re-parents this package under the panel's
             // package.
             set
             {
-                StateDiagram.DynamicPanel = value;
+                StateDiagram.SetPanel(value);
                 hmMk(value.WCEd());
             }
         }
 
-        public PanelStateDiagram StateDiagram { get { return (PanelStateDiagram)Diagram; } }
+        public yYd.cYx StateDiagram { get { return (yYd.cYx)Diagram; } }
 
         public PanelState(Guid id, Guid parentPackageId) : base(id, parentPackageId)
         {
         }
 
-        public PanelState(Document doc, Guid parentPkgId, Func<Package, Dictionary<Guid, Guid>, BaseDiagram> diagramFactory, PackageProperties properties, Dictionary<Guid, Guid> idMap)
+        public PanelState(Document doc, Guid parentPkgId, Func<Package, Dictionary<Guid, Guid>, pJE.tJh> diagramFactory, PackageProperties properties, Dictionary<Guid, Guid> idMap)
             : base(doc, diagramFactory, parentPkgId, properties, idMap, null)
         {
         }
@@ -43,7 +43,7 @@ namespace Quaratia.Diagram.Interface
 
         protected override pJE.tJh CreateDiagram()
         {
-            return new PanelStateDiagram(this);
+            return new yYd.cYx(this);
         }
 
         public override string TypeName { get { return StringTable.Get(18378); } }
@@ -55,13 +55,13 @@ namespace Quaratia.Diagram.Interface
         /// must be complete before the annotation fragment is copied, or the fragment would point
         /// at the original objects.
         /// </summary>
-        public PanelState Duplicate(Document doc, Guid parentPkgId, out AnnotationTreeFragment frag)
+        public PanelState Duplicate(Document doc, Guid parentPkgId, out NJe.DJK frag)
         {
             var idMap = new Dictionary<Guid, Guid>();
             var copy = new PanelState(doc, parentPkgId, CopyDiagram, Properties, idMap);
             // Stores the copied diagram's canvas bounds on the new package.
             copy.SetCanvasBounds(copy.Diagram.GetCanvasBounds());
-            frag = StateDiagram.AnnotationTree.CopyFragment(idMap, null);
+            frag = StateDiagram.FCcI().jTXn(idMap, null);
             return copy;
         }
 
@@ -87,10 +87,10 @@ namespace Quaratia.Diagram.Interface
         /// Merges the ids produced by the diagram copy into the caller's map, which Duplicate reads
         /// afterwards.
         /// </summary>
-        private BaseDiagram CopyDiagram(Package owner, Dictionary<Guid, Guid> idMap)
+        private pJE.tJh CopyDiagram(Package owner, Dictionary<Guid, Guid> idMap)
         {
             Dictionary<Guid, Guid> copiedIds;
-            var diagram = (PanelStateDiagram)StateDiagram.Copy((IDocumentOwner)owner, out copiedIds);
+            var diagram = (yYd.cYx)StateDiagram.Copy((IDocumentOwner)owner, out copiedIds);
             DictionaryUtil.AddRange(idMap, copiedIds);
             return diagram;
         }
