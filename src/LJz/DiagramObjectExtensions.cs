@@ -49,17 +49,17 @@ namespace LJz
             return Sequence.Aggregate(input, default(Capabilities), (current, obj) => current | obj.Capabilities);
         }
 
-        public static PropertyGridSupport CombineStyles(this IEnumerable<oJ2> objects, object name, IEnumerable<PName> properties = null) {
+        public static lxxp CombineStyles(this IEnumerable<oJ2> objects, object name, IEnumerable<PName> properties = null) {
             // The input is materialized so the emptiness check and the loop do not enumerate a
             // lazy source twice.
             objects = Sequence.ToList(objects);
             if (Sequence.IsEmpty(objects)) {
-                return PropertyGridSupport.Empty;
+                return lxxp.Empty;
             }
 
             // The first object supplies the instance and the capabilities start empty. Each
             // CombineStyle call then merges one object's style in.
-            var style = new PropertyGridSupport(Sequence.First(objects).GetInstance(), (string) name, false) { Capabilities = Quaratia.Platform.Controls.Capabilities.None };
+            var style = new lxxp(Sequence.First(objects).Vmsi(), (string) name, false) { Capabilities = Quaratia.Platform.Controls.Capabilities.None };
             foreach (var obj in objects) {
                 obj.CombineStyle(style, false, properties);
             }
@@ -67,12 +67,12 @@ namespace LJz
             return style;
         }
 
-        public static PropertyGridSupport MergedStyle(this IEnumerable<oJ2> objects, object name, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
+        public static lxxp MergedStyle(this IEnumerable<oJ2> objects, object name, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
             objects = Sequence.ToList(objects);
             // Unlike CombineStyles, there is no empty check here. The First call below throws when
             // the input is empty.
-            var style = StyleMerger.Merge<PropertyGridSupport>(Sequence.ToArray(Sequence.Select(objects, obj => obj.GetStyleForState(state, false))), name);
-            style.SetInstance(Sequence.First(objects).GetInstance());
+            var style = StyleMerger.Merge<lxxp>(Sequence.ToArray(Sequence.Select(objects, obj => obj.GetStyleForState(state, false))), name);
+            style.SetInstance(Sequence.First(objects).Vmsi());
             // The capabilities are the union over all objects, with layers flattened.
             style.Capabilities = Capabilities(objects);
             return style;
@@ -119,14 +119,14 @@ namespace LJz
             if (!Sequence.IsEmpty(objects)) {
                 // An empty input gives Rect.Empty. BoundingRect and PlainBoundingRect return
                 // Rect.None, so callers must check for the matching sentinel.
-                return RectMath.Union(Sequence.SelectMany(objects, obj => obj.GetSizingRects(), false));
+                return dxQC.sm6X(Sequence.SelectMany(objects, obj => obj.GetSizingRects(), false));
             }
             return Rect.rWyH;
         }
 
         public static Rect BoundingRect(this IEnumerable<oJ2> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true) {
             if (!Sequence.IsEmpty(objects)) {
-                return RectMath.Union(Sequence.Select(objects, obj => obj.w0h9(shadow, border, footnote, hidden, @fixed)), true);
+                return dxQC.sm6X(Sequence.Select(objects, obj => obj.w0h9(shadow, border, footnote, hidden, @fixed)), true);
             }
             // An empty input gives Rect.None.
             return Rect.BWy2;
@@ -134,7 +134,7 @@ namespace LJz
 
         public static Rect PlainBoundingRect(this IEnumerable<oJ2> objects, bool @fixed = false) {
             if (!Sequence.IsEmpty(objects)) {
-                return RectMath.Union(Sequence.Select(objects, obj => obj.w0h9(false, false, false, false, @fixed)), true);
+                return dxQC.sm6X(Sequence.Select(objects, obj => obj.w0h9(false, false, false, false, @fixed)), true);
             }
             return Rect.BWy2;
         }
@@ -149,7 +149,7 @@ namespace LJz
             if (Sequence.Count(objects) == 1) {
                 return Sequence.First(objects).SizingRect;
             }
-            return (IPointQuad) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRect));
+            return (IPointQuad) dxQC.sm6X(Sequence.Select(objects, obj => obj.SizingRect.BoundingRect));
         }
 
         public static IPointQuad SizingRectInEditorDiagram(this IEnumerable<oJ2> objects) {
@@ -160,7 +160,7 @@ namespace LJz
             if (Sequence.Count(objects) == 1) {
                 return Sequence.First(objects).SizingRectInEditorDiagram;
             }
-            return (IPointQuad) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRectInEditorDiagram));
+            return (IPointQuad) dxQC.sm6X(Sequence.Select(objects, obj => obj.SizingRectInEditorDiagram.BoundingRect));
         }
 
         public static IEnumerable<oJ2> FilterInRect(this IEnumerable<oJ2> objects, Rect rect, bool intersect, object layer) {
@@ -173,7 +173,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> FilterInRectClipToObject(this IEnumerable<oJ2> objects, Rect rect, object ctx) {
-            var renderContext = (DiagramRenderContext) ctx;
+            var renderContext = (RenderContext) ctx;
             return Sequence.Where(objects, obj => obj.ContainsRectThatUsesReferenceTransform(rect, renderContext));
         }
 
@@ -293,7 +293,7 @@ namespace LJz
         public static IEnumerable<oJ2> IntersectWithSet(this IEnumerable<oJ2> source, object other) {
             var set = (qFa) other;
             foreach (var obj in source) {
-                if (set.Contains(obj)) {
+                if (set.j0Wm(obj)) {
                     yield return obj;
                 }
             }
@@ -306,7 +306,7 @@ namespace LJz
         public static IEnumerable<T> ExceptSet<T>(this IEnumerable<T> source, object other) where T : oJ2 {
             var set = (qFa) other;
             foreach (var obj in source) {
-                if (!set.Contains(obj)) {
+                if (!set.j0Wm(obj)) {
                     yield return obj;
                 }
             }
@@ -367,7 +367,7 @@ namespace LJz
             return Sequence.Where(objects, obj => obj.IsContained);
         }
 
-        private static void FlattenLayersInto(IEnumerable<oJ2> objects, brh<oJ2> list, bool includeLayers = true) {
+        private static void FlattenLayersInto(IEnumerable<oJ2> objects, List<oJ2> list, bool includeLayers = true) {
             foreach (var o in objects) {
                 // A layer is listed before its children, so parents precede their contents.
                 if (o is Layer layer) {
@@ -391,7 +391,7 @@ namespace LJz
         /// <returns>A list of the flattened diagram objects</returns>
         public static IEnumerable<oJ2> FlattenContainers(this IEnumerable<oJ2> objects, bool includeContainers = true,
             Predicate<oJ2> filter = null) {
-            var list = new brh<oJ2>();
+            var list = new List<oJ2>();
             // The filter decides both inclusion and recursion, so a rejected container hides its
             // whole subtree.
             foreach (var diagramObject in Sequence.Where(objects, o => filter == null || filter(o))) {
@@ -399,7 +399,7 @@ namespace LJz
                     if (includeContainers) {
                         list.Add(diagramObject);
                     }
-                    list.Add(FlattenContainers(container.DiagramObjects, includeContainers, filter));
+                    list.AddRange(FlattenContainers(container.DiagramObjects, includeContainers, filter));
                 }
                 else {
                     list.Add(diagramObject);
@@ -409,7 +409,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> FlattenLayers(this IEnumerable<oJ2> objects, bool includeLayers = true) {
-            var list = new brh<oJ2>();
+            var list = new List<oJ2>();
             FlattenLayersInto(objects, list, includeLayers);
             return list;
         }

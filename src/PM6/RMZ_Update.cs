@@ -152,7 +152,7 @@ namespace PM6
         // With an empty selection, the layer comes from GetActiveLayer and the diagram from GetActiveDiagram instead of
         // from the selection.
         Layer selectedLayer = !Selection.IsEmpty() ? LJz.DiagramObjectExtensions.CommonLayer(Selection) : GetActiveLayer();
-        Diagram d = !Selection.IsEmpty() && !lMzk() ? LJz.DiagramObjectExtensions.CommonDiagram(Selection) : GetActiveDiagram();
+        pJE.tJh d = !Selection.IsEmpty() && !lMzk() ? LJz.DiagramObjectExtensions.CommonDiagram(Selection) : GetActiveDiagram();
         eM6m(d, selectedLayer);
 
         if (!QytN && jSk.DiagramModeExtMethods.Shape(cMjt()))

@@ -5,6 +5,8 @@ using Quaratia.DocumentModel.Styles;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using AdaptiveView = global::dln.ulx;
+using BaseDiagram = global::pJE.tJh;
+using DiagramObjectCollection = global::nF8.qFa;
 
 namespace Quaratia
 {
@@ -168,7 +170,7 @@ namespace Quaratia
 
         public void AddRange(IEnumerable<DiagramObject> diagramObjects)
         {
-            Diagram.DiagramObjects.AddRange(diagramObjects);
+            Diagram.DiagramObjects.f0WM(diagramObjects);
         }
 
         public void Remove(DiagramObject diagramObject)

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using QuaratiaRP;
+using BaseDiagram = global::pJE.tJh;
 
 namespace Quaratia
 {

@@ -1,4 +1,5 @@
 using System;
+using DiagramObjectCollection = global::nF8.qFa;
 
 namespace RepeaterWidgets
 {
@@ -22,9 +23,9 @@ namespace RepeaterWidgets
                 // refreshing this panel.
                 if (Repeater != null)
                 {
-                    DiagramObjects.ObjectsAdded -= DiagramObjects_CollectionChanged;
-                    DiagramObjects.ObjectsRemoved -= DiagramObjects_CollectionChanged;
-                    DiagramObjects.ObjectChanged -= DiagramObjects_ObjectChanged;
+                    DiagramObjects.Y0WX(DiagramObjects_CollectionChanged);
+                    DiagramObjects.a0WL(DiagramObjects_CollectionChanged);
+                    DiagramObjects.h0Bt(DiagramObjects_ObjectChanged);
                 }
 
                 // Between the two checks Origin may move between repeater and non-repeater values;
@@ -33,9 +34,9 @@ namespace RepeaterWidgets
 
                 if (Repeater != null)
                 {
-                    DiagramObjects.ObjectsAdded += DiagramObjects_CollectionChanged;
-                    DiagramObjects.ObjectsRemoved += DiagramObjects_CollectionChanged;
-                    DiagramObjects.ObjectChanged += DiagramObjects_ObjectChanged;
+                    DiagramObjects.w0Wp(DiagramObjects_CollectionChanged);
+                    DiagramObjects.m0Wj(DiagramObjects_CollectionChanged);
+                    DiagramObjects.J0Bw(DiagramObjects_ObjectChanged);
                 }
             }
         }
@@ -46,7 +47,7 @@ namespace RepeaterWidgets
         /// </summary>
         public override Guid AssociatedPackageId => Repeater?.PackageId ?? Guid.Empty;
 
-        private void DiagramObjects_ObjectChanged(object sender, ObjectChangedEventArgs<DiagramObject> e)
+        private void DiagramObjects_ObjectChanged(object sender, uv8.Tvu<YJv.oJ2> e)
         {
             Panel.RefreshView();
         }
@@ -54,7 +55,7 @@ namespace RepeaterWidgets
         /// <summary>
         /// Adds and removes share one handler, since either only needs a view refresh.
         /// </summary>
-        private void DiagramObjects_CollectionChanged(object sender, CollectionEventArgs<DiagramObject> e)
+        private void DiagramObjects_CollectionChanged(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
         {
             Panel.RefreshView();
         }

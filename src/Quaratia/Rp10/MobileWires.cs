@@ -19,6 +19,8 @@ using System.Collections.Immutable;
 using Saveable;
 using Quaratia.Rp10.Common;
 using Quaratia.UxUi;
+using BaseDiagram = global::pJE.tJh;
+using DiagramObjectCollection = global::nF8.qFa;
 using Quaratia.Rp10.Core.Base;
 using Quaratia.Rp10.RolesAndFeatures.Favorites.StyleAgregation;
 using Quaratia.Rp10.RolesAndFeatures.Canvas;

@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel;
 using StringUtil = global::MelsaVan.StringExtensions;
 using Quaratia.Utils;
+using BaseDiagram = global::pJE.tJh;
 
 namespace Quaratia.Common.FormModel
 {

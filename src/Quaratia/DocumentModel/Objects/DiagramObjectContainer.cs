@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DiagramObjectCollection = global::nF8.qFa;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -70,26 +71,26 @@ namespace Quaratia.DocumentModel.Objects
 
         private void AttachEvents()
         {
-            DiagramObjects.ItemInserted += itemInserted;
-            DiagramObjects.ItemRemoved += itemRemoved;
+            DiagramObjects.w0Wp(itemInserted);
+            DiagramObjects.m0Wj(itemRemoved);
         }
 
         private void DetachEvents()
         {
-            DiagramObjects.ItemInserted -= itemInserted;
-            DiagramObjects.ItemRemoved -= itemRemoved;
+            DiagramObjects.Y0WX(itemInserted);
+            DiagramObjects.a0WL(itemRemoved);
         }
 
-        private void itemInserted(object sender, GenericEventArgs<DiagramObject> e)
+        private void itemInserted(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
         {
             // Insertion makes this container the child's owner; removal clears it.
-            e.Value.SetContainer(this);
+            e.Value.p0TN(this);
             NotifyObjectChanged(false, false);
         }
 
-        private void itemRemoved(object sender, GenericEventArgs<DiagramObject> e)
+        private void itemRemoved(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
         {
-            e.Value.SetContainer(null);
+            e.Value.p0TN(null);
             NotifyObjectChanged(false, false);
         }
 

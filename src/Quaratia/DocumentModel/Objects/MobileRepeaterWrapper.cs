@@ -10,6 +10,7 @@ using Quaratia.DocumentModel.FragmentConversion;
 using Quaratia.DocumentModel.FragmentConversion.Aggregators;
 using Quaratia.DocumentModel.Exceptions;
 using StringHelper = global::MelsaVan.StringExtensions;
+using BaseDiagram = global::pJE.tJh;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using QuaratiaRP;
+using BaseDiagram = global::pJE.tJh;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using Quaratia.DocumentModel.Styles;
 using Quaratia.DocumentModel.Exceptions;
 using Quaratia.DocumentModel.FragmentConversion;
+using BaseDiagram = global::pJE.tJh;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -15,6 +15,7 @@ using AxGraphics = global::lrbk.FrbA;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 using ModelObject = global::eI6b.FI6j;
 using AdaptiveView = global::dln.ulx;
+using DiagramObjectCollection = global::nF8.qFa;
 
 
 namespace Quaratia.DocumentModel.Objects
