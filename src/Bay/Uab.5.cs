@@ -357,7 +357,7 @@ namespace Bay
                 }
             }
 
-            protected override void JCSG()
+            private void JCSG()
             {
                 double margin = norratra.HtN.Current.gvSZ();
                 double width = Content.Width + margin * 2d;

@@ -34,7 +34,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> WithCapability(this IEnumerable<oJ2> objects, PName pname) {
-            return Sequence.Where(objects, obj => CapabilityRules.Supports(obj.Capabilities, pname, null));
+            return zgc.bTuF(objects, obj => CapabilityRules.Supports(obj.Capabilities, pname, null));
         }
 
         /// <summary>
@@ -46,20 +46,20 @@ namespace LJz
             IEnumerable<oJ2> input = FlattenLayers(objects, true);
             // ORs the capability flags together, starting from the default value, so an empty
             // input gives the default.
-            return Sequence.Aggregate(input, default(Capabilities), (current, obj) => current | obj.Capabilities);
+            return zgc.OT4v(input, default(Capabilities), (current, obj) => current | obj.Capabilities);
         }
 
         public static lxxp CombineStyles(this IEnumerable<oJ2> objects, object name, IEnumerable<PName> properties = null) {
             // The input is materialized so the emptiness check and the loop do not enumerate a
             // lazy source twice.
-            objects = Sequence.ToList(objects);
-            if (Sequence.IsEmpty(objects)) {
+            objects = zgc.ITqD(objects);
+            if (zgc.IsEmpty(objects)) {
                 return lxxp.Empty;
             }
 
             // The first object supplies the instance and the capabilities start empty. Each
             // CombineStyle call then merges one object's style in.
-            var style = new lxxp(Sequence.First(objects).Vmsi(), (string) name, false) { Capabilities = Quaratia.Platform.Controls.Capabilities.None };
+            var style = new lxxp(zgc.First(objects).Vmsi(), (string) name, false) { Capabilities = Quaratia.Platform.Controls.Capabilities.None };
             foreach (var obj in objects) {
                 obj.CombineStyle(style, false, properties);
             }
@@ -68,25 +68,25 @@ namespace LJz
         }
 
         public static lxxp MergedStyle(this IEnumerable<oJ2> objects, object name, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
-            objects = Sequence.ToList(objects);
+            objects = zgc.ITqD(objects);
             // Unlike CombineStyles, there is no empty check here. The First call below throws when
             // the input is empty.
-            var style = StyleMerger.Merge<lxxp>(Sequence.ToArray(Sequence.Select(objects, obj => obj.GetStyleForState(state, false))), name);
-            style.SetInstance(Sequence.First(objects).Vmsi());
+            var style = StyleMerger.Merge<lxxp>(zgc.vTqL(zgc.Select(objects, obj => obj.GetStyleForState(state, false))), name);
+            style.SetInstance(zgc.First(objects).Vmsi());
             // The capabilities are the union over all objects, with layers flattened.
             style.Capabilities = Capabilities(objects);
             return style;
         }
 
         public static bool HasMixedStyles(this IEnumerable<oJ2> objects, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state) {
-            objects = Sequence.ToList(objects);
+            objects = zgc.ITqD(objects);
             // A single object never has mixed styles. An empty input reaches First and throws.
-            if (Sequence.Count(objects) == 1) {
+            if (zgc.Count(objects) == 1) {
                 return false;
             }
 
-            var firstStyle = Sequence.First(objects).r00O().GetStyleData();
-            foreach (var obj in Sequence.Skip(objects, 1)) {
+            var firstStyle = zgc.First(objects).r00O().GetStyleData();
+            foreach (var obj in zgc.fTqz(objects, 1)) {
                 var otherStyle = obj.r00O().GetStyleData();
                 // Every style is compared against the first object's style, using the capabilities
                 // of the object being compared.
@@ -99,7 +99,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> Visible(this IEnumerable<oJ2> objects) {
-            return Sequence.Where(objects, obj => obj.IsStateVisible());
+            return zgc.bTuF(objects, obj => obj.IsStateVisible());
         }
 
         /// <summary>
@@ -108,33 +108,33 @@ namespace LJz
         /// <param name="objects">A collection of <see cref="DiagramObject"/> objects.</param>
         /// <returns>The placed objects.</returns>
         public static IEnumerable<oJ2> Placed(this IEnumerable<oJ2> objects) {
-            return Sequence.Where(objects, obj => obj.Placed);
+            return zgc.bTuF(objects, obj => obj.Placed);
         }
 
         public static IEnumerable<oJ2> PlacementIgnored(this IEnumerable<oJ2> objects) {
-            return Sequence.Where(objects, obj => PropertyValue.Ignore(obj.r00O().Placed));
+            return zgc.bTuF(objects, obj => PropertyValue.Ignore(obj.r00O().Placed));
         }
 
         public static Rect SizingBounds(this IEnumerable<oJ2> objects) {
-            if (!Sequence.IsEmpty(objects)) {
+            if (!zgc.IsEmpty(objects)) {
                 // An empty input gives Rect.Empty. BoundingRect and PlainBoundingRect return
                 // Rect.None, so callers must check for the matching sentinel.
-                return dxQC.sm6X(Sequence.SelectMany(objects, obj => obj.GetSizingRects(), false));
+                return dxQC.sm6X(zgc.ATqM(objects, obj => obj.GetSizingRects(), false));
             }
             return Rect.rWyH;
         }
 
         public static Rect BoundingRect(this IEnumerable<oJ2> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true) {
-            if (!Sequence.IsEmpty(objects)) {
-                return dxQC.sm6X(Sequence.Select(objects, obj => obj.w0h9(shadow, border, footnote, hidden, @fixed)), true);
+            if (!zgc.IsEmpty(objects)) {
+                return dxQC.sm6X(zgc.Select(objects, obj => obj.w0h9(shadow, border, footnote, hidden, @fixed)), true);
             }
             // An empty input gives Rect.None.
             return Rect.BWy2;
         }
 
         public static Rect PlainBoundingRect(this IEnumerable<oJ2> objects, bool @fixed = false) {
-            if (!Sequence.IsEmpty(objects)) {
-                return dxQC.sm6X(Sequence.Select(objects, obj => obj.w0h9(false, false, false, false, @fixed)), true);
+            if (!zgc.IsEmpty(objects)) {
+                return dxQC.sm6X(zgc.Select(objects, obj => obj.w0h9(false, false, false, false, @fixed)), true);
             }
             return Rect.BWy2;
         }
@@ -142,53 +142,53 @@ namespace LJz
         public static IPointQuad SizingRect(this IEnumerable<oJ2> objects) {
             // Only visible objects count here. With exactly one, its own rotated rect is returned
             // unchanged, while several are combined into an axis-aligned union.
-            objects = Sequence.ToList(Visible(objects));
-            if (Sequence.IsEmpty(objects)) {
+            objects = zgc.ITqD(Visible(objects));
+            if (zgc.IsEmpty(objects)) {
                 return (IPointQuad) Rect.rWyH;
             }
-            if (Sequence.Count(objects) == 1) {
-                return Sequence.First(objects).SizingRect;
+            if (zgc.Count(objects) == 1) {
+                return zgc.First(objects).SizingRect;
             }
-            return (IPointQuad) dxQC.sm6X(Sequence.Select(objects, obj => obj.SizingRect.BoundingRect));
+            return (IPointQuad) dxQC.sm6X(zgc.Select(objects, obj => obj.SizingRect.BoundingRect));
         }
 
         public static IPointQuad SizingRectInEditorDiagram(this IEnumerable<oJ2> objects) {
-            objects = Sequence.ToList(Visible(objects));
-            if (Sequence.IsEmpty(objects)) {
+            objects = zgc.ITqD(Visible(objects));
+            if (zgc.IsEmpty(objects)) {
                 return (IPointQuad) Rect.rWyH;
             }
-            if (Sequence.Count(objects) == 1) {
-                return Sequence.First(objects).SizingRectInEditorDiagram;
+            if (zgc.Count(objects) == 1) {
+                return zgc.First(objects).SizingRectInEditorDiagram;
             }
-            return (IPointQuad) dxQC.sm6X(Sequence.Select(objects, obj => obj.SizingRectInEditorDiagram.BoundingRect));
+            return (IPointQuad) dxQC.sm6X(zgc.Select(objects, obj => obj.SizingRectInEditorDiagram.BoundingRect));
         }
 
         public static IEnumerable<oJ2> FilterInRect(this IEnumerable<oJ2> objects, Rect rect, bool intersect, object layer) {
             // Containment is tested against top-level objects, so a child counts through its
             // top-level parent. Intersection tests the objects as given.
             if (!intersect) {
-                return Sequence.Where(TopLevelObjects(objects, (Layer) layer, false), obj => rect.Contains(obj.GetBounds()));
+                return zgc.bTuF(TopLevelObjects(objects, (Layer) layer, false), obj => rect.Contains(obj.GetBounds()));
             }
-            return Sequence.Where(objects, obj => obj.IntersectsRect(rect));
+            return zgc.bTuF(objects, obj => obj.IntersectsRect(rect));
         }
 
         public static IEnumerable<oJ2> FilterInRectClipToObject(this IEnumerable<oJ2> objects, Rect rect, object ctx) {
             var renderContext = (RenderContext) ctx;
-            return Sequence.Where(objects, obj => obj.ContainsRectThatUsesReferenceTransform(rect, renderContext));
+            return zgc.bTuF(objects, obj => obj.ContainsRectThatUsesReferenceTransform(rect, renderContext));
         }
 
         public static brh<oJ2> FilterRectsActiveContainer(this IEnumerable<oJ2> objects, brh<Rect> rects, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
             // The rects are materialized once because the filter enumerates them again for every
             // object.
-            rects = Sequence.Materialize(rects);
+            rects = zgc.jTqX(rects);
             var temp = new brh<oJ2>();
-            if (Sequence.HasElements(activeContainers)) {
+            if (zgc.tTqa(activeContainers)) {
                 // With active containers, only visible objects count. Without them, hidden objects
                 // can match a rect too.
-                ActiveContainerFilterHelper(temp, objects, obj => obj.IsStateVisible() && Sequence.Any(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
+                ActiveContainerFilterHelper(temp, objects, obj => obj.IsStateVisible() && zgc.WTqi(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
             }
             else {
-                ActiveContainerFilterHelper(temp, objects, obj => Sequence.Any(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
+                ActiveContainerFilterHelper(temp, objects, obj => zgc.WTqi(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
             }
 
             return temp;
@@ -201,9 +201,9 @@ namespace LJz
             foreach (var o in FlattenLayers(objects, true)) {
                 // Only the first active container met in flattened order is kept. It is skipped
                 // rather than filtered, then added after the loop.
-                if (containerToInclude == null && Sequence.IsNotNullOrEmpty(activeContainers)) {
+                if (containerToInclude == null && zgc.tTqa(activeContainers)) {
                     if (o is IEditContainer container &&
-                        Sequence.Contains(activeContainers, container) &&
+                        zgc.zT4Q(activeContainers, container) &&
                         !(o is Layer)) {
                         containerToInclude = container;
                         continue;
@@ -234,22 +234,22 @@ namespace LJz
         }
 
         public static oJ2 ObjectAtPoint(this IEnumerable<oJ2> objects, vxqL point, IEditContainer container = null) {
-            return Sequence.FirstOrDefault(Objects(objects, container), obj => obj.IsAtPoint(point, false));
+            return zgc.dTqq(Objects(objects, container), obj => obj.IsAtPoint(point, false));
         }
 
         public static oJ2 NextObjectAtPoint(this IEnumerable<oJ2> objects, vxqL point, object currentObject) {
             var current = (oJ2) currentObject;
             // The current object is filtered out, then one more object is skipped, before the hit
             // test runs on the topmost-first order.
-            return Sequence.FirstOrDefault(
-                Sequence.Skip(Sequence.Filter(Objects(objects, null), obj => obj != current), 1),
+            return zgc.dTqq(
+                zgc.fTqz(zgc.bTuF(Objects(objects, null), obj => obj != current), 1),
                 obj => obj.IsAtPoint(point, false));
         }
 
         public static IEnumerable<oJ2> Objects(this IEnumerable<oJ2> objects, IEditContainer container = null) {
             // The input is taken as back-to-front z order, so reversing it puts the topmost object
             // first, which suits hit testing.
-            var reversed = Sequence.ToList(Sequence.Reverse(objects));
+            var reversed = zgc.ITqD(zgc.JT4o(objects));
             if (container != null) {
                 var layer = container as Layer;
                 if (layer == null) {
@@ -269,7 +269,7 @@ namespace LJz
             // it, outermost first, unless they were removed above or already yielded.
             var remaining = new HashSet<oJ2>(reversed);
             foreach (var obj in reversed) {
-                foreach (var ancestor in Sequence.Reverse(obj.V0Td())) {
+                foreach (var ancestor in zgc.JT4o(obj.V0Td())) {
                     if (remaining.Remove(ancestor)) {
                         yield return ancestor;
                     }
@@ -321,50 +321,50 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> NotBackground(this IEnumerable<oJ2> objects) {
-            return Sequence.Where(objects, obj => !obj.IsBackground);
+            return zgc.bTuF(objects, obj => !obj.IsBackground);
         }
 
         public static IEnumerable<oJ2> Unlocked(this IEnumerable<oJ2> objects, bool backgroundOverridesLayer = true) {
-            return Sequence.Where(objects, obj => !obj.Locked(backgroundOverridesLayer));
+            return zgc.bTuF(objects, obj => !obj.Locked(backgroundOverridesLayer));
         }
 
         public static IEnumerable<oJ2> Locked(this IEnumerable<oJ2> objects, bool backgroundOverridesLayer = true) {
             // The result is a set, which callers can hand to ExceptSet or IntersectWithSet without
             // building a copy.
-            return new qFa(Sequence.Where(objects, obj => obj.Locked(backgroundOverridesLayer)));
+            return new qFa(zgc.bTuF(objects, obj => obj.Locked(backgroundOverridesLayer)));
         }
 
         public static bool AllLocked(this IEnumerable<oJ2> objects, bool backgroundOverridesLayer = true) {
-            return Sequence.All(objects, obj => obj.Locked(backgroundOverridesLayer));
+            return zgc.All(objects, obj => obj.Locked(backgroundOverridesLayer));
         }
 
         public static bool NoneLocked(this IEnumerable<oJ2> objects, bool backgroundOverridesLayer = true) {
             // An empty input is true both here and in AllLocked.
-            return Sequence.All(objects, obj => !obj.Locked(backgroundOverridesLayer));
+            return zgc.All(objects, obj => !obj.Locked(backgroundOverridesLayer));
         }
 
         public static IEnumerable<oJ2> OfTypeName(this IEnumerable<oJ2> objects, ICollection<string> types) {
             // A null type list means no filtering, so the input is returned as is.
             if (types != null) {
-                return Sequence.Where(objects, obj => types.Contains(obj.ActualTypeName));
+                return zgc.bTuF(objects, obj => types.Contains(obj.ActualTypeName));
             }
             return objects;
         }
 
         public static IEnumerable<T> OfTypeName<T>(this IEnumerable<oJ2> objects, ICollection<string> types) where T : oJ2 {
-            return Sequence.Cast<T>(OfTypeName(objects, types));
+            return zgc.dTqw<T>(OfTypeName(objects, types));
         }
 
         public static IEnumerable<oJ2> WhereType<T>(this IEnumerable<oJ2> objects) where T : oJ2 {
-            return Sequence.OfType(objects, typeof(T));
+            return zgc.STue(objects, typeof(T));
         }
 
         public static IEnumerable<oJ2> NotContained(this IEnumerable<oJ2> objects) {
-            return Sequence.Where(objects, obj => !obj.IsContained);
+            return zgc.bTuF(objects, obj => !obj.IsContained);
         }
 
         public static IEnumerable<oJ2> Contained(this IEnumerable<oJ2> objects) {
-            return Sequence.Where(objects, obj => obj.IsContained);
+            return zgc.bTuF(objects, obj => obj.IsContained);
         }
 
         private static void FlattenLayersInto(IEnumerable<oJ2> objects, List<oJ2> list, bool includeLayers = true) {
@@ -394,7 +394,7 @@ namespace LJz
             var list = new List<oJ2>();
             // The filter decides both inclusion and recursion, so a rejected container hides its
             // whole subtree.
-            foreach (var diagramObject in Sequence.Where(objects, o => filter == null || filter(o))) {
+            foreach (var diagramObject in zgc.bTuF(objects, o => filter == null || filter(o))) {
                 if (diagramObject is IEditContainer container) {
                     if (includeContainers) {
                         list.Add(diagramObject);
@@ -421,18 +421,18 @@ namespace LJz
         public static IEnumerable<oJ2> TopLevelObjects(this IEnumerable<oJ2> objects, Layer layer = null, bool reverse = false) {
             // Duplicates are removed once objects are mapped to their top-level ancestor, so
             // several children of one group give a single entry.
-            var topLevel = Sequence.Distinct(Sequence.Select(objects, obj => obj.Y0MT(layer, false)));
+            var topLevel = zgc.KTqA(zgc.Select(objects, obj => obj.Y0MT(layer, false)));
             if (!reverse) {
                 return topLevel;
             }
-            return Sequence.Reverse(topLevel);
+            return zgc.JT4o(topLevel);
         }
 
         public static Layer CommonLayer(this IEnumerable<oJ2> objects) {
-            objects = Sequence.ToList(objects);
+            objects = zgc.ITqD(objects);
             // The seed is the first object's parent layer. The loop narrows it with each object,
             // and it becomes null when there is no shared layer. Throws on an empty input.
-            var result = Sequence.First(objects).X0TH();
+            var result = zgc.First(objects).X0TH();
             foreach (var obj in objects) {
                 if (result == null) {
                     return null;
@@ -445,7 +445,7 @@ namespace LJz
         }
 
         public static tJh CommonDiagram(this IEnumerable<oJ2> objects) {
-            objects = Sequence.ToList(objects);
+            objects = zgc.ITqD(objects);
             var result = Diagram(objects);
             foreach (var obj in objects) {
                 // Returns null when the diagram of the first object is null or when any object is
@@ -477,7 +477,7 @@ namespace LJz
                     var layerRect = layer.BoundingRect;
                     var borderBox = new BoxOutline(new Distance?(new Distance(1d)), BoxModel.BorderBox);
                     borderBox.SetRect((IPointQuad) layerRect);
-                    var segments = Sequence.ToList(Sequence.Cast<BoxOutline.Edge>(borderBox.GetEdges()));
+                    var segments = zgc.ITqD(zgc.dTqw<BoxOutline.Edge>(borderBox.GetEdges()));
                     yield return new Rect(segments[0].Start, layerRect.Width, 10d);
                     yield return new Rect(segments[1].Start, 1d, layerRect.Height);
                     yield return new Rect(segments[2].End, layerRect.Width, 1d);
@@ -501,11 +501,11 @@ namespace LJz
             var edges = new List<Rect>();
             // The layers are used in reverse set order. The objects argument is never read; only
             // others decide which layers are outlined.
-            foreach (var layer in Sequence.Reverse(layers)) {
+            foreach (var layer in zgc.JT4o(layers)) {
                 var layerRect = layer.BoundingRect;
                 var borderBox = new BoxOutline(new Distance?(new Distance(1d)), BoxModel.BorderBox);
                 borderBox.SetRect((IPointQuad) layerRect);
-                var segments = Sequence.ToList(Sequence.Cast<BoxOutline.Edge>(borderBox.GetEdges()));
+                var segments = zgc.ITqD(zgc.dTqw<BoxOutline.Edge>(borderBox.GetEdges()));
                 edges.Add(new Rect(segments[0].Start, layerRect.Width, 10d));
                 edges.Add(new Rect(segments[1].Start, 1d, layerRect.Height));
                 edges.Add(new Rect(segments[2].End, layerRect.Width, 1d));
@@ -517,7 +517,7 @@ namespace LJz
 
         public static tJh Diagram(this IEnumerable<oJ2> objects) {
             // Only the first object is used, and an empty input gives null.
-            var first = Sequence.FirstOrDefault(objects);
+            var first = zgc.RTqu(objects);
             if (first == null) {
                 return null;
             }
@@ -527,7 +527,7 @@ namespace LJz
         public static IEnumerable<ReferenceDiagramObject> Refs(this IEnumerable<oJ2> objects) {
             // Walks panel states, masters and repeaters but not layers, without general recursion,
             // then keeps only reference objects.
-            return Sequence.OfType<ReferenceDiagramObject>(FlattenObjects(objects, false, true, true, true, false, false, null));
+            return zgc.ATu5<ReferenceDiagramObject>(FlattenObjects(objects, false, true, true, true, false, false, null));
         }
 
         /// <summary>
@@ -566,10 +566,10 @@ namespace LJz
                     if (panel.PanelDiagrams == null) {
                         throw new Exception("Encountered null panel diagrams in dynamic panel");
                     }
-                    if (Sequence.Any(panel.PanelDiagrams, p => p == null)) {
+                    if (zgc.WTqi(panel.PanelDiagrams, p => p == null)) {
                         throw new Exception("Encountered a null panel diagram in callout");
                     }
-                    if (Sequence.Any(panel.PanelDiagrams, p => p.DiagramObjects == null)) {
+                    if (zgc.WTqi(panel.PanelDiagrams, p => p.DiagramObjects == null)) {
                         throw new Exception("Encountered null diagram objects in panel diagram");
                     }
 
@@ -586,7 +586,7 @@ namespace LJz
                     else {
                         // Walks every panel state in order. The nested call keeps recursePanels
                         // set and clears recurseVisStates.
-                        foreach (var panelObject in Sequence.SelectMany(panel.PanelDiagrams,
+                        foreach (var panelObject in zgc.ATqM(panel.PanelDiagrams,
                                      diagram => FlattenObjects(diagram.DiagramObjects, recurse, true, recurseMasters,
                                          recurseRepeaters, recurseLayers, false, seenMasterInstances), false)) {
                             yield return panelObject;
@@ -602,7 +602,7 @@ namespace LJz
                     }
 
                     // Pages are matched by reference identity, not by equality.
-                    if (Sequence.Any(seenMasterInstances, page => ReferenceEquals(page, referenceDiagramObject.ReferredPage))) {
+                    if (zgc.WTqi(seenMasterInstances, page => ReferenceEquals(page, referenceDiagramObject.ReferredPage))) {
                         continue;
                     }
 
@@ -661,11 +661,11 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> FlattenObject(this object diagramObject, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<oyUQ.gyUo> seenMasterInstances = null) {
-            return FlattenObjects(Sequence.Yield((oJ2) diagramObject), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
+            return FlattenObjects(zgc.WTqS((oJ2) diagramObject), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
         }
 
         public static IEnumerable<oJ2> AllWithDescendants(this IEnumerable<oJ2> objects) {
-            return Sequence.SelectMany(objects, obj => SelfAndDescendants(obj), false);
+            return zgc.ATqM(objects, obj => SelfAndDescendants(obj), false);
         }
 
         public static IEnumerable<oJ2> SelfAndDescendants(this object diagramObject) {

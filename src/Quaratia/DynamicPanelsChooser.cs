@@ -12,6 +12,7 @@ using ThemeColor = global::XrKJ.WrKo;
 
 namespace Quaratia
 {
+    using RectD = global::Geometry.Rect;
     /// <summary>
     /// Floating bar shown above (or below) the hovered multi-state panel: a parent-panel dropdown,
     /// the state tabs and an all-states button, laid out in three columns.
@@ -240,7 +241,7 @@ namespace Quaratia
             bool below = location.Y < 26d && !editor.RulersVisible;
             // Above placement uses 27, one unit more than the bar height, leaving a gap between
             // bar and panel.
-            PointD gripLocation = below ? bounds.GetBottomLeft() : bounds.Location - new PointD(0d, 27d);
+            PointD gripLocation = below ? bounds.BottomLeft : bounds.Location - new PointD(0d, 27d);
             grip.SetBounds(new RectD(gripLocation, width, 26d));
             stateTabs.UpdateLayout();
             // ActiveArea extends the grip toward the panel by at least 1 unit (more when zoom is

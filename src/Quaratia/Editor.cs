@@ -8,6 +8,7 @@ using S2p;
 #nullable disable
 namespace Quaratia
 {
+    using RectD = global::Geometry.Rect;
     public partial class Editor : EditorHost
     {
         public void SetIsActive(bool value)
@@ -274,7 +275,7 @@ namespace Quaratia
             this.pageGuideColor = Config.PageGuideColor;
             // Visible bounds and the drag start begin as Invalid rather than empty, so the code
             // can tell that nothing has been computed or that no drag is under way.
-            this.visibleBounds = RectD.Invalid;
+            this.visibleBounds = RectD.NaN;
             this.boundsChangedEvent = new WeakEvent();
             this.lastMousePosition = PointD.Zero;
             this.mouseMovedEvent = new WeakEvent();

@@ -9,6 +9,7 @@ using ThemeColor = global::XrKJ.WrKo;
 
 namespace Quaratia
 {
+    using RectD = global::Geometry.Rect;
     /// <summary>
     /// 20x20 button that opens a popup list of the enclosing panels.
     /// </summary>

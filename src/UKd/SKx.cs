@@ -197,6 +197,19 @@ namespace UKd
 
             protected override ScalingMode GetScalingMode() => ScalingMode.FixedCenter;
 
+            /// <summary>
+            /// A locked selection keeps the default cursor; otherwise the resize cursor of the
+            /// handle's position turned by the selection's rotation.
+            /// </summary>
+            public override bxT8.rxTa GetStyle()
+            {
+                if (owner.allLocked)
+                {
+                    return base.GetStyle();
+                }
+                return G2e.a2K.Cursor(G2e.a2K.Rotate(Position, Rotation));
+            }
+
             public override void Render(jx7C context)
             {
                 Qxqy bounds = GetDeviceRect(context);
@@ -227,6 +240,29 @@ namespace UKd
                 }
                 double handleSize = 8d / Editor.BMAA();
                 SetRectangle(new Qxqy(location.X - handleSize / 2d, location.Y - handleSize / 2d, handleSize, handleSize));
+            }
+
+            /// <summary>
+            /// Hovering a visible handle shows the tooltip with the selection's bounds.
+            /// </summary>
+            public override bool jCSB()
+            {
+                if (!Visible)
+                {
+                    return true;
+                }
+                if (!owner.Aykg())
+                {
+                    owner.resizeTooltip.Qyj8(Editor.Selection.g0W5());
+                    owner.resizeTooltip.Visible = true;
+                }
+                return true;
+            }
+
+            public override bool OCST()
+            {
+                owner.resizeTooltip.Visible = false;
+                return true;
             }
 
             /// <summary>

@@ -18,6 +18,7 @@ using Wrappers.Toggles;
 
 namespace Wrappers
 {
+	using RectD = global::Geometry.Rect;
 	/// <summary>
 	/// Checkbox whose image is a color swatch, rebuilt from the toggle state on construction and on
 	/// every value change.

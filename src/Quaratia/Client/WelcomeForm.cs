@@ -21,6 +21,7 @@ using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Client
 {
+    using RectD = global::Geometry.Rect;
     public class WelcomeForm : WindowlessForm
     {
 	public static readonly SizeD kBackgroundImageSize = new SizeD(740d, 524d);

@@ -7,6 +7,7 @@ using AxPaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.Diagram
 {
+  using RectD = global::Geometry.Rect;
   public partial class PanelDiagram
   {
     private void OnHeaderMouseDown(object sender, AxMouseEventArgs e)
@@ -197,15 +198,15 @@ namespace Quaratia.Diagram
       switch (direction)
       {
         case Direction.Left:
-          return new RectD(bounds.TopLeft(), (SizeD)(4d, bounds.Height));
+          return new RectD(bounds.TopLeft, (SizeD)(4d, bounds.Height));
         case Direction.Up:
-          return new RectD(bounds.TopLeft(), (SizeD)(bounds.Width, 4d));
+          return new RectD(bounds.TopLeft, (SizeD)(bounds.Width, 4d));
         case Direction.Right:
           // Each shadow is a 4-unit band along the given edge. The gradient angle points inward
           // from that edge.
-          return new RectD(bounds.TopRight().Offset(-4d, 0d), (SizeD)(4d, bounds.Height));
+          return new RectD(bounds.TopRight.Offset(-4d, 0d), (SizeD)(4d, bounds.Height));
         case Direction.Down:
-          return new RectD(bounds.BottomLeft().Offset(0d, -4d), (SizeD)(bounds.Width, 4d));
+          return new RectD(bounds.BottomLeft.Offset(0d, -4d), (SizeD)(bounds.Width, 4d));
         default:
           throw new ArgumentException();
       }

@@ -111,7 +111,7 @@ namespace Quaratia.Rp10
         }
         public void TestOnlyAdd(IEnumerable<DiagramObject> d)
         {
-            Diagram.DiagramObjects.AddRange(d);
+            Diagram.DiagramObjects.f0WM(d);
         }
         public void TestOnlyRemove(DiagramObject d)
         {

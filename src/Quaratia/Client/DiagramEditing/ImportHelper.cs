@@ -16,6 +16,7 @@ using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
 
 namespace Quaratia.Client.DiagramEditing
 {
+    using RectD = global::Geometry.Rect;
     public static partial class ImportHelper
     {
 
@@ -347,7 +348,7 @@ namespace Quaratia.Client.DiagramEditing
             }
 
             var bitmapRect = new RectD(PointD.Zero, svgImage.Bitmap.Size);
-            var cropRect = bitmapRect.SubRect(startFraction, endFraction);
+            var cropRect = bitmapRect.MapUnitRect(startFraction, endFraction);
             var clippedSizing = sizing.SubRect(startFraction, endFraction);
             using (var bitmap = svgImage.Bitmap)
                 svgImage.Bitmap = PlatformServices.Current.Graphics().Crop(BitmapFactory.Create(bitmap, "", -1, true), cropRect);

@@ -34,7 +34,7 @@ namespace Quaratia.Diagram.Interface
         {
         }
 
-        public PanelState(Document doc, Guid parentPkgId, Func<Package, Dictionary<Guid, Guid>, pJE.tJh> diagramFactory, PackageProperties properties, Dictionary<Guid, Guid> idMap)
+        public PanelState(wxsG.ixs8 doc, Guid parentPkgId, Func<gzw.qzn, Dictionary<Guid, Guid>, pJE.tJh> diagramFactory, PackageProperties properties, Dictionary<Guid, Guid> idMap)
             : base(doc, diagramFactory, parentPkgId, properties, idMap, null)
         {
         }
@@ -55,7 +55,7 @@ namespace Quaratia.Diagram.Interface
         /// must be complete before the annotation fragment is copied, or the fragment would point
         /// at the original objects.
         /// </summary>
-        public PanelState Duplicate(Document doc, Guid parentPkgId, out NJe.DJK frag)
+        public PanelState Duplicate(wxsG.ixs8 doc, Guid parentPkgId, out NJe.DJK frag)
         {
             var idMap = new Dictionary<Guid, Guid>();
             var copy = new PanelState(doc, parentPkgId, CopyDiagram, Properties, idMap);
@@ -87,10 +87,10 @@ namespace Quaratia.Diagram.Interface
         /// Merges the ids produced by the diagram copy into the caller's map, which Duplicate reads
         /// afterwards.
         /// </summary>
-        private pJE.tJh CopyDiagram(Package owner, Dictionary<Guid, Guid> idMap)
+        private pJE.tJh CopyDiagram(gzw.qzn owner, Dictionary<Guid, Guid> idMap)
         {
             Dictionary<Guid, Guid> copiedIds;
-            var diagram = (yYd.cYx)StateDiagram.Copy((IDocumentOwner)owner, out copiedIds);
+            var diagram = (yYd.cYx)StateDiagram.Copy(owner, out copiedIds);
             DictionaryUtil.AddRange(idMap, copiedIds);
             return diagram;
         }

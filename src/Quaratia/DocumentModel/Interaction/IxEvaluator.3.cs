@@ -19,6 +19,8 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Interaction
 {
+	using RectD = global::Geometry.Rect;
+	using SizeD = global::Geometry.Size2D;
 	public partial class IxEvaluator
 	{
 		public static RectD ScaleRect(RectD originalRect, RectD currentRect, PointD delta, Position resizeEdge, MovementFreedom freedom, out PointD scaledDelta, bool unconstrained = false)
@@ -169,8 +171,8 @@ namespace Quaratia.DocumentModel.Interaction
 					result.X = newParent.Left + offsetX;
 					break;
 				case Position.CenterHorizontal:
-					offsetX = originalRect.CenterX() - pin.OriginalParentRect.CenterX();
-					result.X = newParent.CenterX() + offsetX - result.Width / 2d;
+					offsetX = originalRect.CenterX - pin.OriginalParentRect.CenterX;
+					result.X = newParent.CenterX + offsetX - result.Width / 2d;
 					break;
 			}
 
@@ -241,8 +243,8 @@ namespace Quaratia.DocumentModel.Interaction
 					result.Y = newParent.Top + offsetY;
 					break;
 				case Position.CenterVertical:
-					offsetY = originalRect.CenterY() - pin.OriginalParentRect.CenterY();
-					result.Y = newParent.CenterY() + offsetY - result.Height / 2d;
+					offsetY = originalRect.CenterY - pin.OriginalParentRect.CenterY;
+					result.Y = newParent.CenterY + offsetY - result.Height / 2d;
 					break;
 			}
 

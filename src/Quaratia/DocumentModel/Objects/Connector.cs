@@ -15,6 +15,7 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
+    using RectD = global::Geometry.Rect;
     public partial class Connector : RichTextObject
     {
         #region Fields

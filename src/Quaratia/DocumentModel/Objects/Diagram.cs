@@ -8,6 +8,8 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
+    using RectD = global::Geometry.Rect;
+    using SizeD = global::Geometry.Size2D;
     /// <summary>
     /// Represents a diagram, which contains the collection of objects at the top level of a page.
     /// </summary>

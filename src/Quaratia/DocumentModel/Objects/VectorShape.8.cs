@@ -14,6 +14,7 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
+    using RectD = global::Geometry.Rect;
     public partial class VectorShape : TextRectObject
     {
         private void UpdateBrokenLinkFolderHook()

@@ -1,6 +1,7 @@
 using PointD = global::Quaratia.Geometry.Vector2D;
 namespace Quaratia.Plugins.PanelStates
 {
+	using RectD = global::Geometry.Rect;
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;

@@ -10,6 +10,7 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.RP.Rendering
 {
+	using RectD = global::Geometry.Rect;
 	public abstract class BitmapLayer
 	{
 		private const int MaxDirtyRects = 50;
@@ -159,7 +160,7 @@ namespace Quaratia.RP.Rendering
 			// will be redrawn.
 			if (rect.HasValue && !m_FullInvalidate)
 			{
-				m_DirtyRects.Add(rect.Value.RoundOut(false));
+				m_DirtyRects.Add(rect.Value.ToPixelBounds(false));
 				return;
 			}
 
@@ -189,7 +190,7 @@ namespace Quaratia.RP.Rendering
 			}
 			else
 			{
-				var local = rect.Value.RoundOut(false);
+				var local = rect.Value.ToPixelBounds(false);
 				bounds = local + Host.Rect.Location;
 				if (!local.IsEmpty(false))
 					m_DirtyRects.Add(local);

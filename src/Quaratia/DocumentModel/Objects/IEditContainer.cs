@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    /// <summary>
+    /// A widget or diagram the user has opened to edit what it holds (a layer, a dynamic panel's
+    /// state, a repeater). The editor walks the chain of open containers through
+    /// OpenChildContainer, from the page down to the innermost one.
+    /// </summary>
+    public interface IEditContainer
+    {
+        IEnumerable<DiagramObject> DiagramObjects { get; }
+
+        IEditContainer OpenChildContainer { get; set; }
+    }
+}

@@ -1,0 +1,236 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Constants;
+
+namespace YJv
+{
+    /// <summary>
+    /// Per-view (adaptive) styles and the style values read from the chain. The shape of these
+    /// members follows the twins FRF.sR1 (sR1.3.cs), eI6b.FI6j (eI6b.vL44.cs) and the readable
+    /// layout half Quaratia.DiagramObject (SetOv/GetSR there are N0Mu/q0Ma here).
+    /// </summary>
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
+    {
+        /// <summary>Id of the view the chain was last built for; set together with MyStyle.</summary>
+        private Guid N0sV;
+
+        /// <summary>The chain for the current adaptive view.</summary>
+        internal Sxxh.ixxc M00E()
+        {
+            return q0Ma(CurrentAdaptiveView);
+        }
+
+        /// <summary>The chain of this object's styles for the given adaptive view.</summary>
+        public Sxxh.ixxc q0Ma(Jm8.Pma view)
+        {
+            return new Sxxh.ixxc(InternalFullAxChain(view));
+        }
+
+        /// <summary>
+        /// A contained object resolves through its container; otherwise its own chain for the view
+        /// comes first and the default chain last.
+        /// </summary>
+        internal virtual IEnumerable<HxxX.lxxp> InternalFullAxChain(Jm8.Pma view)
+        {
+            if (!IsContained)
+            {
+                return OwnAxChain(view).Concat(InternalDefaultChain());
+            }
+            return JCa9().InternalFullAxChain(view);
+        }
+
+        /// <summary>
+        /// The object's own style first, then the style of the given view, then the style of each
+        /// view it is based on, nearest first; a null view yields only the object's own style.
+        /// </summary>
+        private IEnumerable<HxxX.lxxp> OwnAxChain(Jm8.Pma view)
+        {
+            yield return MyStyle;
+            if (view != null)
+            {
+                yield return AdaptiveStyle(view);
+                for (Jm8.Pma parent = view.GetParentView(); parent != null; parent = parent.GetParentView())
+                {
+                    yield return AdaptiveStyle(parent);
+                }
+            }
+        }
+
+        public HxxX.lxxp AdaptiveStyle(Jm8.Pma view)
+        {
+            // A null or default view maps to the object's own style, not to an entry in G0sF.
+            if (view != null && !view.Default)
+            {
+                return AdaptiveStyle(view.Id);
+            }
+            return r0s9;
+        }
+
+        /// <summary>
+        /// Creates and stores an empty style for an id on first access, so reading a view's style
+        /// also adds an entry to G0sF.
+        /// </summary>
+        public HxxX.lxxp AdaptiveStyle(Guid id)
+        {
+            if (!G0sF.ContainsKey(id))
+            {
+                G0sF[id] = new HxxX.lxxp(Vmsi(), "", false) { Capabilities = Capabilities };
+            }
+            return G0sF[id];
+        }
+
+        /// <summary>
+        /// A view is affected from the parent when this object holds a non-empty style of its own
+        /// for it; a null view or a missing entry never is.
+        /// </summary>
+        public virtual bool IsViewAffectedFromParent(Jm8.Pma view)
+        {
+            if (view == null)
+            {
+                return false;
+            }
+            HxxX.lxxp style;
+            return Xxsz.fxsm.immU(G0sF.TryGetValue(view.Id, out style) ? style : null);
+        }
+
+        public virtual void MoveAdaptiveStyle(Guid fromId, Guid toId)
+        {
+            if (!G0sF.ContainsKey(fromId) || fromId == toId)
+            {
+                return;
+            }
+            // When the target view has no style or an empty one, the source style simply moves
+            // over; otherwise the source replaces it but each setting the target already held is
+            // written back on top, so the target's own values win.
+            if (!G0sF.ContainsKey(toId) || G0sF[toId].IsEmpty())
+            {
+                G0sF[toId] = AdaptiveStyle(fromId);
+            }
+            else
+            {
+                List<dxd7.PropertyValue> settings = G0sF[toId].SmBq().ToList();
+                G0sF[toId] = AdaptiveStyle(fromId);
+                foreach (dxd7.PropertyValue setting in settings)
+                {
+                    G0sF[toId][setting.Name] = setting;
+                }
+            }
+            // The source entry is always dropped, so after a move only the target id holds it.
+            G0sF.Remove(fromId);
+        }
+
+        /// <summary>Sets the placed value stored for the given view.</summary>
+        public void C0ha(BoolOverride value, Jm8.Pma view)
+        {
+            N0Mu(PName.PLACED, value, view);
+        }
+
+        /// <summary>The placed value resolved for the given view.</summary>
+        public BoolOverride Y0hi(Jm8.Pma view)
+        {
+            return q0Ma(view).Placed;
+        }
+
+        /// <summary>
+        /// Sets the placed value for the view from the given styles: ignored when all of them are
+        /// placed, false when none of them are, true otherwise (an empty set gives ignored).
+        /// </summary>
+        public void z0hx(IEnumerable<HxxX.lxxp> styles, Jm8.Pma view)
+        {
+            BoolOverride value = BoolOverride.TRUE;
+            if (styles.All(s => s.Placed.True()))
+            {
+                value = BoolOverride.IGNORE;
+            }
+            else if (styles.All(s => !s.Placed.True()))
+            {
+                value = BoolOverride.FALSE;
+            }
+            C0ha(value, view);
+        }
+
+        /// <summary>Sets the location stored for the given view.</summary>
+        public void F0hK(global::Geometry.Vector2D location, Jm8.Pma view)
+        {
+            N0Mu(PName.LOCATION, location, view);
+        }
+
+        /// <summary>The location resolved for the given view.</summary>
+        public global::Geometry.Vector2D L0hQ(Jm8.Pma view)
+        {
+            return q0Ma(view).Location;
+        }
+
+        /// <summary>Sets the size stored for the given view.</summary>
+        public void t0hI(global::Quaratia.SizeD size, Jm8.Pma view)
+        {
+            N0Mu(PName.SIZE, size, view);
+        }
+
+        /// <summary>The size resolved for the given view.</summary>
+        public global::Quaratia.SizeD y0hl(Jm8.Pma view)
+        {
+            return ((yxda.Cxdq<global::Quaratia.SizeD>)q0Ma(view)[PName.SIZE]).Value;
+        }
+
+        /// <summary>
+        /// Index of this object in its diagram's object tree, layers walked in place; -1 when the
+        /// object is not in it.
+        /// </summary>
+        public int U0TJ()
+        {
+            return LJz.DiagramObjectExtensions.FlattenLayers(M0TD().DiagramObjects, true).ToList().IndexOf(this);
+        }
+
+        public Quaratia.Platform.Position BorderVisibility
+        {
+            get { return r00O().BorderVisibility; }
+        }
+
+        public Quaratia.Platform.Position CornerVisibility
+        {
+            get { return r00O().CornerVisibility; }
+        }
+
+        public double CornerRadius
+        {
+            get { return r00O().CornerRadius; }
+        }
+
+        public Quaratia.Platform.AxStringAlignment VerticalAlignment
+        {
+            get { return r00O().VerticalAlignment; }
+        }
+
+        public Uxqk.uxqN TextShadow
+        {
+            get { return StyleValue<Uxqk.uxqN>(PName.TEXT_SHADOW); }
+        }
+
+        /// <summary>
+        /// Opacity within 1E-05 of zero is transparent whatever the fill or outline; otherwise both
+        /// the fill and the outline must be transparent.
+        /// </summary>
+        public virtual bool IsTransparent
+        {
+            get
+            {
+                if (Math.Abs(Opacity) < 1E-05)
+                {
+                    return true;
+                }
+                if (!Fill.IsTransparent)
+                {
+                    return false;
+                }
+                return r00O().gmx7(false);
+            }
+        }
+
+        public virtual bool AllowCornerRadius
+        {
+            get { return cxTT.QxTG.CornerRadius(Capabilities) && !IsTransparent; }
+        }
+    }
+}
