@@ -112,7 +112,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> PlacementIgnored(this IEnumerable<oJ2> objects) {
-            return zgc.bTuF(objects, obj => PropertyValue.Ignore(obj.r00O().Placed));
+            return zgc.bTuF(objects, obj => obj.r00O().Placed == BoolOverride.IGNORE);
         }
 
         public static Rect SizingBounds(this IEnumerable<oJ2> objects) {

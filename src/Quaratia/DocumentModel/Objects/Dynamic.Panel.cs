@@ -1232,17 +1232,17 @@ namespace Quaratia.DocumentModel.Objects
             }
             // A panel whose current state is empty is hit-tested against its edit bounds, so it
             // can still be clicked.
-            return GetEditBounds().Contains(point);
+            return FitBoundingRectInEditor().Contains(point);
         }
 
         /// <summary>
         /// Gets the bounds used while editing the panel content.
         /// </summary>
-        public Rect GetEditBounds()
+        public Rect FitBoundingRectInEditor()
         {
             if (CurrentPanelDiagram != null)
             {
-                return CurrentPanelDiagram.GetEditBounds();
+                return CurrentPanelDiagram.FitBoundingRectInEditor();
             }
 
             // This point is reached only when there is no current diagram. OpenChildContainer is
@@ -1250,7 +1250,7 @@ namespace Quaratia.DocumentModel.Objects
             Rect rect = BoundingRect + GetAbsoluteOffset(null);
             if (OpenChildContainer != null)
             {
-                rect = RenderHelper.Union(rect, OpenChildContainer.GetEditBounds(), true);
+                rect = RenderHelper.Union(rect, OpenChildContainer.FitBoundingRectInEditor(), true);
             }
             return rect;
         }

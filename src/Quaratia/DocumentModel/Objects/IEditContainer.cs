@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -12,5 +13,18 @@ namespace Quaratia.DocumentModel.Objects
         IEnumerable<DiagramObject> DiagramObjects { get; }
 
         IEditContainer OpenChildContainer { get; set; }
+
+        /// <summary>
+        /// Bounds in the editor diagram, widened by those of the open child container, recursively.
+        /// </summary>
+        Rect FitBoundingRectInEditor();
+
+        global::Geometry.Vector2D OffsetToEditorDiagram(pJE.tJh relativeContainer = null);
+
+        Rect LastBoundsRendered { get; set; }
+
+        bool ShouldInvalidateFullBounds { get; }
+
+        bool HasBackgroundToRender { get; }
     }
 }

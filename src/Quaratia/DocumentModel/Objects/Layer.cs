@@ -412,10 +412,10 @@ namespace Quaratia.DocumentModel.Objects
         /// Rotated bounds of the layer, widened to include the bounds of any nested container open
         /// for editing, recursively.
         /// </summary>
-        public Rect getRectToRenderForEditor()
+        public Rect FitBoundingRectInEditor()
         {
             var rect = BoundingRect + GetRotationMatrix(null);
-            if (OpenChildContainer != null) rect = rect.UnionWith(OpenChildContainer.getRectToRenderForEditor(), true);
+            if (OpenChildContainer != null) rect = rect.UnionWith(OpenChildContainer.FitBoundingRectInEditor(), true);
             return rect;
         }
 

@@ -238,11 +238,11 @@ namespace Quaratia.DocumentModel.Objects
             return GeometryHelper.Union(innerBounds, contentBounds, true);
         }
 
-        public Rect GetFullBoundingRect()
+        public Rect FitBoundingRectInEditor()
         {
             Rect bounds = GetLocalBounds() + GetOffset(null);
             if (OpenChildContainer != null)
-                bounds = GeometryHelper.Union(bounds, OpenChildContainer.GetFullBoundingRect(), true);
+                bounds = GeometryHelper.Union(bounds, OpenChildContainer.FitBoundingRectInEditor(), true);
             return bounds;
         }
 
@@ -282,7 +282,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool ContainsPoint(Vector point)
         {
-            Rect bounds = GetFullBoundingRect();
+            Rect bounds = FitBoundingRectInEditor();
             return bounds.Contains(point);
         }
 
@@ -325,7 +325,7 @@ namespace Quaratia.DocumentModel.Objects
             // count when they are being shown or in all-states mode.
             Rect bounds = DiagramObjects
                 .Where(obj => (obj.UnplacedOverride || obj.IsPlaced) && (IncludesHiddenObjects || obj.IsVisible))
-                .Aggregate(GetFullBoundingRect(), (current, obj) => GeometryHelper.Union(current, obj.GetBounds(footnote), true));
+                .Aggregate(FitBoundingRectInEditor(), (current, obj) => GeometryHelper.Union(current, obj.GetBounds(footnote), true));
             // The frame is drawn outside the state in all-states mode, so the bounds grow by it to
             // be included in redraws.
             if (ShowsStateFrame) return InflateByFrame(bounds, StateFrame);

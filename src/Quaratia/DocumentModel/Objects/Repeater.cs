@@ -749,12 +749,12 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public Rect GetEditBounds()
+        public Rect FitBoundingRectInEditor()
         {
             Rect all = GetContentBounds(true, false) + LocationIn(null);
 
             if (OpenChildContainer != null)
-                all = RectUtils.Union(all, OpenChildContainer.GetEditBounds(), true);
+                all = RectUtils.Union(all, OpenChildContainer.FitBoundingRectInEditor(), true);
 
             return all;
         }
