@@ -13,7 +13,6 @@ using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Pandora2
 {
-    using RectD = global::Geometry.Rect;
     public class ScalingToolsManager : RectToolsManager
     {
         private bool allLocked;
