@@ -519,7 +519,7 @@ namespace PM6
 
             private void PasteObjects(byte[] xml, System.Collections.ICollection parentGuids, bool select, bool includeLocked, global::Geometry.Vector2D? location)
             {
-                // Parent Guids are passed to VynC before the fragment is parsed.
+                // Parent Guids are passed to ReloadMissingPackages before the fragment is parsed.
                 ReloadMissingPackages(parentGuids);
 
                 // Create a default frag, and determine if any items are locked

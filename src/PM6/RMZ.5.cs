@@ -307,7 +307,7 @@ namespace PM6
             }
             if (GetOpenContainerWidget() != null)
             {
-                var panels = xM6M();
+                var panels = GetOpenDynamicPanels();
                 var showFitArea = aMre();
                 var fitArea = Rect.rWyH;
                 // Panels other than the current one are drawn with isCurrent set to false. The
