@@ -9,7 +9,7 @@ using Point = System.Drawing.Point;
 
 namespace PM6
 {
-  public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
+  public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList, cSr.IDiagramEditor
   {
     public hdw.Xdn Client
     {
@@ -209,7 +209,7 @@ namespace PM6
       {
         CMpU().Update(new Qwt.awv(wMpA(), Diagram, true, false, false, FMzQ(), false, false));
 
-        this.AMpW().updateMenu();
+        this.AMpW().XykR();
         kMpJ().XyTX();
         this.GMNj(true);
 

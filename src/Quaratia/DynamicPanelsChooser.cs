@@ -12,7 +12,7 @@ using ThemeColor = global::XrKJ.WrKo;
 
 namespace Quaratia
 {
-    using RectD = global::Geometry.Rect;
+    using Rect = global::Geometry.Rect;
     /// <summary>
     /// Floating bar shown above (or below) the hovered multi-state panel: a parent-panel dropdown,
     /// the state tabs and an all-states button, laid out in three columns.
@@ -184,10 +184,10 @@ namespace Quaratia
         /// Converts document coordinates to view coordinates: offset by scroll first, then scale by
         /// zoom.
         /// </summary>
-        private RectD ToViewBounds(Widget widget)
+        private Rect ToViewBounds(Widget widget)
         {
-            RectD bounds = widget.GetBounds();
-            return new RectD(bounds.Location - editor.ScrollLocation, bounds.Size) * editor.Zoom;
+            Rect bounds = widget.GetBounds();
+            return new Rect(bounds.Location - editor.ScrollLocation, bounds.Size) * editor.Zoom;
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace Quaratia
             {
                 return;
             }
-            RectD bounds = Panel.GetBounds() * editor.Zoom;
+            Rect bounds = Panel.GetBounds() * editor.Zoom;
             double width = MathUtil.Clamp(bounds.Width, 200d, 400d);
             PointD location = bounds.Location;
             // When the panel top is under 26 units from the view top and rulers are hidden, the
@@ -242,7 +242,7 @@ namespace Quaratia
             // Above placement uses 27, one unit more than the bar height, leaving a gap between
             // bar and panel.
             PointD gripLocation = below ? bounds.BottomLeft : bounds.Location - new PointD(0d, 27d);
-            grip.SetBounds(new RectD(gripLocation, width, 26d));
+            grip.SetBounds(new Rect(gripLocation, width, 26d));
             stateTabs.UpdateLayout();
             // ActiveArea extends the grip toward the panel by at least 1 unit (more when zoom is
             // below 1), covering the gap so the pointer crossing it keeps the bar visible.

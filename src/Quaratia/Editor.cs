@@ -8,7 +8,7 @@ using S2p;
 #nullable disable
 namespace Quaratia
 {
-    using RectD = global::Geometry.Rect;
+    using Rect = global::Geometry.Rect;
     public partial class Editor : EditorHost
     {
         public void SetIsActive(bool value)
@@ -53,7 +53,7 @@ namespace Quaratia
             this.RaiseViewportChanged(EventArgs.Empty);
             Editor editor = this;
             var view = this.savedView;
-            RectD? bounds = null;
+            Rect? bounds = null;
             editor.RestoreView(view, bounds);
             this.UpdateRulers();
             this.UpdateVisibleArea();
@@ -222,9 +222,9 @@ namespace Quaratia
         /// </summary>
         public Editor(GuiApplication application)
         {
-            this.lastBounds = RectD.Empty;
-            this.dirtyRegions = new List<RectD>();
-            this.pendingRegions = new List<RectD>();
+            this.lastBounds = Rect.Empty;
+            this.dirtyRegions = new List<Rect>();
+            this.pendingRegions = new List<Rect>();
             this.horizontalScrollBar = new HorizontalScrollBar();
             this.verticalScrollBar = new VerticalScrollBar();
             this.canvas = new VisualElement();
@@ -235,7 +235,7 @@ namespace Quaratia
             this.repeaterRequestedEvent = new WeakEvent<ValueEventArgs<Repeater>>();
             this.contentChangedEvent = new WeakEvent();
             this.canvasChangedEvent = new WeakEvent();
-            this.geometryEditedEvent = new WeakEvent<ValueEventArgs<(RectD, GeometryEditType)>>();
+            this.geometryEditedEvent = new WeakEvent<ValueEventArgs<(Rect, GeometryEditType)>>();
             this.zoomChangedEvent = new WeakEvent();
             this.viewportChangedEvent = new WeakEvent();
             // The three caches are keyed by point and each holds up to 1000 entries.
@@ -243,7 +243,7 @@ namespace Quaratia
             this.widgetCache = new LruCache<PointD, WidgetView>(1000, null, false);
             this.hoverCache = new LruCache<PointD, WidgetView>(1000, null, false);
             this.visibleWidgets = new UniqueList<WidgetView>();
-            this.selectionRegions = new List<RectD>();
+            this.selectionRegions = new List<Rect>();
             this.guides = new List<Guide>();
             this.guideSet = new HashSet<Guide>();
             this.maskHiddenObjects = Config.MaskHiddenObjects;
@@ -275,7 +275,7 @@ namespace Quaratia
             this.pageGuideColor = Config.PageGuideColor;
             // Visible bounds and the drag start begin as Invalid rather than empty, so the code
             // can tell that nothing has been computed or that no drag is under way.
-            this.visibleBounds = RectD.NaN;
+            this.visibleBounds = Rect.NaN;
             this.boundsChangedEvent = new WeakEvent();
             this.lastMousePosition = PointD.Zero;
             this.mouseMovedEvent = new WeakEvent();
@@ -394,7 +394,7 @@ namespace Quaratia
 
         private void RaiseCanvasChanged(EventArgs e) => this.canvasChangedEvent.Raise(this, e);
 
-        private void RaiseGeometryEdited(ValueEventArgs<(RectD, GeometryEditType)> e) => this.geometryEditedEvent.Raise(this, e);
+        private void RaiseGeometryEdited(ValueEventArgs<(Rect, GeometryEditType)> e) => this.geometryEditedEvent.Raise(this, e);
 
         private void RaiseZoomChanged(EventArgs e)
         {

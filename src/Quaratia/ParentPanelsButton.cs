@@ -9,7 +9,7 @@ using ThemeColor = global::XrKJ.WrKo;
 
 namespace Quaratia
 {
-    using RectD = global::Geometry.Rect;
+    using Rect = global::Geometry.Rect;
     /// <summary>
     /// 20x20 button that opens a popup list of the enclosing panels.
     /// </summary>
@@ -87,27 +87,27 @@ namespace Quaratia
             ThemeColor color = IsMouseOver() ? Theme.Current().AccentColor() : Theme.Current().IconColor();
 
             DrawingContext graphics = args.Graphics;
-            RectD bounds = GetContentBounds();
+            Rect bounds = GetContentBounds();
 
             // The shared images are recoloured temporarily and their previous transforms restored
             // after drawing, since other controls use the same instances.
             RecolorableImage turnUp = (RecolorableImage)Images.turn_up;
             Func<PixelColor, PixelColor> turnUpTransform = turnUp.GetColorTransform();
             turnUp.SetColorTransform(pixel => color.ToPixelColor());
-            RectD turnUpBounds = new RectD(bounds.Location + new PointD(0d, 6d), Images.turn_up.Size);
+            Rect turnUpBounds = new Rect(bounds.Location + new PointD(0d, 6d), Images.turn_up.Size);
             graphics.DrawImage(turnUp, turnUpBounds);
             turnUp.SetColorTransform(turnUpTransform);
 
             RecolorableImage panelIcon = (RecolorableImage)Images.dynamic_panel_icon;
             Func<PixelColor, PixelColor> panelIconTransform = panelIcon.GetColorTransform();
             panelIcon.SetColorTransform(pixel => color.ToPixelColor());
-            RectD panelIconBounds = new RectD(turnUpBounds.Right - 1d, turnUpBounds.Y - 2d, Images.dynamic_panel_icon.Size);
+            Rect panelIconBounds = new Rect(turnUpBounds.Right - 1d, turnUpBounds.Y - 2d, Images.dynamic_panel_icon.Size);
             graphics.DrawImage(Images.dynamic_panel_icon, panelIconBounds);
             panelIcon.SetColorTransform(panelIconTransform);
 
             ThemeColor arrowColor = ThemeColors.DropDownArrow();
             // Arrow is centred in an 11-wide strip just right of the panel icon.
-            graphics.DrawDropDownArrow(arrowColor.ToPixelColor(), RectLayout.Center(new SizeD(4d, 4d), new RectD(panelIconBounds.Right + 1d, bounds.Y - 1d, 11d, bounds.Height)));
+            graphics.DrawDropDownArrow(arrowColor.ToPixelColor(), RectLayout.Center(new SizeD(4d, 4d), new Rect(panelIconBounds.Right + 1d, bounds.Y - 1d, 11d, bounds.Height)));
         }
     }
 }

@@ -174,6 +174,136 @@ namespace YJv
             return ((yxda.Cxdq<global::Quaratia.SizeD>)q0Ma(view)[PName.SIZE]).Value;
         }
 
+        /// <summary>Whether the object can have per-view sizes and other per-view values.</summary>
+        protected virtual bool AllowAdaptive => true;
+
+        protected virtual bool AllowAdaptiveLocation => true;
+
+        public event EventHandler LocationChanged
+        {
+            add
+            {
+                // The handler list is created on the first subscription; OnLocationChanged does
+                // nothing while it is null.
+                if (locationChangedHandlers == null)
+                {
+                    locationChangedHandlers = new rVz.qVm();
+                }
+                locationChangedHandlers.Add(value, true);
+            }
+            remove
+            {
+                rVz.qVm handlers = locationChangedHandlers;
+                if (handlers == null)
+                {
+                    return;
+                }
+                handlers.Remove(value);
+            }
+        }
+
+        private rVz.qVm locationChangedHandlers;
+
+        protected virtual void OnLocationChanged(EventArgs e)
+        {
+            rVz.qVm handlers = locationChangedHandlers;
+            if (handlers != null)
+            {
+                handlers.Raise(this, e);
+            }
+        }
+
+        /// <summary>
+        /// Sets the location. All views are written only outside an override and when
+        /// editAllAdaptive is set or adaptive locations are not allowed; otherwise only the
+        /// current view changes. The old area is invalidated first when updateInvalidate is set.
+        /// </summary>
+        public void q0h3(global::Geometry.Vector2D location, bool editAllAdaptive = false, bool updateInvalidate = true)
+        {
+            // The unrounded location is compared, so a value that rounds to the same Location
+            // still counts as a change.
+            if (LocalLocation == location)
+            {
+                return;
+            }
+            if (updateInvalidate)
+            {
+                InvalidateArea();
+            }
+            if (IsContained)
+            {
+                cachedPoint.Value = location;
+            }
+            else if (!Overridden && (editAllAdaptive || !AllowAdaptiveLocation))
+            {
+                I0MJ(PName.LOCATION, location, true, true);
+            }
+            else
+            {
+                r00O().SetProp(PName.LOCATION, location);
+            }
+            u0hF(false, true);
+            // LocationChanged is not raised while the current value is overridden.
+            if (!Overridden)
+            {
+                OnLocationChanged(EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Sets the size, raised to at least the minimum size; the same rule as q0h3 decides
+        /// between all views and the current one. A size equal to the current one changes nothing.
+        /// </summary>
+        public void G0hG(global::Quaratia.SizeD size, bool editAllAdaptive = false, bool updateInvalidate = true)
+        {
+            size = size.Min(c0Tl());
+            if (LocalSize == size)
+            {
+                return;
+            }
+            if (updateInvalidate)
+            {
+                InvalidateArea();
+            }
+            if (IsContained)
+            {
+                cachedGeometry.Value = size;
+            }
+            else if (!Overridden && (editAllAdaptive || !AllowAdaptive))
+            {
+                I0MJ(PName.SIZE, size, true, true);
+            }
+            else
+            {
+                r00O().SetProp(PName.SIZE, size);
+            }
+            u0hF(false, true);
+            // An overridden change raises no Resized, so Resized listeners see only changes to the
+            // base value.
+            if (!Overridden)
+            {
+                OnResized(EventArgs.Empty);
+            }
+        }
+
+        private global::Quaratia.SizeD LocalSize
+        {
+            get { return !IsContained ? StyleValue<global::Quaratia.SizeD>(PName.SIZE) : cachedGeometry.Value; }
+        }
+
+        /// <summary>Size is set before location, so the size is settled before the move.</summary>
+        public void j0hZ(gxqi.Qxqy rect, bool editAllAdaptive = false)
+        {
+            G0hG(rect.Size, editAllAdaptive, true);
+            q0h3(rect.Location, editAllAdaptive, true);
+        }
+
+        /// <summary>The base version ignores the list and the reflow flag and only shifts this object.</summary>
+        public virtual void Move(global::Geometry.Vector2D offset, IEnumerable<oJ2> coll, bool editAllAdaptive = false, bool blockReflow = false, bool updateInvalidate = true)
+        {
+            q0h3(Location + offset, editAllAdaptive, updateInvalidate);
+        }
+
         /// <summary>
         /// Index of this object in its diagram's object tree, layers walked in place; -1 when the
         /// object is not in it.

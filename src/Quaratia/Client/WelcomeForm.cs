@@ -22,6 +22,7 @@ using StackPanel = global::Quaratia.Platform.StackPanel;
 namespace Quaratia.Client
 {
     using RectD = global::Geometry.Rect;
+    using SizeD = global::Geometry.Size2D;
     public class WelcomeForm : WindowlessForm
     {
 	public static readonly SizeD kBackgroundImageSize = new SizeD(740d, 524d);

@@ -8,6 +8,7 @@ using AxPaintEventArgs = global::N7s.v7P;
 namespace Quaratia.Diagram
 {
   using RectD = global::Geometry.Rect;
+  using SizeD = global::Geometry.Size2D;
   public partial class PanelDiagram
   {
     private void OnHeaderMouseDown(object sender, AxMouseEventArgs e)

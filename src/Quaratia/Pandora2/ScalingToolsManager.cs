@@ -950,8 +950,8 @@ namespace Quaratia.Pandora2
                             var sizeChange = startRect.Size - newRect.Size;
                             dx = PositionHelper.IncludesLeft(Position) ? Math.Min(sizeChange.Width, startRect.Width) : Math.Max(-sizeChange.Width, -startRect.Width);
                             dy = PositionHelper.IncludesTop(Position) ? Math.Min(sizeChange.Height, startRect.Height) : Math.Max(-sizeChange.Height, -startRect.Height);
-                            var childPin = GetPinInfo(childObject, startRect.AtOrigin(), newRect.AtOrigin());
-                            ScaleNode(child, includeLocked, startRect.AtOrigin(), dx, dy, orientation, true, MovementFreedom.All, childPin, null);
+                            var childPin = GetPinInfo(childObject, startRect.AtOrigin, newRect.AtOrigin);
+                            ScaleNode(child, includeLocked, startRect.AtOrigin, dx, dy, orientation, true, MovementFreedom.All, childPin, null);
                         }
                         return;
                     }
@@ -964,7 +964,7 @@ namespace Quaratia.Pandora2
                         // For a layer, pinned children are scaled first to find their union; if it
                         // differs from the layer's new size, the layer's pin moves the children's
                         // origin on that axis.
-                        var childrenRect = GetChildrenRect(startRect.AtOrigin(), newRect.AtOrigin(), node.PinnedChildren, childDx, childDy, freedom, orientation);
+                        var childrenRect = GetChildrenRect(startRect.AtOrigin, newRect.AtOrigin, node.PinnedChildren, childDx, childDy, freedom, orientation);
                         var childLocation = newRect.Location;
                         if (pinInfo != null && pinInfo.HasPin() && childrenRect.Size != newRect.Size)
                         {
@@ -984,15 +984,15 @@ namespace Quaratia.Pandora2
 
                         foreach (var pinned in node.PinnedChildren)
                         {
-                            var pinnedInfo = GetPinInfo(pinned.Object, startRect.AtOrigin(), newRect.AtOrigin());
-                            ScaleNode(pinned, includeLocked, startRect.AtOrigin(), childDx, childDy, orientation, true, freedom, pinnedInfo, childLocation);
+                            var pinnedInfo = GetPinInfo(pinned.Object, startRect.AtOrigin, newRect.AtOrigin);
+                            ScaleNode(pinned, includeLocked, startRect.AtOrigin, childDx, childDy, orientation, true, freedom, pinnedInfo, childLocation);
                         }
                         // Unpinned children are pinned against the children rect rather than the
                         // layer rect, so they follow where the pinned children ended up.
                         foreach (var child in node.Children.Except(node.PinnedChildren))
                         {
-                            var childInfo = GetPinInfo(child.Object, startRect.AtOrigin(), childrenRect.AtOrigin());
-                            ScaleNode(child, includeLocked, startRect.AtOrigin(), childDx, childDy, orientation, true, freedom, childInfo, childLocation);
+                            var childInfo = GetPinInfo(child.Object, startRect.AtOrigin, childrenRect.AtOrigin);
+                            ScaleNode(child, includeLocked, startRect.AtOrigin, childDx, childDy, orientation, true, freedom, childInfo, childLocation);
                         }
                     }
                 }
@@ -1438,7 +1438,7 @@ namespace Quaratia.Pandora2
                     // The tooltip sits 15 by 37 screen pixels off the bottom-right corner, scaled
                     // by zoom, but never above the top of the rect.
                     var offset = new Point(15d, -37d) / Editor.Zoom;
-                    var location = value.BottomRight() + offset;
+                    var location = value.BottomRight + offset;
                     location.Y = MathHelper.Max(value.Top, location.Y);
                     SetBounds(new Rect(location, LocationLabel.Width + SizeLabel.Width + 20d, 37d));
                 }

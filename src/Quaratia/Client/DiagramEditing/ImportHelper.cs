@@ -17,6 +17,7 @@ using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
 namespace Quaratia.Client.DiagramEditing
 {
     using RectD = global::Geometry.Rect;
+    using SizeD = global::Geometry.Size2D;
     public static partial class ImportHelper
     {
 

@@ -16,6 +16,7 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 namespace Quaratia.DocumentModel.Objects
 {
     using RectD = global::Geometry.Rect;
+    using SizeD = global::Geometry.Size2D;
     public partial class Connector : RichTextObject
     {
         #region Fields
@@ -190,7 +191,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The end point is set before the start point. Setting the start point moves the
             // location and calls UpdateAnchors, so it comes last.
-            EndPoint = containerBounds.BottomRight();
+            EndPoint = containerBounds.BottomRight;
             StartPoint = containerBounds.Location;
         }
 

@@ -790,7 +790,7 @@ namespace Quaratia.DocumentModel.Objects
             using (App.Memory.SuspendCollection(Quaratia.GarbageCollection.GCLevel.Normal))
             {
                 // Empty bounds fall back to the bounds of the placed objects.
-                if (bounds.IsEmpty)
+                if (bounds.IsEmpty())
                 {
                     bounds = Bounds;
                 }

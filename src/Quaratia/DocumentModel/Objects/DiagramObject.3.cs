@@ -103,20 +103,6 @@ namespace Quaratia.DocumentModel.Objects
       return TopParent == null || TopParent.IsVisibleFromSettings(true);
     }
 
-    public event EventHandler? LocationChanged {
-      add {
-        if(OI2a == null) OI2a = new global::pIyO.SimpleWeakEvent();
-        OI2a.Add(value, true);
-      }
-      remove {
-        OI2a?.Remove(value);
-      }
-    }
-
-    protected virtual void OnLocationChanged(EventArgs? e) {
-      OI2a?.Raise(this, e);
-    }
-
     private Vector LocalLocation {
       get { return !IsContained ? SpecState.Location : uI2k.Value; }
     }
@@ -181,13 +167,6 @@ namespace Quaratia.DocumentModel.Objects
     public new virtual Size Size {
       get { return LocalSize.Round(0, MidpointRounding.AwayFromZero); }
     }
-
-    /// <summary>
-    /// Returns whether or not this DiagramObject can have adaptive values.
-    /// </summary>
-    protected virtual bool AllowAdaptive => true;
-
-    protected virtual bool AllowAdaptiveLocation => true;
 
     protected virtual Size CorrectedSize(Size size) => size;
 

@@ -11,6 +11,7 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 namespace Quaratia.RP.Rendering
 {
 	using RectD = global::Geometry.Rect;
+	using SizeD = global::Geometry.Size2D;
 	public abstract class BitmapLayer
 	{
 		private const int MaxDirtyRects = 50;

@@ -4,6 +4,7 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 namespace Quaratia.UI.Common
 {
     using RectD = global::Geometry.Rect;
+    using SizeD = global::Geometry.Size2D;
     /// <summary>
     ///   Extensions that change the location or size of an element's bounds.
     ///   </summary>
