@@ -117,8 +117,8 @@ namespace LJz
 
         public static Rect SizingBounds(this IEnumerable<oJ2> objects) {
             if (!zgc.IsEmpty(objects)) {
-                // An empty input gives Rect.Empty. BoundingRect and PlainBoundingRect return
-                // Rect.None, so callers must check for the matching sentinel.
+                // An empty input gives the empty rect (rWyH). BoundingRect and PlainBoundingRect return
+                // the NaN rect (BWy2), so callers must check for the matching sentinel.
                 return dxQC.sm6X(zgc.ATqM(objects, obj => obj.GetSizingRects(), false));
             }
             return Rect.rWyH;
@@ -128,7 +128,7 @@ namespace LJz
             if (!zgc.IsEmpty(objects)) {
                 return dxQC.sm6X(zgc.Select(objects, obj => obj.w0h9(shadow, border, footnote, hidden, @fixed)), true);
             }
-            // An empty input gives Rect.None.
+            // An empty input gives the NaN rect (BWy2).
             return Rect.BWy2;
         }
 
