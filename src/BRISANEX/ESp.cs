@@ -51,7 +51,7 @@ namespace BRISANEX {
             // The helper needs its editor before it is prepared and attached, so these steps keep
             // this order.
             handler.Editor = a;
-            handler.PCUK();
+            handler.Enter();
             a.JMnL(handler);
             handler.vyxj(Cyag());
         }
@@ -60,11 +60,11 @@ namespace BRISANEX {
             return true;
         }
         public override bool ECUp(PM6.RMZ a, QvZ.Sv4 b, Ix7j.jx7C c) {
-            handler.ECUp(b, c);
+            handler.MouseDown(b, c);
             return true;
         }
         public override bool zCUV(PM6.RMZ a, QvZ.Sv4 b, Ix7j.jx7C c) {
-            handler.zCUV(b, c);
+            handler.MouseMove(b, c);
             return true;
         }
         public override bool kCUC(PM6.RMZ a, QvZ.Sv4 b, Ix7j.jx7C c) {
@@ -72,7 +72,7 @@ namespace BRISANEX {
             if (a.aMjY()) {
                 handler.aCSL(b, c);
             } else {
-                handler.kCUC(b, c);
+                handler.MouseUp(b, c);
             }
 
             return true;
@@ -81,7 +81,7 @@ namespace BRISANEX {
             // Exit undoes entry in reverse: the helper is detached and cleared before the editor
             // flags are restored.
             handler.Kyxp();
-            handler.wCUo();
+            handler.Leave();
             handler.Editor = null;
             a.oMnz(handler);
             a.SetEditable(true);

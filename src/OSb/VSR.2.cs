@@ -33,7 +33,7 @@ namespace OSb
 			{
 				return;
 			}
-			using (dxQC.km68(context, Wyv3().CyiQ(), double.NaN, double.NaN))
+			using (dxQC.km68(context, Wyv3().Origin, double.NaN, double.NaN))
 			{
 				// Scales the 15-unit marker and 2-unit stroke by the inverse of BMAA() so they
 				// keep a fixed screen size.
@@ -48,7 +48,7 @@ namespace OSb
 			wyRj = false;
 			// Point is made relative to the same offset that is subtracted in CyOD, so snapping
 			// works in one space.
-			point -= Wyv3().CyiQ();
+			point -= Wyv3().Origin;
 			// Snapping via syO7 takes priority; kyOk runs only when it did not apply.
 			if (!syO7(ref point, FyRY, dismissLowerSegment: false))
 			{
@@ -83,7 +83,7 @@ namespace OSb
 				byOR();
 				// Single-point paths take the flag path too, ending the edit at this segment's
 				// location.
-				Wyv3().dyiE().ThirdTool.CyxT();
+				Wyv3().DrawingMode.ThirdTool.CyxT();
 				nyOi(segment.Location);
 			}
 		}
@@ -107,7 +107,7 @@ namespace OSb
 					ryRx(false);
 					iyRO();
 					LyRz?.n0z1();
-					Wyv3().DyiN = new VectorShapeEdit(kyR5)
+					Wyv3().edit = new VectorShapeEdit(kyR5)
 					{
 						evtp = false
 					};
@@ -158,7 +158,7 @@ namespace OSb
 
 		internal void CyOD(vxqL point, vxqL origin, jx7C context)
 		{
-			point -= Wyv3().CyiQ();
+			point -= Wyv3().Origin;
 			if (!FyRY.HasNaN())
 			{
 				origin = FyRY;
@@ -361,7 +361,7 @@ namespace OSb
 				// restores the path.
 				Editor.mMUh(new wce(new CommandEditBase[] { shapes, action }), true);
 			}
-			Wyv3().DyiN = null;
+			Wyv3().edit = null;
 			WyRX = lxAZ.Im74;
 			yyRc?.SetStyle(null);
 		}

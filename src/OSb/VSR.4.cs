@@ -204,7 +204,7 @@ namespace OSb
 			{
 				if (GetStyle() != OSi.xSy.lyx4())
 					return false;
-				Mode.dyiE().ThirdTool.Tyxy(true, Editor);
+				Mode.DrawingMode.ThirdTool.Tyxy(true, Editor);
 				return true;
 			}
 
@@ -373,7 +373,7 @@ namespace OSb
 		        return ScalingMode.FixedSize | ScalingMode.FixedCenter;
 		    }
 
-		    public VectorShapeEdit Edit => (VectorShapeEdit)Mode.DyiN;
+		    public VectorShapeEdit Edit => (VectorShapeEdit)Mode.edit;
 
 		    public override global::MelsaVanLib.Edits.CommandEditBase fCUt()
 			{

@@ -94,7 +94,7 @@ namespace OSb
 			{
 				get
 				{
-					return (VectorShapeEdit)Mode.DyiN;
+					return (VectorShapeEdit)Mode.edit;
 				}
 			}
 

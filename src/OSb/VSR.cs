@@ -319,7 +319,7 @@ namespace OSb
             {
                 return false;
             }
-            Wyv3().DyiN = VectorShapeEdit.DoShapeChange(kyR5, Quaratia.Platform.Shape.Vector, true);
+            Wyv3().edit = VectorShapeEdit.DoShapeChange(kyR5, Quaratia.Platform.Shape.Vector, true);
             return true;
         }
 
@@ -435,7 +435,7 @@ namespace OSb
 
         public void vyO1(jx7C context)
         {
-            using (dxQC.km68(context, Wyv3().CyiQ(), double.NaN, double.NaN))
+            using (dxQC.km68(context, Wyv3().Origin, double.NaN, double.NaN))
             {
                 ryRU?.K0kh(context, kyR5.SizingRect, Yd3.ObjectSnapLineColor, false, Editor.BMAA());
             }

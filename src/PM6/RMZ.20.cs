@@ -20,7 +20,6 @@ using ugr;
 using rJw;
 using jSk;
 using nxAg;
-using OKk;
 using P0y;
 using G2e;
 using exQj;
@@ -342,7 +341,7 @@ namespace PM6
                 // inline editor. Otherwise yyK3 runs.
                 if (editDirectly || DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()))
                 {
-                    kMYY(new OKk.tKN(this, image));
+                    kMYY(new TextEditProxies.TextEditProxy(this, image));
                 }
                 else
                 {
@@ -352,30 +351,30 @@ namespace PM6
             }
             if (selected is Quaratia.DocumentModel.Objects.Connector connector)
             {
-                kMYY(new OKk.tKN(this, connector));
+                kMYY(new TextEditProxies.TextEditProxy(this, connector));
                 return true;
             }
             if (selected is Quaratia.DocumentModel.Objects.Button button)
             {
-                kMYY(new OKk.tKN(this, button));
+                kMYY(new TextEditProxies.TextEditProxy(this, button));
                 return true;
             }
             if (selected is Quaratia.DocumentModel.Objects.TextArea textArea)
             {
-                kMYY(new OKk.tKN(this, textArea));
+                kMYY(new TextEditProxies.TextEditProxy(this, textArea));
                 return true;
             }
             if (selected is Quaratia.DocumentModel.Objects.TextBox textBox)
             {
-                kMYY(new OKk.tKN(this, textBox));
+                kMYY(new TextEditProxies.TextEditProxy(this, textBox));
                 return true;
             }
             if (selected is Quaratia.DocumentModel.Objects.InlineLink link)
             {
                 // The editor for a link is opened on the object that contains the link. It is
                 // started with the link's range.
-                OKk.tKN linkEditor = new OKk.tKN(this, link.ContainingObject);
-                linkEditor.FyQy(rKP.tKl.nyKf(link.Range));
+                TextEditProxies.TextEditProxy linkEditor = new TextEditProxies.TextEditProxy(this, link.ContainingObject);
+                linkEditor.Selection = TextSelections.TextSelection.FromRange(link.Range);
                 kMYY(linkEditor);
                 return true;
             }
@@ -386,12 +385,12 @@ namespace PM6
             }
             if (selected is Quaratia.DocumentModel.Objects.SelectionButton selectionButton)
             {
-                kMYY(new OKk.tKN(this, selectionButton));
+                kMYY(new TextEditProxies.TextEditProxy(this, selectionButton));
                 return true;
             }
             if (selected is Quaratia.DocumentModel.Objects.TableCell cell)
             {
-                kMYY(new OKk.tKN(this, cell));
+                kMYY(new TextEditProxies.TextEditProxy(this, cell));
                 return true;
             }
             if (selected is Quaratia.DocumentModel.Objects.TreeNodeObject node)
@@ -402,7 +401,7 @@ namespace PM6
                 {
                     return false;
                 }
-                kMYY(new OKk.tKN(this, node.VectorShape));
+                kMYY(new TextEditProxies.TextEditProxy(this, node.VectorShape));
                 return true;
             }
             if (selected is Quaratia.DocumentModel.Objects.VectorShape shape)
@@ -413,7 +412,7 @@ namespace PM6
                 }
                 else
                 {
-                    kMYY(new OKk.tKN(this, shape));
+                    kMYY(new TextEditProxies.TextEditProxy(this, shape));
                 }
                 return true;
             }
@@ -421,13 +420,13 @@ namespace PM6
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private OKk.tKN eMLu()
+        private TextEditProxies.TextEditProxy eMLu()
         {
             return Fyh7;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void XMLq(OKk.tKN value)
+        private void XMLq(TextEditProxies.TextEditProxy value)
         {
             Fyh7 = value;
         }
@@ -436,9 +435,9 @@ namespace PM6
         /// Shows editor over its element. The element is selected first if it is not already
         /// selected, and then the value A0T3() returns goes to CMYc.
         /// </summary>
-        private void kMYY(OKk.tKN editor)
+        private void kMYY(TextEditProxies.TextEditProxy editor)
         {
-            YJv.oJ2 element = rJw.PJn.Q0sL(editor.iyKL(), false);
+            YJv.oJ2 element = rJw.PJn.Q0sL(editor.Widget, false);
             if (!Selection.j0Wm(element))
             {
                 SelectOnlyObject(element, false, true);
@@ -457,7 +456,7 @@ namespace PM6
                 background = element.Fill.Color;
             }
 
-            GOm.vOw view = editor.WyKY(background);
+            GOm.vOw view = editor.BeginEdit(background);
             // The editor is stored before LMY6 shows its view.
             XMLq(editor);
             LMY6(view);

@@ -45,10 +45,10 @@ namespace PM6
 
         public void RefreshActiveHandler()
         {
-            OKk.tKN handler = eMLu();
+            TextEditProxies.TextEditProxy handler = eMLu();
             if (handler != null)
             {
-                handler.jyK6();
+                handler.UpdateEditorBounds();
             }
         }
 

@@ -153,7 +153,7 @@ namespace PM6 {
     private double ByhC;
     private bool lyhb;
     private GnV.JnP YyhD;
-    private OKk.tKN Fyh7;
+    private TextEditProxies.TextEditProxy Fyh7;
     private pJE.tJh Pyho;
     private global::Geometry.Vector2D Pyh8;
     private rVz.qVm Qyhd;

@@ -81,16 +81,16 @@ namespace tSd
             _verticalBar.Nyp4(viewport);
         }
 
-        public override void bCUG()
+        public override void MouseEnter()
         {
             SetBarsVisible(true);
-            base.bCUG();
+            base.MouseEnter();
         }
 
-        public override void xCUR()
+        public override void MouseLeave()
         {
             SetBarsVisible(false);
-            base.xCUR();
+            base.MouseLeave();
         }
 
         private void SetBarsVisible(bool visible)

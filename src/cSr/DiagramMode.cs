@@ -23,7 +23,7 @@ namespace cSr
 		/// Pending edit; null means nothing is pending. CommitEdit and FlushEdit apply it and reset
 		/// it to null.
 		/// </summary>
-		internal Edit edit;
+		internal global::MelsaVanLib.Edits.CommandEditBase edit;
 		protected DiagramMode(IDiagramEditor editor, bool canUndo = true)
 		{
 			_zones = new hSt.ZoneCollection();
@@ -83,7 +83,7 @@ namespace cSr
 				_editor = value;
 			}
 		}
-		internal PmtPoint Origin
+		internal global::Geometry.Vector2D Origin
 		{
 			get
 			{
@@ -96,18 +96,18 @@ namespace cSr
 		public virtual void Leave()
 		{
 		}
-		public Tool ActiveTool
+		public uSF.InteractionState ActiveTool
 		{
 			get
 			{
-				return Editor.GetActiveTool();
+				return Editor.cMjt();
 			}
 		}
-		public IDrawingMode DrawingMode
+		public HSE.EditorTools DrawingMode
 		{
 			get
 			{
-				return Editor.GetDrawingMode();
+				return Editor.xMjy();
 			}
 		}
 		public virtual void Refresh()
@@ -146,29 +146,29 @@ namespace cSr
 		/// <summary>
 		/// Input hooks return false by default, meaning the event was not handled by this mode.
 		/// </summary>
-		public virtual bool MouseDown(MouseInput input, IRenderer renderer)
+		public virtual bool MouseDown(QvZ.Sv4 input, Ix7j.jx7C renderer)
 		{
 			return false;
 		}
-		public virtual bool MouseMove(MouseInput input, IRenderer renderer)
+		public virtual bool MouseMove(QvZ.Sv4 input, Ix7j.jx7C renderer)
 		{
 			return false;
 		}
-		public virtual bool MouseUp(MouseInput input, IRenderer renderer)
+		public virtual bool MouseUp(QvZ.Sv4 input, Ix7j.jx7C renderer)
 		{
 			return false;
 		}
-		public virtual bool DoubleClick(MouseInput input, IRenderer renderer)
+		public virtual bool DoubleClick(QvZ.Sv4 input, Ix7j.jx7C renderer)
 		{
 			return false;
 		}
-		public virtual void DragEnter(DragInput input)
+		public virtual void DragEnter(pvQ.DragDropEventArgs input)
 		{
 		}
-		public virtual void DragOver(DragInput input)
+		public virtual void DragOver(pvQ.DragDropEventArgs input)
 		{
 		}
-		public virtual void DragDrop(DragInput input)
+		public virtual void DragDrop(pvQ.DragDropEventArgs input)
 		{
 		}
 		public virtual void DragLeave()
@@ -184,7 +184,7 @@ namespace cSr
 		{
 			return false;
 		}
-		public virtual void ViewChanged(Pmt bounds)
+		public virtual void ViewChanged(gxqi.Qxqy bounds)
 		{
 		}
 		internal IUserClient Client
@@ -243,9 +243,9 @@ namespace cSr
 				return edit != null;
 			}
 		}
-		internal void ApplyEdit(Edit edit, bool commit = true)
+		internal void ApplyEdit(global::MelsaVanLib.Edits.CommandEditBase edit, bool commit = true)
 		{
-			Editor.ApplyEdit(edit, commit);
+			Editor.mMUh(edit, commit);
 		}
 		/// <summary>
 		/// Applies the pending edit even when it is null, then clears it, unlike FlushEdit, which
@@ -260,7 +260,7 @@ namespace cSr
 		/// The edit is applied, always committed, only when the returned object is disposed, so a
 		/// using block can wrap the work it covers.
 		/// </summary>
-		internal IDisposable DeferEdit(Edit edit)
+		internal IDisposable DeferEdit(global::MelsaVanLib.Edits.CommandEditBase edit)
 		{
 			return new DisposableAction(new Proc(delegate
 			{

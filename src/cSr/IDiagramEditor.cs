@@ -101,6 +101,8 @@ namespace cSr
 
         void QMnT(Vp0.Gpt a);
 
+        void SMn0(Vp0.Gpt a);
+
         bool WMnv(Vp0.Gpt a);
 
         RUk.lUN XM6J();

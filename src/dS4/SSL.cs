@@ -1065,7 +1065,7 @@ namespace dS4
             public override bool xCUT(global::Geometry.Vector2D point)
             {
                 pressPoint = point;
-                Mode.dyiE().FirstTool.gCSu(AxMouseButtons.Left, false, false, false);
+                Mode.DrawingMode.FirstTool.gCSu(AxMouseButtons.Left, false, false, false);
                 return base.xCUT(point);
             }
 

@@ -86,11 +86,11 @@ namespace eMb
             Quaratia.DocumentModel.Objects.SelectionButton selectionButton = this.DyMX() as Quaratia.DocumentModel.Objects.SelectionButton;
             if (selectionButton != null)
             {
-                this.xyyB = ((nxqb.IPointQuad)((selectionButton.GetSelectionBoxRectangle() + this.CyiQ())));
+                this.xyyB = ((nxqb.IPointQuad)((selectionButton.GetSelectionBoxRectangle() + this.Origin)));
             }
             else
             {
-                this.xyyB = this.DyMX().SizingRect.Translate(this.CyiQ());
+                this.xyyB = this.DyMX().SizingRect.Translate(this.Origin);
             }
             if (this.myMr())
             {
@@ -771,7 +771,7 @@ namespace eMb
             zone.OnChanged();
         }
 
-        public override bool ECUp(QvZ.Sv4 mouse, Ix7j.jx7C context)
+        public override bool MouseDown(QvZ.Sv4 mouse, Ix7j.jx7C context)
         {
             this.mouseIsDown = true;
             FMi.OMy zone = this.FindZoneUnderMouse();
@@ -802,7 +802,7 @@ namespace eMb
             return false;
         }
 
-        public override bool kCUC(QvZ.Sv4 mouse, Ix7j.jx7C context)
+        public override bool MouseUp(QvZ.Sv4 mouse, Ix7j.jx7C context)
         {
             FMi.OMy selection = this.byyy();
             if (selection != null)
@@ -826,10 +826,10 @@ namespace eMb
                 }
             }
             this.colorBarPressed = false;
-            return base.kCUC(mouse, context);
+            return base.MouseUp(mouse, context);
         }
 
-        public override bool zCUV(QvZ.Sv4 mouse, Ix7j.jx7C context)
+        public override bool MouseMove(QvZ.Sv4 mouse, Ix7j.jx7C context)
         {
             FMi.OMy selection = this.byyy();
             if (this.mouseIsDown && selection != null && selection.Oyya())
@@ -841,7 +841,7 @@ namespace eMb
             {
                 this.colorBar.KCUW(this.Editor.mMzT());
             }
-            return base.zCUV(mouse, context);
+            return base.MouseMove(mouse, context);
         }
 
         private FMi.OMy FindZoneUnderMouse()
@@ -856,7 +856,7 @@ namespace eMb
             // The editor is cleared after the zones are hidden, since hiding goes through the base
             // class.
             this.Editor = null;
-            this.xCUR();
+            this.MouseLeave();
         }
 
         private bool ContainsMouseDownPoint(FMi.OMy zone)

@@ -40,7 +40,7 @@ namespace fM3
 		public virtual void pCUc() { }
 		public void gyvk() => Editor.nMSv(eyvC, null);
 
-		public bool Jyvl() => Wyv3().Eyi2();
+		public bool Jyvl() => Wyv3().HasPendingEdit;
 
 
 		public void DCDF() => pCUc();

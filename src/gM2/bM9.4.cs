@@ -199,9 +199,9 @@ namespace gM2
         {
             OSi.xSy selection;
 
-            // When the current byil is an xSy, only qyxs(false) runs. The shape branch below is
+            // When the current ActiveTool is an xSy, only qyxs(false) runs. The shape branch below is
             // skipped even if vector shapes are selected.
-            selection = NyBz().byil() as OSi.xSy;
+            selection = NyBz().ActiveTool as OSi.xSy;
             if (selection != null)
             {
                 selection.qyxs(false);
@@ -328,9 +328,9 @@ namespace gM2
         {
             OSb.VSR points;
 
-            // Points are rounded only when Pen accepts the current byil and dysf returns a
+            // Points are rounded only when Pen accepts the current ActiveTool and dysf returns a
             // non-null point set. Otherwise the command does nothing.
-            if (!jSk.DiagramModeExtMethods.Pen(NyBz().byil()))
+            if (!jSk.DiagramModeExtMethods.Pen(NyBz().ActiveTool))
             {
                 return;
             }
@@ -349,7 +349,7 @@ namespace gM2
             OSb.VSR points;
 
             // Sharpening uses the same two guards as rounding.
-            if (!jSk.DiagramModeExtMethods.Pen(NyBz().byil()))
+            if (!jSk.DiagramModeExtMethods.Pen(NyBz().ActiveTool))
             {
                 return;
             }

@@ -309,19 +309,19 @@ namespace gMX
 
         public override bool ECUp(RMZ a, Sv4 b, jx7C c)
         {
-            controller.ECUp(b, c);
+            controller.MouseDown(b, c);
             return true;
         }
 
         public override bool kCUC(RMZ a, Sv4 b, jx7C c)
         {
-            controller.kCUC(b, c);
+            controller.MouseUp(b, c);
             return true;
         }
 
         public override bool zCUV(RMZ a, Sv4 b, jx7C c)
         {
-            controller.zCUV(b, c);
+            controller.MouseMove(b, c);
             return true;
         }
 

@@ -434,7 +434,7 @@ namespace iSc
             {
                 foreach (cSr.DiagramMode item in this.hygQ())
                 {
-                    item.rCUF(bounds);
+                    item.ViewChanged(bounds);
                 }
             }
             return true;

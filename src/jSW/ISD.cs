@@ -192,23 +192,23 @@ namespace jSW
         }
 
         /// <summary>
-        /// Subscribes on activation; wCUo removes the same three handlers, so the two must stay
+        /// Subscribes on activation; Leave removes the same three handlers, so the two must stay
         /// paired or the tool keeps reacting after deactivation.
         /// </summary>
-        public override void PCUK()
+        public override void Enter()
         {
             this.Editor.AddHandlerFour(new EventHandler(this.OnEditorChanged));
             this.Editor.AddHandlerThree(new EventHandler(this.OnEditorChanged));
             this.Editor.hMzf(new EventHandler(this.OnEditorClosing));
-            base.PCUK();
+            base.Enter();
         }
 
-        public override void wCUo()
+        public override void Leave()
         {
             this.Editor.RemoveHandlerFour(new EventHandler(this.OnEditorChanged));
             this.Editor.RemoveHandlerThree(new EventHandler(this.OnEditorChanged));
             this.Editor.RemoveHandlerOne(new EventHandler(this.OnEditorClosing));
-            base.wCUo();
+            base.Leave();
         }
 
         private void OnEditorClosing(object sender, EventArgs e)
@@ -234,8 +234,7 @@ namespace jSW
             this.toolbar.Update(this.sliceType, bounds);
         }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        public override bool zCUP() => true;
+        public override bool CapturesInput => true;
 
         /// <summary>
         /// Copy and Cut are taken only in crop mode; returning false in slice modes leaves the
@@ -281,7 +280,7 @@ namespace jSW
         /// Mouse down: a hovered edge or corner starts a resize; otherwise a press inside the box
         /// starts a move. Edge tests come first because the edge zones overlap the box itself.
         /// </summary>
-        public override bool ECUp(QvZ.Sv4 e, Ix7j.jx7C context)
+        public override bool MouseDown(QvZ.Sv4 e, Ix7j.jx7C context)
         {
             global::Geometry.Vector2D point = this.Editor.TML0();
             Quaratia.Platform.Position edge = this.cropBox.gyAb();
@@ -294,7 +293,7 @@ namespace jSW
                 this.cropBox.byAq(point);
                 this.Editor.HMzM(this.cropBox.GetStyle());
             }
-            return base.ECUp(e, context);
+            return base.MouseDown(e, context);
         }
 
         /// <summary>
@@ -315,11 +314,11 @@ namespace jSW
         /// The hit test in IyAi runs only to set the cursor; when it misses, the mode cursor (slice
         /// or default) is used. An active resize takes priority over a move.
         /// </summary>
-        public override bool zCUV(QvZ.Sv4 e, Ix7j.jx7C context)
+        public override bool MouseMove(QvZ.Sv4 e, Ix7j.jx7C context)
         {
             if (this.Editor == null)
             {
-                return base.zCUV(e, context);
+                return base.MouseMove(e, context);
             }
             if (!this.cropBox.IyAi())
             {
@@ -343,7 +342,7 @@ namespace jSW
                 this.GetSizeLabel().Visible = false;
             }
             this.UpdateSliceLines();
-            return base.zCUV(e, context);
+            return base.MouseMove(e, context);
         }
 
         private void UpdateSliceLines()
@@ -362,7 +361,7 @@ namespace jSW
         /// Mouse up: a resize in progress is finished and the event is consumed. Otherwise slice
         /// modes apply the slice, and crop mode finishes a move.
         /// </summary>
-        public override bool kCUC(QvZ.Sv4 e, Ix7j.jx7C context)
+        public override bool MouseUp(QvZ.Sv4 e, Ix7j.jx7C context)
         {
             global::Geometry.Vector2D point = this.Editor.fML6();
             if (this.cropBox.ByA1())
@@ -379,7 +378,7 @@ namespace jSW
             {
                 this.cropBox.jyA4(point);
             }
-            return base.kCUC(e, context);
+            return base.MouseUp(e, context);
         }
 
         [System.Runtime.CompilerServices.SpecialName]

@@ -110,6 +110,13 @@ namespace jSk
 		{
 			return mode is gMX.BMp;
 		}
+		/// <summary>
+		/// True for the image box editing tool (the editor's fifth tool).
+		/// </summary>
+		public static bool pygw(this object mode)
+		{
+			return mode is BRISANEX.ESp;
+		}
 		public static bool Repeater(this object mode)
 		{
 			return mode is RepeaterMode;

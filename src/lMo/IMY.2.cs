@@ -238,7 +238,7 @@ namespace lMo
     /// starts a new shape. Otherwise the checks that follow decide whether the point is added, the
     /// shape is completed, or both.
     /// </summary>
-    public override bool ECUp(QvZ.Sv4 e, Ix7j.jx7C canvas)
+    public override bool MouseDown(QvZ.Sv4 e, Ix7j.jx7C canvas)
     {
       if (IsPressIgnored(e.HvP5())) {
         return false;
@@ -272,7 +272,7 @@ namespace lMo
 
     private void CompleteShape()
     {
-      dyiE().ThirdTool.CyxT();
+      DrawingMode.ThirdTool.CyxT();
       ActiveShapeController.eyOd(true);
       ActiveShapeController.yyRL = true;
     }
@@ -309,10 +309,10 @@ namespace lMo
       if (!Editor.IsEditable()) {
         return true;
       }
-      if (jSk.DiagramModeExtMethods.OpenPen(byil())) {
+      if (jSk.DiagramModeExtMethods.OpenPen(ActiveTool)) {
         return false;
       }
-      if (!jSk.DiagramModeExtMethods.Pen(byil())) {
+      if (!jSk.DiagramModeExtMethods.Pen(ActiveTool)) {
         return true;
       }
       // Execution reaches this line only when Pen holds, and it dereferences
@@ -320,7 +320,7 @@ namespace lMo
       return !ActiveShapeController.PyRQ();
     }
 
-    public override bool zCUV(QvZ.Sv4 e, Ix7j.jx7C canvas)
+    public override bool MouseMove(QvZ.Sv4 e, Ix7j.jx7C canvas)
     {
       if (!Editor.IsEditable()) {
         return false;
@@ -328,7 +328,7 @@ namespace lMo
       if (ActiveShapeController == null) {
         return false;
       }
-      if (!jSk.DiagramModeExtMethods.OpenPen(byil())) {
+      if (!jSk.DiagramModeExtMethods.OpenPen(ActiveTool)) {
         return false;
       }
       if (G2e.a2K.Left(e.HvP5())) {
@@ -344,7 +344,7 @@ namespace lMo
       return false;
     }
 
-    public override bool kCUC(QvZ.Sv4 e, Ix7j.jx7C canvas)
+    public override bool MouseUp(QvZ.Sv4 e, Ix7j.jx7C canvas)
     {
       if (IsPressIgnored(e.HvP5())) {
         return false;
@@ -359,9 +359,9 @@ namespace lMo
       return true;
     }
 
-    public override void xCUR()
+    public override void MouseLeave()
     {
-      if (jSk.DiagramModeExtMethods.OpenPen(byil())) {
+      if (jSk.DiagramModeExtMethods.OpenPen(ActiveTool)) {
         var controller = ActiveShapeController;
         if (controller != null) {
           controller.fyO9(true);
@@ -395,9 +395,12 @@ namespace lMo
       return false;
     }
 
-    public override bool jCUD()
+    public override bool IsBusy
     {
-      return true;
+      get
+      {
+        return true;
+      }
     }
   }
 }

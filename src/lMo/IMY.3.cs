@@ -40,7 +40,7 @@ namespace lMo
                 // This runs before the edit is applied so that the client state is settled before
                 // the text changes.
                 Client.ECA2();
-                Lyia(edit, true);
+                ApplyEdit(edit, true);
                 return true;
             }
 
@@ -70,10 +70,12 @@ namespace lMo
             return false;
         }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        public override bool zCUP()
+        public override bool CapturesInput
         {
-            return jSk.DiagramModeExtMethods.Pen(Editor.cMjt());
+            get
+            {
+                return jSk.DiagramModeExtMethods.Pen(Editor.cMjt());
+            }
         }
 
         public override bool Cut()
@@ -178,13 +180,13 @@ namespace lMo
             // In connector-point mode the connector handle takes the delete, but only when the
             // sequence returned here has at least one element. Otherwise the check falls through
             // to vector-point editing.
-            if (jSk.DiagramModeExtMethods.EditConnectorPoints(byil()) && Wgh.zgc.PTqx<Guid>(MysH()))
+            if (jSk.DiagramModeExtMethods.EditConnectorPoints(ActiveTool) && Wgh.zgc.PTqx<Guid>(MysH()))
             {
                 Wgh.zgc.First<IMY.PW1>(lyso()).ay6a();
                 return true;
             }
 
-            if (!jSk.DiagramModeExtMethods.Pen(byil()))
+            if (!jSk.DiagramModeExtMethods.Pen(ActiveTool))
             {
                 return false;
             }
@@ -192,7 +194,7 @@ namespace lMo
             // This branch and the one below each call a different point-editor operation. A null
             // point editor is skipped, yet the key still counts as handled because point-editing
             // mode is active.
-            if (jSk.DiagramModeExtMethods.OpenPen(byil()))
+            if (jSk.DiagramModeExtMethods.OpenPen(ActiveTool))
             {
                 var pointEditor = dysf();
                 if (pointEditor != null)
@@ -216,13 +218,13 @@ namespace lMo
 
         private bool MoveVectorPoints(Direction direction, bool second)
         {
-            if (jSk.DiagramModeExtMethods.EditConnectorPoints(byil()) && Wgh.zgc.PTqx<Guid>(MysH()))
+            if (jSk.DiagramModeExtMethods.EditConnectorPoints(ActiveTool) && Wgh.zgc.PTqx<Guid>(MysH()))
             {
                 Wgh.zgc.First<IMY.PW1>(lyso()).jy6x(direction, second);
                 return true;
             }
 
-            if (!jSk.DiagramModeExtMethods.Pen(byil()))
+            if (!jSk.DiagramModeExtMethods.Pen(ActiveTool))
             {
                 return false;
             }
@@ -240,19 +242,19 @@ namespace lMo
 
         public bool oysG()
         {
-            return jSk.DiagramModeExtMethods.Pen(byil()) &&
-                   byil().kCSZ(Editor);
+            return jSk.DiagramModeExtMethods.Pen(ActiveTool) &&
+                   ActiveTool.kCSZ(Editor);
         }
 
         public bool mysE()
         {
-            return jSk.DiagramModeExtMethods.Pen(byil()) &&
-                   byil().DCSf(Editor);
+            return jSk.DiagramModeExtMethods.Pen(ActiveTool) &&
+                   ActiveTool.DCSf(Editor);
         }
 
         public bool bysI(bool remove)
         {
-            if (jSk.DiagramModeExtMethods.Pen(byil()))
+            if (jSk.DiagramModeExtMethods.Pen(ActiveTool))
             {
                 var pointEditor = dysf();
 
@@ -404,7 +406,7 @@ namespace lMo
                 exQj.dxQC.vmr1(a, GetBounds(), ayYD, Editor.BMAA(), false);
             }
 
-            public eh0.dht Edit => (eh0.dht)Mode.DyiN;
+            public eh0.dht Edit => (eh0.dht)Mode.edit;
 
             public override global::MelsaVanLib.Edits.CommandEditBase fCUt()
             {

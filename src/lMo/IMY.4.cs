@@ -121,7 +121,7 @@ namespace lMo
 			[System.Runtime.CompilerServices.SpecialName]
 			public override bool SCUa()
 			{
-				return pxsC.gxsT.op_Inequality((object)SyvF(), (object)null) && base.SCUa() && jSk.DiagramModeExtMethods.EditConnectorPoints(Mode.byil());
+				return pxsC.gxsT.op_Inequality((object)SyvF(), (object)null) && base.SCUa() && jSk.DiagramModeExtMethods.EditConnectorPoints(Mode.ActiveTool);
 			}
 
 			protected override void pCUc()
@@ -323,8 +323,8 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					Mode.dyiE().HyPs.lyaY(SyvF());
-					Mode.dyiE().HyPs.Wyap(Id);
+					Mode.DrawingMode.HyPs.lyaY(SyvF());
+					Mode.DrawingMode.HyPs.Wyap(Id);
 				}
 				// The hover flag is set after the connector-tool hint so the repaint sees both.
 				vy6Z = true;
@@ -336,8 +336,8 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					Mode.dyiE().HyPs.lyaY(null);
-					Mode.dyiE().HyPs.Wyap(Guid.Empty);
+					Mode.DrawingMode.HyPs.lyaY(null);
+					Mode.DrawingMode.HyPs.Wyap(Guid.Empty);
 				}
 				vy6Z = false;
 				OnChanged();
@@ -348,9 +348,9 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					Mode.dyiE().HyPs.cyaH(SyvF());
-					Mode.dyiE().HyPs.Kya2(Id);
-					Mode.dyiE().HyPs.wyaQ(new vxqL(0.0, 0.0));
+					Mode.DrawingMode.HyPs.cyaH(SyvF());
+					Mode.DrawingMode.HyPs.Kya2(Id);
+					Mode.DrawingMode.HyPs.wyaQ(new vxqL(0.0, 0.0));
 				}
 				else
 				{
@@ -373,8 +373,8 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					Mode.dyiE().HyPs.Fyae(SyvF());
-					Mode.dyiE().HyPs.ByaS(Id);
+					Mode.DrawingMode.HyPs.Fyae(SyvF());
+					Mode.DrawingMode.HyPs.ByaS(Id);
 				}
 				return false;
 			}
@@ -404,7 +404,7 @@ namespace lMo
 			{
 				get
 				{
-					return (ConnPointEdit)(object)Mode.DyiN;
+					return (ConnPointEdit)(object)Mode.edit;
 				}
 			}
 

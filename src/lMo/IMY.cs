@@ -131,7 +131,7 @@ namespace lMo{
 
 		internal bool IsConnectorMode{
 			get{
-				if (jSk.DiagramModeExtMethods.Connector(byil())){
+				if (jSk.DiagramModeExtMethods.Connector(ActiveTool)){
 					return true;
 				}
 				return Editor.nMLj();
@@ -143,7 +143,7 @@ namespace lMo{
 				if (IsConnectorMode){
 					return drawingConnector;
 				}
-				else if (jSk.DiagramModeExtMethods.EditConnectorPoints(byil())){
+				else if (jSk.DiagramModeExtMethods.EditConnectorPoints(ActiveTool)){
 					return editedConnector;
 				} else{
 					return null;
@@ -192,7 +192,7 @@ namespace lMo{
 		/// </summary>
 		private void UpdateConnectorPointHotZones(){
 			List<IMY.PW1> hotZones = Wgh.zgc.ITqD<IMY.PW1>(ConnectorPointHotZones);
-			if(!IsConnectorMode && !jSk.DiagramModeExtMethods.EditConnectorPoints(byil())){
+			if(!IsConnectorMode && !jSk.DiagramModeExtMethods.EditConnectorPoints(ActiveTool)){
 				foreach(IMY.PW1 hotZone in hotZones){
 					hotZone.Update(null, default(KeyValuePair<Guid, ConnectorPoint>));
 				}
@@ -226,7 +226,7 @@ namespace lMo{
 			
 			// The whole-connector hot zone is only created or refreshed while editing connector
 			// points. Drawing mode stops after the point hot zones.
-			if(!jSk.DiagramModeExtMethods.EditConnectorPoints(byil())){
+			if(!jSk.DiagramModeExtMethods.EditConnectorPoints(ActiveTool)){
 				return;
 			}
 			if(this.connectorHotZone==null){

@@ -55,14 +55,14 @@ namespace mM4
 			this.Refresh();
 		}
 
-		public override void PCUK()
+		public override void Enter()
 		{
-			// Handlers are built from the same method, so the removal calls in wCUo can match
+			// Handlers are built from the same method, so the removal calls in Leave can match
 			// them; both editor events route to Refresh.
 			Editor.AddHandlerFour(new EventHandler(this.OnEditorChanged));
 			Editor.AddHandlerThree(new EventHandler(this.OnEditorChanged));
 			Editor.Client.DCA6().FWN3().oWdD(new EventHandler(this.OnSettingsChanged));
-			base.PCUK();
+			base.Enter();
 		}
 
 		private void OnSettingsChanged(object sender, EventArgs e)
@@ -70,15 +70,15 @@ namespace mM4
 		}
 
 		/// <summary>
-		/// Must undo every subscription made in PCUK, or the editor keeps this panel alive and
+		/// Must undo every subscription made in Enter, or the editor keeps this panel alive and
 		/// calls it after deactivation.
 		/// </summary>
-		public override void wCUo()
+		public override void Leave()
 		{
 			Editor.RemoveHandlerFour(new EventHandler(this.OnEditorChanged));
 			Editor.RemoveHandlerThree(new EventHandler(this.OnEditorChanged));
 			Editor.Client.DCA6().FWN3().PWd7(new EventHandler(this.OnSettingsChanged));
-			base.wCUo();
+			base.Leave();
 		}
 
 		private void OnEditorChanged(object sender, EventArgs e)

@@ -68,26 +68,26 @@ namespace tMk
 		}
 		public void Oyvo() => Editor.nMSv(SyvF(), null);
 
-		public void Tyv8(global::MelsaVanLib.Edits.CommandEditBase value)=>Mode.Lyia(value, true);
+		public void Tyv8(global::MelsaVanLib.Edits.CommandEditBase value)=>Mode.ApplyEdit(value, true);
 
-		public bool Uyvf() => Mode.Eyi2();
+		public bool Uyvf() => Mode.HasPendingEdit;
 
 		/// <summary>
-		/// Returns false without touching DyiN when Uyvf already holds.
+		/// Returns false without touching Mode.edit when Uyvf already holds.
 		/// </summary>
 		internal bool gyvd()
 		{
 			if (Uyvf())
 				return false;
 
-			Mode.DyiN=fCUt();
+			Mode.edit=fCUt();
 
 			return true;
 		}
 
 		internal virtual void ECUl(bool getFocus=true)
 		{
-			Mode.ECUl(getFocus);
+			Mode.CommitEdit(getFocus);
 			Update();
 		}
 
@@ -124,7 +124,7 @@ namespace tMk
 			}
 		}
 
-		protected global::Geometry.Vector2D pyve() => Mode.CyiQ();
+		protected global::Geometry.Vector2D pyve() => Mode.Origin;
 		protected gxqi.Qxqy VyvN()=>SyvF().Rect+pyve();
 		protected global::Geometry.Vector2D qyvn()=>SyvF().Location+pyve();
 		protected nxqb.IPointQuad kyvY()=>SyvF().SizingRect.Translate(pyve());

@@ -33,7 +33,7 @@ namespace Quaratia.DocumentModel.Interaction
 				scaledDelta.Constrain(freedom);
 			}
 			scaledDelta.ApplyAnchor(resizeEdge.ToAnchor());
-			RectD result = currentRect.WithSize(scaledDelta.ToSize(), resizeEdge.ToAnchor());
+			RectD result = currentRect.Resize(scaledDelta.ToSize(), resizeEdge.ToAnchor());
 
 			// The raw delta is negated on right and bottom edges and zeroed on axes the freedom
 			// does not allow, so the second resize follows the same axes as the first.
@@ -68,7 +68,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// Location is kept as a fraction of the original size so the widget keeps its relative
 			// spot when the original rect is resized by the raw delta.
 			PointD relativeLocation = (currentRect.Location - originalRect.Location) / originalRect.Size;
-			RectD scaledOriginal = originalRect.WithSize(new SizeD(deltaX, deltaY), resizeEdge.ToAnchor());
+			RectD scaledOriginal = originalRect.Resize(new SizeD(deltaX, deltaY), resizeEdge.ToAnchor());
 			result.Location = relativeLocation * scaledOriginal.Size + scaledOriginal.Location;
 			return result;
 		}

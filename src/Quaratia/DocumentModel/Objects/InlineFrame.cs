@@ -3,7 +3,7 @@
 namespace Quaratia.DocumentModel.Objects
 {
 	public class InlineFrame
-		: Quaratia.DocumentModel.Base.FixedBoundObjectBase
+		: DiagramObject
 	{
 		/// <summary>
 		/// The same set serves as both the primary and the full list of supported interaction

@@ -14,7 +14,7 @@ namespace Quaratia.DocumentModel.Objects
 	/// <summary>
 	/// InlineLink is the link or any other style in a rich text panel.
 	/// </summary>
-	public class InlineLink : FrameObject, IHasText
+	public class InlineLink : DiagramObject, IHasText
 	{
 		public List<Location> _sizeInfos;
 

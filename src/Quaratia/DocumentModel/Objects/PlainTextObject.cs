@@ -14,7 +14,7 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// Represents common functionality of text fields and text areas.
     /// </summary>
-    public abstract class PlainTextObject : Object_, IHasText
+    public abstract class PlainTextObject : DiagramObject, IHasText
     {
         /// <summary>
         /// Adding this to a single-line text rectangle stretches it without limit to the right and
@@ -48,7 +48,7 @@ namespace Quaratia.DocumentModel.Objects
         bool showsDefaultText;
         public bool UsesBorder = true;
 
-        protected PlainTextObject(DocumentModeling.Site a, Guid b) : base(a, b)
+        protected PlainTextObject(gzw.qzn a, Guid b) : base(a, b)
         {
             TextPanel = new PlainTextPanel(this, "");
         }

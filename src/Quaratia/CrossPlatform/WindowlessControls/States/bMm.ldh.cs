@@ -7,7 +7,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
     {
         private readonly cKE.rKh navigatorHost;
 
-        public override void BCUs(pvQ.DragDropEventArgs args)
+        public override void DragEnter(pvQ.DragDropEventArgs args)
         {
             navigatorHost.CyQj();
         }
@@ -44,7 +44,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             navigatorHost = new cKE.rKh(this, editor);
             AddHotZone(navigatorHost.HyGT);
             HideHotzoneMarkers();
-            PCUK();
+            Enter();
         }
 
         private void HotzoneMarkerDoubleClick(object sender, EventArgs e)
@@ -74,23 +74,23 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             Wgh.zgc.IT4E<LSO.Zone>(HotZones, zone => zone.Visible = true);
         }
 
-        public override void PCUK()
+        public override void Enter()
         {
-            // Same handler is attached to two editor events; wCUo must detach from the same pair
+            // Same handler is attached to two editor events; Leave must detach from the same pair
             // to avoid leaks and double refreshes.
             Editor.AddHandlerFour(new EventHandler(GlobalCurrentPanelIndexChanged));
             Editor.AddHandlerThree(new EventHandler(GlobalCurrentPanelIndexChanged));
-            // The team subscription is matched by the removal in wCUo.
+            // The team subscription is matched by the removal in Leave.
             Client.PCAU().Team.GvBJ(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(TeamChanged));
-            base.PCUK();
+            base.Enter();
         }
 
-        public override void wCUo()
+        public override void Leave()
         {
             Editor.RemoveHandlerFour(new EventHandler(GlobalCurrentPanelIndexChanged));
             Editor.RemoveHandlerThree(new EventHandler(GlobalCurrentPanelIndexChanged));
             Client.PCAU().Team.TvBu(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(TeamChanged));
-            base.wCUo();
+            base.Leave();
         }
 
         private void TeamChanged(object sender, Quaratia.Team.TeamPackageActionsEventArgs e)
