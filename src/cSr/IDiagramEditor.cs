@@ -45,6 +45,8 @@ namespace cSr
 
         uSF.InteractionState cMjt();
 
+        HSE.EditorTools xMjy();
+
         pJE.tJh GetActiveDiagram();
 
         DynamicPanel GetOpenDynamicPanel();

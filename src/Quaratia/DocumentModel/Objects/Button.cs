@@ -56,11 +56,11 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public Button(ObjectPersistResolveContext context) : base(context, null)
+        public Button(gzw.qzn context) : base(context, null)
         {
         }
 
-        public Button(ObjectPersistResolveContext context, Guid id) : base(context, id)
+        public Button(gzw.qzn context, Guid id) : base(context, id)
         {
         }
 

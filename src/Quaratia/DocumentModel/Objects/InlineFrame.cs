@@ -26,7 +26,7 @@ namespace Quaratia.DocumentModel.Objects
 		/// New frames start with a border, automatic scrollbars and the Custom preview with no
 		/// image.
 		/// </summary>
-		public InlineFrame(Quaratia.DocumentModel.DesignDocument viewDocument)
+		public InlineFrame(gzw.qzn viewDocument)
 			: base(viewDocument, null, false)
 		{
 

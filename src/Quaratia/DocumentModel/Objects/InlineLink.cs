@@ -18,7 +18,7 @@ namespace Quaratia.DocumentModel.Objects
 	{
 		public List<Location> _sizeInfos;
 
-		public InlineLink(ObjectContext context, Guid id)
+		public InlineLink(gzw.qzn context, Guid id)
 			: base(context, id)
 		{
 			// Starts with one empty bound so SizingRect, Rect and Size can index element 0 before

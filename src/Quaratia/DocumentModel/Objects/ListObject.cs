@@ -82,14 +82,14 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        protected ListObject(UINavigatorObjectModel a, string b = null) : base(a, b)
+        protected ListObject(gzw.qzn a, string b = null) : base(a, b)
         {
             // Only this constructor creates the list; the Guid constructor leaves Options null, so
             // Options must be assigned before any member that enumerates it is used.
             this.Options = new List<IOption>();
         }
 
-        protected ListObject(UINavigatorObjectModel a, Guid b) : base(a, b)
+        protected ListObject(gzw.qzn a, Guid b) : base(a, b)
         {
         }
 

@@ -30,8 +30,8 @@ namespace Quaratia.DocumentModel.Objects
 		/// <summary>
 		/// A null preferred name is passed on unchanged to the base constructor.
 		/// </summary>
-		protected SelectablePlainTextObject(Page parentPage, string preferredName = null) : base(parentPage, preferredName) { }
+		protected SelectablePlainTextObject(gzw.qzn parentPage, string preferredName = null) : base(parentPage, preferredName) { }
 
-		protected SelectablePlainTextObject(Page parentPage, Guid guid) : base(parentPage, guid) { }
+		protected SelectablePlainTextObject(gzw.qzn parentPage, Guid guid) : base(parentPage, guid) { }
 	}
 }

@@ -49,7 +49,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// </summary>
 		int _maxLength;
 
-		public TextBox(Page page, Guid id) : base(page, id) { }
+		public TextBox(gzw.qzn page, Guid id) : base(page, id) { }
 		public override IEnumerable<IxEventType> SupportedIxEventTypes => SupportedEventTypes;
 		protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes => PrimaryEventTypes;
 
