@@ -145,7 +145,7 @@ namespace PM6
 			}
 			foreach (cSr.DiagramMode handler in zgc.ITqD<cSr.DiagramMode>(oyw2))
 			{
-				handler.zCUS(e);
+				handler.DragDrop(e);
 			}
 			tJh page = e.Data.cvRW(typeof(tJh)) as tJh;
 			// Pages go to wMY8 whenever GetOptionB holds. Otherwise only a T83 selection is accepted.
@@ -246,7 +246,7 @@ namespace PM6
 			kMj7(item);
 			foreach (cSr.DiagramMode handler in oyw2)
 			{
-				handler.BCUs(e);
+				handler.DragEnter(e);
 			}
 			e.ShowIndicator = true;
 		}
@@ -337,8 +337,8 @@ namespace PM6
 			kMj7(null);
 			foreach (cSr.DiagramMode handler in oyw2)
 			{
-				handler.DCU5();
-				handler.xCUR();
+				handler.DragLeave();
+				handler.MouseLeave();
 			}
 			sM6S();
 			TM6F();

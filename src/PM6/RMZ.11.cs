@@ -301,7 +301,7 @@ namespace PM6
                 {
                     while (enumerator.MoveNext())
                     {
-                        enumerator.Current.nCSK();
+                        enumerator.Current.Refresh();
                     }
                 }
 

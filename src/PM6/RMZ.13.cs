@@ -96,11 +96,11 @@ namespace PM6
         {
             if (IsTextEditing())
                 return false;
-            // Any oyw2 entry whose jCUD holds and whose Delete succeeds handles the whole delete,
+            // Any oyw2 entry whose IsBusy holds and whose Delete succeeds handles the whole delete,
             // and the selection is left untouched.
             foreach (DiagramMode current in this.oyw2)
             {
-                if (current.jCUD() && current.Delete())
+                if (current.IsBusy && current.Delete())
                     return true;
             }
             // The sequence is materialized once so the checks and the edits below all see the same
@@ -354,11 +354,11 @@ namespace PM6
 
         private bool BMUq(Action a)
         {
-            // An enclosing dynamic panel form is handled first; otherwise, when kSN.zyg0 holds,
+            // An enclosing dynamic panel form is handled first; otherwise, when EditsPoints holds,
             // qMnf runs.
             if (this.cMjt() is xSy enclosingDynamicPanelForm)
                 enclosingDynamicPanelForm.qyxs(false);
-            else if (DiagramModeExtMethods.zyg0(this.cMjt()))
+            else if (DiagramModeExtMethods.EditsPoints(this.cMjt()))
                 this.qMnf();
             this.iMSx();
             // The action runs only when a selection remains after iMSx; the return value reports

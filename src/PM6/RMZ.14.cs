@@ -288,7 +288,7 @@ namespace PM6
       RMZ.tm state = new RMZ.tm();
       // Text editing is ended and the selection is settled before conversion, so the shapes are
       // read in their committed state.
-      if (jSk.DiagramModeExtMethods.zyg0(this.cMjt()))
+      if (jSk.DiagramModeExtMethods.EditsPoints(this.cMjt()))
         this.qMnf();
       this.iMSx();
       state.objects = Selection;

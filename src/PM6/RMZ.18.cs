@@ -755,7 +755,7 @@ namespace PM6 {
             {
                 while (listeners.MoveNext())
                 {
-                    listeners.Current.YCUU(args);
+                    listeners.Current.DragOver(args);
                 }
             }
             finally

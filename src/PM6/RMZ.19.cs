@@ -84,7 +84,7 @@ namespace PM6
 		{
 			foreach (cSr.DiagramMode handler in this.oyw2)
 			{
-				if (handler.ECUp(mouseArgs, args))
+				if (handler.MouseDown(mouseArgs, args))
 				{
 					return true;
 				}

@@ -136,7 +136,7 @@ namespace PM6
         {
             foreach (cSr.DiagramMode editControl in oyw2)
             {
-                if (editControl.kCUC(args, context))
+                if (editControl.MouseUp(args, context))
                 {
                     return true;
                 }

@@ -323,7 +323,7 @@ namespace PM6
         {
             foreach (cSr.DiagramMode tool in oyw2)
             {
-                if (tool.zCUV(e, context))
+                if (tool.MouseMove(e, context))
                     return true;
             }
             return false;

@@ -132,7 +132,7 @@ namespace PM6
 		{
 			foreach (cSr.DiagramMode item in this.oyw2)
 			{
-				item.xCUR();
+				item.MouseLeave();
 			}
 			XMNA();
 		}

@@ -280,7 +280,7 @@ namespace PM6
 		{
 			foreach (cSr.DiagramMode item in oyw2)
 			{
-				item.bCUG();
+				item.MouseEnter();
 			}
 
 			EMrM();

@@ -247,9 +247,9 @@ namespace PM6
 
             internal IEnumerable<Zone> fcs(DiagramMode e) => e.HotZones;
 
-            internal bool fct(DiagramMode ext) => ext.zCUP();
+            internal bool fct(DiagramMode ext) => ext.CapturesInput;
 
-            internal bool fcv(DiagramMode ext) => ext.jCUD();
+            internal bool fcv(DiagramMode ext) => ext.IsBusy;
 
             internal bool fcw(DiagramMode ext) => ext.Paste();
 

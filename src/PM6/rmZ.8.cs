@@ -363,7 +363,7 @@ namespace PM6 {
 				while (handlers.MoveNext()) {
 					handler = handlers.Current;
 					
-					if (handler.zCUP()) {
+					if (handler.CapturesInput) {
 						if (handler.Cut()) {
 							return true;
 						}
@@ -407,7 +407,7 @@ namespace PM6 {
 				while (handlers.MoveNext()) {
 					handler = handlers.Current;
 					
-					if (handler.zCUP()) {
+					if (handler.CapturesInput) {
 						if (handler.Copy()) {
 							return true;
 						}

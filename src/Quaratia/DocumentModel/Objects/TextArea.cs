@@ -71,7 +71,7 @@ namespace Quaratia.DocumentModel.Objects {
 
 		public override IEnumerable<IxStyleState> CommonStyleEffects => new[] { IxStyleState.Focused };
 
-		public TextArea(Page page, Guid id) : base(page, id) { }
+		public TextArea(gzw.qzn page, Guid id) : base(page, id) { }
 
 		public override string TypeName => "Text Area";
 		public override bool NaturalFocus => true;
