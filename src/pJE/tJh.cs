@@ -47,6 +47,12 @@ namespace pJE
 
         public virtual Guid RCFy() { return Guid.Empty; }
 
+        /// <summary>A new, empty diagram of owner with a fresh id.</summary>
+        public tJh(gzw.qzn owner)
+            : this(owner, new YJv.oJ2[0])
+        {
+        }
+
         public tJh(gzw.qzn owner, IEnumerable<YJv.oJ2> objects)
             : base(owner)
         {

@@ -13,6 +13,10 @@ namespace yYd
         private pJE.tJh lastPanelDiagram;
         private global::Geometry.Vector2D locationInDiagram;
 
+        public cYx(gzw.qzn owner) : base(owner)
+        {
+        }
+
         public cYx(gzw.qzn owner, Guid id) : base(owner, id)
         {
         }
