@@ -7,7 +7,7 @@ namespace Ahf
     /// <summary>
     /// 参考图锁定编辑器
     /// </summary>
-    public class QhO : Acz.Qcm
+    public class QhO : ObjectEdits.ObjectStateEdit
     {
         public QhO(IEnumerable<oJ2> objects) : base(objects, false)
         {

@@ -57,7 +57,7 @@ namespace ButtonGroupControls
             var result = Quaratia.Platform.ControlState.Normal;
             // A group with no visible buttons counts as disabled, because All is true on an empty
             // sequence.
-            if (!this.ButtonGroup.IsEnabled() || this.VisibleButtons.All(button => !button.IsEnabled()))
+            if (!this.ButtonGroup.IsEnabled() || this.VisibleButtons.All(button => !button.CO95()))
             {
                 result |= Quaratia.Platform.ControlState.Disabled;
             }
@@ -84,23 +84,23 @@ namespace ButtonGroupControls
             foreach (var button in this.VisibleButtons)
             {
                 var state = Quaratia.Platform.ControlState.Normal;
-                if (button.IsSelected())
+                if (button.dOyz())
                 {
                     state |= Quaratia.Platform.ControlState.Selected;
                 }
 
-                if (button.IsFocused())
+                if (button.tOHB())
                 {
                     // Button focus is reported as Captured, not Focused.
                     state |= Quaratia.Platform.ControlState.Captured;
                 }
 
-                if (button.IsMouseOver())
+                if (button.TOsR())
                 {
                     state |= Quaratia.Platform.ControlState.MouseOver;
                 }
 
-                if (!button.IsEnabled())
+                if (!button.CO95())
                 {
                     state |= Quaratia.Platform.ControlState.Disabled;
                 }

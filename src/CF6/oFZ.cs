@@ -124,6 +124,11 @@ namespace CF6
             return targetId;
         }
 
+        public void SetWidgetId(Guid id)
+        {
+            targetId = id;
+        }
+
         /// <summary>The path followed by the target id: the full address compared in v0Js.</summary>
         public IEnumerable<Guid> c0JP()
         {

@@ -150,7 +150,7 @@ namespace wEq
 			// The style changes first, then the objects and page fragment refresh, then the sheet
 			// raises its change event, so listeners see the updated style.
 			CurrentStyle().AmWY(TargetStyle(), false, false);
-			foreach (YJv.oJ2 obj in this.evtn)
+			foreach (YJv.oJ2 obj in this.ObjectIds)
 			{
 				obj.r00O().RefreshResolved();
 			}

@@ -1,5 +1,4 @@
 using Quaratia.Diagram;
-using Quaratia.Models.Diagram;
 using Quaratia.UI;
 using cSr;
 using LSO;
@@ -9,7 +8,7 @@ namespace ISP
 	public abstract partial class ModeHotZone : Zone
 	{
 		private readonly DiagramMode _mode;
-		protected ModeHotZone(DiagramMode mode) : base(mode.Editor)
+		protected ModeHotZone(DiagramMode mode) : base((PM6.RMZ)mode.Editor)
 		{
 			_mode = mode;
 		}
@@ -20,7 +19,7 @@ namespace ISP
 				return _mode;
 			}
 		}
-		protected IUserClient Client
+		protected hdw.Xdn Client
 		{
 			get
 			{
@@ -34,7 +33,15 @@ namespace ISP
 				return Mode.IsShared;
 			}
 		}
-		public ISelection Selection
+		/// <summary>
+		/// True inside a history change of the client (Client.OR8); updates then wait for the
+		/// editor to run them when the change ends.
+		/// </summary>
+		protected bool iyiY()
+		{
+			return Client.cCQu();
+		}
+		public hF7.SameContainerObjectList Selection
 		{
 			get
 			{
@@ -51,7 +58,7 @@ namespace ISP
 			{
 				if (Selection.Count == 1)
 				{
-					return ExtensionMethods.First<YJv.oJ2>((IEnumerable<YJv.oJ2>)Selection).Rotation;
+					return Selection[0].Rotation;
 				}
 				return 0.0;
 			}

@@ -223,7 +223,10 @@ namespace LSO
 
         public virtual bool CapturesKeys() => false;
 
-        public virtual bool HandlesKey(Sv4 e) => false;
+        /// <summary>
+        /// Mouse wheel turned over the zone; true when the zone took the turn.
+        /// </summary>
+        public virtual bool HCSq(Sv4 e) => false;
 
         public void AddActivatedHandler(EventHandler handler)
         {

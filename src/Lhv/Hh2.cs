@@ -7,7 +7,7 @@ namespace Lhv
     /// <summary>
     /// 编辑图元时保存并恢复相关连线状态的编辑器。
     /// </summary>
-    public abstract class Hh2 : Acz.Qcm
+    public abstract class Hh2 : ObjectEdits.ObjectStateEdit
     {
         /// <summary>
         /// 面板中的连线。
@@ -69,7 +69,7 @@ namespace Lhv
                 return null;
             }
 
-            foreach (var obj in evtn)
+            foreach (var obj in ObjectIds)
             {
                 // 先保存每个图元相关连线的状态。
                 nvyo(obj);
@@ -113,7 +113,7 @@ namespace Lhv
         {
             // Outer means not both ends on edited objects, which includes connectors with a null
             // end.
-            return from conn in Wgh.zgc.ATu5<Connector>(evtn)
+            return from conn in Wgh.zgc.ATu5<Connector>(ObjectIds)
                 where IsOuterConnector(conn)
                 select conn;
         }
@@ -138,7 +138,7 @@ namespace Lhv
         {
             // Null checks come first, so an unattached end always makes a connector outer.
             return conn.StartObj != null && conn.EndObj != null
-                && evtn.Contains(conn.StartObj) && evtn.Contains(conn.EndObj);
+                && ObjectIds.Contains(conn.StartObj) && ObjectIds.Contains(conn.EndObj);
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace Lhv
         {
             // Connectors already in savedConnectors are filtered out, so each connector's state is
             // captured only once, on its first call.
-            foreach (var conn in LJz.DiagramObjectExtensions.ExceptList<Connector>(LJz.DiagramObjectExtensions.ExceptObjects<Connector>(connectors, savedConnectors), evtn))
+            foreach (var conn in LJz.DiagramObjectExtensions.ExceptList<Connector>(LJz.DiagramObjectExtensions.ExceptObjects<Connector>(connectors, savedConnectors), ObjectIds))
             {
                 savedConnectors.Add(conn);
                 Hvt5(conn, new Quaratia.DocumentModel.Objects.ConnEdit.ConnState(conn));

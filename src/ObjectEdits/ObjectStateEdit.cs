@@ -65,6 +65,18 @@ namespace ObjectEdits
 		}
 
 		/// <summary>
+		/// Like Add, but with an old state the caller made; an id already held keeps its state.
+		/// </summary>
+		public void Hvt5(oJ2 id, acF state)
+		{
+			if (!ObjectIds.Contains(id))
+			{
+				ObjectIds.Add(id);
+				oldStates[id] = state;
+			}
+		}
+
+		/// <summary>
 		/// Takes old states only for ids whose keys this edit's old states lack, so any state
 		/// already held wins.
 		/// </summary>

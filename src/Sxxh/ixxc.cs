@@ -150,6 +150,19 @@ namespace Sxxh
             set => SetProp(PName.IMAGE, value);
         }
 
+        public BmV.ImageAsset BackImage
+        {
+            get => ((Cxdq<BmV.ImageAsset>)this[PName.BACK_IMAGE]).Value;
+            set => SetProp(PName.BACK_IMAGE, value);
+        }
+
+        public LetterCasing LetterCase => ((Cxdq<LetterCasing>)this[PName.LETTER_CASE]).Value;
+
+        public double ButtonSize => ((Cxdq<double>)this[PName.BUTTON_SIZE]).Value;
+
+        /// <summary>Sets the id of the master's adaptive view that the instance shows.</summary>
+        public void dmgw(Guid a) => SetProp(PName.MASTER_VIEW, a);
+
         public kxTj.XxTC ImageAlignment => ((Cxdq<kxTj.XxTC>)this[PName.IMAGE_ALIGNMENT]).Value;
 
         public ImageRepeat ImageRepeat => ((Cxdq<ImageRepeat>)this[PName.IMAGE_REPEAT]).Value;

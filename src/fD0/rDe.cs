@@ -44,8 +44,9 @@ namespace fD0
         public void rDP(bool value) { iconVisible = value; }
         public void ICc(bool value) { isGroup = value; }
         public void SDa(bool value) { locked = value; }
-        // Set on the last of the special rows above the widgets (see kcJS.mcJZ); no reader is
-        // known in any build.
+        // Set on the last of the special rows above the widgets (see kcJS.mcJZ); the tree draws a
+        // separator under such a row (SZF.TZL.4).
+        public bool YCM() { return lastSpecialRow; }
         public void aCq(bool value) { lastSpecialRow = value; }
         public int lCR() { return level; }
         public void qC6(int value) { level = value; }

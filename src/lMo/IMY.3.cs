@@ -421,7 +421,7 @@ namespace lMo
                 gyvd();
                 var num = eyYI(point);
                 // Each drag step writes the same computed radius to every widget in the edit.
-                foreach (var oj in Edit.evtn)
+                foreach (var oj in Edit.ObjectIds)
                     oj.CornerRadius = num;
 
                 ryYl();

@@ -184,13 +184,13 @@ namespace Quaratia.Generation {
                 var submitAction1 = ((DiagramObject)obj).SubmitButton;
                 // Writes the submit action only when the button has action groups; the id written
                 // is the button's target path, not the object id.
-                if(submitAction1 != null && submitAction1.ActionGroups(null) != null) {
-                    if(submitAction1.ActionGroups(null) != null) {
+                if(submitAction1 != null && submitAction1.j0JW(null) != null) {
+                    if(submitAction1.j0JW(null) != null) {
                         output.Element("submitAction", false);
                         using(output.BeginObject()) {
                             output.Element("actionGroup", false);
-                            output.AddActions(submitAction1.ActionList());
-                            output.SetId("id", submitAction1.TargetPath(), false);
+                            output.AddActions(submitAction1.F0Ja());
+                            output.SetId("id", submitAction1.d0J3(), false);
                         }
                     }
                 }

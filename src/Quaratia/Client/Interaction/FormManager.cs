@@ -177,7 +177,7 @@ namespace Quaratia.Client.Interaction
         {
             // Widgets are matched by Id alone, so two paths with the same Id count as the same
             // widget.
-            return FindRenderer(operation).WidgetPaths.Any(child => child.Id == path.Id);
+            return FindRenderer(operation).WidgetPaths.Any(child => child.Id == path.EmsJ());
         }
 
         private void LayoutKeyDown(object sender, KeyPressedEventArgs e)

@@ -669,11 +669,11 @@ namespace Quaratia.Client.Views
       }
       else
       {
-        widget = widgetPath.Resolve(null);
+        widget = (DiagramObject) widgetPath.j0JW(null);
         // A path to "this widget" may not resolve on its own, so it falls back to the context
         // target.
         if (widget == null)
-          widget = widgetPath.IsThisWidget() ? this.fLeftValueCases.Context.GetTarget() as DiagramObject : (DiagramObject) null;
+          widget = widgetPath.q0JQ() ? this.fLeftValueCases.Context.GetTarget() as DiagramObject : (DiagramObject) null;
       }
       // With no widget or no right value, the right side counts as default and may be replaced.
       if (widget == null || this.fRightValueCases.Value == null)
@@ -770,7 +770,7 @@ namespace Quaratia.Client.Views
         case ReadValueOperation.WidgetText:
         {
           WidgetPath widgetPath = (WidgetPath) this.fLeftValueCases.Value;
-          DiagramObject widget = widgetPath.IsThisWidget() ? this.fLeftValueCases.Context.GetTarget() as DiagramObject : widgetPath.Resolve(null);
+          DiagramObject widget = widgetPath.q0JQ() ? this.fLeftValueCases.Context.GetTarget() as DiagramObject : (DiagramObject) widgetPath.j0JW(null);
           if (widget != null)
           {
             try
@@ -818,7 +818,7 @@ namespace Quaratia.Client.Views
             ReadValueOperation.SelectedOption
           };
           WidgetPath listPath = (WidgetPath) this.fLeftValueCases.Value;
-          ListObject list = (ListObject) (listPath.IsThisWidget() ? this.fLeftValueCases.Context.GetTarget() as DiagramObject : listPath.Resolve(null));
+          ListObject list = (ListObject) (listPath.q0JQ() ? this.fLeftValueCases.Context.GetTarget() as DiagramObject : listPath.j0JW(null));
           if (list != null)
           {
             this.fRightValueCases.Options = list.Options;
@@ -857,13 +857,13 @@ namespace Quaratia.Client.Views
             ReadValueOperation.PanelDiagramLiteral
           });
           WidgetPath panelPath = (WidgetPath) this.fLeftValueCases.Value;
-          DynamicPanel panel = panelPath.IsThisWidget() ? this.Context.GetTarget() as DynamicPanel : (DynamicPanel) panelPath.Resolve(null);
+          DynamicPanel panel = panelPath.q0JQ() ? this.Context.GetTarget() as DynamicPanel : (DynamicPanel) panelPath.j0JW(null);
           if (panel != null)
           {
             // A "this widget" path is copied and given the panel's real id, so the literals point
             // at the concrete panel while the left value keeps its relative path.
             WidgetPath literalPath = panelPath;
-            if (literalPath.IsThisWidget())
+            if (literalPath.q0JQ())
             {
               literalPath = (WidgetPath) literalPath.Copy();
               literalPath.SetWidgetId(panel.Id);
@@ -915,10 +915,10 @@ namespace Quaratia.Client.Views
       if (leftPath != null)
       {
         DocumentObject referenceObject;
-        if (leftPath.IsThisWidget())
+        if (leftPath.q0JQ())
           referenceObject = this.fRightValueCases.GetContextObject() as DocumentObject;
         else
-          referenceObject = leftPath.Resolve(null);
+          referenceObject = leftPath.j0JW(null);
         this.fRightValueCases.SetReferenceObject(referenceObject);
       }
       if (this.RightValueOperations.Any<ReadValueOperation>())
@@ -953,7 +953,7 @@ namespace Quaratia.Client.Views
       // This assumes the left value is a widget path. It only acts when the left side refers to
       // exactly this list, then pushes the new options and raises a change.
       WidgetPath listPath = (WidgetPath) this.fLeftValueCases.Value;
-      DiagramObject widget = !listPath.IsThisWidget() ? listPath.Resolve(null) : this.fLeftValueCases.Context.GetTarget() as DiagramObject;
+      DiagramObject widget = !listPath.q0JQ() ? (DiagramObject) listPath.j0JW(null) : this.fLeftValueCases.Context.GetTarget() as DiagramObject;
       ListObject currentList = widget as ListObject;
       if (currentList == null || currentList != list)
         return;
@@ -993,7 +993,7 @@ namespace Quaratia.Client.Views
           DiagramObjectPathLiteral pathLiteral = argument as DiagramObjectPathLiteral;
           if (pathLiteral == null)
             return StringTable.Get(1640);
-          DocumentItem widget = ((WidgetPath) pathLiteral.LiteralValue).Resolve(null);
+          DocumentItem widget = ((WidgetPath) pathLiteral.LiteralValue).j0JW(null);
           // If the path does not resolve, the left view's context object stands in as the widget.
           if (widget == null)
             widget = this.fLeftValueCases.GetContextObject();
@@ -1408,8 +1408,8 @@ namespace Quaratia.Client.Views
     {
       if (path == null)
         return (DiagramObject) null;
-      if (!path.IsThisWidget())
-        return path.Resolve(null);
+      if (!path.q0JQ())
+        return (DiagramObject) path.j0JW(null);
       return this.Context.GetTarget() as DiagramObject;
     }
 
@@ -1422,7 +1422,7 @@ namespace Quaratia.Client.Views
     {
       if (((WidgetPath) path).IsResolved())
         return (WidgetPath) path;
-      DiagramObject widget = ((WidgetPath) path).Resolve(null);
+      DiagramObject widget = (DiagramObject) ((WidgetPath) path).j0JW(null);
       if (widget == null)
         return (WidgetPath) path;
       DiagramObject target = WidgetLookup.FindTarget(widget, false);

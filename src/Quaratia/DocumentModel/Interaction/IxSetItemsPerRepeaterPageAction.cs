@@ -40,7 +40,7 @@ namespace Quaratia.DocumentModel.Interaction
 
 		protected override string SetTextKeyToWordingText(KeyValuePair<WidgetPath, SetItemsPerRepeaterPageInfo> widgetInfo)
 		{
-			return $"<i><{widgetInfo.Key.PathOnPage}> {widgetInfo.Value.GetKeywordText()}</i>";
+			return $"<i><{widgetInfo.Key.C0Jv()}> {widgetInfo.Value.GetKeywordText()}</i>";
 		}
 
 		public override string TypeName

@@ -32,7 +32,7 @@ namespace Quaratia.DocumentModel.Interaction
 
 		protected override string SetTextKeyToWordingText(KeyValuePair<WidgetPath, SetOpacityInfo> widgetInfo)
 		{
-			return widgetInfo.Key.PathOnPage + ": " + widgetInfo.Value.GetKeywordText();
+			return widgetInfo.Key.C0Jv() + ": " + widgetInfo.Value.GetKeywordText();
 		}
 
 		public override string TypeName

@@ -124,7 +124,7 @@ namespace Quaratia.DocumentModel.Interaction
 					return LocalizedStrings.Instance.IxScrollToWidget_ChosenWidget;
 				}
 				string text = "";
-				string stringValue = this._targetWidgetPath.ToStringValue();
+				string stringValue = this._targetWidgetPath.C0Jv();
 				// While the path still shows the select-widget prompt, no direction or animation
 				// text is added, so the placeholder is shown instead.
 				if (stringValue != LocalizedStrings.Instance.IxScrollToWidget_SelectWidget)
@@ -187,7 +187,7 @@ namespace Quaratia.DocumentModel.Interaction
 			WidgetPath targetWidgetPath = this.TargetWidgetPath;
 			if (targetWidgetPath != null)
 			{
-				string stringValue = targetWidgetPath.ToStringValue();
+				string stringValue = targetWidgetPath.C0Jv();
 				// An empty path string falls through to the default display info.
 				if (EStringUtils.HasChars(stringValue))
 				{

@@ -283,7 +283,7 @@ namespace Quaratia.DocumentModel.Objects
             set
             {
                 this.isEmptyPaste = value;
-                this.r00O().ResetAllProps();
+                this.r00O().ClearAllProps();
                 this.Text = "";
             }
         }

@@ -190,12 +190,12 @@ namespace Quaratia.Generators.SVG
             }
 
             var submitButton = obj.SubmitButton;
-            if (submitButton != null && submitButton.Resolve(null) != null && submitButton.Resolve(null) != null)
+            if (submitButton != null && submitButton.j0JW(null) != null && submitButton.j0JW(null) != null)
             {
                 parent.OpenInfo(StringTable.Get(213128));
                 parent.NameInfo(StringTable.Get(265348));
-                parent.UseInfoValue(submitButton.Describe());
-                parent.UseInfo(StringTable.Get(53298), submitButton.GetTargetId());
+                parent.UseInfoValue(submitButton.F0Ja());
+                parent.UseInfo(StringTable.Get(53298), submitButton.d0J3());
                 parent.CloseInfo();
             }
 

@@ -690,7 +690,7 @@ namespace Quaratia.Client.Interaction.Editors
                     // A "this" path that the picker rejects for the operation is swapped for the
                     // default, just like a missing path. If there is no default either, the box is
                     // cleared and Value becomes null.
-                    if (path == null || (path.IsThis && !WidgetPicker.IsValid(operation, path)))
+                    if (path == null || (path.q0JQ() && !WidgetPicker.IsValid(operation, path)))
                     {
                         path = GetDefaultPath(operation);
                     }
@@ -772,7 +772,7 @@ namespace Quaratia.Client.Interaction.Editors
                         // path resolves to a panel that still has that state. Otherwise the first
                         // item is selected, or nothing is selected when the list is empty.
                         var target = (Pair<WidgetPath, Guid>)value;
-                        var panel = (DynamicPanel)target.First.Resolve(null);
+                        var panel = (DynamicPanel)target.First.j0JW(null);
                         if (panel != null)
                         {
                             state = panel.FindState(target.Second);
@@ -977,22 +977,22 @@ namespace Quaratia.Client.Interaction.Editors
             if (path != null)
             {
                 string text;
-                if (path.IsThis)
+                if (path.q0JQ())
                 {
                     text = Localizer.Translate(StringTable.Get(79884));
                 }
-                else if (path.IsTarget)
+                else if (path.M0JE())
                 {
                     text = Localizer.Translate(StringTable.Get(79896));
                 }
                 else
                 {
-                    text = path.DisplayName;
+                    text = path.C0Jv();
                 }
                 _widgetTextBox.Text = text;
                 // A copy of the path is stored, so later edits to the picked path do not change
                 // Value.
-                Value = path.Copy(path.Context);
+                Value = path.Copy(path.Vmsi());
             }
             else
             {
