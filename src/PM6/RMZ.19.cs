@@ -287,7 +287,7 @@ namespace PM6
 					ch9.ConnectorStateEdit dragFeedback = this.yyh2;
 					if (dragFeedback != null)
 					{
-						dragFeedback.evtS();
+						dragFeedback.Pause();
 					}
 				}
 				gxqi.Qxqy placedBounds = this.zMYI();

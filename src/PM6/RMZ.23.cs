@@ -221,7 +221,7 @@ namespace PM6
 					// discarded with evtS instead of moving the originals.
 					if (this.LMLz() || this.IsHighlighted())
 					{
-						this.yyh2.evtS();
+						this.yyh2.Pause();
 					}
 					else
 					{

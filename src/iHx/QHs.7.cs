@@ -187,7 +187,7 @@ namespace iHx
 				// when there are edits to make.
 				if (Wgh.zgc.tTqa<dxd7.PropertyValue>(edits))
 				{
-					((Acz.Qcm)edit).jvt2(obj);
+					((ObjectEdits.ObjectStateEdit)edit).Add(obj);
 					obj.SetStyle(edits, false);
 				}
 			}
