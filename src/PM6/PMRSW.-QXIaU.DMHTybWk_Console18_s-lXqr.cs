@@ -114,7 +114,7 @@ namespace PM6
                     // the fragment carries annotations.
                     if (objects.Any() && fileFrag.AnnTreeFrag.vTXh())
                     {
-                        var am = lcK.ScS.u0Lf(Editor.Diagram, fileFrag.AnnTreeFrag, objects);
+                        var am = lcK.ScS.ForInnerLink(Editor.Diagram, fileFrag.AnnTreeFrag, objects);
 
                         // Have annotation manager load the notes
                         Editor.mMUh(am, true);

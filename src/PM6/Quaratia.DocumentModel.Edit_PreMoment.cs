@@ -24,7 +24,7 @@ namespace PM6
             }
 
             var edit = new gcD.wce(Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
-            edit.Add(Wgh.zgc.ATuf(shapes.Select(CreateConvertToPointsEdit)));
+            edit.Add(Wgh.zgc.ATuf(shapes.Select(si.faa.fea)));
             // The edit is applied only when it holds at least one change, so a selection with
             // nothing to convert adds no step.
             if (edit.C0Lr().Any())
@@ -38,17 +38,17 @@ namespace PM6
         /// </summary>
         public void FlipVectorShapes(bool isHorizontal)
         {
-            vMUC(shape => CreateFlipEdit(shape, isHorizontal));
+            vMUC(shape => VectorShapeEdit.DoFlipEdit(shape, isHorizontal));
         }
 
         public void CurveAllPoints()
         {
-            vMUC(CreateCurveAllPointsEdit);
+            vMUC(si.faa.feb);
         }
 
         public void SharpenAllPoints()
         {
-            vMUC(CreateSharpenAllPointsEdit);
+            vMUC(si.faa.fec);
         }
 
         /// <summary>
@@ -87,12 +87,12 @@ namespace PM6
             mMUh(new ChB.RulerGuideEdit(RulerGuideEditType.Add, Client.PCAU().Q09P().DefaultViewDefinitions, Diagram.e0tu(), guides), true);
             // Adding a global or page guide turns on its display, so a newly added guide is never
             // hidden.
-            if (Wgh.zgc.WTqi(guides, IsGlobalGuide))
+            if (Wgh.zgc.WTqi(guides, si.faa.fed))
             {
                 uxCs.jxTz.ShowGlobalGuides.Info.Value = true;
             }
 
-            if (Wgh.zgc.WTqi(guides, IsPageGuide))
+            if (Wgh.zgc.WTqi(guides, si.faa.fee))
             {
                 uxCs.jxTz.ShowPageGuides.Info.Value = true;
             }
@@ -184,24 +184,24 @@ namespace PM6
             {
                 // Page guide positions are offset by 0, while global, adaptive and print guides
                 // are offset by the diagram origin.
-                hashList.Add(KYb.jYR.e0kL(KYb.jYR.q0kj(KYb.jYR.r0kA(Diagram.e0tu().X01O(), componentSize, componentOffset), vertical), 0));
+                hashList.UnionWith(Guides.GuideExtensions.Values(Guides.GuideExtensions.ByOrientation(Guides.GuideExtensions.ForView(Diagram.e0tu().RulerGuides, componentSize, componentOffset), vertical), 0));
             }
 
-            List<TYi.RulerGuide> global = KYb.jYR.q0kj(KYb.jYR.r0kA(Diagram.uCEn().DefaultViewDefinitions.X01O(), componentSize, componentOffset), vertical).ToList();
+            List<TYi.RulerGuide> global = Guides.GuideExtensions.ByOrientation(Guides.GuideExtensions.ForView(((VJc.ProjectDocument)Diagram.uCEn()).DefaultViewDefinitions.RulerGuides, componentSize, componentOffset), vertical).ToList();
             if (ShowGlobalGuides)
             {
-                hashList.Add(KYb.jYR.e0kL(KYb.jYR.Regular(global), origin));
+                hashList.UnionWith(Guides.GuideExtensions.Values(Guides.GuideExtensions.Regular(global), origin));
             }
 
             if (ShowAdaptiveGuides)
             {
                 // Adaptive guides are projected with false whatever value vertical has.
-                hashList.Add(KYb.jYR.e0kL(KYb.jYR.q0kj(KYb.jYR.Adaptive(global), false), origin));
+                hashList.UnionWith(Guides.GuideExtensions.Values(Guides.GuideExtensions.ByOrientation(Guides.GuideExtensions.Adaptive(global), false), origin));
             }
 
             if (ShowPrintGuides)
             {
-                hashList.Add(KYb.jYR.e0kL(KYb.jYR.Print(global), origin));
+                hashList.UnionWith(Guides.GuideExtensions.Values(Guides.GuideExtensions.Print(global), origin));
             }
 
             return hashList;
@@ -441,7 +441,7 @@ namespace PM6
             // When existing items are kept, each new item is checked against the selection so far,
             // so it can be rejected because of what is already selected.
             hF7.SameContainerObjectList newSelection = keepExisting ? new hF7.SameContainerObjectList(Selection) : new hF7.SameContainerObjectList();
-            foreach (YJv.oJ2 item in items.Where(IsSelectable).Select(GetSelectionTarget).Where(o => CanAddToSelection(o, newSelection)))
+            foreach (YJv.oJ2 item in items.Where(si.faa.fef).Select(si.faa.feg).Where(o => o != null ? newSelection.j0Wm(o) : false))
             {
                 newSelection.Add(item);
             }
@@ -456,12 +456,12 @@ namespace PM6
             Layer layer = useCurrentLayer ? GetActiveLayer() : LJz.DiagramObjectExtensions.CommonLayer(newSelection);
             // Each item is mapped to its counterpart in the chosen layer; the flattened result may
             // hold fewer items than the set it came from.
-            List<YJv.oJ2> result = Wgh.zgc.KTqA(Wgh.zgc.ATuf(newSelection.Select(o => GetObjectInLayer(o, layer)))).ToList();
+            List<YJv.oJ2> result = Wgh.zgc.KTqA(Wgh.zgc.ATuf(newSelection.Select(o => o.R0M0(layer)))).ToList();
             if (!result.Any())
             {
                 // If no item maps to an object in the layer, fall back to each item's ancestor in
                 // that layer, so a selection of nested objects still resolves to something.
-                return Wgh.zgc.KTqA(Wgh.zgc.ATuf(newSelection.Select(o => GetAncestorInLayer(o, layer))));
+                return Wgh.zgc.KTqA(Wgh.zgc.ATuf(newSelection.Select(o => o.Y0MT(layer))));
             }
 
             return result;

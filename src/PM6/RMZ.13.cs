@@ -55,8 +55,8 @@ namespace PM6
                 // scope from HMUy.
                 if (GetOptionA())
                     CompleteMove(null);
-                edit.DvwS(new EventHandler(BMrs));
-                edit.DvwY(new EventHandler(fMrm));
+                edit.DvwS(new EventHandler(OnValuePicked));
+                edit.DvwY(new EventHandler(OnValueApplied));
                 edit.Wvwp(new EventHandler(RMrq));
                 edit.Ovwj(new EventHandler<CommandEditBase.MessageEventArgs>(wMUT));
                 Client.Ixc().RCQS(edit);

@@ -102,7 +102,7 @@ namespace PM6
 				{
 					sMU0(current, Quaratia.DocumentModel.RetainAnn.None),
 					NMYB(dmObjects, current.X0TH(), vxqL, null, keepOffset: false),
-					lcK.ScS.u0Lf(tJh, annotations, null),
+					lcK.ScS.ForInnerLink(tJh, annotations, null),
 					wEP.uEl.vv0n(tJh, dmObjects, current.U0TJ())
 				}), true);
 				// Called once the instance's edits are queued, on the master page loaded above.

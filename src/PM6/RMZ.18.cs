@@ -129,7 +129,7 @@ namespace PM6 {
                 // Extras are copied through objectMap so their references point at the new objects
                 // rather than at the source objects.
                 extras = extras.Copy(objectMap, diagram.Vmsi());
-                extrasEdit = lcK.ScS.u0Lf(diagram, extras, null);
+                extrasEdit = lcK.ScS.ForInnerLink(diagram, extras, null);
             }
 
             wEP.uEl orderEdit;
@@ -842,7 +842,7 @@ namespace PM6 {
 
             if (!handled && sMjZ())
             {
-                yYd.cYx panelDiagram = Wgh.zgc.dTqq<yYd.cYx>(GetOpenDynamicPanel().PanelDiagrams, new HgT.ag8<yYd.cYx>(pMrl));
+                yYd.cYx panelDiagram = Wgh.zgc.dTqq<yYd.cYx>(GetOpenDynamicPanel().PanelDiagrams, new HgT.ag8<yYd.cYx>(IsOtherPanel));
 
                 if (pxsC.gxsT.op_Inequality((object)panelDiagram, (object)null) && pxsC.gxsT.op_Inequality((object)panelDiagram, (object)GetOpenDiagram()))
                 {

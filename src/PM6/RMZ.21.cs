@@ -376,7 +376,7 @@ namespace PM6
         public bool IsInRepeaterTemplate()
         {
             pJE.tJh diagram = GetActiveDiagram();
-            zYA.yYH templateDiagram = diagram is null ? null : vFm.MFw.p0ip(diagram);
+            zYA.yYH templateDiagram = diagram is null ? null : vFm.MFw.AsDiagramObjectSet(diagram);
             return templateDiagram is not null;
         }
 

@@ -130,7 +130,7 @@ namespace PM6
 
             // All-states mode is dropped when it is already off, when no diagram is current, or
             // when Q0iL holds for the current diagram and panel.
-            if (FMzQ() && (!zMzx().InAllStatesMode || GetActiveDiagram() == null || vFm.MFw.Q0iL(GetActiveDiagram(), zMzx())))
+            if (FMzQ() && (!zMzx().InAllStatesMode || GetActiveDiagram() == null || vFm.MFw.CorrespondsTo(GetActiveDiagram(), zMzx())))
             {
                 zMzx().InAllStatesMode = false;
                 fMza(null);

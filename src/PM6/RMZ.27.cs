@@ -98,8 +98,8 @@ namespace PM6
 				lFK target = Wgh.zgc.RTqu<TreeEdit>(Wgh.zgc.ATu5<TreeEdit>(children))?.Document as lFK;
 				if (target is not null)
 				{
-					uMru(target.y047());
-					if (target.y047() is SFf)
+					uMru(target.MemberDiagramObjectReference);
+					if (target.MemberDiagramObjectReference is SFf)
 					{
 						flag = true;
 					}
@@ -117,7 +117,7 @@ namespace PM6
 			{
 				if (reference.Document is lFK referenced)
 				{
-					uMru(referenced.y047());
+					uMru(referenced.MemberDiagramObjectReference);
 				}
 			}
 			else if (item is kc3 component)
@@ -232,8 +232,8 @@ namespace PM6
 		private void RMrq(object sender, EventArgs e)
 		{
 			CommandEditBase lcP = (CommandEditBase)sender;
-			lcP.lvwn(BMrs);
-			lcP.ivw6(fMrm);
+			lcP.lvwn(OnValuePicked);
+			lcP.ivw6(OnValueApplied);
 			lcP.uvwX(RMrq);
 			lcP.CvwL(wMUT);
 		}
@@ -340,7 +340,7 @@ namespace PM6
 			{
 				return false;
 			}
-			return vFm.MFw.X0iX(mMz1());
+			return vFm.MFw.IsDiagramObjectSet(mMz1());
 		}
 
 		internal bool OMzl()
@@ -349,7 +349,7 @@ namespace PM6
 			{
 				return false;
 			}
-			if (vFm.MFw.X0iX(mMz1()))
+			if (vFm.MFw.IsDiagramObjectSet(mMz1()))
 			{
 				return false;
 			}

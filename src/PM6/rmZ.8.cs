@@ -181,7 +181,7 @@ namespace PM6 {
 				if (page == null) {
 					pageDiagram = null;
 				} else {
-					pageDiagram = vFm.MFw.p0ip(page);
+					pageDiagram = vFm.MFw.AsDiagramObjectSet(page);
 				}
 				
 				zYA.yYH diagram = pageDiagram;

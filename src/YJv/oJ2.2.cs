@@ -171,11 +171,11 @@ namespace YJv
             var layer = X0TH();
             // The layer clears with both flags off, so only its cached rects are dropped.
             if (layer != null)
-                layer.ClearCaches(false, false);
+                layer.u0hF(false, false);
 
             var container = M0TD() as yYd.cYx;
             if (container != null && container.j0gK() != null)
-                container.j0gK().ClearCaches(false, true);
+                container.j0gK().u0hF(false, true);
         }
 
         #endregion
@@ -203,7 +203,7 @@ namespace YJv
         {
             if (h00J().Overridden)
             {
-                return HUX.sUp.hTWO();
+                return global::Overrides.OverrideKeyScope.CurrentKey;
             }
             return null;
         }

@@ -206,7 +206,7 @@ namespace YJv
 
         public zYA.yYH v0TC()
         {
-            return vFm.MFw.p0ip(M0TD());
+            return vFm.MFw.AsDiagramObjectSet(M0TD());
         }
 
         public pJE.tJh M0TD()
@@ -266,20 +266,6 @@ namespace YJv
         dxdh.jxdc Gxd9.MxdE.VCau()
         {
             return this.M0TD();
-        }
-
-        public System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> c0To()
-        {
-            oJ2.akf iterator = new oJ2.akf(-2);
-            iterator.ihb = this;
-            return iterator;
-        }
-
-        public System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.Layer> V0Td()
-        {
-            oJ2.akg iterator = new oJ2.akg(-2);
-            iterator.ihg = this;
-            return iterator;
         }
 
         public Quaratia.DocumentModel.Objects.Layer X0TH()
@@ -360,7 +346,7 @@ namespace YJv
                 }
                 else
                 {
-                    layer3 = layer2.CommonLayer(this);
+                    layer3 = layer2.GetLayerIfCurrent((Quaratia.DocumentModel.Objects.DiagramObject)this);
                 }
                 // With findCommon the target is first swapped for the common layer with this
                 // object, and a null target stays null.
@@ -373,13 +359,6 @@ namespace YJv
         {
             Quaratia.DocumentModel.Objects.Layer layer = this.X0TH();
             return (layer == target) ? this : ((layer != null) ? layer.R0M0(target) : null);
-        }
-
-        public virtual System.Collections.Generic.IEnumerable<oJ2> RecurseLayers(bool deep = true)
-        {
-            oJ2.akh iterator = new oJ2.akh(-2);
-            iterator.iho = this;
-            return iterator;
         }
 
         public Quaratia.DocumentModel.Objects.IDiagramObjectContainer R0Tc()

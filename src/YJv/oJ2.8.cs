@@ -45,7 +45,7 @@ namespace YJv
             }
         }
 
-        public IEnumerable<DynamicPanel> GetDynamicPanelStack()
+        public IEnumerable<DynamicPanel> c0To()
         {
             // Walk up target chain, yielding the dynamic panel of each level that has one
             var target = M0TD() as OYs.oFz;
@@ -63,7 +63,7 @@ namespace YJv
         /// Yields nothing when there is no layer; otherwise the layer itself comes before those
         /// returned by V0Td.
         /// </summary>
-        public IEnumerable<Layer> GetLayerStack()
+        public IEnumerable<Layer> V0Td()
         {
             Layer target = X0TH();
             if (target != null)
@@ -76,7 +76,7 @@ namespace YJv
             }
         }
 
-        public IEnumerable<oJ2> GetSubTree()
+        public virtual IEnumerable<oJ2> RecurseLayers(bool deep = true)
         {
             yield return this;
         }

@@ -1,7 +1,5 @@
 using Quaratia.Constants;
 using Quaratia.Diagram;
-using Quaratia.Models.Diagram;
-using Quaratia.PmtGraph;
 using Quaratia.UI;
 using LSO;
 using MS3;
@@ -39,7 +37,7 @@ namespace cSr
 		}
 		internal void AddHotZones(params Zone[] zones)
 		{
-			ExtensionMethods.ForEach(zones, new Action<Zone>(AddHotZone));
+			Array.ForEach(zones, new Action<Zone>(AddHotZone));
 		}
 		internal void AddHotZone(Zone zone)
 		{
@@ -187,7 +185,7 @@ namespace cSr
 		public virtual void ViewChanged(gxqi.Qxqy bounds)
 		{
 		}
-		internal IUserClient Client
+		internal hdw.Xdn Client
 		{
 			get
 			{
@@ -198,38 +196,24 @@ namespace cSr
 		{
 			get
 			{
-				return Client.IsShared();
+				return Client.PCAU().Team.FvBh();
 			}
 		}
-		internal DiagramModel Diagram
+		internal pJE.tJh Diagram
 		{
 			get
 			{
 				return Editor.Diagram;
 			}
 		}
-		internal PmtPoint CurrentPoint
+		internal global::Geometry.Vector2D StartPoint
 		{
 			get
 			{
-				return Editor.GetCurrentPoint();
+				return Editor.DMLM();
 			}
 		}
-		internal PmtPoint StartPoint
-		{
-			get
-			{
-				return Editor.GetStartPoint();
-			}
-		}
-		internal PmtPoint LastPoint
-		{
-			get
-			{
-				return Editor.GetLastPoint();
-			}
-		}
-		internal ISelection Selection
+		internal hF7.SameContainerObjectList Selection
 		{
 			get
 			{
@@ -262,7 +246,7 @@ namespace cSr
 		/// </summary>
 		internal IDisposable DeferEdit(global::MelsaVanLib.Edits.CommandEditBase edit)
 		{
-			return new DisposableAction(new Proc(delegate
+			return new RUk.lUN(new Lg5.Ogg(delegate
 			{
 				ApplyEdit(edit, true);
 			}), null);
@@ -289,51 +273,17 @@ namespace cSr
 			{
 				return;
 			}
-			if (Editor.Client.IsReadOnly())
+			if (!Editor.Client.NCQo())
 			{
 				return;
 			}
-			Zone zone = (Zone)sender;
-			// Drawing and inline-text zones commit any open inline edit before the guide handling
-			// below.
-			if (zone is DrawingHotZone || zone is InlineTextEditor.TextZone || zone is InlineTextEditor.CaretZone)
+			// Drawing zones commit any open inline edit. The inline-text, guide, ruler-marker and
+			// corner zones and the editor's drag-guide calls have no build C twin yet, so their
+			// handling is left out here.
+			if (sender is DrawingHotZone)
 			{
-				Editor.CommitInlineEdit();
+				Editor.EndEdit(true);
 			}
-			// Guide, ruler-marker and corner zones draw guides inside one render session and
-			// return early; every other zone hides the drag guides instead.
-			if (zone is GuideLayer.GuideZone || zone is Ruler.MarkerZone || zone is RulerCorner.CornerZone)
-			{
-				using (IRenderer session = Editor.BeginRender(true))
-				{
-					// Offset of one screen resolution unit added to back-guide positions.
-					double num = 1.0 * Editor.GetScreenResolutionUnits();
-					Pmt anchor = zone.GetAnchor();
-					if (zone is RulerCorner.CornerZone)
-					{
-						Editor.ShowDragGuide(null);
-					}
-					else if (zone is GuideLayer.GuideZone && Editor.RenderGuidesInBack)
-					{
-						// An empty anchor gets no guide; the zone position is always shown.
-						if (!anchor.IsEmpty())
-						{
-							Editor.ShowBackGuide(anchor + num);
-						}
-						Editor.ShowBackGuide(zone.GetPosition() + num);
-					}
-					else
-					{
-						if (zone is Ruler.MarkerZone)
-						{
-							Editor.ShowRulerMarker(zone.GetPosition(), null);
-						}
-						Editor.ShowDragGuide(null);
-					}
-				}
-				return;
-			}
-			Editor.HideDragGuides();
 		}
 	}
 }

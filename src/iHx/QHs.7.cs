@@ -170,7 +170,7 @@ namespace iHx
 				// recursively.
 				if (placed != null && obj is Quaratia.DocumentModel.Objects.Layer layer)
 				{
-					ClearPlacedStyles(edit, LJz.DiagramObjectExtensions.G0mB(layer.DiagramObjects));
+					ClearPlacedStyles(edit, LJz.DiagramObjectExtensions.PlacementIgnored(layer.DiagramObjects));
 				}
 
 				HxxX.lxxp style = placed;

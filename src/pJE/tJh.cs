@@ -984,7 +984,7 @@ namespace pJE
             if (A0wA() && o0ti() != null && !context.T0uz())
             {
                 List<YJv.oJ2> layerObjects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.IntersectObjects(objects, Wgh.zgc.jTqX<YJv.oJ2>(o0ti().GetNestedObjects(true))));
-                objects.Remove((IEnumerable<YJv.oJ2>)layerObjects);
+                objects.ExceptWith(layerObjects);
             }
             T0wg(objects, context, drawAnnotations);
         }
