@@ -203,7 +203,7 @@ namespace YJv
         {
             if (h00J().Overridden)
             {
-                return global::Overrides.OverrideKeyScope.CurrentKey;
+                return global::KeyScopes.KeyScope.CurrentKey;
             }
             return null;
         }

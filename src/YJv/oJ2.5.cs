@@ -172,17 +172,17 @@ namespace YJv
 		/// </summary>
 		public IDisposable TrapPreviewStyle(int repeaterLimit = 10)
 		{
-			BUh.cUc traps = new BUh.cUc(Array.Empty<IDisposable>());
+			DisposableGroups.DisposableGroup traps = new DisposableGroups.DisposableGroup(Array.Empty<IDisposable>());
 			Layer layer = this as Layer;
 			if (layer != null)
 			{
-				traps.XTWY(Wgh.zgc.Select<oJ2, IDisposable>(layer.DiagramObjects, new YgM.igb<oJ2, IDisposable>(ajx.ied.ifz)));
+				traps.AddRange(Wgh.zgc.Select<oJ2, IDisposable>(layer.DiagramObjects, new YgM.igb<oJ2, IDisposable>(ajx.ied.ifz)));
 			}
 			// Passing -1 skips trapping repeaters; any other value is handed to each repeater as
 			// its limit.
 			if (repeaterLimit != -1)
 			{
-				traps.XTWY(Wgh.zgc.Select<Repeater, IDisposable>(Wgh.zgc.ATu5<Repeater>(LJz.DiagramObjectExtensions.FlattenObject(this, false, true, true, false, null)), new YgM.igb<Repeater, IDisposable>(new ako { repeaterLimit = repeaterLimit }.iio)));
+				traps.AddRange(Wgh.zgc.Select<Repeater, IDisposable>(Wgh.zgc.ATu5<Repeater>(LJz.DiagramObjectExtensions.FlattenObject(this, false, true, true, false, null)), new YgM.igb<Repeater, IDisposable>(new ako { repeaterLimit = repeaterLimit }.iio)));
 			}
 			IDisposable trap = TrapOverrides((IDisposable)traps);
 			HxxX.lxxp inheritedStyle = PlacedStyleToInherit;
@@ -212,7 +212,7 @@ namespace YJv
 			// disposable.
 			if (!Visible && R0Tc() is oJ2)
 			{
-				trap = new BUh.cUc(new IDisposable[] { ((oJ2)R0Tc()).TrapPreviewStyle(10), trap });
+				trap = new DisposableGroups.DisposableGroup(new IDisposable[] { ((oJ2)R0Tc()).TrapPreviewStyle(10), trap });
 			}
 			return trap;
 		}
@@ -241,7 +241,7 @@ namespace YJv
 
 		private IDisposable TrapOverrides(IDisposable extraTrap)
 		{
-			return TrapOverrides(HUX.sUp.UTWJ(), extraTrap);
+			return TrapOverrides(global::KeyScopes.KeyScope.NextId(), extraTrap);
 		}
 
 		/// <summary>
