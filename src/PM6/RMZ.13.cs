@@ -43,11 +43,11 @@ namespace PM6
     {
         /// <summary>
         /// Records an edit for undo and then wires its events. Returns false without wiring
-        /// anything when Tc1.hvwK rejects the edit.
+        /// anything when Tc1.IsValid rejects the edit.
         /// </summary>
         public bool mMUh(CommandEditBase edit, bool getFocus = true)
         {
-            if (!NcI.Tc1.hvwK(edit))
+            if (!NcI.Tc1.IsValid(edit))
                 return false;
             using (HMUy())
             {
