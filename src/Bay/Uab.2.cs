@@ -415,7 +415,7 @@ namespace Bay
                 // as the new states.
                 if (dIK != null && dIK.vTXh())
                 {
-                    list3.Add((CommandEditBase)lcK.ScS.u0Lf(item2.StateDiagram, dIK, null));
+                    list3.Add((CommandEditBase)lcK.ScS.ForInnerLink(item2.StateDiagram, dIK, null));
                 }
                 // Each new name is added to the taken set, so several duplicates made in one pass
                 // never receive the same name.

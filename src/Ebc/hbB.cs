@@ -513,7 +513,7 @@ namespace Ebc
             // leaving the host empty, since the previous editor was already disposed.
             if (editor == null)
             {
-                uJ0.ILifeCycleItem target = _selectedAction.IxMap.y047();
+                uJ0.ILifeCycleItem target = _selectedAction.IxMap.MemberDiagramObjectReference;
                 string targetType = target.TypeName;
                 YJv.oJ2 typedTarget = target as YJv.oJ2;
                 if (typedTarget != null)

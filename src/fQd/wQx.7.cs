@@ -27,7 +27,7 @@ namespace fQd
                     if (first.GetIndex() > 0)
                     {
                         global::MelsaVanLib.Edits.CommandEditBase change = this.GCRQ(range, first.GetParent(), first.GetIndex() - 1);
-                        if (NcI.Tc1.hvwK(change))
+                        if (NcI.Tc1.IsValid(change))
                         {
                             changes.Add(change);
                         }
@@ -52,7 +52,7 @@ namespace fQd
                         // lands in. With a last index of 3, the target is 5, which leaves the
                         // range one place lower.
                         global::MelsaVanLib.Edits.CommandEditBase change = this.GCRQ(range, parent, Wgh.zgc.Last<tQX.ElementBase>(range).GetIndex() + 2);
-                        if (NcI.Tc1.hvwK(change))
+                        if (NcI.Tc1.IsValid(change))
                         {
                             changes.Add(change);
                         }
@@ -68,7 +68,7 @@ namespace fQd
                     {
                         tQX.ElementBase newParent = first.GetPreviousSibling();
                         global::MelsaVanLib.Edits.CommandEditBase change = this.GCRQ(range, newParent, newParent.GetChildCount());
-                        if (NcI.Tc1.hvwK(change))
+                        if (NcI.Tc1.IsValid(change))
                         {
                             changes.Add(change);
                         }
@@ -95,7 +95,7 @@ namespace fQd
                         // The range is placed just after its old parent, under that parent's
                         // parent, so it keeps its place in reading order.
                         global::MelsaVanLib.Edits.CommandEditBase change = this.GCRQ(range, parent.GetParent(), parent.GetIndex() + 1);
-                        if (NcI.Tc1.hvwK(change))
+                        if (NcI.Tc1.IsValid(change))
                         {
                             changes.Add(change);
                         }

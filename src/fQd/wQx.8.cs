@@ -334,7 +334,7 @@ namespace fQd
 			if (nodes == null)
 				return;
 			global::MelsaVanLib.Edits.CommandEditBase command = GCRQ(nodes, target, index);
-			if (NcI.Tc1.hvwK(command))
+			if (NcI.Tc1.IsValid(command))
 			{
 				// The selection is captured before the command runs and restored afterwards,
 				// because the drop rebuilds rows.

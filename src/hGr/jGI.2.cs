@@ -241,7 +241,7 @@ namespace hGr
         private void ltXh(CommandEditBase command, bool apply = true)
         {
             // A command refused by this check is dropped before any host state is touched.
-            if (!NcI.Tc1.hvwK(command))
+            if (!NcI.Tc1.IsValid(command))
             {
                 return;
             }

@@ -336,7 +336,7 @@ namespace qoX {
                 BYW.RulerGuideSpecification sourceGuides = ((VJc.ProjectDocument)(source)).DefaultViewDefinitions;
                 BYW.RulerGuideSpecification targetGuides = ((VJc.ProjectDocument)(target)).DefaultViewDefinitions;
                 System.Collections.Generic.List<rYS.RulerGuideInfo> added = new System.Collections.Generic.List<rYS.RulerGuideInfo>();
-                System.Collections.Generic.IEnumerator<TYi.RulerGuide> guides = KYb.jYR.Regular(sourceGuides.X01O()).GetEnumerator();
+                System.Collections.Generic.IEnumerator<TYi.RulerGuide> guides = Guides.GuideExtensions.Regular(sourceGuides.RulerGuides).GetEnumerator();
                 try {
                     while (guides.MoveNext()) {
                         TYi.RulerGuide guide = guides.Current;

@@ -97,7 +97,7 @@ namespace sye {
 			
 			HookListOptions();
 			
-			targetPicker.YhwF(DMDi().IxMap.y047());
+			targetPicker.YhwF(DMDi().IxMap.MemberDiagramObjectReference);
 			
 			// Load the function
 			CF6.oFZ target = setter.VylF();
@@ -124,7 +124,7 @@ namespace sye {
 				updating = true;
 				this.HookListOptions();
 				
-				targetPicker.YhwF(DMDi().IxMap.y047());
+				targetPicker.YhwF(DMDi().IxMap.MemberDiagramObjectReference);
 				
 				this.ApplyTarget(a);
 				updating = false;
@@ -140,7 +140,7 @@ namespace sye {
 		/// </summary>
 		private void HookListOptions() {
 			Quaratia.DocumentModel.Objects.ListObject ob = targetPicker.OhwH() as Quaratia.DocumentModel.Objects.ListObject;
-			Quaratia.DocumentModel.Objects.ListObject val = DMDi().IxMap.y047() as Quaratia.DocumentModel.Objects.ListObject;
+			Quaratia.DocumentModel.Objects.ListObject val = DMDi().IxMap.MemberDiagramObjectReference as Quaratia.DocumentModel.Objects.ListObject;
 			
 			if (null != ob) {
 				ob.OptionsChanged -= this.OnListOptionsChanged;

@@ -153,7 +153,7 @@ namespace yb2
 				valueEditor.SetActive(false);
 				return;
 			}
-			editorContext.YhwF(SMlU.IxMap.y047());
+			editorContext.YhwF(SMlU.IxMap.MemberDiagramObjectReference);
 			FCall call = entry.Expr;
 			// An entry with no expression of its own falls back to any existing assignment for its
 			// variable in the action.
