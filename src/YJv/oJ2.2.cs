@@ -160,7 +160,7 @@ namespace YJv
 
         public IEnumerable<SizeRect> GetHitRects() => GetEnclosingRects(false, false, false, true, true).Select(n0yT);
 
-        public void u0hF(bool layout = true, bool states = true)
+        public virtual void u0hF(bool layout = true, bool states = true)
         {
             // Only this element drops its state caches. Ancestors drop layout caches only, because
             // their bounds include this element's.

@@ -280,9 +280,9 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Clears the caches of this object and of all panel diagrams.
         /// </summary>
-        internal override void ClearCaches(bool clearLayout = true, bool clearRendering = true)
+        public override void u0hF(bool layout = true, bool states = true)
         {
-            base.ClearCaches(clearLayout, clearRendering);
+            base.u0hF(layout, states);
             PanelDiagrams.ForEach(panelDiagram => panelDiagram.ClearCache());
         }
 

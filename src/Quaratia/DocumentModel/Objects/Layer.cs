@@ -50,7 +50,11 @@ namespace Quaratia.DocumentModel.Objects
         public override bool CanAlwaysEdit => true;
         public override bool CanAnnotate => false;
 
-        public Layer(AxPage page, Guid id)
+        public Layer(gzw.qzn page) : this(page, Guid.NewGuid())
+        {
+        }
+
+        public Layer(gzw.qzn page, Guid id)
             : base(page, id)
         {
             TempRotationBacking = new ValueTracker<double>(0, true);
@@ -446,10 +450,10 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public Layer GetLayerIfCurrent(DiagramObject obj)
         {
-            var layers = obj.GetAllLayers().ToList();
+            var layers = obj.V0Td().ToList();
             if (layers.IsNullOrEmpty()) return null;
             if (layers.Contains(this)) return this;
-            return GetAllLayers().FirstOrDefault(layers.Contains);
+            return V0Td().FirstOrDefault(layers.Contains);
         }
 
         /// <summary>
