@@ -101,7 +101,7 @@ namespace DVE
 			// LogInStateRequired chooses a snapped line in the popup border color instead of a
 			// 1-unit pen line in the primary border color.
 			if (LogInStateRequired) {
-				e.OqSN().DrawSnappedLine(Theme.Current.PopupBorderColor.ToBrush(),
+				e.OqSN().FFQD(Theme.Current.PopupBorderColor.ToBrush(),
 					indicatorRect.X + Theme.Spacing, indicatorRect.Y + 1d,
 					indicatorRect.Right - Theme.Spacing, indicatorRect.Y);
 			} else {

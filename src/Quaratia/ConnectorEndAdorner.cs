@@ -125,7 +125,7 @@ public class ConnectorEndAdorner : QuaratiaControl
             var fill = _connector.GetColorAt(Center);
             g.FFQD(fill.ToBrush(), ClientBounds);
             g.gFQJ(0, 0, 4, Color.Black, true);
-            g.Draw(new Pen(Color.White, 2.5), b2);
+            g.yF5q(new Pen(Color.White, 2.5), b2);
         }
     }
 }

@@ -50,13 +50,13 @@ public class PinDecorator : QuaratiaControl
         // instead of the checkerboard showing through.
         if (Color == Color.Transparent && Color.A == 0)
         {
-            g.Fill(new SolidBrush(UiTheme.Current.PrimaryBackgroundColor), box);
+            g.kFQ9(new SolidBrush(UiTheme.Current.PrimaryBackgroundColor), box);
             g.dF52(new Pen(UiTheme.Current.WarningColor, 1), new Point(-1, ClientBounds.Height), new Point(ClientBounds.Width - 1, 0));
         }
         else
         {
-            g.Fill(Color.ToBrush(), box);
+            g.kFQ9(Color.ToBrush(), box);
         }
-        g.Draw(new Pen(UiTheme.Current.SoftContrastUiColor), box);
+        g.yF5q(new Pen(UiTheme.Current.SoftContrastUiColor), box);
     }
 }

@@ -122,8 +122,8 @@ namespace QuaratiaRP
                 backgroundColor = Common.CurrentTheme().FloatingToolboxHeaderColor;
             }
 
-            gfx.Fill(new SolidBrush(backgroundColor), ibox);
-            gfx.Stroke(
+            gfx.kFQ9(new SolidBrush(backgroundColor), ibox);
+            gfx.yF5q(
                 new SolidPen(
                     Common.CurrentTheme().CoachMarkBackgroundColor,
                     1),

@@ -357,7 +357,7 @@ namespace hKg
                     | OptimizeStyleImage(style, IxStyleState.Selected, ref message)
                     | OptimizeStyleImage(style, IxStyleState.Disabled, ref message))
                 {
-                    command.AddObject(diagramObject);
+                    command.Add(diagramObject);
                     diagramObject.SetStyle(style.Props.ToList(), false);
                 }
             }

@@ -222,7 +222,7 @@ namespace iHx
 				List<dxd7.PropertyValue> edits = obj.GetEdit(style, isRecursive);
 				if (Wgh.zgc.tTqa<dxd7.PropertyValue>(edits))
 				{
-					edit.jvt2(obj);
+					edit.Add(obj);
 					Quaratia.DocumentModel.Objects.Table table = obj as Quaratia.DocumentModel.Objects.Table;
 					// A cell's style change affects its parent table, so the owning table is
 					// tracked as well.

@@ -125,7 +125,7 @@ namespace Passer.Cynobex.ShapeEffects
 			set
 			{
 				fin_info = value;
-				fillMatrix = fin_info.ToUnitMatrix();
+				fillMatrix = fin_info.qFWI();
 			}
 		}
 
@@ -141,7 +141,7 @@ namespace Passer.Cynobex.ShapeEffects
 			set
 			{
 				fout_info = value;
-				borderMatrix = fout_info.ToUnitMatrix();
+				borderMatrix = fout_info.qFWI();
 			}
 		}
 
@@ -457,12 +457,12 @@ namespace Passer.Cynobex.ShapeEffects
 				List<Vector2D> points = (Type == Shape.Ellipse) ? BezierCurve.EllipsePoints : ArchPoints;
 				if (hasFillBorder)
 				{
-					AddFillStrokes(LinePathMtxLoop(fillRect.ToUnitMatrix(), points));
+					AddFillStrokes(LinePathMtxLoop(fillRect.qFWI(), points));
 				}
 				ClosedStrokes.Add(PathMtxLoop(borderMatrix, points));
 				if (RequireClippingForShape())
 				{
-					ClosedStrokes.Add(PathMtxLoop(innerRect.ToUnitMatrix(), TransposePoints(points)));
+					ClosedStrokes.Add(PathMtxLoop(innerRect.qFWI(), TransposePoints(points)));
 				}
 				List<List<BezierCurve>> loops = CurveListUtil.ClosedLoops(BezierOutline(points));
 				// The stroke lines are the first closed loop of the unit outline, mapped through
@@ -544,7 +544,7 @@ namespace Passer.Cynobex.ShapeEffects
 			}
 			List<List<Curve>> loops = new List<List<Curve>> { CreateCurves(points).ToList() };
 			RectD rect = FillShape;
-			return CurveListUtil.MapCurves(loops, rect.AtOrigin(), FillShape);
+			return CurveListUtil.MapCurves(loops, rect.Jc7W(), FillShape);
 		}
 
 		/// <summary>
@@ -817,9 +817,9 @@ namespace Passer.Cynobex.ShapeEffects
 				// 50 from the centre with displacement 5 gives 0.1.
 				double distance = Math.Sqrt(displacement * displacement / delta.LengthSquared()) * Math.Sign(displacement);
 				location = GeometryUtil.MoveAlong(point.Point, center, distance);
-				Vector2D relative = rect.ToRelative(location - rect.Location);
+				Vector2D relative = rect.NFWY(location - rect.Location);
 				Vector2D normal = (relative - new Vector2D(0.5, 0.5)).Normalize(true);
-				direction = new LineCurve(location, rect.ToUnitMatrix() * (relative + normal));
+				direction = new LineCurve(location, rect.qFWI() * (relative + normal));
 			}
 			// Handles are projected from the centre onto the direction line. Undefined handles
 			// stay Undefined.
@@ -1755,7 +1755,7 @@ namespace Passer.Cynobex.ShapeEffects
 			scale = 1.0;
 			if (IsTooLarge(bounds))
 			{
-				result = bounds.Intersection(visible.ToPixels(false) + 100.0);
+				result = bounds.Intersection(visible.wcj8(false) + 100.0);
 				if (IsTooLarge(result))
 				{
 					scale = Math.Min(requestedScale, 1.0);
@@ -1799,7 +1799,7 @@ namespace Passer.Cynobex.ShapeEffects
 			Vector2D scaleFactor;
 			foreach (Pair<RectD, RectD> tile in GetTiles(bounds, clip, placement, scalable, out scaleFactor))
 			{
-				if (!clip.IsUnbounded())
+				if (!clip.IsEmpty(false))
 				{
 					RectD visible = tile.First.Intersection(clip);
 					// A tile is skipped only when its clipped area is zero in both width and
@@ -1837,7 +1837,7 @@ namespace Passer.Cynobex.ShapeEffects
 		/// </summary>
 		private static Pair<RectD, RectD> ClipTile(Pair<RectD, RectD> tile, RectD clip)
 		{
-			if (clip.IsUnbounded())
+			if (clip.IsEmpty(false))
 			{
 				return tile;
 			}

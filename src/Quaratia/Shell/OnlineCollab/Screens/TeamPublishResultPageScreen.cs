@@ -178,7 +178,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             var border = new BorderShape(1d, BoxModel.BorderBox);
             border.SetRoundedRectangle(box.Bounds, 2d, Position.All);
             var borderColor = Fonts.MasterLayoutControllerProvider.Colors().PrimaryBorderColor;
-            graphics.DrawShape(borderColor.WithOpacity(1d), border);
+            graphics.yF5q(borderColor.WithOpacity(1d), border);
         }
     }
 }
