@@ -204,12 +204,12 @@ namespace CoreGraphicsHelpers
             // The diameter is rounded away from zero, so a width of 9 gives 4.5 and then 5.
             var diameter = Round(bounds.Width / 2d, 0, MidpointRounding.AwayFromZero);
             var color = AxColor.Black;
-            var pen = color.ToPen(1d);
+            var pen = color.cnQc(1d);
             ((IGraphics)graphics).DrawCircle(pen, new Rect(bounds.X + 2d, bounds.Y + 1d, diameter, diameter - 1d));
             // This fill is drawn after the circle and covers its inside. The two lines after it
             // are drawn last so they stay visible on top.
             color = AxColor.WindowBackground();
-            ((IGraphics)graphics).FillRectangle(color.ToBrush(),
+            ((IGraphics)graphics).FillRectangle(color.mnQn(),
                 new Rect(bounds.X + 3d, bounds.Y + 2d, diameter - 1d, diameter - 2d));
             ((IGraphics)graphics).DrawLine(pen, bounds.X + 1d, bounds.Y + diameter, bounds.X + diameter + 4d,
                 bounds.Y + diameter);
@@ -274,7 +274,7 @@ namespace CoreGraphicsHelpers
                 }
                 else
                 {
-                    var brush = mouseOverFillColor?.ToBrush() ?? Theme().ButtonMouseoverColor.ToBrush();
+                    var brush = mouseOverFillColor?.mnQn() ?? Theme().ButtonMouseoverColor.ToBrush();
                     g.FillShape(brush, BoxGeometry.RoundedRectangle(bounds, cornerRadius,
                         new BorderThickness(0d), BoxModel.BorderBox, Position.All));
                 }
@@ -301,7 +301,7 @@ namespace CoreGraphicsHelpers
 
                 var frame = new BoxGeometry(1d, BoxModel.BorderBox);
                 frame.SetRoundedRectangle(bounds, cornerRadius, Position.All);
-                g.StrokeShape(frameColor.ToPen(1d), frame);
+                g.StrokeShape(frameColor.cnQc(1d), frame);
             }
 
             // The focus ring is stroked after the frame, on the same rounded outline, so it
@@ -338,7 +338,7 @@ namespace CoreGraphicsHelpers
                 else
                     textColor = Theme().PrimaryTextColor;
 
-                g.DrawString(info.Text, typeface, textColor.ToBrush(), bounds, format);
+                g.DrawString(info.Text, typeface, textColor.mnQn(), bounds, format);
             }
         }
 

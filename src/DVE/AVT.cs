@@ -101,11 +101,11 @@ namespace DVE
 			// LogInStateRequired chooses a snapped line in the popup border color instead of a
 			// 1-unit pen line in the primary border color.
 			if (LogInStateRequired) {
-				e.OqSN().FFQD(Theme.Current.PopupBorderColor.ToBrush(),
+				e.OqSN().FFQD(Theme.Current.PopupBorderColor.mnQn(),
 					indicatorRect.X + Theme.Spacing, indicatorRect.Y + 1d,
 					indicatorRect.Right - Theme.Spacing, indicatorRect.Y);
 			} else {
-				e.OqSN().dF52(Theme.Current.PrimaryBorderColor.ToPen(1d),
+				e.OqSN().dF52(Theme.Current.PrimaryBorderColor.cnQc(1d),
 					indicatorRect.X + Theme.Spacing, indicatorRect.Y,
 					indicatorRect.Right - Theme.Spacing, indicatorRect.Y);
 			}
@@ -114,7 +114,7 @@ namespace DVE
 			Theme.Current.PaintPopupHeader(
 				e.OqSN(), Text ?? "", GetBounds(),
 				!PopupRequiresHoverState, HeaderControlIndicatorType.down,
-				RenderContext.Current().Scale, RenderContext.Current().TextOptions, Theme.Current.MediumTextColor.ToBrush(), null, state,
+				RenderContext.Current().Scale, RenderContext.Current().TextOptions, Theme.Current.MediumTextColor.mnQn(), null, state,
 				HasReportsError ? AttributedString : null);
 		}
 

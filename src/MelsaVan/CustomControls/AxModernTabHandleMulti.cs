@@ -448,7 +448,7 @@ namespace MelsaVan.CustomControls
 			AxPoint end = new AxPoint(bounds.Right, start.Y);
 			AxGraphics graphics = e.OqSN();
 			AxColor color = UiTheme.Instance.GetColors().MediumUiColor;
-			graphics.dF52(color.ToPen(1d), start, end);
+			graphics.dF52(color.cnQc(1d), start, end);
 		}
 
 		public bool TabWidthsLocked

@@ -1577,7 +1577,7 @@ namespace Quaratia.Adaptive
                 AxRect textBounds = new AxRect(bounds.X + 2d, bounds.Y + 3d, bounds.Width - 4d, bounds.Height - 4d);
                 AxTextFormat format = AxTextFormat.Default;
                 format.HorizontalAlignment = AxStringAlignment.Center;
-                graphics.DrawString(Text, new AxFont(App.Instance.Fonts.DefaultFamily, 9d), Theme.Current.TooltipTextColor.ToBrush(), textBounds, format);
+                graphics.DrawString(Text, new AxFont(App.Instance.Fonts.DefaultFamily, 9d), Theme.Current.TooltipTextColor.mnQn(), textBounds, format);
             }
         }
     }

@@ -221,11 +221,11 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
             renderer.FillGeometry(new AxSolidBrush(AxColor.FromAlpha(230, Theme.Current.StrongContrastUiColor)), geometry);
 
             AxColor borderColor = Theme.Current.Colors.GetBorderColor();
-            renderer.DrawGeometry(borderColor.ToPen(1d), geometry);
+            renderer.DrawGeometry(borderColor.cnQc(1d), geometry);
 
             AxFont font = new AxFont(PlatformServices.GetFonts().GetUiFontFamily(), 9d);
             AxColor textColor = Theme.Current.Colors.GetTextColor();
-            AxBrush textBrush = textColor.ToBrush();
+            AxBrush textBrush = textColor.mnQn();
             // The size label starts 5 units after the end of the location label, which is itself
             // indented 10.
             renderer.DrawText(locationLabel.Text, font, textBrush, new Rectangle(rect.X + 10d, rect.Y + 3d, locationLabel.Width, rect.Height - 4d), TextFormats.LeftAligned());

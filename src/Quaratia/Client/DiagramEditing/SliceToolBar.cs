@@ -199,7 +199,7 @@ namespace Quaratia.Client.DiagramEditing
 			double x = location.X - 3d;
 			AxGraphics graphics = e.GetGraphics();
 			AxColor color = Theme.GetActive().ExtTextColor;
-			graphics.dF52(color.ToPen(1d), new Point(x, 0d), new Point(x, Height));
+			graphics.dF52(color.cnQc(1d), new Point(x, 0d), new Point(x, Height));
 		}
 	}
 }

@@ -214,7 +214,7 @@ namespace Quaratia.DocumentModel.Objects
             AxGraphics graphics;
             AxBitmap bitmap = ImageEngine.GetInstance().CreateBitmap(targetSize, LineHeightOptions.Browser, out graphics, false, hatchRepeaters);
             AxColor background = AxColor.GetDefault();
-            graphics.FFQD(background.ToBrush(), (targetSize + 1d).ToRect());
+            graphics.FFQD(background.mnQn(), (targetSize + 1d).ToRect());
             graphics.Dispose();
             return bitmap;
         }

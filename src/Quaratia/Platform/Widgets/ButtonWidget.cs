@@ -1230,7 +1230,7 @@ namespace Quaratia.Platform.Widgets
             }
 
             var swatchBounds = new AxRect(8.0, 17.0, 11.0, 3.0);
-            AxBrush backgroundBrush = AxColor.White().ToBrush();
+            AxBrush backgroundBrush = AxColor.White().mnQn();
             renderer.FillRectangle(backgroundBrush, swatchBounds);
             AxBrush fillBrush = GetSwatchFill()!.CreateBrush((AxBounds)swatchBounds, true);
             renderer.FillRectangle(fillBrush, swatchBounds);

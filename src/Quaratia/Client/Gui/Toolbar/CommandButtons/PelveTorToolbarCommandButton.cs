@@ -170,7 +170,7 @@ namespace Quaratia.Client.Gui.Toolbar.CommandButtons
         AxColor color = AxTheme.Current.HighlightColor;
         // The highlight is inset by one pixel on each side, so a 40x24 button gets a 38x22 fill
         // starting at (1,1).
-        graphics.FFQD(color.ToBrush(), new AxRect(new AxPoint(1d, 1d), Size - new AxSize(2d, 2d)));
+        graphics.FFQD(color.mnQn(), new AxRect(new AxPoint(1d, 1d), Size - new AxSize(2d, 2d)));
       }
       base.OnPaint(args);
     }

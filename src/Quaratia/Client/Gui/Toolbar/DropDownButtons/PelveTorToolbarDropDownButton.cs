@@ -80,7 +80,7 @@ namespace Quaratia.Client.Gui.Toolbar.DropDownButtons
       AxRect arrowBounds = arrowRect.Inflate(0);
       path.AddArrow((AxGeometry)arrowBounds, 90d, Quaratia.Platform.Drawing.TurnDirection.None);
       AxColor color = AxColor.Black();
-      graphics.kFQ9(color.ToBrush(), path);
+      graphics.kFQ9(color.mnQn(), path);
     }
 
     public override IEnumerable<PelveTorToolbarCommandButton> CreateOverflowItems()

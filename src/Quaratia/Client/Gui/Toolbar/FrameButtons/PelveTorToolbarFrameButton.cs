@@ -72,10 +72,10 @@ namespace Quaratia.Client.Gui.Toolbar.FrameButtons
         color = AxTheme.Current.TRANSPARENT_COLOR;
       }
       fillColor = color;
-      graphics.kFQ9(fillColor.ToBrush(), path);
+      graphics.kFQ9(fillColor.mnQn(), path);
 
       borderColor = AxTheme.Current.BorderColor;
-      graphics.yF5q(borderColor.ToPen(1d), path);
+      graphics.yF5q(borderColor.cnQc(1d), path);
     }
 
     /// <summary>

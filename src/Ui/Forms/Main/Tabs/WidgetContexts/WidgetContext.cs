@@ -312,7 +312,7 @@ namespace UI.Forms.Main.Tabs.WidgetContexts
 
 			string text = Localizer.Translate(ProtectedStrings.Get(92002));
 			AxColor textColor = UIHelper.Settings.TextColor;
-			graphics.FFQe(text, AxFonts.Small, textColor.ToBrush(), bounds + new RectD(12, 0, -12, 0), TextFormats.CenterCenter());
+			graphics.FFQe(text, AxFonts.Small, textColor.mnQn(), bounds + new RectD(12, 0, -12, 0), TextFormats.CenterCenter());
 		}
 
 		public bool HitTestButtons(Point point)
