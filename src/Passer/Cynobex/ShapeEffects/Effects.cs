@@ -8,6 +8,8 @@ using Passer.Cynobex.Geometry;
 using Passer.Cynobex.Rendering;
 using Passer.Cynobex.Styles;
 using RectD = global::DrxM.prxs;
+using Matrix2D = global::NU7.LU5;
+using Vector2D = global::irxv.srxh;
 
 namespace Passer.Cynobex.ShapeEffects
 {
@@ -92,8 +94,8 @@ namespace Passer.Cynobex.ShapeEffects
 			new Vector2D(0.78, 0.0),
 			new Vector2D(1.0, 0.43999999999999995),
 			new Vector2D(1.0, 1.0),
-			Vector2D.Undefined,
-			Vector2D.Undefined
+			Vector2D.TcjZ,
+			Vector2D.TcjZ
 		};
 
 		/// <summary>
@@ -505,7 +507,7 @@ namespace Passer.Cynobex.ShapeEffects
 				double capHeight = 2.0 * offset * FillShape.Height;
 				SizeD capSize = new SizeD(FillShape.Width, capHeight);
 				RectD bottomRect = new RectD(0.0, FillShape.Height - capHeight, capSize);
-				RectD topRect = new RectD(Vector2D.Zero, capSize);
+				RectD topRect = new RectD(Vector2D.BcjK, capSize);
 				if (hasFillBorder)
 				{
 					List<Curve> shadowLines = OffsetCapLoops(outline, bottomRect, topRect, borderStrokeAdjustment, false).First().Where((Curve segment) => !segment.IsDegenerate(0.01)).ToList();
@@ -645,12 +647,12 @@ namespace Passer.Cynobex.ShapeEffects
 			// An Undefined control collapses onto its anchor, which makes the segment a straight
 			// line.
 			Vector2D item = pointList[index + 1];
-			if (item.IsUndefined())
+			if (item.jcjQ())
 			{
 				item = pointList[index];
 			}
 			Vector2D item2 = pointList[index + 2];
-			if (item2.IsUndefined())
+			if (item2.jcjQ())
 			{
 				item2 = pointList[index2];
 			}
@@ -687,12 +689,12 @@ namespace Passer.Cynobex.ShapeEffects
 		private static void LineCommand(List<Vector2D> pointList, int index, int index2, List<Curve> path)
 		{
 			Vector2D control1 = pointList[index + 1];
-			if (control1.IsUndefined())
+			if (control1.jcjQ())
 			{
 				control1 = pointList[index];
 			}
 			Vector2D control2 = pointList[index + 2];
-			if (control2.IsUndefined())
+			if (control2.jcjQ())
 			{
 				control2 = pointList[index2];
 			}
@@ -726,8 +728,8 @@ namespace Passer.Cynobex.ShapeEffects
 					previous = current;
 					continue;
 				}
-				bool noOutHandle = previous.OutHandle.IsUndefined();
-				bool noInHandle = current.InHandle.IsUndefined();
+				bool noOutHandle = previous.OutHandle.jcjQ();
+				bool noInHandle = current.InHandle.jcjQ();
 				if (noOutHandle & noInHandle)
 				{
 					if (previous.Point != current.Point)
@@ -815,16 +817,16 @@ namespace Passer.Cynobex.ShapeEffects
 				Vector2D delta = point.Point - center;
 				// distance = displacement / |point - center|, keeping displacement's sign. A point
 				// 50 from the centre with displacement 5 gives 0.1.
-				double distance = Math.Sqrt(displacement * displacement / delta.LengthSquared()) * Math.Sign(displacement);
+				double distance = Math.Sqrt(displacement * displacement / delta.Vcji()) * Math.Sign(displacement);
 				location = GeometryUtil.MoveAlong(point.Point, center, distance);
 				Vector2D relative = rect.NFWY(location - rect.Location);
-				Vector2D normal = (relative - new Vector2D(0.5, 0.5)).Normalize(true);
+				Vector2D normal = (relative - new Vector2D(0.5, 0.5)).IcjR(true);
 				direction = new LineCurve(location, rect.qFWI() * (relative + normal));
 			}
 			// Handles are projected from the centre onto the direction line. Undefined handles
 			// stay Undefined.
-			Vector2D outHandle = point.OutHandle.IsUndefined() ? Vector2D.Undefined : ProjectHandle(point.OutHandle, center, direction);
-			Vector2D inHandle = point.InHandle.IsUndefined() ? Vector2D.Undefined : ProjectHandle(point.InHandle, center, direction);
+			Vector2D outHandle = point.OutHandle.jcjQ() ? Vector2D.TcjZ : ProjectHandle(point.OutHandle, center, direction);
+			Vector2D inHandle = point.InHandle.jcjQ() ? Vector2D.TcjZ : ProjectHandle(point.InHandle, center, direction);
 			return new BezierPoint(location, inHandle, outHandle, true);
 		}
 
@@ -875,7 +877,7 @@ namespace Passer.Cynobex.ShapeEffects
 			Vector2D[] points = new Vector2D[24];
 			for (int index = 0; index < 24; index++)
 			{
-				points[index] = Vector2D.Undefined;
+				points[index] = Vector2D.TcjZ;
 			}
 			bool top = ShapeHelpers.HasTop(borderVisibility);
 			bool bottom = ShapeHelpers.HasBottom(borderVisibility);
@@ -1462,7 +1464,7 @@ namespace Passer.Cynobex.ShapeEffects
 		/// </summary>
 		internal static Vector2D ScalePoint(Vector2D point, double top, double bottom, double left, double right)
 		{
-			if (point.IsInvalid())
+			if (point.jcjQ())
 			{
 				return point;
 			}
@@ -1715,7 +1717,7 @@ namespace Passer.Cynobex.ShapeEffects
 				List<PathFigure> clipFigures = getInnerShadowClip();
 				Shadow shadow = ((IFillInfo)info).InnerShadow;
 				Vector2D offset = shadow.GetOffset();
-				double extent = Math.Max(offset.Length(), Math.Max(shadow.BlurRadius, shadow.Spread));
+				double extent = Math.Max(offset.VcjF(), Math.Max(shadow.BlurRadius, shadow.Spread));
 				PathFigure outer = new PathFigure(default(FigureOptions?), BoxModel.BorderBox);
 				// The clip figures plus a rectangle grown by the largest of offset length, blur
 				// and spread bound the area the shadow is cast into.
@@ -1723,7 +1725,7 @@ namespace Passer.Cynobex.ShapeEffects
 				clipFigures.Add(outer);
 				offset = shadow.GetOffset();
 				// Bounds grow by one unit unless the shadow has an offset and no spread.
-				RectD shadowBounds = (!MathUtil.IsZero(offset.Length(), 1E-05) && MathUtil.IsZero(shadow.Spread, 1E-05)) ? bounds : (bounds + 1.0);
+				RectD shadowBounds = (!MathUtil.IsZero(offset.VcjF(), 1E-05) && MathUtil.IsZero(shadow.Spread, 1E-05)) ? bounds : (bounds + 1.0);
 				layer.DrawInnerShadow(shadowBounds, clipFigures, shadow.Spread + ((IBorderInfo)info).BorderWidth, shadow);
 			}
 			layer.Restore(state);
@@ -1901,7 +1903,7 @@ namespace Passer.Cynobex.ShapeEffects
 			LayoutAlignment vertical = placement.Alignment.Vertical;
 			ImageRepeat repeat = placement.Repeat;
 			SizeD imageSize = placement.ImageSize.Value;
-			scale = Vector2D.One;
+			scale = Vector2D.EcjT;
 			if (repeat == ImageRepeat.Repeat || repeat == ImageRepeat.RepeatX || repeat == ImageRepeat.RepeatY)
 			{
 				return GetRepeatedTiles(bounds, clip, imageSize, horizontal, vertical, repeat);
@@ -1915,7 +1917,7 @@ namespace Passer.Cynobex.ShapeEffects
 				SizeD size = new SizeD(imageSize.Width * factor, imageSize.Height * factor);
 				RectD placed = GeometryUtil.AlignRect(bounds, size, horizontal, vertical, ImageRepeat.StretchContain);
 				scale = new Vector2D(factor, factor);
-				return new List<Pair<RectD, RectD>> { new Pair<RectD, RectD>(placed, new RectD(Vector2D.Zero, size)) };
+				return new List<Pair<RectD, RectD>> { new Pair<RectD, RectD>(placed, new RectD(Vector2D.BcjK, size)) };
 			}
 			int left = (int)Math.Round(bounds.Left);
 			int right = (int)Math.Round(bounds.Right);
