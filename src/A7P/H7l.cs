@@ -435,14 +435,14 @@ namespace A7P
         {
             // Only label matches are handled here; other match types return without changing
             // selection or text.
-            jXK.kXS match = e.YT0U().uT02();
-            if(match.PT0G() != Quaratia.Component.SearchMatchType.Label)
+            SearchMatches.SearchMatchInfo match = e.YT0U().GetMatch();
+            if(match.GetMatchType() != Quaratia.Component.SearchMatchType.Label)
                 return;
             // The panel is brought forward and the matched widget selected before replacing, so
             // the replace acts on the widget the match belongs to.
             Client.fxV().oCvv(this, false);
-            SelectWidget((YJv.oJ2)match.OT03());
-            Kthr.FtAp().Replace(match.PT0I(), match.vT0Z(), e.YT0U().CT05());
+            SelectWidget((YJv.oJ2)match.GetSource());
+            Kthr.FtAp().Replace(match.GetStart(), match.GetLength(), e.YT0U().GetText());
         }
 
         void OnShowWidgetInteractions(

@@ -409,7 +409,7 @@ namespace Bay
                 global::Quaratia.Diagram.Interface.PanelState item = duplicate ? item2.Duplicate(item2.uCEn(), item2.WCEd(), out dIK) : null;
                 if (duplicate)
                 {
-                    RepeaterFunctions.SetShouldCache(item.Diagram, true);
+                    RepeaterFunctions.AllowEveryCache(item.Diagram, true);
                 }
                 // Follow-up edits the duplicate reports are bundled into the same composite edit
                 // as the new states.

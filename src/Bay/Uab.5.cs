@@ -460,7 +460,7 @@ namespace Bay
 
             private IDisposable GuardShouldCache()
             {
-                return RepeaterFunctions.GuardShouldCache(diagram);
+                return RepeaterFunctions.WithTemporaryCachePermission(diagram);
             }
         }
 

@@ -22,13 +22,13 @@ namespace Bay {
                 YJv.oJ2 target = this.diagramObject;
                 DynamicPanel panel = target as DynamicPanel;
                 if (panel != null)
-                    return RepeaterFunctions.GuardShouldCache(panel.CurrentPanelDiagram);
+                    return RepeaterFunctions.WithTemporaryCachePermission(panel.CurrentPanelDiagram);
                 Repeater repeater = target as Repeater;
                 if (repeater != null)
                     return repeater.PushShouldCache();
                 ReferenceDiagramObject reference = target as ReferenceDiagramObject;
                 if (reference != null)
-                    return RepeaterFunctions.GuardShouldCache(reference.Diagram);
+                    return RepeaterFunctions.WithTemporaryCachePermission(reference.Diagram);
                 TableCell cell = target as TableCell;
                 if (cell != null)
                     return RUk.lUN.kTWc(new ugr.Callback<bool>(value => cell.SoloDraw = value), cell.SoloDraw);

@@ -25,7 +25,7 @@ namespace Ecx
 			List<string> list = new List<string>();
 			int num = 0;
 			string fileName = Rcs.v0n4(output, name, state);
-			MasterOverrides mo = context.s051(((DocumentObject)widget).EmsJ());
+			MasterOverrides mo = context.s051(((pxsC.gxsT)widget).EmsJ());
 			using (List<RenderedImage>.Enumerator enumerator = ((VectorShape)widget).RenderToSvgPieces(context, out regions).GetEnumerator())
 			{
 				while (enumerator.MoveNext())
@@ -166,7 +166,7 @@ namespace Ecx
 		{
 			IOutput context = (IOutput)output;
 			ImageBox imageBox = widget as ImageBox;
-			MasterOverrides masterOverrides = context.s051(((DocumentObject)widget).EmsJ());
+			MasterOverrides masterOverrides = context.s051(((pxsC.gxsT)widget).EmsJ());
 			bool plainImage = false;
 			// A plain image has no extras, no active outer shadow and no active filter. It only
 			// counts as plain when P0eI is false.

@@ -5,8 +5,8 @@ namespace FXl
 {
     public partial class YXr
     {
-        private jXK.kXS _current;           //当前搜索到的匹配项
-        private IEnumerator<jXK.kXS> _currentEnumerator;
+        private SearchMatches.SearchMatchInfo _current;           //当前搜索到的匹配项
+        private IEnumerator<SearchMatches.SearchMatchInfo> _currentEnumerator;
         private int _currentCount = 0;
 
         private xJ7.PJQ _options;
@@ -14,7 +14,7 @@ namespace FXl
         private readonly aXM.UXi _searcher;
 
         #region Events
-        private readonly global::Events.WeakEvent<gXp.JXW> _resultFoundEvent;
+        private readonly global::Events.WeakEvent<SearchEvents.SearchMatchEventArgs> _resultFoundEvent;
         private readonly global::Events.WeakEvent<NXU.cXX> _replaceEvent;
         private readonly rVz.qVm _changedEvent;
 
@@ -53,7 +53,7 @@ namespace FXl
             _changedEvent.Raise(this, e);
         }
 
-        private void RaiseResultFound(gXp.JXW args)
+        private void RaiseResultFound(SearchEvents.SearchMatchEventArgs args)
         {
             _resultFoundEvent.Raise(this, args);
         }
@@ -70,7 +70,7 @@ namespace FXl
         public YXr(Ppf.opO editor)
         {
             _searcher = new aXM.UXi();
-            _resultFoundEvent = new global::Events.WeakEvent<gXp.JXW>();
+            _resultFoundEvent = new global::Events.WeakEvent<SearchEvents.SearchMatchEventArgs>();
             _replaceEvent = new global::Events.WeakEvent<NXU.cXX>();
             _changedEvent = new rVz.qVm();
             _userClient = editor;
@@ -137,7 +137,7 @@ namespace FXl
             _options = options;
             _searcher.hT0W(options.nTY5());
             _searcher.YT0v(options.sTYN());
-            IEnumerable<jXK.kXS> results = SearchWidgets(_options.eTYC().DiagramObjects, GetStartObject(), _options);
+            IEnumerable<SearchMatches.SearchMatchInfo> results = SearchWidgets(_options.eTYC().DiagramObjects, GetStartObject(), _options);
             yFn.SFf page = _options.eTYC().Vmsi() as yFn.SFf;
             // Page notes are skipped for oFz diagrams and when the diagram has no SFf page.
             if (options.rT6h() && !(_options.eTYC() is OYs.oFz) && page != null)
@@ -154,12 +154,12 @@ namespace FXl
         /// Unlike BT0L, this leaves _currentEnumerator, _current and _currentCount untouched and
         /// does not add annotation results. The caller enumerates the returned sequence itself.
         /// </summary>
-        public IEnumerable<jXK.kXS> OTvt(xJ7.PJQ fileOptions)
+        public IEnumerable<SearchMatches.SearchMatchInfo> OTvt(xJ7.PJQ fileOptions)
         {
             _options = fileOptions;
             _searcher.hT0W(_options.nTY5());
             _searcher.YT0v(_options.sTYN());
-            IEnumerable<jXK.kXS> results = SearchWidgets(fileOptions.eTYC().DiagramObjects, GetStartObject(), fileOptions);
+            IEnumerable<SearchMatches.SearchMatchInfo> results = SearchWidgets(fileOptions.eTYC().DiagramObjects, GetStartObject(), fileOptions);
             yFn.SFf page = _options.eTYC().Vmsi() as yFn.SFf;
             if (fileOptions.rT6h() && !(_options.eTYC() is OYs.oFz) && page != null)
                 results = Concat(results, SearchPageNotes(page, _options));
@@ -172,13 +172,13 @@ namespace FXl
         /// <summary>
         /// 计算偏值
         /// </summary>
-        private int CalcOffset(List<jXK.kXS> list, int index, string newText)
+        private int CalcOffset(List<SearchMatches.SearchMatchInfo> list, int index, string newText)
         {
             int offset = 0;
-            jXK.kXS current = list[index];
-            for (int i = index - 1; i >= 0 && list[i].OT03() == current.OT03(); --i)
+            SearchMatches.SearchMatchInfo current = list[index];
+            for (int i = index - 1; i >= 0 && list[i].GetSource() == current.GetSource(); --i)
             {
-                offset += (newText.Length - current.vT0Z());
+                offset += (newText.Length - current.GetLength());
             }
             return offset;
         }
@@ -212,7 +212,7 @@ namespace FXl
             }
         }
 
-        public IEnumerable<jXK.kXS> dTvW(xJ7.PJQ options, qoX.Dop file)
+        public IEnumerable<SearchMatches.SearchMatchInfo> dTvW(xJ7.PJQ options, qoX.Dop file)
         {
             foreach (Tuple<Guid, Guid, zzz.yzm> diagram in DTvJ(options, file))
             {
@@ -220,7 +220,7 @@ namespace FXl
                 if (pkgCtx == null)
                     continue;
 
-                foreach (jXK.kXS result in LTvm(options, pkgCtx, diagram.Item1, diagram.Item2))
+                foreach (SearchMatches.SearchMatchInfo result in LTvm(options, pkgCtx, diagram.Item1, diagram.Item2))
                 {
                     yield return result;
                 }
@@ -312,7 +312,7 @@ namespace FXl
             }
         }
 
-        private IEnumerable<jXK.kXS> SearchAnnotations(yFn.SFf page, xJ7.PJQ options)
+        private IEnumerable<SearchMatches.SearchMatchInfo> SearchAnnotations(yFn.SFf page, xJ7.PJQ options)
         {
             if (page == null)
                 yield break;
@@ -324,18 +324,18 @@ namespace FXl
                     string propName = property.Name;
                     foreach (WXR.fX6 match in FindMatches(note, x => x.TTXJ(propName)))
                     {
-                        jXK.kXS result = new jXK.kXS(Quaratia.Component.SearchMatchType.Annotation, null, page.PackageId, match.qT0M, options.nTY5().Length, options);
+                        SearchMatches.SearchMatchInfo result = new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.Annotation, null, page.PackageId, match.qT0M, options.nTY5().Length, options);
                         // SearchAnnotations and SearchPageNotes use the same key here, so both
                         // kinds of result hold the matched property under it.
-                        result.GT0D()[wxDc.FxDB.bJku(35578)] = property;
-                        result.GT0D()[wxDc.FxDB.bJku(35608)] = note;
+                        result.GetValues()[wxDc.FxDB.bJku(35578)] = property;
+                        result.GetValues()[wxDc.FxDB.bJku(35608)] = note;
                         yield return result;
                     }
                 }
             }
         }
 
-        private IEnumerable<jXK.kXS> SearchPageNotes(yFn.SFf page, xJ7.PJQ options)
+        private IEnumerable<SearchMatches.SearchMatchInfo> SearchPageNotes(yFn.SFf page, xJ7.PJQ options)
         {
             if (page == null)
                 yield break;
@@ -346,8 +346,8 @@ namespace FXl
                 string propName = property.Name;
                 foreach (WXR.fX6 match in FindMatches(annotation, x => x.TTXJ(propName)))
                 {
-                    jXK.kXS result = new jXK.kXS(Quaratia.Component.SearchMatchType.PageNote, page, page.PackageId, match.qT0M, options.nTY5().Length, options);
-                    result.GT0D()[wxDc.FxDB.bJku(35578)] = property;
+                    SearchMatches.SearchMatchInfo result = new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.PageNote, page, page.PackageId, match.qT0M, options.nTY5().Length, options);
+                    result.GetValues()[wxDc.FxDB.bJku(35578)] = property;
                     yield return result;
                 }
             }
@@ -359,7 +359,7 @@ namespace FXl
         /// <param name="from">搜索的范围</param>
         /// <param name="startObj">开始搜索的对象</param>
         /// <param name="options">搜索条件</param>
-        private IEnumerable<jXK.kXS> SearchWidgets(IEnumerable<YJv.oJ2> from, YJv.oJ2 startObj, xJ7.PJQ options)
+        private IEnumerable<SearchMatches.SearchMatchInfo> SearchWidgets(IEnumerable<YJv.oJ2> from, YJv.oJ2 startObj, xJ7.PJQ options)
         {
             List<YJv.oJ2> tempObjects = new List<YJv.oJ2>(from);
             SortByLocation(tempObjects);
@@ -387,7 +387,7 @@ namespace FXl
                 {
                     // Text hits use the match's own length. Label, page-note and annotation hits
                     // use the length of the search text.
-                    yield return new jXK.kXS(Quaratia.Component.SearchMatchType.TextObject, obj, obj.qCEh().PackageId, match.qT0M, match.uT0y, options);
+                    yield return new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.TextObject, obj, obj.qCEh().PackageId, match.qT0M, match.uT0y, options);
                 }
 
                 // Call subobjects
@@ -396,7 +396,7 @@ namespace FXl
                 {
                     // Children are searched with no start object, so every child of a visited
                     // container is included.
-                    foreach (jXK.kXS result in SearchWidgets(LJz.DiagramObjectExtensions.WhereType<Quaratia.DocumentModel.Objects.InlineLink>(container.DiagramObjects), null, options))
+                    foreach (SearchMatches.SearchMatchInfo result in SearchWidgets(LJz.DiagramObjectExtensions.WhereType<Quaratia.DocumentModel.Objects.InlineLink>(container.DiagramObjects), null, options))
                     {
                         yield return result;
                     }
@@ -406,7 +406,7 @@ namespace FXl
                 {
                     foreach (WXR.fX6 match in FindMatches(obj, x => x.Name))
                     {
-                        yield return new jXK.kXS(Quaratia.Component.SearchMatchType.Label, obj, obj.qCEh().PackageId, match.qT0M, options.nTY5().Length, options);
+                        yield return new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.Label, obj, obj.qCEh().PackageId, match.qT0M, options.nTY5().Length, options);
                     }
                 }
             }
@@ -414,7 +414,7 @@ namespace FXl
 
         #region Replace
 
-        private void SetCurrent(jXK.kXS newValue)
+        private void SetCurrent(SearchMatches.SearchMatchInfo newValue)
         {
             _current = newValue;
         }
@@ -429,7 +429,7 @@ namespace FXl
             // The replace request goes out only when there is a current match. The client call and
             // the move to the next match still run either way.
             if (dTvq() != null)
-                RaiseReplace(new NXU.cXX(new cXD.fXe(dTvq(), newText)));
+                RaiseReplace(new NXU.cXX(new SearchEntries.SearchMatchEntry(dTvq(), newText)));
             client.ECA2();
             Next();
         }
@@ -437,7 +437,7 @@ namespace FXl
         /// <summary>
         /// 反回当前搜索到的结果
         /// </summary>
-        public jXK.kXS dTvq()
+        public SearchMatches.SearchMatchInfo dTvq()
         {
             return _current;
         }
@@ -446,9 +446,9 @@ namespace FXl
         /// Raises the result-found event for the given result without changing _current or the
         /// enumerator.
         /// </summary>
-        public void qTvw(jXK.kXS result)
+        public void qTvw(SearchMatches.SearchMatchInfo result)
         {
-            RaiseResultFound(new gXp.JXW(result));
+            RaiseResultFound(new SearchEvents.SearchMatchEventArgs(result));
         }
         #endregion
 
@@ -465,7 +465,7 @@ namespace FXl
             {
                 _currentCount++;
                 SetCurrent(_currentEnumerator.Current);
-                RaiseResultFound(new gXp.JXW(_currentEnumerator.Current));
+                RaiseResultFound(new SearchEvents.SearchMatchEventArgs(_currentEnumerator.Current));
                 return;
             }
 
@@ -475,10 +475,10 @@ namespace FXl
             // -1 and length 0.
             if (_currentCount == 0)
             {
-                RaiseResultFound(new gXp.JXW(new jXK.kXS(Quaratia.Component.SearchMatchType.NotFound, null, Guid.Empty, -1, 0, _options)));
+                RaiseResultFound(new SearchEvents.SearchMatchEventArgs(new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.NotFound, null, Guid.Empty, -1, 0, _options)));
                 return;
             }
-            RaiseResultFound(new gXp.JXW(new jXK.kXS(Quaratia.Component.SearchMatchType.Finish, null, Guid.Empty, -1, 0, _options)));
+            RaiseResultFound(new SearchEvents.SearchMatchEventArgs(new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.Finish, null, Guid.Empty, -1, 0, _options)));
         }
 
         #endregion

@@ -231,7 +231,7 @@ namespace OSb
                     case Quaratia.Platform.Direction.None:
                         // With no direction, the square is offset along the point's angle plus the
                         // shape rotation. At 0 degrees, X shifts by -4 and Y by 0.
-                        double angle = (Sxuj.SxuC.FWB9(Info.cWB8(oyXq, false)) + shape.Rotation) *
+                        double angle = (Shapes.Arcs.ArcShape.ToDrawingAngle(((Shapes.Arcs.ArcShape)Info).GetAngle(oyXq, false)) + shape.Rotation) *
                                        Math.PI / 180d;
                         rect.X = rect.X - (1d + Math.Sin(angle)) * 0.5 * 8d;
                         rect.Y = rect.Y + -(1d - Math.Cos(angle)) * 0.5 * 8d;
@@ -270,7 +270,7 @@ namespace OSb
                     case Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2:
                         // Speech anchors use one cursor when their side is vertical and the other
                         // cursor otherwise.
-                        if (G2e.a2K.Vertical(Info.QWBb(oyXq == Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1)))
+                        if (G2e.a2K.Vertical(((Shapes.Speech.SpeechBubble)Info).GetAnchorSide(oyXq == Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1)))
                         {
                             return bxT8.rxTa.gWbs();
                         }
@@ -314,7 +314,7 @@ namespace OSb
                         {
                             // The anchor side is read once at drag start, so SnapAnchorToEdge
                             // keeps the anchor on the side it started from.
-                            anchorSide = Info.nWBD();
+                            anchorSide = ((Shapes.Speech.SpeechBubble)Info).GetNotchSide();
                         }
                         anchorBounds = Info.lWB3(oyXq, anchorSide,
                             shape.Rect,

@@ -21,7 +21,7 @@ namespace OSb
 			    {
 			        // With no fixed direction the marker's angle is computed from the shape info
 			        // for this point.
-			        case Direction.None: angle = Sxuj.SxuC.FWB9(((Sxuj.SxuC)Info).cWB8(oyXq, false)); break;
+			        case Direction.None: angle = Shapes.Arcs.ArcShape.ToDrawingAngle(((Shapes.Arcs.ArcShape)Info).GetAngle(oyXq, false)); break;
 			        case Direction.Left: angle = 270d; break;
 			        case Direction.Right: angle = 90d; break;
 			        case Direction.Down: angle = 180d; break;
@@ -37,10 +37,10 @@ namespace OSb
 				{
 					// Every arrow kind, left or right, single or double, reports Down.
 					case SmartPoint.RightArrow: case SmartPoint.LeftArrow: case SmartPoint.LeftDoubleArrow: case SmartPoint.RightDoubleArrow: return Direction.Down;
-					case SmartPoint.SpeechAnchor1: case SmartPoint.SpeechAnchor2: return ((VxuT.MxuG)Info).QWBb(oyXq == SmartPoint.SpeechAnchor1);
+					case SmartPoint.SpeechAnchor1: case SmartPoint.SpeechAnchor2: return ((Shapes.Speech.SpeechBubble)Info).GetAnchorSide(oyXq == SmartPoint.SpeechAnchor1);
 					case SmartPoint.SpeechNotchPoint:
 					    vxqL notch = Info.JWBG[SmartPoint.SpeechNotchPoint];
-					    gxqi.Qxqy r = ((VxuT.MxuG)Info).NWB7;
+					    gxqi.Qxqy r = ((Shapes.Speech.SpeechBubble)Info).Bounds;
 					    // The notch's side is tested against the shape rectangle in this order:
 					    // above, below, left, right. A notch inside the rectangle falls back to
 					    // Up. Height and Width are compared as if they were the bottom and right

@@ -292,7 +292,7 @@ namespace PM6
 				}
 				if (FMzQ() && !zMzx().FitToContent)
 				{
-					iMju().Add(mMz1().T0gR(), false);
+					iMju().Add(mMz1().qgFG(), false);
 				}
 			}
 		}

@@ -398,7 +398,7 @@ namespace PM6
 
 		public bool IsSelected( YJv.oJ2 item, bool deep = false, bool excludeDeepRoot = false )
 		{
-			return this.Selection.Contains( item, deep, excludeDeepRoot );
+			return this.Selection.IsContainedOrNested( item, deep, excludeDeepRoot );
 		}
 
 		public bool IsOnlySelected( YJv.oJ2 item )

@@ -6,7 +6,6 @@ using System.IO;
 using Quaratia;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.Package;
 using Quaratia.Platform;
 
 using vxqL = global::Geometry.Vector2D;
@@ -36,16 +35,16 @@ namespace PM6
                 {
                     if (context.badRdo.ContainsInnerRepeater)
                     {
-                        g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)), Editor.PointToScreen(context.badRdo.Location + offset + new vxqL(10.0, 0.0)), true);
+                        g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)), Editor.PointToScreen(((YJv.oJ2)context.badRdo).Location + offset + new vxqL(10.0, 0.0)), true);
                         return;
                     }
-                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.OT36, global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(context.badRdo.CircularChainIds, new YgM.igb<Guid, string>(context.ezu)), false), Editor.PointToScreen(context.badRdo.Location + offset + new vxqL(10.0, 0.0)), true);
+                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.OT36, global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(context.badRdo.CircularChainIds, new YgM.igb<Guid, string>(context.ezu)), false), Editor.PointToScreen(((YJv.oJ2)context.badRdo).Location + offset + new vxqL(10.0, 0.0)), true);
                     return;
                 }
                 context.badScreenshot = Wgh.zgc.dTqq<Screenshot>(data.Diagram.T0wv<Screenshot>(true, false, true), new HgT.ag8<Screenshot>(context.ezv));
                 if (context.badScreenshot != null)
                 {
-                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.CT3r, global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(context.badScreenshot.CircularChainIds, new YgM.igb<Guid, string>(context.ezw)), true), Editor.PointToScreen(context.badScreenshot.Location + offset + new vxqL(10.0, 0.0)), true);
+                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.CT3r, global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(context.badScreenshot.CircularChainIds, new YgM.igb<Guid, string>(context.ezw)), true), Editor.PointToScreen(((YJv.oJ2)context.badScreenshot).Location + offset + new vxqL(10.0, 0.0)), true);
                     return;
                 }
                 // A repeater in the pasted data is refused with the same message used for an inner
@@ -53,7 +52,7 @@ namespace PM6
                 Repeater repeater = Wgh.zgc.dTqq<Repeater>(data.Diagram.T0wv<Repeater>(true, false, false), new HgT.ag8<Repeater>(context.ezx));
                 if (repeater != null)
                 {
-                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)), Editor.PointToScreen(repeater.Location + offset + new vxqL(10.0, 0.0)), true);
+                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)), Editor.PointToScreen(((YJv.oJ2)repeater).Location + offset + new vxqL(10.0, 0.0)), true);
                     return;
                 }
                 foreach (YJv.oJ2 current in data.Diagram.DiagramObjects)
@@ -102,8 +101,8 @@ namespace PM6
                     }
                 }
                 fcl.Dcr location = Editor.Client.qCQ9();
-                bool samePage = location.dvwI == data.L0PC();
-                bool sameContainer = location.hvwQ == data.J0PI() && Editor.GetActiveDiagram().EmsJ() == data.X0PQ();
+                bool samePage = location.First == data.L0PC();
+                bool sameContainer = location.Third == data.J0PI() && Editor.GetActiveDiagram().EmsJ() == data.X0PQ();
                 // Pasting from another page into the same container can offer to select the
                 // existing objects instead. Choosing OK selects them and stops the paste.
                 if (fromClipboard && !samePage)

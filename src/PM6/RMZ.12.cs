@@ -78,8 +78,8 @@ namespace PM6 {
                                 // Per-view scale is the view size divided by the document size.
                                 // For example, with an image at x 10 shown at double size, an
                                 // overlap starting at x 30 gives a view offset of (30-10)*2 = 40.
-                                global::Quaratia.SizeD scale = image.y0hl(view) / image.Size;
-                                tMn6(KMnX(cropInfo.viewToStyles, view), cropped, image.L0hQ(view) + (overlap.Location - image.Location) * scale);
+                                global::Quaratia.SizeD scale = image.y0hl(view) / ((YJv.oJ2)image).Size;
+                                tMn6(KMnX(cropInfo.viewToStyles, view), cropped, image.L0hQ(view) + (overlap.Location - ((YJv.oJ2)image).Location) * scale);
                                 KMnY(KMnX(cropInfo.viewToStyles, view), cropped, overlap.Size * scale);
                             }
                             added = cropped;
@@ -140,7 +140,7 @@ namespace PM6 {
                 // Every piece is cut from this working copy, not from the selected image. The
                 // original stays unchanged until the undoable change set replaces it.
                 Quaratia.DocumentModel.Objects.ImageBox source = original.CopyImageForCrop(default(gxqi.Qxqy));
-                gxqi.Qxqy rect = source.Rect;
+                gxqi.Qxqy rect = ((YJv.oJ2)source).Rect;
                 System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox> columns = new System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox>();
                 // Clamps the split offset so it is never negative. A creation point left of the
                 // image gives 0, and the range check below then rejects it.
@@ -203,7 +203,7 @@ namespace PM6 {
                         // rect is reassigned to the column's rect, so top is measured from each
                         // column's own top. The vertical scale uses the column height, not the
                         // original image height.
-                        rect = column.Rect;
+                        rect = ((YJv.oJ2)column).Rect;
                         Quaratia.DocumentModel.Objects.ImageBox topPart = (Quaratia.DocumentModel.Objects.ImageBox)column.Copy(column.Vmsi());
                         topPart.G0hG(new global::Quaratia.SizeD(topPart.Width, top), true, true);
                         foreach (Jm8.Pma view in RFO.SF0.J0xZ(diagram)) {

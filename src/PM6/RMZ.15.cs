@@ -49,7 +49,7 @@ namespace PM6
 				// master's.
 				gYu.LYq lYq = this.JMS6(diagram, diagram.DiagramObjects, false, out System.Guid[] array, true, true);
 				Dictionary<YJv.oJ2, YJv.oJ2> oldToNew = new Dictionary<YJv.oJ2, YJv.oJ2>();
-				List<YJv.oJ2> dmObjects = Wgh.zgc.ITqD<YJv.oJ2>(lYq.Diagram.DiagramObjects.M0Wx(tJh.Vmsi(), oldToNew, didRemapIds: false));
+				List<YJv.oJ2> dmObjects = Wgh.zgc.ITqD<YJv.oJ2>(lYq.Diagram.DiagramObjects.M0Wx(tJh.Vmsi(), oldToNew, keepGuids: false));
 				// A deep map also covers objects nested inside the copies, so overrides on inner
 				// objects can find their copy.
 				Dictionary<YJv.oJ2, YJv.oJ2> oldToNewDeep = NJe.DJK.NTpp(oldToNew);
@@ -201,7 +201,7 @@ namespace PM6
 				// step.
 				gYu.LYq lYq = this.JMS6(diagram, diagram.DiagramObjects, false, out System.Guid[] array, true, true);
 				Dictionary<YJv.oJ2, YJv.oJ2> oldToNew = new Dictionary<YJv.oJ2, YJv.oJ2>();
-				List<YJv.oJ2> list3 = Wgh.zgc.ITqD<YJv.oJ2>(lYq.Diagram.DiagramObjects.M0Wx(tJh.Vmsi(), oldToNew, didRemapIds: true));
+				List<YJv.oJ2> list3 = Wgh.zgc.ITqD<YJv.oJ2>(lYq.Diagram.DiagramObjects.M0Wx(tJh.Vmsi(), oldToNew, keepGuids: true));
 				// With one state or fewer the panel itself is deleted; otherwise only the first
 				// state is split off and the remaining states stay on the panel, so the new
 				// objects go one layer above it.

@@ -289,7 +289,7 @@ namespace PM6 {
                 {
                     YJv.oJ2 item = objects.Current;
 
-                    styles.Add(item.p00y());
+                    styles.UnionWith(item.p00y());
 
                     IFe.lFK interactions = item.jCaS();
 
@@ -424,7 +424,7 @@ namespace PM6 {
             {
                 // Masters used inside the library item are copied in first, so the placed objects
                 // resolve to existing masters.
-                System.Collections.Generic.List<vzf.wzO> dependentMasters = Wgh.zgc.ITqD<vzf.wzO>(Wgh.zgc.bTuF<vzf.wzO>(libraryItem.uCEn().Dm0R(), (vzf.wzO v) => dependentMasterIds.xsr(v.PackageId)));
+                System.Collections.Generic.List<vzf.wzO> dependentMasters = Wgh.zgc.ITqD<vzf.wzO>(Wgh.zgc.bTuF<vzf.wzO>(libraryItem.uCEn().Dm0R(), (vzf.wzO v) => dependentMasterIds.Contains(v.PackageId)));
 
                 data.BtSE().S0dM(dependentMasters);
                 SywF.ReloadMissingPackages(dependentMasterIds);

@@ -125,7 +125,7 @@ namespace PM6
             {
                 using (EnterContext(context, true))
                 {
-                    DMSo(context);
+                    DrawOverlay(context);
                 }
                 selectionBounds = AMjF();
             }
@@ -142,7 +142,7 @@ namespace PM6
             {
                 using (EnterContext(context, true))
                 {
-                    xMS8(context, selectionBounds);
+                    DrawSnapMatches(context, selectionBounds);
                 }
             }
             // The layer map filled by eMNf is discarded and replaced before the widget items are
@@ -337,7 +337,7 @@ namespace PM6
                     }
                     else
                     {
-                        rect = dynamicPanel.Rect.WWyQ();
+                        rect = ((YJv.oJ2)dynamicPanel).Rect.WWyQ();
                     }
                     dynamicPanel.RenderBackground(panelContext, rect, panelDiagram);
                 }

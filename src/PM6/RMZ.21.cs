@@ -38,7 +38,7 @@ namespace PM6
         {
             JOT.cOG editor = vMLB();
             editor.ReadOnly = !IsEditable();
-            DxT6.rxTZ state = ((vxTb.INamespaceContainer)editor).cCh3();
+            DxT6.rxTZ state = ((vxTb.INamespaceContainer)editor).GetNamespace();
             Controller.BWDa(state);
             Capabilities = state.Capabilities;
         }
@@ -85,7 +85,7 @@ namespace PM6
             vxTb.INamespaceContainer editor = (vxTb.INamespaceContainer)vMLB();
             // The state is read before the editor is reset and hidden, because afterwards it would
             // no longer hold the edited values.
-            DxT6.rxTZ state = editor == null ? null : editor.cCh3();
+            DxT6.rxTZ state = editor == null ? null : editor.GetNamespace();
             controller.pWDg(state);
             eMLs().Blur();
             eMLs().Visible = false;

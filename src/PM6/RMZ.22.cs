@@ -90,7 +90,7 @@ namespace PM6
                 {
                     EndEdit(true);
                 }
-                oM60();
+                CloseOpenContainers();
                 if (Pyho != null)
                     Pyho.G0tg(null);
                 // Editing the root diagram is stored as null, so Pyho is set only for a nested
@@ -222,6 +222,11 @@ namespace PM6
             uyh9 = value;
         }
 
+        private void WMrC()
+        {
+            HMLN(false);
+        }
+
         public RUk.lUN XM6J()
         {
             // A nested call returns null; only the outermost caller holds the guard, and disposing
@@ -295,11 +300,11 @@ namespace PM6
                 // rest.
                 if (!cMjt().fCUM())
                 {
-                    handled = iM6h();
+                    handled = TryExitEditing();
                     if (!handled)
-                        handled = TMYL(e, context);
+                        handled = DispatchToEditControls(e, context);
                     if (!handled)
-                        handled = KM6w(e, context);
+                        handled = HandleMouseUp(e, context);
                     if (!handled)
                     {
                         Layer layerBefore = GetActiveLayer();

@@ -327,7 +327,7 @@ namespace PM6
 			global::MelsaVanLib.Edits.CommandEditBase changes = this.fMUv(LJz.DiagramObjectExtensions.Unlocked(this.Selection, true), true, Quaratia.DocumentModel.RetainAnn.All);
 			this.mMUh(changes, true);
 			if (diagram != null)
-				changes.ClientState.yvwE = diagram.EmsJ();
+				changes.ClientState.Second = diagram.EmsJ();
 			using (global::MelsaVanLib.Edits.CommandEditBase.CreateCombineScope())
 			{
 				this.SywF.PasteData(copied, false, default(global::Geometry.Vector2D), false, false);

@@ -120,7 +120,7 @@ namespace PM6
             // the full set including them. The scope is disposed only after every item has moved.
             using (RUk.lUN scope = yyh2.UvyC(out List<Connector> connectors))
             {
-                move.objects.Add(connectors);
+                move.objects.UnionWith(connectors);
                 foreach (var item in move.objects)
                 {
                     item.Move(move.offset, move.objects, Diagram.uCEn().EditAllAdaptive, false, true);
@@ -594,7 +594,7 @@ namespace PM6
                 else
                 {
                     gxqi.Qxqy centered = exQj.dxQC.Center(bounds, VisibleArea);
-                    location = centered.Location.Clamp(global::Geometry.Vector2D.Zero) - bounds.Location;
+                    location = centered.Location.Min(global::Geometry.Vector2D.Zero) - bounds.Location;
                 }
 
                 PasteData(package, false, location.Value, true, false);

@@ -326,7 +326,7 @@ namespace PM6
 				uyUP = new List<oJ2>();
 				Selection.w0Wp(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnSelectionItemAdded));
 				Selection.m0Wj(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnSelectionItemRemoved));
-				Selection.p0mj(new EventHandler<Tvu<oJ2>>(OnSelectionReset));
+				Selection.CollectionChanged += new EventHandler<Tvu<oJ2>>(OnSelectionReset);
 			}
 
 			private void OnSelectionItemAdded(object sender, global::Events.IndexedValueEventArgs<oJ2> e)

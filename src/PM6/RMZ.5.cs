@@ -155,7 +155,7 @@ namespace PM6
                     var converter = global::Quaratia.SizeD.Ten;
                     // The repeater's fit rect is widened to include its location, converted
                     // through global::Quaratia.SizeD.Ten, so the outline always covers the origin.
-                    result = exQj.dxQC.Em6r(converter.ToRect(repeater.Location), repeater.GetFitRect(), true);
+                    result = exQj.dxQC.Em6r(converter.ToRect(((YJv.oJ2)repeater).Location), repeater.GetFitRect(), true);
                 }
                 return (result + container.OffsetToEditorDiagram(Diagram)) * BMAA();
             }
@@ -313,7 +313,7 @@ namespace PM6
                 // Panels other than the current one are drawn with isCurrent set to false. The
                 // current dynamic panel is drawn afterwards with true, so its marker lines are
                 // drawn over the others.
-                foreach (var panel in Wgh.zgc.bTuF(panels, eMrg))
+                foreach (var panel in Wgh.zgc.bTuF(panels, IsOtherDynamicPanel))
                 {
                     tMNd(context, panel.CurrentPanelDiagram, false);
                     if (showFitArea)
@@ -410,6 +410,37 @@ namespace PM6
             foreach (var shape in Wgh.zgc.ATu5<pM1.mM5>(GS2.ZoneExtensions.Enabled(oyw2)))
             {
                 uMNS(paths, shape, context);
+            }
+        }
+
+        /// <summary>
+        /// True only when sMjZ is false, the editor is selected or highlighted, and a dynamic
+        /// panel is open.
+        /// </summary>
+        private bool aMre()
+        {
+            if (sMjZ())
+            {
+                return false;
+            }
+            if (!IsSelected() && !IsHighlighted())
+            {
+                return false;
+            }
+            return GetOpenDynamicPanel() != null;
+        }
+
+        /// <summary>
+        /// Draws the zones of the pM1.mM5 modes: XMNe collects them by level, and the visible
+        /// ones are drawn lowest level first.
+        /// </summary>
+        private void vMND(IContext context)
+        {
+            var paths = new SortedDictionary<int, List<Path>>();
+            XMNe(context, paths);
+            foreach (Path item in GS2.ZoneExtensions.Visible(paths))
+            {
+                item.Render(context);
             }
         }
 

@@ -43,10 +43,9 @@ namespace PM6
 		{
 			cSr.DiagramMode owner = (cSr.DiagramMode)source;
 			Ix7j.jx7C context = (Ix7j.jx7C)renderContext;
-			// Unlike uMNS, this variant applies no clip test. It draws or collects only zones for
-			// which cNCh() is false, and only while Client.cCQu() holds; otherwise the sequence is
-			// empty.
-			IEnumerable<LSO.Zone> zones = zgc.bTuF<LSO.Zone>(owner.HotZones, (LSO.Zone zone) => Client.cCQu() && !zone.cNCh());
+			// Unlike uMNS, the filter runs before the level check, so DrawingHotZone zones and
+			// zones outside the clip area never reach zonesByLevel at any level.
+			IEnumerable<LSO.Zone> zones = zgc.bTuF<LSO.Zone>(owner.HotZones, (LSO.Zone zone) => !(zone is MS3.DrawingHotZone) && zone.GetBounds().fWyr(context.FCyP()));
 			foreach (LSO.Zone zone in zgc.JT4o<LSO.Zone>(zones))
 			{
 				if (zone.GetPriority() <= 1 && zone.Visible)
@@ -330,7 +329,7 @@ namespace PM6
 			objects = zgc.ITqD<YJv.oJ2>(objects);
 			if (Client.cCQu())
 			{
-				Kyty.Add(objects);
+				Kyty.UnionWith(objects);
 				return;
 			}
 			Ix7j.jx7C scope = GetOrCreateContext(ref context);

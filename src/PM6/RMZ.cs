@@ -528,7 +528,7 @@ namespace PM6 {
                 while (pathEnumerator.MoveNext()) {
                   var referenceId = pathEnumerator.Current;
                   Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference = (Quaratia.DocumentModel.Objects.ReferenceDiagramObject)diagram.DiagramObjects.R0WF(referenceId);
-                  offset = offset + (reference.LocationInDiagram + reference.OffsetToEditorDiagram(diagram));
+                  offset = offset + (((YJv.oJ2)reference).LocationInDiagram + reference.OffsetToEditorDiagram(diagram));
                   diagram = reference.Diagram;
                 }
               } finally {
@@ -572,6 +572,25 @@ namespace PM6 {
         }
       } finally {
         linkEnumerator?.Dispose();
+      }
+    }
+    static RMZ() {
+      VxDz.txDm.oWct5B();
+      // The canvas is 20000 by 20000 units; EyhS holds the auto-scroll steps (see rM68).
+      BywI = new global::Quaratia.SizeD(20000.0, 20000.0);
+      EyhS = new double[] { 0.0, 2.0, 5.0, 10.0, 25.0, 50.0, 100.0, 100.0, 100.0, 100.0, 100.0, 150.0 };
+    }
+
+    /// <summary>
+    /// One drawing layer of the editor on its host (OMpT), covering the whole canvas; the host
+    /// calls back raiseLabel to paint it.
+    /// </summary>
+    internal sealed class lWy : lxqj.DiagramBase {
+      /// <summary>Toggled to change the layer's state so that its next invalidation redraws.</summary>
+      internal bool vsC;
+
+      public lWy(RMZ editor, string name, Hg3.agl<object, rvy.pvb> raiseLabel, bool displayable, bool archived)
+        : base(name, editor.OMpT(), BywI, raiseLabel, displayable, archived) {
       }
     }
   }

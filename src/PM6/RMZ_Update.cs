@@ -259,14 +259,14 @@ namespace PM6
       }
     }
 
-    public IEnumerable<DiagramObject> DiagramObjects
+    public IEnumerable<YJv.oJ2> DiagramObjects
     {
       get
       {
         if (Diagram == null)
-          return Enumerable.Empty<DiagramObject>();
+          return Enumerable.Empty<YJv.oJ2>();
 
-        IEnumerable<DiagramObject> objects;
+        IEnumerable<YJv.oJ2> objects;
         if (GetOpenContainerWidget() != null && wMAo())
           objects = GetActiveDiagram().DiagramObjects;
         else if (FMzQ())
@@ -274,22 +274,18 @@ namespace PM6
         else
           objects = Diagram.DiagramObjects;
 
-        // Hidden objects are left out, both from the main list and from the containers returned by
-        // GetOpenEditContainers.
+        // Objects of the open edit containers are walked into through XMnh.
         return XMnh(objects, GetOpenEditContainers());
       }
     }
 
-    private IEnumerable<DiagramObject> XMnh(IEnumerable<DiagramObject> a, IEnumerable<Quaratia.DocumentModel.Objects.IEditContainer> b)
+    private IEnumerable<YJv.oJ2> XMnh(IEnumerable<YJv.oJ2> diagramObjects, IEnumerable<Quaratia.DocumentModel.Objects.IEditContainer> activeContainers)
     {
-      foreach (var d in a)
-        if(!d.DiagramObject.DiagramProperties.Hidden)
-          yield return d;
-      foreach (Quaratia.DocumentModel.Objects.IEditContainer div in b)
-        foreach (DiagramObject d in div.DiagramObjects)
-          if (!d.DiagramObject.DiagramProperties.Hidden)
-            yield return d;
-
+      RMZ.sv result = new RMZ.sv(-2);
+      result.ffo = this;
+      result.ffm = diagramObjects;
+      result.ffn = activeContainers;
+      return result;
     }
 
     public IEnumerable<YJv.oJ2> mMpz()
@@ -314,7 +310,7 @@ namespace PM6
       return Diagram.p0tW();
     }
 
-    private IEnumerable<DiagramObject> WMXM()
+    private IEnumerable<YJv.oJ2> WMXM()
     {
       return GetActiveDiagram() != null ? LJz.DiagramObjectExtensions.TopLevelObjects(GetActiveDiagram().DiagramObjects, GetActiveLayer(), false) : LJz.DiagramObjectExtensions.TopLevelObjects(DiagramObjects, GetActiveLayer(), false);
     }
@@ -350,7 +346,7 @@ namespace PM6
       pMSf(true);
       this.GMNj(true);
       // Pyh8 holds lWM1 only while pMSf and GMNj run, then takes the negated value of GetContainerPaddingOffset.
-      Pyh8 = (global::Geometry.Vector2D)(-(int)GetContainerPaddingOffset());
+      Pyh8 = -GetContainerPaddingOffset();
     }
 
     private List<Vp0.Gpt> UMXW() { return wytB; }
@@ -383,7 +379,7 @@ namespace PM6
     /// </summary>
     public void SMns()
     {
-      using (RUk.lUN.kTWc(lMrk, uytu))
+      using (RUk.lUN.kTWc(SetSuppressed, uytu))
       {
         foreach (Vp0.Gpt lh in UMXW())
         {

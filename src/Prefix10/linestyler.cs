@@ -4,6 +4,8 @@ using System.Linq;
 using Quaratia.Platform;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
+using Shadow = global::VrxX.brxf;
+using LineEnds = global::Rrkv.frkh;
 
 namespace Prefix10 {
 
@@ -540,7 +542,7 @@ namespace Prefix10 {
       List<Curve> fill = curves.ToList();
       Shadow shadow = shapeStyle.InnerShadow;
       if (shadow.On)
-        FillCurves = Curve.OffsetLoops(new List<List<Curve>> { fill }, shadow.GetOffset()).First();
+        FillCurves = Curve.OffsetLoops(new List<List<Curve>> { fill }, shadow.kc2q()).First();
       FillSegments.AddRange(fill.Where(segment => !segment.IsTiny(0.0001)).Select(segment => segment.ToPathSegment()));
     }
 
@@ -1235,14 +1237,14 @@ namespace Prefix10 {
       if (drawShadow) {
         List<RenderPath> paths = shadowPaths();
         Shadow shadow = ((IFillStyle)style).InnerShadow;
-        Vector offset = shadow.GetOffset();
+        Vector offset = shadow.kc2q();
         // The frame reaches past the bounds by the largest of the offset, the blur and the spread.
         // Then the shadow drawn from its inner edge covers the whole fill.
         double extent = Math.Max(offset.Length(), Math.Max(shadow.BlurRadius, shadow.Spread));
         var frame = new RenderPath(null, BoxModel.BorderBox);
         frame.AddRectangle((IRect)(bounds + extent));
         paths.Add(frame);
-        offset = shadow.GetOffset();
+        offset = shadow.kc2q();
         Rect shadowBounds = !MathEx.IsZero(offset.Length(), 1e-05) && MathEx.IsZero(shadow.Spread, 1e-05) ? bounds : bounds + 1.0;
         target.DrawInnerShadow(shadowBounds, paths, shadow.Spread + ((IBorderStyle)style).BorderWidth, shadow);
       }

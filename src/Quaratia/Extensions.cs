@@ -6,7 +6,7 @@ namespace Quaratia
 	{
 		private static void WriteRemoveSortFromRepeater( this object action, object output, object context )
 		{
-			var writer = (yRh.ufv.Qfh)output;
+			var writer = (ufv.Qfh)output;
 			writer.OF6y( "Remove Sort from Repeater", false );
 			using( writer.s2i9() )
 			{
@@ -42,7 +42,7 @@ namespace Quaratia
 
 		private static void WriteSetRepeaterToPage( this object action, object output, object context )
 		{
-			var writer = (yRh.ufv.Qfh)output;
+			var writer = (ufv.Qfh)output;
 			writer.OF6y( "Set Repeater/List to Page", false );
 			using( writer.s2i9() )
 			{
@@ -77,7 +77,7 @@ namespace Quaratia
 
 		private static void WriteSetItemsPerRepeaterPage( this object action, object output, object context )
 		{
-			var writer = (yRh.ufv.Qfh)output;
+			var writer = (ufv.Qfh)output;
 			writer.OF6y( "Set Items per Repeater/List Page", false );
 			using( writer.s2i9() )
 			{
@@ -118,7 +118,7 @@ namespace Quaratia
 
 		private static void WriteWait( this object action, object output, object context )
 		{
-			( (yRh.ufv.Qfh)output ).o2if( "Wait", ( (Quaratia.DocumentModel.Interaction.IxWaitAction)action ).WaitTime, false );
+			( (ufv.Qfh)output ).o2if( "Wait", ( (Quaratia.DocumentModel.Interaction.IxWaitAction)action ).WaitTime, false );
 		}
 
 		private static void WriteAction( this object action, object output, object context )
@@ -126,7 +126,7 @@ namespace Quaratia
 			// The state object carries the writer into the callback passed to h2is, which writes
 			// the action body after the description and kind are written.
 			var state = new aiq();
-			state.writer = (yRh.ufv.Qfh)output;
+			state.writer = (ufv.Qfh)output;
 			state.writer.f2iK( "desc", ftc.utL.qgHJ( ( (Quaratia.DocumentModel.Interaction.IxAction)action ).Description, true ), false, false );
 			state.writer.OF6y( "Action", false );
 			state.writer.h2is( new gHU.FHJ( state.hxx ) );
@@ -136,7 +136,7 @@ namespace Quaratia
 		{
 			( (Quaratia.DocumentModel.Interaction.IxFireEventsAction)action ).UpdateFlags();
 
-			var writer = (yRh.ufv.Qfh)output;
+			var writer = (ufv.Qfh)output;
 			writer.OF6y( "Raise/Fire Events", false );
 			using( writer.s2i9() )
 			{
@@ -208,7 +208,7 @@ namespace Quaratia
 			// optional operands without checking them first.
 			if( (MryA.pryg)expression == null )
 			{
-				( (yRh.ufv.Qfh)output ).jF6f();
+				( (ufv.Qfh)output ).jF6f();
 				return;
 			}
 
@@ -237,7 +237,7 @@ namespace Quaratia
 
 		public static void WriteArray( this object expression, object output, object context )
 		{
-			var writer = (yRh.ufv.Qfh)output;
+			var writer = (ufv.Qfh)output;
 			var expr = (Quaratia.DocumentModel.Expressions.ArrayExpr)expression;
 			var hrc = (NtI.rt9)context;
 			// Operands are written in index order from 0 to NumOperands - 1, so their order in the
@@ -253,7 +253,7 @@ namespace Quaratia
 
 		public static void WriteBinary( this object expression, object output, object context )
 		{
-			var writer = (yRh.ufv.Qfh)output;
+			var writer = (ufv.Qfh)output;
 			var expr = (Quaratia.DocumentModel.Expressions.BinaryExpr)expression;
 			var hrc = (NtI.rt9)context;
 			// Left is written before Right; a reader relies on this order to tell the operands
@@ -267,7 +267,7 @@ namespace Quaratia
 
 		public static void WriteBlock( this object expression, object output, object context )
 		{
-			var writer = (yRh.ufv.Qfh)output;
+			var writer = (ufv.Qfh)output;
 			var block = (Quaratia.DocumentModel.Expressions.Block)expression;
 			var hrc = (NtI.rt9)context;
 			// A block writes only its inner expression, wrapped in its own scope.

@@ -25,6 +25,8 @@ using Quaratia.Platform.Providers;
 using Quaratia.Platform.Widgets;
 using AxColor = global::XrKJ.WrKo;
 using AxFont = global::orKY.DrKi;
+using Shadow = global::VrxX.brxf;
+using LineEnds = global::Rrkv.frkh;
 
 namespace Quaratia
 {

@@ -240,11 +240,11 @@ namespace Xxqn
 		{
 			double startAngle = 210;
 			double endAngle = 240;
-			Sxuj.SxuC pie = shape as Sxuj.SxuC;
+			Shapes.Arcs.ArcShape pie = shape as Shapes.Arcs.ArcShape;
 			if (pie != null)
 			{
-				startAngle = pie.oWBF;
-				endAngle = pie.UWBV;
+				startAngle = pie.StartAngle;
+				endAngle = pie.EndAngle;
 			}
 			// Quadrants are numbered 1 to 4 from the angle; 0–89.99 maps to 1. The angles are
 			// expected to lie in [0, 360), otherwise the index misses the loop's range.

@@ -38,7 +38,7 @@ namespace YJv
                 iie.SetStateStyle(oldState, true, force);
                 // Visibility is only ever set back to hidden here. A widget that was visible keeps
                 // whatever state the update gave it.
-                if (doUpdate && !oldVisible) iie.y0yn(false);
+                if (doUpdate && !oldVisible) iie.ForceVisible = false;
                 if (doUpdate && hasOverridenImage) iie.r00O().Image = oldImage;
                 // The drawing-chain flag is restored unconditionally, even when doUpdate is false.
                 iie.q0sS.IsResolvingStyle = oldBlockDrawingChain;

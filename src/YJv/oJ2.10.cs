@@ -100,5 +100,82 @@ namespace YJv
                 k0hw(false, null);
             }
         }
+
+        /// <summary>
+        /// Shown only while its own flag is set and every holding object is shown too (twins:
+        /// Quaratia.DocumentModel.Objects.ObjectBase.Visible on the same flag u0ss, GraffleObject).
+        /// The caches are dropped before the flag changes; an overridden value tells no listener.
+        /// </summary>
+        public bool Visible
+        {
+            get { return u0ss.Value && (JCa9() == null || JCa9().Visible); }
+            set
+            {
+                if (u0ss.Value == value)
+                {
+                    return;
+                }
+                u0hF(false, true);
+                u0ss.Value = value;
+                if (!u0ss.Overridden)
+                {
+                    OnVisibleChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the view settings show the object (twin: Quaratia.DiagramObject.VisibleFromSettings
+        /// on the same flag s0sJ). Changed like Visible.
+        /// </summary>
+        public bool VisibleFromSettings
+        {
+            get { return s0sJ.Value; }
+            set
+            {
+                if (s0sJ.Value == value)
+                {
+                    return;
+                }
+                u0hF(false, true);
+                s0sJ.Value = value;
+                if (!s0sJ.Overridden)
+                {
+                    OnVisibleChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// True when the object is drawn: visible, placed and shown by the view settings, with its
+        /// holder and its layer drawn too (twins: ObjectBase.IsAggregate, GraffleObject.Dynamic).
+        /// Kept in K0sm until the caches are cleared; the cache is set before the checks, so a
+        /// holder or layer that asks back sees a settled value.
+        /// </summary>
+        public bool m0yf()
+        {
+            if (K0sm.HasValue)
+            {
+                return K0sm.Value;
+            }
+            K0sm = true;
+            if (!Visible || !Placed || !VisibleFromSettings)
+            {
+                K0sm = false;
+                return K0sm.Value;
+            }
+            oJ2 parent = JCa9();
+            if (parent != null && !parent.m0yf())
+            {
+                K0sm = false;
+                return K0sm.Value;
+            }
+            Quaratia.DocumentModel.Objects.Layer layer = X0TH();
+            if (layer != null && !layer.m0yf())
+            {
+                K0sm = false;
+            }
+            return K0sm.Value;
+        }
     }
 }

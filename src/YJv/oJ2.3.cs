@@ -241,7 +241,7 @@ namespace YJv
             oJ2 root = this.i0MM();
             if (root != null)
             {
-                root.N0ho();
+                root.InvalidateArea();
             }
         }
 

@@ -49,10 +49,15 @@ namespace YJv
 
 		public void ApplyCurrentTransform(Ix7j.jx7C transform)
 		{
+			// The holder is another object or the page itself; both apply their own transform first.
 			IDiagramObjectContainer container = R0Tc();
-			if (container != null)
+			if (container is oJ2 parent)
 			{
-				container.ApplyCurrentTransform(transform);
+				parent.ApplyCurrentTransform(transform);
+			}
+			else if (container is pJE.tJh page)
+			{
+				page.ApplyCurrentTransform(transform);
 			}
 			transform.BCxN(Location);
 		}
@@ -93,7 +98,7 @@ namespace YJv
 				{
 					k0hn(renderer);
 				}
-				IDiagramObjectContainer container = this as IDiagramObjectContainer;
+				DiagramObjectContainer container = this as DiagramObjectContainer;
 				IEnumerable<oJ2> children = container != null ? container.DiagramObjects : null;
 				global::Geometry.Vector2D origin = global::Geometry.Vector2D.Zero;
 				Layer layer = this as Layer;
@@ -204,7 +209,7 @@ namespace YJv
 				}
 			}
 			r00O().Placed = Quaratia.Constants.BoolOverride.TRUE;
-			y0yn(true);
+			ForceVisible = true;
 			VisibleFromSettings = true;
 			Visible = true;
 			// Setting Visible can still leave the object hidden when its parent is hidden, so the

@@ -327,7 +327,7 @@ namespace YJv {
             }
 
             internal IDisposable ifi(Quaratia.DocumentModel.Objects.InlineLink link) {
-                return link.G0tj();
+                return link.BeginPropChangeBatch();
             }
 
             internal bool ifj(Quaratia.DocumentModel.Objects.Layer layer) {
@@ -359,7 +359,7 @@ namespace YJv {
             }
 
             internal bool ifq(HxxX.lxxp style) {
-                return !style.WmJi().Placed;
+                return !Quaratia.Constants.BoolOverrideExtensions.True(style.WmJi().Value);
             }
 
             /// <summary>
@@ -368,7 +368,7 @@ namespace YJv {
             /// </summary>
             internal bool ifr(KeyValuePair<Guid, HxxX.lxxp> pair) {
                 if (Jxxn.nxxf.Overridden(pair.Value.WmJi())) {
-                    return !pair.Value.WmJi().Placed;
+                    return !Quaratia.Constants.BoolOverrideExtensions.True(pair.Value.WmJi().Value);
                 }
                 return true;
             }
@@ -593,7 +593,7 @@ namespace YJv {
             /// </summary>
             internal bool igo(KeyValuePair<Guid, HxxX.lxxp> pair) {
                 if (!(pair.Key == id) && Jxxn.nxxf.Overridden(pair.Value.WmJi())) {
-                    return !pair.Value.WmJi().Placed;
+                    return !Quaratia.Constants.BoolOverrideExtensions.True(pair.Value.WmJi().Value);
                 }
     
                 return true;

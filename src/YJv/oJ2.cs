@@ -391,6 +391,9 @@ namespace YJv
 
         private System.Nullable<bool> K0sm;
 
+        /// <summary>Set from outside; while set, an update that asks for a reset keeps the properties (see T0yv).</summary>
+        public bool w0s2;
+
         private bool P0s8;
 
         private bool K0so;

@@ -21,11 +21,11 @@ namespace Yl3
         public static readonly ImageAsset Default;
         public static readonly ImageAsset Missing;
 
-        private static readonly M32.D37<string, Jrb4> smallImages = new M32.D37<string, Jrb4>();
-        private static readonly M32.D37<string, Jrb4> mediumImages = new M32.D37<string, Jrb4>();
-        private static readonly M32.D37<string, Jrb4> largeImages = new M32.D37<string, Jrb4>();
-        private static readonly M32.D37<string, VectorImage> smallVectors = new M32.D37<string, VectorImage>();
-        private static readonly M32.D37<string, VectorImage> largeVectors = new M32.D37<string, VectorImage>();
+        private static readonly Caching.Lru.LruCache<string, Jrb4> smallImages = new Caching.Lru.LruCache<string, Jrb4>();
+        private static readonly Caching.Lru.LruCache<string, Jrb4> mediumImages = new Caching.Lru.LruCache<string, Jrb4>();
+        private static readonly Caching.Lru.LruCache<string, Jrb4> largeImages = new Caching.Lru.LruCache<string, Jrb4>();
+        private static readonly Caching.Lru.LruCache<string, VectorImage> smallVectors = new Caching.Lru.LruCache<string, VectorImage>();
+        private static readonly Caching.Lru.LruCache<string, VectorImage> largeVectors = new Caching.Lru.LruCache<string, VectorImage>();
 
         private readonly IO::Stream source;
         private string extension;
@@ -51,11 +51,11 @@ namespace Yl3
             return Default;
         }
 
-        private static void OnImageRemoved(object sender, s3D.P3R<string, Jrb4> e)
+        private static void OnImageRemoved(object sender, Caching.Events.EvictedEventArgs<string, Jrb4> e)
         {
             e.Value.Dispose();
         }
-        private static void OnVectorRemoved(object sender, s3D.P3R<string, VectorImage> e)
+        private static void OnVectorRemoved(object sender, Caching.Events.EvictedEventArgs<string, VectorImage> e)
         {
             e.Value.DisposeRenders();
         }
@@ -631,12 +631,12 @@ namespace Yl3
             public bool HasUnsupportedContent;
             private readonly string hash;
             private readonly brnc.HrnL svg;
-            private readonly M32.D37<xrnm.wrnp, Jrb4> renders;
+            private readonly Caching.Lru.LruCache<xrnm.wrnp, Jrb4> renders;
             private static readonly xrnm.wrnp MaxRenderSize = new xrnm.wrnp(2000d, 2000d);
 
             public VectorImage(ImageAsset image)
             {
-                renders = new M32.D37<xrnm.wrnp, Jrb4>(5, null, false);
+                renders = new Caching.Lru.LruCache<xrnm.wrnp, Jrb4>(5, null, false);
                 hash = image.GetKey();
                 svg = brnc.HrnL.cc1k(image.GetSource(), out System.Xml.XmlReader reader);
                 xrnm.wrnp viewSize;
@@ -693,7 +693,7 @@ namespace Yl3
                 // nothing new is rendered or cached.
                 if (allowAnyRender && renders.Count > 0)
                 {
-                    return FHt.jHD.d21R<Jrb4, double>(renders.L2lc(), rendered => rendered.Size.LcI6());
+                    return FHt.jHD.d21R<Jrb4, double>(renders.Values, rendered => rendered.Size.LcI6());
                 }
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
@@ -707,7 +707,7 @@ namespace Yl3
 
             public void DisposeRenders()
             {
-                foreach (Jrb4 rendered in renders.L2lc())
+                foreach (Jrb4 rendered in renders.Values)
                 {
                     rendered.Dispose();
                 }

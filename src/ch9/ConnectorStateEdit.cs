@@ -12,7 +12,7 @@ namespace ch9
         /// <summary>
         /// Creates a new edit for the specified objects and connectors
         /// </summary>
-        public ConnectorStateEdit(IEnumerable<ObjectBase> objects, Jr9.brh<Connector> connectors)
+        public ConnectorStateEdit(IEnumerable<YJv.oJ2> objects, Jr9.brh<Connector> connectors)
             : base(objects, false, null)
         {
             // The connectors are set after the base constructor so their states are kept with
@@ -24,7 +24,7 @@ namespace ch9
         /// Gets the state of the GUI editors for the specified object
         /// </summary>
         /// <returns>The state</returns>
-        public override State GetState(ObjectBase obj)
+        public override OcY.acF GetState(YJv.oJ2 obj)
         {
             // Connectors get their own state so their endpoints are restored; all other objects
             // use the base state.

@@ -244,6 +244,20 @@ namespace gM2
             myuK = (SxTg.ExTU)section;
         }
 
+        /// <summary>The menu section held in nyuQ; its builder is not in the tree yet.</summary>
+        [SpecialName]
+        public static SxTg.ExTU CyJG()
+        {
+            return nyuQ;
+        }
+
+        /// <summary>The menu section held in Fyub; its builder is not in the tree yet.</summary>
+        [SpecialName]
+        public static SxTg.ExTU qyJl()
+        {
+            return Fyub;
+        }
+
         public static void lymj(IEnumerable<InlineFrame> frames, object owner)
         {
             List<InlineFrame> frameList = Wgh.zgc.ITqD<InlineFrame>(frames);

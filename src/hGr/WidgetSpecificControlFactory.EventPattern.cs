@@ -21,6 +21,7 @@ using global::MelsaVanLib.Edits;
 using nF8;
 using IconButton = global::sWC.MWO;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using UIElement = global::Qw3.kwG;
 
 namespace hGr
 {

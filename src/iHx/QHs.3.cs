@@ -277,12 +277,12 @@ namespace iHx
             this.entriesByKey[wxDc.FxDB.bJku(16360)] = gM2.bM9.IyJ1();
             this.entriesByKey[wxDc.FxDB.bJku(17900)] = gM2.bM9.fyJP();
             this.entriesByKey[wxDc.FxDB.bJku(16554)] = gM2.bM9.NyJu();
-            this.entriesByKey[wxDc.FxDB.bJku(17962)] = gM2.bM9.iyJH();
+            this.entriesByKey[wxDc.FxDB.bJku(17962)] = gM2.bM9.TableMenuCommand;
             this.entriesByKey[wxDc.FxDB.bJku(16672)] = gM2.bM9.fyul;
             this.entriesByKey[wxDc.FxDB.bJku(18026)] = gM2.bM9.hyuW;
             this.entriesByKey[wxDc.FxDB.bJku(16798)] = gM2.bM9.lyJO();
             this.entriesByKey[wxDc.FxDB.bJku(16166)] = gM2.bM9.fyJa();
-            this.entriesByKey[wxDc.FxDB.bJku(18114)] = gM2.bM9.zyJ5();
+            this.entriesByKey[wxDc.FxDB.bJku(18114)] = gM2.bM9.TreeNodeMenuCommand;
             this.entriesByKey[wxDc.FxDB.bJku(18186)] = gM2.bM9.DyJt();
             this.entriesByKey[wxDc.FxDB.bJku(16224)] = gM2.bM9.CyJG();
             foreach (SxTg.ExTU item in this.entriesByKey.Values) {

@@ -156,7 +156,7 @@ namespace iHx
                     return;
                 }
             }
-            ets.AppSettings.XvVI(folderDialog.PMgi());
+            ets.AppSettings.LastExportFolder = folderDialog.PMgi();
             // Holds every file name handed out in this run, so two diagrams whose trimmed names
             // collide still get separate files.
             List<string> checkIfExistsList = new();
@@ -173,7 +173,7 @@ namespace iHx
                         continue;
                     }
                     dFt.oFv oFv = (dFt.oFv)item.D0Hr();
-                    Quaratia.DocumentModel.Objects.RepeaterFunctions.SetShouldCache(oFv.Diagram, true);
+                    Quaratia.DocumentModel.Objects.RepeaterFunctions.AllowEveryCache(oFv.Diagram, true);
                     oFv.s0xj(true, false, false, true);
                     string path = Path.Combine(
                         folderDialog.PMgi(),

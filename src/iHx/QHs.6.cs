@@ -160,7 +160,7 @@ namespace iHx
 
             Client.DCA6().vWNC().eWdI(Wgh.zgc.WTqi(selection, item => item is Quaratia.DocumentModel.Objects.ImageBox));
 
-            Client.DCA6().FWN3().eWdI(Wgh.zgc.WTqi(selection, ck.cnw.coq));
+            Client.DCA6().FWN3().eWdI(Wgh.zgc.WTqi(selection, item => item is Quaratia.DocumentModel.Objects.Connector));
 
             Client.DCA6().VectorEditMode.eWdI(Wgh.zgc.PTqx(Wgh.zgc.ATu5<VectorShape>(selection)));
         }

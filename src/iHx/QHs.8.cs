@@ -319,13 +319,13 @@ namespace iHx
 
         private void h30(object sender, NXU.cXX e)
         {
-            jXK.kXS current = e.YT0U().uT02();
-            if (current.BT0i())
+            SearchMatches.SearchMatchInfo current = e.YT0U().GetMatch();
+            if (current.IsTextObject())
             {
-                YJv.oJ2 item = (YJv.oJ2)current.OT03();
+                YJv.oJ2 item = (YJv.oJ2)current.GetSource();
                 if (item != null)
                 {
-                    Editor.zMYS(item, current.PT0I(), current.vT0Z(), e.YT0U().CT05());
+                    Editor.zMYS(item, current.GetStart(), current.GetLength(), e.YT0U().GetText());
                 }
             }
         }

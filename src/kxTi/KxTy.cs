@@ -4,7 +4,7 @@ namespace kxTi
     /// The client's style controller (Xdn.Controller): the merged style of the selected objects,
     /// read and written by property name, with the text alignment and format commands. Declared
     /// here under the name its callers use; build A's twin is TextFormatting.TextFormatController.
-    /// Its target half (applying the style to the focused editor) is still to be written.
+    /// Loading a target's properties into the style (A's LoadProperties) is still to be written.
     /// </summary>
     public class KxTy
     {
@@ -51,6 +51,51 @@ namespace kxTi
         public void iWDQ(uv8.Tvu<Quaratia.Constants.PName> e)
         {
             propertyChangedHandlers?.Raise(this, e);
+        }
+
+        private DxT6.rxTZ currentTarget;
+        private readonly rVz.qVm targetChangedHandlers = new rVz.qVm();
+
+        /// <summary>
+        /// The editor the style applies to: the one set by BWDa, else the default target (build
+        /// A's GetTarget). Editors compare it with themselves before they refresh from the style.
+        /// </summary>
+        public DxT6.rxTZ CWD8()
+        {
+            return currentTarget ?? IWDz as DxT6.rxTZ;
+        }
+
+        /// <summary>Makes the editor the target and tells the target-changed handlers.</summary>
+        public void BWDa(DxT6.rxTZ target)
+        {
+            if (currentTarget == target)
+            {
+                return;
+            }
+            currentTarget = target;
+            targetChangedHandlers.Raise(this, System.EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Gives the target back to the default when the editor passed is the current one (or
+        /// null is passed), as build A's ResetTarget.
+        /// </summary>
+        public void pWDg(DxT6.rxTZ target)
+        {
+            if (target == null || currentTarget == target)
+            {
+                BWDa(null);
+            }
+        }
+
+        public void wWDP()
+        {
+            CWD8().Focus();
+        }
+
+        public void eWDr(System.EventHandler handler)
+        {
+            targetChangedHandlers.Add(handler, true);
         }
 
         /// <summary>The value of a style setting by property name.</summary>

@@ -387,10 +387,10 @@ namespace nF8
                     throw new NotSupportedException(FxDB.bJku(294834));
                 }
                 oJ2 current = this.items[index];
-                // Replacing a slot counts as a change only when Qmsw reports the two objects
+                // Replacing a slot counts as a change only when Equals reports the two objects
                 // differ, or when exactly one side is null. An equal value leaves the slot and its
                 // events untouched.
-                bool changed = current != null ? !current.Qmsw(value) : value != null;
+                bool changed = current != null ? !current.Equals(value) : value != null;
                 if (changed)
                 {
                     // The replacement is a remove followed by an insert at the same index, so
@@ -412,9 +412,9 @@ namespace nF8
             }
             oJ2 item = this.items[index];
             this.items.RemoveAt(index);
-            // The target index is passed through HTBH with the bounds 0 and Count. Count is read
+            // The target index is clamped to the bounds 0 and Count. Count is read
             // after the removal, so it is already one less than before.
-            this.items.Insert(newIndex.HTBH(0, this.Count), item);
+            this.items.Insert(newIndex.Clamp(0, this.Count), item);
         }
         
         /// <summary>
@@ -529,7 +529,7 @@ namespace nF8
             // The copy is built from Vmsi of the first object, and every object in this collection
             // is added to it.
             JFB copyInfo = new JFB(this[0].Vmsi());
-            copyInfo.O0R0(this);
+            copyInfo.Children = this;
             Dictionary<Guid, Guid> origDiagramObjects;
             JFB copy;
             if (!keepGuids)
@@ -543,7 +543,7 @@ namespace nF8
                 origDiagramObjects = new Dictionary<Guid, Guid>();
                 copy = (JFB)copyInfo.Xmsh(diagram, true);
             }
-            List<oJ2> list = Wgh.zgc.ITqD(Wgh.zgc.dTqw<oJ2>(copy.w0RT()));
+            List<oJ2> list = Wgh.zgc.ITqD(Wgh.zgc.dTqw<oJ2>(copy.Children));
             Dictionary<Guid, oJ2> dictionary = new Dictionary<Guid, oJ2>();
             foreach (oJ2 diagramObject in list)
             {
@@ -771,7 +771,7 @@ namespace nF8
             int otherIndx;
             if (layer != null)
             {
-                otherIndx = layer.GetLastIndexIn(this) + 1;
+                otherIndx = layer.GetLastIndexIn(Wgh.zgc.ATu5<DiagramObject>(this)) + 1;
             }
             else
             {
@@ -790,7 +790,7 @@ namespace nF8
             int otherIndx;
             if (layer != null)
             {
-                otherIndx = layer.FirstIndexIn(this);
+                otherIndx = layer.GetNextIndexIn(Wgh.zgc.ATu5<DiagramObject>(this));
             }
             else
             {
@@ -808,9 +808,9 @@ namespace nF8
             // reduced list.
             int layerIndx = otherIndx - Wgh.zgc.Count(DiagramObjectExtensions.IntersectObjects(listSelectedObjs, Wgh.zgc.YT4w(this, otherIndx)));
             List<oJ2> list = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.ExceptObjects(this, listSelectedObjs));
-            // The insert position is passed through HTBH with the bounds 0 and the length of the
+            // The insert position is clamped to the bounds 0 and the length of the
             // reduced list.
-            list.InsertRange(layerIndx.HTBH(0, list.Count), listSelectedObjs);
+            list.InsertRange(layerIndx.Clamp(0, list.Count), listSelectedObjs);
             return list;
         }
         
@@ -819,7 +819,7 @@ namespace nF8
             List<oJ2> listSelectedObjs = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.IntersectFrom(diagramObjects, this));
             List<oJ2> list = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.ExceptObjects(this, LJz.DiagramObjectExtensions.FlattenLayers(listSelectedObjs, true)));
             Layer x0TH = Wgh.zgc.First(listSelectedObjs).X0TH();
-            int previousIndx = ((x0TH != null) ? x0TH.FirstIndexIn(this) : 0);
+            int previousIndx = ((x0TH != null) ? x0TH.GetNextIndexIn(Wgh.zgc.ATu5<DiagramObject>(this)) : 0);
             foreach (oJ2 diagramObject in listSelectedObjs)
             {
                 int index = this.M0WB(diagramObject);
@@ -841,7 +841,7 @@ namespace nF8
                 List<oJ2> items = Wgh.zgc.ITqD(diagramObject.RecurseLayers(true));
                 // Using previousIndx as the lower bound keeps each object after the one placed
                 // before it and not ahead of its layer's first index.
-                list.InsertRange(index.HTBH(previousIndx, list.Count), items);
+                list.InsertRange(index.Clamp(previousIndx, list.Count), items);
                 // The next object may go no earlier than just past the last item just inserted.
                 previousIndx = list.IndexOf(Wgh.zgc.Last(items)) + 1;
             }
@@ -855,7 +855,7 @@ namespace nF8
             Layer x0TH = Wgh.zgc.First(listSelectedObjs).X0TH();
             // With no layer, the upper bound is int.MaxValue, so the limit comes from the list
             // length alone.
-            int previousIndx = ((x0TH != null) ? x0TH.GetLastIndexIn(this) : int.MaxValue);
+            int previousIndx = ((x0TH != null) ? x0TH.GetLastIndexIn(Wgh.zgc.ATu5<DiagramObject>(this)) : int.MaxValue);
             foreach (oJ2 diagramObject in listSelectedObjs)
             {
                 int index = this.M0WB(diagramObject);
@@ -870,7 +870,7 @@ namespace nF8
                 {
                     index++;
                 }
-                list.InsertRange(index.HTBH(0, previousIndx.WTBb(list.Count)), diagramObject.RecurseLayers(true));
+                list.InsertRange(index.Clamp(0, previousIndx.Min(list.Count)), diagramObject.RecurseLayers(true));
             }
             return list;
         }
@@ -917,8 +917,8 @@ namespace nF8
                     oJ2 obj = enumerator.Current;
                     if (recurse)
                     {
-                        IDiagramObjectContainer container;
-                        if ((container = (obj as IDiagramObjectContainer)) != null)
+                        DiagramObjectContainer container;
+                        if ((container = (obj as DiagramObjectContainer)) != null)
                         {
                             if (Wgh.zgc.tTqa(container.DiagramObjects))
                             {
@@ -1155,8 +1155,8 @@ namespace nF8
                     {
                         qFa.CollectMasters(repeater.BaseDiagram.DiagramObjects, readOnlyMasters);
                     }
-                    IDiagramObjectContainer container;
-                    if ((container = (currentDO as IDiagramObjectContainer)) != null)
+                    DiagramObjectContainer container;
+                    if ((container = (currentDO as DiagramObjectContainer)) != null)
                     {
                         qFa.CollectMasters(container.DiagramObjects, readOnlyMasters);
                     }
@@ -1206,8 +1206,8 @@ namespace nF8
                     }
                     else
                     {
-                        IDiagramObjectContainer container;
-                        if ((container = (diagramObject as IDiagramObjectContainer)) != null)
+                        DiagramObjectContainer container;
+                        if ((container = (diagramObject as DiagramObjectContainer)) != null)
                         {
                             this.BuildChildIndex(ignorePanelsClosed, container.DiagramObjects);
                         }

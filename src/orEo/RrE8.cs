@@ -15,9 +15,9 @@ namespace orEo
 		/// Each thread has its own cache, because the DirectWrite layouts in it are not shared
 		/// between threads.
 		/// </summary>
-		private static ThreadLocal<M32.D37<fjL.fjt.Prh7, RrE8.ComplexStringLayout>> cacheStorage;
+		private static ThreadLocal<Caching.Lru.LruCache<fjL.fjt.Prh7, RrE8.ComplexStringLayout>> cacheStorage;
 
-		private static M32.D37<fjL.fjt.Prh7, RrE8.ComplexStringLayout> Cache
+		private static Caching.Lru.LruCache<fjL.fjt.Prh7, RrE8.ComplexStringLayout> Cache
 		{
 			get
 			{
@@ -29,7 +29,7 @@ namespace orEo
 		/// The cache owns the layouts it holds, so an evicted layout is disposed here and must not
 		/// be used by callers afterwards.
 		/// </summary>
-		private static void OnCacheValueRemoved(object sender, s3D.P3R<fjL.fjt.Prh7, RrE8.ComplexStringLayout> e)
+		private static void OnCacheValueRemoved(object sender, Caching.Events.EvictedEventArgs<fjL.fjt.Prh7, RrE8.ComplexStringLayout> e)
 		{
 			e.Value.Dispose();
 		}

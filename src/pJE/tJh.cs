@@ -359,7 +359,7 @@ namespace pJE
             {
                 obj.p0TN(this);
             }
-            Quaratia.DocumentModel.Objects.IDiagramObjectContainer container = obj as Quaratia.DocumentModel.Objects.IDiagramObjectContainer;
+            Quaratia.DocumentModel.Objects.DiagramObjectContainer container = obj as Quaratia.DocumentModel.Objects.DiagramObjectContainer;
             if (container != null)
             {
                 AttachCollection(container.DiagramObjects);
@@ -369,7 +369,7 @@ namespace pJE
                 obj.jCaS().E0KO(OnObjectStyleChanged);
                 obj.jCaS().u0Ka(OnObjectStateChanged);
             }
-            obj.WCaF(OnObjectStyleHostChanged);
+            obj.IxMapChanged += OnObjectStyleHostChanged;
         }
 
         private void OnObjectStyleChanged(object sender, OYr.SiteTreeMapEventArgs args)
@@ -454,7 +454,7 @@ namespace pJE
             {
                 obj.p0TN(null);
             }
-            Quaratia.DocumentModel.Objects.IDiagramObjectContainer container = obj as Quaratia.DocumentModel.Objects.IDiagramObjectContainer;
+            Quaratia.DocumentModel.Objects.DiagramObjectContainer container = obj as Quaratia.DocumentModel.Objects.DiagramObjectContainer;
             if (container != null)
             {
                 DetachCollection(container.DiagramObjects);
@@ -464,7 +464,7 @@ namespace pJE
                 obj.jCaS().f0KR(OnObjectStyleChanged);
                 obj.jCaS().r0Ki(OnObjectStateChanged);
             }
-            obj.jCac(OnObjectStyleHostChanged);
+            obj.IxMapChanged -= OnObjectStyleHostChanged;
         }
 
         private void DetachCollection(nF8.qFa objects)
@@ -518,7 +518,7 @@ namespace pJE
                 DiagramObjects.Remove(obj);
                 return;
             }
-            obj.X0TH().Remove(obj);
+            obj.X0TH().Remove((Quaratia.DocumentModel.Objects.DiagramObject)obj);
         }
 
         public void Update(Qwt.awv info)
@@ -1063,7 +1063,7 @@ namespace pJE
                         }
                     }
             }
-            if (!recursive || (visibleOnly && !obj.m0yf()) || !(obj is Quaratia.DocumentModel.Objects.IDiagramObjectContainer container))
+            if (!recursive || (visibleOnly && !obj.m0yf()) || !(obj is Quaratia.DocumentModel.Objects.DiagramObjectContainer container))
             {
                 return;
             }
@@ -1153,15 +1153,15 @@ namespace pJE
             Quaratia.DocumentModel.Objects.Layer layer = button.X0TH();
             if (layer != null)
             {
-                layer.Remove((YJv.oJ2)button);
+                layer.Remove(button);
             }
             this.DiagramObjects.Remove(button);
             Quaratia.DocumentModel.Objects.VectorShape vectorShape = Quaratia.DocumentModel.Objects.VectorShape.CreateFromLegacyHTMLButton(button);
             this.DiagramObjects.Insert(index, vectorShape);
             if (layer != null)
             {
-                layer.Add((YJv.oJ2)vectorShape, -1);
-                layer.SortMembers(this.DiagramObjects);
+                layer.Add(vectorShape, -1);
+                layer.SortMembers(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DiagramObject>(this.DiagramObjects));
             }
         }
 
@@ -1184,14 +1184,14 @@ namespace pJE
                     {
                         while (members.MoveNext())
                         {
-                            YJv.oJ2 member = members.Current.Y0MT(layer, false);
+                            Quaratia.DocumentModel.Objects.DiagramObject member = (Quaratia.DocumentModel.Objects.DiagramObject)members.Current.Y0MT(layer, false);
                             if (!layer.Contains(member))
                                 layer.Add(member, -1);
                         }
                     }
                     if (Wgh.zgc.VTqO<Quaratia.DocumentModel.Objects.Layer>(layer.DiagramObjects))
                     {
-                        layer.Remove((IEnumerable<YJv.oJ2>)Wgh.zgc.ITqD<YJv.oJ2>(layer.DiagramObjects));
+                        layer.Remove(Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.DiagramObject>(layer.DiagramObjects));
                         continue;
                     }
                     // The new layer takes the index of the group's first member after its members
@@ -1497,7 +1497,7 @@ namespace pJE
             {
                 while (layers.MoveNext())
                 {
-                    layers.Current.SortMembers(DiagramObjects);
+                    layers.Current.SortMembers(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DiagramObject>(DiagramObjects));
                 }
             }
         }

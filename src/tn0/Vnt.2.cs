@@ -578,10 +578,15 @@ namespace tn0
 
         /// <summary>
         /// Paints the controls into the graphics; the area is in content coordinates, and the
-        /// caller has moved the graphics by the scroll position.
+        /// caller has moved the graphics by the scroll position. Nothing is painted while fsfM is
+        /// set.
         /// </summary>
         public void csVk(rvy.pvb e)
         {
+            if (fsfM != null)
+            {
+                return;
+            }
             fnN.xn3.OsFb(Hs2M(), e.uvkq(), e.HvkO());
         }
 

@@ -34,6 +34,13 @@ namespace tn0
         /// <summary>The host that last took the focus.</summary>
         public static Vnt ysf3;
 
+        /// <summary>
+        /// The layer that records invalidations instead of the host (the readable twin's
+        /// ControlHost.InvalidationRecorder): while it is set, invalidations go to it and the host
+        /// paints no controls itself.
+        /// </summary>
+        public lxqj.DiagramBase fsfM;
+
         public abstract global::Quaratia.SizeD SCGZ();
 
         public abstract global::Quaratia.SizeD rCGN();
@@ -182,7 +189,15 @@ namespace tn0
             {
                 control.SetInvalidatePending(true);
             }
-            HCSw(new gxqi.Qxqy(control.PointToHost(bounds.Location, true), bounds.Size));
+            gxqi.Qxqy hostBounds = new gxqi.Qxqy(control.PointToHost(bounds.Location, true), bounds.Size);
+            if (fsfM == null)
+            {
+                HCSw(hostBounds);
+            }
+            else
+            {
+                HCSw(fsfM, hostBounds + GCG9());
+            }
         }
 
         /// <summary>

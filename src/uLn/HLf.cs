@@ -62,7 +62,7 @@ namespace uLn
 
 		private bool canSearch;
 
-		private readonly Dictionary<GnV.JnP, jXK.kXS> resultMatches;
+		private readonly Dictionary<GnV.JnP, SearchMatches.SearchMatchInfo> resultMatches;
 
 		/// <summary>
 		/// While this flag is set, content changes raised by the dialog's own select and replace
@@ -87,7 +87,7 @@ namespace uLn
 			// Starts invalidated so that the first Find Next or Replace always builds a fresh
 			// search.
 			searchInvalidated = true;
-			resultMatches = new Dictionary<GnV.JnP, jXK.kXS>();
+			resultMatches = new Dictionary<GnV.JnP, SearchMatches.SearchMatchInfo>();
 			ohcW();
 			// The results tab stays hidden until FindAll fills the grid and shows it.
 			tabs.qsCz(resultsPage, false);
@@ -593,7 +593,7 @@ namespace uLn
 			}
 			else
 			{
-				vB3.EBV packageState = team.BvsA(selection.dTvq().bT0K());
+				vB3.EBV packageState = team.BvsA(selection.dTvq().GetOwnerId());
 				// In team projects, an edit goes ahead only when the package state of the match
 				// allows it. Otherwise the user is asked, with the master's name, and on
 				// confirmation yyIU is called for that single package. The text is not replaced in
@@ -724,10 +724,10 @@ namespace uLn
 		/// characters 15 to 59, with the marker string added at both ends because text exists
 		/// before and after.
 		/// </summary>
-		private string Uhcb(jXK.kXS a)
+		private string Uhcb(SearchMatches.SearchMatchInfo a)
 		{
-			string text = ((yxdN.yxd3)a.OT03()).Text;
-			int num = Math.Max(0, a.PT0I() - 10);
+			string text = ((yxdN.yxd3)a.GetSource()).Text;
+			int num = Math.Max(0, a.GetStart() - 10);
 			int num2 = Math.Min(text.Length - num, num + 30);
 			string text2 = text.Substring(num, num2);
 			if (num > 0)
@@ -757,7 +757,7 @@ namespace uLn
 			using (new DalvoBex.LxHj.Dxj7())
 			{
 				// At most 200 matches are listed.
-				List<jXK.kXS> matches = Wgh.zgc.ITqD(Take(200, Client.VCAy().dTvW(CreateScopedParameters(), Client.PCAU())));
+				List<SearchMatches.SearchMatchInfo> matches = Wgh.zgc.ITqD(Take(200, Client.VCAy().dTvW(CreateScopedParameters(), Client.PCAU())));
 				foreach (IEnumerable<string> cells in ohcD(matches))
 				{
 					VnM.jni row = resultsGrid.fsMq(cells, false);
@@ -894,9 +894,9 @@ namespace uLn
 				Jr9.brh<Guid> packageIds = new Jr9.brh<Guid>();
 				using (new DalvoBex.LxHj.Dxj7())
 				{
-					foreach (jXK.kXS item in Client.VCAy().dTvW(replaceParameters, Client.PCAU()))
+					foreach (SearchMatches.SearchMatchInfo item in Client.VCAy().dTvW(replaceParameters, Client.PCAU()))
 					{
-						packageIds.Add(item.bT0K());
+						packageIds.Add(item.GetOwnerId());
 					}
 				}
 				if (Client.PCAU().Team.FvBh())

@@ -38,6 +38,12 @@ namespace wxsG
         /// <summary>The view set of the current layout, or null.</summary>
         public gmu.Cmq bm09() => adaptiveViewSet;
 
+        /// <summary>
+        /// This document's view matching a view of another document: looked up in the current set
+        /// by id, else by name; null with no current set or no match.
+        /// </summary>
+        public Jm8.Pma Am0y(Jm8.Pma view) => adaptiveViewSet?.FspS(view.Id, view.Name);
+
         public void PmTX(gmu.Cmq set)
         {
             if (adaptiveViewSet == set)

@@ -13,7 +13,7 @@ using gxqi;
 using hF7;
 using hVv;
 using norratra;
-using jXK;
+using SearchMatches;
 using L2v;
 using NXU;
 using nxH2;
@@ -286,22 +286,22 @@ namespace y74
 
       private void OnSearchMatchSelected(object sender, cXX e)
       {
-         kXS match = e.YT0U().uT02();
-         SearchMatchType matchType = match.PT0G();
+         SearchMatchInfo match = e.YT0U().GetMatch();
+         SearchMatchType matchType = match.GetMatchType();
          // Widget note hits open the page, raise this panel, select the owning object and then
          // hand the annotation text to the view; the object must be selected before the view can
          // compare fields.
          if (matchType == SearchMatchType.WidgetNote)
          {
-            this.OpenPage(match.bT0K(), Guid.Empty);
+            this.OpenPage(match.GetOwnerId(), Guid.Empty);
             Client.fxV().oCvv(this, false);
             // The match data is keyed by the field and the annotation it came from; both casts
             // throw if a hit lacks either entry.
-            IxHz field = (IxHz)match.GT0D()[FxDB.bJku(35578)];
-            mJD annotation = (mJD)match.GT0D()[FxDB.bJku(35608)];
-            if (match.OT03() != null)
+            IxHz field = (IxHz)match.GetValues()[FxDB.bJku(35578)];
+            mJD annotation = (mJD)match.GetValues()[FxDB.bJku(35608)];
+            if (match.GetSource() != null)
             {
-               this.SelectDiagramObject((oJ2)match.OT03());
+               this.SelectDiagramObject((oJ2)match.GetSource());
             }
             NameManager current = this.ij8().itCo();
             // A field that differs from the one the view is showing clears the current selection
@@ -310,7 +310,7 @@ namespace y74
             {
                Client.dCAi(null);
             }
-            this.ij8().Replace(annotation, field, match.PT0I(), match.vT0Z(), e.YT0U().CT05());
+            this.ij8().Replace(annotation, field, match.GetStart(), match.GetLength(), e.YT0U().GetText());
             return;
          }
 
@@ -324,16 +324,16 @@ namespace y74
          {
             return;
          }
-         if (!(match.OT03() is SFf))
+         if (!(match.GetSource() is SFf))
          {
             return;
          }
-         this.OpenPage(match.bT0K(), Guid.Empty);
-         IxHz pageField = (IxHz)match.GT0D()[FxDB.bJku(35578)];
+         this.OpenPage(match.GetOwnerId(), Guid.Empty);
+         IxHz pageField = (IxHz)match.GetValues()[FxDB.bJku(35578)];
          // The page field set is told which field was hit before the view opens it, so the view
          // starts on that field.
          Client.rCA5().PageFragmentAnnotationFieldSet.jmIH().aml1(pageField.Name);
-         this.ij8().XtCK(pageField, match.PT0I(), match.vT0Z(), e.YT0U().CT05());
+         this.ij8().XtCK(pageField, match.GetStart(), match.GetLength(), e.YT0U().GetText());
          Client.fxV().oCvv(this, false);
       }
 

@@ -32,7 +32,8 @@ namespace Caching.Lru
       }
     }
 
-    public LruCache(int capacity, PHd.dHq<TKey, TValue> evictedCallback = default(PHd.dHq<TKey, TValue>), System.Boolean disposeEvicted = false)
+    // Constructed without a capacity it never evicts by count.
+    public LruCache(int capacity = int.MaxValue, PHd.dHq<TKey, TValue> evictedCallback = default(PHd.dHq<TKey, TValue>), System.Boolean disposeEvicted = false)
     {
       Lraj.eraw.uYtZJ6();
       order = new System.Collections.Generic.LinkedList<TKey>();

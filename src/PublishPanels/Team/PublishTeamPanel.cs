@@ -12,6 +12,7 @@ using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Theme = global::Quaratia.RP.Core.Theme;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 using Icons = global::t7O.c77;
+using UIElement = global::Qw3.kwG;
 
 namespace PublishPanels.Team
 {

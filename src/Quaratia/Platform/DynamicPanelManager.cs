@@ -10,6 +10,7 @@ using Quaratia.Utility;
 using Quaratia.Widgets;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using Localizer = global::Quaratia.Localization.Localizer;
+using UIElement = global::Qw3.kwG;
 
 namespace Quaratia.Platform
 {

@@ -5,6 +5,6 @@ namespace Quaratia.Platform
     /// </summary>
     public enum GeometryEditType
     {
-        Drag, Move, Resize
+        Drag, Move, Resize, None
     }
 }

@@ -10,6 +10,7 @@ using MelsaVan.Utilities;
 using MelsaVan.Implementation.Styles.Resources.Fills;
 using AxColor = global::XrKJ.WrKo;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using Shadow = global::VrxX.brxf;
 
 
 namespace MelsaVan.Implementation.Styles
@@ -795,30 +796,30 @@ namespace MelsaVan.Implementation.Styles
                     }
                     if (!style.OuterShadowProperty().Overridden)
                     {
-                        style.OuterShadowProperty().Value = new Shadow(source.OuterShadowProperty().Value, true);
+                        style.OuterShadowProperty().Value = source.OuterShadowProperty().Value.Copy();
                     }
                     if (!style.InnerShadowProperty().Overridden)
                     {
-                        style.InnerShadowProperty().Value = new Shadow(source.InnerShadowProperty().Value, true);
+                        style.InnerShadowProperty().Value = source.InnerShadowProperty().Value.Copy();
                     }
                     if (!style.TextShadowProperty().Overridden)
                     {
-                        style.TextShadowProperty().Value = new Shadow(source.TextShadowProperty().Value, true);
+                        style.TextShadowProperty().Value = source.TextShadowProperty().Value.Copy();
                     }
                 }
                 else
                 {
                     if (!style.OuterShadowProperty().Overridden)
                     {
-                        style.OuterShadowProperty().Value = new Shadow(style.OuterShadowProperty().Value, true);
+                        style.OuterShadowProperty().Value = style.OuterShadowProperty().Value.Copy();
                     }
                     if (!style.InnerShadowProperty().Overridden)
                     {
-                        style.InnerShadowProperty().Value = new Shadow(style.InnerShadowProperty().Value, true);
+                        style.InnerShadowProperty().Value = style.InnerShadowProperty().Value.Copy();
                     }
                     if (!style.TextShadowProperty().Overridden)
                     {
-                        style.TextShadowProperty().Value = new Shadow(style.TextShadowProperty().Value, true);
+                        style.TextShadowProperty().Value = style.TextShadowProperty().Value.Copy();
                     }
                 }
             }

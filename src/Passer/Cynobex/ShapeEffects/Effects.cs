@@ -10,6 +10,7 @@ using Passer.Cynobex.Styles;
 using RectD = global::DrxM.prxs;
 using Matrix2D = global::NU7.LU5;
 using Vector2D = global::irxv.srxh;
+using Shadow = global::VrxX.brxf;
 
 namespace Passer.Cynobex.ShapeEffects
 {
@@ -304,7 +305,7 @@ namespace Passer.Cynobex.ShapeEffects
 			info.Fill = (FillStyle)fillValue;
 			ImageRef image = properties.Image().Value;
 			info.SetImage(image.GetKey());
-			info.InnerShadow = new Shadow(false, 0.0, 0.0, 10.0, 0.0, default(ShadowColor?));
+			info.InnerShadow = new Shadow(false, 0.0, 0.0, 10.0, 0.0, default(XrKJ.WrKo?));
 			effectsObject.effectInfo = info;
 			effectsObject.Setup(rect, BoxModel.BorderBox, false, properties.BorderFill().Value);
 			effectsObject.ApplyVisibility(rect, properties.BorderVisibility().Value, properties.CornerVisibility().Value);
@@ -780,7 +781,7 @@ namespace Passer.Cynobex.ShapeEffects
 			if (innerShadow.On)
 			{
 				// The shadow lines are the fill loop offset by the shadow offset.
-				StrokeLines = Curve.OffsetLoops(new List<List<Curve>> { curves }, innerShadow.GetOffset()).First();
+				StrokeLines = Curve.OffsetLoops(new List<List<Curve>> { curves }, innerShadow.kc2q()).First();
 			}
 			// Fill segments are tested with tolerance 0.0001 here, whereas stroke runs use 0.01.
 			Strokes.AddRange(curves.Where((Curve segment) => !segment.IsDegenerate(0.0001)).Select((Curve segment) => segment.ToSegment()));
@@ -1716,14 +1717,14 @@ namespace Passer.Cynobex.ShapeEffects
 			{
 				List<PathFigure> clipFigures = getInnerShadowClip();
 				Shadow shadow = ((IFillInfo)info).InnerShadow;
-				Vector2D offset = shadow.GetOffset();
+				Vector2D offset = shadow.kc2q();
 				double extent = Math.Max(offset.VcjF(), Math.Max(shadow.BlurRadius, shadow.Spread));
 				PathFigure outer = new PathFigure(default(FigureOptions?), BoxModel.BorderBox);
 				// The clip figures plus a rectangle grown by the largest of offset length, blur
 				// and spread bound the area the shadow is cast into.
 				outer.AddRect((Bounds)(bounds + extent));
 				clipFigures.Add(outer);
-				offset = shadow.GetOffset();
+				offset = shadow.kc2q();
 				// Bounds grow by one unit unless the shadow has an offset and no spread.
 				RectD shadowBounds = (!MathUtil.IsZero(offset.VcjF(), 1E-05) && MathUtil.IsZero(shadow.Spread, 1E-05)) ? bounds : (bounds + 1.0);
 				layer.DrawInnerShadow(shadowBounds, clipFigures, shadow.Spread + ((IBorderInfo)info).BorderWidth, shadow);

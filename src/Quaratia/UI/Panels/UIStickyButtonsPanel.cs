@@ -11,6 +11,7 @@ using Quaratia.Platform.Graphics;
 using Quaratia.Platform.Reactive;
 using Quaratia.Platform.WindowlessControls;
 using Rect = global::Geometry.Rect;
+using UIElement = global::Qw3.kwG;
 
 namespace Quaratia.UI.Panels
 {

@@ -1,4 +1,5 @@
 using Quaratia.Utils;
+using Quaratia.Client.Interaction;
 namespace MelsaVan.Code.Pages.Binding_Editing
 {
     using System;
