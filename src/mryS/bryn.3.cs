@@ -19,7 +19,8 @@ namespace mryS
         /// </summary>
         public MzC.xzO YnO9(Guid packageId, string type, string name)
         {
-            MzC.xzO info = new MzC.xzO(this, Guid.NewGuid());
+            // A master's entry also keeps the master's mode.
+            MzC.xzO info = type == fraD.xraI.qESJ(2338) ? new uze.pzr(this, Guid.NewGuid()) : new MzC.xzO(this, Guid.NewGuid());
             info.PackageId = packageId;
             info.fnrz(type);
             info.inj7(name);

@@ -344,6 +344,12 @@ namespace qoX
             }
         }
 
+        /// <summary>Loads a document or fragment from the stream (closing it); nothing owns it.</summary>
+        public pxsC.gxsT e0dd(Stream stream, gzw.qzn parent, bool flag, lzI.xz1 settings = null)
+        {
+            return I09M(stream, parent, flag, settings, null);
+        }
+
         private pxsC.gxsT I09M(Stream stream, gzw.qzn parent, bool flag, lzI.xz1 settings, gzw.qzn owner)
         {
             zzz.yzm reader = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(stream, Q09P().Gm0l(), false);
