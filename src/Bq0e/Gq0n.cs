@@ -122,13 +122,13 @@ namespace Bq0e
 				}
 			}
 
-			D1Fz.b1Fp generator = (D1Fz.b1Fp)imG.Bm3.lmE(app, app.DocumentSettings.WytV());
+			D1Fz.b1Fp generator = (D1Fz.b1Fp)PublishGeneration.CtxMenuGroupsForDocOperations.GetClientConfiguration(app, app.DocumentSettings.WytV());
 			// When the configured generator cannot be created, the setting is reset to the
 			// document default and retried once; a second failure throws.
 			if (generator == null)
 			{
 				app.DocumentSettings.SytI(app.hLn7().GetSitemapPackageId());
-				generator = (D1Fz.b1Fp)imG.Bm3.lmE(app, app.hLn7().GetSitemapPackageId());
+				generator = (D1Fz.b1Fp)PublishGeneration.CtxMenuGroupsForDocOperations.GetClientConfiguration(app, app.hLn7().GetSitemapPackageId());
 				if (generator == null)
 				{
 					throw new Exception(ELQe.ULf1(70444));

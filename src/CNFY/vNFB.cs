@@ -545,7 +545,7 @@ namespace CNFY
 			// package is picked again.
 			if (Configuration == null || Configuration.PackageId != configId)
 			{
-				Configuration = imG.Bm3.lmE(Client, configId);
+				Configuration = PublishGeneration.CtxMenuGroupsForDocOperations.GetClientConfiguration(Client, configId);
 			}
 			lastSelectedIndex = index;
 			isHandlingSelection = false;
@@ -626,7 +626,7 @@ namespace CNFY
 		/// </summary>
 		private void CreateConfiguration(string name)
 		{
-			R1FZ created = imG.Bm3.Jmt(HLK7(), Client.hLn7());
+			R1FZ created = PublishGeneration.CtxMenuGroupsForDocOperations.CreateConfiguration(HLK7(), Client.hLn7());
 			Guid packageId = created.PackageId;
 			Client.hLn7().pODe(packageId, created.TypeName, name);
 			Client.QLna().gymp(created, null);

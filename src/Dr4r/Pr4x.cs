@@ -273,13 +273,13 @@ namespace Dr4r
                 }
             }
 
-            D1Fz.b1Fp spec = (D1Fz.b1Fp)imG.Bm3.lmE(document, document.DocumentSettings.WytV());
+            D1Fz.b1Fp spec = (D1Fz.b1Fp)PublishGeneration.CtxMenuGroupsForDocOperations.GetClientConfiguration(document, document.DocumentSettings.WytV());
             if (spec == null)
             {
                 // If the spec from the document's settings cannot be loaded, the settings fall
                 // back to GetSitemapPackageId, and an exception is thrown if that also fails.
                 document.DocumentSettings.SytI(document.hLn7().GetSitemapPackageId());
-                spec = (D1Fz.b1Fp)imG.Bm3.lmE(document, document.hLn7().GetSitemapPackageId());
+                spec = (D1Fz.b1Fp)PublishGeneration.CtxMenuGroupsForDocOperations.GetClientConfiguration(document, document.hLn7().GetSitemapPackageId());
                 if (spec == null)
                 {
                     throw new Exception(lLQ0.ELQe.ULf1(70444));

@@ -42,6 +42,9 @@ namespace HxxX
         /// </summary>
         public static readonly lxxp om4G = new lxxp(null, null, true);
 
+        /// <summary>A style with no settings, shared by every caller (what CombineStyles gives for no objects).</summary>
+        public static readonly lxxp Empty = new lxxp(null, null);
+
         public lxxp(gzw.qzn owner, string name, bool isDefault = false)
             : base(owner, name, isDefault)
         {

@@ -90,7 +90,7 @@ namespace LJz
                 var otherStyle = obj.r00O().GetStyleData();
                 // Every style is compared against the first object's style, using the capabilities
                 // of the object being compared.
-                if (firstStyle.Differs(otherStyle, state, obj.Capabilities)) {
+                if (firstStyle.zm3z(otherStyle, state, obj.Capabilities)) {
                     return true;
                 }
             }

@@ -397,12 +397,22 @@ namespace PM6
 				}
 			}
 
+			/// <summary>
+			/// The object list of a container: the shared interface leaves the list out (each build
+			/// keeps it under its own type), so the C list is taken from the diagram or the widget.
+			/// </summary>
+			private static nF8.qFa DiagramObjectsOf(IDiagramObjectContainer container)
+			{
+				return container is tJh diagram ? diagram.DiagramObjects : ((DiagramObjectContainer)container).DiagramObjects;
+			}
+
 			internal void fyUM(IDiagramObjectContainer container)
 			{
-				container.DiagramObjects.w0Wp(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectAdded));
-				container.DiagramObjects.m0Wj(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectRemoved));
-				container.DiagramObjects.J0Bw(new EventHandler<Tvu<oJ2>>(OnObjectsReset));
-				foreach (oJ2 obj in container.DiagramObjects)
+				nF8.qFa objects = DiagramObjectsOf(container);
+				objects.w0Wp(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectAdded));
+				objects.m0Wj(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectRemoved));
+				objects.J0Bw(new EventHandler<Tvu<oJ2>>(OnObjectsReset));
+				foreach (oJ2 obj in objects)
 				{
 					HookObject(obj);
 				}
@@ -410,10 +420,11 @@ namespace PM6
 
 			internal void XyUy(IDiagramObjectContainer container, bool nested)
 			{
-				container.DiagramObjects.Y0WX(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectAdded));
-				container.DiagramObjects.a0WL(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectRemoved));
-				container.DiagramObjects.h0Bt(new EventHandler<Tvu<oJ2>>(OnObjectsReset));
-				foreach (oJ2 obj in container.DiagramObjects)
+				nF8.qFa objects = DiagramObjectsOf(container);
+				objects.Y0WX(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectAdded));
+				objects.a0WL(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectRemoved));
+				objects.h0Bt(new EventHandler<Tvu<oJ2>>(OnObjectsReset));
+				foreach (oJ2 obj in objects)
 				{
 					UnhookObject(obj, nested);
 				}

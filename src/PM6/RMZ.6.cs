@@ -473,7 +473,7 @@ namespace PM6
 			{
 				bMpi().myT7(diagramObject);
 			}
-			if (diagramObject is Quaratia.DocumentModel.Objects.IDiagramObjectContainer container)
+			if (diagramObject is Quaratia.DocumentModel.Objects.DiagramObjectContainer container)
 			{
 				foreach (YJv.oJ2 child in container.DiagramObjects)
 				{

@@ -35,6 +35,9 @@ namespace Sxxh
 
         public Cxdq<Guid> tmx8() => (Cxdq<Guid>)this[PName.BASE_STYLE];
 
+        /// <summary>The interaction styles entry (build A's gAg0.QAge.lAcN).</summary>
+        public QxdS.ExdM GetStyleData() => (QxdS.ExdM)this[PName.IX_STYLES];
+
         public Cxdq<string> WmxH() => (Cxdq<string>)this[PName.FONT_NAME];
 
         public Cxdq<int> pmat() => (Cxdq<int>)this[PName.FONT_WEIGHT];

@@ -594,6 +594,30 @@ namespace Wgh
             }
         }
 
+        /// <summary>Skips the leading items that pass the test and yields the rest (SkipWhile).</summary>
+        public static IEnumerable<T> SkipWhile<T>(IEnumerable<T> source, igb<T, bool> predicate)
+        {
+            bool skipping = true;
+            foreach (T item in source)
+            {
+                if (skipping && predicate(item))
+                {
+                    continue;
+                }
+                skipping = false;
+                yield return item;
+            }
+        }
+
+        /// <summary>The items of the collection as a lazy sequence, read as it is enumerated.</summary>
+        public static IEnumerable<T> ToSeq<T>(IEnumerable<T> source)
+        {
+            foreach (T item in source)
+            {
+                yield return item;
+            }
+        }
+
         /// <summary>The first count items (Take).</summary>
         public static IEnumerable<T> YT4w<T>(IEnumerable<T> source, long count)
         {

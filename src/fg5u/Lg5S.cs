@@ -94,7 +94,7 @@ namespace fg5u
             bool AllowGenerateSpec = Quaratia.Platform.Configuration.Configurations.Active.AllowGenerateSpec;
             if (AllowGenerateSpec)
             {
-                generateSelect = new IQw.PQE(pU1q.HU1M.add, AIVB.sIVi.UIVh("40B240F560E3EE1828AB6CC064809722"), imG.Bm3.pmh().Select(type => bOe7.NOek.fOeR(type)), 44);
+                generateSelect = new IQw.PQE(pU1q.HU1M.add, AIVB.sIVi.UIVh("40B240F560E3EE1828AB6CC064809722"), PublishGeneration.CtxMenuGroupsForDocOperations.CtxMenuView().Select(type => bOe7.NOek.fOeR(type)), 44);
                 generateList = generateSelect.SelectList;
                 generateList.ToolTip = AIVB.sIVi.UIVh("0C5D40C8E0BC98D48E9FBF852E345EE1");
                 generateList.nON7(OnGenerateTypeSelected);
@@ -252,7 +252,7 @@ namespace fg5u
 
         private void AddPackage(string type)
         {
-            var package = imG.Bm3.Jmt(type, qg4O());
+            var package = PublishGeneration.CtxMenuGroupsForDocOperations.CreateConfiguration(type, qg4O());
 
             var packageId = package.PackageId;
             // The default name for the type is made unique against the existing names before the
@@ -339,9 +339,9 @@ namespace fg5u
 
         private void OpenPackage(Guid packageId)
         {
-            if (imG.Bm3.nmd(Client, packageId, out l1FS.R1FZ generation, false, TNUd()))
+            if (PublishGeneration.CtxMenuGroupsForDocOperations.ConfigureGeneration(Client, packageId, out l1FS.R1FZ generation, false, TNUd()))
             {
-                imG.Bm3.Generate(File, generation, Client);
+                PublishGeneration.CtxMenuGroupsForDocOperations.Generate(File, generation, Client);
             }
             if (!isClosing)
             {

@@ -43,6 +43,12 @@ namespace hF7
             txDm.oWct5B();
         }
 
+        /// <summary>A list holding only the given object.</summary>
+        public SameContainerObjectList(oJ2 item) : this()
+        {
+            Add(item);
+        }
+
         #endregion
         #region Member Functions
 

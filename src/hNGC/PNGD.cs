@@ -82,7 +82,7 @@ namespace hNGC
         public override void tLXD()
         {
             string text = Configuration.n1FD();
-            L1LY.R1LB reloaded = (L1LY.R1LB)imG.Bm3.lmE(Client, Configuration.PackageId);
+            L1LY.R1LB reloaded = (L1LY.R1LB)PublishGeneration.CtxMenuGroupsForDocOperations.GetClientConfiguration(Client, Configuration.PackageId);
             reloaded.R1FC(text);
             Configuration = reloaded;
         }

@@ -153,7 +153,7 @@ namespace kN3w {
 			var savedLocal = packageConfig.Q1BV();
 			var savedFlag = packageConfig.Y1BA();
 
-			var reloaded = (Q1iz.O1ip)imG.Bm3.lmE(Client, Configuration.PackageId);
+			var reloaded = (Q1iz.O1ip)PublishGeneration.CtxMenuGroupsForDocOperations.GetClientConfiguration(Client, Configuration.PackageId);
 
 			reloaded.I1BU(savedRoot);
 			reloaded.e1BI(savedLocal);

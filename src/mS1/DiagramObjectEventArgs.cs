@@ -1,5 +1,3 @@
-using Quaratia.Models.Diagram;
-using Quaratia.PmtGraph;
 using System;
 namespace mS1
 {
@@ -9,8 +7,8 @@ namespace mS1
 	public class DiagramObjectEventArgs : EventArgs
 	{
 		private readonly YJv.oJ2 _diagramObject;
-		private readonly PmtPoint _location;
-		public DiagramObjectEventArgs(YJv.oJ2 diagramObject, PmtPoint location)
+		private readonly global::Geometry.Vector2D _location;
+		public DiagramObjectEventArgs(YJv.oJ2 diagramObject, global::Geometry.Vector2D location)
 		{
 			_diagramObject = diagramObject;
 			_location = location;
@@ -22,7 +20,7 @@ namespace mS1
 				return _diagramObject;
 			}
 		}
-		public PmtPoint Location
+		public global::Geometry.Vector2D Location
 		{
 			get
 			{

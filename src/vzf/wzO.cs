@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace vzf
 {
@@ -15,6 +16,7 @@ namespace vzf
         private rVz.qVm diagramTypeChangedHandlers;
         private Guid packageId;
         private string packageText;
+        private List<UzB.xzo> dependencies = new List<UzB.xzo>();
 
         public wzO(gzw.qzn context, Guid id) : base(context, id)
         {
@@ -100,6 +102,61 @@ namespace vzf
         {
             PackageId = Guid.NewGuid();
         }
+
+        /// <summary>The packages this one links to (build A: uOlo.mOlh.hOa1).</summary>
+        public IReadOnlyList<UzB.xzo> wmhY() => dependencies;
+
+        /// <summary>
+        /// The ids of the packages this one links to directly: strong links when includeStrong
+        /// is set, weak links when includeWeak is (build A: mOlh.hOlv).
+        /// </summary>
+        public HashSet<Guid> Bmhu(bool includeStrong = true, bool includeWeak = true)
+        {
+            HashSet<Guid> ids = new HashSet<Guid>();
+            foreach (UzB.xzo dependency in dependencies)
+            {
+                if (includeStrong && dependency.IsStrong || includeWeak && dependency.IsWeak)
+                {
+                    ids.Add(dependency.Emhw());
+                }
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// Like Bmhu, but follows the links through the document's packages, so the result holds
+        /// indirect links too (build A: mOlh.eOln). An id with no package in the document is
+        /// skipped with everything below it.
+        /// </summary>
+        public HashSet<Guid> qmhq(bool includeStrong = true, bool includeWeak = true)
+        {
+            HashSet<Guid> ids = new HashSet<Guid>();
+            CollectDependencies(this, ids, includeStrong, includeWeak);
+            return ids;
+        }
+
+        private void CollectDependencies(wzO package, HashSet<Guid> result, bool includeStrong, bool includeWeak)
+        {
+            foreach (UzB.xzo dependency in package.dependencies)
+            {
+                if (includeStrong && dependency.IsStrong || includeWeak && dependency.IsWeak)
+                {
+                    wzO linked = uCEn()?.Wm04(dependency.Emhw());
+                    // The id is added before the walk goes down, so a cycle stops at a known id.
+                    if (linked == null || !result.Add(dependency.Emhw()))
+                    {
+                        continue;
+                    }
+                    CollectDependencies(linked, result, includeStrong, includeWeak);
+                }
+            }
+        }
+
+        /// <summary>
+        /// True when the package links the package id strongly and directly; weak links are not
+        /// counted (build A: mOlh.ROlW).
+        /// </summary>
+        public bool SmhR(Guid id) => Bmhu(true, false).Contains(id);
 
         /// <summary>
         /// Two packages are equal when id, name and type text match. Diagram type is not compared.

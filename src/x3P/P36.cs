@@ -1546,9 +1546,9 @@ namespace x3P
 		{
 			Client.CommitOuterObject(true);
 			l1FS.R1FZ settings;
-			if (imG.Bm3.nmd(Client, Client.hLn7().GetMastersPackageId(), out settings, false, null))
+			if (PublishGeneration.CtxMenuGroupsForDocOperations.ConfigureGeneration(Client, Client.hLn7().GetMastersPackageId(), out settings, false, null))
 			{
-				imG.Bm3.Generate(Client.QLna(), settings, Client);
+				PublishGeneration.CtxMenuGroupsForDocOperations.Generate(Client.QLna(), settings, Client);
 			}
 
 			MIyr.MemoryCollector.Collect();
@@ -1597,7 +1597,7 @@ namespace x3P
 				return;
 			}
 
-			imG.Bm3.Amm(dialog, client);
+			PublishGeneration.CtxMenuGroupsForDocOperations.Publish(dialog, client);
 		}
 
 		/// <summary>
@@ -1620,7 +1620,7 @@ namespace x3P
 
 			Client.CommitOuterObject(true);
 			qyUr.IyUx page = (qyUr.IyUx)(object)Client.QLna().jyh9(pageInfo.PackageId, pageInfo.fOl5());
-			D1Fz.b1Fp settings = (D1Fz.b1Fp)(object)imG.Bm3.lmE(Client, Client.hLn7().GetSitemapPackageId());
+			D1Fz.b1Fp settings = (D1Fz.b1Fp)(object)PublishGeneration.CtxMenuGroupsForDocOperations.GetClientConfiguration(Client, Client.hLn7().GetSitemapPackageId());
 			string rootPath = settings.a1sA();
 			IymE.n10V team = Client.QLna().Team;
 			if (team.O1XW())

@@ -98,7 +98,7 @@ namespace yYd
         /// all-states mode it is either fitted to the state's content or the panel rect moved to
         /// this state's location.
         /// </summary>
-        private gxqi.Qxqy PanelRect()
+        public gxqi.Qxqy Y0gO()
         {
             if (!p0gZ())
             {
@@ -110,16 +110,42 @@ namespace yYd
         /// <summary>The panel rect in the editor's diagram.</summary>
         public gxqi.Qxqy qgFG()
         {
-            return PanelRect() + OffsetToEditorDiagram(null);
+            return Y0gO() + OffsetToEditorDiagram(null);
         }
 
         /// <summary>
         /// The panel rect joined with this state's own bounds, so content outside the panel still
-        /// counts, in the editor's diagram.
+        /// counts.
         /// </summary>
+        public gxqi.Qxqy j0gx()
+        {
+            return exQj.dxQC.Em6r(Y0gO(), BoundingRect + LocationInDiagram, true);
+        }
+
+        /// <summary>j0gx in the editor's diagram.</summary>
         public gxqi.Qxqy FitBoundingRectInEditor()
         {
-            return exQj.dxQC.Em6r(PanelRect(), BoundingRect + LocationInDiagram, true) + OffsetToEditorDiagram(null);
+            return j0gx() + OffsetToEditorDiagram(null);
+        }
+
+        /// <summary>
+        /// Which edges of the content spill past the editor rect, as (left, top, right, bottom).
+        /// With no objects, all four are false. With FitToContent on, right and bottom are always
+        /// false, since the panel grows to fit them.
+        /// </summary>
+        public ValueTuple<bool, bool, bool, bool> J0gu()
+        {
+            if (!Wgh.zgc.PTqx(p0tW()))
+            {
+                return new ValueTuple<bool, bool, bool, bool>(false, false, false, false);
+            }
+            gxqi.Qxqy editorRect = qgFG();
+            gxqi.Qxqy contentRect = Bounds;
+            bool left = contentRect.Left < editorRect.Left;
+            bool top = contentRect.Top < editorRect.Top;
+            bool right = !j0gK().FitToContent && contentRect.Right > editorRect.Right;
+            bool bottom = !j0gK().FitToContent && contentRect.Bottom > editorRect.Bottom;
+            return new ValueTuple<bool, bool, bool, bool>(left, top, right, bottom);
         }
 
         public bool D0gP(global::Geometry.Vector2D point)

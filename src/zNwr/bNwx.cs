@@ -419,7 +419,7 @@ namespace zNwr
                 return;
             }
 
-            Configuration = (LyLG.vyL3)imG.Bm3.lmE(Client, configurationIds[index]);
+            Configuration = (LyLG.vyL3)PublishGeneration.CtxMenuGroupsForDocOperations.GetClientConfiguration(Client, configurationIds[index]);
 
             lastConfigurationIndex = index;
 
@@ -488,7 +488,7 @@ namespace zNwr
 
         void CreateConfiguration(string a)
         {
-            l1FS.R1FZ package = imG.Bm3.Jmt(lLQ0.ELQe.ULf1(28480), Client.hLn7());
+            l1FS.R1FZ package = PublishGeneration.CtxMenuGroupsForDocOperations.CreateConfiguration(lLQ0.ELQe.ULf1(28480), Client.hLn7());
             Guid packageId = package.PackageId;
 
             Client.hLn7().pODe(packageId, package.TypeName, a);
@@ -588,7 +588,7 @@ namespace zNwr
 
             // Reloads the configuration from the file and then restores the serialized in-memory
             // state onto it. The setter's RLXC runs first, on the old instance, before the swap.
-            var reloaded = (LyLG.vyL3)imG.Bm3.lmE(Client, Configuration.PackageId);
+            var reloaded = (LyLG.vyL3)PublishGeneration.CtxMenuGroupsForDocOperations.GetClientConfiguration(Client, Configuration.PackageId);
 
             reloaded.R1FC(state);
 

@@ -1,7 +1,8 @@
 namespace Quaratia.DocumentModel.Expressions;
 
 using System.Collections.Generic;
-using Quaratia.DocumentModel.Interactions;
+using Quaratia.Collections;
+using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
 
 public static class IxConstants {
@@ -48,7 +49,7 @@ public static class IxConstants {
 	/// Every key equals its value, so the stored name and the shown name are the same string in
 	/// both directions.
 	/// </summary>
-	private static readonly BiMap<string, string> platformEvalTypeToComparisonOperatorsMap = new BiMap<string, string> {
+	private static readonly BiDictionary<string, string> platformEvalTypeToComparisonOperatorsMap = new BiDictionary<string, string> {
 		{"CurrentLocationProperty", CurrentLocationProperty},
 		{"CurrentScriptPageProperty", CurrentScriptPageProperty},
 		{"SetVariableValueProperty", SetVariableValueProperty},
@@ -67,7 +68,7 @@ public static class IxConstants {
 	/// Maps each comparison to its stored name. LogicalComparison.Null has no entry and is handled
 	/// by the methods below.
 	/// </summary>
-	private static readonly BiMap<LogicalComparison, string> platformToIxComparisonOperatorMap = new BiMap<LogicalComparison, string> {
+	private static readonly BiDictionary<LogicalComparison, string> platformToIxComparisonOperatorMap = new BiDictionary<LogicalComparison, string> {
 		{LogicalComparison.Equals, EqualsComparison},
 		{LogicalComparison.NotEquals, NotEqualsComparison},
 		{LogicalComparison.LessThan, LessThanComparison},
@@ -93,7 +94,7 @@ public static class IxConstants {
 	/// <summary>
 	/// Maps each comparison to its operator symbol. Null has no symbol.
 	/// </summary>
-	private static readonly BiMap<LogicalComparison, string> platformToComparisonOperatorMap = new BiMap<LogicalComparison, string> {
+	private static readonly BiDictionary<LogicalComparison, string> platformToComparisonOperatorMap = new BiDictionary<LogicalComparison, string> {
 		{LogicalComparison.Equals, "=="},
 		{LogicalComparison.NotEquals, "!="},
 		{LogicalComparison.LessThan, "<"},
@@ -248,7 +249,7 @@ public static class IxConstants {
 	/// PageDown, Home, End and Insert keep capitals, and Backslash is stored as "backSlash". Both
 	/// lookup directions depend on these exact spellings.
 	/// </summary>
-	private static readonly BiMap<string, string> keyToStringStringBiMap = new BiMap<string, string> {
+	private static readonly BiDictionary<string, string> keyToStringStringBiMap = new BiDictionary<string, string> {
 		{"Key", "key"},
 		{"Generic", "generic"},
 		{"Shift", "shift"},

@@ -53,7 +53,7 @@ namespace Quaratia.DocumentModel.Widgets {
                 }
                 // When there is neither a name nor usable text, the display name is built from the
                 // friendly type name between two string-table pieces.
-                return Resources.StringTable.Get(52480) + FriendlyTypeName + Resources.StringTable.Get(21124);
+                return Quaratia.Resources.Strings.Get(52480) + FriendlyTypeName + Quaratia.Resources.Strings.Get(21124);
             }
         }
 
@@ -61,7 +61,7 @@ namespace Quaratia.DocumentModel.Widgets {
             get {
                 // ShortName may be null, and string concatenation then treats it as empty, so the
                 // result begins with the separator.
-                return ShortName + Resources.StringTable.Get(21116) + FriendlyTypeName + Resources.StringTable.Get(21124);
+                return ShortName + Quaratia.Resources.Strings.Get(21116) + FriendlyTypeName + Quaratia.Resources.Strings.Get(21124);
             }
         }
 
@@ -86,7 +86,7 @@ namespace Quaratia.DocumentModel.Widgets {
                 if (text == null) {
                     return null;
                 }
-                return TextUtil.Clean(TextUtil.First(text, 20), Resources.StringTable.Get(3272));
+                return TextUtil.Clean(TextUtil.First(text, 20), Quaratia.Resources.Strings.Get(3272));
             }
         }
 
@@ -109,7 +109,7 @@ namespace Quaratia.DocumentModel.Widgets {
                 if (!TextUtil.HasText(Name)) {
                     return FriendlyTypeName;
                 }
-                return string.Concat(FriendlyTypeName, Resources.StringTable.Get(21116), Name, Resources.StringTable.Get(21124));
+                return string.Concat(FriendlyTypeName, Quaratia.Resources.Strings.Get(21116), Name, Quaratia.Resources.Strings.Get(21124));
             }
         }
 

@@ -1,9 +1,10 @@
 using System;
 using Quaratia.Platform.Component.Commands;
-using Quaratia.Platform.Properties;
 
 namespace Quaratia.Platform.UI.Controls
 {
+    using Quaratia.Platform.Properties;
+
     /// <summary>
     /// Numeric spinner settings with a fixed range of 0 to 100 and a step of 1.
     /// </summary>
