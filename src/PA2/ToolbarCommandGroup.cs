@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Transport;
 using PaintEventArgs = global::N7s.v7P;
 using Grid = global::Quaratia.Platform.GridPanel;
+using Padding = global::Quaratia.Platform.Thickness;
 
 namespace PA2
 {

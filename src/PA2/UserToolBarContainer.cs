@@ -6,6 +6,7 @@ using Quaratia.Platform.WindowlessControls;
 using Quaratia.Transport;
 using Rect = global::Geometry.Rect;
 using PaintEventArgs = global::N7s.v7P;
+using Padding = global::Quaratia.Platform.Thickness;
 
 namespace PA2
 {

@@ -40,12 +40,12 @@ namespace PM6
             }
 
             /// <summary>
-            /// Finds the object in the sub diagram that matches the given one under Qmsw.
+            /// Finds the object in the sub diagram that matches the given one under SameObject.
             /// </summary>
             internal YJv.oJ2 fgn(YJv.oJ2 oldObject) =>
                 Wgh.zgc.dTqq(
                     subDiagram.DiagramObjects,
-                    new HgT.ag8<YJv.oJ2>(oldObject.Qmsw));
+                    new HgT.ag8<YJv.oJ2>(oldObject.SameObject));
         }
 
         private sealed class tm
@@ -88,7 +88,7 @@ namespace PM6
                     obj1 =
                     Wgh.zgc.First(
                     newObjects,
-                    new YgM.igb<YJv.oJ2, bool>(p.Key.Qmsw));
+                    new YgM.igb<YJv.oJ2, bool>(p.Key.SameObject));
 
                     HxxX.lxxp
                     style=

@@ -129,17 +129,17 @@ namespace PM6
         {
             /// <summary>
             /// Two items that both carry the Pma.BaseId identifier count as equal without calling
-            /// Qmsw. This also keeps the check symmetric for that identifier.
+            /// SameObject. This also keeps the check symmetric for that identifier.
             /// </summary>
             public bool Equals(Pma x, Pma y)
             {
                 if (x.Id == Pma.BaseId && y.Id == Pma.BaseId)
                     return true;
-                return x.Qmsw(y);
+                return x.SameObject(y);
             }
 
             /// <summary>
-            /// The hash uses only Id. Qmsw must therefore never report equal for two items whose Id
+            /// The hash uses only Id. SameObject must therefore never report equal for two items whose Id
             /// values hash differently, or hashed collections will miss matches.
             /// </summary>
             public int GetHashCode(Pma obj)

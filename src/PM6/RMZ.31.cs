@@ -434,7 +434,7 @@ namespace PM6
             {
                 // Finds the object in the master's diagram that matches the copy mapped from
                 // oldObject; oldToNew must contain oldObject or the indexer throws.
-                return Wgh.zgc.dTqq<YJv.oJ2>(master.Diagram.DiagramObjects, new HgT.ag8<YJv.oJ2>(oldToNew[oldObject].Qmsw));
+                return Wgh.zgc.dTqq<YJv.oJ2>(master.Diagram.DiagramObjects, new HgT.ag8<YJv.oJ2>(oldToNew[oldObject].SameObject));
             }
         }
 

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using Quaratia.Localization;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using Padding = global::Quaratia.Platform.Thickness;
 
 namespace SettingsInputs
 {

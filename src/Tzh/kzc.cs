@@ -7,5 +7,8 @@ namespace Tzh
     public interface kzc
     {
         IEnumerable<Guid> AllContainedDiagramIds { get; }
+
+        /// <summary>The diagrams it holds: panel states, or the pages of a repeater.</summary>
+        IEnumerable<Azv.Yz2> SubDiagrams { get; }
     }
 }

@@ -21,6 +21,7 @@ using ClickEventArgs = global::C20.a2t;
 using Size = global::Geometry.Size2D;
 using S2p;
 using Theme = global::Quaratia.RP.Core.Theme;
+using Padding = global::Quaratia.Platform.Thickness;
 
 namespace gn8
 {

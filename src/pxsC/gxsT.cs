@@ -170,7 +170,7 @@ namespace pxsC
         }
 
         /// <summary>True when other is an object with the same id.</summary>
-        private bool SameObject(gxsT other)
+        public bool SameObject(gxsT other)
         {
             if ((object)other == null)
             {

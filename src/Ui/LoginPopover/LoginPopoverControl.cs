@@ -1,5 +1,6 @@
 using Size = global::Geometry.Size2D;
 using Theme = global::Quaratia.RP.Core.Theme;
+using Padding = global::Quaratia.Platform.Thickness;
 namespace UI.LoginPopover
 {
     using System;

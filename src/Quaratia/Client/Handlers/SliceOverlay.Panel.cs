@@ -1,4 +1,5 @@
 using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Padding = global::Quaratia.Platform.Thickness;
 namespace Quaratia.Client.Handlers
 {
     using Quaratia.Client.DiagramEditing;

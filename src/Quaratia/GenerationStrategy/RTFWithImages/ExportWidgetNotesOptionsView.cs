@@ -2,6 +2,7 @@ using Quaratia;
 using Quaratia.Parser.DocumentScripting;
 using Quaratia.Platform;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Padding = global::Quaratia.Platform.Thickness;
 
 namespace Quaratia.GenerationStrategy.RTFWithImages
 {

@@ -1,6 +1,7 @@
 using Quaratia.DocumentModel;
 using Quaratia.Parser;
 using Quaratia.Platform;
+using Padding = global::Quaratia.Platform.Thickness;
 
 namespace Quaratia.GenerationStrategy.RTFWithImages
 {

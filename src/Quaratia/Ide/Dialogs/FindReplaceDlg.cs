@@ -14,6 +14,7 @@ using Quaratia.DocumentModel.Packages;
 using Quaratia.Client.Dialogs;
 using Size = global::Geometry.Size2D;
 using Localizer = global::Quaratia.Localization.Localizer;
+using Padding = global::NrVy.prKz;
 
 namespace Quaratia.IDE.Dialogs
 {

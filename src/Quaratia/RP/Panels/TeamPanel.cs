@@ -10,6 +10,7 @@ using Quaratia.Platform;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using S2p;
 using Theme = global::Quaratia.RP.Core.Theme;
+using Padding = global::Quaratia.Platform.Thickness;
 
 
 namespace Quaratia.RP.Panels

@@ -18,6 +18,7 @@ using MelsaVan.UI.Dialogs;
 using Size = global::Geometry.Size2D;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using Padding = global::Quaratia.Platform.Thickness;
 
 namespace MelsaVan.UI.Authoring.Windows
 {

@@ -23,6 +23,7 @@ using System.Runtime.CompilerServices;
 using StringUtil = global::MelsaVan.StringExtensions;
 using AxPaintEventArgs = global::N7s.v7P;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
+using Padding = global::Quaratia.Platform.Thickness;
 
 namespace Quaratia.Model.Page.CodeObject
 {

@@ -14,6 +14,7 @@ using GridLayout = global::Quaratia.Platform.GridPanel;
 using StringHelper = global::MelsaVan.StringExtensions;
 using PaintEventArgs = global::N7s.v7P;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Padding = global::Quaratia.Platform.Thickness;
 
 namespace Quaratia.Shell.OnlineCollab.Screens
 {

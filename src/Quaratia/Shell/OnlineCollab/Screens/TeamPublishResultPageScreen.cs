@@ -12,6 +12,7 @@ using StringHelper = global::MelsaVan.StringExtensions;
 using PaintEventArgs = global::N7s.v7P;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Icons = global::t7O.c77;
+using Padding = global::Quaratia.Platform.Thickness;
 
 namespace Quaratia.Shell.OnlineCollab.Screens
 {
