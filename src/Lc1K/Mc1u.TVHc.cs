@@ -410,7 +410,7 @@ namespace Lc1K
                     if (data.badRdo.ContainsInnerRepeater)
                         KUeR.rUeC.RUe4(SIc5.eIcP.lIVN, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67292)), Editor.uOFt(data.badRdo.Location + offset + new global::Quaratia.Geometry.Vector2D(10, 0)), true);
                     else
-                        KUeR.rUeC.RUe4(SIc5.eIcP.GIVr, SIc5.eIcP.AIc4(eVaz.mVap.Select<System.Guid, string>(data.badRdo.ByPV, data.eyg), false), Editor.uOFt(data.badRdo.Location + offset + new global::Quaratia.Geometry.Vector2D(10, 0)), true);
+                        KUeR.rUeC.RUe4(SIc5.eIcP.GIVr, SIc5.eIcP.AIc4(eVaz.mVap.Select<System.Guid, string>(data.badRdo.CircularChainIds, data.eyg), false), Editor.uOFt(data.badRdo.Location + offset + new global::Quaratia.Geometry.Vector2D(10, 0)), true);
 
                     return false;
                 }

@@ -20,7 +20,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// <summary>
 		/// A record of all of the references that make up the circular chain.
 		/// </summary>
-		public List<Guid> ByPV;
+		public List<Guid> CircularChainIds;
 
 		private bool containsCircularChain;
 
@@ -192,7 +192,7 @@ namespace Quaratia.DocumentModel.Objects {
 			if (value != null) {
 				OnReferredPageChanged();
 			} else {
-				this.ByPV = null;
+				this.CircularChainIds = null;
 				this.ContainsCircularChain = false;
 				this.ContainsInnerRepeater = false;
 				this.ReferredPackageId = Guid.Empty;
@@ -328,7 +328,7 @@ namespace Quaratia.DocumentModel.Objects {
 			this.objectChainHasChanged = false;
 
 			if (uCEn() != null) {
-				this.ContainsCircularChain = uCEn().zODj(owner.kFra(), page.PackageId, true, out ByPV);
+				this.ContainsCircularChain = uCEn().zODj(owner.kFra(), page.PackageId, true, out CircularChainIds);
 			} else {
 				this.ContainsCircularChain = false;
 			}
@@ -850,10 +850,10 @@ namespace Quaratia.DocumentModel.Objects {
 		{
 			canvas.aFg7(gUig.yUir.zUBD().WarningColor.pABp(), rect);
 
-			// The chain description joins one entry per package id in ByPV. TrimEnd removes the
+			// The chain description joins one entry per package id in CircularChainIds. TrimEnd removes the
 			// trailing separator characters '=', '>', newline and space that the join leaves
 			// behind.
-			string text = eVaz.mVap.QVCY<Guid>(this.ByPV, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(337024)), DescribeChainLink).TrimEnd(new char[]
+			string text = eVaz.mVap.QVCY<Guid>(this.CircularChainIds, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(337024)), DescribeChainLink).TrimEnd(new char[]
 			{
 				'=',
 				'>',
