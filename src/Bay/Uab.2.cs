@@ -51,7 +51,7 @@ namespace Bay
                 Kai focusedState = GetSelectedItem() as Kai;
                 if (focusedState != null)
                 {
-                    DiagramEditor.LMpq().kyqb(focusedState.ztHX());
+                    DiagramEditor.LMpq().OpenDiagram(focusedState.ztHX());
                 }
             }
             return true;

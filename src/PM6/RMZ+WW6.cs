@@ -110,7 +110,7 @@ namespace PM6
                     if (sameContainer)
                     {
                         List<YJv.oJ2> existing = Wgh.zgc.ITqD<YJv.oJ2>(ExceptById(pasteObjects, DiagramObjects));
-                        if (existing.Count > 0 && XLb.zLR.ShowMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(208708)), hVv.VV2.DT1g(wxDc.FxDB.bJku(208740)), hVv.VV2.DT1g(wxDc.FxDB.bJku(209000)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20994)), new global::Quaratia.SizeD(400.0, 110.0)) == AxDialogResult.OK)
+                        if (existing.Count > 0 && Quaratia.Dialogs.MessageDialog.ShowMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(208708)), hVv.VV2.DT1g(wxDc.FxDB.bJku(208740)), hVv.VV2.DT1g(wxDc.FxDB.bJku(209000)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20994)), new global::Quaratia.SizeD(400.0, 110.0)) == AxDialogResult.OK)
                         {
                             Editor.wMSr(existing);
                             return;
@@ -342,8 +342,8 @@ namespace PM6
                 {
                     return false;
                 }
-                UNl.MTo6();
-                string path = Path.Combine(UNl.HToA(), "clipdata.xml");
+                TempStorage.TempFolders.Initialize();
+                string path = Path.Combine(TempStorage.TempFolders.SessionPath, "clipdata.xml");
                 using (StreamWriter streamWriter = new StreamWriter(path))
                 {
                     streamWriter.Write(clipboardText);

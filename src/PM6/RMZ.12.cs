@@ -116,7 +116,7 @@ namespace PM6 {
                 }
             }
             // All changes go into one undo entry together with the per-view style callback.
-            mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(cropInfo.ffv), (System.Collections.Generic.IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>)changes), true);
+            mMUh(new DiagramEdits.DiagramActionEdit(diagram, new ugr.Callback<Jm8.Pma>(cropInfo.ffv), (System.Collections.Generic.IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>)changes), true);
             SelectOnly(addedObjects, false, true);
         }
         
@@ -280,7 +280,7 @@ namespace PM6 {
                         }
                     }
                 }
-                mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(splitInfo.ffw), (System.Collections.Generic.IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>)changes), true);
+                mMUh(new DiagramEdits.DiagramActionEdit(diagram, new ugr.Callback<Jm8.Pma>(splitInfo.ffw), (System.Collections.Generic.IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>)changes), true);
                 SelectOnly(Wgh.zgc.VTqh<YJv.oJ2>(splitImages.Values), false, true);
             }
         }

@@ -25,7 +25,7 @@ namespace PM6
     using hF7;
     using pxsC;
     using Jm8;
-    using ehH;
+    using DiagramEdits;
     using oEk;
     using wEP;
     using pJE;
@@ -291,7 +291,7 @@ namespace PM6
                 viewsToObjectsToStyles.Add(x, (IDictionary<oJ2, lxxp>)dictionary);
             }), true, false);
             Quaratia.DocumentModel.Objects.Layer newLayer = new Quaratia.DocumentModel.Objects.Layer(diagram.Vmsi());
-            this.mMUh(new Ihd(diagram, new Callback<Jm8.Pma>(p =>
+            this.mMUh(new DiagramActionEdit(diagram, new Callback<Jm8.Pma>(p =>
             {
                 ((Quaratia.DocumentModel.Objects.Layer)newLayer).TMq7(p.OViewTab4View());
                 if (p.AllStates)

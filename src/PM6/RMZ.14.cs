@@ -86,7 +86,7 @@ namespace PM6
         edits.Add(this.fMUv(instanceState.fgh.selectionDeep, true, Quaratia.DocumentModel.RetainAnn.None));
         edits.Add((global::MelsaVanLib.Edits.CommandEditBase) this.OMYW(instanceState.rdo, layer, instanceState.fgh.boundingRect.Location, null));
         edits.Add((global::MelsaVanLib.Edits.CommandEditBase) wEP.uEl.fv0S(diagram, instanceState.rdo, depth));
-        this.mMUh(new ehH.Ihd(diagram, (ugr.Callback<Jm8.Pma>) null, (IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>) edits), true);
+        this.mMUh(new DiagramEdits.DiagramActionEdit(diagram, (ugr.Callback<Jm8.Pma>) null, (IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>) edits), true);
         // Per-view state is applied only after the instance is part of the diagram, because it is
         // written per view onto that object.
         RFO.SF0.C0xI(diagram, new ugr.Callback<Jm8.Pma>(instanceState.fgi), true);
@@ -224,7 +224,7 @@ namespace PM6
       Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> dictionary = RMZ.CaptureObjectRects((object) diagram, list);
       // RetainAnn.All keeps annotations while deleting the originals; all three steps form one
       // undoable edit.
-      this.mMUh(new chQ.VhA(Wgh.zgc.WTqS<DynamicPanel>(m), diagram, null, new global::MelsaVanLib.Edits.CommandEditBase[3]{ this.fMUv(list, false, Quaratia.DocumentModel.RetainAnn.All), this.OMYW(m, layer, pos, null), wEP.uEl.fv0S(diagram, m, depth) }), true);
+      this.mMUh(new DynamicPanelEdits.DynamicPanelUpdateEdit(Wgh.zgc.WTqS<DynamicPanel>(m), diagram, null, new global::MelsaVanLib.Edits.CommandEditBase[3]{ this.fMUv(list, false, Quaratia.DocumentModel.RetainAnn.All), this.OMYW(m, layer, pos, null), wEP.uEl.fv0S(diagram, m, depth) }), true);
       // View state can only be applied once the panel is in the diagram.
       RMZ.ApplySubDiagramViewState((object) diagram, (object) m, (object) m.CurrentPanelDiagram, dictionary);
     }
@@ -266,7 +266,7 @@ namespace PM6
       // The new repeater's data set is filled from the linkable objects with a row count of 3.
       m.CreateDataFromWidgets(RepeaterFunctions.LinkableDiagramObjectData(m), 3);
       Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> dictionary = RMZ.CaptureObjectRects((object) diagram, list);
-      this.mMUh(new dhq.Uh7(Wgh.zgc.WTqS<Repeater>(m), diagram, null, new global::MelsaVanLib.Edits.CommandEditBase[3]{ this.fMUv(list, false, Quaratia.DocumentModel.RetainAnn.All), this.OMYW(m, layer, location, null), wEP.uEl.fv0S(diagram, m, depth) }), true);
+      this.mMUh(new RepeaterEdits.RepeaterUpdateEdit(Wgh.zgc.WTqS<Repeater>(m), diagram, null, new global::MelsaVanLib.Edits.CommandEditBase[3]{ this.fMUv(list, false, Quaratia.DocumentModel.RetainAnn.All), this.OMYW(m, layer, location, null), wEP.uEl.fv0S(diagram, m, depth) }), true);
       RMZ.ApplySubDiagramViewState((object) diagram, (object) m, (object) m.BaseDiagram, dictionary);
     }
 
@@ -327,7 +327,7 @@ namespace PM6
       }
       state.viewToObjectsToStyles = new Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>>();
       RFO.SF0.V0xE(diagram, new ugr.Callback<Jm8.Pma>(state.fgo), true, false);
-      this.mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(state.fgq), (IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>) acvLcPList), true);
+      this.mMUh(new DiagramEdits.DiagramActionEdit(diagram, new ugr.Callback<Jm8.Pma>(state.fgq), (IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>) acvLcPList), true);
     }
 
     private static Dictionary<YJv.oJ2, YJv.oJ2> CopyObjectsToDiagram(

@@ -98,7 +98,7 @@ namespace PM6
 				}
 				// One undoable edit: delete the instance, add the copies at its place, copy its
 				// annotations and set the z-order to the instance's former index.
-				mMUh(new chQ.VhA(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DynamicPanel>(dmObjects), tJh, (Jm8.Pma view) => tMUK(viewToObjectsToStyles, view, oldToNewDeep, parentToMasterView), new global::MelsaVanLib.Edits.CommandEditBase[]
+				mMUh(new DynamicPanelEdits.DynamicPanelUpdateEdit(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DynamicPanel>(dmObjects), tJh, (Jm8.Pma view) => tMUK(viewToObjectsToStyles, view, oldToNewDeep, parentToMasterView), new global::MelsaVanLib.Edits.CommandEditBase[]
 				{
 					sMU0(current, Quaratia.DocumentModel.RetainAnn.None),
 					NMYB(dmObjects, current.X0TH(), vxqL, null, keepOffset: false),
@@ -211,7 +211,7 @@ namespace PM6
 				// kept panel; with one state they take index 4, the slot the deleted panel frees.
 				int num = ((current.NumberOfPanelStates > 1) ? (current.U0TJ() + 1) : current.U0TJ());
 				int num2 = num;
-				mMUh(new chQ.VhA(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DynamicPanel>(list3), tJh, (Jm8.Pma view) => tMUK(viewToObjectsToStyles, view, oldToNew, null), new global::MelsaVanLib.Edits.CommandEditBase[]
+				mMUh(new DynamicPanelEdits.DynamicPanelUpdateEdit(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DynamicPanel>(list3), tJh, (Jm8.Pma view) => tMUK(viewToObjectsToStyles, view, oldToNew, null), new global::MelsaVanLib.Edits.CommandEditBase[]
 				{
 					iO,
 					NMYB(list3, current.X0TH(), current.W0Tq(), null, keepOffset: false),

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using global::MelsaVanLib.Edits;
-using chQ;
+using DynamicPanelEdits;
 using ChB;
 using global::MelsaVan.Models.Grid;
-using dhq;
+using RepeaterEdits;
 using gcD;
 using gmu;
 using IEx;
@@ -76,18 +76,18 @@ namespace PM6
 							IMSm(childTable.ovw0(), batch);
 							continue;
 						}
-						// A state edit counts only when the edited container is a VhA; otherwise
+						// A state edit counts only when the edited container is a DynamicPanelUpdateEdit; otherwise
 						// the child falls through to the repeater check.
-						if (item is VhA && child is Quaratia.DocumentModel.Objects.DynamicPanelStatesEdit statesEdit)
+						if (item is DynamicPanelUpdateEdit && child is Quaratia.DocumentModel.Objects.DynamicPanelStatesEdit statesEdit)
 						{
 							nMSv(statesEdit.Panel, null);
 							continue;
 						}
 						// On a shallow edit the repeater's base diagram opens once for every
-						// non-table child that gets here. First throws if BvhT has no Repeater.
-						if (item is Uh7 repeaterHolder && !deep)
+						// non-table child that gets here. First throws if Repeaters has no Repeater.
+						if (item is RepeaterUpdateEdit repeaterHolder && !deep)
 						{
-							Quaratia.DocumentModel.Objects.Repeater repeater = Wgh.zgc.First<Quaratia.DocumentModel.Objects.Repeater>(repeaterHolder.BvhT);
+							Quaratia.DocumentModel.Objects.Repeater repeater = Wgh.zgc.First<Quaratia.DocumentModel.Objects.Repeater>(repeaterHolder.Repeaters);
 							eM6m(repeater.BaseDiagram, null);
 						}
 					}

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using Quaratia.DocumentModel.Objects;
 using hF7;
 using global::Events;
-using bMm;
+using Quaratia.CrossPlatform.WindowlessControls.States;
 using global::MelsaVan.Models.Grid;
 using gxqi;
 using lMo;
@@ -385,7 +385,7 @@ namespace PM6
 					DynamicPanel panel = obj as DynamicPanel;
 					if (panel != null && !panel.InAllStatesMode && panel.CurrentPanelIndex != 0)
 					{
-						bMm.tMw.Iyql(panel, 0, false);
+						DynamicPanelToolbar.SetPanelIndex(panel, 0, false);
 						changed.Add(panel);
 					}
 				}

@@ -16,9 +16,9 @@ namespace PM6
       return Wgh.zgc.First<UKd.SKx>(Wgh.zgc.ATu5<UKd.SKx>(oyw2));
     }
 
-    internal bMm.tMw LMpq()
+    internal Quaratia.CrossPlatform.WindowlessControls.States.DynamicPanelToolbar LMpq()
     {
-      return Wgh.zgc.First<bMm.tMw>(Wgh.zgc.ATu5<bMm.tMw>(oyw2));
+      return Wgh.zgc.First<Quaratia.CrossPlatform.WindowlessControls.States.DynamicPanelToolbar>(Wgh.zgc.ATu5<Quaratia.CrossPlatform.WindowlessControls.States.DynamicPanelToolbar>(oyw2));
     }
   }
 }

@@ -344,7 +344,7 @@ namespace PM6 {
       // In this mode only the trailing overlays are painted, and the early return skips everything
       // else.
       if (this.mMzW()) {
-        this.LMpq().hyq3();
+        this.LMpq().UpdateNavigator();
         this.dMNJ(sender, args);
         this.iMcS(sender, args);
         this.YMcL(sender, args);
@@ -387,7 +387,7 @@ namespace PM6 {
               }
             }
           }
-          this.LMpq().hyq3();
+          this.LMpq().UpdateNavigator();
           if (!this.OMLw()) {
             if (!this.GetOptionA() && !this.GetOptionB() && !jSk.DiagramModeExtMethods.hygT(this.cMjt())) {
               if (!Client.VCAm()) {

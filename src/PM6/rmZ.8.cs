@@ -536,7 +536,7 @@ namespace PM6 {
 					
 					updated.yv47(value);
 					
-					changes.Add(zKF.RKJ.oyQu((YJv.oJ2)(object)item, updated));
+					changes.Add(TextEditCommands.TextEditCommand.Create((YJv.oJ2)(object)item, updated));
 				}
 			} finally {
 				if (items != null) {

@@ -389,7 +389,7 @@ namespace Quaratia
             var useProjectFolder = PublishConfig.UseProjectFolder;
             var publishedToProjectFolder = PublishConfig.PublishedToProjectFolder;
             var openAfterPublish = PublishConfig.OpenAfterPublish;
-            var config = (PublishDialogConfig)DialogConfigFactory.Create(Client, Configuration.PackageId);
+            var config = (PublishDialogConfig)DialogConfigFactory.Create(hdw.Xdn.kxd(), Configuration.PackageId);
             config.ProjectFolder = projectFolder;
             config.UseProjectFolder = useProjectFolder;
             config.PublishedToProjectFolder = publishedToProjectFolder;
@@ -768,7 +768,7 @@ namespace Quaratia
             if (StringUtil.HasText(WorkspaceName))
                 hdw.Xdn.kxd().PCAU().DocumentSettings.WorkspaceName = WorkspaceName;
 
-            Client.CommitOuterObject(true);
+            hdw.Xdn.kxd().CommitOuterObject(true);
             hdw.Xdn.kxd().PCAU().SaveDocumentSettings();
 
             string error;
@@ -981,7 +981,7 @@ namespace Quaratia
         {
             var title = fromPicker ? StringPool.Get(150786) : StringPool.Get(150738);
             var notification = new PublishNotification(title, message, false);
-            var editor = (DiagramEditorView)Client.DiagramEditor;
+            var editor = (DiagramEditorView)hdw.Xdn.kxd().DiagramEditor;
             var editorLocation = editor.Location;
             var editorRight = editorLocation.X + editor.Size.Width;
             var offsetX = editorRight - ((MainWindow)hdw.Xdn.kxd().RCAD()).Rect.Width;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
-using bMm;
+using Quaratia.CrossPlatform.WindowlessControls.States;
 using C20;
 using UxuM = global::Quaratia.SizeD;
 using global::MelsaVan.Models.Grid;
@@ -30,9 +30,9 @@ namespace cKE {
     // Fields
 
     internal readonly EmbeddedZone HyGT;
-    private tMw.UW3 panelPicker;
+    private DynamicPanelToolbar.StateNavigator panelPicker;
     private AKv stateList;
-    private readonly tMw editor;
+    private readonly DynamicPanelToolbar editor;
     private readonly RMZ editorRoot;
     private wfO button;
 
@@ -41,7 +41,7 @@ namespace cKE {
     /// panel through its button.
     /// </summary>
     public rKh(
-      tMw editor,
+      DynamicPanelToolbar editor,
       RMZ editorRoot
     ) {
       txDm.oWct5B();
@@ -58,12 +58,12 @@ namespace cKE {
       Ave e
     ) {
       stateList.SyGJ();
-      panelPicker.IyrT();
+      panelPicker.HideDropDown();
     }
 
     public DynamicPanel qyQz(
     ) {
-      return panelPicker.Jyre();
+      return panelPicker.CurrentPanel;
     }
 
     public void PyGw(
@@ -71,12 +71,12 @@ namespace cKE {
     ) {
       // Unsubscribe from the old panel before swapping so events from a deselected panel no longer
       // reposition the bar.
-      if (panelPicker.Jyre() != null) {
-        panelPicker.Jyre().h0v7(new EventHandler<ValueEventArgs<object>>(this.OnPanelChanged));
+      if (panelPicker.CurrentPanel != null) {
+        panelPicker.CurrentPanel.h0v7(new EventHandler<ValueEventArgs<object>>(this.OnPanelChanged));
       }
-      panelPicker.lyrc(panel);
-      if (panelPicker.Jyre() != null) {
-        panelPicker.Jyre().B0vD(new EventHandler<ValueEventArgs<object>>(this.OnPanelChanged));
+      panelPicker.CurrentPanel = panel;
+      if (panelPicker.CurrentPanel != null) {
+        panelPicker.CurrentPanel.B0vD(new EventHandler<ValueEventArgs<object>>(this.OnPanelChanged));
       }
     }
 
@@ -99,7 +99,7 @@ namespace cKE {
       this.stateList = new AKv(editorRoot);
       this.stateList.Margin = new SxQx(4.0, 0.0, 7.0, 0.0);
       this.stateList.EyG4(new EventHandler<ValueEventArgs<DynamicPanel>>(this.OnStateSelected));
-      this.panelPicker = new tMw.UW3(editorRoot, editorRoot.Client.DCA6(), editor);
+      this.panelPicker = new DynamicPanelToolbar.StateNavigator(editorRoot, editorRoot.Client.DCA6(), editor);
       this.panelPicker.Margin = new SxQx(4.0, 0.0, 0.0, 0.0);
       wfO stateButton = new wfO(Hv0.all_states, new UxuM(0.0, 1.0), false, false, (Func<GxAR, GxAR>)null);
       stateButton.WsGT(Quaratia.Platform.ControlSize.Small);
@@ -123,7 +123,7 @@ namespace cKE {
       object sender,
       ValueEventArgs<DynamicPanel> e
     ) {
-      editor.kyqb(e.Value.CurrentPanelDiagram);
+      editor.OpenDiagram(e.Value.CurrentPanelDiagram);
     }
 
     public wfO IyGh(

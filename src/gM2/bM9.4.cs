@@ -159,7 +159,7 @@ namespace gM2
                 Y2a.I2u result;
 
                 result = shape.FillWithLoremIpsum();
-                edits.Add(zKF.RKJ.oyQu(shape, result));
+                edits.Add(TextEditCommands.TextEditCommand.Create(shape, result));
             }
 
             ryms(new gcD.wce(edits));

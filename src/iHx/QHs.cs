@@ -45,7 +45,7 @@ namespace iHx
 
         private pM1.mM5 settingsExtension;
 
-        private bMm.tMw auxiliaryExtension;
+        private Quaratia.CrossPlatform.WindowlessControls.States.DynamicPanelToolbar auxiliaryExtension;
 
         private rK8.lKa notifyingExtension;
 
@@ -184,7 +184,7 @@ namespace iHx
             settingsExtension = new pM1.mM5(Editor, Client.DCA6());
             settingsExtension.Yy0e(new System.EventHandler(OnCommandClicked));
             Editor.JMnL(settingsExtension);
-            auxiliaryExtension = new bMm.tMw(Editor);
+            auxiliaryExtension = new Quaratia.CrossPlatform.WindowlessControls.States.DynamicPanelToolbar(Editor);
             Editor.JMnL(auxiliaryExtension);
             Editor.JMnL(new KKc.DKB(Editor));
             Editor.JMnL(new KKj.BKC(Editor));

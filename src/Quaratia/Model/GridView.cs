@@ -5,6 +5,7 @@ using Quaratia.Model;
 using Quaratia.Utilities;
 using Quaratia.Platform;
 using Quaratia.UI.TextFlow;
+using Bounds = global::Geometry.Rect;
 
 namespace Quaratia.Model
 {

@@ -1,6 +1,7 @@
 using Size = global::Geometry.Size2D;
 using Theme = global::Quaratia.RP.Core.Theme;
 using Padding = global::Quaratia.Platform.Thickness;
+using Bounds = global::Geometry.Rect;
 namespace UI.LoginPopover
 {
     using System;

@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using System;
 using System.Collections.Generic;
 using Core.ObjectEditing;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.DocumentModel.Objects;
 

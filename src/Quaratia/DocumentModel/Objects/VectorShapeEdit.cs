@@ -2,6 +2,7 @@ using Quaratia.Platform;
 using System.Collections.Generic;
 using System.Linq;
 using Core.ObjectEditing;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.DocumentModel.Objects;
 

@@ -313,7 +313,7 @@ namespace Quaratia.Ide.Controls
                 : Client.GetActiveItem().GetOwnerDocument().GetId();
 
             if (activeId == treeEdit.GetTree().GetNodeId(treeEdit.EditNode))
-                Client.CommitOuterObject(true);
+                hdw.Xdn.kxd().CommitOuterObject(true);
         }
 
         private void HandleProjectLoaded(object sender, ProjectLoadedEventArgs e)

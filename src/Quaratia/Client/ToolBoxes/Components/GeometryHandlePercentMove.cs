@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using Bounds = global::Geometry.Rect;
 
 namespace Quaratia.Client.ToolBoxes.Components
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using Bounds = global::Geometry.Rect;
 
 namespace Quaratia.Client.ToolBoxes.Components
 {

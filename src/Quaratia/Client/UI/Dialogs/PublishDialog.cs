@@ -428,7 +428,7 @@ namespace Quaratia.Client.UI.Dialogs
             bool useFileLocation = PublishConfig.UseFileLocation;
             bool openAfterPublish = PublishConfig.OpenAfterPublish;
 
-            var configuration = (PublishConfiguration)ConfigurationFactory.Create(Client, Configuration.PackageId);
+            var configuration = (PublishConfiguration)ConfigurationFactory.Create(hdw.Xdn.kxd(), Configuration.PackageId);
             configuration.FileLocation = fileLocation;
             configuration.HasFileLocation = hasFileLocation;
             configuration.UseFileLocation = useFileLocation;
@@ -859,7 +859,7 @@ namespace Quaratia.Client.UI.Dialogs
 
             // Names are committed and settings saved before validation, so they persist even when
             // the close is cancelled below.
-            Client.CommitOuterObject(true);
+            hdw.Xdn.kxd().CommitOuterObject(true);
             hdw.Xdn.kxd().PCAU().SaveDocumentSettings();
 
             string error;
@@ -1099,7 +1099,7 @@ namespace Quaratia.Client.UI.Dialogs
             string title = isNotice ? StringTable.Get(148846) : StringTable.Get(148798);
             var popup = new NotificationPopup(title, message, false);
 
-            var editor = (DiagramEditorView)Client.DiagramEditor;
+            var editor = (DiagramEditorView)hdw.Xdn.kxd().DiagramEditor;
             AxPoint editorLocation = editor.Location;
             // The offset lines the popup's right edge up with the editor's right edge inside the
             // main window. Windows adds 16 more.

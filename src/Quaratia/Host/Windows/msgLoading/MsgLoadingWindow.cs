@@ -49,7 +49,7 @@ namespace Quaratia.Host.Windows.msgLoading
 		public MsgLoadingWindow(IClientManager client) : base(true, 0d, true, null)
 		{
 			Client = client;
-			_messageBlock = new StyledTextBlock(Strings.Title_WaitingForValdeRo, AssetResources.Current.SessionTitleMessage, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			_messageBlock = new StyledTextBlock(Quaratia.Strings.Title_WaitingForValdeRo, AssetResources.Current.SessionTitleMessage, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			_messageBlock.Padding = new AxThickness(15, 0, 0, 0);
 			_messageBlock.Trimming = AxStringTrimming.EllipsisCharacter;
 

@@ -9,6 +9,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.RichTextServices;
 using SharpDX.Direct2D1;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using Bounds = global::Geometry.Rect;
 
 namespace Quaratia.Elect.Core.Diagram.Print
 {
