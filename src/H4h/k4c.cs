@@ -32,6 +32,7 @@ namespace H4h
         private GnV.JnP content;
         private Gfl.ffr okButton;
         private Eff.wfO cancelButton;
+        private GnV.JnP leadingContent;
 
         public k4c() : this(new h49.O4E())
         {
@@ -111,6 +112,16 @@ namespace H4h
         }
 
         /// <summary>
+        /// The control placed before the buttons in the button row (a check box, for example), as
+        /// in build B's twin mEc.hEL.g7NS; it is put there when HhpV builds the row.
+        /// </summary>
+        public GnV.JnP LeadingContent
+        {
+            get { return leadingContent; }
+            set { leadingContent = value; }
+        }
+
+        /// <summary>
         /// Puts the content in the top row of a new grid, above a row with the OK and cancel
         /// buttons at its right; OK accepts the dialog and cancel cancels it, with the host's
         /// button texts. The host calls it before showing a content that has no OK button.
@@ -129,8 +140,9 @@ namespace H4h
             buttonRow.eshP(10d);
             buttonRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             buttonRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
-            // An empty element fills the first column, so the buttons sit at the right.
-            buttonRow.AddControls(new GnV.JnP[] { new GnV.JnP(), xhpN(), phpU() });
+            // The leading control (or an empty element) fills the first column, so the buttons sit
+            // at the right.
+            buttonRow.AddControls(new GnV.JnP[] { leadingContent ?? new GnV.JnP(), xhpN(), phpU() });
 
             global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.eshP(15d);

@@ -121,6 +121,32 @@ namespace VJc
       return sm03() == DesignDocumentType.TeamProject;
     }
 
+    /// <summary>
+    /// True for a widget library document, which is saved with the library file extension.
+    /// </summary>
+    public bool IsLibrary()
+    {
+      return sm03() == DesignDocumentType.WidgetLibrary;
+    }
+
+    /// <summary>
+    /// Forces the given view (the default view for null) until the returned scope is disposed,
+    /// which puts the previous forced view back.
+    /// </summary>
+    public IDisposable Mm0s(Jm8.Pma forcedView = null)
+    {
+      return RUk.lUN.HTWS<Jm8.Pma>(sm0X, Im0p(), forcedView ?? DefaultAdaptiveView);
+    }
+
+    /// <summary>
+    /// Clears the style lookup caches of both style sheets, after their lists were replaced.
+    /// </summary>
+    public void Gm0m()
+    {
+      StyleSheet.Qm1X();
+      PageStyleSheet.Qm1X();
+    }
+
     public Guid[] AllPageFolderIds
     {
       get { return GetPageFolderIds(false); }

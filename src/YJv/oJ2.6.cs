@@ -97,19 +97,19 @@ namespace YJv
             {
                 Gx7D.LinearGradient fill = target.gmJc().Value as Gx7D.LinearGradient;
                 // The fill is changed and then assigned back through the Fill setter. Fills
-                // rejected by YTBk on WmjK are left untouched.
-                if (fill != null && !global::Shared.Numerics.NumberExtensions.IsNaN(fill.WmjK()))
+                // whose Length is NaN are left untouched.
+                if (fill != null && !global::Shared.Numerics.NumberExtensions.IsNaN(fill.Length))
                 {
-                    fill.Xmjk(sizeReference);
+                    fill.ApplyLength(sizeReference);
                     target.Fill = fill;
                 }
             }
             if (Jxxn.nxxf.Fm3h(target.hmJS()))
             {
                 Gx7D.LinearGradient borderFill = target.hmJS().Value as Gx7D.LinearGradient;
-                if (borderFill != null && !global::Shared.Numerics.NumberExtensions.IsNaN(borderFill.WmjK()))
+                if (borderFill != null && !global::Shared.Numerics.NumberExtensions.IsNaN(borderFill.Length))
                 {
-                    borderFill.Xmjk(sizeReference);
+                    borderFill.ApplyLength(sizeReference);
                     target.BorderFill = borderFill;
                 }
             }

@@ -201,12 +201,12 @@ namespace fQd
                 // never fires kHx after it is swapped out.
                 if (u2W != null)
                 {
-                    u2W.fCQN(new EventHandler(kHx));
+                    u2W.HistoryChanged -= new EventHandler(kHx);
                 }
                 u2W = value;
                 if (u2W != null)
                 {
-                    u2W.iCQJ(new EventHandler(kHx));
+                    u2W.HistoryChanged += new EventHandler(kHx);
                 }
             }
         }

@@ -115,7 +115,7 @@ namespace hdw
         {
         }
 
-        public override Task ShutdownAsync()
+        public override Task FCA7()
         {
             return Task.CompletedTask;
         }

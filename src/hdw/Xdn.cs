@@ -91,7 +91,8 @@ namespace hdw
         public abstract void ShowPopup(v7X.A7p content, gxqi.Qxqy anchor, bool modal = false, global::Geometry.Vector2D offset = default);
         public abstract void ShowCallout(IKm.vKw content, gxqi.Qxqy anchor);
         protected abstract void ShowMessage(string title, string text);
-        public abstract Task ShutdownAsync();
+        /// <summary>Generates the HTML prototype of the open document (build A: FLnG).</summary>
+        public abstract Task FCA7();
         protected abstract void LoadContent();
         public abstract gXH.XXd GetReporter();
 

@@ -2,13 +2,7 @@ namespace qih
 {
     using System.Security;
     using System.Threading.Tasks;
-    using Quaratia.Annotations;
-    using Quaratia.Branding;
-    using Quaratia.Core.Services;
-    using Quaratia.Extensions;
-    using Quaratia.SharpZipLib.Zip;
     using TwoWayCollections;
-    using utils;
 
     /// <summary>
     /// Extensions for fire-and-forget tasks.

@@ -12,6 +12,8 @@ namespace wxsG
     {
         private readonly Dictionary<Guid, vzf.wzO> packageInfos = new Dictionary<Guid, vzf.wzO>();
 
+        private readonly global::Events.WeakEvent<Bxsq.vxs7> packageRemovedHandlers = new global::Events.WeakEvent<Bxsq.vxs7>();
+
         /// <summary>A new document of the given type and name, with empty style sheets, variables and note field sets.</summary>
         protected ixs8(DesignDocumentType type, string name) : base(Guid.NewGuid(), Guid.NewGuid())
         {
@@ -62,7 +64,16 @@ namespace wxsG
         {
             vzf.wzO info = packageInfos[packageId];
             packageInfos.Remove(info.PackageId);
+            // Handlers are told after the entry is gone, so a lookup from a handler no longer
+            // finds the package.
+            packageRemovedHandlers.Raise(this, new Bxsq.vxs7(info));
         }
+
+        /// <summary>Adds a handler told of each package info that im0x removes.</summary>
+        public void Umvu(EventHandler<Bxsq.vxs7> handler) => packageRemovedHandlers.Add(handler, true);
+
+        /// <summary>Removes a handler that Umvu added.</summary>
+        public void Omvq(EventHandler<Bxsq.vxs7> handler) => packageRemovedHandlers.Remove(handler);
 
         /// <summary>Replaces any info held for the same package id.</summary>
         public void im0a(vzf.wzO info)

@@ -48,7 +48,21 @@ namespace wxsG
         {
             if (adaptiveViewSet == set)
                 return;
+            // The old set's views no longer reach this document; -1 counts stand for no set.
+            int oldCount = -1;
+            if (adaptiveViewSet != null)
+            {
+                adaptiveViewSet.NsX0(OnAdaptiveViewSetViewsChanged);
+                oldCount = adaptiveViewSet.Count();
+            }
             adaptiveViewSet = set;
+            int newCount = -1;
+            if (set != null)
+            {
+                set.vsXT(OnAdaptiveViewSetViewsChanged);
+                newCount = set.Count();
+            }
+            adaptiveViewSetChangedHandlers.Raise(this, new u2I.d25<int>(oldCount, newCount));
             // A forced view belongs to the previous set.
             sm0X(null);
         }

@@ -28,5 +28,45 @@ namespace wxsG
         public virtual void PreLoadComplete()
         {
         }
+
+        private readonly global::Events.WeakEvent<u2I.d25<int>> adaptiveViewsChangedHandlers = new global::Events.WeakEvent<u2I.d25<int>>();
+        private readonly global::Events.WeakEvent<u2I.d25<int>> adaptiveViewSetChangedHandlers = new global::Events.WeakEvent<u2I.d25<int>>();
+        private pxsC.gxsT rootObject;
+
+        /// <summary>Points (pixels) per document unit, the base DPI of text sizes.</summary>
+        public double Sm0E() => 72.0;
+
+        /// <summary>The object the document is edited in now (the open page or master), or null.</summary>
+        public pxsC.gxsT zm0D() => rootObject;
+
+        public void Pm07(pxsC.gxsT value)
+        {
+            rootObject = value;
+        }
+
+        /// <summary>Adds a handler for a change of the views of the current view set.</summary>
+        public void XmvP(EventHandler<u2I.d25<int>> handler) => adaptiveViewsChangedHandlers.Add(handler, true);
+
+        /// <summary>Removes a handler that XmvP added.</summary>
+        public void hmvk(EventHandler<u2I.d25<int>> handler) => adaptiveViewsChangedHandlers.Remove(handler);
+
+        /// <summary>
+        /// Adds a handler for a change of the current view set; it gets the old and new view
+        /// counts, -1 meaning no set.
+        /// </summary>
+        public void LmvO(EventHandler<u2I.d25<int>> handler) => adaptiveViewSetChangedHandlers.Add(handler, true);
+
+        /// <summary>Removes a handler that LmvO added.</summary>
+        public void EmvR(EventHandler<u2I.d25<int>> handler) => adaptiveViewSetChangedHandlers.Remove(handler);
+
+        /// <summary>
+        /// Views changing inside the current set are told both as a views change and as a set
+        /// change.
+        /// </summary>
+        private void OnAdaptiveViewSetViewsChanged(object sender, u2I.d25<int> e)
+        {
+            adaptiveViewsChangedHandlers.Raise(this, e);
+            adaptiveViewSetChangedHandlers.Raise(this, e);
+        }
     }
 }

@@ -6,6 +6,7 @@ using Quaratia.Platform;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
+using PanelDiagram = global::yYd.cYx;
 using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Objects
@@ -691,7 +692,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// パネルの中にネストするすべてのパネル・ダイアグラムを取得します。
         /// </summary>
-        public IEnumerable<PanelDiagram> PanelDiagrams { get { return PanelStates.Where(x => !x.IsPlaceholder()).Select(x => x.GetPanelDiagram()); } }
+        public IEnumerable<PanelDiagram> PanelDiagrams { get { return PanelStates.Where(x => !x.IsPlaceholder()).Select(x => x.StateDiagram); } }
 
         public IEnumerable<ISubDiagram> SubDiagrams => PanelStates;
 
@@ -740,7 +741,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public PanelDiagram GetPanelDiagram(int index)
         {
-            return m_PanelStates[index].GetPanelDiagram();
+            return m_PanelStates[index].StateDiagram;
         }
 
         /// <summary>
@@ -766,7 +767,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         /// <param name="relativeIndex"></param>
         /// <returns></returns>
-        public Diagram GetRelativePanelDiagram(int relativeIndex)
+        public pJE.tJh GetAdjacentDiagram(int relativeIndex)
         {
             // The target index is clamped to the valid state range. For example, index 0 with -1
             // stays at 0. With no states the upper bound is -1, and the lookup throws.
@@ -785,7 +786,7 @@ namespace Quaratia.DocumentModel.Objects
                 // the diagram doesn't belong to this panel
                 return null;
             }
-            return state.GetPanelDiagram();
+            return state.StateDiagram;
         }
 
         /// <summary>
@@ -796,7 +797,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // This matches on the diagram id, not the package id. It returns -1 when nothing is
             // found.
-            return m_PanelStates.FindIndex(panel => panel.GetPanelDiagram().GetId() == id);
+            return m_PanelStates.FindIndex(panel => panel.StateDiagram.GetId() == id);
         }
 
         /// <summary>
@@ -893,7 +894,7 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 PanelState state = CurrentPanelState;
-                return (state != null) ? state.GetPanelDiagram() : null;
+                return (state != null) ? state.StateDiagram : null;
             }
         }
 
@@ -1710,7 +1711,7 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         // The changed objects are taken from the base diagram of the first removed
                         // state. This assumes all removed states share that base diagram.
-                        var baseDiagram = removedStates.First().GetPanelDiagram().BaseDiagram;
+                        var baseDiagram = removedStates.First().StateDiagram.BaseDiagram;
                         removedObjects = ChangeSet.Create(baseDiagram, removedStates.SelectMany(d => DiagramObjectUtils.Flatten(d.DiagramObjects, true, true, false, true, false, false, null)));
                     }
                 }
@@ -1799,7 +1800,7 @@ namespace Quaratia.DocumentModel.Objects
                 m_PanelStates.RemoveAll(x => states.Contains(x));
                 // The packages of every diagram inside the removed states are dropped from the
                 // owner package, including the ones nested in inner panels.
-                GetOwnerPackage().RemovePackages(states.SelectMany(x => x.GetPanelDiagram().GetContainedDiagramIds()));
+                GetOwnerPackage().RemovePackages(states.SelectMany(x => x.StateDiagram.GetContainedDiagramIds()));
                 OnPanelStateMoved();
                 OnPanelStatesRemoved(new PanelStatesEventArgs(states));
             }
@@ -1996,7 +1997,7 @@ namespace Quaratia.DocumentModel.Objects
                     newState.Name = GetNewStateName(null, null);
                     newState.SetOwner(this);
                     state = newState;
-                    state.GetPanelDiagram().SetId(packageId);
+                    state.StateDiagram.SetId(packageId);
                     state.SetPackageId(packageId);
                 }
                 state.SetOwner(this);

@@ -1,28 +1,27 @@
-using Quaratia.DocumentModel.Properties.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Quaratia.DocumentModel.Objects {
 	public partial class Table : DiagramObjectContainer {
-		public partial class TableState : State<Table>, IState, X1tj.t1tT {
-			public override void Apply() {
-				// The forced sizes are copied into new lists so that later changes to the table do
-				// not alter this saved state.
-				this.item.__forceRowHeights = new List<double>(this.RowHeights);
-				this.item.__forceColumnWidths = new List<double>(this.ColumnWidths);
-				// Resize and merges run with the normal state shown and its content centered, and
-				// both are undone when the block ends.
-				using(this.item.ForceCenterContentInNormalState())
-				using(this.item.ForceShowNormalState())
-				{
-					this.item.ForceResize();
-					this.item.DoBatchCellMerge(this.MergeCells, false, true);
-					// Merges run before unmerges, so a cell in both lists ends up unmerged.
-					this.item.DoBatchCellUnmerge(this.UnmergeCells, true, true);
-				}
+		/// <summary>
+		/// The row heights and column widths of a table, captured on creation (build C's callers
+		/// hand it to edits as an OcY.acF and apply it on undo).
+		/// </summary>
+		public partial class TableState : MelsaVanLib.Edits.TargetState<Table> {
+			private readonly List<double> rowHeights;
+			private readonly List<double> columnWidths;
+
+			public TableState(Table table) : base(table) {
+				// Copies, so that later changes to the table do not alter this saved state.
+				this.rowHeights = table.RowHeights.ToList();
+				this.columnWidths = table.ColumnWidths.ToList();
 			}
 
-			public IState Copy() {
-				return new TableState(this.item);
+			public override void Apply() {
+				for(int row = 0; row < this.rowHeights.Count; row++)
+					this.Target.SetRowHeight(row, this.rowHeights[row]);
+				for(int column = 0; column < this.columnWidths.Count; column++)
+					this.Target.SetColumnWidth(column, this.columnWidths[column], true);
 			}
 		}
 	}

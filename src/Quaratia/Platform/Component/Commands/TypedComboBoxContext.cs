@@ -74,5 +74,15 @@ namespace Quaratia.Platform.Component.Commands
         {
             return System.Array.Exists(TypedItems, IsAnIntegralTypeOfUsableRange(val));
         }
+
+        /// <summary>
+        /// Matches a typed item that is a whole number fitting a long (ulong is left out) and equal
+        /// to val.
+        /// </summary>
+        private static System.Predicate<object> IsAnIntegralTypeOfUsableRange(long val)
+        {
+            return item => (item is sbyte || item is byte || item is short || item is ushort || item is int || item is uint || item is long)
+                && System.Convert.ToInt64(item) == val;
+        }
     }
 }
