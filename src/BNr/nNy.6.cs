@@ -142,7 +142,7 @@ namespace BNr
 					if (node.fgfQ() != null)
 					{
 						K95.f9F page = (K95.f9F)node.fgfQ();
-						Quaratia.DocumentModel.Objects.RepeaterFunctions.SetShouldCache(page.Diagram, true);
+						Quaratia.DocumentModel.Objects.RepeaterFunctions.AllowEveryCache(page.Diagram, true);
 						page.lgRa(true, false, false, true);
 						// Page names are cut to 50 characters and passed through dgH5 before the
 						// unique-name check, so two pages that differ only after the 50th

@@ -295,7 +295,7 @@ namespace H6X
             foreach (pJE.tJh printable in printables)
             {
                 // Caching is turned on for each diagram before printing.
-                Quaratia.DocumentModel.Objects.RepeaterFunctions.SetShouldCache(printable, true);
+                Quaratia.DocumentModel.Objects.RepeaterFunctions.AllowEveryCache(printable, true);
             }
 
             return printables;

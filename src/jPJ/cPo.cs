@@ -254,7 +254,7 @@ namespace jPJ
 
             // Marks every diagram for caching before printing.
             foreach (var diagram in diagrams)
-                RepeaterFunctions.SetShouldCache(diagram, true);
+                RepeaterFunctions.AllowEveryCache(diagram, true);
 
             return diagrams;
         }

@@ -365,7 +365,7 @@ namespace mRL {
         }
 
         private void OnObjectAdded(object sender, global::KJL.UJD<global::FRF.sR1> args) {
-            global::Quaratia.DocumentModel.Objects.RepeaterFunctions.SetShouldCache(args.Value, true);
+            global::Quaratia.DocumentModel.Objects.RepeaterFunctions.AllowEveryCache(args.Value, true);
             this.AttachObject(args.Value);
             // Propagation is skipped when VgnL is true, presumably during a batch change. The
             // modified event is still raised for every add.

@@ -417,7 +417,7 @@ public partial class HQ4 : GridDefinitions.GridDefinition
                     Diagram.d2zP(false);
                     Diagram.KgrI(fGDo);
                 }
-                RepeaterFunctions.SetShouldCache(value, true);
+                RepeaterFunctions.AllowEveryCache(value, true);
                 SGD6();
                 uOrd = value;
                 eGbK().MO2S();

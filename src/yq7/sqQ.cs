@@ -893,7 +893,7 @@ namespace yq7
 			}
 			if (G2e.a2K.Ix(ntB8().StaticFields))
 			{
-				Owner.WCaF(new EventHandler(OnOwnerStaticTextChanged));
+				Owner.IxMapChanged += new EventHandler(OnOwnerStaticTextChanged);
 				StaticText = Owner.jCaS();
 			}
 			Owner.Q0vU(new EventHandler(OnOwnerChanged));
@@ -916,7 +916,7 @@ namespace yq7
 			}
 			if (G2e.a2K.Ix(ntB8().StaticFields))
 			{
-				Owner.jCac(new EventHandler(OnOwnerStaticTextChanged));
+				Owner.IxMapChanged -= new EventHandler(OnOwnerStaticTextChanged);
 				StaticText = null;
 			}
 			Owner.y0vY(new EventHandler(OnOwnerChanged));

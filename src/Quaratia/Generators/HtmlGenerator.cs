@@ -299,7 +299,7 @@ namespace Quaratia.Generators
         private void GenerateSinglePage(IProjectFileViewModel file, PageItem page, bool singlePage, Dictionary<string, string> googleFonts = null, List<string> sketchFonts = null) {
             using (AppHost.Current.CollectGarbage(GCLevel.Normal))
             using (new ScopeGuard(() => VariableScope.Clear(null), null))
-            using (RepeaterFunctions.GuardShouldCache(page.Diagram))
+            using (RepeaterFunctions.WithTemporaryCachePermission(page.Diagram))
             using (page.SetView(null))
             {
                 CreateContext();
@@ -390,7 +390,7 @@ namespace Quaratia.Generators
                 }
 
                 using (page.DocumentModel.SetAdaptiveViewSet(AdaptiveViewUtil.AdaptiveViewSet(page)))
-                using (RepeaterFunctions.GuardShouldCache(page.Diagram))
+                using (RepeaterFunctions.WithTemporaryCachePermission(page.Diagram))
                 {
                     m_context.SetPage(page, m_configuration.ViewOptions);
                     string fileName = (string)PageFileNames[pageReference.PackageId];

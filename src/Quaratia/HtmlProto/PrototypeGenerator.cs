@@ -489,7 +489,7 @@ namespace Quaratia.HtmlProto
         {
             using (App.Services().GarbageCollectionScope(GCLevel.Normal))
             using (new Scope(() => GlobalVariables.SetCurrent(null), null))
-            using (RepeaterFunctions.GuardShouldCache(page.Diagram))
+            using (RepeaterFunctions.WithTemporaryCachePermission(page.Diagram))
             using (page.UseView(null))
             {
                 CreateContext();
@@ -582,7 +582,7 @@ namespace Quaratia.HtmlProto
                 }
 
                 using (page.Model().UseAdaptiveViews(AdaptiveViewUtil.AdaptiveViewSet(page)))
-                using (RepeaterFunctions.GuardShouldCache(page.Diagram))
+                using (RepeaterFunctions.WithTemporaryCachePermission(page.Diagram))
                 {
                     _context.SetPage(page, _settings.PageOptions());
                     var fileName = (string)FileNamesForPageIds[entry.PackageId];
