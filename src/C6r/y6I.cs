@@ -55,6 +55,32 @@ public class y6I : k4c {
         private G07 printCenterWidthTextBox;
         private G07 printCenterHeightTextBox;
 
+        /// <summary>
+        /// Opens on the print settings of the client's document, in their stored units. Unit
+        /// switches convert the typed values only once the panel is filled, so filling it never
+        /// converts.
+        /// </summary>
+        public y6I(opO editorContext) {
+            this.editorContext = editorContext;
+            this.printSetup = editorContext.DocumentSettings;
+            BuildLayout();
+            paperSizeComboBox.Ms3A(PaperSizeNames);
+            bool isMetric = printSetup.IsMetric;
+            units.dskW(isMetric ? 1 : 0);
+            widthTextBox.Text = e6K.eMB3(printSetup.PrintSize.Width, isMetric);
+            heightTextBox.Text = e6K.eMB3(printSetup.PrintSize.Height, isMetric);
+            SxQx margins = printSetup.PrintMargins;
+            leftTextBox.Text = e6K.eMB3(margins.Left, isMetric);
+            topTextBox.Text = e6K.eMB3(margins.Top, isMetric);
+            rightTextBox.Text = e6K.eMB3(margins.Right, isMetric);
+            bottomTextBox.Text = e6K.eMB3(margins.Bottom, isMetric);
+            portraitRadioButton.Selected = printSetup.IsPrintPortrait;
+            landscapeRadioButton.Selected = !printSetup.IsPrintPortrait;
+            SelectMatchingPaperSize();
+            PrintResolution = printSetup.PrintResolution;
+            this.convertOnUnitChange = true;
+        }
+
         private static TextLabel CreateLabel(string text) {
             TextLabel label = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.Text = text;

@@ -141,7 +141,11 @@ namespace hdw
 			this.JxG(true);
 		}
 
-		public void MarkActiveDiagramEdited()
+		/// <summary>
+		/// Marks the active diagram's package as edited and the document as modified, as after a move
+		/// that joined an open edit batch and so recorded no edit of its own.
+		/// </summary>
+		public void kRF()
 		{
 			this.TiK.Add(this.Editor.GetActiveDiagram().Vmsi());
 			this.JxG(true);

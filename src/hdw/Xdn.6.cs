@@ -184,6 +184,15 @@ namespace hdw
         }
 
         /// <summary>
+        /// True while the welcome screen reports that a licence is required; the editor then draws
+        /// no hover highlight.
+        /// </summary>
+        public bool VCAm()
+        {
+            return isSuppressed;
+        }
+
+        /// <summary>
         /// Marks the document as having changes not yet saved (build A: DLnw); the close prompt
         /// reads the flag through gCAB.
         /// </summary>

@@ -24,6 +24,9 @@ using Quaratia.Platform.RichTextServices;
 using Quaratia.Util;
 using YLib.Collections;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using QuadRect = global::gxqi.Qxqy;
+using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext;
+using SvgGraphics = global::Nxuv.vxu2;
 using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Objects
@@ -704,7 +707,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public ImageBox CreateCroppedImage(QuadRect cropRect = default)
+        public ImageBox CopyImageForCrop(QuadRect cropRect = default)
         {
             // The copy drops its fit, preserve corners, radius and border, because these are
             // already baked into the new image.
@@ -982,7 +985,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private static ImageProxy RenderSvgImage(IEnumerable<PlacedObject> objects, IxStyleState state, out QuadRect bounds)
         {
-            string svgxmlString = RenderToSvgString(objects, CreateSvgRenderContext(), false, state, out bounds);
+            string svgxmlString = RenderToSvgString(objects, SvgContext(), false, state, out bounds);
 
             // The stream is left open because the image proxy is given it.
             MemoryStream ms = new MemoryStream();
@@ -1076,7 +1079,7 @@ namespace Quaratia.DocumentModel.Objects
             ((PlacedObject)obj).RenderToSvg((RenderContext)renderContext, true);
         }
 
-        public static RenderContext CreateSvgRenderContext()
+        public static RenderContext SvgContext()
         {
             var renderContext = new RenderContext(new SvgGraphics(LineHeightOptions.Browser), true, true, null);
             renderContext.SetShowSelection(false);
