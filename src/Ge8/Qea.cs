@@ -2,15 +2,11 @@ using System;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using dxdh;
-using hPL;
 using oeu;
 using pxdB;
 using Wej;
 using yeT;
-using Ye6;
-using yPj;
 using yYd;
-using yYm;
 
 namespace Ge8
 {

@@ -6,15 +6,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using AIVB;
 using Utilities.Numerics;
-using JMNNq;
-using lMNPS;
-using hMPBS;
-using yMP3T;
-using lMPvt;
-using sMNmR;
-using EPNn2;
-using iPNw5;
-using XXuA;
 
 namespace NMAR
 {

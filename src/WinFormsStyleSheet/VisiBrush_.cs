@@ -1,7 +1,4 @@
-using Quaratia.Condition;
 using Quaratia.DocumentModel;
-using Quaratia.SocketWireFormat;
-using RuGen;
 using System;
 using System.Security.Cryptography;
 using System.Windows.Forms;

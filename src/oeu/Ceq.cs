@@ -11,7 +11,6 @@ using vaq;
 using Wej;
 using y2G;
 using yYd;
-using yYm;
 
 namespace oeu
 {
