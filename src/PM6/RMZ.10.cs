@@ -428,5 +428,15 @@ namespace PM6
             oMno();
             qMpP().Oyq9();
         }
+
+        /// <summary>
+        /// Applies a changed canvas origin (xMrS) to the host and the scroll bars; unlike DMnE it
+        /// leaves the text edit, the selection and the scroll position alone.
+        /// </summary>
+        public void MMnI()
+        {
+            oMno();
+            qMpP().Oyq9();
+        }
     }
 }

@@ -272,7 +272,7 @@ namespace PM6
                     EndEdit(true);
                 }
 
-                KMYj();
+                FinishDrag();
 
                 // The outgoing item is told about the switch first. If it asks for it, its scroll
                 // is reset to the origin before the new item becomes active.

@@ -79,7 +79,7 @@ namespace PM6
             // compares against the values from the previous release.
             ByhC = args.nvPA();
             EMrM();
-            GM6t();
+            ExitEditingIfActive();
             mywd.Focus();
 
             using (Ix7j.jx7C context = CreateContext(true))
@@ -90,9 +90,9 @@ namespace PM6
                 bMLy(exQj.dxQC.ymrJ(eyhP, context));
                 syhk = args.Location;
                 QMz0(exQj.dxQC.ymrJ(syhk, context));
-                // iMSx() runs inside a scope built on bMrZ with false. The scope is disposed right
+                // iMSx() runs inside a scope built on SetCaptured with false. The scope is disposed right
                 // after the call.
-                using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(bMrZ), false))
+                using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(SetCaptured), false))
                 {
                     iMSx();
                 }
@@ -457,9 +457,9 @@ namespace PM6
             }
 
             GOm.vOw view = editor.BeginEdit(background);
-            // The editor is stored before LMY6 shows its view.
+            // The editor is stored before BeginEdit shows its view.
             XMLq(editor);
-            LMY6(view);
+            BeginEdit(view);
             nMSv(element, null);
         }
     }

@@ -594,6 +594,13 @@ namespace PM6
 			qywD = value;
 		}
 
+		/// <summary>Whether the canvas reaches into negative coordinates (the stored setting).</summary>
+		[SpecialName]
+		public bool nMph()
+		{
+			return pdN.Yd3.HW5;
+		}
+
 		private void iMSx()
 		{
 			Client.bCAM(this.Parent as iHx.QHs, null);

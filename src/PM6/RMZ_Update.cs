@@ -326,7 +326,7 @@ namespace PM6
       if (Diagram != null)
       {
         EndEdit(true);
-        KMYj();
+        FinishDrag();
         ClearSelection(false, false);
         pMp3().ClearControllers();
         PMnW();

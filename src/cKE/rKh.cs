@@ -169,7 +169,7 @@ namespace cKE {
     internal void FyQX(
       bool enabled
     ) {
-      this.panelPicker.HyrF(enabled);
+      this.panelPicker.CanEdit = enabled;
     }
 
     internal void uyQA(
@@ -193,7 +193,7 @@ namespace cKE {
         targetLeftTopScreen = target.Location - new vxqL(0.0, 26.0);
       }
       this.HyGT.SetRectangle(new Qxqy(targetLeftTopScreen, num, 26.0));
-      this.panelPicker.Jyri();
+      this.panelPicker.UpdateLabelWidth();
     }
 
     protected override void OnVisibleChanged(
@@ -205,7 +205,7 @@ namespace cKE {
 
     internal void CyQj(
     ) {
-      this.panelPicker.Tyrg();
+      this.panelPicker.ResetTree();
     }
 
     private zxA9 GetButtonColor(

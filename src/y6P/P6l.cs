@@ -127,7 +127,7 @@ namespace y6P
             string height;
             this.paperSizeLabel.Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(159576), new object[]
             {
-                C6r.y6I.uMJG(printSize, isMetric, out width, out height),
+                C6r.y6I.convertCoordinatesForNumber(printSize, isMetric, out width, out height),
                 width,
                 height,
                 unit
@@ -214,7 +214,7 @@ namespace y6P
             // leaves the document unchanged.
             if (dialog.Khp2() == AxDialogResult.OK)
             {
-                dialog.EMJ3();
+                dialog.SaveChanges();
                 this.UpdatePageInfo();
             }
         }

@@ -20,7 +20,7 @@ namespace Quaratia.App.Edit
             if (Edit)
             {
                 TargetLayer = target_layer;
-                LinqExtensions.ForEach<DiagramObject>(objs, CaptureSourceLayer);
+                CollectionUtil.ForEach<DiagramObject>(objs, CaptureSourceLayer);
             }
         }
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Quaratia.Collections;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
+using Resources = Quaratia.DocumentModel.Resources.Strings;
 
 public static class IxConstants {
 

@@ -27,6 +27,7 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 using QuadRect = global::gxqi.Qxqy;
 using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext;
 using SvgGraphics = global::Nxuv.vxu2;
+using PlacedObject = global::YJv.oJ2;
 using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Objects
@@ -116,7 +117,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public override string TypeName => @"image";
 
-        public override string FriendlyTypeName => IsBaseImageSvg ? Localizer.Translate(@"SVG image") : base.FriendlyTypeName;
+        public override string FriendlyTypeName => IsSvg ? Localizer.Translate(@"SVG image") : base.FriendlyTypeName;
 
         public override Capabilities Capabilities => Capabilities.AllFont |
                            Capabilities.AllHorizontalAlign |
@@ -156,13 +157,13 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 if (!base.AllowCornerRadius) return false;
-                if (IsBaseImageSvg) return false;
+                if (IsSvg) return false;
 
                 return true;
             }
         }
 
-        public bool PreserveCornersEnabled => !IsBaseImageSvg && PreserveCornersRect != QuadRect.Zero;
+        public bool PreserveCornersEnabled => !IsSvg && PreserveCornersRect != QuadRect.Zero;
 
         public QuadRect PreserveCornersRect
         {
@@ -214,7 +215,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public bool IsBaseImageSvg
+        public bool IsSvg
         {
             get
             {
@@ -672,7 +673,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool IsVectorImageIcon => DisplayImage == null;
 
-        public bool CanRenderWithoutClipping(SketchStyle sketchStyle, bool preview = false)
+        public bool CanUseImage(SketchStyle sketchStyle, bool preview = false)
         {
             if (NeedsCornerClipping(preview)) return false;
             if (OuterShadow.On) return false;
@@ -701,7 +702,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (PreserveCornersEnabled) return true;
                 if (IsVectorImageIcon) return true;
                 if (IsBaseImageVector) return true;
-                if (IsBaseImageSvg) return true;
+                if (IsSvg) return true;
 
                 return PlatformServices.UseHighResolution();
             }
@@ -805,7 +806,7 @@ namespace Quaratia.DocumentModel.Objects
             return new ActionState(() => ImageFilter = previousFilterOverride, null);
         }
 
-        public static ImageBox FromTextObject(object source, bool asVector, double scale)
+        public static ImageBox CopyShapeToImage(object source, bool asVector, double scale)
         {
             var placedObject = (PlacedObject)source;
             var imageBox = new ImageBox(((DocumentObject)source).GetLogContext());
@@ -866,7 +867,7 @@ namespace Quaratia.DocumentModel.Objects
             return style;
         }
 
-        public static ImageBox FromDiagramObjects(object diagram, List<PlacedObject> selectedObjects, object objectsToRender, bool asVector, out List<DiagramEdit> edits)
+        public static ImageBox CombineToImageBox(object diagram, List<PlacedObject> selectedObjects, object objectsToRender, bool asVector, out List<MelsaVanLib.Edits.CommandEditBase> edits)
         {
             var connectors = ((Diagram)diagram).DiagramObjects.OfType<Connector>().ToList();
             var img = new ImageBox(((DocumentObject)diagram).GetLogContext());
@@ -874,7 +875,7 @@ namespace Quaratia.DocumentModel.Objects
 
             var statesToCopy = new List<IxStyleState>();
             var remainingStates = new List<IxStyleState>(InteractionStyleStates);
-            edits = new List<DiagramEdit>();
+            edits = new List<MelsaVanLib.Edits.CommandEditBase>();
             var detachedStartConnectors = new List<Connector>();
             var detachedEndConnectors = new List<Connector>();
 
