@@ -281,7 +281,7 @@ namespace PM6 {
             Jr9.brh<HxxX.lxxp> styles = new Jr9.brh<HxxX.lxxp>();
             Jr9.brh<string> annotationFields = new Jr9.brh<string>();
             Jr9.brh<string> variables = new Jr9.brh<string>();
-            System.Collections.Generic.IEnumerator<YJv.oJ2> objects = System.Linq.Enumerable.Where<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenObjects(master.Diagram.DiagramObjects, true, true, true, true, false, false, null), (YJv.oJ2 y) => oCcK.AgcT(y)).GetEnumerator();
+            System.Collections.Generic.IEnumerator<YJv.oJ2> objects = System.Linq.Enumerable.Where<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenObjects(master.Diagram.DiagramObjects, true, true, true, true, false, false, null), (YJv.oJ2 y) => si.faa.fel(y)).GetEnumerator();
 
             try
             {

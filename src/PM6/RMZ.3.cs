@@ -390,9 +390,9 @@ namespace PM6 {
             // Nothing is redrawn while JMAz() holds or while Im6z(syhk, eyhP, 3.0) holds.
             if (!JMAz() && !exQj.dxQC.Im6z(syhk, eyhP, 3.0)) {
                 var itemList = Wgh.zgc.jTqX<YJv.oJ2>(items);
-                // Without NMr7(), items first pass through oMUX before being matched against
+                // Without NMr7(), items first pass through BuildSelection before being matched against
                 // Selection.
-                IEnumerable<YJv.oJ2> source = Object.ReferenceEquals(NMr7(), null) ? LJz.DiagramObjectExtensions.ExceptSet<YJv.oJ2>(oMUX(itemList, true, false, false), Selection) : LJz.DiagramObjectExtensions.ExceptSet<YJv.oJ2>(itemList, Selection);
+                IEnumerable<YJv.oJ2> source = Object.ReferenceEquals(NMr7(), null) ? LJz.DiagramObjectExtensions.ExceptSet<YJv.oJ2>(BuildSelection(itemList, true, false, false), Selection) : LJz.DiagramObjectExtensions.ExceptSet<YJv.oJ2>(itemList, Selection);
                 // Layers are redrawn first, then the remaining items are drawn in a second pass.
                 foreach (Quaratia.DocumentModel.Objects.Layer hostLayer in Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Layer>(source)) {
                     BMcr(graphics, hostLayer, true);

@@ -11,6 +11,6 @@ namespace TextAreaApi
         /// <summary>
         /// Assumes the wrapped object is a TextArea; otherwise the cast result decides the outcome.
         /// </summary>
-        public bool IsReadOnly() => sgZ<TextArea>().ReadOnly;
+        public bool IsReadOnly() => q0F<TextArea>().ReadOnly;
     }
 }

@@ -61,7 +61,7 @@ namespace VJc
       GlobalVariableSet.AsjQ("GVScriptNotes", "");
 
       BYW.RulerGuideSpecification viewManager = new BYW.RulerGuideSpecification(this);
-      viewManager.V01q(true);
+      viewManager.IsFlow = true;
       DefaultViewDefinitions = viewManager;
     }
     #endregion
@@ -419,7 +419,7 @@ namespace VJc
       }
       gmu.Cmq viewSet = AdaptiveViewSets.First<gmu.Cmq>();
       List<TYi.RulerGuide> list = new List<TYi.RulerGuide>();
-      foreach (TYi.RulerGuide current in DefaultViewDefinitions.X01O())
+      foreach (TYi.RulerGuide current in DefaultViewDefinitions.RulerGuides)
       {
         // Only definitions whose ViewId equals Jm8.Pma.BaseId are copied, and each copy is rebound
         // to the chosen view set's Id.
@@ -428,12 +428,12 @@ namespace VJc
           list.Add(new TYi.RulerGuide(this, current.Orientation, current.Value, viewSet.Id, Jm8.Pma.BaseId, current.IsGlobal()));
         }
       }
-      // o010 is not called when nothing matched.
+      // InsertRulerGuides is not called when nothing matched.
       if (!list.Any())
       {
         return;
       }
-      DefaultViewDefinitions.o010(list);
+      DefaultViewDefinitions.InsertRulerGuides(list);
     }
     #endregion
 
