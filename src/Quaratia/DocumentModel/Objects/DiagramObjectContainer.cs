@@ -20,7 +20,7 @@ namespace Quaratia.DocumentModel.Objects
             AttachEvents();
         }
 
-        protected DiagramObjectContainer(DocumentContext context, Guid useSpecificGuid)
+        protected DiagramObjectContainer(gzw.qzn context, Guid useSpecificGuid)
             : base(context, useSpecificGuid)
         {
             diagramObjects = new DiagramObjectCollection();

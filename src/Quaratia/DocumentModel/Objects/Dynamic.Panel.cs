@@ -157,7 +157,11 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         /// <param name="ownerPackage">The owner package.</param>
         /// <param name="id">The id.</param>
-        public DynamicPanel(Package ownerPackage, Guid id)
+        public DynamicPanel(gzw.qzn ownerPackage) : this(ownerPackage, Guid.NewGuid())
+        {
+        }
+
+        public DynamicPanel(gzw.qzn ownerPackage, Guid id)
             : base(ownerPackage, id)
         {
             m_PanelStates = new List<PanelState>();

@@ -105,7 +105,11 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public ImageBox(ILogContext lc, Guid guid) : base(lc, guid)
+        public ImageBox(gzw.qzn lc) : this(lc, Guid.NewGuid())
+        {
+        }
+
+        public ImageBox(gzw.qzn lc, Guid guid) : base(lc, guid)
         {
             _preserveCornersRect = QuadRect.Zero;
             SrcRects = new List<QuadRect>();

@@ -27,7 +27,7 @@ namespace Quaratia.DocumentModel.Objects
 		/// image.
 		/// </summary>
 		public InlineFrame(gzw.qzn viewDocument)
-			: base(viewDocument, null, false)
+			: base(viewDocument, System.Guid.NewGuid())
 		{
 
 			this.DefaultTarget = new Quaratia.DocumentModel.Interaction.IxTarget(viewDocument);

@@ -18,6 +18,10 @@ namespace Quaratia.DocumentModel.Objects
 	{
 		public List<Location> _sizeInfos;
 
+		public InlineLink(gzw.qzn context) : this(context, Guid.NewGuid())
+		{
+		}
+
 		public InlineLink(gzw.qzn context, Guid id)
 			: base(context, id)
 		{

@@ -31,7 +31,7 @@ namespace Quaratia.DocumentModel.Objects
             RichTextPanel = new RichTextPanel(this, null);
         }
 
-        protected RichTextObject(Quaratia.Platform.ObjectPersistanceContext.IObjectPersistanceContext doc, Guid objectType)
+        protected RichTextObject(gzw.qzn doc, Guid objectType)
             : base(doc, objectType)
         {
             RichTextPanel = new RichTextPanel(this, null);

@@ -67,6 +67,10 @@ namespace Quaratia.DocumentModel.Objects
             IxEventType.OnMouseOut
         };
 
+        public Screenshot(gzw.qzn page) : this(page, Guid.NewGuid())
+        {
+        }
+
         public Screenshot(gzw.qzn page, Guid id) : base(page, id)
         {
         }

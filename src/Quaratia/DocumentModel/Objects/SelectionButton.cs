@@ -23,7 +23,7 @@ namespace Quaratia.DocumentModel.Objects
             Text = FriendlyTypeName;
         }
 
-        protected SelectionButton(cOam.GOad document, Guid id) : base(document, id)
+        protected SelectionButton(gzw.qzn document, Guid id) : base(document, id)
         {
         }
 

@@ -22,8 +22,8 @@ namespace Quaratia.DocumentModel.Objects
         private List<double> _columnWidths;
         private Size _actualSize;
 
-        public Table(Document doc)
-            : base(doc, (string)null, false)
+        public Table(gzw.qzn doc)
+            : base(doc, Guid.NewGuid())
         {
             _rowHeights = new List<double>();
             _columnWidths = new List<double>();
@@ -39,7 +39,7 @@ namespace Quaratia.DocumentModel.Objects
             _columnWidths.Add(_actualSize.Width);
         }
 
-        public Table(Document doc, Guid id) : base(doc, id)
+        public Table(gzw.qzn doc, Guid id) : base(doc, id)
         {
             _rowHeights = new List<double>();
             _columnWidths = new List<double>();

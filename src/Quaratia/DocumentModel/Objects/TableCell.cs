@@ -156,7 +156,7 @@ namespace Quaratia.DocumentModel.Objects
             this.yy82(false);
         }
 
-        public TableCell(cOam.GOad a, Guid b) : base(a, b)
+        public TableCell(gzw.qzn a, Guid b) : base(a, b)
         {
             dLvA.DLvO.MTTr();
         }

@@ -71,6 +71,8 @@ namespace Quaratia.DocumentModel.Objects {
 
 		public override IEnumerable<IxStyleState> CommonStyleEffects => new[] { IxStyleState.Focused };
 
+		public TextArea(gzw.qzn page) : this(page, Guid.NewGuid()) { }
+
 		public TextArea(gzw.qzn page, Guid id) : base(page, id) { }
 
 		public override string TypeName => "Text Area";

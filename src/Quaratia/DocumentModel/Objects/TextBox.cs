@@ -49,6 +49,8 @@ namespace Quaratia.DocumentModel.Objects {
 		/// </summary>
 		int _maxLength;
 
+		public TextBox(gzw.qzn page) : this(page, Guid.NewGuid()) { }
+
 		public TextBox(gzw.qzn page, Guid id) : base(page, id) { }
 		public override IEnumerable<IxEventType> SupportedIxEventTypes => SupportedEventTypes;
 		protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes => PrimaryEventTypes;

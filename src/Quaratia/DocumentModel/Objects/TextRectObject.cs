@@ -23,7 +23,7 @@ namespace Quaratia.DocumentModel.Objects
       ResizeRect = global::Geometry.Rect.NaN;
     }
 
-    protected TextRectObject(cOam.GOad doc, Guid id) : base(doc, id)
+    protected TextRectObject(gzw.qzn doc, Guid id) : base(doc, id)
     {
       _richTextPanel = new SVST.kVS9<RichTextPanel>(null, true);
       ResizeRect = global::Geometry.Rect.NaN;

@@ -6,7 +6,7 @@ namespace Quaratia.DocumentModel.Objects
 {
     public partial class VectorShape : TextRectObject
     {
-        public VectorShape(cOam.GOad owner, Guid id) : base(owner, id) { }
+        public VectorShape(gzw.qzn owner, Guid id) : base(owner, id) { }
 
         public override string TypeName => lLQ0.ELQe.ULf1(16710);
 
