@@ -69,10 +69,10 @@ namespace AHf
 			// change notification.
 			Value = nxde.UxdK.Hm1U;
 
-			saturationSlider.roA.XoY.pvXv(OnValueChanged);
-			brightnessSlider.roA.XoY.pvXv(OnValueChanged);
-			contrastSlider.roA.XoY.pvXv(OnValueChanged);
-			hueSlider.roA.XoY.pvXv(OnValueChanged);
+			saturationSlider.Input.Slider.pvXv(OnValueChanged);
+			brightnessSlider.Input.Slider.pvXv(OnValueChanged);
+			contrastSlider.Input.Slider.pvXv(OnValueChanged);
+			hueSlider.Input.Slider.pvXv(OnValueChanged);
 			esak(OnContentRefresh);
 			gsxS().AddControls(new GnV.JnP[5] { header, hueSlider, saturationSlider, brightnessSlider, contrastSlider });
 			pCME(VbQ);

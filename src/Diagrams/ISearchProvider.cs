@@ -6,6 +6,6 @@ namespace Diagrams {
     /// </summary>
     public interface ISearchProvider
     {
-        IEnumerable<AVnk.PVna> Search(string text);
+        IEnumerable<Matching.TextMatch> Search(string text);
     }
 }

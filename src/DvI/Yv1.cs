@@ -62,17 +62,18 @@ namespace DvI
 		/// As with ProxyEnabled, Ds57 is cleared only when the text differs; the other text setters
 		/// store without that side effect.
 		/// </summary>
-		private static string text1; public static string gv1o() { return text1; } public static void Yv18(object value) { if (text1 != (string)value) { text1 = (string)value; mw7.WebRequestHelper.ProxyLoginCancelled = false;
-}  }
-		private static string text2; public static string av1d() { return text2; } public static void Av19(object value) { if (text2 != (string)value) { text2 = (string)value; mw7.WebRequestHelper.ProxyLoginCancelled = false;
-} }
-		private static string text3; public static string Kv1H() { return text3; } public static void Dv1F(object value) { text3 = (string)value; }
-		private static string text4; public static string Mv1V() { return text4; } public static void dv12(object value) { text4 = (string)value; }
+		private static string text1; public static string ProxyServer { get { return text1; } set { if (text1 != value) { text1 = value; mw7.WebRequestHelper.ProxyLoginCancelled = false;
+}  } }
+		private static string text2; public static string ProxyUser { get { return text2; } set { if (text2 != value) { text2 = value; mw7.WebRequestHelper.ProxyLoginCancelled = false;
+} } }
+		// The path names follow the order Yd3 sets them in (cv15 keeps its own slot).
+		public static string DefaultSpecificationPath { get; set; }
+		public static string DefaultPrototypePath { get; set; }
 		private static string text5; public static string Tv1f() { return text5; } public static void cv15(object value) { text5 = (string)value; }
-		private static string text6; public static string hv1c() { return text6; } public static void pv1N(object value) { text6 = (string)value; }
-		private static string text7; public static string Uv1S() { return text7; } public static void Iv1n(object value) { text7 = (string)value; }
-		private static string text8; public static string kv1U() { return text8; } public static void lv1Y(object value) { text8 = (string)value; }
-		private static string text9; public static string qv16() { return text9; } public static void Yv1r(object value) { text9 = (string)value; }
+		public static string DefaultLibraryPath { get; set; }
+		public static string DefaultReportPath { get; set; }
+		public static string DefaultTeamPath { get; set; }
+		public static string CurrentLibraryName { get; set; }
 		public class LxCD : EventArgs
 		{
 			public Guid FWA7; public LxCD(Guid pageId, TtF.CommunityLoginForQuaratia page) { FWA7 = pageId; fWAo = page; } public readonly TtF.CommunityLoginForQuaratia fWAo;

@@ -58,6 +58,11 @@ namespace EQe
 
 		protected bool Current => Aes().Current;
 
+		public bool peW()
+		{
+			return Aes().IsExpanded();
+		}
+
 		protected bool Feg()
 		{
 			return Aes().IsClickable();

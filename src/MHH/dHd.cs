@@ -105,7 +105,7 @@ namespace MHH
         {
             // Handlers are registered before the menu is built, and the base call runs only after
             // both steps.
-            Client.hCAt().RTsT(OnContextChanged);
+            Client.hCAt().ItemAdded += OnContextChanged;
             Client.PCAU().X09V(OnDocumentChanged);
             BuildMenu();
             base.tCQl(e);
@@ -146,10 +146,6 @@ namespace MHH
                 // pane submenu, in the order Client.aCAn() yields panes.
                 _paneMenu.mWoP(item);
             }
-        }
-
-        private void OnPaneEvent(object sender, QXL.lXj e)
-        {
         }
 
         private bool IsPaneIncluded(AXq.IX7 pane)

@@ -109,8 +109,8 @@ namespace PM6
                     // Retrieve diagram objects from xml
                     var fileFrag = (gYu.LYq)Client.PCAU().e0dd(memoryStream, Diagram.Vmsi(), true /*initialize*/, Client.aCAs());
 
-                    var objects = Wgh.zgc.ATu5<RTr.qT9R>(Selection).ToList();
-                    // Annotations are loaded only when at least one qT9R object is selected and
+                    var objects = Selection.Where(sc.ezh.ezn).ToList();
+                    // Annotations are loaded only when at least one annotatable object is selected and
                     // the fragment carries annotations.
                     if (objects.Any() && fileFrag.AnnTreeFrag.vTXh())
                     {

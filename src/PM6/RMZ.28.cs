@@ -392,6 +392,8 @@ namespace PM6
                 {
                     return false;
                 }
+                // TryPastePortData reads the paste location through this closure struct.
+                sd portState = new sd { ezp = this, location = location };
 
                 I2Z.b24 dataObject = AppRuntime.AppHost.Services.qCt5().fC6y();
                 // Formats are checked in a fixed priority below: package, then table text, then
@@ -491,7 +493,7 @@ namespace PM6
                         OynO(json, location);
                     }
                 }
-                else if (directText == null || !iyn8(directText, ref location))
+                else if (directText == null || !TryPastePortData(directText, ref portState))
                 {
                     if (imageText != null)
                     {
@@ -508,10 +510,10 @@ namespace PM6
                     }
                     else if (text != null)
                     {
-                        // Text that iyn8 does not handle becomes table cells only when a TableCell
+                        // Text that TryPastePortData does not handle becomes table cells only when a TableCell
                         // is selected and the text contains the separator. Otherwise it is pasted
                         // as a text widget.
-                        if (!iyn8(text, ref location))
+                        if (!TryPastePortData(text, ref portState))
                         {
                             if (Selection.Count > 0 && Selection[0] is TableCell && text.Contains(wxDc.FxDB.bJku(208620)))
                             {

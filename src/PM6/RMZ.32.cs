@@ -22,6 +22,18 @@ namespace PM6
 			public brh<YJv.oJ2> objects;
 			public vxqL offset;
 		}
+
+		/// <summary>
+		/// The strips of targetRect that lie outside baseRect (left, right, top, bottom), or the
+		/// whole of targetRect when baseRect is empty; the iterator body is uf.
+		/// </summary>
+		private static IEnumerable<Qxqy> yMrP(Qxqy targetRect, Qxqy baseRect)
+		{
+			uf result = new uf(-2);
+			result.fhw = targetRect;
+			result.fhx = baseRect;
+			return result;
+		}
 		private sealed partial class uf : IEnumerable<Qxqy>, IEnumerable, IEnumerator<Qxqy>, IEnumerator, IDisposable
 		{
 			bool IEnumerator.MoveNext()

@@ -18,6 +18,15 @@ namespace PM6
         /***************************************************/
         // Detail Methods
 
+        /// <summary>
+        /// Outlines the open layer's bounds on all sides, half a pixel outside (build B's twin is
+        /// sQP.HQ4.nGV7).
+        /// </summary>
+        private void IMNo(IContext context, Rect rect)
+        {
+            QMN7(context, rect, new Node(norratra.HtN.avcn().PrimaryBorderColor, 1.0), -0.5, Position.All);
+        }
+
         private void WMN8(IContext context, Repeater repeater)
         {
             var editorRect = kywA ? nMj9() * BMAA() : Rect.rWyH;

@@ -53,6 +53,15 @@ namespace PM6
 			this.OywY.Raise(this, a);
 		}
 
+		/// <summary>
+		/// Tells the handlers added through AddHandlerFour that the editor now shows another
+		/// diagram; the Diagram setter calls it last.
+		/// </summary>
+		private void OMnq()
+		{
+			this.ryw6.Raise(this, EventArgs.Empty);
+		}
+
 		public void MMzC(EventHandler<mS1.DiagramObjectEventArgs> a)
 		{
 			this.Ryw5.Add(a, true);

@@ -50,6 +50,12 @@ namespace PM6
       return Pytq;
     }
 
+    /// <summary>The canvas control's own rectangle (build B's twin is sQP.HQ4.xG07).</summary>
+    public gxqi.Qxqy PMXo()
+    {
+      return mywd.Bounds;
+    }
+
     public tn0.Vnt OMpT()
     {
       return mywd.Host;

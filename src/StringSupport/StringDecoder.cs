@@ -18,6 +18,11 @@ namespace StringSupport
         {
             return string.Format((string)format, args);
         }
+
+        public static string Base64Decode(string value)
+        {
+            return System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(value));
+        }
         internal static bool IsInstanceMissing()
         {
             return instance == null;

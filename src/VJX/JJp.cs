@@ -284,7 +284,7 @@ namespace VJX
 		public string nTAt(List<int> path)
 		{
 			string seed = "";
-			igS<string, int, string> join = new igS<string, int, string>((text, index) => text + FxDB.bJku(1512) + index.ToString());
+			System.Func<string, int, string> join = new System.Func<string, int, string>((text, index) => text + FxDB.bJku(1512) + index.ToString());
 			// Each index is prefixed with a separator and the leading separator is then cut off.
 			// For example, [1,2,3] gives "1" + sep + "2" + sep + "3". An empty path makes
 			// Substring(1) throw.

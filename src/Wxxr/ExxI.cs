@@ -88,9 +88,9 @@ namespace Wxxr
 
         /// <summary>
         /// Shared instance returned by DefaultStyle, built once per process through the
-        /// parameterless constructor.
+        /// default-style constructor.
         /// </summary>
-        public static readonly ExxI omR1 = new ExxI();
+        public static readonly ExxI omR1 = new ExxI(null, null, true);
 
         /// <summary>
         /// Looks up this type's own default first and falls back to the base class for any name not

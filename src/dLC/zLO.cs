@@ -19,7 +19,7 @@ namespace dLC
 
         public override void Commit()
         {
-            if (hgzl()) redoState.Apply();
+            if (!SFsj()) redoState.Apply();
             base.Commit();
         }
 
@@ -27,7 +27,7 @@ namespace dLC
         {
             // The redo snapshot is captured before the undo state is reapplied, so it holds the
             // changed state.
-            if (!sgz3()) redoState = GetState(QqrF);
+            if (SFsj()) redoState = GetState(QqrF);
             MqrS.Apply();
             base.RollBack();
         }

@@ -3,6 +3,7 @@ using Quaratia.Platform;
 using zOuB;
 using wORE;
 using eO6M;
+using Blob = wORE.RORG;
 
 namespace fOuV
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 
-using QLoK;
+using BxDI;
 
 namespace hLhK
 {
@@ -58,16 +58,16 @@ namespace hLhK
         /// <summary>
         /// Gets or sets the size of this rectangle.
         /// </summary>
-        public VLou Size
+        public ShortSize2 Size
         {
             [MethodImpl(MethodImplOptions.AggressiveInlining)]
-            get => new VLou(Width, Height);
+            get => new ShortSize2(Width, Height);
             [MethodImpl(MethodImplOptions.AggressiveInlining)]
             set
             {
                 // Width is assigned before Height. Each one depends only on its own leading edge,
                 // so the order does not change the result.
-                Width = value.mLok; Height = value.KLo7;
+                Width = value.Width; Height = value.Height;
             }
         }
 

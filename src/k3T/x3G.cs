@@ -15,5 +15,14 @@ namespace k3T
         {
             return ((Exception)exception).ToString();
         }
+
+        /// <summary>
+        /// Wraps the exception in one whose message is the given stack trace, formatted by the log
+        /// (build B's zXg.RXS.b2d1, build A's Wrap).
+        /// </summary>
+        public static Exception bTQk(this object exception, object stackTrace)
+        {
+            return new Exception(UVR.EV6.dTiZ(stackTrace, null), (Exception)exception);
+        }
     }
 }

@@ -102,6 +102,18 @@ namespace o8J
             return cancelled;
         }
 
+        /// <summary>Whether the operation is running now.</summary>
+        public bool etSd()
+        {
+            return running;
+        }
+
+        /// <summary>Whether the operation has run to its end.</summary>
+        public bool EtSF()
+        {
+            return complete;
+        }
+
         /// <summary>Progress in percent.</summary>
         public double HtSc()
         {

@@ -14,6 +14,12 @@ namespace yAq
         private TControl draggedControl;
         private global::Geometry.Vector2D mouseLocation;
 
+        /// <summary>
+        /// True while an entry is being dragged: from the mouse-down over a control until the
+        /// mouse-up.
+        /// </summary>
+        private bool csDK => draggedControl != null;
+
         protected abstract TControl dCMk(TItem item);
 
         [SpecialName]

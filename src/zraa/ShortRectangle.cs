@@ -8,6 +8,13 @@ namespace zraa {
       public short Right;
       public short Bottom;
 
+      public ShortRectangle(short left, short top, short right, short bottom) {
+         Left = left;
+         Top = top;
+         Right = right;
+         Bottom = bottom;
+      }
+
       public bool Equals(ShortRectangle other) {
          if (Left != other.Left
              || Top != other.Top)
@@ -28,7 +35,7 @@ namespace zraa {
       public static bool operator !=(ShortRectangle a, ShortRectangle b) { return !(a == b); }
 
       public override int GetHashCode() { return ((((Left * 397) ^ Top) * 397) ^ Right) * 397 ^ Bottom; }
-      public ira6.sraH Size { get => new ira6.sraH(Width, Height); set { Width = value.QEFu; Height = value.iEFl; } }
+      public BxDI.ShortSize2 Size { get => new BxDI.ShortSize2(Width, Height); set { Width = value.Width; Height = value.Height; } }
 
       /// <summary>
       /// This is true only when all four edges are zero. A zero-width rectangle at any other

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DiagramItem = Quaratia.DocumentModel.Objects.DiagramObject;
 
 namespace MelsaVan.Editing
 {

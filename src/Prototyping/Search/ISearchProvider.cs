@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using WXR;
+using Matching;
 
 namespace Prototyping.Search
 {
@@ -8,6 +8,6 @@ namespace Prototyping.Search
 	/// Search returns a lazy sequence; callers that need it more than once should materialise it.
 	/// </summary>
 	public interface ISearchProvider {
-		IEnumerable<fX6> Search(string text);
+		IEnumerable<TextMatch> Search(string text);
 	}
 }

@@ -14,7 +14,7 @@ namespace Quaratia.Controls
 		/// </summary>
 		public static bool ValidateScale(object scale)
 		{
-			ZoomSetting s = (ZoomSetting)scale;
+			PrintScaling.ScalingConfig s = (PrintScaling.ScalingConfig)scale;
 			if (s.Type == ScaleType.Scale)
 			{
                 int val = s.Scale;
@@ -22,7 +22,7 @@ namespace Quaratia.Controls
 			    // The bounds are inclusive, so 10 and 800 are accepted and 9 or 801 are rejected
 			    // after a warning box.
 			    if (val < 10 || val > 800) {
-			        AxMessageBox.Show(Strings.InvalidZoomPercentageErrorMessage + Environment.NewLine +
+			        AppRuntime.AppHost.Services.dCth(Strings.InvalidZoomPercentageErrorMessage + Environment.NewLine +
 			                          Strings.ValidRangeErrorMessage, Strings.InvalidZoomPercentageErrorMessageTitle,
 			                          AxMessageBoxButtons.OK, AxMessageBoxIcon.Exclamation);
 			        return false;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Quaratia.Collections;
 using Quaratia.Types;
-using Quaratia.Diagnostics.Log;
 using Quaratia.Interaction.Widgets.RTWidgets;
 
 namespace Quaratia.Interaction

@@ -18,9 +18,9 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
         /// <summary>
         /// Resolved once at type load, so a later change of language is not picked up.
         /// </summary>
-        readonly static string LabelText = TyI.AyIo.lyIN("CurrentState");
+        readonly static string LabelText = hVv.VV2.DT1g("CurrentState");
 
-        readonly static UxuM LabelSize = UxuM.Size(48, 15);
+        readonly static UxuM LabelSize = new UxuM(48, 15);
 
         protected override Quaratia.Platform.ScalingMode GetScalingMode() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedOverallPosition;
 

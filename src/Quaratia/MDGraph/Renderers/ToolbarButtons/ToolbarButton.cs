@@ -29,7 +29,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
         /// The button is enabled only when the owner check passes and the editor check is false.
         /// Subclasses narrow this further, never widen it.
         /// </summary>
-        public virtual bool DCSr() => GetOwner().My1M() && !Quaratia.MDGraph.Editor.OMzl();
+        public virtual bool DCSr() => GetOwner().My1M() && !Editor.OMzl();
 
         /// <summary>
         /// Hover is set before the base call so that the next render already sees it.
