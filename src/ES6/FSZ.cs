@@ -61,7 +61,7 @@ namespace ES6
     {
       base.Clear();
       foreach (Zone hs0 in zgc.ITqD<Zone>(this.Wyv3().HotZones))
-        this.Wyv3().yyix(hs0);
+        this.Wyv3().RemoveHotZone(hs0);
       // The unsubscribe step must match the subscribe step in the constructor, so that a cleared
       // instance stops reacting to document events.
       this.treeNode.DiagramObjects.Y0WX(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(this.OnDiagramObjectAdded));

@@ -138,15 +138,6 @@ namespace VJc
       return RUk.lUN.HTWS<Jm8.Pma>(sm0X, Im0p(), forcedView ?? DefaultAdaptiveView);
     }
 
-    /// <summary>
-    /// Clears the style lookup caches of both style sheets, after their lists were replaced.
-    /// </summary>
-    public void Gm0m()
-    {
-      StyleSheet.Qm1X();
-      PageStyleSheet.Qm1X();
-    }
-
     public Guid[] AllPageFolderIds
     {
       get { return GetPageFolderIds(false); }

@@ -136,9 +136,9 @@ namespace lMo
 
     public void RemoveHandler(tMk.YMN handler)
     {
-      // The handler is cleared before it is passed to yyix.
+      // The handler is cleared before it is passed to RemoveHotZone.
       handler.Clear();
-      yyix(handler);
+      RemoveHotZone(handler);
     }
     #endregion
 

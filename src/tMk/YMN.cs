@@ -19,7 +19,7 @@ namespace tMk
 				if (diagramObject!=null)
 				{
 					diagramObject.DataChanged -= OnObjectModified;
-					myvj.iyvz(this);
+					myvj.UnregisterHotZone(this);
 				}
 
 				diagramObject=value;
@@ -27,7 +27,7 @@ namespace tMk
 				if (diagramObject!=null)
 				{
 					diagramObject.DataChanged += OnObjectModified;
-					myvj.hyvL(this);
+					myvj.RegisterHotZone(this);
 				}
 			}
 		}
@@ -85,6 +85,15 @@ namespace tMk
 			return true;
 		}
 
+		/// <summary>
+		/// The edit that a drag of this hot zone starts; a hot zone that makes no edit leaves none
+		/// pending (null, as for DiagramMode.edit).
+		/// </summary>
+		public virtual global::MelsaVanLib.Edits.CommandEditBase fCUt()
+		{
+			return null;
+		}
+
 		internal virtual void ECUl(bool getFocus=true)
 		{
 			Mode.CommitEdit(getFocus);
@@ -120,7 +129,7 @@ namespace tMk
 			if (diagramObject!=null)
 			{
 				diagramObject.DataChanged -= OnObjectModified;
-				myvj.iyvz(this);
+				myvj.UnregisterHotZone(this);
 			}
 		}
 

@@ -110,6 +110,6 @@ namespace vMr
 			base.pCUc();
 		}
 
-		void RemoveEdgeHandle(WMP.dMl handle) => Wyv3().Gys4(handle);
+		void RemoveEdgeHandle(WMP.dMl handle) => Wyv3().RemoveHandler(handle);
 	}
 }

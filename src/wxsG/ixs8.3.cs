@@ -25,6 +25,16 @@ namespace wxsG
 
         public dml.smr GlobalVariableSet { get; set; }
 
+        /// <summary>
+        /// Clears the style lookup caches of both style sheets (as build A's DOD9.cODn), after
+        /// their lists were replaced; both sheets must be set.
+        /// </summary>
+        public void Gm0m()
+        {
+            StyleSheet.Qm1X();
+            PageStyleSheet.Qm1X();
+        }
+
         /// <summary>Whether the document holds a package with that id.</summary>
         public bool Jm0O(Guid packageId) => Wm04(packageId) != null;
 

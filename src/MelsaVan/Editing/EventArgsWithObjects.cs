@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DiagramItem = Quaratia.DocumentModel.Objects.DiagramObject;
 
 namespace MelsaVan.Editing
 {

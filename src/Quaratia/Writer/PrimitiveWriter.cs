@@ -111,13 +111,6 @@ namespace Quaratia.Writer
             list[index] = list[index] & ~StateFlags.ExpectingValue;
         }
 
-        public void ClearExpectingField()
-        {
-            var list = stateStack;
-            int index = stateStack.Count - 1;
-            list[index] = list[index] & ~StateFlags.ExpectingField;
-        }
-
         public void ClearFirst()
         {
             var list = stateStack;
