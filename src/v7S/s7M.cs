@@ -443,8 +443,8 @@ namespace v7S
 		{
 			GridTrackSizeList header = new GridTrackSizeList();
 			// Fixed header height of 32 with no lower bound on width.
-			header.nshJ(GridTrackSize.Fixed(32.0, double.MinValue));
-			header.Oshq(GridTrackSize.OneProportion, GridTrackSize.Fit);
+			header.nshJ(new GridTrackSize[] { GridTrackSize.Fixed(32.0, double.MinValue) });
+			header.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fit });
 			header.cshi(15.0);
 			header.Margin = Ez2;
 			GridTrackSizeList result = header;

@@ -32,7 +32,7 @@ namespace w7g
                 splitter = (qAZ.GridSplitterDivider)Wgh.zgc.uT4I<GnV.JnP>(rs7e(), fnN.xn3.AsF1<int>(next, Nom()) - 1);
             }
             int iDefaultInsertIndex = fnN.xn3.AsF1<int>(splitter, Nom());
-            d7L(iDefaultInsertIndex, container.atwp(), container, Quaratia.Platform.DockStyle.None);
+            InsertCell(iDefaultInsertIndex, container.atwp(), container, Quaratia.Platform.DockStyle.None);
         }
 
         public int Tttq()
@@ -74,7 +74,7 @@ namespace w7g
             return nullable.GetValueOrDefault();
         }
 
-        public override void JC2o(e0V.k0l<GnV.JnP>.zxCr e, e0V.k0l<GnV.JnP>.zxCr c)
+        public override void OnSplit(e0V.k0l<GnV.JnP>.zxCr e, e0V.k0l<GnV.JnP>.zxCr c)
         {
             int num = 0;
             int num2 = 0;
@@ -128,7 +128,7 @@ namespace w7g
             // existing values rather than its own.
             Quaratia.Platform.DockStyle dockStyle = this.Ptta();
             int column = this.Tttq();
-            this.d7L(iDefaultInsertIndex, tc.atwp(), tc, Quaratia.Platform.DockStyle.None);
+            this.InsertCell(iDefaultInsertIndex, tc.atwp(), tc, Quaratia.Platform.DockStyle.None);
             int num = 0;
             // With a splitter at index 0 the panel goes to row 0; otherwise it goes one row below
             // the panel just before the splitter.
