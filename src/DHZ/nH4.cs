@@ -69,7 +69,7 @@ namespace DHZ
             if (type == wxDc.FxDB.bJku(29542))
                 return new icZ.dc4((wxsG.ixs8)packages);
             if (type == wxDc.FxDB.bJku(29644))
-                return new EYT.eYG((wxsG.ixs8)packages);
+                return new PrintSettingsModel.PrintSettings((wxsG.ixs8)packages);
             return null;
         }
     }

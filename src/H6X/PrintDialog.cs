@@ -23,7 +23,7 @@ namespace H6X
         private int _manageConfigurationsIndex;
         private bool _changingSelection;
         private int _selectedIndex;
-        private EYT.eYG _configuration;
+        private PrintSettingsModel.PrintSettings _configuration;
         private sQ7.KQQ _accessoryControl;
         private bool _locked;
 
@@ -437,7 +437,7 @@ namespace H6X
             Guid id = _configurationIds[index];
             // Assigning Configuration saves the previously selected one first, so edits are kept
             // when switching.
-            Configuration = (EYT.eYG)DHZ.nH4.Ilg(Client, id);
+            Configuration = (PrintSettingsModel.PrintSettings)DHZ.nH4.Ilg(Client, id);
             _selectedIndex = index;
             _changingSelection = false;
 
@@ -513,7 +513,7 @@ namespace H6X
             Icq.SpecSettings configuration = DHZ.nH4.Plk(wxDc.FxDB.bJku(29644), Client.rCA5());
             Guid packageId = configuration.PackageId;
             Client.rCA5().Am0W(packageId, configuration.TypeName, name);
-            Client.PCAU().b0da(configuration, null);
+            Client.PCAU().ImportPackage(configuration, null);
             Client.rCA5().AddDocumentFolder(packageId);
             Client.UCAX();
             LoadConfigurations();
@@ -523,7 +523,7 @@ namespace H6X
         {
             get
             {
-                EYT.eYG configuration = Configuration;
+                PrintSettingsModel.PrintSettings configuration = Configuration;
                 if (configuration is not null)
                 {
                     return configuration.PackageId;
@@ -535,7 +535,7 @@ namespace H6X
             }
         }
 
-        public EYT.eYG Configuration
+        public PrintSettingsModel.PrintSettings Configuration
         {
             get { return _configuration; }
             set
@@ -601,7 +601,7 @@ namespace H6X
             // The current state is captured and applied to a freshly loaded copy so that reloading
             // keeps unsaved settings.
             string state = Configuration.M0Yw();
-            var configuration = (EYT.eYG)DHZ.nH4.Ilg(Client, Configuration.PackageId);
+            var configuration = (PrintSettingsModel.PrintSettings)DHZ.nH4.Ilg(Client, Configuration.PackageId);
             configuration.T0Yt(state);
             Configuration = configuration;
         }
@@ -657,7 +657,7 @@ namespace H6X
                 }
             }
 
-            File.b0da(Configuration, null);
+            File.ImportPackage(Configuration, null);
             Client.UCAX();
         }
 

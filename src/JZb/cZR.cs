@@ -538,7 +538,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		Guid packageId = created.PackageId;
 
 		Client.rCA5().Am0W(packageId, created.TypeName, A_0);
-		Client.PCAU().b0da(created, null);
+		Client.PCAU().ImportPackage(created, null);
 		Client.rCA5().AddDocumentFolder(packageId);
 
 		Client.UCAX();
@@ -634,7 +634,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 				return;
 			}
 		}
-		Client.PCAU().b0da(Configuration, null);
+		Client.PCAU().ImportPackage(Configuration, null);
 		Client.UCAX();
 	}
 

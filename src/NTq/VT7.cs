@@ -64,7 +64,7 @@ namespace NTq
             /// </summary>
             public override void OnToggle()
             {
-                if (BCRt())
+                if (IsExpanded())
                 {
                     GetController().Collapse(this, true, true);
                 }

@@ -101,7 +101,7 @@ namespace PackageErrors
         public static void ShowPackagesNotLoaded(object exception, int totalCount)
         {
             var builder = new StringBuilder();
-            var packageNames = Wgh.zgc.ITqD<string>(((vU6.cUZ)exception).NTs1());
+            var packageNames = Wgh.zgc.ITqD<string>(((MelsaVan.PackageManagement.PackageManagerException)exception).GetFriendlyMessages());
 
             builder.AppendLine(hVv.VV2.IT1i(wxDc.FxDB.bJku(160872), new object[] { totalCount - packageNames.Count, totalCount }));
 
@@ -166,13 +166,13 @@ namespace PackageErrors
 
         public static void ShowPackageError(object exception)
         {
-            var s = BuildPackageMessage(((TUb.EUR)exception).jTsQ());
+            var s = BuildPackageMessage(((MelsaVan.Packages.PackageException)exception).GetFriendlyMessage());
             ShowErrorDialog(hVv.VV2.DT1g(wxDc.FxDB.bJku(160832)), s, exception);
         }
 
         public static void ShowPackagesError(object exception)
         {
-            var s = BuildPackageMessage(Wgh.zgc.vTqL<string>(((vU6.cUZ)exception).NTs1()));
+            var s = BuildPackageMessage(Wgh.zgc.vTqL<string>(((MelsaVan.PackageManagement.PackageManagerException)exception).GetFriendlyMessages()));
 
             ShowErrorDialog(hVv.VV2.DT1g(wxDc.FxDB.bJku(160832)), s, exception);
         }

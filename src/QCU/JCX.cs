@@ -233,7 +233,7 @@ public class JCX : QQY
     #region Member [cC4u]
     public override bool cC4u()
     {
-        if (BCRt())
+        if (IsExpanded())
         {
             if (IsHidden() || HasVisibleChildren())
             {

@@ -210,7 +210,7 @@ namespace VJc
 
     /// <summary>
     /// Builds a new project document and adds four packages in turn: library, sticky icons, ribbon
-    /// widgets and files. Each package is disposed in a finally block after b0da, and the document
+    /// widgets and files. Each package is disposed in a finally block after ImportPackage, and the document
     /// is announced once with FileLoad at the end.
     /// </summary>
     public static void AddLibrary(object obj, DesignDocumentType onlineMode, string id = null)
@@ -223,7 +223,7 @@ namespace VJc
         document.Am0W(libraryPackage.PackageId, libraryPackage.TypeName, Strings.Package_Library_Project);
         document.LibrarySourcePackageId = libraryPackage.PackageId;
         document.AddDocumentFolder(libraryPackage.PackageId);
-        ((qoX.Dop)obj).b0da(libraryPackage, null);
+        ((qoX.Dop)obj).ImportPackage(libraryPackage, null);
       }
       finally
       {
@@ -238,7 +238,7 @@ namespace VJc
         document.Am0W(stickyIcons.PackageId, stickyIcons.TypeName, Strings.Package_StickyIcons_Project);
         document.StickyIconLibraryFolderId = stickyIcons.PackageId;
         document.AddDocumentFolder(stickyIcons.PackageId);
-        ((qoX.Dop)obj).b0da(stickyIcons, null);
+        ((qoX.Dop)obj).ImportPackage(stickyIcons, null);
       }
       finally
       {
@@ -252,7 +252,7 @@ namespace VJc
       {
         document.Am0W(ribbonWidgets.PackageId, ribbonWidgets.TypeName, Strings.Package_RibbonWidgets_Project);
         document.AddDocumentFolder(ribbonWidgets.PackageId);
-        ((qoX.Dop)obj).b0da(ribbonWidgets, null);
+        ((qoX.Dop)obj).ImportPackage(ribbonWidgets, null);
       }
       finally
       {
@@ -261,7 +261,7 @@ namespace VJc
           ((IDisposable)ribbonWidgets).Dispose();
         }
       }
-      EYT.eYG files = new EYT.eYG(document);
+      PrintSettingsModel.PrintSettings files = new PrintSettingsModel.PrintSettings(document);
       try
       {
         document.Am0W(files.PackageId, files.TypeName, Strings.Package_Files_Project);
@@ -269,7 +269,7 @@ namespace VJc
         // package above is added as a document folder without being recorded in any id property.
         document.RibbonWidgetLibraryFolderId = files.PackageId;
         document.AddDocumentFolder(files.PackageId);
-        ((qoX.Dop)obj).b0da(files, null);
+        ((qoX.Dop)obj).ImportPackage(files, null);
       }
       finally
       {
@@ -467,7 +467,7 @@ namespace VJc
         if (filesLibrary == null)
         {
           UVR.EV6.nTiJ(Strings.LocalFileProvider_UseDefaultRibbonWidgetLibrary);
-          EYT.eYG files = new EYT.eYG(this);
+          PrintSettingsModel.PrintSettings files = new PrintSettingsModel.PrintSettings(this);
           Am0W(files.PackageId, files.TypeName, Strings.Package_Files_Project);
           AddDocumentFolder(files.PackageId);
           addPackage(files);

@@ -215,7 +215,7 @@ namespace c8K
 							if (streamSource != null) {
 								stream = streamSource.e0x5 ();
 							}
-							document.b0da (content, stream);
+							document.ImportPackage(content, stream);
 							// Disposed only on the normal path; an exception in the call above
 							// skips it.
 							content.Dispose ();

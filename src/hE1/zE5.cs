@@ -41,7 +41,7 @@ namespace hE1
                 if (node != null)
                 {
                     // A repeater is refreshed only when the action's event is its item load event.
-                    Repeater repeater = node.y047() as Repeater;
+                    Repeater repeater = node.MemberDiagramObjectReference as Repeater;
                     if (repeater != null && node.G0qX(nvT6).EventType == IxEventType.OnItemLoad)
                     {
                         repeater.Refresh();

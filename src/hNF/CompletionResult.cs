@@ -3,7 +3,7 @@ namespace hNF
     public struct CompletionResult
     {
         private bool finished;
-        public vU6.cUZ Exception;
+        public MelsaVan.PackageManagement.PackageManagerException Exception;
 
         public bool IsFinished
         {
@@ -17,7 +17,7 @@ namespace hNF
             }
         }
 
-        public static CompletionResult Cancel(vU6.cUZ exception = null)
+        public static CompletionResult Cancel(MelsaVan.PackageManagement.PackageManagerException exception = null)
         {
             // default leaves finished false, so Cancel and a plain default(CompletionResult) both
             // read as not finished.
@@ -30,7 +30,7 @@ namespace hNF
         /// <summary>
         /// Finish can still carry an exception, so IsFinished alone does not mean success.
         /// </summary>
-        public static CompletionResult Finish(vU6.cUZ exception = null)
+        public static CompletionResult Finish(MelsaVan.PackageManagement.PackageManagerException exception = null)
         {
             CompletionResult result = default(CompletionResult);
             result.IsFinished = true;

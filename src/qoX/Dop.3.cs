@@ -439,10 +439,10 @@ namespace qoX
                     {
                         reader = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(stream, Q09P().Gm0l(), false);
                     }
-                    catch (TUb.EUR ex)
+                    catch (MelsaVan.Packages.PackageException ex)
                     {
                         ex.PackageId = packageId;
-                        ex.ITsG(Q09P()?.Wm04(packageId)?.rmhH());
+                        ex.SetFriendlyMessage(Q09P()?.Wm04(packageId)?.rmhH());
                         // When the check allows it, the load error is collected and a null reader
                         // is returned instead of throwing; otherwise the error is rethrown with
                         // the package id attached.
@@ -536,7 +536,7 @@ namespace qoX
 
         private void H09m(gzw.qzn document)
         {
-            b0da(document, null);
+            ImportPackage(document, null);
         }
 
         private void v09W()

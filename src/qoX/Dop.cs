@@ -57,7 +57,7 @@ namespace qoX
     private bool storageFlag = true;
     private bool otherFlag;
     private readonly Dop.Y9a helper;
-    private List<TUb.EUR> entryList;
+    private List<MelsaVan.Packages.PackageException> entryList;
     private IEnumerable<Guid> selectedIds;
     internal static Dop instance;
 

@@ -225,7 +225,7 @@ namespace B6W
 			}
 		}
 
-		public override EYT.eYG Configuration
+		public override PrintSettingsModel.PrintSettings Configuration
 		{
 			set
 			{

@@ -19,6 +19,8 @@ namespace wxsG
 
         private bool editAllAdaptive;
 
+        private bool? editAllAdaptiveOverride;
+
         private Jm8.Pma forcedAdaptiveView;
 
         public exsH.dxsd PageStyleSheet { get; set; }
@@ -89,13 +91,21 @@ namespace wxsG
         public Jm8.Pma DefaultAdaptiveView => adaptiveViewSet != null ? adaptiveViewSet.DefaultAdaptiveView : DmvG;
 
         /// <summary>
-        /// Whether edits apply to every adaptive view: always so with no set or a set without
-        /// views, since there is only one layout then.
+        /// Makes edits apply to every adaptive view until the returned scope is disposed, which
+        /// restores the previous override (build A's DOD9.GOD3(true)).
+        /// </summary>
+        public IDisposable ImTj() => RUk.lUN.HTWS<bool?>(value => editAllAdaptiveOverride = value, editAllAdaptiveOverride, true);
+
+        /// <summary>
+        /// Whether edits apply to every adaptive view: an override from ImTj wins; otherwise
+        /// always so with no set or a set without views, since there is only one layout then.
         /// </summary>
         public bool EditAllAdaptive
         {
             get
             {
+                if (editAllAdaptiveOverride.HasValue)
+                    return editAllAdaptiveOverride.Value;
                 if (editAllAdaptive || adaptiveViewSet == null)
                     return true;
                 return !adaptiveViewSet.AdaptiveViews.Any();
@@ -109,6 +119,9 @@ namespace wxsG
         /// The view of the set by id, else by name; null when the set is not found.
         /// </summary>
         public Jm8.Pma qm0h(Guid setId, Guid viewId, string viewName = null) => KmTz(setId)?.FspS(viewId, viewName);
+
+        /// <summary>The view of the set that a view stored by older files names (build A's DOD9.XODm).</summary>
+        public Jm8.Pma Hm0M(Guid setId, am7.lmQ legacyView) => qm0h(setId, legacyView.Id, legacyView.Name);
 
         /// <summary>
         /// Switches the current view when it differs or when always is set; the transaction runs

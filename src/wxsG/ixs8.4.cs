@@ -47,6 +47,57 @@ namespace wxsG
         /// <summary>Removes a handler that Umvu added.</summary>
         public void Omvq(EventHandler<Bxsq.vxs7> handler) => packageRemovedHandlers.Remove(handler);
 
+        /// <summary>
+        /// Searches a chain of package links leading from startId back to targetId (build A's
+        /// DOD9.zODj). A found path reads the target first, then the chain from the start back to
+        /// the target; with searchReferenced the search goes on through the packages startId links to.
+        /// </summary>
+        public bool UmT6(Guid targetId, Guid startId, bool searchReferenced, out List<Guid> path)
+        {
+            path = new List<Guid> { targetId };
+            // The visited list is shared by the whole search, so each package is expanded at most
+            // once even when links form cycles.
+            bool found = FindReferencePath(targetId, startId, new List<Guid>(), path);
+            if (!searchReferenced || found)
+                return found;
+            path = null;
+            vzf.wzO package = Wm04(startId);
+            if (package != null)
+            {
+                foreach (Guid referencedId in package.Bmhu(true, true))
+                {
+                    found = UmT6(startId, referencedId, true, out path);
+                    if (found)
+                        break;
+                }
+            }
+            return found;
+        }
+
+        private bool FindReferencePath(Guid targetId, Guid currentId, List<Guid> visited, List<Guid> path)
+        {
+            if (currentId == targetId)
+            {
+                path.Add(currentId);
+                return true;
+            }
+            // The id is pushed before its links are explored and popped on failure, so the path
+            // only holds the chain that led to a match.
+            path.Add(currentId);
+            visited.Add(currentId);
+            vzf.wzO package = Wm04(currentId);
+            if (package != null)
+            {
+                foreach (Guid referencedId in package.Bmhu(true, true))
+                {
+                    if (!visited.Contains(referencedId) && FindReferencePath(targetId, referencedId, visited, path))
+                        return true;
+                }
+            }
+            path.RemoveAt(path.Count - 1);
+            return false;
+        }
+
         /// <summary>Replaces any info held for the same package id.</summary>
         public void im0a(vzf.wzO info)
         {

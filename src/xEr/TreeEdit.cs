@@ -297,7 +297,7 @@ namespace xEr
         Guid packageId = (Guid) value;
         vzf.wzO package = node.uCEn().Wm04(packageId);
         packages.Add((vzf.wzO) package.Copy((gzw.qzn) node.uCEn()));
-        Wgh.zgc.pTqe<vzf.wzO>(this.packagesToRestore, new Predicate<vzf.wzO>(pkg => pkg.PackageId == packageId));
+        Wgh.zgc.pTqe<vzf.wzO>(this.packagesToRestore, new YgM.igb<vzf.wzO, bool>(pkg => pkg.PackageId == packageId));
         node.uCEn().im0x(packageId);
       }
       this.deletedPackages = packages;
@@ -416,8 +416,8 @@ namespace xEr
       if (this.uCYv())
         yield break;
       IFe.lFK owner = (object) this.Document as IFe.lFK;
-      if ((object) owner != null && (object) owner.y047() is YJv.oJ2)
-        yield return (YJv.oJ2) (object) owner.y047();
+      if ((object) owner != null && (object) owner.MemberDiagramObjectReference is YJv.oJ2)
+        yield return (YJv.oJ2) (object) owner.MemberDiagramObjectReference;
     }
 
     private vzf.wzO GetPackage(Guid packageId)

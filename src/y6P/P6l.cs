@@ -105,7 +105,7 @@ namespace y6P
             }
         }
         
-        public override EYT.eYG Configuration
+        public override PrintSettingsModel.PrintSettings Configuration
         {
             set
             {

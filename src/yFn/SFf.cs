@@ -8,7 +8,7 @@ namespace yFn
     /// Build C's base for pages, masters and panel states: a package that owns one diagram.
     /// Build A holds the same class as oyUQ.gyUo, build B as DocumentObjectBase.
     /// </summary>
-    public abstract class SFf : gzw.qzn
+    public abstract partial class SFf : gzw.qzn, uJ0.ILifeCycleItem, SJf.NJO
     {
         private static readonly IxEventType[] supportedEvents =
         {
@@ -59,6 +59,9 @@ namespace yFn
         private gmu.Cmq adaptiveViewSet;
         private readonly Dictionary<Guid, Rxx1.cxx5> adaptiveStyles = new Dictionary<Guid, Rxx1.cxx5>();
         private IFe.lFK ixMap;
+        private rVz.qVm ixMapChangedHandlers;
+        private readonly Jr9.brh<IxEventType> trackedEvents = new Jr9.brh<IxEventType>();
+        private readonly Jr9.brh<GxQJ.NxQk> recentFills = new Jr9.brh<GxQJ.NxQk>();
         private readonly global::Events.WeakEvent<u2I.d25<int>> viewSetChangedHandlers = new global::Events.WeakEvent<u2I.d25<int>>();
 
         /// <summary>
@@ -70,9 +73,15 @@ namespace yFn
         public YJW.mJD Annotation { get; set; }
 
         /// <summary>The object's own style; an object that has none yet gets an empty one.</summary>
-        public Rxx1.cxx5 f0aU()
+        private Rxx1.cxx5 OwnStyle
         {
-            return ownStyle ?? (ownStyle = new Rxx1.cxx5(this, Guid.NewGuid()));
+            get { return ownStyle ?? (ownStyle = new Rxx1.cxx5(this, Guid.NewGuid())); }
+        }
+
+        /// <summary>The styles in force in the current view (see x0aT).</summary>
+        public IxxO.hxx0 f0aU()
+        {
+            return x0aT(CurrentAdaptiveView);
         }
 
         protected virtual Rxx1.cxx5 DefaultStyle
@@ -116,7 +125,7 @@ namespace yFn
             {
                 styles.Add(AdaptiveStyle(view.Id));
             }
-            styles.Add(f0aU());
+            styles.Add(OwnStyle);
             styles.Add(DefaultStyle);
             return new IxxO.hxx0(styles);
         }
@@ -165,7 +174,7 @@ namespace yFn
                 {
                     new IxxO.hxx0(style).ClearProps(names);
                 }
-                new IxxO.hxx0(f0aU(), DefaultStyle).ApplyProps(props, clearNames, null);
+                new IxxO.hxx0(OwnStyle, DefaultStyle).ApplyProps(props, clearNames, null);
                 return;
             }
             x0aT(CurrentAdaptiveView).ApplyProps(props, clearNames, null);
@@ -233,16 +242,86 @@ namespace yFn
             return ixMap ?? (ixMap = new IFe.lFK(this, Guid.NewGuid()));
         }
 
+        /// <summary>
+        /// Gives the object another interaction map. The map's event types are queued;
+        /// RemoveTrackedEvents later hands each one to the map once.
+        /// </summary>
+        public void SetIxMap(IFe.lFK map)
+        {
+            ixMap = map;
+            ixMap.N04o(this);
+            trackedEvents.UnionWith(Wgh.zgc.Select<Quaratia.DocumentModel.Interaction.IxEvent, IxEventType>(ixMap.T0qF(), ev => ev.EventType));
+            ixMapChangedHandlers?.Raise(this, EventArgs.Empty);
+        }
+
+        public event EventHandler IxMapChanged
+        {
+            add
+            {
+                if (ixMapChangedHandlers == null)
+                {
+                    ixMapChangedHandlers = new rVz.qVm();
+                }
+                ixMapChangedHandlers.Add(value, true);
+            }
+            remove
+            {
+                rVz.qVm handlers = ixMapChangedHandlers;
+                if (handlers != null)
+                {
+                    handlers.Remove(value);
+                }
+            }
+        }
+
+        /// <summary>Queues the event types of the current map again (see RemoveTrackedEvents).</summary>
+        public void UpdateIxMap()
+        {
+            trackedEvents.UnionWith(Wgh.zgc.Select<Quaratia.DocumentModel.Interaction.IxEvent, IxEventType>(jCaS().T0qF(), ev => ev.EventType));
+        }
+
+        /// <summary>Hands each queued event type to the map once.</summary>
+        public void RemoveTrackedEvents()
+        {
+            // The queue is copied first because RemoveTrackedEvent removes from it.
+            foreach (IxEventType eventType in new List<IxEventType>(trackedEvents))
+            {
+                RemoveTrackedEvent(eventType);
+            }
+        }
+
+        private void RemoveTrackedEvent(IxEventType eventType)
+        {
+            if (!trackedEvents.Remove(eventType))
+            {
+                return;
+            }
+            if (ixMap != null)
+            {
+                ixMap.q0qz(eventType);
+            }
+        }
+
+        gzw.qzn uJ0.ILifeCycleItem.KCcA()
+        {
+            return qCEh();
+        }
+
+        gzw.qzn SJf.NJO.KCcA()
+        {
+            return qCEh();
+        }
+
         /// <summary>Adds a handler for changes to the settings of the object's own style.</summary>
         public void Q0ii(EventHandler<uv8.Tvu<PName>> handler)
         {
-            f0aU().smBx(handler);
+            OwnStyle.smBx(handler);
         }
 
         /// <summary>Removes a handler that Q0ii added.</summary>
         public void J0ig(EventHandler<uv8.Tvu<PName>> handler)
         {
-            f0aU().ImBa(handler);
+            OwnStyle.ImBa(handler);
         }
 
         /// <summary>
@@ -313,7 +392,7 @@ namespace yFn
         {
             get
             {
-                dxd7.PropertyValue size = f0aU()[PName.SIZE] ?? DefaultStyle[PName.SIZE];
+                dxd7.PropertyValue size = OwnStyle[PName.SIZE] ?? DefaultStyle[PName.SIZE];
                 return size != null ? (global::Quaratia.SizeD)size.LCyV() : default(global::Quaratia.SizeD);
             }
         }
@@ -323,7 +402,7 @@ namespace yFn
         {
             if (Size != value)
             {
-                f0aU().JmWf(PName.SIZE, value);
+                OwnStyle.JmWf(PName.SIZE, value);
             }
         }
 
@@ -394,6 +473,103 @@ namespace yFn
                 {
                     ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)obj).DisposeMaster();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Adds the fills the diagram uses to the shared recent fills (NxQk.JmAt): the object's
+        /// own fill, then each object's foreground, border (when it shows), fill and shadow
+        /// colours, the same settings of its interaction styles where they are set, and the fill of
+        /// each panel state. Stops after 18 new fills or about 1000 objects; only the shared list
+        /// keeps the result.
+        /// </summary>
+        public void a0aE()
+        {
+            if (Diagram == null)
+            {
+                return;
+            }
+            recentFills.Clear();
+            int count = 0;
+            AddRecentFill(f0aU().omkZ().Value);
+            foreach (YJv.oJ2 obj in LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, false, true, true, true, false, false, null))
+            {
+                Sxxh.ixxc chain = obj.r00O();
+                AddRecentFill(chain.ForeGroundFill);
+                if (!chain.gmx7(false))
+                {
+                    AddRecentFill(obj.BorderFill);
+                }
+                AddRecentFill(obj.Fill);
+                if (obj.OuterShadow.On)
+                {
+                    AddRecentFill(obj.OuterShadow.Color.Cm7N());
+                }
+                if (obj.InnerShadow.On)
+                {
+                    AddRecentFill(obj.InnerShadow.Color.Cm7N());
+                }
+                if (obj.TextShadow.On)
+                {
+                    AddRecentFill(obj.TextShadow.Color.Cm7N());
+                }
+                foreach (HxxX.lxxp style in chain.GetStyleData().Value)
+                {
+                    if (style == null || style.IsEmpty())
+                    {
+                        continue;
+                    }
+                    if (Jxxn.nxxf.Fm3h(style[PName.FORE_GROUND_FILL]))
+                    {
+                        AddRecentFill(style.ForeGroundFill);
+                    }
+                    if (Jxxn.nxxf.Fm3h(style[PName.BORDER_FILL]))
+                    {
+                        AddRecentFill(style.BorderFill);
+                    }
+                    if (Jxxn.nxxf.Fm3h(style[PName.FILL]))
+                    {
+                        AddRecentFill(style.Fill);
+                    }
+                    AddShadowFill(style[PName.OUTER_SHADOW]);
+                    AddShadowFill(style[PName.INNER_SHADOW]);
+                    AddShadowFill(style[PName.TEXT_SHADOW]);
+                }
+                Quaratia.DocumentModel.Objects.DynamicPanel dynamicPanel = obj as Quaratia.DocumentModel.Objects.DynamicPanel;
+                if (dynamicPanel != null)
+                {
+                    foreach (global::Quaratia.Diagram.Interface.PanelState state in dynamicPanel.PanelStates)
+                    {
+                        AddRecentFill(state.f0aU().omkZ().Value);
+                    }
+                }
+                if (recentFills.Count >= 18 || count++ >= 1000)
+                {
+                    break;
+                }
+            }
+            recentFills.Clear();
+        }
+
+        /// <summary>The colour of a shadow setting that is set and on.</summary>
+        private void AddShadowFill(dxd7.PropertyValue shadow)
+        {
+            if (Jxxn.nxxf.Fm3h(shadow) && ((Uxqk.uxqN)shadow.LCyV()).On)
+            {
+                AddRecentFill(((Uxqk.uxqN)shadow.LCyV()).Color.Cm7N());
+            }
+        }
+
+        /// <summary>Only fills new to the shared list count towards the 18.</summary>
+        private void AddRecentFill(GxQJ.NxQk fill)
+        {
+            if (fill == null || fill.IsTransparent)
+            {
+                return;
+            }
+            if (GxQJ.NxQk.JmAt.Add(fill))
+            {
+                recentFills.Add(fill);
             }
         }
 

@@ -63,14 +63,6 @@ namespace Quaratia.DocumentModel.Objects
 
         protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes => NoIxEventTypes;
 
-        /// <summary>
-        /// Refits the object's rectangle to its content after a style or text change; only kinds
-        /// that lay out text (text rectangles, connector labels) have anything to refit.
-        /// </summary>
-        public virtual void UpdateRect(bool remeasureLines = true)
-        {
-        }
-
         public new bool IsContained
         {
             get => EIpy;

@@ -11,19 +11,12 @@ namespace Quaratia.DocumentModel.Objects
     {
         readonly DiagramObjectCollection diagramObjects;
 
-        protected DiagramObjectContainer(DocumentContext context, string objectTypeName = null,
-            bool isReferenceToDifferentObject = false) : base(context, objectTypeName, isReferenceToDifferentObject)
-        {
-            diagramObjects = new DiagramObjectCollection();
-            // Handlers are attached right after the collection exists so that every inserted child
-            // gets its container set.
-            AttachEvents();
-        }
-
         protected DiagramObjectContainer(gzw.qzn context, Guid useSpecificGuid)
             : base(context, useSpecificGuid)
         {
             diagramObjects = new DiagramObjectCollection();
+            // Handlers are attached right after the collection exists so that every inserted child
+            // gets its container set.
             AttachEvents();
         }
 
@@ -32,9 +25,9 @@ namespace Quaratia.DocumentModel.Objects
             get { return diagramObjects; }
         }
 
-        public override IEnumerable<DiagramObjectNode> SubObjects
+        public override IEnumerable<Gxd9.MxdE> SubObjects
         {
-            get { return DiagramObjects.IntoSubObjects(); }
+            get { return DiagramObjects; }
         }
 
         public override void Dispose()
@@ -44,27 +37,6 @@ namespace Quaratia.DocumentModel.Objects
             DetachEvents();
             DiagramObjects.Dispose();
             base.Dispose();
-        }
-
-        internal override void PrepareClone(bool forUndoRedo = true, bool cloneSubObjects = true)
-        {
-            // Children are prepared before the base so that they are ready when this object is
-            // cloned.
-            if (cloneSubObjects){
-                foreach (var subObject in DiagramObjects)
-                    subObject.PrepareClone(forUndoRedo, true);
-            }
-            base.PrepareClone(forUndoRedo, cloneSubObjects);
-        }
-
-        public override void Accept(DiagramObjectVisitor visitor)
-        {
-            if (visitor.VisitSubObjects){
-                // Children are visited before the container itself.
-                foreach (var subObject in DiagramObjects.IntoSubObjects())
-                    subObject.Accept(visitor);
-            }
-            base.Accept(visitor);
         }
 
         #region events
@@ -85,32 +57,17 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Insertion makes this container the child's owner; removal clears it.
             e.Value.p0TN(this);
-            NotifyObjectChanged(false, false);
+            k0hw(false);
         }
 
         private void itemRemoved(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
         {
             e.Value.p0TN(null);
-            NotifyObjectChanged(false, false);
+            k0hw(false);
         }
 
         #endregion
 
         protected virtual bool SaveObjects{ get { return true; }}
-
-        public override JObject SerializeToJson(bool includePrivate = true)
-        {
-            var obj = base.SerializeToJson(includePrivate);
-            var document = GetDocument();
-            var project = document?.GetProject();
-            // When the project does not save sub objects, only the container's own data is
-            // written; without a document or project the children are always written.
-            if (project != null && !project.ShouldSaveSubObjects()){
-                return obj;
-            }
-            foreach (var subObject in DiagramObjects)
-                obj = obj.Combine(subObject.SerializeToJson(includePrivate), true);
-            return obj;
-        }
     }
 }

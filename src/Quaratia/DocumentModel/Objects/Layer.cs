@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Annotations;
 using Quaratia.Constants;
-using Quaratia.DocumentModel.Style;
-using Quaratia.Interface.Configuration;
-using Quaratia.Interface.Library;
-using Quaratia.Interface.Preview;
 using Quaratia.Platform.Controls;
 using Quaratia.Utils;
-using Rect = global::Geometry.Rect;
-using Size = global::Geometry.Size2D;
+using Rect = gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
+using Point = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -37,7 +34,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool _isTerminalParent;
         private bool _propagate;
-        private ListWithEvents<DiagramObject> _diagramObjects;
+        private List<DiagramObject> _diagramObjects = new List<DiagramObject>();
         private Rect _simpleRectToRenderSaved;
         private IEditContainer _containerChildBeingEdited;
         private readonly ValueTracker<double> TempRotationBacking;
@@ -207,9 +204,9 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                var currentLayer = GetDiagram();
+                var currentLayer = M0TD();
                 if (currentLayer != null)
-                    return currentLayer.GetCurrentLayer() == this;
+                    return currentLayer.o0ti() == this;
                 return false;
             }
         }
@@ -244,9 +241,9 @@ namespace Quaratia.DocumentModel.Objects
         }
 
 
-        public override IEnumerable<HasManagedStyle> SubObjects { get { return DiagramObjects; } }
+        public override IEnumerable<Gxd9.MxdE> SubObjects { get { return DiagramObjects; } }
 
-        private ListWithEvents<DiagramObject> _DiagramObjects
+        private List<DiagramObject> _DiagramObjects
         {
             get { return _diagramObjects; }
             set { _diagramObjects = value; }
@@ -274,7 +271,7 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// Both object parameters are cast without checks: lists must be a non-empty ListWithEvents
+        /// Both object parameters are cast without checks: lists must be a non-empty List
         /// of DiagramObject, and containingLayer must be a Layer or null. With null, candidate
         /// layers are the diagram's top-level layers; otherwise the direct child layers of the
         /// given layer.
@@ -283,7 +280,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             var ret = new Dictionary<Layer, List<Guid>>();
 
-            var objects = (ListWithEvents<DiagramObject>)lists;
+            var objects = (List<DiagramObject>)lists;
             var diagram = objects[0].GetDiagram();
             var page = diagram.GetPage();
             var allLayers = containingLayer == null
@@ -295,7 +292,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // Each candidate layer is released at most once, so the loop stops early once
                 // every candidate has been claimed.
-                if (allLayers.IsNullOrEmpty()) break;
+                if (allLayers.Count == 0) break;
                 var l = allLayers.FirstOrDefault(currLayer => currLayer.Contains(o));
                 if (l == null) continue;
                 allLayers.Remove(l);
@@ -395,7 +392,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             foreach (var obj in objs)
                 obj.UpdateContainer(null);
-            _DiagramObjects.Remove(objs);
+            _DiagramObjects.RemoveAll(objs.Contains);
             MarkDependentsUpdated(true, true);
         }
 
@@ -441,7 +438,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool IsEmpty()
         {
-            return _DiagramObjects.IsEmpty();
+            return _DiagramObjects.Count == 0;
         }
 
         /// <summary>
@@ -451,7 +448,7 @@ namespace Quaratia.DocumentModel.Objects
         public Layer GetLayerIfCurrent(DiagramObject obj)
         {
             var layers = obj.V0Td().ToList();
-            if (layers.IsNullOrEmpty()) return null;
+            if (layers.Count == 0) return null;
             if (layers.Contains(this)) return this;
             return V0Td().FirstOrDefault(layers.Contains);
         }
@@ -462,12 +459,12 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public int GetLastIndexIn(IEnumerable<DiagramObject> objects)
         {
-            return objects.IndexOf(this) + GetNestedObjects(true).Count() - 1;
+            return objects.ToList().IndexOf(this) + GetNestedObjects(true).Count() - 1;
         }
 
         public int GetNextIndexIn(IEnumerable<DiagramObject> objects)
         {
-            return objects.IndexOf(this) + 1;
+            return objects.ToList().IndexOf(this) + 1;
         }
 
         /// <summary>
@@ -478,7 +475,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             var positions = order.ToList();
             var sorted = _DiagramObjects.OrderBy(obj => positions.IndexOf(obj) < 0 ? int.MaxValue : positions.IndexOf(obj)).ToList();
-            _DiagramObjects.Remove(sorted);
+            _DiagramObjects.RemoveAll(sorted.Contains);
             _DiagramObjects.AddRange(sorted);
         }
 

@@ -243,7 +243,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             // The name is made unique against all existing names, including those hidden from the
             // list, so a new setting never collides with a filtered one.
             Project.Am0W(configId, config.TypeName, norratra.HtN.Dvey(GetDefaultSpecName(config.TypeName), GetSpecNames(), false, false));
-            File.b0da(config, null);
+            File.ImportPackage(config, null);
             Project.AddDocumentFolder(configId);
             Client.UCAX();
             AddSpecItem(configId);

@@ -1,0 +1,42 @@
+using System;
+
+namespace XmI
+{
+    /// <summary>
+    /// A global variable of the document: a name, a default value and a unique id (build A:
+    /// NOWU.GOW1). A placeholder stands for a variable known only by its id.
+    /// </summary>
+    public class zm1 : pxsC.gxsT, VxbZ.vxb4
+    {
+        private bool placeholder;
+        private Guid uniqueId;
+        private string value = "";
+
+        /// <summary>A new variable with a fresh unique id.</summary>
+        public zm1(gzw.qzn owner, string name, string value = "") : base(owner)
+        {
+            uniqueId = Guid.NewGuid();
+            Name = name;
+            OsjR(value);
+        }
+
+        public string Name { get; set; }
+
+        /// <summary>Whether this stands for a variable known only by its id.</summary>
+        public bool esjB() => placeholder;
+
+        public Guid RCFt() => uniqueId;
+
+        /// <summary>The variable's default value.</summary>
+        public string asjO() => value;
+
+        public void OsjR(string value)
+        {
+            this.value = value;
+        }
+
+        // The stored type name is a hidden string whose build C id is not known (A: ULf1(308300));
+        // the class name stands in until it is found.
+        public override string TypeName => nameof(zm1);
+    }
+}
