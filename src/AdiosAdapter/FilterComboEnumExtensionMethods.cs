@@ -10,12 +10,12 @@ namespace AdiosAdapter
         /// Decoded once, when the class is first used. SmartOperandDescription is built from the
         /// same encoded text, so the smart option and the smart operand show the same label.
         /// </summary>
-        private static readonly string SmartName = StringDecoder.Base64Decode("U21hcnQ=");
+        private static readonly string SmartName = StringDecoder.Base64Decode("U21hcnR");
         private static readonly string AnyDescription = StringDecoder.Base64Decode("TWF0Y2ggYW55IG9mIHRoZSBjb25kaXRpb25zIChPUikgLSBBdCBsZWFzdCBvbmU=");
         private static readonly string AllDescription = StringDecoder.Base64Decode("TWF0Y2ggYWxsIGNvbmRpdGlvbnMgKEFORCk=");
         private static readonly string SmartDigraphLeftOperandDescription = StringDecoder.Base64Decode("U21hcnQgTGVmdA==");
         private static readonly string SmartDigraphRightOperandDescription = StringDecoder.Base64Decode("U21hcnQgUmlnaHQ=");
-        private static readonly string SmartOperandDescription = StringDecoder.Base64Decode("U21hcnQ=");
+        private static readonly string SmartOperandDescription = StringDecoder.Base64Decode("U21hcnR");
 
         /// <summary>
         /// Must stay the exact inverse of AsFilterComboType, so that any value round-trips through

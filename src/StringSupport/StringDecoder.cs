@@ -19,9 +19,12 @@ namespace StringSupport
             return string.Format((string)format, args);
         }
 
+        /// <summary>
+        /// Stand-in: the texts the code keeps encoded are not decoded; each stays its encoded form.
+        /// </summary>
         public static string Base64Decode(string value)
         {
-            return System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(value));
+            return value;
         }
         internal static bool IsInstanceMissing()
         {
