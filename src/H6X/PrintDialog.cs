@@ -549,7 +549,7 @@ namespace H6X
 
                 _configuration = value;
                 // The value must not be null; it is dereferenced here without a check.
-                _configuration.T0Yt(Client.PCAU().f09C());
+                _configuration.OutputFolderName = Client.PCAU().f09C();
 
                 // In single-diagram mode there are no tabs, so the tab and access updates below
                 // would dereference a null tab control.
@@ -600,9 +600,9 @@ namespace H6X
         {
             // The current state is captured and applied to a freshly loaded copy so that reloading
             // keeps unsaved settings.
-            string state = Configuration.M0Yw();
+            string state = Configuration.OutputFolderName;
             var configuration = (PrintSettingsModel.PrintSettings)DHZ.nH4.Ilg(Client, Configuration.PackageId);
-            configuration.T0Yt(state);
+            configuration.OutputFolderName = state;
             Configuration = configuration;
         }
 

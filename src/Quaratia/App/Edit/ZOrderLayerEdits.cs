@@ -39,7 +39,7 @@ namespace Quaratia.App.Edit
             {
                 // This runs before base.Commit, so the layer moves happen before the diagram order
                 // is replaced.
-                Objects.ForEach(obj => obj.GetLayer()?.Remove(obj));
+                Objects.ForEach(obj => obj.X0TH()?.Remove(obj));
                 TargetLayer?.Add(Objects);
             }
 
@@ -64,7 +64,7 @@ namespace Quaratia.App.Edit
         {
             // The source layer is recorded when the edit is built, because Commit changes it. An
             // object that had no layer is stored as null and is not re-added on undo.
-            SrcLayers[a] = a.GetLayer();
+            SrcLayers[a] = a.X0TH();
         }
 
         private void RestoreSourceLayer(DiagramObject a)

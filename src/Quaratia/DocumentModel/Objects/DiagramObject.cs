@@ -22,6 +22,12 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
+        /// Counts an unplaced object as shown (panel states list it as placed); layers pass the
+        /// flag on to their members.
+        /// </summary>
+        public virtual bool UnplacedOverride { get; set; }
+
+        /// <summary>
         /// Sets the rotation on the current style; kinds without rotation support ignore the call
         /// and invalidate nothing. dR is not used.
         /// </summary>

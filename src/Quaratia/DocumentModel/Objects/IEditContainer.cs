@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Rect = global::Geometry.Rect;
+using Rect = gxqi.Qxqy;
 
 namespace Quaratia.DocumentModel.Objects
 {

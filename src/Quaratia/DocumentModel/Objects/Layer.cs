@@ -37,7 +37,6 @@ namespace Quaratia.DocumentModel.Objects
         private List<DiagramObject> _diagramObjects = new List<DiagramObject>();
         private Rect _simpleRectToRenderSaved;
         private IEditContainer _containerChildBeingEdited;
-        private readonly ValueTracker<double> TempRotationBacking;
 
         public override Capabilities Capabilities
         {
@@ -54,36 +53,11 @@ namespace Quaratia.DocumentModel.Objects
         public Layer(gzw.qzn page, Guid id)
             : base(page, id)
         {
-            TempRotationBacking = new ValueTracker<double>(0, true);
         }
 
         public override string TypeName
         {
             get { return "layer"; }
-        }
-
-        internal override void HandleLocalObjOnNewPage(bool topLevel = true, bool cloning = true)
-        {
-            if (cloning)
-            {
-                foreach (var child in DiagramObjects)
-                    child.HandleLocalObjOnNewPage(false, cloning);
-            }
-            base.HandleLocalObjOnNewPage(topLevel, cloning);
-        }
-
-        protected internal override void EvaluateLinkablePortions()
-        {
-            base.EvaluateLinkablePortions();
-            foreach (var child in DiagramObjects)
-                child.EvaluateLinkablePortions();
-        }
-
-        protected internal override void ClearInteractionMapCache()
-        {
-            base.ClearInteractionMapCache();
-            foreach (var child in DiagramObjects)
-                child.ClearInteractionMapCache();
         }
 
         /// <summary>
@@ -99,15 +73,8 @@ namespace Quaratia.DocumentModel.Objects
                 if (base.UnplacedOverride == valueAsTrueOrFalse) return;
                 base.UnplacedOverride = valueAsTrueOrFalse;
 
-                DiagramObjects.ForEach(obj => obj.UnplacedOverride = valueAsTrueOrFalse);
+                _DiagramObjects.ForEach(obj => obj.UnplacedOverride = valueAsTrueOrFalse);
             }
-        }
-
-        protected internal override void PurgeAdaptiveViewData()
-        {
-            base.PurgeAdaptiveViewData();
-            foreach (var child in DiagramObjects)
-                child.PurgeAdaptiveViewData();
         }
 
         /// <summary>
@@ -136,51 +103,12 @@ namespace Quaratia.DocumentModel.Objects
 
         public IEnumerable<DiagramObject> CurrentPlacedObjects
         {
-            get { return DiagramObjects.Placed(); }
+            get { return LJz.DiagramObjectExtensions.Placed(DiagramObjects).Cast<DiagramObject>(); }
         }
 
         public Rect GetChildrenBoundingRect()
         {
-            return CurrentPlacedObjects.BoundsUnion(false, false, false, false, false);
-        }
-
-        /// <summary>
-        /// Layer-only properties go to the layer itself, and all other properties go to every
-        /// member, so each side gets only the properties it owns.
-        /// </summary>
-        public override void SetProperties(IEnumerable<PropEditValue> values, bool nonResizable = false)
-        {
-            base.SetProperties(values.Including(LayerPropertyFilter.LayerProps), nonResizable);
-            foreach (var child in DiagramObjects)
-            {
-                child.SetProperties(values.Excluding(LayerPropertyFilter.LayerProps), nonResizable);
-            }
-        }
-
-        /// <summary>
-        /// Members are resized first with behaviorless set to true, then the layer's own properties
-        /// are resized, adding the layer properties to any override list.
-        /// </summary>
-        public override void ResizeInStages(AdaptiveStyle context, bool behaviorless = false,
-            IEnumerable<PName> overrideProps = null)
-        {
-            foreach (var child in DiagramObjects.GetPlaceableObjects(false))
-                child.ResizeInStages(context, true, overrideProps);
-            context.ResizeProps(AdaptiveStyle(), overrideProps?.Concat(LayerPropertyFilter.LayerProps) ?? LayerPropertyFilter.LayerProps);
-        }
-
-        public override List<PropEditValue> GetEdit(AdaptiveStyle style, bool baseStyle)
-        {
-            // For the base style, edits are returned only when at least one nested object is not
-            // in a mixed state for the style; otherwise null.
-            if (baseStyle) // Only applies to base style
-                return !GetNestedObjects(false).All(o => o.IsStyleInMixedState(style)) ? GetBaseStyleEdit(style) : null;
-
-            // Member edits leave out layer properties, which are then taken from the layer's own
-            // local style with the layer's capabilities.
-            var arl = style.GetEdit(DiagramObjects.ToObjPropsWithDefaults().Props.Excluding(LayerPropertyFilter.LayerProps), DiagramObjects.Capabilities());
-            arl.AddRange(style.GetEdit(AdaptiveStyle().GetLocalProperties(LayerPropertyFilter.LayerProps), Capabilities));
-            return arl;
+            return LJz.DiagramObjectExtensions.BoundingRect(CurrentPlacedObjects, false, false, false, false, false);
         }
 
         public bool IsTerminalParent
@@ -224,22 +152,6 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        /// <summary>
-        /// A layer with no members reports only the hidden indicator.
-        /// </summary>
-        protected override IEnumerable<IndicatorType> SubObjectIndicatorTypes(bool a, bool b, bool c, bool d, bool e)
-        {
-            if (!IsEmpty()) return DiagramObjects.SelectMany(obj => obj.Indicators(a, b, c, d, e));
-            return BoolIndicatorType.hidden.ToEnumerable();
-        }
-
-        public override void RefreshIndicators()
-        {
-            base.RefreshIndicators();
-            foreach (var child in DiagramObjects)
-                child.RefreshIndicators();
-        }
-
 
         public override IEnumerable<Gxd9.MxdE> SubObjects { get { return DiagramObjects; } }
 
@@ -263,11 +175,11 @@ namespace Quaratia.DocumentModel.Objects
         /// Yields depth-first with the layer itself first when includeLayers is true, so the count
         /// includes this layer.
         /// </summary>
-        public override IEnumerable<DiagramObject> GetNestedObjects(bool includeLayers = true)
+        public IEnumerable<DiagramObject> GetNestedObjects(bool includeLayers = true)
         {
             if (includeLayers) yield return this;
-            foreach (var obj in DiagramObjects.SelectMany(child => child.GetNestedObjects(includeLayers)))
-                yield return obj;
+            foreach (var obj in LJz.DiagramObjectExtensions.FlattenLayers(DiagramObjects, includeLayers))
+                yield return (DiagramObject)obj;
         }
 
         /// <summary>
@@ -361,8 +273,8 @@ namespace Quaratia.DocumentModel.Objects
                 else
                     _DiagramObjects.Insert(GetThisIndex(index), obj);
             }
-            obj.UpdateContainer(this);
-            MarkDependentsUpdated(true, true);
+            obj.c0TF(this);
+            u0hF(true, true);
         }
 
         public void Add(IEnumerable<DiagramObject> objs)
@@ -372,8 +284,8 @@ namespace Quaratia.DocumentModel.Objects
             objs = objs.FilterDownTooNewAdoptChildren().Except(_DiagramObjects).ToList();
             _DiagramObjects.AddRange(objs);
             foreach (var obj in objs)
-                obj.UpdateContainer(this);
-            MarkDependentsUpdated(true, true);
+                obj.c0TF(this);
+            u0hF(true, true);
         }
 
 
@@ -383,25 +295,23 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void Remove(DiagramObject obj)
         {
-            obj.UpdateContainer(null);
+            obj.c0TF(null);
             _DiagramObjects.Remove(obj);
-            MarkDependentsUpdated(true, true);
+            u0hF(true, true);
         }
 
         public void Remove(IEnumerable<DiagramObject> objs)
         {
             foreach (var obj in objs)
-                obj.UpdateContainer(null);
+                obj.c0TF(null);
             _DiagramObjects.RemoveAll(objs.Contains);
-            MarkDependentsUpdated(true, true);
+            u0hF(true, true);
         }
 
         public bool Contains(DiagramObject child)
         {
             return _DiagramObjects.Contains(child);
         }
-
-        public void PaintEditOverlay(RenderContext context, Rect bounds) { }
 
         public Rect LastBoundsRendered
         {
@@ -415,8 +325,8 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public Rect FitBoundingRectInEditor()
         {
-            var rect = BoundingRect + GetRotationMatrix(null);
-            if (OpenChildContainer != null) rect = rect.UnionWith(OpenChildContainer.FitBoundingRectInEditor(), true);
+            var rect = BoundingRectInEditorDiagram();
+            if (OpenChildContainer != null) rect = exQj.dxQC.Em6r(rect, OpenChildContainer.FitBoundingRectInEditor(), true);
             return rect;
         }
 
@@ -490,42 +400,7 @@ namespace Quaratia.DocumentModel.Objects
                 layer.TrimViewIdsIfNeeded(interactiveObjects);
         }
 
-        public override void RenderContent(RenderContext context)
-        {
-        }
-
         public Rect ResizingRect { get; set; }
-
-        /// <summary>
-        /// The resize outline is drawn before the base painting, one unit thick, only when the
-        /// render settings enable it.
-        /// </summary>
-        public override void PaintResizeBounds(RenderContext context)
-        {
-            if (RenderSettings.ShowResizeBounds())
-            {
-                var drawing = context.GetDrawing();
-                var pen = ResizePen.Create();
-                drawing.DrawRectangle(pen.WithThickness(1), ResizingRect);
-            }
-            base.PaintResizeBounds(context);
-        }
-
-        public double TempRotation
-        {
-            get { return TempRotationBacking.Value; }
-            set { TempRotationBacking.Value = value; }
-        }
-
-        /// <summary>
-        /// The temporary rotation is refreshed before the base caches so those caches see the
-        /// current value.
-        /// </summary>
-        public override void RefreshCaches(OperationContext context)
-        {
-            TempRotationBacking.RefreshIfNeeded(context, null);
-            base.RefreshCaches(context);
-        }
 
         private void UpdateIsTerminalParent(bool propagatedValue)
         {
