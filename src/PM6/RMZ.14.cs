@@ -92,7 +92,7 @@ namespace PM6
         RFO.SF0.C0xI(diagram, new ugr.Callback<Jm8.Pma>(instanceState.fgi), true);
         instanceState.rdo.u0hF(true, true);
       }
-      Client.PCAU().b0da(state.newMaster, state.newMaster.e0x5());
+      Client.PCAU().ImportPackage(state.newMaster, state.newMaster.e0x5());
       wzO.omhg(state.newMaster.Diagram, false);
       lzI.xz1 cache = Client.aCAs();
       cache[key, default(Guid)] = state.newMaster;

@@ -95,7 +95,7 @@ namespace PublishPanels.Team
             urlLabel.Click += UrlLabel_Click;
             urlLabel.HoverChanged += Label_HoverChanged;
 
-            IconButton copyButton = new IconButton(Icons.file_copy, Size.Empty, false, false, (Func<IconImage, IconImage>)null);
+            IconButton copyButton = new IconButton(Icons.file_copy, xrnm.wrnp.ncIT, false, false, (Func<IconImage, IconImage>)null);
             copyButton.SetIconSize(new Size(10d, 12d));
             copyButton.SetFocusable(false);
             copyButton.Click += CopyButton_Click;

@@ -101,7 +101,7 @@ namespace PublishPanels.Update
             urlLabel.Click += UrlLabel_Click;
             urlLabel.HoverChanged += UrlLabel_HoverChanged;
 
-            IconButton copyButton = new IconButton(Icons.copy_link, Size.Empty, false, false, (Func<IconImage, IconImage>)null);
+            IconButton copyButton = new IconButton(Icons.copy_link, xrnm.wrnp.ncIT, false, false, (Func<IconImage, IconImage>)null);
             copyButton.ToolTip = Localizer.Translate(StringPool.Get(144488));
             copyButton.Margin = new Thickness(0d, 5d, 5d, 5d);
             copyButton.Click += CopyButton_Click;

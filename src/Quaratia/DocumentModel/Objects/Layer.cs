@@ -117,11 +117,6 @@ namespace Quaratia.DocumentModel.Objects
             private set { _isTerminalParent = value; }
         }
 
-        private IDisposable AddIsTerminalParentProvider()
-        {
-            return PropagatesKeyValueProvider.Subscribe(UpdateIsTerminalParent, IsTerminalParent);
-        }
-
         public bool Propagate
         {
             get { return _propagate; }
@@ -139,19 +134,6 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        /// <summary>
-        /// The provider subscription lasts only while the bounds are computed and is disposed after
-        /// the union.
-        /// </summary>
-        public Rect VisibleBoundObjs
-        {
-            get
-            {
-                using (AddIsTerminalParentProvider())
-                    return GetPlaceableObjects(false).BoundsUnion(false);
-            }
-        }
-
 
         public override IEnumerable<Gxd9.MxdE> SubObjects { get { return DiagramObjects; } }
 
@@ -166,11 +148,6 @@ namespace Quaratia.DocumentModel.Objects
             get { return _DiagramObjects; }
         }
 
-        public IEnumerable<DiagramObject> GetPlaceableObjects(bool enableSpecialBounds = true)
-        {
-            return DiagramObjects.GetPlaceableObjects(enableSpecialBounds);
-        }
-
         /// <summary>
         /// Yields depth-first with the layer itself first when includeLayers is true, so the count
         /// includes this layer.
@@ -180,58 +157,6 @@ namespace Quaratia.DocumentModel.Objects
             if (includeLayers) yield return this;
             foreach (var obj in LJz.DiagramObjectExtensions.FlattenLayers(DiagramObjects, includeLayers))
                 yield return (DiagramObject)obj;
-        }
-
-        /// <summary>
-        /// Both object parameters are cast without checks: lists must be a non-empty List
-        /// of DiagramObject, and containingLayer must be a Layer or null. With null, candidate
-        /// layers are the diagram's top-level layers; otherwise the direct child layers of the
-        /// given layer.
-        /// </summary>
-        public static Dictionary<Layer, List<Guid>> ReleaseObjects(object containingLayer, object lists, PName releaseProps)
-        {
-            var ret = new Dictionary<Layer, List<Guid>>();
-
-            var objects = (List<DiagramObject>)lists;
-            var diagram = objects[0].GetDiagram();
-            var page = diagram.GetPage();
-            var allLayers = containingLayer == null
-                ? diagram.GetObjects().OfType<Layer>().ToList()
-                : ((Layer)containingLayer).DiagramObjects.OfType<Layer>().ToList();
-            var releasedLayers = new List<Layer>();
-
-            foreach (var o in objects)
-            {
-                // Each candidate layer is released at most once, so the loop stops early once
-                // every candidate has been claimed.
-                if (allLayers.Count == 0) break;
-                var l = allLayers.FirstOrDefault(currLayer => currLayer.Contains(o));
-                if (l == null) continue;
-                allLayers.Remove(l);
-                releasedLayers.Add(l);
-            }
-
-            // For each released layer, collects ids of page objects, with their descendants, whose
-            // adaptive style for this layer has no value for releaseProps.
-            foreach (var layer in releasedLayers)
-            {
-                var guids = new List<Guid>();
-                foreach (var obj in page.GetAllObjects())
-                    layer.GetElegibleChildRecurse(obj, guids, releaseProps);
-                ret[layer] = guids;
-            }
-
-            return ret;
-        }
-
-        private void GetElegibleChildRecurse(UIObject child, List<Guid> guids, PName releaseProps)
-        {
-            // A set value for releaseProps excludes the object and its whole subtree from the
-            // result.
-            if (AdaptiveStyle(child.Id)[releaseProps] != null) return;
-            guids.Add(child.Id);
-            foreach (var grandChild in child.Children)
-                GetElegibleChildRecurse(grandChild, guids, releaseProps);
         }
 
         /// <summary>
@@ -250,7 +175,7 @@ namespace Quaratia.DocumentModel.Objects
                 // after that layer.
                 if (childrenCount >= index) return i;
                 if (_DiagramObjects[i] is Layer childLayer)
-                    childrenCount += childLayer.GetPlaceableObjects().Count();
+                    childrenCount += childLayer.CurrentPlacedObjects.Count();
                 childrenCount++;
             }
 
@@ -281,7 +206,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Drops objects already in this layer so the batch adds no duplicates; ToList fixes
             // the filtered set so the same objects are added and then told their container.
-            objs = objs.FilterDownTooNewAdoptChildren().Except(_DiagramObjects).ToList();
+            objs = objs.Except(_DiagramObjects).ToList();
             _DiagramObjects.AddRange(objs);
             foreach (var obj in objs)
                 obj.c0TF(this);
@@ -389,22 +314,6 @@ namespace Quaratia.DocumentModel.Objects
             _DiagramObjects.AddRange(sorted);
         }
 
-        /// <summary>
-        /// Trims override data on this layer's members, then repeats for each nested layer down the
-        /// tree.
-        /// </summary>
-        public void TrimViewIdsIfNeeded(IEnumerable<DiagramObject> interactiveObjects)
-        {
-            _DiagramObjects.TrimOverrideAstsToSelection(interactiveObjects);
-            foreach (var layer in DiagramObjects.OfType<Layer>())
-                layer.TrimViewIdsIfNeeded(interactiveObjects);
-        }
-
         public Rect ResizingRect { get; set; }
-
-        private void UpdateIsTerminalParent(bool propagatedValue)
-        {
-            IsTerminalParent = propagatedValue;
-        }
     }
 }
