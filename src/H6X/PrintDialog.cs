@@ -215,7 +215,7 @@ namespace H6X
             List<pJE.tJh> printables = GetPrintables();
             // Single-diagram printing always uses the default scaling, whatever configuration is
             // selected.
-            RY4.WYL scaling = _printCurrentOnly ? pdN.Yd3.DefaultPrintScaling : Configuration.PrintScalingConfig;
+            PrintScaling.ScalingConfig scaling = _printCurrentOnly ? pdN.Yd3.DefaultPrintScaling : Configuration.PrintScalingConfig;
 
             if (T6e.e6K.yMBg(scaling))
             {
@@ -246,7 +246,7 @@ namespace H6X
         {
             SaveConfiguration();
             List<pJE.tJh> printables = GetPrintables();
-            RY4.WYL scaling = _printCurrentOnly ? pdN.Yd3.DefaultPrintScaling : Configuration.PrintScalingConfig;
+            PrintScaling.ScalingConfig scaling = _printCurrentOnly ? pdN.Yd3.DefaultPrintScaling : Configuration.PrintScalingConfig;
 
             // Export warns and stops on an empty set, while printing passes an empty list on
             // unchanged.
@@ -275,8 +275,8 @@ namespace H6X
                 return current;
             }
 
-            PYj.qYC pagesConfig = Configuration.PrintPagesConfig;
-            PYj.qYC mastersConfig = Configuration.PrintMastersConfig;
+            PrintSelection.SelectionConfig pagesConfig = Configuration.PrintPagesConfig;
+            PrintSelection.SelectionConfig mastersConfig = Configuration.PrintMastersConfig;
             List<Guid> pageIds = Project.Sitemap.PageIds;
             // Only ids that exist in the sitemap are kept, so stale ids in the configuration are
             // dropped; pages are added before masters.

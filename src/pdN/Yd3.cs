@@ -41,7 +41,7 @@ using Xcf;
 using wxDc;
 using System.Globalization;
 using nxAg;
-using RY4;
+using WYL = global::PrintScaling.ScalingConfig;
 using zsfU;
 using Jr9;
 using vIe6;

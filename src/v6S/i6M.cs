@@ -10,7 +10,6 @@ using V0H;
 using F61;
 using dax;
 using uuw;
-using PYj;
 using wfu;
 using UxuM = global::Quaratia.SizeD;
 
@@ -100,7 +99,7 @@ namespace T6e
 	{
 		public static bool yMBg(object value)
 		{
-			RY4.WYL unitValue = (RY4.WYL)value;
+			PrintScaling.ScalingConfig unitValue = (PrintScaling.ScalingConfig)value;
 			if (unitValue.Type == ScaleType.Scale)
 			{
 				// Accepted range is 10 to 800 inclusive, so 9 and 801 are rejected. Any other
@@ -163,7 +162,7 @@ namespace B6W
 
 		private bool isUpdating;
 
-		private qYC printConfig;
+		private PrintSelection.SelectionConfig printConfig;
 
 		public t6D(tas cont)
 		{

@@ -53,8 +53,8 @@ namespace y6P
         private Eff.wfO pageSetupButton;
         private Htz.utm fitPrinterCheckBox;
         
-        private RY4.WYL printScalingConfig;
-        public RY4.WYL PrintScalingConfig
+        private PrintScaling.ScalingConfig printScalingConfig;
+        public PrintScaling.ScalingConfig PrintScalingConfig
         {
             get
             {
