@@ -527,7 +527,7 @@ namespace le7
             {
                 // In read-only mode the fetch is given up, the error is shown, and xvWM is still
                 // tried. byI6 returns false all the same.
-                if (exception is global::MelsaVan.Valdero.ValderoException && ((global::MelsaVan.Valdero.ValderoException)exception).tTsk == Quaratia.International.ValderoErrorType.InReadonlyMode)
+                if (exception is global::MelsaVan.Valdero.ValderoException && ((global::MelsaVan.Valdero.ValderoException)exception).ErrorType == Quaratia.International.ValderoErrorType.InReadonlyMode)
                 {
                     feQ.oylt(FxDB.bJku(140642), exception);
                     IEnumerable<System.Guid> failedPackages;
@@ -1170,7 +1170,7 @@ namespace le7
             global::MelsaVan.Valdero.ValderoException serverError = a as global::MelsaVan.Valdero.ValderoException;
             if (serverError != null)
             {
-                Quaratia.International.ValderoErrorType valderoErrorType = serverError.tTsk;
+                Quaratia.International.ValderoErrorType valderoErrorType = serverError.ErrorType;
                 // This error type is left for the caller, and false is returned.
                 if (valderoErrorType == Quaratia.International.ValderoErrorType.ValdeRoException)
                 {

@@ -102,14 +102,6 @@ namespace MelsaVan.Valdero
             this.ItemId = itemId;
             this.ProjectId = projectId;
         }
-
-        /// <summary>
-        /// The name build C's callers use for ErrorType.
-        /// </summary>
-        public ValderoErrorType tTsk
-        {
-            get { return this.ErrorType; }
-        }
     }
 }
 

@@ -35,7 +35,7 @@ namespace Quaratia.Platform
                 bandx.Lazy = lazy;
                 return bandx.Load();
             } catch (ICSharpCode.SharpZipLib.GZip.GZipException pex) {
-                throw new TUb.EUR(wxDc.FxDB.bJku(404874), pex);
+                throw new MelsaVan.Packages.PackageException(wxDc.FxDB.bJku(404874), pex);
             }
         }
 
