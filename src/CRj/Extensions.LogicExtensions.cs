@@ -4,6 +4,7 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
 using Rect = global::Geometry.Rect;
 using Seq = global::Wgh.zgc;
+using PanelDiagram = global::yYd.cYx;
 
 namespace CRj
 {

@@ -10,6 +10,24 @@ namespace E92
         {
         }
 
+        private readonly mryS.bryn document;
+        private readonly Tz6.xzH cache;
+
+        /// <summary>
+        /// A new page of the document, with fresh ids (Jnjw binds it to a stored package), that
+        /// reads the packages it refers to through the cache.
+        /// </summary>
+        protected f9C(mryS.bryn document, Tz6.xzH cache) : base(Guid.NewGuid(), Guid.NewGuid())
+        {
+            this.document = document;
+            this.cache = cache;
+        }
+
+        /// <summary>The document the page was made for, else the one its owner belongs to.</summary>
+        public override mryS.bryn pFVH() => document ?? base.pFVH();
+
+        public override Tz6.xzH HF3S() => cache;
+
         private Guid adaptiveViewSetId;
 
         /// <summary>The adaptive view set the page is laid out for.</summary>

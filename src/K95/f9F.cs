@@ -26,6 +26,11 @@ namespace K95
 			eraw.uYtZJ6();
 		}
 
+		public f9F(mryS.bryn a, Tz6.xzH b) : base(a, b)
+		{
+			eraw.uYtZJ6();
+		}
+
 		public override string TypeName
 		{
 			get

@@ -163,7 +163,7 @@ namespace MelsaVan
             // A 1-unit border drawn inset by 2 units on all sides of the box bounds.
             border.SetBounds(box.GetBounds(), 2.0, global::Quaratia.Platform.Position.All);
             Renderer renderer = e.GetRenderer();
-            ThemeColor color = ThemeManager.GetCurrentTheme().PrimaryBorderColor;
+            global::XrKJ.WrKo color = global::hOX.TOf.Uqam().PrimaryBorderColor;
             renderer.DrawBorder(color.ToBrush(1.0), border);
         }
     }

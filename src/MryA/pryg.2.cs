@@ -22,6 +22,12 @@ namespace MryA
         }
 
         /// <summary>
+        /// The version of the package file the object was read from (its record's package version),
+        /// which loaders compare with xiV.HiK's versions to convert older data.
+        /// </summary>
+        public Platform.Versioning.VersionNumber yngD() => Fngw().dYtQ();
+
+        /// <summary>
         /// Attaches the record (null takes it away); Qzj.ezw does, around CommitObjectData while
         /// collecting and from LoadObjectData until the load ends (build A: OORn and VORe).
         /// </summary>

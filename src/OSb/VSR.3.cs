@@ -237,7 +237,7 @@ namespace OSb
 					enumerator.Current.Selected = true;
 				}
 			}
-			this.Wyv3().eysM();
+			this.Wyv3().RaiseHotZonesChanged();
 		}
 
 		public void GyRt()
@@ -266,7 +266,7 @@ namespace OSb
 				this.yyOz();
 			}
 			curve.Selected = true;
-			this.Wyv3().eysM();
+			this.Wyv3().RaiseHotZonesChanged();
 		}
 
 		internal void byRT()
@@ -547,7 +547,7 @@ namespace OSb
 		{
 			this.ryRx(true);
 			this.gyvk();
-			this.Wyv3().eysM();
+			this.Wyv3().RaiseHotZonesChanged();
 			this.Update();
 		}
 	}

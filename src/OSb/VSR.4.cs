@@ -352,7 +352,7 @@ namespace OSb
 				}
 				// The changed segment is written back through ayX1 so the handle refreshes.
 				ayX1(segment, IyXY);
-				SyXi().Wyv3().eysM();
+				SyXi().Wyv3().RaiseHotZonesChanged();
 			}
 
 		    [System.Runtime.CompilerServices.SpecialName]

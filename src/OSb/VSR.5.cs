@@ -117,7 +117,7 @@ namespace OSb
                     return;
                 }
                 Selected = false;
-                SyXi().Wyv3().eysM();
+                SyXi().Wyv3().RaiseHotZonesChanged();
             }
 
             public override bool BCSX()

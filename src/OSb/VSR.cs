@@ -86,7 +86,7 @@ namespace OSb
         private void TyOs(YMN handle)
         {
             ryRe.Remove(handle);
-            Wyv3().Gys4(handle);
+            Wyv3().RemoveHandler(handle);
         }
 
         /// <summary>

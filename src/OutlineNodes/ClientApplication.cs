@@ -68,7 +68,7 @@ namespace OutlineNodes
 				ByMI diagram = StateDiagram as ByMI;
 				if (diagram != null)
 				{
-					diagram.FL6Q(OnDiagramChanged);
+					diagram.zIR8(OnDiagramChanged);
 					diagram.DiagramObjects.uyxz(OnDiagramObjectsChanged);
 					diagram.DiagramObjects.xyrg(OnDiagramObjectsChanged);
 					diagram.DiagramObjects.DyrV(OnDiagramObjectsMoved);
@@ -88,7 +88,7 @@ namespace OutlineNodes
 				{
 					return;
 				}
-				diagram.TL6o(OnDiagramChanged);
+				diagram.UIR4(OnDiagramChanged);
 				diagram.DiagramObjects.Tyxp(OnDiagramObjectsChanged);
 				diagram.DiagramObjects.syrr(OnDiagramObjectsChanged);
 				diagram.DiagramObjects.byrc(OnDiagramObjectsMoved);

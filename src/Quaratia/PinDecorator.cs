@@ -2,6 +2,7 @@ using System;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using PaintEventArgs = global::N7s.v7P;
+using SolidBrush = global::FrKM.ErKs;
 
 
 namespace Quaratia;

@@ -13,6 +13,7 @@ using Quaratia.Platform.WindowlessControls;
 using QuaratiaRP.CoreControls.Common.Win;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using SolidBrush = global::FrKM.ErKs;
 using AxFont = global::orKY.DrKi;
 using PaintEventArgs = global::N7s.v7P;
 using AxPoint = global::Quaratia.Geometry.Vector2D;

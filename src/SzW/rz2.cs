@@ -8,10 +8,11 @@ namespace SzW
     /// package carries a package id besides its own id; two packages are equal when both ids
     /// are. Build A holds the same class as cOam.GOad.
     /// </summary>
-    public abstract class rz2 : MryA.pryg
+    public abstract partial class rz2 : MryA.pryg
     {
         private Guid packageId;
         private string name;
+        private bool isModified;
 
         /// <summary>
         /// A package with the given id and package id. It gets no owner, so it becomes its own.
@@ -40,6 +41,26 @@ namespace SzW
         {
             get { return name; }
             set { name = value; }
+        }
+
+        /// <summary>
+        /// The cache of loaded packages this package reads the packages it refers to through; a
+        /// plain package has none (build A: cOam.GOad.GLnl).
+        /// </summary>
+        public virtual Tz6.xzH HF3S() => null;
+
+        /// <summary>True once the package's content was changed and is not saved yet (build A: iL6m).</summary>
+        public virtual bool WFsl() => isModified;
+
+        public virtual void AFs9(bool a)
+        {
+            isModified = a;
+        }
+
+        /// <summary>Binds the package to the package id, so it loads that package's content (build A: sOan).</summary>
+        public void Jnjw(Guid packageId)
+        {
+            PackageId = packageId;
         }
 
         /// <summary>

@@ -10,10 +10,338 @@ namespace UJo
     /// The data set of a repeater (build C; the readable RepeaterDataset): its columns, rows and
     /// cell values.
     /// </summary>
-    public class BJY
+    public abstract class BJY : pxsC.gxsT
     {
         /// <summary>The value of an empty cell (set by NJk.BJN's static constructor).</summary>
         public static NJk.BJN uTL2;
+
+        private readonly Dictionary<string, string> imageNamesByKey = new Dictionary<string, string>();
+        private readonly Dictionary<string, BmV.ImageAsset> imagesByName = new Dictionary<string, BmV.ImageAsset>();
+        private readonly Dictionary<string, int> imageReferenceCounts = new Dictionary<string, int>();
+        private YJv.oJ2 owner;
+        private readonly global::Events.WeakEvent<fJF.oJJ> valueChanging = new global::Events.WeakEvent<fJF.oJJ>();
+        private readonly global::Events.WeakEvent<fJF.oJJ> valueChanged = new global::Events.WeakEvent<fJF.oJJ>();
+        private readonly global::Events.WeakEvent<EventArgs> datasetChanged = new global::Events.WeakEvent<EventArgs>();
+        private readonly global::Overrides.OverridableValue<List<fJ1.EJ5>> columns = new global::Overrides.OverridableValue<List<fJ1.EJ5>>(null, true);
+        private readonly global::Overrides.OverridableValue<List<yJ3.NJV>> rows = new global::Overrides.OverridableValue<List<yJ3.NJV>>(null, true);
+
+        // The class stays abstract while TypeName (a hidden string) is left out; the first default
+        // column the readable twin adds here is left out too, as its name is a hidden string.
+        protected BJY(gzw.qzn owner, Guid id) : base(owner, id)
+        {
+            Columns = new List<fJ1.EJ5>();
+            Rows = new List<yJ3.NJV>();
+        }
+
+        #region Images
+
+        public IEnumerable<string> VTjP()
+        {
+            return imageNamesByKey.Keys;
+        }
+
+        /// <summary>The key must be registered, or the lookup throws.</summary>
+        public BmV.ImageAsset VTjK(string key)
+        {
+            return qTjQ(imageNamesByKey[key]);
+        }
+
+        public BmV.ImageAsset qTjQ(string name)
+        {
+            if (imagesByName.ContainsKey(name))
+            {
+                return imagesByName[name];
+            }
+            return BmV.ImageAsset.Empty;
+        }
+
+        /// <summary>The image must already be registered, or the lookup throws.</summary>
+        public void NTjG(BmV.ImageAsset image)
+        {
+            string name = imageNamesByKey[image.GetHash()];
+            imageReferenceCounts[name] = imageReferenceCounts[name] + 1;
+        }
+
+        public void xTjE(BmV.ImageAsset image)
+        {
+            string name = imageNamesByKey[image.GetHash()];
+            imageReferenceCounts[name] = imageReferenceCounts[name] - 1;
+        }
+
+        #endregion
+
+        /// <summary>The widget (a repeater) the data set belongs to.</summary>
+        public YJv.oJ2 PTLO()
+        {
+            return owner;
+        }
+
+        private void OnValueChanging(fJF.oJJ args)
+        {
+            valueChanging.Raise(this, args);
+        }
+
+        private void OnValueChanged(fJF.oJJ args)
+        {
+            valueChanged.Raise(this, args);
+        }
+
+        private void OnDatasetChanged()
+        {
+            datasetChanged.Raise(this, EventArgs.Empty);
+        }
+
+        public void KTLu()
+        {
+            OnDatasetChanged();
+        }
+
+        /// <summary>
+        /// Brings every page link in the data set up to date with the page it points to.
+        /// </summary>
+        public void mTjo()
+        {
+            for (int rowIndex = 0; rowIndex < lTjr(); rowIndex++)
+            {
+                for (int columnIndex = 0; columnIndex < dTj8(); columnIndex++)
+                {
+                    NJk.BJN value = eTLs(rowIndex, columnIndex);
+                    if (value.Type == Quaratia.DocumentModel.DataType.Page)
+                    {
+                        vzf.wzO page = uCEn().Wm04(value.cTAz());
+                        // The whole refresh stops at the first page that no longer exists.
+                        if (page == null)
+                        {
+                            return;
+                        }
+                        yTLW(rowIndex, columnIndex, new NJk.BJN(value.cTAz(), page.rmhH()), true, true);
+                    }
+                }
+            }
+        }
+
+        #region Columns
+
+        public List<fJ1.EJ5> Columns
+        {
+            get
+            {
+                return columns.Value;
+            }
+            private set
+            {
+                columns.Value = value;
+            }
+        }
+
+        public int dTj8()
+        {
+            return Columns.Count;
+        }
+
+        public fJ1.EJ5 fTj9(int index)
+        {
+            if (index >= 0 && index < dTj8())
+            {
+                return Columns[index];
+            }
+            return null;
+        }
+
+        /// <summary>The match ignores case; the first such column wins.</summary>
+        public fJ1.EJ5 hTjH(string name)
+        {
+            name = name.ToLower();
+            return Columns.FirstOrDefault(column => column.Name.ToLower().Equals(name));
+        }
+
+        public int vTj2(Guid id)
+        {
+            for (int i = 0; i < Columns.Count; i++)
+            {
+                if (Columns[i].RCFt() == id)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        public IEnumerable<string> ITLI()
+        {
+            return Columns.Select(column => column.Name);
+        }
+
+        /// <summary>Deletes the column at index (which must be valid) and each row's cell for it.</summary>
+        public void DeleteColumn(int index, bool fireEvents = true)
+        {
+            if (fireEvents)
+                OnDatasetChanged();
+            fJ1.EJ5 column = Columns[index];
+            Columns.RemoveAt(index);
+            foreach (yJ3.NJV row in Rows)
+            {
+                row.Remove(column);
+            }
+        }
+
+        /// <summary>Out-of-range indexes are ignored without notifying listeners.</summary>
+        public void bTjn(int fromIndex, int toIndex, bool fireEvents = true)
+        {
+            if (fromIndex < 0 || fromIndex >= dTj8() || toIndex < 0 || toIndex >= dTj8())
+                return;
+            if (fireEvents)
+                OnDatasetChanged();
+            fJ1.EJ5 column = fTj9(fromIndex);
+            Columns.RemoveAt(fromIndex);
+            Columns.Insert(toIndex, column);
+        }
+
+        /// <summary>Renames a column; the events carry row -1, the header, as in eTLs.</summary>
+        public void xTLm(int index, string name, bool fireEvents = true)
+        {
+            fJ1.EJ5 column = fTj9(index);
+            fJF.oJJ args = new fJF.oJJ(new NJk.BJN(column.Name), new NJk.BJN(name), -1, index);
+            if (fireEvents)
+                OnValueChanging(args);
+            column.Name = name;
+            if (fireEvents)
+                OnValueChanged(args);
+        }
+
+        #endregion
+
+        #region Rows
+
+        private List<yJ3.NJV> Rows
+        {
+            get
+            {
+                return rows.Value;
+            }
+            set
+            {
+                rows.Value = value;
+            }
+        }
+
+        public int lTjr()
+        {
+            return Rows.Count;
+        }
+
+        /// <summary>Inserts a row with one empty cell per column.</summary>
+        public void STjj(int index, bool fireEvents = true)
+        {
+            if (fireEvents)
+                OnDatasetChanged();
+            yJ3.NJV row = new yJ3.NJV(Vmsi());
+            foreach (gJP.MJl cell in Columns.Select(CreateEmptyCell))
+            {
+                row.Add(cell);
+            }
+            Rows.Insert(index, row);
+        }
+
+        public void DeleteRow(int index, bool fireEvents = true)
+        {
+            if (fireEvents)
+                OnDatasetChanged();
+            Rows.RemoveAt(index);
+        }
+
+        #endregion
+
+        #region Values
+
+        /// <summary>Only the upper column bound is checked; a negative column index throws.</summary>
+        public gJP.MJl DTLT(int rowIndex, int columnIndex)
+        {
+            if (columnIndex < Columns.Count)
+            {
+                return GetCell(rowIndex, Columns[columnIndex]);
+            }
+            return null;
+        }
+
+        private gJP.MJl GetCell(int rowIndex, fJ1.EJ5 column)
+        {
+            if (rowIndex < 0 || rowIndex >= Rows.Count || column == null)
+            {
+                return null;
+            }
+            return Rows[rowIndex].cTAc(column.RCFt());
+        }
+
+        /// <summary>The value at a position; row -1 stands for the column header.</summary>
+        public NJk.BJN eTLs(int rowIndex, int columnIndex)
+        {
+            if (rowIndex == -1)
+            {
+                fJ1.EJ5 column = fTj9(columnIndex);
+                if (column == null)
+                {
+                    return NJk.BJN.CTjm;
+                }
+                return new NJk.BJN(column.Name);
+            }
+            gJP.MJl cell = DTLT(rowIndex, columnIndex);
+            if (cell == null)
+            {
+                return NJk.BJN.CTjm;
+            }
+            return cell.lTAd();
+        }
+
+        public void yTLW(int rowIndex, int columnIndex, NJk.BJN value, bool notifyDataset = true, bool notifyValue = true)
+        {
+            LTLB(rowIndex, Columns[columnIndex], value, notifyDataset, notifyValue);
+        }
+
+        public void LTLB(int rowIndex, fJ1.EJ5 column, NJk.BJN value, bool notifyDataset = true, bool notifyValue = true)
+        {
+            // An invalid row or a null column returns before any event is raised.
+            if (rowIndex < 0 || rowIndex >= Rows.Count || column == null)
+                return;
+            if (notifyDataset)
+                OnDatasetChanged();
+            gJP.MJl cell = Rows[rowIndex].cTAc(column.RCFt());
+            // The event carries the old value, read before the cell is written.
+            fJF.oJJ args = new fJF.oJJ(cell.lTAd(), value, rowIndex, Columns.IndexOf(column));
+            if (notifyValue)
+                OnValueChanging(args);
+            // Only the inner value is copied, so the cell keeps its identity.
+            cell.Value = value.Value;
+            if (notifyValue)
+                OnValueChanged(args);
+        }
+
+        /// <summary>
+        /// The (row, column) of the cell with cellId in the given column, or (-1, -1). Each row
+        /// must have a cell for the column.
+        /// </summary>
+        public oP8.sPq<int, int> pTLJ(Guid columnId, Guid cellId)
+        {
+            int columnIndex = vTj2(columnId);
+            for (int rowIndex = 0; rowIndex < lTjr(); rowIndex++)
+            {
+                if (Rows[rowIndex].cTAc(columnId).EmsJ() == cellId)
+                {
+                    return new oP8.sPq<int, int>(rowIndex, columnIndex);
+                }
+            }
+            return new oP8.sPq<int, int>(-1, -1);
+        }
+
+        private gJP.MJl CreateEmptyCell(fJ1.EJ5 column)
+        {
+            gJP.MJl cell = new gJP.MJl(Vmsi(), Guid.NewGuid());
+            cell.WTAo(column.RCFt());
+            cell.Value = "";
+            return cell;
+        }
+
+        #endregion
 
         /// <summary>
         /// Checks a proposed column name and makes it unique among the taken names.

@@ -76,6 +76,26 @@ namespace Y1pD
 
         public static UO8i.zO8b TextStyle { get; set; }
 
+        /// <summary>
+        /// The settings the remembered connector style overrides (build C's Yv1.zv1W). Its base
+        /// style is left out when lookup is null or does not hold that style; with no remembered
+        /// style the list is empty.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<tA1v.lA1f> o1p4(vAUD.LAU7 lookup)
+        {
+            if (ConnectorStyle == null)
+            {
+                return new System.Collections.Generic.List<tA1v.lA1f>();
+            }
+            System.Collections.Generic.List<tA1v.lA1f> entries = eVaz.mVap.lVD1(VOPp.oOP2.Overridden(ConnectorStyle.Props));
+            Quaratia.DataModel.Properties.DataProperty<Guid> key = VOPp.oOP2.TO50(entries);
+            if (XA19.eA1s.eA1T(key) && (lookup == null || lookup.GAO5(key.Value, true) == null))
+            {
+                entries.Remove(key);
+            }
+            return entries;
+        }
+
         /// <summary>The user's documents folder for the program, the fallback of the other folders.</summary>
         public static string c1zt()
         {

@@ -44,7 +44,7 @@ namespace dS4
         private void RemoveHandle(tMk.YMN handle)
         {
             Oy4A.Remove(handle);
-            Wyv3().Gys4(handle);
+            Wyv3().RemoveHandler(handle);
         }
 
         public override void Clear()

@@ -194,7 +194,7 @@ namespace eMb
         private void HideZone(ISP.ModeHotZone zone)
         {
             zone.Visible = false;
-            this.yyix(zone);
+            this.RemoveHotZone(zone);
         }
 
         internal void vyM4()

@@ -27,12 +27,12 @@ namespace fM3
 		}
 		public virtual void Clear() => Editor.SMn0(this);
 		/// <summary>
-		/// When Qyib holds on the host the refresh is handed to Editor.QMnT instead of running pCUc
+		/// Inside a history change of the client (Client.cCQu) the refresh is handed to Editor.QMnT instead of running pCUc
 		/// at once.
 		/// </summary>
 		public void Update()
 		{
-			if (!Wyv3().Qyib())
+			if (!Wyv3().Client.cCQu())
 				pCUc();
 			else
 				Editor.QMnT(this);

@@ -335,7 +335,7 @@ namespace gM2
                 return;
             }
 
-            points = NyBz().dysf();
+            points = NyBz().ActiveShapeController;
             if (points == null)
             {
                 return;
@@ -354,7 +354,7 @@ namespace gM2
                 return;
             }
 
-            points = NyBz().dysf();
+            points = NyBz().ActiveShapeController;
             if (points == null)
             {
                 return;

@@ -17,6 +17,7 @@ using ImageData = BmV.ImageAsset;
 using DiagramObject = YJv.oJ2;
 using BitmapImage = ox7b.IImage;
 using RectD = gxqi.Qxqy;
+using SizingRect = nxqb.IPointQuad;
 using SizeD = global::Quaratia.SizeD;
 using CompoundCommand = gcD.wce;
 using CommandEditBase = MelsaVanLib.Edits.CommandEditBase;

@@ -12,13 +12,13 @@ namespace lMo
       var vectorShape = obj as VectorShape;
       if (vectorShape != null) {
         when_key_left(vectorShape);
-        sysj[vectorShape] = new OSb.VSR(vectorShape, this);
+        vectorShapeAdorners[vectorShape] = new OSb.VSR(vectorShape, this);
         return;
       }
       var imageBox = obj as ImageBox;
       if (imageBox != null) {
         when_key_left(imageBox);
-        fymt[imageBox] = new IMY.dWp(imageBox, this);
+        imageBoxAdorners[imageBox] = new IMY.dWp(imageBox, this);
         return;
       }
       var dynamicPanel = obj as DynamicPanel;
@@ -43,22 +43,22 @@ namespace lMo
         if (!connector.Initialized) {
           connector.InitializeSegments();
         }
-        Kymh[connector] = new IMY.MWI(connector, this);
+        connectorAdorners[connector] = new IMY.MWI(connector, this);
         return;
       }
       var table = obj as Table;
       if (table != null) {
-        rysL[table] = new dS4.SSL(table, this, false);
+        tableAdorners[table] = new dS4.SSL(table, this, false);
         return;
       }
       var menu = obj as MenuObject;
       if (menu != null) {
-        dysz[menu] = new vMr.WMI(menu, this);
+        menuAdorners[menu] = new vMr.WMI(menu, this);
         return;
       }
       var treeNode = obj as TreeNodeObject;
       if (treeNode != null) {
-        uymw[treeNode] = new ES6.FSZ(treeNode, this);
+        treeNodeAdorners[treeNode] = new ES6.FSZ(treeNode, this);
       }
     }
 
@@ -66,54 +66,54 @@ namespace lMo
     {
       // Handlers are detached before the dictionaries are emptied, so no handler is left behind
       // for a controller that is no longer tracked.
-      foreach (var handler in Wgh.zgc.ITqD<tMk.YMN>(qysV())) {
+      foreach (var handler in Wgh.zgc.ITqD<tMk.YMN>(AllHotZones)) {
         RemoveHandler(handler);
       }
-      sysj.Clear();
-      rysL.Clear();
-      dysz.Clear();
-      uymw.Clear();
-      fymt.Clear();
-      Kymh.Clear();
+      vectorShapeAdorners.Clear();
+      tableAdorners.Clear();
+      menuAdorners.Clear();
+      treeNodeAdorners.Clear();
+      imageBoxAdorners.Clear();
+      connectorAdorners.Clear();
     }
 
     public void RemoveController(YJv.oJ2 obj)
     {
       // Handlers registered for the object are removed before its controller entry, for every
       // object type, including those kept in no dictionary.
-      foreach (var handler in Wgh.zgc.ITqD<tMk.YMN>(Cysw(obj.EmsJ()))) {
+      foreach (var handler in Wgh.zgc.ITqD<tMk.YMN>(GetHotZones(obj.EmsJ()))) {
         RemoveHandler(handler);
       }
       var vectorShape = obj as VectorShape;
       if (vectorShape != null) {
-        Dispose<VectorShape, OSb.VSR>(vectorShape, sysj);
+        Dispose<VectorShape, OSb.VSR>(vectorShape, vectorShapeAdorners);
         return;
       }
       var table = obj as Table;
       if (table != null) {
-        Dispose<Table, dS4.SSL>(table, rysL);
+        Dispose<Table, dS4.SSL>(table, tableAdorners);
         return;
       }
       var menu = obj as MenuObject;
       if (menu != null) {
-        Dispose<MenuObject, vMr.WMI>(menu, dysz);
+        Dispose<MenuObject, vMr.WMI>(menu, menuAdorners);
         return;
       }
       var treeNode = obj as TreeNodeObject;
       if (treeNode != null) {
-        Dispose<TreeNodeObject, ES6.FSZ>(treeNode, uymw);
+        Dispose<TreeNodeObject, ES6.FSZ>(treeNode, treeNodeAdorners);
         return;
       }
       var connector = obj as Connector;
       if (connector != null) {
-        Dispose<Connector, IMY.MWI>(connector, Kymh);
+        Dispose<Connector, IMY.MWI>(connector, connectorAdorners);
         return;
       }
       var imageBox = obj as ImageBox;
       if (imageBox != null) {
         // Image boxes are removed from the map without calling Clear on their controller, unlike
         // the other types.
-        fymt.Remove(imageBox);
+        imageBoxAdorners.Remove(imageBox);
       }
     }
 
@@ -208,29 +208,29 @@ namespace lMo
 
     public dS4.SSL GetTableController(Table table)
     {
-      return Wgh.zgc.First<dS4.SSL.OWJ>(Wgh.zgc.ATu5<dS4.SSL.OWJ>(Cysw(table.EmsJ()))).Oyp9;
+      return Wgh.zgc.First<dS4.SSL.OWJ>(Wgh.zgc.ATu5<dS4.SSL.OWJ>(GetHotZones(table.EmsJ()))).Oyp9;
     }
 
     public ES6.FSZ GetTreeNodeController(TreeNodeObject treeNode)
     {
-      return Wgh.zgc.First<ES6.FSZ.dWc>(Wgh.zgc.ATu5<ES6.FSZ.dWc>(Cysw(treeNode.EmsJ()))).eyXy;
+      return Wgh.zgc.First<ES6.FSZ.dWc>(Wgh.zgc.ATu5<ES6.FSZ.dWc>(GetHotZones(treeNode.EmsJ()))).eyXy;
     }
 
     public OSb.VSR GetVectorShapeController(VectorShape vectorShape)
     {
-      return Wgh.zgc.First<OSb.VSR.YW2>(Wgh.zgc.ATu5<OSb.VSR.YW2>(Cysw(vectorShape.EmsJ()))).SyXi();
+      return Wgh.zgc.First<OSb.VSR.YW2>(Wgh.zgc.ATu5<OSb.VSR.YW2>(GetHotZones(vectorShape.EmsJ()))).SyXi();
     }
 
     internal OSb.VSR ActiveShapeController
     {
-      get { return eymM; }
-      private set { eymM = value; }
+      get { return activeVectorShapeAdorner; }
+      private set { activeVectorShapeAdorner = value; }
     }
 
     internal void SetActiveShapeController(OSb.VSR controller)
     {
       ActiveShapeController = controller;
-      eysM();
+      RaiseHotZonesChanged();
     }
 
     /// <summary>
@@ -281,7 +281,7 @@ namespace lMo
     {
       var shape = new VectorShape(Editor.Diagram.Vmsi(), Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
       shape.ForceStrokeVisible(nxAg.NxAU.kmFW());
-      shape.SetLocSizeAndControlPoints(Wgh.zgc.WTqS<List<CxA6.lxAZ>>(Wgh.zgc.WTqS<CxA6.lxAZ>(new CxA6.lxAZ(Myio(), false))), false);
+      shape.SetLocSizeAndControlPoints(Wgh.zgc.WTqS<List<CxA6.lxAZ>>(Wgh.zgc.WTqS<CxA6.lxAZ>(new CxA6.lxAZ(StartPoint, false))), false);
       shape.GetAndClearInvalidArea();
       Qc5.tcg added = null;
       // The shape is added inside the editor's yMn2 scope, and its controller is looked up only
@@ -291,13 +291,13 @@ namespace lMo
       }
       ActiveShapeController = Editor.pMp3().GetVectorShapeController(shape);
       ActiveShapeController.HyRZ(false);
-      ActiveShapeController.nyOC(Myio(), position, true, added);
+      ActiveShapeController.nyOC(StartPoint, position, true, added);
     }
 
     private void AddPoint(double position)
     {
       Editor.JMS7(true);
-      ActiveShapeController.nyOC(Myio(), position, false, null);
+      ActiveShapeController.nyOC(StartPoint, position, false, null);
     }
 
     /// <summary>
@@ -334,12 +334,12 @@ namespace lMo
       if (G2e.a2K.Left(e.HvP5())) {
         // A drag is forwarded only when the two positions differ, so a press without movement
         // makes no drag update.
-        if (Myio() != Jyid()) {
-          ActiveShapeController.CyOD(Jyid(), Myio(), canvas);
+        if (StartPoint != Editor.dMLn()) {
+          ActiveShapeController.CyOD(Editor.dMLn(), StartPoint, canvas);
         }
       }
       else {
-        ActiveShapeController.iyOl(Jyid(), canvas);
+        ActiveShapeController.iyOl(Editor.dMLn(), canvas);
       }
       return false;
     }
@@ -352,7 +352,7 @@ namespace lMo
       if (G2e.a2K.Right(e.HvP5())) {
         return true;
       }
-      wyig();
+      FlushEdit();
       Editor.JMS7(false);
       Editor.Client.tRn();
       ActiveShapeController.LyOE();

@@ -114,19 +114,19 @@ namespace lMo
 
             if (firstObj is Table table)
             {
-                return xysR(table).vy4n(key);
+                return GetTableController(table).vy4n(key);
             }
 
             if (firstObj is TableCell cell)
             {
-                return xysR(cell.ContainingTable).vy4n(key);
+                return GetTableController(cell.ContainingTable).vy4n(key);
             }
 
             // The tree root is excluded here, so a selected root falls through to the generic key
             // handling below.
             if (firstObj is TreeNodeObject t && !t.IsTreeRoot)
             {
-                return Wysx(t).EyOy(key);
+                return GetTreeNodeController(t).EyOy(key);
             }
 
             // Plain arrows nudge by the small step. Shift, Control or Command with an arrow passes
@@ -180,9 +180,9 @@ namespace lMo
             // In connector-point mode the connector handle takes the delete, but only when the
             // sequence returned here has at least one element. Otherwise the check falls through
             // to vector-point editing.
-            if (jSk.DiagramModeExtMethods.EditConnectorPoints(ActiveTool) && Wgh.zgc.PTqx<Guid>(MysH()))
+            if (jSk.DiagramModeExtMethods.EditConnectorPoints(ActiveTool) && Wgh.zgc.PTqx<Guid>(SelectedConnectorPointIds))
             {
-                Wgh.zgc.First<IMY.PW1>(lyso()).ay6a();
+                Wgh.zgc.First<IMY.PW1>(SelectedConnectorPointHotZones).ay6a();
                 return true;
             }
 
@@ -196,7 +196,7 @@ namespace lMo
             // mode is active.
             if (jSk.DiagramModeExtMethods.OpenPen(ActiveTool))
             {
-                var pointEditor = dysf();
+                var pointEditor = ActiveShapeController;
                 if (pointEditor != null)
                 {
                     pointEditor.byRT();
@@ -204,7 +204,7 @@ namespace lMo
             }
             else
             {
-                var pointEditor = dysf();
+                var pointEditor = ActiveShapeController;
                 if (pointEditor != null)
                 {
                     pointEditor.DeleteSelectedPoints(flag);
@@ -218,9 +218,9 @@ namespace lMo
 
         private bool MoveVectorPoints(Direction direction, bool second)
         {
-            if (jSk.DiagramModeExtMethods.EditConnectorPoints(ActiveTool) && Wgh.zgc.PTqx<Guid>(MysH()))
+            if (jSk.DiagramModeExtMethods.EditConnectorPoints(ActiveTool) && Wgh.zgc.PTqx<Guid>(SelectedConnectorPointIds))
             {
-                Wgh.zgc.First<IMY.PW1>(lyso()).jy6x(direction, second);
+                Wgh.zgc.First<IMY.PW1>(SelectedConnectorPointHotZones).jy6x(direction, second);
                 return true;
             }
 
@@ -229,7 +229,7 @@ namespace lMo
                 return false;
             }
 
-            var pointEditor = dysf();
+            var pointEditor = ActiveShapeController;
             if (pointEditor != null)
             {
                 pointEditor.tyRW(direction, second);
@@ -256,7 +256,7 @@ namespace lMo
         {
             if (jSk.DiagramModeExtMethods.Pen(ActiveTool))
             {
-                var pointEditor = dysf();
+                var pointEditor = ActiveShapeController;
 
                 pointEditor?.RyR4(remove);
                 return true;
@@ -270,12 +270,12 @@ namespace lMo
         /// </summary>
         internal static bool lHR()
         {
-            return bHA == null;
+            return current == null;
         }
 
         internal static IMY hH7()
         {
-            return bHA;
+            return current;
         }
 
         public partial class PWD : tMk.YMN
@@ -291,10 +291,10 @@ namespace lMo
             /// </summary>
             public PWD(YJv.oJ2 widget, IMY tool) : base(widget, tool)
             {
-                if (myvj.UysY == null)
+                if (myvj.interaction == null)
                 {
                     var hint = new IMY.eWW(Editor);
-                    myvj.UysY = hint;
+                    myvj.interaction = hint;
                     myvj.AddHotZone(hint);
                 }
 

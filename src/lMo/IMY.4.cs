@@ -195,8 +195,8 @@ namespace lMo
 				}
 				// Zones are rebuilt before selecting so the zone for the new point, matched by the
 				// id just returned, already exists.
-				myvj.Bysv();
-				myvj.Mysm(Wgh.zgc.dTqq<PW1>(myvj.zysD(), (HgT.ag8<PW1>)((PW1 zone) => zone.Id == id)), false, false, false);
+				myvj.UpdateConnectorPointHotZones();
+				myvj.SelectConnectorPoint(Wgh.zgc.dTqq<PW1>(myvj.ConnectorPointHotZones, (HgT.ag8<PW1>)((PW1 zone) => zone.Id == id)), false, false, false);
 				return true;
 			}
 
@@ -354,7 +354,7 @@ namespace lMo
 				}
 				else
 				{
-					myvj.Mysm(this, AppHost.IsShiftKeyDown, false, false);
+					myvj.SelectConnectorPoint(this, AppHost.IsShiftKeyDown, false, false);
 				}
 				return true;
 			}
@@ -365,7 +365,7 @@ namespace lMo
 				{
 					return false;
 				}
-				myvj.Mysm(this, AppHost.IsShiftKeyDown, true, false);
+				myvj.SelectConnectorPoint(this, AppHost.IsShiftKeyDown, true, false);
 				return true;
 			}
 
@@ -387,7 +387,7 @@ namespace lMo
 				}
 				// A right click selects without the last flag; a left click returns true only
 				// outside connector mode, leaving the click free for wiring there.
-				myvj.Mysm(this, AppHost.IsShiftKeyDown, a2K.Right(button), true);
+				myvj.SelectConnectorPoint(this, AppHost.IsShiftKeyDown, a2K.Right(button), true);
 				if (!a2K.Right(button))
 				{
 					return !jSk.DiagramModeExtMethods.Connector(GetContext());
@@ -414,7 +414,7 @@ namespace lMo
 				closure.fkc = this;
 				// Points are copied before the connector filter runs, so changes to the live
 				// selection during the drag do not alter which connectors are edited.
-				closure.points = Wgh.zgc.jTqX<Guid>(myvj.MysH());
+				closure.points = Wgh.zgc.jTqX<Guid>(myvj.SelectedConnectorPointIds);
 				IEnumerable<Quaratia.DocumentModel.Objects.Connector> connectors = Wgh.zgc.bTuF<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(myvj.Diagram.DiagramObjects), new YgM.igb<Quaratia.DocumentModel.Objects.Connector, bool>(closure.fkd));
 				myvj.LysA.Add(myvj.Gysd());
 				return new ConnPointEdit(SyvF(), connectors);

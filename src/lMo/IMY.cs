@@ -11,7 +11,8 @@ namespace lMo{
 		private YJv.oJ2 editedConnector;
 		internal YJv.oJ2 drawingConnector;
 		public IMY.NW5 connectorHotZone;
-		private EY8.uYa renderState;
+		/// <summary>Snapper of a connector point drag; set on its first step, dropped in Moved.</summary>
+		private EY8.uYa snapper;
 		private readonly Jr9.brh<IMY.PW1> pendingSelection;
 		private readonly Dictionary<VectorShape, OSb.VSR> vectorShapeAdorners;
 		private readonly Dictionary<Table, dS4.SSL> tableAdorners;
@@ -21,6 +22,9 @@ namespace lMo{
 		private readonly Dictionary<Connector, IMY.MWI> connectorAdorners;
 		private OSb.VSR activeVectorShapeAdorner;
 		internal static IMY current;
+
+		/// <summary>The editor this mode was built for; callers use its full surface.</summary>
+		public new PM6.RMZ Editor => (PM6.RMZ)base.Editor;
 
 		public IMY(PM6.RMZ view) : base(view, true){
 			hotZonesByObject = new Dictionary<Guid, List<tMk.YMN>>();
@@ -182,7 +186,7 @@ namespace lMo{
 		
 		public IEnumerable<Guid> SelectedConnectorPointIds{
 			get{
-				return Wgh.zgc.Select<IMY.PW1, Guid>(SelectedConnectorPointHotZones, hotZone => hotZone.PointId);
+				return Wgh.zgc.Select<IMY.PW1, Guid>(SelectedConnectorPointHotZones, hotZone => hotZone.Id);
 			}
 		}
 		

@@ -163,7 +163,7 @@ namespace pMg
       // The zone is hidden before it is taken off the canvas, and the map entry goes last, keyed
       // by the zone's own object.
       a.Visible=false;
-      yyix(a);
+      RemoveHotZone(a);
       zonesByObject.Remove(a.DiagramObject);
     }
 

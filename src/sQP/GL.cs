@@ -8,6 +8,7 @@ using Quaratia.DocumentModel.Objects;
 using SizeD = global::Geometry.Size2D;
 using RectangleD = global::Geometry.Rect;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
+using PanelDiagram = global::yYd.cYx;
 using Quaratia.Platform;
 
 namespace sQP

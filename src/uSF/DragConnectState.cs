@@ -398,7 +398,7 @@ namespace WSo
         public override void uCMR(RMZ editor)
         {
             base.uCMR(editor);
-            this.GetHighlighter().OysT(this.hygr);
+            this.GetHighlighter().SetEditedConnector(this.hygr);
             this.GetSnapper().XykR();
         }
         public override void xCUR(RMZ editor, InteractionState next)
@@ -409,7 +409,7 @@ namespace WSo
             bool flag2 = flag;
             if (!flag2)
             {
-                this.GetHighlighter().OysT(null);
+                this.GetHighlighter().SetEditedConnector(null);
             }
             base.xCUR(editor, next);
         }

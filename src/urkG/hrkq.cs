@@ -31,6 +31,7 @@ namespace urkG
         private string mText;
         private bool mVisible = true;
         private bool mShownInMainMenu = true;
+        private bool mEnabled = true;
         private irkI mCommand;
         private hrkq mParent;
         private Jrb4 mIcon;
@@ -256,6 +257,15 @@ namespace urkG
         public void pcQu(bool value)
         {
             mShownInMainMenu = value;
+        }
+
+        /// <summary>
+        /// Sets whether the item is enabled; it starts enabled (build A: Enabled, build C: HWoI).
+        /// Neither twin's menu rendering reads the flag, which only travels with the item.
+        /// </summary>
+        public void LcQP(bool value)
+        {
+            mEnabled = value;
         }
 
         /// <summary>

@@ -57,12 +57,12 @@ namespace zcCs
 	{
 	    if (panelState != null)
 	    {
-		panelState.FL6Q(new System.EventHandler(OnStateChanged));
+		panelState.zIR8(new System.EventHandler(OnStateChanged));
 	    }
 	    panelState = state;
 	    if (panelState != null)
 	    {
-		panelState.TL6o(new System.EventHandler(OnStateChanged));
+		panelState.UIR4(new System.EventHandler(OnStateChanged));
 	    }
 	    else
 	    {

@@ -703,7 +703,7 @@ namespace Quaratia.Controls
 
                 // The button image is set to the plain icon after creation, in place of the image
                 // prepared for the picker.
-                ToggleButton textColorButton = CreateColorPicker(PrepareIcon(Images.text_color), ThemeManager.GetTheme().PrimaryTextColor, PName.FORE_GROUND_FILL, ToolbarControlSize, ToolbarContext, Localizer.GetString(TextColorTooltipKey)).GetButton();
+                ToggleButton textColorButton = CreateColorPicker(PrepareIcon(Images.text_color), global::hOX.TOf.Uqam().PrimaryTextColor, PName.FORE_GROUND_FILL, ToolbarControlSize, ToolbarContext, Localizer.GetString(TextColorTooltipKey)).GetButton();
                 textColorButton.Image = Images.text_color;
 
                 bulletsButton = CreateToggleButton(PName.BULLETED_LIST, PrepareIcon(Images.bullets), true, false, NoSpacing, Localizer.GetString(BulletedListTooltipKey));

@@ -99,7 +99,7 @@ namespace Valdero.Dialogs {
       var widget = (Panel)sender;
       var border = new BorderPath(1d, BoxModel.BorderBox);
       border.AddRoundedRectangle((RectangleD)widget.GetBounds(), 2d, Position.All);
-      var borderColor = ThemeManager.GetTheme().PrimaryBorderColor;
+      var borderColor = global::hOX.TOf.Uqam().PrimaryBorderColor;
       e.Graphics.DrawPath(borderColor.ToPen(1d), border);
     }
   }

@@ -18,6 +18,7 @@ using AxImage = global::BrbP.Jrb4;
 using ModelObject = global::eI6b.FI6j;
 using Quaratia.Utils;
 using WidgetPath = global::CF6.oFZ;
+using PanelDiagram = global::yYd.cYx;
 
 namespace Quaratia.Client.Views
 {

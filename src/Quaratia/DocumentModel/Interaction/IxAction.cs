@@ -6,7 +6,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Options;
 using Quaratia.Platform;
 using Newtonsoft.Json.Linq;
-using ModelObject = global::eI6b.FI6j;
+using ModelObject = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -42,10 +42,10 @@ namespace Quaratia.DocumentModel.Interaction
         public virtual bool CausesRepeaterRefresh { get { return false; } }
         public virtual List<ObjectReference> RefreshedRepeaters { get { return null; } }
 
-        protected IxAction(HFile hfile) : base(hfile)
+        protected IxAction(gzw.qzn hfile) : base(hfile)
         {}
 
-        protected IxAction(HFile hfile, Guid id)
+        protected IxAction(gzw.qzn hfile, Guid id)
             : base(hfile, id)
         {}
 

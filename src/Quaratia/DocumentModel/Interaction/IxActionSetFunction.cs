@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Localization;
 using DiagramObjectPath = global::iygO.AygU;
-using ModelObject = global::eI6b.FI6j;
+using ModelObject = global::pxsC.gxsT;
 
 
 namespace Quaratia.DocumentModel.Interaction

@@ -80,7 +80,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected override FireEventsActionInfo YLPp(DiagramObjectPath path)
         {
-            return new FireEventsActionInfo(FORD(), path, Raised);
+            return new FireEventsActionInfo(Vmsi(), path, Raised);
         }
 
         /// <summary>
@@ -174,11 +174,11 @@ namespace Quaratia.DocumentModel.Interaction
         /// After the base step, the cached object is dropped. A raised action whose path is not an
         /// IxDiagramObjectPath is also handed to IxMap.
         /// </summary>
-        protected override void yLCi()
+        protected override void OnLoadComplete()
         {
-            base.yLCi();
+            base.OnLoadComplete();
             _thisObject = null;
-            if (!Raised || PFrl() is IxDiagramObjectPath) {
+            if (!Raised || qCEh() is IxDiagramObjectPath) {
                 return;
             }
             IxMap.dy90(IxMap.qy9d(this));
@@ -257,7 +257,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
             if (raisesOnPage) {
                 var actionInfo = list.First(p => p.First.Pyga()).Second;
-                var ixFireEventsAction = new IxFireEventsAction(action.FORD(), true);
+                var ixFireEventsAction = new IxFireEventsAction(action.Vmsi(), true);
                 var raisedPath = ixFireEventsAction.DiagramObjectPaths.First();
                 // Iterates a copy because each case id is removed from the source info while it is
                 // moved to the new action.

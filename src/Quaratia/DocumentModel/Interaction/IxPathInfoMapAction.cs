@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Core;
-using ModelObject = global::eI6b.FI6j;
+using ModelObject = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
 {

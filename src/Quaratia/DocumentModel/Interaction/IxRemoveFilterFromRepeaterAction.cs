@@ -10,7 +10,7 @@ using Quaratia.Localization;
 using Quaratia.Resources;
 using Quaratia.Utilities;
 using StringUtil = global::MelsaVan.StringExtensions;
-using ModelObject = global::eI6b.FI6j;
+using ModelObject = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ModelObject = global::eI6b.FI6j;
+using ModelObject = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
 {

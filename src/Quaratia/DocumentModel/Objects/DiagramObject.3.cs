@@ -270,13 +270,6 @@ namespace Quaratia.DocumentModel.Objects
 
     public double TextRotation { get { return Rotation; } }
 
-    public void SetRotation(double r, double dR = 0) {
-      // Shapes without rotation support ignore the call and do not request a resize.
-      if(!Capabilities.SupportsRotation()) return;
-      RequestResize();
-      SpecState.Rotation = r;
-    }
-
     public void SetRotation(double r, double dR, AdaptiveView view) {
       AddState(PName.ROTATION, r, view);
     }

@@ -34,7 +34,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool _isTerminalParent;
         private bool _propagate;
-        private List<DiagramObject> _diagramObjects = new List<DiagramObject>();
+        private List<YJv.oJ2> _diagramObjects = new List<YJv.oJ2>();
         private Rect _simpleRectToRenderSaved;
         private IEditContainer _containerChildBeingEdited;
 
@@ -73,7 +73,8 @@ namespace Quaratia.DocumentModel.Objects
                 if (base.UnplacedOverride == valueAsTrueOrFalse) return;
                 base.UnplacedOverride = valueAsTrueOrFalse;
 
-                _DiagramObjects.ForEach(obj => obj.UnplacedOverride = valueAsTrueOrFalse);
+                foreach (var obj in DiagramObjects)
+                    obj.UnplacedOverride = valueAsTrueOrFalse;
             }
         }
 
@@ -137,7 +138,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override IEnumerable<Gxd9.MxdE> SubObjects { get { return DiagramObjects; } }
 
-        private List<DiagramObject> _DiagramObjects
+        private List<YJv.oJ2> _DiagramObjects
         {
             get { return _diagramObjects; }
             set { _diagramObjects = value; }
@@ -145,7 +146,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public IEnumerable<DiagramObject> DiagramObjects
         {
-            get { return _DiagramObjects; }
+            get { return _DiagramObjects.Cast<DiagramObject>(); }
         }
 
         /// <summary>
@@ -189,7 +190,7 @@ namespace Quaratia.DocumentModel.Objects
         /// An object already present is not inserted again, but its container is still reset to
         /// this layer.
         /// </summary>
-        public void Add(DiagramObject obj, int index = -1)
+        public void Add(YJv.oJ2 obj, int index = -1)
         {
             if (!_DiagramObjects.Contains(obj))
             {
@@ -202,7 +203,7 @@ namespace Quaratia.DocumentModel.Objects
             u0hF(true, true);
         }
 
-        public void Add(IEnumerable<DiagramObject> objs)
+        public void Add(IEnumerable<YJv.oJ2> objs)
         {
             // Drops objects already in this layer so the batch adds no duplicates; ToList fixes
             // the filtered set so the same objects are added and then told their container.
@@ -218,14 +219,14 @@ namespace Quaratia.DocumentModel.Objects
         /// The container is cleared before the object leaves the list, and dependents are marked
         /// updated even when the object was not a member.
         /// </summary>
-        public void Remove(DiagramObject obj)
+        public void Remove(YJv.oJ2 obj)
         {
             obj.c0TF(null);
             _DiagramObjects.Remove(obj);
             u0hF(true, true);
         }
 
-        public void Remove(IEnumerable<DiagramObject> objs)
+        public void Remove(IEnumerable<YJv.oJ2> objs)
         {
             foreach (var obj in objs)
                 obj.c0TF(null);
@@ -233,7 +234,7 @@ namespace Quaratia.DocumentModel.Objects
             u0hF(true, true);
         }
 
-        public bool Contains(DiagramObject child)
+        public bool Contains(YJv.oJ2 child)
         {
             return _DiagramObjects.Contains(child);
         }
@@ -308,7 +309,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void SortMembers(IEnumerable<DiagramObject> order)
         {
-            var positions = order.ToList();
+            var positions = order.ToList<YJv.oJ2>();
             var sorted = _DiagramObjects.OrderBy(obj => positions.IndexOf(obj) < 0 ? int.MaxValue : positions.IndexOf(obj)).ToList();
             _DiagramObjects.RemoveAll(sorted.Contains);
             _DiagramObjects.AddRange(sorted);

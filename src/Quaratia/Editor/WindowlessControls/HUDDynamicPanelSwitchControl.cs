@@ -204,7 +204,7 @@ namespace Quaratia.Editor.WindowlessControls
                     return;
 
                 var graphics = args.Graphics;
-                var color = ThemeManager.Colors.HighlightColor;
+                var color = global::hOX.TOf.Uqam().HighlightColor;
                 graphics.FillRectangle(color.ToBrush(), item.Bounds);
             }
 
@@ -258,7 +258,7 @@ namespace Quaratia.Editor.WindowlessControls
             private void PaintMenuBorder(object sender, WindowlessPaintEventArgs args)
             {
                 var graphics = args.Graphics;
-                var color = ThemeManager.Colors.PopupBorderColor;
+                var color = global::hOX.TOf.Uqam().PopupBorderColor;
                 var pen = color.ToPen(ThemeManager.Current.BorderWidth);
                 object box = _menu_panel_wrapper.GetBorderBox();
                 graphics.DrawPath(pen, AxPath.FromBox(box, null, BoxModel.BorderBox, 0));
@@ -642,7 +642,7 @@ namespace Quaratia.Editor.WindowlessControls
 
                     var font = Font;
                     var textColor = IsMouseOver ? ThemeManager.Colors.HoverTextColor : ThemeManager.Colors.TextColor;
-                    var brush = ButtonColors.GetBrush(GetRenderState(), textColor, textColor, ThemeManager.Colors.DisabledTextColor);
+                    var brush = ButtonColors.GetBrush(GetRenderState(), textColor, textColor, global::hOX.TOf.Uqam().DisabledTextColor);
 
                     // The last 15 units are kept for the drop-down arrow; FitWidth adds the same
                     // 15 to the measured text.

@@ -55,7 +55,7 @@ namespace Quaratia.Prototype.Controls
 
         public ControlsView()
         {
-            BackgroundColor = ThemeManager.GetTheme().PrimaryBackgroundColor;
+            BackgroundColor = global::hOX.TOf.Uqam().PrimaryBackgroundColor;
             _annotationNodes = new List<AnnotationNode>();
             _children = new List<ChildNode>();
             _mouseLeave = new WeakEventSource<EventArgs>();

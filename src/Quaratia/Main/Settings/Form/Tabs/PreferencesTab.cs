@@ -624,7 +624,7 @@ namespace Quaratia.Main.Settings.Form.Tabs
             // The selected index is cast straight to UiColorMode, so the list order must match
             // that enum. When the platform does not support a system colour mode, the third entry
             // is left out and only the first two indices can be chosen.
-            ThemeManager.Current.SetColorMode((Quaratia.Platform.UiColorMode)colorModeComboBox.GetSelectedIndex(), true);
+            global::hOX.TOf.Current.YqwD((Quaratia.Platform.UiColorMode)colorModeComboBox.GetSelectedIndex(), true);
             // This marks the tab as changed after the theme has already been applied.
             MarkChanged(true, false);
         }

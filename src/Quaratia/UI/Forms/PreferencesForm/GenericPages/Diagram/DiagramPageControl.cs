@@ -755,7 +755,7 @@ namespace Quaratia.UI.Forms.PreferencesForm.GenericPages.Diagram
 			// The selected index is cast straight to UiColorMode. The item order above must
 			// therefore match the enum order, with the system-mode entry third and present only
 			// when the platform supports it.
-			ThemeManager.Current.SetColorMode((UiColorMode)_colorModeComboBox.GetSelectedIndex(), true);
+			global::hOX.TOf.Current.YqwD((UiColorMode)_colorModeComboBox.GetSelectedIndex(), true);
 			// The theme change is applied at once, and the page is then rebuilt so that its own
 			// controls pick up the new colours.
 			Rebuild(true, false);
