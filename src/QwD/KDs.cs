@@ -319,10 +319,10 @@ namespace sjK {
                         // the time the call returns.
                         B7o.O78.jq5V ().MF7g (new gHU.FHJ (() => {
                             var proxyCredentials = new cjE.CredentialsEventArgs ();
-                            proxyCredentials.BYMb (realm);
-                            proxyCredentials.fYMC (activeUser);
+                            proxyCredentials.SetServer (realm);
+                            proxyCredentials.SetUserName (activeUser);
                             proxyCredentials.Password = activePassword;
-                            proxyCredentials.UYaO (false);
+                            proxyCredentials.SetRememberMe (false);
                             hjP.aj4.yYaS (proxyCredentials);
 
                             // A cancel after this method has asked for credentials sets the
@@ -340,7 +340,7 @@ namespace sjK {
                                 // New credentials are kept only in local variables. They are saved
                                 // for later calls only after a request with them succeeds.
                                 CredentialsRequested = false;
-                                activeUser = proxyCredentials.PYM0 ();
+                                activeUser = proxyCredentials.GetUserName ();
                                 activePassword = proxyCredentials.Password;
                                 @continue = true;
                             }

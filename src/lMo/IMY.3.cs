@@ -385,6 +385,23 @@ namespace lMo
                 return new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Min(cornerRadius, bounds.Width / 2d) - 3.5, -padding - 7d);
             }
 
+            /// <summary>
+            /// The pointer offset is turned back by -Rotation into the shape's unturned frame and
+            /// measured along the drag axis only, clamped to 0 to half the side and rounded away
+            /// from zero, so 12.5 gives 13 and a negative drag gives 0.
+            /// </summary>
+            private double eyYI(global::Geometry.Vector2D position)
+            {
+                var offset = position - qyvn();
+                var halfSize = SyvF().Size * 0.5;
+                var local = exQj.dxQC.CmrH(offset, new global::Geometry.Vector2D(halfSize.Width, halfSize.Height), -Rotation);
+                if (G2e.a2K.Horizontal(GetMovementFreedom()))
+                {
+                    return Math.Round(global::Shared.Numerics.NumberExtensions.Clamp(local.X, 0d, halfSize.Width), 0, MidpointRounding.AwayFromZero);
+                }
+                return Math.Round(global::Shared.Numerics.NumberExtensions.Clamp(local.Y, 0d, halfSize.Height), 0, MidpointRounding.AwayFromZero);
+            }
+
             [System.Runtime.CompilerServices.SpecialName]
             public override bxT8.rxTa GetStyle()
             {

@@ -410,12 +410,11 @@ namespace lMo
 
 			public override CommandEditBase fCUt()
 			{
-				uz closure = new uz();
-				closure.fkc = this;
 				// Points are copied before the connector filter runs, so changes to the live
-				// selection during the drag do not alter which connectors are edited.
-				closure.points = Wgh.zgc.jTqX<Guid>(myvj.SelectedConnectorPointIds);
-				IEnumerable<Quaratia.DocumentModel.Objects.Connector> connectors = Wgh.zgc.bTuF<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(myvj.Diagram.DiagramObjects), new YgM.igb<Quaratia.DocumentModel.Objects.Connector, bool>(closure.fkd));
+				// selection during the drag do not alter which connectors are edited. Connectors
+				// attached at any selected point are taken, not only at this one.
+				Jr9.brh<Guid> points = Wgh.zgc.jTqX<Guid>(myvj.SelectedConnectorPointIds);
+				IEnumerable<Quaratia.DocumentModel.Objects.Connector> connectors = Wgh.zgc.bTuF<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(myvj.Diagram.DiagramObjects), new YgM.igb<Quaratia.DocumentModel.Objects.Connector, bool>(connector => (connector.StartObj == SyvF() && points.Contains(connector.StartConnectorName)) || (connector.EndObj == SyvF() && points.Contains(connector.EndConnectorName))));
 				myvj.LysA.Add(myvj.Gysd());
 				return new ConnPointEdit(SyvF(), connectors);
 			}

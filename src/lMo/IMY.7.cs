@@ -307,7 +307,7 @@ namespace lMo
 			}
 		}
 
-		public partial class PW1 : YMN
+		public partial class PW1 : tMk.YMN
 		{
 			public override void Scaled(double dx, double dy, vxqL location, Ix7j.jx7C context)
 			{
