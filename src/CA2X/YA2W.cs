@@ -485,5 +485,51 @@ namespace CA2X
 			double y = top + (bottom - top) * point.Y;
 			return new dAPE(x, y);
 		}
+
+		/// <summary>
+		/// Moves an outline point toward the centre of rect by displacement (away from it when
+		/// displacement is negative), then rebuilds the point's handles on a line through the new
+		/// location.
+		/// </summary>
+		protected static PathAdjuster BApN(PathAdjuster point, double displacement, pA5n rect)
+		{
+			dAPE center = rect.Center;
+			dAPE location;
+			hAJm.XAJd direction;
+			// Points level with the centre's X move only in Y, and their handle line runs
+			// horizontally. The 100 only fixes the line's direction.
+			if (point.Start.XEquals(center))
+			{
+				double y = (point.Start.Y > center.Y) ? (point.Start.Y - displacement) : (point.Start.Y + displacement);
+				location = new dAPE(center.X, y);
+				direction = new hAJm.XAJd(location, new dAPE(center.X + 100.0, y));
+			}
+			else if (point.Start.YEquals(center))
+			{
+				double x = (point.Start.X > center.X) ? (point.Start.X - displacement) : (point.Start.X + displacement);
+				location = new dAPE(x, center.Y);
+				direction = new hAJm.XAJd(location, new dAPE(x, center.Y + 100.0));
+			}
+			else
+			{
+				// The share of the way to the centre, keeping displacement's sign. A point 50 from
+				// the centre with displacement 5 gives 0.1.
+				double share = Math.Sqrt(displacement * displacement / (point.Start - center).LengthSquared()) * Math.Sign(displacement);
+				location = point.Start + (center - point.Start) * share;
+				dAPE relative = (location - rect.Location) / rect.Size;
+				dAPE normal = (relative - new dAPE(0.5, 0.5)).Perpendicular(false);
+				direction = new hAJm.XAJd(location, rect.VFcL() * (relative + normal));
+			}
+			// Handles are projected from the centre onto the direction line. Unset handles stay
+			// unset.
+			dAPE outHandle = point.ConnectorStart.IsUnset() ? dAPE.NaN : ProjectHandle(point.ConnectorStart, center, direction);
+			dAPE inHandle = point.End.IsUnset() ? dAPE.NaN : ProjectHandle(point.End, center, direction);
+			return new PathAdjuster(location, inHandle, outHandle, true);
+		}
+
+		private static dAPE ProjectHandle(dAPE handle, dAPE center, hAJm.XAJd direction)
+		{
+			return direction.Intersect(new hAJm.XAJd(center, handle), false, true, false)[0][0].Point;
+		}
 	}
 }

@@ -232,7 +232,7 @@ namespace sjK {
                     if (!string.IsNullOrEmpty (value)) {
                         var str = $"X-Server-Exception={value}\nUrl={(string) target}";
                         Rf4.Logger.Error (str);
-                        Rf4.Logger.K23c (str);
+                        Rf4.Logger.Post (str);
                     }
                 }
 
@@ -303,7 +303,7 @@ namespace sjK {
                             num = num + 1;
                             var dotNetExceptionMessage =
                                 $"WebException=[Status={ex.Status},{(ex.Response as HttpWebResponse)?.StatusCode}], .Net Failure";
-                            Rf4.Logger.K23c (zXg.RXS.T2dI (ex) + dotNetExceptionMessage);
+                            Rf4.Logger.Post (zXg.RXS.T2dI (ex) + dotNetExceptionMessage);
                         }
 
                         realm = GetRealm ();

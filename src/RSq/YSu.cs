@@ -337,7 +337,7 @@ namespace RSq
         /// </summary>
         private void OnAddToDictionaryClick(object A_0, EventArgs A_1)
         {
-            this.spellChecker.TjZc(this.currentErrors[this.errorIndex].djZj());
+            this.spellChecker.TjZc(this.currentErrors[this.errorIndex].GetWord());
             this.ShowNextError();
         }
 
@@ -348,7 +348,7 @@ namespace RSq
 
         private void OnIgnoreAllClick(object A_0, EventArgs A_1)
         {
-            this.spellChecker.Ignore(this.currentErrors[this.errorIndex].djZj());
+            this.spellChecker.Ignore(this.currentErrors[this.errorIndex].GetWord());
             this.ShowNextError();
         }
 
@@ -365,7 +365,7 @@ namespace RSq
         {
             string replacement = this.changeToTextBox.Text;
             this.Replace(replacement);
-            this.spellChecker.ojZY(this.currentErrors[this.errorIndex].djZj(), replacement);
+            this.spellChecker.ojZY(this.currentErrors[this.errorIndex].GetWord(), replacement);
             this.ShowNextError();
         }
 
@@ -440,7 +440,7 @@ namespace RSq
                 {
                     break;
                 }
-                offset = offset + (replacement.NewText.Length - replacement.Error.djZj().Length);
+                offset = offset + (replacement.NewText.Length - replacement.Error.GetWord().Length);
             }
             return A_0 + offset;
         }

@@ -228,7 +228,7 @@ namespace SOWk
             // decoding. The output is rewound so the caller reads it from the start.
             if (GetRawFormat() == format || format == AxImageFormat.Svg)
             {
-                StreamExtensions.wIcX(SourceStream, stream);
+                StreamExtensions.CopyAllTo(SourceStream, stream);
                 stream.Seek(0, SeekOrigin.Begin);
             }
             else

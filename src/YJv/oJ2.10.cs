@@ -177,5 +177,47 @@ namespace YJv
             }
             return K0sm.Value;
         }
+
+        /// <summary>
+        /// True when the object may be drawn as forced visible: placed and shown by the view
+        /// settings, then as its holder says, else as its layer is drawn (twin: readable
+        /// ObjectBase.UsesForceVisible).
+        /// </summary>
+        public bool Y0yS()
+        {
+            if (!Placed || !VisibleFromSettings)
+            {
+                return false;
+            }
+            oJ2 parent = JCa9();
+            if (parent != null)
+            {
+                return parent.Y0yS();
+            }
+            Quaratia.DocumentModel.Objects.Layer layer = X0TH();
+            if (layer != null)
+            {
+                return layer.m0yf();
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// True when the object is placed and so is every layer above it (twin: readable
+        /// ObjectBase.HasVisibleChildren).
+        /// </summary>
+        public bool h0yX()
+        {
+            if (!Placed)
+            {
+                return false;
+            }
+            Quaratia.DocumentModel.Objects.Layer layer = X0TH();
+            if (layer == null)
+            {
+                return true;
+            }
+            return layer.h0yX();
+        }
     }
 }

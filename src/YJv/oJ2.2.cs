@@ -208,6 +208,16 @@ namespace YJv
             return null;
         }
 
+        /// <summary>
+        /// The id of the view the caches are kept for: the current adaptive view's, or BaseId when
+        /// there is none (build A's WIJa, readable DiagramObject.3's CurModelID).
+        /// </summary>
+        internal Guid r0vu()
+        {
+            var view = CurrentAdaptiveView;
+            return view == null ? Jm8.Pma.BaseId : view.Id;
+        }
+
         public IEnumerable<SizeRect> GetEnclosingRects(bool includeChildren, bool includeOuterShadow, bool includeStates, bool includeHidden, bool includeEvents)
         {
             var key = new BEm(includeChildren, includeOuterShadow, includeStates, includeHidden, includeEvents, GetOverrideKey(), r0vu());

@@ -260,6 +260,14 @@ namespace YJv
 		}
 
 		/// <summary>
+		/// The interaction-state styles (IX_STYLES) of the resolved style chain.
+		/// </summary>
+		public wmY.fmF W00C()
+		{
+			return r00O().GetStyleData().Value;
+		}
+
+		/// <summary>
 		/// Collects the resolved styles of the default chain plus this object's style, then those
 		/// of every per-view style. Where a view style has overrides, the styles those override are
 		/// added too.
@@ -363,6 +371,12 @@ namespace YJv
 		/// resetFirst clears the property before the new value is set. raiseChanged false
 		/// suppresses the change notification, for example during batch updates.
 		/// </summary>
+		/// <summary>Clears the named properties from the chain that I0MJ sets them on.</summary>
+		public void T0Mk(IEnumerable<Quaratia.Constants.PName> names)
+		{
+			i00W().ClearProps(names);
+		}
+
 		public void I0MJ(Quaratia.Constants.PName propertyName, object value, bool resetFirst = false, bool raiseChanged = true)
 		{
 			if (resetFirst)
@@ -466,6 +480,12 @@ namespace YJv
 				return;
 			}
 			this.e0sd.Value.AddPropsChangedHandler(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(x0MK));
+		}
+
+		/// <summary>Passes a change of the chain's properties on as a change of this object.</summary>
+		private void x0MK(object sender, uv8.Tvu<Quaratia.Constants.PName> changedProps)
+		{
+			d0tL(changedProps, true);
 		}
 
 		public HxxX.lxxp MyStyle

@@ -120,7 +120,7 @@ namespace YJv
 							gxqi.Qxqy clip = transform.dCyR();
 							// Children whose bounds fall outside the current clip are skipped;
 							// each child is drawn non-deep.
-							if (clip.MChw(child.X0TP()))
+							if (clip.MChw(child.InvalidRectInContainer()))
 							{
 								child.S0M2(renderer, false);
 							}

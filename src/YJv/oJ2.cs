@@ -475,6 +475,9 @@ namespace YJv
 
         private bool V0sn;
 
+        /// <summary>Set from outside (build A's TIpb); z0vR reports it for this object and its owners.</summary>
+        public bool X0sU;
+
         private bool f0sf;
 
         private readonly global::Overrides.OverridableValue<Sxxh.ixxc> e0sd;

@@ -345,7 +345,7 @@ namespace hKg
                 ImageBox imageBox = new ImageBox((ObjectContainer)page);
                 // Passing true keeps the original data alongside the converted image.
                 imageBox.Image = IyKk(svgImage.Bitmap, svgImage.Extension, svgImage.OptimizeMode, true);
-                imageBox.SetRect(imageSizing.ToRect(), false);
+                imageBox.SetRect(imageSizing.RCh7(), false);
                 imageBox.SetRotation(imageSizing.Rotation, imageSizing.Rotation);
                 AdjustLabelAndUser(userLocationAdjustment, rotationMatrix, imageBox, first);
                 return imageBox;
@@ -394,8 +394,8 @@ namespace hKg
             if (DoubleUtil.IsNearZero(rotation, 1e-05))
             {
                 // without rotation both are plain rectangles
-                imageSizing = (SizingRect)imageSizing.ToRect();
-                clipSizing = ((SizingRect)clipSizing).ToRect();
+                imageSizing = (SizingRect)imageSizing.RCh7();
+                clipSizing = ((SizingRect)clipSizing).RCh7();
             }
             PointD leadingInset;
             PointD trailingInset;

@@ -350,7 +350,7 @@ namespace lMo
 				SyvF().MoveConnectorPoints(myvj.SelectedConnectorPointIds, target, Id);
 				// Attached connectors follow the points at each drag step.
 				Edit.MakeConsistent();
-				base.Scaled(offsetX, offsetY, location, context);
+				base.Scaled(offsetX, offsetY, location);
 			}
 
 			public override void Moved(double dx, double dy)

@@ -549,7 +549,7 @@ namespace lNa
 
         private void AccountChanged(object a, T7w.F7W b)
         {
-            Rf4.Logger.K23c(string.Format(fraD.xraI.qESJ(31168), DateTime.Now, b.NqT2()?.ToString() ?? fraD.xraI.qESJ(31236)));
+            Rf4.Logger.Post(string.Format(fraD.xraI.qESJ(31168), DateTime.Now, b.NqT2()?.ToString() ?? fraD.xraI.qESJ(31236)));
             // Both replacement paths take the same lock, so removing, disposing and adding the
             // account button never interleave.
             lock (this)

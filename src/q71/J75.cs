@@ -42,7 +42,7 @@ namespace q71
                 insertIndex = targetIndex + 1;
             }
 
-            d7L(insertIndex, panel.caltevexR(), panel, dockContainer.B7U());
+            d7L(insertIndex, panel.caltevexR(), panel, dockContainer.GetDockStyle());
         }
 
         public bool MCM6(GnV.JnP dropped)
@@ -75,7 +75,7 @@ namespace q71
                 int index = fnN.xn3.AsF1<int>(dockContainer, Nom());
                 int column = 0;
 
-                if (dockContainer.B7U() == Quaratia.Platform.DockStyle.Left)
+                if (dockContainer.GetDockStyle() == Quaratia.Platform.DockStyle.Left)
                 {
                     if (index > 0)
                     {
@@ -84,7 +84,7 @@ namespace q71
                     }
                     index++;
                 }
-                else if (dockContainer.B7U() == Quaratia.Platform.DockStyle.Right)
+                else if (dockContainer.GetDockStyle() == Quaratia.Platform.DockStyle.Right)
                 {
                     // The right side keeps the index unchanged and reads the column from the next
                     // sibling, while the left side reads it from the previous one and inserts
@@ -96,13 +96,13 @@ namespace q71
                     }
                 }
 
-                d7L(index, panel.caltevexR(), panel, dockContainer.B7U());
+                d7L(index, panel.caltevexR(), panel, dockContainer.GetDockStyle());
                 // Shifting must happen before the panel takes its column, or the new panel would
                 // be shifted along with the others.
-                ShiftColumns(element.Rtwz, column, dockContainer.B7U());
+                ShiftColumns(element.Rtwz, column, dockContainer.GetDockStyle());
                 panel.Htt4(column);
                 element.Ptwn().State = Quaratia.Platform.ToolBoxLayoutState.DockedExpanded;
-                element.Ptwn().Dock = dockContainer.B7U();
+                element.Ptwn().Dock = dockContainer.GetDockStyle();
                 GCMU(null);
                 RttE(gxqi.Qxqy.rWyH);
                 return true;

@@ -313,7 +313,7 @@ namespace rvp
             statusCloseButton.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(68598));
             statusActionButton.Visible = false;
             progressBar.Visible = true;
-            progressBar.yqNJ(false);
+            progressBar.Animating = false;
             progressBar.Value = 0.0;
             ShowContent(statusContent);
         }
@@ -562,7 +562,7 @@ namespace rvp
             }
             else
             {
-                progressBar.yqNJ(true);
+                progressBar.Animating = true;
                 if (downloadOperation.GetError() != null)
                 {
                     SetMessageVisible(false);

@@ -245,7 +245,7 @@ namespace yrjO
 					this.RemoveUserItems(userId);
 				}
 			}), true);
-			global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(52456) + host + lLQ0.ELQe.ULf1(52472) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(e, new StackTrace())));
+			global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(52456) + host + lLQ0.ELQe.ULf1(52472) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.Wrap(e, new StackTrace())));
 		}
 
 		public void FinishLoading(Guid userId)

@@ -245,7 +245,7 @@ namespace Sitemap.CloudServices {
 				}, true);
 			}
 			catch (Exception ex) {
-				global::Logging.Logger.zVzF(nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
+				global::Logging.Logger.zVzF(nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.Wrap(ex, new StackTrace())));
 				string msg = SIc5.eIcP.AIc8(ValderoErrorType.ServerNoResponse, "", "");
 				WebException webException = ex as WebException;
 				if (webException != null) {
@@ -634,7 +634,7 @@ namespace Sitemap.CloudServices {
 			}
 			catch (Exception ex) {
 				try {
-					global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409284) + (string)url + lLQ0.ELQe.ULf1(2700) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
+					global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409284) + (string)url + lLQ0.ELQe.ULf1(2700) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.Wrap(ex, new StackTrace())));
 					_ = DebugTools.DebugSettings.Switch14;
 				}
 				catch {
@@ -699,7 +699,7 @@ namespace Sitemap.CloudServices {
 				return true;
 			}
 			catch (Exception ex) {
-				global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409298) + path + lLQ0.ELQe.ULf1(409326) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
+				global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409298) + path + lLQ0.ELQe.ULf1(409326) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.Wrap(ex, new StackTrace())));
 				throw;
 			}
 		}
@@ -797,7 +797,7 @@ namespace Sitemap.CloudServices {
 						Thread.Sleep(wait);
 					}
 					else {
-						global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409326) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
+						global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409326) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.Wrap(ex, new StackTrace())));
 					}
 				}
 			} while (retry-- > 0);

@@ -11,6 +11,7 @@ using Quaratia.MarkupLanguage.ObjectModel.RP.Actions;
 using Quaratia.MarkupLanguage.ObjectModel.RP.Conditions;
 using Quaratia.MarkupLanguage.ObjectModel.RP.Triggers;
 using Quaratia.ElectronicStates.KeyInfo;
+using DocumentObjectWrapper = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
 {

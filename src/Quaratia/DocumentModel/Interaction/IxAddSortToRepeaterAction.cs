@@ -54,7 +54,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected override AddSortToRepeaterInfo YLPp(AygU widget)
         {
-            return new AddSortToRepeaterInfo(FORD());
+            return new AddSortToRepeaterInfo(Vmsi());
         }
 
         public void U1rn(AygU widget, Guid colId)

@@ -11,6 +11,7 @@ using Quaratia.Constants;
 using Quaratia.Localization;
 using DiagramObjectPath = global::iygO.AygU;
 using Theme = global::Quaratia.RP.Core.Theme;
+using WidgetModelObject = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -1,4 +1,5 @@
 using System;
+using WidgetModelObject = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -92,7 +92,7 @@ namespace Quaratia.DocumentModel.Interaction
         protected override EnableDisableWidgetsInfo YLPp(AygU a)
         {
             // New per-target info takes the current instance default rather than always Enable.
-            return new EnableDisableWidgetsInfo(FORD(), DefaultEnable);
+            return new EnableDisableWidgetsInfo(Vmsi(), DefaultEnable);
         }
 
         public EnableActionType y1gm(iygO.AygU a)
@@ -122,7 +122,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected override void qL5r()
         {
-            foreach (AygU i in IxDiagramObjectPathsAction.X1gt(qOR6()))
+            foreach (AygU i in IxDiagramObjectPathsAction.X1gt(Lmsk()))
                 VLPk(i);
         }
     }

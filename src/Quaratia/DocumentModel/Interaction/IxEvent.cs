@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Constants;
 using Quaratia.Localization;
+using ORGPackageMember = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -29,7 +29,7 @@ public class IxLinkWindowAction : IxLinkAction
         : base(page)
     {
         CurrentLinkType = linkType;
-        Popup = new IxPopup(FORD());
+        Popup = new IxPopup(Vmsi());
     }
 
     public IxLinkWindowAction(Page page, Guid id, LinkType linkType)
@@ -91,7 +91,7 @@ public class IxLinkWindowAction : IxLinkAction
                 // Switching to Popup replaces any existing popup with a new one.
                 if (CurrentLinkType == LinkType.Popup)
                 {
-                    Popup = new IxPopup(FORD());
+                    Popup = new IxPopup(Vmsi());
                 }
                 if (!isLoading)
                 {
@@ -148,8 +148,8 @@ public class IxLinkWindowAction : IxLinkAction
         base.Dispose();
     }
 
-    protected override void yLCi()
+    protected override void OnLoadComplete()
     {
-        base.yLCi();
+        base.OnLoadComplete();
     }
 }

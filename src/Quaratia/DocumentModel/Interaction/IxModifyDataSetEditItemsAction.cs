@@ -76,7 +76,7 @@ public class IxModifyDataSetEditItemsAction : DataSetActionWithRowSelection<Modi
     protected override ModifyEditItemsInfo YLPp(AygU item)
     {
         // Each item gets a fresh info object; its constructor defaults SelectionType to This.
-        return new ModifyEditItemsInfo(FORD());
+        return new ModifyEditItemsInfo(Vmsi());
     }
 
     public override string QLP2(AygU item, string text)

@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Data.Query;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Resources;
 using Newtonsoft.Json;
+using Element = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction;
 

@@ -12,7 +12,7 @@ namespace Quaratia.DocumentModel.Interaction {
 
         /// <summary>
         /// Setting the this-object retargets the block's calls to the new type, but only once o1xJ
-        /// is set; before that the value is parked in pendingThisObject and applied later in yLCi.
+        /// is set; before that the value is parked in pendingThisObject and applied later in OnLoadComplete.
         /// </summary>
         public override eI6b.FI6j ThisObject {
             protected set {
@@ -49,7 +49,7 @@ namespace Quaratia.DocumentModel.Interaction {
                     continue;
                 }
                 if (!call.K1Yl(typeName)) {
-                    xLPa(GetTarget(call), iygO.AygU.dygL(FORD()));
+                    xLPa(GetTarget(call), iygO.AygU.dygL(Vmsi()));
                 }
             }
         }
@@ -119,8 +119,8 @@ namespace Quaratia.DocumentModel.Interaction {
         /// <summary>
         /// A this-object set before o1xJ held is applied here, then cleared so it is applied once.
         /// </summary>
-        protected override void yLCi() {
-            base.yLCi();
+        protected override void OnLoadComplete() {
+            base.OnLoadComplete();
             if (pendingThisObject != null) {
                 UpdateTargetType(pendingThisObject.ActualTypeName);
                 pendingThisObject = null;
@@ -143,7 +143,7 @@ namespace Quaratia.DocumentModel.Interaction {
 
         /// <summary>
         /// A path literal in the first argument wins. Otherwise a call named by the 87930 string
-        /// targets the path built by QygA from FORD(). Any other call has no target and returns
+        /// targets the path built by QygA from Vmsi(). Any other call has no target and returns
         /// null.
         /// </summary>
         private iygO.AygU GetTarget(Quaratia.DocumentModel.Expressions.FCall call) {
@@ -152,7 +152,7 @@ namespace Quaratia.DocumentModel.Interaction {
                 return (iygO.AygU)path.LiteralValue;
             }
             if (call.FunctionName == lLQ0.ELQe.ULf1(87930)) {
-                return iygO.AygU.QygA(FORD());
+                return iygO.AygU.QygA(Vmsi());
             }
             return null;
         }

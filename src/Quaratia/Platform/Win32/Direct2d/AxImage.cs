@@ -463,7 +463,7 @@ namespace Quaratia.Platform.Win32.Direct2d
                 // re-encoded and quality is ignored.
                 if (Format == format || format == AxImageFormat.Svg)
                 {
-                    StreamExtensions.wIcX(memStream, stream);
+                    StreamExtensions.CopyAllTo(memStream, stream);
                     return;
                 }
             }
