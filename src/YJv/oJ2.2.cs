@@ -234,6 +234,17 @@ namespace YJv
             return rects;
         }
 
+        /// <summary>
+        /// The shapes GetEnclosingRects caches: the object's outline, grown by the border and, when
+        /// asked, by the shadows (GetAllShapes). Subclasses add their own rects (readable
+        /// TextRectObject and ReferenceDiagramObject override build A's twin rLRh). The base body
+        /// is in no build; the child, state and event flags are only passed on to overrides here.
+        /// </summary>
+        protected virtual IEnumerable<SizeRect> EnclosingRectsInternal(bool includeChildren, bool includeOuterShadow, bool includeStates, bool includeHidden, bool includeEvents)
+        {
+            return GetAllShapes(true, includeOuterShadow);
+        }
+
         public static Rect w0h2(Rect rect, object margin, double spread)
         {
             var extent = ((Uxqk.uxqN)margin).eW02(rect);

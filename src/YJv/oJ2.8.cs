@@ -13,7 +13,7 @@ namespace YJv
         {
             // The unrotated box is kept in bounds so rotation pivots on the original centre, not
             // the grown one.
-            var clip = xCcl();
+            var clip = RectInDiagram;
             var bounds = clip;
 
             if (border && !G2e.a2K.TvRF(BoxModel))

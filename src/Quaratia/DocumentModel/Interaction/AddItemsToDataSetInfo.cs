@@ -94,7 +94,7 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 // The new table starts with one column, so column 0 is renamed in place and only
                 // columns from 1 up are inserted.
-                WIkm newTable = new WIkm(FORD());
+                WIkm newTable = new WIkm(Vmsi());
                 wIaH newColumn = newTable.AIkC(0);
                 wIaH actualColumn = actual.AIkC(0);
                 newColumn.Name = actualColumn.Name;
@@ -191,9 +191,5 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         public override string TypeName => ELQe.ULf1(305986);
-
-        public override void sLCA()
-        {
-        }
     }
 }

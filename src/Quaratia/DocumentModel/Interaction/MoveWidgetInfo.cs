@@ -187,8 +187,8 @@ namespace Quaratia.DocumentModel.Interaction
 			this.easing = AnimationEasing.EaseOutBounce;
 			this.duration = 1000.0;
 			this.BoundaryVars = new IyIH();
-			this.xValue = new StringLiteral(base.FORD(), ELQe.ULf1(31112), null, null, null);
-			this.yValue = new StringLiteral(base.FORD(), ELQe.ULf1(31112), null, null, null);
+			this.xValue = new StringLiteral(base.Vmsi(), ELQe.ULf1(31112), null, null, null);
+			this.yValue = new StringLiteral(base.Vmsi(), ELQe.ULf1(31112), null, null, null);
 			this.moveType = moveType;
 			this.duration = duration;
 			this.easing = AnimationEasing.None;

@@ -40,7 +40,7 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			// The table starts with two columns: caption in column 0, replacement value in column
 			// 1.
-			UpdateItemsDataSet = new WIkm(FORD());
+			UpdateItemsDataSet = new WIkm(Vmsi());
 			UpdateItemsDataSet.jIk4();
 			UpdateItemsDataSet.AIkC(0).Name = (sIVi.UIVh("Column1"));
 			UpdateItemsDataSet.AIkC(1).Name = (sIVi.UIVh("Replacement Value"));
