@@ -394,7 +394,7 @@ namespace PM6
                 item.SyncAttrStringToStyle();
                 item.G0hG(new global::Quaratia.SizeD(140d, 140d), true, true);
                 item.q0h3(new global::Geometry.Vector2D(200d, 250d), true, true);
-                item.y0yn(false);
+                item.ForceVisible = false;
                 qMYv(item);
                 return true;
             }

@@ -106,7 +106,7 @@ namespace PM6
 			if (Diagram != null)
 			{
 				if (this.IsEditable())
-					this.pMp3().tys0((this.pMp3().Aysl() ? this.nMSN(this.mMzT()) : null));
+					this.pMp3().SetDrawingConnector((this.pMp3().IsConnectorMode ? this.nMSN(this.mMzT()) : null));
 			}
 		}
 

@@ -282,7 +282,7 @@ namespace PM6
 				}
 				// For this fragment type, each dirty strip keeps its horizontal extent but takes
 				// the fragment's own vertical span (byT2).
-				if (container is yYd.cYx fragment && fragment.u0g7())
+				if (container is yYd.cYx fragment && fragment.p0gZ())
 				{
 					oMN6(gywB, zgc.ITqD<Qxqy>(zgc.Select<Qxqy, Qxqy>(dirtyAreas, (Qxqy area) => new Qxqy(area.X, fragment.byT2.Y, area.Width, fragment.byT2.Height))));
 				}

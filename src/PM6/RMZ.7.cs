@@ -67,6 +67,11 @@ namespace PM6
 			this.Ryw5.Add(a, true);
 		}
 
+		public void CMz7(EventHandler a)
+		{
+			this.qywe.Add(a, true);
+		}
+
 		public void eMzd(EventHandler<ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>> a)
 		{
 			this.oywc.Add(a, true);

@@ -13,19 +13,19 @@ namespace YJv
         public virtual gxqi.Qxqy RectForArrowRendering => RectInDiagram - BorderWidth / 2d;
 
         /// <summary>
-        /// The rect in diagram coordinates, cached in Q0sa (cleared with the layout cache). A cached
-        /// default rect counts as missing and is computed again.
+        /// The rect in diagram coordinates, cached in Q0sa per view id r0vu() (cleared with the
+        /// layout cache). A cached default rect counts as missing and is computed again.
         /// </summary>
         public virtual gxqi.Qxqy RectInDiagram
         {
             get
             {
                 gxqi.Qxqy rect;
-                if (Q0sa.TryGetValue(renderId, out rect) && !rect.Equals(default(gxqi.Qxqy)))
+                if (Q0sa.TryGetValue(r0vu(), out rect) && !rect.Equals(default(gxqi.Qxqy)))
                 {
                     return rect;
                 }
-                return Q0sa[renderId] = RectInDiagramInternal;
+                return Q0sa[r0vu()] = RectInDiagramInternal;
             }
         }
 

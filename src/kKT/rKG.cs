@@ -9,7 +9,7 @@ using Quaratia.Platform.Drawing;
 using UxuM = global::Quaratia.SizeD;
 using gxqi;
 using nxAg;
-using pM1.mM5;
+using static pM1.mM5;
 using pxsC;
 using rvy;
 using zxA9 = global::Strokes.StrokePen;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using pM1.mM5;
+using static pM1.mM5;
 
 namespace kSm { 
     public class JSw : hKA.pKH { 

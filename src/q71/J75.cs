@@ -31,7 +31,7 @@ namespace q71
             int targetIndex = fnN.xn3.AsF1<int>(target, Nom());
             qAZ.GridSplitterDivider dockContainer = (qAZ.GridSplitterDivider)Wgh.zgc.uT4I<GnV.JnP>(rs7e(), insertBefore ? (targetIndex - 1) : (targetIndex + 1));
             w7g.t7U panel = new w7g.t7U();
-            panel.g7j(element.atwp(), element, Quaratia.Platform.DockStyle.None);
+            panel.AddCell(element.atwp(), element, Quaratia.Platform.DockStyle.None);
             int insertIndex = 0;
             if (insertBefore)
             {
@@ -42,7 +42,7 @@ namespace q71
                 insertIndex = targetIndex + 1;
             }
 
-            d7L(insertIndex, panel.caltevexR(), panel, dockContainer.GetDockStyle());
+            InsertCell(insertIndex, panel.caltevexR(), panel, dockContainer.GetDockStyle());
         }
 
         public bool MCM6(GnV.JnP dropped)
@@ -70,7 +70,7 @@ namespace q71
             {
                 qAZ.GridSplitterDivider dockContainer = (qAZ.GridSplitterDivider)uCMs();
                 w7g.t7U panel = new w7g.t7U();
-                panel.g7j(element.atwp(), element, Quaratia.Platform.DockStyle.None);
+                panel.AddCell(element.atwp(), element, Quaratia.Platform.DockStyle.None);
                 element.Ptwn().Row = 0;
                 int index = fnN.xn3.AsF1<int>(dockContainer, Nom());
                 int column = 0;
@@ -96,7 +96,7 @@ namespace q71
                     }
                 }
 
-                d7L(index, panel.caltevexR(), panel, dockContainer.GetDockStyle());
+                InsertCell(index, panel.caltevexR(), panel, dockContainer.GetDockStyle());
                 // Shifting must happen before the panel takes its column, or the new panel would
                 // be shifted along with the others.
                 ShiftColumns(element.Rtwz, column, dockContainer.GetDockStyle());

@@ -44,9 +44,9 @@ namespace Quaratia.DocumentModel.Interaction
         private Color _myColor;
 
 
-        public IxCase(Page p) : base(p) { }
+        public IxCase(gzw.qzn p) : base(p) { }
 
-        public IxCase(Page p, Guid g) : base(p, g) { }
+        public IxCase(gzw.qzn p, Guid g) : base(p, g) { }
 
         /* Public properties */
         public IxMap IxMap

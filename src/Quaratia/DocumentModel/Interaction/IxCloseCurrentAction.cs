@@ -11,8 +11,8 @@ namespace Quaratia.DocumentModel.Interaction
     /// </summary>
     public class IxCloseCurrentAction : IxAction
     {
-        public IxCloseCurrentAction(Page p) : base(p) { }
-        public IxCloseCurrentAction(Page p, Guid g) : base(p, g) { }
+        public IxCloseCurrentAction(gzw.qzn p) : base(p) { }
+        public IxCloseCurrentAction(gzw.qzn p, Guid g) : base(p, g) { }
 
         public override string EditorText
         {

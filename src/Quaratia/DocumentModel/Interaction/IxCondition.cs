@@ -8,8 +8,8 @@ namespace Quaratia.DocumentModel.Interaction
     /// </summary>
     public abstract class IxCondition : WidgetModelObject
     {
-        protected IxCondition(Page p) : base(p) { }
-        protected IxCondition(Page p, Guid g) : base(p, g) { }
+        protected IxCondition(gzw.qzn p) : base(p) { }
+        protected IxCondition(gzw.qzn p, Guid g) : base(p, g) { }
 
         public virtual string Description { get { return ""; } }
 

@@ -12,12 +12,12 @@ namespace Quaratia.DocumentModel.Interaction
     {
         private readonly List<DiagramObjectPath> _versionedDiagramObjectPaths;
 
-        protected IxDiagramObjectPathsAction(Page page) : base(page)
+        protected IxDiagramObjectPathsAction(gzw.qzn page) : base(page)
         {
             _versionedDiagramObjectPaths = new List<DiagramObjectPath>();
         }
 
-        protected IxDiagramObjectPathsAction(Page page, Guid id) : base(page, id)
+        protected IxDiagramObjectPathsAction(gzw.qzn page, Guid id) : base(page, id)
         {
             _versionedDiagramObjectPaths = new List<DiagramObjectPath>();
         }

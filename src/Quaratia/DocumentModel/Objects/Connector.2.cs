@@ -260,12 +260,13 @@ namespace Quaratia.DocumentModel.Objects
             return rlms + new Point(xOffset, -5) + new Size(0, 10);
         }
         
-        public override RectangleD RectForArrowRendering
+        public override gxqi.Qxqy RectForArrowRendering
         {
             get
             {
                 var pt0 = StartPoint;
-                return pt0.RectTo(EndPoint);
+                var pt1 = EndPoint;
+                return new gxqi.Qxqy(Math.Min(pt0.X, pt1.X), Math.Min(pt0.Y, pt1.Y), Math.Abs(pt1.X - pt0.X), Math.Abs(pt1.Y - pt0.Y));
             }
         }
 

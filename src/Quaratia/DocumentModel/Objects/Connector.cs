@@ -250,7 +250,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public void MoveToStartPoint()
         {
-            SetLocation(StartPoint, false, true);
+            q0h3(StartPoint, false, true);
         }
 
         public void ReflowMiddlePoint()
@@ -322,7 +322,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // The start point is stored as the connector's location rather than in a separate
                 // field.
-                SetLocation(value, false, true);
+                q0h3(value, false, true);
                 UpdateAnchors();
                 geometryDirty = true;
             }

@@ -1243,7 +1243,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Gets the bounds used while editing the panel content.
         /// </summary>
-        public Rect FitBoundingRectInEditor()
+        public gxqi.Qxqy FitBoundingRectInEditor()
         {
             if (CurrentPanelDiagram != null)
             {
@@ -1252,10 +1252,10 @@ namespace Quaratia.DocumentModel.Objects
 
             // This point is reached only when there is no current diagram. OpenChildContainer is
             // then null, so the union below is never taken here.
-            Rect rect = BoundingRect + GetAbsoluteOffset(null);
+            gxqi.Qxqy rect = BoundingRectInEditorDiagram();
             if (OpenChildContainer != null)
             {
-                rect = RenderHelper.Union(rect, OpenChildContainer.FitBoundingRectInEditor(), true);
+                rect = exQj.dxQC.Em6r(rect, OpenChildContainer.FitBoundingRectInEditor(), true);
             }
             return rect;
         }
@@ -1570,7 +1570,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public Rect LastBoundsRendered
+        public gxqi.Qxqy LastBoundsRendered
         {
             get
             {

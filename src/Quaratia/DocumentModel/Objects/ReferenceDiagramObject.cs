@@ -328,7 +328,7 @@ namespace Quaratia.DocumentModel.Objects {
 			this.objectChainHasChanged = false;
 
 			if (uCEn() != null) {
-				this.ContainsCircularChain = uCEn().zODj(owner.kFra(), page.PackageId, true, out CircularChainIds);
+				this.ContainsCircularChain = uCEn().UmT6(owner.kFra(), page.PackageId, true, out CircularChainIds);
 			} else {
 				this.ContainsCircularChain = false;
 			}
@@ -685,12 +685,12 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// This version doesn't limit the max width/height (this breaks border drawing bounds)
 	/// </summary>
-	protected override global::Geometry.Rect RectInDiagramInternal {
+	protected override gxqi.Qxqy RectInDiagramInternal {
 		// UpdateView must run before Size is read so that bounds reflect the current view. The page is
 		// then updated with a null view after the rectangle has been captured.
 		get {
 			this.UpdateView();
-			global::Geometry.Rect rect = new global::Geometry.Rect(this.LocationInDiagram, this.Size);
+			gxqi.Qxqy rect = new gxqi.Qxqy(this.LocationInDiagram, this.Size);
 			this.UpdateReferredPage(cOf5.oOfP.Normal(null, true, false, false, true));
 			return rect;
 		}
@@ -1092,7 +1092,7 @@ namespace Quaratia.DocumentModel.Objects {
 	}
 
 	private string DescribeChainLink(Guid packageId) {
-		return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(268272), new object[] { uCEn().gODS(packageId).SOlJ() });
+		return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(268272), new object[] { uCEn().Wm04(packageId).SOlJ() });
 	}
 }
 }

@@ -736,7 +736,7 @@ namespace Quaratia.DocumentModel.Objects
             LastBoundsRendered = bounds;
         }
 
-        public Rect LastBoundsRendered { get; set; }
+        public gxqi.Qxqy LastBoundsRendered { get; set; }
 
         public bool HasBackgroundToRender
         {
@@ -749,12 +749,12 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public Rect FitBoundingRectInEditor()
+        public gxqi.Qxqy FitBoundingRectInEditor()
         {
-            Rect all = GetContentBounds(true, false) + LocationIn(null);
+            gxqi.Qxqy all = GetContentBounds(true, false) + LocationIn(null);
 
             if (OpenChildContainer != null)
-                all = RectUtils.Union(all, OpenChildContainer.FitBoundingRectInEditor(), true);
+                all = exQj.dxQC.Em6r(all, OpenChildContainer.FitBoundingRectInEditor(), true);
 
             return all;
         }

@@ -196,7 +196,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return uCEn().gODS(ReferredPackageId);
+                return uCEn().Wm04(ReferredPackageId);
             }
         }
 
@@ -901,7 +901,7 @@ namespace Quaratia.DocumentModel.Objects
                 // Without a document service there is nothing to walk, so the chain is treated as
                 // absent rather than failing.
                 ContainsCircularChain = uCEn() != null
-                    ? uCEn().zODj(referringPage.kFra(), referendPackage.PackageId, true, out CircularChainDiagramIds)
+                    ? uCEn().UmT6(referringPage.kFra(), referendPackage.PackageId, true, out CircularChainDiagramIds)
                     : false;
             }
             return ContainsCircularChain;

@@ -150,7 +150,7 @@ namespace Quaratia.DocumentModel.Objects
                     for (int column = 0; column < Columns; ++column)
                     {
                         var cell = _cells[row, column];
-                        cell.SetLocation(new Point(left, top), true, true);
+                        cell.q0h3(new Point(left, top), true, true);
 
                         // The last column is sized from the rounded total minus the running left
                         // edge, so the cells always span the full table width with no gap or
@@ -158,7 +158,7 @@ namespace Quaratia.DocumentModel.Objects
                         var cellSize = column >= Columns - 1
                             ? new Size((int)(width - left), _rowHeights[row])
                             : new Size(_columnWidths[column].RoundF(0, MidpointRounding.AwayFromZero), _rowHeights[row]);
-                        cell.SetSize(cellSize, true, true);
+                        cell.G0hG(cellSize, true, true);
 
                         left += _columnWidths[column].RoundF(0, MidpointRounding.AwayFromZero);
                     }
@@ -206,7 +206,7 @@ namespace Quaratia.DocumentModel.Objects
                     // the columns a second time.
                     using (ApplyUpdateFromCell())
                     {
-                        SetSize(size, true, true);
+                        G0hG(size, true, true);
                     }
 
                     double sumOfCurrentRowHeights = 0;
@@ -267,7 +267,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     // The flag keeps UpdateSize from treating this as a user resize and rescaling
                     // the columns.
-                    SetSize(new Size(Size.Width, _rowHeights.Sum()), true, true);
+                    G0hG(new Size(Size.Width, _rowHeights.Sum()), true, true);
                 }
 
                 RedrawCells();
@@ -572,7 +572,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         private void UpdateTableFromCells()
         {
-            SetSize(new Size(_columnWidths.Sum(), _rowHeights.Sum()), true, true);
+            G0hG(new Size(_columnWidths.Sum(), _rowHeights.Sum()), true, true);
         }
 
         public void AutoResizeRows()
@@ -598,7 +598,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 var size = Size;
                 size.Height = size.Height + heightAdded;
-                SetSize(size, true, true);
+                G0hG(size, true, true);
             }
 
             // The redraw below calls back into this method, so the flag stops the recursion.
@@ -619,7 +619,7 @@ namespace Quaratia.DocumentModel.Objects
             var location = Location;
             // The table moves by as much as the first column shrinks, so the right edge stays put
             // while the left edge follows the drag.
-            SetLocation(new Point(location.X + delta, location.Y), false, true);
+            q0h3(new Point(location.X + delta, location.Y), false, true);
 
             var size = Size;
             size.Width = size.Width - delta;
@@ -628,7 +628,7 @@ namespace Quaratia.DocumentModel.Objects
 
             using (ApplyUpdateFromCell())
             {
-                SetSize(size, true, true);
+                G0hG(size, true, true);
             }
 
             RedrawCells();
@@ -710,7 +710,7 @@ namespace Quaratia.DocumentModel.Objects
 
             using (ApplyUpdateFromCell())
             {
-                SetSize(new Size(size.Width + columnWidth - oldWidth, size.Height), true, true);
+                G0hG(new Size(size.Width + columnWidth - oldWidth, size.Height), true, true);
             }
         }
 
@@ -748,7 +748,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 using (ApplyUpdateFromCell())
                 {
-                    SetSize(new Size(size.Width, size.Height + rowHeight - oldHeight), true, true);
+                    G0hG(new Size(size.Width, size.Height + rowHeight - oldHeight), true, true);
                 }
             }
         }
@@ -1102,7 +1102,7 @@ namespace Quaratia.DocumentModel.Objects
                     // The flag stops UpdateSize from redistributing the restored column widths.
                     using (EditedTable.ApplyUpdateFromCell())
                     {
-                        EditedTable.SetSize(_newSize, true, true);
+                        EditedTable.G0hG(_newSize, true, true);
                     }
                 }
 
@@ -1127,7 +1127,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 using (EditedTable.ApplyUpdateFromCell())
                 {
-                    EditedTable.SetSize(_oldSize, true, true);
+                    EditedTable.G0hG(_oldSize, true, true);
                 }
 
                 EditedTable.RedrawCells();

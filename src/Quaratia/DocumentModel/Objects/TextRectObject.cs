@@ -298,7 +298,7 @@ namespace Quaratia.DocumentModel.Objects
       // after calling this method, so the call order between the two matters.
       _computedRect = OriginalRect();
       double rotation = Rotation;
-      double textRotation = TextRotation;
+      double textRotation = Rotation;
 
       // When text rotation equals shape rotation, the text runs along the box and its width is
       // used directly. Otherwise the width is that of the bounding rect of the box turned by the
@@ -351,7 +351,7 @@ namespace Quaratia.DocumentModel.Objects
       var sizingRect = SizingRect;
       // With no text rotation the panel rect is used as is. Otherwise it is turned around the
       // sizing rect's center by the sizing rotation.
-      if (global::Utilities.Numerics.NumericExtensions.IsZero(TextRotation, 1e-05))
+      if (global::Utilities.Numerics.NumericExtensions.IsZero(Rotation, 1e-05))
       {
         yield return (NA5v.GA5f)panelRect;
       }

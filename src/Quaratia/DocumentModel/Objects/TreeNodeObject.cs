@@ -246,10 +246,10 @@ namespace Quaratia.DocumentModel.Objects {
 				this.ParentNode = parent;
 
 				this.ExpandImageBox = new ImageBox(page);
-				this.ExpandImageBox.SetSize(new DSize(9, 9), true, true);
+				this.ExpandImageBox.G0hG(new DSize(9, 9), true, true);
 
 				this.IconImageBox = new ImageBox(page);
-				this.IconImageBox.SetSize(new DSize(16, 16), true, true);
+				this.IconImageBox.G0hG(new DSize(16, 16), true, true);
 				
 				var shape = new VectorShape(page, Shape.Rectangle, TextRectObject.DefaultName, VectorLegacyType.None, true);
 				shape.IsContained = true;
@@ -257,7 +257,7 @@ namespace Quaratia.DocumentModel.Objects {
 
 				DiagramObjects.Add(this.VectorShape);
 				this.VectorShape.AutoFitWidth = true;
-				this.VectorShape.SetSize(new DSize(100, 20), true, true);
+				this.VectorShape.G0hG(new DSize(100, 20), true, true);
 				this.VectorShape.SetVectorDefaultStyles();
 
 				// Reads the images from the root, so RootNode must be assigned before this point.
@@ -284,7 +284,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// Recalculates the size of the node; the root takes the size of its child nodes.
 		/// </summary>
 		public void UpdateUnionRectangle() {
-			SetSize(DSize.Empty, true, true);
+			G0hG(DSize.Empty, true, true);
 		}
 
 		protected override DSize CalculateSize(DSize size)
@@ -379,7 +379,7 @@ namespace Quaratia.DocumentModel.Objects {
 			double xPos = 0;
 			double yPos;
 			if (ShowPlusMinus) {
-				ExpandImageBox.SetLocation(new DPoint(6, 6), true, true);
+				ExpandImageBox.q0h3(new DPoint(6, 6), true, true);
 			}
 			// The text offset depends on the tree-wide setting, not on whether this node shows the
 			// box. Leaf nodes therefore keep the 20 gap and their text lines up with siblings that
@@ -388,17 +388,17 @@ namespace Quaratia.DocumentModel.Objects {
 				xPos = 20;
 			}
 			if (ShowIcon) {
-				IconImageBox.SetLocation(new DPoint(xPos + 2, 2), true, true);
+				IconImageBox.q0h3(new DPoint(xPos + 2, 2), true, true);
 			}
 			// Same rule for the icon column: with both columns on, the text starts at 20 + 20 + 2
 			// = 42.
 			if (RootShowIcon) {
 				xPos += 20;
 			}
-			VectorShape.SetLocation(new DPoint(xPos + 2, 0), true, true);
+			VectorShape.q0h3(new DPoint(xPos + 2, 0), true, true);
 			// The node's size is taken from the text shape's far corner, so it covers the
 			// plus/minus and icon columns to the left of the text.
-			SetSize(new DSize(VectorShape.Rect.Right, VectorShape.Rect.Bottom), true, true);
+			G0hG(new DSize(VectorShape.Rect.Right, VectorShape.Rect.Bottom), true, true);
 			var trn = SiblingBefore;
 			if (trn != null) {
 				// A sibling's Bottom covers only its own row. When that sibling is expanded, the
@@ -416,7 +416,7 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 			// Nodes nested below the first level are indented 20 relative to their parent.
 			// Top-level nodes under the root are not indented.
-			SetLocation(new DPoint((!ParentNode.IsTreeRoot) ? 20 : 0, yPos), true, true);
+			q0h3(new DPoint((!ParentNode.IsTreeRoot) ? 20 : 0, yPos), true, true);
 		}
 			
 		/// <summary>
@@ -660,7 +660,7 @@ namespace Quaratia.DocumentModel.Objects {
 				if (hasSeveralStyles)
 					AttributedString = AttributedString.ToSingleStyle();
 				// The extra 6 leaves padding around the measured text width.
-				VectorShape.SetSize(new DSize(VectorShape.TextFullWidth + 6, VectorShape.Size.Height), true, true);
+				VectorShape.G0hG(new DSize(VectorShape.TextFullWidth + 6, VectorShape.Size.Height), true, true);
 				UpdateImageAndTextLocation();
 				RootNode.UpdateUnionRectangle();
 			}

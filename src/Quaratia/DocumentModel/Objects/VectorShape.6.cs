@@ -347,13 +347,13 @@ namespace Quaratia.DocumentModel.Objects
 			if (Location.IsNaN())
 			{
 				Logger.Warn(StringTable.Get(339390), new object[] { ToString(), Shape, Location, Size });
-				SetLocation(new Point(100, 100), false, true);
+				q0h3(new Point(100, 100), false, true);
 			}
 
 			if (Size.IsNaN())
 			{
 				Logger.Warn(StringTable.Get(339464), new object[] { ToString(), Shape, Location, Size });
-				SetSize(new Size(100, 100), false, true);
+				G0hG(new Size(100, 100), false, true);
 			}
 			else if (Size.Width > 20000 || Size.Height > 20000)
 			{
@@ -364,8 +364,8 @@ namespace Quaratia.DocumentModel.Objects
 					clipped = new Rect(Point.ZERO, Math.Min(bounds.Width, 20000), Math.Min(bounds.Height, 20000));
 				}
 				Logger.Warn(StringTable.Get(339530), new object[] { ToString(), Shape, Location, Size });
-				SetSize(clipped.Size, false, true);
-				SetLocation(clipped.Location, false, true);
+				G0hG(clipped.Size, false, true);
+				q0h3(clipped.Location, false, true);
 			}
 
 			// The base fixup runs after the location and size repairs, so it sees the repaired
@@ -443,7 +443,7 @@ namespace Quaratia.DocumentModel.Objects
 							}
 						}
 					}
-					SetLocation(location, false, true);
+					q0h3(location, false, true);
 					break;
 				case VectorLegacyType.VerticalLine:
 					location = sizingRect.Location + new Point(Math.Ceiling(5 - BorderWidth / 2), 0);
@@ -472,7 +472,7 @@ namespace Quaratia.DocumentModel.Objects
 							}
 						}
 					}
-					SetLocation(location, false, true);
+					q0h3(location, false, true);
 					break;
 			}
 			// The legacy marker is cleared so these adjustments run only once.

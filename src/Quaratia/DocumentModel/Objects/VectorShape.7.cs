@@ -301,7 +301,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public mOlh ReferencePagePackageInfo =>
             ReferencePageOrFolderId != Guid.Empty && ((DesignDocument)uCEn()).ContainsPage(ReferencePageOrFolderId)
-                ? uCEn().gODS(ReferencePageOrFolderId)
+                ? uCEn().Wm04(ReferencePageOrFolderId)
                 : null;
 
         private tyIX ReferenceFolder => 
