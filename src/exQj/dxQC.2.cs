@@ -97,9 +97,9 @@ namespace exQj
         /// Union of the bounding rectangles of all shapes; an empty sequence gives the empty
         /// rectangle (build B's twin is lrVk.hrVA.mnXI).
         /// </summary>
-        public static gxqi.Qxqy em6p(System.Collections.Generic.IEnumerable<SxqS.SxqM> shapes)
+        public static gxqi.Qxqy em6p(System.Collections.Generic.IEnumerable<nxqb.IPointQuad> shapes)
         {
-            var list = new System.Collections.Generic.List<SxqS.SxqM>(shapes);
+            var list = new System.Collections.Generic.List<nxqb.IPointQuad>(shapes);
             if (list.Count == 0)
             {
                 return gxqi.Qxqy.rWyH;

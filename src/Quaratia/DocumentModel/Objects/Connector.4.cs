@@ -234,7 +234,7 @@ namespace Quaratia.DocumentModel.Objects
 			UpdateRect(true);
 			k0hw(false, null);
 		}
-	    public void ReplaceSegment(ConnectorSegment segment, PointF offset, bool move = false)
+	    public void MoveSegment(ConnectorSegment segment, PointF offset, bool move = false)
 		{
 			qI6E();
 			Moving = !move;

@@ -303,7 +303,7 @@ namespace Quaratia.DocumentModel.Objects
             return param;
         }
 
-        public void UpdateSegments()
+        public void InitializeSegments()
         {
             switch (ConnType)
             {
@@ -311,14 +311,14 @@ namespace Quaratia.DocumentModel.Objects
                 case ConnectorType.SharpTurn:
                     // Orthogonal styles first try the incremental rebuild; when that reports
                     // false, they fall back to Qyab with this connector.
-                    if (!CyaB(true))
+                    if (!TryWithoutReflow(true))
                         Qyab(true, eVaz.mVap.yVDZ<Connector>(this));
                     break;
                 case ConnectorType.Line:
                     TyaU();
                     break;
                 case ConnectorType.SimpleCurve:
-                    fylo();
+                    InitiateMiddlePoint();
                     break;
                 default:
                     return;

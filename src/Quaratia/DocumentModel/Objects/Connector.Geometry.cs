@@ -36,12 +36,12 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 else if (l1RN.p1Rb(connector.ConnType))
                 {
-                    connector.fylo();
+                    connector.InitiateMiddlePoint();
                 }
             }
             // Only orthogonal connectors that CyaB reports as needing work are routed.
             var connectorList = mVap.lVD1<Connector>(mVap.CVkx<Connector>(orthogonalConnectors,
-                                                                            connector => !connector.CyaB(redoIntersections)));
+                                                                            connector => !connector.TryWithoutReflow(redoIntersections)));
 
             // With nothing to route, the grid is never built.
             if (mVap.owv(connectorList))
@@ -188,7 +188,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Returning true means the connector needs no rerouting; RerouteConnectors keeps only the
         /// connectors for which this returns false.
         /// </summary>
-        public Boolean CyaB(Boolean redoIntersections)
+        public Boolean TryWithoutReflow(Boolean redoIntersections)
         {
             Moving = !redoIntersections;
             if (R0Tc() == null)

@@ -174,7 +174,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (AutoReflowInEditor)
                 {
-                    ReflowMiddlePoint();
+                    InitiateMiddlePoint();
                 }
                 else
                 {
@@ -253,7 +253,7 @@ namespace Quaratia.DocumentModel.Objects
             q0h3(StartPoint, false, true);
         }
 
-        public void ReflowMiddlePoint()
+        public void InitiateMiddlePoint()
         {
             if (AutoReflowInEditor)
             {
