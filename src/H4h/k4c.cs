@@ -33,6 +33,7 @@ namespace H4h
         private Gfl.ffr okButton;
         private Eff.wfO cancelButton;
         private GnV.JnP leadingContent;
+        private bool hideSeparator;
 
         public k4c() : this(new h49.O4E())
         {
@@ -162,6 +163,15 @@ namespace H4h
         private void OnCancelClicked(object sender, C20.a2t e)
         {
             qhp5().Cancel();
+        }
+
+        /// <summary>
+        /// Marks that no separator line goes between the content and the buttons (build B's twin
+        /// keeps the same flag; HhpV draws no separator either way).
+        /// </summary>
+        public void Fhpj(bool value)
+        {
+            hideSeparator = value;
         }
 
         /// <summary>

@@ -41,6 +41,19 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 	private int lastSelectedIndex;
 	private bool readOnly;
 
+	protected cZR(Ppf.opO a, Guid b, bool c, double d)
+	{
+		VxDz.txDm.oWct5B();
+		configurationIds = new sPO.LPv<int, Guid>();
+		contentChanged = new rVz.qVm();
+		client = a;
+		selectedConfigurationId = b;
+		collapsible = c;
+		panelWidth = d;
+		BuildLayout();
+		qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(ECsi));
+	}
+
 	protected abstract void ACsF();
 
 	protected abstract string OC44();

@@ -15,9 +15,9 @@ namespace Preferences {
 			VxDz.txDm.oWct5B();
 			Fhpj(true);
 			qhp5().Title = hVv.VV2.DT1g(wxDc.FxDB.bJku(157730));
-			qhp5().chAT(true);
-			qhp5().rhXS(hVv.VV2.DT1g(wxDc.FxDB.bJku(157772)));
-			qhp5().MhXY(hVv.VV2.DT1g(wxDc.FxDB.bJku(57200)));
+			qhp5().ShowButtons = true;
+			qhp5().OkText = hVv.VV2.DT1g(wxDc.FxDB.bJku(157772));
+			qhp5().CancelText = hVv.VV2.DT1g(wxDc.FxDB.bJku(57200));
 		}
 
 		protected override string OC44() {

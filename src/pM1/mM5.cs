@@ -550,6 +550,74 @@ namespace pM1
 			}
 			AttachGuides(page.DefaultViewDefinitions);
 		}
+		/// <summary>
+		/// Puts the page-size guides at the width and height of the current adaptive view, or of
+		/// the page when there is no adaptive view.
+		/// </summary>
+		public void oyTz()
+		{
+			double width = 0.0;
+			double height = 0.0;
+			// Both sizes stay 0 unless there is a page, a diagram and an open page of the
+			// matching type. Zero sizes remove the page-size guides.
+			if (page != null && Diagram != null && Client.cCAx() is dFt.oFv)
+			{
+				if (page.bm09() != null && page.CurrentAdaptiveView != null)
+				{
+					width = page.CurrentAdaptiveView.Width;
+					height = page.CurrentAdaptiveView.Height;
+				}
+				else
+				{
+					global::Quaratia.SizeD size = RFO.SF0.X0xG(Diagram).Size;
+					width = size.Width;
+					height = size.Height;
+				}
+			}
+			UpdatePageSizeGuide(pageWidthGuide, width, ref pageWidthGuideId);
+			UpdatePageSizeGuide(pageHeightGuide, height, ref pageHeightGuideId);
+			if (pageWidthGuide != null)
+			{
+				pageWidthGuide.OnChanged();
+			}
+			if (pageHeightGuide != null)
+			{
+				pageHeightGuide.OnChanged();
+			}
+		}
+		private void UpdatePageSizeGuide(UWK zone, double size, ref Guid guideId)
+		{
+			// A size within 1e-5 of zero counts as no size. The page-size guide then leaves the
+			// page collection and its id resets to Guid.Empty.
+			bool hasSize = !global::MathUtilities.MathExtensions.IsZero(size, 1.0E-05);
+			bool isShown = HotZones.Contains(zone);
+			if (hasSize)
+			{
+				zone.Value = size;
+				// The model stores whole units, so the size is truncated. For example, a size of
+				// 612.9 gives a guide value of 612, while the zone keeps 612.9.
+				int value = (int)size;
+				if (isShown)
+				{
+					page.DefaultViewDefinitions.GetRulerGuideById(guideId).Value = value;
+				}
+				else
+				{
+					// The page-size guide is created only the first time a size appears. Its id is
+					// stored so that AddGuide maps the resulting model guide back to the fixed
+					// zone.
+					var guide = new RulerGuide(page, zone.Orientation, value, true);
+					guideId = guide.RulerGuideId;
+					page.DefaultViewDefinitions.AddRulerGuides(new[] { guide });
+				}
+			}
+			else if (isShown)
+			{
+				page.DefaultViewDefinitions.GetRulerGuideById(guideId).Value = 0;
+				page.DefaultViewDefinitions.RemoveRulerGuide(page.DefaultViewDefinitions.GetRulerGuideById(guideId));
+				guideId = Guid.Empty;
+			}
+		}
 		internal bool IsPageSizeModelGuide(RulerGuide guide)
 		{
 			return page.DefaultViewDefinitions.IsJustAdded(guide);

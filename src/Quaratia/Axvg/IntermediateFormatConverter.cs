@@ -1204,10 +1204,10 @@ namespace Quaratia.Axvg
 			var center = rect.Center;
 			var location = item.Location + (PointUtils.RotatePoint(center, rotationOrigin, angle) - center);
 			var rotation = MathUtils.NormalizeAngle(MathUtils.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
-			var textRotation = MathUtils.NormalizeAngle(MathUtils.Round(item.TextRotation + angle, 0, MidpointRounding.AwayFromZero));
+			var textRotation = MathUtils.NormalizeAngle(MathUtils.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
 
 			item.SetRotation(rotation, textRotation);
-			item.SetLocation(location, false, true);
+			item.q0h3(location, false, true);
 		}
 
 		private void ApplyLayerFlip(DiagramObject diagramObject, Graphics.Layer layer)

@@ -29,9 +29,9 @@ namespace Quaratia.Client
             // configuration it receives.
             Fhpj(true);
             qhp5().Title = hVv.VV2.DT1g(wxDc.FxDB.bJku(154930));
-            qhp5().chAT(true);
-            qhp5().rhXS(hVv.VV2.DT1g(wxDc.FxDB.bJku(154978)));
-            qhp5().MhXY(hVv.VV2.DT1g(wxDc.FxDB.bJku(57200)));
+            qhp5().ShowButtons = true;
+            qhp5().OkText = hVv.VV2.DT1g(wxDc.FxDB.bJku(154978));
+            qhp5().CancelText = hVv.VV2.DT1g(wxDc.FxDB.bJku(57200));
         }
         protected override string OC44()
         {

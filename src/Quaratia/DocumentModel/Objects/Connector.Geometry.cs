@@ -77,17 +77,17 @@ namespace Quaratia.DocumentModel.Objects
 
             var queries = mVap.lVD1<ConnectorGrid.Query>(mVap.Select<Connector, ConnectorGrid.Query>(degenerateConnectors, c => new ConnectorGrid.Query
             {
-                G1uB = c.StartPoint,
-                y1uY = c.AssignedStartPointDirection,
-                h1u3 = c.EndPoint,
-                Y1uG = c.AssignedEndPointDirection,
-                O1uE = c.EmsJ(),
-                I1uw = c.StartObj,
-                n1ut = c.EndObj
+                Start = c.StartPoint,
+                StartSide = c.AssignedStartPointDirection,
+                End = c.EndPoint,
+                EndSide = c.AssignedEndPointDirection,
+                Id = c.EmsJ(),
+                StartObject = c.StartObj,
+                EndObject = c.EndObj
             }));
             var grid = DiagramObjectExtensions.CommonDiagram(connectorList);
 
-            var routedPaths = ConnectorGrid.MykO(grid, queries, default(Point));
+            var routedPaths = ConnectorGrid.FindPaths(grid, queries, default(Point));
             // Direct paths are merged into the router's result so the loop below can look up every
             // connector by EmsJ().
             foreach (var key in simplifiedConnections.Keys)
@@ -138,7 +138,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public void Nyai(ConnectorGrid grid)
+        public void SingleReflow(ConnectorGrid grid)
         {
             // This is evaluated before the segments are cleared, so ByaL sees the current state.
             bool needsRouting = !ByaL(StartPoint, EndPoint);
@@ -156,16 +156,16 @@ namespace Quaratia.DocumentModel.Objects
             {
                 ConnectorGrid.Query query = new ConnectorGrid.Query
                 {
-                    G1uB = StartPoint,
-                    y1uY = AssignedStartPointDirection,
-                    h1u3 = EndPoint,
-                    Y1uG = AssignedEndPointDirection,
-                    O1uE = EmsJ(),
-                    I1uw = StartObj,
-                    n1ut = EndObj
+                    Start = StartPoint,
+                    StartSide = AssignedStartPointDirection,
+                    End = EndPoint,
+                    EndSide = AssignedEndPointDirection,
+                    Id = EmsJ(),
+                    StartObject = StartObj,
+                    EndObject = EndObj
                 };
 
-                List<Point> pathFound = mVap.lVD1<Point>(grid.sykU(query).iykT(query));
+                List<Point> pathFound = mVap.lVD1<Point>(grid.CreatePathGrid(query).FindPath(query));
                 for (int i = 0; i < pathFound.Count - 1; i++)
                 {
                     eya4.Add(new ConnectorSegment(Vmsi(),

@@ -843,7 +843,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // The recheck is only set while attached, because the parent chain decides whether the
             // repeater is nested.
-            if (GetParent() != null)
+            if (R0Tc() != null)
                 _needsRepeaterRecheck = true;
 
             base.DoSelfCacheClear();

@@ -603,7 +603,7 @@ namespace Quaratia.WireframeClient.Core
             }
             else if (info.MoveType == MoveBehavior.Delta)
             {
-                widget.SetLocation(widget.Location + info.NoVarLocationOrDelta, false, true);
+                widget.q0h3(widget.Location + info.NoVarLocationOrDelta, false, true);
                 delta = info.NoVarLocationOrDelta;
             }
             movedPaths.Add(objectPath);
@@ -682,13 +682,13 @@ namespace Quaratia.WireframeClient.Core
                     // kept and applied to the next outer level, and the panel is normalised to its
                     // bounds origin and no longer treated as background.
                     oldPanelLocationForDeltaKeepingParent = panel.Location - oldPanelBounds.Location;
-                    panel.SetLocation(oldPanelBounds.Location, false, true);
+                    panel.q0h3(oldPanelBounds.Location, false, true);
                     panel.IsBackground = false;
                 }
 
                 // Shifts this panel back by the offset kept from the previous (inner) level, so
                 // the inner panel's screen position stays put while the outer one is repositioned.
-                panel.SetLocation(panel.Location - deltaInPanel, false, true);
+                panel.q0h3(panel.Location - deltaInPanel, false, true);
                 // Accumulates the widget's screen position: each level adds the panel's location
                 // relative to its own bounds origin.
                 newScreenLocation = newScreenLocation + panel.Location - panel.Bounds.Location;
@@ -715,7 +715,7 @@ namespace Quaratia.WireframeClient.Core
                 // below does nothing.
                 if (panels.Count == 0)
                 {
-                    widgetPath.SetLocation(widgetPath.Location + newWidgetLocation, false, true);
+                    widgetPath.q0h3(widgetPath.Location + newWidgetLocation, false, true);
                 }
 
 
@@ -728,7 +728,7 @@ namespace Quaratia.WireframeClient.Core
                     lastPanel = panels[0];
                     panels.RemoveAt(0);
                     RectangleD oldPanelBounds = lastPanel.Bounds;
-                    widgetPath.SetLocation(widgetPath.Location + newWidgetLocation, false, true);
+                    widgetPath.q0h3(widgetPath.Location + newWidgetLocation, false, true);
                     newWidgetLocation = lastPanel.Bounds.Location - oldPanelBounds.Location;
                     widgetPath = lastPanel;
 
@@ -736,7 +736,7 @@ namespace Quaratia.WireframeClient.Core
 
                 if (lastPanel != null)
                 {
-                    widgetPath.SetLocation(widgetPath.Location + newWidgetLocation, false, true);
+                    widgetPath.q0h3(widgetPath.Location + newWidgetLocation, false, true);
                 }
             }
 
@@ -928,11 +928,11 @@ namespace Quaratia.WireframeClient.Core
                         panelInfos.Add(new DynamicPanelInfo(panel));
                         if (kvp.Value.MoveType == MoveBehavior.Absolute)
                         {
-                            panel.SetLocation(kvp.Value.NoVarLocationOrDelta, false, true);
+                            panel.q0h3(kvp.Value.NoVarLocationOrDelta, false, true);
                         }
                         else
                         {
-                            panel.SetLocation(panel.Location + kvp.Value.NoVarLocationOrDelta, false, true);
+                            panel.q0h3(panel.Location + kvp.Value.NoVarLocationOrDelta, false, true);
                         }
                     }
                 }
@@ -1008,7 +1008,7 @@ namespace Quaratia.WireframeClient.Core
                 {
                     panel.RefreshPanelState(state);
                 }
-                panel.SetLocation(panelLocation, false, true);
+                panel.q0h3(panelLocation, false, true);
             }
         }
     }
