@@ -46,11 +46,11 @@ public class SpecSettings : gzw.qzn {
     /// ones are added.
     /// </summary>
     public static void UpdateFieldColumns(List<Bxsc.sxsB> columns, object fieldSet, IEnumerable<AnnotationTableSpecialField> leadingFields, IEnumerable<AnnotationTableSpecialField> trailingFields, object owner) {
-        List<string> leadingNames = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<AnnotationTableSpecialField, string>(leadingFields, new YgM.igb<AnnotationTableSpecialField, string>(voA.BoH.B0Ei)));
+        List<string> leadingNames = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<AnnotationTableSpecialField, string>(leadingFields, new YgM.igb<AnnotationTableSpecialField, string>(Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToLocalizedString)));
         List<string> trailingNames;
         // Trailing fields may be null and then count as none. Leading fields have no such check.
         if (trailingFields != null) {
-            trailingNames = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<AnnotationTableSpecialField, string>(trailingFields, new YgM.igb<AnnotationTableSpecialField, string>(voA.BoH.B0Ei))); }
+            trailingNames = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<AnnotationTableSpecialField, string>(trailingFields, new YgM.igb<AnnotationTableSpecialField, string>(Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToLocalizedString))); }
         else {
             trailingNames = new List<string>(); }
         AxHn.NamespaceManager fields = (AxHn.NamespaceManager)fieldSet;
@@ -67,7 +67,7 @@ public class SpecSettings : gzw.qzn {
         // Counted once before the insert loop. Field columns are inserted just before this many
         // trailing columns, so new fields always land after existing field columns and ahead of
         // the trailing block.
-        int trailingCount = Wgh.zgc.Count<Bxsc.sxsB>(columns, new Predicate<Bxsc.sxsB>(column => trailingNames.Contains(column.lmmb())));
+        int trailingCount = Wgh.zgc.Count<Bxsc.sxsB>(columns, new YgM.igb<Bxsc.sxsB, bool>(column => trailingNames.Contains(column.lmmb())));
         for (int index = 0; index < allNames.Count; index++) {
             string keyName = allNames[index];
             if (!Wgh.zgc.WTqi<Bxsc.sxsB>(columns, new YgM.igb<Bxsc.sxsB, bool>(column => column.lmmb() == keyName))) {
@@ -97,7 +97,7 @@ public class SpecSettings : gzw.qzn {
                 entry.CszB(wxDc.FxDB.bJku(305378), (QxsL.kxsj)field.PropertyNameId.ToString()); }
             else {
                 entry.CszB(wxDc.FxDB.bJku(305318), (QxsL.kxsj)wxDc.FxDB.bJku(80488));
-                entry.CszB(wxDc.FxDB.bJku(305414), (QxsL.kxsj)voA.BoH.t0EP(voA.BoH.o0Ea((string)column.jmmE()))); }
+                entry.CszB(wxDc.FxDB.bJku(305414), (QxsL.kxsj)Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToInvariantString(Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToAnnotationTableSpecialField((string)column.jmmE()))); }
             entry.CszB(wxDc.FxDB.bJku(283804), (QxsL.kxsj)column.Selected.ToString()); }
 
         yz5.Azg fragmentArray = new yz5.Azg();
@@ -111,7 +111,7 @@ public class SpecSettings : gzw.qzn {
                 entry.CszB(wxDc.FxDB.bJku(305378), (QxsL.kxsj)field.PropertyNameId.ToString()); }
             else {
                 entry.CszB(wxDc.FxDB.bJku(305318), (QxsL.kxsj)wxDc.FxDB.bJku(80488));
-                entry.CszB(wxDc.FxDB.bJku(305414), (QxsL.kxsj)voA.BoH.t0EP(voA.BoH.o0Ea((string)column.jmmE()))); }
+                entry.CszB(wxDc.FxDB.bJku(305414), (QxsL.kxsj)Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToInvariantString(Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToAnnotationTableSpecialField((string)column.jmmE()))); }
             entry.CszB(wxDc.FxDB.bJku(283804), (QxsL.kxsj)column.Selected.ToString()); }
 
         // The Guid-to-name maps are saved next to the column lists. On load, a field whose id no
@@ -169,7 +169,7 @@ public class SpecSettings : gzw.qzn {
                         field = fieldSet.Jmlk(name);
                         columns.Add(new Bxsc.sxsB(Vmsi(), field, selected)); } } }
             else {
-                string name = voA.BoH.B0Ei(voA.BoH.D0Eg((string)entry.Vszu(wxDc.FxDB.bJku(305414))));
+                string name = Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToLocalizedString(Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToAnnotationTableSpecialField_FastButBrittle((string)entry.Vszu(wxDc.FxDB.bJku(305414))));
                 columns.Add(new Bxsc.sxsB(Vmsi(), name, selected)); } } }
 
     public void FillFieldColumns(List<Bxsc.sxsB> objectColumns, List<Bxsc.sxsB> fragmentColumns) {

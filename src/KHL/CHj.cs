@@ -224,7 +224,7 @@ namespace KHL
 					return hVv.VV2.DT1g(wxDc.FxDB.bJku(28854));
 				}
 			}
-			return voA.BoH.B0Ei(field);
+			return Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToLocalizedString(field);
 		}
 
 		private void OnHeaderTextChanged(object sender, EventArgs e)

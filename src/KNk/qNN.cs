@@ -413,7 +413,7 @@ namespace KNk
                     }
                     // A column that is not a special field falls to the default branch and is read
                     // from the row's annotation by name.
-                    AnnotationTableSpecialField field = voA.BoH.o0Ea(column);
+                    AnnotationTableSpecialField field = Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToAnnotationTableSpecialField(column);
                     switch (field)
                     {
                         case AnnotationTableSpecialField.Footnote:

@@ -177,26 +177,26 @@ namespace PM6
     /// </summary>
     private void LMSz(object a, S2p.ValueEventArgs<DocumentChangeAction> b)
     {
-      if (Client.Model != null)
+      if (Client.rCA5() != null)
       {
-        Client.Model.generatingReportLogViewFilesStart += PMnt;
-        Client.Model.generatingReportLogViewFilesProgress += PMnt;
+        Client.rCA5().generatingReportLogViewFilesStart += PMnt;
+        Client.rCA5().generatingReportLogViewFilesProgress += PMnt;
       }
     }
 
     private void YMnw(object a, S2p.ValueEventArgs<DocumentChangeAction> b)
     {
-      if (Client.Model != null)
+      if (Client.rCA5() != null)
       {
-        Client.Model.generatingReportLogViewFilesStart -= PMnt;
-        Client.Model.generatingReportLogViewFilesProgress -= PMnt;
+        Client.rCA5().generatingReportLogViewFilesStart -= PMnt;
+        Client.rCA5().generatingReportLogViewFilesProgress -= PMnt;
       }
     }
 
     public DiagramGeneratorWrkspace CMpU() { return (DiagramGeneratorWrkspace)Diagram.qCEh(); }
     public Diagram hMp6() { return CMpU().Diagram; }
-    private LinksManager EMpp() { return Client.Model.AxLinksManager; }
-    internal AdaptiveView wMpA() { return Client.Model.CurrentAdaptiveView; }
+    private LinksManager EMpp() { return Client.rCA5().AxLinksManager; }
+    internal Jm8.Pma wMpA() { return Client.rCA5().CurrentAdaptiveView; }
 
     private void PMnt(object a, EventArgs b)
     {

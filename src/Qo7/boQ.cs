@@ -1317,8 +1317,8 @@ namespace Qo7 {
 		/// missing ones are added.
 		/// </summary>
 		public static void d0EG(System.Collections.Generic.List<Bxsc.sxsB> masterProperties, object master, System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField> headSpecialFields, System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField> tailSpecialFields, object parentPage) {
-			System.Collections.Generic.List<string> headSpecialFieldsList = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField, string>(headSpecialFields, voA.BoH.B0Ei));
-			System.Collections.Generic.List<string> tailSpecialFieldsList = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField, string>(tailSpecialFields, voA.BoH.B0Ei));
+			System.Collections.Generic.List<string> headSpecialFieldsList = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField, string>(headSpecialFields, Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToLocalizedString));
+			System.Collections.Generic.List<string> tailSpecialFieldsList = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField, string>(tailSpecialFields, Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToLocalizedString));
 			System.Collections.Generic.List<string> fields = new System.Collections.Generic.List<string>();
 			fields.AddRange(headSpecialFieldsList);
 			fields.AddRange(((AxHn.NamespaceManager)(master)).umlo());
@@ -1433,7 +1433,7 @@ namespace Qo7 {
 						// The stored special field name is parsed and then turned back into its
 						// canonical string form, so the entry matches names produced elsewhere by
 						// B0Ei.
-						string prop = voA.BoH.B0Ei(voA.BoH.D0Eg((string)selectPropConfig.Vszu(wxDc.FxDB.bJku(305414))));
+						string prop = Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToLocalizedString(Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToAnnotationTableSpecialField_FastButBrittle((string)selectPropConfig.Vszu(wxDc.FxDB.bJku(305414))));
 						AddProperty(masterProperties, prop, selected);
 					}
 				}
@@ -1551,7 +1551,7 @@ namespace Qo7 {
 				widgetsWithNotesTable.l0Gu(true);
 				foreach (Bxsc.sxsB selectObject in widgetsWithNotesTable.Columns) {
 					string name = selectObject.jmmE() as string;
-					if ((name != null) && ((name == voA.BoH.B0Ei(Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField.Name)) || (name == voA.BoH.B0Ei(Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField.ListOptions)))) {
+					if ((name != null) && ((name == Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToLocalizedString(Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField.Name)) || (name == Quaratia.DocumentModel.SpecGen.AnnotationSectionExtensions.ToLocalizedString(Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField.ListOptions)))) {
 						selectObject.Selected = true;
 					}
 					else {

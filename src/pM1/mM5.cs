@@ -30,7 +30,7 @@ namespace pM1
 		private NxAU globalGuideColor;
 		private NxAU adaptiveGuideColor;
 		private NxAU printGuideColor;
-		private readonly qVm selectionChanged;
+		private readonly rVz.qVm selectionChanged;
 		private Guid pageWidthGuideId;
 		private Guid pageHeightGuideId;
 		private pJE.tJh currentDiagram;
@@ -438,7 +438,7 @@ namespace pM1
 			globalGuideColor = pdN.Yd3.GlobalGuideColor;
 			adaptiveGuideColor = pdN.Yd3.AdaptiveGuideColor;
 			printGuideColor = pdN.Yd3.PrintGuideColor;
-			selectionChanged = new qVm();
+			selectionChanged = new rVz.qVm();
 			pageWidthGuideId = Guid.Empty;
 			pageHeightGuideId = Guid.Empty;
 			guideZones = new Dictionary<RulerGuide, UWK>();

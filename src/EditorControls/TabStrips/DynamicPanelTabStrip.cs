@@ -4,14 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Quaratia.ButtonControls;
-using Quaratia.CommandRepository;
-using Quaratia.DocumentModel.Constants.Properties;
-using Quaratia.DocumentModel.Controls;
-using Quaratia.DocumentModel.Database;
-using Quaratia.DocumentModel.Text;
-using Quaratia.DocumentModel.Variables;
-using Quaratia.GraphicsProvider;
 using Quaratia.Platform;
 using DynamicPanel = Quaratia.DocumentModel.Objects.DynamicPanel;
 namespace EditorControls.TabStrips
@@ -95,7 +87,7 @@ namespace EditorControls.TabStrips
             // More than 10 panels counts as overflow. The visible height is capped at 10 rows, and
             // the inner area then gets 9 extra pixels instead of 2 fewer.
             hasOverflow = dynamicPanels.Count > 10;
-            IEnumerable<GnV.JnP> tabs = Wgh.zgc.Select<DynamicPanel, GnV.JnP>(dynamicPanels, new Func<DynamicPanel, int, GnV.JnP>(CreateTab));
+            IEnumerable<GnV.JnP> tabs = Enumerable.Select<DynamicPanel, GnV.JnP>(dynamicPanels, new Func<DynamicPanel, int, GnV.JnP>(CreateTab));
             AddItems(tabs);
             // The visible width is clamped to 190..270, while the inner area below is at least 190
             // and otherwise takes the full RequiredWidth. Overly wide content therefore goes into

@@ -330,6 +330,10 @@ namespace MelsaVanLib.Edits
     }
 
     // The events above, as the add and remove methods that callers use.
+    public void XCYQ(EventHandler handler) => CommitStarting += handler;
+
+    public void hCY2(EventHandler handler) => RollBackStarting += handler;
+
     public void DvwS(EventHandler handler) => Committed += handler;
 
     public void lvwn(EventHandler handler) => Committed -= handler;

@@ -14,6 +14,8 @@ namespace Quaratia.Platform
 		RepeatY,
 		StretchCover,
 		StretchContain,
-		Stretch
+		Stretch,
+		Space,
+		Round
 	}
 }

@@ -7,7 +7,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Widgets;
 using Quaratia.Platform.Controls;
 using Quaratia.Pluto.XML.Bindings;
-using Size = global::Geometry.Size2D;
+using Size = global::Quaratia.SizeD;
 
 namespace Quaratia.DocumentModel.Objects
 {

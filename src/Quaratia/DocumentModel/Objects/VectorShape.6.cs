@@ -1,5 +1,5 @@
-using Rect = global::Geometry.Rect;
-using Size = global::Geometry.Size2D;
+using Rect = gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
 namespace Quaratia.DocumentModel.Objects
 {
 	using System;

@@ -17,7 +17,10 @@ namespace Quaratia.Rapid.Exporting
       if (!((DynamicPanel) a).FitToContent)
         rect = OBk.HBN.y0ft(a);
       else
-        rect = new gxqi.Qxqy(((YJv.oJ2) a).Location, ((DynamicPanel) a).GetFitSize(0, true, false, false, false, false, false) + ((DynamicPanel) a).DYNAMIC_PANEL_PADDING);
+      {
+        global::Geometry.Size2D fitSize = ((DynamicPanel) a).GetFitSize(0, true, false, false, false, false, false) + ((DynamicPanel) a).DYNAMIC_PANEL_PADDING;
+        rect = new gxqi.Qxqy(((YJv.oJ2) a).Location, fitSize.Width, fitSize.Height);
+      }
       gxqi.Qxqy rect1 = rect;
       Dictionary<string, string> dictionary = new Dictionary<string, string>();
       dictionary.Add("position", "static");
@@ -145,7 +148,7 @@ namespace Quaratia.Rapid.Exporting
       {
         case ImageRepeat.Repeat:
           return "repeat";
-        case ImageRepeat.NoRepeat:
+        case ImageRepeat.None:
           return "no-repeat";
         case ImageRepeat.RepeatX:
           return "repeat-x";
@@ -413,7 +416,7 @@ namespace Quaratia.Rapid.Exporting
       // emit it whenever it changes, including a change back to normal, which gives "none".
       if (b == null)
       {
-        if (baseline != Baseline.Baseline)
+        if (baseline != Baseline.Normal)
           dictionary["vertical-align"] = ToCssBaseline(baseline);
       }
       else if (baseline != ((G2L.B2j) b).TextBaseline)
@@ -431,7 +434,7 @@ namespace Quaratia.Rapid.Exporting
     public static Dictionary<string, string> GetParagraphStyles(object a)
     {
       Dictionary<string, string> dictionary = new Dictionary<string, string>();
-      AxStringAlignment horizontalAlignment = ((Q2C.z2T) a).HorizontalAlignment;
+      AxStringAlignment horizontalAlignment = ((T2Q.M2A) a).HorizontalAlignment;
       // None means no alignment set, so text-align is left out entirely instead of defaulting to
       // left.
       if (horizontalAlignment != AxStringAlignment.None)
@@ -440,7 +443,7 @@ namespace Quaratia.Rapid.Exporting
         if (horizontalAlignment == AxStringAlignment.Justify)
           dictionary["text-justify"] = "inter-word";
       }
-      double lineSpacing = ((Q2C.z2T) a).LineSpacing;
+      double lineSpacing = ((T2Q.M2A) a).LineSpacing;
       // A line spacing within 1e-05 of zero is treated as unset and gives no line-height.
       if (!global::Shared.Numerics.NumberExtensions.IsZero(lineSpacing, 1e-05))
         dictionary["line-height"] = ToCssLineHeight((object) lineSpacing);
