@@ -2,22 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
-using Quaratia.Application.CommandsAndOps;
-using Quaratia.Application.DesktopLib;
-using Quaratia.Application.DataModels;
-using Quaratia.Application.DesktopViews;
-using Quaratia.Application.Models;
-using Quaratia.Application.Views;
-using Quaratia.Application.Actions;
-using Quaratia.Application.Resources;
-using Quaratia.Application.ModalDialogs.Shared;
 using Quaratia.Platform;
-using Quaratia.Platform.Common;
-using Quaratia.Platform.Common.Widgets;
-using Quaratia.Platform.Common.Icons;
-using Quaratia.Platform.Common.EventArguments;
-using Quaratia.Platform.Common.Fonts;
-using Quaratia.Platform.Common.Colors;
 using Quaratia.Application;
 
 namespace T63

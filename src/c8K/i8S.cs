@@ -83,7 +83,7 @@ namespace c8K
 				int num_fixed_commands = 1;
 				int num_more_common_multiple = 4;
 				System.Collections.Generic.IEnumerable<vzf.wzO> packages = m_editor.PCAU ().Q09P ().Dm0R ();
-				System.Predicate<vzf.wzO> isPage = info => info.gmh8 () == wxDc.FxDB.bJku (2338) || info.gmh8 () == wxDc.FxDB.bJku (13500);
+				YgM.igb<vzf.wzO, bool> isPage = info => info.gmh8 () == wxDc.FxDB.bJku (2338) || info.gmh8 () == wxDc.FxDB.bJku (13500);
 				// Each page gets four progress steps: open all pages, reload packages, reopen all
 				// pages after the reset, plus one more share; the single fixed step is taken below
 				// once the count is known. Example: 3 pages and 5 random opens give 1 + 4*3 + 5 =

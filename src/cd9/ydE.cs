@@ -620,7 +620,7 @@ namespace cd9
             }
             else
             {
-                if (Wgh.zgc.Count<e0V.k0l<GnV.JnP>.zxCr>(table.gshb, new Predicate<e0V.k0l<GnV.JnP>.zxCr>(r => r.XWjb())) < 2)
+                if (Wgh.zgc.Count<e0V.k0l<GnV.JnP>.zxCr>(table.gshb, new YgM.igb<e0V.k0l<GnV.JnP>.zxCr, bool>(r => r.XWjb())) < 2)
                 {
                     return;
                 }

@@ -7,7 +7,7 @@ namespace kSm {
     public class JSw : hKA.pKH { 
 		protected override IEnumerable<UWK> mCS0() { 
 			return from zone in this.XykU().oy0C()
-				where !zone.DyU5().V03O()
+				where !zone.DyU5().IsAdaptive()
 				select zone;
 		}
 
@@ -31,7 +31,7 @@ namespace kSm {
 			} else { 
 				this.FillOutsidePage(g, 0.0, -this.rykN().X);
 				IEnumerable<UWK> hiddenZones = from zone in this.XykU().oy0C()
-					where zone.DyU5().V03O()
+					where zone.DyU5().IsAdaptive()
 					select zone;
 				// Without a page, shading starts at the first hidden zone, clamped to zero so it
 				// never begins left of the ruler.

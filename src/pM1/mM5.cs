@@ -755,6 +755,32 @@ namespace pM1
 			UWK zone = guideZones[guide];
 			zone.OnChanged();
 		}
+		public override cSr.IDiagramEditor Editor
+		{
+			get
+			{
+				return base.Editor;
+			}
+			set
+			{
+				// Any editor selection change clears the guide selection, matching how selecting a
+				// guide clears the shape selection.
+				if (Editor != null)
+				{
+					GetEditor().RemoveHandlerOne(new EventHandler(OnEditorChanged));
+				}
+				base.Editor = value;
+				if (Editor == null)
+				{
+					return;
+				}
+				GetEditor().hMzf(new EventHandler(OnEditorChanged));
+			}
+		}
+		private void OnEditorChanged(object sender, EventArgs e)
+		{
+			ayTr(true);
+		}
 		/// <summary>
 		/// The preview guide dragged out of a ruler is a hot zone too, so every list of real guides
 		/// filters it out here.

@@ -1,4 +1,3 @@
-using MasterEvents;
 using System;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
@@ -25,7 +24,7 @@ namespace rgHl
             get { return Ggca().o11V(OcJ9()); }
         }
 
-        public MasterRootObject EventType
+        public IxDiagramObjectPath EventType
         {
             get { return Ggca().k111(OcJ9()); }
         }
@@ -63,7 +62,7 @@ namespace rgHl
         /// <summary>
         /// Unlike the other members, this call passes no OcJ9 value.
         /// </summary>
-        public void ShowMasterInterations(MasterRootObject type, Guid widget)
+        public void ShowMasterInterations(IxDiagramObjectPath type, Guid widget)
         {
             Ggca().G11F(type, widget);
         }

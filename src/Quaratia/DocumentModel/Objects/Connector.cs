@@ -11,7 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Reinforced.Typings.Attributes;
 using static Quaratia.Platform.BoxModel;
-using PointD = global::Geometry.Vector2D;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

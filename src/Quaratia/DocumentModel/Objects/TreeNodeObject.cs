@@ -11,6 +11,9 @@ namespace Quaratia.DocumentModel.Objects {
 	using Quaratia.Platform.Controls;
 	using Quaratia.Platform.ObjectPersistanceContext;
 	using Quaratia.Utils;
+	using DSize = global::Quaratia.SizeD;
+	using DPoint = global::Geometry.Vector2D;
+	using DRect = gxqi.Qxqy;
 	
 	/// <summary>
 	/// Provides all the support for a single TreeNode in a Tree 
@@ -284,7 +287,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// Recalculates the size of the node; the root takes the size of its child nodes.
 		/// </summary>
 		public void UpdateUnionRectangle() {
-			G0hG(DSize.Empty, true, true);
+			G0hG(DSize.Zero, true, true);
 		}
 
 		protected override DSize CalculateSize(DSize size)
@@ -319,7 +322,7 @@ namespace Quaratia.DocumentModel.Objects {
 					// count toward the measured height.
 					return childNodes.FlatMap(node => node.GetElements(false, false, false, true, true), false).Bounds();
 				}
-				return DRect.Empty;
+				return DRect.rWyH;
 			}
 		}
 
