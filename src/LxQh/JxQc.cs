@@ -131,6 +131,31 @@ namespace LxQh
         }
 
         /// <summary>
+        /// The colour at a fraction: a stop within 0.01 wins outright; otherwise the nearest stops
+        /// below and above are blended (stops 0.2 and 0.6 at 0.3 give weight 0.25), and outside the
+        /// stop range the nearest end colour is used. With no stops at all this dereferences null.
+        /// </summary>
+        public nxAg.NxAU AmAJ(double fraction)
+        {
+            WxQE exact = stops.FirstOrDefault(stop => Math.Abs(fraction - stop.umAQ()) < 0.01);
+            if (exact != null)
+            {
+                return exact.Color;
+            }
+            WxQE lower = stops.Where(stop => fraction - stop.umAQ() > 0.0).OrderBy(stop => fraction - stop.umAQ()).FirstOrDefault();
+            WxQE upper = stops.Where(stop => fraction - stop.umAQ() < 0.0).OrderBy(stop => fraction - stop.umAQ()).LastOrDefault();
+            if (lower == null)
+            {
+                return upper.Color;
+            }
+            if (upper == null)
+            {
+                return lower.Color;
+            }
+            return lower.Color.imoM(upper.Color, (fraction - lower.umAQ()) / (upper.umAQ() - lower.umAQ()));
+        }
+
+        /// <summary>
         /// Stops already spanning 0 to 1, or all at one offset, leave everything unchanged and
         /// return true. Otherwise the end points are moved to the outermost stops and the stops are
         /// rescaled to 0..1 (stops 0.2 and 0.6 become 0 and 1, 0.4 becomes 0.5); the new points

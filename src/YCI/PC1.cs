@@ -127,13 +127,13 @@ namespace YCI
 					cex().NFg(Aes());
 
 				if (!peW())
-					cex().Expand(Item(), toggle: false, redo: true, collapseOthers: true);
+					cex().Expand(Item(), false, true, true);
 
 				// With cases present, jump to the first case and stop, skipping the ih0C/gCD2
 				// branch.
 				if (Item().PhRp(out var cases))
 				{
-					Item().phWW().Th0b(Wgh.zgc.First(cases), replace: false);
+					Item().phWW().Th0b(Wgh.zgc.First(cases), false);
 					return;
 				}
 

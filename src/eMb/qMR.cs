@@ -129,7 +129,7 @@ namespace eMb
             this.kyMB(this.Fill.ImAi(), Quaratia.Platform.Drawing.GradientPointType.Axis1, highest);
             if (this.myMr())
             {
-                this.kyMB(((Jx7p.ThreePointGradient)(this.Fill)).nmjD(), Quaratia.Platform.Drawing.GradientPointType.Axis2, null);
+                this.kyMB(((Jx7p.ThreePointGradient)(this.Fill)).ThirdPoint, Quaratia.Platform.Drawing.GradientPointType.Axis2, null);
             }
             // The end stops are carried by the Center and Axis1 points, so they are dropped from
             // the list before stop zones are built; only the intermediate stops get zones. A
@@ -547,7 +547,7 @@ namespace eMb
             Jx7p.ThreePointGradient fill = this.Fill as Jx7p.ThreePointGradient;
             global::Geometry.Vector2D center = (transform * fill.Center);
             global::Geometry.Vector2D axis1 = (transform * fill.ImAi());
-            global::Geometry.Vector2D axis2 = (transform * fill.nmjD());
+            global::Geometry.Vector2D axis2 = (transform * fill.ThirdPoint);
             global::Geometry.Vector2D axis1Offset;
             global::Geometry.Vector2D axis2Offset;
             bool adjusted = FxAX.TxAp.jm7C((axis1 - center), (axis2 - center), out axis1Offset, out axis2Offset);
@@ -556,7 +556,7 @@ namespace eMb
             {
                 global::Geometry.AffineTransform inverse = transform.Invert();
                 fill.GmAg((inverse * newAxis1));
-                fill.umj7((inverse * (axis2Offset + center)));
+                fill.ThirdPoint = (inverse * (axis2Offset + center));
             }
             this.Xyyu = SxqS.SxqM.wWyY(center, newAxis1, axis2Offset.Length());
         }

@@ -256,7 +256,7 @@ namespace gMX
         /// </summary>
         public override void uCMR(RMZ a)
         {
-            a.JMS7(true);
+            a.SetLocked(true);
             a.AMXJ(false);
             a.SelectOnly(Oyyp(), false, false);
             boundsHandlers.Raise(this, new ValueEventArgs<IPointQuad>(Syyj().SizingRect));
@@ -346,7 +346,7 @@ namespace gMX
         /// </summary>
         public override void xCUR(RMZ a, InteractionState b)
         {
-            a.JMS7(false);
+            a.SetLocked(false);
             Exit(a);
         }
 

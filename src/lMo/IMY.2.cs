@@ -247,26 +247,26 @@ namespace lMo
         return true;
       }
       if (ActiveShapeController == null) {
-        StartShape(e.nvPA());
+        StartShape(e.Delta());
         return true;
       }
       if (ActiveShapeController.GyO8()) {
-        AddPoint(e.nvPA());
+        AddPoint(e.Delta());
         return true;
       }
       // When PyRQ holds, the pressed point is added and then the shape is completed.
       if (ActiveShapeController.PyRQ()) {
-        AddPoint(e.nvPA());
+        AddPoint(e.Delta());
         CompleteShape();
         return true;
       }
       // When yyOG holds for the pressed position, the shape is completed without adding that
       // point.
-      if (ActiveShapeController.yyOG(e.nvPA())) {
+      if (ActiveShapeController.yyOG(e.Delta())) {
         CompleteShape();
         return true;
       }
-      AddPoint(e.nvPA());
+      AddPoint(e.Delta());
       return true;
     }
 
@@ -296,7 +296,7 @@ namespace lMo
 
     private void AddPoint(double position)
     {
-      Editor.JMS7(true);
+      Editor.SetLocked(true);
       ActiveShapeController.nyOC(StartPoint, position, false, null);
     }
 
@@ -353,7 +353,7 @@ namespace lMo
         return true;
       }
       FlushEdit();
-      Editor.JMS7(false);
+      Editor.SetLocked(false);
       Editor.Client.tRn();
       ActiveShapeController.LyOE();
       return true;

@@ -1092,7 +1092,7 @@ namespace Quaratia.DocumentModel.Objects {
 	}
 
 	private string DescribeChainLink(Guid packageId) {
-		return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(268272), new object[] { uCEn().Wm04(packageId).SOlJ() });
+		return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(268272), new object[] { uCEn().Wm04(packageId).rmhH() });
 	}
 }
 }

@@ -192,7 +192,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public uOlo.mOlh ReferredPackageInfo
+        public vzf.wzO ReferredPackageInfo
         {
             get
             {
@@ -890,7 +890,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public bool HasCircularChain(cOam.GOad referringPage, SIDp.xID2 referringDiagram, uOlo.mOlh referendPackage)
+        public bool HasCircularChain(cOam.GOad referringPage, SIDp.xID2 referringDiagram, vzf.wzO referendPackage)
         {
             if (referendPackage == null)
                 return false;
