@@ -293,13 +293,13 @@ namespace Aos
             if (!restart)
                 return true;
 
-            var dir = Logger.j23m();
+            var dir = Logger.LogDirectory;
             var script = Path.Combine(dir, string.Format("inaos_install_{0}.sh", DateTime.UtcNow.Ticks));
             var execDir = new FileInfo(Assembly.GetExecutingAssembly().Location).DirectoryName;
             // Two placeholders in the caller's argument template are replaced here: one by the
             // generated script path and one by this assembly's directory.
             var args2 = args.Replace(TeR.ScriptDataUpdater.C10(), script).Replace(TeR.ScriptDataUpdater.l18(), execDir);
-            Logger.l232(fraD.xraI.qESJ(209928) + path + fraD.xraI.qESJ(3272) + args2);
+            Logger.Write(fraD.xraI.qESJ(209928) + path + fraD.xraI.qESJ(3272) + args2);
 
             try
             {
@@ -307,11 +307,11 @@ namespace Aos
                 var process = Process.Start(new ProcessStartInfo(path, args2) { UseShellExecute = true, CreateNoWindow = true, Verb = "runas" });
                 if (process == null)
                 {
-                    Logger.l232("Calling client not found!" + path);
+                    Logger.Write("Calling client not found!" + path);
                     return false;
                 }
 
-                Logger.l232(string.Format("Waiting for child process[pid={0}] exit...", process.Id));
+                Logger.Write(string.Format("Waiting for child process[pid={0}] exit...", process.Id));
             }
             catch (Win32Exception wx) when (wx.Message.Contains(DfF.nf1.i2JE("The operation was canceled by the user")))
             {
@@ -349,12 +349,12 @@ namespace Aos
             var succeed = process.Start();
             if (!succeed)
             {
-                Logger.l232("Process start failed: " + sargs);
+                Logger.Write("Process start failed: " + sargs);
                 // -1 signals that the start failed, as distinct from a real exit code.
                 task.SetResult(-1);
             }
 
-            Logger.l232(string.Format("Waiting for child process[pid={0}] exit...", process.Id));
+            Logger.Write(string.Format("Waiting for child process[pid={0}] exit...", process.Id));
             return task.Task;
         }
     }

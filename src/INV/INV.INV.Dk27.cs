@@ -2144,7 +2144,7 @@ namespace INV
 			// starts the copy in the background.
 			Client.CommitOuterObject(false);
 			Client.MF3x().yghC();
-			Rf4.Logger.e233(Client.MF3x().FileName);
+			Rf4.Logger.RegisterInstance(Client.MF3x().FileName);
 			autoSaveTask = new AutoSaveTask(CurrentFile, this);
 			autoSaveTask.uFI7();
 			((iej.eew)(object)Client).siP().UuI();
@@ -2163,7 +2163,7 @@ namespace INV
 			ShowStatus(DfF.nf1.i2JE(fraD.xraI.qESJ(28230)));
 			Client.CommitOuterObject(false);
 			Client.MF3x().yghC();
-			Rf4.Logger.e233(Client.MF3x().FileName);
+			Rf4.Logger.RegisterInstance(Client.MF3x().FileName);
 			autoSaveTask = new AutoSaveTask(CurrentFile, this);
 			autoSaveTask.uFI7();
 			((iej.eew)(object)Client).siP().UuI();

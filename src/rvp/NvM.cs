@@ -514,7 +514,7 @@ namespace rvp
             {
                 url = Sf7.Kf5.C2JJ(downloadPagePath);
             }
-            Rf4.Logger.l232(fraD.xraI.qESJ(102272) + url);
+            Rf4.Logger.Write(fraD.xraI.qESJ(102272) + url);
             B7o.O78.jq5V().HF7B(url);
             n7l.f7j.DownloadUpdateTime = DateTime.UtcNow.Ticks;
             D7NI().d7NW();
@@ -537,7 +537,7 @@ namespace rvp
                     return;
                 }
                 downloadOperation = new InstallerDownload(installerUri);
-                Rf4.Logger.l232(string.Format(fraD.xraI.qESJ(102302), installerUri));
+                Rf4.Logger.Write(string.Format(fraD.xraI.qESJ(102302), installerUri));
                 downloadOperation.xjDL(new EventHandler(OnDownloadStatusChanged));
                 downloadOperation.OjDm(new EventHandler(OnDownloadProgressChanged));
                 downloadOperation.Finished += OnDownloadCompleted;
@@ -577,7 +577,7 @@ namespace rvp
                 else
                 {
                     SetMessageVisible(false);
-                    Rf4.Logger.l232(fraD.xraI.qESJ(102386) + downloadOperation.GetInstallerFile());
+                    Rf4.Logger.Write(fraD.xraI.qESJ(102386) + downloadOperation.GetInstallerFile());
                     ShowInstallReady();
                     installerPath = downloadOperation.GetInstallerFile();
                 }
