@@ -574,6 +574,87 @@ namespace PM6 {
         linkEnumerator?.Dispose();
       }
     }
+    public RMZ(hdw.Xdn client) {
+      VxDz.txDm.oWct5B();
+      bywq = gxqi.Qxqy.rWyH;
+      byw3 = new System.Collections.Generic.List<gxqi.Qxqy>();
+      eywG = new System.Collections.Generic.List<gxqi.Qxqy>();
+      uywo = new kSm.JSw();
+      pyw8 = new kKT.rKG();
+      mywd = new GnV.JnP();
+      oyw2 = new System.Collections.Generic.List<cSr.DiagramMode>();
+      Ryw5 = new global::Events.WeakEvent<mS1.DiagramObjectEventArgs>();
+      qywe = new rVz.qVm();
+      oywc = new global::Events.WeakEvent<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>>();
+      jywN = new global::Events.WeakEvent<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.Repeater>>();
+      rywS = new rVz.qVm();
+      Eywn = new rVz.qVm();
+      TywU = new global::Events.WeakEvent<S2p.ValueEventArgs<System.ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>>();
+      OywY = new rVz.qVm();
+      ryw6 = new rVz.qVm();
+      // The three caches are keyed by point, each with a capacity of 1000.
+      Lytw = new Rln.bl0<global::Geometry.Vector2D, object>(1000, null, false);
+      nytt = new Rln.bl0<global::Geometry.Vector2D, YJv.oJ2>(1000, null, false);
+      Hyth = new Rln.bl0<global::Geometry.Vector2D, YJv.oJ2>(1000, null, false);
+      Kyty = new Jr9.brh<YJv.oJ2>();
+      yytT = new System.Collections.Generic.List<gxqi.Qxqy>();
+      wytB = new System.Collections.Generic.List<Vp0.Gpt>();
+      sytJ = new System.Collections.Generic.HashSet<Vp0.Gpt>();
+      qytO = pdN.Yd3.MaskHiddenObjects;
+      pytR = pdN.Yd3.MaskMasters;
+      eytx = pdN.Yd3.MaskDynamicPanels;
+      Syta = pdN.Yd3.MaskRepeaters;
+      Tyti = pdN.Yd3.MaskHyperlinks;
+      mytg = pdN.Yd3.MaskImageMaps;
+      PytP = pdN.Yd3.ShowFootnotes;
+      zytk = pdN.Yd3.ShowHalo;
+      uyt3 = pdN.Yd3.ShowBackgroundStyles;
+      cyt1 = new hF7.SameContainerObjectList();
+      uytK = pdN.Yd3.ShowRulers;
+      wytQ = pdN.Yd3.ShowGrid;
+      MytG = pdN.Yd3.GridDotColor;
+      EytE = pdN.Yd3.GridLineColor;
+      kytI = pdN.Yd3.GridStyle;
+      Mytl = pdN.Yd3.GridSize;
+      MytZ = pdN.Yd3.ShowPrintGuides;
+      vytC = pdN.Yd3.PrintGuideColor;
+      zytb = pdN.Yd3.ShowAdaptiveGuides;
+      oytD = pdN.Yd3.AdaptiveGuideColor;
+      Lyto = pdN.Yd3.ShowGlobalGuides;
+      Fyt8 = pdN.Yd3.ShowPageGuides;
+      bytd = pdN.Yd3.RenderGuidesInBack;
+      Xyt9 = pdN.Yd3.ShowGuideLocations;
+      LytH = pdN.Yd3.dJr;
+      mytF = pdN.Yd3.GlobalGuideColor;
+      aytV = pdN.Yd3.PageGuideColor;
+      Fyt5 = gxqi.Qxqy.rWyH;
+      FytS = new rVz.qVm();
+      Pyh8 = global::Geometry.Vector2D.NaN;
+      Qyhd = new rVz.qVm();
+      kyhV = global::Geometry.Vector2D.Zero;
+      Oyhf = new Jr9.brh<YJv.oJ2>();
+      // Zoom factors in ascending order, from 0.1 to 8.0 with 1.0 in the middle.
+      nyMh = new double[] { 0.1, 0.25, 0.5, 0.8, 1.0, 1.5, 2.0, 3.0, 4.0, 8.0 };
+      eyMM = new System.Collections.Generic.List<global::Quaratia.Events.SnapEvaluation.VerticalGuide>();
+      XyMy = new System.Collections.Generic.List<global::Quaratia.Events.SnapEvaluation.HorizontalGuide>();
+      xyM0 = new global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>();
+      Client = client;
+      DMjT(new HSE.EditorTools(this));
+      yywH = new gWb(this);
+      SywF = new WW6(this);
+      // The control is created hidden and added to mywd right after.
+      SywV = new GOm.vOw {
+        Visible = false
+      };
+      mywd.AddControl(SywV, true);
+      SetMaskAll(false);
+      SetEditable(true);
+      SetAllowsInteraction(true);
+      global::Quaratia.Events.SnapEvaluation.HorizontalOffset = pdN.Yd3.XJc;
+      global::Quaratia.Events.SnapEvaluation.VerticalOffset = pdN.Yd3.cJf;
+      global::Quaratia.Events.SnapEvaluation.PaddingEnabled = pdN.Yd3.VJF;
+      AMAp(5.0);
+    }
     static RMZ() {
       VxDz.txDm.oWct5B();
       // The canvas is 20000 by 20000 units; EyhS holds the auto-scroll steps (see rM68).

@@ -103,7 +103,7 @@ namespace zvV
         /// <summary>
         /// Variable choices stay in the lists; nothing is handed to the state when moving on.
         /// </summary>
-        public void OnNext()
+        public void CFwU()
         {
             //nothing to do in here
         }
