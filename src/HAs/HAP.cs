@@ -55,7 +55,7 @@ namespace HAs
 			/// </summary>
 			public override void qFmr()
 			{
-				if (EFdy())
+				if (IsExpanded())
 				{
 					GetTree().Collapse(this, true, true);
 				}

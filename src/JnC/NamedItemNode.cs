@@ -35,7 +35,7 @@ namespace JnC
         [System.Runtime.CompilerServices.SpecialName()]
         public override string gFmJ()
         {
-            if (this.EFdy()) {
+            if (this.IsExpanded()) {
                 return fraD.xraI.qESJ(64114);
             }
             return fraD.xraI.qESJ(64086);
@@ -49,7 +49,7 @@ namespace JnC
         
         public override void qFmr()
         {
-            if (this.EFdy()) {
+            if (this.IsExpanded()) {
                 // The expanded state alone picks the direction, so each call reverses the previous
                 // one.
                 this.GetTree().Collapse(((jVJ.OVo)(this)), true, true);

@@ -359,7 +359,7 @@ namespace KAKc
                 this.AddPathData(path.tAvu());
             }
 
-            this.Transform = new vMAf.qMAQ(transform, null);
+            this.Transform = new SvgImport.Transforms.MatrixTransform(transform, null);
         }
 
         /// <summary>

@@ -272,7 +272,7 @@ namespace SvgShapes
 			// shapes carry no attribute.
 			if (!matrix.UVKw())
 			{
-				dictionary[lLQ0.ELQe.ULf1(325720)] = vMAf.qMAQ.nMAv(matrix);
+				dictionary[lLQ0.ELQe.ULf1(325720)] = SvgImport.Transforms.MatrixTransform.FormatMatrix(matrix);
 			}
 		}
 

@@ -16,7 +16,7 @@ namespace bV0
 
         public bool GetOwnerFlag()
         {
-            return this.GetOwner().EFdy();
+            return this.GetOwner().IsExpanded();
         }
 
         public OwnedItem(jVJ.OVo owner)

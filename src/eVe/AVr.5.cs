@@ -283,7 +283,7 @@ namespace eVe {
       if (node.XHg()) {
         return;
       }
-      if (node.EFdy()) {
+      if (node.IsExpanded()) {
         return;
       }
       // Nodes that are not in mPA (hidden under a collapsed parent) are left unchanged.

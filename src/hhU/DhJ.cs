@@ -183,7 +183,7 @@ namespace hhU
 		[SpecialName]
 		public override bool nFwF()
 		{
-			if (!EFdy() || cFmS() || lH8())
+			if (!IsExpanded() || cFmS() || lH8())
 			{
 				return false;
 			}

@@ -49,7 +49,7 @@ namespace tSp
 
 			// If the reselected node is an expanded dynamic panel, its last child, the new state,
 			// is selected.
-			if (selectedNode is NSA.RSg && selectedNode.EFdy())
+			if (selectedNode is NSA.RSg && selectedNode.IsExpanded())
 			{
 				// select the last panel state of this dynamic panel after this edit
 				IjKB(FHt.jHD.Last<jVJ.OVo>(selectedNode.LHz()));
@@ -202,7 +202,7 @@ namespace tSp
 					continue;
 				}
 
-				if (node.EFdy())
+				if (node.IsExpanded())
 				{
 					expandedNodes.Add(node);
 				}
@@ -273,7 +273,7 @@ namespace tSp
 
 			var parent = fZq().OFmY();
 
-			if (!parent.EFdy())
+			if (!parent.IsExpanded())
 			{
 				// Collapsed ancestors are collected from the focused node upward until one has a
 				// visible index.
@@ -284,7 +284,7 @@ namespace tSp
 			{
 				parent = parent.OFmY();
 
-				if (!parent.EFdy())
+				if (!parent.IsExpanded())
 				{
 					ijT1.Add(parent);
 				}

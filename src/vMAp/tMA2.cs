@@ -8,7 +8,6 @@ using oMPPO;
 using oMPPS;
 using SvgImport.Transforms;
 using yMP3T;
-using vMAf;
 using lLQ0;
 using Quaratia.Import;
 using KABK;
@@ -304,7 +303,7 @@ namespace vMAp
             kVK3 rotation = dAPE.CreateRotation(cMMg, xAxis.Y / length, xAxis.X / length);
             SvgTransform.WriteCoordinates(element, cMMg, ELQe.ULf1(278312), ELQe.ULf1(278320));
             fM1T.FM1S(element, ELQe.ULf1(277290), radius);
-            fM1T.eM1l(element, ELQe.ULf1(525676), qMAQ.nMAv(rotation * item));
+            fM1T.eM1l(element, ELQe.ULf1(525676), SvgImport.Transforms.MatrixTransform.FormatMatrix(rotation * item));
             fM1T.eM1l(element, ELQe.ULf1(525598), ELQe.ULf1(525644));
             return YMMY(flag, element, ELQe.ULf1(525714));
         }

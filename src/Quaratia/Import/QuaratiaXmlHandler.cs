@@ -453,7 +453,7 @@ namespace Quaratia.Import
                     {
                         // A new transform object is built here, so the inherited instance shared
                         // with siblings is not modified.
-                        var z = new vMAf.qMAQ(d.Parent);
+                        var z = new SvgImport.Transforms.MatrixTransform(d.Parent);
                         z.Matrix = d.Matrix * global::Geometry.Matrix.eVKd(x, y);
                         d = z;
                     }
@@ -1084,7 +1084,7 @@ namespace Quaratia.Import
                     if (values.Length != 7)
                         throw new ArgumentException(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(520676) + part));
 
-                    transform = new vMAf.qMAQ(new double[]
+                    transform = new SvgImport.Transforms.MatrixTransform(new double[]
                     {
                         ParseNumber(values[1]), ParseNumber(values[2]), ParseNumber(values[3]),
                         ParseNumber(values[4]), ParseNumber(values[5]), ParseNumber(values[6])

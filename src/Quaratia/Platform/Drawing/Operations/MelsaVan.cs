@@ -15,7 +15,6 @@ using KAKc;
 using oMML;
 using SvgImport.Transforms;
 using ttR;
-using vMAf;
 using xAkA;
 using zAia;
 namespace Quaratia.Platform.Drawing.Operations
@@ -246,7 +245,7 @@ namespace Quaratia.Platform.Drawing.Operations.Lists
 				kVK3 onlyTranslation = offset.bVKh();
 				foreach (HAKN path in list)
 				{
-					path.VAKm(new qMAQ(onlyTranslation, (SvgTransform)null));
+					path.VAKm(new SvgImport.Transforms.MatrixTransform(onlyTranslation, (SvgTransform)null));
 				}
 			}
 			return list;
