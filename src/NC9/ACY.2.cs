@@ -38,6 +38,14 @@ namespace NC9
         }
 
         /// <summary>
+        /// Appends a row built from the given texts after the current last row.
+        /// </summary>
+        public AwM mYj0(params string[] texts)
+        {
+            return LYj8(texts, GridList.GetItemCount(), false);
+        }
+
+        /// <summary>
         /// Creates a row with one cell per text.
         /// </summary>
         private AwM DYjt(IEnumerable<string> texts, bool emphasized = false)

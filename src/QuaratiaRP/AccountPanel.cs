@@ -854,7 +854,7 @@ namespace QuaratiaRP
         {
             using (YVS5.dVSP scope = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetSignInRequestBusy), requestInProgress))
             {
-                IOGu.OOGS.HOGK(string.Format(lLQ0.ELQe.ULf1(191606), Sitemap.CloudServices.CloudServiceHttp.dOGL(), requestId), new Action<HttpWebRequest>(OnSignInResponse), true);
+                Networking.WebRequestRunner.Execute(string.Format(lLQ0.ELQe.ULf1(191606), Sitemap.CloudServices.CloudServiceHttp.dOGL(), requestId), new Action<HttpWebRequest>(OnSignInResponse), true);
             }
         }
 
@@ -862,7 +862,7 @@ namespace QuaratiaRP
         {
             using (YVS5.dVSP scope = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetLicenseRequestBusy), requestInProgress))
             {
-                IOGu.OOGS.HOGK(string.Format(lLQ0.ELQe.ULf1(191674), Sitemap.CloudServices.CloudServiceHttp.dOGL(), requestId), new Action<HttpWebRequest>(OnLicenseResponse), true);
+                Networking.WebRequestRunner.Execute(string.Format(lLQ0.ELQe.ULf1(191674), Sitemap.CloudServices.CloudServiceHttp.dOGL(), requestId), new Action<HttpWebRequest>(OnLicenseResponse), true);
             }
         }
 
@@ -901,7 +901,7 @@ namespace QuaratiaRP
                 global::Logging.Logger.cVzH(exception);
                 // Every exception is logged. Only the kinds this check picks out are rethrown; all
                 // others are swallowed so that polling continues.
-                if (IOGu.OOGS.YOGD(exception))
+                if (Networking.WebRequestRunner.IsProxyAuthenticationRequired(exception))
                 {
                     throw;
                 }
@@ -943,7 +943,7 @@ namespace QuaratiaRP
             catch (Exception exception)
             {
                 global::Logging.Logger.cVzH(exception);
-                if (IOGu.OOGS.YOGD(exception))
+                if (Networking.WebRequestRunner.IsProxyAuthenticationRequired(exception))
                 {
                     throw;
                 }

@@ -14,7 +14,6 @@ using EVXj;
 using Quaratia.Platform;
 using Quaratia.Platform.Configuration;
 using System.IO;
-using IOGu;
 
 namespace UserProfiles
 {
@@ -196,7 +195,7 @@ namespace UserProfiles
 		private static xAkT DownloadProfileImage(object url)
 		{
 			xAkT retVal = null;
-			OOGS.HOGK(url, new Action<HttpWebRequest>(request =>
+			Networking.WebRequestRunner.Execute(url, new Action<HttpWebRequest>(request =>
 			{
 				retVal = UserProfileInfo.ReadProfileImage(request);
 			}), false);

@@ -77,7 +77,7 @@ namespace ggJy
 			// not start a second one.
 			using (YVS5.dVSP pendingScope = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetRequestPending), requestPending))
 			{
-				IOGu.OOGS.HOGK($"{user.Host}api/v1/sso/authorize?requestId={requestId}", new Action<HttpWebRequest>(HandleAuthorizationResponse), true);
+				Networking.WebRequestRunner.Execute($"{user.Host}api/v1/sso/authorize?requestId={requestId}", new Action<HttpWebRequest>(HandleAuthorizationResponse), true);
 			}
 		}
 

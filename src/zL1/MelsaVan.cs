@@ -55,7 +55,7 @@ namespace zL1
                 SetUpdateInfo(null);
                 String responseStr = null;
                 String theirHash = null;
-                IOGu.OOGS.HOGK(FileHelpers.FileUtils.CombineUrl(new String[] { Sitemap.CloudServices.CloudServiceHttp.sOGH(), lLQ0.ELQe.ULf1(7562) }), delegate(HttpWebRequest webRequest)
+                Networking.WebRequestRunner.Execute(FileHelpers.FileUtils.CombineUrl(new String[] { Sitemap.CloudServices.CloudServiceHttp.sOGH(), lLQ0.ELQe.ULf1(7562) }), delegate(HttpWebRequest webRequest)
                 {
                     webRequest.Method = lLQ0.ELQe.ULf1(68400);
                     webRequest.ContentType = lLQ0.ELQe.ULf1(207596);

@@ -240,7 +240,7 @@ namespace Sitemap.CloudServices {
 			try {
 				parameters.Add(lLQ0.ELQe.ULf1(406946), lLQ0.ELQe.ULf1(406956));
 				parameters.Add(lLQ0.ELQe.ULf1(406978), CultureInfo.CurrentUICulture.Name);
-				IOGu.OOGS.HOGK(url, request => {
+				Networking.WebRequestRunner.Execute(url, request => {
 					retVal = PostForDictionary(request, parameters, files, update, cookieContainer);
 				}, true);
 			}
@@ -627,7 +627,7 @@ namespace Sitemap.CloudServices {
 				parameters[lLQ0.ELQe.ULf1(406946)] = lLQ0.ELQe.ULf1(406956);
 				parameters[lLQ0.ELQe.ULf1(406978)] = CultureInfo.CurrentUICulture.Name;
 				_ = DebugTools.DebugSettings.Switch14;
-				IOGu.OOGS.HOGK(url, request => {
+				Networking.WebRequestRunner.Execute(url, request => {
 					retVal = PostAndDeserialize<TOut>(request, parameters, files, update, null, logPost, fileStore);
 				}, allowRetry);
 				_ = DebugTools.DebugSettings.Switch14;
@@ -669,7 +669,7 @@ namespace Sitemap.CloudServices {
 			string path = (string)destPath;
 			try {
 				_ = DebugTools.DebugSettings.Switch14;
-				IOGu.OOGS.HOGK(address, request => {
+				Networking.WebRequestRunner.Execute(address, request => {
 					request.ReadWriteTimeout = readWriteTimeout;
 					if (cookie != null) {
 						request.CookieContainer = cookie;
@@ -761,7 +761,7 @@ namespace Sitemap.CloudServices {
 			do {
 				try {
 					_ = DebugTools.DebugSettings.Switch14;
-					IOGu.OOGS.HOGK(address, request => {
+					Networking.WebRequestRunner.Execute(address, request => {
 						if (login != null) {
 							request.Headers.Add(lLQ0.ELQe.ULf1(546160), login.Token);
 						}

@@ -318,7 +318,7 @@ namespace Quaratia.RP.Types.Envelopes
                 // the time of the call, not at the time it is sent.
                 System.Threading.Tasks.Task.Run(() =>
                 {
-                    IOGu.OOGS.HOGK(Sitemap.CloudServices.CloudServiceHttp.eOGj(), (HttpWebRequest webRequest) =>
+                    Networking.WebRequestRunner.Execute(Sitemap.CloudServices.CloudServiceHttp.eOGj(), (HttpWebRequest webRequest) =>
                     {
                         WriteRequest(webRequest, info);
                     }, false);
@@ -390,7 +390,7 @@ namespace Quaratia.RP.Types.Envelopes
                 info.EventType = recheck ? (lLQ0.ELQe.ULf1(393894)): (lLQ0.ELQe.ULf1(393870)); 
                 System.Threading.Tasks.Task.Run(() =>
                 {
-                    IOGu.OOGS.HOGK(Sitemap.CloudServices.CloudServiceHttp.eOGj(), (HttpWebRequest webRequest) => {
+                    Networking.WebRequestRunner.Execute(Sitemap.CloudServices.CloudServiceHttp.eOGj(), (HttpWebRequest webRequest) => {
                         WriteRequest(webRequest, info);
                     }, false);
                 });
@@ -422,7 +422,7 @@ namespace Quaratia.RP.Types.Envelopes
                 // The logIn argument is carried in DoSignInCreate.
                 info.DoSignInCreate = logIn;
                 System.Threading.Tasks.Task.Run(() => {
-                    IOGu.OOGS.HOGK( Sitemap.CloudServices.CloudServiceHttp.eOGj(), (HttpWebRequest webRequest) =>
+                    Networking.WebRequestRunner.Execute( Sitemap.CloudServices.CloudServiceHttp.eOGj(), (HttpWebRequest webRequest) =>
                     {
                         WriteRequest(webRequest, info);
                     }, false);
