@@ -96,15 +96,15 @@ namespace JSQuery
 		public static string ToBoxShadow(this object shadow, bool inset, double opacity) => ((!((VrxX.brxf)shadow).On) ? "none" : hUM.aUs.p2YG("{0} {1} {2} {3} {4}{5}", new object[] { ((VrxX.brxf)shadow).OffsetX, ((VrxX.brxf)shadow).OffsetY, ((VrxX.brxf)shadow).BlurRadius, ((VrxX.brxf)shadow).Spread, ((VrxX.brxf)shadow).Color.hnQI(opacity).ToRgba(), (inset ? " inset" : "") }));
 
 		/// <summary>
-		/// Any repeat mode other than the three listed, including Stretch, Fit and Fill, maps to
+		/// Any repeat mode other than the three listed, including Stretch, StretchCover and StretchContain, maps to
 		/// "no-repeat".
 		/// </summary>
-		public static string ToBackgroundRepeat(this Quaratia.Platform.ImageRepeat repeat) => ((repeat == ImageRepeat.RepeatAll) ? "repeat" : ((repeat != ImageRepeat.RepeatHorizontally) ? ((repeat == ImageRepeat.RepeatVertically) ? "repeat-y" : "no-repeat") : "repeat-x"));
+		public static string ToBackgroundRepeat(this Quaratia.Platform.ImageRepeat repeat) => ((repeat == ImageRepeat.Repeat) ? "repeat" : ((repeat != ImageRepeat.RepeatX) ? ((repeat == ImageRepeat.RepeatY) ? "repeat-y" : "no-repeat") : "repeat-x"));
 
 		/// <summary>
-		/// Modes other than Stretch, Fit and Fill yield an empty string.
+		/// Modes other than Stretch, StretchCover and StretchContain yield an empty string.
 		/// </summary>
-		public static string ToImageFillMode(this Quaratia.Platform.ImageRepeat repeat) => ((repeat == ImageRepeat.Stretch) ? "fill" : ((repeat != ImageRepeat.Fit) ? ((repeat != ImageRepeat.Fill) ? "" : "repeatY 100px") : "repeatX 100px"));
+		public static string ToImageFillMode(this Quaratia.Platform.ImageRepeat repeat) => ((repeat == ImageRepeat.Stretch) ? "fill" : ((repeat != ImageRepeat.StretchCover) ? ((repeat != ImageRepeat.StretchContain) ? "" : "repeatY 100px") : "repeatX 100px"));
 
 		/// <summary>
 		/// P2UK picks text-align for the property. Every other property gets a vertical keyword.

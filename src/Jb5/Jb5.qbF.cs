@@ -367,7 +367,7 @@ namespace Jb5
 				return;
 			}
 			// With the checked modifier state active, keys are left alone so shortcuts still work.
-			if (Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.l2mv(B7o.O78.jq5V().TFR2()))
+			if (Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.HasAlt(B7o.O78.jq5V().TFR2()))
 			{
 				return;
 			}

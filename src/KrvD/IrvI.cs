@@ -197,11 +197,11 @@ namespace KrvD
             {
                 text = text + xraI.qESJ(559010);
             }
-            if (KeyExtensions.a2mH(key))
+            if (KeyExtensions.HasShift(key))
             {
                 text = text + xraI.qESJ(559024);
             }
-            if (KeyExtensions.l2mv(key))
+            if (KeyExtensions.HasAlt(key))
             {
                 text = text + xraI.qESJ(559040);
             }

@@ -289,7 +289,7 @@ namespace NC9
             LYGB(true);
             // When mYGF() holds, the modifier test on the current keys passes and a row is already
             // selected, the click goes straight to CYO3 instead of changing the selection.
-            if (mYGF() && KeyExtensions.a2mH(O78.jq5V().TFR2()) && YYOY() != null)
+            if (mYGF() && KeyExtensions.HasShift(O78.jq5V().TFR2()) && YYOY() != null)
             {
                 CYO3(cell);
                 return;

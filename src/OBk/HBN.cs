@@ -540,16 +540,16 @@ namespace OBk
                 case ImageRepeat.Repeat:
                     repeat = wxDc.FxDB.bJku(316768);
                     break;
-                case ImageRepeat.RepeatHorizontal:
+                case ImageRepeat.RepeatX:
                     repeat = wxDc.FxDB.bJku(316728);
                     break;
-                case ImageRepeat.RepeatVertical:
+                case ImageRepeat.RepeatY:
                     repeat = wxDc.FxDB.bJku(316748);
                     break;
-                case ImageRepeat.StretchToCover:
+                case ImageRepeat.StretchCover:
                     ScaleImageSize(bounds, shape.Image.Size, true, out width, out height);
                     break;
-                case ImageRepeat.StretchToFit:
+                case ImageRepeat.StretchContain:
                     ScaleImageSize(bounds, shape.Image.Size, false, out width, out height);
                     break;
                 case ImageRepeat.Stretch:

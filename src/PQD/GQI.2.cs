@@ -296,7 +296,7 @@ namespace PQD
                 // the key itself.
                 case AxKeys.Cancel | AxKeys.Back:
                 case AxKeys.Cancel | AxKeys.Back | AxKeys.Shift:
-                    if (qOqM(Dix.KeyExtensions.a2mH(key)))
+                    if (qOqM(Dix.KeyExtensions.HasShift(key)))
                     {
                         return true;
                     }

@@ -147,7 +147,7 @@ namespace SpecGeneration
         {
             switch (repeat)
             {
-                case ImageRepeat.RepeatXY:
+                case ImageRepeat.Repeat:
                     return "repeat";
                 case ImageRepeat.RepeatX:
                     return "repeat-x";

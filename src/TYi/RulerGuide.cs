@@ -224,9 +224,9 @@ namespace TYi {
         if (view != null) {
           this.viewId = view.Id;
         } else {
-          // An unresolved legacy view hands the guide to its collection, so SetCollection must
+          // An unresolved legacy view drops the guide from its collection, so SetCollection must
           // have been called before loading completes.
-          this.GetCollection().u01s(this);
+          this.GetCollection().RemoveRulerGuide(this);
         }
       }
 

@@ -26,7 +26,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using UfB;
-using vjg;
 using Platform.Versioning;
 using Storage;
 using xiV;
@@ -151,25 +150,25 @@ namespace Tjk
       this.Save((Func<string, bool>) null);
     }
 
-    public Stream Create(rz2 pkg) => this.Create(ljS.dYwq(pkg));
+    public Stream Create(rz2 pkg) => this.Create(mjn.ProjectFileQueryRequest.FromProject(pkg));
 
     public Stream Create(
       Guid pkgId = default (Guid),
       Guid subPkgId = default (Guid),
       string tag = null)
     {
-      return this.Create(ljS.eYwg(pkgId, subPkgId, tag));
+      return this.Create(mjn.ProjectFileQueryRequest.Create(pkgId, subPkgId, tag));
     }
 
     /// <summary>
     /// With saveTo8 set, writes go to libraryStore, which is only assigned inside mYwP or HYwW
     /// scopes. Without saveTo8 they go to the package.
     /// </summary>
-    public Stream Create(ljS key)
+    public Stream Create(mjn.ProjectFileQueryRequest key)
     {
       if (!RjA.hYMO())
-        return this.lYMu().MF6q(key.EYwY(), null);
-      return this.libraryStore.Create(key.JYwe(), null);
+        return this.lYMu().MF6q(key.ToPath(), null);
+      return this.libraryStore.Create(key.ProjectFileExtension, null);
     }
 
     public void Delete(Guid pkgId, Guid? subPkgId = null)
@@ -181,7 +180,7 @@ namespace Tjk
       this.lYMu().Delete(paths, true);
     }
 
-    public void Delete(ljS key) => this.lYMu().Delete(key.EYwY().Path, false);
+    public void Delete(mjn.ProjectFileQueryRequest key) => this.lYMu().Delete(key.ToPath().Path, false);
 
     /// <summary>
     /// Read mode closes only the reader. Otherwise the package is disposed before its temporary
@@ -200,21 +199,21 @@ namespace Tjk
       FileHelper.DeleteDirectory(this.GetProjectDir());
     }
 
-    public bool kYwF(Guid pkgId, Guid subPkgId = default (Guid)) => this.lYMu().H2F4(ljS.eYwg(pkgId, subPkgId, xraI.qESJ(214878)).EYwY());
+    public bool kYwF(Guid pkgId, Guid subPkgId = default (Guid)) => this.lYMu().H2F4(mjn.ProjectFileQueryRequest.Create(pkgId, subPkgId, xraI.qESJ(214878)).ToPath());
 
-    public static FileKey UYwS(object key) => ((ljS) key).EYwY();
+    public static FileKey UYwS(object key) => ((mjn.ProjectFileQueryRequest) key).ToPath();
 
-    public static FileKey FYw5(Guid pkgId = default (Guid), Guid subPkgId = default (Guid), string tag = null) => RjA.UYwS((object) ljS.eYwg(pkgId, subPkgId, tag));
+    public static FileKey FYw5(Guid pkgId = default (Guid), Guid subPkgId = default (Guid), string tag = null) => RjA.UYwS((object) mjn.ProjectFileQueryRequest.Create(pkgId, subPkgId, tag));
 
-    public Stream pYwy(ljS key) => this.uYMF().BF6H(RjA.UYwS((object) key));
+    public Stream pYwy(mjn.ProjectFileQueryRequest key) => this.uYMF().BF6H(RjA.UYwS((object) key));
 
-    public IEnumerable<ljS> jYwJ(Guid pkgId) => jHD.Select<FileKey, ljS>((IEnumerable<FileKey>) this.uYMF().LF6X(pkgId), new VHP<FileKey, ljS>(x => (ljS) x));
+    public IEnumerable<mjn.ProjectFileQueryRequest> jYwJ(Guid pkgId) => jHD.Select<FileKey, mjn.ProjectFileQueryRequest>((IEnumerable<FileKey>) this.uYMF().LF6X(pkgId), new VHP<FileKey, mjn.ProjectFileQueryRequest>(x => (mjn.ProjectFileQueryRequest) x));
 
-    public IEnumerable<ljS> BYw4()
+    public IEnumerable<mjn.ProjectFileQueryRequest> BYw4()
     {
-      IEnumerable<ljS> keys = jHD.Select<FileKey, ljS>(this.lYMu().X2FH(), new VHP<FileKey, ljS>(x => (ljS) x));
-      VHP<ljS, bool> filter = new VHP<ljS, bool>(key => jHD.D21i<string>(RjA.RootPartNames, key.JYwe()) || key.JYwe().EndsWith(xraI.qESJ(202044)));
-      foreach (ljS key in jHD.G2Em<ljS>(keys, filter))
+      IEnumerable<mjn.ProjectFileQueryRequest> keys = jHD.Select<FileKey, mjn.ProjectFileQueryRequest>(this.lYMu().X2FH(), new VHP<FileKey, mjn.ProjectFileQueryRequest>(x => (mjn.ProjectFileQueryRequest) x));
+      VHP<mjn.ProjectFileQueryRequest, bool> filter = new VHP<mjn.ProjectFileQueryRequest, bool>(key => jHD.D21i<string>(RjA.RootPartNames, key.ProjectFileExtension) || key.ProjectFileExtension.EndsWith(xraI.qESJ(202044)));
+      foreach (mjn.ProjectFileQueryRequest key in jHD.G2Em<mjn.ProjectFileQueryRequest>(keys, filter))
         yield return key;
     }
 
@@ -231,7 +230,7 @@ namespace Tjk
       }
     }
 
-    public IEnumerable<ljS> vYwk(
+    public IEnumerable<mjn.ProjectFileQueryRequest> vYwk(
       Guid pkgId = default (Guid),
       Guid subPkgId = default (Guid),
       string tag = null)
@@ -245,7 +244,7 @@ namespace Tjk
         if (pkgId != Guid.Empty && jfJ.Path[0] == pkgKey
           || subPkgId != Guid.Empty && jfJ.Path.Length > 1 && jfJ.Path[1] == subPkgKey
           || tag != null && jfJ.Path[jfJ.Path.Length - 1] == tag)
-          yield return (ljS) jfJ.Path;
+          yield return (mjn.ProjectFileQueryRequest) jfJ.Path;
       }
     }
 
@@ -266,7 +265,7 @@ namespace Tjk
 
     private IEnumerable<FileKey> GetAllKeys() => !this.gYMi() ? (IEnumerable<FileKey>) this.lYMu().X2FH() : (IEnumerable<FileKey>) this.aYMQ.A2Rj();
 
-    public IEnumerable<ljS> MYws() => jHD.Select<FileKey, ljS>(this.GetAllKeys(), new VHP<FileKey, ljS>(x => (ljS) x));
+    public IEnumerable<mjn.ProjectFileQueryRequest> MYws() => jHD.Select<FileKey, mjn.ProjectFileQueryRequest>(this.GetAllKeys(), new VHP<FileKey, mjn.ProjectFileQueryRequest>(x => (mjn.ProjectFileQueryRequest) x));
 
     public IEnumerable<string> tYwx() => this.gYMi() ? (IEnumerable<string>) this.aYMQ.Root.children.Keys : (IEnumerable<string>) this.lYMu().Groups.Keys;
 
@@ -332,7 +331,7 @@ namespace Tjk
     {
       using (FileStream fileStream = file.Open(FileMode.Open))
       {
-        using (Stream stream = this.Create(ljS.eYwg(parentId != Guid.Empty ? parentId : folderId, parentId != Guid.Empty ? folderId : Guid.Empty, ((FileSystemInfo) file).Name)))
+        using (Stream stream = this.Create(mjn.ProjectFileQueryRequest.Create(parentId != Guid.Empty ? parentId : folderId, parentId != Guid.Empty ? folderId : Guid.Empty, ((FileSystemInfo) file).Name)))
           ((Stream) fileStream).CopyTo(stream);
       }
     }
@@ -610,16 +609,16 @@ namespace Tjk
             {
               if (source1.Contains(xraI.qESJ(202044)))
               {
-                ljS key = new ljS();
-                key.rYw1(source1);
-                using (Stream destination = sf9.b2ys(target.MF6q(key.EYwY(), null)))
+                mjn.ProjectFileQueryRequest key = new mjn.ProjectFileQueryRequest();
+                key.ProjectFileExtension = source1;
+                using (Stream destination = sf9.b2ys(target.MF6q(key.ToPath(), null)))
                   stream1.CopyTo(destination);
               }
               else if (source1 == xraI.qESJ(399566))
               {
-                ljS key = new ljS();
-                key.rYw1(xraI.qESJ(223500));
-                using (Stream destination = sf9.b2ys(target.MF6q(key.EYwY(), null)))
+                mjn.ProjectFileQueryRequest key = new mjn.ProjectFileQueryRequest();
+                key.ProjectFileExtension = xraI.qESJ(223500);
+                using (Stream destination = sf9.b2ys(target.MF6q(key.ToPath(), null)))
                   stream1.CopyTo(destination);
               }
               else
@@ -679,17 +678,17 @@ namespace Tjk
         {
           using (TrNB entry = ((DataArchive) store).Open(current))
           {
-            ljS key = new ljS();
+            mjn.ProjectFileQueryRequest key = new mjn.ProjectFileQueryRequest();
             key.PackageId = pkgId;
             key.SubPackageId = subPkgId;
             if ((string) folder == RjA.ResourcesTag)
             {
               key.PackageId = Guid.Empty;
-              key.rYw1(RjA.ResourcesTag);
+              key.ProjectFileExtension = RjA.ResourcesTag;
             }
             else
-              key.rYw1(RjA.GetPartTag((object) current, folder));
-            Stream destination = ((If0) target).MF6q(key.EYwY(), null);
+              key.ProjectFileExtension = RjA.GetPartTag((object) current, folder);
+            Stream destination = ((If0) target).MF6q(key.ToPath(), null);
             if (current == xraI.qESJ(214878))
               destination = sf9.b2ys(destination);
             using (destination)

@@ -917,11 +917,11 @@ namespace AkN
             {
                 text = text + global::fraD.xraI.qESJ(90100);
             }
-            if (global::Dix.KeyExtensions.l2mv(keys))
+            if (global::Dix.KeyExtensions.HasAlt(keys))
             {
                 text = AppendKeyPart(text, global::fraD.xraI.qESJ(90112));
             }
-            if (global::Dix.KeyExtensions.a2mH(keys))
+            if (global::Dix.KeyExtensions.HasShift(keys))
             {
                 text = AppendKeyPart(text, global::fraD.xraI.qESJ(90122));
             }
@@ -1021,17 +1021,17 @@ namespace AkN
             {
                 return true;
             }
-            if (!global::Dix.KeyExtensions.l2mv(previous) && global::Dix.KeyExtensions.l2mv(current))
+            if (!global::Dix.KeyExtensions.HasAlt(previous) && global::Dix.KeyExtensions.HasAlt(current))
             {
                 return true;
             }
             // Alt already present means no change is reported for Alt, even though Ctrl and Shift
             // were checked first.
-            if (global::Dix.KeyExtensions.a2mH(previous))
+            if (global::Dix.KeyExtensions.HasShift(previous))
             {
                 return false;
             }
-            return global::Dix.KeyExtensions.a2mH(current);
+            return global::Dix.KeyExtensions.HasShift(current);
         }
 
         private global::J9E.k9T GetDefaultPath(global::Quaratia.Client.Interaction.ReadValueOperation operation)

@@ -410,7 +410,7 @@ namespace eVe
 					return;
 				}
 				// Shift-range needs an anchor or an existing selection to start from.
-				if (KeyExtensions.a2mH(O78.jq5V().TFR2()) && (this.jZo() != null || jHD.F2en<Guid>(this.JZ1())))
+				if (KeyExtensions.HasShift(O78.jq5V().TFR2()) && (this.jZo() != null || jHD.F2en<Guid>(this.JZ1())))
 				{
 					this.Lfv(item);
 					return;

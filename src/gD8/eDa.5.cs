@@ -9,7 +9,6 @@ namespace gD8
   using Kdn;
   using mjn;
   using UfB;
-  using vjg;
 
   public partial class eDa : hryb, IDisposable
   {
@@ -52,14 +51,14 @@ namespace gD8
     /// <summary>
     /// Objects from every document come first, then those from the shared library.
     /// </summary>
-    private IEnumerable<ljS> EnumerateObjects()
+    private IEnumerable<mjn.ProjectFileQueryRequest> EnumerateObjects()
     {
       foreach (Guid documentId in this.Qgok())
       {
-        foreach (ljS item in this.DocPackage.jYwJ(documentId))
+        foreach (mjn.ProjectFileQueryRequest item in this.DocPackage.jYwJ(documentId))
           yield return item;
       }
-      foreach (ljS item in this.DocPackage.BYw4())
+      foreach (mjn.ProjectFileQueryRequest item in this.DocPackage.BYw4())
         yield return item;
     }
   }

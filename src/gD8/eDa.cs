@@ -167,7 +167,7 @@ public partial class eDa
 					{
 						foreach (var packageEntry in Uqc7.DocPackage.jYwJ(packageId))
 						{
-							var packagePath = packageEntry.EYwY().Path;
+							var packagePath = packageEntry.ToPath().Path;
 							var projectPath = Aj8.tja.BYHY(packagePath);
 
 							var packageWriteTime = Uqc7.DocPackage.lYMu().b2FA(packagePath);
@@ -243,7 +243,7 @@ public partial class eDa
 			{
 				foreach (var packageEntry in Uqc7.Sgos())
 				{
-					var projectPath = Aj8.tja.BYHY(packageEntry.EYwY().Path);
+					var projectPath = Aj8.tja.BYHY(packageEntry.ToPath().Path);
 					// The design document is recognised by its last path segment being pqnz.
 					if (skipDesignDocument && projectPath[^1] == pqnz)
 						continue;
@@ -331,7 +331,7 @@ public partial class eDa
 			{
 				foreach (var packageEntry in Uqc7.Sgos())
 				{
-					var projectPath = Aj8.tja.BYHY(packageEntry.EYwY().Path);
+					var projectPath = Aj8.tja.BYHY(packageEntry.ToPath().Path);
 					using var packageStream = Uqc7.DocPackage.pYwy(packageEntry);
 					using var projectStream = Eqns().U2FR(projectPath, null);
 					packageStream.CopyTo(projectStream);
@@ -342,7 +342,7 @@ public partial class eDa
 			{
 				// The design document entry is looked up with empty package and item ids and the
 				// name pqnz.
-				using var designDocumentStream = Uqc7.DocPackage.pYwy(vjg.ljS.eYwg(Guid.Empty, Guid.Empty, pqnz));
+				using var designDocumentStream = Uqc7.DocPackage.pYwy(mjn.ProjectFileQueryRequest.Create(Guid.Empty, Guid.Empty, pqnz));
 				using var projectStream = Eqns().U2FR(path, null);
 				designDocumentStream.CopyTo(projectStream);
 			}

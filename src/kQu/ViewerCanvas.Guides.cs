@@ -413,7 +413,7 @@ namespace kQu
                 {
                     return;
                 }
-                if (Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2()))
+                if (Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.HasShift(B7o.O78.jq5V().TFR2()))
                 {
                     owner.AddToSelection(new List<u8Q>
                     {

@@ -267,7 +267,7 @@ namespace sQP {
 
             // Aspect locking applies only to corner handles; edge handles change a single axis
             // freely.
-            if (Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2())
+            if (Dix.KeyExtensions.HasShift(B7o.O78.jq5V().TFR2())
                 && (handle == Position.TopLeft || handle == Position.TopRight || handle == Position.BottomRight || handle == Position.BottomLeft))
             {
                 double width = l50.i5Q.wqR9(handle) ? point.X - bounds.X : bounds.Right - point.X;

@@ -129,7 +129,7 @@ namespace sQP
                 || position == Quaratia.Platform.Position.TopLeft
                 || position == Quaratia.Platform.Position.TopRight
                 || position == Quaratia.Platform.Position.BottomRight;
-            if (isCorner && Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2()))
+            if (isCorner && Dix.KeyExtensions.HasShift(B7o.O78.jq5V().TFR2()))
             {
                 // The ratio is taken from the starting rectangle, so the proportion stays fixed
                 // across the whole drag.

@@ -352,7 +352,7 @@ namespace sQP
             double dy = e.VqS9();
             // Under this modifier the axes are swapped, so vertical wheel input scrolls
             // horizontally.
-            if (Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2()))
+            if (Dix.KeyExtensions.HasShift(B7o.O78.jq5V().TFR2()))
             {
                 dx = e.VqS9();
                 dy = e.WqSU();

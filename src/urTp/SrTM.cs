@@ -14,7 +14,7 @@ namespace urTp
         /// 二维图形相关
         /// </summary>
         private static OrTQ.QrTm direct2D;
-        private static jrTR.SrTY thirdResources;
+        private static Rendering.DxgiFactoryProvider thirdResources;
         private static OrTi.TrTX fourthResources;
         private static ErEp.TrEM fifthResources;
         [System.Runtime.CompilerServices.SpecialName]
@@ -38,14 +38,14 @@ namespace urTp
             direct2D = (OrTQ.QrTm)value;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public static jrTR.SrTY NIIq()
+        public static Rendering.DxgiFactoryProvider NIIq()
         {
             return thirdResources;
         }
         [System.Runtime.CompilerServices.SpecialName]
         private static void SetThirdResources(object value)
         {
-            thirdResources = (jrTR.SrTY)value;
+            thirdResources = (Rendering.DxgiFactoryProvider)value;
         }
         [System.Runtime.CompilerServices.SpecialName]
         public static OrTi.TrTX JIIc()
@@ -76,7 +76,7 @@ namespace urTp
             // The Direct2D factory is built second; nothing here makes it depend on the Direct3D
             // object, so the order only matters inside the constructors themselves.
             SetDirect2D(new OrTQ.QrTm());
-            SetThirdResources(new jrTR.SrTY());
+            SetThirdResources(new Rendering.DxgiFactoryProvider());
             SetFourthResources(new OrTi.TrTX());
             SetFifthResources(new ErEp.TrEM());
         }

@@ -160,8 +160,8 @@ public static partial class DRk {
             // Either of the two checks sets the first modifier flag, so both key variants produce
             // the same output.
             writer.w2iP(fraD.xraI.qESJ(90100), Dix.KeyExtensions.HasControl(expr.Keys) || Dix.KeyExtensions.HasMacControl(expr.Keys), false);
-            writer.w2iP(fraD.xraI.qESJ(90112), Dix.KeyExtensions.l2mv(expr.Keys), false);
-            writer.w2iP(fraD.xraI.qESJ(90122), Dix.KeyExtensions.a2mH(expr.Keys), false);
+            writer.w2iP(fraD.xraI.qESJ(90112), Dix.KeyExtensions.HasAlt(expr.Keys), false);
+            writer.w2iP(fraD.xraI.qESJ(90122), Dix.KeyExtensions.HasShift(expr.Keys), false);
         }
         finally {
             scope.Dispose();

@@ -121,7 +121,7 @@ namespace MelsaVan.GenericCollection
             if (HFdY())
                 return;
 
-            bool useSelection = mYGF() && Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2());
+            bool useSelection = mYGF() && Dix.KeyExtensions.HasShift(B7o.O78.jq5V().TFR2());
             Kdn.rdV<int, int> selection = default(Kdn.rdV<int, int>);
             if (useSelection)
                 selection = kY2m.Cc8n();

@@ -168,7 +168,7 @@ namespace sQP
         {
             xGB2();
             DrxM.prxs bounds = lG8g();
-            bool constrain = Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2());
+            bool constrain = Dix.KeyExtensions.HasShift(B7o.O78.jq5V().TFR2());
             // When snapping is off or suppressed the location is only rounded to whole units, then
             // axis locked, and any snap state is cleared.
             if (B7o.O78.jq5V().gFR4(B7o.O78.tqy7().yFAY()) || !(SnapToGrid || SnapToGuides || SnapToObjects))

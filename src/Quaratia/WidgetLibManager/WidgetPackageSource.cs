@@ -339,7 +339,7 @@ namespace gD8
             {
                 foreach (MzC.xzO widget in widgets)
                 {
-                    foreach (vjg.ljS blob in FHt.jHD.c2ed<vjg.ljS>(DocPackage.vYwk(widget.PackageId, default(Guid), null)))
+                    foreach (mjn.ProjectFileQueryRequest blob in FHt.jHD.c2ed<mjn.ProjectFileQueryRequest>(DocPackage.vYwk(widget.PackageId, default(Guid), null)))
                     {
                         using (Stream outStream = DocPackage.pYwy(blob))
                         {
@@ -349,7 +349,7 @@ namespace gD8
                                 // "N" format gives 32 hex digits with no hyphens, so the ids never
                                 // contain '~' or '.'. UpdateWidgets removes the dots and splits on
                                 // '~' to get the three parts back.
-                                string fileName = string.Concat(blob.PackageId.ToString("N"), "~", blob.SubPackageId.ToString("N"), "~", blob.JYwe(), ".");
+                                string fileName = string.Concat(blob.PackageId.ToString("N"), "~", blob.SubPackageId.ToString("N"), "~", blob.ProjectFileExtension, ".");
 
                                 // File.Create overwrites an export left from an earlier save of
                                 // the same blob.

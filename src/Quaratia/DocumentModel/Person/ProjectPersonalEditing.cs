@@ -97,7 +97,7 @@ namespace gD8
             if (!useTeamSettings)
             {
                 var storage = DocPackage;
-                Stream source = storage.pYwy(vjg.ljS.eYwg(Guid.Empty, Guid.Empty, fraD.xraI.qESJ(223500)));
+                Stream source = storage.pYwy(mjn.ProjectFileQueryRequest.Create(Guid.Empty, Guid.Empty, fraD.xraI.qESJ(223500)));
                 // No stored entry yields fresh default settings rather than an error.
                 if (source == null)
                 {
@@ -277,7 +277,7 @@ namespace gD8
                 {
                     foreach (MzC.xzO package in packages)
                     {
-                        var entries = FHt.jHD.c2ed<vjg.ljS>(source.DocPackage.vYwk(package.PackageId, Guid.Empty, null));
+                        var entries = FHt.jHD.c2ed<mjn.ProjectFileQueryRequest>(source.DocPackage.vYwk(package.PackageId, Guid.Empty, null));
                         foreach (var entry in entries)
                         {
                             var target = entry;
@@ -293,7 +293,7 @@ namespace gD8
                                 // Only entries whose type matches that constant and that JghW
                                 // accepts are deserialised to remap ids; all others are copied
                                 // byte for byte.
-                                if (entry.JYwe() == fraD.xraI.qESJ(214878) && JghW(input))
+                                if (entry.ProjectFileExtension == fraD.xraI.qESJ(214878) && JghW(input))
                                 {
                                     using (Stream reader = HfI.sf9.F2yx(input))
                                     using (Stream writer = HfI.sf9.b2ys(DocPackage.Create(target)))

@@ -472,7 +472,7 @@ namespace Quaratia.Widgets.Chrome
                 return;
             // Keys pressed while either of these modifier checks holds are left to the tree and
             // not treated as typed text.
-            if (Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.l2mv(B7o.O78.jq5V().TFR2()))
+            if (Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.HasAlt(B7o.O78.jq5V().TFR2()))
                 return;
             var ch = args.XqFC();
             // Only printable input starts a search. Control keys and whitespace stay with the

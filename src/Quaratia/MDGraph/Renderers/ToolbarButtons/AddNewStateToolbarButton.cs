@@ -35,7 +35,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
         {
             if (DCSr())
             {
-                Editor.mMUh(DynamicPanelStatesEdit.AddStateForPanel(Editor.zMzx()), true);
+                Editor.mMUh(DynamicPanelStatesEdit.GetAddNewPanelState(Editor.zMzx()), true);
                 Editor.ClearSelection(false, false);
                 Editor.eM6m(zgc.Last(Editor.zMzx().PanelDiagrams), null);
             }
