@@ -163,7 +163,7 @@ namespace bp5
 				}
 				Size = new xrnm.wrnp(System.Math.Max(SOHS.zYR6().Width, 210.0), System.Math.Min(NOHy.cZk() + extraHeight, 400));
 				SOHS.Show();
-				TOH5.fFNS();
+				TOH5.TakeFocus();
 			}
 
 			public void MOHe(bool clearSelection = false)

@@ -162,7 +162,7 @@ namespace Lhv
                 return;
             }
 
-            var conns = (from conn in Quaratia.DocumentModel.Objects.ConnEdit.GetConnsForObj(Lvy2, obj)
+            var conns = (from conn in Quaratia.DocumentModel.Objects.ConnEdit.yylB(Lvy2, obj)
                          select conn).ToList();
 
             // Every connector of the object is queued for segment reset, even one that yvy8 skips

@@ -432,7 +432,7 @@ namespace OBk
         /// gives scales 2 and 4: cover gives 400x200, fit gives 200x100. Results are truncated to
         /// whole numbers. A zero image dimension gives an infinite or NaN scale.
         /// </summary>
-        private static void ScaleImageSize(Qxqy bounds, UxuM imageSize, bool cover, out int width, out int height)
+        private static void ScaleImageSize(Qxqy bounds, global::Geometry.Size2D imageSize, bool cover, out int width, out int height)
         {
             double horizontalScale = bounds.Width / imageSize.Width;
             double verticalScale = bounds.Height / imageSize.Height;

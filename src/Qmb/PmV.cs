@@ -124,10 +124,10 @@ namespace Qmb
 	     }
 	    }  
 		
-	    public override void fFNS()
+	    public override void TakeFocus()
 	    {
-	     base.fFNS();
-	     // Focus starts on the first cell whenever fFNS runs, replacing the (-1, -1) set in the
+	     base.TakeFocus();
+	     // Focus starts on the first cell whenever TakeFocus runs, replacing the (-1, -1) set in the
 	     // constructor.
 	     this.zGT2 = (0, 0);
 	    }

@@ -71,7 +71,7 @@ namespace SA4
             // The popup is shown before the field call, so the field is already on screen when it
             // runs.
             _popup.Show();
-            _searchField.fFNS();
+            _searchField.TakeFocus();
         }
 
         protected internal override void YFvo(P7V.y7K a)

@@ -184,7 +184,7 @@ namespace txJ
 
 		public void Focus()
 		{
-			Kju3.fFNS();
+			Kju3.TakeFocus();
 		}
 
 		private void OnClientNotification(object sender, d51 e)
@@ -296,12 +296,12 @@ namespace YxH
 			owner.Update();
 		}
 
-		public override void fFNS()
+		public override void TakeFocus()
 		{
 			Jny.uxz uxz = YYUQ(0) as Jny.uxz;
 			if (uxz != null)
 			{
-				uxz.ejdO().bjUL().fFNS();
+				uxz.ejdO().bjUL().TakeFocus();
 			}
 		}
 

@@ -327,8 +327,8 @@ namespace gOz {
 			return textBox.LFYZ();
 		}
 
-		public override void fFNS() {
-			base.fFNS();
+		public override void TakeFocus() {
+			base.TakeFocus();
 			textBox.SelectAll();
 		}
 

@@ -280,7 +280,7 @@ namespace hpe
                 popup.RYRn(new irxv.srxh(ownerWidth - contentSize.Width, this.zGAe().zYR6().Height));
             }
             this.zGAe().Show();
-            this.searchBox.fFNS();
+            this.searchBox.TakeFocus();
         }
 
         private void OnSearchChanged(object sender, C5a.j5B<bool> e)

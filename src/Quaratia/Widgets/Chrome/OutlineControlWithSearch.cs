@@ -238,9 +238,9 @@ namespace Quaratia.Widgets.Chrome
             return SearchBox.LFYZ();
         }
 
-        public override void fFNS()
+        public override void TakeFocus()
         {
-            SearchBox.fFNS();
+            SearchBox.TakeFocus();
         }
 
         private void RaiseSearchStateChanged(bool a = false)
