@@ -13,7 +13,7 @@ namespace Ehz
 {
     /// <summary>
     /// Shared page for importing pages or masters. ImportType picks the view, the lists shown and
-    /// where OnNext sends the selection.
+    /// where CFwU sends the selection.
     /// </summary>
     public class Ihl : GridDefinitions.GridDefinition, IhL
     {
@@ -92,7 +92,7 @@ namespace Ehz
         /// Passes the view's current selection to the state: pages and masters go to different
         /// calls.
         /// </summary>
-        public void OnNext()
+        public void CFwU()
         {
             if (ImportType == ImportType.Pages)
             {

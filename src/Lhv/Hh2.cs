@@ -167,7 +167,7 @@ namespace Lhv
 
             // Every connector of the object is queued for segment reset, even one that yvy8 skips
             // as already saved.
-            pendingConnectors.Add(conns);
+            pendingConnectors.UnionWith(conns);
 
             yvy8(conns);
         }

@@ -37,7 +37,7 @@ namespace m8y
                 var variable = project.a0d8(info.PackageId, info.gmh8()) as yFn.SFf;
                 if (variable != null)
                 {
-                    ntcY().Add(variable.StyleCache.Props.Keys);
+                    ntcY().UnionWith(variable.StyleCache.Props.Keys);
                     // Each loaded variable is disposed once its keys are copied, so only the keys
                     // outlive the loop.
                     variable.Dispose();

@@ -53,6 +53,10 @@ namespace n73
 
         private Qf6.QfZ fontNameComboBox;
 
+        public P7V(hdw.Xdn client) : base(client)
+        {
+        }
+
         /// <summary>
         /// A new instance is returned on every call, so a caller may change it, as the base style
         /// group does, without affecting other controls.

@@ -422,6 +422,14 @@ namespace qoX
             return package;
         }
 
+        /// <summary>
+        /// Loads the current version of the package; the type name is not used.
+        /// </summary>
+        public gzw.qzn a0d8(Guid packageId, string typeName)
+        {
+            return i0do(packageId, true, null, default(Guid), null);
+        }
+
         public zzz.yzm M09T(Guid packageId, Guid versionId = default(Guid))
         {
             // Loading is serialized on one lock so concurrent callers do not read storage at the
