@@ -114,9 +114,9 @@ namespace DINx
                 return null;
             }
 
-            // Returns the first item for which fIgf() is true, so an item that fails that check is
+            // Returns the first item that is a package entry, so an item that fails that check is
             // never returned even if it comes first.
-            return mVap.vV7G<EntryInfo>(items.Values, new jVai<EntryInfo>(item => item.fIgf()));
+            return mVap.vV7G<EntryInfo>(items.Values, new jVai<EntryInfo>(item => item.IsPackage));
         }
 
         /// <summary>

@@ -315,6 +315,20 @@ namespace DalvoBex
             return mna;
         }
 
+        /// <summary>The reverse of JmGM: the point from the X and Y entries.</summary>
+        public static global::Geometry.Vector2D GmGy(this object a)
+        {
+            var mna = (CmB.kmo)a;
+            return new global::Geometry.Vector2D(mna.Vszu(wxDc.FxDB.bJku(31858)).CmQf(), mna.Vszu(wxDc.FxDB.bJku(31864)).CmQf());
+        }
+
+        /// <summary>The reverse of BmGT: the size from the Width and Height entries.</summary>
+        public static global::Quaratia.SizeD gmG0(this object a)
+        {
+            var mna = (CmB.kmo)a;
+            return new global::Quaratia.SizeD(mna.Vszu(wxDc.FxDB.bJku(99620)).CmQf(), mna.Vszu(wxDc.FxDB.bJku(99634)).CmQf());
+        }
+
         public static CmB.kmo ImGv(this global::Quaratia.RectD a)
         {
             var mna = new CmB.kmo();

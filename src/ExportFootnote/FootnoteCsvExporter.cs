@@ -560,7 +560,7 @@ namespace ExportFootnote
             foreach (Guid masterId in result)
             {
                 // The cast assumes that every id in the result is a master package.
-                if (((kOSb.MasterBlobLink)file.gyor().gODS(masterId)).LOSY() != Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget)
+                if (((kOSb.MasterBlobLink)file.gyor().gODS(masterId)).GetMasterMode() != Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget)
                 {
                     filtered.Add(masterId);
                 }

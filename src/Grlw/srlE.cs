@@ -224,7 +224,7 @@ if (dr == null) {
 }
 kOSb.MasterBlobLink page = (kOSb.MasterBlobLink)dr.ReferredPage.rFrX().gODS(dr.ReferredPage.PackageId);
 // A page that cannot be resolved gets a fixed placeholder name rather than failing.
-string str = page == null ? ELQe.ULf1(66838) : page.nOSE();
+string str = page == null ? ELQe.ULf1(66838) : page.MasterModeValueToString();
 B12G.C123.v128().fUiS((PAk1)graphics, bounds, str);
 }
 }

@@ -361,7 +361,7 @@ namespace HAXH
             // already matched as gradient brushes.
             AxGradient shape = (AxGradient)gradient;
             AxPoint center = shape.Center();
-            AxPoint focus = shape.DABG();
+            AxPoint focus = shape.SecondPoint();
             // The centre and focus coordinates are rounded to two decimals, with midpoint values
             // rounded away from zero.
             string definition = string.Format("",
@@ -369,7 +369,7 @@ namespace HAXH
                 NumberRounding.Round(center.Y, 2, MidpointRounding.AwayFromZero),
                 NumberRounding.Round(focus.X, 2, MidpointRounding.AwayFromZero),
                 NumberRounding.Round(focus.Y, 2, MidpointRounding.AwayFromZero));
-            foreach (var stop in shape.AABd())
+            foreach (var stop in shape.GetElements())
             {
                 definition += string.Format("", stop.yAl2(), stop.Color.R, stop.Color.NAYn(), stop.Color.B,
                     stop.Color.A / 255d);

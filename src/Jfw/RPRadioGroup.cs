@@ -13,6 +13,15 @@ namespace Jfw
 
         private readonly List<ArrowStyle> styles;
 
+        // As in build C's twin (JHh.XHc), no recovered code builds the arrow buttons or fills
+        // these two collections, so the group starts empty.
+        public RPRadioGroup(Quaratia.Constants.PName name) : base(name)
+        {
+            dLvA.DLvO.MTTr();
+            arrowStyleToRadioButton = new global::TwoWayCollections.TwoWayDictionary<ArrowStyle, XOFN.YOFg>();
+            styles = new List<ArrowStyle>();
+        }
+
         private LinkStyles.ArrowPair arrowPair => (LinkStyles.ArrowPair)Value;
 
         private void setarrowPair(LinkStyles.ArrowPair value)

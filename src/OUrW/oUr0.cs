@@ -203,6 +203,10 @@ namespace OUrW
         public KABK.fABu kUVA() => uUVq().hAYq(KABK.fABu.Black, 0.1);
         /// <summary>Disabled secondary button outline (build C: SecondaryButtonDisabledBorderColor).</summary>
         public KABK.fABu MUVU() => DUrS(uUVq());
+        /// <summary>Track of a progress bar (build C: ProgressBarBackgroundColor).</summary>
+        public KABK.fABu IUNw() => MediumUiColor;
+        /// <summary>Bar of a progress bar (build C: ProgressBarColor).</summary>
+        public KABK.fABu bUNd() => KABK.fABu.EAtZ();
         /// <summary>Border and text of a disabled cancel button (build C: DisabledBorderColor).</summary>
         public KABK.fABu HUgS() => KABK.fABu.OABP(4284732736u);
         /// <summary>

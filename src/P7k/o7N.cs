@@ -78,7 +78,7 @@ namespace P7k
             // property bar. The event is then marked as handled before the base handler runs.
             if (a.lvgI() == AxMouseButtons.Right)
             {
-                this.Client.ShowContextMenu(this.Client.fxV().d4j.ql2, this.propertyBar.PointToScreen(a.yvgG()));
+                this.Client.ShowContextMenu(this.Client.fxV().d4j.contextMenu, this.propertyBar.PointToScreen(a.yvgG()));
                 a.BvgC(true);
             }
             base.UCMD(a);

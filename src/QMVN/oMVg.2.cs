@@ -62,8 +62,8 @@ namespace QMVN
          VABn.hABv strokeGradient = LMIe.qAnO() as VABn.hABv;
          if (strokeGradient != null)
          {
-            strokeColors.Add(eVaz.mVap.First<AAl4.DAl5>(strokeGradient.AABd()).Color); //start
-            strokeColors.Add(eVaz.mVap.Last<AAl4.DAl5>(strokeGradient.AABd()).Color); //end
+            strokeColors.Add(eVaz.mVap.First<AAl4.DAl5>(strokeGradient.GetElements()).Color); //start
+            strokeColors.Add(eVaz.mVap.Last<AAl4.DAl5>(strokeGradient.GetElements()).Color); //end
          }
          else
          {

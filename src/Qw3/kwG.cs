@@ -578,6 +578,14 @@ namespace Qw3
             gYf2 = value;
         }
 
+        // Set with the focusable flag by the text box and check box (build C's JnP.hs7b); read by nothing.
+        private bool takesTextInput;
+
+        protected void iYUt(bool value)
+        {
+            takesTextInput = value;
+        }
+
         /// <summary>
         /// An element without a Host always reports false. Otherwise the answer is left to the
         /// Host.

@@ -231,8 +231,8 @@ namespace SAQD
         WriteDouble(gradientBrush.zABE().Rotation);
         WritePoint(gradientBrush.zABE().PFcc());
         WriteRect(gradientBrush.zABE().UA8i());
-        WriteInt32(mVap.Count(gradientBrush.AABd()));
-        foreach (DAl5 stop in gradientBrush.AABd())
+        WriteInt32(mVap.Count(gradientBrush.GetElements()));
+        foreach (DAl5 stop in gradientBrush.GetElements())
         {
           WriteDouble(stop.yAl2());
           WriteColor(stop.Color);

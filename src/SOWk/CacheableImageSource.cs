@@ -117,7 +117,7 @@ namespace SOWk
                     // failure is not retried.
                     global::Logging.Logger.cVzH(ex);
                     PAk1 graphics;
-                    image = C123.D1px().QFND(Size2D.One, RichTextServices.LineHeightOptions.Browser, out graphics, false, true);
+                    image = C123.D1px().QFND(Size2D.One, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out graphics, false, true);
                     graphics.Clear(fABu.QAY8());
                     graphics.Dispose();
                 }
@@ -272,8 +272,8 @@ namespace SOWk
             if (!format.HasValue)
             {
                 var img = GetImage();
-                // Without a decodable image, ArgbPng is assumed so callers always get a value.
-                format = img == null ? AxImageFormat.ArgbPng : img.RFNy();
+                // Without a decodable image, Unknown is assumed so callers always get a value.
+                format = img == null ? AxImageFormat.Unknown : img.RFNy();
             }
 
             return format.Value;
@@ -640,11 +640,11 @@ namespace SOWk
                     return cachedImage;
                 }
 
-                // With reuseAny, any image already rendered is returned, chosen by a measure of
-                // its size, so no new render happens.
+                // With reuseAny, the rendered image with the largest area is returned, so no
+                // new render happens.
                 if (reuseAny && renderedImages.Count > 0)
                 {
-                    return mVap.mVRV<xAkT, double>(renderedImages.Values, image => image.Size.rMci());
+                    return mVap.mVRV<xAkT, double>(renderedImages.Values, image => image.Size.Area);
                 }
 
                 var pngStream = C123.O127().eL2h(renderStream, AxImageFormat.Svg, renderSize, AxImageFormat.Png);

@@ -44,7 +44,7 @@ namespace VABn {
         public override fABu Color {
             get {
                 // Colour is taken from the first stop only. This needs at least one stop.
-                return eVaz.mVap.First<DAl5>(AABd()).Color;
+                return eVaz.mVap.First<DAl5>(GetElements()).Color;
             }
         }
 
@@ -52,7 +52,7 @@ namespace VABn {
             hABv res = new hABv();
             res.IABw(this.zABE());
             // Each stop keeps its yAl2 value; only its colour changes, by tAYx(saturation).
-            res.kABm(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(this.AABd(), (DAl5 stop) => {
+            res.kABm(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(this.GetElements(), (DAl5 stop) => {
                 return new DAl5(stop.yAl2(), stop.Color.tAYx(saturation));
             })));
             res.tABf = eVaz.mVap.eVCO<dAPE>(tABf);

@@ -143,6 +143,20 @@ namespace XOFN
             }
         }
 
+        /// <summary>
+        /// Hides the shown hint and shows it again for the same control, so a changed ToolTip text
+        /// appears. Twins: GnV.JnP.Reshow (B), Qw3.UiElement.RefreshToolTip (C).
+        /// </summary>
+        public static void tOFM()
+        {
+            if (toolTipControl == null)
+            {
+                return;
+            }
+            toolTipControl.Host.HideToolTip();
+            toolTipControl.Host.ShowToolTip(toolTipControl, toolTipControl.UOFw(WOjC), toolTipControl.ToolTip);
+        }
+
         public Quaratia.Platform.Position Anchor
         {
             get { return anchor; }

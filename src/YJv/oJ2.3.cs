@@ -138,14 +138,14 @@ namespace YJv
             viewBox.tCyc(true);
             global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer = new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(ixuW.hxuD.LWuE(viewBox, text, true), false, false, null);
             renderer.O0u7(false);
-            renderer.V0qM = editor.U0eR();
+            renderer.ReferenceStack = editor.U0eR();
             if (this is Screenshot screenshot)
             {
-                renderer.A0qP = new hFi.LFy(editor.RelativeFolder, editor.PageIdToNameMapping);
+                renderer.TextStyleWriter = new global::Quaratia.DocumentModel.Utility.RichTextStyleWriter(editor.RelativeFolder, editor.PageIdToNameMapping);
                 // The extra path is set only when the editor maps the referenced package id to a
                 // string.
                 if (editor.K0eB()[screenshot.ReferredPackageId] is string path)
-                    renderer.A0qP.d0qC = IVT.HVG.tTxS(new[] { wxDc.FxDB.bJku(293450), path });
+                    renderer.TextStyleWriter.containerId = IVT.HVG.tTxS(new[] { wxDc.FxDB.bJku(293450), path });
             }
             Render(renderer);
             viewBox.dWOA(viewBox.IWRn != ViewBoxMode.Stretchy ? viewBounds : viewBounds.Translate(-location));

@@ -64,8 +64,8 @@ namespace YJv
             // source. A null source leaves the element unchanged.
             using (RUk.lUN.kTWc(B0yJ, f0sf))
             {
-                q0h1(pBX.ConversionExtensions.x0FT(source), true, false);
-                C0hE(pBX.ConversionExtensions.n0Fv(source), true, false);
+                q0h3(pBX.ConversionExtensions.x0FT(source), true, false);
+                G0hG(pBX.ConversionExtensions.n0Fv(source), true, false);
             }
         }
 

@@ -424,11 +424,13 @@ namespace YJv {
             }
 
             internal Quaratia.DocumentModel.Objects.ConnectorPoint igc(QxsL.kxsj saveable) {
-                return new Quaratia.DocumentModel.Objects.ConnectorPoint(DalvoBex.LxHj.GmGy(saveable));
+                global::Geometry.Vector2D location = DalvoBex.LxHj.GmGy(saveable);
+                return new Quaratia.DocumentModel.Objects.ConnectorPoint(new Quaratia.DocumentModel.Objects.UnitPoint(location.X, location.Y));
             }
 
             internal Quaratia.DocumentModel.Objects.ConnectorPoint igd(QxsL.kxsj saveable) {
-                return new Quaratia.DocumentModel.Objects.ConnectorPoint(DalvoBex.LxHj.GmGy(saveable));
+                global::Geometry.Vector2D location = DalvoBex.LxHj.GmGy(saveable);
+                return new Quaratia.DocumentModel.Objects.ConnectorPoint(new Quaratia.DocumentModel.Objects.UnitPoint(location.X, location.Y));
             }
 
             internal Quaratia.Constants.IxEventType ige(Quaratia.DocumentModel.Interaction.IxEvent e) {

@@ -352,9 +352,9 @@ namespace fQd
       base.mCR4(args);
     }
 
-    protected override bool oCRs()
+    protected override bool RedrawOnFocusChange
     {
-      return false;
+      get { return false; }
     }
 
     public IEnumerable<ElementBase> AHH(ElementBase row)

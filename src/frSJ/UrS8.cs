@@ -21,13 +21,13 @@ namespace frSJ
             // calling back into this node.
             if (this.DLuH() != null)
             {
-                ((kOSb.MasterBlobLink)this.DLuH()).pOSh(new EventHandler(this.OnMasterChanged));
+                ((kOSb.MasterBlobLink)this.DLuH()).MasterModeChanged -= new EventHandler(this.OnMasterChanged);
             }
             base.XLuT(a);
             // Attach to the new component only after the base has stored it.
             if (this.DLuH() != null)
             {
-                ((kOSb.MasterBlobLink)this.DLuH()).BOSm(new EventHandler(this.OnMasterChanged));
+                ((kOSb.MasterBlobLink)this.DLuH()).MasterModeChanged += new EventHandler(this.OnMasterChanged);
             }
         }
 
@@ -46,7 +46,7 @@ namespace frSJ
         public override string dLZ3()
         {
             // Assumes the component is set; with none assigned this throws.
-            return ((kOSb.MasterBlobLink)this.DLuH()).nOSE();
+            return ((kOSb.MasterBlobLink)this.DLuH()).MasterModeValueToString();
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -59,7 +59,7 @@ namespace frSJ
         public override string xLZE()
         {
             // Picks the description by the component's mode; an unlisted mode yields null.
-            Quaratia.Platform.ObjectPersistanceContext.MasterMode operativeMode = ((kOSb.MasterBlobLink)this.DLuH()).LOSY();
+            Quaratia.Platform.ObjectPersistanceContext.MasterMode operativeMode = ((kOSb.MasterBlobLink)this.DLuH()).GetMasterMode();
             switch (operativeMode)
             {
             case Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal:

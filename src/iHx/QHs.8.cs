@@ -330,6 +330,23 @@ namespace iHx
             }
         }
 
+        /// <summary>
+        /// A text match found by the search is shown by selecting its object and the matched
+        /// characters, as h30 does before it replaces them.
+        /// </summary>
+        private void f3T(object sender, SearchEvents.SearchMatchEventArgs e)
+        {
+            SearchMatches.SearchMatchInfo current = e.MatchInfo;
+            if (current.IsTextObject())
+            {
+                YJv.oJ2 item = (YJv.oJ2)current.GetSource();
+                if (item != null)
+                {
+                    Editor.tMYN(item, current.GetStart(), current.GetLength());
+                }
+            }
+        }
+
         void DxT6.rxTZ.Focus()
         {
             Focus();

@@ -10,7 +10,7 @@ namespace jABW {
 		protected override BrushBase fFgT(double saturation) {
 			vAB0 res = new vAB0();
 			res.IABw(zABE());
-			res.kABm(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(AABd(), (DAl5 stop) => {
+			res.kABm(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(GetElements(), (DAl5 stop) => {
 				return new DAl5(stop.yAl2(), stop.Color.tAYx(saturation));
 			})));
 			res.tABf = eVaz.mVap.eVCO<dAPE>(tABf);

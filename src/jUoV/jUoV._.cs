@@ -2,7 +2,7 @@ using f1JK;
 using FontServices;
 using Quaratia.Platform.Drawing;
 using gUig;
-using Quaratia.Extensions;
+using static Quaratia.Extensions;
 using XOFN;
 using zUR5;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -106,7 +106,7 @@ namespace jUoV
             }
 
             FontSpec font = yUir.Current.TUYB();
-            string text = string.Format(StringUtilities.Translate("#StateManager.Control.ProgressBar.ProgressFormat"), System.Math.Round(Value * 100.0));
+            string text = string.Format(AIVB.sIVi.UIVh("#StateManager.Control.ProgressBar.ProgressFormat"), System.Math.Round(Value * 100.0));
             global::Geometry.Size2D size = YOFg.bOFb(text, font, 10000.0, true);
             // Centers the text; the extra 0.5 nudges it down by half a unit.
             dAPE location = new dAPE((wO9U().Width - size.Width) / 2.0, (wO9U().Height - size.Height) / 2.0 + 0.5);

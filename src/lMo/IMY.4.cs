@@ -323,8 +323,8 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					Mode.DrawingMode.HyPs.lyaY(SyvF());
-					Mode.DrawingMode.HyPs.Wyap(Id);
+					Mode.DrawingMode.SecondTool.lyaY(SyvF());
+					Mode.DrawingMode.SecondTool.Wyap(Id);
 				}
 				// The hover flag is set after the connector-tool hint so the repaint sees both.
 				vy6Z = true;
@@ -336,8 +336,8 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					Mode.DrawingMode.HyPs.lyaY(null);
-					Mode.DrawingMode.HyPs.Wyap(Guid.Empty);
+					Mode.DrawingMode.SecondTool.lyaY(null);
+					Mode.DrawingMode.SecondTool.Wyap(Guid.Empty);
 				}
 				vy6Z = false;
 				OnChanged();
@@ -348,9 +348,9 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					Mode.DrawingMode.HyPs.cyaH(SyvF());
-					Mode.DrawingMode.HyPs.Kya2(Id);
-					Mode.DrawingMode.HyPs.wyaQ(new vxqL(0.0, 0.0));
+					Mode.DrawingMode.SecondTool.cyaH(SyvF());
+					Mode.DrawingMode.SecondTool.Kya2(Id);
+					Mode.DrawingMode.SecondTool.wyaQ(new vxqL(0.0, 0.0));
 				}
 				else
 				{
@@ -373,8 +373,8 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					Mode.DrawingMode.HyPs.Fyae(SyvF());
-					Mode.DrawingMode.HyPs.ByaS(Id);
+					Mode.DrawingMode.SecondTool.Fyae(SyvF());
+					Mode.DrawingMode.SecondTool.ByaS(Id);
 				}
 				return false;
 			}

@@ -9,10 +9,182 @@ namespace lMo
 {
     public partial class IMY : cSr.DiagramMode
     {
+        /// <summary>
+        /// Guides and handles of an image's preserved corners: one dashed guide and one handle per
+        /// edge (build B's twin is GQI.R8a).
+        /// </summary>
         private partial class dWp
         {
+            private readonly ImageBox image;
+            private readonly IMY owner;
+            private readonly Up4 topGuide, bottomGuide, leftGuide, rightGuide;
+            private readonly UpL topHandle, bottomHandle, leftHandle, rightHandle;
+
+            public dWp(ImageBox imageBox, IMY owner)
+            {
+                this.owner = owner;
+                image = imageBox;
+                image.DataChanged += OnImageChanged;
+                topGuide = AddHandle(new Up4(image, Orientation.Horizontal, owner));
+                bottomGuide = AddHandle(new Up4(image, Orientation.Horizontal, owner));
+                leftGuide = AddHandle(new Up4(image, Orientation.Vertical, owner));
+                rightGuide = AddHandle(new Up4(image, Orientation.Vertical, owner));
+                topHandle = AddHandle(new UpL(this, Orientation.Horizontal, 0, owner));
+                bottomHandle = AddHandle(new UpL(this, Orientation.Horizontal, 1, owner));
+                leftHandle = AddHandle(new UpL(this, Orientation.Vertical, 0, owner));
+                rightHandle = AddHandle(new UpL(this, Orientation.Vertical, 1, owner));
+                // Handles stay hidden until preserve corners is on and an image is present.
+                JyYe(false);
+            }
+
+            internal void eyYf() => JyYe(false);
+
+            private T AddHandle<T>(T handle) where T : mpj
+            {
+                owner.AddHotZone(handle);
+                return handle;
+            }
+
+            private void OnImageChanged(object sender, S2p.ValueEventArgs<object> e) => JyYe(false);
+
+            /// <summary>
+            /// Guides and handles are placed in unrotated widget coordinates, then turned with the
+            /// widget around its center. Guides are shown only while a handle is dragged.
+            /// </summary>
+            private void JyYe(bool showGuides)
+            {
+                if (image.PreserveCornersEnabled && image.DisplayImage != null)
+                {
+                    var size = image.Size;
+                    var imageSize = image.DisplayImage.Size;
+                    var bounds = image.Rect + owner.Origin;
+                    var offset = bounds.Location;
+                    var center = bounds.Center;
+                    var corners = image.PreserveCornersRect;
+                    var rotation = image.Rotation;
+                    // Corner fractions are scaled by the display image size; a guide reaches 5
+                    // units past each end. Right and bottom are placed from the widget's far edge.
+                    var left = corners.X * imageSize.Width;
+                    var right = size.Width - (1d - corners.Right) * imageSize.Width;
+                    var top = corners.Y * imageSize.Height;
+                    var bottom = size.Height - (1d - corners.Bottom) * imageSize.Height;
+                    Place(leftGuide, new gxqi.Qxqy(left, -5d, 1d, size.Height + 10d), offset, center, rotation);
+                    Place(leftHandle, new gxqi.Qxqy(left - 3d, -11d, 6d, 6d), offset, center, rotation);
+                    Place(rightGuide, new gxqi.Qxqy(right, -5d, 1d, size.Height + 10d), offset, center, rotation);
+                    Place(rightHandle, new gxqi.Qxqy(right - 3d, -11d, 6d, 6d), offset, center, rotation);
+                    Place(topGuide, new gxqi.Qxqy(-5d, top, size.Width + 10d, 1d), offset, center, rotation);
+                    Place(topHandle, new gxqi.Qxqy(-11d, top - 3d, 6d, 6d), offset, center, rotation);
+                    Place(bottomGuide, new gxqi.Qxqy(-5d, bottom, size.Width + 10d, 1d), offset, center, rotation);
+                    Place(bottomHandle, new gxqi.Qxqy(-11d, bottom - 3d, 6d, 6d), offset, center, rotation);
+                    // Handle positions are compared along the image's own axes; when the stretched
+                    // area has inverted, a pair would cross over, and is hidden instead.
+                    var angle = rotation * Math.PI / 180d;
+                    var sin = Math.Sin(angle);
+                    var cos = Math.Cos(angle);
+                    var rightPosition = rightHandle.GetBounds().wChI();
+                    var leftPosition = leftHandle.GetBounds().wChI();
+                    var pairShown = rightPosition.X * cos + rightPosition.Y * sin >= leftPosition.X * cos + leftPosition.Y * sin;
+                    leftHandle.SetShown(pairShown);
+                    rightHandle.SetShown(pairShown);
+                    var bottomPosition = bottomHandle.GetBounds().wChI();
+                    var topPosition = topHandle.GetBounds().wChI();
+                    pairShown = bottomPosition.Y * cos - bottomPosition.X * sin >= topPosition.Y * cos - topPosition.X * sin;
+                    topHandle.SetShown(pairShown);
+                    bottomHandle.SetShown(pairShown);
+                }
+                else
+                {
+                    leftHandle.SetShown(false);
+                    rightHandle.SetShown(false);
+                    topHandle.SetShown(false);
+                    bottomHandle.SetShown(false);
+                }
+                leftGuide.SetShown(showGuides, true);
+                rightGuide.SetShown(showGuides, true);
+                topGuide.SetShown(showGuides, true);
+                bottomGuide.SetShown(showGuides, true);
+            }
+
+            private static void Place(mpj zone, gxqi.Qxqy rect, global::Geometry.Vector2D offset, global::Geometry.Vector2D center, double rotation)
+            {
+                rect.Location = rect.Location + offset;
+                zone.SetBounds(new SxqS.SxqM(rect, center, rotation));
+            }
+
+            /// <summary>A guide or handle along one orientation, shown only when SetShown last set it on (build B's twin is GQI.R8a.Mok).</summary>
+            private abstract class mpj : tMk.YMN
+            {
+                private readonly Orientation orientation;
+                private bool shown;
+
+                protected mpj(ImageBox imageBox, IMY owner, Orientation orientation) : base(imageBox, owner)
+                {
+                    this.orientation = orientation;
+                }
+
+                protected Orientation Orientation => orientation;
+
+                public override bool SCUa() => base.SCUa() && shown;
+
+                internal void SetShown(bool value, bool update = false)
+                {
+                    shown = value;
+                    if (update)
+                    {
+                        Update();
+                    }
+                }
+            }
+
             private partial class UpL : mpj
             {
+                private readonly dWp Lyz0;
+                private readonly ImageBox Oyzv;
+                private readonly int side;
+                /// <summary>The handle center and the corner rect at press time; every drag step is measured from these.</summary>
+                private global::Geometry.Vector2D yyzm;
+                private gxqi.Qxqy WyzW;
+
+                public UpL(dWp owner, Orientation orientation, int side, IMY tool) : base(owner.image, tool, orientation)
+                {
+                    Lyz0 = owner;
+                    Oyzv = owner.image;
+                    this.side = side;
+                    // A handle on a vertical guide moves sideways, one on a horizontal guide up and down.
+                    SetMovementFreedom(G2e.a2K.Vertical(orientation) ? MovementFreedom.Horizontal : MovementFreedom.Vertical);
+                }
+
+                private int eyzy() => side;
+
+                protected override void pCUc()
+                {
+                }
+
+                /// <summary>The cursor follows the handle's freedom turned by the widget rotation.</summary>
+                public override bxT8.rxTa GetStyle() => G2e.a2K.Rotated(GetMovementFreedom(), Rotation) == MovementFreedom.Horizontal ? bxT8.rxTa.gWbs() : bxT8.rxTa.DWb0();
+
+                public override bool xCUT(global::Geometry.Vector2D p)
+                {
+                    yyzm = GetBounds().Center;
+                    WyzW = Oyzv.PreserveCornersRect;
+                    return base.xCUT(p);
+                }
+
+                /// <summary>
+                /// An orange triangle of constant screen size; vertical handles are turned 180
+                /// degrees and horizontal ones 90, so each faces its guide.
+                /// </summary>
+                public override void Render(Ix7j.jx7C canvas)
+                {
+                    var bounds = GetBounds();
+                    var rect = bounds.pWTJ();
+                    var scale = 1d / Editor.BMAA();
+                    var handleRect = new gxqi.Qxqy(rect.Center.X - rect.Width * scale / 2d, rect.Center.Y - rect.Height * scale / 2d, rect.Width * scale, rect.Height * scale);
+                    var path = rxAc.PathData.FromTriangle(new SxqS.SxqM(handleRect, bounds.Rotation + (G2e.a2K.Vertical(Orientation) ? 180d : 90d)));
+                    canvas.gCy3(nxAg.NxAU.Um7F(255, 102, 0).Pm7S(), path);
+                    canvas.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.Black, 1d), path);
+                }
+
                 public override void Scaled(double dx, double dy, global::Geometry.Vector2D point)
                 {
                     // While dragging, the model is written directly for live feedback. The
@@ -39,7 +211,7 @@ namespace lMo
                     // The image-to-sizing-rect mapping is inverted here, so the drag is expressed
                     // in image space, where the preserved-corners rect is held as fractions of the
                     // image size.
-                    var mapping = new ConversionRatio(new gxqi.Qxqy(global::Geometry.Vector2D.Zero, imageSize), sizingRect.aChq(), sizingRect.kChT()).RChr();
+                    var mapping = new SxqS.SxqM(new gxqi.Qxqy(global::Geometry.Vector2D.Zero, imageSize), sizingRect.aChq(), sizingRect.kChT()).RChr();
                     var imageDrag = mapping.Invert() * drag;
 
                     if (G2e.a2K.Vertical(orientation))
@@ -116,7 +288,7 @@ namespace lMo
                 public override void Render(Ix7j.jx7C canvas)
                 {
                     var thumb = GetBounds();
-                    var pen = new Pen(nxAg.NxAU.ImHq(), 1d);
+                    var pen = new global::Strokes.StrokePen(nxAg.NxAU.ImHq(), 1d);
                     pen.jmNj(AxDashStyle.Dash);
 
                     if (G2e.a2K.Vertical(Orientation))
@@ -124,12 +296,12 @@ namespace lMo
                         // Dividing by the editor factor keeps the dashed line a constant on-screen
                         // width at any zoom.
                         pen.Width = thumb.Width / (2d * Editor.BMAA());
-                        canvas.oCyy(pen, thumb.wChI().tWho(), thumb.LChf().tWho());
+                        canvas.oCyy(pen, thumb.wChI(), thumb.LChf());
                     }
                     else
                     {
                         pen.Width = thumb.Height / (2d * Editor.BMAA());
-                        canvas.oCyy(pen, thumb.wChI().tWho(), thumb.dCh9().tWho());
+                        canvas.oCyy(pen, thumb.wChI(), thumb.dCh9());
                     }
                 }
 

@@ -4,6 +4,17 @@ using SizeD = global::Quaratia.SizeD;
 namespace norratra {
 public abstract partial class HtN {
 
+   /// <summary>
+   /// The pin of a fixed dynamic panel: a body one unit below the top and a tab 6 wide along the
+   /// top, both in the button group colour (build B's twin is hOX.TOf.LqMX).
+   /// </summary>
+   public static void uvcs (object a, gxqi.Qxqy b)
+   {
+      var color = avcn().ButtonGroupSelectedColor.Pm7S();
+      ((Ix7j.jx7C)a).tCym(color, new gxqi.Qxqy(b.X, b.Y + 1, b.Width, b.Height - 1));
+      ((Ix7j.jx7C)a).tCym(color, new gxqi.Qxqy(b.X, b.Y, 6, 1));
+   }
+
    public void TvcN (Ix7j.jx7C rc, gxqi.Qxqy widget, bool mouseOver,
       global::Geometry.Vector2D offset, bool disabled = false, bool isCanvas = true)
    {

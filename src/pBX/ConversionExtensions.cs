@@ -86,6 +86,23 @@ namespace pBX
         }
 
         /// <summary>
+        /// The location stored in an object's data (its X and Y entries), with any unusable
+        /// component set to 1.
+        /// </summary>
+        internal static vxqL x0FT(this object value)
+        {
+            return WithDefaultComponents(LxHj.GmGy(value));
+        }
+
+        /// <summary>
+        /// The size stored in an object's data (its Width and Height entries), at least 1 by 1.
+        /// </summary>
+        internal static UxuM n0Fv(this object value)
+        {
+            return NormalizeSize(LxHj.gmG0(value));
+        }
+
+        /// <summary>
         /// Replaces each component the NumberExtensions.IsNaNOrInfinity check flags with 1, checking X and Y separately. A
         /// scale of (0.5, flagged) becomes (0.5, 1).
         /// </summary>

@@ -203,6 +203,10 @@ namespace q9n
 
         public virtual void Clear()
         {
+            if (this.IsReadOnly)
+            {
+                throw new NotSupportedException();
+            }
             this.items.Clear();
             this.objectsByGuid.Clear();
         }
@@ -221,6 +225,11 @@ namespace q9n
             get { return this.items.Count; }
         }
 
+        public virtual bool IsReadOnly
+        {
+            get { return false; }
+        }
+
         public int BgYz(FRF.sR1 item)
         {
             return this.items.IndexOf(item);
@@ -233,6 +242,10 @@ namespace q9n
 
         public void Insert(int index, FRF.sR1 item)
         {
+            if (this.IsReadOnly)
+            {
+                throw new NotSupportedException();
+            }
             this.items.Insert(index, item);
             // Inserting a second object with the same id replaces the map entry for the first,
             // while the list keeps both.
@@ -245,6 +258,10 @@ namespace q9n
 
         private void RemoveAt(int index)
         {
+            if (this.IsReadOnly)
+            {
+                throw new NotSupportedException();
+            }
             FRF.sR1 diagramObject = this.items[index];
             this.items.RemoveAt(index);
             this.objectsByGuid.Remove(diagramObject.vngU());

@@ -99,9 +99,9 @@ namespace uMMy {
         internal static pMMI oMMU(object a) {
             var brush = new pMMI();
             brush.startPoint = ((PAB3.ShapeBrush) a).Center();
-            brush.endPoint = ((PAB3.ShapeBrush) a).DABG();
+            brush.endPoint = ((PAB3.ShapeBrush) a).SecondPoint();
             brush.nMMG = false;
-            brush.EMMw.AddRange(((PAB3.ShapeBrush) a).AABd());
+            brush.EMMw.AddRange(((PAB3.ShapeBrush) a).GetElements());
             return brush;
         }
 

@@ -248,11 +248,11 @@ namespace vMAp
             tMA2 gradient = new tMA2
             {
                 cMMg = shape.Center(),
-                GMMN = shape.DABG(),
+                GMMN = shape.SecondPoint(),
                 IMMc = ((jABW.vAB0)source).SABZ(),
                 nMMG = false
             };
-            gradient.EMMw.AddRange(shape.AABd());
+            gradient.EMMw.AddRange(shape.GetElements());
             return gradient;
         }
 

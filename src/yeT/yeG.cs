@@ -32,7 +32,7 @@ namespace yeT
 		}
 
 
-		public override bool fCPR()
+		public override bool IsCustomDrawn()
 		{
 			return false;
 		}

@@ -103,6 +103,14 @@ namespace Quaratia.DocumentModel.Interaction
         {
         }
 
+        /// <summary>
+        /// Called when the data set of the repeater this action works on is replaced (the widget's
+        /// UpdateDataSetActions, or a copied action taking its source's data set).
+        /// </summary>
+        public virtual void UpdateDataSet(UJo.BJY dataSet)
+        {
+        }
+
         protected Guid BaseTargetId(int offset)
         {
             return GenId(GetId(), offset);

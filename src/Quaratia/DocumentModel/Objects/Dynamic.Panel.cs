@@ -395,11 +395,12 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Gets the size of the panel for the current state.
         /// </summary>
-        public override Size Size
+        public override global::Quaratia.SizeD Size
         {
             get
             {
-                return GetPanelSize(CurrentPanelIndex, false, false);
+                Size size = GetPanelSize(CurrentPanelIndex, false, false);
+                return new global::Quaratia.SizeD(size.Width, size.Height);
             }
         }
 
@@ -437,7 +438,8 @@ namespace Quaratia.DocumentModel.Objects
                 // GetFitSize.
                 return GetFitSize(state, allowEmpty, ignoreMargin, ignoreMargin, false, false, false);
             }
-            return base.Size;
+            global::Quaratia.SizeD size = base.Size;
+            return new Size(size.Width, size.Height);
         }
 
         internal static Size DefaultFitSize { get { return new Size(100d, 100d); } }

@@ -46,7 +46,7 @@ namespace Quaratia.DocumentModel.Objects {
 		public static readonly Dictionary<Guid, bool> MyPq;
 
 		private readonly Dictionary<int, int> updateCounters = new Dictionary<int, int>();
-		private static readonly global::Geometry.Size2D defaultSize;
+		private static readonly global::Quaratia.SizeD defaultSize;
 		private Guid trackedId;
 
 
@@ -59,7 +59,7 @@ namespace Quaratia.DocumentModel.Objects {
 	{
 		dLvA.DLvO.MTTr();
 		MyPq = new Dictionary<System.Guid, bool>();
-		defaultSize = new global::Geometry.Size2D(300.0d, 170.0d);
+		defaultSize = new global::Quaratia.SizeD(300.0d, 170.0d);
 	}
 
 	public override Quaratia.Platform.Controls.Capabilities Capabilities {
@@ -641,7 +641,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// Returns the Size of the Diagram.
 	/// </summary>
-	public override global::Geometry.Size2D Size {
+	public override global::Quaratia.SizeD Size {
 		get {
 			return this.ComputeSize(false);
 		}
@@ -652,7 +652,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// respectLimits is not read here; the size comes only from the state checks below. A bad or
 	/// missing diagram yields 300 by 170, and an empty diagram yields hMcv.
 	/// </summary>
-	private global::Geometry.Size2D ComputeSize(bool respectLimits = false) {
+	private global::Quaratia.SizeD ComputeSize(bool respectLimits = false) {
 		if (this.BadMaster)
 			return ReferenceDiagramObject.defaultSize;
 
@@ -660,9 +660,10 @@ namespace Quaratia.DocumentModel.Objects {
 			return ReferenceDiagramObject.defaultSize;
 
 		if (!eVaz.mVap.IsEmpty(this.PlacedObjects)) {
-			return this.Bounds.WFNp().ToSize();
+			global::Quaratia.Geometry.Vector2D corner = this.Bounds.WFNp();
+			return new global::Quaratia.SizeD(corner.X, corner.Y);
 		} else {
-			return global::Geometry.Size2D.Ten;
+			return global::Quaratia.SizeD.Ten;
 		}
 	}
 

@@ -8,6 +8,15 @@ namespace Quaratia.DocumentModel.Objects
     {
         public VectorShape(gzw.qzn owner, Guid id) : base(owner, id) { }
 
+        // A new shape gets a new id. Every caller passes preventLoc true and sets the rect
+        // afterwards; what false would do is not known, so it has no effect here.
+        public VectorShape(gzw.qzn owner, Quaratia.Platform.Shape shape, string text, VectorLegacyType legacyType, bool preventLoc) : this(owner, Guid.NewGuid())
+        {
+            LegacyType = legacyType;
+            Shape = shape;
+            Text = text;
+        }
+
         public override string TypeName => lLQ0.ELQe.ULf1(16710);
 
         internal void wypY(Quaratia.Platform.Shape shape, bool toLine = true, bool silent = false, bool skipCapture = false)

@@ -112,11 +112,11 @@ namespace Quaratia.DocumentModel.Objects
         /// absolute bounds: its left and top are negative margins, and its size is the sum of the
         /// margins on each axis.
         /// </summary>
-        public Rect GetRect(double lineWidth)
+        public gxqi.Qxqy ArrowHeadRect(double lineWidth)
         {
             // With no outlines there are no end points to measure, so the result is empty.
             if (GetOutlines(0.0).IsNullOrEmpty())
-                return Rect.Empty;
+                return gxqi.Qxqy.rWyH;
 
             GetStartsAndEnds(out var plainEnds, out var drawableEnds);
             var plainMargin = LineEndMargins.GetMargin(lineWidth, false);
@@ -158,7 +158,16 @@ namespace Quaratia.DocumentModel.Objects
             else if (plainEnds.All(atLeft))
                 left = plainMargin;
 
-            return new Rect(-left, -top, left + right, top + bottom);
+            return new gxqi.Qxqy(-left, -top, left + right, top + bottom);
+        }
+
+        /// <summary>
+        /// True when the shape has line ends whose arrowheads stick out past its rect, so the
+        /// drawn bounds need the margin from ArrowHeadRect.
+        /// </summary>
+        public bool ExceedsRectangle()
+        {
+            return HasLineEnds() && !ArrowHeadRect(BorderWidth).aWyE();
         }
 
         /// <summary>

@@ -437,6 +437,17 @@ namespace Quaratia.DocumentModel.Objects
             IsHorizontalLine = (pointsBottom - pointsTop) * size.Height <= 0.9;
         }
 
+        /// <summary>
+        /// Re-reads the shape after its style changed while keeping location and size: generated
+        /// shapes rebuild their points from the new style, then the line flags are recomputed.
+        /// </summary>
+        public void InitializeNoDimension(bool recalculateExtents)
+        {
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape))
+                SetVectorPoints(GenerateVectorPoints());
+            CalculateSizingFlags(recalculateExtents);
+        }
+
         private static global::Geometry.Rect EnsureMinimumSize(global::Geometry.Rect rect, double minimumSize)
         {
             var x = rect.X;

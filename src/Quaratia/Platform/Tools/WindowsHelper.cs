@@ -178,7 +178,7 @@ namespace Quaratia.Platform.Tools
             }
 
             global::Quaratia.Geometry.Vector2D center = radialGradient.Center();
-            global::Quaratia.Geometry.Vector2D xAxis = radialGradient.DABG() - center;
+            global::Quaratia.Geometry.Vector2D xAxis = radialGradient.SecondPoint() - center;
             global::Quaratia.Geometry.Vector2D yAxis = radialGradient.SABZ() - center;
             global::Quaratia.Geometry.Vector2D major;
             global::Quaratia.Geometry.Vector2D minor;
@@ -204,7 +204,7 @@ namespace Quaratia.Platform.Tools
             properties.GradientOriginOffset = Vector(0.0, 0.0);
             properties.RadiusX = radiusX;
             properties.RadiusY = radiusY;
-            using (SharpDX.Direct2D1.GradientStopCollection collection = GetColors(resource, radialGradient.AABd()))
+            using (SharpDX.Direct2D1.GradientStopCollection collection = GetColors(resource, radialGradient.GetElements()))
             {
                 SharpDX.Direct2D1.BrushProperties brushProperties = default(SharpDX.Direct2D1.BrushProperties);
                 brushProperties.Transform = Matrix3x2.Rotation((float)global::Utilities.Numerics.NumericExtensions.ToRadians(radialGradient.zABE().Rotation), Vector(radialGradient.zABE().Center));
@@ -229,9 +229,9 @@ namespace Quaratia.Platform.Tools
 
                 SharpDX.Direct2D1.LinearGradientBrushProperties linearGradientBrushProperties = default(SharpDX.Direct2D1.LinearGradientBrushProperties);
                 linearGradientBrushProperties.StartPoint = Vector(linearGradientBrush.Center());
-                linearGradientBrushProperties.EndPoint = Vector(linearGradientBrush.DABG());
+                linearGradientBrushProperties.EndPoint = Vector(linearGradientBrush.SecondPoint());
 
-                using (SharpDX.Direct2D1.GradientStopCollection collection = GetColors(resource, linearGradientBrush.AABd()))
+                using (SharpDX.Direct2D1.GradientStopCollection collection = GetColors(resource, linearGradientBrush.GetElements()))
                 {
                     return new SharpDX.Direct2D1.LinearGradientBrush((SharpDX.Direct2D1.RenderTarget)resource, linearGradientBrushProperties, collection);
                 }

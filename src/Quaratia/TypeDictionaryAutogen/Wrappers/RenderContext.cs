@@ -42,6 +42,12 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
         private readonly jx7C document;
         private readonly bool isForkedForMerge;
         private bool enableCursors;
+        private bool showSelection;
+        private bool editorHighlight;
+        private bool stateHighlight;
+        private bool conditionStates;
+        private bool allLayers;
+        private bool isolationOverride;
 
         public RenderContext(jx7C document, bool maskHiddenObjects = false, bool maskDynamicPanels = false, IxEvaluator evaluator = null)
         {
@@ -62,6 +68,8 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
             this.FixedWidthPlaceholder = true;
             this.M2Scale = 1.0;
             this.WPFScale = 1.0;
+            // Selection overlays show unless a caller turns them off (exports and SVG output do).
+            this.showSelection = true;
         }
 
         public IxEvaluator Evaluator => 
@@ -164,6 +172,47 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
 
         public void B0un(double value) => 
             this.WPFScale = value;
+
+        /// <summary>
+        /// Flags build C's callers set before objects are drawn (build B's p9P.e94 holds the same
+        /// ones): whether selection overlays show at all, the two highlight overlays, whether
+        /// forced-visible objects and interaction styles apply, and the layer filter overrides.
+        /// </summary>
+        public bool l0uO() => 
+            this.showSelection;
+
+        public void O0u7(bool value) => 
+            this.showSelection = value;
+
+        public bool I0uQ() => 
+            this.editorHighlight;
+
+        public void u0ud(bool value) => 
+            this.editorHighlight = value;
+
+        public bool R0uZ() => 
+            this.stateHighlight;
+
+        public void v0uX(bool value) => 
+            this.stateHighlight = value;
+
+        public bool v0up() => 
+            this.conditionStates;
+
+        public void v0uF(bool value) => 
+            this.conditionStates = value;
+
+        public bool T0uz() => 
+            this.allLayers;
+
+        public void w0qw(bool value) => 
+            this.allLayers = value;
+
+        public bool w0uY() => 
+            this.isolationOverride;
+
+        public void l0u6(bool value) => 
+            this.isolationOverride = value;
 
         public jx7C ParentDocument => 
             this.Document.pCy5();
