@@ -242,9 +242,13 @@ namespace YJv
         {
             public System.Collections.Generic.List<Quaratia.Constants.IxEventType> currentTypes;
 
+            /// <summary>
+            /// Keeps only interactions whose event type is not on the map yet (the twins FRF.sR1 and
+            /// eI6b.FI6j negate the same test; it was missing here).
+            /// </summary>
             internal bool iiu((Quaratia.Constants.IxEventType type, string name) ix)
             {
-                return (currentTypes.Contains(ix.type));
+                return (!currentTypes.Contains(ix.type));
             }
         }
     }

@@ -129,6 +129,12 @@ namespace YJv
             return Wgh.zgc.bTuF<IxStyleState>(CommonStyleEffects, (YgM.igb<IxStyleState, bool>)w0yu);
         }
 
+        /// <summary>
+        /// An effect is offered only while the object has no style for that state yet, as common
+        /// interactions are offered only while their event is not on the map.
+        /// </summary>
+        private bool w0yu(IxStyleState state) => W00C()[state] == null;
+
         public IEnumerable<(IxEventType EventType, string Name)> GetAvailableCommonInteractions()
         {
             akr state = new akr();

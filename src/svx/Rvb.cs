@@ -166,7 +166,7 @@ namespace svx
             builder.Append(DfF.nf1.K2JI(fraD.xraI.qESJ(98002), Environment.NewLine));
             foreach (var item in packages)
             {
-                Jhw package = item.Value;
+                xhj.Jhw package = item.Value;
                 // The kind label is one of two texts, chosen by whether the package's value equals
                 // one fixed string; any other value gets the second label.
                 var kind = DfF.nf1.i2JE(package.U7ST().fnrt().Equals(fraD.xraI.qESJ(2338)) ? fraD.xraI.qESJ(36326) : fraD.xraI.qESJ(36348));
@@ -182,7 +182,7 @@ namespace svx
         /// </summary>
         private static string K75v(object package)
         {
-            ImportPackageAction action = ((Jhw)package).Action;
+            ImportPackageAction action = ((xhj.Jhw)package).Action;
             switch (action)
             {
                 case ImportPackageAction.Add: return DfF.nf1.i2JE(fraD.xraI.qESJ(37520));

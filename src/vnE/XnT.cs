@@ -16,7 +16,7 @@ namespace vnE {
 		textBox.nqCh(Name);
 		textBox.PYL2(new NrVy.prKz(14,0,14,0));
 		textBox.Iq81(0.7);
-		textBox.AqbK(true);
+		textBox.SetHideSpinner(true);
 		textBox.gq8I(Quaratia.Platform.ControlContext.AnnEditor);
 		textBox.uq8N(pjkl);
 		return textBox;

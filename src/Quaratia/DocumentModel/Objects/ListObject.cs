@@ -59,7 +59,7 @@ namespace Quaratia.DocumentModel.Objects
             get { return PrimaryInteractionEventTypeList; }
         }
 
-        public override IEnumerable<(IxEventType eventType, string interactionName)> CommonInteractions =>
+        public override IEnumerable<(IxEventType, string)> CommonInteractions =>
             new (IxEventType, string)[] {
                 (IxEventType.OnSelectionChange, "On Selection Change"),
             };

@@ -1,5 +1,4 @@
 using System;
-using Quaratia.DocumentModel.Expressions.Visitors;
 using Quaratia.Interaction;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;

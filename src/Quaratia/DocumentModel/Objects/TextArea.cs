@@ -64,7 +64,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// Both the text-change and lost-focus events map to the same "Set Raw Text" action, so
 		/// either one can update a variable from the field's text.
 		/// </summary>
-		public override IEnumerable<(IxEventType Event, string Title)> CommonInteractions => new[] {
+		public override IEnumerable<(IxEventType, string)> CommonInteractions => new[] {
 			(IxEventType.OnTextChange, "Set Raw Text"),
 			(IxEventType.OnLostFocus, "Set Raw Text"),
 		};

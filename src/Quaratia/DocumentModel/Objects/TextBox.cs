@@ -55,7 +55,7 @@ namespace Quaratia.DocumentModel.Objects {
 		public override IEnumerable<IxEventType> SupportedIxEventTypes => SupportedEventTypes;
 		protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes => PrimaryEventTypes;
 
-		public override IEnumerable<(IxEventType Event, string Title)> CommonInteractions => new[] {
+		public override IEnumerable<(IxEventType, string)> CommonInteractions => new[] {
 			(IxEventType.OnTextChange, "Set Raw Text"),
 			(IxEventType.OnLostFocus, "Set Raw Text"),
 		};
