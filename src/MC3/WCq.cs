@@ -266,6 +266,67 @@ namespace MC3
 		}
 		///<summary>
 		///
+		///Inserts a row (key GridCellArea.Row) or a column (key GridCellArea.Column) at the index, moves the controls at or after it one on, and adds the controls to the new one.
+		///</summary>
+		public void tYrP(int index, GridSizing.GridSize size, QwD.Pair<int> key, Qw3.kwG[] controls)
+		{
+			using (cYUy(true))
+			{
+				bool isRow = ReferenceEquals(key, GridCells.GridCellArea.Row);
+				foreach (Qw3.kwG control in FYQI())
+				{
+					int current = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, key);
+					if (current >= index)
+					{
+						Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, key, current + 1);
+					}
+				}
+				WCq<OCG>.Trhu band = new WCq<OCG>.Trhu(size, isRow);
+				(isRow ? IYjl : Columns).Insert(index, band);
+				JYUA();
+				band.OcC7(new EventHandler(vYro));
+				band.Xc0z(new EventHandler(VYrK));
+				foreach (Qw3.kwG control in controls)
+				{
+					Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, key, index);
+					AddControl(control, true);
+				}
+			}
+		}
+		///<summary>
+		///
+		///Removes the row (key GridCellArea.Row) or column (key GridCellArea.Column) at the index with its controls, and moves the controls after it one back.
+		///</summary>
+		public void rYrZ(int index, QwD.Pair<int> key)
+		{
+			using (cYUy(true))
+			{
+				bool isRow = ReferenceEquals(key, GridCells.GridCellArea.Row);
+				List<WCq<OCG>.Trhu> bands = isRow ? IYjl : Columns;
+				WCq<OCG>.Trhu band = bands[index];
+				foreach (Qw3.kwG control in new List<Qw3.kwG>(band.zcCe))
+				{
+					RemoveControl(control);
+				}
+				band.ccCG(new EventHandler(vYro));
+				band.xcCr(new EventHandler(VYrK));
+				bands.RemoveAt(index);
+				foreach (Qw3.kwG control in FYQI())
+				{
+					int current = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, key);
+					if (current > index)
+					{
+						Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, key, current - 1);
+					}
+				}
+				// The next free cell may have been in the removed row or column; it is kept inside the grid.
+				VYjS = Math.Max(0, Math.Min(VYjS, IYjl.Count - 1));
+				DYj5 = Math.Max(0, Math.Min(DYj5, Columns.Count - 1));
+				JYUA();
+			}
+		}
+		///<summary>
+		///
 		///Resets the container and removes all rows and columns.
 		///</summary>
 		public void tYrQ()

@@ -63,18 +63,18 @@ namespace QFz
 			// A group holding only the hyphen is replaced in the parent by its run.
 			if (Inlines.Count == 1 && last.Text == "­")
 			{
-				Rf4.Logger.Error(string.Format("Removing Empty Pre-existing Discretionary Hyphen located in {0}", TqES()));
-				int index = TqES().Inlines.K21J(this);
-				TqES().Inlines.RemoveAt(index);
-				TqES().Inlines.Insert(index, last);
+				Rf4.Logger.Error(string.Format("Removing Empty Pre-existing Discretionary Hyphen located in {0}", GetOwner()));
+				int index = GetOwner().Inlines.K21J(this);
+				GetOwner().Inlines.RemoveAt(index);
+				GetOwner().Inlines.Insert(index, last);
 			}
 			else
 			{
-				int index = TqES().Inlines.K21J(this);
+				int index = GetOwner().Inlines.K21J(this);
 				last.Text = last.Text.Remove(last.Length - 1);
 				// The new run is built from the last run after its hyphen was stripped, and then
 				// gets the hyphen as its text.
-				TqES().Inlines.Insert(index + 1, new U5V.I5K("", sFkB())
+				GetOwner().Inlines.Insert(index + 1, new U5V.I5K("", sFkB())
 				{
 					Text = "­"
 				});

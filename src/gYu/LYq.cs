@@ -14,6 +14,7 @@ namespace gYu
         private List<Guid> selectedIds = new List<Guid>();
         private Dictionary<Guid, global::Geometry.Vector2D> objectIdToEditorOffset = new Dictionary<Guid, global::Geometry.Vector2D>();
         private int stateIndex;
+        private List<Jm8.Pma> adaptiveViews;
 
         private Guid packageId;
 
@@ -26,6 +27,7 @@ namespace gYu
             packageId = Guid.NewGuid();
             AnnTreeFrag = new NJe.DJK(Array.Empty<YJW.mJD>());
             Diagram = new pJE.tJh(owner);
+            adaptiveViews = RFO.SF0.AdaptiveViews(Diagram).ToList();
             StyleCache = new Oxxk.dxxN(true);
             ClientState = clientState;
         }
@@ -107,6 +109,14 @@ namespace gYu
             return ClientState.Extra != Guid.Empty;
         }
 
+        /// <summary>
+        /// The copied view (ClientState.Fourth) looked up among the package diagram's own views.
+        /// </summary>
+        public Jm8.Pma B0PD()
+        {
+            return WwO.Gw0.Find(adaptiveViews, ClientState.Fourth, true);
+        }
+
         public IEnumerable<Guid> Y0PH()
         {
             return selectedIds;
@@ -128,6 +138,11 @@ namespace gYu
         public void P0Pt(IEnumerable<YJv.oJ2> diagramObjects)
         {
             Diagram.DiagramObjects.f0WM(diagramObjects);
+        }
+
+        public void T0Ph(YJv.oJ2 diagramObject)
+        {
+            Diagram.DiagramObjects.Remove(diagramObject);
         }
 
         /// <summary>

@@ -169,11 +169,11 @@ namespace svx
                 xhj.Jhw package = item.Value;
                 // The kind label is one of two texts, chosen by whether the package's value equals
                 // one fixed string; any other value gets the second label.
-                var kind = DfF.nf1.i2JE(package.U7ST().fnrt().Equals(fraD.xraI.qESJ(2338)) ? fraD.xraI.qESJ(36326) : fraD.xraI.qESJ(36348));
+                var kind = DfF.nf1.i2JE(package.ImportPackageAction.fnrt().Equals(fraD.xraI.qESJ(2338)) ? fraD.xraI.qESJ(36326) : fraD.xraI.qESJ(36348));
                 var actionText = K75v(package);
                 // Each image line uses the shared format string with the action first, then the
                 // kind, then the package name.
-                builder.AppendFormat(fraD.xraI.qESJ(98054), actionText, kind, package.U7ST().jnjj(), Environment.NewLine);
+                builder.AppendFormat(fraD.xraI.qESJ(98054), actionText, kind, package.ImportPackageAction.jnjj(), Environment.NewLine);
             }
             builder.Append(Environment.NewLine);
         }
