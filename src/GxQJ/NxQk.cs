@@ -66,6 +66,15 @@ namespace GxQJ
         public abstract double Evaluate(out NxQk result);
 
         /// <summary>
+        /// The paint's opacity, 0 to 1, as Evaluate reports it: a solid colour's alpha, a
+        /// gradient's most opaque stop.
+        /// </summary>
+        public double LCxx()
+        {
+            return Evaluate(out NxQk _);
+        }
+
+        /// <summary>
         /// Changes the paint's saturation in place; only paints that override this support it.
         /// </summary>
         public virtual void gCxy(double saturation)

@@ -214,6 +214,14 @@ namespace HJi {
         private readonly System.Guid oldOwnerId;
         private readonly System.Guid newOwnerId;
         private readonly pJE.tJh diagram;
+        public qJy(YJW.mJD annotation, pJE.tJh diagram, YJv.oJ2 owner) {
+            this.diagram = diagram;
+            this.annotation = annotation;
+            // The old owner is read when the edit is built, so undo restores the owner held
+            // then, not at commit. No owner is stored as Guid.Empty.
+            this.oldOwnerId = annotation.OwnerId;
+            this.newOwnerId = owner == null ? System.Guid.Empty : owner.EmsJ();
+        }
         [System.Runtime.CompilerServices.SpecialName]
         public override SJf.NJO KCF6() {
             if (this.annotation.OwnerId != System.Guid.Empty) {

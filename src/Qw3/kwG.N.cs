@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Qw3 {
 	public partial class kwG : IDisposable {
 		/// <summary>The child list under the name the other halves of this class use.</summary>
-		private List<kwG> qYKA => children;
+		protected List<kwG> qYKA => children;
 
 		/// <summary>The child elements, in order.</summary>
 		public IEnumerable<kwG> FYQI() {

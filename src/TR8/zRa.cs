@@ -15,6 +15,14 @@ namespace TR8
 		private Repeater _repeater;
 		private Jne.WnS<WidgetItem> _widgetList;
 		private R0q.G07 _percentageSpinner;
+
+		// The dialog's title is a hidden string and is not set here.
+		public zRa(Repeater repeater)
+		{
+			_repeater = repeater;
+			_Initialize();
+		}
+
 		/// <summary>
 		/// Drops the repeater reference before the base dispose runs.
 		/// </summary>

@@ -11,6 +11,12 @@ namespace axx3
 {
     public class dxxV : RefdNo
     {
+        /// <summary>With allowAll set, every target passes BCyK.</summary>
+        public dxxV(bool allowAll)
+        {
+            imRQ(allowAll);
+        }
+
         /// <summary>
         /// Checks run in order: allow-all wins first, then the capability test, then a match on the
         /// nm1D identifier, then a match on the target's own Rmxo.

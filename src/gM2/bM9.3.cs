@@ -8,6 +8,43 @@ namespace gM2
 {
     public abstract partial class bM9
     {
+        /// <summary>
+        /// The first selected item decides the table: the table itself or the table holding the
+        /// cell. Anything else throws (here an InvalidCastException; build B's twin rQF.yOIb throws
+        /// with a hidden message), so callers make sure a table or cell is selected first.
+        /// </summary>
+        private static Table LyJd()
+        {
+            YJv.oJ2 first = Wgh.zgc.First<YJv.oJ2>(Selection);
+            return first as Table ?? ((TableCell)first).ContainingTable;
+        }
+
+        /// <summary>
+        /// The bounding rows and columns of the given cells within the table of LyJd. With no cell
+        /// found the results stay at int.MaxValue and int.MinValue (build B's twin is rQF.NOnP).
+        /// </summary>
+        internal static void zyWQ(IEnumerable<YJv.oJ2> cells, out int minRow, out int minColumn, out int maxRow, out int maxColumn)
+        {
+            Table table = LyJd();
+            minRow = int.MaxValue;
+            minColumn = int.MaxValue;
+            maxRow = int.MinValue;
+            maxColumn = int.MinValue;
+            for (int row = 0; row < table.Rows; row++)
+            {
+                for (int column = 0; column < table.Columns; column++)
+                {
+                    if (Wgh.zgc.zT4Q<YJv.oJ2>(cells, table.GetCell(row, column)))
+                    {
+                        minRow = Math.Min(minRow, row);
+                        minColumn = Math.Min(minColumn, column);
+                        maxRow = Math.Max(maxRow, row);
+                        maxColumn = Math.Max(maxColumn, column);
+                    }
+                }
+            }
+        }
+
         public static void InsertColumnRight()
         {
             hF7.SameContainerObjectList selection = Selection;

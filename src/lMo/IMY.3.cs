@@ -64,7 +64,7 @@ namespace lMo
 
             if (firstObj is TreeNodeObject deleteTreeNode)
             {
-                return gM2.bM9.jyWY(deleteTreeNode);
+                return gM2.bM9.DeleteSelectedSiblings(deleteTreeNode);
             }
 
             return false;

@@ -2009,6 +2009,21 @@ namespace nxAg
         }
 
         /// <summary>
+        /// The colour seen when above is laid over this one (source-over): an opaque above gives
+        /// above, a fully transparent above gives this colour. Two fully transparent colours give
+        /// transparent black.
+        /// </summary>
+        public NxAU vWJt(NxAU above)
+        {
+            double top = above.cmok();
+            double under = this.cmok() * (1.0 - top);
+            double alpha = top + under;
+            if (alpha == 0.0)
+                return default(NxAU);
+            return NxAU.Am7d(alpha, (above.R * top + this.R * under) / alpha / byte.MaxValue, (above.OmoQ() * top + this.OmoQ() * under) / alpha / byte.MaxValue, (above.B * top + this.B * under) / alpha / byte.MaxValue);
+        }
+
+        /// <summary>
         /// Unlike Gmox this inverts alpha too, so an opaque colour comes back fully transparent.
         /// </summary>
         public NxAU Ymoy()

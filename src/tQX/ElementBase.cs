@@ -35,6 +35,7 @@ namespace tQX {
         private static readonly Y2a.I2u EmptyAttributedText;
         private bool _isEditing;
         private bool _isDisposed;
+        private bool _lastSpecialRow;
         #endregion
 
         #region State
@@ -622,6 +623,18 @@ namespace tQX {
             return null;
         }
         #endregion
+
+        /// <summary>
+        /// Set on the last of the special rows above the widgets (Wej.keC); the tree draws a
+        /// separator under such a row (fQd.wQx.CQw).
+        /// </summary>
+        public bool Lce() {
+            return this._lastSpecialRow;
+        }
+
+        public void gcc(bool value) {
+            this._lastSpecialRow = value;
+        }
 
         #region Disposal
         public bool IsDisposed() {

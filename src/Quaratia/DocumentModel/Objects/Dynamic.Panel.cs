@@ -464,11 +464,11 @@ namespace Quaratia.DocumentModel.Objects
                         var fitSize = DiagramObjectUtils.GetBoundingRect(objectsToConsider, ignoreMargin, recursive, includeInternalPinned, relative, ignoreHidden).GetBottomRight().ToSize();
                         // Unless empty sizes are allowed, a very small content size is raised to
                         // Size.Minimum.
-                        return allowEmpty ? fitSize : fitSize.Max(Size.Minimum);
+                        return allowEmpty ? fitSize : fitSize.Max(global::Geometry.Size2D.Minimum);
                     }
                 }
             }
-            return allowEmpty ? Size.Empty : DefaultFitSize;
+            return allowEmpty ? global::Geometry.Size2D.Empty : DefaultFitSize;
         }
 
         /// <summary>
@@ -1366,7 +1366,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     return new Size(1d, 1d);
                 }
-                return Size.Empty;
+                return global::Geometry.Size2D.Empty;
             }
         }
 
