@@ -65,7 +65,7 @@ namespace Br86
 				{
 					if (currentPath == lLQ0.ELQe.ULf1(13394))
 					{
-						gVZ9.MVZn(lLQ0.ELQe.ULf1(74346), (Action)RunShapeStressTest);
+						gVZ9.CatchPoint(lLQ0.ELQe.ULf1(74346), (Action)RunShapeStressTest);
 						return;
 					}
 					List<string> list = (isFolder ? eVaz.mVap.lVD1<string>(eVaz.mVap.CVkx<string>(Directory.GetFiles(folder), (string file) => FileHelpers.FileUtils.MatchesRegex1(file))) : eVaz.mVap.yVDZ<string>(currentPath));
@@ -75,7 +75,7 @@ namespace Br86
 					foreach (string item in list)
 					{
 						FileInfo fInfo = new FileInfo(item);
-						gVZ9.MVZn(((FileSystemInfo)fInfo).Name, (Action)delegate
+						gVZ9.CatchPoint(((FileSystemInfo)fInfo).Name, (Action)delegate
 						{
 							RunFile(((FileSystemInfo)fInfo).FullName, deltaPerFile);
 						});
@@ -88,7 +88,7 @@ namespace Br86
 					if (DebugTools.DebugSettings.Switch9)
 					{
 						C123.n12P().fL5C();
-						gVZ9.dVZu(null, null);
+						gVZ9.CrashIfPatchMessage(null, null);
 					}
 				}
 			}
@@ -103,7 +103,7 @@ namespace Br86
 			try
 			{
 				global::Logging.Logger.wVz3(lLQ0.ELQe.ULf1(74376), new object[1] { FileHelpers.FileUtils.FileName(projectFile, false) });
-				gVZ9.AVZe(lLQ0.ELQe.ULf1(74420), (Action)delegate
+				gVZ9.ProfilerStart(lLQ0.ELQe.ULf1(74420), (Action)delegate
 				{
 					application.OpenDocument(projectFile, false);
 				});
@@ -128,7 +128,7 @@ namespace Br86
 			}
 			try
 			{
-				gVZ9.AVZe(lLQ0.ELQe.ULf1(74472), (Action)delegate
+				gVZ9.ProfilerStart(lLQ0.ELQe.ULf1(74472), (Action)delegate
 				{
 					OpenAllPages(application, application.QLna());
 				});
@@ -150,7 +150,7 @@ namespace Br86
 			}
 			try
 			{
-				gVZ9.AVZe(lLQ0.ELQe.ULf1(74650), (Action)delegate
+				gVZ9.ProfilerStart(lLQ0.ELQe.ULf1(74650), (Action)delegate
 				{
 					ResavePackages(application.QLna());
 				});
@@ -161,7 +161,7 @@ namespace Br86
 			}
 			try
 			{
-				gVZ9.AVZe(lLQ0.ELQe.ULf1(74722), (Action)delegate
+				gVZ9.ProfilerStart(lLQ0.ELQe.ULf1(74722), (Action)delegate
 				{
 					tr8z(application.QLna(), Path.Combine(folder, lLQ0.ELQe.ULf1(208642), FileHelpers.FileUtils.FileName(projectFile, false)), false, false);
 				});
@@ -174,7 +174,7 @@ namespace Br86
 			{
 				if (!DebugTools.DebugSettings.Switch10)
 				{
-					gVZ9.AVZe(lLQ0.ELQe.ULf1(74780), (Action)delegate
+					gVZ9.ProfilerStart(lLQ0.ELQe.ULf1(74780), (Action)delegate
 					{
 						OrJx(application.QLna(), Path.Combine(folder, lLQ0.ELQe.ULf1(208642), FileHelpers.FileUtils.FileName(projectFile, false), lLQ0.ELQe.ULf1(208676)));
 					});
@@ -192,7 +192,7 @@ namespace Br86
 				application.QLna().Yym8();
 				application.nLec(Guid.Empty, default(Guid), false);
 				application.QLna().QyhT();
-				gVZ9.AVZe(lLQ0.ELQe.ULf1(74884), (Action)delegate
+				gVZ9.ProfilerStart(lLQ0.ELQe.ULf1(74884), (Action)delegate
 				{
 					OpenAllPages(application, application.QLna());
 				});
@@ -321,7 +321,7 @@ namespace Br86
 		{
 			Lc1K.Mc1u diagramEditor = (Lc1K.Mc1u)application.DiagramEditor;
 			int total = 100;
-			gVZ9.AVZe(string.Format(lLQ0.ELQe.ULf1(75554), total), (Action)delegate
+			gVZ9.ProfilerStart(string.Format(lLQ0.ELQe.ULf1(75554), total), (Action)delegate
 			{
 				int column = 0;
 				int row = 0;
@@ -371,7 +371,7 @@ namespace Br86
 					}
 				}
 			});
-			gVZ9.AVZe(string.Format(lLQ0.ELQe.ULf1(75582), total), (Action)delegate
+			gVZ9.ProfilerStart(string.Format(lLQ0.ELQe.ULf1(75582), total), (Action)delegate
 			{
 				int index = 0;
 				foreach (Quaratia.DocumentModel.Objects.VectorShape vectorShape in diagramEditor.DiagramObjects)

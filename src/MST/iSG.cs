@@ -46,7 +46,7 @@ namespace MST
             // rotation is applied next.
             SxqM lineRectangle = shape.LineRectangle(this.sy41, endPoint);
             shape.j0hZ(lineRectangle.RCh7(), true);
-            shape.A0hb(lineRectangle.Rotation, lineRectangle.Rotation);
+            shape.SetRotation(lineRectangle.Rotation, lineRectangle.Rotation);
             this.pCU8().DisplayedBounds = lineRectangle.BoundingRect;
             // Visible is only set when it is currently false.
             if (!this.pCU8().Visible)

@@ -67,7 +67,7 @@ namespace NNv9
         {
             if (DebugTools.DebugSettings.Switch9)
             {
-                WVZH.gVZ9.dVZu((System.Exception)exception, (string)details);
+                WVZH.gVZ9.CrashIfPatchMessage((System.Exception)exception, (string)details);
             }
             else
             {
@@ -87,8 +87,8 @@ namespace NNv9
         {
             if (DebugTools.DebugSettings.Switch9)
             {
-                WVZH.gVZ9.OVZW(lLQ0.ELQe.ULf1(12212) + (string)rawInfo);
-                WVZH.gVZ9.dVZu(null, null);
+                WVZH.gVZ9.Message(lLQ0.ELQe.ULf1(12212) + (string)rawInfo);
+                WVZH.gVZ9.CrashIfPatchMessage(null, null);
             }
             StringBuilder detailBuilder = new StringBuilder();
             detailBuilder.Append(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(169558)));

@@ -369,7 +369,7 @@ namespace NqIa
       // When the check passes, caption and text are also written out through gVZ9 before the box
       // is shown.
       if (DebugTools.DebugSettings.Switch9)
-        gVZ9.dVZu(null, ELQe.ULf1(548324) + caption + ELQe.ULf1(39938) + text);
+        gVZ9.CrashIfPatchMessage(null, ELQe.ULf1(548324) + caption + ELQe.ULf1(39938) + text);
       AxMessageBoxButtons effectiveButtons;
       // Save/Discard/Cancel has no WinForms counterpart, so it is shown as Yes/No/Cancel. The
       // other values are cast directly and must match MessageBoxButtons numerically.

@@ -355,7 +355,7 @@ namespace OSb
 				AutoFitEdit shapes = new AutoFitEdit((IEnumerable<oJ2>)zgc.WTqS<VectorShape>(kyR5));
 				SxqM lineRectangle = kyR5.LineRectangle();
 				kyR5.j0hZ(lineRectangle.RCh7(), true);
-				kyR5.A0hb(lineRectangle.Rotation, lineRectangle.Rotation);
+				kyR5.SetRotation(lineRectangle.Rotation, lineRectangle.Rotation);
 				CommandEditBase action = VectorShapeEdit.DoShapeChange(kyR5, Shape.HorizontalLine, false);
 				// Both the shape snapshot and the shape change go into one entry, so a single undo
 				// restores the path.

@@ -323,7 +323,7 @@ namespace PM6
 				list.Add(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoShapeChange(a, Quaratia.Platform.Shape.Vector, shouldScaleAndRotate: false));
 			}
 			// The offset is zeroed before setting world points so they are not shifted twice.
-			a.A0hb(0.0, 0.0);
+			a.SetRotation(0.0, 0.0);
 			list.Add(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoBezierPointsEdit(a, new List<List<CxA6.lxAZ>> { aCubeAndQuadPoints[0] }));
 			foreach (List<CxA6.lxAZ> part in Wgh.zgc.fTqz<List<CxA6.lxAZ>>(aCubeAndQuadPoints, 1))
 			{
@@ -333,7 +333,7 @@ namespace PM6
 					vectorShape.SetLocSizeAndControlPoints(new List<List<CxA6.lxAZ>> { part }, clampToBoundingBox: false);
 					vectorShape.k0MV(a, zipPageChanged: false);
 					list2.Add(vectorShape);
-					vectorShape.A0hb(0.0, 0.0);
+					vectorShape.SetRotation(0.0, 0.0);
 				}
 			}
 			list.Add(NMYB(list2, a.X0TH(), default(global::Geometry.Vector2D), null, keepOffset: false));

@@ -15,9 +15,9 @@ namespace SOp
 		public static void CheckPlatformResourcePackage(object sourceDir)
 		{
 			string sourceDir2 = (string)sourceDir;
-			WVZH.gVZ9.MVZn(lLQ0.ELQe.ULf1(3032), () =>
+			WVZH.gVZ9.CatchPoint(lLQ0.ELQe.ULf1(3032), () =>
 			{
-				WVZH.gVZ9.AVZe(lLQ0.ELQe.ULf1(3294), () => jOz(sourceDir2));
+				WVZH.gVZ9.ProfilerStart(lLQ0.ELQe.ULf1(3294), () => jOz(sourceDir2));
 			});
 		}
 

@@ -231,7 +231,7 @@ namespace eVhz
         private static Quaratia.Platform.AxDialogResult ShowNativeDialog(object nativeDialogOptions)
         {
             if (((BNME.ErrorReportDialog)nativeDialogOptions).GetError() != null)
-                WVZH.gVZ9.dVZu(((BNME.ErrorReportDialog)nativeDialogOptions).GetError(), null);
+                WVZH.gVZ9.CrashIfPatchMessage(((BNME.ErrorReportDialog)nativeDialogOptions).GetError(), null);
 
             return new sVft.nVfw((BNME.ErrorReportDialog)nativeDialogOptions).ShowDialog();
         }
