@@ -1,6 +1,6 @@
 namespace CcW
 {
-    public class Vc2 : jLj.XLw
+    public class Vc2 : Quaratia8.ObjectStateEdit
     {
         public Vc2(System.Collections.Generic.IEnumerable<FRF.sR1> a) : base(a, false)
         {

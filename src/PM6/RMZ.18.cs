@@ -16,7 +16,6 @@ using NJe;
 using xFg;
 using RFO;
 using c8N;
-using FPRPC;
 using vzf;
 using gxqi;
 using HxxX;

@@ -33,6 +33,18 @@ namespace Qwt
             this.preview = preview;
         }
 
+        /// <summary>The view updated for; null stands for the object's current adaptive view.</summary>
+        public Jm8.Pma View
+        {
+            get { return view; }
+        }
+
+        /// <summary>Preview pass: an object already updated for the view skips it.</summary>
+        public bool IsPreview
+        {
+            get { return preview; }
+        }
+
         /// <summary>
         /// Diagram and animate are always on here and preview is off; forceUpdateDiagram is kept
         /// after construction.
@@ -62,7 +74,7 @@ namespace Qwt
         /// Animation applies only when animate is set; once continueEvents is cleared it also needs
         /// the diagram flag.
         /// </summary>
-        private bool Animates()
+        public bool Animates()
         {
             if (!animate)
             {

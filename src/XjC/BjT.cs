@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using nH;
 using XjC;
-using FPRPC;
 using Eda;
 using P0y;
 using IvX;

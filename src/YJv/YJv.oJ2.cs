@@ -4,6 +4,90 @@ namespace YJv
 {
     public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
     {
+        /// <summary>
+        /// True for a preview pass for the view this object is already updated for (null standing
+        /// for the current adaptive view), so Update has nothing to do (twins: eI6b.FI6j.hIPZ,
+        /// FRF.sR1.Yg7O).
+        /// </summary>
+        public bool IsUpdatedFor(Qwt.awv info)
+        {
+            if (!info.IsPreview)
+            {
+                return false;
+            }
+            Jm8.Pma view = info.View ?? CurrentAdaptiveView;
+            return N0sV == WwO.Gw0.BinId(view);
+        }
+
+        /// <summary>
+        /// Re-applies the chain of the info's view (the current view for null). An overridden chain
+        /// only takes the view's settings on its head. Otherwise a state other than Normal is reset
+        /// to Normal and set again over the new chain. The view id is recorded, after the refresh,
+        /// only when the info forces it (fsrS) or animates a change of view (twins:
+        /// eI6b.FI6j.Update, FRF.sR1.Update).
+        /// </summary>
+        public virtual void Update(Qwt.awv info)
+        {
+            akj state = default(akj);
+            state.info = info;
+            state.ihu = this;
+            if (IsUpdatedFor(state.info))
+            {
+                return;
+            }
+            Jm8.Pma view = state.info.View ?? CurrentAdaptiveView;
+            System.Guid viewId = WwO.Gw0.BinId(view);
+            state.overridden = e00q().Overridden;
+            if (state.overridden)
+            {
+                r00O().Head.smWr(q0Ma(view).SelectProps(HxxX.lxxp.gm4Q), true, true);
+                T0yv(ref state);
+                return;
+            }
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState current = styleState.Value;
+            if (current == Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal)
+            {
+                W00R(q0Ma(view));
+            }
+            else
+            {
+                SetStateStyle(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, true, false);
+                SetStateStyle(current, true, false);
+            }
+            if (!state.info.fsrS && (!state.info.Animates() || N0sV == viewId))
+            {
+                return;
+            }
+            q0sS.ResetStyleCache(true);
+            N0sV = viewId;
+            T0yv(ref state);
+        }
+
+        /// <summary>
+        /// Sets the style state; a contained object hands it to its container, and an unchanged
+        /// state is left alone unless forced. The setting-state flag is raised only while the state
+        /// is set and its IX_STYLES change raised (refresh goes with it). In build C that change
+        /// resets InteractionStyles, which lays the state styles over the chain (the readable
+        /// twin FRF.Element does this in AddOnStyleChain).
+        /// </summary>
+        public virtual void SetStateStyle(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, bool refresh = true, bool force = false)
+        {
+            if (IsContained)
+            {
+                JCa9().SetStateStyle(state, refresh, force);
+                return;
+            }
+            if (state == styleState.Value && !force)
+            {
+                return;
+            }
+            using (RUk.lUN.kTWc(y0ys, SettingStateStyle))
+            {
+                styleState.Value = state;
+                d0tL(new uv8.Tvu<Quaratia.Constants.PName>(Quaratia.Constants.PName.IX_STYLES), refresh);
+            }
+        }
+
         private struct akj
         {
             public Qwt.awv info;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Quaratia.DocumentModel.Objects;
-using FPRPC;
 using hF7;
 using global::Events;
 using nF8;

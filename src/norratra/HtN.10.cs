@@ -90,5 +90,46 @@ namespace norratra
             control.Text = "";
             return control;
         }
+
+        /// <summary>
+        /// Paints a team button: a fill for its team state clipped to a rounded box of radius 2,
+        /// and the centred text. Operation keeps its colours whatever the render state; otherwise
+        /// disabled beats hover (build A's twin is hOX.TOf.lqMb).
+        /// </summary>
+        public static void PvcW(object graphics, Quaratia.Platform.WindowlessControls.TeamButtonState teamState, gxqi.Qxqy bounds, object text, Quaratia.Platform.ButtonRenderState state)
+        {
+            Ix7j.jx7C target = (Ix7j.jx7C)graphics;
+            // Any state not listed keeps a transparent fill.
+            nxAg.NxAU fill = default(nxAg.NxAU);
+            switch (teamState)
+            {
+                case Quaratia.Platform.WindowlessControls.TeamButtonState.Create:
+                case Quaratia.Platform.WindowlessControls.TeamButtonState.Finished:
+                    fill = avcn().SuccessColor;
+                    break;
+                case Quaratia.Platform.WindowlessControls.TeamButtonState.Operation:
+                    fill = avcn().InfoColor;
+                    break;
+                case Quaratia.Platform.WindowlessControls.TeamButtonState.Save:
+                    fill = avcn().PrimaryUiAccentColor;
+                    break;
+            }
+            bool dims = teamState != Quaratia.Platform.WindowlessControls.TeamButtonState.Operation;
+            if (dims && G2e.a2K.Disabled(state))
+                fill = avcn().Lighten(fill);
+            else if (dims && G2e.a2K.MouseOver(state))
+                fill = avcn().Darken(fill);
+            rxAc.PathData clip = new rxAc.PathData(new global::Quaratia.RectD?(), Quaratia.Platform.BoxModel.BorderBox);
+            clip.AddRoundedRectangle((nxqb.IPointQuad)bounds, 2d, Quaratia.Platform.Position.All);
+            // The clip is intersected with the current one and left set afterwards.
+            target.UCx7(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);
+            target.tCym(fill.Pm7S(), bounds);
+            nxAg.NxAU textColor = dims && G2e.a2K.Disabled(state) ? avcn().ButtonDisabledTextColor : avcn().PrimaryButtonTextColor;
+            bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
+            format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
+            format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
+            format.Trimming = Quaratia.Platform.AxStringTrimming.Word;
+            target.fCxL((string)text, Current.BvNx(), textColor.Pm7S(), bounds, format);
+        }
     }
 }

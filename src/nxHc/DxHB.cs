@@ -90,7 +90,6 @@ using NHu;
 using LKF;
 using gMH;
 using UCAW;
-using FPRPC;
 using Bxsc;
 using PRC;
 using AGO;

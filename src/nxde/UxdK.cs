@@ -68,6 +68,73 @@ namespace nxde
         {
             return StyleProps;
         }
+        /// <summary>
+        /// The built-in library styles by name (A's DAOT). Which names are built in, their fixed ids
+        /// (A's dAOw) and their settings (A's oAOL) are hidden strings in every build, so mm1i makes
+        /// the entry for a name, with the default settings, the first time the name is asked for.
+        /// </summary>
+        private readonly Dictionary<global::System.String, global::HxxX.lxxp> builtInStyles = new Dictionary<global::System.String, global::HxxX.lxxp>();
+        /// <summary>Library styles read from the file; they win over the built-in ones (A's LAOb).</summary>
+        private readonly Dictionary<global::System.String, global::HxxX.lxxp> loadedStyles = new Dictionary<global::System.String, global::HxxX.lxxp>();
+        public Dictionary<global::System.String, global::HxxX.lxxp> zm1C()
+        {
+            return this.loadedStyles;
+        }
+        /// <summary>
+        /// Styles loaded from the file take precedence over built-in styles with the same name.
+        /// Returns null when neither has the name.
+        /// </summary>
+        public global::HxxX.lxxp jm1M(global::System.String name, global::System.Boolean includeLoaded = true)
+        {
+            if (includeLoaded && this.loadedStyles.ContainsKey(name))
+            {
+                return this.loadedStyles[name];
+            }
+            if (this.builtInStyles.ContainsKey(name))
+            {
+                return this.builtInStyles[name];
+            }
+            return null;
+        }
+        /// <summary>
+        /// The document's library style for a built-in name: the one in the list with the built-in's
+        /// id, else a copy of the loaded style, else of the built-in one (A's mAO1). A resets the
+        /// settings only for one built-in whose name is hidden, so resetProperties changes nothing here.
+        /// </summary>
+        public global::HxxX.lxxp mm1i(global::System.String name, global::System.Boolean resetProperties = false)
+        {
+            global::HxxX.lxxp builtIn;
+            if (!this.builtInStyles.TryGetValue(name, out builtIn))
+            {
+                builtIn = new global::HxxX.lxxp(this.Vmsi(), name, false);
+                this.builtInStyles[name] = builtIn;
+            }
+            var existing = this.em1A(builtIn.Id, true);
+            if (existing != null)
+            {
+                return existing;
+            }
+            global::HxxX.lxxp loaded;
+            return this.CreateLibraryStyle(this.loadedStyles.TryGetValue(name, out loaded) ? loaded : builtIn);
+        }
+        /// <summary>
+        /// Returns the list style with the source's identity (by id, else by name) if there is one.
+        /// Otherwise a copy of the source's style settings, under its name and id, is added at the
+        /// end of the list and the listeners are told.
+        /// </summary>
+        private global::HxxX.lxxp CreateLibraryStyle(global::HxxX.lxxp source)
+        {
+            var style = global::HxxX.lxxp.Create(global::System.Linq.Enumerable.Where(source.Props, p => StyleProps.Contains(p.Name)), source.Name, this.Vmsi());
+            style.Id = source.Id;
+            var existing = this.FindStyle(new global::sxsw.zxsn(style), null);
+            if (existing != null)
+            {
+                return existing;
+            }
+            this.MmKJ.Add(style);
+            this.kmKw(global::System.EventArgs.Empty);
+            return style;
+        }
         // The stored type name is a hidden string whose C id is not known (A: ULf1(304890),
         // B: qESJ(296808)); the class name stands in until it is found.
         public override global::System.String TypeName

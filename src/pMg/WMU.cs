@@ -1,6 +1,5 @@
 using Quaratia.Platform;
 using cSr;
-using FPRPC;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 namespace qrnZ {
-    public class BrnB : lrbk.FrbA, WO4.BOE, System.IDisposable {
+    public class BrnB : lrbk.FrbA, ttR.INativeWrapper, System.IDisposable {
         double[][] saturationMatrix;
         KrrO.Orr7 style;
         readonly lrbk.FrbA inner;
@@ -256,7 +256,7 @@ namespace qrnZ {
             path.ClosePath();
             yF5q(pen, path);
         }
-        public object NativeObject => ((WO4.BOE)pF57()).NativeObject;
+        public object NativeObject => ((ttR.INativeWrapper)pF57()).NativeObject;
         public DrxM.prxs gF5Z() => pF57().gF5Z();
         public System.Collections.Generic.IEnumerable<DrxM.prxs> GF5b() => pF57().GF5b();
         public double AF5i() => pF57().AF5i();
