@@ -251,7 +251,7 @@ namespace Ecx
 		private static double ApplyBorderOpacity(object shape)
 		{
 			GxQJ.NxQk border;
-			var opacity = ((YJv.oJ2)shape).BorderFill.HCxx(out border);
+			var opacity = ((YJv.oJ2)shape).BorderFill.Evaluate(out border);
 			if (!global::Shared.Numerics.NumberExtensions.IsOne(opacity, 0.00001)) ((YJv.oJ2)shape).BorderFill = border;
 			return opacity;
 		}

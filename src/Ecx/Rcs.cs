@@ -128,7 +128,7 @@ namespace Ecx
                 var a3 = (VectorShape)a;
                 if (a3.GenerateCompoundForStyle(false))
                 {
-                    opacity = opacity * a3.BorderFill.HCxx(out GxQJ.NxQk _);
+                    opacity = opacity * a3.BorderFill.Evaluate(out GxQJ.NxQk _);
                 }
             }
             b2.k0es().M02o((string)c, OBk.HBN.y0ft(a), a2.Rotation,

@@ -398,10 +398,10 @@ namespace VjU
                         {
                             return null;
                         }
-                        MHD.NHe nhe = yhs.blV;
+                        MHD.NHe nhe = yhs.shape;
                         nhe.mCw().koj(true, false);
                         nhe.SCM().koj(true, false);
-                        yhs.blV.jZ0();
+                        yhs.shape.jZ0();
                         return nhe.mCw();
                     }
                 // The final step has no element. The popup is centred on its owner instead, and
