@@ -508,9 +508,9 @@ namespace fQj
 			base.UCMD(a);
 		}
 
-		protected override bool oCRs()
+		protected override bool RedrawOnFocusChange
 		{
-			return false;
+			get { return false; }
 		}
 	}
 }
