@@ -28,7 +28,7 @@ namespace Quaratia.DocumentModel.Objects
         global::Geometry.Size2D prevSize;
         BAW8.BoundingBox prevPadding;
 
-        TycJ.pyc8 previewMap;
+        IFe.lFK previewMap;
         bool previewOverridesActive;
         bool previewRendering;
         nycW.RichTextExporter renderParent;
@@ -81,12 +81,12 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void CreatePreviewMap()
         {
-            var map = new TycJ.pyc8(Vmsi(), (BIpd.yIpt)this);
+            var map = new IFe.lFK(Vmsi(), (uJ0.ILifeCycleItem)this);
             map.PackageMode = true;
-            byyy.NyyI loadEvent = map.fy9n(null, map.Tree, 0, new IxEvent(Vmsi(), IxEventType.OnLoad));
+            iFk.TreeMapNode loadEvent = map.A01L(null, map.Tree, 0, new IxEvent(Vmsi(), IxEventType.OnLoad));
             var ixCase = new IxCase(Vmsi());
-            var names = new zVPW.PVPe<string>();
-            map.fy9f(null, loadEvent, loadEvent.MyyE(), ixCase, names, null);
+            var names = new Jr9.brh<string>();
+            map.m01A(null, loadEvent, loadEvent.GetChildrenCount(), ixCase, names, null);
             PreviewMap = map;
         }
 
@@ -125,28 +125,29 @@ namespace Quaratia.DocumentModel.Objects
 
         /// <summary>
         /// Moves the four change handlers from the old map to the new one, so edits to a map that
-        /// was replaced no longer invalidate this image.
+        /// was replaced no longer invalidate this image. C's map raises only its changed event
+        /// when a row moves, so that event stands for the relocated one.
         /// </summary>
-        public TycJ.pyc8 PreviewMap
+        public IFe.lFK PreviewMap
         {
             get { return previewMap; }
             set
             {
                 if (previewMap != null)
                 {
-                    previewMap.ryHN(new EventHandler(OnPreviewMapModified));
-                    previewMap.Xy94(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
-                    previewMap.cy92(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
-                    previewMap.KyHx(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
+                    previewMap.C0KK(new EventHandler(OnPreviewMapModified));
+                    previewMap.f0KR(new EventHandler<OYr.SiteTreeMapEventArgs>(OnPreviewMapModified));
+                    previewMap.r0Ki(new EventHandler<OYr.SiteTreeMapEventArgs>(OnPreviewMapModified));
+                    previewMap.N0KE(new EventHandler(OnPreviewMapModified));
                 }
                 previewMap = value;
                 InvalidateImage();
                 if (previewMap != null)
                 {
-                    previewMap.ByHg(new EventHandler(OnPreviewMapModified));
-                    previewMap.Ry95(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
-                    previewMap.Ty9J(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
-                    previewMap.Ry9z(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
+                    previewMap.m0K1(new EventHandler(OnPreviewMapModified));
+                    previewMap.E0KO(new EventHandler<OYr.SiteTreeMapEventArgs>(OnPreviewMapModified));
+                    previewMap.u0Ka(new EventHandler<OYr.SiteTreeMapEventArgs>(OnPreviewMapModified));
+                    previewMap.J0KG(new EventHandler(OnPreviewMapModified));
                 }
                 OnPreviewMapChanged();
             }
@@ -439,7 +440,7 @@ namespace Quaratia.DocumentModel.Objects
             IEnumerable<IDisposable> repeaterTraps = eVaz.mVap.DVkI<IDisposable>(PushRepeaterOverrides(evaluator, onStates));
             // Evaluates the preview map's load cases against the referred diagram with the
             // overrides in place, so the snapshot shows the page after its load interactions.
-            evaluator.E1gX(Diagram, PreviewMap.NyVy(), null, 0, -1, false, false, false, this, true, true);
+            evaluator.E1gX(Diagram, PreviewMap.M0qN(), null, 0, -1, false, false, false, this, true, true);
 
             // Teardown runs in roughly the reverse order of setup. Repeater traps come before the
             // global variables, and the page and path traps come before pan.
@@ -474,7 +475,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 evaluator.E1gX(
                     Diagram,
-                    PreviewMap.NyVy(),
+                    PreviewMap.M0qN(),
                     null,
                     0,
                     overrideId,
@@ -557,7 +558,7 @@ namespace Quaratia.DocumentModel.Objects
                         IDisposable repeaterItemTrap = evaluator.u1Vw(repeater, index);
                         try
                         {
-                            IxEvent firstEvent = repeater.jCaS().uyVr((Constants.IxEventType)291, new System.Guid(), new System.Guid());
+                            IxEvent firstEvent = repeater.jCaS().s0qV((Constants.IxEventType)291, new System.Guid(), new System.Guid());
                             // A repeater with no case for the event is still evaluated, with null
                             // cases, so the item scope is still passed through.
                             evaluator.E1gX(
@@ -573,7 +574,7 @@ namespace Quaratia.DocumentModel.Objects
                                 true,
                                 true);
                             evaluator.Finish();
-                            IxEvent secondEvent = repeater.jCaS().uyVr((Constants.IxEventType)289, new System.Guid(), new System.Guid());
+                            IxEvent secondEvent = repeater.jCaS().s0qV((Constants.IxEventType)289, new System.Guid(), new System.Guid());
                             evaluator.E1gX(
                                 repeater.BaseDiagram,
                                 secondEvent == null ? null : eVaz.mVap.QVDO<IxCase>(secondEvent.K1IY()),
