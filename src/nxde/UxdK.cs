@@ -131,9 +131,31 @@ namespace nxde
             {
                 return existing;
             }
+            this.AddStyle(style);
+            return style;
+        }
+        /// <summary>
+        /// A new style with the given settings, under the name and library of the saved identity,
+        /// added at the end of the list (A's AAOI; the readable StyleMap calls it StyleList.Style).
+        /// </summary>
+        public global::HxxX.lxxp Tm1x(global::System.Collections.Generic.IEnumerable<global::dxd7.PropertyValue> properties, global::sxsw.zxsn source)
+        {
+            var style = this.QCEb(null);
+            style.Name = source.Name;
+            style.LibraryId = source.LibraryId;
+            style.LibraryName = source.LibraryName;
+            style.smWr(properties, false, true);
+            this.AddStyle(style);
+            return style;
+        }
+        /// <summary>
+        /// Adds a style at the end of the list and tells the listeners (A's AddStyle also places a
+        /// library style next to its built-in siblings and reuses an equal hidden style; not here).
+        /// </summary>
+        private void AddStyle(global::HxxX.lxxp style)
+        {
             this.MmKJ.Add(style);
             this.kmKw(global::System.EventArgs.Empty);
-            return style;
         }
         // The stored type name is a hidden string whose C id is not known (A: ULf1(304890),
         // B: qESJ(296808)); the class name stands in until it is found.

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Quaratia.DocumentModel.Objects;
 
 namespace yYd
@@ -7,7 +9,7 @@ namespace yYd
     /// Build C's diagram of one dynamic panel state; it knows the panel it belongs to. Build B
     /// holds the same class as EIy.G9z; the readable twin is PanelStateDiagram.
     /// </summary>
-    public class cYx : OYs.oFz
+    public class cYx : OYs.oFz, IEditContainer
     {
         private DynamicPanel dynamicPanel;
         private pJE.tJh lastPanelDiagram;
@@ -151,6 +153,44 @@ namespace yYd
         public bool D0gP(global::Geometry.Vector2D point)
         {
             return FitBoundingRectInEditor().Contains(point);
+        }
+
+        /// <summary>
+        /// A full redraw is needed when a fit-to-content panel has a background image that depends
+        /// on the whole content size: one not aligned to the near edges, or one stretched,
+        /// contained or covered. A fixed-size panel never needs one.
+        /// </summary>
+        public bool ShouldInvalidateFullBounds
+        {
+            get
+            {
+                if (!j0gK().FitToContent) return false;
+                IxxO.hxx0 style = aCcJ();
+                if (style.Image.IsEmpty()) return false;
+                if (!G2e.a2K.Near(style.umk7().Value.Horizontal) || !G2e.a2K.Near(style.umk7().Value.Vertical)) return true;
+                Quaratia.Platform.ImageRepeat repeat = style.Cmk8().Value;
+                return repeat == Quaratia.Platform.ImageRepeat.Stretch || repeat == Quaratia.Platform.ImageRepeat.StretchContain || repeat == Quaratia.Platform.ImageRepeat.StretchCover;
+            }
+        }
+
+        /// <summary>All-states mode always has something to paint, since a fallback fill is used there.</summary>
+        public bool HasBackgroundToRender
+        {
+            get { return !Fill.IsTransparent || !aCcJ().Image.IsEmpty() || p0gZ(); }
+        }
+
+        public bool Contains(YJv.oJ2 diagramObject)
+        {
+            return DiagramObjects.j0Wm(diagramObject);
+        }
+
+        public gxqi.Qxqy LastBoundsRendered { get; set; }
+
+        public IEditContainer OpenChildContainer { get; set; }
+
+        IEnumerable<DiagramObject> IEditContainer.DiagramObjects
+        {
+            get { return DiagramObjects.Cast<DiagramObject>(); }
         }
 
         protected override pJE.tJh NCYN()

@@ -29,6 +29,24 @@ namespace Quaratia.DocumentModel.Objects
             readonly Vector startPivot, endPivot;
             readonly bool autoReflowInEditor;
 
+            /// <summary>Records the connector's routing as it is now; the segment list is copied.</summary>
+            public ConnState(Connector conn)
+                : base(conn)
+            {
+                connType = conn.ConnType;
+                segments = new List<ConnectorSegment>(conn.Segments);
+                autoReflowInEditor = conn.AutoReflowInEditor;
+                fromPoint = conn.StartPoint;
+                toPoint = conn.EndPoint;
+                middlePoint = conn.MiddlePoint;
+                fromObj = conn.StartObj;
+                toObj = conn.EndObj;
+                fromConnectorName = conn.StartConnectorName;
+                toConnectorName = conn.EndConnectorName;
+                startPivot = conn.StartPivot;
+                endPivot = conn.EndPivot;
+            }
+
             public override void Apply()
             {
                 // OIPr() runs before any field is restored; the type-changing constructor calls it

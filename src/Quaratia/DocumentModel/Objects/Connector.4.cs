@@ -228,6 +228,19 @@ namespace Quaratia.DocumentModel.Objects
 			return (Segments.Where(segment => (segment.IsVertical)).Select(segment => segment.Index)).ToList();
 		}
 
+		/// <summary>
+		/// Where a segment dragged along direction can snap: the Y of every horizontal segment, or
+		/// the X of every vertical one, rounded to whole units.
+		/// </summary>
+		public List<int> GetSegmentValues(Direction direction)
+		{
+			if (GeometryExtensions.Horizontal(direction))
+			{
+				return Segments.Where(segment => segment.Orientation == Orientation.Horizontal).Select(segment => (int)Math.Round(segment.FromPoint.Y)).ToList();
+			}
+			return Segments.Where(segment => segment.Orientation == Orientation.Vertical).Select(segment => (int)Math.Round(segment.FromPoint.X)).ToList();
+		}
+
 		protected void HandleDesendants()
 		{
 			rIPI(true, true);

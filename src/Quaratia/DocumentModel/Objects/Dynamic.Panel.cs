@@ -859,7 +859,7 @@ namespace Quaratia.DocumentModel.Objects
         #endregion
 
         #region Contains
-        public bool Contains(DiagramObject diagramObject)
+        public bool Contains(YJv.oJ2 diagramObject)
         {
             return CurrentPanelDiagram.DiagramObjects.Contains(diagramObject);
         }

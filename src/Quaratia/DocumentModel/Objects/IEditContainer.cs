@@ -12,6 +12,9 @@ namespace Quaratia.DocumentModel.Objects
     {
         IEnumerable<DiagramObject> DiagramObjects { get; }
 
+        /// <summary>True when the object sits directly in this container.</summary>
+        bool Contains(YJv.oJ2 diagramObject);
+
         IEditContainer OpenChildContainer { get; set; }
 
         /// <summary>

@@ -16,7 +16,8 @@ namespace Quaratia.DocumentModel.Objects
 	/// </summary>
 	public class InlineLink : DiagramObject, IHasText
 	{
-		public List<Location> _sizeInfos;
+		/// <summary>One bound per text run the link covers, relative to the owning object.</summary>
+		public List<Location> Bounds;
 
 		public InlineLink(gzw.qzn context) : this(context, Guid.NewGuid())
 		{
@@ -27,7 +28,7 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			// Starts with one empty bound so SizingRect, Rect and Size can index element 0 before
 			// the first layout update.
-			_sizeInfos = new List<Location>() { new Location(AxRect.Empty, 0) };
+			Bounds = new List<Location>() { new Location(AxRect.Empty, 0) };
 		}
 
 		/// <summary>
@@ -69,7 +70,7 @@ namespace Quaratia.DocumentModel.Objects
 			// Each text-run rectangle is shifted by the panel location and rotated about the
 			// center of the normalized owner rect. One rectangle per run, so a link that wraps
 			// over several lines keeps several bounds.
-			_sizeInfos = points.Select(rect => { var newRect = rect + ContainingPanel.Location; var owner = ContainingObject.Rect.Normalized(); return new Location(newRect, owner.Center, rotation); }).ToList();
+			Bounds = points.Select(rect => { var newRect = rect + ContainingPanel.Location; var owner = ContainingObject.Rect.Normalized(); return new Location(newRect, owner.Center, rotation); }).ToList();
 		}
 
 		protected override IEnumerable<Rectangle> RotateTransformPolygon(bool ignoreFlipX, bool ignoreFlipY, bool isParentScalableVectorLayer, bool isBeingDragged, bool ignoreVisibility)
@@ -77,20 +78,20 @@ namespace Quaratia.DocumentModel.Objects
 			var ownerRect = ContainingObject.LocationInDiagram;
 			// Stored bounds are relative to the owner, so they are offset by the owner's diagram
 			// location here.
-			return from l in _sizeInfos select l + ownerRect;
+			return from l in Bounds select l + ownerRect;
 		}
 
 		public override Rectangle SizingRect
 		{
 			// Only the first bound is used for sizing, even when the link spans several runs.
-			get { return _sizeInfos[0]; }
+			get { return Bounds[0]; }
 		}
 
 		public override AxRect Rect
 		{
 			get
 			{
-				return _sizeInfos[0].ToAxRect();
+				return Bounds[0].ToAxRect();
 			}
 		}
 
@@ -100,7 +101,7 @@ namespace Quaratia.DocumentModel.Objects
 		/// </summary>
 		public override AxPoint Location { get { return AxPoint.Zero; } }
 
-		public override AxSize Size { get { return _sizeInfos[0].Size; } }
+		public override AxSize Size { get { return Bounds[0].Size; } }
 
 		public override AxPoint LocationInDiagram
 		{
@@ -186,10 +187,10 @@ namespace Quaratia.DocumentModel.Objects
 					var str = ContainingPanel.AttributedString;
 					string message = str.ToString();
 					message += " | ";
-					message = _sizeInfos.Aggregate(message, (cur, bound) => cur + bound + ", ");
+					message = Bounds.Aggregate(message, (cur, bound) => cur + bound + ", ");
 					message += " | ";
 					var ranges = str.Ranges.ToList();
-					message += ranges.Aggregate($"Ranges: {ranges.Count()}: ", (cur, r) => cur + string.Format(" [Start: {0}, Length: {1}, Hyperlink: {2}", r.Start, r.Length, r.Hyperlink) + ", Sizes: " + _sizeInfos.Aggregate("", (sizes, bound) => sizes + bound + ", ") + "], ");
+					message += ranges.Aggregate($"Ranges: {ranges.Count()}: ", (cur, r) => cur + string.Format(" [Start: {0}, Length: {1}, Hyperlink: {2}", r.Start, r.Length, r.Hyperlink) + ", Sizes: " + Bounds.Aggregate("", (sizes, bound) => sizes + bound + ", ") + "], ");
 					throw new Exception(message, ex);
 				}
 			}
@@ -323,7 +324,7 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			if (context.MaskHyperlinks)
 			{
-				foreach (var bound in _sizeInfos)
+				foreach (var bound in Bounds)
 				{
 					// Each bound is filled on its own, so a wrapped link masks every line it
 					// covers.

@@ -9,7 +9,7 @@ namespace Quaratia.DocumentModel.Objects {
 {
 
 		private eOKA.DOKO cacheService;
-		private oyUQ.gyUo referredPage;
+		private yFn.SFf referredPage;
 		private Guid referredPackageId;
 
 		/// <summary>
@@ -98,8 +98,8 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>Initializes a new instance of the ReferenceDiagramObject class for the specified Page.</summary>
 	/// <param name="parent">The parent.</param>
 	/// <param name="rp">The Page or Master which is referenced by this object.</param>
-	public ReferenceDiagramObject(cOam.GOad parent, oyUQ.gyUo rp)
-			 : base(parent, null, false) {
+	public ReferenceDiagramObject(gzw.qzn parent, yFn.SFf rp)
+			 : base(parent, Guid.NewGuid()) {
 		dLvA.DLvO.MTTr();
 		this.objectChainHasChanged = true;
 
@@ -140,7 +140,7 @@ namespace Quaratia.DocumentModel.Objects {
 		cOam.GOad cachedPage = this.CacheService[this.ReferredPackageId, Guid.Empty];
 
 		if (cachedPage != null && !ReferenceEquals(cachedPage, this.ReferredPage)) {
-			this.ReferredPage = (oyUQ.gyUo)cachedPage;
+			this.ReferredPage = (yFn.SFf)cachedPage;
 		} else {
 			OnReferredPageChanged();
 		}
@@ -154,16 +154,16 @@ namespace Quaratia.DocumentModel.Objects {
 		}
 	}
 
-	public MasterEvents.MasterRootObject ReferredMaster {
+	public Masters.MasterDiagram ReferredMaster {
 		get {
-			return this.ReferredPage as MasterEvents.MasterRootObject;
+			return this.ReferredPage as Masters.MasterDiagram;
 		}
 	}
 
 	/// <summary>
 	/// The Page or Master that is referenced by this object.
 	/// </summary>
-	public oyUQ.gyUo ReferredPage {
+	public yFn.SFf ReferredPage {
 		// This getter has side effects. Reading it can replace the field with a copy from the
 		// cache, or clear it when the owner itself is disposed.
 		get {
@@ -176,7 +176,7 @@ namespace Quaratia.DocumentModel.Objects {
 				} else {
 					// The cached entry is used when present; otherwise tL66 loads the page. Events
 					// are relinked because the page instance has changed.
-					this.referredPage = (oyUQ.gyUo)(this.CacheService.ContainsKey(packageId, Guid.Empty, false) ?
+					this.referredPage = (yFn.SFf)(this.CacheService.ContainsKey(packageId, Guid.Empty, false) ?
 						 this.CacheService[packageId, Guid.Empty] : this.CacheService.tL66(packageId, Guid.Empty, null));
 					LinkRaisedEvents();
 				}
@@ -237,7 +237,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// Returns the referenced Page's or Master's PageDiagram.
 	/// </summary>
-	public SIDp.xID2 Diagram {
+	public pJE.tJh Diagram {
 		get {
 			if (this.ReferredPage != null)
 				return this.ReferredPage.Diagram;
@@ -275,7 +275,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// Marks the object chain as changed in the reference diagram.
 	/// </summary>
-	public void fLPi() {
+	public void EnsureBadReferenceCheck() {
 		this.objectChainHasChanged = true;
 
 	}
@@ -314,7 +314,7 @@ namespace Quaratia.DocumentModel.Objects {
 		}
 	}
 
-	public bool IsBadMaster(cOam.GOad owner, SIDp.xID2 diagram, oyUQ.gyUo page) {
+	public bool IsBadMaster(gzw.qzn owner, pJE.tJh diagram, yFn.SFf page) {
 
 		// A null page is not treated as a bad master here; IsNullOrBadMaster covers the null case.
 		if (page == null) {
@@ -323,12 +323,12 @@ namespace Quaratia.DocumentModel.Objects {
 
 		// The circular-chain and inner-repeater checks are costly, so they run only once after the
 		// chain is marked changed; the flag is cleared first, so a later call reuses the cached
-		// results until fLPi, fLC4 or a page change sets it again.
+		// results until EnsureBadReferenceCheck, fLC4 or a page change sets it again.
 		if (this.objectChainHasChanged) {
 			this.objectChainHasChanged = false;
 
 			if (uCEn() != null) {
-				this.ContainsCircularChain = uCEn().UmT6(owner.kFra(), page.PackageId, true, out CircularChainIds);
+				this.ContainsCircularChain = uCEn().UmT6(owner.PackageId, page.PackageId, true, out CircularChainIds);
 			} else {
 				this.ContainsCircularChain = false;
 			}

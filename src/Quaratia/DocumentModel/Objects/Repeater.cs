@@ -691,7 +691,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public RepeaterBaseDiagram BaseDiagram { get; set; }
 
-        public bool Contains(DiagramObject otherObject)
+        public bool Contains(YJv.oJ2 otherObject)
         {
             return DiagramObjects.Contains(otherObject);
         }

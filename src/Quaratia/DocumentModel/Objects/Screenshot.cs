@@ -33,7 +33,7 @@ namespace Quaratia.DocumentModel.Objects
         bool previewRendering;
         nycW.RichTextExporter renderParent;
         bool circularChainDirty = true;
-        public List<Guid> CircularChainDiagramIds;
+        public List<Guid> CircularChainIds;
         bool containsCircularChain;
         SOWk.CacheableImageSource image;
         oM1j.fM1T deferredContext;
@@ -141,7 +141,7 @@ namespace Quaratia.DocumentModel.Objects
                     previewMap.N0KE(new EventHandler(OnPreviewMapModified));
                 }
                 previewMap = value;
-                InvalidateImage();
+                InvalidateImageState();
                 if (previewMap != null)
                 {
                     previewMap.m0K1(new EventHandler(OnPreviewMapModified));
@@ -155,7 +155,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private void OnPreviewMapModified(object sender, EventArgs e)
         {
-            InvalidateImage();
+            InvalidateImageState();
         }
 
         public Guid ReferredPackageId
@@ -172,7 +172,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     referredPackageId = value;
                     referredPage = null;
-                    fLPi();
+                    EnsureBadReferenceCheck();
                 }
             }
         }
@@ -357,7 +357,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Clears the saved package id so that the next ImageInvalid check sees a changed id and
         /// redraws, without touching any other saved value.
         /// </summary>
-        public void InvalidateImage()
+        public void InvalidateImageState()
         {
             prevReferredPackageId = Guid.Empty;
         }
@@ -378,14 +378,14 @@ namespace Quaratia.DocumentModel.Objects
             // the cache is kept; any other property, or more than one at once, drops it.
             if (!props.IsEmpty())
                 if (eVaz.mVap.Count(props.TvPH()) > 1 || !props.FvP9(PName.LOCATION))
-                    InvalidateImage();
+                    InvalidateImageState();
 
             base.PropChangedInternal(props, index);
         }
 
         public override void aLCP()
         {
-            InvalidateImage();
+            InvalidateImageState();
             base.aLCP();
         }
 
@@ -393,7 +393,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             base.UpdateOverrides(a);
             if (a.Disable)
-                InvalidateImage();
+                InvalidateImageState();
         }
 
         /// <summary>
@@ -874,7 +874,7 @@ namespace Quaratia.DocumentModel.Objects
                 strokeAttrs);
         }
 
-        public void fLPi()
+        public void EnsureBadReferenceCheck()
         {
             circularChainDirty = true;
         }
@@ -891,7 +891,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public bool HasCircularChain(cOam.GOad referringPage, SIDp.xID2 referringDiagram, vzf.wzO referendPackage)
+        public bool IsBadScreenshot(gzw.qzn referringPage, pJE.tJh referringDiagram, vzf.wzO referendPackage)
         {
             if (referendPackage == null)
                 return false;
@@ -902,7 +902,7 @@ namespace Quaratia.DocumentModel.Objects
                 // Without a document service there is nothing to walk, so the chain is treated as
                 // absent rather than failing.
                 ContainsCircularChain = uCEn() != null
-                    ? uCEn().UmT6(referringPage.kFra(), referendPackage.PackageId, true, out CircularChainDiagramIds)
+                    ? uCEn().UmT6(referringPage.PackageId, referendPackage.PackageId, true, out CircularChainIds)
                     : false;
             }
             return ContainsCircularChain;
@@ -913,7 +913,7 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 return ReferredPackageInfo == null ||
-                    HasCircularChain(Vmsi(), M0TD(), ReferredPackageInfo);
+                    IsBadScreenshot(Vmsi(), M0TD(), ReferredPackageInfo);
             }
         }
 

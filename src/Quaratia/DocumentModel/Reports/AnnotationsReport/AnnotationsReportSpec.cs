@@ -236,7 +236,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
         private void UpdatePageFragmentAnnotationFields() {
             DocumentDataList fieldSet = this.PageSpec.PageFragmentAnnotationFieldSet.Dn6r();
             // Page-fragment fields have no optional fields, so an empty array is passed.
-            this.UpdateAnnotationFields(this.pageFragmentAnnotationFields, fieldSet, PageFragmentDefaultFields, new AnnotationTableSpecialField[0]);
+            this.rgpL(this.pageFragmentAnnotationFields, fieldSet, PageFragmentDefaultFields, new AnnotationTableSpecialField[0]);
         }
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
         }
 
         /// <summary>
-        /// Widget fields passed to UpdateAnnotationFields apart from the defaults. Page-fragment
+        /// Widget fields passed to rgpL apart from the defaults. Page-fragment
         /// fields have no such set.
         /// </summary>
         private static IEnumerable<AnnotationTableSpecialField> WidgetOptionalFields {
@@ -267,7 +267,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
 
         private void UpdateWidgetAnnotationOrder() {
             DocumentDataList fieldSet = this.PageSpec.DiagramObjectAnnotationFieldSet.Dn6r();
-            this.UpdateAnnotationFields(this.widgetAnnotationOrder, fieldSet, WidgetDefaultFields, WidgetOptionalFields);
+            this.rgpL(this.widgetAnnotationOrder, fieldSet, WidgetDefaultFields, WidgetOptionalFields);
         }
 
         /// <summary>
@@ -299,7 +299,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
         /// gets its value replaced with another.
         /// </summary>
         protected override void OnLoadComplete() {
-            this.SyncAnnotationFields(this.widgetAnnotationOrder, this.pageFragmentAnnotationFields);
+            this.tgpT(this.widgetAnnotationOrder, this.pageFragmentAnnotationFields);
             foreach (SelectableObject field in this.widgetAnnotationOrder) {
                 if (field.GetName() == DfF.nf1.i2JE(fraD.xraI.qESJ(109462)))
                     field.SetName(DfF.nf1.i2JE(fraD.xraI.qESJ(36214)));

@@ -1,0 +1,349 @@
+using System;
+using System.Collections.Generic;
+using l1FS;
+
+namespace D1Fz
+{
+	/// <summary>
+	/// Settings of the HTML prototype output: destination folders, the pages to generate, the notes
+	/// and sitemap shown, web fonts and font mappings (the readable twins are
+	/// RP8.Backend.Forms.PublishingPath and the PrototypeSettings that Quaratia.HtmlProto.PrototypeGenerator reads).
+	/// </summary>
+	public class b1Fp : R1FZ
+	{
+		private string destinationPath;
+
+		private string alternatePath;
+
+		private bool useAlternatePath;
+
+		private bool alternatePathInUse;
+
+		private bool generateAllPages;
+
+		private List<Guid> pages;
+
+		private bool showFootnotes;
+
+		private bool showNotesPane;
+
+		private bool showWidgetNotes;
+
+		private bool showPageNotes;
+
+		private bool scaleToWidth;
+
+		private bool showHotspots;
+
+		private bool showSitemap;
+
+		private bool isPublishing;
+
+		private bool keepMasterStates;
+
+		private bool reserveHiddenPageNames;
+
+		private bool hasCustomHeader;
+
+		private string customHeader;
+
+		private bool embedWebFonts;
+
+		private List<FyHT.hyHH> webFonts;
+
+		private List<pyHf.hyHQ> fontMappings;
+
+		private int maxParallelism;
+
+		private Quaratia.DocumentModel.Generators.PrototypeLinkStyle linkStyle;
+
+		public b1Fp(Guid id, Guid packageId)
+			: base(id, packageId)
+		{
+			destinationPath = "";
+			alternatePath = "";
+			customHeader = "";
+			generateAllPages = true;
+			pages = new List<Guid>();
+			showWidgetNotes = true;
+			showPageNotes = true;
+			showHotspots = true;
+			showSitemap = true;
+			embedWebFonts = true;
+			webFonts = new List<FyHT.hyHH>();
+			fontMappings = new List<pyHf.hyHQ>();
+			maxParallelism = 10;
+			linkStyle = Quaratia.DocumentModel.Generators.PrototypeLinkStyle.DisplayMultipleTargetsOnly;
+			PrototypeId = "";
+			OptimizePngLevel = 2;
+		}
+
+		/// <summary>New settings of the document, in a package of their own.</summary>
+		public b1Fp(uODH.DOD9 document)
+			: this(Guid.NewGuid(), Guid.NewGuid())
+		{
+			aOaf(document);
+		}
+
+		public dIDy.DesignDocument V1Hx()
+		{
+			return (dIDy.DesignDocument)rFrX();
+		}
+
+		#region Destination
+
+		public string a1sA()
+		{
+			return destinationPath;
+		}
+
+		public void F1sM(string value)
+		{
+			destinationPath = value;
+		}
+
+		public string x1s9()
+		{
+			return alternatePath;
+		}
+
+		public void M1sH(string value)
+		{
+			alternatePath = value;
+		}
+
+		public bool S1sL()
+		{
+			return useAlternatePath;
+		}
+
+		public void n1sF(bool value)
+		{
+			useAlternatePath = value;
+		}
+
+		/// <summary>
+		/// Set when a generation run writes to the alternate folder instead of the destination.
+		/// </summary>
+		public void n1sb(bool value)
+		{
+			alternatePathInUse = value;
+		}
+
+		public string v1sB()
+		{
+			return alternatePathInUse ? alternatePath : destinationPath;
+		}
+
+		#endregion
+
+		#region Pages
+
+		public bool x1sw()
+		{
+			return generateAllPages;
+		}
+
+		public void E1st(bool value)
+		{
+			generateAllPages = value;
+		}
+
+		public IEnumerable<Guid> O1sf()
+		{
+			return pages;
+		}
+
+		/// <summary>
+		/// Copies the sequence, so later changes to the caller's collection do not alter the
+		/// selection.
+		/// </summary>
+		public void p1sv(IEnumerable<Guid> value)
+		{
+			pages = new List<Guid>(value);
+		}
+
+		/// <summary>
+		/// Every sitemap page and folder when all pages are generated; otherwise the chosen pages
+		/// followed by the folders above them, nearest first, each folder once, so the published
+		/// sitemap keeps the path down to every page.
+		/// </summary>
+		public IEnumerable<Guid> V1sm()
+		{
+			dIDy.DesignDocument document = V1Hx();
+			if (x1sw())
+			{
+				return document.GetSitemapNodeIds(true);
+			}
+			List<Guid> result = new List<Guid>(pages);
+			foreach (byyy.NyyI node in document.Sitemap.Tree.lyyt())
+			{
+				object value = document.Sitemap.dy9E(node);
+				if (!(value is Guid) || !pages.Contains((Guid)value))
+				{
+					continue;
+				}
+				// The walk stops at the first ancestor that is not a folder.
+				for (byyy.NyyI parent = node.ParentNode; parent != null; parent = parent.ParentNode)
+				{
+					NyIZ.tyIX folder = document.Sitemap.dy9E(parent) as NyIZ.tyIX;
+					if (folder == null)
+					{
+						break;
+					}
+					if (!result.Contains(folder.FolderId))
+					{
+						result.Add(folder.FolderId);
+					}
+				}
+			}
+			return result;
+		}
+
+		#endregion
+
+		#region Notes
+
+		public bool I1s6()
+		{
+			return showFootnotes;
+		}
+
+		public void l1sP(bool value)
+		{
+			showFootnotes = value;
+		}
+
+		public bool R1s2()
+		{
+			return showNotesPane;
+		}
+
+		public void x1sp(bool value)
+		{
+			showNotesPane = value;
+		}
+
+		public bool n1sZ()
+		{
+			return showWidgetNotes;
+		}
+
+		public void t1sS(bool value)
+		{
+			showWidgetNotes = value;
+		}
+
+		public bool L1sk()
+		{
+			return showPageNotes;
+		}
+
+		public void b1s7(bool value)
+		{
+			showPageNotes = value;
+		}
+
+		#endregion
+
+		#region Prototype
+
+		public bool e19N()
+		{
+			return scaleToWidth;
+		}
+
+		public void c19c(bool value)
+		{
+			scaleToWidth = value;
+		}
+
+		public bool E19I()
+		{
+			return showHotspots;
+		}
+
+		public void u19y(bool value)
+		{
+			showHotspots = value;
+		}
+
+		public void R19r(Quaratia.DocumentModel.Generators.PrototypeLinkStyle value)
+		{
+			linkStyle = value;
+		}
+
+		public bool T1s4()
+		{
+			return showSitemap;
+		}
+
+		public bool l19Y()
+		{
+			return isPublishing;
+		}
+
+		public bool X19T()
+		{
+			return keepMasterStates;
+		}
+
+		public bool x19e()
+		{
+			return reserveHiddenPageNames;
+		}
+
+		public bool o19h()
+		{
+			return hasCustomHeader;
+		}
+
+		public string Y19f()
+		{
+			return customHeader;
+		}
+
+		public string PrototypeId { get; set; }
+
+		public bool LoadFeedbackPlugin { get; set; }
+
+		#endregion
+
+		#region Fonts and images
+
+		public bool Y196()
+		{
+			return embedWebFonts;
+		}
+
+		public List<FyHT.hyHH> M194()
+		{
+			return webFonts;
+		}
+
+		public List<pyHf.hyHQ> f192()
+		{
+			return fontMappings;
+		}
+
+		public bool OptimizePng { get; set; }
+
+		/// <summary>Only read when OptimizePng is true.</summary>
+		public int OptimizePngLevel { get; set; }
+
+		public int F19s()
+		{
+			return maxParallelism;
+		}
+
+		#endregion
+
+		public override string TypeName
+		{
+			get
+			{
+				return lLQ0.ELQe.ULf1(28190);
+			}
+		}
+	}
+}
