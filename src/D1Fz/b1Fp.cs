@@ -9,7 +9,7 @@ namespace D1Fz
 	/// and sitemap shown, web fonts and font mappings (the readable twins are
 	/// RP8.Backend.Forms.PublishingPath and the PrototypeSettings that Quaratia.HtmlProto.PrototypeGenerator reads).
 	/// </summary>
-	public class b1Fp : R1FZ
+	public partial class b1Fp : R1FZ
 	{
 		private string destinationPath;
 
@@ -49,10 +49,6 @@ namespace D1Fz
 
 		private bool embedWebFonts;
 
-		private List<FyHT.hyHH> webFonts;
-
-		private List<pyHf.hyHQ> fontMappings;
-
 		private int maxParallelism;
 
 		private Quaratia.DocumentModel.Generators.PrototypeLinkStyle linkStyle;
@@ -70,8 +66,6 @@ namespace D1Fz
 			showHotspots = true;
 			showSitemap = true;
 			embedWebFonts = true;
-			webFonts = new List<FyHT.hyHH>();
-			fontMappings = new List<pyHf.hyHQ>();
 			maxParallelism = 10;
 			linkStyle = Quaratia.DocumentModel.Generators.PrototypeLinkStyle.DisplayMultipleTargetsOnly;
 			PrototypeId = "";
@@ -314,16 +308,6 @@ namespace D1Fz
 		public bool Y196()
 		{
 			return embedWebFonts;
-		}
-
-		public List<FyHT.hyHH> M194()
-		{
-			return webFonts;
-		}
-
-		public List<pyHf.hyHQ> f192()
-		{
-			return fontMappings;
 		}
 
 		public bool OptimizePng { get; set; }

@@ -6,7 +6,7 @@ using SharpDX.Mathematics.Interop;
 
 namespace FrTc
 {
-	public class prTL : lrbk.FrbA, WO4.BOE, IDisposable
+	public class prTL : lrbk.FrbA, ttR.INativeWrapper, IDisposable
 	{
 		private DeviceContext deviceContext;
 
@@ -1297,7 +1297,7 @@ namespace FrTc
 			JI1p().DrawBitmap(bitmap, DirectXInterop.PlatformExtensions.ToRawRectangleF(new DrxM.prxs(0.0, 0.0, objectBounds.Width, objectBounds.Height)), 1f, BitmapInterpolationMode.Linear);
 		}
 
-		private class SavedState : Brbv.Jrbh, WO4.BOE
+		private class SavedState : Brbv.Jrbh, ttR.INativeWrapper
 		{
 			internal DrawingStateBlock StateBlock;
 

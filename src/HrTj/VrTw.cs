@@ -7,7 +7,7 @@ using Quaratia.Platform.Win32.Direct2d;
 
 namespace HrTj
 {
-    public class VrTw : BrbP.Jrb4, IDisposable, WO4.BOE
+    public class VrTw : BrbP.Jrb4, IDisposable, ttR.INativeWrapper
     {
         private xrnm.wrnp pixelSize;
         private int bitsPerPixel;

@@ -10,7 +10,7 @@ using Quaratia.Platform.RichTextServices;
 using fraD;
 
 namespace MrnF {
-	public partial class Trn1 : lrbk.FrbA, WO4.BOE, IDisposable {
+	public partial class Trn1 : lrbk.FrbA, ttR.INativeWrapper, IDisposable {
 		private readonly List<XElement> rootElements;
 
 		private readonly List<XElement> definitions;

@@ -1,6 +1,6 @@
 namespace PcC
 {
-    public class NcO : jLj.XLw
+    public class NcO : Quaratia8.ObjectStateEdit
     {
         public NcO(System.Collections.Generic.IEnumerable<FRF.sR1> objs) : base(objs, false)
         {

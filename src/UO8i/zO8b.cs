@@ -89,13 +89,6 @@ namespace UO8i
 
         public DataProperty<double> TOJ2() => (DataProperty<double>)this[PName.LINE_SPACING];
 
-        /// <summary>
-        /// The standard line height of this style's font: ascent, descent and line gap, each
-        /// rounded, as a browser lays out one line (build B's twin: CalculateStandardLineHeight of
-        /// its text renderer). The renderer only serves to reach the font metrics; its text is empty.
-        /// </summary>
-        public double FO8E() => B12G.C123.T12Q(new T1Db.CompositeTextSpan(string.Empty, gUig.yUir.Current.TUYB(), KABK.fABu.Black, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxWordWrapping.Wrap, Quaratia.Platform.AxStringTrimming.None), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser).GetOffset(this);
-
         public DataProperty<double> xOJb() => (DataProperty<double>)this[PName.CHARACTER_SPACING];
 
         public DataProperty<DAAo.LAAh> IOJz() => (DataProperty<DAAo.LAAh>)this[PName.BULLETED_LIST];

@@ -7,7 +7,7 @@ using Zrs = DrxM.prxs;
 
 namespace VrVe
 {
-    public partial class nrVr : lrbk.FrbA, WO4.BOE, IDisposable
+    public partial class nrVr : lrbk.FrbA, ttR.INativeWrapper, IDisposable
     {
         private readonly StringBuilder svg;
         private ShapeGeometry.ShapePath lastPath;

@@ -10,11 +10,6 @@ namespace Wrkl
     public partial class irkj
     {
         /// <summary>
-        /// The command context of the pane that was activated last; whichever pane activates sets it.
-        /// </summary>
-        public static Quaratia.Platform.CommandContext vcap;
-
-        /// <summary>
         /// Separator entry of the command lists.
         /// </summary>
         public static irkI Tcav { get; private set; }

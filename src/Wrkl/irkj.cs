@@ -7,5 +7,9 @@ namespace Wrkl
     /// </summary>
     public partial class irkj
     {
+        /// <summary>
+        /// The command context of the pane that was activated last; whichever pane activates sets it.
+        /// </summary>
+        public static Quaratia.Platform.CommandContext vcap;
     }
 }

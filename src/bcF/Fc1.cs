@@ -1,6 +1,6 @@
 namespace bcF
 {
-    public abstract class Fc1 : jLj.XLw
+    public abstract class Fc1 : Quaratia8.ObjectStateEdit
     {
         protected BGc.IGt<Quaratia.DocumentModel.Objects.Connector> NqGJ;
 

@@ -7,7 +7,7 @@ namespace orK9
     /// <summary>
     /// Graphics stream implementation.
     /// </summary>
-    public partial class drKR : lrbk.FrbA, WO4.BOE, IDisposable, BrbP.Jrb4
+    public partial class drKR : lrbk.FrbA, ttR.INativeWrapper, IDisposable, BrbP.Jrb4
     {
         /// <summary>
         /// The data version is appended to the header string when writing, so the reader checks
@@ -815,7 +815,7 @@ namespace orK9
             GfxTranslateTransform1,
         }
 
-        private class SaveState : Brbv.Jrbh, WO4.BOE
+        private class SaveState : Brbv.Jrbh, ttR.INativeWrapper
         {
             private readonly object _state;
 

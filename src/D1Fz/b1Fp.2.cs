@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace D1Fz
+{
+	/// <summary>
+	/// The web font and font mapping lists of the prototype settings; their item types
+	/// (FyHT.hyHH, pyHf.hyHQ) are not in the tree yet.
+	/// </summary>
+	public partial class b1Fp
+	{
+		private readonly List<FyHT.hyHH> webFonts = new List<FyHT.hyHH>();
+
+		private readonly List<pyHf.hyHQ> fontMappings = new List<pyHf.hyHQ>();
+
+		public List<FyHT.hyHH> M194()
+		{
+			return webFonts;
+		}
+
+		public List<pyHf.hyHQ> f192()
+		{
+			return fontMappings;
+		}
+	}
+}
