@@ -2,26 +2,27 @@ namespace GA0
 {
     /// <summary>
     /// Base of build B's action pages whose rows are T nodes: the path picker builds each row with
-    /// xjNj, and the editor that HFwl builds is shown below the picker and pointed at the current
+    /// xjNj, and the panel that HFwl builds is shown below the picker and pointed at the current
     /// row whenever the editors refresh. Build A's twin is qgcH.dgcs, build C's hGS.LGi.
     /// </summary>
     public abstract class zAm<T> : QuaratiaRPTools.Extend.Window.ActionPathEditor where T : tkB.ActionPathNode, new()
     {
-        private readonly xAo.HAa<T> editor;
+        private readonly xAo.HAa<T> panel;
 
         protected zAm(mRL.NRt diagram, Quaratia.DocumentModel.Interaction.IxAction action, iej.eew context)
             : base(context, diagram, action, xjNj)
         {
-            editor = HFwl(context);
-            mContent.lYUx(editor, true);
+            panel = HFwl(context);
+            mContent.lYUx(panel, true);
         }
 
         protected abstract xAo.HAa<T> HFwl(iej.eew context);
 
         protected override void UpdateEditors()
         {
-            // The editor is pointed at the current row before the base refresh runs.
-            editor.YjNI((T)Editor.fZq());
+            // The panel is pointed at the current row before the base refresh runs; a refresh
+            // while the base constructor runs comes before the panel is built and skips it.
+            panel?.YjNI((T)Editor.fZq());
             base.UpdateEditors();
         }
 

@@ -342,34 +342,8 @@ namespace rJw
 {
     using YJv;
 
-    public static class PJn
+    public static partial class PJn
     {
-        /// <summary>
-        /// Climbs through JCa9 until it reaches a widget that CanBeSelected. When flag is set, that
-        /// widget must also pass b0hR. Returns null once the chain runs out.
-        /// </summary>
-        public static YJv.oJ2 Q0sL(this object item, bool flag = false)
-        {
-            // The cast throws on a non-null object that is not a gxsT. Null ends the search
-            // instead.
-            if ((((pxsC.gxsT) item) == null))
-            {
-                return (null);
-            }
-
-            if (!((YJv.oJ2) item).CanBeSelected)
-            {
-                return (Q0sL(((YJv.oJ2) item).JCa9(), flag));
-            }
-
-            if (!flag || ((YJv.oJ2) item).b0hR())
-            {
-                return ((YJv.oJ2) item);
-            }
-
-            return (Q0sL(((YJv.oJ2) item).JCa9(), flag));
-        }
-
         /// <summary>
         /// True when ancestor is item itself or appears anywhere up item's JCa9 chain, so every
         /// item counts as its own ancestor.

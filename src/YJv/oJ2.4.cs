@@ -514,28 +514,6 @@ namespace YJv
 			}
 		}
 
-		protected void d0M4(string baseStyleName = null)
-		{
-			if (IsContained)
-			{
-				return;
-			}
-			HxxX.lxxp myStyle = new HxxX.lxxp(Vmsi(), "", false)
-			{
-				Capabilities = Capabilities
-			};
-			// The "Diagram" base style also registers the new style with the style sheet.
-			if (global::MelsaVan.StringExtensions.IsNotEmpty(baseStyleName))
-			{
-				myStyle.BaseStyle = StyleSheet.mm1i(baseStyleName, true);
-				if (baseStyleName == "Diagram")
-				{
-					StyleSheet.jm1y(myStyle);
-				}
-			}
-			MyStyle = myStyle;
-		}
-
 		private bool EditAllAdaptive
 		{
 			get

@@ -516,5 +516,27 @@ namespace gM2
             // The cast throws if the value is not an SxTg.ExTU, and a null value clears the field.
             QyuB = (SxTg.ExTU)value;
         }
+
+        /// <summary>
+        /// Turns automatic reflow on for the connectors that have it off: an edit is recorded
+        /// before each flag changes, then segments are rebuilt for the orthogonal ones and middle
+        /// points set for the simple curves (twin: build B's LQ5.rQF.oOnh).
+        /// </summary>
+        public static gcD.wce uyWg(IEnumerable<Connector> connectors)
+        {
+            List<Connector> selected = Wgh.zgc.ITqD<Connector>(Wgh.zgc.bTuF<Connector>(connectors, connector => !connector.AutoReflowInEditor));
+            gcD.wce edits = new gcD.wce();
+            foreach (Connector connector in selected)
+            {
+                edits.Add(new ConnEdit(connector, true));
+                connector.AutoReflowInEditor = true;
+            }
+            Connector.BatchInitializeSegments(Wgh.zgc.bTuF<Connector>(selected, connector => connector.IsOrthogonal), false);
+            foreach (Connector connector in Wgh.zgc.bTuF<Connector>(selected, connector => connector.ConnType.p1Rb()))
+            {
+                connector.InitiateMiddlePoint();
+            }
+            return edits;
+        }
     }
 }

@@ -129,7 +129,7 @@ namespace Quaratia.DocumentModel.Objects
                 contentBounds.Right > panelBounds.Right, contentBounds.Bottom > panelBounds.Bottom);
         }
 
-        public bool Contains(DiagramObject diagramObject)
+        public bool Contains(YJv.oJ2 diagramObject)
         {
             return DiagramObjects.Contains(diagramObject);
         }

@@ -154,9 +154,9 @@ namespace Quaratia.DocumentModel.Objects {
 		}
 	}
 
-	public Masters.MasterDiagram ReferredMaster {
+	public xFg.gFU ReferredMaster {
 		get {
-			return this.ReferredPage as Masters.MasterDiagram;
+			return this.ReferredPage as xFg.gFU;
 		}
 	}
 

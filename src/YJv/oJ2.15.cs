@@ -1,0 +1,31 @@
+namespace YJv
+{
+    /// <summary>
+    /// The member of oJ2 that needs UxdK.jm1y, which no build declares (A calls it KAUP, B Hny4;
+    /// neither has a body in the tree).
+    /// </summary>
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
+    {
+        protected void d0M4(string baseStyleName = null)
+        {
+            if (IsContained)
+            {
+                return;
+            }
+            HxxX.lxxp myStyle = new HxxX.lxxp(Vmsi(), "", false)
+            {
+                Capabilities = Capabilities
+            };
+            // The "Diagram" base style also registers the new style with the style sheet.
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(baseStyleName))
+            {
+                myStyle.BaseStyle = StyleSheet.mm1i(baseStyleName, true);
+                if (baseStyleName == "Diagram")
+                {
+                    StyleSheet.jm1y(myStyle);
+                }
+            }
+            MyStyle = myStyle;
+        }
+    }
+}
