@@ -1022,7 +1022,7 @@ namespace Abw
 			{
 				J73.F7G uri = new J73.F7G(url);
 				string host = uri.Uqd3() + fraD.xraI.qESJ(50512) + uri.Host;
-				string downloadPath = Path.Combine(kjYv, string.Format(fraD.xraI.qESJ(50786), Gfg.FileHelper.U2Ro(url, false), DateTime.Now.Ticks, fraD.xraI.qESJ(10384)));
+				string downloadPath = Path.Combine(kjYv, string.Format(fraD.xraI.qESJ(50786), Gfg.FileHelper.UrlFileName(url, false), DateTime.Now.Ticks, fraD.xraI.qESJ(10384)));
 				if (type != ShortcutFileType.Lib && type != ShortcutFileType.TeamLib)
 				{
 					error = DfF.nf1.i2JE(fraD.xraI.qESJ(50970));

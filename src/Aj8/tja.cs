@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Aj8
@@ -10,5 +11,16 @@ namespace Aj8
     {
         /// <summary>Joins path segments with '/', e.g. {"a","b"} gives "a/b".</summary>
         public static string RYaB(object paths) => string.Join("/", (IEnumerable<string>)paths);
+
+        /// <summary>A repository's manifest (build C: Lwp.KxC2).</summary>
+        public class Urh1
+        {
+            public Guid RepositoryId { get; set; }
+        }
+
+        /// <summary>The version record of one file, by file id (build C: Lwp.ExCv).</summary>
+        public class GrhF
+        {
+        }
     }
 }

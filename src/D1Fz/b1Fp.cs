@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using Quaratia.DocumentModel.SpecGen;
 using l1FS;
+using SOPd;
 
 namespace D1Fz
 {
@@ -30,6 +32,10 @@ namespace D1Fz
 		private bool showWidgetNotes;
 
 		private bool showPageNotes;
+
+		private List<IOPt> noteFields;
+
+		private List<IOPt> pageNoteFields;
 
 		private bool scaleToWidth;
 
@@ -63,6 +69,8 @@ namespace D1Fz
 			pages = new List<Guid>();
 			showWidgetNotes = true;
 			showPageNotes = true;
+			noteFields = new List<IOPt>();
+			pageNoteFields = new List<IOPt>();
 			showHotspots = true;
 			showSitemap = true;
 			embedWebFonts = true;
@@ -236,6 +244,39 @@ namespace D1Fz
 		public void b1s7(bool value)
 		{
 			showPageNotes = value;
+		}
+
+		/// <summary>
+		/// The widget note fields, synced with the document's widget field set on every read; the
+		/// widget text and interactions columns come last and are ticked only when the list started
+		/// empty, so later choices are kept.
+		/// </summary>
+		public List<IOPt> I1sC()
+		{
+			// Taken before X1Fu fills the list; afterwards it is never empty.
+			bool wasEmpty = noteFields.Count == 0;
+			X1Fu(noteFields, rFrX().DiagramObjectAnnotationFieldSet.kAsP(), new AnnotationTableSpecialField[0], new[] { AnnotationTableSpecialField.WidgetText, AnnotationTableSpecialField.Interactions });
+			if (wasEmpty)
+			{
+				foreach (IOPt field in noteFields)
+				{
+					if (field.HOPn() == AnnotationSectionExtensions.ToLocalizedString(AnnotationTableSpecialField.WidgetText) || field.HOPn() == AnnotationSectionExtensions.ToLocalizedString(AnnotationTableSpecialField.Interactions))
+					{
+						field.Selected = true;
+					}
+				}
+			}
+			return noteFields;
+		}
+
+		/// <summary>
+		/// The page note fields, synced with the document's page field set on every read; page notes
+		/// get no special columns.
+		/// </summary>
+		public List<IOPt> R1sK()
+		{
+			X1Fu(pageNoteFields, rFrX().PageFragmentAnnotationFieldSet.kAsP(), new AnnotationTableSpecialField[0], new AnnotationTableSpecialField[0]);
+			return pageNoteFields;
 		}
 
 		#endregion

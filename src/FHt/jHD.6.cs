@@ -118,6 +118,11 @@ namespace FHt
             return Enumerable.First(source);
         }
 
+        public static T First<T>(IEnumerable<T> source, VHP<T, bool> predicate)
+        {
+            return Enumerable.First(source, item => predicate(item));
+        }
+
         public static T Last<T>(IEnumerable<T> source)
         {
             return Enumerable.Last(source);

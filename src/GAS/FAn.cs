@@ -106,7 +106,7 @@ namespace GAS
         /// </summary>
         public static string JjXf(object path) => gjXZ(PjXT(path));
 
-        public static string PjXT(object path) => Gfg.FileHelper.U2Ro(((string)path).Replace('\\', '/'), false);
+        public static string PjXT(object path) => Gfg.FileHelper.UrlFileName(((string)path).Replace('\\', '/'), false);
 
         private static string gjXZ(object text) => ((string)text).Replace(fraD.xraI.qESJ(32078), fraD.xraI.qESJ(79840));
 

@@ -4,7 +4,6 @@ namespace kxTi
     /// The client's style controller (Xdn.Controller): the merged style of the selected objects,
     /// read and written by property name, with the text alignment and format commands. Declared
     /// here under the name its callers use; build A's twin is TextFormatting.TextFormatController.
-    /// Loading a target's properties into the style (A's LoadProperties) is still to be written.
     /// </summary>
     public class KxTy
     {
@@ -103,6 +102,15 @@ namespace kxTi
         {
             get { return Style[name].MCyp(); }
             set { Style[name].UCyC(value); }
+        }
+
+        /// <summary>
+        /// Loads the target's property values into the style, not as set values (build A's
+        /// LoadProperties).
+        /// </summary>
+        public void xWD3(System.Collections.Generic.IEnumerable<dxd7.PropertyValue> properties)
+        {
+            Style.smWr(properties, false, false);
         }
 
         /// <summary>
