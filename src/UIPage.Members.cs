@@ -129,7 +129,7 @@ public partial class UIPage : hUXG.TUXY<YUlT.KUlH>
 
 		private HMfC.RMfD CreateCommand(int textId, EventHandler onExecute)
 		{
-			WMfk.PMfa handler = new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>());
+			ButtonCommands.ButtonCommand handler = new ButtonCommands.ButtonCommand(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>());
 			handler.OnFire += onExecute;
 			return new HMfC.RMfD(lLQ0.ELQe.ULf1(textId), handler, null, null, null, null);
 		}

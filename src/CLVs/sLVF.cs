@@ -1,7 +1,7 @@
 using System;
 using pLcp;
 using sLVT;
-using ALFY;
+using NativeMessages;
 using SLso;
 using Quaratia.Win32Wrapper;
 using dLvA;

@@ -48,7 +48,7 @@ namespace Conversion
 			}
 			if (!CanConvertFrom(context, value.GetType()))
 			{
-				throw new System.NotSupportedException(nXi.CXX.v26h(fraD.xraI.qESJ(256326)));
+				throw new System.NotSupportedException(DfF.nf1.i2JE(fraD.xraI.qESJ(256326)));
 			}
 			// A value that is already the link type is handed back unchanged, not copied.
 			if (value is UX7.MX5)
@@ -75,7 +75,7 @@ namespace Conversion
 		{
 			if (!CanConvertTo(context, destinationType))
 			{
-				throw new System.NotSupportedException(nXi.CXX.v26h(fraD.xraI.qESJ(256382)));
+				throw new System.NotSupportedException(DfF.nf1.i2JE(fraD.xraI.qESJ(256382)));
 			}
 			UX7.MX5 uri = value as UX7.MX5;
 			if (uri != null)

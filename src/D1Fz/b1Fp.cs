@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Quaratia.DocumentModel.Generators;
 using Quaratia.DocumentModel.SpecGen;
 using l1FS;
 using SOPd;
@@ -8,8 +9,8 @@ namespace D1Fz
 {
 	/// <summary>
 	/// Settings of the HTML prototype output: destination folders, the pages to generate, the notes
-	/// and sitemap shown, web fonts and font mappings (the readable twins are
-	/// RP8.Backend.Forms.PublishingPath and the PrototypeSettings that Quaratia.HtmlProto.PrototypeGenerator reads).
+	/// and links shown, web fonts and image options (the readable twins are
+	/// RP8.Backend.Forms.PublishingPath and the settings that Quaratia.Generators.HtmlGenerator reads).
 	/// </summary>
 	public partial class b1Fp : R1FZ
 	{
@@ -25,57 +26,55 @@ namespace D1Fz
 
 		private List<Guid> pages;
 
-		private bool showFootnotes;
-
-		private bool showNotesPane;
-
-		private bool showWidgetNotes;
-
 		private bool showPageNotes;
 
-		private List<IOPt> noteFields;
+		private bool showPageNoteNames;
+
+		private bool showAnnotations;
+
+		private bool showAnnotationsSidebar;
+
+		private List<IOPt> widgetNoteFields;
 
 		private List<IOPt> pageNoteFields;
 
-		private bool scaleToWidth;
+		private PrototypeLinkStyle linkStyle;
 
-		private bool showHotspots;
+		private bool linkFlowsToPages;
 
-		private bool showSitemap;
+		private bool linkFlowsToPagesNewWindow;
+
+		private bool useLabels;
 
 		private bool isPublishing;
 
-		private bool keepMasterStates;
+		private bool viewOptions;
 
-		private bool reserveHiddenPageNames;
+		private bool generateAllPageNames;
 
-		private bool hasCustomHeader;
+		private bool hasFavicon;
 
-		private string customHeader;
+		private string favicon;
 
-		private bool embedWebFonts;
+		private bool includeWebFonts;
 
-		private int maxParallelism;
-
-		private Quaratia.DocumentModel.Generators.PrototypeLinkStyle linkStyle;
+		private int imageOptimizationThreads;
 
 		public b1Fp(Guid id, Guid packageId)
 			: base(id, packageId)
 		{
 			destinationPath = "";
 			alternatePath = "";
-			customHeader = "";
+			favicon = "";
 			generateAllPages = true;
 			pages = new List<Guid>();
-			showWidgetNotes = true;
 			showPageNotes = true;
-			noteFields = new List<IOPt>();
+			showAnnotations = true;
+			widgetNoteFields = new List<IOPt>();
 			pageNoteFields = new List<IOPt>();
-			showHotspots = true;
-			showSitemap = true;
-			embedWebFonts = true;
-			maxParallelism = 10;
-			linkStyle = Quaratia.DocumentModel.Generators.PrototypeLinkStyle.DisplayMultipleTargetsOnly;
+			linkStyle = PrototypeLinkStyle.DisplayMultipleTargetsOnly;
+			includeWebFonts = true;
+			imageOptimizationThreads = 10;
 			PrototypeId = "";
 			OptimizePngLevel = 2;
 		}
@@ -202,48 +201,53 @@ namespace D1Fz
 			return result;
 		}
 
+		public bool x19e()
+		{
+			return generateAllPageNames;
+		}
+
 		#endregion
 
 		#region Notes
 
-		public bool I1s6()
-		{
-			return showFootnotes;
-		}
-
-		public void l1sP(bool value)
-		{
-			showFootnotes = value;
-		}
-
-		public bool R1s2()
-		{
-			return showNotesPane;
-		}
-
-		public void x1sp(bool value)
-		{
-			showNotesPane = value;
-		}
-
 		public bool n1sZ()
-		{
-			return showWidgetNotes;
-		}
-
-		public void t1sS(bool value)
-		{
-			showWidgetNotes = value;
-		}
-
-		public bool L1sk()
 		{
 			return showPageNotes;
 		}
 
-		public void b1s7(bool value)
+		public void t1sS(bool value)
 		{
 			showPageNotes = value;
+		}
+
+		public bool L1sk()
+		{
+			return showPageNoteNames;
+		}
+
+		public void b1s7(bool value)
+		{
+			showPageNoteNames = value;
+		}
+
+		public bool I1s6()
+		{
+			return showAnnotations;
+		}
+
+		public void l1sP(bool value)
+		{
+			showAnnotations = value;
+		}
+
+		public bool R1s2()
+		{
+			return showAnnotationsSidebar;
+		}
+
+		public void x1sp(bool value)
+		{
+			showAnnotationsSidebar = value;
 		}
 
 		/// <summary>
@@ -253,12 +257,12 @@ namespace D1Fz
 		/// </summary>
 		public List<IOPt> I1sC()
 		{
-			// Taken before X1Fu fills the list; afterwards it is never empty.
-			bool wasEmpty = noteFields.Count == 0;
-			X1Fu(noteFields, rFrX().DiagramObjectAnnotationFieldSet.kAsP(), new AnnotationTableSpecialField[0], new[] { AnnotationTableSpecialField.WidgetText, AnnotationTableSpecialField.Interactions });
+			// Taken before X1Fu fills the list.
+			bool wasEmpty = widgetNoteFields.Count == 0;
+			X1Fu(widgetNoteFields, rFrX().DiagramObjectAnnotationFieldSet.kAsP(), new AnnotationTableSpecialField[0], new[] { AnnotationTableSpecialField.WidgetText, AnnotationTableSpecialField.Interactions });
 			if (wasEmpty)
 			{
-				foreach (IOPt field in noteFields)
+				foreach (IOPt field in widgetNoteFields)
 				{
 					if (field.HOPn() == AnnotationSectionExtensions.ToLocalizedString(AnnotationTableSpecialField.WidgetText) || field.HOPn() == AnnotationSectionExtensions.ToLocalizedString(AnnotationTableSpecialField.Interactions))
 					{
@@ -266,7 +270,7 @@ namespace D1Fz
 					}
 				}
 			}
-			return noteFields;
+			return widgetNoteFields;
 		}
 
 		/// <summary>
@@ -281,37 +285,46 @@ namespace D1Fz
 
 		#endregion
 
-		#region Prototype
+		#region Links
 
-		public bool e19N()
+		public PrototypeLinkStyle v19x()
 		{
-			return scaleToWidth;
+			return linkStyle;
 		}
 
-		public void c19c(bool value)
-		{
-			scaleToWidth = value;
-		}
-
-		public bool E19I()
-		{
-			return showHotspots;
-		}
-
-		public void u19y(bool value)
-		{
-			showHotspots = value;
-		}
-
-		public void R19r(Quaratia.DocumentModel.Generators.PrototypeLinkStyle value)
+		public void R19r(PrototypeLinkStyle value)
 		{
 			linkStyle = value;
 		}
 
+		public bool e19N()
+		{
+			return linkFlowsToPages;
+		}
+
+		public void c19c(bool value)
+		{
+			linkFlowsToPages = value;
+		}
+
+		public bool E19I()
+		{
+			return linkFlowsToPagesNewWindow;
+		}
+
+		public void u19y(bool value)
+		{
+			linkFlowsToPagesNewWindow = value;
+		}
+
 		public bool T1s4()
 		{
-			return showSitemap;
+			return useLabels;
 		}
+
+		#endregion
+
+		#region Output
 
 		public bool l19Y()
 		{
@@ -320,36 +333,27 @@ namespace D1Fz
 
 		public bool X19T()
 		{
-			return keepMasterStates;
-		}
-
-		public bool x19e()
-		{
-			return reserveHiddenPageNames;
+			return viewOptions;
 		}
 
 		public bool o19h()
 		{
-			return hasCustomHeader;
+			return hasFavicon;
 		}
 
 		public string Y19f()
 		{
-			return customHeader;
+			return favicon;
+		}
+
+		public bool Y196()
+		{
+			return includeWebFonts;
 		}
 
 		public string PrototypeId { get; set; }
 
 		public bool LoadFeedbackPlugin { get; set; }
-
-		#endregion
-
-		#region Fonts and images
-
-		public bool Y196()
-		{
-			return embedWebFonts;
-		}
 
 		public bool OptimizePng { get; set; }
 
@@ -358,7 +362,7 @@ namespace D1Fz
 
 		public int F19s()
 		{
-			return maxParallelism;
+			return imageOptimizationThreads;
 		}
 
 		#endregion

@@ -15,7 +15,7 @@ using OMn7;
 using pU1q;
 using qMh0;
 using RL0;
-using QMvW;
+using CheckCommands;
 using vUEa;
 using WUWq;
 using XOFN;
@@ -52,7 +52,7 @@ namespace DrNV
 				client.XLn4().Add(this);
 				// A fresh visibility state is built on every assignment, seeded from the current
 				// Visible value, so earlier state subscriptions are left on the discarded object.
-				VrNn = new QMvW.jMv0(Visible);
+				VrNn = new CheckCommands.CheckCommand(Visible);
 				VrNn.OnFire += OnStateChanged;
 				mOjx(OnPanelVisibleChanged);
 			}
@@ -276,7 +276,7 @@ namespace DrNV
 		
 		public static readonly BAW8.BoundingBox MrNv = new BAW8.BoundingBox(15, 4, 15, 7);
 		
-		public QMvW.jMv0 VrNn;
+		public CheckCommands.CheckCommand VrNn;
 		
 		public bool OrNe;
 		

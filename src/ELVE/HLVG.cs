@@ -6,7 +6,7 @@ using dLvA;
 using System;
 using wLVB;
 using SLso;
-using ALFY;
+using NativeMessages;
 using pLcp;
 
 namespace ELVE

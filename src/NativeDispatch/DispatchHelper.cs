@@ -5,9 +5,9 @@ namespace NativeDispatch
 		/// <summary>
 		/// The result is written straight back into the call's own field through the ref parameter.
 		/// </summary>
-		public static bool TryInvoke(ref ALFY.GLFB call)
+		public static bool TryInvoke(ref NativeMessages.WindowMessage call)
 		{
-			return QLmV.zLmc.iLmO(call.JLFE, (uint)call.pLFw, call.MLFt, call.eLFd, out call.VLFm);
+			return QLmV.zLmc.iLmO(call.Handle, (uint)call.Msg, call.WParam, call.LParam, out call.Result);
 		}
 
 		public static void Exit(int exitCode = 0)
@@ -18,9 +18,9 @@ namespace NativeDispatch
 		/// <summary>
 		/// The target must cast to the expected type, or this throws InvalidCastException.
 		/// </summary>
-		public static void InvokeOn(object target, ref ALFY.GLFB call)
+		public static void InvokeOn(object target, ref NativeMessages.WindowMessage call)
 		{
-			call.LLF3(((VLLa.wLLl)target).cFy3(call.JLFE, (uint)call.pLFw, call.MLFt, call.eLFd));
+			call.SetResult(((VLLa.wLLl)target).cFy3(call.Handle, (uint)call.Msg, call.WParam, call.LParam));
 		}
 	}
 }

@@ -1,5 +1,5 @@
 using AIVB;
-using QMvW;
+using CheckCommands;
 using HMfC;
 using CommandModel.Shortcuts;
 using lLQ0;
@@ -162,12 +162,12 @@ namespace OMn7
         {
             // New, Open and Save also pass two non-empty texts and an extra string; Save As, Exit
             // and Preferences leave these null.
-            FileNew = sMnp(ELQe.ULf1(20086), AxKeys.Cancel | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, sIVi.UIVh(ELQe.ULf1(19992)), "", sIVi.UIVh(ELQe.ULf1(19992)), ELQe.ULf1(382344), new AxKeys[]{});
-            FileOpen = sMnp(ELQe.ULf1(20104), AxKeys.Back | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, sIVi.UIVh(ELQe.ULf1(20002)), "", sIVi.UIVh(ELQe.ULf1(20002)), ELQe.ULf1(382266), new AxKeys[]{});
-            FileSave = sMnp(ELQe.ULf1(20124), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, sIVi.UIVh(ELQe.ULf1(20014)), "", sIVi.UIVh(ELQe.ULf1(20014)), ELQe.ULf1(382312), new AxKeys[]{});
+            FileNew = AddShortcutCommand(ELQe.ULf1(20086), AxKeys.Cancel | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, sIVi.UIVh(ELQe.ULf1(19992)), "", sIVi.UIVh(ELQe.ULf1(19992)), ELQe.ULf1(382344), new AxKeys[]{});
+            FileOpen = AddShortcutCommand(ELQe.ULf1(20104), AxKeys.Back | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, sIVi.UIVh(ELQe.ULf1(20002)), "", sIVi.UIVh(ELQe.ULf1(20002)), ELQe.ULf1(382266), new AxKeys[]{});
+            FileSave = AddShortcutCommand(ELQe.ULf1(20124), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, sIVi.UIVh(ELQe.ULf1(20014)), "", sIVi.UIVh(ELQe.ULf1(20014)), ELQe.ULf1(382312), new AxKeys[]{});
             // Save As uses Save's key flags plus Shift, so Save's flags should not change without
             // checking that the two combinations stay distinct.
-            FileSaveAs = sMnp(ELQe.ULf1(535964), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control, null, null, null, null, new AxKeys[]{});
+            FileSaveAs = AddShortcutCommand(ELQe.ULf1(535964), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control, null, null, null, null, new AxKeys[]{});
             FileConvertToCurrentVersion = aMex(ELQe.ULf1(535988), null, null, null, null, null);
             FileRecent = aMex(ELQe.ULf1(21004), null, null, null, null, null);
             FileClearRecent = aMex(ELQe.ULf1(536046), null, null, null, null, null);
@@ -180,9 +180,9 @@ namespace OMn7
             FileExport = aMex(ELQe.ULf1(536314), null, null, null, null, null);
             FileAutoSave = aMex(ELQe.ULf1(536338), null, null, null, null, null);
             FileRecover = aMex(ELQe.ULf1(536366), null, null, null, null, null);
-            FileExit = sMnp(ELQe.ULf1(536392), AxKeys.Cancel | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.U | AxKeys.Alt, null, null, null, null, new AxKeys[]{});
+            FileExit = AddShortcutCommand(ELQe.ULf1(536392), AxKeys.Cancel | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.U | AxKeys.Alt, null, null, null, null, new AxKeys[]{});
             // The only command in this method bound to a single key with no modifier flags.
-            Preferences = sMnp(ELQe.ULf1(25130), AxKeys.F9, null, null, null, null, new AxKeys[]{});
+            Preferences = AddShortcutCommand(ELQe.ULf1(25130), AxKeys.F9, null, null, null, null, new AxKeys[]{});
         }
 
         public RMfD pM0I() => FMaG;
@@ -229,14 +229,14 @@ namespace OMn7
         {
             // This command and those on the next lines get an argument built from false, two nulls
             // and an empty array; the last command in the method gets only nulls.
-            uM0y(aMex(ELQe.ULf1(536412), new jMv0(false, null, null, new CommandShortcut[]{}), null, null, null, null));
+            uM0y(aMex(ELQe.ULf1(536412), new CheckCommand(false, null, null, new CommandShortcut[]{}), null, null, null, null));
             // Without this check, each new view model would replace the shared static command, and
             // holders of the earlier one would keep a command no longer returned by LM0F.
             if (LM0F() == null)
             {
-                HM0s(aMex(ELQe.ULf1(536440), new jMv0(false, null, null, new CommandShortcut[]{}), null, null, null, null));
+                HM0s(aMex(ELQe.ULf1(536440), new CheckCommand(false, null, null, new CommandShortcut[]{}), null, null, null, null));
             }
-            xM0O(aMex(ELQe.ULf1(536462), new jMv0(false, null, null, new CommandShortcut[]{}), null, null, null, null));
+            xM0O(aMex(ELQe.ULf1(536462), new CheckCommand(false, null, null, new CommandShortcut[]{}), null, null, null, null));
             JM0q(aMex(ELQe.ULf1(536492), null, null, null, null, null));
         }
 
@@ -264,9 +264,9 @@ namespace OMn7
         /// </summary>
         private void FMnR()
         {
-            AlignTextLeft = sMnp(ELQe.ULf1(536530), AxKeys.Cancel | AxKeys.Back | AxKeys.LineFeed | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control, null, null, null, null, new AxKeys[]{});
-            AlignTextCenter = sMnp(ELQe.ULf1(536560), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Shift | AxKeys.Control, null, null, null, null, new AxKeys[]{});
-            AlignTextRight = sMnp(ELQe.ULf1(536594), AxKeys.Cancel | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control, null, null, null, null, new AxKeys[]{});
+            AlignTextLeft = AddShortcutCommand(ELQe.ULf1(536530), AxKeys.Cancel | AxKeys.Back | AxKeys.LineFeed | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control, null, null, null, null, new AxKeys[]{});
+            AlignTextCenter = AddShortcutCommand(ELQe.ULf1(536560), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Shift | AxKeys.Control, null, null, null, null, new AxKeys[]{});
+            AlignTextRight = AddShortcutCommand(ELQe.ULf1(536594), AxKeys.Cancel | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control, null, null, null, null, new AxKeys[]{});
         }
 
         public RMfD BringToFront

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using LSe;
 using AIVB;
 using Quaratia;
 using Quaratia.Constants;
@@ -321,11 +320,11 @@ namespace OMn7
         public void SMn4()
         {
             /* Undo"""""""""""""""""""""""""""*/
-            Undo = sMnp(lLQ0.ELQe.ULf1(20062), AxKeys.Cancel | AxKeys.LineFeed | AxKeys.U | AxKeys.Control, null, null,
+            Undo = AddShortcutCommand(lLQ0.ELQe.ULf1(20062), AxKeys.Cancel | AxKeys.LineFeed | AxKeys.U | AxKeys.Control, null, null,
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20062)), lLQ0.ELQe.ULf1(382418),
                     new AxKeys[] { AxKeys.Cancel | AxKeys.LineFeed | AxKeys.U | AxKeys.MacControl });
             /* Redo"""""""""""""""""""""""""""*/
-            Redo = sMnp(lLQ0.ELQe.ULf1(20074), AxKeys.LineFeed | AxKeys.U | AxKeys.Control, null, null,
+            Redo = AddShortcutCommand(lLQ0.ELQe.ULf1(20074), AxKeys.LineFeed | AxKeys.U | AxKeys.Control, null, null,
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20074)), lLQ0.ELQe.ULf1(382396),
                     new AxKeys[]
                     {
@@ -333,34 +332,34 @@ namespace OMn7
                         AxKeys.LineFeed | AxKeys.U | AxKeys.MacControl
                     });
             /* Cut""""""""""""""""""""""""""""*/
-            Cut = sMnp(lLQ0.ELQe.ULf1(20026), AxKeys.Cancel | AxKeys.Back | AxKeys.U | AxKeys.Control, null, null,
+            Cut = AddShortcutCommand(lLQ0.ELQe.ULf1(20026), AxKeys.Cancel | AxKeys.Back | AxKeys.U | AxKeys.Control, null, null,
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20026)), lLQ0.ELQe.ULf1(382246),
                     new AxKeys[] { AxKeys.Cancel | AxKeys.Back | AxKeys.U | AxKeys.MacControl });
             /* Copy""""""""""""""""""""""""""""*/
-            Copy = sMnp(lLQ0.ELQe.ULf1(20036), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control, null, null,
+            Copy = AddShortcutCommand(lLQ0.ELQe.ULf1(20036), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control, null, null,
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20036)), lLQ0.ELQe.ULf1(382224),
                     new AxKeys[] { AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.MacControl });
             /* Paste"""""""""""""""""""""""*/
-            Paste = sMnp(lLQ0.ELQe.ULf1(20048), AxKeys.Cancel | AxKeys.U | AxKeys.Control, null, null,
+            Paste = AddShortcutCommand(lLQ0.ELQe.ULf1(20048), AxKeys.Cancel | AxKeys.U | AxKeys.Control, null, null,
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20048)), lLQ0.ELQe.ULf1(382372),
                     new AxKeys[] { AxKeys.Cancel | AxKeys.U | AxKeys.MacControl });
             /* Paste In Place <Text>"""""""""*/
-            SetPasteInPlace(sMnp(lLQ0.ELQe.ULf1(25272), AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null, null, null,
+            SetPasteInPlace(AddShortcutCommand(lLQ0.ELQe.ULf1(25272), AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null, null, null,
                     new AxKeys[] { AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.MacControl }));
             /* Select All"""""""""""""""""*/
-            SelectAll = sMnp(lLQ0.ELQe.ULf1(14972), AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control, null, null,
+            SelectAll = AddShortcutCommand(lLQ0.ELQe.ULf1(14972), AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control, null, null,
                     null, null,
                     new AxKeys[] { AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.MacControl });
             /* Delete""""""""""""""""""""""""""*/
             Delete = aMex(lLQ0.ELQe.ULf1(36654), null, null, null, null, null);
             /* Find"""""""""""""""""""""""""""*/
-            Find = sMnp(lLQ0.ELQe.ULf1(26986), AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null,
+            Find = AddShortcutCommand(lLQ0.ELQe.ULf1(26986), AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null,
                     null, null, new AxKeys[] { AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.MacControl });
             /* Find All"""""""""""""""""""*/
-            FindAll = sMnp(lLQ0.ELQe.ULf1(538510), AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control,
+            FindAll = AddShortcutCommand(lLQ0.ELQe.ULf1(538510), AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control,
                     null, null, null, null, new AxKeys[] { AxKeys.Cancel | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.MacControl });
             /* Replace"""""""""""""""""""""""*/
-            Replace = sMnp(lLQ0.ELQe.ULf1(26998), AxKeys.Cancel | AxKeys.Back | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null,
+            Replace = AddShortcutCommand(lLQ0.ELQe.ULf1(26998), AxKeys.Cancel | AxKeys.Back | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control, null, null,
                     null, null,
                     new AxKeys[] { AxKeys.Cancel | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.MacControl });
         }

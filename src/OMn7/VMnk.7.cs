@@ -3,7 +3,7 @@ using Menus;
 using CommandModel.Shortcuts;
 using HMfC;
 using NMoE;
-using QMvW;
+using CheckCommands;
 
 #nullable disable
 namespace OMn7
@@ -21,20 +21,20 @@ namespace OMn7
       // would create them again.
       if (this.ShowGrid == null)
       {
-        // Each toggle gets a jMv0 whose first argument is false, and either two null KMnn values
+        // Each toggle gets a CheckCommand whose first argument is false, and either two null KMnn values
         // or an AxKeys combination that serves as the command's shortcut.
-        this.ShowRulers = this.aMex(lLQ0.ELQe.ULf1(541420), new jMv0(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
-        this.ShowGrid = this.aMex(lLQ0.ELQe.ULf1(541444), new jMv0(false, AxKeys.Capital | AxKeys.ImeAccept | AxKeys.BrowserHome | AxKeys.Control), null, null, null, null);
-        this.SnapToGrid = this.aMex(lLQ0.ELQe.ULf1(541464), new jMv0(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
-        this.ShowGlobalGuides = this.aMex(lLQ0.ELQe.ULf1(541488), new jMv0(false, AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.BrowserHome | AxKeys.Control | AxKeys.Alt), null, null, null, null);
-        this.ShowPageGuides = this.aMex(lLQ0.ELQe.ULf1(541524), new jMv0(false, AxKeys.ImeAccept | AxKeys.BrowserHome | AxKeys.Control | AxKeys.Alt), null, null, null, null);
-        this.ShowAdaptiveGuides = this.aMex(lLQ0.ELQe.ULf1(541556), new jMv0(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
-        this.ShowPrintGuides = this.aMex(lLQ0.ELQe.ULf1(541596), new jMv0(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
-        this.SnapToGuides = this.aMex(lLQ0.ELQe.ULf1(541630), new jMv0(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
-        this.RenderGuidesInBack = this.aMex(lLQ0.ELQe.ULf1(541658), new jMv0(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
-        this.LockGuides = this.aMex(lLQ0.ELQe.ULf1(541698), new jMv0(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
-        this.ShowGuideLocations = this.aMex(lLQ0.ELQe.ULf1(541722), new jMv0(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
-        this.SnapToObjects = this.aMex(lLQ0.ELQe.ULf1(541762), new jMv0(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
+        this.ShowRulers = this.aMex(lLQ0.ELQe.ULf1(541420), new CheckCommand(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
+        this.ShowGrid = this.aMex(lLQ0.ELQe.ULf1(541444), new CheckCommand(false, AxKeys.Capital | AxKeys.ImeAccept | AxKeys.BrowserHome | AxKeys.Control), null, null, null, null);
+        this.SnapToGrid = this.aMex(lLQ0.ELQe.ULf1(541464), new CheckCommand(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
+        this.ShowGlobalGuides = this.aMex(lLQ0.ELQe.ULf1(541488), new CheckCommand(false, AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.BrowserHome | AxKeys.Control | AxKeys.Alt), null, null, null, null);
+        this.ShowPageGuides = this.aMex(lLQ0.ELQe.ULf1(541524), new CheckCommand(false, AxKeys.ImeAccept | AxKeys.BrowserHome | AxKeys.Control | AxKeys.Alt), null, null, null, null);
+        this.ShowAdaptiveGuides = this.aMex(lLQ0.ELQe.ULf1(541556), new CheckCommand(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
+        this.ShowPrintGuides = this.aMex(lLQ0.ELQe.ULf1(541596), new CheckCommand(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
+        this.SnapToGuides = this.aMex(lLQ0.ELQe.ULf1(541630), new CheckCommand(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
+        this.RenderGuidesInBack = this.aMex(lLQ0.ELQe.ULf1(541658), new CheckCommand(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
+        this.LockGuides = this.aMex(lLQ0.ELQe.ULf1(541698), new CheckCommand(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
+        this.ShowGuideLocations = this.aMex(lLQ0.ELQe.ULf1(541722), new CheckCommand(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
+        this.SnapToObjects = this.aMex(lLQ0.ELQe.ULf1(541762), new CheckCommand(false, (CommandShortcut)null, (CommandShortcut)null), null, null, null, null);
       }
       // These five commands are created on every call, even when the toggles already exist, so
       // calling this method again replaces them with new instances.

@@ -5,7 +5,7 @@ using Quaratia.Constants;
 #region
 
 using HMfC;
-using WMfk;
+using ButtonCommands;
 using eVaz;
 using CommandModel.Shortcuts;
 using Quaratia.Constants;
@@ -135,29 +135,29 @@ namespace OMn7
       this.TMue(this.aMex(lLQ0.ELQe.ULf1(542616)));
       // Commands assigned directly to a property or field here still pass through aMex, so they
       // are indexed the same way as the ones that go through a setter.
-      this.TriggerMouseIxCommand = this.aMex(lLQ0.ELQe.ULf1(542636), new QMvW.jMv0(false));
-      this.FMuS(this.aMex(lLQ0.ELQe.ULf1(542682), new QMvW.jMv0(false)));
+      this.TriggerMouseIxCommand = this.aMex(lLQ0.ELQe.ULf1(542636), new CheckCommands.CheckCommand(false));
+      this.FMuS(this.aMex(lLQ0.ELQe.ULf1(542682), new CheckCommands.CheckCommand(false)));
       this.TriggerIxStyleEdit = this.aMex(lLQ0.ELQe.ULf1(542728), new OMvo.SMvh());
-      this.tMuk(this.aMex(lLQ0.ELQe.ULf1(84988), new QMvW.jMv0(true)));
-      this.qMuC(this.aMex(lLQ0.ELQe.ULf1(85008), new QMvW.jMv0(true)));
-      this.aMvl = this.aMex(lLQ0.ELQe.ULf1(12198), new QMvW.jMv0(true));
-      this.aMu4(this.aMex(lLQ0.ELQe.ULf1(336366), new QMvW.jMv0(false)));
-      this.nMu2(this.aMex(lLQ0.ELQe.ULf1(336478), new QMvW.jMv0(false)));
+      this.tMuk(this.aMex(lLQ0.ELQe.ULf1(84988), new CheckCommands.CheckCommand(true)));
+      this.qMuC(this.aMex(lLQ0.ELQe.ULf1(85008), new CheckCommands.CheckCommand(true)));
+      this.aMvl = this.aMex(lLQ0.ELQe.ULf1(12198), new CheckCommands.CheckCommand(true));
+      this.aMu4(this.aMex(lLQ0.ELQe.ULf1(336366), new CheckCommands.CheckCommand(false)));
+      this.nMu2(this.aMex(lLQ0.ELQe.ULf1(336478), new CheckCommands.CheckCommand(false)));
       this.cMKx(this.aMex(lLQ0.ELQe.ULf1(338454)));
-      this.WMKN(this.aMex(lLQ0.ELQe.ULf1(542768), new QMvW.jMv0(false)));
+      this.WMKN(this.aMex(lLQ0.ELQe.ULf1(542768), new CheckCommands.CheckCommand(false)));
       this.PMKU(this.aMex(lLQ0.ELQe.ULf1(542802)));
       this.OMKM(this.aMex(lLQ0.ELQe.ULf1(542834)));
       this.wMKH(this.aMex(lLQ0.ELQe.ULf1(15116)));
       this.cMKF(this.aMex(lLQ0.ELQe.ULf1(15144)));
       this.TMKb(this.aMex(lLQ0.ELQe.ULf1(542862)));
-      this.VMKY(this.aMex(lLQ0.ELQe.ULf1(542886), new QMvW.jMv0(false)));
-      this.xMKE(this.aMex(lLQ0.ELQe.ULf1(542924), new QMvW.jMv0(false)));
-      this.eMKd(this.aMex(lLQ0.ELQe.ULf1(542964), new QMvW.jMv0(false)));
-      this.AMKo(this.aMex(lLQ0.ELQe.ULf1(543010), new QMvW.jMv0(false)));
+      this.VMKY(this.aMex(lLQ0.ELQe.ULf1(542886), new CheckCommands.CheckCommand(false)));
+      this.xMKE(this.aMex(lLQ0.ELQe.ULf1(542924), new CheckCommands.CheckCommand(false)));
+      this.eMKd(this.aMex(lLQ0.ELQe.ULf1(542964), new CheckCommands.CheckCommand(false)));
+      this.AMKo(this.aMex(lLQ0.ELQe.ULf1(543010), new CheckCommands.CheckCommand(false)));
       this.kMKv(this.aMex(lLQ0.ELQe.ULf1(543050)));
-      this.WMK0(this.aMex(lLQ0.ELQe.ULf1(543082), new QMvW.jMv0(false)));
-      this.PMKZ(this.aMex(lLQ0.ELQe.ULf1(543108), new QMvW.jMv0(false)));
-      this.uMKK(this.aMex(lLQ0.ELQe.ULf1(200290), new QMvW.jMv0(false)));
+      this.WMK0(this.aMex(lLQ0.ELQe.ULf1(543082), new CheckCommands.CheckCommand(false)));
+      this.PMKZ(this.aMex(lLQ0.ELQe.ULf1(543108), new CheckCommands.CheckCommand(false)));
+      this.uMKK(this.aMex(lLQ0.ELQe.ULf1(200290), new CheckCommands.CheckCommand(false)));
       this.mMKk(this.AddShortcutCommand(lLQ0.ELQe.ULf1(543144), AxKeys.U | AxKeys.Control | AxKeys.Alt));
       this.JMKC(this.AddShortcutCommand(lLQ0.ELQe.ULf1(543170), AxKeys.LineFeed | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control | AxKeys.Alt));
       this.MMKP(this.AddShortcutCommand(lLQ0.ELQe.ULf1(543210), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Control | AxKeys.Alt));
@@ -167,14 +167,14 @@ namespace OMn7
       // the earlier instance.
       this.SMK8(this.aMex(lLQ0.ELQe.ULf1(543246)));
       this.uMKp(this.aMex(lLQ0.ELQe.ULf1(543276)));
-      this.SetCommand0(this.aMex(lLQ0.ELQe.ULf1(543312), new QMvW.jMv0(false), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(539080))));
+      this.SetCommand0(this.aMex(lLQ0.ELQe.ULf1(543312), new CheckCommands.CheckCommand(false), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(539080))));
       this.SetCommand2(this.aMex(lLQ0.ELQe.ULf1(199632)));
       this.SetCommand1(this.aMex(lLQ0.ELQe.ULf1(199664)));
       this.SetCommand3(this.aMex(lLQ0.ELQe.ULf1(543342)));
       this.SetCommand4(this.aMex(lLQ0.ELQe.ULf1(543368)));
       this.SetCommand5(this.aMex(lLQ0.ELQe.ULf1(543410)));
       this.SetCommand7(this.aMex(lLQ0.ELQe.ULf1(543456)));
-      this.SetCommand6(this.aMex(lLQ0.ELQe.ULf1(543518), new QMvW.jMv0(false, new CommandShortcut(AxKeys.Control, AxKeys.D8)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(196154))));
+      this.SetCommand6(this.aMex(lLQ0.ELQe.ULf1(543518), new CheckCommands.CheckCommand(false, new CommandShortcut(AxKeys.Control, AxKeys.D8)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(196154))));
       // The description string is built from the command's own name. The trailing shortcut is the
       // same combination with MacControl in place of Control, so both modifier layouts reach this
       // command.
@@ -198,7 +198,7 @@ namespace OMn7
         AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Shift | AxKeys.Alt | AxKeys.MacControl));
       // This command is given an explicitly empty key set, which is what aMex would substitute for
       // null anyway, so it is reachable by name only.
-      this.ShowShapeSelector = this.aMex(lLQ0.ELQe.ULf1(543574), new PMfa(null, null, Array.Empty<CommandShortcut>()));
+      this.ShowShapeSelector = this.aMex(lLQ0.ELQe.ULf1(543574), new ButtonCommand(null, null, Array.Empty<CommandShortcut>()));
     }
 
     #endregion
@@ -216,7 +216,7 @@ namespace OMn7
     {
       // This is the same as the alternate-key form but has no secondary key. Each extra shortcut
       // is wrapped individually, and an empty params list gives an empty set.
-      return this.aMex(name, new PMfa(new CommandShortcut(key), null, mVap.eVCO(mVap.Select<AxKeys, CommandShortcut>(altShortcuts, altShortcut => new CommandShortcut(altShortcut)))), shortDescription, verboseDescription, legacyName, helpTopic);
+      return this.aMex(name, new ButtonCommand(new CommandShortcut(key), null, mVap.eVCO(mVap.Select<AxKeys, CommandShortcut>(altShortcuts, altShortcut => new CommandShortcut(altShortcut)))), shortDescription, verboseDescription, legacyName, helpTopic);
     }
 
     private RMfD AddCommandWithAlternateKey(
@@ -229,7 +229,7 @@ namespace OMn7
       string helpTopic = null,
       params AxKeys[] altShortcuts)
     {
-      return this.aMex(name, new PMfa(new CommandShortcut(key), new CommandShortcut(altKey), mVap.eVCO(mVap.Select<AxKeys, CommandShortcut>(altShortcuts, altShortcut => new CommandShortcut(altShortcut)))), shortDescription, verboseDescription, legacyName, helpTopic);
+      return this.aMex(name, new ButtonCommand(new CommandShortcut(key), new CommandShortcut(altKey), mVap.eVCO(mVap.Select<AxKeys, CommandShortcut>(altShortcuts, altShortcut => new CommandShortcut(altShortcut)))), shortDescription, verboseDescription, legacyName, helpTopic);
     }
 
     public RMfD aMex(
@@ -242,7 +242,7 @@ namespace OMn7
     {
       // A missing key set becomes an empty one, so every command carries non-null Info. The checks
       // below still test each shortcut for null and for a zero code.
-      RMfD command = new RMfD(name, defaultKeys != null ? defaultKeys : new PMfa(null, null, Array.Empty<CommandShortcut>()), description, HU1M.DU1L(legacyName), extraDescription, HU1M.DU1L(helpTopic));
+      RMfD command = new RMfD(name, defaultKeys != null ? defaultKeys : new ButtonCommand(null, null, Array.Empty<CommandShortcut>()), description, HU1M.DU1L(legacyName), extraDescription, HU1M.DU1L(helpTopic));
       // Registering a second command under an existing name replaces the earlier one in this
       // table, and no exception is raised.
       this.SMlX[command.Name] = command;

@@ -228,16 +228,16 @@ namespace SAQD
         if (!(a is hABv gradientBrush))
           throw new ArgumentOutOfRangeException(ELQe.ULf1(276962));
         WriteType(Types.AxLinearGradientBrush);
-        WriteDouble(gradientBrush.zABE().Rotation);
-        WritePoint(gradientBrush.zABE().PFcc());
-        WriteRect(gradientBrush.zABE().UA8i());
+        WriteDouble(gradientBrush.GetMatrix().Rotation);
+        WritePoint(gradientBrush.GetMatrix().PFcc());
+        WriteRect(gradientBrush.GetMatrix().UA8i());
         WriteInt32(mVap.Count(gradientBrush.GetElements()));
         foreach (DAl5 stop in gradientBrush.GetElements())
         {
           WriteDouble(stop.yAl2());
           WriteColor(stop.Color);
         }
-        WritePoints(gradientBrush.tABf);
+        WritePoints(gradientBrush.Points);
       }
     }
 

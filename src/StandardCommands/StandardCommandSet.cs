@@ -216,24 +216,24 @@ public class StandardCommandSet
 		defaultCommand = CreateCommand("default");
 		// Only up, down, right, left, add and paste get a key-combination state. Arrows and add
 		// use Control; paste uses ControlShift with Enter.
-		upCommand = CreateCommand("up", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Up)));
-		downCommand = CreateCommand("down", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Down)));
-		rightCommand = CreateCommand("right", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Right)));
-		leftCommand = CreateCommand("left", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Left)));
+		upCommand = CreateCommand("up", new ButtonCommands.ButtonCommand(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Up)));
+		downCommand = CreateCommand("down", new ButtonCommands.ButtonCommand(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Down)));
+		rightCommand = CreateCommand("right", new ButtonCommands.ButtonCommand(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Right)));
+		leftCommand = CreateCommand("left", new ButtonCommands.ButtonCommand(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Left)));
 		firstCommand = CreateCommand("first");
 		lastCommand = CreateCommand("last");
-		addCommand = CreateCommand("add", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Enter)));
+		addCommand = CreateCommand("add", new ButtonCommands.ButtonCommand(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Enter)));
 		subtractCommand = CreateCommand("subtract");
 		clearCommand = CreateCommand("clear");
 		clearAllCommand = CreateCommand("clearAll");
 		// Page setup, preview, publish and download share this state: false plus two null key
 		// combinations. The casts on null choose which constructor overload applies.
-		pageSetupCommand = CreateCommand("pageSetup", new QMvW.jMv0(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
+		pageSetupCommand = CreateCommand("pageSetup", new CheckCommands.CheckCommand(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
 		redoCommand = CreateCommand("redo");
 		undoCommand = CreateCommand("undo");
 		cutCommand = CreateCommand("cut");
 		copyCommand = CreateCommand("copy");
-		pasteCommand = CreateCommand("paste", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.Enter)));
+		pasteCommand = CreateCommand("paste", new ButtonCommands.ButtonCommand(new CommandModel.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.Enter)));
 		deleteCommand = CreateCommand("delete");
 		selectAllCommand = CreateCommand("selectAll");
 		boldCommand = CreateCommand("bold");
@@ -252,9 +252,9 @@ public class StandardCommandSet
 		fontColorCommand = CreateCommand("fontColor");
 		fontBackgroundColorCommand = CreateCommand("fontBackgroundColor");
 		fontBackgroundCheckerboardCommand = CreateCommand("fontBackgroundCheckerboard");
-		previewCommand = CreateCommand("preview", new QMvW.jMv0(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
-		publishCommand = CreateCommand("publish", new QMvW.jMv0(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
-		downloadCommand = CreateCommand("download", new QMvW.jMv0(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
+		previewCommand = CreateCommand("preview", new CheckCommands.CheckCommand(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
+		publishCommand = CreateCommand("publish", new CheckCommands.CheckCommand(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
+		downloadCommand = CreateCommand("download", new CheckCommands.CheckCommand(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
 		projectSettingsCommand = CreateCommand("projectSettings");
 		generateSpecCommand = CreateCommand("generateSpec");
 		aboutCommand = CreateCommand("about");
@@ -274,13 +274,13 @@ public class StandardCommandSet
 	}
 
 	/// <summary>
-	/// Builds a command from an id and an optional state. With no state, it gets a new PMfa with
+	/// Builds a command from an id and an optional state. With no state, it gets a new ButtonCommand with
 	/// two null arguments, so no command is ever left with a null state and no two commands share a
 	/// default one. The other four constructor arguments are always null.
 	/// </summary>
 	private HMfC.RMfD CreateCommand(string id, CommandModel.Command state = null)
 	{
-		CommandModel.Command handler = state ?? new WMfk.PMfa(null, null);
+		CommandModel.Command handler = state ?? new ButtonCommands.ButtonCommand(null, null);
 		return new HMfC.RMfD(id, handler, null, null, null, null);
 	}
 }

@@ -15,18 +15,18 @@ namespace VABn {
             dAPE m, a;
             global::Geometry.Matrix t, b;
 
-            tABf = new dAPE[2];
-            eAZd.PAZt.CAZe(zABE(), alpha, out m, out a);
-            t = zABE().VFcL();
+            Points = new dAPE[2];
+            eAZd.PAZt.CAZe(GetMatrix(), alpha, out m, out a);
+            t = GetMatrix().VFcL();
             // b is derived from the shape's transform, and the two handles found from the angle
             // are multiplied by it.
             b = t.bVKh();
-            tABf[0] = b * m;
-            tABf[1] = b * a;
+            Points[0] = b * m;
+            Points[1] = b * a;
         }
         public hABv(GA5f star, double alpha, params DAl5[] stops) {
-            kABm(stops);
-            IABw(star.KFcM(0));
+            SetElements(stops);
+            SetMatrix(star.KFcM(0));
             ComputeHandles(alpha);
         }
         /// <summary>
@@ -35,10 +35,10 @@ namespace VABn {
         public hABv(GA5f star, fABu start, fABu end, double alpha) : this(star, alpha, new DAl5(0.0, start), new DAl5(1.0, end)) {
         }
         public hABv(GA5f star, IEnumerable<DAl5> stops, IEnumerable<dAPE> eps) {
-            kABm(stops);
-            IABw(star.KFcM(0));
+            SetElements(stops);
+            SetMatrix(star.KFcM(0));
             // The handles come from eps as given; the angle is not used.
-            tABf = eVaz.mVap.eVCO<dAPE>(eps);
+            Points = eVaz.mVap.eVCO<dAPE>(eps);
         }
 
         public override fABu Color {
@@ -48,14 +48,14 @@ namespace VABn {
             }
         }
 
-        protected override BrushBase fFgT(double saturation) {
+        protected override BrushBase CreateWithAlpha(double saturation) {
             hABv res = new hABv();
-            res.IABw(this.zABE());
+            res.SetMatrix(this.GetMatrix());
             // Each stop keeps its yAl2 value; only its colour changes, by tAYx(saturation).
-            res.kABm(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(this.GetElements(), (DAl5 stop) => {
+            res.SetElements(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(this.GetElements(), (DAl5 stop) => {
                 return new DAl5(stop.yAl2(), stop.Color.tAYx(saturation));
             })));
-            res.tABf = eVaz.mVap.eVCO<dAPE>(tABf);
+            res.Points = eVaz.mVap.eVCO<dAPE>(Points);
             return res;
         }
     }

@@ -27,6 +27,37 @@ namespace cH0
         private global::MelsaVan.Models.Grid.GridTrackSizeList layoutGrid;
         private Wire.ColorPickerWire colorPicker;
 
+        /// <summary>
+        /// b picks a compact layout by property: outer and text shadow have their own, and any other
+        /// property gets no content. Without b the full layout is used, with spread shown only for
+        /// inner shadow. Build B's twin is vNC.INO.
+        /// </summary>
+        public yHt(Quaratia.Constants.PName a, bool b = false, Eff.wfO c = null)
+            : base(a)
+        {
+            VxDz.txDm.oWct5B();
+            // The starting value is the default outer shadow, off; the layouts place the controls
+            // Initialize creates, so it runs first.
+            Value = new Uxqk.uxqN(false, 5d, 5d, 5d, 0d, nxAg.NxAU.zm78(89, 0, 0, 0));
+            Initialize(c);
+            if (b)
+            {
+                if (dCMG() == Quaratia.Constants.PName.OUTER_SHADOW)
+                {
+                    VD8().Content = BuildWideLayout();
+                }
+                else if (dCMG() == Quaratia.Constants.PName.TEXT_SHADOW)
+                {
+                    VD8().Content = BuildCompactLayout();
+                }
+            }
+            else
+            {
+                VD8().Content = BuildLayout(dCMG() == Quaratia.Constants.PName.INNER_SHADOW);
+                VD8().Padding = new global::Quaratia.RectD(10d);
+            }
+        }
+
         public Wire.ColorPickerWire JDD() => colorPicker;
         void SetColorPicker(Wire.ColorPickerWire a) { colorPicker = a; }
         public Tto.JnPProvider VD8() => ebo as Tto.JnPProvider;
@@ -122,7 +153,7 @@ namespace cH0
             });
             layoutGrid.cshi(10d);
             layoutGrid.NshR(15d);
-            var d = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31842)), spreadBox, ControlSize: Quaratia.Platform.ControlSize.Micro);
+            var d = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31842)), spreadBox, controlSize: Quaratia.Platform.ControlSize.Micro);
             layoutGrid.AddControls(new GnV.JnP[]{
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
                 {
@@ -130,15 +161,15 @@ namespace cH0
                 },
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                 {
-                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, controlSize: Quaratia.Platform.ControlSize.Micro)
                 },
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                 {
-                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, controlSize: Quaratia.Platform.ControlSize.Micro)
                 },
                 new GnV.JnP(),
                 d,
-                Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, controlSize: Quaratia.Platform.ControlSize.Micro)
             });
             // Only visibility changes, so the other cells keep their grid positions either way.
             d.Visible = a;
@@ -180,15 +211,15 @@ namespace cH0
             layoutGrid.AddControls(new GnV.JnP[]{
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
                 {
-                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, controlSize: Quaratia.Platform.ControlSize.Micro)
                 },
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                 {
-                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, controlSize: Quaratia.Platform.ControlSize.Micro)
                 },
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
                 {
-                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, controlSize: Quaratia.Platform.ControlSize.Micro)
                 },
                 new GnV.JnP()
             });
@@ -235,11 +266,11 @@ namespace cH0
                 },
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                 {
-                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, controlSize: Quaratia.Platform.ControlSize.Micro)
                 },
                 new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                 {
-                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, controlSize: Quaratia.Platform.ControlSize.Micro)
                 },
                 new GnV.JnP()
             });
@@ -250,7 +281,7 @@ namespace cH0
                 layoutGrid.AddControls(new GnV.JnP[]{
                     new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                     {
-                        Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                        Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, controlSize: Quaratia.Platform.ControlSize.Micro)
                     },
                     trailingControl
                 });
@@ -263,7 +294,7 @@ namespace cH0
                     new GnV.JnP(),
                     new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                     {
-                        Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                        Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, controlSize: Quaratia.Platform.ControlSize.Micro)
                     }
                 });
             }

@@ -28,7 +28,7 @@ namespace oLyq
 {
     public unsafe struct MENUINFO
     {
-        public unsafe MENUINFO(ALFY.GLFB* info)
+        public unsafe MENUINFO(NativeMessages.WindowMessage* info)
         {
             // The runtime check runs before the pointer is stored, so if it throws, no wrapper
             // exists with Data set.
@@ -38,7 +38,7 @@ namespace oLyq
             Data = info;
         }
 
-        public ALFY.GLFB* Data;
+        public NativeMessages.WindowMessage* Data;
 
         /// <summary>
         /// Static, so one state is shared by every MENUINFO value rather than held per message.
@@ -65,7 +65,7 @@ namespace ALyT
         /// Chaining to this() zeroes Size before the check runs, so Size starts at its default
         /// until set.
         /// </summary>
-        public unsafe MENUITEMINFO(ALFY.GLFB* info) : this()
+        public unsafe MENUITEMINFO(NativeMessages.WindowMessage* info) : this()
         {
             dLvA.DLvO.MTTr();
             Data = info;
@@ -73,7 +73,7 @@ namespace ALyT
 
         public global::Geometry.SizeI Size { get; set; }
 
-        public ALFY.GLFB* Data;
+        public NativeMessages.WindowMessage* Data;
 
         internal static object state;
 
@@ -93,7 +93,7 @@ namespace fLyd
 {
     public unsafe struct MINMAXINFO
     {
-        public unsafe MINMAXINFO(ALFY.GLFB* info) : this()
+        public unsafe MINMAXINFO(NativeMessages.WindowMessage* info) : this()
         {
             dLvA.DLvO.MTTr();
             Data = info;
@@ -101,7 +101,7 @@ namespace fLyd
 
         public dLmz.oLmp Point { get; set; }
 
-        public ALFY.GLFB* Data;
+        public NativeMessages.WindowMessage* Data;
 
         internal static object state;
 
@@ -121,13 +121,13 @@ namespace zLye
 {
     public unsafe struct MSG
     {
-        public MSG(ALFY.GLFB* info)
+        public MSG(NativeMessages.WindowMessage* info)
         {
             dLvA.DLvO.MTTr();
             Data = info;
         }
 
-        public ALFY.GLFB* Data;
+        public NativeMessages.WindowMessage* Data;
 
         internal static object state;
 
@@ -147,13 +147,13 @@ namespace hLya
 {
     public unsafe struct WINDOWPOS
     {
-        public unsafe WINDOWPOS(ALFY.GLFB* info)
+        public unsafe WINDOWPOS(NativeMessages.WindowMessage* info)
         {
             dLvA.DLvO.MTTr();
             Data = info;
         }
 
-        public ALFY.GLFB* Data;
+        public NativeMessages.WindowMessage* Data;
 
         internal static object state;
 
@@ -173,13 +173,13 @@ namespace nLyP
 {
     public unsafe struct NMHDR
     {
-        public unsafe NMHDR(ALFY.GLFB* info)
+        public unsafe NMHDR(NativeMessages.WindowMessage* info)
         {
             dLvA.DLvO.MTTr();
             Data = info;
         }
 
-        public ALFY.GLFB* Data;
+        public NativeMessages.WindowMessage* Data;
 
         /// <summary>
         /// Unlike the other wrappers this state is private, so only the accessors below can read

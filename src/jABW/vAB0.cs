@@ -7,13 +7,13 @@ using dAPE = global::Quaratia.Geometry.Vector2D;
 namespace jABW {
     public class vAB0 : ShapeBrush {
 		public dAPE mABS;
-		protected override BrushBase fFgT(double saturation) {
+		protected override BrushBase CreateWithAlpha(double saturation) {
 			vAB0 res = new vAB0();
-			res.IABw(zABE());
-			res.kABm(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(GetElements(), (DAl5 stop) => {
+			res.SetMatrix(GetMatrix());
+			res.SetElements(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(GetElements(), (DAl5 stop) => {
 				return new DAl5(stop.yAl2(), stop.Color.tAYx(saturation));
 			})));
-			res.tABf = eVaz.mVap.eVCO<dAPE>(tABf);
+			res.Points = eVaz.mVap.eVCO<dAPE>(Points);
 			// mABS is copied along with the handles, so the copy keeps the extra point.
 			res.mABS = mABS;
 			return res;
@@ -60,8 +60,8 @@ namespace jABW {
 		public dAPE SABZ()
 		{
             // The third handle is stored in local space and is mapped through the shape's
-            // transform. tABf needs at least three entries.
-            return zABE().VFcL() * tABf[2];
+            // transform. Points needs at least three entries.
+            return GetMatrix().VFcL() * Points[2];
 		}
 	}
 }

@@ -8,7 +8,7 @@ using DrNV;
 using eI6b;
 using eVaz;
 using iU02;
-using QMvW;
+using CheckCommands;
 using wrbF;
 
 namespace oryK
@@ -106,7 +106,7 @@ namespace oryK
 
         private void OnShowPropToolbarChanged(object sender, EventArgs args)
         {
-            bool visible = (bool)((jMv0)sender).Value;
+            bool visible = (bool)((CheckCommand)sender).Value;
             this.Visible = visible;
             // Writing back to the settings keeps the toolbar's visibility across sessions.
             ClientSettings.ShowPropToolbar = visible;

@@ -1,4 +1,4 @@
-using ALFY;
+using NativeMessages;
 using Quaratia.Win32Wrapper;
 using BLVh;
 using EL9N;
@@ -103,13 +103,13 @@ namespace pLcp
         /// Called when a Windows message is processed.
         /// </summary>
         /// <param name="message">The received message.</param>
-        protected override void iFIk(ref GLFB message)
+        protected override void iFIk(ref WindowMessage message)
         {
             // Observers see the message before any handler. If one of them returns true, neither
             // the handler below nor default processing runs.
-            if (GLVx<GLFB>(message, (observer, packet) => observer.iFIk(this, ref packet)))
+            if (GLVx<WindowMessage>(message, (observer, packet) => observer.iFIk(this, ref packet)))
                 return;
-            User32.WM messageType = message.pLFw;
+            User32.WM messageType = message.Msg;
             // Each listed message goes only to its handler and never to default processing, so any
             // default behaviour a handler needs must come from the handler itself.
             switch (messageType)

@@ -620,11 +620,11 @@ namespace qc4h
 				};
 				CommandModel.Command[] commands = new CommandModel.Command[]
 				{
-					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
-					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
-					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
-					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
-					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>())
+					new ButtonCommands.ButtonCommand(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
+					new ButtonCommands.ButtonCommand(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
+					new ButtonCommands.ButtonCommand(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
+					new ButtonCommands.ButtonCommand(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
+					new ButtonCommands.ButtonCommand(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>())
 				};
 				for (int index = 0; index < handlers.Length; index++)
 				{

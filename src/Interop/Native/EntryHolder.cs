@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
-using ALFY;
+using NativeMessages;
 
 namespace Interop.Native
 {
@@ -8,6 +8,6 @@ namespace Interop.Native
 	/// </summary>
 	internal struct EntryHolder
 	{
-		public GLFB Value;
+		public WindowMessage Value;
 	}
 }

@@ -81,7 +81,7 @@ namespace Quaratia.Designer
             tabListMenu = new lMoT.MMoH(null);
             tabContextMenu = new lMoT.MMoH(null);
 
-            HMfC.RMfD closeCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56218), new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
+            HMfC.RMfD closeCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56218), new ButtonCommands.ButtonCommand(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
             closeCommand.Info.OnFire += new EventHandler(Close_menuItem_Clicked);
 
             global::Menus.MenuItem closeItem = new global::Menus.MenuItem(null, null, null);
@@ -89,7 +89,7 @@ namespace Quaratia.Designer
             closeItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56232));
             tabListMenu.dMo8(closeItem);
 
-            HMfC.RMfD closeAllCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56254), new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
+            HMfC.RMfD closeAllCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56254), new ButtonCommands.ButtonCommand(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
             closeAllCommand.Info.OnFire += new EventHandler(CloseAll_menuItem_Clicked);
 
             global::Menus.MenuItem closeAllItem = new global::Menus.MenuItem(null, null, null);
@@ -97,7 +97,7 @@ namespace Quaratia.Designer
             closeAllItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56274));
             tabListMenu.dMo8(closeAllItem);
 
-            HMfC.RMfD closeOthersCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56306), new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
+            HMfC.RMfD closeOthersCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56306), new ButtonCommands.ButtonCommand(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
             closeOthersCommand.Info.OnFire += new EventHandler(CloseOthers_menuItem_Clicked);
 
             global::Menus.MenuItem closeOthersItem = new global::Menus.MenuItem(null, null, null);

@@ -207,7 +207,7 @@ namespace Quaratia.Platform.Tools
             using (SharpDX.Direct2D1.GradientStopCollection collection = GetColors(resource, radialGradient.GetElements()))
             {
                 SharpDX.Direct2D1.BrushProperties brushProperties = default(SharpDX.Direct2D1.BrushProperties);
-                brushProperties.Transform = Matrix3x2.Rotation((float)global::Utilities.Numerics.NumericExtensions.ToRadians(radialGradient.zABE().Rotation), Vector(radialGradient.zABE().Center));
+                brushProperties.Transform = Matrix3x2.Rotation((float)global::Utilities.Numerics.NumericExtensions.ToRadians(radialGradient.GetMatrix().Rotation), Vector(radialGradient.GetMatrix().Center));
                 brushProperties.Opacity = 1f;
                 return new SharpDX.Direct2D1.RadialGradientBrush((SharpDX.Direct2D1.RenderTarget)resource, properties, brushProperties, collection);
             }
