@@ -228,7 +228,7 @@ namespace AnchorGrids {
         }
         private void AddCell(string text) {
             AnchorGrids.AnchorGrid.AnchorCell val = new AnchorCell();
-            val.ToolTip = Quaratia.DocumentModel.Expressions.IxConstants.a1BQ(text);
+            val.ToolTip = Quaratia.DocumentModel.Expressions.IxConstants.Localize(text);
             val.GOLJ(OnCellClicked);
             vOFS(val, true);
         }

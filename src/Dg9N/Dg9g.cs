@@ -70,11 +70,11 @@ namespace Dg9N
                 this.extended = value;
                 if (this.extended)
                 {
-                    this.PONF(eVaz.mVap.gVkc<string>(LVOk, s => s == IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(59156))));
+                    this.PONF(eVaz.mVap.gVkc<string>(LVOk, s => s == IxConstants.Localize(lLQ0.ELQe.ULf1(59156))));
                     return;
                 }
 
-                this.PONF(eVaz.mVap.gVkc<string>(LVOk, s => s == IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(61054))));
+                this.PONF(eVaz.mVap.gVkc<string>(LVOk, s => s == IxConstants.Localize(lLQ0.ELQe.ULf1(61054))));
             }
 
             public void QVOQ(oOIL.zOIq button)
@@ -110,7 +110,7 @@ namespace Dg9N
                 this.gOgH(false);
                 this.mOg6(50);
                 this.nOxT(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(79512)));
-                this.PONF(eVaz.mVap.gVkc<string>(LVOk, s => s == IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(61054))));
+                this.PONF(eVaz.mVap.gVkc<string>(LVOk, s => s == IxConstants.Localize(lLQ0.ELQe.ULf1(61054))));
                 this.pOxY(true);
                 this.LOxb(true);
                 vUEa.oUEl host = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.BoundingBox))
@@ -152,45 +152,45 @@ namespace Dg9N
                 LVOk = new List<string>
                 {
                     lLQ0.ELQe.ULf1(53624) + AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(211366)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(57424)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(57774)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(57848)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(59078)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(57424)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(57774)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(57848)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(59078)),
                     lLQ0.ELQe.ULf1(53624) + AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(211394)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(4638)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(58074)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(1640)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(59012)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(1534)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(1564)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(58842)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(59224)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(4708)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(4778)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(4852)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(58554)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(4928)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(59468)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(59550)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(4638)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(58074)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(1640)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(59012)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(1534)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(1564)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(58842)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(59224)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(4708)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(4778)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(4852)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(58554)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(4928)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(59468)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(59550)),
                     lLQ0.ELQe.ULf1(53624) + AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(211426)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(60558)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(60642)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(60372)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(60460)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(60736)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(60820)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(60006)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(59792)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(59894)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(60184)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(60090)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(60558)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(60642)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(60372)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(60460)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(60736)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(60820)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(60006)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(59792)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(59894)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(60184)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(60090)),
                     lLQ0.ELQe.ULf1(53624) + AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(211462)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(59156)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(58794)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(2280)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(60994)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(61126)),
-                    IxConstants.ToIxDisplayName(lLQ0.ELQe.ULf1(61054))
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(59156)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(58794)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(2280)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(60994)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(61126)),
+                    IxConstants.Localize(lLQ0.ELQe.ULf1(61054))
                 };
             }
         }
@@ -1740,7 +1740,7 @@ namespace Dg9N
                 return;
             }
 
-            string actionName = IxConstants.D1BC(this.NgHn.gOra());
+            string actionName = IxConstants.Unlocalize(this.NgHn.gOra());
             this.NgHn.Visible = false;
             this.Yg9S(actionName, this.NgHn.fVOa);
             this.NgHn.lOxR();

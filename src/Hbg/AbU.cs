@@ -165,11 +165,11 @@ namespace Hbg {
 			// tree's Dhvx result, so the two resolve actions are never offered together.
 			if (interactionTree.Dhvx() != null && interactionTree.Dhvx().qCEh().TypeName == FxDB.bJku(2338))
 			{
-				actionNames = ID4.iy2L.aTu2(new igb<string, bool>(s => s == IxConstants.ToIxDisplayName("ResolveHovered")));
+				actionNames = ID4.iy2L.aTu2(new igb<string, bool>(s => s == IxConstants.Localize("ResolveHovered")));
 			}
 			else
 			{
-				actionNames = ID4.iy2L.aTu2(new igb<string, bool>(s => s == IxConstants.ToIxDisplayName("ResolveSelected")));
+				actionNames = ID4.iy2L.aTu2(new igb<string, bool>(s => s == IxConstants.Localize("ResolveSelected")));
 			}
 			actionList.Bsmz().DsWz(actionNames.Select(new igb<string, TextLabel>(CreateActionItem)));
 			actionList.Bsmz().HsJ2(OnActionPicked);
@@ -349,7 +349,7 @@ namespace Hbg {
 			{
 				return;
 			}
-			string ixTypeByDisplayName = IxConstants.GetIxTypeByDisplayName(e.nvgd().Text);
+			string ixTypeByDisplayName = IxConstants.Unlocalize(e.nvgd().Text);
 			ElementBase vQp = interactionTree.GetSelectedItem();
 			// Edit mode is derived from the currently selected node.
 			ID4.jpC editMode = ID4.jpC.fyLr(interactionTree.m9P(vQp), true);

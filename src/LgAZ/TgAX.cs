@@ -10,22 +10,22 @@ namespace LgAZ
 	{
 		private static readonly string[] AllOperators = new string[]
 		{
-			IxConstants.R1YN,
-			IxConstants.u1Yc,
-			IxConstants.C1YA,
-			IxConstants.h1YM,
-			IxConstants.U1YV,
-			IxConstants.e1YI,
-			IxConstants.p1Yy,
-			IxConstants.M1Y1,
-			IxConstants.s1Yq,
-			IxConstants.d1YL
+			IxConstants.EQUAL,
+			IxConstants.NOT_EQUAL,
+			IxConstants.CONTAINS,
+			IxConstants.NOT_CONTAINS,
+			IxConstants.LESS_THAN,
+			IxConstants.GREATER_THAN,
+			IxConstants.LESS_THAN_EQUAL,
+			IxConstants.GREATER_THAN_EQUAL,
+			IxConstants.IS,
+			IxConstants.NOT_IS
 		};
 
 		private static readonly string[] EqualityOperators = new string[]
 		{
-			IxConstants.R1YN,
-			IxConstants.u1Yc
+			IxConstants.EQUAL,
+			IxConstants.NOT_EQUAL
 		};
 
 		private static readonly string[] PanelStateOperators = EqualityOperators;
@@ -36,16 +36,16 @@ namespace LgAZ
 
 		private static readonly string[] AreaOperators = new string[]
 		{
-			IxConstants.H1YF,
-			IxConstants.l1Ys,
-			IxConstants.a1Y9,
-			IxConstants.k1YH
+			IxConstants.ENTERS,
+			IxConstants.LEAVES,
+			IxConstants.OVER,
+			IxConstants.NOT_OVER
 		};
 
 		private static readonly string[] OverlapOperators = new string[]
 		{
-			IxConstants.a1Y9,
-			IxConstants.k1YH
+			IxConstants.OVER,
+			IxConstants.NOT_OVER
 		};
 
 		private static readonly zVPW.PVPe<ReadValueOperation> TextReadValues = new zVPW.PVPe<ReadValueOperation>(new ReadValueOperation[]
@@ -403,7 +403,7 @@ namespace LgAZ
 			// The validation operators need no right operand. The second test is redundant once
 			// the first holds, so only the first validation operator skips the right-side check
 			// here.
-			if (dialogMode != ExprDialogMode.Action && operatorTabs.gOra() == IxConstants.s1Yq && operatorTabs.gOra() != IxConstants.d1YL)
+			if (dialogMode != ExprDialogMode.Action && operatorTabs.gOra() == IxConstants.IS && operatorTabs.gOra() != IxConstants.NOT_IS)
 			{
 				return true;
 			}
@@ -685,7 +685,7 @@ namespace LgAZ
 			}
 			// The two validation operators replace the right editor with validation options; any
 			// other operator shows the right editor.
-			if (operatorTabs.gOra() == IxConstants.s1Yq || operatorTabs.gOra() == IxConstants.d1YL)
+			if (operatorTabs.gOra() == IxConstants.IS || operatorTabs.gOra() == IxConstants.NOT_IS)
 			{
 				ShowValidationOptions();
 			}
@@ -1209,19 +1209,19 @@ namespace LgAZ
 
 		private string GetAreaFunctionName()
 		{
-			if (operatorTabs.gOra() == IxConstants.H1YF)
+			if (operatorTabs.gOra() == IxConstants.ENTERS)
 			{
 				return lLQ0.ELQe.ULf1(88258);
 			}
-			if (operatorTabs.gOra() == IxConstants.l1Ys)
+			if (operatorTabs.gOra() == IxConstants.LEAVES)
 			{
 				return lLQ0.ELQe.ULf1(88282);
 			}
-			if (operatorTabs.gOra() == IxConstants.a1Y9)
+			if (operatorTabs.gOra() == IxConstants.OVER)
 			{
 				return lLQ0.ELQe.ULf1(88304);
 			}
-			if (operatorTabs.gOra() == IxConstants.k1YH)
+			if (operatorTabs.gOra() == IxConstants.NOT_OVER)
 			{
 				return lLQ0.ELQe.ULf1(88320);
 			}
@@ -1230,11 +1230,11 @@ namespace LgAZ
 
 		private string GetTextFunctionName()
 		{
-			if (operatorTabs.gOra() == IxConstants.C1YA)
+			if (operatorTabs.gOra() == IxConstants.CONTAINS)
 			{
 				return lLQ0.ELQe.ULf1(88378);
 			}
-			if (operatorTabs.gOra() == IxConstants.h1YM)
+			if (operatorTabs.gOra() == IxConstants.NOT_CONTAINS)
 			{
 				return lLQ0.ELQe.ULf1(88342);
 			}
@@ -1248,10 +1248,10 @@ namespace LgAZ
 			// With ignore case on, both sides are lower-cased before they are compared. Area tests
 			// use the original left value.
 			Expr comparedLeft = ngMk() ? ExprFunctions.ToLowerCase(left) : left;
-			if (operation == IxConstants.s1Yq || operation == IxConstants.d1YL)
+			if (operation == IxConstants.IS || operation == IxConstants.NOT_IS)
 			{
 				// The second validation operator picks the type form of the function name.
-				FCall validation = new FCall((cOam.GOad)scope, GetValidationFunctionName(operation == IxConstants.d1YL), new Expr[] { comparedLeft });
+				FCall validation = new FCall((cOam.GOad)scope, GetValidationFunctionName(operation == IxConstants.NOT_IS), new Expr[] { comparedLeft });
 				if (validationOptions.Sgsl() == ValidationOperations.OneOf && validationOptions.igsk() != null)
 				{
 					ArrayExpr items = new ArrayExpr((cOam.GOad)scope);
@@ -1268,17 +1268,17 @@ namespace LgAZ
 			{
 				return null;
 			}
-			if (operation == IxConstants.H1YF || operation == IxConstants.l1Ys || operation == IxConstants.a1Y9 || operation == IxConstants.k1YH)
+			if (operation == IxConstants.ENTERS || operation == IxConstants.LEAVES || operation == IxConstants.OVER || operation == IxConstants.NOT_OVER)
 			{
 				return new FCall((cOam.GOad)scope, GetAreaFunctionName(), new Expr[] { left, right });
 			}
 			Expr comparedRight = ngMk() ? ExprFunctions.ToLowerCase(right) : right;
-			if (operation == IxConstants.C1YA || operation == IxConstants.h1YM)
+			if (operation == IxConstants.CONTAINS || operation == IxConstants.NOT_CONTAINS)
 			{
 				return new FCall((cOam.GOad)scope, GetTextFunctionName(), new Expr[] { comparedLeft, comparedRight });
 			}
 			BinaryExpr binaryExpr = new BinaryExpr((cOam.GOad)scope);
-			binaryExpr.Operation = IxConstants.g1Bv(operation);
+			binaryExpr.Operation = IxConstants.DisplayStringToLogicalComparison(operation);
 			binaryExpr.LeftExpr = comparedLeft;
 			binaryExpr.RightExpr = comparedRight;
 			return binaryExpr;
@@ -1443,7 +1443,7 @@ namespace LgAZ
 				{
 					rightEditor.ygL3(binaryExpr.RightExpr, leftEditor.pgL6(), ResolveWidget(leftEditor.egL4() as iygO.AygU));
 				}
-				operatorTabs.sOrk(IxConstants.L1Bn(binaryExpr.Operation));
+				operatorTabs.sOrk(IxConstants.ToDisplayString(binaryExpr.Operation));
 				ShowRightEditor();
 				return;
 			}
@@ -1482,11 +1482,11 @@ namespace LgAZ
 			string functionName = expr.FunctionName;
 			if (functionName == lLQ0.ELQe.ULf1(88378))
 			{
-				operatorTabs.sOrk(IxConstants.C1YA);
+				operatorTabs.sOrk(IxConstants.CONTAINS);
 			}
 			else if (functionName == lLQ0.ELQe.ULf1(88342))
 			{
-				operatorTabs.sOrk(IxConstants.h1YM);
+				operatorTabs.sOrk(IxConstants.NOT_CONTAINS);
 			}
 			if (expr.ArgCount > 1)
 			{
@@ -1503,19 +1503,19 @@ namespace LgAZ
 			string functionName = expr.FunctionName;
 			if (functionName == lLQ0.ELQe.ULf1(88258))
 			{
-				operatorTabs.sOrk(IxConstants.H1YF);
+				operatorTabs.sOrk(IxConstants.ENTERS);
 			}
 			else if (functionName == lLQ0.ELQe.ULf1(88282))
 			{
-				operatorTabs.sOrk(IxConstants.l1Ys);
+				operatorTabs.sOrk(IxConstants.LEAVES);
 			}
 			else if (functionName == lLQ0.ELQe.ULf1(88304))
 			{
-				operatorTabs.sOrk(IxConstants.a1Y9);
+				operatorTabs.sOrk(IxConstants.OVER);
 			}
 			else if (functionName == lLQ0.ELQe.ULf1(88320))
 			{
-				operatorTabs.sOrk(IxConstants.k1YH);
+				operatorTabs.sOrk(IxConstants.NOT_OVER);
 			}
 			if (expr.ArgCount > 1)
 			{
@@ -1581,7 +1581,7 @@ namespace LgAZ
 			}
 			// Picks the tab by its display text, so the lookup depends on the tabs holding the
 			// same localized operator strings.
-			operatorTabs.MOrh(eVaz.mVap.eVRb<string>(operatorTabs.ItemTexts, AIVB.sIVi.UIVh(isType ? IxConstants.d1YL : IxConstants.s1Yq)));
+			operatorTabs.MOrh(eVaz.mVap.eVRb<string>(operatorTabs.ItemTexts, AIVB.sIVi.UIVh(isType ? IxConstants.NOT_IS : IxConstants.IS)));
 		}
 
 		private void LoadAction(FCall expr)

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using System.Diagnostics;
 using B12G;
 using rrJ3;
 using rVnT;

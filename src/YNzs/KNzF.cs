@@ -216,7 +216,7 @@ namespace YNzs
 			{
 				showDurationBox.nO94(value: false);
 			}
-			showEasingDropDown.Visible = IxConstants.V1BX((FadeEasingType)Wgce().lgEZ());
+			showEasingDropDown.Visible = IxConstants.IsSlideType((FadeEasingType)Wgce().lgEZ());
 			hideAnimationDropDown.MOrh(Wgce().agEC());
 			hideEasingDropDown.MOrh(Wgce().zgEP());
 			hideDurationBox.Text = Wgce().jgE8().ToString();
@@ -224,7 +224,7 @@ namespace YNzs
 			{
 				hideDurationBox.nO94(value: false);
 			}
-			hideEasingDropDown.Visible = IxConstants.V1BX((FadeEasingType)Wgce().agEC());
+			hideEasingDropDown.Visible = IxConstants.IsSlideType((FadeEasingType)Wgce().agEC());
 			bringToFrontCheckBox.Selected = Wgce().SgwU();
 			compressValueContext = Wgce().hgwG();
 			compressValueTextBox.Text = Wgce().ogww();
@@ -327,7 +327,7 @@ namespace YNzs
 				}
 				Wgce().IgES(showAnimationDropDown.cOrm());
 				showDurationBox.nO94(Wgce().lgEZ() > 0);
-				showEasingDropDown.Visible = IxConstants.V1BX((FadeEasingType)Wgce().lgEZ());
+				showEasingDropDown.Visible = IxConstants.IsSlideType((FadeEasingType)Wgce().lgEZ());
 			}
 		}
 		private void ShowEasingDropDown_Changed(object sender, r144 e)
@@ -372,7 +372,7 @@ namespace YNzs
 			{
 				Wgce().ggER(hideAnimationDropDown.cOrm());
 				hideDurationBox.nO94(Wgce().agEC() > 0);
-				hideEasingDropDown.Visible = IxConstants.V1BX((FadeEasingType)Wgce().agEC());
+				hideEasingDropDown.Visible = IxConstants.IsSlideType((FadeEasingType)Wgce().agEC());
 			}
 		}
 		private void HideEasingDropDown_Changed(object sender, r144 e)

@@ -172,11 +172,11 @@ namespace gNk7
             // branch keeps only the names that match its own filter.
             if (interactionTree.HgH1() != null && interactionTree.HgH1().PFrl().TypeName == ELQe.ULf1(2338))
             {
-                actionNames = mVap.gVkc<string>(Dg9N.Dg9g.KVOo.LVOk, name => name == IxConstants.F1BD(ELQe.ULf1(59156)));
+                actionNames = mVap.gVkc<string>(Dg9N.Dg9g.KVOo.LVOk, name => name == IxConstants.Localize(ELQe.ULf1(59156)));
             }
             else
             {
-                actionNames = mVap.gVkc<string>(Dg9N.Dg9g.KVOo.LVOk, name => name == IxConstants.F1BD(ELQe.ULf1(61054)));
+                actionNames = mVap.gVkc<string>(Dg9N.Dg9g.KVOo.LVOk, name => name == IxConstants.Localize(ELQe.ULf1(61054)));
             }
             actionList.eU7L().nUDd(mVap.Select<string, yUdP>(actionNames, CreateActionItem));
             actionList.eU7L().VURL(OnActionChosen);
@@ -359,7 +359,7 @@ namespace gNk7
             {
                 return;
             }
-            string name = IxConstants.D1BC(e.o147().Text);
+            string name = IxConstants.Unlocalize(e.o147().Text);
             rDe selected = interactionTree.Sus();
             // The new action's script is built from the selected node's context.
             Dg9N.Dg9g.KVOo.jVt9 script = Dg9N.Dg9g.KVOo.jVt9.TVtH(interactionTree.JZH(selected), true);

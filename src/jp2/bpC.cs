@@ -117,7 +117,7 @@ namespace jp2
             trajectory.iY5f(false);
             trajectory.tYy7(true);
             trajectory.OYyv(true);
-            trajectory.bYyf(IxConstants.GetMoveTrajectoryDisplayStrings());
+            trajectory.bYyf(IxConstants.ValidMoveTrajectories());
             this.trajectoryBox = trajectory;
             this.trajectoryBox.WYJE(new EventHandler<g5l>(this.OnTrajectoryChanged));
             this.boundaryList = new AwM(true, 0.0, true);
@@ -224,7 +224,7 @@ namespace jp2
                 MoveBehavior moveBehavior = this.BjNc().h7ul();
                 // Size mode is preselected only on resize events whose stored behavior is a size
                 // delta. In every other case the move row stays visible and defaults to Delta.
-                if (isResize && IxConstants.IsSizeDelta(moveBehavior))
+                if (isResize && IxConstants.IsSizeDeltaMove(moveBehavior))
                 {
                     this.sizeModeBox.fYS0(0);
                     this.moveRow.Visible = false;

@@ -37,9 +37,9 @@ namespace mgEx
         }
         public string igEH()
         {
-            // Text form of the behaviour, built from xgEj(); OgEN goes the other way through V1Bl
+            // Text form of the behaviour, built from xgEj(); OgEN goes the other way through DisplayStringToMoveBehavior
             // before storing.
-            return Quaratia.DocumentModel.Expressions.IxConstants.Q1BK(xgEj());
+            return Quaratia.DocumentModel.Expressions.IxConstants.ToDisplayString(xgEj());
         }
         public Quaratia.DocumentModel.Expressions.MoveBehavior xgEj()
         {
@@ -94,7 +94,7 @@ namespace mgEx
         public void OgEN(string value)
         {
             ngEc(
-                Quaratia.DocumentModel.Expressions.IxConstants.V1Bl(value)
+                Quaratia.DocumentModel.Expressions.IxConstants.DisplayStringToMoveBehavior(value)
             );
         }
         public void ngEc(Quaratia.DocumentModel.Expressions.MoveBehavior value)

@@ -105,7 +105,7 @@ namespace tNpM
             trajectoryDropDown.IsEditable = false;
             trajectoryDropDown.IsDropDownList = true;
             trajectoryDropDown.HONE(true);
-            trajectoryDropDown.PONF(IxConstants.h1B7());
+            trajectoryDropDown.PONF(IxConstants.ValidMoveTrajectories());
             trajectoryDropDown.nON7(new EventHandler<B148.r144>(OnTrajectoryChanged));
 
             boundaryRowsPanel = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
@@ -135,7 +135,7 @@ namespace tNpM
         /// </summary>
         public static IEnumerable<string> NNpq(IEnumerable<MoveBehavior> behaviors)
         {
-            return eVaz.mVap.Select<MoveBehavior, string>(behaviors, type => IxConstants.Q1BK(type));
+            return eVaz.mVap.Select<MoveBehavior, string>(behaviors, type => IxConstants.ToDisplayString(type));
         }
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace tNpM
                 bool isResize = EventType == IxEventType.OnResize;
                 resizeModeSection.Visible = isResize;
                 MoveBehavior behavior = Wgce().xgEj();
-                if (isResize && IxConstants.L1Ba(behavior))
+                if (isResize && IxConstants.IsSizeDeltaMove(behavior))
                 {
                     resizeModeDropDown.MOrh(0);
                     moveSection.Visible = false;
@@ -243,7 +243,7 @@ namespace tNpM
                 else
                 {
                     resizeModeDropDown.MOrh(1);
-                    moveBehaviorDropDown.sOrk(IxConstants.Q1BK(MoveBehavior.Delta));
+                    moveBehaviorDropDown.sOrk(IxConstants.ToDisplayString(MoveBehavior.Delta));
                     moveSection.Visible = true;
                 }
             }
@@ -252,7 +252,7 @@ namespace tNpM
                 resizeModeSection.Visible = false;
                 moveBehaviorDropDown.sOrk(moveBehaviorDropDown.BOrV(Wgce().igEH())
                     ? Wgce().igEH()
-                    : IxConstants.Q1BK(MoveBehavior.Delta));
+                    : IxConstants.ToDisplayString(MoveBehavior.Delta));
                 moveSection.Visible = true;
             }
             UpdateMoveRowLayout();
@@ -281,7 +281,7 @@ namespace tNpM
             MoveBehavior behavior = useAnchor ? MoveBehavior.ResizeAnchored : MoveBehavior.Resize;
             // Drops the first three characters of the behavior's display name to form the mode
             // label.
-            string resizeMode = IxConstants.Q1BK(behavior).Remove(0, 3);
+            string resizeMode = IxConstants.ToDisplayString(behavior).Remove(0, 3);
             return new string[] { resizeMode, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182842)) };
         }
 
@@ -299,7 +299,7 @@ namespace tNpM
             xValueEditButton.nO94(valuesEnabled);
             yValueEditButton.nO94(valuesEnabled);
 
-            if (Wgce().igEH() == IxConstants.Q1BK(MoveBehavior.WithThis))
+            if (Wgce().igEH() == IxConstants.ToDisplayString(MoveBehavior.WithThis))
             {
                 easingDropDown.MOrh(0);
                 easingDropDown.nO94(false);
@@ -347,7 +347,7 @@ namespace tNpM
                 {
                     moveBehaviorDropDown.sOrk(moveBehaviorDropDown.BOrV(Wgce().igEH())
                         ? Wgce().igEH()
-                        : IxConstants.Q1BK(MoveBehavior.Delta));
+                        : IxConstants.ToDisplayString(MoveBehavior.Delta));
                     ApplyMoveBehavior();
                 }
             }
@@ -485,7 +485,7 @@ namespace tNpM
                 }
 
                 string direction = ((BoundaryDirectionLiteral)boundary.LeftExpr).DirectionString;
-                string comparison = IxConstants.L1Bn(boundary.Operation);
+                string comparison = IxConstants.ToDisplayString(boundary.Operation);
                 string value = ((StringLiteral)boundary.RightExpr).LiteralTextValue;
                 lyIT.IyIH variables = boundary.RightExpr.Scope;
                 AddBoundaryRow(direction, comparison, value, variables);
@@ -621,7 +621,7 @@ namespace tNpM
 
             private LogicalComparison Comparison
             {
-                get { return IxConstants.g1Bv(comparisonDropDown.gOra()); }
+                get { return IxConstants.DisplayStringToLogicalComparison(comparisonDropDown.gOra()); }
             }
 
             public BoundaryRow(qsM.MsA project, mgEx.ogGz widget, string direction = null, string comparison = null, string value = null, lyIT.IyIH variables = null)
@@ -639,7 +639,7 @@ namespace tNpM
                 directionDropDown = new Quaratia.Components.ComboBox();
                 directionDropDown.HONE(true);
                 directionDropDown.PONF(DirectionNames);
-                directionDropDown.sOrk(direction == null ? DefaultDirection : IxConstants.a1BQ(direction));
+                directionDropDown.sOrk(direction == null ? DefaultDirection : IxConstants.Localize(direction));
                 directionDropDown.IsDropDownList = true;
                 directionDropDown.IsEditable = false;
                 directionDropDown.Width = 52d;
@@ -704,7 +704,7 @@ namespace tNpM
                     string expressionText = null;
                     lyIT.IyIH directionVariables = null;
                     Variables.Variable variable = null;
-                    string direction = IxConstants.s1Bf(directionDropDown.gOra());
+                    string direction = IxConstants.Unlocalize(directionDropDown.gOra());
                     MoveBehavior behavior = widget.xgEj();
 
                     if (behavior == MoveBehavior.Location)

@@ -115,9 +115,9 @@ namespace uMH {
 			// root object the second branch is used. Each branch drops exactly one display name
 			// from the full list.
 			if (interactionTree.P7g8() != null && interactionTree.P7g8().FFVG().TypeName == fraD.xraI.qESJ(2338)) {
-				actionNames = FHt.jHD.n2EQ<string>(Mkh.gkk.Rav.KOPB, s => s == Quaratia.DocumentModel.Expressions.IxConstants.ToIxDisplayName(fraD.xraI.qESJ(59750)));
+				actionNames = FHt.jHD.n2EQ<string>(Mkh.gkk.Rav.KOPB, s => s == Quaratia.DocumentModel.Expressions.IxConstants.Localize(fraD.xraI.qESJ(59750)));
 			} else {
-				actionNames = FHt.jHD.n2EQ<string>(Mkh.gkk.Rav.KOPB, s => s == Quaratia.DocumentModel.Expressions.IxConstants.ToIxDisplayName(fraD.xraI.qESJ(61648)));
+				actionNames = FHt.jHD.n2EQ<string>(Mkh.gkk.Rav.KOPB, s => s == Quaratia.DocumentModel.Expressions.IxConstants.Localize(fraD.xraI.qESJ(61648)));
 			}
 			actionList.QYYP().HYnP(FHt.jHD.Select<string, eCr.MCy>(actionNames, action => {
 				// Names carrying this prefix become a different kind of list item built from the
@@ -306,7 +306,7 @@ namespace uMH {
 			if (interactionTree.fZq() == null) {
 				return;
 			}
-			var type = Quaratia.DocumentModel.Expressions.IxConstants.GetIxTypeByDisplayName(
+			var type = Quaratia.DocumentModel.Expressions.IxConstants.Unlocalize(
 				e.GqF3().Text
 			);
 			var selected = interactionTree.fZq();

@@ -1367,7 +1367,7 @@ namespace uTC
             {
                 return;
             }
-            string ixType = IxConstants.GetIxTypeByDisplayName(uhve.bskG());
+            string ixType = IxConstants.Unlocalize(uhve.bskG());
             uhve.Visible = false;
             kh0Y(ixType, uhve.Iy2j);
             uhve.qsPC();
@@ -1585,11 +1585,11 @@ namespace uTC
                 // one.
                 if (!showAlternate)
                 {
-                    items = Wgh.zgc.aTu2<string>(iy2L, s => s == IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(62036)));
+                    items = Wgh.zgc.aTu2<string>(iy2L, s => s == IxConstants.Localize(wxDc.FxDB.bJku(62036)));
                 }
                 else
                 {
-                    items = Wgh.zgc.aTu2<string>(iy2L, s => s == IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(60138)));
+                    items = Wgh.zgc.aTu2<string>(iy2L, s => s == IxConstants.Localize(wxDc.FxDB.bJku(60138)));
                 }
                 Ms3A(items);
             }
@@ -1645,45 +1645,45 @@ namespace uTC
             public static readonly List<string> iy2L = new List<string>
             {
                 wxDc.FxDB.bJku(54606) + hVv.VV2.DT1g(wxDc.FxDB.bJku(206520)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(58406)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(58756)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(58830)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(60060)),
+                IxConstants.Localize(wxDc.FxDB.bJku(58406)),
+                IxConstants.Localize(wxDc.FxDB.bJku(58756)),
+                IxConstants.Localize(wxDc.FxDB.bJku(58830)),
+                IxConstants.Localize(wxDc.FxDB.bJku(60060)),
                 wxDc.FxDB.bJku(54606) + hVv.VV2.DT1g(wxDc.FxDB.bJku(206548)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(4638)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(59056)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(1640)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(59994)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(1534)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(1564)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(59824)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(60206)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(4708)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(4778)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(4852)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(59536)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(4928)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(60450)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(60532)),
+                IxConstants.Localize(wxDc.FxDB.bJku(4638)),
+                IxConstants.Localize(wxDc.FxDB.bJku(59056)),
+                IxConstants.Localize(wxDc.FxDB.bJku(1640)),
+                IxConstants.Localize(wxDc.FxDB.bJku(59994)),
+                IxConstants.Localize(wxDc.FxDB.bJku(1534)),
+                IxConstants.Localize(wxDc.FxDB.bJku(1564)),
+                IxConstants.Localize(wxDc.FxDB.bJku(59824)),
+                IxConstants.Localize(wxDc.FxDB.bJku(60206)),
+                IxConstants.Localize(wxDc.FxDB.bJku(4708)),
+                IxConstants.Localize(wxDc.FxDB.bJku(4778)),
+                IxConstants.Localize(wxDc.FxDB.bJku(4852)),
+                IxConstants.Localize(wxDc.FxDB.bJku(59536)),
+                IxConstants.Localize(wxDc.FxDB.bJku(4928)),
+                IxConstants.Localize(wxDc.FxDB.bJku(60450)),
+                IxConstants.Localize(wxDc.FxDB.bJku(60532)),
                 wxDc.FxDB.bJku(54606) + hVv.VV2.DT1g(wxDc.FxDB.bJku(206580)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(61540)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(61624)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(61354)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(61442)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(61718)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(61802)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(60988)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(60774)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(60876)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(61166)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(61072)),
+                IxConstants.Localize(wxDc.FxDB.bJku(61540)),
+                IxConstants.Localize(wxDc.FxDB.bJku(61624)),
+                IxConstants.Localize(wxDc.FxDB.bJku(61354)),
+                IxConstants.Localize(wxDc.FxDB.bJku(61442)),
+                IxConstants.Localize(wxDc.FxDB.bJku(61718)),
+                IxConstants.Localize(wxDc.FxDB.bJku(61802)),
+                IxConstants.Localize(wxDc.FxDB.bJku(60988)),
+                IxConstants.Localize(wxDc.FxDB.bJku(60774)),
+                IxConstants.Localize(wxDc.FxDB.bJku(60876)),
+                IxConstants.Localize(wxDc.FxDB.bJku(61166)),
+                IxConstants.Localize(wxDc.FxDB.bJku(61072)),
                 wxDc.FxDB.bJku(54606) + hVv.VV2.DT1g(wxDc.FxDB.bJku(206616)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(60138)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(59776)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(2280)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(61976)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(62108)),
-                IxConstants.ToIxDisplayName(wxDc.FxDB.bJku(62036))
+                IxConstants.Localize(wxDc.FxDB.bJku(60138)),
+                IxConstants.Localize(wxDc.FxDB.bJku(59776)),
+                IxConstants.Localize(wxDc.FxDB.bJku(2280)),
+                IxConstants.Localize(wxDc.FxDB.bJku(61976)),
+                IxConstants.Localize(wxDc.FxDB.bJku(62108)),
+                IxConstants.Localize(wxDc.FxDB.bJku(62036))
             };
 
             public struct jpC

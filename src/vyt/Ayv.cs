@@ -113,7 +113,7 @@ namespace vyt
             this.Content.AddControl(actionTypeGroup, true);
             this.showAnimationPanel = JbL.sbj.AMGx(out this.showEasingCombo, out this.showSlideEasingCombo, out this.showDurationBox, null);
             this.showAnimationLabel = Wgh.zgc.First<TextLabel>(Wgh.zgc.ATu5<TextLabel>(this.showAnimationPanel));
-            this.showEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAllFadeEasingFriendlyStrings());
+            this.showEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.AllEasings());
             this.showEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnShowEasingChanged));
             this.showSlideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
             this.showSlideEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnShowSlideEasingChanged));
@@ -121,7 +121,7 @@ namespace vyt
             this.Content.AddControl(this.showAnimationPanel, true);
             this.hideAnimationPanel = JbL.sbj.AMGx(out this.hideEasingCombo, out this.hideSlideEasingCombo, out this.hideDurationBox, null);
             this.hideAnimationLabel = Wgh.zgc.First<TextLabel>(Wgh.zgc.ATu5<TextLabel>(this.hideAnimationPanel));
-            this.hideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAllFadeEasingFriendlyStrings());
+            this.hideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.AllEasings());
             this.hideEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnHideEasingChanged));
             this.hideSlideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
             this.hideSlideEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnHideSlideEasingChanged));
@@ -307,7 +307,7 @@ namespace vyt
                 // An easing index below 1 has no animation, so the duration box is disabled. The
                 // slide easing combo shows only for slide easings.
                 this.showDurationBox.SetActive(this.Itpl().Easing >= 1);
-                this.showSlideEasingCombo.Visible = Quaratia.DocumentModel.Expressions.IxConstants.IsSlideEasing((Quaratia.DocumentModel.Expressions.FadeEasingType)this.Itpl().Easing);
+                this.showSlideEasingCombo.Visible = Quaratia.DocumentModel.Expressions.IxConstants.IsSlideType((Quaratia.DocumentModel.Expressions.FadeEasingType)this.Itpl().Easing);
             }
         }
         
@@ -356,7 +356,7 @@ namespace vyt
                 }
                 this.Itpl().EasingHide = this.hideEasingCombo.sskJ();
                 this.hideDurationBox.SetActive(this.Itpl().EasingHide >= 1);
-                this.hideSlideEasingCombo.Visible = Quaratia.DocumentModel.Expressions.IxConstants.IsSlideEasing((Quaratia.DocumentModel.Expressions.FadeEasingType)this.Itpl().EasingHide);
+                this.hideSlideEasingCombo.Visible = Quaratia.DocumentModel.Expressions.IxConstants.IsSlideType((Quaratia.DocumentModel.Expressions.FadeEasingType)this.Itpl().EasingHide);
             }
         }
         

@@ -222,9 +222,9 @@ namespace xN21
                 }
                 Wgce().Easing = showAnimationPicker.cOrm();
                 // Duration only applies to a real animation, value 1 or more. The easing picker is
-                // shown only when V1BX accepts the chosen animation.
+                // shown only when IsSlideType accepts the chosen animation.
                 showDurationInput.nO94(Wgce().Easing >= 1);
-                showEasingPicker.Visible = Quaratia.DocumentModel.Expressions.IxConstants.V1BX((Quaratia.DocumentModel.Expressions.FadeEasingType)Wgce().Easing);
+                showEasingPicker.Visible = Quaratia.DocumentModel.Expressions.IxConstants.IsSlideType((Quaratia.DocumentModel.Expressions.FadeEasingType)Wgce().Easing);
             }
         }
         void OnShowEasingChanged(Object a, B148.r144 b)
@@ -266,7 +266,7 @@ namespace xN21
                 if (!isSyncing && Wgce().xgYv() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle) SyncAnimation(false);
                 Wgce().EasingHide = hideAnimationPicker.cOrm();
                 hideDurationInput.nO94((Wgce().EasingHide >= 1));
-                hideEasingPicker.Visible = (Quaratia.DocumentModel.Expressions.IxConstants.V1BX((Quaratia.DocumentModel.Expressions.FadeEasingType)Wgce().EasingHide));
+                hideEasingPicker.Visible = (Quaratia.DocumentModel.Expressions.IxConstants.IsSlideType((Quaratia.DocumentModel.Expressions.FadeEasingType)Wgce().EasingHide));
             }
         }
         void OnHideEasingChanged(Object a, B148.r144 b)

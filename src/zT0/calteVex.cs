@@ -101,7 +101,7 @@ namespace zT0
             BinaryExpr condition = Condition as BinaryExpr;
             if (condition != null)
             {
-                string operation = IxConstants.ToLiteralString(condition.Operation);
+                string operation = IxConstants.PlatformCompareOperatorFromLogicalComparison(condition.Operation);
 
                 // Strips a lower-case wrapper from the right side so the literal or call beneath
                 // it can be matched.

@@ -146,7 +146,7 @@ namespace RepeaterActions.Filter
             // is.
             if (op != null)
             {
-                var opString = IxConstants.ToLiteralString(op.Operation);
+                var opString = IxConstants.PlatformCompareOperatorFromLogicalComparison(op.Operation);
                 // The to-lower wrapper is stripped first, so a wrapped literal or call still
                 // matches the type checks below.
                 var rhs = ExprFunctions.WithoutToLowerCaseWrapper(op.RightExpr);

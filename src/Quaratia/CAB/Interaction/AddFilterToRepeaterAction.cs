@@ -124,7 +124,7 @@ namespace Quaratia.CAB.Interaction
             BinaryExpr bexpr = this.Condition as BinaryExpr;
             if (bexpr != null)
             {
-                string comparesBy = IxConstants.OperationName(bexpr.Operation);
+                string comparesBy = IxConstants.PlatformCompareOperatorFromLogicalComparison(bexpr.Operation);
                 // Reducing first lets a folded expression still match the literal or call checks
                 // below.
                 Expr right = ExprFunctions.Reduce(bexpr.RightExpr);

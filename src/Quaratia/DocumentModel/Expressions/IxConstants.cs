@@ -1,5 +1,6 @@
 namespace Quaratia.DocumentModel.Expressions;
 
+using System;
 using System.Collections.Generic;
 using Quaratia.Collections;
 using Quaratia.DocumentModel.Interaction;
@@ -34,6 +35,20 @@ public static class IxConstants {
 	public static readonly string IsBetweenCompareOperator = "IsBetweenCompareOperator";
 	public static readonly string IsBooleanTrueCompareOperator = "IsBooleanTrueCompareOperator";
 	public static readonly string HasNoValueCompareOperator = "HasNoValueCompareOperator";
+	public static readonly string EQUAL = "EQUAL";
+	public static readonly string NOT_EQUAL = "NOT_EQUAL";
+	public static readonly string CONTAINS = "CONTAINS";
+	public static readonly string NOT_CONTAINS = "NOT_CONTAINS";
+	public static readonly string LESS_THAN = "LESS_THAN";
+	public static readonly string GREATER_THAN = "GREATER_THAN";
+	public static readonly string LESS_THAN_EQUAL = "LESS_THAN_EQUAL";
+	public static readonly string GREATER_THAN_EQUAL = "GREATER_THAN_EQUAL";
+	public static readonly string IS = "IS";
+	public static readonly string NOT_IS = "NOT_IS";
+	public static readonly string ENTERS = "ENTERS";
+	public static readonly string LEAVES = "LEAVES";
+	public static readonly string OVER = "OVER";
+	public static readonly string NOT_OVER = "NOT_OVER";
 
 	public static string LogicalComparisonOperatorFromPlatformEvalType(object a) {
 		// Looks up by stored name. The argument must be a string, or the cast throws.
@@ -108,6 +123,30 @@ public static class IxConstants {
 		// As above, an unmapped comparison returns null rather than an operator symbol.
 		platformToComparisonOperatorMap.TryGetValue(a, out var s);
 		return s;
+	}
+
+	/// <summary>
+	/// Maps each comparison to the operator shown in the condition dialogs. The other operators
+	/// (contains, is, enters, over and their negations) become function calls, not comparisons.
+	/// </summary>
+	private static readonly BiDictionary<LogicalComparison, string> logicalComparisonToDisplayStringMap = new BiDictionary<LogicalComparison, string> {
+		{LogicalComparison.Equals, EQUAL},
+		{LogicalComparison.NotEquals, NOT_EQUAL},
+		{LogicalComparison.LessThan, LESS_THAN},
+		{LogicalComparison.GreaterThan, GREATER_THAN},
+		{LogicalComparison.LessThanEqualTo, LESS_THAN_EQUAL},
+		{LogicalComparison.GreaterThanEqualTo, GREATER_THAN_EQUAL},
+	};
+
+	public static string ToDisplayString(this LogicalComparison a) {
+		// An unmapped comparison, such as Null, returns null.
+		logicalComparisonToDisplayStringMap.TryGetValue(a, out var s);
+		return s;
+	}
+
+	public static LogicalComparison DisplayStringToLogicalComparison(string a) {
+		if (logicalComparisonToDisplayStringMap.ContainsValue(a)) return logicalComparisonToDisplayStringMap.GetKeyFromValue(a);
+		return LogicalComparison.Null;
 	}
 
 	/// <summary>
@@ -228,6 +267,23 @@ public static class IxConstants {
 		};
 	}
 
+	/// <summary>
+	/// The text shown for a behaviour is the translation of its name.
+	/// </summary>
+	public static string ToDisplayString(this MoveBehavior a) {
+		return Localize(a.ToString());
+	}
+
+	/// <summary>
+	/// The reverse of ToDisplayString. Like ToMoveBehavior, an unmatched text falls back to Delta.
+	/// </summary>
+	public static MoveBehavior DisplayStringToMoveBehavior(string a) {
+		foreach (MoveBehavior b in Enum.GetValues(typeof(MoveBehavior))) {
+			if (b.ToDisplayString() == a) return b;
+		}
+		return MoveBehavior.Delta;
+	}
+
 	public static string ToIxString(this MoveTrajectory a) {
 		return a switch {
 			MoveTrajectory.Straight => "straight",
@@ -315,10 +371,28 @@ public static class IxConstants {
 	}
 
 	/// <summary>
-	/// Stored values (anchors, directions, true/false) are kept unlocalized; this gives the text
-	/// shown for one: its entry in the translation table, or the value itself where there is none.
+	/// Stored values (anchors, directions, true/false, interaction type names) are kept
+	/// unlocalized; this gives the text shown for one: its entry in the translation table, or the
+	/// value itself where there is none. Each shown text is remembered so Unlocalize can give the
+	/// stored value back.
 	/// </summary>
 	public static string Localize(string text) {
-		return Quaratia.Localization.Localizer.Translate(text);
+		var shown = Quaratia.Localization.Localizer.Translate(text);
+		localizedToStored[shown] = text;
+		return shown;
 	}
+
+	/// <summary>
+	/// The reverse of Localize. A text that Localize never gave comes back unchanged.
+	/// </summary>
+	public static string Unlocalize(string text) {
+		return localizedToStored.TryGetValue(text, out var s) ? s : text;
+	}
+
+	private static readonly Dictionary<string, string> localizedToStored = new Dictionary<string, string>();
+
+	// The stored boolean values, as the value pickers' radio buttons store them.
+	public static string LOCAL_TRUE_VALUE => Localize(StringTable.Get(1678));
+	public static string LOCAL_FALSE_VALUE => Localize(StringTable.Get(61196));
+	public static string LOCAL_TOGGLE_VALUE => Localize(StringTable.Get(1690));
 }

@@ -222,7 +222,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             get
             {
-                return IxConstants.TextFor(Interaction.Constants.UpdateItemsInDataSetText);
+                return IxConstants.Localize(Interaction.Constants.UpdateItemsInDataSetText);
             }
         }
 

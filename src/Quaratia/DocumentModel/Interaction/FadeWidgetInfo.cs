@@ -174,7 +174,7 @@ namespace Quaratia.DocumentModel.Interaction
 				// otherwise the duration is left out even if nonzero.
 				if (CompressEasing != AnimationEasing.None)
 				{
-					extLogPrefix += LogParameterText + IxConstants.GetString(CompressEasing) + LogParameterText + CompressDuration.ToString() + "ms transition duration";
+					extLogPrefix += LogParameterText + IxConstants.ToIxString(CompressEasing) + LogParameterText + CompressDuration.ToString() + "ms transition duration";
 				}
 			}
 			else if (ShowType != ShowType.None)
@@ -196,9 +196,9 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			// The animation name is only logged when the easing supports animation and an
 			// animation is chosen; otherwise the plain form is used, e.g. "Fade, in 500 ms".
-			if (IxConstants.HasAnimation(easing) && animation != AnimationEasing.None)
-				return AxEnv.AxUtil.Format("{0}{1}, use animation {2} in {3} ms", (object)prefix, (object)IxConstants.GetString(easing), (object)IxConstants.GetString(animation), (object)duration);
-			return AxEnv.AxUtil.Format("{0}{1}, in {2} ms", (object)prefix, (object)IxConstants.GetString(easing), (object)duration);
+			if (IxConstants.IsSlideType(easing) && animation != AnimationEasing.None)
+				return AxEnv.AxUtil.Format("{0}{1}, use animation {2} in {3} ms", (object)prefix, (object)IxConstants.ToIxString(easing), (object)IxConstants.ToIxString(animation), (object)duration);
+			return AxEnv.AxUtil.Format("{0}{1}, in {2} ms", (object)prefix, (object)IxConstants.ToIxString(easing), (object)duration);
 		}
 
 		#endregion

@@ -56,7 +56,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public virtual string EditorText { get { return ""; } }
 
-        public virtual String DisplayName { get { return IxConstants.GetDisplayName(TypeName); } }
+        public virtual String DisplayName { get { return IxConstants.Localize(TypeName); } }
 
         public virtual bool CanHaveMultipleInfos { get { return false; } }
 

@@ -90,7 +90,7 @@ namespace Quaratia.DocumentModel.Interaction
             private set { _setFunction = value; }
         }
 
-        public override string DisplayName => IxConstants.GetFunctionTextForName(SetFunction);
+        public override string DisplayName => IxConstants.Localize(SetFunction);
 
         public override string EmptyExprDescription
         {

@@ -31,7 +31,7 @@ namespace Quaratia.DocumentModel.Interaction
         public override string DefaultInfoText => DisplayName;
 
         public override string DisplayName {
-            get { return IxConstants.F1BD(!Raised ? "Fire Event" : "Raised Event"); }
+            get { return IxConstants.Localize(!Raised ? "Fire Event" : "Raised Event"); }
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ public class IxModifyDataSetEditItemsAction : DataSetActionWithRowSelection<Modi
             }
             // Add chooses the "add row" label; otherwise "edit row" is used. The id constructor
             // never sets Add, so it stays false.
-            return IxConstants.F1BD(name);
+            return IxConstants.Localize(name);
         }
     }
 

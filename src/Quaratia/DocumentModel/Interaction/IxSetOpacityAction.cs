@@ -131,7 +131,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// opacity text shows.
 			if (Easing != AnimationEasing.None)
 			{
-				s = string.Format(Resources.Actions.IxSetOpacityAction.KeywordFormat, s, IxConstants.GetTextForAnimationEasing(Easing), Duration);
+				s = string.Format(Resources.Actions.IxSetOpacityAction.KeywordFormat, s, IxConstants.ToIxString(Easing), Duration);
 			}
 			return s;
 		}

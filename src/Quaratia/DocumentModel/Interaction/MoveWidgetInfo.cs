@@ -235,7 +235,7 @@ namespace Quaratia.DocumentModel.Interaction
 				html = string.Format(ELQe.ULf1(351064), new object[]
 				{
 					html,
-					IxConstants.v1BZ(this.Easing),
+					IxConstants.ToIxString(this.Easing),
 					this.Duration
 				});
 			}

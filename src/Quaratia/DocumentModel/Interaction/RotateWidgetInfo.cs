@@ -67,7 +67,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// out.
 			if (Easing != AnimationEasing.None)
 			{
-				str = string.Format("{0} {1} {2}", str, IxConstants.EasingToTextValue(Easing), Duration);
+				str = string.Format("{0} {1} {2}", str, IxConstants.ToIxString(Easing), Duration);
 			}
 
 			var rotateDirection = "";
@@ -120,12 +120,12 @@ namespace Quaratia.DocumentModel.Interaction
 
 			if (Anchor != IxConstants.DefaultAnchorValue)
 			{
-				str = str + Localize.GetString("Inter_RotateWidgetAnchoredAt") + " " + IxConstants.AnchorToTextValue(Anchor) + " ";
+				str = str + Localize.GetString("Inter_RotateWidgetAnchoredAt") + " " + IxConstants.Localize(Anchor) + " ";
 			}
 
 			if (Easing != AnimationEasing.None)
 			{
-				str = str + string.Format("{0} {1}", IxConstants.EasingToTextValue(Easing), Duration);
+				str = str + string.Format("{0} {1}", IxConstants.ToIxString(Easing), Duration);
 			}
 
 			if (!EmptyOffset)

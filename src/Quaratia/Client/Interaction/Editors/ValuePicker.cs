@@ -718,16 +718,16 @@ namespace Quaratia.Client.Interaction.Editors
                     }
                     if (AllowToggle && value is string)
                     {
-                        _booleanComboBox.SelectText(IxConstants.ValueToText((string)value));
+                        _booleanComboBox.SelectText(IxConstants.Localize((string)value));
                     }
                     else
                     {
                         // Without toggle support, anything other than a boolean false shows as
                         // true, including null and strings. Value is then read back from the shown
                         // text, so Value always matches the visible item.
-                        _booleanComboBox.SelectText(value is bool && !(bool)value ? IxConstants.FalseText : IxConstants.TrueText);
+                        _booleanComboBox.SelectText(value is bool && !(bool)value ? IxConstants.LOCAL_FALSE_VALUE : IxConstants.LOCAL_TRUE_VALUE);
                     }
-                    Value = IxConstants.TextToValue(_booleanComboBox.SelectedText);
+                    Value = IxConstants.Unlocalize(_booleanComboBox.SelectedText);
                     _booleanComboBox.Visible = true;
                     break;
                 case ReadValueOperation.OptionLiteral:
@@ -1374,11 +1374,11 @@ namespace Quaratia.Client.Interaction.Editors
                 string[] items;
                 if (!AllowToggle)
                 {
-                    items = new string[] { IxConstants.TrueText, IxConstants.FalseText };
+                    items = new string[] { IxConstants.LOCAL_TRUE_VALUE, IxConstants.LOCAL_FALSE_VALUE };
                 }
                 else
                 {
-                    items = new string[] { IxConstants.TrueText, IxConstants.FalseText, IxConstants.ToggleText };
+                    items = new string[] { IxConstants.LOCAL_TRUE_VALUE, IxConstants.LOCAL_FALSE_VALUE, IxConstants.LOCAL_TOGGLE_VALUE };
                 }
                 _booleanComboBox.SetItems(items);
             }
@@ -1405,7 +1405,7 @@ namespace Quaratia.Client.Interaction.Editors
 
         private void OnBooleanSelected(object sender, EventArgs e)
         {
-            Value = IxConstants.TextToValue(_booleanComboBox.SelectedText);
+            Value = IxConstants.Unlocalize(_booleanComboBox.SelectedText);
             OnValueChanged(EventArgs.Empty);
         }
 
