@@ -164,7 +164,7 @@ namespace PM6
                     var converter = global::Quaratia.SizeD.Ten;
                     // The repeater's fit rect is widened to include its location, converted
                     // through global::Quaratia.SizeD.Ten, so the outline always covers the origin.
-                    result = exQj.dxQC.Em6r(converter.ToRect(((YJv.oJ2)repeater).Location), repeater.GetFitRect(), true);
+                    result = exQj.dxQC.Em6r(converter.ToRect(((YJv.oJ2)repeater).Location), repeater.GetContentBounds(), true);
                 }
                 return (result + container.OffsetToEditorDiagram(Diagram)) * BMAA();
             }

@@ -281,10 +281,10 @@ namespace PM6
 					continue;
 				}
 				// For this fragment type, each dirty strip keeps its horizontal extent but takes
-				// the fragment's own vertical span (byT2).
+				// the fragment's own vertical span, scaled by the zoom.
 				if (container is yYd.cYx fragment && fragment.p0gZ())
 				{
-					oMN6(gywB, zgc.ITqD<Qxqy>(zgc.Select<Qxqy, Qxqy>(dirtyAreas, (Qxqy area) => new Qxqy(area.X, fragment.byT2.Y, area.Width, fragment.byT2.Height))));
+					oMN6(gywB, zgc.ITqD<Qxqy>(zgc.Select<Qxqy, Qxqy>(dirtyAreas, (Qxqy area) => new Qxqy(area.X, fragment.FitBoundingRectInEditor().Y * BMAA(), area.Width, fragment.FitBoundingRectInEditor().Height * BMAA()))));
 				}
 				else
 				{
