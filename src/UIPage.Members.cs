@@ -200,7 +200,7 @@ public partial class UIPage : hUXG.TUXY<YUlT.KUlH>
 		private static lMoT.MMoH CreateMenu(List<global::Menus.MenuItem> items)
 		{
 			lMoT.MMoH menu = new lMoT.MMoH(null);
-			menu.uMQi(items.ToArray());
+			menu.AddItems(items.ToArray());
 			return menu;
 		}
 }

@@ -28,7 +28,7 @@ namespace AwX
 
             internal string[] ToPath(string x)
             {
-                return Lwp.JsNC(x);
+                return Lwp.SplitPath(x);
             }
 
             /// <summary>
@@ -134,7 +134,7 @@ namespace AwX
                         foreach (var other in toUpload)
                         {
                             pwW.uwD removed;
-                            Lwp.ksna.TryRemove(Lwp.bsNZ(other.Path), out removed);
+                            Lwp.ksna.TryRemove(Lwp.JoinPath(other.Path), out removed);
                         }
                         // The pre-upload exception is rethrown only for a user commit; otherwise
                         // the failure is dropped after the cache eviction. The rethrow leaves the

@@ -328,7 +328,7 @@ namespace AwX
                     foreach (var t in packagePathsToDelete)
                     {
                         // Delete the package and all the parts it contains.
-                        isS2().isnS().KeyInfos.Remove(bsNZ(t));
+                        isS2().isnS().KeyInfos.Remove(JoinPath(t));
                         store.Delete(rsNe(t), false);
                     }
 
@@ -412,7 +412,7 @@ namespace AwX
                 List<byte> allChecksumList = new List<byte>();
                 // Entries are sorted by key so the combined hash does not depend on the order they
                 // are enumerated in.
-                foreach (XVU.lVX info in packageInfos.OrderBy(q => bsNZ(q.Key.Path)))
+                foreach (XVU.lVX info in packageInfos.OrderBy(q => JoinPath(q.Key.Path)))
                 {
                     allChecksumList.AddRange(GetEntryChecksum(info.Key.Path, store));
                 }
@@ -428,7 +428,7 @@ namespace AwX
         private static byte[] GetEntryChecksum(string[] path, GVD.dVe store)
         {
             var lastModified = store.LTgI(new VV5.HVg(path)).LastWriteTime;
-            var key = bsNZ(path);
+            var key = JoinPath(path);
             // Nsnx caches each entry hash with the last write time of that entry. The hash is
             // worked out again only when that time changes.
             var pair = Nsnx[key];

@@ -356,7 +356,7 @@ namespace AwX
             }
 
             BindRepository(null);
-            throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.LocalFolderAccessError, bsNZ(path));
+            throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.LocalFolderAccessError, JoinPath(path));
         }
 
         /// <summary>
@@ -463,7 +463,7 @@ namespace AwX
                                 {
                                     localState = RepositoryItemState.New;
                                     store.Delete(RelativePath(fileName), false);
-                                    _repository.isnS().KeyInfos.Remove(bsNZ(fileName));
+                                    _repository.isnS().KeyInfos.Remove(JoinPath(fileName));
                                 }
                             }
                         }

@@ -97,7 +97,7 @@ namespace AwX
             /// Recomputed from Key on every read; a null Key gives a null Path, which the checks
             /// below treat as false.
             /// </summary>
-            public string[] Path { get { return Key == null ? null : JsNC(Key); } }
+            public string[] Path { get { return Key == null ? null : SplitPath(Key); } }
 
             public bool qBwf()
             {
@@ -171,7 +171,7 @@ namespace AwX
             public cxC9 hBwL(string[] path)
             {
                 cxC9 ret;
-                KeyInfos.TryGetValue(bsNZ(path), out ret);
+                KeyInfos.TryGetValue(JoinPath(path), out ret);
                 return ret;
             }
             public IEnumerable<string[]> Paths
@@ -180,7 +180,7 @@ namespace AwX
                 {
                     // Each path is rebuilt from its dictionary key, so the order follows the
                     // dictionary's enumeration.
-                    return KeyInfos.Select(x => JsNC(x.Key));
+                    return KeyInfos.Select(x => SplitPath(x.Key));
                 }
             }
         }

@@ -54,7 +54,7 @@ namespace BNmL
          list.IsEditable = false;
          list.DOr8(Quaratia.Platform.ControlSize.RegularTall);
          list.tONc(0d);
-         list.HONE(true);
+         list.AutoSizeDropDownWidth = true;
          list.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
          // Assign the field before hooking the event and loading, since both handlers and
          // LoadServers read serverList.

@@ -59,7 +59,7 @@ namespace Bcc7
             addRowList = new COxV.cOxc();
             addRowList.BOgM(true);
             addRowList.ROgD(true);
-            addRowList.HONE(true);
+            addRowList.AutoSizeDropDownWidth = true;
             addRowList.gOgH(false);
             addRowList.mOg6(50);
             addRowList.nOxT(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(189492)));
@@ -377,7 +377,7 @@ namespace Bcc7
                 valueArea.pUWp(18);
 
                 Quaratia.Components.ComboBox typeList = new Quaratia.Components.ComboBox();
-                typeList.HONE(true);
+                typeList.AutoSizeDropDownWidth = true;
                 typeList.IsEditable = false;
                 typeList.IsDropDownList = true;
                 typeList.PONF(new string[]

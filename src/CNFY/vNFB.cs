@@ -181,7 +181,7 @@ namespace CNFY
 			Quaratia.Components.ComboBox dropDown = new Quaratia.Components.ComboBox();
 			dropDown.IsEditable = false;
 			dropDown.RO9Q(150.0);
-			dropDown.HONE(true);
+			dropDown.AutoSizeDropDownWidth = true;
 			dropDown.OOrb(Quaratia.Platform.ControlContext.PublishDialog);
 			dropDown.DOr8(Quaratia.Platform.ControlSize.RegularDoubleTall);
 			dropDown.MOrh(0);

@@ -1,21 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.Interface.SiteProperties.Model;
-using Quaratia.MetaProperties;
-using Quaratia.Page.ObjectPropertyListModel.WidgetModels;
 using Quaratia.Constants;
-using Quaratia.Correctness;
 using Quaratia.Core;
-using Quaratia.Diagram.Admin;
-using Quaratia.Page;
-using Quaratia.Page.SitePropertyListModel;
-using Quaratia.Shapes;
-using Quaratia.StyleEditing;
 using Quaratia.Types;
 
 namespace CommandMenuItems {
-	using Commands=zLIk.gLIL;
 
 	public class CommandMenuItem : global::Menus.MenuItem {
 		public CommandMenuItem() : base(null,null,null) {
@@ -42,14 +32,13 @@ namespace CommandMenuItems {
 	} // CommandMenuItem
 } // CommandMenuItems
 namespace SubMenuItems {
-	using Commands=zLIk.gLIL;
 
 	public sealed class SubMenuItem : global::Menus.MenuItem {
 		/// <summary>
 		/// Arrow, icon and text are shown by default. Children are added only when items is
 		/// non-null.
 		/// </summary>
-		public SubMenuItem(string text,global::Menus.MenuItem[] items=null) : base(null,null,null) { SetShowArrow(true); SetShowIcon(true); Location=Quaratia.Platform.Component.Menus.MenuItemLocation.Application; SetShowText(true); Text=text; if(items!=null) uMQi(items); }
+		public SubMenuItem(string text,global::Menus.MenuItem[] items=null) : base(null,null,null) { SetShowArrow(true); SetShowIcon(true); Location=Quaratia.Platform.Component.Menus.MenuItemLocation.Application; SetShowText(true); Text=text; if(items!=null) AddItems(items); }
 
 		bool showText;
 		public bool GetShowText()=>showText;
@@ -72,7 +61,7 @@ namespace SubMenuItems {
 		public int GetRows()=>rows;
 		public void SetRows(int value) { rows=value; }
 
-		public static SubMenuItem FromCommandMap(object text,object keys,System.Collections.Generic.Dictionary<string,HMfC.RMfD> commandMap,object labels,object extras,EAkj.xAkT[] images=null) =>new SubMenuItem((string)text,fMQr(keys,commandMap,labels,extras,images));
+		public static SubMenuItem FromCommandMap(object text,object keys,System.Collections.Generic.Dictionary<string,HMfC.RMfD> commandMap,object labels,object extras,EAkj.xAkT[] images=null) =>new SubMenuItem((string)text,global::Menus.MenuItem.CreateItems(keys,commandMap,labels,extras,images));
 		/// <summary>
 		/// Zero columns or rows is stored as given.
 		/// </summary>
@@ -85,14 +74,12 @@ namespace SubMenuItems {
 	} // SubMenuItem
 } // SubMenuItems
 namespace ArgCommands {
-	using Commands=zLIk.gLIL;
 
 	public class ArgCommand : CommandModel.Command {
 		public ArgCommand() : base(Quaratia.Platform.Component.Commands.CommandType.Arg) {}
 	} // ArgCommand
 } // ArgCommands
 namespace ButtonCommands {
-	using Commands=zLIk.gLIL;
 
 	public class ButtonCommand : CommandModel.Command {
 		public ButtonCommand(CommandModel.Shortcuts.CommandShortcut shortcut=null,CommandModel.Shortcuts.CommandShortcut altShortcut=null,params CommandModel.Shortcuts.CommandShortcut[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Button) { Shortcut=shortcut; DefaultShortcut=altShortcut;
@@ -115,7 +102,6 @@ namespace ButtonCommands {
 	} // ButtonCommand
 } // ButtonCommands
 namespace StyleEditCommands {
-	using Commands=zLIk.gLIL;
 
 	public class StyleEditCommand : CommandModel.Command {
 		public StyleEditCommand() : base(Quaratia.Platform.Component.Commands.CommandType.IxStyleEdit) {}
@@ -132,7 +118,6 @@ namespace StyleEditCommands {
 	}
 } // StyleEditCommands
 namespace CheckCommands {
-	using Commands=zLIk.gLIL;
 
 	public class CheckCommand : CommandModel.Command {
 		public CheckCommand(Boolean isChecked=false,CommandModel.Shortcuts.CommandShortcut shortcut=null,CommandModel.Shortcuts.CommandShortcut altShortcut=null,params CommandModel.Shortcuts.CommandShortcut[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=shortcut; DefaultShortcut=altShortcut;

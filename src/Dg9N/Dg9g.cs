@@ -106,7 +106,7 @@ namespace Dg9N
                 this.VONO(true);
                 this.BOgM(true);
                 this.ROgD(true);
-                this.HONE(true);
+                this.AutoSizeDropDownWidth = true;
                 this.gOgH(false);
                 this.mOg6(50);
                 this.nOxT(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(79512)));
@@ -406,7 +406,7 @@ namespace Dg9N
         private void BuildEventMenu()
         {
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new global::Menus.MenuItem[]
+            menu.AddItems(new global::Menus.MenuItem[]
             {
                 new global::Menus.MenuItem(this.yKE.AMD8(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91566)), pU1q.HU1M.aUFP()),
                 new global::Menus.MenuItem(this.yKE.DMCV(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91588)), null),
@@ -423,7 +423,7 @@ namespace Dg9N
         private void BuildCaseMenu()
         {
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new global::Menus.MenuItem[]
+            menu.AddItems(new global::Menus.MenuItem[]
             {
                 new global::Menus.MenuItem(this.yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91624)), pU1q.HU1M.move_dynamic_panel_state_up),
                 new global::Menus.MenuItem(this.yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91654)), pU1q.HU1M.move_dynamic_panel_state_down),
@@ -441,7 +441,7 @@ namespace Dg9N
         private void BuildActionMenu()
         {
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new global::Menus.MenuItem[]
+            menu.AddItems(new global::Menus.MenuItem[]
             {
                 new global::Menus.MenuItem(this.yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91726)), pU1q.HU1M.move_dynamic_panel_state_up),
                 new global::Menus.MenuItem(this.yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91760)), pU1q.HU1M.move_dynamic_panel_state_down),
@@ -457,7 +457,7 @@ namespace Dg9N
         private void BuildActionInfoMenu()
         {
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new global::Menus.MenuItem[]
+            menu.AddItems(new global::Menus.MenuItem[]
             {
                 new global::Menus.MenuItem(this.yKE.KMDa(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91798)), null),
                 new global::Menus.MenuItem(this.yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(86402)), null)

@@ -92,7 +92,7 @@ namespace ENds
 			COxV.cOxc comboBox = new COxV.cOxc();
 			comboBox.BOgM(true);
 			comboBox.ROgD(true);
-			comboBox.HONE(true);
+			comboBox.AutoSizeDropDownWidth = true;
 			comboBox.gOgH(false);
 			comboBox.mOg6(50);
 			comboBox.nOxT(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(157764)));

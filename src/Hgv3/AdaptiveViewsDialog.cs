@@ -341,7 +341,7 @@ namespace Hgv3 {
                         this.toolbarPanel,
                         this.viewList});
             this.presetComboBox = new Quaratia.Components.ComboBox();
-            this.presetComboBox.HONE(true);
+            this.presetComboBox.AutoSizeDropDownWidth = true;
             this.presetComboBox.IsDropDownList = true;
             this.presetComboBox.IsEditable = false;
             this.presetComboBox.ItemPadding = new BAW8.BoundingBox(10, 5, 10, 5);
@@ -358,7 +358,7 @@ namespace Hgv3 {
             this.nameTextBox.VUvY(Quaratia.Platform.ControlSize.Regular);
             this.nameTextBox.OOjM(new global::System.EventHandler(this.OnNameChanged));
             this.baseViewComboBox = new Quaratia.Components.ComboBox();
-            this.baseViewComboBox.HONE(true);
+            this.baseViewComboBox.AutoSizeDropDownWidth = true;
             this.baseViewComboBox.IsDropDownList = true;
             this.baseViewComboBox.IsEditable = false;
             this.baseViewComboBox.nON7(new global::System.EventHandler<B148.r144>(this.OnBaseViewSelected));

@@ -765,7 +765,7 @@ namespace IgNh
 		private void BuildMenu()
 		{
 			MMoH menu = new MMoH(null);
-			menu.uMQi(new global::Menus.MenuItem[6]
+			menu.AddItems(new global::Menus.MenuItem[6]
 			{
 				new global::Menus.MenuItem(yKE.KMDa(), sIVi.UIVh(ELQe.ULf1(83036)), null),
 				new global::Menus.MenuItem(yKE.vMCN(), sIVi.UIVh(ELQe.ULf1(36654)), HU1M.lUFp()),

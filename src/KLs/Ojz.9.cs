@@ -44,6 +44,14 @@ namespace KLs
         }
 
         private bool Sh8D;
+
+        /// <summary>Set when the grid lays its records out across instead of down.</summary>
+        private bool Rh7H;
+
+        public bool mh7U()
+        {
+            return Rh7H;
+        }
         private readonly HashSet<int> fh8T = new HashSet<int>();
         private GnV.JnP Hh87;
 

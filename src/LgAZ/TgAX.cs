@@ -451,7 +451,7 @@ namespace LgAZ
 			using (VOFf(true))
 			{
 				Quaratia.Components.ComboBox tabs = new Quaratia.Components.ComboBox();
-				tabs.HONE(true);
+				tabs.AutoSizeDropDownWidth = true;
 				tabs.IsEditable = false;
 				tabs.IsDropDownList = true;
 				tabs.PONF(AllOperators);

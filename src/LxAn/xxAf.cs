@@ -277,6 +277,15 @@ namespace LxAn
 		{
 		}
 
+		/// <summary>
+		/// The segment from one path node to the next: from's out handle and to's in handle are the
+		/// control points, and with both handles empty the segment is a line.
+		/// </summary>
+		public xxAf(CxA6.lxAZ from, CxA6.lxAZ to, int parentIndex = 0)
+			: this(from.Mm7B, from.Gm7u, to.ym7J, to.Mm7B, parentIndex)
+		{
+		}
+
 		protected xxAf()
 		{
 		}

@@ -274,32 +274,16 @@ namespace PM6
 
         public void vMUW()
         {
+            td state = new td();
             List<oJ2> list = Wgh.zgc.ITqD<oJ2>(this.Selection);
-            var selectionDeep = this.GetSelectedObjects(true);
+            state.selectionDeep = this.GetSelectedObjects(true);
             tJh diagram = DiagramObjectExtensions.Diagram(this.Selection);
-            // Text styles are captured per view before the grouping edit exists, so the edit can
-            // apply them to the new layer for each view.
-            Dictionary<Jm8.Pma, IDictionary<oJ2, lxxp>> viewsToObjectsToStyles = new Dictionary<Jm8.Pma, IDictionary<oJ2, lxxp>>();
-            RFO.SF0.V0xE(diagram, new Callback<Jm8.Pma>(x =>
-            {
-                // Only AllStates views carry the default one-state style; other views map each
-                // object to null.
-                lxxp oneStateTextStyle = x.AllStates ? x.DefaultOneStateTextStyle : (lxxp)null;
-                Dictionary<oJ2, lxxp> dictionary = new Dictionary<oJ2, lxxp>();
-                foreach (oJ2 key in selectionDeep)
-                    dictionary.Add(key, oneStateTextStyle);
-                viewsToObjectsToStyles.Add(x, (IDictionary<oJ2, lxxp>)dictionary);
-            }), true, false);
-            Quaratia.DocumentModel.Objects.Layer newLayer = new Quaratia.DocumentModel.Objects.Layer(diagram.Vmsi());
-            this.mMUh(new DiagramActionEdit(diagram, new Callback<Jm8.Pma>(p =>
-            {
-                ((Quaratia.DocumentModel.Objects.Layer)newLayer).TMq7(p.OViewTab4View());
-                if (p.AllStates)
-                    ((Quaratia.DocumentModel.Objects.Layer)newLayer).SetDefaultOneStateTextStyle(p, viewsToObjectsToStyles[p]);
-                else
-                    ((Quaratia.DocumentModel.Objects.Layer)newLayer).SetOneStateTextStyle(p, viewsToObjectsToStyles[p]);
-                ((Quaratia.DocumentModel.Objects.Layer)newLayer).SwitchToUIStates(p);
-            }), new CommandEditBase[] { new iEN(diagram, list, newLayer, this.OMYW(newLayer, this.GetActiveLayer(), default(vxqL), null), false, true) }), true);
+            // Text styles are captured per view before the grouping edit exists (fgb), so the edit
+            // can apply them to the new layer for each view (fgc).
+            state.viewToObjectsToStyles = new Dictionary<Jm8.Pma, IDictionary<oJ2, lxxp>>();
+            RFO.SF0.V0xE(diagram, new Callback<Jm8.Pma>(state.fgb), true, false);
+            state.newLayer = new Quaratia.DocumentModel.Objects.Layer(diagram.Vmsi());
+            this.mMUh(new DiagramActionEdit(diagram, new Callback<Jm8.Pma>(state.fgc), new CommandEditBase[] { new iEN(diagram, list, state.newLayer, this.OMYW(state.newLayer, this.GetActiveLayer(), default(vxqL), null), false, true) }), true);
         }
 
         [SpecialName]
@@ -310,10 +294,12 @@ namespace PM6
 
         public void SMUB()
         {
+            te state = new te();
+            state.fgd = this;
             this.iMSx();
-            tJh parentDiagram = DiagramObjectExtensions.Diagram(this.Selection);
+            state.parentDiagram = DiagramObjectExtensions.Diagram(this.Selection);
             IEnumerable<Quaratia.DocumentModel.Objects.Layer> list = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Layer>(this.Selection);
-            this.mMUh(new wce((IEnumerable<CommandEditBase>)Wgh.zgc.Select<Quaratia.DocumentModel.Objects.Layer, iEN>(list, new igb<Quaratia.DocumentModel.Objects.Layer, iEN>(l => new iEN(parentDiagram, l.DOSo(), l.KZTC(), l.DOSo().RecurseLayersDepthFirst(false), false, true)))), true);
+            this.mMUh(new wce((IEnumerable<CommandEditBase>)Wgh.zgc.Select<Quaratia.DocumentModel.Objects.Layer, iEN>(list, new igb<Quaratia.DocumentModel.Objects.Layer, iEN>(state.fge))), true);
         }
 
         public void YMUJ()

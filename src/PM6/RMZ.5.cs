@@ -157,14 +157,16 @@ namespace PM6
             {
                 if (!fitRect)
                 {
-                    result = repeater.GetItemTemplateBounds();
+                    var bounds = repeater.GetItemTemplateBounds();
+                    result = new Rect(bounds.X, bounds.Y, bounds.Width, bounds.Height);
                 }
                 else
                 {
                     var converter = global::Quaratia.SizeD.Ten;
                     // The repeater's fit rect is widened to include its location, converted
                     // through global::Quaratia.SizeD.Ten, so the outline always covers the origin.
-                    result = exQj.dxQC.Em6r(converter.ToRect(((YJv.oJ2)repeater).Location), repeater.GetContentBounds(), true);
+                    var bounds = repeater.GetContentBounds();
+                    result = exQj.dxQC.Em6r(converter.ToRect(((YJv.oJ2)repeater).Location), new Rect(bounds.X, bounds.Y, bounds.Width, bounds.Height), true);
                 }
                 return (result + container.OffsetToEditorDiagram(Diagram)) * BMAA();
             }

@@ -280,9 +280,9 @@ namespace S4S
             CreateImageFillButton();
             AddGridItem(new PropertyPanels.PropertiesEditor.AnchorPickerItem(PName.IMAGE, hVv.VV2.DT1g(wxDc.FxDB.bJku(85148)), new global::Quaratia.SizeD(190d, 108d), imageFillButton, true, true));
 
-            var imageOptions = new l4D.R4e();
-            AddGridItem(new PropertyPanels.PropertiesEditor.AlignmentItem(PName.IMAGE_ALIGNMENT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139658)), imageOptions.FhYh));
-            AddGridItem(new PropertyPanels.PropertiesEditor.ComboItem<ImageRepeat>(PName.IMAGE_REPEAT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139684)), imageOptions.shYw, imageOptions.JhYt, 72d, LayoutAlignment.Near));
+            var imageOptions = new BackgroundImage.ImageRepeatSelector();
+            AddGridItem(new PropertyPanels.PropertiesEditor.AlignmentItem(PName.IMAGE_ALIGNMENT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139658)), imageOptions.PreviewIcon));
+            AddGridItem(new PropertyPanels.PropertiesEditor.ComboItem<ImageRepeat>(PName.IMAGE_REPEAT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139684)), imageOptions.RepeatDropdown, imageOptions.RepeatValues, 72d, LayoutAlignment.Near));
             AddGridItem(new PropertyPanels.PropertiesEditor.BDf(enabled));
 
             Qf6.QfZ textControl = PropertyPanels.PropertiesEditor.CreateFontSizeCombo(140d, PropertyPanels.PropertiesEditor.GlobalControlSize, ControlContext.Form, true, false);

@@ -45,7 +45,7 @@ namespace UrHm
 		private void BuildContextMenu()
 		{
 			var menu = new lMoT.MMoH(null);
-			menu.uMQi(new global::Menus.MenuItem[]
+			menu.AddItems(new global::Menus.MenuItem[]
 			{
 				new global::Menus.MenuItem(yKE.KMDa(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(51974)), pU1q.HU1M.edit_all_dynamic_panel_states),
 				global::Menus.MenuItem.YMQR,

@@ -466,7 +466,7 @@ namespace XrSz
         private void CreateContextMenu()
         {
             NMoE.tMoG addMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64380)), 0);
-            addMenu.uMQi(new global::Menus.MenuItem[]
+            addMenu.AddItems(new global::Menus.MenuItem[]
             {
                 new global::Menus.MenuItem(yKE.oMC9(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64392)), pU1q.HU1M.add_folder),
                 new global::Menus.MenuItem(yKE.uMD2(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64410)), pU1q.HU1M.HUF4()),
@@ -475,7 +475,7 @@ namespace XrSz
             });
 
             NMoE.tMoG organizeMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64520)), 0);
-            organizeMenu.uMQi(new global::Menus.MenuItem[]
+            organizeMenu.AddItems(new global::Menus.MenuItem[]
             {
                 new global::Menus.MenuItem(yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64534)), pU1q.HU1M.move_dynamic_panel_state_up),
                 new global::Menus.MenuItem(yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64554)), pU1q.HU1M.move_dynamic_panel_state_down),
@@ -488,14 +488,14 @@ namespace XrSz
             addChildItem = new global::Menus.MenuItem(yKE.AMCT(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64616)), null);
 
             addChildMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64640)), 0);
-            addChildMenu.uMQi(new global::Menus.MenuItem[]
+            addChildMenu.AddItems(new global::Menus.MenuItem[]
             {
                 addChildItem,
                 new global::Menus.MenuItem(yKE.HMCb(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64664)), null)
             });
 
             masterModeMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64682)), 0);
-            masterModeMenu.uMQi(new global::Menus.MenuItem[]
+            masterModeMenu.AddItems(new global::Menus.MenuItem[]
             {
                 new global::Menus.MenuItem(yKE.gMC7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64714)), null),
                 new global::Menus.MenuItem(yKE.IMCC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64748)), null),
@@ -510,7 +510,7 @@ namespace XrSz
             // The order here is the order shown in the menu; the separator items split it into the
             // add, mode, page and report groups.
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new global::Menus.MenuItem[]
+            menu.AddItems(new global::Menus.MenuItem[]
             {
                 addMenu,
                 organizeMenu,

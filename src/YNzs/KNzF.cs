@@ -93,7 +93,7 @@ namespace YNzs
 			Content = new wOMe(yUap: true, 14, vUar: true);
 			wOMe visibilityPanel = FNaU.aNa1.zNaO(sIVi.UIVh(ELQe.ULf1(53856)));
 			visibilityDropDown.IsEditable = false;
-			visibilityDropDown.HONE(value: true);
+			visibilityDropDown.AutoSizeDropDownWidth = true;
 			visibilityDropDown.IsDropDownList = true;
 			visibilityDropDown.nON7(VisibilityDropDown_Changed);
 			MOVH valueButton = new MOVH();

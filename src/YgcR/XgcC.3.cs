@@ -93,7 +93,7 @@ namespace YgcR
             row.pUWp(4.0);
             row.vOFS(FNaU.aNa1.GNaM(label, false), true);
             Quaratia.Components.ComboBox combo = new Quaratia.Components.ComboBox();
-            combo.HONE(true);
+            combo.AutoSizeDropDownWidth = true;
             // A null tool tip leaves the combo's tool tip unset.
             if (toolTip != null)
             {

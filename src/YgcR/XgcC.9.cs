@@ -155,7 +155,7 @@ namespace YgcR
 				DOr8(Quaratia.Platform.ControlSize.Regular);
 				IsEditable = false;
 				IsDropDownList = true;
-				HONE(true);
+				AutoSizeDropDownWidth = true;
 				List<string> items = new List<string>();
 				items.Add(sIVi.UIVh(ELQe.ULf1(208808)));
 				items.Add(sIVi.UIVh(ELQe.ULf1(90732)));

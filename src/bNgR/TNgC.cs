@@ -474,7 +474,7 @@ namespace bNgR {
             comboBox.BOgM(true);
             comboBox.ROgD(true);
             comboBox.MaxDropDownItems = 50;
-            comboBox.HONE(true);
+            comboBox.AutoSizeDropDownWidth = true;
             comboBox.gOgH(false);
             comboBox.ItemMargin = new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero);
             if (mixed) {
@@ -517,7 +517,7 @@ namespace bNgR {
             comboBox.IsEditable = false;
             comboBox.ROgD(true);
             comboBox.IsDropDownList = true;
-            comboBox.HONE(true);
+            comboBox.AutoSizeDropDownWidth = true;
             comboBox.MaxDropDownItems = 20;
             comboBox.Items = gAm5.fAmP.lAhx();
             return comboBox;
@@ -530,7 +530,7 @@ namespace bNgR {
             comboBox.Width = width;
             comboBox.ROgD(true);
             comboBox.MaxDropDownItems = 20;
-            comboBox.HONE(true);
+            comboBox.AutoSizeDropDownWidth = true;
             comboBox.PONF(gUig.yUir.hUG7);
             return comboBox;
         }
@@ -571,7 +571,7 @@ namespace bNgR {
 
         public static Quaratia.Components.ComboBox rNN3(System.Collections.Generic.IEnumerable<string> suggestions = null, double width = 140d, bool editable = true) {
             var comboBox = new Quaratia.Components.ComboBox();
-            comboBox.HONE(true);
+            comboBox.AutoSizeDropDownWidth = true;
             comboBox.IsDropDownList = !editable;
             comboBox.IsEditable = editable;
             comboBox.ROgD(true);

@@ -394,7 +394,7 @@ namespace cryr
         hOM0.wOMe CreateStyleGroup()
         {
             Quaratia.Components.ComboBox box = new Quaratia.Components.ComboBox();
-            box.HONE(true);
+            box.AutoSizeDropDownWidth = true;
             box.DOr8(Jry9());
             box.Width = 130d;
             box.PONF(new string[] { vAUD.LAU7.xAOY });

@@ -64,7 +64,7 @@ namespace dNPv
       this.moveBehaviorDropdown = new Quaratia.Components.ComboBox();
       this.moveBehaviorDropdown.IsEditable = false;
       this.moveBehaviorDropdown.IsDropDownList = true;
-      this.moveBehaviorDropdown.HONE(true);
+      this.moveBehaviorDropdown.AutoSizeDropDownWidth = true;
       // Items come from MoveBehaviors, so reordering that array changes which behavior each entry
       // stands for.
       this.moveBehaviorDropdown.PONF(tNpM.jNpA.NNpq(MoveBehaviors));
@@ -73,7 +73,7 @@ namespace dNPv
       this.directionDropdown = new Quaratia.Components.ComboBox();
       this.directionDropdown.IsEditable = false;
       this.directionDropdown.IsDropDownList = true;
-      this.directionDropdown.HONE(true);
+      this.directionDropdown.AutoSizeDropDownWidth = true;
       // Index 0 is treated as clockwise and index 1 as counter-clockwise by OnDirectionChanged and
       // tLKO; keep the two strings in this order.
       this.directionDropdown.PONF(new string[2]

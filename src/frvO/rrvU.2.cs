@@ -83,7 +83,7 @@ namespace frvO
             row.KO99(new BAW8.BoundingBox(15, 0, 0, 16));
             row.IOM4(8);
             Quaratia.Components.ComboBox styleBox = new Quaratia.Components.ComboBox();
-            styleBox.HONE(true);
+            styleBox.AutoSizeDropDownWidth = true;
             styleBox.PONF(new string[] { AIVB.sIVi.UIVh(vAUD.LAU7.xAOY) });
             styleBox.BOgM(true);
             styleBox.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62868));

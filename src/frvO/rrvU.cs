@@ -79,7 +79,7 @@ namespace frvO
             this.RreS.DOr8(ControlSize.Small);
             this.RreS.gOgF(false);
             this.RreS.fOg0(true);
-            this.RreS.HONE(true);
+            this.RreS.AutoSizeDropDownWidth = true;
             this.RreS.PONF(InlineFrame.ByCR());
             this.RreS.Width = 230.0;
             this.RreS.fONW(new EventHandler(this.qrvk));

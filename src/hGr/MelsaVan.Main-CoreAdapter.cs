@@ -48,7 +48,7 @@ namespace hGr {
 
         private GnV.JnP RtAI(ICollection<string> ids, WidgetSpecificProps prop) {
             return new VnM.jni(true, 2d, true, new GnV.JnP[] {
-                new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(87660)), Ctj5, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+                new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(87660)), sharedFormat, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             });
         }
 
@@ -63,7 +63,7 @@ namespace hGr {
             });
             layout.eshP(5d);
             var valueLabel = new V0H.TextLabel("",
-                Ctj5,
+                sharedFormat,
                 AxStringAlignment.Near,
                 AxStringAlignment.Center,
                 ControlSize.Regular,
@@ -71,7 +71,7 @@ namespace hGr {
             var link = new Eff.wfO(linkText, ControlSize.Regular, false, true, ControlContext.Panel);
             link.Link = true;
             link.Qs8T(true);
-            link.Font = Ctj5;
+            link.Font = sharedFormat;
             Etjc[valueLabel] = ids;
             dtjN[valueLabel] = prop;
             link.osDP(TtAZ);
@@ -383,15 +383,15 @@ namespace hGr {
 
         private void ztAV() {
             GnV.JnP focusTarget = null;
-            using (atjZ.BeginUpdateScope(true)) {
-                atjZ.ClearControls();
-                rtjI.xtLP(ftjD);
-                otjl.xtLP(Ptj7);
+            using (spacerPanel.BeginUpdateScope(true)) {
+                spacerPanel.ClearControls();
+                rootGroup.xtLP(expandedWidgets);
+                defaultGroup.xtLP(widgetList);
                 int numSpecificWidgets;
                 foreach (var group in WtAz()) {
-                    // The per-group count is shown only when more than one entry is in ftjD;
+                    // The per-group count is shown only when more than one entry is in expandedWidgets;
                     // otherwise the number is blank.
-                    group.Header.Number = ftjD.Count > 1
+                    group.Header.Number = expandedWidgets.Count > 1
                         ? (numSpecificWidgets =
                                 Wgh.zgc.Count(group.btLg()))
                             .ToString()
@@ -402,23 +402,23 @@ namespace hGr {
                         focusTarget = qtAf(group, ref rows);
                     }
 
-                    atjZ.AddControl(group.Header, true);
+                    spacerPanel.AddControl(group.Header, true);
                     if (focusTarget != null) {
-                        NtjS = null;
+                        pendingProp = null;
                     }
                 }
 
                 // With no groups added, the method returns before the trailing layout call and
                 // before focusing.
-                if (Wgh.zgc.IsEmpty(atjZ)) {
+                if (Wgh.zgc.IsEmpty(spacerPanel)) {
                     return;
                 }
 
-                atjZ.SetActive(rtjI.JtLO());
+                spacerPanel.SetActive(rootGroup.JtLO());
             }
 
             // The pending focus request is consumed once, whether or not a target was found.
-            NtjS = null;
+            pendingProp = null;
             if (focusTarget == null) {
                 return;
             }
@@ -482,11 +482,11 @@ namespace hGr {
                 lastProp = entry.Key;
                 // Focus is looked for only when a property was requested, and the first inserted
                 // row matching it wins.
-                if (!NtjS.HasValue) {
+                if (!pendingProp.HasValue) {
                     continue;
                 }
 
-                if (focusTarget == null && entry.Key == NtjS.Value) {
+                if (focusTarget == null && entry.Key == pendingProp.Value) {
                     focusTarget = entry.Value;
                 }
             }

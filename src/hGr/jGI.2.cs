@@ -34,7 +34,7 @@ namespace hGr
         {
             // The section is tracked before its controls are built, so it is registered even if
             // building fails partway.
-            qtjd.Add(section);
+            groups.Add(section);
             // Both handlers rebuild the section's panel; only Atp6 also passes the panel on to
             // qtA6.
             section.qtLZ(Atp6);
@@ -44,7 +44,7 @@ namespace hGr
                 // Each property gets one control, indexed by property in XtLo so the section can
                 // find it later.
                 JnP control = XtpA(prop, section.EtLt());
-                atjZ.csDE(control);
+                spacerPanel.csDE(control);
                 section.XtLo[prop] = control;
             }
             jni headerPanel = new jni(true, 0, true, null);
@@ -180,8 +180,8 @@ namespace hGr
         }
         private IEnumerable<oJ2> dtpj(ICollection<string> types)
         {
-            // When the types include this one, widgets are drawn from Ptj7 instead of Widgets.
-            return types.Contains(FxDB.bJku(18186)) ? DiagramObjectExtensions.OfTypeName(Ptj7, types) : DiagramObjectExtensions.OfTypeName(Widgets, types);
+            // When the types include this one, widgets are drawn from widgetList instead of Widgets.
+            return types.Contains(FxDB.bJku(18186)) ? DiagramObjectExtensions.OfTypeName(widgetList, types) : DiagramObjectExtensions.OfTypeName(Widgets, types);
         }
         /// <summary>
         /// Returns the value shared by every item, or fallback when the items disagree or there are
@@ -281,13 +281,31 @@ namespace hGr
 
         private GnV.JnP rtXT(ICollection<string> types, WidgetSpecificProps prop, string label)
         {
-            utm control = new utm(label, Wtje, true, false, false, true);
+            utm control = new utm(label, defaultSize, true, false, false, true);
             // The control's widget types and property are stored in lookups keyed by the control,
             // so the shared handler ytX0 can tell which property changed.
             Etjc[control] = types;
             dtjN[control] = prop;
             control.Av6m(ytX0);
             return control;
+        }
+
+        private GnV.JnP CtAM(ICollection<string> types)
+        {
+            KDu expander = new KDu(this, types);
+            Etjc[expander] = types;
+            dtjN[expander] = WidgetSpecificProps.ExpandCollapse;
+            return expander;
+        }
+
+        private GnV.JnP NtAT(ICollection<string> types)
+        {
+            sDQ iconPicker = new sDQ(this, types);
+            // The picker's icon, not the picker itself, is the key, so lookups must use that
+            // control.
+            Etjc[iconPicker.yyVm()] = types;
+            dtjN[iconPicker.yyVm()] = WidgetSpecificProps.TreeNodeIcon;
+            return iconPicker;
         }
     }
 }

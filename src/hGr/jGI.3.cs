@@ -233,7 +233,7 @@ namespace hGr
             var z = new Eff.wfO(hVv.VV2.DT1g("Edit Objects"), Quaratia.Platform.ControlSize.Regular, false, true, Quaratia.Platform.ControlContext.Panel);
             z.Link = true;
             z.Qs8T(true);
-            z.Font = Ctj5;
+            z.Font = sharedFormat;
 
             Etjc[j] = a;
             // Registered as SvgToShapes although the link only opens the command behind YWck.
@@ -289,49 +289,49 @@ namespace hGr
             // The buttons are stored in fields because the change handlers update them later;
             // building the strip again replaces the fields, so handlers update only the newest
             // buttons.
-            this.dtj9 = new Eff.wfO();
-            dtj9.WsGT(Quaratia.Platform.ControlSize.Regular);
-            dtj9.Image = uvO.Hv0.unite;
-            dtj9.ToolTip = hVv.VV2.DT1g("Unite");
+            this.auxiliary1 = new Eff.wfO();
+            auxiliary1.WsGT(Quaratia.Platform.ControlSize.Regular);
+            auxiliary1.Image = uvO.Hv0.unite;
+            auxiliary1.ToolTip = hVv.VV2.DT1g("Unite");
             // Each button subscribes to its command's change event so its enabled state follows
             // gWdE; these subscriptions are made each time GtXg runs and none is removed in this
             // file.
             Client.DCA6().UWcS().oWdD(WtXP);
-            dtj9.osDP(GtXk);
+            auxiliary1.osDP(GtXk);
 
-            this.FtjH = new Eff.wfO();
-            FtjH.WsGT(Quaratia.Platform.ControlSize.Regular);
-            FtjH.Image = uvO.Hv0.subtract;
-            FtjH.ToolTip = hVv.VV2.DT1g("Subtract");
+            this.auxiliary2 = new Eff.wfO();
+            auxiliary2.WsGT(Quaratia.Platform.ControlSize.Regular);
+            auxiliary2.Image = uvO.Hv0.subtract;
+            auxiliary2.ToolTip = hVv.VV2.DT1g("Subtract");
             Client.DCA6().AWcp().oWdD(etX3);
-            FtjH.osDP(HtX1);
+            auxiliary2.osDP(HtX1);
 
-            this.OtjF = new Eff.wfO();
-            OtjF.WsGT(Quaratia.Platform.ControlSize.Regular);
-            OtjF.Image = uvO.Hv0.intersect;
-            OtjF.ToolTip = hVv.VV2.DT1g("Intersect");
+            this.auxiliary3 = new Eff.wfO();
+            auxiliary3.WsGT(Quaratia.Platform.ControlSize.Regular);
+            auxiliary3.Image = uvO.Hv0.intersect;
+            auxiliary3.ToolTip = hVv.VV2.DT1g("Intersect");
             Client.DCA6().RWcY().oWdD(ztXK);
-            OtjF.osDP(KtXQ);
+            auxiliary3.osDP(KtXQ);
 
-            this.ptjV = new Eff.wfO();
-            ptjV.WsGT(Quaratia.Platform.ControlSize.Regular);
-            ptjV.Image = uvO.Hv0.exclude;
-            ptjV.ToolTip = hVv.VV2.DT1g("Exclude");
+            this.auxiliary4 = new Eff.wfO();
+            auxiliary4.WsGT(Quaratia.Platform.ControlSize.Regular);
+            auxiliary4.Image = uvO.Hv0.exclude;
+            auxiliary4.ToolTip = hVv.VV2.DT1g("Exclude");
             Client.DCA6().IWNM().oWdD(dtXG);
-            ptjV.osDP(xtXE);
+            auxiliary4.osDP(xtXE);
 
-            j.AddControls(dtj9, FtjH, OtjF, ptjV);
+            j.AddControls(auxiliary1, auxiliary2, auxiliary3, auxiliary4);
 
             return j;
         }
         private void WtXP(object a , System.EventArgs b) {
-            dtj9.SetActive(Client.DCA6().UWcS().gWdE());
+            auxiliary1.SetActive(Client.DCA6().UWcS().gWdE());
         }
         private void GtXk(object a , System.EventArgs b) {
             Client.DCA6().UWcS().Info.Value = true;
         }
         private void etX3(object a , System.EventArgs b) {
-            FtjH.SetActive(Client.DCA6().AWcp().gWdE());
+            auxiliary2.SetActive(Client.DCA6().AWcp().gWdE());
         }
     }
 }

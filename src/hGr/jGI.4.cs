@@ -67,7 +67,7 @@ namespace hGr
 
     private void ztXK(object sender, EventArgs e)
     {
-      OtjF.SetActive(Client.DCA6().RWcY().gWdE());
+      auxiliary3.SetActive(Client.DCA6().RWcY().gWdE());
     }
 
     private void KtXQ(object sender, EventArgs e)
@@ -77,7 +77,7 @@ namespace hGr
 
     private void dtXG(object sender, EventArgs e)
     {
-      ptjV.SetActive(Client.DCA6().IWNM().gWdE());
+      auxiliary4.SetActive(Client.DCA6().IWNM().gWdE());
     }
 
     private void xtXE(object sender, EventArgs e)
@@ -98,13 +98,13 @@ namespace hGr
       wfO wfO = new wfO(text, ControlSize.Regular, false, true, ControlContext.Panel);
       wfO.Link = true;
       wfO.Qs8T(true);
-      wfO.Font = jGI.Ctj5;
+      wfO.Font = jGI.sharedFormat;
       wfO linkButton = wfO;
       row.AddControl((JnP) linkButton, true);
       this.Etjc[(JnP) row] = widgetIds;
       this.dtjN[(JnP) row] = WidgetSpecificProps.ListItems;
       TextLabel h0d = new TextLabel("", (gxAJ) null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-      h0d.Font = jGI.Ctj5;
+      h0d.Font = jGI.sharedFormat;
       TextLabel summaryLabel = h0d;
       row.AddControl((JnP) summaryLabel, true);
       linkButton.osDP(new EventHandler<a2t>(this.vtXl));
@@ -180,8 +180,8 @@ namespace hGr
     }
 
     /// <summary>
-    /// Builds the shape-type icon for the button. Icons are cached in Ctj2 by shape key, and a
-    /// 32x32 copy goes into Jtjf under the same key as text, for GetHiDpiImage.
+    /// Builds the shape-type icon for the button. Icons are cached in idLookup by shape key, and a
+    /// 32x32 copy goes into nameLookup under the same key as text, for GetHiDpiImage.
     /// </summary>
     private void MtXb(wfO button, ICollection<string> widgetIds)
     {
@@ -192,7 +192,7 @@ namespace hGr
       // points are drawn. Such an icon is never cached, because its drawing depends on that widget
       // and not only on the key.
       bool drawSingleShape = zgc.Count(Widgets) == 1 & isCustomShape;
-      IImage icon = jGI.Ctj2[shapeKey];
+      IImage icon = jGI.idLookup[shapeKey];
       if (icon == null | drawSingleShape)
       {
         jx7C canvas;
@@ -209,7 +209,7 @@ namespace hGr
           canvas.Dispose();
           icon = gvv.tvCF(bitmap);
           if (!drawSingleShape)
-            jGI.Ctj2[shapeKey] = icon;
+            jGI.idLookup[shapeKey] = icon;
           icon.Source = (object) this;
           icon.Name = shapeKey.ToString();
         }
@@ -219,7 +219,7 @@ namespace hGr
         }
         jx7C largeCanvas;
         // Second pass at 32x32 with a 32x30 drawing rectangle. Its result is kept only for
-        // cacheable keys, and only in Jtjf under icon.Name.
+        // cacheable keys, and only in nameLookup under icon.Name.
         IImage largeBitmap = AppHost.DebugConsole.iCx8(new UxuM(32.0, 32.0), LineHeightOptions.Browser, out largeCanvas, false, true);
         try
         {
@@ -229,7 +229,7 @@ namespace hGr
             jGI.YtXD((object) largeCanvas, (object) zgc.First<oJ2>(Widgets) as VectorShape, new Qxqy(0.0, 0.0, 32.0, 30.0));
           largeCanvas.Dispose();
           if (!drawSingleShape)
-            jGI.Jtjf[icon.Name] = gvv.tvCF(largeBitmap);
+            jGI.nameLookup[icon.Name] = gvv.tvCF(largeBitmap);
         }
         finally
         {
@@ -268,7 +268,7 @@ namespace hGr
     /// Throws KeyNotFoundException for a key whose large icon has not been cached yet. The scale
     /// argument b is ignored.
     /// </summary>
-    public IImage GetHiDpiImage(string a, int b = 2) => jGI.Jtjf[a];
+    public IImage GetHiDpiImage(string a, int b = 2) => jGI.nameLookup[a];
 
     private void ftX7(jx7C canvas, int shapeType, Qxqy rect)
     {
@@ -305,7 +305,7 @@ namespace hGr
       });
       h05.eshP(5.0);
       global::MelsaVan.Models.Grid.GridTrackSizeList grid = h05;
-      TextLabel h0d = new TextLabel("", jGI.Ctj5, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+      TextLabel h0d = new TextLabel("", jGI.sharedFormat, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       wfO wfO = new wfO(text, ControlSize.Regular, true, true, ControlContext.Panel);
       this.Etjc[(JnP) h0d] = widgetIds;
       this.dtjN[(JnP) h0d] = WidgetSpecificProps.ShapeReferencePage;

@@ -228,10 +228,10 @@ namespace hGr
                             case WidgetSpecificProps.AssignSubmit:
                                 {
                                     Fyd.hyx submitEditor = fnN.xn3.AsF1<Fyd.hyx>((Eff.wfO)(object)cachedEditor.Key, Fyd.hyx.iMCE);
-                                    // Submit targets are gathered from ftjD, not from Widgets, so
+                                    // Submit targets are gathered from expandedWidgets, not from Widgets, so
                                     // this editor can differ from the others for the same
                                     // selection.
-                                    List<YJv.oJ2> targets = LJz.DiagramObjectExtensions.OfTypeName(ftjD, typeNames).ToList();
+                                    List<YJv.oJ2> targets = LJz.DiagramObjectExtensions.OfTypeName(expandedWidgets, typeNames).ToList();
                                     // A single target is passed only when exactly one widget
                                     // qualifies. With none or with several, null is passed
                                     // instead.

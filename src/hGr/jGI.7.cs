@@ -40,8 +40,8 @@ namespace hGr
 			itjn[WidgetSpecificProps.Propagate] = 26;
 			itjn[WidgetSpecificProps.ShapeReferencePage] = 30;
 			itjn[WidgetSpecificProps.PinToBrowser] = 31;
-			jGI.Itjn = itjn;
-			jGI.Wtje = ControlSize.Regular;
+			jGI.propOrder = itjn;
+			jGI.defaultSize = ControlSize.Regular;
 			jGI.jtja = hVv.VV2.DT1g(wxDc.FxDB.bJku(64374));
 			jGI.MtjP = hVv.VV2.DT1g(wxDc.FxDB.bJku(87926));
 			// The three lists below hold mostly the same properties, each in its own order, so
@@ -52,7 +52,7 @@ namespace hGr
 			ltjq.Add(WidgetSpecificProps.ErrorStyle);
 			ltjq.Add(WidgetSpecificProps.SelectionGroup);
 			ltjq.Add(WidgetSpecificProps.Tooltip);
-			jGI.LtjQ = ltjq;
+			jGI.commonProps = ltjq;
 			List<WidgetSpecificProps> xtjg = new List<WidgetSpecificProps>();
 			xtjg.Add(WidgetSpecificProps.Disable);
 			xtjg.Add(WidgetSpecificProps.ErrorStyle);
@@ -60,7 +60,7 @@ namespace hGr
 			xtjg.Add(WidgetSpecificProps.AssignSubmit);
 			xtjg.Add(WidgetSpecificProps.Tooltip);
 			xtjg.Add(WidgetSpecificProps.HasIxStyle);
-			jGI.xtjG = xtjg;
+			jGI.extendedProps = xtjg;
 			List<WidgetSpecificProps> mtje = new List<WidgetSpecificProps>();
 			mtje.Add(WidgetSpecificProps.ErrorStyle);
 			mtje.Add(WidgetSpecificProps.Disable);
@@ -68,12 +68,12 @@ namespace hGr
 			mtje.Add(WidgetSpecificProps.Tooltip);
 			mtje.Add(WidgetSpecificProps.Selected);
 			mtje.Add(WidgetSpecificProps.HasIxStyle);
-			jGI.MtjE = mtje;
+			jGI.fullProps = mtje;
 			// Creates one shared instance used by every editor of this type.
-			jGI.QtjC = new global::Quaratia.RectD(0.0, 10.0);
-			jGI.Ctj2 = new sPO.LPv<int, ox7b.IImage>();
-			jGI.Jtjf = new sPO.LPv<string, ox7b.IImage>();
-			jGI.Ctj5 = AppRuntime.AppHost.Assets.yvN3();
+			jGI.sharedSettings = new global::Quaratia.RectD(0.0, 10.0);
+			jGI.idLookup = new sPO.LPv<int, ox7b.IImage>();
+			jGI.nameLookup = new sPO.LPv<string, ox7b.IImage>();
+			jGI.sharedFormat = AppRuntime.AppHost.Assets.yvN3();
 		}
 
 		public static void gtAc(object sender, IEnumerable<YJv.oJ2> widgets)
@@ -139,7 +139,7 @@ namespace hGr
 					}
 					// Only the first OnLoad case is handed to the viewer. With no OnLoad cases,
 					// the viewer gets no case at all.
-					IEnumerable<IxCase> cases = screenshot.PreviewMap.RyVN(Constants.IxEventType.OnLoad);
+					IEnumerable<IxCase> cases = screenshot.PreviewMap.X0qf(Quaratia.Constants.IxEventType.OnLoad);
 					if (Wgh.zgc.PTqx<IxCase>(cases))
 					{
 						viewer.jhv3(Wgh.zgc.First<IxCase>(cases));
@@ -168,7 +168,11 @@ namespace hGr
 			return ((Screenshot)screenshot).ReferredPackageId;
 		}
 
-		public void DCDF()
+		/// <summary>
+		/// Gpt's refresh: the diagram editor calls it for a refresh that UpdateEditors queued while
+		/// the client was busy.
+		/// </summary>
+		public void Update()
 		{
 			this.UpdateEditors(false);
 		}
@@ -218,7 +222,7 @@ namespace hGr
 				this.SskE(hVv.VV2.DT1g(wxDc.FxDB.bJku(203962)));
 				this.Bs1I(new EventHandler<tvx.evs>(this.OnValueChanged));
 				// Subscribes to the owning editor so the shown option follows the current widgets.
-				editor.utjO(new EventHandler(this.OnWidgetsChanged));
+				editor.WidgetsChanged += new EventHandler(this.OnWidgetsChanged);
 			}
 
 			private void OnWidgetsChanged(object sender, EventArgs e)
@@ -322,7 +326,7 @@ namespace hGr
 				panel.AddControl(row, true);
 				this.AddControls(new GnV.JnP[]
 				{
-					new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(41460)), jGI.Ctj5, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
+					new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(41460)), jGI.sharedFormat, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
 					this.yyVm(),
 					panel
 				});

@@ -29,9 +29,9 @@ namespace hGr
 
         public class VDq : KD7
         {
-            private readonly l4D.R4e imageOptions;
+            private readonly BackgroundImage.ImageRepeatSelector imageOptions;
 
-            internal l4D.R4e oyVZ() => imageOptions;
+            internal BackgroundImage.ImageRepeatSelector oyVZ() => imageOptions;
 
             public VDq(jGI editor, ICollection<string> names, Quaratia.Platform.Controls.WidgetSpecificProps widgetProps, global::Quaratia.SizeD spec, bool showOutline = false)
                 : base(editor, names, widgetProps, spec, showOutline)
@@ -39,20 +39,23 @@ namespace hGr
                 // A second KD7 with the same arguments as the base, placed in this panel's own
                 // layout with the image controls.
                 KD7 expandCollapse = new KD7(editor, names, widgetProps, spec, showOutline);
-                imageOptions = new l4D.R4e();
-                oyVZ().FhYh.FMHH(OnAlignmentChanged);
+                imageOptions = new BackgroundImage.ImageRepeatSelector();
+                oyVZ().PreviewIcon.SelectionChanged += OnAlignmentChanged;
                 VnM.jni imagePosition = new VnM.jni(false, 0.0, true);
-                imagePosition.AddControl(oyVZ().FhYh, true);
-                oyVZ().shYw.Bs1I(OnRepeatChanged);
+                imagePosition.AddControl(oyVZ().PreviewIcon, true);
+                oyVZ().RepeatDropdown.Bs1I(OnRepeatChanged);
                 // Child order sets the layout: expand/collapse icons, then image position, then
                 // repeat.
-                AddControls(expandCollapse, imagePosition, oyVZ().shYw);
+                AddControls(expandCollapse, imagePosition, oyVZ().RepeatDropdown);
             }
             private void OnAlignmentChanged(object sender, EventArgs e)
             {
                 Editor.TtXM(() =>
                 {
-                    var alignment = oyVZ().FhYh.WMHo;
+                    // The picked cell gives the pair as (column, row), read the same way as the
+                    // properties editor's alignment item.
+                    var cell = oyVZ().PreviewIcon.SelectedCell;
+                    var alignment = new kxTj.XxTC((Quaratia.Platform.LayoutAlignment)cell.Item1, (Quaratia.Platform.LayoutAlignment)cell.Item2);
                     var shapes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.VectorShape>(Editor.Widgets, RyVy()));
                     // The edit is created before the loop changes the shapes. Keep this order so
                     // it is built while the shapes still hold their previous values.
@@ -66,9 +69,9 @@ namespace hGr
             {
                 Editor.TtXM(() =>
                 {
-                    // Maps the selected index of shYw to its value in JhYt. The two must stay the
+                    // Maps the selected index of RepeatDropdown to its value in RepeatValues. The two must stay the
                     // same length and order.
-                    var repeat = oyVZ().JhYt[oyVZ().shYw.isk4()];
+                    var repeat = oyVZ().RepeatValues[oyVZ().RepeatDropdown.isk4()];
                     var shapes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.VectorShape>(Editor.Widgets, RyVy()));
                     var edit = new eh0.dht(shapes, false, null);
                     foreach (var shape in shapes)
@@ -101,7 +104,7 @@ namespace hGr
                 zsCZ(17.0);
                 // Toggles the expanded flag only. Line 93 passes the existing icon visibility and
                 // both images through unchanged.
-                expandedButton = new Htz.utm(hVv.VV2.DT1g(wxDc.FxDB.bJku(203978)), Wtje, true, false, false, true);
+                expandedButton = new Htz.utm(hVv.VV2.DT1g(wxDc.FxDB.bJku(203978)), defaultSize, true, false, false, true);
                 expandedButton.Av6m((sender, __) =>
                 {
                     var axCheckButton = (Htz.utm)sender;
@@ -186,7 +189,7 @@ namespace hGr
                 infoButton.osDP(NyVS);
                 infoButton.qsEc(NyVS);
 
-                AddControls(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(204032)), Ctj5, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), infoButton);
+                AddControls(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(204032)), sharedFormat, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), infoButton);
             }
             private void NyVS(object sender, EventArgs e)
             {
@@ -196,6 +199,43 @@ namespace hGr
 
                 Host.vsF2(Info);
             }
+        }
+
+        /// <summary>
+        /// Edits are allowed only while the panel is not blocked and has a client.
+        /// </summary>
+        private bool ytj0()
+        {
+            return !blocked && Client != null;
+        }
+
+        /// <summary>
+        /// Does nothing while ytj0() is false. Otherwise each tree node of the given types is mapped
+        /// through action and the results are applied together as one edit.
+        /// </summary>
+        private void wtAy(ICollection<string> types, YgM.igb<Quaratia.DocumentModel.Objects.TreeNodeObject, global::MelsaVanLib.Edits.CommandEditBase> action)
+        {
+            if (!ytj0())
+                return;
+            ltXh(new gcD.wce(Wgh.zgc.Select(LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.TreeNodeObject>(Widgets, types), action)), true);
+        }
+
+        /// <summary>
+        /// The groups whose header is shown, in the order they were added.
+        /// </summary>
+        private IEnumerable<mG9.HGE> WtAz()
+        {
+            return Wgh.zgc.bTuF<mG9.HGE>(groups, group => group.wtL3());
+        }
+
+        /// <summary>
+        /// The blocks of the shown groups' HasIxStyle controls; see mt.
+        /// </summary>
+        private IEnumerable<YGy.wGb> ttpF()
+        {
+            mt iterator = new mt(-2);
+            iterator.ecb = this;
+            return iterator;
         }
 
         /// <summary>

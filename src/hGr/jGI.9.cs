@@ -259,7 +259,7 @@ namespace hGr
 			/// </summary>
 			internal int efu(KeyValuePair<WidgetSpecificProps, JnP> pair)
 			{
-				if (!Itjn.TryGetValue(pair.Key, out var value))
+				if (!propOrder.TryGetValue(pair.Key, out var value))
 				{
 					return 1000;
 				}

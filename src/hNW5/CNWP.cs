@@ -74,7 +74,7 @@ namespace hNW5
 			presetRow.Vertical = false;
 			presetRow.IOM4(5.0);
 
-			YUdP presetLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			yUdP presetLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			presetLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176510));
 
 			presetDropDown = new Quaratia.Components.ComboBox();
@@ -90,7 +90,7 @@ namespace hNW5
 				AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176614)),
 				AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176658))
 			});
-			presetDropDown.HONE(true);
+			presetDropDown.AutoSizeDropDownWidth = true;
 			// The preset handler is attached only after the item list is set.
 			presetDropDown.SelectedIndexChanged += new EventHandler(OnPresetChanged);
 
@@ -119,19 +119,19 @@ namespace hNW5
 			});
 			columnsGrid.pUWp(5.0);
 
-			YUdP columnCountLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			yUdP columnCountLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			columnCountLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176702));
 			columnCountInput = new NumericTextBox(true);
 
-			YUdP columnWidthLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			yUdP columnWidthLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			columnWidthLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176732));
 			columnWidthInput = new NumericTextBox(true);
 
-			YUdP columnGutterLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			yUdP columnGutterLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			columnGutterLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176762));
 			columnGutterInput = new NumericTextBox(true);
 
-			YUdP columnMarginLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			yUdP columnMarginLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			columnMarginLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176792));
 			columnMarginInput = new NumericTextBox(true);
 
@@ -154,19 +154,19 @@ namespace hNW5
 			});
 			rowsGrid.pUWp(5.0);
 
-			YUdP rowCountLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			yUdP rowCountLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			rowCountLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176810));
 			rowCountInput = new NumericTextBox(true);
 
-			YUdP rowHeightLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			yUdP rowHeightLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			rowHeightLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176834));
 			rowHeightInput = new NumericTextBox(true);
 
-			YUdP rowGutterLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			yUdP rowGutterLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			rowGutterLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176860));
 			rowGutterInput = new NumericTextBox(true);
 
-			YUdP rowMarginLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			yUdP rowMarginLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			rowMarginLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176792));
 			rowMarginInput = new NumericTextBox(true);
 

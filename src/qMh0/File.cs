@@ -25,7 +25,7 @@ namespace qMh0
         /// <summary>
         /// クリア時の特殊処理リスナー
         /// </summary>
-        private readonly List<FMfg.NMfr> clearHandlers;
+        private readonly List<CommandMenuItems.CommandMenuItem> clearHandlers;
         /// <summary>
         ///  追加しているコマンド
         /// </summary>
@@ -41,7 +41,7 @@ namespace qMh0
         /// <summary>
         /// ツールバー
         /// </summary>
-        private readonly List<zMfA.VMfO> toolBars;
+        private readonly List<SubMenuItems.SubMenuItem> toolBars;
 
         public vMhe()
         {
@@ -153,7 +153,7 @@ namespace qMh0
         /// <summary>
         /// ツールバーを登録する
         /// </summary>
-        public void EMhP(zMfA.VMfO toolBar)
+        public void EMhP(SubMenuItems.SubMenuItem toolBar)
         {
             QMor().Add(toolBar);
         }
@@ -167,7 +167,7 @@ namespace qMh0
         /// <summary>
         /// クリア時の特殊処理
         /// </summary>
-        public void bMh4(FMfg.NMfr handler)
+        public void bMh4(CommandMenuItems.CommandMenuItem handler)
         {
             clearHandlers.Add(handler);
         }
@@ -200,7 +200,7 @@ namespace qMh0
             // Only the top-level children of each toolbar are searched, unlike the hamburger-menu
             // lookup, which descends recursively. The first match in registration order wins.
             // IMQF() is dereferenced without a null check here, so an item with no command throws.
-            return QMor().SelectMany((zMfA.VMfO toolbar) => toolbar.OMQb()).FirstOrDefault((global::Menus.MenuItem item) => item.IMQF().Name == commandName);
+            return QMor().SelectMany((SubMenuItems.SubMenuItem toolbar) => toolbar.OMQb()).FirstOrDefault((global::Menus.MenuItem item) => item.IMQF().Name == commandName);
         }
         /// <summary>
         /// ハンバーガーメニューに含まれる登録済みボタンを取得
@@ -266,14 +266,14 @@ namespace qMh0
         /// <summary>
         /// 登録済みのツールーバー
         /// </summary>
-        public List<zMfA.VMfO> QMor()
+        public List<SubMenuItems.SubMenuItem> QMor()
         {
             return toolBars;
         }
         /// <summary>
         /// クリア時の特殊処理
         /// </summary>
-        public IEnumerable<FMfg.NMfr> QMoN()
+        public IEnumerable<CommandMenuItems.CommandMenuItem> QMoN()
         {
             return clearHandlers;
         }
@@ -359,7 +359,7 @@ namespace lMoT
         {
             global::Menus.MenuItem[] array = global::Menus.MenuItem.mMoz(b, c, d, e);
             MMoH menu = new MMoH((string)a);
-            menu.uMQi(array);
+            menu.AddItems(array);
             return menu;
         }
 
@@ -367,7 +367,7 @@ namespace lMoT
         {
             MMoH menu = new MMoH((string)a);
             // The int parameter c is not used when building the main menu.
-            menu.uMQi(global::Menus.MenuItem.vMQx(b).ToArray());
+            menu.AddItems(global::Menus.MenuItem.vMQx(b).ToArray());
             return menu;
         }
     }
@@ -438,7 +438,7 @@ namespace NMoE
             // The category is passed as 0 to the constructor and then set from f afterward. Either
             // way, the final value is f.
             tMoG menu = new tMoG((string)a, 0);
-            menu.uMQi(array);
+            menu.AddItems(array);
             menu.BMoQ(f);
             return menu;
         }
@@ -446,7 +446,7 @@ namespace NMoE
         public static tMoG IMot(object a, List<RMfD> b, int c = 0)
         {
             tMoG menu = new tMoG((string)a, 0);
-            menu.uMQi(global::Menus.MenuItem.vMQx(b).ToArray());
+            menu.AddItems(global::Menus.MenuItem.vMQx(b).ToArray());
             menu.BMoQ(c);
             return menu;
         }

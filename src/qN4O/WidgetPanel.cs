@@ -136,7 +136,7 @@ namespace gN4w
 		{
 			dLvA.DLvO.MTTr();
 			linkWindowAction = action;
-			HONE(true);
+			AutoSizeDropDownWidth = true;
 			PONF(new string[] { AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89792)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89824)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89856)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89884)) });
 			IsEditable = false;
 			IsDropDownList = true;

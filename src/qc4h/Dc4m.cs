@@ -646,7 +646,7 @@ namespace qc4h
 				this.CheckInItem = checkInItem;
 				lMoT.MMoH dropDown = new lMoT.MMoH(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(214370)));
 				// This is the display order only. It can differ from the binding order above.
-				dropDown.uMQi(new global::Menus.MenuItem[]
+				dropDown.AddItems(new global::Menus.MenuItem[]
 				{
 					this.GetChangesItem,
 					this.SendChangesItem,

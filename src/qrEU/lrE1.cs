@@ -69,7 +69,7 @@ namespace qrEU {
             c.IsDropDownList = true;
             c.Width = 157;
             c.DOr8(ControlSize.RegularDoubleTall);
-            c.HONE(true);
+            c.AutoSizeDropDownWidth = true;
             this.viewSelector = c;
             this.viewSelector.nON7(this.OnViewSelectionChanged);
             this.IOM4(10);

@@ -508,9 +508,113 @@ namespace qxug
                 return loop;
             }
 
+            /// <summary>
+            /// True only for curves that have LmUt set and kWTn clear.
+            /// </summary>
+            internal bool otv(OffsetCurve curve)
+            {
+                return !curve.kWTn && curve.LmUt;
+            }
+
+            internal bool otw(OffsetCurve x)
+            {
+                return !x.LmUt;
+            }
+
+            internal xxAf otx(OffsetCurve curve)
+            {
+                return curve;
+            }
+
+            internal Qxqy oty(OffsetCurve x)
+            {
+                return x.VCxa();
+            }
+
+            /// <summary>
+            /// The 0.0001 tolerance is the same in otz and oua; change them together.
+            /// </summary>
+            internal bool otz(xxAf curve)
+            {
+                return curve.SCxS(0.0001);
+            }
+
+            internal bool oua(xxAf curve)
+            {
+                return curve.SCxS(0.0001);
+            }
+
+            internal Axqg oub(OffsetSegment frag)
+            {
+                return frag.Reference;
+            }
+
+            internal bool ouc(List<Axqg> shavedLoop)
+            {
+                return Wgh.zgc.PTqx<Axqg>(shavedLoop);
+            }
+
+            internal bool oud(List<Axqg> closedLoop)
+            {
+                return Wgh.zgc.WTqi<Axqg>(closedLoop, jxuU.bvr.oso ?? (jxuU.bvr.oso = new igb<Axqg, bool>(jxuU.bvr.osc.oue)));
+            }
+
+            internal bool oue(Axqg x)
+            {
+                return x.sWTU;
+            }
+
+            internal bool ouf(List<Axqg> x)
+            {
+                return Wgh.zgc.PTqx<Axqg>(x);
+            }
+
+            /// <summary>
+            /// Reads only the first element of the pair; the array must be non-empty.
+            /// </summary>
+            internal double oup(AxqI[] junction)
+            {
+                return junction[0].BW00;
+            }
+
+            internal double ouq(double x)
+            {
+                return x;
+            }
+
+            internal bool our(Axqg segment)
+            {
+                return segment != null;
+            }
+
+            internal bool ous(Axqg x)
+            {
+                return x == null;
+            }
+
+            internal bool ouu(Axqg x)
+            {
+                return x == null;
+            }
+
+            internal Qxqy ouv(Axqg segment)
+            {
+                return segment.VCxa();
+            }
+
+            internal Qxqy ouw(mxqK x)
+            {
+                return x.VCxa();
+            }
+
             internal bool ovg(lxAZ point)
             {
                 return point.HigherSegmentExists;
+            }
+
+            internal Axqg ovh(OffsetSegment x)
+            {
+                return x.Reference;
             }
 
             public static readonly jxuU.bvr osc = new jxuU.bvr();

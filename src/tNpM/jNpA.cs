@@ -76,7 +76,7 @@ namespace tNpM
             moveBehaviorDropDown = new Quaratia.Components.ComboBox();
             moveBehaviorDropDown.IsEditable = false;
             moveBehaviorDropDown.IsDropDownList = true;
-            moveBehaviorDropDown.HONE(true);
+            moveBehaviorDropDown.AutoSizeDropDownWidth = true;
             // The basic list is shown until an event type is assigned.
             moveBehaviorDropDown.PONF(NNpq(basicMoveBehaviors));
             moveBehaviorDropDown.Width = 40d;
@@ -104,7 +104,7 @@ namespace tNpM
             trajectoryDropDown = new Quaratia.Components.ComboBox();
             trajectoryDropDown.IsEditable = false;
             trajectoryDropDown.IsDropDownList = true;
-            trajectoryDropDown.HONE(true);
+            trajectoryDropDown.AutoSizeDropDownWidth = true;
             trajectoryDropDown.PONF(IxConstants.ValidMoveTrajectories());
             trajectoryDropDown.nON7(new EventHandler<B148.r144>(OnTrajectoryChanged));
 
@@ -637,7 +637,7 @@ namespace tNpM
                 KO99(new BAW8.BoundingBox(0d, 4d, 0d, 4d));
 
                 directionDropDown = new Quaratia.Components.ComboBox();
-                directionDropDown.HONE(true);
+                directionDropDown.AutoSizeDropDownWidth = true;
                 directionDropDown.PONF(DirectionNames);
                 directionDropDown.sOrk(direction == null ? DefaultDirection : IxConstants.Localize(direction));
                 directionDropDown.IsDropDownList = true;
@@ -646,7 +646,7 @@ namespace tNpM
                 directionDropDown.SelectedIndexChanged += new EventHandler(OnValueChanged);
 
                 comparisonDropDown = new Quaratia.Components.ComboBox();
-                comparisonDropDown.HONE(true);
+                comparisonDropDown.AutoSizeDropDownWidth = true;
                 comparisonDropDown.IsEditable = false;
                 comparisonDropDown.Size = new global::Geometry.Size2D(130d, 20d);
                 comparisonDropDown.IsDropDownList = true;

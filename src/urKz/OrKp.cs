@@ -229,7 +229,7 @@ namespace urKz
             // The page items are kept in fields so that MLSQ can relabel or hide them later for
             // each document type.
             NMoE.tMoG addMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64380)), 0);
-            addMenu.uMQi(new global::Menus.MenuItem[]
+            addMenu.AddItems(new global::Menus.MenuItem[]
             {
         new global::Menus.MenuItem(yKE.oMC9(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64392)), pU1q.HU1M.add_folder),
         this.addPageBeforeItem,
@@ -239,7 +239,7 @@ namespace urKz
             this.indentItem = new global::Menus.MenuItem(yKE.BMD6(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64578)), pU1q.HU1M.indent_16);
             this.outdentItem = new global::Menus.MenuItem(yKE.CMD5(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64596)), pU1q.HU1M.outdent_16);
             NMoE.tMoG moveMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64520)), 0);
-            moveMenu.uMQi(new global::Menus.MenuItem[]
+            moveMenu.AddItems(new global::Menus.MenuItem[]
             {
         new global::Menus.MenuItem(yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64534)), pU1q.HU1M.move_dynamic_panel_state_up),
         new global::Menus.MenuItem(yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64554)), pU1q.HU1M.move_dynamic_panel_state_down),
@@ -249,14 +249,14 @@ namespace urKz
             // The same entry is relabelled in ALui depending on the selection check.
             this.singleNodeMenuItem = new global::Menus.MenuItem(yKE.AMCT(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66342)), null);
             NMoE.tMoG nodeMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64640)), 0);
-            nodeMenu.uMQi(new global::Menus.MenuItem[]
+            nodeMenu.AddItems(new global::Menus.MenuItem[]
             {
         this.singleNodeMenuItem,
         new global::Menus.MenuItem(yKE.HMCb(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64664)), null)
             });
             this.singleNodeMenu = nodeMenu;
             NMoE.tMoG typeMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66356)), 0);
-            typeMenu.uMQi(new global::Menus.MenuItem[]
+            typeMenu.AddItems(new global::Menus.MenuItem[]
             {
         new global::Menus.MenuItem(yKE.CMCz(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66342)), null),
         new global::Menus.MenuItem(yKE.FMRr(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66386)), null)
@@ -266,7 +266,7 @@ namespace urKz
             this.singleNodeItem = new global::Menus.MenuItem(yKE.yMCr(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64832)), null);
             this.generateFlowItem = new global::Menus.MenuItem(yKE.NMRN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66400)), null);
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new global::Menus.MenuItem[]
+            menu.AddItems(new global::Menus.MenuItem[]
             {
         addMenu,
         moveMenu,

@@ -51,7 +51,7 @@ namespace vNwJ {
 			this.paperSizeCombo.IsEditable = false;
 			this.paperSizeCombo.IsDropDownList = true;
 			this.paperSizeCombo.RO9Q(74d);
-			this.paperSizeCombo.HONE(true);
+			this.paperSizeCombo.AutoSizeDropDownWidth = true;
 			this.paperSizeCombo.nON7(new System.EventHandler<B148.r144>(this.OnPaperSizeChanged));
 			vUEa.oUEl paperSizeHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.BoundingBox());
 			paperSizeHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
@@ -66,7 +66,7 @@ namespace vNwJ {
 			this.unitsCombo.IsEditable = false;
 			this.unitsCombo.IsDropDownList = true;
 			this.unitsCombo.RO9Q(74d);
-			this.unitsCombo.HONE(true);
+			this.unitsCombo.AutoSizeDropDownWidth = true;
 			this.unitsCombo.PONF(new string[]{
 				AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(156946)),
 				AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(156954))});

@@ -305,21 +305,21 @@ namespace wuW
             rtkj.OsmU.osDP(new System.EventHandler<C20.a2t>(EtPL));
             rtkj.Qsmn.lsmI(new System.EventHandler(ctPz));
 
-            l4D.R4e repeatPicker = new l4D.R4e();
+            BackgroundImage.ImageRepeatSelector repeatPicker = new BackgroundImage.ImageRepeatSelector();
             // The picker control is keyed to IMAGE_REPEAT in the same map as the base-style box,
             // so the popup's picker edits that property.
-            kt3w[repeatPicker.shYw] = Quaratia.Constants.PName.IMAGE_REPEAT;
+            kt3w[repeatPicker.RepeatDropdown] = Quaratia.Constants.PName.IMAGE_REPEAT;
             // Each generated repeat control is mapped to its repeat mode, so choosing a control
             // can be read back as an ImageRepeat value.
-            foreach (System.Collections.Generic.KeyValuePair<GnV.JnP, Quaratia.Platform.ImageRepeat> pair in repeatPicker.JhYt)
+            foreach (System.Collections.Generic.KeyValuePair<GnV.JnP, Quaratia.Platform.ImageRepeat> pair in repeatPicker.RepeatValues)
             {
                 Nt30[pair.Key] = pair.Value;
             }
             // The icon comes from the picker and is stored in a field before AtIu is called, which
             // places that same instance beside the picker.
-            ItkA = repeatPicker.FhYh;
+            ItkA = repeatPicker.PreviewIcon;
 
-            VnM.jni popupContent = AtIu(preview, ItkA, repeatPicker.shYw);
+            VnM.jni popupContent = AtIu(preview, ItkA, repeatPicker.RepeatDropdown);
             nfA.afH popup = new nfA.afH(true);
             popup.fsxn(popupContent);
             popup.WsxL(true);

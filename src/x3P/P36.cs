@@ -120,12 +120,12 @@ namespace x3P
 			hLev().IMha(Client.qLnu().Undo);
 			hLev().IMha(Client.qLnu().Redo);
 
-			zMfA.VMfO mainToolbar = zMfA.VMfO.MMfM(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20884)), mainToolbarKeys, hLev().iMh8(), mainToolbarTexts, mainToolbarIcons, null);
+			SubMenuItems.SubMenuItem mainToolbar = SubMenuItems.SubMenuItem.FromCommandMap(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20884)), mainToolbarKeys, hLev().iMh8(), mainToolbarTexts, mainToolbarIcons, null);
 			mainToolbar.YMft(1);
 			mainToolbar.IMfh(0);
 			hLev().EMhP(mainToolbar);
 
-			zMfA.VMfO editToolbar = zMfA.VMfO.MMfM(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20896)), editToolbarKeys, hLev().iMh8(), editToolbarTexts, editToolbarIcons, null);
+			SubMenuItems.SubMenuItem editToolbar = SubMenuItems.SubMenuItem.FromCommandMap(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20896)), editToolbarKeys, hLev().iMh8(), editToolbarTexts, editToolbarIcons, null);
 			if (!HasSpellingDictionary)
 			{
 				global::Menus.MenuItem spellCheckItem = editToolbar.tMo5(lLQ0.ELQe.ULf1(20912));
@@ -141,7 +141,7 @@ namespace x3P
 			hLev().IMha(Client.qLnu().CheckInTeamProject);
 			hLev().IMha(Client.qLnu().UpdateTeamProject);
 
-			zMfA.VMfO teamToolbar = zMfA.VMfO.MMfM(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20936)), teamToolbarKeys, hLev().iMh8(), teamToolbarTexts, teamToolbarIcons, null);
+			SubMenuItems.SubMenuItem teamToolbar = SubMenuItems.SubMenuItem.FromCommandMap(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20936)), teamToolbarKeys, hLev().iMh8(), teamToolbarTexts, teamToolbarIcons, null);
 			teamToolbar.YMft(1);
 			teamToolbar.IMfh(6);
 			hLev().EMhP(teamToolbar);
@@ -150,7 +150,7 @@ namespace x3P
 			publishItems.Add(Client.qLnu().PreviewPrototype);
 			publishItems.Add(Client.qLnu().ValdeRo);
 			publishItems.Add(Client.qLnu().PublishOptions);
-			hLev().EMhP(zMfA.VMfO.oMfq(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20948)), publishItems, 1, 3));
+			hLev().EMhP(SubMenuItems.SubMenuItem.FromCommands(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20948)), publishItems, 1, 3));
 
 			Client.qLnu().Cut.oMvq(false);
 			Client.qLnu().Copy.oMvq(false);
@@ -189,7 +189,7 @@ namespace x3P
 			};
 			HMfC.RMfD searchCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(20966), a, null, null, null, null);
 			hLev().IMha(searchCommand);
-			FMfg.NMfr searchToolbar = FMfg.NMfr.bMfN(lLQ0.ELQe.ULf1(20966), searchCommand, 1);
+			CommandMenuItems.CommandMenuItem searchToolbar = CommandMenuItems.CommandMenuItem.Create(lLQ0.ELQe.ULf1(20966), searchCommand, 1);
 			hLev().bMh4(searchToolbar);
 		}
 
@@ -1877,7 +1877,7 @@ namespace x3P
 		{
 			NMoE.tMoG fileMenu = new NMoE.tMoG(FileMenuName, 0);
 			NMoE.tMoG recentMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24502)), 0);
-			recentMenu.uMQi(new global::Menus.MenuItem[]
+			recentMenu.AddItems(new global::Menus.MenuItem[]
 			{
 				new global::Menus.MenuItem(Client.qLnu().FileRecent, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24530)), null),
 				global::Menus.MenuItem.YMQR,
@@ -1893,7 +1893,7 @@ namespace x3P
 				exitText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25100));
 			}
 
-			fileMenu.uMQi(new global::Menus.MenuItem[]
+			fileMenu.AddItems(new global::Menus.MenuItem[]
 			{
 				new global::Menus.MenuItem(Client.qLnu().FileNew, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24442)), pU1q.HU1M.new_16),
 				new global::Menus.MenuItem(Client.qLnu().FileNewWidgetLibrary, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24454)), pU1q.HU1M.new_16),
@@ -1947,7 +1947,7 @@ namespace x3P
 			}
 
 			NMoE.tMoG editMenu = new NMoE.tMoG(EditMenuName, 0);
-			editMenu.uMQi(new global::Menus.MenuItem[]
+			editMenu.AddItems(new global::Menus.MenuItem[]
 			{
 				new global::Menus.MenuItem(Client.qLnu().Undo, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25244)), pU1q.HU1M.undo_16),
 				new global::Menus.MenuItem(Client.qLnu().Redo, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25258)), pU1q.HU1M.redo_16),
@@ -2004,7 +2004,7 @@ namespace x3P
 			// order.
 			int menuIndex = 9;
 			NMoE.tMoG teamMenu = new NMoE.tMoG(TeamMenuName, 0);
-			teamMenu.uMQi(new global::Menus.MenuItem[]
+			teamMenu.AddItems(new global::Menus.MenuItem[]
 			{
 				new global::Menus.MenuItem(Client.qLnu().AddTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25812)), null),
 				new global::Menus.MenuItem(Client.qLnu().GetTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25898)), null),
@@ -2037,7 +2037,7 @@ namespace x3P
 
 			versionItem = new global::Menus.MenuItem(Client.qLnu().AboutUbiquity, GIVS.SharedStrings.BIVa(Configurations.KMmm(false, false)), null);
 			NMoE.tMoG helpMenu = new NMoE.tMoG(HelpMenuName, 0);
-			helpMenu.uMQi(new global::Menus.MenuItem[]
+			helpMenu.AddItems(new global::Menus.MenuItem[]
 			{
 				new global::Menus.MenuItem(Client.qLnu().Help, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26540)), null),
 				new global::Menus.MenuItem(Client.qLnu().Search, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26582)), null),

@@ -69,7 +69,7 @@ namespace xcrY
             this.FootprintOptions.IsEditable = false;
             this.FootprintOptions.IsDropDownList = true;
             this.FootprintOptions.gOgH(false);
-            this.FootprintOptions.HONE(true);
+            this.FootprintOptions.AutoSizeDropDownWidth = true;
             this.FootprintOptions.nON7(new EventHandler<B148.r144>(this.ValueLabel_AliasColumn_Combo_Changed_2));
 
             // Build the conditions text box.

@@ -148,7 +148,7 @@ namespace zNwr
 
             configurationCombo = new Quaratia.Components.ComboBox();
             configurationCombo.IsEditable = false;
-            configurationCombo.HONE(true);
+            configurationCombo.AutoSizeDropDownWidth = true;
             configurationCombo.RO9Q(90);
             configurationCombo.OOrb(Quaratia.Platform.ControlContext.PublishDialog);
             configurationCombo.DOr8(Quaratia.Platform.ControlSize.RegularDoubleTall);

@@ -18,7 +18,7 @@ namespace AnnotationEditor.ListFields
             valueBox.DOgY(true);
             valueBox.KO99(new BAW8.BoundingBox(14.0, 0.0, 14.0, 0.0));
             valueBox.kONd(this.Name);
-            valueBox.HONE(true);
+            valueBox.AutoSizeDropDownWidth = true;
             valueBox.nOrE(mIKp.QIK2.gIlv);
             valueBox.OOrb(Quaratia.Platform.ControlContext.AnnEditor);
             valueBox.GONe(lLQ0.ELQe.ULf1(51864));

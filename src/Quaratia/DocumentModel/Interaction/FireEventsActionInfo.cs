@@ -1,4 +1,5 @@
 using System;
+using Quaratia.Localization;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Translate;
@@ -41,7 +42,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override string GetLabel(GDP path = null)
         {
-            return string.Format(Translations.GetString("Widget_Events_Info"), Raised ? Translations.GetString("Widget_Events_Raised") : Translations.GetString("Widget_Events_Fired"), GetEventNames(path));
+            return string.Format(Localizer.Translate("Widget_Events_Info"), Raised ? Localizer.Translate("Widget_Events_Raised") : Localizer.Translate("Widget_Events_Fired"), GetEventNames(path));
         }
 
         public override string MarkEditedActionInfo(string oldToolTipString, GDP path)
@@ -62,7 +63,7 @@ namespace Quaratia.DocumentModel.Interaction
                 eventNames.AddRange(_raisedEvents.Select(raisedEventId => GetRaisedEventName(master, raisedEventId)).ToList());
             // An empty list covers both no fired events and no raised events that still resolve.
             if (!eventNames.Any())
-                return Translations.GetString("Failed_to_get_Target_Page_(No_Page_Selected)");
+                return Localizer.Translate("Failed_to_get_Target_Page_(No_Page_Selected)");
             // The names are joined with ", " and no separator goes before the first one. For
             // example, names A and B give "A, B".
             return eventNames.Aggregate("", (all, eventName) => (string.IsNullOrEmpty(all) ? "" : all + ", ") + eventName);

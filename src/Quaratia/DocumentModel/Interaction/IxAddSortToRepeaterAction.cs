@@ -59,75 +59,75 @@ namespace Quaratia.DocumentModel.Interaction
 
         public void U1rn(AygU widget, Guid colId)
         {
-            X1UK[widget].ColId = colId;
-            q1xK();
+            pathInfoMap[widget].ColId = colId;
+            OnActionChanged();
         }
 
         public void k1re(AygU widget, string colName)
         {
-            X1UK[widget].ColName = colName;
-            q1xK();
+            pathInfoMap[widget].ColName = colName;
+            OnActionChanged();
         }
 
         public void q1r0(AygU widget, bool value)
         {
-            X1UK[widget].Ascending = value;
-            q1xK();
+            pathInfoMap[widget].Ascending = value;
+            OnActionChanged();
         }
 
         /// <summary>
-        /// Unlike the other setters, changing Toggle does not call q1xK.
+        /// Unlike the other setters, changing Toggle does not call OnActionChanged.
         /// </summary>
         public void V1rW(AygU widget, bool toggle)
         {
-            X1UK[widget].Toggle = toggle;
+            pathInfoMap[widget].Toggle = toggle;
         }
 
         public void O1rX(AygU widget, SortType type)
         {
-            X1UK[widget].Type = type;
-            q1xK();
+            pathInfoMap[widget].Type = type;
+            OnActionChanged();
         }
 
         public void q1rZ(AygU widget, bool removeAllSorts)
         {
-            X1UK[widget].RemoveAllSorts = removeAllSorts;
-            q1xK();
+            pathInfoMap[widget].RemoveAllSorts = removeAllSorts;
+            OnActionChanged();
         }
 
         public string c1rS(AygU widget)
         {
-            return X1UK[widget].Label;
+            return pathInfoMap[widget].Label;
         }
 
         public Guid N1ru(AygU widget)
         {
-            return X1UK[widget].ColId;
+            return pathInfoMap[widget].ColId;
         }
 
         public string M1rK(AygU widget)
         {
-            return X1UK[widget].ColName;
+            return pathInfoMap[widget].ColName;
         }
 
         public bool q1rl(AygU widget)
         {
-            return X1UK[widget].Ascending;
+            return pathInfoMap[widget].Ascending;
         }
 
         public bool E1ra(AygU widget)
         {
-            return X1UK[widget].Toggle;
+            return pathInfoMap[widget].Toggle;
         }
 
         public SortType D1rk(AygU widget)
         {
-            return X1UK[widget].Type;
+            return pathInfoMap[widget].Type;
         }
 
         public bool L1r7(AygU widget)
         {
-            return X1UK[widget].RemoveAllSorts;
+            return pathInfoMap[widget].RemoveAllSorts;
         }
 
         protected override string DLPz(TV0l ver)
@@ -153,7 +153,7 @@ namespace Quaratia.DocumentModel.Interaction
                 return;
             }
 
-            foreach (var (widget, sortInfo) in X1UK)
+            foreach (var (widget, sortInfo) in pathInfoMap)
             {
                 // Widgets without a legacy label have nothing to translate.
                 if (!string.IsNullOrEmpty(sortInfo.LegacyLabel))

@@ -9,7 +9,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Constants;
 using Quaratia.Localization;
-using DiagramObjectPath = global::iygO.AygU;
+using DiagramObjectPath = global::CF6.oFZ;
 using Theme = global::Quaratia.RP.Core.Theme;
 using WidgetModelObject = global::pxsC.gxsT;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DiagramObjectPath = global::iygO.AygU;
+using DiagramObjectPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -97,15 +97,15 @@ namespace Quaratia.DocumentModel.Interaction
 
         public EnableActionType y1gm(iygO.AygU a)
         {
-            return X1UK[a].EnableAction;
+            return pathInfoMap[a].EnableAction;
         }
 
         public void y1gh(iygO.AygU a, EnableActionType b)
         {
             // The chosen value is stored on the target and also becomes the default, so targets
             // added afterwards start with the same choice.
-            X1UK[a].EnableAction = DefaultEnable = b;
-            q1xK();
+            pathInfoMap[a].EnableAction = DefaultEnable = b;
+            OnActionChanged();
         }
 
         protected override string DLPz(tV0a.TV0l a)

@@ -8,7 +8,7 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Rect = global::Geometry.Rect;
-using WidgetPath = global::iygO.AygU;
+using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -23,15 +23,36 @@ namespace Quaratia.DocumentModel.Interaction
 			z1VJ = new Dictionary<IxAction, List<WidgetPath>>();
 			P1V2 = new Dictionary<int, List<WidgetPath>>();
 			// This map and the sort, filter and index maps below are keyed with the comparer from
-			// WidgetPath.xygG(), so two distinct WidgetPath instances can find the same entry; the
+			// WidgetPath.s0Jq(), so two distinct WidgetPath instances can find the same entry; the
 			// action, guid and plain path collections use default equality instead.
-			y1Ic = new Dictionary<WidgetPath, List<IxEventType>>(WidgetPath.xygG());
+			y1Ic = new Dictionary<WidgetPath, List<IxEventType>>(WidgetPath.s0Jq());
 			J1IV = new Dictionary<WidgetPath, List<Guid>>();
-			I1I1 = new Dictionary<WidgetPath, List<Sort>>(WidgetPath.xygG());
-			r1IU = new Dictionary<WidgetPath, List<Filter>>(WidgetPath.xygG());
-			z1IO = new Dictionary<WidgetPath, List<int>>(WidgetPath.xygG());
+			I1I1 = new Dictionary<WidgetPath, List<Sort>>(WidgetPath.s0Jq());
+			r1IU = new Dictionary<WidgetPath, List<Filter>>(WidgetPath.s0Jq());
+			z1IO = new Dictionary<WidgetPath, List<int>>(WidgetPath.s0Jq());
 			n1IM = new List<WidgetPath>();
 		}
+
+		private bool W1Va;
+
+		public bool t1Vk;
+
+		/// <summary>
+		/// Flags the current condition as failed and records that an error occurred during the run;
+		/// the empty result is not meant to be used as a value.
+		/// </summary>
+		private string Error()
+		{
+			W1Va = true;
+			t1Vk = true;
+			return "";
+		}
+
+		public static readonly string[] a1Vp;
+
+		private static readonly string[] k1Ig;
+
+		private static readonly string[] f1IN;
 
 		/// <summary>
 		/// Fills the three string tables once per process, before any instance or static member is

@@ -8,7 +8,7 @@ using System.Linq;
 using System.Collections.Generic;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using RectangleD = global::Geometry.Rect;
-using DiagramObjectPath = global::iygO.AygU;
+using DiagramObjectPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -24,7 +24,7 @@ using Quaratia.PropertyStates;
 using Quaratia.Utils;
 using Quaratia.Wpf.Utils;
 using Newtonsoft.Json;
-using DiagramObjectPath = global::iygO.AygU;
+using DiagramObjectPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {

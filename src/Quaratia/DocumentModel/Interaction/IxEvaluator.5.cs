@@ -11,7 +11,7 @@ using Quaratia.DocumentModel.Data;
 using Quaratia.Packaging;
 using Quaratia.Utils;
 using Wintellect.PowerCollections;
-using DiagramObjectPath = global::iygO.AygU;
+using DiagramObjectPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction {
     public partial class IxEvaluator {

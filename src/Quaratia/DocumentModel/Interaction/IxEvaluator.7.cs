@@ -254,6 +254,45 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
+        /// Expects at least five space-separated parts: a weekday, a month name matched exactly
+        /// against f1IN, the day, the year and an H:M:S time. Returns null on any mismatch instead
+        /// of throwing.
+        /// </summary>
+        private static DateTime? ParseDateTime(object a)
+        {
+            string[] sections = ((string)a).Split(' ');
+            if (sections.Length < 5)
+            {
+                return null;
+            }
+            string text = Array.Find(f1IN, (string d) => sections[1] == d);
+            if (string.IsNullOrEmpty(text))
+            {
+                return null;
+            }
+            int num = Array.IndexOf<string>(f1IN, text);
+            bool num2 = num != -1;
+            num2 &= int.TryParse(sections[2], out int day);
+            num2 &= int.TryParse(sections[3], out int year);
+            sections = sections[4].Split(':');
+            if (!num2 || sections.Length != 3)
+            {
+                return null;
+            }
+            num2 &= int.TryParse(sections[0], out int hour);
+            num2 &= int.TryParse(sections[1], out int minute);
+            num2 &= int.TryParse(sections[2], out int second);
+            if (!num2)
+            {
+                return null;
+            }
+            // The constructor throws ArgumentOutOfRangeException for out-of-range parts such as
+            // hour 25 or second 60, since only the integer parsing is checked above. f1IN is
+            // 0-based (January at 0), so the month is its index plus one.
+            return new DateTime(year, num + 1, day, hour, minute, second);
+        }
+
+        /// <summary>
         /// Holds one section of the date text, so Array.Find can test month names against it. A
         /// name matches only when it equals the section exactly, as in ParseDateTime.
         /// </summary>

@@ -9,12 +9,12 @@ namespace Quaratia.DocumentModel.Interaction
 {
     public class IxEvent : ORGPackageMember
     {
-        private IxMap _ixMap;
+        private IFe.lFK _ixMap;
         private Guid _raisedEventInfoId = Guid.Empty;
-        private Master _masterContainingRaisedEvent;
+        private global::Masters.MasterDiagram _masterContainingRaisedEvent;
         private IxEventType _eventType;
 
-        public IxMap IxMap
+        public IFe.lFK IxMap
         {
             get { return _ixMap; }
             set { _ixMap = value; }
@@ -34,7 +34,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public Guid MasterContainingRaisedEventId { get; set; }
 
-        public Master MasterContainingRaisedEvent
+        public global::Masters.MasterDiagram MasterContainingRaisedEvent
         {
             get { return _masterContainingRaisedEvent; }
             // The id is synced only for a non-null master. Assigning null keeps the previous
@@ -42,7 +42,7 @@ namespace Quaratia.DocumentModel.Interaction
             set { _masterContainingRaisedEvent = value;
                 if (value != null)
                 {
-                    MasterContainingRaisedEventId = value.PackageId;
+                    MasterContainingRaisedEventId = value.WCEd();
                 }
             }
         }
@@ -267,13 +267,13 @@ namespace Quaratia.DocumentModel.Interaction
         /// Use this overload for a new event. The packageId overload leaves EventType at its
         /// default until it is set.
         /// </summary>
-        public IxEvent(ORGModel model, IxEventType eventType)
+        public IxEvent(gzw.qzn model, IxEventType eventType)
             : base(model)
         {
             EventType = eventType;
         }
 
-        public IxEvent(ORGModel model, Guid packageId) : base(model, packageId)
+        public IxEvent(gzw.qzn model, Guid packageId) : base(model, packageId)
         {
         }
 
@@ -322,7 +322,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
 
                 // A missing map counts as not page-owned, so no Page/Window prefix is added.
-                var isPage = IxMap != null && IxMap.GetOwner() is Page;
+                var isPage = IxMap != null && IxMap.MemberDiagramObjectReference is Page;
                 return GetNoteByEventType(EventType, isPage);
             }
         }
@@ -347,7 +347,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
 
                 // This is null-safe: with no IxMap the owner is null and the prefix stays empty.
-                var owner = IxMap?.GetOwner();
+                var owner = IxMap?.MemberDiagramObjectReference;
                 label = owner is Page ? GetLabelFromEnum(EventType) : "";
 
                 // Event types without a label give an empty type string rather than throwing.
@@ -448,12 +448,12 @@ namespace Quaratia.DocumentModel.Interaction
                     GetEventTypesByCategory(events, IxEventDisplayCategory.Keyboard) },
                 { GetEventTypeCategoryName(IxEventDisplayCategory.Gesture),
                     GetEventTypesByCategory(events, IxEventDisplayCategory.Gesture) },
-                { GetEventTypeCategoryName(IxEventDisplayCategory.Object, (DocumentObject)sender),
+                { GetEventTypeCategoryName(IxEventDisplayCategory.Object, (ORGPackageMember)sender),
                     GetEventTypesByCategory(events, IxEventDisplayCategory.Object) }
             };
         }
 
-        public static string GetEventTypeCategoryName(IxEventDisplayCategory eventDisplayCategory, DocumentObject documentObject = null)
+        public static string GetEventTypeCategoryName(IxEventDisplayCategory eventDisplayCategory, ORGPackageMember documentObject = null)
         {
             switch (eventDisplayCategory)
             {
@@ -473,19 +473,19 @@ namespace Quaratia.DocumentModel.Interaction
 
         public static string GetDocumentObjectTypeName(object obj)
         {
-            // ActualTypeName is preferred for BaseDocumentObject. Any other non-null object must
-            // be a DocumentObject, or the cast below throws.
-            BaseDocumentObject actualObject = obj as BaseDocumentObject;
+            // ActualTypeName is preferred for a widget (YJv.oJ2). Any other non-null object must
+            // be a stored object (ORGPackageMember), or the cast below throws.
+            YJv.oJ2 actualObject = obj as YJv.oJ2;
             string typeName;
             if (actualObject != null)
                 typeName = actualObject.ActualTypeName;
             else if (obj != null)
-                typeName = ((DocumentObject)obj).TypeName;
+                typeName = ((ORGPackageMember)obj).TypeName;
             else
                 typeName = null;
 
             // The name is split at case changes, so "DynamicPanel" becomes "Dynamic Panel".
-            string rval = typeName == null ? null : typeName.SplitCamelCase();
+            string rval = typeName == null ? null : System.Text.RegularExpressions.Regex.Replace(typeName, "(?<=[a-z])(?=[A-Z])", " ");
 
             if (rval != null)
                 return rval;
@@ -509,7 +509,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // This returns an empty name when no master is set or the master has no info with this
             // id.
-            var info = MasterContainingRaisedEvent?.FindRaisedEventInfo(RaisedEventInfoId);
+            var info = MasterContainingRaisedEvent?.GetRaisedEventById(RaisedEventInfoId);
 
             return (info != null) ? info.Name : string.Empty;
         }
@@ -523,7 +523,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public IEnumerable<IxCase> GetCaseEvents()
         {
-            return IxMap.EnumerateEventCases(this);
+            return IxMap.Y0q5(this);
         }
 
         #endregion

@@ -3,6 +3,7 @@ using Quaratia.Platform;
 using Quaratia.Serialization;
 using Quaratia.UIFramework;
 using System;
+using Quaratia.Localization;
 using System.Collections.Generic;
 
 namespace Quaratia.DocumentModel.Interaction;
@@ -120,11 +121,11 @@ public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 		switch (showType)
 		{
 		case ShowType.None:
-			return Translations.Text(StringTable.Get(31276));
+			return Localizer.Translate(StringTable.Get(31276));
 		case ShowType.Lightbox:
-			return Translations.Text(StringTable.Get(350516));
+			return Localizer.Translate(StringTable.Get(350516));
 		case ShowType.Flyout:
-			return Translations.Text(StringTable.Get(350554));
+			return Localizer.Translate(StringTable.Get(350554));
 		case ShowType.CompressVertical:
 		case ShowType.CompressRight:
 			direction = showType.Vertical() ? StringTable.Get(350616) : StringTable.Get(350588);
@@ -135,15 +136,15 @@ public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 		}
 		if (action == FadeActionType.Show)
 		{
-			return Translations.Text(StringTable.Get(350630) + direction);
+			return Localizer.Translate(StringTable.Get(350630) + direction);
 		}
 		// Show gets one prefix; the enum's zero value gets a second; any other action, such as
 		// toggle, falls to the third.
 		if (action == default(FadeActionType))
 		{
-			return Translations.Text(StringTable.Get(350660) + direction);
+			return Localizer.Translate(StringTable.Get(350660) + direction);
 		}
-		return Translations.Text(StringTable.Get(350690) + direction);
+		return Localizer.Translate(StringTable.Get(350690) + direction);
 	}
 
 	/// <summary>

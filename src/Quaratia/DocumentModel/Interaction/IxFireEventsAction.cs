@@ -8,7 +8,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Properties;
 using Quaratia.Platform;
 using Wintellect.PowerCollections;
-using DiagramObjectPath = global::iygO.AygU;
+using DiagramObjectPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Interaction
             if (Raised) {
                 return false;
             }
-            return X1UK[path].E11Y(path);
+            return pathInfoMap[path].E11Y(path);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace Quaratia.DocumentModel.Interaction
         public bool o11V(DiagramObjectPath path)
         {
             if (!Raised) {
-                return X1UK[path].u11B(path);
+                return pathInfoMap[path].u11B(path);
             }
             return true;
         }
@@ -111,53 +111,53 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public IEnumerable<Guid> d11I(DiagramObjectPath path)
         {
-            if (!X1UK[path].u11B(path)) {
+            if (!pathInfoMap[path].u11B(path)) {
                 return new Guid[0];
             }
-            return X1UK[path].RaisedEvents;
+            return pathInfoMap[path].RaisedEvents;
         }
 
         public IEnumerable<IxEventType> m11y(DiagramObjectPath path)
         {
-            if (!X1UK[path].E11Y(path)) {
+            if (!pathInfoMap[path].E11Y(path)) {
                 return new IxEventType[0];
             }
-            return X1UK[path].FiredEvents;
+            return pathInfoMap[path].FiredEvents;
         }
 
         public IxDiagramObjectPath k111(DiagramObjectPath path)
         {
-            return X1UK[path].r11t(path);
+            return pathInfoMap[path].r11t(path);
         }
 
         public bool g11U(DiagramObjectPath path, Guid caseId)
         {
-            return X1UK[path].RaisedEvents.Contains(caseId);
+            return pathInfoMap[path].RaisedEvents.Contains(caseId);
         }
 
         public bool S11O(DiagramObjectPath path, IxEventType eventType)
         {
-            return X1UK[path].FiredEvents.Contains(eventType);
+            return pathInfoMap[path].FiredEvents.Contains(eventType);
         }
 
         public void M11A(DiagramObjectPath path, Guid caseId)
         {
-            X1UK[path].X113(caseId);
+            pathInfoMap[path].X113(caseId);
         }
 
         public void m11M(DiagramObjectPath path, IxEventType eventType)
         {
-            X1UK[path].z11G(eventType);
+            pathInfoMap[path].z11G(eventType);
         }
 
         public void m11q(DiagramObjectPath path, Guid caseId)
         {
-            X1UK[path].A11E(caseId);
+            pathInfoMap[path].A11E(caseId);
         }
 
         public void O11L(DiagramObjectPath path, IxEventType eventType)
         {
-            X1UK[path].u11w(eventType);
+            pathInfoMap[path].u11w(eventType);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace Quaratia.DocumentModel.Interaction
         public void G11F(IxDiagramObjectPath dop, Guid caseId)
         {
             foreach (var diagramObjectPath in DiagramObjectPaths) {
-                X1UK[diagramObjectPath].K11m(diagramObjectPath, dop, caseId);
+                pathInfoMap[diagramObjectPath].K11m(diagramObjectPath, dop, caseId);
             }
         }
 
@@ -210,14 +210,14 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public void y11s()
         {
-            if (ThisObject == null || !X1UK.Any()) {
+            if (ThisObject == null || !pathInfoMap.Any()) {
                 return;
             }
             var screenshot = ThisObject as Screenshot;
             var diagram = screenshot != null && IxMap.PackageMode ? screenshot.Diagram : null;
-            using (diagram != null ? DiagramObjectPath.LygH(diagram) : null) {
+            using (diagram != null ? DiagramObjectPath.f0J0(diagram) : null) {
                 foreach (var diagramObjectPath in DiagramObjectPaths) {
-                    X1UK[diagramObjectPath].e11d(diagramObjectPath);
+                    pathInfoMap[diagramObjectPath].e11d(diagramObjectPath);
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace Quaratia.DocumentModel.Interaction
         /* ------------------------- OBJECT MODEL ---------------------------- */
         public abstract LinkType CurrentLinkType { get; set; }
 
-        protected IxLinkAction(AxElement a) : base(a)
+        protected IxLinkAction(gzw.qzn a) : base(a)
         {
             Target = new IxTarget(a);
         }
@@ -19,7 +19,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// This overload assigns no target, so Target stays null. TargetText, IsDynamicLink and
         /// IsEmptyLink would throw until one is set.
         /// </summary>
-        protected IxLinkAction(AxElement a, Guid gdp) : base(a, gdp) { }
+        protected IxLinkAction(gzw.qzn a, Guid gdp) : base(a, gdp) { }
 
         /// <summary>
         /// Gets sets the target of the action
@@ -92,7 +92,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         private void InternalUpdateTargetHandler(object sender, EventArgs eventArgs)
         {
-            OnActionUpdated();
+            OnActionChanged();
         }
 
 

@@ -25,17 +25,17 @@ public class IxLinkWindowAction : IxLinkAction
     /// Always creates a popup, even for non-popup types, so Popup is never null after this
     /// constructor.
     /// </summary>
-    public IxLinkWindowAction(Page page, LinkType linkType)
+    public IxLinkWindowAction(gzw.qzn page, LinkType linkType)
         : base(page)
     {
         CurrentLinkType = linkType;
         Popup = new IxPopup(Vmsi());
     }
 
-    public IxLinkWindowAction(Page page, Guid id, LinkType linkType)
+    public IxLinkWindowAction(gzw.qzn page, Guid id, LinkType linkType)
         : base(page, id)
     {
-        // Suppresses the lastLinkType update and q1xK call while restoring a saved link type;
+        // Suppresses the lastLinkType update and OnActionChanged call while restoring a saved link type;
         // Popup stays null here unless the type is Popup.
         isLoading = true;
         CurrentLinkType = linkType;
@@ -96,13 +96,13 @@ public class IxLinkWindowAction : IxLinkAction
                 if (!isLoading)
                 {
                     lastLinkType = CurrentLinkType;
-                    q1xK();
+                    OnActionChanged();
                 }
             }
         }
     }
 
-    public override (string, string, string) OLP7(Guid id)
+    public override (string, string, string) GenerateDisplayInfo(Guid id)
     {
         string text = TargetText;
         // Quotes the target text only when WVXv accepts it; a "-" separated window label is

@@ -1,6 +1,7 @@
 #region
 
 using System;
+using WidgetPath = global::CF6.oFZ;
 using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.Core.Interfaces;
@@ -63,7 +64,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        protected override string ToSummary( KeyValuePair<IxTarget, MoveWidgetInfo> pair )
+        protected override string ToSummary( KeyValuePair<WidgetPath, MoveWidgetInfo> pair )
         {
             return pair.Key.GetElementName() + StringResources.Get(3272) + pair.Value.GetInfoText( null );
         }
@@ -73,7 +74,7 @@ namespace Quaratia.DocumentModel.Interaction
             get { return StringResources.Get(4708); }
         }
 
-        protected override MoveWidgetInfo Create( IxTarget target )
+        protected override MoveWidgetInfo Create( WidgetPath target )
         {
             IxEventType? eventType = null;
             var behavior = MoveBehavior.None;
@@ -95,44 +96,44 @@ namespace Quaratia.DocumentModel.Interaction
         /// The per-target accessors index InfoMap directly, so the target must already have an
         /// entry.
         /// </summary>
-        public string XValueText(IxTarget target) { return InfoMap[target].XValueText; }
-        public StringLiteral XValue( IxTarget target ) { return InfoMap[target].XValue; }
+        public string XValueText(WidgetPath target) { return InfoMap[target].XValueText; }
+        public StringLiteral XValue( WidgetPath target ) { return InfoMap[target].XValue; }
 
-        public string YValueText(IxTarget target) { return InfoMap[target].YValueText; }
-        public StringLiteral YValue( IxTarget target ) { return InfoMap[target].YValue; }
+        public string YValueText(WidgetPath target) { return InfoMap[target].YValueText; }
+        public StringLiteral YValue( WidgetPath target ) { return InfoMap[target].YValue; }
 
-        public Scope GetXValueScope( IxTarget target ) { return InfoMap[target].XValue.Scope;}
-        public Scope GetYValueScope( IxTarget target ) { return InfoMap[target].YValue.Scope; }
+        public Scope GetXValueScope( WidgetPath target ) { return InfoMap[target].XValue.Scope;}
+        public Scope GetYValueScope( WidgetPath target ) { return InfoMap[target].YValue.Scope; }
 
-        public MoveBehavior GetMoveType( IxTarget target ) { return InfoMap[target].MoveType; }
-        public AnimationEasing GetAnimationEasing( IxTarget target ) { return InfoMap[target].Easing; }
-        public double GetDuration( IxTarget target ) { return InfoMap[target].Duration; }
-        public MoveTrajectory GetMoveTrajectory( IxTarget target ) { return InfoMap[target].Trajectory; }
-        public Expr GetBoundaryCondition( IxTarget target ) { return InfoMap[target].BoundaryCondition; }
+        public MoveBehavior GetMoveType( WidgetPath target ) { return InfoMap[target].MoveType; }
+        public AnimationEasing GetAnimationEasing( WidgetPath target ) { return InfoMap[target].Easing; }
+        public double GetDuration( WidgetPath target ) { return InfoMap[target].Duration; }
+        public MoveTrajectory GetMoveTrajectory( WidgetPath target ) { return InfoMap[target].Trajectory; }
+        public Expr GetBoundaryCondition( WidgetPath target ) { return InfoMap[target].BoundaryCondition; }
 
-        public void SetXValue( IxTarget target, string text, Scope scope )
+        public void SetXValue( WidgetPath target, string text, Scope scope )
         {
             // The X value is rebuilt from the text and scope together with the target's data
             // context, so the context follows the target it is set on.
             InfoMap[target].XValue = new StringLiteral( GetRootPath(), text, scope, DataSet, GetDataContext( target ) );
         }
 
-        public void SetYValue( IxTarget target, string text, Scope scope )
+        public void SetYValue( WidgetPath target, string text, Scope scope )
         {
             InfoMap[target].YValue = new StringLiteral( GetRootPath(), text, scope, DataSet, GetDataContext( target ) );
         }
 
-        public void SetMoveType( IxTarget target, MoveBehavior type )
+        public void SetMoveType( WidgetPath target, MoveBehavior type )
         {
             InfoMap[target].MoveType = type;
         }
 
-        public void SetAnimationEasing( IxTarget target, AnimationEasing easing )
+        public void SetAnimationEasing( WidgetPath target, AnimationEasing easing )
         {
             InfoMap[target].Easing = easing;
         }
 
-        public void SetDuration( IxTarget target, double milliseconds )
+        public void SetDuration( WidgetPath target, double milliseconds )
         {
             // The duration is checked before it is stored, so a value CheckMillisecond rejects
             // never reaches the info map.
@@ -140,12 +141,12 @@ namespace Quaratia.DocumentModel.Interaction
             InfoMap[target].Duration = milliseconds;
         }
 
-        public void SetMoveTrajectory( IxTarget target, MoveTrajectory trajectory )
+        public void SetMoveTrajectory( WidgetPath target, MoveTrajectory trajectory )
         {
             InfoMap[target].Trajectory = trajectory;
         }
 
-        public void SetBoundaryCondition( IxTarget target, Expr boundaryCondition )
+        public void SetBoundaryCondition( WidgetPath target, Expr boundaryCondition )
         {
             InfoMap[target].BoundaryCondition = boundaryCondition;
         }
@@ -160,7 +161,7 @@ namespace Quaratia.DocumentModel.Interaction
             return StringResources.Get(352284);
         }
 
-        public override void MergeContent( IxTarget from, IxTarget to )
+        public override void MergeContent( WidgetPath from, WidgetPath to )
         {
             base.MergeContent( from, to );
 

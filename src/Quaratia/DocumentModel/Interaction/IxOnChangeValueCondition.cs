@@ -77,11 +77,11 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 		}
 
-		public IxOnChangeValueCondition(GOad globalVars) : base(globalVars)
+		public IxOnChangeValueCondition(gzw.qzn globalVars) : base(globalVars)
 		{
 		}
 
-		public IxOnChangeValueCondition(GOad globalVars, Guid interactionId) : base(globalVars, interactionId)
+		public IxOnChangeValueCondition(gzw.qzn globalVars, Guid interactionId) : base(globalVars, interactionId)
 		{
 		}
 

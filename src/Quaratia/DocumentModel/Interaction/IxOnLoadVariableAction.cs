@@ -65,12 +65,12 @@ namespace Quaratia.DocumentModel.Interaction
 		/// <summary>
 		/// The value starts empty rather than null in both constructors.
 		/// </summary>
-		public IxOnLoadVariableAction(GOad globalVars) : base(globalVars)
+		public IxOnLoadVariableAction(gzw.qzn globalVars) : base(globalVars)
 		{
 			this.stringValue = "";
 		}
 
-		public IxOnLoadVariableAction(GOad globalVars, Guid interactionId) : base(globalVars, interactionId)
+		public IxOnLoadVariableAction(gzw.qzn globalVars, Guid interactionId) : base(globalVars, interactionId)
 		{
 			this.stringValue = "";
 		}

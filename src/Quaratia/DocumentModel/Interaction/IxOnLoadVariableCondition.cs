@@ -10,11 +10,11 @@ namespace Quaratia.DocumentModel.Interaction
     {
         string stringValue;
 
-        public IxOnLoadVariableCondition(DomainModel parentModel) : base(parentModel)
+        public IxOnLoadVariableCondition(gzw.qzn parentModel) : base(parentModel)
         {
         }
 
-        public IxOnLoadVariableCondition(DomainModel parentModel, Guid id) : base(parentModel, id)
+        public IxOnLoadVariableCondition(gzw.qzn parentModel, Guid id) : base(parentModel, id)
         {
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Net;
-using Quaratia.UIElements.Util;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -11,11 +10,11 @@ namespace Quaratia.DocumentModel.Interaction
     {
         string actionDescription;
 
-        public IxOtherAction(DomainModel parentModel) : base(parentModel)
+        public IxOtherAction(gzw.qzn parentModel) : base(parentModel)
         {
         }
 
-        public IxOtherAction(DomainModel parentModel, Guid id) : base(parentModel, id)
+        public IxOtherAction(gzw.qzn parentModel, Guid id) : base(parentModel, id)
         {
         }
 
@@ -29,7 +28,7 @@ namespace Quaratia.DocumentModel.Interaction
                 if (ActionDescription != value)
                 {
                     actionDescription = value;
-                    OnModelChanged();
+                    OnActionChanged();
                 }
             }
         }
@@ -45,7 +44,7 @@ namespace Quaratia.DocumentModel.Interaction
             get { return UILocalization.ActionRuleText(UILocalization.IxAction_OtherAction, ActionDescriptionText); }
         }
 
-        public override ValueTuple<string, string, string> GetHtmlStrings(Guid viewId)
+        public override ValueTuple<string, string, string> GenerateDisplayInfo(Guid viewId)
         {
             // Text is HTML-encoded before going into markup; href "#" with return false keeps the
             // exported link from navigating. The middle string is always empty.

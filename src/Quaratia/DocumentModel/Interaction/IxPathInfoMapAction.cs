@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Core;
 using ModelObject = global::pxsC.gxsT;
+using AxPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -21,13 +22,13 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // The map uses the path comparer, so lookups by different AxPath instances of the same
             // path hit the same entry.
-            pathInfoMap = new Dictionary<AxPath, T>(AxPath.PathEqulityComparer());
+            pathInfoMap = new Dictionary<AxPath, T>(AxPath.s0Jq());
             Durations = durations;
         }
 
         protected IxPathInfoMapAction(AdaptivePage page, System.Guid guid) : base(page, guid)
         {
-            pathInfoMap = new Dictionary<AxPath, T>(AxPath.PathEqulityComparer());
+            pathInfoMap = new Dictionary<AxPath, T>(AxPath.s0Jq());
         }
 
         /// <summary>
@@ -54,7 +55,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // Only the first owner placeholder path is replaced with the owner's real path, and
             // this happens before the base class populates from pending data.
-            var path = DiagramObjectPaths.FirstOrDefault(p => p.IsOwnerPlaceholder());
+            var path = DiagramObjectPaths.FirstOrDefault(p => p.f0Jl());
             if (path != null)
                 ReplacePath(path, AxPath.FromId(GetOwnerId()));
 

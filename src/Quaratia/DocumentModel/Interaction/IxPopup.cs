@@ -1,9 +1,5 @@
 using System;
-using Quaratia.DocumentModel.Attributes;
-using Quaratia.DocumentModel.Serialization;
 using Quaratia.Platform;
-using Quaratia.Web.Publishing;
-using Quaratia.DocumentModel.Publishing;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -11,7 +7,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// Settings for a popup browser window: its position and size, and which bars and features it
     /// shows.
     /// </summary>
-    public class IxPopup : Quaratia.DocumentModel.RootModelObject
+    public class IxPopup : global::pxsC.gxsT
     {
         public override string TypeName
         {
@@ -22,8 +18,13 @@ namespace Quaratia.DocumentModel.Interaction
         /// The constructor assigns every property, so an instance built here never relies on the
         /// field initializers; note that it sets centering to true while the field starts false.
         /// </summary>
-        public IxPopup(Quaratia.DocumentModel.CloningOptions options, Guid id)
-            : base(options, id)
+        public IxPopup(gzw.qzn owner)
+            : this(owner, Guid.NewGuid())
+        {
+        }
+
+        public IxPopup(gzw.qzn owner, Guid id)
+            : base(owner, id)
         {
             // Set defaults
             PopupTop = 100;

@@ -1,9 +1,4 @@
 using System;
-using Quaratia.DocumentModel.Attributes;
-using Quaratia.DocumentModel.Serialization;
-using Quaratia.DocumentModel.Refactoring;
-using Quaratia.Web.Publishing;
-using Quaratia.DocumentModel.Publishing;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -11,7 +6,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// A named event that can be raised, with its own identifier kept apart from the model object
     /// id.
     /// </summary>
-    public class IxRaisedEventInfo : Quaratia.DocumentModel.RootModelObject
+    public class IxRaisedEventInfo : global::pxsC.gxsT
     {
         public override string TypeName
         {
@@ -42,7 +37,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// Creates a new event with a fresh RaisedEventInfoId, so two events with the same name
         /// still get different identifiers.
         /// </summary>
-        public IxRaisedEventInfo(Quaratia.DocumentModel.CloningOptions options, string name)
+        public IxRaisedEventInfo(gzw.qzn options, string name)
             : base(options)
         {
             Name = name;
@@ -53,7 +48,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// This constructor sets neither Name nor RaisedEventInfoId, so both keep their defaults
         /// until assigned.
         /// </summary>
-        public IxRaisedEventInfo(Quaratia.DocumentModel.CloningOptions options, Guid id)
+        public IxRaisedEventInfo(gzw.qzn options, Guid id)
             : base(options, id)
         {
         }

@@ -5,7 +5,7 @@ using Quaratia.DocumentModel.Attributes;
 using Quaratia.DocumentModel.Publishing;
 using Quaratia.Platform;
 using Quaratia.Web.Publishing;
-using DiagramObjectPath = global::iygO.AygU;
+using DiagramObjectPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -13,7 +13,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// Generic base for repeater actions that map path info; it limits selection to repeaters the
     /// same way the non-generic base does.
     /// </summary>
-    public abstract class IxRepeaterAction<T> : IxPathInfoMapAction<T> where T : Quaratia.DocumentModel.ActionInfo
+    public abstract class IxRepeaterAction<T> : IxPathInfoMapAction<T> where T : ActionInfo
     {
         /// <summary>
         /// One shared array serves as the path filter for every instance, which is why it must

@@ -5,7 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DiagramObjectPath = global::iygO.AygU;
+using DiagramObjectPath = global::CF6.oFZ;
 namespace Quaratia.DocumentModel.Interaction
 {
     public class IxSetFocusOnWidgetAction : IxDiagramObjectPathsAction

@@ -3,7 +3,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext;
 using System;
 using System.Collections.Generic;
-using DiagramObjectPath = global::iygO.AygU;
+using DiagramObjectPath = global::CF6.oFZ;
 namespace Quaratia.DocumentModel.Interaction
 {
     public class IxSetImageAction : IxPathInfoMapAction<SetImageStatesInfo>

@@ -1,4 +1,5 @@
 using System;
+using Quaratia.Localization;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Quaratia.Platform;
@@ -65,9 +66,9 @@ namespace Quaratia.DocumentModel.Interaction
         protected override string ActionManyText(ObjectPath p) { return p >= QuaratiaRP.SchemaVersion.EightShape ? lLQ0.ELQe.ULf1(356284) : lLQ0.ELQe.ULf1(356250); }
         public override string TypeName { get { return lLQ0.ELQe.ULf1(58554); } }
         private static readonly string[] filter = new string[] { lLQ0.ELQe.ULf1(15792), lLQ0.ELQe.ULf1(15726), lLQ0.ELQe.ULf1(15220), lLQ0.ELQe.ULf1(15852), lLQ0.ELQe.ULf1(15608), lLQ0.ELQe.ULf1(15666), lLQ0.ELQe.ULf1(16776), lLQ0.ELQe.ULf1(16894), lLQ0.ELQe.ULf1(15342), lLQ0.ELQe.ULf1(16710), lLQ0.ELQe.ULf1(15540), lLQ0.ELQe.ULf1(17240), lLQ0.ELQe.ULf1(15414) };
-        private static readonly string defaultInfoText = Translations.Translate(lLQ0.ELQe.ULf1(356314));
-        private static readonly string trueKey = Translations.Translate(lLQ0.ELQe.ULf1(356384));
-        private static readonly string falseKey = Translations.Translate(lLQ0.ELQe.ULf1(356440));
+        private static readonly string defaultInfoText = Localizer.Translate(lLQ0.ELQe.ULf1(356314));
+        private static readonly string trueKey = Localizer.Translate(lLQ0.ELQe.ULf1(356384));
+        private static readonly string falseKey = Localizer.Translate(lLQ0.ELQe.ULf1(356440));
 
         protected override void InitializeWithoutSources()
         {
@@ -88,7 +89,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override string GetString(PathNode path = null)
         {
-            return BringToFront ? Translations.Translate(lLQ0.ELQe.ULf1(356510)) : Translations.Translate(lLQ0.ELQe.ULf1(356490));
+            return BringToFront ? Localizer.Translate(lLQ0.ELQe.ULf1(356510)) : Localizer.Translate(lLQ0.ELQe.ULf1(356490));
         }
 
         public override string AppendToString(string text, PathNode path)

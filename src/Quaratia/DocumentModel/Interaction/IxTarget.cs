@@ -1,8 +1,8 @@
 #nullable disable
 using System;
+using Quaratia.Localization;
 using System.Collections;
 using System.Collections.Generic;
-using Quaratia.DocumentModel.Data.Query;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Resources;
 using Newtonsoft.Json;
@@ -17,17 +17,17 @@ public class IxTarget : Element
     /// </summary>
     private IxTargetType _targetType = IxTargetType.Page;
     private Guid _targetPagePackageId;
-    private readonly Event _TargetUpdated = new Event();
+    private readonly rVz.qVm _TargetUpdated = new rVz.qVm();
     private bool _TargetUpdatedSuspended;
     private bool _TargetUpdatedSuspendedRequested;
 
-    public IxTarget(Document doc)
+    public IxTarget(gzw.qzn doc)
       : base(doc)
     {
       this.LinkLiteral = new StringLiteral(doc, "");
     }
 
-    public IxTarget(Document doc, Guid id)
+    public IxTarget(gzw.qzn doc, Guid id)
       : base(doc, id)
     {
     }
@@ -103,9 +103,9 @@ public class IxTarget : Element
           case IxTargetType.Page:
             return this.PageHyperlinkDisplay();
           case IxTargetType.ReloadPage:
-            return Translations.Current.Translate("linktargettype.ind");
+            return Localizer.Translate("linktargettype.ind");
           case IxTargetType.BackUrl:
-            return Translations.Current.Translate("linktargettype.ibi");
+            return Localizer.Translate("linktargettype.ibi");
           default:
             return "";
         }
@@ -168,23 +168,23 @@ public class IxTarget : Element
     /// </summary>
     public IDisposable SuspendUpdates()
     {
-      return SuspendHolder.Create(new Action<bool>(this.SetUpdateSuspended), this.TargetUpdatedSuspended);
+      return RUk.lUN.kTWc(this.SetUpdateSuspended, this.TargetUpdatedSuspended);
     }
 
     private string PageHyperlinkDisplay()
     {
       // A page is shown only when it is found, has a name and is still contained in the document;
       // otherwise the text is empty.
-      Page page = this._Document.GetPage(this.TargetPagePackageId);
+      vzf.wzO page = this.uCEn().Wm04(this.TargetPagePackageId);
       if (page == null)
       {
         return "";
       }
       else
       {
-        if (string.IsNullOrEmpty(page.Name))
+        if (string.IsNullOrEmpty(page.rmhH()))
           return "";
-        return this._Document.ContainsPage(this.TargetPagePackageId) ? page.Name : "";
+        return this.uCEn().Jm0O(this.TargetPagePackageId) ? page.rmhH() : "";
       }
     }
 
@@ -202,8 +202,8 @@ public class IxTarget : Element
     {
       if (this.TargetType == IxTargetType.Page)
       {
-        Page page = this._Document.GetPage(this.TargetPagePackageId);
-        if (page == null || string.IsNullOrEmpty(page.Name) || !this._Document.ContainsPage(this.TargetPagePackageId))
+        vzf.wzO page = this.uCEn().Wm04(this.TargetPagePackageId);
+        if (page == null || string.IsNullOrEmpty(page.rmhH()) || !this.uCEn().Jm0O(this.TargetPagePackageId))
           return quoted ? IxTarget.QuoteShortDescriptionString((object) "") : "";
         // The full name comes from the caller's table; a missing key gives null, which appears as
         // empty text.
@@ -236,9 +236,9 @@ public class IxTarget : Element
         case IxTargetType.Page:
           return this.PageHyperlinkDisplay();
         case IxTargetType.ReloadPage:
-          return Translations.Current.Translate("this.page");
+          return Localizer.Translate("this.page");
         case IxTargetType.BackUrl:
-          return Translations.Current.Translate("navigate.back");
+          return Localizer.Translate("navigate.back");
         default:
           return "";
       }

@@ -4,7 +4,6 @@ using AIVB;
 using c17M;
 using cOam;
 using dLvA;
-using Quaratia.DocumentModel.Interaction.Predefined;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -12,11 +11,11 @@ namespace Quaratia.DocumentModel.Interaction
     {
         private int waitTime = 1000;
 
-        public IxWaitAction(GOad a) : base(a)
+        public IxWaitAction(gzw.qzn a) : base(a)
         {
         }
 
-        public IxWaitAction(GOad a, Guid b) : base(a, b)
+        public IxWaitAction(gzw.qzn a, Guid b) : base(a, b)
         {
         }
         
@@ -42,7 +41,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override string TypeName => "Wait";
 
-        public override (string result, string edgeTitle, string edgeNote) OLP7(Guid a)
+        public override (string, string, string) GenerateDisplayInfo(Guid a)
         {
 			// Edge title is always empty; the note is the action's Description.
 			return ("Wait " + WaitTimeText + " millisecond(s)", "", Description);

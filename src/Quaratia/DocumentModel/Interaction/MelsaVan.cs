@@ -3,11 +3,11 @@ namespace Quaratia.DocumentModel.Interaction {
         private Quaratia.DocumentModel.Expressions.Block action;
         private eI6b.FI6j pendingThisObject;
 
-        public IxExprAction(cOam.GOad owner) : base(owner) {
+        public IxExprAction(gzw.qzn owner) : base(owner) {
             action = new Quaratia.DocumentModel.Expressions.Block(owner);
         }
 
-        public IxExprAction(cOam.GOad owner, System.Guid id) : base(owner, id) {
+        public IxExprAction(gzw.qzn owner, System.Guid id) : base(owner, id) {
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Quaratia.DocumentModel.Interaction {
                     continue;
                 }
                 if (!call.K1Yl(typeName)) {
-                    xLPa(GetTarget(call), iygO.AygU.dygL(Vmsi()));
+                    xLPa(GetTarget(call), CF6.oFZ.e0Bz(Vmsi()));
                 }
             }
         }
@@ -59,12 +59,12 @@ namespace Quaratia.DocumentModel.Interaction {
                 return action;
             }
 
-            // q1xK runs only when a different block is assigned, so setting the same block again
+            // OnActionChanged runs only when a different block is assigned, so setting the same block again
             // raises nothing.
             set {
                 if (action != value) {
                     action = value;
-                    q1xK();
+                    OnActionChanged();
                 }
             }
         }

@@ -1,5 +1,6 @@
 #nullable disable
 using System;
+using Quaratia.Localization;
 using System.Globalization;
 using Quaratia.DocumentModel.Data.Query;
 using Quaratia.DocumentModel.Expressions;
@@ -43,12 +44,12 @@ public class SetWidgetSizeInfo : ActionInfo
     {
       string width = this.Width.RawValue;
       if (string.IsNullOrWhiteSpace(width))
-        width = Translations.Current.Translate("width");
+        width = Localizer.Translate("width");
       string height = this.Height.RawValue;
       if (string.IsNullOrWhiteSpace(height))
-        height = Translations.Current.Translate("height");
+        height = Localizer.Translate("height");
       string description = $"{width} x {height}";
-      description = description + " " + Translations.Current.Translate("anchor2") + this.Anchor.Description();
+      description = description + " " + Localizer.Translate("anchor2") + this.Anchor.Description();
       // Timing is shown only with an easing; with AnimationEasing.None the duration is left out
       // even when it is nonzero.
       if (this.Easing != AnimationEasing.None)
@@ -60,10 +61,10 @@ public class SetWidgetSizeInfo : ActionInfo
     {
       string value = this.Width.RawValue;
       if (string.IsNullOrWhiteSpace(value))
-        value = Translations.Current.Translate("width");
+        value = Localizer.Translate("width");
       string height = this.Height.RawValue;
       if (string.IsNullOrWhiteSpace(height))
-        height = Translations.Current.Translate("height");
+        height = Localizer.Translate("height");
       // The result ends with a trailing space, e.g. itemText "Box" with 100 by 50 gives "Box 100 x
       // 50 ".
       return itemText + " " + string.Format("{0} x {1} ", (object) value, (object) height);
@@ -76,7 +77,7 @@ public class SetWidgetSizeInfo : ActionInfo
     {
       string description = "";
       if (this.Anchor != "TopLeft")
-        description = description + Translations.Current.Translate("anchor") + $" {this.Anchor.Description()} ";
+        description = description + Localizer.Translate("anchor") + $" {this.Anchor.Description()} ";
       if (this.Easing != AnimationEasing.None)
         description = description + string.Format("({0}, {1})ms", (object) this.Easing.Description(), (object) this.Duration);
       return description;

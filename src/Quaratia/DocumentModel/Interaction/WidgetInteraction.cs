@@ -10,20 +10,20 @@ namespace Quaratia.DocumentModel.Interaction
     /// </summary>
     public class WidgetInteraction : ModelObject
     {
-        public WidgetInteraction(AnonContext context) : base(context)
+        public WidgetInteraction(gzw.qzn context) : base(context)
         {
             Events = new List<IxEvent>();
             Cases = new List<IxCase>();
             Actions = new List<IxAction>();
         }
 
-        public WidgetInteraction(AnonContext context, Guid id) : base(context, id)
+        public WidgetInteraction(gzw.qzn context, Guid id) : base(context, id)
         {
         }
 
         public override string TypeName => Strings.WidgetInteraction_TypeName;
 
-        public Event OnLoadEvent { get; set; }
+        public IxEvent OnLoadEvent { get; set; }
         public List<IxEvent> Events { get; set; }
         public List<IxCase> Cases { get; set; }
         public List<IxAction> Actions { get; set; }
