@@ -134,10 +134,10 @@ namespace CurveIntervals {
                 return new List<global::PathGeometry.PathSegment>();
             }
 
-            OffsetEdge.wA0J(OffsetEdge, 1);
+            OffsetEdge.BuildSegmentRows(OffsetEdge, 1);
             nA0X.BA0W edgeCurve = (nA0X.BA0W)Curve;
-            CARt.FARw.eAR0(OffsetEdge, offset, 0, edgeCurve.yAWg == 1);
-            return OffsetEdge.CA0K(false, 0);
+            CARt.FARw.eAR0(OffsetEdge, offset, 0, edgeCurve.side == 1);
+            return OffsetEdge.CollectSegments(false, 0);
         }
 
         /// <summary>

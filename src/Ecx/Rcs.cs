@@ -8,15 +8,15 @@ namespace Ecx
 {
     public static partial class Rcs
     {
-        public static readonly string DefaultBorderColor;
-        public static readonly string EmptyValue;
-        public static readonly string ActionName;
-        public static readonly string IconSuffix;
-        public static readonly string ArrowStyleName;
-        public static readonly string ExpressionPrefix;
-        public static readonly IxStyleState[] AlternateStyleStates;
-        public static bool IsEnabled;
-        private static readonly Regex IdPattern;
+        public static readonly string a0n1;
+        public static readonly string k0nK;
+        public static readonly string N0nQ;
+        public static readonly string K0nG;
+        public static readonly string L0nE;
+        public static readonly string i0nI;
+        public static readonly IxStyleState[] S0nl;
+        public static bool x0nb;
+        private static readonly Regex g0nC;
         private static bool IsInitialized;
 
         public static string AddIdSuffix(object a) { return (string)a + wxDc.FxDB.bJku(321976); }
@@ -272,7 +272,7 @@ namespace Ecx
                 b2.k0es().M02o(id, location, 0, a2.Opacity, ad, IxStyleState.Normal, null);
                 // Each alternate state is written for both the icon and the button, leaving out
                 // the state used for comments and markup hover.
-                foreach (var state in Wgh.zgc.bTuF<IxStyleState>(AlternateStyleStates, x => x != a2.CommentsAndMarkupHoverStyle))
+                foreach (var state in Wgh.zgc.bTuF<IxStyleState>(S0nl, x => x != a2.CommentsAndMarkupHoverStyle))
                 {
                     using (a2.O0MG(state, currentAdaptive, true, false))
                     {

@@ -47,7 +47,7 @@ namespace EdgeOverlaps {
         }
 
         private static void MarkIfContained(object edge, double start, object overlap, double end) {
-            if (((nA0X.BA0W)edge).mA05(start, end)) {
+            if (((nA0X.BA0W)edge).IsNearNeighbourPart(start, end)) {
                 ((EdgeOverlap)overlap).Visited = true;
             }
         }

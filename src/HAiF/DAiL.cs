@@ -677,13 +677,13 @@ namespace HAiF
         }
 
         /// <summary>
-        /// Point at lengthW along the segments from cA0u(0), with vec scaled to unit length.
+        /// Point at lengthW along the segments from SegmentRowsAt(0), with vec scaled to unit length.
         /// </summary>
         protected static global::Quaratia.Geometry.Vector2D CAin(
             object arrow, double lengthW, out global::Quaratia.Geometry.Vector2D vec)
         {
             global::Quaratia.Geometry.Vector2D point = SAi0(
-                ((nA0X.BA0W)arrow).cA0u(0).Select<CARt.FARw, global::PathGeometry.PathSegment>(x => x.jA6x),
+                ((nA0X.BA0W)arrow).SegmentRowsAt(0).Select<CARt.FARw, global::PathGeometry.PathSegment>(x => x.jA6x),
                 lengthW, out vec, out global::PathGeometry.PathSegment segment);
 
             double len = vec.Length();
@@ -754,12 +754,12 @@ namespace HAiF
         }
 
         /// <summary>
-        /// Like CAin but over VA0S(0). The direction is negated as well as normalised.
+        /// Like CAin but over MarginRowsAt(0). The direction is negated as well as normalised.
         /// </summary>
         protected static global::Quaratia.Geometry.Vector2D vAiW(object pnt_, double val_, out global::Quaratia.Geometry.Vector2D pnt2_)
         {
             global::Quaratia.Geometry.Vector2D point = SAi0(
-                ((nA0X.BA0W)pnt_).VA0S(0).Select<CARt.FARw, global::PathGeometry.PathSegment>(x => x.jA6x),
+                ((nA0X.BA0W)pnt_).MarginRowsAt(0).Select<CARt.FARw, global::PathGeometry.PathSegment>(x => x.jA6x),
                 val_, out pnt2_, out global::PathGeometry.PathSegment segment);
 
             pnt2_ = -pnt2_ / pnt2_.Length();

@@ -145,17 +145,17 @@ namespace IAb7 {
         }
 
         /// <summary>
-        /// Replaces path.pAWy with a single circle of the given diameter, centred half a diameter
+        /// Replaces path.attachments with a single circle of the given diameter, centred half a diameter
         /// in. It then returns the first outline that eA6s produces, or an empty list.
         /// </summary>
         private List<cAJU> getOpenCirclePath(BA0W path, double diameter)
         {
             aA6r circle;
             double intersectionStreched;
-            circle = aA6r.PA6c(0, 0d, diameter, path.eAWN, diameter / 2d, out intersectionStreched);
+            circle = aA6r.PA6c(0, 0d, diameter, path.marginRows, diameter / 2d, out intersectionStreched);
 
-            // This overwrites any existing pAWy on the path passed in.
-            path.pAWy = new List<aA6r> { circle };
+            // This overwrites any existing attachments on the path passed in.
+            path.attachments = new List<aA6r> { circle };
 
             List<List<cAJU>> list;
 
@@ -174,11 +174,11 @@ namespace IAb7 {
             BA0W path = (BA0W)obj;
             aA6r circle;
             double intersectionStreched;
-            // Uses NAWc and the FA6V form of the circle, where the start side uses eAWN and the
+            // Uses segmentRows and the FA6V form of the circle, where the start side uses marginRows and the
             // circle as built.
-            circle = aA6r.PA6c(0, 0d, diameter, path.NAWc, diameter / 2d, out intersectionStreched);
+            circle = aA6r.PA6c(0, 0d, diameter, path.segmentRows, diameter / 2d, out intersectionStreched);
 
-            path.pAWy = new List<aA6r> { circle.FA6V() };
+            path.attachments = new List<aA6r> { circle.FA6V() };
 
             List<List<cAJU>> list;
 
@@ -193,7 +193,7 @@ namespace IAb7 {
         }
 
         /// <summary>
-        /// DAb6 and EAbP run the same steps but swap which of VA0S and cA0u feeds the forward pass
+        /// DAb6 and EAbP run the same steps but swap which of MarginRowsAt and SegmentRowsAt feeds the forward pass
         /// and which feeds the backward pass.
         /// </summary>
         protected void DAb6(BA0W path, double length)
@@ -204,7 +204,7 @@ namespace IAb7 {
             segment = null;
             curve = null;
 
-            IEnumerable<FARw> forwardSegments = path.VA0S(0);
+            IEnumerable<FARw> forwardSegments = path.MarginRowsAt(0);
             // The forward pass cuts at the found point. If no point lies within the given length,
             // every segment in that set is cleared.
             dAPE point = findPointFromStart(length, ref curve, ref segment, ref forwardSegments);
@@ -217,7 +217,7 @@ namespace IAb7 {
                 ptsToNull(forwardSegments);
             }
 
-            List<FARw> backwardSegments = path.cA0u(0).ToList<FARw>();
+            List<FARw> backwardSegments = path.SegmentRowsAt(0).ToList<FARw>();
             point = findPointFromEnd(length, ref curve, ref segment, ref backwardSegments);
             if (point.IsZero)
             {
@@ -235,7 +235,7 @@ namespace IAb7 {
             segment = null;
             curve = null;
 
-            IEnumerable<FARw> forwardSegments = path.cA0u(0);
+            IEnumerable<FARw> forwardSegments = path.SegmentRowsAt(0);
             dAPE point = findPointFromStart(length, ref curve, ref segment, ref forwardSegments);
             if (!point.IsZero)
             {
@@ -246,7 +246,7 @@ namespace IAb7 {
                 ptsToNull(forwardSegments);
             }
 
-            List<FARw> backwardSegments = path.VA0S(0).ToList<FARw>();
+            List<FARw> backwardSegments = path.MarginRowsAt(0).ToList<FARw>();
             point = findPointFromEnd(length, ref curve, ref segment, ref backwardSegments);
             if (point.IsZero)
             {

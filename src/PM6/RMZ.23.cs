@@ -257,7 +257,7 @@ namespace PM6
 			{
 				// A new batch is opened only when startBatch is set and the existing one cannot be
 				// reused; otherwise the move joins the current batch.
-				if (startBatch && (DvI.Yv1.Iv1Z() || !DvI.Yv1.CvK0 || this.yyh2 == null || !this.yyh2.MvyU))
+				if (startBatch && (DvI.Yv1.Iv1Z() || !DvI.Yv1.CvK0 || this.yyh2 == null || !this.yyh2.IsCurrentState))
 				{
 					this.yyh2 = new ch9.ConnectorStateEdit(move.objects, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.GetActiveDiagram().DiagramObjects)));
 					this.MoveWithConnectors(ref move);
@@ -275,7 +275,7 @@ namespace PM6
 				Client.kRF();
 				if (reportMove)
 				{
-					this.BM6x(this.yyh2.evtn, Quaratia.Platform.GeometryEditType.Move);
+					this.BM6x(this.yyh2.ObjectIds, Quaratia.Platform.GeometryEditType.Move);
 				}
 				Controller.iWDQ(new uv8.Tvu<Quaratia.Constants.PName>(new[] { Quaratia.Constants.PName.LOCATION }));
 			}

@@ -457,5 +457,31 @@ namespace QJL
                 VxDz.txDm.oWct5B();
             }
         }
+
+        /// <summary>
+        /// The shared lambdas of the writers (build B writes them inline): null items and
+        /// sub-expressions are dropped, events go out by their JSON names.
+        /// </summary>
+        private sealed class ahn
+        {
+            public static readonly uJj.ahn hvv = new uJj.ahn();
+
+            public static YgM.igb<Quaratia.DocumentModel.Expressions.Expr, bool> hwi;
+
+            public static YgM.igb<Quaratia.DocumentModel.Expressions.Expr, bool> hwj;
+
+            public ahn()
+            {
+                VxDz.txDm.oWct5B();
+            }
+
+            internal Quaratia.Constants.PName hwn(dxd7.PropertyValue x) => x.Name;
+
+            internal string hwu(Quaratia.Constants.IxEventType x) => uJj.FTp0(x);
+
+            internal bool hwv(Quaratia.DocumentModel.Expressions.Expr x) => x != null;
+
+            internal bool hww(Quaratia.DocumentModel.Expressions.Expr x) => x != null;
+        }
     }
 }

@@ -148,10 +148,10 @@ namespace QMVN
                while (pointEnumerator.MoveNext())
                {
                   nA0X.BA0W segment = pointEnumerator.Current;
-                  // Each segment is processed with itself and 1 before its eAWN points are read.
-                  segment.wA0J(segment, 1);
+                  // Each segment is processed with itself and 1 before its marginRows points are read.
+                  segment.BuildSegmentRows(segment, 1);
                   oMVg.bvb.nzf ??= new LVaf.gVah<CARt.FARw, global::PathGeometry.PathSegment>(oMVg.bvb.nyv.oav);
-                  points.AddRange(eVaz.mVap.Select<CARt.FARw, global::PathGeometry.PathSegment>((IEnumerable<CARt.FARw>)segment.eAWN, oMVg.bvb.nzf));
+                  points.AddRange(eVaz.mVap.Select<CARt.FARw, global::PathGeometry.PathSegment>((IEnumerable<CARt.FARw>)segment.marginRows, oMVg.bvb.nzf));
                }
             }
             finally
@@ -279,9 +279,9 @@ namespace QMVN
             while (enumerator.MoveNext())
             {
                nA0X.BA0W segment = enumerator.Current;
-               // Each segment runs bA0a and then BA0k before IMV7 reads the segments.
-               segment.bA0a();
-               segment.BA0k();
+               // Each segment runs NumberOwnMarginRows and then NumberSegmentRows before IMV7 reads the segments.
+               segment.NumberOwnMarginRows();
+               segment.NumberSegmentRows();
             }
          }
          finally
@@ -593,7 +593,7 @@ namespace QMVN
       private void AppendBoundaryOutlines(List<nA0X.BA0W> segments, List<List<global::PathGeometry.PathSegment>> outlines, bool outer)
       {
          FA6W.fA60 settings = new FA6W.fA60();
-         // Settings come from the stroke and the same width-plus-KMIQ size. Every segment's pAWy
+         // Settings come from the stroke and the same width-plus-KMIQ size. Every segment's attachments
          // must be set before eA6s builds the boundaries.
          settings.oA6X(LMIe, LMIe.Width + KMIQ);
          List<nA0X.BA0W>.Enumerator enumerator = segments.GetEnumerator();
@@ -602,7 +602,7 @@ namespace QMVN
             while (enumerator.MoveNext())
             {
                nA0X.BA0W segment = enumerator.Current;
-               segment.pAWy = oA6g.aA6r.VA6N(segment, settings);
+               segment.attachments = oA6g.aA6r.VA6N(segment, settings);
             }
          }
          finally

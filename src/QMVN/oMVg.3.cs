@@ -51,8 +51,8 @@ public partial class oMVg
             for (int k = 0; k < segments.Length; k++)
             {
                 nA0X.BA0W segment = segments[k];
-                segment.wA0J(segment, 2);
-                directions[k] = segment.yAWg;
+                segment.BuildSegmentRows(segment, 2);
+                directions[k] = segment.side;
             }
 
             if (skip)
@@ -78,7 +78,7 @@ public partial class oMVg
                 CARt.FARw.hARn(segments, widths, directions[0] == 1);
             }
 
-            nA0X.BA0W.CA0l(segments);
+            nA0X.BA0W.NumberMarginRows(segments);
         }
     }
 
@@ -93,12 +93,12 @@ public partial class oMVg
             for (int k = 0; k < segments.Length; k++)
             {
                 nA0X.BA0W segment = segments[k];
-                directions[k] = segment.yAWg;
+                directions[k] = segment.side;
                 // Each segment is moved by one full stroke width against its direction sign before
                 // it is normalised.
-                double shift = strokeWidth * -1d * segment.yAWg;
-                segment.uA0C(shift);
-                segment.XA02(segment, 2);
+                double shift = strokeWidth * -1d * segment.side;
+                segment.UpdateCoveredRange(shift);
+                segment.BuildSplitSegmentRows(segment, 2);
             }
 
             if (skip)
@@ -119,7 +119,7 @@ public partial class oMVg
                 CARt.FARw.hARn(segments, widths, directions[0] == 1);
             }
 
-            nA0X.BA0W.CA0l(segments);
+            nA0X.BA0W.NumberMarginRows(segments);
         }
     }
 
@@ -147,8 +147,8 @@ public partial class oMVg
                 previous = segments[index];
                 previousIndex = index;
                 offset = invert
-                    ? eVaz.mVap.First<CARt.FARw>(previous.NAWc).uAR8[displacementIndex]
-                    : eVaz.mVap.First<CARt.FARw>(previous.eAWN).uAR8[displacementIndex];
+                    ? eVaz.mVap.First<CARt.FARw>(previous.segmentRows).uAR8[displacementIndex]
+                    : eVaz.mVap.First<CARt.FARw>(previous.marginRows).uAR8[displacementIndex];
                 break;
             }
         }
@@ -171,7 +171,7 @@ public partial class oMVg
             {
                 if (previous.UA0e)
                 {
-                    displacement = previous.dAWV[displacementIndex];
+                    displacement = previous.headVectors[displacementIndex];
                 }
                 if (miter)
                 {
@@ -180,21 +180,21 @@ public partial class oMVg
                     forceRound = IsNearlyReversed(previous.iFNH(0d), segment.iFNH(1d));
                 }
                 joinPoint = previous.mAJg;
-                hAJm.XAJd line = previous.QA0p();
+                hAJm.XAJd line = previous.StartClearance;
                 tangent = line != null ? line.mAJg - line.SAJr : global::Quaratia.Geometry.Vector2D.NaN;
             }
             else
             {
                 if (previous.UA0e)
                 {
-                    displacement = previous.xAWI[displacementIndex];
+                    displacement = previous.tailVectors[displacementIndex];
                 }
                 if (miter)
                 {
                     forceRound = IsNearlyReversed(previous.iFNH(1d), segment.iFNH(0d));
                 }
                 joinPoint = previous.SAJr;
-                hAJm.XAJd line = previous.lAWx();
+                hAJm.XAJd line = previous.EndClearance;
                 tangent = line != null ? line.SAJr - line.mAJg : global::Quaratia.Geometry.Vector2D.NaN;
             }
 
@@ -205,7 +205,7 @@ public partial class oMVg
             {
                 if (invert)
                 {
-                    hAJm.XAJd next = segments[index].lAWx();
+                    hAJm.XAJd next = segments[index].EndClearance;
                     if (next != null)
                     {
                         global::Quaratia.Geometry.Vector2D direction = next.SAJr - next.mAJg;
@@ -226,7 +226,7 @@ public partial class oMVg
                 }
                 else
                 {
-                    hAJm.XAJd next = segments[index].QA0p();
+                    hAJm.XAJd next = segments[index].StartClearance;
                     if (next != null)
                     {
                         global::Quaratia.Geometry.Vector2D direction = next.mAJg - next.SAJr;

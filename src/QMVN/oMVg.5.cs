@@ -82,7 +82,7 @@ public partial class oMVg
     )
     {
         List<aV89<global::Geometry.Rect, List<cAJU>>> result = new();
-        CARt.FARw segment = junctions.Last().NAWc.Last();
+        CARt.FARw segment = junctions.Last().segmentRows.Last();
         dAPE corner = segment.tEVLAREL[index] == null ? segment.gAR4[index] : segment.tEVLAREL[index].mAJg;
         dAPE previousEnd = junctions.Last().SAJr;
         foreach (nA0X.BA0W junction in junctions)
@@ -94,12 +94,12 @@ public partial class oMVg
                 corner = dAPE.NaN;
             }
             previousEnd = junction.SAJr;
-            if (!corner.IsZero && !junction.dAWV[index].IsZero && corner != junction.dAWV[index])
+            if (!corner.IsZero && !junction.headVectors[index].IsZero && corner != junction.headVectors[index])
             {
                 List<dAPE> points = new() {
                     junction.mAJg,
                     corner,
-                    junction.dAWV[index]
+                    junction.headVectors[index]
                 };
                 aV89<global::Geometry.Rect, List<cAJU>> arc = new()
                 {
@@ -109,11 +109,11 @@ public partial class oMVg
                 result.Add(arc);
                 // After the arc is added, the junction's own corner point is carried on to the
                 // second arc.
-                corner = junction.dAWV[index];
+                corner = junction.headVectors[index];
             }
-            CARt.FARw lastSegment = junction.NAWc.Last();
+            CARt.FARw lastSegment = junction.segmentRows.Last();
             dAPE end = lastSegment.tEVLAREL[index] == null ? lastSegment.gAR4[index] : lastSegment.tEVLAREL[index].SAJr;
-            if (end != corner && !junction.dAWV[index].IsZero)
+            if (end != corner && !junction.headVectors[index].IsZero)
             {
                 List<dAPE> points = new() {
                     junction.mAJg,
@@ -127,7 +127,7 @@ public partial class oMVg
                 arc.CV8n(cAJU.CreatePolygon(points));
                 result.Add(arc);
             }
-            foreach (CARt.FARw part in junction.NAWc)
+            foreach (CARt.FARw part in junction.segmentRows)
             {
                 List<cAJU> curves = part.GARf(out global::Geometry.Rect partBounds, index);
                 aV89<global::Geometry.Rect, List<cAJU>> piece = new()
@@ -139,7 +139,7 @@ public partial class oMVg
             }
             // For the next junction, the corner starts at the first segment's curve start, or at
             // its fallback point when there is no curve.
-            segment = junction.NAWc.First();
+            segment = junction.segmentRows.First();
             corner = segment.tEVLAREL[index] == null ? segment.gAR4[index] : segment.tEVLAREL[index].mAJg;
         }
         return result;
@@ -170,15 +170,15 @@ public partial class oMVg
 
     private static void QMV8(object junction, object neighbour)
     {
-        // yAWg of -1 marks the opposite orientation. The sign of the cross product of the two
+        // side of -1 marks the opposite orientation. The sign of the cross product of the two
         // directions gives the turn side, and the two flags always come out as opposites of each
         // other.
-        bool facesEnd = ((nA0X.BA0W)neighbour).yAWg != -1;
-        dAPE junctionDirection = ((nA0X.BA0W)junction).QA0p().SAJr - ((iA8Z.nA8X)junction).mAJg;
-        dAPE neighbourDirection = ((iA8Z.nA8X)neighbour).SAJr - ((nA0X.BA0W)neighbour).lAWx().mAJg;
+        bool facesEnd = ((nA0X.BA0W)neighbour).side != -1;
+        dAPE junctionDirection = ((nA0X.BA0W)junction).StartClearance.SAJr - ((iA8Z.nA8X)junction).mAJg;
+        dAPE neighbourDirection = ((iA8Z.nA8X)neighbour).SAJr - ((nA0X.BA0W)neighbour).EndClearance.mAJg;
         bool turnsLeft = (junctionDirection ^ neighbourDirection) > 0;
-        ((nA0X.BA0W)junction).eAWU = !facesEnd ^ turnsLeft;
-        ((nA0X.BA0W)junction).nAW1 = facesEnd ^ turnsLeft;
+        ((nA0X.BA0W)junction).isHandled = !facesEnd ^ turnsLeft;
+        ((nA0X.BA0W)junction).isExcluded = facesEnd ^ turnsLeft;
     }
 
     /// <summary>
@@ -320,14 +320,14 @@ public partial class oMVg
             adjustCrossing;
         if (forward)
         {
-            adjustCorner = startJunction.nAW1;
-            adjustCrossing = startJunction.eAWU;
+            adjustCorner = startJunction.isExcluded;
+            adjustCrossing = startJunction.isHandled;
             origin = startJunction.mAJg;
         }
         else
         {
-            adjustCorner = endJunction.eAWU;
-            adjustCrossing = endJunction.nAW1;
+            adjustCorner = endJunction.isHandled;
+            adjustCrossing = endJunction.isExcluded;
             origin = endJunction.mAJg;
         }
         double spacing = next.First().uAR8[index];
@@ -344,9 +344,9 @@ public partial class oMVg
             {
                 startJunction = endJunction.tA82() as nA0X.BA0W;
             }
-            CARt.FARw fromSegment = forward ? startJunction.NAWc.Last() : startJunction.eAWN.Last();
+            CARt.FARw fromSegment = forward ? startJunction.segmentRows.Last() : startJunction.marginRows.Last();
             global::PathGeometry.PathSegment fromCurve = fromSegment.BAR6[index];
-            CARt.FARw toSegment = forward ? endJunction.NAWc.First() : endJunction.eAWN.First();
+            CARt.FARw toSegment = forward ? endJunction.segmentRows.First() : endJunction.marginRows.First();
             global::PathGeometry.PathSegment toCurve = toSegment.BAR6[index];
             // Without a BAR6 curve, the segment's own head curve is used.
             fromCurve ??= lastCurve;
@@ -376,21 +376,21 @@ public partial class oMVg
             {
                 if (forward)
                 {
-                    lastCurve.dAJ1.dAWV[index] = crossing[0].Point;
+                    lastCurve.dAJ1.headVectors[index] = crossing[0].Point;
                 }
                 else
                 {
-                    lastCurve.dAJ1.xAWI[index] = crossing[0].Point;
+                    lastCurve.dAJ1.tailVectors[index] = crossing[0].Point;
                 }
             }
             else
             {
                 // The offset side depends on orientation and direction together, so both edges are
                 // shifted toward the same side.
-                bool clockwise = (startJunction.yAWg == 1) ^ forward;
-                XAJd fromEdge = forward ? startJunction.QA0p() : startJunction.lAWx();
+                bool clockwise = (startJunction.side == 1) ^ forward;
+                XAJd fromEdge = forward ? startJunction.StartClearance : startJunction.EndClearance;
                 global::PathGeometry.PathSegment fromOffset = fromEdge.Offset(spacing, clockwise);
-                XAJd toEdge = forward ? endJunction.lAWx() : endJunction.QA0p();
+                XAJd toEdge = forward ? endJunction.EndClearance : endJunction.StartClearance;
                 global::PathGeometry.PathSegment toOffset = toEdge.Offset(spacing, clockwise);
                 List<SegmentIntersection[]> offsetCrossings = fromOffset.Intersect(toOffset, false, true, false);
                 dAPE corner = dAPE.NaN;
@@ -416,20 +416,20 @@ public partial class oMVg
                 {
                     if (forward)
                     {
-                        startJunction.dAWV[index] = corner;
+                        startJunction.headVectors[index] = corner;
                     }
                     else
                     {
-                        startJunction.xAWI[index] = corner;
+                        startJunction.tailVectors[index] = corner;
                     }
                 }
                 else if (forward)
                 {
-                    lastCurve.dAJ1.dAWV[index] = firstCurve.mAJg;
+                    lastCurve.dAJ1.headVectors[index] = firstCurve.mAJg;
                 }
                 else
                 {
-                    lastCurve.dAJ1.xAWI[index] = firstCurve.mAJg;
+                    lastCurve.dAJ1.tailVectors[index] = firstCurve.mAJg;
                 }
             }
         }
@@ -441,14 +441,14 @@ public partial class oMVg
             int nearStartIndex;
             if (forward)
             {
-                startEdge = startJunction.QA0p();
-                endEdge = endJunction.lAWx();
+                startEdge = startJunction.StartClearance;
+                endEdge = endJunction.EndClearance;
                 nearStartIndex = 0;
             }
             else
             {
-                startEdge = startJunction.lAWx();
-                endEdge = endJunction.QA0p();
+                startEdge = startJunction.EndClearance;
+                endEdge = endJunction.StartClearance;
                 nearStartIndex = 1;
             }
             List<dAPE> obstacles = new();
@@ -549,11 +549,11 @@ public partial class oMVg
                 if (forward)
                 {
                     dAPE newCorner = firstCurve.mAJg;
-                    List<CARt.FARw> chain = startJunction.NAWc.ToList();
+                    List<CARt.FARw> chain = startJunction.segmentRows.ToList();
                     nA0X.BA0W current = (nA0X.BA0W)startJunction.lA84();
                     for (; current != endJunction; current = current.lA84() as nA0X.BA0W)
                     {
-                        chain.AddRange(current.NAWc.ToList());
+                        chain.AddRange(current.segmentRows.ToList());
                     }
                     global::PathGeometry.PathSegment cutCurve = null;
                     dAPE cutPoint = dAPE.NaN;
@@ -596,11 +596,11 @@ public partial class oMVg
                         OMV2(next, index, nextMatch, cutPoint, cutCurve);
                         newCorner = cutPoint;
                     }
-                    chain = endJunction.NAWc.ToList();
+                    chain = endJunction.segmentRows.ToList();
                     current = (nA0X.BA0W)endJunction.tA82();
                     for (; current != startJunction; current = current.tA82() as nA0X.BA0W)
                     {
-                        chain.AddRange(current.NAWc.ToList());
+                        chain.AddRange(current.segmentRows.ToList());
                     }
                     cutCurve = null;
                     cutPoint = dAPE.NaN;
@@ -642,10 +642,10 @@ public partial class oMVg
                     }
                     // The corner falls back to the start of the next curve unless a cut point
                     // replaced it.
-                    startJunction.dAWV[index] = newCorner;
+                    startJunction.headVectors[index] = newCorner;
                     return;
                 }
-                startJunction.xAWI[index] = firstCurve.mAJg;
+                startJunction.tailVectors[index] = firstCurve.mAJg;
             }
         }
     }

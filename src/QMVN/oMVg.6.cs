@@ -9,14 +9,14 @@ namespace QMVN
         internal static void YMIx(object items, int endIndex, int startIndex, int id)
         {
             int anchor = startIndex;
-            List<CARt.FARw> anchorNodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[anchor]).VA0S(id));
+            List<CARt.FARw> anchorNodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[anchor]).MarginRowsAt(id));
 
             // Walks backwards from endIndex down to startIndex. The anchor moves to the latest
             // item that has nodes; while both are empty it steps forward and wraps from endIndex
             // back to startIndex.
             for (int index = endIndex; index >= startIndex; index--)
             {
-                List<CARt.FARw> nodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[index]).VA0S(id));
+                List<CARt.FARw> nodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[index]).MarginRowsAt(id));
 
                 if (nMV4(anchorNodes, nodes, id))
                 {
@@ -37,22 +37,22 @@ namespace QMVN
                     anchor = anchor == endIndex ? startIndex : anchor + 1;
                 }
 
-                anchorNodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[anchor]).VA0S(id));
+                anchorNodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[anchor]).MarginRowsAt(id));
             }
         }
 
         /// <summary>
-        /// Mirror of YMIx: a forward walk over cA0u lists, with the anchor starting at endIndex and
+        /// Mirror of YMIx: a forward walk over SegmentRowsAt lists, with the anchor starting at endIndex and
         /// stepping backward when empty.
         /// </summary>
         internal static void fMIr(object items, int endIndex, int startIndex, int id)
         {
             int anchor = endIndex;
-            List<CARt.FARw> anchorNodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[anchor]).cA0u(id));
+            List<CARt.FARw> anchorNodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[anchor]).SegmentRowsAt(id));
 
             for (int index = startIndex; index <= endIndex; index++)
             {
-                List<CARt.FARw> nodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[index]).cA0u(id));
+                List<CARt.FARw> nodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[index]).SegmentRowsAt(id));
 
                 if (nMV4(anchorNodes, nodes, id))
                 {
@@ -69,7 +69,7 @@ namespace QMVN
                     anchor = anchor == startIndex ? endIndex : anchor - 1;
                 }
 
-                anchorNodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[anchor]).cA0u(id));
+                anchorNodes = eVaz.mVap.lVD1<CARt.FARw>(((nA0X.BA0W)((object[])items)[anchor]).SegmentRowsAt(id));
             }
         }
 
@@ -318,7 +318,7 @@ namespace QMVN
             var components = new List<global::PathGeometry.PathSegment>();
             for (int i = startIndex; i <= endIndex; i++)
             {
-                components.AddRange(eVaz.mVap.Select<CARt.FARw, global::PathGeometry.PathSegment>(((nA0X.BA0W)((object[])items)[i]).eAWN, node => (global::PathGeometry.PathSegment)node));
+                components.AddRange(eVaz.mVap.Select<CARt.FARw, global::PathGeometry.PathSegment>(((nA0X.BA0W)((object[])items)[i]).marginRows, node => (global::PathGeometry.PathSegment)node));
             }
             return components;
         }

@@ -260,16 +260,16 @@ namespace QMVN
 			internal bool IsMarkedWithFragments(BA0W curve)
 			{
 				// Checks the fragment list is non-empty first, so FirstFragmentY can then index
-				// eAWN[0] without going out of range.
-				return curve.UA0e && mVap.yV7Q<FARw>(curve.eAWN);
+				// marginRows[0] without going out of range.
+				return curve.UA0e && mVap.yV7Q<FARw>(curve.marginRows);
 			}
 
 			/// <summary>
-			/// Assumes eAWN holds at least one fragment; pair it with IsMarkedWithFragments.
+			/// Assumes marginRows holds at least one fragment; pair it with IsMarkedWithFragments.
 			/// </summary>
 			internal double FirstFragmentY(BA0W curve)
 			{
-				return curve.eAWN[0].uAR8[1];
+				return curve.marginRows[0].uAR8[1];
 			}
 
 			internal bool IsNonEmptyLoop(List<global::PathGeometry.PathSegment> x)
@@ -592,7 +592,7 @@ namespace QMVN
 			/// </summary>
 			internal List<global::PathGeometry.PathSegment> GetDisplacedSegments(BA0W x)
 			{
-				return x.CA0K(this.invert, this.displacementIndex);
+				return x.CollectSegments(this.invert, this.displacementIndex);
 			}
 
 			public bool invert;

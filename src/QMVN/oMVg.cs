@@ -241,7 +241,7 @@ namespace QMVN
                             List<CAed.aAet> pieces;
                             if (segment.UA0e)
                             {
-                                pieces = eVaz.mVap.lVD1(eVaz.mVap.Select(segment.FAWs, buz.nyo ?? (buz.nyo = buz.nyp)));
+                                pieces = eVaz.mVap.lVD1(eVaz.mVap.Select(segment.parts, buz.nyo ?? (buz.nyo = buz.nyp)));
                             }
                             else
                             {
@@ -289,15 +289,15 @@ namespace QMVN
                     bva.halfBorder = bva.nyq.allBorderWidth * 0.5;
                     foreach (nA0X.BA0W segment in run)
                     {
-                        if (segment.FAWs == null)
+                        if (segment.parts == null)
                         {
                             innerOutline.Add(VMVL(segment, bva.center, bva.halfBorder));
                             outerOutline.Add(VMVL(segment, bva.center, bva.nyq.allBorderWidth));
                         }
                         else
                         {
-                            innerOutline.AddRange(eVaz.mVap.Select(segment.FAWs, bva.nyr ?? (bva.nyr = bva.nyt)));
-                            outerOutline.AddRange(eVaz.mVap.Select(segment.FAWs, bva.nys ?? (bva.nys = bva.nyu)));
+                            innerOutline.AddRange(eVaz.mVap.Select(segment.parts, bva.nyr ?? (bva.nyr = bva.nyt)));
+                            outerOutline.AddRange(eVaz.mVap.Select(segment.parts, bva.nys ?? (bva.nys = bva.nyu)));
                         }
                     }
 
@@ -376,7 +376,7 @@ namespace QMVN
         }
 
         /// <summary>
-        /// Flattens a run into one shadow outline, replacing each curved segment with its FAWs
+        /// Flattens a run into one shadow outline, replacing each curved segment with its parts
         /// pieces.
         /// </summary>
         private void SMV1(List<nA0X.BA0W> run)
@@ -386,7 +386,7 @@ namespace QMVN
             {
                 if (current.UA0e)
                 {
-                    list.AddRange(current.FAWs);
+                    list.AddRange(current.parts);
                 }
                 else
                 {
@@ -478,7 +478,7 @@ namespace QMVN
                     {
                         nA0X.BA0W segment = segmentsByIndex[index];
                         CAed.aAet[] pieces;
-                        if (!expandCurves || segment.FAWs == null)
+                        if (!expandCurves || segment.parts == null)
                         {
                             pieces = new CAed.aAet[]
                                       {
@@ -487,7 +487,7 @@ namespace QMVN
                         }
                         else
                         {
-                            pieces = segment.FAWs;
+                            pieces = segment.parts;
                         }
 
                         if (first)

@@ -504,9 +504,9 @@ namespace fAkD
 
 			internal BA0W ngn(aAet x)
 			{
-				// Each wrapper starts with yAWg reset to 0, whatever x holds.
+				// Each wrapper starts with side reset to 0, whatever x holds.
 				BA0W wrapped = new BA0W(x);
-				wrapped.yAWg = 0;
+				wrapped.side = 0;
 				return wrapped;
 			}
 

@@ -371,7 +371,7 @@ namespace fAkD
                     if (current.DADC[chosenDirection] != null)
                     {
                         BA0W segment = new BA0W((aAet)current.DADC[chosenDirection]);
-                        segment.yAWg = orientation;
+                        segment.side = orientation;
                         segments.Add(new aV89<HAk7, BA0W>(current, segment));
                     }
                     // The curve just left is tracked so the next junction can tell which shape the

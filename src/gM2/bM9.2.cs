@@ -165,7 +165,7 @@ namespace gM2
             jRF.KRJ dialog = new jRF.KRJ();
             // The dialog is seeded from the first selected item, which must be a TextBox or the
             // cast throws.
-            dialog.MaxLength = ((TextBox)Wgh.zgc.First<YJv.oJ2>(uymy(true))).MaxLength;
+            dialog.MaxLength = ((TextBox)Wgh.zgc.First<YJv.oJ2>(GetAllObjects(true))).MaxLength;
             if (dialog.Khp2() == AxDialogResult.OK)
             {
                 // Null ids are passed here, as in the other panel handlers in this file, rather
@@ -176,24 +176,24 @@ namespace gM2
 
         public static void aymY(ICollection<string> ids, int maxLength)
         {
-            List<TextBox> textBoxes = Wgh.zgc.ITqD<TextBox>(LJz.DiagramObjectExtensions.OfTypeName<TextBox>(uymy(true), ids));
+            List<TextBox> textBoxes = Wgh.zgc.ITqD<TextBox>(LJz.DiagramObjectExtensions.OfTypeName<TextBox>(GetAllObjects(true), ids));
             // The edit is applied only when at least one text box differs from the new length. An
             // unchanged value produces no edit.
             if (Wgh.zgc.WTqi<TextBox>(textBoxes, t => t.MaxLength != maxLength))
             {
-                oymv<int, TextBox>(textBoxes, maxLength, t => t.MaxLength, (t, v) => t.MaxLength = v);
+                ApplyValue<int, TextBox>(textBoxes, maxLength, t => t.MaxLength, (t, v) => t.MaxLength = v);
             }
         }
 
         public static void Jym6(ICollection<string> ids, object hint)
         {
             string hintText = (string)hint;
-            List<PlainTextObject> textObjects = Wgh.zgc.ITqD<PlainTextObject>(LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(uymy(true), ids));
+            List<PlainTextObject> textObjects = Wgh.zgc.ITqD<PlainTextObject>(LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(GetAllObjects(true), ids));
             // Same guard as for max length: nothing is applied unless some object's hint actually
             // changes.
             if (Wgh.zgc.WTqi<PlainTextObject>(textObjects, t => t.Hint != hintText))
             {
-                oymv<string, PlainTextObject>(textObjects, hintText, t => t.Hint, (t, v) => t.Hint = v);
+                ApplyValue<string, PlainTextObject>(textObjects, hintText, t => t.Hint, (t, v) => t.Hint = v);
             }
         }
 
@@ -206,10 +206,10 @@ namespace gM2
 
         public static void Nymp(ICollection<string> ids, InputType inputType)
         {
-            IEnumerable<TextBox> textBoxes = LJz.DiagramObjectExtensions.OfTypeName<TextBox>(uymy(true), ids);
+            IEnumerable<TextBox> textBoxes = LJz.DiagramObjectExtensions.OfTypeName<TextBox>(GetAllObjects(true), ids);
             // Unlike max length and hint, input type is applied without first checking for a
             // difference.
-            oymv<InputType, TextBox>(textBoxes, inputType, t => t.Type, (t, v) => t.Type = v);
+            ApplyValue<InputType, TextBox>(textBoxes, inputType, t => t.Type, (t, v) => t.Type = v);
         }
 
         [SpecialName]
@@ -294,7 +294,7 @@ namespace gM2
             // frame.
             if (new Yyc.NyB((hdw.Xdn)owner, target, false, repeaterData, frameList[0], false).Khp2() == AxDialogResult.OK)
             {
-                // All frame changes are collected into one edit list and applied together by ryms.
+                // All frame changes are collected into one edit list and applied together by SubmitEdit.
                 gcD.wce edits = new gcD.wce(Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
                 foreach (InlineFrame frame in frameList)
                 {
@@ -303,7 +303,7 @@ namespace gM2
                     edits.Add(new InlineFrameEdit(frame, target, frame.ShowBorder, frame.Scrollbars));
                 }
 
-                ryms(edits);
+                SubmitEdit(edits);
             }
         }
 
@@ -318,7 +318,7 @@ namespace gM2
         {
             IEnumerable<InlineFrame> frames = Wgh.zgc.ATu5<InlineFrame>(Selection);
             // This handler always sets ShowBorder to true and never clears it.
-            oymv<bool, InlineFrame>(frames, true, f => f.ShowBorder, (f, v) => f.ShowBorder = v);
+            ApplyValue<bool, InlineFrame>(frames, true, f => f.ShowBorder, (f, v) => f.ShowBorder = v);
         }
 
         private static void pyWw(object sender, object e)
@@ -343,8 +343,8 @@ namespace gM2
 
         public static void UyWy(ICollection<string> ids, FrameScrollBars scrollBars)
         {
-            IEnumerable<InlineFrame> frames = LJz.DiagramObjectExtensions.OfTypeName<InlineFrame>(uymy(true), ids);
-            oymv<FrameScrollBars, InlineFrame>(frames, scrollBars, f => f.Scrollbars, (f, v) => f.Scrollbars = v);
+            IEnumerable<InlineFrame> frames = LJz.DiagramObjectExtensions.OfTypeName<InlineFrame>(GetAllObjects(true), ids);
+            ApplyValue<FrameScrollBars, InlineFrame>(frames, scrollBars, f => f.Scrollbars, (f, v) => f.Scrollbars = v);
         }
 
         private static void HyWT(object sender, object e)
@@ -379,8 +379,8 @@ namespace gM2
 
         public static void VyW0(ICollection<string> ids, FramePreview preview)
         {
-            IEnumerable<InlineFrame> frames = LJz.DiagramObjectExtensions.OfTypeName<InlineFrame>(uymy(true), ids);
-            oymv<FramePreview, InlineFrame>(frames, preview, f => f.FramePreview, (f, v) => f.FramePreview = v);
+            IEnumerable<InlineFrame> frames = LJz.DiagramObjectExtensions.OfTypeName<InlineFrame>(GetAllObjects(true), ids);
+            ApplyValue<FramePreview, InlineFrame>(frames, preview, f => f.FramePreview, (f, v) => f.FramePreview = v);
         }
     }
 }

@@ -57,7 +57,7 @@ namespace gM2
                 zyWQ(selection, out rowStart, out columnStart, out rowEnd, out columnEnd);
                 // The new columns go at columnEnd + 1, one per selected column; a selection
                 // spanning columns 2 to 4 inserts 3 columns at index 5.
-                hGr.jGI.OtXL(ryBp(), LyJd(), columnEnd + 1, columnEnd, columnEnd - columnStart + 1);
+                hGr.jGI.OtXL(Editor, LyJd(), columnEnd + 1, columnEnd, columnEnd - columnStart + 1);
             }
         }
 
@@ -68,12 +68,12 @@ namespace gM2
 
         public static void DeleteColumn(MenuObject menu = null)
         {
-            hGr.jGI.otAw(ryBp(), Selection.OfType<TableCell>(), menu);
+            hGr.jGI.otAw(Editor, Selection.OfType<TableCell>(), menu);
         }
 
         private static void TableColumnMenuExecute(object sender, object e)
         {
-            hGr.jGI.MtXe(ryBp(), LyJd(), Wyu6);
+            hGr.jGI.MtXe(Editor, LyJd(), Wyu6);
         }
 
         private static void InsertRowAboveMenuExecute(object sender, object e)
@@ -91,7 +91,7 @@ namespace gM2
                 zyWQ(selection, out rowStart, out columnStart, out rowEnd, out columnEnd);
                 // Inserting at rowStart places the new rows above the selection, one per selected
                 // row; rows 1 to 2 selected inserts 2 rows at index 1.
-                hGr.jGI.btXU(ryBp(), LyJd(), rowStart, rowStart, rowEnd - rowStart + 1);
+                hGr.jGI.btXU(Editor, LyJd(), rowStart, rowStart, rowEnd - rowStart + 1);
             }
         }
 
@@ -110,7 +110,7 @@ namespace gM2
                 zyWQ(selection, out rowStart, out columnStart, out rowEnd, out columnEnd);
                 // Inserting at rowEnd + 1 places the new rows below the selection; rows 3 to 5
                 // selected inserts 3 rows at index 6.
-                hGr.jGI.btXU(ryBp(), LyJd(), rowEnd + 1, rowEnd, rowEnd - rowStart + 1);
+                hGr.jGI.btXU(Editor, LyJd(), rowEnd + 1, rowEnd, rowEnd - rowStart + 1);
             }
         }
 
@@ -121,7 +121,7 @@ namespace gM2
 
         public static void DeleteRow(MenuObject menu = null)
         {
-            hGr.jGI.mtX6(ryBp(), Selection.OfType<TableCell>(), menu);
+            hGr.jGI.mtX6(Editor, Selection.OfType<TableCell>(), menu);
         }
 
         public static SxTg.ExTU TableMenuCommand
@@ -152,7 +152,7 @@ namespace gM2
 
             yyJD(tableCell);
             foreach (var item in Wgh.zgc.ATuf<jxTc.fxTB>(Kyur.UWoc().Select<mxTP.VxTl, jxTc.fxTB>(vd.fks.fqi)))
-                item.eWdI(kyBj());
+                item.eWdI(EditorFlag);
 
             bool hasSubmenu = HyJb().HasSubmenu;
             // The insert-submenu item and the remove-submenu item are mutually exclusive, so
@@ -193,12 +193,12 @@ namespace gM2
 
         private static void InsertSubMenuExecute(object sender, object e)
         {
-            hGr.jGI.otAt(ryBp(), HyJb());
+            hGr.jGI.otAt(Editor, HyJb());
         }
 
         private static void InsertSubMenuExecuteAction(object sender, object e)
         {
-            hGr.jGI.ntAh(ryBp(), HyJb());
+            hGr.jGI.ntAh(Editor, HyJb());
         }
 
         private static void EditTableMenuPopupExecute(object sender, object e)
@@ -213,10 +213,10 @@ namespace gM2
 
         public static void EditTableMenuPopup(ICollection<string> commands)
         {
-            // The table cell menu is passed to ryBp().GMUr before the dialog opens, so the edit
+            // The table cell menu is passed to Editor.GMUr before the dialog opens, so the edit
             // starts from that menu.
-            ryBp().SelectOnlyObject(TableCellMenu, false, true);
-            List<MenuObject> menus = LJz.DiagramObjectExtensions.OfTypeName<MenuObject>(uymy(true), commands).ToList();
+            Editor.SelectOnlyObject(TableCellMenu, false, true);
+            List<MenuObject> menus = LJz.DiagramObjectExtensions.OfTypeName<MenuObject>(GetAllObjects(true), commands).ToList();
             // The dialog starts from a value derived from the selected menus, with 3 as the
             // fallback.
             var dialog = new AR6.FRZ(hGr.jGI.jtpL<double, MenuObject>(3d, menus, vd.fks.fqj), true);
@@ -227,7 +227,7 @@ namespace gM2
                 IEnumerable<MenuObject> targets = dialog.vMa4()
                     ? Wgh.zgc.vTqG<MenuObject>(menus, Wgh.zgc.ATqM<MenuObject, MenuObject>(menus, vd.fks.fqk, false))
                     : menus;
-                oymv<double, MenuObject>(targets, dialog.aMaJ(), vd.fks.fql, vd.fks.fqm);
+                ApplyValue<double, MenuObject>(targets, dialog.aMaJ(), vd.fks.fql, vd.fks.fqm);
             }
         }
 
@@ -243,23 +243,23 @@ namespace gM2
             if (((YJv.oJ2)target).Q0Tn()) return null;
 
             foreach (var item in Wgh.zgc.ATuf<jxTc.fxTB>(UyqM.UWoc().Select<mxTP.VxTl, jxTc.fxTB>(vd.fks.fqn)))
-                item.eWdI(kyBj());
+                item.eWdI(EditorFlag);
 
             var subItems = Wgh.zgc.ATqM<SxTg.ExTU, mxTP.VxTl>(UyqM.UWoc().OfType<SxTg.ExTU>(), vd.fks.fqo, false);
             foreach (var item in Wgh.zgc.ATuf<jxTc.fxTB>(subItems.Select<mxTP.VxTl, jxTc.fxTB>(vd.fks.fqp)))
-                item.eWdI(kyBj());
+                item.eWdI(EditorFlag);
 
             return UyqM;
         }
 
         private static void InsertSiblingBeforeExecute(object sender, object e)
         {
-            hGr.jGI.ptAG(ryBp(), Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertSiblingBefore);
+            hGr.jGI.ptAG(Editor, Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertSiblingBefore);
         }
 
         private static void InsertSiblingAfterExecute(object sender, object e)
         {
-            hGr.jGI.ptAG(ryBp(), Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertSiblingAfter);
+            hGr.jGI.ptAG(Editor, Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertSiblingAfter);
         }
 
         private static void DeleteNodeMenuExecute(object sender, object e)
@@ -317,32 +317,32 @@ namespace gM2
             // The selection target is set before the edit is submitted, so it is selected when the
             // edit commits.
             edit.SelectOnCommit = Wgh.zgc.WTqS<TreeNodeObject>(first);
-            ryms(edit);
+            SubmitEdit(edit);
         }
 
         private static void InsertChildExecute(object sender, object e)
         {
-            hGr.jGI.ptAG(ryBp(), Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertChild);
+            hGr.jGI.ptAG(Editor, Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertChild);
         }
 
         private static void LoadAllChildNodesMenuExecute(object sender, object e)
         {
-            hGr.jGI.ztAK(ryBp(), Selection.OfType<TreeNodeObject>());
+            hGr.jGI.ztAK(Editor, Selection.OfType<TreeNodeObject>());
         }
 
         private static void LinkNodesMenuExecute(object sender, object e)
         {
-            hGr.jGI.ntAk(ryBp(), Selection.OfType<TreeNodeObject>());
+            hGr.jGI.ntAk(Editor, Selection.OfType<TreeNodeObject>());
         }
 
         private static void ExpandNodesMenuExecute(object sender, object e)
         {
-            hGr.jGI.dtAi(ryBp(), Selection.OfType<TreeNodeObject>());
+            hGr.jGI.dtAi(Editor, Selection.OfType<TreeNodeObject>());
         }
 
         private static void CollapseNodesMenuExecute(object sender, object e)
         {
-            hGr.jGI.itAR(ryBp(), Selection.OfType<TreeNodeObject>());
+            hGr.jGI.itAR(Editor, Selection.OfType<TreeNodeObject>());
         }
     }
 }

@@ -20,7 +20,7 @@ namespace gM2
     {
         private static void wyWL(Object sender, Object e)
         {
-            jGI.JtA0(ryBp(), zgc.dTqw<TreeNodeObject>(Selection));
+            jGI.JtA0(Editor, zgc.dTqw<TreeNodeObject>(Selection));
         }
 
         private static void JyWz(Object sender, Object e) => ByBw(null);
@@ -45,7 +45,7 @@ namespace gM2
             // selection is only read after this step, so this order matters.
             if (node != null && !Selection.j0Wm((oJ2)node))
             {
-                ryBp().SelectOnlyObject((oJ2)node, false, true);
+                Editor.SelectOnlyObject((oJ2)node, false, true);
             }
 
             // The dialog starts from the first selected item's values. If that item is not a
@@ -66,7 +66,7 @@ namespace gM2
                 return;
             }
 
-            // All edits are collected in one batch and handed to ryms together, not applied one by
+            // All edits are collected in one batch and handed to SubmitEdit together, not applied one by
             // one.
             edits = new gcD.wce(Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
             using (IEnumerator<oJ2> items = Selection.GetEnumerator())
@@ -90,7 +90,7 @@ namespace gM2
                 }
             }
 
-            ryms(edits);
+            SubmitEdit(edits);
         }
 
         public static SxTg.ExTU fyJN()
@@ -108,7 +108,7 @@ namespace gM2
             JA1.aA5 window;
 
             window = new JA1.aA5(Client, false, true);
-            window.qsxc(ryBp());
+            window.qsxc(Editor);
             window.FsxI(StartupLocationMode.CursorPosition);
             window.Show();
         }
@@ -143,7 +143,7 @@ namespace gM2
 
         internal static void syBT()
         {
-            jGI.ctXd(ryBp(), zgc.ATu5<VectorShape>(Selection));
+            jGI.ctXd(Editor, zgc.ATu5<VectorShape>(Selection));
         }
 
 
@@ -162,37 +162,37 @@ namespace gM2
                 edits.Add(TextEditCommands.TextEditCommand.Create(shape, result));
             }
 
-            ryms(new gcD.wce(edits));
+            SubmitEdit(new gcD.wce(edits));
         }
 
         private static void AyBv(Object sender, Object e)
         {
-            ryBp().UnionShapes();
+            Editor.UnionShapes();
         }
 
         private static void dyBs(Object sender, Object e)
         {
-            ryBp().IntersectionShapes();
+            Editor.IntersectionShapes();
         }
 
         private static void NyBm(Object sender, Object e)
         {
-            ryBp().DifferenceShapes();
+            Editor.DifferenceShapes();
         }
 
         private static void pyBW(Object sender, Object e)
         {
-            ryBp().vMU8();
+            Editor.vMU8();
         }
 
         private static void xyBB(Object sender, Object e)
         {
-            ryBp().CombineShapes();
+            Editor.CombineShapes();
         }
 
         private static void NyBJ(Object sender, Object e)
         {
-            ryBp().wMUE();
+            Editor.wMUE();
         }
 
         private static void tyBu(Object sender, Object e)
@@ -201,7 +201,7 @@ namespace gM2
 
             // When the current ActiveTool is an xSy, only qyxs(false) runs. The shape branch below is
             // skipped even if vector shapes are selected.
-            selection = NyBz().ActiveTool as OSi.xSy;
+            selection = EditorModel.ActiveTool as OSi.xSy;
             if (selection != null)
             {
                 selection.qyxs(false);
@@ -211,23 +211,23 @@ namespace gM2
             // The shape branch runs only when VTqO holds for the selection.
             if (zgc.VTqO<VectorShape>(Selection))
             {
-                ryBp().xMjy().ThirdTool.Tyxy(true, ryBp());
+                Editor.xMjy().ThirdTool.Tyxy(true, Editor);
             }
         }
 
         private static void JyBq(Object sender, Object e)
         {
-            ryBp().KMUD(true);
+            Editor.KMUD(true);
         }
 
         private static void eyB4(Object sender, Object e)
         {
-            ryBp().KMUD(false);
+            Editor.KMUD(false);
         }
 
         private static void DyBO(Object sender, Object e)
         {
-            ryBp().hMUb();
+            Editor.hMUb();
         }
 
         /// <summary>
@@ -240,17 +240,17 @@ namespace gM2
 
         /// <summary>
         /// Sets AutoFitWidth on the matched vector shapes. The state is built over the same list
-        /// before any change, and each assignment happens inside its cvyZ scope within Bymm(state).
+        /// before any change, and each assignment happens inside its cvyZ scope within BeginBatch(state).
         /// </summary>
         public static void MyBx(ICollection<String> names, Boolean value)
         {
             List<VectorShape> shapes;
             hhY.AutoFitEdit state;
 
-            shapes = zgc.ITqD<VectorShape>(LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(uymy(true), names));
+            shapes = zgc.ITqD<VectorShape>(LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(GetAllObjects(true), names));
             state = new hhY.AutoFitEdit((IEnumerable<oJ2>)shapes);
 
-            using (Bymm(state))
+            using (BeginBatch(state))
             {
                 foreach (VectorShape shape in shapes)
                 {
@@ -271,10 +271,10 @@ namespace gM2
             List<SelectionButton> buttons;
             hhY.AutoFitEdit state;
 
-            buttons = zgc.ITqD<SelectionButton>(LJz.DiagramObjectExtensions.OfTypeName<SelectionButton>(uymy(true), names));
+            buttons = zgc.ITqD<SelectionButton>(LJz.DiagramObjectExtensions.OfTypeName<SelectionButton>(GetAllObjects(true), names));
             state = new hhY.AutoFitEdit((IEnumerable<oJ2>)buttons);
 
-            using (Bymm(state))
+            using (BeginBatch(state))
             {
                 foreach (SelectionButton button in buttons)
                 {
@@ -299,10 +299,10 @@ namespace gM2
             List<VectorShape> shapes;
             hhY.AutoFitEdit state;
 
-            shapes = zgc.ITqD<VectorShape>(LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(uymy(true), names));
+            shapes = zgc.ITqD<VectorShape>(LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(GetAllObjects(true), names));
             state = new hhY.AutoFitEdit((IEnumerable<oJ2>)shapes);
 
-            using (Bymm(state))
+            using (BeginBatch(state))
             {
                 foreach (VectorShape shape in shapes)
                 {
@@ -316,12 +316,12 @@ namespace gM2
 
         private static void RyBP(Object sender, Object e)
         {
-            eKU.yyK3(ryBp(), true);
+            eKU.yyK3(Editor, true);
         }
 
         private static void oyBk(Object sender, Object e)
         {
-            NyBz().DysK(true);
+            EditorModel.DysK(true);
         }
 
         private static void DyB3(Object sender, Object e)
@@ -330,12 +330,12 @@ namespace gM2
 
             // Points are rounded only when Pen accepts the current ActiveTool and dysf returns a
             // non-null point set. Otherwise the command does nothing.
-            if (!jSk.DiagramModeExtMethods.Pen(NyBz().ActiveTool))
+            if (!jSk.DiagramModeExtMethods.Pen(EditorModel.ActiveTool))
             {
                 return;
             }
 
-            points = NyBz().ActiveShapeController;
+            points = EditorModel.ActiveShapeController;
             if (points == null)
             {
                 return;
@@ -349,12 +349,12 @@ namespace gM2
             OSb.VSR points;
 
             // Sharpening uses the same two guards as rounding.
-            if (!jSk.DiagramModeExtMethods.Pen(NyBz().ActiveTool))
+            if (!jSk.DiagramModeExtMethods.Pen(EditorModel.ActiveTool))
             {
                 return;
             }
 
-            points = NyBz().ActiveShapeController;
+            points = EditorModel.ActiveShapeController;
             if (points == null)
             {
                 return;
@@ -365,17 +365,17 @@ namespace gM2
 
         private static void TyBK(Object sender, Object e)
         {
-            ryBp().CMU7();
+            Editor.CMU7();
         }
 
         private static void ByBQ(Object sender, Object e)
         {
-            ryBp().DMUo();
+            Editor.DMUo();
         }
 
         private static void QyBE(Object sender, Object e)
         {
-            gL3.GLV.dh5k(ryBp(), Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
+            gL3.GLV.dh5k(Editor, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
         }
     }
 }

@@ -164,13 +164,13 @@ namespace gM2
         	// The write is skipped when every object already has this text.
         	if (objects.WTqi(obj => obj.ToolTip != text))
         	{
-        		oymv<string, YJv.oJ2>(objects, text, obj => obj.ToolTip, (obj, value) => obj.ToolTip = value);
+        		ApplyValue<string, YJv.oJ2>(objects, text, obj => obj.ToolTip, (obj, value) => obj.ToolTip = value);
         	}
         }
 
         private static void myBC(object sender, object args)
         {
-        	var dialog = new eRg.eRU(ryBp().hMp6());
+        	var dialog = new eRg.eRU(Editor.hMp6());
         	dialog.SubmitButton = pEW.uED.JvTV<CF6.oFZ, YJv.oJ2>(Selection, obj => obj.SubmitButton);
         	// The submit button is applied only when the dialog ends with OK.
         	if (dialog.Khp2() == AxDialogResult.OK)
@@ -184,11 +184,11 @@ namespace gM2
         	// A value of any other type throws InvalidCastException here, while null passes
         	// through.
         	var path = (CF6.oFZ)submitButtonPath;
-        	var objects = LJz.DiagramObjectExtensions.OfTypeName(uymy(true), ids).ITqD();
+        	var objects = LJz.DiagramObjectExtensions.OfTypeName(GetAllObjects(true), ids).ITqD();
         	// The write is skipped when every object already has this path.
         	if (objects.WTqi(obj => obj.SubmitButton != path))
         	{
-        		oymv<CF6.oFZ, YJv.oJ2>(objects, path, obj => obj.SubmitButton, (obj, value) => obj.SubmitButton = value);
+        		ApplyValue<CF6.oFZ, YJv.oJ2>(objects, path, obj => obj.SubmitButton, (obj, value) => obj.SubmitButton = value);
         	}
         }
 
@@ -196,22 +196,22 @@ namespace gM2
 
         private static void nyBD(object sender, object args)
         {
-            ryBp().ConvertToImage(false);
+            Editor.ConvertToImage(false);
         }
 
         private static void cyB7(object sender, object args)
         {
-            ryBp().ConvertToImage(true);
+            Editor.ConvertToImage(true);
         }
 
         public static void uyBo(object sender, object args)
         {
-            ryBp().pMYU(true, false);
+            Editor.pMYU(true, false);
         }
 
         private static void YyB8(object sender, object args)
         {
-            ryBp().pMYU(false, false);
+            Editor.pMYU(false, false);
         }
     }
 }

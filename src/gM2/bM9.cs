@@ -130,7 +130,7 @@ namespace gM2
         }
 
         /// <summary>
-        /// Helper for callers that accept an explicit id list. Not called anywhere in this file.
+        /// The objects the editor hands out through GetSelectedObjects(deep).
         /// </summary>
         private static IEnumerable<YJv.oJ2> GetAllObjects(bool deep = true)
         {

@@ -167,7 +167,7 @@ namespace hGr
       if (!zgc.PTqx<string>(options))
         text = VV2.DT1g("");
       else
-        text = zgc.OT4v<string, string>(options, "", new igS<string, string, string>(jGI.mu.ecf.efc));
+        text = zgc.OT4v<string, string>(options, "", jGI.mu.ecf.efc);
       target.Text = text;
     }
 
@@ -210,7 +210,7 @@ namespace hGr
           icon = gvv.tvCF(bitmap);
           if (!drawSingleShape)
             jGI.idLookup[shapeKey] = icon;
-          icon.Source = (object) this;
+          icon.Source = this;
           icon.Name = shapeKey.ToString();
         }
         finally

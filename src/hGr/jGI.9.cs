@@ -81,6 +81,8 @@ namespace hGr
     {
 		private sealed partial class mu
 		{
+			public static readonly mu ecf;
+
 			static mu()
 			{
 				VxDz.txDm.oWct5B();

@@ -56,9 +56,9 @@ namespace nACI
           this.curves = curveGroups[index];
           this.curveRegion = new Polygon<BA0W>(curveGroups, 0.5);
           this.offsetNodes = new List<iACZ>();
-          // The sign of the offset follows yAWg of the first curve, so the whole chain is offset
-          // to one side. For example, a distance of 3 with yAWg = 1 gives an offset of -3.
-          this.offset = distance * -1 * this.curves[0].yAWg;
+          // The sign of the offset follows side of the first curve, so the whole chain is offset
+          // to one side. For example, a distance of 3 with side = 1 gives an offset of -3.
+          this.offset = distance * -1 * this.curves[0].side;
           this.extensions = new List<OAC2>();
           this.curveIntervals = new List<cARg>();
         }
@@ -87,7 +87,7 @@ namespace nACI
           {
             // The self-intersection nodes of each curve's offset are collected first.
             // ComputeCoveredAreas needs them to trim the curve before any joints are found.
-            var extFlow = curve.QA0D(offset);
+            var extFlow = curve.FindOffsetNodes(offset);
             offsetNodes.AddRange(extFlow);
             ComputeCoveredAreas(curve, extFlow);
           }
@@ -397,10 +397,10 @@ namespace nACI
         {
             cACH();
             List<List<cAJU>> corners = new List<List<cAJU>>();
-            // Winding counts around the first curve, combined with the sign of yAWg, decide
+            // Winding counts around the first curve, combined with the sign of side, decide
             // whether the region test below must be inverted.
             curveRegion.PredictWindingNumbers(curves[0], 0.5, out int inner, out int outer);
-            bool flipped = (Math.Abs(inner) < Math.Abs(outer)) ^ (curves[0].yAWg > 0);
+            bool flipped = (Math.Abs(inner) < Math.Abs(outer)) ^ (curves[0].side > 0);
             foreach (cARg interval in curveIntervals)
             {
                 // Corner quads are built only at a change of curve between two neighbouring oARs

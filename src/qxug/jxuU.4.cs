@@ -263,14 +263,14 @@ namespace qxug
                     // sides, so the spacing is reduced by 2*overlapSpace. With thickness 4 and
                     // overlap 1.5 this gives {4, 1}; it is clamped at 0 and never goes negative.
                     var negativeSpace = new[] { lineThickness, Math.Max(0d, lineThickness - 2d * overlapSpace) };
-                    Txq7.OffsetSegment.WWwp(shapeIndex, negativeSpace, contourSegmentOffsetValues[0] != -1);
+                    Txq7.OffsetSegment.OffsetGroupsCentered(shapeIndex, negativeSpace, contourSegmentOffsetValues[0] != -1);
                 }
                 else
                 {
                     // Open contours lose overlap on one side only. With thickness 4 and overlap
                     // 1.5 this gives {4, 2.5}.
                     var positiveSpace = new[] { lineThickness, Math.Max(0d, lineThickness - overlapSpace) };
-                    Txq7.OffsetSegment.fWwS(shapeIndex, positiveSpace, contourSegmentOffsetValues[0] == 1);
+                    Txq7.OffsetSegment.OffsetGroups(shapeIndex, positiveSpace, contourSegmentOffsetValues[0] == 1);
                 }
                 OffsetCurve.NumberNodes(shapeIndex);
             }
@@ -302,12 +302,12 @@ namespace qxug
                 if (hasMultipleLines || isClosed)
                 {
                     var negativeSpace = new[] { lineThickness, Math.Max(0d, lineThickness - 2d * overlapSpace) };
-                    Txq7.OffsetSegment.WWwp(copyContour, negativeSpace, contourSegmentOffsetValues[0] != -1);
+                    Txq7.OffsetSegment.OffsetGroupsCentered(copyContour, negativeSpace, contourSegmentOffsetValues[0] != -1);
                 }
                 else
                 {
                     var positiveSpace = new[] { lineThickness, Math.Max(0d, lineThickness - overlapSpace) };
-                    Txq7.OffsetSegment.fWwS(copyContour, positiveSpace, contourSegmentOffsetValues[0] == 1);
+                    Txq7.OffsetSegment.OffsetGroups(copyContour, positiveSpace, contourSegmentOffsetValues[0] == 1);
                 }
                 OffsetCurve.NumberNodes(copyContour);
             }

@@ -51,7 +51,7 @@ namespace rx7U
         {
             // Each pass of the outer loop traces at most one outline and consumes its nodes; the
             // loop stops on the first pass that yields no points.
-            var allNodes = amLP<xxAf>(pathsA, pathsB, windingShapeA, windingShapeB, slices);
+            var allNodes = BuildIntersectionNodes<xxAf>(pathsA, pathsB, windingShapeA, windingShapeB, slices);
             var resultingPaths = new List<List<xxAf>>();
 
             var keepGoing = true;
@@ -253,7 +253,7 @@ namespace rx7U
                 // are added.
                 if ((temporalLoopStatus.current == temporalLoopStatus.firstNode) && isReversed)
                 {
-                    loops.Add(zgc.ITqD(zgc.Select(currentIterStatus.loopList, btf<TSegment>.ogc ?? (btf<TSegment>.ogc = btf<TSegment>.ogb.ogd))));
+                    loops.Add(zgc.ITqD(zgc.Select(currentIterStatus.loopList, Shape1HigherLambda<TSegment>.Selector ?? (Shape1HigherLambda<TSegment>.Selector = Shape1HigherLambda<TSegment>.Instance.SelectShape1Higher))));
                 }
 
                 // All directions of every visited node are marked, even for rejected loops, so the
@@ -270,7 +270,7 @@ namespace rx7U
 
         private static ExitDirection YmLA(object node, ExitDirection lastDecision, bool lastOrientation)
         {
-            var status = new btg();
+            var status = new ExitChoiceContext();
 
             status.node = (Jx7X)node;
             status.lastDecision = lastDecision;
@@ -290,9 +290,9 @@ namespace rx7U
             }
 
             status.taboo = BmzG[status.lastDecision];
-            var holeDirections = zgc.ITqD(zgc.bTuF(xmzE, status.oge));
+            var holeDirections = zgc.ITqD(zgc.bTuF(xmzE, status.IsAvailable));
 
-            var availableDirections = zgc.ITqD(zgc.bTuF(holeDirections, status.ogf));
+            var availableDirections = zgc.ITqD(zgc.bTuF(holeDirections, status.IsInwards));
             if (zgc.Count(availableDirections) == 1)
             {
                 return zgc.First(availableDirections);
@@ -300,7 +300,7 @@ namespace rx7U
 
             if (zgc.PTqx(availableDirections))
             {
-                var preferredDirections = zgc.ITqD(zgc.bTuF(availableDirections, status.ogg));
+                var preferredDirections = zgc.ITqD(zgc.bTuF(availableDirections, status.SwitchesAxis));
                 if (zgc.Count(preferredDirections) == 1)
                 {
                     return zgc.First(preferredDirections);
@@ -311,7 +311,7 @@ namespace rx7U
                     availableDirections = preferredDirections;
                 }
 
-                var remainingDirections = zgc.ITqD(zgc.bTuF(availableDirections, status.ogh));
+                var remainingDirections = zgc.ITqD(zgc.bTuF(availableDirections, status.DiffersFromLastDecision));
                 // With no previous exit there is no direction to compare against, so the first
                 // remaining candidate is taken.
                 if (remainingDirections.Count == 1 || status.lastDecision == ExitDirection.Null)
@@ -323,7 +323,7 @@ namespace rx7U
                     ? remainingDirections
                     : availableDirections;
 
-                var perpendicularDirections = zgc.ITqD(zgc.bTuF(bestChoices, status.ogi));
+                var perpendicularDirections = zgc.ITqD(zgc.bTuF(bestChoices, status.MatchesLastOrientation));
                 if (zgc.Count(perpendicularDirections) == 1)
                 {
                     return perpendicularDirections[0];
@@ -347,7 +347,7 @@ namespace rx7U
                 }
             }
 
-            var outwardDirections = zgc.ITqD(zgc.bTuF(holeDirections, status.ogj));
+            var outwardDirections = zgc.ITqD(zgc.bTuF(holeDirections, status.IsParallel));
             if (!zgc.PTqx(outwardDirections))
             {
                 return ExitDirection.Null;
@@ -404,7 +404,7 @@ namespace rx7U
 
         internal static List<List<TSegment>> zmLz<TSegment>(List<List<TSegment>> shapes, List<List<TSegment>> otherShapes, bool postProcess) where TSegment : mxqK
         {
-            var status = new bth<TSegment>();
+            var status = new IntersectionFilter<TSegment>();
 
             if (!zgc.PTqx(shapes) || !zgc.PTqx(otherShapes))
             {
@@ -416,9 +416,9 @@ namespace rx7U
 
             List<sPq<int, int>> betweenIndices;
             umzM<TSegment>(status.thisWindingShape, status.otherWindingShape, out status.thisIntersectingPaths, out status.otherIntersectingPaths, out betweenIndices);
-            var shapeA = zgc.ITqD(zgc.bTuF(shapes, status.ogk));
-            var finalResult = zgc.ITqD(zgc.bTuF(zgc.ITqD(zgc.bTuF(otherShapes, status.ogl)), status.ogm));
-            var shapeSection = zgc.ITqD(zgc.bTuF(shapeA, status.ogn));
+            var shapeA = zgc.ITqD(zgc.bTuF(shapes, status.IsNotThisIntersecting));
+            var finalResult = zgc.ITqD(zgc.bTuF(zgc.ITqD(zgc.bTuF(otherShapes, status.IsNotOtherIntersecting)), status.StartsInsideThisShape));
+            var shapeSection = zgc.ITqD(zgc.bTuF(shapeA, status.StartsOutsideOtherShape));
 
             finalResult.AddRange(shapeSection);
             // Null means no crossing paths and no contained paths, which callers must distinguish

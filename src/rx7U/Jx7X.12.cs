@@ -7,7 +7,7 @@ namespace rx7U
     {
         private static List<List<T>> Rmzt<T>(List<List<T>> firstLoops, List<List<T>> secondLoops, YxaO.Manifold<T> firstShape, YxaO.Manifold<T> secondShape, List<oP8.sPq<int, int>> overlaps) where T : lxqe.mxqK
         {
-            List<Jx7X> nodes = amLP<T>(firstLoops, secondLoops, firstShape, secondShape, overlaps);
+            List<Jx7X> nodes = BuildIntersectionNodes<T>(firstLoops, secondLoops, firstShape, secondShape, overlaps);
             var list = new List<List<T>>();
             while (true)
             {
@@ -16,11 +16,11 @@ namespace rx7U
                 var loop = new List<T>();
                 // The filter delegate is created once and cached in a static field, so later calls
                 // reuse it.
-                YgM.igb<Jx7X, bool> startFilter = btj<T>.ogq;
+                YgM.igb<Jx7X, bool> startFilter = CandidateExitLambda<T>.HasCandidateExitCache;
                 if (startFilter == null)
                 {
-                    startFilter = new YgM.igb<Jx7X, bool>(btj<T>.ogp.ogr);
-                    btj<T>.ogq = startFilter;
+                    startFilter = new YgM.igb<Jx7X, bool>(CandidateExitLambda<T>.Instance.HasCandidateExit);
+                    CandidateExitLambda<T>.HasCandidateExitCache = startFilter;
                 }
                 List<Jx7X> starts = Wgh.zgc.ITqD<Jx7X>(Wgh.zgc.bTuF<Jx7X>(nodes, startFilter));
                 int count = Wgh.zgc.Count<Jx7X>((ICollection<Jx7X>)starts);
@@ -103,13 +103,13 @@ namespace rx7U
 
         private static IEnumerable<List<LxAn.xxAf>> pmzh(List<List<LxAn.xxAf>> first, List<List<LxAn.xxAf>> second)
         {
-            var copies = new btk();
+            var copies = new ZoneComparison();
             var list = BmLC(first);
             var list2 = BmLC(second);
             copies.decompose2Copy = list2;
             // Loops of the first shape that satisfy ogs against the second shape's loops are set
             // aside and skip the hole cutting. They are added back to the result at the end.
-            var list3 = Wgh.zgc.ITqD<axjS>(Wgh.zgc.bTuF<axjS>(list, new YgM.igb<axjS, bool>(copies.ogs)));
+            var list3 = Wgh.zgc.ITqD<axjS>(Wgh.zgc.bTuF<axjS>(list, new YgM.igb<axjS, bool>(copies.IsMissingFromDecompose2)));
             foreach (var item4 in list3)
             {
                 list.Remove(item4);
@@ -117,7 +117,7 @@ namespace rx7U
             // decompose1Copy is assigned only after the set-aside items are removed, so ogt tests
             // the second list against what is left of the first.
             copies.decompose1Copy = list;
-            foreach (var item5 in Wgh.zgc.ITqD<axjS>(Wgh.zgc.bTuF<axjS>(list2, new YgM.igb<axjS, bool>(copies.ogt))))
+            foreach (var item5 in Wgh.zgc.ITqD<axjS>(Wgh.zgc.bTuF<axjS>(list2, new YgM.igb<axjS, bool>(copies.IsMissingFromDecompose1))))
             {
                 list2.Remove(item5);
             }
@@ -147,7 +147,7 @@ namespace rx7U
 
         private static void umzM<T>(YxaO.Manifold<T> thisShape, YxaO.Manifold<T> otherShape, out List<List<T>> thisLoops, out List<List<T>> otherLoops, out List<oP8.sPq<int, int>> overlaps) where T : lxqe.mxqK
         {
-            var shapes = new bto<T>();
+            var shapes = new LoopLookup<T>();
             shapes.thisWindingShape = thisShape;
             shapes.otherWindingShape = otherShape;
             // Every segment index maps to the number of the loop (SubnetsWithGaps entry) that holds it. A
@@ -190,10 +190,10 @@ namespace rx7U
             // recorded loop pair are skipped.
             foreach (var item5 in list)
             {
-                var loops = new btp<T>();
+                var loops = new LoopPairMatch<T>();
                 loops.thisLoop = shapes.thisIndex[item5.First];
                 loops.otherLoop = shapes.otherIndex[item5.OTRD()];
-                if (!Wgh.zgc.WTqi<oP8.sPq<int, int>>(list2, new YgM.igb<oP8.sPq<int, int>, bool>(loops.ogy)))
+                if (!Wgh.zgc.WTqi<oP8.sPq<int, int>>(list2, new YgM.igb<oP8.sPq<int, int>, bool>(loops.Matches)))
                 {
                     lxqe.mxqK thisSegment = shapes.thisWindingShape.Segments[item5.First];
                     lxqe.mxqK otherSegment = shapes.otherWindingShape.Segments[item5.OTRD()];
@@ -209,35 +209,35 @@ namespace rx7U
             // segment indices and list2 holds loop indices.
             foreach (var item6 in list)
             {
-                var match = new btq<T>();
-                match.ogz = shapes;
+                var match = new OverlapMatch<T>();
+                match.lookup = shapes;
                 match.overlap1 = item6;
-                if (Wgh.zgc.WTqi<oP8.sPq<int, int>>(list2, new YgM.igb<oP8.sPq<int, int>, bool>(match.oha)))
+                if (Wgh.zgc.WTqi<oP8.sPq<int, int>>(list2, new YgM.igb<oP8.sPq<int, int>, bool>(match.Matches)))
                 {
                     overlaps.Add(item6);
                 }
             }
-            YgM.igb<oP8.sPq<int, int>, int> thisSelector = btr<T>.ohc;
+            YgM.igb<oP8.sPq<int, int>, int> thisSelector = LoopPairLambdas<T>.FirstSelector;
             if (thisSelector == null)
             {
-                thisSelector = new YgM.igb<oP8.sPq<int, int>, int>(btr<T>.ohb.ohe);
-                btr<T>.ohc = thisSelector;
+                thisSelector = new YgM.igb<oP8.sPq<int, int>, int>(LoopPairLambdas<T>.Instance.GetFirst);
+                LoopPairLambdas<T>.FirstSelector = thisSelector;
             }
             // Each loop list is built from distinct loop numbers taken from the recorded pairs,
             // with each number mapped back to its segments.
-            thisLoops = Wgh.zgc.ITqD<List<T>>(Wgh.zgc.Select<int, List<T>>(Wgh.zgc.KTqA<int>(Wgh.zgc.Select<oP8.sPq<int, int>, int>(list2, thisSelector)), new YgM.igb<int, List<T>>(shapes.ogw)));
-            YgM.igb<oP8.sPq<int, int>, int> otherSelector = btr<T>.ohd;
+            thisLoops = Wgh.zgc.ITqD<List<T>>(Wgh.zgc.Select<int, List<T>>(Wgh.zgc.KTqA<int>(Wgh.zgc.Select<oP8.sPq<int, int>, int>(list2, thisSelector)), new YgM.igb<int, List<T>>(shapes.GetThisLoop)));
+            YgM.igb<oP8.sPq<int, int>, int> otherSelector = LoopPairLambdas<T>.SecondSelector;
             if (otherSelector == null)
             {
-                otherSelector = new YgM.igb<oP8.sPq<int, int>, int>(btr<T>.ohb.ohf);
-                btr<T>.ohd = otherSelector;
+                otherSelector = new YgM.igb<oP8.sPq<int, int>, int>(LoopPairLambdas<T>.Instance.GetSecond);
+                LoopPairLambdas<T>.SecondSelector = otherSelector;
             }
-            otherLoops = Wgh.zgc.ITqD<List<T>>(Wgh.zgc.Select<int, List<T>>(Wgh.zgc.KTqA<int>(Wgh.zgc.Select<oP8.sPq<int, int>, int>(list2, otherSelector)), new YgM.igb<int, List<T>>(shapes.ogx)));
+            otherLoops = Wgh.zgc.ITqD<List<T>>(Wgh.zgc.Select<int, List<T>>(Wgh.zgc.KTqA<int>(Wgh.zgc.Select<oP8.sPq<int, int>, int>(list2, otherSelector)), new YgM.igb<int, List<T>>(shapes.GetOtherLoop)));
         }
 
         private static ExitDirection tmzy(object current, ExitDirection lastDecision, bool lastOrientation)
         {
-            var state = new bts();
+            var state = new ExitRoutingContext();
             state.node = (Jx7X)current;
             state.lastDecision = lastDecision;
             state.lastOrientation = lastOrientation;
@@ -255,13 +255,13 @@ namespace rx7U
             // below, so the walk does not simply turn back the way it came.
             state.taboo = BmzG[state.lastDecision];
             List<ExitDirection> candidates = null;
-            IEnumerable<ExitDirection> exits = Wgh.zgc.bTuF<ExitDirection>(xmzE, new YgM.igb<ExitDirection, bool>(state.ohg));
+            IEnumerable<ExitDirection> exits = Wgh.zgc.bTuF<ExitDirection>(xmzE, new YgM.igb<ExitDirection, bool>(state.IsAvailable));
             if (HmjF(state.lastDecision) || state.lastDecision == ExitDirection.Null)
             {
-                candidates = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(exits, new YgM.igb<ExitDirection, bool>(state.ohh)));
+                candidates = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(exits, new YgM.igb<ExitDirection, bool>(state.IsInwardsOffAxis)));
                 if (state.node.Rmz3 && !Wgh.zgc.PTqx<ExitDirection>(candidates))
                 {
-                    candidates = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(exits, new YgM.igb<ExitDirection, bool>(state.ohi)));
+                    candidates = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(exits, new YgM.igb<ExitDirection, bool>(state.IsOutwardsOnAxis)));
                 }
                 if (Wgh.zgc.Count<ExitDirection>((ICollection<ExitDirection>)candidates) == 1)
                 {
@@ -273,10 +273,10 @@ namespace rx7U
                 // When the incoming edge was not one of the HmjF directions, or the first pass
                 // left no single answer, a second filter pass over the same exits runs here. It
                 // also runs when no candidates were built.
-                candidates = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(exits, new YgM.igb<ExitDirection, bool>(state.ohj)));
+                candidates = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(exits, new YgM.igb<ExitDirection, bool>(state.IsOutwardsOnAxisRetry)));
                 if (state.node.Tmzk && !Wgh.zgc.PTqx<ExitDirection>(candidates))
                 {
-                    candidates = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(exits, new YgM.igb<ExitDirection, bool>(state.ohk)));
+                    candidates = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(exits, new YgM.igb<ExitDirection, bool>(state.IsInwardsOffAxisRetry)));
                 }
                 if (Wgh.zgc.Count<ExitDirection>((ICollection<ExitDirection>)candidates) == 1)
                 {
@@ -285,7 +285,7 @@ namespace rx7U
             }
             if (Wgh.zgc.PTqx<ExitDirection>(candidates))
             {
-                List<ExitDirection> preferred = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(candidates, new YgM.igb<ExitDirection, bool>(state.ohl)));
+                List<ExitDirection> preferred = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(candidates, new YgM.igb<ExitDirection, bool>(state.DiffersFromLastDecision)));
                 // With no incoming direction there is nothing to break a tie, so the first
                 // preferred exit is taken. If preferred is empty at that point, indexing it
                 // throws.
@@ -294,7 +294,7 @@ namespace rx7U
                     return preferred[0];
                 }
                 List<ExitDirection> choices = Wgh.zgc.PTqx<ExitDirection>(preferred) ? preferred : candidates;
-                List<ExitDirection> matching = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(choices, new YgM.igb<ExitDirection, bool>(state.ohn)));
+                List<ExitDirection> matching = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(choices, new YgM.igb<ExitDirection, bool>(state.MatchesLastOrientation)));
                 if (Wgh.zgc.Count<ExitDirection>((ICollection<ExitDirection>)matching) == 1)
                 {
                     return matching[0];
@@ -311,7 +311,7 @@ namespace rx7U
             {
                 return state.lastDecision;
             }
-            List<ExitDirection> fallback = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(exits, new YgM.igb<ExitDirection, bool>(state.oho)));
+            List<ExitDirection> fallback = Wgh.zgc.ITqD<ExitDirection>(Wgh.zgc.bTuF<ExitDirection>(exits, new YgM.igb<ExitDirection, bool>(state.IsParallel)));
             if (Wgh.zgc.PTqx<ExitDirection>(fallback))
             {
                 return Wgh.zgc.First<ExitDirection>((IEnumerable<ExitDirection>)fallback);

@@ -38,6 +38,219 @@ namespace rx7U
             };
         }
 
+        /// <summary>
+        /// A crossing node from an intersection pair: entry 0 gives the point and the first
+        /// shape's segment and parameter, entry 1 the second shape's.
+        /// </summary>
+        private Jx7X(Bxqr.AxqI[] pair)
+            : this()
+        {
+            ymzP = pair[0].cW0v;
+            Fmzx = pair[0].aW0T;
+            nmza = pair[1].aW0T;
+            OmzO = pair[0].BW00;
+            zmzR = pair[1].BW00;
+            Tmzm = true;
+        }
+
+        /// <summary>
+        /// A missing key yields false instead of throwing.
+        /// </summary>
+        private bool GmLk(RelativeOrientation orientation)
+        {
+            return ymzu.ContainsKey(ExitDirection.Shape1Higher) && ymzu[ExitDirection.Shape1Higher] == orientation;
+        }
+
+        private bool jmL3(RelativeOrientation orientation)
+        {
+            return ymzu.ContainsKey(ExitDirection.Shape2Higher) && ymzu[ExitDirection.Shape2Higher] == orientation;
+        }
+
+        /// <summary>
+        /// Splits nodes into runs that each begin with one of splitNodes; the nodes before the
+        /// first split node are appended to the last run.
+        /// </summary>
+        private static IEnumerable<List<Jx7X>> FmL1(List<Jx7X> nodes, List<Jx7X> splitNodes)
+        {
+            var groups = new List<List<Jx7X>>();
+            // With no split node, the whole input list is returned as the only group, as the same
+            // list instance rather than a copy.
+            if (!zgc.WTqi(nodes, new igb<Jx7X, bool>(splitNodes.Contains)))
+            {
+                groups.Add(nodes);
+                return groups;
+            }
+            var leading = new List<Jx7X>();
+            List<Jx7X> current = null;
+            var beforeFirstSplit = true;
+            foreach (var node in nodes)
+            {
+                if (splitNodes.Contains(node))
+                {
+                    current = new List<Jx7X> { node };
+                    groups.Add(current);
+                    beforeFirstSplit = false;
+                }
+                else if (beforeFirstSplit)
+                    leading.Add(node);
+                else
+                    current.Add(node);
+            }
+            current.AddRange(leading);
+            return groups;
+        }
+
+        private sealed class bre
+        {
+            public int minCross;
+            public int maxCross;
+
+            /// <summary>
+            /// Assumes each overlap array has at least three entries and compares only the first
+            /// and third.
+            /// </summary>
+            internal bool nxf(Bxqr.AxqI[] overlap)
+            {
+                return overlap[0].aW0T.wWTS == minCross && overlap[2].aW0T.wWTS == maxCross;
+            }
+        }
+
+        private sealed class brg<T> where T : lxqe.mxqK
+        {
+            public T[] segmentArray;
+        }
+
+        private sealed class bri<T> where T : lxqe.mxqK
+        {
+            public oP8.sPq<int, int> pair1;
+            public brg<T> nxj;
+
+            /// <summary>
+            /// pair1's indexes must be valid for segmentArray. Segments are compared by reference.
+            /// </summary>
+            internal bool nxk(Bxqr.AxqI[] x)
+            {
+                return (object)x[0].aW0T == (object)nxj.segmentArray[pair1.First] && (object)x[2].aW0T == (object)nxj.segmentArray[pair1.OTRD()];
+            }
+        }
+
+        [Serializable]
+        private sealed class brj<T> where T : lxqe.mxqK
+        {
+            public static readonly brj<T> nxl = new brj<T>();
+
+            /// <summary>
+            /// nxp and nxq are the same negation of IsEndPointPair.
+            /// </summary>
+            internal bool nxp(Bxqr.AxqI[] x)
+            {
+                return !IsEndPointPair(x);
+            }
+
+            internal bool nxq(Bxqr.AxqI[] x)
+            {
+                return !IsEndPointPair(x);
+            }
+
+            internal double nxr(Jx7X node)
+            {
+                return node.ymzP.X;
+            }
+        }
+
+        private sealed class brk
+        {
+            public Jx7X cross1;
+
+            internal bool nxs(Jx7X x)
+            {
+                return (object)x.Fmzx == (object)cross1.Fmzx;
+            }
+
+            /// <summary>
+            /// Same curve test as nxs, further limited to nodes with Tmzk set.
+            /// </summary>
+            internal bool nxt(Jx7X x)
+            {
+                return x.Tmzk && (object)x.Fmzx == (object)cross1.Fmzx;
+            }
+        }
+
+        private sealed class brl
+        {
+            public lxqe.mxqK prevCurve;
+            public brk nxu;
+
+            internal bool nxv(Jx7X x)
+            {
+                // Matches a node on prevCurve that sits at the curve end, with OmzO within 0.00001
+                // of 1, or at the end point VWT5 with OmzO above 0.9, and that shares nmza with
+                // cross1.
+                return (object)x.Fmzx == (object)prevCurve &&
+                    (global::Shared.Numerics.NumberExtensions.IsOne(x.OmzO, 0.00001) || (x.ymzP == x.Fmzx.VWT5 && x.OmzO > 0.9)) &&
+                    (object)x.nmza == (object)nxu.cross1.nmza;
+            }
+        }
+
+        private sealed class brm
+        {
+            public lxqe.mxqK nextCurve;
+
+            internal bool nxx(Jx7X x)
+            {
+                return (object)x.Fmzx == (object)nextCurve;
+            }
+        }
+
+        private sealed class bro<T> where T : lxqe.mxqK
+        {
+            public oP8.sPq<double, int> vertical3;
+            public oP8.sPq<double, int> vertical4;
+
+            /// <summary>
+            /// True for the pair of the two verticals' indexes, so it is not added twice.
+            /// </summary>
+            internal bool oao(oP8.sPq<int, int> pair)
+            {
+                return pair.First == vertical3.OTRD() && pair.OTRD() == vertical4.OTRD();
+            }
+        }
+
+        [Serializable]
+        private sealed class brp<T> where T : lxqe.mxqK
+        {
+            public static readonly brp<T> oap = new brp<T>();
+
+            public static igb<Tuple<List<T>, gxqi.Qxqy, int>, int> oaq;
+
+            public static igb<Tuple<List<T>, gxqi.Qxqy, int>, gxqi.Qxqy> oar;
+
+            public static igb<Tuple<List<T>, gxqi.Qxqy, int>, List<T>> oas;
+
+            public static igb<T, bool> oat;
+
+            internal int oau(Tuple<List<T>, gxqi.Qxqy, int> entry)
+            {
+                return entry.Item3;
+            }
+
+            internal gxqi.Qxqy oav(Tuple<List<T>, gxqi.Qxqy, int> entry)
+            {
+                return entry.Item2;
+            }
+
+            internal List<T> oaw(Tuple<List<T>, gxqi.Qxqy, int> entry)
+            {
+                return entry.Item1;
+            }
+
+            internal bool oax(T segment)
+            {
+                // The winding probe prefers a segment that sideCoverage need not step around.
+                return !YxaO.Manifold<T>.isDegenerate(segment);
+            }
+        }
+
         [Serializable]
         private sealed class brn
         {

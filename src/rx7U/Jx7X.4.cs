@@ -141,9 +141,9 @@ namespace rx7U {
 		/// </summary>
 		internal static System.Collections.Generic.IEnumerable<oP8.sPq<int, int>> omjj<T>(object firstCurves, object secondCurves) where T : lxqe.mxqK {
 			System.Collections.Generic.List<oP8.sPq<double, int>> firstVerticals;
-			var firstSegments = YxaO.Manifold<T>.sweepPoints(firstCurves, false, out firstVerticals);
+			var firstSegments = YxaO.Manifold<T>.sweepPoints((T[])firstCurves, false, out firstVerticals);
 			System.Collections.Generic.List<oP8.sPq<double, int>> secondVerticals;
-			var secondSegments = YxaO.Manifold<T>.sweepPoints(secondCurves, true, out secondVerticals);
+			var secondSegments = YxaO.Manifold<T>.sweepPoints((T[])secondCurves, true, out secondVerticals);
 			var pairs = YxaO.Manifold<T>.crossPairs(firstSegments, secondSegments);
 			foreach(var vertical3 in firstVerticals) {
 				foreach(var vertical4 in secondVerticals) {

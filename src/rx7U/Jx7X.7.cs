@@ -158,7 +158,7 @@ namespace rx7U
                     List<Jx7X> ordered = Wgh.zgc.ITqD(Wgh.zgc.bTuF(nodesBySegment1[segment], node => node.Umzi != null));
                     ordered.AddRange(Wgh.zgc.XTqv(Wgh.zgc.bTuF(nodesBySegment1[segment], node => node.Umzi == null), node => node.OmzO));
                     List<Jx7X> splitNodes = Wgh.zgc.ITqD(Wgh.zgc.bTuF(ordered, node => node.Umzi == null));
-                    List<global::Geometry.Vector2D> splitPoints = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.sLk()));
+                    List<global::Geometry.Vector2D> splitPoints = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.ymzP));
                     List<double> splitParams = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.OmzO));
                     lxqe.mxqK[] pieces = Wgh.zgc.vTqL(segment.SWT7(splitPoints, splitParams, 0.5));
                     Jx7X previous = null;
@@ -264,7 +264,7 @@ namespace rx7U
                     List<Jx7X> ordered = Wgh.zgc.ITqD(Wgh.zgc.bTuF(nodesBySegment2[segment], node => node.Jmzg != null));
                     ordered.AddRange(Wgh.zgc.XTqv(Wgh.zgc.bTuF(nodesBySegment2[segment], node => node.Jmzg == null), node => node.zmzR));
                     var splitNodes = Wgh.zgc.ITqD(Wgh.zgc.bTuF(ordered, node => node.Jmzg == null));
-                    List<global::Geometry.Vector2D> splitPoints = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.sLk()));
+                    List<global::Geometry.Vector2D> splitPoints = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.ymzP));
                     List<double> splitParams = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.zmzR));
                     lxqe.mxqK[] pieces = Wgh.zgc.vTqL(segment.SWT7(splitPoints, splitParams, 0.5));
                     Jx7X previous = null;
@@ -332,8 +332,8 @@ namespace rx7U
                         next.fmzv[Quaratia.Platform.Drawing.ExitDirection.Shape2Lower] = second;
                         var nextParam = ((node.nmza != next.nmza) ? 1 : next.zmzR);
                         double midParam = (node.zmzR + nextParam) * 0.5;
-                        // Shape2 reads the DW03 ends of the same overlap ranges.
-                        if (Wgh.zgc.PTqx(Wgh.zgc.ITqD(Wgh.zgc.bTuF(overlapRuns, overlapRun => Wgh.zgc.WTqi(overlapRun, range => Math.Min(range[0].DW03, range[1].DW03) <= midParam && midParam <= Math.Max(range[0].DW03, range[1].DW03))))))
+                        // Shape2 reads the BW00 ends of the same overlap ranges, as shape 1 does above.
+                        if (Wgh.zgc.PTqx(Wgh.zgc.ITqD(Wgh.zgc.bTuF(overlapRuns, overlapRun => Wgh.zgc.WTqi(overlapRun, range => Math.Min(range[0].BW00, range[1].BW00) <= midParam && midParam <= Math.Max(range[0].BW00, range[1].BW00))))))
                         {
                             node.ymzu[Quaratia.Platform.Drawing.ExitDirection.Shape2Higher] = Quaratia.Platform.Drawing.RelativeOrientation.Parallel;
                             next.ymzu[Quaratia.Platform.Drawing.ExitDirection.Shape2Lower] = Quaratia.Platform.Drawing.RelativeOrientation.Parallel;

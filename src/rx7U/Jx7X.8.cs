@@ -31,7 +31,7 @@ namespace rx7U
                 TSegment otherSegment = otherSegmentArray[pair.OTRD()];
                 // Only the first known intersection for a segment pair is used. Pairs with none
                 // fall back to computing intersections with dWTl.
-                IEnumerable<AxqI[]> matches = Wgh.zgc.bTuF(knownIntersections, x => x[0].ymmI == thisSegment && x[2].ymmI == otherSegment);
+                IEnumerable<AxqI[]> matches = Wgh.zgc.bTuF(knownIntersections, x => x[0].aW0T == thisSegment && x[2].aW0T == otherSegment);
                 if (Wgh.zgc.PTqx(matches))
                 {
                     AxqI[] match = Wgh.zgc.First(matches);
@@ -332,7 +332,7 @@ namespace rx7U
             List<List<Axqg>> firstParts;
             List<List<Axqg>> secondParts;
             umzM<Axqg>(firstShape, secondShape, out firstParts, out secondParts, out segmentPairs);
-            List<Jx7X> nodes = amLP<Axqg>(firstParts, secondParts, firstShape, secondShape, segmentPairs);
+            List<Jx7X> nodes = BuildIntersectionNodes<Axqg>(firstParts, secondParts, firstShape, secondShape, segmentPairs);
             List<List<Axqg>> result = new List<List<Axqg>>();
             foreach (Jx7X node in Wgh.zgc.bTuF(nodes, jx => jx.Tmzm == false))
             {
@@ -435,7 +435,7 @@ namespace rx7U
 
         private static Qxqy KmLb<TSegment>(IEnumerable<TSegment> segments) where TSegment : mxqK
         {
-            return exQj.dxQC.sm6X(Wgh.zgc.Select(segments, x => x.bCNp()), false);
+            return exQj.dxQC.sm6X(Wgh.zgc.Select(segments, x => x.VCxa()), false);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Quaratia.Platform.Drawing;
 using Bxqr;
 using exQj;
@@ -39,7 +40,7 @@ namespace rx7U
                 array2[otherCurve.wWTS] = otherCurve;
             }
 
-            pairs = omjj(array, array2).ITqD();
+            pairs = omjj<xxAf>(array, array2).ITqD();
             var flag = false;
             var list = new List<Tuple<int, int, AxqI[]>>();
             var flag2 = false;
@@ -48,7 +49,7 @@ namespace rx7U
                 var first = array[item.First];
                 var second = array2[item.OTRD()];
                 var crossings = first.FCxU(second, 0.001, ref flag);
-                if (crossings.PTqx())
+                if (zgc.PTqx(crossings))
                 {
                     list.Add(new Tuple<int, int, AxqI[]>(item.First, item.OTRD(), crossings));
                     // Scanning stops at the first pair whose crossings pass PTqx, so list holds at
@@ -72,7 +73,7 @@ namespace rx7U
 
                 // Any other overlap makes the whole result Intersects, whatever the midpoint tests
                 // below would say.
-                if (!flag3 && list2.PTqx())
+                if (!flag3 && zgc.PTqx(list2))
                 {
                     flag2 = true;
                 }
@@ -97,7 +98,7 @@ namespace rx7U
                     {
                         // Curves in no crossing pair are classified by their point at parameter
                         // 0.5; one inside and one outside is enough to return Intersects.
-                        if (TxaE.XWgv<xxAf>(unmatched.XCxR(0.5), curves2.WTqS()))
+                        if (TxaE.XWgv<xxAf>(unmatched.XCxR(0.5), zgc.WTqS(curves2)))
                         {
                             flag4 = true;
                         }
@@ -126,7 +127,7 @@ namespace rx7U
                     var unmatched2 = array2[k];
                     if (!array4[k] && unmatched2 != null)
                     {
-                        if (TxaE.XWgv<xxAf>(unmatched2.XCxR(0.5), curves1.WTqS()))
+                        if (TxaE.XWgv<xxAf>(unmatched2.XCxR(0.5), zgc.WTqS(curves1)))
                         {
                             flag4 = true;
                         }
@@ -149,7 +150,7 @@ namespace rx7U
 
                 // No unpaired curve settled the question, so a recorded crossing alone counts as
                 // ThisIsInside; without one the result is None.
-                if (list.PTqx())
+                if (zgc.PTqx(list))
                 {
                     return Quaratia.Platform.Drawing.VectorShapeRelation.ThisIsInside;
                 }
@@ -164,8 +165,8 @@ namespace rx7U
 
         public static List<List<CxA6.lxAZ>> VmL7(IEnumerable<List<CxA6.lxAZ>> paths1, IEnumerable<List<CxA6.lxAZ>> paths2)
         {
-            var list = paths1.SWqf();
-            list.AddRange(paths2.SWqf());
+            var list = jxuU.SWqf(paths1);
+            list.AddRange(jxuU.SWqf(paths2));
             jxuU.fWqH(ref list);
             list.BWqV();
             return UmLy(list, false).Select(jxuU.SWqc<xxAf>).ITqD();
@@ -174,27 +175,27 @@ namespace rx7U
         public static List<List<CxA6.lxAZ>> emLo(List<List<CxA6.lxAZ>> paths1, List<List<CxA6.lxAZ>> paths2)
         {
             // An empty side returns the other argument itself, not a copy.
-            if (!paths1.PTqx())
+            if (!zgc.PTqx(paths1))
             {
                 return paths2;
             }
 
-            if (!paths2.PTqx())
+            if (!zgc.PTqx(paths2))
             {
                 return paths1;
             }
 
-            var list = paths1.SWqf();
-            var source = paths2.SWqf();
+            var list = jxuU.SWqf(paths1);
+            var source = jxuU.SWqf(paths2);
             var list2 = xmLL(list, out var item).ITqD();
             list2.AddRange(xmLL(source, out var item2));
-            return VmLH(hmL8(item).ITqD(), hmL8(item2).ITqD()).vTqG(list2)
+            return zgc.vTqG(VmLH(hmL8(item).ITqD(), hmL8(item2).ITqD()), list2)
                 .Select(jxuU.SWqc<xxAf>).ITqD();
         }
 
         private static IEnumerable<List<xxAf>> hmL8(IEnumerable<List<xxAf>> paths)
         {
-            return wmL4(paths).Select(entries => entries.Select(entry => entry.Item1).ITqD()).ITqD();
+            return wmL4(paths).Select(entries => entries.Select(entry => (xxAf)entry).ITqD()).ITqD();
         }
 
         private static IEnumerable<List<xxAf>> amLd(List<List<xxAf>> curveSet1, List<List<xxAf>> curveSet2)
@@ -206,13 +207,11 @@ namespace rx7U
             var collection = curveSet2.bTuF(path => !otherIntersectingPaths.Contains(path)).ITqD();
             // Non-crossing paths of each set are kept only if they are ThisIsInside no path of the
             // other set; crossing paths are rebuilt from traced pieces below.
-            var list2 = list.bTuF(path => !curveSet2
-                    .bTuF(other => vmLD(path, other, out _) == Quaratia.Platform.Drawing.VectorShapeRelation.ThisIsInside)
-                    .PTqx())
+            var list2 = list.bTuF(path => !zgc.PTqx(curveSet2
+                    .bTuF(other => vmLD(path, other, out _) == Quaratia.Platform.Drawing.VectorShapeRelation.ThisIsInside)))
                 .ITqD();
-            var collection2 = collection.bTuF(path => !curveSet1
-                    .bTuF(other => vmLD(path, other, out _) == Quaratia.Platform.Drawing.VectorShapeRelation.ThisIsInside)
-                    .PTqx())
+            var collection2 = collection.bTuF(path => !zgc.PTqx(curveSet1
+                    .bTuF(other => vmLD(path, other, out _) == Quaratia.Platform.Drawing.VectorShapeRelation.ThisIsInside)))
                 .ITqD();
             list2.AddRange(collection2);
             var collection3 = zmL9(thisIntersectingPaths, otherIntersectingPaths, shape1, shape2, intersections);
@@ -224,7 +223,7 @@ namespace rx7U
             List<List<xxAf>> otherIntersectingPaths, Manifold<xxAf> shape1, Manifold<xxAf> shape2,
             List<sPq<int, int>> intersections)
         {
-            var list = amLP(thisIntersectingPaths, otherIntersectingPaths, shape1, shape2, intersections);
+            var list = BuildIntersectionNodes(thisIntersectingPaths, otherIntersectingPaths, shape1, shape2, intersections);
             var list2 = new List<List<xxAf>>();
             // Each pass traces one closed path; the loop ends on the first pass that collects no
             // curves.
@@ -236,16 +235,16 @@ namespace rx7U
                 // Prefer nodes with neither CmLN nor AmLg set; when none remain, fall back to any
                 // node without AmLg.
                 var list4 = list.bTuF(j => !j.CmLN && !j.AmLg).ITqD();
-                if (!list4.PTqx())
+                if (!zgc.PTqx(list4))
                 {
                     list4 = list.bTuF(j => !j.AmLg).ITqD();
                 }
 
-                var count = list4.Count();
+                var count = zgc.Count(list4);
                 var flag3 = true;
                 if (count > 0)
                 {
-                    var current = list4.First();
+                    var current = zgc.First(list4);
                     var start = current;
                     var exitDirection = ExitDirection.Null;
                     while (true)
@@ -264,7 +263,7 @@ namespace rx7U
                         // or standing on a node outside the candidates, ends the pass.
                         if (exitDirection2 == ExitDirection.Null)
                         {
-                            if (list3.PTqx())
+                            if (zgc.PTqx(list3))
                             {
                                 break;
                             }
@@ -275,7 +274,7 @@ namespace rx7U
                                 break;
                             }
 
-                            var next = list4.uT4I(num + 1);
+                            var next = zgc.uT4I(list4, num + 1);
                             start = next;
                             current = next;
                         }
@@ -306,12 +305,12 @@ namespace rx7U
                     }
                 }
 
-                if (!list3.PTqx())
+                if (!zgc.PTqx(list3))
                 {
                     break;
                 }
 
-                list2.Add(!flag ? list3 : list3.TWTr());
+                list2.Add(!flag ? list3 : Axqg.TWTr(list3));
             }
 
             return list2;
@@ -319,12 +318,12 @@ namespace rx7U
 
         private static IEnumerable<List<xxAf>> VmLH(List<List<xxAf>> paths1, List<List<xxAf>> paths2)
         {
-            if (!paths1.PTqx())
+            if (!zgc.PTqx(paths1))
             {
                 return paths2;
             }
 
-            if (!paths2.PTqx())
+            if (!zgc.PTqx(paths2))
             {
                 return paths1;
             }
@@ -334,7 +333,7 @@ namespace rx7U
             var decompose2Copy = list2;
             // Groups whose bounds touch nothing on the other side go straight to the output; the
             // second filter tests against the already trimmed first list.
-            var list3 = list.bTuF(m => !decompose2Copy.bTuF(other => m.zB0y.RWMn(other.zB0y)).PTqx()).ITqD();
+            var list3 = list.bTuF(m => !zgc.PTqx(decompose2Copy.bTuF(other => m.zB0y.RWMn(other.zB0y)))).ITqD();
             foreach (var item in list3)
             {
                 list.Remove(item);
@@ -342,7 +341,7 @@ namespace rx7U
 
             var list4 = list;
             var decompose1Copy = list4;
-            foreach (var item2 in list2.bTuF(m => !decompose1Copy.bTuF(other => m.zB0y.RWMn(other.zB0y)).PTqx())
+            foreach (var item2 in list2.bTuF(m => !zgc.PTqx(decompose1Copy.bTuF(other => m.zB0y.RWMn(other.zB0y))))
                          .ITqD())
             {
                 list2.Remove(item2);
@@ -356,7 +355,7 @@ namespace rx7U
             {
                 merged
             };
-            if (array.PTqx())
+            if (zgc.PTqx(array))
             {
                 list4.RemoveAt(array[0]);
                 list2.RemoveAt(array[1]);
@@ -371,14 +370,14 @@ namespace rx7U
 
             // The current merged group absorbs groups from either side until neither adds one, is
             // output, and the next seed is taken from the second list before the first.
-            while (list4.PTqx() || list2.PTqx())
+            while (zgc.PTqx(list4) || zgc.PTqx(list2))
             {
                 var flag = true;
                 while (flag)
                 {
                     flag = false;
                     var array2 = gmLV(list4, list5, out merged);
-                    if (array2.PTqx())
+                    if (zgc.PTqx(array2))
                     {
                         list4.RemoveAt(array2[0]);
                         list5 = new List<axjS>
@@ -389,7 +388,7 @@ namespace rx7U
                     }
 
                     array2 = gmLV(list2, list5, out merged);
-                    if (array2.PTqx())
+                    if (zgc.PTqx(array2))
                     {
                         list2.RemoveAt(array2[0]);
                         list5 = new List<axjS>
@@ -401,19 +400,19 @@ namespace rx7U
                 }
 
                 list3.AddRange(list5);
-                if (list2.PTqx())
+                if (zgc.PTqx(list2))
                 {
                     list5 = new List<axjS>
                     {
-                        list2.First()
+                        zgc.First(list2)
                     };
                     list2.RemoveAt(0);
                 }
-                else if (list4.PTqx())
+                else if (zgc.PTqx(list4))
                 {
                     list5 = new List<axjS>
                     {
-                        list4.First()
+                        zgc.First(list4)
                     };
                     list4.RemoveAt(0);
                 }
@@ -507,7 +506,7 @@ namespace rx7U
                     uB0M = list2,
                     zB0y = bounds[num]
                 });
-                flag = !array.WTqi(x => !x);
+                flag = !zgc.WTqi(array, x => !x);
             }
 
             return list;

@@ -194,7 +194,7 @@ namespace yMIZ
             {
                 if (curve.UA0e)
                 {
-                    list.AddRange(eVaz.mVap.Select(curve.FAWs, new LVaf.gVah<CAed, CAed>(JMIX.ToCurve)));
+                    list.AddRange(eVaz.mVap.Select(curve.parts, new LVaf.gVah<CAed, CAed>(JMIX.ToCurve)));
                 }
                 else
                 {
@@ -248,13 +248,13 @@ namespace yMIZ
                     CAed[] parts = null;
                     // Falls back to the unsketched curve when sketching is off or the curve has no
                     // sketch parts.
-                    if (!useSketchCurves || curve.FAWs == null)
+                    if (!useSketchCurves || curve.parts == null)
                     {
                         parts = new CAed[] { curve };
                     }
                     else
                     {
-                        parts = curve.FAWs;
+                        parts = curve.parts;
                     }
                     if (isFirst)
                     {
@@ -330,13 +330,13 @@ namespace yMIZ
             List<CAed> list = new();
             foreach (nA0X curve in loop)
             {
-                if (curve.FAWs == null)
+                if (curve.parts == null)
                 {
                     list.Add(JMIX.ToCurve(curve));
                 }
                 else
                 {
-                    list.AddRange(eVaz.mVap.Select(curve.FAWs, new LVaf.gVah<CAed, CAed>(JMIX.ToCurve)));
+                    list.AddRange(eVaz.mVap.Select(curve.parts, new LVaf.gVah<CAed, CAed>(JMIX.ToCurve)));
                 }
             }
             List<CAed> closedList = new List<CAed>(list);

@@ -33,6 +33,24 @@ namespace Quaratia.DocumentModel.Interaction
 			n1IM = new List<WidgetPath>();
 		}
 
+		private readonly Stack<IxState> s1VX;
+
+		private Dictionary<IxAction, List<WidgetPath>> z1VJ;
+
+		private Dictionary<int, List<WidgetPath>> P1V2;
+
+		private readonly Dictionary<WidgetPath, List<IxEventType>> y1Ic;
+
+		private readonly Dictionary<WidgetPath, List<Guid>> J1IV;
+
+		private readonly Dictionary<WidgetPath, List<Sort>> I1I1;
+
+		private readonly Dictionary<WidgetPath, List<Filter>> r1IU;
+
+		private readonly Dictionary<WidgetPath, List<int>> z1IO;
+
+		private List<WidgetPath> n1IM;
+
 		private bool W1Va;
 
 		public bool t1Vk;

@@ -1,11 +1,12 @@
 using Quaratia.Platform;
 using System.Collections.Generic;
+using WidgetPath = global::CF6.oFZ;
 using Quaratia.DocumentModel.Expressions;
 
 namespace Quaratia.DocumentModel.Interaction
 {
 	/// <summary>
-	/// One RotateWidgetInfo is kept per target, and the getters and setters below index PathInfoMap
+	/// One RotateWidgetInfo is kept per target, and the getters and setters below index pathInfoMap
 	/// directly, so a target that has no entry throws instead of being added.
 	/// </summary>
 	public class IxRotateWidgetAction : IxPathInfoMapAction<RotateWidgetInfo>
@@ -26,14 +27,14 @@ namespace Quaratia.DocumentModel.Interaction
 		/// <summary>
 		/// The result is the target's label, then a space, then the info sentence.
 		/// </summary>
-		protected override string GetSentence(System.Collections.Generic.KeyValuePair<IdWithRepeaterInfo,RotateWidgetInfo> kvp)
+		protected override string GetSentence(System.Collections.Generic.KeyValuePair<WidgetPath,RotateWidgetInfo> kvp)
 		{
 			return kvp.Key.LabeledName + " " + kvp.Value.GetSentence();
 		}
 
 		public override string TypeName => "RotateWidget";
 		
-		protected override RotateWidgetInfo CreateEmptyPathInfo(IdWithRepeaterInfo target)
+		protected override RotateWidgetInfo CreateEmptyPathInfo(WidgetPath target)
 		{
 			// A new target starts from the last duration stored under TypeName, so it takes
 			// whatever duration was set most recently; the fallback is 500.
@@ -42,49 +43,49 @@ namespace Quaratia.DocumentModel.Interaction
 
 		public override Quaratia.Platform.Containers SpecialSelectable => Quaratia.Platform.Containers.DynamicPanel;
 
-		public StringLiteral GetDegreeLiteral(IdWithRepeaterInfo target) => PathInfoMap[target].DegreeLiteral;
+		public StringLiteral GetDegreeLiteral(WidgetPath target) => pathInfoMap[target].DegreeLiteral;
 
-		public double GetDuration(IdWithRepeaterInfo target) => PathInfoMap[target].Duration;
+		public double GetDuration(WidgetPath target) => pathInfoMap[target].Duration;
 
-		public MoveBehavior GetRotateType(IdWithRepeaterInfo target) => PathInfoMap[target].RotateType;
+		public MoveBehavior GetRotateType(WidgetPath target) => pathInfoMap[target].RotateType;
 
-		public bool GetClockwise(IdWithRepeaterInfo target) => PathInfoMap[target].Clockwise;
+		public bool GetClockwise(WidgetPath target) => pathInfoMap[target].Clockwise;
 
-		public AnimationEasing GetEasing(IdWithRepeaterInfo target) => PathInfoMap[target].Easing;
+		public AnimationEasing GetEasing(WidgetPath target) => pathInfoMap[target].Easing;
 
-		public StringLiteral GetOffsetXLiteral(IdWithRepeaterInfo target) => PathInfoMap[target].OffsetXLiteral;
+		public StringLiteral GetOffsetXLiteral(WidgetPath target) => pathInfoMap[target].OffsetXLiteral;
 
-		public StringLiteral GetOffsetYLiteral(IdWithRepeaterInfo target) => PathInfoMap[target].OffsetYLiteral;
+		public StringLiteral GetOffsetYLiteral(WidgetPath target) => pathInfoMap[target].OffsetYLiteral;
 
-		public string GetAnchor(IdWithRepeaterInfo target) => PathInfoMap[target].Anchor;
+		public string GetAnchor(WidgetPath target) => pathInfoMap[target].Anchor;
 
 		/// <summary>
 		/// Degrees are the only literal built with the data set and the target's repeater scope, so
 		/// only they can refer to repeater columns; the offsets get null for both.
 		/// </summary>
-		public void SetDegrees(IdWithRepeaterInfo target, string textValue, DynVariableResolver resolver) => PathInfoMap[target].DegreeLiteral = new StringLiteral(Page, textValue, resolver, DataSet, GetTargetRepeaterScope(target));
+		public void SetDegrees(WidgetPath target, string textValue, DynVariableResolver resolver) => pathInfoMap[target].DegreeLiteral = new StringLiteral(Page, textValue, resolver, DataSet, GetTargetRepeaterScope(target));
 
 		/// <summary>
 		/// The duration is saved under TypeName before it goes on the target, so the next
 		/// CreateEmptyPathInfo starts from this value.
 		/// </summary>
-		public void SetDuration(IdWithRepeaterInfo target, double value)
+		public void SetDuration(WidgetPath target, double value)
 		{
 			SetStringValue(TypeName, value);
 
-			PathInfoMap[target].Duration = value;
+			pathInfoMap[target].Duration = value;
 		}
 
-		public void SetRotateType(IdWithRepeaterInfo target, MoveBehavior value) => PathInfoMap[target].RotateType = value;
+		public void SetRotateType(WidgetPath target, MoveBehavior value) => pathInfoMap[target].RotateType = value;
 
-		public void SetClockwise(IdWithRepeaterInfo target, bool value) => PathInfoMap[target].Clockwise = value;
+		public void SetClockwise(WidgetPath target, bool value) => pathInfoMap[target].Clockwise = value;
 
-		public void SetEasing(IdWithRepeaterInfo target, AnimationEasing value) => PathInfoMap[target].Easing = value;
+		public void SetEasing(WidgetPath target, AnimationEasing value) => pathInfoMap[target].Easing = value;
 
-		public void SetOffsetX(IdWithRepeaterInfo target, string textValue, DynVariableResolver resolver) => PathInfoMap[target].OffsetXLiteral = new StringLiteral(Page, textValue, resolver, null, null);
+		public void SetOffsetX(WidgetPath target, string textValue, DynVariableResolver resolver) => pathInfoMap[target].OffsetXLiteral = new StringLiteral(Page, textValue, resolver, null, null);
 
-		public void SetOffsetY(IdWithRepeaterInfo target, string textValue, DynVariableResolver resolver) => PathInfoMap[target].OffsetYLiteral = new StringLiteral(Page, textValue, resolver, null, null);
+		public void SetOffsetY(WidgetPath target, string textValue, DynVariableResolver resolver) => pathInfoMap[target].OffsetYLiteral = new StringLiteral(Page, textValue, resolver, null, null);
 
-		public void SetAnchor(IdWithRepeaterInfo target, string value) => PathInfoMap[target].Anchor = value;
+		public void SetAnchor(WidgetPath target, string value) => pathInfoMap[target].Anchor = value;
 	}
 }

@@ -1,0 +1,201 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Platform;
+
+namespace gM2
+{
+    public abstract partial class bM9
+    {
+        // The four toggles below take an explicit object list over ids; when neither yields
+        // anything they fall back to the propagating objects of the editing context.
+
+        public static void JyBd(ICollection<string> ids, bool value, IEnumerable<YJv.oJ2> objects = null)
+        {
+            IEnumerable<YJv.oJ2> items = objects ?? ResolveObjects(ids);
+            if (!Wgh.zgc.PTqx<YJv.oJ2>(items))
+            {
+                items = Wgh.zgc.bTuF<YJv.oJ2>(GetContextObjects(), o => o is IPropagates);
+            }
+            ApplyValue<bool, YJv.oJ2>(items, value, o => o.Disabled, (o, v) => o.Disabled = v);
+        }
+
+        public static void DyBH(ICollection<string> ids, bool value, IEnumerable<YJv.oJ2> objects = null)
+        {
+            IEnumerable<YJv.oJ2> items = objects ?? ResolveObjects(ids);
+            if (!Wgh.zgc.PTqx<YJv.oJ2>(items))
+            {
+                items = Wgh.zgc.bTuF<YJv.oJ2>(GetContextObjects(), o => o is IPropagates);
+            }
+            ApplyValue<bool, YJv.oJ2>(items, value, o => o.Selected, (o, v) => o.Selected = v);
+        }
+
+        public static void NyB2(ICollection<string> ids, bool value, IEnumerable<YJv.oJ2> objects = null)
+        {
+            IEnumerable<YJv.oJ2> items = objects ?? ResolveObjects(ids);
+            if (!Wgh.zgc.PTqx<YJv.oJ2>(items))
+            {
+                items = Wgh.zgc.bTuF<YJv.oJ2>(GetContextObjects(), o => o is IPropagates);
+            }
+            ApplyValue<bool, YJv.oJ2>(items, value, o => o.Error, (o, v) => o.Error = v);
+        }
+
+        public static void GyBN(ICollection<string> ids, bool value, IEnumerable<YJv.oJ2> objects = null)
+        {
+            IEnumerable<YJv.oJ2> items = objects ?? ResolveObjects(ids);
+            if (!Wgh.zgc.PTqx<YJv.oJ2>(items))
+            {
+                items = Wgh.zgc.bTuF<YJv.oJ2>(GetContextObjects(), o => o is IPropagates);
+            }
+            // The casts need IPropagates, which the fallback filter checks but an explicit list
+            // does not.
+            ApplyValue<bool, YJv.oJ2>(items, value, o => ((IPropagates)o).Propagate, (o, v) => ((IPropagates)o).Propagate = v);
+        }
+
+        public static void OyBY(ICollection<string> ids, object groupName, IEnumerable<YJv.oJ2> objects = null)
+        {
+            string name = (string)groupName;
+            IEnumerable<YJv.oJ2> items = objects ?? ResolveObjects(ids);
+            if (!Wgh.zgc.PTqx<YJv.oJ2>(items))
+            {
+                // Unlike the toggles, this fallback takes the context objects unfiltered.
+                items = GetContextObjects();
+            }
+            // Nothing is written unless some item is in another group than the new name.
+            if (Wgh.zgc.WTqi<YJv.oJ2>(items, o => o.SelectedStyleGroup != name))
+            {
+                ApplyValue<string, YJv.oJ2>(items, name, o => o.SelectedStyleGroup, (o, v) => o.SelectedStyleGroup = v);
+            }
+        }
+
+        /// <summary>
+        /// Holds the edit for BeginBatch: when the client closes the batch scope, the edit is
+        /// submitted.
+        /// </summary>
+        private sealed class vb
+        {
+            public global::MelsaVanLib.Edits.CommandEditBase edit;
+
+            internal void fkq()
+            {
+                SubmitEdit(edit);
+            }
+        }
+
+        /// <summary>
+        /// One shared instance whose methods are the filters, getters and setters handed to the
+        /// routines of this class.
+        /// </summary>
+        private sealed class vd
+        {
+            public static readonly vd fks = new vd();
+
+            internal bool fow(ImageBox imageBox)
+            {
+                // True only for image boxes whose base image is not vector.
+                return !imageBox.IsBaseImageVector;
+            }
+
+            internal bool fox(DynamicPanel obj)
+            {
+                return obj.IsPercentWidth;
+            }
+
+            internal void foy(DynamicPanel obj, bool val)
+            {
+                obj.IsPercentWidth = val;
+            }
+
+            internal PanelScrollbars foz(DynamicPanel obj)
+            {
+                return obj.Scrollbars;
+            }
+
+            internal void fpa(DynamicPanel obj, PanelScrollbars value)
+            {
+                obj.Scrollbars = value;
+            }
+
+            internal bool fpb(YJv.oJ2 obj)
+            {
+                return obj is IIsolates;
+            }
+
+            /// <summary>
+            /// The cast throws when obj is not IIsolates; fpb is the matching check.
+            /// </summary>
+            internal bool fpc(YJv.oJ2 obj)
+            {
+                return ((IIsolates)obj).IsolateRadioGroups;
+            }
+
+            internal void fpd(YJv.oJ2 obj, bool val)
+            {
+                ((IIsolates)obj).IsolateRadioGroups = val;
+            }
+
+            internal bool fpe(YJv.oJ2 obj)
+            {
+                return obj is IIsolates;
+            }
+
+            /// <summary>
+            /// The cast throws when obj is not IIsolates; fpe is the matching check.
+            /// </summary>
+            internal bool fpf(YJv.oJ2 obj)
+            {
+                return ((IIsolates)obj).IsolateSelectionGroups;
+            }
+
+            internal void fpg(YJv.oJ2 obj, bool val)
+            {
+                ((IIsolates)obj).IsolateSelectionGroups = val;
+            }
+
+            internal jxTc.fxTB fqi(mxTP.VxTl menuItem)
+            {
+                return menuItem.SWoF();
+            }
+
+            internal double fqj(MenuObject obj)
+            {
+                return obj.MenuPadding;
+            }
+
+            internal IEnumerable<MenuObject> fqk(MenuObject obj)
+            {
+                return obj.SubMenuObjectsRecursive;
+            }
+
+            internal double fql(MenuObject obj)
+            {
+                return obj.MenuPadding;
+            }
+
+            internal void fqm(MenuObject obj, double val)
+            {
+                obj.MenuPadding = val;
+            }
+
+            internal jxTc.fxTB fqn(mxTP.VxTl menuItem)
+            {
+                return menuItem.SWoF();
+            }
+
+            internal IEnumerable<mxTP.VxTl> fqo(SxTg.ExTU menuItem)
+            {
+                return menuItem.UWoc();
+            }
+
+            internal jxTc.fxTB fqp(mxTP.VxTl menuItem)
+            {
+                return menuItem.SWoF();
+            }
+
+            internal int fqq(TreeNodeObject n)
+            {
+                return n.IndexInParent();
+            }
+        }
+    }
+}
