@@ -11,7 +11,7 @@ namespace ApL
 
 		private void OnControllerChanged(object sender, EventArgs e)
 		{
-			D7NI().V7Nw();
+			D7NI().Ok();
 		}
 
 		private void Subscribe()

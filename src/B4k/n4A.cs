@@ -47,7 +47,7 @@ public class n4A : hEL
         GridDefinitions.GridDefinition layout; 
         layout = new GridDefinitions.GridDefinition();
         // One column as wide as the available width minus the horizontal padding.
-        layout.CYrC(new GridSizing.GridSize[1] { GridSizing.GridSize.Fixed(D7NI().w70I().Width - s7Ns.Width, double.MinValue) });
+        layout.CYrC(new GridSizing.GridSize[1] { GridSizing.GridSize.Fixed(D7NI().FixedSize.Width - s7Ns.Width, double.MinValue) });
         layout.qYrN(new GridSizing.GridSize[3] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
         layout.PYL2(s7Ns + new prKz(0.0, -5.0, 0.0, 0.0));
         layout.eYjO(mEc.hEL.L7Nx);

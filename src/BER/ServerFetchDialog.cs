@@ -247,11 +247,11 @@ public partial class ServerFetchDialog : mEc.hEL
                 }
                 break;
             case ServerFetchDialog.DialogState.Success:
-                D7NI().V7Nw();
+                D7NI().Ok();
                 break;
             case ServerFetchDialog.DialogState.ErrorLoading:
             default:
-                D7NI().d7NW();
+                D7NI().Cancel();
                 break;
         }
     }
@@ -293,7 +293,7 @@ public partial class ServerFetchDialog : mEc.hEL
         if (a.sqFb() == Quaratia.Constants.AxKeys.Escape && !a.sqFt() && state == ServerFetchDialog.DialogState.Success)
         {
             // Escape closes the dialog once the fetch was successful.
-            D7NI().V7Nw();
+            D7NI().Ok();
             // Marks the key as handled so the base handler does not act on it again.
             a.CqFz(true);
         }
@@ -307,7 +307,7 @@ public partial class ServerFetchDialog : mEc.hEL
         // call the error button uses, and the success view and the client call are skipped.
         if (cancelRequested)
         {
-            D7NI().d7NW();
+            D7NI().Cancel();
             return;
         }
 

@@ -66,7 +66,7 @@ namespace BTm
 		{
 			// Unhooks the same handlers by delegate equality, so the method names must match the
 			// ones registered; the client is cleared only after its document event is detached.
-			this.D7NI().m7Cq(new EventHandler(this.OnDialogShown));
+			this.D7NI().Shown -= new EventHandler(this.OnDialogShown);
 			this.D7NI().s7CO(new EventHandler<F5X>(this.OnDialogClosing));
 			this.Client.MF3x().DocumentChanged -= new EventHandler<j5B<DocumentChangeAction>>(this.OnDocumentChanged);
 			this.Client = null;
@@ -397,11 +397,11 @@ namespace BTm
 			{
 				return;
 			}
-			if (!this.D7NI().C7NX(fraD.xraI.qESJ(30464)))
+			if (!this.D7NI().ContainsKey(fraD.xraI.qESJ(30464)))
 			{
 				return;
 			}
-			if (this.D7NI().X7Np<bool>(fraD.xraI.qESJ(30464)))
+			if (this.D7NI().GetValue<bool>(fraD.xraI.qESJ(30464)))
 			{
 				return;
 			}

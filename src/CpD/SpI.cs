@@ -356,8 +356,8 @@ namespace CpD
 			f9C owner = (f9C)Target.FFVG();
 			cgL editor = new cgL(dialog, Client, owner.Diagram, Literal.Scope, urlTextBox.Text, pageData, null);
 			editor.hjpF((DesignDocument)owner.pFVH());
-			dialog.qFEm(false);
-			if (dialog.ShowDialog() == AxDialogResult.OK)
+			dialog.RestoreFocusOnClose = false;
+			if (dialog.mFEN() == AxDialogResult.OK)
 			{
 				Literal.Scope = editor.Ajp4();
 				Literal.RepeaterScope = editor.Data;

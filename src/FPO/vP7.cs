@@ -130,7 +130,7 @@ public class vP7 : Bsb.RsV
                 State = SaveFile() ? CreateDialogState.Finished : CreateDialogState.Save;
                 break;
             case CreateDialogState.Finished:
-                D7NI().V7Nw();
+                D7NI().Ok();
                 break;
         }
     }

@@ -150,7 +150,7 @@ public partial class FeedbackDialog : mEc.hEL
 	private void OnClosing(object sender, f5i.F5X e)
 	{
 		// Every result other than OK goes through Cancel, which still saves the entries.
-		if (D7NI().DialogResult != AxDialogResult.OK)
+		if (D7NI().m7CM() != AxDialogResult.OK)
 			Cancel();
 		else
 			Submit(e);
@@ -194,7 +194,7 @@ public partial class FeedbackDialog : mEc.hEL
 			}
 		}
 		SaveValues(j7d0());
-		if (D7NI().DialogResult != AxDialogResult.OK)
+		if (D7NI().m7CM() != AxDialogResult.OK)
 		{
 			e.nq3w(true);
 		}

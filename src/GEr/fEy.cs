@@ -175,7 +175,7 @@ namespace GEr
 
         private void OnConfirmClick(object a, P57.H55 b)
         {
-            D7NI().V7Nw();
+            D7NI().Ok();
         }
 
         private void OnSelectAllClick(object a, EventArgs b)

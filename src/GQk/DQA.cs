@@ -178,7 +178,7 @@ namespace GQk
 			if (showAccountStatus)
 				arKb.wrKV.sn9N(new EventHandler(OnLicenseChanged));
 
-			D7NI().m7Cq(new EventHandler(OnWindowShown));
+			D7NI().Shown -= new EventHandler(OnWindowShown);
 			D7NI().s7CO(new EventHandler<f5i.F5X>(sGMm));
 			D7NI().j7Cu(new EventHandler(OnWindowActivated));
 
@@ -433,7 +433,7 @@ namespace GQk
 		{
 			continueClicked = true;
 
-			D7NI().V7Nw();
+			D7NI().Ok();
 		}
 
 		private void CreateActionLink()
@@ -500,7 +500,7 @@ namespace GQk
 			// BGMC reports this to the caller.
 			if (!showAccountStatus) {
 				SetSkipped(true);
-				D7NI().d7NW();
+				D7NI().Cancel();
 				return;
 			}
 
@@ -700,7 +700,7 @@ namespace GQk
 					// Only the sign-in form closes itself on success. The account status form
 					// stays open and updates through the credential and license events.
 					if (!showAccountStatus)
-						D7NI().d7NW();
+						D7NI().Cancel();
 				}
 			}
 			catch (Exception ex) {

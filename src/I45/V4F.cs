@@ -61,7 +61,7 @@ namespace I45 {
 		public V4F(doC.coO owner, System.Guid id, bool localOnly, bool forceExpanded):base(owner, id, true, 0d)
 		{
 			this.forceExpanded = forceExpanded;
-			D7NI().u709(false);
+			D7NI().TitleBarVisible = false;
 			D7NI().Title = DfF.nf1.i2JE(fraD.xraI.qESJ(149272));
 			activeConfiguration = Quaratia.Platform.Configuration.Configurations.Active;
 			documentPrototypeId = Client.MF3x().DocumentSettings.PrototypeId;
@@ -112,7 +112,7 @@ namespace I45 {
 				updatePanel.IG7F(XG2O().GetEndPoint(PrototypeId));
 				aFE5(updatePanel);
 			}
-			D7NI().H7Cg(OnDialogLoaded);
+			D7NI().Loaded += OnDialogLoaded;
 		}
 		
 		private void OnDialogLoaded(object sender, EventArgs e)
@@ -1061,7 +1061,7 @@ namespace I45 {
 		{
 			SetLocalPath(lG2j().qgpw().Trim().TrimEnd(new char[] {'\\', '/'}));
 			lG2j().rgv7(kG2d());
-			((JTM.ATs)sender).D7NI().V7Nw();
+			((JTM.ATs)sender).D7NI().Ok();
 		}
 		
 		/// <summary>

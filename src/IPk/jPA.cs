@@ -23,9 +23,9 @@ namespace IPk
 			Lraj.eraw.uYtZJ6();
 			O7NJ(true);
 			D7NI().Title = DfF.nf1.i2JE(fraD.xraI.qESJ(157380));
-			D7NI().u709(true);
-			D7NI().s70u(DfF.nf1.i2JE(fraD.xraI.qESJ(157422)));
-			D7NI().p70i(DfF.nf1.i2JE(fraD.xraI.qESJ(56812)));
+			D7NI().TitleBarVisible = true;
+			D7NI().Identifier = DfF.nf1.i2JE(fraD.xraI.qESJ(157422));
+			D7NI().Description = DfF.nf1.i2JE(fraD.xraI.qESJ(56812));
 		}
 
 		protected override string HFwA()

@@ -1,49 +1,77 @@
 using System;
 using Quaratia.Client;
 using Quaratia.Client.Dialogs;
-using Quaratia.Client.UIElements;
 using Quaratia.Platform;
 using AxControl = global::Qw3.kwG;
-using AxPoint = global::Quaratia.Geometry.Vector2D;
-using AxSize = global::Geometry.Size2D;
+using AxPoint = global::irxv.srxh;
+using AxSize = global::xrnm.wrnp;
 
 namespace KEF
 {
     /// <summary>
     /// Dialog model whose size, focus, title bar and help button settings are kept in fields and
-    /// applied to Window when it exists. Location is stored by DialogManager instead.
+    /// applied to Window when it exists. Location is stored by the dialog service (moU.joJ)
+    /// instead. Window is the shown content (mEc.hEL): its TitleBar is the OK button (g7N1) and its
+    /// HelpButton the cancel button (A7NR); ContentControl is the form (HrT4.frTE) that takes the
+    /// dialog size pushes. Builds A and C hold the same class as TNOc.DialogControl and h49.O4E.
     /// </summary>
-    public class BlazorUCDialog : AxDialogBase
+    public partial class BlazorUCDialog : lE2.fEC
     {
-        private readonly AxDictionary<string, object> dict_;
+        private readonly hdO.ydF<string, object> dict_ = new hdO.ydF<string, object>();
         private string title_;
         private AxSize size_;
         private AxSize minimumSize_;
         private AxSize maximumSize_;
         private AxControl initialFocusControl_;
-        private DialogContentControl innerControl_;
+        private HrT4.frTE innerControl_;
         private string identifier_;
         private string description_;
-        private DialogWindow window_;
-        private AxClient client_;
+        private mEc.hEL window_;
+        private doC.coO client_;
         private bool fIsOwned_;
         private bool fForceOpen_;
-        private bool restoreFocusOnClose_;
+        private bool restoreFocusOnClose_ = true;
         private bool fHasTitleBar_;
         private bool fTitleBarVisible_;
         private bool fAllowClose_;
         private DialogButton defaultButton_;
         private bool fKeepOnTop_;
-        private readonly WeakEventSource OnCancelEvent;
-        private readonly WeakEventSource OnOkEvent;
-        private readonly WeakEventSource<DialogActivatedEventArgs> activatedListeners_;
-        private readonly WeakEventSource loadedListeners_;
-        private readonly WeakEventSource shownListeners_;
-        private WeakEventSource titleChangedListeners_;
-        private readonly WeakEventSource closedListeners_;
+        private bool fModal_;
+        private readonly EventHelpers.WeakEvent OnCancelEvent = new EventHelpers.WeakEvent();
+        private readonly EventHelpers.WeakEvent OnOkEvent = new EventHelpers.WeakEvent();
+        private readonly WeakEvents.WeakEvent<f5i.F5X> activatedListeners_ = new WeakEvents.WeakEvent<f5i.F5X>();
+        private readonly WeakEvents.WeakEvent<f5i.F5X> closingListeners_ = new WeakEvents.WeakEvent<f5i.F5X>();
+        private readonly EventHelpers.WeakEvent loadedListeners_ = new EventHelpers.WeakEvent();
+        private readonly EventHelpers.WeakEvent shownListeners_ = new EventHelpers.WeakEvent();
+        private EventHelpers.WeakEvent titleChangedListeners_;
+        private readonly EventHelpers.WeakEvent closedListeners_ = new EventHelpers.WeakEvent();
+        private readonly EventHelpers.WeakEvent windowActivatedListeners_ = new EventHelpers.WeakEvent();
         private bool fShowHelpButton_;
         private DialogMode fDialogMode_;
         private StartupLocationMode startupLocation_;
+
+        /// <summary>
+        /// The defaults of builds A and C. The OK and cancel texts that those builds set here are
+        /// left unset, since this build's ids for them are not known.
+        /// </summary>
+        public BlazorUCDialog()
+        {
+            Lraj.eraw.uYtZJ6();
+            this.Title = "";
+            this.IsOwned = true;
+            this.DefaultButton = DialogButton.OK;
+            this.HasTitleBar = true;
+            this.ShowHelpButton = true;
+            this.TitleBarVisible = true;
+            this.AllowClose = true;
+            this.StartupLocation = StartupLocationMode.CenterOwner;
+            this.KeepOnTop = false;
+            this.I70d(true);
+            this.MinimumSize = new AxSize(10d, 10d);
+            // Fixed sizes compare MinimumSize with MaximumSize, so these two defaults keep the
+            // dialog resizable until FixedSize is set.
+            this.MaximumSize = new AxSize(20000d, 20000d);
+        }
 
         public string Title
         {
@@ -111,7 +139,7 @@ namespace KEF
             }
         }
 
-        public DialogContentControl ContentControl
+        public HrT4.frTE ContentControl
         {
             get
             {
@@ -127,14 +155,13 @@ namespace KEF
         {
             get
             {
-                // Only Size and MinimumSize are compared. After FixedSize = 400x300 the getter
-                // returns 400x300 even if MaximumSize is later changed. Once Size differs from
-                // MinimumSize it returns AxSize.Empty.
-                if (this.Size == this.MinimumSize)
+                // Only equal minimum and maximum count as fixed, as in builds A and C; any
+                // difference yields the empty size.
+                if (this.MinimumSize == this.MaximumSize)
                 {
-                    return this.Size;
+                    return this.MinimumSize;
                 }
-                return AxSize.Empty;
+                return AxSize.ncIT;
             }
             set
             {
@@ -169,7 +196,7 @@ namespace KEF
             }
         }
 
-        public DialogWindow Window
+        public mEc.hEL Window
         {
             get
             {
@@ -181,7 +208,7 @@ namespace KEF
             }
         }
 
-        public AxClient Client
+        public doC.coO Client
         {
             get
             {
@@ -263,7 +290,7 @@ namespace KEF
         {
             // This does nothing while there is no window or help button. The flag is kept, so call
             // this again once the window exists.
-            AxButton helpButton = this.Window == null ? null : this.Window.HelpButton;
+            sWC.MWO helpButton = this.Window == null ? null : this.Window.A7NR();
             if (helpButton == null)
             {
                 return;
@@ -271,35 +298,17 @@ namespace KEF
             helpButton.Visible = this.ShowHelpButton;
         }
 
-        public override AxDialogResult ShowDialog()
-        {
-            // The title bar is created before the modal loop starts, so that UpdateTitleBar has a
-            // control to apply AllowClose and TitleBarVisible to.
-            if (this.HasTitleBar && this.Window != null && this.Window.TitleBar == null)
-            {
-                this.Window.CreateTitleBar();
-            }
-            AxDialogResult axDialogResult = base.ShowDialog();
-            // This runs after base.ShowDialog returns, once the dialog is closed. Focus goes back
-            // to the owner only for owned dialogs that ask for it.
-            if (this.RestoreFocusOnClose && this.IsOwned)
-            {
-                this.Window.FocusOwner();
-            }
-            return axDialogResult;
-        }
-
         public AxPoint Location
         {
             get
             {
-                // The position is not held here. Each get and set goes to DialogManager for this
-                // dialog.
-                return DialogManager.Instance.GetLocation(this);
+                // The position is not held here. Each get and set goes to the dialog service for
+                // this dialog.
+                return xeq.peu.gYn().LFER(this);
             }
             set
             {
-                DialogManager.Instance.SetLocation(this, value);
+                xeq.peu.gYn().jFEA(this, value);
             }
         }
 
@@ -342,13 +351,26 @@ namespace KEF
         {
             // This does nothing until the window has a title bar, and it always applies both
             // AllowClose and TitleBarVisible together. That is why either setter can call it.
-            DialogTitleBar titleBar = this.Window == null ? null : this.Window.TitleBar;
+            sWC.MWO titleBar = this.Window == null ? null : this.Window.g7N1();
             if (titleBar == null)
             {
                 return;
             }
-            titleBar.SetCloseButtonVisible(this.AllowClose);
+            titleBar.SetEnabled(this.AllowClose);
             titleBar.Visible = this.TitleBarVisible;
+        }
+
+        /// <summary>
+        /// Enables or disables the OK button; does nothing while the window has no button row yet.
+        /// </summary>
+        public void A70P(bool enabled)
+        {
+            sWC.MWO okButton = this.Window == null ? null : this.Window.g7N1();
+            if (okButton == null)
+            {
+                return;
+            }
+            okButton.SetEnabled(enabled);
         }
 
         public DialogButton DefaultButton
@@ -375,6 +397,20 @@ namespace KEF
             }
         }
 
+        /// <summary>
+        /// Whether the dialog's window blocks the rest of the program while open; dialogs are modal
+        /// unless this is cleared, as find and replace does.
+        /// </summary>
+        public bool q704()
+        {
+            return this.fModal_;
+        }
+
+        public void I70d(bool value)
+        {
+            this.fModal_ = value;
+        }
+
         public event EventHandler Canceled
         {
             add
@@ -389,10 +425,9 @@ namespace KEF
 
         public void Cancel()
         {
-            // Close runs before Canceled listeners, so handlers see the dialog already closed with
-            // result Cancel.
-            this.Close(AxDialogResult.Cancel);
-            this.OnCancelEvent.Invoke(this, EventArgs.Empty);
+            // The result is set before Canceled listeners run, so handlers see result Cancel.
+            this.T7Ca(AxDialogResult.Cancel);
+            this.OnCancelEvent.Raise(this, EventArgs.Empty);
         }
 
         public event EventHandler Accepted
@@ -409,13 +444,12 @@ namespace KEF
 
         public void Ok()
         {
-            // The dialog is closed before Accepted listeners run, so handlers see it already
-            // closed with result OK and cannot keep it open.
-            this.Close(AxDialogResult.OK);
-            this.OnOkEvent.Invoke(this, EventArgs.Empty);
+            // The result is set before Accepted listeners run, so handlers see result OK.
+            this.T7Ca(AxDialogResult.OK);
+            this.OnOkEvent.Raise(this, EventArgs.Empty);
         }
 
-        public event EventHandler<DialogActivatedEventArgs> Activated
+        public event EventHandler<f5i.F5X> Activated
         {
             add
             {
@@ -427,12 +461,12 @@ namespace KEF
             }
         }
 
-        public virtual void OnActivated(DialogActivatedEventArgs e)
+        public virtual void OnActivated(f5i.F5X e)
         {
             // Activated listeners run first. Any listener that sets Handled stops the initial
             // focus below, so it can place focus itself.
-            this.activatedListeners_.Invoke(this, e);
-            if (e.Handled)
+            this.activatedListeners_.Raise(this, e);
+            if (e.Xq3W())
             {
                 return;
             }
@@ -442,6 +476,39 @@ namespace KEF
                 return;
             }
             focusControl.Focus();
+        }
+
+        /// <summary>
+        /// Adds a handler of the dialog's closing: the dialog service raises it through vFEI when
+        /// the window is about to close, and a handler that sets the args' flag keeps it open.
+        /// </summary>
+        public void N7CG(EventHandler<f5i.F5X> handler)
+        {
+            this.closingListeners_.Add(handler, true);
+        }
+
+        public void s7CO(EventHandler<f5i.F5X> handler)
+        {
+            this.closingListeners_.Remove(handler);
+        }
+
+        public virtual void vFEI(f5i.F5X e)
+        {
+            this.closingListeners_.Raise(this, e);
+        }
+
+        /// <summary>
+        /// Removes a handler of the window's activation, which the dialog service passes on
+        /// through G7Na.
+        /// </summary>
+        public void j7Cu(EventHandler handler)
+        {
+            this.windowActivatedListeners_.Remove(handler);
+        }
+
+        public void G7Na(EventArgs e)
+        {
+            this.windowActivatedListeners_.Raise(this, e);
         }
 
         public event EventHandler Loaded
@@ -461,7 +528,7 @@ namespace KEF
         /// </summary>
         public void OnLoaded(EventArgs e)
         {
-            this.loadedListeners_.Invoke(this, e);
+            this.loadedListeners_.Raise(this, e);
         }
 
         public event EventHandler Shown
@@ -481,7 +548,7 @@ namespace KEF
         /// </summary>
         public void DispatchShown(EventArgs e)
         {
-            this.shownListeners_.Invoke(this, e);
+            this.shownListeners_.Raise(this, e);
         }
 
         public event EventHandler TitleChanged
@@ -492,13 +559,13 @@ namespace KEF
                 // removing a handler or changing the title does nothing.
                 if (this.titleChangedListeners_ == null)
                 {
-                    this.titleChangedListeners_ = new WeakEventSource();
+                    this.titleChangedListeners_ = new EventHelpers.WeakEvent();
                 }
                 this.titleChangedListeners_.Add(value, true);
             }
             remove
             {
-                WeakEventSource listeners = this.titleChangedListeners_;
+                EventHelpers.WeakEvent listeners = this.titleChangedListeners_;
                 if (listeners == null)
                 {
                     return;
@@ -509,12 +576,12 @@ namespace KEF
 
         private void OnTitleChanged(EventArgs e)
         {
-            WeakEventSource listeners = this.titleChangedListeners_;
+            EventHelpers.WeakEvent listeners = this.titleChangedListeners_;
             if (listeners == null)
             {
                 return;
             }
-            listeners.Invoke(this, e);
+            listeners.Raise(this, e);
         }
 
         public event EventHandler Closed
@@ -534,7 +601,7 @@ namespace KEF
         /// </summary>
         public void OnClosed(EventArgs e)
         {
-            this.closedListeners_.Invoke(this, e);
+            this.closedListeners_.Raise(this, e);
         }
 
         public DialogMode DialogMode
@@ -586,18 +653,6 @@ namespace KEF
             return this.dict_.ContainsKey(name);
         }
 
-        public override DialogState LoadState()
-        {
-            // State is keyed by the window's type name, so every dialog using the same window type
-            // shares one remembered state. SaveState uses the same key.
-            return DialogStateStore.Load(this.Window.TypeName);
-        }
-
-        public override void SaveState(DialogState state)
-        {
-            DialogStateStore.Save(this.Window.TypeName, state);
-        }
-
         public object this[string name]
         {
             get
@@ -616,7 +671,7 @@ namespace KEF
         /// </summary>
         public void PushDialogSize(AxSize size, bool asChanged = true)
         {
-            DialogContentControl contentControl = this.ContentControl;
+            HrT4.frTE contentControl = this.ContentControl;
             if (contentControl == null)
             {
                 return;
@@ -630,7 +685,7 @@ namespace KEF
         /// </summary>
         public void PopDialogSize()
         {
-            DialogContentControl contentControl = this.ContentControl;
+            HrT4.frTE contentControl = this.ContentControl;
             if (contentControl == null)
             {
                 return;

@@ -44,7 +44,7 @@ namespace Lv5
 
         public override void Dispose()
         {
-            D7NI().m7Cq(new EventHandler(OnDialogShown));
+            D7NI().Shown -= new EventHandler(OnDialogShown);
             D7NI().s7CO(new EventHandler<f5i.F5X>(OnDialogClosing));
             b7y5.Eq80(new EventHandler(OnEmailTextChanged));
             _modeSelector.VYmF(new EventHandler(OnModeChanged));

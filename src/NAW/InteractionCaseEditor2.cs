@@ -65,8 +65,8 @@ namespace NAW {
 			ExprDialogMode = ExprDialogMode.Condition;
 			ReadValueOperation = ReadValueOperation.WidgetText;
 
-			D7NI().i70G(new xrnm.wrnp(860d, 400d));
-			D7NI().d7N8(new xrnm.wrnp(800d, 350d));
+			D7NI().Size = new xrnm.wrnp(860d, 400d);
+			D7NI().MinimumSize = new xrnm.wrnp(800d, 350d);
 			O7NJ(true);
 			oYmb(_targetProvider);
 

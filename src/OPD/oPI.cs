@@ -30,7 +30,7 @@ namespace OPD
 				NrVy.prKz padding = this.Padding;
 				// The extra 10.0 below the content and padding keeps the last text line from
 				// touching the dialog edge.
-				dialog.W70E(new xrnm.wrnp(width, contentHeight + padding.Height + 10.0));
+				dialog.FixedSize = new xrnm.wrnp(width, contentHeight + padding.Height + 10.0);
 			}
 		}
 

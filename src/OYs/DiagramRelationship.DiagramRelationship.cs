@@ -87,7 +87,7 @@ namespace OYs {
     /// </summary>
     public tJh h0gM() => PCYZ() == null ? NCYN() : PCYZ().M0TD();
 
-    public override vxqL xCFm() => PCYZ().g0TO();
+    public override vxqL xCFm() => PCYZ().GetLocationInDocument();
 
     public vxqL E0gT() => PCYZ().LocationInDiagram;
 
@@ -199,7 +199,7 @@ namespace OYs {
       pendingRelationships = null;
 
       // Panels are told only after the buffered relationships reach the base diagram.
-      foreach (var panel in DiagramObjects.l0mS(false, true, false, true, false, false, null).ATu5<DynamicPanel>()) {
+      foreach (var panel in DiagramObjects.FlattenObjects(false, true, false, true, false, false, null).ATu5<DynamicPanel>()) {
         panel.BaseDiagramSet();
       }
     }

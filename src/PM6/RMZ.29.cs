@@ -365,13 +365,13 @@ namespace PM6
 							child.ForceVisible = visible && child.j0yY();
 							// Only objects whose visible state actually changes are collected for
 							// the refresh.
-							if (child.q0sS.i0BQ(visible))
+							if (child.q0sS.UpdatePreviewMode(visible))
 							{
 								changed.Add(child);
 							}
 						}
 					}
-					else if (obj.q0sS.i0BQ(visible))
+					else if (obj.q0sS.UpdatePreviewMode(visible))
 					{
 						changed.Add(obj);
 					}

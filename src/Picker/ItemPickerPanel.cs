@@ -72,7 +72,7 @@ namespace Picker
             // The indexer throws if the cleaned name has no entry, so every listed label must map
             // to an id.
             SelectedId = m_idsByName[name];
-            GetDialog().Accept();
+            GetDialog().Ok();
         }
     }
 }

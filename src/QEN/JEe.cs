@@ -272,14 +272,14 @@ namespace QEN
             // The chosen index is saved before V7Nw() runs, so callers reading K7Va() see the
             // state to open.
             SetSelectedIndex(stateList.SelectedIndex);
-            D7NI().V7Nw();
+            D7NI().Ok();
         }
 
         private void OnEditAllClick(object sender, P57.H55 e)
         {
             // The edit-all flag is set before V7Nw() runs; nothing in this dialog clears it again.
             SetEditAllStates(true);
-            D7NI().V7Nw();
+            D7NI().Ok();
         }
 
         private void OnDeleteClick(object sender, P57.H55 e)
@@ -323,7 +323,7 @@ namespace QEN
             e.IqF5(true);
             // The index comes from the double-clicked item, not from the current selection.
             SetSelectedIndex(stateList.ListData.IndexOf(e.GqF3()));
-            D7NI().V7Nw();
+            D7NI().Ok();
         }
 
         private void OnItemRenamed(object sender, B5z.g5l e)

@@ -199,7 +199,7 @@ namespace QuaratiaMasterGenerator
             // has a selection.
             if (item == null) return;
 
-            GetHostDialog().Accept();
+            GetHostDialog().Ok();
         }
 
         static PageFragment GetPageFragment(PageData pageData, Guid packageId)

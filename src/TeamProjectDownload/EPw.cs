@@ -50,7 +50,7 @@ namespace TeamProjectDownload {
                 summaryPage.GGuN(iGRg().Host);
                 oGRn(summaryPage);
             } else if(ReferenceEquals(OGRY(),summaryPage)) {
-                D7NI().V7Nw();
+                D7NI().Ok();
             }
         }
         protected override void zFEG() {

@@ -1480,9 +1480,9 @@ namespace AkN
             dialogHost.Title = global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(90198));
             global::Fgc.cgL editor = new global::Fgc.cgL(dialogHost, Client, ((global::E92.f9C)(object)diagram.FFVG()).Diagram, Y7Og(), A7Gb(), u7GQ(), t7GK());
             editor.hjpF((global::CRD.DesignDocument)(object)diagram.pFVH());
-            dialogHost.qFEm(false);
+            dialogHost.RestoreFocusOnClose = false;
             // The scope and text are taken only on OK; the editor is released either way.
-            if (dialogHost.ShowDialog() == global::Quaratia.Platform.AxDialogResult.OK)
+            if (dialogHost.mFEN() == global::Quaratia.Platform.AxDialogResult.OK)
             {
                 G7Oq(editor.Ajp4());
                 textBox.Text = editor.ijp5();
@@ -1532,8 +1532,8 @@ namespace AkN
             global::vEt.xED editor = new global::vEt.xED(dialogHost, Client, U7GM().t7rd(), Y7Og(), u7GQ(), t7GK());
             editor.m7bD((global::P5x.t5b)A7Gb());
             editor.G7ba((global::CRD.DesignDocument)(object)diagram.pFVH());
-            dialogHost.qFEm(false);
-            if (dialogHost.ShowDialog() == global::Quaratia.Platform.AxDialogResult.OK)
+            dialogHost.RestoreFocusOnClose = false;
+            if (dialogHost.mFEN() == global::Quaratia.Platform.AxDialogResult.OK)
             {
                 G7Oq(editor.Y7bv());
                 SetValue(editor.k7bV());

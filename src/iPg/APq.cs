@@ -598,12 +598,12 @@ namespace iPG
 
         private void OnOkClicked(object sender, P57.H55 e)
         {
-            this.D7NI().V7Nw();
+            this.D7NI().Ok();
         }
 
         private void OnCancelClicked(object sender, P57.H55 e)
         {
-            this.D7NI().d7NW();
+            this.D7NI().Cancel();
         }
     }
 }

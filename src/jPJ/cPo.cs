@@ -200,7 +200,7 @@ namespace jPJ
 
         private void ResetButton_Click(object sender, P57.H55 e)
         {
-            D7NI().d7NW();
+            D7NI().Cancel();
         }
 
         private void SecondaryButton_Click(object sender, P57.H55 e)

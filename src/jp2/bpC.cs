@@ -737,10 +737,10 @@ namespace jp2
                 var page = (f9C)this.Scope.FFVG();
                 var editor = new cgL(dialog, this.context, page.Diagram, this.valueScope, this.valueBox.Text, this.action.njNu().ThisObject, this.action.DiagramObject);
                 editor.hjpF((DesignDocument)page.pFVH());
-                dialog.qFEm(false);
+                dialog.RestoreFocusOnClose = false;
                 // The row's value changes only when the dialog returns OK. O7Nc is called on the
                 // editor either way.
-                if (dialog.ShowDialog() == AxDialogResult.OK)
+                if (dialog.mFEN() == AxDialogResult.OK)
                 {
                     this.valueScope = editor.Ajp4();
                     this.valueBox.Text = editor.ijp5();

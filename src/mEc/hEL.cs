@@ -66,7 +66,7 @@ namespace mEc
         /// </summary>
         public Quaratia.Platform.AxDialogResult J7Nn()
         {
-            return D7NI().ShowDialog();
+            return D7NI().mFEN();
         }
 
         /// <summary>

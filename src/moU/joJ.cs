@@ -136,7 +136,7 @@ namespace moU
         private static void OnFormShown(object sender, object e)
         {
             xou.Ao6 F = (xou.Ao6)sender;
-            dialogForms.GetKeyFromValue(F).m7NM(System.EventArgs.Empty);
+            dialogForms.GetKeyFromValue(F).DispatchShown(System.EventArgs.Empty);
         }
 
         private static void OnFormClosing(object sender, object e)
@@ -150,7 +150,7 @@ namespace moU
             k.KFEE(F.Rect / F.ContentScale);
             if (k.DialogMode == Quaratia.Client.Dialogs.DialogMode.PackageEdit)
             {
-                ((UVn.tVx)k.K70F()).OFd5().QWJ((f5i.F5X)e);
+                ((UVn.tVx)k.Window).OFd5().QWJ((f5i.F5X)e);
             }
             else
             {
@@ -178,7 +178,7 @@ namespace moU
             {
                 return;
             }
-            k.n7NV((System.EventArgs)e);
+            k.OnLoaded((System.EventArgs)e);
         }
 
         public static xrnm.wrnp f2jj(xrnm.wrnp size, bool extended)
@@ -286,7 +286,7 @@ namespace moU
             {
                 KEF.BlazorUCDialog settings = new KEF.BlazorUCDialog();
                 settings.I70d(false);
-                settings.u709(false);
+                settings.TitleBarVisible = false;
                 w = new WTw.mTW(settings);
                 w.Client = client;
             }
@@ -343,8 +343,8 @@ namespace moU
         {
             // Takes the first open dialog whose K70F value is of the requested type, or null when
             // there is none.
-            KEF.BlazorUCDialog dialog = FHt.jHD.i2e2<lE2.fEC>(joJ.openDialogs, new rHg.wHn<lE2.fEC>((lE2.fEC i) => i is KEF.BlazorUCDialog && (i as KEF.BlazorUCDialog).K70F() is NonmodalDialog)) as KEF.BlazorUCDialog;
-            return dialog?.K70F() as NonmodalDialog;
+            KEF.BlazorUCDialog dialog = FHt.jHD.i2e2<lE2.fEC>(joJ.openDialogs, new rHg.wHn<lE2.fEC>((lE2.fEC i) => i is KEF.BlazorUCDialog && (i as KEF.BlazorUCDialog).Window is NonmodalDialog)) as KEF.BlazorUCDialog;
+            return dialog?.Window as NonmodalDialog;
         }
     }
 }

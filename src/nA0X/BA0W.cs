@@ -3,13 +3,12 @@ using System;
 using System.Collections.Generic;
 
 namespace nA0X {
-    public class BA0W : CAed.aAet {
+    public partial class BA0W : CAed.aAet {
         internal int side;
         internal CARt.FARw[] segmentRows;
         internal CARt.FARw[] marginRows;
         internal readonly global::Quaratia.Geometry.Vector2D[] headVectors;
         internal readonly global::Quaratia.Geometry.Vector2D[] tailVectors;
-        internal System.Collections.Generic.List<oA6g.aA6r> attachments;
         internal bool isHandled;
         internal bool isExcluded;
         private global::Algebra.Polynomial sidePolynomial;

@@ -135,7 +135,7 @@ namespace rvp
             {
                 return;
             }
-            D7NI().K7NB(statusContentSize, true);
+            D7NI().PushDialogSize(statusContentSize, true);
         }
 
         private void OnDialogClosed(object sender, f5i.F5X e)
@@ -163,7 +163,7 @@ namespace rvp
                     }
                     else
                     {
-                        D7NI().d7NW();
+                        D7NI().Cancel();
                     }
                 }
                 else if (statusActionButton.Visible && statusActionButton.yYLP())
@@ -208,7 +208,7 @@ namespace rvp
                 case DialogState.InstallRelaunch:
                 case DialogState.InstallError:
                 default:
-                    D7NI().d7NW();
+                    D7NI().Cancel();
                     break;
             }
         }
@@ -272,11 +272,11 @@ namespace rvp
             {
                 if (content != statusContent)
                 {
-                    D7NI().L7Nb();
+                    D7NI().PopDialogSize();
                 }
                 else
                 {
-                    D7NI().K7NB(statusContentSize, true);
+                    D7NI().PushDialogSize(statusContentSize, true);
                 }
             }
             Content = content;
@@ -490,12 +490,12 @@ namespace rvp
         {
             n7l.f7j.LastUpdateSkipped = updateVersion;
             n7l.f7j.gqPx(DateTime.UtcNow.Ticks);
-            D7NI().d7NW();
+            D7NI().Cancel();
         }
 
         private void OnLaterClick(object sender, P57.H55 e)
         {
-            D7NI().d7NW();
+            D7NI().Cancel();
         }
 
         private void OnUpdateClick(object sender, P57.H55 e)
@@ -517,7 +517,7 @@ namespace rvp
             Rf4.Logger.Write(fraD.xraI.qESJ(102272) + url);
             B7o.O78.jq5V().HF7B(url);
             n7l.f7j.DownloadUpdateTime = DateTime.UtcNow.Ticks;
-            D7NI().d7NW();
+            D7NI().Cancel();
         }
 
         private void StartUpdate()

@@ -100,6 +100,49 @@ namespace rx7U
             return groups;
         }
 
+        private sealed class bra<T> where T : lxqe.mxqK
+        {
+            public T curve;
+            public lxqe.mxqK nextCurve;
+
+            /// <summary>
+            /// Matching is by reference identity, so an equal but distinct curve does not match.
+            /// </summary>
+            internal bool nwb(Jx7X node)
+            {
+                return (object)node.Fmzx == (object)curve;
+            }
+
+            internal bool nwd(Jx7X node)
+            {
+                return (object)node.Fmzx == (object)nextCurve;
+            }
+        }
+
+        private sealed class brb<T> where T : lxqe.mxqK
+        {
+            public List<Jx7X> component1;
+
+            internal bool nwe(KeyValuePair<Jx7X, List<Jx7X>> x)
+            {
+                return component1.Contains(x.Key);
+            }
+        }
+
+        private sealed class brc<T> where T : lxqe.mxqK
+        {
+            public Jx7X node2;
+            public KeyValuePair<Jx7X, List<Jx7X>> link;
+
+            /// <summary>
+            /// Indexing qmzq with a direction the node does not hold throws.
+            /// </summary>
+            internal bool nwf(ExitDirection x)
+            {
+                return (object)node2.qmzq[x] == (object)link.Key;
+            }
+        }
+
         private sealed class bre
         {
             public int minCross;

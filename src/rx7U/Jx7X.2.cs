@@ -163,7 +163,7 @@ namespace rx7U
                     maxima[secondId] = crossing[3].BW00;
                 }
             }
-            var created = hmjr(closenessThreshold, layout, result);
+            var created = CreateHandledSegmentArray(closenessThreshold, layout, result);
             result.AddRange(created);
             var byCurve = new Dictionary<lxqe.mxqK, List<Jx7X>>();
             var nodeByCurve = new Dictionary<lxqe.mxqK, Jx7X>();
@@ -206,12 +206,12 @@ namespace rx7U
                     var existing = nodeByCurve[node.Umzi];
                     if (node.nmza == null || (existing.nmza != null && node.nmza.wWTS < existing.nmza.wWTS))
                     {
-                        gmje(existing);
+                        ClearSegment(existing);
                         nodeByCurve[node.Umzi] = node;
                     }
                     else
                     {
-                        gmje(node);
+                        ClearSegment(node);
                     }
                 }
                 else
@@ -256,7 +256,7 @@ namespace rx7U
                     // the Qmrw test on the two distances from VWT5 holds.
                     if (above == null || (below != null && (below == above.zmzB || exQj.dxQC.Qmrw(below.ymzP - match.curve.VWT5, above.ymzP - match.curve.VWT5))))
                     {
-                        tmjc(below, match.curve);
+                        AssignSegment(below, match.curve);
                         nodeByCurve[curve] = below;
                     }
                     else
@@ -364,7 +364,7 @@ namespace rx7U
                             {
                                 current.ymzu[ExitDirection.Shape1Higher] = RelativeOrientation.Parallel;
                             }
-                            if (qmjN(current, node, layout.needsCleanIntersection))
+                            if (AreNodesSideBySide(current, node, layout.needsCleanIntersection))
                             {
                                 current.ymzu[ExitDirection.Shape1Higher] = RelativeOrientation.Adjacent;
                             }
@@ -393,7 +393,7 @@ namespace rx7U
                         {
                             current.ymzu[ExitDirection.Shape1Higher] = RelativeOrientation.Parallel;
                         }
-                        if (qmjN(current, last, layout.needsCleanIntersection))
+                        if (AreNodesSideBySide(current, last, layout.needsCleanIntersection))
                         {
                             current.ymzu[ExitDirection.Shape1Higher] = RelativeOrientation.Adjacent;
                         }
@@ -402,7 +402,7 @@ namespace rx7U
                     current.HmzJ[ExitDirection.Shape1Higher] = false;
                     chain.Add(current);
                 }
-                wmj5(chain, layout);
+                UpdateDirectionRelative(chain, layout);
             }
 
             // Each partner takes the Shape1Higher results of its node into its own Shape2Higher
@@ -418,8 +418,8 @@ namespace rx7U
             }
             // Nodes without Rmz3 are dropped only now, after partners have been copied.
             result.RemoveAll((Jx7X n) => !n.Rmz3);
-            var skeletonNextDict = XmjU(YmjY(result));
-            foreach (var component in amjS(lmjn(result)))
+            var skeletonNextDict = GetNodesNotRelatedToTwo(查找节点是否有关系(result));
+            foreach (var component in GroupConnectedNodes(CreateAllRelevantPair(result)))
             {
                 var componentFilter = new Jx7X.brb<Tx71>();
                 componentFilter.component1 = component;

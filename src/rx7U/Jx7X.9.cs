@@ -168,7 +168,7 @@ namespace rx7U
             var list = jxuU.SWqf(paths1);
             list.AddRange(jxuU.SWqf(paths2));
             jxuU.fWqH(ref list);
-            list.BWqV();
+            jxuU.BWqV(list);
             return UmLy(list, false).Select(jxuU.SWqc<xxAf>).ITqD();
         }
 

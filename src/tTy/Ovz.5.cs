@@ -33,8 +33,8 @@ namespace tTy
 			Fgc.cgL editor = new Fgc.cgL(dialog, Client, repeater.Diagram, stringLiteral.Scope, stringLiteral.LiteralTextValue, this.T7Ls(), this.k7Lm());
 			editor.hjpF((CRD.DesignDocument)repeater.pFVH());
 			editor.NjpR(d7h1());
-			dialog.qFEm(false);
-			if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
+			dialog.RestoreFocusOnClose = false;
+			if (dialog.mFEN() == Quaratia.Platform.AxDialogResult.OK)
 			{
 				Quaratia.DocumentModel.Expressions.StringLiteral value = new Quaratia.DocumentModel.Expressions.StringLiteral(stringLiteral.TngZ(), editor.ijp5(), editor.Ajp4(), P7LK(), v7LL());
 				yLB.CompositeEdit change = O7LR(value, position.First, position.D2ld());

@@ -47,11 +47,11 @@ namespace xou
             wnd.ShowIcon = false;
 
             wnd.dialogInfo = (KEF.BlazorUCDialog)info;
-            var size = ((KEF.BlazorUCDialog)info).X707() * wnd.ContentScale;
+            var size = ((KEF.BlazorUCDialog)info).Size * wnd.ContentScale;
             wnd.Size = drv9.YrvR.GetSize(size);
             wnd.Init(false, size);
 
-            ((KEF.BlazorUCDialog)info).P70n(wnd);
+            ((KEF.BlazorUCDialog)info).ContentControl = wnd;
 
             return wnd;
         }
@@ -650,7 +650,7 @@ namespace xou
 
         public override void PushDialogSize(xrnm.wrnp size, bool fixedSize = true)
         {
-            var scaled = moU.joJ.f2jj(size, dialogInfo.O70x()) * ContentScale;
+            var scaled = moU.joJ.f2jj(size, dialogInfo.HasTitleBar) * ContentScale;
             var rect = Rect;
             // Sizes are stored divided by ContentScale so a pop after a DPI change restores them
             // at the new scale; for example 600 px at scale 1.5 is stored as 400 and restored as

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Annotations;
 using Quaratia.Constants;
 using Quaratia.Platform.Controls;
 using Quaratia.Utils;

@@ -662,8 +662,8 @@ namespace Quaratia.Platform.Design.Design
                 Fgc.cgL editor = new Fgc.cgL(dialog, Package, diagram.Diagram, literal.Scope, literal.LiteralTextValue, ThisObject, DiagramObject);
                 editor.hjpF((CRD.DesignDocument)diagram.pFVH());
                 editor.NjpR(true);
-                dialog.qFEm(false);
-                if (dialog.ShowDialog() == AxDialogResult.OK)
+                dialog.RestoreFocusOnClose = false;
+                if (dialog.mFEN() == AxDialogResult.OK)
                 {
                     StringLiteral edited = new StringLiteral(literal.TngZ(), editor.ijp5(), editor.Ajp4(), Scope, TargetRepeater);
                     updatingText = true;
