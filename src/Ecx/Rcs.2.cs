@@ -43,7 +43,7 @@ namespace Ecx
 
             var unt = c.h0eV();
 
-            c.k0es().I02j(pto, r0S4(styleId), c, atsVal, rm.WWyQ(), lid, IxStyleState.Normal);
+            c.k0es().I02j(pto, AddIdSuffix(styleId), c, atsVal, rm.WWyQ(), lid, IxStyleState.Normal);
             if (atsVal)
             {
                 if (!forcebb)     
@@ -142,7 +142,7 @@ namespace Ecx
                 // because building the compound can change it.
                 var cloneBorderFill                    = vecShape?.BorderFill;
 
-                scaling = generateCompound ? b0S5(vecShape) : 1.0;
+                scaling = generateCompound ? ApplyBorderOpacity(vecShape) : 1.0;
 
                 //background
                 if (!forcebb) 
@@ -157,7 +157,7 @@ namespace Ecx
                     vecShape.CompoundVectorBounds();
                     allRects = vecShape.AllCompoundRectangles;
                     if (hackCompoundRotation)
-                        N0Sc(rotval, rm, ref rotationData, ref allRects);
+                        UnrotateCompoundRectangles(rotval, rm, ref rotationData, ref allRects);
                     if (!forcebb) 
                     {
                         O0nJ(vecShape, c, styleId, IxStyleState.Normal, out List<gxqi.Qxqy> currLocs);
@@ -166,7 +166,7 @@ namespace Ecx
                             // The state locations are remapped from the unrotated rectangles to
                             // the rotated ones, so both lists must keep the same order and count.
                             if (currLocs != null)
-                                currLocs = D0SN(vecShape.AllCompoundRectangles, allRects, currLocs);
+                                currLocs = OffsetCompoundBounds(vecShape.AllCompoundRectangles, allRects, currLocs);
                         }
                         G0SG(vecShape, c, styleId, lid, IxStyleState.Normal, allRects, currLocs);
                     }
@@ -208,7 +208,7 @@ namespace Ecx
                             if (hackCompoundRotation)
                             {
                                 if (currLocs != null)
-                                    currLocs = D0SN(vecShape.AllCompoundRectangles, allRects, currLocs);
+                                    currLocs = OffsetCompoundBounds(vecShape.AllCompoundRectangles, allRects, currLocs);
                             }
 
                             G0SG(vecShape, c, styleId, lid, state, allRects, currLocs);
@@ -280,7 +280,7 @@ namespace Ecx
         {
                 foreach (var item in ((Layer)a).DiagramObjects)
                 {
-                    T0Sx(item, b);
+                    ProcessObject(item, b);
                 }
         }
 

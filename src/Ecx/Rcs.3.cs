@@ -26,19 +26,19 @@ namespace Ecx
                     B0nw((Quaratia.DocumentModel.Objects.DynamicPanel)a, b);
                     break;
                 case "ImageBox":
-                    P0Sf((Quaratia.DocumentModel.Objects.ImageBox)a, b, false);
+                    RenderTextRect((Quaratia.DocumentModel.Objects.ImageBox)a, b, false);
                     break;
                 case "VectorShape":
-                    P0Sf((Quaratia.DocumentModel.Objects.VectorShape)a, b, false);
+                    RenderTextRect((Quaratia.DocumentModel.Objects.VectorShape)a, b, false);
                     break;
                 case "RadioButton":
-                    c0SH( (Quaratia.DocumentModel.Objects.RadioButton)a,  b);
+                    RenderSelectionButton( (Quaratia.DocumentModel.Objects.RadioButton)a,  b);
                     break;
                 case "Button":
                     G0SD((Quaratia.DocumentModel.Objects.Button)a, b);
                     break;
                 case "Checkbox":
-                    c0SH((Quaratia.DocumentModel.Objects.Checkbox)a, b);
+                    RenderSelectionButton((Quaratia.DocumentModel.Objects.Checkbox)a, b);
                     break;
                 case "TextBox":
                     a0Sb((Quaratia.DocumentModel.Objects.TextBox)a, b);
@@ -53,29 +53,29 @@ namespace Ecx
                     W0S8((Quaratia.DocumentModel.Objects.ListBox)a, b);
                     break;
                 case "Connector":
-                    k0nW((Quaratia.DocumentModel.Objects.Connector)a, b);
+                    WriteConnector((Quaratia.DocumentModel.Objects.Connector)a, b);
                     break;
                 case "ReferenceDiagramObject":
-                    z0nm((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a, b);
+                    WriteMasterInstance((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a, b);
                     break;
                 case "ImageMapRegion":
-                    L0n0((Quaratia.DocumentModel.Objects.ImageMapRegion)a, b);
+                    WriteImagePlaceholder((Quaratia.DocumentModel.Objects.ImageMapRegion)a, b);
                     break;
                 case "Table":
                     Q0SX((Quaratia.DocumentModel.Objects.Table)a, b);
                     break;
                 case "TableCell":
-                    P0Sf((Quaratia.DocumentModel.Objects.TableCell)a, b, false);
+                    RenderTextRect((Quaratia.DocumentModel.Objects.TableCell)a, b, false);
                     break;
                 case "Repeater":
-                    E0ny((Quaratia.DocumentModel.Objects.Repeater)a,b);
+                    WriteRepeater((Quaratia.DocumentModel.Objects.Repeater)a,b);
                     
                     break;
                 case "InlineFrame":
-                    f0nT((Quaratia.DocumentModel.Objects.InlineFrame)a, b);
+                    WriteInlineFrame((Quaratia.DocumentModel.Objects.InlineFrame)a, b);
                     break;
                 case "Screenshot":
-                    A0nv((Quaratia.DocumentModel.Objects.Screenshot)a,b);
+                    WriteScreenshot((Quaratia.DocumentModel.Objects.Screenshot)a,b);
                     break;
                 case "TreeNodeObject":
                     C0Sj((Quaratia.DocumentModel.Objects.TreeNodeObject)a, b);
@@ -98,7 +98,7 @@ namespace Ecx
         /// </summary>
         static void a0Sb(this object a, object b) {
             var elementId = ((cBB.QBo)b).a054((YJv.oJ2)a);
-            var htmlType = r0S4(elementId);
+            var htmlType = AddIdSuffix(elementId);
             m0Sd(a, b, elementId);
             ((cBB.QBo)b).k0eT().k0cr(htmlType, Quaratia.DocumentModel.Objects.InputTypeFunctions.ToHtml(((Quaratia.DocumentModel.Objects.PlainTextObject)a).Type), ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Text, htmlType, null, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).ToolTip, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Disabled, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).ReadOnly, ((Quaratia.DocumentModel.Objects.TextBox)a).MaxLength, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Error, null, false);
             P0S9(b);
@@ -109,7 +109,7 @@ namespace Ecx
         /// </summary>
         static void G0SD(this object a, object b) {
             var elementId = ((cBB.QBo)b).a054((YJv.oJ2)a);
-            var htmlType = r0S4(elementId);
+            var htmlType = AddIdSuffix(elementId);
             m0Sd(a, b, elementId);
             ((cBB.QBo)b).k0eT().k0cr(htmlType, "submit", ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Text, htmlType, null, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).ToolTip, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Disabled, false, int.MaxValue, false, null, false);
             P0S9(b);
@@ -117,7 +117,7 @@ namespace Ecx
         }
         static void K0S7(this object a, object b) {
             var elementId = ((cBB.QBo)b).a054((YJv.oJ2)a);
-            var htmlType = r0S4(elementId);
+            var htmlType = AddIdSuffix(elementId);
             m0Sd(a, b, elementId);
             ((cBB.QBo)b).k0eT().I0cp(htmlType, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Text, htmlType, null, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Disabled, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).ReadOnly, int.MaxValue, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).ToolTip);
             P0S9(b);
@@ -127,7 +127,7 @@ namespace Ecx
         /// </summary>
         static void t0So(this object a, object b) {
             var elementId = ((cBB.QBo)b).a054((YJv.oJ2)a);
-            var htmlType = r0S4(elementId);
+            var htmlType = AddIdSuffix(elementId);
             m0Sd(a, b, elementId);
             ((cBB.QBo)b).k0es().g0fw(htmlType + "_combo", (Quaratia.DocumentModel.Objects.ListObject)a);
             ((cBB.QBo)b).k0eT().D0cX(htmlType, ((Quaratia.DocumentModel.Objects.ListObject)a).Options, htmlType,null, ((Quaratia.DocumentModel.Objects.ListObject)a).Disabled, ((Quaratia.DocumentModel.Objects.ListObject)a).ToolTip, false, -1);
@@ -139,7 +139,7 @@ namespace Ecx
         /// </summary>
         static void W0S8(this object a, object b) {
             var elementId = ((cBB.QBo)b).a054((YJv.oJ2)a);
-            var htmlType = r0S4(elementId);
+            var htmlType = AddIdSuffix(elementId);
             m0Sd(a, b, elementId);
             ((cBB.QBo)b).k0es().g0fw(htmlType + "_combo", (Quaratia.DocumentModel.Objects.ListObject)a);
             ((cBB.QBo)b).k0eT().D0cX(htmlType, ((Quaratia.DocumentModel.Objects.ListObject)a).Options, htmlType, null, ((Quaratia.DocumentModel.Objects.ListObject)a).Disabled, ((Quaratia.DocumentModel.Objects.ListObject)a).ToolTip, ((Quaratia.DocumentModel.Objects.ListBox)a).Multiple, 2);
@@ -179,14 +179,14 @@ namespace Ecx
             var bounds = pto.p0Tx();
             using (var normalStyle = pto.O0MG(IxStyleState.Normal, viewToRender, true, false)) {
 
-                context.k0es().I02j(pto, r0S4(c), context, needsImage, bounds.WWyQ(), "", IxStyleState.Normal);
+                context.k0es().I02j(pto, AddIdSuffix(c), context, needsImage, bounds.WWyQ(), "", IxStyleState.Normal);
                 foreach (var state in Wgh.zgc.bTuF<IxStyleState>(S0nl, new YgM.igb<IxStyleState, bool>(scope.jlm))) {
                     using (var stateStyle = pto.O0MG(state, viewToRender, true, false)) {
                         // Each state style is written from the widget with rotation 0. Rotation is
                         // passed on only when the placed element is written.
                         using (var unrotated = pto.c0hC(0)) {
 
-                            context.k0es().I02j(pto, r0S4(c), context, needsImage, bounds.WWyQ(), "", state);
+                            context.k0es().I02j(pto, AddIdSuffix(c), context, needsImage, bounds.WWyQ(), "", state);
                         }
                     }
                 }
@@ -208,7 +208,7 @@ namespace Ecx
                     // together with the widget's opacity.
                     context.k0es().N02F(((string)c), bounds, rotation, pto.Opacity, pto, null, null, false, 0, false, true);
 
-                    context.k0eT().p0cz(((string)c), context.L05h(pto, wasDisabled, pto.Selected), pto.Name, pto.ToolTip, S0n3(pto), w0S2(b, pto.SelectedStyleGroup), false, q0SS(bounds, context.k0es().E0fQ(), true, null));
+                    context.k0eT().p0cz(((string)c), context.L05h(pto, wasDisabled, pto.Selected), pto.Name, pto.ToolTip, S0n3(pto), GetSelectionGroupName(b, pto.SelectedStyleGroup), false, AddRawTooltip(bounds, context.k0es().E0fQ(), true, null));
                     string selectedStyleId = null, disabledStyleId = null;
                     // Style ids for Selected and Disabled are kept so that the style the page
                     // starts with can be picked below.
@@ -242,7 +242,7 @@ namespace Ecx
                     // an empty string is passed.
                     context.k0eT().D0Ns(smapId, currentStyleId, "", string.Concat("", context.k0es().E0fI() ? smapId : ""));
                 } else {
-                    L0Se(pto, b, bounds, c, rotation, wasDisabled, viewToRender);
+                    RenderLiveText(pto, b, bounds, c, rotation, wasDisabled, viewToRender);
                 }
                 // Disabled is put back only at the end of this block. An exception thrown earlier
                 // leaves the widget enabled.
@@ -259,5 +259,22 @@ namespace Ecx
         }
 
 
+        /// <summary>
+        /// The scope of m0Sd: both state loops take only the states the widget has a style for in
+        /// the view (build A does the same test).
+        /// </summary>
+        private sealed class aqp {
+            public Quaratia.DocumentModel.Objects.PlainTextObject pto;
+            public Jm8.Pma viewToRender;
+            public aqp() {
+                VxDz.txDm.oWct5B();
+            }
+            internal bool jlm(IxStyleState state) {
+                return pto.O0MG(state, viewToRender, true, false) != null;
+            }
+            internal bool jln(IxStyleState state) {
+                return pto.O0MG(state, viewToRender, true, false) != null;
+            }
+        }
     }
 }

@@ -23,10 +23,10 @@ namespace Ecx {
 			var elementId = (painter as cBB.QBo).a054(box);
 			(painter as cBB.QBo).F05K(elementId, box, disabled);
 			var bounds = box.p0Tx();
-			var containerId = r0S4(elementId);
+			var containerId = AddIdSuffix(elementId);
 			var textId = elementId + wxDc.FxDB.bJku(315996);
 			using (var normalScope = box.O0MG(IxStyleState.Normal, scope.viewToRender, true, true) ) {
-				(painter as cBB.QBo).k0eT().p0cz(elementId, (painter as cBB.QBo).L05h(box, disabled, selected, error), box.Name, box.ToolTip, S0n3(box), GetSelectionGroupName(painter, box is RadioButton radio ? radio.RadioGroup : box.SelectedStyleGroup), false, q0SS(bounds, (painter as cBB.QBo).k0es().E0fQ(), true, null));
+				(painter as cBB.QBo).k0eT().p0cz(elementId, (painter as cBB.QBo).L05h(box, disabled, selected, error), box.Name, box.ToolTip, S0n3(box), GetSelectionGroupName(painter, box is RadioButton radio ? radio.RadioGroup : box.SelectedStyleGroup), false, AddRawTooltip(bounds, (painter as cBB.QBo).k0es().E0fQ(), true, null));
 				(painter as cBB.QBo).k0eT().J0NM(containerId);
 				(painter as cBB.QBo).k0es().g029(elementId);
 				string normalText;
@@ -144,6 +144,20 @@ namespace Ecx {
 			if ((painter as cBB.QBo).W0cw() && (painter as cBB.QBo).z0ej().IsolateSelectionGroups)
 				return string.Format(wxDc.FxDB.bJku(33084), group, (painter as cBB.QBo).Y0e9());
 			return (string)group;
+		}
+		/// <summary>
+		/// The scope of RenderSelectionButton: a state is written only when the box has a style
+		/// for it in the view (build A does the same test).
+		/// </summary>
+		private sealed class aqq {
+			public SelectionButton box;
+			public Jm8.Pma viewToRender;
+			public aqq() {
+				VxDz.txDm.oWct5B();
+			}
+			internal bool jlp(IxStyleState state) {
+				return box.O0MG(state, viewToRender, true, false) != null;
+			}
 		}
 	}
 }

@@ -133,7 +133,7 @@ namespace Ecx
 					using (shape.O0MG(IxStyleState.Normal, viewToRender, true, false))
 					{
 						oba = oba && S0n3(shape);
-						((cBB.QBo)context).k0eT().p0cz(elementId, (useCompound ? "unclassed " : "") + ((cBB.QBo)context).L05h(shape, disabled, shape.Selected, shape.Error), shape.Name, shape.ToolTip, oba, w0S2(context, shape.SelectedStyleGroup), false, AddRawTooltip(celpr, ((cBB.QBo)context).k0es().E0fQ(), true, celd));
+						((cBB.QBo)context).k0eT().p0cz(elementId, (useCompound ? "unclassed " : "") + ((cBB.QBo)context).L05h(shape, disabled, shape.Selected, shape.Error), shape.Name, shape.ToolTip, oba, GetSelectionGroupName(context, shape.SelectedStyleGroup), false, AddRawTooltip(celpr, ((cBB.QBo)context).k0es().E0fQ(), true, celd));
 					}
 					string imageHover = null, imageDisabled = null, imageError = null;
 					List<string> celrHover = null, celrDisabled = null;
@@ -224,7 +224,7 @@ namespace Ecx
 								terN["csp-sn4-x"] = global::MelsaVan.StringExtensions.ToCultureString(s4.X);
 								terN["csp-sn4-y"] = global::MelsaVan.StringExtensions.ToCultureString(s4.Y);
 							}
-							((cBB.QBo)context).k0eT().p0cz(celrs[i1], "animation_suppress" + (((cBB.QBo)context).k0es().E0fI() ? " " + celrs[i1] : ""), shape.Name, shape.ToolTip, true, w0S2(context, shape.SelectedStyleGroup), false, terN);
+							((cBB.QBo)context).k0eT().p0cz(celrs[i1], "animation_suppress" + (((cBB.QBo)context).k0es().E0fI() ? " " + celrs[i1] : ""), shape.Name, shape.ToolTip, true, GetSelectionGroupName(context, shape.SelectedStyleGroup), false, terN);
 							((cBB.QBo)context).k0eT().D0Ns(celrs[i1] + "_text", celrK[i1], hasToolTip, "image_overlay " + (((cBB.QBo)context).k0es().E0fI() ? celrs[i1] + "_text" : ""));
 							((cBB.QBo)context).k0eT().h0Nw();
 							++i1;
@@ -270,7 +270,7 @@ namespace Ecx
 				hasToolTip = hasToolTip && S0n3(shape);
 				((cBB.QBo)context).k0es().T025(nssfd, rect, shape, IxStyleState.Normal, "");
 				((cBB.QBo)context).k0es().N02F(elementId, rect, rotation, shape.Opacity, shape, null, null, false, default(FrameScrollBars), false, true);
-				((cBB.QBo)context).k0eT().p0cz(elementId, ((cBB.QBo)context).L05h(shape, disabled, shape.Selected, shape.Error), shape.Name, shape.ToolTip, hasToolTip, w0S2(context, shape.SelectedStyleGroup), false, AddRawTooltip(rect, ((cBB.QBo)context).k0es().E0fQ(), true));
+				((cBB.QBo)context).k0eT().p0cz(elementId, ((cBB.QBo)context).L05h(shape, disabled, shape.Selected, shape.Error), shape.Name, shape.ToolTip, hasToolTip, GetSelectionGroupName(context, shape.SelectedStyleGroup), false, AddRawTooltip(rect, ((cBB.QBo)context).k0es().E0fQ(), true));
 				foreach (var sete in S0nl)
 					using (shape.O0MG(sete, viewToRender, true, false))
 					{

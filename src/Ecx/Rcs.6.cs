@@ -185,7 +185,7 @@ namespace Ecx{
             Dictionary<string, string> properties = null;
             gen.k0es().T02A(!isSubmenu, ref properties);
             gen.k0es().N02F(elementId, OBk.HBN.y0ft(widget), 0d, 1d, null, properties, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, false, false);
-            A0nB(widget, generator, elementId, wxDc.FxDB.bJku(323234), shape.Rect, true, (gxqi.Qxqy?)null, null, double.NaN);
+            WriteImageElement(widget, generator, elementId, wxDc.FxDB.bJku(323234), shape.Rect, true, (gxqi.Qxqy?)null, null, double.NaN);
             // The menu's table is written first, then each submenu keyed by its table cell, all
             // inside the menu's element.
             w0SC(menu.ContainedTable, generator);
@@ -216,7 +216,7 @@ namespace Ecx{
                 if(node.ShowPlusMinus){
                     node.SetPlusImage(node.RootNode.RootPlusImage);
                     U0nk(node.ExpandImageBox, generator, null);
-                    P0Sf(node.ExpandImageBox, generator, node.IsExpanded);
+                    RenderTextRect(node.ExpandImageBox, generator, node.IsExpanded);
                 }
                 if(node.ShowIcon){
                     w0SC(node.IconImageBox, generator);

@@ -69,7 +69,7 @@ namespace Ecx
                 layerStyle[wxDc.FxDB.bJku(283766)] = wxDc.FxDB.bJku(283766);
             }
             bool selected = writer.k0es().E0fQ() && scope.layer.Selected;
-            writer.k0eT().p0cz(id, writer.L05h(scope.layer, false, selected, false, Array.Empty<string>()), scope.layer.Name, scope.layer.ToolTip, S0n3(scope.layer), w0S2(context, scope.layer.SelectedStyleGroup), false, layerStyle);
+            writer.k0eT().p0cz(id, writer.L05h(scope.layer, false, selected, false, Array.Empty<string>()), scope.layer.Name, scope.layer.ToolTip, S0n3(scope.layer), GetSelectionGroupName(context, scope.layer.SelectedStyleGroup), false, layerStyle);
             writer.k0es().N02F(id, gxqi.Qxqy.rWyH, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
             using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(scope.jlv), scope.layer.j0yY(), true))
             {
@@ -113,7 +113,7 @@ namespace Ecx
                     panelStyle[wxDc.FxDB.bJku(283766)] = wxDc.FxDB.bJku(283766);
                 }
                 bool selected = writer.k0es().E0fQ() && widget.Selected;
-                writer.k0eT().p0cz(id, writer.L05h(widget, false, selected, false, Array.Empty<string>()), widget.Name, widget.ToolTip, S0n3(panelObject), w0S2(context, widget.SelectedStyleGroup), false, panelStyle);
+                writer.k0eT().p0cz(id, writer.L05h(widget, false, selected, false, Array.Empty<string>()), widget.Name, widget.ToolTip, S0n3(panelObject), GetSelectionGroupName(context, widget.SelectedStyleGroup), false, panelStyle);
 
                 Dictionary<string, string> touchStyle = new Dictionary<string, string>();
                 bool hasDrag = Wgh.zgc.PTqx<IxCase>(widget.jCaS().X0qf(IxEventType.OnDragStart))

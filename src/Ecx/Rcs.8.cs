@@ -152,7 +152,7 @@ namespace Ecx
                 }
             }
             writer.k0eT().p0cz(id, writer.L05h((oJ2)obj, false, false, false, Array.Empty<string>()), ((oJ2)obj).Name, ((oJ2)obj).ToolTip, S0n3(obj), null, false, null);
-            string frameId = r0S4(id);
+            string frameId = AddIdSuffix(id);
             writer.k0eT().E0cj(frameId, ((oJ2)obj).Name, frame.ShowBorder, frame.Scrollbars, frameSource, writer.k0es().E0fI());
             writer.k0eT().h0Nw();
             Qxqy bounds = HBN.y0ft(obj);
@@ -307,6 +307,47 @@ namespace Ecx
             // Otherwise it is written in absolute coordinates.
             writer.k0es().N02F(id, relative ? placement - ((oJ2)obj).Location : placement, rotation, 1d, null, null, null, false, default(FrameScrollBars), false, false);
             return imagePath;
+        }
+
+        /// <summary>
+        /// The shared lambdas: style pairs split into key and value, null connector segments
+        /// dropped (build A drops them too).
+        /// </summary>
+        private sealed class aqo
+        {
+            public static readonly aqo jkm = new aqo();
+
+            public aqo()
+            {
+                VxDz.txDm.oWct5B();
+            }
+
+            internal string jla(sPq<string, string> pair) => pair.First;
+
+            internal string jlb(sPq<string, string> pair) => pair.Second;
+
+            internal string jlc(sPq<string, string> pair) => pair.First;
+
+            internal string jld(sPq<string, string> pair) => pair.Second;
+
+            internal bool jli(IPointQuad segment) => segment != null;
+        }
+
+        /// <summary>The scope of WriteConnector.</summary>
+        private sealed class aqv
+        {
+            public Connector con;
+
+            public QBo hrc;
+
+            public string id;
+
+            public int[] index;
+
+            public aqv()
+            {
+                VxDz.txDm.oWct5B();
+            }
         }
     }
 }

@@ -267,7 +267,7 @@ namespace Ecx
                 var location = a2.p0Tx();
                 var iconId = id + wxDc.FxDB.bJku(315996);
                 gxqi.Qxqy location2;
-                T0SF(a2, b, id, IxStyleState.Normal, out location2);
+                RenderStateText(a2, b, id, IxStyleState.Normal, out location2);
                 b2.k0es().M02o(iconId, location2, 0, 1, ad, IxStyleState.Normal, null);
                 b2.k0es().M02o(id, location, 0, a2.Opacity, ad, IxStyleState.Normal, null);
                 // Each alternate state is written for both the icon and the button, leaving out
@@ -276,7 +276,7 @@ namespace Ecx
                 {
                     using (a2.O0MG(state, currentAdaptive, true, false))
                     {
-                        T0SF(a2, b, id, state, out location2);
+                        RenderStateText(a2, b, id, state, out location2);
                         b2.k0es().M02o(iconId, location2, 0, 1, ad, state, null);
                         b2.k0es().M02o(id, location, 0, a2.Opacity, ad, state, null);
 
@@ -285,7 +285,7 @@ namespace Ecx
                         if (state == IxStyleState.Disabled)
                         {
                             var selDis = IxStyleState.SelectedDisabled;
-                            T0SF(a2, b, id, selDis, out location2);
+                            RenderStateText(a2, b, id, selDis, out location2);
                             b2.k0es().M02o(iconId, location2, 0, 1, ad, selDis, null);
                             b2.k0es().M02o(id, location, 0, a2.Opacity, ad, selDis, null);
                         }

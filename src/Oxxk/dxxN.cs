@@ -84,14 +84,14 @@ namespace Oxxk
                 {
                     // The global flag is only ever raised here, never cleared, unless refresh
                     // reset it at the start.
-                    imRQ(wmRK() | !zgc.LTqb<PropertyValue>(fxsm.Overridden(newStylePropsVals), styles.DefaultStyle.SmBq(), false));
+                    imRQ(wmRK() | !zgc.LTqb<PropertyValue>(fxsm.Pmmz(newStylePropsVals), styles.DefaultStyle.SmBq(), false));
                 }
                 else
                 {
                     var style = styles.em1A(stylePropsVals.Key, true);
                     // A style missing from the current list counts as differing, so its id is
                     // recorded.
-                    if (style == null || !zgc.LTqb<PropertyValue>(fxsm.Overridden(newStylePropsVals), style.SmBq(), false))
+                    if (style == null || !zgc.LTqb<PropertyValue>(fxsm.Pmmz(newStylePropsVals), style.SmBq(), false))
                     {
                         HmRE().Add(stylePropsVals.Key);
                     }

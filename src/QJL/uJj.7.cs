@@ -16,8 +16,7 @@ namespace QJL
         public static string FTp0(this Enum a) => jTpG(((object) a).ToString());
 
         /// <summary>
-        /// Gives each comparison its JSON name. Several differ from the enum member: NotEquals
-        /// becomes "doesNotEqual", and IsLessThan and IsGreaterThan lose the "Is" prefix.
+        /// Gives each comparison its JSON name; NotEquals is written as "doesNotEqual".
         /// </summary>
         public static string ITpv(this LogicalComparison a)
         {
@@ -29,15 +28,9 @@ namespace QJL
                     return "doesNotEqual";
                 case LogicalComparison.Contains:
                     return "contains";
-                case LogicalComparison.DoesNotContain:
-                    return "doesNotContain";
-                case LogicalComparison.StartsWith:
-                    return "startsWith";
-                case LogicalComparison.EndsWith:
-                    return "endsWith";
-                case LogicalComparison.IsLessThan:
+                case LogicalComparison.LessThan:
                     return "lessThan";
-                case LogicalComparison.IsGreaterThan:
+                case LogicalComparison.GreaterThan:
                     return "greaterThan";
             }
             // Any comparison without a case throws, so a new LogicalComparison member needs a case

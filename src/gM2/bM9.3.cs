@@ -45,6 +45,20 @@ namespace gM2
             }
         }
 
+        public static void InsertColumnLeft()
+        {
+            hF7.SameContainerObjectList selection = Selection;
+            int columnStart; int rowStart; int columnEnd; int rowEnd;
+            if (selection.Count != 0 &&
+                selection[0] is TableCell)
+            {
+                zyWQ(selection, out rowStart, out columnStart, out rowEnd, out columnEnd);
+                // The new columns go at columnStart, one per selected column; a selection
+                // spanning columns 2 to 4 inserts 3 columns at index 2.
+                hGr.jGI.OtXL(Editor, LyJd(), columnStart, columnStart, columnEnd - columnStart + 1);
+            }
+        }
+
         public static void InsertColumnRight()
         {
             hF7.SameContainerObjectList selection = Selection;

@@ -81,7 +81,7 @@ namespace qxug
 			{
 				// Adjustment with the offset is applied to unrotated groups only; rotated groups
 				// keep their raw coordinates.
-				NWqB(ref groups, shapeFlag, borderInfo.allBorderWidth, offset);
+				AdjustContours(ref groups, shapeFlag, borderInfo.allBorderWidth, offset);
 			}
 
 			// The array is indexed by each segment's wWTS, so those indices must lie below

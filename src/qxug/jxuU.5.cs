@@ -377,10 +377,10 @@ namespace qxug
 			List<sPq<Qxqy, List<Axqg>>> list = new List<sPq<Qxqy, List<Axqg>>>();
 			OffsetSegment piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)Wgh.zgc.Last<OffsetCurve>((IList<OffsetCurve>)segments).marginNodes);
 			vxqL lastPoint;
-			bool hasOffset = piece.PWtT[side] != null;
+			bool hasOffset = piece.Offsets[side] != null;
 			if (hasOffset)
 			{
-				lastPoint = piece.PWtT[side].kWTe;
+				lastPoint = piece.Offsets[side].kWTe;
 			}
 			else
 			{
@@ -413,10 +413,10 @@ namespace qxug
 				}
 				piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)segment.marginNodes);
 				vxqL endPoint;
-				bool hasEndOffset = piece.PWtT[side] != null;
+				bool hasEndOffset = piece.Offsets[side] != null;
 				if (hasEndOffset)
 				{
-					endPoint = piece.PWtT[side].VWT5;
+					endPoint = piece.Offsets[side].VWT5;
 				}
 				else
 				{
@@ -448,9 +448,9 @@ namespace qxug
 				// its end.
 				piece = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.marginNodes);
 				vxqL startPoint;
-				if (piece.PWtT[side] != null)
+				if (piece.Offsets[side] != null)
 				{
-					startPoint = piece.PWtT[side].kWTe;
+					startPoint = piece.Offsets[side].kWTe;
 				}
 				else
 				{
@@ -465,7 +465,7 @@ namespace qxug
 		{
 			bool result;
 			// This returns false when either list is empty. Otherwise the first piece of each list
-			// must have a non-null PWtT on this side.
+			// must have a non-null Offsets on this side.
 			bool secondEmpty = !Wgh.zgc.PTqx<OffsetSegment>(second);
 			if (secondEmpty)
 			{
@@ -480,8 +480,8 @@ namespace qxug
 				}
 				else
 				{
-					OffsetCurve secondOwner = Wgh.zgc.First<OffsetSegment>(second).PWtT[side].aWTY;
-					OffsetCurve firstOwner = Wgh.zgc.First<OffsetSegment>(first).PWtT[side].aWTY;
+					OffsetCurve secondOwner = Wgh.zgc.First<OffsetSegment>(second).Offsets[side].aWTY;
+					OffsetCurve firstOwner = Wgh.zgc.First<OffsetSegment>(first).Offsets[side].aWTY;
 					result = (secondOwner.LmUt && firstOwner.LmUt);
 				}
 			}
@@ -550,24 +550,24 @@ namespace qxug
 					}
 					if (before)
 					{
-						piece.mWt0[side] = null;
-						piece.PWtT[side] = null;
+						piece.Joins[side] = null;
+						piece.Offsets[side] = null;
 						piece.Points[side] = vxqL.NaN;
 					}
 				}
 				Axqg part = Wgh.zgc.Last<Axqg>(segment.bWTp(d));
 				part.aWTY = segment.aWTY;
 				// The split keeps the last part from d onward. When it replaces the main segment,
-				// the extra PWtT segment is cleared.
-				bool isMain = e == target.mWt0[side];
+				// the extra Offsets segment is cleared.
+				bool isMain = e == target.Joins[side];
 				if (isMain)
 				{
-					target.mWt0[side] = part;
-					target.PWtT[side] = null;
+					target.Joins[side] = part;
+					target.Offsets[side] = null;
 				}
 				else
 				{
-					target.PWtT[side] = part;
+					target.Offsets[side] = part;
 				}
 			}
 		}
@@ -586,8 +586,8 @@ namespace qxug
 				{
 					if (after)
 					{
-						piece.mWt0[side] = null;
-						piece.PWtT[side] = null;
+						piece.Joins[side] = null;
+						piece.Offsets[side] = null;
 						piece.Points[side] = vxqL.NaN;
 					}
 					bool isTarget = c == piece;
@@ -598,16 +598,16 @@ namespace qxug
 				}
 				Axqg part = Wgh.zgc.First<Axqg>(segment.bWTp(d));
 				part.aWTY = segment.aWTY;
-				// When the split is not the main segment, it becomes PWtT and mWt0 is dropped.
-				bool isMain = e == target.mWt0[side];
+				// When the split is not the main segment, it becomes Offsets and Joins is dropped.
+				bool isMain = e == target.Joins[side];
 				if (isMain)
 				{
-					target.mWt0[side] = part;
+					target.Joins[side] = part;
 				}
 				else
 				{
-					target.PWtT[side] = part;
-					target.mWt0[side] = null;
+					target.Offsets[side] = part;
+					target.Joins[side] = null;
 				}
 			}
 		}

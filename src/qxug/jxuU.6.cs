@@ -26,8 +26,8 @@ namespace qxug
         {
             OffsetSegment last = previous.Last();
             OffsetSegment first = next.First();
-            Axqg lastPath = last.PWtT[displacementIndex];
-            Axqg firstPath = first.PWtT[displacementIndex];
+            Axqg lastPath = last.Offsets[displacementIndex];
+            Axqg firstPath = first.Offsets[displacementIndex];
             // bothUnset is true only when neither end node holds a value for this displacement.
             // The overlap pass below runs only in that case.
             bool bothUnset = last.Points[displacementIndex].IsNaN() && first.Points[displacementIndex].IsNaN();
@@ -82,7 +82,7 @@ namespace qxug
                     outerLast = lastOwner.marginNodes.Last();
                 }
 
-                Axqg outerStart = outerLast.MWty[displacementIndex];
+                Axqg outerStart = outerLast.RawOffsets[displacementIndex];
                 OffsetSegment outerFirst;
                 if (forward == false)
                 {
@@ -92,7 +92,7 @@ namespace qxug
                 {
                     outerFirst = firstOwner.marginNodes.First();
                 }
-                Axqg outerEnd = outerFirst.MWty[displacementIndex];
+                Axqg outerEnd = outerFirst.RawOffsets[displacementIndex];
                 // When an owner has no outer path at that end, its own displaced path stands in
                 // for it, so zChR always gets two paths.
                 if (outerStart == null)
@@ -263,7 +263,7 @@ namespace qxug
                 nearPoints.AddRange(overlaps.Select(pair => pair[whichOneIsNearStart].cW0v).bTuF(near => (near - originalJunction).LengthSquared() < distanceThreshold2));
                 // If the two displaced paths already meet end to start, nothing here needs
                 // trimming.
-                if (first.PWtT[displacementIndex].kWTe != last.PWtT[displacementIndex].VWT5)
+                if (first.Offsets[displacementIndex].kWTe != last.Offsets[displacementIndex].VWT5)
                 {
                     OffsetSegment matchedNext = null;
                     OffsetSegment matchedPrevious = null;
@@ -320,13 +320,13 @@ namespace qxug
                         Axqg path = null;
                         vxqL point = vxqL.NaN;
                         // next is scanned from its back, and the first node hit by a branch is
-                        // taken. Its mWt0 path takes priority over the PWtT path.
+                        // taken. Its Joins path takes priority over the Offsets path.
                         for (int index = next.Count - 1; index >= 0; --index)
                         {
                             OffsetSegment displaced = next[index];
-                            if (displaced.PWtT[displacementIndex] != null)
+                            if (displaced.Offsets[displacementIndex] != null)
                             {
-                                if (displaced.mWt0[displacementIndex] != null)
+                                if (displaced.Joins[displacementIndex] != null)
                                 {
                                     List<List<AxqI[]>> hits = branches.Select(branch => branch.wWtw(displaced, displacementIndex))
                                         .bTuF(hit => hit != null && hit.bTuF(entry => entry != null && entry.Length > 0).PTqx()).ITqD();
@@ -337,7 +337,7 @@ namespace qxug
                                         // hit fraction, capped at 1, so the kept end stays clear
                                         // of the crossing.
                                         fraction = Math.Min(1, fraction + 0.01);
-                                        path = displaced.mWt0[displacementIndex];
+                                        path = displaced.Joins[displacementIndex];
                                         point = path.XCxR(fraction);
                                         matchedNext = displaced;
                                         break;
@@ -349,7 +349,7 @@ namespace qxug
                                 {
                                     double fraction = crossingHits.tT4x(hit => hit[0][0].aW0T.SWMW[distanceIndex].WWSW);
                                     fraction = Math.Min(1, fraction + 0.01);
-                                    path = displaced.PWtT[displacementIndex];
+                                    path = displaced.Offsets[displacementIndex];
                                     point = path.XCxR(fraction);
                                     matchedNext = displaced;
                                     break;
@@ -380,7 +380,7 @@ namespace qxug
                         point = vxqL.NaN;
                         foreach (OffsetSegment displaced in previous)
                         {
-                            if (displaced.PWtT[displacementIndex] != null)
+                            if (displaced.Offsets[displacementIndex] != null)
                             {
                                 List<List<AxqI[]>> hits = branches.Select(branch => branch.wWtw(displaced, displacementIndex))
                                     .bTuF(hit => hit != null && hit.bTuF(entry => entry != null && entry.Length > 0).PTqx()).ITqD();
@@ -390,12 +390,12 @@ namespace qxug
                                     // Mirrors the step above. It takes the smallest hit fraction
                                     // and moves 1% back, floored at 0.
                                     fraction = Math.Max(0, fraction - 0.01);
-                                    path = displaced.PWtT[displacementIndex];
+                                    path = displaced.Offsets[displacementIndex];
                                     point = path.XCxR(fraction);
                                     matchedPrevious = displaced;
                                     break;
                                 }
-                                else if (displaced.mWt0[displacementIndex] != null)
+                                else if (displaced.Joins[displacementIndex] != null)
                                 {
                                     hits = branches.Select(branch => branch.wWtw(displaced, displacementIndex))
                                         .bTuF(hit => hit != null && hit.bTuF(entry => entry != null && entry.Length > 0).PTqx()).ITqD();
@@ -403,7 +403,7 @@ namespace qxug
                                     {
                                         double fraction = hits.iT43(hit => hit[0][0].aW0T.SWMW[distanceIndex].WWSW);
                                         fraction = Math.Max(0, fraction - 0.01);
-                                        path = displaced.PWtT[displacementIndex];
+                                        path = displaced.Offsets[displacementIndex];
                                         point = path.XCxR(fraction);
                                         matchedPrevious = displaced;
                                         break;
