@@ -19,16 +19,16 @@ namespace AxHn
     /// Keeps the ordered item types and a name-to-index map that must match list positions after
     /// every add, move, remove and rename.
     /// </summary>
-    public class NamespaceManager : IdObjectBase
+    public class NamespaceManager : gxsT
     {
         private readonly Dictionary<string, int> nameIndexMap = new Dictionary<string, int>();
         private List<ItemType> types = new List<ItemType>();
         private readonly global::Events.WeakEvent<ItemTypeEventArgs> typeMapChangedSafe = new global::Events.WeakEvent<ItemTypeEventArgs>();
-        private readonly WeakEvent namesChanged = new WeakEvent();
+        private readonly global::Events.WeakEvent<EventArgs> namesChanged = new global::Events.WeakEvent<EventArgs>();
 
 
-        public NamespaceManager(DocumentNode node) : base(node) { }
-        public NamespaceManager(DocumentNode node, Guid id) : base(node, id) { }
+        public NamespaceManager(qzn node) : base(node) { }
+        public NamespaceManager(qzn node, Guid id) : base(node, id) { }
 
         public override string TypeName => FxDB.bJku(299716);
 

@@ -27,14 +27,14 @@ using Rect = gxqi.Qxqy;
 
 namespace LJz
 {
-    public static class DiagramObjectExtensions
+    public static partial class DiagramObjectExtensions
     {
-        public static Query Q(this object objects) {
-            return new Query((IEnumerable<oJ2>) objects);
+        public static ReadOnlyObjectList Q(this object objects) {
+            return new ReadOnlyObjectList((IEnumerable<oJ2>) objects);
         }
 
         public static IEnumerable<oJ2> WithCapability(this IEnumerable<oJ2> objects, PName pname) {
-            return zgc.bTuF(objects, obj => CapabilityRules.Supports(obj.Capabilities, pname, null));
+            return zgc.bTuF(objects, obj => QxTG.SupportsProperty(obj.Capabilities, pname, null));
         }
 
         /// <summary>
@@ -47,35 +47,6 @@ namespace LJz
             // ORs the capability flags together, starting from the default value, so an empty
             // input gives the default.
             return zgc.OT4v(input, default(Capabilities), (current, obj) => current | obj.Capabilities);
-        }
-
-        public static lxxp CombineStyles(this IEnumerable<oJ2> objects, object name, IEnumerable<PName> properties = null) {
-            // The input is materialized so the emptiness check and the loop do not enumerate a
-            // lazy source twice.
-            objects = zgc.ITqD(objects);
-            if (zgc.IsEmpty(objects)) {
-                return lxxp.Empty;
-            }
-
-            // The first object supplies the instance and the capabilities start empty. Each
-            // CombineStyle call then merges one object's style in.
-            var style = new lxxp(zgc.First(objects).Vmsi(), (string) name, false) { Capabilities = Quaratia.Platform.Controls.Capabilities.None };
-            foreach (var obj in objects) {
-                obj.CombineStyle(style, false, properties);
-            }
-
-            return style;
-        }
-
-        public static lxxp MergedStyle(this IEnumerable<oJ2> objects, object name, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
-            objects = zgc.ITqD(objects);
-            // Unlike CombineStyles, there is no empty check here. The First call below throws when
-            // the input is empty.
-            var style = StyleMerger.Merge<lxxp>(zgc.vTqL(zgc.Select(objects, obj => obj.GetStyleForState(state, false))), name);
-            style.SetInstance(zgc.First(objects).Vmsi());
-            // The capabilities are the union over all objects, with layers flattened.
-            style.Capabilities = Capabilities(objects);
-            return style;
         }
 
         public static bool HasMixedStyles(this IEnumerable<oJ2> objects, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state) {
@@ -119,7 +90,7 @@ namespace LJz
             if (!zgc.IsEmpty(objects)) {
                 // An empty input gives the empty rect (rWyH). BoundingRect and PlainBoundingRect return
                 // the NaN rect (BWy2), so callers must check for the matching sentinel.
-                return dxQC.sm6X(zgc.ATqM(objects, obj => obj.GetSizingRects(), false));
+                return dxQC.sm6X(zgc.ATqM(objects, obj => obj.GetHitRects(), false));
             }
             return Rect.rWyH;
         }
@@ -167,14 +138,14 @@ namespace LJz
             // Containment is tested against top-level objects, so a child counts through its
             // top-level parent. Intersection tests the objects as given.
             if (!intersect) {
-                return zgc.bTuF(TopLevelObjects(objects, (Layer) layer, false), obj => rect.Contains(obj.GetBounds()));
+                return zgc.bTuF(TopLevelObjects(objects, (Layer) layer, false), obj => rect.Contains(obj.BoundingRectInEditorDiagram()));
             }
-            return zgc.bTuF(objects, obj => obj.IntersectsRect(rect));
+            return zgc.bTuF(objects, obj => obj.IntersectsHitRects(rect));
         }
 
         public static IEnumerable<oJ2> FilterInRectClipToObject(this IEnumerable<oJ2> objects, Rect rect, object ctx) {
             var renderContext = (RenderContext) ctx;
-            return zgc.bTuF(objects, obj => obj.ContainsRectThatUsesReferenceTransform(rect, renderContext));
+            return zgc.bTuF(objects, obj => obj.IntersectsInvalidRect(rect, renderContext));
         }
 
         public static brh<oJ2> FilterRectsActiveContainer(this IEnumerable<oJ2> objects, brh<Rect> rects, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
@@ -185,10 +156,10 @@ namespace LJz
             if (zgc.tTqa(activeContainers)) {
                 // With active containers, only visible objects count. Without them, hidden objects
                 // can match a rect too.
-                ActiveContainerFilterHelper(temp, objects, obj => obj.IsStateVisible() && zgc.WTqi(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
+                ActiveContainerFilterHelper(temp, objects, obj => obj.IsStateVisible() && zgc.WTqi(rects, obj.IntersectsInvalidRect), activeContainers, hitContainer);
             }
             else {
-                ActiveContainerFilterHelper(temp, objects, obj => zgc.WTqi(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
+                ActiveContainerFilterHelper(temp, objects, obj => zgc.WTqi(rects, obj.IntersectsInvalidRect), activeContainers, hitContainer);
             }
 
             return temp;
@@ -438,7 +409,7 @@ namespace LJz
                     return null;
                 }
 
-                result = result.CommonLayer(obj);
+                result = result.GetLayerIfCurrent((DiagramObject) obj);
             }
 
             return result;
@@ -475,9 +446,9 @@ namespace LJz
                     // left. They come from the edges of a 1-unit border box set to the layer
                     // bounds, so a 100 by 50 layer gives strips 100 wide and 50 tall.
                     var layerRect = layer.BoundingRect;
-                    var borderBox = new BoxOutline(new Distance?(new Distance(1d)), BoxModel.BorderBox);
-                    borderBox.SetRect((IPointQuad) layerRect);
-                    var segments = zgc.ITqD(zgc.dTqw<BoxOutline.Edge>(borderBox.GetEdges()));
+                    var borderBox = new PathData(new SxQx?(new SxQx(1d)), BoxModel.BorderBox);
+                    borderBox.AddRectangle((IPointQuad) layerRect);
+                    var segments = zgc.ITqD(zgc.dTqw<PathData.LineData>(borderBox.qmNR()));
                     yield return new Rect(segments[0].Start, layerRect.Width, 10d);
                     yield return new Rect(segments[1].Start, 1d, layerRect.Height);
                     yield return new Rect(segments[2].End, layerRect.Width, 1d);
@@ -503,9 +474,9 @@ namespace LJz
             // others decide which layers are outlined.
             foreach (var layer in zgc.JT4o(layers)) {
                 var layerRect = layer.BoundingRect;
-                var borderBox = new BoxOutline(new Distance?(new Distance(1d)), BoxModel.BorderBox);
-                borderBox.SetRect((IPointQuad) layerRect);
-                var segments = zgc.ITqD(zgc.dTqw<BoxOutline.Edge>(borderBox.GetEdges()));
+                var borderBox = new PathData(new SxQx?(new SxQx(1d)), BoxModel.BorderBox);
+                borderBox.AddRectangle((IPointQuad) layerRect);
+                var segments = zgc.ITqD(zgc.dTqw<PathData.LineData>(borderBox.qmNR()));
                 edges.Add(new Rect(segments[0].Start, layerRect.Width, 10d));
                 edges.Add(new Rect(segments[1].Start, 1d, layerRect.Height));
                 edges.Add(new Rect(segments[2].End, layerRect.Width, 1d));
@@ -542,10 +513,10 @@ namespace LJz
         /// <param name="recurseVisStates">Whether or not to recurse only into the current panel state.</param>
         /// <param name="seenMasterInstances">The masters already recursed into.</param>
         /// <returns>A collection of diagram objects.</returns>
-        public static IEnumerable<oJ2> FlattenObjects(this IEnumerable<oJ2> objects, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, bool recurseLayers, bool recurseVisStates = false, List<oyUQ.gyUo> seenMasterInstances = null) {
+        public static IEnumerable<oJ2> FlattenObjects(this IEnumerable<oJ2> objects, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, bool recurseLayers, bool recurseVisStates = false, List<SFf> seenMasterInstances = null) {
             // Callers may pass null. A fresh list then tracks masters for this enumeration only.
             if (seenMasterInstances == null) {
-                seenMasterInstances = new List<oyUQ.gyUo>();
+                seenMasterInstances = new List<SFf>();
             }
 
             foreach (var diagramObject in objects) {
@@ -660,7 +631,7 @@ namespace LJz
             }
         }
 
-        public static IEnumerable<oJ2> FlattenObject(this object diagramObject, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<oyUQ.gyUo> seenMasterInstances = null) {
+        public static IEnumerable<oJ2> FlattenObject(this object diagramObject, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<SFf> seenMasterInstances = null) {
             return FlattenObjects(zgc.WTqS((oJ2) diagramObject), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
         }
 

@@ -226,7 +226,7 @@ namespace OSb
                     offset = 0d;
                 }
                 gxqi.Qxqy rect = new gxqi.Qxqy(location.X, location.Y, 8d, 8d);
-                switch (TyXB())
+                switch (ArrowDirection())
                 {
                     case Quaratia.Platform.Direction.None:
                         // With no direction, the square is offset along the point's angle plus the

@@ -104,7 +104,7 @@ namespace OSb
 				}
 				else
 				{
-					ryRx(false);
+					UpdateControlPoints(false);
 					iyRO();
 					LyRz?.n0z1();
 					Wyv3().edit = new VectorShapeEdit(kyR5)

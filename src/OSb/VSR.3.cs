@@ -79,7 +79,7 @@ namespace OSb
 				VSR.ByOA(cWv, list).wyX8(points[4]);
 			}
 			this.RyRy(cWv, false);
-			this.ryRx(true);
+			this.UpdateControlPoints(true);
 		}
 
 		internal IEnumerable<VSR.cWv> dyRb()
@@ -275,7 +275,7 @@ namespace OSb
 			{
 				return;
 			}
-			this.ryRx(false);
+			this.UpdateControlPoints(false);
 			this.ryR1(CxA6.lxAZ.Im74);
 			// The last point of the selected loop (loop 0 when nothing is selected) loses its
 			// higher segment before deletion, so the loop is treated as open.
@@ -473,12 +473,12 @@ namespace OSb
 				offset = Editor.XMYh(bounds, direction, out flag);
 			}
 			// The edit object is created only once per nudge series and stored for iyRO to commit;
-			// ryRx is toggled around its creation.
+			// UpdateControlPoints is toggled around its creation.
 			if (this.uyxM == null)
 			{
-				this.ryRx(false);
+				this.UpdateControlPoints(false);
 				this.uyxM = (VectorShapeEdit)list.First<VSR.cWv>().fCUt();
-				this.ryRx(true);
+				this.UpdateControlPoints(true);
 			}
 			this.EyRJ(0.0, list, (double vcnx, VSR.cWv proper) => offset, true);
 			if (this.wyRl())
@@ -545,7 +545,7 @@ namespace OSb
 
 		internal void fyRR(bool invalidate = false)
 		{
-			this.ryRx(true);
+			this.UpdateControlPoints(true);
 			this.gyvk();
 			this.Wyv3().RaiseHotZonesChanged();
 			this.Update();

@@ -105,7 +105,7 @@ namespace OSb
 
 			/// <summary>
 			/// The dragged point becomes an offset from pyve(). The handle is selected when gyvd()
-			/// is true or multi-select is active. The offset may be adjusted before xyRa receives
+			/// is true or multi-select is active. The offset may be adjusted before MoveHandle receives
 			/// it, and snapping is on when either key check passes on the current modifier state.
 			/// </summary>
 			public override void Scaled(double x, double y, global::Geometry.Vector2D point, Ix7j.jx7C context)
@@ -126,7 +126,7 @@ namespace OSb
 				global::Geometry.Vector2D circleCenter = offset;
 				bool a_ = VyAt();
 				bool snapping = DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()) || DNa.wNu.iTDu(AppRuntime.AppHost.Services.yCtE());
-				owner.xyRa(zone, circleCenter, a_, snapping, AppRuntime.AppHost.IsAltKeyDown);
+				owner.MoveHandle(zone, circleCenter, a_, snapping, AppRuntime.AppHost.IsAltKeyDown);
 				// The edit scope is disposed as soon as fyRR(false) returns, and base.Scaled runs
 				// after that.
 				using (lUN edit = Edit.cvyZ(SyvF(), true))

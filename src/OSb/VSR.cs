@@ -259,7 +259,7 @@ namespace OSb
                 // when wyRl() is false.
                 if (changed != null && RyOO(changed) && !wyRl() && changed.Contains(PName.OPACITY))
                 {
-                    ryRx(true);
+                    UpdateControlPoints(true);
                     return;
                 }
             }
@@ -304,7 +304,7 @@ namespace OSb
                 SyOb(point.tyX9());
                 nyOi(point.tyX9());
                 KyRN = false;
-                ryRx(true);
+                UpdateControlPoints(true);
             }
             else if (!Jyvl())
             {

@@ -164,6 +164,12 @@ namespace pxsC
             return copy;
         }
 
+        /// <summary>A copy for the same owner that keeps the id (build A's RORG.PL6Y).</summary>
+        public virtual gxsT XCaG()
+        {
+            return Xmsh(Vmsi(), false);
+        }
+
         /// <summary>Runs once the whole document has been loaded.</summary>
         protected virtual void OnLoadComplete()
         {

@@ -11,6 +11,7 @@ namespace Quaratia.Platform.Configuration
         public Quaratia.International.ValderoErrorType ErrorType { get; set; }
         public string AuthToken { get; set; }
         public Guid? ExceptionId { get; set; }
+        public string ProjectId { get; set; }
         public DateTime? DeletedOn { get; set; }
 	}
 
