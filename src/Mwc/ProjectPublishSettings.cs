@@ -254,7 +254,7 @@ namespace Mwc
 		/// </summary>
 		public void SetVariableVisibility(string[] folder, int visibility, string value)
 		{
-			string key = AwX.Lwp.bsNZ(folder);
+			string key = AwX.Lwp.JoinPath(folder);
 			this._variablePropertyVisibility[key] = visibility;
 			this.pathValues[(VV5.HVg)folder] = value;
 		}
@@ -262,7 +262,7 @@ namespace Mwc
 		public int? GetVariableVisibility(string[] folder)
 		{
 			int value;
-			if (this._variablePropertyVisibility.TryGetValue(AwX.Lwp.bsNZ(folder), out value))
+			if (this._variablePropertyVisibility.TryGetValue(AwX.Lwp.JoinPath(folder), out value))
 			{
 				return new int?(value);
 			}
@@ -280,7 +280,7 @@ namespace Mwc
 
 		public void SetImageSet(string[] folder, uwD imageSet)
 		{
-			this.imageSets[AwX.Lwp.bsNZ(folder)] = imageSet;
+			this.imageSets[AwX.Lwp.JoinPath(folder)] = imageSet;
 		}
 
 		/// <summary>
@@ -290,7 +290,7 @@ namespace Mwc
 		public bool IsImageSetCurrent(string[] folder, string hexValue)
 		{
 			uwD imageSet;
-			if (!this.imageSets.TryGetValue(AwX.Lwp.bsNZ(folder), out imageSet))
+			if (!this.imageSets.TryGetValue(AwX.Lwp.JoinPath(folder), out imageSet))
 			{
 				return false;
 			}
@@ -304,7 +304,7 @@ namespace Mwc
 		public bool MarkImageSetUploaded(string[] folder, string hexValue)
 		{
 			uwD imageSet;
-			if (this.imageSets.TryGetValue(AwX.Lwp.bsNZ(folder), out imageSet) && imageSet.HexValue.Equals(hexValue))
+			if (this.imageSets.TryGetValue(AwX.Lwp.JoinPath(folder), out imageSet) && imageSet.HexValue.Equals(hexValue))
 			{
 				imageSet.Uploaded = true;
 				return true;
@@ -314,32 +314,32 @@ namespace Mwc
 
 		public void ResetFolder(string[] folder)
 		{
-			if (this.folderFlags.ContainsKey(AwX.Lwp.bsNZ(folder)))
+			if (this.folderFlags.ContainsKey(AwX.Lwp.JoinPath(folder)))
 			{
-				this.folderFlags[AwX.Lwp.bsNZ(folder)] = false;
+				this.folderFlags[AwX.Lwp.JoinPath(folder)] = false;
 				return;
 			}
-			this.folderFlags.Add(AwX.Lwp.bsNZ(folder), false);
+			this.folderFlags.Add(AwX.Lwp.JoinPath(folder), false);
 		}
 
 		public void RemoveFolder(string[] folder)
 		{
-			this.folderFlags.Remove(AwX.Lwp.bsNZ(folder));
+			this.folderFlags.Remove(AwX.Lwp.JoinPath(folder));
 		}
 
 		public bool HasFolder(string[] folder)
 		{
-			return this.folderFlags.ContainsKey(AwX.Lwp.bsNZ(folder));
+			return this.folderFlags.ContainsKey(AwX.Lwp.JoinPath(folder));
 		}
 
 		public void SetFolderFlag(string[] folder)
 		{
-			this.folderFlags[AwX.Lwp.bsNZ(folder)] = true;
+			this.folderFlags[AwX.Lwp.JoinPath(folder)] = true;
 		}
 
 		public void ClearFolderFlag(string[] folder)
 		{
-			this.folderFlags[AwX.Lwp.bsNZ(folder)] = false;
+			this.folderFlags[AwX.Lwp.JoinPath(folder)] = false;
 		}
 
 		/// <summary>
@@ -348,7 +348,7 @@ namespace Mwc
 		public bool GetFolderFlag(string[] folder)
 		{
 			bool result;
-			this.folderFlags.TryGetValue(AwX.Lwp.bsNZ(folder), out result);
+			this.folderFlags.TryGetValue(AwX.Lwp.JoinPath(folder), out result);
 			return result;
 		}
 
@@ -359,19 +359,19 @@ namespace Mwc
 		public void MarkFolder(string[] folder)
 		{
 			int removed;
-			this.markedFolders.Add(AwX.Lwp.bsNZ(folder));
-			this._variablePropertyVisibility.TryRemove(AwX.Lwp.bsNZ(folder), out removed);
+			this.markedFolders.Add(AwX.Lwp.JoinPath(folder));
+			this._variablePropertyVisibility.TryRemove(AwX.Lwp.JoinPath(folder), out removed);
 		}
 
 		public void ClearVariableVisibility(string[] folder)
 		{
 			int removed;
-			this._variablePropertyVisibility.TryRemove(AwX.Lwp.bsNZ(folder), out removed);
+			this._variablePropertyVisibility.TryRemove(AwX.Lwp.JoinPath(folder), out removed);
 		}
 
 		public bool IsFolderMarked(string[] folder)
 		{
-			return this.markedFolders.Contains(AwX.Lwp.bsNZ(folder));
+			return this.markedFolders.Contains(AwX.Lwp.JoinPath(folder));
 		}
 
 		/// <summary>
@@ -379,10 +379,10 @@ namespace Mwc
 		/// </summary>
 		public void UnmarkFolder(string[] folder)
 		{
-			this.markedFolders.Remove(AwX.Lwp.bsNZ(folder));
+			this.markedFolders.Remove(AwX.Lwp.JoinPath(folder));
 			if (this.HasFolder(folder))
 			{
-				this.folderFlags.Remove(AwX.Lwp.bsNZ(folder));
+				this.folderFlags.Remove(AwX.Lwp.JoinPath(folder));
 			}
 		}
 

@@ -416,12 +416,12 @@ namespace eAZd
 		/// </summary>
 		public static pA5n VAZ7(this IEnumerable<GA5f> a)
 		{
-			a = a.QVDO();
+			a = mVap.QVDO(a);
 			if (!((object) a).IsEmpty())
 			{
 				return a.qVCM(1)
 				        .NVCd(
-					        a.First()
+					        mVap.First(a)
 					         .BoundingRect,
 					        (current, otherRect) => current.zAZk(otherRect.BoundingRect, true)
 				        );
@@ -432,11 +432,11 @@ namespace eAZd
 
 		public static pA5n BAZD(this IEnumerable<pA5n> a, bool b = true)
 		{
-			a = a.QVDO();
+			a = mVap.QVDO(a);
 			if (!((object) a).IsEmpty())
 			{
 				return a.qVCM(1)
-				        .NVCd(a.First(), (current, otherRect) => current.zAZk(otherRect, b));
+				        .NVCd(mVap.First(a), (current, otherRect) => current.zAZk(otherRect, b));
 			}
 
 			return pA5n.Empty;

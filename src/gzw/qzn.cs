@@ -14,6 +14,7 @@ namespace gzw
         private Guid packageId;
         private string name;
         private bool isFlagged;
+        private bool isDisposed;
         private Guid uniqueId;
 
         /// <summary>
@@ -75,6 +76,16 @@ namespace gzw
         public virtual void tCaO(bool value)
         {
             isFlagged = value;
+        }
+
+        /// <summary>True once the package has been disposed (build A's GOad.XOaW).</summary>
+        public bool FmMK() => isDisposed;
+
+        public override void Dispose()
+        {
+            // The disposed flag is set only once the base class has been disposed.
+            base.Dispose();
+            isDisposed = true;
         }
 
         /// <summary>
