@@ -11,7 +11,6 @@ using nxAg;
 using ox7b;
 using PxAo;
 using Rln;
-using rxu9;
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -32,7 +31,7 @@ namespace BmV
 
 			private readonly string hash;
 
-			private readonly hxuE document;
+			private readonly SvgImport.SvgImage document;
 
 			private readonly bl0<UxuM, IImage> renderedImages;
 
@@ -46,7 +45,7 @@ namespace BmV
 				maxRenderSize = new UxuM(2000.0, 2000.0);
 			}
 
-			public hxuE GetDocument()
+			public SvgImport.SvgImage GetDocument()
 			{
 				return document;
 			}
@@ -56,8 +55,8 @@ namespace BmV
 				VxDz.txDm.oWct5B();
 				renderedImages = new bl0<UxuM, IImage>(5, null, false);
 				hash = a.GetHash();
-				document = hxuE.eWOW(a.GetStream(), out XmlReader reader);
-				Qxqy? bounds = GetDocument().fWOg();
+				document = SvgImport.SvgImage.Load(a.GetStream(), out XmlReader reader);
+				Qxqy? bounds = GetDocument().ViewBox;
 				UxuM originalSize;
 				if (bounds.HasValue)
 				{
@@ -65,11 +64,11 @@ namespace BmV
 				}
 				else
 				{
-					originalSize = GetDocument().bWOv();
+					originalSize = GetDocument().GetSize();
 				}
 				// If wWOs returns no stream, the asset's own stream is used, so SvgStream is never
 				// null when the asset had one.
-				Stream stream = hxuE.wWOs(reader, originalSize, out HasWarnings);
+				Stream stream = SvgImport.SvgImage.PrepareForRendering(reader, originalSize, out HasWarnings);
 				if (stream == null)
 				{
 					stream = a.GetStream();
@@ -80,15 +79,15 @@ namespace BmV
 			internal IImage GetImage(UxuM a, bool allowImageZoomToNative = false)
 			{
 				UxuM resizedSize = a.Min(maxRenderSize);
-				if (!GetDocument().cWOK())
+				if (!GetDocument().IsSizeDefined)
 				{
 					resizedSize = UxuM.Zero;
 				}
-				else if (GetDocument().CWO3())
+				else if (GetDocument().HasAlignment)
 				{
 					// The native size is fitted into the request and rounded to whole units, so
 					// the render matches the area it is drawn into.
-					UxuM nativeSize = GetDocument().bWOv();
+					UxuM nativeSize = GetDocument().GetSize();
 					Qxqy fitted = nativeSize.FitTo(resizedSize, Position.TopLeft);
 					resizedSize = fitted.Size.Round(0, MidpointRounding.AwayFromZero);
 				}
@@ -436,7 +435,7 @@ namespace BmV
 			String value = GetHash();
 			if (silhouette && IsSvg())
 			{
-				stream = hxuE.zWOm(GetStream());
+				stream = SvgImport.SvgImage.EnsureAspectRatio(GetStream());
 				value = ComputeHash(stream);
 			}
 			// Stretch keeps the original hash unless a silhouette SVG was converted. In that case
@@ -472,7 +471,7 @@ namespace BmV
 			{
 				if (GetSvgDocument() != null)
 				{
-					return GetSvgDocument().bWOv();
+					return GetSvgDocument().GetSize();
 				}
 				if (!cachedSize.HasValue)
 				{
@@ -488,25 +487,25 @@ namespace BmV
 
 		public Boolean KeepsAspectRatio()
 		{
-			hxuE document = GetSvgDocument();
+			SvgImport.SvgImage document = GetSvgDocument();
 			if (document != null)
 			{
-				return document.CWO3();
+				return document.HasAlignment;
 			}
 			return false;
 		}
 
 		public Position GetAlignment()
 		{
-			hxuE document = GetSvgDocument();
+			SvgImport.SvgImage document = GetSvgDocument();
 			if (document != null)
 			{
-				return document.tWOE();
+				return document.Alignment;
 			}
 			return Position.TopLeft;
 		}
 
-		private hxuE GetSvgDocument()
+		private SvgImport.SvgImage GetSvgDocument()
 		{
 			return GetSvgImage()?.GetDocument();
 		}
@@ -596,7 +595,7 @@ namespace BmV
 			SvgImage svgImage = GetSvgImage();
 			if (svgImage != null)
 			{
-				return svgImage.GetImage(svgImage.GetDocument().bWOv());
+				return svgImage.GetImage(svgImage.GetDocument().GetSize());
 			}
 			return GetImage();
 		}
@@ -660,7 +659,7 @@ namespace BmV
 			if (isResized)
 			{
 				// This runs on every fetch and changes the document held in the shared cache.
-				svgImage.GetDocument().vWOI(Position.None);
+				svgImage.GetDocument().Alignment = Position.None;
 			}
 			return svgImage;
 		}

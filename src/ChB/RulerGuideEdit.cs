@@ -1,19 +1,16 @@
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Edit;
-using Quaratia.DocumentModel.Edit.Global;
-using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.View;
-using Quaratia.DocumentModel.View.CanvasElements;
-using Quaratia.DocumentModel.View.Controls;
+using CoordRuler = BYW.RulerGuideSpecification;
+using GuideInfo = rYS.RulerGuideInfo;
+using RulerGuide = TYi.RulerGuide;
 
 namespace ChB
 {
     /// <summary>
     /// Adds, moves, locks, unlocks or deletes ruler guides
     /// </summary>
-    public class RulerGuideEdit : DocumentEdit
+    public class RulerGuideEdit : MelsaVanLib.Edits.CommandEditBase
     {
         /// <summary>
         /// Selects which of the fields below are in use: Move uses the value pairs, Lock and UnLock
@@ -38,29 +35,29 @@ namespace ChB
         /// </summary>
         public List<RulerGuide> Guides { get; set; }
 
-        private List<Pair<RulerGuide, int>> OriginalValues { get; }
+        private List<oP8.sPq<RulerGuide, int>> OriginalValues { get; }
 
-        private List<Pair<RulerGuide, int>> NewValues { get; }
+        private List<oP8.sPq<RulerGuide, int>> NewValues { get; }
 
-        private List<Pair<RulerGuide, bool>> OriginalLocks { get; }
+        private List<oP8.sPq<RulerGuide, bool>> OriginalLocks { get; }
 
         /// <summary>
         /// Creates a new edit object for changes to RulerGuides, one that cares about changes in index
         /// </summary>
         /// <param name="editType">The operation type</param>
         /// <param name="newValues">The guides with their new values</param>
-        public RulerGuideEdit(RulerGuideEditType editType, IEnumerable<Pair<RulerGuide, int>> newValues)
+        public RulerGuideEdit(RulerGuideEditType editType, IEnumerable<oP8.sPq<RulerGuide, int>> newValues)
             : base(true)
         {
             EditType = editType;
-            NewValues = new List<Pair<RulerGuide, int>>(newValues);
-            OriginalValues = new List<Pair<RulerGuide, int>>();
+            NewValues = new List<oP8.sPq<RulerGuide, int>>(newValues);
+            OriginalValues = new List<oP8.sPq<RulerGuide, int>>();
             Guides = new List<RulerGuide>();
-            foreach (Pair<RulerGuide, int> item in newValues)
+            foreach (oP8.sPq<RulerGuide, int> item in newValues)
             {
                 // The current value is read at construction, so this constructor must run before
                 // the guides are moved.
-                OriginalValues.Add(new Pair<RulerGuide, int>(item.First, item.First.Value));
+                OriginalValues.Add(new oP8.sPq<RulerGuide, int>(item.First, item.First.Value));
                 Guides.Add(item.First);
             }
         }
@@ -80,8 +77,8 @@ namespace ChB
             SecondaryRuler = secondaryRuler;
             // The guide infos are split once by S03N into those for the primary ruler and those
             // for the secondary ruler.
-            PrimaryGuideInfos = new List<GuideInfo>(Wgh.zgc.bTuF(guideInfos, guideInfo => guideInfo.S03N()));
-            SecondaryGuideInfos = new List<GuideInfo>(Wgh.zgc.bTuF(guideInfos, guideInfo => !guideInfo.S03N()));
+            PrimaryGuideInfos = new List<GuideInfo>(Wgh.zgc.bTuF(guideInfos, guideInfo => guideInfo.IsGlobal()));
+            SecondaryGuideInfos = new List<GuideInfo>(Wgh.zgc.bTuF(guideInfos, guideInfo => !guideInfo.IsGlobal()));
         }
 
         /// <summary>
@@ -94,12 +91,12 @@ namespace ChB
         {
             EditType = editType;
             Guides = new List<RulerGuide>(guides);
-            OriginalLocks = new List<Pair<RulerGuide, bool>>();
+            OriginalLocks = new List<oP8.sPq<RulerGuide, bool>>();
             foreach (RulerGuide item in guides)
             {
                 // Original lock states are kept per guide because a mixed selection may hold both
                 // locked and unlocked guides, which a single flag could not restore.
-                OriginalLocks.Add(new Pair<RulerGuide, bool>(item, item.Locked));
+                OriginalLocks.Add(new oP8.sPq<RulerGuide, bool>(item, item.Locked));
             }
         }
 
@@ -114,7 +111,7 @@ namespace ChB
                     {
                         foreach (RulerGuide guide in Guides)
                         {
-                            guide.k03M().u01s(guide);
+                            guide.GetCollection().RemoveRulerGuide(guide);
                         }
                         break;
                     }
@@ -132,12 +129,12 @@ namespace ChB
                             AddedSecondaryGuides = new List<RulerGuide>();
                             if (PrimaryGuideInfos.Count > 0)
                             {
-                                AddedPrimaryGuides = new List<RulerGuide>(PrimaryRuler.i01y(PrimaryGuideInfos));
+                                AddedPrimaryGuides = new List<RulerGuide>(PrimaryRuler.CreateAndAddRulerGuides(PrimaryGuideInfos));
                                 Guides.AddRange(AddedPrimaryGuides);
                             }
                             if (SecondaryGuideInfos.Count > 0)
                             {
-                                AddedSecondaryGuides = new List<RulerGuide>(SecondaryRuler.i01y(SecondaryGuideInfos));
+                                AddedSecondaryGuides = new List<RulerGuide>(SecondaryRuler.CreateAndAddRulerGuides(SecondaryGuideInfos));
                                 Guides.AddRange(AddedSecondaryGuides);
                             }
                         }
@@ -147,18 +144,18 @@ namespace ChB
                             // first commit created.
                             if (AddedPrimaryGuides.Count > 0)
                             {
-                                PrimaryRuler.o010(AddedPrimaryGuides);
+                                PrimaryRuler.InsertRulerGuides(AddedPrimaryGuides);
                             }
                             if (AddedSecondaryGuides.Count > 0)
                             {
-                                SecondaryRuler.o010(AddedSecondaryGuides);
+                                SecondaryRuler.InsertRulerGuides(AddedSecondaryGuides);
                             }
                         }
                         break;
                     }
                 case RulerGuideEditType.Move:
                     {
-                        foreach (Pair<RulerGuide, int> item in NewValues)
+                        foreach (oP8.sPq<RulerGuide, int> item in NewValues)
                         {
                             item.First.Value = item.OTRD();
                         }
@@ -197,11 +194,11 @@ namespace ChB
                     {
                         if (AddedPrimaryGuides.Count > 0)
                         {
-                            PrimaryRuler.v01v(AddedPrimaryGuides);
+                            PrimaryRuler.RemoveRulerGuides(AddedPrimaryGuides);
                         }
                         if (AddedSecondaryGuides.Count > 0)
                         {
-                            SecondaryRuler.v01v(AddedSecondaryGuides);
+                            SecondaryRuler.RemoveRulerGuides(AddedSecondaryGuides);
                         }
                         break;
                     }
@@ -211,13 +208,13 @@ namespace ChB
                         {
                             // Each guide is put back on its own ruler, mirroring the removal in
                             // Commit.
-                            guide.k03M().G01T(guide);
+                            guide.GetCollection().AddRulerGuide(guide);
                         }
                         break;
                     }
                 case RulerGuideEditType.Move:
                     {
-                        foreach (Pair<RulerGuide, int> item in OriginalValues)
+                        foreach (oP8.sPq<RulerGuide, int> item in OriginalValues)
                         {
                             item.First.Value = item.OTRD();
                         }
@@ -228,7 +225,7 @@ namespace ChB
                 case RulerGuideEditType.Lock:
                 case RulerGuideEditType.UnLock:
                     {
-                        foreach (Pair<RulerGuide, bool> item2 in OriginalLocks)
+                        foreach (oP8.sPq<RulerGuide, bool> item2 in OriginalLocks)
                         {
                             item2.First.Locked = item2.OTRD();
                         }

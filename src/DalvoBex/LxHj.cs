@@ -233,9 +233,27 @@ namespace DalvoBex
         private static QxsL.kxsj AlignmentToValue(kxTj.XxTC a)
         {
             var mna = new CmB.kmo();
-            mna.Add(wxDc.FxDB.bJku(260274), (QxsL.kxsj)(int)a.wWDB);
-            mna.Add(wxDc.FxDB.bJku(260316), (QxsL.kxsj)(int)a.eWDJ);
+            mna.Add(wxDc.FxDB.bJku(260274), (QxsL.kxsj)(int)a.Horizontal);
+            mna.Add(wxDc.FxDB.bJku(260316), (QxsL.kxsj)(int)a.Vertical);
             return mna;
+        }
+
+        /// <summary>The reverse of EnumPairToDictionary.</summary>
+        private static VxT4.pxTL CmQY(CmB.kmo a)
+        {
+            return new VxT4.pxTL((Quaratia.Platform.ArrowStyle)(int)a.Vszu(wxDc.FxDB.bJku(412548)), (Quaratia.Platform.ArrowStyle)(int)a.Vszu(wxDc.FxDB.bJku(412562)));
+        }
+
+        /// <summary>The reverse of AlignmentToValue; boxed, because DmQS casts it straight to T.</summary>
+        private static object nmQ6(CmB.kmo a)
+        {
+            return new kxTj.XxTC((Quaratia.Platform.LayoutAlignment)(int)a.Vszu(wxDc.FxDB.bJku(260274)), (Quaratia.Platform.LayoutAlignment)(int)a.Vszu(wxDc.FxDB.bJku(260316)));
+        }
+
+        /// <summary>The reverse of EdgesToDictionary.</summary>
+        private static global::Quaratia.RectD dmQp(CmB.kmo a)
+        {
+            return new global::Quaratia.RectD(a.Vszu(wxDc.FxDB.bJku(63084)).CmQf(), a.Vszu(wxDc.FxDB.bJku(63672)).CmQf(), a.Vszu(wxDc.FxDB.bJku(63054)).CmQf(), a.Vszu(wxDc.FxDB.bJku(63690)).CmQf());
         }
 
         private static CmB.kmo EdgesToDictionary(global::Quaratia.RectD a)
@@ -276,6 +294,17 @@ namespace DalvoBex
             mna.Add(wxDc.FxDB.bJku(412600), (QxsL.kxsj)a.IndentLevel);
             mna.Add(wxDc.FxDB.bJku(412626), (QxsL.kxsj)(int)a.ListType);
             return mna;
+        }
+
+        /// <summary>The reverse of EmQj.</summary>
+        public static global::TextLists.TextListStyle wmQL(object a)
+        {
+            var mna = (CmB.kmo)a;
+            return new global::TextLists.TextListStyle
+            {
+                IndentLevel = (int)mna.Vszu(wxDc.FxDB.bJku(412600)),
+                ListType = (Quaratia.Platform.ObjectPersistanceContext.TextListType)(int)mna.Vszu(wxDc.FxDB.bJku(412626))
+            };
         }
 
         public static CmB.kmo SmQz(this object a)

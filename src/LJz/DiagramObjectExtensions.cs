@@ -90,7 +90,7 @@ namespace LJz
             if (!zgc.IsEmpty(objects)) {
                 // An empty input gives the empty rect (rWyH). BoundingRect and PlainBoundingRect return
                 // the NaN rect (BWy2), so callers must check for the matching sentinel.
-                return dxQC.sm6X(zgc.ATqM(objects, obj => obj.GetHitRects(), false));
+                return dxQC.em6p(zgc.ATqM(objects, obj => obj.GetHitRects(), false));
             }
             return Rect.rWyH;
         }

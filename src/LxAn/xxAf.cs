@@ -26,8 +26,8 @@ namespace LxAn
 		/// The extrema finders are built only by EnsurePolynomials and hold the parameters in [0,
 		/// 1] where the first derivative of x or y is zero.
 		/// </summary>
-		private Sgx.Hgs xExtremaFinder;
-		private Sgx.Hgs yExtremaFinder;
+		private Solvers.QuadraticSolver xExtremaFinder;
+		private Solvers.QuadraticSolver yExtremaFinder;
 		private List<GxQs.jxAz> intervals;
 		internal bool MmUw = true;
 		public bool LmUt = true;
@@ -52,13 +52,13 @@ namespace LxAn
 			new global::Geometry.Vector2D(0.21999999999999997, 0.0)
 		};
 
-		public Sgx.Hgs tmne()
+		public Solvers.QuadraticSolver tmne()
 		{
 			EnsurePolynomials();
 			return xExtremaFinder;
 		}
 
-		public Sgx.Hgs ymnN()
+		public Solvers.QuadraticSolver ymnN()
 		{
 			EnsurePolynomials();
 			return yExtremaFinder;
@@ -76,15 +76,15 @@ namespace LxAn
 				emn6 = new Numerics.Polynomial(BezierCoefficients(kWTe.Y, GmnU.Y, Imnn.Y, VWT5.Y));
 				dmnp = emn6.Derivative();
 				GmnA = dmnp.Derivative();
-				yExtremaFinder = new Sgx.Hgs(dmnp);
+				yExtremaFinder = new Solvers.QuadraticSolver(dmnp);
 				yExtremaFinder.PTJn(0.0, 1.0);
-				yExtremaFinder.XTui();
+				yExtremaFinder.Solve();
 				ymnY = new Numerics.Polynomial(BezierCoefficients(kWTe.X, GmnU.X, Imnn.X, VWT5.X));
 				rmnr = ymnY.Derivative();
 				HmnX = rmnr.Derivative();
-				xExtremaFinder = new Sgx.Hgs(rmnr);
+				xExtremaFinder = new Solvers.QuadraticSolver(rmnr);
 				xExtremaFinder.PTJn(0.0, 1.0);
-				xExtremaFinder.XTui();
+				xExtremaFinder.Solve();
 			}
 		}
 
@@ -665,10 +665,10 @@ namespace LxAn
 			}
 			if (!hint.IsZero())
 			{
-				Sgx.Hgs xFinder = new Sgx.Hgs(rmnr);
-				xFinder.XTui();
-				Sgx.Hgs yFinder = new Sgx.Hgs(dmnp);
-				yFinder.XTui();
+				Solvers.QuadraticSolver xFinder = new Solvers.QuadraticSolver(rmnr);
+				xFinder.Solve();
+				Solvers.QuadraticSolver yFinder = new Solvers.QuadraticSolver(dmnp);
+				yFinder.Solve();
 				List<double> shared = new List<double>();
 				foreach (double xRoot in xFinder.pTJp())
 				{
@@ -726,8 +726,8 @@ namespace LxAn
 			// y'·hint.X = 0 and keeps roots whose derivative signs match the hint.
 			if (global::Shared.Numerics.NumberExtensions.IsZero(hint.X, 1E-05))
 			{
-				Sgx.Hgs finder = new Sgx.Hgs(rmnr);
-				finder.XTui();
+				Solvers.QuadraticSolver finder = new Solvers.QuadraticSolver(rmnr);
+				finder.Solve();
 				matching = new List<double>();
 				candidates = finder.pTJp().ToList();
 				foreach (double root in candidates)
@@ -740,8 +740,8 @@ namespace LxAn
 			}
 			else if (global::Shared.Numerics.NumberExtensions.IsZero(hint.Y, 1E-05))
 			{
-				Sgx.Hgs finder = new Sgx.Hgs(dmnp);
-				finder.XTui();
+				Solvers.QuadraticSolver finder = new Solvers.QuadraticSolver(dmnp);
+				finder.Solve();
 				matching = new List<double>();
 				candidates = finder.pTJp().ToList();
 				foreach (double root in candidates)
@@ -754,8 +754,8 @@ namespace LxAn
 			}
 			else
 			{
-				Sgx.Hgs finder = new Sgx.Hgs(rmnr.Scale(hint.Y).Minus(dmnp.Scale(hint.X)));
-				finder.XTui();
+				Solvers.QuadraticSolver finder = new Solvers.QuadraticSolver(rmnr.Scale(hint.Y).Minus(dmnp.Scale(hint.X)));
+				finder.Solve();
 				candidates = finder.pTJp().ToList();
 				matching = candidates.Where(root => !((rmnr.Evaluate(root) > 0.0) ^ (hint.X > 0.0)) && ((dmnp.Evaluate(root) > 0.0) == (hint.Y > 0.0))).ToList();
 			}
@@ -1638,11 +1638,11 @@ namespace LxAn
 		{
 			if (kWTn)
 			{
-				return new rxAc.PathData.fxjL(kWTe, VWT5);
+				return new rxAc.PathData.LineData(kWTe, VWT5);
 			}
-			rxAc.PathData.BxjZ bezier = new rxAc.PathData.BxjZ();
+			rxAc.PathData.BezierData bezier = new rxAc.PathData.BezierData();
 			bezier.ControlPoints = new global::Geometry.Vector2D[] { kWTe, GmnU, Imnn, VWT5 };
-			bezier.XBT2 = MmUw;
+			bezier.EndsFigure = MmUw;
 			return bezier;
 		}
 

@@ -199,7 +199,7 @@ namespace OYs {
       pendingRelationships = null;
 
       // Panels are told only after the buffered relationships reach the base diagram.
-      foreach (var panel in DiagramObjects.FlattenObjects(false, true, false, true, false, false, null).ATu5<DynamicPanel>()) {
+      foreach (var panel in Wgh.zgc.ATu5<DynamicPanel>(DiagramObjects.FlattenObjects(false, true, false, true, false, false, null))) {
         panel.BaseDiagramSet();
       }
     }

@@ -9,6 +9,12 @@ namespace PxAo
         private partial class jxja : Qx74.Nx7L, ttR.INativeWrapper
         {
             private readonly object iByK;
+
+            public jxja(object id)
+            {
+                iByK = id;
+            }
+
             public object NativeObject
             {
                 get
@@ -377,14 +383,14 @@ namespace PxAo
                         break;
                     case Quaratia.Platform.Drawing.PathDataType.Ellipse:
                         WriteType(Types.PathDataTypeEllipse);
-                        rxAc.PathData.axjj ellipse = (rxAc.PathData.axjj)item;
+                        rxAc.PathData.EllipseData ellipse = (rxAc.PathData.EllipseData)item;
                         WriteDouble(ellipse.X);
                         WriteDouble(ellipse.Y);
                         WriteDouble(ellipse.Width);
                         WriteDouble(ellipse.Height);
                         break;
                     case Quaratia.Platform.Drawing.PathDataType.Line:
-                        rxAc.PathData.fxjL line = (rxAc.PathData.fxjL)item;
+                        rxAc.PathData.LineData line = (rxAc.PathData.LineData)item;
                         WriteType(Types.PathDataTypeLine);
                         WriteDouble(line.Start.X);
                         WriteDouble(line.Start.Y);
@@ -393,7 +399,7 @@ namespace PxAo
                         break;
                     case Quaratia.Platform.Drawing.PathDataType.Bezier:
                         WriteType(Types.PathDataTypeBezier);
-                        rxAc.PathData.BxjZ bezier = (rxAc.PathData.BxjZ)item;
+                        rxAc.PathData.BezierData bezier = (rxAc.PathData.BezierData)item;
                         WritePoints(bezier.ControlPoints);
                         break;
                     // Only arcs, closes, ellipses, lines and beziers can be written. The true-arc
@@ -477,6 +483,9 @@ namespace PxAo
             }
             return paths;
         }
+
+        /// <summary>Clips are not recorded; the reader has no clip command to replay either.</summary>
+        private void Nmee(nxqb.IPointQuad a) => throw new NotSupportedException();
 
         private void WritePoints(global::Geometry.Vector2D[] a)
         {
@@ -752,6 +761,66 @@ namespace PxAo
             _savedStates[id] = a.Save();
         }
 
+        // The recorder keeps only drawing commands: as in build A's twin (SAQD.sAQ7), the queries,
+        // clips, text, images and shadow passes below are not supported.
+        public gxqi.Qxqy dCyR() => throw new NotSupportedException();
+
+        public IEnumerable<gxqi.Qxqy> FCyP() => throw new NotSupportedException();
+
+        public Ix7j.jx7C pCy5() => throw new NotSupportedException();
+
+        public bool sCyU() => throw new NotSupportedException();
+
+        public void rCyS(bool value) => throw new NotSupportedException();
+
+        public void tCyc(bool value) => throw new NotSupportedException();
+
+        public double qCyi() => throw new NotSupportedException();
+
+        public void CCye(double value) => throw new NotSupportedException();
+
+        public object NativeObject => throw new NotSupportedException();
+
+        public void fCxL(string text, pxAF.gxAJ font, yxAb.GxAR fill, gxqi.Qxqy bounds) => throw new NotSupportedException();
+
+        public void fCxL(string text, pxAF.gxAJ font, yxAb.GxAR fill, gxqi.Qxqy bounds, bxAt.VxAv format) => throw new NotSupportedException();
+
+        public global::Quaratia.SizeD XCxp(string text, pxAF.gxAJ font, double maxWidth = 65000.0, bool wrap = true) => throw new NotSupportedException();
+
+        public void yCxI(ox7b.IImage image, global::Geometry.Vector2D location) => throw new NotSupportedException();
+
+        public void yCxI(ox7b.IImage image, gxqi.Qxqy bounds) => throw new NotSupportedException();
+
+        public void yCxI(ox7b.IImage image, gxqi.Qxqy bounds, double opacity) => throw new NotSupportedException();
+
+        public void yCxI(ox7b.IImage image, gxqi.Qxqy bounds, double[][] colorMatrix) => throw new NotSupportedException();
+
+        public void yCxI(ox7b.IImage image, gxqi.Qxqy bounds, gxqi.Qxqy source, double[][] colorMatrix = null) => throw new NotSupportedException();
+
+        public void yCxI(ox7b.IImage image, double x, double y, double width, double height) => throw new NotSupportedException();
+
+        public void UCxu(Quaratia.Platform.Drawing.AxCoordinateSpace from, Quaratia.Platform.Drawing.AxCoordinateSpace to, global::Geometry.Vector2D[] points) => throw new NotSupportedException();
+
+        public void HCxV(double offsetX, double offsetY, double blur, nxAg.NxAU color, bool start = false) => throw new NotSupportedException();
+
+        public void OCxK(gxqi.Qxqy area = default(gxqi.Qxqy)) => throw new NotSupportedException();
+
+        public void fCxo() => throw new NotSupportedException();
+
+        public void UCx7(IEnumerable<rxAc.PathData> paths, Quaratia.Platform.Drawing.CombineMode mode, bool antialias) => throw new NotSupportedException();
+
+        public void UCx7(gxqi.Qxqy rect, Quaratia.Platform.Drawing.CombineMode mode) => throw new NotSupportedException();
+
+        public void UCx7(rxAc.PathData path, Quaratia.Platform.Drawing.CombineMode mode) => throw new NotSupportedException();
+
+        public void YCxZ(nxqb.IPointQuad outer, nxqb.IPointQuad inner) => throw new NotSupportedException();
+
+        public void mCxC() => throw new NotSupportedException();
+
+        public void Save(Stream stream, Quaratia.Platform.AxImageFormat format, bool preserveSize = false) => throw new NotSupportedException();
+
+        public nxAg.NxAU Render(global::Geometry.Vector2D location) => throw new NotSupportedException();
+
         public void Dispose()
         {
         }
@@ -761,7 +830,7 @@ namespace PxAo
             WriteInstruction(Instructions.GfxRestore);
             // The state must be one this recorder returned from Save, whose native object is the
             // boxed int id. Any other state fails this cast.
-            WriteInt32((int)a.NativeObject);
+            WriteInt32((int)((ttR.INativeWrapper)a).NativeObject);
         }
 
         public Qx74.Nx7L Save()

@@ -24,6 +24,19 @@ namespace gAlY
 
         public static AVPD<iAkX.lAkW> JAlt;
 
+        /// <summary>
+        /// The caches are created once per process and are shared by every fill (as build C's
+        /// GxQJ.NxQk does).
+        /// </summary>
+        static qAlB()
+        {
+            cAl3 = new Common.Collections.RecentList<qAlB>(20, null);
+            eAlG = new Common.Collections.RecentList<qAlB>(18, null);
+            rAlE = new AVPD<global::QuaratiaRP.QMc4>(100);
+            bAlw = new AVPD<qAkw.xAkE>(100);
+            JAlt = new AVPD<iAkX.lAkW>(100);
+        }
+
         public abstract KABK.fABu Color { get; set; }
 
         public abstract bool IsTransparent { get; }

@@ -1115,6 +1115,28 @@ namespace pJE
         }
 
         /// <summary>
+        /// Hands the relationships that nested diagrams (repeater bases and panel states) hold back
+        /// to their base diagrams, as YCcu does with their change logs.
+        /// </summary>
+        protected virtual void NCcZ()
+        {
+            foreach (YJv.oJ2 current in LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, false, true, false, true, false, false, null))
+            {
+                if (current is Quaratia.DocumentModel.Objects.Repeater repeater)
+                {
+                    repeater.BaseDiagram.G0gw();
+                }
+                else if (current is Quaratia.DocumentModel.Objects.DynamicPanel dynamicPanel)
+                {
+                    foreach (global::Quaratia.Diagram.Interface.PanelState state in dynamicPanel.PanelStates)
+                    {
+                        state.StateDiagram.G0gw();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// The replacement shape is inserted at the old panel's index, so the z-order stays the
         /// same.
         /// </summary>

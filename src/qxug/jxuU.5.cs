@@ -480,8 +480,8 @@ namespace qxug
 				}
 				else
 				{
-					OffsetCurve secondOwner = Wgh.zgc.First<OffsetSegment>(second).Offsets[side].aWTY;
-					OffsetCurve firstOwner = Wgh.zgc.First<OffsetSegment>(first).Offsets[side].aWTY;
+					OffsetCurve secondOwner = (OffsetCurve)Wgh.zgc.First<OffsetSegment>(second).Offsets[side].aWTY;
+					OffsetCurve firstOwner = (OffsetCurve)Wgh.zgc.First<OffsetSegment>(first).Offsets[side].aWTY;
 					result = (secondOwner.LmUt && firstOwner.LmUt);
 				}
 			}

@@ -19,8 +19,8 @@ namespace qxug
         /// <summary>
         /// Works out where the offset copies of two joined segment runs should meet at their shared
         /// junction. previous and next must both be non-empty, because Last() and First() are taken
-        /// unchecked. forward picks which end of lastOwner is joined: the nmUG slot when forward,
-        /// the lmUE slot otherwise.
+        /// unchecked. forward picks which end of lastOwner is joined: the startOffsets slot when forward,
+        /// the endOffsets slot otherwise.
         /// </summary>
         private static void jWq8(List<OffsetSegment> previous, List<OffsetSegment> next, int displacementIndex, bool forward)
         {
@@ -125,11 +125,11 @@ namespace qxug
                 {
                     if (forward)
                     {
-                        lastPath.aWTY.nmUG[displacementIndex] = crossing[0].cW0v;
+                        ((OffsetCurve)lastPath.aWTY).startOffsets[displacementIndex] = crossing[0].cW0v;
                     }
                     else
                     {
-                        lastPath.aWTY.lmUE[displacementIndex] = crossing[0].cW0v;
+                        ((OffsetCurve)lastPath.aWTY).endOffsets[displacementIndex] = crossing[0].cW0v;
                     }
                 }
                 else
@@ -199,11 +199,11 @@ namespace qxug
                     {
                         if (forward)
                         {
-                            lastPath.aWTY.nmUG[displacementIndex] = firstPath.kWTe;
+                            ((OffsetCurve)lastPath.aWTY).startOffsets[displacementIndex] = firstPath.kWTe;
                         }
                         else
                         {
-                            lastPath.aWTY.lmUE[displacementIndex] = firstPath.kWTe;
+                            ((OffsetCurve)lastPath.aWTY).endOffsets[displacementIndex] = firstPath.kWTe;
                         }
                     }
                 }
@@ -297,7 +297,7 @@ namespace qxug
                     if (found)
                     {
                         // A crossing between real displaced nodes trims both runs at that point,
-                        // and this method then returns without touching nmUG or lmUE.
+                        // and this method then returns without touching startOffsets or endOffsets.
                         vWqo(previous, displacementIndex, matchedPrevious, match[0].cW0v, (Axqg)match[0].aW0T);
                         PWq7(next, displacementIndex, matchedNext, match[1].cW0v, (Axqg)match[1].aW0T);
                         return;

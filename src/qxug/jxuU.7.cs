@@ -486,6 +486,30 @@ namespace qxug
             public igb<xxAf, xxAf> orz;
         }
 
+        private sealed class bwb
+        {
+            /// <summary>
+            /// Uses List.Contains, which compares loops by reference, so only the very list objects
+            /// placed in rejected are filtered out.
+            /// </summary>
+            internal bool owo(List<Axqg> x)
+            {
+                return !rejected.Contains(x);
+            }
+
+            public List<List<Axqg>> rejected;
+        }
+
+        private sealed class bwc
+        {
+            internal bool owp(List<Axqg> x)
+            {
+                return x.Contains(slicedSegment);
+            }
+
+            public Axqg slicedSegment;
+        }
+
         [Serializable]
         private sealed partial class bvr
         {

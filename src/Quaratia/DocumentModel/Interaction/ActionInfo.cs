@@ -25,12 +25,12 @@ namespace Quaratia.DocumentModel.Interaction
 
         public abstract string GenerateCode(MarkupLanguage.CodeGeneration.CodeStreams dict = null);
 
-        protected ActionInfo(DocumentObject parent)
+        protected ActionInfo(gzw.qzn parent)
             : base(parent)
         {
         }
 
-        protected ActionInfo(DocumentObject parent, Guid id)
+        protected ActionInfo(gzw.qzn parent, Guid id)
             : base(parent, id)
         {
         }
@@ -104,12 +104,12 @@ namespace Quaratia.DocumentModel.Interaction
     /// </summary>
     public class DummyActionInfo : ActionInfo
     {
-        public DummyActionInfo(DocumentObject parent)
+        public DummyActionInfo(gzw.qzn parent)
             : base(parent)
         {
         }
 
-        public DummyActionInfo(DocumentObject parent, Guid id)
+        public DummyActionInfo(gzw.qzn parent, Guid id)
             : base(parent, id)
         {
         }

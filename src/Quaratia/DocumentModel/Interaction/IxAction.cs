@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.Options;
 using Quaratia.Platform;
 using Newtonsoft.Json.Linq;
 using ModelObject = global::pxsC.gxsT;
@@ -15,11 +14,11 @@ namespace Quaratia.DocumentModel.Interaction
     {
         public static readonly string[] ActionTypes;
 
-        private InteractionMap _ixMap;
-        private ObjectReference _thisIdentifier;
+        private IFe.lFK _ixMap;
+        private CF6.oFZ _thisIdentifier;
         protected bool declarationsCollected;
 
-        public InteractionMap IxMap
+        public IFe.lFK IxMap
         {
             get { return _ixMap; }
             set
@@ -31,16 +30,16 @@ namespace Quaratia.DocumentModel.Interaction
                 // new one only after the manual call below. That call syncs ThisObject to the new
                 // map's object (or clears it on null) without waiting for that map to raise its
                 // event.
-                if(_ixMap != null) _ixMap.RemoveMappedObjectChanged(IxMap_MappedObjectChanged);
+                if(_ixMap != null) _ixMap.MemberDiagramObjectReferenceChanged -= IxMap_MappedObjectChanged;
                 _ixMap = value;
-                var newObj = _ixMap == null ? null : _ixMap.GetMappedObject();
-                IxMap_MappedObjectChanged(this, new EventArgs<EditableViewHierarchyNode>(newObj));
-                if(_ixMap != null) _ixMap.AddMappedObjectChanged(IxMap_MappedObjectChanged);
+                var newObj = _ixMap == null ? null : _ixMap.MemberDiagramObjectReference;
+                IxMap_MappedObjectChanged(this, new S2p.ValueEventArgs<uJ0.ILifeCycleItem>(newObj));
+                if(_ixMap != null) _ixMap.MemberDiagramObjectReferenceChanged += IxMap_MappedObjectChanged;
             }
         }
 
         public virtual bool CausesRepeaterRefresh { get { return false; } }
-        public virtual List<ObjectReference> RefreshedRepeaters { get { return null; } }
+        public virtual List<CF6.oFZ> RefreshedRepeaters { get { return null; } }
 
         protected IxAction(gzw.qzn hfile) : base(hfile)
         {}
@@ -51,7 +50,10 @@ namespace Quaratia.DocumentModel.Interaction
 
         public string Description
         {
-            get { return Html.FromHtml(EditorText.Replace(ComponentText.StyleMarker, "").Replace(ComponentText.ExprMarker, "")); }
+            // The readable twin also took the editor's style and expression markers out and turned
+            // HTML into text; neither the markers nor that converter are in this tree, whose editor
+            // texts are plain.
+            get { return EditorText; }
         }
 
         public virtual string EditorText { get { return ""; } }
@@ -60,7 +62,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public virtual bool CanHaveMultipleInfos { get { return false; } }
 
-        public virtual bool SupportsToggle(ObjectReference repeater) { return false; }
+        public virtual bool SupportsToggle(CF6.oFZ repeater) { return false; }
 
         public int InfoCounts
         {
@@ -71,7 +73,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // The default yields exactly one placeholder info, whose id is derived from this
             // action's id with offset 0, so InfoCounts is 1 unless overridden.
-            yield return new DummyActionInfo(GetOwnerDocument(), BaseTargetId(0));
+            yield return new DummyActionInfo(Vmsi(), BaseTargetId(0));
         }
 
         public virtual ModelObject GetTargetExprRoot()
@@ -85,21 +87,21 @@ namespace Quaratia.DocumentModel.Interaction
                 OnActionChanged();
         }
 
-        public virtual ObjectReference GetRepeater(Guid id)
+        public virtual CF6.oFZ GetRepeater(Guid id)
         {
             return null;
         }
 
-        public virtual Guid GetRepeaterId(ObjectReference repeater)
+        public virtual Guid GetRepeaterId(CF6.oFZ repeater)
         {
             return Guid.Empty;
         }
 
-        public virtual void UpdateRepeater(ObjectReference oldOption, ObjectReference newOption)
+        public virtual void UpdateRepeater(CF6.oFZ oldOption, CF6.oFZ newOption)
         {
         }
 
-        public virtual void RemoveRepeater(ObjectReference repeater)
+        public virtual void RemoveRepeater(CF6.oFZ repeater)
         {
         }
 
@@ -113,7 +115,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected Guid BaseTargetId(int offset)
         {
-            return GenId(GetId(), offset);
+            return GenId(EmsJ(), offset);
         }
 
         public static Guid GenId(Guid parent, int offset)
@@ -138,18 +140,13 @@ namespace Quaratia.DocumentModel.Interaction
             return DefaultDisplayInfo;
         }
 
-        public static string RemoveMarkers(object s)
-        {
-            return ((string)s).Replace(ComponentText.StyleMarker, "").Replace(ComponentText.ExprMarker, "");
-        }
-
         public virtual String Description2(ActionInfo targetId)
         {
             return "";
         }
 
         public override string TypeName { get { return "IxAction"; } }
-        public virtual void CreateRepeaterToggleActions(RepeaterDataSet dataSet)
+        public virtual void CreateRepeaterToggleActions(UJo.BJY dataSet)
         {
         }
 
@@ -186,7 +183,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public IDisposable TrapActionChanged(bool? doFire = null)
         {
-            return Bam.SI.Util.BoxHelpers.SetAndRestore(val =>
+            Action<bool> set = val =>
             {
                 this.ActionChangedSuspended = val;
                 // _pendingFire is reset after ActionChangedSuspended is set. So when the scope
@@ -195,10 +192,13 @@ namespace Quaratia.DocumentModel.Interaction
                 // OnActionChanged from recording a pending fire, which drops the change events
                 // raised inside the scope.
                 _pendingFire = this.ActionChangedSuspended ? doFire : null;
-            }, this.ActionChangedSuspended);
+            };
+            bool old = this.ActionChangedSuspended;
+            set(true);
+            return Quaratia.Utilities.ScopedValue.Restore(set, old);
         }
 
-        private EventHandlers _actionChangedEvents = new EventHandlers();
+        private rVz.qVm _actionChangedEvents = new rVz.qVm();
 
         public  void OnActionChanged()
         {
@@ -229,15 +229,15 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
         
-        protected void IxMap_MappedObjectChanged(object sender, EventArgs<EditableViewHierarchyNode> e)
+        protected void IxMap_MappedObjectChanged(object sender, S2p.ValueEventArgs<uJ0.ILifeCycleItem> e)
         {
             // Assigning ThisObject and running OnIxMapMappedObject can both cause change
             // notifications. These are held back for the scope and released as at most one event
             // when it is disposed.
             using (TrapActionChanged())
             {
-                ThisObject = e.Value as PageObject;
-                var mappedObject = e.Value as PageObject;
+                ThisObject = e.Value as YJv.oJ2;
+                var mappedObject = e.Value as YJv.oJ2;
                 // The hook runs only after CollectDeclarations has completed, and only for a
                 // mapped object whose ActualTypeName is not listed in Filter. A null or
                 // non-PageObject value skips it.
@@ -254,53 +254,53 @@ namespace Quaratia.DocumentModel.Interaction
 
         }
 
-        public virtual PageObject ThisObject
+        public virtual YJv.oJ2 ThisObject
         {
             get
             {
                 var p = _thisIdentifier;
-                return p == null ? null : p.Resolve(null);
+                return p == null ? null : p.j0JW(null);
             }
             protected set
             {
                 if (value == null)
-                    _thisIdentifier = new ObjectReference(GetOwnerDocument(), null, null, default(Guid));
+                    _thisIdentifier = new CF6.oFZ(Vmsi(), null, null, default(Guid));
                 else
                 {
                     var vars = new List<Guid>();
-                    DynamicInfo dp = value.GetDynamicParts();
+                    zYA.yYH dp = value.v0TC();
                     // When the object sits inside a repeater, the repeater id is recorded so the
                     // reference can resolve against the repeated item.
-                    if (dp != null && dp.Repeater != null) vars.Add(dp.Repeater.GetId());
-                    _thisIdentifier = new ObjectReference(value.GetOwnerDocument(), new List<Guid>(), vars, value.GetId());
+                    if (dp != null && dp.Repeater != null) vars.Add(dp.Repeater.EmsJ());
+                    _thisIdentifier = new CF6.oFZ(value.Vmsi(), new List<Guid>(), vars, value.EmsJ());
                 }
             }
         }
 
-        public ObjectReference ResolveThisReference(ObjectReference reference)
+        public CF6.oFZ ResolveThisReference(CF6.oFZ reference)
         {
-            return reference.IsThis() ? _thisIdentifier : reference;
+            return reference.f0Jl() ? _thisIdentifier : reference;
         }
 
-        public PageObject ResolveTarget(ObjectReference reference)
+        public YJv.oJ2 ResolveTarget(CF6.oFZ reference)
         {
-            return reference.IsThis() ? ThisObject : reference.Resolve(null);
+            return reference.f0Jl() ? ThisObject : reference.j0JW(null);
         }
 
-        public RepeaterDataSet DataSet
+        public UJo.BJY DataSet
         {
             get
             {
                 // IxMap must be set before reading DataSet, because the null map is not checked
                 // here.
-                var mappedObject = IxMap.GetMappedObject() as PageObject;
+                var mappedObject = IxMap.MemberDiagramObjectReference as YJv.oJ2;
                 if (mappedObject == null)
                     return null;
-                DynamicInfo info = mappedObject.GetDynamicParts();
+                zYA.yYH info = mappedObject.v0TC();
                 // Dynamic parts supply the enclosing repeater. Without them, the mapped object
                 // itself is used if it is a Repeater. Both paths yield null data when neither
                 // applies.
-                Repeater repeater = info != null ? info.Repeater : mappedObject as Repeater;
+                YJv.oJ2 repeater = info != null ? info.Repeater : mappedObject as Repeater;
                 return repeater != null ? repeater.Data : null;
             }
         }
@@ -308,41 +308,29 @@ namespace Quaratia.DocumentModel.Interaction
         public IxEvent GetIxEvent()
         {
             var ixMap = IxMap;
-            return ixMap == null ? null : ixMap.GetEvent(this);
+            return ixMap == null ? null : ixMap.G0qX(this);
         }
 
         public IxCase GetIxCase()
         {
             var ixMap = IxMap;
-            return ixMap == null ? null : ixMap.GetCase(this);
+            return ixMap == null ? null : ixMap.L0qA(this);
         }
 
-        public virtual IEnumerable<ObjectReference> GetReferencedRepeaters()
+        public virtual IEnumerable<CF6.oFZ> GetReferencedRepeaters()
         {            
-            return Enumerable.Empty<ObjectReference>();
+            return Enumerable.Empty<CF6.oFZ>();
         }
 
         public virtual SpecialWidgets SpecialWidgets { get { return SpecialWidgets.None; } }
         public virtual Quaratia.Platform.Containers SpecialSelectable { get { return Quaratia.Platform.Containers.None; } }
 
-        public override void CollectUsages()
+        protected override void OnLoadComplete()
         {
-           
-        }
-
-        public override void CollectLocals()
-        {            
-        }
-
-        protected override void CollectDeclarations()
-        {
-            base.CollectDeclarations();
+            base.OnLoadComplete();
             this.declarationsCollected = true;
-            // For files older than MultipleActionInfos, GetTargetExprRoot is called only for its
-            // side effects on subclasses that can hold multiple infos. The return value is
-            // ignored.
-            if (GetFormatVersion() < FormatVersions.MultipleActionInfos && CanHaveMultipleInfos && GetActionInfos().Any())
-                GetTargetExprRoot();
+            // The readable twin here also called GetTargetExprRoot for files older than the
+            // MultipleActionInfos format version; that version is not known in this tree.
         }
     }
 }

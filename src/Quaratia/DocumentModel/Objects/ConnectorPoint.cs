@@ -20,7 +20,7 @@ namespace Quaratia.DocumentModel.Objects
 		/// <summary>
 		/// Converts the relative ConnectorPoints to the 4 cardinal directions.
 		/// </summary>
-		public Position HighlightPosition(Page page)
+		public Position HighlightPosition(YJv.oJ2 page)
 		{
 			// Picks the side nearest the point by comparing it against both diagonals, e.g. (0.8,
 			// 0.3) lies above the anti-diagonal and right of the main one, so it starts as North.

@@ -14,7 +14,6 @@ namespace Quaratia.DocumentModel.Objects
         public bool HandCursor = false;
         internal bool FitToContent;
         internal bool ContentDirty;
-        internal LegacyRichText LegacyContent;
 
         public override string StyleTypeName => "LegacyRichTextPanel";
         public override string TypeName => "LegacyRichTextPanel";
@@ -26,11 +25,11 @@ namespace Quaratia.DocumentModel.Objects
         public override IEnumerable<IxEventType> SupportedIxEventTypes => interactive;
         protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes => interactive;
 
-        public LegacyRichTextPanel(DiagramObjectGroup parent, Guid id) : base(parent, id)
+        public LegacyRichTextPanel(gzw.qzn parent, Guid id) : base(parent, id)
         {
         }
 
-        public override bool AllowsTextEditing()
+        public bool AllowsTextEditing()
         {
             return true;
         }
