@@ -66,7 +66,7 @@ namespace BmV
 				{
 					originalSize = GetDocument().GetSize();
 				}
-				// If wWOs returns no stream, the asset's own stream is used, so SvgStream is never
+				// If PrepareForRendering returns no stream, the asset's own stream is used, so SvgStream is never
 				// null when the asset had one.
 				Stream stream = SvgImport.SvgImage.PrepareForRendering(reader, originalSize, out HasWarnings);
 				if (stream == null)

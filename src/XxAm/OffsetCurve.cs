@@ -77,7 +77,7 @@ namespace XxAm
 					Txq7.OffsetSegment uxqQ = array[i];
 					for (int j = 0; j < uxqQ.PointCount; j++)
 					{
-						Oxq5.Axqg axqg = uxqQ.PWtT[j];
+						Oxq5.Axqg axqg = uxqQ.Offsets[j];
 						bool flag2 = axqg != null;
 						if (flag2)
 						{
@@ -95,7 +95,7 @@ namespace XxAm
 					Txq7.OffsetSegment uxqQ2 = array[i];
 					for (int j = 0; j < uxqQ2.PointCount; j++)
 					{
-						Oxq5.Axqg axqg2 = uxqQ2.PWtT[j];
+						Oxq5.Axqg axqg2 = uxqQ2.Offsets[j];
 						bool flag4 = axqg2 != null;
 						if (flag4)
 						{
@@ -131,16 +131,16 @@ namespace XxAm
 
 		internal IEnumerable<Txq7.OffsetSegment> GetBaseNodesWithMargin(int index)
 		{
-			return Wgh.zgc.bTuF<Txq7.OffsetSegment>(this.baseNodes, (Txq7.OffsetSegment x) => x.PWtT[index] != null);
+			return Wgh.zgc.bTuF<Txq7.OffsetSegment>(this.baseNodes, (Txq7.OffsetSegment x) => x.Offsets[index] != null);
 		}
 
 		internal IEnumerable<Txq7.OffsetSegment> GetMarginNodesWithMargin(int index)
 		{
-			return Wgh.zgc.bTuF<Txq7.OffsetSegment>(this.marginNodes, (Txq7.OffsetSegment x) => x.PWtT[index] != null);
+			return Wgh.zgc.bTuF<Txq7.OffsetSegment>(this.marginNodes, (Txq7.OffsetSegment x) => x.Offsets[index] != null);
 		}
 
 		/// <summary>
-		/// Order follows the node arrays, each primary node coming before its optional paired mWt0
+		/// Order follows the node arrays, each primary node coming before its optional paired Joins
 		/// node.
 		/// </summary>
 		internal List<Oxq5.Axqg> CollectNodes(bool fromBase, int index)
@@ -149,11 +149,11 @@ namespace XxAm
 			IEnumerable<Txq7.OffsetSegment> source = (!fromBase) ? this.GetMarginNodesWithMargin(index) : this.GetBaseNodesWithMargin(index);
 			foreach (Txq7.OffsetSegment uxqQ in source)
 			{
-				list.Add(uxqQ.PWtT[index]);
-				bool flag = uxqQ.mWt0[index] != null;
+				list.Add(uxqQ.Offsets[index]);
+				bool flag = uxqQ.Joins[index] != null;
 				if (flag)
 				{
-					list.Add(uxqQ.mWt0[index]);
+					list.Add(uxqQ.Joins[index]);
 				}
 			}
 			Wgh.zgc.PTqx<Oxq5.Axqg>(list);
@@ -200,7 +200,7 @@ namespace XxAm
 
 		/// <summary>
 		/// Base nodes get negative indices -1, -2 and so on, so they never collide with the 0-based
-		/// margin indices. Index 0 entries are tagged DW0h false for PWtT and true for mWt0.
+		/// margin indices. Index 0 entries are tagged DW0h false for Offsets and true for Joins.
 		/// </summary>
 		internal void AssignBaseNodeIndices()
 		{
@@ -226,17 +226,17 @@ namespace XxAm
 		private static void AssignIndex(object node, int index)
 		{
 			((Txq7.OffsetSegment)node).Order = index;
-			bool flag = ((Txq7.OffsetSegment)node).PWtT[0] != null;
+			bool flag = ((Txq7.OffsetSegment)node).Offsets[0] != null;
 			if (flag)
 			{
-				((Txq7.OffsetSegment)node).PWtT[0].mW0t = index;
-				((Txq7.OffsetSegment)node).PWtT[0].DW0h = false;
+				((Txq7.OffsetSegment)node).Offsets[0].mW0t = index;
+				((Txq7.OffsetSegment)node).Offsets[0].DW0h = false;
 			}
-			bool flag2 = ((Txq7.OffsetSegment)node).mWt0[0] != null;
+			bool flag2 = ((Txq7.OffsetSegment)node).Joins[0] != null;
 			if (flag2)
 			{
-				((Txq7.OffsetSegment)node).mWt0[0].mW0t = index;
-				((Txq7.OffsetSegment)node).mWt0[0].DW0h = true;
+				((Txq7.OffsetSegment)node).Joins[0].mW0t = index;
+				((Txq7.OffsetSegment)node).Joins[0].DW0h = true;
 			}
 		}
 

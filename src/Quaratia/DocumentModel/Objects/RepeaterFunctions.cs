@@ -11,10 +11,10 @@ namespace Quaratia.DocumentModel.Objects
             // ToList forces every trap to be created now, so the current ShouldCache values are
             // captured before the caller changes anything.
             var traps=
-                (from r in ((IDiagram)o).CoverUnique<Repeater>(true, true, false)
-                select Disposable.TemporarilySet(val => r.ShouldCache = val, r.ShouldCache)).ToList();
+                (from r in ((pJE.tJh)o).T0wv<Repeater>(true, true, false)
+                select Disposables.DisposableAction.Guard(val => r.ShouldCache = val, r.ShouldCache)).ToList();
             
-            return new Disposable(() => traps.DisposeAll(), null);
+            return new Disposables.DisposableAction(() => Wgh.zgc.tTq0(traps), null);
         }
 
         /// <summary>
@@ -24,9 +24,9 @@ namespace Quaratia.DocumentModel.Objects
         public static IDisposable WithTemporaryCachePermission(this IEnumerable<Repeater> rs){
             var traps=
                 (from r in rs
-                select Disposable.TemporarilyUnset(val => r.ShouldCache = val, r.ShouldCache)).ToList();
+                select Disposables.DisposableAction.Block(val => r.ShouldCache = val, r.ShouldCache)).ToList();
             
-            return new Disposable(() => traps.DisposeAll(), null);
+            return new Disposables.DisposableAction(() => Wgh.zgc.tTq0(traps), null);
         }
         
         /// <summary>
@@ -35,7 +35,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public static void WithTemporaryCachePermission(this object o, bool val)
         {
-            o.Cover(false, true, true, false, null).OfType<Repeater>().DisableCache(val);
+            LJz.DiagramObjectExtensions.FlattenObject(o, false, true, true, false, null).OfType<Repeater>().DisableCache(val);
         }
 
         public static void AllowEveryCache(this object o, bool val)
@@ -43,7 +43,7 @@ namespace Quaratia.DocumentModel.Objects
             // A null object is ignored instead of failing the cast.
             if(o==null)
                 return;
-            ((IDiagram)o).CoverUnique<Repeater>(true, true, false).DisableCache(val);
+            ((pJE.tJh)o).T0wv<Repeater>(true, true, false).DisableCache(val);
         }
         
         static void DisableCache(this IEnumerable<Repeater> rs,bool val){
@@ -52,25 +52,22 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
         
-        public static void InsertTimingInCaches(this IEnumerable<Gxd9.MxdE> os)
+        public static void InsertTimingInCaches(this IEnumerable<YJv.oJ2> os)
         {
-            foreach (var r in os.CoverAll(false, true, true, false, false, false, null).OfType<Repeater>())
+            foreach (var r in LJz.DiagramObjectExtensions.FlattenObjects(os, false, true, true, false, false, false, null).OfType<Repeater>())
                 r.ReadTimeIntoPayloadsInDiagramScoped();
         }
 
         public static bool IsDynamicPanel(this object o)
         {
-            return o.IsOrIs(QUALIFIED_REPEATER_POPUPS);
+            return o is DynamicPanel || o is ReferenceDiagramObject;
         }
 
-        static readonly string[] QUALIFIED_REPEATER_POPUPS = new[] {DynamicPanel.TypeCode,
-            ReferenceDiagramObject.TypeCode};
-
-        public static IEnumerable<DiagramContextTrack> RepeaterPopups(this object o)
+        public static IEnumerable<PFT.WidgetSelectionContext> RepeaterPopups(this object o)
         {
             // The walk starts from the repeater's base diagram with an empty reference path and a
             // repeater path holding only this repeater's guid.
-            return ((Repeater)o).BaseDiagram.zRepeaterPopups(new List<Guid>(),new List<Guid>(){((DiagramObject)o).DiagramObjectGuid()});
+            return ((Repeater)o).BaseDiagram.zRepeaterPopups(new List<Guid>(),new List<Guid>(){((DiagramObject)o).EmsJ()});
         }
 
         /// <summary>
@@ -78,11 +75,11 @@ namespace Quaratia.DocumentModel.Objects
         /// descending into panel diagrams and referenced pages. Exceptions surface only when the
         /// sequence is enumerated, not when this is called.
         /// </summary>
-        static IEnumerable<DiagramContextTrack> zRepeaterPopups(this object o
+        static IEnumerable<PFT.WidgetSelectionContext> zRepeaterPopups(this object o
             , IReadOnlyList<Guid> rdoPath
             , IReadOnlyList<Guid> repeaterPath)
         {
-            var diagram = (IDiagram)o;
+            var diagram = (pJE.tJh)o;
             foreach (var dobj in diagram.DiagramObjects)
             {
                 // A repeater nested anywhere below the starting repeater aborts the whole
@@ -90,7 +87,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (dobj is Repeater)
                     throw new Exception(@"Repeater inside a repeater");
                 if (dobj.IsDynamicPanel())
-                    yield return new DiagramContextTrack(dobj, rdoPath, repeaterPath);
+                    yield return new PFT.WidgetSelectionContext(dobj, rdoPath, repeaterPath);
 
                 switch (dobj)
                 {
@@ -115,7 +112,7 @@ namespace Quaratia.DocumentModel.Objects
                         if (rdo.ReferredPage == null)
                             throw new Exception(@"Page not found");
                         if (rdo.ReferredPage.Diagram == null)
-                            throw new Exception(@"Page cannot manifest " + rdo.ReferredPage.PageName);
+                            throw new Exception(@"Page cannot manifest " + rdo.ReferredPage.Name);
                         if (rdo.ReferredPage.Diagram.DiagramObjects == null)
                             throw new Exception(@"unhandled empty page");
                         
@@ -123,9 +120,9 @@ namespace Quaratia.DocumentModel.Objects
                         // therefore never see each other's guids, and the caller's lists stay
                         // unchanged.
                         var rdoPath2 = new List<Guid>(rdoPath);
-                        rdoPath2.Add(rdo.DiagramObjectGuid());
+                        rdoPath2.Add(rdo.EmsJ());
                         var repeaterPath2 = new List<Guid>(repeaterPath);
-                        repeaterPath2.Add(rdo.DiagramObjectGuid());
+                        repeaterPath2.Add(rdo.EmsJ());
                         foreach (var p in rdo.ReferredPage.Diagram.zRepeaterPopups(rdoPath2, repeaterPath2))
                             yield return p;
                         
