@@ -599,14 +599,14 @@ namespace VxA4
             List<OffsetCurve> outline = new List<OffsetCurve>(paths);
             outline.Add(closing);
             List<List<OffsetCurve>> outlines = new List<List<OffsetCurve>> { outline };
-            qxug.jxuU.NWqB(ref outlines, true, vmDc, 0.0);
+            qxug.jxuU.AdjustContours(ref outlines, true, vmDc, 0.0);
             OffsetCurve[] array = outline.ToArray();
             qxug.jxuU.BWqV<OffsetCurve>(outlines);
             int last = array.Length - 1;
             qxug.jxuU.zWqd(array, last, 0, 0);
             qxug.jxuU.eWq9(array, last, 0, 0);
             qxug.jxuU.PWq2<OffsetCurve>(paths);
-            return qxug.jxuU.gWqm(paths, 0, LineJoin.Miter, vmDc);
+            return qxug.jxuU.GenerateOverlapContour(paths, 0, LineJoin.Miter, vmDc);
         }
 
         protected static vxqL GmDV(object path, double distance, out vxqL tangent) {

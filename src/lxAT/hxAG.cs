@@ -235,7 +235,7 @@ namespace lxAT
         }
 
         /// <summary>
-        /// For each segment this clears the first entries of mWt0 and PWtT and sets TWtv[0] to
+        /// For each segment this clears the first entries of Joins and Offsets and sets TWtv[0] to
         /// vxqL.NaN. The enumerator is disposed even if an exception is thrown.
         /// </summary>
         private void ResetSegments(IEnumerable<OffsetSegment> myEnu)
@@ -246,8 +246,8 @@ namespace lxAT
                 while (enumerator.MoveNext())
                 {
                     OffsetSegment current = enumerator.Current;
-                    current.mWt0[0] = null;
-                    current.PWtT[0] = null;
+                    current.Joins[0] = null;
+                    current.Offsets[0] = null;
                     current.Points[0] = vxqL.NaN;
                 }
             }
@@ -270,36 +270,36 @@ namespace lxAT
             vxqL result = vxqL.NaN;
             foreach (OffsetSegment segment in myEnu)
             {
-                double length = segment.PWtT[0].Length();
+                double length = segment.Offsets[0].Length();
                 if (length < currLen)
                 {
-                    currLen -= segment.PWtT[0].Length();
+                    currLen -= segment.Offsets[0].Length();
                 }
                 else
                 {
                     // Example: a piece 10 long with 4 remaining gives t = 0.4.
-                    result = segment.PWtT[0].XCxR(currLen / length);
-                    refPoint = segment.PWtT[0];
+                    result = segment.Offsets[0].XCxR(currLen / length);
+                    refPoint = segment.Offsets[0];
                     foundSegment = segment;
                     return result;
                 }
 
-                // A segment whose mWt0[0] is null has only its PWtT piece, so the walk moves
+                // A segment whose Joins[0] is null has only its Offsets piece, so the walk moves
                 // straight on to the next segment.
-                if (segment.mWt0[0] == null)
+                if (segment.Joins[0] == null)
                 {
                     continue;
                 }
 
                 if (length < currLen)
                 {
-                    currLen -= segment.mWt0[0].Length();
+                    currLen -= segment.Joins[0].Length();
                 }
                 else
                 {
-                    // The fraction here is still divided by the PWtT piece's length.
-                    result = segment.mWt0[0].XCxR(currLen / length);
-                    refPoint = segment.mWt0[0];
+                    // The fraction here is still divided by the Offsets piece's length.
+                    result = segment.Joins[0].XCxR(currLen / length);
+                    refPoint = segment.Joins[0];
                     foundSegment = segment;
                     return result;
                 }
@@ -309,7 +309,7 @@ namespace lxAT
 
         /// <summary>
         /// This is the mirror of FindPointFromStart. It walks from the last segment backward and
-        /// checks the mWt0 piece before the PWtT piece. Its fraction counts from the far end, t = 1
+        /// checks the Joins piece before the Offsets piece. Its fraction counts from the far end, t = 1
         /// − remaining / length.
         /// </summary>
         private static vxqL FindPointFromEnd(double currLen, ref Axqg refPoint, ref OffsetSegment foundSegment, ref List<OffsetSegment> myEnu)
@@ -318,19 +318,19 @@ namespace lxAT
             for (int i = myEnu.Count - 1; i >= 0; i--)
             {
                 OffsetSegment segment = myEnu[i];
-                double length = segment.PWtT[0].Length();
-                if (segment.mWt0[0] != null)
+                double length = segment.Offsets[0].Length();
+                if (segment.Joins[0] != null)
                 {
                     if (length < currLen)
                     {
-                        currLen -= segment.mWt0[0].Length();
+                        currLen -= segment.Joins[0].Length();
                     }
                     else
                     {
                         // Example: a length of 10 with 4 remaining gives t = 0.6.
                         double t = 1.0 - currLen / length;
-                        result = segment.mWt0[0].XCxR(t);
-                        refPoint = segment.mWt0[0];
+                        result = segment.Joins[0].XCxR(t);
+                        refPoint = segment.Joins[0];
                         foundSegment = segment;
                         return result;
                     }
@@ -338,13 +338,13 @@ namespace lxAT
 
                 if (length < currLen)
                 {
-                    currLen -= segment.PWtT[0].Length();
+                    currLen -= segment.Offsets[0].Length();
                 }
                 else
                 {
                     double t2 = 1.0 - currLen / length;
-                    result = segment.PWtT[0].XCxR(t2);
-                    refPoint = segment.PWtT[0];
+                    result = segment.Offsets[0].XCxR(t2);
+                    refPoint = segment.Offsets[0];
                     foundSegment = segment;
                     return result;
                 }
