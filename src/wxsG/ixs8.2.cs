@@ -5,7 +5,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 namespace wxsG
 {
     /// <summary>
-    /// The document's constructor, style sheets, view and note field sets (its package infos are in ixs8.4).
+    /// The document's constructor and note field sets (its style sheets and views are in ixs8.3, its package infos in ixs8.4).
     /// </summary>
     public abstract partial class ixs8
     {
@@ -21,14 +21,6 @@ namespace wxsG
             DiagramObjectAnnotationFieldSet = new wxHE.VxHh(this);
             PageFragmentAnnotationFieldSet = new wxHE.VxHh(this);
         }
-
-        public nxde.UxdK StyleSheet { get; set; }
-
-        /// <summary>
-        /// The adaptive view the document is shown in (null for the default view); build B keeps
-        /// it the same way in mryS.bryn.
-        /// </summary>
-        public Jm8.Pma CurrentAdaptiveView { get; set; }
 
         /// <summary>The note fields of the document's widgets.</summary>
         public wxHE.VxHh DiagramObjectAnnotationFieldSet { get; set; }

@@ -5,7 +5,7 @@ using System.Linq;
 namespace wxsG
 {
     /// <summary>
-    /// The document's page style sheet, global variables and adaptive view sets (build A keeps
+    /// The document's style sheets, global variables, adaptive view sets and current view (build A keeps
     /// them the same way in uODH.DOD9).
     /// </summary>
     public abstract partial class ixs8
@@ -23,7 +23,15 @@ namespace wxsG
 
         private Jm8.Pma forcedAdaptiveView;
 
+        public nxde.UxdK StyleSheet { get; set; }
+
         public exsH.dxsd PageStyleSheet { get; set; }
+
+        /// <summary>
+        /// The adaptive view the document is shown in (null for the default view); build B keeps
+        /// it the same way in mryS.bryn.
+        /// </summary>
+        public Jm8.Pma CurrentAdaptiveView { get; set; }
 
         public dml.smr GlobalVariableSet { get; set; }
 

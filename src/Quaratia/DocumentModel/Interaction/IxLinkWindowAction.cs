@@ -1,5 +1,4 @@
 using System;
-using cOam;
 
 namespace Quaratia.DocumentModel.Interaction;
 
@@ -54,7 +53,7 @@ public class IxLinkWindowAction : IxLinkAction
     {
         get
         {
-            return c17M.P17A.q17i(AIVB.sIVi.UIVh("切换到 {0}{1}"), new string[] { TargetText, LinkTypeText });
+            return Y2a.I2u.nv4v(hVv.VV2.DT1g("切换到 {0}{1}"), new string[] { TargetText, LinkTypeText });
         }
     }
 
@@ -65,13 +64,13 @@ public class IxLinkWindowAction : IxLinkAction
             switch (CurrentLinkType)
             {
                 case LinkType.Current:
-                    return AIVB.sIVi.UIVh("本窗口");
+                    return hVv.VV2.DT1g("本窗口");
                 case LinkType.New:
-                    return AIVB.sIVi.UIVh("新窗口/标签");
+                    return hVv.VV2.DT1g("新窗口/标签");
                 case LinkType.Parent:
-                    return AIVB.sIVi.UIVh("父窗口");
+                    return hVv.VV2.DT1g("父窗口");
                 case LinkType.Popup:
-                    return AIVB.sIVi.UIVh("弹出窗口");
+                    return hVv.VV2.DT1g("弹出窗口");
                 default:
                     return "";
             }
@@ -105,15 +104,15 @@ public class IxLinkWindowAction : IxLinkAction
     public override (string, string, string) GenerateDisplayInfo(Guid id)
     {
         string text = TargetText;
-        // Quotes the target text only when WVXv accepts it; a "-" separated window label is
+        // Quotes the target text only when it is not empty; a "-" separated window label is
         // appended for every type except Current.
-        if (EVXj.StringExtensions.IsNotNullOrEmpty(text))
+        if (!string.IsNullOrEmpty(text))
         {
             text = "“" + (text) + "”";
         }
         if (CurrentLinkType != LinkType.Current)
         {
-            text = text + "-" + AIVB.sIVi.UIVh("打开在") + "-" + LinkTypeText;
+            text = text + "-" + hVv.VV2.DT1g("打开在") + "-" + LinkTypeText;
         }
         return (text, "", Description);
     }
