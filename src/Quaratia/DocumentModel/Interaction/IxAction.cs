@@ -50,8 +50,8 @@ namespace Quaratia.DocumentModel.Interaction
 
         public string Description
         {
-            // The readable twin also took the editor's style and expression markers out and turned
-            // HTML into text; neither the markers nor that converter are in this tree, whose editor
+            // This once also took the editor's style and expression markers out and turned HTML
+            // into text; neither the markers nor that converter are in this tree, whose editor
             // texts are plain.
             get { return EditorText; }
         }
@@ -329,8 +329,8 @@ namespace Quaratia.DocumentModel.Interaction
         {
             base.OnLoadComplete();
             this.declarationsCollected = true;
-            // The readable twin here also called GetTargetExprRoot for files older than the
-            // MultipleActionInfos format version; that version is not known in this tree.
+            // This once also called GetTargetExprRoot for files older than the MultipleActionInfos
+            // format version; that version is not known in this tree, and no action overrides it.
         }
     }
 }

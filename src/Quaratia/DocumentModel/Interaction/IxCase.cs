@@ -25,7 +25,7 @@ namespace Quaratia.DocumentModel.Interaction
         public static readonly String s_OnLoadVariableConditionName = Localizer.GetString(WidgetModelStrings.OnLoadVariableCondition);
         public static readonly String s_onChangeValueConditionName = Localizer.GetString(WidgetModelStrings.OnChangeValueCondition);
 
-        private IxMap _ixMap;
+        private IFe.lFK _ixMap;
 
         private readonly global::pIyO.SimpleWeakEvent _caseChangedHandlers = new global::pIyO.SimpleWeakEvent();
 
@@ -41,7 +41,7 @@ namespace Quaratia.DocumentModel.Interaction
             0xFF4BB944,
             0xFFFF90B3
         };
-        private Color _myColor;
+        private nxAg.NxAU _myColor;
 
 
         public IxCase(gzw.qzn p) : base(p) { }
@@ -49,7 +49,7 @@ namespace Quaratia.DocumentModel.Interaction
         public IxCase(gzw.qzn p, Guid g) : base(p, g) { }
 
         /* Public properties */
-        public IxMap IxMap
+        public IFe.lFK IxMap
         {
             get { return _ixMap; }
             set
@@ -107,7 +107,7 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 return "";
             }
-            else if (!IxMap.IsNewIfGroup(IxMap.FindNode(this)))
+            else if (!IxMap.P0q2(IxMap.H01Y(this)))
             {
                 return "";
             }
@@ -225,12 +225,12 @@ namespace Quaratia.DocumentModel.Interaction
 
         public IxEvent ParentEvent()
         {
-            return IxMap.findIxEventForIxCase(this);
+            return IxMap.i0qp(this);
         }
 
         public IEnumerable<IxAction> IxActions()
         {
-            return IxMap.findIxActionsInIxCase(this);
+            return IxMap.u0qn(this);
         }
 
         public string ToString(bool bUseExprDefault, bool bDevDescription = false)
@@ -254,12 +254,12 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public static Color DefaultDisplayColor
+        public static nxAg.NxAU DefaultDisplayColor
         {
-            get { return Theme.Current.MediumUiColor; }
+            get { return norratra.HtN.avcn().MediumUiColor; }
         }
 
-        public Color MyColor
+        public nxAg.NxAU MyColor
         {
             get
             {
@@ -270,22 +270,22 @@ namespace Quaratia.DocumentModel.Interaction
 
                 // The colour is picked lazily and cached, so the first read needs IxMap and a
                 // parent event; afterwards HasColor short-circuits.
-                List<IxCase> cases = ParentEvent().IxCases().ToList();
+                List<IxCase> cases = ParentEvent().GetCaseEvents().ToList();
                 // Only siblings that already hold a colour count, and this case is excluded, so
                 // its own cached value cannot block itself; the query is lazy and re-evaluated on
                 // every loop test.
-                IEnumerable<Color> existingColors = cases.Where(IsOtherColoredCase).Select(eachCase => eachCase.MyColor);
+                IEnumerable<nxAg.NxAU> existingColors = cases.Where(IsOtherColoredCase).Select(eachCase => eachCase.MyColor);
                 int c = cases.IndexOf(this);
 
                 // Start from the palette slot matching the case's position: with nine colours, the
                 // tenth case (index 9) wraps back to slot 0.
-                _myColor = Color.FromArgb(IxCase.DefaultDisplayColors[c % IxCase.DefaultDisplayColors.Count]);
+                _myColor = nxAg.NxAU.vm72(IxCase.DefaultDisplayColors[c % IxCase.DefaultDisplayColors.Count]);
 
                 // make sure the new color is different from the existing colors
                 int attempt = 0;
-                // Color.Empty also means "no colour yet" to HasColor, so it must never be kept;
+                // The empty (all-zero) colour also means "no colour yet" to HasColor, so it must never be kept;
                 // the loop retries until the colour is non-empty and unused by any sibling.
-                while (_myColor == Color.Empty || existingColors.Contains(_myColor))
+                while (_myColor == default(nxAg.NxAU) || existingColors.Contains(_myColor))
                 {
                     // Rotate through darken, lighten, hue shift and a fully random colour so
                     // repeated collisions keep moving away from the palette value.
@@ -309,7 +309,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public bool HasColor()
         {
-            return _myColor != Color.Empty;
+            return _myColor != default(nxAg.NxAU);
         }
 
         private bool IsOtherColoredCase(IxCase eachCase)
@@ -412,7 +412,7 @@ namespace Quaratia.DocumentModel.Interaction
                     if (widgetPath == null)
                     {
                         foreach (var ixCase in comboBox.IxMap.GetIxCases(Quaratia.Constants.IxEventType.OnSelectionChange))
-                            if (ixCase.Guid.Equals(this.Guid))
+                            if (ixCase.EmsJ().Equals(this.EmsJ()))
                             {
                                 widgetPath = new DiagramObjectPath(Page, null, null, comboBox.Guid);
                                 break;
@@ -425,7 +425,7 @@ namespace Quaratia.DocumentModel.Interaction
                         if (widgetPath == null)
                         {
                             foreach (var ixCase in listBox.IxMap.GetIxCases(Quaratia.Constants.IxEventType.OnSelectionChange))
-                                if (ixCase.Guid.Equals(this.Guid))
+                                if (ixCase.EmsJ().Equals(this.EmsJ()))
                                 {
                                     widgetPath = new DiagramObjectPath(Page, null, null, listBox.Guid);
                                     break;

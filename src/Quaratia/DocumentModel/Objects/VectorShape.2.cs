@@ -239,22 +239,22 @@ namespace Quaratia.DocumentModel.Objects
                 mAvp2 = color.VABz(1.0);
                 mAvp2.Width = borderWidth;
             }
-            qyzp.iMyi = mAvp2;
-            qyzp.NMy9 = outset;
-            qyzp.iMyH = offset;
+            vectorData.iMyi = mAvp2;
+            vectorData.NMy9 = outset;
+            vectorData.iMyH = offset;
         }
 
         private void Mypd(double offset, double outset, int start = -1, int count = 0)
         {
-            kypt(qyzp, outset, offset);
+            kypt(vectorData, outset, offset);
             // Unplaced objects get their outline reset and no paths.
             if (!Placed)
             {
-                qyzp.mMIl();
+                vectorData.mMIl();
                 return;
             }
             // Pie shapes use round joins, every other shape uses miter joins.
-            qyzp.mMyB = (Shape != Quaratia.Platform.Shape.Pie) ? Quaratia.Platform.Drawing.LineJoin.Miter : Quaratia.Platform.Drawing.LineJoin.Round;
+            vectorData.mMyB = (Shape != Quaratia.Platform.Shape.Pie) ? Quaratia.Platform.Drawing.LineJoin.Miter : Quaratia.Platform.Drawing.LineJoin.Round;
             List<List<CAed.aAet>> list = cyz1(outset, true, false);
             // A negative start means all path groups. A range past the end yields an empty list
             // rather than throwing.
@@ -262,12 +262,12 @@ namespace Quaratia.DocumentModel.Objects
             {
                 list = (list.Count >= start + count) ? list.GetRange(start, count) : new List<List<CAed.aAet>>();
             }
-            qyzp.fMyT = list;
+            vectorData.fMyT = list;
             // Outline build failures are swallowed so drawing goes on, except in debug runs where
             // they propagate.
             try
             {
-                qyzp.oMIK(offset, !TIpb);
+                vectorData.oMIK(offset, !X0sU);
             }
             catch (Exception)
             {
@@ -334,13 +334,13 @@ namespace Quaratia.DocumentModel.Objects
                         Mypd(0.0, outset, -1, 0);
                         using (TextRectObject.LyJ5(graphics, rect.Center - rect.Location, rect.Rotation))
                         {
-                            List<AAfl.ShapePath> fills = qyzp.gMIz();
+                            List<AAfl.ShapePath> fills = vectorData.gMIz();
                             if (eVaz.mVap.yV7Q<AAfl.ShapePath>(fills))
                             {
                                 graphics.YFga(eI6b.FI6j.sI22, fills);
                             }
 
-                            List<AAfl.ShapePath> list = AAfl.ShapePath.FromCurves(qyzp.MMyL, BorderWidth + outset, BoxModel);
+                            List<AAfl.ShapePath> list = AAfl.ShapePath.FromCurves(vectorData.MMyL, BorderWidth + outset, BoxModel);
                             if (eVaz.mVap.yV7Q<AAfl.ShapePath>(list))
                             {
                                 graphics.CFgS(new AxShape.AxLinePen((uABq.BrushBase)eI6b.FI6j.sI22, BorderWidth), list);

@@ -187,7 +187,7 @@ namespace Quaratia.DocumentModel.Objects
             // line pair; the second edge has UA0e cleared so it is not treated as a real side.
             if (cyzz || _CachedInternalSizingRect.Height <= totalWidth - halfBorder)
             {
-                var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(CA2X.YA2W.mAzl, byzP));
+                var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(CA2X.YA2W.mAzl, MapPointToCachedSizingRect));
                 var lineEdges = new List<CAed.aAet>
                 {
                     new CAed.aAet(ends[0], ends[1], 0),
@@ -201,7 +201,7 @@ namespace Quaratia.DocumentModel.Objects
 
             if (P1xx || _CachedInternalSizingRect.Width <= totalWidth - halfBorder)
             {
-                var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(CA2X.YA2W.dAza, Nyz5));
+                var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(CA2X.YA2W.dAza, MapPointToCachedSizingRectAlternate));
                 var lineEdges = new List<CAed.aAet>
                 {
                     new CAed.aAet(ends[0], ends[1], 0),

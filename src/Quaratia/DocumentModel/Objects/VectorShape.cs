@@ -174,17 +174,17 @@ namespace Quaratia.DocumentModel.Objects
             base.OnPaintContainer(e);
         }
 
-        protected override void OnPropertyChanged(C18p.L18J<PName> properties, bool add_to_history = true)
+        protected override void PropChangedInternal(uv8.Tvu<PName> properties, bool add_to_history = true)
         {
             // A new border width or base style changes the generated outline, so the points are
             // rebuilt.
-            if (properties.e1JN(PName.BORDER_WIDTH)
-                || properties.e1JN(PName.BASE_STYLE))
+            if (properties.FvP9(PName.BORDER_WIDTH)
+                || properties.FvP9(PName.BASE_STYLE))
             {
                 wypY(Shape, true, false, true);
             }
             Y1pD.T1p7.T1pP(r00O(), rememberedStyle);
-            base.OnPropertyChanged(properties, add_to_history);
+            base.PropChangedInternal(properties, add_to_history);
         }
 
         private Y1pD.T1p7.RememberedStyle RememberedStyleForVectorType(Shape type)
@@ -227,8 +227,8 @@ namespace Quaratia.DocumentModel.Objects
             // location and size are set.
             var rect = CalculateRectAndPercentagePoints(corners, false, out var points);
 
-            BI6D(rect.Location, suppressUpdates, true);
-            jI6P(rect.Size, suppressUpdates, true);
+            q0h3(rect.Location, suppressUpdates, true);
+            G0hG(rect.Size, suppressUpdates, true);
 
             SetVectorPoints(points);
         }
@@ -408,7 +408,7 @@ namespace Quaratia.DocumentModel.Objects
         internal void CalculateSizingFlags(bool recalculateExtents = false)
         {
             // Does nothing when there are no vector points, or when TIpb holds.
-            if (!eVaz.mVap.jV7v(vectorPoints) || TIpb)
+            if (!eVaz.mVap.jV7v(vectorPoints) || X0sU)
                 return;
             // Preset line shapes take their flags from the shape type; only free vectors measure
             // their points.
