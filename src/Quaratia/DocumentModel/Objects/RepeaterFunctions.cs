@@ -4,7 +4,7 @@ namespace Quaratia.DocumentModel.Objects
     using System.Collections.Generic;
     using System.Linq;
 
-    public static class RepeaterFunctions
+    public static partial class RepeaterFunctions
     {
         public static IDisposable WithTemporaryCachePermission(this object o)
         {
@@ -52,12 +52,6 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
         
-        public static void InsertTimingInCaches(this IEnumerable<YJv.oJ2> os)
-        {
-            foreach (var r in LJz.DiagramObjectExtensions.FlattenObjects(os, false, true, true, false, false, false, null).OfType<Repeater>())
-                r.ReadTimeIntoPayloadsInDiagramScoped();
-        }
-
         public static bool IsDynamicPanel(this object o)
         {
             return o is DynamicPanel || o is ReferenceDiagramObject;

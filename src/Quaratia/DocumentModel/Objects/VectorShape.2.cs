@@ -71,11 +71,11 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     size.Width = IyzC(X1xO.Width, info, ref state);
                 }
-                // The active view goes through jI6P so layout updates. Other views only get their
+                // The active view goes through G0hG so layout updates. Other views only get their
                 // stored size replaced.
                 if (view == CurrentAdaptiveView)
                 {
-                    jI6P(size, false, true);
+                    G0hG(size, false, true);
                 }
                 else
                 {
@@ -146,11 +146,11 @@ namespace Quaratia.DocumentModel.Objects
             // first, so writing them cannot affect the values read for a later view.
             foreach (var pair in dictionary)
             {
-                NIP0(Quaratia.Constants.PName.LOCATION, pair.Value, pair.Key);
+                N0Mu(Quaratia.Constants.PName.LOCATION, pair.Value, pair.Key);
             }
             foreach (var pair in dictionary2)
             {
-                NIP0(Quaratia.Constants.PName.SIZE, pair.Value, pair.Key);
+                N0Mu(Quaratia.Constants.PName.SIZE, pair.Value, pair.Key);
             }
             OnResized(EventArgs.Empty);
         }

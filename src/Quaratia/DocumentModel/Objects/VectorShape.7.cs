@@ -39,7 +39,7 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             var bounds = SizingRect;
-            // Per-view bounds must be captured before hI6p and cypF change the geometry, because
+            // Per-view bounds must be captured before SetRotation and cypF change the geometry, because
             // each child is later remapped from these old values.
             var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<EA4P, BoundingBox, double>>();
 
@@ -59,7 +59,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The rotation is applied first so that vypT measures the bounds of the already
             // rotated paths.
-            hI6p(baseRotation, baseRotation);
+            SetRotation(baseRotation, baseRotation);
 
             var pathsBounds = vypT(paths, true, out var rotatedPaths);
 
@@ -73,8 +73,8 @@ namespace Quaratia.DocumentModel.Objects
 
             var newBounds = bounds.VFcF(relativeCorner, relativeVersor);
 
-            BI6D(newBounds.Location, false, true);
-            jI6P(newBounds.Size, false, true);
+            q0h3(newBounds.Location, false, true);
+            G0hG(newBounds.Size, false, true);
 
             var unitToRect = SizingRect.VFcL();
             var rectToUnit = unitToRect.bVKh();
@@ -88,10 +88,10 @@ namespace Quaratia.DocumentModel.Objects
             foreach (var entry in oldPathRendererBoundingPolys)
             {
                 // Views whose style no longer exists are skipped.
-                if (!xIpA.ContainsKey(entry.Key)) continue;
+                if (!G0sF.ContainsKey(entry.Key)) continue;
 
                 var oldBounds = entry.Value.Item1;
-                var style = xIpA[entry.Key];
+                var style = G0sF[entry.Key];
                 // A child keeps its own offset from the shape's rotation and turns by the same
                 // delta.
                 var rotation = oldBounds.Rotation + rotationDelta;
@@ -172,7 +172,7 @@ namespace Quaratia.DocumentModel.Objects
             foreach (var i in ConnectorPoints)
                 actualConnectorPoints[i.Key] = new ConnectorPoint(globalTransformation * i.Value.UnitRelativeLocation);
 
-            CI6m(actualConnectorPoints);
+            SetConnectorPoints(actualConnectorPoints);
         }
 
         private static void wyzb(object style, kVK3 globalTransformation, double rotationDelta)
@@ -229,9 +229,9 @@ namespace Quaratia.DocumentModel.Objects
             EA4P padded;
             BoundingBox mergedPadding;
 
-            if (xIpA.ContainsKey(n.Id))
+            if (G0sF.ContainsKey(n.Id))
             {
-                var v = xIpA[n.Id];
+                var v = G0sF[n.Id];
 
                 // Padding accumulates from the ancestors down, so a child sees its merged padding.
                 ancestorPadding = oOP2.MO5I<QAge, zO8b>(basePadding, v, false);
