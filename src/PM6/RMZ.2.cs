@@ -203,7 +203,7 @@ namespace PM6
                     // lines up with the page origin.
                     if (Diagram is OYs.oFz panelState)
                     {
-                        context.BCxN(-panelState.PCYZ().g0TO());
+                        context.BCxN(-panelState.PCYZ().GetLocationInDocument());
                     }
                     gxqi.Qxqy clipBounds = context.dCyR();
                     global::Quaratia.SizeD imageOffset = aywR.ToSize();
