@@ -429,12 +429,12 @@ namespace DalvoBex
                 // xmEr is called before UmIm and OmEp are read. Keep this order when changing the
                 // reads.
                 source.xmEr();
-                mna.RmjQ(source.UmIm());
+                mna.Length = source.UmIm();
                 foreach (mxHk.MxHN s in source.OmEp())
                 {
                     mna.KmAB(new QxQ9.WxQE(s.AmIt(), s.HmIy()));
                 }
-                mna.Xmjk(b);
+                mna.ApplyLength(b);
                 return mna;
             }
 

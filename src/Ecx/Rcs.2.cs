@@ -53,7 +53,7 @@ namespace Ecx
             }
             else
             {
-                c.k0es().T025(ti, pto.p0Tx(), pto, IxStyleState.Normal, lid);
+                c.k0es().T025(ti, pto.GetRectInOwner(), pto, IxStyleState.Normal, lid);
             }
 
             c.k0es().M02o(styleId, OBk.HBN.y0ft(pto), rotval, pto.Opacity, lid, IxStyleState.Normal, null);
@@ -77,7 +77,7 @@ namespace Ecx
                     }
                     else
                     {
-                        c.k0es().T025(ti, pto.p0Tx(), pto, state, lid);
+                        c.k0es().T025(ti, pto.GetRectInOwner(), pto, state, lid);
                     }
 
                     c.k0es().M02o(styleId, OBk.HBN.y0ft(pto), rotval, pto.Opacity, lid, state, null);
@@ -176,7 +176,7 @@ namespace Ecx
             }
             else
             {
-                c.k0es().T025(ti, shape.p0Tx(), shape, IxStyleState.Normal, lid);
+                c.k0es().T025(ti, shape.GetRectInOwner(), shape, IxStyleState.Normal, lid);
             }
 
             // Only the Normal entry scales opacity by the compound factor; the state entries below
@@ -216,7 +216,7 @@ namespace Ecx
                     }
                     else
                     {
-                        c.k0es().T025(ti, shape.p0Tx(), shape, state, lid);
+                        c.k0es().T025(ti, shape.GetRectInOwner(), shape, state, lid);
                     }
 
                     c.k0es().M02o(styleId, OBk.HBN.y0ft(shape), rotval, shape.Opacity, lid, state, null);

@@ -176,7 +176,7 @@ namespace Ecx
             // choice as an enabled one.
             bool needsImage = pto.NeedsImage(!(context.W0cw()));
             context.F05K((string)c, pto, wasDisabled);
-            var bounds = pto.p0Tx();
+            var bounds = pto.GetRectInOwner();
             using (var normalStyle = pto.O0MG(IxStyleState.Normal, viewToRender, true, false)) {
 
                 context.k0es().I02j(pto, AddIdSuffix(c), context, needsImage, bounds.WWyQ(), "", IxStyleState.Normal);

@@ -22,7 +22,7 @@ namespace Ecx {
 			using var trap = box.TrapSelectedAndDisabled();
 			var elementId = (painter as cBB.QBo).a054(box);
 			(painter as cBB.QBo).F05K(elementId, box, disabled);
-			var bounds = box.p0Tx();
+			var bounds = box.GetRectInOwner();
 			var containerId = AddIdSuffix(elementId);
 			var textId = elementId + wxDc.FxDB.bJku(315996);
 			using (var normalScope = box.O0MG(IxStyleState.Normal, scope.viewToRender, true, true) ) {

@@ -41,10 +41,10 @@ namespace Ecx
 			{
 				// When Y0e9 has a value, the bounds are read again under the Normal state so every
 				// variant is placed from the same normal-state bounds.
-				var celpr = shape.p0Tx();
+				var celpr = shape.GetRectInOwner();
 				if (((cBB.QBo)context).Y0e9().HasValue)
 					using (shape.O0MG(IxStyleState.Normal, viewToRender, true, true))
-						celpr = shape.p0Tx();
+						celpr = shape.GetRectInOwner();
 				// Id of the text or image overlay child. It is kept the same for every state, so
 				// each state's variant is keyed to one element.
 				var elementIdAlwaysDefault = elementId + "_text";

@@ -210,7 +210,7 @@ namespace Ecx{
                 // Child nodes get no tooltip and are framed by their own rect rather than the
                 // widget's frame.
                 gen.k0eT().p0cz(elementId, gen.L05h(shape, false, false, false, new string[]{wxDc.FxDB.bJku(318908)}), shape.Name, null, S0n3(widget), null, false, null);
-                gen.k0es().N02F(elementId, shape.p0Tx(), 0d, 1d, shape, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, false, false);
+                gen.k0es().N02F(elementId, shape.GetRectInOwner(), 0d, 1d, shape, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, false, false);
                 // The expand image comes from the root node, so every node in a tree shows the
                 // same plus/minus image; the expanded state is written right after it.
                 if(node.ShowPlusMinus){

@@ -155,7 +155,7 @@ namespace Ecx
                 }
                 else if (panel.FitToContent)
                 {
-                    writer.k0es().e02r(id, widget.p0Tx().Location, widget.j0yY(), touchStyle);
+                    writer.k0es().e02r(id, widget.GetRectInOwner().Location, widget.j0yY(), touchStyle);
                 }
                 else
                 {

@@ -100,7 +100,7 @@ namespace Ecx
                 }
                 if (a3.FitToContent)
                 {
-                    b2.k0es().e02r(key, a3.p0Tx().Location, true, null);
+                    b2.k0es().e02r(key, a3.GetRectInOwner().Location, true, null);
                     return;
                 }
                 b2.k0es().N02F(key, OBk.HBN.y0ft(a3), 0, 1, null, null, null, false, default(FrameScrollBars), false, false);
@@ -264,7 +264,7 @@ namespace Ecx
             {
                 b2.F05K(id, a2, d);
 
-                var location = a2.p0Tx();
+                var location = a2.GetRectInOwner();
                 var iconId = id + wxDc.FxDB.bJku(315996);
                 gxqi.Qxqy location2;
                 RenderStateText(a2, b, id, IxStyleState.Normal, out location2);

@@ -6,21 +6,19 @@ namespace G0o
 {
     public abstract partial class j0F<j0Y> : global::MelsaVan.Models.Grid.GridTrackSizeList where j0Y : Gnl.Unr, Q0N.D03
     {
-        public IEnumerable<VnM.jni> Children2
+        /// <summary>The selected rows.</summary>
+        public IEnumerable<VnM.jni> jsTY()
         {
-            // Returns a new list on every read, so callers get a snapshot that later changes to
+            // Returns a new list on every call, so callers get a snapshot that later changes to
             // the inner collection do not alter.
-            get
+            List<VnM.jni> list = new List<VnM.jni>();
+            foreach (GnV.JnP item in Hsyk().InternalListBox.xsJh())
             {
-                List<VnM.jni> list = new List<VnM.jni>();
-                foreach (GnV.JnP item in Hsyk().InternalListBox.xsJh())
-                {
-                    // Each item is cast through object to VnM.jni; an item that is not that type
-                    // throws InvalidCastException here.
-                    list.Add((VnM.jni)(object)item);
-                }
-                return list;
+                // Each item is cast through object to VnM.jni; an item that is not that type
+                // throws InvalidCastException here.
+                list.Add((VnM.jni)(object)item);
             }
+            return list;
         }
 
         public void ResetWidgetTree()
@@ -28,7 +26,7 @@ namespace G0o
             Hsyk().UpdateItems(false, false);
         }
 
-        public void ApplyCurrentItem()
+        public void usyT()
         {
             // When FsyE() is false the inner view is handed null and the method returns without
             // touching the current item.
@@ -73,12 +71,12 @@ namespace G0o
             }
         }
 
-        public void NotifyLoaded()
+        public void Lsy0()
         {
             Hsyk().MoveUp();
         }
 
-        public void NotifyShown()
+        public void osyv()
         {
             Hsyk().MoveDown();
         }
@@ -279,24 +277,18 @@ namespace G0o
             }
         }
 
-        public double ContentExtent
+        public double ps0q()
         {
-            get
-            {
-                // Adds a fixed 30 to the extent when NsyZ() is true; for example, an extent of 200
-                // becomes 230.
-                return Gs0U.MinimumWidth + (NsyZ() ? 30d : 0d);
-            }
+            // Adds a fixed 30 to the extent when NsyZ() is true; for example, an extent of 200
+            // becomes 230.
+            return Gs0U.MinimumWidth + (NsyZ() ? 30d : 0d);
         }
 
-        public double TotalHeight
+        public double As0O()
         {
-            get
-            {
-                // Sums the base height, Us0r's height only when fC43() is true, and the heights of
-                // the two inner areas; with 20, 0, 300 and 24 the total is 344.
-                return GC4l() + (fC43() ? Us0r.MinimumHeight : 0d) + Hsyk().Tsgl().Height + Hsyk().Lsg0().Height;
-            }
+            // Sums the base height, Us0r's height only when fC43() is true, and the heights of
+            // the two inner areas; with 20, 0, 300 and 24 the total is 344.
+            return GC4l() + (fC43() ? Us0r.MinimumHeight : 0d) + Hsyk().Tsgl().Height + Hsyk().Lsg0().Height;
         }
 
         /// <summary>
@@ -316,7 +308,7 @@ namespace G0o
             Asvv = enabled;
         }
 
-        private void DisableAndRefresh()
+        private void usyx()
         {
             FsTt(false);
             // Refreshes only when EsTM() still holds after the flag is cleared.
@@ -326,7 +318,7 @@ namespace G0o
             }
         }
 
-        private void DeactivateAndRefresh()
+        private void Ysya()
         {
             zsTV(false);
             // Refreshes only when OsTd() still holds after deactivation.

@@ -31,7 +31,7 @@ namespace G0o
 			}
 			if (AppRuntime.AppHost.Tv3o())
 			{
-				editor.Js95(new System.EventHandler<UvM.vvi>(psMQ));
+				editor.TextInput -= new System.EventHandler<UvM.vvi>(psMQ);
 			}
 		}
 		protected override void XC4H(object sender, Cvq.gv7 e)

@@ -433,7 +433,7 @@ namespace G0o
             }
 
             if (AppRuntime.AppHost.Tv3o())
-                qC1O.zs9f(new EventHandler<UvM.vvi>(psMQ));
+                qC1O.TextInput += new EventHandler<UvM.vvi>(psMQ);
         }
 
         private void psMQ(object sender, UvM.vvi e)

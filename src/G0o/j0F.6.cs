@@ -42,21 +42,21 @@ namespace G0o
 					}
 					// With one range or none, Count - 1 is at most zero and this branch is
 					// skipped; the list may then yield only the selection pair, or nothing at all.
-					if (mhv < owner.oWzT.Count - 1)
+					if (mhv < owner.ranges.Count - 1)
 					{
-						// Every range but the last in oWzT is yielded as its own corners; the last
+						// Every range but the last in ranges is yielded as its own corners; the last
 						// is left out here, and its place is taken by the pair of Selected and
-						// BWLA() further down.
-						BxCk cell = owner.oWzT[mhv];
+						// Extent further down.
+						BxCk cell = owner.ranges[mhv];
 						mhs = new sPq<sPq<int, int>, sPq<int, int>>(new sPq<int, int>(cell.Top, cell.Left), new sPq<int, int>(cell.Bottom, cell.Right));
 						mhr = 1;
 						return true;
 					}
-					// This pair comes last and only when zgc.PTqx accepts oWzT, so an enumeration
+					// This pair comes last and only when zgc.PTqx accepts ranges, so an enumeration
 					// that stops early never reaches the current selection.
-					if (zgc.PTqx<BxCk>(owner.oWzT))
+					if (zgc.PTqx<BxCk>(owner.ranges))
 					{
-						mhs = new sPq<sPq<int, int>, sPq<int, int>>(owner.Selected, owner.BWLA());
+						mhs = new sPq<sPq<int, int>, sPq<int, int>>(owner.Selected, owner.Extent);
 						// State 2 makes the next MoveNext return false, so the selection pair is
 						// yielded at most once.
 						mhr = 2;

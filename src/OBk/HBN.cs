@@ -874,14 +874,14 @@ namespace OBk
             DynamicPanel dynamicPanel = element as DynamicPanel;
             if (dynamicPanel != null)
             {
-                return dynamicPanel.p0Tx() + dynamicPanel.DYNAMIC_PANEL_PADDING;
+                return dynamicPanel.GetRectInOwner() + dynamicPanel.DYNAMIC_PANEL_PADDING;
             }
             InlineFrame inlineFrame = element as InlineFrame;
             if (inlineFrame == null || !inlineFrame.ShowBorder)
             {
-                return ((oJ2)element).p0Tx();
+                return ((oJ2)element).GetRectInOwner();
             }
-            return inlineFrame.p0Tx() - new UxuM(4.0, 4.0);
+            return inlineFrame.GetRectInOwner() - new UxuM(4.0, 4.0);
         }
 
         internal void m0fh(lxxp style)

@@ -98,7 +98,7 @@ namespace PM6
 					{
 						// Only top-level objects are refreshed here, and only when a diagram is
 						// loaded; the view refresh after it runs either way.
-						kMST( this.DiagramObjects.Where( doc => doc.IsTopLevel ), null );
+						kMST( this.DiagramObjects.Where( doc => doc.Q0Tn() ), null );
 					}
 					JMNr( );
 				}

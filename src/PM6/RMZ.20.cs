@@ -433,7 +433,7 @@ namespace PM6
 
         /// <summary>
         /// Shows editor over its element. The element is selected first if it is not already
-        /// selected, and then the value A0T3() returns goes to CMYc.
+        /// selected, and then the value BoundingRectInEditorDiagram() returns goes to CMYc.
         /// </summary>
         private void kMYY(TextEditProxies.TextEditProxy editor)
         {
@@ -442,7 +442,7 @@ namespace PM6
             {
                 SelectOnlyObject(element, false, true);
             }
-            CMYc(element.A0T3());
+            CMYc(element.BoundingRectInEditorDiagram());
 
             nxAg.NxAU background;
             // For a translucent element, or when wCxn() is true for its fill, the background color

@@ -433,7 +433,7 @@ namespace PM6
 			private void HookObject(oJ2 obj)
 			{
 				obj.InvalidateRequested += new EventHandler<Tvu<Qxqy>>(OnBoundsChanged);
-				obj.n0vH(new EventHandler(OnObjectChanged));
+				obj.ConnectorPointsChanged += new EventHandler(OnObjectChanged);
 				IDiagramObjectContainer container = obj as IDiagramObjectContainer;
 				if (container != null)
 				{
@@ -505,7 +505,7 @@ namespace PM6
 					}
 				}
 				obj.InvalidateRequested -= new EventHandler<Tvu<Qxqy>>(OnBoundsChanged);
-				obj.G0vF(new EventHandler(OnObjectChanged));
+				obj.ConnectorPointsChanged -= new EventHandler(OnObjectChanged);
 				DynamicPanel panel = obj as DynamicPanel;
 				if (panel != null)
 				{

@@ -441,7 +441,7 @@ namespace PM6
                 // only reached for objects that pass.
                 if (!obj.m0yf())
                     return false;
-                return obj.t0hc(this.bounds);
+                return obj.IntersectsHitRects(this.bounds);
             }
         }
 

@@ -48,11 +48,11 @@ namespace PM6
 
             /// <summary>
             /// True when the object intersects or lies in the captured visible rectangle, as
-            /// decided by t0hc.
+            /// decided by IntersectsHitRects.
             /// </summary>
             internal bool ffi(YJv.oJ2 obj)
             {
-                return obj.t0hc(visible);
+                return obj.IntersectsHitRects(visible);
             }
         }
 

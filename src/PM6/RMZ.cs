@@ -485,7 +485,7 @@ namespace PM6 {
       this.xMcp(context, placedObjects);
     }
     private void BMcr(Ix7j.jx7C context, Quaratia.DocumentModel.Objects.Layer layer, bool emphasized = false) {
-      gxqi.Qxqy layerBounds = layer.A0T3();
+      gxqi.Qxqy layerBounds = layer.BoundingRectInEditorDiagram();
       // The outline is shifted by 0.5 so a 1-pixel line falls on pixel centres instead of blurring
       // across two pixels.
       nxqb.IPointQuad outline = (nxqb.IPointQuad)(exQj.dxQC.Cmr0(layerBounds.RCh7(), context).lWMF(false) - 0.5);

@@ -47,5 +47,22 @@ namespace YJv
             }
             return Locked(backgroundOverridesLayer);
         }
+
+        /// <summary>
+        /// Counts an unplaced object as shown (panel states list it as placed); layers pass the
+        /// flag on to their members.
+        /// </summary>
+        public virtual bool UnplacedOverride { get; set; }
+
+        /// <summary>Translates the object's texts; objects without texts have nothing to do (twin: FRF.sR1).</summary>
+        public virtual void Translate()
+        {
+        }
+
+        /// <summary>The texts of the object that a translation covers; none by default.</summary>
+        public virtual System.Collections.Generic.IEnumerable<string> GetTranslationStrings()
+        {
+            yield break;
+        }
     }
 }

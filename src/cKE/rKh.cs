@@ -140,7 +140,7 @@ namespace cKE {
     private Qxqy GetViewBounds(
       oJ2 handle
     ) {
-      Qxqy bounds = handle.A0T3();
+      Qxqy bounds = handle.BoundingRectInEditorDiagram();
       return new Qxqy(bounds.Location - editorRoot.WMjv(), bounds.Size) * editorRoot.BMAA();
     }
 
@@ -178,7 +178,7 @@ namespace cKE {
         return;
       }
       // Panel bounds scaled by the editor factor give the bar's target rectangle.
-      Qxqy target = this.qyQz().A0T3() * this.editorRoot.BMAA();
+      Qxqy target = this.qyQz().BoundingRectInEditorDiagram() * this.editorRoot.BMAA();
       // Bar width follows the panel width, limited to the 200 to 400 range.
       double num = NumberExtensions.Clamp(target.Width, 200.0, 400.0);
       vxqL location = target.Location;

@@ -533,11 +533,11 @@ namespace dS4
                 if (G2e.a2K.Horizontal(orientation))
                 {
                     rect.Width = typH.Width + 50.0;
-                    TableCell rowCell = Wgh.zgc.dTqq<TableCell>(typH.GetCellsWithColumn(0), cell => cell.t0hc(rect));
+                    TableCell rowCell = Wgh.zgc.dTqq<TableCell>(typH.GetCellsWithColumn(0), cell => cell.IntersectsHitRects(rect));
                     return rowCell != null ? rowCell.Row : -1;
                 }
                 rect.Height = typH.Height + 50.0;
-                TableCell columnCell = Wgh.zgc.dTqq<TableCell>(typH.GetCellsWithRow(0), cell => cell.t0hc(rect));
+                TableCell columnCell = Wgh.zgc.dTqq<TableCell>(typH.GetCellsWithRow(0), cell => cell.IntersectsHitRects(rect));
                 return columnCell != null ? columnCell.Column : -1;
             }
 
@@ -740,7 +740,7 @@ namespace dS4
                     {
                         rect.Height = typH.Height + 50.0;
                     }
-                    Editor.SelectOnly(Wgh.zgc.bTuF<TableCell>(typH.AllTableCells, cell => cell.t0hc(rect)), false, false);
+                    Editor.SelectOnly(Wgh.zgc.bTuF<TableCell>(typH.AllTableCells, cell => cell.IntersectsHitRects(rect)), false, false);
                     return;
                 }
                 if (!isMovingSelection)
@@ -1075,7 +1075,7 @@ namespace dS4
                 // touches becomes the selection.
                 gxqi.Qxqy rect = pressPoint.RectTo(point);
                 rect.Size = rect.Size.Max(global::Quaratia.SizeD.One);
-                Editor.SelectOnly(Wgh.zgc.bTuF<TableCell>(typH.AllTableCells, cell => cell.t0hc(rect)), false, false);
+                Editor.SelectOnly(Wgh.zgc.bTuF<TableCell>(typH.AllTableCells, cell => cell.IntersectsHitRects(rect)), false, false);
                 base.Scaled(dx, dy, point);
             }
 

@@ -94,25 +94,6 @@ namespace exQj
         }
 
         /// <summary>
-        /// Union of the bounding rectangles of all shapes; an empty sequence gives the empty
-        /// rectangle (build B's twin is lrVk.hrVA.mnXI).
-        /// </summary>
-        public static gxqi.Qxqy em6p(System.Collections.Generic.IEnumerable<nxqb.IPointQuad> shapes)
-        {
-            var list = new System.Collections.Generic.List<nxqb.IPointQuad>(shapes);
-            if (list.Count == 0)
-            {
-                return gxqi.Qxqy.rWyH;
-            }
-            gxqi.Qxqy result = list[0].BoundingRect;
-            for (int i = 1; i < list.Count; i++)
-            {
-                result = Em6r(result, list[i].BoundingRect, true);
-            }
-            return result;
-        }
-
-        /// <summary>
         /// The rectangle taken from page to world units through graphics, by its top-left and
         /// bottom-right corners (build B's twin is lrVk.hrVA.WnX5).
         /// </summary>

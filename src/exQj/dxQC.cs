@@ -322,6 +322,64 @@ namespace exQj
         }
 
         /// <summary>
+        /// Union of the bounding rectangles of all shapes; an empty sequence gives the empty
+        /// rectangle (build B's twin is lrVk.hrVA.mnXI).
+        /// </summary>
+        public static gxqi.Qxqy em6p(System.Collections.Generic.IEnumerable<nxqb.IPointQuad> shapes)
+        {
+            var list = new System.Collections.Generic.List<nxqb.IPointQuad>(shapes);
+            if (list.Count == 0)
+            {
+                return gxqi.Qxqy.rWyH;
+            }
+            gxqi.Qxqy result = list[0].BoundingRect;
+            for (int i = 1; i < list.Count; i++)
+            {
+                result = Em6r(result, list[i].BoundingRect, true);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// A thumbnail size for content of the given size: scaled down to fit maxSize, a thin side
+        /// stretched up to minSize (never past maxSize) while the other keeps at least 1, 2 or 4
+        /// as the original was under 2, under 10 or larger; rounded up. An empty size gives
+        /// minSize square (build A's PAZt.YASM).
+        /// </summary>
+        public static global::Quaratia.SizeD Xmra(global::Quaratia.SizeD size, double maxSize = 256, double minSize = 16)
+        {
+            if (size.IsEmpty())
+            {
+                return new global::Quaratia.SizeD(minSize, minSize);
+            }
+            int minWidth = size.Width >= 10d ? 4 : size.Width >= 2d ? 2 : 1;
+            int minHeight = size.Height >= 10d ? 4 : size.Height >= 2d ? 2 : 1;
+            if (size.Width > maxSize)
+            {
+                size.Height = size.Height * (maxSize / size.Width);
+                size.Width = maxSize;
+            }
+            if (size.Height > maxSize)
+            {
+                size.Width = size.Width * (maxSize / size.Height);
+                size.Height = maxSize;
+            }
+            if (size.Width < minSize)
+            {
+                double height = Math.Min(size.Height * minSize / size.Width, maxSize);
+                size.Width = Math.Max(size.Width * height / size.Height, minWidth);
+                size.Height = height;
+            }
+            if (size.Height < minSize)
+            {
+                double width = Math.Min(size.Width * minSize / size.Height, maxSize);
+                size.Height = Math.Max(size.Height * width / size.Width, minHeight);
+                size.Width = width;
+            }
+            return size.Ceiling();
+        }
+
+        /// <summary>
         /// Gives radius on each side whose flag is set in the position and 0 on every other side
         /// (left, top, right, bottom; build A's PAZt.WAZ6).
         /// </summary>

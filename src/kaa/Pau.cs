@@ -77,7 +77,7 @@ namespace kaa {
 					previousShape.ShapeChanged -= new EventHandler(this.OnShapeChanged);
 				}
 				previous.DataChanged -= new EventHandler<ValueEventArgs<object>>(this.OnObjectChanged);
-				previous.G0vF(new EventHandler(this.OnObjectChanged));
+				previous.ConnectorPointsChanged -= new EventHandler(this.OnObjectChanged);
 				previous.Resized -= new EventHandler(this.OnObjectChanged);
 			}
 			this.DiagramObject = a;
@@ -95,7 +95,7 @@ namespace kaa {
 					currentShape.ShapeChanged += new EventHandler(this.OnShapeChanged);
 				}
 				current.DataChanged += new EventHandler<ValueEventArgs<object>>(this.OnObjectChanged);
-				current.n0vH(new EventHandler(this.OnObjectChanged));
+				current.ConnectorPointsChanged += new EventHandler(this.OnObjectChanged);
 				current.Resized += new EventHandler(this.OnObjectChanged);
 			}
 		}

@@ -193,7 +193,7 @@ namespace pMg
         owner=a;
         DiagramObject=b;
         DiagramObject.DataChanged += new EventHandler<S2p.ValueEventArgs<object>>(OnObjectChanged);
-        DiagramObject.n0vH(new EventHandler(OnObjectChanged));
+        DiagramObject.ConnectorPointsChanged += new EventHandler(OnObjectChanged);
         Quaratia.Platform.MovementFreedom movementFreedom;
         // Only objects whose parent is a diagram itself can be dragged; nested objects keep a
         // fixed zone.

@@ -236,12 +236,12 @@ namespace uSF
         {
             // Uses only the part of the panel that overlaps the editor's aMjO rectangle, so
             // objects clipped out of view are skipped.
-            Qxqy region = panel.A0T3().Intersection(this.editor.aMjO());
-            return Wgh.zgc.bTuF<oJ2>(panel.DiagramObjects, (oJ2 obj) => obj.m0yf() && obj.t0hc(region));
+            Qxqy region = panel.BoundingRectInEditorDiagram().Intersection(this.editor.aMjO());
+            return Wgh.zgc.bTuF<oJ2>(panel.DiagramObjects, (oJ2 obj) => obj.m0yf() && obj.IntersectsHitRects(region));
         }
         /// <summary>
         /// With enterPanels set and current a DynamicPanel, the search covers only the panel's own
-        /// objects that pass m0yf and t0hc against the visible region, and it never falls through
+        /// objects that pass m0yf and IntersectsHitRects against the visible region, and it never falls through
         /// to the general hit-test list. Otherwise the search starts from current within the
         /// hit-test objects.
         /// </summary>

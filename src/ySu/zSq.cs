@@ -314,7 +314,7 @@ namespace ySu {
 				ey4G.Render(new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(graphics, false, false, null));
 				// These two widget types get an extra outline drawn around the preview bounds.
 				if (iy4k() == wxDc.FxDB.bJku(16486) || iy4k() == wxDc.FxDB.bJku(16288)) {
-					graphics.JCyH(nxAg.NxAU.zmHW().lm7n(1.0), ey4G.A0T3());
+					graphics.JCyH(nxAg.NxAU.zmHW().lm7n(1.0), ey4G.BoundingRectInEditorDiagram());
 				}
 			}
 		}

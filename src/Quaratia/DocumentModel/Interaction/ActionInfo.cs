@@ -1,29 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using System.ServiceModel;
-
-using Quaratia.ElectronicStates;
-using Quaratia.MarkupLanguage.Conversion.RPCode;
-using Quaratia.MarkupLanguage.ObjectModel.RIA;
-using Quaratia.MarkupLanguage.ObjectModel.RP;
-using Quaratia.MarkupLanguage.ObjectModel.RP.Actions;
-using Quaratia.MarkupLanguage.ObjectModel.RP.Conditions;
-using Quaratia.MarkupLanguage.ObjectModel.RP.Triggers;
-using Quaratia.ElectronicStates.KeyInfo;
 using DocumentObjectWrapper = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
 {
    /// <summary>
-   /// Base for interaction actions; subclasses must generate script code and may swap a referenced
-   /// variable when one is replaced.
+   /// Base for the infos of an interaction action (what the action does for one of its targets);
+   /// InfoChanged tells when one changes.
    /// </summary>
    public abstract class ActionInfo : DocumentObjectWrapper
     {
-        private ChangeNotification m_InfoChanged;
-
-        public abstract string GenerateCode(MarkupLanguage.CodeGeneration.CodeStreams dict = null);
+        private rVz.qVm m_InfoChanged;
 
         protected ActionInfo(gzw.qzn parent)
             : base(parent)
@@ -38,15 +26,6 @@ namespace Quaratia.DocumentModel.Interaction
         public virtual bool IsDummy
         {
             get { return false; }
-        }
-
-        public virtual void ReplaceVariable(GlobalVariable deletedVariable, GlobalVariable newVariable)
-        {
-        }
-
-        public virtual string GenerateCodeFor(string target, MarkupLanguage.CodeGeneration.CodeStreams dict)
-        {
-            return "";
         }
 
         public virtual string Describe()
@@ -68,7 +47,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
                 else
                 {
-                    m_InfoChanged = new ChangeNotification();
+                    m_InfoChanged = new rVz.qVm();
                     m_InfoChanged.Add(value, true);
                 }
             }
@@ -76,7 +55,7 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 // Copies the field to a local so the null check and the call use the same
                 // instance.
-                ChangeNotification notif = m_InfoChanged;
+                rVz.qVm notif = m_InfoChanged;
                 if (notif != null)
                 {
                     notif.Remove(value);
@@ -90,17 +69,16 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         protected void RaiseInfoChanged()
         {
-            ChangeNotification notif = m_InfoChanged;
+            rVz.qVm notif = m_InfoChanged;
             if (notif != null)
             {
-                notif.Notify(this, EventArgs.Empty);
+                notif.Raise(this, EventArgs.Empty);
             }
         }
     }
 
     /// <summary>
-    /// Stands in for unknown action types; IsDummy lets callers detect it before asking for code,
-    /// since update and code generation throw NotImplementedException here.
+    /// Stands in for unknown action types; IsDummy lets callers tell it apart.
     /// </summary>
     public class DummyActionInfo : ActionInfo
     {
@@ -127,26 +105,6 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 return true;
             }
-        }
-
-        public override void BeginUpdate()
-        {
-            throw new NotImplementedException();
-        }
-
-        public override void EndUpdate()
-        {
-            throw new NotImplementedException();
-        }
-
-        public override string GenerateCode(MarkupLanguage.CodeGeneration.CodeStreams dict = null)
-        {
-            throw new NotImplementedException();
-        }
-
-        public override string GenerateCodeFor(string target, MarkupLanguage.CodeGeneration.CodeStreams dict)
-        {
-            throw new NotImplementedException();
         }
 
         private readonly string m_TypeName;

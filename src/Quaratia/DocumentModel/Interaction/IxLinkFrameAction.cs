@@ -20,7 +20,13 @@ namespace Quaratia.DocumentModel.Interaction
 
         private LinkType linkType;
 
-        public IxLinkFrameAction(ICanHaveInteraction owner, Guid id, LinkType type) : base(owner, id)
+        public IxLinkFrameAction(gzw.qzn owner, Guid id, LinkType type) : base(owner, id)
+        {
+            linkType = type;
+        }
+
+        /// <summary>A new action: unlike the loading constructor above, the base gives it an empty target.</summary>
+        public IxLinkFrameAction(gzw.qzn owner, LinkType type) : base(owner)
         {
             linkType = type;
         }
@@ -82,7 +88,7 @@ namespace Quaratia.DocumentModel.Interaction
                 if (CurrentLinkType == LinkType.Frame) ResetTarget();
                 // The static field holds the last type chosen on any instance, not only this one.
                 selectedType = CurrentLinkType;
-                NotifyChanged();
+                OnActionChanged();
             }
         }
 
@@ -199,7 +205,7 @@ namespace Quaratia.DocumentModel.Interaction
         public override void HandleInfoUpdate(FrameScope scope)
         {
             if (AddTarget(scope))
-                NotifyChanged();
+                OnActionChanged();
         }
 
         public void SwitchToParentFrame()
@@ -228,7 +234,7 @@ namespace Quaratia.DocumentModel.Interaction
                 dm = new IxTarget(Owner);
 
             frameToTarget[scope] = dm;
-            // Every stored target is subscribed so its edits raise NotifyChanged; DeleteTarget and
+            // Every stored target is subscribed so its edits raise OnActionChanged; DeleteTarget and
             // DetachTarget remove this handler.
             dm.TargetUpdated += OnTargetUpdated;
             return true;
@@ -236,7 +242,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         private void OnTargetUpdated(object d, EventArgs e)
         {
-            NotifyChanged();
+            OnActionChanged();
         }
 
         public IxTarget DeleteTarget(FrameScope scope, bool delete = true)
@@ -251,7 +257,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
 
             frameToTarget.Remove(scope);
-            if (delete) NotifyChanged();
+            if (delete) OnActionChanged();
             return oldV;
         }
 
@@ -322,7 +328,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public void ReplaceTarget(FrameScope scope, IxTarget target)
         {
-            // Neither step raises NotifyChanged; the new target is subscribed by AddTarget.
+            // Neither step raises OnActionChanged; the new target is subscribed by AddTarget.
             DeleteTarget(scope, false);
             AddTarget(scope, target);
         }
@@ -348,7 +354,7 @@ namespace Quaratia.DocumentModel.Interaction
             var target = frameToTarget[oldScope];
             frameToTarget.Remove(oldScope);
             frameToTarget[newScope] = target;
-            NotifyChanged();
+            OnActionChanged();
         }
 
         public override bool HasInfo(FrameScope scope)
@@ -379,7 +385,7 @@ namespace Quaratia.DocumentModel.Interaction
             else if (Target.ObjectId == id)
             {
                 ResetTarget();
-                // The field is set directly, so the setter's ResetTarget and NotifyChanged do not
+                // The field is set directly, so the setter's ResetTarget and OnActionChanged do not
                 // run a second time.
                 linkType = LinkType.Frame;
             }

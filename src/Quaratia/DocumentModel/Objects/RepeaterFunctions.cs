@@ -18,7 +18,7 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// Unlike the diagram overload, this one uses TemporarilyUnset on the given repeaters,
+        /// Unlike the diagram overload, this one uses DisposableAction.Block on the given repeaters,
         /// still restoring them when the result is disposed.
         /// </summary>
         public static IDisposable WithTemporaryCachePermission(this IEnumerable<Repeater> rs){
@@ -30,7 +30,7 @@ namespace Quaratia.DocumentModel.Objects
         }
         
         /// <summary>
-        /// Sets ShouldCache directly with no restore, using Cover rather than CoverUnique, so a
+        /// Sets ShouldCache directly with no restore, using FlattenObject rather than T0wv, so a
         /// repeater reached twice is simply set twice.
         /// </summary>
         public static void WithTemporaryCachePermission(this object o, bool val)

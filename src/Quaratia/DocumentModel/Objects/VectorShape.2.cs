@@ -210,7 +210,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 sizingRect = sizingRect
             };
-            return eVaz.mVap.Select<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(UypO(0.0), new LVaf.gVah<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(closure.khi));
+            return eVaz.mVap.Select<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(MultipleControlPoints(0.0), new LVaf.gVah<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(closure.khi));
         }
 
         private void kypt(yMIZ.JMIX target, double outset, double offset)

@@ -23,7 +23,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool pyp2()
         {
-            var paths = UypO(0);
+            var paths = MultipleControlPoints(0);
             if (paths == null)
                 return false;
             return eVaz.mVap.AV7e(paths, iypM);
@@ -41,7 +41,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public FA45.EA4P uyzx()
         {
-            var path  = eVaz.mVap.First(UypO(0));
+            var path  = eVaz.mVap.First(MultipleControlPoints(0));
             // Assumes the first path has at least two segments; only the first two points define
             // the marker direction.
             var start = HI6n(path[0].zABy);
@@ -233,7 +233,7 @@ namespace Quaratia.DocumentModel.Objects
                 tol = _CachedInternalSizingRect.Width / 50;
             }
 
-            foreach (var path in UypO(0))
+            foreach (var path in MultipleControlPoints(0))
             {
                 var edges = new List<CAed.aAet>();
                 var segments = eVaz.mVap.lVD1(eVaz.mVap.CVkx(path, segment => segment.LwpaX70));

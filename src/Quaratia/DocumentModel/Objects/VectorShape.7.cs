@@ -53,7 +53,7 @@ namespace Quaratia.DocumentModel.Objects
             EA4P.EA81(bounds.mFcV().mA4m(), LLPd(), out var oldCorner, out var oldVersor);
 
             if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape))
-                zyzu(Quaratia.Platform.Shape.Vector, UypO(0d));
+                zyzu(Quaratia.Platform.Shape.Vector, MultipleControlPoints(0d));
 
             var paths = CypE().ToList();
 

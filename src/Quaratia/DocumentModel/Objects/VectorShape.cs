@@ -227,8 +227,8 @@ namespace Quaratia.DocumentModel.Objects
             // location and size are set.
             var rect = CalculateRectAndPercentagePoints(corners, false, out var points);
 
-            q0h3(rect.Location, suppressUpdates, true);
-            G0hG(rect.Size, suppressUpdates, true);
+            q0h3((rect.X, rect.Y), suppressUpdates, true);
+            G0hG((rect.Width, rect.Height), suppressUpdates, true);
 
             SetVectorPoints(points);
         }
