@@ -469,7 +469,7 @@ namespace PM6
 
 		public void wMSJ(YJv.oJ2 diagramObject)
 		{
-			if (diagramObject.hCan() || diagramObject.N0Mz())
+			if (diagramObject.hCan() || diagramObject.HasUnmatchedInteractions())
 			{
 				bMpi().myT7(diagramObject);
 			}

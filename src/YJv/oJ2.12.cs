@@ -54,6 +54,12 @@ namespace YJv
         /// </summary>
         public virtual bool UnplacedOverride { get; set; }
 
+        /// <summary>
+        /// Makes Rotation report the given value until the returned scope is disposed (through
+        /// a0sx and the scope WEw).
+        /// </summary>
+        public IDisposable c0hC(double rotation) => new WEw(this, rotation);
+
         /// <summary>Translates the object's texts; objects without texts have nothing to do (twin: FRF.sR1).</summary>
         public virtual void Translate()
         {

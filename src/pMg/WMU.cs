@@ -107,7 +107,7 @@ namespace pMg
       }
       // Objects with an annotation on the current diagram are wanted, whatever their flag state.
       IEnumerable<Guid> annotatedIds=Enumerable.Select(Diagram.xCcf(), (mJD ann)=>ann.OwnerId);
-      IEnumerable<oJ2> flaggedObjects=Wgh.zgc.KTqA<oJ2>(Wgh.zgc.bTuF<oJ2>(LJz.DiagramObjectExtensions.TopLevel(diagram.DiagramObjects), (oJ2 obj)=>obj.N0Mz()));
+      IEnumerable<oJ2> flaggedObjects=Wgh.zgc.KTqA<oJ2>(Wgh.zgc.bTuF<oJ2>(LJz.DiagramObjectExtensions.TopLevel(diagram.DiagramObjects), (oJ2 obj)=>obj.HasUnmatchedInteractions()));
       // The wanted set is the union of annotated owner ids and ids of flagged objects, so an
       // object both annotated and flagged is counted once.
       Jr9.brh<Guid> wantedIds=Wgh.zgc.jTqX<Guid>(Wgh.zgc.vTqG<Guid>(annotatedIds, Enumerable.Select(flaggedObjects, (oJ2 obj)=>obj.EmsJ())));
