@@ -378,7 +378,7 @@ namespace Bay
             // not a container.
             if (Wgh.zgc.qTOt(nodes))
                 return;
-            PM6.RMZ.WW6.rynB(Client, nodes[0].M0TD(), nodes, DiagramEditor.IsOwnerEnabled(), false);
+            PM6.RMZ.WW6.CopyToClipboard(Client, nodes[0].M0TD(), nodes, DiagramEditor.IsOwnerEnabled(), false);
         }
 
         private void mt90()

@@ -21,24 +21,24 @@ namespace nxH2
     /// Holds a name and its ordered list of item types; listeners hear of every rename and every
     /// change to that list.
     /// </summary>
-    public class NameManager : IdObjectBase, Em3
+    public class NameManager : gxsT, Em3
     {
         private readonly List<ItemType> attributes = new List<ItemType>();
         private string name;
-        private readonly WeakEvent nameChanged = new WeakEvent();
-        private readonly WeakEvent attributesChanged = new WeakEvent();
+        private readonly qVm nameChanged = new qVm();
+        private readonly qVm attributesChanged = new qVm();
 
 
         /// <summary>
         /// Subscribing to the manager makes a type removed there also drop from this name's list.
         /// </summary>
-        public NameManager(DocumentNode node, string id, NamespaceManager manager)
+        public NameManager(qzn node, string id, NamespaceManager manager)
                 : base(node)
         {
             Name = id;
             manager.bmlV(qmIz);
         }
-        public NameManager(DocumentNode node, Guid id)
+        public NameManager(qzn node, Guid id)
                 : base(node, id) { }
 
         [SpecialName] public void uCa3(EventHandler a) { nameChanged.Add(a, true); }

@@ -120,14 +120,14 @@ namespace qoX
 			private void CvW8(OBr.ChangeSet changeSet, wxsG.ixs8 source, wxsG.ixs8 original, wxsG.ixs8 target)
 			{
 				changeSet.W0FN(this.IsModified<nxH2.NameManager>(source.DiagramObjectAnnotationFieldSet.ImI7(), original.DiagramObjectAnnotationFieldSet.ImI7(), new bgW.igS<nxH2.NameManager, nxH2.NameManager, bool>(wxHE.VxHh.QmI1))
-					|| this.IsModified<MxHm.CxHw>(source.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), original.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), new bgW.igS<MxHm.CxHw, MxHm.CxHw, bool>(wxHE.VxHh.fmIK)));
+					|| this.IsModified<MxHm.ItemType>(source.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), original.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), new bgW.igS<MxHm.ItemType, MxHm.ItemType, bool>(wxHE.VxHh.fmIK)));
 				if (changeSet.q0Fc())
 				{
 					target.DiagramObjectAnnotationFieldSet = (wxHE.VxHh)source.DiagramObjectAnnotationFieldSet.Xmsh(target, false);
 				}
 
 				changeSet.n0FU(this.IsModified<nxH2.NameManager>(source.PageFragmentAnnotationFieldSet.ImI7(), original.PageFragmentAnnotationFieldSet.ImI7(), new bgW.igS<nxH2.NameManager, nxH2.NameManager, bool>(wxHE.VxHh.QmI1))
-					|| this.IsModified<MxHm.CxHw>(source.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), original.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), new bgW.igS<MxHm.CxHw, MxHm.CxHw, bool>(wxHE.VxHh.fmIK)));
+					|| this.IsModified<MxHm.ItemType>(source.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), original.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), new bgW.igS<MxHm.ItemType, MxHm.ItemType, bool>(wxHE.VxHh.fmIK)));
 				if (changeSet.L0Fn())
 				{
 					target.PageFragmentAnnotationFieldSet = (wxHE.VxHh)source.PageFragmentAnnotationFieldSet.Xmsh(target, false);
@@ -138,15 +138,15 @@ namespace qoX
 			{
 				Dop.Y9a.api context = new Dop.Y9a.api();
 
-				System.Collections.Generic.List<MxHm.CxHw> fields = this.lvWF<MxHm.CxHw, System.Guid>(incoming.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), current.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), original.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), current, aon.jat ?? (aon.jat = new YgM.igb<MxHm.CxHw, System.Guid>(aon.izg.jcg)), new bgW.igS<MxHm.CxHw, MxHm.CxHw, bool>(wxHE.VxHh.fmIK));
+				System.Collections.Generic.List<MxHm.ItemType> fields = this.lvWF<MxHm.ItemType, System.Guid>(incoming.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), current.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), original.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), current, aon.jat ?? (aon.jat = new YgM.igb<MxHm.ItemType, System.Guid>(aon.izg.jcg)), new bgW.igS<MxHm.ItemType, MxHm.ItemType, bool>(wxHE.VxHh.fmIK));
 				// The hash set is shared by the filter callbacks and cleared before each list, so
 				// duplicate detection never carries across lists.
 				context.hash = new System.Collections.Generic.HashSet<System.String>();
-				current.PageFragmentAnnotationFieldSet.jmIH().rmlD(new System.Collections.Generic.List<MxHm.CxHw>(Wgh.zgc.bTuF<MxHm.CxHw>(fields, new YgM.igb<MxHm.CxHw, bool>(context.jfa))));
+				current.PageFragmentAnnotationFieldSet.jmIH().rmlD(new System.Collections.Generic.List<MxHm.ItemType>(Wgh.zgc.bTuF<MxHm.ItemType>(fields, new YgM.igb<MxHm.ItemType, bool>(context.jfa))));
 
-				fields = this.lvWF<MxHm.CxHw, System.Guid>(incoming.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), current.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), original.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), current, aon.jau ?? (aon.jau = new YgM.igb<MxHm.CxHw, System.Guid>(aon.izg.jch)), new bgW.igS<MxHm.CxHw, MxHm.CxHw, bool>(wxHE.VxHh.fmIK));
+				fields = this.lvWF<MxHm.ItemType, System.Guid>(incoming.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), current.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), original.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), current, aon.jau ?? (aon.jau = new YgM.igb<MxHm.ItemType, System.Guid>(aon.izg.jch)), new bgW.igS<MxHm.ItemType, MxHm.ItemType, bool>(wxHE.VxHh.fmIK));
 				context.hash.Clear();
-				current.DiagramObjectAnnotationFieldSet.jmIH().rmlD(new System.Collections.Generic.List<MxHm.CxHw>(Wgh.zgc.bTuF<MxHm.CxHw>(fields, new YgM.igb<MxHm.CxHw, bool>(context.jfb))));
+				current.DiagramObjectAnnotationFieldSet.jmIH().rmlD(new System.Collections.Generic.List<MxHm.ItemType>(Wgh.zgc.bTuF<MxHm.ItemType>(fields, new YgM.igb<MxHm.ItemType, bool>(context.jfb))));
 
 				System.Collections.Generic.List<nxH2.NameManager> entries = this.lvWF<nxH2.NameManager, System.Guid>(incoming.DiagramObjectAnnotationFieldSet.ImI7(), current.DiagramObjectAnnotationFieldSet.ImI7(), original.DiagramObjectAnnotationFieldSet.ImI7(), current, aon.jav ?? (aon.jav = new YgM.igb<nxH2.NameManager, System.Guid>(aon.izg.jcj)), new bgW.igS<nxH2.NameManager, nxH2.NameManager, bool>(wxHE.VxHh.QmI1));
 				context.hash.Clear();

@@ -11,7 +11,7 @@ namespace vuV
         private hdw.Xdn client;
         private bool isSuspended;
         private yFn.SFf currentItem;
-        private MxHm.CxHw attachedModel;
+        private MxHm.ItemType attachedModel;
         private bool stateFlag;
         private VJc.ProjectDocument documentInfo;
         private readonly rVz.qVm changedHandlers;
@@ -96,11 +96,11 @@ namespace vuV
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public MxHm.CxHw itZH() => 
+        public MxHm.ItemType itZH() => 
             this.attachedModel;
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetAttachedModel(MxHm.CxHw a)
+        private void SetAttachedModel(MxHm.ItemType a)
         {
             this.attachedModel = a;
         }

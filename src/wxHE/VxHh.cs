@@ -178,7 +178,7 @@ namespace wxHE
 
 		public static bool fmIK(object first, object second)
 		{
-			return ((CxHw)first).cmlY((CxHw)second);
+			return ((ItemType)first).cmlY((ItemType)second);
 		}
 
 		/// <summary>
@@ -192,13 +192,13 @@ namespace wxHE
 			foreach (NameManager item in this.views)
 			{
 				NameManager copy = (NameManager)item.Copy(Vmsi());
-				IEnumerable<CxHw> variables = item.jmlw();
+				IEnumerable<ItemType> variables = item.jmlw();
 				copy.DmIA();
-				using (IEnumerator<CxHw> enumerator = variables.GetEnumerator())
+				using (IEnumerator<ItemType> enumerator = variables.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
-						CxHw variable = enumerator.Current;
+						ItemType variable = enumerator.Current;
 						copy.cmIX(resourceManager.aml1(variable.Name));
 					}
 				}
@@ -294,11 +294,11 @@ namespace wxHE
 				// The view is cleared and refilled in the source view's order. Variables that are
 				// not present here are skipped silently.
 				view.DmIA();
-				foreach (CxHw variable in sourceView.jmlw())
+				foreach (ItemType variable in sourceView.jmlw())
 				{
 					if (jmIH().omli(variable.Name))
 					{
-						CxHw ownVariable = jmIH().aml1(variable.Name);
+						ItemType ownVariable = jmIH().aml1(variable.Name);
 						if (ownVariable != null)
 						{
 							view.cmIX(ownVariable);

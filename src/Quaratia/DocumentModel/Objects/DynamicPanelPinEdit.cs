@@ -1,11 +1,12 @@
 using System.Collections.Generic;
+using MelsaVanLib.Edits;
 
 namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// 动态面板图钉编辑
     /// </summary>
-    public class DynamicPanelPinEdit : RepoEdit
+    public class DynamicPanelPinEdit : CommandEditBase
     {
         // 所在的动态面板
         private readonly DynamicPanel _panel;
@@ -70,7 +71,7 @@ namespace Quaratia.DocumentModel.Objects
             base.Commit();
         }
 
-        public override void Undo()
+        public override void RollBack()
         {
             // Every property is restored, including those the commit left unchanged, so undo
             // returns the panel exactly to how it was at construction.
@@ -80,25 +81,25 @@ namespace Quaratia.DocumentModel.Objects
             this._panel.HorizontalPinMargin = this._oldHPinDist;
             this._panel.VerticalPinMargin = this._oldVPinDist;
             this._panel.KeepPinnedInFront = this._oldKeepSelf;
-            base.Undo();
+            base.RollBack();
         }
 
-        public override IEnumerable<IEditable> GetEditedObjects(bool includeChildren = false)
+        public override IEnumerable<YJv.oJ2> GetObjectsToSelect(bool toSelectIfEmpty = false)
         {
-            // An edit that reports itself empty lists no edited objects, though its container is
-            // still reported below.
-            if (!this.IsEmpty())
+            // An edit that is not the current state lists no edited objects, though its container
+            // is still reported below.
+            if (!this.IsNotCurrentState)
             {
                 yield return this._panel;
             }
         }
 
         // 动态面板所在的容器对象
-        public override IEnumerable<IDocumentObject> EditedOuterObjects
+        public override IEnumerable<gzw.qzn> EditedOuterObjects
         {
             get
             {
-                yield return this._panel.GetContainer();
+                yield return this._panel.Vmsi();
             }   
         }           
     }

@@ -3,16 +3,17 @@ using System.Linq;
 
 using JetBrains.Annotations;
 
-using Quaratia.DocumentModel.Repeater;
-using Quaratia.DocumentModel.Undo;
-using Quaratia.Utils;
+using MelsaVanLib.Edits;
+using RepeaterDataEdits;
+using Pair = oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>;
+using State = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public class DynamicPanelStatesEdit : ObjectsEdit
+    public class DynamicPanelStatesEdit : CommandEditBase
     {
         private readonly string _initialName, _newName;
-        private readonly List<Pair<string, State>> _initialStates, _newStates;
+        private readonly List<Pair> _initialStates, _newStates;
         private readonly bool _shiftFiringEvents;
         private RepeaterDataEdit _repeaterDataEdit;
 
@@ -23,16 +24,16 @@ namespace Quaratia.DocumentModel.Objects
         /// Captures the panel's current name and states as the undo target. Each new state pairs a
         /// name with an existing State, or with null to ask for a new one.
         /// </summary>
-        public DynamicPanelStatesEdit([NotNull]DynamicPanel panel, string newName, IEnumerable<Pair<string, State>> newStates, bool shiftFiringEvents) : base(true)
+        public DynamicPanelStatesEdit([NotNull]DynamicPanel panel, string newName, IEnumerable<Pair> newStates, bool shiftFiringEvents) : base(true)
         {
             _shiftFiringEvents = shiftFiringEvents;
             _panel = panel;
             _initialName = panel.Name;
-            _initialStates = new List<Pair<string, State>>();
-            foreach(var state in panel.PanelStates) _initialStates.Add(new Pair<string, State>(state.Name, state));
+            _initialStates = new List<Pair>();
+            foreach(var state in panel.PanelStates) _initialStates.Add(new Pair(state.Name, state));
 
             _newName = newName;
-            _newStates = new List<Pair<string, State>>();
+            _newStates = new List<Pair>();
             foreach(var state in newStates) _newStates.Add(state);
         }
 
@@ -41,23 +42,23 @@ namespace Quaratia.DocumentModel.Objects
             var dp = (DynamicPanel)panel;
             var stateName = dp.GetNewStateName(null, null);
             // A null State entry asks ApplyNewValues to create the state named stateName.
-            var newStates = dp.PanelStates.Select(state => new Pair<string, State>(state.Name, state)).Concat(new[] { new Pair<string, State>(stateName, null) });
-            return new DynamicPanelStatesEdit((DynamicPanel)panel, ((Widget)panel).Name, newStates, false);
+            var newStates = dp.PanelStates.Select(state => new Pair(state.Name, state)).Concat(new[] { new Pair(stateName, null) });
+            return new DynamicPanelStatesEdit((DynamicPanel)panel, ((DynamicPanel)panel).Name, newStates, false);
         }
 
         /// <summary>
         /// All states passed in must belong to the first state's panel, and at least one must be
         /// given, or indexing the first one throws.
         /// </summary>
-        public static DynamicPanelStatesEdit GetDeletePanelState(params State[] statesToDelete)
+        public static DynamicPanelStatesEdit DeleteStates(params State[] statesToDelete)
         {
             var panel = statesToDelete[0].DynamicPanel;
             var panelStates = panel.PanelStates.Except(statesToDelete);
-            var newStates = panelStates.Select(s => new Pair<string, State>(s.Name, s));
+            var newStates = panelStates.Select(s => new Pair(s.Name, s));
             return new DynamicPanelStatesEdit(panel, panel.Name, newStates, false);
         }
 
-        public static ObjectsEdit DuplicateState(object statesToDuplicate, out int newStateIndex)
+        public static CommandEditBase DuplicateState(object statesToDuplicate, out int newStateIndex)
         {
             // Objects passed in are of type State
             var state = (State)statesToDuplicate;
@@ -78,24 +79,24 @@ namespace Quaratia.DocumentModel.Objects
             // The copy goes right after its source. For a source at index 2, the copy lands at
             // index 3 and the later states shift up by one.
             newStateIndex = index + 1;
-            newStates.Insert(newStateIndex, new Pair<string, State>(newStateName, duplicatedState));
+            newStates.Insert(newStateIndex, new Pair(newStateName, duplicatedState));
             var edit = new DynamicPanelStatesEdit(panel, panel.Name, newStates, false);
             if (repeaterEdited == null) return edit;
             // The repeater edit is grouped with the state edit so both are undone together.
-            var groupEdit = new GroupEdit(new ObjectsEdit[] { edit });
+            var groupEdit = new gcD.wce(new CommandEditBase[] { edit });
             groupEdit.Add(repeaterEdited);
             return groupEdit;
         }
 
-        public static ObjectsEdit GetPanelNameChange(object panelObject, object nameObject)
+        public static CommandEditBase GetPanelNameChange(object panelObject, object nameObject)
         {
             string newName = (string) nameObject;
             // Returns null when nothing changes, so no empty undo step is recorded.
-            if (((Widget)panelObject).Name == newName) return null;
+            if (((DynamicPanel)panelObject).Name == newName) return null;
             return new DynamicPanelStatesEdit((DynamicPanel)panelObject, newName, PanelFunctions.DynamicPanelStateInitData(panelObject), false);
         }
 
-        public static ObjectsEdit GetPanelStateNameChange([NotNull] object stateObject, [NotNull] object nameObject)
+        public static CommandEditBase GetPanelStateNameChange([NotNull] object stateObject, [NotNull] object nameObject)
         {
             var state = (State) stateObject;
             var newName = (string) nameObject;
@@ -105,12 +106,12 @@ namespace Quaratia.DocumentModel.Objects
             return new DynamicPanelStatesEdit(state.DynamicPanel, state.DynamicPanel.Name, StateDataForNameChangeEnumerator(state, newName), false);
         }
 
-        private static IEnumerable<Pair<string, State>> StateDataForNameChangeEnumerator(State state, string newName)
+        private static IEnumerable<Pair> StateDataForNameChangeEnumerator(State state, string newName)
         {
             foreach(var panelState in state.DynamicPanel.PanelStates)
             {
-                if(panelState == state) yield return new Pair<string, State>(newName, state);
-                else yield return new Pair<string, State>(panelState.Name, panelState);
+                if(panelState == state) yield return new Pair(newName, state);
+                else yield return new Pair(panelState.Name, panelState);
             }
         }
 
@@ -132,7 +133,7 @@ namespace Quaratia.DocumentModel.Objects
             // the State objects the panel created. Redo and RenamedStates then work against real
             // instances.
             _newStates.Clear();
-            foreach(var state in _panel.PanelStates) _newStates.Add(new Pair<string, State>(state.Name, state));
+            foreach(var state in _panel.PanelStates) _newStates.Add(new Pair(state.Name, state));
             _repeaterDataEdit?.Commit();
 
             InvalidateRepeaterDataEditModel();
@@ -143,13 +144,13 @@ namespace Quaratia.DocumentModel.Objects
         /// Restores the initial name and the State instances captured at construction, then rolls
         /// back any repeater data edit that commit applied.
         /// </summary>
-        public override void Undo()
+        public override void RollBack()
         {
             _panel.Name = _initialName;
             _panel.ApplyNewValues(_initialStates, out _, false);
-            _repeaterDataEdit?.Undo();
+            _repeaterDataEdit?.RollBack();
             InvalidateRepeaterDataEditModel();
-            base.Undo();
+            base.RollBack();
         }
 
         private void InvalidateRepeaterDataEditModel()
@@ -172,17 +173,17 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override IEnumerable<Widget> EditedWidgets(bool includeDeleted = false)
+        public override IEnumerable<YJv.oJ2> YCYr()
         {
             // When panels are locked, the panel is not reported as an edited widget.
             if(!ArePanelsLocked()) yield return _panel;
         }
 
-        public override IEnumerable<DocumentObject> EditedOuterObjects
+        public override IEnumerable<gzw.qzn> EditedOuterObjects
         {
             get
             {
-                yield return _panel.AsDocumentObject();
+                yield return _panel.Vmsi();
                 foreach(var state in RenamedStates()) yield return state;
             }
         }

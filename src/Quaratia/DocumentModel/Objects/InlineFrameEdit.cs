@@ -1,18 +1,12 @@
 using System.Collections.Generic;
-using Quaratia.Constants;
-using Quaratia.Platform.Controls;
-using Quaratia.Platform.Controls.DX;
-using Quaratia.Platform.Foundation;
-using Quaratia.Platform.Tools;
-using Quaratia.Utilities;
-using Quaratia.Models;
+using MelsaVanLib.Edits;
 
 namespace Quaratia.DocumentModel.Objects
 {
    /// <summary>
    /// Undoable edit of a frame's link target, border and scrollbar settings, applied as one step.
    /// </summary>
-   public class InlineFrameEdit : ConcreteEdit
+   public class InlineFrameEdit : CommandEditBase
    {
       public InlineFrame EditedObject { get { return mEdited; } }
 
@@ -51,22 +45,22 @@ namespace Quaratia.DocumentModel.Objects
          base.Commit();
       }
 
-      public override void Rollback()
+      public override void RollBack()
       {
          EditedObject.DefaultTarget = mOriginalLinkTarget;
          EditedObject.ShowBorder = mOriginalShowBorder;
          EditedObject.Scrollbars = mOriginalScrollbars;
 
-         base.Rollback();
+         base.RollBack();
       }
 
       /// <summary>
-      /// Yields nothing when the edit is empty and otherwise only the edited frame; the parent flag
+      /// Yields nothing when the edit is not the current state and otherwise only the edited frame; the flag
       /// is ignored.
       /// </summary>
-      public override IEnumerable<ProtoflowNodeModel> EditableObjects(bool Parent = false)
+      public override IEnumerable<YJv.oJ2> GetObjectsToSelect(bool toSelectIfEmpty = false)
       {
-         if (IsEmpty())
+         if (IsNotCurrentState)
          {
             yield break;
          }

@@ -1,21 +1,22 @@
 using System.Collections.Generic;
-using Rect = global::Geometry.Rect;
+using MelsaVanLib.Edits;
+using Rect = global::gxqi.Qxqy;
 
 namespace Quaratia.DocumentModel.Objects
 {
-  public class PreserveCornersEdit : Edit
+  public class PreserveCornersEdit : CommandEditBase
   {
     private readonly Rect previousRect;
     private readonly Rect desiredRect;
 
     private ImageBox ImageBox { get; }
-    public IShape EditObject => ImageBox;
+    public YJv.oJ2 EditObject => ImageBox;
 
     public PreserveCornersEdit(ImageBox imageBox, Rect desiredRect, Rect? previousRect = null) : base(true)
     {
       this.ImageBox = imageBox;
       // With no previous rectangle passed, the image's current value is captured at construction,
-      // so Revert restores that value.
+      // so RollBack restores that value.
       this.previousRect = previousRect ?? this.ImageBox.PreserveCornersRect;
       this.desiredRect = desiredRect;
     }
@@ -26,16 +27,16 @@ namespace Quaratia.DocumentModel.Objects
       base.Commit();
     }
 
-    public override void Revert()
+    public override void RollBack()
     {
       this.ImageBox.PreserveCornersRect = previousRect;
-      base.Revert();
+      base.RollBack();
     }
 
-    public override IEnumerable<IShape> GetEffectedOrCreatedObjects(bool createdOnly = false)
+    public override IEnumerable<YJv.oJ2> GetObjectsToSelect(bool toSelectIfEmpty = false)
     {
-      // An empty edit reports no affected objects.
-      if (!IsEmpty())
+      // An edit that is not the current state reports no affected objects.
+      if (!IsNotCurrentState)
         yield return EditObject;
     }
   }

@@ -2,13 +2,14 @@ namespace Quaratia.DocumentModel.Objects;
 
 using System.Collections.Generic ;
 
-using Quaratia.Utilities ;
+using MelsaVanLib.Edits ;
+using ImageData = BmV.ImageAsset ;
 
 /// <summary>
 /// One undoable change to the root's expand-button flag, icon flag and expand and collapse images,
 /// with the old values kept for undo.
 /// </summary>
-public class RootTreeNodeEdit : UndoableEdit
+public class RootTreeNodeEdit : CommandEditBase
 {
 #region Fields (9)
 
@@ -65,28 +66,28 @@ public class RootTreeNodeEdit : UndoableEdit
         base.Commit ();
     }
 
-    public override void UnCommit()
+    public override void RollBack()
     {
 	    TreeNodeObject.RootShowPlusMinus = mOldShowExpandButton;
 	    TreeNodeObject.RootShowIcon = mOldShowIcon;
 	    this.TreeNodeObject.RootNode.RootPlusImage = mOldCollapsedImage;
 	    this.TreeNodeObject.RootNode.RootMinusImage = mOldExpandedImage;
-        base.UnCommit ();
+        base.RollBack ();
     }
 
     /// <summary>
     /// To save space and not have so many edits, see if nothing happened
     /// </summary>
     /// <param name="node"></param>
-    /// <param name="showExpand"></param>
+    /// <param name="expanded"></param>
     /// <param name="showIcon"></param>
     /// <param name="expandedImage"></param>
     /// <param name="collapsedImage"></param>
-    public static UndoableEdit GetEdit ( object node , bool showExpand , bool showIcon , ImageData collapsedImage , ImageData expandedImage )
+    public static CommandEditBase GetEdit ( object node , bool expanded , bool showIcon , ImageData collapsedImage , ImageData expandedImage )
     {
 	    // The images are compared by reference, so an equal image held in a different object still
 	    // counts as a change.
-	    if ( showExpand == ( ( TreeNodeObject )node).RootShowPlusMinus  &&
+	    if ( expanded == ( ( TreeNodeObject )node).RootShowPlusMinus  &&
 		    collapsedImage == ( ( TreeNodeObject )node).RootNode.RootPlusImage &&
 		    expandedImage == ( ( TreeNodeObject )node).RootNode.RootMinusImage &&
 		    showIcon == ( ( TreeNodeObject )node).RootShowIcon )
@@ -95,10 +96,10 @@ public class RootTreeNodeEdit : UndoableEdit
 		    // step.
 		    return null ;
 	    }
-	    return new RootTreeNodeEdit ((TreeNodeObject)node, showExpand, showIcon, collapsedImage, expandedImage) ;
+	    return new RootTreeNodeEdit ((TreeNodeObject)node, expanded, showIcon, collapsedImage, expandedImage) ;
     }
 
-    public override IEnumerable<DiagramObject> AffectedTreeNodeObjects(bool pForce = false)
+    public override IEnumerable<YJv.oJ2> GetObjectsToSelect(bool toSelectIfEmpty = false)
     {
 	    yield return TreeNodeObject;
     }
