@@ -1,30 +1,30 @@
 using System;
 using System.Collections.Generic;
-using Quaratia.App.Core;
-using Quaratia.Platform;
+using MelsaVanLib.Edits;
+using Vector = Vxq4.vxqL;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public partial class ConnEdit : ConnectorEdit
+    public partial class ConnEdit : ObjectEditBase
     {
         public Vector StartPoint
         {
-            get { return ((ConnState)N1tf).fromPoint; }
+            get { return ((ConnState)OriginalState).fromPoint; }
         }
         public Vector EndPoint
         {
-            get { return ((ConnState)N1tf).toPoint; }
+            get { return ((ConnState)OriginalState).toPoint; }
         }
 
-        public partial class ConnState : AxObjectEditState<Connector>, IDocObjectMemento, X1tj.t1tT
+        public partial class ConnState : TargetState<Connector>
         {
             readonly ConnectorType connType;
             readonly List<ConnectorSegment> segments;
             internal readonly Vector fromPoint;
             internal readonly Vector toPoint;
             readonly Vector middlePoint;
-            readonly AxObject fromObj;
-            readonly AxObject toObj;
+            readonly RectangularObject fromObj;
+            readonly RectangularObject toObj;
             readonly Guid fromConnectorName, toConnectorName;
             readonly Vector startPivot, endPivot;
             readonly bool autoReflowInEditor;
@@ -51,34 +51,26 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // OIPr() runs before any field is restored; the type-changing constructor calls it
                 // in the same place, ahead of its first assignment.
-                p1tt.OIPr();
-                p1tt.ConnType = connType;
-                p1tt.Segments = segments;
-                p1tt.AutoReflowInEditor = autoReflowInEditor;
-                p1tt.StartPoint = fromPoint;
-                p1tt.EndPoint = toPoint;
-                p1tt.MiddlePoint = middlePoint;
-                p1tt.StartObj = fromObj;
-                p1tt.EndObj = toObj;
-                p1tt.StartConnectorName = fromConnectorName;
-                p1tt.EndConnectorName = toConnectorName;
-                p1tt.StartPivot = startPivot;
-                p1tt.EndPivot = endPivot;
-                if (p1tt.YylR())
+                Target.OIPr();
+                Target.ConnType = connType;
+                Target.Segments = segments;
+                Target.AutoReflowInEditor = autoReflowInEditor;
+                Target.StartPoint = fromPoint;
+                Target.EndPoint = toPoint;
+                Target.MiddlePoint = middlePoint;
+                Target.StartObj = fromObj;
+                Target.EndObj = toObj;
+                Target.StartConnectorName = fromConnectorName;
+                Target.EndConnectorName = toConnectorName;
+                Target.StartPivot = startPivot;
+                Target.EndPivot = endPivot;
+                if (Target.YylR())
                 {
-                    // Only when YylR() holds is the connector passed, with true, to Connector.JyaT
+                    // Only when YylR() holds is the connector passed, with true, to Connector.BatchInitializeSegments
                     // after the other fields are restored; the fields are assigned before the
                     // test.
-                    Connector.JyaT(eVaz.mVap.nVDP(p1tt), true);
+                    Connector.BatchInitializeSegments(Wgh.zgc.WTqS(Target), true);
                 }
-            }
-
-            public IDocObjectMemento QL5w()
-            {
-                // A new ConnState built from p1tt, so later edits to the connector do not change
-                // it.
-                var memento = new ConnState(p1tt);
-                return memento;
             }
         }
 
@@ -102,14 +94,14 @@ namespace Quaratia.DocumentModel.Objects
             connector.gyaH();
         }
 
-        public override bool CL6z()
+        public override bool BeforeCommit()
         {
-            // HykC() is called on Intersections before the base CL6z().
+            // HykC() is called on Intersections before the base BeforeCommit().
             connector.Intersections.HykC();
-            return base.CL6z();
+            return base.BeforeCommit();
         }
 
-        public override X1tj.t1tT WLkz(IDocObject obj)
+        public override OcY.acF GetState(pxsC.gxsT obj)
         {
             return new ConnState((Connector)obj);
         }
@@ -118,11 +110,11 @@ namespace Quaratia.DocumentModel.Objects
         /// With invalidateRenderCache false this yields nothing, so no object is reported for
         /// re-rendering.
         /// </summary>
-        public override IEnumerable<AxObject> ELC1(bool enumerateReflowed = false)
+        public override IEnumerable<YJv.oJ2> GetObjectsToSelect(bool enumerateReflowed = false)
         {
             if (invalidateRenderCache)
             {
-                yield return B1t0;
+                yield return TargetObject;
             }
         }
 
@@ -130,8 +122,8 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Widens the target's bounds by 10 on each side, so connectors that only come close to
             // the object are matched as well as ones that overlap it.
-            var paddedRect = Inflate(((AxObject)b).BoundingRect, 10);
-            return a.v5nD(p => p.BoundingRect.gA5P(paddedRect));
+            var paddedRect = Inflate(((YJv.oJ2)b).BoundingRect, 10);
+            return Wgh.zgc.bTuF(a, p => p.BoundingRect.gA5P(paddedRect));
         }
 
         static global::Geometry.Rect Inflate(global::Geometry.Rect rect, double n)

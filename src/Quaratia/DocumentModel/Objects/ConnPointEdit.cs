@@ -25,11 +25,6 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public override OcY.acF GetState(YJv.oJ2 diagramObject) => new ConnPointState(diagramObject);
 
-        /// <summary>
-        /// Rebuilds the segments of the saved connectors, so they follow the moved points.
-        /// </summary>
-        public void MakeConsistent() => ovy9();
-
         public class ConnPointState : ObjectState
         {
             readonly Dictionary<Guid, ConnectorPoint> ConnectorPoints;
