@@ -245,7 +245,7 @@ namespace BxQA {
                             _script.Append(wxDc.FxDB.bJku(442056));
                             break;
                         case Quaratia.Platform.Drawing.PathDataType.Ellipse:
-                            var oval = enumerator.Current as rxAc.PathData.axjj;
+                            var oval = enumerator.Current as rxAc.PathData.EllipseData;
                             _script.Append(wxDc.FxDB.bJku(441548));
                             // This uses the same centre and radius arithmetic as the ellipse fill,
                             // but it is written inline among the path commands.
@@ -255,7 +255,7 @@ namespace BxQA {
                             _script.Append(wxDc.FxDB.bJku(441604));
                             break;
                         case Quaratia.Platform.Drawing.PathDataType.Line:
-                            var line = enumerator.Current as rxAc.PathData.fxjL;
+                            var line = enumerator.Current as rxAc.PathData.LineData;
                             // Only the first segment writes its start point. Later lines continue
                             // from the previous end point.
                             if (isFirst)

@@ -543,7 +543,7 @@ namespace vxQD
 
 					case PathDataType.Line:
 					{
-						var elLine = (rxAc.PathData.fxjL)el;
+						var elLine = (rxAc.PathData.LineData)el;
 
 						if (!newPath)
 						{
@@ -563,7 +563,7 @@ namespace vxQD
 
 					case PathDataType.Bezier:
 					{
-						vxqL[] bcp = ((rxAc.PathData.BxjZ)el).ControlPoints;
+						vxqL[] bcp = ((rxAc.PathData.BezierData)el).ControlPoints;
 
 						if (!newPath)
 						{
@@ -577,7 +577,7 @@ namespace vxQD
 
 					case PathDataType.TrueArc:
 					{
-						var trArcEl = (rxAc.PathData.KxjT)el;
+						var trArcEl = (rxAc.PathData.TrueArcData)el;
 
 						if (!newPath)
 						{
@@ -603,7 +603,7 @@ namespace vxQD
 
 					case PathDataType.PolyBezier:
 					{
-						vxqL[] pcp = ((rxAc.PathData.BxjZ)el).ControlPoints;
+						vxqL[] pcp = ((rxAc.PathData.BezierData)el).ControlPoints;
 
 						if (!newPath)
 						{

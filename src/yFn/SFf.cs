@@ -34,6 +34,13 @@ namespace yFn
         /// </summary>
         public bool? q0if;
 
+        /// <summary>
+        /// A trace for the "referred page has no diagram" errors: set to the time and tick count
+        /// when the diagram is released (build A's gyUo.ByAY). The twin's starting text and the
+        /// separator are hidden strings with no build C id here, so they are left out.
+        /// </summary>
+        public string A0iZ;
+
         protected SFf(Guid id, Guid packageId) : base(id, packageId)
         {
             diagram = CreateDiagram();
@@ -634,6 +641,7 @@ namespace yFn
             if (Diagram != null)
             {
                 Diagram.Dispose();
+                A0iZ = DateTime.Now.ToString() + Environment.TickCount.ToString();
                 diagram = null;
             }
             base.Dispose();

@@ -123,14 +123,14 @@ namespace Quaratia.DocumentModel.Objects
             // Widens the target's bounds by 10 on each side, so connectors that only come close to
             // the object are matched as well as ones that overlap it.
             var paddedRect = Inflate(((YJv.oJ2)b).BoundingRect, 10);
-            return Wgh.zgc.bTuF(a, p => p.BoundingRect.gA5P(paddedRect));
+            return Wgh.zgc.bTuF(a, p => p.BoundingRect.RWMn(paddedRect));
         }
 
-        static global::Geometry.Rect Inflate(global::Geometry.Rect rect, double n)
+        static gxqi.Qxqy Inflate(gxqi.Qxqy rect, double n)
         {
             // Example: (5, 5, 20, 10) inflated by 10 becomes (-5, -5, 40, 30), since width and
             // height grow by twice the padding.
-            return new global::Geometry.Rect(rect.X - n, rect.Y - n, rect.Width + 2 * n, rect.Height + 2 * n);
+            return new gxqi.Qxqy(rect.X - n, rect.Y - n, rect.Width + 2 * n, rect.Height + 2 * n);
         }
     }
 }

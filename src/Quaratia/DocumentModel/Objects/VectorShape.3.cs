@@ -139,27 +139,27 @@ namespace Quaratia.DocumentModel.Objects
             {
                 using (eAZd.PAZt.iAZm(graphics, Location, opacity, double.NaN))
                 {
-                    UypO(strokeScale);
+                    MultipleControlPoints(strokeScale);
                     Mypd(renderScale, strokeScale, -1, 0);
                     Dast.Effects.Shadow rotatedShadow = OuterShadow.Rotate(C1xA);
 
                     // Entries matching keu, kev and kew are pruned before painting. vMyM and YMys
                     // are optional and are skipped when null.
-                    qyzp.cMyO.RemoveAll(keu);
-                    if (qyzp.vMyM != null)
-                        qyzp.vMyM.RemoveAll(kev);
-                    if (qyzp.YMys != null)
-                        qyzp.YMys.RemoveAll(kew);
+                    vectorData.cMyO.RemoveAll(keu);
+                    if (vectorData.vMyM != null)
+                        vectorData.vMyM.RemoveAll(kev);
+                    if (vectorData.YMys != null)
+                        vectorData.YMys.RemoveAll(kew);
 
                     // The vector branch draws relative to Location, which iAZm applies, so the
                     // rotation centre is taken relative to Location too.
                     using (TextRectObject.LyJ5(graphics, sizingRect.Center - sizingRect.Location, sizingRect.Rotation))
                     using (eAZd.PAZt.bAZv(graphics, rotatedShadow, new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, Size) + shadowMargin))
                     {
-                        qyzp.bMIR(clip, O1xM, image, true);
+                        vectorData.bMIR(clip, O1xM, image, true);
                         if (X1xL != null)
-                            qyzp.iMyi = X1xL;
-                        qyzp.uMIP(graphics, context.rycA());
+                            vectorData.iMyi = X1xL;
+                        vectorData.uMIP(graphics, context.rycA());
                     }
                 }
             }
