@@ -121,6 +121,15 @@ namespace G0o
         }
 
         /// <summary>
+        /// Sorts by one column; Tshr leaves the column's flag inverted, so repeated calls
+        /// alternate the order.
+        /// </summary>
+        public void Sort(int column)
+        {
+            Tshr(column, Wgh.zgc.uT4I(Columns, column).Descending);
+        }
+
+        /// <summary>
         /// Sorts by one column. The column's stored flag becomes the opposite of descending, so the
         /// next call with that flag flips the order; every other column is cleared first.
         /// </summary>

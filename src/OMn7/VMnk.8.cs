@@ -137,10 +137,10 @@ namespace OMn7
       // are indexed the same way as the ones that go through a setter.
       this.TriggerMouseIxCommand = this.aMex(lLQ0.ELQe.ULf1(542636), new CheckCommands.CheckCommand(false));
       this.FMuS(this.aMex(lLQ0.ELQe.ULf1(542682), new CheckCommands.CheckCommand(false)));
-      this.TriggerIxStyleEdit = this.aMex(lLQ0.ELQe.ULf1(542728), new OMvo.SMvh());
+      this.TriggerIxStyleEdit = this.aMex(lLQ0.ELQe.ULf1(542728), new StyleEditCommands.StyleEditCommand());
       this.tMuk(this.aMex(lLQ0.ELQe.ULf1(84988), new CheckCommands.CheckCommand(true)));
       this.qMuC(this.aMex(lLQ0.ELQe.ULf1(85008), new CheckCommands.CheckCommand(true)));
-      this.aMvl = this.aMex(lLQ0.ELQe.ULf1(12198), new CheckCommands.CheckCommand(true));
+      this.ERROR = this.aMex(lLQ0.ELQe.ULf1(12198), new CheckCommands.CheckCommand(true));
       this.aMu4(this.aMex(lLQ0.ELQe.ULf1(336366), new CheckCommands.CheckCommand(false)));
       this.nMu2(this.aMex(lLQ0.ELQe.ULf1(336478), new CheckCommands.CheckCommand(false)));
       this.cMKx(this.aMex(lLQ0.ELQe.ULf1(338454)));

@@ -219,5 +219,26 @@ namespace YJv
             }
             return layer.h0yX();
         }
+
+        private bool unplacedOverride;
+
+        /// <summary>
+        /// Lets panel states list an object whatever its placement; while set, Placed reports
+        /// false. Layers pass the flag on to their members. A change drops the caches at once,
+        /// since Placed reads it (twin: readable ObjectBase.UnplacedOverride).
+        /// </summary>
+        public virtual bool UnplacedOverride
+        {
+            get { return unplacedOverride; }
+            set
+            {
+                if (unplacedOverride == value)
+                {
+                    return;
+                }
+                unplacedOverride = value;
+                u0hF(false, false);
+            }
+        }
     }
 }

@@ -326,6 +326,7 @@ namespace YJv
         public double CornerRadius
         {
             get { return r00O().CornerRadius; }
+            set { r00O().SetProp(PName.CORNER_RADIUS, value); }
         }
 
         public Quaratia.Platform.AxStringAlignment VerticalAlignment

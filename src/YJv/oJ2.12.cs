@@ -49,12 +49,6 @@ namespace YJv
         }
 
         /// <summary>
-        /// Counts an unplaced object as shown (panel states list it as placed); layers pass the
-        /// flag on to their members.
-        /// </summary>
-        public virtual bool UnplacedOverride { get; set; }
-
-        /// <summary>
         /// Makes Rotation report the given value until the returned scope is disposed (through
         /// a0sx and the scope WEw).
         /// </summary>

@@ -232,7 +232,9 @@ namespace YJv
         /// </summary>
         public bool Placed
         {
-            get { return BoolOverrideExtensions.True(StyleValue<BoolOverride>(PName.PLACED)); }
+            // True only when the style places the object and no unplaced override is set (twin:
+            // readable ObjectBase.Placed).
+            get { return BoolOverrideExtensions.True(StyleValue<BoolOverride>(PName.PLACED)) && !UnplacedOverride; }
         }
 
         public virtual string ActualTypeName

@@ -266,6 +266,42 @@ namespace gM2
             return UyqM;
         }
 
+        /// <summary>
+        /// The context menu for an object: cells of a menu get GetTableCellContextMenu, other
+        /// table cells the table menu, tree nodes GetNodeContextMenu; any other type, including
+        /// null, gets null.
+        /// </summary>
+        public static yxTX.GxTp kyB6(object item)
+        {
+            var cell = item as TableCell;
+            if (cell != null)
+                return cell.IsMenuItem ? GetTableCellContextMenu(cell) : GetTableMenu(cell);
+            if (item is TreeNodeObject)
+                return GetNodeContextMenu(item);
+            return null;
+        }
+
+        private static yxTX.GxTp GetTableMenu(TableCell cell)
+        {
+            Table table = cell.ContainingTable;
+            yyJD(cell);
+            foreach (var item in Wgh.zgc.ATuf<jxTc.fxTB>(tyuf.UWoc().Select<mxTP.VxTl, jxTc.fxTB>(vd.fks.fqi)))
+                item.eWdI(EditorFlag);
+
+            // A table's last remaining row or column cannot be removed, so those two commands are
+            // disabled when only one is left.
+            if (EditorFlag)
+            {
+                lyu2.eWdI(table.Rows != 1);
+                Jyud.eWdI(table.Columns != 1);
+            }
+            int row, column;
+            table.GetRowColumnIndex(cell, out row, out column);
+            Wyu6 = row;
+            XyuY = column;
+            return tyuf;
+        }
+
         private static void InsertSiblingBeforeExecute(object sender, object e)
         {
             hGr.jGI.ptAG(Editor, Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertSiblingBefore);

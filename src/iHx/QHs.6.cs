@@ -380,5 +380,24 @@ namespace iHx
             if (Editor.Selection.Count > 1)
                 Editor.AlignObjects(Quaratia.Platform.Alignment.Middle, Quaratia.Platform.Alignment.None);
         }
+
+        /// <summary>
+        /// The shared tests on selected objects for the Hidden command: its caption (cok) and its
+        /// toggle (cor, in QHs.7) both ask whether an object is hidden.
+        /// </summary>
+        private sealed class ck
+        {
+            public static readonly ck cnw = new ck();
+
+            internal bool cok(YJv.oJ2 item)
+            {
+                return !item.Visible;
+            }
+
+            internal bool cor(YJv.oJ2 item)
+            {
+                return !item.Visible;
+            }
+        }
     }
 }

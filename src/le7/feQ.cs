@@ -428,6 +428,27 @@ namespace le7
             d3M.d3i.iTIP();
         }
 
+        // Check out the given packages as a team operation under the progress window; true when
+        // the checkout succeeded. RunTeamOperation does the work (its CheckOut case).
+        public static bool yyIU(object a, IEnumerable<System.Guid> b)
+        {
+            N8U.TeamOperation operation = new N8U.TeamOperation();
+            operation.OperationType = Quaratia.Client.Operations.TeamOperationTypes.CheckOut;
+            operation.SetCheckProviderMode(N8U.TeamOperation.CheckProviderMode.LeaveToUser);
+            operation.Client = (Ppf.opO)a;
+            operation.File = ((Ppf.opO)a).PCAU();
+            operation.TargetIds = b;
+            operation.AddWorkHandler(new EventHandler(RunTeamOperation));
+
+            eZu.PasswordLinkWindow progress = new eZu.PasswordLinkWindow(null, false);
+            progress.Uhje(false);
+            progress.Chjp(operation);
+            progress.AhjS(false);
+            progress.Jhjj(true);
+            progress.ShowDialog();
+            return operation.Success;
+        }
+
         // Check out the given packages.
         public static bool byI6(object a, IEnumerable<System.Guid> b, bool c)
         {

@@ -27,6 +27,12 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public virtual bool UnplacedOverride { get; set; }
 
+        /// <summary>The text padding of the current style chain.</summary>
+        public double PaddingLeft => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_LEFT]).Value;
+        public double PaddingTop => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_TOP]).Value;
+        public double PaddingRight => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_RIGHT]).Value;
+        public double PaddingBottom => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_BOTTOM]).Value;
+
         /// <summary>
         /// Sets the rotation on the current style; kinds without rotation support ignore the call
         /// and invalidate nothing. dR is not used.

@@ -5,26 +5,28 @@ using Quaratia.WidgetUtil;
 using PowerCollections;
 using X18PMLNamespace;
 using Quaratia.Metadata;
+using MelsaVanLib.Edits;
+using ImageReference = BmV.ImageAsset;
 
 namespace Quaratia.DocumentModel.Objects
 {
-  public class MasterOverridesEdit : Edit
+  public class MasterOverridesEdit : CommandEditBase
   {
-    private readonly string _name;
+    private readonly iygO.AygU _name;
     private readonly MasterOverrides _old, _new;
     private readonly ReferenceDiagramObject _diagramObject;
 
     private ReferenceDiagramObject Rdo => _diagramObject;
 
-    public DocumentModelObject EditObject => Rdo;
+    public YJv.oJ2 EditObject => Rdo;
 
-    public MasterOverridesEdit(ReferenceDiagramObject rdo, string name, MasterOverrides newOverrides = null)
+    public MasterOverridesEdit(ReferenceDiagramObject rdo, iygO.AygU name, MasterOverrides newOverrides = null)
     : base(true)
     {
       _diagramObject = rdo;
       _name = name;
       // The prior value is captured at construction, so the edit must be created before
-      // MasterOverrides is changed; Rollback restores this snapshot.
+      // MasterOverrides is changed; RollBack restores this snapshot.
       _old = rdo.GetMasterOverrides(_name);
       _new = newOverrides;
     }
@@ -38,16 +40,16 @@ namespace Quaratia.DocumentModel.Objects
       base.Commit();
     }
 
-    public override void Rollback()
+    public override void RollBack()
     {
       if(_old != null) Rdo.ObjectOverrides[_name] = _old;
       else if(_new != null) Rdo.ObjectOverrides.Remove(_name);
-      base.Rollback();
+      base.RollBack();
     }
 
-    public override IEnumerable<DocumentModelObject> EditObjects(bool isValue = false)
+    public override IEnumerable<YJv.oJ2> GetObjectsToSelect(bool isValue = false)
     {
-      if(!IsInvalid()) yield return EditObject;
+      if(!IsNotCurrentState) yield return EditObject;
     }
   }
   

@@ -25,12 +25,6 @@ namespace Quaratia.DocumentModel.Objects
         internal LegacyRichTextPanel legacyPanel;
 
         #region Initialization and Cleanup
-        protected RichTextObject(Quaratia.Platform.ObjectPersistanceContext.IObjectPersistanceContext doc, string diagramObjectName = null, bool isGenerated = false)
-            : base(doc, diagramObjectName, isGenerated)
-        {
-            RichTextPanel = new RichTextPanel(this, null);
-        }
-
         protected RichTextObject(gzw.qzn doc, Guid objectType)
             : base(doc, objectType)
         {
@@ -169,7 +163,7 @@ namespace Quaratia.DocumentModel.Objects
                 // Auto-fit only applies in the normal interaction state and when text layout does
                 // not suppress it; in any other state the getter returns false even if the flag is
                 // set.
-                if (this._autoFitWidth && InteractionStates.Normal(GetInteractionState()))
+                if (this._autoFitWidth && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(styleState.Value))
                 {
                     return !TextLayout.IsAutoFitSuppressed();
                 }

@@ -17,12 +17,6 @@ namespace Quaratia.DocumentModel.Objects
     private bool _updating;
     private global::Geometry.Rect _computedRect;
 
-    protected TextRectObject(cOam.GOad doc, string name = null) : base(doc, name, false)
-    {
-      _richTextPanel = new SVST.kVS9<RichTextPanel>(null, true);
-      ResizeRect = global::Geometry.Rect.NaN;
-    }
-
     protected TextRectObject(gzw.qzn doc, Guid id) : base(doc, id)
     {
       _richTextPanel = new SVST.kVS9<RichTextPanel>(null, true);
@@ -123,9 +117,9 @@ namespace Quaratia.DocumentModel.Objects
     {
       get
       {
-        // Auto-fit height applies only when the flag is set, VIJ1 reports Normal and iIpT.ryra is
+        // Auto-fit height applies only when the flag is set, the style state is Normal and iIpT.ryra is
         // false. The stored flag can therefore be true while this returns false.
-        if (_autoFitHeight && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(VIJ1()))
+        if (_autoFitHeight && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(styleState.Value))
         {
           return !iIpT.ryra();
         }
@@ -215,7 +209,7 @@ namespace Quaratia.DocumentModel.Objects
 
     public override void UpdateRect(bool remeasureLines = true)
     {
-      // A reentry guard stops recursion, because resizing through xI6J and rIPI can raise property
+      // A reentry guard stops recursion, because resizing through xI6J and u0hF can raise property
       // changes that call back into this method. _updating is set for the scope below and reset
       // when it is disposed.
       if (_updating)
@@ -283,7 +277,7 @@ namespace Quaratia.DocumentModel.Objects
       // This runs even when remeasureLines is false, so the panel width and vertical offset always
       // follow the current rect.
       ApplyRichTextPanelSizing();
-      rIPI(false, true);
+      u0hF(false, true);
     }
 
     internal void ApplyRichTextPanelSizing()

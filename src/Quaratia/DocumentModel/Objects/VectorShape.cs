@@ -14,13 +14,13 @@ namespace Quaratia.DocumentModel.Objects
         private readonly yMIZ.JMIX vectorData;
         public bool IsHorizontalLine;
         public bool IsVerticalLine;
-        private NA5v.GA5f cachedInternalSizingRect;
+        private nxqb.IPointQuad cachedInternalSizingRect;
         private List<List<zAia.PathAdjuster>> vectorPoints;
         private double pointsLeft;
         private double pointsRight;
         private double pointsTop;
         private double pointsBottom;
-        private readonly Y1pD.T1p7.RememberedStyle rememberedStyle;
+        private readonly DvI.Yv1.RememberedStyle rememberedStyle;
         public static readonly MV8j.aV89<zAia.PathAdjuster, int> PointIndex;
         private readonly pIyO.SimpleWeakEvent pointsEditedHandlers;
         private global::Geometry.Size2D lastSize;
@@ -76,7 +76,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private NA5v.GA5f _CachedInternalSizingRect { get => cachedInternalSizingRect; set => cachedInternalSizingRect = value; }
+        private nxqb.IPointQuad _CachedInternalSizingRect { get => cachedInternalSizingRect; set => cachedInternalSizingRect = value; }
 
         public override Capabilities Capabilities {
             get {
@@ -155,7 +155,7 @@ namespace Quaratia.DocumentModel.Objects
             return l1.TrueForAll(p => p.IsUniformBorder);
         }
 
-        private List<List<zAia.PathAdjuster>> GenerateVectorPoints(NA5v.GA5f sizingRect = null, double increaseBorderSizeTemporaryBy = 0.0)
+        private List<List<zAia.PathAdjuster>> GenerateVectorPoints(nxqb.IPointQuad sizingRect = null, double increaseBorderSizeTemporaryBy = 0.0)
         {
             var rect = sizingRect ?? SizingRect;
             // The corner radius is capped at the smaller side of the rect, so corners never exceed
@@ -183,22 +183,22 @@ namespace Quaratia.DocumentModel.Objects
             {
                 wypY(Shape, true, false, true);
             }
-            Y1pD.T1p7.T1pP(r00O(), rememberedStyle);
+            DvI.Yv1.Iv1s(r00O(), rememberedStyle);
             base.PropChangedInternal(properties, add_to_history);
         }
 
-        private Y1pD.T1p7.RememberedStyle RememberedStyleForVectorType(Shape type)
+        private DvI.Yv1.RememberedStyle RememberedStyleForVectorType(Shape type)
         {
             switch (type)
             {
                 case Shape.Rectangle:
-                    return Y1pD.T1p7.RememberedStyle.Rect;
+                    return DvI.Yv1.RememberedStyle.Rect;
                 case Shape.Paragraph:
-                    return Y1pD.T1p7.RememberedStyle.Text;
+                    return DvI.Yv1.RememberedStyle.Text;
                 case Shape.Vector:
-                    return Y1pD.T1p7.RememberedStyle.Vector;
+                    return DvI.Yv1.RememberedStyle.Vector;
                 default:
-                    return Y1pD.T1p7.RememberedStyle.Misc;
+                    return DvI.Yv1.RememberedStyle.Misc;
             }
         }
         #endregion
@@ -269,7 +269,7 @@ namespace Quaratia.DocumentModel.Objects
         internal global::Geometry.Rect CalculateRectAndPercentagePoints(List<List<zAia.PathAdjuster>> corners, bool suppressUpdates,
             out List<List<zAia.PathAdjuster>> points)
         {
-            NA5v.GA5f r = SizingRect;
+            nxqb.IPointQuad r = SizingRect;
             // A near-zero rotation takes the simpler axis-aligned path; the rotated path below
             // would give the same result with extra matrix work.
             if (global::Utilities.Numerics.NumericExtensions.IsZero(r.Rotation, 1e-05)) return CalculateUnrotatedRectAndPercentagePoints(corners, suppressUpdates, out points);
@@ -280,10 +280,10 @@ namespace Quaratia.DocumentModel.Objects
 
             //remove the rotation from the set of points and take the rect containing them
             var unrotatedPolyLines = QMVN.oMVg.vMIO(corners
-                .Select(ring => ring.Select(p => p.Transform(aroundCenterInverseMatrix)).ToList())
+                .Select(ring => ring.Select(p => p.Transform(v => aroundCenterInverseMatrix * v)).ToList())
                 .ToList());
             var containingRect = eAZd.PAZt.BAZD(
-                eVaz.mVap.mVkR<List<CAed.aAet>, global::Geometry.Rect>(unrotatedPolyLines, poly => poly.Select(segment => segment.Bounds), false),
+                eVaz.mVap.mVkR<List<CAed.aAet>, global::Geometry.Rect>(unrotatedPolyLines, poly => poly.Select(segment => segment.IFNm()), false),
                 false);
 
             //rotate the corners of the containing rect back around the center by the 
@@ -372,7 +372,7 @@ namespace Quaratia.DocumentModel.Objects
             else
             {
                 boundsRect = eAZd.PAZt.BAZD(
-                    eVaz.mVap.mVkR<List<CAed.aAet>, global::Geometry.Rect>(polyLines, poly => poly.Select(segment => segment.Bounds), false),
+                    eVaz.mVap.mVkR<List<CAed.aAet>, global::Geometry.Rect>(polyLines, poly => poly.Select(segment => segment.IFNm()), false),
                     false);
                 pointsRect = boundsRect.WA5K(false);
             }
@@ -424,7 +424,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 var bounds = eAZd.PAZt.BAZD(vectorPoints
                     .Select(ring => QMVN.oMVg.LMIA(ring))
-                    .Select(poly => eAZd.PAZt.BAZD(poly.Select(segment => segment.Bounds), false)), false);
+                    .Select(poly => eAZd.PAZt.BAZD(poly.Select(segment => segment.IFNm()), false)), false);
                 pointsLeft = bounds.Left;
                 pointsRight = bounds.Right;
                 pointsTop = bounds.Top;

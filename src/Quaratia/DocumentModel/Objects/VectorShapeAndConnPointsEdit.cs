@@ -1,40 +1,36 @@
-using Quaratia.Core;
-using Quaratia.DocumentModel.Extensions;
-using Quaratia.Platform;
-using System;
 using System.Collections.Generic;
-using Core.ObjectEditing;
-using ModelObject = global::eI6b.FI6j;
+using MelsaVanLib.Edits;
+using YJv;
 
 namespace Quaratia.DocumentModel.Objects;
 
 public class VectorShapeAndConnPointsEdit : VectorShapeEdit
 {
-    public VectorShapeAndConnPointsEdit(IEnumerable<ModelObject?> a) : base(a)
+    public VectorShapeAndConnPointsEdit(oJ2 a) : base(a)
     {
     }
 
-    public override UnitOfWork? WLkz(ModelObject? a)
+    public override OcY.acF GetState(oJ2 a)
     {
-        return (new VectorShapeAndConnPointsState((VectorShape)(object)a));
+        return (new VectorShapeAndConnPointsState((VectorShape)a));
     }
 
-    public static IMqliteUnitOfWork? QypU(object a)
+    public static CommandEditBase DoRezeroEdit(VectorShape a)
     {
         // A rotation within 1E-05 counts as none, so no edit is recorded and null is returned.
-        if (global::Utilities.Numerics.NumericExtensions.IsZero(((ModelObject)(object)a).Rotation, 1E-05))
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(a.Rotation, 1E-05))
         {
             return null;
         }
 
-        VectorShapeAndConnPointsEdit edit = new VectorShapeAndConnPointsEdit((IEnumerable<ModelObject>)(object)a);
-        // oyzX runs inside the a1oB scope; Jyp9 runs only after that scope is disposed.
-        using (YVS5.dVSP _ = edit.a1oB((ModelObject)(object)a, true))
+        VectorShapeAndConnPointsEdit edit = new VectorShapeAndConnPointsEdit(a);
+        // oyzX runs inside the cvyZ scope; Jyp9 runs only after that scope is disposed.
+        using (RUk.lUN _ = edit.cvyZ(a, true))
         {
-            ((VectorShape)a).oyzX();
+            a.oyzX();
         }
 
-        ((VectorShape)a).Jyp9();
+        a.Jyp9();
         return edit;
     }
 
@@ -46,7 +42,7 @@ public class VectorShapeAndConnPointsEdit : VectorShapeEdit
             : base(a)
         {
             // Connector points are snapshotted by Guid because resetting rotation can move them.
-            this.connectorPoints = eVaz.mVap.AVRP<System.Guid, ConnectorPoint>(a.ConnectorPoints, false);
+            this.connectorPoints = Wgh.zgc.HT4V(a.ConnectorPoints, false);
         }
 
         public override void Apply()
@@ -54,7 +50,7 @@ public class VectorShapeAndConnPointsEdit : VectorShapeEdit
             // The base restores geometry first, so the connector points are put back onto the
             // restored outline.
             base.Apply();
-            p1tt.CI6m(connectorPoints);
+            Target.SetConnectorPoints(connectorPoints);
         }
     }
 }

@@ -1,130 +1,113 @@
 using Quaratia.Platform;
 using System.Collections.Generic;
-using System.Linq;
-using Core.ObjectEditing;
-using ModelObject = global::eI6b.FI6j;
+using MelsaVanLib.Edits;
+using YJv;
+using Loop = System.Collections.Generic.List<CxA6.lxAZ>;
 
 namespace Quaratia.DocumentModel.Objects;
 
-public class VectorShapeEdit : UnitOfWorkManyItemsUpdate
+public class VectorShapeEdit : Lhv.Hh2
 {
-    public VectorShapeEdit(IEnumerable<ModelObject?> a)
+    public VectorShapeEdit(IEnumerable<oJ2> a)
         : base(a, false)
     {
     }
 
-    public override UnitOfWork? WLkz(ModelObject? a)
+    public VectorShapeEdit(oJ2 a)
+        : this(new[] { a })
     {
-        return (new VectorShapeState((VectorShape)(object)a));
     }
 
-    public static IMqliteUnitOfWork? hypV(object a, Shape b, bool c = false)
+    public override OcY.acF GetState(oJ2 a)
     {
-        IEnumerable<VectorShape> single = eVaz.mVap.yVDZ<VectorShape>((VectorShape)a);
-        return mypI(single, b, c);
+        return (new VectorShapeState((VectorShape)a));
     }
 
-    public static IMqliteUnitOfWork? mypI(IEnumerable<VectorShape> a, Shape b, bool c = false)
+    public static VectorShapeEdit DoShapeChange(VectorShape a, Shape b, bool shouldScaleAndRotate = false)
     {
-        a = eVaz.mVap.lVD1<VectorShape>(a);
-        VectorShapeEdit edit = new VectorShapeEdit((IEnumerable<ModelObject>)a);
-        foreach (VectorShape vectorShapeItem in a)
+        return DoShapeChange(Wgh.zgc.WTqS(a), b, shouldScaleAndRotate);
+    }
+
+    public static VectorShapeEdit DoShapeChange(IEnumerable<VectorShape> a, Shape b, bool shouldScaleAndRotate = false)
+    {
+        List<VectorShape> shapes = Wgh.zgc.ITqD(a);
+        VectorShapeEdit edit = new VectorShapeEdit(shapes);
+        foreach (VectorShape vectorShapeItem in shapes)
         {
             // The state was built by the constructor above, so it holds the loops captured before
             // zyzu changes the shape.
-            VectorShapeState vectorShapeState = (VectorShapeState)edit.Y1tD[vectorShapeItem];
+            VectorShapeState vectorShapeState = (VectorShapeState)edit.oldStates[vectorShapeItem];
 
             // Each shape gets the loops it had before the edit, not ones shared across the
             // selection.
-            List<List<zAia.PathAdjuster>> list = vectorShapeState.originalLoops;
+            List<Loop> list = vectorShapeState.originalLoops;
             vectorShapeItem.zyzu(b, list);
         }
         return edit;
     }
 
-    public static IMqliteUnitOfWork? Typy(object a, bool b)
+    public static VectorShapeEdit DoFlipEdit(VectorShape a, bool isHorizontal)
     {
-        LVaf.gVah<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> flip = new LVaf.gVah<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(CA2X.YA2W.wApm);
-        // b picks the second flip transform; false keeps the first.
-        if (b)
+        // A vertical flip mirrors y within the unit square; a horizontal one mirrors x.
+        YgM.igb<Vxq4.vxqL, Vxq4.vxqL> flip = p => new Vxq4.vxqL(p.X, 1.0 - p.Y);
+        if (isHorizontal)
         {
-            flip = new LVaf.gVah<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(CA2X.YA2W.QAph);
+            flip = p => new Vxq4.vxqL(1.0 - p.X, p.Y);
         }
         // Created before any path change so each state captures the unflipped outline and text.
-        IMqliteUnitOfWork result = new VectorShapeEdit((IEnumerable<ModelObject>)(object)a);
-        LVaf.gVah<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>> flipLoop = new LVaf.gVah<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(
-            loop => eVaz.mVap.lVD1<zAia.PathAdjuster>(eVaz.mVap.Select<zAia.PathAdjuster, zAia.PathAdjuster>(loop, new LVaf.gVah<zAia.PathAdjuster, zAia.PathAdjuster>(x => x.Transform(flip)))));
-        List<List<zAia.PathAdjuster>> list = eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(eVaz.mVap.Select<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(((VectorShape)a).UypO(0.0), flipLoop));
+        VectorShapeEdit result = new VectorShapeEdit(a);
+        List<Loop> list = Wgh.zgc.ITqD(Wgh.zgc.Select(a.MultipleControlPoints(0.0), loop => Wgh.zgc.ITqD(Wgh.zgc.Select(loop, x => x.PmDp(flip)))));
         // Only loops in which every pair has a higher segment are written back; the rest are
         // dropped.
-        LVaf.gVah<List<zAia.PathAdjuster>, bool> isComplete = new LVaf.gVah<List<zAia.PathAdjuster>, bool>(
-            loop => eVaz.mVap.AV7e<zAia.PathAdjuster>(loop, new LVaf.gVah<zAia.PathAdjuster, bool>(pair => pair.HigherSegmentExists)));
-        ((VectorShape)a).cypF(eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(eVaz.mVap.CVkx<List<zAia.PathAdjuster>>(list, isComplete)));
-        ((VectorShape)a).Uyzg();
-        ((VectorShape)a).Jyp9();
+        a.SetVectorPoints(Wgh.zgc.ITqD(Wgh.zgc.bTuF(list, loop => Wgh.zgc.All(loop, pair => pair.HigherSegmentExists))));
+        a.Uyzg();
+        a.Jyp9();
 
         return result;
     }
 
-    public static IMqliteUnitOfWork? ryp1(object a, List<List<zAia.PathAdjuster>> b)
+    public static VectorShapeEdit DoBezierPointsEdit(VectorShape a, List<Loop> b)
     {
-        VectorShapeEdit vectorShape = new((IEnumerable<ModelObject>)(object)a);
+        VectorShapeEdit vectorShape = new(a);
         // vypT may change these two flags, so they are saved first and put back afterwards.
-        bool wasP1xx = ((VectorShape)a).P1xx;
-        bool wasCyzz = ((VectorShape)a).cyzz;
+        bool wasP1xx = a.P1xx;
+        bool wasCyzz = a.cyzz;
         // Taken before refitting so the new bounds can be mapped into the old sizing rectangle.
-        NA5v.GA5f sizingRect = ((ModelObject)(object)a).SizingRect;
-        global::Geometry.Rect newBounds = ((VectorShape)a).vypT(b, true, out List<List<zAia.PathAdjuster>> b2);
-        ((VectorShape)a).P1xx = wasP1xx;
-        ((VectorShape)a).cyzz = wasCyzz;
-        using YVS5.dVSP _ = vectorShape.a1oB((ModelObject)(object)a, true);
-        ((TextRectObject)a).AutoFitHeight = false;
-        ((RichTextObject)a).AutoFitWidth = false;
-        ((VectorShape)a).cypF(b2);
+        var sizingRect = a.SizingRect;
+        var newBounds = a.vypT(b, true, out List<Loop> b2);
+        a.P1xx = wasP1xx;
+        a.cyzz = wasCyzz;
+        // The attached connectors are saved now and rerouted when the scope ends.
+        using RUk.lUN _ = vectorShape.cvyZ(a, true);
+        a.AutoFitHeight = false;
+        a.AutoFitWidth = false;
+        a.SetVectorPoints(b2);
         // Combines the new bounds with the current rotation; EA81 then yields the two corner
         // points passed to syp3.
-        FA45.EA4P transform = new FA45.EA4P(newBounds, ((ModelObject)(object)a).Rotation);
-        FA45.EA4P.EA81(sizingRect, transform, out global::Quaratia.Geometry.Vector2D first, out global::Quaratia.Geometry.Vector2D second);
-        ((VectorShape)a).syp3(first, second);
-        ((VectorShape)a).iypi(true);
+        FA45.EA4P transform = new FA45.EA4P(newBounds, a.Rotation);
+        FA45.EA4P.EA81(sizingRect, transform, out var first, out var second);
+        a.syp3(first, second);
+        a.iypi(true);
 
         return vectorShape;
     }
 
-    internal class VectorShapeState : j1t3.u1tB<VectorShape>
+    internal class VectorShapeState : TargetState<VectorShape>
     {
         private readonly Shape originalShape;
 
-        internal readonly List<List<zAia.PathAdjuster>> originalLoops;
-
-        private readonly i1hH.u1h9 textState;
-
-        private readonly NMgO.IMgU? originalA1xd;
+        internal readonly List<Loop> originalLoops;
 
         /// <summary>
-        /// OIPr runs before anything is read so the captured outline, loops and text match the
-        /// current geometry.
+        /// OIPr runs before anything is read so the captured outline and loops match the current
+        /// geometry.
         /// </summary>
         public VectorShapeState(VectorShape a)
             : base(a)
         {
-            p1tt.OIPr();
-            this.originalShape = p1tt.Shape;
-            this.originalLoops = eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(p1tt.UypO(0.0));
-            this.textState = new i1hH.u1h9(p1tt);
-            NMgO.IMgU a2 = p1tt.A1xd;
-            NMgO.IMgU? copy;
-            if (a2 is null)
-            {
-                copy = null;
-            }
-            else
-            {
-                // Stored as a copy so later changes to the live value cannot alter the saved
-                // state.
-                copy = a2.Copy();
-            }
-            this.originalA1xd = copy;
+            Target.OIPr();
+            this.originalShape = Target.Shape;
+            this.originalLoops = Wgh.zgc.ITqD(Target.MultipleControlPoints(0.0));
         }
 
         /// <summary>
@@ -133,12 +116,10 @@ public class VectorShapeEdit : UnitOfWorkManyItemsUpdate
         /// </summary>
         public override void Apply()
         {
-            p1tt.OIPr();
-            p1tt.Shape = originalShape;
-            p1tt.cypF(originalLoops);
-            textState.Apply();
-            p1tt.A1xd = originalA1xd;
-            p1tt.Jyp9();
+            Target.OIPr();
+            Target.Shape = originalShape;
+            Target.SetVectorPoints(originalLoops);
+            Target.Jyp9();
         }
     }
 }
