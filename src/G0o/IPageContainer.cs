@@ -21,7 +21,7 @@ namespace G0o
             return list;
         }
 
-        public void ResetWidgetTree()
+        public void Isyy()
         {
             Hsyk().UpdateItems(false, false);
         }
@@ -120,16 +120,10 @@ namespace G0o
             RaiseNotShowing(e);
         }
 
-        public event EventHandler Loaded
+        /// <summary>Adds a handler told when the rows' CanMoveUp changes.</summary>
+        public void Ms0c(EventHandler value)
         {
-            add
-            {
-                JsvZ.Add(value, true);
-            }
-            remove
-            {
-                JsvZ.Remove(value);
-            }
+            JsvZ.Add(value, true);
         }
 
         private void RaiseLoaded(EventArgs e)
@@ -137,16 +131,10 @@ namespace G0o
             JsvZ.Raise(this, e);
         }
 
-        public event EventHandler ActiveChanged
+        /// <summary>Adds a handler told when the rows' CanMoveDown changes.</summary>
+        public void qs0f(EventHandler value)
         {
-            add
-            {
-                TsvC.Add(value, true);
-            }
-            remove
-            {
-                TsvC.Remove(value);
-            }
+            TsvC.Add(value, true);
         }
 
         private void RaiseActiveChanged(EventArgs e)
@@ -154,16 +142,10 @@ namespace G0o
             TsvC.Raise(this, e);
         }
 
-        public event EventHandler Showing
+        /// <summary>Adds a handler told when the rows' CanRemove changes.</summary>
+        public void ls0d(EventHandler value)
         {
-            add
-            {
-                lsvb.Add(value, true);
-            }
-            remove
-            {
-                lsvb.Remove(value);
-            }
+            lsvb.Add(value, true);
         }
 
         private void RaiseShowing(EventArgs e)
@@ -171,16 +153,10 @@ namespace G0o
             lsvb.Raise(this, e);
         }
 
-        public event EventHandler NotShowing
+        /// <summary>Adds a handler told when the rows' CanEdit changes.</summary>
+        public void gs0F(EventHandler value)
         {
-            add
-            {
-                wsvD.Add(value, true);
-            }
-            remove
-            {
-                wsvD.Remove(value);
-            }
+            wsvD.Add(value, true);
         }
 
         private void RaiseNotShowing(EventArgs e)

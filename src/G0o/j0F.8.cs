@@ -99,20 +99,10 @@ namespace G0o
             RC4n();
         }
 
-        /// <summary>
-        /// Moves the focus to the rows, unless focus requests are suppressed or the list is
-        /// already active.
-        /// </summary>
+        /// <summary>Runs when the selection asks for the focus; subclasses may do more.</summary>
         protected virtual void RC4n()
         {
-            if (Asvv)
-            {
-                return;
-            }
-            if (!IsActive)
-            {
-                Hsyk().Focus();
-            }
+            csh2();
         }
 
         /// <summary>Opens the context menu for a cell; the list itself has none.</summary>
@@ -144,6 +134,40 @@ namespace G0o
             Sort(sortColumn.SortComparer);
             // Stored only after the sort, so Sshp can sort again by the same column.
             rsvs = column;
+        }
+
+        /// <summary>Whether the rows allow editing the selection (see gs0F).</summary>
+        public bool Ks0B()
+        {
+            return Hsyk().CanEdit;
+        }
+
+        /// <summary>Sets the fewest rows the list shows.</summary>
+        public void Asyg(int value)
+        {
+            Hsyk().MinimumItemCount = value;
+        }
+
+        /// <summary>
+        /// Moves the focus to the rows, unless focus requests are suppressed or the list is
+        /// already active.
+        /// </summary>
+        public void csh2()
+        {
+            if (Asvv)
+            {
+                return;
+            }
+            if (!IsActive)
+            {
+                Hsyk().Focus();
+            }
+        }
+
+        /// <summary>Sets whether the cells of one column keep their full text (see msMR).</summary>
+        public void fsh5(int index, bool value)
+        {
+            Columns[index].IsChecked = value;
         }
 
         public bool FsyE()

@@ -109,7 +109,7 @@ namespace OSb
 					LyRz?.n0z1();
 					Wyv3().edit = new VectorShapeEdit(kyR5)
 					{
-						evtp = false
+						CaptureOnRollBack = false
 					};
 				}
 				fyRR(false);

@@ -45,6 +45,12 @@ namespace Qwt
             get { return preview; }
         }
 
+        /// <summary>A text-only pass: events are off and the text flag is on.</summary>
+        public bool xOvc()
+        {
+            return !events && text;
+        }
+
         /// <summary>
         /// Diagram and animate are always on here and preview is off; forceUpdateDiagram is kept
         /// after construction.

@@ -349,7 +349,7 @@ namespace lMo
 				// Every selected point moves with this handle's point as the anchor.
 				SyvF().MoveConnectorPoints(myvj.SelectedConnectorPointIds, target, Id);
 				// Attached connectors follow the points at each drag step.
-				Edit.MakeConsistent();
+				Edit.ovy9();
 				base.Scaled(offsetX, offsetY, location);
 			}
 

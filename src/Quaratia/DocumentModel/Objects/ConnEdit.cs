@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using MelsaVanLib.Edits;
-using Vector = Vxq4.vxqL;
+using Quaratia.Platform;
+using Vector = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -23,8 +24,8 @@ namespace Quaratia.DocumentModel.Objects
             internal readonly Vector fromPoint;
             internal readonly Vector toPoint;
             readonly Vector middlePoint;
-            readonly RectangularObject fromObj;
-            readonly RectangularObject toObj;
+            readonly YJv.oJ2 fromObj;
+            readonly YJv.oJ2 toObj;
             readonly Guid fromConnectorName, toConnectorName;
             readonly Vector startPivot, endPivot;
             readonly bool autoReflowInEditor;

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Constants;
 using Quaratia.Platform;
-using Rect = global::Geometry.Rect;
+using Quaratia.Utils;
+using Rect = global::gxqi.Qxqy;
 using Size = global::Geometry.Size2D;
+using Point = global::Geometry.Vector2D;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 using PanelDiagram = global::yYd.cYx;
 using Localizer = global::Quaratia.Localization.Localizer;
@@ -323,7 +325,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return DiagramObjects
                     .Where(x => (x.UnplacedOverride || x.IsPlaced()) && (CurrentPanelDiagram.IncludesHiddenObjects() || x.IsVisible()))
-                    .Aggregate(base.GetAccumulatedRect(footnote), (current, diagramObj) => RenderHelper.Union(current, diagramObj.GetAccumulatedRect(footnote), true));
+                    .Aggregate(base.GetAccumulatedRect(footnote), (current, diagramObj) => exQj.dxQC.Em6r(current, diagramObj.GetAccumulatedRect(footnote), true));
             }
 
             return base.GetAccumulatedRect(footnote);
@@ -384,7 +386,7 @@ namespace Quaratia.DocumentModel.Objects
                 return (Shape)shape;
             }
 
-            var inflated = DiagramObject.InflateForShadow(((Shape)shape).GetBounds(), outerShadow, 0d);
+            var inflated = YJv.oJ2.w0h2(((Shape)shape).GetBounds(), outerShadow, 0d);
             if (MathUtil.IsZero(((Shape)shape).Rotation))
             {
                 return (Shape)inflated;
@@ -1136,7 +1138,7 @@ namespace Quaratia.DocumentModel.Objects
                 var style = currentPanelDiagram.GetEffectiveStyle();
                 double borderWidth = style.GetBorderWidth().Value;
 
-                using (RenderHelper.PushLayer(gfx, default(Point), OverrideOpacity, double.NaN))
+                using (exQj.dxQC.km68(gfx, default(Point), OverrideOpacity, double.NaN))
                 {
                     Rect paddedRect = rect + RenderHelper.ScalePadding(DYNAMIC_PANEL_PADDING, gfx);
                     var outline = CurrentPanelDiagram.GetOutlineGeometry(rect);
@@ -1316,13 +1318,13 @@ namespace Quaratia.DocumentModel.Objects
 
             // The shadow area is the padded bounds enlarged by the shadow plus 10. The outline is
             // filled white under the shadow layer, clipped to the outline together with that area.
-            Rect shadowBounds = DiagramObject.InflateForShadow(bounds, outerShadow, 10d);
+            Rect shadowBounds = YJv.oJ2.w0h2(bounds, outerShadow, 10d);
             var shadowGeometry = new Geometry((Shape)shadowBounds);
             shadowGeometry.Prepare();
 
             gfx.SetClip(new List<Geometry> { (Geometry)outline, shadowGeometry }, Quaratia.Platform.Drawing.CombineMode.Replace, false);
 
-            using (RenderHelper.PushShadow(graphics, outerShadow, shadowBounds))
+            using (exQj.dxQC.am6V(graphics, outerShadow, shadowBounds))
             {
                 gfx.FillGeometry(new SolidBrush(Color.White()), (Geometry)outline);
             }
@@ -1391,7 +1393,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // The debug overlay is drawn with a layer shifted by the negative location, so it
                 // is placed in panel-relative space.
-                using (RenderHelper.PushLayer(context.GetRenderTarget(), -Location, double.NaN, double.NaN))
+                using (exQj.dxQC.km68(context.GetRenderTarget(), -Location, double.NaN, double.NaN))
                 {
                     RenderDebugOverlay(context.GetRenderTarget());
                 }
@@ -1510,18 +1512,18 @@ namespace Quaratia.DocumentModel.Objects
                 // changes, and reused otherwise.
                 if (m_backgroundImage == null || m_backgroundImageKey != image.GetKey() || m_backgroundImageRepeat != repeat)
                 {
-                    m_backgroundImage = RenderHelper.CreateImage<ImageFill>(style, ObjectHelper.GetOwnerState(this).GetStyle(), false);
+                    m_backgroundImage = exQj.dxQC.WmrD<ImageFill>(style, ObjectHelper.GetOwnerState(this).GetStyle(), false);
                     m_backgroundImageKey = image.GetKey();
                     m_backgroundImageRepeat = repeat;
                 }
 
                 Point imageOffset;
-                Point origin = RenderHelper.GetImageOrigin<ImageFill>(style, rect, false, 1d, out imageOffset);
+                Point origin = exQj.dxQC.Dmrd<ImageFill>(style, rect, false, 1d, out imageOffset);
                 var imageSize = image.Size;
 
                 // The clip starts from the unpadded rect plus the scaled padding, so the image
                 // does not go past the panel box.
-                using (RenderHelper.PushClip(gfx, clipRect + RenderHelper.ScalePadding(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, origin))
+                using (exQj.dxQC.wm69(gfx, clipRect + RenderHelper.ScalePadding(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, origin))
                 {
                     var options = new ImageDrawOptions
                     {
@@ -1529,14 +1531,14 @@ namespace Quaratia.DocumentModel.Objects
                         Repeat = repeat,
                         TileSize = imageSize
                     };
-                    RenderHelper.DrawImage(gfx, m_backgroundImage, rect, rect + imageSize, options);
+                    exQj.dxQC.rmro(gfx, m_backgroundImage, rect, rect + imageSize, options);
                 }
                 return;
             }
 
-            using (RenderHelper.PushClip(gfx, clipRect + RenderHelper.ScalePadding(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, default(Point)))
+            using (exQj.dxQC.wm69(gfx, clipRect + RenderHelper.ScalePadding(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, default(Point)))
             {
-                Rect imageRect = RenderHelper.GetImageRect<ImageFill>(rect, style, image.Size);
+                Rect imageRect = exQj.dxQC.AmrC<ImageFill>(rect, style, image.Size);
                 image.Draw(gfx, imageRect, 1d, ImageCache);
             }
         }
@@ -1675,7 +1677,7 @@ namespace Quaratia.DocumentModel.Objects
                 // follow the same state object to its new position, for example from index 2 to
                 // index 0 after a reorder.
                 var currentState = CurrentPanelState;
-                var requestedStates = new HashSet<PanelState>(states.Select(x => x.GetSecond()).Where(x => x != null));
+                var requestedStates = new HashSet<PanelState>(states.Select(x => x.Second).Where(x => x != null));
                 // Requested states are matched by reference. Null entries in the request mean
                 // "create a new state" and never match an existing one.
                 var removedStates = m_PanelStates.Where(x => !requestedStates.Contains(x)).ToList();
@@ -1691,19 +1693,19 @@ namespace Quaratia.DocumentModel.Objects
                 var addedStates = new List<Pair<PanelState, string>>();
                 foreach (var entry in states)
                 {
-                    if (entry.GetSecond() == null || !existingStates.Contains(entry.GetSecond()))
+                    if (entry.Second == null || !existingStates.Contains(entry.Second))
                     {
                         // A state object that was passed in but is not owned by this panel is
                         // adopted as it is. Only a null entry gets a fresh PanelState with no
                         // owner package.
-                        var newState = entry.GetSecond() ?? new PanelState(GetProject().GetProjectId(), GetOwnerId(), GetProject().GetLibrary(), (Package)null);
+                        var newState = entry.Second ?? new PanelState(GetProject().GetProjectId(), GetOwnerId(), GetProject().GetLibrary(), (Package)null);
                         addedStates.Add(new Pair<PanelState, string>(newState, entry.First));
                         AddPanelState(newState);
                     }
                     else
                     {
-                        entry.GetSecond().Name = entry.First;
-                        m_PanelStates.Add(entry.GetSecond());
+                        entry.Second.Name = entry.First;
+                        m_PanelStates.Add(entry.Second);
                         keptStates = true;
                     }
                 }
@@ -1728,7 +1730,7 @@ namespace Quaratia.DocumentModel.Objects
                     // immediately before the change is recorded in the change log.
                     foreach (var added in addedStates)
                     {
-                        added.First.Name = added.GetSecond();
+                        added.First.Name = added.Second;
                     }
                     GetProject().GetChangeLog().Record(ObjectHelper.GetChangeScope(this));
                 }
@@ -2019,7 +2021,7 @@ namespace Quaratia.DocumentModel.Objects
             foreach (var pending in m_pendingReferences)
             {
                 var reference = pending.First;
-                var state = pending.GetSecond();
+                var state = pending.Second;
                 ResolveReferences(reference, state);
 
                 if (StateRegistry != null)

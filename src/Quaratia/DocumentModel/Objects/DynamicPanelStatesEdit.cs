@@ -65,7 +65,7 @@ namespace Quaratia.DocumentModel.Objects
             var panel = state.DynamicPanel;
             var index = panel.IndexOfState(state);
             var newStates = PanelFunctions.DynamicPanelStateInitData(panel).ToList();
-            var existingFullPanelDiagramNames = panel.PanelDiagrams.Select(a => a.Name).AsSet();
+            var existingFullPanelDiagramNames = Wgh.zgc.jTqX(panel.PanelDiagrams.Select(a => a.Name));
             var duplicatedState = state.Duplicate(state.XCondition, state.VisibilityCondition, out var stateData);
 
             // The copied diagram gets fresh repeater ids, so the duplicate and the original state

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
-using Quaratia.FileGeneration.Metadata;
-using Quaratia.ObjectProvider;
 using System.Runtime.CompilerServices;
 using Quaratia.Constants;
 using Quaratia.Platform.Controls;

@@ -1,10 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Quaratia.LuaScripting;
-using Quaratia.WidgetUtil;
-using PowerCollections;
-using X18PMLNamespace;
-using Quaratia.Metadata;
 using MelsaVanLib.Edits;
 using ImageReference = BmV.ImageAsset;
 
@@ -72,13 +67,7 @@ namespace Quaratia.DocumentModel.Objects
     /// </summary>
     public bool HasText => Text != null;
     public bool HasImage { get { var imageReference = Image; return !imageReference.IsEmpty(); } }
-    /// <summary>
-    /// Both Guid.Empty and NotInPageViewId mean no view is selected.
-    /// </summary>
-    public bool HasView => ViewId != CPTEditor.NotInPageViewId && ViewId != Guid.Empty;
-
-    public Value ApplyText(Value value) => HasText ? value.Replace(Text) : value;
-    public ImageReference ApplyImage(ImageReference image) => HasImage ? Image : image;
+    public ImageReference GetImage(ImageReference image) => HasImage ? Image : image;
 
     public string Text
     {
@@ -96,20 +85,10 @@ namespace Quaratia.DocumentModel.Objects
       set { _viewId = value; }
     }
 
-    public List_Map Serialize()
-    {
-      List_Map tokens = new List_Map();
-      tokens.Add(CPTEditor.tText, (LuaValue)Text);
-      tokens.Add(CPTEditor.tImage, (LuaValue) CPTEditor.sImageRef(Image));
-      tokens.Add(CPTEditor.tViewId, (LuaValue) ViewId);
-      return tokens;
-    }
-
     public MasterOverrides Copy()
     {
-      // Copying goes through a serialize-and-parse round trip, so any field not written by
-      // Serialize is lost in the copy.
-      return Parse(Serialize());
+      // The copy holds the three fields: text, image and view.
+      return new MasterOverrides(Text, Image, ViewId);
     }
   }
 }

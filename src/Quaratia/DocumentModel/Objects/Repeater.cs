@@ -20,8 +20,12 @@ using Quaratia.Core.Diagram.Objects.Media;
 using Quaratia.DocumentModel.Objects.Widgets;
 using Quaratia.Diagram.UI.Canvas;
 using Quaratia.Utils;
-using Rect = global::Geometry.Rect;
-using Size = global::Geometry.Size2D;
+using Rect = global::gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
+using Point = global::Geometry.Vector2D;
+using AugmentedElement = global::Wxxr.ExxI;
+using AugmentedElementChain = global::ViewModels.Runtime.Elements.Styled.Repeater.WidgetRepeaterStyle;
+using Brush = global::GxQJ.NxQk;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -51,8 +55,8 @@ namespace Quaratia.DocumentModel.Objects
 
         internal readonly Dictionary<Guid, AugmentedElement> AdaptiveStyles = new Dictionary<Guid, AugmentedElement>();
 
-        private readonly OverridableValue<AugmentedElementChain> _repeaterChain = new OverridableValue<AugmentedElementChain>(null, true);
-        private readonly EventHandlerList<PropertyChangedEventArgs<PName>> _repeaterStyleChanged = new EventHandlerList<PropertyChangedEventArgs<PName>>();
+        private readonly global::Overrides.OverridableValue<AugmentedElementChain> _repeaterChain = new global::Overrides.OverridableValue<AugmentedElementChain>(null, true);
+        private readonly global::Events.WeakEvent<global::uv8.Tvu<PName>> _repeaterStyleChanged = new global::Events.WeakEvent<global::uv8.Tvu<PName>>();
         private readonly List<DiagramObject> _watchedChildren = new List<DiagramObject>();
         private readonly Dictionary<string, bool> _sizeValid = new Dictionary<string, bool>();
         private readonly Dictionary<string, Size> _cachedSizes = new Dictionary<string, Size>();
@@ -67,16 +71,16 @@ namespace Quaratia.DocumentModel.Objects
         private bool _isCalculating;
         private int? _renderLimit;
 
-        public Repeater(IBuildContext context) : base(context, null, false)
+        public Repeater(gzw.qzn context) : base(context, Guid.NewGuid())
         {
-            BaseDiagram = new RepeaterBaseDiagram(context) { Repeater = this };
-            BaseDiagram.DiagramObjectsChanged += RepeaterObjectAdded;
+            BaseDiagram = new zYA.yYH(context, Guid.NewGuid()) { Repeater = this };
+            BaseDiagram.b0tK(RepeaterObjectAdded);
 
             MyRepeaterStyle = new AugmentedElement(context, UnaryKeys.RepeaterStyle, false);
-            Data = new RepeaterDataSet(context);
+            Data = new UJo.BJY(context);
         }
 
-        public Repeater(IBuildContext context, Guid modelId) : base(context, modelId)
+        public Repeater(gzw.qzn context, Guid modelId) : base(context, modelId)
         {
         }
 
@@ -89,13 +93,13 @@ namespace Quaratia.DocumentModel.Objects
             if (updateItems)
                 RefreshItems();
 
-            GetInteractions().Changed += OnInteractionsChanged;
+            IxMap.J0KG(OnInteractionsChanged);
             base.OnAttached(updateItems);
         }
 
         public override void ReloadInteractions()
         {
-            using (DisposableAction.PushBool(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates))
+            using (global::Disposables.DisposableAction.Swap<bool>(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates, true))
             {
                 base.ReloadInteractions();
             }
@@ -187,17 +191,17 @@ namespace Quaratia.DocumentModel.Objects
 
         #region Repeater Object Handling
 
-        private void RepeaterObjectAdded(object sender, NotifyCollectionChangedEventArgs<DiagramObject> e)
+        private void RepeaterObjectAdded(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
         {
             RepeaterObjectAdded(e.Value);
         }
 
-        private void RepeaterObjectAdded(DiagramObject obj)
+        private void RepeaterObjectAdded(YJv.oJ2 obj)
         {
             if (!(obj is IRepeaterModel))
                 return;
 
-            GetBuildContext().GetRepeaterIndex().AddNested(AdaptiveViewUtils.GetReference(this));
+            Vmsi().GetRepeaterIndex().AddNested(AdaptiveViewUtils.GetReference(this));
         }
 
         protected override void AfterNameLoaded(EventArgs e)
@@ -237,13 +241,13 @@ namespace Quaratia.DocumentModel.Objects
             // The global variables and the base diagram must both receive the override for the
             // same root key, and both must get the matching Disable later; otherwise one of them
             // keeps per-item values after the pass.
-            GetContext().GlobalVariableSet.OnFullReevaluated(new KeyContribution(OverridableAction.Override, rootKey, clear, true));
-            BaseDiagram.OnFullReevaluated(new KeyContribution(OverridableAction.Override, rootKey, clear, true));
+            GetContext().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Override, rootKey, clear, true));
+            BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Override, rootKey, clear, true));
 
             return new DisposableAction(delegate
             {
-                GetContext().GlobalVariableSet.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, rootKey, clear, true));
-                BaseDiagram.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, rootKey, clear, true));
+                GetContext().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, rootKey, clear, true));
+                BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, rootKey, clear, true));
             }, null);
         }
 
@@ -273,14 +277,14 @@ namespace Quaratia.DocumentModel.Objects
                 if (prevBlock)
                     return pd;
 
-                IxEvent beforeItemLoad = GetInteractions().GetIxEvent(IxEventType.OnBeforeItemLoad, Guid.Empty, Guid.Empty);
+                IxEvent beforeItemLoad = IxMap.s0qV(IxEventType.OnBeforeItemLoad, Guid.Empty, Guid.Empty);
                 eval.Evaluate(BaseDiagram, EnumerableUtils.OrEmpty(beforeItemLoad?.GetCaseEvents()), this, itemIndex, RootKey, false, false, true, null, true, true);
                 // Stylesheet changes made by before-item-load cases are rolled back before
                 // item-load runs. Only changes made by item-load stay active while the item is
                 // measured.
                 eval.RestoreBackupStylesheetProperties();
 
-                IxEvent itemLoad = GetInteractions().GetIxEvent(IxEventType.OnItemLoad, Guid.Empty, Guid.Empty);
+                IxEvent itemLoad = IxMap.s0qV(IxEventType.OnItemLoad, Guid.Empty, Guid.Empty);
                 eval.Evaluate(BaseDiagram, EnumerableUtils.OrEmpty(itemLoad?.GetCaseEvents()), this, itemIndex, RootKey, false, false, true, null, true, true);
             }
             catch
@@ -293,7 +297,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public IDisposable PushItemKey(int itemIdx)
         {
-            return IxEvaluator.PushItem(GetModelId(), itemIdx);
+            return IxEvaluator.PushItem(EmsJ(), itemIdx);
         }
 
         public IDisposable PushEnabledRootKey()
@@ -303,51 +307,51 @@ namespace Quaratia.DocumentModel.Objects
 
             int rootKey = RootKey;
 
-            GetContext().GlobalVariableSet.OnFullReevaluated(new KeyContribution(OverridableAction.Enable, rootKey, false, true));
-            BaseDiagram.OnFullReevaluated(new KeyContribution(OverridableAction.Enable, rootKey, false, true));
+            GetContext().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Enable, rootKey, false, true));
+            BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Enable, rootKey, false, true));
 
             return new DisposableAction(delegate
             {
-                GetContext().GlobalVariableSet.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, rootKey, false, true));
-                BaseDiagram.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, rootKey, false, true));
+                GetContext().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, rootKey, false, true));
+                BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, rootKey, false, true));
             }, null);
         }
 
-        public override void OnFullReevaluated(KeyContribution echo)
+        public override void UpdateOverrides(BUW.DUD echo)
         {
             // An override chain for a key gets a fresh head element, so per-item style changes
             // land there and not in the persisted repeater style.
-            _repeaterChain.OnFullReevaluated(echo, chain => StyleExtensions.WithHead(chain, new AugmentedElement(GetBuildContext(), UnaryKeys.OverrideRepeaterStyle, false), true));
+            _repeaterChain.fTWE(echo, chain => StyleExtensions.WithHead(chain, new AugmentedElement(Vmsi(), UnaryKeys.OverrideRepeaterStyle, false), true));
 
             // On reset the override head is refilled from the flattened adaptive chain, so per-key
             // overrides start again from the current view's styles.
             if (echo.Reset)
-                _repeaterChain.Reset(echo.PushedKey, chain => chain.Head.CopyFrom(AdaptiveRepeaterChain.Flatten(AugmentedElement.Empty), true, true));
+                _repeaterChain.dTWG(echo.JTWm, chain => chain.Head.CopyFrom(AdaptiveRepeaterChain.Flatten(AugmentedElement.Empty), true, true));
 
             Data.OnFullReevaluated(echo);
 
-            if (echo.ShouldClearCase)
-                BaseDiagram.OnFullReevaluated(echo);
+            if (echo.aTWB)
+                BaseDiagram.kTz5(echo);
 
-            base.OnFullReevaluated(echo);
+            base.UpdateOverrides(echo);
         }
 
         public void ReevaluateChildren()
         {
-            OnFullReevaluated(new KeyContribution(OverridableAction.HardReset, RootKey, false, true));
+            UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, RootKey, false, true));
         }
 
         #endregion
 
         #region Chains
 
-        private AugmentedElementChain DefaultRepeaterChain => new AugmentedElementChain(new[] { MyRepeaterStyle, AugmentedElement.Base });
+        private AugmentedElementChain DefaultRepeaterChain => new AugmentedElementChain(new[] { MyRepeaterStyle, AugmentedElement.omR1 });
 
-        private IEnumerable<AugmentedElement> AdaptiveStylesFor(ViewElement view)
+        private IEnumerable<AugmentedElement> AdaptiveStylesFor(Jm8.Pma view)
         {
             // The walk stops at the default view, whose style is MyRepeaterStyle and is already
             // part of DefaultRepeaterChain.
-            for (; view != null && !view.Default; view = view.BaseView)
+            for (; view != null && !view.Default; view = view.GetParentView())
             {
                 yield return AdaptiveRepeaterStyle(view.Id);
             }
@@ -370,30 +374,30 @@ namespace Quaratia.DocumentModel.Objects
                 // The handler is detached from the old chain before replacing it, so that a
                 // discarded chain cannot keep raising events on this repeater.
                 if (_repeaterChain.Value != null && !_repeaterChain.Overridden)
-                    _repeaterChain.Value.PropertyChanged -= RepeaterStylePropertyChanged;
+                    _repeaterChain.Value.RemovePropsChangedHandler(RepeaterStylePropertyChanged);
 
                 _repeaterChain.Value = value;
 
                 if (_repeaterChain.Value != null && !_repeaterChain.Overridden)
-                    _repeaterChain.Value.PropertyChanged += RepeaterStylePropertyChanged;
+                    _repeaterChain.Value.AddPropsChangedHandler(RepeaterStylePropertyChanged);
             }
         }
 
-        void RepeaterStylePropertyChanged(object sender, PropertyChangedEventArgs<PName> e)
+        void RepeaterStylePropertyChanged(object sender, global::uv8.Tvu<PName> e)
         {
             OnRepeaterStyleChanged(e);
         }
 
-        public event EventHandler<PropertyChangedEventArgs<PName>> RepeaterStyleChanged
+        public event EventHandler<global::uv8.Tvu<PName>> RepeaterStyleChanged
         {
             add => _repeaterStyleChanged.Add(value, true);
             remove => _repeaterStyleChanged.Remove(value);
         }
 
-        private void OnRepeaterStyleChanged(PropertyChangedEventArgs<PName> e = null)
+        private void OnRepeaterStyleChanged(global::uv8.Tvu<PName> e = null)
         {
-            RepeaterChain.ClearCache();
-            _repeaterStyleChanged.Raise(this, e ?? new PropertyChangedEventArgs<PName>());
+            RepeaterChain.ClearResolved();
+            _repeaterStyleChanged.Raise(this, e ?? new global::uv8.Tvu<PName>());
         }
 
         /// <summary>
@@ -405,12 +409,12 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (!BaseDiagram.IsUpdating())
             {
-                InvalidateRegions(new[] { GetInvalidationBounds(true) });
+                e0h8(GetInvalidationBounds(true));
             }
 
             ClearEvalCacheAllKeys();
 
-            if (GetContext().EditAllAdaptive)
+            if (uCEn().EditAllAdaptive)
             {
                 EditAllAdaptive(StyleExtensions.PropertyNames(StyleExtensions.Overridden(repeaterStylePropertyRecords)));
 
@@ -477,12 +481,12 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public AugmentedElement AdaptiveRepeaterStyle(Guid id)
         {
-            if (id == ViewElement.DefaultId)
+            if (id == Jm8.Pma.BaseId)
                 return MyRepeaterStyle;
 
             if (!AdaptiveStyles.ContainsKey(id))
             {
-                AdaptiveStyles[id] = new AugmentedElement(GetBuildContext(), UnaryKeys.AdaptiveRepeaterStyle, false);
+                AdaptiveStyles[id] = new AugmentedElement(Vmsi(), UnaryKeys.AdaptiveRepeaterStyle, false);
             }
 
             return AdaptiveStyles[id];
@@ -502,7 +506,7 @@ namespace Quaratia.DocumentModel.Objects
                 obj.ReplaceViewId(oldViewId, newViewId);
         }
 
-        public override void ResetStylesForView(ViewElement view, bool propagate = true)
+        public override void ResetStylesForView(Jm8.Pma view, bool propagate = true)
         {
             base.ResetStylesForView(view, propagate);
 
@@ -542,15 +546,15 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public Brush BorderColor => RepeaterChain.GetBorderColor();
+        public Brush BorderColor => RepeaterChain.GetBorderFill();
 
         public double BorderWidth => RepeaterChain.BorderWidth;
 
-        public LineStyle BorderStyle => RepeaterChain.GetBorderStyle();
+        public LineStyle BorderStyle => RepeaterChain.GetLinePattern();
 
         public double CornerRadius => RepeaterChain.CornerRadius;
 
-        public Brush RepeaterBackColor => RepeaterChain.GetFillColor();
+        public Brush RepeaterBackColor => RepeaterChain.GetFill();
 
         public double PaddingLeft => RepeaterChain.PaddingLeft;
 
@@ -574,9 +578,9 @@ namespace Quaratia.DocumentModel.Objects
         
         public Brush BackColor => RepeaterChain.GetItemBackColor();
 
-        public bool HasAltColor => RepeaterChain.GetHasAltColor();
+        public bool HasAltColor => RepeaterChain.GetItemHasAltColor();
 
-        public Brush AltColor => RepeaterChain.GetAltColor();
+        public Brush AltColor => RepeaterChain.GetItemAltColor();
 
         public int ItemsPerPage => RepeaterChain.GetItemsPerPage();
 
@@ -620,7 +624,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public Pair<int, int> ItemsToShowRange()
         {
-            int dataCount = Data.GetRowCount();
+            int dataCount = Data.lTjr();
             var ip = new Pair<int, int>(1, dataCount);
 
             if (ItemsPerPage == -1) return ip;
@@ -655,9 +659,9 @@ namespace Quaratia.DocumentModel.Objects
 
         #region Repeater Data Handling
 
-        private RepeaterDataSet _data;
+        private UJo.BJY _data;
 
-        public override RepeaterDataSet Data
+        public override UJo.BJY Data
         {
             get => _data;
             set 
@@ -681,7 +685,7 @@ namespace Quaratia.DocumentModel.Objects
             if (BaseDiagram.IsOpenForEdit())
                 return;
 
-            InvalidateRegions(new[] { GetInvalidationBounds(true) });
+            e0h8(GetInvalidationBounds(true));
             ClearEvalCacheAllKeys();
         }
 
@@ -689,7 +693,7 @@ namespace Quaratia.DocumentModel.Objects
 
         #region Containment Properties and Methods
 
-        public RepeaterBaseDiagram BaseDiagram { get; set; }
+        public zYA.yYH BaseDiagram { get; set; }
 
         public bool Contains(YJv.oJ2 otherObject)
         {
@@ -722,7 +726,7 @@ namespace Quaratia.DocumentModel.Objects
 
             Rect contents = BaseDiagram.DiagramObjects.ApparentBounds(false, false, false, BaseDiagram.IsOpenForEdit(), wantsMask);
 
-            return RectUtils.Union(Size.Unit.ToRect(Point.Zero), contents, true) + offset;
+            return exQj.dxQC.Em6r(Size.One.ToRect(Point.Zero), contents, true) + offset;
         }
 
         public void PaintBackgroundOnly(PaintContext context, Rect bounds)
@@ -763,7 +767,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool ShouldInvalidateFullBounds => false;
 
-        public IEnumerable<DiagramObject> DiagramObjects => BaseDiagram.DiagramObjects;
+        public IEnumerable<DiagramObject> DiagramObjects => BaseDiagram.DiagramObjects.Cast<DiagramObject>();
 
         public IEnumerable<DiagramObject> PlacedObjects => BaseDiagram.GetPlacedObjects();
 
@@ -775,7 +779,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override IEnumerable<BaseObject> SubObjects => BaseDiagram.DiagramObjects.AllObjects(null, false);
+        public override IEnumerable<Gxd9.MxdE> SubObjects => BaseDiagram.DiagramObjects.AllObjects(null, false);
 
         public IEnumerable<Guid> AllContainedDiagramIds => BaseDiagram.GetAllDiagramIds();
 
@@ -806,12 +810,12 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     foreach (IxEventType eventType in SupportedIxEventTypes)
                     {
-                        InteractionNode eventNode = GetInteractions().GetEventNode(eventType);
+                        iFk.TreeMapNode eventNode = IxMap.g0qU(eventType);
 
                         if (eventNode == null)
                             continue;
 
-                        foreach (InteractionNode child in eventNode.Children)
+                        foreach (iFk.TreeMapNode child in eventNode.Children)
                         {
                             child.Delete();
                         }
@@ -819,13 +823,13 @@ namespace Quaratia.DocumentModel.Objects
 
                     BaseDiagram.DiagramObjects.Clear();
 
-                    for (int i = Data.GetRowCount() - 1; i >= 0; i--)
+                    for (int i = Data.lTjr() - 1; i >= 0; i--)
                     {
                         Data.DeleteRow(i, true);
                     }
 
                     // The loop stops above index 0 so the data set keeps one column.
-                    for (int i = Data.GetColumnCount() - 1; i > 0; i--)
+                    for (int i = Data.dTj8() - 1; i > 0; i--)
                     {
                         Data.DeleteColumn(i, true);
                     }
@@ -853,7 +857,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (BaseDiagram != null)
             {
-                BaseDiagram.DiagramObjectsChanged -= RepeaterObjectAdded;
+                BaseDiagram.j0tQ(RepeaterObjectAdded);
 
                 BaseDiagram.Dispose();
             }
@@ -939,9 +943,9 @@ namespace Quaratia.DocumentModel.Objects
             set => _saveEvalCache = value;
         }
 
-        public override void Update(UpdateInfo info)
+        public override void Update(Qwt.awv info)
         {
-            if (ShouldSkipUpdate(info))
+            if (IsUpdatedFor(info))
                 return;
 
             if (!SaveEvalCache)
@@ -989,7 +993,7 @@ namespace Quaratia.DocumentModel.Objects
             return changed;
         }
 
-        public override bool HasAdaptiveStyle(ViewElement view)
+        public override bool HasAdaptiveStyle(Jm8.Pma view)
         {
             if (base.HasAdaptiveStyle(view))
                 return true;
@@ -1018,7 +1022,7 @@ namespace Quaratia.DocumentModel.Objects
             if (!wantsFootnote)
                 return all.Normalized();
 
-            return all.UnionWithOrigin();
+            return all.pWMe();
         }
 
         protected override IEnumerable<Bounds> FullBounds(bool shadow, bool border, bool footnote, bool hidden, bool fixedPosition)
@@ -1042,7 +1046,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (RenderLimit.HasValue)
                     invalidationBounds = invalidationBounds.Take(RenderLimit.Value);
 
-                yield return (Bounds)(RectUtils.BoundingRect(invalidationBounds, true) + LocationInDiagram);
+                yield return (Bounds)(exQj.dxQC.sm6X(invalidationBounds, true) + LocationInDiagram);
             }
             else
             {
@@ -1050,7 +1054,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (RenderLimit.HasValue)
                     itemRects = itemRects.Take(RenderLimit.Value);
 
-                yield return (Bounds)(RectUtils.BoundingRect(itemRects, true) + LocationInDiagram);
+                yield return (Bounds)(exQj.dxQC.sm6X(itemRects, true) + LocationInDiagram);
             }
 
             if (footnote)
@@ -1095,7 +1099,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (ShouldCache)
                 {
                     _sizeValid.Clear();
-                    BaseDiagram.DiagramObjectsChanged -= OnWatchedObjectsChanged;
+                    BaseDiagram.j0tQ(OnWatchedObjectsChanged);
                     UnwatchChildren();
                 }
                 else
@@ -1106,7 +1110,7 @@ namespace Quaratia.DocumentModel.Objects
                     }
 
                     WatchChildren();
-                    BaseDiagram.DiagramObjectsChanged += OnWatchedObjectsChanged;
+                    BaseDiagram.b0tK(OnWatchedObjectsChanged);
                     ClearEvalCacheAllKeys();
                 }
             }
@@ -1114,14 +1118,14 @@ namespace Quaratia.DocumentModel.Objects
 
         public IDisposable PushShouldCache()
         {
-            return DisposableAction.PushBool(value => ShouldCache = value, ShouldCache);
+            return global::Disposables.DisposableAction.Swap<bool>(value => ShouldCache = value, ShouldCache, true);
         }
 
         private void WatchChildren()
         {
             foreach (DiagramObject child in DiagramObjects)
             {
-                child.ModelChanged += OnWatchedChildChanged;
+                child.DataChanged += OnWatchedChildChanged;
             }
 
             _watchedChildren.AddRange(DiagramObjects);
@@ -1131,7 +1135,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             foreach (DiagramObject child in _watchedChildren)
             {
-                child.ModelChanged -= OnWatchedChildChanged;
+                child.DataChanged -= OnWatchedChildChanged;
             }
 
             _watchedChildren.Clear();
@@ -1145,18 +1149,18 @@ namespace Quaratia.DocumentModel.Objects
             // takes a snapshot because the loops change _watchedChildren.
             foreach (DiagramObject added in DiagramObjects.Except(_watchedChildren).ToList())
             {
-                added.ModelChanged += OnWatchedChildChanged;
+                added.DataChanged += OnWatchedChildChanged;
                 _watchedChildren.Add(added);
             }
 
             foreach (DiagramObject removed in _watchedChildren.Except(DiagramObjects).ToList())
             {
-                removed.ModelChanged -= OnWatchedChildChanged;
+                removed.DataChanged -= OnWatchedChildChanged;
                 _watchedChildren.Remove(removed);
             }
         }
 
-        private void OnWatchedChildChanged(object sender, ValueChangedEventArgs<object> e)
+        private void OnWatchedChildChanged(object sender, S2p.ValueEventArgs<object> e)
         {
             SetSizeValid(false);
         }
@@ -1267,7 +1271,7 @@ namespace Quaratia.DocumentModel.Objects
             // re-entrant call made while items are being evaluated gets an empty layout instead of
             // recursing without end. The cache reset above it still runs on re-entry, so the outer
             // pass writes the final values when it finishes.
-            using (DisposableAction.PushBool(value => _isCalculating = value, _isCalculating))
+            using (global::Disposables.DisposableAction.Swap<bool>(value => _isCalculating = value, _isCalculating, true))
             {
                 int orderedIndex = 0;
                 // At least one slot is always laid out, even with no data rows, so an empty
@@ -1279,10 +1283,10 @@ namespace Quaratia.DocumentModel.Objects
                 var currentRow = new List<Rect>();
                 var rows = new List<List<Rect>>();
                 var invalidationBounds = new List<Rect>();
-                Size size = Size.Empty;
+                Size size = Size.Zero;
                 bool fitToContent = updateCache && FitToContent;
                 Rect baseBounds = EvaluateObjectBounds(false, false, false, false, false);
-                Rect itemBounds = fitToContent ? Rect.Empty : baseBounds;
+                Rect itemBounds = fitToContent ? Rect.rWyH : baseBounds;
                 bool hasUnknown = false;
                 bool vertical = Vertical;
                 int wrap = Wrap;
@@ -1319,7 +1323,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // least the template's own bounds, so repainting a shrunk item
                                 // still covers the full template slot.
                                 if (!FitToContent)
-                                    evaluated = RectUtils.Union(evaluated, baseBounds, true);
+                                    evaluated = exQj.dxQC.Em6r(evaluated, baseBounds, true);
 
                                 invalidationBounds.Add(evaluated + location);
                             }
@@ -1329,7 +1333,7 @@ namespace Quaratia.DocumentModel.Objects
                             // slot, because itemBounds carries its size forward and only the
                             // location changes.
                             Rect current = fitToContent ? EvaluateObjectBounds(false, false, false, false, false) : itemBounds;
-                            itemBounds = current.MovedTo(location);
+                            itemBounds = current.FWM7(location);
                             currentRow.Add(itemBounds);
 
                             // Wrap counts items per row, or per column when vertical. A Wrap of -1
@@ -1431,7 +1435,7 @@ namespace Quaratia.DocumentModel.Objects
                 // been computed yet; the _isCalculating guard keeps that from recursing.
                 List<int> ids = CachedOrderedIds;
                 if (ids == null || ids.Count == 0)
-                    return Size.Empty;
+                    return Size.Zero;
 
                 int rows, columns;
 
@@ -1447,7 +1451,7 @@ namespace Quaratia.DocumentModel.Objects
                     columns = Vertical ? wrapCount : Wrap;
                 }
 
-                Size itemSize = EvaluateObjectBounds(false, false, false, false, false).BottomRight().ToSize();
+                Size itemSize = EvaluateObjectBounds(false, false, false, false, false).QChL().ToSize();
 
                 return new Size(columns * itemSize.Width + (columns - 1) * HorizontalSpacing
                                  , rows * itemSize.Height + (rows - 1) * VerticalSpacing) + PaddingSize;
@@ -1462,7 +1466,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     // Each stack key gets one root stack key for its lifetime; the mapping is
                     // never cleared here, so repeated passes reuse the same overlay key.
-                    _keyToRootStackKey[CurrentKey] = StackKeys.NextStackKey();
+                    _keyToRootStackKey[CurrentKey] = global::KeyScopes.KeyScope.NextId();
                 }
 
                 return _keyToRootStackKey[CurrentKey];
@@ -1471,11 +1475,11 @@ namespace Quaratia.DocumentModel.Objects
 
         public void ClearChainCaches()
         {
-            RepeaterChain.ClearCache();
+            RepeaterChain.ClearResolved();
 
-            foreach (AugmentedElementChain chain in _repeaterChain.OverriddenValues())
+            foreach (AugmentedElementChain chain in _repeaterChain.qTWP())
             {
-                chain.ClearCache();
+                chain.ClearResolved();
             }
         }
 
@@ -1495,8 +1499,8 @@ namespace Quaratia.DocumentModel.Objects
             // global variables and in the diagram are dropped together with the cached layouts.
             foreach (int stackKey in _keyToRootStackKey.Values)
             {
-                GetContext().GlobalVariableSet.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, stackKey, true, true));
-                BaseDiagram.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, stackKey, true, true));
+                GetContext().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
+                BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
             }
 
             _cachedKeys.Clear();
@@ -1507,7 +1511,7 @@ namespace Quaratia.DocumentModel.Objects
             _cachedUnknowns.Clear();
         }
 
-        static string CurrentKey => StackKeys.CurrentKey();
+        static string CurrentKey => global::KeyScopes.KeyScope.CurrentKey;
 
         private int? RenderLimit
         {
@@ -1522,7 +1526,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (RenderLimit.HasValue)
                     rects = rects.Take(RenderLimit.Value);
 
-                SizeAll = RectUtils.BoundingRect(rects, true).Size + PaddingSize;
+                SizeAll = exQj.dxQC.sm6X(rects, true).Size + PaddingSize;
             }
         }
 
@@ -1531,7 +1535,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public IDisposable PushRenderLimit(int limit)
         {
-            return DisposableAction.PushValue<int?>(value => RenderLimit = value, RenderLimit, limit);
+            return global::Disposables.DisposableAction.Swap<int?>(value => RenderLimit = value, RenderLimit, limit);
         }
 
         #endregion
@@ -1540,7 +1544,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override void Paint(PaintContext context)
         {
-            IPaperCanvas graphics = PaperCanvas.Create(context.GetGraphics().GetTarget(), ((IZoomable)GetBuildContext()).GetZoom(), true);
+            IPaperCanvas graphics = PaperCanvas.Create(context.GetGraphics().GetTarget(), ((IZoomable)Vmsi()).GetZoom(), true);
 
             if (IsInnerRepeater)
             {
@@ -1623,25 +1627,25 @@ namespace Quaratia.DocumentModel.Objects
             // decides what the children show.
             ResetStateCore(false, true);
 
-            using (RectUtils.PushTranslate(graphics, itemRect.Location + LocationInDiagram, double.NaN, double.NaN))
+            using (exQj.dxQC.km68(graphics, itemRect.Location + LocationInDiagram, double.NaN, double.NaN))
             using (itemId.HasValue ? PushItemKey(itemId.Value) : null)
             using (BaseDiagram.SuspendInvalidation())
             using (context.GetEvaluator().PushDiagram(BaseDiagram))
             {
-                Rect localRect = itemRect.WithZeroLocation();
+                Rect localRect = itemRect.FWM7(Point.Zero);
                 Rect contentBounds = EvaluateObjectBounds(true, true, false, false, false);
 
                 if (!FitToContent)
-                    contentBounds = RectUtils.Union(contentBounds, localRect, true);
+                    contentBounds = exQj.dxQC.Em6r(contentBounds, localRect, true);
 
                 // Items entirely outside the clip are skipped after their key is pushed; the using
                 // scopes still unwind.
-                if (!contentBounds.IntersectsWith(context.GetGraphics().GetClipBounds()))
+                if (!contentBounds.MChw(context.GetGraphics().GetClipBounds()))
                     return;
 
                 PaintBackground(context.GetGraphics(), localRect, even, false);
 
-                using (RectUtils.PushTranslate(graphics, new Point(), double.NaN, double.NaN))
+                using (exQj.dxQC.km68(graphics, new Point(), double.NaN, double.NaN))
                 {
                     graphics.Clip(contentBounds, CombineMode.Intersect);
                     BaseDiagram.PaintObjects(context, false);
@@ -1700,10 +1704,10 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void CreateDataFromWidgets(IEnumerable<DataWidget> widgets, int rowCount)
         {
-            using (DisposableAction.PushBool(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates))
+            using (global::Disposables.DisposableAction.Swap<bool>(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates, true))
             {
-                RepeaterDataSet data = Data;
-                List<DataColumn> columns = data.Columns;
+                UJo.BJY data = Data;
+                List<fJ1.EJ5> columns = data.Columns;
                 List<DataRow> rows = data.Rows;
                 DataWidget[] widgetArray = widgets.ToArray();
                 int widgetCount = widgetArray.Length;
@@ -1730,7 +1734,7 @@ namespace Quaratia.DocumentModel.Objects
                     return;
                 }
 
-                InteractionNode caseNode = GetItemLoadCaseNode();
+                iFk.TreeMapNode caseNode = GetItemLoadCaseNode();
                 // Generated names are only needed as fallbacks. The enumerator is advanced once
                 // per widget at the end of the loop, so its position stays tied to the widget
                 // index.
@@ -1742,21 +1746,21 @@ namespace Quaratia.DocumentModel.Objects
                     DiagramObject diagramObject = widget.DiagramObject;
                     string name = diagramObject.Name;
 
-                    string columnName = RepeaterDataSet.ColumnName(ref name, data.GetColumnNames(), out _)
+                    string columnName = UJo.BJY.ColumnName(ref name, data.ITLI(), out _)
                         ? name
                         : columnNames.Current;
 
                     data.AddColumn(i, false, columnName);
 
-                    DataColumn column = columns.Last();
-                    column.SetSource(widget.GetSource(GetBuildContext()));
+                    fJ1.EJ5 column = columns.Last();
+                    column.SetSource(widget.GetSource(Vmsi()));
                     AddItemLoadAction(column, caseNode, diagramObject);
 
                     for (int row = 0; row < rowCount; row++)
                     {
                         // Every row gets the widget's current value, so the rows start out
                         // identical. An empty value leaves the column's cells unset.
-                        CellValue value = RepeaterDataSet.GetValue(widget.DiagramObject);
+                        NJk.BJN value = UJo.BJY.GetValue(widget.DiagramObject);
                         if (value.IsEmpty())
                             break;
 
@@ -1780,54 +1784,54 @@ namespace Quaratia.DocumentModel.Objects
         /// Item-load actions always live in the first case of OnBeforeItemLoad; a case is created
         /// when the event has none.
         /// </summary>
-        private InteractionNode GetItemLoadCaseNode()
+        private iFk.TreeMapNode GetItemLoadCaseNode()
         {
-            InteractionNode eventNode = GetInteractions().GetOrCreateEventNode(IxEventType.OnBeforeItemLoad);
+            iFk.TreeMapNode eventNode = IxMap.X0qY(IxEventType.OnBeforeItemLoad);
 
-            if (eventNode.IsEmpty())
-                return GetInteractions().Insert(null, eventNode, 0, new IxCase(GetBuildContext()));
+            if (eventNode.IsLeafNode())
+                return IxMap.A01L(null, eventNode, 0, new IxCase(Vmsi()));
 
-            IEnumerable<IxCase> cases = GetInteractions().GetCases(IxEventType.OnBeforeItemLoad);
-            return GetInteractions().GetNode(cases.First());
+            IEnumerable<IxCase> cases = IxMap.X0qf(IxEventType.OnBeforeItemLoad);
+            return IxMap.H01Y(cases.First());
         }
 
         private void ClearItemLoadActions()
         {
-            List<InteractionNode> actions = GetItemLoadCaseNode().Children;
-            GetInteractions().RemoveNodes(actions);
+            List<iFk.TreeMapNode> actions = GetItemLoadCaseNode().Children;
+            IxMap.s0Kt(actions);
             EnumerableUtils.DisposeAll(actions);
         }
 
-        private void AddSetImageAction(DataColumn column, InteractionNode caseNode)
+        private void AddSetImageAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode)
         {
-            var action = new IxSetImageAction(GetBuildContext());
-            action.AddTarget(column.GetTargetPath());
-            GetInteractions().Insert(null, caseNode, 0, action);
-            action.SetImage(column.GetTargetPath(), IxStyleState.Normal, ItemExpressions.ItemPrefix + column.GetName() + ItemExpressions.ItemSuffix, null);
+            var action = new IxSetImageAction(Vmsi());
+            action.AddTarget(column.FTA3());
+            IxMap.A01L(null, caseNode, 0, action);
+            action.SetImage(column.FTA3(), IxStyleState.Normal, ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix, null);
         }
 
-        private void AddSetFunctionAction(DataColumn column, InteractionNode caseNode, bool isText)
+        private void AddSetFunctionAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode, bool isText)
         {
-            var action = new IxActionSetFunction(GetBuildContext(), isText ? FunctionNames.SetText : FunctionNames.SetSelected);
-            action.AddTarget(column.GetTargetPath());
-            GetInteractions().Insert(null, caseNode, 0, action);
+            var action = new IxActionSetFunction(Vmsi(), isText ? FunctionNames.SetText : FunctionNames.SetSelected);
+            action.AddTarget(column.FTA3());
+            IxMap.A01L(null, caseNode, 0, action);
 
-            var call = new FCall(GetBuildContext())
+            var call = new FCall(Vmsi())
             {
                 FunctionName = action.SetFunction
             };
-            call.AddArgument(new DiagramObjectPathLiteral(GetBuildContext(), column.GetTargetPath()));
+            call.AddArgument(new DiagramObjectPathLiteral(Vmsi(), column.FTA3()));
             // The argument is the item reference built from the column name. RemoveItemLoadActions
             // finds generated actions by this exact text in argument 1.
-            call.AddArgument(new StringLiteral(GetBuildContext(), ItemExpressions.ItemPrefix + column.GetName() + ItemExpressions.ItemSuffix, (IExpressionOwner)null, Data, (RepeaterDataSet)null));
+            call.AddArgument(new StringLiteral(Vmsi(), ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix, (IExpressionOwner)null, Data, (UJo.BJY)null));
 
             if (!isText)
-                call.AddArgument(new BooleanLiteral(GetBuildContext(), true));
+                call.AddArgument(new BooleanLiteral(Vmsi(), true));
 
-            action.SetExpression(column.GetTargetPath(), call);
+            action.SetExpression(column.FTA3(), call);
         }
 
-        private void AddItemLoadAction(DataColumn column, InteractionNode caseNode, DiagramObject widget)
+        private void AddItemLoadAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode, DiagramObject widget)
         {
             if (IxSetImageAction.SupportedTypeNames.Contains(widget.ActualTypeName))
             {
@@ -1838,18 +1842,18 @@ namespace Quaratia.DocumentModel.Objects
             AddSetFunctionAction(column, caseNode, IsTextWidget(widget));
         }
 
-        private void AddItemLoadAction(DataColumn column, InteractionNode caseNode)
+        private void AddItemLoadAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode)
         {
-            if (column == null || !column.HasTarget())
+            if (column == null || !column.PTAQ())
                 return;
 
-            DiagramObject widget = column.GetTargetPath().Resolve(BaseDiagram);
+            DiagramObject widget = column.FTA3().Resolve(BaseDiagram);
 
             if (widget != null)
                 AddItemLoadAction(column, caseNode, widget);
         }
 
-        public void AddItemLoadAction(DataColumn column)
+        public void AddItemLoadAction(fJ1.EJ5 column)
         {
             AddItemLoadAction(column, GetItemLoadCaseNode());
         }
@@ -1859,24 +1863,24 @@ namespace Quaratia.DocumentModel.Objects
             return widget is TextBox || widget is TextArea;
         }
 
-        public void RemoveItemLoadActions(DataColumn column)
+        public void RemoveItemLoadActions(fJ1.EJ5 column)
         {
-            if (column == null || !column.HasTarget())
+            if (column == null || !column.PTAQ())
                 return;
 
-            string itemReference = ItemExpressions.ItemPrefix + column.GetName() + ItemExpressions.ItemSuffix;
-            InteractionNode caseNode = GetItemLoadCaseNode();
+            string itemReference = ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix;
+            iFk.TreeMapNode caseNode = GetItemLoadCaseNode();
 
             // Deleting a child inside the loop may shift later children down past i; the loop does
             // not step back.
             for (int i = 0; i < caseNode.Children.Count; i++)
             {
-                InteractionNode child = caseNode.Children[i];
-                object action = GetInteractions().GetItem(child);
+                iFk.TreeMapNode child = caseNode.Children[i];
+                object action = IxMap.J01S(child);
 
                 if (action is IxActionSetFunction setFunction)
                 {
-                    FCall call = setFunction.GetExpression(column.GetTargetPath()) as FCall;
+                    FCall call = setFunction.GetExpression(column.FTA3()) as FCall;
                     if (call == null || call.ArgCount < 2)
                         continue;
 
@@ -1884,17 +1888,17 @@ namespace Quaratia.DocumentModel.Objects
                     string text = literal?.LiteralTextValue;
 
                     if (text != null && text.Equals(itemReference))
-                        child.Delete();
+                        IxMap.a0Kw(child);
                 }
                 else if (action is IxSetImageAction setImage)
                 {
-                    if (!setImage.HasTarget(column.GetTargetPath()))
+                    if (!setImage.HasTarget(column.FTA3()))
                         continue;
 
-                    string image = setImage.GetImage(column.GetTargetPath(), IxStyleState.Normal);
+                    string image = setImage.GetImage(column.FTA3(), IxStyleState.Normal);
 
                     if (image != null && image.Equals(itemReference))
-                        child.Delete();
+                        IxMap.a0Kw(child);
                 }
             }
         }
@@ -1943,7 +1947,7 @@ namespace Quaratia.DocumentModel.Objects
 
         Guid IRepeaterModel.GetRepeaterModelId()
         {
-            return GetModelId();
+            return EmsJ();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Quaratia.DocumentModel.Objects
   {
     public static readonly string FormattedText;
 
-    private readonly SVST.kVS9<RichTextPanel> _richTextPanel;
+    private readonly global::Overrides.OverridableValue<RichTextPanel> _richTextPanel;
     private string _originalText;
     private bool _isOriginalTextOverriden;
     private bool _autoFitHeight;
@@ -19,7 +19,7 @@ namespace Quaratia.DocumentModel.Objects
 
     protected TextRectObject(gzw.qzn doc, Guid id) : base(doc, id)
     {
-      _richTextPanel = new SVST.kVS9<RichTextPanel>(null, true);
+      _richTextPanel = new global::Overrides.OverridableValue<RichTextPanel>(null, true);
       ResizeRect = global::Geometry.Rect.NaN;
     }
 
@@ -329,9 +329,9 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    protected override IEnumerable<NA5v.GA5f> rLRh(bool shadow, bool border, bool footnote, bool hidden, bool @fixed)
+    protected override IEnumerable<nxqb.IPointQuad> EnclosingRectsInternal(bool shadow, bool border, bool footnote, bool hidden, bool @fixed)
     {
-      foreach (var shape in base.rLRh(shadow, border, footnote, hidden, @fixed))
+      foreach (var shape in base.EnclosingRectsInternal(shadow, border, footnote, hidden, @fixed))
       {
         yield return shape;
       }
@@ -341,17 +341,17 @@ namespace Quaratia.DocumentModel.Objects
         yield break;
       }
 
-      global::Geometry.Rect panelRect = this.RichTextPanel.RectInDiagram;
+      gxqi.Qxqy panelRect = this.RichTextPanel.RectInDiagram;
       var sizingRect = SizingRect;
       // With no text rotation the panel rect is used as is. Otherwise it is turned around the
       // sizing rect's center by the sizing rotation.
       if (global::Utilities.Numerics.NumericExtensions.IsZero(Rotation, 1e-05))
       {
-        yield return (NA5v.GA5f)panelRect;
+        yield return panelRect;
       }
       else
       {
-        yield return new FA45.EA4P(panelRect, sizingRect.Center, sizingRect.Rotation);
+        yield return new SxqS.SxqM(panelRect, sizingRect.Center, sizingRect.Rotation);
       }
     }
 
@@ -364,9 +364,9 @@ namespace Quaratia.DocumentModel.Objects
       base.PLR2(styles, overrideAll);
     }
 
-    public override void Update(cOf5.oOfP info)
+    public override void Update(Qwt.awv info)
     {
-      if (hIPZ(info))
+      if (IsUpdatedFor(info))
       {
         return;
       }
@@ -441,15 +441,15 @@ namespace Quaratia.DocumentModel.Objects
       {
         // Only an override clones the panel, so the overridden style state gets its own copy while
         // enable and disable keep the shared one.
-        _richTextPanel.TVSQ(styleMask, CloneRichTextPanel);
+        _richTextPanel.fTWE(styleMask, CloneRichTextPanel);
       }
       else if (styleMask.Enable)
       {
-        _richTextPanel.TVSQ(styleMask, null);
+        _richTextPanel.fTWE(styleMask, null);
       }
       else if (styleMask.Disable)
       {
-        _richTextPanel.TVSQ(styleMask, null);
+        _richTextPanel.fTWE(styleMask, null);
       }
       else if (styleMask.fTW0())
       {
@@ -462,10 +462,10 @@ namespace Quaratia.DocumentModel.Objects
     {
       if (overrideBase.HasValue)
       {
-        _richTextPanel.dVSm(overrideBase.Value, false);
+        _richTextPanel.ResetValues(overrideBase.Value, false);
         return;
       }
-      _richTextPanel.fVSh();
+      _richTextPanel.ResetAllValues();
     }
 
     public c17M.P17A FitTextToHeight()
@@ -569,12 +569,12 @@ namespace Quaratia.DocumentModel.Objects
       if (numberOfLines > 1)
       {
         var linesNeeded = Math.Ceiling(stretchAndScalingInfo.Height / scaleFactor);
-        jI6P(new global::Geometry.Size2D(limitWidth, ((linesNeeded) + PaddingTop + PaddingBottom)), true, true);
+        G0hG(new global::Quaratia.SizeD(limitWidth, ((linesNeeded) + PaddingTop + PaddingBottom)), true, true);
         AttributedString = BuildAttributedString(lLQ0.ELQe.ULf1(246096).Substring(0, newlineLimit), r00O());
       }
       else
       {
-        jI6P(new global::Geometry.Size2D(limitWidth, stretchAndScalingInfo.Height + PaddingTop + PaddingBottom), true, true);
+        G0hG(new global::Quaratia.SizeD(limitWidth, stretchAndScalingInfo.Height + PaddingTop + PaddingBottom), true, true);
         AttributedString = FitTextToHeight();
       }
 
@@ -646,13 +646,13 @@ namespace Quaratia.DocumentModel.Objects
       return (str) => str.ToUpper();
     }
 
-    public override void HLRc()
+    public override void Translate()
     {
       this.RichTextPanel?.ay4A();
-      base.HLRc();
+      base.Translate();
     }
 
-    public override IEnumerable<string> QLRV()
+    public override IEnumerable<string> GetTranslationStrings()
     {
       yield return Text;
     }
@@ -670,9 +670,9 @@ namespace Quaratia.DocumentModel.Objects
     public EAkj.xAkT ComputeScaledBounds(bool relativePositionAndSize, double scale)
     {
       EAkj.xAkT result;
-      // The shape is measured while tI62(0d) is in effect, and the previous state is restored when
+      // The shape is measured while c0hC(0d) is in effect, and the previous state is restored when
       // the scope is disposed.
-      using (this.tI62(0d))
+      using (this.c0hC(0d))
       {
         result = this.NIPi(this.Rect + (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.BoxModel) ? global::Geometry.Size2D.Zero : global::Geometry.Size2D.One),
                            null,

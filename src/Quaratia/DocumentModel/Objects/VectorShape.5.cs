@@ -14,11 +14,9 @@ namespace Quaratia.DocumentModel.Objects
                 return BorderVisibility != Position.All;
             if (sg == Shape.Vector)
                 return pyp2();
-            return sg is Shape.Line or Shape.HorizontalLine or Shape.VerticalLine or Shape.Arrow
-                   or Shape.Arc or Shape.Brace
-                   or Shape.ConnectorLine or Shape.ConnectorCurve
-                   or Shape.Polyline or Shape.Curve
-                   or Shape.SketchLine or Shape.SketchArc or Shape.SketchArrow;
+            // Of the open shapes only the two lines are values of this Shape enum (Line, Arrow, Arc,
+            // Brace, the connector, polyline, curve and sketch shapes are not).
+            return sg is Shape.HorizontalLine or Shape.VerticalLine;
         }
 
         public bool pyp2()
@@ -34,9 +32,7 @@ namespace Quaratia.DocumentModel.Objects
             var sg = Shape;
             if (sg == Shape.Vector)
                 return pyp2();
-            return sg is Shape.Line or Shape.HorizontalLine or Shape.VerticalLine or Shape.Arrow
-                   or Shape.ConnectorLine or Shape.ConnectorCurve
-                   or Shape.Actor;
+            return sg is Shape.HorizontalLine or Shape.VerticalLine or Shape.Actor;
         }
 
         public FA45.EA4P uyzx()
@@ -61,21 +57,21 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Resets rotation of each rotatable styled part to cancel its current angle, e.g. a
             // part at 90 gets 270.
-            foreach (COnD.eOn7 item in lyUF.QyUL.WyUi(this))
+            foreach (Jm8.Pma item in RFO.SF0.J0xZ(this))
             {
-                if (XA19.eA1s.eA1T(AdaptiveStyle(item).nO2q()))
-                    rI6z(global::Utilities.Numerics.NumericExtensions.PositiveModulo(360.0 - KIPx(item), 360), 0.0, item);
+                if (AdaptiveStyle(item)[Quaratia.Constants.PName.ROTATION]?.EffectiveOverride == true)
+                    N0Mu(Quaratia.Constants.PName.ROTATION, global::Utilities.Numerics.NumericExtensions.PositiveModulo(360.0 - ((yxda.Cxdq<double>)q0Ma(item)[Quaratia.Constants.PName.ROTATION]).Value, 360), item);
             }
         }
 
         internal void xyzN(double angle)
         {
-            foreach (COnD.eOn7 item in lyUF.QyUL.WyUi(this))
+            foreach (Jm8.Pma item in RFO.SF0.J0xZ(this))
             {
                 // Default parts rotate even when their style would not otherwise allow it; angles
                 // wrap into the 0 to 360 range.
-                if (XA19.eA1s.eA1T(AdaptiveStyle(item).nO2q()) || item.Default)
-                    rI6z(global::Utilities.Numerics.NumericExtensions.PositiveModulo(angle + KIPx(item), 360), 0.0, item);
+                if (AdaptiveStyle(item)[Quaratia.Constants.PName.ROTATION]?.EffectiveOverride == true || item.Default)
+                    N0Mu(Quaratia.Constants.PName.ROTATION, global::Utilities.Numerics.NumericExtensions.PositiveModulo(angle + ((yxda.Cxdq<double>)q0Ma(item)[Quaratia.Constants.PName.ROTATION]).Value, 360), item);
             }
         }
 

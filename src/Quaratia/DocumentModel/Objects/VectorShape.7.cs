@@ -34,7 +34,7 @@ namespace Quaratia.DocumentModel.Objects
             // is nothing to bake in, so only the text rotation is cleared.
             if (global::Utilities.Numerics.NumericExtensions.IsZero(rotationDelta, 1e-05) || EVXj.StringExtensions.IsNullOrEmpty(Text))
             {
-                MyStyle.TO4i(PName.TEXT_ROTATION);
+                MyStyle[PName.TEXT_ROTATION] = null;
                 return;
             }
 
@@ -96,15 +96,15 @@ namespace Quaratia.DocumentModel.Objects
                 // delta.
                 var rotation = oldBounds.Rotation + rotationDelta;
 
-                if (XA19.eA1s.eA1T(style.nO2q()))
+                if (style[PName.ROTATION]?.EffectiveOverride == true)
                     style.Rotation = rotation;
 
                 var newChildBounds = oldBounds.VFcF(relativeCorner, relativeVersor);
 
-                if (XA19.eA1s.eA1T(style.uO8C()))
+                if (style[PName.LOCATION]?.EffectiveOverride == true)
                     style.Location = newChildBounds.Location;
 
-                if (XA19.eA1s.eA1T(style.dO86()))
+                if (style[PName.SIZE]?.EffectiveOverride == true)
                     style.Size = newChildBounds.Size;
 
                 var childUnitToRect = new EA4P(newChildBounds, rotation).VFcL();
@@ -122,7 +122,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // Text rotation is cleared on every path, so no rotation is ever left pending after
             // this call.
-            MyStyle.TO4i(PName.TEXT_ROTATION);
+            MyStyle[PName.TEXT_ROTATION] = null;
         }
 
         private static void iyzT(object bounds,

@@ -14,7 +14,7 @@ namespace Quaratia.DocumentModel.Objects
         private readonly yMIZ.JMIX vectorData;
         public bool IsHorizontalLine;
         public bool IsVerticalLine;
-        private nxqb.IPointQuad cachedInternalSizingRect;
+        private NA5v.GA5f cachedInternalSizingRect;
         private List<List<zAia.PathAdjuster>> vectorPoints;
         private double pointsLeft;
         private double pointsRight;
@@ -76,7 +76,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private nxqb.IPointQuad _CachedInternalSizingRect { get => cachedInternalSizingRect; set => cachedInternalSizingRect = value; }
+        private NA5v.GA5f _CachedInternalSizingRect { get => cachedInternalSizingRect; set => cachedInternalSizingRect = value; }
 
         public override Capabilities Capabilities {
             get {
@@ -273,10 +273,12 @@ namespace Quaratia.DocumentModel.Objects
             // A near-zero rotation takes the simpler axis-aligned path; the rotated path below
             // would give the same result with extra matrix work.
             if (global::Utilities.Numerics.NumericExtensions.IsZero(r.Rotation, 1e-05)) return CalculateUnrotatedRectAndPercentagePoints(corners, suppressUpdates, out points);
+            // The shape turns about its centre, which is the rotation pivot.
+            var pivot = new global::Quaratia.Geometry.Vector2D(r.Center.X, r.Center.Y);
             var lineWidth = Math.Max(BorderWidth, 1);
             // Inverse of the shape's rotation about its centre, so the points can be measured in
             // the shape's own unrotated frame.
-            var aroundCenterInverseMatrix = global::Quaratia.Geometry.Vector2D.CreateRotation(r.PFcc(), -r.DFcU(), r.jFcO());
+            var aroundCenterInverseMatrix = global::Quaratia.Geometry.Vector2D.CreateRotation(pivot, -r.kChT(), r.aChq());
 
             //remove the rotation from the set of points and take the rect containing them
             var unrotatedPolyLines = QMVN.oMVg.vMIO(corners
@@ -288,7 +290,7 @@ namespace Quaratia.DocumentModel.Objects
 
             //rotate the corners of the containing rect back around the center by the 
             //rotation in this shape
-            var rotateAround = global::Quaratia.Geometry.Vector2D.CreateRotation(r.PFcc(), r.DFcU(), r.jFcO());
+            var rotateAround = global::Quaratia.Geometry.Vector2D.CreateRotation(pivot, r.kChT(), r.aChq());
             // The containing rect was found in the unrotated frame, so its corners are rotated
             // back to find where that rect sits on the page.
             var rotatedBackTopLeft = rotateAround * containingRect.rFN8();
@@ -299,7 +301,7 @@ namespace Quaratia.DocumentModel.Objects
             var centerPoint = (rotatedBackTopLeft + rotatedBackBottomRight) / 2.0;
 
             //move the unrotated corner into position
-            var translatedAroundCenterTopLeft = eAZd.PAZt.zASv(rotatedBackTopLeft, centerPoint, -r.DFcU(), r.jFcO());
+            var translatedAroundCenterTopLeft = eAZd.PAZt.zASv(rotatedBackTopLeft, centerPoint, -r.kChT(), r.aChq());
 
             var unnormalizedUnrotatedRect =
                 new global::Geometry.Rect(translatedAroundCenterTopLeft, containingRect.Size);
@@ -311,7 +313,7 @@ namespace Quaratia.DocumentModel.Objects
             // returned.
             var fitRect = suppressUpdates ? normalized : minimumSized;
 
-            var rotateAroundFitRect = global::Quaratia.Geometry.Vector2D.CreateRotation(fitRect.Center, r.DFcU(), r.jFcO());
+            var rotateAroundFitRect = global::Quaratia.Geometry.Vector2D.CreateRotation(fitRect.Center, r.kChT(), r.aChq());
             var rotatedYetAgainTopLeft = rotateAroundFitRect * fitRect.rFN8();
             var rotatedTopRight = rotateAroundFitRect * fitRect.lFNJ();
             var rotatedBottomRight = rotateAroundFitRect * fitRect.WFNp();

@@ -49,10 +49,10 @@ public class VectorShapeEdit : Lhv.Hh2
     public static VectorShapeEdit DoFlipEdit(VectorShape a, bool isHorizontal)
     {
         // A vertical flip mirrors y within the unit square; a horizontal one mirrors x.
-        YgM.igb<Vxq4.vxqL, Vxq4.vxqL> flip = p => new Vxq4.vxqL(p.X, 1.0 - p.Y);
+        YgM.igb<global::Geometry.Vector2D, global::Geometry.Vector2D> flip = p => new global::Geometry.Vector2D(p.X, 1.0 - p.Y);
         if (isHorizontal)
         {
-            flip = p => new Vxq4.vxqL(1.0 - p.X, p.Y);
+            flip = p => new global::Geometry.Vector2D(1.0 - p.X, p.Y);
         }
         // Created before any path change so each state captures the unflipped outline and text.
         VectorShapeEdit result = new VectorShapeEdit(a);
