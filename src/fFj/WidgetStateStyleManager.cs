@@ -168,7 +168,7 @@ namespace fFj
 
       // Sets the widget sync flag around the attributed-string sync, then restores its previous
       // value on dispose.
-      using (lUN.kTWc(new Callback<bool>(this.SetWidgetSyncFlag), this.widget.J0vz))
+      using (lUN.kTWc(new Callback<bool>(this.SetWidgetSyncFlag), this.widget.CollectInvalidation))
       {
         textRectObject.SyncAttrStringToStyle();
       }
@@ -382,7 +382,7 @@ namespace fFj
 
     private void SetWidgetSyncFlag(bool value)
     {
-      this.widget.J0vz = value;
+      this.widget.CollectInvalidation = value;
     }
 
     private void SetResolvingStyle(bool value)

@@ -21,12 +21,6 @@ namespace Quaratia.DocumentModel.Objects
         {
         }
 
-        /// <summary>
-        /// Counts an unplaced object as shown (panel states list it as placed); layers pass the
-        /// flag on to their members.
-        /// </summary>
-        public virtual bool UnplacedOverride { get; set; }
-
         /// <summary>The text padding of the current style chain.</summary>
         public double PaddingLeft => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_LEFT]).Value;
         public double PaddingTop => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_TOP]).Value;
