@@ -366,7 +366,7 @@ namespace IgNh
 				zO8b edit = new zO8b(widget.FORD(), filter.state.ToString(), false);
 				wgPq.GgPi(widget, filter.state, edit);
 			}
-			((SMvh)Client.qLnu().TriggerIxStyleEdit.Info).zMvQ(change, true);
+			((SMvh)Client.qLnu().TriggerIxStyleEdit.Info).Apply(change, true);
 			// The node for the state just added is selected and then gets NLKH(true, true). When
 			// no node is found, Cu9 receives null.
 			BrushGroup node = FindStateNode(firstWidget, filter.state);
@@ -608,7 +608,7 @@ namespace IgNh
 				// Removes the selected state nodes from the widgets of the current state node, as
 				// a single change.
 				D1wy change = lgNu(brushGroup.Widgets, mVap.eVCO<BrushGroup>(mVap.qVk1<BrushGroup>(FuT())));
-				((SMvh)Client.qLnu().TriggerIxStyleEdit.Info).zMvQ(change, true);
+				((SMvh)Client.qLnu().TriggerIxStyleEdit.Info).Apply(change, true);
 				return true;
 			}
 			if (!(Sus() is InteractiveBrushGroup))
@@ -626,7 +626,7 @@ namespace IgNh
 			{
 				return false;
 			}
-			((SMvh)Client.qLnu().TriggerIxStyleEdit.Info).zMvQ(changes, true);
+			((SMvh)Client.qLnu().TriggerIxStyleEdit.Info).Apply(changes, true);
 			return true;
 		}
 
@@ -689,7 +689,7 @@ namespace IgNh
 			// An edit is triggered only when at least one change was collected.
 			if (v1GM.EL59())
 			{
-				((SMvh)Client.qLnu().TriggerIxStyleEdit.Info).zMvQ(v1GM, true);
+				((SMvh)Client.qLnu().TriggerIxStyleEdit.Info).Apply(v1GM, true);
 			}
 			return true;
 		}

@@ -431,7 +431,7 @@ namespace Lc1K
                         obj.PLR2(edits, false);
                     }
                 }
-                ((OMvo.SMvh)Client.qLnu().TriggerIxStyleEdit.Info).zMvQ(selectionState, true);
+                ((StyleEditCommands.StyleEditCommand)Client.qLnu().TriggerIxStyleEdit.Info).Apply(selectionState, true);
             }
 
             public void PasteSvg(string svg, global::Quaratia.Geometry.Vector2D? location)

@@ -138,7 +138,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
   public override void YLKb()
   {
     R1w1.D1wy info = this.Pane().lgNu(this.Widgets, new IxStyleCollectionNode[] { this });
-    ((OMvo.SMvh)this.nCS().Client.qLnu().TriggerIxStyleEdit.Info).zMvQ(info, true);
+    ((StyleEditCommands.StyleEditCommand)this.nCS().Client.qLnu().TriggerIxStyleEdit.Info).Apply(info, true);
   }
 
   /// <summary>

@@ -141,14 +141,14 @@ namespace YgcR
             base.yLu1();
         }
         /// <summary>
-        /// sender must be an OMvo.SMvh, or the cast throws. A Value that is not an R1w1.D1wy
+        /// sender must be an StyleEditCommands.StyleEditCommand, or the cast throws. A Value that is not an R1w1.D1wy
         /// reaches ycM1 as null.
         /// </summary>
         private void vgcP(object sender, EventArgs e)
         {
-            OMvo.SMvh editArgs = (OMvo.SMvh)sender;
+            StyleEditCommands.StyleEditCommand editArgs = (StyleEditCommands.StyleEditCommand)sender;
             R1w1.D1wy style = editArgs.Value as R1w1.D1wy;
-            bool refresh = editArgs.wMvf();
+            bool refresh = editArgs.GetApplyToUnselected();
             Client.Editor.ycM1(style, false);
             // The style is always applied first, and containers are refreshed only when the
             // request asks for it.

@@ -83,7 +83,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// attributed string used to show text and format information
         /// </summary>
-        public AttributedString AttrString
+        public Y2a.I2u AttrString
         {
             get { return this.RichTextPanel.AttributedString; }
             set
@@ -95,7 +95,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// attributed string used to show text and format information
         /// </summary>
-        public override AttributedString AttributedString
+        public override Y2a.I2u AttributedString
         {
             get { return this.RichTextPanel.AttributedString; }
             set

@@ -13,14 +13,14 @@ namespace Quaratia.DocumentModel.Objects
     private string _originalText;
     private bool _isOriginalTextOverriden;
     private bool _autoFitHeight;
-    public global::Geometry.Rect ResizeRect;
+    public gxqi.Qxqy ResizeRect;
     private bool _updating;
-    private global::Geometry.Rect _computedRect;
+    private gxqi.Qxqy _computedRect;
 
     protected TextRectObject(gzw.qzn doc, Guid id) : base(doc, id)
     {
       _richTextPanel = new global::Overrides.OverridableValue<RichTextPanel>(null, true);
-      ResizeRect = global::Geometry.Rect.NaN;
+      ResizeRect = gxqi.Qxqy.BWy2;
     }
 
     public override RichTextPanel RichTextPanel
@@ -136,13 +136,13 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    internal virtual global::Geometry.Rect OriginalRect()
+    internal virtual gxqi.Qxqy OriginalRect()
     {
-      global::Geometry.Size2D size = Size;
+      global::Quaratia.SizeD size = Size;
       return size.ToRect();
     }
 
-    protected override global::Geometry.Size2D XLRH(global::Geometry.Size2D a)
+    protected override global::Quaratia.SizeD XLRH(global::Quaratia.SizeD a)
     {
       return GetMinSize(a);
     }
@@ -160,7 +160,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    private global::Geometry.Size2D GetMinSize(global::Geometry.Size2D a)
+    private global::Quaratia.SizeD GetMinSize(global::Quaratia.SizeD a)
     {
       double width;
 
@@ -190,7 +190,7 @@ namespace Quaratia.DocumentModel.Objects
         height = a.Height;
       }
 
-      return new global::Geometry.Size2D(width, height);
+      return new global::Quaratia.SizeD(width, height);
     }
 
     protected internal override void OnResized(EventArgs a)
@@ -209,7 +209,7 @@ namespace Quaratia.DocumentModel.Objects
 
     public override void UpdateRect(bool remeasureLines = true)
     {
-      // A reentry guard stops recursion, because resizing through xI6J and u0hF can raise property
+      // A reentry guard stops recursion, because resizing through j0hZ and u0hF can raise property
       // changes that call back into this method. _updating is set for the scope below and reset
       // when it is disposed.
       if (_updating)
@@ -223,7 +223,7 @@ namespace Quaratia.DocumentModel.Objects
       {
         // When ResizeRect holds a pending resize target, its size is used instead of the current
         // Size, so fitting works against the box the user is dragging to.
-        global::Geometry.Size2D rect = !ResizeRect.PA4f() ? ResizeRect.Size : Size;
+        global::Quaratia.SizeD rect = !ResizeRect.LWyC() ? ResizeRect.Size : Size;
 
         if (AutoFitWidth)
         {
@@ -237,15 +237,15 @@ namespace Quaratia.DocumentModel.Objects
           this.RichTextPanel.yy4q(new global::Geometry.Size2D(TextLayoutWidth() - WidthPadding, 1d));
         }
 
-        global::Geometry.Size2D size = GetMinSize(rect);
+        global::Quaratia.SizeD size = GetMinSize(rect);
 
-        double left = ResizeRect.PA4f() ? X : ResizeRect.X;
+        double left = ResizeRect.LWyC() ? X : ResizeRect.X;
         // When the fitted width differs from the target box width by more than 1e-05, the new left
         // edge is shifted so the text keeps its horizontal anchor. Far keeps the right edge fixed;
         // Center keeps the midpoint. With width 100 fitted to 60, Far moves left by 40.
         if (!global::Utilities.Numerics.NumericExtensions.IsNear(size.Width, rect.Width, 1e-05))
         {
-          var alignment = AttributedString.F1Dr().HorizontalAlignment;
+          var alignment = AttributedString.yv4c().HorizontalAlignment;
           if (alignment == Quaratia.Platform.AxStringAlignment.Far)
           {
             left = left - size.Width + rect.Width;
@@ -256,7 +256,7 @@ namespace Quaratia.DocumentModel.Objects
           }
         }
 
-        double top = ResizeRect.PA4f() ? Y : ResizeRect.Y;
+        double top = ResizeRect.LWyC() ? Y : ResizeRect.Y;
         // The vertical counterpart of the horizontal shift keeps the bottom edge fixed for Far and
         // the midpoint for Center, and leaves the top in place for Near.
         if (!global::Utilities.Numerics.NumericExtensions.IsNear(size.Height, rect.Height, 1e-05))
@@ -272,7 +272,7 @@ namespace Quaratia.DocumentModel.Objects
           }
         }
 
-        xI6J(new global::Geometry.Rect(left, top, size), false);
+        j0hZ(new gxqi.Qxqy(left, top, size), false);
       }
       // This runs even when remeasureLines is false, so the panel width and vertical offset always
       // follow the current rect.
@@ -301,7 +301,7 @@ namespace Quaratia.DocumentModel.Objects
       {
         return _computedRect.Width;
       }
-      global::Geometry.Rect bounds = new FA45.EA4P(_computedRect, rotation - textRotation).BoundingRect;
+      gxqi.Qxqy bounds = new SxqS.SxqM(_computedRect, rotation - textRotation).BoundingRect;
       return bounds.Width;
     }
 
@@ -674,7 +674,7 @@ namespace Quaratia.DocumentModel.Objects
       // the scope is disposed.
       using (this.c0hC(0d))
       {
-        result = this.NIPi(this.Rect + (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.BoxModel) ? global::Geometry.Size2D.Zero : global::Geometry.Size2D.One),
+        result = this.NIPi(this.Rect + (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.BoxModel) ? global::Quaratia.SizeD.Zero : global::Quaratia.SizeD.One),
                            null,
                            default(global::Geometry.Rect),
                            double.NaN,
@@ -684,7 +684,7 @@ namespace Quaratia.DocumentModel.Objects
       return result;
     }
 
-    public virtual SOWk.CacheableImageSource Image { get { return this.r00O().Image; } set { this.r00O().Image = value; } }
+    public virtual BmV.ImageAsset Image { get { return this.r00O().Image; } set { this.r00O().Image = value; } }
 
     internal static System.IDisposable PushRotation(object a, global::Quaratia.Geometry.Vector2D b, double c)
     {
