@@ -74,7 +74,7 @@ namespace hKg
                     var converter = new SvgParser(mem, imageBox.Size);
 
                     // remove the image being converted
-                    edits.Add(ObjectsCommand.CreateRemove(new List<ImageBox> { imageBox }, imageBox.GetDiagram(), imageBox.GetParentLayer(), RetainAnn.All));
+                    edits.Add(ObjectsCommand.CreateRemove(new List<ImageBox> { imageBox }, imageBox.M0TD(), imageBox.X0TH(), RetainAnn.All));
 
                     // convert the tree recursively
                     ConvertTree(converter.Graphic, imageBox, imageBoxSizing, rotationMatrix, edits);
@@ -103,11 +103,11 @@ namespace hKg
             DiagramObject image = (DiagramObject)imageBox;
             SizingRect sizing = (SizingRect)imageBoxSizing;
             List<SvgElement> elements = new List<SvgElement>();
-            CollectElements(tree, image.GetContainer(), ref elements);
+            CollectElements(tree, image.Vmsi(), ref elements);
             // Elements are grouped by shared style, and each group becomes one object, added in a
             // single command.
-            List<TextRectObject> labels = GetSimilarGroupList(elements).Select(sameStyleGroup => AlignedIntoLabel(image.GetContainer(), sameStyleGroup, sizing, rotationMatrix)).ToList();
-            edits.Add(ObjectsCommand.CreateAdd(labels, image.GetDiagram(), image.GetParentLayer(), default(PointD), null));
+            List<TextRectObject> labels = GetSimilarGroupList(elements).Select(sameStyleGroup => AlignedIntoLabel(image.Vmsi(), sameStyleGroup, sizing, rotationMatrix)).ToList();
+            edits.Add(ObjectsCommand.CreateAdd(labels, image.M0TD(), image.X0TH(), default(PointD), null));
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace hKg
             result.UpdateIxMap();
             // The result takes the image's z position, so the converted objects replace it in the
             // stacking order.
-            edits.Add(ZOrderCommand.MoveTo(((DiagramObject)imageBox).GetDiagram(), result, ((DiagramObject)imageBox).GetZOrder()));
+            edits.Add(ZOrderCommand.MoveTo(((DiagramObject)imageBox).M0TD(), result, ((DiagramObject)imageBox).GetZOrder()));
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace hKg
                 return StringIntoLabel(imageBox, imageBoxSizing, rotationMatrix, edits, element);
             }
             // text is split into aligned blocks, each of them becoming a label
-            List<SvgTextElement> blocks = SplitTextElement(((DiagramObject)imageBox).GetContainer(), text);
+            List<SvgTextElement> blocks = SplitTextElement(((DiagramObject)imageBox).Vmsi(), text);
             string name = HumanReadableName(text);
             // A text that forms a single block becomes one named label. Null is returned, so the
             // caller adds no z-order or notes step for it.
@@ -207,8 +207,8 @@ namespace hKg
         private static TextRectObject StringIntoLabel(object imageBox, object imageBoxSizing, Transform2D rotationMatrix, List<CommandEditBase> edits, object element)
         {
             ((SvgElement)element).SetProcessed(true);
-            TextRectObject label = AlignedIntoLabel(((DiagramObject)imageBox).GetContainer(), new List<SvgElement> { (SvgElement)element }, imageBoxSizing, rotationMatrix);
-            edits.Add(ObjectsCommand.CreateAdd(new List<TextRectObject> { label }, ((DiagramObject)imageBox).GetDiagram(), ((DiagramObject)imageBox).GetParentLayer(), default(PointD), null));
+            TextRectObject label = AlignedIntoLabel(((DiagramObject)imageBox).Vmsi(), new List<SvgElement> { (SvgElement)element }, imageBoxSizing, rotationMatrix);
+            edits.Add(ObjectsCommand.CreateAdd(new List<TextRectObject> { label }, ((DiagramObject)imageBox).M0TD(), ((DiagramObject)imageBox).X0TH(), default(PointD), null));
             return label;
         }
 
@@ -254,10 +254,10 @@ namespace hKg
 
         private static Layer StorageLayer(object imageBox, List<CommandEditBase> edits, List<DiagramObject> vectorCandidates)
         {
-            Layer newLayer = new Layer(((DiagramObject)imageBox).GetContainer());
-            var addLayer = ObjectsCommand.CreateAdd(new List<Layer> { newLayer }, ((DiagramObject)imageBox).GetDiagram(), ((DiagramObject)imageBox).GetParentLayer(), default(PointD), null);
+            Layer newLayer = new Layer(((DiagramObject)imageBox).Vmsi());
+            var addLayer = ObjectsCommand.CreateAdd(new List<Layer> { newLayer }, ((DiagramObject)imageBox).M0TD(), ((DiagramObject)imageBox).X0TH(), default(PointD), null);
             // The layer is added and the children are moved into it through a single command.
-            edits.Add(new MoveToLayerCommand(((DiagramObject)imageBox).GetDiagram(), vectorCandidates, newLayer, addLayer, false, false));
+            edits.Add(new MoveToLayerCommand(((DiagramObject)imageBox).M0TD(), vectorCandidates, newLayer, addLayer, false, false));
             return newLayer;
         }
 

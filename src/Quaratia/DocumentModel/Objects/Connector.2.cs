@@ -88,13 +88,13 @@ namespace Quaratia.DocumentModel.Objects
         public void qylv()
         {
             StartObj = null;
-            QyaX = Guid.Empty;
+            directStartConnName = Guid.Empty;
         }
 
         public void Vyln()
         {
             EndObj = null;
-            fyaZ = Guid.Empty;
+            directEndConnName = Guid.Empty;
         }
 
         public override void bL6r(Point offset, bool isSizing = false)
@@ -154,7 +154,7 @@ namespace Quaratia.DocumentModel.Objects
                     EndPivot += offset;
                     StartPivot += offset;
 
-                    foreach (var s in eya4)
+                    foreach (var s in segments)
                     {
                         s.FromPoint += offset;
                         s.ToPoint += offset;
@@ -167,8 +167,8 @@ namespace Quaratia.DocumentModel.Objects
                 
                 // Intersection caches depend on the old geometry and are refreshed after every
                 // move, including the auto reflow case.
-                Intersections.HykC();
-                Intersections.AykZ();
+                Intersections.DetachFromOthers();
+                Intersections.Calculate();
             }
         }
         
@@ -184,13 +184,13 @@ namespace Quaratia.DocumentModel.Objects
             {
                 EndPivot += size;
                 StartPivot += size;
-                foreach (var s in eya4)
+                foreach (var s in segments)
                 {
                     s.FromPoint += size;
                     s.ToPoint += size;
                 }
                 TyaU();
-                Intersections.HykC();
+                Intersections.DetachFromOthers();
             }
         }
 

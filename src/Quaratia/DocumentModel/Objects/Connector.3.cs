@@ -46,7 +46,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 // Both attached ends still match their segments, so the result depends on the
                 // segments' isDraggable flags.
-                return SequenceHelper.AV7e<ConnectorSegment>(this.eya4, k => k.isDraggable);
+                return SequenceHelper.AV7e<ConnectorSegment>(this.segments, k => k.isDraggable);
             }
             return true;
         }
@@ -58,10 +58,10 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         private void AlignEndSegments(ConnectorSegment segment, ConnectorSegment lastSegment)
         {
-            var firstSegment = this.ryar(0);
+            var firstSegment = this.GetSegment(0);
             var start = this.StartPoint;
             var end = this.EndPoint;
-            var lastSeg = this.ryar(this.SegmentCount - 1);
+            var lastSeg = this.GetSegment(this.SegmentCount - 1);
             if (ConnectorHelper.Horizontal(firstSegment.Orientation))
             {
                 double startY = start.Y;
@@ -104,7 +104,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private void AlignSingleSegment()
         {
-            var firstSegment = this.ryar(0);
+            var firstSegment = this.GetSegment(0);
             var start = this.StartPoint;
             PointD from = firstSegment.FromPoint;
             PointD to = firstSegment.ToPoint;
@@ -211,10 +211,10 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         private void MoveStartPoint(PointD newP, bool newVert)
         {
-            if (this.StartObj != null && this.QyaX != Guid.Empty && this.StartObj.ConnectorPoints.ContainsKey(this.QyaX))
+            if (this.StartObj != null && this.directStartConnName != Guid.Empty && this.StartObj.ConnectorPoints.ContainsKey(this.directStartConnName))
             {
                 PointD location = ToUnitLocation(newP, this.StartObj.SizingRect, newVert);
-                this.StartObj.ConnectorPoints[this.QyaX].UnitRelativeLocation = location;
+                this.StartObj.ConnectorPoints[this.directStartConnName].UnitRelativeLocation = location;
             }
             this.StartPoint = newP;
         }
@@ -286,12 +286,12 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (this.EndObj != null)
             {
-                if (this.fyaZ != Guid.Empty)
+                if (this.directEndConnName != Guid.Empty)
                 {
-                    if (this.EndObj.ConnectorPoints.ContainsKey(this.fyaZ))
+                    if (this.EndObj.ConnectorPoints.ContainsKey(this.directEndConnName))
                     {
                         PointD location = ToUnitLocation(newP, this.EndObj.SizingRect, newVert);
-                        this.EndObj.ConnectorPoints[this.fyaZ].UnitRelativeLocation = location;
+                        this.EndObj.ConnectorPoints[this.directEndConnName].UnitRelativeLocation = location;
                     }
                 }
             }
@@ -364,11 +364,11 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         internal PointD GetFirstSegmentStart()
         {
-            return SequenceHelper.First<ConnectorSegment>((System.Collections.Generic.IEnumerable<ConnectorSegment>)this.eya4).FromPoint;
+            return SequenceHelper.First<ConnectorSegment>((System.Collections.Generic.IEnumerable<ConnectorSegment>)this.segments).FromPoint;
         }
         internal PointD GetLastSegmentEnd()
         {
-            return SequenceHelper.Last<ConnectorSegment>((System.Collections.Generic.IList<ConnectorSegment>)this.eya4).ToPoint;
+            return SequenceHelper.Last<ConnectorSegment>((System.Collections.Generic.IList<ConnectorSegment>)this.segments).ToPoint;
         }
         private void InitializeCaption()
         {
@@ -377,14 +377,14 @@ namespace Quaratia.DocumentModel.Objects
 
         public Orientation StartPivotOrientation 
         { 
-            get => this.QyaJ;
-            set => this.QyaJ = value;
+            get => this.startOrientation;
+            set => this.startOrientation = value;
         }
 
         public Orientation EndPivotOrientation
         {
-            get => this.Rya2;
-            set => this.Rya2 = value;
+            get => this.endOrientation;
+            set => this.endOrientation = value;
         }
     }
 }

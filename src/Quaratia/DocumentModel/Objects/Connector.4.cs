@@ -40,9 +40,9 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			get
 			{
-				if (eya4.Any())
+				if (segments.Any())
 				{
-					return GeometryExtensions.g1R0(eya4[0].Direction);
+					return GeometryExtensions.g1R0(segments[0].Direction);
 				}
 				return Direction.None;
 			}
@@ -54,9 +54,9 @@ namespace Quaratia.DocumentModel.Objects
 			{
 				if (Myaa != null)
 				{
-					if (QyaX != Guid.Empty)
+					if (directStartConnName != Guid.Empty)
 					{
-						var point = Myaa.QI6d(QyaX);
+						var point = Myaa.QI6d(directStartConnName);
 						if (point != null)
 						{
 							return point.lykJ(Myaa.SizingRect);
@@ -72,9 +72,9 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			get
 			{
-				if (eya4.Count > 0)
+				if (segments.Count > 0)
 				{
-					return eya4[eya4.Count - 1].Direction;
+					return segments[segments.Count - 1].Direction;
 				}
 				return Direction.None;
 			}
@@ -86,9 +86,9 @@ namespace Quaratia.DocumentModel.Objects
 			{
 				if (wyak != null)
 				{
-					if (fyaZ != Guid.Empty)
+					if (directEndConnName != Guid.Empty)
 					{
-						var point = wyak.QI6d(fyaZ);
+						var point = wyak.QI6d(directEndConnName);
 						if (point != null)
 						{
 							return point.lykJ(wyak.SizingRect);
@@ -103,7 +103,7 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			get
 			{
-				return (eya4);
+				return (segments);
 			}
 			set
 			{
@@ -111,9 +111,9 @@ namespace Quaratia.DocumentModel.Objects
 				{
 					// Intersections are removed before the list is replaced and added back
 					// afterwards, so they match the new segments.
-					Intersections.HykC();
-					eya4 = new List<ConnectorSegment>(value); 
-					Intersections.AykZ();
+					Intersections.DetachFromOthers();
+					segments = new List<ConnectorSegment>(value); 
+					Intersections.Calculate();
 					if (value.Count() == 0)
 					{
 						Cya8 = "Connector is degenerate.";
@@ -132,13 +132,13 @@ namespace Quaratia.DocumentModel.Objects
 	    /// </summary>
 	    public PointF[] GetPoints()
 		{
-			var points = new PointF[eya4.Count + 1];
+			var points = new PointF[segments.Count + 1];
 			points[0] = StartPoint;
-			for (int index = 0; index < eya4.Count; ++index)
+			for (int index = 0; index < segments.Count; ++index)
 			{
-				if (index < eya4.Count - 1)
+				if (index < segments.Count - 1)
 				{
-					points[index + 1] = eya4[index].ToPoint;
+					points[index + 1] = segments[index].ToPoint;
 				}
 			}
 			points[SegmentCount] = EndPoint;
@@ -148,23 +148,23 @@ namespace Quaratia.DocumentModel.Objects
 
 		public ConnectorSegment GetSegment(int index)
 		{
-			return (eya4[index]);
+			return (segments[index]);
 		}
 
 		public void InsertSegment(int index, ConnectorSegment segment)
 		{
-			eya4.Insert(index, segment);
+			segments.Insert(index, segment);
 		}
 
 		public int SegmentCount
 		{
-			get { return (eya4.Count); }
+			get { return (segments.Count); }
 		}
 
 		public IEnumerable<RectangleF> GetConnectorFlagsRects(double scale)
 		{
 			yield return GetFlagRect(1);
-			if (eya4.Count > 1)
+			if (segments.Count > 1)
 			{
 				yield return GetFlagRect(scale);
 			}
@@ -216,7 +216,7 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			// Orthogonal connectors keep their segments.
 			if (IsOrthogonal) return;
-			eya4 = new List<ConnectorSegment>();
+			segments = new List<ConnectorSegment>();
 		}
 
 		public List<int> GetHandleIndexes(Direction direction)
@@ -254,16 +254,16 @@ namespace Quaratia.DocumentModel.Objects
 
 			if (move)
 			{
-				Intersections.HykC();
+				Intersections.DetachFromOthers();
 			}
 
 			// AnalyseCondition can insert segments, so the index is looked up again after it runs.
-			AnalyseCondition(eya4.IndexOf(segment));
-			ChangeSegmentsToFit(eya4.IndexOf(segment), offset);
+			AnalyseCondition(segments.IndexOf(segment));
+			ChangeSegmentsToFit(segments.IndexOf(segment), offset);
 
 			if (move)
 			{
-				Intersections.AykZ();
+				Intersections.Calculate();
 			}
 			HandleDesendants();
 		}
@@ -274,21 +274,21 @@ namespace Quaratia.DocumentModel.Objects
 			int i = 1;
 			// Starts at 1 and stops before the last segment, so the first and last segments are
 			// never dropped here.
-			while (i < eya4.Count - 1)
+			while (i < segments.Count - 1)
 			{
-				var segment = eya4[i];
+				var segment = segments[i];
 
 				// A segment shorter than 0.1 is removed together with the one after it, and the
 				// previous segment is stretched to the end of that next one. The loop then stays
 				// on the same index because the list has shifted left.
 				if (segment.Length < 0.1)
 				{
-					var previous = eya4[i - 1];
-					var next = eya4[i + 1];
+					var previous = segments[i - 1];
+					var next = segments[i + 1];
 					previous.ToPoint = next.ToPoint;
 
-					eya4.RemoveAt(i);
-					eya4.RemoveAt(i);
+					segments.RemoveAt(i);
+					segments.RemoveAt(i);
 					continue;
 				}
 				i++;
@@ -298,13 +298,13 @@ namespace Quaratia.DocumentModel.Objects
 			// Second pass: when a segment's direction matches the g1R0 of the next one's, the two
 			// are joined by moving the next segment's FromPoint back and removing the current one.
 			// The index is not advanced after a removal.
-			while (i < eya4.Count - 1)
+			while (i < segments.Count - 1)
 			{
-				if (eya4[i].Direction == GeometryExtensions.g1R0(eya4[i + 1].Direction))
+				if (segments[i].Direction == GeometryExtensions.g1R0(segments[i + 1].Direction))
 				{
-					eya4[i + 1].FromPoint = eya4[i].FromPoint;
+					segments[i + 1].FromPoint = segments[i].FromPoint;
 
-					eya4.RemoveAt(i);
+					segments.RemoveAt(i);
 					continue;
 				}
 				i++;

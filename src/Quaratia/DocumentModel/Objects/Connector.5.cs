@@ -14,7 +14,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         private bool CreateSegments(bool updateIntersections)
         {
-            if (eVaz.mVap.owv(eya4))
+            if (eVaz.mVap.owv(segments))
                 throw new GVWp.xVW2(new Exception(lLQ0.ELQe.ULf1(333134)), GetPathFinderParams());
 
             // 0.9 is the match threshold for CASy between an end point and its anchor.
@@ -43,7 +43,7 @@ namespace Quaratia.DocumentModel.Objects
                 first = StartPoint;
                 second = StartPivot;
                 isVertical = global::Quaratia.Platform.PlatformEnumExtensions.Vertical(StartPivotOrientation);
-                direction = eya4[0].Direction;
+                direction = segments[0].Direction;
                 blocked = FindPathGrid.mykW(EndObj, second, first, !isVertical)
                           || FindPathGrid.Gykn(StartObj, second, first, direction, AssignedStartPointDirection, ref corner);
 
@@ -55,7 +55,7 @@ namespace Quaratia.DocumentModel.Objects
                 first = EndPivot;
                 second = EndPoint;
                 isVertical = global::Quaratia.Platform.PlatformEnumExtensions.Vertical(EndPivotOrientation);
-                direction = eVaz.mVap.Last<ConnectorSegment>(eya4).Direction;
+                direction = eVaz.mVap.Last<ConnectorSegment>(segments).Direction;
                 blocked = FindPathGrid.mykW(StartObj, first, second, !isVertical)
                           || FindPathGrid.Gykn(EndObj, first, second, direction, AssignedEndPointDirection, ref corner);
 
@@ -67,42 +67,42 @@ namespace Quaratia.DocumentModel.Objects
             if (blocked)
                 return false;
 
-            // HykC runs before the segments change and AykZ after, so crossing marks are taken
+            // DetachFromOthers runs before the segments change and Calculate after, so crossing marks are taken
             // down and rebuilt around the edit.
             if (updateIntersections)
-                Intersections.HykC();
+                Intersections.DetachFromOthers();
 
             if (startMatches)
             {
                 var anchor = uyl2();
-                var firstEnd = eya4[0].ToPoint;
+                var firstEnd = segments[0].ToPoint;
 
                 // Drop the old attached segment when the anchor no longer lines up with
                 // StartPivot, or when it sits on the first segment's end and other segments
                 // remain.
                 if ((!anchor.XEquals(StartPivot) && !anchor.YEquals(StartPivot)) || (anchor == firstEnd && SegmentCount > 1))
-                    eya4.RemoveAt(0);
+                    segments.RemoveAt(0);
 
                 // A zero-length head that already ends at StartPivot is removed; otherwise the
                 // head is re-pinned so it starts at StartPivot.
-                if (eya4[0].ToPoint == StartPivot)
-                    eya4.RemoveAt(0);
+                if (segments[0].ToPoint == StartPivot)
+                    segments.RemoveAt(0);
                 else
-                    eya4[0].FromPoint = StartPivot;
+                    segments[0].FromPoint = StartPivot;
 
                 // When StartPoint and StartPivot share a row or column, a single straight segment
                 // links them, merging with the head if that is collinear.
                 if (first.XEquals(second) || first.YEquals(second))
                 {
-                    if (SegmentCount != 0 && (first.XEquals(eya4[0].ToPoint) || first.YEquals(eya4[0].ToPoint)))
-                        eya4[0].FromPoint = first;
+                    if (SegmentCount != 0 && (first.XEquals(segments[0].ToPoint) || first.YEquals(segments[0].ToPoint)))
+                        segments[0].FromPoint = first;
                     else
-                        eya4.Insert(0, new ConnectorSegment(Vmsi(), first, StartPivot));
+                        segments.Insert(0, new ConnectorSegment(Vmsi(), first, StartPivot));
                 }
                 else
                 {
                     var isEmpty = SegmentCount == 0;
-                    var head = isEmpty ? null : eya4[0];
+                    var head = isEmpty ? null : segments[0];
                     var target = isEmpty ? EndPoint : head.FromPoint;
                     global::Quaratia.Geometry.Vector2D bend;
 
@@ -115,7 +115,7 @@ namespace Quaratia.DocumentModel.Objects
                         if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Vertical(head.Orientation))
                             head.FromPoint = bend;
                         else
-                            eya4.Insert(0, new ConnectorSegment(Vmsi(), bend, target));
+                            segments.Insert(0, new ConnectorSegment(Vmsi(), bend, target));
                     }
                     else
                     {
@@ -123,18 +123,18 @@ namespace Quaratia.DocumentModel.Objects
                         if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(head.Orientation))
                             head.FromPoint = bend;
                         else
-                            eya4.Insert(0, new ConnectorSegment(Vmsi(), bend, target));
+                            segments.Insert(0, new ConnectorSegment(Vmsi(), bend, target));
                     }
 
                     // The corner from Gykn is only used when it lies off the first-to-bend line;
                     // if it equals the start or is already aligned, one segment suffices.
                     if (corner == first || (isVertical ^ corner.XEquals(first)))
                     {
-                        eya4.Insert(0, new ConnectorSegment(Vmsi(), first, bend));
+                        segments.Insert(0, new ConnectorSegment(Vmsi(), first, bend));
                     }
                     else
                     {
-                        eya4.InsertRange(0, new List<ConnectorSegment>
+                        segments.InsertRange(0, new List<ConnectorSegment>
                         {
                             new ConnectorSegment(Vmsi(), first, corner),
                             new ConnectorSegment(Vmsi(), corner, bend)
@@ -145,30 +145,30 @@ namespace Quaratia.DocumentModel.Objects
             else
             {
                 var anchor = Oylp();
-                var lastStart = eya4[SegmentCount - 1].FromPoint;
+                var lastStart = segments[SegmentCount - 1].FromPoint;
 
                 // Mirror of the start side, working on the tail segment and EndPivot instead of
                 // the head.
                 if ((!anchor.XEquals(EndPivot) && !anchor.YEquals(EndPivot)) || (anchor == lastStart && SegmentCount > 1))
-                    eya4.RemoveAt(SegmentCount - 1);
+                    segments.RemoveAt(SegmentCount - 1);
 
-                if (eya4[SegmentCount - 1].FromPoint == EndPivot)
-                    eya4.RemoveAt(SegmentCount - 1);
+                if (segments[SegmentCount - 1].FromPoint == EndPivot)
+                    segments.RemoveAt(SegmentCount - 1);
                 else
-                    eya4[SegmentCount - 1].ToPoint = EndPivot;
+                    segments[SegmentCount - 1].ToPoint = EndPivot;
 
                 if (first.XEquals(second) || first.YEquals(second))
                 {
-                    var last = SegmentCount != 0 ? eya4[SegmentCount - 1] : null;
+                    var last = SegmentCount != 0 ? segments[SegmentCount - 1] : null;
                     if (last != null && (second.XEquals(last.FromPoint) || second.YEquals(last.FromPoint)))
                         last.ToPoint = second;
                     else
-                        eya4.Add(new ConnectorSegment(Vmsi(), EndPivot, second));
+                        segments.Add(new ConnectorSegment(Vmsi(), EndPivot, second));
                 }
                 else
                 {
                     var isEmpty = SegmentCount == 0;
-                    var tail = isEmpty ? null : eya4[SegmentCount - 1];
+                    var tail = isEmpty ? null : segments[SegmentCount - 1];
                     var origin = isEmpty ? StartPoint : tail.ToPoint;
                     global::Quaratia.Geometry.Vector2D bend;
 
@@ -180,7 +180,7 @@ namespace Quaratia.DocumentModel.Objects
                         if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Vertical(tail.Orientation))
                             tail.ToPoint = bend;
                         else
-                            eya4.Add(new ConnectorSegment(Vmsi(), origin, bend));
+                            segments.Add(new ConnectorSegment(Vmsi(), origin, bend));
                     }
                     else
                     {
@@ -188,19 +188,19 @@ namespace Quaratia.DocumentModel.Objects
                         if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(tail.Orientation))
                             tail.ToPoint = bend;
                         else
-                            eya4.Add(new ConnectorSegment(Vmsi(), origin, bend));
+                            segments.Add(new ConnectorSegment(Vmsi(), origin, bend));
                     }
 
                     // Same test as the start side: add two legs through the corner only when it
                     // breaks the straight run to EndPoint.
                     if (corner == second || (isVertical ^ corner.XEquals(second)))
                     {
-                        eya4.Add(new ConnectorSegment(Vmsi(), bend, second));
+                        segments.Add(new ConnectorSegment(Vmsi(), bend, second));
                     }
                     else
                     {
-                        eya4.Add(new ConnectorSegment(Vmsi(), bend, corner));
-                        eya4.Add(new ConnectorSegment(Vmsi(), corner, second));
+                        segments.Add(new ConnectorSegment(Vmsi(), bend, corner));
+                        segments.Add(new ConnectorSegment(Vmsi(), corner, second));
                     }
                 }
             }
@@ -275,7 +275,7 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             if (updateIntersections)
-                Intersections.AykZ();
+                Intersections.Calculate();
 
             TyaU();
             return true;

@@ -25,10 +25,10 @@ namespace Quaratia.DocumentModel.Objects
 
             var xOffset = new global::Quaratia.Geometry.Vector2D(offset, 0);
             var yOffset = new global::Quaratia.Geometry.Vector2D(0, offset);
-            var segment = eya4[segmentIndex];
+            var segment = this.segments[segmentIndex];
 
             // The last segment is copied before its end is moved to EndPoint, so the stored
-            // segment in eya4 is left untouched.
+            // segment in segments is left untouched.
             if (segmentIndex == SegmentCount - 1)
             {
                 segment = (ConnectorSegment)segment.Copy(segment.Vmsi());

@@ -61,7 +61,7 @@ namespace Quaratia.DocumentModel.Objects
                 new Dictionary<Guid, List<Point>>();
             foreach (var connector in connectorList)
             {
-                connector.OIPr();
+                connector.InvalidateArea();
                 // Connectors whose ends ByaL accepts skip the grid and get a direct two-point
                 // path. Only the others are sent to the grid router.
                 if (connector.ByaL(connector.StartPoint, connector.EndPoint))
@@ -101,19 +101,19 @@ namespace Quaratia.DocumentModel.Objects
                 // after eyaA has run.
                 if (redoIntersections)
                 {
-                    connector.Intersections.HykC();
+                    connector.Intersections.DetachFromOthers();
                 }
 
                 connector.AutoReflowInEditor = true;
 
                 // clear existing connector segments
-                foreach (var segment in connector.eya4)
+                foreach (var segment in connector.segments)
                 {
                     // Old segments are disposed before the list is cleared, so nothing still
                     // refers to the dropped segments.
                     segment.Dispose();
                 }
-                connector.eya4.Clear();
+                connector.segments.Clear();
                 connector.Cya8 = ELQe.ULf1(333706);
 
                 // create new segments
@@ -122,7 +122,7 @@ namespace Quaratia.DocumentModel.Objects
                 // leaves the connector with no segments.
                 for (int i = 0; i < path.Count - 1; i++)
                 {
-                    connector.eya4.Add(new ConnectorSegment(connector.Vmsi(),
+                    connector.segments.Add(new ConnectorSegment(connector.Vmsi(),
                                                              path[i],
                                                              path[i + 1]));
                 }
@@ -131,7 +131,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 if (redoIntersections)
                 {
-                    connector.Intersections.AykZ();
+                    connector.Intersections.Calculate();
                 }
 
                 connector.TyaU();
@@ -145,11 +145,11 @@ namespace Quaratia.DocumentModel.Objects
             AutoReflowInEditor = true;
 
             // clear existing connector segments
-            foreach (var segment in eya4)
+            foreach (var segment in segments)
             {
                 segment.Dispose();
             }
-            eya4.Clear();
+            segments.Clear();
             Cya8 = ELQe.ULf1(333814);
 
             if (needsRouting)
@@ -168,14 +168,14 @@ namespace Quaratia.DocumentModel.Objects
                 List<Point> pathFound = mVap.lVD1<Point>(grid.CreatePathGrid(query).FindPath(query));
                 for (int i = 0; i < pathFound.Count - 1; i++)
                 {
-                    eya4.Add(new ConnectorSegment(Vmsi(),
+                    segments.Add(new ConnectorSegment(Vmsi(),
                                                              pathFound[i],
                                                              pathFound[i + 1]));
                 }
             }
             else
             {
-                eya4.Add(new ConnectorSegment(Vmsi(),
+                segments.Add(new ConnectorSegment(Vmsi(),
                                                          StartPoint,
                                                          EndPoint));
             }
@@ -213,8 +213,8 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (redoIntersections)
                 {
-                    Intersections.HykC();
-                    Intersections.AykZ();
+                    Intersections.DetachFromOthers();
+                    Intersections.Calculate();
                 }
                 return true;
             }
@@ -443,7 +443,7 @@ namespace Quaratia.DocumentModel.Objects
             var path = new List<PathElement>();
 
             Point point1 = StartPoint + offset;
-            ConnectorSegment connectorSegment = eya4[0];
+            ConnectorSegment connectorSegment = segments[0];
             Point point2 = connectorSegment.ToPoint + offset;
             Direction direction = connectorSegment.Direction;
 
@@ -455,9 +455,9 @@ namespace Quaratia.DocumentModel.Objects
             }
             for (int i = 1; i < SegmentCount; i++)
             {
-                var nextSegment = eya4[i];
+                var nextSegment = segments[i];
                 // The last segment is copied before its ToPoint is replaced with EndPoint, so the
-                // stored segment in eya4 is left unchanged.
+                // stored segment in segments is left unchanged.
                 if (i == SegmentCount - 1)
                 {
                     // Special case for the end point.
@@ -611,7 +611,7 @@ namespace Quaratia.DocumentModel.Objects
             var list = new List<PathElement>();
             Point startPoint = StartPoint;
             int state = 0;
-            for (int i = 0; i < eya4.Count; i++)
+            for (int i = 0; i < segments.Count; i++)
             {
                 Xyao(i, list, ref startPoint, ref state);
             }

@@ -37,9 +37,9 @@ namespace Quaratia.DocumentModel.Objects
 
         private EventSource<Connector, object> directInvalidatedConnectors;
 
-        private RectangularObject directStartObj;
+        private YJv.oJ2 directStartObj;
 
-        private RectangularObject directEndObj;
+        private YJv.oJ2 directEndObj;
 
         private ConnectorOverriddenMiddlePointD directOverriddenMiddlePointD;
 
@@ -315,7 +315,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 // The anchor is resolved from the shape's unit-relative position and rounded away
                 // from zero. That way the start follows the shape as it moves or resizes.
-                var result = StartObj.GetLocationFromUnitRelativeLocation(point.UnitRelativeLocation);
+                var result = StartObj.ToAbsolute(point.UnitRelativeLocation);
                 return result.Round(0, MidpointRounding.AwayFromZero);
             }
             set
@@ -360,7 +360,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         ///     Gets or sets the starting object.
         /// </summary>
-        public RectangularObject StartObj
+        public YJv.oJ2 StartObj
         {
             get => directStartObj;
             set
@@ -385,11 +385,11 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        ///     Add event handlers to the passed-in <see cref="RectangularObject" /> for efficiently dealing with
+        ///     Add event handlers to the passed-in <see cref="YJv.oJ2" /> for efficiently dealing with
         ///     connected object resize.
         /// </summary>
-        /// <param name="object">The <see cref="RectangularObject" /></param>
-        private void AttachHandlers(RectangularObject @object)
+        /// <param name="object">The <see cref="YJv.oJ2" /></param>
+        private void AttachHandlers(YJv.oJ2 @object)
         {
             @object.InvalidLayout += OnConnectedObjectChanged;
             @object.Resized += OnConnectedObjectChanged;
@@ -397,7 +397,7 @@ namespace Quaratia.DocumentModel.Objects
             @object.DetachedStateChanged += OnConnectedObjectChanged;
         }
 
-        private void DetachHandlers(RectangularObject @object)
+        private void DetachHandlers(YJv.oJ2 @object)
         {
             @object.InvalidLayout -= OnConnectedObjectChanged;
             @object.Resized -= OnConnectedObjectChanged;
@@ -446,7 +446,7 @@ namespace Quaratia.DocumentModel.Objects
                     return directEndPoint;
                 }
 
-                var result = EndObj.GetLocationFromUnitRelativeLocation(point.UnitRelativeLocation);
+                var result = EndObj.ToAbsolute(point.UnitRelativeLocation);
                 return result.Round(0, MidpointRounding.AwayFromZero);
             }
             set
@@ -490,7 +490,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         ///     Gets or sets the ending object.
         /// </summary>
-        public RectangularObject EndObj
+        public YJv.oJ2 EndObj
         {
             get => directEndObj;
             set

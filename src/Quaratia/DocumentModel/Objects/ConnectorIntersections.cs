@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
+using DirectionHelper = G2e.a2K;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -42,6 +43,23 @@ namespace Quaratia.DocumentModel.Objects
             public readonly Connector Owner;
             public readonly int Index;
             public readonly SegmentPosition Position;
+            public HorizontalSegment(ConnectorSegment segment, Connector owner, int index, SegmentPosition position)
+            {
+                if (segment.FromPoint.X < segment.ToPoint.X)
+                {
+                    this.Left = segment.FromPoint.X;
+                    this.Right = segment.ToPoint.X;
+                }
+                else
+                {
+                    this.Left = segment.ToPoint.X;
+                    this.Right = segment.FromPoint.X;
+                }
+                this.Y = segment.FromPoint.Y;
+                this.Owner = owner;
+                this.Index = index;
+                this.Position = position;
+            }
         }
 
         public partial struct Intersection
@@ -63,6 +81,16 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
             private readonly bool vertOnTop;
+            /// <summary>
+            /// The segment of the connector drawn later lies on top: positions give the container
+            /// order around the current connector, and within one connector the later segment wins.
+            /// </summary>
+            public Intersection(VerticalSegment vertical, HorizontalSegment horizontal)
+            {
+                this.Vertical = vertical;
+                this.Horizontal = horizontal;
+                this.vertOnTop = vertical.Position != horizontal.Position ? vertical.Position > horizontal.Position : vertical.Index > horizontal.Index;
+            }
             public readonly bool VertOnTop
             {
                 get
@@ -147,13 +175,13 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
         }
-        private static void CollectSegments(IEnumerable<DiagramObject> diagramObjects, List<HorizontalSegment> horizontals, List<VerticalSegment> verticals, Connector current)
+        private static void CollectSegments(IEnumerable<YJv.oJ2> diagramObjects, List<HorizontalSegment> horizontals, List<VerticalSegment> verticals, Connector current)
         {
             // The position is set from where each connector sits in container order relative to
             // current. Connectors before it are Before, its own segments are Current, and
             // everything after it is After. Once it becomes After it never changes back.
             SegmentPosition segmentPosition = SegmentPosition.Before;
-            using (IEnumerator<DiagramObject> enumerator = diagramObjects.GetEnumerator())
+            using (IEnumerator<YJv.oJ2> enumerator = diagramObjects.GetEnumerator())
             {
                 Connector connector;
                 while (enumerator.MoveNext())
@@ -549,7 +577,7 @@ namespace Quaratia.DocumentModel.Objects
         private bool RemoveFromHorizontal(Intersection item)
         {
             List<ConnectorSegment> list = this.owner.Segments.ToList<ConnectorSegment>();
-            bool leftward = DirectionHelper.Left(list[item.Horizontal.Index].Direction);
+            bool leftward = DirectionHelper.dvxw(list[item.Horizontal.Index].Direction);
             return this.RemoveAlongHorizontal(item, 0, this.intersections.Count, leftward);
         }
         /// <summary>

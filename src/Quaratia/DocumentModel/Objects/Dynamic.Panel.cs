@@ -5,7 +5,7 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using Quaratia.Utils;
 using Rect = global::gxqi.Qxqy;
-using Size = global::Geometry.Size2D;
+using Size = global::Quaratia.SizeD;
 using Point = global::Geometry.Vector2D;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 using PanelDiagram = global::yYd.cYx;
@@ -470,7 +470,7 @@ namespace Quaratia.DocumentModel.Objects
                     }
                 }
             }
-            return allowEmpty ? global::Geometry.Size2D.Empty : DefaultFitSize;
+            return allowEmpty ? Size.Zero : DefaultFitSize;
         }
 
         /// <summary>
@@ -1140,7 +1140,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 using (exQj.dxQC.km68(gfx, default(Point), OverrideOpacity, double.NaN))
                 {
-                    Rect paddedRect = rect + RenderHelper.ScalePadding(DYNAMIC_PANEL_PADDING, gfx);
+                    Rect paddedRect = rect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx);
                     var outline = CurrentPanelDiagram.GetOutlineGeometry(rect);
                     DrawOuterShadow(gfx, style.GetOuterShadow().Value, outline, paddedRect);
 
@@ -1171,7 +1171,7 @@ namespace Quaratia.DocumentModel.Objects
                     }
                     else
                     {
-                        gfx.SetClip(Bounds() + RenderHelper.ScalePadding(DYNAMIC_PANEL_PADDING, gfx) - GetAbsoluteOffset(null), Quaratia.Platform.Drawing.CombineMode.Replace);
+                        gfx.SetClip(Bounds() + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx) - GetAbsoluteOffset(null), Quaratia.Platform.Drawing.CombineMode.Replace);
                     }
 
                     // The contents are drawn in panel-relative coordinates, so the target is moved
@@ -1368,7 +1368,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     return new Size(1d, 1d);
                 }
-                return global::Geometry.Size2D.Empty;
+                return Size.Zero;
             }
         }
 
@@ -1523,7 +1523,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 // The clip starts from the unpadded rect plus the scaled padding, so the image
                 // does not go past the panel box.
-                using (exQj.dxQC.wm69(gfx, clipRect + RenderHelper.ScalePadding(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, origin))
+                using (exQj.dxQC.wm69(gfx, clipRect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, origin))
                 {
                     var options = new ImageDrawOptions
                     {
@@ -1536,7 +1536,7 @@ namespace Quaratia.DocumentModel.Objects
                 return;
             }
 
-            using (exQj.dxQC.wm69(gfx, clipRect + RenderHelper.ScalePadding(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, default(Point)))
+            using (exQj.dxQC.wm69(gfx, clipRect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, default(Point)))
             {
                 Rect imageRect = exQj.dxQC.AmrC<ImageFill>(rect, style, image.Size);
                 image.Draw(gfx, imageRect, 1d, ImageCache);

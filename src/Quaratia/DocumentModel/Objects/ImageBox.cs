@@ -5,29 +5,18 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Xml;
 using Quaratia.Constants;
-using Quaratia.DocumentModel.AdaptiveViews;
-using Quaratia.DocumentModel.BoxModels;
-using Quaratia.DocumentModel.Connections;
-using Quaratia.DocumentModel.Diagram;
-using Quaratia.DocumentModel.Drawing;
-using Quaratia.DocumentModel.FontManagement;
-using Quaratia.DocumentModel.Global;
-using Quaratia.DocumentModel.Images;
-using Quaratia.DocumentModel.PlatformInterfaces;
-using Quaratia.DocumentModel.RichText;
-using Quaratia.DocumentModel.States;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.Util;
-using YLib.Collections;
-using PointD = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Geometry.Vector2D;
 using QuadRect = global::gxqi.Qxqy;
 using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext;
 using SvgGraphics = global::Nxuv.vxu2;
 using PlacedObject = global::YJv.oJ2;
+using PlatformServices = global::AppRuntime.AppHost;
 using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Objects
@@ -111,7 +100,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public ImageBox(gzw.qzn lc, Guid guid) : base(lc, guid)
         {
-            _preserveCornersRect = QuadRect.Zero;
+            _preserveCornersRect = QuadRect.rWyH;
             SrcRects = new List<QuadRect>();
             DestRects = new List<QuadRect>();
         }
@@ -167,7 +156,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public bool PreserveCornersEnabled => !IsSvg && PreserveCornersRect != QuadRect.Zero;
+        public bool PreserveCornersEnabled => !IsSvg && PreserveCornersRect != QuadRect.rWyH;
 
         public QuadRect PreserveCornersRect
         {
@@ -200,7 +189,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 var image = Image;
                 if (image.IsValid())
-                    SetRect(new QuadRect(new PointD(X, Y), image.Size), true);
+                    j0hZ(new QuadRect(new PointD(X, Y), image.Size), true);
             }
         }
 
@@ -268,7 +257,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override ImageProxy Image
         {
-            get { return GetRenderedStyle().Image; }
+            get { return r00O().Image; }
             set
             {
                 SetStyleValue(PName.IMAGE, value, false, true);
@@ -277,10 +266,10 @@ namespace Quaratia.DocumentModel.Objects
 
         public ImageFilter ImageFilter
         {
-            get => GetRenderedStyle().ImageFilter;
+            get => r00O().ImageFilter;
             set
             {
-                GetRenderedStyle().ImageFilter = value;
+                r00O().ImageFilter = value;
             }
         }
 
@@ -299,7 +288,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override void PositionalRender(RenderContext context)
         {
-            var gfx = context.GetGraphics();
+            var gfx = context.z0uW();
             var sizingRect = SizingRect;
             var styledGraphics = gfx as StyledGraphics;
             var masterOverrides = context.GetMasterOverrides(GetOwner());
@@ -314,8 +303,8 @@ namespace Quaratia.DocumentModel.Objects
                     gfx.SetInterpolationMode(InterpolationMode.None);
 
                 var cornerRadius = GetRenderCornerRadius();
-                var hasOuterShadow = GetRenderedStyle().HasOuterShadow(gfx.IsPreview());
-                var cornerOffset = QuadRect.Zero;
+                var hasOuterShadow = r00O().HasOuterShadow(gfx.IsPreview());
+                var cornerOffset = QuadRect.rWyH;
 
                 if (!context.IsVectorOutput())
                 {
@@ -331,14 +320,14 @@ namespace Quaratia.DocumentModel.Objects
                 }
 
                 // The rotation pivots about the centre of the sizing rect.
-                var midpoint = sizingRect.Location + (sizingRect.Size.ToPointD() / 2d).ToVector();
+                var midpoint = sizingRect.Location + sizingRect.Size.ToPoint() / 2d;
 
                 using (TextRectObject.PushRotation(gfx, midpoint, sizingRect.Rotation))
                 {
-                    var renderRect = sizingRect.ToQuadRect() + cornerOffset;
+                    var renderRect = sizingRect.RCh7() + cornerOffset;
 
                     using (RenderUtil.Push(gfx, default(PointD), Opacity, double.NaN))
-                    using (RenderUtil.PushOuterShadow(gfx, OuterShadow, PlainTextObject.GetShadowGeometry(sizingRect.ToQuadRect(), this)))
+                    using (RenderUtil.PushOuterShadow(gfx, OuterShadow, PlainTextObject.GetShadowGeometry(sizingRect.RCh7(), this)))
                     {
                         if (cachedImage != null)
                         {
@@ -347,11 +336,11 @@ namespace Quaratia.DocumentModel.Objects
                         }
                         else if (context.IsVectorOutput())
                         {
-                            using (PushCornerClip(gfx, cornerRadius, hasOuterShadow, sizingRect.ToQuadRect()))
+                            using (PushCornerClip(gfx, cornerRadius, hasOuterShadow, sizingRect.RCh7()))
                             {
-                                if (_preserveCornersRect != QuadRect.Zero)
+                                if (_preserveCornersRect != QuadRect.rWyH)
                                 {
-                                    using (var preservedImage = RenderPreserveCorners(context, styledGraphics?.Style, masterOverrides, 0d, true, cornerOffset, sizingRect.ToQuadRect().MovedToOrigin()))
+                                    using (var preservedImage = RenderPreserveCorners(context, styledGraphics?.Style, masterOverrides, 0d, true, cornerOffset, sizingRect.RCh7().Size.ToRect()))
                                     {
                                         gfx.DrawImage(preservedImage, renderRect);
                                     }
@@ -363,7 +352,7 @@ namespace Quaratia.DocumentModel.Objects
                                         if (image.IsSvg())
                                             gfx.DrawVectorImage(image, renderRect, false);
                                         else
-                                            RenderImage(renderRect, context.GetGraphics(), context.GetMasterOverrides(GetOwner()));
+                                            RenderImage(renderRect, context.z0uW(), context.GetMasterOverrides(GetOwner()));
                                     }
                                 }
                             }
@@ -379,7 +368,7 @@ namespace Quaratia.DocumentModel.Objects
                                 if (image.IsSvg())
                                     image.Render(gfx, renderRect, 1d, context.SmoothScaling());
                                 else
-                                    RenderImage(renderRect, context.GetGraphics(), context.GetMasterOverrides(GetOwner()));
+                                    RenderImage(renderRect, context.z0uW(), context.GetMasterOverrides(GetOwner()));
 
                                 if (!hasOuterShadow)
                                     RenderBorder(renderRect, gfx, cornerRadius, 1d);
@@ -394,7 +383,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool AreCornerHandlesVisible(bool ignoreImage, bool preview)
         {
-            if (!PreserveCornersRect.IsZero()) return true;
+            if (!PreserveCornersRect.aWyE()) return true;
             if (!PlatformServices.UseHighResolution()) return false;
             if (NeedsCornerClipping(preview)) return true;
             if (!ignoreImage) return false;
@@ -433,13 +422,13 @@ namespace Quaratia.DocumentModel.Objects
             key.ImageFilter = ImageFilter;
 
             var cached = cachedImagesByGeometry[key];
-            var gfx = context.GetGraphics();
+            var gfx = context.z0uW();
             // A cached bitmap is reused only when its bounds, placed at the widget location,
             // contain the visible part of the widget.
             if (cached != null && CoversVisibleArea(cached, visibleRect))
                 return cached;
 
-            var localRect = Rect.MovedToOrigin();
+            var localRect = Rect.Size.ToRect();
             var renderedRatio = localRect.Size.AspectRatio();
             var imageRatio = image.IsEmpty() || !image.IsSvg() ? Size.AspectRatio() : image.Size.AspectRatio();
 
@@ -484,7 +473,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The bitmap size includes the sketch offset, and the drawing is translated back by
             // the offset's location so sketched borders that reach past the rect are not cut off.
-            var result = PlatformServices.Imaging().CreateBitmap((rect.Size + offset.Size) * scale, LineHeightOptions.Browser, out var bitmapGraphics, false, true);
+            var result = PlatformServices.DebugConsole.iCx8((rect.Size + offset.Size) * scale, LineHeightOptions.Browser, out var bitmapGraphics, false, true);
             rect = new QuadRect(rect.Location, rect.Size * scale);
 
             var gfx = StyledGraphics.Wrap(bitmapGraphics, sketchStyle, true);
@@ -498,7 +487,7 @@ namespace Quaratia.DocumentModel.Objects
                 using (RenderUtil.PushImageFilter(gfx, ImageFilter))
                 using (PushCornerClip(gfx, cornerRadius * scale, hasOuterShadow, rect))
                 {
-                    if (_preserveCornersRect == QuadRect.Zero || IsBaseImageVector)
+                    if (_preserveCornersRect == QuadRect.rWyH || IsBaseImageVector)
                     {
                         if (image.IsSvg())
                             gfx.DrawVectorImage(image, rect, SmoothImageScaling);
@@ -608,7 +597,7 @@ namespace Quaratia.DocumentModel.Objects
         private XImage CreatePlaceholderImage()
         {
             var rect = Rect.Size.ToRect();
-            var result = PlatformServices.Imaging().CreateBitmap(rect.Size, LineHeightOptions.Browser, out var gfx, false, true);
+            var result = PlatformServices.DebugConsole.iCx8(rect.Size, LineHeightOptions.Browser, out var gfx, false, true);
             DrawPlaceholderIcon(rect, gfx, ImageFilter);
             gfx.Dispose();
             return result;
@@ -617,7 +606,7 @@ namespace Quaratia.DocumentModel.Objects
         public XImage CreatePlaceholderImage(SizeD size)
         {
             var rect = size.ToRect();
-            var result = PlatformServices.Imaging().CreateBitmap(rect.Size, LineHeightOptions.Browser, out var gfx, false, true);
+            var result = PlatformServices.DebugConsole.iCx8(rect.Size, LineHeightOptions.Browser, out var gfx, false, true);
             DrawPlaceholderIcon(rect, gfx, ImageFilter);
             gfx.Dispose();
             return result;
@@ -638,8 +627,8 @@ namespace Quaratia.DocumentModel.Objects
             geometry.AddRect((ShapeRect)rect);
             gfx.FillGeometry(greyBrush, geometry);
 
-            var canvasRect = new QuadRect(rect.TopLeft() + new PointD(frameWidth, frameWidth), rect.Size - new SizeD(2d * frameWidth, bottomFrameWidth + frameWidth));
-            var canvas = canvasRect.Rounded(0);
+            var canvasRect = new QuadRect(rect.Location + new PointD(frameWidth, frameWidth), rect.Size - new SizeD(2d * frameWidth, bottomFrameWidth + frameWidth));
+            var canvas = canvasRect.MWMV(0);
 
             geometry = new PathGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
             geometry.SetStrokeWidth(new StrokeWidth(0d));
@@ -656,21 +645,21 @@ namespace Quaratia.DocumentModel.Objects
 
             var margin = MathUtil.Round(Math.Min(0.05 * rect.Height, 0.05 * rect.Width), 0, MidpointRounding.AwayFromZero);
             canvasRect = canvas.Grow(new SizeD(-margin, -margin), Position.Center);
-            canvas = canvasRect.Rounded(0);
+            canvas = canvasRect.MWMV(0);
             var heightFactor = Math.Min(1d, rect.Height / rect.Width);
 
             geometry = new PathGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
             geometry.SetStrokeWidth(new StrokeWidth(0d));
             geometry.AddPolygon(new[]
             {
-                canvas.BottomLeft(),
-                canvas.BottomLeft() + new PointD(0d, -0.55 * canvas.Height),
-                canvas.BottomLeft() + new PointD(0.25 * canvas.Width, -0.8 * canvas.Height),
-                canvas.BottomLeft() + new PointD(0.6 * canvas.Width, -0.6 * canvas.Height * heightFactor),
-                canvas.BottomLeft() + new PointD(0.8 * canvas.Width, -0.65 * canvas.Height),
-                canvas.BottomRight() + new PointD(0d, -0.6 * canvas.Height * heightFactor),
-                canvas.BottomRight() + new PointD(0d, 0d),
-                canvas.BottomLeft()
+                canvas[Position.BottomLeft],
+                canvas[Position.BottomLeft] + new PointD(0d, -0.55 * canvas.Height),
+                canvas[Position.BottomLeft] + new PointD(0.25 * canvas.Width, -0.8 * canvas.Height),
+                canvas[Position.BottomLeft] + new PointD(0.6 * canvas.Width, -0.6 * canvas.Height * heightFactor),
+                canvas[Position.BottomLeft] + new PointD(0.8 * canvas.Width, -0.65 * canvas.Height),
+                canvas[Position.BottomRight] + new PointD(0d, -0.6 * canvas.Height * heightFactor),
+                canvas[Position.BottomRight] + new PointD(0d, 0d),
+                canvas[Position.BottomLeft]
             }, 0d);
             gfx.FillGeometry(XBrush.Create(XColor.FromRgb(22, 155, 213), filter, applyFilter), geometry);
         }
@@ -689,10 +678,10 @@ namespace Quaratia.DocumentModel.Objects
         public bool NeedsCornerClipping(bool preview)
         {
             if (!MathUtil.NearlyZero(CornerRadius, 0.00001)) return true;
-            if (!PreserveCornersRect.IsZero()) return true;
-            if (!GetRenderedStyle().HasOuterShadow(preview)) return true;
+            if (!PreserveCornersRect.aWyE()) return true;
+            if (!r00O().HasOuterShadow(preview)) return true;
 
-            return GetRenderedStyle().ImageFilter.On;
+            return r00O().ImageFilter.On;
         }
 
         private bool RerenderForCrop
@@ -716,20 +705,20 @@ namespace Quaratia.DocumentModel.Objects
         {
             // The copy drops its fit, preserve corners, radius and border, because these are
             // already baked into the new image.
-            var ret = (ImageBox) Copy(GetLogContext());
+            var ret = (ImageBox) Copy(Vmsi());
             ret.FitToImage = false;
-            ret.PreserveCornersRect = QuadRect.Zero;
+            ret.PreserveCornersRect = QuadRect.rWyH;
             ret.CornerRadius = 0;
             ret.BorderWidth = 0;
             if (RerenderForCrop)
             {
                 // When nothing is cropped and the rotation is a multiple of 90 degrees, the source
                 // format is kept. Otherwise the result is stored as a new image.
-                var isUncropped = Rotation % 90 == 0 && cropRect.IsZero();
+                var isUncropped = Rotation % 90 == 0 && cropRect.aWyE();
 
                 ret.SetRotation(0, TextRotation);
                 var boundingRect = BoundingRect;
-                ret.SetRect(boundingRect, true);
+                ret.j0hZ(boundingRect, true);
 
                 SizeD outputSize;
                 if (IsVectorImageIcon)
@@ -759,7 +748,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 using (var rotatedImage = PlatformServices.Imaging().Rotate(Image, Rotation))
                 {
-                    if (cropRect.IsZero())
+                    if (cropRect.aWyE())
                     {
                         ret.Image = ImageProxyFactory.FromImageWithFormat(rotatedImage, DisplayImage?.GetFormat() ?? AxImageFormat.Png);
                     }
@@ -773,9 +762,9 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 ret.SetRotation(0, TextRotation);
                 var boundingRect = BoundingRect;
-                ret.SetRect(boundingRect, true);
+                ret.j0hZ(boundingRect, true);
             }
-            else if (cropRect.IsZero())
+            else if (cropRect.aWyE())
             {
                 ret.Image = Image;
             }
@@ -813,18 +802,18 @@ namespace Quaratia.DocumentModel.Objects
         public static ImageBox CopyShapeToImage(object source, bool asVector, double scale)
         {
             var placedObject = (PlacedObject)source;
-            var imageBox = new ImageBox(((DocumentObject)source).GetLogContext());
+            var imageBox = new ImageBox(((pxsC.gxsT)source).Vmsi());
             var styleName = asVector ? @"Vector Snapshot" : @"Bitmap Snapshot";
 
             var style = CreateImageStyle(
-                StyleUtil.FilterByCapabilities(StyleUtil.GetStyleStates(placedObject.GetRenderedStyle()), imageBox.Capabilities),
+                StyleUtil.FilterByCapabilities(StyleUtil.GetStyleStates(placedObject.r00O()), imageBox.Capabilities),
                 styleName,
                 imageBox,
                 false);
             imageBox.SetStyle(style);
             // Content-box sources are one unit smaller than their border box, so one unit is added
             // to keep the snapshot's size.
-            imageBox.SetRect(placedObject.Rect + (BoxModels.IsContentBox(placedObject.BoxModel) ? SizeD.One : SizeD.Zero), true);
+            imageBox.j0hZ(placedObject.Rect + (BoxModels.IsContentBox(placedObject.BoxModel) ? SizeD.One : SizeD.Zero), true);
 
             var hasText = !string.IsNullOrEmpty(placedObject.Text);
             if (asVector)
@@ -844,7 +833,7 @@ namespace Quaratia.DocumentModel.Objects
                 ApplyInteractionStateImage(state, imageBox, source, asVector, hasText, scale);
             }
 
-            imageBox.SetRichText((RichText)placedObject.GetRichText().Copy(((DocumentObject)source).GetLogContext()));
+            imageBox.SetRichText((RichText)placedObject.GetRichText().Copy(((pxsC.gxsT)source).Vmsi()));
             imageBox.Name = placedObject.Name;
             imageBox.ToolTip = placedObject.ToolTip;
             imageBox.SetNotes(placedObject.GetNotes());
@@ -855,7 +844,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public static UniformStyleState CreateImageStyle(IEnumerable<IStyleState> states, object styleName, object owner, bool removeBorder = false)
         {
-            var style = UniformStyleState.Create(states, styleName, ((DocumentObject)owner).GetLogContext(), ((PlacedObject)owner).Capabilities);
+            var style = UniformStyleState.Create(states, styleName, ((pxsC.gxsT)owner).Vmsi(), ((PlacedObject)owner).Capabilities);
             if (removeBorder)
             {
                 style.BorderWidth = 0;
@@ -863,7 +852,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                style.BaseStyle = ((DocumentObject)owner).GetDocument().StyleSheet.Lookup(@"image", false);
+                style.BaseStyle = ((pxsC.gxsT)owner).uCEn().StyleSheet.Lookup(@"image", false);
                 style[PName.BORDER_WIDTH] = null;
                 style[PName.CORNER_RADIUS] = null;
             }
@@ -874,7 +863,7 @@ namespace Quaratia.DocumentModel.Objects
         public static ImageBox CombineToImageBox(object diagram, List<PlacedObject> selectedObjects, object objectsToRender, bool asVector, out List<MelsaVanLib.Edits.CommandEditBase> edits)
         {
             var connectors = ((Diagram)diagram).DiagramObjects.OfType<Connector>().ToList();
-            var img = new ImageBox(((DocumentObject)diagram).GetLogContext());
+            var img = new ImageBox(((pxsC.gxsT)diagram).Vmsi());
             var styleName = asVector ? @"Vector Diagram Snapshot" : @"Bitmap Diagram Snapshot";
 
             var statesToCopy = new List<IxStyleState>();
@@ -935,7 +924,7 @@ namespace Quaratia.DocumentModel.Objects
             var objsWithConns = new List<PlacedObject>((IEnumerable<PlacedObject>)objectsToRender);
             objsWithConns.AddRange(attachedConnectors);
 
-            var state = UniformStyleState.Create(new List<IStyleState>(), styleName, img.GetLogContext(), img.Capabilities);
+            var state = UniformStyleState.Create(new List<IStyleState>(), styleName, img.Vmsi(), img.Capabilities);
 
             QuadRect bounds;
             if (asVector)
@@ -944,19 +933,19 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                bounds = objsWithConns.Aggregate(QuadRect.Undefined, (boundingRect, obj) => RenderUtil.Union(boundingRect, obj.BoundingRect, true));
+                bounds = objsWithConns.Aggregate(QuadRect.BWy2, (boundingRect, obj) => RenderUtil.Union(boundingRect, obj.BoundingRect, true));
                 using (var bitmap = RenderBitmap(bounds, objsWithConns, IxStyleState.Normal))
                 {
                     state.Image = ImageProxyFactory.FromImage(bitmap, string.Empty, -1, true);
                 }
             }
             img.SetStyle(state);
-            img.SetRect(bounds, true);
+            img.j0hZ(bounds, true);
 
             foreach (var ixState in statesToCopy)
             {
-                var ixStateStyles = UniformStyleState.Create(new List<IStyleState>(), styleName, img.GetLogContext(), img.Capabilities);
-                ixStateStyles.BaseStyle = ((DocumentObject)diagram).GetDocument().StyleSheet.Lookup(@"image", false);
+                var ixStateStyles = UniformStyleState.Create(new List<IStyleState>(), styleName, img.Vmsi(), img.Capabilities);
+                ixStateStyles.BaseStyle = ((pxsC.gxsT)diagram).uCEn().StyleSheet.Lookup(@"image", false);
 
                 // The state style is attached before its image is set and is filled in through the
                 // reference afterwards.
@@ -1004,11 +993,11 @@ namespace Quaratia.DocumentModel.Objects
 
         private static XImage RenderBitmap(QuadRect bounds, List<PlacedObject> objects, IxStyleState state)
         {
-            var result = PlatformServices.Imaging().CreateBitmap(bounds.Size, LineHeightOptions.Browser, out var gfx, true, true);
+            var result = PlatformServices.DebugConsole.iCx8(bounds.Size, LineHeightOptions.Browser, out var gfx, true, true);
             var renderContext = new RenderContext(StyledGraphics.Wrap(gfx, null, true), false, false, null);
             renderContext.SetExporting(true);
             // On Mac the rich text is rendered at twice the scale.
-            var textScale = PlatformServices.GetOS() != OS.Mac ? 1 : 2;
+            var textScale = PlatformServices.OperatingSystem != OS.Mac ? 1 : 2;
 
             using (RenderUtil.Push(gfx, -bounds.Location, double.NaN, double.NaN))
             {
@@ -1044,27 +1033,27 @@ namespace Quaratia.DocumentModel.Objects
         {
             // In compact mode the bounds always include the origin. Otherwise they start from the
             // first object's bounds.
-            bounds = compact ? QuadRect.Origin : QuadRect.Undefined;
+            bounds = compact ? QuadRect.Origin : QuadRect.BWy2;
 
             foreach (var obj in objects)
             {
                 using (obj.ApplyRenderedState(state))
                 {
                     RenderObjectToSvg(obj, renderContext);
-                    bounds = compact || !bounds.IsUndefined()
+                    bounds = compact || !bounds.LWyC()
                         ? RenderUtil.Union(bounds, obj.BoundingRect, true)
                         : obj.BoundingRect;
                 }
             }
 
-            var svgGraphics = ((RenderContext)renderContext).GetGraphics() as SvgGraphics;
+            var svgGraphics = ((RenderContext)renderContext).z0uW() as SvgGraphics;
             svgGraphics.SetViewBox((ShapeRect)bounds);
             return svgGraphics.GetDocument().ToString();
         }
 
         public static void RenderObjectToSvg(object obj, object renderContext)
         {
-            var svgGraphics = ((RenderContext)renderContext).GetGraphics() as SvgGraphics;
+            var svgGraphics = ((RenderContext)renderContext).z0uW() as SvgGraphics;
             if (obj is Layer layer)
             {
                 // Empty layers produce no SVG group.
@@ -1127,7 +1116,7 @@ namespace Quaratia.DocumentModel.Objects
             // 3 4 5
             // 6 7 8
 
-            if (_preserveCornersRect == QuadRect.Zero)
+            if (_preserveCornersRect == QuadRect.rWyH)
                 return;
 
             if (DisplayImage == null)
@@ -1226,8 +1215,8 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // Slices skipped because the corners overlap still add a zero entry, so every list
                 // always has nine items and the indices stay aligned.
-                SrcRects.Add(QuadRect.Zero);
-                DestRects.Add(QuadRect.Zero);
+                SrcRects.Add(QuadRect.rWyH);
+                DestRects.Add(QuadRect.rWyH);
             }
 
             // Top right
@@ -1270,8 +1259,8 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                SrcRects.Add(QuadRect.Zero);
-                DestRects.Add(QuadRect.Zero);
+                SrcRects.Add(QuadRect.rWyH);
+                DestRects.Add(QuadRect.rWyH);
             }
 
             // Middle
@@ -1284,8 +1273,8 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                SrcRects.Add(QuadRect.Zero);
-                DestRects.Add(QuadRect.Zero);
+                SrcRects.Add(QuadRect.rWyH);
+                DestRects.Add(QuadRect.rWyH);
             }
 
             // Right
@@ -1298,8 +1287,8 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                SrcRects.Add(QuadRect.Zero);
-                DestRects.Add(QuadRect.Zero);
+                SrcRects.Add(QuadRect.rWyH);
+                DestRects.Add(QuadRect.rWyH);
             }
 
             // Bottom left
@@ -1338,8 +1327,8 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                SrcRects.Add(QuadRect.Zero);
-                DestRects.Add(QuadRect.Zero);
+                SrcRects.Add(QuadRect.rWyH);
+                DestRects.Add(QuadRect.rWyH);
             }
 
             // Bottom right

@@ -15,7 +15,7 @@ namespace Quaratia.DocumentModel.Objects
 	public class InlineLink : DiagramObject, IHasText
 	{
 		/// <summary>One bound per text run the link covers, relative to the owning object.</summary>
-		public List<Location> Bounds;
+		public List<SxqS.SxqM> Bounds;
 
 		public InlineLink(gzw.qzn context) : this(context, Guid.NewGuid())
 		{
@@ -26,7 +26,7 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			// Starts with one empty bound so SizingRect, Rect and Size can index element 0 before
 			// the first layout update.
-			Bounds = new List<Location>() { new Location(AxRect.Empty, 0) };
+			Bounds = new List<SxqS.SxqM>() { new SxqS.SxqM(gxqi.Qxqy.rWyH, 0d) };
 		}
 
 		/// <summary>
@@ -63,15 +63,15 @@ namespace Quaratia.DocumentModel.Objects
 
 		private static readonly IxEventType[] _primaryInteractionEventTypes = { IxEventType.OnClick, IxEventType.OnMouseOver, IxEventType.OnMouseOut };
 
-		public void UpdateStructuredLocation(IEnumerable<AxRect> points, double rotation)
+		public void UpdateStructuredLocation(IEnumerable<gxqi.Qxqy> points, double rotation)
 		{
 			// Each text-run rectangle is shifted by the panel location and rotated about the
 			// center of the normalized owner rect. One rectangle per run, so a link that wraps
 			// over several lines keeps several bounds.
-			Bounds = points.Select(rect => { var newRect = rect + ContainingPanel.Location; var owner = ContainingObject.Rect.Normalized(); return new Location(newRect, owner.Center, rotation); }).ToList();
+			Bounds = points.Select(rect => { var newRect = rect + ContainingPanel.Location; var owner = ContainingObject.Rect.Normalized(); return new SxqS.SxqM(newRect, owner.Center, rotation); }).ToList();
 		}
 
-		protected override IEnumerable<Rectangle> RotateTransformPolygon(bool ignoreFlipX, bool ignoreFlipY, bool isParentScalableVectorLayer, bool isBeingDragged, bool ignoreVisibility)
+		protected override IEnumerable<nxqb.IPointQuad> EnclosingRectsInternal(bool ignoreFlipX, bool ignoreFlipY, bool isParentScalableVectorLayer, bool isBeingDragged, bool ignoreVisibility)
 		{
 			var ownerRect = ContainingObject.LocationInDiagram;
 			// Stored bounds are relative to the owner, so they are offset by the owner's diagram
@@ -79,17 +79,17 @@ namespace Quaratia.DocumentModel.Objects
 			return from l in Bounds select l + ownerRect;
 		}
 
-		public override Rectangle SizingRect
+		public override nxqb.IPointQuad SizingRect
 		{
 			// Only the first bound is used for sizing, even when the link spans several runs.
 			get { return Bounds[0]; }
 		}
 
-		public override AxRect Rect
+		public override gxqi.Qxqy Rect
 		{
 			get
 			{
-				return Bounds[0].ToAxRect();
+				return Bounds[0].RCh7();
 			}
 		}
 
@@ -97,11 +97,11 @@ namespace Quaratia.DocumentModel.Objects
 		/// Location is fixed at zero; the real position lives in the bounds and is added in
 		/// LocationInDiagram.
 		/// </summary>
-		public override AxPoint Location { get { return AxPoint.Zero; } }
+		public override global::Geometry.Vector2D Location { get { return global::Geometry.Vector2D.Zero; } }
 
-		public override AxSize Size { get { return Bounds[0].Size; } }
+		public override global::Quaratia.SizeD Size { get { return Bounds[0].Size; } }
 
-		public override AxPoint LocationInDiagram
+		public override global::Geometry.Vector2D LocationInDiagram
 		{
 			get
 			{

@@ -2,23 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Constants;
-using Quaratia.Core.Utils;
-using Quaratia.Core.Diagram.Tabled;
 using Quaratia.DocumentModel.Expressions;
-using Quaratia.DocumentModel.Spatial;
 using Quaratia.Types;
 using Quaratia.Platform;
-using Quaratia.Platform.Strings;
-using Quaratia.Platform.Objects;
-using Quaratia.Diagram.Enhancements;
 using Quaratia.DocumentModel.Interaction;
-using Quaratia.DocumentModel.Properties;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.ObjectPersistanceContext;
-using Quaratia.Core.Diagram.Objects.Media;
-using Quaratia.DocumentModel.Objects.Widgets;
-using Quaratia.Diagram.UI.Canvas;
 using Quaratia.Utils;
 using Rect = global::gxqi.Qxqy;
 using Size = global::Quaratia.SizeD;
@@ -204,10 +194,10 @@ namespace Quaratia.DocumentModel.Objects
             Vmsi().GetRepeaterIndex().AddNested(AdaptiveViewUtils.GetReference(this));
         }
 
-        protected override void AfterNameLoaded(EventArgs e)
+        protected override void OnNameChanged(EventArgs e)
         {
             BaseDiagram.Name = Name;
-            base.AfterNameLoaded(e);
+            base.OnNameChanged(e);
         }
 
         #endregion
@@ -321,7 +311,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // An override chain for a key gets a fresh head element, so per-item style changes
             // land there and not in the persisted repeater style.
-            _repeaterChain.fTWE(echo, chain => StyleExtensions.WithHead(chain, new AugmentedElement(Vmsi(), UnaryKeys.OverrideRepeaterStyle, false), true));
+            _repeaterChain.fTWE(echo, chain => Xxsz.fxsm.Smmc(chain, new AugmentedElement(Vmsi(), UnaryKeys.OverrideRepeaterStyle, false), true));
 
             // On reset the override head is refilled from the flattened adaptive chain, so per-key
             // overrides start again from the current view's styles.
@@ -416,7 +406,7 @@ namespace Quaratia.DocumentModel.Objects
 
             if (uCEn().EditAllAdaptive)
             {
-                EditAllAdaptive(StyleExtensions.PropertyNames(StyleExtensions.Overridden(repeaterStylePropertyRecords)));
+                EditAllAdaptive(Xxsz.fxsm.hmmp(StyleExtensions.Overridden(repeaterStylePropertyRecords)));
 
                 DefaultRepeaterChain.PropertyRecordModify(repeaterStylePropertyRecords, null, null);
 
@@ -993,15 +983,15 @@ namespace Quaratia.DocumentModel.Objects
             return changed;
         }
 
-        public override bool HasAdaptiveStyle(Jm8.Pma view)
+        public override bool IsViewAffectedFromParent(Jm8.Pma view)
         {
-            if (base.HasAdaptiveStyle(view))
+            if (base.IsViewAffectedFromParent(view))
                 return true;
 
-            if (view != null && !StyleExtensions.IsNullOrEmpty((AdaptiveStyles.TryGetValue(view.Id, out var found995) ? found995 : null)))
+            if (view != null && !Xxsz.fxsm.SmmS((AdaptiveStyles.TryGetValue(view.Id, out var found995) ? found995 : null)))
                 return true;
 
-            return DiagramObjects.Any(obj => obj.HasAdaptiveStyle(view));
+            return DiagramObjects.Any(obj => obj.IsViewAffectedFromParent(view));
         }
 
         public Dictionary<Guid, Rect> GetItemBoundsByView()

@@ -157,12 +157,12 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                // Auto-fit only applies in the normal interaction state and when text layout does
-                // not suppress it; in any other state the getter returns false even if the flag is
+                // Auto-fit only applies in the normal interaction state and when no state style
+                // override is active; in any other state the getter returns false even if the flag is
                 // set.
                 if (this._autoFitWidth && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(styleState.Value))
                 {
-                    return !TextLayout.IsAutoFitSuppressed();
+                    return !q0sS.IsOverrideActive();
                 }
                 return false;
             }

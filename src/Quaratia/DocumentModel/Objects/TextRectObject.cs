@@ -117,11 +117,11 @@ namespace Quaratia.DocumentModel.Objects
     {
       get
       {
-        // Auto-fit height applies only when the flag is set, the style state is Normal and iIpT.ryra is
-        // false. The stored flag can therefore be true while this returns false.
+        // Auto-fit height applies only when the flag is set, the style state is Normal and no state
+        // style override is active. The stored flag can therefore be true while this returns false.
         if (_autoFitHeight && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(styleState.Value))
         {
-          return !iIpT.ryra();
+          return !q0sS.IsOverrideActive();
         }
         return false;
       }

@@ -38,5 +38,15 @@ namespace Quaratia.DocumentModel.Objects
         {
             return new global::Quaratia.Geometry.Vector2D(point.X, point.Y);
         }
+
+        public static implicit operator UnitPoint(global::Geometry.Vector2D point)
+        {
+            return new UnitPoint(point.X, point.Y);
+        }
+
+        public static implicit operator global::Geometry.Vector2D(UnitPoint point)
+        {
+            return new global::Geometry.Vector2D(point.X, point.Y);
+        }
     }
 }

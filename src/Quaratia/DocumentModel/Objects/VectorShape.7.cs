@@ -264,6 +264,8 @@ namespace Quaratia.DocumentModel.Objects
             base.Dispose();
         }
 
+        private Guid a1xE;
+
         public Guid ReferencePageOrFolderId
         {
             get => a1xE;
@@ -292,15 +294,15 @@ namespace Quaratia.DocumentModel.Objects
                 // A page takes precedence over a folder. An empty string is returned when neither
                 // resolves.
                 return ReferencePagePackageInfo != null
-                    ? ReferencePagePackageInfo.SOlJ()
+                    ? ReferencePagePackageInfo.rmhH()
                     : ReferenceFolder != null
                         ? ReferenceFolder.Name
                         : string.Empty;
             }
         }
 
-        public mOlh ReferencePagePackageInfo =>
-            ReferencePageOrFolderId != Guid.Empty && ((DesignDocument)uCEn()).ContainsPage(ReferencePageOrFolderId)
+        public vzf.wzO ReferencePagePackageInfo =>
+            ReferencePageOrFolderId != Guid.Empty && uCEn().Jm0O(ReferencePageOrFolderId)
                 ? uCEn().Wm04(ReferencePageOrFolderId)
                 : null;
 
@@ -315,7 +317,7 @@ namespace Quaratia.DocumentModel.Objects
             if (ReferencePagePackageInfo != null)
             {
                 myzw();
-                ReferencePagePackageInfo.AOaq(GyzE);
+                ReferencePagePackageInfo.AmhL(GyzE);
             }
             else if (ReferenceFolder != null)
             {
