@@ -138,13 +138,13 @@ namespace Quaratia.DocumentModel.Objects
                     // The window is narrowed to the vertical span of each attached shape, so the
                     // shared Y stays level with both shapes. For example, a from.Y of 47.6 rounds
                     // to 48, giving 38..58; a start shape spanning 50..100 narrows it to 50..58.
-                    BoundsRect startBounds = this.StartObj.SizingRect.BoundingRect;
+                    var startBounds = this.StartObj.SizingRect.BoundingRect;
                     minTop = Math.Max(minTop, startBounds.Top);
                     maxTop = Math.Min(maxTop, startBounds.Bottom);
                 }
                 if (this.EndObj != null)
                 {
-                    BoundsRect endBounds = this.EndObj.SizingRect.BoundingRect;
+                    var endBounds = this.EndObj.SizingRect.BoundingRect;
                     minTop = Math.Max(minTop, endBounds.Top);
                     maxTop = Math.Min(maxTop, endBounds.Bottom);
                 }
@@ -179,13 +179,13 @@ namespace Quaratia.DocumentModel.Objects
             // attached shapes.
             if (this.StartObj != null)
             {
-                BoundsRect startBounds = this.StartObj.SizingRect.BoundingRect;
+                var startBounds = this.StartObj.SizingRect.BoundingRect;
                 minLeft = Math.Max(minLeft, startBounds.Left);
                 maxLeft = Math.Min(maxLeft, startBounds.Right);
             }
             if (this.EndObj != null)
             {
-                BoundsRect endBounds = this.EndObj.SizingRect.BoundingRect;
+                var endBounds = this.EndObj.SizingRect.BoundingRect;
                 minLeft = Math.Max(minLeft, endBounds.Left);
                 maxLeft = Math.Min(maxLeft, endBounds.Right);
             }

@@ -393,7 +393,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             @object.InvalidLayout += OnConnectedObjectChanged;
             @object.Resized += OnConnectedObjectChanged;
-            @object.ConnectorLayoutChanged += OnConnectedObjectChanged;
+            @object.ConnectorPointsChanged += OnConnectedObjectChanged;
             @object.DetachedStateChanged += OnConnectedObjectChanged;
         }
 
@@ -401,7 +401,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             @object.InvalidLayout -= OnConnectedObjectChanged;
             @object.Resized -= OnConnectedObjectChanged;
-            @object.ConnectorLayoutChanged -= OnConnectedObjectChanged;
+            @object.ConnectorPointsChanged -= OnConnectedObjectChanged;
             @object.DetachedStateChanged -= OnConnectedObjectChanged;
         }
 
