@@ -345,7 +345,7 @@ namespace hKg
                 ImageBox imageBox = new ImageBox((ObjectContainer)page);
                 // Passing true keeps the original data alongside the converted image.
                 imageBox.Image = IyKk(svgImage.Bitmap, svgImage.Extension, svgImage.OptimizeMode, true);
-                imageBox.SetRect(imageSizing.RCh7(), false);
+                imageBox.j0hZ(imageSizing.RCh7(), false);
                 imageBox.SetRotation(imageSizing.Rotation, imageSizing.Rotation);
                 AdjustLabelAndUser(userLocationAdjustment, rotationMatrix, imageBox, first);
                 return imageBox;
@@ -358,7 +358,7 @@ namespace hKg
         {
             DiagramObject label = (DiagramObject)shape;
             // set label location to original image location, following the image rotation
-            label.SetLocation(GetCombinedLabelSizingLocation(label.Rect, userLocationAdjustment, rotationMatrix), false, true);
+            label.q0h3(GetCombinedLabelSizingLocation(label.Rect, userLocationAdjustment, rotationMatrix), false, true);
             // set label rotation to combination of current rotation + original image rotation
             double angle = ((SizingRect)userLocationAdjustment).Rotation + label.Rotation;
             label.SetRotation(angle, angle);

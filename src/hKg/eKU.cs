@@ -262,7 +262,7 @@ namespace hKg
             DiagramObject target = (DiagramObject)obj;
             // Anything that is "none" is stored as the None value rather than as the given image.
             ImageData value = image.HasStream() ? image : ImageData.Placeholder;
-            target.SetProperty(PName.IMAGE, (object)value, true, true);
+            target.I0MJ(PName.IMAGE, (object)value, true, true);
             return command;
         }
 

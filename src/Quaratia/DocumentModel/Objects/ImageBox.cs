@@ -644,7 +644,7 @@ namespace Quaratia.DocumentModel.Objects
             gfx.FillGeometry(greyBrush, geometry);
 
             var margin = MathUtil.Round(Math.Min(0.05 * rect.Height, 0.05 * rect.Width), 0, MidpointRounding.AwayFromZero);
-            canvasRect = canvas.Grow(new SizeD(-margin, -margin), Position.Center);
+            canvasRect = canvas.tWM5(new SizeD(-margin, -margin), Position.Center);
             canvas = canvasRect.MWMV(0);
             var heightFactor = Math.Min(1d, rect.Height / rect.Width);
 
