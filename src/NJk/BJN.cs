@@ -198,6 +198,9 @@ namespace NJk
 
 		public ImageAsset aTjw() => Type == DataType.Image ? ((sPq<ImageAsset, string>)Value).First : ImageAsset.Empty;
 
+		/// <summary>Only text can be empty, and both null and "" count as empty.</summary>
+		public bool IsEmpty() => Type == DataType.Text && string.IsNullOrEmpty(Value as string);
+
 		public StringLiteral gTjt() => Type == DataType.Literal ? (StringLiteral)Value : null;
 
 		/// <summary>

@@ -133,6 +133,8 @@ namespace Sxxh
             set => SetProp(PName.VERTICAL_ALIGNMENT, value);
         }
 
+        public AxStringAlignment HorizontalAlignment => ((Cxdq<AxStringAlignment>)this[PName.HORIZONTAL_ALIGNMENT]).Value;
+
         public double BorderWidth => ((Cxdq<double>)this[PName.BORDER_WIDTH]).Value;
 
         public LineStyle LinePattern

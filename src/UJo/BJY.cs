@@ -86,6 +86,18 @@ namespace UJo
             valueChanged.Raise(this, args);
         }
 
+        public event EventHandler DatasetChanged
+        {
+            add
+            {
+                datasetChanged.Add(value, true);
+            }
+            remove
+            {
+                datasetChanged.Remove(value);
+            }
+        }
+
         private void OnDatasetChanged()
         {
             datasetChanged.Raise(this, EventArgs.Empty);
@@ -94,6 +106,33 @@ namespace UJo
         public void KTLu()
         {
             OnDatasetChanged();
+        }
+
+        /// <summary>
+        /// Applies an override step to the columns (deep-copied on override) and the rows (the
+        /// list is copied and each row handles its own override).
+        /// </summary>
+        public void OnFullReevaluated(BUW.DUD echo)
+        {
+            columns.fTWE(echo, list => list.Select(column => (fJ1.EJ5)column.Copy()).ToList());
+            // When overriding or enabling, rows apply their settings before the row list is
+            // swapped; otherwise the list is restored first and the rows see the restored list.
+            if (echo.Override || echo.Enable)
+            {
+                foreach (yJ3.NJV row in Rows)
+                {
+                    row.MTAN(echo);
+                }
+                rows.fTWE(echo, list => new List<yJ3.NJV>(list));
+            }
+            else
+            {
+                rows.fTWE(echo, null);
+                foreach (yJ3.NJV row in Rows)
+                {
+                    row.MTAN(echo);
+                }
+            }
         }
 
         /// <summary>
@@ -213,7 +252,7 @@ namespace UJo
 
         #region Rows
 
-        private List<yJ3.NJV> Rows
+        public List<yJ3.NJV> Rows
         {
             get
             {

@@ -28,6 +28,7 @@ using IMutationPerformer = PM6.RMZ;
 using IEditorView = PM6.RMZ;
 using EditorDlgs = g0X.r0p;
 using ImageDataFactory = lvt.gvv;
+using ObjectContainer = gzw.qzn;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace hKg

@@ -17,12 +17,12 @@ namespace zxSV
             CxK7.JJJk(result);
         }
         /// <summary>
-        /// callback must be a YxSu.TxSq or the cast throws; its return value is stored into
+        /// callback must be a Prototyping.Native.WindowProc or the cast throws; its return value is stored into
         /// messageData.
         /// </summary>
         public static void RJvS(object callback, ref zxSj.SxSC messageData)
         {
-            messageData.WJvh(((YxSu.TxSq)callback).TCbD(messageData.mJvy, (uint)messageData.kJvT, messageData.GJv0, messageData.wJvv));
+            messageData.WJvh(((Prototyping.Native.WindowProc)callback)(messageData.mJvy, (uint)messageData.kJvT, messageData.GJv0, messageData.wJvv));
         }
     }
 }

@@ -552,28 +552,28 @@ namespace Quaratia.DocumentModel.Objects
             {
                 case "A_CONNECTOR_PT_ID":
                     {
-                        return ConnectorPoint.dykp;
+                        return ConnectorPoint.North;
                     }
 
                 case "B_CONNECTOR_PT_ID":
                     {
-                        return ConnectorPoint.Oykz;
+                        return ConnectorPoint.West;
                     }
 
                 case "B_CONNECTOR_PT_GUID":
                     {
-                        return ConnectorPoint.my7x;
+                        return ConnectorPoint.East;
                     }
 
                 case "CONNECTOR_PT_GUID":
                     {
-                        return ConnectorPoint.ly7r;
+                        return ConnectorPoint.South;
                     }
 
                 // Unknown node names map to the same point as the generic CONNECTOR_PT_GUID.
                 default:
                     {
-                        return ConnectorPoint.ly7r;
+                        return ConnectorPoint.South;
                     }
             }
         }

@@ -69,7 +69,7 @@ namespace Quaratia.DocumentModel.Objects
                 // touched.
                 if (!MathHelper.IsNear(startY, firstSegment.FromPoint.Y, 1e-05))
                 {
-                    firstSegment.Xy7c(startY);
+                    firstSegment.Top(startY);
                     segment.FromPoint = new PointD(segment.FromPoint.X, startY);
                 }
             }
@@ -78,7 +78,7 @@ namespace Quaratia.DocumentModel.Objects
                 double startX = start.X;
                 if (!MathHelper.IsNear(startX, firstSegment.FromPoint.X, 1e-05))
                 {
-                    firstSegment.jy7N(startX);
+                    firstSegment.Left(startX);
                     segment.FromPoint = new PointD(startX, segment.FromPoint.Y);
                 }
             }
@@ -87,7 +87,7 @@ namespace Quaratia.DocumentModel.Objects
                 double endY = end.Y;
                 if (!end.YEquals(lastSeg.FromPoint))
                 {
-                    lastSeg.Xy7c(endY);
+                    lastSeg.Top(endY);
                     lastSegment.ToPoint = new PointD(lastSegment.ToPoint.X, endY);
                 }
             }
@@ -96,7 +96,7 @@ namespace Quaratia.DocumentModel.Objects
                 double endX = end.X;
                 if (!end.XEquals(lastSeg.FromPoint))
                 {
-                    lastSeg.jy7N(endX);
+                    lastSeg.Left(endX);
                     lastSegment.ToPoint = new PointD(endX, lastSegment.ToPoint.Y);
                 }
             }
@@ -125,7 +125,7 @@ namespace Quaratia.DocumentModel.Objects
                 // Y and the attachment points stay where they are.
                 if (start.YEquals(end))
                 {
-                    firstSegment.Xy7c(start.Y);
+                    firstSegment.Top(start.Y);
                     return;
                 }
                 // The new Y may move at most 10 units from the segment's current Y, rounded to a
@@ -163,13 +163,13 @@ namespace Quaratia.DocumentModel.Objects
                 this.MoveEndPoint(new PointD(end.X, newY), false);
                 if (!MathHelper.IsNear(newY, from.Y, 1e-05))
                 {
-                    firstSegment.Xy7c(newY);
+                    firstSegment.Top(newY);
                 }
                 return;
             }
             if (start.XEquals(end))
             {
-                firstSegment.jy7N(start.X);
+                firstSegment.Left(start.X);
                 return;
             }
             double newX = MathHelper.Round(from.X, 0, MidpointRounding.AwayFromZero);
@@ -201,7 +201,7 @@ namespace Quaratia.DocumentModel.Objects
             this.MoveEndPoint(new PointD(newX, end.Y), true);
             if (!MathHelper.IsNear(newX, from.X, 1e-05))
             {
-                firstSegment.Xy7c(newX);
+                firstSegment.Top(newX);
             }
         }
 
@@ -316,10 +316,10 @@ namespace Quaratia.DocumentModel.Objects
             }
             BoundsRect boundingRect = sizingRect.BoundingRect;
             var points = new Dictionary<Guid, PointD>();
-            points[ConnectorPoint.dykp] = sizingRect.AFcx();
-            points[ConnectorPoint.Oykz] = sizingRect.NFNz();
-            points[ConnectorPoint.my7x] = sizingRect.aFcr();
-            points[ConnectorPoint.ly7r] = sizingRect.wFcg();
+            points[ConnectorPoint.North] = sizingRect.AFcx();
+            points[ConnectorPoint.West] = sizingRect.NFNz();
+            points[ConnectorPoint.East] = sizingRect.aFcr();
+            points[ConnectorPoint.South] = sizingRect.wFcg();
             Guid nearest = Guid.Empty;
             // This exceeds any distance between points within the bounds, so one of the four
             // always wins. Ties keep the earlier entry because the test is strict.
@@ -327,21 +327,21 @@ namespace Quaratia.DocumentModel.Objects
             bool compareX = false;
             // When b names none of the four sides, side stays 0 and Y is compared against 0.
             double side = 0.0;
-            if (b.Equals(ConnectorPoint.dykp))
+            if (b.Equals(ConnectorPoint.North))
             {
                 side = boundingRect.Top;
             }
-            else if (b.Equals(ConnectorPoint.Oykz))
+            else if (b.Equals(ConnectorPoint.West))
             {
                 side = boundingRect.Left;
                 compareX = true;
             }
-            else if (b.Equals(ConnectorPoint.my7x))
+            else if (b.Equals(ConnectorPoint.East))
             {
                 side = boundingRect.Right;
                 compareX = true;
             }
-            else if (b.Equals(ConnectorPoint.ly7r))
+            else if (b.Equals(ConnectorPoint.South))
             {
                 side = boundingRect.Bottom;
             }

@@ -34,7 +34,7 @@ namespace Quaratia.DocumentModel.Objects
 
 		internal ConnectorIntersections Intersections
 		{
-			get { return Yykx; }
+			get { return connectorIntersections; }
 		}
 	    protected Direction StartPointDirection
 		{
@@ -52,14 +52,14 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			get
 			{
-				if (Myaa != null)
+				if (directStartObj != null)
 				{
 					if (directStartConnName != Guid.Empty)
 					{
-						var point = Myaa.QI6d(directStartConnName);
+						var point = directStartObj.GetConnectorPoint(directStartConnName);
 						if (point != null)
 						{
-							return point.lykJ(Myaa.SizingRect);
+							return point.lykJ(directStartObj.SizingRect);
 						}
 					}
 						
@@ -84,14 +84,14 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			get
 			{
-				if (wyak != null)
+				if (directEndObj != null)
 				{
 					if (directEndConnName != Guid.Empty)
 					{
-						var point = wyak.QI6d(directEndConnName);
+						var point = directEndObj.GetConnectorPoint(directEndConnName);
 						if (point != null)
 						{
-							return point.lykJ(wyak.SizingRect);
+							return point.lykJ(directEndObj.SizingRect);
 						}
 					}
 						

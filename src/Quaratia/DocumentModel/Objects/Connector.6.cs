@@ -48,8 +48,8 @@ namespace Quaratia.DocumentModel.Objects
                 while (intersectionIndex != Intersections.Count)
                 {
                     var intersection = Intersections[intersectionIndex];
-                    var vertical = intersection.V1u6;
-                    if (vertical.N1uD != this || vertical.V1uC != segmentIndex || intersection.W1uP.A1uu == this && intersection.W1uP.r1uK > vertical.V1uC)
+                    var vertical = intersection.Vertical;
+                    if (vertical.Owner != this || vertical.Index != segmentIndex || intersection.Horizontal.Owner == this && intersection.Horizontal.Index > vertical.Index)
                         break;
 
                     // Only crossings where the vertical line is on top get a hop on this vertical
@@ -62,7 +62,7 @@ namespace Quaratia.DocumentModel.Objects
                         var exit = intersection.Y + 3.0;
                         // Hops that would reach past either end of the vertical run are skipped
                         // entirely rather than clipped.
-                        if (!(entry <= vertical.n1ua) && !(exit >= vertical.k1uk))
+                        if (!(entry <= vertical.Top) && !(exit >= vertical.Bottom))
                         {
                             // jumpStart equal to jumpEnd means no hop is pending; both start at 0,
                             // so this is the first hop on the segment.
@@ -72,9 +72,9 @@ namespace Quaratia.DocumentModel.Objects
                                 // this vertical run. The corner radius is capped at 5 and by the
                                 // horizontal distance and the room before the hop. For example, dx
                                 // 8 with 12 free gives a radius of 5.
-                                if (ConnType == ConnectorType.Curved && segmentIndex != 0)
+                                if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
                                 {
-                                    var dx = vertical.D1u7 - current.X;
+                                    var dx = vertical.X - current.X;
                                     var toRight = dx > 0.0;
 
                                     if (!toRight)
@@ -82,9 +82,9 @@ namespace Quaratia.DocumentModel.Objects
                                         dx = -dx;
                                     }
 
-                                    var available = entry - vertical.n1ua;
+                                    var available = entry - vertical.Top;
                                     var radius = Math.Min(5.0, Math.Min(dx, available));
-                                    var cornerX = !toRight ? vertical.D1u7 + radius : vertical.D1u7 - radius;
+                                    var cornerX = !toRight ? vertical.X + radius : vertical.X - radius;
                                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerX, current.X, 1E-05))
                                     {
                                         segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, current.Y + offset)));
@@ -94,10 +94,10 @@ namespace Quaratia.DocumentModel.Objects
                                     // pieces.
                                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y + radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y + radius), radius, !toRight));
+                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.X + offset, current.Y + radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y + radius), radius, !toRight));
                                     }
 
-                                    current.X = vertical.D1u7;
+                                    current.X = vertical.X;
                                     current.Y += radius;
                                 }
 
@@ -108,7 +108,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // exactly at the current point.
                                 if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, current.Y, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, jumpStart)));
+                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(vertical.X + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.X + offset, jumpStart)));
                                     current.Y = jumpStart;
                                 }
                             }
@@ -159,7 +159,7 @@ namespace Quaratia.DocumentModel.Objects
                     segments.Add(new oAJZ.dAJX(top, end, center, radius, false));
                     current.Y = jumpEnd;
                 }
-                else if (ConnType == ConnectorType.Curved && segmentIndex != 0)
+                else if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
                 {
                     var dx = segment.FromPoint.X - current.X;
                     var toRight = dx > 0.0;
@@ -188,7 +188,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 // Curved connectors get their straight remainder from the rounding steps, so only
                 // other types draw the closing line to ToPoint.
-                if (ConnType != ConnectorType.Curved)
+                if (ConnType != ConnectorType.RoundedTurn)
                 {
                     var targetY = segment.ToPoint.Y;
                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, targetY, 1E-05))
@@ -211,8 +211,8 @@ namespace Quaratia.DocumentModel.Objects
                 while (intersectionIndex != Intersections.Count)
                 {
                     var intersection = Intersections[intersectionIndex];
-                    var vertical = intersection.V1u6;
-                    if (vertical.N1uD != this || vertical.V1uC != segmentIndex || intersection.W1uP.A1uu == this && intersection.W1uP.r1uK > vertical.V1uC)
+                    var vertical = intersection.Vertical;
+                    if (vertical.Owner != this || vertical.Index != segmentIndex || intersection.Horizontal.Owner == this && intersection.Horizontal.Index > vertical.Index)
                         break;
 
                     if (intersection.VertOnTop)
@@ -221,22 +221,22 @@ namespace Quaratia.DocumentModel.Objects
                         var exit = intersection.Y - 3.0;
                         // Same bounds rule as Up, with the comparisons flipped for the reversed
                         // order.
-                        if (!(entry >= vertical.k1uk) && !(exit <= vertical.n1ua))
+                        if (!(entry >= vertical.Bottom) && !(exit <= vertical.Top))
                         {
                             if (global::Utilities.Numerics.NumericExtensions.IsNear(jumpEnd, jumpStart, 1E-05))
                             {
-                                if (ConnType == ConnectorType.Curved && segmentIndex != 0)
+                                if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
                                 {
-                                    var dx = vertical.D1u7 - current.X;
+                                    var dx = vertical.X - current.X;
                                     var toRight = dx > 0.0;
                                     if (!toRight)
                                     {
                                         dx = -dx;
                                     }
 
-                                    var available = vertical.k1uk - entry;
+                                    var available = vertical.Bottom - entry;
                                     var radius = Math.Min(5.0, Math.Min(dx, available));
-                                    var cornerX = !toRight ? vertical.D1u7 + radius : vertical.D1u7 - radius;
+                                    var cornerX = !toRight ? vertical.X + radius : vertical.X - radius;
                                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerX, current.X, 1E-05))
                                     {
                                         segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, current.Y + offset)));
@@ -244,21 +244,21 @@ namespace Quaratia.DocumentModel.Objects
 
                                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y - radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y - radius), radius, toRight));
+                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.X + offset, current.Y - radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y - radius), radius, toRight));
                                     }
 
-                                    current.X = vertical.D1u7;
+                                    current.X = vertical.X;
                                     current.Y -= radius;
                                 }
 
                                 jumpStart = entry;
                                 jumpEnd = exit;
-                                // Unlike Up, this compares the segment's k1uk end with jumpStart
+                                // Unlike Up, this compares the segment's Bottom end with jumpStart
                                 // rather than the current Y, so the lead-in line is judged from
                                 // the segment end.
-                                if (!global::Utilities.Numerics.NumericExtensions.IsNear(vertical.k1uk, jumpStart, 1E-05))
+                                if (!global::Utilities.Numerics.NumericExtensions.IsNear(vertical.Bottom, jumpStart, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, jumpStart)));
+                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(vertical.X + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.X + offset, jumpStart)));
                                     current.Y = jumpStart;
                                 }
                             }
@@ -308,7 +308,7 @@ namespace Quaratia.DocumentModel.Objects
                     segments.Add(new oAJZ.dAJX(top, end, center, radius, true));
                     current.Y = jumpEnd;
                 }
-                else if (ConnType == ConnectorType.Curved && segmentIndex != 0)
+                else if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
                 {
                     var dx = segment.FromPoint.X - current.X;
                     var toRight = dx > 0.0;
@@ -336,7 +336,7 @@ namespace Quaratia.DocumentModel.Objects
                     current.Y -= radius;
                 }
 
-                if (ConnType != ConnectorType.Curved)
+                if (ConnType != ConnectorType.RoundedTurn)
                 {
                     var targetY = segment.ToPoint.Y;
 
@@ -371,10 +371,10 @@ namespace Quaratia.DocumentModel.Objects
                 while (intersectionIndex != Intersections.Count)
                 {
                     var intersection = Intersections[intersectionIndex];
-                    var horizontal = intersection.W1uP;
+                    var horizontal = intersection.Horizontal;
                     // The break mirrors the vertical case, deferring crossings whose vertical
                     // partner is a later segment of this same connector.
-                    if (horizontal.A1uu != this || horizontal.r1uK != segmentIndex || intersection.V1u6.N1uD == this && intersection.V1u6.V1uC > horizontal.r1uK)
+                    if (horizontal.Owner != this || horizontal.Index != segmentIndex || intersection.Vertical.Owner == this && intersection.Vertical.Index > horizontal.Index)
                         break;
 
                     if (!intersection.VertOnTop)
@@ -382,14 +382,14 @@ namespace Quaratia.DocumentModel.Objects
                         var entry = intersection.X - 3.0;
                         var exit = intersection.X + 3.0;
 
-                        if (!(entry <= horizontal.a1uX) && !(exit >= horizontal.W1uZ))
+                        if (!(entry <= horizontal.Left) && !(exit >= horizontal.Right))
                         {
                             if (global::Utilities.Numerics.NumericExtensions.IsNear(jumpEnd, jumpStart, 1E-05))
                             {
-                                if (ConnType == ConnectorType.Curved && segmentIndex != 0)
+                                if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
                                 {
                                     var available = entry - current.X;
-                                    var dy = horizontal.A1uS - current.Y;
+                                    var dy = horizontal.Y - current.Y;
                                     var downward = dy > 0.0;
                                     if (!downward)
                                     {
@@ -397,7 +397,7 @@ namespace Quaratia.DocumentModel.Objects
                                     }
 
                                     var radius = Math.Min(5.0, Math.Min(available, dy));
-                                    var cornerY = !downward ? horizontal.A1uS + radius : horizontal.A1uS - radius;
+                                    var cornerY = !downward ? horizontal.Y + radius : horizontal.Y - radius;
                                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerY, current.Y, 1E-05))
                                     {
                                         segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, cornerY)));
@@ -405,18 +405,18 @@ namespace Quaratia.DocumentModel.Objects
 
                                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(current.X, cornerY + offset), new global::Quaratia.Geometry.Vector2D(current.X + radius, horizontal.A1uS), new global::Quaratia.Geometry.Vector2D(current.X + radius, cornerY + offset), radius, downward));
+                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(current.X, cornerY + offset), new global::Quaratia.Geometry.Vector2D(current.X + radius, horizontal.Y), new global::Quaratia.Geometry.Vector2D(current.X + radius, cornerY + offset), radius, downward));
                                     }
 
                                     current.X += radius;
-                                    current.Y = horizontal.A1uS;
+                                    current.Y = horizontal.Y;
                                 }
 
                                 jumpStart = entry;
                                 jumpEnd = exit;
                                 if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, current.X, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(current.X, horizontal.A1uS + offset), new global::Quaratia.Geometry.Vector2D(jumpStart, horizontal.A1uS + offset)));
+                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(current.X, horizontal.Y + offset), new global::Quaratia.Geometry.Vector2D(jumpStart, horizontal.Y + offset)));
                                     current.X = jumpStart;
                                 }
                             }
@@ -465,7 +465,7 @@ namespace Quaratia.DocumentModel.Objects
                     segments.Add(new oAJZ.dAJX(top, end, center, radius, false));
                     current.X = jumpEnd;
                 }
-                else if (ConnType == ConnectorType.Curved && segmentIndex != 0)
+                else if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
                 {
                     // Half the remaining run is kept free so the next corner can round too.
                     var available = (segment.ToPoint.X - current.X) / 2.0;
@@ -494,7 +494,7 @@ namespace Quaratia.DocumentModel.Objects
                     current.Y = segment.FromPoint.Y;
                 }
 
-                if (ConnType != ConnectorType.Curved)
+                if (ConnType != ConnectorType.RoundedTurn)
                 {
                     var targetX = segment.ToPoint.X;
                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(targetX, current.X, 1E-05))
@@ -514,22 +514,22 @@ namespace Quaratia.DocumentModel.Objects
                 while (intersectionIndex != Intersections.Count)
                 {
                     var intersection = Intersections[intersectionIndex];
-                    var horizontal = intersection.W1uP;
-                    if (horizontal.A1uu != this || horizontal.r1uK != segmentIndex || intersection.V1u6.N1uD == this && intersection.V1u6.V1uC > horizontal.r1uK)
+                    var horizontal = intersection.Horizontal;
+                    if (horizontal.Owner != this || horizontal.Index != segmentIndex || intersection.Vertical.Owner == this && intersection.Vertical.Index > horizontal.Index)
                         break;
 
                     if (!intersection.VertOnTop)
                     {
                         var entry = intersection.X + 3.0;
                         var exit = intersection.X - 3.0;
-                        if (!(entry >= horizontal.W1uZ) && !(exit <= horizontal.a1uX))
+                        if (!(entry >= horizontal.Right) && !(exit <= horizontal.Left))
                         {
                             if (global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, jumpEnd, 1E-05))
                             {
-                                if (ConnType == ConnectorType.Curved && segmentIndex != 0)
+                                if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
                                 {
                                     var available = current.X - entry;
-                                    var dy = horizontal.A1uS - current.Y;
+                                    var dy = horizontal.Y - current.Y;
                                     var downward = dy > 0.0;
                                     if (!downward)
                                     {
@@ -537,7 +537,7 @@ namespace Quaratia.DocumentModel.Objects
                                     }
 
                                     var radius = Math.Min(5.0, Math.Min(available, dy));
-                                    var cornerY = !downward ? horizontal.A1uS + radius : horizontal.A1uS - radius;
+                                    var cornerY = !downward ? horizontal.Y + radius : horizontal.Y - radius;
                                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerY, current.Y, 1E-05))
                                     {
                                         segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, cornerY)));
@@ -545,20 +545,20 @@ namespace Quaratia.DocumentModel.Objects
 
                                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(current.X, cornerY + offset), new global::Quaratia.Geometry.Vector2D(current.X - radius, horizontal.A1uS + offset), new global::Quaratia.Geometry.Vector2D(current.X - radius, cornerY + offset), radius, !downward));
+                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(current.X, cornerY + offset), new global::Quaratia.Geometry.Vector2D(current.X - radius, horizontal.Y + offset), new global::Quaratia.Geometry.Vector2D(current.X - radius, cornerY + offset), radius, !downward));
                                     }
 
                                     current.X -= radius;
-                                    current.Y = horizontal.A1uS;
+                                    current.Y = horizontal.Y;
                                 }
 
                                 jumpStart = entry;
                                 jumpEnd = exit;
-                                // The lead-in starts from the segment's W1uZ end rather than from
+                                // The lead-in starts from the segment's Right end rather than from
                                 // current.X.
-                                if (!global::Utilities.Numerics.NumericExtensions.IsNear(horizontal.W1uZ, jumpStart, 1E-05))
+                                if (!global::Utilities.Numerics.NumericExtensions.IsNear(horizontal.Right, jumpStart, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(horizontal.W1uZ, horizontal.A1uS + offset), new global::Quaratia.Geometry.Vector2D(jumpStart, horizontal.A1uS + offset)));
+                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(horizontal.Right, horizontal.Y + offset), new global::Quaratia.Geometry.Vector2D(jumpStart, horizontal.Y + offset)));
                                     current.X = jumpStart;
                                 }
                             }
@@ -604,7 +604,7 @@ namespace Quaratia.DocumentModel.Objects
                     segments.Add(new oAJZ.dAJX(top, end, center, radius, true));
                     current.X = jumpEnd;
                 }
-                else if (ConnType == ConnectorType.Curved && segmentIndex != 0)
+                else if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
                 {
                     var available = (current.X - segment.ToPoint.X) / 2.0;
                     var dy = segment.FromPoint.Y - current.Y;
@@ -631,7 +631,7 @@ namespace Quaratia.DocumentModel.Objects
                     current.Y = segment.FromPoint.Y;
                 }
 
-                if (ConnType != ConnectorType.Curved)
+                if (ConnType != ConnectorType.RoundedTurn)
                 {
                     var targetX = segment.ToPoint.X;
                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(targetX, current.X, 1E-05))

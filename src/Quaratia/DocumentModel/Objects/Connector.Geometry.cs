@@ -615,7 +615,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 Xyao(i, list, ref startPoint, ref state);
             }
-            if (ConnType == ConnectorType.Straight)
+            if (ConnType == ConnectorType.Line)
             {
                 Point lineStart;
                 Point lineEnd;

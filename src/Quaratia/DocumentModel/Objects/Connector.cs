@@ -11,7 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Reinforced.Typings.Attributes;
 using static Quaratia.Platform.BoxModel;
-using PointD = global::Geometry.Vector2D;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -117,13 +117,13 @@ namespace Quaratia.DocumentModel.Objects
             : base(owners, objId)
         {
             Utils.DummyCcode();
-            directEndPoint = PointD.Zero;
+            directEndPoint = PointD.Empty;
             directAutoReflowInEditor = true;
             geometryDirty = true;
             directInvalidatedConnectors = new EventSource<Connector, object>();
             // The middle point starts unset and not overridden, so the first reflow places it by
             // default.
-            directOverriddenMiddlePointD = new ConnectorOverriddenMiddlePointD(PointD.Zero, false);
+            directOverriddenMiddlePointD = new ConnectorOverriddenMiddlePointD(PointD.Empty, false);
             // One slot for each end of the connector.
             directSegments = new ConnectorEndpoint[2];
             segments = new List<ConnectorSegment>();

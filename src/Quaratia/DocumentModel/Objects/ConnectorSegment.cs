@@ -1,15 +1,21 @@
-using Quaratia.Platform.Graphics;
 using Quaratia.Platform;
 using System;
 using System.Linq;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public class ConnectorSegment : Edge
+    public class ConnectorSegment : pxsC.gxsT
     {
-        public ConnectorSegment(DocumentContext context, Guid guid)
+        public ConnectorSegment(gzw.qzn context, Guid guid)
             : base(context, guid)
         {}
+
+        public ConnectorSegment(gzw.qzn context, UnitPoint from, UnitPoint to)
+            : base(context)
+        {
+            fromPoint = from;
+            toPoint = to;
+        }
 
         private UnitPoint fromPoint;
         public UnitPoint FromPoint

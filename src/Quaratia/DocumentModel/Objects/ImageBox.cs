@@ -17,6 +17,9 @@ using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderCont
 using SvgGraphics = global::Nxuv.vxu2;
 using PlacedObject = global::YJv.oJ2;
 using PlatformServices = global::AppRuntime.AppHost;
+using XGraphics = global::Ix7j.jx7C;
+using XImage = global::ox7b.IImage;
+using GraphicsState = global::Qx74.Nx7L;
 using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Objects
@@ -332,7 +335,7 @@ namespace Quaratia.DocumentModel.Objects
                         if (cachedImage != null)
                         {
                             var cachedBounds = cachedImage.GetBounds();
-                            gfx.DrawImage(cachedImage.Image, new QuadRect(renderRect.Location + cachedBounds.Location, cachedBounds.Size));
+                            gfx.yCxI(cachedImage.Image, new QuadRect(renderRect.Location + cachedBounds.Location, cachedBounds.Size));
                         }
                         else if (context.IsVectorOutput())
                         {
@@ -342,7 +345,7 @@ namespace Quaratia.DocumentModel.Objects
                                 {
                                     using (var preservedImage = RenderPreserveCorners(context, styledGraphics?.Style, masterOverrides, 0d, true, cornerOffset, sizingRect.RCh7().Size.ToRect()))
                                     {
-                                        gfx.DrawImage(preservedImage, renderRect);
+                                        gfx.yCxI(preservedImage, renderRect);
                                     }
                                 }
                                 else
@@ -523,7 +526,7 @@ namespace Quaratia.DocumentModel.Objects
                 return;
             }
 
-            gfx.DrawImage(image.GetImageDataPerFormat(), rect);
+            gfx.yCxI(image.GetImageDataPerFormat(), rect);
         }
 
         private IDisposable PushCornerClip(XGraphics gfx, double cornerRadius, bool hasOuterShadow, QuadRect rect)
@@ -547,7 +550,7 @@ namespace Quaratia.DocumentModel.Objects
             gfx.SetClip(geometry, Quaratia.Platform.Drawing.CombineMode.Replace);
 
             if (saveState)
-                return new ActionState(() => gfx.Restore(beforeClip), null);
+                return new ActionState(() => gfx.kCyG(beforeClip), null);
 
             return new ActionState(() => { }, null);
         }
@@ -569,7 +572,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 var destRect = DestRects[index];
                 if (!destRect.IsEmpty(false))
-                    gfx.DrawImage(source, destRect, SrcRects[index], (double[][])null);
+                    gfx.yCxI(source, destRect, SrcRects[index], (double[][])null);
             }
 
             if (IsVectorImageIcon)
@@ -1010,11 +1013,11 @@ namespace Quaratia.DocumentModel.Objects
                         if (obj is TextRectObject tro && TextUtil.HasText(tro.Text))
                         {
                             PointD origin = tro.Location;
-                            GraphicsState gs = gfx.Save();
-                            gfx.Translate(origin.X, origin.Y);
-                            gfx.Scale(textScale, textScale);
+                            var gs = gfx.Save();
+                            gfx.BCxN(origin.X, origin.Y);
+                            gfx.LCxJ(textScale, textScale);
                             tro.RichTextPanel.Render(new RenderContext(StyledGraphics.Wrap(gfx, null, true), false, false, null));
-                            gfx.Restore(gs);
+                            gfx.kCyG(gs);
                         }
                     }
                 }

@@ -14,6 +14,24 @@ namespace Quaratia.DocumentModel.Objects
         public bool HandCursor = false;
         internal bool FitToContent;
         internal bool ContentDirty;
+        /// <summary>
+        /// Set by the loaders on a panel read from an old file's inline link entry.
+        /// </summary>
+        public bool LegacyHyperlink;
+        // Carried over by RichTextObject.PostLoad onto the object that replaces this panel.
+        internal bool LockTextLocation;
+        internal bool AutoFitWidth;
+        Y2a.I2u _attributedString;
+
+        /// <summary>
+        /// The panel's own text; the converters (RichTextObject.PostLoad, VectorShape) move it to
+        /// the object that replaces the panel.
+        /// </summary>
+        public override Y2a.I2u AttributedString
+        {
+            get { return _attributedString; }
+            set { _attributedString = value; }
+        }
 
         public override string StyleTypeName => "LegacyRichTextPanel";
         public override string TypeName => "LegacyRichTextPanel";

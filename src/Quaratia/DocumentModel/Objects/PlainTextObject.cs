@@ -1,12 +1,18 @@
 #nullable enable
-using Quaratia.DocumentModel.Text;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.RichTextServices;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Size = global::Geometry.Size2D;
+using Size = global::Quaratia.SizeD;
+using Rectangle = global::gxqi.Qxqy;
+using Point = global::Geometry.Vector2D;
+using PlatformContext = global::Ix7j.jx7C;
+using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext;
+using ElementStyle = global::Sxxh.ixxc;
+using ClipSnapshot = global::Qx74.Nx7L;
+using AttributedString = global::Y2a.I2u;
 using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.DocumentModel.Objects
@@ -170,7 +176,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return AttributedString.Create(Text, GetStyle());
+                return AttributedString.gv4y(Text, r00O());
             }
             set
             {
@@ -280,13 +286,13 @@ namespace Quaratia.DocumentModel.Objects
             return newText;
         }
 
-        public override void RenderSimulation(RenderContext c)
+        public override void Render(RenderContext c)
         {
             // While the field is being edited, the editor draws the text. Only the base rendering
             // runs then.
             if (!IsBeingEdited && c.IsDrawingText())
             {
-                var style = GetStyle();
+                var style = r00O();
                 Rectangle layoutArea = Rect;
                 var padding = GetPadding();
                 var borderThickness = BorderWidth * 2.0;
@@ -294,7 +300,7 @@ namespace Quaratia.DocumentModel.Objects
                 // twice its border width. This avoids negative layout sizes.
                 if (layoutArea.Width < padding.Width || layoutArea.Height < padding.Height || layoutArea.Width < borderThickness || layoutArea.Height < borderThickness)
                     return;
-                PlatformContext context = c.GetPlatformContext();
+                PlatformContext context = c.U0uJ();
                 using (RenderUtilities.PushOpacity(context, default(Point), style.Opacity, double.NaN))
                 {
                     string text = RenderText ?? "";
@@ -305,8 +311,8 @@ namespace Quaratia.DocumentModel.Objects
                     // widening it would move the alignment point. Left-aligned single-line text
                     // gets both extra width and extra height.
                     if (Multiline)
-                        adjustment = Size.Empty;
-                    else if (style.HorizontalAlignment != HorizontalAlignment.Left)
+                        adjustment = Size.Zero;
+                    else if (style.HorizontalAlignment != Quaratia.Platform.AxStringAlignment.Near)
                         adjustment = new Size(0.0, TextBoundsAdjustment.Height);
                     else
                         adjustment = TextBoundsAdjustment;
@@ -319,15 +325,15 @@ namespace Quaratia.DocumentModel.Objects
                     // The clip is set only inside EnsureTextFits, so a saved state exists only
                     // when a clip was pushed.
                     if (clip != null)
-                        context.Restore(clip);
+                        context.kCyG(clip);
                 }
             }
-            base.RenderSimulation(c);
+            base.Render(c);
         }
 
         protected void DrawText(RenderContext renderContext, PlatformContext context, string text, Rectangle layoutArea, WeakNullable<ElementStyle>? overrideTextStyle = null)
         {
-            var characterStyle = GetStyle();
+            var characterStyle = r00O();
             Quaratia.Platform.LetterCasing letterCasing;
             if (characterStyle == null)
                 letterCasing = Quaratia.Platform.LetterCasing.Normal;
@@ -338,10 +344,10 @@ namespace Quaratia.DocumentModel.Objects
 
             ElementStyle textStyle;
             if (overrideTextStyle == null)
-                textStyle = GetStyle();
+                textStyle = r00O();
             else
                 textStyle = overrideTextStyle.Value;
-            var layout = Quaratia.DocumentModel.Objects.TextPanel.CreateLayout(AttributedString.Create(text2, textStyle), letterCasing, context as ITextMeasurer);
+            var layout = Quaratia.DocumentModel.Objects.TextPanel.CreateLayout(AttributedString.gv4y(text2, textStyle), letterCasing, context as ITextMeasurer);
             // When exporting, the layout is handed to the export target instead of being drawn.
             // Empty text is not exported at all.
             if (renderContext.IsExporting())
@@ -357,15 +363,15 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         protected void EnsureTextFits(Rectangle area, Rectangle textArea, ref ClipSnapshot? clip, PlatformContext context)
         {
-            double cornerRadius = GetCornerRadius();
+            double cornerRadius = CornerRadius;
             if (RoundedRectangles.Contains(area, cornerRadius, textArea))
                 return;
-            VectorPath path = VectorShape.CreatePath(ShapePath.GetPointLists(area, Quaratia.Platform.Shape.Rectangle, cornerRadius, 0.0, Quaratia.Platform.BoxModel.BorderBox, null, Quaratia.Platform.Position.All, Quaratia.Platform.Position.All).First(), area, 0.0, Quaratia.Platform.BoxModel.BorderBox, 0.0);
+            rxAc.PathData path = VectorShape.CreatePath(ShapePath.GetPointLists(area, Quaratia.Platform.Shape.Rectangle, cornerRadius, 0.0, Quaratia.Platform.BoxModel.BorderBox, null, Quaratia.Platform.Position.All, Quaratia.Platform.Position.All).First(), area, 0.0, Quaratia.Platform.BoxModel.BorderBox, 0.0);
             if (clip == null)
             {
                 clip = context.Save();
             }
-            context.Clip(path, Quaratia.Platform.Drawing.CombineMode.Intersect);
+            context.UCx7(path, Quaratia.Platform.Drawing.CombineMode.Intersect);
         }
 
         protected Thickness GetBorderInsets(PlatformContext context)
@@ -383,10 +389,10 @@ namespace Quaratia.DocumentModel.Objects
         /// <param name="c">the rendering context</param>
         protected void RenderBackground(RenderContext c)
         {
-            PlatformContext context = c.GetPlatformContext();
+            PlatformContext context = c.U0uJ();
             Rectangle area = Rect;
             PixelSnapping.GetAdjustments(context, out var snapOffset, out var borderPadding);
-            ElementStyle style = GetStyle();
+            ElementStyle style = r00O();
             var borderWidth = style.BorderWidth + borderPadding;
             var path = ShapePath.Create(new WeakNullable<ElementStyle>(style, true), Quaratia.Platform.Shape.Rectangle, area, borderWidth, BoxModel, null, snapOffset, false);
             path.Normalize();
@@ -479,7 +485,7 @@ namespace Quaratia.DocumentModel.Objects
                 foreach (AdaptiveView view in AdaptiveViews.GetViews(this))
                 {
                     SetAdaptiveView(view);
-                    Update(UpdateOptions.Normal(CurrentAdaptiveView, false, false, false, true));
+                    Update(Qwt.awv.Normal(CurrentAdaptiveView, false, false, false, true));
                     if (!Placed || !a())
                         continue;
                     result = true;
@@ -498,7 +504,7 @@ namespace Quaratia.DocumentModel.Objects
             if (updated)
             {
                 // Restore this object.
-                Update(UpdateOptions.Normal(CurrentAdaptiveView, false, false, false, true));
+                Update(Qwt.awv.Normal(CurrentAdaptiveView, false, false, false, true));
             }
             return result;
         }
@@ -531,21 +537,21 @@ namespace Quaratia.DocumentModel.Objects
                 // Multiline or edited text wraps at the text area width. Other single-line text is
                 // measured with a very wide limit, so it stays on one line.
                 if (Multiline || IsBeingEdited)
-                    size = context.MeasureString(text, Font, textArea.Width, true);
+                    size = context.XCxp(text, Font, textArea.Width, true);
                 else
-                    size = context.MeasureString(text, Font, 65000.0, true);
+                    size = context.XCxp(text, Font, 65000.0, true);
             }
             else
-                size = context.MeasureString(EncryptedStrings.Get(32292), Font, 65000.0, true);
+                size = context.XCxp(EncryptedStrings.Get(32292), Font, 65000.0, true);
             // The reported width is always the full text area width, whatever width was measured.
             size.Width = textArea.Width;
             Point location;
             // While editing with middle or bottom alignment, the position is computed from a
             // single line's height. This keeps the caret line placed as for one line rather than
             // for the full wrapped block.
-            if (IsBeingEdited && VerticalAlignment != VerticalAlignment.Top)
+            if (IsBeingEdited && VerticalAlignment != Quaratia.Platform.AxStringAlignment.Near)
             {
-                var lineSize = context.MeasureString(EncryptedStrings.Get(32292), Font, 65000.0, true);
+                var lineSize = context.XCxp(EncryptedStrings.Get(32292), Font, 65000.0, true);
                 location = TextPanel.GetTextLocation(textArea, lineSize);
             }
             else

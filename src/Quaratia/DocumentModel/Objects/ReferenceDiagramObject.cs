@@ -926,7 +926,7 @@ namespace Quaratia.DocumentModel.Objects {
 			TextRectObject textRectObject = key.fygi(refObj.Diagram) as TextRectObject;
 
 			if (textRectObject != null) {
-				global::Geometry.Rect textRect = textRectObject.RichTextPanel.Uy49(text, null) + textRectObject.LocationInDiagram;
+				global::Geometry.Rect textRect = textRectObject.RichTextPanel.MeasureTextRect(text, null) + textRectObject.LocationInDiagram;
 				global::Quaratia.Geometry.Vector2D location = refObj != this ? refObj.LocationInDiagram : global::Quaratia.Geometry.Vector2D.Zero;
 
 				val = eAZd.PAZt.zAZk(val, textRect + location + offset, true);

@@ -103,7 +103,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public void RefreshItems()
         {
-            if (BaseDiagram.IsOpenForEdit())
+            if (BaseDiagram.t0wr())
                 return;
 
             InvalidateBounds();
@@ -397,7 +397,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void RepeaterStyleChange(List<PropertyModRecord> repeaterStylePropertyRecords)
         {
-            if (!BaseDiagram.IsUpdating())
+            if (!BaseDiagram.E0th())
             {
                 e0h8(GetInvalidationBounds(true));
             }
@@ -658,21 +658,21 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (Data != null)
                 {
-                    Data.CollectionChanged -= OnDataChanged;
+                    Data.DatasetChanged -= OnDataChanged;
                 }
 
                 _data = value;
 
                 if (Data != null)
                 {
-                    Data.CollectionChanged += OnDataChanged;
+                    Data.DatasetChanged += OnDataChanged;
                 }
             }
         }
 
         private void OnDataChanged(object sender, EventArgs e)
         {
-            if (BaseDiagram.IsOpenForEdit())
+            if (BaseDiagram.t0wr())
                 return;
 
             e0h8(GetInvalidationBounds(true));
@@ -702,7 +702,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override Rect GetInvalidationBounds(bool includeChildren = true)
         {
-            if (!BaseDiagram.IsOpenForEdit())
+            if (!BaseDiagram.t0wr())
                 return base.GetInvalidationBounds(includeChildren);
 
             return GetContentBounds(true, false) + LocationIn(null);
@@ -714,7 +714,7 @@ namespace Quaratia.DocumentModel.Objects
                 ? LocationInDiagram + new Point(PaddingLeft, PaddingTop)
                 : Point.Zero;
 
-            Rect contents = BaseDiagram.DiagramObjects.ApparentBounds(false, false, false, BaseDiagram.IsOpenForEdit(), wantsMask);
+            Rect contents = BaseDiagram.DiagramObjects.ApparentBounds(false, false, false, BaseDiagram.t0wr(), wantsMask);
 
             return exQj.dxQC.Em6r(Size.One.ToRect(Point.Zero), contents, true) + offset;
         }
@@ -759,7 +759,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public IEnumerable<DiagramObject> DiagramObjects => BaseDiagram.DiagramObjects.Cast<DiagramObject>();
 
-        public IEnumerable<DiagramObject> PlacedObjects => BaseDiagram.GetPlacedObjects();
+        public IEnumerable<DiagramObject> PlacedObjects => BaseDiagram.p0tW();
 
         public IEnumerable<ISubdiagram> SubDiagrams
         {
@@ -771,7 +771,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override IEnumerable<Gxd9.MxdE> SubObjects => BaseDiagram.DiagramObjects.AllObjects(null, false);
 
-        public IEnumerable<Guid> AllContainedDiagramIds => BaseDiagram.GetAllDiagramIds();
+        public IEnumerable<Guid> AllContainedDiagramIds => BaseDiagram.N0tT();
 
         private bool _needsRepeaterRecheck;
         private bool _isInnerRepeater;
@@ -974,7 +974,7 @@ namespace Quaratia.DocumentModel.Objects
             if (!IsInnerRepeater)
             {
                 changed |= base.ApplyModelChange(change);
-                changed |= BaseDiagram.ApplyModelChange(change);
+                changed |= BaseDiagram.ATzz(change);
             }
 
             if (changed)
@@ -1545,7 +1545,7 @@ namespace Quaratia.DocumentModel.Objects
                                 , Skin.DynamicVersions.PrimaryTextColor.Modified()
                                 , Rect);
             }
-            else if (!BaseDiagram.IsOpenForEdit() || context.IsExporting() || context.IsGeneratingThumbnail())
+            else if (!BaseDiagram.t0wr() || context.IsExporting() || context.IsGeneratingThumbnail())
             {
                 ResetState(true, true);
                 CalculateItemRects(true, null, false);
@@ -1619,7 +1619,7 @@ namespace Quaratia.DocumentModel.Objects
 
             using (exQj.dxQC.km68(graphics, itemRect.Location + LocationInDiagram, double.NaN, double.NaN))
             using (itemId.HasValue ? PushItemKey(itemId.Value) : null)
-            using (BaseDiagram.SuspendInvalidation())
+            using (BaseDiagram.gTze())
             using (context.GetEvaluator().PushDiagram(BaseDiagram))
             {
                 Rect localRect = itemRect.FWM7(Point.Zero);
@@ -1638,7 +1638,7 @@ namespace Quaratia.DocumentModel.Objects
                 using (exQj.dxQC.km68(graphics, new Point(), double.NaN, double.NaN))
                 {
                     graphics.Clip(contentBounds, CombineMode.Intersect);
-                    BaseDiagram.PaintObjects(context, false);
+                    BaseDiagram.t0wi(context, false);
                 }
             }
         }
@@ -1698,7 +1698,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 UJo.BJY data = Data;
                 List<fJ1.EJ5> columns = data.Columns;
-                List<DataRow> rows = data.Rows;
+                List<yJ3.NJV> rows = data.Rows;
                 DataWidget[] widgetArray = widgets.ToArray();
                 int widgetCount = widgetArray.Length;
 
@@ -1713,14 +1713,14 @@ namespace Quaratia.DocumentModel.Objects
 
                 for (int i = 0; i < rowCount; i++)
                 {
-                    data.AddRow(false);
+                    data.STjj(data.lTjr(), false);
                 }
 
                 // With no widgets the data set still gets one unnamed column, so it is never left
                 // without columns.
                 if (widgetCount == 0)
                 {
-                    data.AddColumn(0, false, null);
+                    data.DTj5(0, false, null);
                     return;
                 }
 
@@ -1728,7 +1728,7 @@ namespace Quaratia.DocumentModel.Objects
                 // Generated names are only needed as fallbacks. The enumerator is advanced once
                 // per widget at the end of the loop, so its position stays tied to the widget
                 // index.
-                IEnumerator<string> columnNames = data.GenerateColumnNames(widgetCount).GetEnumerator();
+                IEnumerator<string> columnNames = data.wTj6(widgetCount).GetEnumerator();
 
                 for (int i = 0; i < widgetCount; i++)
                 {
@@ -1740,10 +1740,10 @@ namespace Quaratia.DocumentModel.Objects
                         ? name
                         : columnNames.Current;
 
-                    data.AddColumn(i, false, columnName);
+                    data.DTj5(i, false, columnName);
 
                     fJ1.EJ5 column = columns.Last();
-                    column.SetSource(widget.GetSource(Vmsi()));
+                    column.cTA1(widget.GetSource(Vmsi()));
                     AddItemLoadAction(column, caseNode, diagramObject);
 
                     for (int row = 0; row < rowCount; row++)
@@ -1758,11 +1758,11 @@ namespace Quaratia.DocumentModel.Objects
                         // cell refers to them.
                         if (DataType.Image == value.Type)
                         {
-                            data.AddImage(value.GetImageId(), value.GetImage());
-                            data.MarkImageUsed(value.GetImageId());
+                            data.VTj3(value.aTjw(), value.PTAL());
+                            data.NTjG(value.aTjw());
                         }
 
-                        data.SetValue(row, column, value, false, false);
+                        data.LTLB(row, column, value, false, false);
                     }
 
                     columnNames.MoveNext();

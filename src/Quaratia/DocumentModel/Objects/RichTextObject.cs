@@ -216,7 +216,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The result is null when there is no panel, and the code then falls back to the plain
             // bounds.
-            Rect? w = RichTextPanel?.MeasureText(overrides.Text, null) + GetTextPadding(null);
+            Rect? w = RichTextPanel?.MeasureTextRect(overrides.Text, null) + GetTextPadding(null);
 
             if (w == null)
                 return GraphicOffsetBounds(true);
@@ -283,11 +283,11 @@ namespace Quaratia.DocumentModel.Objects
                     // otherwise it would still be listed among the children alongside the new
                     // panel.
                     DiagramObjects.Clear();
-                    RichTextPanel.SetAttributedString(legacyPanel.AttributedString, false);
+                    RichTextPanel.SetFont(legacyPanel.AttributedString, false);
                     // Bounds are read from the legacy panel after Detach, so Detach must leave its
                     // Rect intact.
                     legacyPanel.Detach();
-                    this.RichTextPanel.SetBounds(legacyPanel.Rect);
+                    this.RichTextPanel.SetRect(legacyPanel.Rect);
 
                     // Listeners receive the original legacy panel so they can carry over anything
                     // tied to it.

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel;
 using Quaratia.Platform;
+using ContentRect = global::Geometry.Rect;
+using ContentPoint = global::Quaratia.Geometry.Vector2D;
+using ContentSize = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -10,9 +13,9 @@ namespace Quaratia.DocumentModel.Objects
     public class RichTextPanel : TextPanel
     {
         public GraphicsObject Graphics;
-        AxString.AxStringAttributes _attrString;
+        Y2a.I2u _attrString;
         bool _dontApplyStyleHack;
-        public AxString.AxStringAttributes EditedAttrString;
+        public Y2a.I2u EditedAttrString;
         internal bool ApplyingFont;
         public bool SuppressLinkSync;
         RotatedRect LockedOrigin;
@@ -20,12 +23,12 @@ namespace Quaratia.DocumentModel.Objects
         double LockedYJiggle;
         ContentSize OverflowMemo;
 
-        internal RichTextPanel(WidgetObject Parent, AxString.AxStringAttributes attrString = null) : base(Parent)
+        internal RichTextPanel(RichTextObject Parent, Y2a.I2u attrString = null) : base(Parent)
         {
             OverflowMemo = ContentSize.NaN;
-            SetFont(attrString ?? AxString.AxStringAttributes.BuildString(""));
+            SetFont(attrString ?? Y2a.I2u.gv4y(""));
             // Text inside a tree node is single-line.
-            Multiline = BaseParent.GetOwner().IsNot<TreeNodeObject>();
+            Multiline = RichTextParent.GetOwner().IsNot<TreeNodeObject>();
         }
 
         public override bool AcceptsReturn
@@ -33,9 +36,9 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 // Tables and menus never take a return key, whatever the base setting.
-                if (!BaseParent.GetOwner().IsNot<Table>())
+                if (!RichTextParent.GetOwner().IsNot<Table>())
                     return false;
-                if (!BaseParent.GetOwner().IsNot<MenuObject>())
+                if (!RichTextParent.GetOwner().IsNot<MenuObject>())
                     return false;
                 return base.AcceptsReturn;
             }
@@ -43,7 +46,7 @@ namespace Quaratia.DocumentModel.Objects
 
         internal override bool IsBeingEdited { get { return EditGraphics != null && !Overridden; } }
 
-        public bool Overridden { get { return BaseParent.Overridden; } }
+        public bool Overridden { get { return RichTextParent.Overridden; } }
 
         internal void InvalidateCache()
         {
@@ -69,17 +72,17 @@ namespace Quaratia.DocumentModel.Objects
 
         private LetterCasing LetterCase
         {
-            get { return BaseParent?.GetStyle()?.LetterCase ?? default(LetterCasing); }
+            get { return RichTextParent?.GetStyle()?.LetterCase ?? default(LetterCasing); }
         }
 
-        public AxString.AxStringAttributes BaseAttrString { get { return AttrString; } }
-        public AxString.AxStringAttributes AttrString
+        public Y2a.I2u BaseAttrString { get { return AttrString; } }
+        public Y2a.I2u AttrString
         {
             get { return _attrString; }
             set { _attrString = value; }
         }
 
-        internal void SetFont(AxString.AxStringAttributes attrString, bool apply = false)
+        internal void SetFont(Y2a.I2u attrString, bool apply = false)
         {
             AttrString = attrString;
             AttrString.TrimTrailingWhiteSpace();
@@ -106,7 +109,7 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             NeedsRepaint();
-            BaseParent.PropertiesChanged(false, null);
+            RichTextParent.PropertiesChanged(false, null);
         }
 
         internal bool DontApplyStyleHack
@@ -115,7 +118,7 @@ namespace Quaratia.DocumentModel.Objects
             set { _dontApplyStyleHack = value; }
         }
 
-        public AxString.AxStringAttributes AttributedString
+        public Y2a.I2u AttributedString
         {
             get
             {
@@ -127,14 +130,14 @@ namespace Quaratia.DocumentModel.Objects
                 // The styled copy is cached in EditedAttrString, so AttrString itself is never
                 // styled on this path. An overridden panel is restyled on every read and styles
                 // AttrString in place unless DontApplyStyleHack is set.
-                return EditedAttrString ?? (EditedAttrString = StyleLinks(AttrString.Duplicate()));
+                return EditedAttrString ?? (EditedAttrString = StyleLinks(AttrString.Ov43()));
             }
-            set { SetFont(value.Duplicate(), true); }
+            set { SetFont(value.Ov43(), true); }
         }
 
         public bool IsEmpty { get { return IsBeingEdited ? RtfEditor.IsEmpty : BaseAttrString.IsEmpty(); } }
 
-        AxString.AxStringAttributes StyleLinks(AxString.AxStringAttributes a)
+        Y2a.I2u StyleLinks(Y2a.I2u a)
         {
             a.ApplyStyleChain(Chain);
             foreach (var link in a.GetHyperlinks())
@@ -155,7 +158,7 @@ namespace Quaratia.DocumentModel.Objects
         public string Text
         {
             get { return IsBeingEdited ? RtfEditor.Text : AttributedString.Text; }
-            set { SetFont(AxString.AxStringAttributes.BuildString(value, AttributedString.SaveLayout()), true); }
+            set { SetFont(Y2a.I2u.gv4y(value, AttributedString.eCYb()), true); }
         }
 
         public void RegenerateText()
@@ -170,12 +173,12 @@ namespace Quaratia.DocumentModel.Objects
 
             var attrString = fromLink ? AttributedString : BaseAttrString;
 
-            using (BaseParent.WithoutOverrideFormatting())
+            using (RichTextParent.WithoutOverrideFormatting())
             {
                 // The parent's props take the string's style while override formatting is
                 // suspended. The fromLink path then re-applies the styled string via SetFont
                 // without apply, so no repaint or link sync follows.
-                BaseParent.MergeProps(new AttributedStringStyle(attrString, ResourceStrings.Get(337526)).WithParent(Chain).Props.ToList(), false);
+                RichTextParent.MergeProps(new AttributedStringStyle(attrString, ResourceStrings.Get(337526)).WithParent(Chain).Props.ToList(), false);
                 if (!fromLink)
                 {
                     foreach (var link in InlineLinks)
@@ -201,7 +204,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             RichTextParent.Invalidate(true);
             if (notifyParent && RichTextParent.ForceUpdate)
-                BaseParent.PropertiesChanged(false, null);
+                RichTextParent.PropertiesChanged(false, null);
         }
 
         internal void Layout(ContentSize s)
@@ -274,7 +277,7 @@ namespace Quaratia.DocumentModel.Objects
             return new ContentRect(AlignLocation(Rect, Size), Size);
         }
 
-        public double Rotation { get { return BaseParent.Rotation; } }
+        public double Rotation { get { return RichTextParent.Rotation; } }
 
         public bool LockLocation
         {
@@ -289,12 +292,12 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public ContentRect MeasureTextRect(string label, AxString.AxStringAttributes attrStr = null)
+        public ContentRect MeasureTextRect(string label, Y2a.I2u attrStr = null)
         {
             if (attrStr == null)
-                attrStr = AxString.AxStringAttributes.BuildString(label, AttributedString.SaveLayout());
+                attrStr = Y2a.I2u.gv4y(label, AttributedString.eCYb());
 
-            var shape = BaseParent as VectorShape;
+            var shape = RichTextParent as VectorShape;
             // A left-aligned auto-fit vector shape measures against 10000 so that the label does
             // not wrap.
             double width = shape != null && shape.AutoFitWidth && shape.HorizontalAlignment == e_horizontalAlignment.Left ? 10000d : Size.Width;
@@ -316,9 +319,9 @@ namespace Quaratia.DocumentModel.Objects
             // clears the snapshot.
             if (LockLocation)
             {
-                if (BaseParent != null && LockedOrigin == null)
+                if (RichTextParent != null && LockedOrigin == null)
                 {
-                    var sizingRect = BaseParent.SizingRect;
+                    var sizingRect = RichTextParent.SizingRect;
                     var mapPoint = GeometryHelper.MapPoint(sizingRect, Rect.Center / sizingRect.Size);
                     var offset = mapPoint - new ContentPoint(Rect.Width / 2d, Rect.Height / 2d);
                     LockedOrigin = new RotatedRect(new ContentRect(offset, Rect.Width, Rect.Height), sizingRect.Rotation);
@@ -331,13 +334,13 @@ namespace Quaratia.DocumentModel.Objects
             else
                 LockedOrigin = null;
 
-            var overrides = context.GetOverrides(BaseParent.GetOverrideKey());
+            var overrides = context.GetOverrides(RichTextParent.GetOverrideKey());
 
-            AxString.AxStringAttributes attrString;
+            Y2a.I2u attrString;
             if (overrides.Text == null)
                 attrString = AttributedString;
             else
-                attrString = AxString.AxStringAttributes.BuildString(overrides.Text, AttributedString.SaveLayout());
+                attrString = Y2a.I2u.gv4y(overrides.Text, AttributedString.eCYb());
 
             if (attrString.IsEmpty())
                 return;
@@ -345,12 +348,12 @@ namespace Quaratia.DocumentModel.Objects
             ContentRect textRect;
             if (overrides.Text != null)
                 textRect = MeasureTextRect(overrides.Text, attrString);
-            else if (LockLocation && BaseParent != null && LockedOrigin != null)
+            else if (LockLocation && RichTextParent != null && LockedOrigin != null)
                 textRect = LockedTextRect();
             else
                 textRect = GetTextRect();
 
-            var center = BaseParent.Rect.Normalize().Center;
+            var center = RichTextParent.Rect.Normalize().Center;
             // With auto-fit width and near alignment, a 10000 wide rect keeps the paint from
             // wrapping text that the layout already measured on one line.
             if (RichTextParent.AutoFitWidth && HorizontalAlignment.Near())
@@ -403,7 +406,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private ContentRect LockedTextRect()
         {
-            var sizingRect = BaseParent.SizingRect;
+            var sizingRect = RichTextParent.SizingRect;
             var topLeft = GeometryHelper.UnrotatePoint(LockedOrigin.TopLeft(), sizingRect.Center, LockedXJiggle, LockedYJiggle);
             var bottomRight = GeometryHelper.UnrotatePoint(LockedOrigin.BottomRight(), sizingRect.Center, LockedXJiggle, LockedYJiggle);
             return new ContentRect(topLeft - sizingRect.Location, bottomRight.X - topLeft.X, bottomRight.Y - topLeft.Y);

@@ -152,7 +152,7 @@ namespace Quaratia.DocumentModel.Objects
             // When the button sits on the left, the text is moved right by the button width so
             // that the two do not overlap.
             double textLeft = AlignRight ? PaddingLeft : PaddingLeft + AdditionalWidthPadding;
-            panel.ey4L(new global::Quaratia.Geometry.Vector2D(textLeft, textTop));
+            panel.Layout(new global::Quaratia.Geometry.Vector2D(textLeft, textTop));
 
             global::Geometry.Rect buttonRect = GetButtonRect();
             // The union of the button rect and the text panel rect gives the content extent, but

@@ -227,14 +227,14 @@ namespace Quaratia.DocumentModel.Objects
 
         if (AutoFitWidth)
         {
-          this.RichTextPanel.yy4q(this.RichTextPanel.Size);
+          this.RichTextPanel.Layout(this.RichTextPanel.Size);
         }
         else if (AutoFitHeight)
         {
           // With only height auto-fit, lines are laid out at the usable width, which is the
           // rotated layout width minus horizontal padding. The height of 1 is a minimal
           // placeholder, because height comes from the laid-out lines.
-          this.RichTextPanel.yy4q(new global::Geometry.Size2D(TextLayoutWidth() - WidthPadding, 1d));
+          this.RichTextPanel.Layout(new global::Geometry.Size2D(TextLayoutWidth() - WidthPadding, 1d));
         }
 
         global::Quaratia.SizeD size = GetMinSize(rect);
@@ -282,7 +282,7 @@ namespace Quaratia.DocumentModel.Objects
 
     internal void ApplyRichTextPanelSizing()
     {
-      this.RichTextPanel.yy4q(new global::Geometry.Size2D(TextLayoutWidth() - WidthPadding, 1d));
+      this.RichTextPanel.Layout(new global::Geometry.Size2D(TextLayoutWidth() - WidthPadding, 1d));
       ApplyVerticalAlignment();
     }
 
@@ -315,16 +315,16 @@ namespace Quaratia.DocumentModel.Objects
       switch (VerticalAlignment)
       {
         case Quaratia.Platform.AxStringAlignment.Near:
-          this.RichTextPanel.ey4L(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + PaddingTop));
+          this.RichTextPanel.Layout(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + PaddingTop));
           break;
         case Quaratia.Platform.AxStringAlignment.Center:
           // Center places the panel in the middle of the height left after padding. For a box 100
           // high with padding 10 and 10 and a panel 40 high, the top offset is (100-20-40)/2+10 =
           // 30.
-          this.RichTextPanel.ey4L(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + (_computedRect.Height - HeightPadding - this.RichTextPanel.Height) / 2d + PaddingTop));
+          this.RichTextPanel.Layout(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + (_computedRect.Height - HeightPadding - this.RichTextPanel.Height) / 2d + PaddingTop));
           break;
         default:
-          this.RichTextPanel.ey4L(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + _computedRect.Height - this.RichTextPanel.Height - PaddingBottom));
+          this.RichTextPanel.Layout(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + _computedRect.Height - this.RichTextPanel.Height - PaddingBottom));
           break;
       }
     }
@@ -738,7 +738,7 @@ namespace Quaratia.DocumentModel.Objects
     private RichTextPanel CloneRichTextPanel(RichTextPanel source)
     {
       RichTextPanel panel = new RichTextPanel(this, source.AttrString.t170());
-      panel.qyJY(source.Rect);
+      panel.SetRect(source.Rect);
       return panel;
     }
   }

@@ -138,7 +138,7 @@ namespace Quaratia.DocumentModel.Objects
             unit.SetRotation(rotation, rotation);
             unit.SetRect(diagramObject.Rect, true);
             unit.AutoFitHeight = true;
-            unit.AttributedString = ((LegacyRichTextPanel)obj).RichTextAttributedString;
+            unit.AttributedString = ((LegacyRichTextPanel)obj).AttributedString;
             // The new shape is parented before the legacy object is removed, so the replacement
             // joins the same parent before the original leaves it.
             unit.SetParent(documentObject.GetParent());
