@@ -156,7 +156,7 @@ namespace lMo
 				// connector, and reused by every later step of the same drag.
 				if (gyvd() && Jy6d().IsOrthogonal)
 				{
-					grid = new ConnectorGrid(Jy6d().GetContainingDesign(), default(vxqL));
+					grid = new ConnectorGrid(Jy6d().M0TD(), default(vxqL));
 				}
 
 				// Starts from the end point saved in the edit plus the offset, not from the

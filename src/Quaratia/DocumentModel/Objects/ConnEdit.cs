@@ -50,9 +50,9 @@ namespace Quaratia.DocumentModel.Objects
 
             public override void Apply()
             {
-                // OIPr() runs before any field is restored; the type-changing constructor calls it
+                // InvalidateArea() runs before any field is restored; the type-changing constructor calls it
                 // in the same place, ahead of its first assignment.
-                Target.OIPr();
+                Target.InvalidateArea();
                 Target.ConnType = connType;
                 Target.Segments = segments;
                 Target.AutoReflowInEditor = autoReflowInEditor;
@@ -88,17 +88,17 @@ namespace Quaratia.DocumentModel.Objects
         public ConnEdit(Connector conn, ConnectorType ct)
             :this(conn)
         {
-            connector.OIPr();
+            connector.InvalidateArea();
             connector.ConnType = ct;
-            // Changing the routing type calls HykC() on Intersections, then gyaH().
-            connector.Intersections.HykC();
+            // Changing the routing type calls DetachFromOthers() on Intersections, then gyaH().
+            connector.Intersections.DetachFromOthers();
             connector.gyaH();
         }
 
         public override bool BeforeCommit()
         {
-            // HykC() is called on Intersections before the base BeforeCommit().
-            connector.Intersections.HykC();
+            // DetachFromOthers() is called on Intersections before the base BeforeCommit().
+            connector.Intersections.DetachFromOthers();
             return base.BeforeCommit();
         }
 

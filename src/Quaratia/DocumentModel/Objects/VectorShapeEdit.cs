@@ -99,13 +99,13 @@ public class VectorShapeEdit : Lhv.Hh2
         internal readonly List<Loop> originalLoops;
 
         /// <summary>
-        /// OIPr runs before anything is read so the captured outline and loops match the current
+        /// InvalidateArea runs before anything is read so the captured outline and loops match the current
         /// geometry.
         /// </summary>
         public VectorShapeState(VectorShape a)
             : base(a)
         {
-            Target.OIPr();
+            Target.InvalidateArea();
             this.originalShape = Target.Shape;
             this.originalLoops = Wgh.zgc.ITqD(Target.MultipleControlPoints(0.0));
         }
@@ -116,7 +116,7 @@ public class VectorShapeEdit : Lhv.Hh2
         /// </summary>
         public override void Apply()
         {
-            Target.OIPr();
+            Target.InvalidateArea();
             Target.Shape = originalShape;
             Target.SetVectorPoints(originalLoops);
             Target.Jyp9();
