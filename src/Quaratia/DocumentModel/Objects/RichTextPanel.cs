@@ -25,7 +25,7 @@ namespace Quaratia.DocumentModel.Objects
 
         internal RichTextPanel(RichTextObject Parent, Y2a.I2u attrString = null) : base(Parent)
         {
-            OverflowMemo = ContentSize.NaN;
+            OverflowMemo = ContentSize.Unset;
             SetFont(attrString ?? Y2a.I2u.gv4y(""));
             // Text inside a tree node is single-line.
             Multiline = RichTextParent.GetOwner().IsNot<TreeNodeObject>();
@@ -52,7 +52,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             EditedAttrString = null;
             Graphics = null;
-            OverflowMemo = ContentSize.NaN;
+            OverflowMemo = ContentSize.Unset;
         }
 
         private GraphicsObject CachedGraphics
@@ -227,7 +227,7 @@ namespace Quaratia.DocumentModel.Objects
             s = s.Round(0, MidpointRounding.AwayFromZero);
             if (Rect.Size != s)
             {
-                SetRect(Rect.ReplaceSize(s));
+                SetRect(Rect.WithSize(s));
                 SyncInlineLinks();
             }
         }
@@ -237,14 +237,14 @@ namespace Quaratia.DocumentModel.Objects
             Location = Location.Round(0, MidpointRounding.ToEven);
             if (Rect.Location != Location)
             {
-                SetRect(Rect.ReplaceLocation(Location));
+                SetRect(Rect.WithLocation(Location));
                 SyncInlineLinks();
             }
         }
 
         void RefreshAttrStringLinkBounds()
         {
-            if (!BaseAttrString.Links.HasItems())
+            if (!BaseAttrString.TvqL())
                 return;
             var linkRuns = AttributedString.GetLinkRuns();
             var myLinkBounds = LinkBounds;
@@ -393,7 +393,7 @@ namespace Quaratia.DocumentModel.Objects
 
         internal ContentSize GetOverflow(IARGraphics g)
         {
-            if (!OverflowMemo.IsNaN())
+            if (!OverflowMemo.IsUnset)
                 return OverflowMemo;
 
             var overflow = BuildGraphics(AttributedString, LetterCase, g).MeasureString(Size.Width, true) - Rect.Size;

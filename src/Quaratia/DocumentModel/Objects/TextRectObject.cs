@@ -737,7 +737,7 @@ namespace Quaratia.DocumentModel.Objects
 
     private RichTextPanel CloneRichTextPanel(RichTextPanel source)
     {
-      RichTextPanel panel = new RichTextPanel(this, source.AttrString.t170());
+      RichTextPanel panel = new RichTextPanel(this, source.AttrString.Ov43());
       panel.SetRect(source.Rect);
       return panel;
     }
