@@ -96,46 +96,6 @@ namespace Quaratia.DocumentModel.Interaction
 			return text;
 		}
 
-		/// <summary>
-		/// Expects at least five space-separated parts: a weekday, a month name matched exactly
-		/// against f1IN, two integers and an H:M:S time. Returns null on any mismatch instead of
-		/// throwing.
-		/// </summary>
-		private static DateTime? ParseDateTime(object a)
-		{
-			string[] sections = ((string)a).Split(' ');
-			if (sections.Length < 5)
-			{
-				return null;
-			}
-			string text = Array.Find(f1IN, (string d) => sections[1] == d);
-			if (string.IsNullOrEmpty(text))
-			{
-				return null;
-			}
-			int num = Array.IndexOf<string>(f1IN, text);
-			bool num2 = num != -1;
-			// The value parsed from sections[2] is passed as the day argument, and the index of
-			// the month name is passed as the month.
-			num2 &= int.TryParse(sections[2], out int month);
-			num2 &= int.TryParse(sections[3], out int year);
-			sections = sections[4].Split(':');
-			if (!num2 || sections.Length != 3)
-			{
-				return null;
-			}
-			num2 &= int.TryParse(sections[0], out int hour);
-			num2 &= int.TryParse(sections[1], out int minute);
-			num2 &= int.TryParse(sections[2], out int second);
-			if (!num2)
-			{
-				return null;
-			}
-			// The constructor throws ArgumentOutOfRangeException for out-of-range parts such as
-			// hour 25 or second 60, since only the integer parsing is checked above.
-			return new DateTime(year, num, month, hour, minute, second);
-		}
-
 		private string EvaluateItemProperty(CLrB.RLri a, wqp6.OqpR b)
 		{
 			if (a.FLrG().HLry() == Quaratia.StringFunctionsParser.Type.ItemProp)
