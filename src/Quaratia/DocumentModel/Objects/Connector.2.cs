@@ -483,7 +483,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override void UpdateRect(bool makeBig = true)
         {
-            RichTextPanel.yy4q(new Size(100, 20));
+            RichTextPanel.Layout(new Size(100, 20));
             ayl7();
         }
 
@@ -504,7 +504,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // The label panel is centred on the connector midpoint, in coordinates relative to
             // Location.
-            RichTextPanel.ey4L(cylD() - Location - RichTextPanel.Size / 2);
+            RichTextPanel.Layout(cylD() - Location - RichTextPanel.Size / 2);
         }
 
         /// <returns>Point</returns>
