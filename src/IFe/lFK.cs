@@ -599,11 +599,11 @@ namespace IFe
            if ( v is Quaratia.DocumentModel.Interaction.IxCase kase)  
            { 
              var description = kase.Description;
-             // A case without a description gets a generated name from CASE_TEXT and its sibling
+             // A case without a description gets a generated name from the case name text and its sibling
              // texts in c. An empty description is returned as is and is not replaced.
              if ( description == null )
              {
-               if ( c.Any() ) { return wYP.wYl.D0KM(Quaratia.DocumentModel.Interaction.IxCase.CASE_TEXT, c); }
+               if ( c.Any() ) { return wYP.wYl.D0KM(Quaratia.DocumentModel.Interaction.WidgetModelStrings.IxCase, c); }
                description = "";
              }
              return description;
@@ -795,7 +795,7 @@ namespace IFe
           // The source event is taken from the first case. All cases in c are expected to come
           // from that one event.
           if ( c.Count() == 0 || r == null) { return; }
-          var ev = c.First().GetParentEvent();
+          var ev = c.First().ParentEvent();
 
           var node = s.H01Y(ev);
           if ( s.J04t(node)) { return; }
@@ -838,7 +838,7 @@ namespace IFe
           var r = -1;
           if ( n == null )
           {
-            var ev = a.First().GetParentEvent();
+            var ev = a.First().ParentEvent();
             e = FindOrCreateEvent(p, ev);
             if (e == null) { return; }
           }
@@ -937,7 +937,7 @@ namespace IFe
         bool PasteActionsIntoOwnEvent(IEnumerable<Quaratia.DocumentModel.Interaction.IxAction> a, lFK y, System.Collections.Generic.Dictionary<System.String, System.Double> z)
         {
           if ( !a.Any() ) { return true; }
-          Quaratia.DocumentModel.Interaction.IxEvent v = a.First().GetParentEvent();
+          Quaratia.DocumentModel.Interaction.IxEvent v = a.First().GetIxEvent();
 
           Quaratia.DocumentModel.Interaction.IxEvent ev = FindOrCreateEvent(y, v);
           return PasteActionsIntoEvent(a, ev, y, z, true);

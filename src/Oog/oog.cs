@@ -533,5 +533,16 @@ namespace eBW
             qzn rootObject = (qzn)root;
             return ((Dop)file).e0dd(contents, rootObject, true, rootObject?.aCAs());
         }
+        /// <summary>Stores an object on the clipboard as bytes under key, for j0Fh to read back.</summary>
+        public static void d0Ft(object value, object key)
+        {
+            Stream stream = AppHost.Services.WClT();
+            zzz.yzm writer = new zzz.yzm((gxsT)value, null);
+            writer.fmMN();
+            global::Quaratia.Platform.ObjectPersistence.Save(writer, stream);
+            I2Z.b24 dataObject = new I2Z.b24(true);
+            dataObject.gvR4((string)key, KVB.pVo.oT3o(stream));
+            AppHost.Services.qCt5().mCnH(dataObject);
+        }
     }
 }

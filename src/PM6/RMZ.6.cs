@@ -86,7 +86,7 @@ namespace PM6
 					}
 				}
 			}
-			List<nxAg.NxAU> fills = zgc.ITqD<nxAg.NxAU>(zgc.Select<YJv.oJ2, nxAg.NxAU>(containers, (YJv.oJ2 container) => PM6.Extensions.tLa(container)));
+			List<nxAg.NxAU> fills = zgc.ITqD<nxAg.NxAU>(zgc.Select<YJv.oJ2, nxAg.NxAU>(containers, si.faa.fcm));
 			if (includeBackground)
 			{
 				fills.Add(MMNB());

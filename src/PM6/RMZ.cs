@@ -564,7 +564,7 @@ namespace PM6 {
               var bounds = boundsEnumerator.Current;
               // Each link rectangle is relative to the link, so it is moved by the location from
               // JCa9().W0Tq().
-              this.AMcj(context, bounds + link.JCa9().W0Tq(), highlight, false);
+              this.AMcj(context, bounds + link.JCa9().W0Tq(), highlight, false, false, false, false);
             }
           } finally {
             boundsEnumerator.Dispose();

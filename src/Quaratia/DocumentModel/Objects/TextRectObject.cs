@@ -468,7 +468,7 @@ namespace Quaratia.DocumentModel.Objects
       _richTextPanel.ResetAllValues();
     }
 
-    public c17M.P17A FitTextToHeight()
+    public Y2a.I2u FitTextToHeight()
     {
       var rotatedRect = OriginalRect();
       var textBlock = rotatedRect.Size;
@@ -599,15 +599,15 @@ namespace Quaratia.DocumentModel.Objects
       return stringBuilder;
     }
 
-    public static c17M.P17A BuildAttributedString(object text, object styleContext)
+    public static Y2a.I2u BuildAttributedString(object text, object styleContext)
     {
-      Y1ko.g1kh paragraph = new Y1ko.g1kh((string)text, null);
-      paragraph.mLea((global::Contracts.ITypefaceSource)styleContext);
+      x2q.j27 paragraph = new x2q.j27((string)text, null);
+      paragraph.uCQU((txxe.IMaster)styleContext);
 
-      M1kH.V1k9 part = new M1kH.V1k9(eVaz.mVap.yVDZ<Y1ko.g1kh>(paragraph), (global::Contracts.ITypefaceSource)null);
-      part.mLea((global::Contracts.ITypefaceSource)styleContext);
+      T2Q.M2A part = new T2Q.M2A(new C9f.z9O[] { paragraph }, (txxe.IMaster)null);
+      part.uCQU((txxe.IMaster)styleContext);
 
-      return new c17M.P17A(eVaz.mVap.yVDZ<M1kH.V1k9>(part));
+      return new Y2a.I2u(new T2Q.M2A[] { part });
     }
 
     public void FillWithRepeatedLines(int lines)
@@ -623,7 +623,7 @@ namespace Quaratia.DocumentModel.Objects
 
     private TextRendering.TextRendererBase CreateTextLayout(string text)
     {
-      T1Db.CompositeTextSpan textSource = new T1Db.CompositeTextSpan(c17M.P17A.g17T(text, r00O()), (VMcZ.XMcX)null);
+      T1Db.CompositeTextSpan textSource = new T1Db.CompositeTextSpan(Y2a.I2u.gv4y(text, r00O()));
       return B12G.C123.O127().hL2k(textSource, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
     }
 
