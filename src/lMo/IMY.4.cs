@@ -83,7 +83,7 @@ namespace lMo
 
 			protected override void pCUc()
 			{
-				SetRectangle(selectionButton.GetSelectionBoxRectangle() + pyve());
+				SetRectangle(selectionButton.GetButtonRect() + pyve());
 			}
 
 			public override bool HandlesButton(AxMouseButtons button = AxMouseButtons.Left)
