@@ -36,7 +36,7 @@ namespace lMo
                 }
                 // The selection removal and the link change go into one compound edit, so a single
                 // undo restores both.
-                var edit = new gcD.wce(new global::MelsaVanLib.Edits.CommandEditBase[] { lcK.ScS.a0LV(Editor.Diagram, Selection), new TextEditCommands.TextEditCommand(owner, links) });
+                var edit = new gcD.wce(new global::MelsaVanLib.Edits.CommandEditBase[] { lcK.ScS.ForPageEvent(Editor.Diagram, Selection), new TextEditCommands.TextEditCommand(owner, links) });
                 // This runs before the edit is applied so that the client state is settled before
                 // the text changes.
                 Client.ECA2();
