@@ -102,8 +102,8 @@ namespace iHx
             {
                 fileName = ext.FileName;
             }
-            // The dialog's folder is stored even when the user cancels, so the next dialog opens
-            // in the same place.
+            // The dialog's chosen filter (file type) is stored even when the user cancels, so the
+            // next dialog starts on the same type.
             ets.AppSettings.YvVc(ext.CWXS());
             // fileName stays empty on cancel, so this guard skips the export.
             if (fileName.Length > 0)

@@ -53,7 +53,7 @@ namespace lMo
 
             if (firstObj is TableCell)
             {
-                Editor.mMUh(Table.CellsTextEdit.CreateEmptyCellsClear(Wgh.zgc.dTqw<TableCell>(Editor.Selection)), true);
+                Editor.mMUh(Table.CellsTextEdit.GetDeleteEdit(Wgh.zgc.dTqw<TableCell>(Editor.Selection)), true);
                 return true;
             }
 

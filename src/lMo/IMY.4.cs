@@ -91,7 +91,7 @@ namespace lMo
 				// Writes the inverse of this button's current state, so each click flips it; the
 				// one-button collection passes through the same batch path used for multiple
 				// buttons.
-				gM2.bM9.WyBF(!selectionButton.Selected, Wgh.zgc.WTqS<Quaratia.DocumentModel.Objects.SelectionButton>(selectionButton));
+				gM2.bM9.DyBH(null, !selectionButton.Selected, Wgh.zgc.WTqS<Quaratia.DocumentModel.Objects.SelectionButton>(selectionButton));
 				return true;
 			}
 

@@ -84,7 +84,7 @@ namespace lMo{
 		/// </summary>
 		private void OnEditorRefresh(object sender, EventArgs e) {
 			foreach(KeyValuePair<VectorShape,OSb.VSR> vectorShape in vectorShapeAdorners){
-				vectorShape.Value.CP5J();
+				vectorShape.Value.Update();
 			}
 			foreach(KeyValuePair<Connector,IMY.MWI> connector in connectorAdorners){
 				connector.Value.CP5J();
