@@ -127,7 +127,7 @@ namespace Ecx {
 		/// (105,20) inside a rect at (100,10) gives (5,10).
 		/// </summary>
 		static gxqi.Qxqy GetSelectionBoxOffset(object element, out gxqi.Qxqy selectionBox) {
-			selectionBox = (element as SelectionButton).GetSelectionBoxRectangle();
+			selectionBox = (element as SelectionButton).GetButtonRect();
 			var rect = (element as YJv.oJ2).Rect;
 			return selectionBox - rect.Location;
 		}

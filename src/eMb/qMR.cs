@@ -86,7 +86,7 @@ namespace eMb
             Quaratia.DocumentModel.Objects.SelectionButton selectionButton = this.DyMX() as Quaratia.DocumentModel.Objects.SelectionButton;
             if (selectionButton != null)
             {
-                this.xyyB = ((nxqb.IPointQuad)((selectionButton.GetSelectionBoxRectangle() + this.Origin)));
+                this.xyyB = ((nxqb.IPointQuad)((selectionButton.GetButtonRect() + this.Origin)));
             }
             else
             {

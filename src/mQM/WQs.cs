@@ -99,7 +99,7 @@ public class WQs : E0G.Q0q
 		ClearSelection();
 		if (AOGI() is SelectionButton selectionButton)
 		{
-			tOGk = selectionButton.GetSelectionBoxRectangle() + nO3P();
+			tOGk = selectionButton.GetButtonRect() + nO3P();
 		}
 		else
 		{
