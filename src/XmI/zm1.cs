@@ -10,7 +10,7 @@ namespace XmI
     {
         private bool placeholder;
         private Guid uniqueId;
-        private string value = "";
+        private readonly global::Overrides.OverridableValue<string> value = new global::Overrides.OverridableValue<string>("", true);
 
         /// <summary>A new variable with a fresh unique id.</summary>
         public zm1(gzw.qzn owner, string name, string value = "") : base(owner)
@@ -28,11 +28,17 @@ namespace XmI
         public Guid RCFt() => uniqueId;
 
         /// <summary>The variable's default value.</summary>
-        public string asjO() => value;
+        public string asjO() => value.Value;
 
         public void OsjR(string value)
         {
-            this.value = value;
+            this.value.Value = value;
+        }
+
+        /// <summary>Applies an override step to the value, so repeater items can each hold their own (A: NOWA).</summary>
+        public void OnFullReevaluated(BUW.DUD echo)
+        {
+            value.fTWE(echo, null);
         }
 
         // The stored type name is a hidden string whose build C id is not known (A: ULf1(308300));

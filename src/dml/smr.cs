@@ -22,6 +22,7 @@ namespace dml
         };
 
         private List<XmI.zm1> variables = new List<XmI.zm1>();
+        private int disableDepth;
 
         public smr(gzw.qzn owner) : base(owner)
         {
@@ -35,6 +36,24 @@ namespace dml
         public void jsj7(IEnumerable<XmI.zm1> items)
         {
             variables = items.ToList();
+        }
+
+        /// <summary>
+        /// Passes an override step to every variable (A: iOWY.GOWG). A Disable lowers the depth
+        /// (never below zero); steps reach the variables only at depth zero, a Reset at any depth;
+        /// an Override or Enable raises the depth after it was passed on.
+        /// </summary>
+        public void OnFullReevaluated(BUW.DUD echo)
+        {
+            if (echo.Disable)
+                disableDepth = Math.Max(disableDepth - 1, 0);
+            if (disableDepth == 0 || echo.Reset)
+            {
+                foreach (XmI.zm1 variable in variables)
+                    variable.OnFullReevaluated(echo);
+            }
+            if (echo.Override || echo.Enable)
+                disableDepth++;
         }
 
         public IEnumerable<string> Psj8() => variables.Select(variable => variable.Name).ToArray();

@@ -44,7 +44,7 @@ namespace hE1
                     Repeater repeater = node.MemberDiagramObjectReference as Repeater;
                     if (repeater != null && node.G0qX(nvT6).EventType == IxEventType.OnItemLoad)
                     {
-                        repeater.Refresh();
+                        repeater.RefreshItems();
                     }
                 }
             }

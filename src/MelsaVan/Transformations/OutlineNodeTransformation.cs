@@ -37,7 +37,7 @@ namespace MelsaVan.Transformations
                 // reloads.
                 if (repeater != null && host.FindEvent(SourceNode).EventType == IxEventType.OnItemLoad)
                 {
-                    repeater.Refresh();
+                    repeater.RefreshItems();
                 }
             }
             else

@@ -76,6 +76,16 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool AllowsDeepSelection => false;
 
+        /// <summary>
+        /// The repeater shows no package itself; it has the references in its item template bind
+        /// again, as a dynamic panel does for its states (DynamicPanel.OnPostImport).
+        /// </summary>
+        public void ResolveReference()
+        {
+            foreach (var reference in LJz.DiagramObjectExtensions.FlattenObjects(BaseDiagram.DiagramObjects, false, true, false, false, false, false, null).OfType<IContainsReference>())
+                reference.ResolveReference();
+        }
+
         #region Widget Overrides
 
         protected override void OnAttached(bool updateItems = true)
@@ -106,7 +116,7 @@ namespace Quaratia.DocumentModel.Objects
             if (BaseDiagram.t0wr())
                 return;
 
-            InvalidateBounds();
+            u0hF();
             ClearEvalCacheAllKeys();
         }
 
@@ -154,7 +164,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (value == _fitToContent)
                     return;
 
-                InvalidateBounds();
+                u0hF();
                 ClearEvalCacheAllKeys();
 
                 _fitToContent = value;
@@ -231,12 +241,12 @@ namespace Quaratia.DocumentModel.Objects
             // The global variables and the base diagram must both receive the override for the
             // same root key, and both must get the matching Disable later; otherwise one of them
             // keeps per-item values after the pass.
-            GetContext().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Override, rootKey, clear, true));
+            uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Override, rootKey, clear, true));
             BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Override, rootKey, clear, true));
 
             return new DisposableAction(delegate
             {
-                GetContext().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, rootKey, clear, true));
+                uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, rootKey, clear, true));
                 BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, rootKey, clear, true));
             }, null);
         }
@@ -297,12 +307,12 @@ namespace Quaratia.DocumentModel.Objects
 
             int rootKey = RootKey;
 
-            GetContext().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Enable, rootKey, false, true));
+            uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Enable, rootKey, false, true));
             BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Enable, rootKey, false, true));
 
             return new DisposableAction(delegate
             {
-                GetContext().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, rootKey, false, true));
+                uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, rootKey, false, true));
                 BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, rootKey, false, true));
             }, null);
         }
@@ -395,26 +405,26 @@ namespace Quaratia.DocumentModel.Objects
         /// style drops its own override for the touched properties; otherwise only the active chain
         /// is changed.
         /// </summary>
-        public void RepeaterStyleChange(List<PropertyModRecord> repeaterStylePropertyRecords)
+        public void SetRepeaterStyle(List<dxd7.PropertyValue> repeaterStylePropertyRecords)
         {
             if (!BaseDiagram.E0th())
             {
-                e0h8(GetInvalidationBounds(true));
+                e0h8(InvalidRect(true));
             }
 
             ClearEvalCacheAllKeys();
 
             if (uCEn().EditAllAdaptive)
             {
-                EditAllAdaptive(Xxsz.fxsm.hmmp(StyleExtensions.Overridden(repeaterStylePropertyRecords)));
+                EditAllAdaptive(Xxsz.fxsm.hmmp(Xxsz.fxsm.Pmmz(repeaterStylePropertyRecords)));
 
-                DefaultRepeaterChain.PropertyRecordModify(repeaterStylePropertyRecords, null, null);
+                DefaultRepeaterChain.ApplyProps(repeaterStylePropertyRecords, null, null);
 
                 OnRepeaterStyleChanged(null);
                 return;
             }
 
-            RepeaterChain.PropertyRecordModify(repeaterStylePropertyRecords, null, null);
+            RepeaterChain.ApplyProps(repeaterStylePropertyRecords, null, null);
         }
 
         void ResetAdaptiveStyles()
@@ -482,7 +492,7 @@ namespace Quaratia.DocumentModel.Objects
             return AdaptiveStyles[id];
         }
 
-        public override void ReplaceViewId(Guid oldViewId, Guid newViewId)
+        public override void MoveAdaptiveStyle(Guid oldViewId, Guid newViewId)
         {
             if (newViewId != oldViewId)
             {
@@ -493,14 +503,14 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             foreach (DiagramObject obj in DiagramObjects)
-                obj.ReplaceViewId(oldViewId, newViewId);
+                obj.MoveAdaptiveStyle(oldViewId, newViewId);
         }
 
         public override void ResetStylesForView(Jm8.Pma view, bool propagate = true)
         {
             base.ResetStylesForView(view, propagate);
 
-            DefaultRepeaterChain.PropertyRecordModify(StyleExtensions.ResetRecords(AdaptiveStylesFor(view)), null, null);
+            DefaultRepeaterChain.ApplyProps(StyleExtensions.ResetRecords(AdaptiveStylesFor(view)), null, null);
 
             ResetAdaptiveStyles();
 
@@ -590,7 +600,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (itemCount == 0) return 1;
             int pageCount = (itemCount - 1) / ItemsPerPage + 1;
-            return MathUtils.Clamp(StartPage, 1, pageCount);
+            return MathUtil.Clamp(StartPage, 1, pageCount);
         }
 
         /// <summary>
@@ -675,7 +685,7 @@ namespace Quaratia.DocumentModel.Objects
             if (BaseDiagram.t0wr())
                 return;
 
-            e0h8(GetInvalidationBounds(true));
+            e0h8(InvalidRect(true));
             ClearEvalCacheAllKeys();
         }
 
@@ -700,10 +710,10 @@ namespace Quaratia.DocumentModel.Objects
 
         #region Bounds
 
-        public override Rect GetInvalidationBounds(bool includeChildren = true)
+        public override Rect InvalidRect(bool includeState = true)
         {
             if (!BaseDiagram.t0wr())
-                return base.GetInvalidationBounds(includeChildren);
+                return base.InvalidRect(includeState);
 
             return GetContentBounds(true, false) + LocationIn(null);
         }
@@ -759,7 +769,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public IEnumerable<DiagramObject> DiagramObjects => BaseDiagram.DiagramObjects.Cast<DiagramObject>();
 
-        public IEnumerable<DiagramObject> PlacedObjects => BaseDiagram.p0tW();
+        public IEnumerable<DiagramObject> PlacedObjects => BaseDiagram.p0tW().Cast<DiagramObject>();
 
         public IEnumerable<ISubdiagram> SubDiagrams
         {
@@ -781,20 +791,36 @@ namespace Quaratia.DocumentModel.Objects
             _needsRepeaterRecheck = true;
         }
 
-        public bool IsInnerRepeater => CheckInnerRepeater(GetAncestry(), true);
+        public bool IsInnerRepeater => CheckInnerRepeater(true);
+
+        /// <summary>
+        /// The nearest repeater whose item template holds this one: the owning diagrams are walked
+        /// outward (a container's parent diagram is its owner's, h0gM) until a repeater's template
+        /// diagram is met.
+        /// </summary>
+        private Repeater FindParentRepeater()
+        {
+            for (pJE.tJh diagram = M0TD(); diagram != null; diagram = (diagram as OYs.oFz)?.h0gM())
+            {
+                if (diagram is zYA.yYH template && template.Repeater != null)
+                    return template.Repeater;
+            }
+
+            return null;
+        }
 
         /// <summary>
         /// The result is cached until _needsRepeaterRecheck is set again. A repeater nested in
         /// another repeater has its item interactions, template children and data rows deleted;
         /// column 0 is kept.
         /// </summary>
-        public bool CheckInnerRepeater(ModelPath path, bool clearIfInner = true)
+        public bool CheckInnerRepeater(bool clearIfInner = true)
         {
             if (_needsRepeaterRecheck)
             {
                 _needsRepeaterRecheck = false;
 
-                _isInnerRepeater = RepeaterUtils.FindParentRepeater(path) != null;
+                _isInnerRepeater = FindParentRepeater() != null;
 
                 if (_isInnerRepeater && clearIfInner)
                 {
@@ -807,7 +833,7 @@ namespace Quaratia.DocumentModel.Objects
 
                         foreach (iFk.TreeMapNode child in eventNode.Children)
                         {
-                            child.Delete();
+                            child.RemoveFromParent();
                         }
                     }
 
@@ -833,14 +859,14 @@ namespace Quaratia.DocumentModel.Objects
 
         #region IModel Overrides
 
-        protected override void DoSelfCacheClear()
+        internal override void InternalClearCache(bool layout = true, bool states = true)
         {
             // The recheck is only set while attached, because the parent chain decides whether the
             // repeater is nested.
             if (R0Tc() != null)
                 _needsRepeaterRecheck = true;
 
-            base.DoSelfCacheClear();
+            base.InternalClearCache(layout, states);
         }
 
         public override void Dispose()
@@ -967,18 +993,18 @@ namespace Quaratia.DocumentModel.Objects
             base.Update(info);
         }
 
-        public override bool ApplyModelChange(ModelChange change)
+        public override bool UpdateForCache(axxP.Gxxl change)
         {
             bool changed = false;
 
             if (!IsInnerRepeater)
             {
-                changed |= base.ApplyModelChange(change);
+                changed |= base.UpdateForCache(change);
                 changed |= BaseDiagram.ATzz(change);
             }
 
             if (changed)
-                Invalidate(false, null);
+                InvalidateArea();
 
             return changed;
         }
@@ -1055,7 +1081,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (recursive)
             {
-                foreach (DiagramObject child in DiagramObjects.Descendants(false, true, true, false, false, false, null))
+                foreach (DiagramObject child in LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, false, true, true, false, false, false, null))
                 {
                     child.ResetState(resetValues, true);
                 }
@@ -1104,6 +1130,13 @@ namespace Quaratia.DocumentModel.Objects
                     ClearEvalCacheAllKeys();
                 }
             }
+        }
+
+        /// <summary>Whether the repeater whose items hold this one caches its results.</summary>
+        private bool ParentShouldCache()
+        {
+            Repeater parent = FindParentRepeater();
+            return parent != null && parent.ShouldCache;
         }
 
         public IDisposable PushShouldCache()
@@ -1489,7 +1522,7 @@ namespace Quaratia.DocumentModel.Objects
             // global variables and in the diagram are dropped together with the cached layouts.
             foreach (int stackKey in _keyToRootStackKey.Values)
             {
-                GetContext().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
+                uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
                 BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
             }
 
@@ -1706,9 +1739,9 @@ namespace Quaratia.DocumentModel.Objects
                 // disposed.
                 ClearItemLoadActions();
 
-                EnumerableUtils.DisposeAll(rows);
+                Wgh.zgc.tTq0(rows);
                 rows.Clear();
-                EnumerableUtils.DisposeAll(columns);
+                Wgh.zgc.tTq0(columns);
                 columns.Clear();
 
                 for (int i = 0; i < rowCount; i++)
@@ -1789,7 +1822,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             List<iFk.TreeMapNode> actions = GetItemLoadCaseNode().Children;
             IxMap.s0Kt(actions);
-            EnumerableUtils.DisposeAll(actions);
+            Wgh.zgc.tTq0(actions);
         }
 
         private void AddSetImageAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode)
@@ -1837,7 +1870,7 @@ namespace Quaratia.DocumentModel.Objects
             if (column == null || !column.PTAQ())
                 return;
 
-            DiagramObject widget = column.FTA3().Resolve(BaseDiagram);
+            DiagramObject widget = column.FTA3().j0JW(BaseDiagram) as DiagramObject;
 
             if (widget != null)
                 AddItemLoadAction(column, caseNode, widget);
