@@ -10,7 +10,7 @@ namespace Quaratia.Diagram.Interface
     /// One state of a dynamic panel; its diagram is always a yYd.cYx (build C's panel state
     /// diagram), which StateDiagram casts to.
     /// </summary>
-    public partial class PanelState : yFn.SFf
+    public partial class PanelState : yFn.SFf, Azv.Yz2
     {
         public bool IsExpanded;
 

@@ -10,13 +10,15 @@ using Point = global::Geometry.Vector2D;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 using PanelDiagram = global::yYd.cYx;
 using Localizer = global::Quaratia.Localization.Localizer;
+using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext;
+using UpdateInfo = global::Qwt.awv;
 
 namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// A panel object that can be dynamically displayed amongst multiple states.
     /// </summary>
-    public class DynamicPanel : DiagramObject, IPanel, IContainsPackages, IDocumentObject, IPropagates, IEditContainer
+    public class DynamicPanel : DiagramObject, Tzh.kzc, IPropagates, IEditContainer
     {
         public static readonly string DEFAULT_BASE_PANEL_NAME = Localizer.Translate("Panel_");
 
@@ -38,17 +40,17 @@ namespace Quaratia.DocumentModel.Objects
         readonly CoreProperty<bool> m_fitToContent;
         bool m_propagatePanelState;
         PanelDiagram m_previewSelectionDiagramOverride;
-        HandlerList m_currentPanelIndexChangedHandlers;
+        rVz.qVm m_currentPanelIndexChangedHandlers;
         readonly CoreProperty<int> m_currentPanelIndex;
         readonly CoreProperty<double> m_currentPanelOpacity;
-        CachedImage m_backgroundImage;
+        ox7b.IImage m_backgroundImage;
         string m_backgroundImageKey;
         ImageRepeat m_backgroundImageRepeat;
         bool m_trackingSize;
-        readonly HandlerList<PanelStatesEventArgs> m_panelStateAddedHandlers;
-        readonly HandlerList<PanelStatesEventArgs> m_panelStatesRemovedHandlers;
-        readonly HandlerList m_panelStatesEditHandlers;
-        readonly HandlerList m_panelStateMovedHandlers;
+        readonly global::Events.WeakEvent<PanelStatesEventArgs> m_panelStateAddedHandlers;
+        readonly global::Events.WeakEvent<PanelStatesEventArgs> m_panelStatesRemovedHandlers;
+        readonly rVz.qVm m_panelStatesEditHandlers;
+        readonly rVz.qVm m_panelStateMovedHandlers;
         List<Pair<PackageReference, PanelState>> m_pendingReferences;
 
         /// <summary>
@@ -171,10 +173,10 @@ namespace Quaratia.DocumentModel.Objects
             m_fitToContent = new CoreProperty<bool>(false, invalidateWhenDefault: true);
             m_currentPanelIndex = new CoreProperty<int>(0, false);
             m_currentPanelOpacity = new CoreProperty<double>(1.0, invalidateWhenDefault: true);
-            m_panelStateAddedHandlers = new HandlerList<PanelStatesEventArgs>();
-            m_panelStatesRemovedHandlers = new HandlerList<PanelStatesEventArgs>();
-            m_panelStatesEditHandlers = new HandlerList();
-            m_panelStateMovedHandlers = new HandlerList();
+            m_panelStateAddedHandlers = new global::Events.WeakEvent<PanelStatesEventArgs>();
+            m_panelStatesRemovedHandlers = new global::Events.WeakEvent<PanelStatesEventArgs>();
+            m_panelStatesEditHandlers = new rVz.qVm();
+            m_panelStateMovedHandlers = new rVz.qVm();
             m_pendingReferences = new List<Pair<PackageReference, PanelState>>();
         }
 
@@ -183,14 +185,14 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         protected override void OnPostImport()
         {
-            if (GetDocument() != null)
+            if (uCEn() != null)
             {
                 // Nested objects of every non-null state diagram are flattened and their
                 // references resolved. This happens only when the panel belongs to a document, and
                 // before the layout refresh, so the layout sees the resolved targets.
                 var references = PanelDiagrams
                     .Where(diagram => diagram != null)
-                    .SelectMany(diagram => DiagramObjectUtils.Flatten(diagram.DiagramObjects, false, true, false, false, false, false, null))
+                    .SelectMany(diagram => LJz.DiagramObjectExtensions.FlattenObjects(diagram.DiagramObjects, false, true, false, false, false, false, null))
                     .OfType<IContainsReference>();
 
                 foreach (var reference in references)
@@ -199,7 +201,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
 
                 // The layout is refreshed only when the owner diagram has a base diagram.
-                if (GetOwnerDiagram().BaseDiagram != null)
+                if (M0TD().BaseDiagram != null)
                 {
                     RefreshPanelDiagrams();
                 }
@@ -290,7 +292,7 @@ namespace Quaratia.DocumentModel.Objects
         public override void u0hF(bool layout = true, bool states = true)
         {
             base.u0hF(layout, states);
-            PanelDiagrams.ForEach(panelDiagram => panelDiagram.ClearCache());
+            PanelDiagrams.ToList().ForEach(panelDiagram => panelDiagram.ClearCache());
         }
 
         /// <summary>
@@ -321,10 +323,10 @@ namespace Quaratia.DocumentModel.Objects
             // or the current diagram includes hidden objects. Objects count when they are placed
             // or have an unplaced override, and when they are visible unless hidden objects are
             // included.
-            if (PanelStates.IsValidIndex(CurrentPanelIndex) && (FitToContent || CurrentPanelDiagram.IncludesHiddenObjects()))
+            if ((CurrentPanelIndex >= 0 && CurrentPanelIndex < m_PanelStates.Count) && (FitToContent || CurrentPanelDiagram.IncludesHiddenObjects()))
             {
                 return DiagramObjects
-                    .Where(x => (x.UnplacedOverride || x.IsPlaced()) && (CurrentPanelDiagram.IncludesHiddenObjects() || x.IsVisible()))
+                    .Where(x => (x.UnplacedOverride || x.Placed) && (CurrentPanelDiagram.IncludesHiddenObjects() || x.Visible))
                     .Aggregate(base.GetAccumulatedRect(footnote), (current, diagramObj) => exQj.dxQC.Em6r(current, diagramObj.GetAccumulatedRect(footnote), true));
             }
 
@@ -333,7 +335,7 @@ namespace Quaratia.DocumentModel.Objects
 
         void InvalidatePanelDiagrams()
         {
-            PanelDiagrams.ForEach(InvalidatePanelDiagram);
+            PanelDiagrams.ToList().ForEach(InvalidatePanelDiagram);
         }
 
         void InvalidatePanelDiagram(PanelDiagram panelDiagram)
@@ -364,7 +366,7 @@ namespace Quaratia.DocumentModel.Objects
                 // behavior.
                 if (!FitToContent)
                 {
-                    var outerShadow = CurrentPanelDiagram.GetEffectiveStyle().GetOuterShadow().Value;
+                    var outerShadow = ((yxda.Cxdq<Uxqk.uxqN>)CurrentPanelDiagram.HCcN().tmkA()).Value;
                     return base.GetShapes(shadow, includeStyles, includeText, includeBehavior, ignoreFixedPosition).Select(r => AdjustShapeForShadow(shadow, outerShadow, r));
                 }
                 return CurrentPanelDiagram.GetShapes(shadow, includeStyles, false, false, false);
@@ -376,12 +378,12 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Enlarges the specified shape by the outer shadow, keeping its rotation.
         /// </summary>
-        internal static Shape AdjustShapeForShadow(bool shadow, object outerShadow, object shape)
+        internal static Shape AdjustShapeForShadow(bool shadow, Uxqk.uxqN outerShadow, object shape)
         {
             // Without a shadow, or with the shadow off, the shape is returned unchanged. Otherwise
             // the bounds are enlarged, and the rotation is kept as a RotatedRect when it is not
             // zero.
-            if (!shadow || !((OuterShadow)outerShadow).On)
+            if (!shadow || !outerShadow.On)
             {
                 return (Shape)shape;
             }
@@ -455,12 +457,12 @@ namespace Quaratia.DocumentModel.Objects
             // The size is the bottom-right corner of the placed objects' bounding rect. It is
             // measured from the panel origin, so objects at 20,30 sized 50x40 give 70x70. Without
             // placed objects the size is Empty when allowEmpty is set, and 100x100 otherwise.
-            if (PanelStates.IsValidIndex(state))
+            if ((state >= 0 && state < m_PanelStates.Count))
             {
                 var panelDiagram = GetPanelDiagram(state);
                 if (panelDiagram != null)
                 {
-                    var objectsToConsider = panelDiagram.GetPlacedObjects();
+                    var objectsToConsider = panelDiagram.p0tW();
                     if (objectsToConsider.Any())
                     {
                         var fitSize = DiagramObjectUtils.GetBoundingRect(objectsToConsider, ignoreMargin, recursive, includeInternalPinned, relative, ignoreHidden).GetBottomRight().ToSize();
@@ -479,12 +481,12 @@ namespace Quaratia.DocumentModel.Objects
         /// <param name="state">the panel state to check the size for.</param>
         public Rect GetAccumulatedPanelSize(int state)
         {
-            if (PanelStates.IsValidIndex(state))
+            if ((state >= 0 && state < m_PanelStates.Count))
             {
                 var panelDiagram = GetPanelDiagram(state);
                 if (panelDiagram != null)
                 {
-                    var placedObjects = panelDiagram.GetPlacedObjects();
+                    var placedObjects = panelDiagram.p0tW();
                     if (placedObjects.Any())
                     {
                         // The relative bounding rect is moved by Location into owner coordinates.
@@ -702,7 +704,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public IEnumerable<PanelDiagram> PanelDiagrams { get { return PanelStates.Where(x => !x.IsPlaceholder()).Select(x => x.StateDiagram); } }
 
-        public IEnumerable<ISubDiagram> SubDiagrams => PanelStates;
+        public IEnumerable<Azv.Yz2> SubDiagrams => PanelStates;
 
         /// <summary>
         /// Gets a collection of all panel state ids.
@@ -731,17 +733,12 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        IEnumerable<IPackage> IContainsPackages.Packages
-        {
-            get { return m_PanelStates; }
-        }
-
         /// <summary>
         /// Gets all diagram ids contained within this panel and all nested contained panel diagrams
         /// </summary>
         public IEnumerable<Guid> AllContainedDiagramIds
         {
-            get { return PanelDiagrams.SelectMany(diagram => diagram.GetContainedDiagramIds()); }
+            get { return PanelDiagrams.SelectMany(diagram => diagram.N0tT()); }
         }
 
         /// <summary>
@@ -805,7 +802,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // This matches on the diagram id, not the package id. It returns -1 when nothing is
             // found.
-            return m_PanelStates.FindIndex(panel => panel.StateDiagram.GetId() == id);
+            return m_PanelStates.FindIndex(panel => panel.StateDiagram.EmsJ() == id);
         }
 
         /// <summary>
@@ -873,7 +870,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return CurrentPanelDiagram.DiagramObjects;
+                return CurrentPanelDiagram.DiagramObjects.Cast<DiagramObject>();
             }
         }
 
@@ -927,23 +924,23 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns an enumeration of all placed objects in the CurrentPanelDiagram.
         /// </summary>
-        public IEnumerable<DiagramObject> CurrentPlacedObjects { get { return CurrentPanelDiagram.GetPlacedObjects(); } }
+        public IEnumerable<YJv.oJ2> CurrentPlacedObjects { get { return CurrentPanelDiagram.p0tW(); } }
 
         /// <summary>
         /// Returns an enumeration of all placed objects in each state of this panel.
         /// </summary>
-        IEnumerable<DiagramObject> AllPlacedObjects
+        IEnumerable<YJv.oJ2> AllPlacedObjects
         {
             get
             {
-                return PanelDiagrams.SelectMany(p => p.GetPlacedObjects());
+                return PanelDiagrams.SelectMany(p => p.p0tW());
             }
         }
 
         /// <summary>
         /// Returns an enumeration of all objects in each state of this panel.
         /// </summary>
-        public IEnumerable<DiagramObject> AllObjects
+        public IEnumerable<YJv.oJ2> AllObjects
         {
             get
             {
@@ -954,7 +951,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns an enumeration of all pinned objects in each state of this panel.
         /// </summary>
-        public IEnumerable<DiagramObject> AllPinnedObjects
+        public IEnumerable<YJv.oJ2> AllPinnedObjects
         {
             get
             {
@@ -965,7 +962,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns an enumeration of all fixed dimension objects in each state of this panel.
         /// </summary>
-        public IEnumerable<DiagramObject> AllFixedDimensionObjects
+        public IEnumerable<YJv.oJ2> AllFixedDimensionObjects
         {
             get
             {
@@ -976,7 +973,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns an enumeration of all constrained objects in each state of this panel.
         /// </summary>
-        public IEnumerable<DiagramObject> AllConstrainedObjects
+        public IEnumerable<YJv.oJ2> AllConstrainedObjects
         {
             get
             {
@@ -993,7 +990,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (m_currentPanelIndexChangedHandlers == null)
                 {
-                    m_currentPanelIndexChangedHandlers = new HandlerList();
+                    m_currentPanelIndexChangedHandlers = new rVz.qVm();
                 }
                 m_currentPanelIndexChangedHandlers.Add(value, true);
             }
@@ -1029,7 +1026,7 @@ namespace Quaratia.DocumentModel.Objects
                     var handlers = m_currentPanelIndexChangedHandlers;
                     if (handlers != null)
                     {
-                        handlers.Invoke(this, EventArgs.Empty);
+                        handlers.Raise(this, EventArgs.Empty);
                     }
                 }
             }
@@ -1091,12 +1088,12 @@ namespace Quaratia.DocumentModel.Objects
 
             // Corners give a shaped outline only when a corner style is set and the radius is
             // above 0.
-            if (state.GetStyle().GetCornerStyle().Value != CornerStyle.None && state.GetStyle().GetCornerRadius().Value > 0d)
+            if (state.f0aU().GetCornerStyle().Value != CornerStyle.None && state.f0aU().jmkU().Value > 0d)
             {
                 return true;
             }
 
-            return state.GetStyle().GetBorderWidth().Value > 0d;
+            return state.f0aU().dmkc().Value > 0d;
         }
 
         #region Rendering Object level members
@@ -1117,7 +1114,7 @@ namespace Quaratia.DocumentModel.Objects
                 InvalidateRendering(true, true);
             }
 
-            var gfx = context.GetRenderTarget();
+            var gfx = context.Document;
             Rect rect = Rect;
             var currentPanelDiagram = CurrentPanelDiagram;
 
@@ -1126,7 +1123,7 @@ namespace Quaratia.DocumentModel.Objects
             // below may draw it.
             bool shouldDraw = !currentPanelDiagram.IsEmpty() || context.IsExport() || context.IsThumbnail();
 
-            if (shouldDraw && (IsVisible() || IsVisibleWhenRendering(context)))
+            if (shouldDraw && (Visible || IsForcedVisible(context)))
             {
                 // A panel with no states draws nothing of its own, not even the background. By
                 // this point the current diagram has already been read above.
@@ -1135,14 +1132,14 @@ namespace Quaratia.DocumentModel.Objects
                     return;
                 }
 
-                var style = currentPanelDiagram.GetEffectiveStyle();
-                double borderWidth = style.GetBorderWidth().Value;
+                var style = currentPanelDiagram.HCcN();
+                double borderWidth = style.dmkc().Value;
 
                 using (exQj.dxQC.km68(gfx, default(Point), OverrideOpacity, double.NaN))
                 {
                     Rect paddedRect = rect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx);
                     var outline = CurrentPanelDiagram.GetOutlineGeometry(rect);
-                    DrawOuterShadow(gfx, style.GetOuterShadow().Value, outline, paddedRect);
+                    DrawOuterShadow(gfx, ((yxda.Cxdq<Uxqk.uxqN>)style.tmkA()).Value, outline, paddedRect);
 
                     var boxRenderer = BoxRenderer.Create(style, rect, borderWidth);
                     boxRenderer.Prepare();
@@ -1156,7 +1153,7 @@ namespace Quaratia.DocumentModel.Objects
                         fill.Bounds = fill.Bounds - GetAbsoluteOffset(null);
                     }
 
-                    boxRenderer.Render(fill, Color.Transparent().WithOpacity(1d), style.GetBackgroundImage().Value, null, false, true);
+                    boxRenderer.Render(fill, Color.Transparent().WithOpacity(1d), style.Rmkb().Value, null, false, true);
 
                     // The clip is replaced rather than intersected, so the saved state must be
                     // restored before the border is drawn. Otherwise the border would be cut by
@@ -1167,26 +1164,26 @@ namespace Quaratia.DocumentModel.Objects
                     // bounds, moved back into local space by the absolute offset.
                     if (HasShapedOutline(null))
                     {
-                        gfx.SetClip(outline, Quaratia.Platform.Drawing.CombineMode.Replace);
+                        gfx.UCx7(outline, Quaratia.Platform.Drawing.CombineMode.Replace);
                     }
                     else
                     {
-                        gfx.SetClip(Bounds() + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx) - GetAbsoluteOffset(null), Quaratia.Platform.Drawing.CombineMode.Replace);
+                        gfx.UCx7(Bounds() + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx) - GetAbsoluteOffset(null), Quaratia.Platform.Drawing.CombineMode.Replace);
                     }
 
                     // The contents are drawn in panel-relative coordinates, so the target is moved
                     // to the panel origin first.
-                    gfx.Translate(rect.Location);
+                    gfx.BCxN(rect.Location);
                     using (currentPanelDiagram.BeginRender(context.GetRenderMode()))
                     {
-                        currentPanelDiagram.RenderContents(context, false);
+                        currentPanelDiagram.t0wi(context, false);
                     }
-                    gfx.Restore(savedState);
+                    gfx.kCyG(savedState);
 
                     // The border is drawn in a second pass, after the contents. This keeps the
                     // border on top of the child objects instead of under them.
-                    var border = DiagramObject.CreateBorderPaint(rect, borderWidth, Quaratia.Platform.BoxModel.BorderBox, style.GetBorderColor().Value, LineStyle.Solid);
-                    boxRenderer.Render(fill, border, style.GetBackgroundImage().Value, null, true, false);
+                    var border = DiagramObject.CreateBorderPaint(rect, borderWidth, Quaratia.Platform.BoxModel.BorderBox, style.emkS().Value, LineStyle.Solid);
+                    boxRenderer.Render(fill, border, style.Rmkb().Value, null, true, false);
                 }
 
                 RenderScrollbars(gfx, rect);
@@ -1233,11 +1230,11 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns whether the point lies inside this panel.
         /// </summary>
-        public override bool ContainsPoint(Point point, bool exact = false)
+        public override bool IsAtPoint(Point point, bool exact = false)
         {
             if (!CurrentPanelDiagram.IsEmpty())
             {
-                return base.ContainsPoint(point, exact);
+                return base.IsAtPoint(point, exact);
             }
             // A panel whose current state is empty is hit-tested against its edit bounds, so it
             // can still be clicked.
@@ -1311,25 +1308,24 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Draws the outer shadow of the panel outside of its outline.
         /// </summary>
-        public static void DrawOuterShadow(object graphics, object outerShadow, object outline, Rect bounds)
+        public static void DrawOuterShadow(object graphics, Uxqk.uxqN outerShadow, object outline, Rect bounds)
         {
-            var gfx = (RenderTarget)graphics;
+            var gfx = (Ix7j.jx7C)graphics;
             var savedState = gfx.Save();
 
             // The shadow area is the padded bounds enlarged by the shadow plus 10. The outline is
             // filled white under the shadow layer, clipped to the outline together with that area.
             Rect shadowBounds = YJv.oJ2.w0h2(bounds, outerShadow, 10d);
-            var shadowGeometry = new Geometry((Shape)shadowBounds);
-            shadowGeometry.Prepare();
+            var shadowGeometry = new rxAc.PathData(shadowBounds);
 
-            gfx.SetClip(new List<Geometry> { (Geometry)outline, shadowGeometry }, Quaratia.Platform.Drawing.CombineMode.Replace, false);
+            gfx.UCx7(new List<rxAc.PathData> { (rxAc.PathData)outline, shadowGeometry }, Quaratia.Platform.Drawing.CombineMode.Replace, false);
 
             using (exQj.dxQC.am6V(graphics, outerShadow, shadowBounds))
             {
-                gfx.FillGeometry(new SolidBrush(Color.White()), (Geometry)outline);
+                gfx.gCy3(new SolidBrush(Color.White()), (rxAc.PathData)outline);
             }
 
-            gfx.Restore(savedState);
+            gfx.kCyG(savedState);
         }
 
         Point GetDiagramOffset()
@@ -1337,14 +1333,14 @@ namespace Quaratia.DocumentModel.Objects
             // This adds up the locations of all panels the object is nested in, walking out until
             // the owner diagram is no longer a panel diagram.
             Point offset = Point.Zero;
-            Diagram diagram = GetOwnerDiagram();
+            pJE.tJh diagram = M0TD();
 
             PanelDiagram panelDiagram;
             while ((panelDiagram = diagram as PanelDiagram) != null)
             {
-                DynamicPanel panel = panelDiagram.GetOwnerPanel();
+                DynamicPanel panel = panelDiagram.j0gK();
                 offset = offset + panel.Location;
-                diagram = panel.GetOwnerDiagram();
+                diagram = panel.M0TD();
             }
 
             return offset;
@@ -1364,7 +1360,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // The border-box model adds 1 of padding in each axis. Any other box model adds
                 // none.
-                if (EnumHelper.IsBorderBox(BoxModel))
+                if (G2e.a2K.TvRF(BoxModel))
                 {
                     return new Size(1d, 1d);
                 }
@@ -1377,25 +1373,25 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void RenderMaskedState(RenderContext context, Rect rect, bool hidden = false)
         {
-            if (!hidden && (IsVisible() || IsVisibleWhenRendering(context)))
+            if (!hidden && (Visible || IsForcedVisible(context)))
             {
                 if (context.MaskDynamicPanels)
                 {
-                    RenderHelper.DrawMask(context.GetRenderTarget(), rect, 1d, MaskColors.DynamicPanel(), BoxModel, false);
+                    RenderHelper.DrawMask(context.Document, rect, 1d, MaskColors.DynamicPanel(), BoxModel, false);
                 }
             }
             else if (context.MaskHiddenObjects)
             {
-                context.GetRenderTarget().FillRect((Brush)DiagramObject.HiddenMaskBrush, rect + DYNAMIC_PANEL_PADDING);
+                context.Document.tCym((Brush)DiagramObject.HiddenMaskBrush, rect + DYNAMIC_PANEL_PADDING);
             }
 
             if (DebugSettings.ShowObjectBounds)
             {
                 // The debug overlay is drawn with a layer shifted by the negative location, so it
                 // is placed in panel-relative space.
-                using (exQj.dxQC.km68(context.GetRenderTarget(), -Location, double.NaN, double.NaN))
+                using (exQj.dxQC.km68(context.Document, -Location, double.NaN, double.NaN))
                 {
-                    RenderDebugOverlay(context.GetRenderTarget());
+                    RenderDebugOverlay(context.Document);
                 }
             }
         }
@@ -1405,7 +1401,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         /// <param name="gfx">The GFX.</param>
         /// <param name="bounds">The bounds.</param>
-        public void RenderScrollbars(RenderTarget gfx, Rect bounds)
+        public void RenderScrollbars(Ix7j.jx7C gfx, Rect bounds)
         {
             var scrollbars = Scrollbars;
 
@@ -1476,7 +1472,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     // At this point rect is the right arrow box, so rect.Right is the inner edge
                     // of the vertical bar. The square fills the corner below it.
-                    gfx.FillRect(Color.White().ToBrush(), new Rect(rect.Right, rect.Top, (double)scrollbarWidth, (double)scrollbarHeight));
+                    gfx.tCym(Color.White().ToBrush(), new Rect(rect.Right, rect.Top, (double)scrollbarWidth, (double)scrollbarHeight));
                 }
             }
         }
@@ -1484,52 +1480,52 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Renders the fill and the background image of the specified panel diagram.
         /// </summary>
-        public void RenderBackground(RenderTarget gfx, Rect rect, PanelDiagram panelDiagram)
+        public void RenderBackground(Ix7j.jx7C gfx, Rect rect, PanelDiagram panelDiagram)
         {
             Rect clipRect = rect;
             rect = rect + DYNAMIC_PANEL_PADDING;
-            var style = panelDiagram.GetEffectiveStyle();
+            var style = panelDiagram.HCcN();
 
-            var solidFill = style.GetFill().Value as SolidFill;
+            var solidFill = style.omkZ().Value as SolidFill;
             if (solidFill != null)
             {
                 using (DisposableAction.Toggle(value => gfx.SetAntialias(value), false))
                 {
-                    gfx.FillRect((Brush)new SolidBrush(solidFill.Color), rect);
+                    gfx.tCym((Brush)new SolidBrush(solidFill.Color), rect);
                 }
             }
 
-            var image = style.GetBackgroundImage().Value;
+            var image = style.Rmkb().Value;
             if (image.IsEmpty())
             {
                 return;
             }
 
-            ImageRepeat repeat = style.GetImageRepeat().Value;
-            if (!EnumHelper.IsTiled(repeat))
+            ImageRepeat repeat = style.Cmk8().Value;
+            if (!G2e.a2K.jvxE(repeat))
             {
                 // The prepared image is rebuilt only when the image key or the repeat mode
                 // changes, and reused otherwise.
-                if (m_backgroundImage == null || m_backgroundImageKey != image.GetKey() || m_backgroundImageRepeat != repeat)
+                if (m_backgroundImage == null || m_backgroundImageKey != image.GetHash() || m_backgroundImageRepeat != repeat)
                 {
-                    m_backgroundImage = exQj.dxQC.WmrD<ImageFill>(style, ObjectHelper.GetOwnerState(this).GetStyle(), false);
-                    m_backgroundImageKey = image.GetKey();
+                    m_backgroundImage = exQj.dxQC.WmrD<Rxx1.cxx5>(style, ObjectHelper.GetOwnerState(this).GetStyle(), false);
+                    m_backgroundImageKey = image.GetHash();
                     m_backgroundImageRepeat = repeat;
                 }
 
                 Point imageOffset;
-                Point origin = exQj.dxQC.Dmrd<ImageFill>(style, rect, false, 1d, out imageOffset);
+                Point origin = exQj.dxQC.Dmrd<Rxx1.cxx5>(style, rect, false, 1d, out imageOffset);
                 var imageSize = image.Size;
 
                 // The clip starts from the unpadded rect plus the scaled padding, so the image
                 // does not go past the panel box.
                 using (exQj.dxQC.wm69(gfx, clipRect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, origin))
                 {
-                    var options = new ImageDrawOptions
+                    // Build C's draw options carry no interpolation setting.
+                    var options = new XxQT.oxQG
                     {
-                        Interpolation = ImageInterpolation.HighQuality,
-                        Repeat = repeat,
-                        TileSize = imageSize
+                        sm6o = repeat,
+                        ym67 = imageSize
                     };
                     exQj.dxQC.rmro(gfx, m_backgroundImage, rect, rect + imageSize, options);
                 }
@@ -1538,7 +1534,7 @@ namespace Quaratia.DocumentModel.Objects
 
             using (exQj.dxQC.wm69(gfx, clipRect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, default(Point)))
             {
-                Rect imageRect = exQj.dxQC.AmrC<ImageFill>(rect, style, image.Size);
+                Rect imageRect = exQj.dxQC.AmrC<Rxx1.cxx5>(rect, style, image.Size);
                 image.Draw(gfx, imageRect, 1d, ImageCache);
             }
         }
@@ -1548,7 +1544,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Gets the panel states as packages.
         /// </summary>
-        public IEnumerable<IPackage> GetStatePackages()
+        public IEnumerable<PanelState> GetStatePackages()
         {
             return m_PanelStates;
         }
@@ -1561,14 +1557,14 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Gets the objects of all panel states.
         /// </summary>
-        public override IEnumerable<IDocumentObject> SubObjects
+        public override IEnumerable<Gxd9.MxdE> SubObjects
         {
             get
             {
-                var subObjects = new List<IDocumentObject>();
+                var subObjects = new List<Gxd9.MxdE>();
                 foreach (var package in GetStatePackages())
                 {
-                    subObjects.AddRange((IEnumerable<IDocumentObject>)DiagramObjectUtils.ToSubObjects(package.Diagram.DiagramObjects.ToList(), null, false));
+                    subObjects.AddRange(package.Diagram.DiagramObjects);
                 }
                 return subObjects;
             }
@@ -1590,16 +1586,16 @@ namespace Quaratia.DocumentModel.Objects
 
         void AddDefaultState()
         {
-            var state = new PanelState(GetProject().GetProjectId(), GetOwnerId(), GetProject().GetLibrary(), GetProject().GetOwnerPackage());
+            var state = new PanelState(Guid.NewGuid(), WCEd());
             state.Name = GetNewStateName(null, null);
-            state.SetOwner(this);
+            state.DynamicPanel = this;
             m_PanelStates.Add(state);
         }
 
         /// <summary>
         /// Translates the names of all panel states.
         /// </summary>
-        public override void LocalizeNames()
+        public override void Translate()
         {
             // The list is copied first, so the states can be renamed while it is being walked.
             foreach (var state in m_PanelStates.ToList())
@@ -1611,7 +1607,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns the names of all panel states.
         /// </summary>
-        public override IEnumerable<string> GetSearchableText()
+        public override IEnumerable<string> GetTranslationStrings()
         {
             foreach (var state in m_PanelStates)
             {
@@ -1698,7 +1694,7 @@ namespace Quaratia.DocumentModel.Objects
                         // A state object that was passed in but is not owned by this panel is
                         // adopted as it is. Only a null entry gets a fresh PanelState with no
                         // owner package.
-                        var newState = entry.Second ?? new PanelState(GetProject().GetProjectId(), GetOwnerId(), GetProject().GetLibrary(), (Package)null);
+                        var newState = entry.Second ?? new PanelState(Guid.NewGuid(), WCEd());
                         addedStates.Add(new Pair<PanelState, string>(newState, entry.First));
                         AddPanelState(newState);
                     }
@@ -1720,7 +1716,7 @@ namespace Quaratia.DocumentModel.Objects
                         // The changed objects are taken from the base diagram of the first removed
                         // state. This assumes all removed states share that base diagram.
                         var baseDiagram = removedStates.First().StateDiagram.BaseDiagram;
-                        removedObjects = ChangeSet.Create(baseDiagram, removedStates.SelectMany(d => DiagramObjectUtils.Flatten(d.DiagramObjects, true, true, false, true, false, false, null)));
+                        removedObjects = ChangeSet.Create(baseDiagram, removedStates.SelectMany(d => LJz.DiagramObjectExtensions.FlattenObjects(d.DiagramObjects, true, true, false, true, false, false, null)));
                     }
                 }
 
@@ -1790,7 +1786,7 @@ namespace Quaratia.DocumentModel.Objects
         public void AddPanelState(PanelState state)
         {
             m_PanelStates.Add(state);
-            state.SetOwner(this);
+            state.DynamicPanel = this;
             OnPanelStateMoved();
             OnPanelStateAdded(new PanelStatesEventArgs(new[] { state }));
         }
@@ -1808,7 +1804,7 @@ namespace Quaratia.DocumentModel.Objects
                 m_PanelStates.RemoveAll(x => states.Contains(x));
                 // The packages of every diagram inside the removed states are dropped from the
                 // owner package, including the ones nested in inner panels.
-                GetOwnerPackage().RemovePackages(states.SelectMany(x => x.StateDiagram.GetContainedDiagramIds()));
+                qCEh().LmMi(states.SelectMany(x => x.StateDiagram.N0tT()));
                 OnPanelStateMoved();
                 OnPanelStatesRemoved(new PanelStatesEventArgs(states));
             }
@@ -1857,7 +1853,7 @@ namespace Quaratia.DocumentModel.Objects
 
         void OnPanelStateAdded(PanelStatesEventArgs eventArgs)
         {
-            m_panelStateAddedHandlers.Invoke(this, eventArgs);
+            m_panelStateAddedHandlers.Raise(this, eventArgs);
         }
 
         /// <summary>
@@ -1877,7 +1873,7 @@ namespace Quaratia.DocumentModel.Objects
 
         void OnPanelStatesRemoved(PanelStatesEventArgs eventArgs)
         {
-            m_panelStatesRemovedHandlers.Invoke(this, eventArgs);
+            m_panelStatesRemovedHandlers.Raise(this, eventArgs);
         }
 
         /// <summary>
@@ -1897,7 +1893,7 @@ namespace Quaratia.DocumentModel.Objects
 
         void OnPanelStatesEdit()
         {
-            m_panelStatesEditHandlers.Invoke(this, EventArgs.Empty);
+            m_panelStatesEditHandlers.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -1927,7 +1923,7 @@ namespace Quaratia.DocumentModel.Objects
                 panelDiagram.Update(UpdateInfo.Preview(null, true, false, false));
             }
 
-            m_panelStateMovedHandlers.Invoke(this, EventArgs.Empty);
+            m_panelStateMovedHandlers.Raise(this, EventArgs.Empty);
         }
 
         #endregion
@@ -1984,31 +1980,31 @@ namespace Quaratia.DocumentModel.Objects
                     // all states exist.
                     var referencedDiagram = (PanelDiagram)reference.GetTarget();
                     var referenceState = new PanelState((Project)GetProject(), referencedDiagram);
-                    referenceState.SetOwner(this);
+                    referenceState.DynamicPanel = this;
                     referenceState.SetIsReference(true);
                     referenceState.Settings = ((Project)GetProject()).Settings;
-                    referenceState.OwnerPackage = GetOwnerPackage();
-                    referenceState.SetPackageId(referencedDiagram.GetId());
+                    referenceState.OwnerPackage = qCEh();
+                    referenceState.hmMk(referencedDiagram.EmsJ());
                     m_pendingReferences.Add(new Pair<PackageReference, PanelState>(reference, referenceState));
                     yield return referenceState;
                     continue;
                 }
 
                 Guid packageId = ((PackageEntry)entry).Value;
-                var state = (PanelState)RegistryHelper.Find(StateRegistry, GetProject().GetProjectId(), packageId, GetOwnerPackage());
+                var state = (PanelState)RegistryHelper.Find(StateRegistry, GetProject().GetProjectId(), packageId, qCEh());
                 // A package id with no entry in the registry gets a new named state. Both its
                 // diagram id and its package id are set to the loaded id, so that later lookups by
                 // that id find it.
                 if (state == null)
                 {
-                    var newState = new PanelState(GetProject().GetProjectId(), GetOwnerId(), GetProject().GetLibrary(), (Package)null);
+                    var newState = new PanelState(Guid.NewGuid(), WCEd());
                     newState.Name = GetNewStateName(null, null);
-                    newState.SetOwner(this);
+                    newState.DynamicPanel = this;
                     state = newState;
                     state.StateDiagram.SetId(packageId);
-                    state.SetPackageId(packageId);
+                    state.hmMk(packageId);
                 }
-                state.SetOwner(this);
+                state.DynamicPanel = this;
                 yield return state;
             }
         }
@@ -2040,7 +2036,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Returns whether no panel state contains an object matching the filter.
         /// </summary>
-        public bool IsEmpty(Func<DiagramObject, bool> filterObject)
+        public bool IsEmpty(Func<YJv.oJ2, bool> filterObject)
         {
             // A panel with no states counts as empty. Otherwise it is empty only when no object in
             // any state passes the filter.
@@ -2049,16 +2045,6 @@ namespace Quaratia.DocumentModel.Objects
                 return m_PanelStates.All(x => !x.Diagram.DiagramObjects.Where(filterObject).Any());
             }
             return true;
-        }
-
-        Guid IPanel.Id
-        {
-            get { return GetId(); }
-        }
-
-        Guid IDocumentObject.Id
-        {
-            get { return GetId(); }
         }
     }
 }
