@@ -21,6 +21,10 @@ using XGraphics = global::Ix7j.jx7C;
 using XImage = global::ox7b.IImage;
 using GraphicsState = global::Qx74.Nx7L;
 using Localizer = global::Quaratia.Localization.Localizer;
+using ImageProxy = global::BmV.ImageAsset;
+using ImageFilter = global::ColorTransforms.ImageColorTransform;
+using StrokeWidth = global::Quaratia.RectD;
+using ShapeRect = global::nxqb.IPointQuad;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -63,8 +67,8 @@ namespace Quaratia.DocumentModel.Objects
         /// everything that changes the pixels. Its eviction callback disposes the evicted bitmap,
         /// so a caller must not keep one after it could be evicted.
         /// </summary>
-        private static readonly LruCache<GeometryKey, CachedImage> cachedImagesByGeometry =
-            new LruCache<GeometryKey, CachedImage>(5, (key, entry) => entry.Image.Dispose(), false);
+        private static readonly Rln.bl0<GeometryKey, CachedImage> cachedImagesByGeometry =
+            new Rln.bl0<GeometryKey, CachedImage>(5, (key, entry) => entry.Image.Dispose(), false);
 
         private static readonly ImageFilter DefaultImageFilter = new ImageFilter();
 
@@ -78,7 +82,6 @@ namespace Quaratia.DocumentModel.Objects
 
         private QuadRect _preserveCornersRect;
         private bool _fitToImage;
-        private IDeferredLoader _deferredLoader;
 
         public override IEnumerable<IxEventType> SupportedIxEventTypes => SupportedIxEventTypesValue;
 
@@ -106,6 +109,12 @@ namespace Quaratia.DocumentModel.Objects
             _preserveCornersRect = QuadRect.rWyH;
             SrcRects = new List<QuadRect>();
             DestRects = new List<QuadRect>();
+        }
+
+        /// <summary>Auto-fit of the label refits the rect to the text, as text rectangles do.</summary>
+        public override void FitObjectBounds(bool fit = true)
+        {
+            UpdateRect(true);
         }
 
         /// <summary>
@@ -169,7 +178,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (_preserveCornersRect == value) return;
                 _preserveCornersRect = value;
                 InvalidateSrcRectsDestRects();
-                NotifyChanged(false, null);
+                k0hw(false, null);
             }
         }
 
@@ -177,7 +186,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Fit-to-image reports true only in the normal interaction state. Other states keep
             // the size that was set.
-            get => _fitToImage && InteractionStates.Normal(GetCurrentState());
+            get => _fitToImage && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(styleState.Value);
             set
             {
                 if (_fitToImage == value) return;
@@ -191,7 +200,7 @@ namespace Quaratia.DocumentModel.Objects
             if (FitToImage)
             {
                 var image = Image;
-                if (image.IsValid())
+                if (image.HasStream())
                     j0hZ(new QuadRect(new PointD(X, Y), image.Size), true);
             }
         }
@@ -203,11 +212,11 @@ namespace Quaratia.DocumentModel.Objects
                 var image = Image;
                 // A widget with an image, or with a vector image, is transparent only when its
                 // opacity is essentially zero. Otherwise the fill decides.
-                if (!image.IsEmpty() || image.IsVector())
+                if (!image.IsEmpty() || image.IsSvgOrPlaceholder())
                     return MathUtil.NearlyZero(Opacity, 0.00001);
 
                 image.EnsureLoaded(@"IsTransparent");
-                return IsFillTransparent();
+                return base.IsTransparent;
             }
         }
 
@@ -225,7 +234,7 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 var image = Image;
-                return image.IsVector();
+                return image.IsSvgOrPlaceholder();
             }
         }
 
@@ -254,7 +263,7 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 var image = Image;
-                return image.GetImageDataPerFormat();
+                return image.GetImage();
             }
         }
 
@@ -263,53 +272,53 @@ namespace Quaratia.DocumentModel.Objects
             get { return r00O().Image; }
             set
             {
-                SetStyleValue(PName.IMAGE, value, false, true);
+                I0MJ(PName.IMAGE, value, false, true);
             }
         }
 
         public ImageFilter ImageFilter
         {
-            get => r00O().ImageFilter;
+            get => ((yxda.Cxdq<ImageFilter>)r00O()[PName.IMAGE_FILTER]).Value;
             set
             {
-                r00O().ImageFilter = value;
+                r00O().SetProp(PName.IMAGE_FILTER, value);
             }
         }
 
-        protected override void FormatChanged(PropertySet<PName> changedProperties, bool notify = true)
+        protected override void PropChangedInternal(uv8.Tvu<PName> changedProperties, bool notify = true)
         {
             // An empty change set is treated as a full change, so size and slices are refreshed as
             // well.
-            if (changedProperties.Contains(PName.IMAGE) || changedProperties.IsEmpty())
+            if (changedProperties.FvP9(PName.IMAGE) || changedProperties.IsEmpty())
             {
                 updateSize();
                 InvalidateSrcRectsDestRects();
             }
 
-            base.FormatChanged(changedProperties, notify);
+            base.PropChangedInternal(changedProperties, notify);
         }
 
-        public override void PositionalRender(RenderContext context)
+        public override void Render(RenderContext context)
         {
             var gfx = context.z0uW();
             var sizingRect = SizingRect;
-            var styledGraphics = gfx as StyledGraphics;
-            var masterOverrides = context.GetMasterOverrides(GetOwner());
+            var styledGraphics = gfx as ixuW.hxuD;
+            var masterOverrides = context.GetOverrides(EmsJ());
             var image = masterOverrides.GetImage(Image);
             CachedImage cachedImage = null;
 
-            using (RenderUtil.Push(gfx, default(PointD), double.NaN, double.NaN))
+            using (exQj.dxQC.km68(gfx, default(PointD), double.NaN, double.NaN))
             {
                 // When exporting without the keep-smooth preference, nearest-neighbour scaling
                 // keeps pixel edges sharp.
                 if (!PlatformServices.Preferences().KeepSmoothImages() && context.IsExporting())
                     gfx.SetInterpolationMode(InterpolationMode.None);
 
-                var cornerRadius = GetRenderCornerRadius();
+                var cornerRadius = AllowCornerRadius ? CornerRadius : 0d;
                 var hasOuterShadow = r00O().HasOuterShadow(gfx.IsPreview());
                 var cornerOffset = QuadRect.rWyH;
 
-                if (!context.IsVectorOutput())
+                if (!(context.z0uW().pCy5() is SvgGraphics))
                 {
                     var ignoreImage = context.IsExporting() && !context.SmoothScaling();
                     if (AreCornerHandlesVisible(ignoreImage, gfx.IsPreview()))
@@ -329,15 +338,15 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     var renderRect = sizingRect.RCh7() + cornerOffset;
 
-                    using (RenderUtil.Push(gfx, default(PointD), Opacity, double.NaN))
-                    using (RenderUtil.PushOuterShadow(gfx, OuterShadow, PlainTextObject.GetShadowGeometry(sizingRect.RCh7(), this)))
+                    using (exQj.dxQC.km68(gfx, default(PointD), Opacity, double.NaN))
+                    using (exQj.dxQC.am6V(gfx, OuterShadow, sizingRect.RCh7()))
                     {
                         if (cachedImage != null)
                         {
                             var cachedBounds = cachedImage.GetBounds();
                             gfx.yCxI(cachedImage.Image, new QuadRect(renderRect.Location + cachedBounds.Location, cachedBounds.Size));
                         }
-                        else if (context.IsVectorOutput())
+                        else if ((context.z0uW().pCy5() is SvgGraphics))
                         {
                             using (PushCornerClip(gfx, cornerRadius, hasOuterShadow, sizingRect.RCh7()))
                             {
@@ -353,9 +362,9 @@ namespace Quaratia.DocumentModel.Objects
                                     using (RenderUtil.PushImageFilter(gfx, ImageFilter))
                                     {
                                         if (image.IsSvg())
-                                            gfx.DrawVectorImage(image, renderRect, false);
+                                            image.Draw(gfx, renderRect, 1d, false);
                                         else
-                                            RenderImage(renderRect, context.z0uW(), context.GetMasterOverrides(GetOwner()));
+                                            RenderImage(renderRect, context.z0uW(), context.GetOverrides(EmsJ()));
                                     }
                                 }
                             }
@@ -369,9 +378,9 @@ namespace Quaratia.DocumentModel.Objects
                             using (PushCornerClip(gfx, cornerRadius, hasOuterShadow, renderRect))
                             {
                                 if (image.IsSvg())
-                                    image.Render(gfx, renderRect, 1d, context.SmoothScaling());
+                                    image.Draw(gfx, renderRect, 1d, context.SmoothScaling());
                                 else
-                                    RenderImage(renderRect, context.z0uW(), context.GetMasterOverrides(GetOwner()));
+                                    RenderImage(renderRect, context.z0uW(), context.GetOverrides(EmsJ()));
 
                                 if (!hasOuterShadow)
                                     RenderBorder(renderRect, gfx, cornerRadius, 1d);
@@ -381,7 +390,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
 
-            base.PositionalRender(context);
+            base.Render(context);
         }
 
         public bool AreCornerHandlesVisible(bool ignoreImage, bool preview)
@@ -395,7 +404,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private CachedImage GetPreserveCornersImage(
             RenderContext context,
-            SketchStyle sketchStyle,
+            IxxO.hxx0 sketchStyle,
             MasterOverrides masterOverrides,
             QuadRect? visibleRect,
             double cornerRadius,
@@ -408,9 +417,9 @@ namespace Quaratia.DocumentModel.Objects
             // Every input that affects the rendered bitmap has to be part of the key. Leaving one
             // out would return a stale image when only that property changes.
             var key = new GeometryKey();
-            key.SetImageHash(image.ContentHash());
+            key.SetImageHash(image.GetHash());
             key.CornerRadius = cornerRadius;
-            key.BorderWidth = BorderWidth + (sketchStyle == null ? 0d : sketchStyle.BorderThickness().Value);
+            key.BorderWidth = BorderWidth + (sketchStyle == null ? 0d : sketchStyle.dmkc().Value);
             key.BorderFill = BorderFill;
             key.LinePattern = LinePattern;
             key.Size = Size;
@@ -418,10 +427,10 @@ namespace Quaratia.DocumentModel.Objects
             key.CornerVisibility = CornerVisibility;
             key.BorderVisibility = BorderVisibility;
             key.SetOffset(cornerOffset);
-            key.SketchFactor = sketchStyle == null ? 0d : sketchStyle.SketchFactor().Value;
-            key.SetColorStyle(sketchStyle == null ? default(ColorStyle) : (ColorStyle)(int)sketchStyle.ColorMode().Value);
+            key.SketchFactor = sketchStyle == null ? 0d : ((yxda.Cxdq<double>)sketchStyle[PName.SKETCH_FACTOR]).Value;
+            key.SetColorStyle(sketchStyle == null ? default(ColorStyle) : ((yxda.Cxdq<ColorStyle>)sketchStyle[PName.COLOR_STYLE]).Value);
             key.Scale = 1d;
-            key.SetVector(SmoothImageScaling && image.IsVector());
+            key.SetVector(SmoothImageScaling && image.IsSvgOrPlaceholder());
             key.ImageFilter = ImageFilter;
 
             var cached = cachedImagesByGeometry[key];
@@ -432,8 +441,8 @@ namespace Quaratia.DocumentModel.Objects
                 return cached;
 
             var localRect = Rect.Size.ToRect();
-            var renderedRatio = localRect.Size.AspectRatio();
-            var imageRatio = image.IsEmpty() || !image.IsSvg() ? Size.AspectRatio() : image.Size.AspectRatio();
+            var renderedRatio = localRect.Width / localRect.Height;
+            var imageRatio = image.IsEmpty() || !image.IsSvg() ? Width / Height : image.Width / image.Height;
 
             // For wide widgets, or an image wider than the widget, rendering through the cache is
             // skipped unless corner handling is actually required. Returning null makes the caller
@@ -453,7 +462,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private XImage RenderPreserveCorners(
             RenderContext context,
-            SketchStyle sketchStyle,
+            IxxO.hxx0 sketchStyle,
             MasterOverrides masterOverrides,
             double cornerRadius,
             bool hasOuterShadow,
@@ -468,7 +477,7 @@ namespace Quaratia.DocumentModel.Objects
             // 100-tall widget at zoom 2 gives a scale of min(2, 4) = 2.
             if (PlatformServices.UseHighResolution())
             {
-                var imageScale = image.GetImageDataPerFormat() != null
+                var imageScale = image.GetImage() != null
                     ? Math.Min(image.Height / rect.Height, image.Width / rect.Width)
                     : 1d;
                 scale = Math.Max(1d, Math.Min(context.GetZoom(), imageScale));
@@ -479,13 +488,13 @@ namespace Quaratia.DocumentModel.Objects
             var result = PlatformServices.DebugConsole.iCx8((rect.Size + offset.Size) * scale, LineHeightOptions.Browser, out var bitmapGraphics, false, true);
             rect = new QuadRect(rect.Location, rect.Size * scale);
 
-            var gfx = StyledGraphics.Wrap(bitmapGraphics, sketchStyle, true);
+            var gfx = ixuW.hxuD.LWuE(bitmapGraphics, sketchStyle, true);
             if (!PlatformServices.Preferences().KeepSmoothImages() && context.IsExporting())
                 gfx.SetInterpolationMode(InterpolationMode.None);
 
-            gfx.Translate(-offset.Location);
+            gfx.BCxN(-offset.Location);
 
-            using (RenderUtil.Push(gfx, default(PointD), double.NaN, double.NaN))
+            using (exQj.dxQC.km68(gfx, default(PointD), double.NaN, double.NaN))
             {
                 using (RenderUtil.PushImageFilter(gfx, ImageFilter))
                 using (PushCornerClip(gfx, cornerRadius * scale, hasOuterShadow, rect))
@@ -493,7 +502,7 @@ namespace Quaratia.DocumentModel.Objects
                     if (_preserveCornersRect == QuadRect.rWyH || IsBaseImageVector)
                     {
                         if (image.IsSvg())
-                            gfx.DrawVectorImage(image, rect, SmoothImageScaling);
+                            image.Draw(gfx, rect, 1d, SmoothImageScaling);
                         else
                             RenderImage(rect, gfx, masterOverrides);
                     }
@@ -516,17 +525,17 @@ namespace Quaratia.DocumentModel.Objects
             var image = masterOverrides.GetImage(Image);
             if (image.IsSvg())
             {
-                image.Render(gfx, rect, 1d, SmoothImageScaling);
+                image.Draw(gfx, rect, 1d, SmoothImageScaling);
                 return;
             }
 
-            if (image.GetImageDataPerFormat() == null)
+            if (image.GetImage() == null)
             {
                 DrawPlaceholderIcon(rect, gfx, ImageFilter);
                 return;
             }
 
-            gfx.yCxI(image.GetImageDataPerFormat(), rect);
+            gfx.yCxI(image.GetImage(), rect);
         }
 
         private IDisposable PushCornerClip(XGraphics gfx, double cornerRadius, bool hasOuterShadow, QuadRect rect)
@@ -534,7 +543,7 @@ namespace Quaratia.DocumentModel.Objects
             // No clip is applied for a zero, negative or NaN radius. The NaN case is why the
             // comparison is negated rather than written as <= 0.
             if (!(cornerRadius > 0d))
-                return new ActionState(() => { }, null);
+                return new RUk.lUN(() => { }, null);
 
             // Clip state is saved and restored only in high-resolution mode. Otherwise the
             // returned scope does nothing, and the clip stays in place after it is disposed.
@@ -545,14 +554,14 @@ namespace Quaratia.DocumentModel.Objects
 
             // The clip stroke is zero under an outer shadow and 1 otherwise. The border is
             // likewise drawn only when there is no shadow.
-            var geometry = new PathGeometry(new StrokeWidth(hasOuterShadow ? 0d : 1d), Quaratia.Platform.BoxModel.BorderBox);
-            geometry.AddRoundRect((ShapeRect)rect, cornerRadius, CornerVisibility);
-            gfx.SetClip(geometry, Quaratia.Platform.Drawing.CombineMode.Replace);
+            var geometry = new rxAc.PathData(new StrokeWidth(hasOuterShadow ? 0d : 1d), Quaratia.Platform.BoxModel.BorderBox);
+            geometry.AddRoundedRectangle(rect, cornerRadius, CornerVisibility);
+            gfx.UCx7(geometry, Quaratia.Platform.Drawing.CombineMode.Replace);
 
             if (saveState)
-                return new ActionState(() => gfx.kCyG(beforeClip), null);
+                return new RUk.lUN(() => gfx.kCyG(beforeClip), null);
 
-            return new ActionState(() => { }, null);
+            return new RUk.lUN(() => { }, null);
         }
 
         private void RenderSlices(XGraphics gfx, MasterOverrides masterOverrides)
@@ -566,7 +575,7 @@ namespace Quaratia.DocumentModel.Objects
             // instead. It is created here, so it is disposed at the end.
             var source = IsVectorImageIcon
                 ? CreatePlaceholderImage()
-                : masterOverrides.GetImage(Image).GetImageDataPerFormat();
+                : masterOverrides.GetImage(Image).GetImage();
 
             for (var index = 0; index < 9; index++)
             {
@@ -582,12 +591,12 @@ namespace Quaratia.DocumentModel.Objects
         private void RenderBorder(QuadRect rect, XGraphics gfx, double cornerRadius, double scale = 1d)
         {
             var borderWidth = BorderWidth * scale;
-            var pen = CreateBorderPen((ShapeRect)rect, null);
+            var pen = w0hz(rect, null);
             pen.MiterLimit = 4d;
             // The border path is inset by half the stroke so the stroke's outer edge follows the
             // corner radius. The radius is kept from going below zero.
             var radius = Math.Max(0d, cornerRadius * scale - borderWidth * 0.5);
-            gfx.DrawGeometry(pen, PathGeometry.CreateRoundRect(rect, radius, new StrokeWidth(borderWidth), BoxModel, CornerVisibility));
+            gfx.tCyd(pen, rxAc.PathData.FromRoundedCorners(rect, radius, new StrokeWidth(borderWidth), BoxModel, CornerVisibility));
         }
 
         private bool CoversVisibleArea(CachedImage cachedImage, QuadRect? visibleRect)
@@ -622,38 +631,38 @@ namespace Quaratia.DocumentModel.Objects
         {
             var frameWidth = MathUtil.Round(Math.Min(0.07 * rect.Height, 0.07 * rect.Width), 0, MidpointRounding.AwayFromZero);
             var bottomFrameWidth = frameWidth;
-            var applyFilter = !filter.IsDefault();
-            var greyBrush = XBrush.Create(XColor.FromRgb(204, 204, 204), filter, applyFilter);
+            var applyFilter = !filter.Im6a();
+            var greyBrush = bxAi.MxAy.im7R(nxAg.NxAU.Um7F(204, 204, 204), filter, !applyFilter);
 
-            var geometry = new PathGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-            geometry.SetStrokeWidth(new StrokeWidth(0d));
-            geometry.AddRect((ShapeRect)rect);
-            gfx.FillGeometry(greyBrush, geometry);
+            var geometry = new rxAc.PathData(null, Quaratia.Platform.BoxModel.BorderBox);
+            geometry.StandardSize = new StrokeWidth(0d);
+            geometry.AddRectangle(rect);
+            gfx.gCy3(greyBrush, geometry);
 
             var canvasRect = new QuadRect(rect.Location + new PointD(frameWidth, frameWidth), rect.Size - new SizeD(2d * frameWidth, bottomFrameWidth + frameWidth));
             var canvas = canvasRect.MWMV(0);
 
-            geometry = new PathGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-            geometry.SetStrokeWidth(new StrokeWidth(0d));
-            geometry.AddRect((ShapeRect)canvas);
-            gfx.FillGeometry(XBrush.Create(XColor.White(), filter, applyFilter), geometry);
+            geometry = new rxAc.PathData(null, Quaratia.Platform.BoxModel.BorderBox);
+            geometry.StandardSize = new StrokeWidth(0d);
+            geometry.AddRectangle(canvas);
+            gfx.gCy3(bxAi.MxAy.im7R(nxAg.NxAU.Um7F(255, 255, 255), filter, !applyFilter), geometry);
 
             var sunSize = Math.Min(0.15 * rect.Height, 0.15 * rect.Width);
             var sunRect = new QuadRect(rect.Location + new PointD(0.52 * rect.Width, 0.15 * rect.Height), new SizeD(sunSize, sunSize));
 
-            geometry = new PathGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-            geometry.SetStrokeWidth(new StrokeWidth(0d));
-            geometry.AddEllipse((ShapeRect)sunRect);
-            gfx.FillGeometry(greyBrush, geometry);
+            geometry = new rxAc.PathData(null, Quaratia.Platform.BoxModel.BorderBox);
+            geometry.StandardSize = new StrokeWidth(0d);
+            geometry.AddEllipse(sunRect);
+            gfx.gCy3(greyBrush, geometry);
 
             var margin = MathUtil.Round(Math.Min(0.05 * rect.Height, 0.05 * rect.Width), 0, MidpointRounding.AwayFromZero);
             canvasRect = canvas.tWM5(new SizeD(-margin, -margin), Position.Center);
             canvas = canvasRect.MWMV(0);
             var heightFactor = Math.Min(1d, rect.Height / rect.Width);
 
-            geometry = new PathGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-            geometry.SetStrokeWidth(new StrokeWidth(0d));
-            geometry.AddPolygon(new[]
+            geometry = new rxAc.PathData(null, Quaratia.Platform.BoxModel.BorderBox);
+            geometry.StandardSize = new StrokeWidth(0d);
+            geometry.AddLines(new[]
             {
                 canvas[Position.BottomLeft],
                 canvas[Position.BottomLeft] + new PointD(0d, -0.55 * canvas.Height),
@@ -664,12 +673,12 @@ namespace Quaratia.DocumentModel.Objects
                 canvas[Position.BottomRight] + new PointD(0d, 0d),
                 canvas[Position.BottomLeft]
             }, 0d);
-            gfx.FillGeometry(XBrush.Create(XColor.FromRgb(22, 155, 213), filter, applyFilter), geometry);
+            gfx.gCy3(bxAi.MxAy.im7R(nxAg.NxAU.Um7F(22, 155, 213), filter, !applyFilter), geometry);
         }
 
         public bool IsVectorImageIcon => DisplayImage == null;
 
-        public bool CanUseImage(SketchStyle sketchStyle, bool preview = false)
+        public bool CanUseImage(IxxO.hxx0 sketchStyle, bool preview = false)
         {
             if (NeedsCornerClipping(preview)) return false;
             if (OuterShadow.On) return false;
@@ -684,7 +693,7 @@ namespace Quaratia.DocumentModel.Objects
             if (!PreserveCornersRect.aWyE()) return true;
             if (!r00O().HasOuterShadow(preview)) return true;
 
-            return r00O().ImageFilter.On;
+            return ImageFilter.On;
         }
 
         private bool RerenderForCrop
@@ -719,7 +728,7 @@ namespace Quaratia.DocumentModel.Objects
                 // format is kept. Otherwise the result is stored as a new image.
                 var isUncropped = Rotation % 90 == 0 && cropRect.aWyE();
 
-                ret.SetRotation(0, TextRotation);
+                ret.SetRotation(0, Rotation);
                 var boundingRect = BoundingRect;
                 ret.j0hZ(boundingRect, true);
 
@@ -740,11 +749,11 @@ namespace Quaratia.DocumentModel.Objects
                 // Filters are neutralised while rendering so the copy holds unfiltered pixels. The
                 // previous filter comes back when the scope is disposed.
                 using (UsingFilterOverride(DefaultImageFilter))
-                using (var image = RenderImageToBitmap(boundingRect, null, cropRect, double.NaN, outputSize, false))
+                using (var image = y0hA(boundingRect, null, cropRect, double.NaN, outputSize, false))
                 {
                     ret.Image = isUncropped
                         ? ImageProxyFactory.FromImageWithFormat(image, DisplayImage?.GetFormat() ?? AxImageFormat.Png)
-                        : ImageProxyFactory.FromImage(image, string.Empty, -1, true);
+                        : lvt.gvv.LvCe(image, string.Empty, -1, true);
                 }
             }
             else if (Rotation != 0)
@@ -759,11 +768,11 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         using (var croppedImage = PlatformServices.Imaging().Crop(rotatedImage, cropRect - BoundingRect.Location))
                         {
-                            ret.Image = ImageProxyFactory.FromImage(croppedImage, string.Empty, -1, true);
+                            ret.Image = lvt.gvv.LvCe(croppedImage, string.Empty, -1, true);
                         }
                     }
                 }
-                ret.SetRotation(0, TextRotation);
+                ret.SetRotation(0, Rotation);
                 var boundingRect = BoundingRect;
                 ret.j0hZ(boundingRect, true);
             }
@@ -776,12 +785,13 @@ namespace Quaratia.DocumentModel.Objects
                 //rect for cropping the image
                 var scaledCropRect = cropRect - BoundingRect.Location;
                 //scale the rect
-                scaledCropRect = scaledCropRect * new ValueTuple<double, double>(Image.Width / Rect.Width,
-                    Image.Height / Rect.Height);
+                var scaleX = Image.Width / Rect.Width;
+                var scaleY = Image.Height / Rect.Height;
+                scaledCropRect = new QuadRect(scaledCropRect.X * scaleX, scaledCropRect.Y * scaleY, scaledCropRect.Width * scaleX, scaledCropRect.Height * scaleY);
 
-                using (var croppedImage = PlatformServices.Imaging().Crop(Image.GetImageDataPerFormat(), scaledCropRect))
+                using (var croppedImage = PlatformServices.Imaging().Crop(Image.GetImage(), scaledCropRect))
                 {
-                    ret.Image = ImageProxyFactory.FromImage(croppedImage, string.Empty, -1, true);
+                    ret.Image = lvt.gvv.LvCe(croppedImage, string.Empty, -1, true);
                 }
             }
 
@@ -799,7 +809,7 @@ namespace Quaratia.DocumentModel.Objects
             var previousFilterOverride = ImageFilter;
             ImageFilter = filter;
 
-            return new ActionState(() => ImageFilter = previousFilterOverride, null);
+            return new RUk.lUN(() => ImageFilter = previousFilterOverride, null);
         }
 
         public static ImageBox CopyShapeToImage(object source, bool asVector, double scale)
@@ -809,14 +819,14 @@ namespace Quaratia.DocumentModel.Objects
             var styleName = asVector ? @"Vector Snapshot" : @"Bitmap Snapshot";
 
             var style = CreateImageStyle(
-                StyleUtil.FilterByCapabilities(StyleUtil.GetStyleStates(placedObject.r00O()), imageBox.Capabilities),
+                Xxsz.fxsm.kmWw(Xxsz.fxsm.CmW0(placedObject.r00O()), imageBox.Capabilities),
                 styleName,
                 imageBox,
                 false);
-            imageBox.SetStyle(style);
+            imageBox.MyStyle = style;
             // Content-box sources are one unit smaller than their border box, so one unit is added
             // to keep the snapshot's size.
-            imageBox.j0hZ(placedObject.Rect + (BoxModels.IsContentBox(placedObject.BoxModel) ? SizeD.One : SizeD.Zero), true);
+            imageBox.j0hZ(placedObject.Rect + (placedObject.BoxModel == Quaratia.Platform.BoxModel.Pre7 ? SizeD.One : SizeD.Zero), true);
 
             var hasText = !string.IsNullOrEmpty(placedObject.Text);
             if (asVector)
@@ -827,7 +837,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 using (var bitmap = ((TextRectObject)source).RenderToBitmap(hasText, scale))
                 {
-                    imageBox.Image = ImageProxyFactory.FromImage(bitmap, string.Empty, -1, true);
+                    imageBox.Image = lvt.gvv.LvCe(bitmap, string.Empty, -1, true);
                 }
             }
 
@@ -836,7 +846,7 @@ namespace Quaratia.DocumentModel.Objects
                 ApplyInteractionStateImage(state, imageBox, source, asVector, hasText, scale);
             }
 
-            imageBox.SetRichText((RichText)placedObject.GetRichText().Copy(((pxsC.gxsT)source).Vmsi()));
+            imageBox.AttributedString = placedObject.AttributedString.Ov43();
             imageBox.Name = placedObject.Name;
             imageBox.ToolTip = placedObject.ToolTip;
             imageBox.SetNotes(placedObject.GetNotes());
@@ -845,17 +855,17 @@ namespace Quaratia.DocumentModel.Objects
             return imageBox;
         }
 
-        public static UniformStyleState CreateImageStyle(IEnumerable<IStyleState> states, object styleName, object owner, bool removeBorder = false)
+        public static HxxX.lxxp CreateImageStyle(IEnumerable<dxd7.PropertyValue> states, object styleName, object owner, bool removeBorder = false)
         {
-            var style = UniformStyleState.Create(states, styleName, ((pxsC.gxsT)owner).Vmsi(), ((PlacedObject)owner).Capabilities);
+            var style = HxxX.lxxp.Create(states, styleName, ((pxsC.gxsT)owner).Vmsi(), ((PlacedObject)owner).Capabilities);
             if (removeBorder)
             {
-                style.BorderWidth = 0;
-                style.CornerRadius = 0;
+                style.JmWf(PName.BORDER_WIDTH, 0d);
+                style.JmWf(PName.CORNER_RADIUS, 0d);
             }
             else
             {
-                style.BaseStyle = ((pxsC.gxsT)owner).uCEn().StyleSheet.Lookup(@"image", false);
+                style.BaseStyle = ((pxsC.gxsT)owner).uCEn().StyleSheet.mm1i(@"image", false);
                 style[PName.BORDER_WIDTH] = null;
                 style[PName.CORNER_RADIUS] = null;
             }
@@ -883,10 +893,10 @@ namespace Quaratia.DocumentModel.Objects
                 if (!allCollected)
                 {
                     objCapabilities |= obj.Capabilities;
-                    var stateStyles = obj.GetStateStyles();
+                    var stateStyles = obj.W00C();
                     // States are collected only until the selection covers every capability and
                     // every interaction state. After that, only connections are still processed.
-                    var newStyles = remainingStates.Where(state => stateStyles.Contains(state)).ToList();
+                    var newStyles = remainingStates.Where(state => stateStyles[state] != null).ToList();
                     statesToCopy.AddRange(newStyles);
                     remainingStates.RemoveAll(state => newStyles.Contains(state));
 
@@ -927,7 +937,7 @@ namespace Quaratia.DocumentModel.Objects
             var objsWithConns = new List<PlacedObject>((IEnumerable<PlacedObject>)objectsToRender);
             objsWithConns.AddRange(attachedConnectors);
 
-            var state = UniformStyleState.Create(new List<IStyleState>(), styleName, img.Vmsi(), img.Capabilities);
+            var state = HxxX.lxxp.Create(new List<dxd7.PropertyValue>(), styleName, img.Vmsi(), img.Capabilities);
 
             QuadRect bounds;
             if (asVector)
@@ -936,23 +946,23 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                bounds = objsWithConns.Aggregate(QuadRect.BWy2, (boundingRect, obj) => RenderUtil.Union(boundingRect, obj.BoundingRect, true));
+                bounds = objsWithConns.Aggregate(QuadRect.BWy2, (boundingRect, obj) => exQj.dxQC.Em6r(boundingRect, obj.BoundingRect, true));
                 using (var bitmap = RenderBitmap(bounds, objsWithConns, IxStyleState.Normal))
                 {
-                    state.Image = ImageProxyFactory.FromImage(bitmap, string.Empty, -1, true);
+                    state.Image = lvt.gvv.LvCe(bitmap, string.Empty, -1, true);
                 }
             }
-            img.SetStyle(state);
+            img.MyStyle = state;
             img.j0hZ(bounds, true);
 
             foreach (var ixState in statesToCopy)
             {
-                var ixStateStyles = UniformStyleState.Create(new List<IStyleState>(), styleName, img.Vmsi(), img.Capabilities);
-                ixStateStyles.BaseStyle = ((pxsC.gxsT)diagram).uCEn().StyleSheet.Lookup(@"image", false);
+                var ixStateStyles = HxxX.lxxp.Create(new List<dxd7.PropertyValue>(), styleName, img.Vmsi(), img.Capabilities);
+                ixStateStyles.BaseStyle = ((pxsC.gxsT)diagram).uCEn().StyleSheet.mm1i(@"image", false);
 
                 // The state style is attached before its image is set and is filled in through the
                 // reference afterwards.
-                img.SetStateStyle(ixState, ixStateStyles, true);
+                img.W00C()[ixState] = ixStateStyles;
 
                 if (asVector)
                 {
@@ -962,7 +972,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     using (var bitmap = RenderBitmap(bounds, objsWithConns, ixState))
                     {
-                        ixStateStyles.Image = ImageProxyFactory.FromImage(bitmap, string.Empty, -1, true);
+                        ixStateStyles.Image = lvt.gvv.LvCe(bitmap, string.Empty, -1, true);
                     }
                 }
             }
@@ -997,26 +1007,26 @@ namespace Quaratia.DocumentModel.Objects
         private static XImage RenderBitmap(QuadRect bounds, List<PlacedObject> objects, IxStyleState state)
         {
             var result = PlatformServices.DebugConsole.iCx8(bounds.Size, LineHeightOptions.Browser, out var gfx, true, true);
-            var renderContext = new RenderContext(StyledGraphics.Wrap(gfx, null, true), false, false, null);
+            var renderContext = new RenderContext(ixuW.hxuD.LWuE(gfx, null, true), false, false, null);
             renderContext.SetExporting(true);
             // On Mac the rich text is rendered at twice the scale.
             var textScale = PlatformServices.OperatingSystem != OS.Mac ? 1 : 2;
 
-            using (RenderUtil.Push(gfx, -bounds.Location, double.NaN, double.NaN))
+            using (exQj.dxQC.km68(gfx, -bounds.Location, double.NaN, double.NaN))
             {
                 foreach (var obj in objects)
                 {
                     using (obj.ApplyRenderedState(state))
                     {
-                        obj.PositionalRender(renderContext);
+                        obj.Render(renderContext);
 
-                        if (obj is TextRectObject tro && TextUtil.HasText(tro.Text))
+                        if (obj is TextRectObject tro && global::MelsaVan.StringExtensions.IsNotEmpty(tro.Text))
                         {
                             PointD origin = tro.Location;
                             var gs = gfx.Save();
                             gfx.BCxN(origin.X, origin.Y);
                             gfx.LCxJ(textScale, textScale);
-                            tro.RichTextPanel.Render(new RenderContext(StyledGraphics.Wrap(gfx, null, true), false, false, null));
+                            tro.RichTextPanel.Render(new RenderContext(ixuW.hxuD.LWuE(gfx, null, true), false, false, null));
                             gfx.kCyG(gs);
                         }
                     }
@@ -1036,7 +1046,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // In compact mode the bounds always include the origin. Otherwise they start from the
             // first object's bounds.
-            bounds = compact ? QuadRect.Origin : QuadRect.BWy2;
+            bounds = compact ? QuadRect.rWyH : QuadRect.BWy2;
 
             foreach (var obj in objects)
             {
@@ -1044,7 +1054,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     RenderObjectToSvg(obj, renderContext);
                     bounds = compact || !bounds.LWyC()
-                        ? RenderUtil.Union(bounds, obj.BoundingRect, true)
+                        ? exQj.dxQC.Em6r(bounds, obj.BoundingRect, true)
                         : obj.BoundingRect;
                 }
             }
@@ -1073,13 +1083,13 @@ namespace Quaratia.DocumentModel.Objects
                 return;
             }
 
-            ((PlacedObject)obj).RenderToSvg((RenderContext)renderContext, true);
+            ((PlacedObject)obj).S0M2((RenderContext)renderContext, true);
         }
 
         public static RenderContext SvgContext()
         {
             var renderContext = new RenderContext(new SvgGraphics(LineHeightOptions.Browser), true, true, null);
-            renderContext.SetShowSelection(false);
+            renderContext.O0u7(false);
             renderContext.MaskRepeaters = false;
             renderContext.MaskHyperlinks = false;
             renderContext.MaskImageMaps = false;
@@ -1347,22 +1357,86 @@ namespace Quaratia.DocumentModel.Objects
             DestRects.Add(br);
         }
 
-        protected override void OnAfterLoad()
+        protected override void OnLoadComplete()
         {
             // Files older than the border reset load with no image border.
-            if (GetLoadedVersion() < FileVersion.ImageBorderReset)
+            if (LmsG() < FileVersion.ImageBorderReset)
             {
-                MyStyle.BorderWidth = 0;
+                MyStyle.JmWf(PName.BORDER_WIDTH, 0d);
             }
 
-            base.OnAfterLoad();
+            base.OnLoadComplete();
+        }
 
-            // Deferred data is applied once, after base loading, then released.
-            if (_deferredLoader != null)
+        /// <summary>
+        /// The key of the preserve-corners image cache: the sketch key's geometry and everything
+        /// else that changes the rendered pixels.
+        /// </summary>
+        private sealed class GeometryKey : global::Shapes.Sketch.SketchCacheKey
+        {
+            private string _imageHash;
+            private QuadRect _preserveCorners;
+            private QuadRect _offset;
+            private ColorStyle _colorStyle;
+            private bool _vector;
+
+            public GxQJ.NxQk BorderFill { get; set; }
+
+            public Quaratia.Platform.LineStyle LinePattern { get; set; }
+
+            public double Scale { get; set; }
+
+            public ImageFilter ImageFilter { get; set; }
+
+            public GeometryKey()
             {
-                _deferredLoader.Apply(this);
-                _deferredLoader = null;
+                // The sketch key hashes its shape name, so every key needs one.
+                ShapeName = @"image";
             }
+
+            public void SetImageHash(string hash) => _imageHash = hash;
+
+            public void SetPreserveCorners(QuadRect rect) => _preserveCorners = rect;
+
+            public void SetOffset(QuadRect offset) => _offset = offset;
+
+            public void SetColorStyle(ColorStyle colorStyle) => _colorStyle = colorStyle;
+
+            public void SetVector(bool vector) => _vector = vector;
+
+            public override bool Equals(object obj)
+            {
+                var other = obj as GeometryKey;
+                return other != null && IsEqual(other) && other._imageHash == _imageHash
+                    && other._preserveCorners == _preserveCorners && other._offset == _offset
+                    && other._colorStyle == _colorStyle && other._vector == _vector
+                    && object.Equals(other.BorderFill, BorderFill) && other.LinePattern == LinePattern
+                    && other.Scale == Scale && object.Equals(other.ImageFilter, ImageFilter);
+            }
+
+            public override int GetHashCode()
+            {
+                unchecked
+                {
+                    var hash = base.GetHashCode();
+                    hash = (hash * 397) ^ (_imageHash?.GetHashCode() ?? 0);
+                    hash = (hash * 397) ^ _preserveCorners.GetHashCode();
+                    hash = (hash * 397) ^ _offset.GetHashCode();
+                    return (hash * 397) ^ Scale.GetHashCode();
+                }
+            }
+        }
+
+        /// <summary>A rendered preserve-corners bitmap and its bounds relative to the widget.</summary>
+        private sealed class CachedImage
+        {
+            private QuadRect _bounds;
+
+            public XImage Image { get; set; }
+
+            public QuadRect GetBounds() => _bounds;
+
+            public void SetBounds(QuadRect bounds) => _bounds = bounds;
         }
     }
 }
