@@ -23,6 +23,8 @@ namespace m2H
 
 		public int Length => length;
 
+		public D2x.C2s Hyperlink => link;
+
 		/// <summary>The span of the link moved by a; the length is kept, e.g. (5, 3) and 2 give (7, 3).</summary>
 		public VNQ.sNA avqw(int a = 0)
 		{

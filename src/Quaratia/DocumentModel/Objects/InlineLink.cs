@@ -120,7 +120,7 @@ namespace Quaratia.DocumentModel.Objects
 				_containingPanel = value;
 				// The style chain is rebuilt on every assignment, null included, because
 				// ContainingObject and so the inherited styles depend on the panel.
-				AddChildChainInternal(GetStyleTypeChain());
+				AddChildChainInternal(InternalDefaultChain());
 				if (ContainingPanel != null)
 				{
 					// Runs only once the panel is set, since Range looks up this link in the
@@ -134,26 +134,26 @@ namespace Quaratia.DocumentModel.Objects
 		/// <summary>
 		/// The containing RichTextPanel's container
 		/// </summary>
-		public FrameObject ContainingObject
+		public RichTextObject ContainingObject
 		{
-			get { return _containingPanel?.ContainingObject; }
+			get { return _containingPanel?.RichTextParent; }
 		}
 
 		/// <summary>
 		/// Gets the AttributedString from containingPanel with the link's range.
 		/// </summary>
-		public override Quaratia.Text.AttributedString AttributedString
+		public override Y2a.I2u AttributedString
 		{
 			get
 			{
 				return GetFilteredString(ContainingPanel.AttributedString);
 			}
 		}
-		private Quaratia.Text.AttributedString GetFilteredString(Quaratia.Text.AttributedString str)
+		private Y2a.I2u GetFilteredString(Y2a.I2u str)
 		{
 			// Throws InvalidOperationException when no range in the string resolves to this link.
-			var range = str.Ranges.First(r => r.Hyperlink.Resolve().Equals(this));
-			return str.Substring(range.Start, range.Length);
+			var range = str.iv42().First(r => r.Hyperlink.NvuA().Equals(this));
+			return str.ev4b(range.Start, range.Length);
 		}
 
 		/// <summary>
@@ -168,7 +168,7 @@ namespace Quaratia.DocumentModel.Objects
 		}
 
 
-		public Range Range
+		public m2H.q2d Range
 		{
 			get
 			{
@@ -176,7 +176,7 @@ namespace Quaratia.DocumentModel.Objects
 				{
 					// The lookup uses BaseAttrString, while the failure message is built from
 					// AttributedString.
-					return ContainingPanel.BaseAttrString.Ranges.First(r => r.Hyperlink.Resolve().Equals(this));
+					return ContainingPanel.BaseAttrString.iv42().First(r => r.Hyperlink.NvuA().Equals(this));
 				}
 				catch (InvalidOperationException ex)
 				{
@@ -187,19 +187,19 @@ namespace Quaratia.DocumentModel.Objects
 					message += " | ";
 					message = Bounds.Aggregate(message, (cur, bound) => cur + bound + ", ");
 					message += " | ";
-					var ranges = str.Ranges.ToList();
+					var ranges = str.iv42().ToList();
 					message += ranges.Aggregate($"Ranges: {ranges.Count()}: ", (cur, r) => cur + string.Format(" [Start: {0}, Length: {1}, Hyperlink: {2}", r.Start, r.Length, r.Hyperlink) + ", Sizes: " + Bounds.Aggregate("", (sizes, bound) => sizes + bound + ", ") + "], ");
 					throw new Exception(message, ex);
 				}
 			}
 		}
 
-		internal void EditMasterAttrString(Quaratia.Text.AttributedString str)
+		internal void EditMasterAttrString(Y2a.I2u str)
 		{
 			ApplyStyleUpdate(new TextStyleUpdate(GetFilteredString(str), "text").WithResolver(GetStyleResolver()));
 		}
 
-		internal override IEnumerable<ObjectStyle> GetTypeStyleChain()
+		internal override IEnumerable<HxxX.lxxp> InternalDefaultChain()
 		{
 			// Own style first, then the type style, then the owner's chain, so nearer styles take
 			// precedence.
@@ -208,12 +208,12 @@ namespace Quaratia.DocumentModel.Objects
 			var owner = ContainingObject;
 			if (owner != null)
 			{
-				foreach (var style in owner.GetTypeStyleChain())
+				foreach (var style in owner.InternalDefaultChain())
 					yield return style;
 			}
 		}
 
-		internal override IEnumerable<ObjectStyle> GetViewStyleChain(AdaptiveView view)
+		internal override IEnumerable<HxxX.lxxp> InternalFullAxChain(Jm8.Pma view)
 		{
 			// For views, the view styles come before the own style and the type style comes last,
 			// after the owner's chain.
@@ -223,10 +223,10 @@ namespace Quaratia.DocumentModel.Objects
 			var owner = ContainingObject;
 			if (owner != null)
 			{
-				foreach (var style in owner.GetViewStyleChain(view))
+				foreach (var style in owner.InternalFullAxChain(view))
 					yield return style;
 			}
-			yield return StyleSheet.GetStyle(StyleTypeName, false);
+			yield return StyleSheet.jm1M(StyleTypeName, false);
 		}
 
 		public override bool SettingStateStyle
@@ -246,45 +246,45 @@ namespace Quaratia.DocumentModel.Objects
 				}
 			}
 		}
-		public override void BeginChanges(IxStyleState state, bool forSelection = true, bool justAdd = false)
+		public override void SetStateStyle(IxStyleState state, bool forSelection = true, bool justAdd = false)
 		{
-			// AddChildChain keeps its current value only while the owner's BeginChanges runs and
+			// AddChildChain keeps its current value only while the owner's SetStateStyle runs and
 			// is restored on dispose; the owner may call back into BeginChangesInternal.
-			using (TempValueSetter.Set(setTemp => { AddChildChain = setTemp; }, AddChildChain))
-				ContainingObject.BeginChanges(state, forSelection, justAdd);
+			using (RUk.lUN.kTWc(setTemp => { AddChildChain = setTemp; }, AddChildChain))
+				ContainingObject.SetStateStyle(state, forSelection, justAdd);
 		}
 
 		public override void BeginChangesInternal(IxStyleState state)
 		{
-			if (IxStyleStateHelper.Normal(state))
+			if (global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(state))
 			{
 				// An overridden link gets a cleared resolver in the normal state instead of a
 				// rebuilt chain.
-				if (GetOverrideInfo().Overridden)
+				if (Overridden)
 				{
 					GetStyleResolver().Clear();
 				}
 				else
 				{
-					AddChildChainInternal(GetStyleTypeChain());
+					AddChildChainInternal(InternalDefaultChain());
 				}
 			}
 			else
 			{
-				StyleChain<ObjectStyle> chain = ContainingObject.WithChildChain(state);
+				StyleChain<HxxX.lxxp> chain = ContainingObject.WithChildChain(state);
 				if (AddChildChain)
 				{
 					// When AddChildChain is set, the link's own state chain is placed ahead of the
 					// owner's.
-					chain = new StyleChain<ObjectStyle>(WithChildChain(state).Concat(chain));
+					chain = new StyleChain<HxxX.lxxp>(WithChildChain(state).Concat(chain));
 				}
-				if (GetOverrideInfo().Overridden)
+				if (Overridden)
 				{
 					GetStyleResolver().SetChain(chain);
 				}
 				else
 				{
-					var childChain = new ChildStyleChain(chain.Concat(GetStyleTypeChain()));
+					var childChain = new ChildStyleChain(chain.Concat(InternalDefaultChain()));
 					// The inherited count marks how many leading entries came from the owner,
 					// before the link's type chain.
 					childChain.SetInheritedCount(chain.Count);
@@ -301,7 +301,7 @@ namespace Quaratia.DocumentModel.Objects
 				// The panel syncs its style into the attributed string with IsSyncingStyle held
 				// true, and the flag is restored before the base change runs.
 				panel.BeginStyleChange();
-				using (TempValueSetter.Set(setTemp => panel.IsSyncingStyle = setTemp, panel.IsSyncingStyle))
+				using (RUk.lUN.kTWc(setTemp => panel.IsSyncingStyle = setTemp, panel.IsSyncingStyle))
 				{
 					panel.SyncStyleToAttrString(true);
 				}

@@ -13,7 +13,7 @@ using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderCont
 using ElementStyle = global::Sxxh.ixxc;
 using ClipSnapshot = global::Qx74.Nx7L;
 using AttributedString = global::Y2a.I2u;
-using AdaptiveView = global::dln.ulx;
+using AdaptiveView = global::Jm8.Pma;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -48,7 +48,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Gets the text panel, which handles all editing and other functions regarding this field's text.
         /// </summary>
-        readonly WeakNullable<PlainTextPanel> textPanel = new WeakNullable<PlainTextPanel>(null, true);
+        readonly global::Overrides.OverridableValue<PlainTextPanel> textPanel = new global::Overrides.OverridableValue<PlainTextPanel>(null, true);
         public bool ForcePlaceholderText;
         protected readonly Thickness borderReductions = new Thickness(2, 2, 2, 1);
         bool showsDefaultText;
@@ -123,7 +123,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 hintText = value;
                 // Changes made while loading do not mark the document modified.
-                if (!IsLoading())
+                if (!YmsR())
                     QuaratiaRPProgram.SetDocumentModified(true);
             }
         }
@@ -192,7 +192,7 @@ namespace Quaratia.DocumentModel.Objects
                 // holds the last committed value.
                 if (!IsBeingEdited)
                     return TextPanel.Text;
-                return GetEditorHost().TextEditor.Text;
+                return TextPanel.RtfEditor.Text;
             }
             set
             {
@@ -301,7 +301,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (layoutArea.Width < padding.Width || layoutArea.Height < padding.Height || layoutArea.Width < borderThickness || layoutArea.Height < borderThickness)
                     return;
                 PlatformContext context = c.U0uJ();
-                using (RenderUtilities.PushOpacity(context, default(Point), style.Opacity, double.NaN))
+                using (exQj.dxQC.km68(context, default(Point), style.Opacity, double.NaN))
                 {
                     string text = RenderText ?? "";
                     ClipSnapshot? clip = null;
@@ -331,7 +331,7 @@ namespace Quaratia.DocumentModel.Objects
             base.Render(c);
         }
 
-        protected void DrawText(RenderContext renderContext, PlatformContext context, string text, Rectangle layoutArea, WeakNullable<ElementStyle>? overrideTextStyle = null)
+        protected void DrawText(RenderContext renderContext, PlatformContext context, string text, Rectangle layoutArea, ElementStyle? overrideTextStyle = null)
         {
             var characterStyle = r00O();
             Quaratia.Platform.LetterCasing letterCasing;
@@ -346,8 +346,8 @@ namespace Quaratia.DocumentModel.Objects
             if (overrideTextStyle == null)
                 textStyle = r00O();
             else
-                textStyle = overrideTextStyle.Value;
-            var layout = Quaratia.DocumentModel.Objects.TextPanel.CreateLayout(AttributedString.gv4y(text2, textStyle), letterCasing, context as ITextMeasurer);
+                textStyle = overrideTextStyle;
+            var layout = Quaratia.DocumentModel.Objects.TextPanel.CreateFormattedText(AttributedString.gv4y(text2, textStyle), letterCasing, context);
             // When exporting, the layout is handed to the export target instead of being drawn.
             // Empty text is not exported at all.
             if (renderContext.IsExporting())
@@ -356,7 +356,7 @@ namespace Quaratia.DocumentModel.Objects
                     ((ITextExporter)context.GetExportTarget()).ExportText(layout, layoutArea);
             }
             else
-                layout.Draw(context, layoutArea, Quaratia.Platform.AxStringAlignment.Near, true, Quaratia.Platform.AxStringTrimming.Word);
+                layout.TCSv(context, layoutArea, Quaratia.Platform.AxStringAlignment.Near, true, Quaratia.Platform.AxStringTrimming.Word);
         }
         /// <summary>
         /// Clips context to the rect area as chosen by alignment.
@@ -374,13 +374,13 @@ namespace Quaratia.DocumentModel.Objects
             context.UCx7(path, Quaratia.Platform.Drawing.CombineMode.Intersect);
         }
 
-        protected Thickness GetBorderInsets(PlatformContext context)
+        protected global::Quaratia.RectD GetBorderInsets(PlatformContext context)
         {
             PixelSnapping.GetAdjustments(context, out _, out var borderPadding);
             var width = BorderWidth + borderPadding;
             // One unit is taken off the snapped border width, with a floor of 0. For example,
             // width 1 plus padding 0.5 gives an inset of 0.5, and width 0.5 gives 0.
-            return RenderUtilities.GetBorderThickness(BorderVisibility, Math.Max(width - 1.0, 0.0));
+            return exQj.dxQC.Um6L(BorderVisibility, Math.Max(width - 1.0, 0.0));
         }
 
         /// <summary>
@@ -399,7 +399,7 @@ namespace Quaratia.DocumentModel.Objects
             // The outer shadow is pushed only around the fill and border paint. The finally block
             // pops it even if painting throws. The inner shadow is drawn afterwards, outside that
             // scope.
-            var cleanup = RenderUtilities.PushOuterShadow(context, style.OuterShadow, OffsetByShadow(area, this));
+            var cleanup = exQj.dxQC.am6V(context, OuterShadow, OffsetByShadow(area, this));
             try
             {
                 var fill = CreateFill((Bounds)area, style);
@@ -484,7 +484,7 @@ namespace Quaratia.DocumentModel.Objects
                 updated = true;
                 foreach (AdaptiveView view in AdaptiveViews.GetViews(this))
                 {
-                    SetAdaptiveView(view);
+                    B00k(view);
                     Update(Qwt.awv.Normal(CurrentAdaptiveView, false, false, false, true));
                     if (!Placed || !a())
                         continue;
@@ -493,7 +493,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 // Clears the view override so that the object goes back to its base view after the
                 // loop.
-                SetAdaptiveView(null);
+                B00k(null);
             }
             else
             {
@@ -552,10 +552,10 @@ namespace Quaratia.DocumentModel.Objects
             if (IsBeingEdited && VerticalAlignment != Quaratia.Platform.AxStringAlignment.Near)
             {
                 var lineSize = context.XCxp(EncryptedStrings.Get(32292), Font, 65000.0, true);
-                location = TextPanel.GetTextLocation(textArea, lineSize);
+                location = TextPanel.TextLocation(textArea, lineSize);
             }
             else
-                location = TextPanel.GetTextLocation(textArea, size);
+                location = TextPanel.TextLocation(textArea, size);
             // The width can never exceed the text area, and the height follows ComputeTextHeight.
             return new Rectangle(location, new Size(Math.Min(size.Width, textArea.Width), ComputeTextHeight(textArea, size)));
         }

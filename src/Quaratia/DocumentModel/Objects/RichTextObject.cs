@@ -6,7 +6,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Platform.Properties;
 using Quaratia.Utility;
 using Quaratia.Platform;
-using Rect = global::Geometry.Rect;
+using Rect = global::gxqi.Qxqy;
 
 #pragma warning disable 659, 661
 
@@ -195,9 +195,9 @@ namespace Quaratia.DocumentModel.Objects
             Rect bounds = base.GraphicOffsetBounds(actual);
             RichTextPanel panel = this.RichTextPanel;
             // Without a panel the offset is zero, so the bounds stay where the base placed them.
-            Vector offset = panel != null
+            global::Geometry.Vector2D offset = panel != null
                 ? panel.GetTextOffset(TextStyles.Resolve(null, GetActiveInteractionStyle().GetStyle(), true))
-                : Vector.Zero;
+                : global::Geometry.Vector2D.Zero;
 
             return bounds + offset;
         }
@@ -205,9 +205,9 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// <see cref="DiagramObject.SizeHintFor(Renderer)"/>
         /// </summary>
-        public override Rect SizeHintFor(Renderer renderer)
+        public override Rect SizeHintFor(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer)
         {
-            MasterOverrides overrides = renderer.GetMasterOverrides(GetObjectType());
+            MasterOverrides overrides = renderer.GetOverrides(EmsJ());
 
             // With no master override text there is nothing to measure, so the plain bounds serve
             // as the hint.
@@ -227,18 +227,18 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// <see cref="DiagramObject.Render(Renderer)"/>
         /// </summary>
-        public override void Render(Renderer renderer)
+        public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer)
         {
             base.Render(renderer);
-            var transform = renderer.GetTransform();
+            var transform = renderer.z0uW();
 
             // During export the panel draws itself, placed at this object's location; otherwise
             // the text is only handed to the collector when collection is active and the text is
             // not empty.
             if (renderer.IsExporting())
             {
-                using (RenderHelper.Translate(transform, Location, double.NaN, double.NaN))
-                    RichTextPanel?.Draw(renderer);
+                using (exQj.dxQC.km68(transform, Location, double.NaN, double.NaN))
+                    RichTextPanel?.DrawText(renderer);
             }
             else if (renderer.TextCollector != null
                 && !AttributedStringHelper.IsNullOrEmpty(AttributedString)

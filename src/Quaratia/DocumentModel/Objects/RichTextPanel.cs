@@ -3,32 +3,32 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel;
 using Quaratia.Platform;
-using ContentRect = global::Geometry.Rect;
-using ContentPoint = global::Quaratia.Geometry.Vector2D;
-using ContentSize = global::Geometry.Size2D;
+using RectangleD = global::gxqi.Qxqy;
+using ContentPoint = global::Geometry.Vector2D;
+using ContentSize = global::Quaratia.SizeD;
 
 namespace Quaratia.DocumentModel.Objects
 {
     [System.Diagnostics.DebuggerDisplay("{Text.First(30)} -- {nameof(Rect)}")]
     public class RichTextPanel : TextPanel
     {
-        public GraphicsObject Graphics;
+        public YwE.hwh Graphics;
         Y2a.I2u _attrString;
         bool _dontApplyStyleHack;
         public Y2a.I2u EditedAttrString;
         internal bool ApplyingFont;
         public bool SuppressLinkSync;
-        RotatedRect LockedOrigin;
+        SxqS.SxqM LockedOrigin;
         double LockedXJiggle;
         double LockedYJiggle;
         ContentSize OverflowMemo;
 
         internal RichTextPanel(RichTextObject Parent, Y2a.I2u attrString = null) : base(Parent)
         {
-            OverflowMemo = ContentSize.Unset;
+            OverflowMemo = ContentSize.Undefined;
             SetFont(attrString ?? Y2a.I2u.gv4y(""));
             // Text inside a tree node is single-line.
-            Multiline = RichTextParent.GetOwner().IsNot<TreeNodeObject>();
+            Multiline = !(RichTextParent.R0Tc() is TreeNodeObject);
         }
 
         public override bool AcceptsReturn
@@ -36,9 +36,9 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 // Tables and menus never take a return key, whatever the base setting.
-                if (!RichTextParent.GetOwner().IsNot<Table>())
+                if (RichTextParent.R0Tc() is Table)
                     return false;
-                if (!RichTextParent.GetOwner().IsNot<MenuObject>())
+                if (RichTextParent.R0Tc() is MenuObject)
                     return false;
                 return base.AcceptsReturn;
             }
@@ -52,27 +52,27 @@ namespace Quaratia.DocumentModel.Objects
         {
             EditedAttrString = null;
             Graphics = null;
-            OverflowMemo = ContentSize.Unset;
+            OverflowMemo = ContentSize.Undefined;
         }
 
-        private GraphicsObject CachedGraphics
+        private YwE.hwh CachedGraphics
         {
             get
             {
                 if (IsBeingEdited)
                     return EditGraphics;
                 if (Overridden)
-                    return BuildGraphics(AttributedString, LetterCase, null);
+                    return CreateFormattedText(AttributedString, LetterCase, null);
 
                 // An overridden panel gets a fresh layout on every read, so the cache is kept only
                 // for the panel's own content.
-                return Graphics ?? (Graphics = BuildGraphics(AttributedString, LetterCase, null));
+                return Graphics ?? (Graphics = CreateFormattedText(AttributedString, LetterCase, null));
             }
         }
 
         private LetterCasing LetterCase
         {
-            get { return RichTextParent?.GetStyle()?.LetterCase ?? default(LetterCasing); }
+            get { return RichTextParent?.r00O()?.LetterCase ?? default(LetterCasing); }
         }
 
         public Y2a.I2u BaseAttrString { get { return AttrString; } }
@@ -99,7 +99,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // ApplyingFont stays set during the sync so that ApplyInlineLinkStyle and RefreshFont
             // return early instead of re-entering the style and link logic.
-            using (FlagScope.Set(SetApplyingFont, ApplyingFont))
+            using (RUk.lUN.kTWc(SetApplyingFont, ApplyingFont))
             {
                 SyncInlineLinks(false);
                 SyncStyleToAttrString();
@@ -109,7 +109,7 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             NeedsRepaint();
-            RichTextParent.PropertiesChanged(false, null);
+            RichTextParent.k0hw(false, null);
         }
 
         internal bool DontApplyStyleHack
@@ -135,25 +135,25 @@ namespace Quaratia.DocumentModel.Objects
             set { SetFont(value.Ov43(), true); }
         }
 
-        public bool IsEmpty { get { return IsBeingEdited ? RtfEditor.IsEmpty : BaseAttrString.IsEmpty(); } }
+        public bool IsEmpty { get { return IsBeingEdited ? RtfEditor.AttributedString.IsEmpty() : BaseAttrString.IsEmpty(); } }
 
         Y2a.I2u StyleLinks(Y2a.I2u a)
         {
-            a.ApplyStyleChain(Chain);
-            foreach (var link in a.GetHyperlinks())
+            a.fv4M(Chain);
+            foreach (var link in a.lv4F())
                 ApplyInlineLinkStyle(link);
             return a;
         }
 
-        public void ApplyInlineLinkStyle(AttributedLink link)
+        public void ApplyInlineLinkStyle(D2x.C2s link)
         {
             if (ApplyingFont)
                 return;
 
-            link.ApplyStyle(((InlineLink)link.GetLink()).GetStyle());
+            link.uCQU(((InlineLink)link.NvuA()).r00O());
         }
 
-        private Dictionary<e_InlineLinkType, List<ContentRect>> LinkBounds { get { return CachedGraphics.GetLinkBounds(Size.Width); } }
+        private Dictionary<VNQ.sNA, List<RectangleD>> LinkBounds { get { return CachedGraphics.Vs6r(Size.Width); } }
 
         public string Text
         {
@@ -198,13 +198,13 @@ namespace Quaratia.DocumentModel.Objects
             SyncInlineLinks();
         }
 
-        public double fullWidth { get { return CachedGraphics.MeasureString(true).Width; } }
+        public double fullWidth { get { return CachedGraphics.Vs6X(true).Width; } }
 
-        public override void NeedsRepaint(bool notifyParent = false)
+        public void NeedsRepaint(bool notifyParent = false)
         {
             RichTextParent.Invalidate(true);
             if (notifyParent && RichTextParent.ForceUpdate)
-                RichTextParent.PropertiesChanged(false, null);
+                RichTextParent.k0hw(false, null);
         }
 
         internal void Layout(ContentSize s)
@@ -213,13 +213,13 @@ namespace Quaratia.DocumentModel.Objects
             // editor and the width is kept; an empty panel keeps its width and is 16 high;
             // otherwise the text is wrapped to the current width.
             if (RichTextParent.AutoFitWidth)
-                s = CachedGraphics.MeasureString(!IsBeingEdited);
+                s = CachedGraphics.Vs6X(!IsBeingEdited);
             else if (IsBeingEdited)
-                s = (ContentSize)(s.Width, RtfEditor.GetContentHeight());
+                s = (ContentSize)(s.Width, RtfEditor.NC1z());
             else if (IsEmpty)
                 s = (ContentSize)(s.Width, 16d);
             else
-                s = CachedGraphics.MeasureString(s.Width, true);
+                s = CachedGraphics.ECSA(s.Width, true).Size;
 
             // Sizes round away from zero, so 12.5 becomes 13, but locations in
             // Layout(ContentPoint) round to even, so 12.5 becomes 12. A fractional change
@@ -227,7 +227,7 @@ namespace Quaratia.DocumentModel.Objects
             s = s.Round(0, MidpointRounding.AwayFromZero);
             if (Rect.Size != s)
             {
-                SetRect(Rect.WithSize(s));
+                SetRect(Rect.mWMo(s));
                 SyncInlineLinks();
             }
         }
@@ -237,7 +237,7 @@ namespace Quaratia.DocumentModel.Objects
             Location = Location.Round(0, MidpointRounding.ToEven);
             if (Rect.Location != Location)
             {
-                SetRect(Rect.WithLocation(Location));
+                SetRect(Rect.FWM7(Location));
                 SyncInlineLinks();
             }
         }
@@ -246,10 +246,10 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (!BaseAttrString.TvqL())
                 return;
-            var linkRuns = AttributedString.GetLinkRuns();
+            var linkRuns = AttributedString.iv42();
             var myLinkBounds = LinkBounds;
             foreach (var run in linkRuns)
-                ((InlineLink)run.Hyperlink.GetLink()).SaveBounds(myLinkBounds[run.GetLinkType(0)], Rotation);
+                ((InlineLink)run.Hyperlink.NvuA()).UpdateStructuredLocation(myLinkBounds[run.avqw(0)], Rotation);
         }
 
         public IEnumerable<InlineLink> InlineLinks { get { return RichTextParent.InlineLinks; } }
@@ -272,9 +272,9 @@ namespace Quaratia.DocumentModel.Objects
                 RefreshAttrStringLinkBounds();
         }
 
-        public override ContentRect GetTextRect()
+        public override RectangleD ContentRect()
         {
-            return new ContentRect(AlignLocation(Rect, Size), Size);
+            return new RectangleD(TextLocation(Rect, Size), Size);
         }
 
         public double Rotation { get { return RichTextParent.Rotation; } }
@@ -292,7 +292,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public ContentRect MeasureTextRect(string label, Y2a.I2u attrStr = null)
+        public RectangleD MeasureTextRect(string label, Y2a.I2u attrStr = null)
         {
             if (attrStr == null)
                 attrStr = Y2a.I2u.gv4y(label, AttributedString.eCYb());
@@ -300,14 +300,14 @@ namespace Quaratia.DocumentModel.Objects
             var shape = RichTextParent as VectorShape;
             // A left-aligned auto-fit vector shape measures against 10000 so that the label does
             // not wrap.
-            double width = shape != null && shape.AutoFitWidth && shape.HorizontalAlignment == e_horizontalAlignment.Left ? 10000d : Size.Width;
+            double width = shape != null && shape.AutoFitWidth && HorizontalAlignment == AxStringAlignment.Near ? 10000d : Size.Width;
 
-            var s = BuildGraphics(attrStr, LetterCase, null).MeasureString(width, true);
+            var s = CreateFormattedText(attrStr, LetterCase, null).ECSA(width, true).Size;
 
-            return new ContentRect(AlignLocation(Rect, s), s);
+            return new RectangleD(TextLocation(Rect, s), s);
         }
 
-        public void DrawText(PaintContext context)
+        public void DrawText(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context)
         {
             // ignore when editing as we'll paint the editing object
             if (IsBeingEdited)
@@ -322,19 +322,19 @@ namespace Quaratia.DocumentModel.Objects
                 if (RichTextParent != null && LockedOrigin == null)
                 {
                     var sizingRect = RichTextParent.SizingRect;
-                    var mapPoint = GeometryHelper.MapPoint(sizingRect, Rect.Center / sizingRect.Size);
+                    var mapPoint = exQj.dxQC.Jmrh(sizingRect, Rect.Center / sizingRect.Size);
                     var offset = mapPoint - new ContentPoint(Rect.Width / 2d, Rect.Height / 2d);
-                    LockedOrigin = new RotatedRect(new ContentRect(offset, Rect.Width, Rect.Height), sizingRect.Rotation);
+                    LockedOrigin = new SxqS.SxqM(new RectangleD(offset, Rect.Width, Rect.Height), sizingRect.Rotation);
                     // The X jiggle is stored negated and the Y jiggle as is; LockedTextRect passes
                     // both unchanged to UnrotatePoint, so the signs must stay paired.
-                    LockedXJiggle = -sizingRect.XJiggle();
-                    LockedYJiggle = sizingRect.YJiggle();
+                    LockedXJiggle = -sizingRect.kChT();
+                    LockedYJiggle = sizingRect.aChq();
                 }
             }
             else
                 LockedOrigin = null;
 
-            var overrides = context.GetOverrides(RichTextParent.GetOverrideKey());
+            var overrides = context.GetOverrides(RichTextParent.EmsJ());
 
             Y2a.I2u attrString;
             if (overrides.Text == null)
@@ -345,13 +345,13 @@ namespace Quaratia.DocumentModel.Objects
             if (attrString.IsEmpty())
                 return;
 
-            ContentRect textRect;
+            RectangleD textRect;
             if (overrides.Text != null)
                 textRect = MeasureTextRect(overrides.Text, attrString);
             else if (LockLocation && RichTextParent != null && LockedOrigin != null)
                 textRect = LockedTextRect();
             else
-                textRect = GetTextRect();
+                textRect = ContentRect();
 
             var center = RichTextParent.Rect.Normalize().Center;
             // With auto-fit width and near alignment, a 10000 wide rect keeps the paint from
@@ -359,57 +359,57 @@ namespace Quaratia.DocumentModel.Objects
             if (RichTextParent.AutoFitWidth && HorizontalAlignment.Near())
                 textRect.Width = 10000d;
 
-            var g = context.GetGraphics();
+            var g = context.U0uJ();
             var rotation = Rotation;
             // The outer transform rotates and applies opacity about the parent's centre; the inner
             // one shifts back by that centre, so the text rect stays in unrotated coordinates.
-            using (GeometryHelper.PushTransform(g, center, Opacity, rotation))
-            using (GeometryHelper.PushTransform(g, -center, double.NaN, double.NaN))
+            using (exQj.dxQC.km68(g, center, Opacity, rotation))
+            using (exQj.dxQC.km68(g, -center, double.NaN, double.NaN))
             {
                 // When the shadow follows rotation, it is turned by minus the rotation first, so
                 // after the outer transform its offset is unrotated on screen.
                 var textShadow = RenderSettings.Information.TextShadowFollowsRotation() ? TextShadow.Rotate(-rotation) : TextShadow;
 
                 if (textShadow.On)
-                    g.MakeTextShadow(textShadow.OffsetX, textShadow.OffsetY, textShadow.BlurRadius, textShadow.Color, true);
+                    g.HCxV(textShadow.OffsetX, textShadow.OffsetY, textShadow.BlurRadius, textShadow.Color, true);
 
                 var d2dGraphics = g as Direct2DGraphics;
 
-                GraphicsObject gobj;
+                YwE.hwh gobj;
                 // The cached layout is reused only when the target is not a Direct2D surface whose
                 // style needs its own layout and no override text applies; otherwise a layout is
                 // built against this graphics object for this paint only.
                 if ((d2dGraphics == null || !TextRendering.NeedsOwnLayout(d2dGraphics.Style)) && overrides.Text == null)
                     gobj = CachedGraphics;
                 else
-                    gobj = BuildGraphics(attrString, LetterCase, g);
+                    gobj = CreateFormattedText(attrString, LetterCase, g);
 
                 if (context.IsExportingText())
                     ((ITextExportTarget)g.GetExportTarget()).ExportText(gobj, textRect);
                 else
-                    gobj.Paint(g, textRect, AxStringAlignment.Near, false, AxStringTrimming.Word);
+                    gobj.TCSv(g, textRect, AxStringAlignment.Near, false, AxStringTrimming.Word);
             }
         }
 
-        internal ContentSize GetOverflow(IARGraphics g)
+        internal ContentSize GetOverflow(Ix7j.jx7C g)
         {
-            if (!OverflowMemo.IsUnset)
+            if (!OverflowMemo.IsUndefined)
                 return OverflowMemo;
 
-            var overflow = BuildGraphics(AttributedString, LetterCase, g).MeasureString(Size.Width, true) - Rect.Size;
+            var overflow = CreateFormattedText(AttributedString, LetterCase, g).ECSA(Size.Width, true).Size - Rect.Size;
             // Only vertical overflow counts: if the measured height fits, the memo becomes Empty
             // even when the width overflows. NaN marks "not computed", and InvalidateCache resets
             // it.
-            OverflowMemo = overflow.Height <= 0d ? ContentSize.Empty : overflow;
+            OverflowMemo = overflow.Height <= 0d ? ContentSize.Zero : overflow;
             return OverflowMemo;
         }
 
-        private ContentRect LockedTextRect()
+        private RectangleD LockedTextRect()
         {
             var sizingRect = RichTextParent.SizingRect;
-            var topLeft = GeometryHelper.UnrotatePoint(LockedOrigin.TopLeft(), sizingRect.Center, LockedXJiggle, LockedYJiggle);
-            var bottomRight = GeometryHelper.UnrotatePoint(LockedOrigin.BottomRight(), sizingRect.Center, LockedXJiggle, LockedYJiggle);
-            return new ContentRect(topLeft - sizingRect.Location, bottomRight.X - topLeft.X, bottomRight.Y - topLeft.Y);
+            var topLeft = exQj.dxQC.umr9(LockedOrigin.wChI(), sizingRect.Center, LockedXJiggle, LockedYJiggle);
+            var bottomRight = exQj.dxQC.umr9(LockedOrigin.QChL(), sizingRect.Center, LockedXJiggle, LockedYJiggle);
+            return new RectangleD(topLeft - sizingRect.Location, bottomRight.X - topLeft.X, bottomRight.Y - topLeft.Y);
         }
 
         private void SetApplyingFont(bool value)

@@ -4,8 +4,8 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.RichTextServices;
-using PointD = global::Quaratia.Geometry.Vector2D;
-using RectangleD = global::Geometry.Rect;
+using PointD = global::Geometry.Vector2D;
+using RectangleD = global::gxqi.Qxqy;
 
 namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
@@ -13,7 +13,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// cached.
 	/// </summary>
 	public abstract class TextPanel {
-		internal readonly IRichTextOwner Owner;
+		internal readonly DiagramObject Owner;
 		RectangleD _rect;
 		bool _multiline = true;
 
@@ -24,15 +24,15 @@ namespace Quaratia.DocumentModel.Objects {
 		/// </summary>
 		internal RichTextObject RichTextParent => (RichTextObject)Owner;
 
-		protected TextPanel(IRichTextOwner owner) {
+		protected TextPanel(DiagramObject owner) {
 			Owner = owner;
 		}
 
 		#region Appearance
 		internal AxStringAlignment VerticalAlignment => Owner.VerticalAlignment;
-		internal AxStringAlignment HorizontalAlignment => Owner.HorizontalAlignment;
+		internal AxStringAlignment HorizontalAlignment => Owner.r00O().HorizontalAlignment;
 		internal double Opacity => Owner.Opacity;
-		internal TextShadow TextShadow => Owner.TextShadow;
+		internal Uxqk.uxqN TextShadow => Owner.TextShadow;
 
 		internal void SetRect(RectangleD rect) {
 			Rect = rect;
@@ -47,8 +47,8 @@ namespace Quaratia.DocumentModel.Objects {
 		internal double Width => Rect.Width;
 		internal double Height => Rect.Height;
 		
-		public RichTextEditor RtfEditor { get => Owner.TextEditState().Editor; set => Owner.TextEditState().Editor = value; }
-		internal RichTextChain Chain => Owner.GetChain();
+		public JOT.cOG RtfEditor { get; set; }
+		internal Sxxh.ixxc Chain => Owner.r00O();
 
 		/// <summary>
 		/// Defaults to true, so subclasses must turn it off to get single-line behaviour.
@@ -61,12 +61,13 @@ namespace Quaratia.DocumentModel.Objects {
 		/// When the casing is not Normal, a case-changed copy is laid out rather than the original
 		/// content. Line heights use browser rules.
 		/// </summary>
-		internal static FormattedText CreateFormattedText(object ps, LetterCasing letterCase, GfxContext gfx = null) {
-			var richText = (RichTextContent)ps;
+		internal static YwE.hwh CreateFormattedText(object ps, LetterCasing letterCase, object gfx = null) {
+			var richText = (Y2a.I2u)ps;
 			if(letterCase != LetterCasing.Normal)
-				richText = richText.ChangeCase(letterCase == LetterCasing.Uppercase);
+				richText = richText.Fv41(letterCase == LetterCasing.Uppercase);
 
-			return TextLayoutEngine.Instance().Layout(new TextLayoutSource(richText, gfx as RenderGfxContext), LineHeightOptions.Browser);
+			// Build C lays text out with the host's text services alone, so gfx is not used.
+			return AppRuntime.AppHost.MeasureRichText(richText, LineHeightOptions.Browser);
 		}
 
 		public virtual void BeginEditing(bool selectAll = false) { }
@@ -74,7 +75,7 @@ namespace Quaratia.DocumentModel.Objects {
 
 		#region Editing
 
-		public FormattedText EditGraphics { get; set; }
+		public YwE.hwh EditGraphics { get; set; }
 
 		/// <summary>
 		/// Editing state is defined only by having edit graphics. Clearing EditGraphics ends the

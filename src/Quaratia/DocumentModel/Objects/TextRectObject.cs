@@ -234,7 +234,7 @@ namespace Quaratia.DocumentModel.Objects
           // With only height auto-fit, lines are laid out at the usable width, which is the
           // rotated layout width minus horizontal padding. The height of 1 is a minimal
           // placeholder, because height comes from the laid-out lines.
-          this.RichTextPanel.Layout(new global::Geometry.Size2D(TextLayoutWidth() - WidthPadding, 1d));
+          this.RichTextPanel.Layout(new global::Quaratia.SizeD(TextLayoutWidth() - WidthPadding, 1d));
         }
 
         global::Quaratia.SizeD size = GetMinSize(rect);
@@ -282,7 +282,7 @@ namespace Quaratia.DocumentModel.Objects
 
     internal void ApplyRichTextPanelSizing()
     {
-      this.RichTextPanel.Layout(new global::Geometry.Size2D(TextLayoutWidth() - WidthPadding, 1d));
+      this.RichTextPanel.Layout(new global::Quaratia.SizeD(TextLayoutWidth() - WidthPadding, 1d));
       ApplyVerticalAlignment();
     }
 
@@ -315,16 +315,16 @@ namespace Quaratia.DocumentModel.Objects
       switch (VerticalAlignment)
       {
         case Quaratia.Platform.AxStringAlignment.Near:
-          this.RichTextPanel.Layout(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + PaddingTop));
+          this.RichTextPanel.Layout(new global::Geometry.Vector2D(num2, _computedRect.Top + PaddingTop));
           break;
         case Quaratia.Platform.AxStringAlignment.Center:
           // Center places the panel in the middle of the height left after padding. For a box 100
           // high with padding 10 and 10 and a panel 40 high, the top offset is (100-20-40)/2+10 =
           // 30.
-          this.RichTextPanel.Layout(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + (_computedRect.Height - HeightPadding - this.RichTextPanel.Height) / 2d + PaddingTop));
+          this.RichTextPanel.Layout(new global::Geometry.Vector2D(num2, _computedRect.Top + (_computedRect.Height - HeightPadding - this.RichTextPanel.Height) / 2d + PaddingTop));
           break;
         default:
-          this.RichTextPanel.Layout(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + _computedRect.Height - this.RichTextPanel.Height - PaddingBottom));
+          this.RichTextPanel.Layout(new global::Geometry.Vector2D(num2, _computedRect.Top + _computedRect.Height - this.RichTextPanel.Height - PaddingBottom));
           break;
       }
     }
@@ -413,10 +413,10 @@ namespace Quaratia.DocumentModel.Objects
       base.PropChangedInternal(a, includeChildren);
     }
 
-    public override void aLCP()
+    public override void UpdateForPreview()
     {
       UpdateRect(false);
-      base.aLCP();
+      base.UpdateForPreview();
     }
 
     public void FlushConvertedObjects()
@@ -476,11 +476,11 @@ namespace Quaratia.DocumentModel.Objects
       Func<string, string> casingFunction;
       casingFunction = GetCasingFunction(r00O().LetterCase);
 
-      global::Geometry.Size2D textBlockLimits = new global::Geometry.Size2D(
+      global::Quaratia.SizeD textBlockLimits = new global::Quaratia.SizeD(
           textBlock.Width - PaddingLeft - PaddingRight,
           textBlock.Height - PaddingTop - PaddingBottom);
 
-      global::Geometry.Size2D measured = StretchMeasure(casingFunction,
+      global::Quaratia.SizeD measured = StretchMeasure(casingFunction,
                    textBlockLimits,
                    out var scaleFactor,
                    out var numberOfLines,
@@ -497,7 +497,7 @@ namespace Quaratia.DocumentModel.Objects
       stringBuilder.Append(lLQ0.ELQe.ULf1(246096));
 
       string casedText = casingFunction.Invoke(stringBuilder.ToString());
-      List<int> lineLengths = CreateTextLayout(casedText).GetLineOffsets(textBlockLimits.Width);
+      List<int> lineLengths = CreateTextLayout(casedText).UCSM(textBlockLimits.Width);
 
       int overflowLength = 0;
       // Characters on lines past the last whole line that fits are counted as overflow and trimmed
@@ -511,13 +511,13 @@ namespace Quaratia.DocumentModel.Objects
       return BuildAttributedString(overrideText + lLQ0.ELQe.ULf1(246096).Substring(0, visibleLength), r00O());
     }
 
-    private global::Geometry.Size2D StretchMeasure(Func<string, string> casingFunction, global::Geometry.Size2D textBlockLimits, out double scaleFactor, out int numberOfLines, out int newlineLimit)
+    private global::Quaratia.SizeD StretchMeasure(Func<string, string> casingFunction, global::Quaratia.SizeD textBlockLimits, out double scaleFactor, out int numberOfLines, out int newlineLimit)
     {
-      TextRendering.TextRendererBase layout = CreateTextLayout(casingFunction.Invoke(lLQ0.ELQe.ULf1(246096)));
+      YwE.hwh layout = CreateTextLayout(casingFunction.Invoke(lLQ0.ELQe.ULf1(246096)));
 
-      List<int> lineLengths = layout.GetLineOffsets(textBlockLimits.Width);
+      List<int> lineLengths = layout.UCSM(textBlockLimits.Width);
 
-      TextRendering.TextRendererBase.LayoutResult after = layout.Layout(textBlockLimits.Width, true);
+      YwE.hwh.MxCO after = layout.ECSA(textBlockLimits.Width, true);
 
       numberOfLines = lineLengths.Count;
       if (!eVaz.mVap.yV7Q<int>(lineLengths))
@@ -556,11 +556,11 @@ namespace Quaratia.DocumentModel.Objects
     {
       Func<string, string> casingFunction;
       casingFunction = GetCasingFunction(r00O().LetterCase);
-      global::Geometry.Size2D textBlockLimits = new global::Geometry.Size2D(
+      global::Quaratia.SizeD textBlockLimits = new global::Quaratia.SizeD(
           limitWidth - PaddingLeft - PaddingRight,
           10000d);
 
-      global::Geometry.Size2D stretchAndScalingInfo = StretchMeasure(casingFunction,
+      global::Quaratia.SizeD stretchAndScalingInfo = StretchMeasure(casingFunction,
                      textBlockLimits,
                      out var scaleFactor,
                      out var numberOfLines,
@@ -621,15 +621,14 @@ namespace Quaratia.DocumentModel.Objects
       AttributedString = BuildAttributedString(BuildRepeatedLines(lines).ToString(), r00O());
     }
 
-    private TextRendering.TextRendererBase CreateTextLayout(string text)
+    private YwE.hwh CreateTextLayout(string text)
     {
-      T1Db.CompositeTextSpan textSource = new T1Db.CompositeTextSpan(Y2a.I2u.gv4y(text, r00O()));
-      return B12G.C123.O127().hL2k(textSource, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
+      return AppRuntime.AppHost.MeasureRichText(Y2a.I2u.gv4y(text, r00O()), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
     }
 
-    public TextRendering.TextRendererBase.LayoutResult MeasureSampleLines()
+    public YwE.hwh.MxCO MeasureSampleLines()
     {
-      return CreateTextLayout(GetCasingFunction(r00O().LetterCase).Invoke(lLQ0.ELQe.ULf1(246096))).Layout(10000d, true);
+      return CreateTextLayout(GetCasingFunction(r00O().LetterCase).Invoke(lLQ0.ELQe.ULf1(246096))).ECSA(10000d, true);
     }
 
     private Func<string, string> GetCasingFunction(Quaratia.Platform.LetterCasing letterCasing)
@@ -657,7 +656,7 @@ namespace Quaratia.DocumentModel.Objects
       yield return Text;
     }
 
-    public override bool CL69()
+    public override bool HandlesOwnHtmlLink()
     {
       return true;
     }
@@ -667,16 +666,16 @@ namespace Quaratia.DocumentModel.Objects
       return true;
     }
 
-    public EAkj.xAkT ComputeScaledBounds(bool relativePositionAndSize, double scale)
+    public ox7b.IImage ComputeScaledBounds(bool relativePositionAndSize, double scale)
     {
-      EAkj.xAkT result;
+      ox7b.IImage result;
       // The shape is measured while c0hC(0d) is in effect, and the previous state is restored when
       // the scope is disposed.
       using (this.c0hC(0d))
       {
-        result = this.NIPi(this.Rect + (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.BoxModel) ? global::Quaratia.SizeD.Zero : global::Quaratia.SizeD.One),
+        result = this.y0hA(this.Rect + (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.BoxModel) ? global::Quaratia.SizeD.Zero : global::Quaratia.SizeD.One),
                            null,
-                           default(global::Geometry.Rect),
+                           default(gxqi.Qxqy),
                            double.NaN,
                            this.Rect.Size * scale,
                            relativePositionAndSize);
