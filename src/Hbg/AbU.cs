@@ -242,9 +242,9 @@ namespace Hbg {
 		{
 			if (Target.V04H().tTqa())
 			{
-				foreach (KeyValuePair<string, IEnumerable<IxEventType>> section in IxEvent.GetIxSections(Target.V04H(), Target.y047()))
+				foreach (KeyValuePair<string, IEnumerable<IxEventType>> section in IxEvent.GetIxSections(Target.V04H(), Target.MemberDiagramObjectReference))
 				{
-					AddEventSection(section.Key, section.Value, Target.y047());
+					AddEventSection(section.Key, section.Value, Target.MemberDiagramObjectReference);
 				}
 			}
 		}
@@ -477,7 +477,7 @@ namespace Hbg {
 
 		private seo CreateRaisedEventItem(IxRaisedEventInfo info)
 		{
-			ReferenceDiagramObject referenceDiagramObject = (ReferenceDiagramObject)Target.y047();
+			ReferenceDiagramObject referenceDiagramObject = (ReferenceDiagramObject)Target.MemberDiagramObjectReference;
 			Guid referredPackageId = referenceDiagramObject.ReferredPackageId;
 			string displayName = referenceDiagramObject.DisplayName;
 			seo seo2 = new seo(info.Name, displayName, referredPackageId, info.RaisedEventInfoId, false);

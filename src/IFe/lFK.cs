@@ -444,6 +444,16 @@ namespace IFe
         //################################################################
         public bool a0qL(Quaratia.DocumentModel.Interaction.IxCase c) { return H01Y(c).IndexInParent == 0; }
         //################################################################
+        public bool isLastElseInIfSequence(Quaratia.DocumentModel.Interaction.IxCase c)
+        {
+          // The sequence ends at c when no case follows it in its event or the next case starts a
+          // new if-group.
+          var node = H01Y(c);
+          var siblings = node.ParentNode.Children;
+          var next = node.IndexInParent + 1;
+          return next >= siblings.Count || CaseOf(siblings[next]).IsNewIfGroup;
+        }
+        //################################################################
         public bool q0qz(Quaratia.Constants.IxEventType eventType)
         {
           var n = g0qU(eventType);

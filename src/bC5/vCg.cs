@@ -58,7 +58,7 @@ namespace bC5
 			MhRY = jhW8(hVv.VV2.DT1g("MarkMenu"));
 			MhRY.osDP(OnMarkMenuClick);
 			MhRY.Visible = false;
-			V0H.TextLabel h0H3 = new V0H.TextLabel("[" + Quaratia.DocumentModel.Interaction.IxCase.CASE_TEXT + "]", GetTitleFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel h0H3 = new V0H.TextLabel("[" + Quaratia.DocumentModel.Interaction.WidgetModelStrings.IxCase + "]", GetTitleFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			h0H3.SetStyleName("AnnotationCaseText");
 			h0H3.Visible = false;
 			caseTextLabel = h0H3;

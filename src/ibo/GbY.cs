@@ -78,7 +78,7 @@ namespace ibo
             VxDz.txDm.oWct5B();
             InitializeLayout();
             PMIH = action;
-            kMId.aMZD(action, PMIH.IxMap.y047() as YJv.oJ2, mode, flag, pageList, null);
+            kMId.aMZD(action, PMIH.IxMap.MemberDiagramObjectReference as YJv.oJ2, mode, flag, pageList, null);
             kMId.iMGV().bVT(true);
             uMIE().Client = client;
         }

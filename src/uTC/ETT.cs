@@ -387,7 +387,7 @@ namespace uTC
             {
                 return null;
             }
-            return Dhvx().y047();
+            return Dhvx().MemberDiagramObjectReference;
         }
 
         public IDisposable fh0P()
@@ -417,7 +417,7 @@ namespace uTC
                     // differs from the one of the previous document, and the model still points
                     // back at this document.
                     if (!suppressReload
-                        && (a == null || !ReferenceEquals(GetModel(), ((IFe.lFK)a).y047()))
+                        && (a == null || !ReferenceEquals(GetModel(), ((IFe.lFK)a).MemberDiagramObjectReference))
                         && GetModel() != null
                         && GetModel().jCaS() == Dhvx())
                     {
@@ -579,7 +579,7 @@ namespace uTC
                         xEr.TreeEdit first = Wgh.zgc.RTqu<xEr.TreeEdit>(Wgh.zgc.ATu5<xEr.TreeEdit>(composite));
                         if (first != null)
                         {
-                            model = ((IFe.lFK)first.Document).y047();
+                            model = ((IFe.lFK)first.Document).MemberDiagramObjectReference;
                         }
                     }
                 }
@@ -664,7 +664,7 @@ namespace uTC
             {
                 IxCase ixCase = Wgh.zgc.First<IxCase>(cases);
                 result = copy.H01Y(ixCase);
-                ixCase.Description = wYP.wYl.D0KM(IxCase.CASE_TEXT, new Jr9.brh<string>());
+                ixCase.Description = wYP.wYl.D0KM(WidgetModelStrings.IxCase, new Jr9.brh<string>());
             }
             else
             {
@@ -726,7 +726,7 @@ namespace uTC
             // names is empty and c is true.
             if (Wgh.zgc.IsEmpty(names) & c)
             {
-                ixCase.Description = wYP.wYl.D0KM(IxCase.CASE_TEXT, names);
+                ixCase.Description = wYP.wYl.D0KM(WidgetModelStrings.IxCase, names);
             }
             return ((wYP.wYl)a).m01A(null, (iFk.TreeMapNode)b, ((iFk.TreeMapNode)b).GetChildrenCount(), ixCase, names, null);
         }

@@ -598,7 +598,7 @@ namespace Interactions.UIComponents
             // another type throws InvalidCastException once any raised events exist.
             foreach (IxRaisedEventInfo info in raisedEvents)
             {
-                var reference = (Quaratia.DocumentModel.Objects.ReferenceDiagramObject)Target.y047();
+                var reference = (Quaratia.DocumentModel.Objects.ReferenceDiagramObject)Target.MemberDiagramObjectReference;
                 Guid packageId = reference.ReferredPackageId;
                 string typeName = reference.FriendlyTypeName;
 
@@ -617,7 +617,7 @@ namespace Interactions.UIComponents
 
         private void AddEventSections(IEnumerable<IxEventType> eventTypes, bool showAddButtons)
         {
-            uJ0.ILifeCycleItem owner = Target.y047();
+            uJ0.ILifeCycleItem owner = Target.MemberDiagramObjectReference;
             foreach (KeyValuePair<string, IEnumerable<IxEventType>> section in IxEvent.GetIxSections(eventTypes, owner))
             {
                 AddEventSection(owner, section.Key, section.Value, showAddButtons);

@@ -14,12 +14,12 @@ namespace Quaratia.DocumentModel.Expressions
         private string _literalTextValue;
         private bool _unresolved;
 
-        public AdaptiveViewLiteral([NotNull] DeliverableCompiler compiler, Guid guid)
+        public AdaptiveViewLiteral(gzw.qzn compiler, Guid guid)
             : base(compiler, guid)
         {
         }
 
-        public AdaptiveViewLiteral([NotNull] DeliverableCompiler compiler, AdaptiveView adaptiveView)
+        public AdaptiveViewLiteral(gzw.qzn compiler, AdaptiveView adaptiveView)
             : base(compiler)
         {
             _adaptiveView = adaptiveView;

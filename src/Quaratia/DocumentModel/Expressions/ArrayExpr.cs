@@ -19,13 +19,13 @@ namespace Quaratia.DocumentModel.Expressions
     {
         [NotNull]
         private List<Expr> _items;
-        public ArrayExpr([NotNull] DeliverableCompiler compiler, Guid guid)
+        public ArrayExpr(gzw.qzn compiler, Guid guid)
             : base(compiler, guid)
         {
             _items = new List<Expr>();
         }
 
-        public ArrayExpr([NotNull] DeliverableCompiler compiler)
+        public ArrayExpr(gzw.qzn compiler)
             : base(compiler)
         {
             _items = new List<Expr>();

@@ -17,19 +17,19 @@ namespace Quaratia.DocumentModel.Expressions
         private Expr _leftExpr;
         private Expr _rightExpr;
 
-        public BinaryExpr([NotNull] DeliverableCompiler compiler, Guid guid)
+        public BinaryExpr(gzw.qzn compiler, Guid guid)
             : base(compiler, guid)
         {
             // nothing
         }
 
-        public BinaryExpr([NotNull] DeliverableCompiler compiler)
+        public BinaryExpr(gzw.qzn compiler)
             : base(compiler)
         {
             // nothing
         }
 
-        public BinaryExpr([NotNull] DeliverableCompiler compiler, LogicalComparison comparison, [NotNull] Expr left, [NotNull] Expr right)
+        public BinaryExpr(gzw.qzn compiler, LogicalComparison comparison, [NotNull] Expr left, [NotNull] Expr right)
             : base(compiler)
         {
             _operation = comparison;

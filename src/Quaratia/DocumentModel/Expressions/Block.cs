@@ -23,12 +23,12 @@ namespace Quaratia.DocumentModel.Expressions
         /// Only the list is created here; no data store reading or writing is defined for blocks in
         /// this class.
         /// </summary>
-        public Block(DeliverableCompiler compiler, Guid guid) : base(compiler, guid)
+        public Block(gzw.qzn compiler, Guid guid) : base(compiler, guid)
         {
             _subExpressions = new List<Expr>();
         }
 
-        public Block([NotNull] DeliverableCompiler compiler) : base(compiler)
+        public Block(gzw.qzn compiler) : base(compiler)
         {
             _subExpressions = new List<Expr>();
         }
@@ -46,7 +46,7 @@ namespace Quaratia.DocumentModel.Expressions
         /// Add a sub-expression to the end of this block.
         /// </summary>
         /// <param name="toAdd">The expression to add.</param>
-        public void AddExpression([NotNull] Expr toAdd)
+        public void AddSubExpression([NotNull] Expr toAdd)
         {
             _subExpressions.Add(toAdd);
         }

@@ -16,15 +16,15 @@ namespace Quaratia.DocumentModel.Expressions
         /// Without a value argument the literal starts as false until LiteralValue or ReadProps
         /// sets it.
         /// </summary>
-        public BooleanLiteral([NotNull] DeliverableCompiler compiler, Guid guid) : base(compiler, guid) {}
+        public BooleanLiteral(gzw.qzn compiler, Guid guid) : base(compiler, guid) {}
 
-        public BooleanLiteral([NotNull] DeliverableCompiler compiler, bool value)
+        public BooleanLiteral(gzw.qzn compiler, bool value)
             : base(compiler)
         {
             _literalValue = value;
         }
 
-        public BooleanLiteral([NotNull] DeliverableCompiler compiler) : base(compiler) {}
+        public BooleanLiteral(gzw.qzn compiler) : base(compiler) {}
 
         public override string LiteralTextValue
         {

@@ -9,7 +9,7 @@ public class BoundaryDirectionLiteral : StringLiteral
 {
     private string directionString;
 
-    public BoundaryDirectionLiteral(ModelCore model, Guid page) : base(model, page)
+    public BoundaryDirectionLiteral(gzw.qzn model, Guid page) : base(model, page)
     {
     }
 

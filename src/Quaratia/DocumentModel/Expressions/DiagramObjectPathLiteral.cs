@@ -11,11 +11,11 @@ namespace Quaratia.DocumentModel.Expressions
     {
         private Quaratia.DocumentModel.Objects.Diagram m_Diagram;
 
-        public DiagramObjectPathLiteral(IElement s, System.Guid id) : base(s, id)
+        public DiagramObjectPathLiteral(gzw.qzn s, System.Guid id) : base(s, id)
         {
         }
 
-        public DiagramObjectPathLiteral(IElement s, Quaratia.DocumentModel.Objects.Diagram diagram) : base(s)
+        public DiagramObjectPathLiteral(gzw.qzn s, Quaratia.DocumentModel.Objects.Diagram diagram) : base(s)
         {
             this.m_Diagram = diagram;
         }

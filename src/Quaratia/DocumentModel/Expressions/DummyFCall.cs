@@ -6,17 +6,17 @@ namespace Quaratia.DocumentModel.Expressions
     /// </summary>
     public class DummyFCall : FCall
     {
-        public DummyFCall(Scopes scope, System.Guid repeaterScope)
+        public DummyFCall(gzw.qzn scope, System.Guid repeaterScope)
                 : base(scope, repeaterScope)
         {
         }
 
-        public DummyFCall(Scopes scope)
+        public DummyFCall(gzw.qzn scope)
                 : base(scope)
         {
         }
 
-        public DummyFCall(Scopes scope, string functionName, params Expr[] args)
+        public DummyFCall(gzw.qzn scope, string functionName, params Expr[] args)
                 : base(scope, functionName, args)
         {
         }

@@ -21,20 +21,20 @@ namespace Quaratia.DocumentModel.Expressions
 
         #region Constructors
 
-        public DynamicPanelDiagramLiteral(IElement s, Guid id) : base(s, id)
+        public DynamicPanelDiagramLiteral(gzw.qzn s, Guid id) : base(s, id)
         {
         }
 
         /// <summary>
         /// Sets the path through the private setter so both fields are filled together.
         /// </summary>
-        public DynamicPanelDiagramLiteral(IElement s, Diagram path, Guid nodeId) : base(s)
+        public DynamicPanelDiagramLiteral(gzw.qzn s, Diagram path, Guid nodeId) : base(s)
         {
             DynamicPanelPath = path;
             m_NodeId = nodeId;
         }
 
-        public DynamicPanelDiagramLiteral(IElement s) : base(s)
+        public DynamicPanelDiagramLiteral(gzw.qzn s) : base(s)
         {
         }
 

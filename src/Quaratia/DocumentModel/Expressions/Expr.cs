@@ -7,7 +7,7 @@ namespace Quaratia.DocumentModel.Expressions
     /// Base of expressions; carries an optional scope and repeater contexts used when evaluating
     /// inside repeater items.
     /// </summary>
-    public abstract class Expr : Element
+    public abstract class Expr : pxsC.gxsT
     {
         #region Private Members
         
@@ -84,11 +84,11 @@ namespace Quaratia.DocumentModel.Expressions
 
         #region Constructors
 
-        protected Expr(IElement s, System.Guid id) : base(s, id)
+        protected Expr(gzw.qzn s, System.Guid id) : base(s, id)
         {
         }
 
-        protected Expr(IElement s) : base(s)
+        protected Expr(gzw.qzn s) : base(s)
         {
         }
 

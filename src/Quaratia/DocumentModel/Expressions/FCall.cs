@@ -28,19 +28,19 @@ namespace Quaratia.DocumentModel.Expressions
             get { return args.Count; }
         }
         #endregion
-        public FCall(Scopes scope, System.Guid repeaterScope)
+        public FCall(gzw.qzn scope, System.Guid repeaterScope)
                 : base(scope, repeaterScope)
         {
             args = new System.Collections.Generic.List<Expr>();
         }
 
-        public FCall(Scopes scope)
+        public FCall(gzw.qzn scope)
                 : base(scope)
         {
             args = new System.Collections.Generic.List<Expr>();
         }
 
-        public FCall(Scopes scope, string functionName, params Expr[] args)
+        public FCall(gzw.qzn scope, string functionName, params Expr[] args)
                 : base(scope)
         {
             this.args = new System.Collections.Generic.List<Expr>();

@@ -9,26 +9,26 @@ namespace Quaratia.DocumentModel.Expressions
         // special flag for knowing when to save the id or the variable name
         public bool saveId;
 
-        public GlobalVariableLiteral(OverridingObject parent, Guid obgId)
+        public GlobalVariableLiteral(gzw.qzn parent, Guid obgId)
             : base(parent, obgId)
         {
         }
 
-        public GlobalVariableLiteral(OverridingObject parent, DocVariable gv)
+        public GlobalVariableLiteral(gzw.qzn parent, DocVariable gv)
             : base(parent)
         {
             this.VariableId = gv.ID();
             this._name = gv.Name;
         }
 
-        public GlobalVariableLiteral(OverridingObject parent)
+        public GlobalVariableLiteral(gzw.qzn parent)
             : base(parent)
         {
         }
 
         public static GlobalVariableLiteral CreateById(object glob, Guid varId)
         {
-            GlobalVariableLiteral res = new GlobalVariableLiteral((OverridingObject)glob);
+            GlobalVariableLiteral res = new GlobalVariableLiteral((gzw.qzn)glob);
             res.saveId = true;
             res.VariableId = varId;
             // The id text stands in as the name until a lookup by id replaces it.

@@ -6,12 +6,12 @@ namespace Quaratia.DocumentModel.Expressions
     {
         private string _json;
 
-        public JsonLiteral(OverridingObject parent, Guid obgId)
+        public JsonLiteral(gzw.qzn parent, Guid obgId)
             : base(parent, obgId)
         {
         }
 
-        public JsonLiteral(OverridingObject parent)
+        public JsonLiteral(gzw.qzn parent)
             : base(parent)
         {
         }

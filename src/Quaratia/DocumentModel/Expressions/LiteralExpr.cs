@@ -9,11 +9,11 @@ namespace Quaratia.DocumentModel.Expressions
     /// </summary>
     public abstract class LiteralExpr : Expr
     {
-        protected LiteralExpr(OverridingObject parent, Guid obgId)
+        protected LiteralExpr(gzw.qzn parent, Guid obgId)
             : base(parent, obgId)
         {
         }
-        protected LiteralExpr(OverridingObject parent)
+        protected LiteralExpr(gzw.qzn parent)
             : base(parent)
         {
         }
@@ -29,12 +29,12 @@ namespace Quaratia.DocumentModel.Expressions
 
     public class NullLiteral : LiteralExpr
     {
-        public NullLiteral(OverridingObject parent, Guid obgId)
+        public NullLiteral(gzw.qzn parent, Guid obgId)
             : base(parent, obgId)
         {
         }
 
-        public NullLiteral(OverridingObject parent)
+        public NullLiteral(gzw.qzn parent)
             : base(parent)
         {
         }
@@ -77,7 +77,7 @@ namespace Quaratia.DocumentModel.Expressions
         private char _character;
         private Quaratia.Constants.AxKeys _keys;
 
-        public KeyPressLiteral(OverridingObject parent, Guid obgId)
+        public KeyPressLiteral(gzw.qzn parent, Guid obgId)
             : base(parent, obgId)
         {
         }
@@ -85,7 +85,7 @@ namespace Quaratia.DocumentModel.Expressions
         /// <summary>
         /// Defaults of '\0' and AxKeys.None produce a literal whose text value is the empty string.
         /// </summary>
-        public KeyPressLiteral(OverridingObject parent, char character = '\0', Quaratia.Constants.AxKeys keys = Constants.AxKeys.None)
+        public KeyPressLiteral(gzw.qzn parent, char character = '\0', Quaratia.Constants.AxKeys keys = Constants.AxKeys.None)
             : base(parent)
         {
             this.Character = character;

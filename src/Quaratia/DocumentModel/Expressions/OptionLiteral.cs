@@ -12,7 +12,7 @@ namespace Quaratia.DocumentModel.Expressions
 
         private string _lastText;
 
-        public OptionLiteral(OverridingObject parent, Guid obgId)
+        public OptionLiteral(gzw.qzn parent, Guid obgId)
             : base(parent, obgId)
         {
         }

@@ -13,12 +13,12 @@ namespace Quaratia.DocumentModel.Expressions
         private readonly List<VarIdentifier> VarIdentifiers;
         private RichTextValue rawValue;
 
-        public RichTextLiteral(IPosition start, Guid id) : base(start, id)
+        public RichTextLiteral(gzw.qzn start, Guid id) : base(start, id)
         {
             this.VarIdentifiers = new List<VarIdentifier>();
         }
 
-        public RichTextLiteral(IPosition start, ISymbolScope scope, IRepeater repeaterScope, IRepeater targetRepeaterScope) : base(start)
+        public RichTextLiteral(gzw.qzn start, ISymbolScope scope, IRepeater repeaterScope, IRepeater targetRepeaterScope) : base(start)
         {
             this.VarIdentifiers = new List<VarIdentifier>();
             base.Scope = scope;

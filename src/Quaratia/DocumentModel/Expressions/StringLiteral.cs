@@ -15,7 +15,7 @@ public class StringLiteral : LiteralExpr
 
     private string _rawValue;
 
-    public StringLiteral(ModelCore model, Guid page) : base(model, page)
+    public StringLiteral(gzw.qzn model, Guid page) : base(model, page)
     {
     }
 
@@ -23,7 +23,7 @@ public class StringLiteral : LiteralExpr
     /// Scopes are assigned before the references are calculated, because the parse reads
     /// RepeaterScope and TargetRepeaterScope.
     /// </summary>
-    public StringLiteral(ModelCore model, string neutralValue, UI scope = null, Repeater repeaterScope = null, Repeater targetRepeaterScope = null) : base(model)
+    public StringLiteral(gzw.qzn model, string neutralValue, UI scope = null, Repeater repeaterScope = null, Repeater targetRepeaterScope = null) : base(model)
     {
         RawValue = neutralValue;
         Scope = scope;

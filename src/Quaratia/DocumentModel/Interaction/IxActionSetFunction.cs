@@ -76,11 +76,11 @@ namespace Quaratia.DocumentModel.Interaction
             base.SetLevelOnWidgetData(widgetID, clearFirst);
         }
 
-        public IxActionSetFunction(InteractionData data, string setFunction) : base(data)
+        public IxActionSetFunction(gzw.qzn data, string setFunction) : base(data)
         {
             SetFunction = setFunction;
         }
-        public IxActionSetFunction(InteractionData data, Guid sessionId) : base(data, sessionId) { }
+        public IxActionSetFunction(gzw.qzn data, Guid sessionId) : base(data, sessionId) { }
 
         public override string TypeName => "SetFunctionInteractionDef";
 

@@ -10,7 +10,6 @@ using Quaratia.Platform;
 using Quaratia.Constants;
 using Quaratia.Localization;
 using DiagramObjectPath = global::CF6.oFZ;
-using Theme = global::Quaratia.RP.Core.Theme;
 using WidgetModelObject = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -20,8 +19,6 @@ namespace Quaratia.DocumentModel.Interaction
         private Expr _condition;
         private string _description;
         private bool _bIsNewIfGroup;
-        private IxOnChangeValueCondition _ixOnChangeValueCondition;
-        private IxOnLoadVariableCondition _ixOnLoadVariableCondition;
         public static readonly String s_OnLoadVariableConditionName = Localizer.GetString(WidgetModelStrings.OnLoadVariableCondition);
         public static readonly String s_onChangeValueConditionName = Localizer.GetString(WidgetModelStrings.OnChangeValueCondition);
 
@@ -126,7 +123,7 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
 
-        public Paragraph GetText(bool bUseExpressionDefault = true)
+        public Y2a.I2u GetConditionAttributedString(bool bUseExpressionDefault = true)
         {
             // The coloured lead text is only produced for cases inside an if/else grouping; when
             // it is empty no paragraph is built and callers get null.
@@ -135,21 +132,19 @@ namespace Quaratia.DocumentModel.Interaction
 
             if (!string.IsNullOrEmpty(descr))
             {
-                Text text = new Text(descr + " ", null)
+                // The runs once took the comment typeface and size of the user preferences, which
+                // build C does not have; they keep x2q.j27's defaults.
+                x2q.j27 text = new x2q.j27(descr + " ", null)
                 {
-                    Typeface = UserPreferences.Instance.GetCommentTypeface().GetTypeface(),
-                    Color = MyColor,
-                    Size = UserPreferences.Instance.GetCommentSize()
+                    Color = MyColor
                 };
 
-                return Paragraph.Create(new Text[] { text,
-                                              new Text(condition, null)
+                return Y2a.I2u.fv4T(new C9f.z9O[] { text,
+                                              new x2q.j27(condition, null)
                                               {
-                                                  Typeface = UserPreferences.Instance.GetCommentTypeface().GetTypeface(),
                                                   Color = !bUseExpressionDefault
-                                                  ? Theme.Current.DisabledTextColor
-                                                  : Theme.Current.IxTreeNodeTextColor,
-                                                  Size = UserPreferences.Instance.GetCommentSize()
+                                                  ? norratra.HtN.avcn().DisabledTextColor
+                                                  : norratra.HtN.avcn().IxTreeNodeTextColor
                                               }});
             }
 
@@ -238,7 +233,7 @@ namespace Quaratia.DocumentModel.Interaction
             return Localizer.Format("Case", ExprFunctions.GetExprDescription(_condition, bDevDescription, bUseExprDefault, false));
         }
 
-        public void Update()
+        public void UpdateDataSet()
         {
             // References inside the condition are refreshed only when the map belongs to a
             // WlpDocument; otherwise this is a no-op.
@@ -291,10 +286,10 @@ namespace Quaratia.DocumentModel.Interaction
                     // repeated collisions keep moving away from the palette value.
                     switch (attempt % 4)
                     {
-                        case 0: _myColor = _myColor.Darken(Theme.Random.NextDouble())[0]; break;
-                        case 1: _myColor = _myColor.Lighten(Theme.Random.NextDouble())[1]; break;
-                        case 2: _myColor = _myColor.ShiftHue(); break;
-                        case 3: _myColor = Theme.GetRandomColor(60); break;
+                        case 0: _myColor = _myColor.rmom(norratra.HtN.vvUx.NextDouble())[0]; break;
+                        case 1: _myColor = _myColor.bmos(norratra.HtN.vvUx.NextDouble())[1]; break;
+                        case 2: _myColor = _myColor.rmoT(); break;
+                        case 3: _myColor = norratra.HtN.CvcK(60); break;
                     }
                     attempt++;
                 }
@@ -317,133 +312,10 @@ namespace Quaratia.DocumentModel.Interaction
             return eachCase != this && eachCase.HasColor();
         }
 
-        protected override void OnVersionUpdate()
-        {
-            base.OnVersionUpdate();
-
-            // Older files compared list selections against plain strings; each such comparison is
-            // rewritten to point at the matching option object, and any comparison whose list or
-            // option cannot be found is left as it was.
-            if (Version < DocumentVersions.OptionLiteralConditions)
-            {
-                List<Expr> exprs = ExprFunctions.FindAllExprs(Condition);
-                if (exprs != null)
-                {
-                    foreach (BinaryExpr binaryExpr in exprs.OfType<BinaryExpr>())
-                    {
-                        FCall functionCall = binaryExpr.LeftExpr as FCall;
-                        StringLiteral stringLiteral = binaryExpr.RightExpr as StringLiteral;
-                        if (functionCall == null || functionCall.FunctionName != BuiltinFunctionNames.Selection)
-                            continue;
-                        if (stringLiteral == null)
-                            continue;
-
-                        // The first argument of the selection call is assumed to be an object-path
-                        // literal; the cast throws otherwise.
-                        DiagramObjectPathLiteral pathLiteral = (DiagramObjectPathLiteral)functionCall.GetArgument(0);
-                        ListObject lb = ((DiagramObjectPath)pathLiteral.LiteralValue).FindObject(null) as ListObject;
-                        if (lb == null)
-                            continue;
-
-                        string text = stringLiteral.LiteralTextValue;
-                        var currOption = lb.Options.FirstOrDefault(option => option.Text == text);
-                        if (currOption == null)
-                            continue;
-
-                        binaryExpr.RightExpr = new OptionLiteral(Page, currOption);
-                    }
-                }
-            }
-
-            // Fire-events actions are split into separate actions and reinserted at the original
-            // position, keeping their order after the removed node.
-            if (Version >= DocumentVersions.OptionLiteralConditions && Version < DocumentVersions.SplitFireEventsActions)
-            {
-                IxNode caseNode = IxMap.FindNode(this);
-                // ToList snapshots the actions because the loop removes and inserts nodes in the
-                // same map.
-                foreach (IxFireEventsAction fireEventsAction in IxActions().OfType<IxFireEventsAction>().ToList())
-                {
-                    List<IxFireEventsAction> splitActions = IxFireEventsAction.SplitActions(fireEventsAction).ToList();
-                    // An action that splits into just itself is left in place.
-                    if (splitActions.Count == 1 && splitActions[0] == fireEventsAction)
-                        continue;
-
-                    IxNode actionNode = IxMap.FindNode(fireEventsAction);
-                    int index = caseNode.IndexOf(actionNode);
-                    IxMap.RemoveNode(actionNode);
-                    foreach (IxFireEventsAction splitAction in splitActions)
-                        IxMap.InsertAction(null, caseNode, index++, splitAction);
-                }
-            }
-
-            // The legacy on-load and on-change conditions are converted to expressions only for
-            // files older than ConditionExpressions.
-            if (Version >= DocumentVersions.ConditionExpressions)
-                return;
-            if (_ixOnLoadVariableCondition == null && _ixOnChangeValueCondition == null)
-                return;
-
-            DiagramPage page = (DiagramPage)Page;
-
-            if (_ixOnLoadVariableCondition != null)
-            {
-                string variableName = Localizer.GetString("OnLoadVariable");
-                GlobalVariable variable = page.Project.GlobalVariableSet.Find(variableName, false);
-                // The on-load variable is created with an empty value if the project does not
-                // already have it.
-                if (variable == null)
-                    variable = page.Project.GlobalVariableSet.Add(variableName, "");
-
-                FCall leftSide = new FCall(Page, BuiltinFunctionNames.InputValue, new Expr[] { new GlobalVariableLiteral(Page, variable) });
-                StringLiteral value = new StringLiteral(Page, _ixOnLoadVariableCondition.StringValue, null, null, null);
-
-                // The field is set directly so no CaseChanged event fires during loading.
-                _condition = new BinaryExpr(Page, LogicalComparison.Equals, leftSide, value);
-            }
-
-            if (_ixOnChangeValueCondition != null)
-            {
-                DiagramObjectPath widgetPath = null;
-                // Finds the combo box, then the list box, whose selection-change cases contain
-                // this case's Guid; if none is found, the condition stays unchanged.
-                foreach (var comboBox in page.Diagram.GetDescendants<ComboBox>(true, false, true))
-                {
-                    if (widgetPath == null)
-                    {
-                        foreach (var ixCase in comboBox.IxMap.GetIxCases(Quaratia.Constants.IxEventType.OnSelectionChange))
-                            if (ixCase.EmsJ().Equals(this.EmsJ()))
-                            {
-                                widgetPath = new DiagramObjectPath(Page, null, null, comboBox.Guid);
-                                break;
-                            }
-                    }
-                }
-                if (widgetPath == null)
-                    foreach (var listBox in page.Diagram.GetDescendants<ListBox>(true, false, true))
-                    {
-                        if (widgetPath == null)
-                        {
-                            foreach (var ixCase in listBox.IxMap.GetIxCases(Quaratia.Constants.IxEventType.OnSelectionChange))
-                                if (ixCase.EmsJ().Equals(this.EmsJ()))
-                                {
-                                    widgetPath = new DiagramObjectPath(Page, null, null, listBox.Guid);
-                                    break;
-                                }
-                        }
-                    }
-
-                if (widgetPath != null)
-                {
-                    var selection = new FCall(Page, BuiltinFunctionNames.Selection,
-                          new Expr[] { new DiagramObjectPathLiteral(Page, widgetPath) });
-
-                    var value = new StringLiteral(Page, _ixOnChangeValueCondition.StringValue, null, null, null);
-
-                    _condition = new BinaryExpr(Page, LogicalComparison.Equals, selection, value);
-                }
-            }
-        }
+        // This once also upgraded older files in OnVersionUpdate (list-selection comparisons to option
+        // literals, split fire-events actions, the legacy on-load and on-change conditions to
+        // expressions); build C's stored object has no such hook and its format versions for those
+        // steps are not known in this tree.
 
     }
 }

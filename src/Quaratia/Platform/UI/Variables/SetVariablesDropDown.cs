@@ -149,7 +149,7 @@ namespace Quaratia.Platform.UI.Variables
                 }
                 else
                 {
-                    SetFunction.Action.AddExpression(expr);
+                    SetFunction.Action.AddSubExpression(expr);
                     // Adding an expression directly does not refresh the entries, so UpdateInfos
                     // runs before the new entry's id is looked up.
                     SetFunction.UpdateInfos();
