@@ -7,7 +7,7 @@ namespace Qwt
     /// </summary>
     public class awv
     {
-        private readonly Jm8.Pma view;
+        private Jm8.Pma view;
         private readonly object target;
         private readonly bool events;
         private readonly bool forceUpdateChain;
@@ -108,6 +108,18 @@ namespace Qwt
                 return null;
             }
             return new AnimateScope(this, false);
+        }
+
+        /// <summary>
+        /// Updates for the given view until the returned scope is disposed, which puts the
+        /// previous view back (build A's oOfP.aOf4): a master reference updates its master's
+        /// page for the view it shows.
+        /// </summary>
+        public System.IDisposable PushView(Jm8.Pma view)
+        {
+            Jm8.Pma previous = this.view;
+            this.view = view;
+            return new RUk.lUN(() => this.view = previous);
         }
 
         private sealed class AnimateScope : System.IDisposable

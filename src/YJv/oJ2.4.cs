@@ -296,9 +296,9 @@ namespace YJv
 
 		/// <summary>
 		/// Returns true only if applying the context changed the chain's identifier, compared
-		/// before and after.
+		/// before and after (build A's TLRC; ReferenceDiagramObject and Screenshot extend it).
 		/// </summary>
-		public bool I0Mm(Oxxk.dxxN context)
+		public virtual bool I0Mm(Oxxk.dxxN context)
 		{
 			Guid value = r00O().tmx8().Value;
 			MyStyle.mCyL(context);

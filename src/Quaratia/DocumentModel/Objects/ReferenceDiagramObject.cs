@@ -8,7 +8,7 @@ namespace Quaratia.DocumentModel.Objects {
 	public class ReferenceDiagramObject : DiagramObject, IIsolates, tOlG.cOl3, IContainsReference
 {
 
-		private eOKA.DOKO cacheService;
+		private lzI.xz1 cacheService;
 		private yFn.SFf referredPage;
 		private Guid referredPackageId;
 
@@ -36,12 +36,12 @@ namespace Quaratia.DocumentModel.Objects {
 		/// <summary>
 		/// The adaptive view that was last applied to the referred page.
 		/// </summary>
-		private COnD.eOn7 appliedView;
+		private Jm8.Pma appliedView;
 
 		/// <summary>
 		/// The adaptive view selected for this reference, if it is overridden.
 		/// </summary>
-		private SVST.kVS9<COnD.eOn7> viewOverride = new SVST.kVS9<COnD.eOn7>(uODH.DOD9.cOC4, true);
+		private global::Overrides.OverridableValue<Jm8.Pma> viewOverride = new global::Overrides.OverridableValue<Jm8.Pma>(Jm8.Pma.gsXz, true);
 
 		public static readonly Dictionary<Guid, bool> MyPq;
 
@@ -53,7 +53,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// <summary>
 		/// Mapping of masters to their overridden properties.
 		/// </summary>
-		public Dictionary<iygO.AygU, MasterOverrides> ObjectOverrides = new Dictionary<iygO.AygU, MasterOverrides>(iygO.AygU.xygG());
+		public Dictionary<CF6.oFZ, MasterOverrides> ObjectOverrides = new Dictionary<CF6.oFZ, MasterOverrides>(CF6.oFZ.s0Jq());
 
 	static ReferenceDiagramObject()
 	{
@@ -76,7 +76,7 @@ namespace Quaratia.DocumentModel.Objects {
 
 	public override string FriendlyTypeName {
 		get {
-			if (this.ReferredPage != null && this.ReferredPage.zOal() != null)
+			if (this.ReferredPage != null && this.ReferredPage.VmMZ() != null)
 				return this.ReferredPage.Name;
 
 			return base.FriendlyTypeName;
@@ -119,7 +119,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// The cache service used to load referenced documents
 	/// </summary>
-	public eOKA.DOKO CacheService {
+	public lzI.xz1 CacheService {
 		get {
 			return this.cacheService;
 		}
@@ -133,11 +133,11 @@ namespace Quaratia.DocumentModel.Objects {
 	/// Loads from the specified cache service.
 	/// </summary>
 	/// <param name="cacheService">The cache service to load from.</param>
-	public void iy60(eOKA.DOKO cacheService) {
+	public void iy60(lzI.xz1 cacheService) {
 		this.CacheService = cacheService;
 		// The cache lookup uses the stored package id. When the cache returns the same instance,
 		// or nothing, the current page is still refreshed through OnReferredPageChanged.
-		cOam.GOad cachedPage = this.CacheService[this.ReferredPackageId, Guid.Empty];
+		gzw.qzn cachedPage = this.CacheService[this.ReferredPackageId, Guid.Empty];
 
 		if (cachedPage != null && !ReferenceEquals(cachedPage, this.ReferredPage)) {
 			this.ReferredPage = (yFn.SFf)cachedPage;
@@ -148,10 +148,17 @@ namespace Quaratia.DocumentModel.Objects {
 		// Nested references inside the referred diagram are loaded recursively. This is skipped
 		// for bad masters because the walk would loop on a circular chain.
 		if (!this.BadMaster && this.Diagram != null) {
-			foreach (ReferenceDiagramObject referenceDiagramObject in this.Diagram.XICY<ReferenceDiagramObject>(true, false, true)) {
+			foreach (ReferenceDiagramObject referenceDiagramObject in this.Diagram.T0wv<ReferenceDiagramObject>(true, false, true)) {
 				referenceDiagramObject.iy60(cacheService);
 			}
 		}
+	}
+
+	/// <summary>
+	/// Binds the reference again through the package cache of this object's owner.
+	/// </summary>
+	public void ResolveReference() {
+		this.iy60(this.Vmsi().aCAs());
 	}
 
 	public xFg.gFU ReferredMaster {
@@ -168,16 +175,15 @@ namespace Quaratia.DocumentModel.Objects {
 		// cache, or clear it when the owner itself is disposed.
 		get {
 			// A disposed page is reloaded from the cache service, unless the owner itself was disposed.
-			if (this.referredPage != null && this.referredPage.XOaW() && this.CacheService != null) {
+			if (this.referredPage != null && this.referredPage.FmMK() && this.CacheService != null) {
 				Guid packageId = this.referredPage.PackageId;
 
-				if (this.Vmsi().XOaW()) {
+				if (this.Vmsi().FmMK()) {
 					this.referredPage = null;
 				} else {
-					// The cached entry is used when present; otherwise tL66 loads the page. Events
-					// are relinked because the page instance has changed.
-					this.referredPage = (yFn.SFf)(this.CacheService.ContainsKey(packageId, Guid.Empty, false) ?
-						 this.CacheService[packageId, Guid.Empty] : this.CacheService.tL66(packageId, Guid.Empty, null));
+					// The cache's indexer gives the cached entry, loading the page when it is not
+					// cached. Events are relinked because the page instance has changed.
+					this.referredPage = (yFn.SFf)this.CacheService[packageId, Guid.Empty];
 					LinkRaisedEvents();
 				}
 			}
@@ -216,7 +222,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// Disposes the referred Page or Master if it has not been disposed yet and drops the reference to it.
 	/// </summary>
 	public void DisposeMaster() {
-		if (this.referredPage != null && !this.referredPage.XOaW()) {
+		if (this.referredPage != null && !this.referredPage.FmMK()) {
 			this.referredPage.Dispose();
 			this.referredPage = null;
 		}
@@ -247,16 +253,16 @@ namespace Quaratia.DocumentModel.Objects {
 	}
 
 	/// <summary>The Bounds of the content of the referred page.</summary>
-	public global::Geometry.Rect Bounds {
+	public gxqi.Qxqy Bounds {
 		get {
-			using (Interaction.IxEvaluator.h1cf(this.EmsJ(), null)) {
+			using (global::KeyScopes.KeyScope.Enter(this.EmsJ().ToString())) {
 				return this.Diagram.Bounds;
 			}
 		}
 	}
 
 	/// <summary>An enumeration of the DiagramObjects within the referenced page.</summary>
-	public vyxV.tyxc DiagramObjects {
+	public nF8.qFa DiagramObjects {
 		get {
 			return this.Diagram.DiagramObjects;
 		}
@@ -265,9 +271,9 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// Gets the placed objects in the referenced page.
 	/// </summary>
-	public IEnumerable<eI6b.FI6j> PlacedObjects {
+	public IEnumerable<YJv.oJ2> PlacedObjects {
 		get {
-			return this.Diagram.DIRw();
+			return this.Diagram.p0tW();
 		}
 	}
 
@@ -337,8 +343,8 @@ namespace Quaratia.DocumentModel.Objects {
 			// diagram could recurse without end. ContainsInnerRepeater then keeps its earlier
 			// value, but the circular result returns true first anyway.
 			if (!this.ContainsCircularChain) {
-				if (pyA7.AyAk.lyAD(diagram) != null) {
-					this.ContainsInnerRepeater = eVaz.mVap.yV7Q<Repeater>(this.Diagram.XICY<Repeater>(true, true, true));
+				if (vFm.MFw.AsDiagramObjectSet(diagram) != null) {
+					this.ContainsInnerRepeater = System.Linq.Enumerable.Any(this.Diagram.T0wv<Repeater>(true, true, true));
 				} else {
 					this.ContainsInnerRepeater = false;
 				}
@@ -368,11 +374,11 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// Marks whether the object chain needs to be checked again.
 	/// </summary>
-	protected override void fLC4() {
+	protected override void OnParentChanged() {
 		// The chain is rechecked only while both R0Tc() and the referred page are present.
 		this.objectChainHasChanged = (this.R0Tc() != null) && this.ReferredPage != null;
 
-		base.fLC4();
+		base.OnParentChanged();
 	}
 
 	/// <summary>
@@ -426,29 +432,29 @@ namespace Quaratia.DocumentModel.Objects {
 		}
 	}
 
-	private void SetViewOverride(COnD.eOn7 view) {
+	private void SetViewOverride(Jm8.Pma view) {
 		if (this.viewOverride.Value == view) {
 			return;
 		}
 
-		// When pOv3 is true for the view, null is stored instead of the view.
-		this.viewOverride.Value = ((!cOvH.nOv9.pOv3(view)) ? view : null);
+		// When IsA0 is true for the view, null is stored instead of the view.
+		this.viewOverride.Value = ((!WwO.Gw0.IsA0(view)) ? view : null);
 
 		UpdateView();
 		ResizeDiagramObjects();
 	}
 
-	public COnD.eOn7 GetMasterViewForParentView(COnD.eOn7 view) {
-		iOnT.AdaptiveViewSet masterViews = this.MasterViews;
+	public Jm8.Pma GetMasterViewForParentView(Jm8.Pma view) {
+		gmu.Cmq masterViews = this.MasterViews;
 		if (masterViews == null) {
 			return null;
 		}
-		return masterViews.FindView(this.aIPK(view).iAVy(), null);
+		return masterViews.FspS(((yxda.Cxdq<Guid>)this.q0Ma(view)[Quaratia.Constants.PName.MASTER_VIEW]).Value, null);
 	}
 
 	/// <summary>Gets the current view, which may be overridden, subclasses should check 'Overridden' from the OverridableValue to know if 
 	/// the value it is getting the view of is overridden or not</summary>
-	public COnD.eOn7 CurrentView {
+	public Jm8.Pma CurrentView {
 		get {
 			if (this.viewOverride.Overridden)
 			{
@@ -456,24 +462,24 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 			if (this.MasterViews != null)
 			{
-				return this.MasterViews.FindView(this.WIJa(), null);
+				return this.MasterViews.FspS(this.r0vu(), null);
 			}
-			return uODH.DOD9.cOC4;
+			return Jm8.Pma.gsXz;
 		}
 	}
 
-	public iOnT.AdaptiveViewSet MasterViews {
+	public gmu.Cmq MasterViews {
 		get {
-			return lyUF.QyUL.AdaptiveViewSet(this.ReferredPage);
+			return this.ReferredPage.AdaptiveViewSet;
 		}
 	}
 
 	public void UpdateView() {
-		// When syAx is false, the page is forced to the null view. UpdateReferredPage runs only
+		// When W0is is false, the page is forced to the null view. UpdateReferredPage runs only
 		// when the target view differs from the page's current one, so repeated calls are cheap.
-		COnD.eOn7 currentView = this.ReferredPage.syAx() ? this.CurrentView : null;
+		Jm8.Pma currentView = this.ReferredPage.W0is() ? this.CurrentView : null;
 		if (currentView != this.ReferredPage.CurrentAdaptiveView) {
-			this.UpdateReferredPage(cOf5.oOfP.Normal(currentView, true, false, false, true));
+			this.UpdateReferredPage(Qwt.awv.Normal(currentView, true, false, false, true));
 			this.appliedView = currentView;
 		}
 	}
@@ -482,27 +488,57 @@ namespace Quaratia.DocumentModel.Objects {
 	/// Each contained object is resized from the content bounds size to this object's size.
 	/// </summary>
 	private void ResizeDiagramObjects() {
-		global::Geometry.Size2D contentSize = this.Bounds.WFNp().ToSize();
-		foreach (eI6b.FI6j diagramObject in this.DiagramObjects) {
-			diagramObject.eIPS(contentSize, this.Size);
+		global::Quaratia.SizeD contentSize = this.Bounds.QChL().ToSize();
+
+		foreach (YJv.oJ2 diagramObject in this.DiagramObjects) {
+			FollowPin(diagramObject, contentSize, this.Size);
 		}
 	}
+
+	/// <summary>
+	/// Moves or stretches an object after its diagram's size changed from oldSize to newSize, as
+	/// its pin asks. Each axis is handled by one branch: a stretched edge grows by the change, a
+	/// centred object moves by half of it and a right- or bottom-pinned one by all of it. For
+	/// example, a width change from 100 to 140 moves a centred object by 20 and a right-pinned
+	/// one by 40; any other pin leaves that axis as it is (build A's element eIPS).
+	/// </summary>
+	private static void FollowPin(YJv.oJ2 obj, global::Quaratia.SizeD oldSize, global::Quaratia.SizeD newSize) {
+		gxqi.Qxqy bounds = new gxqi.Qxqy(obj.Location, obj.Size);
+		Quaratia.Platform.Position horizontal = ((yxda.Cxdq<Quaratia.Platform.Position>)obj.r00O()[Quaratia.Constants.PName.PIN_HORIZONTAL]).Value;
+		if (horizontal.HasFlag(Quaratia.Platform.Position.FillHorizontal)) {
+			bounds.Width = bounds.Width + (newSize.Width - oldSize.Width);
+		} else if (horizontal.HasFlag(Quaratia.Platform.Position.CenterHorizontal)) {
+			bounds.X = bounds.X + (newSize.Width - oldSize.Width) / 2d;
+		} else if (horizontal.HasFlag(Quaratia.Platform.Position.Right)) {
+			bounds.X = bounds.X + (newSize.Width - oldSize.Width);
+		}
+		Quaratia.Platform.Position vertical = ((yxda.Cxdq<Quaratia.Platform.Position>)obj.r00O()[Quaratia.Constants.PName.PIN_VERTICAL]).Value;
+		if (vertical.HasFlag(Quaratia.Platform.Position.FillVertical)) {
+			bounds.Height = bounds.Height + (newSize.Height - oldSize.Height);
+		} else if (vertical.HasFlag(Quaratia.Platform.Position.CenterVertical)) {
+			bounds.Y = bounds.Y + (newSize.Height - oldSize.Height) / 2d;
+		} else if (vertical.HasFlag(Quaratia.Platform.Position.Bottom)) {
+			bounds.Y = bounds.Y + (newSize.Height - oldSize.Height);
+		}
+		obj.j0hZ(bounds, false);
+	}
+
 
 	/// <summary>
 	/// Updates this object and the referred page with the specified info.
 	/// </summary>
 	/// <param name="info"></param>
-	public override void Update(cOf5.oOfP info) {
-		// When hIPZ reports the update as handled, nothing below runs, including the style size
-		// assignment.
-		if (this.hIPZ(info)) {
+	public override void Update(Qwt.awv info) {
+		// When IsUpdatedFor reports the update as handled, nothing below runs, including the style
+		// size assignment.
+		if (this.IsUpdatedFor(info)) {
 			return;
 		}
 
 		if (!this.BadMaster) {
 			base.Update(info);
 
-			using (info.aOf4(this.CurrentView)) {
+			using (info.PushView(this.CurrentView)) {
 				this.UpdateReferredPage(info);
 			}
 
@@ -518,24 +554,27 @@ namespace Quaratia.DocumentModel.Objects {
 	/// Updates the referred page with the specified info.
 	/// </summary>
 	/// <param name="info"></param>
-	private void UpdateReferredPage(cOf5.oOfP info) {
-		this.ReferredPage.Update(info);
+	private void UpdateReferredPage(Qwt.awv info) {
+		// Build C's page reads its style for the view on each read, so only its diagram needs
+		// the update (build A's page also rebuilt its own style chain here).
+		this.ReferredPage.Diagram.Update(info);
+
 	}
 
-	public override bool TLRC(tArH.eAr9 a) {
+	public override bool I0Mm(Oxxk.dxxN a) {
 		bool flag = false;
 
 		if (!this.BadMaster) {
-			flag = (flag | base.TLRC(a));
+			flag = (flag | base.I0Mm(a));
 
 			Guid guid = this.ReferredPage.PackageId;
 			// MyPq is static, keyed by package id and shared by every instance, so the result of
-			// yyU6 is computed once per referred package. Instances after the first reuse that
-			// stored value without calling yyU6 again.
+			// G0xz is computed once per referred package. Instances after the first reuse that
+			// stored value without calling G0xz again.
 			if (ReferenceDiagramObject.MyPq.ContainsKey(guid)) {
 				flag = (flag | ReferenceDiagramObject.MyPq[guid]);
 			} else {
-				bool value = this.ReferredPage.yyU6(false, a as DArE.VArG);
+				bool value = this.ReferredPage.G0xz(false, a);
 				ReferenceDiagramObject.MyPq[guid] = value;
 				flag |= value;
 			}
@@ -597,8 +636,11 @@ namespace Quaratia.DocumentModel.Objects {
 				return;
 		}
 
+		// Build C's page keeps no overridable style chain of its own (build A's page overrode
+		// it here too), so the action goes to the referred diagram's objects.
 		if (this.ReferredPage != null)
-			this.ReferredPage.SyU8(a);
+			this.ReferredPage.Diagram.kTz5(a);
+
 
 		base.UpdateOverrides(a);
 	}
@@ -606,12 +648,12 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// The objects of the referred diagram.
 	/// </summary>
-	public override IEnumerable<YAA2.NAAJ> SubObjects {
+	public override IEnumerable<Gxd9.MxdE> SubObjects {
 		get {
 			if (this.Diagram != null) {
-				return eIpl.DiagramObjectExtensions.ProjectToLayer(this.Diagram.DiagramObjects, null, false);
+				return LJz.DiagramObjectExtensions.TopLevelObjects(this.Diagram.DiagramObjects, null, false);
 			} else {
-				return new YAA2.NAAJ[0];
+				return new Gxd9.MxdE[0];
 			}
 		}
 	}
@@ -621,13 +663,13 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </summary>
 	/// <param name="view"></param>
 	/// <returns></returns>
-	public override bool tLRR(COnD.eOn7 view) {
+	public override bool IsViewAffectedFromParent(Jm8.Pma view) {
 		if (this.BadMaster) {
 			return false;
 		}
 
-		if (!base.tLRR(view)) {
-			return eVaz.mVap.AV7e<eI6b.FI6j>(this.DiagramObjects, obj => obj.tLRR(view));
+		if (!base.IsViewAffectedFromParent(view)) {
+			return System.Linq.Enumerable.Any(this.DiagramObjects, obj => obj.IsViewAffectedFromParent(view));
 		}
 
 		return true;
@@ -635,7 +677,8 @@ namespace Quaratia.DocumentModel.Objects {
 
 
 	public void SetUpHtmlOffsets() {
-		this.Diagram.LI6A = this.GetRectInOwner().Location;
+		this.Diagram.S0tN = this.GetRectInOwner().Location;
+
 	}
 
 	/// <summary>
@@ -660,7 +703,7 @@ namespace Quaratia.DocumentModel.Objects {
 			return ReferenceDiagramObject.defaultSize;
 
 		if (!eVaz.mVap.IsEmpty(this.PlacedObjects)) {
-			global::Quaratia.Geometry.Vector2D corner = this.Bounds.WFNp();
+			global::Geometry.Vector2D corner = this.Bounds.QChL();
 			return new global::Quaratia.SizeD(corner.X, corner.Y);
 		} else {
 			return global::Quaratia.SizeD.Ten;
@@ -692,54 +735,54 @@ namespace Quaratia.DocumentModel.Objects {
 		get {
 			this.UpdateView();
 			gxqi.Qxqy rect = new gxqi.Qxqy(this.LocationInDiagram, this.Size);
-			this.UpdateReferredPage(cOf5.oOfP.Normal(null, true, false, false, true));
+			this.UpdateReferredPage(Qwt.awv.Normal(null, true, false, false, true));
 			return rect;
 		}
 	}
 
 
 	/// <summary>
-	/// Generates all of the drawing commands for the object, as it is drawn on the actual project canvas.
+	/// Generates all of the rects for the object, as it is drawn on the actual project canvas.
 	/// </summary>
-	/// <returns>An enumerator for the draw commands for this object.</returns>
-	protected override IEnumerable<NA5v.GA5f> rLRh(bool shadow, bool border, bool footnote, bool hidden, bool @fixed) {
-		// Bad content draws the base commands first, and then the embedded drawing below still
-		// runs.
+	/// <returns>An enumerator for the rects of this object.</returns>
+	protected override IEnumerable<nxqb.IPointQuad> EnclosingRectsInternal(bool includeChildren, bool includeOuterShadow, bool includeStates, bool includeHidden, bool includeEvents) {
+		// Bad content gives the base rects first, and then the embedded rects below still
+		// follow.
 		if (this.BadRectangle) {
-			foreach (NA5v.GA5f command in base.rLRh(shadow, border, footnote, hidden, @fixed))
+			foreach (nxqb.IPointQuad command in base.EnclosingRectsInternal(includeChildren, includeOuterShadow, includeStates, includeHidden, includeEvents))
 				yield return command;
 		}
 
 		this.UpdateView();
-		global::Quaratia.Geometry.Vector2D location = this.LocationInDiagram;
+		global::Geometry.Vector2D location = this.LocationInDiagram;
 
-		using (Interaction.IxEvaluator.h1cf(EmsJ(), null)) {
+		using (global::KeyScopes.KeyScope.Enter(EmsJ().ToString())) {
 			bool hasCommands = false;
 
-			// Background content is drawn at its own coordinates. Foreground commands are shifted
+			// Background content is drawn at its own coordinates. Foreground rects are shifted
 			// by this object's location, and a rectangle is added at that location after them.
 			if (IsBackground) {
-				foreach (NA5v.GA5f command in eVaz.mVap.mVkR<eI6b.FI6j, NA5v.GA5f>(this.PlacedObjects, obj =>
-					obj.IIPy(shadow, border, false, hidden, @fixed), false)) {
+				foreach (nxqb.IPointQuad command in System.Linq.Enumerable.SelectMany(this.PlacedObjects, obj =>
+					obj.GetEnclosingRects(includeChildren, includeOuterShadow, false, includeHidden, includeEvents))) {
 					hasCommands = true;
 					yield return command;
 				}
 
 				if (hasCommands)
-					yield return (NA5v.GA5f)global::Geometry.Rect.Unit;
+					yield return gxqi.Qxqy.LWyF;
 			} else {
-				foreach (NA5v.GA5f command in eVaz.mVap.mVkR<eI6b.FI6j, NA5v.GA5f>(this.PlacedObjects, obj =>
-					obj.IIPy(shadow, border, false, hidden, @fixed), false)) {
+				foreach (nxqb.IPointQuad command in System.Linq.Enumerable.SelectMany(this.PlacedObjects, obj =>
+					obj.GetEnclosingRects(includeChildren, includeOuterShadow, false, includeHidden, includeEvents))) {
 					hasCommands = true;
-					yield return command.HLRc(location);
+					yield return command.Translate(location);
 				}
 
 				if (hasCommands)
-					yield return (NA5v.GA5f)new global::Geometry.Rect(location, global::Geometry.Size2D.One);
+					yield return new gxqi.Qxqy(location, global::Quaratia.SizeD.One);
 			}
 
-			if (footnote) {
-				yield return (NA5v.GA5f)GetStatesAndEventsRect();
+			if (includeStates) {
+				yield return GetStatesAndEventsRect();
 			}
 		}
 	}
@@ -761,7 +804,7 @@ namespace Quaratia.DocumentModel.Objects {
 			throw new Exception(lLQ0.ELQe.ULf1(336860));
 		}
 
-		if (this.ReferredMaster.XOaW()) {
+		if (this.ReferredMaster.FmMK()) {
 			throw new Exception(lLQ0.ELQe.ULf1(336906));
 		}
 
@@ -775,11 +818,11 @@ namespace Quaratia.DocumentModel.Objects {
 				if (raisedEventInfo == null)
 					throw new Exception(lLQ0.ELQe.ULf1(336960));
 
-				byyy.NyyI node = interactions.XyVq(this.ReferredMaster.PackageId, raisedEventInfo.RaisedEventInfoId);
+				iFk.TreeMapNode node = interactions.x0qr(this.ReferredMaster.PackageId, raisedEventInfo.RaisedEventInfoId);
 				if (node == null)
 					continue;
 
-				Interaction.IxEvent ixEvent = (Interaction.IxEvent)interactions.dy9E(node);
+				Interaction.IxEvent ixEvent = (Interaction.IxEvent)interactions.J01S(node);
 				if (ixEvent == null)
 					throw new Exception(lLQ0.ELQe.ULf1(336990));
 
@@ -789,11 +832,11 @@ namespace Quaratia.DocumentModel.Objects {
 		// Removes interaction tree children from the end down to index count, so the later indices
 		// stay valid while removing. count is the number of raised events the master exposes,
 		// including those without a matching tree node.
-		if (interactions.Tree.MyyE() > count) {
-			for (int i = interactions.Tree.MyyE() - 1; i >= count; i--)
-				interactions.Tree.Children[i].Eyyq();
+		if (interactions.Tree.GetChildrenCount() > count) {
+			for (int i = interactions.Tree.GetChildrenCount() - 1; i >= count; i--)
+				interactions.Tree.Children[i].RemoveFromParent();
 		}
-		if (!eVaz.mVap.yV7Q<Interaction.IxEvent>(interactions.GyVx())) {
+		if (!System.Linq.Enumerable.Any(interactions.T0qF())) {
 			this.RemoveTrackedEvent(Quaratia.Constants.IxEventType.Raised);
 		}
 	}
@@ -804,24 +847,24 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="renderer">
 	/// The renderer to mask with.
 	/// </param>
-	public override void RLRf(cyNs.RenderContext renderer) {
+	public override void RenderInvisible(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer) {
 		if (renderer.MaskHiddenObjects) {
-			using (eAZd.PAZt.iAZm(renderer.EyNG(), LocationInDiagram, double.NaN, double.NaN))
+			using (exQj.dxQC.km68(renderer.z0uW(), LocationInDiagram, double.NaN, double.NaN))
 			{
-				foreach (eI6b.FI6j diagramObject in eIpl.DiagramObjectExtensions.FlattenContainers(DiagramObjects)) {
-					diagramObject.RLRf(renderer);
+				foreach (YJv.oJ2 diagramObject in LJz.DiagramObjectExtensions.FlattenContainers(DiagramObjects)) {
+					diagramObject.RenderInvisible(renderer);
 				}
 			}
 		}
 	}
 
 
-	public void qy6C(cyNs.RenderContext renderer, global::Geometry.Rect rect) {
-		if (this.pI4L() || this.JIPs(renderer))
+	public void qy6C(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer, gxqi.Qxqy rect) {
+		if (this.Y0yS() || this.IsForcedVisible(renderer))
 		{
-			if (renderer.lyNd())
+			if (renderer.l0uO())
 			{
-				renderer.EyNG().tFgK(gUig.yUir.zUBD().GUci().VABz(1.0), rect);
+				renderer.z0uW().JCyH(gUig.yUir.zUBD().GUci().VABz(1.0), rect);
 			}
 		}
 	}
@@ -830,26 +873,26 @@ namespace Quaratia.DocumentModel.Objects {
 	/// Renders this object on the specified canvas.
 	/// </summary>
 	/// <param name="renderer">The canvas to render upon</param>
-	public override void KLZy(cyNs.RenderContext renderer)
+	public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer)
 	{
 		this.UpdateView();
 
 		// The renderer's background and foreground flags are saved here and restored at the end,
 		// so any early exit added between these points would leave them changed.
-		bool savedBackgroundFlag = renderer.VyNl();
-		bool savedForegroundFlag = renderer.DyNX();
+		bool savedBackgroundFlag = renderer.I0uQ();
+		bool savedForegroundFlag = renderer.R0uZ();
 
 		if (this.IsBackground)
-			renderer.RyNa(true);
+			renderer.u0ud(true);
 		else
-			renderer.AyNZ(true);
+			renderer.v0uX(true);
 
-		xAkU.PAk1 canvas = renderer.EyNG();
-		global::Geometry.Rect rect = this.Rect;
+		Ix7j.jx7C canvas = renderer.z0uW();
+		gxqi.Qxqy rect = this.Rect;
 
 		if (this.ContainsCircularChain)
 		{
-			canvas.aFg7(gUig.yUir.zUBD().WarningColor.pABp(), rect);
+			canvas.tCym(norratra.HtN.avcn().WarningColor.Pm7S(), rect);
 
 			// The chain description joins one entry per package id in CircularChainIds. TrimEnd removes the
 			// trailing separator characters '=', '>', newline and space that the join leaves
@@ -861,50 +904,50 @@ namespace Quaratia.DocumentModel.Objects {
 				'\n',
 				' '
 			});
-			canvas.PFgp(text, gUig.yUir.Current.iUY9(), gUig.yUir.zUBD().PrimaryTextColor.pABp(), rect, EAnD.cAn7.UAnJ());
+			canvas.fCxL(text, norratra.HtN.Current.BvNx(), norratra.HtN.avcn().PrimaryTextColor.Pm7S(), rect, new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None));
 		}
 		else if (this.ContainsInnerRepeater)
 		{
-			canvas.aFg7(gUig.yUir.zUBD().WarningColor.pABp(), rect);
-			canvas.PFgp(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(337084)), gUig.yUir.Current.iUY9(), gUig.yUir.zUBD().PrimaryTextColor.pABp(), rect);
+			canvas.tCym(norratra.HtN.avcn().WarningColor.Pm7S(), rect);
+			canvas.fCxL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(337084)), norratra.HtN.Current.BvNx(), norratra.HtN.avcn().PrimaryTextColor.Pm7S(), rect);
 		}
-		else if (eVaz.mVap.IsEmpty(this.PlacedObjects) && this.IsBackground)
+		else if (!System.Linq.Enumerable.Any(this.PlacedObjects) && this.IsBackground)
 		{
-			canvas.aFg7((uABq.BrushBase)eI6b.FI6j.yI2p, rect);
+			canvas.tCym(YJv.oJ2.c0sG, rect);
 		}
 		else if (this.ReferredPage != null)
 		{
 			// These scopes nest in this order and are disposed in reverse. EnterRepeaterScope can
 			// return null, which a using statement accepts.
-			using (eAZd.PAZt.iAZm(canvas, rect.Location, double.NaN, double.NaN))
-			using (this.ReferredPage.Diagram.iICj(this.M0TD().gIR3()))
-			using (renderer.GetEvaluator().u1Vw(this, null))
-			using (renderer.FyNT(this))
-			using (this.EnterRepeaterScope(renderer.GetEvaluator()))
+			using (exQj.dxQC.km68(canvas, rect.Location, double.NaN, double.NaN))
+			using (this.ReferredPage.Diagram.z0wM(this.M0TD().X0tv()))
+			using (renderer.Evaluator.u1Vw(this, null))
+			using (renderer.PushReference(this))
+			using (this.EnterRepeaterScope(renderer.Evaluator))
 			{
-				this.ReferredPage.Diagram.iICe(renderer, false);
+				this.ReferredPage.Diagram.t0wi(renderer, false);
 			}
 		}
 
 		this.qy6C(renderer, this.Rect);
 
-		if (DebugTools.DebugSettings.FlagSetting2)
+		if (a3j.f3C.kTEF)
 		{
-			canvas.tFgK(new AxShape.AxLinePen(KABK.fABu.Black, 5.0), rect);
-			this.zIPU(canvas);
+			canvas.JCyH(new global::Strokes.StrokePen(nxAg.NxAU.Black, 5.0), rect);
+			this.PaintBoxModel(canvas);
 		}
 
-		renderer.RyNa(savedBackgroundFlag);
-		renderer.AyNZ(savedForegroundFlag);
+		renderer.u0ud(savedBackgroundFlag);
+		renderer.v0uX(savedForegroundFlag);
 	}
 
 	/// <summary>
 	/// The rect that should be seen in the designer. This can be bigger than Bounds
 	/// when overridden text does not fit into its text area.
 	/// </summary>
-	public override global::Geometry.Rect oLRw(bool considerRotation = true) {
-		global::Geometry.Rect val = base.oLRw(considerRotation);
-		return this.IncludeOverriddenText(val, this, this.nI4W());
+	public override gxqi.Qxqy InvalidRect(bool includeState = true) {
+		gxqi.Qxqy val = base.InvalidRect(includeState);
+		return this.IncludeOverriddenText(val, this, this.W0Tq());
 	}
 
 	/// <summary>
@@ -912,30 +955,30 @@ namespace Quaratia.DocumentModel.Objects {
 	/// overrides deep in the chain are placed in this object's coordinates. The top level adds no
 	/// location of its own.
 	/// </summary>
-	private global::Geometry.Rect IncludeOverriddenText(global::Geometry.Rect val, ReferenceDiagramObject refObj, global::Quaratia.Geometry.Vector2D offset) {
-		foreach (KeyValuePair<iygO.AygU, MasterOverrides> current in refObj.ObjectOverrides) {
-			iygO.AygU key = current.Key;
+	private gxqi.Qxqy IncludeOverriddenText(gxqi.Qxqy val, ReferenceDiagramObject refObj, global::Geometry.Vector2D offset) {
+		foreach (KeyValuePair<CF6.oFZ, MasterOverrides> current in refObj.ObjectOverrides) {
+			CF6.oFZ key = current.Key;
 			MasterOverrides value = current.Value;
 
 			// Entries without override text are skipped; image and view overrides do not widen the
 			// rectangle.
-			if (EVXj.StringExtensions.IsNullOrEmpty(value.Text))
+			if (global::MelsaVan.StringExtensions.IsEmpty(value.Text))
 				continue;
 
 			string text = value.Text;
-			TextRectObject textRectObject = key.fygi(refObj.Diagram) as TextRectObject;
+			TextRectObject textRectObject = key.j0JW(refObj.Diagram) as TextRectObject;
 
 			if (textRectObject != null) {
-				global::Geometry.Rect textRect = textRectObject.RichTextPanel.MeasureTextRect(text, null) + textRectObject.LocationInDiagram;
-				global::Quaratia.Geometry.Vector2D location = refObj != this ? refObj.LocationInDiagram : global::Quaratia.Geometry.Vector2D.Zero;
+				gxqi.Qxqy textRect = textRectObject.RichTextPanel.MeasureTextRect(text, null) + textRectObject.LocationInDiagram;
+				global::Geometry.Vector2D location = refObj != this ? refObj.LocationInDiagram : global::Geometry.Vector2D.Zero;
 
-				val = eAZd.PAZt.zAZk(val, textRect + location + offset, true);
+				val = exQj.dxQC.Em6r(val, textRect + location + offset, true);
 			}
 		}
 
 
-		foreach (ReferenceDiagramObject refObj2 in eVaz.mVap.qVk1<ReferenceDiagramObject>(refObj.DiagramObjects)) {
-			global::Quaratia.Geometry.Vector2D location = refObj != this ? refObj.LocationInDiagram : global::Quaratia.Geometry.Vector2D.Zero;
+		foreach (ReferenceDiagramObject refObj2 in System.Linq.Enumerable.OfType<ReferenceDiagramObject>(refObj.DiagramObjects)) {
+			global::Geometry.Vector2D location = refObj != this ? refObj.LocationInDiagram : global::Geometry.Vector2D.Zero;
 
 			val = this.IncludeOverriddenText(val, refObj2, offset + location);
 		}
@@ -948,14 +991,14 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </summary>
 	/// <param name="id">The identifier.</param>
 	/// <returns></returns>
-	public MasterOverrides GetMasterOverrides(iygO.AygU id) {
+	public MasterOverrides GetMasterOverrides(CF6.oFZ id) {
 		if (this.ObjectOverrides.ContainsKey(id)) {
 			return this.ObjectOverrides[id];
 		} else
 			return null;
 	}
 
-	public string GetTextOverride(iygO.AygU id) {
+	public string GetTextOverride(CF6.oFZ id) {
 		MasterOverrides masterOverrides = this.GetMasterOverrides(id);
 
 		if (masterOverrides == null)
@@ -970,21 +1013,21 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="id">The identifier.</param>
 	/// <param name="text">The text.</param>
 	/// <returns>The new MasterOverrides</returns>
-	public MasterOverrides GetNewOverrideForText(iygO.AygU id, string text) {
+	public MasterOverrides GetNewOverrideForText(CF6.oFZ id, string text) {
 
 		MasterOverrides masterOverrides = this.GetMasterOverrides(id);
 
 		//If nothing to override, then don't
 		if (masterOverrides == null) {
-			if (EVXj.StringExtensions.IsNullOrEmpty(text))
+			if (global::MelsaVan.StringExtensions.IsEmpty(text))
 				return null;
 
-			SOWk.CacheableImageSource image = default(SOWk.CacheableImageSource);
+			BmV.ImageAsset image = default(BmV.ImageAsset);
 			Guid? viewId = default(Guid?);
 			return new MasterOverrides(text, image, viewId);
 		}
 
-		if (EVXj.StringExtensions.IsNullOrEmpty(text) && masterOverrides.Image.IsEmpty())
+		if (global::MelsaVan.StringExtensions.IsEmpty(text) && masterOverrides.Image.IsEmpty())
 			return null;
 
 		MasterOverrides newMasterOverrides = masterOverrides.Copy();
@@ -997,12 +1040,12 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </summary>
 	/// <param name="id">The identifier.</param>
 	/// <returns></returns>
-	public SOWk.CacheableImageSource? GetImageOverride(iygO.AygU id) {
+	public BmV.ImageAsset? GetImageOverride(CF6.oFZ id) {
 
 		MasterOverrides masterOverrides = GetMasterOverrides(id);
 
 		if (masterOverrides == null) {
-			return default(SOWk.CacheableImageSource?);
+			return default(BmV.ImageAsset?);
 		}
 
 		return masterOverrides.Image;
@@ -1014,7 +1057,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="id">The identifier.</param>
 	/// <param name="img">The img.</param>
 	/// <returns>The new MasterOverrides</returns>
-	public MasterOverrides GetNewOverrideForImage(iygO.AygU id, SOWk.CacheableImageSource img) {
+	public MasterOverrides GetNewOverrideForImage(CF6.oFZ id, BmV.ImageAsset img) {
 
 		//If nothing to override, then don't
 		MasterOverrides masterOverrides = this.GetMasterOverrides(id);
@@ -1024,12 +1067,12 @@ namespace Quaratia.DocumentModel.Objects {
 				return null;
 
 			string text = "";
-			SOWk.CacheableImageSource image = img;
+			BmV.ImageAsset image = img;
 			Guid? viewId = default(Guid?);
 			return new MasterOverrides(text, image, viewId);
 		}
 
-		if (img.IsEmpty() && EVXj.StringExtensions.IsNullOrEmpty(masterOverrides.Text))
+		if (img.IsEmpty() && global::MelsaVan.StringExtensions.IsEmpty(masterOverrides.Text))
 			return null;
 
 		MasterOverrides newMasterOverrides = masterOverrides.Copy();
@@ -1042,7 +1085,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </summary>
 	/// <param name="id">The identifier.</param>
 	/// <returns></returns>
-	public Guid? GetViewOverride(iygO.AygU id) {
+	public Guid? GetViewOverride(CF6.oFZ id) {
 		MasterOverrides masterOverrides = this.GetMasterOverrides(id);
 		if (masterOverrides == null)
 			return default(Guid?);
@@ -1055,7 +1098,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="id">The identifier.</param>
 	/// <param name="viewId">The view id.</param>
 	/// <returns>The new MasterOverrides</returns>
-	public MasterOverrides GeNewOverrideForView(iygO.AygU id, Guid viewId) {
+	public MasterOverrides GeNewOverrideForView(CF6.oFZ id, Guid viewId) {
 
 
 		MasterOverrides masterOverrides = this.GetMasterOverrides(id);
@@ -1074,11 +1117,11 @@ namespace Quaratia.DocumentModel.Objects {
 			return newMasterOverrides;
 		}
 
-		return new MasterOverrides("", default(SOWk.CacheableImageSource), viewId);
+		return new MasterOverrides("", default(BmV.ImageAsset), viewId);
 	}
 
 	private System.IDisposable EnterRepeaterScope(Interaction.IxEvaluator evaluator) {
-		uyMC.ayMD item = this.DI42();
+		zYA.yYH item = this.v0TC();
 		Repeater repeater = item != null ? item.Repeater : null;
 
 		if (repeater == null)
@@ -1086,7 +1129,8 @@ namespace Quaratia.DocumentModel.Objects {
 
 		// The repeater scope is entered only for repeaters whose id, as a string, appears in MVSA;
 		// all other cases return null.
-		if (!AVSI.pVSV.MVSA().Contains(repeater.EmsJ().ToString()))
+		if (!global::KeyScopes.KeyScope.CurrentKey.Contains(repeater.EmsJ().ToString()))
+
 			return null;
 
 		return evaluator.v1g5(Diagram);

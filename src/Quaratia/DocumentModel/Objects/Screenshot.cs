@@ -25,13 +25,13 @@ namespace Quaratia.DocumentModel.Objects
         double prevZoom;
         bool prevScaleToFit;
         Guid prevReferredPackageId;
-        global::Geometry.Size2D prevSize;
+        global::Quaratia.SizeD prevSize;
         BAW8.BoundingBox prevPadding;
 
         IFe.lFK previewMap;
         bool previewOverridesActive;
         bool previewRendering;
-        nycW.RichTextExporter renderParent;
+        global::Quaratia.DocumentModel.Utility.RichTextStyleWriter renderParent;
         bool circularChainDirty = true;
         public List<Guid> CircularChainIds;
         bool containsCircularChain;
@@ -73,6 +73,16 @@ namespace Quaratia.DocumentModel.Objects
 
         public Screenshot(gzw.qzn page, Guid id) : base(page, id)
         {
+        }
+
+        /// <summary>
+        /// Drops the resolved page and marks the circular check dirty, so the next read binds the
+        /// reference again.
+        /// </summary>
+        public void ResolveReference()
+        {
+            referredPage = null;
+            EnsureBadReferenceCheck();
         }
 
         /// <summary>
@@ -213,9 +223,8 @@ namespace Quaratia.DocumentModel.Objects
                     return null;
                 if (CacheService == null)
                     return null;
-                if (referredPage == null || referredPage.XOaW())
-                    referredPage = rOKq.AOKM.mOKL(CacheService, ReferredPackageId, Guid.Empty,
-                        null) as yFn.SFf;
+                if (referredPage == null || referredPage.FmMK())
+                    referredPage = CacheService[ReferredPackageId, Guid.Empty] as yFn.SFf;
                 return referredPage;
             }
         }
@@ -383,10 +392,10 @@ namespace Quaratia.DocumentModel.Objects
             base.PropChangedInternal(props, index);
         }
 
-        public override void aLCP()
+        public override void UpdateForPreview()
         {
             InvalidateImageState();
-            base.aLCP();
+            base.UpdateForPreview();
         }
 
         public override void UpdateOverrides(BUW.DUD a)
@@ -432,11 +441,15 @@ namespace Quaratia.DocumentModel.Objects
 
             // Global variables are overridden under this element's own overrideId, so the Disable
             // call in the teardown removes only the values pushed here.
-            uCEn().GlobalVariableSet.GOWG(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Override, overrideId, false, true));
+            uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(Quaratia.Utils.OverridableAction.Override, overrideId, false, true));
             var onStates = LoadSelectedStates();
             IDisposable pathTrap = AVSI.pVSV.mVS1("");
             pan.TVSQ(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Override, overrideId, false, true), null);
-            IDisposable pageTrap = ReferredPage.TrapOverrides(overrideId);
+            // Build C's page keeps no overridable style of its own, so the page trap overrides its
+            // diagram's objects and disables them again on dispose (build A: the page's TrapOverrides).
+            yFn.SFf trappedPage = ReferredPage;
+            trappedPage.Diagram.kTz5(new BUW.DUD(Quaratia.Utils.OverridableAction.Override, overrideId, true, true));
+            IDisposable pageTrap = new RUk.lUN(() => trappedPage.Diagram.kTz5(new BUW.DUD(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true)));
             IEnumerable<IDisposable> repeaterTraps = eVaz.mVap.DVkI<IDisposable>(PushRepeaterOverrides(evaluator, onStates));
             // Evaluates the preview map's load cases against the referred diagram with the
             // overrides in place, so the snapshot shows the page after its load interactions.
@@ -450,7 +463,8 @@ namespace Quaratia.DocumentModel.Objects
             {
                 evaluator.Finish();
                 eVaz.mVap.VVkz<IDisposable>(repeaterTraps);
-                uCEn().GlobalVariableSet.GOWG(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true));
+                uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true));
+
                 pageTrap.Dispose();
                 pathTrap.Dispose();
                 pan.TVSQ(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true), null);
@@ -516,9 +530,9 @@ namespace Quaratia.DocumentModel.Objects
         /// reference objects that leads to it, descending into each reference object.
         /// </summary>
         private IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> CollectRepeaterStates(
-            IEnumerable<eI6b.FI6j> diagramObjects, List<ReferenceDiagramObject> rdoList)
+            IEnumerable<YJv.oJ2> diagramObjects, List<ReferenceDiagramObject> rdoList)
         {
-            foreach (eI6b.FI6j obj in eIpl.DiagramObjectExtensions.Descendants(diagramObjects, false, true, false, false, false, false, null))
+            foreach (YJv.oJ2 obj in LJz.DiagramObjectExtensions.FlattenObjects(diagramObjects, false, true, false, false, false, false, null))
             {
                 var repeater = obj as Repeater;
                 var refDiagObj = obj as ReferenceDiagramObject;
@@ -563,7 +577,7 @@ namespace Quaratia.DocumentModel.Objects
                             // cases, so the item scope is still passed through.
                             evaluator.E1gX(
                                 repeater.BaseDiagram,
-                                firstEvent == null ? null : eVaz.mVap.QVDO<IxCase>(firstEvent.K1IY()),
+                                firstEvent == null ? null : eVaz.mVap.QVDO<IxCase>(firstEvent.GetCaseEvents()),
                                 repeater,
                                 index,
                                 -1,
@@ -577,7 +591,7 @@ namespace Quaratia.DocumentModel.Objects
                             IxEvent secondEvent = repeater.jCaS().s0qV((Constants.IxEventType)289, new System.Guid(), new System.Guid());
                             evaluator.E1gX(
                                 repeater.BaseDiagram,
-                                secondEvent == null ? null : eVaz.mVap.QVDO<IxCase>(secondEvent.K1IY()),
+                                secondEvent == null ? null : eVaz.mVap.QVDO<IxCase>(secondEvent.GetCaseEvents()),
                                 repeater,
                                 index,
                                 -1,
@@ -640,15 +654,15 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// Link toggling is only passed to the base when the reference resolves and is not
+        /// The style refresh from the cache is only passed to the base when the reference resolves and is not
         /// circular; a change triggers k0hw.
         /// </summary>
-        public override bool TLRC(tArH.eAr9 a)
+        public override bool I0Mm(Oxxk.dxxN a)
         {
             bool isLinkTurnedOn = false;
             if (!IsNullOrBadScreenshot && ReferredPage != null)
             {
-                isLinkTurnedOn |= base.TLRC(a);
+                isLinkTurnedOn |= base.I0Mm(a);
             }
             if (isLinkTurnedOn)
                 k0hw(false, null);
@@ -917,12 +931,12 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        protected override void fLC4()
+        protected override void OnParentChanged()
         {
             // The chain is rechecked only when the element is attached (R0Tc() is set) and refers to
             // a package; otherwise the cached answer stays unchanged.
             circularChainDirty = R0Tc() != null && ReferredPackageInfo != null;
-            base.fLC4();
+            base.OnParentChanged();
         }
 
         /// <summary>
@@ -977,7 +991,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         EAkj.xAkT CreateCachedImage(bool scale, int verticalAlignment, oM1j.fM1T rc)
         {
-            global::Geometry.Rect size = Rect.mA4m();
+            gxqi.Qxqy size = new gxqi.Qxqy(0d, 0d, Rect.Size);
             IxEvaluator evaluator = new IxEvaluator();
             IDisposable trap = GetPreviewOverridesIfPossible(evaluator);
             try
@@ -1107,11 +1121,12 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public eOKA.DOKO CacheService
+        public lzI.xz1 CacheService
         {
             get
             {
-                return Vmsi() == null ? null : Vmsi().GLnl();
+                return Vmsi() == null ? null : Vmsi().aCAs();
+
             }
         }
 
