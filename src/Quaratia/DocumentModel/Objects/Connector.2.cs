@@ -5,20 +5,18 @@ using Quaratia.Adaptive;
 using Quaratia.Constants;
 using Quaratia.Core;
 using Quaratia.Data;
-using Quaratia.DocumentModel.ObjectServices;
-using Quaratia.DocumentModel.States;
-using Quaratia.DocumentModel.Tools;
-using Quaratia.Output;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
-using Quaratia.Platform.Defs;
 using Quaratia.Platform.Drawing;
-using Quaratia.Platform.Platform;
 using Quaratia.Platform.RichTextServices;
-using Quaratia.Shared.Exceptions;
 using Quaratia.Utility;
-using Quaratia.WPF;
-using Size = global::Geometry.Size2D;
+using Size = global::Quaratia.SizeD;
+using Point = global::Geometry.Vector2D;
+using RectangleD = gxqi.Qxqy;
+using SizingRect = nxqb.IPointQuad;
+using PathCurve = lxqe.mxqK;
+using Line = Oxq5.Axqg;
+using LineSegment = NxqP.txql;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -97,17 +95,17 @@ namespace Quaratia.DocumentModel.Objects
             directEndConnName = Guid.Empty;
         }
 
-        public override void bL6r(Point offset, bool isSizing = false)
+        public override void SetLocationFromOffsetAdaptive(Point offset, bool isSizing = false)
         {
-            BI6D(Location + offset, true, true);
+            q0h3(Location + offset, true, true);
         }
         
-        public override void lL6g(Point offset, IEnumerable<DiagramObject> coll, bool editAllAdaptive = false)
+        public override void MoveAdaptive(Point offset, IEnumerable<YJv.oJ2> coll, bool editAllAdaptive = false)
         {
             Move(offset, coll, true, false);
         }
 
-        public override void Move(Point offset, IEnumerable<DiagramObject> coll, bool editAllAdaptive = false, bool blockReflow = false, bool updateInvalidate = true)
+        public override void Move(Point offset, IEnumerable<YJv.oJ2> coll, bool editAllAdaptive = false, bool blockReflow = false, bool updateInvalidate = true)
         {
             // Reflow is suppressed for the whole move only when both flags are set; the disposable
             // restores the previous state on exit, even if an exception is thrown.
@@ -136,7 +134,7 @@ namespace Quaratia.DocumentModel.Objects
                 // before any branch below would shift it.
                 if (!ConnType.p1Rb())
                 {
-                    MiddlePoint = Point.wA5i;
+                    MiddlePoint = Point.NaN;
                 }
                 
                 // With auto reflow in the editor the route is rebuilt later, so shifting pivots or
@@ -205,7 +203,7 @@ namespace Quaratia.DocumentModel.Objects
             // The old label area is invalidated inside the guard scope; the rest of the update
             // runs after the guard has been released.
             using (Ayl0())
-                qI6E(new RectangleD[] { oLRw(true) });
+                D0ht(new RectangleD[] { InvalidRect(true) });
 
             JyaT(this.nVDP(), true);
             Rylf();
@@ -221,7 +219,7 @@ namespace Quaratia.DocumentModel.Objects
                     return gyac(3);
 
                 if (ConnType.p1Rb())
-                    return (SizingRect)(ryla().IFNm() + 3);
+                    return (SizingRect)(ryla().VCxa() + 3);
                 
                 // The hit area grows to at least half the border width, so thick lines stay
                 // selectable and thin ones keep a minimum of 3.
@@ -244,8 +242,8 @@ namespace Quaratia.DocumentModel.Objects
         {
             // A connector with no text has no label area, and callers then skip the label clearing
             // step.
-            if (Text.gVXf())
-                return RectangleD.RA4K;
+            if (global::MelsaVan.StringExtensions.IsEmpty(Text))
+                return RectangleD.rWyH;
 
             var txtSize = AttributedString.g175(LineHeightOptions.Browser);
 
@@ -294,7 +292,7 @@ namespace Quaratia.DocumentModel.Objects
                         : new LineSegment(StartPoint, EndPoint);
 
                     kyaR[0] = LineEnds.Start != ArrowStyle.None ? ArrowRendering.iAiN(anyline, LineEnds.Start, BorderWidth) : null;
-                    kyaR[1] = LineEnds.End != ArrowStyle.None ? ArrowRendering.iAiN(anyline.SFNb(), LineEnds.End, BorderWidth) : null;
+                    kyaR[1] = LineEnds.End != ArrowStyle.None ? ArrowRendering.iAiN(anyline.SCxP(), LineEnds.End, BorderWidth) : null;
                     xyaK = false;
                 }
                 // An end with no arrow style leaves a null slot, and those slots are filtered out
@@ -320,37 +318,37 @@ namespace Quaratia.DocumentModel.Objects
 
         public override bool CanAnnotate => false;
 
-        public override void RLRf(IRenderContext rctx)
+        public override void RenderInvisible(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext rctx)
         {
             // In this pass only hidden objects are masked, so there is nothing to draw unless
             // masking is requested.
             if (!rctx.MaskHiddenObjects)
                 return;
             
-            if (LI45())
+            if (IsStateVisible())
                 return;
             
             if (IsOrthogonal)
             {
-                foreach (var q in tIPV())
-                    HIPb(rctx.VyNY(), DiagramObject.sI22, q.mFcV());
+                foreach (var q in GetHitRects())
+                    i0hX(rctx.U0uJ(), DiagramObject.J0s1, q.RCh7());
             }
             else
             {
-                var shpVarB = new ShapeVarBlocker(DiagramObject.sI22, BorderWidth);
+                var shpVarB = new ShapeVarBlocker(DiagramObject.J0s1, BorderWidth);
                 if(ConnType.Line())
-                    hyll(rctx.VyNY(), shpVarB, RectangleD.RA4K);
+                    hyll(rctx.U0uJ(), shpVarB, RectangleD.rWyH);
                 else
-                    dylK(rctx.VyNY(), shpVarB, RectangleD.RA4K);
+                    dylK(rctx.U0uJ(), shpVarB, RectangleD.rWyH);
             }
         }
 
-        public override void KLZy(IRenderContext context)
+        public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context)
         {
-            var renderTarget = context.VyNY();
+            var renderTarget = context.U0uJ();
             using (var st = renderTarget.iAZm(default(Point), double.NaN, double.NaN))
             {
-                if (!LI45())
+                if (!IsStateVisible())
                 {
                     var blocker = new ShapeVarBlocker(BorderFill.AFNe((SizingRect)new RectangleD(0, 0, 10, 10), false), BorderWidth);
 
@@ -362,7 +360,7 @@ namespace Quaratia.DocumentModel.Objects
                     if (!rlms.IsEmpty(false) && !context.rycA())
                     {
                         Wylu(renderTarget, rlms);
-                        rlms = RectangleD.RA4K;
+                        rlms = RectangleD.rWyH;
                     }
 
                     if (ConnType.Line())
@@ -401,26 +399,26 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
 
-            base.KLZy(context);
+            base.Render(context);
         }
 
-        private void Wylu(RenderTarget1 renderTarget, RectangleD reflowRect)
+        private void Wylu(Ix7j.jx7C renderTarget, RectangleD reflowRect)
         {
-            var rlms = rLRh(true, true, true, true, true).VAZ7();
+            var rlms = exQj.dxQC.em6p(EnclosingRectsInternal(true, true, true, true, true));
 
-            renderTarget.xFg5((SizingRect)reflowRect, (SizingRect)rlms);
+            renderTarget.YCxZ((SizingRect)reflowRect, (SizingRect)rlms);
         }
 
-        private void dylK(RenderTarget1 renderTarget, ShapeVarBlocker shpVarB, RectangleD rlms)
+        private void dylK(Ix7j.jx7C renderTarget, ShapeVarBlocker shpVarB, RectangleD rlms)
         {
             var curve = ryla();
-            if (!rlms.BA4o())
+            if (!rlms.IsEmpty())
             {
                 // A curve that fails either of these checks is drawn as a plain start-to-end line,
                 // which avoids the label clipping on the curve.
                 if (curve.YA01() || curve.aA0U())
                 {
-                    var line = new LineSegment(curve.mAJg, curve.SAJr);
+                    var line = new LineSegment(curve.kWTe, curve.VWT5);
                     var lines = new List<Line>();
                     lines.Add(line);
                     OyaY(lines, renderTarget, shpVarB, rlms);
@@ -435,13 +433,13 @@ namespace Quaratia.DocumentModel.Objects
             oya6.dMVu(shpVarB, renderTarget, curve);
         }
 
-        private void hyll(RenderTarget1 renderTarget, ShapeVarBlocker shpVarB, RectangleD rlms)
+        private void hyll(Ix7j.jx7C renderTarget, ShapeVarBlocker shpVarB, RectangleD rlms)
         {
             var startPt = StartPoint;
             var endPt = EndPoint;
             var firstAligned = startPt.XEquals(endPt);
             var secondAligned = startPt.YEquals(endPt);
-            var offset = Point.HA5T;
+            var offset = Point.Zero;
 
             // When the line lies along one axis, it is shifted by half a pixel so that thin lines
             // fall on pixel centres instead of straddling two pixels.
@@ -459,24 +457,24 @@ namespace Quaratia.DocumentModel.Objects
             OyaY(lines, renderTarget, shpVarB, rlms);
         }
 
-        private BezierCurve ryla()
+        private LxAn.xxAf ryla()
         {
             var controls = Yya7;
-            return new BezierCurve(StartPoint, controls.HAB1, controls.PABU, EndPoint, 0);
+            return new LxAn.xxAf(StartPoint, controls.HAB1, controls.PABU, EndPoint, 0);
         }
 
-        protected override void JLC6(PropertyDictionary<Quaratia.Constants.PName> dict, bool updateRtp = true)
+        protected override void PropChangedInternal(uv8.Tvu<Quaratia.Constants.PName> dict, bool updateRtp = true)
         {
             r00O().W1pR(dict.k1JV());
             if (updateRtp)
                 aylk();
-            base.JLC6(dict, updateRtp);
+            base.PropChangedInternal(dict, updateRtp);
         }
         
-        public override void aLCP()
+        public override void UpdateForPreview()
         {
             RichTextPanel.Xy4M();
-            base.aLCP();
+            base.UpdateForPreview();
         }
 
         public override bool ForceUpdate => true;
@@ -522,7 +520,7 @@ namespace Quaratia.DocumentModel.Objects
                 return MiddlePoint;
 
             // A routed connector with no segments falls back to the origin.
-            if (Segments.IsEmpty())
+            if (!Segments.Any())
                 return new Point(0, 0);
 
             // The search walks the segments to find the one containing half of the total path

@@ -1,177 +1,9 @@
 using System;
-using System.Linq;
-using System.ServiceModel;
-using FPRPC;
-using Quaratia.Platform;
-using FA45;
-using UnitConverter;
-using FA7t;
-using FA4u;
-using WP1o;
-using cO7o;
-using kODW;
-using HAiF;
-using rmdA;
-using NA5v;
-using Point = FA45.EA4P;
-using GqDC;
-using EVXj;
-using QMCr;
-using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
-using aWZh;
-using Wintellect.PowerCollections;
-using FPRPC.Platform;
 using System.Collections.Generic;
-using qV3_;
-using Utilities.Numerics;
-using pVuc;
-using dAPE = global::Quaratia.Geometry.Vector2D;
-using ZA5B;
-using ASdc;
-using akNt;
-using AqXI;
-using AqXI.acADt;
-using AqXI.acAA_;
-using j9va;
-using DqDl;
-using nqPQ;
-using QMBo;
-using ImageMagick;
-using QqEk;
-using DqAp;
-using DqDl.dqDc;
-using DqAp.ApXZ;
-using vqz5;
-using qMWm;
-using DqDl.dqDK;
-using xAWN;
-using rMmD;
-using Quaratia.Widgets;
-using DqAp.ApXH;
-
-using Newtonsoft.Json;
-using zAia.p2qR;
-using eAiY;
-using eOsc;
-using gOzv;
-using zAia;
-using pOtC;
-using qOZB;
-using CAed;
-using xAPB;
-using eAqD;
-using FA7x;
-using j_Xr;
-using aOXc;
-using DA5y;
-using GA4Z;
-using qhdg;
-using BA5P;
-using FA7u;
-using Newtonsoft.Json.Linq;
-using mA0L;
-using FA7p;
-using jO6I;
-using Size2D = global::Geometry.Size2D;
-using QdCN;
-using mAv4;
-using Quaratia.Model;
-using NA8m;
-using pOtV;
-using NA8k;
-using OA7A;
-using QdC6;
-using Quaratia.Platform.Config;
-using AqXI.acALe;
-using Quaratia.Publish;
-using NA5s;
-using uApK;
-using QMCr.QNxx;
-using DqAp.ApXrt;
-using j9va.Opt;
-using VA53.KA5U;
-using AA0u;
-using Quaratia.DocumentModel.Flows;
-using Quaratia.Model.Text;
-using Quaratia.Extensibility.API;
-using haie;
-using Quaratia.DocumentModel.Objects.RichText;
-using IOaZ;
-using FA4t;
-using LVaf;
-using aNC8;
-using Quaratia.Extensibility.DocumentModel.BuiltInFactory;
-using Quaratia.Utility;
-using ZA5e;
-using fO99;
-using eOsq;
-using zOz9;
-using OA5R;
-using qvcE;
-using oOsU;
-using aOsz;
-using cOzn;
-using GA5C;
-using MvZz;
-using mA0l;
-using QA7M;
-using ReUL;
-using ReS4;
-using Quaratia.ChangeTracking;
-using Quaratia.Extensibility.Utility.Objects;
-using Quaratia.Interfaces;
-using xO6e;
-using Quaratia.Extensibility.Plugins;
-using mvAZ;
-using xvWX;
-using IvAm;
-using yA0G;
-using uvAF;
-using zAmH;
-using Quaratia.Extensibility.Widgets;
-using vA1M;
-using AA0J;
-using AA07;
-using EvAy;
-using uvEn;
-using SharpDX.DXGI;
-using System.Windows.Forms;
-using System.Drawing;
-using SharpDX.WIC;
-using SharpDX.Mathematics;
-using Strings = QuaratiaRP.Strings;
-using NA9h;
-using xV9_;
-using kV91;
-using jV9s;
-using System.Collections;
-using SharpDX.Direct2D1;
-using SharpDX.Direct3D11;
-using AA04;
-using EVDv;
-using CA9B;
-using System.Text.Json;
-using Quaratia.Platform.Helpers;
-using Quaratia.Frontend;
-using Quaratia.Frontend.Image;
-using Quaratia.Utils;
-using NA5Z;
-using Quaratia.DocumentModel.Document;
-using Quaratia.DocumentModel.UI;
-using AqXI.Config;
-using QdCB;
-using EVVu;
-using VA4o;
-using qmGi;
-using VA4h;
-using Quaratia.Interfaces.Widgets;
-using QA6K;
-using Quaratia.Widgets.Connectors;
-using KodA;
-using Quaratia.Widgets.AxTreeNode;
-using Image = System.Drawing.Image;
-using Rectangle = NA5v.GA5f;
-using DocPoint = global::Quaratia.Geometry.Vector2D;
+using System.Linq;
+using Quaratia.Platform;
+using Rectangle = gxqi.Qxqy;
+using DocPoint = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -217,7 +49,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (LineEnds.End != ArrowStyle.None)
                     yield return (Rectangle)EndPoint.ExpandRect(width, LineEnds.End.ToArrowType());
             }
-            if (RichTextPanel.Text.HasValue())
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(RichTextPanel.Text))
             {
                 yield return (Rectangle)GetTextBoundingBox();
             }
@@ -232,11 +64,11 @@ namespace Quaratia.DocumentModel.Objects
             {
                 yield return GetLineBoundingBox(padding);
             }
-            else if (ConnType.IsCurve())
+            else if (ConnType.IsSimpleCurve())
             {
                 // Flattening gives one padded box per short segment, which follows the bend of the
                 // curve more tightly than a single box around the whole curve.
-                foreach (var segment in GetCurvePath().Flatten(0.5, DocPoint.Empty, 0.5))
+                foreach (var segment in GetCurvePath().Flatten(0.5, DocPoint.Zero, 0.5))
                 {
                     yield return VectorShape.InflateBounds(segment.GetBounds(), padding);
                 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
-using eIpl;
+using LJz;
 using eVaz;
 using lLQ0;
 using ConnectorPainter = AAbz.ArrowHeadEndpointCalculator;
@@ -12,8 +12,8 @@ using DoubleUtil = global::Utilities.Numerics.NumericExtensions;
 using Graphics = xAkU.PAk1;
 using PathElement = global::PathGeometry.PathSegment;
 using Pen = AxShape.AxLinePen;
-using Point = global::Quaratia.Geometry.Vector2D;
-using Rect = global::Geometry.Rect;
+using Point = global::Geometry.Vector2D;
+using Rect = gxqi.Qxqy;
 using ShapeOutline = AAfl.ShapePath;
 using StraightSegment = hAJm.XAJd;
 using StrokeThickness = BAW8.BoundingBox;
@@ -230,25 +230,25 @@ namespace Quaratia.DocumentModel.Objects
                 RAiZ = pen.Width,
                 rAiS = LineEnds,
                 LAiK = BoxModel,
-                CAiq = paths,
-                CAiM = new List<List<PathElement>>()
+                changedSegments = paths,
+                newPathsForArrowHeads = new List<List<PathElement>>()
             };
-            painter.zAix();
+            painter.ChangeBeforePathsComputation();
 
             bool isCrossedOut;
-            var foundPaths = SplitAroundRectangle(painter.CAiq, crossOutBounds, out isCrossedOut);
+            var foundPaths = SplitAroundRectangle(painter.changedSegments, crossOutBounds, out isCrossedOut);
 
             var fills = new List<Rect>();
             // When the paths are not crossed out, the cross-out rectangle is drawn before the
             // strokes and the painter's extra paths are stroked along with the others.
-            if (!isCrossedOut && !crossOutBounds.BA4o())
+            if (!isCrossedOut && !crossOutBounds.IsEmpty())
             {
                 Wylu(graphics, crossOutBounds);
-                foundPaths.AddRange(painter.CAiM);
+                foundPaths.AddRange(painter.newPathsForArrowHeads);
             }
             else
             {
-                foreach (var extraPath in painter.CAiM)
+                foreach (var extraPath in painter.newPathsForArrowHeads)
                 {
                     bool isVertical;
                     Point startPoint;
@@ -295,7 +295,7 @@ namespace Quaratia.DocumentModel.Objects
                 Wylu(graphics, crossOutBounds);
             }
 
-            painter.kAiU(graphics, painter.CAiu, pen);
+            painter.DrawArrowHeadPaths(graphics, painter.CAiu, pen);
 
             foreach (var fill in fills)
             {
@@ -351,7 +351,7 @@ namespace Quaratia.DocumentModel.Objects
                 double bottom;
                 DoubleUtil.Order(startPoint.Y, endPoint.Y, out top, out bottom);
                 // Without overlap along the line's axis there is nothing to cut out.
-                if (!Rect.RangesIntersect(bounds.Bottom, bounds.Top, bottom, top))
+                if (!Rect.zWM6(bounds.Bottom, bounds.Top, bottom, top))
                 {
                     return Qyan(segments);
                 }
@@ -376,7 +376,7 @@ namespace Quaratia.DocumentModel.Objects
                 double left;
                 double right;
                 DoubleUtil.Order(startPoint.X, endPoint.X, out left, out right);
-                if (!Rect.RangesIntersect(bounds.Right, bounds.Left, right, left))
+                if (!Rect.zWM6(bounds.Right, bounds.Left, right, left))
                 {
                     return Qyan(segments);
                 }
@@ -404,8 +404,8 @@ namespace Quaratia.DocumentModel.Objects
         static Boolean IsNotAxisAlignedLine(List<PathElement> segments, out Boolean isVertical, out Point startPoint, out Point endPoint)
         {
             isVertical = false;
-            startPoint = Point.wA5i;
-            endPoint = Point.wA5i;
+            startPoint = Point.NaN;
+            endPoint = Point.NaN;
             if (segments.Count != 1)
             {
                 return true;

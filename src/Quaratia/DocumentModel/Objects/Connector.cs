@@ -2,21 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Quaratia.Data;
-using Quaratia.DataChannel;
 using Quaratia.DocumentModel.Interaction;
-using Quaratia.DocumentModel.Styles;
-using Quaratia.Graphics;
-using Quaratia.Helpers;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Reinforced.Typings.Attributes;
 using static Quaratia.Platform.BoxModel;
-using PointD = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    using RectD = global::Geometry.Rect;
-    using SizeD = global::Geometry.Size2D;
+    using RectD = gxqi.Qxqy;
+    using SizeD = global::Quaratia.SizeD;
     public partial class Connector : RichTextObject
     {
         #region Fields
@@ -35,7 +31,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool geometryDirty;
 
-        private EventSource<Connector, object> directInvalidatedConnectors;
+        private sPO.LPv<Connector, object> directInvalidatedConnectors;
 
         private YJv.oJ2 directStartObj;
 
@@ -95,13 +91,13 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     directConnType = value;
                     // The chosen type also becomes the default for newly drawn connectors.
-                    ToolDefaults.ConnectorType = directConnType;
-                    Invalidate(false, null);
+                    DvI.Yv1.ConnectorType = directConnType;
+                    InvalidateArea();
                 }
             }
         }
 
-        public bool IsOrthogonal => directConnType.IsOrthogonalConnType();
+        public bool IsOrthogonal => directConnType.IsTurn();
 
         public bool Moving
         {
@@ -113,17 +109,17 @@ namespace Quaratia.DocumentModel.Objects
 
         #region Constructors
 
-        public Connector(OwnerSet owners, Guid objId)
+        public Connector(gzw.qzn owners, Guid objId)
             : base(owners, objId)
         {
-            Utils.DummyCcode();
-            directEndPoint = PointD.Empty;
+            VxDz.txDm.oWct5B();
+            directEndPoint = PointD.Zero;
             directAutoReflowInEditor = true;
             geometryDirty = true;
-            directInvalidatedConnectors = new EventSource<Connector, object>();
+            directInvalidatedConnectors = new sPO.LPv<Connector, object>();
             // The middle point starts unset and not overridden, so the first reflow places it by
             // default.
-            directOverriddenMiddlePointD = new ConnectorOverriddenMiddlePointD(PointD.Empty, false);
+            directOverriddenMiddlePointD = new ConnectorOverriddenMiddlePointD(PointD.NaN, false);
             // One slot for each end of the connector.
             directSegments = new ConnectorEndpoint[2];
             segments = new List<ConnectorSegment>();
@@ -157,12 +153,12 @@ namespace Quaratia.DocumentModel.Objects
                     var unitSize = new SizeD(1d, 1d);
 
                     var adapted = IxEvaluator.ScaleRect(pageRelativeBounds, new RectD(fromPoint, unitSize), pageRelativeLocation, containerPosition, freedoms, out _, false);
-                    var fromBounds = adapted.Round(0);
+                    var fromBounds = adapted.vWM2(0);
 
                     adapted = IxEvaluator.ScaleRect(pageRelativeBounds, new RectD(toPoint, unitSize), pageRelativeLocation, containerPosition, freedoms, out _, false);
-                    var toBounds = adapted.Round(0);
+                    var toBounds = adapted.vWM2(0);
 
-                    adaptedSegments.Add(new ConnectorSegment(seg.GetDirection(), fromBounds.Location, toBounds.Location));
+                    adaptedSegments.Add(new ConnectorSegment(Vmsi(), fromBounds.Location, toBounds.Location));
                 }
 
                 Segments = adaptedSegments;
@@ -170,7 +166,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The middle point is computed while the start and end points still hold their old
             // values.
-            if (ConnType.IsCurvedConnType())
+            if (ConnType.IsSimpleCurve())
             {
                 if (AutoReflowInEditor)
                 {
@@ -183,15 +179,15 @@ namespace Quaratia.DocumentModel.Objects
                     // avoid dividing by a near-zero length.
                     var direction = EndPoint - StartPoint;
                     var middleOffset = MiddlePoint - StartPoint;
-                    var xf = MathUtils.IsNearlyZero(direction.X, 1e-05) ? 0.5 : middleOffset.X / direction.X;
-                    var yf = MathUtils.IsNearlyZero(direction.Y, 1e-05) ? 0.5 : middleOffset.Y / direction.Y;
+                    var xf = global::MathUtilities.MathExtensions.IsZero(direction.X, 1e-05) ? 0.5 : middleOffset.X / direction.X;
+                    var yf = global::MathUtilities.MathExtensions.IsZero(direction.Y, 1e-05) ? 0.5 : middleOffset.Y / direction.Y;
                     MiddlePoint = containerBounds.Location + new PointD(containerBounds.Width * xf, containerBounds.Height * yf);
                 }
             }
 
             // The end point is set before the start point. Setting the start point moves the
             // location and calls UpdateAnchors, so it comes last.
-            EndPoint = containerBounds.BottomRight;
+            EndPoint = containerBounds.QChL();
             StartPoint = containerBounds.Location;
         }
 
@@ -215,7 +211,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             base.OnLocationChanged(e);
             RecalculateSegments();
-            Invalidate(false, null);
+            InvalidateArea();
             geometryDirty = true;
         }
 
@@ -243,7 +239,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (AutoReflowInEditor != value)
                 {
                     directAutoReflowInEditor = value;
-                    Invalidate(false, null);
+                    InvalidateArea();
                 }
             }
         }
@@ -257,16 +253,16 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (AutoReflowInEditor)
             {
-                MiddlePoint = GetDefaultMiddlePoint(StartPoint, EndPoint, StartObj, EndObj);
+                MiddlePoint = cylQ(StartPoint, EndPoint, StartObj, EndObj);
                 return;
             }
 
             // When auto reflow is off, a manually placed middle point is kept unless it was never
             // set.
             var middlePoint = MiddlePoint;
-            if (middlePoint.IsUnset())
+            if (middlePoint.HasNaN())
             {
-                MiddlePoint = GetDefaultMiddlePoint(StartPoint, EndPoint, StartObj, EndObj);
+                MiddlePoint = cylQ(StartPoint, EndPoint, StartObj, EndObj);
                 return;
             }
 
@@ -328,7 +324,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public EventSource<Connector, object> InvalidatedConnectors
+        public sPO.LPv<Connector, object> InvalidatedConnectors
         {
             get => directInvalidatedConnectors;
             set => directInvalidatedConnectors = value;
@@ -457,7 +453,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     directEndPoint = value.Round(0, MidpointRounding.AwayFromZero);
                     RecalculateSegments();
-                    Invalidate(false, null);
+                    InvalidateArea();
                 }
 
                 geometryDirty = true;
@@ -533,7 +529,7 @@ namespace Quaratia.DocumentModel.Objects
             set
             {
                 // An unset point clears the override without computing control points or bounds.
-                if (value.IsUnset())
+                if (value.HasNaN())
                 {
                     directOverriddenMiddlePointD = new ConnectorOverriddenMiddlePointD(value, false);
                 }
@@ -565,7 +561,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // Degree elevation turns the quadratic into the two cubic control points used for
             // drawing; the curve's shape stays the same.
-            BezierUtils.ElevateQuadratic(startPoint, quadraticControlPoint, endPoint, out firstControlPoint, out secondControlPoint);
+            LxAn.xxAf.mmnM(startPoint, quadraticControlPoint, endPoint, out firstControlPoint, out secondControlPoint);
         }
 
         #endregion

@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using eAZd;
 using Utilities.Numerics;
 using BoundedObject = YJv.oJ2;
-using GridSource = SIDp.xID2;
-using XPoint = global::Quaratia.Geometry.Vector2D;
-using XRect = global::Geometry.Rect;
+using GridSource = pJE.tJh;
+using XPoint = global::Geometry.Vector2D;
+using XRect = gxqi.Qxqy;
 namespace Quaratia.DocumentModel.Objects;
 public partial class ConnectorGrid
 {
@@ -372,20 +371,20 @@ public partial class ConnectorGrid
 
 	internal FindPathGrid CreatePathGrid(Query query)
 	{
-		var bounds = PAZt.lAZC(new XPoint[] { query.Start, query.End });
+		var bounds = exQj.dxQC.Nm6A(new XPoint[] { query.Start, query.End });
 		var marginX = NumericExtensions.Clamp(bounds.Width, 200.0, 1000.0);
 		var marginY = NumericExtensions.Clamp(bounds.Height, 200.0, 1000.0);
 		var area = bounds + new XRect(-marginX, -marginY, marginX * 2.0, marginY * 2.0);
 		if (null != query.StartObject)
 		{
 			var startRect = query.StartObject.BoundingRect + 20.0;
-			area = PAZt.zAZk(area, startRect, true);
+			area = exQj.dxQC.Em6r(area, startRect, true);
 		}
 		// When both ends are on the same object, its rectangle is added to the area only once.
 		if (null != query.EndObject && query.StartObject != query.EndObject)
 		{
 			var endRect = query.EndObject.BoundingRect + 20.0;
-			area = PAZt.zAZk(area, endRect, true);
+			area = exQj.dxQC.Em6r(area, endRect, true);
 		}
 		return CreateGrid(area);
 	}
@@ -454,7 +453,7 @@ public partial class ConnectorGrid
 		foreach (var current in objects)
 		{
 			var rect = current.BoundingRect + offset;
-			if (!rect.xA4n())
+			if (!rect.jWyl())
 			{
 				dictionary[current.EmsJ()] = rect;
 			}
