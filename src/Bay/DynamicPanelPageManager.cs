@@ -546,7 +546,7 @@ namespace Bay
 		{
 			foreach(nQS.jQM item in this.cVd)
 			{
-				if(item.Aes().XcE() == false)
+				if(item.Aes().IsHighlighted() == false)
 				{
 					continue;
 				}

@@ -29,12 +29,12 @@ namespace CFP
         /// </summary>
         public override string TypeName { get { return FxDB.bJku(66912); } }
 
-        protected override string MCah()
+        protected override string GetBaseHref()
         {
             return VV2.DT1g(FxDB.bJku(36690));
         }
 
-        protected override string OC44()
+        protected override string GetKeywordType()
         {
             return FxDB.bJku(2338);
         }

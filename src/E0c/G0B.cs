@@ -268,7 +268,7 @@ namespace E0c
             options.State = state;
             options.Text = Text;
             options.WvlL(Font.Om5e());
-            options.vvZy(BackgroundColor != NxAU.Lmoe() ? xs8o() : null);
+            options.vvZy(BackgroundColor != NxAU.Lmoe() ? Background : null);
             // Headers after the first one are drawn with a separator, based on the column index
             // being above zero.
             HtN.SvcO(graphics, options, false, false, gC1I() > 0, Nsvc());

@@ -385,7 +385,7 @@ namespace EQe
 			}
 		}
 
-		public override void DCR3(gv7 a)
+		protected internal override void OnKeyStroke(gv7 a)
 		{
 			AxKeys key = a.ivPu();
 			if (key == AxKeys.Space)

@@ -324,7 +324,7 @@ public class DxQt : NxQ2
 		{
 			NxAU fillColor = withFilter.Fill.OChY();
 			uxqN filteredFill;
-			if (withFilter.Filter.cWia(fillColor, out filteredFill))
+			if (withFilter.Filter.TryGetShadow(fillColor, out filteredFill))
 			{
 				// A filtered shape is folded into the first unfiltered shape sharing its ReferenceName key;
 				// without one it keeps the filtered fill itself and drops its plain fill.
@@ -341,7 +341,7 @@ public class DxQt : NxQ2
 					withFilter.Fill = null;
 				}
 			}
-			else if (withFilter.Filter.jWik(fillColor, out filteredFill))
+			else if (withFilter.Filter.TryGetSpreadShadow(fillColor, out filteredFill))
 			{
 				List<CPathDataCommon> list3 = zgc.ITqD(zgc.bTuF(shapes, (CPathDataCommon x) => x.Filter == null && x.ReferenceName != null && x.ReferenceName.Equals(withFilter.ReferenceName)));
 				if (zgc.PTqx(list3))
@@ -437,7 +437,7 @@ public class DxQt : NxQ2
 						// The stroke width is doubled, so a stroked shape wider than the fill
 						// keeps only its inner half to cover the same band; otherwise the stroke
 						// stays centred.
-						unstroked.StrokeAlignment = ((!(stroked.Geometry.Width > unstroked.Geometry.Width)) ? StrokeAlignment.Centered : StrokeAlignment.Inside);
+						unstroked.StrokeAlignment = ((!(stroked.Geometry.Width > unstroked.Geometry.Width)) ? StrokeAlignment.Centered : StrokeAlignment.Inwards);
 						TakeStroke(list, unstroked, stroked);
 						unstroked.RenderedStrokeWidth *= 2.0;
 					}

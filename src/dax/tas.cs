@@ -143,6 +143,11 @@ namespace dax
 			Et73.Add(handler, true);
 		}
 
+		public void rt74(EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> handler)
+		{
+			Et73.Remove(handler);
+		}
+
 		public void Gt7R(EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> handler)
 		{
 			editCompleted.Add(handler, true);

@@ -20,7 +20,7 @@ namespace ojl
 			// The grid is created here so the field is never null before layout runs; BuildLayout
 			// replaces it with a fresh instance.
 			this._grid = new k0J.s0k();
-			this.vhlG();
+			this.BuildLayout();
 			this._variables = variables;
 			this._client = client;
 		}

@@ -199,7 +199,7 @@ namespace pMg
         // fixed zone.
         if(DiagramObject.R0Tc() is pJE.tJh)
         {
-          movementFreedom=Quaratia.Platform.MovementFreedom.Both;
+          movementFreedom=Quaratia.Platform.MovementFreedom.All;
         }
         else
         {

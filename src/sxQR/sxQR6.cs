@@ -109,7 +109,7 @@ namespace FxQy
 
         private txaS fill;
 
-        private SxaX filter;
+        private SvgFilters.SvgFilter filter;
 
         public uxqN StrokeStyle;
 
@@ -149,7 +149,7 @@ namespace FxQy
             }
         }
 
-        public SxaX Filter
+        public SvgFilters.SvgFilter Filter
         {
             get
             {

@@ -41,15 +41,15 @@ namespace yYg {
             }
         }
 
-        protected override string MCah() {
+        protected override string GetBaseHref() {
             // The display name depends on the document type: widget libraries get their own label.
-            if (J0xu() == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary) {
+            if (GetDesignDocumentType() == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary) {
                 return hVv.VV2.DT1g("Widget Library Sitemap");
             }
             return hVv.VV2.DT1g("Flow Sitemap");
         }
 
-        protected override string OC44() {
+        protected override string GetKeywordType() {
             return "SiteMap";
         }
 
