@@ -37,18 +37,18 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return;
             }
-            // Before the per-view loop, the current height or width is stored in X1xO so each view
+            // Before the per-view loop, the current height or width is stored in lastSize so each view
             // derives its new size from one shared base value. Silent or skipCapture calls reuse
             // the stored value.
             if (state.toLine && !silent && !skipCapture)
             {
                 if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(shape))
                 {
-                    X1xO.Height = Height;
+                    lastSize.Height = Height;
                 }
                 else
                 {
-                    X1xO.Width = Width;
+                    lastSize.Width = Width;
                 }
             }
 
@@ -65,11 +65,11 @@ namespace Quaratia.DocumentModel.Objects
                 var size = info.Size;
                 if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(shape))
                 {
-                    size.Height = IyzC(X1xO.Height, info, ref state);
+                    size.Height = IyzC(lastSize.Height, info, ref state);
                 }
                 else
                 {
-                    size.Width = IyzC(X1xO.Width, info, ref state);
+                    size.Width = IyzC(lastSize.Width, info, ref state);
                 }
                 // The active view goes through G0hG so layout updates. Other views only get their
                 // stored size replaced.
@@ -89,23 +89,23 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        protected override global::Geometry.Size2D XLRH(global::Geometry.Size2D a)
+        protected override global::Quaratia.SizeD XLRH(global::Quaratia.SizeD a)
         {
             Quaratia.Platform.Shape shape = Shape;
             // Line shapes keep their thickness equal to BorderWidth along the thin axis, whatever
             // size is requested.
             if (shape == Quaratia.Platform.Shape.HorizontalLine)
             {
-                return new global::Geometry.Size2D(a.Width, BorderWidth);
+                return new global::Quaratia.SizeD(a.Width, BorderWidth);
             }
             if (shape == Quaratia.Platform.Shape.VerticalLine)
             {
-                return new global::Geometry.Size2D(BorderWidth, a.Height);
+                return new global::Quaratia.SizeD(BorderWidth, a.Height);
             }
             return base.XLRH(a);
         }
 
-        internal void syp3(global::Quaratia.Geometry.Vector2D origin, global::Quaratia.Geometry.Vector2D delta)
+        internal void syp3(global::Geometry.Vector2D origin, global::Geometry.Vector2D delta)
         {
             if (M0TD() == null)
             {
@@ -113,11 +113,11 @@ namespace Quaratia.DocumentModel.Objects
             }
             // A call with both origin and delta passing the QA5A check changes nothing, so it
             // returns before any property write or change event.
-            if (origin.IsNaN && delta.IsNaN)
+            if (origin.IsNaN() && delta.IsNaN())
             {
                 return;
             }
-            var dictionary = new Dictionary<COnD.eOn7, global::Quaratia.Geometry.Vector2D>();
+            var dictionary = new Dictionary<COnD.eOn7, global::Geometry.Vector2D>();
             var dictionary2 = new Dictionary<COnD.eOn7, global::Geometry.Size2D>();
             foreach (var view in lyUF.QyUL.WyUi(this))
             {
@@ -155,7 +155,7 @@ namespace Quaratia.DocumentModel.Objects
             OnResized(EventArgs.Empty);
         }
 
-        private void QypG(ref global::Geometry.Rect rect, FA45.EA4P transform, global::Quaratia.Geometry.Vector2D origin, global::Quaratia.Geometry.Vector2D delta)
+        private void QypG(ref global::Geometry.Rect rect, FA45.EA4P transform, global::Geometry.Vector2D origin, global::Geometry.Vector2D delta)
         {
             // Rects wider or taller than 20000 are clamped; below that limit the scaled rect from
             // the first transform is kept unchanged.
@@ -196,21 +196,18 @@ namespace Quaratia.DocumentModel.Objects
             }
             // The rect is recomputed from the same transform with the clamped origin and delta, so
             // only the ref result changes.
-            rect = transform.VFcF(new global::Quaratia.Geometry.Vector2D(num, num2), new global::Quaratia.Geometry.Vector2D(num3, num4));
+            rect = transform.VFcF(new global::Geometry.Vector2D(num, num2), new global::Geometry.Vector2D(num3, num4));
         }
 
-        public IEnumerable<List<zAia.PathAdjuster>> CypE()
+        public IEnumerable<List<CxA6.lxAZ>> WorldPoints()
         {
             return Wypw(SizingRect);
         }
 
-        public IEnumerable<List<zAia.PathAdjuster>> Wypw(NA5v.GA5f sizingRect)
+        public IEnumerable<List<CxA6.lxAZ>> Wypw(nxqb.IPointQuad sizingRect)
         {
-            var closure = new VectorShape.avo
-            {
-                sizingRect = sizingRect
-            };
-            return eVaz.mVap.Select<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(MultipleControlPoints(0.0), new LVaf.gVah<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(closure.khi));
+            // Each stored loop is mapped from the unit square onto the given sizing rect.
+            return MultipleControlPoints(0.0).Select(loop => TransformSegmentsToSizing(loop, sizingRect).ToList());
         }
 
         private void kypt(yMIZ.JMIX target, double outset, double offset)
@@ -221,12 +218,12 @@ namespace Quaratia.DocumentModel.Objects
             target.uMIS(rI8k());
             double borderWidth = BorderWidth;
             AxShape.AxLinePen mAvp2;
-            // With a line pattern set, the cached pen X1xL is used, or a pen is built from the
+            // With a line pattern set, the cached pen renderState is used, or a pen is built from the
             // sizing rect when the cache is null. With no pattern, a fully opaque pen of border
             // width is used so geometry is still produced.
             if (LinePattern != Quaratia.Platform.LineStyle.None)
             {
-                mAvp2 = X1xL;
+                mAvp2 = renderState;
                 if (mAvp2 == null)
                 {
                     rect = SizingRect.mFcV();
@@ -282,7 +279,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (args.MaskHiddenObjects)
             {
-                NA5v.GA5f rect = SizingRect;
+                nxqb.IPointQuad rect = SizingRect;
                 xAkU.PAk1 graphics = args.EyNG();
                 yMIZ.JMIX.lMIJ(graphics, out double scale, out double outset);
                 if (Shape != Quaratia.Platform.Shape.Vector)
@@ -298,9 +295,9 @@ namespace Quaratia.DocumentModel.Objects
                     double opacity = color.DAYo();
                     color = eI6b.FI6j.sI22.Color;
                     oABs.ColorBrush brush = new oABs.ColorBrush(color.WithAlpha(255));
-                    using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), opacity, double.NaN))
+                    using (eAZd.PAZt.iAZm(graphics, default(global::Geometry.Vector2D), opacity, double.NaN))
                     {
-                        CA2X.YA2W geometry = CA2X.YA2W.YA2Z(this.rI8k(), this.Shape, this._CachedInternalSizingRect.mFcV(), closure.augmentedBorderWidth, this.BoxModel, this.A1xd, scale, true);
+                        CA2X.YA2W geometry = CA2X.YA2W.YA2Z(this.rI8k(), this.Shape, this._CachedInternalSizingRect.RCh7(), closure.augmentedBorderWidth, this.BoxModel, this.CrossHairOffset, scale, true);
                         geometry.KFcY();
                         bool hasFirstPaths = eVaz.mVap.yV7Q<List<AAfl.ShapePath.PathSegment>>(geometry.yAz3);
                         bool hasSecondPaths = eVaz.mVap.yV7Q<List<AAfl.ShapePath.PathSegment>>(geometry.wAzG);
@@ -355,10 +352,10 @@ namespace Quaratia.DocumentModel.Objects
 
         public void Qyph(gAlY.qAlB value)
         {
-            O1xM = value;
+            styleState = value;
         }
 
-        private NA5v.GA5f Hypm(double outset = 0.0)
+        private nxqb.IPointQuad Hypm(double outset = 0.0)
         {
             if (_CachedInternalSizingRect != null)
             {

@@ -7,10 +7,10 @@ namespace Quaratia.DocumentModel.Objects
     public partial class VectorShape : TextRectObject
     {
         /// <summary>
-        /// Builds the fallback frame in X1xL only when width, pattern or fill would leave no
-        /// visible border. Any substitution sets needsFrame, and otherwise X1xL is cleared to null.
+        /// Builds the fallback frame in renderState only when width, pattern or fill would leave no
+        /// visible border. Any substitution sets needsFrame, and otherwise renderState is cleared to null.
         /// </summary>
-        public void zypo(KABK.fABu context)
+        public void ForceStrokeVisible(nxAg.NxAU context)
         {
             // An opacity of about zero, within 1e-05, is forced to 1 on r00O() for the frame pass.
             if (global::Utilities.Numerics.NumericExtensions.IsZero(Opacity, 1e-05))
@@ -32,24 +32,24 @@ namespace Quaratia.DocumentModel.Objects
                 needsFrame = true;
             }
 
-            gAlY.qAlB frameFill = BorderFill;
+            GxQJ.NxQk frameFill = BorderFill;
             if (frameFill.IsTransparent)
             {
-                frameFill = new global::QuaratiaRP.QMc4(context);
+                frameFill = new hxuX.Dxup(context);
                 needsFrame = true;
             }
 
-            X1xL = needsFrame ? eI6b.FI6j.FIPG(Rect, frameWidth, BoxModel, frameFill, framePattern) : null;
+            renderState = needsFrame ? eI6b.FI6j.FIPG(Rect, frameWidth, BoxModel, frameFill, framePattern) : null;
         }
 
         /// <summary>
         /// Resets the cached override state. Setting R1xq to NaN makes KLZy fall back to Opacity.
         /// </summary>
-        public void aypQ()
+        public void ClearOverrideRender()
         {
-            O1xM = null;
+            styleState = null;
             R1xq = double.NaN;
-            X1xL = null;
+            renderState = null;
         }
 
         public override void KLZy(cyNs.RenderContext context)
@@ -91,20 +91,20 @@ namespace Quaratia.DocumentModel.Objects
 
             if (Shape != Shape.Vector)
             {
-                using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), opacity, double.NaN))
+                using (eAZd.PAZt.iAZm(graphics, default(global::Geometry.Vector2D), opacity, double.NaN))
                 {
                     // _CachedInternalSizingRect is only valid inside this block and is reset to
                     // null at the end of it.
                     _CachedInternalSizingRect = Hypm(strokeScale);
                     // With a fallback frame, its width is added to the stroke scale. Without one,
                     // the plain border width is used.
-                    double frameWidth = X1xL != null ? strokeScale + X1xL.Width : BorderWidth;
+                    double frameWidth = renderState != null ? strokeScale + renderState.Width : BorderWidth;
 
-                    CA2X.YA2W painter = CA2X.YA2W.YA2Z(rI8k(), Shape, _CachedInternalSizingRect.mFcV(), frameWidth, BoxModel, A1xd?.Copy(), renderScale, false);
+                    CA2X.YA2W painter = CA2X.YA2W.YA2Z(rI8k(), Shape, _CachedInternalSizingRect.RCh7(), frameWidth, BoxModel, CrossHairOffset?.Copy(), renderScale, false);
                     painter.KFcY();
-                    painter.YA2S(O1xM);
+                    painter.YA2S(styleState);
 
-                    global::Geometry.Rect shadowRect = _CachedInternalSizingRect.mFcV();
+                    global::Geometry.Rect shadowRect = _CachedInternalSizingRect.RCh7();
                     if (Shape == Shape.HorizontalLine || Shape == Shape.VerticalLine)
                     {
                         // Straight lines with line ends enlarge the shadow rectangle by the border
@@ -124,7 +124,7 @@ namespace Quaratia.DocumentModel.Objects
                             }
                             // If no fallback frame exists, a frame is built on demand from the
                             // internal sizing rectangle.
-                            var frame = X1xL ?? qIP3(_CachedInternalSizingRect.mFcV(), null);
+                            var frame = renderState ?? qIP3(_CachedInternalSizingRect.RCh7(), null);
                             painter.xAp0(clip, frame, image, placeholderMark, false, true);
                         }
 
@@ -141,7 +141,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     MultipleControlPoints(strokeScale);
                     Mypd(renderScale, strokeScale, -1, 0);
-                    Dast.Effects.Shadow rotatedShadow = OuterShadow.Rotate(C1xA);
+                    Dast.Effects.Shadow rotatedShadow = OuterShadow.Rotate(lastRotation);
 
                     // Entries matching keu, kev and kew are pruned before painting. vMyM and YMys
                     // are optional and are skipped when null.
@@ -154,11 +154,11 @@ namespace Quaratia.DocumentModel.Objects
                     // The vector branch draws relative to Location, which iAZm applies, so the
                     // rotation centre is taken relative to Location too.
                     using (TextRectObject.LyJ5(graphics, sizingRect.Center - sizingRect.Location, sizingRect.Rotation))
-                    using (eAZd.PAZt.bAZv(graphics, rotatedShadow, new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, Size) + shadowMargin))
+                    using (eAZd.PAZt.bAZv(graphics, rotatedShadow, new global::Geometry.Rect(global::Geometry.Vector2D.Zero, Size) + shadowMargin))
                     {
-                        vectorData.bMIR(clip, O1xM, image, true);
-                        if (X1xL != null)
-                            vectorData.iMyi = X1xL;
+                        vectorData.bMIR(clip, styleState, image, true);
+                        if (renderState != null)
+                            vectorData.iMyi = renderState;
                         vectorData.uMIP(graphics, context.rycA());
                     }
                 }
@@ -168,14 +168,14 @@ namespace Quaratia.DocumentModel.Objects
             zIPU(graphics);
         }
 
-        public static AAfl.ShapePath Jypf(List<zAia.PathAdjuster> lines, object RotatedSizingRect, double padding, BoxModel boxModel, double maxWidth)
+        public static AAfl.ShapePath Jypf(List<CxA6.lxAZ> lines, object RotatedSizingRect, double padding, BoxModel boxModel, double maxWidth)
         {
             // Returns null when jV7v reports no lines, so callers must handle the null result.
-            if (!eVaz.mVap.jV7v<zAia.PathAdjuster>(lines))
+            if (!eVaz.mVap.jV7v<CxA6.lxAZ>(lines))
                 return null;
 
             var rect = (NA5v.GA5f)RotatedSizingRect;
-            global::Quaratia.Geometry.Vector2D size;
+            global::Geometry.Vector2D size;
             // For this box model the size is derived from two corners, with 1 subtracted from the
             // far corner, using 0.5 in jAS1.
             if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(boxModel))
@@ -221,17 +221,17 @@ namespace Quaratia.DocumentModel.Objects
             // axis-aligned hull of the shape inset by 4 at that relative rotation.
             if (!global::Utilities.Numerics.NumericExtensions.IsZero(relativeRotation, 1e-05))
             {
-                var innerBox = new FA45.EA4P(sizingRect.mFcV().YA50(global::Quaratia.Geometry.Vector2D.Zero) - 4d, relativeRotation);
-                var corners = new List<global::Quaratia.Geometry.Vector2D>();
+                var innerBox = new FA45.EA4P(sizingRect.mFcV().YA50(global::Geometry.Vector2D.Zero) - 4d, relativeRotation);
+                var corners = new List<global::Geometry.Vector2D>();
                 corners.Add(innerBox.rFN8());
                 corners.Add(innerBox.lFNJ());
                 corners.Add(innerBox.SFN2());
                 corners.Add(innerBox.WFNp());
 
-                double minX = eVaz.mVap.NVCk<global::Quaratia.Geometry.Vector2D, double>(corners, kex);
-                double maxX = eVaz.mVap.IVC2<global::Quaratia.Geometry.Vector2D, double>(corners, kez);
-                double minY = eVaz.mVap.NVCk<global::Quaratia.Geometry.Vector2D, double>(corners, kfa);
-                double maxY = eVaz.mVap.IVC2<global::Quaratia.Geometry.Vector2D, double>(corners, kfb);
+                double minX = eVaz.mVap.NVCk<global::Geometry.Vector2D, double>(corners, kex);
+                double maxX = eVaz.mVap.IVC2<global::Geometry.Vector2D, double>(corners, kez);
+                double minY = eVaz.mVap.NVCk<global::Geometry.Vector2D, double>(corners, kfa);
+                double maxY = eVaz.mVap.IVC2<global::Geometry.Vector2D, double>(corners, kfb);
 
                 left = Math.Max(left, minX);
                 right = Math.Min(right, maxX);
@@ -259,11 +259,11 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
 
-            global::Quaratia.Geometry.Vector2D offset = global::Quaratia.Geometry.Vector2D.One;
+            global::Geometry.Vector2D offset = global::Geometry.Vector2D.One;
             if (VerticalAlignment != AxStringAlignment.Center)
             {
-                global::Geometry.Rect area = sizingRect.mFcV().YA50(global::Quaratia.Geometry.Vector2D.Zero);
-                global::Quaratia.Geometry.Vector2D shift = area.Center - textRect.Center;
+                global::Geometry.Rect area = sizingRect.mFcV().YA50(global::Geometry.Vector2D.Zero);
+                global::Geometry.Vector2D shift = area.Center - textRect.Center;
                 // When vertical alignment is not centre, this offset corrects for rotation about
                 // the text centre instead of the area centre.
                 offset = shift - eAZd.PAZt.Rotate(shift, textRotation);
@@ -276,20 +276,20 @@ namespace Quaratia.DocumentModel.Objects
 
             // The bounds are converted into fractions of the text rectangle, so VFcF can apply
             // them in the rotated text box.
-            var topLeft = new global::Quaratia.Geometry.Vector2D((left - textRect.Left) / textRect.Width, (top - textRect.Top) / textRect.Height);
-            var bottomRight = new global::Quaratia.Geometry.Vector2D((right - textRect.Right) / textRect.Width, (bottom - textRect.Bottom) / textRect.Height);
+            var topLeft = new global::Geometry.Vector2D((left - textRect.Left) / textRect.Width, (top - textRect.Top) / textRect.Height);
+            var bottomRight = new global::Geometry.Vector2D((right - textRect.Right) / textRect.Width, (bottom - textRect.Bottom) / textRect.Height);
             return new FA45.EA4P(textBox.VFcF(topLeft, bottomRight) + (sizingRect.Location + offset), -relativeRotation);
         }
 
-        public void wypn()
+        public void CompoundVectorBounds()
         {
             List<List<CAed.aAet>> paths = cyz1(0d, false, false);
-            Q1xj = new List<FA45.EA4P>();
+            AllCompoundRectangles = new List<SxqS.SxqM>();
             // Only half the border width lies outside the path, so each box is grown by half.
             double borderOut = BorderWidth / 2d;
             foreach (var path in paths)
             {
-                Q1xj.AddRange(eVaz.mVap.Select<FA45.EA4P, FA45.EA4P>(vyp0(path), box => rype(box, borderOut)));
+                AllCompoundRectangles.AddRange(eVaz.mVap.Select<FA45.EA4P, FA45.EA4P>(vyp0(path), box => rype(box, borderOut)));
             }
         }
 

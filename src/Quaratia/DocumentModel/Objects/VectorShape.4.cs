@@ -12,13 +12,14 @@ using Quaratia.Types.Page251;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Shared.Numerics;
 
 using Quaratia.Platform;
 using Quaratia.Types.StateObjs;
 using StaticServices;
-using Rect = global::Geometry.Rect;
-using Size = global::Geometry.Size2D;
-using PointD = global::Quaratia.Geometry.Vector2D;
+using Rect = gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
+using PointD = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -201,9 +202,9 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                if (X1xB == null)
+                if (cachedOutlinePoints == null)
                     CollectStartAndEndPoints();
-                return X1xB;
+                return cachedOutlinePoints;
             }
         }
 
@@ -211,9 +212,9 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                if (f1xY == null)
+                if (cachedHandlePoints == null)
                     CollectStartAndEndPoints();
-                return f1xY;
+                return cachedHandlePoints;
             }
         }
 
@@ -224,22 +225,22 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         private void CollectStartAndEndPoints()
         {
-            X1xB = new List<PointD>();
-            f1xY = new List<PointD>();
+            cachedOutlinePoints = new List<PointD>();
+            cachedHandlePoints = new List<PointD>();
             // With no outlines, both lists stay empty rather than null, so the getters do not
             // rebuild them again.
-            if (D1xg == null)
+            if (vectorPoints == null)
                 return;
 
-            foreach (var outline in D1xg)
+            foreach (var outline in vectorPoints)
             {
                 var previous = outline.Last();
                 foreach (var point in outline)
                 {
                     if (!previous.HigherSegmentExists)
-                        X1xB.Add(point.Point);
+                        cachedOutlinePoints.Add(point.Mm7B);
                     else if (!point.HigherSegmentExists)
-                        f1xY.Add(point.Point);
+                        cachedHandlePoints.Add(point.Mm7B);
                     previous = point;
                 }
             }
@@ -254,7 +255,7 @@ namespace Quaratia.DocumentModel.Objects
             List<ImageTile> obj = new List<ImageTile>();
             context.GetViewContext();
             GeneratedImageRectangles = new List<Rect>();
-            foreach (Rectangle shapeRect in Q1xj)
+            foreach (Rectangle shapeRect in AllCompoundRectangles)
             {
                 AddPathForShapeRectangle(context, GeneratedImageRectangles, shapeRect, obj);
             }
@@ -274,11 +275,11 @@ namespace Quaratia.DocumentModel.Objects
             }
             rectangle = rectangle.Round(proportionallySized: true);
             generatedImageRectangles.Add(rectangle);
-            C1xA = Information.CurrentOS() != OS.Mac ? 0.0 : r.Rotation;
+            lastRotation = Information.CurrentOS() != OS.Mac ? 0.0 : r.Rotation;
             AbstractPath path = Rectangle.RotatedPath(rectangle, r.Rotation);
             ImageTile item = RenderPathImage(path, context, true);
             paths.Add(item);
-            C1xA = 0.0;
+            lastRotation = 0.0;
         }
 
         public Rect GetBoundsWithShadow(Rect rect, double rotation)
@@ -406,7 +407,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// When checkForComplex is false, returns the last computed result without recomputing it.
         /// </summary>
-        public bool UpdateIsComplexFallback(bool checkForComplex)
+        public bool GenerateCompoundForStyle(bool checkForComplex)
         {
             if (!checkForComplex)
             {
@@ -457,7 +458,7 @@ namespace Quaratia.DocumentModel.Objects
                         // and no shadow, pieces totalling more than 3000 switch it off.
                         double area = (Height + offsetY) * (Width + offsetX);
                         double longerDimension = Math.Max(offsetY, offsetX);
-                        if (Q1xj.Sum(r => GetPaddedArea(r.ToRect(), longerDimension)) / area > 0.3)
+                        if (AllCompoundRectangles.Sum(r => GetPaddedArea(r.RCh7(), longerDimension)) / area > 0.3)
                         {
                             x1xs = false;
                         }

@@ -35,22 +35,22 @@ namespace Quaratia.DocumentModel.Objects
             return sg is Shape.HorizontalLine or Shape.VerticalLine or Shape.Actor;
         }
 
-        public FA45.EA4P uyzx()
+        public SxqS.SxqM LineRectangle()
         {
             var path  = eVaz.mVap.First(MultipleControlPoints(0));
             // Assumes the first path has at least two segments; only the first two points define
             // the marker direction.
-            var start = HI6n(path[0].zABy);
-            var end   = HI6n(path[1].zABy);
-            return pyzr(start, end);
+            var start = ToAbsolute(path[0].Mm7B, SizingRect);
+            var end   = ToAbsolute(path[1].Mm7B, SizingRect);
+            return LineRectangle(start, end);
         }
 
-        public FA45.EA4P pyzr(global::Quaratia.Geometry.Vector2D start, global::Quaratia.Geometry.Vector2D end)
+        public SxqS.SxqM LineRectangle(global::Geometry.Vector2D start, global::Geometry.Vector2D end)
         {
             // Marker radius is half the border but never below 1, so a 6-wide border gives radius
             // 3 and a 0.5 border still gives 1.
             double radius = Math.Max(1.0, BorderWidth * 0.5);
-            return FA45.EA4P.QA8r((start + end) * 0.5, start, radius);
+            return SxqS.SxqM.wWyY((start + end) * 0.5, start, radius);
         }
 
         internal void Uyzg()
@@ -75,20 +75,20 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private zAia.PathAdjuster TransformSegment(zAia.PathAdjuster segment)
+        private CxA6.lxAZ TransformSegment(CxA6.lxAZ segment)
         {
-            return segment.Transform(HI6n);
+            return segment.PmDp(p => ToAbsolute(p, SizingRect));
         }
 
-        private static zAia.PathAdjuster TransformSegmentToSizing(zAia.PathAdjuster segment, object sizing)
+        private static CxA6.lxAZ TransformSegmentToSizing(CxA6.lxAZ segment, object sizing)
         {
-            var sizingToUse = (NA5v.GA5f)sizing;
-            return segment.Transform(pt => BR9e.tjXHK70(pt, sizingToUse));
+            var sizingToUse = (nxqb.IPointQuad)sizing;
+            return segment.PmDp(pt => ToAbsolute(pt, sizingToUse));
         }
 
-        private static IEnumerable<zAia.PathAdjuster> TransformSegmentsToSizing(IEnumerable<zAia.PathAdjuster> segments, object sizing)
+        private static IEnumerable<CxA6.lxAZ> TransformSegmentsToSizing(IEnumerable<CxA6.lxAZ> segments, object sizing)
         {
-            var sizingToUse = (NA5v.GA5f)sizing;
+            var sizingToUse = (nxqb.IPointQuad)sizing;
             return eVaz.mVap.Select(segments, segment => TransformSegmentToSizing(segment, sizingToUse));
         }
 
@@ -97,7 +97,7 @@ namespace Quaratia.DocumentModel.Objects
         /// hit count, so one disagreeing test still reads as outside; edge-grazing points are
         /// judged by majority.
         /// </summary>
-        internal static bool byzy(global::Quaratia.Geometry.Vector2D point, List<CAed.aAet> edges)
+        internal static bool byzy(global::Geometry.Vector2D point, List<CAed.aAet> edges)
         {
             var outSideCheck = 0;
             if (eVaz.mVap.lVCQ(eVaz.mVap.Select(eVaz.mVap.Select(edges, edge => edge.HsccH70(point)), hits => hits.Count)) % 2 == 0)
@@ -140,17 +140,16 @@ namespace Quaratia.DocumentModel.Objects
             {
                 _CachedInternalSizingRect = Hypm(borderWidth);
                 if (normalized)
-                    _CachedInternalSizingRect = (NA5v.GA5f)_CachedInternalSizingRect
-                                                .mFcV().mA4m();
+                    _CachedInternalSizingRect = _CachedInternalSizingRect.RCh7().eChA();
                 if (keepRotation)
-                    _CachedInternalSizingRect = (NA5v.GA5f)_CachedInternalSizingRect.mFcV();
+                    _CachedInternalSizingRect = _CachedInternalSizingRect.RCh7();
 
-                var corners = new List<global::Quaratia.Geometry.Vector2D>();
+                var corners = new List<global::Geometry.Vector2D>();
 
-                corners.Add(_CachedInternalSizingRect.rFN8());
-                corners.Add(_CachedInternalSizingRect.SFN2());
-                corners.Add(_CachedInternalSizingRect.lFNJ());
-                corners.Add(_CachedInternalSizingRect.WFNp());
+                corners.Add(_CachedInternalSizingRect.wChI());
+                corners.Add(_CachedInternalSizingRect.LChf());
+                corners.Add(_CachedInternalSizingRect.dCh9());
+                corners.Add(_CachedInternalSizingRect.QChL());
 
                 leftest  = eVaz.mVap.NVCk(corners, n => n.X);
                 rightest = eVaz.mVap.IVC2(corners, n => n.X);
@@ -160,7 +159,7 @@ namespace Quaratia.DocumentModel.Objects
                 // Moving the extremes inward by the full width means that, for a 10-wide rect with
                 // a 2-wide total stroke, only edges strictly between 2 and 8 are snapped in the
                 // contained case.
-                if (_CachedInternalSizingRect.YFcA())
+                if (_CachedInternalSizingRect.UCh0())
                 {
                     leftest += totalWidth;
                     rightest -= totalWidth;
@@ -170,18 +169,18 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                _CachedInternalSizingRect = normalized ? (NA5v.GA5f)SizingRect.mFcV().mA4m() : SizingRect;
+                _CachedInternalSizingRect = normalized ? SizingRect.RCh7().eChA() : SizingRect;
             }
 
             var halfBorder = 0.0;
-            if (D1xg != null && eVaz.mVap.AV7e(D1xg, iypM))
+            if (vectorPoints != null && eVaz.mVap.AV7e(vectorPoints, iypM))
             {
                 halfBorder = totalWidth * 0.5;
             }
 
             // Once the height fits inside the stroke, the outline degenerates to a back-and-forth
             // line pair; the second edge has UA0e cleared so it is not treated as a real side.
-            if (cyzz || _CachedInternalSizingRect.Height <= totalWidth - halfBorder)
+            if (IsHorizontalLine || _CachedInternalSizingRect.Height <= totalWidth - halfBorder)
             {
                 var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(CA2X.YA2W.mAzl, MapPointToCachedSizingRect));
                 var lineEdges = new List<CAed.aAet>
@@ -195,7 +194,7 @@ namespace Quaratia.DocumentModel.Objects
                 return eVaz.mVap.yVDZ(lineEdges);
             }
 
-            if (P1xx || _CachedInternalSizingRect.Width <= totalWidth - halfBorder)
+            if (IsVerticalLine || _CachedInternalSizingRect.Width <= totalWidth - halfBorder)
             {
                 var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(CA2X.YA2W.dAza, MapPointToCachedSizingRectAlternate));
                 var lineEdges = new List<CAed.aAet>
@@ -233,7 +232,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 var edges = new List<CAed.aAet>();
                 var segments = eVaz.mVap.lVD1(eVaz.mVap.CVkx(path, segment => segment.LwpaX70));
-                zAia.PathAdjuster[] scaled = eVaz.mVap.eVCO(TransformSegmentsToSizing(segments, _CachedInternalSizingRect));
+                CxA6.lxAZ[] scaled = eVaz.mVap.eVCO(TransformSegmentsToSizing(segments, _CachedInternalSizingRect));
                 double centerX = _CachedInternalSizingRect.Center.X, centerY = _CachedInternalSizingRect.Center.Y;
                 // Starting at the last segment pairs each segment with its predecessor, closing
                 // the loop from the final point back to the first.
@@ -247,10 +246,10 @@ namespace Quaratia.DocumentModel.Objects
                         var segment = segments[previous];
                         // Only edges whose end handles test true under EA5q are snapped, so curved
                         // joins keep their control geometry.
-                        if (segment.HigherSegmentExists && scaled[previous].ConnectorStart.IsZero && scaled[index].End.IsZero)
+                        if (segment.HigherSegmentExists && scaled[previous].Gm7u.IsNaN() && scaled[index].ym7J.IsNaN())
                         {
-                            double x1 = scaled[index].Start.X, x0 = scaled[previous].Start.X;
-                            double y1 = scaled[index].Start.Y, y0 = scaled[previous].Start.Y;
+                            double x1 = scaled[index].Mm7B.X, x0 = scaled[previous].Mm7B.X;
+                            double y1 = scaled[index].Mm7B.Y, y0 = scaled[previous].Mm7B.Y;
                             bool changed = false;
                             // An edge counts as vertical when its x values agree within 0.1 and
                             // its y values differ by more than 10; very short edges are left
@@ -286,11 +285,11 @@ namespace Quaratia.DocumentModel.Objects
                             if (changed)
                             {
                                 var updated = scaled[index];
-                                updated.Start = new global::Quaratia.Geometry.Vector2D(x1, y1);
+                                updated.Mm7B = new global::Geometry.Vector2D(x1, y1);
                                 scaled[index] = updated;
 
                                 updated = scaled[previous];
-                                updated.Start = new global::Quaratia.Geometry.Vector2D(x0, y0);
+                                updated.Mm7B = new global::Geometry.Vector2D(x0, y0);
                                 scaled[previous] = updated;
                             }
                         }

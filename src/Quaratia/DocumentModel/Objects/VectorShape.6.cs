@@ -156,7 +156,7 @@ namespace Quaratia.DocumentModel.Objects
 			return new BezierPoint(anchor, handleIn, handleOut, bezierPoint.HigherSegmentExists);
 		}
 
-		public Point ConvertToCurveLocation(Point ptScr, double magnification)
+		public Point ClosestPath(Point ptScr, double magnification)
 		{
 			var sizingRect = SizingRect;
 			double xMag = sizingRect.GetScaleRect().Width;
@@ -532,7 +532,7 @@ namespace Quaratia.DocumentModel.Objects
 
 			// A custom shape with no curve points falls back to a plain rectangle with the default
 			// fill and no border.
-			if (!D1xg.Any())
+			if (!vectorPoints.Any())
 			{
 				if (ShapeTools.IsCustomShape(Shape))
 				{

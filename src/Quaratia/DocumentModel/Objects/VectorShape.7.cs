@@ -1,17 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FA45;
 using mAlW;
-using pA5n = global::Geometry.Rect;
+using pA5n = gxqi.Qxqy;
 using UO8i;
-using zAia;
 using NA5v;
-using dAPE = global::Quaratia.Geometry.Vector2D;
+using dAPE = global::Geometry.Vector2D;
 using BAW8;
 using COnD;
 using tA1v;
-using kVK3 = global::Geometry.Matrix;
+using kVK3 = global::Geometry.AffineTransform;
 using iOnT;
 using Quaratia.Constants;
 using VOPp;
@@ -41,7 +39,7 @@ namespace Quaratia.DocumentModel.Objects
             var bounds = SizingRect;
             // Per-view bounds must be captured before SetRotation and cypF change the geometry, because
             // each child is later remapped from these old values.
-            var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<EA4P, BoundingBox, double>>();
+            var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<SxqS.SxqM, BoundingBox, double>>();
 
             var adaptiveViews = uCEn().AdaptiveViewSets.First().AdaptiveViews;
 
@@ -50,37 +48,37 @@ namespace Quaratia.DocumentModel.Objects
 
             // The corner and versor are taken from the unrotated bounds before the shape changes,
             // and iyzT uses them for every view.
-            EA4P.EA81(bounds.mFcV().mA4m(), LLPd(), out var oldCorner, out var oldVersor);
+            SxqS.SxqM.QWyL(bounds.RCh7().eChA(), LLPd(), out var oldCorner, out var oldVersor);
 
             if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape))
                 zyzu(Quaratia.Platform.Shape.Vector, MultipleControlPoints(0d));
 
-            var paths = CypE().ToList();
+            var paths = WorldPoints().ToList();
 
             // The rotation is applied first so that vypT measures the bounds of the already
             // rotated paths.
             SetRotation(baseRotation, baseRotation);
 
-            var pathsBounds = vypT(paths, true, out var rotatedPaths);
+            var pathsBounds = CalculateRectAndPercentagePoints(paths, true, out var rotatedPaths);
 
             // Auto-fit is turned off so the size set below comes from the rotated path bounds.
             AutoFitHeight = false;
             AutoFitWidth = false;
 
-            cypF(rotatedPaths);
+            SetVectorPoints(rotatedPaths);
 
-            EA4P.EA81(bounds.mFcV(), pathsBounds, out var relativeCorner, out var relativeVersor);
+            SxqS.SxqM.QWyL(bounds.RCh7(), pathsBounds, out var relativeCorner, out var relativeVersor);
 
-            var newBounds = bounds.VFcF(relativeCorner, relativeVersor);
+            var newBounds = bounds.LChv(relativeCorner, relativeVersor);
 
             q0h3(newBounds.Location, false, true);
             G0hG(newBounds.Size, false, true);
 
-            var unitToRect = SizingRect.VFcL();
-            var rectToUnit = unitToRect.bVKh();
+            var unitToRect = SizingRect.RChr();
+            var rectToUnit = unitToRect.Invert();
             // This maps unit coordinates under the old bounds into unit coordinates of the resized
             // rect. It is reused for fills and connector points.
-            var globalTransformation = rectToUnit * bounds.VFcL();
+            var globalTransformation = rectToUnit * bounds.RChr();
 
             wyzb(MyStyle, globalTransformation, rotationDelta);
             iyzT(bounds, oldCorner, oldVersor, baseRotation, sI5V(), rectToUnit, newBounds, MyStyle);
@@ -99,7 +97,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (style[PName.ROTATION]?.EffectiveOverride == true)
                     style.Rotation = rotation;
 
-                var newChildBounds = oldBounds.VFcF(relativeCorner, relativeVersor);
+                var newChildBounds = oldBounds.LChv(relativeCorner, relativeVersor);
 
                 if (style[PName.LOCATION]?.EffectiveOverride == true)
                     style.Location = newChildBounds.Location;
@@ -107,9 +105,9 @@ namespace Quaratia.DocumentModel.Objects
                 if (style[PName.SIZE]?.EffectiveOverride == true)
                     style.Size = newChildBounds.Size;
 
-                var childUnitToRect = new EA4P(newChildBounds, rotation).VFcL();
-                var childRectToUnit = childUnitToRect.bVKh();
-                var childTransformation = childRectToUnit * oldBounds.VFcL();
+                var childUnitToRect = new SxqS.SxqM(newChildBounds, rotation).RChr();
+                var childRectToUnit = childUnitToRect.Invert();
+                var childTransformation = childRectToUnit * oldBounds.RChr();
 
                 // Padding is recomputed before the fill transform. The order matches the
                 // shape-level calls above.
@@ -136,26 +134,26 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Zero corner and versor mean the rect maps onto itself, so the padding is left
             // unchanged.
-            if (corner.IsNaN && versor.IsNaN)
+            if (corner.IsNaN() && versor.IsNaN())
                 return;
 
-            var shapeBounds = (GA5f)bounds;
-            var oldRect = shapeBounds.VFcF(corner, versor);
-            var rotatedRect = new EA4P(oldRect, oldRotation - shapeBounds.Rotation);
+            var shapeBounds = (nxqb.IPointQuad)bounds;
+            var oldRect = shapeBounds.LChv(corner, versor);
+            var rotatedRect = new SxqS.SxqM(oldRect, oldRotation - shapeBounds.Rotation);
 
-            EA4P.EA81(oldRect, rotatedRect.BoundingRect, out var relativeCorner, out var relativeVersor);
+            SxqS.SxqM.QWyL(oldRect, rotatedRect.BoundingRect, out var relativeCorner, out var relativeVersor);
 
-            var newBounds = new EA4P(
-                new EA4P(oldRect - oldPadding, shapeBounds.Rotation).VFcF(relativeCorner, relativeVersor),
+            var newBounds = new SxqS.SxqM(
+                new SxqS.SxqM(oldRect - oldPadding, shapeBounds.Rotation).LChv(relativeCorner, relativeVersor),
                 shapeBounds.Rotation);
 
             // Each corner of the padded content rect is expressed in unit space of the new bounds.
             var corners = new[]
             {
-                newBounds.rFN8(),
-                newBounds.lFNJ(),
-                newBounds.WFNp(),
-                newBounds.SFN2()
+                newBounds.wChI(),
+                newBounds.dCh9(),
+                newBounds.QChL(),
+                newBounds.LChf()
             }.Select(x => newRectToUnit * x).ToList();
 
             ((zO8b)rule).PaddingLeft = Math.Max(0, corners.Max(x => x.X) * newBoundsExtents.Width);
@@ -204,9 +202,9 @@ namespace Quaratia.DocumentModel.Objects
                 rule.InnerShadow = rule.InnerShadow.Rotate(rotationDelta);
         }
 
-        private Dictionary<Guid, Tuple<EA4P, BoundingBox, double>> nyzB(IEnumerable<eOn7> V, double baseRotation)
+        private Dictionary<Guid, Tuple<SxqS.SxqM, BoundingBox, double>> nyzB(IEnumerable<eOn7> V, double baseRotation)
         {
-            var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<EA4P, BoundingBox, double>>();
+            var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<SxqS.SxqM, BoundingBox, double>>();
             var sorted = V.ToList();
 
             // Each call removes its root and any descendants found in the list, so the loop ends
@@ -218,7 +216,7 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         private void iyzY(List<eOn7> target, eOn7 n, QAge basePadding,
-            Dictionary<Guid, Tuple<EA4P, BoundingBox, double>> oldPathRendererBoundingPolys, double parentRotation)
+            Dictionary<Guid, Tuple<SxqS.SxqM, BoundingBox, double>> oldPathRendererBoundingPolys, double parentRotation)
         {
             // A child that is absent from the list is not an error, because Remove then does
             // nothing.
@@ -226,7 +224,7 @@ namespace Quaratia.DocumentModel.Objects
 
             var ancestorPadding = basePadding;
 
-            EA4P padded;
+            SxqS.SxqM padded;
             BoundingBox mergedPadding;
 
             if (G0sF.ContainsKey(n.Id))
@@ -246,11 +244,11 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
 
-            padded = new EA4P(new pA5n(ancestorPadding.Location, ancestorPadding.Size), ancestorPadding.Rotation);
+            padded = new SxqS.SxqM(new pA5n(ancestorPadding.Location, ancestorPadding.Size), ancestorPadding.Rotation);
             mergedPadding = new BoundingBox(ancestorPadding.PaddingLeft, ancestorPadding.PaddingTop,
                 ancestorPadding.PaddingRight, ancestorPadding.PaddingBottom);
 
-            oldPathRendererBoundingPolys[n.Id] = new Tuple<EA4P, BoundingBox, double>(padded, mergedPadding, parentRotation);
+            oldPathRendererBoundingPolys[n.Id] = new Tuple<SxqS.SxqM, BoundingBox, double>(padded, mergedPadding, parentRotation);
 
             foreach (var child in n.Children) iyzY(target, child, ancestorPadding, oldPathRendererBoundingPolys, parentRotation);
         }

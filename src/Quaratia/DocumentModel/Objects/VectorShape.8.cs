@@ -10,7 +10,7 @@ using Quaratia.Util;
 using Quaratia.DocumentModel.PropertyList;
 using Quaratia.DocumentModel.RichText;
 using Quaratia.DocumentModel.Style;
-using PointD = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -44,7 +44,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return ShapeUtil.GetFriendlyName(L1xt);
+                return ShapeUtil.GetFriendlyName(shape);
             }
         }
 
@@ -52,7 +52,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return GetStyleTypeName(Shape, r1x3) ?? base.StyleTypeName;
+                return GetStyleTypeName(Shape, LegacyType) ?? base.StyleTypeName;
             }
         }
 
@@ -60,11 +60,11 @@ namespace Quaratia.DocumentModel.Objects
         {
             add
             {
-                M1xw.Add(value, true);
+                shapeChangedHandlers.Add(value, true);
             }
             remove
             {
-                M1xw.Remove(value);
+                shapeChangedHandlers.Remove(value);
             }
         }
 
@@ -72,25 +72,25 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return L1xt;
+                return shape;
             }
             set
             {
-                if (L1xt == value)
+                if (shape == value)
                 {
                     return;
                 }
                 // The old kind is kept because GenerateSpecialShape must know whether a special
                 // text shape is being entered or left.
-                Shape oldShape = L1xt;
+                Shape oldShape = shape;
                 // Leaving a generated-path kind for a custom-path kind freezes the current
                 // generated outline into stored paths first, so the outline is kept instead of
                 // dropped when the kind switches.
-                if (ShapeUtil.IsGeneratedPathShape(L1xt) && ShapeUtil.IsCustomPathShape(value))
+                if (ShapeUtil.IsGeneratedPathShape(shape) && ShapeUtil.IsCustomPathShape(value))
                 {
                     SetPaths(GetPaths().ToListL(), false);
                 }
-                L1xt = value;
+                shape = value;
                 // The last style in the list is taken as the kind-specific style type; it is
                 // swapped only when the new kind maps to a different one, which avoids a needless
                 // style refresh.
@@ -108,7 +108,7 @@ namespace Quaratia.DocumentModel.Objects
                 UpdateSmartPoints(false);
                 // Listeners are notified only after style, outline and smart points are all
                 // updated, so handlers see a consistent shape.
-                M1xw.Fire(this, System.EventArgs.Empty);
+                shapeChangedHandlers.Raise(this, System.EventArgs.Empty);
             }
         }
 

@@ -14,14 +14,14 @@ namespace Quaratia.DocumentModel.Objects
         private readonly yMIZ.JMIX vectorData;
         public bool IsHorizontalLine;
         public bool IsVerticalLine;
-        private NA5v.GA5f cachedInternalSizingRect;
-        private List<List<zAia.PathAdjuster>> vectorPoints;
+        private nxqb.IPointQuad cachedInternalSizingRect;
+        private List<List<CxA6.lxAZ>> vectorPoints;
         private double pointsLeft;
         private double pointsRight;
         private double pointsTop;
         private double pointsBottom;
         private readonly DvI.Yv1.RememberedStyle rememberedStyle;
-        public static readonly MV8j.aV89<zAia.PathAdjuster, int> PointIndex;
+        public static readonly MV8j.aV89<CxA6.lxAZ, int> PointIndex;
         private readonly pIyO.SimpleWeakEvent pointsEditedHandlers;
         private global::Geometry.Size2D lastSize;
         private double lastScale;
@@ -33,11 +33,11 @@ namespace Quaratia.DocumentModel.Objects
         private bool pendingStyle;
         public static global::Geometry.Size2D DefaultOffset;
         public static global::Geometry.Size2D DefaultScale;
-        public List<FA45.EA4P> Handles;
+        public List<SxqS.SxqM> AllCompoundRectangles;
         private List<List<CAed.aAet>> cachedPolyLines;
         private PathGeometry.Intersections.SegmentIntersection cachedPath;
-        private List<global::Quaratia.Geometry.Vector2D> cachedOutlinePoints;
-        private List<global::Quaratia.Geometry.Vector2D> cachedHandlePoints;
+        private List<global::Geometry.Vector2D> cachedOutlinePoints;
+        private List<global::Geometry.Vector2D> cachedHandlePoints;
         public VectorLegacyType LegacyType;
         private readonly global::Geometry.Rect originalBounds;
         private Guid pointsId;
@@ -76,7 +76,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private NA5v.GA5f _CachedInternalSizingRect { get => cachedInternalSizingRect; set => cachedInternalSizingRect = value; }
+        private nxqb.IPointQuad _CachedInternalSizingRect { get => cachedInternalSizingRect; set => cachedInternalSizingRect = value; }
 
         public override Capabilities Capabilities {
             get {
@@ -120,7 +120,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public List<List<zAia.PathAdjuster>> MultipleControlPoints(double increaseBorderSizeTemporaryBy = 0.0)
+        public List<List<CxA6.lxAZ>> MultipleControlPoints(double increaseBorderSizeTemporaryBy = 0.0)
         {
             // Only shapes for which d1PB is false regenerate their points from the shape geometry
             // on every call; the others keep their stored vector points.
@@ -150,12 +150,12 @@ namespace Quaratia.DocumentModel.Objects
             return true;
         }
 
-        public static bool VectorIsUniformBorder(List<zAia.PathAdjuster> l1)
+        public static bool VectorIsUniformBorder(List<CxA6.lxAZ> l1)
         {
             return l1.TrueForAll(p => p.IsUniformBorder);
         }
 
-        private List<List<zAia.PathAdjuster>> GenerateVectorPoints(nxqb.IPointQuad sizingRect = null, double increaseBorderSizeTemporaryBy = 0.0)
+        private List<List<CxA6.lxAZ>> GenerateVectorPoints(nxqb.IPointQuad sizingRect = null, double increaseBorderSizeTemporaryBy = 0.0)
         {
             var rect = sizingRect ?? SizingRect;
             // The corner radius is capped at the smaller side of the rect, so corners never exceed
@@ -208,7 +208,7 @@ namespace Quaratia.DocumentModel.Objects
         /// The outline, handle and polyline caches all come from the points and are dropped
         /// whenever the points are replaced.
         /// </summary>
-        public void SetVectorPoints(IEnumerable<List<zAia.PathAdjuster>> points)
+        public void SetVectorPoints(IEnumerable<List<CxA6.lxAZ>> points)
         {
             cachedHandlePoints = null;
             cachedOutlinePoints = null;
@@ -220,15 +220,15 @@ namespace Quaratia.DocumentModel.Objects
         /// Sets the loc/size/vector points from a set of vector points.
         /// </summary>
         /// <param name="corners"></param>
-        /// <param name="suppressUpdates"></param>
-        public void SetVectorPointsAndBounds(List<List<zAia.PathAdjuster>> corners, bool suppressUpdates = false)
+        /// <param name="clampToBoundingBox"></param>
+        public void SetLocSizeAndControlPoints(List<List<CxA6.lxAZ>> corners, bool clampToBoundingBox = false)
         {
             // The rect is taken with updates applied, so it is at least the minimum size before
             // location and size are set.
             var rect = CalculateRectAndPercentagePoints(corners, false, out var points);
 
-            q0h3((rect.X, rect.Y), suppressUpdates, true);
-            G0hG((rect.Width, rect.Height), suppressUpdates, true);
+            q0h3((rect.X, rect.Y), clampToBoundingBox, true);
+            G0hG((rect.Width, rect.Height), clampToBoundingBox, true);
 
             SetVectorPoints(points);
         }
@@ -244,7 +244,7 @@ namespace Quaratia.DocumentModel.Objects
             pointsEditedHandlers.Raise(this, EventArgs.Empty);
         }
 
-        private global::Quaratia.Geometry.Vector2D GlobalPointToRectPercentageCoords(global::Quaratia.Geometry.Vector2D p, global::Geometry.Rect localRect)
+        private global::Geometry.Vector2D GlobalPointToRectPercentageCoords(global::Geometry.Vector2D p, gxqi.Qxqy localRect)
         {
             var width = localRect.Width;
             // Zero width would divide by zero, so the point is placed at the horizontal middle,
@@ -256,7 +256,7 @@ namespace Quaratia.DocumentModel.Objects
             var localY = global::Utilities.Numerics.NumericExtensions.IsZero(height, 1e-05)
                 ? 0.5
                 : (p.Y - localRect.Top) / height;
-            return new global::Quaratia.Geometry.Vector2D(localX, localY);
+            return new global::Geometry.Vector2D(localX, localY);
         }
 
         /// <summary>
@@ -266,63 +266,63 @@ namespace Quaratia.DocumentModel.Objects
         /// <param name="suppressUpdates"></param>
         /// <param name="points"></param>
         /// <returns></returns>
-        internal global::Geometry.Rect CalculateRectAndPercentagePoints(List<List<zAia.PathAdjuster>> corners, bool suppressUpdates,
-            out List<List<zAia.PathAdjuster>> points)
+        internal gxqi.Qxqy CalculateRectAndPercentagePoints(List<List<CxA6.lxAZ>> corners, bool suppressUpdates,
+            out List<List<CxA6.lxAZ>> points)
         {
             nxqb.IPointQuad r = SizingRect;
             // A near-zero rotation takes the simpler axis-aligned path; the rotated path below
             // would give the same result with extra matrix work.
             if (global::Utilities.Numerics.NumericExtensions.IsZero(r.Rotation, 1e-05)) return CalculateUnrotatedRectAndPercentagePoints(corners, suppressUpdates, out points);
             // The shape turns about its centre, which is the rotation pivot.
-            var pivot = new global::Quaratia.Geometry.Vector2D(r.Center.X, r.Center.Y);
+            var pivot = new global::Geometry.Vector2D(r.Center.X, r.Center.Y);
             var lineWidth = Math.Max(BorderWidth, 1);
             // Inverse of the shape's rotation about its centre, so the points can be measured in
             // the shape's own unrotated frame.
-            var aroundCenterInverseMatrix = global::Quaratia.Geometry.Vector2D.CreateRotation(pivot, -r.kChT(), r.aChq());
+            var aroundCenterInverseMatrix = global::Geometry.Vector2D.CreateRotation(pivot, -r.kChT(), r.aChq());
 
             //remove the rotation from the set of points and take the rect containing them
-            var unrotatedPolyLines = QMVN.oMVg.vMIO(corners
-                .Select(ring => ring.Select(p => p.Transform(v => aroundCenterInverseMatrix * v)).ToList())
+            var unrotatedPolyLines = qxug.jxuU.SWqf(corners
+                .Select(ring => ring.Select(p => p.PmDp(v => aroundCenterInverseMatrix * v)).ToList())
                 .ToList());
-            var containingRect = eAZd.PAZt.BAZD(
-                eVaz.mVap.mVkR<List<CAed.aAet>, global::Geometry.Rect>(unrotatedPolyLines, poly => poly.Select(segment => segment.IFNm()), false),
+            var containingRect = exQj.dxQC.sm6X(
+                unrotatedPolyLines.SelectMany(poly => poly.Select(segment => segment.VCxa())),
                 false);
 
             //rotate the corners of the containing rect back around the center by the 
             //rotation in this shape
-            var rotateAround = global::Quaratia.Geometry.Vector2D.CreateRotation(pivot, r.kChT(), r.aChq());
+            var rotateAround = global::Geometry.Vector2D.CreateRotation(pivot, r.kChT(), r.aChq());
             // The containing rect was found in the unrotated frame, so its corners are rotated
             // back to find where that rect sits on the page.
-            var rotatedBackTopLeft = rotateAround * containingRect.rFN8();
-            var rotatedBackBottomRight = rotateAround * containingRect.WFNp();
+            var rotatedBackTopLeft = rotateAround * containingRect.wChI();
+            var rotatedBackBottomRight = rotateAround * containingRect.QChL();
 
             // The midpoint of the rotated-back corners is the centre of the new bounds, which need
             // not match the old centre when points moved.
             var centerPoint = (rotatedBackTopLeft + rotatedBackBottomRight) / 2.0;
 
             //move the unrotated corner into position
-            var translatedAroundCenterTopLeft = eAZd.PAZt.zASv(rotatedBackTopLeft, centerPoint, -r.kChT(), r.aChq());
+            var translatedAroundCenterTopLeft = exQj.dxQC.umr9(rotatedBackTopLeft, centerPoint, -r.kChT(), r.aChq());
 
             var unnormalizedUnrotatedRect =
-                new global::Geometry.Rect(translatedAroundCenterTopLeft, containingRect.Size);
+                new gxqi.Qxqy(translatedAroundCenterTopLeft, containingRect.Size);
 
-            var normalized = unnormalizedUnrotatedRect.WA5K(false);
+            var normalized = unnormalizedUnrotatedRect.lWMF(false);
             var minimumSized = EnsureMinimumSize(normalized, lineWidth);
             // With suppressUpdates the points are mapped against the exact rect; otherwise against
             // the widened rect, so relative coordinates stay consistent with the size that is
             // returned.
             var fitRect = suppressUpdates ? normalized : minimumSized;
 
-            var rotateAroundFitRect = global::Quaratia.Geometry.Vector2D.CreateRotation(fitRect.Center, r.kChT(), r.aChq());
-            var rotatedYetAgainTopLeft = rotateAroundFitRect * fitRect.rFN8();
-            var rotatedTopRight = rotateAroundFitRect * fitRect.lFNJ();
-            var rotatedBottomRight = rotateAroundFitRect * fitRect.WFNp();
+            var rotateAroundFitRect = global::Geometry.Vector2D.CreateRotation(fitRect.Center, r.kChT(), r.aChq());
+            var rotatedYetAgainTopLeft = rotateAroundFitRect * fitRect.wChI();
+            var rotatedTopRight = rotateAroundFitRect * fitRect.dCh9();
+            var rotatedBottomRight = rotateAroundFitRect * fitRect.QChL();
             // Edge vectors of the rotated fit rect; they act as the local x and y axes for
             // projecting each point.
             var quoteUnquoteHorizontal = rotatedTopRight - rotatedYetAgainTopLeft;
             var quoteUnquoteVertical = rotatedBottomRight - rotatedTopRight;
 
-            points = new List<List<zAia.PathAdjuster>>();
+            points = new List<List<CxA6.lxAZ>>();
 
             foreach (var ring in corners)
             {
@@ -331,7 +331,7 @@ namespace Quaratia.DocumentModel.Objects
                     // Projects the offset onto each rotated edge and divides by that edge's
                     // squared length, giving a 0..1 fraction along it. Example: edge (10,0),
                     // offset (5,3) gives 50/100 = 0.5.
-                    var offset = p.Start - rotatedYetAgainTopLeft;
+                    var offset = p.Mm7B - rotatedYetAgainTopLeft;
                     var horizontalLengthSquared = quoteUnquoteHorizontal.X * quoteUnquoteHorizontal.X + quoteUnquoteHorizontal.Y * quoteUnquoteHorizontal.Y;
                     var verticalLengthSquared = quoteUnquoteVertical.X * quoteUnquoteVertical.X + quoteUnquoteVertical.Y * quoteUnquoteVertical.Y;
                     // A degenerate edge would divide by zero, so that axis puts every point at the
@@ -342,7 +342,7 @@ namespace Quaratia.DocumentModel.Objects
                     var localY = global::Utilities.Numerics.NumericExtensions.IsZero(verticalLengthSquared, 1e-05)
                         ? 0.5
                         : (offset.X * quoteUnquoteVertical.X + offset.Y * quoteUnquoteVertical.Y) / verticalLengthSquared;
-                    return p.WithLocation(new global::Quaratia.Geometry.Vector2D(localX, localY));
+                    return p.WithLocation(new global::Geometry.Vector2D(localX, localY));
                 }).ToList();
 
                 points.Add(vectorPointsForRing);
@@ -357,39 +357,39 @@ namespace Quaratia.DocumentModel.Objects
             return minimumSized;
         }
 
-        private global::Geometry.Rect CalculateUnrotatedRectAndPercentagePoints(List<List<zAia.PathAdjuster>> corners, bool suppressUpdates,
-            out List<List<zAia.PathAdjuster>> points)
+        private gxqi.Qxqy CalculateUnrotatedRectAndPercentagePoints(List<List<CxA6.lxAZ>> corners, bool suppressUpdates,
+            out List<List<CxA6.lxAZ>> points)
         {
             var lineWidth = Math.Max(BorderWidth, 1.0);
-            var polyLines = QMVN.oMVg.vMIO(corners);
-            global::Geometry.Rect pointsRect, boundsRect;
+            var polyLines = qxug.jxuU.SWqf(corners);
+            gxqi.Qxqy pointsRect, boundsRect;
             // Polylines can be empty while a lone point exists; the rect is then a zero-sized rect
             // at that point rather than the bounds of no segments.
             if (!polyLines.Any() && corners.Any() && corners.First().Any())
             {
                 // This is also the only case where pointsRect and boundsRect are the same object.
-                pointsRect = new global::Geometry.Rect(corners[0][0].Start, global::Geometry.Size2D.Zero);
+                pointsRect = new gxqi.Qxqy(corners[0][0].Mm7B, global::Quaratia.SizeD.Zero);
                 boundsRect = pointsRect;
             }
             else
             {
-                boundsRect = eAZd.PAZt.BAZD(
-                    eVaz.mVap.mVkR<List<CAed.aAet>, global::Geometry.Rect>(polyLines, poly => poly.Select(segment => segment.IFNm()), false),
+                boundsRect = exQj.dxQC.sm6X(
+                    polyLines.SelectMany(poly => poly.Select(segment => segment.VCxa())),
                     false);
-                pointsRect = boundsRect.WA5K(false);
+                pointsRect = boundsRect.lWMF(false);
             }
             var minimumSized = EnsureMinimumSize(pointsRect, lineWidth);
             var scaledPointSizingRect = suppressUpdates ? pointsRect : minimumSized;
             points = corners
                 .Select(ring => ring
-                    .Select(p => p.WithLocation(GlobalPointToRectPercentageCoords(p.Start, scaledPointSizingRect)))
+                    .Select(p => p.WithLocation(GlobalPointToRectPercentageCoords(p.Mm7B, scaledPointSizingRect)))
                     .ToList())
                 .ToList();
             UpdatePointExtents(boundsRect, minimumSized);
             return minimumSized;
         }
 
-        private void UpdatePointExtents(global::Geometry.Rect pointsRect, global::Geometry.Rect fitRect)
+        private void UpdatePointExtents(gxqi.Qxqy pointsRect, gxqi.Qxqy fitRect)
         {
             // Division by width and height assumes fitRect has passed EnsureMinimumSize, which
             // makes both at least the line width, and that width is at least 1.
@@ -410,7 +410,7 @@ namespace Quaratia.DocumentModel.Objects
         internal void CalculateSizingFlags(bool recalculateExtents = false)
         {
             // Does nothing when there are no vector points, or when TIpb holds.
-            if (!eVaz.mVap.jV7v(vectorPoints) || X0sU)
+            if (!vectorPoints.Any() || X0sU)
                 return;
             // Preset line shapes take their flags from the shape type; only free vectors measure
             // their points.
@@ -424,9 +424,9 @@ namespace Quaratia.DocumentModel.Objects
             // non-short-circuit | still evaluates both sides.
             if (global::Utilities.Numerics.NumericExtensions.IsNaN(pointsRight) | recalculateExtents)
             {
-                var bounds = eAZd.PAZt.BAZD(vectorPoints
-                    .Select(ring => QMVN.oMVg.LMIA(ring))
-                    .Select(poly => eAZd.PAZt.BAZD(poly.Select(segment => segment.IFNm()), false)), false);
+                var bounds = exQj.dxQC.sm6X(vectorPoints
+                    .Select(ring => qxug.jxuU.IWq5(ring))
+                    .Select(poly => exQj.dxQC.sm6X(poly.Select(segment => segment.VCxa()), false)), false);
                 pointsLeft = bounds.Left;
                 pointsRight = bounds.Right;
                 pointsTop = bounds.Top;
@@ -450,7 +450,7 @@ namespace Quaratia.DocumentModel.Objects
             CalculateSizingFlags(recalculateExtents);
         }
 
-        private static global::Geometry.Rect EnsureMinimumSize(global::Geometry.Rect rect, double minimumSize)
+        private static gxqi.Qxqy EnsureMinimumSize(gxqi.Qxqy rect, double minimumSize)
         {
             var x = rect.X;
             var width = rect.Width;
@@ -468,7 +468,7 @@ namespace Quaratia.DocumentModel.Objects
                 y = Math.Floor(y + (height - minimumSize) / 2.0);
                 height = minimumSize;
             }
-            return new global::Geometry.Rect(x, y, width, height);
+            return new gxqi.Qxqy(x, y, width, height);
         }
 
         #endregion

@@ -70,22 +70,22 @@ public class VectorShapeEdit : Lhv.Hh2
     {
         VectorShapeEdit vectorShape = new(a);
         // vypT may change these two flags, so they are saved first and put back afterwards.
-        bool wasP1xx = a.P1xx;
-        bool wasCyzz = a.cyzz;
+        bool wasP1xx = a.IsVerticalLine;
+        bool wasCyzz = a.IsHorizontalLine;
         // Taken before refitting so the new bounds can be mapped into the old sizing rectangle.
         var sizingRect = a.SizingRect;
-        var newBounds = a.vypT(b, true, out List<Loop> b2);
-        a.P1xx = wasP1xx;
-        a.cyzz = wasCyzz;
+        var newBounds = a.CalculateRectAndPercentagePoints(b, true, out List<Loop> b2);
+        a.IsVerticalLine = wasP1xx;
+        a.IsHorizontalLine = wasCyzz;
         // The attached connectors are saved now and rerouted when the scope ends.
         using RUk.lUN _ = vectorShape.cvyZ(a, true);
         a.AutoFitHeight = false;
         a.AutoFitWidth = false;
         a.SetVectorPoints(b2);
-        // Combines the new bounds with the current rotation; EA81 then yields the two corner
+        // Combines the new bounds with the current rotation; QWyL then yields the two corner
         // points passed to syp3.
-        FA45.EA4P transform = new FA45.EA4P(newBounds, a.Rotation);
-        FA45.EA4P.EA81(sizingRect, transform, out var first, out var second);
+        SxqS.SxqM transform = new SxqS.SxqM(newBounds, a.Rotation);
+        SxqS.SxqM.QWyL(sizingRect, transform, out var first, out var second);
         a.syp3(first, second);
         a.iypi(true);
 

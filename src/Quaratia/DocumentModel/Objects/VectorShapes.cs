@@ -8,16 +8,16 @@ namespace Quaratia.DocumentModel.Objects
         /// Maps against the cached sizing rectangle, so the result is only as current as
         /// _CachedInternalSizingRect; refresh that cache before mapping after the shape resizes.
         /// </summary>
-        private global::Quaratia.Geometry.Vector2D MapPointToCachedSizingRect(global::Quaratia.Geometry.Vector2D a) => eAZd.PAZt.HAZ8(_CachedInternalSizingRect, a);
+        private global::Geometry.Vector2D MapPointToCachedSizingRect(global::Geometry.Vector2D a) => ToAbsolute(a, _CachedInternalSizingRect);
         /// <summary>
         /// Same mapping as MapPointToCachedSizingRect.
         /// </summary>
-        private global::Quaratia.Geometry.Vector2D MapPointToCachedSizingRectAlternate(global::Quaratia.Geometry.Vector2D a) => eAZd.PAZt.HAZ8(_CachedInternalSizingRect, a);
-        private List<zAia.PathAdjuster> CopyControlPoints(List<zAia.PathAdjuster> a) => eVaz.mVap.lVD1<zAia.PathAdjuster>(eVaz.mVap.Select<zAia.PathAdjuster, zAia.PathAdjuster>((IEnumerable<zAia.PathAdjuster>)a, CopyControlPoint));
+        private global::Geometry.Vector2D MapPointToCachedSizingRectAlternate(global::Geometry.Vector2D a) => ToAbsolute(a, _CachedInternalSizingRect);
+        private List<CxA6.lxAZ> CopyControlPoints(List<CxA6.lxAZ> a) => Wgh.zgc.ITqD(Wgh.zgc.Select<CxA6.lxAZ, CxA6.lxAZ>(a, CopyControlPoint));
         /// <summary>
         /// Builds a new point from zABy and HigherSegmentExists only, then passes it through eyzc.
         /// </summary>
-        private zAia.PathAdjuster CopyControlPoint(zAia.PathAdjuster a) => eyzc(new zAia.PathAdjuster(a.Start, a.HigherSegmentExists));
+        private CxA6.lxAZ CopyControlPoint(CxA6.lxAZ a) => eyzc(new CxA6.lxAZ(a.Mm7B, a.HigherSegmentExists));
         internal static VectorShape lsJK;
         internal static bool IsCurrentInstanceNull() => (object)lsJK == null;
         internal static VectorShape GetCurrentInstance() => lsJK;
