@@ -10,8 +10,8 @@ namespace STz
     {
         public EnableActionType EnableAction
         {
-            get { return ntp7().GetEnableAction(VylF()); }
-            set { ntp7().SetEnableAction(VylF(), value); }
+            get { return ntp7().y1gm(VylF()); }
+            set { ntp7().y1gh(VylF(), value); }
         }
     }
 }

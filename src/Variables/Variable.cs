@@ -30,7 +30,7 @@ namespace Variables
     /// <summary>
     /// Throws if the expression is null, unlike Copy, which tolerates it.
     /// </summary>
-    public bool zLCj() => this.GetExpression().zLCj();
+    public bool zLCj() => this.GetExpression().HasError();
 
     /// <summary>
     /// The expression is copied when present; a null expression stays null in the copy.

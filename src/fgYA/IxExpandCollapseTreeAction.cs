@@ -6,6 +6,6 @@ namespace fgYA
     /// </summary>
     public class IxExpandCollapseTreeAction : Rgcl.lgcu<Quaratia.DocumentModel.Interaction.IxExpandCollapseTreeAction>
     {
-        public bool ExpandFirstLevel { get { return Ggca().M1I0(OcJ9()); } set { Ggca().M1IW(OcJ9(), value); } }
+        public bool ExpandFirstLevel { get { return Ggca().GetPathExpandState(OcJ9()); } set { Ggca().SetPathExpandState(OcJ9(), value); } }
     }
 }

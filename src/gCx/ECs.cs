@@ -10,8 +10,8 @@ namespace gCx
     {
         public bool Expand
         {
-            get { return ntp7().GetExpand(VylF()); }
-            set { ntp7().SetExpand(VylF(), value); }
+            get { return ntp7().GetPathExpandState(VylF()); }
+            set { ntp7().SetPathExpandState(VylF(), value); }
         }
     }
 }

@@ -5,6 +5,6 @@ namespace kg3S
     /// </summary>
     public class IxSetPanelOrderAction : Rgcl.lgcu<Quaratia.DocumentModel.Interaction.IxSetPanelOrderAction>
     {
-        public bool BringToFront { get { return Ggca().X1An(OcJ9()); } set { Ggca().c1Ae(OcJ9(), value); } }
+        public bool BringToFront { get { return Ggca().GetBringToFront(OcJ9()); } set { Ggca().SetBringToFront(OcJ9(), value); } }
     }
 }

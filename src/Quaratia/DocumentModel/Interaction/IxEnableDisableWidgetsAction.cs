@@ -95,12 +95,12 @@ namespace Quaratia.DocumentModel.Interaction
             return new EnableDisableWidgetsInfo(Vmsi(), DefaultEnable);
         }
 
-        public EnableActionType y1gm(iygO.AygU a)
+        public EnableActionType y1gm(CF6.oFZ a)
         {
             return pathInfoMap[a].EnableAction;
         }
 
-        public void y1gh(iygO.AygU a, EnableActionType b)
+        public void y1gh(CF6.oFZ a, EnableActionType b)
         {
             // The chosen value is stored on the target and also becomes the default, so targets
             // added afterwards start with the same choice.

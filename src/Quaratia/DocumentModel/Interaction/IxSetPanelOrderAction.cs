@@ -36,20 +36,20 @@ namespace Quaratia.DocumentModel.Interaction
         private bool bringToFrontValue = true;
         private static bool sessionBringToFront = true;
 
-        public bool GetBringToFront(PathNode node)
+        public bool GetBringToFront(CF6.oFZ node)
         {
-            // Throws if the node has no entry in Infos, so call this only for nodes that already
+            // Throws if the node has no entry in the path map, so call this only for nodes that already
             // have an info.
-            return Infos[node].BringToFront;
+            return pathInfoMap[node].BringToFront;
         }
 
-        public void SetBringToFront(PathNode node, bool bringToFront)
+        public void SetBringToFront(CF6.oFZ node, bool bringToFront)
         {
-            Infos[node].BringToFront = bringToFront;
+            pathInfoMap[node].BringToFront = bringToFront;
             // Remembers this choice so infos created afterwards for other nodes start with the
             // same direction.
             DefaultBringToFront = bringToFront;
-            Omit();
+            OnActionChanged();
         }
 
         protected override bool IsInfoMatch(string key, SetPanelOrderInfo info)
