@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.BasicData;
 using Quaratia.Common;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Expressions;
@@ -17,9 +16,8 @@ namespace Quaratia.DocumentModel.Interaction
 		public IxEvaluator()
 		{
 			s1VX = new Stack<IxState>();
-			// A new evaluator starts with the archived state inactive and every map and stack
-			// empty, so lookups on a fresh instance find nothing rather than throwing on null.
-			H1VS = ArchivedState.Inactive;
+			// A new evaluator starts with every map and stack empty, so lookups on a fresh
+			// instance find nothing rather than throwing on null.
 			z1VJ = new Dictionary<IxAction, List<WidgetPath>>();
 			P1V2 = new Dictionary<int, List<WidgetPath>>();
 			// This map and the sort, filter and index maps below are keyed with the comparer from
@@ -52,6 +50,8 @@ namespace Quaratia.DocumentModel.Interaction
 		private List<WidgetPath> n1IM;
 
 		private bool W1Va;
+
+		private bool z1IA;
 
 		public bool t1Vk;
 
@@ -122,15 +122,6 @@ namespace Quaratia.DocumentModel.Interaction
 			z1IA = refreshed;
 		}
 
-		private bool ContainsRepeater(WidgetPath repPath)
-		{
-			azb closure = new azb();
-			closure.repPath = repPath;
-			// Returns true if any stored repeater path satisfies the closure predicate built
-			// around repPath; an empty list always gives false.
-			return n1IM.Any(closure.krl);
-		}
-
 		/// <summary>
 		/// Snapshot of the evaluation context, meaning the case, repeater, row index and the path
 		/// maps, that is pushed onto the state stack. Being a struct with readonly fields, a copy
@@ -138,14 +129,14 @@ namespace Quaratia.DocumentModel.Interaction
 		/// </summary>
 		struct IxState
 		{
-			public readonly ClassRef Case;
+			public readonly zYA.yYH Case;
 			public readonly Repeater Repeater;
 			public readonly int Index;
 			public readonly Dictionary<IxAction, List<WidgetPath>> ActionPaths;
 			public readonly Dictionary<int, List<WidgetPath>> IndexPaths;
 			public readonly List<WidgetPath> Paths;
 
-			public IxState(ClassRef c, Repeater r, int i, Dictionary<IxAction, List<WidgetPath>> sa, Dictionary<int, List<WidgetPath>> cs, List<WidgetPath> iws)
+			public IxState(zYA.yYH c, Repeater r, int i, Dictionary<IxAction, List<WidgetPath>> sa, Dictionary<int, List<WidgetPath>> cs, List<WidgetPath> iws)
 			{
 				Case = c;
 				Repeater = r;
@@ -408,11 +399,7 @@ namespace Quaratia.DocumentModel.Interaction
 		private sealed class awu
 		{
 			public static readonly awu kla = new awu();
-			public static Func<MonitorGuid, string> klb;
 			public static Func<IxAction, bool> klc;
-			public static Func<EvaluationState, IEnumerable<DiagramObject>> kld;
-			public static Func<MonitorActivations, IEnumerable<DiagramObject>> kle;
-			public static Predicate<OrderedPath> klf;
 			public static Func<string, string> klg;
 			public static Func<double, double, string> klh;
 			public static Func<double, double, string> kli;
@@ -430,21 +417,11 @@ namespace Quaratia.DocumentModel.Interaction
 			public static Func<double, string> klu;
 			public static Func<double, string> klv;
 			public static Func<bool, string> klw;
-			public static Func<EvaluationState, IEnumerable<DiagramObject>> klx;
-			public static Func<MonitorActivations, IEnumerable<DiagramObject>> kly;
 			public static Func<Filter, bool> klz;
 			public static Func<Filter, string> kma;
-			public static Func<Grouping<string, Filter>, IEnumerable<Filter>> kmb;
 			public static Predicate<int> kmc;
 
-			/// <summary>
-			/// Lower-cases the label using the current culture's casing rules.
-			/// </summary>
-			internal string kmd(MonitorGuid hoMonitorGuid) { return hoMonitorGuid.Label.ToLower(); }
 			internal bool kme(IxAction action) { return action.TypeName != lLQ0.ELQe.ULf1(2280); }
-			internal IEnumerable<DiagramObject> kmf(EvaluationState state) { return state.DiagramObjects; }
-			internal IEnumerable<DiagramObject> kmg(MonitorActivations d) { return d.DiagramObjects; }
-			internal bool kmh(OrderedPath op) { return op.Selected; }
 			internal string kmi(string s) { return s; }
 			/// <summary>
 			/// The arithmetic and comparison helpers return results as strings through
@@ -484,14 +461,11 @@ namespace Quaratia.DocumentModel.Interaction
 			internal string kmw(double stoNum) { return stoNum.ToString(); }
 			internal string kmx(double stoNum) { return (-stoNum).ToString(); }
 			internal string kmy(bool stoBool) { return (!stoBool).ToString(); }
-			internal IEnumerable<DiagramObject> kmz(EvaluationState state) { return state.DiagramObjects; }
-			internal IEnumerable<DiagramObject> kna(MonitorActivations d) { return d.DiagramObjects; }
 			/// <summary>
 			/// Selects filters that have no column, meaning a null or empty ColumnName.
 			/// </summary>
 			internal bool knb(Filter filter) { return String.IsNullOrEmpty(filter.ColumnName); }
 			internal string knc(Filter filter) { return filter.ColumnName; }
-			internal IEnumerable<Filter> knd(Grouping<string, Filter> group) { return group.Group; }
 			/// <summary>
 			/// Keeps only non-zero values.
 			/// </summary>

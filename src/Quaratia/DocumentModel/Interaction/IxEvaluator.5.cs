@@ -7,8 +7,6 @@ using System;
 using Quaratia.Platform;
 using Quaratia.DocumentModel.Objects;
 using System.Xml.Serialization;
-using Quaratia.DocumentModel.Data;
-using Quaratia.Packaging;
 using Quaratia.Utils;
 using Wintellect.PowerCollections;
 using DiagramObjectPath = global::CF6.oFZ;
@@ -84,7 +82,7 @@ namespace Quaratia.DocumentModel.Interaction {
                     } else {
                         return bool.FalseString;
                     }
-                case LogicalComparison.Equal:
+                case LogicalComparison.Equals:
                     // Plain ordinal string comparison, so "1" and "1.0" are unequal even though
                     // both parse as doubles.
                     bool equalVal = (evalLeft == evalRight);
@@ -98,7 +96,7 @@ namespace Quaratia.DocumentModel.Interaction {
                     } else {
                         return bool.FalseString;
                     }
-                case LogicalComparison.GreaterThanOrEqual:
+                case LogicalComparison.GreaterThanEqualTo:
                     if (isDouble) {
                         bool doubleVal = leftDouble >= rightDouble;
                         return doubleVal.ToString ();
@@ -112,14 +110,14 @@ namespace Quaratia.DocumentModel.Interaction {
                     } else {
                         return bool.FalseString;
                     }
-                case LogicalComparison.LessThanOrEqual:
+                case LogicalComparison.LessThanEqualTo:
                     if (isDouble) {
                         bool doubleVal = leftDouble <= rightDouble;
                         return doubleVal.ToString ();
                     } else {
                         return bool.FalseString;
                     }
-                case LogicalComparison.NotEqual:
+                case LogicalComparison.NotEquals:
                     bool notEqualVal = (evalLeft != evalRight);
                     return notEqualVal.ToString ();
                 // Like And, Or yields False unless both sides are booleans, so "true" Or "x" is

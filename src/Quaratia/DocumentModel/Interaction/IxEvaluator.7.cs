@@ -292,6 +292,20 @@ namespace Quaratia.DocumentModel.Interaction
             return new DateTime(year, num + 1, day, hour, minute, second);
         }
 
+        static string GetItemString(Guid guid, int item)
+        {
+            return String.Format("[item {0} {1}]", guid, item);
+        }
+
+        /// <summary>
+        /// With no itemId the scope is the bare repeater guid, which covers the repeater as a whole
+        /// rather than one of its items.
+        /// </summary>
+        public static IDisposable PushItem(Guid repeaterGuid, int? itemId = null)
+        {
+            return global::KeyScopes.KeyScope.Enter(itemId == null ? repeaterGuid.ToString() : GetItemString(repeaterGuid, itemId.Value));
+        }
+
         /// <summary>
         /// Holds one section of the date text, so Array.Find can test month names against it. A
         /// name matches only when it equals the section exactly, as in ParseDateTime.
