@@ -149,7 +149,7 @@ namespace HgfE {
                 foreach (System.Guid id in enumerable) {
                     report.AppendFormat(lLQ0.ELQe.ULf1(96836), new object[]
                     {
-                        this.wLKK().mghC().gyor().FODE(id).KOnd(),
+                        this.wLKK().mghC().gyor().FODE(id).GetViewNames(),
                         Environment.NewLine
                     });
                 }

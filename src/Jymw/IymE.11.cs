@@ -3,7 +3,7 @@ using BODs;
 using dLvA;
 using lLQ0;
 using MV8j;
-using rOG2;
+using Packaging;
 using uOlo;
 using WIxj;
 using PackageStore.Keys;
@@ -130,7 +130,7 @@ namespace Jymw
 					if (items.MoveNext())
 					{
 						AOEI item = items.Current;
-						jat = item.VOEO();
+						jat = item.ToPath();
 						jas = 2;
 						completed = true;
 						return true;
@@ -754,7 +754,7 @@ namespace Jymw
 					{
 					case 0:
 						state = -1;
-						packageStream = DOGJ.sOGp(owner.GyhJ(), pkgId, default(Guid), null);
+						packageStream = PackageUtilities.OpenPackageStream(owner.GyhJ(), pkgId, default(Guid), null);
 						state = -3;
 						// A missing stream, or one under 1024 bytes, yields nothing; such data is
 						// treated as too small to be a package. For example, a 1023-byte stream

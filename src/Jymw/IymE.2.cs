@@ -655,7 +655,7 @@ namespace Jymw
 				this.DocumentSettings = settings;
 				return;
 			}
-			Stream source = this.GyhJ().FOEE(AOEI.NOE1(default(Guid), default(Guid), "_Root/DocumentProps.xml"));
+			Stream source = this.GyhJ().FOEE(AOEI.Create(default(Guid), default(Guid), "_Root/DocumentProps.xml"));
 			// A file without a properties entry gets default settings instead of failing.
 			if (source == null)
 			{

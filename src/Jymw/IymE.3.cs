@@ -243,7 +243,7 @@ public void jyhb(IymE source, ICollection packages, IDictionary<Guid, Guid> idMa
 						// When the entry has that type and FymZ accepts the stream, it is
 						// deserialized, re-keyed if its own id is mapped, and written back;
 						// otherwise the raw bytes are copied unchanged.
-						if(entry.eOEF() == lLQ0.ELQe.ULf1(220468) && FymZ(input)) {
+						if(entry.FileName == lLQ0.ELQe.ULf1(220468) && FymZ(input)) {
 							using(Stream reader = lIcW.StreamExtensions.CreateGZipInput(input))
 							using(Stream writer = lIcW.StreamExtensions.CreateGZipOutput(GyhJ().Create(target)))
 							{
@@ -386,7 +386,7 @@ private void Oyhm(bool removeOrphans = false) {
 	obsoleteTypes.Add(lLQ0.ELQe.ULf1(321398));
 	foreach(xOEy.AOEI entry in eVaz.mVap.lVD1(GyhJ().tOEQ()))
 	{
-		if(obsoleteTypes.Contains(entry.eOEF()))
+		if(obsoleteTypes.Contains(entry.FileName))
 		{
 			GyhJ().Delete(entry.PackageId, null);
 		}

@@ -365,7 +365,7 @@ namespace Jymw {
             var dateTime = M1XG().bIxC(array);
             var dateTime2 = DateTime.MinValue;
             foreach (var item in this.owner.GyhJ().iOEw(packageId)) {
-              var dateTime3 = this.owner.GyhJ().NOwT().bIxC(item.VOEO().Path);
+              var dateTime3 = this.owner.GyhJ().NOwT().bIxC(item.ToPath().Path);
               if (dateTime3 > dateTime2) {
                 dateTime2 = dateTime3;
               }
@@ -416,7 +416,7 @@ namespace Jymw {
 
       private void n1Wg(WIxj.HIxT storage, bool keepContainers) {
         foreach (var f in this.owner.yyhw()) {
-          var array = JOtS.NOtZ.aOdy(f.VOEO().Path);
+          var array = JOtS.NOtZ.aOdy(f.ToPath().Path);
           // Files still present in storage are kept; with keepContainers, files whose last path
           // segment equals N1X8 are kept too. All others are deleted.
           if ((keepContainers && array.Last() == N1X8) || storage.kIxK(array, true)) {

@@ -23,7 +23,7 @@ namespace Jymw
     using MV8j;
     using OOa2;
     using QOEi;
-    using rOG2;
+    using Packaging;
     using SIc5;
     using tV0a;
     using uOlo;
@@ -133,7 +133,7 @@ namespace Jymw
             {
                 // The store entry with empty ids and N1X8 is copied into the package under the
                 // given path.
-                using (Stream stream = this.owner.GyhJ().FOEE(AOEI.NOE1(Guid.Empty, Guid.Empty, N1X8)))
+                using (Stream stream = this.owner.GyhJ().FOEE(AOEI.Create(Guid.Empty, Guid.Empty, N1X8)))
                 {
                     using (Stream stream2 = this.M1XG().nIxn(path, null))
                     {
@@ -314,7 +314,7 @@ namespace Jymw
                 {
                     // The returned flag and the message come only from YOGz; the version may still
                     // be set when the flag is false.
-                    flag = DOGJ.YOGz(stream, false, out message, out version);
+                    flag = PackageUtilities.ReadUpdateInfo(stream, false, out message, out version);
                 }
 
                 return flag;

@@ -20,7 +20,7 @@ using lIcW;
 using lIy9;
 using pIyO;
 using QOEi;
-using rOG2;
+using Packaging;
 using rVaK;
 using tV0a;
 using uOlo;
@@ -159,7 +159,7 @@ namespace Jymw
             // Only streams of at least 22 bytes (checked by FymZ) are wrapped and returned; a
             // shorter stream is closed here and null is returned, so callers get either a usable
             // stream or null, never a stream they must close on failure.
-            Stream stream = DOGJ.sOGp(this.GyhJ(), packageId, subPackageId, ULf1(220468));
+            Stream stream = PackageUtilities.OpenPackageStream(this.GyhJ(), packageId, subPackageId, ULf1(220468));
 
             if (stream == null)
             {
@@ -225,7 +225,7 @@ namespace Jymw
                                         + ULf1(291128)
                                         + packageID.SubPackageId.ToString(ULf1(48948))
                                         + ULf1(291128)
-                                        + packageID.eOEF()
+                                        + packageID.FileName
                                         + ULf1(321362);
 
                                     using (var fs = File.Create(Path.Combine(this.IyhP(), str)))

@@ -14,7 +14,7 @@ namespace Packaging
 			xOEy.AOEI request = new xOEy.AOEI();
 			request.PackageId = packageId;
 			request.SubPackageId = subPackageId;
-			request.wOEs(name);
+			request.FileName = name;
 			return ((QOEi.NOEb)package).FOEE(request);
 		}
 

@@ -155,14 +155,14 @@ namespace QOEi {
         /// Add a new part
         /// </summary>
         public System.IO.Stream Create (cOam.GOad pkg) {
-            return Create (xOEy.AOEI.POEU (pkg));
+            return Create (xOEy.AOEI.FromDescriptor (pkg));
         }
 
         /// <summary>
         /// Add a new part
         /// </summary>
         public System.IO.Stream Create (System.Guid pkgId = default, System.Guid subPkgId = default, string tag = null) {
-            return Create (xOEy.AOEI.NOE1 (pkgId, subPkgId, tag));
+            return Create (xOEy.AOEI.Create (pkgId, subPkgId, tag));
         }
 
         /// <summary>
@@ -172,9 +172,9 @@ namespace QOEi {
             // While an RP 8 save is running, new parts go to writeStore, which must have been set
             // through ROEa or SOEk first.
             if (HOw1 ())
-                return writeStore.BAL2 (key.eOEF (), null);
+                return writeStore.BAL2 (key.FileName, null);
             else
-                return NOwT ().lLDG (key.VOEO (), null);
+                return NOwT ().lLDG (key.ToPath(), null);
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace QOEi {
         /// Deletes a file by key
         /// </summary>
         public void Delete (xOEy.AOEI key) {
-            NOwT ().Delete (key.VOEO ().Path, false);
+            NOwT ().Delete (key.ToPath().Path, false);
         }
 
         /// <summary>
@@ -223,14 +223,14 @@ namespace QOEi {
         public bool xOEY (System.Guid pkgId, System.Guid subPkgId = default) {
             // Existence is checked for one fixed part name under the package, not for the package
             // group itself.
-            return NOwT ().FIxa (xOEy.AOEI.NOE1 (pkgId, subPkgId, lLQ0.ELQe.ULf1 (220468)).VOEO (), false);
+            return NOwT ().FIxa (xOEy.AOEI.Create (pkgId, subPkgId, lLQ0.ELQe.ULf1 (220468)).ToPath(), false);
         }
 
         public static PackageStore.Keys.KeyData EOE3 (object key) {
-            return ((xOEy.AOEI) key).VOEO ();
+            return ((xOEy.AOEI) key).ToPath();
         }
         public static PackageStore.Keys.KeyData rOEG (System.Guid pkgId = default, System.Guid subPkgId = default, string tag = null) {
-            return NOEb.EOE3 (xOEy.AOEI.NOE1 (pkgId, subPkgId, tag));
+            return NOEb.EOE3 (xOEy.AOEI.Create (pkgId, subPkgId, tag));
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace QOEi {
         /// </summary>
         public System.Collections.Generic.IEnumerable<xOEy.AOEI> POEt () {
             var keys = eVaz.mVap.Select<PackageStore.Keys.KeyData, xOEy.AOEI> (NOwT ().YIrs (), x => (xOEy.AOEI) x);
-            foreach (var key in eVaz.mVap.CVkx<xOEy.AOEI> (keys, x => eVaz.mVap.IVRU<string> (rootPartNames, x.eOEF ()) || x.eOEF ().EndsWith (lLQ0.ELQe.ULf1 (207240)))) {
+            foreach (var key in eVaz.mVap.CVkx<xOEy.AOEI> (keys, x => eVaz.mVap.IVRU<string> (rootPartNames, x.FileName) || x.FileName.EndsWith (lLQ0.ELQe.ULf1 (207240)))) {
                 yield return key;
             }
 
@@ -407,7 +407,7 @@ namespace QOEi {
                 // Files in a top-level folder become parts of the package named by that folder.
                 // Files one level deeper get the parent folder as package and their own folder as
                 // sub-package. A folder name that is not a Guid gives Guid.Empty.
-                using (stream = Create (xOEy.AOEI.NOE1 (parentId == System.Guid.Empty ? id : parentId, parentId == System.Guid.Empty ? default : id, file.Name))) {
+                using (stream = Create (xOEy.AOEI.Create (parentId == System.Guid.Empty ? id : parentId, parentId == System.Guid.Empty ? default : id, file.Name))) {
                     fileStream.CopyTo (stream);
                 }
             }
@@ -677,8 +677,8 @@ namespace QOEi {
                     using (var entryStream = zip.GetInputStream (entry)) {
                         if (folder.Contains (lLQ0.ELQe.ULf1 (207240))) {
                             var key = new xOEy.AOEI ();
-                            key.wOEs (folder);
-                            using (var st = lIcW.StreamExtensions.CreateGZipOutput (target.lLDG (key.VOEO (), null))) {
+                            key.FileName = folder;
+                            using (var st = lIcW.StreamExtensions.CreateGZipOutput (target.lLDG (key.ToPath(), null))) {
                                 entryStream.CopyTo (st);
                             }
                             continue;
@@ -686,8 +686,8 @@ namespace QOEi {
 
                         if (folder == lLQ0.ELQe.ULf1 (410680)) {
                             var key = new xOEy.AOEI ();
-                            key.wOEs (lLQ0.ELQe.ULf1 (229168));
-                            using (var st = lIcW.StreamExtensions.CreateGZipOutput (target.lLDG (key.VOEO (), null))) {
+                            key.FileName = lLQ0.ELQe.ULf1 (229168);
+                            using (var st = lIcW.StreamExtensions.CreateGZipOutput (target.lLDG (key.ToPath(), null))) {
                                 entryStream.CopyTo (st);
                             }
                             continue;
@@ -740,12 +740,12 @@ namespace QOEi {
                         // Parts of the legacy folder are stored outside any package.
                         if ((string) folder == legacyPartName) {
                             key.PackageId = System.Guid.Empty;
-                            key.wOEs (legacyPartName);
+                            key.FileName = legacyPartName;
                         } else {
-                            key.wOEs (MapPartName (name, folder));
+                            key.FileName = MapPartName (name, folder);
                         }
 
-                        System.IO.Stream aStream = ((WIxj.HIxT) target).lLDG (key.VOEO (), null);
+                        System.IO.Stream aStream = ((WIxj.HIxT) target).lLDG (key.ToPath(), null);
                         if (name == lLQ0.ELQe.ULf1 (220468))
                             aStream = lIcW.StreamExtensions.CreateGZipOutput (aStream);
                         using (aStream) {

@@ -16,6 +16,11 @@ namespace l1FS {
 			R1FC(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(8550)));
 		}
 
+		/// <summary>New settings of the document, in a package of their own.</summary>
+		public R1FZ(uODH.DOD9 document) : this(Guid.NewGuid(), Guid.NewGuid()) {
+			aOaf(document);
+		}
+
 		public string n1FD() {
 			return outputName;
 		}

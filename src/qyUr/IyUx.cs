@@ -9,7 +9,7 @@ using oyUQ;
 using qOZB;
 using QOEi;
 using RIxs;
-using rOG2;
+using Packaging;
 using WIxj;
 namespace qyUr
 {
@@ -37,7 +37,7 @@ namespace qyUr
 			NOEb url = ((IymE)templItem).GyhJ();
 			// Load runs inside the using block, so the document must be read fully before the
 			// stream is disposed; a missing stream yields null.
-			using (Stream s = DOGJ.sOGp(url, pkgGuid, Guid.Empty, "dHJlZS5odG1s"))
+			using (Stream s = PackageUtilities.OpenPackageStream(url, pkgGuid, Guid.Empty, "dHJlZS5odG1s"))
 				return s == null ? null : (iOZi)YO0r.Load(s, 96d, false);
 		}
 
@@ -65,7 +65,7 @@ namespace qyUr
 		public static xAkT LoadTemplateFromRes(Object resItem, Guid resGuid)
 		{
 			NOEb url = ((IymE)resItem).GyhJ();
-			using (Stream s = DOGJ.sOGp(url, resGuid, Guid.Empty, "Widget"))
+			using (Stream s = PackageUtilities.OpenPackageStream(url, resGuid, Guid.Empty, "Widget"))
 				return s == null ? null : C123.D1px().zFNC(s, false, true);
 		}
 
