@@ -84,12 +84,12 @@ public partial class f4N : BlazorUCDialog
     /// </summary>
     public override void vFEI(F5X args)
     {
-        if (DialogResult == Quaratia.Platform.AxDialogResult.OK)
+        if (m7CM() == Quaratia.Platform.AxDialogResult.OK)
         {
             Submit();
 
             // Submit may change the dialog result, so it is read again here.
-            if (DialogResult == Quaratia.Platform.AxDialogResult.Cancel)
+            if (m7CM() == Quaratia.Platform.AxDialogResult.Cancel)
             {
                 args.nq3w(true);
             }

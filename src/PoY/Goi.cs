@@ -111,7 +111,7 @@ namespace PoY
 				}
 			}
 			// The dialog result is set before Submit and before the model values are filled in.
-			M2Gs().DialogResult = AxDialogResult.OK;
+			M2Gs().T7Ca(AxDialogResult.OK);
 			M2Gs().Message = messageTextBox.Text;
 			M2Gs().Email = aUs.q2q9(emailTextBox.Text);
 			M2Gs().c7Cz(contactCheckBox.Checked);
@@ -122,7 +122,7 @@ namespace PoY
 
 		private void OnCancelClick(object sender, EventArgs e)
 		{
-			M2Gs().DialogResult = AxDialogResult.Cancel;
+			M2Gs().T7Ca(AxDialogResult.Cancel);
 			f2G1(false);
 			Close();
 		}

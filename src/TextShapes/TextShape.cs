@@ -13,7 +13,7 @@ namespace TextShapes
 		public readonly Quaratia.Platform.AxStringAlignment Alignment;
 		public double UnderlineGap;
 		
-		public TextShape(yrSN.mrSe a, MrSQ.brSm b = null)
+		public TextShape(SvgImport.Attributes.SvgAttributeSet a, MrSQ.brSm b = null)
 			: base(Double.NaN, null, null, b, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified)
 		{
 			UnderlineGap = Double.NaN;
@@ -27,7 +27,7 @@ namespace TextShapes
 			Func<orKY.DrKi> func = () => new orKY.DrKi("微软雅黑", 12);
 			ReadFontStyle(a, func, ref e, ref IsOblique, ref Alignment, ref UnderlineGap);
 			DefaultFont = e;
-			var g = a.VcRf("offsetTop");
+			var g = a.GetValue("offsetTop");
 			if (!String.IsNullOrWhiteSpace(g))
 				c = c + (erSr.BrSy.wcRI(g, erSr.BrSy.Unit.pt, DefaultFont.onwq()));
 			Geometry = new DrxM.prxs(c, d, 1d, 1d);
@@ -41,7 +41,7 @@ namespace TextShapes
 		private static NrKX.CrKf FindFontFace(NrKX.CrKf family, string styleName)
 		{
 			var name = styleName.ToUpper();
-			foreach (var face in family.anWE())
+			foreach (var face in family.GetFamilyFonts())
 			{
 				var words = face.FullName.ToUpper().Split(' ');
 				// Contains is a substring test, so an empty word from a double space always
@@ -56,7 +56,7 @@ namespace TextShapes
 		/// Mutates the font in d, building it from b only when d is null. e is reset to false on
 		/// every call. f, g and the font keep their values for absent or unrecognised attributes.
 		/// </summary>
-		internal static void ReadFontStyle(yrSN.mrSe a, Func<orKY.DrKi> b, ref orKY.DrKi d, ref bool e, 
+		internal static void ReadFontStyle(SvgImport.Attributes.SvgAttributeSet a, Func<orKY.DrKi> b, ref orKY.DrKi d, ref bool e, 
 		ref Quaratia.Platform.AxStringAlignment f, ref double g)
 		{
 		    if (d == null)
@@ -67,7 +67,7 @@ namespace TextShapes
 		    if (!Double.IsNaN(h))
 				d.SnwY(h);
 			
-			var i = a.VcRf("fontName");
+			var i = a.GetValue("fontName");
 			if (!String.IsNullOrWhiteSpace(i))
 			{
 			    // A name with "|" is split on commas. The last piece becomes the family and the
@@ -78,7 +78,7 @@ namespace TextShapes
 			        var str = i.Split(',');					
 					d.Family = hUM.aUs.k2qm(str.Last());
 					var vlB = str.First().Split('-');
-					if (vlB.Length > 1 && d.Dnw7().anWE().Any())
+					if (vlB.Length > 1 && d.Dnw7().GetFamilyFonts().Any())
 					{
 						var n = FindFontFace(d.Dnw7(), vlB[1]);
 						d.Bold = n.Bold;
@@ -90,7 +90,7 @@ namespace TextShapes
 				d.Family = i;
 			}
 
-			var weightStr = a.VcRf("fontWeight");
+			var weightStr = a.GetValue("fontWeight");
 
 			if (!String.IsNullOrWhiteSpace(weightStr))
 			{
@@ -102,7 +102,7 @@ namespace TextShapes
 					d.Dnw7().Weight = weight;
 			}
 			
-			var underline = a.VcRf("underline");
+			var underline = a.GetValue("underline");
 			if (!String.IsNullOrWhiteSpace(underline))
 			{
 			    // Only the exact lowercase strings count; any other value keeps the current
@@ -113,7 +113,7 @@ namespace TextShapes
 				d.Underline = false;
 			}
 
-			var fontStyle = a.VcRf("fontStyle");
+			var fontStyle = a.GetValue("fontStyle");
 
 			if (!String.IsNullOrWhiteSpace(fontStyle))
 			    switch (fontStyle)
@@ -132,7 +132,7 @@ namespace TextShapes
 				    break;
 			    }
 
-			var horizontalAlignment = a.VcRf("horizontalAlignment");
+			var horizontalAlignment = a.GetValue("horizontalAlignment");
 			if (!String.IsNullOrWhiteSpace(horizontalAlignment))
 			    switch (horizontalAlignment)
 			    {
@@ -156,9 +156,9 @@ namespace TextShapes
 		/// Leaves c untouched when the attribute is missing or blank, so callers preset it (NaN or
 		/// 0) as the "not given" value.
 		/// </summary>
-		internal static void ReadLength(yrSN.mrSe a, string b, ref double c)
+		internal static void ReadLength(SvgImport.Attributes.SvgAttributeSet a, string b, ref double c)
 		{
-		        var d = a.VcRf(b);
+		        var d = a.GetValue(b);
 			if (string.IsNullOrWhiteSpace(d))
 			    return;
 				c = erSr.BrSy.wcRI(d,
@@ -166,7 +166,7 @@ namespace TextShapes
 				        1f);
 		}
 		
-		public TextRuns.TextRun AddRun(yrSN.mrSe a = null)
+		public TextRuns.TextRun AddRun(SvgImport.Attributes.SvgAttributeSet a = null)
 		{
 		    TextRuns.TextRun b = new TextRuns.TextRun(this, a);
 		    Runs.Add(b);

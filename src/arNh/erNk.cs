@@ -6,6 +6,11 @@ namespace arNh
     /// </summary>
     public static partial class erNk
     {
+        public static double bndG(this double a)
+        {
+            return a;
+        }
+
         public static double UndO(this object a)
         {
             return (double)(dryh.Vryk)a;

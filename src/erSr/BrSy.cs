@@ -114,7 +114,7 @@ namespace erSr
             // a rectangle the size of the whole graphic is added first, so it sits behind every
             // later shape as a background.
             var baseStyle = CreateStyle(root, null);
-            var css = baseStyle.VcRf(fraD.xraI.qESJ(265562));
+            var css = baseStyle.GetValue(fraD.xraI.qESJ(265562));
             if (!string.IsNullOrWhiteSpace(css))
             {
                 var dictionary = pclH(css);
@@ -216,13 +216,13 @@ namespace erSr
             return new lrV7.TrV5(size, viewBox);
         }
 
-        private void AddElements(IList<Quaratia.View.Core.VectorElement> shapes, IEnumerable<XElement> elements, yrSN.mrSe style, SvgImport.Transforms.Transform transform, bool ignoreUnsupported = false)
+        private void AddElements(IList<Quaratia.View.Core.VectorElement> shapes, IEnumerable<XElement> elements, SvgImport.Attributes.SvgAttributeSet style, SvgImport.Transforms.Transform transform, bool ignoreUnsupported = false)
         {
             foreach (var element in elements)
                 AddElement(shapes, element, style, transform, ignoreUnsupported);
         }
 
-        private void ReadDefinitions(IEnumerable<XElement> elements, SvgImport.Transforms.Transform transform, yrSN.mrSe style)
+        private void ReadDefinitions(IEnumerable<XElement> elements, SvgImport.Transforms.Transform transform, SvgImport.Attributes.SvgAttributeSet style)
         {
             foreach (var element in elements)
             {
@@ -253,7 +253,7 @@ namespace erSr
             brushesById[id] = (MrSQ.brSm)erSs.MrSP.ycic(chain);
         }
 
-        private void AddClip(XElement element, SvgImport.Transforms.Transform transform, yrSN.mrSe inherited, string id)
+        private void AddClip(XElement element, SvgImport.Transforms.Transform transform, SvgImport.Attributes.SvgAttributeSet inherited, string id)
         {
             var clip = new erSt.FrSD();
             var children = new List<Quaratia.View.Core.VectorElement>();
@@ -314,11 +314,11 @@ namespace erSr
         /// shares them. Unknown names throw unless they are on the ignore list or this subtree was
         /// opened with ignoreUnsupported.
         /// </summary>
-        private void AddElement(IList<Quaratia.View.Core.VectorElement> shapes, XElement element, yrSN.mrSe inherited, SvgImport.Transforms.Transform transform, bool ignoreUnsupported = false)
+        private void AddElement(IList<Quaratia.View.Core.VectorElement> shapes, XElement element, SvgImport.Attributes.SvgAttributeSet inherited, SvgImport.Transforms.Transform transform, bool ignoreUnsupported = false)
         {
             Quaratia.View.Core.VectorElement shape = null;
             var style = CreateStyle(element, inherited);
-            var dashArrayValue = style.VcRf(fraD.xraI.qESJ(442342));
+            var dashArrayValue = style.GetValue(fraD.xraI.qESJ(442342));
             double[] dashArray;
             // A dash value containing the keyword checked here turns dashes off, and the empty
             // array means a solid line.
@@ -336,7 +336,7 @@ namespace erSr
             if (!isGroup && stroke == null && fill == null)
                 fill = new ArSa.PrSZ(XrKJ.WrKo.Black);
             var fillRule = GetFillRule(style);
-            var opacities = style.rcRZ(fraD.xraI.qESJ(80582));
+            var opacities = style.GetAllValues(fraD.xraI.qESJ(80582));
             double svgElementOpacity = 1;
             // Every opacity value found in the style is multiplied together. Example: 0.5 on a
             // parent and 0.5 on the child give 0.25. Values go through UcRE, so a percentage
@@ -563,17 +563,17 @@ namespace erSr
                                 cnbC = largeImageChoice,
                                 znbN = format
                             };
-                            picture.inbb(style.VcRf(fraD.xraI.qESJ(315966)));
+                            picture.inbb(style.GetValue(fraD.xraI.qESJ(315966)));
                             // A clip-path style takes precedence, and the mask style is only
                             // looked at when no clip-path is set.
-                            var clipPath = style.VcRf(fraD.xraI.qESJ(530392));
+                            var clipPath = style.GetValue(fraD.xraI.qESJ(530392));
                             if (!string.IsNullOrWhiteSpace(clipPath))
                             {
                                 picture.xnb8 = Rclb(clipPath);
                             }
                             else
                             {
-                                var mask = style.VcRf(fraD.xraI.qESJ(530332));
+                                var mask = style.GetValue(fraD.xraI.qESJ(530332));
                                 if (!string.IsNullOrWhiteSpace(mask))
                                     picture.xnb8 = Rclb(mask);
                             }
@@ -665,24 +665,24 @@ namespace erSr
         /// Builds an element's style from its own attributes, then merges in its class rules, then
         /// the inherited style. Keep this order when changing the cascade.
         /// </summary>
-        private yrSN.mrSe CreateStyle(XElement element, yrSN.mrSe inheritance)
+        private SvgImport.Attributes.SvgAttributeSet CreateStyle(XElement element, SvgImport.Attributes.SvgAttributeSet inheritance)
         {
-            var baseStyle = new yrSN.mrSe(element);
-            baseStyle.YcRW();
+            var baseStyle = new SvgImport.Attributes.SvgAttributeSet(element);
+            baseStyle.ApplyStyle();
             var classStyle = ccla(element, classStyles);
             if (classStyle != null)
             {
-                var classDefinition = new yrSN.mrSe();
-                classDefinition.jcRw = classStyle;
-                baseStyle.JcRP(classDefinition);
+                var classDefinition = new SvgImport.Attributes.SvgAttributeSet();
+                classDefinition.Values = classStyle;
+                baseStyle.AppendParent(classDefinition);
             }
 
             if (inheritance != null)
-                baseStyle.JcRP(inheritance);
+                baseStyle.AppendParent(inheritance);
             return baseStyle;
         }
 
-        private frVa.krVZ CreateText(XElement element, MrSQ.brSm fill, yrSN.mrSe style)
+        private frVa.krVZ CreateText(XElement element, MrSQ.brSm fill, SvgImport.Attributes.SvgAttributeSet style)
         {
             var text = new frVa.krVZ(style, fill);
             AddTextRuns(element, text, null);
@@ -694,7 +694,7 @@ namespace erSr
         /// position is passed along by reference, so a y set on one span carries to the following
         /// runs until another span sets it.
         /// </summary>
-        private void AddTextRuns(XElement element, frVa.krVZ text, yrSN.mrSe style)
+        private void AddTextRuns(XElement element, frVa.krVZ text, SvgImport.Attributes.SvgAttributeSet style)
         {
             var y = double.NaN;
             ApplyTextY(ref style, ref y);
@@ -718,28 +718,28 @@ namespace erSr
         /// A null style with a known y gets a new style carrying that y. A style that sets y
         /// updates the running value. A style without one receives the running value.
         /// </summary>
-        private static void ApplyTextY(ref yrSN.mrSe style, ref double y)
+        private static void ApplyTextY(ref SvgImport.Attributes.SvgAttributeSet style, ref double y)
         {
             if (style == null)
             {
                 if (!global::MathUtilities.MathExtensions.IsNaN(y))
                 {
-                    style = new yrSN.mrSe
+                    style = new SvgImport.Attributes.SvgAttributeSet
                     {
-                        jcRw = new Dictionary<string, string>
+                        Values = new Dictionary<string, string>
                         {
                             [fraD.xraI.qESJ(80446)] = hUM.aUs.f2Y2(y)
                         }
                     };
                 }
             }
-            else if (style.jcRw.ContainsKey(fraD.xraI.qESJ(80446)))
+            else if (style.Values.ContainsKey(fraD.xraI.qESJ(80446)))
             {
                 frVa.krVZ.Dnba(style, fraD.xraI.qESJ(80446), ref y);
             }
             else if (!global::MathUtilities.MathExtensions.IsNaN(y))
             {
-                style.lcRK(fraD.xraI.qESJ(80446), hUM.aUs.f2Y2(y));
+                style.SetValue(fraD.xraI.qESJ(80446), hUM.aUs.f2Y2(y));
             }
         }
 
@@ -837,12 +837,12 @@ namespace erSr
         /// returned only when there is no brush and no width. For a width with no brush,
         /// strokeWidth is still set.
         /// </summary>
-        private MrSQ.brSm CreateStroke(yrSN.mrSe style, out double strokeWidth)
+        private MrSQ.brSm CreateStroke(SvgImport.Attributes.SvgAttributeSet style, out double strokeWidth)
         {
             MrSQ.brSm pen = null;
             var width = double.NaN;
             var opacity = double.NaN;
-            var strokeValue = style.ucRT(fraD.xraI.qESJ(532500));
+            var strokeValue = style.ResolveValue(fraD.xraI.qESJ(532500));
             var noStroke = false;
             if (!string.IsNullOrEmpty(strokeValue))
             {
@@ -865,7 +865,7 @@ namespace erSr
                 }
             }
 
-            var widthValue = style.VcRf(fraD.xraI.qESJ(442314));
+            var widthValue = style.GetValue(fraD.xraI.qESJ(442314));
             if (!noStroke)
             {
                 if (!string.IsNullOrWhiteSpace(widthValue))
@@ -874,7 +874,7 @@ namespace erSr
                     opacity = 1d;
                 }
 
-                var opacityValue = style.VcRf(fraD.xraI.qESJ(532516));
+                var opacityValue = style.GetValue(fraD.xraI.qESJ(532516));
                 if (!string.IsNullOrWhiteSpace(opacityValue))
                     opacity = UcRE(opacityValue, true);
             }
@@ -898,12 +898,12 @@ namespace erSr
         /// A missing fill falls back to black unless the fill opacity is within 1e-05 of zero, in
         /// which case no fill is returned.
         /// </summary>
-        private MrSQ.brSm CreateFill(yrSN.mrSe style)
+        private MrSQ.brSm CreateFill(SvgImport.Attributes.SvgAttributeSet style)
         {
             MrSQ.brSm fill = null;
             var opacity = 1d;
-            ParsePaint(style.ucRT(fraD.xraI.qESJ(270808)), ref fill, ref opacity);
-            var opacityValue = style.VcRf(fraD.xraI.qESJ(403960));
+            ParsePaint(style.ResolveValue(fraD.xraI.qESJ(270808)), ref fill, ref opacity);
+            var opacityValue = style.GetValue(fraD.xraI.qESJ(403960));
             if (!string.IsNullOrWhiteSpace(opacityValue))
                 opacity = UcRE(opacityValue, true);
 
@@ -985,9 +985,9 @@ namespace erSr
         /// <summary>
         /// Only the matched keyword gives NonZero. Any other non-empty value is treated as EvenOdd.
         /// </summary>
-        private Quaratia.Platform.Drawing.FillRuleSvg GetFillRule(yrSN.mrSe style)
+        private Quaratia.Platform.Drawing.FillRuleSvg GetFillRule(SvgImport.Attributes.SvgAttributeSet style)
         {
-            var value = style.VcRf(fraD.xraI.qESJ(442292));
+            var value = style.GetValue(fraD.xraI.qESJ(442292));
             if (string.IsNullOrEmpty(value))
                 return Quaratia.Platform.Drawing.FillRuleSvg.Unspecified;
             if (value.Trim().Equals(fraD.xraI.qESJ(442274), StringComparison.OrdinalIgnoreCase))
@@ -999,9 +999,9 @@ namespace erSr
         /// A missing value gives no filter. A value that is not a url reference throws. A reference
         /// to a missing element or a non-filter element yields null.
         /// </summary>
-        private NrSo.FilterDefinition GetFilter(yrSN.mrSe style)
+        private NrSo.FilterDefinition GetFilter(SvgImport.Attributes.SvgAttributeSet style)
         {
-            var value = style.VcRf(fraD.xraI.qESJ(287336));
+            var value = style.GetValue(fraD.xraI.qESJ(287336));
             if (string.IsNullOrEmpty(value))
                 return null;
             var reference = value.Trim();

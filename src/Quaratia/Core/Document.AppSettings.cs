@@ -478,7 +478,7 @@ namespace Quaratia.Core
             currentPair = a;
         }
 
-        private t3s.q3E<rdV<Guid, Guid>, Guid> pairMembers = new t3s.q3E<rdV<Guid, Guid>, Guid>();
+        private MultiMaps.MultiValueDictionary<rdV<Guid, Guid>, Guid> pairMembers = new MultiMaps.MultiValueDictionary<rdV<Guid, Guid>, Guid>();
 
         public IGt<Guid> GetPairMembers(rdV<Guid, Guid> a)
         {
