@@ -181,9 +181,9 @@ namespace LQ5
 			string hint = (string)value;
 			var textBoxes = CRj.LogicExtensions.OfTypeNames<PlainTextObject>(rOYF(true), names).ToList();
 			// Same guard as for max length: a hint equal on every box makes no change.
-			if (textBoxes.Any(p => p.Hint != hint))
+			if (textBoxes.Any(p => p.PlaceholderText != hint))
 			{
-				fOYy(textBoxes, hint, tb => tb.Hint, (tb, newHint) => tb.Hint = newHint);
+				fOYy(textBoxes, hint, tb => tb.PlaceholderText, (tb, newHint) => tb.PlaceholderText = newHint);
 			}
 		}
 
@@ -191,7 +191,7 @@ namespace LQ5
 		{
 			// The menu index selects from AllTypes() by position. The order of the menu items must
 			// match the order of that list.
-			UpdateInputType(null, InputTypeFunctions.AllTypes().ToList<InputType>()[((drhn.Xrhx)parameter).iFHc()]);
+			UpdateInputType(null, InputTypeFunctions.Values().ToList<InputType>()[((drhn.Xrhx)parameter).iFHc()]);
 		}
 
 		public static void UpdateInputType(ICollection<string> names, InputType value)

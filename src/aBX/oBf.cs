@@ -118,7 +118,7 @@ namespace aBX
 				zoom = editorState != null ? editorState.j2zN() : 1d;
 			}
 			POdO().UpdateSize(true);
-			prxs textRect = POdO().GetTextRectangle();
+			prxs textRect = POdO().ContentRect();
 			textRect = textRect + jOd7().qgO7();
 			// On one branch the whole rectangle scales with zoom; otherwise only the location
 			// moves, so the size stays unzoomed.

@@ -191,9 +191,9 @@ namespace gM2
             List<PlainTextObject> textObjects = Wgh.zgc.ITqD<PlainTextObject>(LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(GetAllObjects(true), ids));
             // Same guard as for max length: nothing is applied unless some object's hint actually
             // changes.
-            if (Wgh.zgc.WTqi<PlainTextObject>(textObjects, t => t.Hint != hintText))
+            if (Wgh.zgc.WTqi<PlainTextObject>(textObjects, t => t.PlaceholderText != hintText))
             {
-                ApplyValue<string, PlainTextObject>(textObjects, hintText, t => t.Hint, (t, v) => t.Hint = v);
+                ApplyValue<string, PlainTextObject>(textObjects, hintText, t => t.PlaceholderText, (t, v) => t.PlaceholderText = v);
             }
         }
 
@@ -201,7 +201,7 @@ namespace gM2
         {
             // The dropdown index selects from AllTypes, so the dropdown entries must stay in the
             // same order as that list.
-            Nymp(null, Wgh.zgc.ITqD<InputType>(InputTypeFunctions.AllTypes())[((BxC8.vxCa)sender).hChz()]);
+            Nymp(null, Wgh.zgc.ITqD<InputType>(InputTypeFunctions.Values())[((BxC8.vxCa)sender).hChz()]);
         }
 
         public static void Nymp(ICollection<string> ids, InputType inputType)

@@ -61,7 +61,7 @@ namespace hGr
                                 checkBox.Selected = jtpL<bool, YJv.oJ2>(false, dtpj(typeNames), (YJv.oJ2 widget) => widget.HasErrorStyle);
                                 break;
                             case WidgetSpecificProps.PreserveCorners:
-                                checkBox.Selected = jtpL<bool, ImageBox>(false, LJz.DiagramObjectExtensions.OfTypeName<ImageBox>(Widgets, typeNames), (ImageBox widget) => widget.PreserveCorners);
+                                checkBox.Selected = jtpL<bool, ImageBox>(false, LJz.DiagramObjectExtensions.OfTypeName<ImageBox>(Widgets, typeNames), (ImageBox widget) => widget.PreserveCornersEnabled);
                                 // The enabled state comes from every ImageBox in Widgets, not only
                                 // those filtered by typeNames. The checked value above uses the
                                 // filtered set.
@@ -83,7 +83,7 @@ namespace hGr
                                 checkBox.Selected = jtpL<bool, DynamicPanel>(false, LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => widget.IsPercentWidth);
                                 break;
                             case WidgetSpecificProps.Readonly:
-                                checkBox.Selected = jtpL<bool, PlainTextObject>(false, LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(Widgets, typeNames), (PlainTextObject widget) => widget.Readonly);
+                                checkBox.Selected = jtpL<bool, PlainTextObject>(false, LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(Widgets, typeNames), (PlainTextObject widget) => widget.ReadOnly);
                                 break;
                             case WidgetSpecificProps.ShowTreeNodeIcon:
                                 checkBox.Selected = jtpL<bool, TreeNodeObject>(false, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.ShowIcon);
@@ -155,7 +155,7 @@ namespace hGr
                             case WidgetSpecificProps.Hint:
                                 {
                                     P0y.H0b obj = (P0y.H0b)(object)cachedEditor.Key;
-                                    obj.Text = jtpL<string, PlainTextObject>("", LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(Widgets, typeNames), (PlainTextObject widget) => widget.Hint);
+                                    obj.Text = jtpL<string, PlainTextObject>("", LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(Widgets, typeNames), (PlainTextObject widget) => widget.PlaceholderText);
                                     break;
                                 }
                             case WidgetSpecificProps.ListItems:
@@ -246,7 +246,7 @@ namespace hGr
                                     Qf6.QfZ obj = (Qf6.QfZ)(object)cachedEditor.Key;
                                     // The enum value is passed as an int, and 0 is the fallback
                                     // index.
-                                    obj.Fsku(jtpL<int, TextBox>(0, LJz.DiagramObjectExtensions.OfTypeName<TextBox>(Widgets, typeNames), (TextBox textBox) => (int)textBox.InputType));
+                                    obj.Fsku(jtpL<int, TextBox>(0, LJz.DiagramObjectExtensions.OfTypeName<TextBox>(Widgets, typeNames), (TextBox textBox) => (int)textBox.Type));
                                     break;
                                 }
                             case WidgetSpecificProps.MaxLength:

@@ -111,12 +111,6 @@ namespace Quaratia.DocumentModel.Objects
             DestRects = new List<QuadRect>();
         }
 
-        /// <summary>Auto-fit of the label refits the rect to the text, as text rectangles do.</summary>
-        public override void FitObjectBounds(bool fit = true)
-        {
-            UpdateRect(true);
-        }
-
         /// <summary>
         /// Value that identifies the type of this object.
         /// </summary>
@@ -169,6 +163,8 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         public bool PreserveCornersEnabled => !IsSvg && PreserveCornersRect != QuadRect.rWyH;
+
+        public bool CanPreserveCorners => !IsSvg;
 
         public QuadRect PreserveCornersRect
         {
@@ -1026,7 +1022,7 @@ namespace Quaratia.DocumentModel.Objects
                             var gs = gfx.Save();
                             gfx.BCxN(origin.X, origin.Y);
                             gfx.LCxJ(textScale, textScale);
-                            tro.RichTextPanel.Render(new RenderContext(ixuW.hxuD.LWuE(gfx, null, true), false, false, null));
+                            tro.RichTextPanel.DrawText(new RenderContext(ixuW.hxuD.LWuE(gfx, null, true), false, false, null));
                             gfx.kCyG(gs);
                         }
                     }

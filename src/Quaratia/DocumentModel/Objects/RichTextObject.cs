@@ -180,19 +180,19 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// <see cref="DiagramObject.GraphicOffsetBounds"/>
+        /// <see cref="YJv.oJ2.InvalidRect"/>
         /// </summary>
-        public override Rect GraphicOffsetBounds(bool actual = true)
+        public override Rect InvalidRect(bool actual = true)
         {
             InteractionStyle style = GetActiveInteractionStyle();
             // Only interaction styles that offset text move the bounds; in every other case the
             // base bounds are returned unchanged.
             if (style == null || !InteractionStyles.OffsetsText(style.GetStyle()))
             {
-                return base.GraphicOffsetBounds(actual);
+                return base.InvalidRect(actual);
             }
 
-            Rect bounds = base.GraphicOffsetBounds(actual);
+            Rect bounds = base.InvalidRect(actual);
             RichTextPanel panel = this.RichTextPanel;
             // Without a panel the offset is zero, so the bounds stay where the base placed them.
             global::Geometry.Vector2D offset = panel != null
@@ -203,25 +203,25 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// <see cref="DiagramObject.SizeHintFor(Renderer)"/>
+        /// <see cref="YJv.oJ2.GetInvalidRect"/>
         /// </summary>
-        public override Rect SizeHintFor(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer)
+        public override Rect GetInvalidRect(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer)
         {
             MasterOverrides overrides = renderer.GetOverrides(EmsJ());
 
             // With no master override text there is nothing to measure, so the plain bounds serve
             // as the hint.
             if (overrides.Text == null)
-                return GraphicOffsetBounds(true);
+                return InvalidRect(true);
 
             // The result is null when there is no panel, and the code then falls back to the plain
             // bounds.
             Rect? w = RichTextPanel?.MeasureTextRect(overrides.Text, null) + GetTextPadding(null);
 
             if (w == null)
-                return GraphicOffsetBounds(true);
+                return InvalidRect(true);
 
-            return RenderHelper.ApplySizeHint(GraphicOffsetBounds(true), w.Value, true);
+            return RenderHelper.ApplySizeHint(InvalidRect(true), w.Value, true);
         }
 
         /// <summary>
@@ -259,11 +259,11 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Moves the content of a rich text panel from an older document into this object.
         /// </summary>
-        public override void PostLoad()
+        protected override void OnLoadComplete()
         {
             // Only documents saved before rich text panels existed hold their text in a child
             // LegacyRichTextPanel; newer files skip this conversion and go straight to the base
-            // PostLoad.
+            // OnLoadComplete.
             if (DocumentVersion.Loaded() < DocumentVersion.RichTextPanels)
             {
                 LegacyRichTextPanel dependency = DiagramObjects.FirstOrDefault() as LegacyRichTextPanel;
@@ -297,7 +297,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
             // The base load runs last, after the conversion, so it sees the converted state.
-            base.PostLoad();
+            base.OnLoadComplete();
         }
 
         /// <summary>

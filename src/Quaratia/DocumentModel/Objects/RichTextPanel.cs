@@ -202,7 +202,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public void NeedsRepaint(bool notifyParent = false)
         {
-            RichTextParent.Invalidate(true);
+            RichTextParent.InvalidateArea();
             if (notifyParent && RichTextParent.ForceUpdate)
                 RichTextParent.k0hw(false, null);
         }

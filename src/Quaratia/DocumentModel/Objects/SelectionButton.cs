@@ -120,7 +120,7 @@ namespace Quaratia.DocumentModel.Objects
             // button plus the existing text width before the base class handles the change.
             if (changedProperties.FvP9(PName.BUTTON_SIZE) && !IsEmpty && ButtonSize > Width)
             {
-                jI6P(new global::Geometry.Size2D(ButtonSize + RichTextPanel.Width, Height), false, true);
+                G0hG(new global::Quaratia.SizeD(ButtonSize + RichTextPanel.Width, Height), false, true);
             }
             base.PropChangedInternal(changedProperties, update);
         }
@@ -152,7 +152,7 @@ namespace Quaratia.DocumentModel.Objects
             // When the button sits on the left, the text is moved right by the button width so
             // that the two do not overlap.
             double textLeft = AlignRight ? PaddingLeft : PaddingLeft + AdditionalWidthPadding;
-            panel.Layout(new global::Quaratia.Geometry.Vector2D(textLeft, textTop));
+            panel.Layout(new global::Geometry.Vector2D(textLeft, textTop));
 
             global::Geometry.Rect buttonRect = GetButtonRect();
             // The union of the button rect and the text panel rect gives the content extent, but
@@ -180,19 +180,19 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                global::Geometry.Rect textRect = RichTextPanel.Rect + LocationInDiagram;
+                gxqi.Qxqy textRect = RichTextPanel.Rect + LocationInDiagram;
                 AxStringAlignment alignment = VerticalAlignment;
                 if (alignment == AxStringAlignment.Near)
                     top = textRect.Y + offset.Height;
                 else if (alignment == AxStringAlignment.Center)
-                    top = textRect.IA4B() - ButtonSize / 2d;
+                    top = textRect.Center.Y - ButtonSize / 2d;
                 else
                     top = textRect.Bottom - offset.Height - ButtonSize;
             }
 
             if (AlignRight)
             {
-                global::Geometry.Rect rect = Rect;
+                gxqi.Qxqy rect = Rect;
                 return new global::Geometry.Rect(rect.Right - ButtonSize, top, SELECTION_BUTTON_SIZE);
             }
             return new global::Geometry.Rect(X, top, SELECTION_BUTTON_SIZE);
@@ -207,7 +207,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void KLZy(cyNs.RenderContext ctx)
+        public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext ctx)
         {
             using (YVS5.dVSP.QVS4(new bVak.tVal<bool>(val => ctx.VyNY().pFgE(val)), ctx.VyNY().LFgG()))
             {
@@ -257,7 +257,7 @@ namespace Quaratia.DocumentModel.Objects
                     graphics.XFg0(savedState);
                 }
             }
-            base.KLZy(ctx);
+            base.Render(ctx);
         }
 
         internal override bool ULPs(bool a, OutputGeneration.HtmlOutputGenerator b)

@@ -19,13 +19,13 @@ namespace Quaratia.DocumentModel.Objects
 
         private double bottomBorderWidth;
 
-        private KABK.fABu leftBorderColor;
+        private nxAg.NxAU leftBorderColor;
 
-        private KABK.fABu topBorderColor;
+        private nxAg.NxAU topBorderColor;
 
-        private KABK.fABu rightBorderColor;
+        private nxAg.NxAU rightBorderColor;
 
-        private KABK.fABu bottomBorderColor;
+        private nxAg.NxAU bottomBorderColor;
 
         private bool isEmptyPaste;
 
@@ -97,7 +97,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private KABK.fABu LeftBorderColor
+        private nxAg.NxAU LeftBorderColor
         {
             get
             {
@@ -109,7 +109,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private KABK.fABu TopBorderColor
+        private nxAg.NxAU TopBorderColor
         {
             get
             {
@@ -121,7 +121,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private KABK.fABu RightBorderColor
+        private nxAg.NxAU RightBorderColor
         {
             get
             {
@@ -133,7 +133,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private KABK.fABu BottomBorderColor
+        private nxAg.NxAU BottomBorderColor
         {
             get
             {
@@ -191,11 +191,11 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // This throws when the cell is not in a menu, because ParentMenu is then null.
                 // Check IsMenuItem first.
-                return this.ParentMenu.WyR8(this) != null;
+                return this.ParentMenu.GetSubMenuObject(this) != null;
             }
         }
 
-        public override IEnumerable<YAA2.NAAJ> SubObjects
+        public override IEnumerable<Gxd9.MxdE> SubObjects
         {
             get
             {
@@ -203,13 +203,13 @@ namespace Quaratia.DocumentModel.Objects
                 // other cell returns a new empty list.
                 if (this.IsMenuItem)
                 {
-                    MenuObject a = this.ParentMenu.WyR8(this);
+                    MenuObject a = this.ParentMenu.GetSubMenuObject(this);
                     if (a != null)
                     {
                         return a.ContainedTable.AllTableCells;
                     }
                 }
-                return new List<YAA2.NAAJ>();
+                return new List<Gxd9.MxdE>();
             }
         }
 
@@ -332,11 +332,11 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Per-side borders are reset here without touching neighbours.
         /// </summary>
-        public override void aLCP()
+        public override void UpdateForPreview()
         {
             this.jy8J(true);
             this.yy82(true);
-            base.aLCP();
+            base.UpdateForPreview();
         }
 
         public override void UpdateOverrides(BUW.DUD a)
@@ -372,7 +372,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void yy82(bool a = false)
         {
-            KABK.fABu color = this.BorderFill.Color;
+            nxAg.NxAU color = this.BorderFill.Color;
             this.LeftBorderColor = color;
             this.TopBorderColor = color;
             this.RightBorderColor = color;
@@ -539,7 +539,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return 0d;
             }
-            global::Geometry.Size2D size = this.Size;
+            global::Quaratia.SizeD size = this.Size;
             // A cell with zero or negative width reports a height of 0.
             if (!(size.Width > 0d))
             {
@@ -577,21 +577,21 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void KLZy(cyNs.RenderContext a)
+        public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext a)
         {
             // The fill and borders are drawn before the base class draws its content, so the text
             // sits on top.
-            this.DrawCell(a.VyNY());
-            base.KLZy(a);
+            this.DrawCell(a.U0uJ());
+            base.Render(a);
         }
 
-        private void DrawCell(xAkU.PAk1 a)
+        private void DrawCell(Ix7j.jx7C a)
         {
             // The graphics state is saved before the origin moves to the cell's location. It is
-            // restored at the end, so the translation does not leak into base.KLZy.
-            xAkA.tAkO state = a.Save();
-            global::Geometry.Rect rect = this.Rect;
-            a.jFgP(rect.Location);
+            // restored at the end, so the translation does not leak into base.Render.
+            Qx74.Nx7L state = a.Save();
+            gxqi.Qxqy rect = this.Rect;
+            a.BCxN(rect.Location);
             double leftOffset = 0d;
             double topOffset = 0d;
             double rightInset = 0d;
@@ -608,7 +608,7 @@ namespace Quaratia.DocumentModel.Objects
             // The same rule applies to the bottom edge: only the last row or a solo-drawn cell
             // draws it, and other cells rely on the top border of the cell below.
             bool drawBottom = row == this.ContainingTable.Rows - 1 || this.SoloDraw;
-            global::Geometry.Rect fillRect = rect.mA4m();
+            gxqi.Qxqy fillRect = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, rect.Size);
             // When the check on BoxModel fails, all offsets stay zero and the fill covers the
             // whole rect.
             if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.BoxModel))
@@ -625,7 +625,7 @@ namespace Quaratia.DocumentModel.Objects
                 topOffset = global::Utilities.Numerics.NumericExtensions.Ceiling((top - 1d) / 2d);
                 // Moves the fill origin past the left and top borders and shrinks it by the same
                 // amount, so the fill never paints under those strokes.
-                fillRect = fillRect + new global::Quaratia.Geometry.Vector2D(left, top) - new global::Geometry.Size2D(left, top);
+                fillRect = fillRect + new global::Geometry.Vector2D(left, top) - new global::Quaratia.SizeD(left, top);
                 rightInset = right - global::Utilities.Numerics.NumericExtensions.Ceiling((right - 1d) / 2d);
                 bottomInset = bottom - global::Utilities.Numerics.NumericExtensions.Ceiling((bottom - 1d) / 2d);
                 // Vertical strokes start below the top border. With a top width of 3 this is 1 +
@@ -636,31 +636,31 @@ namespace Quaratia.DocumentModel.Objects
                 if (drawBottom)
                 {
                     verticalEndInset = bottom;
-                    fillRect = fillRect - new global::Geometry.Size2D(0d, bottom);
+                    fillRect = fillRect - new global::Quaratia.SizeD(0d, bottom);
                 }
                 if (drawRight)
                 {
-                    fillRect = fillRect - new global::Geometry.Size2D(right, 0d);
+                    fillRect = fillRect - new global::Quaratia.SizeD(right, 0d);
                 }
             }
-            a.aFg7(this.Fill.AFNe((NA5v.GA5f)fillRect, false), fillRect);
+            a.tCym(this.Fill.MCx1((nxqb.IPointQuad)fillRect, false), fillRect);
             if (this.LeftBorderWidth > 0d)
             {
-                a.GFgX(new AxShape.AxLinePen(this.LeftBorderColor, this.LeftBorderWidth), leftOffset, verticalStart, leftOffset, rect.Height - verticalEndInset);
+                a.oCyy(new global::Strokes.StrokePen(this.LeftBorderColor, this.LeftBorderWidth), leftOffset, verticalStart, leftOffset, rect.Height - verticalEndInset);
             }
             if (this.TopBorderWidth > 0d)
             {
-                a.GFgX(new AxShape.AxLinePen(this.TopBorderColor, this.TopBorderWidth), 0d, topOffset, rect.Width, topOffset);
+                a.oCyy(new global::Strokes.StrokePen(this.TopBorderColor, this.TopBorderWidth), 0d, topOffset, rect.Width, topOffset);
             }
             if (drawRight && this.RightBorderWidth > 0d)
             {
-                a.GFgX(new AxShape.AxLinePen(this.RightBorderColor, this.RightBorderWidth), rect.Width - rightInset, verticalStart, rect.Width - rightInset, rect.Height - verticalEndInset);
+                a.oCyy(new global::Strokes.StrokePen(this.RightBorderColor, this.RightBorderWidth), rect.Width - rightInset, verticalStart, rect.Width - rightInset, rect.Height - verticalEndInset);
             }
             if (drawBottom && this.BottomBorderWidth > 0d)
             {
-                a.GFgX(new AxShape.AxLinePen(this.BottomBorderColor, this.BottomBorderWidth), 0d, rect.Height - bottomInset, rect.Width, rect.Height - bottomInset);
+                a.oCyy(new global::Strokes.StrokePen(this.BottomBorderColor, this.BottomBorderWidth), 0d, rect.Height - bottomInset, rect.Width, rect.Height - bottomInset);
             }
-            a.XFg0(state);
+            a.kCyG(state);
         }
 
         protected override void OnLoadComplete()

@@ -1,12 +1,8 @@
 using Quaratia.DocumentModel;
-using Quaratia.DocumentModel.Common;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Collections;
-using Quaratia.DocumentModel.Converter;
-using Quaratia.DocumentModel.TypeProviders;
-using Quaratia.UsabilityServer.Calc;
 using Newtonsoft.Json;
 
 #pragma warning disable CS0219 // Variable is assigned but its value is never used
@@ -104,27 +100,26 @@ namespace Quaratia.DocumentModel.Objects
     public class PlainTextPanel : TextPanel
     {
         internal readonly PlainTextObject plainText;
-        internal String repeaterText;
+        internal String Text;
         /// <summary>
         /// The text argument defaults to empty, so a panel built without it has an empty
-        /// repeaterText.
+        /// Text.
         /// </summary>
         public PlainTextPanel(PlainTextObject textPanel, String text = "") : base(textPanel)
         {
             this.plainText = textPanel;
-            repeaterText = text;
+            Text = text;
             // Multiline is copied once here; later changes to the object's Multiline do not reach
             // this panel.
             this.Multiline = plainText.Multiline;
         }
 
         /// <summary>
-        /// Each call returns the result of Clone rather than the panel's own plainText object, so
-        /// repeated items are not handed that same instance.
+        /// The text bounds relative to the owner, as the rich panel's ContentRect is.
         /// </summary>
-        public override IActionTarget GetForRepeater()
+        public override gxqi.Qxqy ContentRect()
         {
-            return this.plainText.Clone();
+            return plainText.GetRelativeTextBounds();
         }
     }
 }

@@ -207,6 +207,12 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
+    /// <summary>Auto-fit refits the rect to the text.</summary>
+    public override void FitObjectBounds(bool fit = true)
+    {
+      UpdateRect(true);
+    }
+
     public override void UpdateRect(bool remeasureLines = true)
     {
       // A reentry guard stops recursion, because resizing through j0hZ and u0hF can raise property
@@ -217,7 +223,7 @@ namespace Quaratia.DocumentModel.Objects
         return;
       }
 
-      using var updatingScope = YVS5.dVSP.QVS4(SetUpdating, _updating);
+      using var updatingScope = RUk.lUN.kTWc(SetUpdating, _updating);
 
       if (remeasureLines)
       {
@@ -666,7 +672,7 @@ namespace Quaratia.DocumentModel.Objects
       return true;
     }
 
-    public ox7b.IImage ComputeScaledBounds(bool relativePositionAndSize, double scale)
+    public ox7b.IImage RenderToBitmap(bool relativePositionAndSize, double scale)
     {
       ox7b.IImage result;
       // The shape is measured while c0hC(0d) is in effect, and the previous state is restored when
@@ -685,18 +691,18 @@ namespace Quaratia.DocumentModel.Objects
 
     public virtual BmV.ImageAsset Image { get { return this.r00O().Image; } set { this.r00O().Image = value; } }
 
-    internal static System.IDisposable PushRotation(object a, global::Quaratia.Geometry.Vector2D b, double c)
+    internal static System.IDisposable PushRotation(object a, global::Geometry.Vector2D b, double c)
     {
-      xAkU.PAk1 gfx = (xAkU.PAk1)a;
+      Ix7j.jx7C gfx = (Ix7j.jx7C)a;
       // Rotation is done about point b by translating to it, rotating, and translating back. The
       // returned disposable restores the saved graphics state, so callers must dispose it.
-      xAkA.tAkO unrotated = gfx.Save();
-      gfx.jFgP(b.X, b.Y);
-      gfx.gFgR(c);
-      gfx.jFgP(-b.X, -b.Y);
-      return new YVS5.dVSP((rVaK.dVau)delegate ()
+      Qx74.Nx7L unrotated = gfx.Save();
+      gfx.BCxN(b.X, b.Y);
+      gfx.MCyz(c);
+      gfx.BCxN(-b.X, -b.Y);
+      return new RUk.lUN(delegate ()
       {
-        gfx.XFg0(unrotated);
+        gfx.kCyG(unrotated);
       }, null);
     }
 
