@@ -79,7 +79,7 @@ namespace GEQ
 			{
 				// The live style and adaptive styles are replaced by fresh copies, so applying the
 				// same saved state twice leaves it unchanged.
-				this.Bvtd.N0ho();
+				this.Bvtd.InvalidateArea();
 				this.Bvtd.MyRepeaterStyle = (Wxxr.ExxI)this.zvJz.XCaG();
 				this.Bvtd._AdaptiveRepeaterStyles.Clear();
 				foreach (KeyValuePair<Guid, Wxxr.ExxI> entry in this._adaptiveStyles)

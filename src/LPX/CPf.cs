@@ -254,7 +254,7 @@ namespace LPX
                 {
                     // Names are unique keys for both lookups. If two types share a name, the later
                     // one overwrites the earlier in the map.
-                    string name = Quaratia.DocumentModel.Interaction.IxEvent.GetEventTypeString(eventType, isTemplate);
+                    string name = Quaratia.DocumentModel.Interaction.IxEvent.GetNoteByEventType(eventType, isTemplate);
                     _eventTypesByName[name] = eventType;
 
                     if (BjNc().N7qw(eventType))

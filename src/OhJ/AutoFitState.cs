@@ -91,7 +91,7 @@ namespace OhJ
         {
             // The flags are written before the saved object state is applied. The update at the
             // end then lays out the object for its current adaptive view.
-            Bvtd.N0ho();
+            Bvtd.InvalidateArea();
             if (Bvtd is VectorShape)
             {
                 ((VectorShape)Bvtd).AutoFitWidth = autoFitWidth;

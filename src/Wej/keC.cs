@@ -808,7 +808,7 @@ namespace Wej
             yNode.bylI(!right);
             yNode.IylC(right);
             yNode.SetName(wxDc.FxDB.bJku(202670));
-            yNode.gcf(true);
+            yNode.SetClickable(true);
             return yNode;
         }
         
@@ -866,7 +866,7 @@ namespace Wej
                     stateNode.Text = (panelState.Name == null) ? hVv.VV2.DT1g(wxDc.FxDB.bJku(16504)) : panelState.Name;
                     stateNode.SetParent(parentNode);
                     stateNode.Hyl9(dyZk());
-                    stateNode.gcf(true);
+                    stateNode.SetClickable(true);
                     // State rows under a root-level panel keep the default indent and HcF value.
                     if (parentNode != null)
                     {
@@ -1163,7 +1163,7 @@ namespace Wej
                 newNode.qN0(false);
                 yChildNode = newNode;
             }
-            yChildNode.gcf(true);
+            yChildNode.SetClickable(true);
             // Root rows (b null) keep their default indent. Each nested row sits one level deeper
             // than its parent, so a widget two containers down gets indent parent+1+1.
             if (b != null)

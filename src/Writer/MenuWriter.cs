@@ -74,7 +74,7 @@ namespace Writer
 
         private void MenuObject_Resized(object sender, EventArgs e)
         {
-            _menuObject.UpdateTableSize();
+            _menuObject.MenuUpdateSize();
         }
 
         private Table ContainedTable
@@ -84,7 +84,7 @@ namespace Writer
 
         private void ContainedTable_Resized(object sender, EventArgs e)
         {
-            _menuObject.UpdateTableLocationAndSize();
+            _menuObject.UpdateSize();
         }
 
         private void AddSubmenu(MenuObject menuObject)

@@ -147,6 +147,17 @@ namespace YJv
         }
 
         /// <summary>
+        /// VisibleFromSettings, and with includeParents that of the top parent too (twin: readable
+        /// DiagramObject.IsVisibleFromSettings). A null top parent ends the walk.
+        /// </summary>
+        public bool W0hk(bool includeParents = false)
+        {
+            if (!VisibleFromSettings) return false;
+            if (!includeParents) return true;
+            return JCa9() == null || JCa9().W0hk(true);
+        }
+
+        /// <summary>
         /// True when the object is drawn: visible, placed and shown by the view settings, with its
         /// holder and its layer drawn too (twins: ObjectBase.IsAggregate, GraffleObject.Dynamic).
         /// Kept in K0sm until the caches are cleared; the cache is set before the checks, so a

@@ -70,7 +70,7 @@ namespace aTy {
 
         public HTb() {
             VxDz.txDm.oWct5B();
-            gcf(false);
+            SetClickable(false);
             qN0(false);
             pNi(true);
             pci(true);

@@ -374,7 +374,7 @@ namespace fFj
       // Without force, nothing happens while the applied and current states match.
       if (force || this.AppliedState != this.GetCurrentState())
       {
-        this.widget.N0ho();
+        this.widget.InvalidateArea();
         this.BeginOverride(true);
         this.SyncTextStyle();
       }

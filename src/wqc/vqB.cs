@@ -187,7 +187,7 @@ namespace wqc
             }
 
             styleEdit.Jvyz();
-            Repeater.N0ho();
+            Repeater.InvalidateArea();
             // While the change runs and the style is pushed back, isUpdating is held true, so
             // control events raised by the change (such as setting wrapBox.Value or clearing a
             // box's Text) do not start a nested edit, and a style-changed refresh cannot overwrite

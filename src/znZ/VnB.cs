@@ -867,7 +867,7 @@ namespace znZ
 			public jZR(ValueTuple<IxEventType, string> commonIx, string a = null) : this()
 			{
 				this.cOoy = commonIx;
-				this.Text = a ?? (IxEvent.GetEventTypeString(this.cOoy.Item1, false) + fraD.xraI.qESJ(202924) + llg.GlS.yrhl.eIre(this.cOoy.Item2));
+				this.Text = a ?? (IxEvent.GetNoteByEventType(this.cOoy.Item1, false) + fraD.xraI.qESJ(202924) + llg.GlS.yrhl.eIre(this.cOoy.Item2));
 			}
 
 			public override bool NFNU()
@@ -1011,7 +1011,7 @@ namespace znZ
 			{
 				bool isProject = c is E92.f9C;
 				this.GOoQ = a;
-				this.label = new eCr.MCy(IxEvent.GetEventTypeString(a, isProject), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+				this.label = new eCr.MCy(IxEvent.GetNoteByEventType(a, isProject), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 				this.ToolTip = IxEvent.GetEventTypeDescription(a, c);
 				this.BuildLayout(b);
 			}

@@ -870,7 +870,7 @@ namespace Interactions.UIComponents
                 EventEntry = commonIx;
                 // Explicit text takes priority; otherwise the label is the event name plus a
                 // separator and the entry's second value.
-                Text = text ?? IxEvent.GetEventTypeString(EventEntry.Item1, false) + wxDc.FxDB.bJku(203274) + hmT.NmG.Exjs.XBhw(EventEntry.Item2);
+                Text = text ?? IxEvent.GetNoteByEventType(EventEntry.Item1, false) + wxDc.FxDB.bJku(203274) + hmT.NmG.Exjs.XBhw(EventEntry.Item2);
             }
 
             public override bool QCD6()
@@ -1002,7 +1002,7 @@ namespace Interactions.UIComponents
             {
                 bool isSpecialOwner = owner is yFn.SFf;
                 EventType = eventType;
-                _label = new V0H.TextLabel(IxEvent.GetEventTypeString(eventType, isSpecialOwner), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+                _label = new V0H.TextLabel(IxEvent.GetNoteByEventType(eventType, isSpecialOwner), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 ToolTip = IxEvent.GetEventTypeDescription(eventType, owner);
                 BuildLayout(showAddButton);
             }

@@ -199,7 +199,7 @@ namespace Quaratia.Diagram.EventToolWindow
             // here.
             foreach (var ixe in eventTypes.Except(_specialCaseTypes))
             {
-                var eventString = IxEvent.GetEventTypeString(ixe, isPage);
+                var eventString = IxEvent.GetNoteByEventType(ixe, isPage);
 
                 // Rows carry only the display string, so this map is how a selected row is turned
                 // back into its event type. A later type with the same string overwrites the

@@ -3,8 +3,6 @@ namespace Quaratia.DocumentModel.Expressions
 {
     using Quaratia.DocumentModel.Objects;
     using System;
-    using Windows.Bag;
-    using Windows.Services.Diagram.PathPolyline;
 
     /// <summary>
     /// Literal naming one state (node) of a dynamic panel, identified by the panel's diagram plus
@@ -15,7 +13,7 @@ namespace Quaratia.DocumentModel.Expressions
         #region Private Members
 
         private Guid m_NodeId;
-        private Diagram m_PanelPath;
+        private CF6.oFZ m_PanelPath;
 
         #endregion
 
@@ -28,7 +26,7 @@ namespace Quaratia.DocumentModel.Expressions
         /// <summary>
         /// Sets the path through the private setter so both fields are filled together.
         /// </summary>
-        public DynamicPanelDiagramLiteral(gzw.qzn s, Diagram path, Guid nodeId) : base(s)
+        public DynamicPanelDiagramLiteral(gzw.qzn s, CF6.oFZ path, Guid nodeId) : base(s)
         {
             DynamicPanelPath = path;
             m_NodeId = nodeId;
@@ -48,7 +46,7 @@ namespace Quaratia.DocumentModel.Expressions
             {
                 // Throws if DynamicPanelPath is null, as with the id-only constructors before
                 // LiteralValue is set.
-                var dp = DynamicPanelPath.GetElement(null) as DynamicPanel;
+                var dp = DynamicPanelPath.j0JW(null) as DynamicPanel;
                 // Shows "missing" when the path no longer resolves to a dynamic panel or the node
                 // is gone.
                 if (dp == null) return Localizer.Instance.GetText("Element_Missing");
@@ -59,7 +57,7 @@ namespace Quaratia.DocumentModel.Expressions
             }
         }
 
-        public Diagram DynamicPanelPath
+        public CF6.oFZ DynamicPanelPath
         {
             get
             {
@@ -76,14 +74,14 @@ namespace Quaratia.DocumentModel.Expressions
             get
             {
                 // Returns a new pair each call, so changing it does not update this literal.
-                return new Pair<Diagram, Guid>(DynamicPanelPath, m_NodeId);
+                return new oP8.sPq<CF6.oFZ, Guid>(DynamicPanelPath, m_NodeId);
             }
             set
             {
-                // Value must be a Pair of Diagram and Guid, otherwise the cast throws.
-                var tuple = (Pair<Diagram, Guid>)value;
+                // Value must be a pair of widget path and Guid, otherwise the cast throws.
+                var tuple = (oP8.sPq<CF6.oFZ, Guid>)value;
                 DynamicPanelPath = tuple.First;
-                m_NodeId = tuple.Second;
+                m_NodeId = tuple.OTRD();
             }
         }
 
@@ -91,7 +89,7 @@ namespace Quaratia.DocumentModel.Expressions
         {
             get
             {
-                var dp = DynamicPanelPath.GetElement(null) as DynamicPanel;
+                var dp = DynamicPanelPath.j0JW(null) as DynamicPanel;
                 if (dp != null)
                     return dp.GetPanelStateDiagramIndex(m_NodeId);
                 // A missing panel yields 0, the same as the first node, so callers cannot tell the
@@ -115,16 +113,6 @@ namespace Quaratia.DocumentModel.Expressions
         public override string ToString()
         {
             return LiteralTextValue;
-        }
-
-        /// <summary>
-        /// Writes the panel reference and node id under the owner; both keys are needed to resolve
-        /// the literal again.
-        /// </summary>
-        public override void BuildLiteralXml()
-        {
-            Owner.Add("pathId", new ElementRefValue(DynamicPanelPath));
-            Owner.Add("nodeId", new GuidValue(m_NodeId));
         }
 
         #endregion

@@ -258,7 +258,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         private IDisposable PushKey(IxEvaluator eval, int itemIndex)
         {
-            IDisposable trap = eval.PushRepeaterItemAsCurrent(this, itemIndex);
+            IDisposable trap = eval.u1Vw(this, itemIndex);
 
             bool prevBlock = BlockEval;
 
@@ -278,14 +278,14 @@ namespace Quaratia.DocumentModel.Objects
                     return pd;
 
                 IxEvent beforeItemLoad = IxMap.s0qV(IxEventType.OnBeforeItemLoad, Guid.Empty, Guid.Empty);
-                eval.Evaluate(BaseDiagram, EnumerableUtils.OrEmpty(beforeItemLoad?.GetCaseEvents()), this, itemIndex, RootKey, false, false, true, null, true, true);
+                eval.E1gX(BaseDiagram, EnumerableUtils.OrEmpty(beforeItemLoad?.GetCaseEvents()), this, itemIndex, RootKey, false, false, true, null, true, true);
                 // Stylesheet changes made by before-item-load cases are rolled back before
                 // item-load runs. Only changes made by item-load stay active while the item is
                 // measured.
                 eval.RestoreBackupStylesheetProperties();
 
                 IxEvent itemLoad = IxMap.s0qV(IxEventType.OnItemLoad, Guid.Empty, Guid.Empty);
-                eval.Evaluate(BaseDiagram, EnumerableUtils.OrEmpty(itemLoad?.GetCaseEvents()), this, itemIndex, RootKey, false, false, true, null, true, true);
+                eval.E1gX(BaseDiagram, EnumerableUtils.OrEmpty(itemLoad?.GetCaseEvents()), this, itemIndex, RootKey, false, false, true, null, true, true);
             }
             catch
             {
@@ -1278,7 +1278,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (ShouldCache)
                     _cachedKeys.Add(CurrentKey);
 
-                CachedOrderedIds = evaluator.GetOrderedItemIds(this).ToList();
+                CachedOrderedIds = evaluator.n1VH(this).ToList();
                 CachedItemRects = new List<List<Rect>>();
                 CachedItemInvalidationBounds = new List<Rect>();
                 CachedUnknown = false;
@@ -1334,10 +1334,10 @@ namespace Quaratia.DocumentModel.Objects
                         {
                             if (updateCache)
                             {
-                                // evaluator.HasUnknown is read before this item's bounds are
+                                // evaluator.t1Vk is read before this item's bounds are
                                 // measured; once any item reports an unknown, the flag stays true
                                 // for the pass.
-                                hasUnknown = hasUnknown || evaluator.HasUnknown;
+                                hasUnknown = hasUnknown || evaluator.t1Vk;
 
                                 ResetStateCore(true, true);
 
@@ -1879,6 +1879,18 @@ namespace Quaratia.DocumentModel.Objects
         public void AddItemLoadAction(fJ1.EJ5 column)
         {
             AddItemLoadAction(column, GetItemLoadCaseNode());
+        }
+
+        /// <summary>
+        /// Rebuilds the generated item-load actions from the current columns, after columns were
+        /// renamed or refilled; columns without a source widget get none.
+        /// </summary>
+        public void ResetOnBeforeItemLoad()
+        {
+            ClearItemLoadActions();
+            iFk.TreeMapNode caseNode = GetItemLoadCaseNode();
+            foreach (fJ1.EJ5 column in Data.Columns)
+                AddItemLoadAction(column, caseNode);
         }
 
         private static bool IsTextWidget(object widget)

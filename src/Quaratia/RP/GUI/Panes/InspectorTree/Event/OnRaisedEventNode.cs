@@ -251,7 +251,7 @@ namespace Quaratia.RP.GUI.Panes.InspectorTree.Event
             // OnItemLoad and OnItemResize are never listed, even when the owner supports them.
             foreach (IxEventType eventType in eventTypes.Except(_excludedEventTypes))
             {
-                string eventName = IxEvent.GetEventTypeString(eventType, isMaster);
+                string eventName = IxEvent.GetNoteByEventType(eventType, isMaster);
                 _eventNameToTypeMap[eventName] = eventType;
                 items.Add(new CheckListItem(owner, eventName, Model.IsEventTypeSelected(eventType)));
             }
