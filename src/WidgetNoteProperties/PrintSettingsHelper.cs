@@ -1,6 +1,7 @@
 using System;
 using Quaratia.Platform;
 using Quaratia.DocumentModel;
+using Quaratia.Localization;
 
 namespace WidgetNoteProperties
 {
@@ -8,7 +9,7 @@ namespace WidgetNoteProperties
     {
         public static bool ValidateScale(object value)
         {
-            var setting = (ScaleSetting)value;
+            var setting = (PrintScaling.ScalingConfig)value;
             // Only explicit percentage scales are range-checked. Other scale types are always
             // accepted.
             if (setting.Type != ScaleType.Scale) return true;
@@ -18,7 +19,7 @@ namespace WidgetNoteProperties
             // rejected.
             if (scale < 10 || scale > 800)
             {
-                MessageService.GetInstance().Show(PlatformStrings.UL(StringTable.Get(156434)), PlatformStrings.UL(StringTable.Get(156516)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Exclamation);
+                AppRuntime.AppHost.Services.dCth(Localizer.Translate(StringTable.Get(156434)), Localizer.Translate(StringTable.Get(156516)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Exclamation);
                 return false;
             }
             return true;

@@ -59,17 +59,17 @@ namespace Quaratia.Platform.Controls
 
         /// <summary>
         /// Checks a fill value against what the property allows. A null value always passes. A
-        /// value that is neither null nor a FillStyle throws InvalidCastException at the cast
+        /// value that is neither null nor a fill (GxQJ.NxQk) throws InvalidCastException at the cast
         /// below.
         /// </summary>
         public static bool SupportsFill(this Capabilities capabilities, PName prop, object value)
         {
-            FillStyle fill = (FillStyle)value;
+            GxQJ.NxQk fill = (GxQJ.NxQk)value;
             if (fill == null)
                 return true;
             // The gradient test runs before the alpha test, so a GradientFill on a property
             // without gradient support is rejected whatever its colour.
-            if (!capabilities.SupportsGradient(prop) && value is GradientFill)
+            if (!capabilities.SupportsGradient(prop) && value is LxQh.JxQc)
                 return false;
             // With alpha support, any colour is accepted, and the checks below are skipped.
             if (capabilities.SupportsAlpha(prop))
@@ -113,13 +113,13 @@ namespace Quaratia.Platform.Controls
                 // SupportsGradient and SupportsAlpha have no case for it, a GradientFill is
                 // refused and any alpha is accepted.
                 case PName.FORE_GROUND_FILL:
-                    // The cast happens here, before SupportsFill, so a non-FillStyle value throws
+                    // The cast happens here, before SupportsFill, so a value that is not a fill throws
                     // in this method.
-                    return capabilities.FontFill() && capabilities.SupportsFill(prop, (FillStyle)value);
+                    return capabilities.FontFill() && capabilities.SupportsFill(prop, (GxQJ.NxQk)value);
                 case PName.FILL:
-                    return capabilities.Fill() && capabilities.SupportsFill(prop, (FillStyle)value);
+                    return capabilities.Fill() && capabilities.SupportsFill(prop, (GxQJ.NxQk)value);
                 case PName.BORDER_FILL:
-                    return capabilities.BorderFill() && capabilities.SupportsFill(prop, (FillStyle)value);
+                    return capabilities.BorderFill() && capabilities.SupportsFill(prop, (GxQJ.NxQk)value);
                 case PName.HORIZONTAL_ALIGNMENT:
                     return capabilities.HorizontalAlign();
                 case PName.VERTICAL_ALIGNMENT:
