@@ -185,6 +185,12 @@ namespace ES6
 
       internal readonly Quaratia.DocumentModel.Objects.TreeNodeObject QyXT;
 
+      public dWc(FSZ owner) : base(owner.eyvC, owner.Wyv3())
+      {
+        this.eyXy = owner;
+        this.QyXT = owner.treeNode;
+      }
+
       private static FSZ.dWc shared;
 
       public override bool SCUa()

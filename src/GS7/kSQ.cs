@@ -17,6 +17,11 @@ namespace GS7
 {
 	public class kSQ : zSq
 	{
+		// Built by zSq.ly4a for this mode name; iy4k() must return it so QHs.BgC can toggle the tool.
+		public kSQ(RMZ area) : base(area, wxDc.FxDB.bJku(16426))
+		{
+		}
+
 		protected override void NCU3(RMZ host, jx7C canvas)
 		{
 			Qxqy bounds = ty4g(host, canvas, ref Cy4K);
@@ -41,7 +46,7 @@ namespace GS7
 					}
 				}
 			}
-			KygN.aMpK().By4b.Qyj8(bounds);
+			editor.aMpK().By4b.Qyj8(bounds);
 			if (!base.pCU8().Visible)
 			{
 				base.pCU8().Visible = true;
@@ -155,7 +160,7 @@ namespace GS7
 		[SpecialName]
 		private qzn GetDiagramOwner()
 		{
-			return KygN.Diagram.Vmsi();
+			return editor.Diagram.Vmsi();
 		}
 		internal static bool rHY()
 		{

@@ -28,7 +28,7 @@ namespace MST
 
         protected override DrawingHotZone pCU8()
         {
-            return KygN.aMpK().Cy4D;
+            return editor.aMpK().Cy4D;
         }
 
         protected override void NCU3(RMZ context, jx7C renderer)
@@ -37,7 +37,7 @@ namespace MST
             this.ty4g(context, renderer, ref this.Cy4K);
             this.PlaceLine(this.vyqL(), this.Cy4K);
             // Sends the same end point to the overlay so its box follows the line end.
-            KygN.aMpK().Cy4D.Nyp3(this.Cy4K);
+            editor.aMpK().Cy4D.Nyp3(this.Cy4K);
         }
 
         private void PlaceLine(VectorShape shape, vxqL endPoint)
@@ -68,7 +68,7 @@ namespace MST
         {
             // The overlay records the start point once so later end points can be placed relative
             // to it.
-            KygN.aMpK().Cy4D.nypP(this.sy41);
+            editor.aMpK().Cy4D.nypP(this.sy41);
         }
     }
 }

@@ -175,6 +175,13 @@ namespace OSb
 
             private global::Geometry.Vector2D anchor2Location;
 
+            public TWE(VSR owner, Quaratia.Platform.Drawing.SmartPoint point)
+                : base(owner.kyR5, owner.Wyv3())
+            {
+                shape = owner.kyR5;
+                oyXq = point;
+            }
+
             private qxu8.vxua Info
             {
                 get { return shape.SmartInfo; }

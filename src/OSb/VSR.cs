@@ -108,7 +108,7 @@ namespace OSb
             // it.
             kyR5.ShapeChanged += pyOu;
             kyR5.PointsEdited += ayOB;
-            kyR5.B0vD(eyO4);
+            kyR5.DataChanged += eyO4;
             yyRc = new YW2(this);
             TyOm();
         }
@@ -119,7 +119,7 @@ namespace OSb
             {
                 kyR5.ShapeChanged -= pyOu;
                 kyR5.PointsEdited -= ayOB;
-                kyR5.h0v7(eyO4);
+                kyR5.DataChanged -= eyO4;
             }
             if (yyRc != null)
             {

@@ -88,5 +88,10 @@ namespace PM6
     {
       return Wgh.zgc.First<KKj.BKC>(Wgh.zgc.ATu5<KKj.BKC>(oyw2));
     }
+
+    internal qSj.OSC aMpK()
+    {
+      return Wgh.zgc.First<qSj.OSC>(Wgh.zgc.ATu5<qSj.OSC>(oyw2));
+    }
   }
 }

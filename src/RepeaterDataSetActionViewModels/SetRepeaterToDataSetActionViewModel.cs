@@ -36,7 +36,7 @@ namespace RepeaterDataSetActionViewModels
 
       private void UpdateInfoText()
       {
-	 this.Ryl4(this.qylq(), this.GetAction().GetInfoText(this.VylF()));
+	 this.Ryl4(this.qylq(), this.GetAction().GetSetRepeaterToDataSetText(this.VylF()));
       }
 
       protected override void hCPj()
@@ -45,11 +45,11 @@ namespace RepeaterDataSetActionViewModels
 	 // base call so the base sees the updated state.
 	 if(this.IsSelected())
 	 {
-	    this.GetAction().AddRepeaterPathToSetRepeaterInfo(this.VylF());
+	    this.GetAction().AddRepeaterPath(this.VylF());
 	 }
 	 else
 	 {
-	    this.GetAction().RemoveRepeaterPathToSetRepeaterInfo(this.VylF());
+	    this.GetAction().RemoveRepeaterPath(this.VylF());
 	 }
 
 	 this.UpdateInfoText();
@@ -60,8 +60,8 @@ namespace RepeaterDataSetActionViewModels
       public SetRepeaterToDataSetActionViewModel()
     {VxDz.txDm.oWct5B();}
 
-      public bool GetSetToSelf() => this.GetAction().GetSetToSelf(this.VylF());
-      public CF6.oFZ GetOtherLocalDataSet() => this.GetAction().GetOtherLocalDataSet(this.VylF());
-      public void SetOtherLocalDataSet(CF6.oFZ a) => this.GetAction().SetOtherLocalDataSet(this.VylF(), a);
+      public bool GetSetToSelf() => this.GetAction().GetSetToRepeaterSelf(this.VylF());
+      public CF6.oFZ GetOtherLocalDataSet() => this.GetAction().GetLocalDataSet(this.VylF());
+      public void SetOtherLocalDataSet(CF6.oFZ a) => this.GetAction().SetSetRepeaterLocalDataSet(this.VylF(), a);
    }
 }

@@ -9,8 +9,8 @@ namespace RepeaterPageActionViewModels
       /// The page type is exposed as an index so a list control can bind to it;
       /// SetPageTypeFunctions converts both ways.
       /// </summary>
-      public int GetSetPageTypeIndex() => Quaratia.DocumentModel.Interaction.SetPageTypeFunctions.ToInt(this.ntp7().GetSetPageType(this.VylF()));
-      public void SetSetPageTypeIndex(int a) => this.ntp7().SetSetPageType(this.VylF(), Quaratia.DocumentModel.Interaction.SetPageTypeFunctions.ToSetPageType(a));
+      public int GetSetPageTypeIndex() => Quaratia.DocumentModel.Interaction.SetPageTypeFunctions.ToInt(this.ntp7().GetPageType(this.VylF()));
+      public void SetSetPageTypeIndex(int a) => this.ntp7().SetPageType(this.VylF(), Quaratia.DocumentModel.Interaction.SetPageTypeFunctions.ToSetPageType(a));
       public string GetPageValueText() => this.ntp7().GetPageValueText(this.VylF());
       public lFX.aFp GetPageValueScope() => this.ntp7().GetPageValue(this.VylF()).Scope;
       public void SetPageValue(string a, lFX.aFp b)
@@ -19,7 +19,7 @@ namespace RepeaterPageActionViewModels
       }
       public void SetPageValueDefault()
       {
-	 this.ntp7().SetPageValueDefault(this.VylF());
+	 this.ntp7().ClearPageValue(this.VylF());
       }
 
       public SetRepeaterToPageActionViewModel()

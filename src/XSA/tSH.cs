@@ -74,7 +74,7 @@ namespace XSA
 		}
 		protected override oJ2 jCUh()
 		{
-			VectorShape vectorShape = new VectorShape(KygN.Diagram.Vmsi(), this.EyqA(), "", VectorLegacyType.None, true);
+			VectorShape vectorShape = new VectorShape(editor.Diagram.Vmsi(), this.EyqA(), "", VectorLegacyType.None, true);
 			vectorShape.SetOverrideFill(hxuX.Dxup.VWuF());
 			// Only shapes that do not clip to their own rectangle get a forced visible stroke in
 			// the tool's cursor preview.

@@ -647,6 +647,11 @@ namespace YuN {
 				NoPadding = new global::Geometry.Vector2D(0.0, 0.0);
 			}
 
+			public jeE(hdw.Xdn client, kxTi.KxTy controller, Quaratia.Platform.Controls.Capabilities? capabilities)
+				: base(client, controller, capabilities)
+			{
+			}
+
 			protected override void cCDC()
 			{
 				Vertical = true;
@@ -654,8 +659,8 @@ namespace YuN {
 				AddControl(BuildToolbar(), true);
 			}
 
-			protected override bool qCDV => false;
-			protected override bool HCD7 => false;
+			protected override bool qCDV() => false;
+			protected override bool HCD7() => false;
 
 			[System.Runtime.CompilerServices.SpecialName]
 			private static Quaratia.Platform.ControlSize GetControlSize()

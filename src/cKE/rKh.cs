@@ -72,11 +72,11 @@ namespace cKE {
       // Unsubscribe from the old panel before swapping so events from a deselected panel no longer
       // reposition the bar.
       if (panelPicker.CurrentPanel != null) {
-        panelPicker.CurrentPanel.h0v7(new EventHandler<ValueEventArgs<object>>(this.OnPanelChanged));
+        panelPicker.CurrentPanel.DataChanged -= new EventHandler<ValueEventArgs<object>>(this.OnPanelChanged);
       }
       panelPicker.CurrentPanel = panel;
       if (panelPicker.CurrentPanel != null) {
-        panelPicker.CurrentPanel.B0vD(new EventHandler<ValueEventArgs<object>>(this.OnPanelChanged));
+        panelPicker.CurrentPanel.DataChanged += new EventHandler<ValueEventArgs<object>>(this.OnPanelChanged);
       }
     }
 

@@ -13,6 +13,12 @@ namespace hE1
         public IxAction nvT6;
         object previousObject;
         public bool dvTp;
+
+        public zE5(wYP.wYl document, IxAction action, iFk.TreeMapNode node, Quaratia.DocumentModel.Edit.TreeEditType type)
+            : base(type, document, new[] { node })
+        {
+            nvT6 = action;
+        }
         public object NewObject
         {
             get
@@ -65,7 +71,7 @@ namespace hE1
                 zE5 other = edit as zE5;
                 if (other != null && other.dvTp)
                 {
-                    pvwo(false);
+                    IsCurrentState = false;
                     Commit();
                     return this;
                 }
@@ -80,7 +86,7 @@ namespace hE1
             dvTp = false;
             // Undo rebinds the object stored through avTU.
             Document.WCa1(EditNode, this.xvTn());
-            if (zv0I())
+            if (Flag)
             {
                 Document.n01c(EventArgs.Empty);
             }

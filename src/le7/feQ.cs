@@ -432,8 +432,31 @@ namespace le7
         // the checkout succeeded. RunTeamOperation does the work (its CheckOut case).
         public static bool yyIU(object a, IEnumerable<System.Guid> b)
         {
+            return RunWithProgress(a, b, Quaratia.Client.Operations.TeamOperationTypes.CheckOut);
+        }
+
+        // Check in (c true) or only send the changes of (c false) the given packages.
+        public static bool vyIe(object a, IEnumerable<System.Guid> b, bool c)
+        {
+            return RunWithProgress(a, b, c ? Quaratia.Client.Operations.TeamOperationTypes.CheckIn : Quaratia.Client.Operations.TeamOperationTypes.SendChanges);
+        }
+
+        // Undo the checkout of the given packages.
+        public static bool gyIp(object a, IEnumerable<System.Guid> b)
+        {
+            return RunWithProgress(a, b, Quaratia.Client.Operations.TeamOperationTypes.UndoCheckout);
+        }
+
+        // Get the server's changes for the given packages.
+        public static bool WyIA(object a, IEnumerable<System.Guid> b)
+        {
+            return RunWithProgress(a, b, Quaratia.Client.Operations.TeamOperationTypes.Update);
+        }
+
+        private static bool RunWithProgress(object a, IEnumerable<System.Guid> b, Quaratia.Client.Operations.TeamOperationTypes type)
+        {
             N8U.TeamOperation operation = new N8U.TeamOperation();
-            operation.OperationType = Quaratia.Client.Operations.TeamOperationTypes.CheckOut;
+            operation.OperationType = type;
             operation.SetCheckProviderMode(N8U.TeamOperation.CheckProviderMode.LeaveToUser);
             operation.Client = (Ppf.opO)a;
             operation.File = ((Ppf.opO)a).PCAU();

@@ -93,7 +93,7 @@ namespace njM
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103786))
             };
             _rememberCheck.SetActive(false);
-            Qhpp(_rememberCheck);
+            LeadingContent = _rememberCheck;
             _passwordLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103818))

@@ -732,7 +732,7 @@ namespace yq7
 		/// the same index. Handlers are removed from old fields so discarded controls do not commit
 		/// values.
 		/// </summary>
-		private void ResetView()
+		public void ResetView()
 		{
 			if (XtBp() || Ls7z())
 			{

@@ -18,7 +18,7 @@ namespace Models.Interactions.Repeaters
         protected override void wC63()
         {
             string infoText = qylq();
-            string repeater = GetRepeaterAction().GetInfoText(VylF());
+            string repeater = GetRepeaterAction().GetCaseLabel(VylF());
             // The suffix is added only for a non-empty repeater text, matching the remove-filter
             // model.
             if (repeater.Length > 0)

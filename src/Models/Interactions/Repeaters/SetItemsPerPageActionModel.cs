@@ -13,15 +13,15 @@ namespace Models.Interactions.Repeaters
         public bool GetNoLimit() => ntp7().GetNoLimit(VylF());
         public void SetNoLimit(bool value) { ntp7().SetNoLimit(VylF(), value); }
 
-        public string GetItemsPerPageText() => ntp7().GetItemsPerPageText(VylF());
+        public string GetItemsPerPageText() => ntp7().GetItemsPerPage(VylF());
         /// <summary>
         /// Only the scope of the stored value is returned; the text comes from GetItemsPerPageText.
         /// </summary>
-        public lFX.aFp GetItemsPerPage() => ntp7().GetItemsPerPage(VylF()).Scope;
+        public lFX.aFp GetItemsPerPage() => ntp7().GetStringLiteral(VylF()).Scope;
         public void SetItemsPerPage(string literalText, lFX.aFp scope)
         {
             ntp7().SetItemsPerPage(VylF(), literalText, scope);
         }
-        public void SetItemsPerPageDefault() { ntp7().SetItemsPerPageDefault(VylF()); }
+        public void SetItemsPerPageDefault() { ntp7().SetItemsPerPageToDefault(VylF()); }
     }
 }

@@ -11,21 +11,21 @@ namespace Models.Interactions.Widgets
     /// </summary>
     public class SetImageActionModel : YG1.kGg<IxSetImageAction>
     {
-        public bool IsStaticImage(IxStyleState state) => ntp7().IsStaticImage(VylF(), state);
+        public bool IsStaticImage(IxStyleState state) => ntp7().IsImageStatic(VylF(), state);
         public BmV.ImageAsset GetStaticImage(IxStyleState state) => ntp7().GetStaticImage(VylF(), state);
-        public string GetImageLiteralText(IxStyleState state) => ntp7().GetImageLiteralText(VylF(), state);
-        public lFX.aFp GetImageLiteralScope(IxStyleState state) => ntp7().GetImageLiteralScope(VylF(), state);
+        public string GetImageLiteralText(IxStyleState state) => ntp7().GetLiteralText(VylF(), state);
+        public lFX.aFp GetImageLiteralScope(IxStyleState state) => ntp7().GetScope(VylF(), state);
 
         public void SetImagePathToImage(BmV.ImageAsset image, IxStyleState state)
         {
             // The model takes the image before the state, but the action takes the state first, so
             // the arguments are reordered here.
-            ntp7().SetImagePathToImage(VylF(), state, image);
+            ntp7().SetStaticImage(VylF(), state, image);
         }
 
         public void SetImagePathToLiteral(string value, lFX.aFp expr, IxStyleState state)
         {
-            ntp7().SetImagePathToLiteral(VylF(), state, value, expr);
+            ntp7().SetLiteral(VylF(), state, value, expr);
         }
     }
 }
