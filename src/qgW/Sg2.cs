@@ -49,13 +49,13 @@ namespace qgW
     {
       // Paths without an extension count here because a deleted folder no longer exists, so
       // IsWatchedPath cannot recognise it through Directory.Exists.
-      if (Gfg.FileHelper.X2Ry(e.FullPath) || this.IsWatchedPath(e.FullPath) || !Path.HasExtension(e.FullPath))
+      if (Gfg.FileHelper.MatchesPattern4Or6(e.FullPath) || this.IsWatchedPath(e.FullPath) || !Path.HasExtension(e.FullPath))
         this.ScheduleChange(true);
     }
 
     private void OnChanged(object sender, FileSystemEventArgs e)
     {
-      if (Gfg.FileHelper.X2Ry(e.FullPath) || this.IsWatchedPath(e.FullPath))
+      if (Gfg.FileHelper.MatchesPattern4Or6(e.FullPath) || this.IsWatchedPath(e.FullPath))
         this.ScheduleChange(true);
     }
 
@@ -63,7 +63,7 @@ namespace qgW
     {
       // Both names are checked so that renaming a file into or out of a watched extension is
       // reported.
-      if (Gfg.FileHelper.X2Ry(e.OldFullPath) || this.IsWatchedPath(e.OldFullPath) || this.IsWatchedPath(e.FullPath))
+      if (Gfg.FileHelper.MatchesPattern4Or6(e.OldFullPath) || this.IsWatchedPath(e.OldFullPath) || this.IsWatchedPath(e.FullPath))
         this.ScheduleChange(true);
     }
 
@@ -71,7 +71,7 @@ namespace qgW
     {
       if (Directory.Exists(path))
         return true;
-      return Gfg.FileHelper.y2RF(Path.GetExtension(path));
+      return Gfg.FileHelper.IsInNameList(Path.GetExtension(path));
     }
 
     public override void Start(bool checkForUpdate)

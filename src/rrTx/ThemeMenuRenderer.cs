@@ -15,7 +15,7 @@ namespace rrTx
         private static readonly Size DefaultImageSize = new Size(16, 16);
 
         /// <summary>
-        /// Scaling and gInG read from this field. A null context makes those calls fail.
+        /// Scaling and the main-menu check read from this field. A null context makes those calls fail.
         /// </summary>
         private wrTn context;
 
@@ -47,7 +47,7 @@ namespace rrTx
 
         private frTE Scaling()
         {
-            return context.wInr();
+            return context.MainForm;
         }
 
         private SolidBrush MenuBackgroundBrush()
@@ -115,8 +115,8 @@ namespace rrTx
 
             Rectangle bounds = arg.TextRectangle;
 
-            // Items outside the strip returned by context.gInG are shifted down 3 px.
-            if ((object)arg.Item.GetCurrentParent() != context.gInG())
+            // Items outside the strip returned by context.MainMenu are shifted down 3 px.
+            if ((object)arg.Item.GetCurrentParent() != context.MainMenu)
             {
                 bounds.Y += 3;
             }

@@ -102,7 +102,7 @@ namespace tIn
 			foreach(var cp in sizingRect.ConnectorPoints)
 			{
 				var normalized = cp.Value.UnitRelativeLocation;
-				var vertice = sizingRect.mgrt(normalized);
+				var vertice = sizingRect.GetAbsoluteLocation(normalized);
 				if(excludeConnectPointGuids.Contains(cp.Key))
 					AddMoving(vertice, counter);
 				else
@@ -461,6 +461,19 @@ namespace tIn
 			public double wqgM;
 			public static readonly cFN vqgH;
 			private readonly double Eqga;
+
+			public cFN(double position, double start, double end, double padding = 10d)
+			{
+				JqgW = position;
+				pqgw = start;
+				wqgM = end;
+				Eqga = padding;
+			}
+
+			static cFN()
+			{
+				vqgH = new cFN(double.NaN, double.NaN, double.NaN);
+			}
 
 			/// <summary>
 			///     Widens the interval so that it includes the given range.
