@@ -11,6 +11,7 @@ using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Geometry;
 using Quaratia.Platform;
+using Rect = global::gxqi.Qxqy;
 
 namespace Quaratia.Axvg
 {
@@ -312,7 +313,7 @@ namespace Quaratia.Axvg
 
 			// The background fill goes on the panel state, not the panel, so that it shows as the
 			// state's background.
-			TrySet(() => GetFill(artboard.BackgroundFill, null, (RotatedRect)rect, null), fill => dynamicPanelState.GetStyle().SetValue(PName.FILL, fill));
+			TrySet(() => GetFill(artboard.BackgroundFill, null, new SxqS.SxqM(rect, 0d), null), fill => dynamicPanelState.GetStyle().SetValue(PName.FILL, fill));
 
 			Add(artboard.Scene, dynamicPanelState.Diagram);
 
@@ -784,7 +785,7 @@ namespace Quaratia.Axvg
 			TrySet(() => IntermediateFormatExtensions.GetLetterCasing(shape.Text), letterCase => diagramObject.GetStyle().LetterCase = letterCase);
 			TrySet(() => IntermediateFormatExtensions.ToVerticalAlignment(shape.TextAlignment), verticalAlignment => diagramObject.GetStyle().VerticalAlignment = verticalAlignment);
 			TrySet(() => IntermediateFormatExtensions.ToTextShadow(shape.TextShadows), textShadow => diagramObject.GetStyle().TextShadow = textShadow);
-			TrySet(() => GetBorderFill(shape.Strokes, (RotatedRect)rect), borderFill => diagramObject.GetStyle().BorderFill = borderFill);
+			TrySet(() => GetBorderFill(shape.Strokes, new SxqS.SxqM(rect, 0d)), borderFill => diagramObject.GetStyle().BorderFill = borderFill);
 			TrySet(() => shape.StrokeThickness, borderWidth => diagramObject.BorderWidth = borderWidth);
 			TrySet(() => shape.Opacity, opacity => diagramObject.GetStyle().Opacity = opacity);
 			TrySet(() => shape.Visible, visible => diagramObject.SetVisible(visible));
@@ -915,7 +916,7 @@ namespace Quaratia.Axvg
 				return;
 			}
 
-			TrySet(() => GetFill(shape.BackgroundFills, shape, (RotatedRect)rect, diagram), fill => diagramObject.Fill = fill);
+			TrySet(() => GetFill(shape.BackgroundFills, shape, new SxqS.SxqM(rect, 0d), diagram), fill => diagramObject.Fill = fill);
 		}
 
 		private Rect GetSymbolRect(Graphics.Rect rect, Graphics.Rect symbolLayerRect, Graphics.SymbolMaster master)
@@ -1075,7 +1076,7 @@ namespace Quaratia.Axvg
 			}
 		}
 
-		private AppFill? GetBorderFill(Graphics.Stroke[] strokes, RotatedRect rect)
+		private AppFill? GetBorderFill(Graphics.Stroke[] strokes, SxqS.SxqM rect)
 		{
 			if (strokes == null || strokes.Length == 0)
 				return null;
@@ -1088,7 +1089,7 @@ namespace Quaratia.Axvg
 			return GetFill(stroke.Fill, null, rect, null);
 		}
 
-		private AppFill? GetFill(Graphics.Fill[] fills, Graphics.Shape? shape, RotatedRect rect, Quaratia.DocumentModel.Objects.Diagram? diagram)
+		private AppFill? GetFill(Graphics.Fill[] fills, Graphics.Shape? shape, SxqS.SxqM rect, Quaratia.DocumentModel.Objects.Diagram? diagram)
 		{
 			if (fills == null || fills.Length == 0 || fills.All(d => !d.Enabled))
 				return new AppColor(RgbaColor.Transparent());
@@ -1116,7 +1117,7 @@ namespace Quaratia.Axvg
 		/// Fill types other than gradient and solid return null, so TrySet leaves the existing
 		/// value.
 		/// </summary>
-		private AppFill? GetFill(Graphics.Fill fill, Graphics.Shape? shape, RotatedRect rect, Quaratia.DocumentModel.Objects.Diagram? diagram)
+		private AppFill? GetFill(Graphics.Fill fill, Graphics.Shape? shape, SxqS.SxqM rect, Quaratia.DocumentModel.Objects.Diagram? diagram)
 		{
 			if (fill is Graphics.GradientFill gradientFill)
 				return IntermediateFormatExtensions.ToAppGradient(gradientFill, rect);

@@ -4,7 +4,7 @@ using JetBrains.Annotations;
 
 using Quaratia.Compile;
 using Quaratia.Platform;
-using AdaptiveView = global::dln.ulx;
+using AdaptiveView = global::Jm8.Pma;
 
 namespace Quaratia.DocumentModel.Expressions
 {
@@ -63,6 +63,6 @@ namespace Quaratia.DocumentModel.Expressions
         /// A missing view maps to AdaptiveView.DefaultViewId, so callers never get an empty Guid
         /// from this.
         /// </summary>
-        public Guid ViewId => _adaptiveView == null ? AdaptiveView.JYNA : _adaptiveView.Id;
+        public Guid ViewId => _adaptiveView == null ? AdaptiveView.BaseId : _adaptiveView.Id;
     }
 }

@@ -5,7 +5,7 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Utils;
-using AdaptiveView = global::dln.ulx;
+using AdaptiveView = global::Jm8.Pma;
 
 namespace Quaratia.DocumentModel.Objects
 {
