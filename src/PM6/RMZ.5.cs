@@ -235,49 +235,49 @@ namespace PM6
                     context.tCyd(pen, new rxAc.PathData(topLeft, topRight));
                     context.tCyd(pen, new rxAc.PathData(bottomLeft, bottomRight));
                 }
-                else if (!global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
+                else if (!G2e.a2K.HvxU(position))
                 {
                     // Each open path starts just after its missing side, so the remaining sides
                     // join into one unbroken line.
                     var path = new rxAc.PathData(null, BoxModel.BorderBox);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
+                    if (G2e.a2K.Rvx6(position))
                         path.AddLine(topLeft, topRight);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
+                    if (G2e.a2K.ivxp(position))
                         path.AddLine(topRight, bottomRight);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
+                    if (G2e.a2K.HvxA(position))
                         path.AddLine(bottomRight, bottomLeft);
                     context.tCyd(pen, path);
                 }
-                else if (!global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
+                else if (!G2e.a2K.Rvx6(position))
                 {
                     var path = new rxAc.PathData(null, BoxModel.BorderBox);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
+                    if (G2e.a2K.ivxp(position))
                         path.AddLine(topRight, bottomRight);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
+                    if (G2e.a2K.HvxA(position))
                         path.AddLine(bottomRight, bottomLeft);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
+                    if (G2e.a2K.HvxU(position))
                         path.AddLine(bottomLeft, topLeft);
                     context.tCyd(pen, path);
                 }
-                else if (!global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
+                else if (!G2e.a2K.ivxp(position))
                 {
                     var path = new rxAc.PathData(null, BoxModel.BorderBox);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
+                    if (G2e.a2K.HvxA(position))
                         path.AddLine(bottomRight, bottomLeft);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
+                    if (G2e.a2K.HvxU(position))
                         path.AddLine(bottomLeft, topLeft);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
+                    if (G2e.a2K.Rvx6(position))
                         path.AddLine(topLeft, topRight);
                     context.tCyd(pen, path);
                 }
-                else if (!global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
+                else if (!G2e.a2K.HvxA(position))
                 {
                     var path = new rxAc.PathData(null, BoxModel.BorderBox);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
+                    if (G2e.a2K.HvxU(position))
                         path.AddLine(bottomLeft, topLeft);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
+                    if (G2e.a2K.Rvx6(position))
                         path.AddLine(topLeft, topRight);
-                    if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
+                    if (G2e.a2K.ivxp(position))
                         path.AddLine(topRight, bottomRight);
                     context.tCyd(pen, path);
                 }

@@ -27,61 +27,61 @@ namespace Quaratia {
 		public bool MaskHiddenObjects {
 			// While hijacked, the getter reports false whatever is stored, but the setter still
 			// stores the value.
-			get => ClientSettings.MaskHiddenObjects && !IsHijacked();
+			get => pdN.Yd3.MaskHiddenObjects && !IsHijacked();
 			set {
 				// The setter returns early only when both the cached field and the stored setting
 				// already match, so a stale field or setting is still written through. The other
 				// setters follow the same rule.
-				if(PcBE == value && ClientSettings.MaskHiddenObjects == value) return;
+				if(PcBE == value && pdN.Yd3.MaskHiddenObjects == value) return;
 				PcBE = value;
-				ClientSettings.MaskHiddenObjects = value;
+				pdN.Yd3.MaskHiddenObjects = value;
 				// Masks on master-owned objects are reapplied only while a diagram is open.
 				if(Diagram != null) SetObjectMasks(DiagramObjects.Where(x => x.IsMasterOwned), null);
 				UpdateMasks();
 			}
 		}
 		public bool MaskMasters {
-			get => ClientSettings.MaskMasters && !IsHijacked();
+			get => pdN.Yd3.MaskMasters && !IsHijacked();
 			set {
-				if(LcBw == value && ClientSettings.MaskMasters == value) return;
+				if(LcBw == value && pdN.Yd3.MaskMasters == value) return;
 				LcBw = value;
-				ClientSettings.MaskMasters = value;
+				pdN.Yd3.MaskMasters = value;
 				UpdateMasks();
 			}
 		}
 		public bool MaskDynamicPanels {
-			get => ClientSettings.MaskDynamicPanels && !IsHijacked();
+			get => pdN.Yd3.MaskDynamicPanels && !IsHijacked();
 			set {
-				if(fcBt == value && ClientSettings.MaskDynamicPanels == value) return;
+				if(fcBt == value && pdN.Yd3.MaskDynamicPanels == value) return;
 				fcBt = value;
-				ClientSettings.MaskDynamicPanels = value;
+				pdN.Yd3.MaskDynamicPanels = value;
 				UpdateMasks();
 			}
 		}
 		public bool MaskRepeaters {
-			get => ClientSettings.MaskRepeaters && !IsHijacked();
+			get => pdN.Yd3.MaskRepeaters && !IsHijacked();
 			set {
-				if(KcBd == value && ClientSettings.MaskRepeaters == value) return;
+				if(KcBd == value && pdN.Yd3.MaskRepeaters == value) return;
 				KcBd = value;
-				ClientSettings.MaskRepeaters = value;
+				pdN.Yd3.MaskRepeaters = value;
 				UpdateMasks();
 			}
 		}
 		public bool MaskHyperlinks {
-			get => ClientSettings.MaskHyperlinks && !IsHijacked();
+			get => pdN.Yd3.MaskHyperlinks && !IsHijacked();
 			set {
-				if(hcBm == value && ClientSettings.MaskHyperlinks == value) return;
+				if(hcBm == value && pdN.Yd3.MaskHyperlinks == value) return;
 				hcBm = value;
-				ClientSettings.MaskHyperlinks = value;
+				pdN.Yd3.MaskHyperlinks = value;
 				UpdateMasks();
 			}
 		}
 		public bool MaskImageMaps {
-			get => ClientSettings.MaskImageMaps && !IsHijacked();
+			get => pdN.Yd3.MaskImageMaps && !IsHijacked();
 			set {
-				if(EcBh == value && ClientSettings.MaskImageMaps == value) return;
+				if(EcBh == value && pdN.Yd3.MaskImageMaps == value) return;
 				EcBh = value;
-				ClientSettings.MaskImageMaps = value;
+				pdN.Yd3.MaskImageMaps = value;
 				UpdateMasks();
 			}
 		}
@@ -91,11 +91,11 @@ namespace Quaratia {
 		}
 
 		public bool ShowFootnotes {
-			get => ClientSettings.ShowFootnotes && !IsHijacked();
+			get => pdN.Yd3.ShowFootnotes && !IsHijacked();
 			set {
-				if(ucBo == value && ClientSettings.ShowFootnotes == value) return;
+				if(ucBo == value && pdN.Yd3.ShowFootnotes == value) return;
 				ucBo = value;
-				ClientSettings.ShowFootnotes = value;
+				pdN.Yd3.ShowFootnotes = value;
 				if(Diagram != null) {
 					GetCanvas().Invalidate();
 					UpdateFootnotes();
@@ -175,11 +175,11 @@ namespace Quaratia {
         }
 
 		public bool ShowRulers {
-			get => ClientSettings.ShowRulers;
+			get => pdN.Yd3.ShowRulers;
 			set {
-				if(lcBn == value && ClientSettings.ShowRulers == value) return;
+				if(lcBn == value && pdN.Yd3.ShowRulers == value) return;
 				lcBn = value;
-				ClientSettings.ShowRulers = value;
+				pdN.Yd3.ShowRulers = value;
 				UpdateRulersVisibility();
 			}
 		}
@@ -196,13 +196,13 @@ namespace Quaratia {
 				// The grid draws only when one cell spans at least 4 units on screen. For example,
 				// a 10-unit grid at zoom 0.25 gives 2.5 and stays hidden, while at zoom 0.5 it
 				// gives 5 and is drawn. A hijacked view or suppressed grid also hides it.
-				if(ClientSettings.ShowGrid && GetZoom() * GridSize.Width >= 4 && !IsHijacked() && !IsGridSuppressed()) return true;
+				if(pdN.Yd3.ShowGrid && GetZoom() * GridSize.Width >= 4 && !IsHijacked() && !IsGridSuppressed()) return true;
 				return false;
 			}
 			set {
-				if(ycBe == value && ClientSettings.ShowGrid == value) return;
+				if(ycBe == value && pdN.Yd3.ShowGrid == value) return;
 				ycBe = value;
-				ClientSettings.ShowGrid = value;
+				pdN.Yd3.ShowGrid = value;
 				UpdateGridSize();
 			}
 		}
@@ -211,54 +211,54 @@ namespace Quaratia {
 		/// Stored directly, with no cached field and no refresh.
 		/// </summary>
 		public bool SnapToGrid {
-			get => ClientSettings.SnapToGrid;
-			set => ClientSettings.SnapToGrid = value;
+			get => pdN.Yd3.SnapToGrid;
+			set => pdN.Yd3.SnapToGrid = value;
 		}
 		
-		public Quaratia.KMath.Color GridDotColor {
-			get => ClientSettings.GridDotColor;
+		public nxAg.NxAU GridDotColor {
+			get => pdN.Yd3.GridDotColor;
 			set {
-				if(kcB0 == value && ClientSettings.GridDotColor == value) return;
+				if(kcB0 == value && pdN.Yd3.GridDotColor == value) return;
 				kcB0 = value;
-				ClientSettings.GridDotColor = value;
+				pdN.Yd3.GridDotColor = value;
 				UpdateGridSize();
 			}
 		}
 		
-		public Quaratia.KMath.Color GridLineColor {
-			get => ClientSettings.GridLineColor;
+		public nxAg.NxAU GridLineColor {
+			get => pdN.Yd3.GridLineColor;
 			set {
-				if(vcBW == value && ClientSettings.GridLineColor == value) return;
+				if(vcBW == value && pdN.Yd3.GridLineColor == value) return;
 				vcBW = value;
-				ClientSettings.GridLineColor = value;
+				pdN.Yd3.GridLineColor = value;
 				UpdateGridSize();
 			}
 		}
 		
 		public GridStyle GridStyle {
-			get => ClientSettings.GridStyle;
+			get => pdN.Yd3.GridStyle;
 			set {
-				if(zcBX == value && ClientSettings.GridStyle == value) return;
+				if(zcBX == value && pdN.Yd3.GridStyle == value) return;
 				zcBX = value;
-				ClientSettings.GridStyle = value;
+				pdN.Yd3.GridStyle = value;
 				UpdateGridSize();
 			}
 		}
 		
 		public bool ShowHalo {
-			get => ClientSettings.ShowHalo;
+			get => pdN.Yd3.ShowHalo;
 			set {
-				if(FcBQ == value && ClientSettings.ShowHalo == value) return;
+				if(FcBQ == value && pdN.Yd3.ShowHalo == value) return;
 				FcBQ = value;
-				ClientSettings.ShowHalo = value;
+				pdN.Yd3.ShowHalo = value;
 				if(Diagram != null)
 					UpdateToolsForeground(false);
 			}
 		}
 		
 		public bool ShowLocSizeTooltip {
-			get => ClientSettings.ShowLocSizeTooltip;
-			set => ClientSettings.ShowLocSizeTooltip = value;
+			get => pdN.Yd3.ShowLocSizeTooltip;
+			set => pdN.Yd3.ShowLocSizeTooltip = value;
 		}
 
 		public bool FormattingAllowed {
@@ -272,11 +272,11 @@ namespace Quaratia {
 		}
 
 		public bool ShowBackgroundStyles {
-			get => ClientSettings.ShowBackgroundStyles;
+			get => pdN.Yd3.ShowBackgroundStyles;
 			set {
-				if(EcBf == value && ClientSettings.ShowBackgroundStyles == value) return;
+				if(EcBf == value && pdN.Yd3.ShowBackgroundStyles == value) return;
 				EcBf = value;
-                ClientSettings.ShowBackgroundStyles = value;
+                pdN.Yd3.ShowBackgroundStyles = value;
 				if(Diagram != null) {
 					UpdateToolsForeground(false);
 					useMonochromeStyles();

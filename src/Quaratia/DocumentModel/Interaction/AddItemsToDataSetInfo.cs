@@ -10,7 +10,6 @@ using System.Xml.Linq;
 using System.Xml.XPath;
 using tV0a;
 using iygO;
-using cOam;
 using lLQ0;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -29,12 +28,12 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         private readonly Dictionary<Guid, Guid> actualColToAddCol = new Dictionary<Guid, Guid>();
 
-        public AddItemsToDataSetInfo(GOad page)
+        public AddItemsToDataSetInfo(gzw.qzn page)
             : base(page)
         {
         }
 
-        public AddItemsToDataSetInfo(GOad page, Guid setId)
+        public AddItemsToDataSetInfo(gzw.qzn page, Guid setId)
             : base(page, setId)
         {
         }

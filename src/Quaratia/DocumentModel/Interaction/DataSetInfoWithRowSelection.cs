@@ -17,12 +17,12 @@ namespace Quaratia.DocumentModel.Interaction
 
         private Quaratia.DocumentModel.Expressions.StringLiteral rowIndicesRule;
 
-        protected DataSetInfoWithRowSelection(Quaratia.DocumentModel.GlobalClass parentModel)
+        protected DataSetInfoWithRowSelection(gzw.qzn parentModel)
             : base(parentModel)
         {
         }
 
-        protected DataSetInfoWithRowSelection(Quaratia.DocumentModel.GlobalClass parentModel, System.Guid id)
+        protected DataSetInfoWithRowSelection(gzw.qzn parentModel, System.Guid id)
             : base(parentModel, id)
         {
         }

@@ -1,6 +1,5 @@
 using AOCU;
 using Quaratia.DocumentModel.Expressions;
-using cOam;
 using GO01;
 using iygO;
 using lLQ0;
@@ -16,8 +15,8 @@ namespace Quaratia.DocumentModel.Interaction
 {
     public class IxAddFilterToRepeaterAction : IxRepeaterAction<AddFilterToRepeaterInfo>
     {
-        public IxAddFilterToRepeaterAction(GOad repeater) : base(repeater, null) { }
-        public IxAddFilterToRepeaterAction(GOad repeater, Guid id) : base(repeater, id) { }
+        public IxAddFilterToRepeaterAction(gzw.qzn repeater) : base(repeater, null) { }
+        public IxAddFilterToRepeaterAction(gzw.qzn repeater, Guid id) : base(repeater, id) { }
 
         /// <summary>
         /// Any change to this action makes the repeater refresh its rows.

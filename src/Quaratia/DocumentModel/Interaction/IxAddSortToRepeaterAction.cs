@@ -5,19 +5,18 @@ using System.Collections.Generic;
 using tV0a;
 using xIFu;
 using iygO;
-using cOam;
 using lLQ0;
 
 namespace Quaratia.DocumentModel.Interaction
 {
     public class IxAddSortToRepeaterAction : IxRepeaterAction<AddSortToRepeaterInfo>
     {
-        public IxAddSortToRepeaterAction(GOad page)
+        public IxAddSortToRepeaterAction(gzw.qzn page)
             : base(page)
         {
         }
 
-        public IxAddSortToRepeaterAction(GOad page, Guid setId)
+        public IxAddSortToRepeaterAction(gzw.qzn page, Guid setId)
             : base(page, setId)
         {
         }

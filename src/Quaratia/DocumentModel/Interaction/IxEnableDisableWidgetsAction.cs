@@ -1,5 +1,4 @@
 using Quaratia.Platform;
-using cOam;
 using iygO;
 using System;
 using System.Collections.Generic;
@@ -34,16 +33,16 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override Quaratia.Platform.Containers SpecialSelectable
         {
-            get { return global::Quaratia.Platform.PlatformEnumExtensions.f15A(Quaratia.Platform.Containers.DynamicPanel, true); }
+            get { return G2e.a2K.Ovi7(Quaratia.Platform.Containers.DynamicPanel, true); }
         }
 
-        public IxEnableDisableWidgetsAction(GOad a, EnableActionType b)
+        public IxEnableDisableWidgetsAction(gzw.qzn a, EnableActionType b)
             : base(a, null)
         {
             DefaultEnable = b;
         }
 
-        public IxEnableDisableWidgetsAction(GOad a, Guid b, EnableActionType c)
+        public IxEnableDisableWidgetsAction(gzw.qzn a, Guid b, EnableActionType c)
             : base(a, b)
         {
             // Assigns the field directly, so this constructor leaves the shared static default
@@ -137,12 +136,12 @@ namespace Quaratia.DocumentModel.Interaction
         /// Leaves enableAction at the enum's zero value until deserialization or a later set fills
         /// it.
         /// </summary>
-        public EnableDisableWidgetsInfo(GOad a, Guid b): base(a, b)
+        public EnableDisableWidgetsInfo(gzw.qzn a, Guid b): base(a, b)
         {
 
         }
 
-        public EnableDisableWidgetsInfo(GOad a, EnableActionType b) : base(a)
+        public EnableDisableWidgetsInfo(gzw.qzn a, EnableActionType b) : base(a)
         {
             EnableAction = b;
         }

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Quaratia.Constants;
-using Quaratia.Data.Nodes;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.Loggers;
 using Quaratia.Utils;
-using Quaratia.Values;
+using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -16,9 +14,9 @@ namespace Quaratia.DocumentModel.Interaction
 	{
 		private void FireEvent(IxAction action)
 		{
-			foreach (Pair<Repeater, Trap> item in a1gK(null, null))
+			foreach (Pair<Repeater, WidgetPath> item in a1gK(null, null))
 			{
-				c1Vq(action, item.BV8v(), item.First);
+				c1Vq(action, item.Second, item.First);
 			}
 		}
 
@@ -29,14 +27,14 @@ namespace Quaratia.DocumentModel.Interaction
 				return;
 			}
 			// Takes a snapshot with ToList before any trap is removed or reloaded.
-			foreach (Trap item in P1V2[id].Where(j1Vo).ToList())
+			foreach (WidgetPath item in P1V2[id].Where(j1Vo).ToList())
 			{
 				n1IM.Remove(item);
 				ReloadRepeater(item, (Repeater)p1Nx(item));
 			}
 		}
 
-		private void ReloadRepeater(Trap trap, Repeater repeater)
+		private void ReloadRepeater(WidgetPath trap, Repeater repeater)
 		{
 			if (repeater == null || !a1V4)
 			{
@@ -48,16 +46,16 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					foreach (var diagramObject in repeater.DiagramObjects)
 					{
-						diagramObject.UL6c(new RenderInvalidateOptions(OverridableAction.HardReset, i1V5, false, true));
+						diagramObject.UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, i1V5, false, true));
 					}
 					repeater.ClearEvalCacheAllKeys();
 					// Reference contexts are entered in path order and disposed from the stack in
 					// reverse, so the innermost one closes first.
 					Stack<IDisposable> stack = new Stack<IDisposable>();
 					var topDiagram = TopDiagram;
-					foreach (Guid item in trap.Lygm())
+					foreach (Guid item in trap.F0Ja())
 					{
-						ReferenceDiagramObject referenceDiagramObject = topDiagram.XICY<ReferenceDiagramObject>(true, true, false).First((ReferenceDiagramObject r) => r.bORZ() == item);
+						ReferenceDiagramObject referenceDiagramObject = topDiagram.T0wv<ReferenceDiagramObject>(true, true, false).First((ReferenceDiagramObject r) => r.EmsJ() == item);
 						stack.Push(u1Vw(referenceDiagramObject));
 					}
 					foreach (int current in n1VH(repeater))
@@ -69,9 +67,9 @@ namespace Quaratia.DocumentModel.Interaction
 							// second starts.
 							h1gJ(repeater.BaseDiagram.DiagramObjects, false, false, false);
 							T1g2(repeater.BaseDiagram.DiagramObjects, false);
-							E1gX(repeater.BaseDiagram, repeater.QL6A().uyVr(IxEventType.PageBecomesLoading, default(Guid), default(Guid))?.K1IY().ToList(), repeater, current, i1V5, false, true, true, null, true, true);
+							E1gX(repeater.BaseDiagram, repeater.IxMap.s0qV(IxEventType.OnBeforeItemLoad, default(Guid), default(Guid))?.GetCaseEvents().ToList(), repeater, current, i1V5, false, true, true, null, true, true);
 							Finish();
-							E1gX(repeater.BaseDiagram, repeater.QL6A().uyVr(IxEventType.PageBecameLoading, default(Guid), default(Guid))?.K1IY().ToList(), repeater, current, i1V5, false, true, true, null, true, true);
+							E1gX(repeater.BaseDiagram, repeater.IxMap.s0qV(IxEventType.OnItemLoad, default(Guid), default(Guid))?.GetCaseEvents().ToList(), repeater, current, i1V5, false, true, true, null, true, true);
 							Finish();
 						}
 					}
@@ -87,12 +85,12 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // Row ids start as 0..n-1, so each id equals its position in the data before filtering
             // and sorting.
-            RepeaterData data = a.Data;
-            List<int> ids = Enumerable.Range(0, data.pI7c()).ToList();
+            UJo.BJY data = a.Data;
+            List<int> ids = Enumerable.Range(0, data.lTjr()).ToList();
 
             if (i1VZ != null)
             {
-                Trap key = new Trap(a.FORD(), i1VZ.Lygm(), i1VZ.Oygw(), a.bORZ());
+                WidgetPath key = new WidgetPath(a.Vmsi(), i1VZ.F0Ja(), i1VZ.H0JO(), a.EmsJ());
                 if (r1IU.ContainsKey(key))
                 {
                     FilterItems(r1IU[key], a, ids);
@@ -100,7 +98,7 @@ namespace Quaratia.DocumentModel.Interaction
                 if (I1I1.ContainsKey(key))
                 {
                     List<Sort> sorts = I1I1[key];
-                    ids = ids.hVDL<int>((x, y) => CompareItems(x, y, sorts, data));
+                    ids = Wgh.zgc.iTq8<int>(ids, (x, y) => CompareItems(x, y, sorts, data));
                 }
             }
 
@@ -194,7 +192,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// The filter state is applied for this row before the expression is evaluated in the
 			// row's context.
 			V1cY(filter.State, repeater, itemId);
-			using (h1cf(repeater.bORZ(), itemId))
+			using (PushItem(repeater.EmsJ(), itemId))
 			{
 				using (m1g7(repeater, null))
 				{
@@ -206,14 +204,14 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 		}
 
-		private int CompareItems(int a, int b, IEnumerable<Sort> sorts, RepeaterData data)
+		private int CompareItems(int a, int b, IEnumerable<Sort> sorts, UJo.BJY data)
 		{
-			// Sorts are tried in order. The first non-zero comparison decides, so later sorts only
-			// break ties.
-			return sorts.JVRQ()
+			// Sorts are tried last to first (the reversed list). The first non-zero comparison
+			// decides, so earlier sorts only break ties.
+			return Wgh.zgc.JT4o(sorts)
 				.Select((Sort sort) => new Pair<Sort, int>(sort, CompareValues(data.GetValue(a, sort.Column), data.GetValue(b, sort.Column), sort)))
-				.Select((Pair<Sort, int> pair) => pair.BV8v())
-				.vV7G((int r) => r != 0);
+				.Select((Pair<Sort, int> pair) => pair.Second)
+				.FirstOrDefault((int r) => r != 0);
 		}
 
 		private int CompareValues(string a, string b, Sort s)
@@ -221,7 +219,7 @@ namespace Quaratia.DocumentModel.Interaction
 			int direction = s.Asc ? 1 : (-1);
 			switch (s.Type)
 			{
-			case SortType.Number:
+			case SortType.Int:
 			{
 				// A value that does not parse as int gets a fixed result that ignores direction.
 				// An unparsable b returns -1 before a is checked.
@@ -238,7 +236,7 @@ namespace Quaratia.DocumentModel.Interaction
 				return (result2 - result) * direction;
 			}
 			case SortType.String:
-			case SortType.CaseSensitiveString:
+			case SortType.StringCaseSensitive:
 				// Plain String compares lowercased copies. CaseSensitiveString keeps the case.
 				// Both compare in the current culture.
 				if (s.Type == SortType.String)
@@ -247,7 +245,7 @@ namespace Quaratia.DocumentModel.Interaction
 					b = b.ToLower();
 				}
 				return string.Compare(a, b, StringComparison.CurrentCulture) * direction;
-			case SortType.Time1:
+			case SortType.AlphaNumeric:
 				return CompareVersions(a, b) * direction;
 			case SortType.Date1:
 			case SortType.Date2:
@@ -268,14 +266,14 @@ namespace Quaratia.DocumentModel.Interaction
 				Date date3 = date.Value;
 				Date date4 = date2.Value;
 				// Compares the three date fields in turn, and the first difference decides.
-				int num = date3.w1lg - date4.w1lg;
+				int num = date3.Year - date4.Year;
 				if (num == 0)
 				{
-					num = date3.L1lN - date4.L1lN;
+					num = date3.Month - date4.Month;
 				}
 				if (num == 0)
 				{
-					num = date3.R1lc - date4.R1lc;
+					num = date3.Day - date4.Day;
 				}
 				return num * direction;
 			}
@@ -340,106 +338,48 @@ namespace Quaratia.DocumentModel.Interaction
 			return new Date(result, result2, result3);
 		}
 
-		/// <summary>
-		/// With no current trap, only the item scope is opened. Otherwise the object is appended to
-		/// the trap paths, and disposal pops it again.
-		/// </summary>
-		public IDisposable u1Vw(DiagramObject obj, int? itemId = null)
+		private WidgetPath ExtendTrap(WidgetPath last)
 		{
-			if (i1VZ == null)
-			{
-				return h1cf(obj.bORZ(), itemId);
-			}
-			List<IDisposable> list = new List<IDisposable>();
-			ReferenceDiagramObject referenceDiagramObject = obj as ReferenceDiagramObject;
-			if (referenceDiagramObject != null)
-			{
-				i1VZ.Lygm().Add(obj.bORZ());
-				list.Add(Trap.LygH(referenceDiagramObject.Diagram));
-			}
-			i1VZ.Oygw().Add(obj.bORZ());
-			list.Add(h1cf(obj.bORZ(), itemId));
-			A1g6(referenceDiagramObject?.Diagram);
-			// Keeps the previous repeater and row so disposal restores the outer context for
-			// nested repeaters.
-			Repeater repeater = i1V0;
-			int num = O1VW;
-			if (itemId.HasValue)
-			{
-				i1V0 = (Repeater)obj;
-				O1VW = itemId.Value;
-			}
-			return new DisposableAction(delegate
-			{
-				foreach (IDisposable trap in list)
-				{
-					trap.Dispose();
-				}
-				Y1Vt(obj);
-				i1V0 = repeater;
-				O1VW = num;
-			}, null);
-		}
-
-		public void Y1Vt(DiagramObject obj, IDisposable traps = null)
-		{
-			if (traps != null)
-			{
-				traps.Dispose();
-			}
-			if (i1VZ != null)
-			{
-				ReferenceDiagramObject referenceDiagramObject = obj as ReferenceDiagramObject;
-				R1gD(referenceDiagramObject?.Diagram);
-				// Removes the most recently pushed id. Calls must pair with u1Vw in LIFO order.
-				Guid value = i1VZ.Oygw().Last();
-				i1VZ.Lygm().Remove(value);
-				i1VZ.Oygw().Remove(value);
-			}
-		}
-
-		private Trap ExtendTrap(Trap last)
-		{
-			Trap newTrap = new Trap(i1VZ.FORD(), null, null, default(Guid));
-			newTrap.Lygm().AddRange(i1VZ.Lygm());
-			newTrap.Lygm().AddRange(last.Lygm());
+			WidgetPath newTrap = new WidgetPath(i1VZ.Vmsi(), null, null, default(Guid));
+			newTrap.F0Ja().AddRange(i1VZ.F0Ja());
+			newTrap.F0Ja().AddRange(last.F0Ja());
 			IEnumerable<Guid> path;
 			// Uses the Oygw path when both paths end on the same id, and the Lygm path otherwise.
-			if (i1VZ.Lygm().Last() == i1VZ.Oygw().Last())
+			if (i1VZ.F0Ja().Last() == i1VZ.H0JO().Last())
 			{
-				path = i1VZ.Oygw();
+				path = i1VZ.H0JO();
 			}
 			else
 			{
-				path = i1VZ.Lygm();
+				path = i1VZ.F0Ja();
 			}
 			IEnumerable<Guid> source = path;
-			newTrap.Oygw().AddRange(source);
-			newTrap.Oygw().AddRange(last.Oygw());
-			newTrap.Wygn(last.lygv());
+			newTrap.H0JO().AddRange(source);
+			newTrap.H0JO().AddRange(last.H0JO());
+			newTrap.SetWidgetId(last.d0J3());
 			return newTrap;
 		}
 
-		private Trap TrimTrap(Trap trap, bool copy = false)
+		private WidgetPath TrimTrap(WidgetPath trap, bool copy = false)
 		{
 			if (copy)
 			{
-				trap = (Trap)trap.Copy();
+				trap = (WidgetPath)trap.Copy();
 			}
 			// An empty Lygm path cannot be trimmed and gives null.
-			if (!trap.Lygm().Any())
+			if (!trap.F0Ja().Any())
 			{
 				return null;
 			}
-			trap.Wygn(trap.Lygm().Last());
-			trap.Lygm().Remove(trap.lygv());
+			trap.SetWidgetId(trap.F0Ja().Last());
+			trap.F0Ja().Remove(trap.d0J3());
 			// If Oygw ends beyond the trimmed reference, that extra tail entry is dropped before
 			// the reference id itself is removed.
-			if (trap.Oygw().Last() != trap.lygv())
+			if (trap.H0JO().Last() != trap.d0J3())
 			{
-				trap.Oygw().RemoveAt(trap.Oygw().Count - 1);
+				trap.H0JO().RemoveAt(trap.H0JO().Count - 1);
 			}
-			trap.Oygw().Remove(trap.lygv());
+			trap.H0JO().Remove(trap.d0J3());
 			return trap;
 		}
 	}

@@ -129,14 +129,14 @@ namespace Quaratia.DocumentModel.Interaction
 		/// </summary>
 		struct IxState
 		{
-			public readonly zYA.yYH Case;
+			public readonly pJE.tJh Case;
 			public readonly Repeater Repeater;
 			public readonly int Index;
 			public readonly Dictionary<IxAction, List<WidgetPath>> ActionPaths;
 			public readonly Dictionary<int, List<WidgetPath>> IndexPaths;
 			public readonly List<WidgetPath> Paths;
 
-			public IxState(zYA.yYH c, Repeater r, int i, Dictionary<IxAction, List<WidgetPath>> sa, Dictionary<int, List<WidgetPath>> cs, List<WidgetPath> iws)
+			public IxState(pJE.tJh c, Repeater r, int i, Dictionary<IxAction, List<WidgetPath>> sa, Dictionary<int, List<WidgetPath>> cs, List<WidgetPath> iws)
 			{
 				Case = c;
 				Repeater = r;

@@ -341,7 +341,7 @@ public partial class IxEvaluator
 
     private void ApplyState(IxEvaluator.IxState state)
     {
-        SetState(state, state.s1Kh, state.z1Ko);
+        SetState(state, state.Repeater, state.Index);
     }
 
     /// <summary>
@@ -350,15 +350,15 @@ public partial class IxEvaluator
     /// </summary>
     private void SetState(IxEvaluator.IxState state, Quaratia.DocumentModel.Objects.Repeater repeater, int repeaterIndex)
     {
-        C1VQ = state.D1Km;
+        C1VQ = state.Case;
         i1V0 = repeater;
         O1VW = repeaterIndex;
-        z1VJ = state.y1KQ;
-        P1V2 = state.g1Kf;
-        n1IM = state.P1Kv;
+        z1VJ = state.ActionPaths;
+        P1V2 = state.IndexPaths;
+        n1IM = state.Paths;
     }
 
-    private void RaiseEvent(eI6b.FI6j args, iygO.AygU path, Quaratia.Constants.IxEventType eventType)
+    private void RaiseEvent(YJv.oJ2 args, CF6.oFZ path, Quaratia.Constants.IxEventType eventType)
     {
         TycJ.pyc8 source = args.QL6A();
         IxEvent ixEvent = source.uyVr(eventType, default(System.Guid), default(System.Guid));
@@ -394,7 +394,7 @@ public partial class IxEvaluator
         }
     }
 
-    private bool IsEventRaised(iygO.AygU path, Quaratia.Constants.IxEventType eventType)
+    private bool IsEventRaised(CF6.oFZ path, Quaratia.Constants.IxEventType eventType)
     {
         if (!y1Ic.ContainsKey(path))
         {
@@ -404,7 +404,7 @@ public partial class IxEvaluator
         return y1Ic[path].Contains(eventType);
     }
 
-    private bool IsIdRaised(iygO.AygU path, System.Guid id)
+    private bool IsIdRaised(CF6.oFZ path, System.Guid id)
     {
         if (!J1IV.ContainsKey(path))
         {
@@ -414,7 +414,7 @@ public partial class IxEvaluator
         return J1IV[path].Contains(id);
     }
 
-    private System.IDisposable TrapEvent(iygO.AygU path, Quaratia.Constants.IxEventType eventType)
+    private System.IDisposable TrapEvent(CF6.oFZ path, Quaratia.Constants.IxEventType eventType)
     {
         IxEvaluator.aya closure = new IxEvaluator.aya();
         closure.e = eventType;
@@ -432,7 +432,7 @@ public partial class IxEvaluator
         return new YVS5.dVSP(new rVaK.dVau(closure.kpr), null);
     }
 
-    private System.IDisposable TrapId(iygO.AygU path, System.Guid id)
+    private System.IDisposable TrapId(CF6.oFZ path, System.Guid id)
     {
         IxEvaluator.ayb closure = new IxEvaluator.ayb();
         closure.raisedId = id;
@@ -446,17 +446,17 @@ public partial class IxEvaluator
         return new YVS5.dVSP(new rVaK.dVau(closure.kps), null);
     }
 
-    private System.IDisposable PushPath(iygO.AygU path, System.Action trap = null)
+    private System.IDisposable PushPath(CF6.oFZ path, System.Action trap = null)
     {
         IxEvaluator.ayc closure = new IxEvaluator.ayc();
         closure.trap = trap;
         closure.kpt = this;
         // The path is copied before it is stored as the active path, so later changes to the
         // caller's path cannot alter the pushed context.
-        path = (iygO.AygU)path.Copy();
+        path = (CF6.oFZ)path.Copy();
         // When the copied path is as long as the current one and there are no pending actions or
         // paths, no new context is pushed and only the returned disposable's callback runs.
-        if (path.Oygw().Count == i1VZ.Oygw().Count
+        if (path.H0JO().Count == i1VZ.H0JO().Count
             && eVaz.mVap.IsEmpty(z1VJ.Keys)
             && eVaz.mVap.owv(n1IM))
         {
@@ -471,16 +471,16 @@ public partial class IxEvaluator
             f1II = i1VZ;
         }
 
-        SIDp.xID2 diagram;
+        pJE.tJh diagram;
         // An empty path segment list means the top diagram; otherwise the path must resolve to a
         // reference diagram object, and its referred master's diagram becomes the context.
-        if (path.Lygm().Count == 0)
+        if (path.F0Ja().Count == 0)
         {
             diagram = TopDiagram;
         }
         else
         {
-            diagram = ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)R1Vm(path, true).fygi(TopDiagram))
+            diagram = ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)R1Vm(path, true).j0JW(TopDiagram))
                 .ReferredMaster.Diagram;
         }
 
@@ -488,13 +488,13 @@ public partial class IxEvaluator
         i1VZ = path;
         // Each pushed context starts with fresh action, index and path collections, so nested
         // interactions do not share pending work with their parent.
-        z1VJ = new System.Collections.Generic.Dictionary<IxAction, System.Collections.Generic.List<iygO.AygU>>();
-        P1V2 = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<iygO.AygU>>();
-        n1IM = new System.Collections.Generic.List<iygO.AygU>();
+        z1VJ = new System.Collections.Generic.Dictionary<IxAction, System.Collections.Generic.List<CF6.oFZ>>();
+        P1V2 = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<CF6.oFZ>>();
+        n1IM = new System.Collections.Generic.List<CF6.oFZ>();
         // The new state is pushed before RestoreState so the evaluator fields are loaded from this
         // new top entry.
         s1VX.Push(new IxEvaluator.IxState(diagram, i1V0, O1VW, z1VJ, P1V2, n1IM));
-        closure.diagramTrap = iygO.AygU.LygH(diagram);
+        closure.diagramTrap = CF6.oFZ.f0J0(diagram);
         RestoreState();
         return new YVS5.dVSP(new rVaK.dVau(closure.kpv), null);
     }

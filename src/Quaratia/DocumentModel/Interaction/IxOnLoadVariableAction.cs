@@ -1,12 +1,9 @@
 using AIVB;
-using c17M;
-using cOam;
 using dLvA;
 using eLxi;
 using nLx6;
 using aLrA;
 using EVXj;
-using wORE;
 using lLQ0;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.StringFunctionsParser;
@@ -47,7 +44,7 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			get
 			{
-				return P17A.q17i(AIVB.sIVi.UIVh(ELQe.ULf1(353006)), new string[]
+				return Y2a.I2u.nv4v(AIVB.sIVi.UIVh(ELQe.ULf1(353006)), new string[]
 				{
 					this.StringValueText
 				});

@@ -18,7 +18,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected abstract T CreateInfoForPath(AxPath pathGuid);
 
-        protected IxPathInfoMapAction(AdaptivePage page, Dictionary<string, double> durations = null) : base(page)
+        protected IxPathInfoMapAction(gzw.qzn page, Dictionary<string, double> durations = null) : base(page)
         {
             // The map uses the path comparer, so lookups by different AxPath instances of the same
             // path hit the same entry.
@@ -26,7 +26,7 @@ namespace Quaratia.DocumentModel.Interaction
             Durations = durations;
         }
 
-        protected IxPathInfoMapAction(AdaptivePage page, System.Guid guid) : base(page, guid)
+        protected IxPathInfoMapAction(gzw.qzn page, System.Guid guid) : base(page, guid)
         {
             pathInfoMap = new Dictionary<AxPath, T>(AxPath.s0Jq());
         }

@@ -21,12 +21,12 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         private static readonly string[] _filter = { "RepeaterPath" };
 
-        public IxRepeaterAction(Quaratia.DocumentModel.CloningOptions options, Dictionary<string, double> mapVersions = null)
+        public IxRepeaterAction(gzw.qzn options, Dictionary<string, double> mapVersions = null)
             : base(options, mapVersions)
         {
         }
 
-        public IxRepeaterAction(Quaratia.DocumentModel.CloningOptions options, Guid id)
+        public IxRepeaterAction(gzw.qzn options, Guid id)
             : base(options, id)
         {
         }
@@ -43,12 +43,12 @@ namespace Quaratia.DocumentModel.Interaction
     {
         private static readonly string[] _filter = { "RepeaterPath" };
 
-        protected IxRepeaterAction(Quaratia.DocumentModel.CloningOptions options)
+        protected IxRepeaterAction(gzw.qzn options)
             : base(options)
         {
         }
 
-        protected IxRepeaterAction(Quaratia.DocumentModel.CloningOptions options, Guid id)
+        protected IxRepeaterAction(gzw.qzn options, Guid id)
             : base(options, id)
         {
         }
@@ -76,12 +76,12 @@ namespace Quaratia.DocumentModel.Interaction
             get { return "RefreshRepeater"; }
         }
 
-        public IxRefreshRepeaterAction(Quaratia.DocumentModel.CloningOptions options)
+        public IxRefreshRepeaterAction(gzw.qzn options)
             : base(options)
         {
         }
 
-        public IxRefreshRepeaterAction(Quaratia.DocumentModel.CloningOptions options, Guid id)
+        public IxRefreshRepeaterAction(gzw.qzn options, Guid id)
             : base(options, id)
         {
         }

@@ -1,8 +1,6 @@
 using System;
 using Quaratia.Types;
 using AIVB;
-using c17M;
-using cOam;
 using dLvA;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -37,7 +35,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public string WaitTimeText => sIVi.CIVm("{0} Millisecond(s)", WaitTime);
 
-        public override string EditorText => P17A.q17i(sIVi.UIVh("Wait"), WaitTimeText);
+        public override string EditorText => Y2a.I2u.nv4v(sIVi.UIVh("Wait"), WaitTimeText);
 
         public override string TypeName => "Wait";
 

@@ -1,7 +1,7 @@
 namespace Quaratia.DocumentModel.Interaction {
     public class IxExprAction : IxAction {
         private Quaratia.DocumentModel.Expressions.Block action;
-        private eI6b.FI6j pendingThisObject;
+        private YJv.oJ2 pendingThisObject;
 
         public IxExprAction(gzw.qzn owner) : base(owner) {
             action = new Quaratia.DocumentModel.Expressions.Block(owner);
@@ -14,7 +14,7 @@ namespace Quaratia.DocumentModel.Interaction {
         /// Setting the this-object retargets the block's calls to the new type, but only once o1xJ
         /// is set; before that the value is parked in pendingThisObject and applied later in OnLoadComplete.
         /// </summary>
-        public override eI6b.FI6j ThisObject {
+        public override YJv.oJ2 ThisObject {
             protected set {
                 base.ThisObject = value;
                 if (!o1xJ) {
@@ -95,7 +95,7 @@ namespace Quaratia.DocumentModel.Interaction {
 
         public override string EditorText {
             get {
-                return c17M.P17A.q17i(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(350484)), M1yx(false));
+                return Y2a.I2u.nv4v(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(350484)), M1yx(false));
             }
         }
 

@@ -1,6 +1,5 @@
 using AIVB;
 using c17M;
-using cOam;
 using Variables;
 using dLvA;
 using eLxi;
@@ -12,7 +11,6 @@ using RIkh;
 using SLxn;
 using aLrA;
 using EVXj;
-using wORE;
 using lLQ0;
 using lyIT;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -171,7 +169,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// This constructor leaves xValue and yValue null, so XValueText, YValueText and WLPo throw
 		/// until both are assigned.
 		/// </summary>
-		public MoveWidgetInfo(GOad globalVars, Guid interactionId) : base(globalVars, interactionId)
+		public MoveWidgetInfo(gzw.qzn globalVars, Guid interactionId) : base(globalVars, interactionId)
 		{
 			this.easing = AnimationEasing.EaseOutBounce;
 			this.duration = 1000.0;
@@ -182,7 +180,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// Easing and duration are first given the defaults, then overwritten, so this overload
 		/// always ends with no easing and the given duration.
 		/// </summary>
-		public MoveWidgetInfo(GOad globalVars, double duration, MoveBehavior moveType) : base(globalVars)
+		public MoveWidgetInfo(gzw.qzn globalVars, double duration, MoveBehavior moveType) : base(globalVars)
 		{
 			this.easing = AnimationEasing.EaseOutBounce;
 			this.duration = 1000.0;

@@ -2,20 +2,6 @@ namespace Quaratia.DocumentModel.Interaction
 {
   public partial class IxEvaluator
   {
-    private SIDp.xID2 C1VQ;
-
-    public SIDp.xID2 TopDiagram
-    {
-      get
-      {
-        return v1Vf;
-      }
-      private set
-      {
-        v1Vf = value;
-      }
-    }
-
     private RIkh.WIkm Data
     {
       get
@@ -24,51 +10,37 @@ namespace Quaratia.DocumentModel.Interaction
       }
     }
 
-    private SIDp.xID2 v1Vf;
-
-    private SIDp.xID2 k1Vv;
+    private pJE.tJh k1Vv;
 
     private COnD.eOn7 j1Vn;
 
     private System.Collections.Generic.Dictionary<string, NOWU.GOW1> f1Ve;
 
-    private Quaratia.DocumentModel.Objects.Repeater i1V0;
-
-    private int O1VW;
-
-    private readonly System.Collections.Generic.Stack<IxEvaluator.IxState> s1VX;
-
-    private iygO.AygU i1VZ;
-
     private SOWk.CacheableImageSource H1VS;
 
     private c17M.P17A a1Vu;
 
-    private eI6b.FI6j A1VK;
+    private YJv.oJ2 A1VK;
 
-    private iygO.AygU W1Vl;
-
-    private bool W1Va;
-
-    public bool t1Vk;
+    private CF6.oFZ W1Vl;
 
     private YVS5.dVSP f1V7;
 
-    private eI6b.FI6j W1VD;
+    private YJv.oJ2 W1VD;
 
-    private iygO.AygU B1VC;
+    private CF6.oFZ B1VC;
 
-    private eI6b.FI6j h1VR;
+    private YJv.oJ2 h1VR;
 
-    private iygO.AygU G1V6;
+    private CF6.oFZ G1V6;
 
-    public void E1gX(SIDp.xID2 diagram, System.Collections.Generic.IEnumerable<IxCase> cases, Quaratia.DocumentModel.Objects.Repeater repeater = null, int itemId = 0, int position = -1, bool pushOnly = false, bool skipPathScope = false, bool updateFragment = true, Quaratia.DocumentModel.Objects.Screenshot screenshot = null, bool initialStep = true, bool persistFlag = true)
+    public void E1gX(pJE.tJh diagram, System.Collections.Generic.IEnumerable<IxCase> cases, Quaratia.DocumentModel.Objects.Repeater repeater = null, int itemId = 0, int position = -1, bool pushOnly = false, bool skipPathScope = false, bool updateFragment = true, Quaratia.DocumentModel.Objects.Screenshot screenshot = null, bool initialStep = true, bool persistFlag = true)
     {
       bool topLevel = repeater == null;
       C1VQ = diagram;
       i1V0 = repeater;
       O1VW = itemId;
-      SIDp.xID2 current = C1VQ;
+      pJE.tJh current = C1VQ;
       // Per-evaluation setup runs only when no state is stacked, so nested calls reuse the
       // globals, variables and root path of the outermost call.
       if (eVaz.mVap.IsEmpty((object)s1VX))
@@ -79,7 +51,7 @@ namespace Quaratia.DocumentModel.Interaction
         TopDiagram = current;
         if (repeater != null)
         {
-          k1Vv = ((oyUQ.gyUo)(object)repeater.FORD()).Diagram;
+          k1Vv = ((oyUQ.gyUo)(object)repeater.Vmsi()).Diagram;
         }
         else
         {
@@ -111,7 +83,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         f1Ve = eVaz.mVap.aVR0<NOWU.GOW1, string>(variables, keySelector);
         f1V7 = uqp8.kqp4.pqpJ(document.GlobalVariableSet);
-        i1VZ = new iygO.AygU(C1VQ.FORD(), null, null, default(System.Guid));
+        i1VZ = new CF6.oFZ(C1VQ.Vmsi(), null, null, default(System.Guid));
         h1gJ(diagram.DiagramObjects, false, false, false);
         if (initialStep)
         {
@@ -131,7 +103,7 @@ namespace Quaratia.DocumentModel.Interaction
 
       // Scopes are disposed in reverse order: the repeater scope ends before appearance is
       // refreshed, and the path scope ends after it.
-      System.IDisposable pathScope = skipPathScope ? null : iygO.AygU.LygH(current);
+      System.IDisposable pathScope = skipPathScope ? null : CF6.oFZ.f0J0(current);
       using (pathScope)
       {
         System.IDisposable repeaterScope = i1V0 != null ? x1VM() : null;
@@ -144,23 +116,7 @@ namespace Quaratia.DocumentModel.Interaction
       }
     }
 
-    /// <summary>
-    /// Returns -1 outside a repeater, whatever item id was passed.
-    /// </summary>
-    public int ItemId
-    {
-      get
-      {
-        if (i1V0 == null)
-        {
-          return -1;
-        }
-
-        return O1VW;
-      }
-    }
-
-    public void H1gZ(System.Collections.Generic.IEnumerable<IxCase> cases, eI6b.FI6j thisObject)
+    public void H1gZ(System.Collections.Generic.IEnumerable<IxCase> cases, YJv.oJ2 thisObject)
     {
       System.Collections.Generic.List<IxCase> caseList = eVaz.mVap.lVD1<IxCase>(cases);
       C1gu(caseList);
@@ -213,11 +169,11 @@ namespace Quaratia.DocumentModel.Interaction
     /// Only actions whose type name is in a1Vp carry explicit object paths; any other action yields
     /// an empty sequence.
     /// </summary>
-    public static System.Collections.Generic.IEnumerable<iygO.AygU> B1gS(object action)
+    public static System.Collections.Generic.IEnumerable<CF6.oFZ> B1gS(object action)
     {
       if (!eVaz.mVap.IVRU<string>(a1Vp, ((wORE.RORG)action).TypeName))
       {
-        return new iygO.AygU[0];
+        return new CF6.oFZ[0];
       }
 
       return ((IxDiagramObjectPathsAction)action).ActualDiagramObjectPaths;
@@ -235,7 +191,7 @@ namespace Quaratia.DocumentModel.Interaction
         return;
       }
 
-      System.Collections.Generic.Dictionary<iygO.AygU, MV8j.aV89<IxAction, int>> targets = new System.Collections.Generic.Dictionary<iygO.AygU, MV8j.aV89<IxAction, int>>((System.Collections.Generic.IEqualityComparer<iygO.AygU>)iygO.AygU.xygG());
+      System.Collections.Generic.Dictionary<CF6.oFZ, MV8j.aV89<IxAction, int>> targets = new System.Collections.Generic.Dictionary<CF6.oFZ, MV8j.aV89<IxAction, int>>((System.Collections.Generic.IEqualityComparer<CF6.oFZ>)CF6.oFZ.s0Jq());
       int groupIndex = 0;
       bool first = true;
       foreach (IxCase ixCase in cases)
@@ -248,7 +204,7 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         first = false;
-        System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, iygO.AygU>> repeaters = a1gK(null, null);
+        System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>> repeaters = a1gK(null, null);
         LVaf.gVah<IxAction, bool> filter = IxEvaluator.awu.klc;
         if (filter == null)
         {
@@ -262,7 +218,7 @@ namespace Quaratia.DocumentModel.Interaction
           // paths.
           if (action.TypeName == lLQ0.ELQe.ULf1(59156))
           {
-            foreach (MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, iygO.AygU> repeaterEntry in repeaters)
+            foreach (MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ> repeaterEntry in repeaters)
             {
               targets[repeaterEntry.BV8v()] = new MV8j.aV89<IxAction, int>(action, groupIndex);
             }
@@ -270,7 +226,7 @@ namespace Quaratia.DocumentModel.Interaction
             continue;
           }
 
-          foreach (iygO.AygU path in B1gS(action))
+          foreach (CF6.oFZ path in B1gS(action))
           {
             targets[path] = new MV8j.aV89<IxAction, int>(action, groupIndex);
           }
@@ -281,19 +237,19 @@ namespace Quaratia.DocumentModel.Interaction
       // action to its paths and P1V2 maps each group index to its paths.
       z1VJ.Clear();
       P1V2.Clear();
-      foreach (System.Collections.Generic.KeyValuePair<iygO.AygU, MV8j.aV89<IxAction, int>> entry in targets)
+      foreach (System.Collections.Generic.KeyValuePair<CF6.oFZ, MV8j.aV89<IxAction, int>> entry in targets)
       {
-        iygO.AygU path = entry.Key;
+        CF6.oFZ path = entry.Key;
         MV8j.aV89<IxAction, int> target = entry.Value;
         if (!z1VJ.ContainsKey(target.First))
         {
-          z1VJ[target.First] = new System.Collections.Generic.List<iygO.AygU>();
+          z1VJ[target.First] = new System.Collections.Generic.List<CF6.oFZ>();
         }
 
         z1VJ[target.First].Add(path);
         if (!P1V2.ContainsKey(target.BV8v()))
         {
-          P1V2[target.BV8v()] = new System.Collections.Generic.List<iygO.AygU>();
+          P1V2[target.BV8v()] = new System.Collections.Generic.List<CF6.oFZ>();
         }
 
         P1V2[target.BV8v()].Add(path);
@@ -305,7 +261,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// path level and recurse into the referenced diagram; dynamic panel states are searched with
     /// the same parent path, so panels add no path level.
     /// </summary>
-    private System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, iygO.AygU>> a1gK(iygO.AygU parentPath = null, SIDp.xID2 diagram = null)
+    private System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>> a1gK(CF6.oFZ parentPath = null, pJE.tJh diagram = null)
     {
       if (diagram == null)
       {
@@ -314,20 +270,20 @@ namespace Quaratia.DocumentModel.Interaction
 
       if (parentPath == null)
       {
-        parentPath = new iygO.AygU(diagram.FORD(), null, null, default(System.Guid));
+        parentPath = new CF6.oFZ(diagram.Vmsi(), null, null, default(System.Guid));
       }
 
-      System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, iygO.AygU>> result = new System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, iygO.AygU>>();
-      foreach (eI6b.FI6j diagramObject in diagram.DiagramObjects)
+      System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>> result = new System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>>();
+      foreach (YJv.oJ2 diagramObject in diagram.DiagramObjects)
       {
         Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference = diagramObject as Quaratia.DocumentModel.Objects.ReferenceDiagramObject;
         Quaratia.DocumentModel.Objects.DynamicPanel panel = diagramObject as Quaratia.DocumentModel.Objects.DynamicPanel;
         Quaratia.DocumentModel.Objects.Repeater repeater = diagramObject as Quaratia.DocumentModel.Objects.Repeater;
         if (reference != null)
         {
-          iygO.AygU referencePath = (iygO.AygU)parentPath.Copy();
-          referencePath.Lygm().Add(reference.bORZ());
-          referencePath.Oygw().Add(reference.bORZ());
+          CF6.oFZ referencePath = (CF6.oFZ)parentPath.Copy();
+          referencePath.F0Ja().Add(reference.EmsJ());
+          referencePath.H0JO().Add(reference.EmsJ());
           result.AddRange(a1gK(referencePath, reference.Diagram));
           continue;
         }
@@ -344,24 +300,13 @@ namespace Quaratia.DocumentModel.Interaction
 
         if (repeater != null)
         {
-          iygO.AygU repeaterPath = (iygO.AygU)parentPath.Copy();
-          repeaterPath.Wygn(repeater.bORZ());
-          result.Add(new MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, iygO.AygU>(repeater, repeaterPath));
+          CF6.oFZ repeaterPath = (CF6.oFZ)parentPath.Copy();
+          repeaterPath.SetWidgetId(repeater.EmsJ());
+          result.Add(new MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>(repeater, repeaterPath));
         }
       }
 
       return result;
-    }
-
-    /// <summary>
-    /// Flags the current condition as failed and records that an error occurred during the run; the
-    /// empty result is not meant to be used as a value.
-    /// </summary>
-    private string Error()
-    {
-      W1Va = true;
-      t1Vk = true;
-      return "";
     }
 
     /// <summary>
@@ -377,7 +322,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// Sets the object that "this" refers to for the duration of the scope; disposing restores the
     /// previous object and path.
     /// </summary>
-    private System.IDisposable k1ga(eI6b.FI6j thisObject)
+    private System.IDisposable k1ga(YJv.oJ2 thisObject)
     {
       IxEvaluator.awv restore = new IxEvaluator.awv();
       restore.knf = this;
@@ -390,8 +335,8 @@ namespace Quaratia.DocumentModel.Interaction
       }
       else
       {
-        B1VC = (iygO.AygU)i1VZ.Copy();
-        B1VC.Wygn(W1VD.bORZ());
+        B1VC = (CF6.oFZ)i1VZ.Copy();
+        B1VC.SetWidgetId(W1VD.EmsJ());
       }
 
       return new YVS5.dVSP(new rVaK.dVau(restore.kng), null);
@@ -407,213 +352,46 @@ namespace Quaratia.DocumentModel.Interaction
     /// target lies inside a repeater. The shared leading segments are copied and the first
     /// differing segment names the repeater, which becomes the current repeater for the scope.
     /// </summary>
-    private System.IDisposable m1g7(eI6b.FI6j target, iygO.AygU path = null)
+    private System.IDisposable m1g7(YJv.oJ2 target, CF6.oFZ path = null)
     {
       IxEvaluator.aww restore = new IxEvaluator.aww();
       restore.knh = this;
       restore.oldRepeater = i1V0;
       restore.oldTarget = h1VR;
       restore.oldPath = G1V6;
-      if (i1V0 == null && path != null && path.Lygm().Count != path.Oygw().Count)
+      if (i1V0 == null && path != null && path.F0Ja().Count != path.H0JO().Count)
       {
-        iygO.AygU repeaterPath = new iygO.AygU(path.FORD(), null, null, default(System.Guid));
-        for (int index = 0; index < path.Oygw().Count; ++index)
+        CF6.oFZ repeaterPath = new CF6.oFZ(path.Vmsi(), null, null, default(System.Guid));
+        for (int index = 0; index < path.H0JO().Count; ++index)
         {
           // Running past the end of the shorter list also counts as the point where the lists
           // differ.
-          if (index == path.Lygm().Count || path.Lygm()[index] != path.Oygw()[index])
+          if (index == path.F0Ja().Count || path.F0Ja()[index] != path.H0JO()[index])
           {
-            repeaterPath.Wygn(path.Oygw()[index]);
+            repeaterPath.SetWidgetId(path.H0JO()[index]);
             break;
           }
 
-          repeaterPath.Lygm().Add(path.Oygw()[index]);
-          repeaterPath.Oygw().Add(path.Oygw()[index]);
+          repeaterPath.F0Ja().Add(path.H0JO()[index]);
+          repeaterPath.H0JO().Add(path.H0JO()[index]);
         }
 
         i1V0 = (Quaratia.DocumentModel.Objects.Repeater)p1Nx(repeaterPath);
       }
 
       h1VR = target;
-      G1V6 = (iygO.AygU)i1VZ.Copy();
-      G1V6.Wygn(h1VR.bORZ());
+      G1V6 = (CF6.oFZ)i1VZ.Copy();
+      G1V6.SetWidgetId(h1VR.EmsJ());
       return new YVS5.dVSP(new rVaK.dVau(restore.kni), null);
     }
 
-    public void R1gD(SIDp.xID2 diagram = null)
-    {
-      if (diagram == null)
-      {
-        diagram = C1VQ;
-      }
-
-      foreach (eI6b.FI6j diagramObject in k1gC(diagram))
-      {
-        diagramObject.jLR8(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, true, false);
-      }
-    }
-
-    private System.Collections.Generic.IEnumerable<eI6b.FI6j> k1gC(SIDp.xID2 diagram)
-    {
-      return eVaz.mVap.mVkR<eI6b.FI6j, eI6b.FI6j>(eIpl.DiagramObjectExtensions.Descendants(diagram.DiagramObjects, false, true, false, true, false, false, null), new LVaf.gVah<eI6b.FI6j, System.Collections.Generic.IEnumerable<eI6b.FI6j>>(C1gR), false);
-    }
-
-    [System.Runtime.CompilerServices.IteratorStateMachine(typeof(IxEvaluator.awx))]
-    private System.Collections.Generic.IEnumerable<eI6b.FI6j> C1gR(eI6b.FI6j diagramObject)
-    {
-      IxEvaluator.awx iterator = new IxEvaluator.awx(-2);
-      iterator.knn = this;
-      iterator.knm = diagramObject;
-      return iterator;
-    }
-
-    public void A1g6(SIDp.xID2 diagram = null)
-    {
-      if (diagram == null)
-      {
-        diagram = C1VQ;
-      }
-
-      foreach (eI6b.FI6j diagramObject in k1gC(diagram))
-      {
-        u1gP(diagramObject);
-      }
-    }
-
-    /// <summary>
-    /// Disabled overrides every other state except hint: error, selected, hover and pressed are not
-    /// applied to a disabled object.
-    /// </summary>
-    private void u1gP(eI6b.FI6j diagramObject)
-    {
-      Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal;
-      Quaratia.DocumentModel.Objects.PlainTextObject textObject = diagramObject as Quaratia.DocumentModel.Objects.PlainTextObject;
-      // Empty plain text shows its hint style; this combines with any other state.
-      if (textObject != null && string.IsNullOrEmpty(textObject.Text))
-      {
-        state |= Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Hint;
-      }
-
-      if (diagramObject.Disabled)
-      {
-        state |= Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Disabled;
-        diagramObject.jLR8(state, true, false);
-        return;
-      }
-
-      if (diagramObject.Error)
-      {
-        state |= Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Error;
-      }
-
-      if (diagramObject.Selected)
-      {
-        state |= Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected;
-      }
-
-      if (v1g4(diagramObject))
-      {
-        state |= Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver;
-        // Pressed is applied only together with hover, so a press outside the object does not
-        // style it.
-        if (K1Ix)
-        {
-          state |= Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown;
-        }
-      }
-
-      diagramObject.jLR8(state, true, false);
-    }
-
-    /// <summary>
-    /// Refreshes appearance now and returns a scope whose disposal runs the stored restore for that
-    /// diagram.
-    /// </summary>
-    public System.IDisposable v1g5(SIDp.xID2 diagram)
-    {
-      IxEvaluator.awy restore = new IxEvaluator.awy();
-      restore.knt = this;
-      restore.diagram = diagram;
-      A1g6(restore.diagram);
-      return new YVS5.dVSP(new rVaK.dVau(restore.knu), null);
-    }
-
-    private bool v1g4(eI6b.FI6j diagramObject)
-    {
-      if (K1g8())
-      {
-        return diagramObject.bORZ() == r1Vz.lygv();
-      }
-
-      return false;
-    }
-
-    /// <summary>
-    /// The hover path counts only when its first segment list matches the current root path element
-    /// by element, so an object with the same id under a different reference does not show hover.
-    /// </summary>
-    private bool K1g8()
-    {
-      if (r1Vz == null)
-      {
-        return false;
-      }
-
-      if (i1VZ.Lygm().Count != r1Vz.Lygm().Count)
-      {
-        return false;
-      }
-
-      for (int index = 0; index < i1VZ.Lygm().Count; index++)
-      {
-        if (i1VZ.Lygm()[index] != r1Vz.Lygm()[index])
-        {
-          return false;
-        }
-      }
-
-      return true;
-    }
-
-    private System.Collections.Generic.Dictionary<IxAction, System.Collections.Generic.List<iygO.AygU>> z1VJ;
-
-    private System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<iygO.AygU>> P1V2;
-
-    public static readonly string[] a1Vp;
-
-    private iygO.AygU r1Vz;
-
-    private bool K1Ix;
-
     private COnD.eOn7 L1Ir;
 
-    private static readonly string[] k1Ig;
-
-    private static readonly string[] f1IN;
-
-    private readonly System.Collections.Generic.Dictionary<iygO.AygU, System.Collections.Generic.List<Quaratia.Constants.IxEventType>> y1Ic;
-
-    private readonly System.Collections.Generic.Dictionary<iygO.AygU, System.Collections.Generic.List<System.Guid>> J1IV;
-
-    private iygO.AygU f1II;
+    private CF6.oFZ f1II;
 
     private System.Nullable<global::Quaratia.Geometry.Vector2D> R1Iy;
 
-    private readonly System.Collections.Generic.Dictionary<iygO.AygU, System.Collections.Generic.List<IxEvaluator.Sort>> I1I1;
-
-    private readonly System.Collections.Generic.Dictionary<iygO.AygU, System.Collections.Generic.List<IxEvaluator.Filter>> r1IU;
-
-    private readonly System.Collections.Generic.Dictionary<iygO.AygU, System.Collections.Generic.List<int>> z1IO;
-
-    private bool z1IA;
-
-    private System.Collections.Generic.List<iygO.AygU> n1IM;
-
     private Quaratia.DocumentModel.Objects.Screenshot e1VP;
-
-    private int i1V5;
-
-    private bool a1V4;
 
     public bool z1V8;
   }

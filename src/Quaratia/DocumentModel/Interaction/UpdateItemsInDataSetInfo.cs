@@ -6,7 +6,6 @@ using RepeaterValues;
 using CIaT;
 using AIVB;
 using c17M;
-using cOam;
 using iygO;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -25,13 +24,13 @@ namespace Quaratia.DocumentModel.Interaction
         private readonly List<Guid> columnIds = new List<Guid>();
         private readonly List<string> columnNames = new List<string>();
         
-		public UpdateItemsInDataSetInfo(GOad a) : base(a)
+		public UpdateItemsInDataSetInfo(gzw.qzn a) : base(a)
         {
 			SelectionType = ItemSelectionType.This;
             InitializeUpdateItemsDataSet();
 		}
 
-		public UpdateItemsInDataSetInfo(GOad a, Guid b) : base(a, b)
+		public UpdateItemsInDataSetInfo(gzw.qzn a, Guid b) : base(a, b)
         {
             InitializeUpdateItemsDataSet();
 		}

@@ -3,8 +3,8 @@ using Quaratia.Platform;
 using Quaratia.Platform.PlainText;
 using System;
 using System.Linq;
-using Rect = global::Geometry.Rect;
-using Size = global::Geometry.Size2D;
+using Rect = global::gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -19,7 +19,7 @@ namespace Quaratia.DocumentModel.Objects
         public override void KLZy(Graphics graphics)
         {
             DGraphics gfxPlain = graphics.VyNY();
-            using (eAZd.PAZt.iAZm(gfxPlain, new Point(), Opacity, double.NaN))
+            using (exQj.dxQC.km68(gfxPlain, new Point(), Opacity, double.NaN))
             {
                 this.ly6T(graphics);
 

@@ -62,7 +62,7 @@ namespace Quaratia.DocumentModel.Objects
             var start = this.StartPoint;
             var end = this.EndPoint;
             var lastSeg = this.GetSegment(this.SegmentCount - 1);
-            if (ConnectorHelper.Horizontal(firstSegment.Orientation))
+            if (G2e.a2K.Horizontal(firstSegment.Orientation))
             {
                 double startY = start.Y;
                 // A difference within 1e-05 counts as already aligned, so the segment is not
@@ -73,7 +73,7 @@ namespace Quaratia.DocumentModel.Objects
                     segment.FromPoint = new PointD(segment.FromPoint.X, startY);
                 }
             }
-            else if (ConnectorHelper.Vertical(firstSegment.Orientation))
+            else if (G2e.a2K.Vertical(firstSegment.Orientation))
             {
                 double startX = start.X;
                 if (!MathHelper.IsNear(startX, firstSegment.FromPoint.X, 1e-05))
@@ -82,7 +82,7 @@ namespace Quaratia.DocumentModel.Objects
                     segment.FromPoint = new PointD(startX, segment.FromPoint.Y);
                 }
             }
-            if (ConnectorHelper.Horizontal(lastSeg.Orientation))
+            if (G2e.a2K.Horizontal(lastSeg.Orientation))
             {
                 double endY = end.Y;
                 if (!end.YEquals(lastSeg.FromPoint))
@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Objects
                     lastSegment.ToPoint = new PointD(lastSegment.ToPoint.X, endY);
                 }
             }
-            else if (ConnectorHelper.Vertical(lastSeg.Orientation))
+            else if (G2e.a2K.Vertical(lastSeg.Orientation))
             {
                 double endX = end.X;
                 if (!end.XEquals(lastSeg.FromPoint))
@@ -112,10 +112,10 @@ namespace Quaratia.DocumentModel.Objects
             PointD delta = to - from;
             double height = Math.Abs(delta.Y);
             double width = Math.Abs(delta.X);
-            bool horizontal = ConnectorHelper.Horizontal(firstSegment.Orientation);
+            bool horizontal = G2e.a2K.Horizontal(firstSegment.Orientation);
             // When the segment has neither orientation, the longer extent decides it. A tie in
             // height and width counts as vertical.
-            if (!ConnectorHelper.Vertical(firstSegment.Orientation) && !horizontal)
+            if (!G2e.a2K.Vertical(firstSegment.Orientation) && !horizontal)
             {
                 horizontal = height < width;
             }

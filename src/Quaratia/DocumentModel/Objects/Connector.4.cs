@@ -2,10 +2,10 @@ using Quaratia.Platform;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PointF = global::Quaratia.Geometry.Vector2D;
-using RectangleF = NA5v.GA5f;
+using PointF = global::Geometry.Vector2D;
+using RectangleF = nxqb.IPointQuad;
 using GeometryExtensions = global::Quaratia.Platform.PlatformEnumExtensions;
-using GeometryHelper = FA45.EA4P;
+using GeometryHelper = SxqS.SxqM;
 using MathHelper = global::Utilities.Numerics.NumericExtensions;
 
 namespace Quaratia.DocumentModel.Objects
@@ -176,7 +176,7 @@ namespace Quaratia.DocumentModel.Objects
 
 			// Rectangle length is the Manhattan distance between the ends, times the scale, times
 			// 2.
-			return (GeometryHelper.xA8c(EndPoint, StartPoint, (System.Math.Abs(diff.X) + System.Math.Abs(diff.Y)) * scale * 2, 2, 0d, 0d, false));
+			return (GeometryHelper.MWyp(EndPoint, StartPoint, (System.Math.Abs(diff.X) + System.Math.Abs(diff.Y)) * scale * 2, 2, 0d, 0d, false));
 		}
 
 		public IEnumerable<RectangleF> GetConnectorHandlesBounds()
@@ -221,7 +221,7 @@ namespace Quaratia.DocumentModel.Objects
 
 		public List<int> GetHandleIndexes(Direction direction)
 		{
-			if (GeometryExtensions.Horizontal(direction))
+			if (G2e.a2K.Horizontal(direction))
 			{
 				return (Segments.Where(segment => (segment.IsHorizontal)).Select(segment => segment.Index)).ToList();
 			}
@@ -234,7 +234,7 @@ namespace Quaratia.DocumentModel.Objects
 		/// </summary>
 		public List<int> GetSegmentValues(Direction direction)
 		{
-			if (GeometryExtensions.Horizontal(direction))
+			if (G2e.a2K.Horizontal(direction))
 			{
 				return Segments.Where(segment => segment.Orientation == Orientation.Horizontal).Select(segment => (int)Math.Round(segment.FromPoint.Y)).ToList();
 			}
@@ -320,7 +320,7 @@ namespace Quaratia.DocumentModel.Objects
 
 			// Zeroes the offset component along the segment, so a drag only moves the segment
 			// across its own axis.
-			if (GeometryExtensions.Horizontal(segment.Orientation))
+			if (G2e.a2K.Horizontal(segment.Orientation))
 			{
 				offset.X = 0;
 			}

@@ -18,8 +18,8 @@ namespace Quaratia.DocumentModel.Objects
                 throw new GVWp.xVW2(new Exception(lLQ0.ELQe.ULf1(333134)), GetPathFinderParams());
 
             // 0.9 is the match threshold for CASy between an end point and its anchor.
-            var startMatches = eAZd.PAZt.CASy(StartPoint, uyl2()) > 0.9;
-            var endMatches = eAZd.PAZt.CASy(EndPoint, Oylp()) > 0.9;
+            var startMatches = exQj.dxQC.xmrq(StartPoint, uyl2()) > 0.9;
+            var endMatches = exQj.dxQC.xmrq(EndPoint, Oylp()) > 0.9;
 
             if (startMatches && endMatches)
                 return false;
@@ -31,9 +31,9 @@ namespace Quaratia.DocumentModel.Objects
             if (!startMatches && !endMatches)
                 return true;
 
-            var corner = global::Quaratia.Geometry.Vector2D.NaN;
-            global::Quaratia.Geometry.Vector2D first;
-            global::Quaratia.Geometry.Vector2D second;
+            var corner = global::Geometry.Vector2D.NaN;
+            global::Geometry.Vector2D first;
+            global::Geometry.Vector2D second;
             bool isVertical;
             Quaratia.Platform.Direction direction;
             bool blocked;
@@ -42,24 +42,24 @@ namespace Quaratia.DocumentModel.Objects
             {
                 first = StartPoint;
                 second = StartPivot;
-                isVertical = global::Quaratia.Platform.PlatformEnumExtensions.Vertical(StartPivotOrientation);
+                isVertical = G2e.a2K.Vertical(StartPivotOrientation);
                 direction = segments[0].Direction;
                 blocked = FindPathGrid.mykW(EndObj, second, first, !isVertical)
                           || FindPathGrid.Gykn(StartObj, second, first, direction, AssignedStartPointDirection, ref corner);
 
-                if (corner.HasNaN)
+                if (corner.HasNaN())
                     corner = first;
             }
             else
             {
                 first = EndPivot;
                 second = EndPoint;
-                isVertical = global::Quaratia.Platform.PlatformEnumExtensions.Vertical(EndPivotOrientation);
+                isVertical = G2e.a2K.Vertical(EndPivotOrientation);
                 direction = eVaz.mVap.Last<ConnectorSegment>(segments).Direction;
                 blocked = FindPathGrid.mykW(StartObj, first, second, !isVertical)
                           || FindPathGrid.Gykn(EndObj, first, second, direction, AssignedEndPointDirection, ref corner);
 
-                if (corner.HasNaN)
+                if (corner.HasNaN())
                     corner = second;
             }
 
@@ -104,23 +104,23 @@ namespace Quaratia.DocumentModel.Objects
                     var isEmpty = SegmentCount == 0;
                     var head = isEmpty ? null : segments[0];
                     var target = isEmpty ? EndPoint : head.FromPoint;
-                    global::Quaratia.Geometry.Vector2D bend;
+                    global::Geometry.Vector2D bend;
 
                     // Otherwise an L-shaped bend is built: a vertical pivot bends at the target's
                     // X on the start's Y, and a horizontal one takes the start's X and the
                     // target's Y.
                     if (isVertical)
                     {
-                        bend = new global::Quaratia.Geometry.Vector2D(target.X, first.Y);
-                        if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Vertical(head.Orientation))
+                        bend = new global::Geometry.Vector2D(target.X, first.Y);
+                        if (!isEmpty && G2e.a2K.Vertical(head.Orientation))
                             head.FromPoint = bend;
                         else
                             segments.Insert(0, new ConnectorSegment(Vmsi(), bend, target));
                     }
                     else
                     {
-                        bend = new global::Quaratia.Geometry.Vector2D(first.X, target.Y);
-                        if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(head.Orientation))
+                        bend = new global::Geometry.Vector2D(first.X, target.Y);
+                        if (!isEmpty && G2e.a2K.Horizontal(head.Orientation))
                             head.FromPoint = bend;
                         else
                             segments.Insert(0, new ConnectorSegment(Vmsi(), bend, target));
@@ -170,22 +170,22 @@ namespace Quaratia.DocumentModel.Objects
                     var isEmpty = SegmentCount == 0;
                     var tail = isEmpty ? null : segments[SegmentCount - 1];
                     var origin = isEmpty ? StartPoint : tail.ToPoint;
-                    global::Quaratia.Geometry.Vector2D bend;
+                    global::Geometry.Vector2D bend;
 
                     if (isVertical)
                     {
                         // The bend here takes its Y (or X) from the corner, which was reset to
                         // EndPoint when Gykn gave none.
-                        bend = new global::Quaratia.Geometry.Vector2D(origin.X, corner.Y);
-                        if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Vertical(tail.Orientation))
+                        bend = new global::Geometry.Vector2D(origin.X, corner.Y);
+                        if (!isEmpty && G2e.a2K.Vertical(tail.Orientation))
                             tail.ToPoint = bend;
                         else
                             segments.Add(new ConnectorSegment(Vmsi(), origin, bend));
                     }
                     else
                     {
-                        bend = new global::Quaratia.Geometry.Vector2D(corner.X, origin.Y);
-                        if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(tail.Orientation))
+                        bend = new global::Geometry.Vector2D(corner.X, origin.Y);
+                        if (!isEmpty && G2e.a2K.Horizontal(tail.Orientation))
                             tail.ToPoint = bend;
                         else
                             segments.Add(new ConnectorSegment(Vmsi(), origin, bend));
@@ -236,11 +236,11 @@ namespace Quaratia.DocumentModel.Objects
                     if (isVertical)
                     {
                         if (StartPivot.XEquals(EndPivot) && SegmentCount <= 3)
-                            EndPivot = new global::Quaratia.Geometry.Vector2D(EndPivot.X, StartPoint.Y);
+                            EndPivot = new global::Geometry.Vector2D(EndPivot.X, StartPoint.Y);
                     }
                     else if (global::Utilities.Numerics.NumericExtensions.IsNear(StartPivot.Y, EndPivot.Y, 1e-05) && SegmentCount <= 3)
                     {
-                        EndPivot = new global::Quaratia.Geometry.Vector2D(StartPoint.X, EndPivot.Y);
+                        EndPivot = new global::Geometry.Vector2D(StartPoint.X, EndPivot.Y);
                     }
                 }
                 else if (StartPivot != EndPivot && SegmentCount <= 2)

@@ -38,7 +38,7 @@ namespace Quaratia.DocumentModel.Objects
             // The Up, Down, Left and Right blocks are separate ifs, not else-ifs, so a direction
             // that satisfies more than one of them runs each matching block in turn, all sharing
             // intersectionIndex.
-            if (global::Quaratia.Platform.PlatformEnumExtensions.Up(segment.Direction))
+            if (G2e.a2K.Up(segment.Direction))
             {
                 double jumpStart = 0, jumpEnd = 0;
 
@@ -507,7 +507,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // Right mirrors Left with X decreasing, so width is jumpStart minus jumpEnd and the
             // arcs run the other way.
-            if (global::Quaratia.Platform.PlatformEnumExtensions.Right(segment.Direction))
+            if (G2e.a2K.Right(segment.Direction))
             {
                 double jumpStart = 0, jumpEnd = 0;
 
@@ -665,7 +665,7 @@ namespace Quaratia.DocumentModel.Objects
                     : Orientation.Vertical;
             }
 
-            return global::Quaratia.Platform.PlatformEnumExtensions.Vertical(direction) ? Orientation.Horizontal : Orientation.Vertical;
+            return G2e.a2K.Vertical(direction) ? Orientation.Horizontal : Orientation.Vertical;
         }
 
         private void SetFlag(bool value)

@@ -64,7 +64,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 yield return GetLineBoundingBox(padding);
             }
-            else if (ConnType.IsSimpleCurve())
+            else if (G2e.a2K.hvRc(ConnType))
             {
                 // Flattening gives one padded box per short segment, which follows the bend of the
                 // curve more tightly than a single box around the whole curve.

@@ -34,7 +34,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     orthogonalConnectors.Add(connector);
                 }
-                else if (l1RN.p1Rb(connector.ConnType))
+                else if (G2e.a2K.hvRc(connector.ConnType))
                 {
                     connector.InitiateMiddlePoint();
                 }
@@ -599,9 +599,9 @@ namespace Quaratia.DocumentModel.Objects
             // The four turn pairs listed are the clockwise ones; every other pairing, including no
             // turn, draws counter-clockwise.
             bool isClockwise = (l1RN.Left(direction) && l1RN.Down(nextDirection))
-                               || (l1RN.Right(direction) && l1RN.Up(nextDirection))
-                               || (l1RN.Down(direction) && l1RN.Right(nextDirection))
-                               || (l1RN.Up(direction) && l1RN.Left(nextDirection));
+                               || (G2e.a2K.Right(direction) && G2e.a2K.Up(nextDirection))
+                               || (l1RN.Down(direction) && G2e.a2K.Right(nextDirection))
+                               || (G2e.a2K.Up(direction) && l1RN.Left(nextDirection));
 
             path.Add(new CornerArc(start, end, control, radius, isClockwise));
         }
@@ -619,7 +619,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 Point lineStart;
                 Point lineEnd;
-                ShapeOutline.AlignLine(startPoint, EndPoint, BorderWidth, out lineStart, out lineEnd);
+                rxAc.PathData.GetLineFromBorderWidth(startPoint, EndPoint, BorderWidth, out lineStart, out lineEnd);
                 list.Add(new StraightSegment(lineStart, lineEnd));
             }
             return list;

@@ -166,7 +166,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The middle point is computed while the start and end points still hold their old
             // values.
-            if (ConnType.IsSimpleCurve())
+            if (G2e.a2K.hvRc(ConnType))
             {
                 if (AutoReflowInEditor)
                 {

@@ -56,12 +56,12 @@ namespace Quaratia.DocumentModel.Objects
                 var o = Orientation;
                 var p = FromPoint;
                 // Equal coordinates fall into the first branch, giving Left or Up.
-                if (o.Horizontal()){
+                if (G2e.a2K.Horizontal(o)){
                     if(p.X <= ToPoint.X){
                         return Direction.Left;
                     }
                     return Direction.Right;
-                } else if (o.Vertical()){
+                } else if (G2e.a2K.Vertical(o)){
                     if (p.Y <= ToPoint.Y){
                         return Direction.Up;
                     }

@@ -4,12 +4,12 @@ using System.Diagnostics;
 using System.Linq;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.RichTextServices;
-using PointD = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    using RectD = global::Geometry.Rect;
-    using SizeD = global::Geometry.Size2D;
+    using RectD = global::gxqi.Qxqy;
+    using SizeD = global::Quaratia.SizeD;
     /// <summary>
     /// Represents a diagram, which contains the collection of objects at the top level of a page.
     /// </summary>
@@ -719,7 +719,7 @@ namespace Quaratia.DocumentModel.Objects
             // the render bounds, clamped at zero, so content at negative coordinates is cut off,
             // not included.
             RectD renderBounds = GetRenderBounds(includeAnnotations);
-            PointD bottomRight = renderBounds.BottomRight;
+            PointD bottomRight = renderBounds.QChL();
             SizeD size         = bottomRight.ToSize();
             size               = size.Max(SizeD.Zero);
             RectD bounds       = size.ToRect();
@@ -814,7 +814,7 @@ namespace Quaratia.DocumentModel.Objects
                     // so content keeps its page position. Otherwise the image is only as large as
                     // the bounds. The size is rounded up and made at least 1 x 1, so empty bounds
                     // still give a valid bitmap.
-                    SizeD size = fromOrigin ? deviceBounds.BottomRight.ToSize() : deviceBounds.Size;
+                    SizeD size = fromOrigin ? deviceBounds.QChL().ToSize() : deviceBounds.Size;
                     size       = size.Ceiling().Max(SizeD.One);
 
                     Canvas bitmapCanvas = BitmapCanvas.Create(App.Graphics, LineHeightOptions.Browser, size, true);

@@ -141,7 +141,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    internal IEnumerable<global::Quaratia.Geometry.Vector2D> FindPath(Query parameters)
+    internal IEnumerable<global::Geometry.Vector2D> FindPath(Query parameters)
     {
       var path = FindShortestPath(parameters);
       yield return parameters.StartPoint;
@@ -170,7 +170,7 @@ namespace Quaratia.DocumentModel.Objects
       yield return parameters.EndPoint;
     }
 
-    private InflectionPoint InflectionFor(global::Quaratia.Geometry.Vector2D point)
+    private InflectionPoint InflectionFor(global::Geometry.Vector2D point)
     {
       var inflection = new InflectionPoint();
       inflection.y = IndexOfY(point.Y);
@@ -178,9 +178,9 @@ namespace Quaratia.DocumentModel.Objects
       return inflection;
     }
 
-    private global::Quaratia.Geometry.Vector2D PointFor(InflectionPoint inflection)
+    private global::Geometry.Vector2D PointFor(InflectionPoint inflection)
     {
-      return new global::Quaratia.Geometry.Vector2D(xCoord[inflection.x].X, yCoord[inflection.y].Y);
+      return new global::Geometry.Vector2D(xCoord[inflection.x].X, yCoord[inflection.y].Y);
     }
 
     private short IndexOfY(double y)
@@ -600,7 +600,7 @@ namespace Quaratia.DocumentModel.Objects
       throw new Exception("Can't find the Destination!!");
     }
 
-    public static bool ConstructBlackoutPoint(object debugId, global::Quaratia.Geometry.Vector2D sourceRefinedPoint, global::Quaratia.Geometry.Vector2D destinationRefinedPoint, Direction shouldMoveIntoDirection, Position sourceBlackoutFilter, ref global::Quaratia.Geometry.Vector2D blackoutPoint)
+    public static bool ConstructBlackoutPoint(object debugId, global::Geometry.Vector2D sourceRefinedPoint, global::Geometry.Vector2D destinationRefinedPoint, Direction shouldMoveIntoDirection, Position sourceBlackoutFilter, ref global::Geometry.Vector2D blackoutPoint)
     {
       // Null targets and connectors never need routing around.
       if (debugId == null || debugId is Connector)
@@ -665,26 +665,26 @@ namespace Quaratia.DocumentModel.Objects
       return true;
     }
 
-    private static global::Quaratia.Geometry.Vector2D FindNearestInflection(Position sourceBlackoutFilter, global::Geometry.Rect sourceRect, global::Quaratia.Geometry.Vector2D mostConcerned)
+    private static global::Geometry.Vector2D FindNearestInflection(Position sourceBlackoutFilter, global::gxqi.Qxqy sourceRect, global::Geometry.Vector2D mostConcerned)
     {
       switch (sourceBlackoutFilter)
       {
         case Position.Left:
           // Points sit 5 units outside the chosen side, aligned with the destination on the other
           // axis.
-          return new global::Quaratia.Geometry.Vector2D(sourceRect.Left - 5, mostConcerned.Y);
+          return new global::Geometry.Vector2D(sourceRect.Left - 5, mostConcerned.Y);
         case Position.Top:
-          return new global::Quaratia.Geometry.Vector2D(mostConcerned.X, sourceRect.Top - 5);
+          return new global::Geometry.Vector2D(mostConcerned.X, sourceRect.Top - 5);
         case Position.Right:
-          return new global::Quaratia.Geometry.Vector2D(sourceRect.Right + 5, mostConcerned.Y);
+          return new global::Geometry.Vector2D(sourceRect.Right + 5, mostConcerned.Y);
         case Position.Bottom:
-          return new global::Quaratia.Geometry.Vector2D(mostConcerned.X, sourceRect.Bottom + 5);
+          return new global::Geometry.Vector2D(mostConcerned.X, sourceRect.Bottom + 5);
         default:
           return mostConcerned;
       }
     }
 
-    private static bool CanGo(global::Quaratia.Geometry.Vector2D start, global::Quaratia.Geometry.Vector2D destination, global::Geometry.Rect mustDodge)
+    private static bool CanGo(global::Geometry.Vector2D start, global::Geometry.Vector2D destination, global::gxqi.Qxqy mustDodge)
     {
       // which side is closer to the destination, left or right?
       var rightness = destination.X - mustDodge.Left;
@@ -705,7 +705,7 @@ namespace Quaratia.DocumentModel.Objects
       return nearTop ? start.Y > destination.Y : start.Y < destination.Y;
     }
 
-    public static bool BlackoutDestination(object debugId, global::Quaratia.Geometry.Vector2D start, global::Quaratia.Geometry.Vector2D destination, bool toRight)
+    public static bool BlackoutDestination(object debugId, global::Geometry.Vector2D start, global::Geometry.Vector2D destination, bool toRight)
     {
       if (debugId == null || debugId is Connector)
       {

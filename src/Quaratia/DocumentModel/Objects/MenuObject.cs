@@ -14,8 +14,8 @@ using Quaratia.ValueTypes.Geometry;
 using Quaratia.DocumentModel.Compositors;
 using Quaratia.DocumentModel.Transform.Geometry;
 using Quaratia.DocumentModel.Transform;
-using Rect = global::Geometry.Rect;
-using PointD = global::Quaratia.Geometry.Vector2D;
+using Rect = global::gxqi.Qxqy;
+using PointD = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -374,7 +374,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 MenuObject menuObject = this.subMenuDictionary[current];
                 Rect rect = current.Rect;
-                var offset = vertical ? rect.TopRight() : rect.BottomLeft();
+                var offset = vertical ? rect.dCh9() : rect.LChf();
                 menuObject.SetLocation(this.ContainedTable.Location + offset, true, true);
             }
         }

@@ -204,7 +204,7 @@ namespace Quaratia.DocumentModel.Objects
                     // Layout is refreshed only when the object is not overridden. The document is
                     // marked modified either way.
                     if (!Overridden)
-                        RefreshLayout(false, null);
+                        k0hw(false, null);
                     QuaratiaRPProgram.SetDocumentModified(true);
                 }
             }

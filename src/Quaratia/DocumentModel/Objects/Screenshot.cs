@@ -19,14 +19,14 @@ namespace Quaratia.DocumentModel.Objects
         double zoom;
         bool scaleToFit;
         bool autoUpdate;
-        BAW8.BoundingBox padding;
+        global::Quaratia.RectD padding;
 
         global::Quaratia.Geometry.Vector2D prevPan;
         double prevZoom;
         bool prevScaleToFit;
         Guid prevReferredPackageId;
         global::Quaratia.SizeD prevSize;
-        BAW8.BoundingBox prevPadding;
+        global::Quaratia.RectD prevPadding;
 
         IFe.lFK previewMap;
         bool previewOverridesActive;
@@ -324,7 +324,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public BAW8.BoundingBox Padding
+        public global::Quaratia.RectD Padding
         {
             get
             {
@@ -1012,10 +1012,10 @@ namespace Quaratia.DocumentModel.Objects
                     }
                 }
 
-                global::Geometry.Rect pageInvalidParameter = Diagram.rICB(true);
+                gxqi.Qxqy pageInvalidParameter = Diagram.rICB(true);
                 double pageWidth = pageInvalidParameter.Width;
                 double pageHeight = pageInvalidParameter.Height;
-                global::Geometry.Rect size2 = size;
+                gxqi.Qxqy size2 = size;
                 // The padding is taken off the available area before any fitting. For example, a
                 // 420x320 element with 10 padding on each side leaves 400x300.
                 size2.Width -= Padding.Left + Padding.Right;

@@ -16,7 +16,7 @@ namespace Quaratia.DocumentModel.Objects
         private bool alignRight;
         private bool previewingState;
 
-        protected SelectionButton(cOam.GOad document, string name = null) : base(document, name)
+        protected SelectionButton(gzw.qzn document, string name = null) : base(document, name)
         {
             // A new button starts with its type name as the label; the Guid constructor leaves the
             // text unset.
@@ -29,7 +29,7 @@ namespace Quaratia.DocumentModel.Objects
 
         protected abstract Shape GetButtonShape();
 
-        protected abstract void PaintSelectionMark(xAkU.PAk1 graphics, global::Geometry.Rect buttonRect);
+        protected abstract void PaintSelectionMark(xAkU.PAk1 graphics, gxqi.Qxqy buttonRect);
 
         public override Capabilities Capabilities
         {
@@ -88,9 +88,9 @@ namespace Quaratia.DocumentModel.Objects
             get { return r00O().ButtonSize; }
         }
 
-        private global::Geometry.Size2D SELECTION_BUTTON_SIZE
+        private global::Quaratia.SizeD SELECTION_BUTTON_SIZE
         {
-            get { return new global::Geometry.Size2D(ButtonSize, ButtonSize); }
+            get { return new global::Quaratia.SizeD(ButtonSize, ButtonSize); }
         }
 
         public override bool NaturalFocus
@@ -154,10 +154,10 @@ namespace Quaratia.DocumentModel.Objects
             double textLeft = AlignRight ? PaddingLeft : PaddingLeft + AdditionalWidthPadding;
             panel.Layout(new global::Geometry.Vector2D(textLeft, textTop));
 
-            global::Geometry.Rect buttonRect = GetButtonRect();
+            gxqi.Qxqy buttonRect = GetButtonRect();
             // The union of the button rect and the text panel rect gives the content extent, but
             // the width is then forced back to the current width so that layout never changes it.
-            global::Geometry.Rect bounds = eAZd.PAZt.zAZk(buttonRect, panel.Size.PMcx(Location - panel.Location), true);
+            gxqi.Qxqy bounds = exQj.dxQC.Em6r(buttonRect, panel.Size.PMcx(Location - panel.Location), true);
             bounds.Width = Size.Width;
             // When the text is shorter than the button, the button alone sets the height, so the
             // union height is replaced by ButtonSize.
@@ -167,9 +167,9 @@ namespace Quaratia.DocumentModel.Objects
             jI6P(bounds.Size, false, true);
         }
 
-        protected global::Geometry.Rect CalculateButtonRect(xAkU.PAk1 graphics)
+        protected gxqi.Qxqy CalculateButtonRect(xAkU.PAk1 graphics)
         {
-            global::Geometry.Size2D offset = eAZd.PAZt.EASg(new global::Geometry.Size2D(2d, 2d), graphics);
+            global::Quaratia.SizeD offset = exQj.dxQC.jmrm(new global::Quaratia.SizeD(2d, 2d), graphics);
             double top;
 
             // An empty label or text shorter than the button pins the button to the top of the
@@ -193,12 +193,12 @@ namespace Quaratia.DocumentModel.Objects
             if (AlignRight)
             {
                 gxqi.Qxqy rect = Rect;
-                return new global::Geometry.Rect(rect.Right - ButtonSize, top, SELECTION_BUTTON_SIZE);
+                return new gxqi.Qxqy(rect.Right - ButtonSize, top, SELECTION_BUTTON_SIZE);
             }
-            return new global::Geometry.Rect(X, top, SELECTION_BUTTON_SIZE);
+            return new gxqi.Qxqy(X, top, SELECTION_BUTTON_SIZE);
         }
 
-        public global::Geometry.Rect GetButtonRect()
+        public gxqi.Qxqy GetButtonRect()
         {
             using (xAkU.PAk1 graphics = B12G.C123.D1px().wFN6(LineHeightOptions.Default))
             {
@@ -213,19 +213,19 @@ namespace Quaratia.DocumentModel.Objects
             {
                 xAkU.PAk1 graphics = ctx.VyNY();
                 var style = rI8k();
-                using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), style.Value.Opacity, double.NaN))
+                using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), style.Value.Opacity, double.NaN))
                 {
-                    SOWk.CacheableImageSource image = r00O().Image;
-                    global::Geometry.Rect buttonRect = CalculateButtonRect(graphics);
+                    BmV.ImageAsset image = r00O().Image;
+                    gxqi.Qxqy buttonRect = CalculateButtonRect(graphics);
                     // The graphics state is saved here and restored after the button and mark are
                     // painted, before the base class draws the text.
                     xAkA.tAkO savedState = graphics.Save();
                     CA2X.YA2W painter = CA2X.YA2W.YA2Z(style, GetButtonShape(), buttonRect, style.Value.BorderWidth, BoxModel.BorderBox, null, 0d, false);
                     painter.KFcY();
 
-                    using (eAZd.PAZt.bAZv(graphics, OuterShadow, PlainTextObject.cy6j(buttonRect, this)))
+                    using (exQj.dxQC.am6V(graphics, OuterShadow, PlainTextObject.cy6j(buttonRect, this)))
                     {
-                        AxShape.AxLinePen fill = qIP3((NA5v.GA5f)buttonRect, style.Value);
+                        AxShape.AxLinePen fill = qIP3((nxqb.IPointQuad)buttonRect, style.Value);
                         rA2Q.vA2o paintOptions = ctx.CreateRenderOptions();
                         if (paintOptions.PA2e.HasValue)
                         {
@@ -240,7 +240,7 @@ namespace Quaratia.DocumentModel.Objects
                     // preview is running. During a preview, only the forced Selected value counts.
                     if (Selected || !previewingState && GI5z())
                     {
-                        SOWk.CacheableImageSource normalImage;
+                        BmV.ImageAsset normalImage;
                         using (iIP6(IxStyleState.Normal))
                         {
                             normalImage = r00O().Image;

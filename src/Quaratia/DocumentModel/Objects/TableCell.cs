@@ -149,7 +149,7 @@ namespace Quaratia.DocumentModel.Objects
         /// New cells set their per-side borders from the single border settings, and neighbours are
         /// updated too. The Guid constructor does not set them.
         /// </summary>
-        public TableCell(cOam.GOad a) : base(a, (string)null)
+        public TableCell(gzw.qzn a) : base(a, (string)null)
         {
             dLvA.DLvO.MTTr();
             this.jy8J(false);
@@ -410,7 +410,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 this.aI5y(a, false);
                 this.Yy8p(a);
-                c17M.P17A source = a.AttributedString;
+                Y2a.I2u source = a.AttributedString;
                 // A null source string stays null. Otherwise it is copied rather than shared.
                 this.AttributedString = source == null ? null : DAqb.rAqj.Copy(source, this.Vmsi());
             }
@@ -611,7 +611,7 @@ namespace Quaratia.DocumentModel.Objects
             gxqi.Qxqy fillRect = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, rect.Size);
             // When the check on BoxModel fails, all offsets stay zero and the fill covers the
             // whole rect.
-            if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.BoxModel))
+            if (G2e.a2K.TvRF(this.BoxModel))
             {
                 // Negative widths are clamped to zero here for the geometry. The draw calls below
                 // still skip any side whose width is not above zero.

@@ -8,8 +8,8 @@ using Quaratia.Platform.RichTextServices;
 using System.Windows.Forms;
 
 using Quaratia.Platform.Controls;
-using PointD = global::Quaratia.Geometry.Vector2D;
-using RectangleD = global::Geometry.Rect;
+using PointD = global::Geometry.Vector2D;
+using RectangleD = global::gxqi.Qxqy;
 
 namespace Quaratia.DocumentModel.Objects {
 	/// <summary>

@@ -7,7 +7,7 @@ using Quaratia.Platform.RichTextServices;
 using System.Windows.Forms;
 
 using Quaratia.Platform.Controls;
-using PointD = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects {
 	/// <summary>

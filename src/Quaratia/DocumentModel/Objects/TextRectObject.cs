@@ -400,13 +400,13 @@ namespace Quaratia.DocumentModel.Objects
       return result;
     }
 
-    public override bool tLRR(COnD.eOn7 a)
+    public override bool IsViewAffectedFromParent(Jm8.Pma a)
     {
-      if (base.tLRR(a))
+      if (base.IsViewAffectedFromParent(a))
       {
         return true;
       }
-      return eVaz.mVap.AV7e<InlineLink>(this.InlineLinks, link => link.tLRR(a));
+      return System.Linq.Enumerable.Any(this.InlineLinks, link => link.IsViewAffectedFromParent(a));
     }
 
     protected override void PropChangedInternal(uv8.Tvu<PName> a, bool includeChildren = true)
@@ -679,7 +679,7 @@ namespace Quaratia.DocumentModel.Objects
       // the scope is disposed.
       using (this.c0hC(0d))
       {
-        result = this.y0hA(this.Rect + (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.BoxModel) ? global::Quaratia.SizeD.Zero : global::Quaratia.SizeD.One),
+        result = this.y0hA(this.Rect + (G2e.a2K.TvRF(this.BoxModel) ? global::Quaratia.SizeD.Zero : global::Quaratia.SizeD.One),
                            null,
                            default(gxqi.Qxqy),
                            double.NaN,

@@ -29,16 +29,6 @@ namespace Quaratia.DocumentModel.Objects
                 || Math.Abs(Y) < Tolerance || Math.Abs(Y - 1.0) < Tolerance;
         }
 
-        public static implicit operator UnitPoint(global::Quaratia.Geometry.Vector2D point)
-        {
-            return new UnitPoint(point.X, point.Y);
-        }
-
-        public static implicit operator global::Quaratia.Geometry.Vector2D(UnitPoint point)
-        {
-            return new global::Quaratia.Geometry.Vector2D(point.X, point.Y);
-        }
-
         public static implicit operator UnitPoint(global::Geometry.Vector2D point)
         {
             return new UnitPoint(point.X, point.Y);

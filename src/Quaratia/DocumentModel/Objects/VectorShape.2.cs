@@ -29,7 +29,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return;
             }
-            if (!state.toLine && global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape))
+            if (!state.toLine && G2e.a2K.Svac(Shape))
             {
                 return;
             }
@@ -118,7 +118,7 @@ namespace Quaratia.DocumentModel.Objects
                 return;
             }
             var dictionary = new Dictionary<COnD.eOn7, global::Geometry.Vector2D>();
-            var dictionary2 = new Dictionary<COnD.eOn7, global::Geometry.Size2D>();
+            var dictionary2 = new Dictionary<COnD.eOn7, global::Quaratia.SizeD>();
             foreach (var view in lyUF.QyUL.WyUi(this))
             {
                 var info = aIPK(view);
@@ -135,9 +135,9 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 // Each view's rect is scaled in its own rotated frame, so rotated instances scale
                 // along their own axes.
-                var bounds = new global::Geometry.Rect(info.Location, info.Size);
-                FA45.EA4P transform = bounds.KFcM(info.Rotation);
-                global::Geometry.Rect scaled = transform.VFcF(origin, delta);
+                var bounds = new gxqi.Qxqy(info.Location, info.Size);
+                SxqS.SxqM transform = new SxqS.SxqM(bounds, info.Rotation);
+                gxqi.Qxqy scaled = transform.LChv(origin, delta);
                 QypG(ref scaled, transform, origin, delta);
                 dictionary[view] = scaled.Location;
                 dictionary2[view] = scaled.Size;
@@ -155,7 +155,7 @@ namespace Quaratia.DocumentModel.Objects
             OnResized(EventArgs.Empty);
         }
 
-        private void QypG(ref global::Geometry.Rect rect, FA45.EA4P transform, global::Geometry.Vector2D origin, global::Geometry.Vector2D delta)
+        private void QypG(ref gxqi.Qxqy rect, SxqS.SxqM transform, global::Geometry.Vector2D origin, global::Geometry.Vector2D delta)
         {
             // Rects wider or taller than 20000 are clamped; below that limit the scaled rect from
             // the first transform is kept unchanged.
@@ -196,7 +196,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             // The rect is recomputed from the same transform with the clamped origin and delta, so
             // only the ref result changes.
-            rect = transform.VFcF(new global::Geometry.Vector2D(num, num2), new global::Geometry.Vector2D(num3, num4));
+            rect = transform.LChv(new global::Geometry.Vector2D(num, num2), new global::Geometry.Vector2D(num3, num4));
         }
 
         public IEnumerable<List<CxA6.lxAZ>> WorldPoints()
@@ -252,12 +252,12 @@ namespace Quaratia.DocumentModel.Objects
             }
             // Pie shapes use round joins, every other shape uses miter joins.
             vectorData.mMyB = (Shape != Quaratia.Platform.Shape.Pie) ? Quaratia.Platform.Drawing.LineJoin.Miter : Quaratia.Platform.Drawing.LineJoin.Round;
-            List<List<CAed.aAet>> list = cyz1(outset, true, false);
+            List<List<LxAn.xxAf>> list = cyz1(outset, true, false);
             // A negative start means all path groups. A range past the end yields an empty list
             // rather than throwing.
             if (start >= 0)
             {
-                list = (list.Count >= start + count) ? list.GetRange(start, count) : new List<List<CAed.aAet>>();
+                list = (list.Count >= start + count) ? list.GetRange(start, count) : new List<List<LxAn.xxAf>>();
             }
             vectorData.fMyT = list;
             // Outline build failures are swallowed so drawing goes on, except in debug runs where
@@ -295,7 +295,7 @@ namespace Quaratia.DocumentModel.Objects
                     double opacity = color.DAYo();
                     color = eI6b.FI6j.sI22.Color;
                     oABs.ColorBrush brush = new oABs.ColorBrush(color.WithAlpha(255));
-                    using (eAZd.PAZt.iAZm(graphics, default(global::Geometry.Vector2D), opacity, double.NaN))
+                    using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), opacity, double.NaN))
                     {
                         CA2X.YA2W geometry = CA2X.YA2W.YA2Z(this.rI8k(), this.Shape, this._CachedInternalSizingRect.RCh7(), closure.augmentedBorderWidth, this.BoxModel, this.CrossHairOffset, scale, true);
                         geometry.KFcY();
@@ -326,7 +326,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     // Vector shapes are drawn relative to their location, so the rotation centre
                     // is offset by that location.
-                    using (eAZd.PAZt.iAZm(graphics, rect.Location, double.NaN, double.NaN))
+                    using (exQj.dxQC.km68(graphics, rect.Location, double.NaN, double.NaN))
                     {
                         Mypd(0.0, outset, -1, 0);
                         using (TextRectObject.LyJ5(graphics, rect.Center - rect.Location, rect.Rotation))

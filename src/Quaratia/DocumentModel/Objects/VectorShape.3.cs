@@ -66,13 +66,13 @@ namespace Quaratia.DocumentModel.Objects
             else
                 drawInnerShadow = false;
 
-            SOWk.CacheableImageSource image = Image;
+            BmV.ImageAsset image = Image;
             if (!Image.IsEmpty())
                 image = context.tyN9(EmsJ()).xyPB(image);
 
             double opacity = global::Utilities.Numerics.NumericExtensions.IsNaN(R1xq) ? Opacity : R1xq;
 
-            global::Geometry.Rect shadowMargin;
+            gxqi.Qxqy shadowMargin;
             if (OuterShadow.On)
             {
                 iA1F.HA1L owner = M0TD() != null ? M0TD().bIRy() : null;
@@ -80,7 +80,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                shadowMargin = global::Geometry.Rect.Empty;
+                shadowMargin = gxqi.Qxqy.rWyH;
             }
 
             rA2Q.vA2o clip = context.CreateRenderOptions();
@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Objects
 
             if (Shape != Shape.Vector)
             {
-                using (eAZd.PAZt.iAZm(graphics, default(global::Geometry.Vector2D), opacity, double.NaN))
+                using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), opacity, double.NaN))
                 {
                     // _CachedInternalSizingRect is only valid inside this block and is reset to
                     // null at the end of it.
@@ -104,7 +104,7 @@ namespace Quaratia.DocumentModel.Objects
                     painter.KFcY();
                     painter.YA2S(styleState);
 
-                    global::Geometry.Rect shadowRect = _CachedInternalSizingRect.RCh7();
+                    gxqi.Qxqy shadowRect = _CachedInternalSizingRect.RCh7();
                     if (Shape == Shape.HorizontalLine || Shape == Shape.VerticalLine)
                     {
                         // Straight lines with line ends enlarge the shadow rectangle by the border
@@ -115,9 +115,9 @@ namespace Quaratia.DocumentModel.Objects
 
                     using (TextRectObject.LyJ5(graphics, sizingRect.Center, sizingRect.Rotation))
                     {
-                        using (eAZd.PAZt.bAZv(graphics, OuterShadow, shadowRect + shadowMargin))
+                        using (exQj.dxQC.am6V(graphics, OuterShadow, shadowRect + shadowMargin))
                         {
-                            FA45.EA4P placeholderMark = null;
+                            SxqS.SxqM placeholderMark = null;
                             if (Shape == Shape.Placeholder)
                             {
                                 placeholderMark = zypv();
@@ -137,11 +137,11 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                using (eAZd.PAZt.iAZm(graphics, Location, opacity, double.NaN))
+                using (exQj.dxQC.km68(graphics, Location, opacity, double.NaN))
                 {
                     MultipleControlPoints(strokeScale);
                     Mypd(renderScale, strokeScale, -1, 0);
-                    Dast.Effects.Shadow rotatedShadow = OuterShadow.Rotate(lastRotation);
+                    Uxqk.uxqN rotatedShadow = OuterShadow.Rotate(lastRotation);
 
                     // Entries matching keu, kev and kew are pruned before painting. vMyM and YMys
                     // are optional and are skipped when null.
@@ -154,7 +154,7 @@ namespace Quaratia.DocumentModel.Objects
                     // The vector branch draws relative to Location, which iAZm applies, so the
                     // rotation centre is taken relative to Location too.
                     using (TextRectObject.LyJ5(graphics, sizingRect.Center - sizingRect.Location, sizingRect.Rotation))
-                    using (eAZd.PAZt.bAZv(graphics, rotatedShadow, new global::Geometry.Rect(global::Geometry.Vector2D.Zero, Size) + shadowMargin))
+                    using (exQj.dxQC.am6V(graphics, rotatedShadow, new gxqi.Qxqy(global::Geometry.Vector2D.Zero, Size) + shadowMargin))
                     {
                         vectorData.bMIR(clip, styleState, image, true);
                         if (renderState != null)
@@ -168,28 +168,28 @@ namespace Quaratia.DocumentModel.Objects
             zIPU(graphics);
         }
 
-        public static AAfl.ShapePath Jypf(List<CxA6.lxAZ> lines, object RotatedSizingRect, double padding, BoxModel boxModel, double maxWidth)
+        public static rxAc.PathData Jypf(List<CxA6.lxAZ> lines, object RotatedSizingRect, double padding, BoxModel boxModel, double maxWidth)
         {
             // Returns null when jV7v reports no lines, so callers must handle the null result.
             if (!eVaz.mVap.jV7v<CxA6.lxAZ>(lines))
                 return null;
 
-            var rect = (NA5v.GA5f)RotatedSizingRect;
+            var rect = (nxqb.IPointQuad)RotatedSizingRect;
             global::Geometry.Vector2D size;
             // For this box model the size is derived from two corners, with 1 subtracted from the
-            // far corner, using 0.5 in jAS1.
-            if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(boxModel))
-                size = eAZd.PAZt.jAS1(rect.rFN8(), rect.WFNp() - 1d, 0.5);
+            // far corner, using 0.5 in hmr4.
+            if (G2e.a2K.TvRF(boxModel))
+                size = exQj.dxQC.hmr4(rect.wChI(), rect.QChL() - 1d, 0.5);
             else
-                size = rect.PFcc();
+                size = rect is SxqS.SxqM rotated ? rotated.pChV() : rect.Center;
 
-            var layoutRect = new FA45.EA4P(rect.mFcV(), size, rect.Rotation);
+            var layoutRect = new SxqS.SxqM(rect.RCh7(), size, rect.Rotation);
 
-            BAW8.BoundingBox? noMargin = null;
-            var layout = new AAfl.ShapePath(noMargin, BoxModel.BorderBox);
-            layout.XAvW(new BAW8.BoundingBox(padding));
+            global::Quaratia.RectD? noMargin = null;
+            var layout = new rxAc.PathData(noMargin, BoxModel.BorderBox);
+            layout.VmNu(new global::Quaratia.RectD(padding));
             layout.BoxModel = boxModel;
-            layout.AddCurvePath(layoutRect, lines, maxWidth);
+            layout.AddCurvePoints(layoutRect, lines, maxWidth);
             return layout;
         }
 
@@ -197,16 +197,16 @@ namespace Quaratia.DocumentModel.Objects
         /// Returns the cross-mark box for placeholder text, or null when the shape is not a
         /// placeholder, when WVXv fails for Text, or when the box collapses.
         /// </summary>
-        private FA45.EA4P zypv()
+        private SxqS.SxqM zypv()
         {
             if (Shape != Shape.Placeholder)
                 return null;
             if (!EVXj.StringExtensions.IsNotNullOrEmpty(Text))
                 return null;
 
-            NA5v.GA5f sizingRect = SizingRect;
-            global::Geometry.Rect textRect = this.RichTextPanel.Rect;
-            var textBox = new FA45.EA4P(textRect, TextRotation);
+            nxqb.IPointQuad sizingRect = SizingRect;
+            gxqi.Qxqy textRect = this.RichTextPanel.Rect;
+            var textBox = new SxqS.SxqM(textRect, TextRotation);
             double textWidth = TextFullWidth;
 
             // The text rectangle is padded by 2 on each side before it is clamped.
@@ -221,12 +221,12 @@ namespace Quaratia.DocumentModel.Objects
             // axis-aligned hull of the shape inset by 4 at that relative rotation.
             if (!global::Utilities.Numerics.NumericExtensions.IsZero(relativeRotation, 1e-05))
             {
-                var innerBox = new FA45.EA4P(sizingRect.mFcV().YA50(global::Geometry.Vector2D.Zero) - 4d, relativeRotation);
+                var innerBox = new SxqS.SxqM(sizingRect.RCh7().FWM7(global::Geometry.Vector2D.Zero) - 4d, relativeRotation);
                 var corners = new List<global::Geometry.Vector2D>();
-                corners.Add(innerBox.rFN8());
-                corners.Add(innerBox.lFNJ());
-                corners.Add(innerBox.SFN2());
-                corners.Add(innerBox.WFNp());
+                corners.Add(innerBox.wChI());
+                corners.Add(innerBox.dCh9());
+                corners.Add(innerBox.LChf());
+                corners.Add(innerBox.QChL());
 
                 double minX = eVaz.mVap.NVCk<global::Geometry.Vector2D, double>(corners, kex);
                 double maxX = eVaz.mVap.IVC2<global::Geometry.Vector2D, double>(corners, kez);
@@ -248,7 +248,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     right = left + textWidth;
                 }
-                else if (global::Quaratia.Platform.PlatformEnumExtensions.Far(alignment))
+                else if (G2e.a2K.Far(alignment))
                 {
                     left = right - textWidth;
                 }
@@ -262,11 +262,11 @@ namespace Quaratia.DocumentModel.Objects
             global::Geometry.Vector2D offset = global::Geometry.Vector2D.One;
             if (VerticalAlignment != AxStringAlignment.Center)
             {
-                global::Geometry.Rect area = sizingRect.mFcV().YA50(global::Geometry.Vector2D.Zero);
+                gxqi.Qxqy area = sizingRect.RCh7().FWM7(global::Geometry.Vector2D.Zero);
                 global::Geometry.Vector2D shift = area.Center - textRect.Center;
                 // When vertical alignment is not centre, this offset corrects for rotation about
                 // the text centre instead of the area centre.
-                offset = shift - eAZd.PAZt.Rotate(shift, textRotation);
+                offset = shift - exQj.dxQC.Rotate(shift, textRotation);
             }
 
             if (right < left)
@@ -274,16 +274,16 @@ namespace Quaratia.DocumentModel.Objects
             if (bottom < top)
                 return null;
 
-            // The bounds are converted into fractions of the text rectangle, so VFcF can apply
+            // The bounds are converted into fractions of the text rectangle, so LChv can apply
             // them in the rotated text box.
             var topLeft = new global::Geometry.Vector2D((left - textRect.Left) / textRect.Width, (top - textRect.Top) / textRect.Height);
             var bottomRight = new global::Geometry.Vector2D((right - textRect.Right) / textRect.Width, (bottom - textRect.Bottom) / textRect.Height);
-            return new FA45.EA4P(textBox.VFcF(topLeft, bottomRight) + (sizingRect.Location + offset), -relativeRotation);
+            return new SxqS.SxqM(textBox.LChv(topLeft, bottomRight) + (sizingRect.Location + offset), -relativeRotation);
         }
 
         public void CompoundVectorBounds()
         {
-            List<List<CAed.aAet>> paths = cyz1(0d, false, false);
+            List<List<LxAn.xxAf>> paths = cyz1(0d, false, false);
             AllCompoundRectangles = new List<SxqS.SxqM>();
             // Only half the border width lies outside the path, so each box is grown by half.
             double borderOut = BorderWidth / 2d;

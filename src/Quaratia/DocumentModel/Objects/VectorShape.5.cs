@@ -97,7 +97,7 @@ namespace Quaratia.DocumentModel.Objects
         /// hit count, so one disagreeing test still reads as outside; edge-grazing points are
         /// judged by majority.
         /// </summary>
-        internal static bool byzy(global::Geometry.Vector2D point, List<CAed.aAet> edges)
+        internal static bool byzy(global::Geometry.Vector2D point, List<LxAn.xxAf> edges)
         {
             var outSideCheck = 0;
             if (eVaz.mVap.lVCQ(eVaz.mVap.Select(eVaz.mVap.Select(edges, edge => edge.HsccH70(point)), hits => hits.Count)) % 2 == 0)
@@ -122,9 +122,9 @@ namespace Quaratia.DocumentModel.Objects
         /// edges to pixel centres when the rect is axis-aligned; a shape thinner than the border
         /// collapses to a single two-edge line.
         /// </summary>
-        public List<List<CAed.aAet>> cyz1(double borderWidth, bool normalized = false, bool keepRotation = false)
+        public List<List<LxAn.xxAf>> cyz1(double borderWidth, bool normalized = false, bool keepRotation = false)
         {
-            var polyLines = new List<List<CAed.aAet>>();
+            var polyLines = new List<List<LxAn.xxAf>>();
 
             double totalWidth  = borderWidth + BorderWidth;
             // When zVuS holds for the combined width the snap target shifts by half a pixel, so a
@@ -179,14 +179,14 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             // Once the height fits inside the stroke, the outline degenerates to a back-and-forth
-            // line pair; the second edge has UA0e cleared so it is not treated as a real side.
+            // line pair; the second edge has LmUt cleared so it is not treated as a real side.
             if (IsHorizontalLine || _CachedInternalSizingRect.Height <= totalWidth - halfBorder)
             {
                 var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(CA2X.YA2W.mAzl, MapPointToCachedSizingRect));
-                var lineEdges = new List<CAed.aAet>
+                var lineEdges = new List<LxAn.xxAf>
                 {
-                    new CAed.aAet(ends[0], ends[1], 0),
-                    new CAed.aAet(ends[1], ends[0], 1) { UA0e = false }
+                    new LxAn.xxAf(ends[0], ends[1], 0),
+                    new LxAn.xxAf(ends[1], ends[0], 1) { LmUt = false }
                 };
                 // The cached rect is only valid during this call and is cleared on every return
                 // path.
@@ -197,10 +197,10 @@ namespace Quaratia.DocumentModel.Objects
             if (IsVerticalLine || _CachedInternalSizingRect.Width <= totalWidth - halfBorder)
             {
                 var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(CA2X.YA2W.dAza, MapPointToCachedSizingRectAlternate));
-                var lineEdges = new List<CAed.aAet>
+                var lineEdges = new List<LxAn.xxAf>
                 {
-                    new CAed.aAet(ends[0], ends[1], 0),
-                    new CAed.aAet(ends[1], ends[0], 1) { UA0e = false }
+                    new LxAn.xxAf(ends[0], ends[1], 0),
+                    new LxAn.xxAf(ends[1], ends[0], 1) { LmUt = false }
                 };
                 _CachedInternalSizingRect = null;
                 return eVaz.mVap.yVDZ(lineEdges);
@@ -230,7 +230,7 @@ namespace Quaratia.DocumentModel.Objects
 
             foreach (var path in MultipleControlPoints(0))
             {
-                var edges = new List<CAed.aAet>();
+                var edges = new List<LxAn.xxAf>();
                 var segments = eVaz.mVap.lVD1(eVaz.mVap.CVkx(path, segment => segment.LwpaX70));
                 CxA6.lxAZ[] scaled = eVaz.mVap.eVCO(TransformSegmentsToSizing(segments, _CachedInternalSizingRect));
                 double centerX = _CachedInternalSizingRect.Center.X, centerY = _CachedInternalSizingRect.Center.Y;
@@ -239,7 +239,7 @@ namespace Quaratia.DocumentModel.Objects
                 int previous = segments.Count - 1;
                 if (flipH || flipV)
                 {
-                    bool isOpen = global::Quaratia.Platform.PlatformEnumExtensions.u1RL(BoxModel) || iypM(path);
+                    bool isOpen = G2e.a2K.evRV(BoxModel) || iypM(path);
                     double offset = isOpen ? pixelOffset : 0.0;
                     for (int index = 0; index < segments.Count; index = index + 1)
                     {
@@ -257,7 +257,7 @@ namespace Quaratia.DocumentModel.Objects
                             if (global::Utilities.Numerics.NumericExtensions.IsNear(x0, x1, 0.1) && !global::Utilities.Numerics.NumericExtensions.IsNear(y0, y1, 10.0))
                                 if (!contain || isOpen || (x0 > leftest && x0 < rightest))
                                 {
-                                    var snappedX = AAfl.ShapePath.RoundToPixel(x1, centerX, 0.0, global::Quaratia.Platform.PlatformEnumExtensions.y1RF(BoxModel)) + offset;
+                                    var snappedX = rxAc.PathData.SnapRadius(x1, centerX, 0.0, G2e.a2K.TvRF(BoxModel)) + offset;
                                     if (global::Utilities.Numerics.NumericExtensions.IsNear(x1, snappedX, tol))
                                     {
                                         double value = snappedX;
@@ -270,7 +270,7 @@ namespace Quaratia.DocumentModel.Objects
                             if (global::Utilities.Numerics.NumericExtensions.IsNear(y0, y1, 0.1) && !global::Utilities.Numerics.NumericExtensions.IsNear(x0, x1, 10.0))
                                 if (!contain || isOpen || (y0 > upest && y0 < downest))
                                 {
-                                    var snappedY = AAfl.ShapePath.RoundToPixel(y1, centerY, 0.0, global::Quaratia.Platform.PlatformEnumExtensions.y1RF(BoxModel)) + offset;
+                                    var snappedY = rxAc.PathData.SnapRadius(y1, centerY, 0.0, G2e.a2K.TvRF(BoxModel)) + offset;
                                     if (global::Utilities.Numerics.NumericExtensions.IsNear(y1, snappedY, tol2))
                                     {
                                         double value = snappedY;
@@ -301,12 +301,12 @@ namespace Quaratia.DocumentModel.Objects
                 previous = segments.Count - 1;
                 for (int index = 0; index < segments.Count; index = index + 1)
                 {
-                    var edge = new CAed.aAet(scaled[previous], scaled[index], -1);
+                    var edge = new LxAn.xxAf(scaled[previous], scaled[index], -1);
                     var segment = segments[previous];
                     // Edges without a following higher segment are kept for linking but marked
-                    // with UA0e cleared.
+                    // with LmUt cleared.
                     if (!segment.HigherSegmentExists)
-                        edge.UA0e = false;
+                        edge.LmUt = false;
 
                     edges.Add(edge);
                     previous = index;
@@ -317,7 +317,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (eVaz.mVap.yV7Q(edges))
                 {
                     var last = eVaz.mVap.Last(edges);
-                    foreach (CAed.aAet edge in edges)
+                    foreach (LxAn.xxAf edge in edges)
                     {
                         last.Link(edge);
                         last = edge;

@@ -6,7 +6,7 @@ using pA5n = gxqi.Qxqy;
 using UO8i;
 using NA5v;
 using dAPE = global::Geometry.Vector2D;
-using BAW8;
+using BoundingBox = global::Quaratia.RectD;
 using COnD;
 using tA1v;
 using kVK3 = global::Geometry.AffineTransform;
@@ -50,7 +50,7 @@ namespace Quaratia.DocumentModel.Objects
             // and iyzT uses them for every view.
             SxqS.SxqM.QWyL(bounds.RCh7().eChA(), LLPd(), out var oldCorner, out var oldVersor);
 
-            if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape))
+            if (!G2e.a2K.Svac(Shape))
                 zyzu(Quaratia.Platform.Shape.Vector, MultipleControlPoints(0d));
 
             var paths = WorldPoints().ToList();

@@ -14,7 +14,7 @@ using PointD = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    using RectD = global::Geometry.Rect;
+    using RectD = global::gxqi.Qxqy;
     public partial class VectorShape : TextRectObject
     {
         private void UpdateBrokenLinkFolderHook()

@@ -101,7 +101,7 @@ namespace Quaratia.DocumentModel.Objects
                         capabilities = StyleSupport.CapabilityExtensions.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
                         // Line ends are offered for shapes where d1PB is false, and for the others
                         // only when pyp2 holds.
-                        if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape) || pyp2())
+                        if (!G2e.a2K.Svac(Shape) || pyp2())
                             capabilities |= Capabilities.LineEnds;
                         break;
                 }
@@ -124,7 +124,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Only shapes for which d1PB is false regenerate their points from the shape geometry
             // on every call; the others keep their stored vector points.
-            if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape))
+            if (!G2e.a2K.Svac(Shape))
                 SetVectorPoints(GenerateVectorPoints(null, increaseBorderSizeTemporaryBy));
             return vectorPoints;
         }
@@ -445,7 +445,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void InitializeNoDimension(bool recalculateExtents)
         {
-            if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape))
+            if (!G2e.a2K.Svac(Shape))
                 SetVectorPoints(GenerateVectorPoints());
             CalculateSizingFlags(recalculateExtents);
         }
