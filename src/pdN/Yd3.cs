@@ -5,64 +5,36 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using QxsL;
-using fqmh;
 using AppRuntime;
 using SxQx = global::Quaratia.RectD;
 using SdV;
 using UxuM = global::Quaratia.SizeD;
-using U0ie;
 using GxQJ;
-using Feb;
-using Above;
-using FNz;
 using HxxX;
 using gzw;
-using Quaratia.RP.Pages.Common;
 using UVR;
-using lGR;
-using DalvoBex;
 using VxDz;
-using T7ga;
 using DvI;
-using Jz4;
-using rMl;
-using oyt;
-using O4R;
-using Dn5;
 using Quaratia.DocumentModel.Interaction;
-using WUQv;
 using Quaratia.Platform;
 using iNq;
 using Quaratia.Client.DiagramEditing;
-using uEFx;
 using cmL = global::Quaratia.Platform.ObjectPersistence;
 using hVv;
-using Xcf;
 using wxDc;
 using System.Globalization;
 using nxAg;
 using WYL = global::PrintScaling.ScalingConfig;
-using zsfU;
 using Jr9;
-using vIe6;
 using yz5;
 using doj;
-using pCxg;
 using Wgh;
-using XkWu;
 using YgM;
 using fXY;
-using vzCY;
-using fvN;
 using System.IO;
 using CmB;
-using yh1Y;
-using ilm;
-using jUrK;
 using Hvl;
-using Feb.p76;
 using HMu;
-using QoC;
 using Quaratia;
 using g7n;
 using G2e;
@@ -119,7 +91,7 @@ namespace pdN
     private static double AuY;
     private static bool ju6;
     private static WYL Jur;
-    [xdP(null)]
+    [Value(null)]
     private static Dictionary<string, double> nup;
     private static bool duX;
     private static bool guA;
@@ -259,7 +231,7 @@ namespace pdN
     [SpecialName]
     public static void pmk(gxqi.Qxqy a) => sua = a;
 
-    [xdP(false)]
+    [Value(false)]
     public static bool lmQ
     {
       get => iui;
@@ -337,26 +309,7 @@ namespace pdN
     }
 
     [SpecialName]
-    public static void qmd(object a)
-    {
-      if (a == null)
-        return;
-      List<string> strings = new List<string>();
-      foreach (kxsj item in (Azg) a)
-        strings.Add((string) item);
-      Yd3.ImF(strings);
-    }
-
-    [SpecialName]
     public static List<string> LmH() => Yd3.Pu3;
-
-    [SpecialName]
-    private static void ImF(List<string> a)
-    {
-      // A null list falls back to nG6.Dtrq().
-      List<string> strings = a ?? nG6.Dtrq();
-      Yd3.Pu3 = strings;
-    }
 
     public static void ysV(object a)
     {
@@ -372,96 +325,96 @@ namespace pdN
         Yd3.LmH().Add((string) a);
     }
 
-    [SpecialName]
-    public static string em2() => Yd3.lu1;
+    public static string Email
+    {
+      get => Yd3.lu1;
+      set => Yd3.lu1 = value;
+    }
 
-    [SpecialName]
-    public static void ymf(object a) => Yd3.lu1 = (string) a;
+    public static string imc
+    {
+      get => Yd3.kuK;
+      set => Yd3.kuK = value;
+    }
 
-    [SpecialName]
-    public static string Tm5() => Yd3.kuK;
-
-    [SpecialName]
-    public static void cme(object a) => Yd3.kuK = (string) a;
-
-    [xdP(false)]
+    [Value(false)]
     public static bool zmn
     {
       get => Yd3.VuQ;
       set => Yd3.VuQ = value;
     }
 
-    [xdP(0)]
+    [Value(0)]
     public static int Nm6
     {
       get => Yd3.KuG;
       set => Yd3.KuG = value;
     }
 
-    [xdP(0)]
+    [Value(0)]
     public static int EmX
     {
       get => Yd3.FuE;
       set => Yd3.FuE = value;
     }
 
-    [xdP(0)]
+    [Value(0)]
     public static int GmL
     {
       get => Yd3.OuI;
       set => Yd3.OuI = value;
     }
 
-    [xdP(0)]
+    [Value(0)]
     public static int xWt
     {
       get => Yd3.jul;
       set => Yd3.jul = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool bWy
     {
       get => Yd3.TuZ;
       set => Yd3.TuZ = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool TWv
     {
       get => Yd3.vuC;
       set => Yd3.vuC = value;
     }
 
-    [xdP(260.0)]
+    [Value(260.0)]
     public static double zWW
     {
       get => Yd3.Uub;
       set => Yd3.Uub = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool NWu
     {
       get => Yd3.TuD;
       set => Yd3.TuD = value;
     }
 
-    [xdP(260.0)]
+    [Value(260.0)]
     public static double jWO
     {
       get => Yd3.Iu7;
       set => Yd3.Iu7 = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool CWa
     {
       get => Yd3.muo;
       set => Yd3.muo = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool HWP
     {
       get => Yd3.mu8;
@@ -480,60 +433,60 @@ namespace pdN
     [SpecialName]
     public static void LWQ(VisibilityFilter a) => Yd3.Su9 = a;
 
-    [SpecialName]
-    public static string jWE() => Yd3.YuH;
+    public static string OWl
+    {
+      get => Yd3.YuH;
+      set => Yd3.YuH = value;
+    }
 
-    [SpecialName]
-    public static void KWI(object a) => Yd3.YuH = (string) a;
+    public static string vWb
+    {
+      get => Yd3.DuF;
+      set => Yd3.DuF = value;
+    }
 
-    [SpecialName]
-    public static string cWZ() => Yd3.DuF;
+    public static string yWo
+    {
+      get => Yd3.EuV;
+      set => Yd3.EuV = value;
+    }
 
-    [SpecialName]
-    public static void QWC(object a) => Yd3.DuF = (string) a;
-
-    [SpecialName]
-    public static string kWD() => Yd3.EuV;
-
-    [SpecialName]
-    public static void fW7(object a) => Yd3.EuV = (string) a;
-
-    [xdP(true)]
+    [Value(true)]
     public static bool FW9
     {
       get => Yd3.Yu2;
       set => Yd3.Yu2 = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool BWV
     {
       get => Yd3.zuf;
       set => Yd3.zuf = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool HW5
     {
       get => Yd3.au5;
       set => Yd3.au5 = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool LWN
     {
       get => Yd3.vue;
       set => Yd3.vue = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool dWU
     {
       get => Yd3.ruc;
       set => Yd3.ruc = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool wWr
     {
       get => Yd3.BuN;
@@ -564,18 +517,18 @@ namespace pdN
       set => Yd3.AuY = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool IsPrintPortrait
     {
       get => Yd3.ju6;
       set => Yd3.ju6 = value;
     }
 
-    [SpecialName]
-    public static WYL mBy() => Yd3.Jur;
-
-    [SpecialName]
-    public static void uBT(object a) => Yd3.Jur = (WYL) a;
+    public static WYL DefaultPrintScaling
+    {
+      get => Yd3.Jur;
+      set => Yd3.Jur = value;
+    }
 
     /// <summary>
     /// Does nothing when U0oi is true. Otherwise it copies all five print settings, then calls c07l
@@ -656,21 +609,21 @@ namespace pdN
       }
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool BBB
     {
       get => Yd3.duX;
       set => Yd3.duX = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool ShowPropToolbar
     {
       get => Yd3.guA;
       set => Yd3.guA = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool iBO
     {
       get => Yd3.Auj;
@@ -695,14 +648,14 @@ namespace pdN
       set => Yd3.wqw = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool XB1
     {
       get => Yd3.nqt;
       set => Yd3.nqt = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool hBG
     {
       get => Yd3.Dqh;
@@ -715,14 +668,14 @@ namespace pdN
       set => Yd3.QqM = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool yBC
     {
       get => Yd3.Fqy;
       set => Yd3.Fqy = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool ShowFootnotes
     {
       get => Yd3.IqT;
@@ -740,56 +693,56 @@ namespace pdN
       }
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool ShowLocSizeTooltip
     {
       get => Yd3.Lq0;
       set => Yd3.Lq0 = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool MaskHiddenObjects
     {
       get => Yd3.Mqv;
       set => Yd3.Mqv = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool MaskMasters
     {
       get => Yd3.nqs;
       set => Yd3.nqs = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool MaskDynamicPanels
     {
       get => Yd3.tqm;
       set => Yd3.tqm = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool MaskRepeaters
     {
       get => Yd3.xqW;
       set => Yd3.xqW = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool MaskHyperlinks
     {
       get => Yd3.fqB;
       set => Yd3.fqB = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool MaskImageMaps
     {
       get => Yd3.HqJ;
       set => Yd3.HqJ = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool ShowBackgroundStyles
     {
       get => Yd3.vqu;
@@ -820,35 +773,35 @@ namespace pdN
       set => Yd3.PqR = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool ShowRulers
     {
       get => Yd3.gqx;
       set => Yd3.gqx = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool ShowGrid
     {
       get => Yd3.Gqa;
       set => Yd3.Gqa = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool SnapToGrid
     {
       get => Yd3.Uqi;
       set => Yd3.Uqi = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool BJs
     {
       get => Yd3.jqg;
       set => Yd3.jqg = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool MJB
     {
       get => Yd3.CqP;
@@ -867,56 +820,56 @@ namespace pdN
       set => Yd3.Oq3 = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool ShowAdaptiveGuides
     {
       get => Yd3.mq1;
       set => Yd3.mq1 = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool ShowPrintGuides
     {
       get => Yd3.FqK;
       set => Yd3.FqK = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool ShowGlobalGuides
     {
       get => Yd3.sqQ;
       set => Yd3.sqQ = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool ShowPageGuides
     {
       get => Yd3.oqG;
       set => Yd3.oqG = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool LockGuides
     {
       get => Yd3.IqE;
       set => Yd3.IqE = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool RenderGuidesInBack
     {
       get => Yd3.lqI;
       set => Yd3.lqI = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool SnapToGuides
     {
       get => Yd3.oql;
       set => Yd3.oql = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool ShowGuideLocations
     {
       get => Yd3.dqZ;
@@ -941,28 +894,28 @@ namespace pdN
       set => Yd3.YqD = value;
     }
 
-    [xdP(true)]
+    [Value(true)]
     public static bool SnapToObjects
     {
       get => Yd3.qq7;
       set => Yd3.qq7 = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool VJF
     {
       get => Yd3.tqo;
       set => Yd3.tqo = value;
     }
 
-    [xdP(20.0)]
+    [Value(20.0)]
     public static double cJf
     {
       get => Yd3.Vq8;
       set => Yd3.Vq8 = value;
     }
 
-    [xdP(20.0)]
+    [Value(20.0)]
     public static double XJc
     {
       get => Yd3.dqd;
@@ -981,7 +934,7 @@ namespace pdN
       set => Yd3.GqH = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool dJr
     {
       get => Yd3.DqF;
@@ -989,10 +942,10 @@ namespace pdN
     }
 
     /// <summary>
-    /// Always reads true whatever is assigned, so the xdP(true) value and any loaded value have no
+    /// Always reads true whatever is assigned, so the Value(true) default and any loaded value have no
     /// effect.
     /// </summary>
-    [xdP(true)]
+    [Value(true)]
     public static bool YJA
     {
       get => true;
@@ -1014,7 +967,7 @@ namespace pdN
     }
 
     /// <summary>
-    /// Same property set that Vsc scans for xdP defaults.
+    /// Same property set that Vsc scans for Value defaults.
     /// </summary>
     private static IEnumerable<PropertyInfo> Props => (IEnumerable<PropertyInfo>) typeof (Yd3).GetProperties(BindingFlags.Static | BindingFlags.Public);
 
@@ -1024,7 +977,7 @@ namespace pdN
       private set => Yd3.tqf = value;
     }
 
-    [xdP(false)]
+    [Value(false)]
     public static bool Yu0
     {
       get => Yd3.Tq5;
@@ -1032,9 +985,9 @@ namespace pdN
     }
 
     /// <summary>
-    /// Applies defaults in two passes. First, every public static property carrying xdP gets the
+    /// Applies defaults in two passes. First, every public static property carrying Value gets the
     /// attribute's value through reflection. Then the explicit assignments below set properties
-    /// that have no attribute or need computed values. Properties without xdP, such as IsMetric,
+    /// that have no attribute or need computed values. Properties without Value, such as IsMetric,
     /// PrintSize or GridSize, get a default only from this second part.
     /// </summary>
     private static void Vsc()
@@ -1044,16 +997,17 @@ namespace pdN
       // defaults have no effect.
       foreach (PropertyInfo property in typeof (Yd3).GetProperties(BindingFlags.Static | BindingFlags.Public))
       {
-        xdP defaultAttribute = zgc.RTqu<xdP>(zgc.ATu5<xdP>(property.GetCustomAttributes(false)));
+        ValueAttribute defaultAttribute = zgc.RTqu<ValueAttribute>(zgc.ATu5<ValueAttribute>(property.GetCustomAttributes(false)));
         if (defaultAttribute != null)
           Yd3.Ssn(property, defaultAttribute);
       }
       Yv1.ConnectorType = ConnectorType.RoundedTurn;
-      Yv1.ConnectorStyle = new lxxp((qzn) null, FxDB.bJku(3984), false);
-      Yv1.VectorStyle = new lxxp((qzn) null, FxDB.bJku(4016), false);
-      Yv1.RectStyle = new lxxp((qzn) null, FxDB.bJku(4042), false);
-      Yv1.ShapeStyle = new lxxp((qzn) null, FxDB.bJku(4064), false);
-      Yv1.TextStyle = new lxxp((qzn) null, FxDB.bJku(4088), false);
+      // Connector, vector, rectangle, shape and text styles; Yv1 keeps the shape style in its Misc slot.
+      Yv1.kv1i(new lxxp((qzn) null, FxDB.bJku(3984), false));
+      Yv1.Rv1G(new lxxp((qzn) null, FxDB.bJku(4016), false));
+      Yv1.yv1K(new lxxp((qzn) null, FxDB.bJku(4042), false));
+      Yv1.Bv1P(new lxxp((qzn) null, FxDB.bJku(4064), false));
+      Yv1.mv13(new lxxp((qzn) null, FxDB.bJku(4088), false));
       Yv1.Fv1I(UiColorMode.Auto);
       string documentsFolder = AppHost.Services.WClC();
       Yv1.DefaultSpecificationPath = Path.Combine(documentsFolder, VV2.DT1g(FxDB.bJku(4110)));
@@ -1135,14 +1089,14 @@ namespace pdN
     /// </summary>
     private static void Ssn(object a, object b)
     {
-      ((PropertyInfo) a).SetValue((object) null, ((xdP) b).Bsg(), BindingFlags.Static, (Binder) null, (object[]) null, (CultureInfo) null);
+      ((PropertyInfo) a).SetValue((object) null, ((ValueAttribute) b).Value, BindingFlags.Static, (Binder) null, (object[]) null, (CultureInfo) null);
     }
 
-    [SpecialName]
-    public static SXF ruv() => Yd3.Tqe;
-
-    [SpecialName]
-    private static void aus(object a) => Yd3.Tqe = (SXF) a;
+    public static SXF Version
+    {
+      get => Yd3.Tqe;
+      private set => Yd3.Tqe = value;
+    }
 
     /// <summary>
     /// Returns at once if HvQv is already true. Otherwise it tries dvKI, then TMq.kMfY if HvQv is
@@ -1156,26 +1110,6 @@ namespace pdN
       if (!((kvr) a).HvQv())
         TMq.kMfY(a, false, false, false);
       return ((kvr) a).HvQv();
-    }
-
-    /// <summary>
-    /// Takes the lock before building the snapshot, so psU sees a consistent state. Xsp enters the
-    /// same lock again, which is fine because Monitor locks are re-entrant on the same thread.
-    /// </summary>
-    public static void hsr()
-    {
-      object obj = Yd3.Tmi();
-      bool lockTaken = false;
-      try
-      {
-        Monitor.Enter(obj, ref lockTaken);
-        Yd3.Xsp(Yd3.psU());
-      }
-      finally
-      {
-        if (lockTaken)
-          Monitor.Exit(obj);
-      }
     }
 
     /// <summary>
@@ -1219,48 +1153,6 @@ namespace pdN
       }
     }
 
-    [Obsolete("This method should not be necessary anymore, the app should handle this globally on a timer and on closing")]
-    public static void esX()
-    {
-      // The snapshot is taken on the calling thread before queueing, so the worker writes the
-      // state as of this call, not whatever it has become later. Xsp still locks while writing.
-      kmo saveData = Yd3.psU();
-      ThreadPool.QueueUserWorkItem(state => Yd3.Xsp(saveData));
-    }
-
-    /// <summary>
-    /// On a static method, Synchronized locks on the Yd3 type object. The body then also takes YuJ,
-    /// the lock shared with the save and list methods.
-    /// </summary>
-    [MethodImpl(MethodImplOptions.Synchronized)]
-    private static void ssA(object a)
-    {
-      try
-      {
-        object obj = Yd3.Tmi();
-        bool lockTaken = false;
-        try
-        {
-          Monitor.Enter(obj, ref lockTaken);
-          FileInfo fileInfo = new FileInfo((string) a);
-          // A missing file leaves the current settings as they are.
-          if (!fileInfo.Exists)
-            return;
-          FileStream fileStream = fileInfo.OpenRead();
-          kmo kmo = (kmo) cmL.Load(fileStream, 96.0, false);
-          fileStream.Close();
-          Yd3.OsY(kmo);
-        }
-        finally
-        {
-          if (lockTaken)
-            Monitor.Exit(obj);
-        }
-      }
-      catch
-      {
-      }
-    }
 
     /// <summary>
     /// Same locking as ssA, but it only reads. It returns null when the file is missing or anything
@@ -1294,55 +1186,6 @@ namespace pdN
       {
       }
       return (kmo) null;
-    }
-
-    /// <summary>
-    /// Replaces the whole contents of Nqc under the shared lock, so umt never sees a half-filled
-    /// list.
-    /// </summary>
-    public static void nmw(List<ToolboxLayoutInfo> a)
-    {
-      object obj = Yd3.Tmi();
-      bool lockTaken = false;
-      try
-      {
-        Monitor.Enter(obj, ref lockTaken);
-        Yd3.Nqc.Clear();
-        using (List<ToolboxLayoutInfo>.Enumerator enumerator = a.GetEnumerator())
-        {
-          while (enumerator.MoveNext())
-          {
-            ToolboxLayoutInfo current = enumerator.Current;
-            Yd3.Nqc.Add(current.zttF());
-          }
-        }
-      }
-      finally
-      {
-        if (lockTaken)
-          Monitor.Exit(obj);
-      }
-    }
-
-    /// <summary>
-    /// Builds the result under the same lock as nmw, so the read never interleaves with a replace.
-    /// </summary>
-    public static List<ToolboxLayoutInfo> umt()
-    {
-      object obj = Yd3.Tmi();
-      bool lockTaken = false;
-      List<ToolboxLayoutInfo> n7IList;
-      try
-      {
-        Monitor.Enter(obj, ref lockTaken);
-        n7IList = zgc.ITqD<ToolboxLayoutInfo>(zgc.Select<kmo, ToolboxLayoutInfo>((IEnumerable<kmo>) Yd3.Nqc, new igb<kmo, ToolboxLayoutInfo>(ToolboxLayoutInfo.XttV)));
-      }
-      finally
-      {
-        if (lockTaken)
-          Monitor.Exit(obj);
-      }
-      return n7IList;
     }
   }
 }
