@@ -249,7 +249,7 @@ namespace Ecx
                 using (((oJ2)obj).O0MG(default(Quaratia.Platform.ObjectPersistanceContext.IxStyleState), view, !pageIndex.HasValue, false))
                 {
                     IxEvaluator evaluator = writer.D0ei();
-                    using (evaluator.PushId((oJ2)obj, default(int?)))
+                    using (evaluator.u1Vw((oJ2)obj, default(int?)))
                     {
                         ixs8 styleContext = ((gxsT)obj).uCEn();
                         Pma previousView = styleContext.Im0p();
