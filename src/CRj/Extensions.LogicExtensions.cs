@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
-using Rect = global::Geometry.Rect;
+using Rect = global::gxqi.Qxqy;
 using Seq = global::Wgh.zgc;
 using PanelDiagram = global::yYd.cYx;
 
@@ -92,7 +92,7 @@ namespace CRj
 			{
 				return RectMath.Bounds(Seq.ATqM<PageObject, SizingBox>(objects, obj => obj.SizingRects(), false));
 			}
-			return Rect.Empty;
+			return Rect.rWyH;
 		}
 
 		public static Rect VisualBounds(this IEnumerable<PageObject> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true)
@@ -101,7 +101,7 @@ namespace CRj
 			{
 				return RectMath.Union(Seq.Select<PageObject, Rect>(objects, obj => obj.VisualBounds(shadow, border, footnote, hidden, @fixed)), true);
 			}
-			return Rect.Unset;
+			return Rect.BWy2;
 		}
 
 		public static Rect PlainBounds(this IEnumerable<PageObject> objects, bool @fixed = false)
@@ -110,7 +110,7 @@ namespace CRj
 			{
 				return RectMath.Union(Seq.Select<PageObject, Rect>(objects, obj => obj.VisualBounds(false, false, false, false, @fixed)), true);
 			}
-			return Rect.Unset;
+			return Rect.BWy2;
 		}
 
 		public static SizingBox ContentRect(this IEnumerable<PageObject> objects)
@@ -118,7 +118,7 @@ namespace CRj
 			objects = Seq.ITqD(Included(objects));
 			if (Seq.IsEmpty(objects))
 			{
-				return (SizingBox)Rect.Empty;
+				return (SizingBox)Rect.rWyH;
 			}
 			if (Seq.Count(objects) == 1)
 			{
@@ -132,7 +132,7 @@ namespace CRj
 			objects = Seq.ITqD(Included(objects));
 			if (Seq.IsEmpty(objects))
 			{
-				return (SizingBox)Rect.Empty;
+				return (SizingBox)Rect.rWyH;
 			}
 			if (Seq.Count(objects) == 1)
 			{

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Rect = global::Geometry.Rect;
+using Rect = global::gxqi.Qxqy;
 
 namespace Irba
 {
