@@ -15,10 +15,10 @@ namespace AOld
 
     public static class ProjectFileExtensions
     {
-        public static void GetLibraryAndTemplateIdsInUse(this IEnumerable<Dependency> dependencies, out List<Guid> libraryIdsInUse, out List<Guid> templateIdsInUse)
+        public static void GetLibraryAndTemplateIdsInUse(this IEnumerable<cOl3> dependencies, out List<Guid> libraryIdsInUse, out List<Guid> templateIdsInUse)
         {
-            List<Dependency> libs = new List<Dependency>();
-            List<Dependency> templates = new List<Dependency>();
+            List<cOl3> libs = new List<cOl3>();
+            List<cOl3> templates = new List<cOl3>();
 
             // Dependencies whose TypeName matches neither value are ignored. Empty input leaves
             // both output lists empty but assigned.

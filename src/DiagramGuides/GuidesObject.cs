@@ -43,8 +43,8 @@ namespace DiagramGuides
       {
         pokC.Append(mOPL.Create((int) guide.Orientation));
         pokC.Append(mOPL.Create(guide.Value));
-        pokC.Append(mOPL.owy((object) guide.Locked.ToString()));
-        pokC.Append(mOPL.owy((object) guide.dysM().ToString()));
+        pokC.Append(mOPL.owy(guide.Locked.ToString()));
+        pokC.Append(mOPL.owy(guide.dysM().ToString()));
       }
     }
 

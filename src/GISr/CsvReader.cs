@@ -299,7 +299,7 @@ namespace GISr
             var array = ((string)cell).Split(new char[1] { ' ' }, 2);
             // Both parts are expected to start with a fixed prefix, and the prefix length is cut
             // off before parsing.
-            var type = yIam.VIad.zIao(array[0].Substring("ExportType".Length));
+            var type = DataTypeConverter.FromObject(array[0].Substring("ExportType".Length));
             var value = array[1].Substring("ExportArgs".Length);
             switch (type)
             {
@@ -347,7 +347,7 @@ namespace GISr
                     {
                         var cell = row[j];
                         values = values + cell.GetText() + "Literal";
-                        typedValues = typedValues + string.Format("TypeArg", yIam.VIad.jIah(cell.Type), cell.GetComparisonValue()) + "Literal";
+                        typedValues = typedValues + string.Format("TypeArg", DataTypeConverter.ToTypeString(cell.Type), cell.GetComparisonValue()) + "Literal";
                         if (cell.Type == DataType.Image)
                         {
                             images.Add(lIcW.StreamExtensions.ToByteArray(cell.GetImage().SOXM()));

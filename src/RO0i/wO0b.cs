@@ -166,7 +166,7 @@ namespace RO0i
         /// </summary>
         public override void TLCO()
         {
-            qOR6().COZ3(lLQ0.ELQe.ULf1(52514), xO6V.op_Implicit(Name));
+            qOR6().COZ3(lLQ0.ELQe.ULf1(52514), (xO6V)Name);
             qOR6().COZ3(lLQ0.ELQe.ULf1(303146), mOPL.Create(BO0h()));
             ValueList pOKc = new ValueList();
             qOR6().COZ3(lLQ0.ELQe.ULf1(415966), pOKc);
@@ -174,7 +174,7 @@ namespace RO0i
             {
                 pOKc.Append(new InternalObjectReference(item));
             }
-            qOR6().COZ3(lLQ0.ELQe.ULf1(416008), xO6V.op_Implicit(UO0f()));
+            qOR6().COZ3(lLQ0.ELQe.ULf1(416008), (xO6V)UO0f());
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace RepeaterValues
 		[SpecialName]
 		public string GetTypeDisplayName()
 		{
-			return yIam.VIad.jIah(Type);
+			return DataTypeConverter.ToTypeString(Type);
 		}
 
 		public object Value
@@ -240,7 +240,7 @@ namespace RepeaterValues
 			StringLiteral stringLiteral = Value as StringLiteral;
 			if (stringLiteral != null)
 			{
-				cOam.GOad gOad = stringLiteral.FORD();
+				var gOad = stringLiteral.Vmsi();
 				string rawValue = stringLiteral.RawValue;
 				lyIT.IyIH scope = stringLiteral.Scope;
 				lyIT.IyIH scopeCopy;

@@ -259,7 +259,7 @@ namespace Quaratia.RP
 			// An empty list here means a full repaint, so the whole BitmapSize becomes the clip.
 			if (rects.Count == 0)
 			{
-				rects.Add(new RectD(PointD.HA5T, BitmapSize));
+				rects.Add(new RectD(PointD.Zero, BitmapSize));
 			}
 			List<RectD> clipRects = rects.Select(r => r).ToList();
 			using (global::Quaratia.Platform.Tools.WindowsHelper.BeginDraw(Context))
@@ -278,7 +278,7 @@ namespace Quaratia.RP
 								Context.Clear(new RawColor4(0f, 0f, 0f, 0f));
 								Context.PopAxisAlignedClip();
 							}
-							painter.dqFn(rects, CombineMode.Intersect);
+							painter.dqFn(rects, Quaratia.Platform.Drawing.CombineMode.Intersect);
 						}
 						else
 						{
