@@ -28,7 +28,7 @@ namespace Quaratia.Tools
             sortTypeStringList = AddSortToRepeaterInfo.GetSortTypeStringList().ToList();
             // Toggle orders are always offered here, so all four combo indexes can come back in
             // SortOrderChanged.
-            SortOrderCombo.BindTo(SortOrderExtensions.AllOrderStrings(true));
+            SortOrderCombo.BindTo(SortOrderExtensions.ToText(true));
         }
 
         private void InitializeLayout()
