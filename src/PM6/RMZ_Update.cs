@@ -194,7 +194,7 @@ namespace PM6
     }
 
     public DiagramGeneratorWrkspace CMpU() { return (DiagramGeneratorWrkspace)Diagram.qCEh(); }
-    public Diagram hMp6() { return CMpU().Diagram; }
+    public pJE.tJh hMp6() { return CMpU().Diagram; }
     private LinksManager EMpp() { return Client.rCA5().AxLinksManager; }
     internal Jm8.Pma wMpA() { return Client.rCA5().CurrentAdaptiveView; }
 

@@ -144,7 +144,7 @@ namespace hKg
         /// <returns>The labels, one for each group of elements with the same style</returns>
         public static List<TextRectObject> LoadLabelsFromSvgFile(object path, object page)
         {
-            Page targetPage = (Page)page;
+            ObjectContainer targetPage = (ObjectContainer)page;
             SvgDocument graphic;
             using (TextReader reader = File.OpenText((string)path))
             {

@@ -390,7 +390,7 @@ namespace hKg
         public static Dictionary<DiagramObject, ImageData> PyKC(object diagram)
         {
             Dictionary<DiagramObject, ImageData> result = new Dictionary<DiagramObject, ImageData>();
-            foreach (DiagramObject diagramObject in ((Quaratia.DocumentModel.Objects.Diagram)diagram).DiagramObjects)
+            foreach (DiagramObject diagramObject in ((pJE.tJh)diagram).DiagramObjects)
             {
                 ImageData image = ImageData.Empty;
                 if (diagramObject is VectorShape shape)

@@ -66,7 +66,7 @@ namespace Quaratia.Axvg
 			this.options = options;
 		}
 
-		public void Add(Quaratia.DocumentModel.Objects.Diagram diagram)
+		public void Add(pJE.tJh diagram)
 		{
 			Add(root, diagram);
 
@@ -85,12 +85,12 @@ namespace Quaratia.Axvg
 			}
 		}
 
-		private void Add(Graphics.Root root, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private void Add(Graphics.Root root, pJE.tJh diagram)
 		{
 			Add(root.Scene, diagram);
 		}
 
-		private void Add(Graphics.Scene scene, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private void Add(Graphics.Scene scene, pJE.tJh diagram)
 		{
 			if (scene == null) return;
 
@@ -106,7 +106,7 @@ namespace Quaratia.Axvg
 		/// <summary>
 		/// Only layers, shapes and artboards become objects. Any other scene item is dropped.
 		/// </summary>
-		private void Add(Graphics.SceneItem sceneItem, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private void Add(Graphics.SceneItem sceneItem, pJE.tJh diagram)
 		{
 			DiagramObject? diagramObject;
 			if (sceneItem is Graphics.Layer layer)
@@ -144,7 +144,7 @@ namespace Quaratia.Axvg
 			}
 		}
 
-		private DiagramObject? Add(Graphics.Layer layer, Quaratia.DocumentModel.Objects.Diagram diagram, bool addToDiagram = true)
+		private DiagramObject? Add(Graphics.Layer layer, pJE.tJh diagram, bool addToDiagram = true)
 		{
 			// A layer made only of boolean-operated vectors becomes one combined outline instead
 			// of a layer.
@@ -162,7 +162,7 @@ namespace Quaratia.Axvg
 				return null;
 			}
 
-			var axLayer = new Layer(diagram.GetObjectIds());
+			var axLayer = new Layer(diagram.Vmsi());
 
 			if (addToDiagram)
 				diagram.DiagramObjects.Add(axLayer);
@@ -205,7 +205,7 @@ namespace Quaratia.Axvg
 			return shapes.All(s => s.BooleanOperation != Graphics.BooleanOperation.None);
 		}
 
-		private DiagramObject? ConvertBooleanGroup(Graphics.Layer layer, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DiagramObject? ConvertBooleanGroup(Graphics.Layer layer, pJE.tJh diagram)
 		{
 			var vectors = layer.Scene.Items.OfType<Graphics.VectorShape>().ToList();
 			var vectorShape = CombineVectors(vectors, diagram);
@@ -227,7 +227,7 @@ namespace Quaratia.Axvg
 		/// with None treated as Union. Vectors that fail to convert are skipped. Style comes from
 		/// the first vector, even if that one was skipped.
 		/// </summary>
-		private VectorShape? CombineVectors(List<Graphics.VectorShape> vectors, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private VectorShape? CombineVectors(List<Graphics.VectorShape> vectors, pJE.tJh diagram)
 		{
 			if (vectors == null || !vectors.Any())
 				return null;
@@ -267,7 +267,7 @@ namespace Quaratia.Axvg
 				}
 			}
 
-			var diagramObject = new VectorShape(diagram.GetObjectIds(), Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
+			var diagramObject = new VectorShape(diagram.Vmsi(), Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
 
 			diagramObject.SetLoops(loops, false);
 
@@ -280,7 +280,7 @@ namespace Quaratia.Axvg
 			return diagramObject;
 		}
 
-		private DiagramObject? Add(Graphics.Artboard artboard, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DiagramObject? Add(Graphics.Artboard artboard, pJE.tJh diagram)
 		{
 			// The artboard stays on the stack for the whole conversion so that GetRect can add its
 			// offset to children.
@@ -296,9 +296,9 @@ namespace Quaratia.Axvg
 			return result;
 		}
 
-		private DynamicPanel ConvertArtboardToDynamicPanel(Graphics.Artboard artboard, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DynamicPanel ConvertArtboardToDynamicPanel(Graphics.Artboard artboard, pJE.tJh diagram)
 		{
-			var dynamicPanel = new DynamicPanel(diagram.GetObjectIds());
+			var dynamicPanel = new DynamicPanel(diagram.Vmsi());
 
 			var dynamicPanelState = dynamicPanel.GetPanelState(0);
 			dynamicPanelState.Diagram = diagram.CreateSubDiagram();
@@ -320,7 +320,7 @@ namespace Quaratia.Axvg
 			return dynamicPanel;
 		}
 
-		private DiagramObject? ConvertArtboardToLayer(Graphics.Artboard item, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DiagramObject? ConvertArtboardToLayer(Graphics.Artboard item, pJE.tJh diagram)
 		{
 			// The background becomes the first child so that it draws beneath the artboard's
 			// content. When there is no background shape, a rect at (0, 0) with the artboard's
@@ -370,7 +370,7 @@ namespace Quaratia.Axvg
 			return Add(artboardLayer, diagram, true);
 		}
 
-		private DiagramObject? Add(Graphics.Shape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DiagramObject? Add(Graphics.Shape shape, pJE.tJh diagram)
 		{
 			var diagramObject = ConvertShape(shape, diagram);
 
@@ -386,7 +386,7 @@ namespace Quaratia.Axvg
 			return diagramObject;
 		}
 
-		private DiagramObject? ConvertShape(Graphics.Shape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DiagramObject? ConvertShape(Graphics.Shape shape, pJE.tJh diagram)
 		{
 			if (shape.IsMask)
 				return ConvertMask(shape, diagram);
@@ -401,7 +401,7 @@ namespace Quaratia.Axvg
 			return null;
 		}
 
-		private VectorShape? ConvertVector(Graphics.VectorShape vector, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private VectorShape? ConvertVector(Graphics.VectorShape vector, pJE.tJh diagram)
 		{
 			VectorShape? diagramObject;
 			if (vector is Graphics.EllipseShape ellipse)
@@ -423,23 +423,23 @@ namespace Quaratia.Axvg
 			return diagramObject;
 		}
 
-		private VectorShape ConvertRect(Graphics.RectShape rectShape, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private VectorShape ConvertRect(Graphics.RectShape rectShape, pJE.tJh diagram)
 		{
-			var diagramObject = new VectorShape(diagram.GetObjectIds(), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
+			var diagramObject = new VectorShape(diagram.Vmsi(), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
 			SetCornerRadius(diagramObject, rectShape.Corners);
 			return diagramObject;
 		}
 
-		private DiagramObject ConvertImage(Graphics.ImageShape image, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DiagramObject ConvertImage(Graphics.ImageShape image, pJE.tJh diagram)
 		{
 			var diagramObject = CreateImageBox(diagram, GetImageFill(image));
 			SetCornerRadius(diagramObject, image.Corners);
 			return diagramObject;
 		}
 
-		private static ImageBox CreateImageBox(Quaratia.DocumentModel.Objects.Diagram diagram, ImageFill image)
+		private static ImageBox CreateImageBox(pJE.tJh diagram, ImageFill image)
 		{
-			var diagramObject = new ImageBox(diagram.GetObjectIds());
+			var diagramObject = new ImageBox(diagram.Vmsi());
 			diagramObject.Image = image;
 			diagramObject.FitToImage = false;
 			return diagramObject;
@@ -509,14 +509,14 @@ namespace Quaratia.Axvg
 			return newImgFill;
 		}
 
-		private VectorShape? ConvertPath(Graphics.PathShape path, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private VectorShape? ConvertPath(Graphics.PathShape path, pJE.tJh diagram)
 		{
 			// A path whose only subpath has no data yields no shape. Empty data in one of several
 			// subpaths is not caught here, and Last() would throw on it.
 			if (path.Paths.Length == 1 && (path.Paths[0].Data == null || path.Paths[0].Data.Length < 1))
 				return null;
 
-			var diagramObject = new VectorShape(diagram.GetObjectIds(), Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
+			var diagramObject = new VectorShape(diagram.Vmsi(), Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
 			var loops = new List<List<LoopPoint>>();
 
 			if (path.Paths.Length >= 1)
@@ -558,7 +558,7 @@ namespace Quaratia.Axvg
 		/// because Add has already placed the layer, so the caller must not attach it again. A
 		/// symbol whose master is not found is dropped.
 		/// </summary>
-		private DiagramObject? ConvertSymbol(Graphics.SymbolShape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DiagramObject? ConvertSymbol(Graphics.SymbolShape shape, pJE.tJh diagram)
 		{
 			if (!root.Masters.TryGetValue(shape.MasterId, out var master))
 				return null;
@@ -578,7 +578,7 @@ namespace Quaratia.Axvg
 			return null;
 		}
 
-		private DiagramObject? ConvertMask(Graphics.Shape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DiagramObject? ConvertMask(Graphics.Shape shape, pJE.tJh diagram)
 		{
 			// Only vector masks are supported. Other mask shapes and their masked items are
 			// dropped.
@@ -606,9 +606,9 @@ namespace Quaratia.Axvg
 			return VectorShapeExtensions.IsRoundedRectangle(shape);
 		}
 
-		private DynamicPanel ConvertToDynamicPanel(Graphics.Shape shape, VectorShape axVector, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DynamicPanel ConvertToDynamicPanel(Graphics.Shape shape, VectorShape axVector, pJE.tJh diagram)
 		{
-			var dynamicPanel = new DynamicPanel(diagram.GetObjectIds());
+			var dynamicPanel = new DynamicPanel(diagram.Vmsi());
 
 			// The layer and artboard stacks are handled by the unwind guards while the panel's
 			// children convert into its own sub-diagram.
@@ -670,7 +670,7 @@ namespace Quaratia.Axvg
 			foreach (var pName in pNames) CopyStyleValue(pName, from, to);
 		}
 
-		private DiagramObject? ConvertToMaskLayer(Graphics.Shape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private DiagramObject? ConvertToMaskLayer(Graphics.Shape shape, pJE.tJh diagram)
 		{
 			if (shape.MaskedScene == null)
 				return null;
@@ -719,7 +719,7 @@ namespace Quaratia.Axvg
 			ApplyEffects(diagramObject, layer.Effects);
 		}
 
-		private Rect ApplyTransformations(DiagramObject diagramObject, Graphics.Shape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private Rect ApplyTransformations(DiagramObject diagramObject, Graphics.Shape shape, pJE.tJh diagram)
 		{
 			var rect = GetRect(shape);
 			diagramObject.SetRect(rect, true);
@@ -776,7 +776,7 @@ namespace Quaratia.Axvg
 			return rect;
 		}
 
-		private void ApplyStyle(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private void ApplyStyle(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, pJE.tJh diagram)
 		{
 			diagramObject.Name = shape.Name;
 
@@ -895,7 +895,7 @@ namespace Quaratia.Axvg
 			TrySet(() => item.ResizingConstraints.HasFixedHeight, fixedHeight => diagramObject.GetStyle().SetFixedHeight(fixedHeight));
 		}
 
-		private void ApplyFill(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, Quaratia.DocumentModel.Objects.Diagram diagram)
+		private void ApplyFill(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, pJE.tJh diagram)
 		{
 			var hasBackgroundImageFill = false;
 
@@ -1089,7 +1089,7 @@ namespace Quaratia.Axvg
 			return GetFill(stroke.Fill, null, rect, null);
 		}
 
-		private AppFill? GetFill(Graphics.Fill[] fills, Graphics.Shape? shape, SxqS.SxqM rect, Quaratia.DocumentModel.Objects.Diagram? diagram)
+		private AppFill? GetFill(Graphics.Fill[] fills, Graphics.Shape? shape, SxqS.SxqM rect, pJE.tJh? diagram)
 		{
 			if (fills == null || fills.Length == 0 || fills.All(d => !d.Enabled))
 				return new AppColor(RgbaColor.Transparent());
@@ -1117,7 +1117,7 @@ namespace Quaratia.Axvg
 		/// Fill types other than gradient and solid return null, so TrySet leaves the existing
 		/// value.
 		/// </summary>
-		private AppFill? GetFill(Graphics.Fill fill, Graphics.Shape? shape, SxqS.SxqM rect, Quaratia.DocumentModel.Objects.Diagram? diagram)
+		private AppFill? GetFill(Graphics.Fill fill, Graphics.Shape? shape, SxqS.SxqM rect, pJE.tJh? diagram)
 		{
 			if (fill is Graphics.GradientFill gradientFill)
 				return IntermediateFormatExtensions.ToAppGradient(gradientFill, rect);

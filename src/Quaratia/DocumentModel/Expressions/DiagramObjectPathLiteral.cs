@@ -1,7 +1,5 @@
 namespace Quaratia.DocumentModel.Expressions
 {
-    using Windows.Services.Diagram.PathPolyline;
-    using Windows.Services.Diagram.Stencils;
     using Quaratia.Localization;
 
     /// <summary>
@@ -9,13 +7,13 @@ namespace Quaratia.DocumentModel.Expressions
     /// </summary>
     public class DiagramObjectPathLiteral : LiteralExpr
     {
-        private Quaratia.DocumentModel.Objects.Diagram m_Diagram;
+        private CF6.oFZ m_Diagram;
 
         public DiagramObjectPathLiteral(gzw.qzn s, System.Guid id) : base(s, id)
         {
         }
 
-        public DiagramObjectPathLiteral(gzw.qzn s, Quaratia.DocumentModel.Objects.Diagram diagram) : base(s)
+        public DiagramObjectPathLiteral(gzw.qzn s, CF6.oFZ diagram) : base(s)
         {
             this.m_Diagram = diagram;
         }
@@ -43,9 +41,9 @@ namespace Quaratia.DocumentModel.Expressions
             }
             set
             {
-                // Throws InvalidCastException if value is not a Diagram; null is accepted and
+                // Throws InvalidCastException if value is not a widget path; null is accepted and
                 // clears the reference.
-                m_Diagram = (Quaratia.DocumentModel.Objects.Diagram)value;
+                m_Diagram = (CF6.oFZ)value;
             }
         }
 
@@ -65,9 +63,9 @@ namespace Quaratia.DocumentModel.Expressions
         {
             if (m_Diagram == null)
                 return true;
-            if (m_Diagram.IsDefaultDiagram())
+            if (m_Diagram.y0Jf())
                 return false;
-            return m_Diagram.GetElement(null) == null;
+            return m_Diagram.j0JW(null) == null;
         }
 
         #endregion

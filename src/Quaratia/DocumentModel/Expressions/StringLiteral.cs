@@ -63,7 +63,7 @@ public class StringLiteral : LiteralExpr
     /// </summary>
     private string GetValue()
     {
-        RawValue = AV.StringLiteralSimplifier(RawValue, Page.GlobalVariableSet,
+        RawValue = AV.StringLiteralSimplifier(RawValue, uCEn().GlobalVariableSet,
             TextVariableFunctions.MapVariableReferences(variables));
         return RawValue;
     }
@@ -75,7 +75,7 @@ public class StringLiteral : LiteralExpr
         // references valid while lengths change.
         foreach (var varRef in Enumerable.Reverse(variables))
         {
-            var gv = Page.GlobalVariableSet.Find(varRef.Id);
+            var gv = uCEn().GlobalVariableSet.Find(varRef.Id);
             // References whose variable no longer exists in the global set keep their original
             // text.
             if (gv != null)
@@ -92,7 +92,7 @@ public class StringLiteral : LiteralExpr
 
     private void CalculateVariableReferences()
     {
-        var allVariableReferences = AV.StringLiteralParser(RawValue, Page.GlobalVariableSet);
+        var allVariableReferences = AV.StringLiteralParser(RawValue, uCEn().GlobalVariableSet);
         if (RepeaterScope != null)
         {
             // Repeater-scope references are parsed from the same text and merged with the global

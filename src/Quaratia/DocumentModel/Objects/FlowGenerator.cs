@@ -40,7 +40,7 @@ namespace Quaratia.DocumentModel.Objects
       style = flowStyle;
     }
 
-    public IEnumerable<IShape> GetObjects(FlowNode root, Page page, GenerateShapeContext generateContext)
+    public IEnumerable<IShape> GetObjects(FlowNode root, yFn.SFf page, GenerateShapeContext generateContext)
     {
       List<IShape> shapes = new List<IShape>();
 
@@ -108,7 +108,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    private void CreateShapes(Page page, ICollection<IShape> shapes, Dictionary<FlowNode, DiagramPosition> nodeToPosition, GenerateShapeContext generateContext,
+    private void CreateShapes(yFn.SFf page, ICollection<IShape> shapes, Dictionary<FlowNode, DiagramPosition> nodeToPosition, GenerateShapeContext generateContext,
       out Dictionary<FlowNode, VectorShape> nodeToShape)
     {
       nodeToShape = new Dictionary<FlowNode, VectorShape>();

@@ -871,7 +871,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public static ImageBox CombineToImageBox(object diagram, List<PlacedObject> selectedObjects, object objectsToRender, bool asVector, out List<MelsaVanLib.Edits.CommandEditBase> edits)
         {
-            var connectors = ((Diagram)diagram).DiagramObjects.OfType<Connector>().ToList();
+            var connectors = ((pJE.tJh)diagram).DiagramObjects.OfType<Connector>().ToList();
             var img = new ImageBox(((pxsC.gxsT)diagram).Vmsi());
             var styleName = asVector ? @"Vector Diagram Snapshot" : @"Bitmap Diagram Snapshot";
 
@@ -904,7 +904,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 foreach (var connection in obj.GetConnections())
                 {
-                    edits.Add(new ConnectionEdit(connection, ((Diagram)diagram).BaseDiagram, img));
+                    edits.Add(new ConnectionEdit(connection, ((pJE.tJh)diagram).BaseDiagram, img));
                 }
 
                 foreach (var conn in connectors)
