@@ -88,6 +88,38 @@ namespace YJv
             }
         }
 
+        /// <summary>
+        /// Draws the object for a while in the given state and view (a null view is the default
+        /// view); the handle puts back view, state, forced visibility, image and the drawing-chain
+        /// flag (akm.iif). Drawing stays blocked until then (twins: eI6b.FI6j.RIPP,
+        /// FRF.Element.SuspendRendering).
+        /// </summary>
+        public System.IDisposable O0MG(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, Jm8.Pma view, bool doUpdate = true, bool updateText = false)
+        {
+            akm closure = new akm();
+            closure.iie = this;
+            closure.doUpdate = doUpdate;
+            closure.updateText = updateText;
+            closure.oldState = styleState.Value;
+            closure.oldBlockDrawingChain = q0sS.IsResolvingStyle;
+            q0sS.IsResolvingStyle = true;
+            closure.oldView = C00P();
+            // Forcing applies only to normal states with a real view.
+            closure.force = state == Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal && !WwO.Gw0.IsDefault(view);
+            closure.oldVisible = j0yY();
+            closure.hasOverridenImage = r00O()[Quaratia.Constants.PName.IMAGE].Overridden;
+            closure.oldImage = r00O().Image;
+            B00k(view ?? wxsG.ixs8.DmvG);
+            if (doUpdate)
+            {
+                // The refresh runs before the new state is applied, so the state is laid over
+                // up-to-date view styles.
+                Update(Qwt.awv.Normal(CurrentAdaptiveView, false, false, updateText, true));
+            }
+            SetStateStyle(state, true, closure.force);
+            return new RUk.lUN(closure.iif, null);
+        }
+
         private struct akj
         {
             public Qwt.awv info;

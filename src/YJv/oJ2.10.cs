@@ -214,6 +214,30 @@ namespace YJv
         }
 
         /// <summary>
+        /// Visible as the view settings say; a held object asks no further, a top object also
+        /// needs its layer (if any, on a diagram) to be visible this way or be a terminal parent
+        /// (twins: readable GraffleObject.IsVisibleInView with TerminallyVisible,
+        /// ObjectBase.GetForceVisibleMaybeInChildren; FRF.Element calls it Visible).
+        /// </summary>
+        public bool j0yY()
+        {
+            if (!VisibleFromSettings)
+            {
+                return false;
+            }
+            if (JCa9() != null)
+            {
+                return true;
+            }
+            Quaratia.DocumentModel.Objects.Layer layer = X0TH();
+            if (layer == null || M0TD() == null)
+            {
+                return true;
+            }
+            return layer.j0yY() || layer.IsTerminalParent;
+        }
+
+        /// <summary>
         /// True when the object is placed and so is every layer above it (twin: readable
         /// ObjectBase.HasVisibleChildren).
         /// </summary>

@@ -114,6 +114,20 @@ namespace YJv
             }
         }
 
+        /// <summary>The text turns with the object (twins: readable DiagramObject.TextRotation, FRF.ShapeWidget).</summary>
+        public double TextRotation => Rotation;
+
+        /// <summary>
+        /// Sets the rotation on the current style; kinds without rotation support ignore the call
+        /// and invalidate nothing. dR is not used.
+        /// </summary>
+        public void SetRotation(double r, double dR = 0)
+        {
+            if (!cxTT.QxTG.Rotation(Capabilities)) return;
+            InvalidateArea();
+            r00O().SetProp(Quaratia.Constants.PName.ROTATION, r);
+        }
+
         public virtual double Opacity
         {
             get { return StyleValue<double>(PName.OPACITY); }

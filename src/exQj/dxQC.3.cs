@@ -8,41 +8,6 @@ namespace exQj
     public static partial class dxQC
     {
         /// <summary>
-        /// Turns point about pivot by the angle whose sine and cosine are given; no turn (sine 0,
-        /// cosine 1) gives the point back (build A's PAZt.zASv).
-        /// </summary>
-        public static global::Geometry.Vector2D umr9(global::Geometry.Vector2D point, global::Geometry.Vector2D pivot, double sine, double cosine)
-        {
-            if (Math.Abs(sine) <= 0.00001 && Math.Abs(cosine - 1d) <= 0.00001)
-            {
-                return point;
-            }
-            double x = point.X - pivot.X;
-            double y = point.Y - pivot.Y;
-            return new global::Geometry.Vector2D(pivot.X + x * cosine - y * sine, pivot.Y + x * sine + y * cosine);
-        }
-
-        /// <summary>
-        /// Where the image sits when fitted into size: scaled down only, never up, and centred; a
-        /// null image fills all of size (build A's PAZt.YASL).
-        /// </summary>
-        public static Qxqy qmrg(ox7b.IImage image, global::Quaratia.SizeD size)
-        {
-            if (image == null)
-            {
-                return size.ToRect();
-            }
-            double xRatio = image.Width / size.Width;
-            double yRatio = image.Height / size.Height;
-            Qxqy area = size.ToRect();
-            if (xRatio > 1 || yRatio > 1)
-            {
-                return xRatio > yRatio ? Center(new global::Quaratia.SizeD(size.Width, image.Height / xRatio), area) : Center(new global::Quaratia.SizeD(image.Width / yRatio, size.Height), area);
-            }
-            return Center(new global::Quaratia.SizeD(image.Width, image.Height), area);
-        }
-
-        /// <summary>
         /// The image at the given size. With letterbox false it is drawn stretched onto a new
         /// image of that size; otherwise it is fitted inside as qmrg places it, and an image
         /// already of that size comes back as the same instance, not a copy (build B's twin is

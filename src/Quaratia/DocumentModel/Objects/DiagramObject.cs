@@ -26,16 +26,5 @@ namespace Quaratia.DocumentModel.Objects
         public double PaddingTop => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_TOP]).Value;
         public double PaddingRight => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_RIGHT]).Value;
         public double PaddingBottom => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_BOTTOM]).Value;
-
-        /// <summary>
-        /// Sets the rotation on the current style; kinds without rotation support ignore the call
-        /// and invalidate nothing. dR is not used.
-        /// </summary>
-        public void SetRotation(double r, double dR = 0)
-        {
-            if (!cxTT.QxTG.Rotation(Capabilities)) return;
-            InvalidateArea();
-            r00O().SetProp(Quaratia.Constants.PName.ROTATION, r);
-        }
     }
 }
