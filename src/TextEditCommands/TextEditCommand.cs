@@ -16,7 +16,7 @@ namespace TextEditCommands
         /// </summary>
         public static global::MelsaVanLib.Edits.CommandEditBase Create(object target, object text)
         {
-            ((YJv.oJ2)target).N0ho();
+            ((YJv.oJ2)target).InvalidateArea();
             RichTextObject richTextObject = target as RichTextObject;
             if (richTextObject == null)
             {

@@ -121,7 +121,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             {
                 return false;
             }
-            ((YJv.oJ2)panelAsObject).N0ho();
+            ((YJv.oJ2)panelAsObject).InvalidateArea();
             panel.CurrentPanelIndex = index;
             ((YJv.oJ2)panelAsObject).u0hF(true, true);
             // The last step runs only when threadSafe is true; callers passing false skip it.
