@@ -326,7 +326,7 @@ namespace Bay
                     stateNode.SetHighlighted(WtHO().Vmsi().PackageId == stateId);
                     stateNode.SetParent(parent);
                     stateNode.SetDepth(!OtHs() ? 1 : 2);
-                    stateNode.gcf(!OtHs());
+                    stateNode.SetClickable(!OtHs());
                     if (parent != null)
                     {
                         // Indent and the lcH value are taken from the parent only when there is

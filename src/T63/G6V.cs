@@ -267,7 +267,7 @@ namespace T63
                 IEnumerable<IxEventType> eventTypes = flag ? ((yFn.SFf)(object)context).u0ix() : Itpl().DiagramObject.SupportedIxEventTypes;
                 foreach (IxEventType eventType in Wgh.zgc.FTuY(eventTypes, ExcludedEventTypes))
                 {
-                    string text = IxEvent.GetEventTypeString(eventType, flag);
+                    string text = IxEvent.GetNoteByEventType(eventType, flag);
                     // The indexer overwrites on a name clash, so two types with the same text map
                     // to the last one seen.
                     eventTypesByName[text] = eventType;

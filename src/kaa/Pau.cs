@@ -51,7 +51,7 @@ namespace kaa {
 
 		public Pau() {
 			VxDz.txDm.oWct5B();
-			this.gcf(true);
+			this.SetClickable(true);
 			this.SetDepth(2);
 		}
 

@@ -76,10 +76,10 @@ namespace vMr
 		}
 
 
-		void OnMenuResized(object sender, EventArgs e) => menu.UpdateTableSize();
+		void OnMenuResized(object sender, EventArgs e) => menu.MenuUpdateSize();
 
 		Table GetTable() => menu.ContainedTable;
-		void OnTableResized(object sender, EventArgs e) => menu.UpdateTableLocationAndSize();
+		void OnTableResized(object sender, EventArgs e) => menu.UpdateSize();
 
 		void AddSubMenu(MenuObject subMenu) => subMenus.Add(new WMI(subMenu, Wyv3()));
 		void OnObjectInserted(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e) => AddSubMenu((MenuObject)e.Value);

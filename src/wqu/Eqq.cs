@@ -32,7 +32,7 @@ namespace wqu
 		{
 			height = 150.0;
 
-			gcf(false);
+			SetClickable(false);
 
 			qN0(false);
 

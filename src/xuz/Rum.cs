@@ -158,7 +158,7 @@ namespace xuz
             popup.dsRp(true);
             _popup = popup;
             SetDepth(1);
-            gcf(true);
+            SetClickable(true);
         }
 
         private void OnPopupVisibleChanged(object a, EventArgs b)
