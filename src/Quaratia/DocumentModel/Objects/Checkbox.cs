@@ -1,13 +1,13 @@
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using System;
-using Rect = global::Geometry.Rect;
+using Rect = global::gxqi.Qxqy;
 
 namespace Quaratia.DocumentModel.Objects
 {
     public class Checkbox : SelectionButton
     {
-        public Checkbox(ObjectPersistResolveContext context, Guid id) : base(context, id)
+        public Checkbox(gzw.qzn document, Guid id) : base(document, id)
         {
         }
 
@@ -16,15 +16,16 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Draws the check box frame, passing the disabled state and the style's border fill.
         /// </summary>
-        protected override void bL62(DGraphics graphics, Rect rect)
+        protected override void PaintSelectionMark(Ix7j.jx7C graphics, Rect rect)
         {
+            // Left on A's theme: the check-mark painter sUBx is declared in no build, so C's twin has no name yet.
             gUig.yUir.Current.sUBx(graphics, rect, this.Disabled, base.r00O().BorderFill);
         }
 
         /// <summary>
         /// The check box frame is always a rectangle.
         /// </summary>
-        protected override Shape tL6p()
+        protected override Shape GetButtonShape()
         {
             return Shape.Rectangle;
         }

@@ -6,17 +6,17 @@ using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using LJz;
 using eVaz;
 using lLQ0;
-using ConnectorPainter = AAbz.ArrowHeadEndpointCalculator;
-using CornerArc = oAJZ.dAJX;
+using ConnectorPainter = TxAj.LxAC;
+using CornerArc = Kxq3.kxqV;
 using DoubleUtil = global::Utilities.Numerics.NumericExtensions;
-using Graphics = xAkU.PAk1;
-using PathElement = global::PathGeometry.PathSegment;
-using Pen = AxShape.AxLinePen;
+using Graphics = Ix7j.jx7C;
+using PathElement = Oxq5.Axqg;
+using Pen = global::Strokes.StrokePen;
 using Point = global::Geometry.Vector2D;
 using Rect = gxqi.Qxqy;
-using ShapeOutline = AAfl.ShapePath;
-using StraightSegment = hAJm.XAJd;
-using StrokeThickness = BAW8.BoundingBox;
+using ShapeOutline = rxAc.PathData;
+using StraightSegment = NxqP.txql;
+using StrokeThickness = global::Quaratia.RectD;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -227,16 +227,16 @@ namespace Quaratia.DocumentModel.Objects
         {
             var painter = new ConnectorPainter
             {
-                RAiZ = pen.Width,
-                rAiS = LineEnds,
-                LAiK = BoxModel,
-                changedSegments = paths,
-                newPathsForArrowHeads = new List<List<PathElement>>()
+                vmDc = pen.Width,
+                NmDN = LineEnds,
+                imDn = BoxModel,
+                XmDg = paths,
+                GmDi = new List<List<PathElement>>()
             };
-            painter.ChangeBeforePathsComputation();
+            painter.fmDs();
 
             bool isCrossedOut;
-            var foundPaths = SplitAroundRectangle(painter.changedSegments, crossOutBounds, out isCrossedOut);
+            var foundPaths = SplitAroundRectangle(painter.XmDg, crossOutBounds, out isCrossedOut);
 
             var fills = new List<Rect>();
             // When the paths are not crossed out, the cross-out rectangle is drawn before the
@@ -244,11 +244,11 @@ namespace Quaratia.DocumentModel.Objects
             if (!isCrossedOut && !crossOutBounds.IsEmpty())
             {
                 Wylu(graphics, crossOutBounds);
-                foundPaths.AddRange(painter.newPathsForArrowHeads);
+                foundPaths.AddRange(painter.GmDi);
             }
             else
             {
-                foreach (var extraPath in painter.newPathsForArrowHeads)
+                foreach (var extraPath in painter.GmDi)
                 {
                     bool isVertical;
                     Point startPoint;
@@ -273,20 +273,20 @@ namespace Quaratia.DocumentModel.Objects
                 var outline = new ShapeOutline(default(StrokeThickness?), Quaratia.Platform.BoxModel.BorderBox);
                 foreach (var element in path)
                 {
-                    if (element.OFcH() == PathDataType.Line)
+                    if (element.hChM() == PathDataType.Line)
                     {
-                        outline.AddLine(element.mAJg, element.SAJr);
+                        outline.AddLine(element.kWTe, element.VWT5);
                     }
                     else
                     {
-                        outline.AddCurve(element as CornerArc);
+                        outline.AddData(element as CornerArc);
                     }
                 }
-                outline.XAvW(new StrokeThickness(BorderWidth));
+                outline.VmNu(new StrokeThickness(BorderWidth));
                 strokables.Add(outline);
             }
 
-            graphics.CFgS(pen, strokables);
+            graphics.hCyh(pen, strokables);
 
             // When the paths are crossed out, the rectangle is drawn after the strokes so it sits
             // on top of them.
@@ -295,11 +295,11 @@ namespace Quaratia.DocumentModel.Objects
                 Wylu(graphics, crossOutBounds);
             }
 
-            painter.DrawArrowHeadPaths(graphics, painter.CAiu, pen);
+            painter.PmDR(graphics, painter.FmDS, pen);
 
             foreach (var fill in fills)
             {
-                graphics.aFg7(pen.qAnO(), fill);
+                graphics.tCym(pen.GmNH(), fill);
             }
         }
 
@@ -417,8 +417,8 @@ namespace Quaratia.DocumentModel.Objects
                 return true;
             }
 
-            startPoint = line.mAJg;
-            endPoint = line.SAJr;
+            startPoint = line.kWTe;
+            endPoint = line.VWT5;
             bool isHorizontal = startPoint.YEquals(endPoint);
             isVertical = startPoint.XEquals(endPoint);
             return !isHorizontal && !isVertical;

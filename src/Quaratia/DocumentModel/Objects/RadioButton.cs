@@ -1,11 +1,6 @@
 using System;
 using System.Text;
-using Quaratia.DocumentModel.Expressions.Visitors;
-using Quaratia.Framework;
-using Quaratia.Framework.UI;
 using Quaratia.Interaction;
-using Quaratia.Interaction.Actions;
-using Quaratia.Interaction.Conditions;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Util;
@@ -18,11 +13,11 @@ namespace Quaratia.DocumentModel.Objects
 {
 	public class RadioButton : SelectionButton
 	{
-		public RadioButton(Page page, Guid id) : base(page, id)
+		public RadioButton(gzw.qzn document, Guid id) : base(document, id)
 		{
 		}
 
-		public override string TypeName => Localized.GetString("RadioInputControl");
+		public override string TypeName => global::Quaratia.Localization.Localizer.Translate("RadioInputControl");
 
 		/// <summary>
 		/// Stored as given, with no check, so null or empty is kept as is.
@@ -41,14 +36,15 @@ namespace Quaratia.DocumentModel.Objects
 		/// Drawing goes through the platform painter, which gets the disabled state and the border
 		/// fill from the computed style.
 		/// </summary>
-		protected override void DrawBackground(Renderer renderer, Point point)
+		protected override void PaintSelectionMark(Ix7j.jx7C graphics, gxqi.Qxqy buttonRect)
 		{
-			ControlPainter.Current.DrawRadioButton(renderer, point, Disabled, GetComputedStyle().BorderFill);
+			// The radio-mark painter is declared in no build (lost body), so this call keeps its readable name.
+			ControlPainter.Current.DrawRadioButton(graphics, buttonRect, Disabled, r00O().BorderFill);
 		}
 
 		/// <summary>
 		/// The ellipse shape makes the outline match the round radio glyph.
 		/// </summary>
-		protected override Shape GetShapeType() => Shape.Ellipse;
+		protected override Shape GetButtonShape() => Shape.Ellipse;
 	}
 }

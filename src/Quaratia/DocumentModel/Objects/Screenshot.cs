@@ -414,7 +414,7 @@ namespace Quaratia.DocumentModel.Objects
             if (previewRendering)
                 return null;
             previewRendering = true;
-            return new YVS5.dVSP(new rVaK.dVau(ExitPreviewRendering), null);
+            return new RUk.lUN(new Lg5.Ogg(ExitPreviewRendering), null);
         }
 
         private void ExitPreviewRendering()
@@ -459,7 +459,7 @@ namespace Quaratia.DocumentModel.Objects
             // global variables, and the page and path traps come before pan.
             // previewOverridesActive is cleared before the states are reloaded so they are read
             // without overrides.
-            return new YVS5.dVSP(new rVaK.dVau(() =>
+            return new RUk.lUN(new Lg5.Ogg(() =>
             {
                 evaluator.Finish();
                 eVaz.mVap.VVkz<IDisposable>(repeaterTraps);
@@ -507,7 +507,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             return eVaz.mVap.gV7p<IDisposable>(
                 PreviewRepeaterOverrides(onStates, evaluator),
-                new IDisposable[] { new YVS5.dVSP(new rVaK.dVau(evaluator.Finish), null) });
+                new IDisposable[] { new RUk.lUN(new Lg5.Ogg(evaluator.Finish), null) });
         }
 
         private IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> LoadSelectedStates()
@@ -631,7 +631,7 @@ namespace Quaratia.DocumentModel.Objects
             var evaluator = (IxEvaluator)evaluatorObject;
             var rdoTraps = new Stack<IDisposable>(
                 eVaz.mVap.Select<ReferenceDiagramObject, IDisposable>(rdoList, rdo => evaluator.u1Vw(rdo, null)));
-            return new YVS5.dVSP(new rVaK.dVau(() =>
+            return new RUk.lUN(new Lg5.Ogg(() =>
             {
                 while (eVaz.mVap.yV7Q<IDisposable>(rdoTraps))
                 {
@@ -646,9 +646,9 @@ namespace Quaratia.DocumentModel.Objects
         static IDisposable RepeaterCacheHelper(object repeaterObject)
         {
             var repeater = (Repeater)repeaterObject;
-            return YVS5.dVSP.QVS4
+            return RUk.lUN.kTWc
                 (
-                    new bVak.tVal<bool>(val => repeater.SaveEvalCache = val),
+                    new ugr.Callback<bool>(val => repeater.SaveEvalCache = val),
                     repeater.SaveEvalCache
                 );
         }

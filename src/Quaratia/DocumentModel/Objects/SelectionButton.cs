@@ -29,7 +29,7 @@ namespace Quaratia.DocumentModel.Objects
 
         protected abstract Shape GetButtonShape();
 
-        protected abstract void PaintSelectionMark(xAkU.PAk1 graphics, gxqi.Qxqy buttonRect);
+        protected abstract void PaintSelectionMark(Ix7j.jx7C graphics, gxqi.Qxqy buttonRect);
 
         public override Capabilities Capabilities
         {
@@ -167,7 +167,7 @@ namespace Quaratia.DocumentModel.Objects
             jI6P(bounds.Size, false, true);
         }
 
-        protected gxqi.Qxqy CalculateButtonRect(xAkU.PAk1 graphics)
+        protected gxqi.Qxqy CalculateButtonRect(Ix7j.jx7C graphics)
         {
             global::Quaratia.SizeD offset = exQj.dxQC.jmrm(new global::Quaratia.SizeD(2d, 2d), graphics);
             double top;
@@ -200,7 +200,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public gxqi.Qxqy GetButtonRect()
         {
-            using (xAkU.PAk1 graphics = B12G.C123.D1px().wFN6(LineHeightOptions.Default))
+            using (Ix7j.jx7C graphics = AppRuntime.AppHost.DebugConsole.QChJ(LineHeightOptions.Default))
             {
                 dLCQ(graphics);
                 return CalculateButtonRect(graphics);
@@ -209,31 +209,31 @@ namespace Quaratia.DocumentModel.Objects
 
         public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext ctx)
         {
-            using (YVS5.dVSP.QVS4(new bVak.tVal<bool>(val => ctx.VyNY().pFgE(val)), ctx.VyNY().LFgG()))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(val => ctx.U0uJ().rCyS(val)), ctx.U0uJ().sCyU()))
             {
-                xAkU.PAk1 graphics = ctx.VyNY();
-                var style = rI8k();
+                Ix7j.jx7C graphics = ctx.U0uJ();
+                var style = e00q();
                 using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), style.Value.Opacity, double.NaN))
                 {
                     BmV.ImageAsset image = r00O().Image;
                     gxqi.Qxqy buttonRect = CalculateButtonRect(graphics);
                     // The graphics state is saved here and restored after the button and mark are
                     // painted, before the base class draws the text.
-                    xAkA.tAkO savedState = graphics.Save();
-                    CA2X.YA2W painter = CA2X.YA2W.YA2Z(style, GetButtonShape(), buttonRect, style.Value.BorderWidth, BoxModel.BorderBox, null, 0d, false);
-                    painter.KFcY();
+                    Qx74.Nx7L savedState = graphics.Save();
+                    jxqo.yxqY painter = jxqo.yxqY.dWvW(style, GetButtonShape(), buttonRect, style.Value.BorderWidth, BoxModel.BorderBox, null, 0d, false);
+                    painter.iCh4();
 
                     using (exQj.dxQC.am6V(graphics, OuterShadow, PlainTextObject.cy6j(buttonRect, this)))
                     {
-                        AxShape.AxLinePen fill = qIP3((nxqb.IPointQuad)buttonRect, style.Value);
-                        rA2Q.vA2o paintOptions = ctx.CreateRenderOptions();
-                        if (paintOptions.PA2e.HasValue)
+                        global::Strokes.StrokePen fill = w0hz((nxqb.IPointQuad)buttonRect, style.Value);
+                        IxqF.nxqJ paintOptions = ctx.CreateRenderOptions();
+                        if (paintOptions.MWvs.HasValue)
                         {
                             // Shifts the paint option's value by FLRY so it applies relative to
                             // this object.
-                            paintOptions.PA2e = paintOptions.PA2e.Value - FLRY(null);
+                            paintOptions.MWvs = paintOptions.MWvs.Value - FLRY(null);
                         }
-                        painter.xAp0(paintOptions, fill, image, null, false, true);
+                        painter.vWsv(paintOptions, fill, image, null, false, true);
                     }
 
                     // The mark is drawn for the selected state, or for what GI5z reports when no
@@ -254,7 +254,7 @@ namespace Quaratia.DocumentModel.Objects
                         }
                     }
 
-                    graphics.XFg0(savedState);
+                    graphics.kCyG(savedState);
                 }
             }
             base.Render(ctx);
@@ -278,7 +278,7 @@ namespace Quaratia.DocumentModel.Objects
             Disabled = disabled;
             bool wasSelected = Selected;
             Selected = selected;
-            return new YVS5.dVSP(new rVaK.dVau(() =>
+            return new RUk.lUN(new Lg5.Ogg(() =>
             {
                 Disabled = wasDisabled;
                 Selected = wasSelected;

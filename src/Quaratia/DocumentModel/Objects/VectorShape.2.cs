@@ -210,14 +210,14 @@ namespace Quaratia.DocumentModel.Objects
             return MultipleControlPoints(0.0).Select(loop => TransformSegmentsToSizing(loop, sizingRect).ToList());
         }
 
-        private void kypt(yMIZ.JMIX target, double outset, double offset)
+        private void kypt(kxuF.SxuJ target, double outset, double offset)
         {
-            global::Geometry.Rect rect = SizingRect.mFcV();
-            target.cMyj = rect.mA4m();
-            target.vMyb = BoxModel;
-            target.uMIS(rI8k());
+            gxqi.Qxqy rect = SizingRect.RCh7();
+            target.QW4n = rect;
+            target.TW4U = BoxModel;
+            target.qW4u(e00q());
             double borderWidth = BorderWidth;
-            AxShape.AxLinePen mAvp2;
+            global::Strokes.StrokePen mAvp2;
             // With a line pattern set, the cached pen renderState is used, or a pen is built from the
             // sizing rect when the cache is null. With no pattern, a fully opaque pen of border
             // width is used so geometry is still produced.
@@ -226,19 +226,19 @@ namespace Quaratia.DocumentModel.Objects
                 mAvp2 = renderState;
                 if (mAvp2 == null)
                 {
-                    rect = SizingRect.mFcV();
-                    mAvp2 = qIP3((NA5v.GA5f)rect.mA4m(), null);
+                    rect = SizingRect.RCh7();
+                    mAvp2 = w0hz((nxqb.IPointQuad)rect, null);
                 }
             }
             else
             {
-                KABK.fABu color = KABK.fABu.QAY8();
-                mAvp2 = color.VABz(1.0);
+                nxAg.NxAU color = nxAg.NxAU.fmof();
+                mAvp2 = color.lm7n(1.0);
                 mAvp2.Width = borderWidth;
             }
-            vectorData.iMyi = mAvp2;
-            vectorData.NMy9 = outset;
-            vectorData.iMyH = offset;
+            vectorData.jW4Y = mAvp2;
+            vectorData.lW4c = outset;
+            vectorData.WW4N = offset;
         }
 
         private void Mypd(double offset, double outset, int start = -1, int count = 0)
@@ -247,11 +247,11 @@ namespace Quaratia.DocumentModel.Objects
             // Unplaced objects get their outline reset and no paths.
             if (!Placed)
             {
-                vectorData.mMIl();
+                vectorData.PW4O();
                 return;
             }
             // Pie shapes use round joins, every other shape uses miter joins.
-            vectorData.mMyB = (Shape != Quaratia.Platform.Shape.Pie) ? Quaratia.Platform.Drawing.LineJoin.Miter : Quaratia.Platform.Drawing.LineJoin.Round;
+            vectorData.fW46 = (Shape != Quaratia.Platform.Shape.Pie) ? Quaratia.Platform.Drawing.LineJoin.Miter : Quaratia.Platform.Drawing.LineJoin.Round;
             List<List<LxAn.xxAf>> list = cyz1(outset, true, false);
             // A negative start means all path groups. A range past the end yields an empty list
             // rather than throwing.
@@ -259,12 +259,12 @@ namespace Quaratia.DocumentModel.Objects
             {
                 list = (list.Count >= start + count) ? list.GetRange(start, count) : new List<List<LxAn.xxAf>>();
             }
-            vectorData.fMyT = list;
+            vectorData.TW4S = list;
             // Outline build failures are swallowed so drawing goes on, except in debug runs where
             // they propagate.
             try
             {
-                vectorData.oMIK(offset, !X0sU);
+                vectorData.wW44(offset, !X0sU);
             }
             catch (Exception)
             {
@@ -275,48 +275,46 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void RLRf(cyNs.RenderContext args)
+        public override void RenderInvisible(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext args)
         {
             if (args.MaskHiddenObjects)
             {
                 nxqb.IPointQuad rect = SizingRect;
-                xAkU.PAk1 graphics = args.EyNG();
-                yMIZ.JMIX.lMIJ(graphics, out double scale, out double outset);
+                Ix7j.jx7C graphics = args.U0uJ();
+                kxuF.SxuJ.fW4G(graphics, out double scale, out double outset);
                 if (Shape != Quaratia.Platform.Shape.Vector)
                 {
-                    VectorShape.avp closure = new VectorShape.avp();
                     // The outset-grown sizing rect is cached so Hypm returns it during this draw.
                     // It is cleared afterwards so later calls compute it again.
                     _CachedInternalSizingRect = Hypm(outset);
-                    closure.augmentedBorderWidth = BorderWidth + outset;
-                    KABK.fABu color = eI6b.FI6j.sI22.Color;
+                    double augmentedBorderWidth = BorderWidth + outset;
+                    nxAg.NxAU color = J0s1.Color;
                     // Opacity is taken from the mask colour's alpha and applied as a layer. The
                     // brush itself is drawn fully opaque so overlapping parts do not add up alpha.
-                    double opacity = color.DAYo();
-                    color = eI6b.FI6j.sI22.Color;
-                    oABs.ColorBrush brush = new oABs.ColorBrush(color.WithAlpha(255));
+                    double opacity = color.cmok();
+                    color = J0s1.Color;
+                    bxAi.MxAy brush = new bxAi.MxAy(color.WithAlpha(255));
                     using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), opacity, double.NaN))
                     {
-                        CA2X.YA2W geometry = CA2X.YA2W.YA2Z(this.rI8k(), this.Shape, this._CachedInternalSizingRect.RCh7(), closure.augmentedBorderWidth, this.BoxModel, this.CrossHairOffset, scale, true);
-                        geometry.KFcY();
-                        bool hasFirstPaths = eVaz.mVap.yV7Q<List<AAfl.ShapePath.PathSegment>>(geometry.yAz3);
-                        bool hasSecondPaths = eVaz.mVap.yV7Q<List<AAfl.ShapePath.PathSegment>>(geometry.wAzG);
-                        using (TextRectObject.LyJ5(graphics, rect.Center, rect.Rotation))
+                        jxqo.yxqY geometry = jxqo.yxqY.dWvW(this.e00q(), this.Shape, this._CachedInternalSizingRect.RCh7(), augmentedBorderWidth, this.BoxModel, this.CrossHairOffset, scale, true);
+                        geometry.iCh4();
+                        bool hasFirstPaths = geometry.lWsr.Any();
+                        bool hasSecondPaths = geometry.gWsp.Any();
+                        using (TextRectObject.PushRotation(graphics, rect.Center, rect.Rotation))
                         {
-                            var outline = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox)
-                            {
-                                BoxModel = this.BoxModel
-                            };
-                            outline.AddSegments(geometry.YAzB, true);
-                            graphics.QFgk(brush, outline);
+                            var outline = new rxAc.PathData(null, this.BoxModel);
+                            outline.AddItems(geometry.YAzB, true);
+                            graphics.gCy3(brush, outline);
+                            // Closed runs are filled as closed paths, open runs as open ones, each
+                            // at the augmented border width.
                             if (hasFirstPaths)
                             {
-                                graphics.YFga(brush, eVaz.mVap.lVD1<AAfl.ShapePath>(eVaz.mVap.Select<List<AAfl.ShapePath.PathSegment>, AAfl.ShapePath>(geometry.yAz3, new LVaf.gVah<List<AAfl.ShapePath.PathSegment>, AAfl.ShapePath>(closure.khj))));
+                                graphics.tCyO(brush, geometry.lWsr.Select(items => rxAc.PathData.FromItems(augmentedBorderWidth, true, items)).ToList());
                             }
 
                             if (hasSecondPaths)
                             {
-                                graphics.YFga(brush, eVaz.mVap.lVD1<AAfl.ShapePath>(eVaz.mVap.Select<List<AAfl.ShapePath.PathSegment>, AAfl.ShapePath>(geometry.wAzG, new LVaf.gVah<List<AAfl.ShapePath.PathSegment>, AAfl.ShapePath>(closure.khk))));
+                                graphics.tCyO(brush, geometry.gWsp.Select(items => rxAc.PathData.FromItems(augmentedBorderWidth, false, items)).ToList());
                             }
                         }
                     }
@@ -329,18 +327,18 @@ namespace Quaratia.DocumentModel.Objects
                     using (exQj.dxQC.km68(graphics, rect.Location, double.NaN, double.NaN))
                     {
                         Mypd(0.0, outset, -1, 0);
-                        using (TextRectObject.LyJ5(graphics, rect.Center - rect.Location, rect.Rotation))
+                        using (TextRectObject.PushRotation(graphics, rect.Center - rect.Location, rect.Rotation))
                         {
-                            List<AAfl.ShapePath> fills = vectorData.gMIz();
-                            if (eVaz.mVap.yV7Q<AAfl.ShapePath>(fills))
+                            List<rxAc.PathData> fills = vectorData.BW4I();
+                            if (fills.Any())
                             {
-                                graphics.YFga(eI6b.FI6j.sI22, fills);
+                                graphics.tCyO(J0s1, fills);
                             }
 
-                            List<AAfl.ShapePath> list = AAfl.ShapePath.FromCurves(vectorData.MMyL, BorderWidth + outset, BoxModel);
-                            if (eVaz.mVap.yV7Q<AAfl.ShapePath>(list))
+                            List<rxAc.PathData> list = rxAc.PathData.FromCurves(vectorData.cW4f, BorderWidth + outset, BoxModel);
+                            if (list.Any())
                             {
-                                graphics.CFgS(new AxShape.AxLinePen((uABq.BrushBase)eI6b.FI6j.sI22, BorderWidth), list);
+                                graphics.hCyh(new global::Strokes.StrokePen(J0s1, BorderWidth), list);
                             }
                         }
                     }
@@ -350,7 +348,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override bool ForceUpdate => Shape == Quaratia.Platform.Shape.Placeholder;
 
-        public void Qyph(gAlY.qAlB value)
+        public void Qyph(GxQJ.NxQk value)
         {
             styleState = value;
         }

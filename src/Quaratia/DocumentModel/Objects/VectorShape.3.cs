@@ -39,7 +39,7 @@ namespace Quaratia.DocumentModel.Objects
                 needsFrame = true;
             }
 
-            renderState = needsFrame ? eI6b.FI6j.FIPG(Rect, frameWidth, BoxModel, frameFill, framePattern) : null;
+            renderState = needsFrame ? y0Mw(Rect, frameWidth, BoxModel, frameFill, framePattern) : null;
         }
 
         /// <summary>
@@ -52,12 +52,12 @@ namespace Quaratia.DocumentModel.Objects
             renderState = null;
         }
 
-        public override void KLZy(cyNs.RenderContext context)
+        public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context)
         {
-            NA5v.GA5f sizingRect = SizingRect;
-            xAkU.PAk1 graphics = context.VyNY();
+            nxqb.IPointQuad sizingRect = SizingRect;
+            Ix7j.jx7C graphics = context.U0uJ();
             double renderScale, strokeScale;
-            yMIZ.JMIX.lMIJ(graphics, out renderScale, out strokeScale);
+            kxuF.SxuJ.fW4G(graphics, out renderScale, out strokeScale);
 
             bool drawInnerShadow;
             // Inner shadows are drawn only on Mac, and only when context.rycA() is false.
@@ -68,7 +68,7 @@ namespace Quaratia.DocumentModel.Objects
 
             BmV.ImageAsset image = Image;
             if (!Image.IsEmpty())
-                image = context.tyN9(EmsJ()).xyPB(image);
+                image = context.GetOverrides(EmsJ()).GetImage(image);
 
             double opacity = global::Utilities.Numerics.NumericExtensions.IsNaN(R1xq) ? Opacity : R1xq;
 
@@ -83,11 +83,11 @@ namespace Quaratia.DocumentModel.Objects
                 shadowMargin = gxqi.Qxqy.rWyH;
             }
 
-            rA2Q.vA2o clip = context.CreateRenderOptions();
+            IxqF.nxqJ clip = context.CreateRenderOptions();
             // FLRY(null) is subtracted from the clip only when one is set, because an unset clip
             // must stay unset.
-            if (clip.PA2e.HasValue)
-                clip.PA2e -= FLRY(null);
+            if (clip.MWvs.HasValue)
+                clip.MWvs -= FLRY(null);
 
             if (Shape != Shape.Vector)
             {
@@ -100,8 +100,8 @@ namespace Quaratia.DocumentModel.Objects
                     // the plain border width is used.
                     double frameWidth = renderState != null ? strokeScale + renderState.Width : BorderWidth;
 
-                    CA2X.YA2W painter = CA2X.YA2W.YA2Z(rI8k(), Shape, _CachedInternalSizingRect.RCh7(), frameWidth, BoxModel, CrossHairOffset?.Copy(), renderScale, false);
-                    painter.KFcY();
+                    jxqo.yxqY painter = jxqo.yxqY.dWvW(e00q(), Shape, _CachedInternalSizingRect.RCh7(), frameWidth, BoxModel, CrossHairOffset?.Copy(), renderScale, false);
+                    painter.iCh4();
                     painter.YA2S(styleState);
 
                     gxqi.Qxqy shadowRect = _CachedInternalSizingRect.RCh7();
@@ -113,7 +113,7 @@ namespace Quaratia.DocumentModel.Objects
                             shadowRect = shadowRect + BorderWidth;
                     }
 
-                    using (TextRectObject.LyJ5(graphics, sizingRect.Center, sizingRect.Rotation))
+                    using (TextRectObject.PushRotation(graphics, sizingRect.Center, sizingRect.Rotation))
                     {
                         using (exQj.dxQC.am6V(graphics, OuterShadow, shadowRect + shadowMargin))
                         {
@@ -124,8 +124,8 @@ namespace Quaratia.DocumentModel.Objects
                             }
                             // If no fallback frame exists, a frame is built on demand from the
                             // internal sizing rectangle.
-                            var frame = renderState ?? qIP3(_CachedInternalSizingRect.RCh7(), null);
-                            painter.xAp0(clip, frame, image, placeholderMark, false, true);
+                            var frame = renderState ?? w0hz(_CachedInternalSizingRect.RCh7(), null);
+                            painter.vWsv(clip, frame, image, placeholderMark, false, true);
                         }
 
                         if (drawInnerShadow)
@@ -145,26 +145,26 @@ namespace Quaratia.DocumentModel.Objects
 
                     // Entries matching keu, kev and kew are pruned before painting. vMyM and YMys
                     // are optional and are skipped when null.
-                    vectorData.cMyO.RemoveAll(keu);
-                    if (vectorData.vMyM != null)
-                        vectorData.vMyM.RemoveAll(kev);
-                    if (vectorData.YMys != null)
-                        vectorData.YMys.RemoveAll(kew);
+                    vectorData.uW4H.RemoveAll(keu);
+                    if (vectorData.mW4V != null)
+                        vectorData.mW4V.RemoveAll(kev);
+                    if (vectorData.XW4e != null)
+                        vectorData.XW4e.RemoveAll(kew);
 
                     // The vector branch draws relative to Location, which iAZm applies, so the
                     // rotation centre is taken relative to Location too.
-                    using (TextRectObject.LyJ5(graphics, sizingRect.Center - sizingRect.Location, sizingRect.Rotation))
+                    using (TextRectObject.PushRotation(graphics, sizingRect.Center - sizingRect.Location, sizingRect.Rotation))
                     using (exQj.dxQC.am6V(graphics, rotatedShadow, new gxqi.Qxqy(global::Geometry.Vector2D.Zero, Size) + shadowMargin))
                     {
-                        vectorData.bMIR(clip, styleState, image, true);
+                        vectorData.JW4P(clip, styleState, image, true);
                         if (renderState != null)
-                            vectorData.iMyi = renderState;
-                        vectorData.uMIP(graphics, context.rycA());
+                            vectorData.jW4Y = renderState;
+                        vectorData.PW43(graphics, context.rycA());
                     }
                 }
             }
 
-            base.KLZy(context);
+            base.Render(context);
             zIPU(graphics);
         }
 

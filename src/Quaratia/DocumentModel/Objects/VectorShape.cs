@@ -11,7 +11,7 @@ namespace Quaratia.DocumentModel.Objects
     {
         private static readonly IxEventType[] ixEventTypes;
         private static readonly IxEventType[] primaryEventTypes;
-        private readonly yMIZ.JMIX vectorData;
+        private readonly kxuF.SxuJ vectorData;
         public bool IsHorizontalLine;
         public bool IsVerticalLine;
         private nxqb.IPointQuad cachedInternalSizingRect;
@@ -25,9 +25,9 @@ namespace Quaratia.DocumentModel.Objects
         private readonly pIyO.SimpleWeakEvent pointsEditedHandlers;
         private global::Geometry.Size2D lastSize;
         private double lastScale;
-        private gAlY.qAlB styleState;
+        private GxQJ.NxQk styleState;
         private double lastRotation;
-        private AxShape.AxLinePen renderState;
+        private global::Strokes.StrokePen renderState;
         private bool pendingLayout;
         private bool pendingPoints;
         private bool pendingStyle;
@@ -161,7 +161,7 @@ namespace Quaratia.DocumentModel.Objects
             // The corner radius is capped at the smaller side of the rect, so corners never exceed
             // the shape.
             var minL = Math.Min(CornerRadius, Math.Min(rect.Height, rect.Width));
-            return CA2X.YA2W.MApn(rect, Shape,
+            return jxqo.yxqY.TWsT(rect, Shape,
                 minL, BorderWidth + increaseBorderSizeTemporaryBy,
                 BoxModel, CrossHairOffset, BorderVisibility, CornerVisibility);
         }
