@@ -5,7 +5,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 namespace wxsG
 {
     /// <summary>
-    /// The document's constructor and note field sets (its style sheets and views are in ixs8.3, its package infos in ixs8.4).
+    /// The document's new-document constructor and style sheets (its note field sets are in ixs8, its views in ixs8.3, its package infos in ixs8.4).
     /// </summary>
     public abstract partial class ixs8
     {
@@ -22,10 +22,18 @@ namespace wxsG
             PageFragmentAnnotationFieldSet = new wxHE.VxHh(this);
         }
 
-        /// <summary>The note fields of the document's widgets.</summary>
-        public wxHE.VxHh DiagramObjectAnnotationFieldSet { get; set; }
+        public nxde.UxdK StyleSheet { get; set; }
 
-        /// <summary>The note fields of the document's pages.</summary>
-        public wxHE.VxHh PageFragmentAnnotationFieldSet { get; set; }
+        public exsH.dxsd PageStyleSheet { get; set; }
+
+        /// <summary>
+        /// Clears the style lookup caches of both style sheets (as build A's DOD9.cODn), after
+        /// their lists were replaced; both sheets must be set.
+        /// </summary>
+        public void Gm0m()
+        {
+            StyleSheet.Qm1X();
+            PageStyleSheet.Qm1X();
+        }
     }
 }

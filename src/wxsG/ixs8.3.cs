@@ -5,7 +5,7 @@ using System.Linq;
 namespace wxsG
 {
     /// <summary>
-    /// The document's style sheets, global variables, adaptive view sets and current view (build A keeps
+    /// The document's adaptive view sets and current view (build A keeps
     /// them the same way in uODH.DOD9).
     /// </summary>
     public abstract partial class ixs8
@@ -19,34 +19,13 @@ namespace wxsG
 
         private bool editAllAdaptive;
 
-        private bool? editAllAdaptiveOverride;
-
         private Jm8.Pma forcedAdaptiveView;
-
-        public nxde.UxdK StyleSheet { get; set; }
-
-        public exsH.dxsd PageStyleSheet { get; set; }
 
         /// <summary>
         /// The adaptive view the document is shown in (null for the default view); build B keeps
         /// it the same way in mryS.bryn.
         /// </summary>
         public Jm8.Pma CurrentAdaptiveView { get; set; }
-
-        public dml.smr GlobalVariableSet { get; set; }
-
-        /// <summary>
-        /// Clears the style lookup caches of both style sheets (as build A's DOD9.cODn), after
-        /// their lists were replaced; both sheets must be set.
-        /// </summary>
-        public void Gm0m()
-        {
-            StyleSheet.Qm1X();
-            PageStyleSheet.Qm1X();
-        }
-
-        /// <summary>Whether the document holds a package with that id.</summary>
-        public bool Jm0O(Guid packageId) => Wm04(packageId) != null;
 
         /// <summary>Assigning null stores an empty list, so this is never null.</summary>
         public IEnumerable<gmu.Cmq> AdaptiveViewSets
@@ -97,12 +76,6 @@ namespace wxsG
         /// The default view of the current set, or the baseline view when there is none.
         /// </summary>
         public Jm8.Pma DefaultAdaptiveView => adaptiveViewSet != null ? adaptiveViewSet.DefaultAdaptiveView : DmvG;
-
-        /// <summary>
-        /// Makes edits apply to every adaptive view until the returned scope is disposed, which
-        /// restores the previous override (build A's DOD9.GOD3(true)).
-        /// </summary>
-        public IDisposable ImTj() => RUk.lUN.HTWS<bool?>(value => editAllAdaptiveOverride = value, editAllAdaptiveOverride, true);
 
         /// <summary>
         /// Whether edits apply to every adaptive view: an override from ImTj wins; otherwise

@@ -24,6 +24,25 @@ namespace wxsG
         /// <summary>Documents measure their objects' sizes on the border box.</summary>
         public Quaratia.Platform.BoxModel BoxModel => Quaratia.Platform.BoxModel.BorderBox;
 
+        /// <summary>The note fields of the document's widgets.</summary>
+        public wxHE.VxHh DiagramObjectAnnotationFieldSet { get; set; }
+
+        /// <summary>The note fields of the document's pages.</summary>
+        public wxHE.VxHh PageFragmentAnnotationFieldSet { get; set; }
+
+        public dml.smr GlobalVariableSet { get; set; }
+
+        /// <summary>Whether the document holds a package with that id.</summary>
+        public bool Jm0O(Guid packageId) => Wm04(packageId) != null;
+
+        private bool? editAllAdaptiveOverride;
+
+        /// <summary>
+        /// Makes edits apply to every adaptive view until the returned scope is disposed, which
+        /// restores the previous override (build A's DOD9.GOD3(true)).
+        /// </summary>
+        public IDisposable ImTj() => RUk.lUN.HTWS<bool?>(value => editAllAdaptiveOverride = value, editAllAdaptiveOverride, true);
+
         /// <summary>Runs before OnLoadComplete once the document and its packages are read.</summary>
         public virtual void PreLoadComplete()
         {
