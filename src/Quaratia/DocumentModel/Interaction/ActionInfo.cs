@@ -33,6 +33,18 @@ namespace Quaratia.DocumentModel.Interaction
             return "";
         }
 
+        /// <summary>The info's own text for its target path, as the action editor shows it.</summary>
+        public virtual string GetText(CF6.oFZ path = null)
+        {
+            return Describe();
+        }
+
+        /// <summary>The info's text after a header that names its target.</summary>
+        public virtual string GetInfoText(string header, CF6.oFZ path)
+        {
+            return header + GetText(path);
+        }
+
         /// <summary>
         /// The notification list is created on the first subscription, so an action nobody listens
         /// to never allocates one.

@@ -17,12 +17,12 @@ namespace Quaratia.DocumentModel.Interaction
         /// Passes a null dictionary to the base constructor; the cast picks the overload that takes
         /// a dictionary.
         /// </summary>
-        protected DataSetActionWithRowSelection(Quaratia.DocumentModel.GlobalClass p)
+        protected DataSetActionWithRowSelection(gzw.qzn p)
             : base(p, (Dictionary<string, double>)null)
         {
         }
 
-        protected DataSetActionWithRowSelection(Quaratia.DocumentModel.GlobalClass p, System.Guid id)
+        protected DataSetActionWithRowSelection(gzw.qzn p, System.Guid id)
             : base(p, id)
         {
         }
@@ -33,17 +33,17 @@ namespace Quaratia.DocumentModel.Interaction
         /// <remarks>
         /// This value is only valid if SelectionType is RowIndex.  The value of this label when SelectionType is not RowIndex should be ignored.
         /// </remarks>
-        public string GetRowIndicesText(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        public string GetRowIndices(CF6.oFZ path)
         {
-            return this.Infos[path].RowIndicesText;
+            return this.PathsInfoMap[path].RowIndicesText;
         }
 
         /// <summary>
         /// Gets a data set action's row selection mechanism.
         /// </summary>
-        public Quaratia.DocumentModel.Interaction.ItemSelectionType GetSelectionType(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        public Quaratia.DocumentModel.Interaction.ItemSelectionType GetSelectionType(CF6.oFZ path)
         {
-            return this.Infos[path].SelectionType;
+            return this.PathsInfoMap[path].SelectionType;
         }
 
         /// <summary>
@@ -52,39 +52,39 @@ namespace Quaratia.DocumentModel.Interaction
         /// <remarks>
         /// This value is only valid if SelectionType is Rule.  The value of this label when SelectionType is not Rule should be ignored.
         /// </remarks>
-        public Quaratia.DocumentModel.Expressions.StringLiteral GetRule(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        public Quaratia.DocumentModel.Expressions.StringLiteral GetRule(CF6.oFZ path)
         {
-            return this.Infos[path].Rule;
+            return this.PathsInfoMap[path].Rule;
         }
 
         /// <summary>
         /// Gets the row indices rule for the action.
         /// </summary>        
-        public Quaratia.DocumentModel.Expressions.StringLiteral GetRowIndicesRule(Quaratia.Reflection.IPath<IInteractionView> path)
+        public Quaratia.DocumentModel.Expressions.StringLiteral GetRowIndicesRule(CF6.oFZ path)
         {
-            return this.Infos[path].RowIndicesRule;
+            return this.PathsInfoMap[path].RowIndicesRule;
         }
     
         /// <summary>
         /// Gets the scope of the action's row selection rule.
         /// </summary>
-        public Quaratia.DocumentModel.Expressions.RepeaterScope GetScope(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        public lFX.aFp GetRuleScope(CF6.oFZ path)
         {
             // Rule is null unless the selection type is Rule, so this call requires that selection
             // type.
-            return this.Infos[path].Rule.Scope;
+            return this.PathsInfoMap[path].Rule.Scope;
         }
 
         /// <summary>
         /// Set the action's row indices.
         /// </summary>
-        public void SetRowIndices(Quaratia.Reflection.IPath<IInteractionView> path, string rowIndicesText)
+        public void SetRowIndices(CF6.oFZ path, string rowIndicesText)
         {
-            this.Infos[path].RowIndicesText = rowIndicesText;
+            this.PathsInfoMap[path].RowIndicesText = rowIndicesText;
             // Keeps the text as typed for display and stores the converted list as the rule to
             // evaluate. Assigning a non-null RowIndicesRule switches the selection type to
             // RowIndex and disposes the previous index rule.
-            this.Infos[path].RowIndicesRule = new StringLiteral(this.GetGlobalModel(), ConvertRowIndicesTextToEvalString(rowIndicesText), null, DataSet, GetAt(path));
+            this.PathsInfoMap[path].RowIndicesRule = new StringLiteral(this.Vmsi(), ConvertRowIndicesTextToEvalString(rowIndicesText), null, DataSet, GetAt(path));
         }
 
         /// <summary>
@@ -93,19 +93,19 @@ namespace Quaratia.DocumentModel.Interaction
         /// <remarks>
         /// This value is only valid if SelectionType is Rule.  The value of this label when SelectionType is not Rule should be ignored.
         /// </remarks>
-        public string GetRuleText(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        public string GetRuleText(CF6.oFZ path)
         {
-            return this.Infos[path].RuleText;
+            return this.PathsInfoMap[path].RuleText;
         }
 
         /// <summary>
         /// Set the action's row selection mechanism.
         /// </summary>
-        public void SetSelectionType(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path, Quaratia.DocumentModel.Interaction.ItemSelectionType value)
+        public void SetSelectionType(CF6.oFZ path, Quaratia.DocumentModel.Interaction.ItemSelectionType value)
         {
             // Setting the current type again keeps the existing rule or index list instead of
             // replacing it with an empty one.
-            if (this.Infos[path].SelectionType == value)
+            if (this.PathsInfoMap[path].SelectionType == value)
             {
                 return;
             }
@@ -115,27 +115,27 @@ namespace Quaratia.DocumentModel.Interaction
             // disagree.
             if (value == ItemSelectionType.Rule)
             {
-                this.Infos[path].Rule = new StringLiteral(this.GetGlobalModel(), string.Empty, null/*targetScope*/, DataSet, GetAt(path));
+                this.PathsInfoMap[path].Rule = new StringLiteral(this.Vmsi(), string.Empty, null/*targetScope*/, DataSet, GetAt(path));
             }
             else if (value == ItemSelectionType.RowIndex)
             {
-                this.Infos[path].RowIndicesRule = new StringLiteral(this.GetGlobalModel(), string.Empty, null/*targetScope*/, DataSet, GetAt(path));
+                this.PathsInfoMap[path].RowIndicesRule = new StringLiteral(this.Vmsi(), string.Empty, null/*targetScope*/, DataSet, GetAt(path));
             }
             else
             {
                 // Any other type clears both Rule and RowIndicesRule through the SelectionType
                 // setter.
-                this.Infos[path].SelectionType = value;
+                this.PathsInfoMap[path].SelectionType = value;
             }
         }
 
         /// <summary>
         /// Set the action's row selection rule.
         /// </summary>
-        public void SetRule(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path, string ruleText, RepeaterScope targetScope)
+        public void SetRule(CF6.oFZ path, string ruleText, lFX.aFp targetScope)
         {
             // A non-null rule also forces the selection type to Rule, clearing any index rule.
-            this.Infos[path].Rule = new Quaratia.DocumentModel.Expressions.StringLiteral(this.GetGlobalModel(), ruleText, targetScope, DataSet, GetAt(path));
+            this.PathsInfoMap[path].Rule = new Quaratia.DocumentModel.Expressions.StringLiteral(this.Vmsi(), ruleText, targetScope, DataSet, GetAt(path));
         }
 
         /// <summary>
@@ -199,12 +199,12 @@ namespace Quaratia.DocumentModel.Interaction
     [SuppressMessage("Microsoft.StyleCop.CSharp.MaintainabilityRules", "SA1649:File name must match first type name", Justification = "Must be in the Quaratia.DocumentModel.Interaction namespace")]
     public class IxUpdateItemsInDataSetAction : Interaction.DataSetActionWithRowSelection<Interaction.UpdateItemsInDataSetInfo>
     {
-        public IxUpdateItemsInDataSetAction(Quaratia.DocumentModel.GlobalClass p)
+        public IxUpdateItemsInDataSetAction(gzw.qzn p)
             : base(p)
         {
         }
 
-        public IxUpdateItemsInDataSetAction(Quaratia.DocumentModel.GlobalClass p, System.Guid id)
+        public IxUpdateItemsInDataSetAction(gzw.qzn p, System.Guid id)
             : base(p, id)
         {
         }
@@ -236,12 +236,12 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        protected override string GetLabel(KeyValuePair<Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView>, Interaction.UpdateItemsInDataSetInfo> infoEntry)
+        protected override string GetInfoText(KeyValuePair<CF6.oFZ, Interaction.UpdateItemsInDataSetInfo> infoEntry)
         {
             return Common.ResourceLoader.GetStringStatic(ResourceKeys.UpdateItemsInDataSetInfo_LabelTemplate, infoEntry.Value.GetLabel(), infoEntry.Key.GetName());
         }
 
-        public override string GetEventTypeName(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path, string eventTypeName)
+        public override string ModifyDisplayText(CF6.oFZ path, string eventTypeName)
         {
             // On-load events get a formatted name. Other events keep the name they were given.
             if (this.IsOnLoadEvent(path))
@@ -258,54 +258,54 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        protected override Interaction.UpdateItemsInDataSetInfo CreateActionInfo(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        protected override Interaction.UpdateItemsInDataSetInfo CreateInfoForPath(CF6.oFZ path)
         {
-            return new Interaction.UpdateItemsInDataSetInfo(this.GetGlobalModel());
+            return new Interaction.UpdateItemsInDataSetInfo(this.Vmsi());
         }
 
-        public IEnumerable<string> GetUnaddedColumns(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        public IEnumerable<string> GetUnaddedColumns(CF6.oFZ path)
         {
-            return this.Infos[path].UnaddedColumns;
+            return this.PathsInfoMap[path].UnaddedColumns;
         }
 
-        public List<Guid> GetUnaddedColumnIds(Quaratia.Reflection.IPath<IInteractionView> path)
+        public List<Guid> GetUnaddedColumnIds(CF6.oFZ path)
         {
-            return this.Infos[path].UnaddedColumnIds;
+            return this.PathsInfoMap[path].UnaddedColumnIds;
         }
 
-        public Quaratia.DocumentModel.Objects.DataSet GetDataSet(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        public UJo.BJY GetDataSet(CF6.oFZ path)
         {
             // Returns the result of Copy instead of the stored data set, so callers editing the
             // result do not edit the action's data.
-            return (Quaratia.DocumentModel.Objects.DataSet)this.Infos[path].UpdateItemsDataSet.Copy(this.GetGlobalModel());
+            return (UJo.BJY)this.PathsInfoMap[path].UpdateItemsDataSet.Copy(this.Vmsi());
         }
 
-        public void AddColumn(Quaratia.Reflection.IPath<IInteractionView> path, Objects.Repeater column)
+        public void AddColumn(CF6.oFZ path, Objects.Repeater column)
         {
             // Metadata is rebuilt only when the info reports that the column was actually added.
-            if (this.Infos[path].AddColumn(column))
+            if (this.PathsInfoMap[path].AddColumn(column))
             {
                 this.CreateActionMetadata();
             }
         }
 
-        public void UnaddColumn(Quaratia.Reflection.IPath<IInteractionView> path, Guid column)
+        public void UnaddColumn(CF6.oFZ path, Guid column)
         {
-            this.Infos[path].UnaddColumn(column);
+            this.PathsInfoMap[path].UnaddColumn(column);
             this.CreateActionMetadata();
         }
 
-        public void DeleteColumn(Quaratia.Reflection.IPath<IInteractionView> path, int index)
+        public void DeleteColumn(CF6.oFZ path, int index)
         {
-            this.Infos[path].DeleteColumn(index);
+            this.PathsInfoMap[path].DeleteColumn(index);
             // Every column or value change rebuilds the action metadata so derived data stays in
             // step with the info.
             this.CreateActionMetadata();
         }
 
-        public void UpdateValue(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path, int row, int column, Quaratia.DocumentModel.Interaction.ValueOverride value)
+        public void UpdateValue(CF6.oFZ path, int row, int column, Quaratia.DocumentModel.Interaction.ValueOverride value)
         {
-            this.Infos[path].UpdateValue(row, column, value);
+            this.PathsInfoMap[path].UpdateValue(row, column, value);
             this.CreateActionMetadata();
         }
 

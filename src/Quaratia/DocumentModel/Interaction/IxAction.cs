@@ -105,6 +105,31 @@ namespace Quaratia.DocumentModel.Interaction
         {
         }
 
+        /// <summary>The widget paths this action targets; an action without targets has none.</summary>
+        public virtual IEnumerable<CF6.oFZ> GetDiagramObjectPaths()
+        {
+            return Enumerable.Empty<CF6.oFZ>();
+        }
+
+        public virtual bool ContainsPath(CF6.oFZ path)
+        {
+            return GetDiagramObjectPaths().Contains(path);
+        }
+
+        public virtual void ReplacePath(CF6.oFZ oldPath, CF6.oFZ newPath)
+        {
+        }
+
+        public virtual CF6.oFZ GetPathFromInfoId(Guid id)
+        {
+            return null;
+        }
+
+        public virtual Guid GetInfoIdFromPath(CF6.oFZ path)
+        {
+            return Guid.Empty;
+        }
+
         /// <summary>
         /// Called when the data set of the repeater this action works on is replaced (the widget's
         /// UpdateDataSetActions, or a copied action taking its source's data set).
@@ -135,7 +160,7 @@ namespace Quaratia.DocumentModel.Interaction
             get { return (string.Empty, string.Empty, Description); }
         }
 
-        public virtual (string , string, string) GenerateDisplayInfo(Guid id)
+        public virtual (string , string, string) GetDisplayInfo(Guid id)
         {
             return DefaultDisplayInfo;
         }
@@ -277,7 +302,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public CF6.oFZ ResolveThisReference(CF6.oFZ reference)
+        public CF6.oFZ GetActualPath(CF6.oFZ reference)
         {
             return reference.f0Jl() ? _thisIdentifier : reference;
         }

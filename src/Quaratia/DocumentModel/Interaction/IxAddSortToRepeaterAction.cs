@@ -58,19 +58,19 @@ namespace Quaratia.DocumentModel.Interaction
 
         public void U1rn(AygU widget, Guid colId)
         {
-            pathInfoMap[widget].ColId = colId;
+            PathsInfoMap[widget].ColId = colId;
             OnActionChanged();
         }
 
         public void k1re(AygU widget, string colName)
         {
-            pathInfoMap[widget].ColName = colName;
+            PathsInfoMap[widget].ColName = colName;
             OnActionChanged();
         }
 
         public void q1r0(AygU widget, bool value)
         {
-            pathInfoMap[widget].Ascending = value;
+            PathsInfoMap[widget].Ascending = value;
             OnActionChanged();
         }
 
@@ -79,54 +79,54 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public void V1rW(AygU widget, bool toggle)
         {
-            pathInfoMap[widget].Toggle = toggle;
+            PathsInfoMap[widget].Toggle = toggle;
         }
 
         public void O1rX(AygU widget, SortType type)
         {
-            pathInfoMap[widget].Type = type;
+            PathsInfoMap[widget].Type = type;
             OnActionChanged();
         }
 
         public void q1rZ(AygU widget, bool removeAllSorts)
         {
-            pathInfoMap[widget].RemoveAllSorts = removeAllSorts;
+            PathsInfoMap[widget].RemoveAllSorts = removeAllSorts;
             OnActionChanged();
         }
 
         public string c1rS(AygU widget)
         {
-            return pathInfoMap[widget].Label;
+            return PathsInfoMap[widget].Label;
         }
 
         public Guid N1ru(AygU widget)
         {
-            return pathInfoMap[widget].ColId;
+            return PathsInfoMap[widget].ColId;
         }
 
         public string M1rK(AygU widget)
         {
-            return pathInfoMap[widget].ColName;
+            return PathsInfoMap[widget].ColName;
         }
 
         public bool q1rl(AygU widget)
         {
-            return pathInfoMap[widget].Ascending;
+            return PathsInfoMap[widget].Ascending;
         }
 
         public bool E1ra(AygU widget)
         {
-            return pathInfoMap[widget].Toggle;
+            return PathsInfoMap[widget].Toggle;
         }
 
         public SortType D1rk(AygU widget)
         {
-            return pathInfoMap[widget].Type;
+            return PathsInfoMap[widget].Type;
         }
 
         public bool L1r7(AygU widget)
         {
-            return pathInfoMap[widget].RemoveAllSorts;
+            return PathsInfoMap[widget].RemoveAllSorts;
         }
 
         protected override string DLPz(TV0l ver)
@@ -152,7 +152,7 @@ namespace Quaratia.DocumentModel.Interaction
                 return;
             }
 
-            foreach (var (widget, sortInfo) in pathInfoMap)
+            foreach (var (widget, sortInfo) in PathsInfoMap)
             {
                 // Widgets without a legacy label have nothing to translate.
                 if (!string.IsNullOrEmpty(sortInfo.LegacyLabel))

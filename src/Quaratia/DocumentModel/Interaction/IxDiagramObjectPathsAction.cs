@@ -32,7 +32,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             get
             {
-                return DiagramObjectPaths.Select(ToActualPath);
+                return DiagramObjectPaths.Select(GetActualPath);
             }
         }
 
@@ -84,7 +84,7 @@ namespace Quaratia.DocumentModel.Interaction
             get { return Instinct4LocalizableStrings.IxDiagramObjectPathsAction_TypeName; }
         }
 
-        public override IEnumerable<ActionInfo> GetActions()
+        public override IEnumerable<ActionInfo> GetActionInfos()
         {
             for (int i = 0; i < _versionedDiagramObjectPaths.Count; i++)
             {
@@ -98,16 +98,16 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         private DummyActionInfo GetInfo(int index)
         {
-            Guid txId = GetItemIdAt(index);
+            Guid txId = BaseTargetId(index);
 
-            return new DummyActionInfo(Page, txId);
+            return new DummyActionInfo(Vmsi(), txId);
         }
 
-        public override DiagramObjectPath GetPath(Guid id)
+        public override DiagramObjectPath GetPathFromInfoId(Guid id)
         {
             for (int i = 0; i < _versionedDiagramObjectPaths.Count; i++)
             {
-                Guid itemId = GetItemIdAt(i);
+                Guid itemId = BaseTargetId(i);
                 if (id == itemId)
                 {
                     return _versionedDiagramObjectPaths[i];
@@ -121,26 +121,26 @@ namespace Quaratia.DocumentModel.Interaction
         /// Paths are compared with !=, so a match depends on how DiagramObjectPath defines that
         /// operator; Guid.Empty means not found.
         /// </summary>
-        public override Guid GetItemId(DiagramObjectPath path)
+        public override Guid GetInfoIdFromPath(DiagramObjectPath path)
         {
             for (int i = 0; i < _versionedDiagramObjectPaths.Count; i++)
             {
                 if (_versionedDiagramObjectPaths[i] != path) continue;
-                return GetItemIdAt(i);
+                return BaseTargetId(i);
             }
 
             return Guid.Empty;
         }
 
         /// <summary>
-        /// Duplicates are ignored, and Update runs only when the list really changed.
+        /// Duplicates are ignored, and OnActionChanged runs only when the list really changed.
         /// </summary>
-        public override void AddPath(DiagramObjectPath path)
+        public virtual void AddPath(DiagramObjectPath path)
         {
-            if (!RefTypeInSet(path))
+            if (!ContainsPath(path))
             {
                 _versionedDiagramObjectPaths.Add(path);
-                Update();
+                OnActionChanged();
             }
         }
 
@@ -153,7 +153,7 @@ namespace Quaratia.DocumentModel.Interaction
             int i = _versionedDiagramObjectPaths.IndexOf(path);
             if (i < 0) return null;
             _versionedDiagramObjectPaths.RemoveAt(i);
-            Update();
+            OnActionChanged();
             return GetInfo(i);
         }
 
@@ -165,7 +165,28 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
-        /// A null newPath only removes oldPath. When newPath is already present, Update still runs
+        /// Drops the path of the info with the given id; derived actions drop their own entry first.
+        /// What removeEmptyParents once did here is not known in this tree.
+        /// </summary>
+        public virtual void DeleteActionInfo(Guid infoId, bool removeEmptyParents = false)
+        {
+            var path = GetPathFromInfoId(infoId);
+            if (path != null) RemovePath(path);
+        }
+
+        /// <summary>
+        /// Adds the owner's path (the resolved "this widget" placeholder) and returns its info, so
+        /// the action keeps one entry; the derived info-map actions do the same with their maps.
+        /// </summary>
+        public virtual pxsC.gxsT AddActionInfoWithDummyPath()
+        {
+            var path = GetActualPath(DiagramObjectPath.e0Bz(Vmsi()));
+            AddPath(path);
+            return SelectPath(path);
+        }
+
+        /// <summary>
+        /// A null newPath only removes oldPath. When newPath is already present, OnActionChanged still runs
         /// if oldPath was removed. A replacement is appended at the end rather than put in
         /// oldPath's place.
         /// </summary>
@@ -174,27 +195,27 @@ namespace Quaratia.DocumentModel.Interaction
             bool wasRemoved = (_versionedDiagramObjectPaths.Remove(oldPath));
             if (newPath != null)
             {
-                if (RefTypeInSet(newPath))
+                if (ContainsPath(newPath))
                 {
                     if (wasRemoved)
-                        Update();
+                        OnActionChanged();
                     return;
                 }
                 _versionedDiagramObjectPaths.Add(newPath);
-                Update();
+                OnActionChanged();
             }
             else if (wasRemoved)
             {
-                Update();
+                OnActionChanged();
             }
         }
 
-        public override bool RefTypeInSet(DiagramObjectPath path)
+        public override bool ContainsPath(DiagramObjectPath path)
         {
             return DiagramObjectPaths.Contains(path);
         }
 
-        public override IEnumerable<DiagramObjectPath> IterateDiagramObjectPaths()
+        public override IEnumerable<DiagramObjectPath> GetDiagramObjectPaths()
         {
             return DiagramObjectPaths;
         }

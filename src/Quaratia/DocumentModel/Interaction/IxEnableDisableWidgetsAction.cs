@@ -96,14 +96,14 @@ namespace Quaratia.DocumentModel.Interaction
 
         public EnableActionType y1gm(CF6.oFZ a)
         {
-            return pathInfoMap[a].EnableAction;
+            return PathsInfoMap[a].EnableAction;
         }
 
         public void y1gh(CF6.oFZ a, EnableActionType b)
         {
             // The chosen value is stored on the target and also becomes the default, so targets
             // added afterwards start with the same choice.
-            pathInfoMap[a].EnableAction = DefaultEnable = b;
+            PathsInfoMap[a].EnableAction = DefaultEnable = b;
             OnActionChanged();
         }
 

@@ -50,10 +50,10 @@ namespace Quaratia.DocumentModel.Interaction {
 		/// </summary>
 		protected override ExpandCollapseTreeInfo CreateInfo(ElementPath p) => new ExpandCollapseTreeInfo(GetPathFilter(), DefaultExpand);
 
-		public bool GetPathExpandState(CF6.oFZ path) => pathInfoMap[path].Expand;
+		public bool GetPathExpandState(CF6.oFZ path) => PathsInfoMap[path].Expand;
 
 		public void SetPathExpandState(CF6.oFZ path, bool expandState) {
-			pathInfoMap[path].Expand = expandState;
+			PathsInfoMap[path].Expand = expandState;
 			// The chosen state also becomes the default for targets added later, so new targets
 			// follow the user's last choice.
 			DefaultExpand = expandState;

@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Interaction
             if (Raised) {
                 return false;
             }
-            return pathInfoMap[path].E11Y(path);
+            return PathsInfoMap[path].E11Y(path);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace Quaratia.DocumentModel.Interaction
         public bool o11V(DiagramObjectPath path)
         {
             if (!Raised) {
-                return pathInfoMap[path].u11B(path);
+                return PathsInfoMap[path].u11B(path);
             }
             return true;
         }
@@ -111,53 +111,53 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public IEnumerable<Guid> d11I(DiagramObjectPath path)
         {
-            if (!pathInfoMap[path].u11B(path)) {
+            if (!PathsInfoMap[path].u11B(path)) {
                 return new Guid[0];
             }
-            return pathInfoMap[path].RaisedEvents;
+            return PathsInfoMap[path].RaisedEvents;
         }
 
         public IEnumerable<IxEventType> m11y(DiagramObjectPath path)
         {
-            if (!pathInfoMap[path].E11Y(path)) {
+            if (!PathsInfoMap[path].E11Y(path)) {
                 return new IxEventType[0];
             }
-            return pathInfoMap[path].FiredEvents;
+            return PathsInfoMap[path].FiredEvents;
         }
 
         public IxDiagramObjectPath k111(DiagramObjectPath path)
         {
-            return pathInfoMap[path].r11t(path);
+            return PathsInfoMap[path].r11t(path);
         }
 
         public bool g11U(DiagramObjectPath path, Guid caseId)
         {
-            return pathInfoMap[path].RaisedEvents.Contains(caseId);
+            return PathsInfoMap[path].RaisedEvents.Contains(caseId);
         }
 
         public bool S11O(DiagramObjectPath path, IxEventType eventType)
         {
-            return pathInfoMap[path].FiredEvents.Contains(eventType);
+            return PathsInfoMap[path].FiredEvents.Contains(eventType);
         }
 
         public void M11A(DiagramObjectPath path, Guid caseId)
         {
-            pathInfoMap[path].X113(caseId);
+            PathsInfoMap[path].X113(caseId);
         }
 
         public void m11M(DiagramObjectPath path, IxEventType eventType)
         {
-            pathInfoMap[path].z11G(eventType);
+            PathsInfoMap[path].z11G(eventType);
         }
 
         public void m11q(DiagramObjectPath path, Guid caseId)
         {
-            pathInfoMap[path].A11E(caseId);
+            PathsInfoMap[path].A11E(caseId);
         }
 
         public void O11L(DiagramObjectPath path, IxEventType eventType)
         {
-            pathInfoMap[path].u11w(eventType);
+            PathsInfoMap[path].u11w(eventType);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace Quaratia.DocumentModel.Interaction
         public void G11F(IxDiagramObjectPath dop, Guid caseId)
         {
             foreach (var diagramObjectPath in DiagramObjectPaths) {
-                pathInfoMap[diagramObjectPath].K11m(diagramObjectPath, dop, caseId);
+                PathsInfoMap[diagramObjectPath].K11m(diagramObjectPath, dop, caseId);
             }
         }
 
@@ -210,14 +210,14 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public void y11s()
         {
-            if (ThisObject == null || !pathInfoMap.Any()) {
+            if (ThisObject == null || !PathsInfoMap.Any()) {
                 return;
             }
             var screenshot = ThisObject as Screenshot;
             var diagram = screenshot != null && IxMap.PackageMode ? screenshot.Diagram : null;
             using (diagram != null ? DiagramObjectPath.f0J0(diagram) : null) {
                 foreach (var diagramObjectPath in DiagramObjectPaths) {
-                    pathInfoMap[diagramObjectPath].e11d(diagramObjectPath);
+                    PathsInfoMap[diagramObjectPath].e11d(diagramObjectPath);
                 }
             }
         }

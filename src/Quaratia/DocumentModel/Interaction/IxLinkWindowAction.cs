@@ -101,7 +101,7 @@ public class IxLinkWindowAction : IxLinkAction
         }
     }
 
-    public override (string, string, string) GenerateDisplayInfo(Guid id)
+    public override (string, string, string) GetDisplayInfo(Guid id)
     {
         string text = TargetText;
         // Quotes the target text only when it is not empty; a "-" separated window label is

@@ -93,44 +93,44 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
-        /// The per-target accessors index pathInfoMap directly, so the target must already have an
+        /// The per-target accessors index PathsInfoMap directly, so the target must already have an
         /// entry.
         /// </summary>
-        public string XValueText(WidgetPath target) { return pathInfoMap[target].XValueText; }
-        public StringLiteral XValue( WidgetPath target ) { return pathInfoMap[target].XValue; }
+        public string XValueText(WidgetPath target) { return PathsInfoMap[target].XValueText; }
+        public StringLiteral XValue( WidgetPath target ) { return PathsInfoMap[target].XValue; }
 
-        public string YValueText(WidgetPath target) { return pathInfoMap[target].YValueText; }
-        public StringLiteral YValue( WidgetPath target ) { return pathInfoMap[target].YValue; }
+        public string YValueText(WidgetPath target) { return PathsInfoMap[target].YValueText; }
+        public StringLiteral YValue( WidgetPath target ) { return PathsInfoMap[target].YValue; }
 
-        public Scope GetXValueScope( WidgetPath target ) { return pathInfoMap[target].XValue.Scope;}
-        public Scope GetYValueScope( WidgetPath target ) { return pathInfoMap[target].YValue.Scope; }
+        public Scope GetXValueScope( WidgetPath target ) { return PathsInfoMap[target].XValue.Scope;}
+        public Scope GetYValueScope( WidgetPath target ) { return PathsInfoMap[target].YValue.Scope; }
 
-        public MoveBehavior GetMoveType( WidgetPath target ) { return pathInfoMap[target].MoveType; }
-        public AnimationEasing GetAnimationEasing( WidgetPath target ) { return pathInfoMap[target].Easing; }
-        public double GetDuration( WidgetPath target ) { return pathInfoMap[target].Duration; }
-        public MoveTrajectory GetMoveTrajectory( WidgetPath target ) { return pathInfoMap[target].Trajectory; }
-        public Expr GetBoundaryCondition( WidgetPath target ) { return pathInfoMap[target].BoundaryCondition; }
+        public MoveBehavior GetMoveType( WidgetPath target ) { return PathsInfoMap[target].MoveType; }
+        public AnimationEasing GetAnimationEasing( WidgetPath target ) { return PathsInfoMap[target].Easing; }
+        public double GetDuration( WidgetPath target ) { return PathsInfoMap[target].Duration; }
+        public MoveTrajectory GetMoveTrajectory( WidgetPath target ) { return PathsInfoMap[target].Trajectory; }
+        public Expr GetBoundaryCondition( WidgetPath target ) { return PathsInfoMap[target].BoundaryCondition; }
 
         public void SetXValue( WidgetPath target, string text, Scope scope )
         {
             // The X value is rebuilt from the text and scope together with the target's data
             // context, so the context follows the target it is set on.
-            pathInfoMap[target].XValue = new StringLiteral( GetRootPath(), text, scope, DataSet, GetDataContext( target ) );
+            PathsInfoMap[target].XValue = new StringLiteral( GetRootPath(), text, scope, DataSet, GetDataContext( target ) );
         }
 
         public void SetYValue( WidgetPath target, string text, Scope scope )
         {
-            pathInfoMap[target].YValue = new StringLiteral( GetRootPath(), text, scope, DataSet, GetDataContext( target ) );
+            PathsInfoMap[target].YValue = new StringLiteral( GetRootPath(), text, scope, DataSet, GetDataContext( target ) );
         }
 
         public void SetMoveType( WidgetPath target, MoveBehavior type )
         {
-            pathInfoMap[target].MoveType = type;
+            PathsInfoMap[target].MoveType = type;
         }
 
         public void SetAnimationEasing( WidgetPath target, AnimationEasing easing )
         {
-            pathInfoMap[target].Easing = easing;
+            PathsInfoMap[target].Easing = easing;
         }
 
         public void SetDuration( WidgetPath target, double milliseconds )
@@ -138,17 +138,17 @@ namespace Quaratia.DocumentModel.Interaction
             // The duration is checked before it is stored, so a value CheckMillisecond rejects
             // never reaches the info map.
             CheckMillisecond( TypeName, milliseconds );
-            pathInfoMap[target].Duration = milliseconds;
+            PathsInfoMap[target].Duration = milliseconds;
         }
 
         public void SetMoveTrajectory( WidgetPath target, MoveTrajectory trajectory )
         {
-            pathInfoMap[target].Trajectory = trajectory;
+            PathsInfoMap[target].Trajectory = trajectory;
         }
 
         public void SetBoundaryCondition( WidgetPath target, Expr boundaryCondition )
         {
-            pathInfoMap[target].BoundaryCondition = boundaryCondition;
+            PathsInfoMap[target].BoundaryCondition = boundaryCondition;
         }
 
         protected override string GetParam1Node( FileVersion version )
@@ -168,9 +168,9 @@ namespace Quaratia.DocumentModel.Interaction
             // After merging another target's settings, an absolute or relative move is switched to
             // delta unless the receiving target is a dynamic panel, so only dynamic panels keep
             // absolute or relative moves.
-            if( Quaratia.DocumentModel.Expressions.IxConstants.IsAbsoluteOrRelative(pathInfoMap[to].MoveType) &&
+            if( Quaratia.DocumentModel.Expressions.IxConstants.IsAbsoluteOrRelative(PathsInfoMap[to].MoveType) &&
                 !to.IsDynamicPanel() )
-                pathInfoMap[to].MoveType = MoveBehavior.Delta;
+                PathsInfoMap[to].MoveType = MoveBehavior.Delta;
         }
 
         protected override FileVersion LoadVersion

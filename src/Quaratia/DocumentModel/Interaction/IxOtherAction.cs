@@ -44,7 +44,7 @@ namespace Quaratia.DocumentModel.Interaction
             get { return UILocalization.ActionRuleText(UILocalization.IxAction_OtherAction, ActionDescriptionText); }
         }
 
-        public override ValueTuple<string, string, string> GenerateDisplayInfo(Guid viewId)
+        public override ValueTuple<string, string, string> GetDisplayInfo(Guid viewId)
         {
             // Text is HTML-encoded before going into markup; href "#" with return false keeps the
             // exported link from navigating. The middle string is always empty.

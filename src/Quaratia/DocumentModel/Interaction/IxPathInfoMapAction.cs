@@ -11,7 +11,7 @@ namespace Quaratia.DocumentModel.Interaction
     {
         protected abstract IEnumerable<string> SectionNames { get; }
 
-        public readonly Dictionary<AxPath, T> pathInfoMap;
+        public readonly Dictionary<AxPath, T> PathsInfoMap;
 
         protected List<AxPath> pendingPathOrStateIds = null;
         protected List<T> pendingActionInfos = null;
@@ -22,44 +22,44 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // The map uses the path comparer, so lookups by different AxPath instances of the same
             // path hit the same entry.
-            pathInfoMap = new Dictionary<AxPath, T>(AxPath.s0Jq());
+            PathsInfoMap = new Dictionary<AxPath, T>(AxPath.s0Jq());
             Durations = durations;
         }
 
         protected IxPathInfoMapAction(gzw.qzn page, System.Guid guid) : base(page, guid)
         {
-            pathInfoMap = new Dictionary<AxPath, T>(AxPath.s0Jq());
+            PathsInfoMap = new Dictionary<AxPath, T>(AxPath.s0Jq());
         }
 
         /// <summary>
         /// Every mapped path is reported for refresh only when this action causes repeater
         /// refreshes. Otherwise the result is null.
         /// </summary>
-        public override List<AxPath> RefreshedRepeaters => CausesRepeaterRefresh ? pathInfoMap.Keys.ToList() : null;
+        public override List<AxPath> RefreshedRepeaters => CausesRepeaterRefresh ? PathsInfoMap.Keys.ToList() : null;
 
-        public IEnumerable<KeyValuePair<AxPath, T>> ActualPathInfoMap => pathInfoMap.Select(pair => new KeyValuePair<AxPath, T>(ResolvePath(pair.Key), pair.Value));
+        public IEnumerable<KeyValuePair<AxPath, T>> ActualPathInfoMap => PathsInfoMap.Select(pair => new KeyValuePair<AxPath, T>(GetActualPath(pair.Key), pair.Value));
 
         /// <summary>
         /// While a load is pending, the pending path list takes precedence over the map, so callers
-        /// see the loaded paths before PostLoad moves them into the map.
+        /// see the loaded paths before OnLoadComplete moves them into the map.
         /// </summary>
-        public override IEnumerable<AxPath> DiagramObjectPaths => pendingPathOrStateIds ?? (IEnumerable<AxPath>)pathInfoMap.Keys;
+        public override IEnumerable<AxPath> DiagramObjectPaths => pendingPathOrStateIds ?? (IEnumerable<AxPath>)PathsInfoMap.Keys;
 
-        protected IEnumerable<T> ActionInfos => pendingActionInfos ?? (IEnumerable<T>)pathInfoMap.Values;
+        protected IEnumerable<T> ActionInfos => pendingActionInfos ?? (IEnumerable<T>)PathsInfoMap.Values;
 
-        public override IEnumerable<ActionInfo> GetPathInfos() => ActionInfos;
+        public override IEnumerable<ActionInfo> GetActionInfos() => ActionInfos;
 
         public override bool CanHaveMultipleInfos => true;
 
-        protected override void PopulateFromPending()
+        protected override void OnIxMapMappedObject()
         {
             // Only the first owner placeholder path is replaced with the owner's real path, and
             // this happens before the base class populates from pending data.
             var path = DiagramObjectPaths.FirstOrDefault(p => p.f0Jl());
             if (path != null)
-                ReplacePath(path, AxPath.FromId(GetOwnerId()));
+                ReplacePath(path, GetActualPath(AxPath.e0Bz(Vmsi())));
 
-            base.PopulateFromPending();
+            base.OnIxMapMappedObject();
         }
 
         #region IPathInfomapAciton
@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // Page paths are always kept. Other entries are kept only while their resolved
                 // path still finds a diagram object, so stale targets are left out of the editor
                 // text.
-                var validPairs = pathInfoMap.Where(pair => pair.Key.IsPagePath() || ResolvePath(pair.Key).GetDiagramObject(null) != null).ToList();
+                var validPairs = PathsInfoMap.Where(pair => pair.Key.IsPagePath() || GetActualPath(pair.Key).j0JW(null) != null).ToList();
 
                 foreach (var sectionName in SectionNames)
                 {
@@ -112,38 +112,38 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public virtual string ReplacedPathText(AxPath pathGuid, string path)
+        public virtual string ModifyDisplayText(AxPath pathGuid, string path)
         {
             return path + StringTable.Get(3272);
         }
 
-        public string GetActionText(AxPath diagramObjectPathGuid)
+        public string GetInfoText(AxPath diagramObjectPathGuid)
         {
-            if (!Includes(diagramObjectPathGuid))
+            if (!ContainsPath(diagramObjectPathGuid))
                 return null;
 
-            return pathInfoMap[diagramObjectPathGuid].GetText(ResolvePath(diagramObjectPathGuid));
+            return PathsInfoMap[diagramObjectPathGuid].GetText(GetActualPath(diagramObjectPathGuid));
         }
 
-        public override (string, string, string) GetPathInfo(Guid pathOrStateId)
+        public override (string, string, string) GetDisplayInfo(Guid pathOrStateId)
         {
-            var diagramObjectPath = GetDiagramObjectPath(pathOrStateId);
-            if (diagramObjectPath != null && pathInfoMap.TryGetValue(diagramObjectPath, out T action) && !string.IsNullOrEmpty(diagramObjectPath.ToDisplayString()))
+            var diagramObjectPath = GetPathFromInfoId(pathOrStateId);
+            if (diagramObjectPath != null && PathsInfoMap.TryGetValue(diagramObjectPath, out T action) && !string.IsNullOrEmpty(diagramObjectPath.ToDisplayString()))
             {
-                var header = action.GetInfoText($"{StringTable.Get(340028)}{diagramObjectPath.ToDisplayString()}{StringTable.Get(340038)}", ResolvePath(diagramObjectPath));
-                return (header, action.GetDescription(), this.Description);
+                var header = action.GetInfoText($"{StringTable.Get(340028)}{diagramObjectPath.ToDisplayString()}{StringTable.Get(340038)}", GetActualPath(diagramObjectPath));
+                return (header, action.Describe(), this.Description);
             }
 
             return DefaultDisplayInfo;
         }
 
-        public override void OnRemovePathOrState(Guid pathOrStateId, bool removeEmptyParents = false)
+        public override void DeleteActionInfo(Guid pathOrStateId, bool removeEmptyParents = false)
         {
-            var path = GetDiagramObjectPath(pathOrStateId);
+            var path = GetPathFromInfoId(pathOrStateId);
             // If no info has this id, the path is null.
-            pathInfoMap.Remove(path);
+            PathsInfoMap.Remove(path);
 
-            base.OnRemovePathOrState(pathOrStateId, removeEmptyParents);
+            base.DeleteActionInfo(pathOrStateId, removeEmptyParents);
         }
 
         protected double GetDuration(string name, double defaultValue)
@@ -161,13 +161,13 @@ namespace Quaratia.DocumentModel.Interaction
                 Durations[name] = value;
         }
 
-        public PathInfoStorage SubpathInfoStorageAt(AxPath pathGuid)
+        public UJo.BJY GetTargetDataSet(AxPath pathGuid)
         {
-            if (!Includes(pathGuid))
+            if (!ContainsPath(pathGuid))
                 return null;
 
-            pathGuid = ResolvePath(pathGuid);
-            var diagramObject = pathGuid.GetDiagramObject(null);
+            pathGuid = GetActualPath(pathGuid);
+            var diagramObject = pathGuid.j0JW(null);
             if (diagramObject != null)
                 return diagramObject.Data;
 
@@ -179,21 +179,21 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public override void AddPath(AxPath diagramObjectPath)
         {
-            if (Includes(diagramObjectPath))
+            if (ContainsPath(diagramObjectPath))
                 return;
 
             ApplyToPath(diagramObjectPath);
-            SetDirty();
+            OnActionChanged();
         }
 
         /// <summary>
         /// The owner's info is created on first request and returned on later requests.
         /// </summary>
-        public override ModelObject GetOwnInfo()
+        public override ModelObject AddActionInfoWithDummyPath()
         {
-            var path = AxPath.FromId(GetOwnerId());
-            if (Includes(path))
-                return pathInfoMap[path];
+            var path = GetActualPath(AxPath.e0Bz(Vmsi()));
+            if (ContainsPath(path))
+                return PathsInfoMap[path];
 
             return ApplyToPath(path);
         }
@@ -204,34 +204,34 @@ namespace Quaratia.DocumentModel.Interaction
             actionInfo.InfoChanged += OnActionInfoChanged;
             // The indexer overwrites any existing entry for the same path, and the old info keeps
             // its change subscription.
-            pathInfoMap[path] = actionInfo;
+            PathsInfoMap[path] = actionInfo;
 
             return actionInfo;
         }
 
         private void OnActionInfoChanged(object sender, EventArgs e)
         {
-            SetDirty();
+            OnActionChanged();
         }
 
-        public override ActionInfo GetRemovedActionInfo(AxPath pathOrStateId)
+        public override ActionInfo RemovePath(AxPath pathOrStateId)
         {
             T actionInfo;
-            if (!pathInfoMap.TryGetValue(pathOrStateId, out actionInfo))
+            if (!PathsInfoMap.TryGetValue(pathOrStateId, out actionInfo))
                 return null;
 
             // Removal goes through after the lookup, and only a successful removal marks the
             // action dirty.
-            if (!pathInfoMap.Remove(pathOrStateId)) return null;
-            SetDirty();
+            if (!PathsInfoMap.Remove(pathOrStateId)) return null;
+            OnActionChanged();
 
             return actionInfo;
         }
 
-        public override ActionInfo GetActionInfo(AxPath pathOrStateId)
+        public override ActionInfo SelectPath(AxPath pathOrStateId)
         {
             T actionInfo;
-            pathInfoMap.TryGetValue(pathOrStateId, out actionInfo);
+            PathsInfoMap.TryGetValue(pathOrStateId, out actionInfo);
 
             return actionInfo;
         }
@@ -242,13 +242,13 @@ namespace Quaratia.DocumentModel.Interaction
             // added.
             if (newPath == null)
             {
-                if (Includes(oldPath))
-                    GetRemovedActionInfo(oldPath);
+                if (ContainsPath(oldPath))
+                    RemovePath(oldPath);
                 return;
             }
 
             // If the old path is not held, the new path is added as a new entry instead.
-            if (!Includes(oldPath))
+            if (!ContainsPath(oldPath))
             {
                 AddPath(newPath);
                 return;
@@ -258,45 +258,45 @@ namespace Quaratia.DocumentModel.Interaction
             // the old info is dropped. Otherwise the existing info moves to the new key unchanged.
             if (oldPath.RequiresNewInfo())
             {
-                pathInfoMap.Remove(oldPath);
+                PathsInfoMap.Remove(oldPath);
                 ApplyToPath(newPath);
             }
             else
             {
-                var actionInfo = pathInfoMap[oldPath];
-                pathInfoMap.Remove(oldPath);
-                pathInfoMap[newPath] = actionInfo;
+                var actionInfo = PathsInfoMap[oldPath];
+                PathsInfoMap.Remove(oldPath);
+                PathsInfoMap[newPath] = actionInfo;
             }
 
-            SetDirty();
+            OnActionChanged();
         }
 
         /// <summary>
         /// This is a linear search by info id. The first match wins, and null is returned when
         /// nothing matches.
         /// </summary>
-        public override AxPath GetDiagramObjectPath(Guid pathOrStateId)
+        public override AxPath GetPathFromInfoId(Guid pathOrStateId)
         {
-            foreach (var pair in pathInfoMap)
-                if (pair.Value.GetId() == pathOrStateId)
+            foreach (var pair in PathsInfoMap)
+                if (pair.Value.EmsJ() == pathOrStateId)
                     return pair.Key;
             return null;
         }
 
-        public override Guid GetPathId(AxPath pathOrStateId)
+        public override Guid GetInfoIdFromPath(AxPath pathOrStateId)
         {
-            foreach (var pair in pathInfoMap)
-                if (AxPathUtils.IsSamePath(pair.Key, pathOrStateId))
-                    return pair.Value.GetId();
+            foreach (var pair in PathsInfoMap)
+                if (AxPath.s0Jq().Equals(pair.Key, pathOrStateId))
+                    return pair.Value.EmsJ();
             // Guid.Empty signals that no entry matches the path.
             return Guid.Empty;
         }
 
         public override void UpdateFromData(PathInfoStorage data)
         {
-            foreach (var pair in pathInfoMap)
+            foreach (var pair in PathsInfoMap)
             {
-                ((ActionInfo)pair.Value).UpdateFromData(data, pair.Key.GetDiagramObject(null)?.Data);
+                ((ActionInfo)pair.Value).UpdateFromData(data, pair.Key.j0JW(null)?.Data);
             }
         }
 
@@ -342,7 +342,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        protected override void PostLoad()
+        protected override void OnLoadComplete()
         {
             if (VersionCheck)
             {
@@ -355,7 +355,7 @@ namespace Quaratia.DocumentModel.Interaction
                     // Loaded infos get the same change subscription as infos made by ApplyToPath,
                     // so later edits to them also mark the action dirty.
                     actionInfo.InfoChanged += OnActionInfoChanged;
-                    pathInfoMap[pendingPathOrStateIds[index]] = actionInfo;
+                    PathsInfoMap[pendingPathOrStateIds[index]] = actionInfo;
                 }
             }
             else
@@ -363,12 +363,12 @@ namespace Quaratia.DocumentModel.Interaction
                 OnVersionMismatch();
             }
 
-            // Both pending lists are cleared on either branch, so after PostLoad the properties
+            // Both pending lists are cleared on either branch, so after OnLoadComplete the properties
             // that read them fall back to the map even when the version check failed.
             pendingPathOrStateIds = null;
             pendingActionInfos = null;
 
-            base.PostLoad();
+            base.OnLoadComplete();
         }
 
         protected virtual DocumentVersion LoadVersion => DocumentVersions.PathInfoMap;

@@ -2,15 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Quaratia.DocumentModel.GenericTree;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.Paths;
 using Quaratia.DocumentModel.Variables;
 using Quaratia.Localization;
 using Quaratia.Resources;
 using Quaratia.Utilities;
 using StringUtil = global::MelsaVan.StringExtensions;
 using ModelObject = global::pxsC.gxsT;
+using ObjectPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -29,14 +28,14 @@ namespace Quaratia.DocumentModel.Interaction
             private bool removeAll;
             private string filterToRemove;
 
-            public RemoveFilterFromRepeaterInfo(DiagramObject a) : base(a)
+            public RemoveFilterFromRepeaterInfo(gzw.qzn a) : base(a)
             {
                 // New infos default to removing the current filter: not all filters, and no name.
                 RemoveAll = false;
                 FilterToRemove = "";
             }
 
-            public RemoveFilterFromRepeaterInfo(DiagramObject a, Guid b) : base(a, b)
+            public RemoveFilterFromRepeaterInfo(gzw.qzn a, Guid b) : base(a, b)
             {
             }
 
@@ -89,23 +88,23 @@ namespace Quaratia.DocumentModel.Interaction
             /// <summary>
             /// Returns the description with the given repeater name.
             /// </summary>
-            public override string GetDescription(string a, ObjectPath b) => GetDescription(a);
+            public override string GetInfoText(string a, ObjectPath b) => GetDescription(a);
 
             /// <summary>
             /// Returns the description for this action if a repeater name is not needed.
             /// </summary>
-            public override string GetDescriptionWithoutRepeaterName(ObjectPath a = null) => "";
+            public override string GetText(ObjectPath a = null) => "";
         }
         
-        public IxRemoveFilterFromRepeaterAction(DiagramObject a) : base(a)
+        public IxRemoveFilterFromRepeaterAction(gzw.qzn a) : base(a)
         {
             // Keys are matched with the ObjectPath comparer, so two distinct path instances that
             // compare equal share one entry.
-            repeaterPathsToRemoveInfos = new Dictionary<ObjectPath, RemoveFilterFromRepeaterInfo>(ObjectPath.GetComparer());
+            repeaterPathsToRemoveInfos = new Dictionary<ObjectPath, RemoveFilterFromRepeaterInfo>(ObjectPath.s0Jq());
         }
-        public IxRemoveFilterFromRepeaterAction(DiagramObject a, Guid b) : base(a, b)
+        public IxRemoveFilterFromRepeaterAction(gzw.qzn a, Guid b) : base(a, b)
         {
-            repeaterPathsToRemoveInfos = new Dictionary<ObjectPath, RemoveFilterFromRepeaterInfo>(ObjectPath.GetComparer());
+            repeaterPathsToRemoveInfos = new Dictionary<ObjectPath, RemoveFilterFromRepeaterInfo>(ObjectPath.s0Jq());
         }
 
         /// <summary>
@@ -141,7 +140,7 @@ namespace Quaratia.DocumentModel.Interaction
                 {
                     // Repeaters that can no longer be found are left out, so the text lists only
                     // live widgets. If none remain, the result is empty.
-                    if (FindRepeater(path) is null)
+                    if (GetActualPath(path).j0JW(null) is null)
                         continue;
                     if (result.Length > 0)
                         result += StringTable.Get(267456);
@@ -179,19 +178,19 @@ namespace Quaratia.DocumentModel.Interaction
         /// <summary>
         /// Gets the associated infos for this action.
         /// </summary>
-        public override IEnumerable<ActionInfo> GetInfos() => repeaterPathsToRemoveInfos.Values;
+        public override IEnumerable<ActionInfo> GetActionInfos() => repeaterPathsToRemoveInfos.Values;
 
         /// <summary>
         /// Gets the info for the path of the owning object, creating it when it is missing.
         /// </summary>
-        public override ModelObject GetOrCreateOwnerInfo()
+        public override ModelObject AddActionInfoWithDummyPath()
         {
             // The owner's path is looked up first, so repeated calls return the same info instead
             // of replacing it.
-            ObjectPath path = ObjectPath.FromObject(GetDiagramObject());
+            ObjectPath path = GetActualPath(ObjectPath.e0Bz(Vmsi()));
             if (ContainsPath(path))
                 return repeaterPathsToRemoveInfos[path];
-            var info = new RemoveFilterFromRepeaterInfo(GetDiagramObject());
+            var info = new RemoveFilterFromRepeaterInfo(Vmsi());
             repeaterPathsToRemoveInfos[path] = info;
             return info;
         }
@@ -201,57 +200,56 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public override (string, string, string) GetDisplayInfo(Guid a)
         {
-            ObjectPath path = GetPathForInstance(a);
+            ObjectPath path = GetPathFromInfoId(a);
             // A description is built only when the instance maps to a stored path that has display
             // text; otherwise the default display info is returned.
             if (path != null && repeaterPathsToRemoveInfos.ContainsKey(path) && StringUtil.HasText(path.GetDisplayName()))
-                return (repeaterPathsToRemoveInfos[path].GetDescription(StringTable.Get(340028) + path.GetDisplayName() + StringTable.Get(340038), ResolveRepeaterPath(path)), "", Description);
+                return (repeaterPathsToRemoveInfos[path].GetInfoText(StringTable.Get(340028) + path.GetDisplayName() + StringTable.Get(340038), GetActualPath(path)), "", Description);
             return DefaultDisplayInfo;
         }
 
         /// <summary>
-        /// Moves the info of a relative repeater path to the path of the owning object.
+        /// Moves the info of the "this widget" path to the path of the owning object.
         /// </summary>
-        protected override void ReadImpl()
+        protected override void OnIxMapMappedObject()
         {
-            // Only the first relative key is moved to the owning object's absolute path. Other
-            // relative keys, if any, stay as they are. This runs before base.ReadImpl so the base
-            // sees the rewritten key.
-            ObjectPath path = RepeaterPathsToRemoveFilterInfos.Keys.FirstOrDefault(p => p.IsRelative());
+            // Only the first "this widget" key is moved to the owning object's path. This runs
+            // before the base so the base sees the rewritten key.
+            ObjectPath path = RepeaterPathsToRemoveFilterInfos.Keys.FirstOrDefault(p => p.f0Jl());
             if (path != null)
-                HandleMove(path, ObjectPath.FromObject(GetDiagramObject()));
-            base.ReadImpl();
+                ReplacePath(path, GetActualPath(ObjectPath.e0Bz(Vmsi())));
+            base.OnIxMapMappedObject();
         }
 
         /// <summary>
         /// Adds a remove filter from repeater info for the specified path.
         /// </summary>
-        public override void AddInfo(ObjectPath a)
+        public override void AddPath(ObjectPath a)
         {
             // Adding a path that already exists is a no-op and raises no change notification, so
             // existing settings are kept.
             if (RepeaterPathsToRemoveFilterInfos.ContainsKey(a))
                 return;
-            var info = new RemoveFilterFromRepeaterInfo(GetDiagramObject());
+            var info = new RemoveFilterFromRepeaterInfo(Vmsi());
             RepeaterPathsToRemoveFilterInfos[a] = info;
-            DocumentChanged();
+            OnActionChanged();
         }
         /// <summary>
         /// Removes an action info corresponding to the given path from this data model.
         /// </summary>
-        public override ActionInfo RemoveInfo(ObjectPath a)
+        public override ActionInfo RemovePath(ObjectPath a)
         {
             // A missing path returns null and leaves the document unchanged.
             if (!RepeaterPathsToRemoveFilterInfos.TryGetValue(a, out RemoveFilterFromRepeaterInfo result))
                 return null;
             RepeaterPathsToRemoveFilterInfos.Remove(a);
-            DocumentChanged();
+            OnActionChanged();
             return result;
         }
         /// <summary>
         /// Gets the action info for the given path.
         /// </summary>
-        public override ActionInfo GetInfo(ObjectPath a)
+        public override ActionInfo SelectPath(ObjectPath a)
         {
             RepeaterPathsToRemoveFilterInfos.TryGetValue(a, out RemoveFilterFromRepeaterInfo result);
             return result;
@@ -259,20 +257,20 @@ namespace Quaratia.DocumentModel.Interaction
         /// <summary>
         /// Removes the info of the instance with the given guid.
         /// </summary>
-        public override void RemoveInstance(Guid a, bool b = false)
+        public override void DeleteActionInfo(Guid a, bool b = false)
         {
-            ObjectPath path = GetPathForInstance(a);
+            ObjectPath path = GetPathFromInfoId(a);
             // A guid that no info carries is ignored, and the base removal is not called for it.
             if (path == null)
                 return;
             RepeaterPathsToRemoveFilterInfos.Remove(path);
-            base.RemoveInstance(a, b);
+            base.DeleteActionInfo(a, b);
         }
 
         /// <summary>
         /// Handles a move in the document model pages by removing the given path from this action and adding it at the move destination.
         /// </summary>
-        public override void HandleMove(ObjectPath a, ObjectPath b)
+        public override void ReplacePath(ObjectPath a, ObjectPath b)
         {
             RemoveFilterFromRepeaterInfo info;
             // A null destination means the repeater was removed, so its info is dropped. A path
@@ -280,14 +278,14 @@ namespace Quaratia.DocumentModel.Interaction
             if (b == null)
             {
                 if (ContainsPath(a))
-                    RemoveInfo(a);
+                    RemovePath(a);
                 return;
             }
             else if (!ContainsPath(a))
             {
                 // When the source path is unknown, the destination still gets a fresh info with
                 // default settings rather than being ignored.
-                AddInfo(b);
+                AddPath(b);
                 return;
             }
             else
@@ -298,30 +296,30 @@ namespace Quaratia.DocumentModel.Interaction
             // entry still ends up under the destination with the same info.
             RepeaterPathsToRemoveFilterInfos.Remove(a);
             RepeaterPathsToRemoveFilterInfos[b] = info;
-            DocumentChanged();
+            OnActionChanged();
         }
 
         /// <summary>
         /// Gets the current repeater path associated with the given instance guid.
         /// </summary>
-        public override ObjectPath GetPathForInstance(Guid a)
+        public override ObjectPath GetPathFromInfoId(Guid a)
         {
             // The first entry whose info has the given instance id wins; null means no entry
             // carries it.
             foreach (var (path, info) in RepeaterPathsToRemoveFilterInfos.Select(pair => (pair.Key, pair.Value)))
-                if (info.GetInstanceId() == a)
+                if (info.EmsJ() == a)
                     return path;
             return null;
         }
         /// <summary>
         /// Gets the instance guid associated with the given repeater path.
         /// </summary>
-        public override Guid GetInstanceForPath(ObjectPath a)
+        public override Guid GetInfoIdFromPath(ObjectPath a)
         {
             foreach (var (key, val) in RepeaterPathsToRemoveFilterInfos.Select(pair => (pair.Key, pair.Value)))
-                if (PathComparer.AreEqual(key, a))
-                    return val.GetInstanceId();
-            // Guid.Empty signals that no stored path matches under PathComparer.
+                if (ObjectPath.s0Jq().Equals(key, a))
+                    return val.EmsJ();
+            // Guid.Empty signals that no stored path matches under the path comparer.
             return Guid.Empty;
         }
 
@@ -331,9 +329,9 @@ namespace Quaratia.DocumentModel.Interaction
         public void SetRemoveAll(ObjectPath a, bool b)
         {
             // The dictionary indexer throws KeyNotFoundException for a path that was never added
-            // through AddInfo or HandleMove.
+            // through AddPath or ReplacePath.
             RepeaterPathsToRemoveFilterInfos[a].RemoveAll = b;
-            DocumentChanged();
+            OnActionChanged();
         }
         /// <summary>
         /// Sets filter to remove for this action.
@@ -342,7 +340,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // Same precondition as SetRemoveAll: the path must already have an info.
             RepeaterPathsToRemoveFilterInfos[a].FilterToRemove = b;
-            DocumentChanged();
+            OnActionChanged();
         }
         /// <summary>
         /// Returns true to remove all filters.
@@ -380,7 +378,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // empty name (the current filter), hold no variable reference. The current name is
                 // passed as both the old and the fallback value, so the renamer decides the
                 // result, keyed by the resolved repeater's object id and the filter type id.
-                removeInfo.FilterToRemove = a.Rename(ResolveRepeaterPath(path).GetObjectId(), AddFilterToRepeaterInfo.FilterTypeId, removeInfo.FilterToRemove, removeInfo.FilterToRemove);
+                removeInfo.FilterToRemove = a.Rename(GetActualPath(path).GetObjectId(), AddFilterToRepeaterInfo.FilterTypeId, removeInfo.FilterToRemove, removeInfo.FilterToRemove);
             }
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.References;
+using Path = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -12,21 +13,21 @@ namespace Quaratia.DocumentModel.Interaction
     public class IxRemoveSortFromRepeaterAction : IxRepeaterAction
     {
         /// <summary>
-        /// Built with Path.EqualityComparer in both constructors, so lookups match paths by that
+        /// Built with the path comparer (s0Jq) in both constructors, so lookups match paths by that
         /// comparer rather than by reference.
         /// </summary>
         private readonly Dictionary<Path, RemoveSortFromRepeaterInfo> removeSortFromRepeaterInfos;
 
-        protected override void AfterDiagramObjectChangingPath()
+        protected override void OnIxMapMappedObject()
         {
-            // Only the entry whose key satisfies IsThis is carried over when this object's path
+            // Only the entry whose key is the "this widget" path (f0Jl) is carried over when this object's path
             // changes; if none does, nothing is re-keyed.
-            var oldPath = RepeaterPathsToRemoveSortInfos.Keys.FirstOrDefault(path => path.IsThis);
+            var oldPath = RepeaterPathsToRemoveSortInfos.Keys.FirstOrDefault(path => path.f0Jl());
 
             if (oldPath != null)
-                AfterRepeaterChangesParent(oldPath, DiagramObject.Path);
+                ReplacePath(oldPath, GetActualPath(Path.e0Bz(Vmsi())));
 
-            base.AfterDiagramObjectChangingPath();
+            base.OnIxMapMappedObject();
         }
 
         public override bool CanHaveMultipleInfos { get => true; }
@@ -35,13 +36,13 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override List<Path> RefreshedRepeaters => removeSortFromRepeaterInfos.Keys.ToList();
 
-        public IxRemoveSortFromRepeaterAction(Project project) : base(project)
+        public IxRemoveSortFromRepeaterAction(gzw.qzn project) : base(project)
         {
-            removeSortFromRepeaterInfos = new Dictionary<Path, RemoveSortFromRepeaterInfo>(Path.EqualityComparer);
+            removeSortFromRepeaterInfos = new Dictionary<Path, RemoveSortFromRepeaterInfo>(Path.s0Jq());
         }
-        public IxRemoveSortFromRepeaterAction(Project project, Guid id) : base(project, id)
+        public IxRemoveSortFromRepeaterAction(gzw.qzn project, Guid id) : base(project, id)
         {
-            removeSortFromRepeaterInfos = new Dictionary<Path, RemoveSortFromRepeaterInfo>(Path.EqualityComparer);
+            removeSortFromRepeaterInfos = new Dictionary<Path, RemoveSortFromRepeaterInfo>(Path.s0Jq());
         }
 
         public override IEnumerable<Path> DiagramObjectPaths => RepeaterPathsToRemoveSortInfos.Keys;
@@ -54,7 +55,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // caption; with no live targets the result is an empty string.
                 foreach (var path in RepeaterPathsToRemoveSortInfos.Keys)
                 {
-                    if (path.Resolve(null) == null)
+                    if (GetActualPath(path).j0JW(null) == null)
                         continue;
 
                     // Targets are joined with " and ", e.g. two live targets give "A and B".
@@ -85,19 +86,19 @@ namespace Quaratia.DocumentModel.Interaction
 
         public IDictionary<Path, RemoveSortFromRepeaterInfo> RepeaterPathsToRemoveSortInfos => removeSortFromRepeaterInfos;
 
-        public override IEnumerable<ActionInfo> GetInteractionInfos()
+        public override IEnumerable<ActionInfo> GetActionInfos()
         {
             return RepeaterPathsToRemoveSortInfos.Values;
         }
 
-        public override ActionInfo GetOrMakeActionInfo()
+        public override pxsC.gxsT AddActionInfoWithDummyPath()
         {
             // Uses the current object's path as the key, so repeated calls for the same widget
             // return the same info instead of adding a second one.
-            var path = DiagramObject.Path;
+            var path = GetActualPath(Path.e0Bz(Vmsi()));
             if (!ContainsPath(path))
             {
-                var result = new RemoveSortFromRepeaterInfo(Project);
+                var result = new RemoveSortFromRepeaterInfo(Vmsi());
                 RepeaterPathsToRemoveSortInfos[path] = result;
                 return result;
             }
@@ -105,34 +106,34 @@ namespace Quaratia.DocumentModel.Interaction
             return RepeaterPathsToRemoveSortInfos[path];
         }
 
-        public override (string sourcepath, string casePath, string label) AdaptActionInfoToSourceEvent(Guid actionid)
+        public override (string, string, string) GetDisplayInfo(Guid actionid)
         {
-            var source = GetRepeaterPathForId(actionid);
+            var source = GetPathFromInfoId(actionid);
             // Requires the last path segment to be a name, because it is spliced into the
             // "$var_..._row_site.page/" prefix; otherwise the default display info is returned.
             if (source != null && RepeaterPathsToRemoveSortInfos.ContainsKey(source) && source.Last.IsName())
             {
                 var info = RepeaterPathsToRemoveSortInfos[source];
                 var casePath = GetInsideRepeaterPath(source);
-                return (info.GetParameterizedInfo("$var_" + source.Last + "_row_site.page/", casePath), "", info.GetTagName(casePath));
+                return (info.GetInfoText("$var_" + source.Last + "_row_site.page/", casePath), "", info.GetText(casePath));
             }
 
             return DefaultDisplayInfo;
         }
 
-        public override void AddActionInfoForPath(Path path)
+        public override void AddPath(Path path)
         {
             // Adding an existing path is a no-op and does not mark the project modified.
             if (RepeaterPathsToRemoveSortInfos.ContainsKey(path))
                 return;
 
-            var result = new RemoveSortFromRepeaterInfo(Project);
+            var result = new RemoveSortFromRepeaterInfo(Vmsi());
             RepeaterPathsToRemoveSortInfos[path] = result;
 
-            MarkModified();
+            OnActionChanged();
         }
 
-        public override ActionInfo RemoveActionInfoForPath(Path path)
+        public override ActionInfo RemovePath(Path path)
         {
             if (!RepeaterPathsToRemoveSortInfos.TryGetValue(path, out var result))
             {
@@ -141,12 +142,12 @@ namespace Quaratia.DocumentModel.Interaction
 
             RepeaterPathsToRemoveSortInfos.Remove(path);
 
-            MarkModified();
+            OnActionChanged();
 
             return result;
         }
 
-        public override ActionInfo GetActionInfoForPath(Path path)
+        public override ActionInfo SelectPath(Path path)
         {
             if (RepeaterPathsToRemoveSortInfos.TryGetValue(path, out var result))
                 return result;
@@ -154,9 +155,9 @@ namespace Quaratia.DocumentModel.Interaction
             return null;
         }
 
-        public override void DeepCopyForCopyOrCut(Guid diagramObjectId, bool shouldSwitchLabelDots = false)
+        public override void DeleteActionInfo(Guid diagramObjectId, bool shouldSwitchLabelDots = false)
         {
-            var path = GetRepeaterPathForId(diagramObjectId);
+            var path = GetPathFromInfoId(diagramObjectId);
             if (path == null)
                 return;
 
@@ -164,17 +165,17 @@ namespace Quaratia.DocumentModel.Interaction
             // source widget's target.
             RepeaterPathsToRemoveSortInfos.Remove(path);
 
-            base.DeepCopyForCopyOrCut(diagramObjectId, shouldSwitchLabelDots);
+            base.DeleteActionInfo(diagramObjectId, shouldSwitchLabelDots);
         }
 
-        public override void AfterRepeaterChangesParent(Path oldPath, Path newPath)
+        public override void ReplacePath(Path oldPath, Path newPath)
         {
             // A null new path means the widget was removed, so its info is dropped rather than
             // moved.
             if (newPath == null)
             {
                 if (ContainsPath(oldPath))
-                    RemoveActionInfoForPath(oldPath);
+                    RemovePath(oldPath);
                 return;
             }
 
@@ -185,36 +186,36 @@ namespace Quaratia.DocumentModel.Interaction
                 var info = RepeaterPathsToRemoveSortInfos[oldPath];
                 RepeaterPathsToRemoveSortInfos.Remove(oldPath);
                 RepeaterPathsToRemoveSortInfos[newPath] = info;
-                MarkModified();
+                OnActionChanged();
                 return;
             }
 
-            AddActionInfoForPath(newPath);
+            AddPath(newPath);
         }
 
         /// <summary>
         /// Linear search by info id; returns null when no info has that id.
         /// </summary>
-        public override Path GetRepeaterPathForId(Guid actionId)
+        public override Path GetPathFromInfoId(Guid actionId)
         {
             foreach (var kv in RepeaterPathsToRemoveSortInfos)
             {
                 var info = kv.Value;
-                if (info.DiagramObjectId == actionId)
+                if (info.EmsJ() == actionId)
                     return kv.Key;
             }
 
             return null;
         }
 
-        public override Guid GetActionIdForRepeaterPath(Path path)
+        public override Guid GetInfoIdFromPath(Path path)
         {
             foreach (var kv in RepeaterPathsToRemoveSortInfos)
             {
                 // Compares with the same comparer the dictionary uses, so it finds the same key an
                 // indexer lookup would; an absent path gives Guid.Empty.
-                if (Path.EqualityComparer.Equals(kv.Key, path))
-                    return kv.Value.DiagramObjectId;
+                if (Path.s0Jq().Equals(kv.Key, path))
+                    return kv.Value.EmsJ();
             }
 
             return Guid.Empty;
@@ -227,13 +228,13 @@ namespace Quaratia.DocumentModel.Interaction
         public void SetRemoveAll(Path path, bool val)
         {
             RepeaterPathsToRemoveSortInfos[path].RemoveAll = val;
-            MarkModified();
+            OnActionChanged();
         }
 
         public void SetLabel(Path path, string s)
         {
             RepeaterPathsToRemoveSortInfos[path].Label = s;
-            MarkModified();
+            OnActionChanged();
         }
 
         public bool GetRemoveAll(Path path) => RepeaterPathsToRemoveSortInfos[path].RemoveAll;
@@ -257,7 +258,7 @@ namespace Quaratia.DocumentModel.Interaction
             private bool removeAll;
             private string label;
 
-            public RemoveSortFromRepeaterInfo(Project project) : base(project)
+            public RemoveSortFromRepeaterInfo(gzw.qzn project) : base(project)
             {
                 // Only the new-item constructor sets defaults; the id constructor leaves Label
                 // null until it is assigned, and GetUIDisplayText reads Label.Length when
@@ -266,7 +267,7 @@ namespace Quaratia.DocumentModel.Interaction
                 Label = "";
             }
 
-            public RemoveSortFromRepeaterInfo(Project project, Guid id) : base(project, id)
+            public RemoveSortFromRepeaterInfo(gzw.qzn project, Guid id) : base(project, id)
             {
             }
 
@@ -306,12 +307,12 @@ namespace Quaratia.DocumentModel.Interaction
                 return path + "Label: " + Strings.RepeaterRemoveLabel2 + "Label: " + labelString;
             }
 
-            public override string GetParameterizedInfo(string path, Path casePath)
+            public override string GetInfoText(string path, Path casePath)
             {
                 return GetUIDisplayText(path);
             }
 
-            public override string GetTagName(Path casePath = null)
+            public override string GetText(Path casePath = null)
             {
                 return "";
             }

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.DocumentModel.Attributes;
-using Quaratia.DocumentModel.Publishing;
 using Quaratia.Platform;
-using Quaratia.Web.Publishing;
 using DiagramObjectPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -90,16 +87,16 @@ namespace Quaratia.DocumentModel.Interaction
         /// A refresh must target a repeater, so a path that points at a control is swapped for its
         /// owner's path before the base checks run.
         /// </summary>
-        protected override void verify()
+        protected override void OnIxMapMappedObject()
         {
             // Only the first control path is replaced on each call; if there are no paths or no
             // control paths, nothing changes.
             var controlPath = DiagramObjectPaths.FirstOrDefault(path => path.IsControl);
             if (controlPath != null)
-                replacePath(controlPath, DiagramObjectPath.ForOwner(GetOwner()));
+                ReplacePath(controlPath, GetActualPath(DiagramObjectPath.e0Bz(Vmsi())));
 
             // The base check runs after the replacement, so it sees the corrected path.
-            base.verify();
+            base.OnIxMapMappedObject();
         }
     }
 }

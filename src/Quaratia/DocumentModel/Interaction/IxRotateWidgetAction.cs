@@ -6,7 +6,7 @@ using Quaratia.DocumentModel.Expressions;
 namespace Quaratia.DocumentModel.Interaction
 {
 	/// <summary>
-	/// One RotateWidgetInfo is kept per target, and the getters and setters below index pathInfoMap
+	/// One RotateWidgetInfo is kept per target, and the getters and setters below index PathsInfoMap
 	/// directly, so a target that has no entry throws instead of being added.
 	/// </summary>
 	public class IxRotateWidgetAction : IxPathInfoMapAction<RotateWidgetInfo>
@@ -43,27 +43,27 @@ namespace Quaratia.DocumentModel.Interaction
 
 		public override Quaratia.Platform.Containers SpecialSelectable => Quaratia.Platform.Containers.DynamicPanel;
 
-		public StringLiteral GetDegreeLiteral(WidgetPath target) => pathInfoMap[target].DegreeLiteral;
+		public StringLiteral GetDegreeLiteral(WidgetPath target) => PathsInfoMap[target].DegreeLiteral;
 
-		public double GetDuration(WidgetPath target) => pathInfoMap[target].Duration;
+		public double GetDuration(WidgetPath target) => PathsInfoMap[target].Duration;
 
-		public MoveBehavior GetRotateType(WidgetPath target) => pathInfoMap[target].RotateType;
+		public MoveBehavior GetRotateType(WidgetPath target) => PathsInfoMap[target].RotateType;
 
-		public bool GetClockwise(WidgetPath target) => pathInfoMap[target].Clockwise;
+		public bool GetClockwise(WidgetPath target) => PathsInfoMap[target].Clockwise;
 
-		public AnimationEasing GetEasing(WidgetPath target) => pathInfoMap[target].Easing;
+		public AnimationEasing GetEasing(WidgetPath target) => PathsInfoMap[target].Easing;
 
-		public StringLiteral GetOffsetXLiteral(WidgetPath target) => pathInfoMap[target].OffsetXLiteral;
+		public StringLiteral GetOffsetXLiteral(WidgetPath target) => PathsInfoMap[target].OffsetXLiteral;
 
-		public StringLiteral GetOffsetYLiteral(WidgetPath target) => pathInfoMap[target].OffsetYLiteral;
+		public StringLiteral GetOffsetYLiteral(WidgetPath target) => PathsInfoMap[target].OffsetYLiteral;
 
-		public string GetAnchor(WidgetPath target) => pathInfoMap[target].Anchor;
+		public string GetAnchor(WidgetPath target) => PathsInfoMap[target].Anchor;
 
 		/// <summary>
 		/// Degrees are the only literal built with the data set and the target's repeater scope, so
 		/// only they can refer to repeater columns; the offsets get null for both.
 		/// </summary>
-		public void SetDegrees(WidgetPath target, string textValue, DynVariableResolver resolver) => pathInfoMap[target].DegreeLiteral = new StringLiteral(Page, textValue, resolver, DataSet, GetTargetRepeaterScope(target));
+		public void SetDegrees(WidgetPath target, string textValue, DynVariableResolver resolver) => PathsInfoMap[target].DegreeLiteral = new StringLiteral(Page, textValue, resolver, DataSet, GetTargetRepeaterScope(target));
 
 		/// <summary>
 		/// The duration is saved under TypeName before it goes on the target, so the next
@@ -73,19 +73,19 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			SetStringValue(TypeName, value);
 
-			pathInfoMap[target].Duration = value;
+			PathsInfoMap[target].Duration = value;
 		}
 
-		public void SetRotateType(WidgetPath target, MoveBehavior value) => pathInfoMap[target].RotateType = value;
+		public void SetRotateType(WidgetPath target, MoveBehavior value) => PathsInfoMap[target].RotateType = value;
 
-		public void SetClockwise(WidgetPath target, bool value) => pathInfoMap[target].Clockwise = value;
+		public void SetClockwise(WidgetPath target, bool value) => PathsInfoMap[target].Clockwise = value;
 
-		public void SetEasing(WidgetPath target, AnimationEasing value) => pathInfoMap[target].Easing = value;
+		public void SetEasing(WidgetPath target, AnimationEasing value) => PathsInfoMap[target].Easing = value;
 
-		public void SetOffsetX(WidgetPath target, string textValue, DynVariableResolver resolver) => pathInfoMap[target].OffsetXLiteral = new StringLiteral(Page, textValue, resolver, null, null);
+		public void SetOffsetX(WidgetPath target, string textValue, DynVariableResolver resolver) => PathsInfoMap[target].OffsetXLiteral = new StringLiteral(Page, textValue, resolver, null, null);
 
-		public void SetOffsetY(WidgetPath target, string textValue, DynVariableResolver resolver) => pathInfoMap[target].OffsetYLiteral = new StringLiteral(Page, textValue, resolver, null, null);
+		public void SetOffsetY(WidgetPath target, string textValue, DynVariableResolver resolver) => PathsInfoMap[target].OffsetYLiteral = new StringLiteral(Page, textValue, resolver, null, null);
 
-		public void SetAnchor(WidgetPath target, string value) => pathInfoMap[target].Anchor = value;
+		public void SetAnchor(WidgetPath target, string value) => PathsInfoMap[target].Anchor = value;
 	}
 }

@@ -17,12 +17,12 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected override IEnumerable<string> Filter => StateName;
 
-        public IxSetImageAction(ActionDataCollection dataCollection)
+        public IxSetImageAction(gzw.qzn dataCollection)
             : base(dataCollection, (Dictionary<string, double>)null)
         {
         }
 
-        public IxSetImageAction(ActionDataCollection dataCollection, Guid id)
+        public IxSetImageAction(gzw.qzn dataCollection, Guid id)
             : base(dataCollection, id)
         {
         }
@@ -37,7 +37,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        protected override string GetInfoTextForValue(KeyValuePair<DiagramObjectPath, SetImageStatesInfo> pair)
+        protected override string GetInfoText(KeyValuePair<DiagramObjectPath, SetImageStatesInfo> pair)
         {
             Dictionary<IxStyleState, SetImageStateInfo> dictionary = pair.Value.GetStateInfos();
             string text = pair.Key.GetDisplayText();
@@ -72,9 +72,9 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override string TypeName => "SetImage";
 
-        protected override SetImageStatesInfo CreateNewValueForPath(DiagramObjectPath path) => new SetImageStatesInfo(ComponentId);
+        protected override SetImageStatesInfo CreateInfoForPath(DiagramObjectPath path) => new SetImageStatesInfo(Vmsi());
 
-        public override string DetailedInfoForPath(DiagramObjectPath path, string info)
+        public override string ModifyDisplayText(DiagramObjectPath path, string info)
         {
             // Paths whose value is unknown get the warning wrapped around the info text; other
             // paths return the info unchanged.
@@ -86,14 +86,14 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
-        /// PathInfoMap's indexer is used directly, so the path must already have an entry, and the
+        /// PathsInfoMap's indexer is used directly, so the path must already have an entry, and the
         /// entry decides what a missing state returns.
         /// </summary>
-        private SetImageStateInfo GetInfo(DiagramObjectPath path, IxStyleState state) => PathInfoMap[path].GetStateInfo(state);
+        private SetImageStateInfo GetInfo(DiagramObjectPath path, IxStyleState state) => PathsInfoMap[path].GetStateInfo(state);
 
         public bool IsImageStatic(DiagramObjectPath path, IxStyleState state) => GetInfo(path, state).IsStaticImage;
 
-        public ImageAsset GetStaticImage(DiagramObjectPath path, IxStyleState state) => GetInfo(path, state).StaticImage;
+        public BmV.ImageAsset GetStaticImage(DiagramObjectPath path, IxStyleState state) => GetInfo(path, state).StaticImage;
 
         public string GetLiteralText(DiagramObjectPath path, IxStyleState state) => GetInfo(path, state).ImageLiteralText;
 
@@ -101,22 +101,22 @@ namespace Quaratia.DocumentModel.Interaction
         /// Reads the scope from the image literal, so this depends on GetImage returning a non-null
         /// literal.
         /// </summary>
-        public IxExpressionScope GetScope(DiagramObjectPath path, IxStyleState state) => GetImage(path, state).Scope;
+        public lFX.aFp GetScope(DiagramObjectPath path, IxStyleState state) => GetImage(path, state).Scope;
 
         public StringLiteral GetImage(DiagramObjectPath path, IxStyleState state) => GetInfo(path, state).ImageLiteral;
 
-        public void SetStaticImage(DiagramObjectPath path, IxStyleState state, ImageAsset newImage)
+        public void SetStaticImage(DiagramObjectPath path, IxStyleState state, BmV.ImageAsset newImage)
         {
             GetInfo(path, state).StaticImage = newImage;
-            OnChanged();
+            OnActionChanged();
         }
 
-        public void SetLiteral(DiagramObjectPath path, IxStyleState state, string newImage, IxExpressionScope scope)
+        public void SetLiteral(DiagramObjectPath path, IxStyleState state, string newImage, lFX.aFp scope)
         {
             // A new StringLiteral replaces the old one each time, bound to this component, the
             // data set and the path's literal context.
-            GetInfo(path, state).ImageLiteral = new StringLiteral(ComponentId, newImage, scope, DataSet, GetLiteralContext(path));
-            OnChanged();
+            GetInfo(path, state).ImageLiteral = new StringLiteral(Vmsi(), newImage, scope, DataSet, GetLiteralContext(path));
+            OnActionChanged();
         }
 
         protected override string GetPathLevelWarning(PathDepth depth)

@@ -15,9 +15,9 @@ namespace Quaratia.DocumentModel.Interaction
 		/// The null dictionary is cast so the call binds to the base constructor taking a
 		/// Dictionary rather than the Guid one.
 		/// </summary>
-		public IxSetItemsPerRepeaterPageAction(Page p) : base(p, (Dictionary<string, double>)null) {}
+		public IxSetItemsPerRepeaterPageAction(gzw.qzn p) : base(p, (Dictionary<string, double>)null) {}
 
-		public IxSetItemsPerRepeaterPageAction(Page p, System.Guid g) : base(p, g) {}
+		public IxSetItemsPerRepeaterPageAction(gzw.qzn p, System.Guid g) : base(p, g) {}
 
 		public override bool CausesRepeaterRefresh
 		{
@@ -38,9 +38,9 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 		}
 
-		protected override string SetTextKeyToWordingText(KeyValuePair<WidgetPath, SetItemsPerRepeaterPageInfo> widgetInfo)
+		protected override string GetInfoText(KeyValuePair<WidgetPath, SetItemsPerRepeaterPageInfo> widgetInfo)
 		{
-			return $"<i><{widgetInfo.Key.C0Jv()}> {widgetInfo.Value.GetKeywordText()}</i>";
+			return $"<i><{widgetInfo.Key.C0Jv()}> {widgetInfo.Value.GetText()}</i>";
 		}
 
 		public override string TypeName
@@ -48,55 +48,55 @@ namespace Quaratia.DocumentModel.Interaction
 			get { return "SetItemsPerRepeaterPage"; }
 		}
 
-		public override string GetTextToDisplay(WidgetPath path, string s)
+		public override string ModifyDisplayText(WidgetPath path, string s)
 		{
 			if (AllWidgets(path))
 				s = $"All repeaters {s}";
 			return s;
 		}
 
-		protected override SetItemsPerRepeaterPageInfo CreateTypedInfo(WidgetPath path)
+		protected override SetItemsPerRepeaterPageInfo CreateInfoForPath(WidgetPath path)
 		{
-			return new SetItemsPerRepeaterPageInfo(Page);
+			return new SetItemsPerRepeaterPageInfo(Vmsi());
 		}
 
 		public void SetNoLimit(WidgetPath path, bool noLimit)
 		{
 			// Turning no-limit on drops the ItemsPerPage literal; turning it off rebuilds it at
 			// the default value, so an earlier custom count is lost.
-			widgetInfo[path].NoLimit = noLimit;
-			OnWorkspaceChanged();
+			PathsInfoMap[path].NoLimit = noLimit;
+			OnActionChanged();
 		}
 
-		public void SetItemsPerPage(WidgetPath path, string itemsPerPage, IScope expressionScope)
+		public void SetItemsPerPage(WidgetPath path, string itemsPerPage, lFX.aFp expressionScope)
 		{
 			// Built with the action's data set and repeater scope so the count can be an
 			// expression that refers to repeater items.
-			widgetInfo[path].ItemsPerPage = new StringLiteral(Page, itemsPerPage, expressionScope, DataSet, GetRepeaterScopeForAction(path));
-			OnWorkspaceChanged();
+			PathsInfoMap[path].ItemsPerPage = new StringLiteral(Vmsi(), itemsPerPage, expressionScope, DataSet, GetRepeaterScopeForAction(path));
+			OnActionChanged();
 		}
 
 		public void SetItemsPerPageToDefault(WidgetPath path)
 		{
-			widgetInfo[path].SetItemsPerPageToDefault();
-			OnWorkspaceChanged();
+			PathsInfoMap[path].SetItemsPerPageToDefault();
+			OnActionChanged();
 		}
 				
 		public bool GetNoLimit(WidgetPath path)
 		{
-			return widgetInfo[path].NoLimit;
+			return PathsInfoMap[path].NoLimit;
 		}
 
 		public string GetItemsPerPage(WidgetPath path)
 		{
 			// Throws a null reference while NoLimit is true, because ItemsPerPage is null in that
 			// state.
-			return widgetInfo[path].ItemsPerPageText;
+			return PathsInfoMap[path].ItemsPerPageText;
 		}
 
 		public StringLiteral GetStringLiteral(WidgetPath path)
 		{
-			return widgetInfo[path].ItemsPerPage;
+			return PathsInfoMap[path].ItemsPerPage;
 		}
 
 		protected override string GetExportActionName(ProductVersion version)
@@ -118,8 +118,8 @@ namespace Quaratia.DocumentModel.Interaction
 		/// The Guid constructor sets neither field, so ItemsPerPage stays null until it is assigned
 		/// or loaded.
 		/// </summary>
-		public SetItemsPerRepeaterPageInfo(Page p) : base(p) { NoLimit = false; SetItemsPerPageToDefault(); }
-		public SetItemsPerRepeaterPageInfo(Page p, System.Guid id) : base(p, id) { }
+		public SetItemsPerRepeaterPageInfo(gzw.qzn p) : base(p) { NoLimit = false; SetItemsPerPageToDefault(); }
+		public SetItemsPerRepeaterPageInfo(gzw.qzn p, System.Guid id) : base(p, id) { }
 
 		public override void SetScopes(ModernRepeaterScope itemScope, ModernRepeaterScope targetScope)
 		{
@@ -131,7 +131,7 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 		}
 
-		public override string GetKeywordText(WidgetPath path = null)
+		public override string GetText(WidgetPath path = null)
 		{
 			if (NoLimit)
 				return Resources.Actions.IxSetItemsPerRepeaterPageAction.ItemsPerPageNoLimitWording;
@@ -140,7 +140,7 @@ namespace Quaratia.DocumentModel.Interaction
 			return ItemsPerPageText.Length > 0 ? ItemsPerPageText : Resources.Actions.IxSetItemsPerRepeaterPageAction.ZeroItemsPerPageWording;
 		}
 
-		public override string GetWordText(string s, WidgetPath widgetPath)
+		public override string GetInfoText(string s, WidgetPath widgetPath)
 		{
 			return 
 				  s 
@@ -157,7 +157,7 @@ namespace Quaratia.DocumentModel.Interaction
 
 		public void SetItemsPerPageToDefault()
 		{
-			ItemsPerPage = new StringLiteral(Page, Resources.Actions.IxSetItemsPerRepeaterPageAction.ItemsPerPageDefaultValue, (IScope)null);
+			ItemsPerPage = new StringLiteral(Vmsi(), Resources.Actions.IxSetItemsPerRepeaterPageAction.ItemsPerPageDefaultValue, (IScope)null);
 		}
 
 		public bool noLimit = false;

@@ -40,12 +40,12 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // Throws if the node has no entry in the path map, so call this only for nodes that already
             // have an info.
-            return pathInfoMap[node].BringToFront;
+            return PathsInfoMap[node].BringToFront;
         }
 
         public void SetBringToFront(CF6.oFZ node, bool bringToFront)
         {
-            pathInfoMap[node].BringToFront = bringToFront;
+            PathsInfoMap[node].BringToFront = bringToFront;
             // Remembers this choice so infos created afterwards for other nodes start with the
             // same direction.
             DefaultBringToFront = bringToFront;

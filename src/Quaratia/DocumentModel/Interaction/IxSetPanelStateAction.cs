@@ -4,6 +4,7 @@ using System.Text;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
+using Element = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -21,12 +22,12 @@ namespace Quaratia.DocumentModel.Interaction
 			get { yield return QuaratiaText.DiagramTag; yield return QuaratiaText.TargetStateTag; }
 		}
 
-		public IxSetPanelStateAction(UnitOfWork unitOfWork, Dictionary<string, double> extraInfo)
+		public IxSetPanelStateAction(gzw.qzn unitOfWork, Dictionary<string, double> extraInfo)
 			: base(unitOfWork, extraInfo)
 		{
 		}
 
-		public IxSetPanelStateAction(UnitOfWork unitOfWork, Guid startingDiagram)
+		public IxSetPanelStateAction(gzw.qzn unitOfWork, Guid startingDiagram)
 			: base(unitOfWork, startingDiagram)
 		{
 		}
@@ -49,7 +50,7 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 		}
 
-		protected override string ActionInfo(KeyValuePair<Element, SetPanelStateInfo> element)
+		protected override string GetInfoText(KeyValuePair<Element, SetPanelStateInfo> element)
 		{
 			return MyResources.GetString("IxSetPanelStateAction_ActionInfo", element.Key.DisplayName, element.Value.GetInfoText(element.Key));
 		}
@@ -60,7 +61,7 @@ namespace Quaratia.DocumentModel.Interaction
 		}
 
 		/// <summary>
-		/// Applied as the set-state type of every info created by CreateDefaultInfo.
+		/// Applied as the set-state type of every info created by CreateInfoForPath.
 		/// </summary>
 		SetStateType _DefaultSetStateType;
 		public SetStateType DefaultSetStateType
@@ -69,45 +70,45 @@ namespace Quaratia.DocumentModel.Interaction
 			set { _DefaultSetStateType = value; }
 		}
 
-		protected override SetPanelStateInfo CreateDefaultInfo(Element element)
+		protected override SetPanelStateInfo CreateInfoForPath(Element element)
 		{
 			// An empty element, or a widget that is not a DynamicPanel, gets Guid.Empty as its
 			// state. Otherwise the panel's first diagram becomes the default target.
 			DynamicPanel panel = element.IsEmpty() ? null : WidgetListElement(element);
 			Guid diagramId = panel != null ? panel.GetPanelDiagram(0).GetGuid() : Guid.Empty;
-			return new SetPanelStateInfo(diagramId, Document(),
-				LoadDefaultDuration("IxSetPanelStateAction_SetEaseInDuration_EaseInDuration", 500d),
-				LoadDefaultDuration("IxSetPanelStateAction_SetEaseOutDuration_EaseOutDuration", 500d),
+			return new SetPanelStateInfo(diagramId, Vmsi(),
+				GetDuration("IxSetPanelStateAction_SetEaseInDuration_EaseInDuration", 500d),
+				GetDuration("IxSetPanelStateAction_SetEaseOutDuration_EaseOutDuration", 500d),
 				DefaultSetStateType);
 		}
 		 
-		public override string OutputAction(Element element, string argument)
+		public override string ModifyDisplayText(Element element, string argument)
 		{
-			if (HasInfo(element)) return MyResources.GetString("IxControlAction_OutputActionDisabled", argument);
+			if (ContainsPath(element)) return MyResources.GetString("IxControlAction_OutputActionDisabled", argument);
 			return argument;
 		}
 
 		public DynamicPanel WidgetListElement(Element element)
 		{
-			return WidgetElement(element) as DynamicPanel;
+			return GetActualPath(element).j0JW(null) as DynamicPanel;
 		}
 
 		public SetStateType GetSetStateType(Element element)
 		{
-			return this[element].SetStateType;
+			return PathsInfoMap[element].SetStateType;
 		}
 
 		public int DestinationStateIndex(Element element)
 		{
 			// Returns -1 when the element does not resolve to a DynamicPanel.
 			var destination = WidgetListElement(element);
-			if (destination != null) return destination.GetPanelStateDiagramIndex(this[element].DiagramId);
+			if (destination != null) return destination.GetPanelStateDiagramIndex(PathsInfoMap[element].DiagramId);
 			return -1;
 		}
 
 		public Guid DestinationStateGuid(Element element)
 		{
-			return this[element].DiagramId;
+			return PathsInfoMap[element].DiagramId;
 		}
 
 		public State DestinationState(Element element)
@@ -115,113 +116,113 @@ namespace Quaratia.DocumentModel.Interaction
 			var destination = WidgetListElement(element);
 			// Returns null when the element is not a DynamicPanel. The state lookup itself is left
 			// to the panel.
-			if (destination != null) return destination.GetState(this[element].DiagramId);
+			if (destination != null) return destination.GetState(PathsInfoMap[element].DiagramId);
 			return null;
 		}
 
 		public StringLiteral StateValueExpression(Element element)
 		{
-			return this[element].StateValue;
+			return PathsInfoMap[element].StateValue;
 		}
 
 		public string StateValueRaw(Element element)
 		{
-			return this[element].StateValueText;
+			return PathsInfoMap[element].StateValueText;
 		}
 
-		public DataScope StateValueScope(Element element)
+		public lFX.aFp StateValueScope(Element element)
 		{
-			return this[element].StateValue.Scope;
+			return PathsInfoMap[element].StateValue.Scope;
 		}
 
 		public double EaseInDuration(Element element)
 		{
-			return this[element].EnterDuration;
+			return PathsInfoMap[element].EnterDuration;
 		}
 
 		public FadeEasingType EaseInType(Element element)
 		{
-			return this[element].EnterEasing;
+			return PathsInfoMap[element].EnterEasing;
 		}
 
 		public AnimationEasing EaseInAnimation(Element element)
 		{
-			return this[element].EnterAnimation;
+			return PathsInfoMap[element].EnterAnimation;
 		}
 
 		public double EaseOutDuration(Element element)
 		{
-			return this[element].ExitDuration;
+			return PathsInfoMap[element].ExitDuration;
 		}
 
 		public FadeEasingType EaseOutType(Element element)
 		{
-			return this[element].ExitEasing;
+			return PathsInfoMap[element].ExitEasing;
 		}
 
 		public AnimationEasing EaseOutAnimation(Element element)
 		{
-			return this[element].ExitAnimation;
+			return PathsInfoMap[element].ExitAnimation;
 		}
 
 		public bool LoopSubPanels(Element element)
 		{
-			return this[element].Loop;
+			return PathsInfoMap[element].Loop;
 		}
 
 		public bool Repeat(Element element)
 		{
-			return this[element].Repeat;
+			return PathsInfoMap[element].Repeat;
 		}
 
 		public double RepeatInterval(Element element)
 		{
-			return this[element].RepeatInterval;
+			return PathsInfoMap[element].RepeatInterval;
 		}
 
 		public bool RepeatSkipFirst(Element element)
 		{
-			return this[element].RepeatSkipFirst;
+			return PathsInfoMap[element].RepeatSkipFirst;
 		}
 
 		public bool ShowWhenSet(Element element)
 		{
-			return this[element].ShowWhenSet;
+			return PathsInfoMap[element].ShowWhenSet;
 		}
 
 		public bool Compress(Element element)
 		{
-			return this[element].Compress;
+			return PathsInfoMap[element].Compress;
 		}
 
 		public AnimationEasing CompressEasing(Element element)
 		{
-			return this[element].CompressEasing;
+			return PathsInfoMap[element].CompressEasing;
 		}
 		
 		public double CompressDuration(Element element)
 		{
-			return this[element].CompressDuration;
+			return PathsInfoMap[element].CompressDuration;
 		}
 
 		public bool Vertical(Element element)
 		{
-			return this[element].Vertical;
+			return PathsInfoMap[element].Vertical;
 		}
 
 		public CompressDistance CompressDistanceType(Element element)
 		{
-			return this[element].CompressDistanceType;
+			return PathsInfoMap[element].CompressDistanceType;
 		}
 
-		public DataScope CustomCompressValueScope(Element element)
+		public lFX.aFp CustomCompressValueScope(Element element)
 		{
-			return this[element].CustomCompressValue.Scope;
+			return PathsInfoMap[element].CustomCompressValue.Scope;
 		}
 
 		public string CustomCompressValueRaw(Element element)
 		{
-			return this[element].CustomCompressText;
+			return PathsInfoMap[element].CustomCompressText;
 		}
 
 		/// <summary>
@@ -229,10 +230,10 @@ namespace Quaratia.DocumentModel.Interaction
 		/// </summary>
 		public void SetDestinationStateGuid(Element element, Guid value)
 		{
-			if (this[element].DiagramId != value)
+			if (PathsInfoMap[element].DiagramId != value)
 			{
-				this[element].DiagramId = value;					
-				ChangeMade();
+				PathsInfoMap[element].DiagramId = value;					
+				OnActionChanged();
 			}
 			// Choosing a concrete state always switches the mode to Diagram, even when the id is
 			// unchanged. A target left on another mode would otherwise ignore the chosen state.
@@ -241,122 +242,122 @@ namespace Quaratia.DocumentModel.Interaction
 
 		public void SetSetStateType(Element element, SetStateType value)
 		{
-			if (this[element].SetStateType == value) return;
-			this[element].SetStateType = value;
-			ChangeMade();
+			if (PathsInfoMap[element].SetStateType == value) return;
+			PathsInfoMap[element].SetStateType = value;
+			OnActionChanged();
 		}
 
-		public void SetStateValueExpression(Element element, string text, DataScope scope)
+		public void SetStateValueExpression(Element element, string text, lFX.aFp scope)
 		{
 			// A new literal is always built and the change is always reported, even when the text
 			// and scope are the same.
-			this[element].StateValue = new StringLiteral(Document(), text, scope, DataSet, GetItemSchema(element));
-			ChangeMade();
+			PathsInfoMap[element].StateValue = new StringLiteral(Vmsi(), text, scope, DataSet, GetItemSchema(element));
+			OnActionChanged();
 		}
 
 		public void SetEaseInDuration(Element element, double value)
 		{
-			if (this[element].EnterDuration == value) return;
-			this[element].EnterDuration = value;
+			if (PathsInfoMap[element].EnterDuration == value) return;
+			PathsInfoMap[element].EnterDuration = value;
 			// The chosen value becomes the remembered default for ease-in on new targets. It is
 			// saved only when the value differs from the current one.
-			SaveDefaultDuration("IxSetPanelStateAction_SetEaseInDuration_EaseInDuration", value);
-			ChangeMade();
+			SetDuration("IxSetPanelStateAction_SetEaseInDuration_EaseInDuration", value);
+			OnActionChanged();
 		}
 
 		public void SetEaseInType(Element element, FadeEasingType value)
 		{
-			if (this[element].EnterEasing != value)
+			if (PathsInfoMap[element].EnterEasing != value)
 			{
-				this[element].EnterEasing = value;
-				ChangeMade();
+				PathsInfoMap[element].EnterEasing = value;
+				OnActionChanged();
 			}
 		}
 
 		public void SetEaseInAnimation(Element element, AnimationEasing value)
 		{
-			if (this[element].EnterAnimation != value)
+			if (PathsInfoMap[element].EnterAnimation != value)
 			{
-				this[element].EnterAnimation = value;
-				ChangeMade();
+				PathsInfoMap[element].EnterAnimation = value;
+				OnActionChanged();
 			}
 		}
 
 		public void SetEaseOutDuration(Element element, double value)
 		{
-			if (this[element].ExitDuration == value) return;
-			this[element].ExitDuration = value;
+			if (PathsInfoMap[element].ExitDuration == value) return;
+			PathsInfoMap[element].ExitDuration = value;
 			// The chosen value becomes the remembered default for ease-out on new targets. It is
 			// saved only when the value differs from the current one.
-			SaveDefaultDuration("IxSetPanelStateAction_SetEaseOutDuration_EaseOutDuration", value);
-			ChangeMade();
+			SetDuration("IxSetPanelStateAction_SetEaseOutDuration_EaseOutDuration", value);
+			OnActionChanged();
 		}
 
 		public void SetEaseOutType(Element element, FadeEasingType value)
 		{
-			if (this[element].ExitEasing != value)
+			if (PathsInfoMap[element].ExitEasing != value)
 			{
-				this[element].ExitEasing = value;
-				ChangeMade();
+				PathsInfoMap[element].ExitEasing = value;
+				OnActionChanged();
 			}
 		}
 
 		public void SetEaseOutAnimation(Element element, AnimationEasing value)
 		{
-			if (this[element].ExitAnimation != value)
+			if (PathsInfoMap[element].ExitAnimation != value)
 			{
-				this[element].ExitAnimation = value;
-				ChangeMade();
+				PathsInfoMap[element].ExitAnimation = value;
+				OnActionChanged();
 			}
 		}
 
 		public void SetLoopSubPanels(Element element, bool value)
 		{
-			if (this[element].Loop == value) return;
-			this[element].Loop = value;
-			ChangeMade();
+			if (PathsInfoMap[element].Loop == value) return;
+			PathsInfoMap[element].Loop = value;
+			OnActionChanged();
 		}
 
 		public void SetRepeat(Element element, bool value)
 		{
-			if (this[element].Repeat == value) return;
-			this[element].Repeat = value;
-			ChangeMade();
+			if (PathsInfoMap[element].Repeat == value) return;
+			PathsInfoMap[element].Repeat = value;
+			OnActionChanged();
 		}
 
 		public void SetRepeatInterval(Element element, double value)
 		{
-			if (this[element].RepeatInterval == value) return;
-			this[element].RepeatInterval = value;
-			ChangeMade();
+			if (PathsInfoMap[element].RepeatInterval == value) return;
+			PathsInfoMap[element].RepeatInterval = value;
+			OnActionChanged();
 		}
 
 		public void SetRepeatSkipFirst(Element element, bool value)
 		{
-			if (this[element].RepeatSkipFirst == value) return;
-			this[element].RepeatSkipFirst = value;
-			ChangeMade();
+			if (PathsInfoMap[element].RepeatSkipFirst == value) return;
+			PathsInfoMap[element].RepeatSkipFirst = value;
+			OnActionChanged();
 		}
 
 		public void SetShowWhenSet(Element element, bool value)
 		{
-			if (this[element].ShowWhenSet == value) return;
-			this[element].ShowWhenSet = value;
-			ChangeMade();
+			if (PathsInfoMap[element].ShowWhenSet == value) return;
+			PathsInfoMap[element].ShowWhenSet = value;
+			OnActionChanged();
 		}
 
 		public void SetCompress(Element element, bool value)
 		{
-			if (this[element].Compress == value) return;
-			this[element].Compress = value;
-			ChangeMade();
+			if (PathsInfoMap[element].Compress == value) return;
+			PathsInfoMap[element].Compress = value;
+			OnActionChanged();
 		}
 
 		public void SetCompressEasing(Element element, AnimationEasing value)
 		{
-			if (this[element].CompressEasing == value) return;
-			this[element].CompressEasing = value;
-			ChangeMade();
+			if (PathsInfoMap[element].CompressEasing == value) return;
+			PathsInfoMap[element].CompressEasing = value;
+			OnActionChanged();
 		}
 
 		/// <summary>
@@ -364,39 +365,39 @@ namespace Quaratia.DocumentModel.Interaction
 		/// </summary>
 		public void SetEasingDuration(Element element, double value)
 		{
-			if (this[element].CompressDuration == value) return;
-			this[element].CompressDuration = value;
-			ChangeMade();
+			if (PathsInfoMap[element].CompressDuration == value) return;
+			PathsInfoMap[element].CompressDuration = value;
+			OnActionChanged();
 		}
 
 		public void SetVertical(Element element, bool value)
 		{
-			if (this[element].Vertical == value) return;
-			this[element].Vertical = value;
-			ChangeMade();
+			if (PathsInfoMap[element].Vertical == value) return;
+			PathsInfoMap[element].Vertical = value;
+			OnActionChanged();
 		}
 
 		public void SetCompressDistanceType(Element element, CompressDistance value)
 		{
-			this[element].CompressDistanceType = value;
-			ChangeMade();
+			PathsInfoMap[element].CompressDistanceType = value;
+			OnActionChanged();
 		}
 
-		public void SetCustomCompressValue(Element element, string text, DataScope scope)
+		public void SetCustomCompressValue(Element element, string text, lFX.aFp scope)
 		{
 			// A new literal is always built and the change is always reported, even when the text
 			// and scope are the same.
-			this[element].CustomCompressValue = new StringLiteral(Document(), text, scope, DataSet, GetItemSchema(element));
-			ChangeMade();
+			PathsInfoMap[element].CustomCompressValue = new StringLiteral(Vmsi(), text, scope, DataSet, GetItemSchema(element));
+			OnActionChanged();
 		}
 
 		public DocumentObject DocumentInfo()
 		{
 			// Document-level settings are stored under the element made from the document. The
 			// info is created on first use.
-			var element = Element.FromDocument(Document());
-			if (HasInfo(element)) return this[element];
-			return CreateInfo(element);
+			var element = Element.FromDocument(Vmsi());
+			if (ContainsPath(element)) return PathsInfoMap[element];
+			return ApplyToPath(element);
 		}
 
 		public override Quaratia.Platform.Containers SpecialSelectable
@@ -428,10 +429,10 @@ namespace Quaratia.DocumentModel.Interaction
 				for (int i = 0; i < list.Count; i += 9)
 				{
 					var element = list[i].ToObject<Element>();
-					// AddElement must run before the indexer, because this[element] reads the info
+					// AddElement must run before the indexer, because PathsInfoMap[element] reads the info
 					// that AddElement creates.
 					AddElement(element);
-					SetPanelStateInfo info = this[element];
+					SetPanelStateInfo info = PathsInfoMap[element];
 					info.SetStateType = (SetStateType)(int)list[i + 1];
 					info.DiagramId = ((LegacyGuid)list[i + 2]).Value;
 					info.StateValue = list[i + 3].ToObject<StringLiteral>();
@@ -456,7 +457,7 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					var element = list[i].ToObject<Element>();
 					AddElement(element);
-					SetPanelStateInfo info = this[element];
+					SetPanelStateInfo info = PathsInfoMap[element];
 					info.DiagramId = ((LegacyGuid)list[i + 1]).Value;
 					info.ExitEasing = (FadeEasingType)(int)list[i + 2];
 					info.ExitDuration = LegacyConvert.ToDouble(list[i + 3]);
@@ -474,7 +475,7 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					var element = list[i].ToObject<Element>();
 					AddElement(element);
-					SetPanelStateInfo info = this[element];
+					SetPanelStateInfo info = PathsInfoMap[element];
 					info.DiagramId = ((LegacyGuid)list[i + 1]).Value;
 					info.ShowWhenSet = true;
 				}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using SDocument = System.Xml.XmlDocument;
-using NotNullAttribute = System.Diagnostics.CodeAnalysis.NotNullAttribute;
+using IxPathAndIndex = global::CF6.oFZ;
 using Quaratia.Collections;
 using Common = Quaratia.Collections;
 
@@ -21,35 +21,35 @@ namespace Quaratia.DocumentModel.Interaction
         //maps from the path of the repeater to its key of SetRepeaterToDataSetInfo
         private readonly Dictionary<IxPathAndIndex,SetRepeaterToDataSetInfo> _repeaterPathsToSetRepeaterInfo;
 
-        protected override void  AddDependenciesToCollection()
+        protected override void  OnIxMapMappedObject()
         {
             // An empty path key stands for "this action's own widget"; it is rebound to a path
-            // built from this action's XID before dependencies are gathered, so the base collects
+            // built from this action's owner before dependencies are gathered, so the base collects
             // a real path rather than an empty one.
-            IxPathAndIndex emptyPath = RepeaterPathsToSetRepeaterInfo.Keys.FirstOrDefault(path => path.IsEmpty);
+            IxPathAndIndex emptyPath = RepeaterPathsToSetRepeaterInfo.Keys.FirstOrDefault(path => path.f0Jl());
 
             if (emptyPath != null)
             {
-                ReplaceReferencesToRepeater(emptyPath, IxPathAndIndex.FromXID(GetXID()));
+                ReplacePath(emptyPath, GetActualPath(IxPathAndIndex.e0Bz(Vmsi())));
             }
 
             // Runs after the rebind so the base sees the final set of keys.
-            base.AddDependenciesToCollection();
+            base.OnIxMapMappedObject();
         }
 
-        public class SetRepeaterToDataSetInfo : UID
+        public class SetRepeaterToDataSetInfo : ActionInfo
         {
             private bool _setToSelf = false;
             private IxPathAndIndex _otherLocalDataset = null;
 
-            public SetRepeaterToDataSetInfo(XID xid) : base(xid)
+            public SetRepeaterToDataSetInfo(gzw.qzn xid) : base(xid)
             {
                 // A new entry defaults to the widget's own data set; the (xid, guid) constructor
                 // leaves SetToSelf false with no other data set.
                 SetToSelf = true;
             }
             
-            public SetRepeaterToDataSetInfo(XID xid, Guid guid) : base (xid, guid)
+            public SetRepeaterToDataSetInfo(gzw.qzn xid, Guid guid) : base (xid, guid)
             { 
                
             }
@@ -87,20 +87,20 @@ namespace Quaratia.DocumentModel.Interaction
         /// Initializes a new instance with item/rule of type <see cref="IxSetRepeaterToDataSetAction"/> with its associated property list
         /// and collection of <see cref="RepeaterPathsToSetRepeaterInfo"/>.
         /// </summary>
-        public IxSetRepeaterToDataSetAction(XID xid) : base(xid)
+        public IxSetRepeaterToDataSetAction(gzw.qzn xid) : base(xid)
         {
-            // Keys are compared with IxPathAndIndex.ComparerEx, so two distinct path objects
+            // Keys are compared with IxPathAndIndex.s0Jq(), so two distinct path objects
             // naming the same widget map to one entry.
-            _repeaterPathsToSetRepeaterInfo = new Dictionary<IxPathAndIndex, SetRepeaterToDataSetInfo>(IxPathAndIndex.ComparerEx);
+            _repeaterPathsToSetRepeaterInfo = new Dictionary<IxPathAndIndex, SetRepeaterToDataSetInfo>(IxPathAndIndex.s0Jq());
         }
 
         /// <summary>
         /// Initializes a new instance with item/rule of type <see cref="IxSetRepeaterToDataSetAction"/> with its associated property list
         /// and collection of <see cref="RepeaterPathsToSetRepeaterInfo"/>.
         /// </summary>
-        public IxSetRepeaterToDataSetAction(XID xid, Guid guid) : base(xid, guid)
+        public IxSetRepeaterToDataSetAction(gzw.qzn xid, Guid guid) : base(xid, guid)
         {
-            _repeaterPathsToSetRepeaterInfo = new Dictionary<IxPathAndIndex, SetRepeaterToDataSetInfo>(IxPathAndIndex.ComparerEx);
+            _repeaterPathsToSetRepeaterInfo = new Dictionary<IxPathAndIndex, SetRepeaterToDataSetInfo>(IxPathAndIndex.s0Jq());
         }
         #endregion
 
@@ -116,7 +116,7 @@ namespace Quaratia.DocumentModel.Interaction
                 {
                     // Paths whose widget can no longer be found are left out of the text but stay
                     // in the dictionary.
-                    if(FindPathComponent(path) == null)
+                    if(GetActualPath(path).j0JW(null) == null)
                         continue;
 
                     // Entries are joined as "A, B"; with two repeaters each entry reads "name,
@@ -191,7 +191,7 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
-        /// Exposes the live dictionary; changes made through it do not call FireObjectMutated.
+        /// Exposes the live dictionary; changes made through it do not call OnActionChanged.
         /// </summary>
         public IDictionary<IxPathAndIndex, SetRepeaterToDataSetInfo> RepeaterPathsToSetRepeaterInfo => _repeaterPathsToSetRepeaterInfo;
 
@@ -200,7 +200,7 @@ namespace Quaratia.DocumentModel.Interaction
             if (_repeaterPathsToSetRepeaterInfo.ContainsKey(path))
             {
                 _repeaterPathsToSetRepeaterInfo.Remove(path);
-                FireObjectMutated();
+                OnActionChanged();
             }
         }
 
@@ -209,13 +209,13 @@ namespace Quaratia.DocumentModel.Interaction
             if (!_repeaterPathsToSetRepeaterInfo.ContainsKey(path))
             {
                 // Adding an existing path does nothing and raises no mutation event.
-                _repeaterPathsToSetRepeaterInfo[path] = new SetRepeaterToDataSetInfo(GetXID());
+                _repeaterPathsToSetRepeaterInfo[path] = new SetRepeaterToDataSetInfo(Vmsi());
 
-                FireObjectMutated();
+                OnActionChanged();
             }
         }
 
-        public override void ReplaceReferencesToRepeater(IxPathAndIndex originalRepeater, IxPathAndIndex newRepeater)
+        public override void ReplacePath(IxPathAndIndex originalRepeater, IxPathAndIndex newRepeater)
         {
             SetRepeaterToDataSetInfo info;
             // Re-keys an existing entry while keeping its settings; if the original path is absent
@@ -224,7 +224,7 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 _repeaterPathsToSetRepeaterInfo.Remove(originalRepeater);
                 _repeaterPathsToSetRepeaterInfo[newRepeater] = info;
-                FireObjectMutated();
+                OnActionChanged();
             }
             else if (newRepeater != null)
             {
@@ -238,13 +238,13 @@ namespace Quaratia.DocumentModel.Interaction
             // The path must already be a key; the indexer throws otherwise. The same holds for the
             // three accessors below.
             _repeaterPathsToSetRepeaterInfo[path].SetToSelf = setSelf;
-            FireObjectMutated();
+            OnActionChanged();
         }
 
         public void SetSetRepeaterLocalDataSet(IxPathAndIndex repeaterPath, IxPathAndIndex localPath)
         {
             _repeaterPathsToSetRepeaterInfo[repeaterPath].OtherLocalDataSet = localPath;
-            FireObjectMutated();
+            OnActionChanged();
         }
         
         public bool GetSetToRepeaterSelf(IxPathAndIndex path)

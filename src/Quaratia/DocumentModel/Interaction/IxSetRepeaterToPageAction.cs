@@ -17,12 +17,12 @@ public class IxSetRepeaterToPageAction : IxRepeaterAction<SetRepeaterToPageInfo>
 	/// </summary>
 	protected override IEnumerable<string> Filter => new string[0];
 
-	public IxSetRepeaterToPageAction(WidgetEventSection section)
+	public IxSetRepeaterToPageAction(gzw.qzn section)
 		: base(section, null)
 	{
 	}
 
-	public IxSetRepeaterToPageAction(WidgetEventSection section, Guid actionId)
+	public IxSetRepeaterToPageAction(gzw.qzn section, Guid actionId)
 		: base(section, actionId)
 	{
 	}
@@ -42,15 +42,15 @@ public class IxSetRepeaterToPageAction : IxRepeaterAction<SetRepeaterToPageInfo>
 		}
 	}
 
-	protected override string MakeActionDescription(KeyValuePair<Repeater, SetRepeaterToPageInfo> pair)
+	protected override string GetInfoText(KeyValuePair<CF6.oFZ, SetRepeaterToPageInfo> pair)
 	{
 		// The repeater's qualified name and the page text fill the format in that order.
-		return string.Format(Strings.ActionDescriptionFormat_SetRepeaterToPageInfo, pair.Key.GetFullyQualifiedNameForActionDescriptionChain(), pair.Value.GetActionDescription(null));
+		return string.Format(Strings.ActionDescriptionFormat_SetRepeaterToPageInfo, pair.Key.GetFullyQualifiedNameForActionDescriptionChain(), pair.Value.GetText(null));
 	}
 
 	public override string TypeName => "SetRepeaterToPage";
 
-	public override string GetGroup(Repeater repeater, string section)
+	public override string ModifyDisplayText(CF6.oFZ repeater, string section)
 	{
 		// Items of this repeater get their own group, named from the section.
 		if (IsThisItemSection(repeater))
@@ -60,47 +60,47 @@ public class IxSetRepeaterToPageAction : IxRepeaterAction<SetRepeaterToPageInfo>
 		return section;
 	}
 
-	protected override SetRepeaterToPageInfo GetDefaultInfo(Repeater repeater)
+	protected override SetRepeaterToPageInfo CreateInfoForPath(CF6.oFZ repeater)
 	{
 		// Every repeater starts from the same default, so the repeater argument is not read.
-		return new SetRepeaterToPageInfo(GetActionRepeater());
+		return new SetRepeaterToPageInfo(Vmsi());
 	}
 
-	public void SetPageType(Repeater repeater, SetPageType value)
+	public void SetPageType(CF6.oFZ repeater, SetPageType value)
 	{
-		// Every setter below throws if the repeater has no entry in Infos, and notifies only after
+		// Every setter below throws if the repeater has no entry in PathsInfoMap, and notifies only after
 		// the change is stored.
-		Infos[repeater].SetPageType = value;
-		NotifyChanged();
+		PathsInfoMap[repeater].SetPageType = value;
+		OnActionChanged();
 	}
 
-	public void SetPageValue(Repeater repeater, string valueText, Scope scope)
+	public void SetPageValue(CF6.oFZ repeater, string valueText, lFX.aFp scope)
 	{
 		// The literal is rebuilt with the action's data set and the repeater's scope, so it
 		// resolves against the current context.
-		Infos[repeater].PageValue = new StringLiteral(GetActionRepeater(), valueText, scope, base.DataSet, GetRepeaterScope(repeater));
-		NotifyChanged();
+		PathsInfoMap[repeater].PageValue = new StringLiteral(Vmsi(), valueText, scope, base.DataSet, GetRepeaterScope(repeater));
+		OnActionChanged();
 	}
 
-	public void ClearPageValue(Repeater repeater)
+	public void ClearPageValue(CF6.oFZ repeater)
 	{
-		Infos[repeater].ClearPageValue();
-		NotifyChanged();
+		PathsInfoMap[repeater].ClearPageValue();
+		OnActionChanged();
 	}
 
-	public SetPageType GetPageType(Repeater repeater)
+	public SetPageType GetPageType(CF6.oFZ repeater)
 	{
-		return Infos[repeater].SetPageType;
+		return PathsInfoMap[repeater].SetPageType;
 	}
 
-	public string GetPageValueText(Repeater repeater)
+	public string GetPageValueText(CF6.oFZ repeater)
 	{
-		return Infos[repeater].PageValueText;
+		return PathsInfoMap[repeater].PageValueText;
 	}
 
-	public StringLiteral GetPageValue(Repeater repeater)
+	public StringLiteral GetPageValue(CF6.oFZ repeater)
 	{
-		return Infos[repeater].PageValue;
+		return PathsInfoMap[repeater].PageValue;
 	}
 
 	protected override string ToReferences(CaseValue input)

@@ -39,7 +39,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override string TypeName => "Wait";
 
-        public override (string, string, string) GenerateDisplayInfo(Guid a)
+        public override (string, string, string) GetDisplayInfo(Guid a)
         {
 			// Edge title is always empty; the note is the action's Description.
 			return ("Wait " + WaitTimeText + " millisecond(s)", "", Description);

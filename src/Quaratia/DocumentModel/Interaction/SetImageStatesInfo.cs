@@ -74,13 +74,13 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public SetImageStatesInfo(IContext context) : base(context)
+        public SetImageStatesInfo(gzw.qzn context) : base(context)
         {
             this._stateInfos = new Dictionary<IxStyleState, SetImageStateInfo>();
             InitializeStates();
         }
 
-        public SetImageStatesInfo(IContext context, Guid actionId) : base(context, actionId)
+        public SetImageStatesInfo(gzw.qzn context, Guid actionId) : base(context, actionId)
         {
             _stateInfos = new Dictionary<IxStyleState, SetImageStateInfo>();
             InitializeStates();

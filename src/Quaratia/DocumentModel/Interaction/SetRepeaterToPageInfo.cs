@@ -43,15 +43,15 @@ public class SetRepeaterToPageInfo : ActionInfo
 
 	public override string TypeName => "SetRepeaterToPageInfo";
 
-	public SetRepeaterToPageInfo(WidgetEventSection section)
+	public SetRepeaterToPageInfo(gzw.qzn section)
 		: base(section)
 	{
 		// A new action starts as a typed page value of "0".
 		SetPageType = SetPageType.Value;
-		PageValue = new StringLiteral(GetActionRepeater(), "0", null, null, null);
+		PageValue = new StringLiteral(Vmsi(), "0", null, null, null);
 	}
 
-	public SetRepeaterToPageInfo(WidgetEventSection section, Guid actionId)
+	public SetRepeaterToPageInfo(gzw.qzn section, Guid actionId)
 		: base(section, actionId)
 	{
 	}
@@ -65,7 +65,7 @@ public class SetRepeaterToPageInfo : ActionInfo
 		}
 	}
 
-	public override string GetActionDescription(Repeater repeater = null)
+	public override string GetText(CF6.oFZ repeater = null)
 	{
 		if (this.SetPageType == SetPageType.Value)
 		{
@@ -80,14 +80,14 @@ public class SetRepeaterToPageInfo : ActionInfo
 		return SetPageTypeFunctions.ToString(this.SetPageType).ToLower() + " " + Strings.SetRepeaterToPage_Description;
 	}
 
-	public override string MakeActionDescriptionChain(string prevDescription, Repeater singleRepeater)
+	public override string GetInfoText(string prevDescription, CF6.oFZ singleRepeater)
 	{
-		return prevDescription + " " + Strings.SetRepeaterItemTo_Label + " " + GetActionDescription();
+		return prevDescription + " " + Strings.SetRepeaterItemTo_Label + " " + GetText();
 	}
 
 	public void ClearPageValue()
 	{
 		// Resets the text to "0" but keeps the old scope, and tolerates a null PageValue.
-		PageValue = new StringLiteral(GetActionRepeater(), "0", PageValue?.Scope, null, null);
+		PageValue = new StringLiteral(Vmsi(), "0", PageValue?.Scope, null, null);
 	}
 }
