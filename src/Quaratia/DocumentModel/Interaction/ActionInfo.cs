@@ -9,7 +9,7 @@ namespace Quaratia.DocumentModel.Interaction
    /// Base for the infos of an interaction action (what the action does for one of its targets);
    /// InfoChanged tells when one changes.
    /// </summary>
-   public abstract class ActionInfo : DocumentObjectWrapper
+   public abstract partial class ActionInfo : DocumentObjectWrapper
     {
         private rVz.qVm m_InfoChanged;
 
@@ -31,18 +31,6 @@ namespace Quaratia.DocumentModel.Interaction
         public virtual string Describe()
         {
             return "";
-        }
-
-        /// <summary>The info's own text for its target path, as the action editor shows it.</summary>
-        public virtual string GetText(CF6.oFZ path = null)
-        {
-            return Describe();
-        }
-
-        /// <summary>The info's text after a header that names its target.</summary>
-        public virtual string GetInfoText(string header, CF6.oFZ path)
-        {
-            return header + GetText(path);
         }
 
         /// <summary>
