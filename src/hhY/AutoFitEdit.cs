@@ -8,42 +8,42 @@ namespace hhY
     /// <summary>
     /// Edit to change the AutoFit property of objects
     /// </summary>
-    public class AutoFitEdit : MultiCmd
+    public class AutoFitEdit : Lhv.Hh2
     {
         /// <summary>
         /// Stays null until a group is added, so EditedOuterObjects yields null rather than an
         /// empty list when no group was registered.
         /// </summary>
-        private List<GroupInfo> editedGroups;
+        private List<gzw.qzn> editedGroups;
 
-        private readonly Dictionary<ObjectBase, Rect> originalRects;
+        private readonly Dictionary<YJv.oJ2, gxqi.Qxqy> originalRects;
 
-        private readonly Dictionary<ObjectBase, Rect?> originalLayerRects;
+        private readonly Dictionary<YJv.oJ2, gxqi.Qxqy?> originalLayerRects;
 
-        private readonly Dictionary<ObjectBase, double> originalRotations;
+        private readonly Dictionary<YJv.oJ2, double> originalRotations;
 
-        private readonly Dictionary<Connector, Point> originalStartPoints;
+        private readonly Dictionary<Connector, global::Geometry.Vector2D> originalStartPoints;
 
-        private readonly Dictionary<Connector, Point> originalEndPoints;
+        private readonly Dictionary<Connector, global::Geometry.Vector2D> originalEndPoints;
 
         /// <summary>
         /// Creates an edit that modifies the AutoFit property of a group of objects
         /// </summary>
-        public AutoFitEdit(IEnumerable<ObjectBase> objects = null)
+        public AutoFitEdit(IEnumerable<YJv.oJ2> objects = null)
             : base(objects, false)
         {
             // All originals are captured here, before any auto-fit change is applied, so the
             // getters report the pre-edit values.
-            originalRects = new Dictionary<ObjectBase, Rect>();
-            originalLayerRects = new Dictionary<ObjectBase, Rect?>();
-            originalRotations = new Dictionary<ObjectBase, double>();
-            originalStartPoints = new Dictionary<Connector, Point>();
-            originalEndPoints = new Dictionary<Connector, Point>();
+            originalRects = new Dictionary<YJv.oJ2, gxqi.Qxqy>();
+            originalLayerRects = new Dictionary<YJv.oJ2, gxqi.Qxqy?>();
+            originalRotations = new Dictionary<YJv.oJ2, double>();
+            originalStartPoints = new Dictionary<Connector, global::Geometry.Vector2D>();
+            originalEndPoints = new Dictionary<Connector, global::Geometry.Vector2D>();
             objects = Wgh.zgc.ITqD(objects);
             // Every connector in the diagram of the edited objects is tracked, not just selected
             // ones, since resizing an object can move connectors attached to it.
             Lvy2 = Wgh.zgc.jTqX(Wgh.zgc.ATu5<Connector>(LJz.DiagramObjectExtensions.Diagram(objects).DiagramObjects));
-            foreach (ObjectBase item in objects)
+            foreach (YJv.oJ2 item in objects)
             {
                 Connector connector = item as Connector;
                 if (connector != null)
@@ -64,13 +64,13 @@ namespace hhY
                 originalRotations[item] = item.Rotation;
                 // Null is stored for objects without a layer, so GetOriginalLayerRect returns null
                 // for them, while an object not passed in throws.
-                Dictionary<ObjectBase, Rect?> dictionary = originalLayerRects;
-                ObjectBase key = item;
+                Dictionary<YJv.oJ2, gxqi.Qxqy?> dictionary = originalLayerRects;
+                YJv.oJ2 key = item;
                 Layer layer = item.X0TH();
-                Rect? value;
+                gxqi.Qxqy? value;
                 if (layer != null)
                 {
-                    Rect rect = layer.Rect;
+                    gxqi.Qxqy rect = layer.Rect;
                     value = rect;
                 }
                 else
@@ -84,17 +84,17 @@ namespace hhY
         /// <summary>
         /// Groups of objects that are edited by this operation
         /// </summary>
-        public override IEnumerable<GroupInfo> EditedOuterObjects => editedGroups;
+        public override IEnumerable<gzw.qzn> EditedOuterObjects => editedGroups;
 
         /// <summary>
         /// Adds another group to those edited by this operation (not done automatically)
         /// </summary>
         /// <param name="group">The group info about the group being edited</param>
-        public void AddEditedGroup(GroupInfo group)
+        public void AddEditedGroup(gzw.qzn group)
         {
             if (editedGroups == null)
             {
-                editedGroups = new List<GroupInfo>();
+                editedGroups = new List<gzw.qzn>();
             }
             editedGroups.Add(group);
         }
@@ -103,7 +103,7 @@ namespace hhY
         /// Gets the state of the GUI editors for the specified object
         /// </summary>
         /// <returns>The state</returns>
-        public override State GetState(ObjectBase obj)
+        public override OcY.acF GetState(YJv.oJ2 obj)
         {
             // Connectors keep their endpoints in a connector state; every other object uses the
             // auto-fit state.
@@ -119,7 +119,7 @@ namespace hhY
         /// Gets the original bounds of the layer containing the specified object
         /// </summary>
         /// <returns>The original layer bounds, or null if the object has no layer</returns>
-        public Rect? GetOriginalLayerRect(ObjectBase obj)
+        public gxqi.Qxqy? GetOriginalLayerRect(YJv.oJ2 obj)
         {
             return originalLayerRects[obj];
         }
@@ -128,7 +128,7 @@ namespace hhY
         /// Gets the original bounds of the specified object
         /// </summary>
         /// <returns>The original bounds</returns>
-        public Rect GetOriginalRect(ObjectBase obj)
+        public gxqi.Qxqy GetOriginalRect(YJv.oJ2 obj)
         {
             return originalRects[obj];
         }
@@ -137,7 +137,7 @@ namespace hhY
         /// Gets the rotation of the specified object
         /// </summary>
         /// <returns>The original rotation</returns>
-        public double GetOriginalRotation(ObjectBase obj)
+        public double GetOriginalRotation(YJv.oJ2 obj)
         {
             return originalRotations[obj];
         }
@@ -146,7 +146,7 @@ namespace hhY
         /// Gets the original start point of the specified object
         /// </summary>
         /// <returns>The original start point</returns>
-        public Point GetOriginalStartPoint(Connector connector)
+        public global::Geometry.Vector2D GetOriginalStartPoint(Connector connector)
         {
             return originalStartPoints[connector];
         }
@@ -155,7 +155,7 @@ namespace hhY
         /// Gets the original end point of the specified object
         /// </summary>
         /// <returns>The original end point</returns>
-        public Point GetOriginalEndPoint(Connector connector)
+        public global::Geometry.Vector2D GetOriginalEndPoint(Connector connector)
         {
             return originalEndPoints[connector];
         }

@@ -397,7 +397,7 @@ namespace hus {
 									panel.FitToContent = false;
 								// Panel content is registered with NtQR whether or not the panel's
 								// size changed.
-								NtQR.svM2(panel.M0TD().Vmsi());
+								NtQR.AddEditedGroup(panel.M0TD().Vmsi());
 							}
 							// This is a separate if, not part of the else-if chain, so a Layer
 							// that also matched a case above still gets layer handling.
@@ -408,7 +408,7 @@ namespace hus {
 									// ignored.
 									Dictionary<oJ2, Qxqy> childRects = IxEvaluator.CalculateSpacing(layer, rect.Size, FxDB.bJku(58004));
 									foreach (oJ2 child in childRects.Keys) {
-										if (NtQR.evtn.Contains(child)) {
+										if (NtQR.ObjectIds.Contains(child)) {
 											child.j0hZ(childRects[child], obj.uCEn().EditAllAdaptive);
 										}
 									}
@@ -420,7 +420,7 @@ namespace hus {
 									vxqL offset = rect.Location - obj.Location;
 									IEnumerable<oJ2> movedObjects = layer.GetNestedObjects(false);
 									foreach (oJ2 child in layer.GetNestedObjects(false)) {
-										if (NtQR.evtn.Contains(child)) {
+										if (NtQR.ObjectIds.Contains(child)) {
 											child.Move(offset, movedObjects, obj.uCEn().EditAllAdaptive, false, true);
 										}
 									}
@@ -455,6 +455,12 @@ namespace hus {
 				}
 			}
 			return new Qxqy(obj.Location, rectangle.Size + delta.ToSize());
+		}
+
+		protected Qqz(Xdn client, GeometryEditorMode mode, string title = "", JnP customExtraPane = null) {
+			VxDz.txDm.oWct5B();
+			Client = client;
+			BuildLayout(mode, title, customExtraPane);
 		}
 
 		void BuildLayout(GeometryEditorMode mode, string title = "", JnP customExtraPane = null) {
@@ -497,7 +503,7 @@ namespace hus {
 			}
 			else if (mode == GeometryEditorMode.Inspector) {
 				CreateFitButtons();
-				et1j(customExtraPane);
+				ztK2(customExtraPane);
 				CreateSingleFitRow();
 				btK1().Text = VV2.DT1g(FxDB.bJku(31858));
 				otKG().Text = VV2.DT1g(FxDB.bJku(31864));

@@ -344,7 +344,7 @@ namespace qxug {
             // Outlines are built at the stroke width plus xW40 before any width changes below.
             var outlines = rxAc.PathData.FromCurves(segments, qW4W.Width + xW40, rW4m);
             var width = qW4W.Width;
-            using (RUk.lUN.kTWc(() => LWqA().BorderVisibility == Position.All, graphics.sCyU())) {
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(value => graphics.rCyS(value)), graphics.sCyU())) {
                 if (outlines.Any()) {
                     graphics.hCyh(qW4W, outlines);
                 }
@@ -362,14 +362,13 @@ namespace qxug {
 
         internal static List<lxqe.mxqK> kWqi<TSegment>(List<TSegment> segments) where TSegment : lxqe.mxqK {
             var converted = segments
-                .Select<TSegment, lxqe.mxqK>(q => q.JmcH())
+                .Select<TSegment, lxqe.mxqK>(q => q.SWTD())
                 .ToList();
             if (converted.Any()) {
                 var previous = converted.First();
                 foreach (var segment in converted.Skip(1)) {
                     // Marks the last plain segment before each marked run, and the final segment,
-                    // as MmUw, which AddLineCaps selects on. The casts assume that JmcH returns
-                    // LxAn.xxAf.
+                    // as MmUw, which AddLineCaps selects on. SWTD returns LxAn.xxAf.
                     if (!previous.kWTn && segment.kWTn) {
                         ((LxAn.xxAf) previous).MmUw = true;
                     }
@@ -442,7 +441,7 @@ namespace qxug {
                 converted = marked;
             }
             else {
-                converted = segments.Select(q => q.JmcH());
+                converted = segments.Select(q => q.SWTD());
             }
 
             // Construction sets BoxModel to BorderBox, which the next lines replace with the
@@ -450,7 +449,7 @@ namespace qxug {
             var shape = new rxAc.PathData(default(global::Quaratia.RectD?), BoxModel.BorderBox);
             shape.VmNu(new global::Quaratia.RectD(qW4W.Width + xW40));
             shape.BoxModel = rW4m;
-            shape.AddItems(converted.Select(q => new rxAc.PathData.axj8(q)).ToList(), false);
+            shape.AddItems(converted.Select(q => q.HCxc()).ToList(), false);
             if (finish) {
                 shape.ClosePath();
             }

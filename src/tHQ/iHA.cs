@@ -188,9 +188,9 @@ namespace tHQ
 
         private void OnAccountStatusChanged(object a, Qvm.Rvw b)
         {
-            int? status = b.cvFP();
+            int? status = b.GetValue();
             // The sign-out enable state is refreshed only when the status is missing or zero.
-            if (!status.HasValue || b.cvFP() == 0)
+            if (!status.HasValue || b.GetValue() == 0)
             {
                 uxCs.jxTz.SignOutValdeRo.eWdI(ets.AppSettings.Tv2y().HvQv());
             }
@@ -511,6 +511,15 @@ namespace tHQ
             }
             this.UpdateTeamProjectCommands();
             this.UpdateNewDocumentItems();
+        }
+
+        private Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType VTT6()
+        {
+            if (Client != null && Client.rCA5() != null)
+            {
+                return Client.rCA5().sm03();
+            }
+            return Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard;
         }
 
         private void UpdateNewDocumentItems()

@@ -11,6 +11,18 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     private bool _showsDetails;
 
+    public fTi(aTy.HTb a) : base(a)
+    {
+        VxDz.txDm.oWct5B();
+        this.CreateTitleLabel();
+        this.CreateButtons();
+        // The warning icon shown before the placeholder text; OnValidationWarning paints it.
+        this._accessoryControl = new GnV.JnP { Size = uvO.Hv0.warning.Size, Visible = false };
+        this._accessoryControl.KeyPress += OnValidationWarning;
+        this.AddControl(this._accessoryControl, true);
+        this.PCRH();
+    }
+
     private lCp.WCW GetActionNode()
     {
         return (lCp.WCW)(object)Aes().GetParent();
@@ -26,12 +38,12 @@ public class fTi : aT1.wTg<uTC.ETT>
         return GetActionNode().Action;
     }
 
-    protected override double wC4f()
+    protected override double GetHeaderHeight()
     {
         // With details hidden the row reports zero here; otherwise the summary height plus the
-        // extra from ahs3 is floored at 23.
+        // extra from HorizontalIndent is floored at 23.
         return this._showsDetails
-            ? global::Shared.Numerics.NumberExtensions.Max(this.mhmC().Height + this.shs2().ahs3(), 23.0)
+            ? global::Shared.Numerics.NumberExtensions.Max(this.GetTitleLabel().Height + this.shs2().HorizontalIndent, 23.0)
             : 0.0;
     }
 
@@ -50,7 +62,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         {
             if (this.JhsN().nMGZ() != null)
             {
-                this.JhsN().nMGZ().sEz(OnEditorChanged);
+                this.JhsN().nMGZ().CollapsedChanged -= OnEditorChanged;
             }
 
             this._editor.Resize -= OnEditorSizeChanged;
@@ -102,7 +114,7 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     private void OnValidationWarning(object sender, rvy.pvb e)
     {
-        hKg.eKU.IyKk(uvO.Hv0.warning, "", 0, true).Draw(e.uvkq(), exQj.dxQC.Center(uvO.Hv0.warning.Size, this.Xhme.ClientRectangle), 1.0, true);
+        hKg.eKU.IyKk(uvO.Hv0.warning, "", 0, true).Draw(e.uvkq(), exQj.dxQC.Center(uvO.Hv0.warning.Size, this._accessoryControl.ClientRectangle), 1.0, true);
     }
 
     public void jhsD()
@@ -112,7 +124,7 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     private void OnEditorChanged(object sender, EventArgs e)
     {
-        this.UhWH().RC6d().Jhm6(this.shs2().JhsK(), !this._editor.nMGZ().oEX());
+        this.UhWH().RC6d().Jhm6(this.shs2().Guid, !this._editor.nMGZ().oEX());
     }
 
     public override gxqi.Qxqy qC4o()
@@ -137,9 +149,9 @@ public class fTi : aT1.wTg<uTC.ETT>
         // next row's line.
         outputContext.oCyy(pen, new global::Geometry.Vector2D(4.0, this.Bounds.Y), new global::Geometry.Vector2D(4.0, this.Bounds.Bottom + 1.0));
 
-        // A second, colored guide line at x = 12 is drawn only when YhsE holds, using the action
+        // A second, colored guide line at x = 12 is drawn only when Branching holds, using the action
         // node's color.
-        if (this.shs2().YhsE())
+        if (this.shs2().Branching)
         {
             pen.Color = this.GetActionNode().KhRW();
             outputContext.oCyy(pen, new global::Geometry.Vector2D(12.0, this.Bounds.Y), new global::Geometry.Vector2D(12.0, this.Bounds.Bottom + 1.0));
@@ -265,7 +277,7 @@ public class fTi : aT1.wTg<uTC.ETT>
             string typeName = this.GetAction().TypeName;
             if (typeName == wxDc.FxDB.bJku(58406))
             {
-                this.ahsS(new gyr.HyI((IxLinkWindowAction)this.GetAction(), this.EhmQ()));
+                this.ahsS(new gyr.HyI((IxLinkWindowAction)this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(58756))
             {
@@ -273,38 +285,38 @@ public class fTi : aT1.wTg<uTC.ETT>
             }
             else if (typeName == wxDc.FxDB.bJku(58830))
             {
-                this.ahsS(new qyF.UyJ(this.Diagram, (IxLinkFrameAction)this.GetAction(), this.EhmQ()));
+                this.ahsS(new qyF.UyJ(this.Diagram, (IxLinkFrameAction)this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(59056))
             {
-                this.ahsS(new Iis.uyz(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new Iis.uyz(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(4638))
             {
-                this.ahsS(new Di8.Yia(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new Di8.Yia(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(4708))
             {
                 // The event type comes from the event two parent levels above the action node. The
                 // cast assumes that node maps to an IxEvent.
                 Quaratia.Constants.IxEventType eventType = ((IxEvent)this.GetAction().IxMap.J01S(this.GetActionNode().ltDO().ParentNode.ParentNode)).EventType;
-                this.ahsS(new giT.YiG(this.Diagram, this.GetAction(), eventType, this.EhmQ()));
+                this.ahsS(new giT.YiG(this.Diagram, this.GetAction(), eventType, this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(4778))
             {
-                this.ahsS(new ny6.HyZ(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new ny6.HyZ(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(59536))
             {
-                this.ahsS(new Xyn.wyf(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new Xyn.wyf(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(4852))
             {
-                this.ahsS(new iiA.niH(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new iiA.niH(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(4928))
             {
-                this.ahsS(new cb3.jbV(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new cb3.jbV(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(92768))
             {
@@ -312,84 +324,84 @@ public class fTi : aT1.wTg<uTC.ETT>
                 // a variable.
                 if (((IxActionSetFunction)this.GetAction()).ForVariable)
                 {
-                    this.ahsS(new yyT.dyG(this.EhmQ(), this.Diagram, (IxActionSetFunction)this.GetAction()));
+                    this.ahsS(new yyT.dyG(this.GetClient(), this.Diagram, (IxActionSetFunction)this.GetAction()));
                 }
                 else
                 {
-                    this.ahsS(new sye.lyK(this.EhmQ(), this.Diagram, (IxActionSetFunction)this.GetAction()));
+                    this.ahsS(new sye.lyK(this.GetClient(), this.Diagram, (IxActionSetFunction)this.GetAction()));
                 }
             }
             else if (typeName == wxDc.FxDB.bJku(59994))
             {
-                this.ahsS(new iyW.TyD(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new iyW.TyD(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(60060))
             {
-                this.ahsS(new yyi.uyy(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new yyi.uyy(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(60138))
             {
-                this.ahsS(new Nyk.MyN((IxSetAdaptiveViewAction)this.GetAction(), this.EhmQ(), RFO.SF0.AdaptiveViewSet(this.GetActionNode().Diagram)));
+                this.ahsS(new Nyk.MyN((IxSetAdaptiveViewAction)this.GetAction(), this.GetClient(), RFO.SF0.AdaptiveViewSet(this.GetActionNode().Diagram)));
             }
             else if (typeName == wxDc.FxDB.bJku(60206))
             {
-                this.ahsS(new WyA.fyH(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new WyA.fyH(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(60450))
             {
-                this.ahsS(new PyS.XyM(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new PyS.XyM(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(60532))
             {
-                this.ahsS(new Nyu.cyq(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new Nyu.cyq(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(91818))
             {
-                this.ahsS(new GMs.Giz(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new GMs.Giz(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(60988))
             {
-                this.ahsS(new ii2.Oi9(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new ii2.Oi9(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(61072))
             {
-                this.ahsS(new aim.siw(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new aim.siw(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(61166))
             {
-                this.ahsS(new UiO.Hi0(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new UiO.Hi0(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(61264))
             {
-                this.ahsS(new qio.ViY(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new qio.ViY(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(61354))
             {
-                this.ahsS(new yii.niy(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new yii.niy(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(61442))
             {
-                this.ahsS(new Ci1.fi5(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new Ci1.fi5(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(61540))
             {
-                this.ahsS(new iib.uiR(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new iib.uiR(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(61624))
             {
-                this.ahsS(new DiP.pil(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new DiP.pil(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(61718))
             {
-                this.ahsS(new kiE.wih(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new kiE.wih(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(61802))
             {
-                this.ahsS(new mik.ActionEditorHost(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new mik.ActionEditorHost(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(61896))
             {
-                this.ahsS(new Mig.PlainActionEditor(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new Mig.PlainActionEditor(this.Diagram, this.GetAction(), this.GetClient()));
             }
             else if (typeName == wxDc.FxDB.bJku(2280))
             {
@@ -405,11 +417,11 @@ public class fTi : aT1.wTg<uTC.ETT>
                 // Fire-events actions likewise choose their panel by the Raised flag.
                 if (ixFireEventsAction.Raised)
                 {
-                    this.ahsS(new DbP.fbl(this.EhmQ(), this.Diagram, ixFireEventsAction));
+                    this.ahsS(new DbP.fbl(this.GetClient(), this.Diagram, ixFireEventsAction));
                 }
                 else
                 {
-                    this.ahsS(new RbX.Qbp(this.Diagram, ixFireEventsAction, this.EhmQ()));
+                    this.ahsS(new RbX.Qbp(this.Diagram, ixFireEventsAction, this.GetClient()));
                 }
             }
         }
@@ -419,9 +431,9 @@ public class fTi : aT1.wTg<uTC.ETT>
             this.Ihs9();
             if (this.JhsN().nMGZ() != null)
             {
-                // The panel is enabled only when the action node is not collapsed and jhmX does
-                // not hold for this row's key.
-                this.JhsN().nMGZ().vEA(!this.GetActionNode().EhWq() && !this.UhWH().RC6d().jhmX(this.shs2().JhsK()));
+                // The panel is collapsed unless EhWq holds for the action node or jhmX marks this
+                // row's key (OnEditorChanged marks the rows whose panel was left expanded).
+                this.JhsN().nMGZ().Collapsed = !this.GetActionNode().EhWq() && !this.UhWH().RC6d().jhmX(this.shs2().Guid);
             }
             if (this.UhWH().phvw() && this.JhsN() is ibo.GbY hbY)
             {
@@ -447,12 +459,12 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     private void OnEditorSizeChanged(object sender, EventArgs e)
     {
-        // Only a real change in the panel's height counts. It clears the cached vhsZ and records
+        // Only a real change in the panel's height counts. It clears the cached CachedHeight and records
         // the new height before checking the early return, so the next change is still compared
         // correctly.
         if (this._editorHeight != this._editor.Height)
         {
-            this.shs2().vhsZ = null;
+            this.shs2().CachedHeight = null;
             this._editorHeight = this._editor.Height;
             // The layout pass is skipped while the node is collapsed or the action's change
             // notifications are suspended.
@@ -473,7 +485,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         {
             return;
         }
-        this.UhWH().rHQ(this.Aes(), point, gxTp);
+        this.UhWH().OnCommentHover(this.Aes(), point, gxTp);
     }
 
     /// <summary>
@@ -492,10 +504,10 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     public void Qhsd()
     {
-        this.shs2().vhsZ = null;
+        this.shs2().CachedHeight = null;
         if (this.chmd())
         {
-            this.Ihmx();
+            this.LayoutContent();
         }
 
         // The bottom child ShW6 is moved after the height is set so it stays at the row's new
@@ -510,15 +522,15 @@ public class fTi : aT1.wTg<uTC.ETT>
 
     public void Ihs9()
     {
-        this._editor?.dCsb(this.shs2().JhsK());
+        this._editor?.dCsb(this.shs2().Guid);
     }
 
     public void WhsH()
     {
-        System.ValueTuple<string, string, string> displayInfo = this.GetActionNode().Action.GetDisplayInfo(this.shs2().JhsK());
+        System.ValueTuple<string, string, string> displayInfo = this.GetActionNode().Action.GetDisplayInfo(this.shs2().Guid);
         string item = displayInfo.Item1;
         string item2 = displayInfo.Item2;
-        this.mhmC().Visible = true;
+        this.GetTitleLabel().Visible = true;
         this._showsDetails = true;
         // An empty summary shows either a short placeholder or, when not in IsActive mode, the warning
         // icon followed by a label.
@@ -526,56 +538,56 @@ public class fTi : aT1.wTg<uTC.ETT>
         {
             if (this.IsActive)
             {
-                this.Xhme.Visible = false;
-                this.mhmC().Text = wxDc.FxDB.bJku(3272);
-                // With Hhml set and an empty summary, the text is hidden and wC4f then reports a
+                this._accessoryControl.Visible = false;
+                this.GetTitleLabel().Text = wxDc.FxDB.bJku(3272);
+                // With Hhml set and an empty summary, the text is hidden and GetHeaderHeight then reports a
                 // height of zero.
                 if (this.Hhml())
                 {
-                    this.mhmC().Visible = false;
+                    this.GetTitleLabel().Visible = false;
                     this._showsDetails = false;
                     return;
                 }
-                this.mhmC().X = 16.0;
-                this.mhmC().Y = this.shs2().Jhsi() + 1;
+                this.GetTitleLabel().X = 16.0;
+                this.GetTitleLabel().Y = this.shs2().VerticalIndent + 1;
             }
             else
             {
-                this.Xhme.Visible = true;
+                this._accessoryControl.Visible = true;
                 // The x offset is 27 plus 16 when the LhRs node is not IsHidden, else plus 8, giving
                 // 43 or 35.
-                this.Xhme.Location = new global::Geometry.Vector2D(27 + ((!this.shs2().lhsR().LhRs().IsHidden()) ? 16 : 8), 6.0);
-                this.mhmC().SetStyleName(wxDc.FxDB.bJku(63758));
-                this.mhmC().Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(92838));
-                this.mhmC().X = this.Xhme.Right + 4.0;
-                this.mhmC().Y = this.shs2().Jhsi();
+                this._accessoryControl.Location = new global::Geometry.Vector2D(27 + ((!this.shs2().Model.LhRs().IsHidden()) ? 16 : 8), 6.0);
+                this.GetTitleLabel().SetStyleName(wxDc.FxDB.bJku(63758));
+                this.GetTitleLabel().Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(92838));
+                this.GetTitleLabel().X = this._accessoryControl.Right + 4.0;
+                this.GetTitleLabel().Y = this.shs2().VerticalIndent;
             }
         }
         else
         {
-            this.Xhme.Visible = false;
-            this.mhmC().AttributedString = Y2a.I2u.pv4q(string.Concat(item.Trim(), wxDc.FxDB.bJku(3272), item2).TrimEnd(), this.IsEffectivelyActive());
-            this.mhmC().jvrC(this.mhmC().RsoB() && this.IsEffectivelyActive() && !this.IsActive);
+            this._accessoryControl.Visible = false;
+            this.GetTitleLabel().AttributedString = Y2a.I2u.pv4q(string.Concat(item.Trim(), wxDc.FxDB.bJku(3272), item2).TrimEnd(), this.IsEffectivelyActive());
+            this.GetTitleLabel().jvrC(this.GetTitleLabel().RsoB() && this.IsEffectivelyActive() && !this.IsActive);
             if (this.IsActive)
             {
-                this.mhmC().SetStyleName(wxDc.FxDB.bJku(92874));
-                this.mhmC().X = 16.0;
-                this.mhmC().Y = this.shs2().Jhsi() + 1;
+                this.GetTitleLabel().SetStyleName(wxDc.FxDB.bJku(92874));
+                this.GetTitleLabel().X = 16.0;
+                this.GetTitleLabel().Y = this.shs2().VerticalIndent + 1;
             }
             else
             {
-                this.mhmC().X = 27 + ((!this.shs2().lhsR().LhRs().IsHidden()) ? 16 : 8);
-                this.mhmC().Y = this.shs2().Jhsi();
+                this.GetTitleLabel().X = 27 + ((!this.shs2().Model.LhRs().IsHidden()) ? 16 : 8);
+                this.GetTitleLabel().Y = this.shs2().VerticalIndent;
             }
         }
 
         // The width is measured against at least 220. For example, with X = 43 and fC4W = 20 that
         // leaves 157, and the text is then held to at least 50 wide.
-        double availableWidth = Math.Max(this.Width, 220.0) - this.mhmC().X - this.shs2().fC4W();
+        double availableWidth = Math.Max(this.Width, 220.0) - this.GetTitleLabel().X - this.shs2().fC4W();
         if (availableWidth > 0.0)
         {
-            this.mhmC().Width = global::Shared.Numerics.NumberExtensions.Max(global::Shared.Numerics.NumberExtensions.Min(this.mhmC().LvrX().Width, availableWidth), 50.0);
-            this.mhmC().Height = this.mhmC().lvrj().Height;
+            this.GetTitleLabel().Width = global::Shared.Numerics.NumberExtensions.Max(global::Shared.Numerics.NumberExtensions.Min(this.GetTitleLabel().LvrX().Width, availableWidth), 50.0);
+            this.GetTitleLabel().Height = this.GetTitleLabel().lvrj().Height;
         }
     }
 
@@ -583,7 +595,7 @@ public class fTi : aT1.wTg<uTC.ETT>
     {
         // Unhooking from the host comes before the base handler runs; when reattaching, the panel
         // is refreshed first so it is current when hooked back in.
-        this.Host?.Es2X(hhmu);
+        this.Host?.Es2X(OnActivateRequested);
         base.XC2O(e);
     }
 
@@ -591,8 +603,8 @@ public class fTi : aT1.wTg<uTC.ETT>
     {
         if (this.Host != null)
         {
-            this._editor?.dCsb(this.shs2().JhsK());
-            this.Host.fs2p(hhmu);
+            this._editor?.dCsb(this.shs2().Guid);
+            this.Host.fs2p(OnActivateRequested);
         }
         base.BC23(e);
     }
