@@ -36,9 +36,9 @@ namespace CAo
             // Each button has its own visibility and corner state set here, before the group reads
             // that state, and the group subscribes to later visibility changes.
             Q8l().ForEach((HAk.ToolbarItem button) => {
-                button.X8T(false);
-                button.sC2w(false);
-                button.XC2T();
+                button.SetShowLabel(false);
+                button.SetIsActive(false);
+                button.UpdateAppearance();
                 button.ms9Q(OnButtonVisibilityChanged);
                 visible = visible | button.VisibleFlag;
             });
@@ -85,11 +85,11 @@ namespace CAo
                 visibleButtons[i].CornerVisibility = Quaratia.Platform.Position.None;
             }
         }
-        public override IEnumerable<uAE.NAh> RC2q()
+        public override IEnumerable<uAE.NAh> GetExtraControls()
         {
             // The overflow entries are the concatenation of each button's own overflow clones, in
             // button order.
-            return Q8l().SelectMany((HAk.ToolbarItem button) => button.RC2q());
+            return Q8l().SelectMany((HAk.ToolbarItem button) => button.GetExtraControls());
         }
 
         private partial class jey : VnM.jni

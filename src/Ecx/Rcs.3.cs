@@ -100,7 +100,7 @@ namespace Ecx
             var elementId = ((cBB.QBo)b).a054((YJv.oJ2)a);
             var htmlType = AddIdSuffix(elementId);
             m0Sd(a, b, elementId);
-            ((cBB.QBo)b).k0eT().k0cr(htmlType, Quaratia.DocumentModel.Objects.InputTypeFunctions.ToHtml(((Quaratia.DocumentModel.Objects.PlainTextObject)a).Type), ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Text, htmlType, null, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).ToolTip, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Disabled, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).ReadOnly, ((Quaratia.DocumentModel.Objects.TextBox)a).MaxLength, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Error, null, false);
+            ((cBB.QBo)b).k0eT().k0cr(htmlType, Quaratia.DocumentModel.Objects.InputTypeFunctions.HtmlValue(((Quaratia.DocumentModel.Objects.PlainTextObject)a).Type), ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Text, htmlType, null, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).ToolTip, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Disabled, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).ReadOnly, ((Quaratia.DocumentModel.Objects.TextBox)a).MaxLength, ((Quaratia.DocumentModel.Objects.PlainTextObject)a).Error, null, false);
             P0S9(b);
         }
         /// <summary>
@@ -242,7 +242,7 @@ namespace Ecx
                     // an empty string is passed.
                     context.k0eT().D0Ns(smapId, currentStyleId, "", string.Concat("", context.k0es().E0fI() ? smapId : ""));
                 } else {
-                    RenderLiveText(pto, b, bounds, c, rotation, wasDisabled, viewToRender);
+                    RenderLiveText(pto, b, bounds, (string)c, rotation, wasDisabled, viewToRender);
                 }
                 // Disabled is put back only at the end of this block. An exception thrown earlier
                 // leaves the widget enabled.

@@ -174,16 +174,6 @@ namespace HxxX
             }
         }
 
-        /// <summary>A null source applies nothing and returns false.</summary>
-        public bool AmWY(lxxp a, bool b = true, bool c = false)
-        {
-            if (a == null)
-            {
-                return false;
-            }
-            return smWr(a.Props, b, c);
-        }
-
         /// <summary>
         /// Only settings already present here take the value of the source's setting of the same
         /// name; their own override and mixed flags stay. Settings outside the capabilities are skipped.
@@ -198,32 +188,6 @@ namespace HxxX
                     prop.CopyFrom(source, false, false, Vmsi());
                 }
             }
-        }
-
-        /// <summary>Takes the chain's resolved values of the settings this style holds.</summary>
-        public bool TmWA<T>(nxxY.StyleStack<T> a, bool b = true) where T : XxxR.jxx6
-        {
-            return smWr(a.SelectProps(QmBB()), b, false);
-        }
-
-        public List<PropertyValue> GetEdit(IEnumerable<PropertyValue> objProps, Capabilities capabilities)
-        {
-            List<PropertyValue> result = new List<PropertyValue>();
-            foreach (PropertyValue objProp in objProps)
-            {
-                PropertyValue own = objProp == null ? null : this[objProp.Name];
-                PropertyValue edit = own?.GetEdit(objProp, capabilities);
-                if (edit != null)
-                {
-                    result.Add(edit);
-                }
-            }
-            return result;
-        }
-
-        public List<PropertyValue> GetEdit<T>(nxxY.StyleStack<T> chain) where T : XxxR.jxx6
-        {
-            return GetEdit(chain.SelectProps(QmBB()), chain.Capabilities);
         }
 
         // The settings of the style, typed by the value each name carries.

@@ -279,7 +279,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		if (collapsible)
 		{
 			settingsLayout.Visible = false;
-			qhp5().bhXG();
+			qhp5().PopDialogSize();
 			expandToggle.KsEv(false);
 		}
 	}
@@ -297,7 +297,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		location = qhp5().Location;
 		double top = location.Y;
 		// Uses 665 x 370 when no expanded size has been stored.
-		qhp5().ThXQ(expandedSize.IsEmpty() ? new global::Quaratia.SizeD(665d, 370d) : expandedSize, false);
+		qhp5().PushDialogSize(expandedSize.IsEmpty() ? new global::Quaratia.SizeD(665d, 370d) : expandedSize, false);
 		settingsLayout.Visible = true;
 		expandToggle.KsEv(true);
 		if (center)

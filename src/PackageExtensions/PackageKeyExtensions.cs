@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GVD;
 using Wgh;
 using wxDc;
-using PackageEntries;
-using PackageGroups;
 using PackageKeys;
 
 namespace PackageExtensions
@@ -19,12 +18,12 @@ namespace PackageExtensions
         {
             // The entry is read before the streams open because its LastWriteTime is passed into
             // the target write call.
-            var key = source.LTgI(sourceKey);
+            var key = source.LTgI(sourceKey.Path);
 
             // Both streams are disposed at the end of the method, input after output, so the
             // target is closed even if CopyTo throws.
-            using var input = source.NC5e(sourceKey);
-            using var output = target.sC5h(targetKey, key.LastWriteTime);
+            using var input = source.NC5e(sourceKey.Path);
+            using var output = target.sC5h(targetKey.Path, key.LastWriteTime);
 
             input.CopyTo(output);
         }
@@ -130,7 +129,7 @@ namespace PackageExtensions
             return Guid.Empty;
         }
 
-        public static List<PackageEntry> GetPackageEntries(this dVe store, Guid packageId, String options = null) {
+        public static List<XVU.lVX> GetPackageEntries(this dVe store, Guid packageId, String options = null) {
 			// The Guid is formatted to match the group or item name used as the lookup key.
 			return store.GetEntries (packageId.ToString (FxDB.bJku(74758)), options);
 		}
@@ -139,8 +138,8 @@ namespace PackageExtensions
 		/// A name matching a child group returns all entries below it recursively; otherwise the
 		/// name must be an item, and a missing item throws KeyNotFoundException.
 		/// </summary>
-		public static List<PackageEntry> GetEntries(this dVe store, Object name, String options = null) {
-			PackageGroup groupData;
+		public static List<XVU.lVX> GetEntries(this dVe store, Object name, String options = null) {
+			cVI.aV1 groupData;
 			
 			if (options != null) {
 				// A non-null options value selects a child group of the root by that name and
@@ -150,12 +149,29 @@ namespace PackageExtensions
 				groupData = store.Header.Root;
 			}
 			
-			if (groupData.ChildGroups.TryGetValue((String)name, out PackageGroup result)) {
-				return result.GetItems (true);
+			if (groupData.ChildGroups.TryGetValue((String)name, out cVI.aV1 result)) {
+				List<XVU.lVX> items = new List<XVU.lVX>();
+				CollectItems(result, items);
+				return items;
 			} else {
-				List<PackageEntry> temp = new List<PackageEntry>();
+				List<XVU.lVX> temp = new List<XVU.lVX>();
 				temp.Add(groupData.Items [(String)name]);
 				return temp;
+			}
+		}
+
+		/// <summary>
+		/// A group's own entries come before those of its child groups; null Items or ChildGroups
+		/// are skipped.
+		/// </summary>
+		private static void CollectItems(cVI.aV1 group, List<XVU.lVX> result) {
+			if (group.Items != null) {
+				result.AddRange(group.Items.Values);
+			}
+			if (group.ChildGroups != null) {
+				foreach (cVI.aV1 child in group.ChildGroups.Values) {
+					CollectItems(child, result);
+				}
 			}
 		}
     }

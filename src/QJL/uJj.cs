@@ -24,7 +24,7 @@ namespace QJL
         // The width flag is written only when set, so its absence means a fixed width.
         if (((DynamicPanel) element).IsPercentWidth)
           ((global::Quaratia.Writer.PrimitiveWriter) writer).KTaN(wxDc.FxDB.bJku(284886), 1, false);
-        ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(wxDc.FxDB.bJku(284914), PanelFunctions.ToJsonValue(((DynamicPanel) element).Scrollbars), false, false);
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(wxDc.FxDB.bJku(284914), PanelFunctions.BigName(((DynamicPanel) element).Scrollbars), false, false);
         ((global::Quaratia.Writer.PrimitiveWriter) writer).LTaU(wxDc.FxDB.bJku(284210), ((DynamicPanel) element).FitToContent, false);
         ((global::Quaratia.Writer.PrimitiveWriter) writer).LTaU(wxDc.FxDB.bJku(284620), ((DynamicPanel) element).Propagate, false);
         ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(284938), false);

@@ -242,6 +242,42 @@ namespace XxxR
             }
         }
 
+        /// <summary>A null source applies nothing and returns false.</summary>
+        public bool AmWY(jxx6 a, bool b = true, bool c = false)
+        {
+            if (a == null)
+            {
+                return false;
+            }
+            return smWr(a.Props, b, c);
+        }
+
+        /// <summary>Takes the chain's resolved values of the settings this style holds.</summary>
+        public bool TmWA<T>(nxxY.StyleStack<T> a, bool b = true) where T : jxx6
+        {
+            return smWr(a.SelectProps(QmBB()), b, false);
+        }
+
+        public List<PropertyValue> GetEdit(IEnumerable<PropertyValue> objProps, Capabilities capabilities)
+        {
+            List<PropertyValue> result = new List<PropertyValue>();
+            foreach (PropertyValue objProp in objProps)
+            {
+                PropertyValue own = objProp == null ? null : this[objProp.Name];
+                PropertyValue edit = own?.GetEdit(objProp, capabilities);
+                if (edit != null)
+                {
+                    result.Add(edit);
+                }
+            }
+            return result;
+        }
+
+        public List<PropertyValue> GetEdit<T>(nxxY.StyleStack<T> chain) where T : jxx6
+        {
+            return GetEdit(chain.SelectProps(QmBB()), chain.Capabilities);
+        }
+
         /// <summary>
         /// A new, not default style of exactly the given type with the name. Build C holds two style
         /// types; any other type throws (build B's twin: Vrr4.GroupElement.FromJsonName, whose

@@ -115,7 +115,7 @@ namespace aMT
 			{
 				dxAu.IxAq.CmbD(new EventHandler(this.OnLicenseChanged));
 			}
-			this.qhp5().ehAF(new EventHandler(this.OnShown));
+			this.qhp5().Shown -= new EventHandler(this.OnShown);
 			this.qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(this.rMe0));
 			this.qhp5().NhAS(new EventHandler(this.OnWindowActivated));
 			ets.AppSettings.Av2X(new svn.ActionEventHandler(this.OnAccountChanged));

@@ -252,15 +252,15 @@ namespace m7c
 
             switch (GetPackageFilter())
             {
-                case TeamPackageFilter.CheckedIn:
+                case TeamPackageFilter.AvaibleForCheckOut:
                     return package.Ct7r() == IconModifierType.CheckedIn;
-                case TeamPackageFilter.Mine:
+                case TeamPackageFilter.CheckedOutByMe:
                     // "Mine" covers both packages checked out locally and packages that are new
                     // and not yet checked in.
                     return package.Ct7r() == IconModifierType.CheckedOut || package.Ct7r() == IconModifierType.NewLocal;
-                case TeamPackageFilter.CheckedOutByOthers:
+                case TeamPackageFilter.ExternalCheckedOut:
                     return package.Ct7r() == IconModifierType.ExternalCheckedOut;
-                case TeamPackageFilter.Conflict:
+                case TeamPackageFilter.Conflicted:
                     return package.Ct7r() == IconModifierType.Conflict;
                 default:
                     return true;

@@ -474,7 +474,7 @@ namespace oLB
 
         /// <summary>
         /// Puts the styles back in their original order and restores their original values. Each
-        /// snapshot clone is matched by Qmsw first among the live styles, then among the removed
+        /// snapshot clone is matched by SameObject first among the live styles, then among the removed
         /// ones, so a style deleted during editing comes back at its old position.
         /// </summary>
         public void Hh5z()
@@ -483,10 +483,10 @@ namespace oLB
             for (int index = 0; index < originalStyles.Count; index++)
             {
                 TStyle originalClone = originalStyles[index];
-                TStyle style = zgc.dTqq(qCsu().MmKJ, new ag8<TStyle>(s => s.Qmsw(originalClone)));
+                TStyle style = zgc.dTqq(qCsu().MmKJ, new ag8<TStyle>(s => s.SameObject(originalClone)));
                 if (style == null)
                 {
-                    style = zgc.dTqq(qCsu().vmKu, new ag8<TStyle>(s => s.Qmsw(originalClone)));
+                    style = zgc.dTqq(qCsu().vmKu, new ag8<TStyle>(s => s.SameObject(originalClone)));
                 }
                 // If a clone matches neither list, style is null here and this call throws.
                 style.AmWY(originalClone, false, true);

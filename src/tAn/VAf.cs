@@ -20,12 +20,12 @@ namespace tAn
 
         private nfA.afH popup;
 
-        public override bool tC27()
+        public override bool GetIsActive()
         {
             return this.GetSplitButton().GetDrawsBorder();
         }
 
-        public override void sC2w(bool a)
+        public override void SetIsActive(bool a)
         {
             this.GetSplitButton().SetDrawsBorder(a);
         }
@@ -79,7 +79,7 @@ namespace tAn
             this.Content = eAF.LabeledToolbarItem.CreateGroup(new GnV.JnP[] { this.GetSplitButton(), this.A8K() });
         }
 
-        public override System.Collections.Generic.IEnumerable<uAE.NAh> RC2q()
+        public override System.Collections.Generic.IEnumerable<uAE.NAh> GetExtraControls()
         {
             return this.CreateMenuItems(false);
         }
@@ -106,7 +106,7 @@ namespace tAn
                 this.OdH().PWd7(new System.EventHandler(this.OnCurrentCommandChanged));
                 if (this.remembersSelection && a != null)
                 {
-                    pdN.Yd3.ls9(this.p8h(), a.Name);
+                    pdN.Yd3.ls9(this.GetName(), a.Name);
                 }
             }
             // Passing null clears the current command after unsubscribing; Dispose relies on this
@@ -120,7 +120,7 @@ namespace tAn
             this.GetSplitButton().GetMainButton().SetActive(this.OdH().gWdE());
             this.GetSplitButton().Image = this.OdH().zWd3();
             this.GetSplitButton().ToolTip = HAk.ToolbarItem.GetToolTip(this.OdH());
-            HAk.ToolbarItem.poL(this.GetSplitButton().GetMainButton(), norratra.HtN.PvUJ);
+            HAk.ToolbarItem.EnsureImageSize(this.GetSplitButton().GetMainButton(), norratra.HtN.PvUJ);
         }
 
         private void OnCurrentCommandChanged(object sender, System.EventArgs e)
@@ -171,7 +171,7 @@ namespace tAn
             foreach (jxTc.fxTB command in this.GetCommands())
             {
                 uAE.NAh item = this.CreateMenuItem(command, forPopup);
-                HAk.ToolbarItem.D8t(item, command);
+                HAk.ToolbarItem.ApplyShortcut(item, command);
                 yield return item;
             }
         }
@@ -190,7 +190,7 @@ namespace tAn
                 }
                 PA2.oA9 oA9 = new PA2.oA9(this.Client, a, true, false, false);
                 oA9.Content.ToolTip = "";
-                // The check mark follows the checked command set through vC20, which may differ
+                // The check mark follows the checked command set through OnCommandAttached, which may differ
                 // from the current command.
                 oA9.NdM.KsEv(a == this.GetCheckedCommand());
                 return oA9;
@@ -208,7 +208,7 @@ namespace tAn
             nAh.NdM.KsEv(a == this.GetCheckedCommand());
             if (b)
             {
-                // Only popup items run a command on click; items built for RC2q are left without
+                // Only popup items run a command on click; items built for GetExtraControls are left without
                 // this handler.
                 nAh.NdM.osDP(new System.EventHandler<C20.a2t>(this.OnMenuItemClicked));
             }
@@ -269,7 +269,7 @@ namespace tAn
             this.Client.DCA6().dWf0().Info.yW9G(new System.EventHandler(this.OnDefaultCommandInfoChanged));
         }
 
-        public override void vC20(jxTc.fxTB a)
+        public override void OnCommandAttached(jxTc.fxTB a)
         {
             this.SetCheckedCommand(a);
             // A checked command outside this button's list is recorded but does not replace the
@@ -369,7 +369,7 @@ namespace tAn
             public SplitButton(Eff.wfO mainButton) : base(false, 0, true, null)
             {
                 // New split buttons show all corners and draw a border until the owner changes
-                // them through sC2w or CornerVisibility.
+                // them through SetIsActive or CornerVisibility.
                 this.cornerVisibility = Quaratia.Platform.Position.All;
                 this.drawsBorder = true;
                 this.mainButton = mainButton;

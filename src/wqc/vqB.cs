@@ -121,7 +121,7 @@ namespace wqc
             // Before every edit, styleChain is reloaded from the repeater's current chain. The
             // change then alters a fresh copy, and ApplyChange reads the edited result back out of
             // it.
-            styleChain.xmW6<Wxxr.ExxI>(Repeater.RepeaterChain, true);
+            styleChain.TmWA<Wxxr.ExxI>(Repeater.RepeaterChain, true);
         }
 
         private void OnEditStarting(object sender, EventArgs e)
@@ -228,7 +228,7 @@ namespace wqc
         {
             // The picker is seeded with the current colour before the edit opens, so the colour it
             // shows first is the committed one.
-            fillColorPicker.ApplyValue(Repeater.RepeaterChain.rmPv());
+            fillColorPicker.ApplyValue(Repeater.RepeaterChain.FillProperty());
             BeginEdit();
         }
 
@@ -276,7 +276,7 @@ namespace wqc
             // being seeded is ignored rather than recorded as an edit.
             using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileBorderRefresh, isUpdating))
             {
-                borderColorPicker.ApplyValue(Repeater.RepeaterChain.xmgz());
+                borderColorPicker.ApplyValue(Repeater.RepeaterChain.BorderFillProperty());
             }
             BeginEdit();
         }
@@ -596,7 +596,7 @@ namespace wqc
         {
             using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileBackColorRefresh, isUpdating))
             {
-                backColorPicker.ApplyValue(Repeater.RepeaterChain.TmP1());
+                backColorPicker.ApplyValue(Repeater.RepeaterChain.ItemBackColorProperty());
             }
             BeginEdit();
         }
@@ -623,7 +623,7 @@ namespace wqc
         {
             using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileAltColorRefresh, isUpdating))
             {
-                altColorPicker.ApplyValue(Repeater.RepeaterChain.pmPE());
+                altColorPicker.ApplyValue(Repeater.RepeaterChain.ItemAltColorProperty());
             }
             BeginEdit();
         }

@@ -86,14 +86,14 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Only this constructor creates the list; the Guid constructor leaves Options null, so
             // Options must be assigned before any member that enumerates it is used.
-            this.Options = new List<IOption>();
+            this.Options = new List<Bxsc.sxsB>();
         }
 
         protected ListObject(gzw.qzn a, Guid b) : base(a, b)
         {
         }
 
-        public List<IOption> Options { get; set; }
+        public List<Bxsc.sxsB> Options { get; set; }
 
         public event EventHandler OptionsChanged;
 
@@ -107,14 +107,14 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool Multiple { get; set; }
 
-        public IEnumerable<IOption> SelectedObjects
+        public IEnumerable<Bxsc.sxsB> SelectedObjects
         {
             // Computed on each read from the current Selected flags, so it is empty when no option
             // is selected and may hold several even if Multiple is false.
             get { return Options.Where(selectObject => selectObject.Selected); }
         }
 
-        public IEnumerable<IOption> GetTemporarySelectedObjects()
+        public IEnumerable<Bxsc.sxsB> GetTemporarySelectedObjects()
         {
             return GetTemporarySelectedObjects(Options, Owner);
         }
@@ -124,10 +124,10 @@ namespace Quaratia.DocumentModel.Objects
         /// untouched; the owner must be a UINavigatorObjectModel or the cast throws. The sequence
         /// is lazy, so a fresh set of copies is made on every enumeration.
         /// </summary>
-        public static IEnumerable<IOption> GetTemporarySelectedObjects(IEnumerable<IOption> options, object owner)
+        public static IEnumerable<Bxsc.sxsB> GetTemporarySelectedObjects(IEnumerable<Bxsc.sxsB> options, object owner)
         {
             var model = (UINavigatorObjectModel)owner;
-            return options.Select(selectObject => (IOption)selectObject.Copy(model));
+            return options.Select(selectObject => (Bxsc.sxsB)selectObject.Copy(model));
         }
 
         public override void PersistProperties(PersistWriter aPersistWriter)

@@ -22,7 +22,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
         /// </summary>
         public override void Dispose()
         {
-            qhp5().ehAF(new EventHandler(OnHostShown));
+            qhp5().Shown -= new EventHandler(OnHostShown);
             qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(OnHostClosing));
             // Without this the document would keep the disposed view alive and call InitSpecList
             // on every save.
@@ -328,7 +328,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             // Only on a close-for-export path, and only when the host holds the named option set
             // to false, a fresh SpecView is shown so the user lands back in the list after
             // generation.
-            if (IsCloseInExport && qhp5().RhXK(wxDc.FxDB.bJku(30464)) && !qhp5().IhX3<bool>(wxDc.FxDB.bJku(30464)))
+            if (IsCloseInExport && qhp5().HasProperty(wxDc.FxDB.bJku(30464)) && !qhp5().GetProperty<bool>(wxDc.FxDB.bJku(30464)))
             {
                 new SpecView(Client).Khp2();
             }
