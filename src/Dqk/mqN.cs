@@ -113,7 +113,7 @@ namespace Dqk
 					if (page != null)
 					{
 						page.State.Q0ii(OnCssMappingsChanged);
-						Style.xmW6<Rxx1.cxx5>(page.y0wn(), true);
+						Style.TmWA<Rxx1.cxx5>(page.y0wn(), true);
 					}
 				}
 			}
@@ -159,7 +159,7 @@ namespace Dqk
 			// the edit events this reload raises.
 			if (!updating)
 				using (RUk.lUN.kTWc(SetUpdatingForCss, updating))
-					Style.xmW6<Rxx1.cxx5>(PageState.f0aU(), true);
+					Style.TmWA<Rxx1.cxx5>(PageState.f0aU(), true);
 		}
 
         private void SetUpdatingForEdit(bool value)

@@ -166,7 +166,7 @@ namespace uqr
                         else
                         {
                             GetCurrentPage().Q0ii(OnPageStyleChanged);
-                            Style.xmW6<Rxx1.cxx5>(GetCurrentPage().f0aU(), true);
+                            Style.TmWA<Rxx1.cxx5>(GetCurrentPage().f0aU(), true);
                         }
                         UpdateToolbar();
                         return;
@@ -174,7 +174,7 @@ namespace uqr
                     if (GetCurrentPage() == null)
                         Style.AmWY(Rxx1.cxx5.fm4j, true, false);
                     else
-                        Style.xmW6<Rxx1.cxx5>(GetCurrentPage().f0aU(), true);
+                        Style.TmWA<Rxx1.cxx5>(GetCurrentPage().f0aU(), true);
                 }
             }
         }
@@ -324,7 +324,7 @@ namespace uqr
             {
                 using (RUk.lUN suspender = RUk.lUN.kTWc(SetUpdatingFromStyle, isUpdating))
                 {
-                    Style.xmW6<Rxx1.cxx5>(GetPageStyle(), true);
+                    Style.TmWA<Rxx1.cxx5>(GetPageStyle(), true);
                 }
             }
             UpdateToolbar();

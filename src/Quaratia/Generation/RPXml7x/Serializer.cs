@@ -62,7 +62,7 @@ namespace Quaratia.Generation.RPXml7x
                 xmlSerializer.WriteInt(StringTable.Get(284536), 1, false);
             }
 
-            xmlSerializer.WriteValue(StringTable.Get(284564), PanelFunctions.ToJsonValue(panel.Scrollbars), false, false);
+            xmlSerializer.WriteValue(StringTable.Get(284564), PanelFunctions.BigName(panel.Scrollbars), false, false);
             xmlSerializer.WriteBool(StringTable.Get(283860), panel.FitToContent, false);
             xmlSerializer.WriteBool(StringTable.Get(284270), panel.Propagate, false);
 
