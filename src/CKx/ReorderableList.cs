@@ -36,7 +36,7 @@ namespace CKx
                 foreach (var item in privateSortedItems)
                 {
                     var key = CreateKeyForItem(item);
-                    _keysSortedByPosition.rYnK(key);
+                    _keysSortedByPosition.AddItem(key);
                     _items.Add(key, item);
                 }
             }
@@ -68,14 +68,14 @@ namespace CKx
         {
             // The key under the cursor is captured at press time, so the release handler moves the
             // entry that was grabbed, not the one it lands on.
-            _mouseDownKey = _keysSortedByPosition.QYcP();
+            _mouseDownKey = _keysSortedByPosition.SelectedItem;
             base.GFvf(mouse);
         }
 
         public override void bFrM(C7v mouse)
         {
             // With a single entry there is nowhere to move it, so the drop is skipped.
-            if (gYmv && _keysSortedByPosition.CYna() > 1)
+            if (gYmv && _keysSortedByPosition.GetItemCount() > 1)
             {
                 PerformMouseDragAction(_mouseDownKey, mouse.Location);
                 WYUT(true, false);
@@ -92,7 +92,7 @@ namespace CKx
             // The last location is stored even when no drag is running, because OnPaint uses it to
             // choose the highlight edge.
             _lastMouseLocation = mouse.Location;
-            if (gYmv && _keysSortedByPosition.CYna() > 1)
+            if (gYmv && _keysSortedByPosition.GetItemCount() > 1)
             {
                 WYUT(false, false);
             }
@@ -112,7 +112,7 @@ namespace CKx
             var parentDockStyle = GetSortedKeys(mouseLocation);
             
             var currentIndex = FHt.jHD.O21y<X2s<TKeyType>>(_keysSortedByPosition, parentDockStyle);
-            var originalIndex = _keysSortedByPosition.yYnH(_mouseDownKey);
+            var originalIndex = _keysSortedByPosition.IndexOf(_mouseDownKey);
 
             // Are we moving the item Up or Down from the original position
             if (currentIndex < originalIndex)
@@ -157,13 +157,13 @@ namespace CKx
             int requestedCursorPosition = GetNewCursorPosition(mouseLocation);
 
             // Nothing is removed and reinserted when the drop position equals the current one.
-            if (requestedCursorPosition != _keysSortedByPosition.yYnH(mouseDownKey))
+            if (requestedCursorPosition != _keysSortedByPosition.IndexOf(mouseDownKey))
             {
                 // Removal comes before insertion so the index from GetNewCursorPosition, which
                 // assumes the entry is already gone, lands on the intended spot.
                 RemoveKey(mouseDownKey);
                 InsertKey(requestedCursorPosition, mouseDownKey);
-                _keysSortedByPosition.BYcW(mouseDownKey);
+                _keysSortedByPosition.SelectedItem = mouseDownKey;
             }
         }
 
@@ -171,14 +171,14 @@ namespace CKx
         {
             var item = _items[key];
             SortedItems.Remove(item);
-            _keysSortedByPosition.gYnZ(key);
+            _keysSortedByPosition.RemoveItem(key);
         }
 
         private void InsertKey(int index, TKeyType key)
         {
             var item = _items[key];
             SortedItems.Insert(index, item);
-            _keysSortedByPosition.UYnQ(index, key);
+            _keysSortedByPosition.InsertItem(index, key);
         }
 
         private void GrowCurveWindow(object sender, EventArgs e)
@@ -201,7 +201,7 @@ namespace CKx
             // is set.
             if (!gYmv) return;
 
-            if (_keysSortedByPosition.CYna() > 1) // Only show if this is not the only item
+            if (_keysSortedByPosition.GetItemCount() > 1) // Only show if this is not the only item
             {
                 // The line is drawn along the bottom edge when the pointer is below the entry's
                 // middle and along the top edge otherwise. The drop logic uses the same test, so

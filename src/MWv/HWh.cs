@@ -234,7 +234,7 @@ namespace MWv
         }
         protected override xrnm.wrnp eFxG()
         {
-            double contentWidth = this.VY5u().GYIg();
+            double contentWidth = this.VY5u().WidestItemWidth;
             // A value of zero or less means no upper limit on the content width.
             if (this.OYyi() > 0.0)
             {
@@ -251,9 +251,9 @@ namespace MWv
             // allowed item; for a limit of 5 the bottom of item 4 is used.
             if (this.NYyu() > 0)
             {
-                if (this.VY5u().CYna() > this.NYyu())
+                if (this.VY5u().GetItemCount() > this.NYyu())
                 {
-                    double bottom = this.VY5u().kYnM(this.NYyu() - 1).Bottom;
+                    double bottom = this.VY5u().GetPane(this.NYyu() - 1).Bottom;
                     result.Height = global::MathUtilities.MathExtensions.Min(bottom, this.VY5u().Height) + this.AYJV.Top;
                 }
             }
@@ -340,8 +340,8 @@ namespace MWv
         private bool MatchesInput(Qw3.kwG item)
         {
             // An item matches only if its DYJs value is false, its text equals the typed text
-            // exactly (case-sensitive) and KCm.WqzG rejects it.
-            return !Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(item, wWE.mWT.DYJs) && item.Text == this.XY5c() && !sCQ.KCm.WqzG(item);
+            // exactly (case-sensitive) and KCm.HasMarker rejects it.
+            return !Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(item, wWE.mWT.DYJs) && item.Text == this.XY5c() && !sCQ.KCm.HasMarker(item);
         }
 
         private void SetFocusing(bool value)

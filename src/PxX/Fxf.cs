@@ -24,14 +24,14 @@ namespace PxX {
     /// </summary>
     static Qw3.kwG CreateItem(ValueTuple<bool, string, int, int> preset) {
       if (preset.Item1) {
-        return sCQ.KCm.CqzO<eCr.MCy>(new eCr.MCy(preset.Item2, hOX.TOf.Current.EqHg(), Quaratia.Platform.AxStringAlignment.Near,
+        return sCQ.KCm.WithMarker<eCr.MCy>(new eCr.MCy(preset.Item2, hOX.TOf.Current.EqHg(), Quaratia.Platform.AxStringAlignment.Near,
                                                  Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true));
       }
       return new Fxf.pZf(preset.Item2, preset.Item3, preset.Item4);
     }
 
     public int rjRU() {
-      return this.menu.mYcv();
+      return this.menu.SelectedIndex;
     }
 
     public Fxf(iej.eew client) : base(true, 0d, true, (IEnumerable<Qw3.kwG>)null) {
@@ -39,7 +39,7 @@ namespace PxX {
       list.UYcG(new NrVy.prKz(15d, 5d));
       list.oYc6(false);
       list.pYc9(false);
-      list.fYI0 = false;
+      list.AllowMultipleSelection = false;
       list.nYcF(true);
       this.menu = list;
       foreach (var preset in yxd.ox3.bjRS) {
@@ -53,13 +53,13 @@ namespace PxX {
             this.shiftKeyPair = pair;
           }
         }
-        this.menu.rYnK(item);
+        this.menu.AddItem(item);
       }
       lYUx(this.menu, true);
       this.Visible = false;
       this.client = client;
       // Activating any menu entry closes the popup.
-      this.menu.PYId(this.Hide);
+      this.menu.SelectionCommitted += this.Hide;
     }
 
     void Hide(object _, M52.L5O<Qw3.kwG> __) {
@@ -76,7 +76,7 @@ namespace PxX {
       var height = controlBounds.Height > 0d ? controlBounds.Height : 667d;
       this.functionalKeyPair.GOhR().Text = System.String.Format(fraD.xraI.qESJ(54438), width);
       this.shiftKeyPair.GOhR().Text = System.String.Format(fraD.xraI.qESJ(54452), currentWidth, height);
-      this.menu.CYcX(selectedIndex);
+      this.menu.SelectedIndex = selectedIndex;
       this.Visible = true;
       // These handlers are attached on every Show and removed in Hide, so each Show must be paired
       // with a Hide or the handlers pile up.

@@ -265,7 +265,7 @@ namespace W20
             ListWidget<TItem> host = this.GetHost();
             if (host != null)
             {
-                host.YYEZ();
+                host.CancelSlowClick();
             }
             // The highlight is reapplied before listeners run, so handlers see the panes already
             // marked as selected.
@@ -463,7 +463,7 @@ namespace W20
             {
                 // Separators are collected first because their visibility depends on the
                 // visibility the filter gives the items that follow them.
-                IEnumerable<TItem> separators = jHD.G2Em<TItem>(this.Items, new VHP<TItem, bool>(item => KCm.WqzG(item)));
+                IEnumerable<TItem> separators = jHD.G2Em<TItem>(this.Items, new VHP<TItem, bool>(item => KCm.HasMarker(item)));
                 foreach (TItem item in jHD.i2ET<TItem>(this.Items, separators))
                 {
                     if (Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(item, mWT.lYJk))
@@ -481,7 +481,7 @@ namespace W20
                     // A separator stays visible only if the first visible item after it exists and
                     // is not itself a separator, so trailing and back-to-back separators hide.
                     TItem next = jHD.i2e2<TItem>(jHD.b2ev<TItem>(this.Items, index + 1), new wHn<TItem>(item => item.Visible));
-                    separator.xYQN().Visible = next != null && !KCm.WqzG(next);
+                    separator.xYQN().Visible = next != null && !KCm.HasMarker(next);
                 }
                 if (selectFirstMatch)
                 {
@@ -501,7 +501,7 @@ namespace W20
             int firstMatch = -1;
             foreach (TItem item in this.Items)
             {
-                if (!KCm.WqzG(item) && Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(item, mWT.lYJk))
+                if (!KCm.HasMarker(item) && Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(item, mWT.lYJk))
                 {
                     string itemText = item.Text;
                     // An exact, case-sensitive match returns at once; otherwise the first prefix
@@ -656,7 +656,7 @@ namespace W20
             ListWidget<TItem> host = this.GetHost();
             if (host != null)
             {
-                host.YYEZ();
+                host.CancelSlowClick();
             }
             if (this.yYLP() && !this.HFdY())
             {
@@ -741,13 +741,13 @@ namespace W20
             }
             // Runs only when no mouse-down or double-click handler took the click; it passes the
             // first child under the pointer that carries a string in kwG.AYfM to the host.
-            if (this.GetHost() != null && this.GetHost().IYeM() && !this.ClickHandled)
+            if (this.GetHost() != null && this.GetHost().IsEditable && !this.ClickHandled)
             {
                 foreach (kwG child in ((Gwu)a).OYUf(b.GqFY()))
                 {
                     if (Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(child, kwG.AYfM) != null)
                     {
-                        this.GetHost().kYET(child);
+                        this.GetHost().StartSlowClick(child);
                         break;
                     }
                 }
@@ -760,7 +760,7 @@ namespace W20
             ListWidget<TItem> host = this.GetHost();
             if (host != null)
             {
-                host.YYEZ();
+                host.CancelSlowClick();
             }
             this.fFVK(b);
         }
@@ -977,7 +977,7 @@ namespace W20
             prKz padding = this.ItemPadding;
             // Separators are made unselectable and get separator padding; other items can override
             // the horizontal padding with the indent stored in mWT.kYJx.
-            if (KCm.WqzG(item))
+            if (KCm.HasMarker(item))
             {
                 Quaratia.Platform.Controls.ControlExtensions.SetProperty<bool>(item, mWT.lYJk, false);
                 item.Width = this.Width;
@@ -1041,7 +1041,7 @@ namespace W20
         {
             X2s<TItem> pane = (X2s<TItem>)a;
             kwG content = X2m<TItem>.GetContent(pane);
-            if (KCm.WqzG(content))
+            if (KCm.HasMarker(content))
             {
                 content.Width = pane.Width;
             }
@@ -1231,7 +1231,7 @@ namespace W20
                     a.CqFz(true);
                     break;
                 case AxKeys.F2:
-                    if (this.GetHost() != null && this.GetHost().IYeM())
+                    if (this.GetHost() != null && this.GetHost().IsEditable)
                     {
                         T2R editor = this.wYQX() as T2R;
                         if (editor != null)
@@ -1355,7 +1355,7 @@ namespace W20
             kwG content = X2m<TItem>.GetContent(pane);
             if (pane.Visible && Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(content, mWT.lYJk))
             {
-                return !KCm.WqzG(content);
+                return !KCm.HasMarker(content);
             }
             return false;
         }

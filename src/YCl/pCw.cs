@@ -130,7 +130,7 @@ namespace p2P {
             X2m<T24> panel = new X2m<T24>(true);
             panel.oYc6(true);
             panel.pYc9(false);
-            panel.fYI0 = false;
+            panel.AllowMultipleSelection = false;
             panel.nYcF(true);
             FYng = panel;
             Content = FYng;

@@ -1,4 +1,4 @@
-using XDE.oDT;
+using static XDE.oDT;
 using XrKJ;
 
 namespace drv9
@@ -44,8 +44,8 @@ namespace drv9
         public static System.Drawing.Printing.PaperSource GetDrawingPageSource(this object a)
         {
             var paperSource = new System.Drawing.Printing.PaperSource();
-            paperSource.RawKind = ((MFb) a).uqqe();
-            paperSource.SourceName = ((MFb) a).vqql();
+            paperSource.RawKind = ((MFb) a).HPos;
+            paperSource.SourceName = ((MFb) a).VPos;
             return paperSource;
         }
 
@@ -147,10 +147,10 @@ namespace drv9
         {
             var pageSource =
                 new MFb();
-            pageSource.Yqq1(((System.Drawing.Printing.PaperSource
-                ) a).RawKind);
-            pageSource.pqqR(
-                ((System.Drawing.Printing.PaperSource) a).SourceName);
+            pageSource.HPos = ((System.Drawing.Printing.PaperSource
+                ) a).RawKind;
+            pageSource.VPos =
+                ((System.Drawing.Printing.PaperSource) a).SourceName;
             return pageSource;
         }
     }
