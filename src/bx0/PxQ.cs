@@ -235,7 +235,7 @@ namespace bx0
 
     public IEnumerable<kwG> Aj1W()
     {
-      return this.Items.Where(i => sCQ.KCm.WqzG(i) || (i is ShortcutItem lib && lib.GetIsActive()));
+      return this.Items.Where(i => sCQ.KCm.HasMarker(i) || (i is ShortcutItem lib && lib.GetIsActive()));
     }
 
     public IEnumerable<ShortcutItem> Hj1w()

@@ -712,7 +712,7 @@ namespace hEV
 				Quaratia.Platform.Controls.ControlExtensions.SetProperty<double>(noneItem, wWE.mWT.kYJx, 10.0);
 				items.Insert(0, noneItem);
 				// Index 1 is the separator; the "none" item sits above it at index 0.
-				items.Insert(1, sCQ.KCm.CqzO<Uryc.xryt<TStyle>>(new Uryc.xryt<TStyle>(Gryj.sryw.TnY2<TStyle>(), "", default(TStyle))));
+				items.Insert(1, sCQ.KCm.WithMarker<Uryc.xryt<TStyle>>(new Uryc.xryt<TStyle>(Gryj.sryw.TnY2<TStyle>(), "", default(TStyle))));
 			}
 			return items;
 		}

@@ -1018,7 +1018,7 @@ namespace znZ
 
 			public static VnB.VZ9 fOod(object a)
 			{
-				return sCQ.KCm.CqzO<VnB.VZ9>(new VnB.VZ9((string)a));
+				return sCQ.KCm.WithMarker<VnB.VZ9>(new VnB.VZ9((string)a));
 			}
 
 			protected VZ9(string a)
