@@ -4,7 +4,7 @@ using Quaratia.Platform.Controls;
 using System;
 using System.Collections.Generic;
 using IxStyleState = Quaratia.Platform.ObjectPersistanceContext.IxStyleState;
-using Rect = global::Geometry.Rect;
+using Rect = gxqi.Qxqy;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -71,25 +71,25 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         internal override bool Multiline => false;
 
-        public override Rect WL6J()
+        public override Rect GetTextArea()
         {
             // Top, right and bottom padding are each reduced by 2 while the left is kept, so a
             // padding of 5 gives insets of 5, 3, 3, 3 and slightly enlarges the text area.
-            return Rect - new XInsets(this.PaddingLeft, this.PaddingTop - 2, this.PaddingRight - 2, this.PaddingBottom - 2);
+            return Rect - new global::Quaratia.RectD(this.PaddingLeft, this.PaddingTop - 2, this.PaddingRight - 2, this.PaddingBottom - 2);
         }
 
         /// <summary>
         /// Own painting runs inside the opacity scope and is disposed before the base class draws
         /// on top.
         /// </summary>
-        public override void KLZy(Graphics graphics)
+        public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext c)
         {
-            using (eAZd.PAZt.iAZm(graphics.VyNY(), new Point(), Opacity, double.NaN))
+            using (exQj.dxQC.km68(c.U0uJ(), default(global::Geometry.Vector2D), Opacity, double.NaN))
             {
-                this.ly6T(graphics);
+                RenderBackground(c);
             }
 
-            base.KLZy(graphics);
+            base.Render(c);
         }
     }
 }

@@ -291,8 +291,8 @@ namespace Quaratia.DocumentModel.Objects
                         ? ryla()
                         : new LineSegment(StartPoint, EndPoint);
 
-                    kyaR[0] = LineEnds.Start != ArrowStyle.None ? ArrowRendering.iAiN(anyline, LineEnds.Start, BorderWidth) : null;
-                    kyaR[1] = LineEnds.End != ArrowStyle.None ? ArrowRendering.iAiN(anyline.SCxP(), LineEnds.End, BorderWidth) : null;
+                    kyaR[0] = LineEnds.fWDR != ArrowStyle.None ? ArrowRendering.iAiN(anyline, LineEnds.fWDR, BorderWidth) : null;
+                    kyaR[1] = LineEnds.fWDx != ArrowStyle.None ? ArrowRendering.iAiN(anyline.SCxP(), LineEnds.fWDx, BorderWidth) : null;
                     xyaK = false;
                 }
                 // An end with no arrow style leaves a null slot, and those slots are filtered out
@@ -346,7 +346,7 @@ namespace Quaratia.DocumentModel.Objects
         public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context)
         {
             var renderTarget = context.U0uJ();
-            using (var st = renderTarget.iAZm(default(Point), double.NaN, double.NaN))
+            using (var st = exQj.dxQC.km68(renderTarget, default(Point), double.NaN, double.NaN))
             {
                 if (!IsStateVisible())
                 {
@@ -478,6 +478,12 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         public override bool ForceUpdate => true;
+
+        /// <summary>Auto-fit lays the label out again, as for text rectangles.</summary>
+        public override void FitObjectBounds(bool fit = true)
+        {
+            UpdateRect(true);
+        }
 
         public override void UpdateRect(bool makeBig = true)
         {

@@ -44,10 +44,10 @@ namespace Quaratia.DocumentModel.Objects
                 var width = LineType.IsDouble() ? BorderWidth * 2.0 : BorderWidth;
                 // Each end is handled on its own, so a connector with an arrow at only one end
                 // yields just one arrowhead rectangle.
-                if (LineEnds.Start != ArrowStyle.None)
-                    yield return (Rectangle)StartPoint.ExpandRect(width, LineEnds.Start.ToArrowType());
-                if (LineEnds.End != ArrowStyle.None)
-                    yield return (Rectangle)EndPoint.ExpandRect(width, LineEnds.End.ToArrowType());
+                if (LineEnds.fWDR != ArrowStyle.None)
+                    yield return (Rectangle)StartPoint.ExpandRect(width, LineEnds.fWDR.ToArrowType());
+                if (LineEnds.fWDx != ArrowStyle.None)
+                    yield return (Rectangle)EndPoint.ExpandRect(width, LineEnds.fWDx.ToArrowType());
             }
             if (global::MelsaVan.StringExtensions.IsNotEmpty(RichTextPanel.Text))
             {

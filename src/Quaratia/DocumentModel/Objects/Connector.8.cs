@@ -96,7 +96,7 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			// First() and Last() throw if there are no segments.
 			var first = _segments.First();
-			var startArrow = LineEnds.StartArrow;
+			var startArrow = LineEnds.fWDR;
 
 			if (startArrow != ArrowStyle.None)
 			{
@@ -104,7 +104,7 @@ namespace Quaratia.DocumentModel.Objects
 			}
 
 			var last = _segments.Last();
-			var endArrow = LineEnds.EndArrow;
+			var endArrow = LineEnds.fWDx;
 
 			if (endArrow != ArrowStyle.None)
 			{

@@ -26,5 +26,14 @@ namespace Quaratia.DocumentModel.Objects
         public double PaddingTop => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_TOP]).Value;
         public double PaddingRight => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_RIGHT]).Value;
         public double PaddingBottom => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_BOTTOM]).Value;
+
+        /// <summary>The arrow heads at the line's start (fWDR) and end (fWDx) in the current style chain.</summary>
+        public VxT4.pxTL LineEnds => r00O().LineEnds;
+
+        /// <summary>The text padding as insets (left, top, right, bottom).</summary>
+        public global::Quaratia.RectD GetPadding()
+        {
+            return new global::Quaratia.RectD(PaddingLeft, PaddingTop, PaddingRight, PaddingBottom);
+        }
     }
 }

@@ -144,7 +144,7 @@ namespace Quaratia.DocumentModel.Objects
     internal IEnumerable<global::Geometry.Vector2D> FindPath(Query parameters)
     {
       var path = FindShortestPath(parameters);
-      yield return parameters.StartPoint;
+      yield return parameters.Start;
 
       var previous = path.steps[0];
       for (var index = 1; index < path.steps.Length; index++)
@@ -160,14 +160,14 @@ namespace Quaratia.DocumentModel.Objects
       }
 
       var lastStep = path.steps[path.steps.Length - 1];
-      var endDirection = RefinePositionToDirection(parameters.EndPosition);
+      var endDirection = RefinePositionToDirection(parameters.EndSide);
       // If the last run cannot enter the end side along the same axis, the last grid point is
       // added as an extra corner so the final segment stays right-angled.
       if (endDirection != Direction.None && !CanGoInOpposite(lastStep.Arrival, endDirection))
       {
         yield return PointFor(lastStep.Location);
       }
-      yield return parameters.EndPoint;
+      yield return parameters.End;
     }
 
     private InflectionPoint InflectionFor(global::Geometry.Vector2D point)
@@ -381,26 +381,26 @@ namespace Quaratia.DocumentModel.Objects
       var exemptions = new List<MV8j.aV89<Guid, Position>>();
       // Runs still aligned with the start or end point may cross that shape only on its attached
       // side, so those sides are exempted from crossing counts.
-      if (parameters.StartTarget != null)
+      if (parameters.StartObject != null)
       {
         if (origin.y == current.y)
         {
-          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.StartTarget.GetId(), parameters.StartPosition & Position.FillHorizontal));
+          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.StartObject.EmsJ(), parameters.StartSide & Position.FillHorizontal));
         }
         if (origin.x == current.x)
         {
-          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.StartTarget.GetId(), parameters.StartPosition & Position.FillVertical));
+          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.StartObject.EmsJ(), parameters.StartSide & Position.FillVertical));
         }
       }
-      if (parameters.EndTarget != null)
+      if (parameters.EndObject != null)
       {
         if (blackoutPoint.y == current.y)
         {
-          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.EndTarget.GetId(), parameters.EndPosition & Position.FillHorizontal));
+          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.EndObject.EmsJ(), parameters.EndSide & Position.FillHorizontal));
         }
         if (blackoutPoint.x == current.x)
         {
-          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.EndTarget.GetId(), parameters.EndPosition & Position.FillVertical));
+          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.EndObject.EmsJ(), parameters.EndSide & Position.FillVertical));
         }
       }
 
@@ -410,7 +410,7 @@ namespace Quaratia.DocumentModel.Objects
         var index = current.x;
         // Lines owned by other connectors are skipped; only free lines or ones owned by this
         // connector can be stepped onto.
-        if (NextVLine(parameters.ConnectorId, -1, 0, ref index))
+        if (NextVLine(parameters.Id, -1, 0, ref index))
         {
           var step = new PathStep { Depth = depth, Location = current, Arrival = Direction.Left };
           step.Location.x--;
@@ -422,7 +422,7 @@ namespace Quaratia.DocumentModel.Objects
       if (left.Arrival != Direction.Left)
       {
         var index = current.x;
-        if (NextVLine(parameters.ConnectorId, 1, (short) (xCoord.Count - 1), ref index))
+        if (NextVLine(parameters.Id, 1, (short) (xCoord.Count - 1), ref index))
         {
           var step = new PathStep { Depth = depth, Location = current, Arrival = Direction.Right };
           step.Location.x++;
@@ -434,7 +434,7 @@ namespace Quaratia.DocumentModel.Objects
       if (left.Arrival != Direction.Down)
       {
         var index = current.y;
-        if (NextHLine(parameters.ConnectorId, -1, 0, ref index))
+        if (NextHLine(parameters.Id, -1, 0, ref index))
         {
           var step = new PathStep { Depth = depth, Location = current, Arrival = Direction.Up };
           step.Location.y--;
@@ -446,7 +446,7 @@ namespace Quaratia.DocumentModel.Objects
       if (left.Arrival != Direction.Up)
       {
         var index = current.y;
-        if (NextHLine(parameters.ConnectorId, 1, (short) (yCoord.Count - 1), ref index))
+        if (NextHLine(parameters.Id, 1, (short) (yCoord.Count - 1), ref index))
         {
           var step = new PathStep { Depth = depth, Location = current, Arrival = Direction.Down };
           step.Location.y++;
@@ -512,25 +512,25 @@ namespace Quaratia.DocumentModel.Objects
     {
       // When the two ends face each other across a gap, the offset is half that gap, so a middle
       // line can be placed between them; otherwise 0.
-      if (parameters.EndPosition == Position.Right && parameters.StartPosition == Position.Left
-          && parameters.StartPoint.X > parameters.EndPoint.X)
+      if (parameters.EndSide == Position.Right && parameters.StartSide == Position.Left
+          && parameters.Start.X > parameters.End.X)
       {
-        return Math.Abs(parameters.EndPoint.X - parameters.StartPoint.X) / 2;
+        return Math.Abs(parameters.End.X - parameters.Start.X) / 2;
       }
-      if (parameters.EndPosition == Position.Left && parameters.StartPosition == Position.Right
-          && parameters.StartPoint.X < parameters.EndPoint.X)
+      if (parameters.EndSide == Position.Left && parameters.StartSide == Position.Right
+          && parameters.Start.X < parameters.End.X)
       {
-        return Math.Abs(parameters.EndPoint.X - parameters.StartPoint.X) / 2;
+        return Math.Abs(parameters.End.X - parameters.Start.X) / 2;
       }
-      if (parameters.EndPosition == Position.Top && parameters.StartPosition == Position.Bottom
-          && parameters.StartPoint.Y < parameters.EndPoint.Y)
+      if (parameters.EndSide == Position.Top && parameters.StartSide == Position.Bottom
+          && parameters.Start.Y < parameters.End.Y)
       {
-        return Math.Abs(parameters.EndPoint.Y - parameters.StartPoint.Y) / 2;
+        return Math.Abs(parameters.End.Y - parameters.Start.Y) / 2;
       }
-      if (parameters.EndPosition == Position.Bottom && parameters.StartPosition == Position.Top
-          && parameters.StartPoint.Y > parameters.EndPoint.Y)
+      if (parameters.EndSide == Position.Bottom && parameters.StartSide == Position.Top
+          && parameters.Start.Y > parameters.End.Y)
       {
-        return Math.Abs(parameters.EndPoint.Y - parameters.StartPoint.Y) / 2;
+        return Math.Abs(parameters.End.Y - parameters.Start.Y) / 2;
       }
       return 0;
     }
@@ -538,15 +538,15 @@ namespace Quaratia.DocumentModel.Objects
     private Path FindShortestPath(Query parameters)
     {
       BuildLines(parameters.GetBounds(), MiddleOffset(parameters));
-      AddTerminalLines(parameters.StartPoint, parameters.EndPoint, parameters.ConnectorId);
-      var startPosition = InflectionFor(parameters.StartPoint);
-      var inflectionTo = InflectionFor(parameters.EndPoint);
+      AddTerminalLines(parameters.Start, parameters.End, parameters.Id);
+      var startPosition = InflectionFor(parameters.Start);
+      var inflectionTo = InflectionFor(parameters.End);
 
       var startState = new Path();
       startState.steps = new[] {new PathStep
       {
         Depth = 0,
-        Arrival = RefinePositionToDirection(parameters.StartPosition),
+        Arrival = RefinePositionToDirection(parameters.StartSide),
         Location = startPosition
       }};
       var pathRanks = new Dictionary<InflectionPoint, byte>();

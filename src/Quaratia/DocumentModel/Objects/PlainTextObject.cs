@@ -59,6 +59,12 @@ namespace Quaratia.DocumentModel.Objects
             TextPanel = new PlainTextPanel(this, "");
         }
 
+        /// <summary>A new object with a fresh id and its own style, based on the named style when given.</summary>
+        protected PlainTextObject(gzw.qzn a, string styleName) : this(a, Guid.NewGuid())
+        {
+            d0M4(styleName);
+        }
+
         /// <summary>
         /// Gets whether the user is currently editing the text in this field or not.
         /// </summary>
@@ -435,8 +441,8 @@ namespace Quaratia.DocumentModel.Objects
         internal static Rectangle OffsetByShadow(Rectangle Rect, object b)
         {
             var newRect = Rect;
-            var effectBounds = ((Object_)b).GetEffectBounds(null, true, false);
-            return newRect + effectBounds.GetOffset(false);
+            var effectBounds = ((DiagramObject)b).u0hj(null, true, false);
+            return newRect + effectBounds.lWMF(false);
         }
         /// <summary>
         /// Draws the up and down arrows at the right edge of the field.
@@ -512,6 +518,12 @@ namespace Quaratia.DocumentModel.Objects
         private bool HasDefaultText()
         {
             return IsShowingDefaultText();
+        }
+
+        /// <summary>The rectangle the text is laid out in: the field less its padding.</summary>
+        public virtual Rectangle GetTextArea()
+        {
+            return Rect - GetPadding();
         }
 
         public Rectangle GetRelativeTextBounds()

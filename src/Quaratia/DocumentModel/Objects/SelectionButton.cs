@@ -108,7 +108,7 @@ namespace Quaratia.DocumentModel.Objects
                     alignRight = value;
                     // The text is laid out again because its left offset depends on which side the
                     // button is on.
-                    ELPt();
+                    ApplyVerticalAlignment();
                     k0hw(false, null);
                 }
             }
@@ -130,7 +130,7 @@ namespace Quaratia.DocumentModel.Objects
             get { return ButtonSize; }
         }
 
-        protected override void ELPt()
+        protected override void ApplyVerticalAlignment()
         {
             var panel = RichTextPanel;
             double textTop = 0d;
@@ -157,14 +157,14 @@ namespace Quaratia.DocumentModel.Objects
             gxqi.Qxqy buttonRect = GetButtonRect();
             // The union of the button rect and the text panel rect gives the content extent, but
             // the width is then forced back to the current width so that layout never changes it.
-            gxqi.Qxqy bounds = exQj.dxQC.Em6r(buttonRect, panel.Size.PMcx(Location - panel.Location), true);
+            gxqi.Qxqy bounds = exQj.dxQC.Em6r(buttonRect, panel.Size.ToRect(Location - panel.Location), true);
             bounds.Width = Size.Width;
             // When the text is shorter than the button, the button alone sets the height, so the
             // union height is replaced by ButtonSize.
             if (textShorterThanButton)
                 bounds.Height = ButtonSize;
 
-            jI6P(bounds.Size, false, true);
+            G0hG(bounds.Size, false, true);
         }
 
         protected gxqi.Qxqy CalculateButtonRect(Ix7j.jx7C graphics)
@@ -173,7 +173,7 @@ namespace Quaratia.DocumentModel.Objects
             double top;
 
             // An empty label or text shorter than the button pins the button to the top of the
-            // object, matching the height set in ELPt.
+            // object, matching the height set in ApplyVerticalAlignment.
             if (IsEmpty || RichTextPanel.Height < ButtonSize)
             {
                 top = Y;
@@ -223,25 +223,25 @@ namespace Quaratia.DocumentModel.Objects
                     jxqo.yxqY painter = jxqo.yxqY.dWvW(style, GetButtonShape(), buttonRect, style.Value.BorderWidth, BoxModel.BorderBox, null, 0d, false);
                     painter.iCh4();
 
-                    using (exQj.dxQC.am6V(graphics, OuterShadow, PlainTextObject.cy6j(buttonRect, this)))
+                    using (exQj.dxQC.am6V(graphics, OuterShadow, PlainTextObject.OffsetByShadow(buttonRect, this)))
                     {
                         global::Strokes.StrokePen fill = w0hz((nxqb.IPointQuad)buttonRect, style.Value);
                         IxqF.nxqJ paintOptions = ctx.CreateRenderOptions();
                         if (paintOptions.MWvs.HasValue)
                         {
-                            // Shifts the paint option's value by FLRY so it applies relative to
+                            // Shifts the paint option's value by OffsetToEditorDiagram so it applies relative to
                             // this object.
-                            paintOptions.MWvs = paintOptions.MWvs.Value - FLRY(null);
+                            paintOptions.MWvs = paintOptions.MWvs.Value - OffsetToEditorDiagram(null);
                         }
                         painter.vWsv(paintOptions, fill, image, null, false, true);
                     }
 
-                    // The mark is drawn for the selected state, or for what GI5z reports when no
+                    // The mark is drawn for the selected state, or for what V0yD reports when no
                     // preview is running. During a preview, only the forced Selected value counts.
-                    if (Selected || !previewingState && GI5z())
+                    if (Selected || !previewingState && V0yD())
                     {
                         BmV.ImageAsset normalImage;
-                        using (iIP6(IxStyleState.Normal))
+                        using (O0MG(IxStyleState.Normal, C00P(), true, false))
                         {
                             normalImage = r00O().Image;
                         }

@@ -30,7 +30,7 @@ namespace Quaratia.DocumentModel.Objects
             _updateRequestedActions = new DelayedActionCollection();
 
             _cells = new Grid<TableCell>(1, 1);
-            var cell = new TableCell(GetDocument());
+            var cell = new TableCell(Vmsi());
             _cells[0, 0] = cell;
             DiagramObjects.Add(cell);
 
@@ -409,7 +409,7 @@ namespace Quaratia.DocumentModel.Objects
             var mapping = new Hashtable();
             for (var column = 0; column < Columns; ++column)
             {
-                var cell = new TableCell(GetDocument());
+                var cell = new TableCell(Vmsi());
                 if (referenceRow != null)
                 {
                     var reference = referenceRow[column];
@@ -473,7 +473,7 @@ namespace Quaratia.DocumentModel.Objects
             var mapping = new Hashtable();
             for (var row = 0; row < Rows; ++row)
             {
-                var cell = new TableCell(GetDocument());
+                var cell = new TableCell(Vmsi());
                 if (referenceColumn != null)
                 {
                     var reference = referenceColumn[row];

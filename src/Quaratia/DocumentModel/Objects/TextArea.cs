@@ -100,7 +100,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// text in a 14-high rect gives 20. When not editing, the text is always clipped to the
 		/// rect height.
 		/// </summary>
-		protected override double RichTextHeight(RectangleD rect, SizeD measuredSize) {
+		protected override double ComputeTextHeight(RectangleD rect, SizeD measuredSize) {
 			if(!IsBeingEdited)
 				return rect.Height;
 

@@ -84,15 +84,14 @@ namespace Quaratia.DocumentModel.Objects {
 		public override string TypeName => "Text Field";
 
 		/// <summary>
-		/// Only the rectangle path is built here. Unlike TextArea, no border is stroked at this
+		/// Only the background is painted here. Unlike TextArea, no border is stroked at this
 		/// level.
 		/// </summary>
-		public override void InitAppearance(IRectangleShape shape) {
-			var gfx = shape.Gfx();
-			using(GfxContexts.NewContext(gfx, default(PointD), Opacity, double.NaN)) {
-				RectanglePath(shape);
+		public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext c) {
+			using(exQj.dxQC.km68(c.U0uJ(), default(PointD), Opacity, double.NaN)) {
+				RenderBackground(c);
 			}
-			base.InitAppearance(shape);
+			base.Render(c);
 		}
 	}
 }

@@ -23,6 +23,12 @@ namespace Quaratia.DocumentModel.Objects
       ResizeRect = gxqi.Qxqy.BWy2;
     }
 
+    /// <summary>A new object with a fresh id and its own style, based on the named style when given.</summary>
+    protected TextRectObject(gzw.qzn doc, string styleName) : this(doc, Guid.NewGuid())
+    {
+      d0M4(styleName);
+    }
+
     public override RichTextPanel RichTextPanel
     {
       get

@@ -14,7 +14,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // An opacity of about zero, within 1e-05, is forced to 1 on r00O() for the frame pass.
             if (global::Utilities.Numerics.NumericExtensions.IsZero(Opacity, 1e-05))
-                r00O().Opacity = 1d;
+                r00O().SetProp(Quaratia.Constants.PName.OPACITY, 1d);
 
             bool needsFrame = false;
             double frameWidth = BorderWidth;
@@ -75,8 +75,8 @@ namespace Quaratia.DocumentModel.Objects
             gxqi.Qxqy shadowMargin;
             if (OuterShadow.On)
             {
-                iA1F.HA1L owner = M0TD() != null ? M0TD().bIRy() : null;
-                shadowMargin = dIPB(owner, true, false).WA5K(false);
+                IxxO.hxx0 owner = M0TD() != null ? M0TD().aCcJ() : null;
+                shadowMargin = u0hj(owner, true, false).lWMF(false);
             }
             else
             {
@@ -84,10 +84,10 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             IxqF.nxqJ clip = context.CreateRenderOptions();
-            // FLRY(null) is subtracted from the clip only when one is set, because an unset clip
+            // OffsetToEditorDiagram(null) is subtracted from the clip only when one is set, because an unset clip
             // must stay unset.
             if (clip.MWvs.HasValue)
-                clip.MWvs -= FLRY(null);
+                clip.MWvs -= OffsetToEditorDiagram(null);
 
             if (Shape != Shape.Vector)
             {
@@ -109,7 +109,7 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         // Straight lines with line ends enlarge the shadow rectangle by the border
                         // width so the shadow also covers the caps.
-                        if (LineEnds.HMd9())
+                        if (!G2e.a2K.None(LineEnds.fWDR) || !G2e.a2K.None(LineEnds.fWDx))
                             shadowRect = shadowRect + BorderWidth;
                     }
 
@@ -379,7 +379,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     if (first.UA0e && !degenerate[first])
                     {
-                        FA45.EA4P startCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(first, LineEnds.Start, BorderWidth);
+                        FA45.EA4P startCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(first, LineEnds.fWDR, BorderWidth);
                         if (startCap != null)
                         {
                             // Caps whose rectangle satisfies xA4n are dropped and never enter the
@@ -393,7 +393,7 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         // The end cap takes last.SFNb() while the start cap takes first as it is,
                         // so each cap is computed from its own end of the path.
-                        FA45.EA4P endCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(last.SFNb(), LineEnds.End, BorderWidth);
+                        FA45.EA4P endCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(last.SFNb(), LineEnds.fWDx, BorderWidth);
                         if (endCap != null)
                         {
                             if (!endCap.mFcV().xA4n())

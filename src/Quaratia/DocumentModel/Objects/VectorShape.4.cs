@@ -179,16 +179,16 @@ namespace Quaratia.DocumentModel.Objects
         {
             plainEnds = new List<PointD>();
             drawableEnds = new List<PointD>();
-            if (LineEnds.From != ArrowStyle.None)
+            if (LineEnds.fWDR != ArrowStyle.None)
             {
-                if (LineEnds.From.IsDrawable())
+                if (LineEnds.fWDR.IsDrawable())
                     drawableEnds.AddRange(StartPoints);
                 else
                     plainEnds.AddRange(StartPoints);
             }
-            if (LineEnds.To != ArrowStyle.None)
+            if (LineEnds.fWDx != ArrowStyle.None)
             {
-                if (LineEnds.To.IsDrawable())
+                if (LineEnds.fWDx.IsDrawable())
                     drawableEnds.AddRange(EndPoints);
                 else
                     plainEnds.AddRange(EndPoints);
@@ -414,7 +414,7 @@ namespace Quaratia.DocumentModel.Objects
                 return x1xs;
             }
             var states = StateResolver.GetStates(this);
-            if (CapabilitiesHelper.LineEnds(Capabilities))
+            if (cxTT.QxTG.LineEnds(Capabilities))
             {
                 bool hasDrawableEnds = DoesShapeHaveDoodads(HasDrawableLineEnds);
                 o1x9 = hasDrawableEnds || DoesShapeHaveDoodads(HasLineEnds);
@@ -471,24 +471,24 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool HasDrawableLineEnds()
         {
-            if (!CapabilitiesHelper.LineEnds(Capabilities))
+            if (!cxTT.QxTG.LineEnds(Capabilities))
             {
                 return false;
             }
-            if (LineEnds.From.IsDrawable())
+            if (LineEnds.fWDR.IsDrawable())
             {
                 return true;
             }
-            return LineEnds.To.IsDrawable();
+            return LineEnds.fWDx.IsDrawable();
         }
 
         private bool HasLineEnds()
         {
-            if (!CapabilitiesHelper.LineEnds(Capabilities))
+            if (!cxTT.QxTG.LineEnds(Capabilities))
             {
                 return false;
             }
-            return !ShapeStyleExtensions.None(LineEnds.From) || !ShapeStyleExtensions.None(LineEnds.To);
+            return !G2e.a2K.None(LineEnds.fWDR) || !G2e.a2K.None(LineEnds.fWDx);
         }
 
         /// <summary>

@@ -483,28 +483,28 @@ namespace Quaratia.DocumentModel.Objects
 				UpgradeLegacyShape();
 				// Legacy shapes that showed only one border become rectangles with a single
 				// visible border side.
-				switch (L1xt)
+				switch (shape)
 				{
 					case Quaratia.Platform.Shape.TopBorderRect:
-						L1xt = Quaratia.Platform.Shape.Rectangle;
+						shape = Quaratia.Platform.Shape.Rectangle;
 						GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.TopFill;
 						break;
 					case Quaratia.Platform.Shape.BottomBorderRect:
-						L1xt = Quaratia.Platform.Shape.Rectangle;
+						shape = Quaratia.Platform.Shape.Rectangle;
 						GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.BottomFill;
 						break;
 					case Quaratia.Platform.Shape.LeftBorderRect:
-						L1xt = Quaratia.Platform.Shape.Rectangle;
+						shape = Quaratia.Platform.Shape.Rectangle;
 						GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.LeftFill;
 						break;
 					case Quaratia.Platform.Shape.RightBorderRect:
-						L1xt = Quaratia.Platform.Shape.Rectangle;
+						shape = Quaratia.Platform.Shape.Rectangle;
 						GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.RightFill;
 						break;
 					default:
-						if (L1xt >= Quaratia.Platform.Shape.LegacyRectangleFirst && L1xt <= Quaratia.Platform.Shape.LegacyRectangleLast)
+						if (shape >= Quaratia.Platform.Shape.LegacyRectangleFirst && shape <= Quaratia.Platform.Shape.LegacyRectangleLast)
 						{
-							L1xt = Quaratia.Platform.Shape.Rectangle;
+							shape = Quaratia.Platform.Shape.Rectangle;
 						}
 						break;
 				}
@@ -514,7 +514,7 @@ namespace Quaratia.DocumentModel.Objects
 			{
 				if (Shape == Quaratia.Platform.Shape.Paragraph)
 				{
-					L1xt = Quaratia.Platform.Shape.Rectangle;
+					shape = Quaratia.Platform.Shape.Rectangle;
 				}
 				else if (Shape == Quaratia.Platform.Shape.SpeechBubbleLeft)
 				{

@@ -28,6 +28,9 @@ namespace Quaratia.DocumentModel.Objects
         private GxQJ.NxQk styleState;
         private double lastRotation;
         private global::Strokes.StrokePen renderState;
+        /// <summary>The last result of GenerateCompoundForStyle, and whether its line ends count.</summary>
+        private bool x1xs;
+        private bool o1x9;
         private bool pendingLayout;
         private bool pendingPoints;
         private bool pendingStyle;
