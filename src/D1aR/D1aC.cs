@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using eVaz;
 using J1aX;
@@ -66,7 +67,7 @@ namespace D1aR
 			
 		}
 
-		public override int Length => Inlines.jVC0(s=>s.Length);
+		public override int Length => mVap.jVC0(Inlines, s=>s.Length);
 
 		public override bool IsEmpty() => Inlines.All(a=>a.IsEmpty());
 		public override void NL4F(StringBuilder a)

@@ -22,6 +22,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Platform.Drawing;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace VOPp
 {
@@ -193,11 +194,11 @@ namespace VOPp
         /// widget properties minus layout, lO4I is the widget properties minus kO4x, and xO4y is
         /// what CO5z has beyond kO4x. For example, CO5z less kO4x leaves LOCATION and SIZE.
         /// </summary>
-        public static readonly PVPe<PName> RO4V = iO5P().EVkH<PName>(CO5z).hVCN<PName>();
+        public static readonly PVPe<PName> RO4V = mVap.hVCN<PName>(mVap.EVkH<PName>(iO5P(), CO5z));
 
-        public static readonly PVPe<PName> lO4I = iO5P().EVkH<PName>(kO4x).hVCN<PName>();
+        public static readonly PVPe<PName> lO4I = mVap.hVCN<PName>(mVap.EVkH<PName>(iO5P(), kO4x));
 
-        public static readonly PVPe<PName> xO4y = CO5z.EVkH<PName>(kO4x).hVCN<PName>();
+        public static readonly PVPe<PName> xO4y = mVap.hVCN<PName>(mVap.EVkH<PName>(CO5z, kO4x));
 
         public static T NOPz<T>() where T : gO41
         {
@@ -523,7 +524,7 @@ namespace VOPp
             var props = new Dictionary<PName, lA1f>();
             // Later styles win: each prop name keeps the last prop met across all styles, so the
             // order of the input decides which value survives.
-            foreach (lA1f prop in styles.JVRQ<gO41>().mVkR<gO41, lA1f>((style) => style.DO46(), false))
+            foreach (lA1f prop in mVap.JVRQ<gO41>(styles).mVkR<gO41, lA1f>((style) => style.DO46(), false))
             {
                 props[prop.Name] = prop;
             }

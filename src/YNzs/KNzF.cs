@@ -90,7 +90,7 @@ namespace YNzs
 			this.interiorManager = interiorManager;
 			// Content must exist before the visibility panel and the other panels are added to it
 			// further down.
-			Content = new wOMe(yUap: true, 14, vUar: true);
+			Content = new wOMe(vertical: true, 14, stretch: true);
 			wOMe visibilityPanel = FNaU.aNa1.zNaO(sIVi.UIVh(ELQe.ULf1(53856)));
 			visibilityDropDown.IsEditable = false;
 			visibilityDropDown.AutoSizeDropDownWidth = true;
@@ -123,7 +123,7 @@ namespace YNzs
 			optionCheckBox.uUtw(OptionCheckBox_Changed);
 			valueGrid.WOFX(valueLabel, valueTextBox, valueButton);
 			visibilityPanel.WOFX(visibilityDropDown, valueGrid, optionCheckBox);
-			Content.vOFS(visibilityPanel, vUar: true);
+			Content.vOFS(visibilityPanel, notify: true);
 			wOMe showAnimationPanel = FNaU.aNa1.TNab(out showAnimationDropDown, out showEasingDropDown, out showDurationBox, sIVi.UIVh(ELQe.ULf1(186506)));
 			showAnimationDropDown.PONF(IxConstants.AllEasings());
 			showAnimationDropDown.nON7(ShowAnimationDropDown_Changed);
@@ -137,7 +137,7 @@ namespace YNzs
 			hideEasingDropDown.nON7(HideEasingDropDown_Changed);
 			hideDurationBox.AddTextEdited(HideDurationBox_Changed);
 			Content.WOFX(showAnimationPanel, hideAnimationPanel);
-			repeatPanel = new wOMe(yUap: true, 0.0, vUar: true);
+			repeatPanel = new wOMe(vertical: true, 0.0, stretch: true);
 			repeatPanel.IOM4(4.0);
 			repeatPanel.Visible = false;
 			repeatCheckBox = new IUwm("", ControlSize.Regular, enabled: true, @checked: false, bold: false, singleRow: true);
@@ -156,7 +156,7 @@ namespace YNzs
 			repeatOptionCheckBox.Text = sIVi.UIVh(ELQe.ULf1(186586));
 			repeatOptionCheckBox.KO99(new BAW8.BoundingBox(21.0, 0.0, 0.0, 0.0));
 			repeatOptionCheckBox.uUtw(RepeatOptionCheckBox_Changed);
-			wOMe repeatRow = new wOMe(yUap: false, 0.0, vUar: true, new YOFg[] { repeatCheckBox, repeatCountBox, repeatLabel });
+			wOMe repeatRow = new wOMe(vertical: false, 0.0, stretch: true, new YOFg[] { repeatCheckBox, repeatCountBox, repeatLabel });
 			repeatPanel.WOFX(repeatRow, repeatOptionCheckBox);
 			bringToFrontCheckBox = new IUwm("", ControlSize.Regular, enabled: true, @checked: false, bold: false, singleRow: true);
 			bringToFrontCheckBox.Text = sIVi.UIVh(ELQe.ULf1(186662));
@@ -188,7 +188,7 @@ namespace YNzs
 			// = 86.
 			double calloutX = textSize.Width + 6.0;
 			new QUes(ownerControl, QUes.CalloutId.PushPullDP, new dAPE(calloutX, -3.0), new dAPE(-QUes.AUev / 2.0, 10.0), EA1.HAL());
-			Content.vOFS(ownerControl, vUar: true);
+			Content.vOFS(ownerControl, notify: true);
 		}
 		protected override void tLKO()
 		{
@@ -449,7 +449,7 @@ namespace YNzs
 		{
 			// The distance list depends on the orientation, so it is rebuilt before the stored
 			// distance is selected by its enum value as an index.
-			compressDistanceDropDown.PONF(FNaU.aNa1.nNa3(outputCustom: true, Wgce().Vertical));
+			compressDistanceDropDown.PONF(FNaU.aNa1.nNa3(a: true, Wgce().Vertical));
 			compressDistanceDropDown.MOrh((int)Wgce().fgwB());
 			compressValueTextBox.xUfe(GetCompressToolTip(Wgce().Vertical));
 		}

@@ -626,7 +626,7 @@ namespace sqj4
             HqmH.Yqm9 c = rqd1.DxTextPropsExtensions.FromStyle(Tqbb().rFrX().StyleSheet.mAO1(lLQ0.ELQe.ULf1(16954), false));
             // Adds the hyperlink flag to the existing property set instead of replacing it,
             // keeping the other style properties.
-            c.CqmE(c.AqmG() | Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.Hyperlink);
+            c.Mask = c.Mask | Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.Hyperlink;
             c.Format.Hyperlink = a;
             Editor.Rq3X(c, null);
         }
