@@ -131,6 +131,25 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
+        /// Drops the target of the info with the given id (ReplacePath with no new path only
+        /// removes the old one); an action without targets has nothing to drop.
+        /// </summary>
+        public virtual void DeleteActionInfo(Guid infoId, bool removeEmptyParents = false)
+        {
+            var path = GetPathFromInfoId(infoId);
+            if (path != null) ReplacePath(path, null);
+        }
+
+        /// <summary>
+        /// Adds a target for the owner itself and returns its info; an action without targets
+        /// returns its one info.
+        /// </summary>
+        public virtual ModelObject AddActionInfoWithDummyPath()
+        {
+            return GetActionInfos().FirstOrDefault();
+        }
+
+        /// <summary>
         /// Called when the data set of the repeater this action works on is replaced (the widget's
         /// UpdateDataSetActions, or a copied action taking its source's data set).
         /// </summary>

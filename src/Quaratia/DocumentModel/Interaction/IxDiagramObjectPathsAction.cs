@@ -168,7 +168,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// Drops the path of the info with the given id; derived actions drop their own entry first.
         /// What removeEmptyParents once did here is not known in this tree.
         /// </summary>
-        public virtual void DeleteActionInfo(Guid infoId, bool removeEmptyParents = false)
+        public override void DeleteActionInfo(Guid infoId, bool removeEmptyParents = false)
         {
             var path = GetPathFromInfoId(infoId);
             if (path != null) RemovePath(path);
@@ -178,7 +178,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// Adds the owner's path (the resolved "this widget" placeholder) and returns its info, so
         /// the action keeps one entry; the derived info-map actions do the same with their maps.
         /// </summary>
-        public virtual pxsC.gxsT AddActionInfoWithDummyPath()
+        public override pxsC.gxsT AddActionInfoWithDummyPath()
         {
             var path = GetActualPath(DiagramObjectPath.e0Bz(Vmsi()));
             AddPath(path);

@@ -323,16 +323,16 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public static Dictionary<DiagramObject, RectangleD> CalculateSpacing(object dynamicPanelState, SizeD size, object anchor)
+        public static Dictionary<YJv.oJ2, gxqi.Qxqy> CalculateSpacing(object dynamicPanelState, SizeD size, object anchor)
         {
-            var transforms = new Dictionary<DiagramObject, RectangleD>();
+            var transforms = new Dictionary<YJv.oJ2, gxqi.Qxqy>();
 
             var startingBounds = ((DiagramObject)dynamicPanelState).BoundingRect;
 
             // delta is how far the state grows; a negative value means it shrinks.
-            var delta = (size - startingBounds.Size).ToPointD();
+            var delta = (size - startingBounds.Size).ToPoint();
 
-            var change = new PointD();
+            var change = new global::Geometry.Vector2D();
             var anchorString = (string)anchor;
 
             // Centre anchors split the growth evenly. A 40-unit gain in width with "Top" shifts

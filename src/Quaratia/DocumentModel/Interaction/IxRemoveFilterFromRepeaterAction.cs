@@ -378,7 +378,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // empty name (the current filter), hold no variable reference. The current name is
                 // passed as both the old and the fallback value, so the renamer decides the
                 // result, keyed by the resolved repeater's object id and the filter type id.
-                removeInfo.FilterToRemove = a.Rename(GetActualPath(path).GetObjectId(), AddFilterToRepeaterInfo.FilterTypeId, removeInfo.FilterToRemove, removeInfo.FilterToRemove);
+                removeInfo.FilterToRemove = a.Rename(GetActualPath(path).GetObjectId(), AddFilterToRepeaterInfo.AddedFilterId, removeInfo.FilterToRemove, removeInfo.FilterToRemove);
             }
         }
     }

@@ -250,7 +250,7 @@ namespace Quaratia.DocumentModel.Interaction
 
             foreach (var (path, info) in RepeaterPathsToRemoveSortInfos.Select(pair => (pair.Key, pair.Value)))
                 if (!info.RemoveAll && !string.IsNullOrEmpty(info.Label))
-                    info.Label = fixLocalVarName.Fix(GetInsideRepeaterPath(path).TargetId, AddSortToRepeaterInfo.LocalVarGuid, info.Label, info.Label);
+                    info.Label = fixLocalVarName.Fix(GetInsideRepeaterPath(path).TargetId, AddSortToRepeaterInfo.TypeGuid, info.Label, info.Label);
         }
 
         public class RemoveSortFromRepeaterInfo : ActionInfo

@@ -39,7 +39,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected override string GetInfoText(KeyValuePair<DiagramObjectPath, SetImageStatesInfo> pair)
         {
-            Dictionary<IxStyleState, SetImageStateInfo> dictionary = pair.Value.GetStateInfos();
+            Dictionary<IxStyleState, SetImageStateInfo> dictionary = pair.Value.GetAllActualStates();
             string text = pair.Key.GetDisplayText();
             // With no state entries, only the path's display text is passed to the "span" string.
             if (dictionary.Count == 0)
@@ -89,7 +89,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// PathsInfoMap's indexer is used directly, so the path must already have an entry, and the
         /// entry decides what a missing state returns.
         /// </summary>
-        private SetImageStateInfo GetInfo(DiagramObjectPath path, IxStyleState state) => PathsInfoMap[path].GetStateInfo(state);
+        private SetImageStateInfo GetInfo(DiagramObjectPath path, IxStyleState state) => PathsInfoMap[path].GetSetImageStateInfo(state);
 
         public bool IsImageStatic(DiagramObjectPath path, IxStyleState state) => GetInfo(path, state).IsStaticImage;
 

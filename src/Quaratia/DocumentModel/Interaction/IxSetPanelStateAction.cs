@@ -52,7 +52,7 @@ namespace Quaratia.DocumentModel.Interaction
 
 		protected override string GetInfoText(KeyValuePair<Element, SetPanelStateInfo> element)
 		{
-			return MyResources.GetString("IxSetPanelStateAction_ActionInfo", element.Key.DisplayName, element.Value.GetInfoText(element.Key));
+			return MyResources.GetString("IxSetPanelStateAction_ActionInfo", element.Key.DisplayName, element.Value.GetText(element.Key));
 		}
 
 		public override string TypeName
@@ -75,7 +75,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// An empty element, or a widget that is not a DynamicPanel, gets Guid.Empty as its
 			// state. Otherwise the panel's first diagram becomes the default target.
 			DynamicPanel panel = element.IsEmpty() ? null : WidgetListElement(element);
-			Guid diagramId = panel != null ? panel.GetPanelDiagram(0).GetGuid() : Guid.Empty;
+			Guid diagramId = panel != null ? panel.GetPanelDiagram(0).EmsJ() : Guid.Empty;
 			return new SetPanelStateInfo(diagramId, Vmsi(),
 				GetDuration("IxSetPanelStateAction_SetEaseInDuration_EaseInDuration", 500d),
 				GetDuration("IxSetPanelStateAction_SetEaseOutDuration_EaseOutDuration", 500d),

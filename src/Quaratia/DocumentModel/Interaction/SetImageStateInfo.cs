@@ -1,8 +1,6 @@
 using System;
 using Quaratia.DocumentModel.Expressions;
-using Quaratia.Packager;
 using Quaratia.Platform;
-using Quaratia.Platform.Interface;
 using Quaratia.Platform.ObjectPersistanceContext;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -10,7 +8,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// <summary>
     /// Combine information as one state with normalImage, and its value can be static or dynamic.
     /// </summary>
-    public partial class SetImageStateInfo : ConfigField
+    public partial class SetImageStateInfo : global::pxsC.gxsT
     {
 
         public IxStyleState ImageState
@@ -39,10 +37,17 @@ namespace Quaratia.DocumentModel.Interaction
         /// Every new instance starts as Normal with an empty static image, so IsEmpty is true until
         /// a value is set.
         /// </summary>
-        public SetImageStateInfo(IContext context, Guid actionId)
+        public SetImageStateInfo(gzw.qzn context, Guid actionId)
             : base(context, actionId)
         {
             this.SetState(IxStyleState.Normal);
+        }
+
+        /// <summary>A new, empty entry for the given state of a set image action.</summary>
+        public SetImageStateInfo(gzw.qzn context, IxStyleState state)
+            : base(context)
+        {
+            this.SetState(state);
         }
 
         private void SetState(IxStyleState state)
@@ -50,24 +55,15 @@ namespace Quaratia.DocumentModel.Interaction
             this.ImageState = state;
 
             //set default.
-            this.StaticImage = ImageAsset.Empty;
-        }
-
-        public void RegisterRepeaterScope(RepeaterScope refInRepeater, RepeaterScope target)
-        {
-            //just use literal for image.
-            if (this.IsStaticImage) return;
-
-            this.ImageLiteral.RepeaterScope = refInRepeater;
-            this.ImageLiteral.TargetRepeaterScope = target;
+            this.StaticImage = BmV.ImageAsset.Empty;
         }
 
         /// <summary>
         /// StaticImage and ImageLiteral are exclusive: setting either one clears the other and
         /// updates IsStaticImage.
         /// </summary>
-        ImageAsset staticImage;
-        public ImageAsset StaticImage
+        BmV.ImageAsset staticImage;
+        public BmV.ImageAsset StaticImage
         {
             get { return staticImage; }
             set
@@ -86,7 +82,7 @@ namespace Quaratia.DocumentModel.Interaction
             set
             {
                 IsStaticImage = false;
-                staticImage = ImageAsset.Empty;
+                staticImage = BmV.ImageAsset.Empty;
                 imageLiteral = value;
             }
         }

@@ -1,13 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.Data;
-using Quaratia.DocumentModel.Configuration;
-using Quaratia.DocumentModel.Expressions;
-using Quaratia.Model;
-using Quaratia.Packager;
-using Quaratia.Platform;
-using Quaratia.Platform.Interface;
 using Quaratia.Platform.ObjectPersistanceContext;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -15,7 +8,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// <summary>
     /// Contains set image information for each supported image state of a set image action.
     /// </summary>
-    public class SetImageStatesInfo : ActionInfo
+    public partial class SetImageStatesInfo : ActionInfo
     {
         /// <summary>
         /// Only these three states get an entry in _stateInfos, in this order; every other method
@@ -32,48 +25,6 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override string TypeName { get { return "Action"; } }
 
-        /// <summary>
-        /// Returns the display name for a state; documents at or past RenamedStates call Normal
-        /// "Default", older ones "Normal". Any state outside the five cases gives an empty string.
-        /// </summary>
-        string GetNameForState(IxStyleState styleState, DocumentVersion version)
-        {
-            if (version >= DocumentVersions.RenamedStates)
-            {
-                switch (styleState)
-                {
-                    case IxStyleState.Normal:
-                        return "Default";
-                    case IxStyleState.MouseOver:
-                        return "Mouse Over";
-                    case IxStyleState.MouseDown:
-                        return "Mouse Down";
-                    case IxStyleState.Selected:
-                        return "Selected";
-                    case IxStyleState.Disabled:
-                        return "Disabled";
-                    default:
-                        return "";
-                }
-            }
-
-            switch (styleState)
-            {
-                case IxStyleState.Normal:
-                    return "Normal";
-                case IxStyleState.MouseOver:
-                    return "Mouse Over";
-                case IxStyleState.MouseDown:
-                    return "Mouse Down";
-                case IxStyleState.Selected:
-                    return "Selected";
-                case IxStyleState.Disabled:
-                    return "Disabled";
-                default:
-                    return "";
-            }
-        }
-
         public SetImageStatesInfo(gzw.qzn context) : base(context)
         {
             this._stateInfos = new Dictionary<IxStyleState, SetImageStateInfo>();
@@ -87,7 +38,7 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
-        /// Fills one entry per supported state, so GetState for Normal, MouseOver or MouseDown
+        /// Fills one entry per supported state, so GetSetImageStateInfo for Normal, MouseOver or MouseDown
         /// always finds a key; Selected and Disabled are never added and would throw
         /// KeyNotFoundException.
         /// </summary>
@@ -95,163 +46,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             foreach (var st in AllSupportedStates)
             {
-                this._stateInfos[st] = new SetImageStateInfo(Context, st);
-            }
-        }
-
-        public override void RegisterRepeaterScope(RepeaterScope refInRepeater, RepeaterScope target)
-        {
-            foreach (var info in this._stateInfos.Values)
-            {
-                info.RegisterRepeaterScope(refInRepeater, target);
-            }
-        }
-
-        /// <summary>
-        /// Builds a summary from non-empty states only. The first state uses the "when run" format
-        /// and each later one uses the "has run and when" format, so the order of entries decides
-        /// the wording. With no non-empty state the default style text is returned.
-        /// </summary>
-        public override string GetConfigString(ExpressionContext currentContext = null)
-        {
-            var allStates = GetAllActualStates();
-            if (allStates.Count == 0)
-                return QuaratiaExportResources.Style_Default;
-
-            var builder = "";
-            bool hasPrefix = false;
-            foreach (var key in allStates.Keys)
-            {
-                var info = allStates[key];
-                if (hasPrefix)
-                {
-                    builder += string.Format(QuaratiaExportResources.RPLATE_ActionHasRunAndWhen,
-                                             IxStyleStateNames.GetDisplayName(key), info.ValueText);
-                }
-                else
-                {
-                    builder += string.Format(QuaratiaExportResources.RPLATE_ActionWhenRun,
-                                             IxStyleStateNames.GetDisplayName(key), info.ValueText);
-                    hasPrefix = true;
-                }
-            }
-
-            return builder;
-        }
-
-        /// <summary>
-        /// Adds the Normal image to the summary, e.g. result "Set Image" with literal "a.png" gives
-        /// "Set Image: " + the normal label + ": a.png". An empty Normal state leaves result
-        /// unchanged.
-        /// </summary>
-        public override string GetLongString(string result, ExpressionContext currentContext)
-        {
-            var normalInfo = GetState(IxStyleState.Normal);
-            if (normalInfo == null || normalInfo.IsEmpty()) return result;
-
-            const string joinChar = ": ";
-            return result + joinChar + QuaratiaExportResources.RP_StateImageLabel_Normal + joinChar + normalInfo.ValueText;
-        }
-
-        public override string GetCreateQoutes()
-        {
-            // Normal is left out here, as are empty states; only hover and pressed images are
-            // quoted. An empty list gives an empty string.
-            var allStates = this._stateInfos.Where(pair => !pair.Value.IsEmpty() && pair.Key != IxStyleState.Normal).ToList();
-            var quoteBuilder = "";
-            bool hasPrefix = false;
-
-            if (!allStates.Any())
-                return quoteBuilder;
-
-            foreach (var pair in allStates)
-            {
-                if (hasPrefix)
-                {
-                    quoteBuilder += string.Format(QuaratiaExportResources.MobilsePackage_ActionGeneric, IxStyleStateNames.GetDisplayName(pair.Key), pair.Value.ValueText);
-                }
-                else
-                {
-                    quoteBuilder += string.Format(QuaratiaExportResources.RPLATE_ActionWhenRun, IxStyleStateNames.GetDisplayName(pair.Key), pair.Value.ValueText);
-                    hasPrefix = true;
-                }
-            }
-
-            return quoteBuilder;
-        }
-
-        /// <summary>
-        /// Writes one array item per non-empty state. A static image writes its path and stops;
-        /// otherwise the path comes from the literal, in repeater form when the action sits inside
-        /// a repeater.
-        /// </summary>
-        protected override void DoExportObject(JSONObjectPersistenceParent jsonParent, JSONNamedArrayPersistence parentForArr)
-        {
-            var allStates = GetAllActualStates();
-
-            foreach (var key in allStates.Keys)
-            {
-                var state = allStates[key];
-                if (state.IsEmpty())
-                    continue;
-
-                var item = parentForArr.CreateNextObject();
-
-                item.WriteProperty("parentDialogId", OwnerWidget.PackageId);
-                item.WriteProperty("targetElement", TargetElementText);
-                item.WriteProperty("type", "imageOnImageDataSet");
-                item.WriteProperty("state", GetStateName(key));
-
-                if (state.IsStaticImage)
-                {
-                    item.WriteProperty("imagePath", (string)state.StaticImage);
-                    continue;
-                }
-
-                // A repeater level above zero means the target lives in a repeater, so the
-                // original export object and both repeater paths are written instead of an
-                // evaluated expression.
-                var isRepeater = RepeaterPackageUtils.GetRepeaterLevelNumber(this.RepeaterOnRoot) > 0;
-
-                if (isRepeater)
-                {
-                    item.WriteProperty("imagePath", state.ImageLiteral.GetOriginalExportObject());
-                    item.WriteProperty("innerRepeaterPath", RepeaterPackageUtils.GetRepeaterPath(OwnerPageScope.RepeaterScope));
-                    item.WriteProperty("targetRepeaterPath", RepeaterPackageUtils.GetRepeaterPath(state.ImageLiteral.TargetRepeaterScope));
-
-                    CaseConditionContainer.WriteRepeaterColumnsChangeParameter(item);
-
-                    // Both repeater branches return through continue after this call, so the
-                    // expression path below runs only outside repeaters.
-                    item.SynchroniseWithArray();
-                    continue;
-
-                }
-
-                item.WriteProperty("imagePath", GetExpressionString(state.ImageLiteral, RepeaterOnRoot));
-            }
-        }
-
-        /// <summary>
-        /// Hides the base GetStateName; these lowercase names are the values written to the
-        /// exported "state" property.
-        /// </summary>
-        protected new string GetStateName(IxStyleState state)
-        {
-            switch (state)
-            {
-                case Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal:
-                    return "normal";
-                case Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver:
-                    return "mouseover";
-                case Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown:
-                    return "mousedown";
-                case Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected:
-                    return "selected";
-                case Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Disabled:
-                    return "disabled";
-                default:
-                    return "";
+                this._stateInfos[st] = new SetImageStateInfo(Vmsi(), st);
             }
         }
 
@@ -264,7 +59,7 @@ namespace Quaratia.DocumentModel.Interaction
             return this._stateInfos.Where(pair => !pair.Value.IsEmpty()).ToDictionary(p => p.Key, p => p.Value);
         }
 
-        public SetImageStateInfo GetState(IxStyleState state)
+        public SetImageStateInfo GetSetImageStateInfo(IxStyleState state)
         {
             return this._stateInfos[state];
         }

@@ -77,7 +77,7 @@ public class SetRepeaterToPageInfo : ActionInfo
 			return PageValueText;
 		}
 		// Other page kinds read as the lower-cased kind name followed by the shared description.
-		return SetPageTypeFunctions.ToString(this.SetPageType).ToLower() + " " + Strings.SetRepeaterToPage_Description;
+		return SetPageTypeFunctions.ToDisplayString(this.SetPageType).ToLower() + " " + Strings.SetRepeaterToPage_Description;
 	}
 
 	public override string GetInfoText(string prevDescription, CF6.oFZ singleRepeater)
