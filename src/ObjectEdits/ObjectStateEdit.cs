@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using YJv;
 using global::MelsaVanLib.Edits;
 using Jr9;
-using LcB;
+using Prototyping.Changes;
 using OcY;
 using Wgh;
 
@@ -18,8 +18,8 @@ namespace ObjectEdits
 		public readonly brh<oJ2> ObjectIds;
 		protected readonly Dictionary<oJ2, acF> oldStates;
 		private readonly Dictionary<oJ2, acF> newStates;
-		private readonly Dictionary<oJ2, Hco> oldSnapshotters;
-		private readonly Dictionary<oJ2, Hco> newSnapshotters;
+		private readonly Dictionary<oJ2, IRollbackableChange> oldSnapshotters;
+		private readonly Dictionary<oJ2, IRollbackableChange> newSnapshotters;
 		public bool CaptureOnRollBack;
 		private readonly bool isJustAuxiliaryEdits;
 		private bool isPaused;
@@ -35,8 +35,8 @@ namespace ObjectEdits
 			ObjectIds = new brh<oJ2>();
 			oldStates = new Dictionary<oJ2, acF>();
 			newStates = new Dictionary<oJ2, acF>();
-			oldSnapshotters = new Dictionary<oJ2, Hco>();
-			newSnapshotters = new Dictionary<oJ2, Hco>();
+			oldSnapshotters = new Dictionary<oJ2, IRollbackableChange>();
+			newSnapshotters = new Dictionary<oJ2, IRollbackableChange>();
 			CaptureOnRollBack = true;
 			if (ids != null)
 			{
@@ -88,7 +88,7 @@ namespace ObjectEdits
 			}
 		}
 
-		public void AddSnapshotter(oJ2 id, Hco snapshotter)
+		public void AddSnapshotter(oJ2 id, IRollbackableChange snapshotter)
 		{
 			oldSnapshotters[id] = snapshotter;
 		}
@@ -105,7 +105,7 @@ namespace ObjectEdits
 		/// </summary>
 		public override void Commit()
 		{
-			if (Jvw7())
+			if (IsCurrentState)
 			{
 				ApplyNewStates();
 			}
@@ -125,7 +125,7 @@ namespace ObjectEdits
 			{
 				item.Value.Apply();
 			}
-			foreach (KeyValuePair<oJ2, Hco> item2 in newSnapshotters)
+			foreach (KeyValuePair<oJ2, IRollbackableChange> item2 in newSnapshotters)
 			{
 				item2.Value.Apply();
 			}
@@ -137,7 +137,7 @@ namespace ObjectEdits
 		/// </summary>
 		public override void RollBack()
 		{
-			if (CaptureOnRollBack && !jvwd())
+			if (CaptureOnRollBack && !CanRollBack)
 			{
 				CaptureNewStates();
 			}
@@ -151,7 +151,7 @@ namespace ObjectEdits
 			{
 				item.Value.Apply();
 			}
-			foreach (KeyValuePair<oJ2, Hco> item2 in oldSnapshotters)
+			foreach (KeyValuePair<oJ2, IRollbackableChange> item2 in oldSnapshotters)
 			{
 				item2.Value.Apply();
 			}
@@ -169,7 +169,7 @@ namespace ObjectEdits
 				oJ2 current = enumerator.Current;
 				newStates[current] = GetState(current);
 			}
-			foreach (KeyValuePair<oJ2, Hco> item in oldSnapshotters)
+			foreach (KeyValuePair<oJ2, IRollbackableChange> item in oldSnapshotters)
 			{
 				newSnapshotters[item.Key] = item.Value.GetForRollback();
 			}

@@ -1,17 +1,16 @@
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.Project;
 
 namespace OhJ
 {
     /// <summary>
     /// State for the auto fit edit
     /// </summary>
-    public class AutoFitState : HcE.Mcc<ObjectBase>
+    public class AutoFitState : MelsaVanLib.Edits.TargetState<YJv.oJ2>
     {
         private readonly Phh.shc objectState;
 
-        internal readonly Rect originalRect;
+        internal readonly gxqi.Qxqy originalRect;
 
         internal readonly double originalRotation;
 
@@ -24,7 +23,7 @@ namespace OhJ
         /// <summary>
         /// Creates a new state for the specified object
         /// </summary>
-        public AutoFitState(ObjectBase obj)
+        public AutoFitState(YJv.oJ2 obj)
             : base(obj)
         {
             // The captured rect and rotation are restored through the object state; the auto-fit
@@ -91,23 +90,23 @@ namespace OhJ
         {
             // The flags are written before the saved object state is applied. The update at the
             // end then lays out the object for its current adaptive view.
-            Bvtd.InvalidateArea();
-            if (Bvtd is VectorShape)
+            Target.InvalidateArea();
+            if (Target is VectorShape)
             {
-                ((VectorShape)Bvtd).AutoFitWidth = autoFitWidth;
-                ((VectorShape)Bvtd).AutoFitHeight = autoFitHeight;
+                ((VectorShape)Target).AutoFitWidth = autoFitWidth;
+                ((VectorShape)Target).AutoFitHeight = autoFitHeight;
             }
-            else if (Bvtd is SelectionButton)
+            else if (Target is SelectionButton)
             {
-                ((SelectionButton)Bvtd).AutoFitWidth = autoFitWidth;
+                ((SelectionButton)Target).AutoFitWidth = autoFitWidth;
             }
-            else if (Bvtd is ImageBox)
+            else if (Target is ImageBox)
             {
-                ((ImageBox)Bvtd).FitToImage = autoFitWidth;
+                ((ImageBox)Target).FitToImage = autoFitWidth;
             }
-            else if (Bvtd is DynamicPanel)
+            else if (Target is DynamicPanel)
             {
-                ((DynamicPanel)Bvtd).FitToContent = autoFitWidth;
+                ((DynamicPanel)Target).FitToContent = autoFitWidth;
             }
             objectState.Apply();
             // Null for every type other than a menu object, table or table cell.
@@ -115,7 +114,7 @@ namespace OhJ
             {
                 tableState.Apply();
             }
-            Bvtd.Update(Qwt.awv.Csrd(Bvtd.CurrentAdaptiveView));
+            Target.Update(Qwt.awv.Csrd(Target.CurrentAdaptiveView));
         }
     }
 }
