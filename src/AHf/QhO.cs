@@ -23,7 +23,7 @@ namespace Ahf
         /// <summary>
         /// 参考图编辑状态
         /// </summary>
-        private class ReferenceDiagramState : HcE.Mcc<ReferenceDiagramObject>
+        private class ReferenceDiagramState : MelsaVanLib.Edits.TargetState<ReferenceDiagramObject>
         {
             /// <summary>
             /// 编辑前的锁状态
@@ -42,15 +42,15 @@ namespace Ahf
             {
                 // The lock and background flags are read at construction, so the state records
                 // values from before the edit.
-                wasLocked = Bvtd.IsLocked;
-                wasBackground = Bvtd.IsBackground;
+                wasLocked = Target.IsLocked;
+                wasBackground = Target.IsBackground;
                 positionState = new Phh.shc(diagram);
             }
 
             public override void Apply()
             {
-                Bvtd.IsLocked = wasLocked;
-                Bvtd.IsBackground = wasBackground;
+                Target.IsLocked = wasLocked;
+                Target.IsBackground = wasBackground;
                 // Lock and background are restored before the position state is applied.
                 positionState.Apply();
             }
