@@ -80,7 +80,7 @@ namespace IpE
                 // one whose call lacks the argument, shows just the variable name.
                 if (l50.i5Q.Selected(MHf()) && hasArgument)
                 {
-                    AttributedString = P5x.t5b.iqea(DfF.nf1.K2JI(fraD.xraI.qESJ(93018), CGmH().Name), Quaratia.Client.WindowlessControls.TreeTextRunStyle.Regular, Expr.GetArgumentDescription(1, false, false), Quaratia.Client.WindowlessControls.TreeTextRunStyle.Action);
+                    AttributedString = P5x.t5b.iqea(DfF.nf1.K2JI(fraD.xraI.qESJ(93018), CGmH().Name), Quaratia.Client.WindowlessControls.TreeTextRunStyle.Regular, Expr.ArgToString(1, false, false), Quaratia.Client.WindowlessControls.TreeTextRunStyle.Action);
                     return;
                 }
                 Text = CGmH().Name;

@@ -1258,7 +1258,7 @@ namespace LgAZ
 					// Each one-of entry becomes a string literal and is lower-cased too when
 					// ignore case is on, so it matches the lower-cased left side.
 					items.Items = eVaz.mVap.Select<StringLiteral, Expr>(eVaz.mVap.Select<string, StringLiteral>((IEnumerable<string>)validationOptions.igsk(), new LVaf.gVah<string, StringLiteral>(CreateStringLiteral)), new LVaf.gVah<StringLiteral, Expr>(ApplyIgnoreCase));
-					validation.R1YZ(items);
+					validation.AddArg(items);
 				}
 				return validation;
 			}
@@ -1312,17 +1312,17 @@ namespace LgAZ
 				}
 			}
 			call.FunctionName = GetActionFunctionName(readValue, operand);
-			call.R1YZ(operand);
+			call.AddArg(operand);
 			Expr value = rightEditor.AgLY();
 			if (value != null)
 			{
-				call.R1YZ(value);
+				call.AddArg(value);
 			}
 			if (call.FunctionName == lLQ0.ELQe.ULf1(1640))
 			{
 				// The general set-text call gets a final flag that is true unless the value is
 				// rich text, so a plain value replaces the text without formatting.
-				call.R1YZ(new BooleanLiteral(call.FORD(), !(value is RichTextLiteral)));
+				call.AddArg(new BooleanLiteral(call.Vmsi(), !(value is RichTextLiteral)));
 			}
 			return call;
 		}
@@ -1412,7 +1412,7 @@ namespace LgAZ
 			// unknown function name still loads with read value None.
 			if (call.ArgCount > 0)
 			{
-				Expr argument = call.T1YX(0);
+				Expr argument = call.GetArg(0);
 				DiagramObjectPathLiteral pathLiteral = argument as DiagramObjectPathLiteral;
 				if ((object)pathLiteral != null)
 				{
@@ -1477,7 +1477,7 @@ namespace LgAZ
 		{
 			if (expr.ArgCount > 0)
 			{
-				LoadLeftOperand(expr.T1YX(0));
+				LoadLeftOperand(expr.GetArg(0));
 			}
 			string functionName = expr.FunctionName;
 			if (functionName == lLQ0.ELQe.ULf1(88378))
@@ -1490,7 +1490,7 @@ namespace LgAZ
 			}
 			if (expr.ArgCount > 1)
 			{
-				rightEditor.ygL3(expr.T1YX(1), leftEditor.pgL6(), null);
+				rightEditor.ygL3(expr.GetArg(1), leftEditor.pgL6(), null);
 			}
 		}
 
@@ -1498,7 +1498,7 @@ namespace LgAZ
 		{
 			if (expr.ArgCount > 0)
 			{
-				LoadLeftOperand(expr.T1YX(0));
+				LoadLeftOperand(expr.GetArg(0));
 			}
 			string functionName = expr.FunctionName;
 			if (functionName == lLQ0.ELQe.ULf1(88258))
@@ -1519,7 +1519,7 @@ namespace LgAZ
 			}
 			if (expr.ArgCount > 1)
 			{
-				rightEditor.ygL3(expr.T1YX(1), leftEditor.pgL6(), null);
+				rightEditor.ygL3(expr.GetArg(1), leftEditor.pgL6(), null);
 			}
 		}
 
@@ -1527,7 +1527,7 @@ namespace LgAZ
 		{
 			if (expr.ArgCount > 0)
 			{
-				LoadLeftOperand(expr.T1YX(0));
+				LoadLeftOperand(expr.GetArg(0));
 			}
 			bool isType = false;
 			string functionName = expr.FunctionName;
@@ -1562,7 +1562,7 @@ namespace LgAZ
 				{
 					// A second argument that is not an array throws InvalidCastException. Entries
 					// that are not string literals map to null, which DVkI is taken to drop.
-					ArrayExpr items = (ArrayExpr)expr.T1YX(1);
+					ArrayExpr items = (ArrayExpr)expr.GetArg(1);
 					options.AddRange(eVaz.mVap.DVkI<string>(eVaz.mVap.Select<Expr, string>(items.Items, new LVaf.gVah<Expr, string>(delegate(Expr item)
 					{
 						StringLiteral stringLiteral = ExprFunctions.h1YG(item) as StringLiteral;
@@ -1598,7 +1598,7 @@ namespace LgAZ
 			{
 				if (readValue == ReadValueOperation.ValueOfVariable)
 				{
-					NOWU.GOW1 variable = (NOWU.GOW1)((GlobalVariableLiteral)expr.T1YX(0)).LiteralValue;
+					NOWU.GOW1 variable = (NOWU.GOW1)((GlobalVariableLiteral)expr.GetArg(0)).LiteralValue;
 					if (variable != null)
 					{
 						value = variable.bLCT();
@@ -1606,18 +1606,18 @@ namespace LgAZ
 				}
 				else if (readValue == ReadValueOperation.WidgetText || readValue == ReadValueOperation.SelectedOption || readValue == ReadValueOperation.CheckState || readValue == ReadValueOperation.ErrorState || readValue == ReadValueOperation.CheckDisabled)
 				{
-					DiagramObjectPathLiteral pathLiteral = expr.T1YX(0) as DiagramObjectPathLiteral;
+					DiagramObjectPathLiteral pathLiteral = expr.GetArg(0) as DiagramObjectPathLiteral;
 					if (pathLiteral != null)
 					{
 						value = Quaratia.DocumentModel.Interaction.IxExprAction.y1yV((iygO.AygU)pathLiteral.LiteralValue);
 					}
-					else if (expr.T1YX(0) is LiteralExpr)
+					else if (expr.GetArg(0) is LiteralExpr)
 					{
-						value = ((LiteralExpr)expr.T1YX(0)).LiteralValue;
+						value = ((LiteralExpr)expr.GetArg(0)).LiteralValue;
 					}
 					else
 					{
-						value = new NullLiteral(expr.FORD());
+						value = new NullLiteral(expr.Vmsi());
 					}
 				}
 			}
@@ -1627,7 +1627,7 @@ namespace LgAZ
 			UpdateRightEditor();
 			if (expr.ArgCount > 1)
 			{
-				rightEditor.ygL3(expr.T1YX(1), leftEditor.pgL6(), ResolveWidget(value as iygO.AygU));
+				rightEditor.ygL3(expr.GetArg(1), leftEditor.pgL6(), ResolveWidget(value as iygO.AygU));
 			}
 			OnSelectionChanged();
 		}

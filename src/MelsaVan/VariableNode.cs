@@ -49,7 +49,7 @@ namespace MelsaVan
           this.AttributedString = AttributedText.Concat(new TextRun[]
           {
             TreeItem.CreateRun(Localizer.Format(EncryptedStrings.Get(92384), new object[] { this.Variable.Name }), TreeTextRunStyle.Regular),
-            TreeItem.CreateRun(this.Expr.GetArgumentDescription(1, false, false), TreeTextRunStyle.Action)
+            TreeItem.CreateRun(this.Expr.ArgToString(1, false, false), TreeTextRunStyle.Action)
           });
         }
         else

@@ -36,7 +36,7 @@ namespace Quaratia
                     AttributedString = AttributedStrings.Create(new TextRun[]
                     {
                         TreeTextRun.Create(Localizer.Format("FUNCTION_CALL_TARGET", new object[] { GetTargetName() }), TreeTextRunStyle.Regular),
-                        TreeTextRun.Create(Expr.GetArgumentDescription(1, false, false), TreeTextRunStyle.Action)
+                        TreeTextRun.Create(Expr.ArgToString(1, false, false), TreeTextRunStyle.Action)
                     });
                 }
                 else

@@ -1354,7 +1354,7 @@ namespace MelsaVan.Interaction
             // value is a RichTextLiteral.
             if (call.FunctionName == fraD.xraI.qESJ(1640))
             {
-                call.AddArg(new BooleanLiteral(call.TngZ(), !(right is RichTextLiteral)));
+                call.AddArg(new BooleanLiteral(call.Vmsi(), !(right is RichTextLiteral)));
             }
             return call;
         }
@@ -1655,7 +1655,7 @@ namespace MelsaVan.Interaction
                             {
                                 // An argument that is not a literal at all is loaded as a
                                 // NullLiteral value.
-                                value = new NullLiteral(call.TngZ());
+                                value = new NullLiteral(call.Vmsi());
                             }
                             break;
                         }

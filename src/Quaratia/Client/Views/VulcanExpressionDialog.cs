@@ -1172,7 +1172,7 @@ namespace Quaratia.Client.Views
       // The general widget-text call takes a third boolean argument: true unless the right value
       // is rich text.
       if (call.FunctionName == StringTable.Get(1640))
-        call.AddArg(new BooleanLiteral(call.GetParent(), !(rightExpr is RichTextLiteral)));
+        call.AddArg(new BooleanLiteral(call.Vmsi(), !(rightExpr is RichTextLiteral)));
       return call;
     }
 
@@ -1392,7 +1392,7 @@ namespace Quaratia.Client.Views
             else if (call.GetArg(0) is LiteralExpr)
               value = ((LiteralExpr) call.GetArg(0)).LiteralValue;
             else
-              value = (object) new NullLiteral(call.GetParent());
+              value = (object) new NullLiteral(call.Vmsi());
             break;
         }
       }

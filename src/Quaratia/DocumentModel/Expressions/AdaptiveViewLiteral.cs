@@ -2,7 +2,6 @@ using System;
 
 using JetBrains.Annotations;
 
-using Quaratia.Compile;
 using Quaratia.Platform;
 using AdaptiveView = global::Jm8.Pma;
 

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 
 using JetBrains.Annotations;
 
-using Quaratia.Compile;
-using Quaratia.Generate;
 using Quaratia.Resources;
-
-using Expressifier = Quaratia.DocumentModel.Expressions.Generation.Expressifier;
-using ExpressionSimplifier = Quaratia.DocumentModel.Expressions.ExpressionGeneration.ExpressionSimplifier;
 
 namespace Quaratia.DocumentModel.Expressions
 {
@@ -65,12 +60,12 @@ namespace Quaratia.DocumentModel.Expressions
         /// Items are saved as references in list order; the referenced expressions are stored on
         /// their own.
         /// </summary>
-        public override void WriteProps()
+        public override void CommitObjectData()
         {
-            var items = new DataArray();
-            DataStore["Items"] = items;
+            var items = new yz5.Azg();
+            Lmsk().CszB("Items", items);
             foreach (var item in _items)
-                items.Add(new ModelReference(item));
+                items.Add(new hzT.FzG(item));
         }
 
         /// <summary>
@@ -78,10 +73,10 @@ namespace Quaratia.DocumentModel.Expressions
         /// array keeps the old items first. Each entry must be a reference resolving to an Expr or
         /// the cast throws.
         /// </summary>
-        public override void ReadProps()
+        public override void LoadObjectData()
         {
-            foreach (var item in (DataArray)DataStore["Items"])
-                _items.Add((Expr)((ReferenceValue)item).Resolve());
+            foreach (var item in (yz5.Azg)Lmsk().Vszu("Items"))
+                _items.Add((Expr)((Uz4.TzL)item).vCE1());
         }
     }
 }

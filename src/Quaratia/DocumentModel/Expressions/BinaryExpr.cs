@@ -1,13 +1,9 @@
-using Quaratia.Compile;
 using Quaratia.Platform;
 using Quaratia.Resources;
-using Expressifier = Quaratia.DocumentModel.Expressions.Generation.Expressifier;
 
 using JetBrains.Annotations;
 
 using System;
-
-using ExpressionSimplifier = Quaratia.DocumentModel.Expressions.ExpressionGeneration.ExpressionSimplifier;
 
 namespace Quaratia.DocumentModel.Expressions
 {
@@ -93,21 +89,21 @@ namespace Quaratia.DocumentModel.Expressions
         /// Operands are resolved before the operation is read; the operation is stored as its
         /// integer value, so renumbering LogicalComparison changes the meaning of saved data.
         /// </summary>
-        public override void ReadProps()
+        public override void LoadObjectData()
         {
-            LeftExpr = (Expr)((ReferenceValue)DataStore["Left"]).Resolve();
-            RightExpr = (Expr)((ReferenceValue)DataStore["Right"]).Resolve();
-            Operation = (LogicalComparison)(int)DataStore["Operation"];
+            LeftExpr = (Expr)((Uz4.TzL)Lmsk().Vszu("Left")).vCE1();
+            RightExpr = (Expr)((Uz4.TzL)Lmsk().Vszu("Right")).vCE1();
+            Operation = (LogicalComparison)(int)Lmsk().Vszu("Operation");
         }
 
         /// <summary>
-        /// Mirror of ReadProps: the same three keys, with the operation written as an int.
+        /// Mirror of LoadObjectData: the same three keys, with the operation written as an int.
         /// </summary>
-        public override void WriteProps()
+        public override void CommitObjectData()
         {
-            DataStore["Left"] = new ModelReference(LeftExpr);
-            DataStore["Right"] = new ModelReference(RightExpr);
-            DataStore["Operation"] = DataPrimitive.Create((int)Operation);
+            Lmsk().CszB("Left", new hzT.FzG(LeftExpr));
+            Lmsk().CszB("Right", new hzT.FzG(RightExpr));
+            Lmsk().CszB("Operation", (int)Operation);
         }
     }
 }

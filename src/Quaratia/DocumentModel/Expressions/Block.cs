@@ -3,12 +3,7 @@ using System.Collections.Generic;
 
 using JetBrains.Annotations;
 
-using Quaratia.Compile;
-using Quaratia.Generate;
 using Quaratia.Resources;
-
-using Expressifier = Quaratia.DocumentModel.Expressions.Generation.Expressifier;
-using ExpressionSimplifier = Quaratia.DocumentModel.Expressions.ExpressionGeneration.ExpressionSimplifier;
 
 namespace Quaratia.DocumentModel.Expressions
 {

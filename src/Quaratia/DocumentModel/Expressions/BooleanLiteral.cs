@@ -2,8 +2,6 @@ using System;
 
 using JetBrains.Annotations;
 
-using Quaratia.Compile;
-
 namespace Quaratia.DocumentModel.Expressions
 {
     /// <summary>
@@ -13,7 +11,7 @@ namespace Quaratia.DocumentModel.Expressions
     {
         private bool _literalValue;
         /// <summary>
-        /// Without a value argument the literal starts as false until LiteralValue or ReadProps
+        /// Without a value argument the literal starts as false until LiteralValue or LoadObjectData
         /// sets it.
         /// </summary>
         public BooleanLiteral(gzw.qzn compiler, Guid guid) : base(compiler, guid) {}
@@ -44,17 +42,17 @@ namespace Quaratia.DocumentModel.Expressions
         }
 
         /// <summary>
-        /// Stored as the text from bool.ToString, "True" or "False", which ReadProps parses back
+        /// Stored as the text from bool.ToString, "True" or "False", which LoadObjectData parses back
         /// case-insensitively; a missing or other text makes bool.Parse throw.
         /// </summary>
-        public override void WriteProps()
+        public override void CommitObjectData()
         {
-            DataStore["Literal"] = DataPrimitive.FromValue(_literalValue.ToString());
+            Lmsk().CszB("Literal", _literalValue.ToString());
         }
 
-        public override void ReadProps()
+        public override void LoadObjectData()
         {
-            _literalValue = bool.Parse((string)DataStore["Literal"]);
+            _literalValue = bool.Parse((string)Lmsk().Vszu("Literal"));
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace Quaratia.DocumentModel.Expressions
 {
     /// <summary>
-    /// FCall variant whose only difference is its display name; OnFixup never appends the item.text
+    /// FCall variant whose only difference is its display name; OnLoadComplete never appends the item.text
     /// string argument to it.
     /// </summary>
     public class DummyFCall : FCall

@@ -1,6 +1,5 @@
 namespace Quaratia.DocumentModel.Expressions
 {
-    using Modules.Common.Repeater;
     using Windows.Support;
 
     /// <summary>
@@ -12,8 +11,8 @@ namespace Quaratia.DocumentModel.Expressions
         #region Private Members
         
         private IScope m_Scope;
-        private RepeaterContext m_RepeaterScope;
-        private RepeaterContext m_TargetRepeaterScope;
+        private UJo.BJY m_RepeaterScope;
+        private UJo.BJY m_TargetRepeaterScope;
 
         #endregion
 
@@ -23,6 +22,14 @@ namespace Quaratia.DocumentModel.Expressions
         /// Only literals override this; any other expression is never treated as empty.
         /// </summary>
         public virtual bool IsNullLiteral()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Only calls look into their arguments; any other expression holds no interaction map.
+        /// </summary>
+        public virtual bool ContainsChildInteractionMap()
         {
             return false;
         }
@@ -39,7 +46,7 @@ namespace Quaratia.DocumentModel.Expressions
             }
         }
 
-        public RepeaterContext RepeaterScope
+        public UJo.BJY RepeaterScope
         {
             get
             {
@@ -51,7 +58,7 @@ namespace Quaratia.DocumentModel.Expressions
             }
         }
 
-        public RepeaterContext TargetRepeaterScope
+        public UJo.BJY TargetRepeaterScope
         {
             get
             {
@@ -68,7 +75,7 @@ namespace Quaratia.DocumentModel.Expressions
         /// <summary>
         /// Clears any target repeater scope, because it passes null for it.
         /// </summary>
-        public virtual void SetRepeaterScope(RepeaterContext repeaterScope)
+        public virtual void SetRepeaterScope(UJo.BJY repeaterScope)
         {
             SetRepeaterScope(repeaterScope, null);
         }
@@ -76,7 +83,7 @@ namespace Quaratia.DocumentModel.Expressions
         /// <summary>
         /// Replaces both scopes together; passing null for either clears it.
         /// </summary>
-        public virtual void SetRepeaterScope(RepeaterContext repeaterScope, RepeaterContext targetRepeaterScope)
+        public virtual void SetRepeaterScope(UJo.BJY repeaterScope, UJo.BJY targetRepeaterScope)
         {
             RepeaterScope = repeaterScope;
             TargetRepeaterScope = targetRepeaterScope;

@@ -130,22 +130,22 @@ namespace Quaratia.DocumentModel.Expressions
                             ? Localizer.Instance.Translate(StringTable.Instance.Get(365344))
                             : Localizer.Instance.Translate(StringTable.Instance.Get(365366));
                         break;
-                    case LogicalComparison.Equal:
+                    case LogicalComparison.Equals:
                         str += Localizer.Instance.Translate(StringTable.Instance.Get(365084));
                         break;
-                    case LogicalComparison.NotEqual:
+                    case LogicalComparison.NotEquals:
                         str += Localizer.Instance.Translate(StringTable.Instance.Get(365104));
                         break;
                     case LogicalComparison.LessThan:
                         str += Localizer.Instance.Translate(StringTable.Instance.Get(365140));
                         break;
-                    case LogicalComparison.LessThanOrEqual:
+                    case LogicalComparison.LessThanEqualTo:
                         str += Localizer.Instance.Translate(StringTable.Instance.Get(365178));
                         break;
                     case LogicalComparison.GreaterThan:
                         str += Localizer.Instance.Translate(StringTable.Instance.Get(365210));
                         break;
-                    case LogicalComparison.GreaterThanOrEqual:
+                    case LogicalComparison.GreaterThanEqualTo:
                         str += Localizer.Instance.Translate(StringTable.Instance.Get(365268));
                         break;
                 }
@@ -315,9 +315,9 @@ namespace Quaratia.DocumentModel.Expressions
                 // and then falls back to a placeholder if its text is empty.
                 if (((LiteralExpr)a).LiteralValue == null)
                 {
-                    variableLiteral.ResolveValue();
+                    variableLiteral.UpdateByName();
                 }
-                return TextUtil.Instance.IfEmpty(variableLiteral.LiteralTextValue, Localizer.Instance.Translate(StringTable.Instance.Get(366264)));
+                return TextUtil.OrIfEmpty(variableLiteral.LiteralTextValue, Localizer.Instance.Translate(StringTable.Instance.Get(366264)));
             }
 
             if (a is StringLiteral || a is RichTextLiteral)
@@ -329,10 +329,10 @@ namespace Quaratia.DocumentModel.Expressions
                 // are removed after truncation, so the final text can be shorter still.
                 if (!fullText)
                 {
-                    str = TextUtil.Instance.Truncate(str, 30, false);
+                    str = TextUtil.Truncate(str, 30, false);
                 }
                 // The same delimiter is placed on both sides of the string.
-                return StringTable.Instance.Get(37130) + TextUtil.Instance.ReplaceLineBreaks(str, string.Empty) + StringTable.Instance.Get(37130);
+                return StringTable.Instance.Get(37130) + TextUtil.ReplaceLineBreaksWith(str, string.Empty) + StringTable.Instance.Get(37130);
             }
 
             if (a is BooleanLiteral)
@@ -366,7 +366,7 @@ namespace Quaratia.DocumentModel.Expressions
         public static IEnumerable<string> GetReferences(object input, object variables)
         {
             var exp = (Expr)input;
-            var varSet = (VariableSet)variables;
+            var varSet = (dml.smr)variables;
             if (exp is BinaryExpr be)
             {
                 foreach (string str in GetReferences(be.LeftExpr, varSet))
@@ -429,7 +429,7 @@ namespace Quaratia.DocumentModel.Expressions
         private static IEnumerable GetLiteralReferences(object input, object variables)
         {
             var literal = (LiteralExpr)input;
-            var varSet = (VariableSet)variables;
+            var varSet = (dml.smr)variables;
             if (literal is DiagramObjectPathLiteral || literal is DynamicPanelDiagramLiteral)
             {
                 yield break;
@@ -438,7 +438,7 @@ namespace Quaratia.DocumentModel.Expressions
             if (literalVar != null)
             {
                 // A variable id missing from the set is skipped silently, not reported.
-                GlobalVariable variable = varSet.FindVariable(literalVar.VariableId);
+                XmI.zm1 variable = varSet.SsjK(literalVar.VariableId);
                 if (variable != null)
                     yield return variable.Name;
                 yield break;
@@ -448,7 +448,7 @@ namespace Quaratia.DocumentModel.Expressions
             {
                 // Strings and rich text can embed variable names, which are read from the raw
                 // value, not the display text.
-                foreach (string str in StringLiteral.GetVariableNames(sl.RawValue, varSet))
+                foreach (string str in StringLiteral.GetNeutralTokens(sl.RawValue, varSet))
                     yield return str;
             }
             else
@@ -456,7 +456,7 @@ namespace Quaratia.DocumentModel.Expressions
                 RichTextLiteral rt = literal as RichTextLiteral;
                 if (rt != null)
                 {
-                    foreach (string str in RichTextLiteral.GetVariableNames(rt.RawValue, varSet))
+                    foreach (string str in RichTextLiteral.FormatTextNoSideAffect(rt.RawValue, varSet))
                         yield return str;
                 }
             }

@@ -72,6 +72,11 @@ namespace Quaratia.DocumentModel.Expressions
             args.Clear();
         }
 
+        public bool HasTypeName(string typeName)
+        {
+            return FunctionName == typeName;
+        }
+
         /// <summary>
         /// Defaults to the second argument; throws when the call has fewer than two. Equals calls
         /// get their own string form.
@@ -93,7 +98,7 @@ namespace Quaratia.DocumentModel.Expressions
             // arguments are normalized against that repeater's data.
             var firstPathArg = args.FirstOrDefault() as DiagramObjectPathLiteral;
 
-            var repeater = firstPathArg == null ? null : ((PathLiteral)firstPathArg.LiteralValue).GetReferencedObject(null) as Quaratia.DocumentModel.Objects.Repeater;
+            var repeater = firstPathArg == null ? null : ((CF6.oFZ)firstPathArg.LiteralValue).j0JW(null) as Quaratia.DocumentModel.Objects.Repeater;
 
             if (repeater != null)
                 Normalize(normalizeArgs, repeater.Data);
@@ -111,31 +116,31 @@ namespace Quaratia.DocumentModel.Expressions
         }
 
         //Force correct types for known FCalls
-        protected override void OnFixup()
+        protected override void OnLoadComplete()
         {
-            base.OnFixup();
+            base.OnLoadComplete();
 
             // Files up to ItemTextArgument stored item.text calls with one argument; a blank
             // string second argument brings them to the two-argument form.
             if (GetVersion() <= DocumentVersions.ItemTextArgument)
             {
                 if (FunctionName.Contains("item.text") && args.Count == 1 && !(this is DummyFCall))
-                    AddArg(new StringLiteral(GetScopes(), "", Scope, RepeaterScope, TargetRepeaterScope));
+                    AddArg(new StringLiteral(Vmsi(), "", Scope, RepeaterScope, TargetRepeaterScope));
             }
 
             //Keep the option list up to date
             if (GetVersion() < DocumentVersions.SelectedOptionLiteral && FunctionName.Contains("SelectedOption") && args[1] is StringLiteral)
             {
                 // Assumes the first argument is an object path to a list object.
-                var listObject = (Quaratia.DocumentModel.Objects.ListObject)((PathLiteral)((DiagramObjectPathLiteral)args[0]).LiteralValue).GetReferencedObject(null);
+                var listObject = (Quaratia.DocumentModel.Objects.ListObject)((CF6.oFZ)((DiagramObjectPathLiteral)args[0]).LiteralValue).j0JW(null);
 
                 if (listObject != null)
                 {
                     var argText = ((StringLiteral)args[1]).LiteralTextValue;
-                    var matchedOption = listObject.Options.FirstOrDefault(option => option.GetDisplayName() == argText);
+                    var matchedOption = listObject.Options.FirstOrDefault(option => option.lmmb() == argText);
 
                     if (matchedOption != null)
-                        args[1] = new OptionLiteral(GetScopes(), matchedOption);
+                        args[1] = new OptionLiteral(Vmsi(), matchedOption);
                 }
             }
         }
@@ -156,7 +161,7 @@ namespace Quaratia.DocumentModel.Expressions
             // An empty target id marks a path to the local widget; only such calls are checked or
             // rewritten for the widget type.
             var hasLocalPath = Args.OfType<DiagramObjectPathLiteral>()
-                .Any(path => path.LiteralValue != null && ((PathLiteral)path.LiteralValue).GetTargetId() == System.Guid.Empty);
+                .Any(path => path.LiteralValue != null && ((CF6.oFZ)path.LiteralValue).d0J3() == System.Guid.Empty);
 
             if (!hasLocalPath)
                 return true;
@@ -170,7 +175,7 @@ namespace Quaratia.DocumentModel.Expressions
                 if (!(bool)((BooleanLiteral)args[2]).LiteralValue)
                 {
                     var richText = (RichTextLiteral)args[1];
-                    args[1] = new StringLiteral(richText.GetScopes(), richText.LiteralTextValue, richText.Scope, richText.RepeaterScope, richText.TargetRepeaterScope);
+                    args[1] = new StringLiteral(richText.Vmsi(), richText.LiteralTextValue, richText.Scope, richText.RepeaterScope, richText.TargetRepeaterScope);
                 }
 
                 args.RemoveAt(2);
@@ -185,7 +190,7 @@ namespace Quaratia.DocumentModel.Expressions
 
                 // Adds the true flag so the call matches the three-argument rich form.
                 if (args.Count == 2)
-                    args.Add(new BooleanLiteral(GetScopes(), true));
+                    args.Add(new BooleanLiteral(Vmsi(), true));
             }
 
             // Reached after any rewrite; the final answer still depends on the name's widget list.

@@ -14,10 +14,10 @@ namespace Quaratia.DocumentModel.Expressions
         {
         }
 
-        public GlobalVariableLiteral(gzw.qzn parent, DocVariable gv)
+        public GlobalVariableLiteral(gzw.qzn parent, XmI.zm1 gv)
             : base(parent)
         {
-            this.VariableId = gv.ID();
+            this.VariableId = gv.RCFt();
             this._name = gv.Name;
         }
 
@@ -42,7 +42,7 @@ namespace Quaratia.DocumentModel.Expressions
         {
             get
             {
-                DocGlobVar varRef = (DocGlobVar)LiteralValue;
+                XmI.zm1 varRef = (XmI.zm1)LiteralValue;
                 return varRef?.Name ?? "";
             }
         }
@@ -55,11 +55,11 @@ namespace Quaratia.DocumentModel.Expressions
             get
             {
                 if (saveId)
-                    return DocGlobVar.GetById(GetRootObject(), VariableId);
+                    return uCEn().GlobalVariableSet.SsjK(VariableId);
 
-                DocGlobVar rootObjRef = GetDocument().GlobalVariableSet.GlobalVariableById(VariableId);
+                XmI.zm1 rootObjRef = uCEn().GlobalVariableSet.SsjK(VariableId);
                 if (rootObjRef == null)
-                    return GetDocument().GlobalVariableSet.GlobalVariableByName(_name, false);
+                    return uCEn().GlobalVariableSet.hsj1(_name, false);
                 else
                 {
                     // Caches the current name so a later id mismatch can still fall back to a name
@@ -70,13 +70,13 @@ namespace Quaratia.DocumentModel.Expressions
             }
             set
             {
-                DocGlobVar varRef = value as DocGlobVar;
+                XmI.zm1 varRef = value as XmI.zm1;
                 if (varRef == null)
                 {
                     // Non-variable values must be a boxed Guid; anything else throws on the unbox.
                     VariableId = (Guid)value;
 
-                    DocGlobVar objById = GetDocument().GlobalVariableSet.GlobalVariableById(VariableId);
+                    XmI.zm1 objById = uCEn().GlobalVariableSet.SsjK(VariableId);
                     // An unknown id keeps the previous name, so the name and id may then refer to
                     // different variables.
                     if (objById == null)
@@ -86,7 +86,7 @@ namespace Quaratia.DocumentModel.Expressions
                     return;
                 }
                 _name = varRef.Name;
-                VariableId = varRef.ID();
+                VariableId = varRef.RCFt();
             }
         }
 
@@ -97,7 +97,7 @@ namespace Quaratia.DocumentModel.Expressions
 
         public override string ToString()
         {
-            return string.Format("Global var literal: {0}, {1}, {2}, {3}", _name, VariableId, GetDocument().GlobalVariableSet.GlobalVariableById(VariableId), GetDocument().GlobalVariableSet.GlobalVariableByName(_name, false));
+            return string.Format("Global var literal: {0}, {1}, {2}, {3}", _name, VariableId, uCEn().GlobalVariableSet.SsjK(VariableId), uCEn().GlobalVariableSet.hsj1(_name, false));
         }
 
         protected override void RewriteVariableNamesInternal()
@@ -115,11 +115,11 @@ namespace Quaratia.DocumentModel.Expressions
             if (LiteralValue != null)
                 return;
 
-            DocGlobVar globRef = GetDocument().GlobalVariableSet.GlobalVariableByName(_name, false);
+            XmI.zm1 globRef = uCEn().GlobalVariableSet.hsj1(_name, false);
             if (globRef != null)
             {
                 _name = globRef.Name;
-                VariableId = globRef.ID();
+                VariableId = globRef.RCFt();
             }
         }
     }

@@ -39,15 +39,15 @@ namespace Quaratia.DocumentModel.Expressions
             get { return "json literal"; }
         }
 
-        public override void WriteProperties()
+        public override void CommitObjectData()
         {
-            // Persisted under the "value" key, which ReadProperties reads back as a string.
-            GetJsonData().SetValue("value", JsonHelper.ToJsonValue(_json));
+            // Persisted under the "value" key, which LoadObjectData reads back as a string.
+            Lmsk().CszB("value", _json);
         }
 
-        public override void ReadProperties()
+        public override void LoadObjectData()
         {
-            _json = (string)GetJsonData().GetValue("value");
+            _json = (string)Lmsk().Vszu("value");
         }
     }
 }

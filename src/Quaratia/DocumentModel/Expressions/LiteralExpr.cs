@@ -1,5 +1,7 @@
 using System;
 using Quaratia.Constants;
+using Quaratia.Input;
+using ValueTypes;
 
 namespace Quaratia.DocumentModel.Expressions
 {
@@ -68,8 +70,6 @@ namespace Quaratia.DocumentModel.Expressions
             get { return "null literal"; }
         }
 
-        public override void WriteProperties() { }
-        public override void ReadProperties() { }
     }
 
     public class KeyPressLiteral : LiteralExpr
@@ -111,23 +111,23 @@ namespace Quaratia.DocumentModel.Expressions
                 // need to return: "Ctrl+Shift+A", "Delete", "a", "8", etc
                 string res = "";
                 // Command is folded into "Ctrl", so both modifiers render identically.
-                if (Keys.HasControl() || Keys.HasCommand())
+                if (Keys.HasControl() || Keys.HasMacControl())
                 {
                     res += "Ctrl";
                 }
                 if (Keys.HasShift())
                 {
-                    if (!res.IsEmpty())
+                    if (res != "")
                         res += " + ";
                     res += "Shift";
                 }
                 if (Keys.HasAlt())
                 {
-                    if (!res.IsEmpty())
+                    if (res != "")
                         res += " + ";
                     res += "Alt";
                 }
-                Quaratia.Constants.AxKeys keyNoModifier = Keys.AsKeyNoModifier();
+                Quaratia.Constants.AxKeys keyNoModifier = Keys.GetKeyCode();
                 // A bare modifier or no key yields only the modifier prefix, e.g. Shift alone
                 // gives "Shift" and None alone gives "".
                 if (keyNoModifier == Constants.AxKeys.LeftCtrl
@@ -143,7 +143,7 @@ namespace Quaratia.DocumentModel.Expressions
                 }
                 // Separator goes in only when a modifier precedes, e.g. Ctrl with A gives "Ctrl +
                 // A", plain A gives just the key text.
-                if (!res.IsEmpty())
+                if (res != "")
                     res += " + ";
                 res += AxSpecialCharUtils.GetCharForKeyWithoutModifier(Character, keyNoModifier);
                 return res;
@@ -162,7 +162,7 @@ namespace Quaratia.DocumentModel.Expressions
                 // same shape the getter returns.
                 var val = (ValuePair<Quaratia.Constants.AxKeys, char>)value;
                 Keys = val.First;
-                Character = val.GetSecond();
+                Character = val.Second;
             }
         }
 

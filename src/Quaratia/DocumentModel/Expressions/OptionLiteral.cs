@@ -8,7 +8,7 @@ namespace Quaratia.DocumentModel.Expressions
     /// </summary>
     public class OptionLiteral : Expr
     {
-        private IDOption _option;
+        private Bxsc.sxsB _option;
 
         private string _lastText;
 
@@ -17,7 +17,13 @@ namespace Quaratia.DocumentModel.Expressions
         {
         }
 
-        public IDOption Option
+        public OptionLiteral(gzw.qzn parent, Bxsc.sxsB option)
+            : base(parent)
+        {
+            _option = option;
+        }
+
+        public Bxsc.sxsB Option
         {
             get { return _option; }
             set { _option = value; }
@@ -37,7 +43,7 @@ namespace Quaratia.DocumentModel.Expressions
         public string TextValue
         {
             // Throws if Option has not been assigned.
-            get { return Option.GetValue(); }
+            get { return Option.lmmb(); }
         }
 
         protected override void RewriteVariableNamesInternal()
@@ -46,7 +52,7 @@ namespace Quaratia.DocumentModel.Expressions
 
             // Snapshots the option's text during a rewrite pass so the last known text stays
             // available.
-            LastText = Option.GetValue();
+            LastText = Option.lmmb();
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Quaratia.DocumentModel.Expressions
             this.VarIdentifiers = new List<VarIdentifier>();
         }
 
-        public RichTextLiteral(gzw.qzn start, ISymbolScope scope, IRepeater repeaterScope, IRepeater targetRepeaterScope) : base(start)
+        public RichTextLiteral(gzw.qzn start, ISymbolScope scope, UJo.BJY repeaterScope, UJo.BJY targetRepeaterScope) : base(start)
         {
             this.VarIdentifiers = new List<VarIdentifier>();
             base.Scope = scope;
@@ -63,7 +63,7 @@ namespace Quaratia.DocumentModel.Expressions
         private RichTextValue GetRichTextValue()
         {
             this.RawValue.UnformatText();
-            this.RawValue.FormatText(this.GetDocument().GlobalVariableSet, TextVariableFunctions.GetScopedVariableNames(this.VarIdentifiers));
+            this.RawValue.FormatText(this.uCEn().GlobalVariableSet, TextVariableFunctions.GetScopedVariableNames(this.VarIdentifiers));
             return this.RawValue;
         }
 
@@ -72,7 +72,7 @@ namespace Quaratia.DocumentModel.Expressions
             RichTextValue rawValue = this.RawValue.GetFormatted();
             foreach (VarIdentifier identifier in this.VarIdentifiers)
             {
-                GlobalVariable global = this.GetDocument().GlobalVariableSet.GetById(identifier.Id);
+                XmI.zm1 global = this.uCEn().GlobalVariableSet.SsjK(identifier.Id);
                 if (global != null)
                 {
                     // Replaces each tracked span with "[[name]]" using the stored legacy offsets.
@@ -87,7 +87,7 @@ namespace Quaratia.DocumentModel.Expressions
         {
             // Parsing runs on unformatted text, so formatting is removed first.
             this.RawValue.UnformatText();
-            var variables = VariableParser.FindVariables(this.RawValue.Text, this.GetDocument().GlobalVariableSet);
+            var variables = VariableParser.FindVariables(this.RawValue.Text, this.uCEn().GlobalVariableSet);
             if (this.RepeaterScope != null)
             {
                 variables.Add(VariableParser.FindVariables(this.RawValue.Text, this.RepeaterScope).Cast<GlobalVariableReference>());

@@ -23,7 +23,7 @@ public class StringLiteral : LiteralExpr
     /// Scopes are assigned before the references are calculated, because the parse reads
     /// RepeaterScope and TargetRepeaterScope.
     /// </summary>
-    public StringLiteral(gzw.qzn model, string neutralValue, UI scope = null, Repeater repeaterScope = null, Repeater targetRepeaterScope = null) : base(model)
+    public StringLiteral(gzw.qzn model, string neutralValue, UI scope = null, UJo.BJY repeaterScope = null, UJo.BJY targetRepeaterScope = null) : base(model)
     {
         RawValue = neutralValue;
         Scope = scope;
@@ -75,7 +75,7 @@ public class StringLiteral : LiteralExpr
         // references valid while lengths change.
         foreach (var varRef in Enumerable.Reverse(variables))
         {
-            var gv = uCEn().GlobalVariableSet.Find(varRef.Id);
+            var gv = uCEn().GlobalVariableSet.SsjK(varRef.Id);
             // References whose variable no longer exists in the global set keep their original
             // text.
             if (gv != null)
@@ -138,7 +138,7 @@ public class StringLiteral : LiteralExpr
             var varRef = variables[i];
             for (var j = i + 1; j < variables.Count;)
             {
-                if (varRef.IsSameReference(variables[j]))
+                if (varRef.Reference(variables[j]))
                 {
                     variables.RemoveAt(j);
                 }

@@ -1486,35 +1486,35 @@ namespace Quaratia.Client.Interaction.Editors
                     }
                     var variable = new GlobalVariableLiteral((Document)_host);
                     variable.LiteralValue = variableId;
-                    call.AddArgument(variable);
+                    call.AddArg(variable);
                     return call;
                 }
                 case ReadValueOperation.WidgetText:
                 {
                     var call = new FCall((Document)_host);
                     call.FunctionName = StringTable.Get(1810);
-                    call.AddArgument(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
+                    call.AddArg(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
                     return call;
                 }
                 case ReadValueOperation.SelectedOption:
                 {
                     var call = new FCall((Document)_host);
                     call.FunctionName = StringTable.Get(1772);
-                    call.AddArgument(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
+                    call.AddArg(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
                     return call;
                 }
                 case ReadValueOperation.CheckState:
                 {
                     var call = new FCall((Document)_host);
                     call.FunctionName = StringTable.Get(1706);
-                    call.AddArgument(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
+                    call.AddArg(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
                     return call;
                 }
                 case ReadValueOperation.ErrorState:
                 {
                     var call = new FCall((Document)_host);
                     call.FunctionName = StringTable.Get(88408);
-                    call.AddArgument(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
+                    call.AddArg(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
                     return call;
                 }
                 case ReadValueOperation.BooleanLiteral:
@@ -1549,21 +1549,21 @@ namespace Quaratia.Client.Interaction.Editors
                 {
                     var call = new FCall((Document)_host);
                     call.FunctionName = StringTable.Get(1840);
-                    call.AddArgument(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
+                    call.AddArg(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
                     return call;
                 }
                 case ReadValueOperation.PanelState:
                 {
                     var call = new FCall((Document)_host);
                     call.FunctionName = StringTable.Get(87614);
-                    call.AddArgument(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
+                    call.AddArg(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
                     return call;
                 }
                 case ReadValueOperation.WidgetVisibility:
                 {
                     var call = new FCall((Document)_host);
                     call.FunctionName = StringTable.Get(88482);
-                    call.AddArgument(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
+                    call.AddArg(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
                     return call;
                 }
                 case ReadValueOperation.PanelDiagramLiteral:
@@ -1583,7 +1583,7 @@ namespace Quaratia.Client.Interaction.Editors
                 {
                     var call = new FCall((Document)_host);
                     call.FunctionName = StringTable.Get(87644);
-                    call.AddArgument(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
+                    call.AddArg(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
                     return call;
                 }
                 case ReadValueOperation.FocusedWidgetText:
@@ -1617,7 +1617,7 @@ namespace Quaratia.Client.Interaction.Editors
                 {
                     var call = new FCall((Document)_host);
                     call.FunctionName = StringTable.Get(89692);
-                    call.AddArgument(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
+                    call.AddArg(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
                     return call;
                 }
                 case ReadValueOperation.AdaptiveView:
@@ -1632,7 +1632,7 @@ namespace Quaratia.Client.Interaction.Editors
                 {
                     var call = new FCall((Document)_host);
                     call.FunctionName = StringTable.Get(1736);
-                    call.AddArgument(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
+                    call.AddArg(new DiagramObjectPathLiteral((Document)_host, (WidgetPath)Value));
                     return call;
                 }
                 default:
@@ -1723,7 +1723,7 @@ namespace Quaratia.Client.Interaction.Editors
                 object value = null;
                 if (call.ArgCount > 0)
                 {
-                    var argument = call.GetArgument(0);
+                    var argument = call.GetArg(0);
                     var pathLiteral = argument as DiagramObjectPathLiteral;
                     if (pathLiteral != null)
                     {

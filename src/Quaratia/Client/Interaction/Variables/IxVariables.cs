@@ -158,7 +158,7 @@ namespace Quaratia.Client.Interaction.Variables.Nodes
           AttributedString = AttributedText.Join(new TextRun[]
           {
             TreeTextItem.CreateRun(LocalizedText.Format(ProtectedStrings.Get(92734), new object[] { Variable.Name }), TreeTextRunStyle.Regular),
-            TreeTextItem.CreateRun(Expr.GetArgumentDescription(1, false, false), TreeTextRunStyle.Action)
+            TreeTextItem.CreateRun(Expr.ArgToString(1, false, false), TreeTextRunStyle.Action)
           });
         }
         else
