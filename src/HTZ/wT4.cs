@@ -26,7 +26,7 @@ namespace HTZ {
                 if (IsSelected() && multipleArgs) {
                     // Two runs are built: the formatted call text in regular style, then the
                     // description of argument index 1 in action style.
-                    AttributedString = Y2a.I2u.fv4T(new C9f.z9O[] { tQX.ElementBase.CreateLabel(hVv.VV2.IT1i(wxDc.FxDB.bJku(92734), new object[] { qylq() }), TreeTextRunStyle.Regular), tQX.ElementBase.CreateLabel(Expr.GetArgumentDescription(1, false, false), TreeTextRunStyle.Action) });
+                    AttributedString = Y2a.I2u.fv4T(new C9f.z9O[] { tQX.ElementBase.CreateLabel(hVv.VV2.IT1i(wxDc.FxDB.bJku(92734), new object[] { qylq() }), TreeTextRunStyle.Regular), tQX.ElementBase.CreateLabel(Expr.ArgToString(1, false, false), TreeTextRunStyle.Action) });
                     return;
                 }
                 Text = qylq();

@@ -48,7 +48,7 @@ namespace Quaratia.DocumentModel.Interaction {
                 if (call == null) {
                     continue;
                 }
-                if (!call.K1Yl(typeName)) {
+                if (!call.HasTypeName(typeName)) {
                     xLPa(GetTarget(call), CF6.oFZ.e0Bz(Vmsi()));
                 }
             }
@@ -147,7 +147,7 @@ namespace Quaratia.DocumentModel.Interaction {
         /// null.
         /// </summary>
         private iygO.AygU GetTarget(Quaratia.DocumentModel.Expressions.FCall call) {
-            Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral path = call.T1YX(0) as Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral;
+            Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral path = call.GetArg(0) as Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral;
             if (path != null) {
                 return (iygO.AygU)path.LiteralValue;
             }
@@ -164,7 +164,7 @@ namespace Quaratia.DocumentModel.Interaction {
         /// </summary>
         public Quaratia.DocumentModel.Expressions.Expr X1yN(iygO.AygU target) {
             foreach (Quaratia.DocumentModel.Expressions.FCall call in Action.SubExpressions) {
-                Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral path = call.T1YX(0) as Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral;
+                Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral path = call.GetArg(0) as Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral;
                 if (path != null) {
                     if (gygy.FygI.Wyg1((iygO.AygU)path.LiteralValue, target)) {
                         return call;
@@ -182,7 +182,7 @@ namespace Quaratia.DocumentModel.Interaction {
         /// </summary>
         public Quaratia.DocumentModel.Expressions.Expr F1yc(NOWU.GOW1 variable) {
             foreach (Quaratia.DocumentModel.Expressions.FCall call in Action.SubExpressions) {
-                Quaratia.DocumentModel.Expressions.GlobalVariableLiteral literal = (Quaratia.DocumentModel.Expressions.GlobalVariableLiteral)call.T1YX(0);
+                Quaratia.DocumentModel.Expressions.GlobalVariableLiteral literal = (Quaratia.DocumentModel.Expressions.GlobalVariableLiteral)call.GetArg(0);
                 if (literal.VariableId == variable.bLCT()) {
                     return call;
                 }

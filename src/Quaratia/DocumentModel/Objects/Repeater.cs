@@ -1843,13 +1843,13 @@ namespace Quaratia.DocumentModel.Objects
             {
                 FunctionName = action.SetFunction
             };
-            call.AddArgument(new DiagramObjectPathLiteral(Vmsi(), column.FTA3()));
+            call.AddArg(new DiagramObjectPathLiteral(Vmsi(), column.FTA3()));
             // The argument is the item reference built from the column name. RemoveItemLoadActions
             // finds generated actions by this exact text in argument 1.
-            call.AddArgument(new StringLiteral(Vmsi(), ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix, (IExpressionOwner)null, Data, (UJo.BJY)null));
+            call.AddArg(new StringLiteral(Vmsi(), ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix, (IExpressionOwner)null, Data, (UJo.BJY)null));
 
             if (!isText)
-                call.AddArgument(new BooleanLiteral(Vmsi(), true));
+                call.AddArg(new BooleanLiteral(Vmsi(), true));
 
             action.SetExpression(column.FTA3(), call);
         }
@@ -1919,7 +1919,7 @@ namespace Quaratia.DocumentModel.Objects
                     if (call == null || call.ArgCount < 2)
                         continue;
 
-                    StringLiteral literal = call.GetArgument(1) as StringLiteral;
+                    StringLiteral literal = call.GetArg(1) as StringLiteral;
                     string text = literal?.LiteralTextValue;
 
                     if (text != null && text.Equals(itemReference))
