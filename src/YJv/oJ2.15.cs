@@ -1,8 +1,8 @@
 namespace YJv
 {
     /// <summary>
-    /// The member of oJ2 that needs UxdK.jm1y, which no build declares (A calls it KAUP, B Hny4;
-    /// neither has a body in the tree).
+    /// The member of oJ2 that makes an object's own style; the style sheet's AddStyle registers it
+    /// (callers wrote jm1y; A calls it KAUP, B Hny4, with no body in the tree).
     /// </summary>
     public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
     {
@@ -22,7 +22,7 @@ namespace YJv
                 myStyle.BaseStyle = StyleSheet.mm1i(baseStyleName, true);
                 if (baseStyleName == "Diagram")
                 {
-                    StyleSheet.jm1y(myStyle);
+                    StyleSheet.AddStyle(myStyle);
                 }
             }
             MyStyle = myStyle;

@@ -151,8 +151,9 @@ namespace nxde
         /// <summary>
         /// Adds a style at the end of the list and tells the listeners (A's AddStyle also places a
         /// library style next to its built-in siblings and reuses an equal hidden style; not here).
+        /// Also registers an object's new own style (A's KAUP, B's Hny4 at their call sites).
         /// </summary>
-        private void AddStyle(global::HxxX.lxxp style)
+        public void AddStyle(global::HxxX.lxxp style)
         {
             this.MmKJ.Add(style);
             this.kmKw(global::System.EventArgs.Empty);

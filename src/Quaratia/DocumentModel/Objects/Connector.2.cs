@@ -473,7 +473,7 @@ namespace Quaratia.DocumentModel.Objects
         
         public override void UpdateForPreview()
         {
-            RichTextPanel.Xy4M();
+            RichTextPanel.InvalidateCache();
             base.UpdateForPreview();
         }
 
@@ -499,7 +499,7 @@ namespace Quaratia.DocumentModel.Objects
         
         private void aylk()
         {
-            RichTextPanel.Xy4M();
+            RichTextPanel.InvalidateCache();
 
             UpdateRect();
         }

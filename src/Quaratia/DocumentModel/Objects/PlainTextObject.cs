@@ -20,7 +20,7 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// Represents common functionality of text fields and text areas.
     /// </summary>
-    public abstract class PlainTextObject : DiagramObject, IHasText
+    public abstract partial class PlainTextObject : DiagramObject, IHasText
     {
         /// <summary>
         /// Adding this to a single-line text rectangle stretches it without limit to the right and
@@ -51,7 +51,6 @@ namespace Quaratia.DocumentModel.Objects
         readonly global::Overrides.OverridableValue<PlainTextPanel> textPanel = new global::Overrides.OverridableValue<PlainTextPanel>(null, true);
         public bool ForcePlaceholderText;
         protected readonly Thickness borderReductions = new Thickness(2, 2, 2, 1);
-        bool showsDefaultText;
         public bool UsesBorder = true;
 
         protected PlainTextObject(gzw.qzn a, Guid b) : base(a, b)
@@ -231,24 +230,6 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void Duplicate(DuplicateContext a)
-        {
-            // The panel is replaced with a copy owned by this object before the base duplication
-            // runs. The copy carries only the text.
-            textPanel.ProtectedRewrite(a, (b) => new PlainTextPanel(this, b.Text));
-            base.Duplicate(a);
-        }
-
-        public override void ResetTargetedText()
-        {
-            Text = TargetedText.Validate(Text);
-        }
-
-        public override IEnumerable<string> GetTextChoices()
-        {
-            yield return Text;
-        }
-
         bool ShowPlaceholder
         {
             get
@@ -382,7 +363,7 @@ namespace Quaratia.DocumentModel.Objects
 
         protected global::Quaratia.RectD GetBorderInsets(PlatformContext context)
         {
-            PixelSnapping.GetAdjustments(context, out _, out var borderPadding);
+            kxuF.SxuJ.fW4G(context, out _, out var borderPadding);
             var width = BorderWidth + borderPadding;
             // One unit is taken off the snapped border width, with a floor of 0. For example,
             // width 1 plus padding 0.5 gives an inset of 0.5, and width 0.5 gives 0.
@@ -397,7 +378,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             PlatformContext context = c.U0uJ();
             Rectangle area = Rect;
-            PixelSnapping.GetAdjustments(context, out var snapOffset, out var borderPadding);
+            kxuF.SxuJ.fW4G(context, out var snapOffset, out var borderPadding);
             ElementStyle style = r00O();
             var borderWidth = style.BorderWidth + borderPadding;
             var path = ShapePath.Create(new WeakNullable<ElementStyle>(style, true), Quaratia.Platform.Shape.Rectangle, area, borderWidth, BoxModel, null, snapOffset, false);
@@ -444,82 +425,6 @@ namespace Quaratia.DocumentModel.Objects
             var effectBounds = ((DiagramObject)b).u0hj(null, true, false);
             return newRect + effectBounds.lWMF(false);
         }
-        /// <summary>
-        /// Draws the up and down arrows at the right edge of the field.
-        /// </summary>
-        /// <param name="g">Graphics context.</param>
-        /// <param name="area">The area of the field.</param>
-        protected void DrawSpinner(PlatformContext g, Rectangle area)
-        {
-            // The field rectangle is shrunk by 1 before the button is placed at its right edge.
-            // The button spans the full height, and each arrow is a square of arrow size at the
-            // top or bottom.
-            var bounds = area - 1.0;
-            int size = RenderUtilities.GetArrowSize();
-            double left = bounds.Right - size;
-            double top = bounds.Top;
-            var buttonBounds = new Rectangle(left, top, size, bounds.Height);
-            RenderUtilities.DrawButton(g, buttonBounds, false, false);
-            RenderUtilities.DrawArrow(g, new Rectangle(left, top, size, size), Quaratia.Platform.Direction.Up, false);
-            RenderUtilities.DrawArrow(g, new Rectangle(left, buttonBounds.Bottom - size, size, size), Quaratia.Platform.Direction.Down, false);
-        }
-
-        /// <summary>
-        /// Gets whether this text object shows its default text, re-evaluating it first if requested.
-        /// </summary>
-        public virtual bool ShowsPlaceholderText(bool a)
-        {
-            // With false, the cached result of the last evaluation is returned. Re-evaluation can
-            // switch adaptive views and update the object, so it is expensive.
-            if (a)
-                showsDefaultText = EvaluateAcrossViews(new Func<bool>(HasDefaultText));
-            return showsDefaultText;
-        }
-
-        /// <summary>
-        /// Returns true as soon as any adaptive view in which the object is placed reports true.
-        /// The remaining views are skipped after the first match. Without adaptive views, the check
-        /// runs once on the current state.
-        /// </summary>
-        private bool EvaluateAcrossViews(Func<bool> a)
-        {
-            bool result = false;
-            bool updated = false;
-            if (AdaptiveViews.GetViewSet(this).HasAdaptiveViews())
-            {
-                updated = true;
-                foreach (AdaptiveView view in AdaptiveViews.GetViews(this))
-                {
-                    B00k(view);
-                    Update(Qwt.awv.Normal(CurrentAdaptiveView, false, false, false, true));
-                    if (!Placed || !a())
-                        continue;
-                    result = true;
-                    break;
-                }
-                // Clears the view override so that the object goes back to its base view after the
-                // loop.
-                B00k(null);
-            }
-            else
-            {
-                result = a();
-            }
-            // After the views were iterated, the object is updated once more so that its state
-            // matches the restored view.
-            if (updated)
-            {
-                // Restore this object.
-                Update(Qwt.awv.Normal(CurrentAdaptiveView, false, false, false, true));
-            }
-            return result;
-        }
-
-        private bool HasDefaultText()
-        {
-            return IsShowingDefaultText();
-        }
-
         /// <summary>The rectangle the text is laid out in: the field less its padding.</summary>
         public virtual Rectangle GetTextArea()
         {

@@ -5,7 +5,7 @@ using Quaratia.Constants;
 
 namespace Quaratia.DocumentModel.Objects
 {
-  public abstract class TextRectObject : RichTextObject
+  public abstract partial class TextRectObject : RichTextObject
   {
     public static readonly string FormattedText;
 
@@ -392,16 +392,16 @@ namespace Quaratia.DocumentModel.Objects
       {
         return;
       }
-      this.RichTextPanel.Xy4y();
+      this.RichTextPanel.RefreshFont();
       UpdateRect(true);
     }
 
-    public override bool TLRC(tArH.eAr9 a)
+    public override bool I0Mm(Oxxk.dxxN a)
     {
-      bool result = base.TLRC(a);
+      bool result = base.I0Mm(a);
       foreach (var link in this.InlineLinks)
       {
-        result = result | link.TLRC(a);
+        result = result | link.I0Mm(a);
       }
       return result;
     }
@@ -436,7 +436,7 @@ namespace Quaratia.DocumentModel.Objects
       var panel = RichTextPanel;
       if (panel == null)
         return;
-      panel.Xy4M();
+      panel.InvalidateCache();
     }
 
     public bool DontApplyStyleHack
@@ -669,11 +669,6 @@ namespace Quaratia.DocumentModel.Objects
     }
 
     public override bool HandlesOwnHtmlLink()
-    {
-      return true;
-    }
-
-    internal virtual bool IsAllowed(bool a, OutputGeneration.HtmlOutputGenerator b)
     {
       return true;
     }
