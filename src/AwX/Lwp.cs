@@ -274,7 +274,7 @@ namespace AwX
       // The override is set first so GetActiveAccount returns this account while connecting. It is
       // cleared only at the end, so an exception leaves it set.
       this.OverrideAccount = account;
-      Lwp.KxC2 map2 = this.xsSE(true, account, spaceId, wxDc.FxDB.bJku(400192));
+      Lwp.KxC2 map2 = xsSE(true, account, spaceId, wxDc.FxDB.bJku(400192));
       // With no map returned, the current account is left unchanged.
       if (map2 == null)
         return;

@@ -117,7 +117,7 @@ namespace Ecx{
                 rect = gxqi.Qxqy.BWy2;
             }
             ((OBk.HBN)writer).T02A(textFlag, ref properties);
-            ((OBk.HBN)writer).N02F((string)elementId, rect, rotation, 1d, null, properties, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, false, false);
+            ((OBk.HBN)writer).N02F((string)elementId, rect, rotation, 1d, null, properties, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.Auto, false, false);
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Ecx{
             YJv.oJ2 shape = (YJv.oJ2)widget;
             string elementId = gen.a054(shape);
             gen.k0eT().p0cz(elementId, gen.L05h(shape, false, false, false, new string[0]), shape.Name, shape.ToolTip, S0n3(widget), null, false, null);
-            gen.k0es().N02F(elementId, OBk.HBN.y0ft(widget), 0d, 1d, null, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, false, false);
+            gen.k0es().N02F(elementId, OBk.HBN.y0ft(widget), 0d, 1d, null, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.Auto, false, false);
             foreach(Quaratia.DocumentModel.Objects.TableCell cell in ((Quaratia.DocumentModel.Objects.Table)widget).AllTableCells){
                 w0SC(cell, generator);
             }
@@ -184,12 +184,12 @@ namespace Ecx{
             gen.k0eT().p0cz(elementId, gen.L05h(shape, false, false, false, new string[0]) + suffix, shape.Name, shape.ToolTip, S0n3(widget), null, false, null);
             Dictionary<string, string> properties = null;
             gen.k0es().T02A(!isSubmenu, ref properties);
-            gen.k0es().N02F(elementId, OBk.HBN.y0ft(widget), 0d, 1d, null, properties, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, false, false);
+            gen.k0es().N02F(elementId, OBk.HBN.y0ft(widget), 0d, 1d, null, properties, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.Auto, false, false);
             WriteImageElement(widget, generator, elementId, wxDc.FxDB.bJku(323234), shape.Rect, true, (gxqi.Qxqy?)null, null, double.NaN);
             // The menu's table is written first, then each submenu keyed by its table cell, all
             // inside the menu's element.
             w0SC(menu.ContainedTable, generator);
-            foreach(Quaratia.DocumentModel.Objects.TableCell cell in menu._Submenus.Keys){
+            foreach(Quaratia.DocumentModel.Objects.TableCell cell in menu.subMenuDictionary.Keys){
                 w0SC(menu.GetSubMenuObject(cell), generator);
             }
             gen.k0eT().h0Nw();
@@ -205,12 +205,12 @@ namespace Ecx{
             // no expand image, icon or label.
             if(node.IsTreeRoot){//Root node is handled differently
                 gen.k0eT().p0cz(elementId, gen.L05h(shape, false, false, false, new string[]{wxDc.FxDB.bJku(318888)}), shape.Name, shape.ToolTip, S0n3(widget), null, false, null);
-                gen.k0es().N02F(elementId, OBk.HBN.y0ft(widget), 0d, 1d, shape, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, false, false);
+                gen.k0es().N02F(elementId, OBk.HBN.y0ft(widget), 0d, 1d, shape, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.Auto, false, false);
             }else{
                 // Child nodes get no tooltip and are framed by their own rect rather than the
                 // widget's frame.
                 gen.k0eT().p0cz(elementId, gen.L05h(shape, false, false, false, new string[]{wxDc.FxDB.bJku(318908)}), shape.Name, null, S0n3(widget), null, false, null);
-                gen.k0es().N02F(elementId, shape.GetRectInOwner(), 0d, 1d, shape, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, false, false);
+                gen.k0es().N02F(elementId, shape.GetRectInOwner(), 0d, 1d, shape, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.Auto, false, false);
                 // The expand image comes from the root node, so every node in a tree shows the
                 // same plus/minus image; the expanded state is written right after it.
                 if(node.ShowPlusMinus){

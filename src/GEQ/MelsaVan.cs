@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 namespace GEQ
 {
-	public class sEA : jcw.Ccn
+	public class sEA : global::MelsaVanLib.Edits.StateEditBase
 	{
 		bool _canMerge;
 		bool _checkForChanges;
@@ -16,7 +16,7 @@ namespace GEQ
 			sEA other = edit as sEA;
 			// Absorbing a compatible edit returns this one unchanged, so the undo step keeps the
 			// state captured before the first edit in the run.
-			if (other != null && other._canMerge && this.vvyL(other.mvtV))
+			if (other != null && other._canMerge && this.vvyL((YJv.oJ2)other.Target))
 			{
 				return this;
 			}
@@ -24,7 +24,7 @@ namespace GEQ
 		}
 		public bool vvyL(YJv.oJ2 target)
 		{
-			if (this._canMerge && !DvI.Yv1.Iv1Z() && this.mvtV == target)
+			if (this._canMerge && !DvI.Yv1.Iv1Z() && this.Target == target)
 			{
 				return true;
 			}
@@ -50,7 +50,7 @@ namespace GEQ
 			{
 				return false;
 			}
-			return ((sEA.n9P)this.lvtH).EvJj((Quaratia.DocumentModel.Objects.Repeater)this.mvtV);
+			return ((sEA.n9P)this.OriginalState).EvJj((Quaratia.DocumentModel.Objects.Repeater)this.Target);
 		}
 		public void Jvyz()
 		{
@@ -60,7 +60,7 @@ namespace GEQ
 		{
 			return new sEA.n9P((Quaratia.DocumentModel.Objects.Repeater)thing);
 		}
-		public class n9P : HcE.Mcc<Quaratia.DocumentModel.Objects.Repeater>
+		public class n9P : global::MelsaVanLib.Edits.TargetState<Quaratia.DocumentModel.Objects.Repeater>
 		{
 			internal readonly Wxxr.ExxI zvJz;
 			readonly Dictionary<Guid, Wxxr.ExxI> _adaptiveStyles;
@@ -79,16 +79,16 @@ namespace GEQ
 			{
 				// The live style and adaptive styles are replaced by fresh copies, so applying the
 				// same saved state twice leaves it unchanged.
-				this.Bvtd.InvalidateArea();
-				this.Bvtd.MyRepeaterStyle = (Wxxr.ExxI)this.zvJz.XCaG();
-				this.Bvtd._AdaptiveRepeaterStyles.Clear();
+				this.Target.InvalidateArea();
+				this.Target.MyRepeaterStyle = (Wxxr.ExxI)this.zvJz.XCaG();
+				this.Target.AdaptiveStyles.Clear();
 				foreach (KeyValuePair<Guid, Wxxr.ExxI> entry in this._adaptiveStyles)
 				{
-					this.Bvtd._AdaptiveRepeaterStyles[entry.Key] = (Wxxr.ExxI)entry.Value.XCaG();
+					this.Target.AdaptiveStyles[entry.Key] = (Wxxr.ExxI)entry.Value.XCaG();
 				}
 				// The repeater cache is cleared last, after every style is replaced, so it is
 				// rebuilt from the restored styles.
-				this.Bvtd.ClearRepeaterCache();
+				this.Target.ClearEvalCacheAllKeys();
 			}
 			public bool EvJj(Quaratia.DocumentModel.Objects.Repeater repeater)
 			{
@@ -121,7 +121,7 @@ namespace wEq
 		{
 			// Looks the style up again by Id each time, so the edit acts on the style now in the
 			// sheet rather than on a reference that may have been replaced.
-			return this._style.StyleSheet.tm1L(_style.Id);
+			return this._style.StyleSheet.em1A(_style.Id);
 		}
 		[SpecialName]
 		private HxxX.lxxp RevertStyle()
@@ -184,7 +184,7 @@ namespace PEa
 		[SpecialName]
 		private Rxx1.cxx5 CurrentStyle()
 		{
-			return this._style.StyleSheet.tm1L(_style.Id);
+			return this._style.StyleSheet.em1A(_style.Id);
 		}
 
 		[SpecialName]
@@ -233,7 +233,7 @@ namespace PEa
 		public override void Commit()
 		{
 			CurrentStyle().AmWY(TargetStyle(), false, false);
-			Page.f0aU().ImxM();
+			Page.f0aU().RefreshResolved();
 			Page.uCEn().PageStyleSheet.kmKw(EventArgs.Empty);
 			base.Commit();
 		}

@@ -3,47 +3,25 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using DNa;
-using vMLX;
-using pd;
-using JNx;
-using cx;
 using CxA6;
-using hxFE;
-using txAH;
-using Wfnd;
 using YgM;
 using OSb;
-using KSC;
 using AppRuntime;
-using UYE;
 using YJv;
 using Ix7j;
-using xD9g;
 using zxA9 = global::Strokes.StrokePen;
-using P1lo;
 using fM3;
 using vxqL = global::Geometry.Vector2D;
 using oP8;
 using gxqi;
-using EPg8;
 using global::MelsaVanLib.Edits;
-using DOu;
 using exQj;
-using CCG9;
-using FMM;
 using RUk;
 using Quaratia;
 using Quaratia.DocumentModel;
-using Quaratia.DocumentModel.Toolbox;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.Style;
 using Quaratia.DocumentModel.Diagrams;
-using Quaratia.Utilities.WinFileDialog;
-using ITx0;
 using Newtonsoft.Json;
-using FileDialog = Quaratia.Utilities.WinFileDialog.FileDialog;
-using Quaratia.DocumentModel.Parser;
-using OJ8h;
 
 namespace OSb
 {
@@ -201,6 +179,12 @@ namespace OSb
 			private int ftz;
 
 			public VSR fua;
+
+			public vs(int state)
+			{
+				ftx = state;
+				ftz = Environment.CurrentManagedThreadId;
+			}
 
 			private IEnumerator<cWv> zones;
 

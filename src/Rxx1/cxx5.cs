@@ -60,6 +60,11 @@ namespace Rxx1
             get { return fm4j; }
         }
 
+        public exsH.dxsd StyleSheet
+        {
+            get { return uCEn().PageStyleSheet; }
+        }
+
         /// <summary>
         /// Only a default style gets its settings here, each at its default value; page styles
         /// leave out the capability of bit 20 as build A's do.

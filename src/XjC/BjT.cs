@@ -1,20 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using nH;
 using XjC;
-using Eda;
 using P0y;
-using IvX;
 using QvZ;
 using ox7b;
-using Wbt;
 using Cvq;
-using zAn;
-using vuG;
 using rvy;
 using Quaratia.Utility;
-using cVW;
 using global::MelsaVan.Models.Grid;
 using wxDc;
 using AppRuntime;
@@ -22,32 +15,20 @@ using Tto;
 using hVv;
 using V0H;
 using VnM;
-using vL0;
 using Waz;
 using g0M;
-using nOxF;
 using pxAF;
-using qso;
 using UxuM = global::Quaratia.SizeD;
-using uxqq;
 using uvO;
-using MvS;
 using MelsaVan.Models.Grid;
-using Dvd;
 using norratra;
-using K4;
 using Quaratia.Platform;
-using Quaratia.Platform.ViewModel;
 using zfd;
-using qn;
 using Ewx;
 using hxuX;
 using SxQx = global::Quaratia.RectD;
-using wuK;
-using tfA;
 using Y2a;
 using yV0;
-using Lcz;
 using C20;
 using PxAo;
 
@@ -230,7 +211,7 @@ protected void Nhkl(object sender, C20.a2t e)
 // visible.
 Ahkk();
 hhkI();
-zhkc.Text = Waz.Fam.Ot5g(JhkV.Text, lhkb().Host).Message;
+zhkc.Text = Waz.Fam.ApiPostRegister(JhkV.Text, lhkb().Host).Message;
 }
 
 protected static VnM.jni Phk3(object message, out V0H.TextLabel valueLabel, global::Quaratia.RectD margin = default)

@@ -252,6 +252,26 @@ namespace XxxR
             return smWr(a.Props, b, c);
         }
 
+        /// <summary>
+        /// True when the other style has this one's name and as many props, each matching its
+        /// counterpart by name. A null style is never the same.
+        /// </summary>
+        public bool XC5A(jxx6 a)
+        {
+            if (a == null || Name != a.Name || props.Count != a.props.Count)
+            {
+                return false;
+            }
+            foreach (PropertyValue prop in Props)
+            {
+                if (!prop.Matches(a[prop.Name]))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
         /// <summary>Takes the chain's resolved values of the settings this style holds.</summary>
         public bool TmWA<T>(nxxY.StyleStack<T> a, bool b = true) where T : jxx6
         {

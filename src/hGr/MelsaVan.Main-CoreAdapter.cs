@@ -130,10 +130,10 @@ namespace hGr {
                            panel.HorizontalPinAlignment ||
                            first.VerticalPinAlignment !=
                            panel.VerticalPinAlignment ||
-                           first.HorizontalPinAlignment != PinAlignment.Left &&
+                           first.HorizontalPinAlignment != PinAlignment.Near &&
                            first.HorizontalPinMargin !=
                            panel.HorizontalPinMargin ||
-                           first.VerticalPinAlignment != PinAlignment.Top &&
+                           first.VerticalPinAlignment != PinAlignment.Near &&
                            first.VerticalPinMargin !=
                            panel.VerticalPinMargin) {
                     ((GnV.JnP)label).Text = MtjP;
@@ -163,24 +163,24 @@ namespace hGr {
 
             string text = frontText;
             text = text + first.VerticalPinAlignment switch {
-                PinAlignment.Top => hVv.VV2.DT1g(wxDc.FxDB.bJku(63040)),
+                PinAlignment.Near => hVv.VV2.DT1g(wxDc.FxDB.bJku(63040)),
                 PinAlignment.Center => hVv.VV2.DT1g(wxDc.FxDB.bJku(63020)),
                 _ => hVv.VV2.DT1g(wxDc.FxDB.bJku(63000))
             };
             text = text + first.HorizontalPinAlignment switch {
-                PinAlignment.Left => hVv.VV2.DT1g(wxDc.FxDB.bJku(63084)),
+                PinAlignment.Near => hVv.VV2.DT1g(wxDc.FxDB.bJku(63084)),
                 PinAlignment.Center => hVv.VV2.DT1g(wxDc.FxDB.bJku(63068)),
                 _ => hVv.VV2.DT1g(wxDc.FxDB.bJku(63054))
             };
             // The vertical margin is appended only for Center or Bottom alignment, which matches
             // the comparison rule above.
-            if (first.VerticalPinAlignment is not PinAlignment.Top) {
+            if (first.VerticalPinAlignment is not PinAlignment.Near) {
                 text = text + hVv.VV2.IT1i(wxDc.FxDB.bJku(87724),
                     first.VerticalPinMargin);
             }
 
             // The horizontal margin is appended only when the alignment is not Left.
-            if (first.HorizontalPinAlignment is not PinAlignment.Left) {
+            if (first.HorizontalPinAlignment is not PinAlignment.Near) {
                 text = text + hVv.VV2.IT1i(wxDc.FxDB.bJku(87724),
                     first.HorizontalPinMargin);
             }

@@ -5,17 +5,9 @@ using System.Linq;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.DocumentModel.Saving.Team;
 using Quaratia.Platform;
-using Quaratia.Platform.ViewModels;
-using Quaratia.Platform.ViewModels.Events;
-using Quaratia.Platform.ViewModels.Progress;
 using System.Threading.Tasks;
 using System.Collections.Generic;
-using Quaratia.Platform.Messaging;
-using Quaratia.AMQP.Messages;
 using Quaratia.Platform.Storage.RevisionTracking;
-using Quaratia.Platform.Storage.Modifiers;
-using Quaratia.Core.Communication;
-using QuaratiaApplicationServer.Common.Contracts.Exceptions;
 using System.Security.Authentication;
 using Quaratia.Core;
 

@@ -77,28 +77,19 @@ namespace y74
          this.notesPanel = panel;
       }
 
-      public override string kCPG
+      public override string kCPG()
       {
-         get
-         {
-            return VV2.DT1g(FxDB.bJku(35506));
-         }
+         return VV2.DT1g(FxDB.bJku(35506));
       }
 
-      public override ToolBoxContext FCMQ
+      public override ToolBoxContext FCMQ()
       {
-         get
-         {
-            return this.toolBoxContext;
-         }
+         return this.toolBoxContext;
       }
 
-      public override string UCMM
+      public override string UCMM()
       {
-         get
-         {
-            return FxDB.bJku(7964);
-         }
+         return FxDB.bJku(7964);
       }
 
       public override void uCMR()
@@ -210,7 +201,7 @@ namespace y74
          // tree does not handle it as well; any other click falls through to the default handling.
          if (bounds.Contains(e.Location))
          {
-            this.fCP3((Vnt)sender, n22.HandlingType.SkipAnnTreeView);
+            this.fCP3((Vnt)sender, n22.HandlingType.SkipControlledEditor);
             return;
          }
          this.Pzk(sender, e);

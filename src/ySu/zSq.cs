@@ -41,7 +41,7 @@ namespace ySu {
 		}
 
 		protected virtual MS3.DrawingHotZone pCU8() {
-			return KygN.aMpK().By4b;
+			return editor.aMpK().By4b;
 		}
 		public override bool pCUv() {
 			return true;
@@ -84,34 +84,34 @@ namespace ySu {
 			YJv.oJ2 obj = null;
 			string name = iy4k();
 			if (name == wxDc.FxDB.bJku(16166)) {
-				obj = new Quaratia.DocumentModel.Objects.TextBox(KygN.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.TextBox(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16798)) {
-				obj = new Quaratia.DocumentModel.Objects.TextArea(KygN.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.TextArea(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16554)) {
-				obj = new Quaratia.DocumentModel.Objects.ListBox(KygN.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.ListBox(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16486)) {
-				obj = new Quaratia.DocumentModel.Objects.DynamicPanel(KygN.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.DynamicPanel(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16224)) {
-				obj = new Quaratia.DocumentModel.Objects.Screenshot(KygN.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.Screenshot(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16612)) {
-				obj = new Quaratia.DocumentModel.Objects.ComboBox(KygN.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.ComboBox(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16288)) {
-				obj = new Quaratia.DocumentModel.Objects.ImageMapRegion(KygN.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.ImageMapRegion(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16360)) {
-				obj = new Quaratia.DocumentModel.Objects.InlineFrame(KygN.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.InlineFrame(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16738)) {
-				obj = new Quaratia.DocumentModel.Objects.Checkbox(KygN.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.Checkbox(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16672)) {
-				obj = new Quaratia.DocumentModel.Objects.RadioButton(KygN.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.RadioButton(editor.Diagram.Vmsi());
 			}
 			// Returns null for any name not listed, and callers then keep no preview.
 			return obj;
@@ -281,7 +281,7 @@ namespace ySu {
 		protected virtual void NCU3(PM6.RMZ area, Ix7j.jx7C graphics) {
 			gxqi.Qxqy bounds = ty4g(area, graphics, ref Cy4K);
 			this.ey4G.j0hZ(bounds, true);
-			KygN.aMpK().By4b.Qyj8(bounds);
+			editor.aMpK().By4b.Qyj8(bounds);
 			if (!this.pCU8().Visible) {
 				this.pCU8().Visible = true;
 			}

@@ -118,9 +118,9 @@ namespace Quaratia.UserInterface.Diagram {
 				ActionInfo info = infos[index];
 				// When the info's id has changed, the row is re-keyed and the host maps the old id
 				// to the new one, so selection and lookups by id keep working.
-				if (infoControl.JhsK() != info.EmsJ()) {
-					System.Guid oldId = infoControl.JhsK();
-					infoControl.QhsQ(info.EmsJ());
+				if (infoControl.Guid != info.EmsJ()) {
+					System.Guid oldId = infoControl.Guid;
+					infoControl.Guid = info.EmsJ();
 					phWW().sh0e(oldId, info.EmsJ());
 					if (itemControl != null) {
 						itemControl.Ihs9();
