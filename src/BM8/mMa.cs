@@ -103,9 +103,9 @@ namespace BM8
         {
             ClearErrors();
             RequestEmailLink();
-            // The general label shows the message from Ot5g for the typed e-mail, not a result of
+            // The general label shows the message from ApiPostRegister for the typed e-mail, not a result of
             // the request just sent.
-            generalErrorLabel.Text = Waz.Fam.Ot5g(emailBox.Text, Ewx.Rws.ServerUrl).Message;
+            generalErrorLabel.Text = Waz.Fam.ApiPostRegister(emailBox.Text, Ewx.Rws.ServerUrl).Message;
         }
         private void OnTermsSelectionChanged(object sender, System.EventArgs e)
         {
