@@ -610,7 +610,7 @@ namespace FrTc
 			using (DirectXInterop.PlatformExtensions.BeginDrawScope(context))
 			{
 				context.Clear(DirectXInterop.PlatformExtensions.ToRawColor4(XrKJ.WrKo.znLg()));
-				using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
+				using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(urTp.SrTM.tIIO().vIIS()))
 				{
 					using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(fill, context, out NU7.LU5? brushTransform))
 					{
@@ -679,7 +679,7 @@ namespace FrTc
 		private void DrawPolyline(Rendering.Stroke pen, IEnumerable<RawVector2> points, Brush brush)
 		{
 			List<RawVector2> list = FHt.jHD.c2ed<RawVector2>(points);
-			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(urTp.SrTM.tIIO().vIIS()))
 			{
 				using (GeometrySink geometrySink = pathGeometry.Open())
 				{
@@ -716,7 +716,7 @@ namespace FrTc
 
 		public void aF5G(Rendering.Stroke pen, List<ShapeGeometry.ShapePath> shapes)
 		{
-			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(urTp.SrTM.tIIO().vIIS()))
 			{
 				using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(pen.SnaC(), JI1p(), out NU7.LU5? brushTransform))
 				{
@@ -833,7 +833,7 @@ namespace FrTc
 
 		public void GFQl(PrKP.xrK4 fill, List<ShapeGeometry.ShapePath> shapes)
 		{
-			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(urTp.SrTM.tIIO().vIIS()))
 			{
 				using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(fill, JI1p(), out NU7.LU5? brushTransform))
 				{
@@ -884,7 +884,7 @@ namespace FrTc
 		private void FillTransformed(NU7.LU5 brushTransform, IEnumerable<ShapeGeometry.ShapePath> shapes, Brush brush)
 		{
 			RawMatrix3x2 result = ApplyBrushTransform(brushTransform, out NU7.LU5 shapeTransform);
-			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(urTp.SrTM.tIIO().vIIS()))
 			{
 				DirectXInterop.PlatformExtensions.AddPaths(pathGeometry, shapes, null, true, shapeTransform, FillMode.Winding);
 				JI1p().FillGeometry(pathGeometry, brush);
@@ -998,7 +998,7 @@ namespace FrTc
 				{
 					ShapeGeometry.ShapePath item = new ShapeGeometry.ShapePath((zrxP.Erx4)k);
 					item.ClosePath();
-					using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
+					using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(urTp.SrTM.tIIO().vIIS()))
 					{
 						DirectXInterop.PlatformExtensions.AddPaths(pathGeometry, FHt.jHD.B2eT<ShapeGeometry.ShapePath>(item), null, true, null, FillMode.Winding);
 						JI1p().FillGeometry(pathGeometry, bitmapBrush);
@@ -1208,7 +1208,7 @@ namespace FrTc
 			FillMode fillMode = (winding ? FillMode.Winding : FillMode.Alternate);
 			using (irEN.MrEe.AIiT(Quaratia.Platform.Win32.Direct2d.DxEvent.PushLayer, null))
 			{
-				using (Geometry geo = layer.FImd(this, fillMode))
+				using (SharpDX.Direct2D1.Geometry geo = layer.FImd(this, fillMode))
 				{
 					float num = 1f;
 					if (layer.Opacity.HasValue)
@@ -1617,14 +1617,14 @@ namespace FrTc
 				transform = value;
 			}
 
-			public Geometry FImd(prTL target, FillMode fillMode)
+			public SharpDX.Direct2D1.Geometry FImd(prTL target, FillMode fillMode)
 			{
 				if (!iImh())
 				{
 					return null;
 				}
-				Geometry result;
-				using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
+				SharpDX.Direct2D1.Geometry result;
+				using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(urTp.SrTM.tIIO().vIIS()))
 				{
 					DirectXInterop.PlatformExtensions.AddPaths(pathGeometry, nImk(), DIms(), true, null, fillMode);
 					TransformedGeometry transformedGeometry = new TransformedGeometry(urTp.SrTM.tIIO().vIIS(), pathGeometry, (RawMatrix3x2)Matrix3x2.Identity);

@@ -461,8 +461,8 @@ namespace LrK2
 		/// </summary>
 		public double GnV4(srxh point, double xScale, double yScale, double granularity, double minParam, double maxParam, out double param)
 		{
-			Polynomial dy = FnDn.Minus(point.Y).r2I9(yScale);
-			Polynomial dx = fnDY.Minus(point.X).r2I9(xScale);
+			Polynomial dy = FnDn.Minus(point.Y).Scale(yScale);
+			Polynomial dx = fnDY.Minus(point.X).Scale(xScale);
 			Polynomial distanceSquared = dy.Multiply(dy).Plus(dx.Multiply(dx));
 			BUw solver = new BUw(distanceSquared.Derivative(), granularity / Math.Max(xScale, yScale));
 			solver.SetBounds(minParam, maxParam);
@@ -491,7 +491,7 @@ namespace LrK2
 
 		private IEnumerable<LineInterval> ProjectIntervals(srxh mousePoint, double xMag, double yMag, double granularity = 0.1)
 		{
-			return jHD.c2ed<LineInterval>(jHD.Select<LineInterval, LineInterval>(wnV5(), (LineInterval x) => x.Tnpu(mousePoint, xMag, yMag, granularity)));
+			return jHD.c2ed<LineInterval>(jHD.Select<LineInterval, LineInterval>(wnV5(), (LineInterval x) => x.FindClosest(mousePoint, xMag, yMag, granularity)));
 		}
 
 		/// <summary>
@@ -504,9 +504,9 @@ namespace LrK2
 			double num = 4E+08;
 			foreach (LineInterval crKj in ProjectIntervals(point, xMag, yMag, granularity))
 			{
-				if (num > crKj.PnpS)
+				if (num > crKj.StartDistance)
 				{
-					num = crKj.PnpS;
+					num = crKj.StartDistance;
 					nearest = crKj;
 				}
 			}
@@ -570,7 +570,7 @@ namespace LrK2
 			Polynomial numeratorSquared = curvatureNumerator.Multiply(curvatureNumerator);
 			Polynomial speedSquared = SnDc.Multiply(SnDc).Plus(dnDI.Multiply(dnDI));
 			Polynomial speedCubed = speedSquared.Multiply(speedSquared.Multiply(speedSquared));
-			return numeratorSquared.Scale(offset * offset).y2Ix(speedCubed);
+			return numeratorSquared.Scale(offset * offset).Minus(speedCubed);
 		}
 
 		/// <summary>
@@ -580,7 +580,7 @@ namespace LrK2
 		{
 			Polynomial yAcceleration = dnDI.Derivative();
 			Polynomial xAcceleration = SnDc.Derivative();
-			return SnDc.Multiply(yAcceleration).y2Ix(dnDI.Multiply(xAcceleration));
+			return SnDc.Multiply(yAcceleration).Minus(dnDI.Multiply(xAcceleration));
 		}
 
 		/// <summary>
@@ -600,7 +600,7 @@ namespace LrK2
 			{
 				return 1.0;
 			}
-			List<rdV<double, double>> projections = jHD.c2ed<rdV<double, double>>(jHD.Select<LineInterval, rdV<double, double>>(wnV5(), (LineInterval x) => x.xnpl(point, 1.0, 1.0, 1E-05)));
+			List<rdV<double, double>> projections = jHD.c2ed<rdV<double, double>>(jHD.Select<LineInterval, rdV<double, double>>(wnV5(), (LineInterval x) => x.FindClosestParameter(point, 1.0, 1.0, 1E-05)));
 			rdV<double, double> best = projections[0];
 			double bestGap = 2.0;
 			foreach (rdV<double, double> projection in projections)
@@ -717,10 +717,10 @@ namespace LrK2
 			else
 			{
 				// Parameters where the tangent is parallel to hint: x' hint.Y - y' hint.X = 0.
-				cUl tangentRoots = new cUl(SnDc.Scale(hint.Y).y2Ix(dnDI.Scale(hint.X)));
+				cUl tangentRoots = new cUl(SnDc.Scale(hint.Y).Minus(dnDI.Scale(hint.X)));
 				tangentRoots.y2EI();
 				roots = jHD.c2ed<double>(tangentRoots.GetRoots());
-				matching = jHD.c2ed<double>(jHD.G2Em<double>(roots, (double root) => !(SnDc.M2Ik(root) > 0.0 ^ hint.X > 0.0) && dnDI.M2Ik(root) > 0.0 == hint.Y > 0.0));
+				matching = jHD.c2ed<double>(jHD.G2Em<double>(roots, (double root) => !(SnDc.Evaluate(root) > 0.0 ^ hint.X > 0.0) && dnDI.Evaluate(root) > 0.0 == hint.Y > 0.0));
 			}
 			if (matching.Count == 1)
 			{
@@ -806,7 +806,7 @@ namespace LrK2
 			if (!global::MathUtilities.MathExtensions.IsZero(dx, 1E-05))
 			{
 				Polynomial xOffset = fnDY.Minus(start.X);
-				SHr.gHy solver = new SHr.gHy(FnDn.Minus(start.Y).y2Ix(xOffset.Scale(dy / dx)));
+				SHr.gHy solver = new SHr.gHy(FnDn.Minus(start.Y).Minus(xOffset.Scale(dy / dx)));
 				solver.SetBounds(0.0, 1.0);
 				solver.b2EE();
 				foreach (double param in solver.GetSignChangingRoots())
@@ -819,7 +819,7 @@ namespace LrK2
 				return result;
 			}
 			Polynomial yOffset = FnDn.Minus(start.Y);
-			SHr.gHy ySolver = new SHr.gHy(fnDY.Minus(start.X).y2Ix(yOffset.Scale(dx / dy)));
+			SHr.gHy ySolver = new SHr.gHy(fnDY.Minus(start.X).Minus(yOffset.Scale(dx / dy)));
 			ySolver.SetBounds(0.0, 1.0);
 			ySolver.b2EE();
 			foreach (double param in ySolver.GetSignChangingRoots())
@@ -834,7 +834,7 @@ namespace LrK2
 
 		public bool FnVL(srxh point, double xMag, double yMag, double threshold)
 		{
-			return jHD.b2eI<LineInterval>(wnV5(), (LineInterval x) => x.Anpe(point, xMag, yMag, threshold));
+			return jHD.b2eI<LineInterval>(wnV5(), (LineInterval x) => x.IsWithin(point, xMag, yMag, threshold));
 		}
 
 		/// <summary>
@@ -940,7 +940,7 @@ namespace LrK2
 				point = firstCurve.UcOj;
 				firstParam = 1.0;
 			}
-			List<LineInterval> candidates = jHD.c2ed<LineInterval>(jHD.G2Em<LineInterval>(secondCurve.ProjectIntervals(point, 1.0, 1.0, granularity), (LineInterval x) => x.PnpS < maxDistance));
+			List<LineInterval> candidates = jHD.c2ed<LineInterval>(jHD.G2Em<LineInterval>(secondCurve.ProjectIntervals(point, 1.0, 1.0, granularity), (LineInterval x) => x.StartDistance < maxDistance));
 			if (!jHD.F2en<LineInterval>(candidates))
 			{
 				return null;
@@ -1201,7 +1201,7 @@ namespace LrK2
 
 		private List<double> IntervalLengths()
 		{
-			IEnumerable<srxh> chords = jHD.Select<LineInterval, srxh>(wnV5(), (LineInterval interval) => interval.RnpF - interval.wnp3);
+			IEnumerable<srxh> chords = jHD.Select<LineInterval, srxh>(wnV5(), (LineInterval interval) => interval.End - interval.Start);
 			return jHD.c2ed<double>(jHD.Select<srxh, double>(chords, (srxh segment) => segment.VcjF()));
 		}
 
@@ -1480,7 +1480,7 @@ namespace LrK2
 				}
 				Polynomial dy = FnDn.Minus(interval.Start.Y);
 				Polynomial dx = fnDY.Minus(interval.Start.X);
-				BUw solver = new BUw(dx.Multiply(dx).Plus(dy.Multiply(dy)).w2Is(remainingSquared), 1E-05);
+				BUw solver = new BUw(dx.Multiply(dx).Plus(dy.Multiply(dy)).Minus(remainingSquared), 1E-05);
 				solver.SetBounds(interval.StartT, interval.EndT);
 				solver.t2Iz();
 				return jHD.First<double>(solver.GetRoots());
@@ -1510,7 +1510,7 @@ namespace LrK2
 				}
 				Polynomial dy = FnDn.Minus(interval.End.Y);
 				Polynomial dx = fnDY.Minus(interval.End.X);
-				BUw solver = new BUw(dx.Multiply(dx).Plus(dy.Multiply(dy)).w2Is(remainingSquared), 1E-05);
+				BUw solver = new BUw(dx.Multiply(dx).Plus(dy.Multiply(dy)).Minus(remainingSquared), 1E-05);
 				solver.SetBounds(interval.StartT, interval.EndT);
 				solver.t2Iz();
 				return jHD.First<double>(solver.GetRoots());
@@ -1600,7 +1600,7 @@ namespace LrK2
 			}
 			ShapeGeometry.ShapePath.BezierSegment data = new ShapeGeometry.ShapePath.BezierSegment();
 			data.ControlPoints = new srxh[4] { ucO7, QnDq, AnDg, UcOj };
-			data.qIG0 = BnDR;
+			data.EndsFigure = BnDR;
 			return data;
 		}
 

@@ -174,17 +174,17 @@ namespace VrEh {
 		}
 
 		public P5x.t5b HFSW() {
-			return Editor.mI4L();
+			return Editor.GetSelectedAttributedString();
 		}
 		public void AFSH(P5x.t5b value) {
-			Editor.kI4h(value);
+			Editor.SetSelectedAttributedString(value);
 		}
 
 		public string dFSX() {
-			return Editor.jI4K();
+			return Editor.GetSelectedText();
 		}
 		public void HFSy(string value) {
-			Editor.uI4f(value);
+			Editor.SetSelectedText(value);
 		}
 
 		public DrxM.prxs VFSa() {
@@ -358,12 +358,12 @@ namespace VrEh {
 		public bool IIF7() {
 			DrEi.MaskedFormat format;
 
-			if(Editor.uI4H() == true) {
+			if(Editor.IsCaretSelection() == true) {
 				return false;
 			}
 			// More than one entry from GIys makes the link command unavailable, as does a format
 			// that already carries a hyperlink.
-			if(Editor.GIys().Count > 1) {
+			if(Editor.GetSelectedRanges().Count > 1) {
 				return false;
 			}
 			format = Editor.UI4D();
@@ -406,7 +406,7 @@ namespace VrEh {
 			// Enabled states are recomputed on every request, since selection and read-only state
 			// change between openings. Cut needs both a selection and write access, copy needs
 			// only a selection, and the paste items need only write access.
-			isSelectionEmpty = Editor.nI4M();
+			isSelectionEmpty = Editor.IsSelectionEmpty();
 			isReadOnly = Editor.GIJt();
 			FIFY[fraD.xraI.qESJ(563062)].fchP(!isSelectionEmpty && !isReadOnly);
 			FIFY[fraD.xraI.qESJ(563088)].fchP(!isSelectionEmpty);

@@ -92,8 +92,8 @@ namespace hs5
             collapsedRow.Vertical = false;
             collapsedRow.NYxC(10d);
             collapsedImagePicker = new ECW();
-            collapsedImagePicker.VYqC(new xrnm.wrnp(9d, 9d));
-            collapsedImagePicker.EYqm(true);
+            collapsedImagePicker.ImageSize = new xrnm.wrnp(9d, 9d);
+            collapsedImagePicker.ShowFrame = true;
             importCollapsedButton = new sWC.MWO();
             importCollapsedButton.bYLx(true);
             importCollapsedButton.Text = nf1.i2JE(xraI.qESJ(93396));
@@ -107,8 +107,8 @@ namespace hs5
             expandedRow.Vertical = false;
             expandedRow.NYxC(10d);
             expandedImagePicker = new ECW();
-            expandedImagePicker.VYqC(new xrnm.wrnp(9d, 9d));
-            expandedImagePicker.EYqm(true);
+            expandedImagePicker.ImageSize = new xrnm.wrnp(9d, 9d);
+            expandedImagePicker.ShowFrame = true;
             importExpandedButton = new sWC.MWO();
             importExpandedButton.bYLx(true);
             importExpandedButton.Text = nf1.i2JE(xraI.qESJ(93396));
@@ -128,8 +128,8 @@ namespace hs5
             // The image options are shown only while icons are on; they start in the same state as
             // the checkbox.
             iconsGrid.VYLW(showIconsCheckBox.Selected);
-            collapsedImagePicker.dYYG(CollapsedImage);
-            expandedImagePicker.dYYG(ExpandedImage);
+            collapsedImagePicker.Image = CollapsedImage;
+            expandedImagePicker.Image = ExpandedImage;
             extraOptionCheckBox.Selected = GetExtraOption();
             // Handlers are attached only here, after the initial values above, so every later
             // change comes from the user or the buttons.
@@ -137,8 +137,8 @@ namespace hs5
             // Keeps the checkbox in step when the grid's own state changes, the reverse of
             // OnShowIconsChanged.
             iconsGrid.TYoN(new System.EventHandler(OnIconsGridChanged));
-            collapsedImagePicker.KYYn(new System.EventHandler(OnCollapsedImageChanged));
-            expandedImagePicker.KYYn(new System.EventHandler(OnExpandedImageChanged));
+            collapsedImagePicker.ImageChanged += new System.EventHandler(OnCollapsedImageChanged);
+            expandedImagePicker.ImageChanged += new System.EventHandler(OnExpandedImageChanged);
             extraOptionCheckBox.eqvX(new System.EventHandler(OnExtraOptionChanged));
             expandedRow.LYU6(new Qw3.kwG[]
             {
@@ -196,12 +196,12 @@ namespace hs5
         /// </summary>
         private void OnCollapsedImageChanged(object sender, System.EventArgs e)
         {
-            CollapsedImage = collapsedImagePicker.oYY7();
+            CollapsedImage = collapsedImagePicker.Image;
         }
         
         private void OnExpandedImageChanged(object sender, System.EventArgs e)
         {
-            ExpandedImage = expandedImagePicker.oYY7();
+            ExpandedImage = expandedImagePicker.Image;
         }
         
         private void OnExtraOptionChanged(object sender, System.EventArgs e)
@@ -217,7 +217,7 @@ namespace hs5
         {
             if (YBo.IO4d(false) is ImageAsset image)
             {
-                collapsedImagePicker.dYYG(image);
+                collapsedImagePicker.Image = image;
             }
         }
         
@@ -227,7 +227,7 @@ namespace hs5
         /// </summary>
         private void OnClearCollapsedImage(object sender, H55 e)
         {
-            collapsedImagePicker.dYYG(ImageAsset.Default);
+            collapsedImagePicker.Image = ImageAsset.Default;
         }
         
         /// <summary>
@@ -238,13 +238,13 @@ namespace hs5
         {
             if (YBo.IO4d(false) is ImageAsset image)
             {
-                expandedImagePicker.dYYG(image);
+                expandedImagePicker.Image = image;
             }
         }
         
         private void OnClearExpandedImage(object sender, H55 e)
         {
-            expandedImagePicker.dYYG(ImageAsset.Default);
+            expandedImagePicker.Image = ImageAsset.Default;
         }
         
         /// <summary>
@@ -253,14 +253,14 @@ namespace hs5
         /// </summary>
         private void OnFirstPresetClicked(object sender, H55 e)
         {
-            collapsedImagePicker.dYYG(t7F.fq96(t7O.c77.tree0_collapsed, "", -1d, true));
-            expandedImagePicker.dYYG(t7F.fq96(t7O.c77.tree0_expanded, "", -1d, true));
+            collapsedImagePicker.Image = t7F.fq96(t7O.c77.tree0_collapsed, "", -1d, true);
+            expandedImagePicker.Image = t7F.fq96(t7O.c77.tree0_expanded, "", -1d, true);
         }
         
         private void OnSecondPresetClicked(object sender, H55 e)
         {
-            collapsedImagePicker.dYYG(t7F.fq96(t7O.c77.tree1_collapsed, "", -1d, true));
-            expandedImagePicker.dYYG(t7F.fq96(t7O.c77.tree1_expanded, "", -1d, true));
+            collapsedImagePicker.Image = t7F.fq96(t7O.c77.tree1_collapsed, "", -1d, true);
+            expandedImagePicker.Image = t7F.fq96(t7O.c77.tree1_expanded, "", -1d, true);
         }
     }
 }

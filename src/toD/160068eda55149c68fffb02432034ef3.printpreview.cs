@@ -93,25 +93,25 @@ namespace toD
 		{
 			PageSettings defaultPageSettings = printDocument.DefaultPageSettings;
 			oDT result = new oDT((rz2)null);
-			result.AgLN(YrvR.ToAxMargin(defaultPageSettings.Margins));
-			result.Mghr(YrvR.ToAxPageSource(defaultPageSettings.PaperSource));
+			result.Margins = YrvR.ToAxMargin(defaultPageSettings.Margins);
+			result.PageAlign = YrvR.ToAxPageSource(defaultPageSettings.PaperSource);
 			result.Landscape = defaultPageSettings.Landscape;
-			result.sghY(int.Parse(scaleTextBox.Text));
+			result.CustomScalePercentage = int.Parse(scaleTextBox.Text);
 			if (scaleRadioButton.Checked)
 			{
-				result.Mgh2(PrintScaleType.Custom);
+				result.PrintScaleType = PrintScaleType.Custom;
 			}
 			else if (fitToWindowRadioButton.Checked)
 			{
-				result.Mgh2(PrintScaleType.FitToHeight);
+				result.PrintScaleType = PrintScaleType.FitToHeight;
 			}
 			else if (fitToWidthRadioButton.Checked)
 			{
-				result.Mgh2(PrintScaleType.FitToWidth);
+				result.PrintScaleType = PrintScaleType.FitToWidth;
 			}
 			else if (defaultRadioButton.Checked)
 			{
-				result.Mgh2(PrintScaleType.FullSize);
+				result.PrintScaleType = PrintScaleType.FullSize;
 			}
 			return result;
 		}
@@ -121,14 +121,14 @@ namespace toD
 			PageSettings pageSettings = printDocument.DefaultPageSettings;
 			// Printer settings are copied only when the setup has a non-zero size, but the scale
 			// mode below is still applied either way.
-			if (pageSetup.QgLC().Height != 0 && pageSetup.QgLC().Width != 0)
+			if (pageSetup.PaperSize.Height != 0 && pageSetup.PaperSize.Width != 0)
 			{
-				pageSettings.Margins = YrvR.GetDrawingMargin(pageSetup.hgLb());
-				pageSettings.PaperSource = YrvR.GetDrawingPageSource(pageSetup.ggLz());
+				pageSettings.Margins = YrvR.GetDrawingMargin(pageSetup.Margins);
+				pageSettings.PaperSource = YrvR.GetDrawingPageSource(pageSetup.PageAlign);
 				pageSettings.Landscape = pageSetup.Landscape;
 				printDocument.DefaultPageSettings = pageSettings;
 			}
-			switch (pageSetup.zghO())
+			switch (pageSetup.PrintScaleType)
 			{
 			case PrintScaleType.FitToWidth:
 				fitToWidthRadioButton.Checked = true;
@@ -138,7 +138,7 @@ namespace toD
 				break;
 			case PrintScaleType.Custom:
 				scaleRadioButton.Checked = true;
-				scaleTextBox.Text = pageSetup.Rghq().ToString();
+				scaleTextBox.Text = pageSetup.CustomScalePercentage.ToString();
 				break;
 			default:
 				defaultRadioButton.Checked = true;

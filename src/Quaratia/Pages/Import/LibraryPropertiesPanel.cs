@@ -128,8 +128,8 @@ namespace Quaratia.Pages.Import
             // Each picker pairs a 36 by 36 button showing a 28 by 28 image with an import control;
             // its click imports and a double-click on the button runs the given handler.
             YCl.NCj importImageItem = new YCl.NCj(false);
-            importImageItem.gYYm.fYqb(new xrnm.wrnp(36.0, 36.0));
-            importImageItem.gYYm.VYqC(new xrnm.wrnp(28.0, 28.0));
+            importImageItem.gYYm.FrameSize = new xrnm.wrnp(36.0, 36.0);
+            importImageItem.gYYm.ImageSize = new xrnm.wrnp(28.0, 28.0);
             importImageItem.xYYU.vYdR(ControlContext.ImageControl);
             imageButton = importImageItem.gYYm;
             sWC.MWO image = importImageItem.xYYU;
@@ -271,8 +271,8 @@ namespace Quaratia.Pages.Import
                 }
                 // In default mode the buttons show the empty image even when custom images are
                 // stored.
-                this.iconButton.dYYG(custom ? this.settings.zg8Z() : Yl3.ImageAsset.Default);
-                this.retinaIconButton.dYYG(custom ? this.settings.Bg8w() : Yl3.ImageAsset.Default);
+                this.iconButton.Image = custom ? this.settings.zg8Z() : Yl3.ImageAsset.Default;
+                this.retinaIconButton.Image = custom ? this.settings.Bg8w() : Yl3.ImageAsset.Default;
                 this.textBox.Text = this.settings.jg8B;
                 // Keeps lastText in step with the loaded text so the TextChanged raised by the
                 // line above is not read as an edit.
