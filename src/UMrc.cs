@@ -15,7 +15,7 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using cAJU
 			// transition, or it never ends.
 			while(!foundInnerPoint||!downward)
 			{
-				var p=corners[index];bool inner=p.PABU.HasNaN,outer=p.HAB1.HasNaN;
+				var p=corners[index];bool inner=p.ConnectorStart.HasNaN,outer=p.End.HasNaN;
 				bool hasFoundInnerPoint=!inner&&outer;var hasFoundOuterPoint=inner&&!outer;
 				if(hasFoundInnerPoint&&!foundInnerPoint)foundOuterPoint=true;
 				if(hasFoundOuterPoint&&!downward)upward=true;

@@ -103,7 +103,7 @@ namespace QJL
                     foreach (var key in hrc.UniqueNames)
                     {
                         var staticImage = imageState.StaticImage;
-                        writer.NTac(key, hrc.U058(staticImage.fsLx(), key), false, false);
+                        writer.NTac(key, hrc.U058(staticImage.GetHash(), key), false, false);
                     }
                 }
                 else

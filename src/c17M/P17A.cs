@@ -488,7 +488,7 @@ namespace c17M
 				text = text.TrimEnd(';', ' ') + lLQ0.ELQe.ULf1(375022);
 			}
 			text = text.TrimEnd(' ', '[', '\n');
-			return lLQ0.ELQe.ULf1(37130) + EVXj.StringExtensions.pVXR(Text) + lLQ0.ELQe.ULf1(375032) + text;
+			return lLQ0.ELQe.ULf1(37130) + EVXj.StringExtensions.EscapeLineBreaks(Text) + lLQ0.ELQe.ULf1(375032) + text;
 		}
 
 		public IEnumerable<g1kh> YL5R()

@@ -154,7 +154,7 @@ namespace erJM
                 
                 if (StringExtensions.IsNotNullOrEmpty(path))
                 {
-                    sb.AppendFormat(@"{0},""stylename"":""{1}""", @"", StringExtensions.pVXR(path));
+                    sb.AppendFormat(@"{0},""stylename"":""{1}""", @"", StringExtensions.EscapeLineBreaks(path));
                 }
 
                 if (module.MyyE() > 0)

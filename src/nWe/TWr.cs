@@ -632,7 +632,7 @@ namespace nWe
                     contentView.GYhS(new System.EventHandler<e7a.X7Z>(OnContentMouseLeave));
                     contentView.EYhD(new System.EventHandler<K7T.C7v>(OnContentMouseEnter));
                     contentView.MouseDown -= new System.EventHandler<K7T.C7v>(OnContentMouseDown);
-                    contentView.hYhn(false);
+                    contentView.SetMarkedState(false);
                     if(zYR6() != null)
                     {
                         zYR6().rYmN(contentView);
@@ -646,7 +646,7 @@ namespace nWe
                     contentView.iYhF(new System.EventHandler<e7a.X7Z>(OnContentMouseLeave));
                     contentView.HYhV(new System.EventHandler<K7T.C7v>(OnContentMouseEnter));
                     contentView.MouseDown += new System.EventHandler<K7T.C7v>(OnContentMouseDown);
-                    contentView.hYhn(true);
+                    contentView.SetMarkedState(true);
                     if(zYR6() != null)
                     {
                         zYR6().oYmb(contentView);

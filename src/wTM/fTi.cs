@@ -587,7 +587,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         if (availableWidth > 0.0)
         {
             this.GetTitleLabel().Width = global::Shared.Numerics.NumberExtensions.Max(global::Shared.Numerics.NumberExtensions.Min(this.GetTitleLabel().LvrX().Width, availableWidth), 50.0);
-            this.GetTitleLabel().Height = this.GetTitleLabel().lvrj().Height;
+            this.GetTitleLabel().Height = this.GetTitleLabel().TextRectangle.Height;
         }
     }
 

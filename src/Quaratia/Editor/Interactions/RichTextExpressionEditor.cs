@@ -151,7 +151,7 @@ namespace Quaratia.Editor.Interactions
             m_insertLink = new TextLabel();
             m_insertLink.Link = true;
             m_insertLink.Text = Localizer.Translate(StringTable.Get(79122));
-            m_insertLink.AutoSize = true;
+            m_insertLink.Qs8T(true);
             m_insertLink.Font = Theme.GetCurrent().GetSmallFont();
             m_insertLink.Margin = new Thickness(5d, 20d, 0d, 0d);
             m_insertLink.Click += OnInsertLinkClick;
