@@ -96,7 +96,7 @@ public class INO : PopupPropertyEditor
 			{
 				xQs().Content = CreateTextShadowLayout();
 			}
-			xQs().hYhn(false);
+			xQs().SetMarkedState(false);
 		}
 		else
 		{
