@@ -16,7 +16,7 @@ namespace CA2X
 	/// Base of the shape geometry builders: turns unit-space outlines into fill segments, closed
 	/// outline runs and open stroke runs. Build A's twin of the readable Effects class.
 	/// </summary>
-	public class YA2W
+	public partial class YA2W
 	{
 		/// <summary>Fill segments.</summary>
 		public List<ShapePath.PathSegment> YAzB;
