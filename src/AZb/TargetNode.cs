@@ -25,7 +25,7 @@ namespace AZb {
 
         public virtual string GetSourceName() => DiagramObject?.Name;
 
-        public override jVJ.OVo OFmY() => base.OFmY();
+        public override jVJ.OVo GetParent() => base.GetParent();
 
         /// <summary>
         /// The cached target info holds ids gathered from the parent chain, so it is dropped here
@@ -185,13 +185,13 @@ namespace AZb {
             if(targetInfo == null) {
                 var primaryIds = new List<Guid>();
                 var secondaryIds = new List<Guid>();
-                var parent = OFmY() as TargetNode;
+                var parent = GetParent() as TargetNode;
                 if (parent != null) {
                     var diagramNode = parent as BZn.DiagramTargetNode;
                     // A diagram node is skipped so that its own parent supplies the ids. This
                     // assumes that parent is a TargetNode, otherwise the cast throws.
                     if (diagramNode != null) {
-                        parent = (TargetNode)diagramNode.OFmY();
+                        parent = (TargetNode)diagramNode.GetParent();
                     }
                     var parentInfo = parent.GetTargetInfo();
                     primaryIds.AddRange(parentInfo.BgIq());
@@ -216,7 +216,7 @@ namespace AZb {
         }
 
         public virtual Guid GetTargetId() => DiagramObject.UniqueIdentifier;
-        public override Guid aFm3() => id;
+        public override Guid GetId() => id;
 
         /// <summary>
         /// An action text is shown as a second styled run. Otherwise the plain label is used.
@@ -226,7 +226,7 @@ namespace AZb {
                 Text = text;
                 return;
             }
-            AttributedString = P5x.t5b.iqea(new zFC.InlineElement[] { jVJ.OVo.fH7(text, TreeTextRunStyle.Regular), jVJ.OVo.fH7(action ?? "", TreeTextRunStyle.Action) });
+            AttributedString = P5x.t5b.iqea(new zFC.InlineElement[] { jVJ.OVo.CreateTextRun(text, TreeTextRunStyle.Regular), jVJ.OVo.CreateTextRun(action ?? "", TreeTextRunStyle.Action) });
         }
 
         /// <summary>

@@ -120,7 +120,7 @@ namespace Exb
 
             // The border line is drawn only for diagram objects, and only when there is no layout
             // info or it reports a set reference or a nonzero value.
-            if (IsDiagramObject && (LayoutInfo == null || LayoutInfo.OFmY() != null || LayoutInfo.MVR() != 0))
+            if (IsDiagramObject && (LayoutInfo == null || LayoutInfo.GetParent() != null || LayoutInfo.GetIndex() != 0))
             {
                 bounds = CYQ8();
                 inset = 14;

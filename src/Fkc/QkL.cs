@@ -22,7 +22,7 @@ namespace Fkc
           }
         }
 
-        public override Guid aFm3()
+        public override Guid GetId()
         {
           return this.id;
         }
@@ -43,14 +43,14 @@ namespace Fkc
         /// When the row was built with canShow false it always reports true, whatever HH0 returns;
         /// otherwise the result is the negation of HH0.
         /// </summary>
-        public override bool cFmS()
+        public override bool GetIsHeader()
         {
           if (!this.canShow)
           {
             return true;
           }
 
-          return !this.HH0();
+          return !this.GetIsPinned();
         }
 
         public IEnumerable<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> x7cC()
@@ -71,9 +71,9 @@ namespace Fkc
         /// Height is 26 while cFmS is false and 0 when it is true, matching the 26 given to the
         /// toggle row in zaE.
         /// </summary>
-        public override double lFm7()
+        public override double GetRowHeight()
         {
-          if (!this.cFmS())
+          if (!this.GetIsHeader())
           {
             return 26d;
           }
@@ -81,7 +81,7 @@ namespace Fkc
           return 0d;
         }
 
-        public override bV0.OwnedItem RFmR()
+        public override bV0.OwnedItem CreateAccessor()
         {
           return new QkL.zaE(this);
         }
@@ -241,7 +241,7 @@ namespace Fkc
           /// </summary>
           public override void oFml()
           {
-            if (this.JM0().cFmS())
+            if (this.JM0().GetIsHeader())
             {
               return;
             }

@@ -350,14 +350,14 @@ namespace GSV
 				base.cFdJ(mapObject);
 				return;
 			}
-			DocumentSettings.MgUv(mapObject.aFm3());
+			DocumentSettings.MgUv(mapObject.GetId());
 		}
 
 		public override void hFdB(jVJ.OVo mapObject)
 		{
 			if (Client != null)
 			{
-				DocumentSettings.BgUp(mapObject.aFm3());
+				DocumentSettings.BgUp(mapObject.GetId());
 				return;
 			}
 			base.hFdB(mapObject);

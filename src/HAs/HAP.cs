@@ -36,7 +36,7 @@ namespace HAs
 		{
 			private readonly System.Guid id;
 
-			public override System.Guid aFm3()
+			public override System.Guid GetId()
 			{
 				return id;
 			}
@@ -72,7 +72,7 @@ namespace HAs
 
 			private string itemName;
 
-			public override System.Guid aFm3()
+			public override System.Guid GetId()
 			{
 				return id;
 			}
@@ -592,7 +592,7 @@ namespace HAs
 				{
 					CategoryNode categoryNode = new CategoryNode();
 					categoryNode.Text = category;
-					categoryNode.rVO(this);
+					categoryNode.SetTree(this);
 					lT7(categoryNode);
 					AddItems(categoryItems[category], 0, categoryNode);
 				}
@@ -609,7 +609,7 @@ namespace HAs
 					ItemNode itemNode = new ItemNode();
 					itemNode.Text = item;
 					itemNode.ItemName = item;
-					itemNode.rVO(this);
+					itemNode.SetTree(this);
 					itemNode.Indent = indent + 1;
 					itemNode.sFmv(parent);
 					lT7(itemNode);
@@ -619,7 +619,7 @@ namespace HAs
 					ItemNode itemNode = new ItemNode();
 					itemNode.Text = item;
 					itemNode.ItemName = item;
-					itemNode.rVO(this);
+					itemNode.SetTree(this);
 					itemNode.Indent = indent + 1;
 					itemNode.sFmv(parent);
 					lT7(itemNode);
@@ -629,7 +629,7 @@ namespace HAs
 				{
 					CategoryNode categoryNode = new CategoryNode();
 					categoryNode.Text = item;
-					categoryNode.rVO(this);
+					categoryNode.SetTree(this);
 					categoryNode.Indent = indent + 1;
 					categoryNode.sFmv(parent);
 					lT7(categoryNode);

@@ -69,7 +69,7 @@ namespace HV8
 		[System.Runtime.CompilerServices.SpecialName]
 		private bool IsExpanded()
 		{
-			return JM0().HH0();
+			return JM0().GetIsPinned();
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -108,7 +108,7 @@ namespace HV8
 			{
 				return;
 			}
-			if (JM0().cFmS())
+			if (JM0().GetIsHeader())
 			{
 				return;
 			}
@@ -236,7 +236,7 @@ namespace HV8
 			{
 				return;
 			}
-			a.nodeHeight = JM0().lFm7();
+			a.nodeHeight = JM0().GetRowHeight();
 			// The order matters. The indent rectangle is built from the checkbox (LFmu reads uak),
 			// the icon sits after the indent, and the text uses all three. LayoutText also reads
 			// the indent, checkbox and icon rectangles.

@@ -80,7 +80,7 @@ namespace IPm
 			OVo node = e.tOUo();
 			if (node != null)
 			{
-				if (node.PHP())
+				if (node.GetIsHighlighted())
 				{
 					UpdateParent(node);
 				}
@@ -98,17 +98,17 @@ namespace IPm
 		/// </summary>
 		private void UpdateParent(OVo node)
 		{
-			OVo parent = node.OFmY();
+			OVo parent = node.GetParent();
 			if (parent is NamedItemNode)
 			{
 				UpdateParent(parent);
 				return;
 			}
-			if (parent == null || parent.PHP())
+			if (parent == null || parent.GetIsHighlighted())
 			{
 				return;
 			}
-			parent.mHW(true);
+			parent.SetIsHighlighted(true);
 		}
 
 		/// <summary>

@@ -15,7 +15,7 @@ namespace IpE
             xVq(true);
         }
 
-        public override System.Guid aFm3()
+        public override System.Guid GetId()
         {
             return id;
         }

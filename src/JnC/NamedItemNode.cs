@@ -58,11 +58,11 @@ namespace JnC
             }
         }
         
-        public override void lFmE(string text)
+        public override void CommitEdit(string text)
         {
             // Leaves the edit state before handing the new name to the owner, which decides what
             // to do with it.
-            this.VFmI(false);
+            this.SetIsRenaming(false);
             this.GetTree().RFdr(this, text);
         }
     }

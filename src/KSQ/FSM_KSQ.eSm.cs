@@ -33,7 +33,7 @@ namespace KSQ
             else return testNode.Diagram;
         }
 
-        public override Guid aFm3()
+        public override Guid GetId()
         {
             var node = njTW();
 
@@ -44,7 +44,7 @@ namespace KSQ
         }
         public WrNr.VrNy ujTV()
         {
-            return ((NSA.RSg)OFmY()).cjob();
+            return ((NSA.RSg)GetParent()).cjob();
         }
         public UreI.mre9 njTW()
         {
@@ -124,11 +124,11 @@ namespace KSQ
         #region event handlers
         /// <summary>
         /// An empty or whitespace-only name shows a message and leaves the name unchanged;
-        /// VFmI(false) is still called first.
+        /// SetIsRenaming(false) is still called first.
         /// </summary>
-        public override void lFmE(string name)
+        public override void CommitEdit(string name)
         {
-            VFmI(false);
+            SetIsRenaming(false);
             // The name must be non-null, because Trim is called on it.
             if (FHt.jHD.IsEmpty(name.Trim()))
             {
@@ -181,7 +181,7 @@ namespace KSQ
             tSp.FSM fsm = RjTZ();
             if (fsm.ReadOnly)
                 return;
-            if (!fsm.ufR(aFm3()))
+            if (!fsm.ufR(GetId()))
                 fsm.jZY(this);
             if (IsFirstButton(buttonIndex))
             {

@@ -108,9 +108,9 @@ namespace MWv
 
             // Binds the menu only after the flags are set; menuBinding already exists because eFxf
             // runs inside the base construction.
-            this.VY5u().dYIL.WYRZ(true);
-            this.VY5u().dYIL.QYRk(NrVy.prKz.Enpm());
-            this.VY5u().dYIL.LYRm(this.menuBinding);
+            this.VY5u().popup.WYRZ(true);
+            this.VY5u().popup.QYRk(NrVy.prKz.Enpm());
+            this.VY5u().popup.LYRm(this.menuBinding);
 
             this.menuBinding.kYKG(new System.EventHandler<P7V.y7K>(this.OnMenuEvent));
             this.InnerBox().oYo8(new System.EventHandler(this.OnInnerBoxFocused));
@@ -181,7 +181,7 @@ namespace MWv
         [System.Runtime.CompilerServices.SpecialName]
         public void RYFV(bool value)
         {
-            this.VY5u().dYIL.aYiG(value);
+            this.VY5u().popup.aYiG(value);
         }
 
         [System.Runtime.CompilerServices.SpecialName]

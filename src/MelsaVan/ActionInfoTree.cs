@@ -108,10 +108,10 @@ namespace MelsaVan
             }
 
             jVJ.OVo found;
-            // With no target, the lookup goes through caseNode.LHz() instead of the target's key.
+            // With no target, the lookup goes through caseNode.GetChildren() instead of the target's key.
             if (target == null)
             {
-                found = FHt.jHD.Q2eO<jVJ.OVo>(caseNode.LHz());
+                found = FHt.jHD.Q2eO<jVJ.OVo>(caseNode.GetChildren());
             }
             else
             {
@@ -148,9 +148,9 @@ namespace MelsaVan
                 // Picks the next item to select from the three nodes around this one, before the
                 // node is taken out.
                 List<jVJ.OVo> candidates = new List<jVJ.OVo>();
-                candidates.Add(node.mV3());
-                candidates.Add(node.nVS());
-                candidates.Add(node.OFmY());
+                candidates.Add(node.GetNextSibling());
+                candidates.Add(node.GetPreviousSibling());
+                candidates.Add(node.GetParent());
                 jZY(FHt.jHD.Q2eO<jVJ.OVo>(FHt.jHD.O2EL<jVJ.OVo>(candidates)));
                 RemoveItem(node);
             }

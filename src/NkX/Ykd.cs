@@ -24,7 +24,7 @@ namespace NkX
 
 		public Ykd<Pkf> X7nX()
 		{
-			return (Ykd<Pkf>)OFmY();
+			return (Ykd<Pkf>)GetParent();
 		}
 
 		public bool X7nb()
@@ -139,7 +139,7 @@ namespace NkX
 			return 0;
 		}
 
-		public override int lFmx()
+		public override int GetBadgeCount()
 		{
 			return GFwh();
 		}
@@ -153,7 +153,7 @@ namespace NkX
 			{
 				if (t7n0())
 				{
-					if (!cFmS())
+					if (!GetIsHeader())
 					{
 						return !QV4();
 					}
@@ -169,7 +169,7 @@ namespace NkX
 		/// </summary>
 		public virtual bool cFwv()
 		{
-			if (cFmS())
+			if (GetIsHeader())
 			{
 				return false;
 			}
@@ -186,12 +186,12 @@ namespace NkX
 
 		public virtual bool TFw8()
 		{
-			return jHD.f2el<OVo>(OFmY().LHz()) == this;
+			return jHD.f2el<OVo>(GetParent().GetChildren()) == this;
 		}
 
 		public virtual bool dFw6()
 		{
-			return jHD.Q2eO<OVo>(OFmY().LHz()) == this;
+			return jHD.Q2eO<OVo>(GetParent().GetChildren()) == this;
 		}
 
 		/// <summary>

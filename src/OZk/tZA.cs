@@ -653,7 +653,7 @@ namespace OZk
 					foreach (global::Quaratia.Diagram.Interface.PanelState zIN in ((Quaratia.DocumentModel.Objects.DynamicPanel)diagramObject).PanelStates)
 					{
 						BZn.DiagramTargetNode dZx = new BZn.DiagramTargetNode(zIN);
-						dZx.rVO(this);
+						dZx.SetTree(this);
 						dZx.Text = zIN.Name ?? "";
 						dZx.sFmv(parentNode);
 						dZx.qOsU(this.KOxR());
@@ -703,8 +703,8 @@ namespace OZk
 			base.iFra();
 			foreach (jVJ.OVo oVo in this.GTK())
 			{
-				// After the base step, every node gets mHW(false).
-				oVo.mHW(false);
+				// After the base step, every node gets SetIsHighlighted(false).
+				oVo.SetIsHighlighted(false);
 			}
 		}
 
@@ -917,7 +917,7 @@ namespace OZk
 				AZb.TargetNode eZV = new AZb.TargetNode();
 				eZV.SetScope(this.KOxR());
 				((ySx.KSb)eZV).DiagramObject = diagramObject;
-				eZV.rVO(this);
+				eZV.SetTree(this);
 				eZV.OH6(true);
 				eZV.IHb(false);
 				node = eZV;

@@ -44,7 +44,7 @@ namespace PAh
         protected override void JFvA(H55 provider)
         {
             gkk owner = (gkk)node.GetTree();
-            djBm(owner.efc(node.aFm3()));
+            djBm(owner.efc(node.GetId()));
             owner.a7gA(this, EventArgs.Empty);
         }
 
@@ -54,7 +54,7 @@ namespace PAh
 
             FrbA graphics = args.OqSN();
             // X is 30 when cFmS is true and 36 otherwise; the marker is a 7×7 square at y 6.
-            prxs marker = new prxs(27 + (node.cFmS() ? 0 : 6) + 3, 6, 7, 7);
+            prxs marker = new prxs(27 + (node.GetIsHeader() ? 0 : 6) + 3, 6, 7, 7);
 
             WrKo textColor = hOX.TOf.Uqam().IxTreeNodeTextColor;
 

@@ -36,11 +36,11 @@ namespace PxX {
 
     public Fxf(iej.eew client) : base(true, 0d, true, (IEnumerable<Qw3.kwG>)null) {
       var list = new W20.X2m<Qw3.kwG>(false);
-      list.UYcG(new NrVy.prKz(15d, 5d));
-      list.oYc6(false);
-      list.pYc9(false);
+      list.ItemPadding = new NrVy.prKz(15d, 5d);
+      list.HotTracking = false;
+      list.ClearSelectionOnMouseLeave = false;
       list.AllowMultipleSelection = false;
-      list.nYcF(true);
+      list.IsCanvasDropTarget = true;
       this.menu = list;
       foreach (var preset in yxd.ox3.bjRS) {
         var item = CreateItem(preset);

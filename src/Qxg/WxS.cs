@@ -144,7 +144,7 @@ namespace Qxg
         {
             // The id is read before the node is changed so the view can be pointed back at the
             // same item afterwards.
-            Guid tijHG = GetNode().aFm3();
+            Guid tijHG = GetNode().GetId();
             GetNode().WjUC(GetDocument().SgJm(annotation));
             GetNode().wjUb(false);
             GetView().njeT(false);
@@ -222,10 +222,10 @@ namespace Qxg
             int num1 = FHt.jHD.O21y<jVJ.OVo>(
                 FHt.jHD.G2Em<jVJ.OVo>(GetView().GTK(), node => ((snF.Un1)node).TjUB()),
                 JM0()) + 1;
-            if (GetNode().OFmY() == null)
+            if (GetNode().GetParent() == null)
                 return string.Format(fraD.xraI.qESJ(52726),
                     GetDocument().Tree.Children.Count + num1);
-            AnnotationModel.Annotation parentAnnotation = ((vxn.oxx)GetNode().OFmY()).Annotation;
+            AnnotationModel.Annotation parentAnnotation = ((vxn.oxx)GetNode().GetParent()).Annotation;
             string str = GetDocument().e2NH(parentAnnotation);
             return string.Format(fraD.xraI.qESJ(52736),
                 str, GetDocument().SgJm(parentAnnotation).Children.Count + num1);
@@ -290,7 +290,7 @@ namespace Qxg
             // Negative view widths are clamped to zero before being copied to the editor.
             Width = Math.Max(0, (int)GetView().Width);
             editor.Width = Width;
-            Height = JM0().lFm7();
+            Height = JM0().GetRowHeight();
             base.oFml();
         }
 

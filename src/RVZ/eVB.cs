@@ -110,7 +110,7 @@ namespace RVZ
         {
             get
             {
-                return this.JM0().IHB();
+                return this.JM0().CanEdit();
             }
         }
         
@@ -118,11 +118,11 @@ namespace RVZ
         {
             get
             {
-                return this.JM0().PHP();
+                return this.JM0().GetIsHighlighted();
             }
             set
             {
-                this.JM0().mHW(value);
+                this.JM0().SetIsHighlighted(value);
             }
         }
         

@@ -451,7 +451,7 @@ namespace TALRELIA
             if (insertAfter == null)
                 insertAfter = FHt.jHD.Q2eO<jVJ.OVo>(_actionTree.Children);
             s9X.g9f caseNode = Editor.SgJm(IxCase);
-            int index = insertAfter.MVR() + 1;
+            int index = insertAfter.GetIndex() + 1;
             // If the anchor node is the case node itself, the new action is placed at the index
             // that tguf returns from the case node, not just after the case node's own position.
             if (((snF.Un1)insertAfter).pjU0() == caseNode)

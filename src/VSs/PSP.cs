@@ -64,7 +64,7 @@ namespace vSs
             IFmB(value.fnrt());
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public override System.Guid aFm3()
+        public override System.Guid GetId()
         {
             // Returns Guid.Empty when no package is set, for example after Dispose.
             xzO val = package;

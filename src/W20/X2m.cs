@@ -1055,6 +1055,34 @@ namespace W20
             this.WidestItemWidth = Math.Max(this.WidestItemWidth, pane.oYnn());
         }
 
+        // Hooks the pane's mouse, size and hover events, and its item's visibility, to this list.
+        private void OYnL(X2s<TItem> pane)
+        {
+            pane.tYo2(this.OnItemDoubleClick);
+            pane.MouseDown += this.OnItemMouseDown;
+            pane.Click += this.OnItemMouseUp;
+            pane.HYhM(this.OnItemClick);
+            pane.DYhv(this.OnItemMouseEvent);
+            pane.HYhV(this.OnItemPress);
+            pane.eYhz(this.OnItemMouseEnter);
+            pane.iYhF(this.OnPaneSizeChanged);
+            pane.Content.cYoX(X2m<TItem>.OnItemVisibilityChanged);
+        }
+
+        // Undoes OYnL, so a removed pane no longer reaches this list.
+        private void KYno(X2s<TItem> pane)
+        {
+            pane.YYog(this.OnItemDoubleClick);
+            pane.MouseDown -= this.OnItemMouseDown;
+            pane.Click -= this.OnItemMouseUp;
+            pane.zYha(this.OnItemClick);
+            pane.oYhX(this.OnItemMouseEvent);
+            pane.EYhD(this.OnItemPress);
+            pane.uYor(this.OnItemMouseEnter);
+            pane.GYhS(this.OnPaneSizeChanged);
+            pane.Content.NYoB(X2m<TItem>.OnItemVisibilityChanged);
+        }
+
         public void AddItem(TItem item)
         {
             this.InsertItem(this.GetItemCount(), item);

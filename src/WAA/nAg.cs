@@ -41,7 +41,7 @@ namespace WAA
             gkk owner = (gkk)contentType.GetTree();
             // The index must be set before the owner is notified, so listeners see the final
             // position.
-            djBm(owner.efc(contentType.aFm3()));
+            djBm(owner.efc(contentType.GetId()));
             owner.a7gA(this, EventArgs.Empty);
             provider.kqFe(true);
         }

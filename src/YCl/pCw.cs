@@ -128,10 +128,10 @@ namespace p2P {
         public b2E(string T) : base(T, false, false, (o23)null) {
             Lraj.eraw.uYtZJ6();
             X2m<T24> panel = new X2m<T24>(true);
-            panel.oYc6(true);
-            panel.pYc9(false);
+            panel.HotTracking = true;
+            panel.ClearSelectionOnMouseLeave = false;
             panel.AllowMultipleSelection = false;
-            panel.nYcF(true);
+            panel.IsCanvasDropTarget = true;
             FYng = panel;
             Content = FYng;
             UY3z(true);

@@ -300,7 +300,7 @@ namespace bx0
         pos = this.Items.Count();
       // The account entry is inserted first and its libraries follow it, each at the next
       // position.
-      this.VY5u().UYnQ(pos++, new KxM.uxs(login));
+      this.VY5u().InsertItem(pos++, new KxM.uxs(login));
       foreach (var libNode in newLibs)
       {
         var item = new ShortcutItem(libNode.Text.Replace(string.Concat(fraD.xraI.qESJ(22062), libNode.LOw4(), fraD.xraI.qESJ(22070)), ""))
@@ -318,7 +318,7 @@ namespace bx0
         var newItem = item;
         newItem.AddLink(t7O.c77.cloud_download);
         Quaratia.Platform.Controls.ControlExtensions.SetProperty<bool>(newItem, wWE.mWT.DYJs, true);
-        this.VY5u().UYnQ(pos++, newItem);
+        this.VY5u().InsertItem(pos++, newItem);
       }
 
       this.RefreshLibraryLayout();
@@ -349,7 +349,7 @@ namespace bx0
 
       using var batch = this.cYUy(true);
       foreach (var item in placeholders)
-        this.VY5u().gYnZ(item);
+        this.VY5u().AddItem(item);
       this.RefreshLibraryLayout();
     }
 
@@ -358,7 +358,7 @@ namespace bx0
       if (!this.vY5e())
         return;
       if (hUM.aUs.Y2qf(this.EYFP()))
-        this.VY5u().mYni(this.EYFP(), false);
+        this.VY5u().Filter(this.EYFP(), false);
       this.eFxG();
     }
 

@@ -329,7 +329,7 @@ namespace dn7
         {
             if (TZi())
             {
-                VisualNode parent = GZF().OFmY();
+                VisualNode parent = GZF().GetParent();
                 int index = ((SelectableTreeNode)GZF()).pjU0().IndexInParent;
                 AddNode(parent, index, Guid.NewGuid(), null);
             }
@@ -342,7 +342,7 @@ namespace dn7
             Guid newGuid = Guid.NewGuid();
             if (TZi())
             {
-                VisualNode parent = GZF().OFmY();
+                VisualNode parent = GZF().GetParent();
                 int index = ((SelectableTreeNode)GZF()).pjU0().IndexInParent + 1;
                 AddNode(parent, index, newGuid, null);
             }
@@ -361,7 +361,7 @@ namespace dn7
         {
             if (TZi())
             {
-                VisualNode parent = GZF().OFmY();
+                VisualNode parent = GZF().GetParent();
                 int index = ((SelectableTreeNode)GZF()).pjU0().IndexInParent + 1;
                 AddNode(parent, index, thing, null);
             }
@@ -483,9 +483,9 @@ namespace dn7
                     // parent before the delete runs. Any of them that are being deleted, or are
                     // null, are filtered out.
                     var remainingNodes = new List<VisualNode>();
-                    remainingNodes.Add(fZq().mV3());
-                    remainingNodes.Add(fZq().nVS());
-                    remainingNodes.Add(fZq().OFmY());
+                    remainingNodes.Add(fZq().GetNextSibling());
+                    remainingNodes.Add(fZq().GetPreviousSibling());
+                    remainingNodes.Add(fZq().GetParent());
                     jZY(Sequence.Q2eO<VisualNode>(Sequence.i2ET<VisualNode>(Sequence.O2EL<VisualNode>(remainingNodes), nodes)));
                 }
 
@@ -743,7 +743,7 @@ namespace dn7
                 {
                     VisualNode tn = FindNode(nodeGuid);
                     if (tn != null)
-                        tn.mHW(true);
+                        tn.SetIsHighlighted(true);
                 }
             }
         }
@@ -796,7 +796,7 @@ namespace dn7
                 _MouseNodes.Add(g);
                 VisualNode tn = DfY(node.vngU());
                 if (tn != null)
-                    tn.mHW(true);
+                    tn.SetIsHighlighted(true);
             }
         }
 
@@ -810,7 +810,7 @@ namespace dn7
                 {
                     VisualNode tn = DfY(node.vngU());
                     if (tn != null)
-                        tn.mHW(false);
+                        tn.SetIsHighlighted(false);
                 }
             }
         }
@@ -831,7 +831,7 @@ namespace dn7
                             _MouseNodes.Add(g);
                             VisualNode tn2 = DfY(node.vngU());
                             if (tn2 != null)
-                                tn2.mHW(true);
+                                tn2.SetIsHighlighted(true);
                         }
                     }
                 }
@@ -850,7 +850,7 @@ namespace dn7
                     _MouseNodes.Remove(g);
                     VisualNode tn = DfY(node.vngU());
                     if (tn != null)
-                        tn.mHW(false);
+                        tn.SetIsHighlighted(false);
                 }
             }
         }
@@ -1031,7 +1031,7 @@ namespace dn7
             {
                 if (tn != null)
                 {
-                    TreeNode prevTn = ((SelectableTreeNode)tn.EHj(placement - 1)).pjU0();
+                    TreeNode prevTn = ((SelectableTreeNode)tn.GetChildAt(placement - 1)).pjU0();
                     if (prevTn == null)
                         return null;
                     index = prevTn.IndexInParent + 1;

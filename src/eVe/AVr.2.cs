@@ -307,9 +307,9 @@ namespace eVe
 					foreach (List<OVo> group in groups)
 					{
 						OVo first = jHD.First<OVo>((IEnumerable<OVo>)group);
-						if (first.MVR() > 0)
+						if (first.GetIndex() > 0)
 						{
-							EditBase move = AFd8(group, first.OFmY(), first.MVR() - 1);
+							EditBase move = AFd8(group, first.GetParent(), first.GetIndex() - 1);
 							if (EditExtensions.IsValidEdit(move))
 							{
 								moves.Add(move);
@@ -323,11 +323,11 @@ namespace eVe
 					groups = jHD.B21A<List<OVo>>(groups);
 					foreach (List<OVo> group in groups)
 					{
-						OVo parent = jHD.First<OVo>((IEnumerable<OVo>)group).OFmY();
+						OVo parent = jHD.First<OVo>((IEnumerable<OVo>)group).GetParent();
 						// Top-level groups have no parent, so the control's own Children count
 						// gives the sibling count.
-						int siblingCount = parent != null ? parent.eVy() : jHD.Count((object)Children);
-						int lastIndex = jHD.Last<OVo>((IList<OVo>)group).MVR();
+						int siblingCount = parent != null ? parent.GetChildCount() : jHD.Count((object)Children);
+						int lastIndex = jHD.Last<OVo>((IList<OVo>)group).GetIndex();
 						if (lastIndex < siblingCount - 1)
 						{
 							// The target is lastIndex + 2 because the index counts the group's own
@@ -347,10 +347,10 @@ namespace eVe
 						OVo first = jHD.First<OVo>((IEnumerable<OVo>)group);
 						if (CanIndent(first))
 						{
-							OVo newParent = first.nVS();
+							OVo newParent = first.GetPreviousSibling();
 							// Indent appends the group as the last children of the node returned
 							// by nVS.
-							EditBase move = AFd8(group, newParent, newParent.eVy());
+							EditBase move = AFd8(group, newParent, newParent.GetChildCount());
 							if (EditExtensions.IsValidEdit(move))
 							{
 								moves.Add(move);
@@ -379,8 +379,8 @@ namespace eVe
 						OVo first = jHD.First<OVo>((IEnumerable<OVo>)group);
 						if (CanOutdent(first))
 						{
-							OVo parent = first.OFmY();
-							EditBase move = AFd8(group, parent.OFmY(), parent.MVR() + 1);
+							OVo parent = first.GetParent();
+							EditBase move = AFd8(group, parent.GetParent(), parent.GetIndex() + 1);
 							if (EditExtensions.IsValidEdit(move))
 							{
 								moves.Add(move);
@@ -411,13 +411,13 @@ namespace eVe
 		/// </summary>
 		private bool CanOutdent(OVo a)
 		{
-			if (a.OFmY() == null)
+			if (a.GetParent() == null)
 			{
 				return false;
 			}
 			List<OVo> movedNodes = new List<OVo>();
 			movedNodes.Add(a);
-			return lFdk(movedNodes, a.OFmY().OFmY());
+			return lFdk(movedNodes, a.GetParent().GetParent());
 		}
 
 		/// <summary>
@@ -425,7 +425,7 @@ namespace eVe
 		/// </summary>
 		private bool CanIndent(OVo a)
 		{
-			OVo newParent = a.nVS();
+			OVo newParent = a.GetPreviousSibling();
 			if (newParent == null)
 			{
 				return false;

@@ -63,7 +63,7 @@ namespace eVe
                 List<jVJ.OVo> run = null;
                 foreach (var member in members)
                 {
-                    int index = member.MVR();
+                    int index = member.GetIndex();
                     // A new run starts whenever MVR is not exactly one above the previous
                     // member's. For example, 3, 4, 5, 8 gives [3, 4, 5] and [8]. previousIndex
                     // resets for each group, so runs never span groups.
@@ -129,21 +129,21 @@ namespace eVe
                 // give row 9.
                 if (index + delta < oTT() - 1)
                 {
-                    return JfE(index + delta).aFm3();
+                    return JfE(index + delta).GetId();
                 }
-                return JfE(oTT() - 1).aFm3();
+                return JfE(oTT() - 1).GetId();
             }
             if (index + delta <= 0)
             {
-                return JfE(0).aFm3();
+                return JfE(0).GetId();
             }
-            return JfE(index + delta).aFm3();
+            return JfE(index + delta).GetId();
         }
         public System.Collections.Generic.IEnumerable<jVJ.OVo> Children
         {
             get
             {
-                return FHt.jHD.G2Em<jVJ.OVo>(YTh(), (jVJ.OVo item) => item.Enabled);
+                return FHt.jHD.G2Em<jVJ.OVo>(YTh(), (jVJ.OVo item) => item.GetIsEnabled());
             }
         }
         protected virtual int vFdo(jVJ.OVo item)
@@ -151,11 +151,11 @@ namespace eVe
             if (l50.i5Q.Wrap(JZj()))
             {
                 // Collapsed rows take no space in wrapped mode. Visible rows are at least 26 high.
-                if (item.cFmS())
+                if (item.GetIsHeader())
                 {
                     return 0;
                 }
-                return (int)Math.Max(26.0, item.lFm7());
+                return (int)Math.Max(26.0, item.GetRowHeight());
             }
             if (uZH())
             {

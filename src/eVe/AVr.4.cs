@@ -148,7 +148,7 @@ namespace eVe
 					}
 					foreach (jVJ.OVo current5 in iGt3)
 					{
-						OwnedItem aVQ2 = current5.RFmR();
+						OwnedItem aVQ2 = current5.CreateAccessor();
 						aVQ2.VYLW(this.yYLP());
 						this.IPd.Add(aVQ2);
 						this.lYUx(aVQ2, true);
@@ -356,7 +356,7 @@ namespace eVe
 		internal void WfV(jVJ.OVo item)
 		{
 			AVr.OPN = this;
-			this.rPb = item.aFm3();
+			this.rPb = item.GetId();
 			AVr.VPB.Start();
 		}
 
@@ -397,8 +397,8 @@ namespace eVe
 			if (args.CqSd() != AxMouseButtons.Left)
 			{
 				args.fqSw(true);
-				this.uZm(item.aFm3());
-				this.MZL(item.aFm3());
+				this.uZm(item.GetId());
+				this.MZL(item.GetId());
 				row.jFdG(location);
 				return;
 			}
@@ -416,8 +416,8 @@ namespace eVe
 					return;
 				}
 			}
-			this.uZm(item.aFm3());
-			this.MZL(item.aFm3());
+			this.uZm(item.GetId());
+			this.MZL(item.GetId());
 			row.PFdq(location);
 			this.hfC(item, -1);
 		}
@@ -432,7 +432,7 @@ namespace eVe
 				{
 					this.uZm(this.JZ1()[0]);
 				}
-				if (this.jZo().OFmY() != target.OFmY())
+				if (this.jZo().GetParent() != target.GetParent())
 				{
 					return;
 				}
@@ -456,35 +456,35 @@ namespace eVe
 			if (nested)
 			{
 				jVJ.OVo node = last;
-				while (node != first.OFmY())
+				while (node != first.GetParent())
 				{
-					ids.Add(node.aFm3());
-					node = node.OFmY();
+					ids.Add(node.GetId());
+					node = node.GetParent();
 				}
 			}
-			else if ((first.OFmY() == null && last.OFmY() == null) || (first.OFmY() != null && jHD.D21i<jVJ.OVo>(first.OFmY().LHz(), last)))
+			else if ((first.GetParent() == null && last.GetParent() == null) || (first.GetParent() != null && jHD.D21i<jVJ.OVo>(first.GetParent().GetChildren(), last)))
 			{
-				int index = first.MVR();
-				int lastIndex = last.MVR();
+				int index = first.GetIndex();
+				int lastIndex = last.GetIndex();
 				if (lastIndex < index)
 				{
 					jVJ.OVo swap = first;
 					first = last;
 					last = swap;
-					index = first.MVR();
-					lastIndex = last.MVR();
+					index = first.GetIndex();
+					lastIndex = last.GetIndex();
 				}
 				jVJ.OVo node = first;
 				while (index <= lastIndex)
 				{
-					ids.Add(node.aFm3());
-					if (node.OFmY() == null)
+					ids.Add(node.GetId());
+					if (node.GetParent() == null)
 					{
 						// Top-level items have no sibling link, so the next top-level entry is
 						// found by scanning mPA after the node.
 						foreach (jVJ.OVo current in jHD.b2ev<jVJ.OVo>(this.mPA, this.mPA.aOUl(node) + 1))
 						{
-							if (current.OFmY() == node.OFmY())
+							if (current.GetParent() == node.GetParent())
 							{
 								node = current;
 								break;
@@ -493,32 +493,32 @@ namespace eVe
 					}
 					else
 					{
-						node = node.mV3();
+						node = node.GetNextSibling();
 					}
 					index++;
 				}
 			}
 			else
 			{
-				ids.Add(first.aFm3());
-				ids.Add(last.aFm3());
+				ids.Add(first.GetId());
+				ids.Add(last.GetId());
 			}
 			this.KFr5();
 			this.wFrS(jHD.c2ed<Guid>(ids));
 			this.KFr5();
 			// Only the focus moves to the target. The anchor stays where it was, so the next
 			// Shift-click extends from the same start.
-			this.MZL(target.aFm3());
+			this.MZL(target.GetId());
 		}
 
 		protected virtual void LFd1(jVJ.OVo item)
 		{
-			if (this.JZ1().Contains(item.aFm3()))
+			if (this.JZ1().Contains(item.GetId()))
 			{
 				// The last selected item cannot be toggled off.
 				if (this.JZ1().Count > 1)
 				{
-					this.vFrV(item.aFm3());
+					this.vFrV(item.GetId());
 				}
 				return;
 			}
@@ -528,13 +528,13 @@ namespace eVe
 				return;
 			}
 			// Under DFrk, an added item must share a parent with the first selected item.
-			if (this.DFrk() && this.DfY(this.JZ1()[0]).OFmY() != item.OFmY())
+			if (this.DFrk() && this.DfY(this.JZ1()[0]).GetParent() != item.GetParent())
 			{
 				return;
 			}
-			this.oFrx(item.aFm3());
-			this.uZm(item.aFm3());
-			this.MZL(item.aFm3());
+			this.oFrx(item.GetId());
+			this.uZm(item.GetId());
+			this.MZL(item.GetId());
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace eVe {
       }
       jVJ.OVo current = node;
       while (current != null) {
-        current = current.OFmY();
+        current = current.GetParent();
         if (current == ancestor) {
           return true;
         }
@@ -32,7 +32,7 @@ namespace eVe {
       // While the tree is busy, only the node's key is remembered in YWj and the scroll is left
       // for later; nothing is measured here.
       if (oZM() || EPt || RPz || FHt.jHD.F2en<jVJ.OVo>(WW7)) {
-        YWj = node.aFm3();
+        YWj = node.GetId();
         return;
       }
 
@@ -109,7 +109,7 @@ namespace eVe {
         if (targetRow != null) {
           int indent = targetNode.Indent;
           int nextTop = YfQ(kPF + 1);
-          int previousOffset = kPF <= -1 ? 0 : JfE(kPF).lFmx();
+          int previousOffset = kPF <= -1 ? 0 : JfE(kPF).GetBadgeCount();
           // The indicator is raised by the offset of the row at kPF; with kPF at -1 (before the
           // first row) no offset applies.
           indicatorY = nextTop - previousOffset;
@@ -247,7 +247,7 @@ namespace eVe {
       BGc.IGt<jVJ.OVo> hiddenNodes = new BGc.IGt<jVJ.OVo>();
       foreach (jVJ.OVo node in nodes) {
         hiddenNodes.Add((IEnumerable<jVJ.OVo>)mPA.XOUF(node));
-        node.rFmP(false);
+        node.SetIsEnabled(false);
       }
       mPA.rOU3(hiddenNodes);
     }
@@ -265,7 +265,7 @@ namespace eVe {
 
       // The node's visible descendants are taken out of mPA before the node's flag is cleared.
       mPA.rOU3(mPA.XOUF(node));
-      node.rFmP(false);
+      node.SetIsEnabled(false);
       if (saveCollapsed) {
         hFdB(node);
       }
@@ -291,7 +291,7 @@ namespace eVe {
         return;
       }
 
-      node.rFmP(true);
+      node.SetIsEnabled(true);
       BGc.IGt<jVJ.OVo> shownNodes = mPA.XOUF(node);
       foreach (jVJ.OVo shownNode in shownNodes) {
         mPA.mOU5(shownNode);

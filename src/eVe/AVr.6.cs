@@ -68,7 +68,7 @@ namespace eVe
 
         public void sTr(OVo node, int index)
         {
-            node.rVO(this);
+            node.SetTree(this);
             mPA.Insert(index, node);
         }
 
@@ -306,7 +306,7 @@ namespace eVe
                     {
                         OVo node = enumerator.Current;
                         node.OH6(true);
-                        node.rFmP(true);
+                        node.SetIsEnabled(true);
                     }
                 }
 
@@ -323,7 +323,7 @@ namespace eVe
 
                 if (selectFirstFilteredNode)
                 {
-                    jZY(FHt.jHD.i2e2(mPA, node => node.bVS()));
+                    jZY(FHt.jHD.i2e2(mPA, node => node.IsExpanded()));
                 }
             }
 
@@ -348,17 +348,17 @@ namespace eVe
 
         public virtual void CFdn(IEnumerable<OVo> nodes)
         {
-            Collapse(FHt.jHD.G2Em(FHt.jHD.p2EH(nodes, BFdT(), node => node.aFm3()), node => node.bVS()));
+            Collapse(FHt.jHD.G2Em(FHt.jHD.p2EH(nodes, BFdT(), node => node.GetId()), node => node.IsExpanded()));
         }
 
         public virtual void cFdJ(OVo node)
         {
-            NWY.Remove(node.aFm3());
+            NWY.Remove(node.GetId());
         }
 
         public virtual void hFdB(OVo node)
         {
-            NWY.Add(node.aFm3());
+            NWY.Add(node.GetId());
         }
 
         #endregion  // Selection Methods
@@ -393,7 +393,7 @@ namespace eVe
             // stay reachable in the hierarchy even when their parents do not match.
             foreach (var match in matches)
             {
-                for (var node = match.OFmY(); node != null; node = node.OFmY())
+                for (var node = match.GetParent(); node != null; node = node.GetParent())
                 {
                     ancestors.Add(node);
                 }
@@ -545,7 +545,7 @@ namespace eVe
 
             if (e.sqFb() == Vwd.Escape)
             {
-                UWI.Text = aWn.PFmw();
+                UWI.Text = aWn.GetEditText();
             }
 
             if (e.sqFt())
@@ -560,7 +560,7 @@ namespace eVe
 
             // Renaming is refused for read-only controls, for nodes failing IHB, and when no
             // editor exists for the node or it reports false.
-            if (node.IHB() == false || ReadOnly)
+            if (node.CanEdit() == false || ReadOnly)
             {
                 return;
             }
@@ -577,9 +577,9 @@ namespace eVe
                 return;
             }
 
-            node.VFmI(true);
+            node.SetIsRenaming(true);
             hfC(node, -1);
-            XTc(node, node.PFmw(), editor.TFmD());
+            XTc(node, node.GetEditText(), editor.TFmD());
         }
 
         private void XTc(OVo node, string text, DrxM.prxs bounds)
@@ -602,7 +602,7 @@ namespace eVe
 
         private void OnEditorLeave(object sender, EventArgs e)
         {
-            aWn?.lFmE(UWI.Text);
+            aWn?.CommitEdit(UWI.Text);
             sTe();
         }
 

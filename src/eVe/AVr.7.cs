@@ -111,7 +111,7 @@ namespace eVe
             }
             // Walks up through OFmY until it returns null, so a parent chain that loops back on
             // itself would never end.
-            for (jVJ.OVo parent = ((jVJ.OVo)item).OFmY(); parent != null; parent = parent.OFmY())
+            for (jVJ.OVo parent = ((jVJ.OVo)item).GetParent(); parent != null; parent = parent.GetParent())
             {
                 if (parent.Equals(ancestor))
                 {
@@ -131,7 +131,7 @@ namespace eVe
             {
                 return false;
             }
-            for (jVJ.OVo parent = ((jVJ.OVo)item).OFmY(); parent != null; parent = parent.OFmY())
+            for (jVJ.OVo parent = ((jVJ.OVo)item).GetParent(); parent != null; parent = parent.GetParent())
             {
                 if (parent.Equals(ancestor))
                 {
@@ -215,7 +215,7 @@ namespace eVe
             }
             // Keeps the first item's id before the move, because the move can change row indexes;
             // the row is then found again by id.
-            Guid firstId = FHt.jHD.First<jVJ.OVo>((IEnumerable<jVJ.OVo>)items).aFm3();
+            Guid firstId = FHt.jHD.First<jVJ.OVo>((IEnumerable<jVJ.OVo>)items).GetId();
             dT5(items, target, STS(target));
             int index = efc(firstId);
             // When the moved item has no row, for example when the change was not applied, nothing
@@ -240,9 +240,9 @@ namespace eVe
             }
             jVJ.OVo item = JfE(kPF);
             // When the kPF row is itself a child of parent, the new item goes right after it.
-            if (ReferenceEquals(item.OFmY(), parent))
+            if (ReferenceEquals(item.GetParent(), parent))
             {
-                return item.MVR() + 1;
+                return item.GetIndex() + 1;
             }
             // Searches upward from kPF for the nearest earlier sibling under parent, stopping at
             // the parent's row; if none is found, the result is 0.
@@ -250,9 +250,9 @@ namespace eVe
             for (int index = kPF - 1; index >= lowest; index--)
             {
                 jVJ.OVo candidate = JfE(index);
-                if (ReferenceEquals(candidate.OFmY(), parent))
+                if (ReferenceEquals(candidate.GetParent(), parent))
                 {
-                    return candidate.MVR() + 1;
+                    return candidate.GetIndex() + 1;
                 }
             }
             return insertIndex;

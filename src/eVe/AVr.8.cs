@@ -110,7 +110,7 @@ namespace eVe
           // smaller level picks an outer ancestor.
           for ( int step = 0; step < targetItem.Indent - level; step++ )
           {
-            parent = parent.OFmY();
+            parent = parent.GetParent();
           }
           UpdateDropTarget( parent );
 
@@ -123,7 +123,7 @@ namespace eVe
             {
               break;
             }
-            parent = parent.OFmY();
+            parent = parent.GetParent();
             if ( parent == null )
             {
               MoveDropTargetToRoot();
@@ -151,7 +151,7 @@ namespace eVe
           // both the target and parent rows move to that child.
           if ( parent.Indent < minIndent )
           {
-            parent = parent.HH0() ? parent.EHj( 0 ) : null;
+            parent = parent.GetIsPinned() ? parent.GetChildAt( 0 ) : null;
             if ( parent != null )
             {
               SPS = Efn( parent );
@@ -160,7 +160,7 @@ namespace eVe
           }
           else
           {
-            parent = parent.OFmY();
+            parent = parent.GetParent();
             if ( parent != null )
             {
               UpdateDropTarget( parent );
@@ -224,7 +224,7 @@ namespace eVe
           kPF = row - 1;
           return;
         }
-        if ( item.lH8() )
+        if ( item.IsInView() )
         {
           continue;
         }
@@ -233,7 +233,7 @@ namespace eVe
           kPF = row;
           return;
         }
-        if ( item.MVR() == item.OFmY().eVy() - 1 )
+        if ( item.GetIndex() == item.GetParent().GetChildCount() - 1 )
         {
           var next = row < oTT() - 1 ? JfE( row + 1 ) : null;
           if ( next == null || next.Indent - parent.Indent <= 1 )
@@ -252,7 +252,7 @@ namespace eVe
       // follows.
       for ( int row = kPF + 1; row < oTT(); row++ )
       {
-        if ( JfE( row ).OFmY() == null )
+        if ( JfE( row ).GetParent() == null )
         {
           kPF = row - 1;
           return;

@@ -200,7 +200,7 @@ namespace eVe
 			public jVJ.OVo this [int index]
 			{
 				get { return _visibleNodes[index]; }
-				set { _visibleNodes[index] = value; _nodeMap[value.aFm3()] = value; }
+				set { _visibleNodes[index] = value; _nodeMap[value.GetId()] = value; }
 			}
 			
             public void Clear()
@@ -239,7 +239,7 @@ namespace eVe
                     throw new XVK.XVKResourceNotFoundException(string.Format("Error inserting page node ({0}; {1}); nodes count more than index> {2}, {3}", index, node, _visibleNodes.Count, _allNodes.Count), e);
                 }
 				
-				_nodeMap[node.aFm3()] = node;
+				_nodeMap[node.GetId()] = node;
 			}
 
 			/// <summary>
@@ -253,7 +253,7 @@ namespace eVe
                 if (node == null) return;
 
 				_nodeMap.Remove(guid);
-				_nodeMap[node.aFm3()] = node;
+				_nodeMap[node.GetId()] = node;
             }
 			
 			/// <summary>
@@ -435,7 +435,7 @@ namespace eVe
 			/// </summary>
 			public void Remove(jVJ.OVo treeNode)
             {
-				_nodeMap.Remove(treeNode.aFm3());
+				_nodeMap.Remove(treeNode.GetId());
 				_visibleNodes.Remove(treeNode);
                 _allNodes.Remove(treeNode);
 			}

@@ -341,14 +341,14 @@ namespace eVe
         }
 
         /// <summary>
-        /// Selects only the first node, in YTh() order, whose PHP() is true. If no node qualifies,
+        /// Selects only the first node, in YTh() order, whose GetIsHighlighted() is true. If no node qualifies,
         /// the selection stays as it is.
         /// </summary>
         public void lfu()
         {
             foreach (OVo node in YTh())
             {
-                if (node.PHP())
+                if (node.GetIsHighlighted())
                 {
                     jZY(node);
                     return;
@@ -387,7 +387,7 @@ namespace eVe
         /// </summary>
         public void jZY(OVo a)
         {
-            IZl((a == null) ? Guid.Empty : a.aFm3());
+            IZl((a == null) ? Guid.Empty : a.GetId());
         }
 
         /// <summary>
@@ -510,7 +510,7 @@ namespace eVe
         }
 
         /// <summary>
-        /// With recursive set, it walks the LHz() children depth first, parent before children.
+        /// With recursive set, it walks the GetChildren() children depth first, parent before children.
         /// </summary>
         public void ffi(OVo node, bool recursive = false)
         {
@@ -519,7 +519,7 @@ namespace eVe
             {
                 return;
             }
-            foreach (OVo child in node.LHz())
+            foreach (OVo child in node.GetChildren())
             {
                 ffi(child, true);
             }

@@ -41,16 +41,16 @@ namespace f21
             AllowReorder = true;
 
             var listData = new W20.X2m<T>(false);
-            listData.pYc9(true);
+            listData.ClearSelectionOnMouseLeave = true;
             listData.yFVP(true);
-            listData.UYcG(new NrVy.prKz(7d, 5d, 2d, 5d));
-            listData.sYcR(true);
+            listData.ItemPadding = new NrVy.prKz(7d, 5d, 2d, 5d);
+            listData.CommitOnDoubleClick = true;
             ListData = listData;
 
             Content = listData;
-            ListData.jYIF(new EventHandler(ListData_SelectionChanged));
-            ListData.FYI6(new EventHandler<C5a.j5B<y2p.X2s<T>>>(ListData_ItemViewAdded));
-            ListData.mYI9(new EventHandler<C5a.j5B<y2p.X2s<T>>>(ListData_ItemViewRemoved));
+            ListData.SelectionChanged += new EventHandler(ListData_SelectionChanged);
+            ListData.ItemAdded += new EventHandler<C5a.j5B<y2p.X2s<T>>>(ListData_ItemViewAdded);
+            ListData.ItemRemoved += new EventHandler<C5a.j5B<y2p.X2s<T>>>(ListData_ItemViewRemoved);
             ShowBorder = true;
         }
 
@@ -75,7 +75,7 @@ namespace f21
                 return;
             }
 
-            int index = ListData.NYnV((y2p.X2s<T>)sender);
+            int index = ListData.IndexOfPane((y2p.X2s<T>)sender);
             int currentDropIndex = DropIndex;
             // For a drop at index n, the line is drawn at the top edge of item n and at the bottom
             // edge of item n-1, so it looks the same from either side of the gap.
@@ -101,30 +101,30 @@ namespace f21
 
         public int SelectedIndex
         {
-            get { return ListData.mYcv(); }
-            set { ListData.CYcX(value); }
+            get { return ListData.SelectedIndex; }
+            set { ListData.SelectedIndex = value; }
         }
 
-        public BGc.IGt<int> SelectedIndices => ListData.cYIX;
+        public BGc.IGt<int> SelectedIndices => ListData.selectedIndices;
 
         public T SelectedItem
         {
-            get { return ListData.QYcP(); }
-            set { ListData.BYcW(value); }
+            get { return ListData.SelectedItem; }
+            set { ListData.SelectedItem = value; }
         }
 
-        public IEnumerable<T> SelectedItems => ListData.tYcM();
+        public IEnumerable<T> SelectedItems => ListData.SelectedItems;
 
         public NrVy.prKz Padding
         {
-            get { return ListData.gYc7(); }
-            set { ListData.UYcG(value); }
+            get { return ListData.ItemPadding; }
+            set { ListData.ItemPadding = value; }
         }
 
         public NrVy.prKz? ItemMargin
         {
-            get { return ListData.pYIn(); }
-            set { ListData.QYIc(value); }
+            get { return ListData.SeparatorPadding; }
+            set { ListData.SeparatorPadding = value; }
         }
 
         public IEnumerable<T> Items
@@ -135,12 +135,12 @@ namespace f21
 
         public int GetItemCount()
         {
-            return ListData.CYna();
+            return ListData.GetItemCount();
         }
 
         public void SelectNone(bool keepActive = false, bool preserveMultiSelection = false)
         {
-            ListData.RYn5(keepActive, preserveMultiSelection);
+            ListData.EnsureSelection(keepActive, preserveMultiSelection);
         }
 
         public void Clear()
@@ -148,7 +148,7 @@ namespace f21
             // BeginUpdate and EndUpdate bracket both this widget and ListData, so each call must
             // be matched on both.
             BeginUpdate();
-            ListData.vYnD();
+            ListData.ClearItems();
             EndUpdate();
         }
 
@@ -172,44 +172,44 @@ namespace f21
 
         public void EndUpdate()
         {
-            cYU4();
-            ListData.cYU4();
+            base.EndUpdate();
+            ListData.EndUpdate();
         }
 
         public bool IsFocusWithin
         {
             get
             {
-                if (aYLv())
+                if (IsUpdating())
                 {
                     return true;
                 }
-                return ListData.aYLv();
+                return ListData.IsUpdating();
             }
         }
 
         public bool IsMain
         {
-            get { return ListData.TYcY(); }
-            set { ListData.RYcn(value); }
+            get { return ListData.Checkboxes; }
+            set { ListData.Checkboxes = value; }
         }
 
         public bool IsTextEditable
         {
-            get { return ListData.PYcA(); }
-            set { ListData.oYc6(value); }
+            get { return ListData.HotTracking; }
+            set { ListData.HotTracking = value; }
         }
 
         public bool AllowHorizontalScrolling
         {
-            get { return ListData.bYIN; }
-            set { ListData.bYIN = value; }
+            get { return ListData.selectionEnabled; }
+            set { ListData.selectionEnabled = value; }
         }
 
         public bool ShowSelection
         {
-            get { return ListData.uYc3(); }
-            set { ListData.nYcF(value); }
+            get { return ListData.IsCanvasDropTarget; }
+            set { ListData.IsCanvasDropTarget = value; }
         }
 
         public IEnumerable<string> ItemTexts
@@ -252,8 +252,8 @@ namespace f21
 
         public bool IsEditable
         {
-            get { return ListData.IYcl(); }
-            set { ListData.sYcR(value); }
+            get { return ListData.CommitOnDoubleClick; }
+            set { ListData.CommitOnDoubleClick = value; }
         }
 
         public bool AllowReorder
@@ -306,7 +306,7 @@ namespace f21
 
         protected internal override void YFvo(P7V.y7K keyEvent)
         {
-            ListData.uYnv(keyEvent);
+            ListData.HandleKeyDown(keyEvent);
             base.YFvo(keyEvent);
         }
 
@@ -329,7 +329,7 @@ namespace f21
             if (key == AxKeys.Up || key == AxKeys.Down)
             {
                 Focus();
-                ListData.uYnv(keyEvent);
+                ListData.HandleKeyDown(keyEvent);
                 keyEvent.CqFz(true);
             }
 
@@ -363,23 +363,23 @@ namespace f21
 
         public bool AllowMultiSelect
         {
-            get { return ListData.fYI0; }
-            set { ListData.fYI0 = value; }
+            get { return ListData.AllowMultipleSelection; }
+            set { ListData.AllowMultipleSelection = value; }
         }
 
         public virtual void RemoveItem(Qw3.kwG item)
         {
-            ListData.gYnZ(item);
+            ListData.RemoveItem(item);
         }
 
         public virtual void InsertItem(int index, T item)
         {
-            ListData.UYnQ(index, item);
+            ListData.InsertItem(index, item);
         }
 
         public void AddItem(T item)
         {
-            ListData.rYnK(item);
+            ListData.AddItem(item);
         }
 
         public void InsertItemRange(IEnumerable<T> items)
@@ -401,7 +401,7 @@ namespace f21
 
         public int IndexOf(Qw3.kwG item)
         {
-            return ListData.NYnV(item);
+            return ListData.IndexOfPane(item);
         }
 
         public double ContentHeight => ListData.Height;
@@ -420,8 +420,8 @@ namespace f21
 
         public event EventHandler<K7T.C7v> ItemClick
         {
-            add { ListData.NYIy(value); }
-            remove { ListData.VYIJ(value); }
+            add { ListData.ItemMouseDown += value; }
+            remove { ListData.ItemMouseDown -= value; }
         }
 
         public event EventHandler ItemsMoved
@@ -437,8 +437,8 @@ namespace f21
 
         public event EventHandler<M52.L5O<T>> ItemChanged
         {
-            add { ListData.PYId(value); }
-            remove { ListData.qYIk(value); }
+            add { ListData.SelectionCommitted += value; }
+            remove { ListData.SelectionCommitted -= value; }
         }
 
         protected virtual void MoveSelectedItemsTo(int targetIndex)
@@ -451,7 +451,7 @@ namespace f21
 
             using (cYUy(true))
             {
-                List<int> indices = FHt.jHD.N2eA<int>(ListData.cYIX);
+                List<int> indices = FHt.jHD.N2eA<int>(ListData.selectedIndices);
                 // The indices are used in reverse for both removal and insertion. Each item is
                 // then inserted at the same newTargetIndex, ahead of the ones already placed, so
                 // the original relative order comes back.
@@ -463,7 +463,7 @@ namespace f21
 
                 // Take the items before any removal, since removing shifts the indices that kYnw
                 // would look up.
-                List<T> items = FHt.jHD.c2ed<T>(FHt.jHD.Select<int, T>(indices, i => ListData.kYnw(i)));
+                List<T> items = FHt.jHD.c2ed<T>(FHt.jHD.Select<int, T>(indices, i => ListData.GetItem(i)));
                 foreach (T item in items)
                 {
                     RemoveItem(item);
@@ -476,14 +476,14 @@ namespace f21
 
                 // The moved block is contiguous from newTargetIndex, so selecting newTargetIndex
                 // through newTargetIndex + count - 1 reselects exactly the moved items.
-                ListData.vYnR(newTargetIndex, newTargetIndex + SelectedIndices.Count - 1);
+                ListData.SelectRange(newTargetIndex, newTargetIndex + SelectedIndices.Count - 1);
                 OnItemsMoved(EventArgs.Empty);
             }
         }
 
         protected void SelectItemRange(int first, int last)
         {
-            ListData.vYnR(first, last);
+            ListData.SelectRange(first, last);
         }
 
         protected virtual void MoveSelectedItem(int offset)
@@ -520,8 +520,8 @@ namespace f21
 
             using (cYUy(true))
             {
-                int first = ListData.NYcC();
-                List<int> indices = FHt.jHD.N2eA<int>(ListData.cYIX);
+                int first = ListData.MinSelectedIndex;
+                List<int> indices = FHt.jHD.N2eA<int>(ListData.selectedIndices);
                 // Selected items already packed against the top (first, first+1, ...) cannot move
                 // up. b2eo is given a test that matches that leading run, and first++ steps along
                 // it. Example: selection {0, 1, 4} with first = 0 leaves 0 and 1 where they are;
@@ -531,12 +531,12 @@ namespace f21
                 // Moving in ascending order means an earlier move never disturbs a later one.
                 foreach (int index in indices)
                 {
-                    T item = ListData.kYnw(index);
+                    T item = ListData.GetItem(index);
                     RemoveItem(item);
                     InsertItem(index - 1, item);
                     newIndices.Add(index - 1);
                 }
-                ListData.bYnl(newIndices);
+                ListData.SetSelection(newIndices);
                 OnItemsMoved(EventArgs.Empty);
             }
         }
@@ -551,8 +551,8 @@ namespace f21
 
             using (cYUy(true))
             {
-                int last = ListData.aYIr();
-                List<int> indices = FHt.jHD.N2eA<int>(ListData.cYIX);
+                int last = ListData.MaxSelectedIndex;
+                List<int> indices = FHt.jHD.N2eA<int>(ListData.selectedIndices);
                 indices.Reverse();
                 // This mirrors the move-up case from the bottom. last-- walks down the run of
                 // selected items already at the end, and those stay in place. The reversed order
@@ -560,12 +560,12 @@ namespace f21
                 ICollection<int> newIndices = FHt.jHD.b2eo<int>(indices, val => val == last--);
                 foreach (int index in indices)
                 {
-                    T item = ListData.kYnw(index);
+                    T item = ListData.GetItem(index);
                     RemoveItem(item);
                     InsertItem(index + 1, item);
                     newIndices.Add(index + 1);
                 }
-                ListData.bYnl(newIndices);
+                ListData.SetSelection(newIndices);
                 OnItemsMoved(EventArgs.Empty);
             }
         }
@@ -574,7 +574,7 @@ namespace f21
         {
             // With nothing selected, every flag is cleared. Each setter raises its change event
             // only when its value actually changes.
-            if (FHt.jHD.IsEmpty(ListData.cYIX))
+            if (FHt.jHD.IsEmpty(ListData.selectedIndices))
             {
                 HasSingleSelection = false;
                 CanEditSelection = false;
@@ -584,18 +584,18 @@ namespace f21
                 return;
             }
 
-            int first = ListData.NYcC();
-            List<int> indices = FHt.jHD.N2eA<int>(ListData.cYIX);
+            int first = ListData.MinSelectedIndex;
+            List<int> indices = FHt.jHD.N2eA<int>(ListData.selectedIndices);
             // Moving up is possible only if some selected index breaks the run first, first+1,
             // .... The same run test on the reversed list gives CanMoveDown.
             CanMoveUp = FHt.jHD.b2eI<int>(indices, i => i != first++);
-            int last = ListData.aYIr();
+            int last = ListData.MaxSelectedIndex;
             indices.Reverse();
             CanMoveDown = FHt.jHD.b2eI<int>(indices, i => i != last--);
             // Removal is allowed only if the remaining count stays at or above MinimumItemCount.
             // With 0 it is always allowed.
-            CanRemoveSelection = GetItemCount() - ListData.cYIX.Count >= MinimumItemCount;
-            bool single = ListData.cYIX.Count == 1;
+            CanRemoveSelection = GetItemCount() - ListData.selectedIndices.Count >= MinimumItemCount;
+            bool single = ListData.selectedIndices.Count == 1;
             HasSingleSelection = single;
             CanEditSelection = single;
         }
@@ -769,16 +769,16 @@ namespace f21
                 // -1 means no marker.
                 if (dropIndex != -1)
                 {
-                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.kYnM(dropIndex), false, false);
-                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.kYnM(dropIndex - 1), false, false);
+                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.GetPane(dropIndex), false, false);
+                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.GetPane(dropIndex - 1), false, false);
                 }
 
                 dropIndex = value;
 
                 if (dropIndex != -1)
                 {
-                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.kYnM(dropIndex), false, false);
-                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.kYnM(dropIndex - 1), false, false);
+                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.GetPane(dropIndex), false, false);
+                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.GetPane(dropIndex - 1), false, false);
                 }
             }
         }
@@ -835,11 +835,11 @@ namespace f21
                 // otherwise it targets the gap before it.
                 if (location.Y > itemView.Y + itemView.Height / 2d)
                 {
-                    DropIndex = ListData.NYnV(itemView) + 1;
+                    DropIndex = ListData.IndexOfPane(itemView) + 1;
                 }
                 else
                 {
-                    DropIndex = ListData.NYnV(itemView);
+                    DropIndex = ListData.IndexOfPane(itemView);
                 }
                 yY3a(itemView);
             }

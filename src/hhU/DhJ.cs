@@ -24,7 +24,7 @@ namespace hhU
 		[SpecialName]
 		public WrKo o7RO()
 		{
-			if (!cFmS())
+			if (!GetIsHeader())
 			{
 				return IxCase.MyColor;
 			}
@@ -59,7 +59,7 @@ namespace hhU
 
 		private void OnCaseChanged(object sender, EventArgs e)
 		{
-			GetTree().zTO(aFm3());
+			GetTree().zTO(GetId());
 		}
 
 		public override void Dispose()
@@ -76,7 +76,7 @@ namespace hhU
 		{
 			get
 			{
-				if (cFmS())
+				if (GetIsHeader())
 				{
 					return "";
 				}
@@ -105,7 +105,7 @@ namespace hhU
 			base.IFmB(a);
 		}
 
-		public override OwnedItem RFmR()
+		public override OwnedItem CreateAccessor()
 		{
 			// A new view is built when there is none or CYQ4() reports it unusable; otherwise the
 			// existing one is reused.
@@ -117,7 +117,7 @@ namespace hhU
 			{
 				_caseView.oFml();
 			}
-			_caseView.Visible = !cFmS();
+			_caseView.Visible = !GetIsHeader();
 			return _caseView;
 		}
 
@@ -131,9 +131,9 @@ namespace hhU
 			base.qFmr();
 		}
 
-		public override void lFmE(string a)
+		public override void CommitEdit(string a)
 		{
-			VFmI(a: false);
+			SetIsRenaming(a: false);
 			GetTree().RFdr(this, a);
 		}
 
@@ -144,14 +144,14 @@ namespace hhU
 		}
 
 		[SpecialName]
-		public override void VFmI(bool a)
+		public override void SetIsRenaming(bool a)
 		{
 			if (_editing == a)
 			{
 				return;
 			}
 			_editing = a;
-			if (!_editing || cFmS())
+			if (!_editing || GetIsHeader())
 			{
 				return;
 			}
@@ -164,7 +164,7 @@ namespace hhU
 		}
 
 		[SpecialName]
-		public override bool cFmS()
+		public override bool GetIsHeader()
 		{
 			// The row is hidden when there is no case or the case belongs to no map; an empty case
 			// is also hidden when its parent holds at most one entry.
@@ -183,7 +183,7 @@ namespace hhU
 		[SpecialName]
 		public override bool nFwF()
 		{
-			if (!IsExpanded() || cFmS() || lH8())
+			if (!IsExpanded() || GetIsHeader() || IsInView())
 			{
 				return false;
 			}
@@ -197,7 +197,7 @@ namespace hhU
 			{
 				return PAh.lAk.wjBy(this);
 			}
-			if (X7nb() && !lH8())
+			if (X7nb() && !IsInView())
 			{
 				return 1;
 			}
@@ -221,9 +221,9 @@ namespace hhU
 			return (int)GetTree().Width - k7cc() - 13;
 		}
 
-		public override double lFm7()
+		public override double GetRowHeight()
 		{
-			if (cFmS())
+			if (GetIsHeader())
 			{
 				return 0.0;
 			}

@@ -218,7 +218,7 @@ namespace hpe
                     return;
                 bV0.OwnedItem node = e.GqF3() as bV0.OwnedItem;
                 if (node != null)
-                    node.JM0().mHW(!node.JM0().PHP());
+                    node.JM0().SetIsHighlighted(!node.JM0().GetIsHighlighted());
                 return;
             }
             this.zGAe().Hide();

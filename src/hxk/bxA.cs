@@ -118,12 +118,12 @@ namespace hxk
 
         public override void cFdJ(jVJ.OVo node)
         {
-            DocumentSettings.BgQq(node.aFm3());
+            DocumentSettings.BgQq(node.GetId());
         }
 
         public override void hFdB(jVJ.OVo node)
         {
-            DocumentSettings.bgQY(node.aFm3());
+            DocumentSettings.bgQY(node.GetId());
         }
 
         public override void KFN6(C5a.j5B<CL3.EditBase> predicate)
@@ -224,7 +224,7 @@ namespace hxk
             // node was filtered, the selection becomes an empty list before base.qFNi() runs.
             if (deletable.Count != FHt.jHD.Count(bZc()))
             {
-                this.wFrS(FHt.jHD.c2ed<Guid>(FHt.jHD.Select<vxn.oxx, Guid>(deletable, n => n.aFm3())));
+                this.wFrS(FHt.jHD.c2ed<Guid>(FHt.jHD.Select<vxn.oxx, Guid>(deletable, n => n.GetId())));
             }
 
             return base.qFNi();

@@ -131,7 +131,7 @@ namespace pkR
 
         public void u7ce(FrbA context)
         {
-            if (JM0().QV4() || JM0().cFmS())
+            if (JM0().QV4() || JM0().GetIsHeader())
             {
                 return;
             }

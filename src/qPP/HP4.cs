@@ -110,7 +110,7 @@ namespace qPP
 			OVo node = e.tOUo();
 			if (node != null)
 			{
-				if (node.PHP())
+				if (node.GetIsHighlighted())
 				{
 					UpdateParent(node);
 				}
@@ -129,17 +129,17 @@ namespace qPP
 		/// </summary>
 		private void UpdateParent(OVo node)
 		{
-			OVo parent = node.OFmY();
+			OVo parent = node.GetParent();
 			if (parent is NamedItemNode)
 			{
 				UpdateParent(parent);
 				return;
 			}
-			if (parent == null || parent.PHP())
+			if (parent == null || parent.GetIsHighlighted())
 			{
 				return;
 			}
-			parent.mHW(true);
+			parent.SetIsHighlighted(true);
 		}
 
 		private void SaveCheckedPages()

@@ -92,7 +92,7 @@ namespace qSS
 			}
 		}
 
-		public override Guid aFm3()
+		public override Guid GetId()
 		{
 			FRF.sR1 obj = xFIJ();
 			if (obj == null)
@@ -260,7 +260,7 @@ namespace qSS
 			tSp.FSM f = jjoW();
 			if (button == 0)
 			{
-				if (!f.ufR(aFm3()))
+				if (!f.ufR(GetId()))
 				{
 					f.jZY(this);
 				}
@@ -290,9 +290,9 @@ namespace qSS
 		private LSn GetTopLevelNode()
 		{
 			jVJ.OVo oVo = this;
-			while (oVo.OFmY().OFmY() != null)
+			while (oVo.GetParent().GetParent() != null)
 			{
-				oVo = oVo.OFmY();
+				oVo = oVo.GetParent();
 			}
 			return (LSn)oVo;
 		}
@@ -322,15 +322,15 @@ namespace qSS
 			}
 		}
 
-		public override string PFmw()
+		public override string GetEditText()
 		{
 			return xFIJ().Name;
 		}
 
-		public override void lFmE(string a)
+		public override void CommitEdit(string a)
 		{
 			// The flag is cleared before the new name is handed on.
-			VFmI(false);
+			SetIsRenaming(false);
 			GetTree().RFdr(this, a);
 		}
 	}

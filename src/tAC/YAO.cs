@@ -221,7 +221,7 @@ namespace tAC
           yield return child.GetTargetInfo();
         }
 
-        foreach (J9E.k9T descendant in CollectItems(FHt.jHD.j2EX<AZb.TargetNode>(child.LHz())))
+        foreach (J9E.k9T descendant in CollectItems(FHt.jHD.j2EX<AZb.TargetNode>(child.GetChildren())))
         {
           yield return descendant;
         }

@@ -496,7 +496,7 @@ namespace tAp
         {
             // Resets each selected node and all its descendants, depth first.
             this.hfC(node, -1);
-            foreach (jVJ.OVo child in node.LHz())
+            foreach (jVJ.OVo child in node.GetChildren())
                 this.ResetNodeRecursive(child);
         }
 
@@ -566,7 +566,7 @@ namespace tAp
             QkL group = this.YTh().S2Eh<QkL>().i2e2(n => n.Widgets.Contains(widget));
             if (group == null)
                 return null;
-            return group.LHz().S2Eh<CkD>().i2e2(child => child.r7cH == state);
+            return group.GetChildren().S2Eh<CkD>().i2e2(child => child.r7cH == state);
         }
 
         private static int GetTypeOrder(object typeName)

@@ -52,7 +52,7 @@ namespace tSp
 			if (selectedNode is NSA.RSg && selectedNode.IsExpanded())
 			{
 				// select the last panel state of this dynamic panel after this edit
-				IjKB(FHt.jHD.Last<jVJ.OVo>(selectedNode.LHz()));
+				IjKB(FHt.jHD.Last<jVJ.OVo>(selectedNode.GetChildren()));
 				return;
 			}
 
@@ -271,7 +271,7 @@ namespace tSp
 				return;
 			}
 
-			var parent = fZq().OFmY();
+			var parent = fZq().GetParent();
 
 			if (!parent.IsExpanded())
 			{
@@ -282,7 +282,7 @@ namespace tSp
 
 			while (Efn(parent) < 0)
 			{
-				parent = parent.OFmY();
+				parent = parent.GetParent();
 
 				if (!parent.IsExpanded())
 				{

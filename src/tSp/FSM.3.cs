@@ -291,7 +291,7 @@ namespace tSp
                 {
                     Guid packageId = item.PackageId;
                     eSm stateItem = new eSm();
-                    stateItem.rVO(this);
+                    stateItem.SetTree(this);
                     stateItem.Client = Client;
                     stateItem.ojTw(item);
                     stateItem.Text = item.Name ?? "";
@@ -394,17 +394,17 @@ namespace tSp
         /// </summary>
         public override IGt<Guid> BFdT()
         {
-            return FHt.jHD.I2eH(FHt.jHD.i2ET(DocumentSettings.dgQ7(Njf8()), FHt.jHD.Select<OVo, Guid>(ijT1, (OVo item) => item.aFm3())));
+            return FHt.jHD.I2eH(FHt.jHD.i2ET(DocumentSettings.dgQ7(Njf8()), FHt.jHD.Select<OVo, Guid>(ijT1, (OVo item) => item.GetId())));
         }
 
         public override void cFdJ(OVo item)
         {
-            DocumentSettings.BgQg(Njf8(), item.aFm3());
+            DocumentSettings.BgQg(Njf8(), item.GetId());
         }
 
         public override void hFdB(OVo item)
         {
-            DocumentSettings.agQ2(Njf8(), item.aFm3());
+            DocumentSettings.agQ2(Njf8(), item.GetId());
         }
 
         public bool yjf3(sR1 obj)
@@ -477,7 +477,7 @@ namespace tSp
             // must be that row's own parent.
             if (oVo is eSm)
             {
-                return target == oVo.OFmY();
+                return target == oVo.GetParent();
             }
             // Climbs through any layer rows so that a drop into nested layers is judged by the
             // container the layers sit in. Only the page root, a panel state or a repeater row can
@@ -486,7 +486,7 @@ namespace tSp
             rSE layerItem = root as rSE;
             while (layerItem != null)
             {
-                root = layerItem.OFmY();
+                root = layerItem.GetParent();
                 layerItem = root as rSE;
             }
             if (!(root is PSP) && !(root is eSm) && !(root is TSv))
@@ -495,7 +495,7 @@ namespace tSp
             }
             // Rejects a drop into a layer that is itself being dragged, or into any layer nested
             // under one, since the layer would end up inside itself.
-            for (layerItem = target as rSE; layerItem != null; layerItem = layerItem.OFmY() as rSE)
+            for (layerItem = target as rSE; layerItem != null; layerItem = layerItem.GetParent() as rSE)
             {
                 if (items.Contains(layerItem))
                 {
@@ -532,11 +532,11 @@ namespace tSp
             {
                 return FHt.jHD.Last<sR1>(obj.RecurseLayers(true)).wgOr();
             }
-            if (item.eVy() <= 0)
+            if (item.GetChildCount() <= 0)
             {
                 return -1;
             }
-            OVo child = IsFrontToBack() ? FHt.jHD.First<OVo>(item.LHz()) : FHt.jHD.Last<OVo>(item.LHz());
+            OVo child = IsFrontToBack() ? FHt.jHD.First<OVo>(item.GetChildren()) : FHt.jHD.Last<OVo>(item.GetChildren());
             return GetLastIndex(child);
         }
 
@@ -557,14 +557,14 @@ namespace tSp
             OVo oVo = items[0];
             if (oVo is eSm)
             {
-                if (oVo.OFmY() != target)
+                if (oVo.GetParent() != target)
                 {
                     return null;
                 }
                 // A state dropped at position 0 goes first. Otherwise it goes one past the index
                 // of the state row just above the drop point. For example, dropping below the
                 // state whose index is 2 gives index 3.
-                return ijKv(items, (!(position > 0)) ? 0 : (((eSm)target.EHj(position - 1)).mjTo().DgFK() + 1));
+                return ijKv(items, (!(position > 0)) ? 0 : (((eSm)target.GetChildAt(position - 1)).mjTo().DgFK() + 1));
             }
             if (!lFdk(items, target))
             {
@@ -588,7 +588,7 @@ namespace tSp
                 // When sorting back-to-front, the new index goes after the deepest last object
                 // under the row above, so that the whole row above stays ahead of the dropped
                 // items.
-                index = ((!IsFrontToBack()) ? (GetLastIndex(target.EHj(position - 1)) + 1) : GetObject(target.EHj(position - 1)).wgOr());
+                index = ((!IsFrontToBack()) ? (GetLastIndex(target.GetChildAt(position - 1)) + 1) : GetObject(target.GetChildAt(position - 1)).wgOr());
             }
             else if (IsFrontToBack())
             {
@@ -627,7 +627,7 @@ namespace tSp
             // diagram. Otherwise the objects are moved to the target diagram through the editor.
             if (rNL2 == rNL)
             {
-                return new P13(rNL, list, index, oVo.OFmY() != target, layer);
+                return new P13(rNL, list, index, oVo.GetParent() != target, layer);
             }
             return DiagramEditor.YGHI(list, rNL2, layer, index);
         }

@@ -26,10 +26,10 @@ namespace tSp
                 {
                     WjKk(node);
                 }
-                else if (node is qSS.LSn && node.OFmY() != lTP())
+                else if (node is qSS.LSn && node.GetParent() != lTP())
                 {
-                    OVo parent = node.OFmY();
-                    parent.SHR(true);
+                    OVo parent = node.GetParent();
+                    parent.SetSelected(true);
                     TjTu.Add(parent);
                     WjKk(parent);
                 }
@@ -39,7 +39,7 @@ namespace tSp
             set.ExceptWith(TjTu);
             foreach (OVo item in set)
             {
-                item.SHR(false);
+                item.SetSelected(false);
             }
         }
 
@@ -49,14 +49,14 @@ namespace tSp
         /// </summary>
         private void WjKk(OVo node)
         {
-            foreach (OVo item in node.YVj())
+            foreach (OVo item in node.GetChildren())
             {
                 if (item.Current)
                 {
                     continue;
                 }
                 TjTu.Add(item);
-                item.SHR(true);
+                item.SetSelected(true);
             }
         }
 
@@ -123,7 +123,7 @@ namespace tSp
 
         private IEnumerable<FRF.sR1> RjKA(KSQ.eSm eSm)
         {
-            foreach (OVo item in eSm.YVj())
+            foreach (OVo item in eSm.GetChildren())
             {
                 OVo inner = item;
                 do
@@ -131,7 +131,7 @@ namespace tSp
                     // Yields the child and then each ancestor up to a null parent, so one item can
                     // appear more than once across children.
                     yield return (FRF.sR1)inner;
-                    inner = inner.OFmY();
+                    inner = inner.GetParent();
                 }
                 while (inner != null);
             }
@@ -201,7 +201,7 @@ namespace tSp
             bool single = bZc().Count() == 1;
             cPi.kcXS().fchP(iFr2(MoveNodesDirection.Up, false));
             cPi.ocXy().fchP(iFr2(MoveNodesDirection.Down, false));
-            OVo parent = node != null ? node.OFmY() : null;
+            OVo parent = node != null ? node.GetParent() : null;
             // With no parent and cjfV false, every structural command is disabled and sjK9 is
             // skipped.
             if (parent == null && !cjfV())

@@ -48,7 +48,7 @@ namespace tmu
 			val.qOsU(((dMM.GMP<OZk.tZA>)source).nGAY().KOxR());
 			val.DiagramObject = (Nrec.ereL)diagramObject;
 			val.Action = ((cMl.EMj)source).fG97();
-			val.rVO(((dMM.GMP<OZk.tZA>)source).nGAY());
+			val.SetTree(((dMM.GMP<OZk.tZA>)source).nGAY());
 			return val;
 		}
 	}

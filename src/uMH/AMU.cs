@@ -383,7 +383,7 @@ namespace uMH {
 				if (node == null) {
 					propertiesPanel.Content = null;
 				} else {
-					xkQ.dkm editor = (xkQ.dkm)node.RFmR();
+					xkQ.dkm editor = (xkQ.dkm)node.CreateAccessor();
 					editor.R7Yl();
 					propertiesPanel.Content = editor.r7YA();
 				}

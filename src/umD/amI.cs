@@ -46,7 +46,7 @@ namespace umD
 			val.qOsU(((dMM.GMP<OZk.tZA>)source).nGAY().KOxR());
 			val.DiagramObject = (Nrec.ereL)diagramObject;
 			val.P71r((IxSetRepeaterToDataSetAction)((cMl.EMj)source).fG97());
-			val.rVO(((dMM.GMP<OZk.tZA>)source).nGAY());
+			val.SetTree(((dMM.GMP<OZk.tZA>)source).nGAY());
 			return val;
 		}
 	}

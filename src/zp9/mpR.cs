@@ -92,7 +92,7 @@ namespace zp9
             item.qOsU(((dMM.GMP<OZk.tZA>)editor).nGAY().KOxR());
             item.DiagramObject = (Nrec.ereL)diagramObject;
             item.Action = ((cMl.EMj)editor).fG97();
-            item.rVO(((dMM.GMP<OZk.tZA>)editor).nGAY());
+            item.SetTree(((dMM.GMP<OZk.tZA>)editor).nGAY());
             return item;
         }
     }

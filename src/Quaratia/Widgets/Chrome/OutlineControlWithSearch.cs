@@ -196,7 +196,7 @@ namespace Quaratia.Widgets.Chrome
             // matches, so the children of a matching item stay visible.
             if (!isChildNode)
                 return false;
-            return matches(node.OFmY());
+            return matches(node.GetParent());
         }
 
         private qSS.LSn GetParentObject(jVJ.OVo node)
@@ -204,12 +204,12 @@ namespace Quaratia.Widgets.Chrome
             // When the direct parent is a KSQ.eSm container, that container is skipped and its own
             // parent is used, so a container never counts as the ancestor whose Placed flag is
             // checked.
-            if (node.OFmY() == null)
+            if (node.GetParent() == null)
                 return null;
-            var parent = node.OFmY() as qSS.LSn;
-            var container = node.OFmY() as KSQ.eSm;
+            var parent = node.GetParent() as qSS.LSn;
+            var container = node.GetParent() as KSQ.eSm;
             if (container != null)
-                parent = (qSS.LSn)container.OFmY();
+                parent = (qSS.LSn)container.GetParent();
             return parent;
         }
 

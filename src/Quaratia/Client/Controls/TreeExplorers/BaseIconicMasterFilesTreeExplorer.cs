@@ -365,12 +365,12 @@ namespace Quaratia.Client.Controls.TreeExplorers
             // Folders get their own node type and need no package lookup.
             if (folder != null) {
                 JnC.NamedItemNode folderNode = new JnC.NamedItemNode(folder);
-                folderNode.rVO(selection);
+                folderNode.SetTree(selection);
                 return folderNode;
             }
 
             inz.nnl node = gFIe();
-            node.rVO(selection);
+            node.SetTree(selection);
             Guid packageId = SFIc().bFit(treeNode);
 
             // Without a client the package is looked up in the store set through Jjhv. An unknown
@@ -1312,7 +1312,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
                 selectedNodeId = selectedNode.vngU();
             }
 
-            jVJ.OVo match = FHt.jHD.i2e2<jVJ.OVo>(GTK(), tn => tn.aFm3() == selectedNodeId);
+            jVJ.OVo match = FHt.jHD.i2e2<jVJ.OVo>(GTK(), tn => tn.GetId() == selectedNodeId);
             if (match != null) {
                 match.xHd(true);
             }
