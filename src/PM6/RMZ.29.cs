@@ -190,7 +190,7 @@ namespace PM6
 				internal bool ezx(Quaratia.DocumentModel.Objects.Repeater repeater)
 				{
 					repeater.InvalidateInnerRepeaterCheck();
-					return repeater.CheckInnerRepeater(ezs.iynp(), true);
+					return repeater.CheckInnerRepeater(true);
 				}
 
 				internal static bool sy1v()

@@ -55,7 +55,7 @@ versionLabel.SetStyleName(FxDB.bJku(14756));
 versionLabel.Location = new global::Geometry.Vector2D(30, 100);
 
 var editionLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
-Font = AppRuntime.AppHost.Assets.PvN4(), Text = Quaratia.Platform.Configuration.Configurations.EditionName(),
+Font = AppRuntime.AppHost.Assets.PvN4(), Text = Quaratia.Platform.Configuration.Configurations.GetEditionVersionString(),
             };
 editionLabel.SetStyleName(FxDB.bJku(14756));
 // Edition sits 18 units above the version label, so the version label must be positioned first.

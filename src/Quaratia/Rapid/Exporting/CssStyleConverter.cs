@@ -18,7 +18,7 @@ namespace Quaratia.Rapid.Exporting
         rect = OBk.HBN.y0ft(a);
       else
       {
-        global::Geometry.Size2D fitSize = ((DynamicPanel) a).GetFitSize(0, true, false, false, false, false, false) + ((DynamicPanel) a).DYNAMIC_PANEL_PADDING;
+        global::Quaratia.SizeD fitSize = ((DynamicPanel) a).GetFitSize(0, true, false, false, false, false, false) + ((DynamicPanel) a).DYNAMIC_PANEL_PADDING;
         rect = new gxqi.Qxqy(((YJv.oJ2) a).Location, fitSize.Width, fitSize.Height);
       }
       gxqi.Qxqy rect1 = rect;
