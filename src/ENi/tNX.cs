@@ -38,7 +38,7 @@ namespace ENi
 			bool isWide = eYdW() == ControlSize.RegularWide;
 			xrnm.wrnp size = Size;
 			lrbk.FrbA graphics;
-			BrbP.Jrb4 bitmap = B7o.O78.oqyr().dFWL(size, RichTextServices.LineHeightOptions.Default, out graphics, false, true);
+			BrbP.Jrb4 bitmap = B7o.O78.oqyr().dFWL(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out graphics, false, true);
 			try
 			{
 				DrxM.prxs bounds = new DrxM.prxs(0.0, 0.0, size.Width, size.Height);

@@ -342,6 +342,12 @@ namespace nCs
             }
         }
 
+        /// <summary>Fits the width to the text on one line plus both paddings (build A: PUQK.NUfr).</summary>
+        public void SqCr(string a)
+        {
+            Width = cYUn(a, Font, 10000d, true).Width + leftPadding + KFwI();
+        }
+
         public void uq8N(EventHandler a)
         {
             textChangedHandlers.Add(a, true);

@@ -172,6 +172,18 @@ namespace rrTx
             }
         }
 
+        private void RIqb(Graphics graphics, int centerPoint, int lineH, Pen pen)
+        {
+            graphics.DrawLine(pen, new Point(centerPoint, 0), new Point(centerPoint, lineH));
+        }
+
+        /// <summary>
+        /// Draws nothing over the base background, like build A's twin (DxLa.NxLu.DrawItemBackground).
+        /// </summary>
+        private void vIqN(Graphics graphics, ToolStripItem item, Rectangle source, bool disabled)
+        {
+        }
+
         protected override void OnRenderItemCheck(ToolStripItemImageRenderEventArgs arg)
         {
             Graphics graphics = arg.Graphics;
