@@ -306,44 +306,6 @@ namespace Lc1K
 			}
 		}
 
-		public partial record qVTE : IEquatable<qVTE>
-		{
-			private readonly bool addToSelection;
-
-			private readonly bool deepSelection;
-
-			public bool AddToSelection
-			{
-				get
-				{
-					return addToSelection;
-				}
-				init
-				{
-					addToSelection = value;
-				}
-			}
-
-			public bool DeepSelection
-			{
-				get
-				{
-					return deepSelection;
-				}
-				init
-				{
-					deepSelection = value;
-				}
-			}
-
-			public qVTE(bool AddToSelection, bool DeepSelection)
-			{
-				dLvA.DLvO.MTTr();
-				this.AddToSelection = AddToSelection;
-				this.DeepSelection = DeepSelection;
-			}
-		}
-
 		public class JVTG : IEqualityComparer<eOn7>
 		{
 			public bool Equals(eOn7 a, eOn7 b)

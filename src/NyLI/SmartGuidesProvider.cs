@@ -185,7 +185,8 @@ namespace NyLI
 			int index = 0;
 			foreach (KeyValuePair<Guid, ConnectorPoint> connectorPoint in shape.ConnectorPoints)
 			{
-				dAPE relativeLocation = connectorPoint.Value.UnitRelativeLocation;
+				UnitPoint unitLocation = connectorPoint.Value.UnitRelativeLocation;
+				dAPE relativeLocation = new dAPE(unitLocation.X, unitLocation.Y);
 				dAPE location = shape.HI6n(relativeLocation);
 				if (eVaz.mVap.IVRU(movingConnectorIds, connectorPoint.Key))
 				{
