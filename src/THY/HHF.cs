@@ -109,5 +109,21 @@ namespace THY
             }
             hiddenHandlers.Raise(this, EventArgs.Empty);
         }
+
+        /// <summary>
+        /// A click on the owning button (not a toggle) opens the popup when it is closed and closes
+        /// it when it is open, as build A's twin jv7.avk does.
+        /// </summary>
+        public void Pb1(C20.a2t a)
+        {
+            if (Visible)
+            {
+                Hide();
+            }
+            else
+            {
+                Show();
+            }
+        }
     }
 }
