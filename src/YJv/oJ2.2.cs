@@ -277,6 +277,38 @@ namespace YJv
 
         public Rect GetStatesAndEventsRect() => c0h5(new List<oP8.sPq<string, Rect>>(), true);
 
+        /// <summary>
+        /// Adds a marker rect, with its number, for each note this object owns, and with
+        /// includeChildren those of the objects inside it; returns the union of the rects added.
+        /// No build holds the body: the 18×18 marker and the 2-unit gap are those of
+        /// Footnotes.FootnoteMarkerPainter. A marker on the corner is centred on FootnoteLocation,
+        /// one inside the corner lies below and left of it; further markers step left.
+        /// </summary>
+        public Rect c0h5(List<oP8.sPq<string, Rect>> notes, bool includeChildren)
+        {
+            Rect bounds = Rect.rWyH;
+            pJE.tJh diagram = M0TD();
+            if (diagram != null)
+            {
+                Vector corner = FootnoteLocation;
+                double x = FootnoteOrientation == Quaratia.Platform.FootnoteOrientation.OnCorner ? corner.X - 9.0 : corner.X - 18.0;
+                double y = FootnoteOrientation == Quaratia.Platform.FootnoteOrientation.OnCorner ? corner.Y - 9.0 : corner.Y;
+                foreach (YJW.mJD note in a0v1())
+                {
+                    Rect marker = new Rect(x, y, 18.0, 18.0);
+                    notes.Add(new oP8.sPq<string, Rect>(diagram.j0wK(note), marker));
+                    bounds = exQj.dxQC.Em6r(bounds, marker, true);
+                    x -= 20.0;
+                }
+            }
+            if (includeChildren && this is Quaratia.DocumentModel.Objects.DiagramObjectContainer container)
+            {
+                foreach (oJ2 child in container.DiagramObjects)
+                    bounds = exQj.dxQC.Em6r(bounds, child.c0h5(notes, true), true);
+            }
+            return bounds;
+        }
+
         public bool IntersectsHitRects(Rect area)
         {
             return GetHitRects().Any(rect => rect.MChw(area));
@@ -301,7 +333,7 @@ namespace YJv
                 return true;
 
             if (contained)
-                return V0h4(point);
+                return HasConnectorPointAt(point);
             return false;
         }
 

@@ -315,6 +315,21 @@ namespace YJv
 			return r00O().tmx8().Value != value;
 		}
 
+		/// <summary>
+		/// Marks the area for repaint and reapplies the current view when the styles changed or the
+		/// cache info takes the chain; the result tells whether that ran (twin: FRF.sR1.UpdateForCache).
+		/// </summary>
+		public virtual bool UpdateForCache(axxP.Gxxl cache)
+		{
+			if (I0Mm(null) || cache.BCyK(r00O()))
+			{
+				InvalidateArea();
+				Update(Qwt.awv.Csrd(CurrentAdaptiveView));
+				return true;
+			}
+			return false;
+		}
+
 		public void c0MW()
 		{
 			MyStyle.NCyu();

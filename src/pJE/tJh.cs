@@ -1088,6 +1088,19 @@ namespace pJE
             return BaseDiagram.itemTree.RTXz(item);
         }
 
+        /// <summary>
+        /// Writes a note's number centred in its marker (no build holds the body; the text colour is
+        /// Footnotes.FootnoteMarkerPainter's, the format that of build C's other centred labels,
+        /// the font the theme's default).
+        /// </summary>
+        public void h0w3(Ix7j.jx7C canvas, string label, gxqi.Qxqy marker)
+        {
+            bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
+            format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
+            format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
+            canvas.fCxL(label, norratra.HtN.Current.xvNC(), new bxAi.MxAy(nxAg.NxAU.AmF8()), marker, format);
+        }
+
         protected virtual void YCcu()
         {
             using (IEnumerator<YJv.oJ2> enumerator = LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, false, true, false, true, false, false, null).GetEnumerator())
