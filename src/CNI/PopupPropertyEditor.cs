@@ -161,6 +161,22 @@ namespace CNI
 			hiddenHandlers.Raise(this, System.EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// A click on the owning button (not a toggle) opens the popup when it is closed and closes
+		/// it when it is open, as build C's twin THY.HHF does.
+		/// </summary>
+		public void qU5(P57.H55 a)
+		{
+			if (Visible)
+			{
+				Hide();
+			}
+			else
+			{
+				Show();
+			}
+		}
+
 		public override string ToString()
 		{
 			return string.Format(fraD.xraI.qESJ(31526), base.ToString(), NFvG());

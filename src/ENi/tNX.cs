@@ -6,8 +6,8 @@ namespace ENi
 	public class tNX : ON3.wNG
 	{
 		/// <summary>
-		/// The final true is the base skipInvoke flag, so clicks do not invoke the command
-		/// directly.
+		/// flag is the base skipInvoke flag (with it set, a click only releases the command); the
+		/// final true makes the base button flat.
 		/// </summary>
 		public tNX(BrbP.Jrb4 shape, CNI.PopupPropertyEditor command, ControlSize size = ControlSize.Regular, ControlContext context = ControlContext.Panel, string toolTip = "", bool flag = false)
 			: base(shape, command, size, context, toolTip, flag, true)

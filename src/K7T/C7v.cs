@@ -46,6 +46,13 @@ namespace K7T {
     }
 
     /// <summary>
+    /// A copy of the event at another location; the handled flag starts cleared.
+    /// </summary>
+    public C7v(C7v source, irxv.srxh location)
+      : this(source.buttons, source.timestamp, location, source.x, source.y, source.delta, source.rawDelta, source.isDrag) {
+    }
+
+    /// <summary>
     /// Gets the mouse buttons.
     /// </summary>
     public AxMouseButtons CqSd() => buttons;

@@ -29,10 +29,11 @@ namespace Shapes
 		    }
 		    
 		    var c = BuildPaths(d);
-		    // When Filter is non-null, the paths pass through its icRa before being returned.
-		    if (Filter != null)
+		    // When the transform (Effects) is non-null, the paths pass through its whole chain
+		    // before being returned, as in build A's twin xAlO.lAlU.
+		    if (Effects != null)
 		    {
-			    var e = Filter.icRa(c);
+			    var e = Effects.ApplyToAll(c);
 			    return e;
 		    }
 		    return c;
