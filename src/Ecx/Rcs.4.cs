@@ -19,7 +19,7 @@ namespace Ecx {
 			bool selected = box.Selected;
 			bool error = box.Error;
 			string radioGroup = null;
-			using var trap = box.TrapSelectedAndDisabled();
+			using var trap = box.PreviewState(false, false);
 			var elementId = (painter as cBB.QBo).a054(box);
 			(painter as cBB.QBo).F05K(elementId, box, disabled);
 			var bounds = box.GetRectInOwner();

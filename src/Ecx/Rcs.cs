@@ -257,10 +257,10 @@ namespace Ecx
 
             Q0SE(a2, b, false, false);
 
-            // Disabled is read before TrapSelectedAndDisabled is entered, so the value passed on
+            // Disabled is read before PreviewState is entered, so the value passed on
             // is the one from before the trap.
             bool d = a2.Disabled;
-            using (a2.TrapSelectedAndDisabled(false, false))
+            using (a2.PreviewState(false, false))
             {
                 b2.F05K(id, a2, d);
 

@@ -247,6 +247,15 @@ namespace G0o
             return 0d;
         }
 
+        /// <summary>
+        /// The theme colours the empty rows are striped with, in turn (build B: NC9.ACY's list,
+        /// the theme's VqD8).
+        /// </summary>
+        protected virtual List<string> TC4d()
+        {
+            return norratra.HtN.Current.XvU4;
+        }
+
         /// <summary>The style of selected cells.</summary>
         protected virtual string GC4h()
         {

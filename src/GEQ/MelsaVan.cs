@@ -116,6 +116,18 @@ namespace wEq
 		readonly private HxxX.lxxp _revertStyle;
 		readonly private HxxX.lxxp _targetStyle;
 		readonly pJE.tJh _diagram;
+		/// <summary>
+		/// Keeps copies of the style as it is now (to roll back to) and with the overrides applied
+		/// (to commit); the objects' states are captured by the base here as well.
+		/// </summary>
+		public BE7(HxxX.lxxp style, List<dxd7.PropertyValue> overrides, pJE.tJh diagram, IEnumerable<YJv.oJ2> objects) : base(objects, false, null)
+		{
+			this._style = style;
+			this._diagram = diagram;
+			this._revertStyle = (HxxX.lxxp)style.XCaG();
+			this._targetStyle = (HxxX.lxxp)style.XCaG();
+			this._targetStyle.smWr(overrides, false, false);
+		}
 		[SpecialName]
 		private HxxX.lxxp CurrentStyle()
 		{

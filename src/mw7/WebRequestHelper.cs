@@ -183,7 +183,7 @@ namespace mw7
 		{
 			((HttpWebRequest)request).UserAgent = string.Format("{0} (Product {1}; Culture {2}; {3})", new object[]
 			{
-				Configurations.ProductName(true, true),
+				Configurations.AppendVersion(true, true),
 				iNq.lN7.PTbY,
 				CultureInfo.CurrentCulture,
 				AppRuntime.AppHost.OperatingSystem

@@ -61,6 +61,25 @@ namespace norratra
         }
 
         /// <summary>
+        /// Draws a vertical grid line down bounds after each position. Each position is an offset
+        /// from the previous line plus width, not an absolute x: positions 10 and 20 with width 5
+        /// put lines at x+10 and x+35 (readable twin: ControlPainter.DrawColumnLines).
+        /// </summary>
+        public void tvcT(Ix7j.jx7C graphics, gxqi.Qxqy bounds, System.Collections.Generic.IEnumerable<double> positions, double width)
+        {
+            global::Geometry.Vector2D start = bounds.wChI();
+            global::Geometry.Vector2D end = bounds.LChf();
+            foreach (double position in positions)
+            {
+                start.X += position;
+                end.X += position;
+                graphics.oCyy(avcn().SCeS().lm7n(1d), start, end);
+                start.X += width;
+                end.X += width;
+            }
+        }
+
+        /// <summary>
         /// Paints a drop-down list through vveQ (readable twin: ControlPainter.DrawDropDownList).
         /// The control description of this build has no edit-all flag, so editAll is not passed on.
         /// </summary>

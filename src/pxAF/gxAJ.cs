@@ -85,6 +85,9 @@ namespace pxAF
 
 		public gxAJ Pm5K() => new gxAJ(Family, size) { Bold = true };
 
+		// Italic copy; as build R's MakeItalic, Helvetica is swapped for Arial.
+		public gxAJ gm5Q() => new gxAJ(Family == "Helvetica" ? "Arial" : Family, size) { Italic = true };
+
 		public gxAJ vm5G() => new gxAJ(Family, size) { Underline = true };
 
 		public gxAJ rm5E() => new gxAJ(Family, size) { Underline = true, Bold = true };

@@ -6,11 +6,11 @@ namespace v2g
     /// Build B's text editing control as the rest of the program sees it (VrEh.HrEk is the one the
     /// tree holds): its text, the selection (start IFS5, length jFSQ), the formatting it offers,
     /// the document it edits (FFb8 / hFSq) and its click and interaction events. The generic
-    /// control factory also treats it as an R2e.t2r control, and callers read and write its
-    /// attributed text (AttributedString, HFSW, AFSH, of type P5x.t5b); those are not listed
-    /// while R2e.t2r and P5x.t5b are not in the tree.
+    /// control factory also treats it as an R2e.t2r control (k2S.2.cs), and callers read and
+    /// write its attributed text (AttributedString, HFSW, AFSH, of type P5x.t5b); those are not
+    /// listed while P5x.t5b is not in the tree.
     /// </summary>
-    public interface k2S
+    public partial interface k2S
     {
         string Text { get; set; }
 

@@ -1,7 +1,5 @@
 namespace Quaratia.DocumentModel.Expressions
 {
-    using Windows.Support;
-
     /// <summary>
     /// Base of expressions; carries an optional scope and repeater contexts used when evaluating
     /// inside repeater items.
@@ -10,7 +8,7 @@ namespace Quaratia.DocumentModel.Expressions
     {
         #region Private Members
         
-        private IScope m_Scope;
+        private lFX.aFp m_Scope;
         private UJo.BJY m_RepeaterScope;
         private UJo.BJY m_TargetRepeaterScope;
 
@@ -34,7 +32,7 @@ namespace Quaratia.DocumentModel.Expressions
             return false;
         }
 
-        public IScope Scope
+        public lFX.aFp Scope
         {
             get
             {

@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // Only the first control path is replaced on each call; if there are no paths or no
             // control paths, nothing changes.
-            var controlPath = DiagramObjectPaths.FirstOrDefault(path => path.IsControl);
+            var controlPath = DiagramObjectPaths.FirstOrDefault(path => path.f0Jl());
             if (controlPath != null)
                 ReplacePath(controlPath, GetActualPath(DiagramObjectPath.e0Bz(Vmsi())));
 

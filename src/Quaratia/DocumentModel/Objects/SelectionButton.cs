@@ -260,7 +260,7 @@ namespace Quaratia.DocumentModel.Objects
             base.Render(ctx);
         }
 
-        internal override bool ULPs(bool a, OutputGeneration.HtmlOutputGenerator b)
+        internal override bool NeedsImage(bool a, cBB.QBo b)
         {
             return false;
         }

@@ -5,10 +5,13 @@ using Quaratia.Constants;
 
 namespace Quaratia.DocumentModel.Objects
 {
-  /// <summary>TextRectObject's member on build A's HTML output generator; nothing calls it.</summary>
+  /// <summary>
+  /// Whether the output writes this object as an image (build C's Ecx.Rcs reads it; build A calls
+  /// it ULPs, on its HtmlOutputGenerator).
+  /// </summary>
   public abstract partial class TextRectObject
   {
-    internal virtual bool IsAllowed(bool a, OutputGeneration.HtmlOutputGenerator b)
+    internal virtual bool NeedsImage(bool a, cBB.QBo b)
     {
       return true;
     }
