@@ -49,6 +49,21 @@ namespace Xxsz
         };
 
         /// <summary>
+        /// The placement settings: placed, visible, pinning and fixed size (build A's
+        /// VOPp.oOP2.kO4x, build B's Gryj.sryw.FnYD). A layer's inherited placed style keeps only
+        /// these.
+        /// </summary>
+        public static readonly HashSet<PName> PlacementProps = new HashSet<PName>
+        {
+            PName.PLACED,
+            PName.VISIBLE,
+            PName.PIN_HORIZONTAL,
+            PName.PIN_VERTICAL,
+            PName.FIXED_HEIGHT,
+            PName.FIXED_WIDTH
+        };
+
+        /// <summary>
         /// The colour settings, whose editors report expanding and collapsing to the style panel
         /// (the readable twin's StyleFactory.ColorProperties). Guessed: the settings of a style
         /// that hold a fill.

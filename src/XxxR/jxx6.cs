@@ -242,6 +242,22 @@ namespace XxxR
             }
         }
 
+        /// <summary>
+        /// Keeps only the props of the given names: every other prop is dropped (build A's
+        /// CO4U.gO41.WO4s, build B's Vrr4.GroupElement.Hnnj).
+        /// </summary>
+        public void KeepProps(IEnumerable<PName> a)
+        {
+            HashSet<PName> keep = new HashSet<PName>(a);
+            foreach (PName name in new List<PName>(props.Keys))
+            {
+                if (!keep.Contains(name))
+                {
+                    props.Remove(name);
+                }
+            }
+        }
+
         /// <summary>A null source applies nothing and returns false.</summary>
         public bool AmWY(jxx6 a, bool b = true, bool c = false)
         {

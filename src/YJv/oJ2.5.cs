@@ -172,6 +172,50 @@ namespace YJv
 		}
 
 		/// <summary>
+		/// Null unless the current view leaves placement at ignore; then the resolved style of the
+		/// first view based on it (breadth first, as GetDescendants yields them) whose placement is
+		/// overridden and placed.
+		/// </summary>
+		public HxxX.lxxp PlacedStyleToInherit
+		{
+			get
+			{
+				if (!AllowAdaptive)
+				{
+					return null;
+				}
+				Jm8.Pma view = CurrentAdaptiveView;
+				// A null current view falls back to the document's default view, so the views based
+				// on it can be walked.
+				if (view == null)
+				{
+					view = uCEn().DefaultAdaptiveView;
+				}
+				if (!Jxxn.nxxf.Ignore(q0Ma(view)[Quaratia.Constants.PName.PLACED]))
+				{
+					return null;
+				}
+				foreach (Jm8.Pma descendant in view.GetDescendants())
+				{
+					Sxxh.ixxc chain = q0Ma(descendant);
+					Bxdi.pxdy placed = (Bxdi.pxdy)chain[Quaratia.Constants.PName.PLACED];
+					if (Jxxn.nxxf.Overridden(placed) && placed.Placed)
+					{
+						HxxX.lxxp style = chain.CreateStyle("placedStyle");
+						style.SetOwner(Vmsi());
+						// A layer's inherited style keeps only its placement settings.
+						if (this is Layer)
+						{
+							style.KeepProps(Xxsz.fxsm.PlacementProps);
+						}
+						return style;
+					}
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
 		/// Forces preview styling and visibility; disposing the returned object undoes the
 		/// overrides and releases the nested traps.
 		/// </summary>

@@ -17,7 +17,7 @@ namespace bBg
         private readonly nxHc.DxHB secondEntry;
         private readonly nxHc.DxHB thirdEntry;
         private readonly nxHc.DxHB fourthEntry;
-        private readonly txHe.fxHK settings;
+        private readonly StyleMigration.StyleMigrator settings;
 
         /// <summary>
         /// Locked properties are never written. For any other property, a value stored in

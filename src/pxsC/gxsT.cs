@@ -57,6 +57,12 @@ namespace pxsC
             return owner;
         }
 
+        /// <summary>Moves the object to another owner; its id stays (build A's RORG.hORm, build B's MryA.pryg.Yngy).</summary>
+        public void SetOwner(gzw.qzn newOwner)
+        {
+            owner = newOwner;
+        }
+
         /// <summary>
         /// The id of the package the object belongs to: the owner's package id.
         /// </summary>
