@@ -288,7 +288,7 @@ namespace PM6
                 switch (((ox7b.IImage)a).GetFormat())
                 {
                     case Quaratia.Platform.AxImageFormat.Jpg:
-                        fileToText = PName.FillBrush; break;
+                        fileToText = ".jpg"; break;
                     case Quaratia.Platform.AxImageFormat.Gif:
                         fileToText = "GIF"; break;
                     case Quaratia.Platform.AxImageFormat.Tiff:

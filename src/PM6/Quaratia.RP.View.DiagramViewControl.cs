@@ -190,11 +190,6 @@ namespace PM6
 			}
 		}
 
-		public ViewportState GetViewportState( )
-		{
-			return mywd.GetState( );
-		}
-
 		#endregion
 
 		#region Footnotes
@@ -364,19 +359,15 @@ namespace PM6
 			return this.Selection;
 		}
 
-		public IEnumerable<YJv.oJ2> GetSelectedObjects( bool sortedByZOrder = true )
+		public IEnumerable<YJv.oJ2> GetSelectedObjects( bool deep = true )
 		{
-			return this.Selection.GetObjects( sortedByZOrder );
-		}
-
-		public IEnumerable<YJv.oJ2> GetSelectedDocumentObjects( )
-		{
-			return this.Selection.Where( IsDocumentObject );
+			// Deep also lists the objects inside selected layers, after their layer.
+			return deep ? LJz.DiagramObjectExtensions.FlattenLayers( this.Selection, true ) : this.Selection;
 		}
 
 		public IEnumerable<YJv.oJ2> GetSelectedTopLevelObjects( )
 		{
-			return GetDistinctSelection( );
+			return LJz.DiagramObjectExtensions.TopLevel( this.Selection );
 		}
 
 		public int SelectionCount( )
@@ -415,7 +406,7 @@ namespace PM6
 
 		public void DeselectAll( )
 		{
-			Deselect( this.Selection, false, true );
+			ClearSelection( false, true );
 		}
 
 		#endregion

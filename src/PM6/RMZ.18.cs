@@ -304,7 +304,7 @@ namespace PM6 {
 
                                 if (pxsC.gxsT.op_Inequality((object)ixCase.Condition, (object)null))
                                 {
-                                    variables.Add(Quaratia.DocumentModel.Expressions.ExprFunctions.GetExprUsedVariables(ixCase.Condition, sourceDocument.GlobalVariableSet));
+                                    variables.UnionWith(Quaratia.DocumentModel.Expressions.ExprFunctions.GetReferences(ixCase.Condition, sourceDocument.GlobalVariableSet));
                                 }
 
                                 System.Collections.Generic.IEnumerator<Quaratia.DocumentModel.Expressions.Block> blocks = System.Linq.Enumerable.Select<Quaratia.DocumentModel.Interaction.IxExprAction, Quaratia.DocumentModel.Expressions.Block>(System.Linq.Enumerable.OfType<Quaratia.DocumentModel.Interaction.IxExprAction>(interactions.u0qn(ixCase)), (Quaratia.DocumentModel.Interaction.IxExprAction z) => z.Action).GetEnumerator();
@@ -320,7 +320,7 @@ namespace PM6 {
                                             continue;
                                         }
 
-                                        variables.Add(Quaratia.DocumentModel.Expressions.ExprFunctions.GetBlockUsedVariables(block, sourceDocument.GlobalVariableSet));
+                                        variables.UnionWith(Quaratia.DocumentModel.Expressions.ExprFunctions.GetBlockReferences(block, sourceDocument.GlobalVariableSet));
                                     }
                                 }
                                 finally

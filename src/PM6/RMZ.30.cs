@@ -149,7 +149,7 @@ namespace PM6
         }
 
         [Serializable]
-        private sealed class si
+        private sealed partial class si
         {
             public static readonly RMZ.si faa;
             public static igb<JnP, bool> fab;
@@ -228,8 +228,6 @@ namespace PM6
 
             internal NxAU fcn(NxAU shading, NxAU addedColor) => shading.imoM(addedColor, addedColor.cmok());
 
-            internal Qxqy fco(cYx pd) => pd.GetAndClearInvalidArea();
-
             /// <summary>
             /// A horizontal snapping line keeps one coordinate, Value, for both ends and varies only
             /// along X. Every coordinate is rounded half away from zero, so 2.5 becomes 3 and -2.5
@@ -263,8 +261,6 @@ namespace PM6
 
             internal double fdc(oJ2 box) => box.Rect.pWy1();
 
-            internal bool fdd(oJ2 obj) => obj.M0hP();
-
             internal KeyValuePair<oJ2, lxxp> fde(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(obj.r00O().GetProps(new PName[] { PName.PLACED }), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
 
             internal bool fdf(ReferenceDiagramObject rdo) => !rdo.IsBackground;
@@ -286,8 +282,6 @@ namespace PM6
             internal sPq<string, global::Quaratia.Diagram.Interface.PanelState> fdo(global::Quaratia.Diagram.Interface.PanelState p) => new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(p.Name, p);
 
             internal int fdp(VectorShape x) => x.U0TJ();
-
-            internal List<List<lxAZ>> fdq(VectorShape vector) => Jx7X.GmL0(vector.WorldBezierCurves(0.0, false, false));
 
             internal int fdr(List<lxAZ> loop) => loop.Count;
 

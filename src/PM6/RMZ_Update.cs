@@ -172,15 +172,15 @@ namespace PM6
     }
 
     /// <summary>
-    /// Subscribes PMnt to the report-generation events of the newly loaded model; YMnw removes the
-    /// same handlers.
+    /// Subscribes PMnt to the adaptive view (views and view set) changes of the newly loaded model;
+    /// YMnw removes the same handlers.
     /// </summary>
     private void LMSz(object a, S2p.ValueEventArgs<DocumentChangeAction> b)
     {
       if (Client.rCA5() != null)
       {
-        Client.rCA5().generatingReportLogViewFilesStart += PMnt;
-        Client.rCA5().generatingReportLogViewFilesProgress += PMnt;
+        Client.rCA5().XmvP(new EventHandler<u2I.d25<int>>(PMnt));
+        Client.rCA5().LmvO(new EventHandler<u2I.d25<int>>(PMnt));
       }
     }
 
@@ -188,14 +188,14 @@ namespace PM6
     {
       if (Client.rCA5() != null)
       {
-        Client.rCA5().generatingReportLogViewFilesStart -= PMnt;
-        Client.rCA5().generatingReportLogViewFilesProgress -= PMnt;
+        Client.rCA5().hmvk(new EventHandler<u2I.d25<int>>(PMnt));
+        Client.rCA5().EmvR(new EventHandler<u2I.d25<int>>(PMnt));
       }
     }
 
-    public DiagramGeneratorWrkspace CMpU() { return (DiagramGeneratorWrkspace)Diagram.qCEh(); }
+    public yFn.SFf CMpU() { return (yFn.SFf)Diagram.qCEh(); }
     public pJE.tJh hMp6() { return CMpU().Diagram; }
-    private LinksManager EMpp() { return Client.rCA5().AxLinksManager; }
+    private gmu.Cmq EMpp() { return Client.rCA5().bm09(); }
     internal Jm8.Pma wMpA() { return Client.rCA5().CurrentAdaptiveView; }
 
     private void PMnt(object a, EventArgs b)
@@ -207,7 +207,7 @@ namespace PM6
       // batch.
       using (Client.OR8(false, null))
       {
-        CMpU().Update(new Qwt.awv(wMpA(), Diagram, true, false, false, FMzQ(), false, false));
+        hMp6().Update(new Qwt.awv(wMpA(), Diagram, true, false, false, FMzQ(), false, false));
 
         this.AMpW().XykR();
         kMpJ().XyTX();

@@ -1725,14 +1725,14 @@ namespace Quaratia.DocumentModel.Objects
         /// per column in the before-item-load case. Interaction refresh is suppressed until the end
         /// so the many edits do not trigger a refresh each time.
         /// </summary>
-        public void CreateDataFromWidgets(IEnumerable<DataWidget> widgets, int rowCount)
+        public void CreateDataFromWidgets(IEnumerable<PFT.WidgetSelectionContext> widgets, int rowCount)
         {
             using (global::Disposables.DisposableAction.Swap<bool>(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates, true))
             {
                 UJo.BJY data = Data;
                 List<fJ1.EJ5> columns = data.Columns;
                 List<yJ3.NJV> rows = data.Rows;
-                DataWidget[] widgetArray = widgets.ToArray();
+                PFT.WidgetSelectionContext[] widgetArray = widgets.ToArray();
                 int widgetCount = widgetArray.Length;
 
                 // The old generated actions are removed before the columns they refer to are
@@ -1765,8 +1765,8 @@ namespace Quaratia.DocumentModel.Objects
 
                 for (int i = 0; i < widgetCount; i++)
                 {
-                    DataWidget widget = widgetArray[i];
-                    DiagramObject diagramObject = widget.DiagramObject;
+                    PFT.WidgetSelectionContext widget = widgetArray[i];
+                    DiagramObject diagramObject = (DiagramObject)widget.DiagramObject;
                     string name = diagramObject.Name;
 
                     string columnName = UJo.BJY.ColumnName(ref name, data.ITLI(), out _)
@@ -1776,7 +1776,7 @@ namespace Quaratia.DocumentModel.Objects
                     data.DTj5(i, false, columnName);
 
                     fJ1.EJ5 column = columns.Last();
-                    column.cTA1(widget.GetSource(Vmsi()));
+                    column.cTA1(widget.CreateWidgetContext(Vmsi()));
                     AddItemLoadAction(column, caseNode, diagramObject);
 
                     for (int row = 0; row < rowCount; row++)
