@@ -18,14 +18,9 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// A panel object that can be dynamically displayed amongst multiple states.
     /// </summary>
-    public class DynamicPanel : DiagramObject, Tzh.kzc, IPropagates, IEditContainer
+    public partial class DynamicPanel : DiagramObject, Tzh.kzc, IPropagates, IEditContainer
     {
         public static readonly string DEFAULT_BASE_PANEL_NAME = Localizer.Translate("Panel_");
-
-        /// <summary>
-        /// Lookup used to resolve panel states while loading.
-        /// </summary>
-        public PanelStateRegistry StateRegistry;
 
         readonly List<PanelState> m_PanelStates;
         PanelScrollbars m_scrollbars;
@@ -37,12 +32,12 @@ namespace Quaratia.DocumentModel.Objects
         double m_vertPinMargin;
         bool m_keepPinnedInFront;
         bool m_isPercentWidth;
-        readonly CoreProperty<bool> m_fitToContent;
+        readonly global::Overrides.OverridableValue<bool> m_fitToContent;
         bool m_propagatePanelState;
         PanelDiagram m_previewSelectionDiagramOverride;
         rVz.qVm m_currentPanelIndexChangedHandlers;
-        readonly CoreProperty<int> m_currentPanelIndex;
-        readonly CoreProperty<double> m_currentPanelOpacity;
+        readonly global::Overrides.OverridableValue<int> m_currentPanelIndex;
+        readonly global::Overrides.OverridableValue<double> m_currentPanelOpacity;
         ox7b.IImage m_backgroundImage;
         string m_backgroundImageKey;
         ImageRepeat m_backgroundImageRepeat;
@@ -51,8 +46,6 @@ namespace Quaratia.DocumentModel.Objects
         readonly global::Events.WeakEvent<PanelStatesEventArgs> m_panelStatesRemovedHandlers;
         readonly rVz.qVm m_panelStatesEditHandlers;
         readonly rVz.qVm m_panelStateMovedHandlers;
-        List<Pair<PackageReference, PanelState>> m_pendingReferences;
-
         /// <summary>
         /// Gets the type of object as it would be exported.
         /// Ex. shape.text, area.image, panel.default
@@ -170,167 +163,13 @@ namespace Quaratia.DocumentModel.Objects
         {
             m_PanelStates = new List<PanelState>();
 
-            m_fitToContent = new CoreProperty<bool>(false, invalidateWhenDefault: true);
-            m_currentPanelIndex = new CoreProperty<int>(0, false);
-            m_currentPanelOpacity = new CoreProperty<double>(1.0, invalidateWhenDefault: true);
+            m_fitToContent = new global::Overrides.OverridableValue<bool>(false);
+            m_currentPanelIndex = new global::Overrides.OverridableValue<int>(0);
+            m_currentPanelOpacity = new global::Overrides.OverridableValue<double>(1.0);
             m_panelStateAddedHandlers = new global::Events.WeakEvent<PanelStatesEventArgs>();
             m_panelStatesRemovedHandlers = new global::Events.WeakEvent<PanelStatesEventArgs>();
             m_panelStatesEditHandlers = new rVz.qVm();
             m_panelStateMovedHandlers = new rVz.qVm();
-            m_pendingReferences = new List<Pair<PackageReference, PanelState>>();
-        }
-
-        /// <summary>
-        /// Resolves the references of all objects in the panel states after import.
-        /// </summary>
-        protected override void OnPostImport()
-        {
-            if (uCEn() != null)
-            {
-                // Nested objects of every non-null state diagram are flattened and their
-                // references resolved. This happens only when the panel belongs to a document, and
-                // before the layout refresh, so the layout sees the resolved targets.
-                var references = PanelDiagrams
-                    .Where(diagram => diagram != null)
-                    .SelectMany(diagram => LJz.DiagramObjectExtensions.FlattenObjects(diagram.DiagramObjects, false, true, false, false, false, false, null))
-                    .OfType<IContainsReference>();
-
-                foreach (var reference in references)
-                {
-                    reference.ResolveReference();
-                }
-
-                // The layout is refreshed only when the owner diagram has a base diagram.
-                if (M0TD().BaseDiagram != null)
-                {
-                    RefreshPanelDiagrams();
-                }
-            }
-            base.OnPostImport();
-        }
-
-        /// <summary>
-        /// Refreshes the layout of every panel diagram.
-        /// </summary>
-        public void RefreshPanelDiagrams()
-        {
-            foreach (var panelDiagram in PanelDiagrams)
-            {
-                panelDiagram.RefreshLayout();
-            }
-        }
-
-        /// <summary>
-        /// Activates all objects of the panel states, then this panel.
-        /// </summary>
-        public override void Activate()
-        {
-            foreach (var o in PanelDiagrams.SelectMany(PD => PD.DiagramObjects))
-            {
-                o.Activate();
-            }
-            base.Activate();
-        }
-
-        /// <summary>
-        /// Updates this object.
-        /// </summary>
-        public override void Update(UpdateInfo info)
-        {
-            if (IsUpdateRedundant(info)) { return; }
-
-            // The current state is updated first. It is then updated again inside the loop, while
-            // sending to the document is suppressed; the Union also covers a current state that is
-            // not in the list.
-            CurrentPanelState.Update(info);
-
-            if (!info.SkipDiagramObjects)
-            {
-                using (var _ = info.SuppressSendToDocument())
-                {
-                    foreach (var state in PanelStates.Union(new[] { CurrentPanelState }))
-                    {
-                        state.Update(info);
-                    }
-                }
-            }
-
-            base.Update(info);
-        }
-
-        /// <summary>
-        /// Updates this object and its panel states after an operation was executed.
-        /// </summary>
-        public override bool UpdateAfterExecute(Operation op)
-        {
-            var changed = base.UpdateAfterExecute(op);
-
-            foreach (var state in PanelStates)
-            {
-                // A non-short-circuit OR is used so that every state is updated, even after one
-                // has already reported a change.
-                changed = changed | state.UpdateAfterExecute(false, op as StyleOperation);
-            }
-
-            // A change in this object or in any state forces a layout pass. Otherwise only the
-            // rendering is invalidated.
-            if (changed)
-            {
-                InvalidateLayout(false, null);
-            }
-            else
-            {
-                InvalidateRendering(false, true);
-            }
-
-            return changed;
-        }
-
-        /// <summary>
-        /// Clears the caches of this object and of all panel diagrams.
-        /// </summary>
-        public override void u0hF(bool layout = true, bool states = true)
-        {
-            base.u0hF(layout, states);
-            PanelDiagrams.ToList().ForEach(panelDiagram => panelDiagram.ClearCache());
-        }
-
-        /// <summary>
-        /// Returns whether this panel or its first panel diagram is affected by the specified context.
-        /// </summary>
-        public override bool IsAffectedBy(EditContext context)
-        {
-            if (base.IsAffectedBy(context))
-            {
-                return true;
-            }
-            // First() throws when there are no non-placeholder states. Only the first panel
-            // diagram is checked, not the current one.
-            return PanelDiagrams.First().IsAffectedBy(context);
-        }
-
-        /// <summary>
-        /// Gets the accumulated bounds of this panel and the objects it shows.
-        /// </summary>
-        public override Rect GetAccumulatedRect(bool footnote = true)
-        {
-            if (InAllStatesMode)
-            {
-                return CurrentPanelDiagram.GetAccumulatedRect(footnote);
-            }
-
-            // Content outside the panel is added to the bounds only when the panel fits to content
-            // or the current diagram includes hidden objects. Objects count when they are placed
-            // or have an unplaced override, and when they are visible unless hidden objects are
-            // included.
-            if ((CurrentPanelIndex >= 0 && CurrentPanelIndex < m_PanelStates.Count) && (FitToContent || CurrentPanelDiagram.IncludesHiddenObjects()))
-            {
-                return DiagramObjects
-                    .Where(x => (x.UnplacedOverride || x.Placed) && (CurrentPanelDiagram.IncludesHiddenObjects() || x.Visible))
-                    .Aggregate(base.GetAccumulatedRect(footnote), (current, diagramObj) => exQj.dxQC.Em6r(current, diagramObj.GetAccumulatedRect(footnote), true));
-            }
-
-            return base.GetAccumulatedRect(footnote);
         }
 
         void InvalidatePanelDiagrams()
@@ -340,61 +179,10 @@ namespace Quaratia.DocumentModel.Objects
 
         void InvalidatePanelDiagram(PanelDiagram panelDiagram)
         {
-            InvalidateArea(panelDiagram.GetAccumulatedRect(true));
-        }
-
-        /// <summary>
-        /// Gets the bounds of the panel without footnotes.
-        /// </summary>
-        public Rect Bounds()
-        {
-            return GetAccumulatedRect(false);
+            e0h8(panelDiagram.b0wT(true));
         }
 
         #region Rendering
-
-        /// <summary>
-        /// Gets the shapes of this panel, enlarged by the outer shadow when requested.
-        /// </summary>
-        protected override IEnumerable<Shape> GetShapes(bool shadow, bool includeStyles, bool includeText, bool includeBehavior, bool ignoreFixedPosition)
-        {
-            // A fixed panel has no shapes unless the fixed position is ignored.
-            if (ignoreFixedPosition || !IsFixed)
-            {
-                // A fixed-size panel uses its own box, enlarged for the outer shadow. A
-                // fit-to-content panel takes the shapes of the current diagram, without text or
-                // behavior.
-                if (!FitToContent)
-                {
-                    var outerShadow = ((yxda.Cxdq<Uxqk.uxqN>)CurrentPanelDiagram.HCcN().tmkA()).Value;
-                    return base.GetShapes(shadow, includeStyles, includeText, includeBehavior, ignoreFixedPosition).Select(r => AdjustShapeForShadow(shadow, outerShadow, r));
-                }
-                return CurrentPanelDiagram.GetShapes(shadow, includeStyles, false, false, false);
-            }
-
-            return Enumerable.Empty<Shape>();
-        }
-
-        /// <summary>
-        /// Enlarges the specified shape by the outer shadow, keeping its rotation.
-        /// </summary>
-        internal static Shape AdjustShapeForShadow(bool shadow, Uxqk.uxqN outerShadow, object shape)
-        {
-            // Without a shadow, or with the shadow off, the shape is returned unchanged. Otherwise
-            // the bounds are enlarged, and the rotation is kept as a RotatedRect when it is not
-            // zero.
-            if (!shadow || !outerShadow.On)
-            {
-                return (Shape)shape;
-            }
-
-            var inflated = YJv.oJ2.w0h2(((Shape)shape).GetBounds(), outerShadow, 0d);
-            if (MathUtil.IsZero(((Shape)shape).Rotation))
-            {
-                return (Shape)inflated;
-            }
-            return new RotatedRect(inflated, ((Shape)shape).Rotation);
-        }
 
         /// <summary>
         /// Gets the size of the panel for the current state.
@@ -414,21 +202,10 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (InAllStatesMode)
                 {
-                    return (nxqb.IPointQuad)CurrentPanelDiagram.GetSizingRect();
+                    return SxqS.SxqM.YWyU(CurrentPanelDiagram.qgFG(), Rotation);
                 }
                 return base.SizingRectInEditorDiagram;
             }
-        }
-
-        protected override Size RenderedSize(Size size)
-        {
-            if (FitToContent)
-            {
-                // A fit-to-content panel is always rendered at the size of state 0, whatever the
-                // current state is, which matches the state that export draws.
-                return GetFitSize(0, false, false, false, false, false, false);
-            }
-            return base.RenderedSize(size);
         }
 
         /// <summary>
@@ -465,10 +242,13 @@ namespace Quaratia.DocumentModel.Objects
                     var objectsToConsider = panelDiagram.p0tW();
                     if (objectsToConsider.Any())
                     {
-                        var fitSize = DiagramObjectUtils.GetBoundingRect(objectsToConsider, ignoreMargin, recursive, includeInternalPinned, relative, ignoreHidden).GetBottomRight().ToSize();
+                        // Build C's object bounds (oJ2.w0h9) take children, outer shadow, states, hidden
+                        // and events; they have no pinned or relative choice.
+                        var bounds = LJz.DiagramObjectExtensions.BoundingRect(objectsToConsider, recursive, !ignoreMargin, false, !ignoreHidden, true);
+                        var fitSize = new Size(bounds.Right, bounds.Bottom);
                         // Unless empty sizes are allowed, a very small content size is raised to
-                        // Size.Minimum.
-                        return allowEmpty ? fitSize : fitSize.Max(global::Geometry.Size2D.Minimum);
+                        // the minimum size (SizeD.Min keeps the larger of each side).
+                        return allowEmpty ? fitSize : fitSize.Min(c0Tl());
                     }
                 }
             }
@@ -492,7 +272,7 @@ namespace Quaratia.DocumentModel.Objects
                         // The relative bounding rect is moved by Location into owner coordinates.
                         // For a state with no placed objects, a 100x100 rect at Location is
                         // returned.
-                        return DiagramObjectUtils.GetBoundingRect(placedObjects, false, false, false, false, false) + Location;
+                        return LJz.DiagramObjectExtensions.BoundingRect(placedObjects, false, true, false, true, true) + Location;
                     }
                 }
             }
@@ -515,7 +295,7 @@ namespace Quaratia.DocumentModel.Objects
             set
             {
                 m_scrollbars = value;
-                InvalidateLayout(false, null);
+                u0hF();
             }
         }
         #endregion
@@ -655,26 +435,24 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (m_fitToContent.Value != value)
                 {
-                    BeginPropertyChange();
                     m_fitToContent.Value = value;
-                    // The new fit size is applied inside an edit context on the current diagram,
-                    // before rendering is invalidated.
-                    ObjectHelper.RunInEditContext(CurrentPanelDiagram, FitSizeToContent, true);
-                    InvalidateRendering(false, true);
+                    // The new fit size is applied before the area is invalidated.
+                    FitSizeToContent();
+                    InvalidateArea();
 
                     // The change is announced only when the value is not overridden. An overridden
                     // value has no change notification here.
                     if (!m_fitToContent.Overridden)
                     {
-                        OnPropertyChanged(EventArgs.Empty);
+                        k0hw();
                     }
                 }
             }
         }
 
-        void FitSizeToContent(EditContext context)
+        void FitSizeToContent()
         {
-            SetSize(GetFitSize(0, false, false, false, false, false, false), context);
+            G0hG(GetFitSize(0, false, false, false, false, false, false));
         }
 
         #endregion
@@ -702,7 +480,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// パネルの中にネストするすべてのパネル・ダイアグラムを取得します。
         /// </summary>
-        public IEnumerable<PanelDiagram> PanelDiagrams { get { return PanelStates.Where(x => !x.IsPlaceholder()).Select(x => x.StateDiagram); } }
+        public IEnumerable<PanelDiagram> PanelDiagrams { get { return PanelStates.Select(x => x.StateDiagram); } }
 
         public IEnumerable<Azv.Yz2> SubDiagrams => PanelStates;
 
@@ -818,45 +596,6 @@ namespace Quaratia.DocumentModel.Objects
 
         #endregion
 
-        #region Object heirarchy operations
-
-        /// <summary>
-        /// Unloads this diagram object.
-        /// </summary>
-        protected internal override void UnloadRecursively()
-        {
-            base.UnloadRecursively();
-
-            foreach (var o in AllPlacedObjects)
-            {
-                o.UnloadRecursively();
-            }
-        }
-
-        /// <summary>
-        /// Performs operations after reloading this diagram object.
-        /// </summary>
-        protected internal override void ReloadRecursively()
-        {
-            base.ReloadRecursively();
-
-            foreach (var o in AllPlacedObjects)
-            {
-                o.ReloadRecursively();
-            }
-        }
-
-        protected internal override void InspectorLoad()
-        {
-            base.InspectorLoad();
-
-            foreach (var o in AllPlacedObjects)
-            {
-                o.InspectorLoad();
-            }
-        }
-        #endregion
-
         #region Contains
         public bool Contains(YJv.oJ2 diagramObject)
         {
@@ -949,39 +688,6 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// Returns an enumeration of all pinned objects in each state of this panel.
-        /// </summary>
-        public IEnumerable<YJv.oJ2> AllPinnedObjects
-        {
-            get
-            {
-                return PanelDiagrams.SelectMany(p => p.GetPinnedObjects());
-            }
-        }
-
-        /// <summary>
-        /// Returns an enumeration of all fixed dimension objects in each state of this panel.
-        /// </summary>
-        public IEnumerable<YJv.oJ2> AllFixedDimensionObjects
-        {
-            get
-            {
-                return PanelDiagrams.SelectMany(p => p.GetFixedDimensionObjects());
-            }
-        }
-
-        /// <summary>
-        /// Returns an enumeration of all constrained objects in each state of this panel.
-        /// </summary>
-        public IEnumerable<YJv.oJ2> AllConstrainedObjects
-        {
-            get
-            {
-                return PanelDiagrams.SelectMany(p => p.GetConstrainedObjects());
-            }
-        }
-
-        /// <summary>
         /// Fires when the current state is changed.
         /// </summary>
         public event EventHandler CurrentPanelIndexChanged
@@ -1049,23 +755,6 @@ namespace Quaratia.DocumentModel.Objects
 
         #endregion
 
-        public override void ClearOverrides(StyleNotation notation)
-        {
-            m_fitToContent.ClearOverride(notation, null);
-            m_currentPanelIndex.ClearOverride(notation, null);
-            m_currentPanelOpacity.ClearOverride(notation, null);
-
-            if (notation.IncludeChildren)
-            {
-                foreach (var state in PanelStates)
-                {
-                    state.ClearOverrides(notation);
-                }
-            }
-
-            base.ClearOverrides(notation);
-        }
-
         /// <summary>
         /// Returns whether the panel content is clipped to the outline of the specified state.
         /// </summary>
@@ -1088,7 +777,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // Corners give a shaped outline only when a corner style is set and the radius is
             // above 0.
-            if (state.f0aU().GetCornerStyle().Value != CornerStyle.None && state.f0aU().jmkU().Value > 0d)
+            if (state.f0aU().smkp().Value != Position.None && state.f0aU().jmkU().Value > 0d)
             {
                 return true;
             }
@@ -1097,124 +786,6 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         #region Rendering Object level members
-
-        /// <summary>
-        /// Renders the panel background, shadow, the current state and the scrollbars.
-        /// </summary>
-        public override void Render(RenderContext context)
-        {
-            // Export always renders state 0. The previous index is saved here and restored at the
-            // end, so the editor's current state is unchanged after an export. Rendering is
-            // invalidated on both switches so that cached output of the other state is not reused.
-            int previousIndex = CurrentPanelIndex;
-
-            if (context.IsExport() && previousIndex != 0)
-            {
-                CurrentPanelIndex = 0;
-                InvalidateRendering(true, true);
-            }
-
-            var gfx = context.Document;
-            Rect rect = Rect;
-            var currentPanelDiagram = CurrentPanelDiagram;
-
-            // An empty state is still drawn for exports and thumbnails, so that the panel keeps
-            // its box there. In the live editor an empty state is skipped, and only the mask path
-            // below may draw it.
-            bool shouldDraw = !currentPanelDiagram.IsEmpty() || context.IsExport() || context.IsThumbnail();
-
-            if (shouldDraw && (Visible || IsForcedVisible(context)))
-            {
-                // A panel with no states draws nothing of its own, not even the background. By
-                // this point the current diagram has already been read above.
-                if (m_PanelStates.Count == 0)
-                {
-                    return;
-                }
-
-                var style = currentPanelDiagram.HCcN();
-                double borderWidth = style.dmkc().Value;
-
-                using (exQj.dxQC.km68(gfx, default(Point), OverrideOpacity, double.NaN))
-                {
-                    Rect paddedRect = rect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx);
-                    var outline = CurrentPanelDiagram.GetOutlineGeometry(rect);
-                    DrawOuterShadow(gfx, ((yxda.Cxdq<Uxqk.uxqN>)style.tmkA()).Value, outline, paddedRect);
-
-                    var boxRenderer = BoxRenderer.Create(style, rect, borderWidth);
-                    boxRenderer.Prepare();
-
-                    var fill = context.GetFillInfo();
-                    if (fill.Bounds.HasValue)
-                    {
-                        // The fill bounds come in absolute coordinates. They are shifted by this
-                        // object's absolute offset so that gradients and images line up with the
-                        // panel.
-                        fill.Bounds = fill.Bounds - GetAbsoluteOffset(null);
-                    }
-
-                    boxRenderer.Render(fill, Color.Transparent().WithOpacity(1d), style.Rmkb().Value, null, false, true);
-
-                    // The clip is replaced rather than intersected, so the saved state must be
-                    // restored before the border is drawn. Otherwise the border would be cut by
-                    // the content clip.
-                    var savedState = gfx.Save();
-                    // When the outline is shaped (rounded corners or a border), the content is
-                    // clipped to the outline geometry. Otherwise it is clipped to the padded
-                    // bounds, moved back into local space by the absolute offset.
-                    if (HasShapedOutline(null))
-                    {
-                        gfx.UCx7(outline, Quaratia.Platform.Drawing.CombineMode.Replace);
-                    }
-                    else
-                    {
-                        gfx.UCx7(Bounds() + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx) - GetAbsoluteOffset(null), Quaratia.Platform.Drawing.CombineMode.Replace);
-                    }
-
-                    // The contents are drawn in panel-relative coordinates, so the target is moved
-                    // to the panel origin first.
-                    gfx.BCxN(rect.Location);
-                    using (currentPanelDiagram.BeginRender(context.GetRenderMode()))
-                    {
-                        currentPanelDiagram.t0wi(context, false);
-                    }
-                    gfx.kCyG(savedState);
-
-                    // The border is drawn in a second pass, after the contents. This keeps the
-                    // border on top of the child objects instead of under them.
-                    var border = DiagramObject.CreateBorderPaint(rect, borderWidth, Quaratia.Platform.BoxModel.BorderBox, style.emkS().Value, LineStyle.Solid);
-                    boxRenderer.Render(fill, border, style.Rmkb().Value, null, true, false);
-                }
-
-                RenderScrollbars(gfx, rect);
-            }
-
-            // This runs outside the visibility check above. A hidden panel that is not empty still
-            // reaches RenderMaskedState, which draws the hidden-object mask when that is enabled.
-            if (!currentPanelDiagram.IsEmpty())
-            {
-                RenderMaskedState(context, rect, false);
-            }
-
-            base.Render(context);
-
-            // This restores the state that was current before the export switch above. It runs
-            // only when that switch happened: for an export with index 0 nothing was changed, so
-            // nothing is restored.
-            if (context.IsExport() && previousIndex != 0)
-            {
-                CurrentPanelIndex = previousIndex;
-                InvalidateRendering(true, true);
-            }
-        }
-
-        /// <summary>
-        /// Renders the highlights of the current panel diagram.
-        /// </summary>
-        public void RenderHighlights(RenderContext context, Rect rect)
-        {
-            CurrentPanelDiagram.RenderHighlights(context, rect);
-        }
 
         /// <summary>
         /// Gets whether the current panel diagram has a background to render.
@@ -1232,7 +803,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public override bool IsAtPoint(Point point, bool exact = false)
         {
-            if (!CurrentPanelDiagram.IsEmpty())
+            if (CurrentPanelDiagram.DiagramObjects.Any())
             {
                 return base.IsAtPoint(point, exact);
             }
@@ -1279,7 +850,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Gets the fill color of the current panel state.
         /// </summary>
-        public Color ContainerBackgroundColor
+        public nxAg.NxAU ContainerBackgroundColor
         {
             get
             {
@@ -1293,16 +864,6 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return CurrentPanelDiagram.ShouldInvalidateFullBounds;
             }
-        }
-
-        /// <summary>
-        /// Gets an enumeration of rectangles describing the bounding box of clipping regions in order.
-        /// </summary>
-        /// <param name="rect"></param>
-        /// <param name="zoom"></param>
-        public IEnumerable<Rect> GetClipRegions(Rect rect, double zoom)
-        {
-            return CurrentPanelDiagram.GetClipRegions(rect, zoom);
         }
 
         /// <summary>
@@ -1322,7 +883,7 @@ namespace Quaratia.DocumentModel.Objects
 
             using (exQj.dxQC.am6V(graphics, outerShadow, shadowBounds))
             {
-                gfx.gCy3(new SolidBrush(Color.White()), (rxAc.PathData)outline);
+                gfx.gCy3(new bxAi.MxAy(nxAg.NxAU.gmHA()), (rxAc.PathData)outline);
             }
 
             gfx.kCyG(savedState);
@@ -1346,14 +907,6 @@ namespace Quaratia.DocumentModel.Objects
             return offset;
         }
 
-        /// <summary>
-        /// Renders the masks of this panel.
-        /// </summary>
-        public override void RenderOverlays(RenderContext context)
-        {
-            RenderMaskedState(context, Rect, true);
-        }
-
         public Size DYNAMIC_PANEL_PADDING
         {
             get
@@ -1365,177 +918,6 @@ namespace Quaratia.DocumentModel.Objects
                     return new Size(1d, 1d);
                 }
                 return Size.Zero;
-            }
-        }
-
-        /// <summary>
-        /// Draws the dynamic panel mask, or the hidden object mask when the panel is hidden.
-        /// </summary>
-        public void RenderMaskedState(RenderContext context, Rect rect, bool hidden = false)
-        {
-            if (!hidden && (Visible || IsForcedVisible(context)))
-            {
-                if (context.MaskDynamicPanels)
-                {
-                    RenderHelper.DrawMask(context.Document, rect, 1d, MaskColors.DynamicPanel(), BoxModel, false);
-                }
-            }
-            else if (context.MaskHiddenObjects)
-            {
-                context.Document.tCym((Brush)DiagramObject.HiddenMaskBrush, rect + DYNAMIC_PANEL_PADDING);
-            }
-
-            if (DebugSettings.ShowObjectBounds)
-            {
-                // The debug overlay is drawn with a layer shifted by the negative location, so it
-                // is placed in panel-relative space.
-                using (exQj.dxQC.km68(context.Document, -Location, double.NaN, double.NaN))
-                {
-                    RenderDebugOverlay(context.Document);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Renders dynamic panel scrollbars.
-        /// </summary>
-        /// <param name="gfx">The GFX.</param>
-        /// <param name="bounds">The bounds.</param>
-        public void RenderScrollbars(Ix7j.jx7C gfx, Rect bounds)
-        {
-            var scrollbars = Scrollbars;
-
-            if (PanelFunctions.None(scrollbars))
-            {
-                return;
-            }
-
-            // A fit-to-content panel draws no scrollbars, because its content is never larger than
-            // the panel.
-            if (FitToContent)
-            {
-                return;
-            }
-
-            bounds = bounds + DYNAMIC_PANEL_PADDING;
-            int scrollbarWidth = RenderHelper.ScrollbarWidth();
-            int scrollbarHeight = RenderHelper.ScrollbarHeight();
-            var viewportSize = ObjectHelper.GetOwnerState(this).GetViewportSize();
-            // When the owner state has a viewport height, full scrollbars are drawn. Otherwise
-            // only a track and arrows stand in for them.
-            bool hasViewport = viewportSize.Height > 0d;
-
-            // vertical
-            if (PanelFunctions.Vertical(scrollbars))
-            {
-                // With both scrollbars shown, the vertical bar stops one scrollbar height short of
-                // the bottom, so the two bars do not overlap in the corner.
-                int bottomOffset = PanelFunctions.Horizontal(scrollbars) ? scrollbarHeight : 0;
-                var rect = new Rect(bounds.Right - scrollbarWidth, bounds.Y, (double)scrollbarWidth, bounds.Height - bottomOffset);
-
-                if (hasViewport)
-                {
-                    RenderHelper.DrawScrollbar(gfx, rect, false);
-                }
-                else
-                {
-                    RenderHelper.DrawScrollTrack(gfx, rect, false, true);
-                    rect.Height = scrollbarHeight;
-                    RenderHelper.DrawScrollArrow(gfx, rect, Direction.Up, false);
-                    rect.Y = bounds.Bottom - bottomOffset - rect.Height;
-                    RenderHelper.DrawScrollArrow(gfx, rect, Direction.Down, false);
-                }
-            }
-
-            // horizontal
-            if (PanelFunctions.Horizontal(scrollbars))
-            {
-                int rightOffset = PanelFunctions.Vertical(scrollbars) ? scrollbarWidth : 0;
-                var rect = new Rect(bounds.X, bounds.Bottom - scrollbarHeight, bounds.Width - rightOffset, (double)scrollbarHeight);
-
-                if (hasViewport)
-                {
-                    RenderHelper.DrawScrollbar(gfx, rect, true);
-                    // This return ends the method after the horizontal bar. The white corner
-                    // square below is drawn only when there is no viewport.
-                    return;
-                }
-
-                RenderHelper.DrawScrollTrack(gfx, rect, true, true);
-                rect.Width = scrollbarWidth;
-                RenderHelper.DrawScrollArrow(gfx, rect, Direction.Left, false);
-                rect.X = bounds.Right - rightOffset - rect.Width;
-                RenderHelper.DrawScrollArrow(gfx, rect, Direction.Right, false);
-
-                // right corner rect
-                if (PanelFunctions.Vertical(scrollbars))
-                {
-                    // At this point rect is the right arrow box, so rect.Right is the inner edge
-                    // of the vertical bar. The square fills the corner below it.
-                    gfx.tCym(Color.White().ToBrush(), new Rect(rect.Right, rect.Top, (double)scrollbarWidth, (double)scrollbarHeight));
-                }
-            }
-        }
-
-        /// <summary>
-        /// Renders the fill and the background image of the specified panel diagram.
-        /// </summary>
-        public void RenderBackground(Ix7j.jx7C gfx, Rect rect, PanelDiagram panelDiagram)
-        {
-            Rect clipRect = rect;
-            rect = rect + DYNAMIC_PANEL_PADDING;
-            var style = panelDiagram.HCcN();
-
-            var solidFill = style.omkZ().Value as SolidFill;
-            if (solidFill != null)
-            {
-                using (DisposableAction.Toggle(value => gfx.SetAntialias(value), false))
-                {
-                    gfx.tCym((Brush)new SolidBrush(solidFill.Color), rect);
-                }
-            }
-
-            var image = style.Rmkb().Value;
-            if (image.IsEmpty())
-            {
-                return;
-            }
-
-            ImageRepeat repeat = style.Cmk8().Value;
-            if (!G2e.a2K.jvxE(repeat))
-            {
-                // The prepared image is rebuilt only when the image key or the repeat mode
-                // changes, and reused otherwise.
-                if (m_backgroundImage == null || m_backgroundImageKey != image.GetHash() || m_backgroundImageRepeat != repeat)
-                {
-                    m_backgroundImage = exQj.dxQC.WmrD<Rxx1.cxx5>(style, ObjectHelper.GetOwnerState(this).GetStyle(), false);
-                    m_backgroundImageKey = image.GetHash();
-                    m_backgroundImageRepeat = repeat;
-                }
-
-                Point imageOffset;
-                Point origin = exQj.dxQC.Dmrd<Rxx1.cxx5>(style, rect, false, 1d, out imageOffset);
-                var imageSize = image.Size;
-
-                // The clip starts from the unpadded rect plus the scaled padding, so the image
-                // does not go past the panel box.
-                using (exQj.dxQC.wm69(gfx, clipRect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, origin))
-                {
-                    // Build C's draw options carry no interpolation setting.
-                    var options = new XxQT.oxQG
-                    {
-                        sm6o = repeat,
-                        ym67 = imageSize
-                    };
-                    exQj.dxQC.rmro(gfx, m_backgroundImage, rect, rect + imageSize, options);
-                }
-                return;
-            }
-
-            using (exQj.dxQC.wm69(gfx, clipRect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, default(Point)))
-            {
-                Rect imageRect = exQj.dxQC.AmrC<Rxx1.cxx5>(rect, style, image.Size);
-                image.Draw(gfx, imageRect, 1d, ImageCache);
             }
         }
 
@@ -1633,7 +1015,7 @@ namespace Quaratia.DocumentModel.Objects
 
         /// <summary>
         /// Starts tracking the panel size; when the returned object is disposed and the size
-        /// changed, the bounds change is completed. Returns null when tracking is already active.
+        /// changed, the resize is raised. Returns null when tracking is already active.
         /// </summary>
         DisposableAction SuspendSizeTracking()
         {
@@ -1647,104 +1029,18 @@ namespace Quaratia.DocumentModel.Objects
 
             m_trackingSize = true;
             var size = Size;
-            BeginBoundsChange();
+            InvalidateArea();
 
             return new DisposableAction(() =>
             {
                 m_trackingSize = false;
-                // EndBoundsChange runs only when the size actually changed. BeginBoundsChange,
-                // however, is always called above, so an unchanged size leaves that begin call
-                // without a matching end.
+                // The old area is always invalidated above; the resize is raised only when the
+                // size actually changed.
                 if (Size != size)
                 {
-                    EndBoundsChange();
+                    OnResized(EventArgs.Empty);
                 }
             }, null);
-        }
-
-        /// <summary>
-        /// Replaces the panel states with the specified named states.
-        /// </summary>
-        public void SetPanelStates(List<Pair<string, PanelState>> states, out ChangeSet removedObjects, bool collectRemovedObjects = false)
-        {
-            using (SuspendSizeTracking())
-            {
-                // The current state is captured before the list is cleared. This lets the index
-                // follow the same state object to its new position, for example from index 2 to
-                // index 0 after a reorder.
-                var currentState = CurrentPanelState;
-                var requestedStates = new HashSet<PanelState>(states.Select(x => x.Second).Where(x => x != null));
-                // Requested states are matched by reference. Null entries in the request mean
-                // "create a new state" and never match an existing one.
-                var removedStates = m_PanelStates.Where(x => !requestedStates.Contains(x)).ToList();
-                var existingStates = new HashSet<PanelState>(m_PanelStates);
-                bool keptStates = false;
-
-                // The list is rebuilt in the requested order. Existing states are appended
-                // directly, without add events, and unknown or null entries are created through
-                // AddPanelState so that their add events fire.
-                m_PanelStates.Clear();
-                InvalidateRendering(false, true);
-
-                var addedStates = new List<Pair<PanelState, string>>();
-                foreach (var entry in states)
-                {
-                    if (entry.Second == null || !existingStates.Contains(entry.Second))
-                    {
-                        // A state object that was passed in but is not owned by this panel is
-                        // adopted as it is. Only a null entry gets a fresh PanelState with no
-                        // owner package.
-                        var newState = entry.Second ?? new PanelState(Guid.NewGuid(), WCEd());
-                        addedStates.Add(new Pair<PanelState, string>(newState, entry.First));
-                        AddPanelState(newState);
-                    }
-                    else
-                    {
-                        entry.Second.Name = entry.First;
-                        m_PanelStates.Add(entry.Second);
-                        keptStates = true;
-                    }
-                }
-
-                removedObjects = null;
-                if (removedStates.Any())
-                {
-                    RemovePanelStates(removedStates);
-
-                    if (collectRemovedObjects)
-                    {
-                        // The changed objects are taken from the base diagram of the first removed
-                        // state. This assumes all removed states share that base diagram.
-                        var baseDiagram = removedStates.First().StateDiagram.BaseDiagram;
-                        removedObjects = ChangeSet.Create(baseDiagram, removedStates.SelectMany(d => LJz.DiagramObjectExtensions.FlattenObjects(d.DiagramObjects, true, true, false, true, false, false, null)));
-                    }
-                }
-
-                if (addedStates.Count > 0 || removedStates.Count > 0)
-                {
-                    // Names of added states are assigned only after all adds and removes are done,
-                    // immediately before the change is recorded in the change log.
-                    foreach (var added in addedStates)
-                    {
-                        added.First.Name = added.Second;
-                    }
-                    GetProject().GetChangeLog().Record(ObjectHelper.GetChangeScope(this));
-                }
-
-                if (keptStates)
-                {
-                    // If the previous current state was removed, IndexOf returns -1 and Math.Max
-                    // clamps the index to 0. When no state was kept at all, the index is left
-                    // unchanged; CurrentPanelState clamps it on read.
-                    CurrentPanelIndex = Math.Max(0, m_PanelStates.IndexOf(currentState));
-                    OnPanelStateMoved();
-                }
-
-                // The preview override may point to a diagram that was just removed, so it is
-                // cleared on every state edit.
-                PreviewSelectionDiagramOverride = null;
-                OnPanelStatesEdit();
-            }
         }
 
         /// <summary>
@@ -1927,111 +1223,6 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         #endregion
-
-        /// <summary>
-        /// Replaces a package id in this panel and all its states.
-        /// </summary>
-        public override void ReplacePackageId(Guid oldId, Guid newId)
-        {
-            base.ReplacePackageId(oldId, newId);
-
-            foreach (var state in m_PanelStates)
-            {
-                state.ReplacePackageId(oldId, newId);
-            }
-        }
-
-        /// <summary>
-        /// Applies the edit to this panel and the state of every panel diagram.
-        /// </summary>
-        public override void ApplyEdit(EditContext context, bool notify = true)
-        {
-            base.ApplyEdit(context, notify);
-
-            foreach (var panelDiagram in PanelDiagrams)
-            {
-                panelDiagram.State.ApplyEdit(context);
-            }
-        }
-
-        void ResolveReferences(PackageReference reference, PanelState state)
-        {
-            foreach (var node in GetReferenceIndex().FindReferencingNodes(reference))
-            {
-                node.ResolveTo(state);
-            }
-        }
-
-        /// <summary>
-        /// Creates or looks up the panel states for the specified package entries.
-        /// </summary>
-        public IEnumerable<PanelState> LoadPanelStates(IEnumerable<IPackageEntry> entries)
-        {
-            // This is a lazy iterator. States are created and pending references are queued only
-            // as the caller enumerates it, so ResolvePendingReferences must run after a full
-            // enumeration.
-            foreach (var entry in entries)
-            {
-                var reference = entry as PackageReference;
-                if (reference != null)
-                {
-                    // A reference entry creates a new reference state around the target diagram
-                    // and takes that diagram's id as its package id. It is resolved later, once
-                    // all states exist.
-                    var referencedDiagram = (PanelDiagram)reference.GetTarget();
-                    var referenceState = new PanelState((Project)GetProject(), referencedDiagram);
-                    referenceState.DynamicPanel = this;
-                    referenceState.SetIsReference(true);
-                    referenceState.Settings = ((Project)GetProject()).Settings;
-                    referenceState.OwnerPackage = qCEh();
-                    referenceState.hmMk(referencedDiagram.EmsJ());
-                    m_pendingReferences.Add(new Pair<PackageReference, PanelState>(reference, referenceState));
-                    yield return referenceState;
-                    continue;
-                }
-
-                Guid packageId = ((PackageEntry)entry).Value;
-                var state = (PanelState)RegistryHelper.Find(StateRegistry, GetProject().GetProjectId(), packageId, qCEh());
-                // A package id with no entry in the registry gets a new named state. Both its
-                // diagram id and its package id are set to the loaded id, so that later lookups by
-                // that id find it.
-                if (state == null)
-                {
-                    var newState = new PanelState(Guid.NewGuid(), WCEd());
-                    newState.Name = GetNewStateName(null, null);
-                    newState.DynamicPanel = this;
-                    state = newState;
-                    state.StateDiagram.SetId(packageId);
-                    state.hmMk(packageId);
-                }
-                state.DynamicPanel = this;
-                yield return state;
-            }
-        }
-
-        /// <summary>
-        /// Resolves the references collected while loading the panel states.
-        /// </summary>
-        public void ResolvePendingReferences()
-        {
-            foreach (var pending in m_pendingReferences)
-            {
-                var reference = pending.First;
-                var state = pending.Second;
-                ResolveReferences(reference, state);
-
-                if (StateRegistry != null)
-                {
-                    // The resolved state is registered under its sub-package id, so other lookups
-                    // through the registry find this reference state.
-                    StateRegistry[GetProject().GetProjectId(), state.SubPackageId] = state;
-                }
-            }
-            // The pending list is set to null after resolving. A second call, or a later reference
-            // entry in LoadPanelStates, would then throw, so loading and resolving run exactly
-            // once.
-            m_pendingReferences = null;
-        }
 
         /// <summary>
         /// Returns whether no panel state contains an object matching the filter.

@@ -1,0 +1,837 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Constants;
+using Quaratia.Platform;
+using Quaratia.Utils;
+using Rect = global::gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
+using Point = global::Geometry.Vector2D;
+using PanelState = global::Quaratia.Diagram.Interface.PanelState;
+using PanelDiagram = global::yYd.cYx;
+using Localizer = global::Quaratia.Localization.Localizer;
+using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext;
+using UpdateInfo = global::Qwt.awv;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    /// <summary>
+    /// The members of DynamicPanel that wait on pieces the tree lacks (a CoreProperty/StyleNotation
+    /// override store, EditContext/Operation/StyleOperation edits, PackageReference/IPackageEntry/
+    /// PanelStateRegistry loading, Project/ChangeSet change log, ObjectHelper, RenderHelper,
+    /// BoxRenderer, MaskColors, the Shape/RotatedRect geometry, awv's SkipDiagramObjects and
+    /// SuppressSendToDocument, and the diagram members RefreshLayout, ClearCache, IsAffectedBy,
+    /// GetShapes, GetClipRegions, GetPinnedObjects...) or override members build C's oJ2 does not
+    /// have; out of build until those exist.
+    /// </summary>
+    public partial class DynamicPanel
+    {
+        /// <summary>
+        /// Lookup used to resolve panel states while loading.
+        /// </summary>
+        public PanelStateRegistry StateRegistry;
+
+        List<Pair<PackageReference, PanelState>> m_pendingReferences = new List<Pair<PackageReference, PanelState>>();
+
+        /// <summary>
+        /// Resolves the references of all objects in the panel states after import.
+        /// </summary>
+        protected override void OnPostImport()
+        {
+            if (uCEn() != null)
+            {
+                // Nested objects of every non-null state diagram are flattened and their
+                // references resolved. This happens only when the panel belongs to a document, and
+                // before the layout refresh, so the layout sees the resolved targets.
+                var references = PanelDiagrams
+                    .Where(diagram => diagram != null)
+                    .SelectMany(diagram => LJz.DiagramObjectExtensions.FlattenObjects(diagram.DiagramObjects, false, true, false, false, false, false, null))
+                    .OfType<IContainsReference>();
+
+                foreach (var reference in references)
+                {
+                    reference.ResolveReference();
+                }
+
+                // The layout is refreshed only when the owner diagram has a base diagram.
+                if (M0TD().BaseDiagram != null)
+                {
+                    RefreshPanelDiagrams();
+                }
+            }
+            base.OnPostImport();
+        }
+
+        /// <summary>
+        /// Refreshes the layout of every panel diagram.
+        /// </summary>
+        public void RefreshPanelDiagrams()
+        {
+            foreach (var panelDiagram in PanelDiagrams)
+            {
+                panelDiagram.RefreshLayout();
+            }
+        }
+
+        /// <summary>
+        /// Activates all objects of the panel states, then this panel.
+        /// </summary>
+        public override void Activate()
+        {
+            foreach (var o in PanelDiagrams.SelectMany(PD => PD.DiagramObjects))
+            {
+                o.Activate();
+            }
+            base.Activate();
+        }
+
+        /// <summary>
+        /// Updates this object.
+        /// </summary>
+        public override void Update(UpdateInfo info)
+        {
+            if (IsUpdateRedundant(info)) { return; }
+
+            // The current state is updated first. It is then updated again inside the loop, while
+            // sending to the document is suppressed; the Union also covers a current state that is
+            // not in the list.
+            CurrentPanelState.Update(info);
+
+            if (!info.SkipDiagramObjects)
+            {
+                using (var _ = info.SuppressSendToDocument())
+                {
+                    foreach (var state in PanelStates.Union(new[] { CurrentPanelState }))
+                    {
+                        state.Update(info);
+                    }
+                }
+            }
+
+            base.Update(info);
+        }
+
+        /// <summary>
+        /// Updates this object and its panel states after an operation was executed.
+        /// </summary>
+        public override bool UpdateAfterExecute(Operation op)
+        {
+            var changed = base.UpdateAfterExecute(op);
+
+            foreach (var state in PanelStates)
+            {
+                // A non-short-circuit OR is used so that every state is updated, even after one
+                // has already reported a change.
+                changed = changed | state.UpdateAfterExecute(false, op as StyleOperation);
+            }
+
+            // A change in this object or in any state forces a layout pass. Otherwise only the
+            // rendering is invalidated.
+            if (changed)
+            {
+                InvalidateLayout(false, null);
+            }
+            else
+            {
+                InvalidateRendering(false, true);
+            }
+
+            return changed;
+        }
+
+        /// <summary>
+        /// Clears the caches of this object and of all panel diagrams.
+        /// </summary>
+        public override void u0hF(bool layout = true, bool states = true)
+        {
+            base.u0hF(layout, states);
+            PanelDiagrams.ToList().ForEach(panelDiagram => panelDiagram.ClearCache());
+        }
+
+        /// <summary>
+        /// Returns whether this panel or its first panel diagram is affected by the specified context.
+        /// </summary>
+        public override bool IsAffectedBy(EditContext context)
+        {
+            if (base.IsAffectedBy(context))
+            {
+                return true;
+            }
+            // First() throws when there are no non-placeholder states. Only the first panel
+            // diagram is checked, not the current one.
+            return PanelDiagrams.First().IsAffectedBy(context);
+        }
+
+        /// <summary>
+        /// Gets the accumulated bounds of this panel and the objects it shows.
+        /// </summary>
+        public override Rect GetAccumulatedRect(bool footnote = true)
+        {
+            if (InAllStatesMode)
+            {
+                return CurrentPanelDiagram.GetAccumulatedRect(footnote);
+            }
+
+            // Content outside the panel is added to the bounds only when the panel fits to content
+            // or the current diagram includes hidden objects. Objects count when they are placed
+            // or have an unplaced override, and when they are visible unless hidden objects are
+            // included.
+            if ((CurrentPanelIndex >= 0 && CurrentPanelIndex < m_PanelStates.Count) && (FitToContent || CurrentPanelDiagram.IncludesHiddenObjects()))
+            {
+                return DiagramObjects
+                    .Where(x => (x.UnplacedOverride || x.Placed) && (CurrentPanelDiagram.IncludesHiddenObjects() || x.Visible))
+                    .Aggregate(base.GetAccumulatedRect(footnote), (current, diagramObj) => exQj.dxQC.Em6r(current, diagramObj.GetAccumulatedRect(footnote), true));
+            }
+
+            return base.GetAccumulatedRect(footnote);
+        }
+
+        /// <summary>
+        /// Gets the bounds of the panel without footnotes.
+        /// </summary>
+        public Rect Bounds()
+        {
+            return GetAccumulatedRect(false);
+        }
+
+        /// <summary>
+        /// Gets the shapes of this panel, enlarged by the outer shadow when requested.
+        /// </summary>
+        protected override IEnumerable<Shape> GetShapes(bool shadow, bool includeStyles, bool includeText, bool includeBehavior, bool ignoreFixedPosition)
+        {
+            // A fixed panel has no shapes unless the fixed position is ignored.
+            if (ignoreFixedPosition || !IsFixed)
+            {
+                // A fixed-size panel uses its own box, enlarged for the outer shadow. A
+                // fit-to-content panel takes the shapes of the current diagram, without text or
+                // behavior.
+                if (!FitToContent)
+                {
+                    var outerShadow = ((yxda.Cxdq<Uxqk.uxqN>)CurrentPanelDiagram.HCcN().tmkA()).Value;
+                    return base.GetShapes(shadow, includeStyles, includeText, includeBehavior, ignoreFixedPosition).Select(r => AdjustShapeForShadow(shadow, outerShadow, r));
+                }
+                return CurrentPanelDiagram.GetShapes(shadow, includeStyles, false, false, false);
+            }
+
+            return Enumerable.Empty<Shape>();
+        }
+
+        /// <summary>
+        /// Enlarges the specified shape by the outer shadow, keeping its rotation.
+        /// </summary>
+        internal static Shape AdjustShapeForShadow(bool shadow, Uxqk.uxqN outerShadow, object shape)
+        {
+            // Without a shadow, or with the shadow off, the shape is returned unchanged. Otherwise
+            // the bounds are enlarged, and the rotation is kept as a RotatedRect when it is not
+            // zero.
+            if (!shadow || !outerShadow.On)
+            {
+                return (Shape)shape;
+            }
+
+            var inflated = YJv.oJ2.w0h2(((Shape)shape).GetBounds(), outerShadow, 0d);
+            if (MathUtil.IsZero(((Shape)shape).Rotation))
+            {
+                return (Shape)inflated;
+            }
+            return new RotatedRect(inflated, ((Shape)shape).Rotation);
+        }
+
+        protected override Size RenderedSize(Size size)
+        {
+            if (FitToContent)
+            {
+                // A fit-to-content panel is always rendered at the size of state 0, whatever the
+                // current state is, which matches the state that export draws.
+                return GetFitSize(0, false, false, false, false, false, false);
+            }
+            return base.RenderedSize(size);
+        }
+
+        #region Object heirarchy operations
+
+        /// <summary>
+        /// Unloads this diagram object.
+        /// </summary>
+        protected internal override void UnloadRecursively()
+        {
+            base.UnloadRecursively();
+
+            foreach (var o in AllPlacedObjects)
+            {
+                o.UnloadRecursively();
+            }
+        }
+
+        /// <summary>
+        /// Performs operations after reloading this diagram object.
+        /// </summary>
+        protected internal override void ReloadRecursively()
+        {
+            base.ReloadRecursively();
+
+            foreach (var o in AllPlacedObjects)
+            {
+                o.ReloadRecursively();
+            }
+        }
+
+        protected internal override void InspectorLoad()
+        {
+            base.InspectorLoad();
+
+            foreach (var o in AllPlacedObjects)
+            {
+                o.InspectorLoad();
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Returns an enumeration of all pinned objects in each state of this panel.
+        /// </summary>
+        public IEnumerable<YJv.oJ2> AllPinnedObjects
+        {
+            get
+            {
+                return PanelDiagrams.SelectMany(p => p.GetPinnedObjects());
+            }
+        }
+
+        /// <summary>
+        /// Returns an enumeration of all fixed dimension objects in each state of this panel.
+        /// </summary>
+        public IEnumerable<YJv.oJ2> AllFixedDimensionObjects
+        {
+            get
+            {
+                return PanelDiagrams.SelectMany(p => p.GetFixedDimensionObjects());
+            }
+        }
+
+        /// <summary>
+        /// Returns an enumeration of all constrained objects in each state of this panel.
+        /// </summary>
+        public IEnumerable<YJv.oJ2> AllConstrainedObjects
+        {
+            get
+            {
+                return PanelDiagrams.SelectMany(p => p.GetConstrainedObjects());
+            }
+        }
+
+        public override void ClearOverrides(StyleNotation notation)
+        {
+            m_fitToContent.ClearOverride(notation, null);
+            m_currentPanelIndex.ClearOverride(notation, null);
+            m_currentPanelOpacity.ClearOverride(notation, null);
+
+            if (notation.IncludeChildren)
+            {
+                foreach (var state in PanelStates)
+                {
+                    state.ClearOverrides(notation);
+                }
+            }
+
+            base.ClearOverrides(notation);
+        }
+
+        /// <summary>
+        /// Renders the panel background, shadow, the current state and the scrollbars.
+        /// </summary>
+        public override void Render(RenderContext context)
+        {
+            // Export always renders state 0. The previous index is saved here and restored at the
+            // end, so the editor's current state is unchanged after an export. Rendering is
+            // invalidated on both switches so that cached output of the other state is not reused.
+            int previousIndex = CurrentPanelIndex;
+
+            if (context.IsExport() && previousIndex != 0)
+            {
+                CurrentPanelIndex = 0;
+                InvalidateRendering(true, true);
+            }
+
+            var gfx = context.Document;
+            Rect rect = Rect;
+            var currentPanelDiagram = CurrentPanelDiagram;
+
+            // An empty state is still drawn for exports and thumbnails, so that the panel keeps
+            // its box there. In the live editor an empty state is skipped, and only the mask path
+            // below may draw it.
+            bool shouldDraw = !currentPanelDiagram.IsEmpty() || context.IsExport() || context.IsThumbnail();
+
+            if (shouldDraw && (Visible || IsForcedVisible(context)))
+            {
+                // A panel with no states draws nothing of its own, not even the background. By
+                // this point the current diagram has already been read above.
+                if (m_PanelStates.Count == 0)
+                {
+                    return;
+                }
+
+                var style = currentPanelDiagram.HCcN();
+                double borderWidth = style.dmkc().Value;
+
+                using (exQj.dxQC.km68(gfx, default(Point), OverrideOpacity, double.NaN))
+                {
+                    Rect paddedRect = rect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx);
+                    var outline = CurrentPanelDiagram.GetOutlineGeometry(rect);
+                    DrawOuterShadow(gfx, ((yxda.Cxdq<Uxqk.uxqN>)style.tmkA()).Value, outline, paddedRect);
+
+                    var boxRenderer = BoxRenderer.Create(style, rect, borderWidth);
+                    boxRenderer.Prepare();
+
+                    var fill = context.GetFillInfo();
+                    if (fill.Bounds.HasValue)
+                    {
+                        // The fill bounds come in absolute coordinates. They are shifted by this
+                        // object's absolute offset so that gradients and images line up with the
+                        // panel.
+                        fill.Bounds = fill.Bounds - GetAbsoluteOffset(null);
+                    }
+
+                    boxRenderer.Render(fill, Color.Transparent().WithOpacity(1d), style.Rmkb().Value, null, false, true);
+
+                    // The clip is replaced rather than intersected, so the saved state must be
+                    // restored before the border is drawn. Otherwise the border would be cut by
+                    // the content clip.
+                    var savedState = gfx.Save();
+                    // When the outline is shaped (rounded corners or a border), the content is
+                    // clipped to the outline geometry. Otherwise it is clipped to the padded
+                    // bounds, moved back into local space by the absolute offset.
+                    if (HasShapedOutline(null))
+                    {
+                        gfx.UCx7(outline, Quaratia.Platform.Drawing.CombineMode.Replace);
+                    }
+                    else
+                    {
+                        gfx.UCx7(Bounds() + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx) - GetAbsoluteOffset(null), Quaratia.Platform.Drawing.CombineMode.Replace);
+                    }
+
+                    // The contents are drawn in panel-relative coordinates, so the target is moved
+                    // to the panel origin first.
+                    gfx.BCxN(rect.Location);
+                    using (currentPanelDiagram.BeginRender(context.GetRenderMode()))
+                    {
+                        currentPanelDiagram.t0wi(context, false);
+                    }
+                    gfx.kCyG(savedState);
+
+                    // The border is drawn in a second pass, after the contents. This keeps the
+                    // border on top of the child objects instead of under them.
+                    var border = DiagramObject.CreateBorderPaint(rect, borderWidth, Quaratia.Platform.BoxModel.BorderBox, style.emkS().Value, LineStyle.Solid);
+                    boxRenderer.Render(fill, border, style.Rmkb().Value, null, true, false);
+                }
+
+                RenderScrollbars(gfx, rect);
+            }
+
+            // This runs outside the visibility check above. A hidden panel that is not empty still
+            // reaches RenderMaskedState, which draws the hidden-object mask when that is enabled.
+            if (!currentPanelDiagram.IsEmpty())
+            {
+                RenderMaskedState(context, rect, false);
+            }
+
+            base.Render(context);
+
+            // This restores the state that was current before the export switch above. It runs
+            // only when that switch happened: for an export with index 0 nothing was changed, so
+            // nothing is restored.
+            if (context.IsExport() && previousIndex != 0)
+            {
+                CurrentPanelIndex = previousIndex;
+                InvalidateRendering(true, true);
+            }
+        }
+
+        /// <summary>
+        /// Renders the highlights of the current panel diagram.
+        /// </summary>
+        public void RenderHighlights(RenderContext context, Rect rect)
+        {
+            CurrentPanelDiagram.RenderHighlights(context, rect);
+        }
+
+        /// <summary>
+        /// Gets an enumeration of rectangles describing the bounding box of clipping regions in order.
+        /// </summary>
+        /// <param name="rect"></param>
+        /// <param name="zoom"></param>
+        public IEnumerable<Rect> GetClipRegions(Rect rect, double zoom)
+        {
+            return CurrentPanelDiagram.GetClipRegions(rect, zoom);
+        }
+
+        /// <summary>
+        /// Renders the masks of this panel.
+        /// </summary>
+        public override void RenderOverlays(RenderContext context)
+        {
+            RenderMaskedState(context, Rect, true);
+        }
+
+        /// <summary>
+        /// Draws the dynamic panel mask, or the hidden object mask when the panel is hidden.
+        /// </summary>
+        public void RenderMaskedState(RenderContext context, Rect rect, bool hidden = false)
+        {
+            if (!hidden && (Visible || IsForcedVisible(context)))
+            {
+                if (context.MaskDynamicPanels)
+                {
+                    RenderHelper.DrawMask(context.Document, rect, 1d, MaskColors.DynamicPanel(), BoxModel, false);
+                }
+            }
+            else if (context.MaskHiddenObjects)
+            {
+                context.Document.tCym((Brush)DiagramObject.HiddenMaskBrush, rect + DYNAMIC_PANEL_PADDING);
+            }
+
+            if (DebugSettings.ShowObjectBounds)
+            {
+                // The debug overlay is drawn with a layer shifted by the negative location, so it
+                // is placed in panel-relative space.
+                using (exQj.dxQC.km68(context.Document, -Location, double.NaN, double.NaN))
+                {
+                    RenderDebugOverlay(context.Document);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Renders dynamic panel scrollbars.
+        /// </summary>
+        /// <param name="gfx">The GFX.</param>
+        /// <param name="bounds">The bounds.</param>
+        public void RenderScrollbars(Ix7j.jx7C gfx, Rect bounds)
+        {
+            var scrollbars = Scrollbars;
+
+            if (PanelFunctions.None(scrollbars))
+            {
+                return;
+            }
+
+            // A fit-to-content panel draws no scrollbars, because its content is never larger than
+            // the panel.
+            if (FitToContent)
+            {
+                return;
+            }
+
+            bounds = bounds + DYNAMIC_PANEL_PADDING;
+            int scrollbarWidth = RenderHelper.ScrollbarWidth();
+            int scrollbarHeight = RenderHelper.ScrollbarHeight();
+            var viewportSize = ObjectHelper.GetOwnerState(this).GetViewportSize();
+            // When the owner state has a viewport height, full scrollbars are drawn. Otherwise
+            // only a track and arrows stand in for them.
+            bool hasViewport = viewportSize.Height > 0d;
+
+            // vertical
+            if (PanelFunctions.Vertical(scrollbars))
+            {
+                // With both scrollbars shown, the vertical bar stops one scrollbar height short of
+                // the bottom, so the two bars do not overlap in the corner.
+                int bottomOffset = PanelFunctions.Horizontal(scrollbars) ? scrollbarHeight : 0;
+                var rect = new Rect(bounds.Right - scrollbarWidth, bounds.Y, (double)scrollbarWidth, bounds.Height - bottomOffset);
+
+                if (hasViewport)
+                {
+                    RenderHelper.DrawScrollbar(gfx, rect, false);
+                }
+                else
+                {
+                    RenderHelper.DrawScrollTrack(gfx, rect, false, true);
+                    rect.Height = scrollbarHeight;
+                    RenderHelper.DrawScrollArrow(gfx, rect, Direction.Up, false);
+                    rect.Y = bounds.Bottom - bottomOffset - rect.Height;
+                    RenderHelper.DrawScrollArrow(gfx, rect, Direction.Down, false);
+                }
+            }
+
+            // horizontal
+            if (PanelFunctions.Horizontal(scrollbars))
+            {
+                int rightOffset = PanelFunctions.Vertical(scrollbars) ? scrollbarWidth : 0;
+                var rect = new Rect(bounds.X, bounds.Bottom - scrollbarHeight, bounds.Width - rightOffset, (double)scrollbarHeight);
+
+                if (hasViewport)
+                {
+                    RenderHelper.DrawScrollbar(gfx, rect, true);
+                    // This return ends the method after the horizontal bar. The white corner
+                    // square below is drawn only when there is no viewport.
+                    return;
+                }
+
+                RenderHelper.DrawScrollTrack(gfx, rect, true, true);
+                rect.Width = scrollbarWidth;
+                RenderHelper.DrawScrollArrow(gfx, rect, Direction.Left, false);
+                rect.X = bounds.Right - rightOffset - rect.Width;
+                RenderHelper.DrawScrollArrow(gfx, rect, Direction.Right, false);
+
+                // right corner rect
+                if (PanelFunctions.Vertical(scrollbars))
+                {
+                    // At this point rect is the right arrow box, so rect.Right is the inner edge
+                    // of the vertical bar. The square fills the corner below it.
+                    gfx.tCym(Color.White().ToBrush(), new Rect(rect.Right, rect.Top, (double)scrollbarWidth, (double)scrollbarHeight));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Renders the fill and the background image of the specified panel diagram.
+        /// </summary>
+        public void RenderBackground(Ix7j.jx7C gfx, Rect rect, PanelDiagram panelDiagram)
+        {
+            Rect clipRect = rect;
+            rect = rect + DYNAMIC_PANEL_PADDING;
+            var style = panelDiagram.HCcN();
+
+            var solidFill = style.omkZ().Value as SolidFill;
+            if (solidFill != null)
+            {
+                using (DisposableAction.Toggle(value => gfx.SetAntialias(value), false))
+                {
+                    gfx.tCym((Brush)new SolidBrush(solidFill.Color), rect);
+                }
+            }
+
+            var image = style.Rmkb().Value;
+            if (image.IsEmpty())
+            {
+                return;
+            }
+
+            ImageRepeat repeat = style.Cmk8().Value;
+            if (!G2e.a2K.jvxE(repeat))
+            {
+                // The prepared image is rebuilt only when the image key or the repeat mode
+                // changes, and reused otherwise.
+                if (m_backgroundImage == null || m_backgroundImageKey != image.GetHash() || m_backgroundImageRepeat != repeat)
+                {
+                    m_backgroundImage = exQj.dxQC.WmrD<Rxx1.cxx5>(style, ObjectHelper.GetOwnerState(this).GetStyle(), false);
+                    m_backgroundImageKey = image.GetHash();
+                    m_backgroundImageRepeat = repeat;
+                }
+
+                Point imageOffset;
+                Point origin = exQj.dxQC.Dmrd<Rxx1.cxx5>(style, rect, false, 1d, out imageOffset);
+                var imageSize = image.Size;
+
+                // The clip starts from the unpadded rect plus the scaled padding, so the image
+                // does not go past the panel box.
+                using (exQj.dxQC.wm69(gfx, clipRect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, origin))
+                {
+                    // Build C's draw options carry no interpolation setting.
+                    var options = new XxQT.oxQG
+                    {
+                        sm6o = repeat,
+                        ym67 = imageSize
+                    };
+                    exQj.dxQC.rmro(gfx, m_backgroundImage, rect, rect + imageSize, options);
+                }
+                return;
+            }
+
+            using (exQj.dxQC.wm69(gfx, clipRect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, default(Point)))
+            {
+                Rect imageRect = exQj.dxQC.AmrC<Rxx1.cxx5>(rect, style, image.Size);
+                image.Draw(gfx, imageRect, 1d, ImageCache);
+            }
+        }
+
+        /// <summary>
+        /// Replaces the panel states with the specified named states.
+        /// </summary>
+        public void SetPanelStates(List<Pair<string, PanelState>> states, out ChangeSet removedObjects, bool collectRemovedObjects = false)
+        {
+            using (SuspendSizeTracking())
+            {
+                // The current state is captured before the list is cleared. This lets the index
+                // follow the same state object to its new position, for example from index 2 to
+                // index 0 after a reorder.
+                var currentState = CurrentPanelState;
+                var requestedStates = new HashSet<PanelState>(states.Select(x => x.Second).Where(x => x != null));
+                // Requested states are matched by reference. Null entries in the request mean
+                // "create a new state" and never match an existing one.
+                var removedStates = m_PanelStates.Where(x => !requestedStates.Contains(x)).ToList();
+                var existingStates = new HashSet<PanelState>(m_PanelStates);
+                bool keptStates = false;
+
+                // The list is rebuilt in the requested order. Existing states are appended
+                // directly, without add events, and unknown or null entries are created through
+                // AddPanelState so that their add events fire.
+                m_PanelStates.Clear();
+                InvalidateRendering(false, true);
+
+                var addedStates = new List<Pair<PanelState, string>>();
+                foreach (var entry in states)
+                {
+                    if (entry.Second == null || !existingStates.Contains(entry.Second))
+                    {
+                        // A state object that was passed in but is not owned by this panel is
+                        // adopted as it is. Only a null entry gets a fresh PanelState with no
+                        // owner package.
+                        var newState = entry.Second ?? new PanelState(Guid.NewGuid(), WCEd());
+                        addedStates.Add(new Pair<PanelState, string>(newState, entry.First));
+                        AddPanelState(newState);
+                    }
+                    else
+                    {
+                        entry.Second.Name = entry.First;
+                        m_PanelStates.Add(entry.Second);
+                        keptStates = true;
+                    }
+                }
+
+                removedObjects = null;
+                if (removedStates.Any())
+                {
+                    RemovePanelStates(removedStates);
+
+                    if (collectRemovedObjects)
+                    {
+                        // The changed objects are taken from the base diagram of the first removed
+                        // state. This assumes all removed states share that base diagram.
+                        var baseDiagram = removedStates.First().StateDiagram.BaseDiagram;
+                        removedObjects = ChangeSet.Create(baseDiagram, removedStates.SelectMany(d => LJz.DiagramObjectExtensions.FlattenObjects(d.DiagramObjects, true, true, false, true, false, false, null)));
+                    }
+                }
+
+                if (addedStates.Count > 0 || removedStates.Count > 0)
+                {
+                    // Names of added states are assigned only after all adds and removes are done,
+                    // immediately before the change is recorded in the change log.
+                    foreach (var added in addedStates)
+                    {
+                        added.First.Name = added.Second;
+                    }
+                    GetProject().GetChangeLog().Record(ObjectHelper.GetChangeScope(this));
+                }
+
+                if (keptStates)
+                {
+                    // If the previous current state was removed, IndexOf returns -1 and Math.Max
+                    // clamps the index to 0. When no state was kept at all, the index is left
+                    // unchanged; CurrentPanelState clamps it on read.
+                    CurrentPanelIndex = Math.Max(0, m_PanelStates.IndexOf(currentState));
+                    OnPanelStateMoved();
+                }
+
+                // The preview override may point to a diagram that was just removed, so it is
+                // cleared on every state edit.
+                PreviewSelectionDiagramOverride = null;
+                OnPanelStatesEdit();
+            }
+        }
+
+        /// <summary>
+        /// Replaces a package id in this panel and all its states.
+        /// </summary>
+        public override void ReplacePackageId(Guid oldId, Guid newId)
+        {
+            base.ReplacePackageId(oldId, newId);
+
+            foreach (var state in m_PanelStates)
+            {
+                state.ReplacePackageId(oldId, newId);
+            }
+        }
+
+        /// <summary>
+        /// Applies the edit to this panel and the state of every panel diagram.
+        /// </summary>
+        public override void ApplyEdit(EditContext context, bool notify = true)
+        {
+            base.ApplyEdit(context, notify);
+
+            foreach (var panelDiagram in PanelDiagrams)
+            {
+                panelDiagram.State.ApplyEdit(context);
+            }
+        }
+
+        void ResolveReferences(PackageReference reference, PanelState state)
+        {
+            foreach (var node in GetReferenceIndex().FindReferencingNodes(reference))
+            {
+                node.ResolveTo(state);
+            }
+        }
+
+        /// <summary>
+        /// Creates or looks up the panel states for the specified package entries.
+        /// </summary>
+        public IEnumerable<PanelState> LoadPanelStates(IEnumerable<IPackageEntry> entries)
+        {
+            // This is a lazy iterator. States are created and pending references are queued only
+            // as the caller enumerates it, so ResolvePendingReferences must run after a full
+            // enumeration.
+            foreach (var entry in entries)
+            {
+                var reference = entry as PackageReference;
+                if (reference != null)
+                {
+                    // A reference entry creates a new reference state around the target diagram
+                    // and takes that diagram's id as its package id. It is resolved later, once
+                    // all states exist.
+                    var referencedDiagram = (PanelDiagram)reference.GetTarget();
+                    var referenceState = new PanelState((Project)GetProject(), referencedDiagram);
+                    referenceState.DynamicPanel = this;
+                    referenceState.SetIsReference(true);
+                    referenceState.Settings = ((Project)GetProject()).Settings;
+                    referenceState.OwnerPackage = qCEh();
+                    referenceState.hmMk(referencedDiagram.EmsJ());
+                    m_pendingReferences.Add(new Pair<PackageReference, PanelState>(reference, referenceState));
+                    yield return referenceState;
+                    continue;
+                }
+
+                Guid packageId = ((PackageEntry)entry).Value;
+                var state = (PanelState)RegistryHelper.Find(StateRegistry, GetProject().GetProjectId(), packageId, qCEh());
+                // A package id with no entry in the registry gets a new named state. Both its
+                // diagram id and its package id are set to the loaded id, so that later lookups by
+                // that id find it.
+                if (state == null)
+                {
+                    var newState = new PanelState(Guid.NewGuid(), WCEd());
+                    newState.Name = GetNewStateName(null, null);
+                    newState.DynamicPanel = this;
+                    state = newState;
+                    state.StateDiagram.SetId(packageId);
+                    state.hmMk(packageId);
+                }
+                state.DynamicPanel = this;
+                yield return state;
+            }
+        }
+
+        /// <summary>
+        /// Resolves the references collected while loading the panel states.
+        /// </summary>
+        public void ResolvePendingReferences()
+        {
+            foreach (var pending in m_pendingReferences)
+            {
+                var reference = pending.First;
+                var state = pending.Second;
+                ResolveReferences(reference, state);
+
+                if (StateRegistry != null)
+                {
+                    // The resolved state is registered under its sub-package id, so other lookups
+                    // through the registry find this reference state.
+                    StateRegistry[GetProject().GetProjectId(), state.SubPackageId] = state;
+                }
+            }
+            // The pending list is set to null after resolving. A second call, or a later reference
+            // entry in LoadPanelStates, would then throw, so loading and resolving run exactly
+            // once.
+            m_pendingReferences = null;
+        }
+    }
+}
