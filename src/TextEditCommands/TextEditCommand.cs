@@ -4,8 +4,17 @@ using Quaratia.DocumentModel.Objects;
 
 namespace TextEditCommands
 {
-    public partial class TextEditCommand : jcw.Ccn
+    public partial class TextEditCommand : global::MelsaVanLib.Edits.StateEditBase
     {
+        /// <summary>
+        /// The target's state is captured by the base before the new text is set, so a rollback
+        /// restores the old text.
+        /// </summary>
+        public TextEditCommand(YJv.oJ2 target, Y2a.I2u text) : base(target)
+        {
+            target.AttributedString = text;
+        }
+
         public override OcY.acF GetState(pxsC.gxsT target)
         {
             return new Rhx.ths((YJv.oJ2)(object)target);
@@ -38,7 +47,7 @@ namespace TextEditCommands
             Table table = (object)((YJv.oJ2)target).JCa9() as Table;
             global::MelsaVanLib.Edits.CommandEditBase command;
             if (table != null)
-                command = Table.PasteEdit.GetTextEdit(table, "", newText, Wgh.zgc.dTqw<TableCell>(Wgh.zgc.WTqS<YJv.oJ2>((YJv.oJ2)target)));
+                command = Table.PasteEdit.CreateTextEdit(table, "", newText, Wgh.zgc.dTqw<TableCell>(Wgh.zgc.WTqS<YJv.oJ2>((YJv.oJ2)target)));
             else
                 command = new TextEditCommand(richTextObject, newText);
 

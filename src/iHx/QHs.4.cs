@@ -221,10 +221,9 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
             this.attachedView.R0i3(new EventHandler<u2I.d25<int>>(this.DgL));
             this.auxiliaryView.EmvR(new EventHandler<u2I.d25<int>>(this.DgL));
             if (this.dynamicPanel != null) {
-                // The Resized handler is removed here because it was added with += below. The J0vf
-                // call undoes the t0v2 registration made alongside it.
+                // Both handlers added below (Resized and LocationChanged) are removed here.
                 this.dynamicPanel.Resized -= new EventHandler(this.zgz);
-                this.dynamicPanel.J0vf(new EventHandler(this.zgz));
+                this.dynamicPanel.LocationChanged -= new EventHandler(this.zgz);
                 this.dynamicPanel = null;
             }
             zYA.yYH oldRepeaterView = this.attachedState as zYA.yYH;
@@ -251,7 +250,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
             if (panelView != null) {
                 this.dynamicPanel = panelView.DynamicPanel;
                 this.dynamicPanel.Resized += new EventHandler(this.zgz);
-                this.dynamicPanel.t0v2(new EventHandler(this.zgz));
+                this.dynamicPanel.LocationChanged += new EventHandler(this.zgz);
             }
             zYA.yYH repeaterView = this.attachedState as zYA.yYH;
             if (repeaterView != null) {

@@ -53,7 +53,7 @@ namespace lMo
 
             if (firstObj is TableCell)
             {
-                Editor.mMUh(Table.CellsTextEdit.GetDeleteEdit(Wgh.zgc.dTqw<TableCell>(Editor.Selection)), true);
+                Editor.mMUh(Table.CellsTextEdit.CreateEmptyCellsClear(Wgh.zgc.dTqw<TableCell>(Editor.Selection)), true);
                 return true;
             }
 
@@ -460,6 +460,30 @@ namespace lMo
                 ryYl();
 
                 base.Moved(dx, dy);
+            }
+
+            /// <summary>
+            /// The shared label stays visible while the pointer is over the handle or while its
+            /// drag (the pending edit) continues.
+            /// </summary>
+            private void ryYl()
+            {
+                myvj.interaction.Visible = NyY7 || Uyvf();
+                myvj.interaction.SetCornerRadius(VyvN(), SyvF().CornerRadius);
+            }
+
+            public override bool jCSB()
+            {
+                NyY7 = true;
+                ryYl();
+                return base.jCSB();
+            }
+
+            public override bool OCST()
+            {
+                NyY7 = false;
+                ryYl();
+                return base.OCST();
             }
         }
     }

@@ -18,6 +18,12 @@ namespace vMr
 
 		void AddEdgeHandle(tMk.YMN handle) => Wyv3().AddHotZone(handle);
 
+		/// <summary>
+		/// Only a top-level menu's overlay is updated by the mode; a sub-menu's overlay is updated
+		/// by its parent's pCUc.
+		/// </summary>
+		public bool yfcu => !menu.IsSubMenu;
+
 		public WMI(MenuObject menuObject, lMo.IMY owner): base(menuObject, owner)
 		{
 			menu=menuObject;

@@ -11,7 +11,7 @@ namespace Quaratia.DocumentModel.Objects
         readonly pIyO.SimpleWeakEvent PreviewMapChangedEvent = new pIyO.SimpleWeakEvent();
         readonly pIyO.SimpleWeakEvent PanChangedEvent = new pIyO.SimpleWeakEvent();
         readonly pIyO.SimpleWeakEvent ZoomChangedEvent = new pIyO.SimpleWeakEvent();
-        readonly SVST.kVS9<global::Quaratia.Geometry.Vector2D> pan = new SVST.kVS9<global::Quaratia.Geometry.Vector2D>(global::Quaratia.Geometry.Vector2D.Zero, true);
+        readonly SVST.kVS9<global::Geometry.Vector2D> pan = new SVST.kVS9<global::Geometry.Vector2D>(global::Geometry.Vector2D.Zero, true);
         readonly int overrideId = AVSI.pVSV.cVSy();
 
         Guid referredPackageId;
@@ -21,7 +21,7 @@ namespace Quaratia.DocumentModel.Objects
         bool autoUpdate;
         global::Quaratia.RectD padding;
 
-        global::Quaratia.Geometry.Vector2D prevPan;
+        global::Geometry.Vector2D prevPan;
         double prevZoom;
         bool prevScaleToFit;
         Guid prevReferredPackageId;
@@ -241,7 +241,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public global::Quaratia.Geometry.Vector2D Pan
+        public global::Geometry.Vector2D Pan
         {
             get { return pan.Value; }
             set
@@ -257,13 +257,13 @@ namespace Quaratia.DocumentModel.Objects
         public double PanX
         {
             get { return Pan.X; }
-            set { Pan = new global::Quaratia.Geometry.Vector2D(value, Pan.Y); }
+            set { Pan = new global::Geometry.Vector2D(value, Pan.Y); }
         }
 
         public double PanY
         {
             get { return Pan.Y; }
-            set { Pan = new global::Quaratia.Geometry.Vector2D(Pan.X, value); }
+            set { Pan = new global::Geometry.Vector2D(Pan.X, value); }
         }
 
         public event EventHandler ZoomChanged
@@ -1097,7 +1097,7 @@ namespace Quaratia.DocumentModel.Objects
                     context.jFgP(pa);
                 }
                 else
-                    context.jFgP(Pan + new global::Quaratia.Geometry.Vector2D(Padding.Left, Padding.Top));
+                    context.jFgP(Pan.X + Padding.Left, Pan.Y + Padding.Top);
 
                 xAkU.PAk1 wrap = VMcZ.XMcX.zMcS(context, Diagram.TIRU(), true);
                 var renderer = new cyNs.RenderContext(wrap, false, false, evaluator);
