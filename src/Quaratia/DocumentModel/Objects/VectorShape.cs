@@ -37,8 +37,8 @@ namespace Quaratia.DocumentModel.Objects
         public static global::Geometry.Size2D DefaultOffset;
         public static global::Geometry.Size2D DefaultScale;
         public List<SxqS.SxqM> AllCompoundRectangles;
-        private List<List<CAed.aAet>> cachedPolyLines;
-        private PathGeometry.Intersections.SegmentIntersection cachedPath;
+        private List<List<LxAn.xxAf>> cachedPolyLines;
+        private Bxqr.AxqI cachedPath;
         private List<global::Geometry.Vector2D> cachedOutlinePoints;
         private List<global::Geometry.Vector2D> cachedHandlePoints;
         public VectorLegacyType LegacyType;

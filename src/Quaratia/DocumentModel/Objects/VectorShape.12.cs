@@ -1,0 +1,1006 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Constants;
+using Quaratia.Platform;
+using Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.DocumentModel.ObjectTypes;
+using Quaratia.HtmlGeneration;
+using Quaratia.Interfaces;
+using Quaratia.SharedObjects;
+using Quaratia.SharedObjects.Paths;
+using Quaratia.Types.StateObjs;
+using StaticServices;
+using Quaratia.Platform.Drawing;
+using Quaratia.Platform.VectorRendering;
+using Quaratia.DocumentModel.Objects.ShapeContent;
+using Quaratia.Util;
+using Quaratia.DocumentModel.PropertyList;
+using Quaratia.DocumentModel.RichText;
+using Quaratia.DocumentModel.Style;
+using Rect = gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
+using PointD = global::Geometry.Vector2D;
+using RectD = gxqi.Qxqy;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    // The members of the readable vector shape halves (VectorShape.4.cs, .6.cs, .8.cs) that wait
+    // on pieces no build of the tree holds (the marker applier, the file-version upgrade chain, the
+    // smart-point and speech-bubble geometry descriptors, the image-export renderer services).
+    // Kept apart so the rest of the class can compile on build C's model.
+    public partial class VectorShape
+    {
+        // from VectorShape.6.cs
+        /**
+         * Get the zeroMarker which contains the points without handles.
+         */
+        public MarkerApplier GetZeroMarker()
+        {
+            List<List<BezierPoint>> curvePoints = this.UpdateCurvePoints(0).Select(ClearCurveHandles).ToList();
+            MarkerApplier markerApplier = VectorShapeEdit.ShapeToCurvePoints(this, curvePoints);
+            return markerApplier;
+        }
+
+        /**
+         * Get the cornerMarker which contains the points with smooth corner handles.
+         */
+        public MarkerApplier GetCornerMarker()
+        {
+            List<List<BezierPoint>> list = new List<List<BezierPoint>>();
+            foreach (List<BezierPoint> current in this.UpdateCurvePoints(0))
+            {
+                // A path with fewer than 3 points gets two corner points, each with handles
+                // perpendicular to the line toward the other. This assumes at least two points.
+                if (current.Count < 3)
+                {
+                    BezierPoint second = this.ClearHandles(current[1]);
+                    BezierPoint first = this.ClearHandles(current[0]);
+                    List<BezierPoint> bezierPoint = new List<BezierPoint>();
+                    bezierPoint.Add(CornerPoint(first, second));
+                    bezierPoint.Add(CornerPoint(second, first));
+                    list.Add(bezierPoint);
+                    continue;
+                }
+                // The path is closed, so the first point's neighbour before it is the last point.
+                int previous = current.Count - 1;
+                BezierPoint[] marker = current.Select(ClearHandles).ToArray();
+                for (int i = 0; i < marker.Length; i++)
+                {
+                    int next;
+                    if (i == marker.Length - 1)
+                    {
+                        next = 0;
+                    }
+                    else
+                    {
+                        next = i + 1;
+                    }
+                    Curve.StartCPsAndOffset(marker[i].ANCHORLOC, marker[previous].ANCHORLOC,
+                        marker[next].ANCHORLOC, out Point newpos, out Point v);
+                    marker[i] = new BezierPoint(marker[i].ANCHORLOC,
+                        marker[i].ANCHORLOC + newpos, marker[i].ANCHORLOC + v,
+                        marker[i].HigherSegmentExists);
+                    previous = i;
+                }
+                list.Add(marker.ToList());
+            }
+            return VectorShapeEdit.ShapeToCurvePoints(this, list);
+        }
+
+        /**
+         * Generate a corner point with handles perpendicular to the direction of another point
+         */
+        public static BezierPoint CornerPoint(BezierPoint pt, BezierPoint relPt)
+        {
+            Point vector = relPt.ANCHORLOC - pt.ANCHORLOC;
+            // The handles are a perpendicular of the vector to the other point, scaled by 0.56 and
+            // pointing opposite ways.
+            Point num = vector.Scale(true) * 0.56;
+            return new BezierPoint(pt.ANCHORLOC, pt.ANCHORLOC + num, pt.ANCHORLOC - num, true);
+        }
+
+
+        protected override void FixupAfterLoad()
+        {
+            if (Location.IsNaN())
+            {
+                Logger.Warn(StringTable.Get(339390), new object[] { ToString(), Shape, Location, Size });
+                q0h3(new Point(100, 100), false, true);
+            }
+
+            if (Size.IsNaN())
+            {
+                Logger.Warn(StringTable.Get(339464), new object[] { ToString(), Shape, Location, Size });
+                G0hG(new Size(100, 100), false, true);
+            }
+            else if (Size.Width > 20000 || Size.Height > 20000)
+            {
+                Rect bounds = new Rect(Location, Size);
+                Rect clipped = d1xG.Intersection(bounds);
+                if (clipped.IsEmpty(false))
+                {
+                    clipped = new Rect(Point.ZERO, Math.Min(bounds.Width, 20000), Math.Min(bounds.Height, 20000));
+                }
+                Logger.Warn(StringTable.Get(339530), new object[] { ToString(), Shape, Location, Size });
+                G0hG(clipped.Size, false, true);
+                q0h3(clipped.Location, false, true);
+            }
+
+            // The base fixup runs after the location and size repairs, so it sees the repaired
+            // geometry.
+            base.FixupAfterLoad();
+
+            if (LoadedVersion() < FileVersion.BackImageToImage)
+            {
+                IEnumerable<Style> styles = StyleOverrides.Values.Concat(new Style[] { MyStyle });
+                foreach (Style style in styles.Where(style => style != null))
+                {
+                    style.Image = style.BackImage;
+                    style.OnPropertyChanged(PName.BACK_IMAGE);
+                }
+            }
+
+            if (LoadedVersion() < FileVersion.ShapeUpdate)
+            {
+                SetShape(Shape, true, true, false);
+            }
+
+            var sizingRect = SizingRect;
+            bool rotated90 = Tools.IsRotated90(sizingRect.Rotation);
+            bool rotated270 = Tools.IsRotated270(sizingRect.Rotation);
+            bool rotatedSideways = rotated90 | rotated270;
+            bool oddWidth = Tools.IsOdd(sizingRect.Width);
+            bool oddHeight = Tools.IsOdd(sizingRect.Height);
+
+            // The legacy line offsets depend on rotation and odd or even sizes, so the line stays
+            // on the same pixel row or column after the upgrade.
+            Point location;
+            switch (r1x3)
+            {
+                case VectorLegacyType.RoundedRectangle:
+                    double ratio;
+                    if (Shape != Quaratia.Platform.Shape.StackedRect)
+                    {
+                        ratio = 0.15;
+                    }
+                    else
+                    {
+                        ratio = 0.1;
+                    }
+                    CornerRadius = Math.Min(sizingRect.Height, sizingRect.Width) * ratio;
+                    break;
+                case VectorLegacyType.HorizontalLine:
+                    location = sizingRect.Location + new Point(0, Math.Ceiling(5 - BorderWidth / 2));
+                    if (rotatedSideways)
+                    {
+                        if (BoxModel == default)
+                        {
+                            if (!oddHeight)
+                            {
+                                location = location + new Point(0, -1);
+                                if (oddWidth & rotated90)
+                                {
+                                    location = location + new Point(1, 0);
+                                }
+                            }
+                            bool shiftLeft = oddHeight ? !oddWidth : false;
+                            if (shiftLeft & rotated90)
+                            {
+                                location = location + new Point(-1, 0);
+                            }
+                        }
+                        else
+                        {
+                            if (oddWidth & oddHeight)
+                            {
+                                location = location + new Point(0, 1);
+                            }
+                            if (!oddWidth && !oddHeight)
+                            {
+                                location = location + new Point(0, -1);
+                            }
+                        }
+                    }
+                    q0h3(location, false, true);
+                    break;
+                case VectorLegacyType.VerticalLine:
+                    location = sizingRect.Location + new Point(Math.Ceiling(5 - BorderWidth / 2), 0);
+                    if (rotatedSideways)
+                    {
+                        if (BoxModel == default)
+                        {
+                            if (!oddWidth)
+                            {
+                                location = location + new Point(-1, 0);
+                                if (rotated90)
+                                {
+                                    location = location + new Point(0, 1);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            if (oddWidth & oddHeight)
+                            {
+                                location = location + new Point(1, 0);
+                            }
+                            if (!oddWidth && !oddHeight)
+                            {
+                                location = location + new Point(-1, 0);
+                            }
+                        }
+                    }
+                    q0h3(location, false, true);
+                    break;
+            }
+            // The legacy marker is cleared so these adjustments run only once.
+            r1x3 = VectorLegacyType.None;
+
+            if (LoadedVersion() < FileVersion.BorderVisibilityShapes)
+            {
+                UpgradeLegacyShape();
+                // Legacy shapes that showed only one border become rectangles with a single
+                // visible border side.
+                switch (shape)
+                {
+                    case Quaratia.Platform.Shape.TopBorderRect:
+                        shape = Quaratia.Platform.Shape.Rectangle;
+                        GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.TopFill;
+                        break;
+                    case Quaratia.Platform.Shape.BottomBorderRect:
+                        shape = Quaratia.Platform.Shape.Rectangle;
+                        GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.BottomFill;
+                        break;
+                    case Quaratia.Platform.Shape.LeftBorderRect:
+                        shape = Quaratia.Platform.Shape.Rectangle;
+                        GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.LeftFill;
+                        break;
+                    case Quaratia.Platform.Shape.RightBorderRect:
+                        shape = Quaratia.Platform.Shape.Rectangle;
+                        GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.RightFill;
+                        break;
+                    default:
+                        if (shape >= Quaratia.Platform.Shape.LegacyRectangleFirst && shape <= Quaratia.Platform.Shape.LegacyRectangleLast)
+                        {
+                            shape = Quaratia.Platform.Shape.Rectangle;
+                        }
+                        break;
+                }
+                Shape = ShapeGeometry.Build(SizingRect, CornerRadius, ref A1xd, Shape);
+            }
+            else if (LoadedVersion() < FileVersion.ParagraphShape)
+            {
+                if (Shape == Quaratia.Platform.Shape.Paragraph)
+                {
+                    shape = Quaratia.Platform.Shape.Rectangle;
+                }
+                else if (Shape == Quaratia.Platform.Shape.SpeechBubbleLeft)
+                {
+                    Shape = ShapeGeometry.Build(SizingRect, CornerRadius, ref A1xd, Shape);
+                }
+            }
+
+            if (LoadedVersion() < FileVersion.ShapeUpdate)
+            {
+                UpgradeCurvePoints();
+            }
+            // Curve points are checked after any upgrade and before the path is refreshed.
+            ValidateCurvePoints();
+            RefreshPath(false);
+
+            // A custom shape with no curve points falls back to a plain rectangle with the default
+            // fill and no border.
+            if (!vectorPoints.Any())
+            {
+                if (ShapeTools.IsCustomShape(Shape))
+                {
+                    Shape = Quaratia.Platform.Shape.Rectangle;
+                    Fill = FillFactory.DefaultFill();
+                    BorderWidth = 0;
+                }
+            }
+        }
+
+        // from VectorShape.4.cs
+        /// <summary>
+        /// Merges the given rectangles into one covering rectangle. Returns null for a null or
+        /// empty list, and the single rectangle as-is for one entry.
+        /// </summary>
+        private Rectangle GetFullRect(List<Rectangle> rects)
+        {
+            if (rects.IsNullOrEmpty())
+                return null;
+            if (rects.Count == 1)
+                return rects.First();
+
+            // Uses four corners per rectangle, so a rotated input still contributes its true
+            // extent.
+            var points = new List<PointD>(rects.Count * 4);
+            foreach (var rect in rects)
+            {
+                points.Add(rect.TopLeft);
+                points.Add(rect.TopRight);
+                points.Add(rect.BottomRight);
+                points.Add(rect.BottomLeft);
+            }
+
+            var minY = points.Min(p => p.Y);
+            var maxY = points.Max(p => p.Y);
+            var minX = points.Min(p => p.X);
+            var maxX = points.Max(p => p.X);
+            var width = maxX - minX;
+            var height = maxY - minY;
+            var area = width * height;
+
+            int flipWidthAndHeight = 0;
+            // The direction from the first to the last rectangle's center picks which diagonal of
+            // the box is measured. When X and Y have the same sign, the top-left to bottom-right
+            // diagonal is used; otherwise the top-right to bottom-left one.
+            var dir = rects.Last().Center - rects.First().Center;
+            var dirInQ1 = (dir.X > 0 == dir.Y > 0);
+            // Starts as the box area and is replaced by the projected span only when that span is
+            // smaller.
+            var diagonalLength = area;
+            PointD p1;
+            PointD diagonalVector;
+            PointD p2;
+            if (dirInQ1)
+            {
+                p1 = new PointD(minX, minY);
+                diagonalVector = new PointD(width, height);
+                p2 = new PointD(maxX, maxY);
+            }
+            else
+            {
+                p1 = new PointD(maxX, minY);
+                diagonalVector = new PointD(-width, height);
+                p2 = new PointD(minX, maxY);
+            }
+
+            var projections = points.Select(p => HtmlRenderHelpers.GetProjectionOrTangent(p, p1, diagonalVector)).ToList();
+
+            // Both limits start at zero, so the span always includes the diagonal's start point
+            // p1.
+            var projMin = 0.0;
+            var projMax = 0.0;
+            foreach (var projection in projections)
+            {
+                projMin = Math.Min(projMin, projection);
+                projMax = Math.Max(projMax, projection);
+            }
+            // Compares a projected length against an area. For a 10 by 10 box the area is 100, so
+            // any span under 100 switches to the rotated result.
+            if ((projMax - projMin) < area)
+            {
+                flipWidthAndHeight = 1;
+                diagonalLength = projMax - projMin;
+            }
+            var bRect = new Rect(minX, minY, width, height);
+            if (flipWidthAndHeight != 0)
+            {
+                // Builds a rectangle along the chosen diagonal, with 2 as the width passed in,
+                // instead of the axis-aligned box.
+                return Rectangle.RectFromVector(p2, p1, diagonalLength, 2, projMax, projMin, false);
+            }
+            return new Rectangle(bRect, 0.0);
+        }
+
+        /// <summary>
+        /// Renders one image tile for each shape rectangle, and reports each tile's rounded bounds
+        /// through GeneratedImageRectangles in the same order.
+        /// </summary>
+        public List<ImageTile> GetPaths(IRendererServices context, out List<Rect> GeneratedImageRectangles)
+        {
+            List<ImageTile> obj = new List<ImageTile>();
+            context.GetViewContext();
+            GeneratedImageRectangles = new List<Rect>();
+            foreach (Rectangle shapeRect in AllCompoundRectangles)
+            {
+                AddPathForShapeRectangle(context, GeneratedImageRectangles, shapeRect, obj);
+            }
+            return obj;
+        }
+
+        private void AddPathForShapeRectangle(IRendererServices context, List<Rect> generatedImageRectangles, Rectangle r, List<ImageTile> paths)
+        {
+            IViewContext viewContext = context.GetViewContext();
+            // The rotation is set only while this one tile renders, and only on Mac. It is reset
+            // to zero afterward, so later rendering is not affected.
+            Rect rectangle = r.ToRect() + GetNominalOffsetForMarkupRect(viewContext, false, true);
+            Size size = r.Size;
+            if (!size.IsEmpty())
+            {
+                rectangle = GetBoundsWithShadow(rectangle, r.Rotation);
+            }
+            rectangle = rectangle.Round(proportionallySized: true);
+            generatedImageRectangles.Add(rectangle);
+            lastRotation = Information.CurrentOS() != OS.Mac ? 0.0 : r.Rotation;
+            AbstractPath path = Rectangle.RotatedPath(rectangle, r.Rotation);
+            ImageTile item = RenderPathImage(path, context, true);
+            paths.Add(item);
+            lastRotation = 0.0;
+        }
+
+        public Rect GetBoundsWithShadow(Rect rect, double rotation)
+        {
+            if (!OuterShadow.On)
+            {
+                return rect;
+            }
+            // The shadow offset is turned back by the shape's own Rotation before it is applied.
+            // The union is then taken at the rectangle's rotation.
+            Rect shadowRect = OuterShadow.Rotate(-Rotation).Apply(rect);
+            return Rectangle.UnionRotated(rect, shadowRect, rotation);
+        }
+
+        /// <summary>
+        /// The fallback decision is recomputed only for root attributes. Any other call returns the
+        /// value cached from the last root call.
+        /// </summary>
+        internal override bool CheckForImageExportAttributes(bool rootAttrs, IRendererServices rendererServices)
+        {
+            if (rendererServices.GetImage(Id()).HasImage)
+            {
+                return true;
+            }
+            if (rootAttrs)
+            {
+                // Pre7 box models and non-rectangle shapes always need an image.
+                if (GetEffectiveStyle().BoxModel == BoxModel.Pre7 || Shape != Quaratia.Platform.Shape.Rectangle)
+                {
+                    t1xF = true;
+                }
+                else
+                {
+                    t1xF = DoesShapeHaveDoodads(NeedsImageFallback);
+                }
+            }
+            return t1xF;
+        }
+
+
+        // from VectorShape.8.cs
+        private void UpdateBrokenLinkFolderHook()
+        {
+            if (ReferencePagePackageInfo != null)
+            {
+                ReferencePagePackageInfo.NameChanged += FolderOnNameChanged;
+            }
+            else if (ReferenceFolder != null)
+            {
+                ReferenceFolder.NameChanged += FolderOnNameChanged;
+            }
+        }
+
+        private void FolderOnNameChanged(object sender, System.EventArgs eventArgs)
+        {
+            UpdateBrokenLinkFolder();
+        }
+
+        private void UpdateBrokenLinkFolder()
+        {
+            Text = ReferencePageOrFolderName;
+            ClearRenderCache(false, null);
+        }
+
+        public override string StyleTypeName
+        {
+            get
+            {
+                return GetStyleTypeName(Shape, LegacyType) ?? base.StyleTypeName;
+            }
+        }
+
+        private void GenerateSpecialShape(Shape previousShape)
+        {
+            // ApplyCustomizations may return another kind and may replace the geometry descriptor
+            // through the ref argument. Assigning it back through the Shape setter re-enters that
+            // setter; when the kind is unchanged, the equality check ends the recursion.
+            Shape = PathGeometryDescriptor.ApplyCustomizations(SizingRect, CornerRadius, ref A1xd, Shape);
+            // The previous kind is checked too, so special text is regenerated when a shape leaves
+            // a special kind as well as when it enters one.
+            if (ShapeUtil.IsSpecialShape(Shape) || ShapeUtil.IsSpecialShape(previousShape))
+            {
+                GenerateSpecialTextShape();
+            }
+        }
+
+        private static string GetStyleTypeName(Shape shape, VectorLegacyType type)
+        {
+            switch (type)
+            {
+                // Image and icon legacy types take priority over the shape kind and always use the
+                // icon style type.
+                case VectorLegacyType.Image:
+                case VectorLegacyType.Icon:
+                    return StringTable.Get(307840);
+            }
+            switch (shape)
+            {
+                case Shape.HorizontalLine:
+                    return StringTable.Get(307768);
+                case Shape.VerticalLine:
+                    return StringTable.Get(307700);
+                case Shape.Label:
+                    return StringTable.Get(213488);
+                case Shape.Heading1:
+                    return StringTable.Get(309640);
+                case Shape.Heading2:
+                    return StringTable.Get(309688);
+                case Shape.Heading3:
+                    return StringTable.Get(309736);
+                case Shape.Heading4:
+                    return StringTable.Get(309784);
+                case Shape.Heading5:
+                    return StringTable.Get(309832);
+                case Shape.Heading6:
+                    return StringTable.Get(309880);
+                default:
+                    // Icon group and icon frame lie inside the icon kind range but are excluded,
+                    // so they fall back to the default style type.
+                    if (shape >= Shape.FirstIconShape && shape <= Shape.LastIconShape && shape != Shape.IconGroup && shape != Shape.IconFrame)
+                    {
+                        return StringTable.Get(307840);
+                    }
+                    return StringTable.Get(16710);
+            }
+        }
+
+        /// <summary>
+        /// This is null when no geometry descriptor is present.
+        /// </summary>
+        private Dictionary<SmartPoint, PointD> SmartControlPoints
+        {
+            get
+            {
+                return A1xd?.ControlPointPositions;
+            }
+        }
+
+        internal override RectD GetLogicalOuterRectangle()
+        {
+            double width = Width;
+            double height = Height;
+            switch (Shape)
+            {
+                case Shape.Drop:
+                    // The drop's body rectangle is given in unit coordinates, as fractions of
+                    // width and height: for example, a 100 by 200 shape maps (0, 0.3, 1, 0.7) to
+                    // (0, 60, 100, 140).
+                    return ApplyRotationToLogicalOuterRectangle(new RectD(0d, 0.3, 1d, 0.7), width, height);
+                case Shape.DropUpsideDown:
+                    return ApplyRotationToLogicalOuterRectangle(new RectD(0d, 0d, 1d, 0.7), width, height);
+                case Shape.SpeechBubbleRight:
+                    if (A1xd is SpeechBubblePathGeometryDescriptor geometry)
+                    {
+                        return ApplyRotationToLogicalOuterRectangle(geometry.BodyRect, width, height);
+                    }
+                    return base.GetLogicalOuterRectangle();
+                case Shape.Pie:
+                    {
+                        // The minimums start at 1 and the maximums at 0, so the loop narrows them
+                        // to the extent of the pie's path points within the unit square. If there
+                        // are no points, the width and height come out as -1.
+                        double minY = 1d;
+                        double maxY = 0d;
+                        double minX = 1d;
+                        double maxX = 0d;
+                        foreach (PointD current in BuildPaths(0d).SelectManyL(path => path.Select(node => node.Point), false))
+                        {
+                            minY = System.Math.Min(minY, current.Y);
+                            maxY = System.Math.Max(maxY, current.Y);
+                            minX = System.Math.Min(minX, current.X);
+                            maxX = System.Math.Max(maxX, current.X);
+                        }
+                        return ApplyRotationToLogicalOuterRectangle(new RectD(minX, minY, maxX - minX, maxY - minY), width, height);
+                    }
+                default:
+                    return base.GetLogicalOuterRectangle();
+            }
+        }
+
+        internal Thickness GetTextPadding()
+        {
+            RectD outerRectangle = GetLogicalOuterRectangle();
+            // The outer rectangle's offsets from each edge are added to the padding. For a
+            // 100-wide shape whose outer rect spans from 10 to 90, the left padding grows by 10
+            // and the right padding by 100 - 90 = 10.
+            return new Thickness(PaddingLeft + outerRectangle.Left, PaddingTop + outerRectangle.Top, PaddingRight - outerRectangle.Right + Width, PaddingBottom - outerRectangle.Bottom + Height);
+        }
+
+        private RectD ApplyRotationToLogicalOuterRectangle(RectD paddedRect, double actDocWidth, double actDocHeight)
+        {
+            // Only the difference between shape rotation and text rotation matters. When it is
+            // near zero, within 1e-5, the rectangle is simply scaled to document units.
+            double num = Rotation - TextRotation;
+            if (NumU.IsZero(num, 1e-05))
+            {
+                return new RectD(paddedRect.Left * actDocWidth, paddedRect.Top * actDocHeight, paddedRect.Width * actDocWidth, paddedRect.Height * actDocHeight);
+            }
+            PointD center = paddedRect.Center;
+            double x = center.X * actDocWidth;
+            center = paddedRect.Center;
+            PointD point = new PointD(x, center.Y * actDocHeight);
+            PointD pivot = new PointD(0.5 * actDocWidth, 0.5 * actDocHeight);
+            // Only the centre is rotated about the shape's middle, and the rectangle is moved by
+            // that offset; its size stays unrotated.
+            PointD offset = GeometryU.RotateAboutPoint(point, pivot, num) - point;
+            return new RectD(paddedRect.Left * actDocWidth + offset.X, paddedRect.Top * actDocHeight + offset.Y, paddedRect.Width * actDocWidth, paddedRect.Height * actDocHeight);
+        }
+
+        public IEnumerable<SmartPoint> SmartPoints
+        {
+            get
+            {
+                return PathGeometryDescriptor.GetSmartControlPointsForShape(Shape);
+            }
+        }
+
+        public void MoveSmartPoint(SmartPoint point, PointD finalLocation, PathGeometryDescriptor anyPathGeometry = null)
+        {
+            // The descriptor is updated first, and SizingRect is read afterwards so that it
+            // reflects the moved point. previousRect therefore already holds the post-move sizing
+            // rect, which SetInnerRect uses below.
+            A1xd.MoveSmartPoint(point, finalLocation, anyPathGeometry);
+            LayoutRect previousRect = SizingRect;
+            if (Shape == Shape.Pie)
+            {
+                LayoutRect sizingRect = SizingRect;
+                // Re-applying the same size and location makes the pie refresh its layout against
+                // the geometry it just changed.
+                SetSize(sizingRect.Size, false, true);
+                SetLocation(sizingRect.Location, false, true);
+                GenerateSpecialTextShape();
+            }
+            else if (point == SmartPoint.SpeechNotchPoint)
+            {
+                // For the speech notch, the paths are rebuilt in the previous rect and mapped into
+                // the inner rect with extrapolation, since the notch can lie outside the body.
+                List<List<PathNode>> paths = BuildPaths(previousRect, 0d);
+                foreach (List<PathNode> item in paths)
+                {
+                    for (int i = 0; i < item.Count; i++)
+                    {
+                        item[i] = TransformToInnerRectValueExtrapolative(item[i]);
+                    }
+                }
+                SetPaths(paths, false);
+            }
+            SetInnerRect(SizingRect, previousRect);
+            if (point == SmartPoint.SpeechNotchPoint)
+            {
+                // Text stays locked in place for a direct user drag, when no geometry is supplied,
+                // and is unlocked when another geometry drives the move.
+                LockTextLocation = anyPathGeometry == null;
+                GenerateSpecialTextShape();
+            }
+            ClearRenderCache(false, null);
+        }
+
+        public void MoveSpeechBubbleAnchor(SmartPoint anchorPoint)
+        {
+            // Only a notch move repositions the anchors; other points are ignored.
+            if (anchorPoint != SmartPoint.SpeechNotchPoint)
+            {
+                return;
+            }
+            // This cast assumes the descriptor is a speech bubble; any other descriptor throws an
+            // InvalidCastException.
+            SpeechBubblePathGeometryDescriptor pathDescriptor = (SpeechBubblePathGeometryDescriptor)A1xd;
+            PointD notchPoint = pathDescriptor.ControlPointPositions[SmartPoint.SpeechNotchPoint];
+            PointD point = A1xd.ControlPointPositions[SmartPoint.SpeechAnchor1];
+            PointD point2 = A1xd.ControlPointPositions[SmartPoint.SpeechAnchor2];
+            PointD originalPoint = point;
+            PointD originalPoint2 = point2;
+            Direction direction = pathDescriptor.GetDirection(startingForwards: true);
+            Direction direction2 = pathDescriptor.GetDirection(startingForwards: false);
+            // Each anchor is pushed outside the body rectangle relative to the notch. The
+            // direction it ends up facing is then used to clamp both anchors together.
+            NotchGeometry.ClampPointOutsideOrthoRectangle(pathDescriptor.BodyRect, notchPoint, ref point, ref direction);
+            NotchGeometry.ClampPointOutsideOrthoRectangle(pathDescriptor.BodyRect, notchPoint, ref point2, ref direction2);
+            RectD rect = Rect;
+            RectD cornerRect = A1xd.GetCornerPathRectangle(SmartPoint.SpeechAnchor1, pathDescriptor.GetNotchSide(), rect, CornerRadius);
+            // The corner path rectangle is turned into fractions of the shape rect so it can be
+            // used with Affine on unit coordinates.
+            RectD relativeRect = new RectD(cornerRect.Location / rect.Size, cornerRect.Size / rect.Size);
+            point = point.Affine(relativeRect);
+            point2 = point2.Affine(relativeRect);
+            NotchGeometry.ClampPointsFollowingDirection(direction, direction2, pathDescriptor.BodyRect, Rect, ref point, ref point2);
+            // Only anchors that actually moved are written back and propagated, which avoids
+            // needless path and render work.
+            if (originalPoint != point)
+            {
+                A1xd.ControlPointPositions[SmartPoint.SpeechAnchor1] = point;
+                MoveSmartPoint(SmartPoint.SpeechAnchor1, point);
+            }
+            if (originalPoint2 != point2)
+            {
+                A1xd.ControlPointPositions[SmartPoint.SpeechAnchor2] = point2;
+                MoveSmartPoint(SmartPoint.SpeechAnchor2, point2);
+            }
+            LockTextLocation = false;
+        }
+
+        private void SetInnerRect(LayoutRect currentRect, LayoutRect previousRect)
+        {
+            if (Shape == Shape.SpeechBubbleRight)
+            {
+                SpeechBubblePathGeometryDescriptor pathDescriptor = (SpeechBubblePathGeometryDescriptor)A1xd;
+                pathDescriptor.BodyRect = TransformToInnerRectValue(pathDescriptor.BodyRect, currentRect, previousRect);
+            }
+            // The keys are copied before the loop because the dictionary is written to while it is
+            // being iterated.
+            foreach (SmartPoint key in SmartControlPoints.Keys.ToListL())
+            {
+                SmartControlPoints[key] = TransformToInnerRectValue(SmartControlPoints[key], currentRect, previousRect);
+            }
+        }
+
+        private RectD TransformToInnerRectValue(RectD rect, LayoutRect currentRect, LayoutRect previousRect)
+        {
+            RectU.GetOffsetAndScale(currentRect, previousRect, out PointD offset, out PointD scale);
+            // GetOffsetAndScale yields a relative scale, so 1 is added to get the factor: a scale
+            // of 0.5 multiplies coordinates by 1.5.
+            double left = TransformCoordinate(rect.Left, offset.X, 1d + scale.X);
+            double right = TransformCoordinate(rect.Right, offset.X, 1d + scale.X);
+            double top = TransformCoordinate(rect.Top, offset.Y, 1d + scale.Y);
+            double bottom = TransformCoordinate(rect.Bottom, offset.Y, 1d + scale.Y);
+            return new RectD(left, top, right - left, bottom - top);
+        }
+
+        // from VectorShape.8.cs
+        public static VectorShape CreateFromLegacyRichTextPanel(object obj)
+        {
+            ((DiagramObjectContainer)obj).DiagramObjects.Clear();
+            DocumentObject documentObject = (DocumentObject)obj;
+            DiagramObject diagramObject = (DiagramObject)obj;
+            VectorShape unit = new VectorShape(documentObject.GetStringResolver(), Shape.Paragraph, "", VectorLegacyType.None, true);
+            unit.Name = diagramObject.Name;
+            unit.SetStyles(diagramObject.GetStyles().CopyWithType(StringTable.Get(339608)));
+            double rotation = diagramObject.Rotation;
+            unit.SetRotation(rotation, rotation);
+            unit.SetRect(diagramObject.Rect, true);
+            unit.AutoFitHeight = true;
+            unit.AttributedString = ((LegacyRichTextPanel)obj).AttributedString;
+            // The new shape is parented before the legacy object is removed, so the replacement
+            // joins the same parent before the original leaves it.
+            unit.SetParent(documentObject.GetParent());
+            documentObject.RemoveFromParent();
+            unit.ToolTip = diagramObject.ToolTip;
+            // The property map is copied with the source's string resolver instead of being
+            // shared, so later edits to either object do not affect the other.
+            unit.SetPropMap((PropMap)diagramObject.GetPropMap().Copy(documentObject.GetStringResolver()));
+            return unit;
+        }
+
+        public static VectorShape CreateFromLegacyHTMLButton(object sketchRectangle)
+        {
+            DocumentObject documentObject = (DocumentObject)sketchRectangle;
+            DiagramObject diagramObject = (DiagramObject)sketchRectangle;
+            VectorShape vectorShape = new VectorShape(documentObject.GetStringResolver(), Shape.Rectangle, "", VectorLegacyType.None, true);
+            vectorShape.Name = diagramObject.Name;
+            vectorShape.SetStyles(diagramObject.GetStyles().CopyWithType(StringTable.Get(339664)));
+            double rotation = diagramObject.Rotation;
+            vectorShape.SetRotation(rotation, rotation);
+            vectorShape.SetRect(diagramObject.Rect, true);
+            vectorShape.AttributedString = diagramObject.AttributedString;
+            vectorShape.SetParent(documentObject.GetParent());
+            documentObject.RemoveFromParent();
+            vectorShape.Disabled = diagramObject.Disabled;
+            vectorShape.ToolTip = diagramObject.ToolTip;
+            vectorShape.SetPropMap((PropMap)diagramObject.GetPropMap().Copy(documentObject.GetStringResolver()));
+            return vectorShape;
+        }
+
+
+        // from VectorShape.4.cs
+        /// <summary>
+        /// Runs the check under every style state in turn, applying each state and updating layout
+        /// first. Afterwards it restores the null state and updates again if anything was changed.
+        /// </summary>
+        private bool DoesShapeHaveDoodads(Func<bool> fallback)
+        {
+            bool result = false;
+            bool updateIsNeeded = false;
+            if (StateResolver.Resolve(this).HasStates())
+            {
+                updateIsNeeded = true;
+                foreach (var item in StateResolver.GetStates(this))
+                {
+                    ApplyStyleState(item);
+                    Update(QuaratiaObject.UpdateParameters.Normal(CurrentAdaptiveView, false, false, false, true));
+                    // A state that leaves the shape unplaced is skipped.
+                    if (Placed && CheckFallback(fallback, ref updateIsNeeded))
+                    {
+                        result = true;
+                        break;
+                    }
+                }
+                ApplyStyleState(null);
+            }
+            else
+            {
+                result = CheckFallback(fallback, ref updateIsNeeded);
+            }
+            if (updateIsNeeded)
+            {
+                Update(QuaratiaObject.UpdateParameters.Normal(CurrentAdaptiveView, false, false, false, true));
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Checks the normal state first, then each alternate interaction state that has a local
+        /// style. It always ends by returning to the Normal state.
+        /// </summary>
+        private bool CheckFallback(Func<bool> fallback, ref bool updateIsNeeded)
+        {
+            if (fallback())
+            {
+                return true;
+            }
+
+            foreach (var state in IxStyleStates.Alternates.Where(HasLocalStyleFor))
+            {
+                updateIsNeeded = true;
+                SetIxState(state);
+                if (fallback())
+                {
+                    SetIxState(IxStyleState.Normal);
+                    return true;
+                }
+            }
+
+            SetIxState(IxStyleState.Normal);
+            return false;
+        }
+
+        private bool NeedsImageFallback()
+        {
+            if (UsesAdvancedStyle())
+            {
+                return true;
+            }
+            // Without an image, the corner, fill and border checks below are not reached.
+            ImageTile image = Image;
+            if (image.IsEmpty())
+            {
+                return false;
+            }
+            if (!CornerRadius.IsZero(1e-05))
+            {
+                return true;
+            }
+            if (!(Fill is SolidFill))
+            {
+                return true;
+            }
+            // Borders of 1.01 or wider need the fallback.
+            return !(BorderWidth < 1.01);
+        }
+
+        /// <summary>
+        /// When checkForComplex is false, returns the last computed result without recomputing it.
+        /// </summary>
+        public bool GenerateCompoundForStyle(bool checkForComplex)
+        {
+            if (!checkForComplex)
+            {
+                return x1xs;
+            }
+            var states = StateResolver.GetStates(this);
+            if (cxTT.QxTG.LineEnds(Capabilities))
+            {
+                bool hasDrawableEnds = DoesShapeHaveDoodads(HasDrawableLineEnds);
+                o1x9 = hasDrawableEnds || DoesShapeHaveDoodads(HasLineEnds);
+                if (o1x9 && ShapeStyleExtensions.IsLine(Shape))
+                {
+                    double size = Math.Max(Math.Min(Height, Width), BorderWidth);
+                    // Thin lines with ends go to the fallback. With drawable ends the cutoff is
+                    // 15.5, otherwise 4.5. The size used is the larger of the border width and the
+                    // smaller dimension.
+                    if (hasDrawableEnds && size < 15.5 || size < 4.5)
+                    {
+                        x1xs = true;
+                        ClearCachedImage();
+                        return true;
+                    }
+                }
+            }
+            x1xs = IsPlainVector();
+            if (x1xs)
+            {
+                ClearCachedImage();
+                foreach (var state in states)
+                {
+                    using (ApplyTemporaryState(IxStyleState.Normal, state, true, false))
+                    {
+                        if (!Placed)
+                        {
+                            continue;
+                        }
+                        var shadow = OuterShadow;
+                        double offsetY = 0.0;
+                        double offsetX = 0.0;
+                        if (shadow.On)
+                        {
+                            offsetY = shadow.OffsetY;
+                            offsetX = shadow.OffsetX;
+                        }
+                        // Only the first placed state is measured, because of the break below. If
+                        // the summed padded piece area exceeds 30% of the shadow-extended area,
+                        // plain vector output is turned off. For example, with a 100 by 100 shape
+                        // and no shadow, pieces totalling more than 3000 switch it off.
+                        double area = (Height + offsetY) * (Width + offsetX);
+                        double longerDimension = Math.Max(offsetY, offsetX);
+                        if (AllCompoundRectangles.Sum(r => GetPaddedArea(r.RCh7(), longerDimension)) / area > 0.3)
+                        {
+                            x1xs = false;
+                        }
+                        break;
+                    }
+                }
+            }
+            return x1xs;
+        }
+
+        private bool HasDrawableLineEnds()
+        {
+            if (!cxTT.QxTG.LineEnds(Capabilities))
+            {
+                return false;
+            }
+            if (G2e.a2K.evR9(LineEnds.fWDR))
+            {
+                return true;
+            }
+            return G2e.a2K.evR9(LineEnds.fWDx);
+        }
+
+
+        /// <summary>
+        /// Pads only the shorter side. A 10 by 40 rect with padding 5 gives (5 + 10) * 40 = 600.
+        /// </summary>
+        private static double GetPaddedArea(Rect rect, double padding)
+        {
+            double longer;
+            double shorter;
+            if (rect.Width < rect.Height)
+            {
+                longer = rect.Height;
+                shorter = rect.Width;
+            }
+            else
+            {
+                longer = rect.Width;
+                shorter = rect.Height;
+            }
+            return (padding + shorter) * longer;
+        }
+
+        private bool IsPlainVector()
+        {
+            if (Shape != Quaratia.Platform.Shape.Vector)
+            {
+                return false;
+            }
+            if (!IsRenderableVector())
+            {
+                return false;
+            }
+            return !DoesShapeHaveDoodads(IsFilledOrRotated);
+        }
+
+        private bool IsFilledOrRotated()
+        {
+            if (!Fill.IsTransparent)
+            {
+                return true;
+            }
+            return !Rotation.IsZero();
+        }
+
+        // END OF MOVED MEMBERS
+    }
+}
