@@ -149,7 +149,7 @@ namespace Ecx{
             // A link action is looked up only when the generator allows it; otherwise the link is
             // written as plain text with no target.
             if(gen.IsInRepeater){
-                action = link.f0vk();
+                action = link.SingleClickLinkAction;
             }
             // Dynamic links are also written without a hyperlink.
             if(action != null && !action.IsDynamicLink){

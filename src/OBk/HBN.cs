@@ -355,7 +355,7 @@ namespace OBk
             }
             else
             {
-                padding = element.e0MH();
+                padding = ((DiagramObject)element).GetPadding();
             }
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
             dictionary[wxDc.FxDB.bJku(316050)] = wxDc.FxDB.bJku(316070);

@@ -435,7 +435,7 @@ namespace PM6
 		{
 			Wgh.zgc.IT4E<YJv.oJ2>(this.Oyhf, delegate(YJv.oJ2 x)
 			{
-				x.val = selected;
+				x.w0s2 = selected;
 			});
 		}
 

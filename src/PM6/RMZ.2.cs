@@ -15,9 +15,9 @@ namespace PM6
             {
                 return dynamicPanel.PreviewSelectionDiagramOverride.FitBoundingRectInEditor();
             }
-            // Offsets are summed: the widget's own rect, its offset into the editor diagram, then
-            // the caller's extra offset.
-            return widget.xCcl() + widget.OffsetToEditorDiagram(null) + offset;
+            // Offsets are summed: the widget's rect in its diagram, its offset into the editor
+            // diagram, then the caller's extra offset.
+            return widget.RectInDiagram + widget.OffsetToEditorDiagram(null) + offset;
         }
 
         private void qMcA(Ix7j.jx7C context, YJv.oJ2 widget, bool isHighlighted, global::Geometry.Vector2D offset = default)

@@ -371,7 +371,7 @@ namespace PM6
                     List<YJv.oJ2> allObjects = objects.l0WK();
                     // All objects returned by l0WK are included in the text, not only the
                     // top-level ones.
-                    text = Wgh.zgc.iT4y<YJv.oJ2>(allObjects, static widget => widget.Formats.Text.AsString);
+                    text = Wgh.zgc.iT4y<YJv.oJ2>(allObjects, static widget => widget.GetCsv());
                 }
                 return package;
             }

@@ -231,18 +231,18 @@ namespace QJL {
                     }
                 }
 
-                // The key at 283948 is written by this branch only when g0yh() is true, and by the
-                // following one only when g0yh() is false. So it is never written twice for one
-                // widget.
-                if (widget.c0yt())
+                // The key at 283948 is written by this branch only when HasInputInteractions() is
+                // true, and by the following one only when it is false. So it is never written
+                // twice for one widget.
+                if (widget.AnyIxTreeNodeMatches())
                 {
                     writer.oC5t(wxDc.FxDB.bJku(265958), false);
                     aTr4(widget.jCaS(), output, persistenceContext);
-                    if (widget.g0yh() && !widget.NaturalFocus)
+                    if (widget.HasInputInteractions() && !widget.NaturalFocus)
                         writer.LTaU(wxDc.FxDB.bJku(283948), true, false);
                 }
 
-                if (!widget.NaturalFocus && widget.w0yM() && !widget.g0yh())
+                if (!widget.NaturalFocus && widget.w0yM() && !widget.HasInputInteractions())
                     writer.LTaU(wxDc.FxDB.bJku(283948), true, false);
 
                 var interactions = context.p05F(widget);
@@ -404,7 +404,7 @@ namespace QJL {
                     styleScope.Dispose();
                 }
 
-                var htmlBounds = repeater.GetHtmlBounds();
+                var htmlBounds = repeater.GetItemBoundsByView();
                 foreach (var viewId in htmlBounds.Keys)
                 {
                     string viewKey;

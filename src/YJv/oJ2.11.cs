@@ -81,6 +81,15 @@ namespace YJv
         }
 
         /// <summary>
+        /// Each adaptive view's id with this object's style for it; reading creates the missing
+        /// ones (twins: eI6b.FI6j.GetAdaptiveStyles, readable WidgetInstanceController.AdaptiveStyles).
+        /// </summary>
+        public IEnumerable<KeyValuePair<Guid, HxxX.lxxp>> v00K()
+        {
+            return Wgh.zgc.Select<Jm8.Pma, KeyValuePair<Guid, HxxX.lxxp>>(RFO.SF0.AdaptiveViews(this), d0y0);
+        }
+
+        /// <summary>
         /// A view is affected from the parent when this object holds a non-empty style of its own
         /// for it; a null view or a missing entry never is.
         /// </summary>
@@ -118,6 +127,146 @@ namespace YJv
             }
             // The source entry is always dropped, so after a move only the target id holds it.
             G0sF.Remove(fromId);
+        }
+
+        /// <summary>
+        /// Makes the view's settings common to all views (twins: FRF.sR1.CopyViewToAll, readable
+        /// WidgetInstanceController.CopyViewToAll).
+        /// </summary>
+        public virtual void CopyViewToAll(Jm8.Pma view, bool markPlaced = true)
+        {
+            // The view's own chain is flattened into the editable chain before the per-view
+            // overrides are cleared, so its values survive the clear.
+            i00W().ApplyProps(FlattenChain(OwnAxChain(view)), null, null);
+            ClearAdaptiveOverrides();
+            u0hF(true, true);
+            // With markPlaced, the per-view PLACED values go back to ignore while the object itself
+            // is marked as placed.
+            if (markPlaced)
+            {
+                I0MJ(PName.PLACED, BoolOverride.IGNORE, false, true);
+                r00O().Placed = BoolOverride.TRUE;
+            }
+            else
+            {
+                d0tL(new uv8.Tvu<PName>(), true);
+            }
+        }
+
+        /// <summary>
+        /// The value each setting resolves to in the styles, each style read before its base style
+        /// and both before the next style; settings no style overrides are left out.
+        /// </summary>
+        private static IEnumerable<dxd7.PropertyValue> FlattenChain(IEnumerable<HxxX.lxxp> styles)
+        {
+            Dictionary<PName, dxd7.PropertyValue> flat = new Dictionary<PName, dxd7.PropertyValue>();
+            foreach (HxxX.lxxp style in styles)
+            {
+                foreach (XxxR.jxx6 source in new XxxR.jxx6[] { style, style.BaseStyle })
+                {
+                    if (source == null)
+                    {
+                        continue;
+                    }
+                    foreach (dxd7.PropertyValue prop in source.Props)
+                    {
+                        if (prop.Overridden && !flat.ContainsKey(prop.Name))
+                        {
+                            flat[prop.Name] = prop;
+                        }
+                    }
+                }
+            }
+            return flat.Values;
+        }
+
+        /// <summary>Drops the overrides of every per-view style, unless the object is overridden.</summary>
+        private void ClearAdaptiveOverrides()
+        {
+            if (IsContained)
+            {
+                JCa9().ClearAdaptiveOverrides();
+                return;
+            }
+            if (Overridden)
+            {
+                return;
+            }
+            foreach (HxxX.lxxp style in G0sF.Values)
+            {
+                style.Overrides = false;
+            }
+        }
+
+        /// <summary>Clears the named settings from every per-view style, unless the object is overridden.</summary>
+        public void ClearOverriddenProperty(IEnumerable<PName> names)
+        {
+            if (IsContained)
+            {
+                JCa9().ClearOverriddenProperty(names);
+                return;
+            }
+            if (Overridden)
+            {
+                return;
+            }
+            List<PName> list = names.ToList();
+            foreach (HxxX.lxxp style in G0sF.Values)
+            {
+                new Sxxh.ixxc(style).ClearProps(list);
+            }
+        }
+
+        /// <summary>
+        /// Applies the settings to the object's style (twins: FRF.Element.SetStyle, readable
+        /// widget.SetStyle, eI6b.ObjectStyleManager).
+        /// </summary>
+        public virtual void SetStyle(IEnumerable<dxd7.PropertyValue> edits, bool applyBaseStyle = false)
+        {
+            SetStyleEdits(edits?.ToList(), applyBaseStyle);
+        }
+
+        /// <summary>
+        /// A base style setting goes first; with applyBaseStyle it also clears what the new base
+        /// style sets (every name when the sheet lacks it). In edit-all mode, or for an object that
+        /// is not adaptive when the settings carry no PLACED of their own, the overridden names are
+        /// cleared from every view style and the settings go to the default chain; else to the
+        /// chain in force in the current view.
+        /// </summary>
+        internal void SetStyleEdits(List<dxd7.PropertyValue> edits, bool applyBaseStyle)
+        {
+            if (edits == null || edits.Count == 0)
+            {
+                return;
+            }
+            if (IsContained)
+            {
+                JCa9().SetStyleEdits(edits, applyBaseStyle);
+                return;
+            }
+            yxda.Cxdq<Guid> baseStyle = Xxsz.fxsm.omWs(edits);
+            IEnumerable<PName> clearNames = null;
+            if (Jxxn.nxxf.Overridden(baseStyle))
+            {
+                if (applyBaseStyle)
+                {
+                    HxxX.lxxp style = StyleSheet.em1A(baseStyle.Value, true);
+                    clearNames = style != null ? style.QmBB() : HxxX.lxxp.gm4Q;
+                }
+                edits.Remove(baseStyle);
+                edits.Insert(0, baseStyle);
+            }
+            // Guess: the twins test an "adaptive" setting none of them declares; PLACED is the
+            // setting kept per view.
+            if (EditAllAdaptive || !AllowAdaptive && !Jxxn.nxxf.Overridden(edits.FirstOrDefault(p => p.Name == PName.PLACED)))
+            {
+                ClearOverriddenProperty(Xxsz.fxsm.hmmp(Xxsz.fxsm.Pmmz(edits)));
+                IEnumerable<PName> changed = i00W().ApplyProps(edits, clearNames, Vmsi());
+                u0hF(true, true);
+                d0tL(new uv8.Tvu<PName>(changed), true);
+                return;
+            }
+            r00O().ApplyProps(edits, clearNames, Vmsi());
         }
 
         /// <summary>Sets the placed value stored for the given view.</summary>

@@ -242,6 +242,28 @@ namespace YJv
         }
 
         /// <summary>
+        /// True when a layer or dynamic panel above the object is disabled, so the object shows the
+        /// disabled style too (the twins of the next two: readable ObjectBase.ShouldShowSelected-
+        /// and ShouldShowErrorPermission).
+        /// </summary>
+        public bool E0yl()
+        {
+            return Wgh.zgc.WTqi<Quaratia.DocumentModel.Objects.Layer>(V0Td(), ajx.ied.ifj) || Wgh.zgc.WTqi<Quaratia.DocumentModel.Objects.DynamicPanel>(c0To(), ajx.ied.ifk);
+        }
+
+        /// <summary>True when a layer or dynamic panel above the object is selected.</summary>
+        public bool V0yD()
+        {
+            return Wgh.zgc.WTqi<Quaratia.DocumentModel.Objects.Layer>(V0Td(), ajx.ied.ifl) || Wgh.zgc.WTqi<Quaratia.DocumentModel.Objects.DynamicPanel>(c0To(), ajx.ied.ifm);
+        }
+
+        /// <summary>True when a layer or dynamic panel above the object is in the error state.</summary>
+        public bool F0yd()
+        {
+            return Wgh.zgc.WTqi<Quaratia.DocumentModel.Objects.Layer>(V0Td(), ajx.ied.ifn) || Wgh.zgc.WTqi<Quaratia.DocumentModel.Objects.DynamicPanel>(c0To(), ajx.ied.ifo);
+        }
+
+        /// <summary>
         /// Placed is read from the style chain, where unplacing writes BoolOverride.FALSE.
         /// </summary>
         public bool Placed

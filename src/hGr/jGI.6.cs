@@ -58,7 +58,7 @@ namespace hGr
                                 checkBox.Selected = jtpL<bool, YJv.oJ2>(false, dtpj(typeNames), (YJv.oJ2 widget) => widget.Selected);
                                 break;
                             case WidgetSpecificProps.ErrorStyle:
-                                checkBox.Selected = jtpL<bool, YJv.oJ2>(false, dtpj(typeNames), (YJv.oJ2 widget) => widget.HasErrorStyle);
+                                checkBox.Selected = jtpL<bool, YJv.oJ2>(false, dtpj(typeNames), (YJv.oJ2 widget) => widget.Error);
                                 break;
                             case WidgetSpecificProps.PreserveCorners:
                                 checkBox.Selected = jtpL<bool, ImageBox>(false, LJz.DiagramObjectExtensions.OfTypeName<ImageBox>(Widgets, typeNames), (ImageBox widget) => widget.PreserveCornersEnabled);
@@ -77,7 +77,7 @@ namespace hGr
                                 checkBox.Selected = jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.FitToContent);
                                 break;
                             case WidgetSpecificProps.Propagate:
-                                checkBox.Selected = jtpL<bool, YJv.oJ2>(false, dtpj(typeNames), (YJv.oJ2 widget) => widget.Propagate);
+                                checkBox.Selected = jtpL<bool, YJv.oJ2>(false, dtpj(typeNames), (YJv.oJ2 widget) => ((IPropagates)widget).Propagate);
                                 break;
                             case WidgetSpecificProps.IsPercentWidth:
                                 checkBox.Selected = jtpL<bool, DynamicPanel>(false, LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => widget.IsPercentWidth);
@@ -302,7 +302,7 @@ namespace hGr
                             case WidgetSpecificProps.Tooltip:
                                 {
                                     P0y.H0b obj5 = (P0y.H0b)(object)cachedEditor.Key;
-                                    obj5.Text = jtpL<string, YJv.oJ2>("", dtpj(typeNames), (YJv.oJ2 widget) => widget.Tooltip);
+                                    obj5.Text = jtpL<string, YJv.oJ2>("", dtpj(typeNames), (YJv.oJ2 widget) => widget.ToolTip);
                                     break;
                                 }
                             case WidgetSpecificProps.SelectionGroup:
@@ -311,7 +311,7 @@ namespace hGr
                                 if (Widgets.Any())
                                 {
                                     Qf6.QfZ obj = (Qf6.QfZ)(object)cachedEditor.Key;
-                                    obj.Text = jtpL<string, YJv.oJ2>("", dtpj(typeNames), (YJv.oJ2 widget) => widget.SelectionGroup);
+                                    obj.Text = jtpL<string, YJv.oJ2>("", dtpj(typeNames), (YJv.oJ2 widget) => widget.SelectedStyleGroup);
                                 }
                                 break;
                         }

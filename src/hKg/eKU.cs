@@ -348,7 +348,7 @@ namespace hKg
             {
                 // work on a copy of the image styles
                 ObjectStyle style = new ObjectStyle((ObjectContainer)null, StringTable.Get(198270), false);
-                style.smWr(diagramObject.GetStyleProps().GetProperties(new PName[] { PName.IMAGE, PName.IX_STYLES }), true, true);
+                style.smWr(diagramObject.r00O().GetProps(new PName[] { PName.IMAGE, PName.IX_STYLES }), true, true);
                 // Single | makes every state get optimized. With || the states after the first
                 // success would be skipped.
                 if (OptimizeStyleImage(style, IxStyleState.Normal, ref message)

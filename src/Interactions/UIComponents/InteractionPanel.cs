@@ -786,7 +786,7 @@ namespace Interactions.UIComponents
                     _suggestionsList.AddControl(InsertLinkSuggestion, true);
                 }
 
-                foreach ((IxEventType, string) suggestedEvent in target.t0MA())
+                foreach ((IxEventType, string) suggestedEvent in target.GetAvailableCommonInteractions())
                 {
                     var suggestion = new IxRaisedEventListControl(suggestedEvent, null);
                     // Highlighted only when interactions already exist, the opposite of the

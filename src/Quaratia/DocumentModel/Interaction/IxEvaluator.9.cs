@@ -360,8 +360,8 @@ public partial class IxEvaluator
 
     private void RaiseEvent(YJv.oJ2 args, CF6.oFZ path, Quaratia.Constants.IxEventType eventType)
     {
-        TycJ.pyc8 source = args.QL6A();
-        IxEvent ixEvent = source.uyVr(eventType, default(System.Guid), default(System.Guid));
+        IFe.lFK source = args.IxMap;
+        IxEvent ixEvent = source.s0qV(eventType, default(System.Guid), default(System.Guid));
         // An element with no handler for this event type raises nothing and marks nothing as
         // raised.
         if (ixEvent == null)

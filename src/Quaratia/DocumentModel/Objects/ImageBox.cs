@@ -1012,7 +1012,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 foreach (var obj in objects)
                 {
-                    using (obj.ApplyRenderedState(state))
+                    using (obj.O0MG(state, obj.CurrentAdaptiveView))
                     {
                         obj.Render(renderContext);
 
@@ -1046,7 +1046,7 @@ namespace Quaratia.DocumentModel.Objects
 
             foreach (var obj in objects)
             {
-                using (obj.ApplyRenderedState(state))
+                using (obj.O0MG(state, obj.CurrentAdaptiveView))
                 {
                     RenderObjectToSvg(obj, renderContext);
                     bounds = compact || !bounds.LWyC()
