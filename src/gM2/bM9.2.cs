@@ -264,7 +264,7 @@ namespace gM2
             IxTarget target = null;
             // Collapse the frames' link targets into one value for the dialog. The first target is
             // copied so that dialog edits do not touch that frame's own target object.
-            foreach (IxTarget current in Wgh.zgc.Select<InlineFrame, IxTarget>(frameList, f => f.LinkTarget))
+            foreach (IxTarget current in Wgh.zgc.Select<InlineFrame, IxTarget>(frameList, f => f.DefaultTarget))
             {
                 if (target == null)
                 {
@@ -287,7 +287,7 @@ namespace gM2
 
             // Repeater data is offered to the dialog only when the frames resolve to a repeater
             // item. Otherwise null is passed.
-            zYA.yYH repeaterItem = pEW.uED.JvTV<zYA.yYH, InlineFrame>(frameList, f => f.Parent as zYA.yYH);
+            zYA.yYH repeaterItem = pEW.uED.JvTV<zYA.yYH, InlineFrame>(frameList, f => f.R0Tc() as zYA.yYH);
             UJo.BJY repeaterData = repeaterItem != null ? repeaterItem.Repeater.Data : null;
 
             // The dialog edits target in place, so the same instance is then written to every
@@ -380,7 +380,7 @@ namespace gM2
         public static void VyW0(ICollection<string> ids, FramePreview preview)
         {
             IEnumerable<InlineFrame> frames = LJz.DiagramObjectExtensions.OfTypeName<InlineFrame>(GetAllObjects(true), ids);
-            ApplyValue<FramePreview, InlineFrame>(frames, preview, f => f.FramePreview, (f, v) => f.FramePreview = v);
+            ApplyValue<FramePreview, InlineFrame>(frames, preview, f => f.Preview, (f, v) => f.Preview = v);
         }
     }
 }

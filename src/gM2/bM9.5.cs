@@ -72,8 +72,8 @@ namespace gM2
                 Byuk.Info.gW9T(frames.All(bJBB));
                 Tyu3.Info.gW9T(frames.All(dJBm));
                 var preview = ((InlineFrame)first).Preview;
-                ((TxCT.pxCG)ayu1.Info).GWpr(new[] { InlineFrame.FramePreviewToName(preview) });
-                ayu1.Info.gW9T(InlineFrame.FramePreviewToName(preview));
+                ((TxCT.pxCG)ayu1.Info).GWpr(new[] { InlineFrame.GetFramePreviewString(preview) });
+                ayu1.Info.gW9T(InlineFrame.GetFramePreviewString(preview));
             }
             else if (first is TextBox)
             {

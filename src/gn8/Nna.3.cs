@@ -49,7 +49,7 @@ namespace gn8
               EnableWrapping = false,
               UseAutoSize = true,
               HasCustomOption = true,
-              Options = InlineFrame.PreviewNames(),
+              Options = InlineFrame.AllFramePreviewStrings(),
               Width = 230
            };
            Sjxy = p;
@@ -91,9 +91,9 @@ namespace gn8
                return;
 
             // The selected index is passed through InlineFrame.NameIndexToPreviewType rather than
-            // cast, because the combo lists InlineFrame.PreviewNames() and also has a custom
+            // cast, because the combo lists InlineFrame.AllFramePreviewStrings() and also has a custom
             // option.
-            var preview = InlineFrame.NameIndexToPreviewType(Sjxy.SelectedIndex);
+            var preview = InlineFrame.GetFramePreview(Sjxy.SelectedIndex);
             // The custom size fields are shown only for the Custom preview. Their value is still
             // sent through customSizeControl_ValueChanged whenever it changes, whether or not they
             // are visible.

@@ -202,7 +202,7 @@ namespace hGr {
             foreach (var target in Wgh.zgc
                          .Select<InlineFrame,
                              Quaratia.DocumentModel.Interaction.IxTarget>(widgets, x => x
-                             .Target)) {
+                             .DefaultTarget)) {
                 if (first == null) {
                     first = target;
                 } else if (first.TargetType != Quaratia.DocumentModel.Interaction

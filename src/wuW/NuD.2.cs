@@ -33,7 +33,7 @@ namespace wuW {
             previewCombo.zskA(false);
             previewCombo.ys3i(true);
             previewCombo.Cs1s(true);
-            previewCombo.Ms3A(Quaratia.DocumentModel.Objects.InlineFrame.PreviewNames());
+            previewCombo.Ms3A(Quaratia.DocumentModel.Objects.InlineFrame.AllFramePreviewStrings());
             previewCombo.Width = 230;
             Mtl2 = previewCombo;
             Mtl2.Ns1g(new EventHandler(OnPreviewTypeChanged));
@@ -64,7 +64,7 @@ namespace wuW {
 
             // The combo's selected index is turned into a preview type by InlineFrame, using the
             // same list that filled the combo in CreatePreviewSection.
-            Quaratia.DocumentModel.Objects.FramePreview previewType = Quaratia.DocumentModel.Objects.InlineFrame.NameIndexToPreviewType(Mtl2.sskJ());
+            Quaratia.DocumentModel.Objects.FramePreview previewType = Quaratia.DocumentModel.Objects.InlineFrame.GetFramePreview(Mtl2.sskJ());
             // The custom preview editor is shown only when the chosen preview type is Custom, and
             // this is set before the setting is applied.
             wtlf.Visible = previewType == Quaratia.DocumentModel.Objects.FramePreview.Custom;

@@ -125,7 +125,7 @@ namespace wuW
                 ztl9.Fsku(jGI.jtpL<int, InlineFrame>(0, frames, jn.doz ??= new igb<InlineFrame, int>(jn.dnw.dqq)));
                 LtlH.Selected = jGI.jtpL<bool, InlineFrame>(false, frames, jn.dpa ??= new igb<InlineFrame, bool>(jn.dnw.dqr));
                 FramePreview preview = jGI.jtpL<FramePreview, InlineFrame>(default(FramePreview), frames, jn.dpb ??= new igb<InlineFrame, FramePreview>(jn.dnw.dqs));
-                Mtl2.Fsku(InlineFrame.PreviewTypeToNameIndex(preview));
+                Mtl2.Fsku(InlineFrame.GetFramePreview(preview));
                 // The custom preview controls are visible only for the Custom preview, and the
                 // line below reads the custom value only in that case.
                 wtlf.Visible = preview == FramePreview.Custom;

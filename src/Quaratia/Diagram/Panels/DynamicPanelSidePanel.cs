@@ -307,7 +307,7 @@ namespace Quaratia.Diagram.Panels
 			ijx3.SetFlat(true);
 			// The combo items come from the frame type's own scrollbar names, so their order
 			// follows that list.
-			ijx3.SetItems(Quaratia.DocumentModel.Objects.InlineFrame.ScrollBarNames());
+			ijx3.SetItems(Quaratia.DocumentModel.Objects.InlineFrame.AllFrameScrollBarsStrings());
 			ijx3.Width = 230.0;
 			ijx3.AddSelectionChanged(OnInlineFrameScrollbarsChanged);
 			kjxF = new AxCheckBox(StringResources.Get(63116).Localize(), ControlSize.Regular, true, false, false, true);

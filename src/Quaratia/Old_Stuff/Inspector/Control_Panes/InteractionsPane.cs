@@ -198,7 +198,7 @@ namespace Quaratia.Old_Stuff.Inspector.Control_Panes
             // When previews differ, the default FramePreview is used. The custom preview controls
             // are shown only when every frame is set to Custom.
             FramePreview preview = WidgetValues.CommonValue<FramePreview, InlineFrame>(default(FramePreview), frames, frame => frame.Preview);
-            this.RreS.SetSelectedIndex(InlineFrame.GetPreviewIndex(preview));
+            this.RreS.SetSelectedIndex(InlineFrame.GetFramePreview(preview));
             this.rreu.Visible = preview == FramePreview.Custom;
         }
         #endregion

@@ -348,7 +348,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             ztl9.zskA(false);
             ztl9.ys3i(true);
             ztl9.Cs1s(true);
-            ztl9.Ms3A(Quaratia.DocumentModel.Objects.InlineFrame.ScrollBarNames());
+            ztl9.Ms3A(Quaratia.DocumentModel.Objects.InlineFrame.AllFrameScrollBarsStrings());
             ztl9.Ns1g(new System.EventHandler(UtEY));
             Htz.utm utm = new Htz.utm(hVv.VV2.DT1g(wxDc.FxDB.bJku(63504)), Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             utm.Uv6v(Quaratia.Platform.ControlSize.Small);

@@ -99,9 +99,9 @@ namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
                     // is an InlineFrame. The preview choice shows the first frame's mode only.
                     var inlineFrame = (InlineFrame) firstItem;
                     var preview = inlineFrame.Preview;
-                    ((ChoiceMenuItemInfo) ucvM.Info).SetCheckedItems(new[] { InlineFrame.GetPreviewName(preview) });
+                    ((ChoiceMenuItemInfo) ucvM.Info).SetCheckedItems(new[] { InlineFrame.GetFramePreviewString(preview) });
 
-                    ucvM.Info.gW9T(InlineFrame.GetPreviewName(preview));
+                    ucvM.Info.gW9T(InlineFrame.GetFramePreviewString(preview));
                     break;
                 case TextBox:
                     var inputType = ((TextBox) firstItem).Type;
