@@ -23,7 +23,7 @@ public class StringLiteral : LiteralExpr
     /// Scopes are assigned before the references are calculated, because the parse reads
     /// RepeaterScope and TargetRepeaterScope.
     /// </summary>
-    public StringLiteral(gzw.qzn model, string neutralValue, UI scope = null, UJo.BJY repeaterScope = null, UJo.BJY targetRepeaterScope = null) : base(model)
+    public StringLiteral(gzw.qzn model, string neutralValue, lFX.aFp scope = null, UJo.BJY repeaterScope = null, UJo.BJY targetRepeaterScope = null) : base(model)
     {
         RawValue = neutralValue;
         Scope = scope;

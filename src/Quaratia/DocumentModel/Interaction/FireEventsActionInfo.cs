@@ -20,7 +20,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// <summary>
         /// This overload sets Raised from its argument. The Guid overload leaves it false.
         /// </summary>
-        public FireEventsActionInfo(AxElement axElement, GDP gdp, bool raised)
+        public FireEventsActionInfo(gzw.qzn axElement, CF6.oFZ gdp, bool raised)
             : base(axElement)
         {
             _raisedEvents = new List<Guid>();
@@ -28,7 +28,7 @@ namespace Quaratia.DocumentModel.Interaction
             Raised = raised;
         }
 
-        public FireEventsActionInfo(AxElement axElement, Guid gdp)
+        public FireEventsActionInfo(gzw.qzn axElement, Guid gdp)
             : base(axElement, gdp)
         {
             _raisedEvents = new List<Guid>();
@@ -40,17 +40,17 @@ namespace Quaratia.DocumentModel.Interaction
             get { return Strings.Document_Actions_FireEvents; }
         }
 
-        public override string GetLabel(GDP path = null)
+        public override string GetLabel(CF6.oFZ path = null)
         {
             return string.Format(Localizer.Translate("Widget_Events_Info"), Raised ? Localizer.Translate("Widget_Events_Raised") : Localizer.Translate("Widget_Events_Fired"), GetEventNames(path));
         }
 
-        public override string MarkEditedActionInfo(string oldToolTipString, GDP path)
+        public override string MarkEditedActionInfo(string oldToolTipString, CF6.oFZ path)
         {
             return oldToolTipString + GetLabel(path);
         }
 
-        public string GetEventNames(GDP eventInfoPath)
+        public string GetEventNames(CF6.oFZ eventInfoPath)
         {
             var path = eventInfoPath;
             var eventNames = new List<string>();
@@ -71,7 +71,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         private static string GetRaisedEventName(object master, Guid raisedEventId)
         {
-            var raisedEventsInMaster = ((Master) master);
+            var raisedEventsInMaster = ((xFg.gFU) master);
             var raisedEvent = raisedEventsInMaster.GetRaisedEventInfo(raisedEventId);
             // An id the master no longer defines yields an empty name rather than null.
             return raisedEvent == null ? "" : raisedEvent.Name;
@@ -89,12 +89,12 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public bool IsPage(GDP path)
+        public bool IsPage(CF6.oFZ path)
         {
             return path.IsPage;
         }
 
-        public bool IsReferenceDiagramObject(GDP path)
+        public bool IsReferenceDiagramObject(CF6.oFZ path)
         {
             // On a page this is true only when the owner itself is a master.
             if (IsPage(path))
@@ -102,7 +102,7 @@ namespace Quaratia.DocumentModel.Interaction
             return path.ReferencedDiagramObject is ReferenceDiagramObject;
         }
 
-        public bool IsNotReferenceDiagramObject(GDP path)
+        public bool IsNotReferenceDiagramObject(CF6.oFZ path)
         {
             return IsPage(path) || !IsReferenceDiagramObject(path);
         }
@@ -149,11 +149,11 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         [CanBeNull]
-        public Master GetMasterByPath(GDP path)
+        public xFg.gFU GetMasterByPath(CF6.oFZ path)
         {
             // On a page the master is this info's owner, and it is null when the owner is not a
             // Master.
-            Master master = OwnerMaster;
+            xFg.gFU master = OwnerMaster;
             if (IsPage(path))
                 return master;
             // Otherwise the master comes from the referenced diagram object. If the path is null
@@ -167,9 +167,9 @@ namespace Quaratia.DocumentModel.Interaction
         /// <summary>
         /// the owner of this info when it is a master
         /// </summary>
-        private Master OwnerMaster
+        private xFg.gFU OwnerMaster
         {
-            get { return Owner as Master; }
+            get { return Owner as xFg.gFU; }
         }
 
         /// <summary>
@@ -189,12 +189,12 @@ namespace Quaratia.DocumentModel.Interaction
         /// if there is no master, clears the raised events and returns null.
         /// </summary>
         /// <returns></returns>
-        public Master GetSelectedMaster(GDP path)
+        public xFg.gFU GetSelectedMaster(CF6.oFZ path)
         {
             // Raised event ids are kept only while the master still defines them. A master that is
             // still loading may not have all its events yet, so pruning is skipped then to avoid
             // dropping valid ids.
-            Master result = GetMasterByPath(path);
+            xFg.gFU result = GetMasterByPath(path);
             if (result != null)
             {
                 if (!result.IsLoading)
@@ -209,7 +209,7 @@ namespace Quaratia.DocumentModel.Interaction
             return null;
         }
 
-        public void UpdatePathAndMaster(GDP path, Master master, Guid raisedEvent)
+        public void UpdatePathAndMaster(CF6.oFZ path, xFg.gFU master, Guid raisedEvent)
         {
             // The event is removed only when the given master is the one this path resolves to.
             // Unlike the other removals, this does not call MarkEdited.

@@ -9,11 +9,11 @@ namespace Quaratia.DocumentModel.Interaction
     /// </summary>
     public class IxDeleteItemsFromDataSetAction : DataSetActionWithRowSelection<DeleteItemsFromDataSetInfo>
     {
-        public IxDeleteItemsFromDataSetAction(Page page) : base(page)
+        public IxDeleteItemsFromDataSetAction(gzw.qzn page) : base(page)
         {
         }
 
-        public IxDeleteItemsFromDataSetAction(Page page, Guid id) : base(page, id)
+        public IxDeleteItemsFromDataSetAction(gzw.qzn page, Guid id) : base(page, id)
         {
         }
 
@@ -50,7 +50,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         protected override DeleteItemsFromDataSetInfo CreateInfo(DiagramObjectPath d)
         {
-            return new DeleteItemsFromDataSetInfo(Page);
+            return new DeleteItemsFromDataSetInfo(Vmsi());
         }
 
         protected override string GetCaseName(VersionNumber version)
@@ -71,12 +71,12 @@ namespace Quaratia.DocumentModel.Interaction
 
     public class DeleteItemsFromDataSetInfo : DataSetInfoWithRowSelection
     {
-        public DeleteItemsFromDataSetInfo(Page page) : base(page)
+        public DeleteItemsFromDataSetInfo(gzw.qzn page) : base(page)
         {
             SelectionType = ItemSelectionType.This;
         }
 
-        public DeleteItemsFromDataSetInfo(Page page, Guid itemId) : base(page, itemId)
+        public DeleteItemsFromDataSetInfo(gzw.qzn page, Guid itemId) : base(page, itemId)
         {
         }
 

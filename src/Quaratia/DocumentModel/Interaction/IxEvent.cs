@@ -322,7 +322,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
 
                 // A missing map counts as not page-owned, so no Page/Window prefix is added.
-                var isPage = IxMap != null && IxMap.MemberDiagramObjectReference is Page;
+                var isPage = IxMap != null && IxMap.MemberDiagramObjectReference is yFn.SFf;
                 return GetNoteByEventType(EventType, isPage);
             }
         }
@@ -348,7 +348,7 @@ namespace Quaratia.DocumentModel.Interaction
 
                 // This is null-safe: with no IxMap the owner is null and the prefix stays empty.
                 var owner = IxMap?.MemberDiagramObjectReference;
-                label = owner is Page ? GetLabelFromEnum(EventType) : "";
+                label = owner is yFn.SFf ? GetLabelFromEnum(EventType) : "";
 
                 // Event types without a label give an empty type string rather than throwing.
                 if (!LabelsByEventTypes.TryGetValue(EventType, out var eventLabel) || eventLabel == null)
@@ -381,7 +381,7 @@ namespace Quaratia.DocumentModel.Interaction
             // unnamed object yields "widget".
             var selectedTypeString = GetDocumentObjectTypeName(documentObject).ToLower();
 
-            return Localizer.Format(GetCasePublishStringByEventType(ixEventType, documentObject is Page), new object[] { selectedTypeString });
+            return Localizer.Format(GetCasePublishStringByEventType(ixEventType, documentObject is yFn.SFf), new object[] { selectedTypeString });
         }
 
         private static string GetCasePublishStringByEventType(IxEventType ixEventType, bool isPage)
@@ -492,7 +492,7 @@ namespace Quaratia.DocumentModel.Interaction
 
             // The Page/Widget fallback applies only when no type name was found, including when
             // obj is null.
-            if (obj is Page)
+            if (obj is yFn.SFf)
                 return "Page";
 
             return "Widget";

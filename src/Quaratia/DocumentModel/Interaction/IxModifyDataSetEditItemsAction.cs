@@ -19,13 +19,13 @@ public class IxModifyDataSetEditItemsAction : DataSetActionWithRowSelection<Modi
         }
     }
 
-    public IxModifyDataSetEditItemsAction(Page page, bool add)
+    public IxModifyDataSetEditItemsAction(gzw.qzn page, bool add)
         : base(page)
     {
         Add = add;
     }
 
-    public IxModifyDataSetEditItemsAction(Page page, Guid id)
+    public IxModifyDataSetEditItemsAction(gzw.qzn page, Guid id)
         : base(page, id)
     {
     }

@@ -13,8 +13,8 @@ namespace Quaratia.DocumentModel.Interaction
 	{
 		protected override IEnumerable<string> Filter { get { return IxAction.SameLayerAsActionFilter; } }
 
-		public IxSetOpacityAction(Page p, Dictionary<string, double> d) : base(p, d) { }
-		public IxSetOpacityAction(Page p, System.Guid g) : base(p, g) { }
+		public IxSetOpacityAction(gzw.qzn p, Dictionary<string, double> d) : base(p, d) { }
+		public IxSetOpacityAction(gzw.qzn p, System.Guid g) : base(p, g) { }
 
 		static readonly string kInfoText = Resources.Actions.IxSetOpacityAction.DefaultInfoText;
 		public override string DefaultInfoText
@@ -48,7 +48,7 @@ namespace Quaratia.DocumentModel.Interaction
 			double curStyle = srcStyle == null ? 0.0 : srcStyle.Opacity;
 			// Style opacity is scaled by 100, so a style value of 0.5 becomes 50; the duration
 			// default is 500 unless GetDefaultDuration returns another value.
-			return new SetOpacityInfo(Page, curStyle * 100, GetDefaultDuration(TypeName, 500.0));
+			return new SetOpacityInfo(Vmsi(), curStyle * 100, GetDefaultDuration(TypeName, 500.0));
 		}
 				
 		public string GetOpacity(WidgetPath path)
@@ -84,7 +84,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// <param name="expressionScope"></param>
 		public void SetOpacity(WidgetPath path, string opacity, IScope expressionScope)
 		{
-			widgetInfo[path].Opacity = new StringLiteral(Page, opacity, expressionScope, DataSet, GetRepeaterScopeForAction(path));
+			widgetInfo[path].Opacity = new StringLiteral(Vmsi(), opacity, expressionScope, DataSet, GetRepeaterScopeForAction(path));
 		}
 
 		public void SetEasing(WidgetPath path, AnimationEasing easing)
@@ -106,19 +106,19 @@ namespace Quaratia.DocumentModel.Interaction
 		AnimationEasing easing;
 		StringLiteral opacityLiteral;
 
-		public SetOpacityInfo(Page p, double opacity, double duration) : base(p)
+		public SetOpacityInfo(gzw.qzn p, double opacity, double duration) : base(p)
 		{
 			this.duration = duration;
 			this.easing = AnimationEasing.None;
 			// The opacity is kept as text, so a number like 50.5 is stored as the string from
 			// ToString.
-			this.opacityLiteral = new StringLiteral(Page, opacity.ToString(), (IScope)null);
+			this.opacityLiteral = new StringLiteral(Vmsi(), opacity.ToString(), (IScope)null);
 		}
 		
 		/// <summary>
 		/// Leaves the opacity literal null, so OpacityText throws until Opacity is assigned.
 		/// </summary>
-		public SetOpacityInfo(Page p, System.Guid g) : base(p, g) {}
+		public SetOpacityInfo(gzw.qzn p, System.Guid g) : base(p, g) {}
 
 		public override string GetKeywordText(WidgetPath path = null)
 		{

@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
 using Element = global::CF6.oFZ;
+using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -12,16 +13,8 @@ namespace Quaratia.DocumentModel.Interaction
 	/// Keeps one SetPanelStateInfo per target element. All getters and setters use the indexer, so
 	/// the element must already have info.
 	/// </summary>
-	public class IxSetPanelStateAction : IxPathInfoMapAction<SetPanelStateInfo>
+	public partial class IxSetPanelStateAction : IxPathInfoMapAction<SetPanelStateInfo>
 	{
-		/// <summary>
-		/// Only paths tagged as a diagram or a target state are mapped by this action.
-		/// </summary>
-		protected override IEnumerable<string> Filter
-		{
-			get { yield return QuaratiaText.DiagramTag; yield return QuaratiaText.TargetStateTag; }
-		}
-
 		public IxSetPanelStateAction(gzw.qzn unitOfWork, Dictionary<string, double> extraInfo)
 			: base(unitOfWork, extraInfo)
 		{
@@ -44,20 +37,20 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			get
 			{ 
-				yield return ExportText.RPSetPanelStateSheet;
-				yield return ExportText.RPIfPanelStateSheet;
-				yield return ExportText.RPElsePanelStateSheet;
+				yield return Localizer.Translate("RPSetPanelStateSheet");
+				yield return Localizer.Translate("RPIfPanelStateSheet");
+				yield return Localizer.Translate("RPElsePanelStateSheet");
 			}
 		}
 
 		protected override string GetInfoText(KeyValuePair<Element, SetPanelStateInfo> element)
 		{
-			return MyResources.GetString("IxSetPanelStateAction_ActionInfo", element.Key.DisplayName, element.Value.GetText(element.Key));
+			return Localizer.Format("IxSetPanelStateAction_ActionInfo", base.GetInfoText(element), element.Value.GetText(element.Key));
 		}
 
 		public override string TypeName
 		{
-			get { return ExportText.RPCaseTypeSetPanelState; }
+			get { return "SetPanelState"; }
 		}
 
 		/// <summary>
@@ -74,7 +67,7 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			// An empty element, or a widget that is not a DynamicPanel, gets Guid.Empty as its
 			// state. Otherwise the panel's first diagram becomes the default target.
-			DynamicPanel panel = element.IsEmpty() ? null : WidgetListElement(element);
+			DynamicPanel panel = element.d0J3() == Guid.Empty ? null : WidgetListElement(element);
 			Guid diagramId = panel != null ? panel.GetPanelDiagram(0).EmsJ() : Guid.Empty;
 			return new SetPanelStateInfo(diagramId, Vmsi(),
 				GetDuration("IxSetPanelStateAction_SetEaseInDuration_EaseInDuration", 500d),
@@ -84,7 +77,7 @@ namespace Quaratia.DocumentModel.Interaction
 		 
 		public override string ModifyDisplayText(Element element, string argument)
 		{
-			if (ContainsPath(element)) return MyResources.GetString("IxControlAction_OutputActionDisabled", argument);
+			if (ContainsPath(element)) return Localizer.Format("IxControlAction_OutputActionDisabled", argument);
 			return argument;
 		}
 
@@ -111,12 +104,12 @@ namespace Quaratia.DocumentModel.Interaction
 			return PathsInfoMap[element].DiagramId;
 		}
 
-		public State DestinationState(Element element)
+		public Quaratia.Diagram.Interface.PanelState DestinationState(Element element)
 		{
-			var destination = WidgetListElement(element);
-			// Returns null when the element is not a DynamicPanel. The state lookup itself is left
-			// to the panel.
-			if (destination != null) return destination.GetState(PathsInfoMap[element].DiagramId);
+			// Returns null when the element is not a DynamicPanel, or when no state of the panel
+			// has the stored diagram.
+			int index = DestinationStateIndex(element);
+			if (index >= 0) return WidgetListElement(element).GetPanelState(index);
 			return null;
 		}
 
@@ -251,7 +244,7 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			// A new literal is always built and the change is always reported, even when the text
 			// and scope are the same.
-			PathsInfoMap[element].StateValue = new StringLiteral(Vmsi(), text, scope, DataSet, GetItemSchema(element));
+			PathsInfoMap[element].StateValue = new StringLiteral(Vmsi(), text, scope, DataSet, GetTargetDataSet(element));
 			OnActionChanged();
 		}
 
@@ -387,99 +380,13 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			// A new literal is always built and the change is always reported, even when the text
 			// and scope are the same.
-			PathsInfoMap[element].CustomCompressValue = new StringLiteral(Vmsi(), text, scope, DataSet, GetItemSchema(element));
+			PathsInfoMap[element].CustomCompressValue = new StringLiteral(Vmsi(), text, scope, DataSet, GetTargetDataSet(element));
 			OnActionChanged();
-		}
-
-		public DocumentObject DocumentInfo()
-		{
-			// Document-level settings are stored under the element made from the document. The
-			// info is created on first use.
-			var element = Element.FromDocument(Vmsi());
-			if (ContainsPath(element)) return PathsInfoMap[element];
-			return ApplyToPath(element);
 		}
 
 		public override Quaratia.Platform.Containers SpecialSelectable
 		{
 			get { return Quaratia.Platform.Containers.DynamicPanel; }
-		}
-
-		protected override string ExportActionName(FileVersion version)
-		{
-			if (version >= FileVersions.NewExport) return "";
-			return "";
-		}
-
-		protected override string ExportFunctionName(FileVersion version)
-		{
-			if (version >= FileVersions.NewExport) return "";
-			return "";
-		}
-
-		protected override void UpgradeLegacyData()
-		{
-			if (LegacyData().GetHeader().GetVersion() >= FileVersions.SetStateTypes)
-			{
-				// Files at or after the set-state-types version store one flat list with nine
-				// entries per target: element, set-state type, state id, state value, loop, exit
-				// easing, exit duration, enter easing, enter duration. For example, three targets
-				// make a list of 27 entries, and the loop visits i = 0, 9 and 18.
-				var list = (LegacyList)LegacyData().GetValue("");
-				for (int i = 0; i < list.Count; i += 9)
-				{
-					var element = list[i].ToObject<Element>();
-					// AddElement must run before the indexer, because PathsInfoMap[element] reads the info
-					// that AddElement creates.
-					AddElement(element);
-					SetPanelStateInfo info = PathsInfoMap[element];
-					info.SetStateType = (SetStateType)(int)list[i + 1];
-					info.DiagramId = ((LegacyGuid)list[i + 2]).Value;
-					info.StateValue = list[i + 3].ToObject<StringLiteral>();
-					info.Loop = (bool)list[i + 4];
-					info.ExitEasing = (FadeEasingType)(int)list[i + 5];
-					info.ExitDuration = LegacyConvert.ToDouble(list[i + 6]);
-					info.EnterEasing = (FadeEasingType)(int)list[i + 7];
-					info.EnterDuration = LegacyConvert.ToDouble(list[i + 8]);
-					// Older files have no show-when-set flag, so every upgraded target is turned
-					// on.
-					info.ShowWhenSet = true;
-				}
-			}
-			else if (LegacyData().GetHeader().GetVersion() >= FileVersions.StateEasing)
-			{
-				// Files from the state-easing version up to set-state-types store six entries per
-				// target: element, state id, exit easing, exit duration, enter easing, enter
-				// duration. The set-state type and loop keep the values the new info was created
-				// with.
-				var list = (LegacyList)LegacyData().GetValue("");
-				for (int i = 0; i < list.Count; i += 6)
-				{
-					var element = list[i].ToObject<Element>();
-					AddElement(element);
-					SetPanelStateInfo info = PathsInfoMap[element];
-					info.DiagramId = ((LegacyGuid)list[i + 1]).Value;
-					info.ExitEasing = (FadeEasingType)(int)list[i + 2];
-					info.ExitDuration = LegacyConvert.ToDouble(list[i + 3]);
-					info.EnterEasing = (FadeEasingType)(int)list[i + 4];
-					info.EnterDuration = LegacyConvert.ToDouble(list[i + 5]);
-					info.ShowWhenSet = true;
-				}
-			}
-			else if (LegacyData().GetValue("") != null)
-			{
-				// The oldest layout is pairs of element and state id. The easing and duration
-				// fields keep the defaults from creating the info.
-				var list = (LegacyList)LegacyData().GetValue("");
-				for (int i = 0; i < list.Count; i += 2)
-				{
-					var element = list[i].ToObject<Element>();
-					AddElement(element);
-					SetPanelStateInfo info = PathsInfoMap[element];
-					info.DiagramId = ((LegacyGuid)list[i + 1]).Value;
-					info.ShowWhenSet = true;
-				}
-			}
 		}
 	}
 }

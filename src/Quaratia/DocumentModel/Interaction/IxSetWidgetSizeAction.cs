@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
-using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Interaction;
 
@@ -10,7 +9,7 @@ namespace Quaratia.DocumentModel.Interaction;
 /// Interaction action that resizes widgets, each with its own width, height, anchor, easing and
 /// duration.
 /// </summary>
-public class IxSetWidgetSizeAction : IxPathInfoMapAction<SetWidgetSizeInfo>
+public partial class IxSetWidgetSizeAction : IxPathInfoMapAction<SetWidgetSizeInfo>
 {
 	private static readonly string[] filters;
 
@@ -18,12 +17,12 @@ public class IxSetWidgetSizeAction : IxPathInfoMapAction<SetWidgetSizeInfo>
 
 	protected override IEnumerable<string> Filter => filters;
 
-	public IxSetWidgetSizeAction(WidgetEventSection section, Dictionary<string, double> pathLength)
+	public IxSetWidgetSizeAction(gzw.qzn section, Dictionary<string, double> pathLength)
 		: base(section, pathLength)
 	{
 	}
 
-	public IxSetWidgetSizeAction(WidgetEventSection section, Guid actionId)
+	public IxSetWidgetSizeAction(gzw.qzn section, Guid actionId)
 		: base(section, actionId)
 	{
 	}
@@ -38,128 +37,104 @@ public class IxSetWidgetSizeAction : IxPathInfoMapAction<SetWidgetSizeInfo>
 		}
 	}
 
-	protected override string MakeActionDescription(KeyValuePair<Repeater, SetWidgetSizeInfo> pair)
+	protected override string GetInfoText(KeyValuePair<CF6.oFZ, SetWidgetSizeInfo> pair)
 	{
-		return pair.Key.GetFullyQualifiedNameForActionDescriptionChain() + " " + pair.Value.GetActionDescription();
+		return base.GetInfoText(pair) + " " + pair.Value.GetDescription();
 	}
 
 	public override string TypeName => "SetWidgetSize";
 
-	protected override SetWidgetSizeInfo GetDefaultInfo(Repeater repeater)
+	protected override SetWidgetSizeInfo CreateInfoForPath(CF6.oFZ repeater)
 	{
-		// Global repeaters have no item to measure, so size and duration start at zero.
-		if (repeater.IsGlobalRepeater())
+		// A target that resolves to no widget has nothing to measure, so size and duration start
+		// at zero.
+		YJv.oJ2 target = ResolveTarget(repeater);
+		if (target == null)
 		{
-			return new SetWidgetSizeInfo(GetActionRepeater(), 0.0, 0.0, 0.0);
+			return new SetWidgetSizeInfo(Vmsi(), 0.0, 0.0, 0.0);
 		}
-		// A default data widget gives the starting size; otherwise the item size of this object's
-		// repeater is used.
-		IDataWidget dataWidget = GetRepeaterFromEvent(repeater).GetDefaultDataWidget(null);
-		if (dataWidget != null)
-		{
-			Size size = dataWidget.Size;
-			// The duration reuses the last one saved for this action type, falling back to 500.
-			return new SetWidgetSizeInfo(GetActionRepeater(), size.Width, size.Height, GetLastDuration(TypeName, 500.0));
-		}
-		Objects.Repeater itemRepeater = ThisObject.RetrieveDI().Repeater;
-		return new SetWidgetSizeInfo(GetActionRepeater(), itemRepeater.ItemsWidth, itemRepeater.ItemsHeight, GetLastDuration(TypeName, 500.0));
+		// The target's current size is the starting size. The duration reuses the last one saved
+		// for this action type, falling back to 500.
+		return new SetWidgetSizeInfo(Vmsi(), target.Width, target.Height, GetDuration(TypeName, 500.0));
 	}
 
-	public StringLiteral GetWidth(Repeater repeater)
+	public StringLiteral GetWidth(CF6.oFZ repeater)
 	{
-		return Infos[repeater].Width;
+		return PathsInfoMap[repeater].Width;
 	}
 
-	public string GetWidthText(Repeater repeater)
+	public string GetWidthValue(CF6.oFZ repeater)
 	{
-		return Infos[repeater].WidthText;
+		return PathsInfoMap[repeater].WidthText;
 	}
 
-	public Scope GetWidthScope(Repeater repeater)
+	public lFX.aFp GetWidthScope(CF6.oFZ repeater)
 	{
 		// Throws if Width is null; GetHeightScope has the same rule for Height.
-		return Infos[repeater].Width.Scope;
+		return PathsInfoMap[repeater].Width.Scope;
 	}
 
-	public StringLiteral GetHeight(Repeater repeater)
+	public StringLiteral GetHeight(CF6.oFZ repeater)
 	{
-		return Infos[repeater].Height;
+		return PathsInfoMap[repeater].Height;
 	}
 
-	public string GetHeightText(Repeater repeater)
+	public string GetHeightValue(CF6.oFZ repeater)
 	{
-		return Infos[repeater].HeightText;
+		return PathsInfoMap[repeater].HeightText;
 	}
 
-	public Scope GetHeightScope(Repeater repeater)
+	public lFX.aFp GetHeightScope(CF6.oFZ repeater)
 	{
-		return Infos[repeater].Height.Scope;
+		return PathsInfoMap[repeater].Height.Scope;
 	}
 
-	public string GetAnchor(Repeater repeater)
+	public string GetAnchor(CF6.oFZ repeater)
 	{
-		return Infos[repeater].Anchor;
+		return PathsInfoMap[repeater].Anchor;
 	}
 
-	public AnimationEasing GetEasing(Repeater repeater)
+	public AnimationEasing GetEasing(CF6.oFZ repeater)
 	{
-		return Infos[repeater].Easing;
+		return PathsInfoMap[repeater].Easing;
 	}
 
-	public double GetDuration(Repeater repeater)
+	public double GetDuration(CF6.oFZ repeater)
 	{
-		return Infos[repeater].Duration;
+		return PathsInfoMap[repeater].Duration;
 	}
 
-	public void SetWidth(Repeater repeater, string valueText, Scope scope)
+	public void SetWidth(CF6.oFZ repeater, string valueText, lFX.aFp scope)
 	{
-		Infos[repeater].Width = new StringLiteral(GetActionRepeater(), valueText, scope, base.DataSet, GetRepeaterScope(repeater));
-		NotifyChanged();
+		PathsInfoMap[repeater].Width = new StringLiteral(Vmsi(), valueText, scope, base.DataSet, GetTargetDataSet(repeater));
+		OnActionChanged();
 	}
 
-	public void SetHeight(Repeater repeater, string valueText, Scope scope)
+	public void SetHeight(CF6.oFZ repeater, string valueText, lFX.aFp scope)
 	{
-		Infos[repeater].Height = new StringLiteral(GetActionRepeater(), valueText, scope, base.DataSet, GetRepeaterScope(repeater));
-		NotifyChanged();
+		PathsInfoMap[repeater].Height = new StringLiteral(Vmsi(), valueText, scope, base.DataSet, GetTargetDataSet(repeater));
+		OnActionChanged();
 	}
 
-	public void SetAnchor(Repeater repeater, string anchor)
+	public void SetAnchor(CF6.oFZ repeater, string anchor)
 	{
-		Infos[repeater].Anchor = anchor;
-		NotifyChanged();
+		PathsInfoMap[repeater].Anchor = anchor;
+		OnActionChanged();
 	}
 
-	public void SetEasing(Repeater repeater, AnimationEasing easing)
+	public void SetEasing(CF6.oFZ repeater, AnimationEasing easing)
 	{
-		Infos[repeater].Easing = easing;
-		NotifyChanged();
+		PathsInfoMap[repeater].Easing = easing;
+		OnActionChanged();
 	}
 
-	public void SetDuration(Repeater repeater, double value)
+	public void SetDuration(CF6.oFZ repeater, double value)
 	{
 		// The value is saved as the default for the next new action of this type before it is
 		// applied here.
-		SaveLastDuration(TypeName, value);
-		Infos[repeater].Duration = value;
-		NotifyChanged();
-	}
-
-	protected override string ToReferences(CaseValue input)
-	{
-		if (input < CaseValue.SpecificValueCasesThreshold)
-		{
-			return Strings.ActionToReferencesFormat_Item;
-		}
-		return Strings.ActionToReferencesFormat_Items;
-	}
-
-	protected override string ToLocalReferences(CaseValue input)
-	{
-		if (input < CaseValue.SpecificValueCasesThreshold)
-		{
-			return Strings.ActionToReferencesFormat_Item;
-		}
-		return Strings.ActionToReferencesFormat_Items_LowerCase;
+		SetDuration(TypeName, value);
+		PathsInfoMap[repeater].Duration = value;
+		OnActionChanged();
 	}
 
 	public override SpecialWidgets SpecialWidgets
@@ -167,7 +142,7 @@ public class IxSetWidgetSizeAction : IxPathInfoMapAction<SetWidgetSizeInfo>
 		get
 		{
 			// The "this item" entry is offered only when this object resolves to a data item.
-			if (ThisObject == null || ThisObject.RetrieveDI() == null)
+			if (ThisObject == null || ThisObject.v0TC() == null)
 			{
 				return SpecialWidgets.None;
 			}
@@ -175,7 +150,7 @@ public class IxSetWidgetSizeAction : IxPathInfoMapAction<SetWidgetSizeInfo>
 		}
 	}
 
-	public override Quaratia.Platform.Containers SpecialSelectable => Quaratia.Platform.Containers.DynamicPanel.Select(selected: true);
+	public override Quaratia.Platform.Containers SpecialSelectable => Quaratia.Platform.Containers.DynamicPanel;
 
 	static IxSetWidgetSizeAction()
 	{

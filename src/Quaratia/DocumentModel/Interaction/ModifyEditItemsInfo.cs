@@ -5,14 +5,14 @@ namespace Quaratia.DocumentModel.Interaction;
 
 public class ModifyEditItemsInfo : DataSetInfoWithRowSelection
 {
-    public ModifyEditItemsInfo(Page page)
+    public ModifyEditItemsInfo(gzw.qzn page)
         : base(page)
     {
         // Both constructors default SelectionType to This.
         SelectionType = ItemSelectionType.This;
     }
 
-    public ModifyEditItemsInfo(Page page, Guid id)
+    public ModifyEditItemsInfo(gzw.qzn page, Guid id)
         : base(page, id)
     {
         SelectionType = ItemSelectionType.This;

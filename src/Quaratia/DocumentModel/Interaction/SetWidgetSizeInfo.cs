@@ -17,13 +17,13 @@ namespace Quaratia.DocumentModel.Interaction;
 /// </summary>
 public class SetWidgetSizeInfo : ActionInfo
 {
-    public SetWidgetSizeInfo(Document doc, double width, double height, double duration)
+    public SetWidgetSizeInfo(gzw.qzn doc, double width, double height, double duration)
       : base(doc)
     {
       // Invariant culture keeps the decimal point fixed, so 1.5 is stored as "1.5" and never as
       // "1,5".
-      this.Width = new StringLiteral(base._Document, width.ToString((IFormatProvider) CultureInfo.InvariantCulture));
-      this.Height = new StringLiteral(base._Document, height.ToString((IFormatProvider) CultureInfo.InvariantCulture));
+      this.Width = new StringLiteral(doc, width.ToString((IFormatProvider) CultureInfo.InvariantCulture));
+      this.Height = new StringLiteral(doc, height.ToString((IFormatProvider) CultureInfo.InvariantCulture));
       // "TopLeft" is the default anchor; GetDefaultDescription leaves the anchor out only when it
       // equals this exact string.
       this.Anchor = "TopLeft";
@@ -35,7 +35,7 @@ public class SetWidgetSizeInfo : ActionInfo
     /// This constructor sets no Width or Height, so the description methods and text properties
     /// need them assigned before use.
     /// </summary>
-    public SetWidgetSizeInfo(Document doc, Guid id)
+    public SetWidgetSizeInfo(gzw.qzn doc, Guid id)
       : base(doc, id)
     {
     }
