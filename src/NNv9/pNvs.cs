@@ -19,6 +19,18 @@ namespace NNv9
             }
         }
 
+        /// <summary>
+        /// The dialog takes the title and keeps the error that OnClosed reports; the only caller
+        /// passes no details here and adds its own details text afterwards.
+        /// </summary>
+        public pNvs(string title, string details, System.Exception error)
+        {
+            dLvA.DLvO.MTTr();
+            this.error = error;
+            DLlo(title);
+            TNUd().CNAt(new EventHandler<O155.J15P>(OnClosed));
+        }
+
         private static string SupportText
         {
             get
@@ -49,7 +61,7 @@ namespace NNv9
             {
                 return;
             }
-            if (TNUd().ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
+            if (TNUd().GetDialogResult() == Quaratia.Platform.AxDialogResult.OK)
             {
                 ClientApp.AppHost.GetConnections().qLl7(new BNME.ErrorReportDialog(this.Error));
             }

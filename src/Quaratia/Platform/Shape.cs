@@ -24,17 +24,21 @@ namespace Quaratia.Platform
         Paragraph = 100, H1, H2, H3, H4, H5, H6,
         
 		/// <summary>
-		/// Starts at 202; Diamond through Trapezoid are 203 to 207.
+		/// Starts at 202; Diamond through Trapezoid are 203 to 208.
 		/// </summary>
 		BeveledRectangle = 202,
 		Diamond, File, Bracket, Semicircle,  
 		Triangle, Trapezoid, 
 		/// <summary>
+		/// Build A's shape geometry (DMx9.UMxs) draws these two; their values are a guess at the free 209 and 215.
+		/// </summary>
+		Octagon = 209, Cross = 215,
+		/// <summary>
 		/// Hexagon jumps to 210; Parallelogram, Actor, Database and StackedRect are 211 to 214.
 		/// </summary>
 		Hexagon = 210, Parallelogram, Actor, Database,
 		/// <summary>
-		/// StackedFile is set to 216, leaving 215 unused.
+		/// StackedFile is set to 216, after Cross at 215.
 		/// </summary>
 		StackedRect, StackedFile = 216,
 		
