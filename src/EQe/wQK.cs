@@ -287,6 +287,17 @@ namespace EQe
 			Rev(a);
 		}
 
+		// A press with another button selects the row and shows its comment, where it has one.
+		protected void Rev(vxqL a)
+		{
+			cex().NFg(Aes());
+			yxTX.GxTp size = cex().xCR9(Aes());
+			if (size != null)
+			{
+				cex().OnCommentHover(Aes(), a, size);
+			}
+		}
+
 		internal override void mCRh(vxqL a)
 		{
 			SetHoveredButtonIndex(-1);

@@ -145,6 +145,11 @@ namespace XSA
 				clip.UCx7(base.ey4G.Rect, CombineMode.Replace);
 			}
 		}
+		/// <summary>A drawing tool for one shape kind; the shape, not a mode name, picks what it draws.</summary>
+		public tSH(RMZ area, Shape shape) : base(area, "")
+		{
+			this.shape = shape;
+		}
 		static tSH()
 		{
 			// Runs before the descriptor strings are fetched, so the descriptor fields are set

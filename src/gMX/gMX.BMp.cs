@@ -154,7 +154,7 @@ namespace gMX
             // The state is stored before the check below, so it is kept even when no handlers are
             // notified.
             current = a;
-            if (!DiagramModeExtMethods.hygT(KygN.cMjt()))
+            if (!DiagramModeExtMethods.hygT(editor.cMjt()))
             {
                 return;
             }
@@ -245,7 +245,7 @@ namespace gMX
             cyyX(a);
             current = b;
             current.DCxH();
-            KygN.bMnV(this, true, false);
+            editor.bMnV(this, true, false);
             controller?.ByMH();
         }
 

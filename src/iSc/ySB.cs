@@ -54,7 +54,7 @@ namespace iSc
                 if (this.intersect != value)
                 {
                     this.intersect = value;
-                    KygN.sMnH();
+                    editor.sMnH();
                 }
             }
         }
@@ -62,19 +62,19 @@ namespace iSc
         public void zygp(bool enabled)
         {
             this.Intersect = enabled;
-            this.KygN.bMnV(this, true, false);
+            this.editor.bMnV(this, true, false);
             pdN.Yd3.yBC = enabled;
         }
 
         private void EnterEditedItem()
         {
-            oJ2 item = this.KygN.GetOpenContainerWidget();
+            oJ2 item = this.editor.GetOpenContainerWidget();
             // Repeater entry runs inside the scope from bM6u; other items get a null scope, which
             // using skips.
-            using (item is Repeater ? this.KygN.bM6u() : null)
+            using (item is Repeater ? this.editor.bM6u() : null)
             {
-                this.KygN.eM6m(item.M0TD(), item.X0TH());
-                this.KygN.SelectOnlyObject(item, false, true);
+                this.editor.eM6m(item.M0TD(), item.X0TH());
+                this.editor.SelectOnlyObject(item, false, true);
             }
         }
 
@@ -94,7 +94,7 @@ namespace iSc
             this.allowPick = false;
             if (this.fygf())
             {
-                if (this.KygN.GetOpenContainerWidget() != null)
+                if (this.editor.GetOpenContainerWidget() != null)
                 {
                     this.EnterEditedItem();
                     return true;
@@ -135,7 +135,7 @@ namespace iSc
                             target = commentableAncestor;
                         }
                     }
-                    this.KygN.IM6q(target);
+                    this.editor.IM6q(target);
                     return true;
                 }
             }
@@ -157,9 +157,9 @@ namespace iSc
                 // With a hit, the press leaves the context when the hit lies on another diagram
                 // than GetActiveDiagram and FMzQ is false; without a hit, when GetOpenDynamicPanel is non-null.
                 bool leavesContext = hit != null
-                    ? hit.M0TD() != this.KygN.GetActiveDiagram() && !this.KygN.FMzQ()
-                    : this.KygN.GetOpenDynamicPanel() != null;
-                if (leavesContext && !this.KygN.PMzt())
+                    ? hit.M0TD() != this.editor.GetActiveDiagram() && !this.editor.FMzQ()
+                    : this.editor.GetOpenDynamicPanel() != null;
+                if (leavesContext && !this.editor.PMzt())
                 {
                     this.allowPick = true;
                     return false;
@@ -208,7 +208,7 @@ namespace iSc
             }
             if (G2e.a2K.Right(button))
             {
-                this.KygN.IM6q(this.Selection.Count != 1 ? hit : this.Selection[0]);
+                this.editor.IM6q(this.Selection.Count != 1 ? hit : this.Selection[0]);
             }
             return defaultResult;
         }
@@ -247,19 +247,19 @@ namespace iSc
                 // cursor.
                 if (!AppRuntime.AppHost.IsControlOrShiftKeyDown)
                 {
-                    this.KygN.ClearSelection(false, false);
+                    this.editor.ClearSelection(false, false);
                     if (!rightButton)
                     {
-                        pJE.tJh diagram = FindEditableDiagram(this.KygN.GetActiveDiagram());
+                        pJE.tJh diagram = FindEditableDiagram(this.editor.GetActiveDiagram());
                         cYx panelDiagram = diagram as cYx;
                         if (panelDiagram != null && panelDiagram.p0gZ())
                         {
-                            cYx hoveredDiagram = Wgh.zgc.dTqq<cYx>(this.KygN.zMzx().PanelDiagrams, new ag8<cYx>(this.ContainsCursor));
-                            this.KygN.eM6m(hoveredDiagram ?? panelDiagram, null);
+                            cYx hoveredDiagram = Wgh.zgc.dTqq<cYx>(this.editor.zMzx().PanelDiagrams, new ag8<cYx>(this.ContainsCursor));
+                            this.editor.eM6m(hoveredDiagram ?? panelDiagram, null);
                         }
                         else
                         {
-                            this.KygN.eM6m(diagram ?? base.Diagram, null);
+                            this.editor.eM6m(diagram ?? base.Diagram, null);
                         }
                     }
                 }
@@ -271,7 +271,7 @@ namespace iSc
                 // parents plus this one.
                 if (Wgh.zgc.zT4Q<oJ2>(this.Rygs(), item))
                 {
-                    this.KygN.SelectObject(item, true);
+                    this.editor.SelectObject(item, true);
                 }
                 else
                 {
@@ -279,18 +279,18 @@ namespace iSc
                     if (this.Selection.j0Wm(parent))
                     {
                         item = parent;
-                        this.KygN.SelectObject(item, true);
+                        this.editor.SelectObject(item, true);
                     }
                     else if (this.Selection.z0mp(item))
                     {
-                        this.KygN.AddObjectToSelection(item);
+                        this.editor.AddObjectToSelection(item);
                     }
                     else
                     {
                         item = parent;
                         brh<oJ2> items = new brh<oJ2>(Wgh.zgc.Select<oJ2, oJ2>(this.Selection, new igb<oJ2, oJ2>(o => o.W0TY())));
                         items.Add(item);
-                        this.KygN.SelectOnly(items, false, true);
+                        this.editor.SelectOnly(items, false, true);
                     }
                 }
             }
@@ -312,51 +312,51 @@ namespace iSc
                 else if (!rightButton && reclickedContainer)
                 {
                     item = base.gygu(this.UygC(), this.Selection[0], true) ?? item;
-                    this.KygN.SelectOnlyObject(item, false, false);
+                    this.editor.SelectOnlyObject(item, false, false);
                 }
-                else if (!rightButton && this.KygN.PMzt())
+                else if (!rightButton && this.editor.PMzt())
                 {
                     DynamicPanel panel;
                     if (Wgh.zgc.rTqR<DynamicPanel>(this.Selection, out panel))
                     {
-                        this.KygN.XMjI(true);
-                        this.KygN.eM6m(panel.CurrentPanelDiagram, null);
-                        this.KygN.kMcf(Wgh.zgc.OTqY<oJ2>(item), panel.CurrentPanelDiagram);
+                        this.editor.XMjI(true);
+                        this.editor.eM6m(panel.CurrentPanelDiagram, null);
+                        this.editor.kMcf(Wgh.zgc.OTqY<oJ2>(item), panel.CurrentPanelDiagram);
                     }
                     else
                     {
-                        cYx editedDiagram = this.KygN.GetOpenDiagram() as cYx;
+                        cYx editedDiagram = this.editor.GetOpenDiagram() as cYx;
                         if (editedDiagram != null)
                         {
-                            this.KygN.XMjI(true);
-                            this.KygN.kMcf(Wgh.zgc.OTqY<oJ2>(item), editedDiagram);
+                            this.editor.XMjI(true);
+                            this.editor.kMcf(Wgh.zgc.OTqY<oJ2>(item), editedDiagram);
                         }
                     }
-                    this.KygN.SelectOnlyObject(item, false, false);
+                    this.editor.SelectOnlyObject(item, false, false);
                 }
                 else
                 {
                     IEditContainer container = item as IEditContainer;
                     // Clicking a container already in the GetOpenEditContainers set enters it and selects nothing
                     // inside; layers never enter.
-                    if (container != null && this.KygN.GetOpenEditContainers().Contains(container) && !(item is Layer))
+                    if (container != null && this.editor.GetOpenEditContainers().Contains(container) && !(item is Layer))
                     {
                         DynamicPanel panem = container as DynamicPanel;
                         if (panem != null)
                         {
-                            this.KygN.eM6m(panem.CurrentPanelDiagram, null);
+                            this.editor.eM6m(panem.CurrentPanelDiagram, null);
                         }
                         else
                         {
                             Repeater repeater = container as Repeater;
                             if (repeater != null)
                             {
-                                this.KygN.eM6m(repeater.BaseDiagram, null);
+                                this.editor.eM6m(repeater.BaseDiagram, null);
                             }
                         }
                         item = null;
                     }
-                    this.KygN.SelectOnlyObject(item, false, false);
+                    this.editor.SelectOnlyObject(item, false, false);
                 }
             }
             // Remember where this click happened, for the repeated-click distance check.
@@ -370,7 +370,7 @@ namespace iSc
             // is disposed and cleared on every tick, so it fires once.
             if (!nygS.IsZero())
             {
-                this.KygN.SelectOnlyObject(this.delayedSelectTarget, false, false);
+                this.editor.SelectOnlyObject(this.delayedSelectTarget, false, false);
             }
             delayedSelectTimer.Dispose();
             delayedSelectTimer = null;
@@ -393,8 +393,8 @@ namespace iSc
             if (additive)
             {
                 qFa currentSelection = LJz.DiagramObjectExtensions.ToObjectSet(this.Rygs());
-                this.KygN.SetSelection(LJz.DiagramObjectExtensions.IntersectWithSet(items, currentSelection), true);
-                this.KygN.AddToSelection(LJz.DiagramObjectExtensions.ExceptSet<oJ2>(items, currentSelection));
+                this.editor.SetSelection(LJz.DiagramObjectExtensions.IntersectWithSet(items, currentSelection), true);
+                this.editor.AddToSelection(LJz.DiagramObjectExtensions.ExceptSet<oJ2>(items, currentSelection));
             }
             else
             {
@@ -402,10 +402,10 @@ namespace iSc
                 // disposed even if selection throws.
                 if (Wgh.zgc.prs(items))
                 {
-                    IDisposable disposable = this.KygN.XM6J();
+                    IDisposable disposable = this.editor.XM6J();
                     try
                     {
-                        KygN.SelectOnly(items, false, true);
+                        editor.SelectOnly(items, false, true);
                     }
                     finally
                     {
@@ -417,17 +417,17 @@ namespace iSc
                 }
                 else
                 {
-                    KygN.SelectOnly(items, false, true);
+                    editor.SelectOnly(items, false, true);
                 }
 
                 // If the drag selected nothing while pygi is set, go back to the current diagram.
-                if (this.KygN.SelectionCount() == 0 && this.pygi() != null)
+                if (this.editor.SelectionCount() == 0 && this.pygi() != null)
                 {
-                    this.KygN.eM6m(this.KygN.GetActiveDiagram(), null);
+                    this.editor.eM6m(this.editor.GetActiveDiagram(), null);
                 }
             }
 
-            this.KygN.XMNA();
+            this.editor.XMNA();
 
             // An empty non-additive drag passes the bounds to each hygQ item.
             if (!additive && this.Selection.Count == 0)
@@ -456,7 +456,7 @@ namespace iSc
                 // would select.
                 List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.FilterInRect(LJz.DiagramObjectExtensions.WhereType<Layer>(LJz.DiagramObjectExtensions.FlattenContainers(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
                 items = Wgh.zgc.ITqD<oJ2>(Wgh.zgc.bTuF<oJ2>(items, new igb<oJ2, bool>(this.IsOnActiveDiagram)));
-                this.KygN.BMNK(context, items);
+                this.editor.BMNK(context, items);
             }
             base.oCS9(context);
         }
@@ -468,12 +468,12 @@ namespace iSc
 
         private bool IsOnCurrentDiagram(oJ2 item)
         {
-            return (item.M0TD() == this.KygN.GetActiveDiagram());
+            return (item.M0TD() == this.editor.GetActiveDiagram());
         }
 
         private bool IsOnActiveDiagram(oJ2 item)
         {
-            return (item.M0TD() == this.KygN.GetActiveDiagram());
+            return (item.M0TD() == this.editor.GetActiveDiagram());
         }
     }
 }

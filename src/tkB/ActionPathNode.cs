@@ -115,7 +115,7 @@ namespace tkB
                 FHt.jHD.Select<FRF.sR1, gR7.TR5>(pagesWithInteractions, new kHp.VHP<FRF.sR1, gR7.TR5>(page => page)),
                 new gR7.TR5[] { GetTree().Client.Editor.HGNR() });
             // Each model yields at most one info per path map action; S2Eh keeps only items of
-            // type TInfo, so a null or other-typed result from GetInfoByPath should not reach the
+            // type TInfo, so a null or other-typed result from SelectPath should not reach the
             // caller.
             return FHt.jHD.S2Eh<TInfo>(FHt.jHD.D2EN<gR7.TR5, ActionInfo>(models, new kHp.VHP<gR7.TR5, IEnumerable<ActionInfo>>(GetModelActionInfos<TInfo>), true));
         }
@@ -129,7 +129,7 @@ namespace tkB
 
         private ActionInfo GetActionInfoForPath<TInfo>(IxPathInfoMapAction<TInfo> mapAction) where TInfo : ActionInfo
         {
-            return mapAction.GetInfoByPath(aOsL());
+            return mapAction.SelectPath(aOsL());
         }
     }
 }

@@ -96,7 +96,7 @@ namespace xTK
             // Each action is asked only for the info at this node's path; OfType drops the nulls
             // and the infos of other types.
             return maps.SelectMany(map => map.o0qc().OfType<IxPathInfoMapAction<TInfo>>()
-                    .Select(mapAction => (ActionInfo)mapAction.GetInfoByPath(path)))
+                    .Select(mapAction => (ActionInfo)mapAction.SelectPath(path)))
                 .OfType<TInfo>();
         }
     }
