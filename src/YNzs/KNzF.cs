@@ -431,7 +431,7 @@ namespace YNzs
 			// Items are all FNaZ, so the cast holds; INau gives the ShowType, which decides both
 			// the hide flag and the orientation.
 			ShowType type = ((FNaZ)showTypeDropDown.hOrQ()).INau();
-			bool hide = type.H1y1();
+			bool hide = type.Compress();
 			bool vertical = type.Vertical();
 			using (sgcQ())
 			{

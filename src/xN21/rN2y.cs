@@ -138,9 +138,9 @@ namespace xN21
                         toggleOption.NO1x(true);
                         break;
                 }
-                // Placement values are loaded only for show types that pass H1y1, the same test
+                // Placement values are loaded only for show types that pass Compress, the same test
                 // UpdateOptionRows uses to show the placement row.
-                if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.H1y1(Wgce().SgY0()))
+                if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(Wgce().SgY0()))
                 {
                     UpdatePlacement();
                 }
@@ -161,7 +161,7 @@ namespace xN21
         }
         /// <summary>
         /// Fill row visibility depends only on Lightbox, and placement and compress row visibility
-        /// depend on H1y1. The rows are filled with model values before they are shown.
+        /// depend on Compress. The rows are filled with model values before they are shown.
         /// </summary>
         void UpdateOptionRows()
         {
@@ -174,7 +174,7 @@ namespace xN21
             {
                 fillRow.Visible = false;
             }
-            if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.H1y1(Wgce().SgY0()))
+            if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(Wgce().SgY0()))
             {
                 UpdatePlacement();
                 placementRow.Visible = true;
@@ -413,10 +413,10 @@ namespace xN21
                         hideAnimationRow.Visible = true;
                         bringToFrontOption.Visible = true;
                     }
-                    // Lightbox and Flyout are offered only for Show. A show type that fails H1y1
+                    // Lightbox and Flyout are offered only for Show. A show type that fails Compress
                     // is reset to None so it is not left unlisted under Hide or Toggle.
                     fillRow.Visible = false;
-                    if (!Quaratia.DocumentModel.Interaction.ShowTypeExtensions.H1y1(Wgce().SgY0()))
+                    if (!Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(Wgce().SgY0()))
                     {
                         Wgce().kgYW((Quaratia.DocumentModel.Interaction.ShowType.None));
                     }

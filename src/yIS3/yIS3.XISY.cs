@@ -30,12 +30,12 @@ namespace yIS3
                 writer.DVp7(lLQ0.ELQe.ULf1(368698), XISY.pIuk(fadeInfo.ShowType), false, false);
                 // This flag and the direction flag below come from the show type, so they always
                 // match the show type written just before.
-                writer.BVp6(lLQ0.ELQe.ULf1(357290), ShowTypeExtensions.H1y1(fadeInfo.ShowType), false);
+                writer.BVp6(lLQ0.ELQe.ULf1(357290), ShowTypeExtensions.Compress(fadeInfo.ShowType), false);
                 writer.BVp6(lLQ0.ELQe.ULf1(294548), fadeInfo.BringToFront, false);
 
-                // The vertical flag is written only for show types that pass H1y1; other types
+                // The vertical flag is written only for show types that pass Compress; other types
                 // omit the key rather than writing false.
-                if (ShowTypeExtensions.H1y1(fadeInfo.ShowType))
+                if (ShowTypeExtensions.Compress(fadeInfo.ShowType))
                 {
                     writer.BVp6(lLQ0.ELQe.ULf1(290282), ShowTypeExtensions.Vertical(fadeInfo.ShowType), false);
                 }
@@ -50,9 +50,9 @@ namespace yIS3
                     writer.nVp0(hqf ?? (hqf = new rVaK.dVau(WriteLightboxColor)));
                 }
 
-                // The compress settings below apply only to show types that pass H1y1, so every
+                // The compress settings below apply only to show types that pass Compress, so every
                 // other type ends here.
-                if (!ShowTypeExtensions.H1y1(fadeInfo.ShowType))
+                if (!ShowTypeExtensions.Compress(fadeInfo.ShowType))
                 {
                     return;
                 }

@@ -1,23 +1,17 @@
-using Quaratia.Model.Interaction;
 using System;
-using System.Text;
 using Quaratia.DocumentModel.Expressions;
-using Quaratia.Model.Document.Interfaces;
-using Quaratia.Model.Interaction.Enums;
-using Quaratia.Model.Page.Class;
-using Quaratia.Util.Common.Extension;
 using Reinforced.Typings.Attributes;
 
 namespace Quaratia.DocumentModel.Interaction
 {
 	[TsClass]
-	public class FadeWidgetInfo : ActionInfo
+	public partial class FadeWidgetInfo : ActionInfo
 	{
 		/// <summary>
 		/// Shared by all instances; AdjustLightboxColor copies it into LightboxColor for Lightbox
 		/// show types.
 		/// </summary>
-		public static Color DefaultLightboxColor;
+		public static nxAg.NxAU DefaultLightboxColor;
 
 		private double _duration;
 		private double _durationHide;
@@ -30,7 +24,7 @@ namespace Quaratia.DocumentModel.Interaction
 		private bool _bringToFront;
 		private AnimationEasing _compressEasing;
 		private double _compressDuration;
-		private Color _lightboxColor;
+		private nxAg.NxAU _lightboxColor;
 		private CompressDistance _compressDistance;
 		private StringLiteral _customCompressValue;
 
@@ -50,7 +44,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// <summary>
 		/// Only the fade type is set here; other settings keep their field defaults.
 		/// </summary>
-		public FadeWidgetInfo(RPPage page, Guid guid)
+		public FadeWidgetInfo(gzw.qzn page, Guid guid)
 			: base(page, guid)
 		{
 			_fadeActionType = FadeActionType.Show;
@@ -60,7 +54,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// Hide timing starts as a copy of show timing, so a new Toggle logs one combined entry
 		/// until they differ.
 		/// </summary>
-		public FadeWidgetInfo(RPPage page, FadeActionType type, double duration, double compressDuration)
+		public FadeWidgetInfo(gzw.qzn page, FadeActionType type, double duration, double compressDuration)
 			: base(page)
 		{
 			_fadeActionType = type;
@@ -79,130 +73,6 @@ namespace Quaratia.DocumentModel.Interaction
 
 		#endregion
 
-		#region Logger
-
-		public override string GetLogInfo(ActionContext context = null)
-		{
-			return LogString(true);
-		}
-
-		public override string GetLocalLogInfoWithPageInfo(string pageInfo, ActionContext context)
-		{
-			return GetLogPrefix() + LogParameterText + pageInfo;
-		}
-
-		public override string GetCaseInfo()
-		{
-			return LogString(false);
-		}
-
-		#endregion
-
-		#region Log
-
-		public string GetLogPrefix()
-		{
-			if (FadeActionType == FadeActionType.Show)
-				return AxEnv.AxUtil.Translate("Task: Show widget with fading.");
-			if (FadeActionType == FadeActionType.Hide)
-				return AxEnv.AxUtil.Translate("Task: Hide widget with fading.");
-			return AxEnv.AxUtil.Translate("Task: Toggle widget visibility with fading.");
-		}
-
-		public string LogString(bool hasExtInfo)
-		{
-			StringBuilder sb = new StringBuilder();
-			switch (FadeActionType)
-			{
-				case FadeActionType.Show:
-					if (Easing != FadeEasingType.None)
-						sb.Append(FadeLocalLogString("", Easing, AnimationShow, Duration));
-					break;
-				case FadeActionType.Hide:
-					if (EasingHide != FadeEasingType.None)
-						sb.Append(FadeLocalLogString("", EasingHide, AnimationHide, DurationHide));
-					break;
-				case FadeActionType.Toggle:
-					// With both easings None, Toggle logs no timing text at all, though
-					// bring-to-front and show-type text may still follow.
-					if (Easing == FadeEasingType.None && EasingHide == FadeEasingType.None)
-						break;
-					// Toggle with identical show and hide settings logs one unlabelled entry; any
-					// difference logs "Show: " and "Hide: " parts, each only when its easing is
-					// set.
-					if (Easing != EasingHide || AnimationShow != AnimationHide || Duration != DurationHide)
-					{
-						if (Easing != FadeEasingType.None)
-							sb.Append(FadeLocalLogString("Show: ", Easing, AnimationShow, Duration));
-						if (EasingHide != FadeEasingType.None)
-						{
-							if (sb.HasContent())
-								sb.Append(", ");
-							sb.Append(FadeLocalLogString("Hide: ", EasingHide, AnimationHide, DurationHide));
-						}
-					}
-					else
-						sb.Append(FadeLocalLogString("", EasingHide, AnimationHide, DurationHide));
-					break;
-			}
-
-			// Bring-to-front is left out of Hide logs; Show and Toggle both report it.
-			if (BringToFront && FadeActionType != FadeActionType.Hide)
-				sb.Append(" (Bring to front)");
-
-			string extLogPrefix = "";
-			if (ShowTypeExtensions.IsInlineLightbox(ShowType))
-			{
-				string text;
-				// Any type that is neither Show nor Hide is logged as ", toggle".
-				if (FadeActionType == FadeActionType.Show)
-					text = AxEnv.AxUtil.Translate(", show");
-				else if (FadeActionType != FadeActionType.Hide)
-					text = AxEnv.AxUtil.Translate(", toggle");
-				else
-					text = AxEnv.AxUtil.Translate(", hide");
-
-				string direction;
-				if (!ShowTypeExtensions.Vertical(ShowType))
-					direction = AxEnv.AxUtil.Translate(" to the right");
-				else
-					direction = AxEnv.AxUtil.Translate(" below");
-
-				extLogPrefix = string.Concat(extLogPrefix, text, AxEnv.AxUtil.Translate(" and push/pull widgets"), direction);
-
-				// The push/pull transition is only described when a compress easing is set;
-				// otherwise the duration is left out even if nonzero.
-				if (CompressEasing != AnimationEasing.None)
-				{
-					extLogPrefix += LogParameterText + IxConstants.ToIxString(CompressEasing) + LogParameterText + CompressDuration.ToString() + "ms transition duration";
-				}
-			}
-			else if (ShowType != ShowType.None)
-			{
-				// The show-type text is always requested for Show, whatever FadeActionType this
-				// action has.
-				extLogPrefix = string.Concat(extLogPrefix, LogParameterText, IxFadeWidgetAction.GetShowTypeText(ShowType, FadeActionType.Show));
-			}
-			sb.Append(extLogPrefix);
-
-			string log = sb.ToString();
-			// The case text omits the "Task:" prefix, which only the full log carries.
-			if (hasExtInfo)
-				return AxEnv.AxUtil.Format("{0} {1}", GetLogPrefix(), log);
-			return log;
-		}
-
-		private static string FadeLocalLogString(object prefix, FadeEasingType easing, AnimationEasing animation, double duration)
-		{
-			// The animation name is only logged when the easing supports animation and an
-			// animation is chosen; otherwise the plain form is used, e.g. "Fade, in 500 ms".
-			if (IxConstants.IsSlideType(easing) && animation != AnimationEasing.None)
-				return AxEnv.AxUtil.Format("{0}{1}, use animation {2} in {3} ms", (object)prefix, (object)IxConstants.ToIxString(easing), (object)IxConstants.ToIxString(animation), (object)duration);
-			return AxEnv.AxUtil.Format("{0}{1}, in {2} ms", (object)prefix, (object)IxConstants.ToIxString(easing), (object)duration);
-		}
-
-		#endregion
-
 		#region Method
 
 		/// <summary>
@@ -215,7 +85,7 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				LightboxColor = DefaultLightboxColor;
 			}
-			if (ShowTypeExtensions.IsInlineLightbox(ShowType)) 
+			if (ShowTypeExtensions.Compress(ShowType)) 
 			{
 				CompressEasing = AnimationEasing.None;
 				CompressDuration = compressDuration;
@@ -230,13 +100,13 @@ namespace Quaratia.DocumentModel.Interaction
 			get { return _duration; }
 			set
 			{
-				// Setters skip OnPropertyChanged when the value is unchanged, so listeners only
+				// Setters skip RaiseInfoChanged when the value is unchanged, so listeners only
 				// see real changes.
 				if (_duration == value)
 					return;
 
 				_duration = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -249,7 +119,7 @@ namespace Quaratia.DocumentModel.Interaction
 					return;
 
 				_fadeActionType = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -262,7 +132,7 @@ namespace Quaratia.DocumentModel.Interaction
 					return;
 
 				_easing = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -275,7 +145,7 @@ namespace Quaratia.DocumentModel.Interaction
 					return;
 
 				_animShow = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -288,7 +158,7 @@ namespace Quaratia.DocumentModel.Interaction
 					return;
 
 				_durationHide = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -301,7 +171,7 @@ namespace Quaratia.DocumentModel.Interaction
 					return;
 
 				_easingHide = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -314,7 +184,7 @@ namespace Quaratia.DocumentModel.Interaction
 					return;
 
 				_animHide = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 		
@@ -327,7 +197,7 @@ namespace Quaratia.DocumentModel.Interaction
 					return;
 
 				_bringToFront = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -340,7 +210,7 @@ namespace Quaratia.DocumentModel.Interaction
 					return;
 
 				_showType = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -353,7 +223,7 @@ namespace Quaratia.DocumentModel.Interaction
 					return;
 
 				_compressEasing = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -366,11 +236,11 @@ namespace Quaratia.DocumentModel.Interaction
 					return;
 
 				_compressDuration = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
-		public Color LightboxColor
+		public nxAg.NxAU LightboxColor
 		{
 			get { return _lightboxColor; }
 			set
@@ -378,7 +248,7 @@ namespace Quaratia.DocumentModel.Interaction
 				if (_lightboxColor == value) 
 					return;
 				_lightboxColor = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -390,7 +260,7 @@ namespace Quaratia.DocumentModel.Interaction
 				if(_compressDistance == value) 
 					return;
 				_compressDistance = value;
-				OnPropertyChanged();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -404,7 +274,7 @@ namespace Quaratia.DocumentModel.Interaction
 				if (_customCompressValue != value)
 				{
 					_customCompressValue = value;
-					OnPropertyChanged();
+					RaiseInfoChanged();
 				}
 			}
 		}

@@ -1,7 +1,5 @@
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
-using Quaratia.Serialization;
-using Quaratia.UIFramework;
 using System;
 using Quaratia.Localization;
 using System.Collections.Generic;
@@ -12,7 +10,7 @@ namespace Quaratia.DocumentModel.Interaction;
 /// Action that shows, hides or toggles widgets; keeps one FadeWidgetInfo per element path with
 /// show/hide durations, easings, lightbox colour, bring-to-front and compress settings.
 /// </summary>
-public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
+public partial class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 {
 	private FadeActionType _defaultFadeAction;
 	private static readonly string DefaultText;
@@ -32,22 +30,14 @@ public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 		}
 	}
 
-	protected override IEnumerable<string> Filter
-	{
-		get
-		{
-			return IxAction.Filters;
-		}
-	}
-
-	public IxFadeWidgetAction(XidedObject owner, FadeActionType fAction, Dictionary<string, double> elementMoveDurations)
+	public IxFadeWidgetAction(gzw.qzn owner, FadeActionType fAction, Dictionary<string, double> elementMoveDurations)
 		: base(owner, elementMoveDurations)
 	{
 		_defaultFadeAction = FadeActionType.Show;
 		DefaultFadeAction = fAction;
 	}
 
-	public IxFadeWidgetAction(XidedObject owner, Guid id)
+	public IxFadeWidgetAction(gzw.qzn owner, Guid id)
 		: base(owner, id)
 	{
 		_defaultFadeAction = FadeActionType.Show;
@@ -78,7 +68,7 @@ public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 	/// A section is in use when it matches this info's action; an unknown action matches no
 	/// section.
 	/// </summary>
-	protected override bool IsSectionNameInUse(string sectionName, FadeWidgetInfo info)
+	protected override bool IsValidToAdd(string sectionName, FadeWidgetInfo info)
 	{
 		switch (info.FadeActionType)
 		{
@@ -93,13 +83,6 @@ public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 		}
 	}
 
-	protected override string InfoToString(KeyValuePair<ElementPath, FadeWidgetInfo> kvp)
-	{
-		// Passes false so an info without a fade action still gives readable text instead of
-		// throwing.
-		return kvp.Key.ToStringForActionInfo() + kvp.Value.ToReadableString(throwOnMissingFadeAction: false);
-	}
-
 	public override string TypeName
 	{
 		get
@@ -108,14 +91,14 @@ public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 		}
 	}
 
-	protected override FadeWidgetInfo GetDefaultInfo(ElementPath id)
+	protected override FadeWidgetInfo CreateInfoForPath(CF6.oFZ id)
 	{
 		// Show duration and compress duration are shared defaults kept under separate names, each
 		// starting at 500 ms when first created.
-		return new FadeWidgetInfo(GetOwner(), DefaultFadeAction, GetOrCreateAnimationDuration(TypeName, 500.0), GetOrCreateAnimationDuration(StringTable.Get(4552), 500.0));
+		return new FadeWidgetInfo(Vmsi(), DefaultFadeAction, GetDuration(TypeName, 500.0), GetDuration(StringTable.Get(4552), 500.0));
 	}
 
-	public static string GetShowAnimationType(ShowType showType, FadeActionType action = FadeActionType.Show)
+	public static string GetShowTypeText(ShowType showType, FadeActionType action = FadeActionType.Show)
 	{
 		string direction;
 		switch (showType)
@@ -148,183 +131,181 @@ public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 	}
 
 	/// <summary>
-	/// All getters and setters index ActionInfos directly and throw for a path that has no info.
+	/// All getters and setters index PathsInfoMap directly and throw for a path that has no info.
 	/// </summary>
-	public double GetDuration(ElementPath checkSum)
+	public double GetDuration(CF6.oFZ checkSum)
 	{
-		return ActionInfos[checkSum].Duration;
+		return PathsInfoMap[checkSum].Duration;
 	}
 
-	public FadeEasingType GetFadeEasingType(ElementPath checkSum)
+	public FadeEasingType GetEasing(CF6.oFZ checkSum)
 	{
-		return ActionInfos[checkSum].Easing;
+		return PathsInfoMap[checkSum].Easing;
 	}
 
-	public AnimationEasing GetAnimationShow(ElementPath checkSum)
+	public AnimationEasing GetAnimationShow(CF6.oFZ checkSum)
 	{
-		return ActionInfos[checkSum].AnimationShow;
+		return PathsInfoMap[checkSum].AnimationShow;
 	}
 
-	public double GetDurationHide(ElementPath id)
+	public double GetDurationHide(CF6.oFZ id)
 	{
-		return ActionInfos[id].DurationHide;
+		return PathsInfoMap[id].DurationHide;
 	}
 
-	public FadeEasingType GetEasingHide(ElementPath id)
+	public FadeEasingType GetEasingHide(CF6.oFZ id)
 	{
-		return ActionInfos[id].EasingHide;
+		return PathsInfoMap[id].EasingHide;
 	}
 
-	public AnimationEasing GetAnimationHide(ElementPath id)
+	public AnimationEasing GetAnimationHide(CF6.oFZ id)
 	{
-		return ActionInfos[id].AnimationHide;
+		return PathsInfoMap[id].AnimationHide;
 	}
 
-	public bool IsBringToFront(ElementPath id)
+	public bool GetBringToFront(CF6.oFZ id)
 	{
-		return ActionInfos[id].BringToFront;
+		return PathsInfoMap[id].BringToFront;
 	}
 
-	public FadeActionType GetFadeActionType(ElementPath id)
+	public FadeActionType GetFadeAction(CF6.oFZ id)
 	{
-		return ActionInfos[id].FadeActionType;
+		return PathsInfoMap[id].FadeActionType;
 	}
 
-	public ShowType GetShowType(ElementPath id)
+	public ShowType GetShowType(CF6.oFZ id)
 	{
-		return ActionInfos[id].ShowType;
+		return PathsInfoMap[id].ShowType;
 	}
 
-	public ArgbColor GetLightboxColor(ElementPath id)
+	public nxAg.NxAU GetLightbox(CF6.oFZ id)
 	{
-		return ActionInfos[id].LightboxColor;
+		return PathsInfoMap[id].LightboxColor;
 	}
 
-	public AnimationEasing GetCompressEasing(ElementPath id)
+	public AnimationEasing GetCompressEasing(CF6.oFZ id)
 	{
-		return ActionInfos[id].CompressEasing;
+		return PathsInfoMap[id].CompressEasing;
 	}
 
-	public double GetCompressDuration(ElementPath id)
+	public double GetCompressDuration(CF6.oFZ id)
 	{
-		return ActionInfos[id].CompressDuration;
+		return PathsInfoMap[id].CompressDuration;
 	}
 
-	public CompressDistance GetCompressDistanceType(ElementPath id)
+	public CompressDistance GetCompressDistanceType(CF6.oFZ id)
 	{
-		return ActionInfos[id].CompressDistanceType;
+		return PathsInfoMap[id].CompressDistanceType;
 	}
 
-	public ResolutionScope GetCompressCustomScope(ElementPath id)
+	public lFX.aFp GetCustomCompressScope(CF6.oFZ id)
 	{
-		return ActionInfos[id].CustomCompressValue.Scope;
+		return PathsInfoMap[id].CustomCompressValue.Scope;
 	}
 
-	public string GetCompressCustomText(ElementPath id)
+	public string GetCustomCompressText(CF6.oFZ id)
 	{
-		return ActionInfos[id].CustomCompressText;
+		return PathsInfoMap[id].CustomCompressText;
 	}
 
-	public void SetDuration(ElementPath checkSum, double value)
+	public void SetDuration(CF6.oFZ checkSum, double value)
 	{
 		// The shared duration is updated first so new infos created later start from the value
 		// last chosen.
-		SetOrCreateAnimationDuration(TypeName, value);
-		ActionInfos[checkSum].Duration = value;
+		SetDuration(TypeName, value);
+		PathsInfoMap[checkSum].Duration = value;
 	}
 
-	public void SetFadeEasingType(ElementPath id, FadeEasingType value)
+	public void SetEasing(CF6.oFZ id, FadeEasingType value)
 	{
-		ActionInfos[id].Easing = value;
+		PathsInfoMap[id].Easing = value;
 	}
 
-	public void SetAnimationShow(ElementPath id, AnimationEasing value)
+	public void SetAnimationShow(CF6.oFZ id, AnimationEasing value)
 	{
-		ActionInfos[id].AnimationShow = value;
+		PathsInfoMap[id].AnimationShow = value;
 	}
 
-	public void SetDurationHide(ElementPath id, double value)
+	public void SetDurationHide(CF6.oFZ id, double value)
 	{
-		ActionInfos[id].DurationHide = value;
+		PathsInfoMap[id].DurationHide = value;
 	}
 
-	public void SetEasingHide(ElementPath id, FadeEasingType value)
+	public void SetEasingHide(CF6.oFZ id, FadeEasingType value)
 	{
-		ActionInfos[id].EasingHide = value;
+		PathsInfoMap[id].EasingHide = value;
 	}
 
-	public void SetAnimationHide(ElementPath id, AnimationEasing value)
+	public void SetAnimationHide(CF6.oFZ id, AnimationEasing value)
 	{
-		ActionInfos[id].AnimationHide = value;
+		PathsInfoMap[id].AnimationHide = value;
 	}
 
-	public void SetBringToFront(ElementPath id, bool value)
+	public void SetBringToFront(CF6.oFZ id, bool value)
 	{
-		ActionInfos[id].BringToFront = value;
+		PathsInfoMap[id].BringToFront = value;
 	}
 
-	public void SetFadeActionType(ElementPath id, FadeActionType type)
+	public void SetFadeAction(CF6.oFZ id, FadeActionType type)
 	{
-		if (GetFadeActionType(id) != type)
+		if (GetFadeAction(id) != type)
 		{
-			ActionInfos[id].FadeActionType = type;
+			PathsInfoMap[id].FadeActionType = type;
 			// The chosen action becomes the default for widgets added afterwards; nothing is
 			// changed when the type is the same.
 			DefaultFadeAction = type;
 		}
 	}
 
-	public void SetShowType(ElementPath id, ShowType value)
+	public void SetShowType(CF6.oFZ id, ShowType value)
 	{
-		if (ActionInfos[id].ShowType != value)
+		if (PathsInfoMap[id].ShowType != value)
 		{
-			ActionInfos[id].ShowType = value;
-			// Changing the show type resets the compress duration to the shared compress default,
-			// so a value set for the previous type is not carried over.
-			ActionInfos[id].ResetCompressDuration(GetOrCreateAnimationDuration(StringTable.Get(4552), 500.0));
+			PathsInfoMap[id].ShowType = value;
+			// Changing the show type resets the lightbox colour and the compress timing (to the shared
+			// compress default), so values set for the previous type are not carried over.
+			PathsInfoMap[id].AdjustLightboxColor(GetDuration(StringTable.Get(4552), 500.0));
 		}
 	}
 
-	public void SetLightboxColor(ElementPath id, ArgbColor color)
+	public void SetLightbox(CF6.oFZ id, nxAg.NxAU color)
 	{
-		ActionInfos[id].LightboxColor = color;
+		PathsInfoMap[id].LightboxColor = color;
 	}
 
-	public void SetCompressEasing(ElementPath id, AnimationEasing value)
+	public void SetCompressEasing(CF6.oFZ id, AnimationEasing value)
 	{
-		ActionInfos[id].CompressEasing = value;
+		PathsInfoMap[id].CompressEasing = value;
 	}
 
-	public void SetCompressDuration(ElementPath id, double value)
+	public void SetCompressDuration(CF6.oFZ id, double value)
 	{
-		SetOrCreateAnimationDuration(StringTable.Get(4552), value);
-		ActionInfos[id].CompressDuration = value;
+		SetDuration(StringTable.Get(4552), value);
+		PathsInfoMap[id].CompressDuration = value;
 	}
 
-	public void SetCompressDistanceType(ElementPath id, CompressDistance type)
+	public void SetCompressDistanceType(CF6.oFZ id, CompressDistance type)
 	{
-		ActionInfos[id].CompressDistanceType = type;
+		PathsInfoMap[id].CompressDistanceType = type;
 	}
 
-	public void SetCompressCustomValue(ElementPath id, string text, ResolutionScope scope)
+	public void SetCustomCompressValue(CF6.oFZ id, string text, lFX.aFp scope)
 	{
-		ActionInfos[id].CustomCompressValue = new StringLiteral(GetOwner(), text, scope, DataSet, GetSourceConstraint(id));
-		// A new custom compress value can change what is shown, so visibility is refreshed after
-		// it is stored.
-		UpdateVisibility();
+		// The target's data set scopes the text's references to the target repeater.
+		PathsInfoMap[id].CustomCompressValue = new StringLiteral(Vmsi(), text, scope, DataSet, GetTargetDataSet(id));
 	}
 
-	public bool CompressIsVertical(ElementPath id)
+	public bool EasingReversed(CF6.oFZ id)
 	{
-		// Vertical when the show easing is the mirror of the hide easing, e.g. show SlideUp with
+		// Reversed when the show easing is the mirror of the hide easing, e.g. show SlideUp with
 		// hide SlideDown.
-		return GetFadeEasingType(id) == ToCompressEasingType(GetEasingHide(id));
+		return GetEasing(id) == ToCompressEasingType(GetEasingHide(id));
 	}
 
 	/// <summary>
 	/// Integer form of ToCompressEasingType for callers holding raw enum values.
 	/// </summary>
-	public static int ToCompressEasing(int value)
+	public static int GetEasingReverse(int value)
 	{
 		return (int)ToCompressEasingType((FadeEasingType)value);
 	}
@@ -361,36 +342,6 @@ public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 		return FadeEasingType.Invalid;
 	}
 
-	/// <summary>
-	/// Files from FadeWidgetHeaders on use the newer header; older files keep the old one so they
-	/// still load.
-	/// </summary>
-	protected override string GetHeader(FileVersion version)
-	{
-		if (version >= DocumentVersions.FadeWidgetHeaders)
-		{
-			return StringTable.Get(341834);
-		}
-		return StringTable.Get(341806);
-	}
-
-	protected override string GetInfoHeader(FileVersion version)
-	{
-		if (version >= DocumentVersions.FadeWidgetHeaders)
-		{
-			return StringTable.Get(350758);
-		}
-		return StringTable.Get(350734);
-	}
-
-	protected override FileVersion LoadVersion
-	{
-		get
-		{
-			return DocumentVersions.FadeWidgetAction;
-		}
-	}
-
 	public override Quaratia.Platform.Containers SpecialSelectable
 	{
 		get
@@ -399,34 +350,4 @@ public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 		}
 	}
 
-	protected override void ParseExtraConfig()
-	{
-		if (GetConfig().GetAttribute(StringTable.Get(350780)) != null)
-		{
-			ConfigList list = (ConfigList)GetConfig().GetAttribute(StringTable.Get(350780));
-			// The old attribute is a flat list of four entries per widget: path, fade action,
-			// easing, duration. Three widgets give twelve entries; a count that is not a multiple
-			// of four makes the last group read past the end.
-			for (int num = 0; num < list.Count; num += 4)
-			{
-				ElementPath path = list[num].ParseAs<ElementPath>();
-				EnsureInfo(path);
-				FadeWidgetInfo fadeWidgetInfo = ActionInfos[path];
-				// Action and easing are stored as integers and cast straight back to the enum, so
-				// enum values must not be renumbered or old files load different settings.
-				fadeWidgetInfo.FadeActionType = (FadeActionType)(int)list[num + 1];
-				fadeWidgetInfo.Easing = (FadeEasingType)(int)list[num + 2];
-				fadeWidgetInfo.Duration = ConfigConvert.ToDouble(list[num + 3]);
-			}
-		}
-		// The newer attribute lists only paths; EnsureInfo gives each one a default entry, so a
-		// path is never added twice if both attributes name it.
-		if (GetConfig().GetAttribute(StringTable.Get(341682)) != null)
-		{
-			foreach (ConfigReference item in (ConfigList)GetConfig().GetAttribute(StringTable.Get(341682)))
-			{
-				EnsureInfo(item.ParseAs<ElementPath>());
-			}
-		}
-	}
 }

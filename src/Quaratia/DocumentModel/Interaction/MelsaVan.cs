@@ -242,7 +242,7 @@ namespace Quaratia.DocumentModel.Interaction {
         /// True for both CompressRight and CompressVertical, whereas Vertical is true only for
         /// CompressVertical.
         /// </summary>
-        public static bool H1y1(this ShowType showtype) {
+        public static bool Compress(this ShowType showtype) {
             if (showtype == ShowType.CompressRight) {
                 return true;
             }

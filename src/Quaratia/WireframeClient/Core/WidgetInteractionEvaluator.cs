@@ -153,7 +153,7 @@ namespace Quaratia.WireframeClient.Core
                         DiagramObject objectRepeatable = iwfa.GetRepeatableDiagramObject(op);
                         if (objectRepeatable != null)
                         {
-                            FadeWidgetInfo fwInfo = iwfa.WidgetActions[op];
+                            FadeWidgetInfo fwInfo = iwfa.PathsInfoMap[op];
                             List<IxAction> relatedActions;
                             if (fwInfo.FadeActionType == FadeActionType.Show)
                             {
@@ -298,7 +298,7 @@ namespace Quaratia.WireframeClient.Core
                         DiagramObject widget = action.GetRepeatableDiagramObject(op);
                         if (widget != null)
                         {
-                            FadeWidgetInfo fwInfo = fadeWidgetAction.WidgetActions[op];
+                            FadeWidgetInfo fwInfo = fadeWidgetAction.PathsInfoMap[op];
                             if (fwInfo.FadeActionType == FadeActionType.Show)
                             {
                                 widget.SetVisible(true);
@@ -884,7 +884,7 @@ namespace Quaratia.WireframeClient.Core
                     DynamicPanel panel = op.GetDiagramObject(null) as DynamicPanel;
                     if (panel != null)
                     {
-                        FadeWidgetInfo fwInfo = iwfa.WidgetActions[op];
+                        FadeWidgetInfo fwInfo = iwfa.PathsInfoMap[op];
                         if (fwInfo.FadeActionType == FadeActionType.Show)
                         {
                             panel.SetVisible(true);
