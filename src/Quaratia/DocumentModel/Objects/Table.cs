@@ -6,8 +6,9 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Widgets;
 using Quaratia.Platform.Controls;
-using Quaratia.Pluto.XML.Bindings;
+using Shared.Numerics;
 using Size = global::Quaratia.SizeD;
+using Point = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -27,9 +28,9 @@ namespace Quaratia.DocumentModel.Objects
         {
             _rowHeights = new List<double>();
             _columnWidths = new List<double>();
-            _updateRequestedActions = new DelayedActionCollection();
+            _updateRequestedActions = new rVz.qVm();
 
-            _cells = new Grid<TableCell>(1, 1);
+            _cells = new YJa.Grid<TableCell>(1, 1);
             var cell = new TableCell(Vmsi());
             _cells[0, 0] = cell;
             DiagramObjects.Add(cell);
@@ -43,7 +44,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             _rowHeights = new List<double>();
             _columnWidths = new List<double>();
-            _updateRequestedActions = new DelayedActionCollection();
+            _updateRequestedActions = new rVz.qVm();
         }
 
         public override string TypeName => "Table";
@@ -52,7 +53,7 @@ namespace Quaratia.DocumentModel.Objects
         protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes => PrimaryEventTypes;
         public override IEnumerable<IxEventType> SupportedIxEventTypes => PrimaryEventTypes;
 
-        private readonly DelayedActionCollection _updateRequestedActions;
+        private readonly rVz.qVm _updateRequestedActions;
         public event EventHandler UpdateRequested
         {
             add => _updateRequestedActions.Add(value, true);
@@ -64,12 +65,12 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void RequestUpdate()
         {
-            _updateRequestedActions.Perform(this, EventArgs.Empty);
+            _updateRequestedActions.Raise(this, EventArgs.Empty);
         }
 
-        private IDisposable ApplyUpdateFromCell() => DelayedChangeManager.ApplyChange(SetUpdateFromCell, _updateFromCell);
+        private IDisposable ApplyUpdateFromCell() => FlagScope.Set(SetUpdateFromCell, _updateFromCell);
 
-        private IDisposable ApplyDisableAutoResize() => DelayedChangeManager.ApplyChange(SetDisableAutoResize, _disableAutoResize);
+        private IDisposable ApplyDisableAutoResize() => FlagScope.Set(SetDisableAutoResize, _disableAutoResize);
 
         private void SetUpdateFromCell(bool value)
         {
@@ -83,7 +84,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool _updateFromCell;
         private bool _disableAutoResize;
-        private Grid<TableCell> _cells;
+        private YJa.Grid<TableCell> _cells;
 
         /// <summary>
         /// Gets a cell with a specific row and column index.
@@ -106,7 +107,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // The index is clamped, so an out-of-range row yields the first or last row rather
             // than nothing.
-            return _cells.Row(row.Clip(0, Rows - 1));
+            return _cells.GetRow(row.Clamp(0, Rows - 1));
         }
 
         /// <summary>
@@ -115,7 +116,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <param name="column">The column index from the left to the right of the table.</param>
         public IEnumerable<TableCell> GetCellsWithColumn(int column)
         {
-            return _cells.Column(column.Clip(0, Columns - 1));
+            return _cells.GetColumn(column.Clamp(0, Columns - 1));
         }
 
         /// <summary>
@@ -137,7 +138,7 @@ namespace Quaratia.DocumentModel.Objects
             // Rounded once here so the last column can absorb whatever the per-column rounding
             // below loses; e.g. widths 10.4, 10.4, 10.4 sum to 31.2, rounded to 31, the first two
             // cells get 10 each and the last gets 31 - 20 = 11.
-            width = (int)width.RoundF(0, MidpointRounding.AwayFromZero);
+            width = (int)width.Round(0, MidpointRounding.AwayFromZero);
 
             // Cell positions are only recomputed when cells exist and layout is not suspended, but
             // auto row sizing below still runs in both cases.
@@ -157,10 +158,10 @@ namespace Quaratia.DocumentModel.Objects
                         // overlap from rounding.
                         var cellSize = column >= Columns - 1
                             ? new Size((int)(width - left), _rowHeights[row])
-                            : new Size(_columnWidths[column].RoundF(0, MidpointRounding.AwayFromZero), _rowHeights[row]);
+                            : new Size(_columnWidths[column].Round(0, MidpointRounding.AwayFromZero), _rowHeights[row]);
                         cell.G0hG(cellSize, true, true);
 
-                        left += _columnWidths[column].RoundF(0, MidpointRounding.AwayFromZero);
+                        left += _columnWidths[column].Round(0, MidpointRounding.AwayFromZero);
                     }
 
                     top += _rowHeights[row];
@@ -172,7 +173,7 @@ namespace Quaratia.DocumentModel.Objects
             AutoResizeRows();
         }
 
-        protected override void UpdateSize(EventArgs e)
+        protected internal override void OnResized(EventArgs e)
         {
             // When the size change originates from the table's own row or column bookkeeping, the
             // widths are already correct and redistributing them would double-count the change.
@@ -217,7 +218,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     // Any height difference goes entirely to the last row, so the row heights
                     // again sum to the table height.
-                    if (!size.Height.NearlyEquals(sumOfCurrentRowHeights, 0.00001))
+                    if (!size.Height.IsNear(sumOfCurrentRowHeights, 0.00001))
                     {
                         var heightAdded = size.Height - sumOfCurrentRowHeights;
                         _rowHeights[Rows - 1] = _rowHeights[Rows - 1] + heightAdded;
@@ -233,23 +234,23 @@ namespace Quaratia.DocumentModel.Objects
             // The size is recorded on every path, including cell-driven updates, so the next
             // proportional resize measures the change from the current size.
             _actualSize = Size;
-            base.UpdateSize(e);
+            base.OnResized(e);
         }
 
-        public override void ClearCache()
+        internal override void InternalClearCache(bool layout = true, bool states = true)
         {
             foreach (var cell in AllTableCells)
-                cell.ClearCache();
+                cell.InternalClearCache(layout, states);
 
-            base.ClearCache();
+            base.InternalClearCache(layout, states);
         }
 
         /// <summary>
         /// Gets an enumerable collection of all the cells, including blank ones, with strings in them.
         /// </summary>
-        public override IEnumerable<string> GetStrings()
+        public override IEnumerable<string> GetTranslationStrings()
         {
-            return AllTableCells.SelectMany(cell => cell.GetStrings());
+            return AllTableCells.SelectMany(cell => cell.GetTranslationStrings());
         }
 
         /// <summary>
@@ -284,9 +285,9 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public double GetRowMinimumHeight(int row)
         {
-            var cells = _cells.Row(row);
+            var cells = _cells.GetRow(row);
             // Max throws on an empty row, so this requires at least one column.
-            return cells.Select(cell => cell.GetMinHeight()).Max();
+            return cells.Select(cell => cell.syJN()).Max();
         }
 
         /// <summary>
@@ -298,7 +299,7 @@ namespace Quaratia.DocumentModel.Objects
 
             for (var row = 0; row < Rows; ++row)
             {
-                maxWidth = Math.Max(_cells[row, column].GetMinWidth(), maxWidth);
+                maxWidth = Math.Max(_cells[row, column].zyJg(), maxWidth);
             }
             return maxWidth;
         }
@@ -374,7 +375,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     // Comparison uses IsSame rather than reference equality; the first match in
                     // row-major order wins.
-                    if (!_cells[index, index2].IsSame(cell)) continue;
+                    if (!_cells[index, index2].SameObject(cell)) continue;
 
                     column = index2;
                     row = index;
@@ -403,7 +404,7 @@ namespace Quaratia.DocumentModel.Objects
             // would shift its index.
             List<TableCell> referenceRow = refCellIndex < 0
                 ? null
-                : new List<TableCell>(_cells.Row(refCellIndex));
+                : new List<TableCell>(_cells.GetRow(refCellIndex));
 
             _cells.InsertRow(index);
             var mapping = new Hashtable();
@@ -413,7 +414,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (referenceRow != null)
                 {
                     var reference = referenceRow[column];
-                    cell.CopyStyle(reference, false);
+                    cell.aI5y(reference, false);
                     mapping[reference] = cell;
                 }
 
@@ -425,7 +426,7 @@ namespace Quaratia.DocumentModel.Objects
             // Content is copied from the references only after every new cell is in the grid and
             // the document, so that each copy can resolve the others through the mapping.
             foreach (TableCell key in mapping.Keys)
-                ((TableCell)mapping[key]).CopyFromReference(key);
+                ((TableCell)mapping[key]).Yy8p(key);
 
             _rowHeights.Insert(index, height);
 
@@ -443,7 +444,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <param name="index">The target row index to remove.</param>
         public void DeleteRow(int index)
         {
-            var removedCells = _cells.Row(index).ToList();
+            var removedCells = _cells.GetRow(index).ToList();
 
             _cells.RemoveRow(index);
             _rowHeights.RemoveAt(index);
@@ -457,7 +458,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The cells are detached from the document last, after the layout no longer includes
             // them.
-            DiagramObjects.RemoveDescendants(removedCells);
+            DiagramObjects.T0Wy(removedCells);
         }
 
         private void InsertColumn(int index, int refCellIndex = -1)
@@ -467,7 +468,7 @@ namespace Quaratia.DocumentModel.Objects
             // that amount; this divides by the column count and fails on a table with no columns.
             var width = rect.Width / Columns;
 
-            List<TableCell> referenceColumn = refCellIndex < 0 ? null : new List<TableCell>(_cells.Column(refCellIndex));
+            List<TableCell> referenceColumn = refCellIndex < 0 ? null : new List<TableCell>(_cells.GetColumn(refCellIndex));
 
             _cells.InsertColumn(index);
             var mapping = new Hashtable();
@@ -477,7 +478,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (referenceColumn != null)
                 {
                     var reference = referenceColumn[row];
-                    cell.CopyStyle(reference, false);
+                    cell.aI5y(reference, false);
                     mapping[reference] = cell;
                 }
 
@@ -486,7 +487,7 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             foreach (TableCell key in mapping.Keys)
-                ((TableCell)mapping[key]).CopyFromReference(key);
+                ((TableCell)mapping[key]).Yy8p(key);
 
             _columnWidths.Insert(index, width);
 
@@ -504,7 +505,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <param name="index">The target column index to remove.</param>
         public void DeleteColumn(int index)
         {
-            var removedCells = _cells.Column(index).ToList();
+            var removedCells = _cells.GetColumn(index).ToList();
 
             // The redraw runs while the column is still present, so cell positions reflect the old
             // layout until the next redraw.
@@ -518,7 +519,7 @@ namespace Quaratia.DocumentModel.Objects
                 UpdateTableFromCells();
             }
 
-            DiagramObjects.RemoveDescendants(removedCells);
+            DiagramObjects.T0Wy(removedCells);
         }
 
         /// <summary>
@@ -654,7 +655,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // The border at index column sits on the right of column - 1, so that column is
                 // the one being resized.
-                width = Math.Max(width, _cells[row, column - 1].GetMinWidth());
+                width = Math.Max(width, _cells[row, column - 1].zyJg());
             }
 
             var newCellWidth = Math.Max(cellPoint.X - GetCellsWithColumn(column - 1).First().Location.X, width);
@@ -678,7 +679,7 @@ namespace Quaratia.DocumentModel.Objects
                 var nextMinWidth = 0.0;
                 for (var row = 0; row < Rows; ++row)
                 {
-                    nextMinWidth = Math.Max(nextMinWidth, _cells[row, column + 1].GetMinWidth());
+                    nextMinWidth = Math.Max(nextMinWidth, _cells[row, column + 1].zyJg());
                 }
 
                 var delta = oldWidth - columnWidth;
@@ -688,7 +689,7 @@ namespace Quaratia.DocumentModel.Objects
                 var newNextWidth = Math.Max(nextWidth + delta, nextMinWidth);
                 _columnWidths[column + 1] = newNextWidth;
 
-                if (!newNextWidth.NearlyEquals(nextWidth + delta, 0.00001))
+                if (!newNextWidth.IsNear(nextWidth + delta, 0.00001))
                 {
                     // When the neighbour was clamped, the excess goes back to this column so the
                     // two widths still sum to their old total.
@@ -727,7 +728,7 @@ namespace Quaratia.DocumentModel.Objects
 
             for (int column = 0; column < Columns; ++column)
             {
-                height = Math.Max(height, _cells[row - 1, column].GetMinHeight());
+                height = Math.Max(height, _cells[row - 1, column].syJN());
             }
 
             var newRowHeight = Math.Max(cellPoint.Y - GetCellsWithRow(row - 1).First().Location.Y, height);
@@ -811,104 +812,9 @@ namespace Quaratia.DocumentModel.Objects
             | Capabilities.Strikethrough
         );
 
-        public override bool CanBeSelected => CanBeInteracted();
-
-        public override void ApplyEdits(IEnumerable<UiFile.PropertyEdit> edits, bool undo = false)
-        {
-            // Edits for cell properties are filtered out of the table's own edits and applied to
-            // every cell instead.
-            base.ApplyEdits(StyleProps.WithoutCellEdits(edits), undo);
-
-            foreach (var cell in AllTableCells)
-            {
-                cell.ApplyEdits(StyleProps.ExceptResize(edits, false), undo);
-            }
-        }
-
-        public override void RemoveStyleProps(IStyle style, bool includeDefaultState = false, IEnumerable<PName> props = null)
-        {
-            // When no property list is given, the default properties together with the common ones
-            // are removed from every cell.
-            var cellProps = (props ?? StyleProps.DefaultProps()).Union(StyleProps.CommonProps).ToSet();
-            foreach (var cell in AllTableCells)
-            {
-                style.RemoveProps(cell.GetWidgetKey(), cellProps);
-            }
-
-            // Convert default properties to an explicit set of props.
-            var applyProps = props == null ? StyleProps.CommonProps : props.Intersect(StyleProps.CommonProps);
-            style.RemoveProps(GetWidgetKey(), includeDefaultState ? applyProps.Union(StyleProps.DefaultStateProps) : applyProps);
-        }
-
-        public override List<UiFile.PropertyEdit> GetEdit(IStyle style, bool baseStyle)
-        {
-            // If this is a base style edit and all cells have this style, then don't need to set this on table.
-            if (baseStyle)
-            {
-                // A null result means the table needs no edit of its own.
-                return AllTableCells.All(obj => obj.IsStyleInUse(style)) ? null : DiagramObject.CreateStyleEdit(style);
-            }
-            else
-            {
-                var result = style.GetEdit(StyleProps.ExceptResize(EnumerableUtils.AllPseudoProperties(AllTableCells, "default", null).Props, false), EnumerableUtils.Capabilities(AllTableCells));
-                result.AddRange(style.GetEdit(StyleProps.ResizeStickyProps(GetWidgetKey()), Capabilities));
-                return result;
-            }
-        }
-
-        public override void Update(WidgetUpdateInfo info)
-        {
-            if (HandleWidgetUpdate(info)) return;
-
-            using (ApplyUpdateFromCell())
-            {
-                base.Update(info);
-            }
-
-            // Update the rows and columns after the cell attributes are updated
-            _columnWidths = _cells.Row(0).Select(cell => cell.Width).ToList();
-            _rowHeights = _cells.Column(0).Select(cell => cell.Height).ToList();
-            Invalidate(false, null);
-        }
-
-        public override bool UpdateStyle(StyleDefinition style)
-        {
-            var updated = base.UpdateStyle(style);
-            foreach (var cell in AllTableCells)
-                updated |= cell.UpdateStyle(style);
-            return updated;
-        }
-
         public override IEnumerable<InlineLink> InlineLinks => AllTableCells.SelectMany(cell => cell.InlineLinks);
 
         protected override bool DelayRender => true;
-
-        public override string CopyText()
-        {
-            var text = string.Empty;
-            for (var row = 0; row < Rows; ++row)
-            {
-                for (var column = 0; column < Columns; ++column)
-                {
-                    var cell = GetCell(row, column);
-
-                    // Empty cells still get a tab so columns stay aligned in the copied text.
-                    if (!cell.IsEmptyPaste)
-                    {
-                        text += cell.Text;
-                    }
-
-                    text += "\t";
-                }
-
-                // Trimming commas here has no effect on the tabs added above; each row ends with a
-                // tab before its newline.
-                text = text.TrimEnd(',') + "\n";
-            }
-
-            // Returns an empty string when the result holds only commas and newlines.
-            return StringExtensions.ConsistsOf(text, new[] { ',', '\n' }) ? string.Empty : text;
-        }
 
         private bool _initialized;
 
@@ -916,10 +822,10 @@ namespace Quaratia.DocumentModel.Objects
 
         public override string ToString()
         {
-            return GetTypeName() + " " + DebugString;
+            return TypeName + " " + DebugString;
         }
 
-        public string DebugString => string.Format("[Rows={0}, Columns={1}, Text={2}]", Rows, Columns, _cells.FirstOrDefault(cell => StringExtensions.HasText(cell.Text))?.Text ?? "null");
+        public string DebugString => string.Format("[Rows={0}, Columns={1}, Text={2}]", Rows, Columns, _cells.FirstOrDefault(cell => global::MelsaVan.StringExtensions.IsNotEmpty(cell.Text))?.Text ?? "null");
         #endregion
 
         public void InitializeTable()
@@ -928,29 +834,6 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         public bool Initialized { get => _initialized; private set => _initialized = value;}
-        protected override void OnLoad()
-        {
-            if (CanBeInteracted())
-            {
-                foreach (var cell in AllTableCells.Where(cell => cell.NeedsUpgrade))
-                    cell.Upgrade(true);
-            }
-
-            RedrawCells();
-
-            // Documents saved before cell events were supported have their interaction events
-            // removed on load.
-            if (GetLoadedVersion() < DocumentVersions.TableCellEvents)
-            {
-                foreach (var ixEvent in GetIxEventManager().GetEventsRecursive())
-                    GetIxEventManager().Remove(GetIxEventManager().GetEvent(ixEvent));
-            }
-
-            base.OnLoad();
-            // Recorded after the base load so the first resize measures against the loaded size.
-            _actualSize = Size;
-        }
-
         public enum RowColumnEditAction
         {
             InsertRow = 0,
@@ -965,7 +848,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// An edit for inserting, deleting, or moving rows and columns after a certain row or column index.
         /// </summary>
-        public class RowColumnEdit : Undoable.RenderEdit
+        public partial class RowColumnEdit : MelsaVanLib.Edits.CommandEditBase
         {
             private readonly Table _editedTable;
             private readonly MenuObject _contextMenu;
@@ -974,8 +857,8 @@ namespace Quaratia.DocumentModel.Objects
             private readonly int _referenceRowOrColIndex;
             private readonly List<int> _selectedItems;
             private readonly int _numRowsOrCols;
-            private Grid<TableCell> _oldCells;
-            private Grid<TableCell> _newCells;
+            private YJa.Grid<TableCell> _oldCells;
+            private YJa.Grid<TableCell> _newCells;
             private List<double> _oldRowHeights;
             private List<double> _newRowHeights;
             private List<double> _oldColWidths;
@@ -1010,9 +893,9 @@ namespace Quaratia.DocumentModel.Objects
             /// not in it and adding cells that are, so undo and redo restore the cells as well as
             /// the layout.
             /// </summary>
-            private void Flip(Grid<TableCell> tempGrid)
+            private void Flip(YJa.Grid<TableCell> tempGrid)
             {
-                var tempList = new List<DiagramObject>();
+                var tempList = new List<YJv.oJ2>();
 
                 for (int i = 0; i < tempGrid.Rows; i++)
                 {
@@ -1022,22 +905,21 @@ namespace Quaratia.DocumentModel.Objects
                     }
                 }
 
-                EditedTable.DiagramObjects.RemoveDescendants(EnumerableUtils.ExceptItems<DiagramObject>(EditedTable.DiagramObjects, tempList).ToList());
-                EditedTable.DiagramObjects.AddDescendants(EnumerableUtils.MissingFrom<DiagramObject>(tempList, EditedTable.DiagramObjects).ToList());
+                EditedTable.DiagramObjects.n0WT(tempList);
             }
 
             public override void Commit()
             {
-                EditedTable.GetPage().MarkDirty();
+                EditedTable.Vmsi().tCaO(true);
 
                 // The first commit performs the operation and snapshots the state before and
                 // after; later commits reapply the saved snapshot instead of running the operation
                 // again.
-                if (IsFirstCommit())
+                if (_newCells == null)
                 {
                     // Both snapshots are clones, so later changes to the table's grid do not alter
                     // them.
-                    _oldCells = (Grid<TableCell>)EditedTable._cells.Clone();
+                    _oldCells = (YJa.Grid<TableCell>)EditedTable._cells.Clone();
                     _oldRowHeights = new List<double>(EditedTable._rowHeights);
                     _oldColWidths = new List<double>(EditedTable._columnWidths);
                     _oldSize = EditedTable.Size;
@@ -1085,7 +967,7 @@ namespace Quaratia.DocumentModel.Objects
                     }
 
                     _newSize = EditedTable.Size;
-                    _newCells = (Grid<TableCell>)EditedTable._cells.Clone();
+                    _newCells = (YJa.Grid<TableCell>)EditedTable._cells.Clone();
                     _newRowHeights = new List<double>(EditedTable._rowHeights);
                     _newColWidths = new List<double>(EditedTable._columnWidths);
                 }
@@ -1093,7 +975,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     // Clones are assigned so the stored snapshot stays unchanged when the table is
                     // edited afterwards.
-                    EditedTable._cells = (Grid<TableCell>)_newCells.Clone();
+                    EditedTable._cells = (YJa.Grid<TableCell>)_newCells.Clone();
                     EditedTable._rowHeights = new List<double>(_newRowHeights);
                     EditedTable._columnWidths = new List<double>(_newColWidths);
 
@@ -1115,11 +997,11 @@ namespace Quaratia.DocumentModel.Objects
                 _MenuObject.Close();
             }
 
-            public override void Undo()
+            public override void RollBack()
             {
-                EditedTable.GetPage().MarkDirty();
+                EditedTable.Vmsi().tCaO(true);
 
-                EditedTable._cells = (Grid<TableCell>)_oldCells.Clone();
+                EditedTable._cells = (YJa.Grid<TableCell>)_oldCells.Clone();
                 EditedTable._rowHeights = new List<double>(_oldRowHeights);
                 EditedTable._columnWidths = new List<double>(_oldColWidths);
 
@@ -1132,208 +1014,16 @@ namespace Quaratia.DocumentModel.Objects
 
                 EditedTable.RedrawCells();
                 EditedTable.RequestUpdate();
-                base.Undo();
+                base.RollBack();
 
                 if (_MenuObject == null) return;
 
                 _MenuObject.Close();
             }
 
-            public override IEnumerable<DiagramObject> AffectedDiagramObjects(bool undo = false)
-            {
-                int row;
-                RowColumnEditAction action = _editAction;
-                switch (action)
-                {
-                    case RowColumnEditAction.InsertRow:
-                        {
-                            // A null result on the first commit means no particular set of
-                            // affected objects is reported.
-                            if (IsFirstCommit())
-                            {
-                                return null;
-                            }
-
-                            return EditedTable.GetCellsWithRow(undo ? _referenceRowOrColIndex : _columnOrRowIndex);
-                        }
-
-                    case RowColumnEditAction.InsertColumn:
-                        {
-                            if (IsFirstCommit())
-                            {
-                                return null;
-                            }
-
-                            return EditedTable.GetCellsWithColumn(undo ? _referenceRowOrColIndex : _columnOrRowIndex);
-                        }
-
-                    case RowColumnEditAction.DeleteRow:
-                        return _selectedItems.SelectMany(GetCellsWithRow);
-
-                    case RowColumnEditAction.DeleteColumn:
-                        return _selectedItems.SelectMany(GetCellsWithColumn);
-
-                    case RowColumnEditAction.MoveRows:
-                    case RowColumnEditAction.MoveColumns:
-                        {
-                            // After a forward move the block lands count places before the target
-                            // index, matching the adjustment in MoveRows and MoveColumns.
-                            row = undo ? _referenceRowOrColIndex
-                                : _columnOrRowIndex >= _referenceRowOrColIndex ? _columnOrRowIndex - _numRowsOrCols : _columnOrRowIndex;
-
-                            var selectedItems = new List<int>();
-                            for (int i = 0; i < _numRowsOrCols; i++)
-                            {
-                                selectedItems.Add(row + i);
-                            }
-
-                            if (_editAction == RowColumnEditAction.MoveRows)
-                            {
-                                return selectedItems.SelectMany(GetCellsWithRow);
-                            }
-
-                            return selectedItems.SelectMany(GetCellsWithColumn);
-                        }
-                }
-
-                // Reached only for an action outside the enum.
-                return EditedTable.Yield();
-            }
-
-            private IEnumerable<TableCell> GetCellsWithRow(int row)
-            {
-                return EditedTable.GetCellsWithRow(row);
-            }
-
-            private IEnumerable<TableCell> GetCellsWithColumn(int column)
-            {
-                return EditedTable.GetCellsWithColumn(column);
-            }
         }
 
         #endregion
 
-        #region Cell Resize Edit
-
-        /// <summary>
-        /// An edit for resizing several cells at once.
-        /// </summary>
-        public class ResizeCellsEdit : AdditionalStateEdit
-        {
-            private readonly IEnumerable<DiagramObject> _affectedObjects;
-            public ResizeCellsEdit(Table table, IEnumerable<DiagramObject> affectedObjects = null) : base(table)
-            {
-                var widget = table.GetSelectableSelfOrParent();
-                // Without explicit objects, the selectable widget containing the table, or else
-                // the table itself, is reported as affected.
-                _affectedObjects = affectedObjects ?? (widget == null ? table.Yield() : widget.Yield());
-            }
-            public override Undoable.RenderState CreateState(RenderObject obj) => new TableState((Table)obj);
-            public override IEnumerable<DiagramObject> AffectedDiagramObjects(bool undo = false) => IsFirstCommit() ? null : _affectedObjects;
-        }
-
-        #endregion
-
-        #region Edit Text Edit
-
-        /// <summary>
-        /// An edit for deleting all text from several cells at once.
-        /// </summary>
-        public class CellsTextEdit : Undoable.TextEdit
-        {
-            public CellsTextEdit(IEnumerable<TableCell> cells) : base(cells, false)
-            {
-            }
-
-            public static CellsTextEdit CreateEmptyCellsClear(IEnumerable<TableCell> cells)
-            {
-                // Only cells that have text are cleared; when none do, no edit is created and the
-                // caller receives null.
-                cells = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(cells, cell => AttributedStringExtensions.HasText(cell.AttributedString)));
-                if (!cells.Any()) return null;
-
-                var result = new CellsTextEdit(cells);
-                // The edit is created before the text is cleared, so it holds the text as it was
-                // before.
-                foreach (var cell in cells) cell.Text = "";
-
-                return result;
-            }
-
-            public override Undoable.RenderState CreateState(DiagramObject obj) => new RichTextEdit.TextEdit.CompositeTextState(obj);
-        }
-
-        #endregion
-
-        #region Paste Edit
-
-        public class PasteEdit : CellsTextEdit
-        {
-            public PasteEdit(Table table, IEnumerable<TableCell> cells) : base(cells)
-            {
-                // The table's own state is captured too, because the auto row sizing after the
-                // paste can change row heights and the table size.
-                CaptureOldStates(table, new TableState(table));
-            }
-
-            public static PasteEdit CreateTextEdit(object tableObj, object stringObj, object attrStringObj, IEnumerable<TableCell> targetCells)
-            {
-                var textEdit = new PasteEdit((Table)tableObj, targetCells);
-                // With no attributed string the plain text goes into every target cell; otherwise
-                // each cell gets its own clone of the attributed string so the cells do not share
-                // one instance.
-                if ((AttributedString)attrStringObj == null)
-                {
-                    foreach (var cell in targetCells)
-                        cell.Text = (string)stringObj;
-                }
-                else
-                {
-                    foreach (var cell in targetCells)
-                        cell.AttributedString = ((AttributedString)attrStringObj).Clone();
-                }
-
-                ((Table)tableObj).AutoResizeRows();
-
-                return textEdit;
-            }
-
-            public static PasteEdit CreateTableCellEdit(object tableObj, object sourceTableObj, int rowOffset, int columnOffset)
-            {
-                var table = (Table)tableObj;
-                var sourceTable = (Table)sourceTableObj;
-
-                var updates = new Dictionary<TableCell, TableCell>();
-
-                // Source cells marked as empty for pasting are skipped and leave their destination
-                // unchanged.
-                var sourceCells = System.Linq.Enumerable.Where(sourceTable.AllTableCells, cell => !cell.IsEmptyPaste);
-                foreach (var sourceCell in sourceCells)
-                {
-                    sourceTable.GetRowColumnIndex(sourceCell, out var sourceRow, out var sourceColumn);
-                    var destCell = table.GetCell(sourceRow + rowOffset, sourceColumn + columnOffset);
-
-                    // Cells that fall outside the destination table are dropped rather than
-                    // extending the table.
-                    if (destCell != null)
-                        updates[sourceCell] = destCell;
-                }
-
-                var cellUpdates = updates.Values.ToList();
-                // The edit is created before any cell changes so it holds their prior text.
-                var result = new PasteEdit(table, cellUpdates);
-
-                foreach (var update in updates)
-                    update.Value.PasteFrom(update.Key, cellUpdates);
-
-                table.AutoResizeRows();
-
-                return result;
-            }
-
-            public override Undoable.RenderState CreateState(DiagramObject obj) => new RichTextEdit.TextEdit.CompositeTextState(obj);
-        }
-
-        #endregion
     }
 }

@@ -19,7 +19,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// Provides all the support for a single TreeNode in a Tree 
 	/// </summary>
 	[DebuggerDisplay("{ToString()}")]
-	public partial class TreeNodeObject : DiagramObjectContainer, IHasStyle, IHasCompositionInternal, IHasText {
+	public partial class TreeNodeObject : DiagramObjectContainer, IHasText {
 		static readonly IxEventType[] SupportedIxEventTypes_Root = {
 			IxEventType.OnClick, IxEventType.OnMove, IxEventType.OnShow, IxEventType.OnHide, IxEventType.OnFocus,
 			IxEventType.OnLostFocus, IxEventType.OnSelectedChange, IxEventType.OnSelect, IxEventType.OnUnselect, IxEventType.OnLoad
@@ -28,11 +28,11 @@ namespace Quaratia.DocumentModel.Objects {
 			IxEventType.OnClick, IxEventType.OnFocus, IxEventType.OnLostFocus, IxEventType.OnSelectedChange,
 			IxEventType.OnSelect, IxEventType.OnUnselect, IxEventType.OnLoad
 		};
-		readonly SimpleEvent isExpandedChanged = new SimpleEvent();
+		readonly rVz.qVm isExpandedChanged = new rVz.qVm();
 		bool suspendUpdate;
 		bool rootShowPlusMinus = true;
-		RImage rootPlusImage = RImage.undefined;
-		RImage rootMinusImage = RImage.undefined;
+		BmV.ImageAsset rootPlusImage = BmV.ImageAsset.Empty;
+		BmV.ImageAsset rootMinusImage = BmV.ImageAsset.Empty;
 		bool rootShowIcon;
 		// *** This treeNode's child nodes ***
 		readonly List<TreeNodeObject> childNodes = new List<TreeNodeObject>();
@@ -41,7 +41,7 @@ namespace Quaratia.DocumentModel.Objects {
 		// *** ROOT TreeNode of this tree ***
 		TreeNodeObject rootNode;
 		/// <summary>Expanded value and whether it has been overridden</summary>
-		readonly ValueOverriddenPair<bool> expanded = new ValueOverriddenPair<bool>(true, true);
+		readonly global::Overrides.OverridableValue<bool> expanded = new global::Overrides.OverridableValue<bool>(true, true);
 		bool updatingTreeText;
 
 
@@ -99,7 +99,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// <summary>
 		/// Get/Set the RootPlusImage on the root node
 		/// </summary>
-		public RImage RootPlusImage {
+		public BmV.ImageAsset RootPlusImage {
 			get {
 				if (!IsTreeRoot) {
 					return RootNode.RootPlusImage;
@@ -119,7 +119,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// <summary>
 		/// Get/Set the RootMinusImage on the root node
 		/// </summary>
-		public RImage RootMinusImage{
+		public BmV.ImageAsset RootMinusImage{
 			get {
 				if (!IsTreeRoot) {
 					return RootNode.RootMinusImage;
@@ -137,15 +137,6 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 		}
 		
-		/// <summary>
-		/// Reproduces the node from the node of another TreeNodeObject.
-		/// </summary>
-		/// <param name="source">From node.</param>
-		public void CopyNodeState(TreeNodeObject source) {
-			IconImageBox.Image = source.IconImageBox.Image;
-
-			CopyFrom(source, false);
-		}
 		
 		/// <summary>
 		/// Gets indication if plus/minus image is shown
@@ -223,7 +214,7 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 		}
 		#region Constructors.
-		public TreeNodeObject(RPPage page, RImage plusImage, RImage minusImage) : base(page, null, false) {
+		public TreeNodeObject(gzw.qzn page, BmV.ImageAsset plusImage, BmV.ImageAsset minusImage) : base(page, Guid.NewGuid()) {
 			this.RootNode = this;
 			this.RootShowPlusMinus = true;
 			this.RootShowIcon = false;
@@ -241,7 +232,7 @@ namespace Quaratia.DocumentModel.Objects {
 			child.AddChildNode();
 		}
 
-		TreeNodeObject(RPPage page, TreeNodeObject root, TreeNodeObject parent) : base(page, null, false) {
+		TreeNodeObject(gzw.qzn page, TreeNodeObject root, TreeNodeObject parent) : base(page, Guid.NewGuid()) {
 			// The flag stays set for the whole construction, so style changes made here do not
 			// re-enter UpdateText through SetStyle.
 			using (FlagScope.Set(v => updatingTreeText = v, updatingTreeText)) {
@@ -254,7 +245,7 @@ namespace Quaratia.DocumentModel.Objects {
 				this.IconImageBox = new ImageBox(page);
 				this.IconImageBox.G0hG(new DSize(16, 16), true, true);
 				
-				var shape = new VectorShape(page, Shape.Rectangle, TextRectObject.DefaultName, VectorLegacyType.None, true);
+				var shape = new VectorShape(page, Shape.Rectangle, TextRectObject.FormattedText, VectorLegacyType.None, true);
 				shape.IsContained = true;
 				this.VectorShape = shape;
 
@@ -274,13 +265,13 @@ namespace Quaratia.DocumentModel.Objects {
 		/// This constructor builds neither image boxes nor the text shape; those members stay unset
 		/// until something else fills them.
 		/// </summary>
-		public TreeNodeObject(RPPage page, Guid id) : base(page, id) {
+		public TreeNodeObject(gzw.qzn page, Guid id) : base(page, id) {
 		}
 		#endregion
 
-		public override void ApplyOverrides(OverrideContext context) {
-			expanded.ApplyOverride(context, null);
-			base.ApplyOverrides(context);
+		public override void UpdateOverrides(BUW.DUD update) {
+			expanded.fTWE(update, null);
+			base.UpdateOverrides(update);
 		}
 
 		/// <summary>
@@ -290,44 +281,33 @@ namespace Quaratia.DocumentModel.Objects {
 			G0hG(DSize.Zero, true, true);
 		}
 
-		protected override DSize CalculateSize(DSize size)
-		{
-			if (IsTreeRoot)
-			{
-				// The root's size is the bounds of all descendants' elements, including hidden
-				// ones. Because of this, collapsing a branch does not by itself shrink what
-				// GetElements reports.
-				return ChildNodesBoundingRectangle.Size;
-			}
-			return base.CalculateSize(size);
-		}
 
-		protected override IEnumerable<Elt> CreateElements(bool shadow, bool border, bool footnote, bool hidden, bool @fixed)
+		protected override IEnumerable<nxqb.IPointQuad> EnclosingRectsInternal(bool shadow, bool border, bool footnote, bool hidden, bool @fixed)
 		{
-			foreach (var elt in base.CreateElements(shadow, border, footnote, hidden, @fixed))
+			foreach (var elt in base.EnclosingRectsInternal(shadow, border, footnote, hidden, @fixed))
 				yield return elt;
 			// A collapsed node still renders its own row; only its children's elements are left
 			// out.
 			if (IsExpanded)
 			{
-				foreach (var node in childNodes.FlatMap(node => node.GetElements(shadow, border, footnote, hidden, @fixed), false))
+				foreach (var node in childNodes.SelectMany(node => node.GetEnclosingRects(shadow, border, footnote, hidden, @fixed)))
 					yield return node;
 			}
 		}
 		
 		public DRect ChildNodesBoundingRectangle {
 			get {
-				if (!childNodes.Empty()) {
+				if (childNodes.Count != 0) {
 					// The flags request hidden and fixed elements, so collapsed subtrees still
 					// count toward the measured height.
-					return childNodes.FlatMap(node => node.GetElements(false, false, false, true, true), false).Bounds();
+					return exQj.dxQC.em6p(childNodes.SelectMany(node => node.GetEnclosingRects(false, false, false, true, true)));
 				}
 				return DRect.rWyH;
 			}
 		}
 
 
-		public override ObjectsCollectionClass GetNextParentForSelection {
+		public override YJv.oJ2 GetNextParentForSelection {
 	        get {
 				if (!IsTreeRoot)
 				{
@@ -345,7 +325,7 @@ namespace Quaratia.DocumentModel.Objects {
 			// Only the outermost call invalidates layout and resizes the root. The recursive calls
 			// pass false, so they do this work once per update, not once per level.
 			if (recurseChildren) {
-				InvalidateLayout(true, true);
+				u0hF(true, true);
 			}
 			// Children are laid out in order because each node's y position reads its
 			// SiblingBefore's Bottom. An earlier sibling must be placed before a later one.
@@ -461,7 +441,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// Gets the bounding box of the expand icon
 		/// </summary>
 		public DRect BoundingRectangle_ExpandIcon() {
-			return ExpandImageBox.GetUnionRectangle();
+			return ExpandImageBox.w0h9();
 		}
 		
 		/// <summary>
@@ -492,8 +472,16 @@ namespace Quaratia.DocumentModel.Objects {
 		/// The image used for plus icon
 		/// </summary>
 		/// <param name="image"></param>
-		public void SetPlusImage(RImage image) {
+		public void SetPlusImage(BmV.ImageAsset image) {
 			if (ExpandImageBox.Image != image)
+				ExpandImageBox.Image = image;
+		}
+
+		/// <summary>
+		/// The image used for minus icon; the expand box shows it while the node is expanded.
+		/// </summary>
+		public void SetMinusImage(BmV.ImageAsset image) {
+			if (IsExpanded && ExpandImageBox.Image != image)
 				ExpandImageBox.Image = image;
 		}
 
@@ -529,7 +517,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// </summary>
 		public VectorShape VectorShape { get; private set; }
 
-		public override AttributedString AttributedString {
+		public override Y2a.I2u AttributedString {
 			get {
 				if (!IsTreeRoot)
 				{
@@ -572,20 +560,20 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 		}
 		
-		public static IEnumerable<ObjectsCollectionClass> GetSiblings( IEnumerable<ObjectsCollectionClass> tns) {
-			var set = new PooledHashSet<ObjectsCollectionClass>();
+		public static IEnumerable<YJv.oJ2> GetSiblings( IEnumerable<YJv.oJ2> tns) {
+			var set = new HashSet<YJv.oJ2>();
 			foreach (TreeNodeObject tn in tns) {
 				// Adds each node's whole sibling list as items; with nodes sharing a parent, the
 				// set removes the duplicates.
-				set.Add(tn.ParentNode.ChildNodes);
+				set.UnionWith(tn.ParentNode.ChildNodes);
 			}
 			return set;
 		}
 		
-		public static IEnumerable<ObjectsCollectionClass> GetParentDescendants( IEnumerable<ObjectsCollectionClass> tns) {
-			var set = new PooledHashSet<ObjectsCollectionClass>();
+		public static IEnumerable<YJv.oJ2> GetParentDescendants( IEnumerable<YJv.oJ2> tns) {
+			var set = new HashSet<YJv.oJ2>();
 			foreach (TreeNodeObject tn in tns) {
-				set.Add(tn.ParentNode.Descendants);
+				set.UnionWith(tn.ParentNode.Descendants);
 			}
 			return set;
 		}
@@ -597,7 +585,7 @@ namespace Quaratia.DocumentModel.Objects {
 			RemoveChildNodes(args);
 		}
 
-		public void RemoveChildNodes(IEnumerable<ObjectsCollectionClass> childNodesToRemove)
+		public void RemoveChildNodes(IEnumerable<YJv.oJ2> childNodesToRemove)
 		{
 			foreach (var node in childNodesToRemove.Cast<TreeNodeObject>())
 			{
@@ -630,7 +618,7 @@ namespace Quaratia.DocumentModel.Objects {
 				SuspendUpdate = false;
 			}
 			RootNode.UpdateNode();
-			RootNode.Refresh(false, null);
+			RootNode.k0hw(false, null);
 
 		}
 		
@@ -641,7 +629,7 @@ namespace Quaratia.DocumentModel.Objects {
 		public TreeNodeObject AddChildNode(int index) {
 			// Every node created here shares the root of this node, so root-level settings are
 			// read from a single place.
-			var child = new TreeNodeObject(GetPage(), RootNode, this);
+			var child = new TreeNodeObject(Vmsi(), RootNode, this);
 			return AddChildNode(index, child);
 		}
 		
@@ -659,9 +647,9 @@ namespace Quaratia.DocumentModel.Objects {
 		void UpdateText() {
 			using (FlagScope.Set(v => updatingTreeText = v, updatingTreeText)) {
 				var text = AttributedString;
-				var hasSeveralStyles = text != null && text.NumStyleRanges() > 1;
+				var hasSeveralStyles = text != null && text.cCYH().Count() > 1;
 				if (hasSeveralStyles)
-					AttributedString = AttributedString.ToSingleStyle();
+					AttributedString = AttributedString.Pv4K(false);
 				// The extra 6 leaves padding around the measured text width.
 				VectorShape.G0hG(new DSize(VectorShape.TextFullWidth + 6, VectorShape.Size.Height), true, true);
 				UpdateImageAndTextLocation();
@@ -798,70 +786,7 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 		}
 		
-		public override string ActualTypeName {
-			get {
-				do {
-					if (!IsTreeRoot)
-						break;
-					return Fragment.DSTreeProperties.NonMasterName;
-				} while (false);
-				return base.ActualTypeName;
-			}
-		}
 		
-		/// <summary>
-		/// Used to reset the style to defaults
-		/// </summary>
-		public override void StyleReset()
-		{
-			if (!IsTreeRoot)
-			{
-				VectorShape.StyleReset();
-			}
-			foreach (var node in ChildNodes)
-			{
-				node.StyleReset();
-			}
-			base.StyleReset();
-		}
-		
-		/// <summary>
-		/// Returns a posibly empty sequence of the RP url for all requirements that are need to render this object.
-		/// For example, an object that uses an image should provide a RP url to the image so it can be copied to the publis directory.
-		/// </summary>
-		public override IEnumerable<string> GetRenderRequirements()
-		{
-			if (!IsTreeRoot)
-			{
-				foreach (var item2 in VectorShape.GetRenderRequirements())
-	            {
-					yield return item2;
-	            }
-			}
-			foreach (var item in ChildNodes.FlatMap(node => node.GetRenderRequirements(), false))
-            {
-				yield return item;
-            }
-		}
-
-
-		/// <summary>
-		/// Determines if this node or any of its child nodes uses the given token.
-		/// </summary>
-		/// <param name="token">The token.</param>
-		/// <returns>
-		/// <c>true</c> if the token is used; otherwise false.
-		/// </returns>
-		public override bool UsesTokens(QueryToken token)
-		{
-			// All children are visited even after a match.
-			bool flag = base.UsesTokens(token);
-			foreach (TreeNodeObject child in ChildNodes)
-			{
-				flag |= child.UsesTokens(token);
-			}
-			return flag;
-		}
 		
 		/// <summary>
 		/// Do not allow the styles to be changed to adaptive. This would cause a lot problem between what is expected and what is actually happening;
@@ -875,78 +800,6 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 		}
 
-		/// <summary>
-		/// Overrides the disable styles.
-		/// </summary>
-		public override void OverrideDisableStyles(IEnumerable<StyleVal> propertyValues, bool baseChanges = false)
-		{
-			if (IsTreeRoot)
-			{
-				base.OverrideDisableStyles(SProperties.ForRoot(propertyValues), baseChanges);
-				foreach (var node in Descendants)
-					node.OverrideDisableStyles(SProperties.ForNodes(propertyValues, false), baseChanges);
-				return;
-			}
-			VectorShape.OverrideDisableStyles(propertyValues, baseChanges);
-		}
-
-		/// <summary>
-		/// Sets the prop disable.
-		/// </summary>
-		/// <param name="style">
-		/// The style.
-		/// </param>
-		/// <param name="overrideAll">
-		/// The override all.
-		/// </param>
-		/// <param name="propsNames">
-		/// The props names.
-		/// </param>
-		public override void SetPropDisable(RAttributes style, bool overrideAll = false, IEnumerable<PName> propsNames = null)
-		{
-			if (IsTreeRoot)
-			{
-				// For the root, overrides are split: descendants get the valid names among those
-				// requested, and the root gets its own set, limited to default-state names when
-				// overrideAll is set.
-				var allNames = propsNames ?? SProperties.AllOverridePropNames();
-				var empty = allNames.IntersectWith(SProperties.AllValidOverridePropNames).ToPooledHashSet();
-				foreach (var node in Descendants)
-				{
-					style.AddOverridenProperties(node.EnumerateProperties(), empty);
-				}
-				var rootNames = propsNames?.RestrictTo(SProperties.AllValidOverridePropNames) ?? SProperties.AllValidOverridePropNames;
-				style.AddOverridenProperties(EnumerateProperties(), overrideAll ? rootNames.IntersectWith(SProperties.DefaultStateOverridePropNames) : rootNames);
-			}
-			else
-			{
-				base.SetPropDisable(style, overrideAll, propsNames);
-			}
-		}
-		
-		/// <summary>
-		/// Gets the edit list.
-		/// </summary>
-		/// <param name="style">The current style element.</param>
-		/// <returns>A list of style valies suitable for serialization to a file.</returns>
-		public override List<StyleVal> GetEdit(RAttributes style, bool baseStyle) {
-			if (IsTreeRoot)
-            {
-				if (baseStyle)
-				{
-					// For the base style, an edit list is returned only if some descendant lacks
-					// the common styles.
-					bool allSet = Descendants.All((TreeNodeObject obj) => obj.CommonStylesSet(style));
-					if (!allSet)
-						return ObjectsCollectionClass.GetBaseEdit(style);
-					return null;
-                }
-				var styleVals = style.GetEdit(SProperties.ForNodes(Descendants.FirstOrDefaultNamed("RectangleText", null).Props, false), Descendants.Capabilities());
-				styleVals.AddRange(style.GetEdit(SProperties.ToStyleValues(EnumerateProperties()), Capabilities));
-				return styleVals;
-            }
-			return base.GetEdit(style, baseStyle);
-		}
 
 		public override IEnumerable<InlineLink> InlineLinks
 		{
@@ -958,41 +811,6 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 		}
 		
-		/// <summary>
-		/// Respond tostate change.
-		/// </summary>
-		/// <param name="stateNumber">The state Number.</param>
-		public override void RespondToStateChange(IxStyleState stateNumber)
-		{
-			VectorShape.RespondToStateChange(stateNumber);
-			base.RespondToStateChange(stateNumber);
-		}
-		
-		protected override void SetStylesAsDefault(ValueSet<PName> propertyNames, bool unedit = true)
-        {
-			if (!IsTreeRoot && unedit)
-			{
-				VectorShape.SetVectorDefaultStyles();
-			}
-			base.SetStylesAsDefault(propertyNames, unedit);
-		}
-
-		/// <summary>
-		/// Handles style changes and refreshes the view if needed
-		/// </summary>
-		/// <param name="style">Properties to be set</param>
-		/// <param name="suspendRefresh"></param>
-		public override void SetStyle(PropertyBag<object> style, bool suspendRefresh = false)
-		{
-			// Skips the text refresh during state-style changes and while UpdateText is already
-			// running, which would otherwise recurse.
-			if (!SettingStateStyle && !updatingTreeText && !IsTreeRoot)
-			{
-				UpdateText();
-			}
-
-			base.SetStyle(style, suspendRefresh);
-		}
 
 		/// <summary>
 		/// Type & Name
@@ -1009,36 +827,20 @@ namespace Quaratia.DocumentModel.Objects {
 		/// Text of the node for CSV export
 		/// </summary>
 		/// <returns>The string.</returns>
-		public override string GetTextToCSVString() {
+		public override string GetCsv() {
 			do {
 				if (!IsTreeRoot) {
 					return VectorShape.Text + ",";
 				}
 				// Joins the child nodes' texts, each ending in a comma. If the result contains a
 				// comma or a newline, the whole export is returned as an empty string.
-				var c = GetParentDescendants(ChildNodes).JoinText(node => node.GetTextToCSVString());
-				if (c.ContainsAny(new Char[] { ',', '\n' }))
+				var c = string.Concat(GetParentDescendants(ChildNodes).Select(node => node.GetCsv()));
+				if (c.IndexOfAny(new Char[] { ',', '\n' }) >= 0)
 					return "";
 				return c;
 			} while (false);
 		}
 		
-		/// <summary>
-		/// Applies the interactive.
-		/// </summary>
-		/// <param name="varList">
-		/// VarList.
-		/// </param>
-		public override void ApplyInteractive(NInteractiveValueList varList)
-		{
-			if (!IsTreeRoot)
-			{
-				// The expand box shows the minus image when expanded and the plus image when
-				// collapsed.
-				this.SetPlusImage(IsExpanded ? RootNode.RootMinusImage : RootNode.RootPlusImage);
-			}
-			base.ApplyInteractive(varList);
-		}
 		
 		protected override bool DelayRender => IsTreeRoot;
 
@@ -1057,7 +859,7 @@ namespace Quaratia.DocumentModel.Objects {
 					if (forceVisible != value) {
 						forceVisible = value;
 						foreach (TreeNodeObject child in ChildNodes) {
-							child.Invalidate(new DRect[] { child.GetBounds() });
+							child.D0ht(new DRect[] { child.BoundingRect });
 						}
 					}
 				} else {
@@ -1066,49 +868,7 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 		}
 		
-		/// <summary>
-		/// Called when some of the fileds were changed.
-		/// </summary>
-		protected override void OnChanged()
-		{
-			base.OnChanged();
-			if (!IsTreeRoot)
-			{
-				VectorShape.AutoFitWidth = true;
-				var editorPage = GetPage() as EditorPage;
-				// Full text and layout refresh happens when there is no editor page, while this
-				// node's text is being edited, or when wrapping is frozen. Otherwise only the
-				// auto-fit width is updated.
-				if (editorPage == null || editorPage.IsEditingText(this) || VectorShape.FreezeTextWrap)
-                {
-					VectorShape.SetVectorDefaultStyles();
-					// Older documents recompute geometry for the whole tree before the text
-					// update.
-					if (GetDocumentVersion() < DocumentVersions.TreeLayoutChange)
-					{
-						RootNode.UpdateGeometry();
-						foreach (var node in RootNode.Descendants)
-							node.UpdateGeometry();
-                    }
-					UpdateText();
-				}
-				else
-				{
-					VectorShape.AutoFitWidthUpdate();
-				}
-			}
-			// Children of a collapsed node are hidden directly; deeper descendants are not changed
-			// here.
-			if (!IsExpanded)
-			{
-				foreach (var item in ChildNodes)
-				{
-					item.Visible = false;
-				}
-			}
-		}
 
-		Guid IHasCompositionInternal.CompositionId => GetGuid();
 	}
 }
 #pragma warning restore 1591
