@@ -29,5 +29,22 @@ namespace ETU
         public abstract void GC4Z(bool selected, bool extend = false);
 
         public abstract void tC49();
+
+        /// <summary>
+        /// Whether the row was expanded as a new entry (GC4Z(true, true), kept by the selection
+        /// model as the id's value): Escape then removes it (tC49) instead of closing it.
+        /// </summary>
+        public bool chmy()
+        {
+            return RC6d().zhmz(GetId());
+        }
+
+        /// <summary>
+        /// Closes the row's inline editor (its OK button, or Escape on a row that is not new).
+        /// </summary>
+        public void LhmM()
+        {
+            GC4Z(false);
+        }
     }
 }

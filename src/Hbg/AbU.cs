@@ -42,7 +42,6 @@ using VOZ;
 using vxqL = global::Geometry.Vector2D;
 using wfu;
 using Wgh;
-using wTM;
 using wue.IuK;
 using wxDc;
 using MelsaVan.Models.Grid;
@@ -50,7 +49,7 @@ using yxAb;
 using YgM;
 
 namespace Hbg {
-	public class AbU : k4c {
+	public partial class AbU : k4c {
 		private Nb5 interactionTree;
 
 		private readonly Xdn treeClient;
@@ -422,9 +421,7 @@ namespace Hbg {
 			HTb hTb = interactionTree.GetSelectedItem() as HTb;
 			if (hTb != null)
 			{
-				fTi fTi = (fTi)hTb.CreateView();
-				fTi.ahso();
-				propertiesPanel.Content = fTi.JhsN();
+				ShowActionEditor(hTb);
 			}
 			else
 			{
@@ -433,6 +430,9 @@ namespace Hbg {
 			// Layout is refreshed in both branches, because the content size changed.
 			propertiesScroller.Invalidate(false, false);
 		}
+
+		// Shows the row's inline editor in the properties panel (AbU.2.cs).
+		partial void ShowActionEditor(HTb hTb);
 
 		private void OnTreePaint(object sender, pvb e)
 		{

@@ -5,28 +5,12 @@ using System.Collections;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
-using Quaratia.Platform.Extensions;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.DocumentModel;
 using Quaratia;
-using Quaratia.DocumentModel.ActionData;
-using Quaratia.DocumentModel.ActionData.IXActionData;
-using Quaratia.DocumentModel.Edits;
-using Quaratia.DocumentModel.Helpers;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Generation;
-using Quaratia.Generation.Specifications;
-using Quaratia.Implementations;
-using Quaratia.Implementations.Edits;
-using Quaratia.Implementations.Helpers;
-using Quaratia.Implementations.Interactions;
-using Quaratia.Implementations.Utilities;
-using Quaratia.Pigeon;
-using Quaratia.Platform.Analytics;
-using Quaratia.Platform.Controls.Misc;
-using Quaratia.Properties;
-using QuaratiaRP.Controls;
 namespace YGy
 {
 	public partial class wGb:fQd.wQx,VTG.tT8
@@ -290,7 +274,7 @@ namespace YGy
 				IEnumerable<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> collection;
 				if(wGb.Ytp4.TryGetValue(key,out collection))
 				{
-					availableStates.Add(collection);
+					availableStates.JTOa(collection);
 				}
 			}
 			// The add button's visibility must be worked out after availableStates has been
@@ -340,7 +324,7 @@ namespace YGy
 					// The state node id comes from the widget id, shifted by the state's index in
 					// the key order. This keeps the id the same for that widget and state across
 					// rebuilds, so saved expansion can still find the node.
-					Guid stateId=Quaratia.DocumentModel.Interaction.IxAction.ModifyGuidByIndex(widget.EmsJ(),
+					Guid stateId=Quaratia.DocumentModel.Interaction.IxAction.GenId(widget.EmsJ(),
 						Wgh.zgc.GT4Z<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(ELP.JLl.Ah5i.Keys,state));
 					UTB.CTo stateNode= new UTB.CTo(state,group.Group,stateId);
 					stateNode.SetParent(groupNode);
@@ -644,7 +628,7 @@ namespace YGy
 		/// </summary>
 		public override void OnLostFocus(System.EventArgs e)
 		{
-			if(!DVh())
+			if(!IsEditorAttached)
 			{
 				GnV.JnP hostNode=Host?.Js2G();
 				nQS.jQM selectedNode=q9i(GetSelectedItem());
@@ -778,7 +762,7 @@ namespace YGy
 		}
 		public static string atpt(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state,object target)
 		{
-			string arg=Quaratia.DocumentModel.Interaction.IxEvent.GetObjectDisplayName((uJ0.ILifeCycleItem)target).ToLower();
+			string arg=Quaratia.DocumentModel.Interaction.IxEvent.GetDocumentObjectTypeName((uJ0.ILifeCycleItem)target).ToLower();
 			return hVv.VV2.IT1i(stateDescriptions[state],new object[]{arg});
 		}
 		public static readonly Dictionary<string,IEnumerable<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>> Ytp4;

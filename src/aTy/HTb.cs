@@ -3,7 +3,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform.RichTextServices;
 
 namespace aTy {
-    public class HTb : ETU.jTp<uTC.ETT> {
+    public partial class HTb : ETU.jTp<uTC.ETT> {
         private Guid guid;
         public double? CachedHeight;
 
@@ -108,14 +108,6 @@ namespace aTy {
             }
             GetController().X96(false);
         }
-        public override nQS.jQM CreateView() {
-            if (ohm0() != null && !ohm0().Ls7z()) {
-                ohm0().PCRH();
-            } else {
-                Rhmv(new wTM.fTi(this));
-            }
-            return ohm0();
-        }
         public override double GetRowHeight() {
             // A live editor control, when present, gives the height directly, ahead of both the
             // selected path and the cache.
@@ -172,9 +164,6 @@ namespace aTy {
             get {
                 return Model.MhRJ();
             }
-        }
-        public void RefreshContainer() {
-            ((wTM.fTi)ohm0()).JhsN().sCs3();
         }
 
         public override void tC49() {

@@ -326,11 +326,11 @@ namespace hdw
 		{
 			this.hotkeyManager = new MHH.dHd();
 			this.Components.Add(this.hotkeyManager);
-			tHQ.iHA ihA = new tHQ.iHA();
-			ihA.WGq(new EventHandler<h2J.VariableEventArgs>(this.oRT));
-			this.Components.Add(ihA);
-			this.UCAg(ihA);
+			AddMenuComponent();
 		}
+
+		// Adds the menu component tHQ.iHA (Xdn.9.cs).
+		partial void AddMenuComponent();
 
 		private void oRT(object sender, h2J.VariableEventArgs e)
 		{

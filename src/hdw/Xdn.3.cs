@@ -53,6 +53,11 @@ namespace hdw
         {
         }
 
+        // The parts of Pxy and WxT that reach the popups held by tHQ.iHA (Xdn.9.cs).
+        partial void ReleaseTourPopUp();
+
+        partial void HideSharedPopUp();
+
         private void Pxy(object obj, EventArgs e)
         {
             this.iaD.Clear();
@@ -61,25 +66,13 @@ namespace hdw
             {
                 window.Hide();
             }
-            if (tHQ.iHA.OGN != null)
-            {
-                Xdn client = tHQ.iHA.OGN.Client;
-                // OGN is released only when its client equals this window, so closing one window
-                // leaves another window's client intact.
-                if (Xdn.kxd().Equals(client))
-                {
-                    tHQ.iHA.OGN.HhGN();
-                }
-            }
+            ReleaseTourPopUp();
             this.sx1().VIK();
         }
 
         private void WxT(object obj, EventArgs e)
         {
-            if (tHQ.iHA.PGc != null && ReferenceEquals(tHQ.iHA.PGc.Client, this))
-            {
-                tHQ.iHA.PGc.Hide();
-            }
+            HideSharedPopUp();
             // Handlers are detached before the document is disposed, so no event reaches this
             // window after its model is gone.
             dxAu.IxAq.CmbD(new EventHandler(this.QO6));

@@ -415,27 +415,6 @@ namespace hdw
         }
 
         /// <summary>
-        /// Shows the product tour at most once across sessions, because the shown flag is stored in
-        /// settings before the popup is created.
-        /// </summary>
-        public void ShowTourPopUp(Xdn window)
-        {
-            // When this check passes, the method returns without reading or setting the shown
-            // flag, so the tour is still pending for a later call.
-            if (a3j.f3C.fTGa())
-            {
-                return;
-            }
-            if (!ets.AppSettings.HasShownTourPopUpDialog)
-            {
-                // The flag is set before the popup is built, so if construction throws, the tour
-                // is never tried again.
-                ets.AppSettings.HasShownTourPopUpDialog = true;
-                tHQ.iHA.OGN = new VjU.BjX(window);
-            }
-        }
-
-        /// <summary>
         /// Read-only here; startupArgument is never assigned in this class, so unless other code
         /// sets it, it stays null.
         /// </summary>
