@@ -103,7 +103,7 @@ namespace Cvq
         /// U+F700..U+F7FF are not printable; for them the key name is returned, so a space gives
         /// the key name, not " ".
         /// </summary>
-        private static string TextOf(char value, AxKeys key)
+        internal static string TextOf(char value, AxKeys key)
         {
             bool nonPrintable = value <= ' ' || value == '\x007f' || (value >= '\x0080' && value < '\x00a0')
                 || (value >= '\xf700' && value < '\xf800');

@@ -307,7 +307,7 @@ namespace Dni
 
             // When hEC is set, the editor panel is hidden while any selected object matches F2en;
             // otherwise it is always visible.
-            _editorPanel.Visible = Gei.deX.hEC ? !FHt.jHD.F2en<FRF.sR1>(Client.Editor.YG8f()) : true;
+            _editorPanel.Visible = Gei.deX.hEC ? !FHt.jHD.F2en<FRF.sR1>(Client.Editor.Selection) : true;
 
             var realContent = FHt.jHD.j2EX<vxn.oxx>(LjmL.YTh());
             var visible = FHt.jHD.c2ed(FHt.jHD.G2Em(realContent, x => x.TjUB()));
@@ -337,7 +337,7 @@ namespace Dni
 
         private bool IsNodeShown(jVJ.OVo node)
         {
-            var objectsInView = Client.Editor.YG8f();
+            var objectsInView = Client.Editor.Selection;
 
             if (Gei.deX.hEC)
             {

@@ -263,11 +263,11 @@ namespace cy9b
             }
             if (item is IxCase ixCase)
             {
-                return ixCase.bORZ() == id;
+                return ixCase.EmsJ() == id;
             }
             if (item is IxEvent ixEvent)
             {
-                return ixEvent.bORZ() == id;
+                return ixEvent.EmsJ() == id;
             }
             return false;
         }

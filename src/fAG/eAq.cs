@@ -253,7 +253,7 @@ namespace fAG
                     int numSelectedWidgets = Gj8u.Count<sR1>();
 
                     vjCm().NjAQ(tj81);
-                    kjCQ().WjxD(Client.Editor.YG8f());
+                    kjCQ().WjxD(Client.Editor.Selection);
 
                     // The master item is sent to LjA9 only when there are zero or one selected
                     // widgets. With none, Q2eO's result may be null and LjA9 gets null. With two

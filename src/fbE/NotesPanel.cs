@@ -183,7 +183,7 @@ namespace fbE {
         }
 
         void UpdateHeaderEditor() {
-            Header.WjxD(deX.hEC ? Client.Editor.YG8f() : null);
+            Header.WjxD(deX.hEC ? Client.Editor.Selection : null);
         }
 
         void OnHeaderFieldsRequested(object sender, H55 e) {

@@ -29,7 +29,7 @@ namespace mbP
         private void UpdateMode()
         {
             // There is no selection when there is no editor.
-            IEnumerable<FRF.sR1> selection = Client.Editor?.YG8f();
+            IEnumerable<FRF.sR1> selection = Client.Editor?.Selection;
             if (selection == null || !FHt.jHD.F2en(selection))
             {
                 AFN9();

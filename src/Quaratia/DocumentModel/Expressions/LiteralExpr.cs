@@ -145,7 +145,7 @@ namespace Quaratia.DocumentModel.Expressions
                 // A", plain A gives just the key text.
                 if (res != "")
                     res += " + ";
-                res += AxSpecialCharUtils.GetCharForKeyWithoutModifier(Character, keyNoModifier);
+                res += Cvq.gv7.TextOf(Character, keyNoModifier);
                 return res;
             }
         }

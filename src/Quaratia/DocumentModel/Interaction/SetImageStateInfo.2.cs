@@ -1,12 +1,12 @@
 namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
-    /// Called only from SetImageStatesInfo.RegisterRepeaterScope; needs RepeaterScope, which is
-    /// declared nowhere in the tree, so this half stays out of the build.
+    /// Called only from SetImageStatesInfo.RegisterRepeaterScope. The scopes are repeater data
+    /// sets (UJo.BJY), the type of the literal's RepeaterScope and TargetRepeaterScope.
     /// </summary>
     public partial class SetImageStateInfo
     {
-        public void RegisterRepeaterScope(RepeaterScope refInRepeater, RepeaterScope target)
+        public void RegisterRepeaterScope(UJo.BJY refInRepeater, UJo.BJY target)
         {
             //just use literal for image.
             if (this.IsStaticImage) return;
