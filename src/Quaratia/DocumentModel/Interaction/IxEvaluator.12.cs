@@ -14,7 +14,7 @@ namespace Quaratia.DocumentModel.Interaction
 	{
 		private void FireEvent(IxAction action)
 		{
-			foreach (Pair<Repeater, WidgetPath> item in a1gK(null, null))
+			foreach (MV8j.aV89<Repeater, WidgetPath> item in a1gK(null, null))
 			{
 				c1Vq(action, item.Second, item.First);
 			}

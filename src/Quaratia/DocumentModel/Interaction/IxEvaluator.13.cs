@@ -6,7 +6,7 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
-using Rect = global::Geometry.Rect;
+using Rect = gxqi.Qxqy;
 using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -149,20 +149,20 @@ namespace Quaratia.DocumentModel.Interaction
 
 		struct PushPullInfo
 		{
-			public readonly bool IsPull;
-			public readonly double X;
-			public readonly double Y;
-			public readonly double Width;
-			public readonly double Height;
+			public readonly bool Vertical;
+			public readonly double Edge;
+			public readonly double Change;
+			public readonly double Start;
+			public readonly double End;
 			public readonly WidgetPath Path;
 
 			public PushPullInfo(bool t, double x, double y, double w, double h, WidgetPath w1)
 			{
-				IsPull = t;
-				X = x;
-				Y = y;
-				Width = w;
-				Height = h;
+				Vertical = t;
+				Edge = x;
+				Change = y;
+				Start = w;
+				End = h;
 				Path = w1;
 			}
 		}
@@ -399,6 +399,7 @@ namespace Quaratia.DocumentModel.Interaction
 		private sealed class awu
 		{
 			public static readonly awu kla = new awu();
+			public static Func<NOWU.GOW1, string> klb;
 			public static Func<IxAction, bool> klc;
 			public static Func<string, string> klg;
 			public static Func<double, double, string> klh;
@@ -421,6 +422,10 @@ namespace Quaratia.DocumentModel.Interaction
 			public static Func<Filter, string> kma;
 			public static Predicate<int> kmc;
 
+			/// <summary>
+			/// The key of a global variable in the evaluator's variable map: its name.
+			/// </summary>
+			internal string kmd(NOWU.GOW1 variable) { return variable.Name; }
 			internal bool kme(IxAction action) { return action.TypeName != lLQ0.ELQe.ULf1(2280); }
 			internal string kmi(string s) { return s; }
 			/// <summary>
@@ -475,8 +480,33 @@ namespace Quaratia.DocumentModel.Interaction
 		private sealed partial class awv
 		{
 			public IxEvaluator knf;
-			public DiagramObject oldThis;
+			public YJv.oJ2 oldThis;
 			public WidgetPath oldPath;
+
+			internal void Restore()
+			{
+				knf.W1VD = oldThis;
+				knf.B1VC = oldPath;
+			}
+		}
+
+		/// <summary>
+		/// What m1g7 changes, kept so that disposing its scope puts back the outer repeater, target
+		/// and path.
+		/// </summary>
+		private sealed class aww
+		{
+			public IxEvaluator knh;
+			public Repeater oldRepeater;
+			public YJv.oJ2 oldTarget;
+			public WidgetPath oldPath;
+
+			internal void kni()
+			{
+				knh.G1V6 = oldPath;
+				knh.h1VR = oldTarget;
+				knh.i1V0 = oldRepeater;
+			}
 		}
 	}
 }

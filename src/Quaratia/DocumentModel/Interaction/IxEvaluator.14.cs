@@ -7,15 +7,6 @@ namespace Quaratia.DocumentModel.Interaction
 {
     public partial class IxEvaluator
     {
-        private sealed partial class awv
-        {
-            internal void Restore()
-            {
-                knf.W1VD = oldThis;
-                knf.B1VC = oldPath;
-            }
-        }
-
         private void RestoreRepeaterScope(iygO.AygU oldPath, eI6b.FI6j oldTarget, Repeater oldRepeater)
         {
             G1V6 = oldPath;

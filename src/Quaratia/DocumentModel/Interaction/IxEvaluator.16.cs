@@ -112,6 +112,24 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
+        /// <summary>
+        /// Takes the last context id off the path (and off its master ids when it names a master)
+        /// and makes it the path's target, so the path then names the enclosing panel, repeater or
+        /// master. With copy the caller's path is left alone and a changed copy is returned.
+        /// </summary>
+        private CF6.oFZ RemoveLastContext(CF6.oFZ path, bool copy)
+        {
+            if (copy)
+            {
+                path = (CF6.oFZ)path.Copy();
+            }
+            Guid last = path.H0JO().Last();
+            path.H0JO().RemoveAt(path.H0JO().Count - 1);
+            path.F0Ja().Remove(last);
+            path.SetWidgetId(last);
+            return path;
+        }
+
         public void R1gD(pJE.tJh diagram = null)
         {
             if (diagram == null)

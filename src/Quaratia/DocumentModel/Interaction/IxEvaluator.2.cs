@@ -6,8 +6,8 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using System.Linq;
 using System.Collections.Generic;
-using PointD = global::Quaratia.Geometry.Vector2D;
-using RectangleD = global::Geometry.Rect;
+using PointD = global::Geometry.Vector2D;
+using RectangleD = gxqi.Qxqy;
 using DiagramObjectPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -19,7 +19,7 @@ namespace Quaratia.DocumentModel.Interaction
             if (e1VP == null || scrollToWidgetAction.TargetWidgetPath == null || e1VP.ScaleToFit)
                 return;
 
-            var bottomRight = e1VP.Diagram.Bounds.BottomRight();
+            var bottomRight = e1VP.Diagram.Bounds[Position.BottomRight];
             // Zoom converts the preview's pixel size into diagram units; at zoom 2 an 800-high
             // preview shows 400 units.
             var size = e1VP.Size / e1VP.Zoom;
@@ -81,7 +81,7 @@ namespace Quaratia.DocumentModel.Interaction
 
             // Without context GUIDs the accumulated location is already absolute. Otherwise the
             // location of the enclosing context is resolved one level up and added.
-            if (!path.GetContextGuids().Any())
+            if (!path.H0JO().Any())
                 return loc;
 
             var parentPanelPath = EvaluatePath(RemoveLastContext(path, false));
@@ -98,7 +98,7 @@ namespace Quaratia.DocumentModel.Interaction
                 var panel = GetWidgetAtPath(path) as DynamicPanel;
                 if (panel == null)
                     continue;
-                var fullPath = CombinedPath(action.GetRootState(path));
+                var fullPath = CombinedPath(action.GetActualPath(path));
                 EvaluateTransition(fullPath, panel, () => action.NewState(path), action, path);
             }
         }
@@ -119,18 +119,18 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 if (diagram is RepeaterItemDiagram)
                     return;
-                if (!path.GetContextGuids().Any())
+                if (!path.H0JO().Any())
                     return;
 
                 RemoveLastContext(path, false);
-                diagram = path.Resolve(TopDiagram).GetDiagram();
+                diagram = path.j0JW(TopDiagram).GetDiagram();
                 state = diagram as DynamicPanelState;
             }
 
             // The last path entry must name the panel itself so that the recursive call starts
             // from the panel's own diagram.
             var panel = state.GetPanel();
-            path.SetLast(panel.GetGuid());
+            path.SetWidgetId(panel.EmsJ());
 
             using (EnterContext(path, false))
             {
@@ -189,7 +189,7 @@ namespace Quaratia.DocumentModel.Interaction
 
                 // Climbing out of a non-root context moves edge and band into the container's
                 // coordinates by adding the container's offset.
-                var container = RemoveLastContext(contextPath, false).Resolve(TopDiagram);
+                var container = RemoveLastContext(contextPath, false).j0JW(TopDiagram);
                 edge += vertical ? container.Y : container.X;
                 start += vertical ? container.X : container.Y;
                 diagram = container.GetDiagram();
@@ -208,7 +208,7 @@ namespace Quaratia.DocumentModel.Interaction
             if (diagram is DynamicPanelState || diagram is RepeaterItemDiagram)
                 return true;
 
-            return !((DiagramObjectPath)path).GetContextGuids().Any();
+            return !((DiagramObjectPath)path).H0JO().Any();
         }
 
         /// <summary>
@@ -219,9 +219,9 @@ namespace Quaratia.DocumentModel.Interaction
         {
             foreach (var item in items)
             {
-                path.SetLast(item.GetGuid());
+                path.SetWidgetId(item.EmsJ());
                 // The widget whose size changed is never pushed by itself.
-                if (DiagramObjectPathExtensions.IsSamePath(info.Path, path))
+                if (info.Path.q0Jy(path))
                     continue;
 
                 var master = item as ReferenceDiagramObject;
@@ -236,8 +236,8 @@ namespace Quaratia.DocumentModel.Interaction
                 var itemPath = (DiagramObjectPath)path.Copy();
                 if (master != null)
                 {
-                    itemPath.GetMasterGuids().Add(master.GetGuid());
-                    itemPath.GetContextGuids().Add(master.GetGuid());
+                    itemPath.F0Ja().Add(master.EmsJ());
+                    itemPath.H0JO().Add(master.EmsJ());
 
                     // Edge and band are shifted into the master's local coordinates before its
                     // objects are tested.
@@ -245,13 +245,13 @@ namespace Quaratia.DocumentModel.Interaction
                     var offset = info.Vertical ? master.X : master.Y;
                     var innerInfo = new PushPullInfo(info.Vertical, edge, info.Change, info.Start - offset, info.End - offset, info.Path);
 
-                    using (EnterMasterContext(master.GetGuid(), null))
-                        PushPullItems(master.Diagram.GetDiagramObjects(), itemPath, innerInfo);
+                    using (EnterMasterContext(master.EmsJ(), null))
+                        PushPullItems(master.Diagram.DiagramObjects.Cast<DiagramObject>(), itemPath, innerInfo);
 
                     // The master GUID is removed again because the same path object is reused for
                     // the next item.
-                    itemPath.GetMasterGuids().Remove(master.GetGuid());
-                    itemPath.GetContextGuids().Remove(master.GetGuid());
+                    itemPath.F0Ja().Remove(master.EmsJ());
+                    itemPath.H0JO().Remove(master.EmsJ());
                 }
                 else if (layer != null)
                 {
@@ -275,7 +275,7 @@ namespace Quaratia.DocumentModel.Interaction
                 if (container == null)
                     continue;
 
-                var fullPath = CombinedPath(action.GetRootState(path));
+                var fullPath = CombinedPath(action.GetActualPath(path));
                 var moveType = action.GetMoveType(path);
 
                 // Only Delta, Absolute and WithThis moves are applied. WithThis also needs a
@@ -304,8 +304,8 @@ namespace Quaratia.DocumentModel.Interaction
                     t1Vk = true;
                     continue;
                 }
-                var path = CombinedPath(action.GetRootState(widgetMovement));
-                SetPanelOrder(path, panel, action.IsForward(widgetMovement));
+                var path = CombinedPath(action.GetActualPath(widgetMovement));
+                SetPanelOrder(path, panel, action.GetBringToFront(widgetMovement));
             }
         }
 
@@ -318,7 +318,7 @@ namespace Quaratia.DocumentModel.Interaction
                 var widget = GetWidgetAtPath(path);
                 if (widget == null)
                     continue;
-                var fullPath = CombinedPath(action.GetRootState(path));
+                var fullPath = CombinedPath(action.GetActualPath(path));
                 SetSize(fullPath, widget, () => action.GetSize(path), action.ShouldResizeChildren(path));
             }
         }

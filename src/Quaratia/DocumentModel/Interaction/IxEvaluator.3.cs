@@ -1,26 +1,12 @@
 using System;
-using Quaratia.DocumentModel.Artboard;
-using Quaratia.DocumentModel.Artboard.Versions;
-using Quaratia.DocumentModel.Base;
-using Quaratia.DocumentModel.Interaction.Conditions;
-using Quaratia.DocumentModel.Interaction.Datasets;
-using Quaratia.DocumentModel.Interaction.Events;
-using Quaratia.DocumentModel.Widget.Base;
-using Quaratia.DocumentModel.Widget.Forms;
-using Quaratia.DocumentModel.Widget.HtmlWidgets;
-using Quaratia.DocumentModel.Widget.Tree;
-using Quaratia.DocumentModel.Widget.Viz;
 using Quaratia.Platform;
-using Quaratia.UtilityV2.Extensions;
-using Quaratia.VizItems;
-using Quaratia.VizItems.Helpers;
 using Newtonsoft.Json;
-using PointD = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Interaction
 {
-	using RectD = global::Geometry.Rect;
-	using SizeD = global::Geometry.Size2D;
+	using RectD = gxqi.Qxqy;
+	using SizeD = global::Quaratia.SizeD;
 	public partial class IxEvaluator
 	{
 		public static RectD ScaleRect(RectD originalRect, RectD currentRect, PointD delta, Position resizeEdge, MovementFreedom freedom, out PointD scaledDelta, bool unconstrained = false)
@@ -30,10 +16,10 @@ namespace Quaratia.DocumentModel.Interaction
 			scaledDelta = delta * currentRect.Size / originalRect.Size;
 			if (!unconstrained)
 			{
-				scaledDelta.Constrain(freedom);
+				scaledDelta.Restrict(freedom);
 			}
-			scaledDelta.ApplyAnchor(resizeEdge.ToAnchor());
-			RectD result = currentRect.Resize(scaledDelta.ToSize(), resizeEdge.ToAnchor());
+			scaledDelta.Mirror(G2e.a2K.Ivay(resizeEdge));
+			RectD result = currentRect.tWM5(scaledDelta.ToSize(), G2e.a2K.Ivay(resizeEdge));
 
 			// The raw delta is negated on right and bottom edges and zeroed on axes the freedom
 			// does not allow, so the second resize follows the same axes as the first.
@@ -68,7 +54,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// Location is kept as a fraction of the original size so the widget keeps its relative
 			// spot when the original rect is resized by the raw delta.
 			PointD relativeLocation = (currentRect.Location - originalRect.Location) / originalRect.Size;
-			RectD scaledOriginal = originalRect.Resize(new SizeD(deltaX, deltaY), resizeEdge.ToAnchor());
+			RectD scaledOriginal = originalRect.tWM5(new SizeD(deltaX, deltaY), G2e.a2K.Ivay(resizeEdge));
 			result.Location = relativeLocation * scaledOriginal.Size + scaledOriginal.Location;
 			return result;
 		}
@@ -171,8 +157,8 @@ namespace Quaratia.DocumentModel.Interaction
 					result.X = newParent.Left + offsetX;
 					break;
 				case Position.CenterHorizontal:
-					offsetX = originalRect.CenterX - pin.OriginalParentRect.CenterX;
-					result.X = newParent.CenterX + offsetX - result.Width / 2d;
+					offsetX = originalRect.Center.X - pin.OriginalParentRect.Center.X;
+					result.X = newParent.Center.X + offsetX - result.Width / 2d;
 					break;
 			}
 
@@ -243,8 +229,8 @@ namespace Quaratia.DocumentModel.Interaction
 					result.Y = newParent.Top + offsetY;
 					break;
 				case Position.CenterVertical:
-					offsetY = originalRect.CenterY - pin.OriginalParentRect.CenterY;
-					result.Y = newParent.CenterY + offsetY - result.Height / 2d;
+					offsetY = originalRect.Center.Y - pin.OriginalParentRect.Center.Y;
+					result.Y = newParent.Center.Y + offsetY - result.Height / 2d;
 					break;
 			}
 
@@ -279,40 +265,6 @@ namespace Quaratia.DocumentModel.Interaction
 				}
 			}
 			return Position.None;
-		}
-
-		private void EvaluateEnableDisable(IxEnableDisableWidgetsAction action)
-		{
-			foreach (ObjectPath path in action.DiagramObjectPaths)
-			{
-				DiagramObject diagramObject = FindDiagramObject(path);
-				// A missing object is flagged and skipped so the remaining targets are still
-				// processed.
-				if (diagramObject == null)
-				{
-					t1Vk = true;
-					continue;
-				}
-
-				ObjectPath fullPath = ResolveFullPath(action.GetTargetPath(path));
-				// Stays true for any action type not listed below.
-				bool enabled = true;
-				switch (action.GetEnableActionType(path))
-				{
-					case EnableActionType.Enable:
-						enabled = true;
-						break;
-					case EnableActionType.Disable:
-						enabled = false;
-						break;
-					case EnableActionType.Toggle:
-						// Toggle passes the current Disabled value as the new enabled state, so a
-						// disabled widget becomes enabled and an enabled one becomes disabled.
-						enabled = diagramObject.Disabled;
-						break;
-				}
-				SetWidgetEnabled(fullPath, diagramObject, enabled);
-			}
 		}
 	}
 }

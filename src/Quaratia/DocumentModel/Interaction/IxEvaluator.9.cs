@@ -2,330 +2,6 @@ namespace Quaratia.DocumentModel.Interaction;
 
 public partial class IxEvaluator
 {
-    private string EvaluateBinaryOperation(eqzj.NqzT op, eLxi.mLxb left, eLxi.mLxb right, wqp6.OqpR context)
-    {
-        // Operators are matched by the enum value's name, so renaming an enum member changes which
-        // branch is taken and may fall through to Error.
-        string name = op.ToString();
-        if (name == lLQ0.ELQe.ULf1(80964))
-        {
-            // Each delegate is created once and cached in a static field; a null field means it
-            // has not been built yet.
-            QVaW.VVav<double, double, string> operation = IxEvaluator.awu.klh;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<double, double, string>(IxEvaluator.awu.kla.kmj);
-                IxEvaluator.awu.klh = operation;
-            }
-
-            return ApplyNumberOperation(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(18804))
-        {
-            QVaW.VVav<double, double, string> operation = IxEvaluator.awu.kli;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<double, double, string>(IxEvaluator.awu.kla.kmk);
-                IxEvaluator.awu.kli = operation;
-            }
-
-            return ApplyNumberOperation(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(80970))
-        {
-            QVaW.VVav<double, double, string> operation = IxEvaluator.awu.klj;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<double, double, string>(IxEvaluator.awu.kla.kml);
-                IxEvaluator.awu.klj = operation;
-            }
-
-            return ApplyNumberOperation(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(28644))
-        {
-            QVaW.VVav<double, double, string> operation = IxEvaluator.awu.klk;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<double, double, string>(IxEvaluator.awu.kla.kmm);
-                IxEvaluator.awu.klk = operation;
-            }
-
-            return ApplyNumberOperation(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(18342))
-        {
-            QVaW.VVav<double, double, string> operation = IxEvaluator.awu.kll;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<double, double, string>(IxEvaluator.awu.kla.kmn);
-                IxEvaluator.awu.kll = operation;
-            }
-
-            return ApplyNumberOperation(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(82634))
-        {
-            QVaW.VVav<object, object, string> operation = IxEvaluator.awu.klm;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<object, object, string>(IxEvaluator.awu.kla.kmo);
-                IxEvaluator.awu.klm = operation;
-            }
-
-            // These two operators compare any value type, so they go through ApplyComparison
-            // rather than the number path.
-            return ApplyComparison(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(82642))
-        {
-            QVaW.VVav<object, object, string> operation = IxEvaluator.awu.kln;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<object, object, string>(IxEvaluator.awu.kla.kmp);
-                IxEvaluator.awu.kln = operation;
-            }
-
-            return ApplyComparison(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(82650))
-        {
-            QVaW.VVav<double, double, string> operation = IxEvaluator.awu.klo;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<double, double, string>(IxEvaluator.awu.kla.kmq);
-                IxEvaluator.awu.klo = operation;
-            }
-
-            return ApplyNumberOperation(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(82656))
-        {
-            QVaW.VVav<double, double, string> operation = IxEvaluator.awu.klp;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<double, double, string>(IxEvaluator.awu.kla.kmr);
-                IxEvaluator.awu.klp = operation;
-            }
-
-            return ApplyNumberOperation(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(82664))
-        {
-            QVaW.VVav<double, double, string> operation = IxEvaluator.awu.klq;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<double, double, string>(IxEvaluator.awu.kla.kms);
-                IxEvaluator.awu.klq = operation;
-            }
-
-            return ApplyNumberOperation(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(82670))
-        {
-            QVaW.VVav<double, double, string> operation = IxEvaluator.awu.klr;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<double, double, string>(IxEvaluator.awu.kla.kmt);
-                IxEvaluator.awu.klr = operation;
-            }
-
-            return ApplyNumberOperation(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(79312))
-        {
-            QVaW.VVav<bool, bool, string> operation = IxEvaluator.awu.kls;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<bool, bool, string>(IxEvaluator.awu.kla.kmu);
-                IxEvaluator.awu.kls = operation;
-            }
-
-            return ApplyBooleanOperation(left, right, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(82678))
-        {
-            QVaW.VVav<bool, bool, string> operation = IxEvaluator.awu.klt;
-            if (operation == null)
-            {
-                operation = new QVaW.VVav<bool, bool, string>(IxEvaluator.awu.kla.kmv);
-                IxEvaluator.awu.klt = operation;
-            }
-
-            return ApplyBooleanOperation(left, right, context, operation);
-        }
-
-        // An operator name not listed here yields the error result rather than throwing.
-        return Error();
-    }
-
-    private string ApplyNumberOperation(eLxi.mLxb a, eLxi.mLxb b, wqp6.OqpR c, QVaW.VVav<double, double, string> d)
-    {
-        double e;
-        double f;
-        // Both operands must parse as numbers; if either fails the whole result is the error
-        // value, for example "3" and "abc" give Error.
-        if (!double.TryParse(M1Np(a, c), out e) || !double.TryParse(M1Np(b, c), out f))
-        {
-            return Error();
-        }
-
-        return d(e, f);
-    }
-
-    private string ApplyBooleanOperation(eLxi.mLxb a, eLxi.mLxb b, wqp6.OqpR c, QVaW.VVav<bool, bool, string> d)
-    {
-        bool e;
-        bool f;
-        // bool.TryParse accepts only true and false text, ignoring case and surrounding spaces, so
-        // values such as 1 or yes give the error result.
-        if (!bool.TryParse(M1Np(a, c), out e) || !bool.TryParse(M1Np(b, c), out f))
-        {
-            return Error();
-        }
-
-        return d(e, f);
-    }
-
-    private string ApplyComparison(eLxi.mLxb a, eLxi.mLxb b, wqp6.OqpR c, QVaW.VVav<object, object, string> d)
-    {
-        string e = M1Np(a, c);
-        string f = M1Np(b, c);
-        // Comparison runs only while W1Va is false; otherwise it gives the error result.
-        if (!W1Va)
-        {
-            double g;
-            double i;
-            // Operands are tried as numbers first, then as booleans, and compared as strings when
-            // neither fits for both; "2" and "2.0" compare as numbers, "true" and "1" as strings.
-            if (!double.TryParse(e, out g) || !double.TryParse(f, out i))
-            {
-                bool j;
-                bool k;
-                if (!bool.TryParse(e, out j) || !bool.TryParse(f, out k))
-                {
-                    return d(e, f);
-                }
-
-                return d(j as object, k as object);
-            }
-
-            return d(g as object, i as object);
-        }
-
-        return Error();
-    }
-
-    private string EvaluateUnaryOperation(qqzz.Vqzp op, eLxi.mLxb operand, wqp6.OqpR context)
-    {
-        string name = op.ToString();
-        if (name == lLQ0.ELQe.ULf1(80964))
-        {
-            LVaf.gVah<double, string> operation = IxEvaluator.awu.klu;
-            if (operation == null)
-            {
-                operation = new LVaf.gVah<double, string>(IxEvaluator.awu.kla.kmw);
-                IxEvaluator.awu.klu = operation;
-            }
-
-            return ApplyUnaryNumberOperation(operand, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(18804))
-        {
-            LVaf.gVah<double, string> operation = IxEvaluator.awu.klv;
-            if (operation == null)
-            {
-                operation = new LVaf.gVah<double, string>(IxEvaluator.awu.kla.kmx);
-                IxEvaluator.awu.klv = operation;
-            }
-
-            return ApplyUnaryNumberOperation(operand, context, operation);
-        }
-
-        if (name == lLQ0.ELQe.ULf1(328238))
-        {
-            LVaf.gVah<bool, string> operation = IxEvaluator.awu.klw;
-            if (operation == null)
-            {
-                operation = new LVaf.gVah<bool, string>(IxEvaluator.awu.kla.kmy);
-                IxEvaluator.awu.klw = operation;
-            }
-
-            return ApplyUnaryBooleanOperation(operand, context, operation);
-        }
-
-        return Error();
-    }
-
-    private string ApplyUnaryNumberOperation(eLxi.mLxb a, wqp6.OqpR b, LVaf.gVah<double, string> c)
-    {
-        double d;
-        if (!double.TryParse(M1Np(a, b), out d))
-        {
-            return Error();
-        }
-
-        return c(d);
-    }
-
-    private string ApplyUnaryBooleanOperation(eLxi.mLxb a, wqp6.OqpR b, LVaf.gVah<bool, string> c)
-    {
-        bool d;
-        if (!bool.TryParse(M1Np(a, b), out d))
-        {
-            return Error();
-        }
-
-        return c(d);
-    }
-
-    public void i1cb()
-    {
-        // Finish is called only when the shown check on the state stack passes, so repeated calls
-        // do not pop more than this check allows.
-        if (eVaz.mVap.yV7Q<IxEvaluator.IxState>(s1VX))
-        {
-            Finish();
-        }
-    }
-
-    public void Finish()
-    {
-        // Finish pops one context; only when the stack becomes empty is the top diagram detached
-        // and the run-wide fields reset, with -1 as the index value after reset.
-        s1VX.Pop();
-        if (eVaz.mVap.IsEmpty(s1VX))
-        {
-            YVS5.dVSP trap = f1V7;
-            if (trap != null)
-            {
-                trap.Dispose();
-            }
-
-            i1VZ = null;
-            // TopDiagram is used here before it is set to null, so this order must stay.
-            TopDiagram.rFrX().fOCB(j1Vn);
-            TopDiagram = null;
-            k1Vv = null;
-            i1V5 = -1;
-        }
-
-        RestoreState();
-    }
-
     private void RestoreState()
     {
         // With no context left, e1cm runs instead of applying a state, since Peek on an empty
@@ -337,6 +13,20 @@ public partial class IxEvaluator
         }
 
         ApplyState(s1VX.Peek());
+    }
+
+    /// <summary>
+    /// The fields SetState loads, put back to what a new evaluator starts with: no case diagram,
+    /// no repeater, and empty pending action, index and path collections.
+    /// </summary>
+    private void e1cm()
+    {
+        C1VQ = null;
+        i1V0 = null;
+        O1VW = 0;
+        z1VJ = new System.Collections.Generic.Dictionary<IxAction, System.Collections.Generic.List<CF6.oFZ>>();
+        P1V2 = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<CF6.oFZ>>();
+        n1IM = new System.Collections.Generic.List<CF6.oFZ>();
     }
 
     private void ApplyState(IxEvaluator.IxState state)
@@ -356,42 +46,6 @@ public partial class IxEvaluator
         z1VJ = state.ActionPaths;
         P1V2 = state.IndexPaths;
         n1IM = state.Paths;
-    }
-
-    private void RaiseEvent(YJv.oJ2 args, CF6.oFZ path, Quaratia.Constants.IxEventType eventType)
-    {
-        IFe.lFK source = args.IxMap;
-        IxEvent ixEvent = source.s0qV(eventType, default(System.Guid), default(System.Guid));
-        // An element with no handler for this event type raises nothing and marks nothing as
-        // raised.
-        if (ixEvent == null)
-        {
-            return;
-        }
-
-        // An event already being handled on this path is not raised again, which stops an event
-        // from setting itself off through its own actions.
-        if (IsEventRaised(path, eventType))
-        {
-            return;
-        }
-
-        System.IDisposable eventTrap = TrapEvent(path, eventType);
-        // The event trap is handed to the pushed path so it is released when that path is
-        // disposed, not separately here; the event stays marked as raised for the whole handler
-        // run.
-        System.IDisposable pathTrap = PushPath(path, new System.Action(eventTrap.Dispose));
-        try
-        {
-            H1gZ(ixEvent.K1IY(), args);
-        }
-        finally
-        {
-            if (pathTrap != null)
-            {
-                pathTrap.Dispose();
-            }
-        }
     }
 
     private bool IsEventRaised(CF6.oFZ path, Quaratia.Constants.IxEventType eventType)
@@ -480,7 +134,7 @@ public partial class IxEvaluator
         }
         else
         {
-            diagram = ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)R1Vm(path, true).j0JW(TopDiagram))
+            diagram = ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)RemoveLastContext(path, true).j0JW(TopDiagram))
                 .ReferredMaster.Diagram;
         }
 
@@ -497,5 +151,62 @@ public partial class IxEvaluator
         closure.diagramTrap = CF6.oFZ.f0J0(diagram);
         RestoreState();
         return new YVS5.dVSP(new rVaK.dVau(closure.kpv), null);
+    }
+
+    private sealed class aya
+    {
+        public Quaratia.Constants.IxEventType e;
+        public System.Collections.Generic.List<Quaratia.Constants.IxEventType> events;
+
+        internal void kpr()
+        {
+            events.Remove(e);
+        }
+    }
+
+    private sealed class ayb
+    {
+        public System.Guid raisedId;
+        public System.Collections.Generic.List<System.Guid> raisedIds;
+
+        internal void kps()
+        {
+            raisedIds.Remove(raisedId);
+        }
+    }
+
+    /// <summary>
+    /// The undo of PushPath: kpu only runs the caller's trap; kpv also pops the pushed state and
+    /// puts back the paths and the diagram that were current before it.
+    /// </summary>
+    private sealed class ayc
+    {
+        public System.Action trap;
+        public IxEvaluator kpt;
+        public CF6.oFZ oldActivePath;
+        public CF6.oFZ oldPath;
+        public System.IDisposable diagramTrap;
+
+        internal void kpu()
+        {
+            if (trap != null)
+            {
+                trap();
+            }
+        }
+
+        internal void kpv()
+        {
+            kpt.s1VX.Pop();
+            kpt.i1VZ = oldPath;
+            kpt.f1II = oldActivePath;
+            if (diagramTrap != null)
+            {
+                diagramTrap.Dispose();
+            }
+
+            kpt.RestoreState();
+            kpu();
+        }
     }
 }

@@ -2,7 +2,7 @@ namespace Quaratia.DocumentModel.Interaction
 {
   public partial class IxEvaluator
   {
-    private RIkh.WIkm Data
+    private UJo.BJY Data
     {
       get
       {
@@ -33,137 +33,6 @@ namespace Quaratia.DocumentModel.Interaction
     private YJv.oJ2 h1VR;
 
     private CF6.oFZ G1V6;
-
-    public void E1gX(pJE.tJh diagram, System.Collections.Generic.IEnumerable<IxCase> cases, Quaratia.DocumentModel.Objects.Repeater repeater = null, int itemId = 0, int position = -1, bool pushOnly = false, bool skipPathScope = false, bool updateFragment = true, Quaratia.DocumentModel.Objects.Screenshot screenshot = null, bool initialStep = true, bool persistFlag = true)
-    {
-      bool topLevel = repeater == null;
-      C1VQ = diagram;
-      i1V0 = repeater;
-      O1VW = itemId;
-      pJE.tJh current = C1VQ;
-      // Per-evaluation setup runs only when no state is stacked, so nested calls reuse the
-      // globals, variables and root path of the outermost call.
-      if (eVaz.mVap.IsEmpty((object)s1VX))
-      {
-        i1V5 = position;
-        e1VP = screenshot;
-        t1Vk = false;
-        TopDiagram = current;
-        if (repeater != null)
-        {
-          k1Vv = ((oyUQ.gyUo)(object)repeater.Vmsi()).Diagram;
-        }
-        else
-        {
-          k1Vv = C1VQ;
-        }
-
-        uODH.DOD9 document = C1VQ.rFrX();
-        j1Vn = document.dOCi();
-        if (topLevel)
-        {
-          // Only a top-level run resets the document to its default adaptive view; repeater item
-          // runs keep the current view.
-          L1Ir = document.DefaultAdaptiveView;
-          document.fOCB(L1Ir);
-          if (updateFragment)
-          {
-            diagram.PageFragment.Update(cOf5.oOfP.Normal(L1Ir, false, false, true, true));
-          }
-        }
-
-        System.Collections.Generic.IEnumerable<NOWU.GOW1> variables = document.GlobalVariableSet.mOWe();
-        // The key selector delegate is created once and cached in a static field for later calls.
-        LVaf.gVah<NOWU.GOW1, string> keySelector = IxEvaluator.awu.klb;
-        if (keySelector == null)
-        {
-          keySelector = new LVaf.gVah<NOWU.GOW1, string>(IxEvaluator.awu.kla.kmd);
-          IxEvaluator.awu.klb = keySelector;
-        }
-
-        f1Ve = eVaz.mVap.aVR0<NOWU.GOW1, string>(variables, keySelector);
-        f1V7 = uqp8.kqp4.pqpJ(document.GlobalVariableSet);
-        i1VZ = new CF6.oFZ(C1VQ.Vmsi(), null, null, default(System.Guid));
-        h1gJ(diagram.DiagramObjects, false, false, false);
-        if (initialStep)
-        {
-          T1g2(null, false);
-        }
-
-        a1V4 = persistFlag;
-      }
-
-      // State is pushed even when pushOnly is set, so a caller can establish the context without
-      // running any case.
-      s1VX.Push(new IxEvaluator.IxState(C1VQ, i1V0, O1VW, z1VJ, P1V2, n1IM));
-      if (pushOnly)
-      {
-        return;
-      }
-
-      // Scopes are disposed in reverse order: the repeater scope ends before appearance is
-      // refreshed, and the path scope ends after it.
-      System.IDisposable pathScope = skipPathScope ? null : CF6.oFZ.f0J0(current);
-      using (pathScope)
-      {
-        System.IDisposable repeaterScope = i1V0 != null ? x1VM() : null;
-        using (repeaterScope)
-        {
-          H1gZ(eVaz.mVap.QVDO<IxCase>(cases), repeater);
-        }
-
-        A1g6(null);
-      }
-    }
-
-    public void H1gZ(System.Collections.Generic.IEnumerable<IxCase> cases, YJv.oJ2 thisObject)
-    {
-      System.Collections.Generic.List<IxCase> caseList = eVaz.mVap.lVD1<IxCase>(cases);
-      C1gu(caseList);
-      bool matched = false;
-      int groupIndex = 0;
-      using (k1ga(thisObject))
-      {
-        foreach (IxCase ixCase in caseList)
-        {
-          // Cases form if/else-if groups: within a group only the first matching case runs, and a
-          // case marked IsNewIfGroup starts a new group. The group index advances only after a
-          // group that matched, so indexes passed to c1Vs count matched groups, not all groups.
-          if (ixCase.IsNewIfGroup)
-          {
-            if (matched)
-            {
-              c1Vs(groupIndex);
-              ++groupIndex;
-            }
-
-            matched = false;
-          }
-
-          if (!matched)
-          {
-            // Reset before each condition so an error from an earlier case does not veto this one.
-            W1Va = false;
-            bool result;
-            // A case with no condition always matches. Otherwise the condition text must parse as
-            // true and no error may have been flagged while evaluating it, so a condition that
-            // errors out never matches even if it yields "true".
-            if (ixCase.Condition == null || bool.TryParse(y1NS(ixCase.Condition), out result) && result && !W1Va)
-            {
-              matched = true;
-              f1gp(ixCase);
-            }
-          }
-        }
-
-        // The last group has no following IsNewIfGroup case to close it, so it is closed here when
-        // it matched.
-        if (matched)
-        {
-          c1Vs(groupIndex);
-        }
-      }
-    }
 
     /// <summary>
     /// Only actions whose type name is in a1Vp carry explicit object paths; any other action yields
@@ -205,14 +74,14 @@ namespace Quaratia.DocumentModel.Interaction
 
         first = false;
         System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>> repeaters = a1gK(null, null);
-        LVaf.gVah<IxAction, bool> filter = IxEvaluator.awu.klc;
+        System.Func<IxAction, bool> filter = IxEvaluator.awu.klc;
         if (filter == null)
         {
-          filter = new LVaf.gVah<IxAction, bool>(IxEvaluator.awu.kla.kme);
+          filter = new System.Func<IxAction, bool>(IxEvaluator.awu.kla.kme);
           IxEvaluator.awu.klc = filter;
         }
 
-        foreach (IxAction action in eVaz.mVap.hVCH<IxAction>(ixCase.V1gA(), filter))
+        foreach (IxAction action in System.Linq.Enumerable.Where(ixCase.IxActions(), filter))
         {
           // This action type targets every repeater on the top diagram rather than its own listed
           // paths.
@@ -290,7 +159,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         if (panel != null)
         {
-          foreach (SyMy.ByMI panelDiagram in panel.PanelDiagrams)
+          foreach (yYd.cYx panelDiagram in panel.PanelDiagrams)
           {
             result.AddRange(a1gK(parentPath, panelDiagram));
           }
@@ -339,57 +208,14 @@ namespace Quaratia.DocumentModel.Interaction
         B1VC.SetWidgetId(W1VD.EmsJ());
       }
 
-      return new YVS5.dVSP(new rVaK.dVau(restore.kng), null);
-    }
-
-    private System.IDisposable N1gk()
-    {
-      return m1g7(A1VK, W1Vl);
-    }
-
-    /// <summary>
-    /// When not already inside a repeater and the path's two segment lists differ in length, the
-    /// target lies inside a repeater. The shared leading segments are copied and the first
-    /// differing segment names the repeater, which becomes the current repeater for the scope.
-    /// </summary>
-    private System.IDisposable m1g7(YJv.oJ2 target, CF6.oFZ path = null)
-    {
-      IxEvaluator.aww restore = new IxEvaluator.aww();
-      restore.knh = this;
-      restore.oldRepeater = i1V0;
-      restore.oldTarget = h1VR;
-      restore.oldPath = G1V6;
-      if (i1V0 == null && path != null && path.F0Ja().Count != path.H0JO().Count)
-      {
-        CF6.oFZ repeaterPath = new CF6.oFZ(path.Vmsi(), null, null, default(System.Guid));
-        for (int index = 0; index < path.H0JO().Count; ++index)
-        {
-          // Running past the end of the shorter list also counts as the point where the lists
-          // differ.
-          if (index == path.F0Ja().Count || path.F0Ja()[index] != path.H0JO()[index])
-          {
-            repeaterPath.SetWidgetId(path.H0JO()[index]);
-            break;
-          }
-
-          repeaterPath.F0Ja().Add(path.H0JO()[index]);
-          repeaterPath.H0JO().Add(path.H0JO()[index]);
-        }
-
-        i1V0 = (Quaratia.DocumentModel.Objects.Repeater)p1Nx(repeaterPath);
-      }
-
-      h1VR = target;
-      G1V6 = (CF6.oFZ)i1VZ.Copy();
-      G1V6.SetWidgetId(h1VR.EmsJ());
-      return new YVS5.dVSP(new rVaK.dVau(restore.kni), null);
+      return new YVS5.dVSP(new rVaK.dVau(restore.Restore), null);
     }
 
     private COnD.eOn7 L1Ir;
 
     private CF6.oFZ f1II;
 
-    private System.Nullable<global::Quaratia.Geometry.Vector2D> R1Iy;
+    private System.Nullable<global::Geometry.Vector2D> R1Iy;
 
     private Quaratia.DocumentModel.Objects.Screenshot e1VP;
 

@@ -5,6 +5,7 @@ using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Model;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform.ObjectPersistanceContext;
+using DiagramObjectPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -37,7 +38,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         private void SetImageState(DiagramObject obj, DiagramObjectPath path, IxSetImageAction action, IxStyleState state)
         {
-            this.ApplyToImage(this.ResolveTargetPath(action.GetTarget(path)), obj, state, () => this.LoadStateImage(obj, path, action, state));
+            this.ApplyToImage(this.ResolveTargetPath(action.GetActualPath(path)), obj, state, () => this.LoadStateImage(obj, path, action, state));
         }
 
         private void ApplyExpandCollapseTreeEvent(IxExpandCollapseTreeAction action)
@@ -53,7 +54,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
                 if (obj != null)
                 {
-                    this.ApplyToTreeNode(this.ResolveTargetPath(action.GetTarget(path)), obj, action.GetExpandCollapse(path));
+                    this.ApplyToTreeNode(this.ResolveTargetPath(action.GetActualPath(path)), obj, action.GetExpandCollapse(path));
                 }
             }
         }
@@ -73,7 +74,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // been set for this path either way.
                 if (double.TryParse(this.Evaluate(action.GetOpacityExpr(path)), out val))
                 {
-                    this.DoApplyToOpacity(this.ResolveTargetPath(action.GetTarget(path)), obj, val);
+                    this.DoApplyToOpacity(this.ResolveTargetPath(action.GetActualPath(path)), obj, val);
                 }
             }
         }
@@ -103,7 +104,7 @@ namespace Quaratia.DocumentModel.Interaction
                 t1Vk = true;
                 // The sort key comes from the resolved target path, but the repeater is looked up
                 // from the source path. Both are needed, and they can differ.
-                DiagramObjectPath repeaterPath = ResolveTargetPath(action.GetTarget(path));
+                DiagramObjectPath repeaterPath = ResolveTargetPath(action.GetActualPath(path));
                 // This is a direct cast, so a non-null object that is not a Repeater throws
                 // instead of being skipped. The page action uses as and skips such objects.
                 repeater = (Repeater)this.RetrieveDiagramObject(path);
@@ -166,7 +167,7 @@ namespace Quaratia.DocumentModel.Interaction
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
             {
                 t1Vk = true;
-                DiagramObjectPath name = ResolveTargetPath(action.GetTarget(path));
+                DiagramObjectPath name = ResolveTargetPath(action.GetActualPath(path));
                 Repeater repeater = (Repeater)this.RetrieveDiagramObject(path);
                 if (repeater == null)
                 {
@@ -202,7 +203,7 @@ namespace Quaratia.DocumentModel.Interaction
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
             {
                 t1Vk = true;
-                DiagramObjectPath name = ResolveTargetPath(action.GetTarget(path));
+                DiagramObjectPath name = ResolveTargetPath(action.GetActualPath(path));
                 Repeater repeater = (Repeater)RetrieveDiagramObject(path);
                 if (repeater == null)
                 {
@@ -235,7 +236,7 @@ namespace Quaratia.DocumentModel.Interaction
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
             {
                 t1Vk = true;
-                DiagramObjectPath name = this.ResolveTargetPath(action.GetTarget(path));
+                DiagramObjectPath name = this.ResolveTargetPath(action.GetActualPath(path));
                 Repeater repeater = (Repeater)this.RetrieveDiagramObject(path);
                 if (repeater == null)
                 {
@@ -294,7 +295,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // repeater stay as they were.
                 if (int.TryParse(page, out pageInt))
                 {
-                    DiagramObjectPath name = ResolveTargetPath(action.GetTarget(path));
+                    DiagramObjectPath name = ResolveTargetPath(action.GetActualPath(path));
                     SetItemNum(name, repeater, pageInt);
                     UpdateRepeater(action, name, repeater);
                 }

@@ -1,0 +1,594 @@
+using Quaratia.DocumentModel.Artboard;
+using Quaratia.DocumentModel.Artboard.Versions;
+using Quaratia.DocumentModel.Base;
+using Quaratia.DocumentModel.Interaction.Conditions;
+using Quaratia.DocumentModel.Interaction.Datasets;
+using Quaratia.DocumentModel.Interaction.Events;
+using Quaratia.DocumentModel.Widget.Base;
+using Quaratia.DocumentModel.Widget.Forms;
+using Quaratia.DocumentModel.Widget.HtmlWidgets;
+using Quaratia.DocumentModel.Widget.Tree;
+using Quaratia.DocumentModel.Widget.Viz;
+using Quaratia.UtilityV2.Extensions;
+using Quaratia.VizItems;
+using Quaratia.VizItems.Helpers;
+
+// Out half of IxEvaluator: members moved here from IxEvaluator.9.cs, IxEvaluator.3.cs and
+// Quaratia.Diagram.Interaction.Evaluator.IxEvaluator.cs because they wait on pieces the tree does
+// not hold: the expression evaluators M1Np and y1NS, the case runners c1Vs and f1gp, the setup
+// steps h1gJ, T1g2 and x1VM, the path resolver p1Nx (FindDiagramObject, ResolveFullPath and
+// SetWidgetEnabled in build B's naming), the document of a diagram (pJE.tJh.rFrX, with its
+// forced adaptive view dOCi/fOCB) and yFn.SFf.Update. The usings name build B's namespaces that
+// the tree does not hold.
+namespace Quaratia.DocumentModel.Interaction;
+
+public partial class IxEvaluator
+{
+    private string EvaluateBinaryOperation(eqzj.NqzT op, eLxi.mLxb left, eLxi.mLxb right, wqp6.OqpR context)
+    {
+        // Operators are matched by the enum value's name, so renaming an enum member changes which
+        // branch is taken and may fall through to Error.
+        string name = op.ToString();
+        if (name == lLQ0.ELQe.ULf1(80964))
+        {
+            // Each delegate is created once and cached in a static field; a null field means it
+            // has not been built yet.
+            System.Func<double, double, string> operation = IxEvaluator.awu.klh;
+            if (operation == null)
+            {
+                operation = new System.Func<double, double, string>(IxEvaluator.awu.kla.kmj);
+                IxEvaluator.awu.klh = operation;
+            }
+
+            return ApplyNumberOperation(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(18804))
+        {
+            System.Func<double, double, string> operation = IxEvaluator.awu.kli;
+            if (operation == null)
+            {
+                operation = new System.Func<double, double, string>(IxEvaluator.awu.kla.kmk);
+                IxEvaluator.awu.kli = operation;
+            }
+
+            return ApplyNumberOperation(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(80970))
+        {
+            System.Func<double, double, string> operation = IxEvaluator.awu.klj;
+            if (operation == null)
+            {
+                operation = new System.Func<double, double, string>(IxEvaluator.awu.kla.kml);
+                IxEvaluator.awu.klj = operation;
+            }
+
+            return ApplyNumberOperation(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(28644))
+        {
+            System.Func<double, double, string> operation = IxEvaluator.awu.klk;
+            if (operation == null)
+            {
+                operation = new System.Func<double, double, string>(IxEvaluator.awu.kla.kmm);
+                IxEvaluator.awu.klk = operation;
+            }
+
+            return ApplyNumberOperation(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(18342))
+        {
+            System.Func<double, double, string> operation = IxEvaluator.awu.kll;
+            if (operation == null)
+            {
+                operation = new System.Func<double, double, string>(IxEvaluator.awu.kla.kmn);
+                IxEvaluator.awu.kll = operation;
+            }
+
+            return ApplyNumberOperation(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(82634))
+        {
+            System.Func<object, object, string> operation = IxEvaluator.awu.klm;
+            if (operation == null)
+            {
+                operation = new System.Func<object, object, string>(IxEvaluator.awu.kla.kmo);
+                IxEvaluator.awu.klm = operation;
+            }
+
+            // These two operators compare any value type, so they go through ApplyComparison
+            // rather than the number path.
+            return ApplyComparison(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(82642))
+        {
+            System.Func<object, object, string> operation = IxEvaluator.awu.kln;
+            if (operation == null)
+            {
+                operation = new System.Func<object, object, string>(IxEvaluator.awu.kla.kmp);
+                IxEvaluator.awu.kln = operation;
+            }
+
+            return ApplyComparison(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(82650))
+        {
+            System.Func<double, double, string> operation = IxEvaluator.awu.klo;
+            if (operation == null)
+            {
+                operation = new System.Func<double, double, string>(IxEvaluator.awu.kla.kmq);
+                IxEvaluator.awu.klo = operation;
+            }
+
+            return ApplyNumberOperation(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(82656))
+        {
+            System.Func<double, double, string> operation = IxEvaluator.awu.klp;
+            if (operation == null)
+            {
+                operation = new System.Func<double, double, string>(IxEvaluator.awu.kla.kmr);
+                IxEvaluator.awu.klp = operation;
+            }
+
+            return ApplyNumberOperation(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(82664))
+        {
+            System.Func<double, double, string> operation = IxEvaluator.awu.klq;
+            if (operation == null)
+            {
+                operation = new System.Func<double, double, string>(IxEvaluator.awu.kla.kms);
+                IxEvaluator.awu.klq = operation;
+            }
+
+            return ApplyNumberOperation(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(82670))
+        {
+            System.Func<double, double, string> operation = IxEvaluator.awu.klr;
+            if (operation == null)
+            {
+                operation = new System.Func<double, double, string>(IxEvaluator.awu.kla.kmt);
+                IxEvaluator.awu.klr = operation;
+            }
+
+            return ApplyNumberOperation(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(79312))
+        {
+            System.Func<bool, bool, string> operation = IxEvaluator.awu.kls;
+            if (operation == null)
+            {
+                operation = new System.Func<bool, bool, string>(IxEvaluator.awu.kla.kmu);
+                IxEvaluator.awu.kls = operation;
+            }
+
+            return ApplyBooleanOperation(left, right, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(82678))
+        {
+            System.Func<bool, bool, string> operation = IxEvaluator.awu.klt;
+            if (operation == null)
+            {
+                operation = new System.Func<bool, bool, string>(IxEvaluator.awu.kla.kmv);
+                IxEvaluator.awu.klt = operation;
+            }
+
+            return ApplyBooleanOperation(left, right, context, operation);
+        }
+
+        // An operator name not listed here yields the error result rather than throwing.
+        return Error();
+    }
+
+    private string ApplyNumberOperation(eLxi.mLxb a, eLxi.mLxb b, wqp6.OqpR c, System.Func<double, double, string> d)
+    {
+        double e;
+        double f;
+        // Both operands must parse as numbers; if either fails the whole result is the error
+        // value, for example "3" and "abc" give Error.
+        if (!double.TryParse(M1Np(a, c), out e) || !double.TryParse(M1Np(b, c), out f))
+        {
+            return Error();
+        }
+
+        return d(e, f);
+    }
+
+    private string ApplyBooleanOperation(eLxi.mLxb a, eLxi.mLxb b, wqp6.OqpR c, System.Func<bool, bool, string> d)
+    {
+        bool e;
+        bool f;
+        // bool.TryParse accepts only true and false text, ignoring case and surrounding spaces, so
+        // values such as 1 or yes give the error result.
+        if (!bool.TryParse(M1Np(a, c), out e) || !bool.TryParse(M1Np(b, c), out f))
+        {
+            return Error();
+        }
+
+        return d(e, f);
+    }
+
+    private string ApplyComparison(eLxi.mLxb a, eLxi.mLxb b, wqp6.OqpR c, System.Func<object, object, string> d)
+    {
+        string e = M1Np(a, c);
+        string f = M1Np(b, c);
+        // Comparison runs only while W1Va is false; otherwise it gives the error result.
+        if (!W1Va)
+        {
+            double g;
+            double i;
+            // Operands are tried as numbers first, then as booleans, and compared as strings when
+            // neither fits for both; "2" and "2.0" compare as numbers, "true" and "1" as strings.
+            if (!double.TryParse(e, out g) || !double.TryParse(f, out i))
+            {
+                bool j;
+                bool k;
+                if (!bool.TryParse(e, out j) || !bool.TryParse(f, out k))
+                {
+                    return d(e, f);
+                }
+
+                return d(j as object, k as object);
+            }
+
+            return d(g as object, i as object);
+        }
+
+        return Error();
+    }
+
+    private string EvaluateUnaryOperation(qqzz.Vqzp op, eLxi.mLxb operand, wqp6.OqpR context)
+    {
+        string name = op.ToString();
+        if (name == lLQ0.ELQe.ULf1(80964))
+        {
+            System.Func<double, string> operation = IxEvaluator.awu.klu;
+            if (operation == null)
+            {
+                operation = new System.Func<double, string>(IxEvaluator.awu.kla.kmw);
+                IxEvaluator.awu.klu = operation;
+            }
+
+            return ApplyUnaryNumberOperation(operand, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(18804))
+        {
+            System.Func<double, string> operation = IxEvaluator.awu.klv;
+            if (operation == null)
+            {
+                operation = new System.Func<double, string>(IxEvaluator.awu.kla.kmx);
+                IxEvaluator.awu.klv = operation;
+            }
+
+            return ApplyUnaryNumberOperation(operand, context, operation);
+        }
+
+        if (name == lLQ0.ELQe.ULf1(328238))
+        {
+            System.Func<bool, string> operation = IxEvaluator.awu.klw;
+            if (operation == null)
+            {
+                operation = new System.Func<bool, string>(IxEvaluator.awu.kla.kmy);
+                IxEvaluator.awu.klw = operation;
+            }
+
+            return ApplyUnaryBooleanOperation(operand, context, operation);
+        }
+
+        return Error();
+    }
+
+    private string ApplyUnaryNumberOperation(eLxi.mLxb a, wqp6.OqpR b, System.Func<double, string> c)
+    {
+        double d;
+        if (!double.TryParse(M1Np(a, b), out d))
+        {
+            return Error();
+        }
+
+        return c(d);
+    }
+
+    private string ApplyUnaryBooleanOperation(eLxi.mLxb a, wqp6.OqpR b, System.Func<bool, string> c)
+    {
+        bool d;
+        if (!bool.TryParse(M1Np(a, b), out d))
+        {
+            return Error();
+        }
+
+        return c(d);
+    }
+
+    public void i1cb()
+    {
+        // Finish is called only when the shown check on the state stack passes, so repeated calls
+        // do not pop more than this check allows.
+        if (eVaz.mVap.yV7Q<IxEvaluator.IxState>(s1VX))
+        {
+            Finish();
+        }
+    }
+
+    public void Finish()
+    {
+        // Finish pops one context; only when the stack becomes empty is the top diagram detached
+        // and the run-wide fields reset, with -1 as the index value after reset.
+        s1VX.Pop();
+        if (eVaz.mVap.IsEmpty(s1VX))
+        {
+            YVS5.dVSP trap = f1V7;
+            if (trap != null)
+            {
+                trap.Dispose();
+            }
+
+            i1VZ = null;
+            // TopDiagram is used here before it is set to null, so this order must stay.
+            TopDiagram.rFrX().fOCB(j1Vn);
+            TopDiagram = null;
+            k1Vv = null;
+            i1V5 = -1;
+        }
+
+        RestoreState();
+    }
+
+		private void EvaluateEnableDisable(IxEnableDisableWidgetsAction action)
+		{
+			foreach (ObjectPath path in action.DiagramObjectPaths)
+			{
+				DiagramObject diagramObject = FindDiagramObject(path);
+				// A missing object is flagged and skipped so the remaining targets are still
+				// processed.
+				if (diagramObject == null)
+				{
+					t1Vk = true;
+					continue;
+				}
+
+				ObjectPath fullPath = ResolveFullPath(action.GetActualPath(path));
+				// Stays true for any action type not listed below.
+				bool enabled = true;
+				switch (action.y1gm(path))
+				{
+					case EnableActionType.Enable:
+						enabled = true;
+						break;
+					case EnableActionType.Disable:
+						enabled = false;
+						break;
+					case EnableActionType.Toggle:
+						// Toggle passes the current Disabled value as the new enabled state, so a
+						// disabled widget becomes enabled and an enabled one becomes disabled.
+						enabled = diagramObject.Disabled;
+						break;
+				}
+				SetWidgetEnabled(fullPath, diagramObject, enabled);
+			}
+		}
+
+    private void RaiseEvent(YJv.oJ2 args, CF6.oFZ path, Quaratia.Constants.IxEventType eventType)
+    {
+        IFe.lFK source = args.IxMap;
+        IxEvent ixEvent = source.s0qV(eventType, default(System.Guid), default(System.Guid));
+        // An element with no handler for this event type raises nothing and marks nothing as
+        // raised.
+        if (ixEvent == null)
+        {
+            return;
+        }
+
+        // An event already being handled on this path is not raised again, which stops an event
+        // from setting itself off through its own actions.
+        if (IsEventRaised(path, eventType))
+        {
+            return;
+        }
+
+        System.IDisposable eventTrap = TrapEvent(path, eventType);
+        // The event trap is handed to the pushed path so it is released when that path is
+        // disposed, not separately here; the event stays marked as raised for the whole handler
+        // run.
+        System.IDisposable pathTrap = PushPath(path, new System.Action(eventTrap.Dispose));
+        try
+        {
+            H1gZ(ixEvent.GetCaseEvents(), args);
+        }
+        finally
+        {
+            if (pathTrap != null)
+            {
+                pathTrap.Dispose();
+            }
+        }
+    }
+
+    public void E1gX(pJE.tJh diagram, System.Collections.Generic.IEnumerable<IxCase> cases, Quaratia.DocumentModel.Objects.Repeater repeater = null, int itemId = 0, int position = -1, bool pushOnly = false, bool skipPathScope = false, bool updateFragment = true, Quaratia.DocumentModel.Objects.Screenshot screenshot = null, bool initialStep = true, bool persistFlag = true)
+    {
+      bool topLevel = repeater == null;
+      C1VQ = diagram;
+      i1V0 = repeater;
+      O1VW = itemId;
+      pJE.tJh current = C1VQ;
+      // Per-evaluation setup runs only when no state is stacked, so nested calls reuse the
+      // globals, variables and root path of the outermost call.
+      if (eVaz.mVap.IsEmpty((object)s1VX))
+      {
+        i1V5 = position;
+        e1VP = screenshot;
+        t1Vk = false;
+        TopDiagram = current;
+        if (repeater != null)
+        {
+          k1Vv = ((oyUQ.gyUo)(object)repeater.Vmsi()).Diagram;
+        }
+        else
+        {
+          k1Vv = C1VQ;
+        }
+
+        uODH.DOD9 document = C1VQ.rFrX();
+        j1Vn = document.dOCi();
+        if (topLevel)
+        {
+          // Only a top-level run resets the document to its default adaptive view; repeater item
+          // runs keep the current view.
+          L1Ir = document.DefaultAdaptiveView;
+          document.fOCB(L1Ir);
+          if (updateFragment)
+          {
+            diagram.PageFragment.Update(cOf5.oOfP.Normal(L1Ir, false, false, true, true));
+          }
+        }
+
+        System.Collections.Generic.IEnumerable<NOWU.GOW1> variables = document.GlobalVariableSet.mOWe();
+        // The key selector delegate is created once and cached in a static field for later calls.
+        System.Func<NOWU.GOW1, string> keySelector = IxEvaluator.awu.klb;
+        if (keySelector == null)
+        {
+          keySelector = new System.Func<NOWU.GOW1, string>(IxEvaluator.awu.kla.kmd);
+          IxEvaluator.awu.klb = keySelector;
+        }
+
+        f1Ve = System.Linq.Enumerable.ToDictionary(variables, keySelector);
+        f1V7 = uqp8.kqp4.pqpJ(document.GlobalVariableSet);
+        i1VZ = new CF6.oFZ(C1VQ.Vmsi(), null, null, default(System.Guid));
+        h1gJ(diagram.DiagramObjects, false, false, false);
+        if (initialStep)
+        {
+          T1g2(null, false);
+        }
+
+        a1V4 = persistFlag;
+      }
+
+      // State is pushed even when pushOnly is set, so a caller can establish the context without
+      // running any case.
+      s1VX.Push(new IxEvaluator.IxState(C1VQ, i1V0, O1VW, z1VJ, P1V2, n1IM));
+      if (pushOnly)
+      {
+        return;
+      }
+
+      // Scopes are disposed in reverse order: the repeater scope ends before appearance is
+      // refreshed, and the path scope ends after it.
+      System.IDisposable pathScope = skipPathScope ? null : CF6.oFZ.f0J0(current);
+      using (pathScope)
+      {
+        System.IDisposable repeaterScope = i1V0 != null ? x1VM() : null;
+        using (repeaterScope)
+        {
+          H1gZ(eVaz.mVap.QVDO<IxCase>(cases), repeater);
+        }
+
+        A1g6(null);
+      }
+    }
+
+    public void H1gZ(System.Collections.Generic.IEnumerable<IxCase> cases, YJv.oJ2 thisObject)
+    {
+      System.Collections.Generic.List<IxCase> caseList = eVaz.mVap.lVD1<IxCase>(cases);
+      C1gu(caseList);
+      bool matched = false;
+      int groupIndex = 0;
+      using (k1ga(thisObject))
+      {
+        foreach (IxCase ixCase in caseList)
+        {
+          // Cases form if/else-if groups: within a group only the first matching case runs, and a
+          // case marked IsNewIfGroup starts a new group. The group index advances only after a
+          // group that matched, so indexes passed to c1Vs count matched groups, not all groups.
+          if (ixCase.IsNewIfGroup)
+          {
+            if (matched)
+            {
+              c1Vs(groupIndex);
+              ++groupIndex;
+            }
+
+            matched = false;
+          }
+
+          if (!matched)
+          {
+            // Reset before each condition so an error from an earlier case does not veto this one.
+            W1Va = false;
+            bool result;
+            // A case with no condition always matches. Otherwise the condition text must parse as
+            // true and no error may have been flagged while evaluating it, so a condition that
+            // errors out never matches even if it yields "true".
+            if (ixCase.Condition == null || bool.TryParse(y1NS(ixCase.Condition), out result) && result && !W1Va)
+            {
+              matched = true;
+              f1gp(ixCase);
+            }
+          }
+        }
+
+        // The last group has no following IsNewIfGroup case to close it, so it is closed here when
+        // it matched.
+        if (matched)
+        {
+          c1Vs(groupIndex);
+        }
+      }
+    }
+
+    private System.IDisposable N1gk()
+    {
+      return m1g7(A1VK, W1Vl);
+    }
+
+    /// <summary>
+    /// When not already inside a repeater and the path's two segment lists differ in length, the
+    /// target lies inside a repeater. The shared leading segments are copied and the first
+    /// differing segment names the repeater, which becomes the current repeater for the scope.
+    /// </summary>
+    private System.IDisposable m1g7(YJv.oJ2 target, CF6.oFZ path = null)
+    {
+      IxEvaluator.aww restore = new IxEvaluator.aww();
+      restore.knh = this;
+      restore.oldRepeater = i1V0;
+      restore.oldTarget = h1VR;
+      restore.oldPath = G1V6;
+      if (i1V0 == null && path != null && path.F0Ja().Count != path.H0JO().Count)
+      {
+        CF6.oFZ repeaterPath = new CF6.oFZ(path.Vmsi(), null, null, default(System.Guid));
+        for (int index = 0; index < path.H0JO().Count; ++index)
+        {
+          // Running past the end of the shorter list also counts as the point where the lists
+          // differ.
+          if (index == path.F0Ja().Count || path.F0Ja()[index] != path.H0JO()[index])
+          {
+            repeaterPath.SetWidgetId(path.H0JO()[index]);
+            break;
+          }
+
+          repeaterPath.F0Ja().Add(path.H0JO()[index]);
+          repeaterPath.H0JO().Add(path.H0JO()[index]);
+        }
+
+        i1V0 = (Quaratia.DocumentModel.Objects.Repeater)p1Nx(repeaterPath);
+      }
+
+      h1VR = target;
+      G1V6 = (CF6.oFZ)i1VZ.Copy();
+      G1V6.SetWidgetId(h1VR.EmsJ());
+      return new YVS5.dVSP(new rVaK.dVau(restore.kni), null);
+    }
+}
