@@ -1,25 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.ValueTypes;
 using static System.Math;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform;
-using Quaratia.ValueTypes.Transform;
 using Quaratia.Utilities;
-using Quaratia.ValueTypes.Transform.Geometry;
-using Quaratia.DocumentModel.Interactivity;
 using Quaratia.Constants;
-using Quaratia.ValueTypes.Geometry;
-using Quaratia.DocumentModel.Compositors;
-using Quaratia.DocumentModel.Transform.Geometry;
-using Quaratia.DocumentModel.Transform;
 using Rect = global::gxqi.Qxqy;
 using PointD = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public class MenuObject : DiagramObjectContainer
+    public partial class MenuObject : DiagramObjectContainer
     {
         readonly Dictionary<TableCell, MenuObject> submenusCache = new Dictionary<TableCell, MenuObject>();
         public readonly Dictionary<TableCell, MenuObject> subMenuDictionary = new Dictionary<TableCell, MenuObject>();
@@ -38,33 +30,7 @@ namespace Quaratia.DocumentModel.Objects
 
         double paddingTop = 3, paddingLeft = 3, paddingBottom = 3, paddingRight = 3;
 
-        /// <summary>
-        /// The new table starts with three items in one column (vertical) or one row (horizontal),
-        /// placed inside the padding; UpdateSize then grows the menu by the padding, e.g. a 90x60
-        /// table gives a 96x66 menu.
-        /// </summary>
-        public MenuObject(Document doc, Platform.Orientation orientation, SizeD size) : base(doc, null, false)
-        {
-            Orientation = orientation;
-            var table = new Table(doc);
-            table.SetLocation(new PointD(paddingLeft, paddingTop), true, true);
-            table.SetSize(size, true, true);
-            if (LayoutHelper.Vertical(Orientation))
-            {
-                table.Columns = 1;
-                table.Rows = 3;
-            }
-            else
-            {
-                table.Columns = 3;
-                table.Rows = 1;
-            }
-            table.Fill = DefaultFills.Instance.Menu;
-            ContainedTable = table;
-            UpdateSize();
-        }
-
-        public MenuObject(Document doc, Guid guid) : base(doc, guid) { }
+        public MenuObject(gzw.qzn doc, Guid guid) : base(doc, guid) { }
 
         protected override bool AllowAdaptive => false;
 
@@ -80,68 +46,7 @@ namespace Quaratia.DocumentModel.Objects
             set { DiagramObjects.Add(value); }
         }
 
-        public override IEnumerable<ISubObject> SubObjects => ContainedTable.AllTableCells;
-
         public override string TypeName => Strings.Menu;
-
-        public override void SyncFromParent()
-        {
-            ContainedTable.SyncFromParent();
-            base.SyncFromParent();
-        }
-
-        public override IEnumerable<string> GetChildNames()
-        {
-            return this.ContainedTable.GetChildNames();
-        }
-
-        /// <summary>
-        /// Shrinks the table to fit inside the current outer size; UpdateSize does the reverse and
-        /// grows the outer size around the table. For example, a 100x60 menu with padding 3 gets a
-        /// 94x54 table.
-        /// </summary>
-        public void MenuUpdateSize()
-        {
-            this.ContainedTable.SetSize(new SizeD(Size.Width - this.paddingLeft - this.paddingRight, Size.Height - this.paddingTop - this.paddingBottom), true, true);
-            this.UpdateSubmenuPositions();
-        }
-
-        public void UpdateSize()
-        {
-            this.ContainedTable.SetLocation(new PointD(this.paddingLeft, this.paddingTop), true, true);
-            this.SetSize(new SizeD(this.ContainedTable.Width + this.paddingLeft + this.paddingRight, this.ContainedTable.Height + this.paddingTop + this.paddingBottom), true, true);
-            this.UpdateSubmenuPositions();
-        }
-
-        public override bool SyncStyleFromParent(StyleUpdateInfo info)
-        {
-            bool result = base.SyncStyleFromParent(info);
-            result |= this.ContainedTable.SyncStyleFromParent(info);
-            foreach (MenuObject menu in this.SubMenuObjects)
-            {
-                menu.SyncStyleFromParent(info);
-            }
-            return result;
-        }
-
-        /// <summary>
-        /// Sets all four sides at once; the getter reports only the left side. Setting an equal
-        /// value does nothing.
-        /// </summary>
-        public double MenuPadding
-        {
-            get { return paddingLeft; }
-            set
-            {
-                if (paddingLeft != value)
-                {
-                    paddingLeft = paddingBottom = paddingTop = paddingRight = value;
-                    UpdateSize();
-                }
-            }
-        }
-
-        public override IHaveGeometry GetNextParentForSelection => null;
 
         public IEnumerable<MenuObject> SubMenuObjects
         {
@@ -159,102 +64,9 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        protected override IEnumerable<IGeometry> GetNodesInternal(bool shadow, bool border, bool footnote, bool hidden, bool @fixed)
-        {
-            foreach (var node in base.GetNodesInternal(shadow, border, footnote, hidden, @fixed))
-            {
-                yield return node;
-            }
-            // Submenus are drawn as separate children, so their nodes are added here only for
-            // shadow or hidden queries, and only for visible submenus.
-            if (shadow | hidden)
-            {
-                foreach (MenuObject menu in this.SubMenuObjects.Where(m => m.Visible))
-                {
-                    foreach (var node in menu.GetNodes(shadow, border, footnote, hidden, @fixed))
-                    {
-                        yield return node;
-                    }
-                }
-            }
-        }
-
         public override double MinHeight => ContainedTable.MinHeight + paddingTop + paddingBottom;
 
         public override double MinWidth => ContainedTable.MinWidth + paddingLeft + paddingRight;
-
-        public override void PaintInternal(Renderer renderer)
-        {
-            var context = renderer.GetContext();
-            Rect rect = this.Rect;
-            double lineWidth = this.BorderWidth;
-            PaintStyle style = PaintStyle.FromRect(rect, lineWidth, this.BoxModel);
-            context.FillRectangle(this.Fill.ToBrush(rect, true), style);
-            if (!this.IsBorderHidden())
-            {
-                Rect borderRect = new Rect(rect.Location, rect.Size);
-                // When the border sits outside the box, the border rect grows by one line width on
-                // every side for the brush bounds.
-                if (LayoutHelper.BorderOutside(this.BoxModel))
-                {
-                    borderRect = borderRect + new Rect(-lineWidth, -lineWidth, 2 * lineWidth, 2 * lineWidth);
-                }
-                context.DrawRectangle(new Pen(this.BorderFill.ToBrush(borderRect, true), lineWidth), style);
-            }
-            base.PaintInternal(renderer);
-        }
-
-        protected override void GetCachedValues()
-        {
-            this.Visible = this.GetVisibilityFlag();
-            base.GetCachedValues();
-        }
-
-        /// <summary>
-        /// After the base parse, drops child menus that are not registered as submenus, and any
-        /// object listed in DiagramObjects more than once (later copies only), then clears hosted
-        /// cell content before rebuilding submenus.
-        /// </summary>
-        protected override void ParseAndInstantiate()
-        {
-            base.ParseAndInstantiate();
-            this.Visible = this.GetVisibilityFlag();
-            var list = new GeometryCollection();
-            List<IHaveGeometry> list2 = new List<IHaveGeometry>();
-            foreach (IHaveGeometry current in DiagramObjects)
-            {
-                MenuObject menu = current as MenuObject;
-                // A menu child is kept only on its first appearance and only if some cell maps to
-                // it; non-menu children are never removed, even when repeated.
-                if (menu != null && (!this.subMenuDictionary.ContainsValue(menu) || list2.Contains(current)))
-                {
-                    list.Add(current);
-                }
-                if (!list2.Contains(current))
-                {
-                    list2.Add(current);
-                }
-            }
-            foreach (IHaveGeometry geom in list)
-            {
-                this.DiagramObjects.Remove(geom);
-            }
-            // Hosted objects are removed from every cell, and the table and menu are then resized
-            // so the padding wraps the smaller content again.
-            if (this.Items.Any(c => c.ContainsHostedObjects))
-            {
-                foreach (TableCell cell in this.ContainedTable.AllTableCells)
-                {
-                    if (cell.ContainsHostedObjects)
-                    {
-                        cell.ClearHostedObjects(true);
-                    }
-                }
-                this.ContainedTable.UpdateSize();
-                this.UpdateSize();
-            }
-            this.CreateMenusForCellsWithContents();
-        }
 
         public MenuObject GetSubMenuObject(TableCell cell)
         {
@@ -265,12 +77,7 @@ namespace Quaratia.DocumentModel.Objects
             return null;
         }
 
-        public MenuObject ParentMenu => (MenuObject)this.GetParentObject();
-
-        /// <summary>
-        /// Throws if there is no parent menu; check IsSubMenu first.
-        /// </summary>
-        public TableCell ParentCell => CollectionHelper.KeyForValue(this.ParentMenu.subMenuDictionary, this);
+        public MenuObject ParentMenu => (MenuObject)this.R0Tc();
 
         public bool IsSubMenu => ParentMenu != null;
 
@@ -301,66 +108,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public static IEnumerable<IHaveGeometry> MenuDependencies(IEnumerable<IHaveGeometry> selection)
-        {
-            return CollectionHelper.SelectMany(selection.OfType<TableCell>(), cell => cell.ParentMenu.Items, false);
-        }
-
-        public static IEnumerable<IHaveGeometry> GetRecursiveSubMenuDependencies(IEnumerable<IHaveGeometry> selection)
-        {
-            return CollectionHelper.SelectMany(selection.OfType<TableCell>(), cell => cell.ParentMenu.ItemsRecursive, false);
-        }
-
-        public void AddSubmenu(TableCell cell)
-        {
-            if (this.subMenuDictionary.ContainsKey(cell))
-            {
-                return;
-            }
-            MenuObject menuObject = new MenuObject(this.GetDocument(), Platform.Orientation.Vertical, cell.Size);
-            menuObject.MenuPadding = this.MenuPadding;
-            // The first placement uses the cell's width as X for a vertical menu and its height as
-            // Y for a horizontal one; UpdateSubmenuPositions later recomputes this from the cell
-            // rect.
-            PointD offset = LayoutHelper.Vertical(Orientation) ? new PointD(cell.Width, cell.Y) : new PointD(cell.X, cell.Height);
-            menuObject.SetLocation(this.ContainedTable.Location + offset, true, true);
-            menuObject.SetParentObject(this, true);
-            // The new submenu's cells are parented to the item cell that opens them.
-            foreach (TableCell current in menuObject.ContainedTable.AllTableCells)
-            {
-                current.SetParentObject(cell, true);
-            }
-            this.AddSubmenu(cell, menuObject);
-        }
-
-        /// <summary>
-        /// Duplicate cells are ignored, so one cell holds at most one submenu; the menu is also
-        /// added as a child so it is saved and drawn.
-        /// </summary>
-        public void AddSubmenu(TableCell cell, MenuObject menuObject)
-        {
-            if (this.subMenuDictionary.ContainsKey(cell))
-            {
-                return;
-            }
-            this.subMenuDictionary.Add(cell, menuObject);
-            this.DiagramObjects.Add(menuObject);
-            menuObject.Invalidate(menuObject.OuterRect(true));
-        }
-
-        public void DeleteSubmenu(TableCell cell)
-        {
-            if (!this.subMenuDictionary.ContainsKey(cell))
-            {
-                return;
-            }
-            // The old bounds are invalidated before removal so the area the submenu covered gets
-            // repainted.
-            MenuObject menuObject = this.subMenuDictionary[cell];
-            menuObject.Invalidate(menuObject.OuterRect(true));
-            this.subMenuDictionary.Remove(cell);
-            this.DiagramObjects.Remove(menuObject);
-        }
+        public override IEnumerable<Gxd9.MxdE> SubObjects => ContainedTable.AllTableCells;
 
         /// <summary>
         /// Each submenu is pinned beside its item: to the item's top-right in a vertical menu,
@@ -369,60 +117,51 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public void UpdateSubmenuPositions()
         {
-            bool vertical = LayoutHelper.Vertical(this.Orientation);
+            bool vertical = this.Orientation == Platform.Orientation.Vertical;
             foreach (TableCell current in this.subMenuDictionary.Keys)
             {
                 MenuObject menuObject = this.subMenuDictionary[current];
                 Rect rect = current.Rect;
                 var offset = vertical ? rect.dCh9() : rect.LChf();
-                menuObject.SetLocation(this.ContainedTable.Location + offset, true, true);
+                menuObject.q0h3(this.ContainedTable.Location + offset, true, true);
             }
         }
 
         /// <summary>
-        /// Submenus whose cell is no longer in this table, or whose table has zero rows, are moved
-        /// into submenusCache rather than discarded, so a cell that comes back later can get the
-        /// same submenu object again.
+        /// Shrinks the table to fit inside the current outer size; UpdateSize does the reverse and
+        /// grows the outer size around the table. For example, a 100x60 menu with padding 3 gets a
+        /// 94x54 table.
         /// </summary>
-        public void CreateMenusForCellsWithContents()
+        public void MenuUpdateSize()
         {
-            // ToList copies the keys first because DeleteSubmenu removes entries from
-            // subMenuDictionary during the loop.
-            foreach (TableCell current in this.subMenuDictionary.Keys.Where(this.IsSubMenuButEmpty).ToList())
+            this.ContainedTable.G0hG(new SizeD(Size.Width - this.paddingLeft - this.paddingRight, Size.Height - this.paddingTop - this.paddingBottom), true, true);
+            this.UpdateSubmenuPositions();
+        }
+
+        public void UpdateSize()
+        {
+            this.ContainedTable.q0h3(new PointD(this.paddingLeft, this.paddingTop), true, true);
+            this.G0hG(new SizeD(this.ContainedTable.Width + this.paddingLeft + this.paddingRight, this.ContainedTable.Height + this.paddingTop + this.paddingBottom), true, true);
+            this.UpdateSubmenuPositions();
+        }
+
+        /// <summary>
+        /// Sets all four sides at once; the getter reports only the left side. Setting an equal
+        /// value does nothing.
+        /// </summary>
+        public double MenuPadding
+        {
+            get { return paddingLeft; }
+            set
             {
-                // Dictionary.Add throws if the cell is already cached, so the same cell must not
-                // be parked twice without being restored in between.
-                this.submenusCache.Add(current, this.subMenuDictionary[current]);
-                this.DeleteSubmenu(current);
-            }
-            foreach (TableCell current in this.ContainedTable.AllTableCells)
-            {
-                // A cached submenu is restored only when its cell is back in the table, the cell
-                // has no live submenu, and its table has at least one row.
-                if (this.submenusCache.ContainsKey(current) && !this.subMenuDictionary.ContainsKey(current) && this.submenusCache[current].ContainedTable.Rows != 0)
+                if (paddingLeft != value)
                 {
-                    this.AddSubmenu(current, this.submenusCache[current]);
-                    this.submenusCache.Remove(current);
+                    paddingLeft = paddingBottom = paddingTop = paddingRight = value;
+                    UpdateSize();
                 }
             }
         }
 
-        public override string ToString()
-        {
-            return this.GetDescription() + " - " + this.ContainedTable.DebugString;
-        }
-
-        /// <summary>
-        /// Also true for cells outside this table, so stale keys count as empty and are parked by
-        /// CreateMenusForCellsWithContents.
-        /// </summary>
-        bool IsSubMenuButEmpty(TableCell c)
-        {
-            if (!CellHelper.BelongsToTable(c, this.ContainedTable))
-            {
-                return true;
-            }
-            return this.subMenuDictionary[c].ContainedTable.Rows == 0;
-        }
+        public override YJv.oJ2 GetNextParentForSelection => null;
     }
 }
