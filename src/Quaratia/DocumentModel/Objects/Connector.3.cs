@@ -5,14 +5,14 @@ using Quaratia.Platform;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    using PointD = global::Quaratia.Geometry.Vector2D;
-    using ShapeBounds = NA5v.GA5f;
-    using BoundsRect = global::Geometry.Rect;
+    using PointD = global::Geometry.Vector2D;
+    using ShapeBounds = nxqb.IPointQuad;
+    using BoundsRect = gxqi.Qxqy;
     using MathHelper = global::Utilities.Numerics.NumericExtensions;
     using ConnectorHelper = global::Quaratia.Platform.PlatformEnumExtensions;
-    using PointHelper = eAZd.PAZt;
+    using PointHelper = exQj.dxQC;
     using SequenceHelper = eVaz.mVap;
-    using UnitMapping = FA45.EA4P;
+    using UnitMapping = SxqS.SxqM;
     using StringTable = lLQ0.ELQe;
 
     public partial class Connector : RichTextObject
@@ -32,14 +32,14 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (this.StartObj != null)
                 {
-                    if (!PointHelper.cAZP(this.StartPoint, this.GetFirstSegmentStart(), 1.0))
+                    if (!PointHelper.Im6z(this.StartPoint, this.GetFirstSegmentStart(), 1.0))
                     {
                         return true;
                     }
                 }
                 if (this.EndObj != null)
                 {
-                    if (!PointHelper.cAZP(this.EndPoint, this.GetLastSegmentEnd(), 1.0))
+                    if (!PointHelper.Im6z(this.EndPoint, this.GetLastSegmentEnd(), 1.0))
                     {
                         return true;
                     }
@@ -228,16 +228,16 @@ namespace Quaratia.DocumentModel.Objects
         private static PointD ToUnitLocation(PointD a, object b, bool c)
         {
             var bounds = (ShapeBounds)b;
-            PointD origin = bounds.rFN8();
-            PointD firstAxis = bounds.lFNJ() - origin;
-            PointD secondAxis = bounds.SFN2() - origin;
-            PointD connectorPointLocation = UnitMapping.uA8U(a, firstAxis, secondAxis, origin);
+            PointD origin = bounds.wChI();
+            PointD firstAxis = bounds.dCh9() - origin;
+            PointD secondAxis = bounds.LChf() - origin;
+            PointD connectorPointLocation = UnitMapping.RWyz(a, firstAxis, secondAxis, origin);
             if (!(connectorPointLocation.X > 1.0 || connectorPointLocation.X < 0.0 || connectorPointLocation.Y > 1.0 || connectorPointLocation.Y < 0.0))
             {
                 return connectorPointLocation;
             }
             PointD direction = c ? new PointD(1.0, 0.0) : new PointD(0.0, 1.0);
-            PointD probe = UnitMapping.uA8U(a + direction, firstAxis, secondAxis, origin);
+            PointD probe = UnitMapping.RWyz(a + direction, firstAxis, secondAxis, origin);
 
             double stepY = probe.Y - connectorPointLocation.Y;
             double toTop = -connectorPointLocation.Y / stepY;
@@ -316,10 +316,10 @@ namespace Quaratia.DocumentModel.Objects
             }
             BoundsRect boundingRect = sizingRect.BoundingRect;
             var points = new Dictionary<Guid, PointD>();
-            points[ConnectorPoint.North] = sizingRect.AFcx();
-            points[ConnectorPoint.West] = sizingRect.NFNz();
-            points[ConnectorPoint.East] = sizingRect.aFcr();
-            points[ConnectorPoint.South] = sizingRect.wFcg();
+            points[ConnectorPoint.North] = sizingRect.hCho();
+            points[ConnectorPoint.West] = sizingRect.eChK();
+            points[ConnectorPoint.East] = sizingRect.yChj();
+            points[ConnectorPoint.South] = sizingRect.kChp();
             Guid nearest = Guid.Empty;
             // This exceeds any distance between points within the bounds, so one of the four
             // always wins. Ties keep the earlier entry because the test is strict.

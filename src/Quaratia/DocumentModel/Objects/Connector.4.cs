@@ -59,7 +59,7 @@ namespace Quaratia.DocumentModel.Objects
 						var point = directStartObj.GetConnectorPoint(directStartConnName);
 						if (point != null)
 						{
-							return point.lykJ(directStartObj.SizingRect);
+							return point.HighlightPosition(directStartObj);
 						}
 					}
 						
@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Objects
 						var point = directEndObj.GetConnectorPoint(directEndConnName);
 						if (point != null)
 						{
-							return point.lykJ(directEndObj.SizingRect);
+							return point.HighlightPosition(directEndObj);
 						}
 					}
 						
@@ -179,12 +179,6 @@ namespace Quaratia.DocumentModel.Objects
 			return (GeometryHelper.MWyp(EndPoint, StartPoint, (System.Math.Abs(diff.X) + System.Math.Abs(diff.Y)) * scale * 2, 2, 0d, 0d, false));
 		}
 
-		public IEnumerable<RectangleF> GetConnectorHandlesBounds()
-		{
-			yield return GetStartHandleBounds();
-			yield return GetEndHandleBounds();
-		}
-
 		/// <summary>
 		/// Pivots sit at the inner joints. A single segment puts both pivots at its midpoint,
 		/// rounded away from zero, so (0,0)-(5,3) gives (3,2). Otherwise there must be at least 3
@@ -223,9 +217,9 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			if (G2e.a2K.Horizontal(direction))
 			{
-				return (Segments.Where(segment => (segment.IsHorizontal)).Select(segment => segment.Index)).ToList();
+				return Enumerable.Range(0, SegmentCount).Where(index => G2e.a2K.Horizontal(segments[index].Orientation)).ToList();
 			}
-			return (Segments.Where(segment => (segment.IsVertical)).Select(segment => segment.Index)).ToList();
+			return Enumerable.Range(0, SegmentCount).Where(index => G2e.a2K.Vertical(segments[index].Orientation)).ToList();
 		}
 
 		/// <summary>
@@ -243,13 +237,13 @@ namespace Quaratia.DocumentModel.Objects
 
 		protected void HandleDesendants()
 		{
-			rIPI(true, true);
+			u0hF(true, true);
 			UpdateRect(true);
 			k0hw(false, null);
 		}
 	    public void MoveSegment(ConnectorSegment segment, PointF offset, bool move = false)
 		{
-			qI6E();
+			D0ht();
 			Moving = !move;
 
 			if (move)
@@ -362,7 +356,7 @@ namespace Quaratia.DocumentModel.Objects
 				var start2 = new ConnectorSegment(
 					Vmsi(),
 					StartPoint,
-					GeometryExtensions.d1RX(StartPoint, 10d, StartPointDirection)
+					StartPoint + PointF.DirectionVectors[StartPointDirection] * 10d
 				);
 				InsertSegment(0, start2);
 				InsertSegment(1, new ConnectorSegment(
@@ -378,7 +372,7 @@ namespace Quaratia.DocumentModel.Objects
 
 				var end1 = new ConnectorSegment(
 					Vmsi(),
-					GeometryExtensions.d1RX(EndPoint, 10d, EndPointDirection),
+					EndPoint + PointF.DirectionVectors[EndPointDirection] * 10d,
 					EndPoint
 				);
 				InsertSegment(SegmentCount, new ConnectorSegment(
@@ -405,7 +399,7 @@ namespace Quaratia.DocumentModel.Objects
 
 				var end2 = new ConnectorSegment(
 					Vmsi(),
-					GeometryExtensions.d1RX(EndPoint, 10d, EndPointDirection),
+					EndPoint + PointF.DirectionVectors[EndPointDirection] * 10d,
 					EndPoint
 				);
 				InsertSegment(SegmentCount, end2);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
-using SIDp;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -18,8 +17,8 @@ namespace Quaratia.DocumentModel.Objects
                 throw new GVWp.xVW2(new Exception(lLQ0.ELQe.ULf1(333134)), GetPathFinderParams());
 
             // 0.9 is the match threshold for CASy between an end point and its anchor.
-            var startMatches = exQj.dxQC.xmrq(StartPoint, uyl2()) > 0.9;
-            var endMatches = exQj.dxQC.xmrq(EndPoint, Oylp()) > 0.9;
+            var startMatches = exQj.dxQC.xmrq(StartPoint, GetFirstSegmentStart()) > 0.9;
+            var endMatches = exQj.dxQC.xmrq(EndPoint, GetLastSegmentEnd()) > 0.9;
 
             if (startMatches && endMatches)
                 return false;
@@ -74,7 +73,7 @@ namespace Quaratia.DocumentModel.Objects
 
             if (startMatches)
             {
-                var anchor = uyl2();
+                var anchor = GetFirstSegmentStart();
                 var firstEnd = segments[0].ToPoint;
 
                 // Drop the old attached segment when the anchor no longer lines up with
@@ -103,7 +102,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     var isEmpty = SegmentCount == 0;
                     var head = isEmpty ? null : segments[0];
-                    var target = isEmpty ? EndPoint : head.FromPoint;
+                    global::Geometry.Vector2D target = isEmpty ? EndPoint : (global::Geometry.Vector2D)head.FromPoint;
                     global::Geometry.Vector2D bend;
 
                     // Otherwise an L-shaped bend is built: a vertical pivot bends at the target's
@@ -144,7 +143,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                var anchor = Oylp();
+                var anchor = GetLastSegmentEnd();
                 var lastStart = segments[SegmentCount - 1].FromPoint;
 
                 // Mirror of the start side, working on the tail segment and EndPivot instead of
@@ -169,7 +168,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     var isEmpty = SegmentCount == 0;
                     var tail = isEmpty ? null : segments[SegmentCount - 1];
-                    var origin = isEmpty ? StartPoint : tail.ToPoint;
+                    global::Geometry.Vector2D origin = isEmpty ? StartPoint : (global::Geometry.Vector2D)tail.ToPoint;
                     global::Geometry.Vector2D bend;
 
                     if (isVertical)
@@ -310,9 +309,9 @@ namespace Quaratia.DocumentModel.Objects
                 case ConnectorType.RoundedTurn:
                 case ConnectorType.SharpTurn:
                     // Orthogonal styles first try the incremental rebuild; when that reports
-                    // false, they fall back to Qyab with this connector.
+                    // false, they fall back to routing this connector on the grid.
                     if (!TryWithoutReflow(true))
-                        Qyab(true, eVaz.mVap.yVDZ<Connector>(this));
+                        RouteOrthogonalConnectors(true, eVaz.mVap.yVDZ<Connector>(this));
                     break;
                 case ConnectorType.Line:
                     TyaU();
@@ -326,23 +325,15 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// With redoIntersections set, a crossing refresh is requested along with the update. When
-        /// pIzf holds for the set, HIz0's items are handed to state.jhd; otherwise RerouteConnectors updates the
-        /// connectors directly.
+        /// With redoIntersections set, a crossing refresh is requested along with the update.
+        /// Connectors on several diagrams are rerouted one diagram at a time.
         /// </summary>
         public static void BatchInitializeSegments(IEnumerable<Connector> connectors, bool redoIntersections = false)
         {
-            var state = new aqq();
-            state.redoIntersections = redoIntersections;
-
-            if (eIpl.DiagramObjectExtensions.SpansMultipleDiagrams(connectors))
+            foreach (var group in System.Linq.Enumerable.GroupBy(connectors, connector => connector.M0TD()))
             {
-                eVaz.mVap.OVRL<sVPy.lVPc<xID2, eI6b.FI6j>>(eIpl.DiagramObjectExtensions.GroupByDiagram(connectors),
-                    new Action<sVPy.lVPc<xID2, eI6b.FI6j>>(state.jhd));
-                return;
+                RerouteConnectors(group, redoIntersections);
             }
-
-            RerouteConnectors(connectors, state.redoIntersections);
         }
     }
 }

@@ -207,9 +207,9 @@ namespace Quaratia.DocumentModel.Objects
                 return false;
             }
 
-            // Ends that match uyl2 and Oylp need no rerouting; when requested, only the
+            // Ends that still sit on the path's ends need no rerouting; when requested, only the
             // intersections are refreshed.
-            if (StartPoint == uyl2() && EndPoint == Oylp())
+            if (StartPoint == GetFirstSegmentStart() && EndPoint == GetLastSegmentEnd())
             {
                 if (redoIntersections)
                 {
@@ -394,6 +394,18 @@ namespace Quaratia.DocumentModel.Objects
             // line.
             isCrossedOut = true;
             return results;
+        }
+
+        /// <summary>The path unsplit, as the only entry of the result.</summary>
+        static List<List<PathElement>> Qyan(List<PathElement> segments)
+        {
+            return new List<List<PathElement>> { segments };
+        }
+
+        /// <summary>Adds a standalone one-line path, kept apart from any existing path.</summary>
+        static void eyae(List<List<PathElement>> results, double x1, double y1, double x2, double y2)
+        {
+            results.Add(new List<PathElement> { new StraightSegment(new Point(x1, y1), new Point(x2, y2)) });
         }
 
         /// <summary>

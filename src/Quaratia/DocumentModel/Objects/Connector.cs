@@ -68,6 +68,21 @@ namespace Quaratia.DocumentModel.Objects
 
         private readonly ConnectorIntersections connectorIntersections;
 
+        private bool eyaD;
+
+        private PointD Uyap;
+
+        private PointD Qyaz;
+
+        /// <summary>Reflow may run; Move lowers it for a batch that blocks reflow.</summary>
+        private bool DyaS = true;
+
+        /// <summary>Set while the old label area is invalidated (Ayl0).</summary>
+        private bool jyaC;
+
+        /// <summary>A note on how the segments were last built, sent along with the connector's points.</summary>
+        private string Cya8;
+
         /// <summary>
         /// The upper limit of the middle point's projected fraction along the line; at or below it,
         /// and at or above 0.1, a manual middle point is kept.

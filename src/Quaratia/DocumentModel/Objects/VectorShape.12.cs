@@ -749,51 +749,6 @@ namespace Quaratia.DocumentModel.Objects
             return new RectD(left, top, right - left, bottom - top);
         }
 
-        // from VectorShape.8.cs
-        public static VectorShape CreateFromLegacyRichTextPanel(object obj)
-        {
-            ((DiagramObjectContainer)obj).DiagramObjects.Clear();
-            DocumentObject documentObject = (DocumentObject)obj;
-            DiagramObject diagramObject = (DiagramObject)obj;
-            VectorShape unit = new VectorShape(documentObject.GetStringResolver(), Shape.Paragraph, "", VectorLegacyType.None, true);
-            unit.Name = diagramObject.Name;
-            unit.SetStyles(diagramObject.GetStyles().CopyWithType(StringTable.Get(339608)));
-            double rotation = diagramObject.Rotation;
-            unit.SetRotation(rotation, rotation);
-            unit.SetRect(diagramObject.Rect, true);
-            unit.AutoFitHeight = true;
-            unit.AttributedString = ((LegacyRichTextPanel)obj).AttributedString;
-            // The new shape is parented before the legacy object is removed, so the replacement
-            // joins the same parent before the original leaves it.
-            unit.SetParent(documentObject.GetParent());
-            documentObject.RemoveFromParent();
-            unit.ToolTip = diagramObject.ToolTip;
-            // The property map is copied with the source's string resolver instead of being
-            // shared, so later edits to either object do not affect the other.
-            unit.SetPropMap((PropMap)diagramObject.GetPropMap().Copy(documentObject.GetStringResolver()));
-            return unit;
-        }
-
-        public static VectorShape CreateFromLegacyHTMLButton(object sketchRectangle)
-        {
-            DocumentObject documentObject = (DocumentObject)sketchRectangle;
-            DiagramObject diagramObject = (DiagramObject)sketchRectangle;
-            VectorShape vectorShape = new VectorShape(documentObject.GetStringResolver(), Shape.Rectangle, "", VectorLegacyType.None, true);
-            vectorShape.Name = diagramObject.Name;
-            vectorShape.SetStyles(diagramObject.GetStyles().CopyWithType(StringTable.Get(339664)));
-            double rotation = diagramObject.Rotation;
-            vectorShape.SetRotation(rotation, rotation);
-            vectorShape.SetRect(diagramObject.Rect, true);
-            vectorShape.AttributedString = diagramObject.AttributedString;
-            vectorShape.SetParent(documentObject.GetParent());
-            documentObject.RemoveFromParent();
-            vectorShape.Disabled = diagramObject.Disabled;
-            vectorShape.ToolTip = diagramObject.ToolTip;
-            vectorShape.SetPropMap((PropMap)diagramObject.GetPropMap().Copy(documentObject.GetStringResolver()));
-            return vectorShape;
-        }
-
-
         // from VectorShape.4.cs
         /// <summary>
         /// Runs the check under every style state in turn, applying each state and updating layout

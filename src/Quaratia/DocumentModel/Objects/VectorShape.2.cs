@@ -17,77 +17,39 @@ namespace Quaratia.DocumentModel.Objects
             Text = text;
         }
 
-        public override string TypeName => lLQ0.ELQe.ULf1(16710);
-
-        internal void wypY(Quaratia.Platform.Shape shape, bool toLine = true, bool silent = false, bool skipCapture = false)
+        // The legacy objects are replaced by a shape with the same name, style, rotation, rect,
+        // text and tool tip. The caller (pJE.tJh) swaps the objects in the diagram and moves the
+        // notes over, so placing the shape is left to it.
+        public static VectorShape CreateFromLegacyRichTextPanel(LegacyRichTextPanel panel)
         {
-            var state = new avn
-                    {
-                        toLine = toLine
-                    };
-            if (!global::Quaratia.Platform.PlatformEnumExtensions.J1Po(shape))
-            {
-                return;
-            }
-            if (!state.toLine && G2e.a2K.Svac(Shape))
-            {
-                return;
-            }
-            if (M0TD() == null)
-            {
-                return;
-            }
-            // Before the per-view loop, the current height or width is stored in lastSize so each view
-            // derives its new size from one shared base value. Silent or skipCapture calls reuse
-            // the stored value.
-            if (state.toLine && !silent && !skipCapture)
-            {
-                if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(shape))
-                {
-                    lastSize.Height = Height;
-                }
-                else
-                {
-                    lastSize.Width = Width;
-                }
-            }
-
-            foreach (var view in lyUF.QyUL.WyUi(this))
-            {
-                var info = aIPK(view);
-                var head = info.Head;
-                // A view is processed only when its dO86 flag is set, or when converting to a line
-                // and its UOJ6 flag is set.
-                if (!XA19.eA1s.eA1T(head.dO86()) && !(state.toLine && XA19.eA1s.eA1T(head.UOJ6())))
-                {
-                    continue;
-                }
-                var size = info.Size;
-                if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(shape))
-                {
-                    size.Height = IyzC(lastSize.Height, info, ref state);
-                }
-                else
-                {
-                    size.Width = IyzC(lastSize.Width, info, ref state);
-                }
-                // The active view goes through G0hG so layout updates. Other views only get their
-                // stored size replaced.
-                if (view == CurrentAdaptiveView)
-                {
-                    G0hG(size, false, true);
-                }
-                else
-                {
-                    info.Size = size;
-                }
-            }
-            // Silent calls update the sizes without raising the change event.
-            if (!silent)
-            {
-                OnResized(EventArgs.Empty);
-            }
+            panel.DiagramObjects.Clear();
+            VectorShape shape = new VectorShape(panel.Vmsi(), Quaratia.Platform.Shape.Paragraph, "", VectorLegacyType.None, true);
+            shape.Name = panel.Name;
+            shape.MyStyle = (HxxX.lxxp)panel.MyStyle.XCaG();
+            double rotation = panel.Rotation;
+            shape.SetRotation(rotation, rotation);
+            shape.j0hZ(panel.Rect);
+            shape.AutoFitHeight = true;
+            shape.AttributedString = panel.AttributedString;
+            shape.ToolTip = panel.ToolTip;
+            return shape;
         }
+
+        public static VectorShape CreateFromLegacyHTMLButton(Button button)
+        {
+            VectorShape shape = new VectorShape(button.Vmsi(), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
+            shape.Name = button.Name;
+            shape.MyStyle = (HxxX.lxxp)button.MyStyle.XCaG();
+            double rotation = button.Rotation;
+            shape.SetRotation(rotation, rotation);
+            shape.j0hZ(button.Rect);
+            shape.AttributedString = button.AttributedString;
+            shape.Disabled = button.Disabled;
+            shape.ToolTip = button.ToolTip;
+            return shape;
+        }
+
+        public override string TypeName => lLQ0.ELQe.ULf1(16710);
 
         protected override global::Quaratia.SizeD XLRH(global::Quaratia.SizeD a)
         {
@@ -117,26 +79,26 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return;
             }
-            var dictionary = new Dictionary<COnD.eOn7, global::Geometry.Vector2D>();
-            var dictionary2 = new Dictionary<COnD.eOn7, global::Quaratia.SizeD>();
-            foreach (var view in lyUF.QyUL.WyUi(this))
+            var dictionary = new Dictionary<Jm8.Pma, global::Geometry.Vector2D>();
+            var dictionary2 = new Dictionary<Jm8.Pma, global::Quaratia.SizeD>();
+            foreach (var view in RFO.SF0.J0xZ(this))
             {
-                var info = aIPK(view);
+                var info = q0Ma(view);
                 var head = info.Head;
-                // Views where the object is not placed, or none of the three checked header flags
-                // is set, keep their current bounds.
+                // Views where the object is not placed, or whose head style overrides none of
+                // location, size and rotation, keep their current bounds.
                 if (nI9b.oI9j.Ignore(info.Placed))
                 {
                     continue;
                 }
-                if (!XA19.eA1s.eA1T(head.uO8C()) && !XA19.eA1s.eA1T(head.dO86()) && !XA19.eA1s.eA1T(head.nO2q()))
+                if (!Jxxn.nxxf.Fm3h(head[Quaratia.Constants.PName.LOCATION]) && !Jxxn.nxxf.Fm3h(head[Quaratia.Constants.PName.SIZE]) && !Jxxn.nxxf.Fm3h(head[Quaratia.Constants.PName.ROTATION]))
                 {
                     continue;
                 }
                 // Each view's rect is scaled in its own rotated frame, so rotated instances scale
                 // along their own axes.
-                var bounds = new gxqi.Qxqy(info.Location, info.Size);
-                SxqS.SxqM transform = new SxqS.SxqM(bounds, info.Rotation);
+                var bounds = new gxqi.Qxqy(info.Location, y0hl(view));
+                SxqS.SxqM transform = new SxqS.SxqM(bounds, ((yxda.Cxdq<double>)info[Quaratia.Constants.PName.ROTATION]).Value);
                 gxqi.Qxqy scaled = transform.LChv(origin, delta);
                 QypG(ref scaled, transform, origin, delta);
                 dictionary[view] = scaled.Location;
@@ -275,93 +237,11 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void RenderInvisible(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext args)
-        {
-            if (args.MaskHiddenObjects)
-            {
-                nxqb.IPointQuad rect = SizingRect;
-                Ix7j.jx7C graphics = args.U0uJ();
-                kxuF.SxuJ.fW4G(graphics, out double scale, out double outset);
-                if (Shape != Quaratia.Platform.Shape.Vector)
-                {
-                    // The outset-grown sizing rect is cached so Hypm returns it during this draw.
-                    // It is cleared afterwards so later calls compute it again.
-                    _CachedInternalSizingRect = Hypm(outset);
-                    double augmentedBorderWidth = BorderWidth + outset;
-                    nxAg.NxAU color = J0s1.Color;
-                    // Opacity is taken from the mask colour's alpha and applied as a layer. The
-                    // brush itself is drawn fully opaque so overlapping parts do not add up alpha.
-                    double opacity = color.cmok();
-                    color = J0s1.Color;
-                    bxAi.MxAy brush = new bxAi.MxAy(color.WithAlpha(255));
-                    using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), opacity, double.NaN))
-                    {
-                        jxqo.yxqY geometry = jxqo.yxqY.dWvW(this.e00q(), this.Shape, this._CachedInternalSizingRect.RCh7(), augmentedBorderWidth, this.BoxModel, this.CrossHairOffset, scale, true);
-                        geometry.iCh4();
-                        bool hasFirstPaths = geometry.lWsr.Any();
-                        bool hasSecondPaths = geometry.gWsp.Any();
-                        using (TextRectObject.PushRotation(graphics, rect.Center, rect.Rotation))
-                        {
-                            var outline = new rxAc.PathData(null, this.BoxModel);
-                            outline.AddItems(geometry.YAzB, true);
-                            graphics.gCy3(brush, outline);
-                            // Closed runs are filled as closed paths, open runs as open ones, each
-                            // at the augmented border width.
-                            if (hasFirstPaths)
-                            {
-                                graphics.tCyO(brush, geometry.lWsr.Select(items => rxAc.PathData.FromItems(augmentedBorderWidth, true, items)).ToList());
-                            }
-
-                            if (hasSecondPaths)
-                            {
-                                graphics.tCyO(brush, geometry.gWsp.Select(items => rxAc.PathData.FromItems(augmentedBorderWidth, false, items)).ToList());
-                            }
-                        }
-                    }
-                    _CachedInternalSizingRect = null;
-                }
-                else
-                {
-                    // Vector shapes are drawn relative to their location, so the rotation centre
-                    // is offset by that location.
-                    using (exQj.dxQC.km68(graphics, rect.Location, double.NaN, double.NaN))
-                    {
-                        Mypd(0.0, outset, -1, 0);
-                        using (TextRectObject.PushRotation(graphics, rect.Center - rect.Location, rect.Rotation))
-                        {
-                            List<rxAc.PathData> fills = vectorData.BW4I();
-                            if (fills.Any())
-                            {
-                                graphics.tCyO(J0s1, fills);
-                            }
-
-                            List<rxAc.PathData> list = rxAc.PathData.FromCurves(vectorData.cW4f, BorderWidth + outset, BoxModel);
-                            if (list.Any())
-                            {
-                                graphics.hCyh(new global::Strokes.StrokePen(J0s1, BorderWidth), list);
-                            }
-                        }
-                    }
-                }
-            }
-        }
-
         public override bool ForceUpdate => Shape == Quaratia.Platform.Shape.Placeholder;
 
         public void Qyph(GxQJ.NxQk value)
         {
             styleState = value;
-        }
-
-        private nxqb.IPointQuad Hypm(double outset = 0.0)
-        {
-            if (_CachedInternalSizingRect != null)
-            {
-                return _CachedInternalSizingRect;
-            }
-            // Negative outset is limited so the inflation never goes below zero. For example, an
-            // outset of -3 with a border of 2 inflates by 0.
-            return eAZd.PAZt.EASZ(System.Math.Max(outset + BorderWidth, 0.0), BoxModel, SizingRect, Shape);
         }
     }
 }
