@@ -9,54 +9,13 @@ namespace Quaratia.Platform.Configuration
      * Provides state tracking for the edition of the application. Edition determines feature availablity.
      */
 
-    public static class Configurations
+    public static partial class Configurations
     {
         /// <summary>
         /// Raised after every successful edition switch with a null sender and empty args, so
         /// handlers must read Active instead of the sender.
         /// </summary>
         public static event EventHandler ActiveChanged;
-        /// <summary>
-        /// Each key is built by appending a Shaggy.Decrypt result to a fixed prefix, so the value
-        /// is recomputed on every read.
-        /// </summary>
-        public static string ProEncryptionKey
-        {
-            get
-            {
-                return "KEY_PREFIX_PLACEHOLDER" + Shaggy.Decrypt("PRO_KEY_PLACEHOLDER");
-            }
-        }
-
-        public static string TeamEncryptionKey
-        {
-            get
-            {
-               return "KEY_PREFIX_PLACEHOLDER" + Shaggy.Decrypt("TEAM_KEY_PLACEHOLDER");
-            }
-        }
-
-        public static string CaltevexTeamEncryptionKey
-        {
-            get
-            {
-                return "KEY_PREFIX_PLACEHOLDER" + Shaggy.Decrypt("CALTEVEX_TEAM_KEY_PLACEHOLDER");
-            }
-        }
-        public static string EnterpriseEncryptionKey
-        {
-            get
-            {
-                return "KEY_PREFIX_PLACEHOLDER" + Shaggy.Decrypt("ENTERPRISE_KEY_PLACEHOLDER");
-            }
-        }
-        public static string TrialEncryptionKey
-        {
-            get
-            {
-                return "KEY_PREFIX_PLACEHOLDER" + Shaggy.Decrypt("TEAM_KEY_PLACEHOLDER");
-            }
-        }
 
         /// <summary>
         /// These three instances are the only values Active ever holds, so reference comparison
@@ -115,30 +74,6 @@ namespace Quaratia.Platform.Configuration
             }
         }
 
-        /// <summary>
-        /// With appendShort set, the result is always empty. Otherwise it is the server's edition
-        /// string, preceded by one space when addWhitespace is set.
-        /// </summary>
-        public static string AppendVersion(bool appendShort, bool addWhitespace)
-        {
-            string versionTag = "";
-            string prefix = "";
-            string ws = "";
-            if (addWhitespace) { ws = " "; }
-
-            if (appendShort)
-            {
-                prefix = "";
-            }
-            else
-            {
-                prefix = "";
-                // This reads ServerManager.Current, so the long form needs a current server with
-                // version info to be available.
-                versionTag = ws + ServerManager.Current.VersionInfo.GetEditionString();
-            }
-            return $"{prefix}{versionTag}";
-        }
 
         /// <summary>
         /// Every branch, including the default, yields an empty string, so the result does not
@@ -243,14 +178,6 @@ namespace Quaratia.Platform.Configuration
             return false;            
         }
 
-        /// <summary>
-        /// This needs MainForm.Instance to exist, so it must not be called before the main form is
-        /// created.
-        /// </summary>
-        internal static void RefreshProBanner()
-        {
-            MainForm.Instance.EtTabStrip.FeedbackBanner("Quaratia has migrated to subscription-based pricing.", "Find out about Co-Design today!");
-        }
 
     }
 }
