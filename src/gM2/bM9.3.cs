@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 
@@ -75,16 +76,6 @@ namespace gM2
             }
         }
 
-        private static void DeleteColumnMenuExecute(object sender, object e)
-        {
-            DeleteColumn(null);
-        }
-
-        public static void DeleteColumn(MenuObject menu = null)
-        {
-            hGr.jGI.otAw(Editor, Selection.OfType<TableCell>(), menu);
-        }
-
         private static void TableColumnMenuExecute(object sender, object e)
         {
             hGr.jGI.MtXe(Editor, LyJd(), Wyu6);
@@ -128,14 +119,26 @@ namespace gM2
             }
         }
 
-        private static void DeleteRowMenuExecute(object sender, object e)
+        private static void InsertColumnBeforeOrInsertRowAbove(object sender, object e)
         {
-            DeleteRow(null);
+            // Menu items follow the menu's orientation: items of a vertical menu are rows, so
+            // "before" means a row above; otherwise it means a column to the left.
+            if (G2e.a2K.Vertical(TableCellMenu.Orientation)) InsertRowAbove(); else InsertColumnLeft();
         }
 
-        public static void DeleteRow(MenuObject menu = null)
+        private static void InsertColumnAfterOrInsertRowBelow(object sender, object e)
         {
-            hGr.jGI.mtX6(Editor, Selection.OfType<TableCell>(), menu);
+            if (G2e.a2K.Vertical(TableCellMenu.Orientation)) InsertRowBelow(); else InsertColumnRight();
+        }
+
+        private static void InsertSubMenuExecute(object sender, object e)
+        {
+            hGr.jGI.otAt(Editor, HyJb());
+        }
+
+        private static void InsertSubMenuExecuteAction(object sender, object e)
+        {
+            hGr.jGI.ntAh(Editor, HyJb());
         }
 
         public static SxTg.ExTU TableMenuCommand
@@ -187,68 +190,34 @@ namespace gM2
             return G2e.a2K.Vertical(tableCellMenu.Orientation) ? column : row;
         }
 
-        private static void InsertColumnBeforeOrInsertRowAbove(object sender, object e)
-        {
-            // Menu items follow the menu's orientation: items of a vertical menu are rows, so
-            // "before" means a row above; otherwise it means a column to the left.
-            if (G2e.a2K.Vertical(TableCellMenu.Orientation)) InsertRowAbove(); else InsertColumnLeft();
-        }
-
-        private static void InsertColumnAfterOrInsertRowBelow(object sender, object e)
-        {
-            if (G2e.a2K.Vertical(TableCellMenu.Orientation)) InsertRowBelow(); else InsertColumnRight();
-        }
-
-        private static void DeleteColumnOrDeleteRow(object sender, object e)
-        {
-            var tableCellMenu = TableCellMenu!;
-            if (G2e.a2K.Vertical(tableCellMenu.Orientation)) DeleteRow(tableCellMenu); else DeleteColumn(tableCellMenu);
-        }
-
-        private static void InsertSubMenuExecute(object sender, object e)
-        {
-            hGr.jGI.otAt(Editor, HyJb());
-        }
-
-        private static void InsertSubMenuExecuteAction(object sender, object e)
-        {
-            hGr.jGI.ntAh(Editor, HyJb());
-        }
-
-        private static void EditTableMenuPopupExecute(object sender, object e)
-        {
-            EditTableMenuPopup(null);
-        }
-
-        private static void EditTableMenuPopupExecuteAction(object sender, object e)
-        {
-            EditTableMenuPopup(null);
-        }
-
-        public static void EditTableMenuPopup(ICollection<string> commands)
-        {
-            // The table cell menu is passed to Editor.GMUr before the dialog opens, so the edit
-            // starts from that menu.
-            Editor.SelectOnlyObject(TableCellMenu, false, true);
-            List<MenuObject> menus = LJz.DiagramObjectExtensions.OfTypeName<MenuObject>(GetAllObjects(true), commands).ToList();
-            // The dialog starts from a value derived from the selected menus, with 3 as the
-            // fallback.
-            var dialog = new AR6.FRZ(hGr.jGI.jtpL<double, MenuObject>(3d, menus, vd.fks.fqj), true);
-            if (dialog.Khp2() == AxDialogResult.OK)
-            {
-                // With the dialog option set, only the subset picked out of menus is changed;
-                // otherwise the new value goes to every collected menu.
-                IEnumerable<MenuObject> targets = dialog.vMa4()
-                    ? Wgh.zgc.vTqG<MenuObject>(menus, Wgh.zgc.ATqM<MenuObject, MenuObject>(menus, vd.fks.fqk, false))
-                    : menus;
-                ApplyValue<double, MenuObject>(targets, dialog.aMaJ(), vd.fks.fql, vd.fks.fqm);
-            }
-        }
-
         public static SxTg.ExTU TreeNodeMenuCommand
         {
             get { return Cyqq; }
             private set { Cyqq = value; }
+        }
+
+        /// <summary>The table cell whose context menu was opened last.</summary>
+        [SpecialName]
+        private static TableCell HyJb()
+        {
+            return AyuU;
+        }
+
+        [SpecialName]
+        private static void yyJD(object cell)
+        {
+            AyuU = (TableCell)cell;
+        }
+
+        /// <summary>
+        /// Both stored indexes take the same value (build B's twin is rQF.kOIX); GetTableMenu sets
+        /// them apart.
+        /// </summary>
+        [SpecialName]
+        private static void cyJo(int index)
+        {
+            XyuY = index;
+            Wyu6 = index;
         }
 
         public static yxTX.GxTp GetNodeContextMenu(object target)

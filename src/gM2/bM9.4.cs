@@ -18,11 +18,6 @@ namespace gM2
     /// </summary>
     public abstract partial class bM9
     {
-        private static void wyWL(Object sender, Object e)
-        {
-            jGI.JtA0(Editor, zgc.dTqw<TreeNodeObject>(Selection));
-        }
-
         private static void JyWz(Object sender, Object e) => ByBw(null);
 
 
@@ -147,44 +142,6 @@ namespace gM2
         }
 
 
-        private static void zyB0(Object sender, Object e)
-        {
-            List<global::MelsaVanLib.Edits.CommandEditBase> edits;
-
-            edits = new List<global::MelsaVanLib.Edits.CommandEditBase>();
-            // Each shape adds one edit. All of them are submitted as a single batch, so an empty
-            // selection submits an empty batch.
-            foreach (VectorShape shape in zgc.ATu5<VectorShape>(Selection))
-            {
-                Y2a.I2u result;
-
-                result = shape.FillWithLoremIpsum();
-                edits.Add(TextEditCommands.TextEditCommand.Create(shape, result));
-            }
-
-            SubmitEdit(new gcD.wce(edits));
-        }
-
-        private static void AyBv(Object sender, Object e)
-        {
-            Editor.UnionShapes();
-        }
-
-        private static void dyBs(Object sender, Object e)
-        {
-            Editor.IntersectionShapes();
-        }
-
-        private static void NyBm(Object sender, Object e)
-        {
-            Editor.DifferenceShapes();
-        }
-
-        private static void pyBW(Object sender, Object e)
-        {
-            Editor.vMU8();
-        }
-
         private static void xyBB(Object sender, Object e)
         {
             Editor.CombineShapes();
@@ -213,21 +170,6 @@ namespace gM2
             {
                 Editor.xMjy().ThirdTool.Tyxy(true, Editor);
             }
-        }
-
-        private static void JyBq(Object sender, Object e)
-        {
-            Editor.KMUD(true);
-        }
-
-        private static void eyB4(Object sender, Object e)
-        {
-            Editor.KMUD(false);
-        }
-
-        private static void DyBO(Object sender, Object e)
-        {
-            Editor.hMUb();
         }
 
         /// <summary>
@@ -319,11 +261,6 @@ namespace gM2
             eKU.yyK3(Editor, true);
         }
 
-        private static void oyBk(Object sender, Object e)
-        {
-            EditorModel.DysK(true);
-        }
-
         private static void DyB3(Object sender, Object e)
         {
             OSb.VSR points;
@@ -361,21 +298,6 @@ namespace gM2
             }
 
             points.SharpenSelectedPoints(true);
-        }
-
-        private static void TyBK(Object sender, Object e)
-        {
-            Editor.CMU7();
-        }
-
-        private static void ByBQ(Object sender, Object e)
-        {
-            Editor.DMUo();
-        }
-
-        private static void QyBE(Object sender, Object e)
-        {
-            gL3.GLV.dh5k(Editor, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
         }
     }
 }

@@ -227,33 +227,6 @@ namespace gM2
             }
         }
 
-        /// <summary>
-        /// Calls each per-command routine with the same target, in a fixed order.
-        /// </summary>
-        public static void HymW(object target)
-        {
-            QyBG(target);
-            uyBt(target);
-            vyWa();
-            Kym1(target);
-            Yymu(target);
-            oymA();
-            EymX(target);
-            AyWo();
-            eym9(target);
-            myWu(target);
-            cyWk();
-            Kymn(target);
-            QyWc();
-            Rym5(target);
-            Syme(target);
-            lymc(target);
-            YymN(target);
-            VymS(target);
-            uymf(target);
-            ByWs(target);
-        }
-
         private static mxTP.VxTl CreatePrimaryMenu(object owner)
         {
             return new mxTP.VxTl(((uxCs.jxTz)owner).xWcH(), hVv.VV2.DT1g(wxDc.FxDB.bJku(190140)), null);
@@ -277,11 +250,6 @@ namespace gM2
         private static void OnPreserveCornersToggled(object source, object e)
         {
             Mymi(null, (bool)((MelsaVan.Commands.Command)source).Value);
-        }
-
-        private static void OnConvertToSvg(object source, object e)
-        {
-            hKg.eKU.ConvertToSvg(Editor, Selection);
         }
 
         private static void OnStartWithOption(object source, object e)

@@ -279,6 +279,86 @@ namespace hGr
             ((RMZ)editor).mMUh((CommandEditBase)command, apply);
         }
 
+        /// <summary>
+        /// Inserts count columns at index, copying the reference column, as one edit (build B's
+        /// twin is eAq.Ij0K).
+        /// </summary>
+        public static void OtXL(object editor, object table, int index, int reference, int count = 1)
+        {
+            ftXy(editor, new Quaratia.DocumentModel.Objects.Table.RowColumnEdit((Quaratia.DocumentModel.Objects.Table)table, index, reference, count, Quaratia.DocumentModel.Objects.Table.RowColumnEditAction.InsertColumn, null), true);
+        }
+
+        /// <summary>
+        /// Inserts count rows at index, copying the reference row, as one edit (build B's twin is
+        /// eAq.sj0x).
+        /// </summary>
+        public static void btXU(object editor, object table, int index, int reference, int count = 1)
+        {
+            ftXy(editor, new Quaratia.DocumentModel.Objects.Table.RowColumnEdit((Quaratia.DocumentModel.Objects.Table)table, index, reference, count, Quaratia.DocumentModel.Objects.Table.RowColumnEditAction.InsertRow, null), true);
+        }
+
+        /// <summary>Selects the cells of the table's row (build B's twin is eAq.pj0d).</summary>
+        public static void MtXe(object editor, object table, int row)
+        {
+            ((RMZ)editor).SelectOnly(((Quaratia.DocumentModel.Objects.Table)table).GetCellsWithRow(row), false, true);
+        }
+
+        /// <summary>
+        /// Indents the nodes under the sibling before the topmost of them; refused when that node is
+        /// first under its parent (build B's twin is eAq.CjC7, whose picking comparer is lost: the
+        /// lowest index in the parent is taken here).
+        /// </summary>
+        public static void ntAk(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TreeNodeObject> nodes)
+        {
+            List<Quaratia.DocumentModel.Objects.TreeNodeObject> list = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.TreeNodeObject>(nodes);
+            if (Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.TreeNodeObject>(list) && System.Linq.Enumerable.Aggregate(list, list[0], (top, node) => node.IndexInParent() < top.IndexInParent() ? node : top).SiblingBefore != null)
+            {
+                AtAE(editor, list, Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.Indent);
+            }
+        }
+
+        /// <summary>
+        /// Moves the nodes down one place, unless one of them is already last under the parent
+        /// (build B's twin is eAq.Rj0z).
+        /// </summary>
+        public static void dtAi(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TreeNodeObject> nodes)
+        {
+            List<Quaratia.DocumentModel.Objects.TreeNodeObject> list = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.TreeNodeObject>(nodes);
+            if (Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.TreeNodeObject>(list))
+            {
+                int last = list[0].ParentNode.NumberChildren - 1;
+                if (System.Linq.Enumerable.All(list, node => node.IndexInParent() != last))
+                {
+                    AtAE(editor, list, Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.MoveDown);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Moves the nodes up one place, unless one of them is already first under the parent
+        /// (build B's twin is eAq.Tj0C).
+        /// </summary>
+        public static void itAR(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TreeNodeObject> nodes)
+        {
+            List<Quaratia.DocumentModel.Objects.TreeNodeObject> list = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.TreeNodeObject>(nodes);
+            if (Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.TreeNodeObject>(list) && System.Linq.Enumerable.All(list, node => node.SiblingBefore != null))
+            {
+                AtAE(editor, list, Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.MoveUp);
+            }
+        }
+
+        /// <summary>Adds a submenu to the menu cell (build B's twin is eAq.Bj0Z).</summary>
+        public static void otAt(object editor, object cell)
+        {
+            ftXy(editor, Quaratia.DocumentModel.Objects.SubmenuEdit.GetEdit(cell, true), true);
+        }
+
+        /// <summary>Removes the menu cell's submenu (build B's twin is eAq.Tj0P).</summary>
+        public static void ntAh(object editor, object cell)
+        {
+            ftXy(editor, Quaratia.DocumentModel.Objects.SubmenuEdit.GetEdit(cell, false), true);
+        }
+
         private GnV.JnP rtXT(ICollection<string> types, WidgetSpecificProps prop, string label)
         {
             utm control = new utm(label, defaultSize, true, false, false, true);

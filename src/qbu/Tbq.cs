@@ -28,6 +28,27 @@ namespace qbu
 		private double _horizontalOffsetValue;
 		private double _verticalOffsetValue;
 		private bool _extraOption;
+		/// <summary>
+		/// The dialog starts from the first panel's pin settings and position; the radios show the
+		/// stored alignments, and ApplyAlignment reads them back when the dialog closes.
+		/// </summary>
+		public Tbq(IEnumerable<DynamicPanel> panels)
+		{
+			DynamicPanel first = Wgh.zgc.First<DynamicPanel>(panels);
+			_pinToBrowser = first.IsFixed;
+			_horizontalAlignment = first.HorizontalPinAlignment;
+			_horizontalOffsetValue = first.HorizontalPinMargin;
+			_verticalAlignment = first.VerticalPinAlignment;
+			_verticalOffsetValue = first.VerticalPinMargin;
+			_extraOption = first.KeepPinnedInFront;
+			_location = first.RectInDiagram;
+			BuildLayout();
+			_centerRadio.Selected = _horizontalAlignment == PinAlignment.Center;
+			_rightRadio.Selected = _horizontalAlignment == PinAlignment.Far;
+			_middleRadio.Selected = _verticalAlignment == PinAlignment.Center;
+			_bottomRadio.Selected = _verticalAlignment == PinAlignment.Far;
+			qhp5().VhA8(ApplyAlignment);
+		}
 		private void BuildLayout()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList root = new global::MelsaVan.Models.Grid.GridTrackSizeList();

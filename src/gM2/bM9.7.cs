@@ -1,0 +1,534 @@
+namespace gM2
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Runtime.CompilerServices;
+    using Quaratia.DocumentModel.Interaction;
+    using Quaratia.DocumentModel.Objects;
+    using Quaratia.Platform;
+    using hGr;
+    using hKg;
+    using Wgh;
+    using YJv;
+
+    /// <summary>
+    /// Members of bM9 that wait on lost or out-of-build pieces (kept out of the build): the
+    /// per-section menu builders and their lost rows (symJ, FymB and the builders HymW calls),
+    /// the dialogs that the tree lacks or that lack their constructors (jRF.KRJ, BxC8.vxCa,
+    /// AR6.FRZ, jR3.ORV, SRP.MRl, TxCT.pxCG, Yyc.NyB, eRg.eRU), the row/column deletes and the
+    /// node icon dialog that hGr.jGI lacks (they need hidden strings), the shape operations that
+    /// PM6.RMZ lacks, gL3.GLV.dh5k, the lost filters of XyBI, and the SVG conversion of
+    /// hKg.eKU.2.cs.
+    /// </summary>
+    public abstract partial class bM9
+    {
+
+        // moved from bM9.cs
+        /// <summary>
+        /// Calls each per-command routine with the same target, in a fixed order.
+        /// </summary>
+        public static void HymW(object target)
+        {
+            QyBG(target);
+            uyBt(target);
+            vyWa();
+            Kym1(target);
+            Yymu(target);
+            oymA();
+            EymX(target);
+            AyWo();
+            eym9(target);
+            myWu(target);
+            cyWk();
+            Kymn(target);
+            QyWc();
+            Rym5(target);
+            Syme(target);
+            lymc(target);
+            YymN(target);
+            VymS(target);
+            uymf(target);
+            ByWs(target);
+        }
+
+        private static void OnConvertToSvg(object source, object e)
+        {
+            hKg.eKU.ConvertToSvg(Editor, Selection);
+        }
+
+        // moved from bM9.2.cs
+        public static void uymf(object widget)
+        {
+            uxCs.jxTz source = (uxCs.jxTz)widget;
+            // Each builder replaces the stored section with a new one, then fills it. Earlier rows
+            // are never kept.
+            SetSharedSetting(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(190876)), 0));
+            // PW8R is added both before and after the rows, so this section's rows are bracketed
+            // by that same entry.
+            DyJt().mWoP(mxTP.VxTl.PW8R);
+            DyJt().mWoP(new mxTP.VxTl(source.TriggerMouseIxCommand, hVv.VV2.DT1g(wxDc.FxDB.bJku(86164)), null));
+            DyJt().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
+            DyJt().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
+            DyJt().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
+            DyJt().mWoP(new mxTP.VxTl(source.RWce(), hVv.VV2.DT1g(wxDc.FxDB.bJku(190436)), null));
+            // FymB(widget) is added last in every section that uses it.
+            DyJt().mWoP(FymB(widget));
+            DyJt().mWoP(mxTP.VxTl.PW8R);
+        }
+
+        public static void Rym5(object widget)
+        {
+            uxCs.jxTz source = (uxCs.jxTz)widget;
+            // This section gets a null title in the constructor, and the Text is set afterwards.
+            SxTg.ExTU section = new SxTg.ExTU(null, 0);
+            section.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(190900));
+            IyJT(section);
+            AyJy().mWoP(new mxTP.VxTl(source.aWeb(), hVv.VV2.DT1g(wxDc.FxDB.bJku(90586)), null));
+            AyJy().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
+            AyJy().mWoP(FymB(widget));
+        }
+
+        public static void Syme(object widget)
+        {
+            uxCs.jxTz source = (uxCs.jxTz)widget;
+            gyJs(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(113294)), 0));
+            FyJv().mWoP(new mxTP.VxTl(source.XWe9(), hVv.VV2.DT1g(wxDc.FxDB.bJku(190926)), null));
+            FyJv().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
+            FyJv().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
+            FyJv().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
+            // symJ(widget) always comes just before FymB(widget) in the sections that use both.
+            FyJv().mWoP(symJ(widget));
+            FyJv().mWoP(FymB(widget));
+        }
+
+        public static void lymc(object widget)
+        {
+            // This section holds only the FymB row, so the widget is not cast here.
+            yyJB(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(190966)), 0));
+            jyJW().mWoP(FymB(widget));
+        }
+
+        public static void YymN(object widget)
+        {
+            uxCs.jxTz source = (uxCs.jxTz)widget;
+            YyJq(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(113264)), 0));
+            NyJu().mWoP(new mxTP.VxTl(source.XWe9(), hVv.VV2.DT1g(wxDc.FxDB.bJku(190926)), null));
+            // In this section PW8R separates the first row from the rest, unlike in the section
+            // built by Syme.
+            NyJu().mWoP(mxTP.VxTl.PW8R);
+            NyJu().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
+            NyJu().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
+            NyJu().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
+            NyJu().mWoP(symJ(widget));
+            NyJu().mWoP(FymB(widget));
+        }
+
+        public static void VymS(object widget)
+        {
+            uxCs.jxTz source = (uxCs.jxTz)widget;
+            cyJR(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(190998)), 0));
+            lyJO().mWoP(new mxTP.VxTl(source.aWeb(), hVv.VV2.DT1g(wxDc.FxDB.bJku(90586)), null));
+            lyJO().mWoP(new mxTP.VxTl(source.MWeA(), hVv.VV2.DT1g(wxDc.FxDB.bJku(86320)), null));
+            lyJO().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
+            lyJO().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
+            lyJO().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
+            lyJO().mWoP(symJ(widget));
+            lyJO().mWoP(FymB(widget));
+        }
+
+        private static void pymU(object sender, object e)
+        {
+            jRF.KRJ dialog = new jRF.KRJ();
+            // The dialog is seeded from the first selected item, which must be a TextBox or the
+            // cast throws.
+            dialog.MaxLength = ((TextBox)Wgh.zgc.First<YJv.oJ2>(GetAllObjects(true))).MaxLength;
+            if (dialog.Khp2() == AxDialogResult.OK)
+            {
+                // Null ids are passed here, as in the other panel handlers in this file, rather
+                // than an explicit id list.
+                aymY(null, dialog.MaxLength);
+            }
+        }
+
+        private static void Lymr(object sender, object e)
+        {
+            // The dropdown index selects from AllTypes, so the dropdown entries must stay in the
+            // same order as that list.
+            Nymp(null, Wgh.zgc.ITqD<InputType>(InputTypeFunctions.Values())[((BxC8.vxCa)sender).hChz()]);
+        }
+
+        public static void lymj(IEnumerable<InlineFrame> frames, object owner)
+        {
+            List<InlineFrame> frameList = Wgh.zgc.ITqD<InlineFrame>(frames);
+            IxTarget target = null;
+            // Collapse the frames' link targets into one value for the dialog. The first target is
+            // copied so that dialog edits do not touch that frame's own target object.
+            foreach (IxTarget current in Wgh.zgc.Select<InlineFrame, IxTarget>(frameList, f => f.DefaultTarget))
+            {
+                if (target == null)
+                {
+                    target = (IxTarget)current.Copy(current.Vmsi());
+                }
+                else if (target.TargetType != IxTargetType.Url || current.TargetType != IxTargetType.Url || target.LinkLiteral.LiteralTextValue != current.LinkLiteral.LiteralTextValue)
+                {
+                    // Any other mismatch means the frames do not share a target. The dialog then
+                    // starts from a fresh target, and there is no point in comparing further
+                    // frames.
+                    if (target.TargetType != IxTargetType.Page || current.TargetType != IxTargetType.Page || target.TargetPagePackageId != current.TargetPagePackageId)
+                    {
+                        // frameList[0] assumes at least one frame. An empty sequence throws here
+                        // or at the dialog call below.
+                        target = new IxTarget(frameList[0].Vmsi());
+                        break;
+                    }
+                }
+            }
+
+            // Repeater data is offered to the dialog only when the frames resolve to a repeater
+            // item. Otherwise null is passed.
+            zYA.yYH repeaterItem = pEW.uED.JvTV<zYA.yYH, InlineFrame>(frameList, f => f.R0Tc() as zYA.yYH);
+            UJo.BJY repeaterData = repeaterItem != null ? repeaterItem.Repeater.Data : null;
+
+            // The dialog edits target in place, so the same instance is then written to every
+            // frame.
+            if (new Yyc.NyB((hdw.Xdn)owner, target, false, repeaterData, frameList[0], false).Khp2() == AxDialogResult.OK)
+            {
+                // All frame changes are collected into one edit list and applied together by SubmitEdit.
+                gcD.wce edits = new gcD.wce(Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
+                foreach (InlineFrame frame in frameList)
+                {
+                    // ShowBorder and Scrollbars are passed back unchanged, so this edit only
+                    // changes the link target.
+                    edits.Add(new InlineFrameEdit(frame, target, frame.ShowBorder, frame.Scrollbars));
+                }
+
+                SubmitEdit(edits);
+            }
+        }
+
+        private static void IymL(object sender, object e)
+        {
+            // Only the first selected item is used, and it must be an InlineFrame or the cast
+            // throws.
+            lymj(Wgh.zgc.WTqS<InlineFrame>((InlineFrame)Wgh.zgc.First<YJv.oJ2>(Selection)), Client);
+        }
+
+        private static void HyWT(object sender, object e)
+        {
+            BxC8.vxCa dropdown = (BxC8.vxCa)sender;
+            FramePreview preview = FramePreview.None;
+            // Index 0 and any unlisted index leave the preview as None.
+            switch (dropdown.hChz())
+            {
+                case 1:
+                    preview = FramePreview.Video;
+                    break;
+                case 2:
+                    preview = FramePreview.Map;
+                    break;
+                case 3:
+                    // Custom preview needs a size first. If that call returns no value, nothing is
+                    // changed.
+                    BmV.ImageAsset? customSize = hKg.eKU.OyKP(false);
+                    if (customSize.HasValue)
+                    {
+                        // The preview kind is set before the custom size is applied.
+                        VyW0(null, FramePreview.Custom);
+                        eyWv(null, customSize.Value);
+                    }
+                    // Return here so the fall-through below does not overwrite Custom with None.
+                    return;
+            }
+
+            VyW0(null, preview);
+        }
+
+        // moved from bM9.3.cs
+        private static void DeleteColumnMenuExecute(object sender, object e)
+        {
+            DeleteColumn(null);
+        }
+
+        public static void DeleteColumn(MenuObject menu = null)
+        {
+            hGr.jGI.otAw(Editor, Selection.OfType<TableCell>(), menu);
+        }
+
+        private static void DeleteRowMenuExecute(object sender, object e)
+        {
+            DeleteRow(null);
+        }
+
+        public static void DeleteRow(MenuObject menu = null)
+        {
+            hGr.jGI.mtX6(Editor, Selection.OfType<TableCell>(), menu);
+        }
+
+        private static void DeleteColumnOrDeleteRow(object sender, object e)
+        {
+            var tableCellMenu = TableCellMenu!;
+            if (G2e.a2K.Vertical(tableCellMenu.Orientation)) DeleteRow(tableCellMenu); else DeleteColumn(tableCellMenu);
+        }
+
+        private static void EditTableMenuPopupExecute(object sender, object e)
+        {
+            EditTableMenuPopup(null);
+        }
+
+        private static void EditTableMenuPopupExecuteAction(object sender, object e)
+        {
+            EditTableMenuPopup(null);
+        }
+
+        public static void EditTableMenuPopup(ICollection<string> commands)
+        {
+            // The table cell menu is passed to Editor.GMUr before the dialog opens, so the edit
+            // starts from that menu.
+            Editor.SelectOnlyObject(TableCellMenu, false, true);
+            List<MenuObject> menus = LJz.DiagramObjectExtensions.OfTypeName<MenuObject>(GetAllObjects(true), commands).ToList();
+            // The dialog starts from a value derived from the selected menus, with 3 as the
+            // fallback.
+            var dialog = new AR6.FRZ(hGr.jGI.jtpL<double, MenuObject>(3d, menus, vd.fks.fqj), true);
+            if (dialog.Khp2() == AxDialogResult.OK)
+            {
+                // With the dialog option set, only the subset picked out of menus is changed;
+                // otherwise the new value goes to every collected menu.
+                IEnumerable<MenuObject> targets = dialog.vMa4()
+                    ? Wgh.zgc.vTqG<MenuObject>(menus, Wgh.zgc.ATqM<MenuObject, MenuObject>(menus, vd.fks.fqk, false))
+                    : menus;
+                ApplyValue<double, MenuObject>(targets, dialog.aMaJ(), vd.fks.fql, vd.fks.fqm);
+            }
+        }
+
+        // moved from bM9.4.cs
+        private static void wyWL(Object sender, Object e)
+        {
+            jGI.JtA0(Editor, zgc.dTqw<TreeNodeObject>(Selection));
+        }
+
+        private static void zyB0(Object sender, Object e)
+        {
+            List<global::MelsaVanLib.Edits.CommandEditBase> edits;
+
+            edits = new List<global::MelsaVanLib.Edits.CommandEditBase>();
+            // Each shape adds one edit. All of them are submitted as a single batch, so an empty
+            // selection submits an empty batch.
+            foreach (VectorShape shape in zgc.ATu5<VectorShape>(Selection))
+            {
+                Y2a.I2u result;
+
+                result = shape.FillWithLoremIpsum();
+                edits.Add(TextEditCommands.TextEditCommand.Create(shape, result));
+            }
+
+            SubmitEdit(new gcD.wce(edits));
+        }
+
+        private static void AyBv(Object sender, Object e)
+        {
+            Editor.UnionShapes();
+        }
+
+        private static void dyBs(Object sender, Object e)
+        {
+            Editor.IntersectionShapes();
+        }
+
+        private static void NyBm(Object sender, Object e)
+        {
+            Editor.DifferenceShapes();
+        }
+
+        private static void pyBW(Object sender, Object e)
+        {
+            Editor.vMU8();
+        }
+
+        private static void JyBq(Object sender, Object e)
+        {
+            Editor.KMUD(true);
+        }
+
+        private static void eyB4(Object sender, Object e)
+        {
+            Editor.KMUD(false);
+        }
+
+        private static void DyBO(Object sender, Object e)
+        {
+            Editor.hMUb();
+        }
+
+        private static void oyBk(Object sender, Object e)
+        {
+            EditorModel.DysK(true);
+        }
+
+        private static void TyBK(Object sender, Object e)
+        {
+            Editor.CMU7();
+        }
+
+        private static void ByBQ(Object sender, Object e)
+        {
+            Editor.DMUo();
+        }
+
+        private static void QyBE(Object sender, Object e)
+        {
+            gL3.GLV.dh5k(Editor, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
+        }
+
+        // moved from bM9.5.cs
+        public static void XyBI(IEnumerable<YJv.oJ2> objects)
+        {
+        	objects = objects.ITqD();
+        	if (!objects.PTqx())
+        	{
+        		return;
+        	}
+        	
+        	// Only the first object's type picks the kind-specific branch below, so a mixed
+        	// selection is handled by the branch for whatever kind comes first.
+        	var first = objects.First();
+        	objects = objects.ITqD();
+        	var single = objects.Count() == 1;
+            // These two entries are shown and enabled only when exactly one object is selected.
+            Client.DCA6().aWeb().Visible = single;
+            Client.DCA6().aWeb().eWdI(single);
+            Client.DCA6().XWe9().Visible = single;
+            Client.DCA6().XWe9().eWdI(single);
+            Client.DCA6().LWef().Info.gW9T(objects.WTqi(F3Ml));
+            Client.DCA6().ERROR.Info.gW9T(objects.All(fRwP));
+            Client.DCA6().pWeS().Info.gW9T(objects.All(hRwf));
+            Client.DCA6().pWeY().Info.gW9T(objects.All(jRwN));
+            // When the first object is not a PlainTextObject this entry is unchecked without
+            // looking at the rest of the selection.
+            Client.DCA6().MWeA().Info.gW9T((first is PlainTextObject) ? objects.ATu5<PlainTextObject>().All(lRwr) : false);
+            // The tooltip, submit button and style group checks read the first object only.
+            Client.DCA6().xWcH().Info.gW9T(!string.IsNullOrEmpty(first.ToolTip));
+            Client.DCA6().pWc2().Info.gW9T(first.SubmitButton != null);
+            Client.DCA6().RWce().Info.gW9T(!string.IsNullOrEmpty(first.SelectedStyleGroup));
+            if (first is DynamicPanel)
+            {
+	            var panels = objects.ATu5<DynamicPanel>().ITqD();
+	            SyJX.eWdI(single);
+	            SyJX.Visible = single;
+                QyJA.Info.gW9T(panels.All(frwK));
+                Client.DCA6().TriggerMouseIxCommand.Info.gW9T(panels.All(hrwU));
+                pyuh.Info.gW9T(panels.All(jrwm));
+                HyuM.Info.gW9T(panels.All(lrwC));
+                oyJL.Info.gW9T(panels.All(nrwi));
+                ryJz.Info.gW9T(panels.All(prwL));
+                Nyuw.Info.gW9T(panels.All(rrwB));
+                myut.Info.gW9T(panels.All(urWY));
+            }
+            else if (first is ReferenceDiagramObject)
+            {
+                Client.DCA6().rWcK().Info.gW9T(objects.ATu5<ReferenceDiagramObject>().All(hX2n));
+            }
+            else if (first is Layer)
+            {
+                var layers = objects.ATu5<Layer>().ITqD();
+                Client.DCA6().TriggerMouseIxCommand.Info.gW9T(layers.All(jX2Z));
+            }
+            else if (first is InlineFrame)
+            {
+                var singleFrame = objects.Count() == 1;
+                lyui.eWdI(singleFrame);
+                lyui.Visible = singleFrame;
+                var frames = objects.ATu5<InlineFrame>().ITqD();
+                ryuP.Info.gW9T(frames.All(fIw_));
+                Byuk.Info.gW9T(frames.All(bJBB));
+                Tyu3.Info.gW9T(frames.All(dJBm));
+                var preview = ((InlineFrame)first).Preview;
+                ((TxCT.pxCG)ayu1.Info).GWpr(new[] { InlineFrame.GetFramePreviewString(preview) });
+                ayu1.Info.gW9T(InlineFrame.GetFramePreviewString(preview));
+            }
+            else if (first is TextBox)
+            {
+                var inputType = ((TextBox)first).Type;
+                ((TxCT.pxCG)iyux.Info).GWpr(new[] { InputTypeFunctions.ToDisplayString(inputType) });
+            }
+            else if (first is Screenshot)
+            {
+                Client.DCA6().MWcZ().Info.gW9T(objects.ATu5<Screenshot>().WTqi(oKds));
+                Client.DCA6().JWcD().Info.gW9T(objects.ATu5<Screenshot>().All(qKds));
+            }
+            else if (first is ImageBox)
+            {
+                var selected = objects.ITqD();
+                Client.DCA6().bWcT().Info.gW9T(selected.ATu5<ImageBox>().All(sKds));
+                var images = selected.ATu5<ImageBox>().ITqD();
+                var enabled = images.WTqi(uKdl);
+                NyJY.eWdI(enabled);
+                EyJr.eWdI(enabled);
+                XyJ6.eWdI(enabled);
+                Client.DCA6().bWcT().eWdI(enabled);
+                Client.DCA6().YWck().eWdI(images.WTqi(wKds));
+            }
+            else if (first is SelectionButton)
+            {
+                nyuG.eWdI(objects.ATu5<SelectionButton>().WTqi(xKds));
+                CyuE.eWdI(objects.ATu5<SelectionButton>().WTqi(yKds));
+            }
+            else if (first is VectorShape)
+            {
+                var shapes = objects.ATu5<VectorShape>().ITqD();
+                var allShapes = objects.VTqO<VectorShape>();
+                Client.DCA6().UWN0().eWdI(allShapes);
+                var anyShape = shapes.WTqi(BKdv);
+                Client.DCA6().BWNx().eWdI(allShapes);
+				CyqR.eWdI(anyShape);
+                Client.DCA6().kWNg().eWdI(allShapes);
+				oyqx.eWdI(anyShape);
+                Iyqa.eWdI(allShapes);
+                var matchCount = shapes.DT4X(CKdY, 2);
+                var several = matchCount > 1;
+                // This entry needs at least one match; the next three need more than one.
+                Client.DCA6().UWcS().eWdI(matchCount > 0);
+                Client.DCA6().AWcp().eWdI(several);
+                Client.DCA6().RWcY().eWdI(several);
+                Client.DCA6().IWNM().eWdI(several);
+                // This one counts all shapes, not just the matches above.
+                Client.DCA6().HWcj().eWdI(shapes.Count > 1);
+                Client.DCA6().nWcE().Info.gW9T(shapes.WTqi(DKdK));
+            }
+        }
+
+        private static void TyBl(object sender, object args)
+        {
+        	var selected = Selection.ITqD();
+        	if (!selected.PTqx())
+        	{
+        		return;
+        	}
+
+        	// The dialog starts with the selection's tooltips, and cancelling leaves every object
+        	// as it was.
+        	var dialog = new jR3.ORV();
+        	dialog.Title = hVv.VV2.DT1g(wxDc.FxDB.bJku(86672));
+        	dialog.Label = hVv.VV2.DT1g(wxDc.FxDB.bJku(86672));
+        	dialog.Text = pEW.uED.JvTV<string, YJv.oJ2>(selected, obj => obj.ToolTip);
+        	if (new SRP.MRl(dialog).Khp2() != AxDialogResult.OK)
+        	{
+        		return;
+        	}
+
+        	// With no ids and no targets, jyBZ resolves the objects itself.
+        	jyBZ(null, dialog.Text, null);
+        }
+
+        private static void myBC(object sender, object args)
+        {
+        	var dialog = new eRg.eRU(Editor.hMp6());
+        	dialog.SubmitButton = pEW.uED.JvTV<CF6.oFZ, YJv.oJ2>(Selection, obj => obj.SubmitButton);
+        	// The submit button is applied only when the dialog ends with OK.
+        	if (dialog.Khp2() == AxDialogResult.OK)
+        	{
+        		OyBb(null, dialog.SubmitButton);
+        	}
+        }
+    }
+}
