@@ -22,9 +22,9 @@ namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// The members of MenuObject that wait on pieces the tree lacks (the container base's
-    /// SyncFromParent/SyncStyleFromParent/GetChildNames/GetNodesInternal/PaintInternal/
+    /// SyncFromParent/SyncStyleFromParent/GetChildNames/GetNodesInternal/
     /// GetCachedValues/ParseAndInstantiate overrides, IHaveGeometry/IGeometry,
-    /// StyleUpdateInfo, Renderer/PaintStyle/Pen, LayoutHelper, DefaultFills, CollectionHelper,
+    /// StyleUpdateInfo, DefaultFills, CollectionHelper,
     /// CellHelper, TableCell's hosted objects, the model's Invalidate/OuterRect/GetDocument/
     /// GetDescription/GetVisibilityFlag/IsBorderHidden); out of build until those exist.
     /// </summary>
@@ -98,25 +98,25 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void PaintInternal(Renderer renderer)
+        public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer)
         {
-            var context = renderer.GetContext();
+            var context = renderer.U0uJ();
             Rect rect = this.Rect;
             double lineWidth = this.BorderWidth;
-            PaintStyle style = PaintStyle.FromRect(rect, lineWidth, this.BoxModel);
-            context.FillRectangle(this.Fill.ToBrush(rect, true), style);
+            rxAc.PathData style = rxAc.PathData.FromRectangle(rect, lineWidth, this.BoxModel);
+            context.gCy3(this.Fill.MCx1(rect, true), style);
             if (!this.IsBorderHidden())
             {
                 Rect borderRect = new Rect(rect.Location, rect.Size);
                 // When the border sits outside the box, the border rect grows by one line width on
                 // every side for the brush bounds.
-                if (LayoutHelper.BorderOutside(this.BoxModel))
+                if (G2e.a2K.wvRH(this.BoxModel))
                 {
                     borderRect = borderRect + new Rect(-lineWidth, -lineWidth, 2 * lineWidth, 2 * lineWidth);
                 }
-                context.DrawRectangle(new Pen(this.BorderFill.ToBrush(borderRect, true), lineWidth), style);
+                context.tCyd(new global::Strokes.StrokePen(this.BorderFill.MCx1(borderRect, true), lineWidth), style);
             }
-            base.PaintInternal(renderer);
+            base.Render(renderer);
         }
 
         protected override void GetCachedValues()

@@ -23,7 +23,7 @@ namespace Quaratia.DocumentModel.Objects
     /// The members of Repeater that wait on pieces the tree lacks; out of build until those exist:
     /// the model base's ResetState/ResetStateCore, OnAttached, ReloadInteractions,
     /// ResetStylesForView, FullBounds/Bounds, Paint/PaintMasks/PaintOverlays, IsVisible,
-    /// IgnoresVisibility, MaskFill and GetFootnoteBounds (build C's oJ2 has none of them);
+    /// IgnoresVisibility and MaskFill (build C's oJ2 has none of them);
     /// IxEvaluator.RestoreBackupStylesheetProperties; the object-collection bounds ApparentBounds
     /// (with placeholder and mask options) and AllObjects; ISubdiagram; the document's repeater
     /// index (GetRepeaterIndex, AdaptiveViewUtils); the paint API (PaintContext, IPaperCanvas,
@@ -553,7 +553,7 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             if (footnote)
-                yield return (Bounds)GetFootnoteBounds();
+                yield return (Bounds)c0h5(new List<oP8.sPq<string, Rect>>(), false);
         }
 
         internal override void ResetStateCore(bool resetValues = true, bool recursive = true)

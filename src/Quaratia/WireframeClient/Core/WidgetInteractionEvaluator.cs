@@ -168,7 +168,7 @@ namespace Quaratia.WireframeClient.Core
                                 // A toggle fires the event for the state it flips to: a widget
                                 // that is visible now will be hidden, so OnHide is used, and the
                                 // reverse gives OnShow.
-                                relatedActions = GetActions(objectRepeatable.interactionMap, objectRepeatable.IsVisible ? Quaratia.Constants.IxEventType.OnHide : Quaratia.Constants.IxEventType.OnShow);
+                                relatedActions = GetActions(objectRepeatable.interactionMap, objectRepeatable.Visible ? Quaratia.Constants.IxEventType.OnHide : Quaratia.Constants.IxEventType.OnShow);
                             }
                             if (relatedActions != null)
                             {
@@ -311,7 +311,7 @@ namespace Quaratia.WireframeClient.Core
                             {
                                 // A toggle flips the current visibility. Running the same action
                                 // twice restores the original state.
-                                widget.SetVisible(!widget.IsVisible);
+                                widget.SetVisible(!widget.Visible);
                             }
                         }
                     }
@@ -895,7 +895,7 @@ namespace Quaratia.WireframeClient.Core
                         }
                         else
                         {
-                            panel.SetVisible(!panel.IsVisible);
+                            panel.SetVisible(!panel.Visible);
                         }
                     }
                 }
@@ -970,7 +970,7 @@ namespace Quaratia.WireframeClient.Core
             public DynamicPanelInfo(DynamicPanel a)
             {
                 panel = a;
-                Visible = a.IsVisible;
+                Visible = a.Visible;
                 // The states are copied into a new list, so the snapshot's list does not change
                 // when the panel's list does. Whether the state objects themselves are copied is
                 // not shown here.
@@ -990,7 +990,7 @@ namespace Quaratia.WireframeClient.Core
                 set
                 {
                     panel = value;
-                    Visible = panel.IsVisible;
+                    Visible = panel.Visible;
                     states = panel.PanelStates.ToList();
                     panelLocation = panel.Location;
                 }
