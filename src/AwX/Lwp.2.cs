@@ -19,16 +19,16 @@ namespace AwX
         {
             // The result is cached after the first successful check. Failures are not cached, so
             // the next call asks again.
-            if (hsnR.HasValue)
+            if (fullSyncRequested.HasValue)
             {
-                return (bool)hsnR;
+                return (bool)fullSyncRequested;
             }
 
-            var login = psNE();
+            var login = GetActiveAccount();
             if (login.Host == wxDc.FxDB.bJku(40752))
             {
-                hsnR = true;
-                nsSA(30000); // 30 seconds
+                fullSyncRequested = true;
+                UpdateInterval = 30000; // 30 seconds
                 return true;
             }
 
@@ -38,7 +38,7 @@ namespace AwX
             // No response, or no payload, backs off for 5 minutes before the error is thrown.
             if (resultObj is null || resultObj.Payload is null || resultObj.ErrorType == ValderoErrorType.ServerNoResponse)
             {
-                nsSA(300000); // 5 minutes
+                UpdateInterval = 300000; // 5 minutes
                 throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.ServerNoResponse, "", new Guid?(), "");
             }
 
@@ -48,16 +48,16 @@ namespace AwX
             {
                 if (System.Version.TryParse(resultObj.message, out var version))
                 {
-                    hsnR = version >= new System.Version(1, 0, 0, 179);
+                    fullSyncRequested = version >= new System.Version(1, 0, 0, 179);
                 }
                 else
                 {
-                    hsnR = false;
+                    fullSyncRequested = false;
                 }
                 // Supported servers are polled again after 30 seconds, unsupported ones after 5
                 // minutes.
-                nsSA(hsnR.Value ? 30000 : 300000); // 30 seconds / 5 minutes
-                return hsnR.Value;
+                UpdateInterval = fullSyncRequested.Value ? 30000 : 300000; // 30 seconds / 5 minutes
+                return fullSyncRequested.Value;
             }
 
             throw new global::MelsaVan.Valdero.ValderoException(resultObj.ErrorType, resultObj.LocalMessage);
@@ -68,28 +68,28 @@ namespace AwX
             try
             {
                 bool returnValue = false;
-                var login = psNE();
-                var manifest = isS2().ssnY();
+                var login = GetActiveAccount();
+                var manifest = CurrentAccount.ssnY();
                 var url = wxDc.FxDB.bJku(400474);
                 var data = new sPO.LPv<string, string>();
 
-                data[wxDc.FxDB.bJku(50978)] = isS2().Lsnp().Shortcut;
+                data[wxDc.FxDB.bJku(50978)] = CurrentAccount.Lsnp().Shortcut;
                 data[wxDc.FxDB.bJku(50964)] = login.Token;
                 data[wxDc.FxDB.bJku(400172)] = manifest.Revision.ToString();
                 data[wxDc.FxDB.bJku(400200)] = manifest.OutDate.ToString();
-                data[wxDc.FxDB.bJku(400514)] = isS2().bsUh()?.ToString();
-                var response = Ewx.Rws.SendApiRequest<sPO.LPv<string, string>>(url, data, login, wxDc.FxDB.bJku(395946), asnW, false, true);
+                data[wxDc.FxDB.bJku(400514)] = CurrentAccount.bsUh()?.ToString();
+                var response = Ewx.Rws.SendApiRequest<sPO.LPv<string, string>>(url, data, login, wxDc.FxDB.bJku(395946), isSyncing, false, true);
                 if (response.success)
                 {
                     if (response.Payload != null)
                     {
                         var mstr = response.Payload[wxDc.FxDB.bJku(400118)];
                         // An empty manifest string in the payload keeps the current manifest.
-                        isS2().Usnj(global::MelsaVan.StringExtensions.IsNotEmpty(mstr) ? JsonConvert.DeserializeObject<KxC2>(mstr) : manifest);
-                        isS2().PsUw(JsonConvert.DeserializeObject<Dictionary<Guid, ExCv>>(response.Payload[wxDc.FxDB.bJku(400540)]));
+                        CurrentAccount.Usnj(global::MelsaVan.StringExtensions.IsNotEmpty(mstr) ? JsonConvert.DeserializeObject<KxC2>(mstr) : manifest);
+                        CurrentAccount.PsUw(JsonConvert.DeserializeObject<Dictionary<Guid, ExCv>>(response.Payload[wxDc.FxDB.bJku(400540)]));
                         if (DateTime.TryParse(response.Payload[wxDc.FxDB.bJku(400562)], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out DateTime nextUpdateTime))
                         {
-                            isS2().nsUM(nextUpdateTime);
+                            CurrentAccount.nsUM(nextUpdateTime);
                         }
                         else
                         {
@@ -98,23 +98,23 @@ namespace AwX
 
                         returnValue = true;
                     }
-                    else if (isS2().rsnz() == null)
+                    else if (CurrentAccount.rsnz() == null)
                     {
-                        isS2().PsUw(new Dictionary<Guid, ExCv>());
+                        CurrentAccount.PsUw(new Dictionary<Guid, ExCv>());
                     }
 
                     // A background download starts when the local manifest is stale or the server
                     // revision differs from it.
-                    if (manifest.OutDate || isS2().dsnA().Revision != manifest.Revision)
+                    if (manifest.OutDate || CurrentAccount.dsnA().Revision != manifest.Revision)
                     {
-                        BackgroundUpdate(login, isS2().dsnA());
+                        BackgroundUpdate(login, CurrentAccount.dsnA());
                     }
 
-                    nsSA(30000); // 30 seconds
+                    UpdateInterval = 30000; // 30 seconds
                 }
                 else
                 {
-                    nsSA(response.ErrorType == ValderoErrorType.ServerNoResponse ? 300000 : 30000); // 5 minutes / 30 seconds
+                    UpdateInterval = response.ErrorType == ValderoErrorType.ServerNoResponse ? 300000 : 30000; // 5 minutes / 30 seconds
                     throw new global::MelsaVan.Valdero.ValderoException(response.ErrorType, response.message, new Guid?(), response.ProjectId);
                 }
 
@@ -124,20 +124,20 @@ namespace AwX
             {
                 // Clears the in-flight refresh handle on every exit, including exceptions, so a
                 // new refresh can start.
-                Interlocked.Exchange(ref Msnu, null);
+                Interlocked.Exchange(ref UpdateTask, null);
             }
         }
 
 
         private void BackgroundUpdate(Hvl.kvr login, KxC2 newManifest = null)
         {
-            lock (zsnJ)
+            lock (SyncRoot)
             {
-                // Only starts when isSr() holds and the login passes HvQv(). Otherwise no task is
-                // created and tsnB is not changed.
-                if (isSr() && login != null && login.HvQv())
+                // Only starts when IsIdle holds and the login passes HvQv(). Otherwise no task is
+                // created and pendingTask is not changed.
+                if (IsIdle && login != null && login.HvQv())
                 {
-                    tsnB = Task.Run(() => GetUpdateResult(false, false, newManifest));
+                    pendingTask = Task.Run(() => GetUpdateResult(false, false, newManifest));
                 }
             }
         }
@@ -146,15 +146,15 @@ namespace AwX
         {
             try
             {
-                var manifest = isS2().ssnY();
+                var manifest = CurrentAccount.ssnY();
 
                 if (newManifest is null)
                 {
-                    var login = psNE();
+                    var login = GetActiveAccount();
                     var url = wxDc.FxDB.bJku(400138);
                     var data = new sPO.LPv<string, string>
                     {
-                        { wxDc.FxDB.bJku(50978), isS2().Lsnp().Shortcut },
+                        { wxDc.FxDB.bJku(50978), CurrentAccount.Lsnp().Shortcut },
                         { wxDc.FxDB.bJku(50964), login.Token },
                         { wxDc.FxDB.bJku(400172), manifest.Revision.ToString(CultureInfo.InvariantCulture) },
                         { wxDc.FxDB.bJku(400200), manifest.OutDate.ToString() },
@@ -176,23 +176,23 @@ namespace AwX
 
                 // The new manifest is applied first, then stored, then EsnF runs. This order must
                 // be kept.
-                jsSI(isS2().xsne(), newManifest, manifest);
-                isS2().ksn6(newManifest);
-                isS2().EsnF();
+                jsSI(CurrentAccount.xsne(), newManifest, manifest);
+                CurrentAccount.ksn6(newManifest);
+                CurrentAccount.EsnF();
 
                 return true;
             }
             catch (Exception ex)
             {
-                nsSm(string.Format(wxDc.FxDB.bJku(400826), ex.Message, asnW));
+                nsSm(string.Format(wxDc.FxDB.bJku(400826), ex.Message, isSyncing));
 
-                if (isS2() != null)
+                if (CurrentAccount != null)
                 {
                     // Marks the manifest stale so the next refresh or Update tries again.
-                    isS2().ssnY().OutDate = true;
+                    CurrentAccount.ssnY().OutDate = true;
                 }
 
-                if (asnW)
+                if (isSyncing)
                 {
                     // The inner exception of an AggregateException is thrown so callers see the
                     // real cause.
@@ -210,7 +210,7 @@ namespace AwX
             {
                 // Runs after every attempt, so a finished or failed task never blocks the next
                 // background update.
-                Interlocked.Exchange(ref tsnB, null);
+                Interlocked.Exchange(ref pendingTask, null);
             }
         }
 
@@ -224,13 +224,13 @@ namespace AwX
                     return alteredPages;
 
                 Task<bool> lastTask;
-                lock (zsnJ)
+                lock (SyncRoot)
                 {
-                    // asnW is set under the same lock that BackgroundUpdate takes. A background
+                    // isSyncing is set under the same lock that BackgroundUpdate takes. A background
                     // task started after this point sees the interactive flag, and GetUpdateResult
                     // rethrows its errors instead of swallowing them.
-                    asnW = true;
-                    lastTask = tsnB;
+                    isSyncing = true;
+                    lastTask = pendingTask;
                 }
                 bool updateResult;
                 if (lastTask != null)
@@ -248,34 +248,34 @@ namespace AwX
 
                 // An OutDate manifest left over after the update means the refresh did not take
                 // effect, so the update is refused rather than applied against stale data.
-                if (!updateResult || isS2().ssnY().OutDate)
+                if (!updateResult || CurrentAccount.ssnY().OutDate)
                 {
                     nsSm(wxDc.FxDB.bJku(400930));
-                    isS2().ssnY().OutDate = true;
+                    CurrentAccount.ssnY().OutDate = true;
                     throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.UnKnown, wxDc.FxDB.bJku(401106));
                 }
 
-                if (isS2().isnS().Revision < isS2().ssnY().Revision || isS2().isnS().OutDate)
+                if (CurrentAccount.isnS().Revision < CurrentAccount.ssnY().Revision || CurrentAccount.isnS().OutDate)
                 {
-                    var packagePathsToDelete = isS2().isnS().Paths.Where(rGs).ToList();
+                    var packagePathsToDelete = CurrentAccount.isnS().Paths.Where(rGs).ToList();
 
-                    foreach (var tempStoreKeyinfo in isS2().ssnY().KeyInfos.Values.Where(iCD))
+                    foreach (var tempStoreKeyinfo in CurrentAccount.ssnY().KeyInfos.Values.Where(iCD))
                     {
-                        var packageFileInfo = isS2().isnS().hBwL(tempStoreKeyinfo.Path);
+                        var packageFileInfo = CurrentAccount.isnS().hBwL(tempStoreKeyinfo.Path);
                         // Any package still listed in the new manifest is kept. Only paths missing
                         // from it are left in the delete list.
                         packagePathsToDelete.RemoveAll(g => g.SequenceEqual(tempStoreKeyinfo.Path)); // as we still need this package
 
                         if (packageFileInfo == null || tempStoreKeyinfo.Revision != packageFileInfo.Revision)
                         {
-                            var partArchivePath = MsNc(tempStoreKeyinfo.Path);
-                            var sourceArchivePath = vsNN(tempStoreKeyinfo.Path);
-                            var packageArchivePath = rsNe(tempStoreKeyinfo.Path);
+                            var partArchivePath = PrefixThirdRoot(tempStoreKeyinfo.Path);
+                            var sourceArchivePath = PrefixFirstRoot(tempStoreKeyinfo.Path);
+                            var packageArchivePath = PrefixSecondRoot(tempStoreKeyinfo.Path);
 
                             string partStoragePath;
                             if (!tempStoreKeyinfo.rBwN())
                             {
-                                partStoragePath = wsNn(tempStoreKeyinfo.Path);
+                                partStoragePath = GetItemName(tempStoreKeyinfo.Path);
                             }
                             else
                             {
@@ -299,7 +299,7 @@ namespace AwX
                             // there is no recorded info or no local checksum, the copy goes ahead.
                             if (packageFileInfo != null && tempML != null && tempML != packageFileInfo.Checksum)
                             {
-                                var pdArchive = isS2().Lsnp();
+                                var pdArchive = CurrentAccount.Lsnp();
                                 pdArchive.As6m(tempStoreKeyinfo.Path);
                                 pdArchive.Ds6w(partStoragePath);
                             }
@@ -319,7 +319,7 @@ namespace AwX
                                     alteredPages.Add(Guid.Parse(partStoragePath));
                                 }
 
-                                var pdArchive = isS2().Lsnp();
+                                var pdArchive = CurrentAccount.Lsnp();
                                 pdArchive.Ds6M(tempStoreKeyinfo.Path, tempStoreKeyinfo.Revision, tempStoreKeyinfo.Checksum);
                             }
                         }
@@ -328,17 +328,17 @@ namespace AwX
                     foreach (var t in packagePathsToDelete)
                     {
                         // Delete the package and all the parts it contains.
-                        isS2().isnS().KeyInfos.Remove(JoinPath(t));
-                        store.Delete(rsNe(t), false);
+                        CurrentAccount.isnS().KeyInfos.Remove(JoinPath(t));
+                        store.Delete(PrefixSecondRoot(t), false);
                     }
 
                     // The archive is saved before the manifests are swapped, so the recorded
                     // package revisions are persisted first.
-                    isS2().Lsnp().Save();
-                    var currentManifest = isS2().ssnY();
-                    isS2().Vsnn(currentManifest);
-                    isS2().Usnj(currentManifest);
-                    isS2().gsnH();
+                    CurrentAccount.Lsnp().Save();
+                    var currentManifest = CurrentAccount.ssnY();
+                    CurrentAccount.Vsnn(currentManifest);
+                    CurrentAccount.Usnj(currentManifest);
+                    CurrentAccount.gsnH();
 
                     storeDirty = true;
                 }
@@ -349,7 +349,7 @@ namespace AwX
             {
                 // Cleared in finally so later background updates go back to swallowing their
                 // errors, even when this update throws.
-                asnW = false;
+                isSyncing = false;
                 // Packages were written to the store, but the manifests were never saved. The
                 // local copy may now be partly updated.
                 if (hasUpdated && !storeDirty)
@@ -429,14 +429,14 @@ namespace AwX
         {
             var lastModified = store.LTgI(new VV5.HVg(path)).LastWriteTime;
             var key = JoinPath(path);
-            // Nsnx caches each entry hash with the last write time of that entry. The hash is
+            // DownloadCache caches each entry hash with the last write time of that entry. The hash is
             // worked out again only when that time changes.
-            var pair = Nsnx[key];
+            var pair = DownloadCache[key];
 
             if (!pair.HasValue || !lastModified.Equals(pair.Value.OTRD()))
             {
                 pair = new oP8.sPq<byte[], DateTime>(ComputeEntryChecksum(path, store), lastModified);
-                Nsnx[key] = pair;
+                DownloadCache[key] = pair;
             }
 
             return pair.Value.First;
@@ -457,8 +457,8 @@ namespace AwX
 
         private static string[] GetEntryLookupPath(string[] path, GVD.dVe store)
         {
-            var metadataPath = wsNn(path);
-            var isPageOrMasterPage = zsnm.Contains(path.First());
+            var metadataPath = GetItemName(path);
+            var isPageOrMasterPage = RootFolders.Contains(path.First());
             if (!isPageOrMasterPage)
             {
                 return new[] { metadataPath };
@@ -469,8 +469,8 @@ namespace AwX
 
         private static IEnumerable<XVU.lVX> EnumeratePackageEntries(string[] path, GVD.dVe store)
         {
-            var metadataPath = wsNn(path);
-            var isPageOrMasterPage = zsnm.Contains(path.First());
+            var metadataPath = GetItemName(path);
+            var isPageOrMasterPage = RootFolders.Contains(path.First());
             var secondLevelIdentifier = isPageOrMasterPage ? path.First() : null;
             return jVp.hVW.TTPd(store, metadataPath, secondLevelIdentifier);
         }
@@ -520,11 +520,11 @@ namespace AwX
 
         public void CsSy(GVD.dVe store)
         {
-            if (isS2() == null)
+            if (CurrentAccount == null)
             {
-                gsSf(esNF(store));
+                CurrentAccount = LoadAccount(store);
             }
-            isS2().Lsnp().Save();
+            CurrentAccount.Lsnp().Save();
         }
 
         public static bool KsST(object login)
@@ -544,7 +544,7 @@ namespace AwX
 
         private string BuildRepositoryPath(string path)
         {
-            return isS2().RepositoryId + wxDc.FxDB.bJku(29808) + isS2().Lsnp().Xs63() + wxDc.FxDB.bJku(29808) + path;
+            return CurrentAccount.RepositoryId + wxDc.FxDB.bJku(29808) + CurrentAccount.Lsnp().Xs63() + wxDc.FxDB.bJku(29808) + path;
         }
 
         private static string EscapeDataStringInChunks(string from)

@@ -47,18 +47,18 @@ namespace AwX
                 return;
             }
 
-            // Binds lazily from the store. Every later step reads through _repository, so this
+            // Binds lazily from the store. Every later step reads through CurrentAccount, so this
             // must come first.
-            if (_repository == null)
-                BindRepository(ReadProject(store));
+            if (CurrentAccount == null)
+                CurrentAccount = LoadAccount(store);
 
-            var account = GetAccount();
+            var account = GetActiveAccount();
             var postDatas = new LPv<string,string>();
-            postDatas.Add(FxDB.bJku(50978), _repository.Lsnp().Shortcut);
+            postDatas.Add(FxDB.bJku(50978), CurrentAccount.Lsnp().Shortcut);
             postDatas.Add(FxDB.bJku(50964), account.Token);
             postDatas.Add(FxDB.bJku(402392), force.ToString());
             // Sends the locally known revision along with the lock request.
-            postDatas.Add(FxDB.bJku(400172), this._repository.isnS().Revision.ToString());
+            postDatas.Add(FxDB.bJku(400172), CurrentAccount.isnS().Revision.ToString());
             var docStrMap = postDatas;
             for (var i = 0; i < restPaths.Count(); i++)
             {
@@ -78,12 +78,12 @@ namespace AwX
                     // The token is stored in transformed form, using the same IsNo call with Xs63
                     // that GetNewItem and Unlock use to compare tokens. Changing one side breaks
                     // the lock matching.
-                    _repository.Lsnp().ts6t(pair.Key, IsNo(pair.Value, _repository.Lsnp().Xs63()));
+                    CurrentAccount.Lsnp().ts6t(pair.Key, IsNo(pair.Value, CurrentAccount.Lsnp().Xs63()));
                     // Guid.Parse throws if a returned key is not a Guid. The cached entry is what
                     // GetNewItem later reads to report who holds the lock.
-                    _repository.rsnz()[Guid.Parse(pair.Key)] = new ExCv {rBtP = pair.Value,wBtk = account.Email,lBt3=account.UserId};
+                    CurrentAccount.rsnz()[Guid.Parse(pair.Key)] = new ExCv {rBtP = pair.Value,wBtk = account.Email,lBt3=account.UserId};
                 }
-                _repository.Lsnp().Save();
+                CurrentAccount.Lsnp().Save();
             }
         }
 
@@ -98,12 +98,12 @@ namespace AwX
                 return;
             }
 
-            if (_repository == null)
-                BindRepository(ReadProject(store));
+            if (CurrentAccount == null)
+                CurrentAccount = LoadAccount(store);
 
             var pathsToPost = new LPv<string,string>();
-            pathsToPost.Add(FxDB.bJku(50978), _repository.Lsnp().Shortcut);
-            pathsToPost.Add(FxDB.bJku(50964), GetAccount().Token);
+            pathsToPost.Add(FxDB.bJku(50978), CurrentAccount.Lsnp().Shortcut);
+            pathsToPost.Add(FxDB.bJku(50964), GetActiveAccount().Token);
             pathsToPost.Add(FxDB.bJku(402392), force.ToString());
 
             var path = 0;
@@ -115,27 +115,27 @@ namespace AwX
                 // ownership. Guid.Parse throws when no token is stored for that path.
                 if (!force)
                 {
-                    pathsToPost[FxDB.bJku(402446) + path + FxDB.bJku(46150)] = IsNo(Guid.Parse(_repository.Lsnp().NsYj(key)), _repository.Lsnp().Xs63());
+                    pathsToPost[FxDB.bJku(402446) + path + FxDB.bJku(46150)] = IsNo(Guid.Parse(CurrentAccount.Lsnp().NsYj(key)), CurrentAccount.Lsnp().Xs63());
                 }
                 path++;
             }
             // Local lock state is cleared only when the server answers true. A false answer, a
             // null answer or a failure keeps the local locks.
-            var result = Rws.SendApiRequest<Boolean?>(FxDB.bJku(402462), pathsToPost, GetAccount(), FxDB.bJku(395946));
+            var result = Rws.SendApiRequest<Boolean?>(FxDB.bJku(402462), pathsToPost, GetActiveAccount(), FxDB.bJku(395946));
             var payload = result.Payload;
             if (payload != null && (bool)payload)
             {
                 foreach (var obj in paths)
                 {
                     var s = ScreamingRelativePath(obj);
-                    _repository.Lsnp().Ds6w(s);
+                    CurrentAccount.Lsnp().Ds6w(s);
                     Guid g;
                     // Keys that are not Guids have no entry in the lock cache, so they are skipped
                     // there instead of throwing.
                     if (Guid.TryParse(s, out g))
-                        _repository.rsnz().Remove(g);
+                        CurrentAccount.rsnz().Remove(g);
                 }
-                _repository.Lsnp().Save();
+                CurrentAccount.Lsnp().Save();
             }
         }
 
@@ -156,7 +156,7 @@ namespace AwX
             var docStrMap = new LPv<string,string> { {FxDB.bJku(50978), (string)axversionShortCut}, {FxDB.bJku(50964), ((kvr)login).Token}, {FxDB.bJku(402512), (((string)startRevisionTag).Equals(FxDB.bJku(400050), StringComparison.OrdinalIgnoreCase)) ? FxDB.bJku(400192) : (string)startRevisionTag},
                 {FxDB.bJku(402532), (((string)endRevisionTag).Equals(FxDB.bJku(400050), StringComparison.OrdinalIgnoreCase)) ? FxDB.bJku(400192) : (string)endRevisionTag} };
 
-            var result = Rws.SendApiRequest<List<cwY>>(url, docStrMap, login, FxDB.bJku(395946));
+            var result = Rws.SendApiRequest<List<cwY>>(url, docStrMap, (kvr)login, FxDB.bJku(395946));
             return result.Payload;
         }
 
@@ -167,27 +167,27 @@ namespace AwX
         /// </summary>
         public void LsS4(string[] a, dVe b)
         {
-            if (_repository == null)
-                BindRepository(ReadProject(b));
+            if (CurrentAccount == null)
+                CurrentAccount = LoadAccount(b);
             using (var enumerator = PrefixedStoreItems(a, b).GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     HVg itemKey = enumerator.Current.Key;
                     string[] itemPath = itemKey.Path;
-                    var repositoryRelativePath = RepositoryRelativePath(itemPath);
-                    var relativePath = RelativePath(repositoryRelativePath);
+                    var repositoryRelativePath = StripRootFolder(itemPath);
+                    var relativePath = PrefixSecondRoot(repositoryRelativePath);
                     if (b.tTgZ(relativePath))
                     {
                         jVp.hVW.pTPl(b, (HVg)relativePath, (HVg)itemPath);
-                        var keyInfo = _repository.isnS().hBwL(repositoryRelativePath);
-                        _repository.Lsnp().Ds6M(repositoryRelativePath, keyInfo.Revision, keyInfo.Checksum);
-                        if (_repository.Lsnp().As6B(repositoryRelativePath))
+                        var keyInfo = CurrentAccount.isnS().hBwL(repositoryRelativePath);
+                        CurrentAccount.Lsnp().Ds6M(repositoryRelativePath, keyInfo.Revision, keyInfo.Checksum);
+                        if (CurrentAccount.Lsnp().As6B(repositoryRelativePath))
                         {
-                            _repository.Lsnp().bs6W(repositoryRelativePath);
+                            CurrentAccount.Lsnp().bs6W(repositoryRelativePath);
                             // The save happens only when a conflict flag was cleared. Otherwise
                             // the recorded revision waits for a later Save.
-                            _repository.Lsnp().Save();
+                            CurrentAccount.Lsnp().Save();
                         }
                     }
                     else
@@ -217,24 +217,24 @@ namespace AwX
                 throw new iUa(new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.None, OVE.wT3Y));
             }
 
-            if (_repository == null)
-                BindRepository(ReadProject(storeEngine));
+            if (CurrentAccount == null)
+                CurrentAccount = LoadAccount(storeEngine);
 
-            var a = GetAccount();
+            var a = GetActiveAccount();
 
             if (HsNr())
             {
-                RevertToAfterBindRepository();
+                SyncNow();
 
                 // The empty key is excluded because it would split into a single empty segment
                 // that names no item.
-                IEnumerable<string[]> strings = _repository.dsnA().KeyInfos.Keys.Where(s => s != "").Select(s => s.Split('/'));
+                IEnumerable<string[]> strings = CurrentAccount.dsnA().KeyInfos.Keys.Where(s => s != "").Select(s => s.Split('/'));
 
                 // JsSx yields null for an empty set, so kTvc is returned instead.
                 return JsSx(strings) ?? SXF.kTvc();
             }
 
-            var result = Rws.SendApiRequest<string>(FxDB.bJku(402548), new LPv<string,string> {[FxDB.bJku(50978)] = _repository.Lsnp().Shortcut, [FxDB.bJku(50964)] = a.Token, [FxDB.bJku(400172)] = FxDB.bJku(400192)}, a, FxDB.bJku(395946));
+            var result = Rws.SendApiRequest<string>(FxDB.bJku(402548), new LPv<string,string> {[FxDB.bJku(50978)] = CurrentAccount.Lsnp().Shortcut, [FxDB.bJku(50964)] = a.Token, [FxDB.bJku(400172)] = FxDB.bJku(400192)}, a, FxDB.bJku(395946));
             // A missing payload is treated as a failure even when success is set.
             if (!result.success || result.Payload == null)
                 throw new global::MelsaVan.Valdero.ValderoException(result.ErrorType, result.message, result.ExceptionId, result.ProjectId);
@@ -264,23 +264,23 @@ namespace AwX
         /// </summary>
         private void HsSi(string repositoryShortcut)
         {
-            var repositoryRequest = Rws.SendApiRequest<sPq<KxC2, Dictionary<Guid, sPq<string, Guid>?>>?>(FxDB.bJku(402580), new LPv<string,string> {{FxDB.bJku(50978), repositoryShortcut}, {FxDB.bJku(50964), GetAccount().Token}}, GetAccount(), FxDB.bJku(395946));
+            var repositoryRequest = Rws.SendApiRequest<sPq<KxC2, Dictionary<Guid, sPq<string, Guid>?>>?>(FxDB.bJku(402580), new LPv<string,string> {{FxDB.bJku(50978), repositoryShortcut}, {FxDB.bJku(50964), GetActiveAccount().Token}}, GetActiveAccount(), FxDB.bJku(395946));
             if (!repositoryRequest.success)
                 throw new global::MelsaVan.Valdero.ValderoException(repositoryRequest.ErrorType, repositoryRequest.message);
             if (repositoryRequest.Payload == null)
                 throw new global::MelsaVan.Valdero.ValderoException(repositoryRequest.ErrorType, repositoryRequest.message);
 
-            _repository.Usnj(repositoryRequest.Payload.Value.First);
+            CurrentAccount.Usnj(repositoryRequest.Payload.Value.First);
 
             // Each lock entry must carry a value. A null entry throws on .Value, so the whole
             // cache refresh fails.
-            _repository.PsUw(zgc.mT4H<KeyValuePair<Guid, sPq<string, Guid>?>, Guid, ExCv>(repositoryRequest.Payload.Value.OTRD(), arg => new KeyValuePair<Guid, ExCv>(arg.Key, new ExCv{wBtk = arg.Value.Value.First, lBt3 = arg.Value.Value.OTRD()}), false));
+            CurrentAccount.PsUw(zgc.mT4H<KeyValuePair<Guid, sPq<string, Guid>?>, Guid, ExCv>(repositoryRequest.Payload.Value.OTRD(), arg => new KeyValuePair<Guid, ExCv>(arg.Key, new ExCv{wBtk = arg.Value.Value.First, lBt3 = arg.Value.Value.OTRD()}), false));
         }
 
         public twV ssSg(string[] path, dVe repository)
         {
-            if (_repository == null)
-                BindRepository(ReadProject(repository));
+            if (CurrentAccount == null)
+                CurrentAccount = LoadAccount(repository);
             return GetNewItem(path, repository, false);
         }
 
@@ -290,8 +290,8 @@ namespace AwX
         /// </summary>
         public IEnumerable<twV> GetStatus(string[] path, dVe store, bool connectToRepository)
         {
-            if (_repository == null)
-                BindRepository(ReadProject(store));
+            if (CurrentAccount == null)
+                CurrentAccount = LoadAccount(store);
 
             if (store.tTgZ(path))
             {
@@ -307,7 +307,7 @@ namespace AwX
 
                 if (connectToRepository)
                 {
-                    login = GetAccount();
+                    login = GetActiveAccount();
                     var authenticated = ValidateLogin(login);
                     if (!authenticated)
                     {
@@ -316,20 +316,20 @@ namespace AwX
 
                     if (HsNr())
                     {
-                        RevertToAfterBindRepository();
+                        SyncNow();
                     }
                     else
                     {
                         // The server state is refreshed before XsSP runs, because GetNewItem
                         // compares against dsnA.
-                        HsSi(_repository.Lsnp().Shortcut);
-                        BackgroundUpdate(login, _repository.dsnA());
+                        HsSi(CurrentAccount.Lsnp().Shortcut);
+                        BackgroundUpdate(login, CurrentAccount.dsnA());
                     }
                 }
                     
                 foldersChangesDictionary = XsSP(FxDB.bJku(362770), store, connectToRepository);
 
-                using (var items = _repository.Lsnp().es6a().GetEnumerator())
+                using (var items = CurrentAccount.Lsnp().es6a().GetEnumerator())
                     while (items.MoveNext())
                     {
                         // The dictionary keys are arrays, so this lookup matches only the same
@@ -355,7 +355,7 @@ namespace AwX
                 return foldersChangesDictionary.Values;
             }
 
-            BindRepository(null);
+            CurrentAccount = null;
             throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.LocalFolderAccessError, JoinPath(path));
         }
 
@@ -369,8 +369,8 @@ namespace AwX
             {
                 if (item == null)
                     return false;
-                var itemPath = RepositoryRelativePath(item.Key.Path);
-                if (!itemPath.IsNullOrEmpty())
+                var itemPath = StripRootFolder(item.Key.Path);
+                if (!zgc.qTOt(itemPath))
                 {
                     if (itemPath[0] != FxDB.bJku(17450))
                     {
@@ -401,12 +401,12 @@ namespace AwX
             item.zsUG(path);
             var itemLock = new AwN();
 
-            var fileName = RepositoryRelativePath(path);
+            var fileName = StripRootFolder(path);
             RepositoryItemState localState = RepositoryItemState.None, repositoryState = RepositoryItemState.None;
 
             if (store.BTgb(new HVg(path)))
             {
-                var name = RelativePath(fileName);
+                var name = PrefixSecondRoot(fileName);
                 if (item.IsPackageDependency)
                 {
                     localState = repositoryState = RepositoryItemState.None;
@@ -419,26 +419,26 @@ namespace AwX
                 {
                     using (d3i.Time(FxDB.bJku(402602)))
                     {
-                        var keyInfo1 = _repository.isnS().hBwL(fileName);
+                        var keyInfo1 = CurrentAccount.isnS().hBwL(fileName);
                         string checksum1 = keyInfo1?.Checksum;
-                        var checksum2 = _repository.Lsnp().Hs6g((HVg)fileName);
+                        var checksum2 = CurrentAccount.Lsnp().Hs6g((HVg)fileName);
 
-                        var time1 = store.eTg8(fsNS(name));
+                        var time1 = store.eTg8(GetTopLevelPath(name));
                         // The checksum is computed only when the working file is newer than the
                         // base copy or no checksum was stored. For example, a working time of 10
                         // against a base time of 5 triggers the check. Equal checksums keep the
                         // state at None.
-                        if (store.eTg8(fsNS(path)) > time1 || checksum2 == null)
+                        if (store.eTg8(GetTopLevelPath(path)) > time1 || checksum2 == null)
                         {
                             if (GetPartChecksum(path, store) != checksum1)
                                 localState = RepositoryItemState.Modified;
                         }
                     }
 
-                    var num = _repository.Lsnp().js6y(fileName);
+                    var num = CurrentAccount.Lsnp().js6y(fileName);
                     if (connectToRepository)
                     {
-                        var remoteInfo = _repository.dsnA().hBwL(fileName);
+                        var remoteInfo = CurrentAccount.dsnA().hBwL(fileName);
                         // The server state is Modified only when both revisions are known and
                         // differ. For example, a local revision of 3 against a remote revision of
                         // 4.
@@ -459,11 +459,11 @@ namespace AwX
                                 // When the server copy is gone and the item was changed or
                                 // flagged, it is turned into a New item. Its base copy and key
                                 // info are dropped so that it is added again.
-                                if (localState == RepositoryItemState.Modified || !item.bsUF() && _repository.Lsnp().ps6h(ScreamingRelativePath(fileName)))
+                                if (localState == RepositoryItemState.Modified || !item.bsUF() && CurrentAccount.Lsnp().ps6h(ScreamingRelativePath(fileName)))
                                 {
                                     localState = RepositoryItemState.New;
-                                    store.Delete(RelativePath(fileName), false);
-                                    _repository.isnS().KeyInfos.Remove(JoinPath(fileName));
+                                    store.Delete(PrefixSecondRoot(fileName), false);
+                                    CurrentAccount.isnS().KeyInfos.Remove(JoinPath(fileName));
                                 }
                             }
                         }
@@ -476,31 +476,31 @@ namespace AwX
                         }
                     }
 
-                    bool isConflicted = _repository.Lsnp().As6B(fileName);
+                    bool isConflicted = CurrentAccount.Lsnp().As6B(fileName);
                     // A stored conflict flag, or a change on both sides, marks the item Conflicted
                     // unless Ws6q holds. The flag is persisted only the first time.
                     if (isConflicted || localState == RepositoryItemState.Modified && repositoryState == RepositoryItemState.Modified)
                     {
-                        if (!_repository.Lsnp().Ws6q(fileName))
+                        if (!CurrentAccount.Lsnp().Ws6q(fileName))
                         {
                             if (!isConflicted)
                             {
-                                _repository.Lsnp().As6m(fileName);
-                                _repository.Lsnp().Save();
+                                CurrentAccount.Lsnp().As6m(fileName);
+                                CurrentAccount.Lsnp().Save();
                             }
 
                             localState = RepositoryItemState.Conflicted;
-                            item.FsUo(RelativePath(fileName));
+                            item.FsUo(PrefixSecondRoot(fileName));
 
                             item.VsUb(item.vsUQ());
                             // The author shown comes from the server data when connected, and
                             // otherwise from the local data.
                             item.ksUO(connectToRepository
-                                ? _repository.dsnA().CommitAuthor
-                                : _repository.isnS().CommitAuthor);
+                                ? CurrentAccount.dsnA().CommitAuthor
+                                : CurrentAccount.isnS().CommitAuthor);
                             item.HsUa(connectToRepository
-                                ? _repository.dsnA().CommitAuthorId
-                                : _repository.isnS().CommitAuthorId);
+                                ? CurrentAccount.dsnA().CommitAuthorId
+                                : CurrentAccount.isnS().CommitAuthorId);
                         }
                     }
 
@@ -509,11 +509,11 @@ namespace AwX
                         //check lock information
                         var str = ScreamingRelativePath(path);
                         string lockToken;
-                        var b = !global::MelsaVan.StringExtensions.IsEmpty(lockToken = _repository.Lsnp().NsYj(str));
+                        var b = !global::MelsaVan.StringExtensions.IsEmpty(lockToken = CurrentAccount.Lsnp().NsYj(str));
 
                         ExCv lockInfo = null;
-                        if (_repository.rsnz() != null)
-                            _repository.rsnz().TryGetValue(new Guid(str), out lockInfo);
+                        if (CurrentAccount.rsnz() != null)
+                            CurrentAccount.rsnz().TryGetValue(new Guid(str), out lockInfo);
                         if (connectToRepository)
                         {
                             if (lockInfo != null)
@@ -527,7 +527,7 @@ namespace AwX
                                 // set.
                                 if (b)
                                 {
-                                    if (lockToken.Equals(IsNo(lockInfo.rBtP, _repository.Lsnp().Xs63())))
+                                    if (lockToken.Equals(IsNo(lockInfo.rBtP, CurrentAccount.Lsnp().Xs63())))
                                         itemLock.osYu(RepositoryLockType.Local);
                                     else
                                     {

@@ -17,10 +17,10 @@ namespace AwX
             cw3.twV state = new cw3.twV();
             state.zsUG(path);
             xwk.AwN lockInfo = new xwk.AwN();
-            string checksum = this.isS2().Lsnp().XsYL(id);
+            string checksum = this.CurrentAccount.Lsnp().XsYL(id);
             bool hasChecksum = !global::MelsaVan.StringExtensions.IsEmpty(checksum);
             Lwp.ExCv repoLock = null;
-            Dictionary<Guid, Lwp.ExCv> locks = this.isS2().rsnz();
+            Dictionary<Guid, Lwp.ExCv> locks = this.CurrentAccount.rsnz();
             if (locks != null)
             {
                 locks.TryGetValue(id, out repoLock);
@@ -42,7 +42,7 @@ namespace AwX
                     lockInfo.osYu(RepositoryLockType.Local);
                     // A new item is always flagged. Otherwise the flag is set when the stored
                     // checksum differs from the one derived from the lock's data.
-                    if (isNew || !checksum.Equals(IsNo(repoLock.rBtP, this.isS2().Lsnp().Xs63())))
+                    if (isNew || !checksum.Equals(IsNo(repoLock.rBtP, this.CurrentAccount.Lsnp().Xs63())))
                     {
                         lockInfo.osYk(true);
                     }
@@ -62,7 +62,7 @@ namespace AwX
                 {
                     state.Locked = true;
                     lockInfo.osYu(RepositoryLockType.Local);
-                    if (this.isS2().rsnz() != null)
+                    if (this.CurrentAccount.rsnz() != null)
                     {
                         lockInfo.lsYi(true);
                     }
@@ -73,25 +73,25 @@ namespace AwX
                 }
             }
             state.QsU9(lockInfo);
-            string[] key = QsNf(path);
+            string[] key = StripRootFolder(path);
             // If the store has no entry under the derived key, the item reports as New and the
             // manifest is never consulted.
-            if (!store.tTgZ(rsNe(key)))
+            if (!store.tTgZ(PrefixSecondRoot(key)))
             {
                 state.QsUP(RepositoryItemState.New);
                 return state;
             }
-            int? localRevision = this.isS2().Lsnp().js6y(key);
+            int? localRevision = this.CurrentAccount.Lsnp().js6y(key);
             if (!localRevision.HasValue)
             {
                 state.QsUP(RepositoryItemState.Deleted);
             }
             // The manifest returned by dsnA is preferred, and ssnY is used only when that one is
             // null.
-            Lwp.KxC2 manifest = this.isS2().dsnA();
+            Lwp.KxC2 manifest = this.CurrentAccount.dsnA();
             if (manifest == null)
             {
-                manifest = this.isS2().ssnY();
+                manifest = this.CurrentAccount.ssnY();
             }
             Lwp.cxC9 keyInfo = manifest.hBwL(key);
             // When the manifest has no entry, the secondary state is Deleted. The primary state
@@ -109,7 +109,7 @@ namespace AwX
             // When As6B is false and the local revision is missing, equals the manifest revision,
             // or is not locally locked, the state is returned as computed so far, without the
             // conflict check.
-            if (!this.isS2().Lsnp().As6B(key))
+            if (!this.CurrentAccount.Lsnp().As6B(key))
             {
                 if (!localRevision.HasValue || localRevision.Value == keyInfo.Revision || lockInfo.RsYJ() != RepositoryLockType.Local)
                 {
@@ -118,7 +118,7 @@ namespace AwX
             }
             // Reaching this point with Ws6q false marks a conflict. The manifest's commit author
             // is attached so the caller can show who changed the item.
-            if (!this.isS2().Lsnp().Ws6q(key))
+            if (!this.CurrentAccount.Lsnp().Ws6q(key))
             {
                 state.QsUP(RepositoryItemState.Conflicted);
                 state.ksUO(manifest.CommitAuthor);
@@ -129,7 +129,7 @@ namespace AwX
 
         public RevisionProviderState BsSK()
         {
-            RpResponseObject<bool?> rpResponseObject = psSQ(this.psNE());
+            RpResponseObject<bool?> rpResponseObject = psSQ(this.GetActiveAccount());
             bool? payload = rpResponseObject.Payload;
             RevisionProviderState result;
             // A missing payload and a false payload map the same way: read-only mode is reported
@@ -169,32 +169,32 @@ namespace AwX
 
         private static RpResponseObject<bool?> psSQ(object login)
         {
-            return Ewx.Rws.SendApiRequest<bool?>(wxDc.FxDB.bJku(402626), new sPO.LPv<string, string>(), login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
+            return Ewx.Rws.SendApiRequest<bool?>(wxDc.FxDB.bJku(402626), new sPO.LPv<string, string>(), (Hvl.kvr)login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
         }
 
         public void UsSG(string[] path, GVD.dVe store, bool reset = false)
         {
             // The repository info is created lazily from the store the first time it is needed.
-            if (this.isS2() == null)
+            if (this.CurrentAccount == null)
             {
-                this.gsSf(this.esNF(store));
+                CurrentAccount = LoadAccount(store);
             }
             // Resetting calls Rs6J on the key. Otherwise the key's local state is cleared and its
             // revision is set to the current manifest revision. That lookup throws if the manifest
             // has no entry for the key.
             if (reset)
             {
-                this.isS2().Lsnp().Rs6J(QsNf(path));
+                this.CurrentAccount.Lsnp().Rs6J(StripRootFolder(path));
             }
             else
             {
-                string[] key = QsNf(path);
-                this.isS2().Lsnp().bs6W(key);
-                this.isS2().Lsnp().Ds6M(key, this.isS2().isnS().hBwL(key).Revision, null);
-                this.isS2().Lsnp().Ds6w(wsNn(key));
+                string[] key = StripRootFolder(path);
+                this.CurrentAccount.Lsnp().bs6W(key);
+                this.CurrentAccount.Lsnp().Ds6M(key, this.CurrentAccount.isnS().hBwL(key).Revision, null);
+                this.CurrentAccount.Lsnp().Ds6w(GetItemName(key));
             }
             // Saving and jsN7 run on both paths.
-            this.isS2().Lsnp().Save();
+            this.CurrentAccount.Lsnp().Save();
             this.jsN7();
         }
 
@@ -207,7 +207,7 @@ namespace AwX
             parameters.Add(wxDc.FxDB.bJku(400172), (string)type);
             // The flag goes to the server as "True" or "False", which is bool.ToString output.
             parameters.Add(wxDc.FxDB.bJku(402694), full.ToString());
-            return Ewx.Rws.SendApiRequest<Lwp.KxC2>(url, parameters, login, wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
+            return Ewx.Rws.SendApiRequest<Lwp.KxC2>(url, parameters, (Hvl.kvr)login, wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
         }
 
         private static void jsSI(object store, object manifest, object currentManifest)
@@ -332,9 +332,9 @@ namespace AwX
         {
             bool noRepoInfo = repoInfo == null;
             Lwp.cxC9 info = (Lwp.cxC9)keyInfo;
-            VV5.HVg localPath = new VV5.HVg(vsNN(info.Path));
-            VV5.HVg basePath = new VV5.HVg(rsNe(info.Path));
-            VV5.HVg remotePath = new VV5.HVg(MsNc(info.Path));
+            VV5.HVg localPath = new VV5.HVg(PrefixFirstRoot(info.Path));
+            VV5.HVg basePath = new VV5.HVg(PrefixSecondRoot(info.Path));
+            VV5.HVg remotePath = new VV5.HVg(PrefixThirdRoot(info.Path));
             using (Stream download = AppRuntime.AppHost.Services.WClT())
             {
                 // The download is attempted up to 5 times with a 200 argument between tries, and
@@ -346,7 +346,7 @@ namespace AwX
                 // All copies share one timestamp so local, base and remote files carry the same
                 // write time.
                 DateTime writeTime = DateTime.Now;
-                using (Stream stream = ((GVD.dVe)store).sC5h(localPath, new DateTime?(writeTime)))
+                using (Stream stream = ((GVD.dVe)store).sC5h(localPath.Path, new DateTime?(writeTime)))
                 {
                     download.CopyTo(stream);
                 }
@@ -356,12 +356,12 @@ namespace AwX
                 if (!noRepoInfo)
                 {
                     download.Seek(0L, SeekOrigin.Begin);
-                    using (Stream stream = ((GVD.dVe)store).sC5h(basePath, new DateTime?(writeTime)))
+                    using (Stream stream = ((GVD.dVe)store).sC5h(basePath.Path, new DateTime?(writeTime)))
                     {
                         download.CopyTo(stream);
                     }
                     download.Seek(0L, SeekOrigin.Begin);
-                    using (Stream stream = ((GVD.dVe)store).sC5h(remotePath, new DateTime?(writeTime)))
+                    using (Stream stream = ((GVD.dVe)store).sC5h(remotePath.Path, new DateTime?(writeTime)))
                     {
                         download.CopyTo(stream);
                     }
@@ -397,8 +397,8 @@ namespace AwX
             {
                 string url = wxDc.FxDB.bJku(402958);
                 sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
-                parameters.Add(wxDc.FxDB.bJku(50978), this.isS2().Lsnp().Shortcut);
-                parameters.Add(wxDc.FxDB.bJku(50964), this.psNE().Token);
+                parameters.Add(wxDc.FxDB.bJku(50978), this.CurrentAccount.Lsnp().Shortcut);
+                parameters.Add(wxDc.FxDB.bJku(50964), this.GetActiveAccount().Token);
                 parameters.Add(wxDc.FxDB.bJku(402988), item);
                 string typeKey = wxDc.FxDB.bJku(400172);
                 string typeValue;
@@ -413,7 +413,7 @@ namespace AwX
                     typeValue = wxDc.FxDB.bJku(400192);
                 }
                 parameters.Add(typeKey, typeValue);
-                string downloadUrl = Ewx.Rws.SendApiRequest<string>(url, parameters, this.psNE(), wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
+                string downloadUrl = Ewx.Rws.SendApiRequest<string>(url, parameters, this.GetActiveAccount(), wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
                 closure.destStream = new MemoryStream();
                 mw7.WebRequestHelper.Send(downloadUrl, new Action<HttpWebRequest>(closure.mtt), true);
                 this.jsN7();
@@ -439,7 +439,7 @@ namespace AwX
             parameters.Add(wxDc.FxDB.bJku(403026), ((int)fileType).ToString(CultureInfo.InvariantCulture));
             parameters.Add(wxDc.FxDB.bJku(69266), (string)source);
             parameters.Add(wxDc.FxDB.bJku(401446), iNq.lN7.TTb0().ToString());
-            return Ewx.Rws.SendApiRequest<string>(url, parameters, login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
+            return Ewx.Rws.SendApiRequest<string>(url, parameters, (Hvl.kvr)login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
         }
 
         public static RpResponseObject<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?> osSo(object login, object shortcut)
@@ -448,7 +448,7 @@ namespace AwX
             sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
             parameters.Add(wxDc.FxDB.bJku(50978), (string)shortcut);
             parameters.Add(wxDc.FxDB.bJku(50964), ((Hvl.kvr)login).Token);
-            return Ewx.Rws.SendApiRequest<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?>(url, parameters, login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
+            return Ewx.Rws.SendApiRequest<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?>(url, parameters, (Hvl.kvr)login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
         }
 
         public static RpResponseObject<FilesystemFolderInfo> wsS8(object login, object folder)
@@ -456,7 +456,7 @@ namespace AwX
             sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
             parameters.Add(wxDc.FxDB.bJku(50964), ((Hvl.kvr)login).Token);
             parameters.Add(wxDc.FxDB.bJku(53670), (string)folder);
-            return Ewx.Rws.SendApiRequest<FilesystemFolderInfo>(wxDc.FxDB.bJku(403100), parameters, login, wxDc.FxDB.bJku(403148), true, false, false, null, false, null);
+            return Ewx.Rws.SendApiRequest<FilesystemFolderInfo>(wxDc.FxDB.bJku(403100), parameters, (Hvl.kvr)login, wxDc.FxDB.bJku(403148), true, false, false, null, false, null);
         }
     }
 }

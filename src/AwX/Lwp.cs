@@ -403,14 +403,14 @@ namespace AwX
             return;
           if (!task.IsCompleted)
           {
-            this.TsNp();
+            this.RefreshServerState();
             return;
           }
           if (!task.IsFaulted)
             return;
           throw task.Exception?.InnerException ?? new global::MelsaVan.Valdero.ValderoException(Quaratia.International.ValderoErrorType.UnKnown, wxDc.FxDB.bJku(400404));
         }
-        this.TsNp();
+        this.RefreshServerState();
       }
       finally
       {
@@ -433,7 +433,7 @@ namespace AwX
           // lock is held, and null is returned instead of a task.
           if (this.HsNr())
           {
-            Lwp.UpdateTask = Task.Run<bool>(new Func<bool>(this.TsNp));
+            Lwp.UpdateTask = Task.Run<bool>(new Func<bool>(this.RefreshServerState));
             return Lwp.UpdateTask;
           }
           this.BackgroundUpdate(this.GetActiveAccount(), null);

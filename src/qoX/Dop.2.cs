@@ -39,17 +39,19 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 	{
 		get
 		{
-			return A0Ht;
+			return textValue;
 		}
 		set
 		{
-			if (A0Ht != value)
+			if (textValue != value)
 			{
-				A0Ht = value;
-				K08L(global::System.EventArgs.Empty);
+				textValue = value;
+				RaiseSecondEvent(global::System.EventArgs.Empty);
 			}
 		}
 	}
+
+	private bool s0HO;
 
 	public bool IsModified
 	{
@@ -67,7 +69,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 	{
 		get
 		{
-			return F0HR;
+			return helper;
 		}
 	}
 
@@ -76,14 +78,14 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 		global::System.Boolean lockTaken = false;
 		try
 		{
-			// All public members take the same monitor on H09z; Monitor is reentrant, so SaveAs
+			// All public members take the same monitor on this.syncRoot; Monitor is reentrant, so SaveAs
 			// calling Save, or ImportPackage calling ImportPackages, on the same thread does not
 			// deadlock.
-			global::System.Threading.Monitor.Enter(H09z, ref lockTaken);
+			global::System.Threading.Monitor.Enter(this.syncRoot, ref lockTaken);
 			// Read once before any step runs, so the branch below follows the team state at the
 			// start of the save even if the steps in between change it.
 			global::System.Boolean isTeamProject = Team.FvBh();
-			C08z(global::System.EventArgs.Empty);
+			RaiseThirdEvent(global::System.EventArgs.Empty);
 			h0d5();
 			W0dY();
 			K0dU(false);
@@ -108,14 +110,14 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 				Team.Wvmc(true);
 			}
 			global::System.GC.Collect();
-			Y0Hh.Clear();
-			f08A(global::System.EventArgs.Empty);
+			changedIds.Clear();
+			RaiseFirstEvent(global::System.EventArgs.Empty);
 		}
 		finally
 		{
 			if (lockTaken)
 			{
-				global::System.Threading.Monitor.Exit(H09z);
+				global::System.Threading.Monitor.Exit(this.syncRoot);
 			}
 		}
 	}
@@ -127,7 +129,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	public void SaveCopy(string fileName, bool option = false)
 	{
-		object syncRoot = H09z;
+		object syncRoot = this.syncRoot;
 		var lockTaken = false;
 		try
 		{
@@ -148,7 +150,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	public void FlushPending()
 	{
-		object syncRoot = H09z;
+		object syncRoot = this.syncRoot;
 		var lockTaken = false;
 		try
 		{
@@ -167,7 +169,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	public void ImportPackages(global::System.Collections.Generic.IEnumerable<gzw.qzn> packages, global::System.IO.Stream stream = null)
 	{
-		var syncRoot = H09z;
+		var syncRoot = this.syncRoot;
 		var lockTaken = false;
 		try
 		{
@@ -187,7 +189,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	public void RefreshPackages(System.Collections.ICollection packageIds)
 	{
-		var syncRoot = H09z;
+		var syncRoot = this.syncRoot;
 		var lockTaken = false;
 		try
 		{
@@ -233,7 +235,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	public void ImportPackage(global::gzw.qzn package, global::System.IO.Stream stream = null)
 	{
-		object syncRoot = H09z;
+		object syncRoot = this.syncRoot;
 		var lockTaken = false;
 		try
 		{
@@ -251,26 +253,26 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	public bool SaveAs(string fileName, out string errorMessage)
 	{
-		object syncRoot = H09z;
+		object syncRoot = this.syncRoot;
 		var lockTaken = false;
 		try
 		{
 			global::System.Threading.Monitor.Enter(syncRoot, ref lockTaken);
 			// The old name is kept so a failed Hs5j call can restore it. FileName's setter is
 			// bypassed, so no change event fires until the new name is accepted.
-			var previousFileName = A0Ht;
-			A0Ht = fileName;
+			var previousFileName = textValue;
+			textValue = fileName;
 			IsModified = false;
-			g09R().Hs5j(A0Ht, out errorMessage);
+			g09R().Hs5j(textValue, out errorMessage);
 			if (errorMessage == null)
 			{
 				// The name change is raised only after Hs5j reports no error, and before Save, so
 				// handlers see the new name while the save runs.
-				K08L(global::System.EventArgs.Empty);
+				RaiseSecondEvent(global::System.EventArgs.Empty);
 				Save();
 				return true;
 			}
-			A0Ht = previousFileName;
+			textValue = previousFileName;
 			return false;
 		}
 		finally
@@ -284,12 +286,12 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	public void ReleaseFileLock()
 	{
-		object syncRoot = H09z;
+		object syncRoot = this.syncRoot;
 		var lockTaken = false;
 		try
 		{
 			global::System.Threading.Monitor.Enter(syncRoot, ref lockTaken);
-			AppRuntime.AppHost.Services.gCtm(A0Ht);
+			AppRuntime.AppHost.Services.gCtm(textValue);
 		}
 		finally
 		{
@@ -313,7 +315,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 		bool locked;
 		try
 		{
-			locked = AppRuntime.AppHost.Services.mCt3(A0Ht);
+			locked = AppRuntime.AppHost.Services.mCt3(textValue);
 		}
 		catch
 		{
@@ -324,7 +326,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	public bool Load(string fileName, out string errorMessage, bool fullConvert = true, global::Quaratia.IO.AccessMode mode = global::Quaratia.IO.AccessMode.ReadWrite)
 	{
-		var syncRoot = H09z;
+		var syncRoot = this.syncRoot;
 		var lockTaken = false;
 		bool loaded;
 		try
@@ -346,7 +348,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	private bool LoadCore(global::Hwj.EwC store, string fileName, bool fullConvert, out string errorMessage)
 	{
-		var syncRoot = H09z;
+		var syncRoot = this.syncRoot;
 		var lockTaken = false;
 		try
 		{
@@ -364,12 +366,12 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 			// a null version or an exception can switch back to them.
 			var previousStore = g09R();
 			O09x(store);
-			string previousFileName = A0Ht;
-			A0Ht = fileName;
+			string previousFileName = textValue;
+			textValue = fileName;
 			try
 			{
 				global::fXY.SXF fileVersion;
-				fileVersion = g09R().fseB(A0Ht, out errorMessage);
+				fileVersion = g09R().fseB(textValue, out errorMessage);
 				// A null version means the file could not be read; errorMessage explains why.
 				if (fileVersion == null)
 				{
@@ -399,8 +401,8 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 				AppRuntime.AppHost.Services.gCtm(previousFileName);
 			}
 			previousStore.Close();
-			K08L(global::System.EventArgs.Empty);
-			Y0Hh.Clear();
+			RaiseSecondEvent(global::System.EventArgs.Empty);
+			changedIds.Clear();
 			global::System.GC.Collect();
 			return true;
 		}
@@ -415,7 +417,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	public bool Reload(string fileName, out string errorMessage)
 	{
-		object syncRoot = H09z;
+		object syncRoot = this.syncRoot;
 		var lockTaken = false;
 		bool succeeded;
 		try
@@ -449,7 +451,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 		{
 		}
 		O09x(previousStore);
-		A0Ht = previousFileName;
+		textValue = previousFileName;
 	}
 
 	private void ConvertFromVersion(global::fXY.SXF fileVersion)
@@ -519,7 +521,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 		{
 			return;
 		}
-		object syncRoot = H09z;
+		object syncRoot = this.syncRoot;
 		var lockTaken = false;
 		try
 		{
@@ -585,7 +587,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 
 	public global::System.DateTime? GetModifiedTime(global::System.Guid id)
 	{
-		object syncRoot = H09z;
+		object syncRoot = this.syncRoot;
 		var lockTaken = false;
 		global::System.DateTime? modified;
 		try

@@ -55,7 +55,7 @@ namespace qoX
 					{
 						ItemReference item = enumerator.Current;
 						HVg key = item.Cs5c();
-						string[] path = Lwp.MsNc(key.Path);
+						string[] path = Lwp.PrefixThirdRoot(key.Path);
 						if (keepReserved && path.Last<string>() == jvBa)
 						{
 							continue;
@@ -91,7 +91,7 @@ namespace qoX
 				}
 				foreach (string[] path in paths)
 				{
-					string[] targetPath = Lwp.QsNf(path);
+					string[] targetPath = Lwp.StripRootFolder(path);
 					using (Stream input = source.NC5e(path))
 					{
 						using (Stream output = this.hvBP.g09R().bser().qTgK(targetPath, null))
@@ -165,7 +165,7 @@ namespace qoX
 					{
 						ItemReference item = enumerator.Current;
 						HVg key = item.Cs5c();
-						string[] pathNames = Lwp.MsNc(key.Path);
+						string[] pathNames = Lwp.PrefixThirdRoot(key.Path);
 						using (Stream input = this.hvBP.g09R().Dset(item))
 						{
 							using (Stream output = this.ivWS().qTgK(pathNames, null))
@@ -280,11 +280,11 @@ namespace qoX
 				// Kept so a failed version read further down can restore the previous saver-loader
 				// and file name.
 				EwC previousSaverLoader = this.hvBP.g09R();
-				string previousName = this.hvBP.A0Ht;
+				string previousName = this.hvBP.textValue;
 				this.hvBP.S0dg();
 				this.hvBP.FileName = fileName;
 				this.hvBP.S08U();
-				using (Stream input = storage.NC5e(OvB1))
+				using (Stream input = storage.NC5e(OvB1.Path))
 				{
 					using (Stream output = this.hvBP.g09R().bser().jTg1(FxDB.bJku(223824), null))
 					{
@@ -297,7 +297,7 @@ namespace qoX
 				this.Jvm8(storage, true);
 				if (!runFromOriginalDocument)
 				{
-					this.hvBP.P0dE(DocumentChangeAction.FileLoad, true, false);
+					this.hvBP.ApplyDocumentChange(DocumentChangeAction.FileLoad, true, false);
 				}
 				else
 				{
@@ -324,7 +324,7 @@ namespace qoX
 				if (version == null)
 				{
 					this.hvBP.O09x(previousSaverLoader);
-					this.hvBP.A0Ht = previousName;
+					this.hvBP.textValue = previousName;
 					this.hvBP.H0dP();
 					return false;
 				}
@@ -366,7 +366,7 @@ namespace qoX
 						newestItem = item;
 					}
 				}
-				using (Stream input = pVo.jT39(((dVe)storage).NC5e(newestItem.Key)))
+				using (Stream input = pVo.jT39(((dVe)storage).NC5e(newestItem.Key.Path)))
 				{
 					return rwa.Ks5d(input, false, out errorMessage, out version);
 				}

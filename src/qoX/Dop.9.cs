@@ -297,7 +297,7 @@ namespace qoX
 				// a cancelled task matches neither branch.
 				if (task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion && task.Result && !kvWp())
 				{
-					lvsr(cvWj().LsSL());
+					lvsr(cvWj().FileVersions);
 				}
 				else if (task.IsFaulted)
 				{
