@@ -80,27 +80,27 @@ namespace VxA4
             switch (style) {
                 default:
                     return 0.0;
-                case ArrowStyle.Orthogonal:
-                case ArrowStyle.Arrow1Mend:
-                case ArrowStyle.Arrow1Short:
-                case ArrowStyle.Boomerang:
-                case ArrowStyle.Arrow4Mend:
+                case ArrowStyle.ReverseCrow:
+                case ArrowStyle.SkinnyTriangle:
+                case ArrowStyle.HalfReverseCrow:
+                case ArrowStyle.CurvedReverseCrow:
+                case ArrowStyle.Crow:
                     return width;
-                case ArrowStyle.Triangle:
-                case ArrowStyle.Arrow1MendOpen:
+                case ArrowStyle.FilledTriangle:
+                case ArrowStyle.HollowTriangle:
                     return 2.0 + 1.5 * width;
-                case ArrowStyle.RhombusInverted:
-                case ArrowStyle.ParalleloGram:
+                case ArrowStyle.LargeHollowTriangle:
+                case ArrowStyle.LargeFilledTriangle:
                     return 6.0;
-                case ArrowStyle.ParalleloGramInverted:
-                case ArrowStyle.Arrow2Mend:
+                case ArrowStyle.LargeHollowDiamond:
+                case ArrowStyle.LargeFilledDiamond:
                     return width * 0.4;
             }
         }
 
         /// <summary>
         /// Uses the instance width vmDc instead of a parameter. The result is rounded up, so for
-        /// example vmDc 3 with Triangle gives ceil(7) = 7, and with Arrow1Short gives ceil(0.9) =
+        /// example vmDc 3 with FilledTriangle gives ceil(7) = 7, and with HalfReverseCrow gives ceil(0.9) =
         /// 1. Styles not listed give 0.
         /// </summary>
         protected double wmDK(ArrowStyle style) {
@@ -108,42 +108,42 @@ namespace VxA4
             switch (style) {
                 default:
                     return result;
-                case ArrowStyle.Orthogonal:
-                case ArrowStyle.Arrow1Mend:
-                case ArrowStyle.CurvedDoubleArrowHalfFilled:
+                case ArrowStyle.ReverseCrow:
+                case ArrowStyle.SkinnyTriangle:
+                case ArrowStyle.DoubleReverseCrow:
                     result = vmDc * 0.7;
                     break;
-                case ArrowStyle.Triangle:
-                case ArrowStyle.Arrow1MendOpen:
-                case ArrowStyle.LineTerminatorWithArrow:
-                case ArrowStyle.EllipseInverted:
+                case ArrowStyle.FilledTriangle:
+                case ArrowStyle.HollowTriangle:
+                case ArrowStyle.HollowCircle:
+                case ArrowStyle.HollowSquare:
                     result = vmDc + 4.0;
                     break;
-                case ArrowStyle.DoubleArrow:
-                case ArrowStyle.CurvedDoubleArrowSolid:
-                case ArrowStyle.LineTerminator:
-                case ArrowStyle.Ellipse:
+                case ArrowStyle.Diamond:
+                case ArrowStyle.DoubleFilledTriangle:
+                case ArrowStyle.FilledCircle:
+                case ArrowStyle.FilledSquare:
                     result = vmDc;
                     break;
-                case ArrowStyle.Arrow1Short:
+                case ArrowStyle.HalfReverseCrow:
                     result = vmDc * 0.3;
                     break;
-                case ArrowStyle.Arrow3Mend:
+                case ArrowStyle.DoubleHollowTriangle:
                     result = 10.0 + vmDc;
                     break;
-                case ArrowStyle.DoubleArrowMedium2:
+                case ArrowStyle.HollowDiamond:
                     result = vmDc + 5.0;
                     break;
-                case ArrowStyle.Rectangle:
-                case ArrowStyle.RounedRectangle:
+                case ArrowStyle.CrowHollowCircle:
+                case ArrowStyle.CrossBarHollowCircle:
                     result = 1.8 * vmDc + 10.0;
                     break;
-                case ArrowStyle.RhombusInverted:
-                case ArrowStyle.ParalleloGram:
-                case ArrowStyle.Arrow2Mend:
+                case ArrowStyle.LargeHollowTriangle:
+                case ArrowStyle.LargeFilledTriangle:
+                case ArrowStyle.LargeFilledDiamond:
                     result = 9.0 + vmDc * 1.5;
                     break;
-                case ArrowStyle.ParalleloGramInverted:
+                case ArrowStyle.LargeHollowDiamond:
                     result = 16.0 + vmDc * 4.6;
                     break;
             }
@@ -151,32 +151,32 @@ namespace VxA4
         }
 
         /// <summary>
-        /// Extra spacing per style for a given width, and 0 for unlisted styles. For example, Fork
+        /// Extra spacing per style for a given width, and 0 for unlisted styles. For example, TBarReverseCrow
         /// at width 4 gives floor(2.5) = 2.
         /// </summary>
         protected static double OmDQ(ArrowStyle style, double width) {
             switch (style) {
                 default:
                     return 0.0;
-                case ArrowStyle.DoubleArrow:
-                case ArrowStyle.DoubleArrowMedium2:
+                case ArrowStyle.Diamond:
+                case ArrowStyle.HollowDiamond:
                     return width * 0.8;
-                case ArrowStyle.OpenArrow:
-                case ArrowStyle.Arrow3MendMedium:
-                case ArrowStyle.DoubleArrowMedium:
-                case ArrowStyle.RounedRectangle:
+                case ArrowStyle.CrossBar:
+                case ArrowStyle.DoubleCrossBar:
+                case ArrowStyle.SlantedBar:
+                case ArrowStyle.CrossBarHollowCircle:
                     return width + 5.0;
-                case ArrowStyle.Arrow2MendOpen:
-                case ArrowStyle.Fork:
+                case ArrowStyle.TBar:
+                case ArrowStyle.TBarReverseCrow:
                     return Math.Floor((width + 1.0) * 0.5);
-                case ArrowStyle.LineTerminator:
-                case ArrowStyle.LineTerminatorWithArrow:
+                case ArrowStyle.FilledCircle:
+                case ArrowStyle.HollowCircle:
                     return width * 0.5 + 2.5;
-                case ArrowStyle.Ellipse:
-                case ArrowStyle.EllipseInverted:
+                case ArrowStyle.FilledSquare:
+                case ArrowStyle.HollowSquare:
                     return width * 0.5 + 2.0;
-                case ArrowStyle.ParalleloGramInverted:
-                case ArrowStyle.Arrow2Mend:
+                case ArrowStyle.LargeHollowDiamond:
+                case ArrowStyle.LargeFilledDiamond:
                     return 8.0 + width * 2.6;
             }
         }
@@ -185,19 +185,19 @@ namespace VxA4
             switch (style) {
                 default:
                     return 0.0;
-                case ArrowStyle.CurvedDoubleArrowHalfFilled:
+                case ArrowStyle.DoubleReverseCrow:
                     return 5.0 + 0.7 * width;
-                case ArrowStyle.CurvedDoubleArrowSolid:
-                case ArrowStyle.Arrow3Mend:
+                case ArrowStyle.DoubleFilledTriangle:
+                case ArrowStyle.DoubleHollowTriangle:
                     return 3.0 + 2.0 * width;
-                case ArrowStyle.Arrow3MendMedium:
+                case ArrowStyle.DoubleCrossBar:
                     return 10.0 + width * 2.0;
-                case ArrowStyle.Rectangle:
-                case ArrowStyle.RounedRectangle:
+                case ArrowStyle.CrowHollowCircle:
+                case ArrowStyle.CrossBarHollowCircle:
                     return 7.0 + width * 1.8;
-                case ArrowStyle.Rhombus:
+                case ArrowStyle.CrowCrossBar:
                     return width + 5.0;
-                case ArrowStyle.Fork:
+                case ArrowStyle.TBarReverseCrow:
                     return width;
             }
         }
@@ -212,7 +212,7 @@ namespace VxA4
             switch (style) {
                 default:
                     return new List<List<Axqg>>();
-                case ArrowStyle.Orthogonal:
+                case ArrowStyle.ReverseCrow:
                     {
                         vxqL left = tip - direction * (5.0 + 0.7 * vmDc) - normal * 5.0;
                         vxqL right = tip - direction * (5.0 + 0.7 * vmDc) + normal * 5.0;
@@ -225,9 +225,9 @@ namespace VxA4
                         })
                     };
                     }
-                case ArrowStyle.Triangle:
+                case ArrowStyle.FilledTriangle:
                     return CreateTriangle(tip, direction, normal);
-                case ArrowStyle.Arrow1Mend:
+                case ArrowStyle.SkinnyTriangle:
                     {
                         vxqL baseCenter = tip - direction * (4.0 + vmDc * 2.7);
                         vxqL offset = normal * (4.0 + vmDc * 2.0);
@@ -245,9 +245,9 @@ namespace VxA4
                         }
                     };
                     }
-                case ArrowStyle.DoubleArrow:
+                case ArrowStyle.Diamond:
                     return CreateDoubleArrow(tip, direction, normal);
-                case ArrowStyle.OpenArrow:
+                case ArrowStyle.CrossBar:
                     {
                         vxqL front = tip - direction * Math.Floor(vmDc * 0.5);
                         // The negated width gives a back edge mirrored across the tip, but
@@ -271,7 +271,7 @@ namespace VxA4
                         }
                     };
                     }
-                case ArrowStyle.Arrow1Short:
+                case ArrowStyle.HalfReverseCrow:
                     {
                         vxqL start = tip - direction * (0.35 * vmDc) + normal * (0.15 * vmDc);
                         vxqL end = tip - direction * (5.0 + 0.7 * vmDc) - normal * 5.0;
@@ -287,7 +287,7 @@ namespace VxA4
                         outline.Add(new txql(corner, segment.VWT5));
                         return new List<List<Axqg>> { outline };
                     }
-                case ArrowStyle.Boomerang:
+                case ArrowStyle.CurvedReverseCrow:
                     {
                         vxqL left = tip - direction * (5.0 + 0.7 * vmDc) - normal * 5.0;
                         vxqL right = tip - direction * (5.0 + 0.7 * vmDc) + normal * 5.0;
@@ -302,18 +302,18 @@ namespace VxA4
                         })
                     };
                     }
-                case ArrowStyle.NoArrow:
-                case ArrowStyle.CurvedDoubleArrowHalfFilled:
-                case ArrowStyle.CurvedDoubleArrowSolid:
-                case ArrowStyle.Arrow3Mend:
-                case ArrowStyle.Arrow3MendMedium:
-                case ArrowStyle.Arrow2MendOpen:
-                case ArrowStyle.Rectangle:
-                case ArrowStyle.RounedRectangle:
-                case ArrowStyle.Rhombus:
-                case ArrowStyle.Fork:
+                case ArrowStyle.None:
+                case ArrowStyle.DoubleReverseCrow:
+                case ArrowStyle.DoubleFilledTriangle:
+                case ArrowStyle.DoubleHollowTriangle:
+                case ArrowStyle.DoubleCrossBar:
+                case ArrowStyle.TBar:
+                case ArrowStyle.CrowHollowCircle:
+                case ArrowStyle.CrossBarHollowCircle:
+                case ArrowStyle.CrowCrossBar:
+                case ArrowStyle.TBarReverseCrow:
                     break;
-                case ArrowStyle.Arrow4Mend:
+                case ArrowStyle.Crow:
                     {
                         vxqL baseCenter = tip - direction * vmDc * 0.3;
                         vxqL left = baseCenter - normal * 5.0;
@@ -324,13 +324,13 @@ namespace VxA4
                         curves.Add(new xxAf(point, right, -1));
                         return new List<List<Axqg>> { MmDF(curves) };
                     }
-                case ArrowStyle.Arrow1MendOpen:
+                case ArrowStyle.HollowTriangle:
                     {
                         List<List<Axqg>> shapes = CreateTriangle(tip, direction, normal);
                         AddInnerTriangle(tip, direction, normal, shapes);
                         return shapes;
                     }
-                case ArrowStyle.DoubleArrowMedium:
+                case ArrowStyle.SlantedBar:
                     {
                         // Front1 sits ahead of the tip by 5 - 0.7 * vmDc, and back1 behind it by
                         // the same amount, so the two edges swap sides once vmDc is above about
@@ -355,43 +355,43 @@ namespace VxA4
                         }
                     };
                     }
-                case ArrowStyle.DoubleArrowMedium2:
+                case ArrowStyle.HollowDiamond:
                     {
                         List<List<Axqg>> shapes = CreateDoubleArrow(tip, direction, normal);
                         AddDoubleArrowInner(tip, direction, normal, shapes);
                         return shapes;
                     }
-                case ArrowStyle.LineTerminator:
+                case ArrowStyle.FilledCircle:
                     return CreateTerminator(tip);
-                case ArrowStyle.LineTerminatorWithArrow:
+                case ArrowStyle.HollowCircle:
                     {
                         List<List<Axqg>> shapes = CreateTerminator(tip);
                         AddInnerTerminator(tip, shapes);
                         return shapes;
                     }
-                case ArrowStyle.Ellipse:
+                case ArrowStyle.FilledSquare:
                     return CreateSquare(tip, direction, normal);
-                case ArrowStyle.EllipseInverted:
+                case ArrowStyle.HollowSquare:
                     {
                         List<List<Axqg>> shapes = CreateSquare(tip, direction, normal);
                         AddInnerSquare(tip, direction, normal, shapes);
                         return shapes;
                     }
-                case ArrowStyle.RhombusInverted:
+                case ArrowStyle.LargeHollowTriangle:
                     {
                         List<List<Axqg>> shapes = CreateWideTriangle(tip, direction, normal);
                         AddInnerWideTriangle(tip, direction, normal, shapes);
                         return shapes;
                     }
-                case ArrowStyle.ParalleloGram:
+                case ArrowStyle.LargeFilledTriangle:
                     return CreateWideTriangle(tip, direction, normal);
-                case ArrowStyle.ParalleloGramInverted:
+                case ArrowStyle.LargeHollowDiamond:
                     {
                         List<List<Axqg>> shapes = CreateParallelogram(tip, direction, normal);
                         AddInnerParallelogram(tip, direction, normal, shapes);
                         return shapes;
                     }
-                case ArrowStyle.Arrow2Mend:
+                case ArrowStyle.LargeFilledDiamond:
                     return CreateParallelogram(tip, direction, normal);
             }
             return new List<List<Axqg>>();

@@ -1,103 +1,30 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FR.Markup;
 using Quaratia;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
-using Quaratia.Interop;
-using T2Xf;
-using ohjF;
-using Abk7;
-using Zgw;
-using Zxu;
-using wY7;
-using Yea9;
-using Nvv;
-using K85;
-using Nzz;
-using Xjq3;
-using PQy7;
-using nep;
-using kE3I;
-using vFU3;
-using qqyi;
 using wxDc;
 using gzw;
 using tQX;
-using Cgd;
 using Bay;
 using oeu;
 using rJw;
 using yFn;
-using Mvf;
-using Csr;
-using Wz3C;
 using CF6;
-using Esk;
-using uis;
 using pJE;
-using pPj;
 using GnV;
-using Snf;
-using QF2;
 using xo1;
-using LLk;
-using TzU;
-using TP2;
-using lcq;
-using bL3;
 using hdw;
-using Jhq;
-using uW4;
-using GzZ;
-using gGM;
-using zHU;
 using yeT;
-using neZ;
-using Td7;
 using Wgh;
 using YJv;
-using H2A;
-using WMf;
-using hCg;
-using YaW;
 using Ge8;
-using eWG;
-using xQ1;
-using NyF;
 using PM6;
-using mKi;
-using Dhi;
-using nKI;
-using LxQ;
-using vag;
 using pxsC;
 using vaq;
-using ueV;
-using aEC;
-using SUr;
-using xXk;
-using oTS;
-using tfw;
 using xTK;
-using ace;
-using mFz;
-using hpy;
-using VgT;
-using isM;
-using Tzg;
-using hbw;
-using gep;
 using xFg;
-using bJm;
-using vEV;
-using Zss;
-using RCi;
-using AFm;
-using FcI;
-using PY1I;
-using LbO;
 namespace Wej
 {
     public class keC : fQd.wQx
@@ -393,7 +320,7 @@ namespace Wej
                 hdw.Xdn client = Client;
                 if (client != null)
                 {
-                    return client.DiagramEditor;
+                    return (PM6.RMZ)client.DiagramEditor;
                 }
                 return null;
             }
@@ -1001,7 +928,7 @@ namespace Wej
                 // as non-empty if any of its widgets has visible content.
                 if (MyZ6())
                 {
-                    return !panel.IsEmpty(new YgM.igb<YJv.oJ2, bool>(HasVisibleContent));
+                    return !panel.IsEmpty(new Func<YJv.oJ2, bool>(HasVisibleContent));
                 }
                 return false;
             }

@@ -156,6 +156,11 @@ namespace cSr
 		{
 			return false;
 		}
+		/// <summary>The release that the editor routes here instead of MouseUp while its aMjY() holds (see BRISANEX.ESp.kCUC).</summary>
+		public virtual bool aCSL(QvZ.Sv4 input, Ix7j.jx7C renderer)
+		{
+			return false;
+		}
 		public virtual bool DoubleClick(QvZ.Sv4 input, Ix7j.jx7C renderer)
 		{
 			return false;

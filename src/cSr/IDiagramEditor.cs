@@ -122,5 +122,18 @@ namespace cSr
         void RemoveHandlerFour(EventHandler a);
 
         void RemoveHandlerOne(EventHandler a);
+
+        // Called by jSW.ISD (the slice/crop mode) through DiagramMode.Editor; RMZ declares them.
+        void HMzM(bxT8.rxTa cursor);
+
+        Vector OMzs();
+
+        void RMnU(bool splitColumns, bool splitRows);
+
+        Vector TML0();
+
+        Vector fML6();
+
+        void xMnn(gxqi.Qxqy rect, bool preview = false, bool keepBounds = false);
     }
 }

@@ -19,7 +19,7 @@ namespace dS4
         {
             Oy4A = new List<tMk.YMN>();
             tableModel = table;
-            tableModel.B0vD(new EventHandler<S2p.ValueEventArgs<object>>(OnTableChanged));
+            tableModel.DataChanged += new EventHandler<S2p.ValueEventArgs<object>>(OnTableChanged);
             tableModel.Resized += new EventHandler(OnTableChanged);
             tableModel.UpdateRequested += new EventHandler(OnUpdateRequested);
             Editor.AddHandlerThree(new EventHandler(OnEditorChanged));
@@ -52,7 +52,7 @@ namespace dS4
             base.Clear();
             // Unsubscribes exactly the handlers added in the constructor; each must mirror its
             // subscription or the table keeps calling Update on a cleared overlay.
-            tableModel.h0v7(new EventHandler<S2p.ValueEventArgs<object>>(OnTableChanged));
+            tableModel.DataChanged -= new EventHandler<S2p.ValueEventArgs<object>>(OnTableChanged);
             tableModel.Resized -= new EventHandler(OnTableChanged);
             tableModel.UpdateRequested -= new EventHandler(OnUpdateRequested);
             Editor.RemoveHandlerThree(new EventHandler(OnEditorChanged));
@@ -195,7 +195,7 @@ namespace dS4
 
         private void Paste(Table table, int targetRow, int targetCol)
         {
-            Editor.mMUh(Table.PasteEdit.GetTableEdit(tableModel, table, targetRow, targetCol), true);
+            Editor.mMUh(Table.PasteEdit.CreateTableCellEdit(tableModel, table, targetRow, targetCol), true);
         }
 
         public void Paste(List<YJv.oJ2> objects)
@@ -225,7 +225,7 @@ namespace dS4
 
         public void Paste(string text, Y2a.I2u attrString)
         {
-            Editor.mMUh(Table.PasteEdit.GetTextEdit(tableModel, text, attrString, Wgh.zgc.dTqw<TableCell>(Editor.Selection)), true);
+            Editor.mMUh(Table.PasteEdit.CreateTextEdit(tableModel, text, attrString, Wgh.zgc.dTqw<TableCell>(Editor.Selection)), true);
         }
 
         private TableCell CurrentCell()
@@ -450,6 +450,11 @@ namespace dS4
                 typH = table;
             }
 
+            protected OWJ(SSL owner) : this(owner.tableModel, owner.Wyv3())
+            {
+                Oyp9 = owner;
+            }
+
             public YJv.oJ2 dypI()
             {
                 // Falls back to the table itself when no related object is returned.
@@ -507,6 +512,11 @@ namespace dS4
             private bool isMovingSelection;
             private global::Geometry.Vector2D pressPoint;
             private Table.RowColumnEdit previewEdit;
+
+            public HeaderHandle(SSL owner, Orientation orientation) : base(owner)
+            {
+                SetOrientation(orientation);
+            }
 
             public override yxTX.GxTp GetTag()
             {

@@ -94,14 +94,14 @@ namespace hGr
                                 // ReferenceDiagramObject values are read.
                                 checkBox.Selected = typeNames.Contains(wxDc.FxDB.bJku(16426))
                                     ? jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.IsolateRadioGroups)
-                                    : jtpL<bool, ReferenceDiagramObject>(false, LJz.DiagramObjectExtensions.OfTypeName<ReferenceDiagramObject>(Widgets, typeNames), (ReferenceDiagramObject widget) => widget.IsolateRadioButtons);
+                                    : jtpL<bool, ReferenceDiagramObject>(false, LJz.DiagramObjectExtensions.OfTypeName<ReferenceDiagramObject>(Widgets, typeNames), (ReferenceDiagramObject widget) => widget.IsolateRadioGroups);
                                 break;
                             case WidgetSpecificProps.IsolateSelectionButtons:
                                 // The same type-based choice as for IsolateRadioButtons applies
                                 // here.
                                 checkBox.Selected = typeNames.Contains(wxDc.FxDB.bJku(16426))
                                     ? jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.IsolateSelectionGroups)
-                                    : jtpL<bool, ReferenceDiagramObject>(false, LJz.DiagramObjectExtensions.OfTypeName<ReferenceDiagramObject>(Widgets, typeNames), (ReferenceDiagramObject widget) => widget.IsolateSelectionButtons);
+                                    : jtpL<bool, ReferenceDiagramObject>(false, LJz.DiagramObjectExtensions.OfTypeName<ReferenceDiagramObject>(Widgets, typeNames), (ReferenceDiagramObject widget) => widget.IsolateSelectionGroups);
                                 break;
                             case WidgetSpecificProps.AutoFitWidth:
                                 checkBox.Selected = jtpL<bool, VectorShape>(false, LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(Widgets, typeNames), (VectorShape widget) => widget.AutoFitWidth);
@@ -124,7 +124,7 @@ namespace hGr
                                 if (Widgets.Any())
                                 {
                                     Qf6.QfZ obj = (Qf6.QfZ)(object)cachedEditor.Key;
-                                    obj.Text = jtpL<string, RadioButton>("", LJz.DiagramObjectExtensions.OfTypeName<RadioButton>(Widgets, typeNames), (RadioButton radioButton) => radioButton.GroupName);
+                                    obj.Text = jtpL<string, RadioButton>("", LJz.DiagramObjectExtensions.OfTypeName<RadioButton>(Widgets, typeNames), (RadioButton radioButton) => radioButton.RadioGroup);
                                 }
                                 break;
                             case WidgetSpecificProps.MenuPadding:
@@ -187,7 +187,7 @@ namespace hGr
                                 {
                                     KDu kDu = (KDu)(object)cachedEditor.Key;
                                     Htz.utm utm = kDu.KyV2();
-                                    utm.Selected = jtpL<bool, TreeNodeObject>(false, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.IsTreeNodeFolder);
+                                    utm.Selected = jtpL<bool, TreeNodeObject>(false, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.RootShowPlusMinus);
                                     // The dependent editor is enabled only while the folder
                                     // checkbox is selected. For that reason it must be set after
                                     // utm.Selected has been assigned.
@@ -195,9 +195,9 @@ namespace hGr
                                     // The built-in collapsed and expanded images are passed as the
                                     // fallbacks for the two image editors.
                                     BmV.ImageAsset p = lvt.gvv.LvCe(uvO.Hv0.tree0_collapsed, "", -1.0, true);
-                                    BmV.ImageAsset collapsedImage = jtpL<BmV.ImageAsset, TreeNodeObject>(p, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.CollapsedImage);
+                                    BmV.ImageAsset collapsedImage = jtpL<BmV.ImageAsset, TreeNodeObject>(p, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.RootPlusImage);
                                     BmV.ImageAsset p2 = lvt.gvv.LvCe(uvO.Hv0.tree0_expanded, "", -1.0, true);
-                                    BmV.ImageAsset expandedImage = jtpL<BmV.ImageAsset, TreeNodeObject>(p2, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.ExpandedImage);
+                                    BmV.ImageAsset expandedImage = jtpL<BmV.ImageAsset, TreeNodeObject>(p2, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.RootMinusImage);
                                     // The resolved collapsed image goes to the EyV9 sub-editor and
                                     // the expanded one to yyV8. Swapping these two calls swaps
                                     // what the editors show.
@@ -208,7 +208,7 @@ namespace hGr
                             case WidgetSpecificProps.TreeNodeIcon:
                                 {
                                     y0m.v0w obj = (y0m.v0w)(object)cachedEditor.Key;
-                                    obj.csmg(jtpL<BmV.ImageAsset, TreeNodeObject>(BmV.ImageAsset.Empty, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.Icon));
+                                    obj.csmg(jtpL<BmV.ImageAsset, TreeNodeObject>(BmV.ImageAsset.Empty, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.IconImageBox.Image));
                                     break;
                                 }
                             case WidgetSpecificProps.TreeNodeGrid:
@@ -318,6 +318,51 @@ namespace hGr
                     }
                 }
             }
+        }
+
+        // The tree-node and table-cell helpers below follow the readable twin
+        // (WidgetSpecificControlFactory.EventPattern.cs: GetTreeNodes, GetOnlyTableCell,
+        // CanDeleteAll, CanMoveUp, CanMoveDown, CanIndent); CtAQ (CanOutdent) is in
+        // MelsaVan.Main-CoreAdapter.cs.
+        private IEnumerable<TreeNodeObject> otAs(ICollection<string> typeNames)
+        {
+            return LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames);
+        }
+
+        /// <summary>The only table cell of the paths, or null when there is none or several.</summary>
+        private TableCell stX5(ICollection<string> typeNames)
+        {
+            List<TableCell> cells = LJz.DiagramObjectExtensions.OfTypeName<TableCell>(Widgets, typeNames).ToList();
+            return (cells.Count == 1) ? cells[0] : null;
+        }
+
+        /// <summary>A first node with no parent is the tree root, which cannot be deleted.</summary>
+        private static bool etA4(IList<TreeNodeObject> nodes)
+        {
+            return Wgh.zgc.PTqx<TreeNodeObject>(nodes) && nodes[0].ParentNode != null;
+        }
+
+        /// <summary>Every node needs a sibling before it, or none moves.</summary>
+        private static bool TtAx(IList<TreeNodeObject> nodes)
+        {
+            return Wgh.zgc.PTqx<TreeNodeObject>(nodes) && Wgh.zgc.All<TreeNodeObject>(nodes, (TreeNodeObject node) => node.SiblingBefore != null);
+        }
+
+        /// <summary>No node may be the last child of the first node's parent.</summary>
+        private static bool XtAg(IList<TreeNodeObject> nodes)
+        {
+            if (!Wgh.zgc.PTqx<TreeNodeObject>(nodes))
+                return false;
+            int last = nodes[0].ParentNode.NumberChildren - 1;
+            return Wgh.zgc.All<TreeNodeObject>(nodes, (TreeNodeObject node) => node.IndexInParent() != last);
+        }
+
+        /// <summary>The node with the smallest index in its parent needs a sibling before it.</summary>
+        private static bool btA3(IList<TreeNodeObject> nodes)
+        {
+            if (!Wgh.zgc.PTqx<TreeNodeObject>(nodes))
+                return false;
+            return Wgh.zgc.OT4v<TreeNodeObject, TreeNodeObject>(nodes, nodes[0], (TreeNodeObject top, TreeNodeObject cur) => cur.IndexInParent() < top.IndexInParent() ? cur : top).SiblingBefore != null;
         }
     }
 }

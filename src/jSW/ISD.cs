@@ -4,7 +4,7 @@ using Quaratia.Client.DiagramEditing;
 
 namespace jSW
 {
-    public partial class ISD : nMn.NMf
+    public partial class ISD : cSr.DiagramMode
     {
         /// <summary>
         /// Owner of this tool; every finishing action (crop, cut, copy, slice, cancel, editor
@@ -126,19 +126,19 @@ namespace jSW
         private void SetSliceType(Quaratia.Client.DiagramEditing.SliceType type)
         {
             this.sliceType = type;
-            if (!TSS.rSM.Crop(this.sliceType))
+            if (!SliceTypeExtensions.Crop(this.sliceType))
             {
-                this.pdN.Yd3.SliceType = this.sliceType;
+                pdN.Yd3.SliceType = this.sliceType;
             }
-            this.horizontalSliceLine.Visible = TSS.rSM.Horizontal(this.sliceType);
-            this.verticalSliceLine.Visible = TSS.rSM.Vertical(this.sliceType);
+            this.horizontalSliceLine.Visible = SliceTypeExtensions.Horizontal(this.sliceType);
+            this.verticalSliceLine.Visible = SliceTypeExtensions.Vertical(this.sliceType);
             // Guide lines are placed before the layout update so they appear at the pointer at
             // once instead of at stale bounds.
             this.UpdateSliceLines();
             // The box is hidden for slice types and shown otherwise; in crop mode KyAg then fits
             // it to the current selection.
-            this.cropBox.Visible = !TSS.rSM.Slice(this.sliceType);
-            if (TSS.rSM.Crop(this.sliceType))
+            this.cropBox.Visible = !SliceTypeExtensions.Slice(this.sliceType);
+            if (SliceTypeExtensions.Crop(this.sliceType))
             {
                 this.cropBox.KyAg();
             }
@@ -186,7 +186,7 @@ namespace jSW
             }
             else
             {
-                this.SetSliceType(this.pdN.Yd3.SliceType);
+                this.SetSliceType(pdN.Yd3.SliceType);
             }
             this.UpdateLayout();
         }
@@ -242,7 +242,7 @@ namespace jSW
         /// </summary>
         public override bool Copy()
         {
-            if (!TSS.rSM.Crop(this.sliceType))
+            if (!SliceTypeExtensions.Crop(this.sliceType))
             {
                 return false;
             }
@@ -252,7 +252,7 @@ namespace jSW
 
         public override bool Cut()
         {
-            if (!TSS.rSM.Crop(this.sliceType))
+            if (!SliceTypeExtensions.Crop(this.sliceType))
             {
                 return false;
             }
@@ -272,7 +272,7 @@ namespace jSW
 
         private void Slice(Quaratia.Client.DiagramEditing.SliceType type)
         {
-            this.Editor.RMnU(TSS.rSM.Vertical(type), TSS.rSM.Horizontal(type));
+            this.Editor.RMnU(SliceTypeExtensions.Vertical(type), SliceTypeExtensions.Horizontal(type));
             this.host.iygm();
         }
 
@@ -347,11 +347,11 @@ namespace jSW
 
         private void UpdateSliceLines()
         {
-            if (TSS.rSM.Vertical(this.sliceType))
+            if (SliceTypeExtensions.Vertical(this.sliceType))
             {
                 this.verticalSliceLine.WyAW();
             }
-            if (TSS.rSM.Horizontal(this.sliceType))
+            if (SliceTypeExtensions.Horizontal(this.sliceType))
             {
                 this.horizontalSliceLine.WyAW();
             }
@@ -370,7 +370,7 @@ namespace jSW
                 return true;
             }
             Quaratia.Client.DiagramEditing.SliceType type = this.sliceType;
-            if (TSS.rSM.Slice(type))
+            if (SliceTypeExtensions.Slice(type))
             {
                 this.Slice(type);
             }
@@ -384,7 +384,7 @@ namespace jSW
         [System.Runtime.CompilerServices.SpecialName]
         private bxT8.rxTa GetHoverCursor()
         {
-            if (!TSS.rSM.Crop(this.sliceType))
+            if (!SliceTypeExtensions.Crop(this.sliceType))
             {
                 return bxT8.rxTa.Slice;
             }
@@ -472,6 +472,11 @@ namespace jSW
             private bool hovered;
 
             private Quaratia.Platform.Position hoverEdge;
+
+            public IWO(ISD owner) : base(owner)
+            {
+                this.owner = owner;
+            }
 
             [System.Runtime.CompilerServices.SpecialName]
             public bool VyAP() => this.moving;
@@ -650,35 +655,35 @@ namespace jSW
                 gxqi.Qxqy bounds = this.AyAG();
                 // The order of the tests decides which handle wins where zones overlap on small
                 // boxes: corners and top first, bottom-right last.
-                if (bounds.wChI().fWhU(tolerance).Contains(point))
+                if (bounds.wChI().SquareAround(tolerance).Contains(point))
                 {
                     this.SetHoverEdge(Quaratia.Platform.Position.TopLeft);
                 }
-                else if (bounds.hCho().fWhU(tolerance).Contains(point))
+                else if (bounds.hCho().SquareAround(tolerance).Contains(point))
                 {
                     this.SetHoverEdge(Quaratia.Platform.Position.Top);
                 }
-                else if (bounds.dCh9().fWhU(tolerance).Contains(point))
+                else if (bounds.dCh9().SquareAround(tolerance).Contains(point))
                 {
                     this.SetHoverEdge(Quaratia.Platform.Position.TopRight);
                 }
-                else if (bounds.eChK().fWhU(tolerance).Contains(point))
+                else if (bounds.eChK().SquareAround(tolerance).Contains(point))
                 {
                     this.SetHoverEdge(Quaratia.Platform.Position.Left);
                 }
-                else if (bounds.yChj().fWhU(tolerance).Contains(point))
+                else if (bounds.yChj().SquareAround(tolerance).Contains(point))
                 {
                     this.SetHoverEdge(Quaratia.Platform.Position.Right);
                 }
-                else if (bounds.LChf().fWhU(tolerance).Contains(point))
+                else if (bounds.LChf().SquareAround(tolerance).Contains(point))
                 {
                     this.SetHoverEdge(Quaratia.Platform.Position.BottomLeft);
                 }
-                else if (bounds.kChp().fWhU(tolerance).Contains(point))
+                else if (bounds.kChp().SquareAround(tolerance).Contains(point))
                 {
                     this.SetHoverEdge(Quaratia.Platform.Position.Bottom);
                 }
-                else if (bounds.QChL().fWhU(tolerance).Contains(point))
+                else if (bounds.QChL().SquareAround(tolerance).Contains(point))
                 {
                     this.SetHoverEdge(Quaratia.Platform.Position.BottomRight);
                 }
@@ -715,14 +720,14 @@ namespace jSW
                     context.tCyd(solidPen, box);
                     context.tCyd(dashedPen, box);
                 }
-                exQj.dxQC.hmrG(context, bounds.wChI().fWhU(3d).MWMV(0), false, false, false);
-                exQj.dxQC.hmrG(context, bounds.hCho().fWhU(3d).MWMV(0), false, false, false);
-                exQj.dxQC.hmrG(context, bounds.dCh9().fWhU(3d).MWMV(0), false, false, false);
-                exQj.dxQC.hmrG(context, bounds.eChK().fWhU(3d).MWMV(0), false, false, false);
-                exQj.dxQC.hmrG(context, bounds.yChj().fWhU(3d).MWMV(0), false, false, false);
-                exQj.dxQC.hmrG(context, bounds.LChf().fWhU(3d).MWMV(0), false, false, false);
-                exQj.dxQC.hmrG(context, bounds.kChp().fWhU(3d).MWMV(0), false, false, false);
-                exQj.dxQC.hmrG(context, bounds.QChL().fWhU(3d).MWMV(0), false, false, false);
+                exQj.dxQC.hmrG(context, bounds.wChI().SquareAround(3d).MWMV(0), false, false, false);
+                exQj.dxQC.hmrG(context, bounds.hCho().SquareAround(3d).MWMV(0), false, false, false);
+                exQj.dxQC.hmrG(context, bounds.dCh9().SquareAround(3d).MWMV(0), false, false, false);
+                exQj.dxQC.hmrG(context, bounds.eChK().SquareAround(3d).MWMV(0), false, false, false);
+                exQj.dxQC.hmrG(context, bounds.yChj().SquareAround(3d).MWMV(0), false, false, false);
+                exQj.dxQC.hmrG(context, bounds.LChf().SquareAround(3d).MWMV(0), false, false, false);
+                exQj.dxQC.hmrG(context, bounds.kChp().SquareAround(3d).MWMV(0), false, false, false);
+                exQj.dxQC.hmrG(context, bounds.QChL().SquareAround(3d).MWMV(0), false, false, false);
             }
 
             /// <summary>
