@@ -16,8 +16,61 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			foreach (MV8j.aV89<Repeater, WidgetPath> item in a1gK(null, null))
 			{
-				c1Vq(action, item.Second, item.First);
+				EvalDelayed(action, item.Second, item.First);
 			}
+		}
+
+		/// <summary>
+		/// Build A's EvalDelayed on C's paths. Inside a repeater item the work is only flagged
+		/// (t1Vk). A path this action already ran for is taken off the dirty list and reloaded now;
+		/// any other path is queued on the dirty list n1IM, which ResetCyclicTrap works off after
+		/// the case group. Paths compare by reference here, as in A.
+		/// </summary>
+		private void EvalDelayed(IxAction action, WidgetPath path, Repeater rp)
+		{
+			if (ItemId != -1)
+			{
+				t1Vk = true;
+				return;
+			}
+			if (z1VJ.ContainsKey(action) && z1VJ[action].Any((WidgetPath p) => p == path))
+			{
+				n1IM.RemoveAll((WidgetPath p) => p == path);
+				ReloadRepeater(path, rp);
+				return;
+			}
+			if (!n1IM.Any((WidgetPath p) => p == path))
+			{
+				n1IM.Add(path);
+			}
+		}
+
+		/// <summary>
+		/// Build A's SaveDirtyState on C's paths: snapshots the dirty list and the action and group
+		/// path maps, then clears them; disposing puts the snapshots back and drops what was
+		/// gathered in between, so a nested run (a repeater item's cases) leaves the outer run's
+		/// pending work alone.
+		/// </summary>
+		private IDisposable SaveDirtyState()
+		{
+			List<WidgetPath> savedDirty = new List<WidgetPath>(n1IM);
+			Dictionary<IxAction, List<WidgetPath>> savedLastAction = new Dictionary<IxAction, List<WidgetPath>>(z1VJ);
+			Dictionary<int, List<WidgetPath>> savedLastCaseGroup = new Dictionary<int, List<WidgetPath>>(P1V2);
+			n1IM.Clear();
+			z1VJ.Clear();
+			P1V2.Clear();
+			return new DisposableAction(delegate
+			{
+				n1IM = savedDirty;
+				z1VJ = savedLastAction;
+				P1V2 = savedLastCaseGroup;
+			}, null);
+		}
+
+		/// <summary>Whether the path waits on the dirty list (queued by EvalDelayed).</summary>
+		private bool j1Vo(WidgetPath path)
+		{
+			return n1IM.Contains(path);
 		}
 
 		private void ResetCyclicTrap(int id)
@@ -30,7 +83,7 @@ namespace Quaratia.DocumentModel.Interaction
 			foreach (WidgetPath item in P1V2[id].Where(j1Vo).ToList())
 			{
 				n1IM.Remove(item);
-				ReloadRepeater(item, (Repeater)p1Nx(item));
+				ReloadRepeater(item, (Repeater)GetWidgetAtPath(item));
 			}
 		}
 
@@ -40,7 +93,7 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				return;
 			}
-			using (x1VM())
+			using (SaveDirtyState())
 			{
 				using (l1VL())
 				{
@@ -65,7 +118,7 @@ namespace Quaratia.DocumentModel.Interaction
 							// Each visible row runs the loading events and then the loaded events,
 							// with Finish after each so the first batch completes before the
 							// second starts.
-							h1gJ(repeater.BaseDiagram.DiagramObjects, false, false, false);
+							PropagateStates(repeater.BaseDiagram.DiagramObjects, false, false, false);
 							T1g2(repeater.BaseDiagram.DiagramObjects, false);
 							E1gX(repeater.BaseDiagram, repeater.IxMap.s0qV(IxEventType.OnBeforeItemLoad, default(Guid), default(Guid))?.GetCaseEvents().ToList(), repeater, current, i1V5, false, true, true, null, true, true);
 							Finish();
@@ -76,6 +129,59 @@ namespace Quaratia.DocumentModel.Interaction
 					while (stack.Any())
 					{
 						stack.Pop().Dispose();
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Pushes disabled, selected and error flags down a widget tree (build A's PropagateStates,
+		/// on C's objects). A flag is only ever set here, never cleared, and a widget's own flag
+		/// passes on to its subtree. Every panel state is visited, references inside their own
+		/// context, and repeaters once per shown item.
+		/// </summary>
+		private void PropagateStates(IEnumerable<YJv.oJ2> objects, bool disabled = false, bool selected = false, bool error = false)
+		{
+			foreach (YJv.oJ2 item in objects)
+			{
+				if (disabled)
+				{
+					item.Disabled = true;
+				}
+				if (selected)
+				{
+					item.Selected = true;
+				}
+				if (error)
+				{
+					item.Error = true;
+				}
+				bool childDisabled = disabled || item.Disabled;
+				bool childSelected = selected || item.Selected;
+				bool childError = error || item.Error;
+				if (item is DynamicPanel panel)
+				{
+					PropagateStates(panel.PanelDiagrams.SelectMany(state => state.DiagramObjects), childDisabled, childSelected, childError);
+				}
+				else if (item is Layer layer)
+				{
+					PropagateStates(layer.DiagramObjects, childDisabled, childSelected, childError);
+				}
+				else if (item is ReferenceDiagramObject reference)
+				{
+					using (u1Vw(reference))
+					{
+						PropagateStates(reference.DiagramObjects, childDisabled, childSelected, childError);
+					}
+				}
+				else if (item is Repeater repeater)
+				{
+					foreach (int itemId in n1VH(repeater))
+					{
+						using (u1Vw(repeater, itemId))
+						{
+							PropagateStates(repeater.DiagramObjects, childDisabled, childSelected, childError);
+						}
 					}
 				}
 			}
@@ -191,7 +297,7 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			// The filter state is applied for this row before the expression is evaluated in the
 			// row's context.
-			V1cY(filter.State, repeater, itemId);
+			SetState(filter.State, repeater, itemId);
 			using (PushItem(repeater.EmsJ(), itemId))
 			{
 				using (m1g7(repeater, null))
@@ -199,7 +305,7 @@ namespace Quaratia.DocumentModel.Interaction
 					Expr query = (filter.UseCondition ? filter.Condition : filter.Query);
 					// The expression result matches only if its lowercased text is "true". Any
 					// other text rejects the row.
-					return y1NS(query).ToLower() == "true";
+					return Evaluate(query).ToLower() == "true";
 				}
 			}
 		}
@@ -345,7 +451,8 @@ namespace Quaratia.DocumentModel.Interaction
 			newTrap.F0Ja().AddRange(last.F0Ja());
 			IEnumerable<Guid> path;
 			// Uses the Oygw path when both paths end on the same id, and the Lygm path otherwise.
-			if (i1VZ.F0Ja().Last() == i1VZ.H0JO().Last())
+			// LastOrDefault: on the top page both lists are empty (Last threw there).
+			if (i1VZ.F0Ja().LastOrDefault() == i1VZ.H0JO().LastOrDefault())
 			{
 				path = i1VZ.H0JO();
 			}

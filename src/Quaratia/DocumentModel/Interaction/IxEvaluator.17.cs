@@ -15,9 +15,9 @@ using Quaratia.VizItems.Helpers;
 
 // Out half of IxEvaluator: members moved here from IxEvaluator.9.cs, IxEvaluator.3.cs and
 // Quaratia.Diagram.Interaction.Evaluator.IxEvaluator.cs because they wait on pieces the tree does
-// not hold: the expression evaluators M1Np and y1NS, the case runners c1Vs and f1gp, the setup
-// steps h1gJ, T1g2 and x1VM, the path resolver p1Nx (FindDiagramObject, ResolveFullPath and
-// SetWidgetEnabled in build B's naming), the document of a diagram (pJE.tJh.rFrX, with its
+// not hold: the expression evaluator M1Np, the setup step T1g2,
+// SetWidgetEnabled (joined since: y1NS -> Evaluate, x1VM -> SaveDirtyState, p1Nx/FindDiagramObject -> GetWidgetAtPath, ResolveFullPath ->
+// ExtendTrap, h1gJ -> PropagateStates, c1Vs -> ResetCyclicTrap, f1gp -> EvaluateCase), the document of a diagram (pJE.tJh.rFrX, with its
 // forced adaptive view dOCi/fOCB) and yFn.SFf.Update. The usings name build B's namespaces that
 // the tree does not hold.
 namespace Quaratia.DocumentModel.Interaction;
@@ -352,7 +352,7 @@ public partial class IxEvaluator
 		{
 			foreach (ObjectPath path in action.DiagramObjectPaths)
 			{
-				DiagramObject diagramObject = FindDiagramObject(path);
+				DiagramObject diagramObject = GetWidgetAtPath(path);
 				// A missing object is flagged and skipped so the remaining targets are still
 				// processed.
 				if (diagramObject == null)
@@ -361,7 +361,7 @@ public partial class IxEvaluator
 					continue;
 				}
 
-				ObjectPath fullPath = ResolveFullPath(action.GetActualPath(path));
+				ObjectPath fullPath = ExtendTrap(action.GetActualPath(path));
 				// Stays true for any action type not listed below.
 				bool enabled = true;
 				switch (action.y1gm(path))
@@ -468,7 +468,7 @@ public partial class IxEvaluator
         f1Ve = System.Linq.Enumerable.ToDictionary(variables, keySelector);
         f1V7 = uqp8.kqp4.pqpJ(document.GlobalVariableSet);
         i1VZ = new CF6.oFZ(C1VQ.Vmsi(), null, null, default(System.Guid));
-        h1gJ(diagram.DiagramObjects, false, false, false);
+        PropagateStates(diagram.DiagramObjects, false, false, false);
         if (initialStep)
         {
           T1g2(null, false);
@@ -490,7 +490,7 @@ public partial class IxEvaluator
       System.IDisposable pathScope = skipPathScope ? null : CF6.oFZ.f0J0(current);
       using (pathScope)
       {
-        System.IDisposable repeaterScope = i1V0 != null ? x1VM() : null;
+        System.IDisposable repeaterScope = i1V0 != null ? SaveDirtyState() : null;
         using (repeaterScope)
         {
           H1gZ(eVaz.mVap.QVDO<IxCase>(cases), repeater);
@@ -512,12 +512,12 @@ public partial class IxEvaluator
         {
           // Cases form if/else-if groups: within a group only the first matching case runs, and a
           // case marked IsNewIfGroup starts a new group. The group index advances only after a
-          // group that matched, so indexes passed to c1Vs count matched groups, not all groups.
+          // group that matched, so indexes passed to ResetCyclicTrap count matched groups, not all groups.
           if (ixCase.IsNewIfGroup)
           {
             if (matched)
             {
-              c1Vs(groupIndex);
+              ResetCyclicTrap(groupIndex);
               ++groupIndex;
             }
 
@@ -532,10 +532,10 @@ public partial class IxEvaluator
             // A case with no condition always matches. Otherwise the condition text must parse as
             // true and no error may have been flagged while evaluating it, so a condition that
             // errors out never matches even if it yields "true".
-            if (ixCase.Condition == null || bool.TryParse(y1NS(ixCase.Condition), out result) && result && !W1Va)
+            if (ixCase.Condition == null || bool.TryParse(Evaluate(ixCase.Condition), out result) && result && !W1Va)
             {
               matched = true;
-              f1gp(ixCase);
+              EvaluateCase(ixCase);
             }
           }
         }
@@ -544,7 +544,7 @@ public partial class IxEvaluator
         // it matched.
         if (matched)
         {
-          c1Vs(groupIndex);
+          ResetCyclicTrap(groupIndex);
         }
       }
     }
@@ -583,7 +583,7 @@ public partial class IxEvaluator
           repeaterPath.H0JO().Add(path.H0JO()[index]);
         }
 
-        i1V0 = (Quaratia.DocumentModel.Objects.Repeater)p1Nx(repeaterPath);
+        i1V0 = (Quaratia.DocumentModel.Objects.Repeater)GetWidgetAtPath(repeaterPath);
       }
 
       h1VR = target;

@@ -90,6 +90,16 @@ namespace Quaratia.DocumentModel.Interaction
             return parentPanelPath.Value + loc;
         }
 
+        /// <summary>
+        /// The widget an action path names: the path is put after the current context path
+        /// (ExtendTrap) and looked up from the top diagram, into the masters on the way. Null when
+        /// nothing there has the target id (a special target id names no widget here).
+        /// </summary>
+        private DiagramObject GetWidgetAtPath(DiagramObjectPath path)
+        {
+            return ExtendTrap(path).j0JW(TopDiagram) as DiagramObject;
+        }
+
         private void EvaluateAction(IxSetPanelStateAction action)
         {
             foreach (var path in action.DiagramObjectPaths)
@@ -98,7 +108,7 @@ namespace Quaratia.DocumentModel.Interaction
                 var panel = GetWidgetAtPath(path) as DynamicPanel;
                 if (panel == null)
                     continue;
-                var fullPath = CombinedPath(action.GetActualPath(path));
+                var fullPath = ExtendTrap(action.GetActualPath(path));
                 EvaluateTransition(fullPath, panel, () => action.NewState(path), action, path);
             }
         }
@@ -275,7 +285,7 @@ namespace Quaratia.DocumentModel.Interaction
                 if (container == null)
                     continue;
 
-                var fullPath = CombinedPath(action.GetActualPath(path));
+                var fullPath = ExtendTrap(action.GetActualPath(path));
                 var moveType = action.GetMoveType(path);
 
                 // Only Delta, Absolute and WithThis moves are applied. WithThis also needs a
@@ -304,7 +314,7 @@ namespace Quaratia.DocumentModel.Interaction
                     t1Vk = true;
                     continue;
                 }
-                var path = CombinedPath(action.GetActualPath(widgetMovement));
+                var path = ExtendTrap(action.GetActualPath(widgetMovement));
                 SetPanelOrder(path, panel, action.GetBringToFront(widgetMovement));
             }
         }
@@ -318,8 +328,48 @@ namespace Quaratia.DocumentModel.Interaction
                 var widget = GetWidgetAtPath(path);
                 if (widget == null)
                     continue;
-                var fullPath = CombinedPath(action.GetActualPath(path));
+                var fullPath = ExtendTrap(action.GetActualPath(path));
                 SetSize(fullPath, widget, () => action.GetSize(path), action.ShouldResizeChildren(path));
+            }
+        }
+
+        /// <summary>Runs a matched case: its actions in order.</summary>
+        private void EvaluateCase(IxCase ixCase)
+        {
+            foreach (var action in ixCase.IxActions())
+                EvaluateAction(action);
+        }
+
+        /// <summary>
+        /// Hands each action to its handler by type (build A switched on type names). An action
+        /// with no handler here sets t1Vk so the caller can tell that some action was not handled.
+        /// </summary>
+        private void EvaluateAction(IxAction action)
+        {
+            switch (action)
+            {
+                case IxScrollToWidgetAction a: EvaluateAction(a); break;
+                case IxSetPanelStateAction a: EvaluateAction(a); break;
+                case IxMoveWidgetAction a: EvaluateAction(a); break;
+                case IxSetPanelOrderAction a: EvaluateAction(a); break;
+                case IxSetWidgetSizeAction a: EvaluateAction(a); break;
+                case IxSetItemsPerRepeaterPageAction a: IxSetItemsPerRepeaterPageAction(a); break;
+                case IxAddItemsToDataSetAction a: IxAddItemsToDataSetAction(a); break;
+                case IxModifyDataSetEditItemsAction a: IxModifyDataSetEditAction(a); break;
+                case IxDeleteItemsFromDataSetAction a: IxDeleteItemsFromDataSetAction(a); break;
+                case IxUpdateItemsInDataSetAction a: IxUpdateItemsInDataSetAction(a); break;
+                case IxFireEventsAction a: IxFireEventsAction(a); break;
+                case IxSetAdaptiveViewAction a: action_SetAdaptiveView(a); break;
+                case IxSetImageAction a: ApplyImageEvent(a); break;
+                case IxExpandCollapseTreeAction a: ApplyExpandCollapseTreeEvent(a); break;
+                case IxSetOpacityAction a: ApplySetOpacityEvent(a); break;
+                case IxExprAction a: ApplyExprEvent(a); break;
+                case IxAddSortToRepeaterAction a: ApplyAddSortEvent(a); break;
+                case IxRemoveSortFromRepeaterAction a: ApplyRemoveSortEvent(a); break;
+                case IxAddFilterToRepeaterAction a: ApplyAddFilterEvent(a); break;
+                case IxRemoveFilterFromRepeaterAction a: ApplyRemoveFilterEvent(a); break;
+                case IxSetRepeaterToPageAction a: ApplySetRepeaterToPageEvent(a); break;
+                default: t1Vk = true; break;
             }
         }
 

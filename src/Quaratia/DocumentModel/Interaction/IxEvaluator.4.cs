@@ -35,7 +35,7 @@ namespace Quaratia.DocumentModel.Interaction
 			foreach (DiagramObjectPath diagramObjectPath in a.DiagramObjectPaths)
 			{
 				this.t1Vk = true;
-				Repeater repeater = this.GetWidgetByPath(diagramObjectPath) as Repeater;
+				Repeater repeater = this.GetWidgetAtPath(diagramObjectPath) as Repeater;
 				if (repeater != null)
 				{
 					// Shared repeaters are skipped by every data set action here.
@@ -53,9 +53,9 @@ namespace Quaratia.DocumentModel.Interaction
 					else
 					{
 						string text;
-						using (this.PushRepeaterContext(repeater, null))
+						using (this.m1g7(repeater, null))
 						{
-							text = this.evaluateExpression(a.GetPageIndexOrCountExpressionForPath(diagramObjectPath));
+							text = this.Evaluate(a.GetPageIndexOrCountExpressionForPath(diagramObjectPath));
 						}
 						// A result that is not an integer skips this repeater and leaves its page
 						// setting unchanged.
@@ -66,7 +66,7 @@ namespace Quaratia.DocumentModel.Interaction
 					}
 					DiagramObjectPath key = this.GetKeyDOP(a.GetDataSetInstancePath(diagramObjectPath));
 					this.ZZZSetItemsPerRepeaterPage(key, repeater, newPageIndex);
-					this.UpdateRepeaterData(a, key, repeater);
+					this.EvalDelayed(a, key, repeater);
 				}
 			}
 		}
@@ -80,7 +80,7 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					DiagramObjectPath diagramObjectPath = enumerator.Current;
 					this.t1Vk = true;
-					Repeater repeater = this.GetWidgetByPath(diagramObjectPath) as Repeater;
+					Repeater repeater = this.GetWidgetAtPath(diagramObjectPath) as Repeater;
 					if (repeater != null)
 					{
 						if (!this.IsSharedRepeater(repeater))
@@ -94,7 +94,7 @@ namespace Quaratia.DocumentModel.Interaction
 							}
 							DiagramObjectPath key = this.GetKeyDOP(a.GetDataSetInstancePath(diagramObjectPath));
 							this.AddItemsToDataSet(key, repeater, itemsToAdd);
-							this.UpdateRepeaterData(a, key, repeater);
+							this.EvalDelayed(a, key, repeater);
 						}
 					}
 				}
@@ -113,7 +113,7 @@ namespace Quaratia.DocumentModel.Interaction
 			foreach (DiagramObjectPath diagramObjectPath in a.DiagramObjectPaths)
 			{
 				this.t1Vk = true;
-				Repeater repeater = this.GetWidgetByPath(diagramObjectPath) as Repeater;
+				Repeater repeater = this.GetWidgetAtPath(diagramObjectPath) as Repeater;
 				if (repeater != null)
 				{
 					if (!this.IsSharedRepeater(repeater))
@@ -131,7 +131,7 @@ namespace Quaratia.DocumentModel.Interaction
 						if (selectionTypeForPath == ItemSelectionType.RowIndex || selectionTypeForPath == ItemSelectionType.Rule)
 						{
 							StringLiteral stringLiteral = (selectionTypeForPath == ItemSelectionType.RowIndex) ? a.GetRowIndexForPath(diagramObjectPath) : a.GetIsSelectedExpressionForPath(diagramObjectPath);
-							for (int num = 0; num < repeater.Data.GetRowCount(); num++)
+							for (int num = 0; num < repeater.Data.lTjr(); num++)
 							{
 								// Rows already in the requested state are skipped: when adding,
 								// rows already marked; when removing, rows not marked.
@@ -141,13 +141,13 @@ namespace Quaratia.DocumentModel.Interaction
 								}
 								// The row's data is applied before evaluating so the row index or
 								// rule expression sees this row's values.
-								this.SetDataRepeaterWithOverrides(this.s1VX.Peek(), repeater, num);
+								this.SetState(this.s1VX.Peek(), repeater, num);
 								bool flag2;
-								using (this.PushItemIndexToRepeater(repeater.GetWidgetPath(), new int?(num)))
+								using (PushItem(repeater.EmsJ(), new int?(num)))
 								{
-									using (this.PushRepeaterContext(repeater, null))
+									using (this.m1g7(repeater, null))
 									{
-										flag2 = this.evaluateExpression(stringLiteral).ToLower() == bool.TrueString.ToLower();
+										flag2 = this.Evaluate(stringLiteral).ToLower() == bool.TrueString.ToLower();
 									}
 								}
 								if (flag2)
@@ -173,7 +173,7 @@ namespace Quaratia.DocumentModel.Interaction
 							list2.Clear();
 							if (add)
 							{
-								for (int i = 0; i < repeater.Data.GetRowCount(); i++)
+								for (int i = 0; i < repeater.Data.lTjr(); i++)
 								{
 									list2.Add(i);
 								}
@@ -189,7 +189,7 @@ namespace Quaratia.DocumentModel.Interaction
 			foreach (DiagramObjectPath diagramObjectPath in a.DiagramObjectPaths)
 			{
 				this.t1Vk = true;
-				Repeater repeater = this.GetWidgetByPath(diagramObjectPath) as Repeater;
+				Repeater repeater = this.GetWidgetAtPath(diagramObjectPath) as Repeater;
 				if (repeater != null)
 				{
 					if (!this.IsSharedRepeater(repeater))
@@ -230,16 +230,16 @@ namespace Quaratia.DocumentModel.Interaction
 							{
 								// The row count is read once before the loop, so every index
 								// checked refers to the data as it was before the delete.
-								int rowCount = repeater.Data.GetRowCount();
+								int rowCount = repeater.Data.lTjr();
 								StringLiteral stringLiteral = (selectionTypeForPath == ItemSelectionType.RowIndex) ? a.GetRowIndexForPath(diagramObjectPath) : a.GetIsSelectedExpressionForPath(diagramObjectPath);
 								for (int i = 0; i < rowCount; i++)
 								{
-									this.SetDataRepeaterWithOverrides(this.s1VX.Peek(), repeater, i);
-									using (this.PushItemIndexToRepeater(repeater.GetWidgetPath(), new int?(i)))
+									this.SetState(this.s1VX.Peek(), repeater, i);
+									using (PushItem(repeater.EmsJ(), new int?(i)))
 									{
-										using (this.PushRepeaterContext(repeater, null))
+										using (this.m1g7(repeater, null))
 										{
-											bool flag = this.evaluateExpression(stringLiteral).ToLower() == bool.TrueString.ToLower();
+											bool flag = this.Evaluate(stringLiteral).ToLower() == bool.TrueString.ToLower();
 											if (flag)
 											{
 												list2.Add(i);
@@ -266,7 +266,7 @@ namespace Quaratia.DocumentModel.Interaction
 						{
 							this.ZZZDeleteItemsFromDataSetAction(diagramObjectPath2, repeater, list2);
 						}
-						this.UpdateRepeaterData(a, diagramObjectPath2, repeater);
+						this.EvalDelayed(a, diagramObjectPath2, repeater);
 					}
 				}
 			}
@@ -277,7 +277,7 @@ namespace Quaratia.DocumentModel.Interaction
 			foreach (DiagramObjectPath diagramObjectPath in a.DiagramObjectPaths)
 			{
 				this.t1Vk = true;
-				Repeater repeater = this.GetWidgetByPath(diagramObjectPath) as Repeater;
+				Repeater repeater = this.GetWidgetAtPath(diagramObjectPath) as Repeater;
 				if (!(repeater == null))
 				{
 					if (!this.IsSharedRepeater(repeater))
@@ -296,15 +296,15 @@ namespace Quaratia.DocumentModel.Interaction
 							StringLiteral stringLiteral = (selectionTypeForPath != ItemSelectionType.Rule) ? a.GetRowIndexForPath(diagramObjectPath) : a.GetIsSelectedExpressionForPath(diagramObjectPath);
 							using (this.PushRepeaterDataSetItemCorrelation(diagramObjectPath2, false))
 							{
-								int rowCount = repeater.Data.GetRowCount();
+								int rowCount = repeater.Data.lTjr();
 								for (int i = 0; i < rowCount; i++)
 								{
-									this.SetDataRepeaterWithOverrides(this.s1VX.Peek(), repeater, i);
-									using (this.PushItemIndexToRepeater(repeater.GetWidgetPath(), new int?(i)))
+									this.SetState(this.s1VX.Peek(), repeater, i);
+									using (PushItem(repeater.EmsJ(), new int?(i)))
 									{
-										using (this.PushRepeaterContext(repeater, null))
+										using (this.m1g7(repeater, null))
 										{
-											bool flag = this.evaluateExpression(stringLiteral).ToLower() == bool.TrueString.ToLower();
+											bool flag = this.Evaluate(stringLiteral).ToLower() == bool.TrueString.ToLower();
 											if (flag)
 											{
 												list.Add(i);
@@ -333,7 +333,7 @@ namespace Quaratia.DocumentModel.Interaction
 							continue;
 						}
 						this.SetWidgetGroupValues(diagramObjectPath2, repeater, list, a.GetItemSetListForPath(diagramObjectPath));
-						this.UpdateRepeaterData(a, diagramObjectPath2, repeater);
+						this.EvalDelayed(a, diagramObjectPath2, repeater);
 					}
 				}
 			}
@@ -365,7 +365,7 @@ namespace Quaratia.DocumentModel.Interaction
 					// a current row.
 					this.i1V0 = repeater;
 					this.O1VW = repeater.Data.IndexOfDataSetID(dataSetId);
-					using (this.PushItemIndexToRepeater(this.i1V0.GetWidgetPath(), new int?(this.O1VW)))
+					using (PushItem(this.i1V0.EmsJ(), new int?(this.O1VW)))
 					{
 						using (this.PushWidgetPathContext(this.i1VZ, null))
 						{
@@ -386,7 +386,7 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 			else
 			{
-				DataSetContainer dataSetContainer = this.GetWidgetByPath(diagramObjectPath);
+				DataSetContainer dataSetContainer = this.GetWidgetAtPath(diagramObjectPath);
 				if (dataSetContainer == null || !dataSetContainer.Placed)
 				{
 					return;
@@ -405,7 +405,7 @@ namespace Quaratia.DocumentModel.Interaction
 					// path context has none and is skipped.
 					if (!diagramObjectPath.IsPage() || this.i1VZ.GetObjectIds().Count != 0)
 					{
-						ReferenceDiagramObject referenceDiagramObject = this.GetWidgetByPath(diagramObjectPath) as ReferenceDiagramObject;
+						ReferenceDiagramObject referenceDiagramObject = this.GetWidgetAtPath(diagramObjectPath) as ReferenceDiagramObject;
 						// When the raising widget is not itself a master instance, the instance is
 						// found from the current widget path context and the key path is replaced
 						// by it.
@@ -513,7 +513,7 @@ namespace Quaratia.DocumentModel.Interaction
 			using (IDisposable stopWatch = DebuggingHelper.TimeIt(string.Empty))
 			{
 				this.RefreshDiagramObjects(null, false);
-				this.UpdateState(this.TopDiagram.DiagramObjects, false, false, false);
+				this.PropagateStates(this.TopDiagram.DiagramObjects, false, false, false);
 			}
 			// Adaptive view events fire last, after the diagram reflects the new view.
 			this.EvaluateAdaptiveViewEvents(action);

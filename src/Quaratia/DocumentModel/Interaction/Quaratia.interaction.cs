@@ -16,7 +16,7 @@ namespace Quaratia.DocumentModel.Interaction
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
             {
                 ImageBox imageBox;
-                imageBox = this.RetrieveDiagramObject(path) as ImageBox;
+                imageBox = this.GetWidgetAtPath(path) as ImageBox;
                 if (imageBox == null)
                 {
                     continue;
@@ -38,14 +38,14 @@ namespace Quaratia.DocumentModel.Interaction
 
         private void SetImageState(DiagramObject obj, DiagramObjectPath path, IxSetImageAction action, IxStyleState state)
         {
-            this.ApplyToImage(this.ResolveTargetPath(action.GetActualPath(path)), obj, state, () => this.LoadStateImage(obj, path, action, state));
+            this.ApplyToImage(this.ExtendTrap(action.GetActualPath(path)), obj, state, () => this.LoadStateImage(obj, path, action, state));
         }
 
         private void ApplyExpandCollapseTreeEvent(IxExpandCollapseTreeAction action)
         {
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
             {
-                TreeNodeObject obj = this.RetrieveDiagramObject(path) as TreeNodeObject;
+                TreeNodeObject obj = this.GetWidgetAtPath(path) as TreeNodeObject;
                 if (obj == null)
                 {
                     // Here t1Vk is set only when the object at the path is not a tree node, and
@@ -54,7 +54,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
                 if (obj != null)
                 {
-                    this.ApplyToTreeNode(this.ResolveTargetPath(action.GetActualPath(path)), obj, action.GetExpandCollapse(path));
+                    this.ApplyToTreeNode(this.ExtendTrap(action.GetActualPath(path)), obj, action.GetExpandCollapse(path));
                 }
             }
         }
@@ -64,7 +64,7 @@ namespace Quaratia.DocumentModel.Interaction
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
             {
                 t1Vk = true;
-                DiagramObject obj = this.RetrieveDiagramObject(path);
+                DiagramObject obj = this.GetWidgetAtPath(path);
                 if (obj == null)
                 {
                     continue;
@@ -74,7 +74,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // been set for this path either way.
                 if (double.TryParse(this.Evaluate(action.GetOpacityExpr(path)), out val))
                 {
-                    this.DoApplyToOpacity(this.ResolveTargetPath(action.GetActualPath(path)), obj, val);
+                    this.DoApplyToOpacity(this.ExtendTrap(action.GetActualPath(path)), obj, val);
                 }
             }
         }
@@ -104,10 +104,10 @@ namespace Quaratia.DocumentModel.Interaction
                 t1Vk = true;
                 // The sort key comes from the resolved target path, but the repeater is looked up
                 // from the source path. Both are needed, and they can differ.
-                DiagramObjectPath repeaterPath = ResolveTargetPath(action.GetActualPath(path));
+                DiagramObjectPath repeaterPath = ExtendTrap(action.GetActualPath(path));
                 // This is a direct cast, so a non-null object that is not a Repeater throws
                 // instead of being skipped. The page action uses as and skips such objects.
-                repeater = (Repeater)this.RetrieveDiagramObject(path);
+                repeater = (Repeater)this.GetWidgetAtPath(path);
                 if (repeater == null)
                 {
                     continue;
@@ -158,7 +158,7 @@ namespace Quaratia.DocumentModel.Interaction
                     sorts.Clear();
                 }
                 sorts.Add(sort);
-                UpdateRepeater(action, repeaterPath, repeater);
+                EvalDelayed(action, repeaterPath, repeater);
             }
         }
 
@@ -167,8 +167,8 @@ namespace Quaratia.DocumentModel.Interaction
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
             {
                 t1Vk = true;
-                DiagramObjectPath name = ResolveTargetPath(action.GetActualPath(path));
-                Repeater repeater = (Repeater)this.RetrieveDiagramObject(path);
+                DiagramObjectPath name = ExtendTrap(action.GetActualPath(path));
+                Repeater repeater = (Repeater)this.GetWidgetAtPath(path);
                 if (repeater == null)
                 {
                     continue;
@@ -194,7 +194,7 @@ namespace Quaratia.DocumentModel.Interaction
                     // type goes; by label, every sort with that label goes.
                     sorts.RemoveAll(s => action.IsByType(path) ? s.Type == action.GetSortType(path) : s.Label == action.GetSortLabel(path));
                 }
-                UpdateRepeater(action, name, repeater);
+                EvalDelayed(action, name, repeater);
             }
         }
 
@@ -203,8 +203,8 @@ namespace Quaratia.DocumentModel.Interaction
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
             {
                 t1Vk = true;
-                DiagramObjectPath name = ResolveTargetPath(action.GetActualPath(path));
-                Repeater repeater = (Repeater)RetrieveDiagramObject(path);
+                DiagramObjectPath name = ExtendTrap(action.GetActualPath(path));
+                Repeater repeater = (Repeater)GetWidgetAtPath(path);
                 if (repeater == null)
                 {
                     continue;
@@ -227,7 +227,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // action specifies. The s1VX.Peek() value is captured at the moment the filter is
                 // added.
                 filters.Add(new Filter(action.GetFilterName(path), s1VX.Peek(), action.GetFilterLabel(path), action.GetFilterFlag(path), action.GetFilterExpr(path), action.GetFilterText(path), replace ? FilterComboType.Any : action.GetComboType(path)));
-                UpdateRepeater(action, name, repeater);
+                EvalDelayed(action, name, repeater);
             }
         }
 
@@ -236,8 +236,8 @@ namespace Quaratia.DocumentModel.Interaction
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
             {
                 t1Vk = true;
-                DiagramObjectPath name = this.ResolveTargetPath(action.GetActualPath(path));
-                Repeater repeater = (Repeater)this.RetrieveDiagramObject(path);
+                DiagramObjectPath name = this.ExtendTrap(action.GetActualPath(path));
+                Repeater repeater = (Repeater)this.GetWidgetAtPath(path);
                 if (repeater == null)
                 {
                     continue;
@@ -264,7 +264,7 @@ namespace Quaratia.DocumentModel.Interaction
                     // Every filter with this name is removed, so duplicates are cleared together.
                     filters.RemoveAll(f => f.Name == action.GetFilterName(path));
                 }
-                UpdateRepeater(action, name, repeater);
+                EvalDelayed(action, name, repeater);
             }
         }
 
@@ -276,7 +276,7 @@ namespace Quaratia.DocumentModel.Interaction
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
             {
                 t1Vk = true;
-                repeater = RetrieveDiagramObject(path) as Repeater;
+                repeater = GetWidgetAtPath(path) as Repeater;
                 if (repeater == null)
                 {
                     continue;
@@ -295,9 +295,9 @@ namespace Quaratia.DocumentModel.Interaction
                 // repeater stay as they were.
                 if (int.TryParse(page, out pageInt))
                 {
-                    DiagramObjectPath name = ResolveTargetPath(action.GetActualPath(path));
+                    DiagramObjectPath name = ExtendTrap(action.GetActualPath(path));
                     SetItemNum(name, repeater, pageInt);
-                    UpdateRepeater(action, name, repeater);
+                    EvalDelayed(action, name, repeater);
                 }
             }
         }
