@@ -93,83 +93,83 @@ namespace CrKv
 
         /// <summary>
         /// Per-style distance, scaled by line width, for the line end relative to the head. Styles
-        /// not listed get 0. The two double-hollow styles use a fixed 6 whatever the width.
+        /// not listed get 0. The two large triangle styles use a fixed 6 whatever the width.
         /// </summary>
         protected static double inmM(ArrowStyle style, double lineWidth)
         {
             switch (style)
             {
-                case ArrowStyle.Solid:
-                case ArrowStyle.HollowThick:
-                case ArrowStyle.LineCircle:
-                case ArrowStyle.SolidLine2:
-                case ArrowStyle.Line: return lineWidth;
-                case ArrowStyle.Hollow:
-                case ArrowStyle.Triangle: return 2 + 1.5 * lineWidth;
-                case ArrowStyle.DoubleHollowTriangle:
-                case ArrowStyle.DoubleHollowBar: return 6;
-                case ArrowStyle.HollowHalfCircle:
-                case ArrowStyle.LineHollowCircle: return lineWidth * 0.4;
+                case ArrowStyle.ReverseCrow:
+                case ArrowStyle.SkinnyTriangle:
+                case ArrowStyle.HalfReverseCrow:
+                case ArrowStyle.CurvedReverseCrow:
+                case ArrowStyle.Crow: return lineWidth;
+                case ArrowStyle.FilledTriangle:
+                case ArrowStyle.HollowTriangle: return 2 + 1.5 * lineWidth;
+                case ArrowStyle.LargeHollowTriangle:
+                case ArrowStyle.LargeFilledTriangle: return 6;
+                case ArrowStyle.LargeHollowDiamond:
+                case ArrowStyle.LargeFilledDiamond: return lineWidth * 0.4;
                 default: return 0;
             }
         }
 
         /// <summary>
         /// Per-style extent taken from the current line width cnUq. It is rounded up so the result
-        /// is a whole number. Example: Solid with cnUq = 3 gives 2.1, which becomes 3.
+        /// is a whole number. Example: ReverseCrow with cnUq = 3 gives 2.1, which becomes 3.
         /// </summary>
         protected double Gnma(ArrowStyle style)
         {
             double num;
             switch (style)
             {
-                case ArrowStyle.Solid:
-                case ArrowStyle.HollowThick:
-                case ArrowStyle.HollowLine: num = cnUq * 0.7; break;
-                case ArrowStyle.Hollow:
-                case ArrowStyle.Triangle:
-                case ArrowStyle.HollowSolidLine2:
-                case ArrowStyle.HollowSolidLine: num = cnUq + 4.0; break;
-                case ArrowStyle.SolidCircle:
-                case ArrowStyle.HollowLine2:
-                case ArrowStyle.FlatCircle:
-                case ArrowStyle.SolidLine: num = cnUq; break;
-                case ArrowStyle.LineCircle: num = cnUq * 0.3; break;
-                case ArrowStyle.LineRound: num = 10 + cnUq; break;
-                case ArrowStyle.SolidHalfCircle: num = cnUq + 5; break;
-                case ArrowStyle.SolidCrown:
-                case ArrowStyle.HollowSolidCrown: num = 1.8 * cnUq + 10.0; break;
-                case ArrowStyle.DoubleHollowTriangle:
-                case ArrowStyle.DoubleHollowBar:
-                case ArrowStyle.LineHollowCircle: num = 9 + cnUq * 1.5; break;
-                case ArrowStyle.HollowHalfCircle: num = 16 + cnUq * 4.6; break;
+                case ArrowStyle.ReverseCrow:
+                case ArrowStyle.SkinnyTriangle:
+                case ArrowStyle.DoubleReverseCrow: num = cnUq * 0.7; break;
+                case ArrowStyle.FilledTriangle:
+                case ArrowStyle.HollowTriangle:
+                case ArrowStyle.HollowCircle:
+                case ArrowStyle.HollowSquare: num = cnUq + 4.0; break;
+                case ArrowStyle.Diamond:
+                case ArrowStyle.DoubleFilledTriangle:
+                case ArrowStyle.FilledCircle:
+                case ArrowStyle.FilledSquare: num = cnUq; break;
+                case ArrowStyle.HalfReverseCrow: num = cnUq * 0.3; break;
+                case ArrowStyle.DoubleHollowTriangle: num = 10 + cnUq; break;
+                case ArrowStyle.HollowDiamond: num = cnUq + 5; break;
+                case ArrowStyle.CrowHollowCircle:
+                case ArrowStyle.CrossBarHollowCircle: num = 1.8 * cnUq + 10.0; break;
+                case ArrowStyle.LargeHollowTriangle:
+                case ArrowStyle.LargeFilledTriangle:
+                case ArrowStyle.LargeFilledDiamond: num = 9 + cnUq * 1.5; break;
+                case ArrowStyle.LargeHollowDiamond: num = 16 + cnUq * 4.6; break;
                 default: num = 0.0; break;
             }
             return Math.Ceiling(num);
         }
 
         /// <summary>
-        /// Second per-style offset, scaled by line width. Styles not listed get 0. HollowCircle and
-        /// Angle_45 round down half of (width + 1), so width 4 gives 2.
+        /// Second per-style offset, scaled by line width. Styles not listed get 0. TBar and
+        /// TBarReverseCrow round down half of (width + 1), so width 4 gives 2.
         /// </summary>
         protected static double EnmH(ArrowStyle style, double lineWidth)
         {
             switch (style)
             {
-                case ArrowStyle.SolidCircle:
-                case ArrowStyle.SolidHalfCircle: return lineWidth * 0.8;
-                case ArrowStyle.SolidThick:
-                case ArrowStyle.LineTailRound:
-                case ArrowStyle.SolidHollowCrown:
-                case ArrowStyle.HollowSolidCrown: return lineWidth + 5.0;
-                case ArrowStyle.HollowCircle:
-                case ArrowStyle.Angle_45: return Math.Floor((lineWidth + 1.0) * 0.5);
-                case ArrowStyle.FlatCircle:
-                case ArrowStyle.HollowSolidLine2: return 2.5 + lineWidth * 0.5;
-                case ArrowStyle.SolidLine:
-                case ArrowStyle.HollowSolidLine: return lineWidth * 0.5 + 2.0;
-                case ArrowStyle.HollowHalfCircle:
-                case ArrowStyle.LineHollowCircle: return 8 + lineWidth * 2.6;
+                case ArrowStyle.Diamond:
+                case ArrowStyle.HollowDiamond: return lineWidth * 0.8;
+                case ArrowStyle.CrossBar:
+                case ArrowStyle.DoubleCrossBar:
+                case ArrowStyle.SlantedBar:
+                case ArrowStyle.CrossBarHollowCircle: return lineWidth + 5.0;
+                case ArrowStyle.TBar:
+                case ArrowStyle.TBarReverseCrow: return Math.Floor((lineWidth + 1.0) * 0.5);
+                case ArrowStyle.FilledCircle:
+                case ArrowStyle.HollowCircle: return 2.5 + lineWidth * 0.5;
+                case ArrowStyle.FilledSquare:
+                case ArrowStyle.HollowSquare: return lineWidth * 0.5 + 2.0;
+                case ArrowStyle.LargeHollowDiamond:
+                case ArrowStyle.LargeFilledDiamond: return 8 + lineWidth * 2.6;
                 default: return 0.0;
             }
         }
@@ -181,14 +181,14 @@ namespace CrKv
         {
             switch (style)
             {
-                case ArrowStyle.HollowLine: return 5.0 + 0.7 * lineWidth;
-                case ArrowStyle.HollowLine2:
-                case ArrowStyle.LineRound: return 3.0 + 2.0 * lineWidth;
-                case ArrowStyle.LineTailRound: return 10.0 + lineWidth * 2.0;
-                case ArrowStyle.SolidCrown:
-                case ArrowStyle.HollowSolidCrown: return 7.0 + lineWidth * 1.8;
-                case ArrowStyle.Angle_90: return lineWidth + 5.0;
-                case ArrowStyle.Angle_45: return lineWidth;
+                case ArrowStyle.DoubleReverseCrow: return 5.0 + 0.7 * lineWidth;
+                case ArrowStyle.DoubleFilledTriangle:
+                case ArrowStyle.DoubleHollowTriangle: return 3.0 + 2.0 * lineWidth;
+                case ArrowStyle.DoubleCrossBar: return 10.0 + lineWidth * 2.0;
+                case ArrowStyle.CrowHollowCircle:
+                case ArrowStyle.CrossBarHollowCircle: return 7.0 + lineWidth * 1.8;
+                case ArrowStyle.CrowCrossBar: return lineWidth + 5.0;
+                case ArrowStyle.TBarReverseCrow: return lineWidth;
                 default: return 0.0;
             }
         }
@@ -206,7 +206,7 @@ namespace CrKv
             {
                 case ArrowStyle.None:
                     return new List<List<urxJ>>();
-                case ArrowStyle.Solid:
+                case ArrowStyle.ReverseCrow:
                     {
                         // The two barbs sit 5 + 0.7w back from the tip and 5 to either side. The
                         // apex is pulled back 0.7w so the stroked outline does not overshoot the
@@ -224,9 +224,9 @@ namespace CrKv
                         };
                         return list1;
                     }
-                case ArrowStyle.Hollow:
+                case ArrowStyle.FilledTriangle:
                     return CreateTriangle(tip, dir, vector);
-                case ArrowStyle.HollowThick:
+                case ArrowStyle.SkinnyTriangle:
                     {
                         // The back corners sit 4 + 2.7w behind the tip. The notch point sits only
                         // 3 + 1.4w behind, so the shape is concave at the back.
@@ -248,9 +248,9 @@ namespace CrKv
                         };
                         return list1;
                     }
-                case ArrowStyle.SolidCircle:
+                case ArrowStyle.Diamond:
                     return CreateKite(tip, dir, vector);
-                case ArrowStyle.SolidThick:
+                case ArrowStyle.CrossBar:
                     {
                         // Flooring -cnUq / 2 rounds away from zero, so the front edge lies
                         // slightly further past the tip than the back edge lies behind it. With
@@ -279,7 +279,7 @@ namespace CrKv
                         };
                         return list1;
                     }
-                case ArrowStyle.LineCircle:
+                case ArrowStyle.HalfReverseCrow:
                     {
                         var arrowBase = tip - dir * (cnUq * 0.35);
                         arrowBase += vector * (cnUq * 0.15);
@@ -303,7 +303,7 @@ namespace CrKv
 
                         return new List<List<urxJ>> { line };
                     }
-                case ArrowStyle.SolidLine2:
+                case ArrowStyle.CurvedReverseCrow:
                     {
                         var dirVector = new srxh[]
                         {
@@ -322,7 +322,7 @@ namespace CrKv
                         };
                         return list1;
                     }
-                case ArrowStyle.Line:
+                case ArrowStyle.Crow:
                     {
                         // The barbs start 0.3w back from the tip, and the apex lies a further 5
                         // back, so this head opens away from the tip.
@@ -340,13 +340,13 @@ namespace CrKv
                         };
                         return list1;
                     }
-                case ArrowStyle.Triangle:
+                case ArrowStyle.HollowTriangle:
                     {
                         var list1 = CreateTriangle(tip, dir, vector);
                         AddInnerTriangle(tip, dir, vector, list1);
                         return list1;
                     }
-                case ArrowStyle.SolidHollowCrown:
+                case ArrowStyle.SlantedBar:
                     {
                         // The sign of 5 is flipped here. This point lies 5 - 0.7w ahead of the
                         // tip, while its partner lies 5 + 0.7w ahead.
@@ -354,7 +354,7 @@ namespace CrKv
                         var vectorarray2 = tip + dir * (5.0 + cnUq * 0.7);
                         var vectorarray3 = tip - dir * (5.0 + cnUq * 0.7);
                         var vectorarray4 = tip - dir * (5.0 - cnUq * 0.7);
-                        // Same width-dependent half-width as SolidThick, applied to the normal
+                        // Same width-dependent half-width as CrossBar, applied to the normal
                         // before the corners are offset.
                         vector *= global::MathUtilities.MathExtensions.IsEvenMultiple(cnUq) ? 5.0 : 5.5;
 
@@ -375,43 +375,43 @@ namespace CrKv
                         };
                         return list1;
                     }
-                case ArrowStyle.SolidHalfCircle:
+                case ArrowStyle.HollowDiamond:
                     {
                         var list1 = CreateKite(tip, dir, vector);
                         AddInnerKite(tip, dir, vector, list1);
                         return list1;
                     }
-                case ArrowStyle.FlatCircle:
+                case ArrowStyle.FilledCircle:
                     return CreateCircle(tip);
-                case ArrowStyle.HollowSolidLine2:
+                case ArrowStyle.HollowCircle:
                     {
                         var list1 = CreateCircle(tip);
                         AddInnerCircle(tip, list1);
                         return list1;
                     }
-                case ArrowStyle.SolidLine:
+                case ArrowStyle.FilledSquare:
                     return CreateSquare(tip, dir, vector);
-                case ArrowStyle.HollowSolidLine:
+                case ArrowStyle.HollowSquare:
                     {
                         var list1 = CreateSquare(tip, dir, vector);
                         AddInnerSquare(tip, dir, vector, list1);
                         return list1;
                     }
-                case ArrowStyle.DoubleHollowTriangle:
+                case ArrowStyle.LargeHollowTriangle:
                     {
                         var list1 = CreateLongTriangle(tip, dir, vector);
                         AddInnerLongTriangle(tip, dir, vector, list1);
                         return list1;
                     }
-                case ArrowStyle.DoubleHollowBar:
+                case ArrowStyle.LargeFilledTriangle:
                     return CreateLongTriangle(tip, dir, vector);
-                case ArrowStyle.HollowHalfCircle:
+                case ArrowStyle.LargeHollowDiamond:
                     {
                         var list1 = CreateDiamond(tip, dir, vector);
                         AddInnerDiamond(tip, dir, vector, list1);
                         return list1;
                     }
-                case ArrowStyle.LineHollowCircle:
+                case ArrowStyle.LargeFilledDiamond:
                     return CreateDiamond(tip, dir, vector);
             }
             return new List<List<urxJ>>();

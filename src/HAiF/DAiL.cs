@@ -80,27 +80,27 @@ namespace HAiF
         }
 
         /// <summary>
-        /// Per-style distance derived from d. Styles not listed give 0. Triangles ignore d and
+        /// Per-style distance derived from d. Styles not listed give 0. Large triangles ignore d and
         /// always give 6.
         /// </summary>
         protected static double nAiT(Quaratia.Platform.ArrowStyle myArrowType_0, double d)
         {
             switch (myArrowType_0)
             {
-                case Quaratia.Platform.ArrowStyle.OpenArrow:
-                case Quaratia.Platform.ArrowStyle.StealthArrow:
-                case Quaratia.Platform.ArrowStyle.HalfArrow:
-                case Quaratia.Platform.ArrowStyle.BowArrow:
-                case Quaratia.Platform.ArrowStyle.ReverseArrow:
+                case Quaratia.Platform.ArrowStyle.ReverseCrow:
+                case Quaratia.Platform.ArrowStyle.SkinnyTriangle:
+                case Quaratia.Platform.ArrowStyle.HalfReverseCrow:
+                case Quaratia.Platform.ArrowStyle.CurvedReverseCrow:
+                case Quaratia.Platform.ArrowStyle.Crow:
                     return d;
-                case Quaratia.Platform.ArrowStyle.SolidArrow:
-                case Quaratia.Platform.ArrowStyle.EmptyArrow:
+                case Quaratia.Platform.ArrowStyle.FilledTriangle:
+                case Quaratia.Platform.ArrowStyle.HollowTriangle:
                     return 2.0 + 1.5 * d;
-                case Quaratia.Platform.ArrowStyle.EmptyTriangle:
-                case Quaratia.Platform.ArrowStyle.Triangle:
+                case Quaratia.Platform.ArrowStyle.LargeHollowTriangle:
+                case Quaratia.Platform.ArrowStyle.LargeFilledTriangle:
                     return 6.0;
-                case Quaratia.Platform.ArrowStyle.EmptyDiamond:
-                case Quaratia.Platform.ArrowStyle.Diamond:
+                case Quaratia.Platform.ArrowStyle.LargeHollowDiamond:
+                case Quaratia.Platform.ArrowStyle.LargeFilledDiamond:
                     return d * 0.4;
                 default:
                     return 0.0;
@@ -109,49 +109,49 @@ namespace HAiF
 
         /// <summary>
         /// Per-style extent scaled by line width, rounded up to a whole unit. For RAiZ 2,
-        /// EmptyDiamond gives 16 + 9.2 = 25.2, which becomes 26. Styles not listed give 0.
+        /// LargeHollowDiamond gives 16 + 9.2 = 25.2, which becomes 26. Styles not listed give 0.
         /// </summary>
         protected double iAij(Quaratia.Platform.ArrowStyle arrowStyle)
         {
             double num;
             switch (arrowStyle)
             {
-                case Quaratia.Platform.ArrowStyle.OpenArrow:
-                case Quaratia.Platform.ArrowStyle.StealthArrow:
-                case Quaratia.Platform.ArrowStyle.Open2:
+                case Quaratia.Platform.ArrowStyle.ReverseCrow:
+                case Quaratia.Platform.ArrowStyle.SkinnyTriangle:
+                case Quaratia.Platform.ArrowStyle.DoubleReverseCrow:
                     num = this.RAiZ * 0.7;
                     break;
-                case Quaratia.Platform.ArrowStyle.SolidArrow:
-                case Quaratia.Platform.ArrowStyle.EmptyArrow:
-                case Quaratia.Platform.ArrowStyle.EmptyCircle:
-                case Quaratia.Platform.ArrowStyle.EmptySquare:
+                case Quaratia.Platform.ArrowStyle.FilledTriangle:
+                case Quaratia.Platform.ArrowStyle.HollowTriangle:
+                case Quaratia.Platform.ArrowStyle.HollowCircle:
+                case Quaratia.Platform.ArrowStyle.HollowSquare:
                     num = this.RAiZ + 4.0;
                     break;
-                case Quaratia.Platform.ArrowStyle.KiteArrow:
-                case Quaratia.Platform.ArrowStyle.Empty2:
-                case Quaratia.Platform.ArrowStyle.Circle:
-                case Quaratia.Platform.ArrowStyle.Square:
+                case Quaratia.Platform.ArrowStyle.Diamond:
+                case Quaratia.Platform.ArrowStyle.DoubleFilledTriangle:
+                case Quaratia.Platform.ArrowStyle.FilledCircle:
+                case Quaratia.Platform.ArrowStyle.FilledSquare:
                     num = this.RAiZ;
                     break;
-                case Quaratia.Platform.ArrowStyle.HalfArrow:
+                case Quaratia.Platform.ArrowStyle.HalfReverseCrow:
                     num = this.RAiZ * 0.3;
                     break;
-                case Quaratia.Platform.ArrowStyle.Rigid:
+                case Quaratia.Platform.ArrowStyle.DoubleHollowTriangle:
                     num = 10.0 + this.RAiZ;
                     break;
-                case Quaratia.Platform.ArrowStyle.EmptyKiteArrow:
+                case Quaratia.Platform.ArrowStyle.HollowDiamond:
                     num = this.RAiZ + 5.0;
                     break;
-                case Quaratia.Platform.ArrowStyle.OpenArrowLeftBrace:
-                case Quaratia.Platform.ArrowStyle.OpenArrowRightBrace:
+                case Quaratia.Platform.ArrowStyle.CrowHollowCircle:
+                case Quaratia.Platform.ArrowStyle.CrossBarHollowCircle:
                     num = 1.8 * this.RAiZ + 10;
                     break;
-                case Quaratia.Platform.ArrowStyle.EmptyTriangle:
-                case Quaratia.Platform.ArrowStyle.Triangle:
-                case Quaratia.Platform.ArrowStyle.Diamond:
+                case Quaratia.Platform.ArrowStyle.LargeHollowTriangle:
+                case Quaratia.Platform.ArrowStyle.LargeFilledTriangle:
+                case Quaratia.Platform.ArrowStyle.LargeFilledDiamond:
                     num = 9.0 + this.RAiZ * 1.5;
                     break;
-                case Quaratia.Platform.ArrowStyle.EmptyDiamond:
+                case Quaratia.Platform.ArrowStyle.LargeHollowDiamond:
                     num = 16.0 + this.RAiZ * 4.6;
                     break;
                 default:
@@ -163,32 +163,32 @@ namespace HAiF
         }
 
         /// <summary>
-        /// Second per-style distance from d. Styles not listed give 0. For d 3, Open2EmptyArrow
+        /// Second per-style distance from d. Styles not listed give 0. For d 3, TBar
         /// gives floor(4 * 0.5) = 2.
         /// </summary>
         protected static double vAib(Quaratia.Platform.ArrowStyle myArrowType_0, double d)
         {
             switch (myArrowType_0)
             {
-                case Quaratia.Platform.ArrowStyle.KiteArrow:
-                case Quaratia.Platform.ArrowStyle.EmptyKiteArrow:
-                    return d * 0.8;
-                case Quaratia.Platform.ArrowStyle.VerticalLine:
-                case Quaratia.Platform.ArrowStyle.Rigid2:
-                case Quaratia.Platform.ArrowStyle.Slash:
-                case Quaratia.Platform.ArrowStyle.OpenArrowRightBrace:
-                    return d + 5.0;
-                case Quaratia.Platform.ArrowStyle.Open2EmptyArrow:
-                case Quaratia.Platform.ArrowStyle.SolidArrowRightBrace:
-                    return System.Math.Floor((d + 1.0) * 0.5);
-                case Quaratia.Platform.ArrowStyle.Circle:
-                case Quaratia.Platform.ArrowStyle.EmptyCircle:
-                    return d * 0.5 + 2.5;
-                case Quaratia.Platform.ArrowStyle.Square:
-                case Quaratia.Platform.ArrowStyle.EmptySquare:
-                    return d * 0.5 + 2.0;
-                case Quaratia.Platform.ArrowStyle.EmptyDiamond:
                 case Quaratia.Platform.ArrowStyle.Diamond:
+                case Quaratia.Platform.ArrowStyle.HollowDiamond:
+                    return d * 0.8;
+                case Quaratia.Platform.ArrowStyle.CrossBar:
+                case Quaratia.Platform.ArrowStyle.DoubleCrossBar:
+                case Quaratia.Platform.ArrowStyle.SlantedBar:
+                case Quaratia.Platform.ArrowStyle.CrossBarHollowCircle:
+                    return d + 5.0;
+                case Quaratia.Platform.ArrowStyle.TBar:
+                case Quaratia.Platform.ArrowStyle.TBarReverseCrow:
+                    return System.Math.Floor((d + 1.0) * 0.5);
+                case Quaratia.Platform.ArrowStyle.FilledCircle:
+                case Quaratia.Platform.ArrowStyle.HollowCircle:
+                    return d * 0.5 + 2.5;
+                case Quaratia.Platform.ArrowStyle.FilledSquare:
+                case Quaratia.Platform.ArrowStyle.HollowSquare:
+                    return d * 0.5 + 2.0;
+                case Quaratia.Platform.ArrowStyle.LargeHollowDiamond:
+                case Quaratia.Platform.ArrowStyle.LargeFilledDiamond:
                     return 8.0 + d * 2.6;
                 default:
                     return 0.0;
@@ -203,19 +203,19 @@ namespace HAiF
         {
             switch (myArrowType_0)
             {
-                case Quaratia.Platform.ArrowStyle.Open2:
+                case Quaratia.Platform.ArrowStyle.DoubleReverseCrow:
                     return 5.0 + 0.7 * d;
-                case Quaratia.Platform.ArrowStyle.Empty2:
-                case Quaratia.Platform.ArrowStyle.Rigid:
+                case Quaratia.Platform.ArrowStyle.DoubleFilledTriangle:
+                case Quaratia.Platform.ArrowStyle.DoubleHollowTriangle:
                     return 3.0 + 2.0 * d;
-                case Quaratia.Platform.ArrowStyle.Rigid2:
+                case Quaratia.Platform.ArrowStyle.DoubleCrossBar:
                     return 10.0 + d * 2.0;
-                case Quaratia.Platform.ArrowStyle.OpenArrowLeftBrace:
-                case Quaratia.Platform.ArrowStyle.OpenArrowRightBrace:
+                case Quaratia.Platform.ArrowStyle.CrowHollowCircle:
+                case Quaratia.Platform.ArrowStyle.CrossBarHollowCircle:
                     return 7.0 + d * 1.8;
-                case Quaratia.Platform.ArrowStyle.SolidArrowLeftBrace:
+                case Quaratia.Platform.ArrowStyle.CrowCrossBar:
                     return d + 5.0;
-                case Quaratia.Platform.ArrowStyle.SolidArrowRightBrace:
+                case Quaratia.Platform.ArrowStyle.TBarReverseCrow:
                     return d;
                 default:
                     return 0.0;
@@ -236,7 +236,7 @@ namespace HAiF
             {
                 case Quaratia.Platform.ArrowStyle.None:
                     return new List<List<global::PathGeometry.PathSegment>>();
-                case Quaratia.Platform.ArrowStyle.OpenArrow:
+                case Quaratia.Platform.ArrowStyle.ReverseCrow:
                 {
                     // Both barbs sit 5 + 0.7 * RAiZ behind the tip and 5 to either side. The apex
                     // mp is pulled back by 0.7 * RAiZ so the stroked miter does not overshoot vTo.
@@ -249,9 +249,9 @@ namespace HAiF
 
                     return new List<List<global::PathGeometry.PathSegment>> {KAiv(curves)};
                 }
-                case Quaratia.Platform.ArrowStyle.SolidArrow:
+                case Quaratia.Platform.ArrowStyle.FilledTriangle:
                     return CreateSolidArrow(vTo, vFrom, vVertex);
-                case Quaratia.Platform.ArrowStyle.StealthArrow:
+                case Quaratia.Platform.ArrowStyle.SkinnyTriangle:
                 {
                     // Stealth shape: the tip at vTo, two barbs further back, and a notch between
                     // them that is less far back. The notch is what gives the concave back edge.
@@ -268,9 +268,9 @@ namespace HAiF
 
                     return new List<List<global::PathGeometry.PathSegment>> {segments};
                 }
-                case Quaratia.Platform.ArrowStyle.KiteArrow:
+                case Quaratia.Platform.ArrowStyle.Diamond:
                     return CreateKite(vTo, vFrom, vVertex);
-                case Quaratia.Platform.ArrowStyle.VerticalLine:
+                case Quaratia.Platform.ArrowStyle.CrossBar:
                 {
                     // Floor of a negative half width is more negative, so front lands ahead of
                     // vTo. For RAiZ 3, back is 1 behind and front is 2 ahead.
@@ -291,7 +291,7 @@ namespace HAiF
 
                     return new List<List<global::PathGeometry.PathSegment>> {segments};
                 }
-                case Quaratia.Platform.ArrowStyle.HalfArrow:
+                case Quaratia.Platform.ArrowStyle.HalfReverseCrow:
                 {
                     // A single barb on one side only, from near the tip back to the left rear.
                     global::Quaratia.Geometry.Vector2D start = vTo - vFrom * (0.35 * this.RAiZ) + vVertex * (0.15 * this.RAiZ);
@@ -309,7 +309,7 @@ namespace HAiF
 
                     return new List<List<global::PathGeometry.PathSegment>> {outline};
                 }
-                case Quaratia.Platform.ArrowStyle.BowArrow:
+                case Quaratia.Platform.ArrowStyle.CurvedReverseCrow:
                 {
                     global::Quaratia.Geometry.Vector2D lp = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) - vVertex * 5.0;
                     global::Quaratia.Geometry.Vector2D rp = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) + vVertex * 5.0;
@@ -323,7 +323,7 @@ namespace HAiF
 
                     return new List<List<global::PathGeometry.PathSegment>> {KAiv(curves)};
                 }
-                case Quaratia.Platform.ArrowStyle.ReverseArrow:
+                case Quaratia.Platform.ArrowStyle.Crow:
                 {
                     // The arrow points back along the line. Its tip is 5 further from vTo than the
                     // barb centre, which is 0.3 * RAiZ behind vTo.
@@ -337,7 +337,7 @@ namespace HAiF
 
                     return new List<List<global::PathGeometry.PathSegment>> {KAiv(curves)};
                 }
-                case Quaratia.Platform.ArrowStyle.EmptyArrow:
+                case Quaratia.Platform.ArrowStyle.HollowTriangle:
                 {
                     // The hollow styles build the filled outline first and then append an inner
                     // path to the same list. The outer path is always at index 0.
@@ -346,7 +346,7 @@ namespace HAiF
 
                     return paths;
                 }
-                case Quaratia.Platform.ArrowStyle.Slash:
+                case Quaratia.Platform.ArrowStyle.SlantedBar:
                 {
                     // p1 and p2 lie ahead of vTo and p3 and p4 behind it. The signed offsets mix
                     // in 0.7 * RAiZ, so the bar is slanted rather than square to the line.
@@ -367,48 +367,48 @@ namespace HAiF
 
                     return new List<List<global::PathGeometry.PathSegment>> {segments};
                 }
-                case Quaratia.Platform.ArrowStyle.EmptyKiteArrow:
+                case Quaratia.Platform.ArrowStyle.HollowDiamond:
                 {
                     List<List<global::PathGeometry.PathSegment>> paths = CreateKite(vTo, vFrom, vVertex);
                     AddInnerKite(vTo, vFrom, vVertex, paths);
 
                     return paths;
                 }
-                case Quaratia.Platform.ArrowStyle.Circle:
+                case Quaratia.Platform.ArrowStyle.FilledCircle:
                     return CreateCircle(vTo);
-                case Quaratia.Platform.ArrowStyle.EmptyCircle:
+                case Quaratia.Platform.ArrowStyle.HollowCircle:
                 {
                     List<List<global::PathGeometry.PathSegment>> paths = CreateCircle(vTo);
                     AddInnerCircle(vTo, paths);
 
                     return paths;
                 }
-                case Quaratia.Platform.ArrowStyle.Square:
+                case Quaratia.Platform.ArrowStyle.FilledSquare:
                     return CreateSquare(vTo, vFrom, vVertex);
-                case Quaratia.Platform.ArrowStyle.EmptySquare:
+                case Quaratia.Platform.ArrowStyle.HollowSquare:
                 {
                     List<List<global::PathGeometry.PathSegment>> paths = CreateSquare(vTo, vFrom, vVertex);
                     AddInnerSquare(vTo, vFrom, vVertex, paths);
 
                     return paths;
                 }
-                case Quaratia.Platform.ArrowStyle.EmptyTriangle:
+                case Quaratia.Platform.ArrowStyle.LargeHollowTriangle:
                 {
                     List<List<global::PathGeometry.PathSegment>> paths = CreateTriangle(vTo, vFrom, vVertex);
                     AddInnerTriangle(vTo, vFrom, vVertex, paths);
 
                     return paths;
                 }
-                case Quaratia.Platform.ArrowStyle.Triangle:
+                case Quaratia.Platform.ArrowStyle.LargeFilledTriangle:
                     return CreateTriangle(vTo, vFrom, vVertex);
-                case Quaratia.Platform.ArrowStyle.EmptyDiamond:
+                case Quaratia.Platform.ArrowStyle.LargeHollowDiamond:
                 {
                     List<List<global::PathGeometry.PathSegment>> paths = CreateDiamond(vTo, vFrom, vVertex);
                     AddInnerDiamond(vTo, vFrom, vVertex, paths);
 
                     return paths;
                 }
-                case Quaratia.Platform.ArrowStyle.Diamond:
+                case Quaratia.Platform.ArrowStyle.LargeFilledDiamond:
                     return CreateDiamond(vTo, vFrom, vVertex);
             }
 

@@ -95,7 +95,7 @@ namespace YL7 {
 				}
 				Quaratia.DocumentModel.Objects.TextRectObject oldTextObject = (object)this.widget as Quaratia.DocumentModel.Objects.TextRectObject;
 				if (oldTextObject != null) {
-					oldTextObject.h0v7(new EventHandler<S2p.ValueEventArgs<object>>(this.OnWidgetTextChanged));
+					oldTextObject.DataChanged -= new EventHandler<S2p.ValueEventArgs<object>>(this.OnWidgetTextChanged);
 				}
 			}
 
@@ -112,7 +112,7 @@ namespace YL7 {
 				}
 				Quaratia.DocumentModel.Objects.TextRectObject newTextObject = (object)this.widget as Quaratia.DocumentModel.Objects.TextRectObject;
 				if (newTextObject != null) {
-					newTextObject.B0vD(new EventHandler<S2p.ValueEventArgs<object>>(this.OnWidgetTextChanged));
+					newTextObject.DataChanged += new EventHandler<S2p.ValueEventArgs<object>>(this.OnWidgetTextChanged);
 				}
 			}
 
