@@ -1147,7 +1147,7 @@ namespace uTC
         [SpecialName]
         protected virtual bool wC4J()
         {
-            return !DVh();
+            return !IsEditorAttached;
         }
 
         public override void OnLostFocus(EventArgs a)

@@ -299,7 +299,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             return string.Format(lLQ0.ELQe.ULf1(338078), new object[]
             {
-                this.oI55(),
+                this.Name,
                 a,
                 num,
                 EVXj.StringExtensions.IfEmpty(this.Text, lLQ0.ELQe.ULf1(337964))

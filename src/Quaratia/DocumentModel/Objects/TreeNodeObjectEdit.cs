@@ -7,13 +7,15 @@ using System.Collections.Generic ;
 using System.Linq ;
 
 using Quaratia.Utilities ;
+using MelsaVanLib.Edits ;
+using ImageData = BmV.ImageAsset ;
 
 /// <summary>
 /// One undoable step on a set of tree nodes, with its kind fixed at construction. Commit may run
-/// again after UnCommit (redo), so state captured on the first Commit is reused rather than
+/// again after RollBack (redo), so state captured on the first Commit is reused rather than
 /// captured again.
 /// </summary>
-public class TreeNodeObjectEdit : UndoableEdit
+public class TreeNodeObjectEdit : CommandEditBase
 {
     #region Fields (10)
 
@@ -237,7 +239,7 @@ public class TreeNodeObjectEdit : UndoableEdit
         base.Commit () ;
     }
 
-    public override void UnCommit()
+    public override void RollBack()
     {
         switch (modificationType)
         {
@@ -307,7 +309,7 @@ public class TreeNodeObjectEdit : UndoableEdit
                     tno.IconImageBox.Image = mNewImages [tno] ;
                 break ;
         }
-        base.UnCommit () ;
+        base.RollBack () ;
     }
 
     #endregion Methods
@@ -324,7 +326,7 @@ public class TreeNodeObjectEdit : UndoableEdit
     /// The selection to show after this step. The edited nodes are returned when pForce is set or
     /// when no selection was given.
     /// </summary>
-    public override IEnumerable<DiagramObject> AffectedTreeNodeObjects(bool pForce = false)
+    public override IEnumerable<YJv.oJ2> GetObjectsToSelect(bool pForce = false)
     {
         if (pForce || (null == SelectOnCommit))
             return mTreeNodeObjects ;
