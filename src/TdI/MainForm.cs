@@ -5,8 +5,8 @@ namespace TdI
 {
     /// <summary>
     /// The application object that AppEngine.Start receives: it holds the open desktop clients and
-    /// runs application commands (build A's twin is the FFm of ClientApp.AppHost). No class in the
-    /// tree implements it yet.
+    /// runs application commands (build A's twin is the FFm of ClientApp.AppHost). DesktopApplication
+    /// implements it.
     /// </summary>
     public interface MainForm
     {

@@ -7,8 +7,8 @@ namespace TdI
     /// The program's entry point: sets up the platform services, creates the main window and its
     /// desktop client, and runs the message loop. The rest of startup (the shell, a new document,
     /// the command-line options and the licence load) runs from the client's startup timer once
-    /// the loop is running. AppEngine.Start is not called yet: it takes the application object
-    /// that holds the clients (MainForm), which no class in the tree implements.
+    /// the loop is running. AppEngine.Start gets the application object before the loop runs, so
+    /// the client's startup and its dialogs find it.
     /// </summary>
     public static class Program
     {
@@ -28,6 +28,7 @@ namespace TdI
             // The client binds itself to the window, becomes the current client and starts its
             // startup timer.
             new hdw.DesktopClient(window);
+            AppEngine.Start(new DesktopApplication(window));
             arTr.FormRunner.Current.run(window);
         }
     }
