@@ -87,6 +87,13 @@ namespace Quaratia.DocumentModel.Expressions
             TargetRepeaterScope = targetRepeaterScope;
         }
 
+        /// <summary>
+        /// Hook for a variable-name rewrite pass; the base holds no names of its own.
+        /// </summary>
+        protected virtual void RewriteVariableNamesInternal()
+        {
+        }
+
         #region Constructors
 
         protected Expr(gzw.qzn s, System.Guid id) : base(s, id)
