@@ -42,7 +42,7 @@ namespace gL3
             // would otherwise re-derive the state from its current selection.
             if (!kmJ.Amk.Normal(state))
             {
-                this.stateSelector.dsb5(kmJ.Amk.OsLA(state));
+                this.stateSelector.dsb5(kmJ.Amk.LocalizedName(state));
                 this.nh50(state);
                 return;
             }
@@ -112,7 +112,7 @@ namespace gL3
 
             var panel = new z4y.G4b(Gh5J.uCEn().Sm0E(), Quaratia.Platform.ControlSize.Regular, true);
             // The count returned for jhfj() is scaled by five before it is passed to the panel.
-            panel.Uhn7(Wgh.zgc.Count((object)this.jhfj()) * 5);
+            panel.ChangeDelay = Wgh.zgc.Count((object)this.jhfj()) * 5;
             this.phfn(panel);
 
             // GCsJ runs after the property list is attached, so visibility is filtered once before
@@ -143,9 +143,9 @@ namespace gL3
         {
             foreach (PName name in Xxsz.fxsm.PmWE)
             {
-                // Every name in PmWE gets an entry in the property list, and each entry's TyeI is
-                // given ahff. Visibility is decided afterwards by GCsJ.
-                this.dhfS().OhSY(name, false, -1d).TyeI(this.ahff);
+                // Every name in PmWE gets an entry in the property list, and ahff is added to each
+                // entry's EditingChanged. Visibility is decided afterwards by GCsJ.
+                this.dhfS().FindGridItem(name, false, -1d).EditingChanged += this.ahff;
             }
         }
 
@@ -166,9 +166,9 @@ namespace gL3
         /// </summary>
         public override void GCsJ()
         {
-            foreach (var item in this.dhfS().thUs)
+            foreach (var item in this.dhfS().Grids)
             {
-                switch (item.Uyeu())
+                switch (item.PropName)
                 {
                     case PName.selectedBackground:
                     case PName.disabledBackground:
@@ -208,7 +208,7 @@ namespace gL3
 
                 // In the hint state only properties listed in WmWI stay visible, even if the
                 // switch above showed them.
-                if (this.ih5T() == IxStyleState.Hint && item.Visible && !Xxsz.fxsm.WmWI.Contains(item.Uyeu()))
+                if (this.ih5T() == IxStyleState.Hint && item.Visible && !Xxsz.fxsm.WmWI.Contains(item.PropName))
                 {
                     item.Visible = false;
                 }

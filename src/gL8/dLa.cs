@@ -48,8 +48,8 @@ namespace gL8
             Oshq(new [] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             nshJ(new [] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             var panel = new StylePropertyPanel(this, Gh5J.uCEn().Sm0E());
-            panel.Uhn7(Wgh.zgc.Count((object)jhfj()) * 5);
-            panel.lhnH(global::Quaratia.RectD.Zero);
+            panel.ChangeDelay = Wgh.zgc.Count((object)jhfj()) * 5;
+            panel.ItemMargin = global::Quaratia.RectD.Zero;
             phfn(panel);
             ehfe(dhfS());
             // The height is recomputed each time the editor list resizes. It is the link's height
@@ -75,8 +75,8 @@ namespace gL8
             ? new[] { PName.BASE_STYLE, PName.FORE_GROUND_FILL, PName.ITALIC }
             : Ch5h() switch
             {
-                StyleMode.light or StyleMode.neutral or StyleMode.medium or StyleMode.bold => new[] { PName.BASE_STYLE, PName.FILL, PName.FORE_GROUND_FILL },
-                StyleMode.dark => new[] { PName.BASE_STYLE, PName.OPACITY, PName.IMAGE, PName.IMAGE_FILTER },
+                StyleMode.Shape or StyleMode.Text => new[] { PName.BASE_STYLE, PName.FILL, PName.FORE_GROUND_FILL },
+                StyleMode.Image => new[] { PName.BASE_STYLE, PName.OPACITY, PName.IMAGE, PName.IMAGE_FILTER },
                 _ => new[] { PName.BASE_STYLE, PName.FILL, PName.FORE_GROUND_FILL, PName.OPACITY }
             };
 
@@ -149,7 +149,7 @@ namespace gL8
             {
                 Overrides = false
             };
-            dhfS().phn2(true);
+            dhfS().TitleOnly = true;
             KhfF();
         }
         
@@ -162,7 +162,7 @@ namespace gL8
                 Oh5O.Ht4x();
                 FhfV();
                 Style = null;
-                foreach (var editor in dhfS().UhUa()) {
+                foreach (var editor in dhfS().GetStyleItems()) {
                     DetachEditor(editor);
                 }
             }
@@ -203,7 +203,7 @@ namespace gL8
             // When every editor ends up hidden, the defaults from xh97 are shown. The panel is
             // never left with no visible editors.
             var allHidden = true;
-            using (var editors = dhfS().thUs.GetEnumerator())
+            using (var editors = dhfS().Grids.GetEnumerator())
             {
                 while (editors.MoveNext())
                 {
@@ -258,9 +258,9 @@ namespace gL8
             public StylePropertyPanel(T owner, double columnWidth = 72)
             : base(ControlSize.Regular, true, true, columnWidth, 120)
             {
-                lhnH(global::Quaratia.RectD.Zero);
+                ItemMargin = global::Quaratia.RectD.Zero;
                 this.owner = owner;
-                AddControl(nhUT, true);
+                AddControl(SectionTitle, true);
                 AddProperties(PName.BASE_STYLE, PName.TYPEFACE);
             }
 
@@ -280,7 +280,7 @@ namespace gL8
                 if (Style != null)
                     ApplyProperty(Style[name], Style.Capabilities);
                 if (Xxsz.fxsm.PmWE.Contains(name))
-                    editor.TyeI(owner.ahff);
+                    editor.EditingChanged += owner.ahff;
                 if (editor is PropertyPanels.PropertiesEditor.ColorItem styledEditor)
                     owner.AttachEditor(styledEditor.ColorControl);
                 return editor;
@@ -329,7 +329,7 @@ namespace gL8
                 }
             }
 
-            protected override void JCsV(System.Collections.Generic.IEnumerable<dxd7.PropertyValue> properties, Quaratia.Platform.Controls.Capabilities capabilities)
+            protected override void SetFromProps(System.Collections.Generic.IEnumerable<dxd7.PropertyValue> properties, Quaratia.Platform.Controls.Capabilities capabilities)
             {
                 foreach (var property in properties)
                     ApplyProperty(property, capabilities);
