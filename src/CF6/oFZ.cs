@@ -173,6 +173,12 @@ namespace CF6
             return base.GetHashCode();
         }
 
+        /// <summary>The diagram made current by f0J0, or null.</summary>
+        public static pJE.tJh CurrentDiagram()
+        {
+            return currentDiagram;
+        }
+
         /// <summary>
         /// Temporarily makes the given diagram the static current diagram. Returns null when it is
         /// already current; disposing a real token restores the previous diagram.
