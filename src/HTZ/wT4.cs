@@ -7,7 +7,7 @@ namespace HTZ {
 
         public wT4(Gxd9.MxdE diagramObject, kbm.bbw context) {
             VxDz.txDm.oWct5B();
-            pNi(true);
+            SetUsesAttributedText(true);
             DiagramObject = diagramObject;
             Hyl9(context.iMGV().dyZk());
             SetController(context.iMGV());

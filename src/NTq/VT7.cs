@@ -53,8 +53,8 @@ namespace NTq
             public GroupItem()
             {
                 SetHighlighted(true);
-                qN0(false);
-                ScQ(false);
+                SetDropTarget(false);
+                SetOutlineVisible(false);
                 id = Guid.NewGuid();
             }
 
@@ -98,8 +98,8 @@ namespace NTq
             public mDL()
             {
                 SetDepth(1);
-                qN0(false);
-                ScQ(false);
+                SetDropTarget(false);
+                SetOutlineVisible(false);
                 id = Guid.NewGuid();
             }
 

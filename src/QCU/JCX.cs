@@ -100,8 +100,8 @@ public class JCX : QQY
     {
         VxDz.txDm.oWct5B();
         SetDepth(0);
-        qN0(true);
-        pci(false);
+        SetDropTarget(true);
+        SetLocked(false);
         SetController(parent);
         IxCase = ixCase;
 

@@ -1087,7 +1087,7 @@ namespace Wej
                 newNode.DiagramObject = a;
                 newNode.SetController(this);
                 newNode.HcF(true);
-                newNode.qN0(false);
+                newNode.SetDropTarget(false);
                 yChildNode = newNode;
             }
             yChildNode.SetClickable(true);

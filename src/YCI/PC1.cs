@@ -36,7 +36,7 @@ namespace YCI
         public PC1(IxEvent a, fQd.wQx b)
         {
 			// Calls run in this order so the event setter, which reads phWW(), runs after SetController(b).
-			qN0(false);
+			SetDropTarget(false);
 			SetController(b);
 			IxEvent = a;
         }

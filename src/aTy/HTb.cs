@@ -71,9 +71,9 @@ namespace aTy {
         public HTb() {
             VxDz.txDm.oWct5B();
             SetClickable(false);
-            qN0(false);
-            pNi(true);
-            pci(true);
+            SetDropTarget(false);
+            SetUsesAttributedText(true);
+            SetLocked(true);
         }
 
         public override string GetName() {

@@ -66,8 +66,8 @@ namespace fQd
         /// <param name="saveCollapsed"> </param>
         public void Collapse(tQX.ElementBase node, bool updateNodesinScrollView = false, bool saveCollapsed = true)
         {
-            // Returns early when the node is null or Eca is true.
-            if (node == null || node.Eca()) return;
+            // Returns early when the node is null or disposed.
+            if (node == null || node.IsDisposed()) return;
             // When zT4Q fails, the method returns before saveCollapsed is recorded, so nothing is
             // remembered for a node that was not collapsed.
             if (Wgh.zgc.zT4Q<tQX.ElementBase>(hVH, node))
@@ -88,7 +88,7 @@ namespace fQd
 
         public void Expand(tQX.ElementBase node, bool updateNodesInScrollView = false, bool saveExpanded = true, bool applyFilter = true)
         {
-            if (node == null || node.Eca()) return;
+            if (node == null || node.IsDisposed()) return;
             //If this node is already expanded, then don't do anything
             if (node.IsExpanded()) return;
             if (Wgh.zgc.zT4Q<tQX.ElementBase>(hVH, node))

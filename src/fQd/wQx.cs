@@ -853,6 +853,14 @@ public partial class wQx : Gnl.Unr
 			rowDragEnabled = value;
 		}
 
+		private bool checkBoxesShown;
+
+		/// <summary>Whether the rows show check boxes; rows get their own flag (kcn) only then.</summary>
+		public bool jFs()
+		{
+			return checkBoxesShown;
+		}
+
 		/// <summary>
 		/// Ends a text edit when the editor loses focus: the node leaves edit mode, is told the
 		/// final text and the editor is taken off the tree.

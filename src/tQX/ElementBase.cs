@@ -36,6 +36,8 @@ namespace tQX {
         private bool _isEditing;
         private bool _isDisposed;
         private bool _lastSpecialRow;
+        private bool _isActive;
+        private bool _showsCheckBox;
         #endregion
 
         #region State
@@ -634,6 +636,25 @@ namespace tQX {
 
         public void gcc(bool value) {
             this._lastSpecialRow = value;
+        }
+
+        /// <summary>
+        /// Cleared by the tree's filter on rows kept only as ancestors of matches (fQd.wQx.3), set
+        /// again when the filter is reset; state rows copy it from their panel row.
+        /// </summary>
+        public bool lcH() {
+            return this._isActive;
+        }
+
+        public void HcF(bool value) {
+            this._isActive = value;
+        }
+
+        /// <summary>
+        /// Set only while the tree shows check boxes (fQd.wQx.jFs).
+        /// </summary>
+        public void kcn(bool value) {
+            this._showsCheckBox = value;
         }
 
         #region Disposal

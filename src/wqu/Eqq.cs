@@ -34,9 +34,9 @@ namespace wqu
 
 			SetClickable(false);
 
-			qN0(false);
+			SetDropTarget(false);
 
-			pNi(false);
+			SetUsesAttributedText(false);
 		}
 
 		public override nQS.jQM CreateView()

@@ -16,7 +16,7 @@ namespace xTK
         public vTS()
         {
             VxDz.txDm.oWct5B();
-            pNi(true);
+            SetUsesAttributedText(true);
         }
 
         public IxAction Action

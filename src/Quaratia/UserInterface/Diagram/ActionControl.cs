@@ -39,8 +39,8 @@ namespace Quaratia.UserInterface.Diagram {
 			VxDz.txDm.oWct5B();
 			SetController(host);
 			SetDepth(0);
-			qN0(false);
-			pci(true);
+			SetDropTarget(false);
+			SetLocked(true);
 			Action = action;
 		}
 		#endregion
