@@ -168,7 +168,7 @@ namespace qxug
 					}
 					else
 					{
-						NWq0(segments, group, innerTarget, outerTarget);
+						_混合缓存(segments, group, innerTarget, outerTarget);
 					}
 				}
 				else if (isRotated)
@@ -208,7 +208,7 @@ namespace qxug
 				}
 				else if (useSimpleOutline)
 				{
-					lWqT(segments, shapeFlag, group, outerTarget);
+					RemoveOverlaps(segments, shapeFlag, group, outerTarget);
 				}
 				else
 				{

@@ -81,12 +81,12 @@ namespace qxug
           transform.oldTopCorner = transform.oldRect.wChI();
           List<List<TShape>> result = new List<List<TShape>>();
           foreach (List<TShape> group in shapeGroups)
-            result.Add(group.Select<TShape, TShape>(transform.ovj ?? (transform.ovj = new igb<TShape, TShape>(transform.ovk))).ITqD<TShape>());
+            result.Add(zgc.Select<TShape, TShape>(group, transform.ovj ?? (transform.ovj = new igb<TShape, TShape>(transform.ovk))).ITqD<TShape>());
           return result;
         }
         internal static vxqL oWur(IEnumerable<OffsetCurve> segments)
         {
-          return dxQC.sm6X(segments.Select<OffsetCurve, Qxqy>(jxuU.bvr.osj ?? (jxuU.bvr.osj = new igb<OffsetCurve, Qxqy>(jxuU.bvr.osc.oty))), false).Center;
+          return dxQC.sm6X(zgc.Select<OffsetCurve, Qxqy>(segments, jxuU.bvr.osj ?? (jxuU.bvr.osj = new igb<OffsetCurve, Qxqy>(jxuU.bvr.osc.oty))), false).Center;
         }
         private void pWup(List<OffsetCurve> path, OffsetCurve[] segments, List<List<Axqg>> lineEndShapes, bool expandSubSegments)
         {
@@ -95,13 +95,13 @@ namespace qxug
           List<List<xxAf>> outlines = new List<List<xxAf>>();
           foreach (List<int> run in runs)
           {
-            if (run.PTqx<int>())
+            if (zgc.PTqx<int>(run))
             {
               List<xxAf> middleParts = new List<xxAf>();
               List<xxAf> startParts = (List<xxAf>) null;
               xxAf[] lastParts = new xxAf[0];
               bool isFirst = true;
-              int lastIndex = run.Last<int>();
+              int lastIndex = zgc.Last<int>(run);
               foreach (int index in run)
               {
                 OffsetCurve segment = segments[index];
@@ -132,7 +132,7 @@ namespace qxug
                 endParts = startParts;
               // Line-end shapes are built only when a cap is set for an end that has parts. The
               // builder can replace both part lists, so they are read back after it runs.
-              if (!a2K.None(lineEnds.fWDR) && startParts.PTqx<xxAf>() || !a2K.None(lineEnds.fWDx) && endParts.PTqx<xxAf>())
+              if (!a2K.None(lineEnds.fWDR) && zgc.PTqx<xxAf>(startParts) || !a2K.None(lineEnds.fWDx) && zgc.PTqx<xxAf>(endParts))
               {
                 rxAa lineEndBuilder = new rxAa();
                 // The cap builder uses the same widened stroke width as the outline.
@@ -151,7 +151,7 @@ namespace qxug
               // twice.
               if (endParts != startParts)
                 startParts.AddRange((IEnumerable<xxAf>) endParts);
-              if (startParts.PTqx<xxAf>())
+              if (zgc.PTqx<xxAf>(startParts))
                 outlines.Add(startParts);
             }
           }
@@ -188,10 +188,10 @@ namespace qxug
         {
           // True only for exactly two segments where one matches the first predicate and neither
           // matches the second.
-          if (segments.Count<TSegment>() == 2 && segments.Count<TSegment>(jxuU.bvt<TSegment>.ovn ?? (jxuU.bvt<TSegment>.ovn = new Predicate<TSegment>(jxuU.bvt<TSegment>.ovm.ovp))) == 1)
+          if (zgc.Count<TSegment>(segments) == 2 && zgc.Count<TSegment>(segments, jxuU.bvt<TSegment>.ovn ?? (jxuU.bvt<TSegment>.ovn = new igb<TSegment, bool>(jxuU.bvt<TSegment>.ovm.ovp))) == 1)
           {
             igb<TSegment, bool> predicate = jxuU.bvt<TSegment>.ovo ?? (jxuU.bvt<TSegment>.ovo = new igb<TSegment, bool>(jxuU.bvt<TSegment>.ovm.ovq));
-            return !segments.WTqi<TSegment>(predicate);
+            return !zgc.WTqi<TSegment>(segments, predicate);
           }
           return false;
         }
@@ -207,8 +207,8 @@ namespace qxug
           VxAD gradientStroke = this.qW4W.GmNH() as VxAD;
           if (gradientStroke != null)
           {
-            strokeColors.Add(gradientStroke.cm7K().First<WxQE>().Color);
-            strokeColors.Add(gradientStroke.cm7K().Last<WxQE>().Color);
+            strokeColors.Add(zgc.First<WxQE>(gradientStroke.cm7K()).Color);
+            strokeColors.Add(zgc.Last<WxQE>(gradientStroke.cm7K()).Color);
           }
           else
             strokeColors.Add(this.qW4W.GmNH().Color);
@@ -216,24 +216,24 @@ namespace qxug
           JxQc gradientFill = LWqA().Fill as JxQc;
           if (gradientFill != null)
           {
-            colorSelector.fillColor.Add(gradientFill.DmA4().First<WxQE>().Color);
-            colorSelector.fillColor.Add(gradientFill.DmA4().Last<WxQE>().Color);
+            colorSelector.fillColor.Add(zgc.First<WxQE>(gradientFill.DmA4()).Color);
+            colorSelector.fillColor.Add(zgc.Last<WxQE>(gradientFill.DmA4()).Color);
           }
           else
             colorSelector.fillColor.Add(LWqA().Fill.Color);
           // Stroke colours are the solid colour, or the first and last gradient stops. Fill
           // colours are collected the same way and compared by the selector.
-          return strokeColors.ATqM<NxAU, int>(new igb<NxAU, IEnumerable<int>>(colorSelector.ovr), false).lT4g();
+          return zgc.ATqM<NxAU, int>(strokeColors, new igb<NxAU, IEnumerable<int>>(colorSelector.ovr), false).lT4g();
         }
         internal static bool qWqw(double value)
         {
           // Negative values and values within 1E-05 of zero both count.
-          return value < 0.0 || value.lTBJ(1E-05);
+          return value < 0.0 || value.IsZero(1E-05);
         }
         private void mWqt(List<List<OffsetCurve>> paths, int pathIndex, List<List<Axqg>> strokeShapes, List<List<Axqg>> fillShapes, List<List<xxAf>> outlines)
         {
           List<OffsetCurve> path = paths[pathIndex];
-          if (!path.PTqx<OffsetCurve>())
+          if (!zgc.PTqx<OffsetCurve>(path))
             return;
           double strokeWidth = qW4W.Width + xW40;
           bool fitsInStroke = true;
@@ -266,7 +266,7 @@ namespace qxug
               List<Axqg> target = shapes;
               OffsetSegment[] points = segment.baseNodes;
               igb<OffsetSegment, Axqg> selector = jxuU.bvr.osm ?? (jxuU.bvr.osm = new igb<OffsetSegment, Axqg>(jxuU.bvr.osc.oub));
-              IEnumerable<Axqg> collection = ((IEnumerable<OffsetSegment>) points).Select<OffsetSegment, Axqg>(selector);
+              IEnumerable<Axqg> collection = zgc.Select<OffsetSegment, Axqg>(((IEnumerable<OffsetSegment>) points), selector);
               target.AddRange(collection);
             }
             strokeShapes.Add(shapes);
@@ -274,8 +274,8 @@ namespace qxug
           else
           {
             Lx7f.ArcFiller outliner = new Lx7f.ArcFiller(paths, pathIndex, strokeWidth);
-            outliner.imzl();
-            strokeShapes.AddRange((IEnumerable<List<Axqg>>) outliner.rmzY(outlines));
+            outliner.FillGap();
+            strokeShapes.AddRange((IEnumerable<List<Axqg>>) outliner.FillStrips(outlines));
             fillShapes.AddRange((IEnumerable<List<Axqg>>) outliner.Fill());
           }
         }
@@ -303,8 +303,8 @@ namespace qxug
         }
         private void PWqM(OffsetCurve[] segments, bool closed, List<OffsetCurve> path, List<List<Axqg>> fillShapes, List<List<Axqg>> strokeShapes)
         {
-          int lastIndex = path.Last<OffsetCurve>().wWTS;
-          int firstIndex = path.First<OffsetCurve>().wWTS;
+          int lastIndex = zgc.Last<OffsetCurve>(path).wWTS;
+          int firstIndex = zgc.First<OffsetCurve>(path).wWTS;
           bool isSolid = eWuL();
           // Both sides are prepared before the closed and open branches, since each branch reads
           // them.
@@ -327,13 +327,13 @@ namespace qxug
                 // built from them.
                 fWqH<Axqg>(ref sides);
                 BWqV<Axqg>(sides);
-                if (sides.PTqx<List<Axqg>>())
+                if (zgc.PTqx<List<Axqg>>(sides))
                   fillShapes.AddRange((IEnumerable<List<Axqg>>) Jx7X.omLT(sides));
               }
               else
               {
                 List<List<Axqg>> dashedFill = new List<List<Axqg>>();
-                wWqs(path, dashedFill, true);
+                Union_1(path, dashedFill, true);
                 fillShapes.AddRange((IEnumerable<List<Axqg>>) dashedFill);
               }
             }
@@ -345,7 +345,7 @@ namespace qxug
           else
           {
             List<Axqg> outline = MWqN(segments, firstIndex, lastIndex);
-            if (!outline.PTqx<Axqg>())
+            if (!zgc.PTqx<Axqg>(outline))
               return;
             foreach (OffsetCurve segment in path)
             {
@@ -357,9 +357,9 @@ namespace qxug
             List<List<Axqg>> list = sides.bTuF<List<Axqg>>(jxuU.bvr.osn ?? (jxuU.bvr.osn = new igb<List<Axqg>, bool>(jxuU.bvr.osc.ouc))).ITqD<List<Axqg>>();
             // The bare outline is added only when the offset for the chosen side is not near zero.
             // A zero offset would duplicate it.
-            if (offsets != null && !offsets[side].lTBJ(1E-05))
+            if (offsets != null && !offsets[side].IsZero(1E-05))
               list.Add(outline);
-            if (!list.PTqx<List<Axqg>>())
+            if (!zgc.PTqx<List<Axqg>>(list))
               return;
             UWqy(path, fillShapes, isSolid, outline);
             strokeShapes.AddRange(list.bTuF<List<Axqg>>(jxuU.bvr.osp ?? (jxuU.bvr.osp = new igb<List<Axqg>, bool>(jxuU.bvr.osc.oud))));
@@ -370,7 +370,7 @@ namespace qxug
           if (!isSolid)
           {
             List<List<Axqg>> dashedFill = new List<List<Axqg>>();
-            wWqs(path, dashedFill, false);
+            Union_1(path, dashedFill, false);
             fillShapes.AddRange((IEnumerable<List<Axqg>>) dashedFill);
           }
           else
@@ -383,7 +383,7 @@ namespace qxug
             // A solid fill always includes the outline. Offset sides are added only when one of
             // them meets the predicate.
             List<List<Axqg>> sides = rWqK(path, 0, outline, UW4B, out offsets);
-            if (sides.WTqi<List<Axqg>>(jxuU.bvr.osq ?? (jxuU.bvr.osq = new igb<List<Axqg>, bool>(jxuU.bvr.osc.ouf))))
+            if (zgc.WTqi<List<Axqg>>(sides, jxuU.bvr.osq ?? (jxuU.bvr.osq = new igb<List<Axqg>, bool>(jxuU.bvr.osc.ouf))))
               shapes.AddRange((IEnumerable<List<Axqg>>) sides);
             fillShapes.AddRange((IEnumerable<List<Axqg>>) shapes);
           }

@@ -200,7 +200,7 @@ namespace qxug
         private void Union_1(List<OffsetCurve> a, List<List<Axqg>> c, bool isclose)
         {
             var d = new vxq8.LineDashPattern();
-            d.EWtS(qW4W, qW4W.Width + xW40);
+            d.ApplyPattern(qW4W, qW4W.Width + xW40);
             foreach (var item in a) item.links = kxqu.uxqq.TWtq(item, d);
             kxqu.uxqq.DWtQ(a, c, isclose);
         }

@@ -24,15 +24,15 @@ namespace qxug
         /// </summary>
         private static void jWq8(List<OffsetSegment> previous, List<OffsetSegment> next, int displacementIndex, bool forward)
         {
-            OffsetSegment last = previous.Last();
-            OffsetSegment first = next.First();
+            OffsetSegment last = zgc.Last(previous);
+            OffsetSegment first = zgc.First(next);
             Axqg lastPath = last.Offsets[displacementIndex];
             Axqg firstPath = first.Offsets[displacementIndex];
             // bothUnset is true only when neither end node holds a value for this displacement.
             // The overlap pass below runs only in that case.
             bool bothUnset = last.Points[displacementIndex].IsNaN() && first.Points[displacementIndex].IsNaN();
-            OffsetCurve lastOwner = lastPath.aWTY;
-            OffsetCurve firstOwner = firstPath.aWTY;
+            OffsetCurve lastOwner = (OffsetCurve)lastPath.aWTY;
+            OffsetCurve firstOwner = (OffsetCurve)firstPath.aWTY;
             bool adjustJoin, checkOverlap;
             vxqL anchor;
             // The two flags swap roles with direction. UmUl drives the join adjustment going
@@ -51,7 +51,7 @@ namespace qxug
             }
             // The spacing is always read from the first node of next, whatever the direction. It
             // scales every distance threshold below.
-            double spacing = next.First().XWts[displacementIndex];
+            double spacing = zgc.First(next).Distances[displacementIndex];
             if (adjustJoin)
             {
                 if (forward == true)
@@ -75,22 +75,22 @@ namespace qxug
                 OffsetSegment outerLast;
                 if (forward == false)
                 {
-                    outerLast = lastOwner.baseNodes.Last();
+                    outerLast = zgc.Last(lastOwner.baseNodes);
                 }
                 else
                 {
-                    outerLast = lastOwner.marginNodes.Last();
+                    outerLast = zgc.Last(lastOwner.marginNodes);
                 }
 
                 Axqg outerStart = outerLast.RawOffsets[displacementIndex];
                 OffsetSegment outerFirst;
                 if (forward == false)
                 {
-                    outerFirst = firstOwner.baseNodes.First();
+                    outerFirst = zgc.First(firstOwner.baseNodes);
                 }
                 else
                 {
-                    outerFirst = firstOwner.marginNodes.First();
+                    outerFirst = zgc.First(firstOwner.marginNodes);
                 }
                 Axqg outerEnd = outerFirst.RawOffsets[displacementIndex];
                 // When an owner has no outer path at that end, its own displaced path stands in
@@ -161,7 +161,7 @@ namespace qxug
                     // down.
                     List<AxqI[]> offsetCrossings = lastOffset.zChR(firstOffset, false, true, false);
                     vxqL junction = vxqL.NaN;
-                    if (offsetCrossings.PTqx())
+                    if (zgc.PTqx(offsetCrossings))
                     {
                         junction = offsetCrossings[0][0].cW0v;
                         //additional check to fix other edge cases
@@ -248,7 +248,7 @@ namespace qxug
                     if (distance < limit) nearPoints.Add(firstOwner.VWT5);
                 }
 
-                List<AxqI[]> overlaps = lastOwner.Dmng(firstOwner);
+                List<AxqI[]> overlaps = lastOwner.Dmng(firstOwner, false);
                 vxqL startDirection = startSegment.VWT5 - startSegment.kWTe;
                 vxqL endDirection = endSegment.VWT5 - endSegment.kWTe;
                 double dot = startDirection * endDirection;
@@ -260,7 +260,7 @@ namespace qxug
                 double distanceThreshold2 = (spacing * spacing) / (2 - 2 * Math.Sqrt(cosSquared));
                 // Keeps only those overlap points, on the side nearest the start, that lie within
                 // the angle-based squared distance of the junction.
-                nearPoints.AddRange(overlaps.Select(pair => pair[whichOneIsNearStart].cW0v).bTuF(near => (near - originalJunction).LengthSquared() < distanceThreshold2));
+                nearPoints.AddRange(zgc.Select(overlaps, pair => pair[whichOneIsNearStart].cW0v).bTuF(near => (near - originalJunction).LengthSquared() < distanceThreshold2));
                 // If the two displaced paths already meet end to start, nothing here needs
                 // trimming.
                 if (first.Offsets[displacementIndex].kWTe != last.Offsets[displacementIndex].VWT5)
@@ -277,7 +277,7 @@ namespace qxug
                         for (int index = previous.Count - 1; index >= 0; --index)
                         {
                             List<AxqI[]> hits = previous[index].GetIntersections(candidate, displacementIndex);
-                            if (hits.PTqx())
+                            if (zgc.PTqx(hits))
                             {
                                 match = AxqI.gW0M(hits);
                                 if (iWqD(originalJunction, match[0].cW0v, nearPoints))
@@ -328,11 +328,11 @@ namespace qxug
                             {
                                 if (displaced.Joins[displacementIndex] != null)
                                 {
-                                    List<List<AxqI[]>> hits = branches.Select(branch => branch.wWtw(displaced, displacementIndex))
-                                        .bTuF(hit => hit != null && hit.bTuF(entry => entry != null && entry.Length > 0).PTqx()).ITqD();
-                                    if (hits.PTqx())
+                                    List<List<AxqI[]>> hits = zgc.Select(branches, branch => branch.GetIntersections(displaced, displacementIndex))
+                                        .bTuF(hit => hit != null && zgc.PTqx(hit.bTuF(entry => entry != null && entry.Length > 0))).ITqD();
+                                    if (zgc.PTqx(hits))
                                     {
-                                        double fraction = hits.tT4x(hit => hit[0][0].aW0T.SWMW[distanceIndex].WWSW);
+                                        double fraction = hits.iT43(hit => hit.iT43(junction => junction[0].BW00));
                                         // Moves the trim point 1% along the path past the greatest
                                         // hit fraction, capped at 1, so the kept end stays clear
                                         // of the crossing.
@@ -343,11 +343,11 @@ namespace qxug
                                         break;
                                     }
                                 }
-                                List<List<AxqI[]>> crossingHits = branches.Select(branch => branch.wWtw(displaced, displacementIndex))
-                                    .bTuF(hit => hit != null && hit.bTuF(entry => entry != null && entry.Length > 0).PTqx()).ITqD();
-                                if (crossingHits.PTqx())
+                                List<List<AxqI[]>> crossingHits = zgc.Select(branches, branch => branch.GetIntersections(displaced, displacementIndex))
+                                    .bTuF(hit => hit != null && zgc.PTqx(hit.bTuF(entry => entry != null && entry.Length > 0))).ITqD();
+                                if (zgc.PTqx(crossingHits))
                                 {
-                                    double fraction = crossingHits.tT4x(hit => hit[0][0].aW0T.SWMW[distanceIndex].WWSW);
+                                    double fraction = crossingHits.iT43(hit => hit.iT43(junction => junction[0].BW00));
                                     fraction = Math.Min(1, fraction + 0.01);
                                     path = displaced.Offsets[displacementIndex];
                                     point = path.XCxR(fraction);
@@ -382,11 +382,11 @@ namespace qxug
                         {
                             if (displaced.Offsets[displacementIndex] != null)
                             {
-                                List<List<AxqI[]>> hits = branches.Select(branch => branch.wWtw(displaced, displacementIndex))
-                                    .bTuF(hit => hit != null && hit.bTuF(entry => entry != null && entry.Length > 0).PTqx()).ITqD();
-                                if (hits.PTqx())
+                                List<List<AxqI[]>> hits = zgc.Select(branches, branch => branch.GetIntersections(displaced, displacementIndex))
+                                    .bTuF(hit => hit != null && zgc.PTqx(hit.bTuF(entry => entry != null && entry.Length > 0))).ITqD();
+                                if (zgc.PTqx(hits))
                                 {
-                                    double fraction = hits.iT43(hit => hit[0][0].aW0T.SWMW[distanceIndex].WWSW);
+                                    double fraction = hits.iT43(hit => hit.iT43(junction => junction[0].BW00));
                                     // Mirrors the step above. It takes the smallest hit fraction
                                     // and moves 1% back, floored at 0.
                                     fraction = Math.Max(0, fraction - 0.01);
@@ -397,11 +397,11 @@ namespace qxug
                                 }
                                 else if (displaced.Joins[displacementIndex] != null)
                                 {
-                                    hits = branches.Select(branch => branch.wWtw(displaced, displacementIndex))
-                                        .bTuF(hit => hit != null && hit.bTuF(entry => entry != null && entry.Length > 0).PTqx()).ITqD();
-                                    if (hits.PTqx())
+                                    hits = zgc.Select(branches, branch => branch.GetIntersections(displaced, displacementIndex))
+                                        .bTuF(hit => hit != null && zgc.PTqx(hit.bTuF(entry => entry != null && entry.Length > 0))).ITqD();
+                                    if (zgc.PTqx(hits))
                                     {
-                                        double fraction = hits.iT43(hit => hit[0][0].aW0T.SWMW[distanceIndex].WWSW);
+                                        double fraction = hits.iT43(hit => hit.iT43(junction => junction[0].BW00));
                                         fraction = Math.Max(0, fraction - 0.01);
                                         path = displaced.Offsets[displacementIndex];
                                         point = path.XCxR(fraction);
@@ -447,11 +447,11 @@ namespace qxug
                     xWqb(((object[])owners)[current], ((object[])owners)[other]);
                     jWq8(currentNodes, otherNodes, displacementIndex, true);
                 }
-                if (otherNodes.PTqx())
+                if (zgc.PTqx(otherNodes))
                 {
                     current = other;
                 }
-                else if (currentNodes.PTqx() == false)
+                else if (zgc.PTqx(currentNodes) == false)
                 {
                     current = current == endIndex ? startIndex : current + 1;
                 }
@@ -474,11 +474,11 @@ namespace qxug
                 {
                     jWq8(currentNodes, otherNodes, displacementIndex, false);
                 }
-                if (otherNodes.PTqx())
+                if (zgc.PTqx(otherNodes))
                 {
                     current = other;
                 }
-                else if (currentNodes.PTqx() == false)
+                else if (zgc.PTqx(currentNodes) == false)
                 {
                     current = current == startIndex ? endIndex : current - 1;
                 }
@@ -511,7 +511,7 @@ namespace qxug
                         block.Remove(block[0]);
                     }
                 }
-                if (block.PTqx())
+                if (zgc.PTqx(block))
                 {
                     kept.Add(block);
                 }
@@ -551,7 +551,7 @@ namespace qxug
             // Starting from the last item closes the loop. For items A, B, C the links are C→A,
             // A→B and B→C. The sequence is enumerated twice, so it must give the same order both
             // times.
-            T c = items.Last();
+            T c = zgc.Last(items);
             foreach (T d in items)
             {
                 c.Link(d);
@@ -565,7 +565,7 @@ namespace qxug
         /// </summary>
         public static List<List<xxAf>> SWqf(IEnumerable<List<lxAZ>> a)
         {
-            List<List<xxAf>> b = a.Select(IWq5).ITqD();
+            List<List<xxAf>> b = zgc.Select(a, IWq5).ITqD();
             fWqH(ref b);
             BWqV(b);
             return b;

@@ -510,6 +510,51 @@ namespace qxug
             public Axqg slicedSegment;
         }
 
+        private sealed class bvs<TShape> where TShape : mxqK
+        {
+            internal TShape ovk(TShape shape)
+            {
+                return (TShape)shape.NCxD(ovl);
+            }
+
+            /// <summary>
+            /// The point is made relative to oldTopCorner, mapped to oldRect's unit space, then
+            /// placed into newRect.
+            /// </summary>
+            internal vxqL ovl(vxqL point)
+            {
+                return exQj.dxQC.Jmrh(newRect, oldRect.PChB(point - oldTopCorner));
+            }
+
+            public nxqb.IPointQuad newRect;
+
+            public nxqb.IPointQuad oldRect;
+
+            public vxqL oldTopCorner;
+
+            public igb<TShape, TShape> ovj;
+        }
+
+        [Serializable]
+        private sealed class bvt<TSegment> where TSegment : xxAf
+        {
+            internal bool ovp(TSegment x)
+            {
+                return x.LmUt;
+            }
+
+            internal bool ovq(TSegment x)
+            {
+                return x.LmUt && !x.kWTn;
+            }
+
+            public static readonly jxuU.bvt<TSegment> ovm = new jxuU.bvt<TSegment>();
+
+            public static igb<TSegment, bool> ovn;
+
+            public static igb<TSegment, bool> ovo;
+        }
+
         [Serializable]
         private sealed partial class bvr
         {
