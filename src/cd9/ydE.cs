@@ -52,16 +52,16 @@ namespace cd9
                 // added before the client area. The client area is always the last left entry.
                 foreach (KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> left in this.J4k(Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.Dock == DockStyle.Left && l.Visible)))
                 {
-                    this.dockPanel.g7j(left.Value.Item2, left.Value.Item1, DockStyle.Left);
+                    this.dockPanel.AddCell(left.Value.Item2, left.Value.Item1, DockStyle.Left);
                 }
                 // The client area is docked last on the left with a weight of 1.0, a minimum of
                 // 100 and no upper bound.
-                this.dockPanel.g7j(global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1.0, 100.0, double.MaxValue), this.client.Ixc(), DockStyle.Left);
+                this.dockPanel.AddCell(global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1.0, 100.0, double.MaxValue), this.client.Ixc(), DockStyle.Left);
                 // Right columns go through JT4o before they are added, so their order differs from
                 // the ascending order used for the left side.
                 foreach (KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> right in Wgh.zgc.JT4o<KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>>>(this.J4k(Wgh.zgc.bTuF<ToolboxLayoutInfo>(this.E4Y, l => l.Dock == DockStyle.Right && l.Visible))))
                 {
-                    this.dockPanel.g7j(right.Value.Item2, right.Value.Item1, DockStyle.Right);
+                    this.dockPanel.AddCell(right.Value.Item2, right.Value.Item1, DockStyle.Right);
                 }
             }
             finally
@@ -336,7 +336,7 @@ namespace cd9
                     index = childIndex + 1;
                 }
                 v7X.A7p container = new v7X.A7p(this, info);
-                table.d7L(index, container.atwp(), container, DockStyle.None);
+                table.InsertCell(index, container.atwp(), container, DockStyle.None);
             }
             return columns;
         }

@@ -14,22 +14,16 @@ namespace sHK
     {
         public MHD.NHe shape;
         public yxTX.GxTp contextMenu;
-        public override Quaratia.Platform.ToolBoxContext CoordinatesType
+        public override Quaratia.Platform.ToolBoxContext FCMQ()
         {
-            get
-            {
-                return Quaratia.Platform.ToolBoxContext.IconToolbar;
-            }
+            return Quaratia.Platform.ToolBoxContext.IconToolbar;
         }
 
-        public override string coordinates
+        public override string UCMM()
         {
-            get
-            {
-                return ("Reference+");
-            }
+            return ("Reference+");
         }
-        public override int CoordinatesType1 => (400);
+        public override int XCM2() => (400);
         public IEnumerable<GnV.JnP> CallGroup
         {
             get
@@ -43,11 +37,11 @@ namespace sHK
                 });
             }
         }
-        public override void CoordinatesType2()
+        public override void uCMR()
         {
         }
 
-        public override void CoordinatesMixed()
+        public override void KCMP()
         {
             // The shape must exist before the menu, ports and handler are set up, because
             // CallGroup and OnMouseDown both read it.
@@ -78,7 +72,7 @@ namespace sHK
             AddStateChangedHandler(new EventHandler<QvZ.Sv4>(OnStateChanged));
         }
 
-        protected override void OnMouseDown(C20.a2t e)
+        protected override void UCMD(C20.a2t e)
         {
             if (e.MouseButton == Quaratia.Platform.AxMouseButtons.Right)
             {
@@ -88,15 +82,12 @@ namespace sHK
                 e.Handled = true;
             }
 
-            base.OnMouseDown(e);
+            base.UCMD(e);
         }
 
-        public override tn0.Vnt WidgetAccessible
+        public override tn0.Vnt GetCache()
         {
-            get
-            {
-                return Host;
-            }
+            return Host;
         }
     }
 }
