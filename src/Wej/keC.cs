@@ -278,7 +278,7 @@ namespace Wej
         /// <summary>
         /// Placeholder rows have no editor object to link to, so they return null.
         /// </summary>
-        protected override GnV.JnP xCR0(tQX.ElementBase a)
+        protected override GnV.JnP NodePreview(tQX.ElementBase a)
         {
             oeu.Ceq node = a as oeu.Ceq;
             if (node == null)
@@ -394,17 +394,19 @@ namespace Wej
             base.WCRW(a);
         }
         
-        [System.Runtime.CompilerServices.SpecialName]
-        protected override bool BCRq()
+        protected override bool ShowPopupLeftSide
         {
-            // BCRq is always false while the client reports FaP. Otherwise it is true when this
-            // panel's centre lies to the right of the editor's.
-            if (Client != null && Client.FaP())
+            get
             {
-                return false;
+                // Always false while the client reports FaP. Otherwise it is true when this
+                // panel's centre lies to the right of the editor's.
+                if (Client != null && Client.FaP())
+                {
+                    return false;
+                }
+                global::Geometry.Vector2D center = xyZg(this);
+                return center.X > xyZg(DiagramEditor).X;
             }
-            global::Geometry.Vector2D center = xyZg(this);
-            return center.X > xyZg(DiagramEditor).X;
         }
         
         [System.Runtime.CompilerServices.SpecialName]

@@ -215,6 +215,11 @@ namespace fQd
         {
         }
 
+        /// <summary>Clears the selection marks of the rows ("select none"); the plain tree marks none.</summary>
+        public virtual void dC2l()
+        {
+        }
+
         /// <summary>
         /// Runs when the client signals. The else-if chain replays at most one deferred action. A
         /// pending full refresh outranks a pending redraw, which outranks queued filter work,
