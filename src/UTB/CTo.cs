@@ -132,7 +132,7 @@ namespace UTB
             pDZ panel = this.Panel();
             if (panel != null && !panel.Ls7z() && panel.kyf4() != null)
             {
-                if (panel.kyf4().dhfS().ehnV())
+                if (panel.kyf4().dhfS().TitleOnly)
                 {
                     return null;
                 }

@@ -38,17 +38,17 @@ namespace UTB
                 dictionary.Add(IxStyleState.Hint, hVv.VV2.DT1g("Style_Hint"));
                 dictionary.Add(IxStyleState.Selected, hVv.VV2.DT1g("Style_Selected"));
                 this.styleKeys = dictionary;
-                this.vhmq(CTo.LhBW[this.State()]);
+                this.CreateTitleLabel(CTo.LhBW[this.State()]);
                 GnV.JnP icon = new GnV.JnP()
                 {
                     Size = new global::Quaratia.SizeD(14.0, 13.0)
                 };
                 icon.MinimumSize = new global::Quaratia.SizeD(14.0, 13.0);
-                this.Xhme = icon;
-                this.Xhme.KeyPress += new EventHandler<rvy.pvb>(this.OnIconDrag);
-                this.Xhme.MouseDown += new EventHandler<QvZ.Sv4>(this.dhm4);
-                this.Xhme.Location = new global::Geometry.Vector2D(13.0, 4.0);
-                this.AddControl(this.Xhme, true);
+                this._accessoryControl = icon;
+                this._accessoryControl.KeyPress += new EventHandler<rvy.pvb>(this.OnIconDrag);
+                this._accessoryControl.MouseDown += new EventHandler<QvZ.Sv4>(this.OnTitleLabelMouseDown);
+                this._accessoryControl.Location = new global::Geometry.Vector2D(13.0, 4.0);
+                this.AddControl(this._accessoryControl, true);
                 this.dropdownIcon = new V0H.TextLabel("dropdown_triangle.png", AppRuntime.AppHost.Assets.yvN3().Pm5K(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
                 {
                     VerticalAlignment = AxStringAlignment.Far,
@@ -64,7 +64,7 @@ namespace UTB
                 this.dropdownArea = area;
                 this.dropdownArea.MouseDown += new EventHandler<QvZ.Sv4>(this.OnDropdownMouseDown);
                 this.AddControls(new GnV.JnP[2] { this.dropdownIcon, this.dropdownArea });
-                this.Qhma();
+                this.CreateButtons();
                 this.Ahmn.Visible = false;
                 // Layout is run once at the end, after every child control has been added.
                 this.PCRH();
@@ -111,7 +111,7 @@ namespace UTB
                 }
             }
 
-            protected override double wC4f() =>
+            protected override double GetHeaderHeight() =>
                 this.Row().DefaultRowHeight();
 
             /// <summary>
@@ -122,7 +122,7 @@ namespace UTB
             {
                 if (this.IsActive)
                 {
-                    this.fyfO(new gL8.dLa(this.EhmQ().Editor, this.State(), this.Widgets));
+                    this.fyfO(new gL8.dLa(this.GetClient().Editor, this.State(), this.Widgets));
                     this.editorHeight = this.kyf4().Height;
                     this.Vhmi(this.kyf4(), this.Hhml(), 0.0);
                     this.kyf4().Ah5w(this.Aes().Current);
@@ -168,16 +168,16 @@ namespace UTB
                 // Width is clamped from below at 0 in case the owning list reports a negative
                 // width.
                 this.Width = global::Shared.Numerics.NumberExtensions.Max(this.Row().GetController().Width, 0.0);
-                this.mhmC().X = 35.0;
-                this.mhmC().Y = 5.0;
+                this.GetTitleLabel().X = 35.0;
+                this.GetTitleLabel().Y = 5.0;
                 // The label is kept at least 50 wide.
-                this.mhmC().Width = global::Shared.Numerics.NumberExtensions.Max(this.mhmC().Width, 50.0);
-                V0H.TextLabel label = this.mhmC();
-                label.Height = this.mhmC().lvrj().Height;
+                this.GetTitleLabel().Width = global::Shared.Numerics.NumberExtensions.Max(this.GetTitleLabel().Width, 50.0);
+                V0H.TextLabel label = this.GetTitleLabel();
+                label.Height = this.GetTitleLabel().TextRectangle.Height;
                 this.nhmJ();
                 if (this.chmd())
                 {
-                    this.Ihmx();
+                    this.LayoutContent();
                 }
                 // Height is set only after label and editor layout, because it is measured from
                 // them.
@@ -190,13 +190,13 @@ namespace UTB
             {
                 if (this.kyf4() != null)
                 {
-                    if (this.kyf4().dhfS().ehnV())
+                    if (this.kyf4().dhfS().TitleOnly)
                         return null;
                     return this.kyf4().Style.qmBH("Bar_Background");
                 }
                 IEnumerable<YJv.oJ2> source = this.Widgets;
                 if (source == null)
-                    source = this.EhmQ().Editor.Selection;
+                    source = this.GetClient().Editor.Selection;
                 List<YJv.oJ2> items = Wgh.zgc.ITqD<YJv.oJ2>(source);
                 if (LJz.DiagramObjectExtensions.HasMixedStyles(items, this.State()))
                     return null;
@@ -223,7 +223,7 @@ namespace UTB
             {
                 // Handlers removed here must match the three added in JyfM.
                 this.kyf4().ch9X(new EventHandler<S2p.ValueEventArgs<bool>>(this.OnEditorToggled));
-                this.Aes().GetController().SVs(new EventHandler(this.OnRowChanged));
+                this.Aes().GetController().RemoveSelectionChangedHandler(new EventHandler(this.OnRowChanged));
                 this.kyf4().Resize -= new EventHandler<Uvp.DvW>(this.OnEditorHeightChanged);
             }
 
@@ -244,7 +244,7 @@ namespace UTB
             {
                 if (this.Host != null)
                 {
-                    this.Host.Es2X(new EventHandler(this.hhmu));
+                    this.Host.Es2X(new EventHandler(this.OnActivateRequested));
                 }
                 base.XC2O(a);
             }
@@ -253,7 +253,7 @@ namespace UTB
             {
                 if (this.Host != null)
                 {
-                    this.Host.fs2p(new EventHandler(this.hhmu));
+                    this.Host.fs2p(new EventHandler(this.OnActivateRequested));
                 }
                 base.BC23(a);
             }
