@@ -61,12 +61,6 @@ namespace BZA
             }
         }
 
-        /// <summary>The processed error the window reports (Error), under the name build C's callers use.</summary>
-        public Exception Xhjk()
-        {
-            return Error;
-        }
-
         public string ServiceUrl
         {
             get { return _serviceUrl; }

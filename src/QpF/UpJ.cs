@@ -10,9 +10,9 @@ using Preferences;
 namespace QpF {
     public partial class UpJ : Form {
 
-        private readonly FeedbackInput _ib;
+        private readonly ConnectToServerWindow _ib;
 
-        public UpJ(FeedbackInput input) {
+        public UpJ(ConnectToServerWindow input) {
             try {
                 // Errors are reported to both sinks before the form is built, and any exception
                 // from reporting is swallowed so a failing reporter cannot stop the error dialog
@@ -77,7 +77,7 @@ namespace QpF {
             base.Dispose(disposing);
         }
 
-        public FeedbackInput Input {
+        public ConnectToServerWindow Input {
             get {
                 return _ib;
             }

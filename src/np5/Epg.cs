@@ -319,11 +319,11 @@ namespace np5
 		private static AxDialogResult ShowWebPickerDialog(object dialogObject)
 		{
 			BZA.ConnectToServerWindow dialog = (BZA.ConnectToServerWindow)dialogObject;
-			if ((object)dialog.Xhjk() != null)
+			if ((object)dialog.Error != null)
 			{
-				aUS.hUM.FTmr(dialog.Xhjk(), null);
+				aUS.hUM.FTmr(dialog.Error, null);
 			}
-			return new QpF.UpJ(dialog).ShowDialog();
+			return (AxDialogResult)new QpF.UpJ(dialog).ShowDialog();
 		}
 
 		private static AxDialogResult ShowProgressDialog(object dialogObject)
