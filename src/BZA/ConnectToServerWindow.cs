@@ -1,28 +1,14 @@
-using Quaratia.Platform;
-using G4m;
-using h2J;
-using h49;
-using hVv;
-using TdI;
-using UVR;
-using VxDz;
-using VzJ;
-using wxDc;
-using X5SG;
-using Y4O;
-using ZWQB;
 using System;
-using System.Windows.Forms;
 
 namespace BZA
 {
-    public partial class ConnectToServerWindow : AxFramelessDialogWindow
+    public partial class ConnectToServerWindow : h49.O4E
     {
         #region Variables
         private Exception _error;
         private string _serviceUrl;
         private string _message;
-        private bool _closeWindow = false;
+        private bool _includeNotes = false;
         #endregion
 
         #region Constructors
@@ -48,12 +34,12 @@ namespace BZA
             {
                 // The exception is processed before it is stored, so Error may differ from the
                 // value passed in.
-                _error = AxGlobals.UserInterface.ProcessExceptionBeforeUI(value);
+                _error = AppRuntime.AppHost.Services.sClv(value);
                 // Reporting is best effort; any failure is swallowed so building the window never
                 // throws from here.
                 try
                 {
-                    ErrorReporter.ReportError(_error);
+                    UVR.EV6.RTi4(_error);
                 }
                 catch (Exception)
                 {
@@ -78,33 +64,13 @@ namespace BZA
             }
         }
 
-        public bool CloseWindow
+        /// <summary>Whether the user's notes go with the report (the dialog's include-notes box).</summary>
+        public bool IncludeNotes
         {
-            get { return _closeWindow; }
-            set { _closeWindow = value; }
+            get { return _includeNotes; }
+            set { _includeNotes = value; }
         }
 
-        #endregion
-
-        #region Protected and Private members
-
-        /// <summary>
-        /// On OK the dialog submits first; if Submit turns the result into Cancel, the frame is
-        /// popped with true before the base setup runs.
-        /// </summary>
-        public override void SetUpIn(FrameStack stack)
-        {
-            if (DialogResult == AxDialogResult.OK)
-            {
-                Submit();
-                if (DialogResult == AxDialogResult.Cancel)
-                {
-                    stack.PopFrame(true);
-                }
-            }
-            // Runs on every path, including after a pop, so base setup is never skipped.
-            base.SetUpIn(stack);
-        }
         #endregion
     }
 }

@@ -30,6 +30,8 @@ namespace PtI
         void VC6Y();
         void AClZ(Lg5.Ogg action, bool synchronous = true);
         string rClu(string path);
+        /// <summary>Wraps an IO error with the processes that hold its file, before it is shown.</summary>
+        System.Exception sClv(System.Exception exception);
         LO1.jO5 BCl9(string name = "");
         T tClf<T>(bool flag = false, string content = null, bool cssLineHeight = false) where T : class, VOA.JOH;
         nOj.IWindowlessControlHost aClL(EO3.kOV owner = null);

@@ -120,7 +120,7 @@ namespace QpF {
                     return;
                 }
             }
-            _ib.Result = AxDialogResult.OK;
+            _ib.DialogResult = AxDialogResult.OK;
             _ib.Message = notesTxtBox.Text;
             _ib.Email = FeedbackTools.NormalizeEmail(emailTxtBox.Text);
             _ib.IncludeNotes = includeNotesCheckBox.Checked;
@@ -131,7 +131,7 @@ namespace QpF {
         }
 
         private void cancelBtnClick(object sender, EventArgs e) {
-            _ib.Result = AxDialogResult.Cancel;
+            _ib.DialogResult = AxDialogResult.Cancel;
             UpdateState(false);
             Close();
         }

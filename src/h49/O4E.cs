@@ -224,7 +224,7 @@ namespace h49
 
         public void vhAd(EventHandler<h2J.VariableEventArgs> handler) { _closing.Remove(handler); }
 
-        public void nCsg(h2J.VariableEventArgs args) { _closing.Raise(this, args); }
+        public virtual void nCsg(h2J.VariableEventArgs args) { _closing.Raise(this, args); }
 
         public event EventHandler DialogClosed {
             add { _dialogClosed.Add(value, true); }
