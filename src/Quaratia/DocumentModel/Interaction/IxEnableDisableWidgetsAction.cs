@@ -1,5 +1,4 @@
 using Quaratia.Platform;
-using iygO;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
@@ -7,7 +6,7 @@ using System.Runtime.Serialization;
 namespace Quaratia.DocumentModel.Interaction
 {
     [DataContract(Namespace = "", Name = "action", IsReference = true)]
-    public class IxEnableDisableWidgetsAction : IxPathInfoMapAction<EnableDisableWidgetsInfo>
+    public partial class IxEnableDisableWidgetsAction : IxPathInfoMapAction<EnableDisableWidgetsInfo>
     {
         private EnableActionType defaultEnable;
 
@@ -72,7 +71,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// Each EnableActionType maps to exactly one section name; an unlisted value matches no
         /// section.
         /// </summary>
-        protected override bool VL51(string a, EnableDisableWidgetsInfo b)
+        protected override bool IsValidToAdd(string a, EnableDisableWidgetsInfo b)
         {
             switch (b.EnableAction)
             {
@@ -88,7 +87,7 @@ namespace Quaratia.DocumentModel.Interaction
             get { return "actionEnableDisableWidgets"; }
         }
 
-        protected override EnableDisableWidgetsInfo YLPp(AygU a)
+        protected override EnableDisableWidgetsInfo CreateInfoForPath(CF6.oFZ a)
         {
             // New per-target info takes the current instance default rather than always Enable.
             return new EnableDisableWidgetsInfo(Vmsi(), DefaultEnable);
@@ -105,24 +104,6 @@ namespace Quaratia.DocumentModel.Interaction
             // added afterwards start with the same choice.
             PathsInfoMap[a].EnableAction = DefaultEnable = b;
             OnActionChanged();
-        }
-
-        protected override string DLPz(tV0a.TV0l a)
-        {
-            // Versions at or above the threshold use the newer resource key; older ones keep the
-            // earlier key.
-            return a >= xIFu.xIFS.aIsF ? "actionEnableDisableWidgetsOnWidgets1WidgetIs6Action" : "actionEnableDisableWidgetsOnWidgetsWidgetIs6Action";
-        }
-
-        protected override string pL5x(tV0a.TV0l a)
-        {
-            return a >= xIFu.xIFS.aIsF ? "actionEnableDisableWidgetsOnTarget" : "actionEnableDisableWidgetsTarget";
-        }
-
-        protected override void qL5r()
-        {
-            foreach (AygU i in IxDiagramObjectPathsAction.X1gt(Lmsk()))
-                VLPk(i);
         }
     }
 
@@ -161,12 +142,12 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public override string GLPQ(AygU a = null)
+        public override string GetText(CF6.oFZ a = null)
         {
             return AIVB.sIVi.CIVm("action_Prefix", new object[] { TypeString });
         }
 
-        public override string bLPf(string a, AygU b)
+        public override string GetInfoText(string a, CF6.oFZ b)
         {
             return TypeString + ": " + a;
         }

@@ -9,10 +9,8 @@ namespace Quaratia.DocumentModel.Interaction
 	/// Action that changes a widget's opacity, with optional easing and duration, kept per widget
 	/// path.
 	/// </summary>
-	public class IxSetOpacityAction : IxPathInfoMapAction<SetOpacityInfo>
+	public partial class IxSetOpacityAction : IxPathInfoMapAction<SetOpacityInfo>
 	{
-		protected override IEnumerable<string> Filter { get { return IxAction.SameLayerAsActionFilter; } }
-
 		public IxSetOpacityAction(gzw.qzn p, Dictionary<string, double> d) : base(p, d) { }
 		public IxSetOpacityAction(gzw.qzn p, System.Guid g) : base(p, g) { }
 
@@ -30,9 +28,9 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 		}
 
-		protected override string SetTextKeyToWordingText(KeyValuePair<WidgetPath, SetOpacityInfo> widgetInfo)
+		protected override string GetInfoText(KeyValuePair<WidgetPath, SetOpacityInfo> widgetInfo)
 		{
-			return widgetInfo.Key.C0Jv() + ": " + widgetInfo.Value.GetKeywordText();
+			return base.GetInfoText(widgetInfo) + ": " + widgetInfo.Value.GetText();
 		}
 
 		public override string TypeName
@@ -40,61 +38,61 @@ namespace Quaratia.DocumentModel.Interaction
 			get { return "SetOpacity"; }
 		}
 
-		protected override SetOpacityInfo CreateTypedInfo(WidgetPath path)
+		protected override SetOpacityInfo CreateInfoForPath(WidgetPath path)
 		{
-			// A selected-widget path has no single widget to read, so the starting opacity falls
-			// back to 0.
-			var srcStyle = path.IsSelected() ? null : GetWidget(path).GetMappedStyle(null);
-			double curStyle = srcStyle == null ? 0.0 : srcStyle.Opacity;
+			// A path that resolves to no single widget has nothing to read, so the starting opacity
+			// falls back to 0.
+			YJv.oJ2 target = ResolveTarget(path);
+			double curStyle = target == null ? 0.0 : target.Opacity;
 			// Style opacity is scaled by 100, so a style value of 0.5 becomes 50; the duration
-			// default is 500 unless GetDefaultDuration returns another value.
-			return new SetOpacityInfo(Vmsi(), curStyle * 100, GetDefaultDuration(TypeName, 500.0));
+			// default is 500 unless GetDuration returns another value.
+			return new SetOpacityInfo(Vmsi(), curStyle * 100, GetDuration(TypeName, 500.0));
 		}
 				
 		public string GetOpacity(WidgetPath path)
 		{
-			return widgetInfo[path].OpacityText;
+			return PathsInfoMap[path].OpacityText;
 		}
 
 		public StringLiteral GetStringLiteral(WidgetPath path)
 		{
-			return widgetInfo[path].Opacity;
+			return PathsInfoMap[path].Opacity;
 		}
 
-		public IScope GetOpacityExpressionScope(WidgetPath path)
+		public lFX.aFp GetOpacityExpressionScope(WidgetPath path)
 		{
-			return widgetInfo[path].Opacity.Scope;
+			return PathsInfoMap[path].Opacity.Scope;
 		}
 
 		public AnimationEasing GetEasing(WidgetPath path)
 		{
-			return widgetInfo[path].Easing;
+			return PathsInfoMap[path].Easing;
 		}
 
 		public double GetOpacityDuration(WidgetPath path)
 		{
-			return widgetInfo[path].Duration;
+			return PathsInfoMap[path].Duration;
 		}
 
 		/// <summary>
-		/// Note: This method only sets the widgetInfo. Not IsEnable.
+		/// Note: This method only sets the path's info. Not IsEnable.
 		/// </summary>
 		/// <param name="path"></param>
 		/// <param name="opacity"></param>
 		/// <param name="expressionScope"></param>
-		public void SetOpacity(WidgetPath path, string opacity, IScope expressionScope)
+		public void SetOpacity(WidgetPath path, string opacity, lFX.aFp expressionScope)
 		{
-			widgetInfo[path].Opacity = new StringLiteral(Vmsi(), opacity, expressionScope, DataSet, GetRepeaterScopeForAction(path));
+			PathsInfoMap[path].Opacity = new StringLiteral(Vmsi(), opacity, expressionScope, DataSet, GetTargetDataSet(path));
 		}
 
 		public void SetEasing(WidgetPath path, AnimationEasing easing)
 		{
-			widgetInfo[path].Easing = easing;
+			PathsInfoMap[path].Easing = easing;
 		}
 
 		public void SetOpacityDuration(WidgetPath path, double duration)
 		{
-			widgetInfo[path].Duration = duration;
+			PathsInfoMap[path].Duration = duration;
 		}
 
 		public override Quaratia.Platform.Containers SpecialSelectable { get { return Quaratia.Platform.Containers.NotMaster; } }
@@ -112,7 +110,7 @@ namespace Quaratia.DocumentModel.Interaction
 			this.easing = AnimationEasing.None;
 			// The opacity is kept as text, so a number like 50.5 is stored as the string from
 			// ToString.
-			this.opacityLiteral = new StringLiteral(Vmsi(), opacity.ToString(), (IScope)null);
+			this.opacityLiteral = new StringLiteral(Vmsi(), opacity.ToString(), (lFX.aFp)null);
 		}
 		
 		/// <summary>
@@ -120,7 +118,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// </summary>
 		public SetOpacityInfo(gzw.qzn p, System.Guid g) : base(p, g) {}
 
-		public override string GetKeywordText(WidgetPath path = null)
+		public override string GetText(WidgetPath path = null)
 		{
 			string s = OpacityText;
 			if (s == null)
@@ -136,7 +134,7 @@ namespace Quaratia.DocumentModel.Interaction
 			return s;
 		}
 
-		public override string GetWordText(string key, WidgetPath widgetPath)
+		public override string GetInfoText(string key, WidgetPath widgetPath)
 		{
 			return key + ": " + string.Format(Resources.Actions.IxSetOpacityAction.Opacity, OpacityText);
 		}
@@ -154,7 +152,7 @@ namespace Quaratia.DocumentModel.Interaction
 				if (Duration != value)
 				{
 					duration = value;
-					DirtyChange();
+					RaiseInfoChanged();
 				}
 			}
 		}
@@ -167,7 +165,7 @@ namespace Quaratia.DocumentModel.Interaction
 				if (Easing != value)
 				{
 					easing = value;
-					DirtyChange();
+					RaiseInfoChanged();
 				}
 			}
 		}
@@ -182,7 +180,7 @@ namespace Quaratia.DocumentModel.Interaction
 				if (opacityLiteral != value)
 				{
 					opacityLiteral = value;
-					DirtyChange();
+					RaiseInfoChanged();
 				}
 			}
 		}
