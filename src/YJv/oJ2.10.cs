@@ -255,6 +255,21 @@ namespace YJv
             return layer.h0yX();
         }
 
+        /// <summary>
+        /// True when the object is placed in the current view and so is the object holding it, else
+        /// its layer: the editor keeps only such objects selected and selects up to them (rJw.PJn.Q0sL
+        /// with its flag; A's rI6S and B's IgjO are only called). Guess: no build holds the body.
+        /// </summary>
+        public bool b0hR()
+        {
+            if (!Placed)
+            {
+                return false;
+            }
+            oJ2 holder = JCa9() ?? X0TH();
+            return holder == null || holder.b0hR();
+        }
+
         private bool unplacedOverride;
 
         /// <summary>

@@ -512,5 +512,86 @@ namespace YJv
         {
             get { return cxTT.QxTG.CornerRadius(Capabilities) && !IsTransparent; }
         }
+
+        /// <summary>
+        /// Whether the chain of the view (the object's chain for null) holds a non-empty style for
+        /// the state (A's VIP8, B's Pg73, only called).
+        /// </summary>
+        public bool V0Ml(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, Jm8.Pma view)
+        {
+            return Xxsz.fxsm.immU((view == null ? r00O() : q0Ma(view)).GetStyleData().Value[state]);
+        }
+
+        /// <summary>The single states, strongest first, that a combined state is made of.</summary>
+        private static readonly Quaratia.Platform.ObjectPersistanceContext.IxStyleState[] StateOrder =
+        {
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Disabled,
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Hint,
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Error,
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected,
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Focused,
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown,
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver
+        };
+
+        /// <summary>
+        /// The styles laid over the chain for a state, strongest first: the preview styles of
+        /// SetState, then the object's style of each single state the state is made of (readable
+        /// twins: widget.GetStateStyleChain, FRF.Element.AdaptiveStates; A's lIPp; no build holds
+        /// the body). Guess: the single states rank by flag value, Disabled first.
+        /// </summary>
+        public nxxY.StyleStack<HxxX.lxxp> h0Mb(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
+        {
+            nxxY.StyleStack<HxxX.lxxp> styles = new nxxY.StyleStack<HxxX.lxxp>();
+            if (renderingB != null)
+                styles.Add(renderingB);
+            if (renderingC != null)
+                styles.Add(renderingC);
+            wmY.fmF stateStyles = W00C();
+            foreach (Quaratia.Platform.ObjectPersistanceContext.IxStyleState single in StateOrder)
+            {
+                HxxX.lxxp style = (state & single) == single ? stateStyles[single] : null;
+                if (style != null)
+                    styles.Add(style);
+            }
+            return styles;
+        }
+
+        /// <summary>
+        /// True while a style state is set on the object itself (SetStateStyle, O0MG); that state
+        /// then stands instead of the selected/disabled/error/hint look InteractionStyles works
+        /// out (A's yIJA, only called). Guess: no build holds the body.
+        /// </summary>
+        public bool y00d()
+        {
+            return styleState.Value != Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal;
+        }
+
+        /// <summary>
+        /// Whether the object has a style for the focused state, so the output must make it
+        /// focusable even without input interactions. Guess: no build holds the body.
+        /// </summary>
+        public bool w0yM()
+        {
+            return V0Ml(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Focused, null);
+        }
+
+        /// <summary>
+        /// Shows the object in the state with the preview style (and the one behind it) laid over
+        /// its state styles; nulls drop the preview (readable twins: ObjectStyleManager.SetState,
+        /// widget.SetOverrideStateStyle, FRF.Element.SetAdaptiveStyle; A's hIP2, B's dg7S).
+        /// </summary>
+        public void SetState(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, HxxX.lxxp style, HxxX.lxxp fallbackStyle = null)
+        {
+            renderingB = style;
+            renderingC = fallbackStyle;
+            SetStateStyle(state, true, false);
+        }
+
+        /// <summary>
+        /// True when the object's page has adaptive views, so deleting it must also drop its
+        /// per-view styles (A's twin tests item.Diagram.IsAdaptive).
+        /// </summary>
+        public bool Adaptive => Wgh.zgc.PTqx<Jm8.Pma>(RFO.SF0.AdaptiveViews(this));
     }
 }

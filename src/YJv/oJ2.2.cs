@@ -277,6 +277,9 @@ namespace YJv
 
         public Rect GetStatesAndEventsRect() => c0h5(new List<oP8.sPq<string, Rect>>(), true);
 
+        /// <summary>The footnote markers of this object alone (readable twin: GetFootnoteBounds).</summary>
+        public Rect R0he() => c0h5(new List<oP8.sPq<string, Rect>>(), false);
+
         /// <summary>
         /// Adds a marker rect, with its number, for each note this object owns, and with
         /// includeChildren those of the objects inside it; returns the union of the rects added.

@@ -496,6 +496,7 @@ namespace YJv
 
         protected readonly global::Overrides.OverridableValue<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> styleState;
 
+        /// <summary>The preview style SetState lays over the state styles, and the one behind it.</summary>
         private HxxX.lxxp renderingB;
 
         private HxxX.lxxp renderingC;

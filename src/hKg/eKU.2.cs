@@ -129,11 +129,16 @@ namespace hKg
                 return;
             }
             // take over the notes of the image and its place in the z order
-            result.GetNotes().CopyFrom(((DiagramObject)imageBox).GetNotes());
+            // (build C keeps notes on the diagram by owner id, so each is re-pointed by an edit, as
+            // PM6.RMZ does for split images)
+            foreach (YJW.mJD note in ((DiagramObject)imageBox).a0vQ())
+            {
+                edits.Add((CommandEditBase)new HJi.qJy(note, ((DiagramObject)imageBox).M0TD().BaseDiagram, result));
+            }
             result.UpdateIxMap();
             // The result takes the image's z position, so the converted objects replace it in the
             // stacking order.
-            edits.Add(ZOrderCommand.MoveTo(((DiagramObject)imageBox).M0TD(), result, ((DiagramObject)imageBox).GetZOrder()));
+            edits.Add(ZOrderCommand.MoveTo(((DiagramObject)imageBox).M0TD(), result, ((DiagramObject)imageBox).U0TJ()));
         }
 
         /// <summary>

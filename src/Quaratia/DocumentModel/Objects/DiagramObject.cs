@@ -35,5 +35,14 @@ namespace Quaratia.DocumentModel.Objects
         {
             return new global::Quaratia.RectD(PaddingLeft, PaddingTop, PaddingRight, PaddingBottom);
         }
+
+        /// <summary>
+        /// True when no border is drawn: no visible side, no width, no line or a transparent border
+        /// fill (the test the readable Repeater makes for its own border).
+        /// </summary>
+        public bool IsBorderHidden()
+        {
+            return BorderVisibility == Quaratia.Platform.Position.None || BorderWidth <= 0d || LinePattern == Quaratia.Platform.LineStyle.None || BorderFill.IsTransparent;
+        }
     }
 }

@@ -58,11 +58,11 @@ namespace Quaratia.DocumentModel.Objects
             base.OnAttached(updateItems);
         }
 
-        public override void ReloadInteractions()
+        public override void UpdateIxMap()
         {
             using (global::Disposables.DisposableAction.Swap<bool>(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates, true))
             {
-                base.ReloadInteractions();
+                base.UpdateIxMap();
             }
         }
 
