@@ -98,27 +98,6 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer)
-        {
-            var context = renderer.U0uJ();
-            Rect rect = this.Rect;
-            double lineWidth = this.BorderWidth;
-            rxAc.PathData style = rxAc.PathData.FromRectangle(rect, lineWidth, this.BoxModel);
-            context.gCy3(this.Fill.MCx1(rect, true), style);
-            if (!this.IsBorderHidden())
-            {
-                Rect borderRect = new Rect(rect.Location, rect.Size);
-                // When the border sits outside the box, the border rect grows by one line width on
-                // every side for the brush bounds.
-                if (G2e.a2K.wvRH(this.BoxModel))
-                {
-                    borderRect = borderRect + new Rect(-lineWidth, -lineWidth, 2 * lineWidth, 2 * lineWidth);
-                }
-                context.tCyd(new global::Strokes.StrokePen(this.BorderFill.MCx1(borderRect, true), lineWidth), style);
-            }
-            base.Render(renderer);
-        }
-
         protected override void GetCachedValues()
         {
             this.Visible = this.GetVisibilityFlag();
