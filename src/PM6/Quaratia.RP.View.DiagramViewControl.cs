@@ -273,9 +273,9 @@ namespace PM6
 			{
 				return false;
 			}
-			var owner = diagram.GetOwner( );
+			var owner = diagram.y0wn( );
 			// A missing owner maps to null, and null counts as not enabled, like false.
-			bool? enabled = owner != null ? OwnerHelper.IsEnabled( owner ) : ( bool? ) null;
+			bool? enabled = owner != null ? Xxsz.fxsm.QmWR( owner ) : ( bool? ) null;
 			return enabled == true;
 		}
 
@@ -305,11 +305,11 @@ namespace PM6
 
 		private void FullRedraw( )
 		{
-			// Re-applies the current view mode before rebuilding and invalidating the scene, so
-			// the rebuild sees the mode.
+			// Redraws the three layers: the background (zywW), the content (xMSt, only recorded
+			// during a batch) and the foreground (XMNA).
 			fMNY( zywW, null );
-			RebuildScene( );
-			InvalidateScene( );
+			xMSt( );
+			XMNA( );
 		}
 
 		#endregion
@@ -401,7 +401,7 @@ namespace PM6
 
 		private bool CheckOrigin( IEnumerable<YJv.oJ2> objs )
 		{
-			return SequenceHelper.Matches( objs, HasNoOrigin );
+			return Wgh.zgc.WTqi<YJv.oJ2>( objs, o => IsSelected( o ) );
 		}
 
 		public void DeselectAll( )

@@ -24,7 +24,7 @@ namespace PM6
       // exactly these objects.
       state.selectionDeep = Wgh.zgc.ITqD<YJv.oJ2>(this.GetSelectedObjects(true));
       pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(selection1);
-      string defaultValue = Client.rCA5().DefaultConfiguration.O0xs();
+      string defaultValue = Client.rCA5().DefaultConfiguration.GetRootKeyword();
       string masterName = defaultValue;
       // With AutoNameMasters set, no dialog is shown and the default name is used; cancelling the
       // dialog aborts before anything is created.

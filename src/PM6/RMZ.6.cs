@@ -108,6 +108,85 @@ namespace PM6
 			}
 		}
 
+		/// <summary>
+		/// Paints the objects on the content layer (build A's Mc1u.DcUh, B's HQ4.RenderObjectBackgrounds):
+		/// the objects meeting the areas being repainted, then the extra objects. While a dynamic
+		/// panel is edited on its own (FMzQ), its other states are painted before the current one.
+		/// The zones of the pMg.WMU modes at level 1 and below come last. The flag is not used (as
+		/// in A and B).
+		/// </summary>
+		private void vMNl(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context, IEnumerable<YJv.oJ2> extraObjects, bool option)
+		{
+			Ix7j.jx7C graphics = context.U0uJ();
+			List<Quaratia.DocumentModel.Objects.IEditContainer> containers = GetOpenEditContainers();
+			Jr9.brh<Qxqy> regions = zgc.jTqX<Qxqy>(graphics.FCyP());
+			if (FMzQ())
+			{
+				foreach (yYd.cYx panelDiagram in zgc.bTuF<yYd.cYx>(zMzx().PanelDiagrams, IsOtherPanel))
+				{
+					RenderPanelDiagram(context, panelDiagram, regions, containers, extraObjects, false);
+				}
+				RenderPanelDiagram(context, mMz1(), regions, containers, extraObjects, aMre());
+			}
+			else
+			{
+				RenderObjects(context, mMpz(), regions, containers, extraObjects, aMre());
+			}
+			IMNc(graphics, new SortedDictionary<int, List<LSO.Zone>>());
+		}
+
+		/// <summary>
+		/// One state of the edited dynamic panel (no build declares this step; written from its
+		/// callers): its background when it is an open edit container, then its objects.
+		/// </summary>
+		private void RenderPanelDiagram(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context, yYd.cYx panelDiagram, Jr9.brh<Qxqy> regions, List<Quaratia.DocumentModel.Objects.IEditContainer> containers, IEnumerable<YJv.oJ2> extraObjects, bool widenPanels)
+		{
+			if (containers.Contains(panelDiagram))
+			{
+				RenderContainerBackground(context, panelDiagram, widenPanels);
+			}
+			RenderObjects(context, panelDiagram.DiagramObjects, regions, containers, extraObjects, widenPanels);
+		}
+
+		/// <summary>
+		/// Only objects meeting the repaint areas are kept (an open container always is); the extra
+		/// objects are added unfiltered. An open edit container gets its background before itself.
+		/// Each object is drawn moved by its offset to the editor diagram (A's RcUQ and xcUf).
+		/// </summary>
+		private void RenderObjects(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context, IEnumerable<YJv.oJ2> objects, Jr9.brh<Qxqy> regions, List<Quaratia.DocumentModel.Objects.IEditContainer> containers, IEnumerable<YJv.oJ2> extraObjects, bool widenPanels)
+		{
+			Jr9.brh<YJv.oJ2> toRender = LJz.DiagramObjectExtensions.FilterRectsActiveContainer(objects, regions, containers, null);
+			if (extraObjects != null)
+			{
+				toRender.UnionWith(extraObjects);
+			}
+			foreach (YJv.oJ2 item in toRender)
+			{
+				if (item is Quaratia.DocumentModel.Objects.IEditContainer container && containers.Contains(container))
+				{
+					RenderContainerBackground(context, container, widenPanels);
+				}
+				using (exQj.dxQC.km68(context.U0uJ(), item.OffsetToEditorDiagram(null), double.NaN, double.NaN))
+				{
+					item.S0M2(context, false);
+				}
+			}
+		}
+
+		/// <summary>
+		/// With widenPanels, a dynamic panel or a panel state reaches over nMj9 as well, as the
+		/// invalidation in HMSh does.
+		/// </summary>
+		private void RenderContainerBackground(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context, Quaratia.DocumentModel.Objects.IEditContainer container, bool widenPanels)
+		{
+			Qxqy bounds = container.FitBoundingRectInEditor();
+			if (widenPanels && (container is Quaratia.DocumentModel.Objects.DynamicPanel || container is yYd.cYx))
+			{
+				bounds = exQj.dxQC.Em6r(bounds, nMj9(), true);
+			}
+			container.RenderBackgroundToRect(context, bounds);
+		}
+
 		public void oMN6(lxqj.DiagramBase node, IReadOnlyCollection<Qxqy> bounds)
 		{
 			zgc.IT4E<Qxqy>(bounds, (Qxqy rect) => fMNY(node, rect));

@@ -135,6 +135,79 @@ namespace nxde
             return style;
         }
         /// <summary>
+        /// The styles with nothing here to stand for them, by id or as a variant (A's sAU5). A's also
+        /// makes the built-in library ones from the loaded library styles and drops them from the
+        /// result; which styles are built in is hidden (see builtInStyles), so that step is left out.
+        /// </summary>
+        public IEnumerable<global::HxxX.lxxp> Xm1T(IEnumerable<global::HxxX.lxxp> styles)
+        {
+            return global::System.Linq.Enumerable.ToList(global::System.Linq.Enumerable.Where(styles, style => this.FindStyle(new global::sxsw.zxsn(style), null) == null));
+        }
+        /// <summary>
+        /// Merges styles from another sheet (A's VAOg). The default style takes the given default's
+        /// settings. A style with a counterpart here takes the style settings it holds; one equal to
+        /// a style here (IsSameStyle) is mapped to it through WmKq; any other is added as a copy
+        /// under its own id, in the source sheet's library when one is given. True when a setting
+        /// applied or a style was added.
+        /// </summary>
+        public global::System.Boolean hm1q(global::HxxX.lxxp defaultStyle, IEnumerable<global::HxxX.lxxp> styles, global::nxde.UxdK source = null)
+        {
+            var changed = this.DefaultStyle.AmWY(defaultStyle, false, true);
+            foreach (var style in styles)
+            {
+                var settings = global::System.Linq.Enumerable.ToList(global::System.Linq.Enumerable.Where(style.Props, p => StyleProps.Contains(p.Name)));
+                var match = this.FindStyle(new global::sxsw.zxsn(style), null);
+                if (match != null)
+                {
+                    changed |= match.smWr(settings, false, true);
+                    continue;
+                }
+                var same = global::System.Linq.Enumerable.FirstOrDefault(this.MmKJ, s => this.IsSameStyle(style, s));
+                if (same != null)
+                {
+                    this.WmKq[style.Id] = same.Id;
+                    continue;
+                }
+                var created = global::HxxX.lxxp.Create(settings, style.Name, this.Vmsi());
+                created.Id = style.Id;
+                created.LibraryName = source != null ? source.Vmsi().Name : style.LibraryName;
+                created.LibraryId = source != null ? source.EmsJ() : style.LibraryId;
+                this.AddStyle(created);
+                changed = true;
+            }
+            return changed;
+        }
+        /// <summary>
+        /// Two styles are the same when their names match and, for every style setting, an override
+        /// on the first matches the second's override or, when the second has none, the default
+        /// style's value; an override only on the second makes them differ (A's RAOx).
+        /// </summary>
+        private global::System.Boolean IsSameStyle(global::HxxX.lxxp first, global::HxxX.lxxp second)
+        {
+            if (second.Name != first.Name)
+            {
+                return false;
+            }
+            foreach (PName name in StyleProps)
+            {
+                var mine = first[name];
+                var theirs = second[name];
+                if (mine != null && mine.Overridden)
+                {
+                    var other = theirs != null && theirs.Overridden ? theirs : this.DefaultStyle[name];
+                    if (other == null || !mine.SameValue(other))
+                    {
+                        return false;
+                    }
+                }
+                else if (theirs != null && theirs.Overridden)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+        /// <summary>
         /// A new style with the given settings, under the name and library of the saved identity,
         /// added at the end of the list (A's AAOI; the readable StyleMap calls it StyleList.Style).
         /// </summary>

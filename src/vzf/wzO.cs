@@ -124,6 +124,37 @@ namespace vzf
         }
 
         /// <summary>
+        /// Rebuilds the links from the package's diagram (build A: mOlh.HOlZ): each master placed on
+        /// it, in panel states and repeaters too, is a strong link and each page shown in a
+        /// screenshot a weak one. A link that stays keeps its entry. The list is replaced rather
+        /// than edited, so a list returned earlier by wmhY still shows the old links. Both builds'
+        /// callers pass false for the flag, which A's twin does not have; it is not used here.
+        /// </summary>
+        public void omhg(pJE.tJh diagram, bool flag)
+        {
+            Dictionary<(Guid, bool), UzB.xzo> current = new Dictionary<(Guid, bool), UzB.xzo>();
+            foreach (UzB.xzo dependency in dependencies)
+            {
+                current[(dependency.Emhw(), dependency.IsStrong)] = dependency;
+            }
+            List<(Guid, bool)> links = new List<(Guid, bool)>();
+            foreach (Quaratia.DocumentModel.Objects.ReferenceDiagramObject master in diagram.T0wv<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(true, false, true))
+            {
+                links.Add((master.ReferredPackageId, true));
+            }
+            foreach (Quaratia.DocumentModel.Objects.Screenshot screenshot in diagram.T0wv<Quaratia.DocumentModel.Objects.Screenshot>(true, false, true))
+            {
+                links.Add((screenshot.ReferredPackageId, false));
+            }
+            List<UzB.xzo> result = new List<UzB.xzo>();
+            foreach ((Guid, bool) link in new HashSet<(Guid, bool)>(links))
+            {
+                result.Add(current.TryGetValue(link, out UzB.xzo kept) ? kept : new UzB.xzo(link.Item1, link.Item2 ? Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.StrongPackage : Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.WeakPackage));
+            }
+            dependencies = result;
+        }
+
+        /// <summary>
         /// Like Bmhu, but follows the links through the document's packages, so the result holds
         /// indirect links too (build A: mOlh.eOln). An id with no package in the document is
         /// skipped with everything below it.
