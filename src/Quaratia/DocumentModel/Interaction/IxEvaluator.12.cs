@@ -315,7 +315,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// Sorts are tried last to first (the reversed list). The first non-zero comparison
 			// decides, so earlier sorts only break ties.
 			return Wgh.zgc.JT4o(sorts)
-				.Select((Sort sort) => new Pair<Sort, int>(sort, CompareValues(data.GetValue(a, sort.Column), data.GetValue(b, sort.Column), sort)))
+				.Select((Sort sort) => new Pair<Sort, int>(sort, CompareValues(data.eTLs(a, data.Columns.IndexOf(data.hTjH(sort.Column))).PTAL(), data.eTLs(b, data.Columns.IndexOf(data.hTjH(sort.Column))).PTAL(), sort)))
 				.Select((Pair<Sort, int> pair) => pair.Second)
 				.FirstOrDefault((int r) => r != 0);
 		}

@@ -283,6 +283,15 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				return new PinInfo(PinHorizontal, PinVertical, true, true, OriginalParentRect, NewParentRect);
 			}
+
+			/// <summary>
+			/// Whether a pin stretches the element with its parent along an axis (pinned to left and
+			/// right, or to top and bottom); scaling then does not keep the aspect ratio.
+			/// </summary>
+			public bool IsStretched()
+			{
+				return PinHorizontal == Position.FillHorizontal || PinVertical == Position.FillVertical;
+			}
 		}
 
 		/// <summary>

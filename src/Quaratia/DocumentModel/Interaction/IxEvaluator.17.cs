@@ -1,25 +1,9 @@
-using Quaratia.DocumentModel.Artboard;
-using Quaratia.DocumentModel.Artboard.Versions;
-using Quaratia.DocumentModel.Base;
-using Quaratia.DocumentModel.Interaction.Conditions;
-using Quaratia.DocumentModel.Interaction.Datasets;
-using Quaratia.DocumentModel.Interaction.Events;
-using Quaratia.DocumentModel.Widget.Base;
-using Quaratia.DocumentModel.Widget.Forms;
-using Quaratia.DocumentModel.Widget.HtmlWidgets;
-using Quaratia.DocumentModel.Widget.Tree;
-using Quaratia.DocumentModel.Widget.Viz;
-using Quaratia.UtilityV2.Extensions;
-using Quaratia.VizItems;
-using Quaratia.VizItems.Helpers;
-
 // Out half of IxEvaluator: members moved here from IxEvaluator.9.cs, IxEvaluator.3.cs and
 // Quaratia.Diagram.Interaction.Evaluator.IxEvaluator.cs because they wait on pieces the tree does
 // not hold: the expression evaluator M1Np, the setup step T1g2,
-// SetWidgetEnabled (joined since: y1NS -> Evaluate, x1VM -> SaveDirtyState, p1Nx/FindDiagramObject -> GetWidgetAtPath, ResolveFullPath ->
+// (joined since: SetWidgetEnabled -> IxEvaluator.18.cs, y1NS -> Evaluate, x1VM -> SaveDirtyState, p1Nx/FindDiagramObject -> GetWidgetAtPath, ResolveFullPath ->
 // ExtendTrap, h1gJ -> PropagateStates, c1Vs -> ResetCyclicTrap, f1gp -> EvaluateCase), the document of a diagram (pJE.tJh.rFrX, with its
-// forced adaptive view dOCi/fOCB) and yFn.SFf.Update. The usings name build B's namespaces that
-// the tree does not hold.
+// forced adaptive view dOCi/fOCB) and yFn.SFf.Update.
 namespace Quaratia.DocumentModel.Interaction;
 
 public partial class IxEvaluator
@@ -350,9 +334,9 @@ public partial class IxEvaluator
 
 		private void EvaluateEnableDisable(IxEnableDisableWidgetsAction action)
 		{
-			foreach (ObjectPath path in action.DiagramObjectPaths)
+			foreach (CF6.oFZ path in action.DiagramObjectPaths)
 			{
-				DiagramObject diagramObject = GetWidgetAtPath(path);
+				Quaratia.DocumentModel.Objects.DiagramObject diagramObject = GetWidgetAtPath(path);
 				// A missing object is flagged and skipped so the remaining targets are still
 				// processed.
 				if (diagramObject == null)
@@ -361,7 +345,7 @@ public partial class IxEvaluator
 					continue;
 				}
 
-				ObjectPath fullPath = ExtendTrap(action.GetActualPath(path));
+				CF6.oFZ fullPath = ExtendTrap(action.GetActualPath(path));
 				// Stays true for any action type not listed below.
 				bool enabled = true;
 				switch (action.y1gm(path))

@@ -153,10 +153,10 @@ namespace Quaratia.DocumentModel.Interaction {
             DiagramObjectPath path = (DiagramObjectPath) expr.LiteralValue;
             // A1VK and W1Vl are left as fields for later steps; the returned text is a fixed
             // marker, not the resolved value.
-            A1VK = ResolvedPath (path);
+            A1VK = GetWidgetAtPath (path);
 
             if (A1VK != null) {
-                W1Vl = ResolvedPathParams (path);
+                W1Vl = ExtendTrap (path);
             } else {
                 return Error ();
             }
@@ -165,17 +165,17 @@ namespace Quaratia.DocumentModel.Interaction {
         }
 
         private string EvaluateDynPanelDiagram (DynamicPanelDiagramLiteral expr) {
-            Pair<DiagramObjectPath, Guid> value = (Pair<DiagramObjectPath, Guid>) expr.LiteralValue;
+            oP8.sPq<DiagramObjectPath, Guid> value = (oP8.sPq<DiagramObjectPath, Guid>) expr.LiteralValue;
 
             // Once t1Vk is set it stays set here, so the panel is resolved at most until the first
             // repeater mismatch.
             if (!t1Vk) {
                 // Resolved with a null argument, so no enclosing context is given for the lookup.
-                DynamicPanel panel = value.First.Resolve (null).Value;
+                DynamicPanel panel = value.First.j0JW (null) as DynamicPanel;
                 Repeater repeater = null;
 
                 if (panel != null) {
-                    repeater = panel.Repeater;
+                    repeater = panel.v0TC ()?.Repeater;
                 }
 
                 if (repeater != i1V0) {
@@ -185,9 +185,17 @@ namespace Quaratia.DocumentModel.Interaction {
 
             // The result is always the panel state's Guid as text, whether or not the check above
             // ran.
-            Guid guid = value.Second;
+            Guid guid = value.OTRD ();
 
             return guid.ToString ();
+        }
+
+        private string EvaluateAdaptive (AdaptiveViewLiteral expr) {
+            return expr.LiteralTextValue;
+        }
+
+        private string EvaluateOption (OptionLiteral expr) {
+            return expr.TextValue;
         }
     }
 }
