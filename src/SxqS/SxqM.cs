@@ -570,7 +570,7 @@ namespace SxqS
 			get
 			{
 				// When the rotation is close to zero, the unrotated rect is returned as is.
-				if (!NumberExtensions.IsOne(Rotation, 1E-05))
+				if (NumberExtensions.IsZero(Rotation, 1E-05))
 				{
 					return pWTJ();
 				}
