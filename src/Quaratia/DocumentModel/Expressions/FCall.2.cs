@@ -5,7 +5,7 @@ namespace Quaratia.DocumentModel.Expressions
     /// <summary>
     /// The members of FCall that wait on pieces the tree lacks: the function and widget type names
     /// (Common.Glyph, Common.WidgetType), ExprFunctions.ExprToString, the normalizing of Expr
-    /// (NormalizeArgs, Expr.Normalize), the loaded file's version (GetVersion, DocumentVersions)
+    /// (NormalizeArgs, Expr.Normalize), the file-version constants DocumentVersions
     /// and IxEnableDisableWidgetsAction.SupportedWidgetTypes.
     /// </summary>
     public partial class FCall
@@ -50,14 +50,14 @@ namespace Quaratia.DocumentModel.Expressions
 
             // Files up to ItemTextArgument stored item.text calls with one argument; a blank
             // string second argument brings them to the two-argument form.
-            if (GetVersion() <= DocumentVersions.ItemTextArgument)
+            if (LmsG() <= DocumentVersions.ItemTextArgument)
             {
                 if (FunctionName.Contains("item.text") && args.Count == 1 && !(this is DummyFCall))
                     AddArg(new StringLiteral(Vmsi(), "", Scope, RepeaterScope, TargetRepeaterScope));
             }
 
             //Keep the option list up to date
-            if (GetVersion() < DocumentVersions.SelectedOptionLiteral && FunctionName.Contains("SelectedOption") && args[1] is StringLiteral)
+            if (LmsG() < DocumentVersions.SelectedOptionLiteral && FunctionName.Contains("SelectedOption") && args[1] is StringLiteral)
             {
                 // Assumes the first argument is an object path to a list object.
                 var listObject = (Quaratia.DocumentModel.Objects.ListObject)((CF6.oFZ)((DiagramObjectPathLiteral)args[0]).LiteralValue).j0JW(null);

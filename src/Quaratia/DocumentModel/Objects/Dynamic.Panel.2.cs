@@ -90,7 +90,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public override void Update(UpdateInfo info)
         {
-            if (IsUpdateRedundant(info)) { return; }
+            if (IsUpdatedFor(info)) { return; }
 
             // The current state is updated first. It is then updated again inside the loop, while
             // sending to the document is suppressed; the Union also covers a current state that is

@@ -21,7 +21,7 @@ namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// The members of Repeater that wait on pieces the tree lacks; out of build until those exist:
-    /// the model base's ResetState/ResetStateCore, OnAttached, ReloadInteractions,
+    /// the model base's ResetState/ResetStateCore (the override below), OnAttached,
     /// ResetStylesForView, FullBounds/Bounds, Paint/PaintMasks/PaintOverlays, IsVisible,
     /// IgnoresVisibility and MaskFill (build C's oJ2 has none of them);
     /// IxEvaluator.RestoreBackupStylesheetProperties; the object-collection bounds ApparentBounds
@@ -35,7 +35,7 @@ namespace Quaratia.DocumentModel.Objects
     /// hidden strings, and a concrete BJY (abstract while its TypeName is left out); the
     /// set-image / set-function action members AddTarget, SetImage, SetExpression,
     /// GetExpression, HasTarget, SupportedTypeNames. Members that only call these (the layout
-    /// pass CalculateItemRects and its caches, ClearEvalCacheAllKeys, the adaptive style chain
+    /// pass CalculateItemRects and its caches, the adaptive style chain
     /// built on AdaptiveRepeaterStyle, Data/OnDataChanged) come along.
     /// </summary>
     public partial class Repeater : IEditContainer
@@ -56,46 +56,6 @@ namespace Quaratia.DocumentModel.Objects
 
             IxMap.J0KG(OnInteractionsChanged);
             base.OnAttached(updateItems);
-        }
-
-        public override void UpdateIxMap()
-        {
-            using (global::Disposables.DisposableAction.Swap<bool>(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates, true))
-            {
-                base.UpdateIxMap();
-            }
-        }
-
-        private void OnInteractionsChanged(object sender, EventArgs e)
-        {
-            if (!SuppressInteractionUpdates)
-                RefreshItems();
-        }
-
-        public void RefreshItems()
-        {
-            if (BaseDiagram.t0wr())
-                return;
-
-            u0hF();
-            ClearEvalCacheAllKeys();
-        }
-
-        private bool _fitToContent;
-
-        public bool FitToContent
-        {
-            get => _fitToContent;
-            set 
-            {
-                if (value == _fitToContent)
-                    return;
-
-                u0hF();
-                ClearEvalCacheAllKeys();
-
-                _fitToContent = value;
-            }
         }
 
         private void RepeaterObjectAdded(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
@@ -569,56 +529,6 @@ namespace Quaratia.DocumentModel.Objects
             base.ResetStateCore(resetValues, recursive);
         }
 
-        private bool NeedsToCache => ShouldCache && !_cachedKeys.Contains(CurrentKey);
-
-        private bool _shouldCache;
-
-        public bool ShouldCache
-        {
-            // Caching is also on when a parent asks for it, so the setter's early return compares
-            // against the combined value and not only _shouldCache.
-            get => _shouldCache || ParentShouldCache();
-            set
-            {
-                if (ShouldCache == value)
-                    return;
-
-                _shouldCache = value;
-
-                // While caching, results are kept per key and child changes are not tracked. When
-                // caching is turned off, children are watched so that edits mark the size dirty.
-                if (ShouldCache)
-                {
-                    _sizeValid.Clear();
-                    BaseDiagram.j0tQ(OnWatchedObjectsChanged);
-                    UnwatchChildren();
-                }
-                else
-                {
-                    foreach (string key in _cachedKeys)
-                    {
-                        _sizeValid[key] = true;
-                    }
-
-                    WatchChildren();
-                    BaseDiagram.b0tK(OnWatchedObjectsChanged);
-                    ClearEvalCacheAllKeys();
-                }
-            }
-        }
-
-        /// <summary>Whether the repeater whose items hold this one caches its results.</summary>
-        private bool ParentShouldCache()
-        {
-            Repeater parent = FindParentRepeater();
-            return parent != null && parent.ShouldCache;
-        }
-
-        public IDisposable PushShouldCache()
-        {
-            return global::Disposables.DisposableAction.Swap<bool>(value => ShouldCache = value, ShouldCache, true);
-        }
-
         public List<List<Rect>> CachedItemRects
         {
             get
@@ -688,7 +598,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // Per-item state is reset before the pass so that values left by a previous item
                 // evaluation do not leak into the first item's measurement.
-                ResetState(true, true);
+                UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, RootKey, false, true));
 
                 if (ShouldCache)
                     _cachedKeys.Add(CurrentKey);
@@ -754,7 +664,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // for the pass.
                                 hasUnknown = hasUnknown || evaluator.t1Vk;
 
-                                ResetStateCore(true, true);
+                                UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, RootKey, false, true));
 
                                 Rect evaluated = EvaluateObjectBounds(true, true, false, false, false);
                                 // Unless FitToContent is on, each item's invalidation area is at
@@ -896,34 +806,6 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        /// <summary>
-        /// Removes anything under the root stack keys and clears the entire cache.
-        /// </summary>
-        public void ClearEvalCacheAllKeys()
-        {
-            // Item state is reset even when nothing is cached, so interaction results do not stay
-            // visible after a data or style change.
-            ResetState(false, true);
-
-            if (!_cachedKeys.Any())
-                return;
-
-            // Every root key ever issued is disabled with clearing, so per-key overlays in the
-            // global variables and in the diagram are dropped together with the cached layouts.
-            foreach (int stackKey in _keyToRootStackKey.Values)
-            {
-                uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
-                BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
-            }
-
-            _cachedKeys.Clear();
-            _cachedSizes.Clear();
-            _cachedItemRects.Clear();
-            _cachedItemInvalidationBounds.Clear();
-            _cachedOrderedIds.Clear();
-            _cachedUnknowns.Clear();
-        }
-
         private int? RenderLimit
         {
             get => _renderLimit;
@@ -964,7 +846,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             else if (!BaseDiagram.t0wr() || context.IsExporting() || context.IsGeneratingThumbnail())
             {
-                ResetState(true, true);
+                UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, RootKey, false, true));
                 CalculateItemRects(true, null, false);
 
                 bool fillBackground = !RepeaterBackColor.IsTransparent;
@@ -1032,7 +914,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // State is reset without resetting values before each item, so the pushed item key
             // decides what the children show.
-            ResetStateCore(false, true);
+            UpdateOverrides(new BUW.DUD(OverridableAction.Reset, RootKey, false, true));
 
             using (exQj.dxQC.km68(graphics, itemRect.Location + LocationInDiagram, double.NaN, double.NaN))
             using (itemId.HasValue ? PushItemKey(itemId.Value) : null)

@@ -77,6 +77,46 @@ namespace Quaratia.DocumentModel.Objects
                 reference.ResolveReference();
         }
 
+        public override void UpdateIxMap()
+        {
+            using (global::Disposables.DisposableAction.Swap<bool>(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates, true))
+            {
+                base.UpdateIxMap();
+            }
+        }
+
+        private void OnInteractionsChanged(object sender, EventArgs e)
+        {
+            if (!SuppressInteractionUpdates)
+                RefreshItems();
+        }
+
+        public void RefreshItems()
+        {
+            if (BaseDiagram.t0wr())
+                return;
+
+            u0hF();
+            ClearEvalCacheAllKeys();
+        }
+
+        private bool _fitToContent;
+
+        public bool FitToContent
+        {
+            get => _fitToContent;
+            set 
+            {
+                if (value == _fitToContent)
+                    return;
+
+                u0hF();
+                ClearEvalCacheAllKeys();
+
+                _fitToContent = value;
+            }
+        }
+
         #region Widget Overrides
 
         public override Capabilities Capabilities => Capabilities.Pin | Capabilities.Visible;
@@ -552,6 +592,84 @@ namespace Quaratia.DocumentModel.Objects
 
 
         #region Caching
+
+        private bool NeedsToCache => ShouldCache && !_cachedKeys.Contains(CurrentKey);
+
+        private bool _shouldCache;
+
+        public bool ShouldCache
+        {
+            // Caching is also on when a parent asks for it, so the setter's early return compares
+            // against the combined value and not only _shouldCache.
+            get => _shouldCache || ParentShouldCache();
+            set
+            {
+                if (ShouldCache == value)
+                    return;
+
+                _shouldCache = value;
+
+                // While caching, results are kept per key and child changes are not tracked. When
+                // caching is turned off, children are watched so that edits mark the size dirty.
+                if (ShouldCache)
+                {
+                    _sizeValid.Clear();
+                    BaseDiagram.j0tQ(OnWatchedObjectsChanged);
+                    UnwatchChildren();
+                }
+                else
+                {
+                    foreach (string key in _cachedKeys)
+                    {
+                        _sizeValid[key] = true;
+                    }
+
+                    WatchChildren();
+                    BaseDiagram.b0tK(OnWatchedObjectsChanged);
+                    ClearEvalCacheAllKeys();
+                }
+            }
+        }
+
+        /// <summary>Whether the repeater whose items hold this one caches its results.</summary>
+        private bool ParentShouldCache()
+        {
+            Repeater parent = FindParentRepeater();
+            return parent != null && parent.ShouldCache;
+        }
+
+        public IDisposable PushShouldCache()
+        {
+            return global::Disposables.DisposableAction.Swap<bool>(value => ShouldCache = value, ShouldCache, true);
+        }
+
+        /// <summary>
+        /// Removes anything under the root stack keys and clears the entire cache.
+        /// </summary>
+        public void ClearEvalCacheAllKeys()
+        {
+            // Item state is reset even when nothing is cached, so interaction results do not stay
+            // visible after a data or style change.
+            UpdateOverrides(new BUW.DUD(OverridableAction.Reset, RootKey, false, true));
+
+            if (!_cachedKeys.Any())
+                return;
+
+            // Every root key ever issued is disabled with clearing, so per-key overlays in the
+            // global variables and in the diagram are dropped together with the cached layouts.
+            foreach (int stackKey in _keyToRootStackKey.Values)
+            {
+                uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
+                BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
+            }
+
+            _cachedKeys.Clear();
+            _cachedSizes.Clear();
+            _cachedItemRects.Clear();
+            _cachedItemInvalidationBounds.Clear();
+            _cachedOrderedIds.Clear();
+            _cachedUnknowns.Clear();
+        }
 
         private void WatchChildren()
         {

@@ -251,7 +251,7 @@ namespace Quaratia.DocumentModel.Objects {
 					VectorShape.SetVectorDefaultStyles();
 					// Older documents recompute geometry for the whole tree before the text
 					// update.
-					if (GetDocumentVersion() < DocumentVersions.TreeLayoutChange)
+					if (LmsG() < DocumentVersions.TreeLayoutChange)
 					{
 						RootNode.UpdateGeometry();
 						foreach (var node in RootNode.Descendants)
@@ -275,7 +275,7 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 		}
 
-		Guid IHasCompositionInternal.CompositionId => GetGuid();
+		Guid IHasCompositionInternal.CompositionId => EmsJ();
 	}
 }
 #pragma warning restore 1591
