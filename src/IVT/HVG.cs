@@ -52,6 +52,24 @@ namespace IVT
             return HasExtension(path, wxDc.FxDB.bJku(10366)) || HasExtension(path, wxDc.FxDB.bJku(144504));
         }
 
+        /// <summary>
+        /// Whether the path (or a bare extension) is an SVG file, by its extension ignoring case:
+        /// the extension vxu2 gives the SVG it writes. Null gives false.
+        /// </summary>
+        public static bool yTxF(object path)
+        {
+            return HasExtension(path, wxDc.FxDB.bJku(2606));
+        }
+
+        /// <summary>
+        /// Whether the path (or a bare extension) is a PNG file, by its extension ignoring case: the
+        /// extension given to images held as PNG. Null gives false.
+        /// </summary>
+        public static bool rTx8(object path)
+        {
+            return HasExtension(path, wxDc.FxDB.bJku(2594));
+        }
+
         private static bool HasExtension(object path, string extension)
         {
             // EndsWith rather than Path.GetExtension, which throws on characters a path cannot hold.
