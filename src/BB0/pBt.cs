@@ -70,9 +70,9 @@ namespace BB0
                     // Placeholder vector shapes produce no renderable, so the caller gets null.
                     return vs.Shape == Quaratia.Platform.Shape.Placeholder
                         ? null
-                        : new eBf.rBO(vs, otherProps, (MasterOverrides) masterOverrides);
+                        : new VectorShapeStyles.VectorShapeStyle(vs, otherProps, (MasterOverrides) masterOverrides);
                 case ImageBox ib:
-                    return new rBw.EBn(ib, otherProps, (MasterOverrides) masterOverrides);
+                    return new ImageShapeStyles.ImageShapeStyle(ib, otherProps, (MasterOverrides) masterOverrides);
                 case PlainTextObject pto:
                     // Text objects are built without master overrides.
                     return new rBz.pBm(pto, otherProps);

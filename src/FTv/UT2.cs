@@ -14,18 +14,18 @@ namespace FTv
     {
         public string thB5()
         {
-            return ntp7().GetOpacityText(VylF());
+            return ntp7().GetOpacity(VylF());
         }
 
-        public StringLiteral Opacity => ntp7().GetOpacity(VylF());
+        public StringLiteral Opacity => ntp7().GetStringLiteral(VylF());
 
-        public aFp ShBN() => ntp7().GetOpacityScope(VylF());
+        public aFp ShBN() => ntp7().GetOpacityExpressionScope(VylF());
 
 	public int shBn() => (int)ntp7().GetEasing(VylF());
 
 	public string PhBY()
 	{
-		var duration = ntp7().GetDuration(VylF());
+		var duration = ntp7().GetOpacityDuration(VylF());
 		return duration.ToString();
 	}
 
@@ -41,7 +41,7 @@ namespace FTv
 
 	public void mhBf(double value)
 	{
-		ntp7().SetDuration(VylF(), value);
+		ntp7().SetOpacityDuration(VylF(), value);
 	}
     }
 }

@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using Quaratia.Constants;
+using Quaratia.DocumentModel.Objects;
 using BB0;
 using Jr9;
+using nxxY;
+using Rxx1;
 
 namespace ImageShapeStyles
 {
@@ -25,6 +28,11 @@ namespace ImageShapeStyles
             PName.IMAGE_FILTER,
             PName.IMAGE
         });
+
+        internal ImageShapeStyle(ImageBox imageBox, StyleStack<cxx5> container, MasterOverrides masterOverrides)
+            : base(imageBox.M00E(), container, masterOverrides)
+        {
+        }
 
         protected override IEnumerable<PName> HCYX()
         {

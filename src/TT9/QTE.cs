@@ -28,7 +28,7 @@ namespace TT9
         {
             get
             {
-                return ntp7().IsClockwise(VylF());
+                return ntp7().GetClockwise(VylF());
             }
             set
             {
@@ -52,9 +52,9 @@ namespace TT9
             return (int)ntp7().GetEasing(VylF());
         }
 
-        public StringLiteral OffsetX => ntp7().GetOffsetX(VylF());
+        public StringLiteral OffsetX => ntp7().GetOffsetXLiteral(VylF());
 
-        public StringLiteral OffsetY => ntp7().GetOffsetY(VylF());
+        public StringLiteral OffsetY => ntp7().GetOffsetYLiteral(VylF());
 
         public string Anchor
         {
@@ -74,7 +74,7 @@ namespace TT9
         /// </summary>
         public void mhBk(string value, aFp callback)
         {
-            ntp7().SetDegree(VylF(), value, callback);
+            ntp7().SetDegrees(VylF(), value, callback);
         }
 
         public void JhB3(double value)

@@ -47,6 +47,15 @@ namespace VectorShapeStyles
             return supportedProperties;
         }
 
+        internal VectorShapeStyle(VectorShape vectorShape, StyleStack<cxx5> container, MasterOverrides masterOverrides)
+            : base(vectorShape.M00E(), container, masterOverrides)
+        {
+            shape = vectorShape.Shape;
+            controlPoints = vectorShape.MultipleControlPoints();
+            startArrow = vectorShape.LineEnds.fWDR;
+            endArrow = vectorShape.LineEnds.fWDx;
+        }
+
         internal VectorShapeStyle(VectorShape vectorShape, StyleStack<cxx5> container, MasterOverrides masterOverrides, bool special)
             : this(vectorShape, container, masterOverrides)
         {

@@ -1,6 +1,7 @@
 using Quaratia.Platform;
 using System.Collections.Generic;
 using WidgetPath = global::CF6.oFZ;
+using Localizer = Quaratia.Localization.Localizer;
 using Quaratia.DocumentModel.Expressions;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -11,17 +12,17 @@ namespace Quaratia.DocumentModel.Interaction
 	/// </summary>
 	public class IxRotateWidgetAction : IxPathInfoMapAction<RotateWidgetInfo>
 	{
-		public IxRotateWidgetAction(AxPage page, Dictionary<string, double> dataSet) : base(page, dataSet) { }
+		public IxRotateWidgetAction(gzw.qzn page, Dictionary<string, double> dataSet) : base(page, dataSet) { }
 
-		public IxRotateWidgetAction(AxPage page, System.Guid id) : base(page, id) { }
+		public IxRotateWidgetAction(gzw.qzn page, System.Guid id) : base(page, id) { }
 
 		protected override IEnumerable<string> Filter => new[] { "targetType", "isWidget", "repeaterScope", "targetRepeaterScope", ParamNames.Path };
 
-		public override string DefaultInfoText => Localize.GetString("Action_RotateWidget");
+		public override string DefaultInfoText => Localizer.GetString("Action_RotateWidget");
 
 		protected override IEnumerable<string> SectionNames
 		{
-			get { yield return Localize.GetString("Inter_RotateWidgetPath"); }
+			get { yield return Localizer.GetString("Inter_RotateWidgetPath"); }
 		}
 
 		/// <summary>
@@ -34,11 +35,11 @@ namespace Quaratia.DocumentModel.Interaction
 
 		public override string TypeName => "RotateWidget";
 		
-		protected override RotateWidgetInfo CreateEmptyPathInfo(WidgetPath target)
+		protected override RotateWidgetInfo CreateInfoForPath(WidgetPath target)
 		{
 			// A new target starts from the last duration stored under TypeName, so it takes
 			// whatever duration was set most recently; the fallback is 500.
-			return new RotateWidgetInfo(Page, GetStringValue(TypeName, 500d));
+			return new RotateWidgetInfo(Vmsi(), GetDuration(TypeName, 500d));
 		}
 
 		public override Quaratia.Platform.Containers SpecialSelectable => Quaratia.Platform.Containers.DynamicPanel;
@@ -63,15 +64,15 @@ namespace Quaratia.DocumentModel.Interaction
 		/// Degrees are the only literal built with the data set and the target's repeater scope, so
 		/// only they can refer to repeater columns; the offsets get null for both.
 		/// </summary>
-		public void SetDegrees(WidgetPath target, string textValue, DynVariableResolver resolver) => PathsInfoMap[target].DegreeLiteral = new StringLiteral(Page, textValue, resolver, DataSet, GetTargetRepeaterScope(target));
+		public void SetDegrees(WidgetPath target, string textValue, lFX.aFp resolver) => PathsInfoMap[target].DegreeLiteral = new StringLiteral(Vmsi(), textValue, resolver, DataSet, GetTargetDataSet(target));
 
 		/// <summary>
 		/// The duration is saved under TypeName before it goes on the target, so the next
-		/// CreateEmptyPathInfo starts from this value.
+		/// CreateInfoForPath starts from this value.
 		/// </summary>
 		public void SetDuration(WidgetPath target, double value)
 		{
-			SetStringValue(TypeName, value);
+			SetDuration(TypeName, value);
 
 			PathsInfoMap[target].Duration = value;
 		}
@@ -82,9 +83,9 @@ namespace Quaratia.DocumentModel.Interaction
 
 		public void SetEasing(WidgetPath target, AnimationEasing value) => PathsInfoMap[target].Easing = value;
 
-		public void SetOffsetX(WidgetPath target, string textValue, DynVariableResolver resolver) => PathsInfoMap[target].OffsetXLiteral = new StringLiteral(Page, textValue, resolver, null, null);
+		public void SetOffsetX(WidgetPath target, string textValue, lFX.aFp resolver) => PathsInfoMap[target].OffsetXLiteral = new StringLiteral(Vmsi(), textValue, resolver, null, null);
 
-		public void SetOffsetY(WidgetPath target, string textValue, DynVariableResolver resolver) => PathsInfoMap[target].OffsetYLiteral = new StringLiteral(Page, textValue, resolver, null, null);
+		public void SetOffsetY(WidgetPath target, string textValue, lFX.aFp resolver) => PathsInfoMap[target].OffsetYLiteral = new StringLiteral(Vmsi(), textValue, resolver, null, null);
 
 		public void SetAnchor(WidgetPath target, string value) => PathsInfoMap[target].Anchor = value;
 	}

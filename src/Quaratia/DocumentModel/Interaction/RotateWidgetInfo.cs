@@ -15,22 +15,22 @@ namespace Quaratia.DocumentModel.Interaction
 		private StringLiteral yOffsetLit;
 		private AnimationEasing easing;
 
-		public RotateWidgetInfo(AxPage page, System.Guid id) : base(page, id) { }
+		public RotateWidgetInfo(gzw.qzn page, System.Guid id) : base(page, id) { }
 
 		/// <summary>
 		/// A fresh rotation turns clockwise by a delta with no easing, default anchor and default
 		/// offsets; writing the fields directly records no undo step here.
 		/// </summary>
-		public RotateWidgetInfo(AxPage page, double duration) : base(page)
+		public RotateWidgetInfo(gzw.qzn page, double duration) : base(page)
 		{
 			this.duration = duration;
-			degLit = new StringLiteral(Page, IxConstants.DefaultDegreesValue, null, null, null);
+			degLit = new StringLiteral(Vmsi(), IxConstants.DefaultDegreesValue, null, null, null);
 			moveType = MoveBehavior.Delta;
 			isClockwise = true;
 			easing = AnimationEasing.None;
 			anchor = IxConstants.DefaultAnchorValue;
-			xOffsetLit = new StringLiteral(Page, IxConstants.DefaultOffsetValue, null, null, null);
-			yOffsetLit = new StringLiteral(Page, IxConstants.DefaultOffsetValue, null, null, null);
+			xOffsetLit = new StringLiteral(Vmsi(), IxConstants.DefaultOffsetValue, null, null, null);
+			yOffsetLit = new StringLiteral(Vmsi(), IxConstants.DefaultOffsetValue, null, null, null);
 		}
 
 		/// <summary>

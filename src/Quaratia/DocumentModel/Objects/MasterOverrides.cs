@@ -7,7 +7,7 @@ namespace Quaratia.DocumentModel.Objects
 {
   public class MasterOverridesEdit : CommandEditBase
   {
-    private readonly iygO.AygU _name;
+    private readonly CF6.oFZ _name;
     private readonly MasterOverrides _old, _new;
     private readonly ReferenceDiagramObject _diagramObject;
 
@@ -15,7 +15,7 @@ namespace Quaratia.DocumentModel.Objects
 
     public YJv.oJ2 EditObject => Rdo;
 
-    public MasterOverridesEdit(ReferenceDiagramObject rdo, iygO.AygU name, MasterOverrides newOverrides = null)
+    public MasterOverridesEdit(ReferenceDiagramObject rdo, CF6.oFZ name, MasterOverrides newOverrides = null)
     : base(true)
     {
       _diagramObject = rdo;
