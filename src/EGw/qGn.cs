@@ -117,10 +117,10 @@ namespace EGw
             iWidget.Qtzx(Yhw2());
 
             var tbVQp = new KLX.nLp(new System.EventHandler<S2p.ValueEventArgs<bool>>(iWidget.TtLL), true, true, true, Quaratia.Platform.ControlSize.RegularTall, false);
-            tbVQp.mhfb = true;
-            tbVQp.vhf4(new YgM.igb<tQX.ElementBase, string>(Wej.keC.uyZt));
+            tbVQp.handleKeysInPanel = true;
+            tbVQp.NameProvider = new YgM.igb<tQX.ElementBase, string>(Wej.keC.uyZt);
             KLX.nLp tbLa = tbVQp;
-            tbLa.nhfK.hs7F(Quaratia.Platform.BorderStyle.None);
+            tbLa.filterTextField.hs7F(Quaratia.Platform.BorderStyle.None);
             iWidget.Search = tbLa;
 
             var searchPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();

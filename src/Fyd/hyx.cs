@@ -10,6 +10,7 @@ namespace Fyd
 	{
 		public static readonly pnc.hno<hyx> iMCE = new pnc.hno<hyx>(nameof(hyx), null);
 
+		private string toolTipText;
 		private bool footerVisible;
 		private string linkText;
 		private hdw.Xdn client;
@@ -60,6 +61,13 @@ namespace Fyd
 		/// Gets or sets the client passed to the tree.
 		/// </summary>
 		public hdw.Xdn Client { get { return client; } set { client = value; } }
+
+		public string jMZr() { return toolTipText; }
+
+		/// <summary>
+		/// Sets the tooltip of the owner button.
+		/// </summary>
+		public void UMZp(string value) { toolTipText = value; KMG5().ToolTip = toolTipText; }
 
 		/// <summary>
 		/// Sets the text of the footer link.
@@ -237,8 +245,8 @@ namespace Fyd
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
 			searchBox = new KLX.nLp(null, true, true, false, ControlSize.RegularTall, true);
-			searchBox.vhf4(Wej.keC.uyZt);
-			searchBox.mhfi(OnSearch);
+			searchBox.NameProvider = Wej.keC.uyZt;
+			searchBox.FilterTextChanged += OnSearch;
 
 			wfu.Ofq scroller = new wfu.Ofq();
 			scroller.psgq(false);
@@ -282,7 +290,7 @@ namespace Fyd
 
 		private void OnSearch(object sender, EventArgs e)
 		{
-			iMGV().Search(searchBox.jhfy(null), "", false);
+			iMGV().Search(searchBox.CreateSearchFilter(null), "", false);
 		}
 
 		public override void sC4k()

@@ -265,13 +265,13 @@ namespace QuaratiaRP
                 // attached. Otherwise a reused tree would receive the key handler twice.
                 if (_treeView != null)
                 {
-                    _treeView.AFJ(null);
+                    _treeView.SetAlignment(null);
                     _treeView.KeyStroke -= new EventHandler<Cvq.gv7>(OnTreeViewKeyDown);
                 }
                 _treeView = value;
                 if (_treeView != null)
                 {
-                    _treeView.AFJ(this);
+                    _treeView.SetAlignment(this);
                     _treeView.KeyStroke += new EventHandler<Cvq.gv7>(OnTreeViewKeyDown);
                 }
             }

@@ -14,7 +14,7 @@ namespace T7F
     {
         private Bay.Uab widgetTree;
 
-        private TLr.jLI searchBox;
+        private QuaratiaRP.SearchTreeView searchBox;
 
         private WidgetFilter widgetFilter;
 
@@ -148,12 +148,12 @@ namespace T7F
             // in OnSearchModeChanged.
             KLX.nLp nLp = new KLX.nLp(OnSearchTextChanged, false, false, true, ControlSize.Regular, false);
             nLp.Visible = false;
-            nLp.FhfJ(widgetTree);
-            nLp.chfx(true);
+            nLp.TreeView = widgetTree;
+            nLp.FilterCollapsed = true;
             searchBox = nLp;
             searchBox.KeyStroke += OnSearchKeyDown;
-            searchBox.Hhfk(OnSearchBoxDeactivated);
-            searchBox.nhfK.GotFocus += Rz1;
+            searchBox.FilterCollapsedChanged += OnSearchBoxDeactivated;
+            searchBox.filterTextField.GotFocus += Rz1;
             searchHeader = new v7S.s7M.seI(searchBox, OtML().yW6s());
             searchHeader.Lyou.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37514));
             filterButton = new O7e.S7K
@@ -179,14 +179,14 @@ namespace T7F
             switchingSearchMode = true;
             if ((bool)OtML().yW6s().Info.Value)
             {
-                searchBox.chfx(false);
+                searchBox.FilterCollapsed = false;
                 searchBox.Visible = true;
                 searchBox.Text = savedSearchText;
                 searchBox.Focus();
             }
             else
             {
-                searchBox.chfx(true);
+                searchBox.FilterCollapsed = true;
                 savedSearchText = searchBox.Text;
                 searchBox.Visible = false;
                 searchBox.Text = "";
@@ -333,7 +333,7 @@ namespace T7F
             {
                 return false;
             }
-            Predicate<tQX.ElementBase> match = searchBox.jhfy(null);
+            Predicate<tQX.ElementBase> match = searchBox.CreateSearchFilter(null);
             if (match(node))
             {
                 return true;
@@ -377,13 +377,13 @@ namespace T7F
         }
 
         /// <summary>
-        /// Leaving the box while it is empty turns search mode off and clears the saved text, so
-        /// reopening search starts blank.
+        /// Runs when the box's filter is collapsed or expanded. Typing in the tree expands it; that
+        /// switches search mode on and drops the saved text, so the typed text is what shows.
         /// </summary>
         private void OnSearchBoxDeactivated(object sender, EventArgs e)
         {
             // The saved text is not cleared while search mode is being switched.
-            if (!switchingSearchMode && !searchBox.ThfR())
+            if (!switchingSearchMode && !searchBox.FilterCollapsed)
             {
                 savedSearchText = "";
                 searchHeader.Lyou.KsEv(true);

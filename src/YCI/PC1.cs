@@ -74,15 +74,15 @@ namespace YCI
 
 		public override bool cC4u()
 		{
-			return BCRt() && EventOwner().J04t(ltDO()) && !EhWq();
+			return IsExpanded() && EventOwner().J04t(ltDO()) && !EhWq();
 		}
 
 		public override int zC4I() { return cC4u() ? JGG.YG8.ht6V : 0; }
 
 		public override double GetRowHeight()
 		{
-			// Rows for which BCRt() is false always get 23 + mhWE() + 1.
-			if (!BCRt()) return 23 + mhWE() + 1;
+			// Rows for which IsExpanded() is false always get 23 + mhWE() + 1.
+			if (!IsExpanded()) return 23 + mhWE() + 1;
 			// Base height 23 plus mhWE(); one pixel less when neither EhWq() nor cC4u() holds, one
 			// more when EhWq() holds and the owner answers J04t for this row. Example: mhWE() of 2
 			// with neither flag gives 24.

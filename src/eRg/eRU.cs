@@ -26,9 +26,9 @@ namespace eRg
             temp6Label.Qs8T(true);
             vMgB = temp6Label;
             searchBox = new KLX.nLp(null, true, false, true, Quaratia.Platform.ControlSize.Small, true);
-            searchBox.vhf4(Wej.keC.uyZt);
+            searchBox.NameProvider = Wej.keC.uyZt;
             searchBox.Margin = new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0);
-            searchBox.mhfi(OnSearchTextChanged);
+            searchBox.FilterTextChanged += OnSearchTextChanged;
             wfu.Ofq temptReferPanel = new wfu.Ofq();
             temptReferPanel.psgq(false);
             temptReferPanel.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0);
@@ -90,9 +90,9 @@ namespace eRg
 
         private void OnSearchTextChanged(object a, System.EventArgs b)
         {
-            // An empty text gives whatever filter jhfy(null) returns, so the list is refiltered on
-            // each keystroke.
-            OMgu.Search(searchBox.jhfy(null), "", false);
+            // An empty text gives whatever filter CreateSearchFilter(null) returns, so the list is
+            // refiltered on each keystroke.
+            OMgu.Search(searchBox.CreateSearchFilter(null), "", false);
         }
     }
 }

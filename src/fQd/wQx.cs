@@ -41,7 +41,7 @@ public partial class wQx : Gnl.Unr
 
 	private bool isLocked = false;
 
-	private TLr.jLI alignment;
+	private QuaratiaRP.SearchTreeView alignment;
 
 	private TreeNodeFit treeNodeFit;
 
@@ -107,7 +107,7 @@ public partial class wQx : Gnl.Unr
 
 	private readonly rVz.qVm x2R;
 
-	private System.Predicate<VQp> s2x;
+	protected System.Predicate<VQp> s2x;
 
 	protected string I2a;
 
@@ -274,12 +274,12 @@ public partial class wQx : Gnl.Unr
 			isLocked = value;
 		}
 
-		public TLr.jLI GetAlignment()
+		public QuaratiaRP.SearchTreeView GetAlignment()
 		{
 			return alignment;
 		}
 
-		public void SetAlignment(TLr.jLI value)
+		public void SetAlignment(QuaratiaRP.SearchTreeView value)
 		{
 			alignment = value;
 		}

@@ -26,7 +26,7 @@ namespace lGZ
 
 		private readonly nfA.afH popup;
 
-		private readonly TLr.jLI searchBox;
+		private readonly QuaratiaRP.SearchTreeView searchBox;
 
 		private readonly lGR.nG6 linkList;
 
@@ -66,7 +66,7 @@ namespace lGZ
 
 		private void RunSearch()
 		{
-			linkList.Search(searchBox.jhfy(null), "", false);
+			linkList.Search(searchBox.CreateSearchFilter(null), "", false);
 		}
 
 		public void Nt6z()

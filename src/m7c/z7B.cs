@@ -46,7 +46,7 @@ namespace m7c
     public abstract class z7B : s7M
     {
         protected s7M.seI yty6;
-        protected TLr.jLI qtye;
+        protected QuaratiaRP.SearchTreeView qtye;
         protected wfO ktyr;
         protected wfO utyp;
         private wfO filterButton;
@@ -138,13 +138,13 @@ namespace m7c
             {
                 Visible = false
             };
-            qtye.FhfJ(tCDw());
+            qtye.TreeView = tCDw();
             // The box starts hidden; its chfx state follows the search command, as in
             // SearchCommandChanged.
-            qtye.chfx(!IsSearchVisible);
+            qtye.FilterCollapsed = !IsSearchVisible;
             qtye.KeyStroke += SearchBoxKeyDown;
-            qtye.Hhfk(SearchBoxLeave);
-            qtye.nhfK.GotFocus += new System.EventHandler(Rz1);
+            qtye.FilterCollapsedChanged += SearchBoxLeave;
+            qtye.filterTextField.GotFocus += new System.EventHandler(Rz1);
             yty6 = new(qtye, Uty9().yW6s());
             ktyr = new O7e.S7K()
             {
@@ -235,7 +235,7 @@ namespace m7c
 
         private void ApplySearch()
         {
-            tCDw().Search(qtye.jhfy(MatchesFilter), qtye.Text, false);
+            tCDw().Search(qtye.CreateSearchFilter(MatchesFilter), qtye.Text, false);
         }
 
         /// <summary>
@@ -281,10 +281,10 @@ namespace m7c
 
         private void SearchBoxLeave(object sender, EventArgs e)
         {
-            // A leave caused by showing or hiding the search box is ignored; otherwise, when the
-            // query check on qtye fails, the saved text is dropped and the search command is
-            // reset.
-            if (!togglingSearch && !qtye.ThfR())
+            // Runs when qtye's filter is collapsed or expanded. A change caused by showing or
+            // hiding the search box is ignored; otherwise, once the filter is expanded (typing in
+            // the tree), the saved text is dropped and the search command is switched on.
+            if (!togglingSearch && !qtye.FilterCollapsed)
             {
                 savedSearchText = "";
                 yty6.Lyou.KsEv(true);
@@ -298,7 +298,7 @@ namespace m7c
             togglingSearch = true;
             if ((bool)Uty9().yW6s().Info.Value)
             {
-                qtye.chfx(false);
+                qtye.FilterCollapsed = false;
                 qtye.Visible = true;
                 qtye.Text = savedSearchText;
                 qtye.Focus();
@@ -306,7 +306,7 @@ namespace m7c
             }
             else
             {
-                qtye.chfx(true);
+                qtye.FilterCollapsed = true;
                 // The query is kept before the box is cleared, so showing the search again
                 // restores it at line 278.
                 savedSearchText = qtye.Text;

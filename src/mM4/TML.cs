@@ -1,13 +1,10 @@
 using cSr;
-using kFB;
 using LSO;
 using nSg;
 using PM6;
 using System;
 using VSs;
-using VxD;
 using VxDz;
-using Znm;
 
 namespace mM4
 {

@@ -36,7 +36,7 @@ namespace oyo
             this.linkContext = e;
             this.InitializeComponent();
 
-            this.pageSearchBox.FhfJ(this.pageTree);
+            this.pageSearchBox.TreeView = this.pageTree;
             this.targetTypeGroup.SetActive(false);
 
             // Runs before Target is set, so a target saved as reload or back can still select its
@@ -103,7 +103,7 @@ namespace oyo
             {
                 this.pageSearchBox = new gLg.yLU(null, false, false, true, Quaratia.Platform.ControlSize.Small, true);
                 this.pageSearchBox.Margin = new global::Quaratia.RectD(20, 5, 0, 0);
-                this.pageSearchBox.mhfi(new System.EventHandler<S2p.ValueEventArgs<bool>>(this.OnSearchTextChanged));
+                this.pageSearchBox.FilterTextChanged += new System.EventHandler<S2p.ValueEventArgs<bool>>(this.OnSearchTextChanged);
             }
             {
                 pageTreeBorder = new wfu.Ofq();
@@ -311,7 +311,7 @@ namespace oyo
 
         private void OnSearchTextChanged(object a, System.EventArgs b)
         {
-            this.pageTree.Search(this.pageSearchBox.jhfy(null), "", false);
+            this.pageTree.Search(this.pageSearchBox.CreateSearchFilter(null), "", false);
         }
 
         private void OnDonePressed(object a, C20.a2t b)

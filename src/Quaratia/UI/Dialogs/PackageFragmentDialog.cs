@@ -42,7 +42,7 @@ namespace Quaratia.UI.Dialogs
             clearLink.osDP(new EventHandler<C20.a2t>(OnClearSelection));
             searchBox = new gLg.yLU(null, false, false, true, ControlSize.Small, true);
             searchBox.Margin = new global::Quaratia.RectD(20d, 5d, 10d, 0d);
-            searchBox.mhfi(new EventHandler<S2p.ValueEventArgs<bool>>(OnSearchChanged));
+            searchBox.FilterTextChanged += new EventHandler<S2p.ValueEventArgs<bool>>(OnSearchChanged);
             firstScrollPanel = new wfu.Ofq();
             firstScrollPanel.psgq(false);
             firstScrollPanel.hs7F(BorderStyle.FixedSingle);
@@ -154,7 +154,7 @@ namespace Quaratia.UI.Dialogs
         private void ApplySearch()
         {
             // One filter from the search box applies to whichever list is visible.
-            Predicate<tQX.ElementBase> filter = searchBox.jhfy(null);
+            Predicate<tQX.ElementBase> filter = searchBox.CreateSearchFilter(null);
             if (SecondSourceSelected)
                 secondTree.Search(filter, "", false);
             else
