@@ -35,14 +35,14 @@ using S2p;
 using tQX;
 using Tto;
 using uJ0;
-using uTC.ETT;
+using static uTC.ETT;
 using uvO;
 using V0H;
 using VOZ;
 using vxqL = global::Geometry.Vector2D;
 using wfu;
 using Wgh;
-using wue.IuK;
+using static Interactions.UIComponents.InteractionPanel;
 using wxDc;
 using MelsaVan.Models.Grid;
 using yxAb;
@@ -56,7 +56,7 @@ namespace Hbg {
 
 		private lnD addTabs;
 
-		private xOL<seo> eventList;
+		private xOL<IxRaisedEventControl> eventList;
 
 		private xOL<TextLabel> actionList;
 
@@ -130,7 +130,7 @@ namespace Hbg {
 			tabs.Margin = new SxQx(0.0, 1.0, 0.0, 0.0);
 			addTabs = tabs;
 
-			xOL<seo> events = new xOL<seo>(FxDB.bJku(178998), false);
+			xOL<IxRaisedEventControl> events = new xOL<IxRaisedEventControl>(FxDB.bJku(178998), false);
 			events.SsWJ(Quaratia.Platform.ControlSize.Small);
 			UxuM tabSize = addTabs.esbZ();
 			// Side padding of the list is half the tab strip width at build time. It is read again
@@ -142,9 +142,9 @@ namespace Hbg {
 			AddTargetEvents();
 			// Raised events from the referenced object are appended after the event sections.
 			// CreateRaisedEventItem casts the target object to ReferenceDiagramObject.
-			if (Target.e04V().tTqa())
+			if (zgc.tTqa(Target.e04V()))
 			{
-				eventList.Bsmz().DsWz(Target.e04V().Select(new igb<IxRaisedEventInfo, seo>(CreateRaisedEventItem)));
+				eventList.Bsmz().DsWz(zgc.Select(Target.e04V(), new igb<IxRaisedEventInfo, IxRaisedEventControl>(CreateRaisedEventItem)));
 			}
 			eventList.Bsmz().HsJ2(OnEventPicked);
 			eventList.Bsmz().esBS(true);
@@ -164,13 +164,13 @@ namespace Hbg {
 			// tree's Dhvx result, so the two resolve actions are never offered together.
 			if (interactionTree.Dhvx() != null && interactionTree.Dhvx().qCEh().TypeName == FxDB.bJku(2338))
 			{
-				actionNames = ID4.iy2L.aTu2(new igb<string, bool>(s => s == IxConstants.Localize("ResolveHovered")));
+				actionNames = zgc.aTu2(ID4.iy2L, new igb<string, bool>(s => s == IxConstants.Localize("ResolveHovered")));
 			}
 			else
 			{
-				actionNames = ID4.iy2L.aTu2(new igb<string, bool>(s => s == IxConstants.Localize("ResolveSelected")));
+				actionNames = zgc.aTu2(ID4.iy2L, new igb<string, bool>(s => s == IxConstants.Localize("ResolveSelected")));
 			}
-			actionList.Bsmz().DsWz(actionNames.Select(new igb<string, TextLabel>(CreateActionItem)));
+			actionList.Bsmz().DsWz(zgc.Select(actionNames, new igb<string, TextLabel>(CreateActionItem)));
 			actionList.Bsmz().HsJ2(OnActionPicked);
 
 			addTabs.Pages = new JnP[2] { eventList, actionList };
@@ -239,7 +239,7 @@ namespace Hbg {
 
 		private void AddTargetEvents()
 		{
-			if (Target.V04H().tTqa())
+			if (zgc.tTqa(Target.V04H()))
 			{
 				foreach (KeyValuePair<string, IEnumerable<IxEventType>> section in IxEvent.GetIxSections(Target.V04H(), Target.MemberDiagramObjectReference))
 				{
@@ -254,13 +254,13 @@ namespace Hbg {
 			// the source twice.
 			IxEventType[] array = events as IxEventType[] ?? events.ToArray();
 			// An empty section adds neither a title nor items.
-			if (array.tTqa())
+			if (zgc.tTqa(array))
 			{
-				eventList.Bsmz().DsWX(seo.EydZ(title));
+				eventList.Bsmz().DsWX(IxRaisedEventControl.CreateHeader(title));
 				IxEventType[] array2 = array;
 				foreach (IxEventType x in array2)
 				{
-					eventList.Bsmz().DsWX(new seo(x, false, target));
+					eventList.Bsmz().DsWX(new IxRaisedEventControl(x, false, target));
 				}
 			}
 		}
@@ -278,25 +278,25 @@ namespace Hbg {
 			}
 		}
 
-		private void OnEventPicked(object sender, k2n.VariableEventArgs<seo> e)
+		private void OnEventPicked(object sender, k2n.VariableEventArgs<IxRaisedEventControl> e)
 		{
-			seo seo = e.nvgd();
-			// Items where hydD is false take the else branch: a new entry is created from CydH and
-			// handed to the tree.
-			if (seo.hydD())
+			IxRaisedEventControl seo = e.nvgd();
+			// Selectable items have no event in the target yet and add one; the others take the
+			// else branch, which selects the existing event's node.
+			if (seo.IsSelectable)
 			{
-				if (seo.xyd2)
+				if (seo.IsRaisedEvent)
 				{
-					interactionTree.yh0E(seo.mydf);
+					interactionTree.yh0E(seo.RaisedEventId);
 				}
-				else if (!seo.hyde)
+				else if (!seo.IsStyleState)
 				{
-					interactionTree.yh0G(seo.CydH);
+					interactionTree.yh0G(seo.EventType);
 				}
 			}
 			else
 			{
-				TreeMapNode d = Target.g0qU(seo.CydH);
+				TreeMapNode d = Target.g0qU(seo.EventType);
 				interactionTree.KtDn(d);
 				interactionTree.zHT();
 			}
@@ -327,15 +327,15 @@ namespace Hbg {
 		{
 			// Each event item's state is recomputed from whether the target finds a match. This
 			// runs on show and after every commit, so the list follows the tree.
-			foreach (seo item in eventList.Items)
+			foreach (IxRaisedEventControl item in eventList.Items)
 			{
-				if (item.xyd2)
+				if (item.IsRaisedEvent)
 				{
-					item.Lyd7(Target.x0qr(item.ryd5, item.mydf) == null);
+					item.IsSelectable = Target.x0qr(item.PackageId, item.RaisedEventId) == null;
 				}
 				else
 				{
-					item.Lyd7(Target.s0qV(item.CydH, default(Guid), default(Guid)) == null);
+					item.IsSelectable = Target.s0qV(item.EventType, default(Guid), default(Guid)) == null;
 				}
 			}
 		}
@@ -475,12 +475,12 @@ namespace Hbg {
 			e.uvkq().tCym(placeholderBrush, secondLineRest);
 		}
 
-		private seo CreateRaisedEventItem(IxRaisedEventInfo info)
+		private IxRaisedEventControl CreateRaisedEventItem(IxRaisedEventInfo info)
 		{
 			ReferenceDiagramObject referenceDiagramObject = (ReferenceDiagramObject)Target.MemberDiagramObjectReference;
 			Guid referredPackageId = referenceDiagramObject.ReferredPackageId;
 			string displayName = referenceDiagramObject.DisplayName;
-			seo seo2 = new seo(info.Name, displayName, referredPackageId, info.RaisedEventInfoId, false);
+			IxRaisedEventControl seo2 = new IxRaisedEventControl(info.Name, displayName, referredPackageId, info.RaisedEventInfoId, false);
 			seo2.Font = AppRuntime.AppHost.Assets.yvN3();
 			return seo2;
 		}

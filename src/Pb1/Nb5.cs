@@ -97,8 +97,8 @@ namespace Pb1
         /// </summary>
         public override void jC6z(Quaratia.DocumentModel.Interaction.IxAction link, pxsC.gxsT path, bool registerModif = true)
         {
-            var actionNode = (lCp.WCW)btDV(Dhvx().H01Y(link));
-            var pendingEdit = q9i(actionNode) as lCp.WCW.gDR;
+            var actionNode = (Quaratia.UserInterface.Diagram.ActionControl)btDV(Dhvx().H01Y(link));
+            var pendingEdit = q9i(actionNode) as Quaratia.UserInterface.Diagram.ActionControl.ActionHeader;
             if (pendingEdit == null)
             {
                 return;
@@ -109,10 +109,10 @@ namespace Pb1
                 return;
             }
 
-            // When RhR0 holds, the pending edit handles the change and no path is removed.
-            if (actionNode.RhR0())
+            // When ShowsTargetPicker holds, the pending edit handles the change and no path is removed.
+            if (actionNode.ShowsTargetPicker())
             {
-                pendingEdit.dyfQ();
+                pendingEdit.ShowPicker();
                 return;
             }
 
@@ -124,7 +124,7 @@ namespace Pb1
             }
             else
             {
-                removePath = actionNode.FhON(path.EmsJ());
+                removePath = actionNode.FindInfoControl(path.EmsJ());
             }
 
             var target = (aTy.HTb)removePath;
@@ -135,10 +135,10 @@ namespace Pb1
             }
 
             NFg(target);
-            target.ahsO();
+            target.RefreshContainer();
         }
 
-        public aTy.HTb KMIT(Guid ns, lCp.WCW path)
+        public aTy.HTb KMIT(Guid ns, Quaratia.UserInterface.Diagram.ActionControl path)
         {
             int insertPos = 0;
             var p2 = ah0c(ns, path);

@@ -9,7 +9,7 @@ namespace SetVariableEditing
 	/// </summary>
 	public class SetVariableTargetPicker : GlobalVariableDropDowns.GlobalVariableDropDown
 	{
-		private readonly lCp.WCW actionItem;
+		private readonly Quaratia.UserInterface.Diagram.ActionControl actionItem;
 
 		private bool isUpdating;
 
@@ -29,7 +29,7 @@ namespace SetVariableEditing
 			}
 		}
 
-		public SetVariableTargetPicker(Gnl.Unr owner, hdw.Xdn client, lCp.WCW actionItem) : base(owner, client)
+		public SetVariableTargetPicker(Gnl.Unr owner, hdw.Xdn client, Quaratia.UserInterface.Diagram.ActionControl actionItem) : base(owner, client)
 		{
 			this.actionItem = actionItem;
 			this.GMGc().QsaZ(new EventHandler(this.OnPopupVisibleChanged));
@@ -164,7 +164,7 @@ namespace SetVariableEditing
 				{
 					Guid removedId = this.SetFunction.GetIdFromVariable(item.XMbg());
 					this.SetFunction.DeleteActionInfo(removedId, false);
-					this.ActionPanel.LMI0(this.actionItem.ihOS(removedId));
+					this.ActionPanel.LMI0(this.actionItem.FindAnyInfoControl(removedId));
 				}
 				this.ActionPanel.X96(false);
 			}

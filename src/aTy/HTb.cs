@@ -19,9 +19,9 @@ namespace aTy {
         /// <summary>
         /// The Model
         /// </summary>
-        public lCp.WCW Model {
+        public Quaratia.UserInterface.Diagram.ActionControl Model {
             get {
-                return (lCp.WCW)GetParent();
+                return (Quaratia.UserInterface.Diagram.ActionControl)GetParent();
             }
         }
         public IxAction Action {
@@ -129,7 +129,7 @@ namespace aTy {
             string textFull = string.Concat(IxAction.RemoveDisplayInfoMarkup(displayInfo.Item1), wxDc.FxDB.bJku(3272), displayInfo.Item2);
             double width = phWW().Width;
             int leftOffset = 27;
-            int iconOffset = Model.LhRs().IsHidden() ? 8 : 16;
+            int iconOffset = Model.LinkedControl().IsHidden() ? 8 : 16;
             // The usable text width is the panel width less a 27 left offset, the icon offset and
             // a 15 margin. With a 300 panel and a 16 icon offset that leaves 242.
             double maxWidth = width - (leftOffset + iconOffset + 15);
@@ -162,13 +162,13 @@ namespace aTy {
 
         public bool Branching {
             get {
-                return Model.MhRJ();
+                return Model.IsLinkedControlIdle();
             }
         }
 
         public override void tC49() {
             // Passes only this item's own guid, wrapped in a one-element array.
-            Model.LhOc(new Guid[] { GetId() });
+            Model.DeleteActionInfos(new Guid[] { GetId() });
         }
     }
 }

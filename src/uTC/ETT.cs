@@ -246,8 +246,8 @@ namespace uTC
             }
             // Enable states are reset every time a menu opens, because the same command items are
             // shared by the event, case and action menus.
-            HVl.QWYS().eWdI(OCUj() && mC2E(fQd.wQx.MoveNodesDirection.Up, false));
-            HVl.cWYU().eWdI(OCUj() && mC2E(fQd.wQx.MoveNodesDirection.Down, false));
+            HVl.QWYS().eWdI(OCUj() && MoveNodes(fQd.wQx.MoveNodesDirection.Up, false));
+            HVl.cWYU().eWdI(OCUj() && MoveNodes(fQd.wQx.MoveNodesDirection.Down, false));
             YCI.PC1 eventNode = a as YCI.PC1;
             // Copy and cut stay enabled on an event node only when it has child nodes; they are
             // always enabled for any other node.
@@ -273,7 +273,7 @@ namespace uTC
                     upItem.Visible = true;
                     return CaseMenu();
                 }
-                if (a is lCp.WCW)
+                if (a is Quaratia.UserInterface.Diagram.ActionControl)
                 {
                     return ActionMenu();
                 }
@@ -361,7 +361,7 @@ namespace uTC
             IxAction ixAction = item as IxAction;
             if (ixAction != null)
             {
-                return new lCp.WCW(ixAction, b);
+                return new Quaratia.UserInterface.Diagram.ActionControl(ixAction, b);
             }
             return null;
         }
@@ -741,14 +741,14 @@ namespace uTC
             // to the next row, else the previous row, else the parent, whichever is still present.
             if (GetSelectedItem() is aTy.HTb)
             {
-                lCp.WCW actionNode = (lCp.WCW)GetSelectedItem().GetParent();
+                Quaratia.UserInterface.Diagram.ActionControl actionNode = (Quaratia.UserInterface.Diagram.ActionControl)GetSelectedItem().GetParent();
                 Guid[] ids = Wgh.zgc.vTqL<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(nFk(), n => n.GetId()));
                 List<tQX.ElementBase> range = new List<tQX.ElementBase>();
                 range.Add(GetSelectedItem().GetNextSibling());
                 range.Add(GetSelectedItem().GetPreviousSibling());
                 range.Add(GetSelectedItem().GetParent());
                 NFg(Wgh.zgc.RTqu<tQX.ElementBase>(Wgh.zgc.iTuS<tQX.ElementBase>(Wgh.zgc.ATuf<tQX.ElementBase>(range), nFk())));
-                actionNode.LhOc(ids);
+                actionNode.DeleteActionInfos(ids);
                 return true;
             }
             // Event nodes cannot be deleted while the panel is locked or bound to a context;
@@ -796,7 +796,7 @@ namespace uTC
             TH0(infoNode);
             if (c)
             {
-                infoNode.ahsO();
+                infoNode.RefreshContainer();
             }
         }
 
@@ -933,14 +933,14 @@ namespace uTC
             IxCase ixCase = new IxCase(((pxsC.gxsT)a).Vmsi());
             copy.A01L(null, clickEvent, 0, ixCase);
             iFk.TreeMapNode caseNode = copy.H01Y(ixCase);
-            IxAction ixAction = wue.IuK.PtGx(wxDc.FxDB.bJku(58406), copy.Vmsi());
+            IxAction ixAction = Interactions.UIComponents.InteractionPanel.getFreshIxAction(wxDc.FxDB.bJku(58406), copy.Vmsi());
             copy.A01L(null, caseNode, 0, ixAction);
             return copy;
         }
 
         private void OnToggleNewIfGroupClick(object a, EventArgs b)
         {
-            u9F(nFk(), out List<tQX.ElementBase> selected);
+            GetRootNodes(nFk(), out List<tQX.ElementBase> selected);
             List<iFk.TreeMapNode> caseNodes = Ruv.du2.qtD9(selected);
             IFe.lFK copy = FC6m(out Dictionary<Guid, Guid> oldToNewIds);
             List<tcJ.hck> commands = new List<tcJ.hck>();
@@ -1166,7 +1166,7 @@ namespace uTC
             base.OnLostFocus(a);
         }
 
-        protected override Guid GC2d(int a, int b)
+        protected override Guid GuidForRow(int a, int b)
         {
             tQX.ElementBase node;
             if (a > 0)
@@ -1279,7 +1279,7 @@ namespace uTC
             List<tQX.ElementBase> list = new List<tQX.ElementBase>();
             // Info rows are created right after their action row, one per ActionInfo, in order;
             // the index grows by one each time so they stay contiguous.
-            foreach (lCp.WCW actionNode in Wgh.zgc.ITqD<lCp.WCW>(Wgh.zgc.ATu5<lCp.WCW>(zHS())))
+            foreach (Quaratia.UserInterface.Diagram.ActionControl actionNode in Wgh.zgc.ITqD<Quaratia.UserInterface.Diagram.ActionControl>(Wgh.zgc.ATu5<Quaratia.UserInterface.Diagram.ActionControl>(zHS())))
             {
                 IxAction ixAction = actionNode.Action;
                 int index = Wgh.zgc.GT4Z<tQX.ElementBase>(zHS(), actionNode);
@@ -1295,10 +1295,10 @@ namespace uTC
             return list;
         }
 
-        protected aTy.HTb ah0c(Guid a, lCp.WCW b)
+        protected aTy.HTb ah0c(Guid a, Quaratia.UserInterface.Diagram.ActionControl b)
         {
             aTy.HTb node = new aTy.HTb();
-            node.QhsQ(a);
+            node.Guid = a;
             node.Client = Client;
             node.HcF(true);
             node.SetParent(b);
@@ -1306,14 +1306,14 @@ namespace uTC
             return node;
         }
 
-        protected override bool FCRr(IEnumerable<tQX.ElementBase> a)
+        protected override bool FilterNodes(IEnumerable<tQX.ElementBase> a)
         {
             // A drag that starts on an info row is refused.
             if (Wgh.zgc.PTqx<tQX.ElementBase>(a) && Wgh.zgc.First<tQX.ElementBase>(a) is aTy.HTb)
             {
                 return false;
             }
-            return base.FCRr(a);
+            return base.FilterNodes(a);
         }
 
         public void Jh0N(object a, EventArgs b)
@@ -1385,7 +1385,7 @@ namespace uTC
             {
                 return;
             }
-            IxAction ixAction = wue.IuK.PtGx(a, copy.Vmsi());
+            IxAction ixAction = Interactions.UIComponents.InteractionPanel.getFreshIxAction(a, copy.Vmsi());
             pxsC.gxsT info;
             // When the position has ayLL set, no dummy action info is added and the action is
             // inserted without one.

@@ -3,7 +3,7 @@ using Quaratia.DocumentModel.Interaction;
 
 namespace wTM;
 
-public class fTi : aT1.wTg<uTC.ETT>
+public partial class fTi : aT1.wTg<uTC.ETT>
 {
     private JbL.sbj _editor;
 
@@ -23,9 +23,9 @@ public class fTi : aT1.wTg<uTC.ETT>
         this.PCRH();
     }
 
-    private lCp.WCW GetActionNode()
+    private Quaratia.UserInterface.Diagram.ActionControl GetActionNode()
     {
-        return (lCp.WCW)(object)Aes().GetParent();
+        return (Quaratia.UserInterface.Diagram.ActionControl)(object)Aes().GetParent();
     }
 
     public aTy.HTb shs2()
@@ -153,7 +153,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         // node's color.
         if (this.shs2().Branching)
         {
-            pen.Color = this.GetActionNode().KhRW();
+            pen.Color = this.GetActionNode().LinkedControlColor();
             outputContext.oCyy(pen, new global::Geometry.Vector2D(12.0, this.Bounds.Y), new global::Geometry.Vector2D(12.0, this.Bounds.Bottom + 1.0));
         }
     }
@@ -180,7 +180,7 @@ public class fTi : aT1.wTg<uTC.ETT>
                 qxqy2.Height -= this.jhWd().ShWQ();
             }
         }
-        else if (!this.GetActionNode().LhRs().IsHidden() && childPredicate(this.GetActionNode().LhRs()))
+        else if (!this.GetActionNode().LinkedControl().IsHidden() && childPredicate(this.GetActionNode().LinkedControl()))
         {
             flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A());
         }
@@ -188,7 +188,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         {
             // Here flag needs jhWd, the action node and its LhRs node all to agree; only then is
             // phWa taken off the height.
-            flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A() && this.GetActionNode().LhRs().eC4A());
+            flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A() && this.GetActionNode().LinkedControl().eC4A());
             if (!this.jhWd().EhWq() && flag)
             {
                 qxqy2.Height -= this.jhWd().phWa();
@@ -222,13 +222,13 @@ public class fTi : aT1.wTg<uTC.ETT>
                     qxqy.Height -= this.jhWd().ShWQ();
                 }
             }
-            else if (!this.GetActionNode().LhRs().IsHidden() && childPredicate(this.GetActionNode().LhRs()))
+            else if (!this.GetActionNode().LinkedControl().IsHidden() && childPredicate(this.GetActionNode().LinkedControl()))
             {
                 flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A());
             }
             else
             {
-                flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A() && this.GetActionNode().LhRs().eC4A());
+                flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A() && this.GetActionNode().LinkedControl().eC4A());
                 if (!this.jhWd().EhWq() && flag)
                 {
                     qxqy.Height -= this.jhWd().phWa();
@@ -268,162 +268,11 @@ public class fTi : aT1.wTg<uTC.ETT>
             return;
         }
 
-        // The kTWc scope wraps the construction of the panel, which runs while the ehOX/XhOp
-        // setting is applied.
-        using (RUk.lUN.kTWc((bool val) => lCp.WCW.ehOX(val), lCp.WCW.XhOp()))
+        // The kTWc scope wraps the construction of the panel, which runs with
+        // ActionControl.IsRefreshing set.
+        using (RUk.lUN.kTWc((bool val) => Quaratia.UserInterface.Diagram.ActionControl.IsRefreshing = val, Quaratia.UserInterface.Diagram.ActionControl.IsRefreshing))
         {
-            // Each action type name maps to exactly one panel class. A name with no match leaves
-            // the row with no panel, and the steps after this block are then skipped.
-            string typeName = this.GetAction().TypeName;
-            if (typeName == wxDc.FxDB.bJku(58406))
-            {
-                this.ahsS(new gyr.HyI((IxLinkWindowAction)this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(58756))
-            {
-                this.ahsS(new wyg.NyU());
-            }
-            else if (typeName == wxDc.FxDB.bJku(58830))
-            {
-                this.ahsS(new qyF.UyJ(this.Diagram, (IxLinkFrameAction)this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(59056))
-            {
-                this.ahsS(new Iis.uyz(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(4638))
-            {
-                this.ahsS(new Di8.Yia(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(4708))
-            {
-                // The event type comes from the event two parent levels above the action node. The
-                // cast assumes that node maps to an IxEvent.
-                Quaratia.Constants.IxEventType eventType = ((IxEvent)this.GetAction().IxMap.J01S(this.GetActionNode().ltDO().ParentNode.ParentNode)).EventType;
-                this.ahsS(new giT.YiG(this.Diagram, this.GetAction(), eventType, this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(4778))
-            {
-                this.ahsS(new ny6.HyZ(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(59536))
-            {
-                this.ahsS(new Xyn.wyf(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(4852))
-            {
-                this.ahsS(new iiA.niH(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(4928))
-            {
-                this.ahsS(new cb3.jbV(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(92768))
-            {
-                // Set-function actions get one of two panels, chosen by whether the action targets
-                // a variable.
-                if (((IxActionSetFunction)this.GetAction()).ForVariable)
-                {
-                    this.ahsS(new yyT.dyG(this.GetClient(), this.Diagram, (IxActionSetFunction)this.GetAction()));
-                }
-                else
-                {
-                    this.ahsS(new sye.lyK(this.GetClient(), this.Diagram, (IxActionSetFunction)this.GetAction()));
-                }
-            }
-            else if (typeName == wxDc.FxDB.bJku(59994))
-            {
-                this.ahsS(new iyW.TyD(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(60060))
-            {
-                this.ahsS(new yyi.uyy(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(60138))
-            {
-                this.ahsS(new Nyk.MyN((IxSetAdaptiveViewAction)this.GetAction(), this.GetClient(), RFO.SF0.AdaptiveViewSet(this.GetActionNode().Diagram)));
-            }
-            else if (typeName == wxDc.FxDB.bJku(60206))
-            {
-                this.ahsS(new WyA.fyH(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(60450))
-            {
-                this.ahsS(new PyS.XyM(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(60532))
-            {
-                this.ahsS(new Nyu.cyq(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(91818))
-            {
-                this.ahsS(new GMs.Giz(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(60988))
-            {
-                this.ahsS(new ii2.Oi9(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61072))
-            {
-                this.ahsS(new aim.siw(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61166))
-            {
-                this.ahsS(new UiO.Hi0(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61264))
-            {
-                this.ahsS(new qio.ViY(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61354))
-            {
-                this.ahsS(new yii.niy(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61442))
-            {
-                this.ahsS(new Ci1.fi5(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61540))
-            {
-                this.ahsS(new iib.uiR(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61624))
-            {
-                this.ahsS(new DiP.pil(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61718))
-            {
-                this.ahsS(new kiE.wih(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61802))
-            {
-                this.ahsS(new mik.ActionEditorHost(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61896))
-            {
-                this.ahsS(new Mig.PlainActionEditor(this.Diagram, this.GetAction(), this.GetClient()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(2280))
-            {
-                this.ahsS(new GbF.JbJ((IxWaitAction)this.GetAction()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(61976))
-            {
-                this.ahsS(new ebr.NbI((IxOtherAction)this.GetAction()));
-            }
-            else if (typeName == wxDc.FxDB.bJku(62108))
-            {
-                IxFireEventsAction ixFireEventsAction = (IxFireEventsAction)this.GetAction();
-                // Fire-events actions likewise choose their panel by the Raised flag.
-                if (ixFireEventsAction.Raised)
-                {
-                    this.ahsS(new DbP.fbl(this.GetClient(), this.Diagram, ixFireEventsAction));
-                }
-                else
-                {
-                    this.ahsS(new RbX.Qbp(this.Diagram, ixFireEventsAction, this.GetClient()));
-                }
-            }
+            this.CreateEditor();
         }
 
         if (this.JhsN() != null)
@@ -441,6 +290,9 @@ public class fTi : aT1.wTg<uTC.ETT>
             }
         }
     }
+
+    // Builds the panel for the action's type name (fTi.2.cs; it waits on the action panels).
+    partial void CreateEditor();
 
     public override void Dispose()
     {
@@ -556,7 +408,7 @@ public class fTi : aT1.wTg<uTC.ETT>
                 this._accessoryControl.Visible = true;
                 // The x offset is 27 plus 16 when the LhRs node is not IsHidden, else plus 8, giving
                 // 43 or 35.
-                this._accessoryControl.Location = new global::Geometry.Vector2D(27 + ((!this.shs2().Model.LhRs().IsHidden()) ? 16 : 8), 6.0);
+                this._accessoryControl.Location = new global::Geometry.Vector2D(27 + ((!this.shs2().Model.LinkedControl().IsHidden()) ? 16 : 8), 6.0);
                 this.GetTitleLabel().SetStyleName(wxDc.FxDB.bJku(63758));
                 this.GetTitleLabel().Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(92838));
                 this.GetTitleLabel().X = this._accessoryControl.Right + 4.0;
@@ -576,7 +428,7 @@ public class fTi : aT1.wTg<uTC.ETT>
             }
             else
             {
-                this.GetTitleLabel().X = 27 + ((!this.shs2().Model.LhRs().IsHidden()) ? 16 : 8);
+                this.GetTitleLabel().X = 27 + ((!this.shs2().Model.LinkedControl().IsHidden()) ? 16 : 8);
                 this.GetTitleLabel().Y = this.shs2().VerticalIndent;
             }
         }

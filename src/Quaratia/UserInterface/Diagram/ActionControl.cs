@@ -360,7 +360,7 @@ namespace Quaratia.UserInterface.Diagram {
 			RefreshEditPanel(true);
 			aTy.HTb infoControl = (aTy.HTb)(object)GetController().y9g(info.EmsJ());
 			phWW().TH0(infoControl);
-			infoControl.ahsO();
+			infoControl.RefreshContainer();
 		}
 
 		#endregion
@@ -374,7 +374,7 @@ namespace Quaratia.UserInterface.Diagram {
 
 			public Xbn.fbf TargetPicker;
 
-			public Obe.KbK VariablePicker;
+			public SetVariableEditing.SetVariableTargetPicker VariablePicker;
 
 			private ActionControl Owner {
 				get {
@@ -529,7 +529,7 @@ namespace Quaratia.UserInterface.Diagram {
 				Owner.AddActionInfo();
 			}
 			private void CreateVariablePicker() {
-				Obe.KbK picker = new Obe.KbK(ActionButton, Owner.Client, Owner);
+				SetVariableEditing.SetVariableTargetPicker picker = new SetVariableEditing.SetVariableTargetPicker(ActionButton, Owner.Client, Owner);
 				picker.UMG6(new System.Nullable<double>(220d));
 				VariablePicker = picker;
 				VariablePicker.GMGc().QsaZ(new System.EventHandler(Picker_VisibleChanged));
