@@ -40,6 +40,15 @@ namespace ETU
         }
 
         /// <summary>
+        /// Whether the list's selection model marks the row (WTr.mTI.Jhm6); the inline editor
+        /// panel then draws its accent border.
+        /// </summary>
+        public bool Ohmm()
+        {
+            return RC6d().jhmX(GetId());
+        }
+
+        /// <summary>
         /// Closes the row's inline editor (its OK button, or Escape on a row that is not new).
         /// </summary>
         public void LhmM()

@@ -22,6 +22,9 @@ namespace Gxd9
 
         bool Placed { get; }
 
+        /// <summary>The interaction events the object can raise.</summary>
+        IEnumerable<global::Quaratia.Constants.IxEventType> SupportedIxEventTypes { get; }
+
         /// <summary>The owner of the object.</summary>
         dxdh.jxdc VCau();
     }

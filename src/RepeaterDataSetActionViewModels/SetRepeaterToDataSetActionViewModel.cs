@@ -20,7 +20,7 @@ namespace RepeaterDataSetActionViewModels
       {
 	 this.action = a;
 	 // The change handler is hooked only when the diagram object is a repeater, so for other
-	 // objects the info text refreshes only through SetAction and hCPj.
+	 // objects the info text refreshes only through SetAction and OnButtonStateChanged.
 	 if(this.DiagramObject is Quaratia.DocumentModel.Objects.Repeater)
 	    this.GetAction().ActionChanged += new EventHandler(this.OnActionChanged);
 
@@ -39,7 +39,7 @@ namespace RepeaterDataSetActionViewModels
 	 this.Ryl4(this.qylq(), this.GetAction().GetSetRepeaterToDataSetText(this.VylF()));
       }
 
-      protected override void hCPj()
+      protected override void OnButtonStateChanged()
       {
 	 // Adds or removes this repeater's path depending on IsSelected, then refreshes the text before the
 	 // base call so the base sees the updated state.
@@ -54,7 +54,7 @@ namespace RepeaterDataSetActionViewModels
 
 	 this.UpdateInfoText();
 
-	 base.hCPj();
+	 base.OnButtonStateChanged();
       }
 
       public SetRepeaterToDataSetActionViewModel()

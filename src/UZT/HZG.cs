@@ -17,7 +17,7 @@ namespace UZT
         private void BuildLayout()
         {
             global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            global::Quaratia.SizeD availableSize = this.qhp5().KhX5();
+            global::Quaratia.SizeD availableSize = this.qhp5().FixedSize;
             // The single column takes the available width minus the horizontal margin, so the grid
             // fits inside the panel's padding.
             grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(availableSize.Width - H4h.k4c.ehXM.Width, double.MinValue) });

@@ -644,6 +644,18 @@ namespace r7A
 
             private readonly global::Events.WeakEvent<S2p.ValueEventArgs<GxQJ.NxQk>> fillInvokedHandlers;
 
+            /// <summary>
+            /// A right click on a swatch opens a menu of the one command; invoking it raises
+            /// FillInvoked with that swatch's fill.
+            /// </summary>
+            public ContextMenuSwatchGrid(t78.U7a host, IEnumerable<GxQJ.NxQk> fills, int columns, Ppf.opO contextMenuService, jxTc.fxTB command) : base(host, fills, columns)
+            {
+                this.contextMenuService = contextMenuService;
+                fillInvokedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<GxQJ.NxQk>>();
+                command.hWds(OnContextMenuItemClick);
+                MenuContext = yxTX.GxTp.cW7X(null, new List<jxTc.fxTB> { command });
+            }
+
             private yxTX.GxTp MenuContext
             {
                 get

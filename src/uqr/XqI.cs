@@ -58,7 +58,7 @@ namespace uqr
             // field is cleared either way so the next change starts a new instruction.
             if (Client.Editor.mMUh(pendingInstruction, false))
             {
-                pendingInstruction.hvwe(OnInstructionApplied);
+                pendingInstruction.Changed += OnInstructionApplied;
             }
             pendingInstruction = null;
         }

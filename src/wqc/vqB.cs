@@ -136,7 +136,7 @@ namespace wqc
             // that was already committed or rejected.
             if (Client.Editor.mMUh(styleEdit, false))
             {
-                styleEdit.hvwe(OnEditRestored);
+                styleEdit.Changed += OnEditRestored;
             }
 
             styleEdit = null;

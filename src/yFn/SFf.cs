@@ -8,7 +8,7 @@ namespace yFn
     /// Build C's base for pages, masters and panel states: a package that owns one diagram.
     /// Build A holds the same class as oyUQ.gyUo, build B as DocumentObjectBase.
     /// </summary>
-    public abstract partial class SFf : gzw.qzn, uJ0.ILifeCycleItem, SJf.NJO
+    public abstract partial class SFf : gzw.qzn, uJ0.ILifeCycleItem, SJf.NJO, pxdB.IPackage
     {
         private static readonly IxEventType[] supportedEvents =
         {
@@ -55,6 +55,16 @@ namespace yFn
         public pJE.tJh Diagram
         {
             get { return diagram; }
+        }
+
+        dxdh.jxdc pxdB.IPackage.Diagram
+        {
+            get { return diagram; }
+        }
+
+        Guid pxdB.IPackage.GetId()
+        {
+            return EmsJ();
         }
 
         public nF8.qFa DiagramObjects

@@ -153,6 +153,12 @@ public class Element : Gxd9.MxdE
   /// An element counts as placed once its style gives it a location.
   /// </summary>
   public bool Placed => this.style != null && this.style.Location.HasValue;
+
+  /// <summary>
+  /// A plain element carries no interactions, so it raises no events (as a widget without events
+  /// of its own, YJv.oJ2).
+  /// </summary>
+  public IEnumerable<global::Quaratia.Constants.IxEventType> SupportedIxEventTypes => new global::Quaratia.Constants.IxEventType[0];
 }
 
 }

@@ -21,6 +21,8 @@ namespace Quaratia.DocumentModel.Interaction
         private bool _bIsNewIfGroup;
         public static readonly String s_OnLoadVariableConditionName = Localizer.GetString(WidgetModelStrings.OnLoadVariableCondition);
         public static readonly String s_onChangeValueConditionName = Localizer.GetString(WidgetModelStrings.OnChangeValueCondition);
+        /// <summary>The text shown for a case with neither a description nor a condition.</summary>
+        public static readonly String EMPTY_CASE_TEXT = Localizer.GetString(WidgetModelStrings.EmptyCase);
 
         private IFe.lFK _ixMap;
 

@@ -17,5 +17,6 @@ namespace Quaratia.DocumentModel.Interaction
         public static string EmptyCaseDescriptionFirst => Localizer.Translate("WidgetModelStrings.EmptyCaseDescriptionFirst");
         public static string EmptyCaseDescriptionDefault => Localizer.Translate("WidgetModelStrings.EmptyCaseDescriptionDefault");
         public static string EmptyCaseDescriptionElse => Localizer.Translate("WidgetModelStrings.EmptyCaseDescriptionElse");
+        public static string EmptyCase => Localizer.Translate("WidgetModelStrings.EmptyCase");
     }
 }
