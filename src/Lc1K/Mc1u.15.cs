@@ -245,7 +245,7 @@ Quaratia.DocumentModel.Objects.VectorShape first = eVaz.mVap.First<Quaratia.Docu
 System.Int32[] originalCounts = new System.Int32[]{};
 // With a single shape that fails the check, the sorted per-path point counts are recorded to
 // detect an operation that changes nothing.
-if (!eVaz.mVap.yV7Q<Quaratia.DocumentModel.Objects.VectorShape> (others) && !first.pyp2 ()) {
+if (!eVaz.mVap.yV7Q<Quaratia.DocumentModel.Objects.VectorShape> (others) && !first.CustomHasOpenCurves ()) {
 System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> firstPaths = first.UypO (0d);
 LVaf.gVah<System.Collections.Generic.List<zAia.PathAdjuster>, System.Int32> countSelector = Mc1u.sh.ezy;
 if (countSelector == null) {
@@ -260,7 +260,7 @@ Mc1u.sh.ezz = countKey;
 }
 originalCounts = eVaz.mVap.eVCO<System.Int32> (eVaz.mVap.vV7r<System.Int32, System.Int32> (counts, countKey));
 }
-System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> result = fAkD.HAk7.hA7w (first.cyz1 (0d, false, false));
+System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> result = fAkD.HAk7.hA7w (first.WorldBezierCurves (0d, false, false));
 System.Boolean empty = !eVaz.mVap.yV7Q<System.Collections.Generic.List<zAia.PathAdjuster>> (result);
 foreach (System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> paths in otherPaths) {
 result = combine (result, paths);

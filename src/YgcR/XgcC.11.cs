@@ -410,7 +410,7 @@ namespace YgcR
 				/// </summary>
 				internal AAfl.ShapePath egi(System.Collections.Generic.List<zAia.PathAdjuster> vectorPath)
 				{
-					return VectorShape.Jypf(vectorPath, new EA4P(rect, 0.0), 1.0, BoxModel.BorderBox, 0.5);
+					return VectorShape.GetRenderPaths(vectorPath, new EA4P(rect, 0.0), 1.0, BoxModel.BorderBox, 0.5);
 				}
 			}
 

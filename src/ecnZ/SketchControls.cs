@@ -86,7 +86,7 @@ namespace ecnZ
 		protected override eI6b.FI6j wLkO()
 		{
 			Quaratia.DocumentModel.Objects.VectorShape result = new Quaratia.DocumentModel.Objects.VectorShape(jcKb.Diagram.FORD(), ShapeType, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
-			result.Qyph(global::QuaratiaRP.QMc4.iMcJ());
+			result.SetOverrideFill(global::QuaratiaRP.QMc4.iMcJ());
 
 			// Paragraphs skip this call, so their text formatting is left as created.
 			if (!IsParagraph())

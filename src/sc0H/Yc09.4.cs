@@ -34,10 +34,10 @@ internal void Reverse(bool higherSegmentExists){SetPoint(new zAia.PathAdjuster(d
 public override bool JLke(){FVY4().pc0t();{using(acdM(true)){if(dV3G.MABV()){ClearHandles();}else{SmoothHandles(3);}{using(Edit.a1oB(HcdF(),true)){FVY4().CcWt(false);}}}}Update();return true;}
 internal bool ClearHandles(){SetHandles(global::Quaratia.Geometry.Vector2D.NaN,global::Quaratia.Geometry.Vector2D.NaN);return true;}
 /// <summary>
-/// More than two points take the neighbour-based rule; exactly two fall back to VectorShape.OyzL
+/// More than two points take the neighbour-based rule; exactly two fall back to VectorShape.AddHandlesTwoPoints
 /// and keep this point's HigherSegmentExists; fewer leave the handles as they are.
 /// </summary>
-internal bool SmoothHandles(int mode){var changed=false;var segment=zAia.PathAdjuster.Empty;var previous=FVY4().GcWU(this).dV3G;if(eVaz.mVap.Count(FVY4().kcWl())>2){var next=FVY4().dcWy(this).LV3s();segment=ComputeHandles(dV3G,previous.zABy,next,mode,out changed);}else if(eVaz.mVap.Count(FVY4().kcWl())==2){segment=VectorShape.OyzL(dV3G,previous);segment.HigherSegmentExists=HigherSegmentExists;changed=segment!=dV3G;}if(changed){SetHandles(segment.End,segment.ConnectorStart);}return changed;}
+internal bool SmoothHandles(int mode){var changed=false;var segment=zAia.PathAdjuster.Empty;var previous=FVY4().GcWU(this).dV3G;if(eVaz.mVap.Count(FVY4().kcWl())>2){var next=FVY4().dcWy(this).LV3s();segment=ComputeHandles(dV3G,previous.zABy,next,mode,out changed);}else if(eVaz.mVap.Count(FVY4().kcWl())==2){segment=VectorShape.AddHandlesTwoPoints(dV3G,previous);segment.HigherSegmentExists=HigherSegmentExists;changed=segment!=dV3G;}if(changed){SetHandles(segment.End,segment.ConnectorStart);}return changed;}
 /// <summary>
 /// With only one handle set, the empty one becomes the reflection of the other through the anchor
 /// (anchor*2 - handle), e.g. anchor (10,10) and out handle (14,12) give in handle (6,8); both empty

@@ -75,7 +75,7 @@ namespace sc0H
         {
             if (resume)
             {
-                QcWJ.Qyph(global::QuaratiaRP.QMc4.iMcJ());
+                QcWJ.SetOverrideFill(global::QuaratiaRP.QMc4.iMcJ());
                 lcXO = true;
                 icXA = operation;
             }

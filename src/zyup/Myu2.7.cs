@@ -246,7 +246,7 @@ namespace zyup
             var index = 0;
             // Null segments are dropped before numbering, so indexes stay contiguous over the
             // segments that remain.
-            var segments = eVaz.mVap.CVkx<NA5v.GA5f>(con.kylS(), segment => segment != null);
+            var segments = eVaz.mVap.CVkx<NA5v.GA5f>(con.GeneratorRectangles(), segment => segment != null);
             // index is read inside the lazy Select, which runs once per loop step, so each file
             // name gets the index of its own segment.
             foreach (var fileName in eVaz.mVap.Select<NA5v.GA5f, string>(segments, segment => LyKJ(con, atc, id, string.Format(lLQ0.ELQe.ULf1(290896), index), Sy0I.Fy0V.dy0o(segment))))

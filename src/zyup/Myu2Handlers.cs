@@ -58,7 +58,7 @@ namespace zyup
             expressionHandler.id = expressionHandler.hrc.GetOrCreateWidgetId((FI6j) expressionHandler.conn);
             // The two delegates are created once and then reused from their cache fields.
             using (IEnumerator<string> enumerator = eVaz.mVap.Select<GA5f, string>(
-                eVaz.mVap.CVkx<GA5f>(expressionHandler.conn.kylS(),
+                eVaz.mVap.CVkx<GA5f>(expressionHandler.conn.GeneratorRectangles(),
                     Myu2.aqa.jdk ?? (Myu2.aqa.jdk = new gVah<GA5f, bool>(Myu2.aqa.jdj.jdu))),
                 expressionHandler.jdh ?? (expressionHandler.jdh = new gVah<GA5f, string>(expressionHandler.jdi))).GetEnumerator()) {
                 // The counter is a one-element array so the cached selector delegate and this loop

@@ -43,8 +43,8 @@ namespace Quaratia.DocumentModel.Objects
                 second = StartPivot;
                 isVertical = G2e.a2K.Vertical(StartPivotOrientation);
                 direction = segments[0].Direction;
-                blocked = FindPathGrid.mykW(EndObj, second, first, !isVertical)
-                          || FindPathGrid.Gykn(StartObj, second, first, direction, AssignedStartPointDirection, ref corner);
+                blocked = FindPathGrid.BlackoutDestination(EndObj, second, first, !isVertical)
+                          || FindPathGrid.ConstructBlackoutPoint(StartObj, second, first, direction, AssignedStartPointDirection, ref corner);
 
                 if (corner.HasNaN())
                     corner = first;
@@ -55,8 +55,8 @@ namespace Quaratia.DocumentModel.Objects
                 second = EndPoint;
                 isVertical = G2e.a2K.Vertical(EndPivotOrientation);
                 direction = eVaz.mVap.Last<ConnectorSegment>(segments).Direction;
-                blocked = FindPathGrid.mykW(StartObj, first, second, !isVertical)
-                          || FindPathGrid.Gykn(EndObj, first, second, direction, AssignedEndPointDirection, ref corner);
+                blocked = FindPathGrid.BlackoutDestination(StartObj, first, second, !isVertical)
+                          || FindPathGrid.ConstructBlackoutPoint(EndObj, first, second, direction, AssignedEndPointDirection, ref corner);
 
                 if (corner.HasNaN())
                     corner = second;
@@ -125,7 +125,7 @@ namespace Quaratia.DocumentModel.Objects
                             segments.Insert(0, new ConnectorSegment(Vmsi(), bend, target));
                     }
 
-                    // The corner from Gykn is only used when it lies off the first-to-bend line;
+                    // The corner from ConstructBlackoutPoint is only used when it lies off the first-to-bend line;
                     // if it equals the start or is already aligned, one segment suffices.
                     if (corner == first || (isVertical ^ corner.XEquals(first)))
                     {
@@ -174,7 +174,7 @@ namespace Quaratia.DocumentModel.Objects
                     if (isVertical)
                     {
                         // The bend here takes its Y (or X) from the corner, which was reset to
-                        // EndPoint when Gykn gave none.
+                        // EndPoint when ConstructBlackoutPoint gave none.
                         bend = new global::Geometry.Vector2D(origin.X, corner.Y);
                         if (!isEmpty && G2e.a2K.Vertical(tail.Orientation))
                             tail.ToPoint = bend;

@@ -679,17 +679,6 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// Wraps the path's segment list without copying, so changes made through the result reach
-        /// segmentPath.segments.
-        /// </summary>
-        private static List<List<global::PathGeometry.PathSegment>> ToSegmentLists(ref aqs segmentPath)
-        {
-            var list = new List<List<global::PathGeometry.PathSegment>>();
-            list.Add(segmentPath.segments);
-            return list;
-        }
-
-        /// <summary>
         /// Adds a standalone one-line list, kept apart from any existing path.
         /// </summary>
         internal static void AddLine(List<List<global::PathGeometry.PathSegment>> lists, double x1, double y1, double x2, double y2)
@@ -699,8 +688,5 @@ namespace Quaratia.DocumentModel.Objects
         new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(x1, y1), new global::Quaratia.Geometry.Vector2D(x2, y2))
     });
         }
-
-        internal static bool IsInstanceUnset() => ps5d == null;
-        internal static Connector GetInstance() => ps5d;
     }
 }

@@ -25,7 +25,8 @@ namespace Quaratia.DocumentModel.Objects
     // the tree holds: the segment refresh TyaU, the hit and sizing rects (gyac, jyaN, MyaV, wylZ),
     // the curve controls Yya7 and curve painter oya6/rI8k, the path sources hyah and xyax, the
     // label guard JyaT/nVDP and Rylm, ConnectorType.j1RH, RenderContext.rycA, xxAf.YA01/aA0U,
-    // I2u.g175 and the style-chain call W1pR/k1JV. Kept apart so the rest of the class can compile.
+    // I2u.g175 and the style-chain call W1pR/k1JV; and from Connector.6.cs the closure struct aqs
+    // and the instance ps5d. Kept apart so the rest of the class can compile.
     public partial class Connector
     {
         /// <summary>The arrow rectangles of the two ends (start, end) must be rebuilt.</summary>
@@ -179,7 +180,7 @@ namespace Quaratia.DocumentModel.Objects
             return rlms + new Point(xOffset, -5) + new Size(0, 10);
         }
 
-        public IEnumerable<SizingRect> kylS()
+        public IEnumerable<SizingRect> GeneratorRectangles()
         {
             // Orthogonal routes pad by 4 plus half the border width and non-orthogonal ones by 1
             // plus half, both rounded up. A border of 3 gives 6 and 3.
@@ -363,5 +364,20 @@ namespace Quaratia.DocumentModel.Objects
             yield return GetStartHandleBounds();
             yield return GetEndHandleBounds();
         }
+
+        // from Connector.6.cs: members made from build A's compiler-generated closure (aqs) and
+        // cached instance (ps5d), which no build of the tree holds; nothing calls them.
+        /// <summary>
+        /// Wraps the path's segment list without copying, so changes made through the result reach
+        /// segmentPath.segments.
+        /// </summary>
+        private static List<List<global::PathGeometry.PathSegment>> ToSegmentLists(ref aqs segmentPath)
+        {
+            var list = new List<List<global::PathGeometry.PathSegment>>();
+            list.Add(segmentPath.segments);
+            return list;
+        }
+        internal static bool IsInstanceUnset() => ps5d == null;
+        internal static Connector GetInstance() => ps5d;
     }
 }

@@ -396,6 +396,17 @@ namespace Quaratia.DocumentModel.Objects
       UpdateRect(true);
     }
 
+    /// <summary>
+    /// The reverse of RichTextPanel.SyncStyleToAttrString: the text takes the formatting of the
+    /// object's style chain, then the panel's layout is refreshed.
+    /// </summary>
+    public void SyncAttrStringToStyle()
+    {
+      var panel = this.RichTextPanel;
+      panel.AttrString.fv4M(panel.Chain);
+      panel.RefreshFont();
+    }
+
     public override bool I0Mm(Oxxk.dxxN a)
     {
       bool result = base.I0Mm(a);

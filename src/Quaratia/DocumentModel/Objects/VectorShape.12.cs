@@ -32,75 +32,6 @@ namespace Quaratia.DocumentModel.Objects
     public partial class VectorShape
     {
         // from VectorShape.6.cs
-        /**
-         * Get the zeroMarker which contains the points without handles.
-         */
-        public MarkerApplier GetZeroMarker()
-        {
-            List<List<BezierPoint>> curvePoints = this.UpdateCurvePoints(0).Select(ClearCurveHandles).ToList();
-            MarkerApplier markerApplier = VectorShapeEdit.ShapeToCurvePoints(this, curvePoints);
-            return markerApplier;
-        }
-
-        /**
-         * Get the cornerMarker which contains the points with smooth corner handles.
-         */
-        public MarkerApplier GetCornerMarker()
-        {
-            List<List<BezierPoint>> list = new List<List<BezierPoint>>();
-            foreach (List<BezierPoint> current in this.UpdateCurvePoints(0))
-            {
-                // A path with fewer than 3 points gets two corner points, each with handles
-                // perpendicular to the line toward the other. This assumes at least two points.
-                if (current.Count < 3)
-                {
-                    BezierPoint second = this.ClearHandles(current[1]);
-                    BezierPoint first = this.ClearHandles(current[0]);
-                    List<BezierPoint> bezierPoint = new List<BezierPoint>();
-                    bezierPoint.Add(CornerPoint(first, second));
-                    bezierPoint.Add(CornerPoint(second, first));
-                    list.Add(bezierPoint);
-                    continue;
-                }
-                // The path is closed, so the first point's neighbour before it is the last point.
-                int previous = current.Count - 1;
-                BezierPoint[] marker = current.Select(ClearHandles).ToArray();
-                for (int i = 0; i < marker.Length; i++)
-                {
-                    int next;
-                    if (i == marker.Length - 1)
-                    {
-                        next = 0;
-                    }
-                    else
-                    {
-                        next = i + 1;
-                    }
-                    Curve.StartCPsAndOffset(marker[i].ANCHORLOC, marker[previous].ANCHORLOC,
-                        marker[next].ANCHORLOC, out Point newpos, out Point v);
-                    marker[i] = new BezierPoint(marker[i].ANCHORLOC,
-                        marker[i].ANCHORLOC + newpos, marker[i].ANCHORLOC + v,
-                        marker[i].HigherSegmentExists);
-                    previous = i;
-                }
-                list.Add(marker.ToList());
-            }
-            return VectorShapeEdit.ShapeToCurvePoints(this, list);
-        }
-
-        /**
-         * Generate a corner point with handles perpendicular to the direction of another point
-         */
-        public static BezierPoint CornerPoint(BezierPoint pt, BezierPoint relPt)
-        {
-            Point vector = relPt.ANCHORLOC - pt.ANCHORLOC;
-            // The handles are a perpendicular of the vector to the other point, scaled by 0.56 and
-            // pointing opposite ways.
-            Point num = vector.Scale(true) * 0.56;
-            return new BezierPoint(pt.ANCHORLOC, pt.ANCHORLOC + num, pt.ANCHORLOC - num, true);
-        }
-
-
         protected override void FixupAfterLoad()
         {
             if (Location.IsNaN())
@@ -267,7 +198,7 @@ namespace Quaratia.DocumentModel.Objects
                         }
                         break;
                 }
-                Shape = ShapeGeometry.Build(SizingRect, CornerRadius, ref A1xd, Shape);
+                Shape = ShapeGeometry.Build(SizingRect, CornerRadius, ref SmartInfo, Shape);
             }
             else if (LoadedVersion() < FileVersion.ParagraphShape)
             {
@@ -277,7 +208,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 else if (Shape == Quaratia.Platform.Shape.SpeechBubbleLeft)
                 {
-                    Shape = ShapeGeometry.Build(SizingRect, CornerRadius, ref A1xd, Shape);
+                    Shape = ShapeGeometry.Build(SizingRect, CornerRadius, ref SmartInfo, Shape);
                 }
             }
 
@@ -390,7 +321,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Renders one image tile for each shape rectangle, and reports each tile's rounded bounds
         /// through GeneratedImageRectangles in the same order.
         /// </summary>
-        public List<ImageTile> GetPaths(IRendererServices context, out List<Rect> GeneratedImageRectangles)
+        public List<ImageTile> RenderToSvgPieces(IRendererServices context, out List<Rect> GeneratedImageRectangles)
         {
             List<ImageTile> obj = new List<ImageTile>();
             context.GetViewContext();
@@ -411,7 +342,7 @@ namespace Quaratia.DocumentModel.Objects
             Size size = r.Size;
             if (!size.IsEmpty())
             {
-                rectangle = GetBoundsWithShadow(rectangle, r.Rotation);
+                rectangle = ShadowedComponent(rectangle, r.Rotation);
             }
             rectangle = rectangle.Round(proportionallySized: true);
             generatedImageRectangles.Add(rectangle);
@@ -420,18 +351,6 @@ namespace Quaratia.DocumentModel.Objects
             ImageTile item = RenderPathImage(path, context, true);
             paths.Add(item);
             lastRotation = 0.0;
-        }
-
-        public Rect GetBoundsWithShadow(Rect rect, double rotation)
-        {
-            if (!OuterShadow.On)
-            {
-                return rect;
-            }
-            // The shadow offset is turned back by the shape's own Rotation before it is applied.
-            // The union is then taken at the rectangle's rotation.
-            Rect shadowRect = OuterShadow.Rotate(-Rotation).Apply(rect);
-            return Rectangle.UnionRotated(rect, shadowRect, rotation);
         }
 
         /// <summary>
@@ -473,16 +392,6 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private void FolderOnNameChanged(object sender, System.EventArgs eventArgs)
-        {
-            UpdateBrokenLinkFolder();
-        }
-
-        private void UpdateBrokenLinkFolder()
-        {
-            Text = ReferencePageOrFolderName;
-            ClearRenderCache(false, null);
-        }
 
         public override string StyleTypeName
         {
@@ -497,7 +406,7 @@ namespace Quaratia.DocumentModel.Objects
             // ApplyCustomizations may return another kind and may replace the geometry descriptor
             // through the ref argument. Assigning it back through the Shape setter re-enters that
             // setter; when the kind is unchanged, the equality check ends the recursion.
-            Shape = PathGeometryDescriptor.ApplyCustomizations(SizingRect, CornerRadius, ref A1xd, Shape);
+            Shape = PathGeometryDescriptor.ApplyCustomizations(SizingRect, CornerRadius, ref SmartInfo, Shape);
             // The previous kind is checked too, so special text is regenerated when a shape leaves
             // a special kind as well as when it enters one.
             if (ShapeUtil.IsSpecialShape(Shape) || ShapeUtil.IsSpecialShape(previousShape))
@@ -554,7 +463,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return A1xd?.ControlPointPositions;
+                return SmartInfo?.JWBG;
             }
         }
 
@@ -572,9 +481,9 @@ namespace Quaratia.DocumentModel.Objects
                 case Shape.DropUpsideDown:
                     return ApplyRotationToLogicalOuterRectangle(new RectD(0d, 0d, 1d, 0.7), width, height);
                 case Shape.SpeechBubbleRight:
-                    if (A1xd is SpeechBubblePathGeometryDescriptor geometry)
+                    if (SmartInfo is Shapes.Speech.SpeechBubble geometry)
                     {
-                        return ApplyRotationToLogicalOuterRectangle(geometry.BodyRect, width, height);
+                        return ApplyRotationToLogicalOuterRectangle(geometry.Bounds, width, height);
                     }
                     return base.GetLogicalOuterRectangle();
                 case Shape.Pie:
@@ -600,13 +509,13 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        internal Thickness GetTextPadding()
+        public global::Quaratia.RectD PaddingForText()
         {
             RectD outerRectangle = GetLogicalOuterRectangle();
             // The outer rectangle's offsets from each edge are added to the padding. For a
             // 100-wide shape whose outer rect spans from 10 to 90, the left padding grows by 10
             // and the right padding by 100 - 90 = 10.
-            return new Thickness(PaddingLeft + outerRectangle.Left, PaddingTop + outerRectangle.Top, PaddingRight - outerRectangle.Right + Width, PaddingBottom - outerRectangle.Bottom + Height);
+            return new global::Quaratia.RectD(PaddingLeft + outerRectangle.Left, PaddingTop + outerRectangle.Top, PaddingRight - outerRectangle.Right + Width, PaddingBottom - outerRectangle.Bottom + Height);
         }
 
         private RectD ApplyRotationToLogicalOuterRectangle(RectD paddedRect, double actDocWidth, double actDocHeight)
@@ -637,12 +546,12 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public void MoveSmartPoint(SmartPoint point, PointD finalLocation, PathGeometryDescriptor anyPathGeometry = null)
+        public void UpdatePoint(SmartPoint point, PointD finalLocation, PathGeometryDescriptor anyPathGeometry = null)
         {
             // The descriptor is updated first, and SizingRect is read afterwards so that it
             // reflects the moved point. previousRect therefore already holds the post-move sizing
             // rect, which SetInnerRect uses below.
-            A1xd.MoveSmartPoint(point, finalLocation, anyPathGeometry);
+            SmartInfo.MoveSmartPoint(point, finalLocation, anyPathGeometry);
             LayoutRect previousRect = SizingRect;
             if (Shape == Shape.Pie)
             {
@@ -678,7 +587,7 @@ namespace Quaratia.DocumentModel.Objects
             ClearRenderCache(false, null);
         }
 
-        public void MoveSpeechBubbleAnchor(SmartPoint anchorPoint)
+        public void ResetAnchor(SmartPoint anchorPoint)
         {
             // Only a notch move repositions the anchors; other points are ignored.
             if (anchorPoint != SmartPoint.SpeechNotchPoint)
@@ -687,37 +596,37 @@ namespace Quaratia.DocumentModel.Objects
             }
             // This cast assumes the descriptor is a speech bubble; any other descriptor throws an
             // InvalidCastException.
-            SpeechBubblePathGeometryDescriptor pathDescriptor = (SpeechBubblePathGeometryDescriptor)A1xd;
-            PointD notchPoint = pathDescriptor.ControlPointPositions[SmartPoint.SpeechNotchPoint];
-            PointD point = A1xd.ControlPointPositions[SmartPoint.SpeechAnchor1];
-            PointD point2 = A1xd.ControlPointPositions[SmartPoint.SpeechAnchor2];
+            Shapes.Speech.SpeechBubble pathDescriptor = (Shapes.Speech.SpeechBubble)SmartInfo;
+            PointD notchPoint = pathDescriptor.JWBG[SmartPoint.SpeechNotchPoint];
+            PointD point = SmartInfo.JWBG[SmartPoint.SpeechAnchor1];
+            PointD point2 = SmartInfo.JWBG[SmartPoint.SpeechAnchor2];
             PointD originalPoint = point;
             PointD originalPoint2 = point2;
-            Direction direction = pathDescriptor.GetDirection(startingForwards: true);
-            Direction direction2 = pathDescriptor.GetDirection(startingForwards: false);
+            Direction direction = pathDescriptor.GetAnchorSide(true);
+            Direction direction2 = pathDescriptor.GetAnchorSide(false);
             // Each anchor is pushed outside the body rectangle relative to the notch. The
             // direction it ends up facing is then used to clamp both anchors together.
-            NotchGeometry.ClampPointOutsideOrthoRectangle(pathDescriptor.BodyRect, notchPoint, ref point, ref direction);
-            NotchGeometry.ClampPointOutsideOrthoRectangle(pathDescriptor.BodyRect, notchPoint, ref point2, ref direction2);
+            NotchGeometry.ClampPointOutsideOrthoRectangle(pathDescriptor.Bounds, notchPoint, ref point, ref direction);
+            NotchGeometry.ClampPointOutsideOrthoRectangle(pathDescriptor.Bounds, notchPoint, ref point2, ref direction2);
             RectD rect = Rect;
-            RectD cornerRect = A1xd.GetCornerPathRectangle(SmartPoint.SpeechAnchor1, pathDescriptor.GetNotchSide(), rect, CornerRadius);
+            RectD cornerRect = SmartInfo.lWB3(SmartPoint.SpeechAnchor1, pathDescriptor.GetNotchSide(), rect, CornerRadius);
             // The corner path rectangle is turned into fractions of the shape rect so it can be
             // used with Affine on unit coordinates.
             RectD relativeRect = new RectD(cornerRect.Location / rect.Size, cornerRect.Size / rect.Size);
             point = point.Affine(relativeRect);
             point2 = point2.Affine(relativeRect);
-            NotchGeometry.ClampPointsFollowingDirection(direction, direction2, pathDescriptor.BodyRect, Rect, ref point, ref point2);
+            NotchGeometry.ClampPointsFollowingDirection(direction, direction2, pathDescriptor.Bounds, Rect, ref point, ref point2);
             // Only anchors that actually moved are written back and propagated, which avoids
             // needless path and render work.
             if (originalPoint != point)
             {
-                A1xd.ControlPointPositions[SmartPoint.SpeechAnchor1] = point;
-                MoveSmartPoint(SmartPoint.SpeechAnchor1, point);
+                SmartInfo.JWBG[SmartPoint.SpeechAnchor1] = point;
+                UpdatePoint(SmartPoint.SpeechAnchor1, point);
             }
             if (originalPoint2 != point2)
             {
-                A1xd.ControlPointPositions[SmartPoint.SpeechAnchor2] = point2;
-                MoveSmartPoint(SmartPoint.SpeechAnchor2, point2);
+                SmartInfo.JWBG[SmartPoint.SpeechAnchor2] = point2;
+                UpdatePoint(SmartPoint.SpeechAnchor2, point2);
             }
             LockTextLocation = false;
         }
@@ -726,8 +635,8 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (Shape == Shape.SpeechBubbleRight)
             {
-                SpeechBubblePathGeometryDescriptor pathDescriptor = (SpeechBubblePathGeometryDescriptor)A1xd;
-                pathDescriptor.BodyRect = TransformToInnerRectValue(pathDescriptor.BodyRect, currentRect, previousRect);
+                Shapes.Speech.SpeechBubble pathDescriptor = (Shapes.Speech.SpeechBubble)SmartInfo;
+                pathDescriptor.Bounds = TransformToInnerRectValue(pathDescriptor.Bounds, currentRect, previousRect);
             }
             // The keys are copied before the loop because the dictionary is written to while it is
             // being iterated.

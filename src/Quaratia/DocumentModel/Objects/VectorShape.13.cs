@@ -8,83 +8,13 @@ namespace Quaratia.DocumentModel.Objects
     // The members of the readable vector shape halves (VectorShape.2.cs, .3.cs, .5.cs) that wait on
     // pieces no build of the tree holds: the shape painter's members on jxqo.yxqY (dWvW, iCh4,
     // YA2S, vWsv, VApP, YAzB), the render flag RenderContext.rycA, the pruning predicates keu/kev/kew
-    // and zIPU, the A-only crisp-stroke helper eAZd.PAZt.EASZ behind Hypm, the per-view size helper
-    // IyzC with its state avn, the ray tests of LxAn.xxAf (HsccH70, UJwLH70, KaJGH70, AGuZH70),
-    // lxAZ.LwpaX70, and build A's compound-box types (FA45.EA4P, CAed.aAet) with the lost
-    // predicates kfc/kfd/kfe and the merge gypW. Kept apart so the rest of the class can compile.
+    // and zIPU, the ray tests of LxAn.xxAf (HsccH70, UJwLH70, KaJGH70, AGuZH70),
+    // and build A's compound-box types (FA45.EA4P, CAed.aAet) with the lost
+    // predicates kfc/kfd/kfe and the merge gypW; from VectorShape.cs, lxAZ.IsUniformBorder and the
+    // paint hook OnPaintContainer, which the C base lacks (C paints through Render). Kept apart so
+    // the rest of the class can compile.
     public partial class VectorShape
     {
-        // from VectorShape.2.cs
-        internal void wypY(Quaratia.Platform.Shape shape, bool toLine = true, bool silent = false, bool skipCapture = false)
-        {
-            var state = new avn
-                    {
-                        toLine = toLine
-                    };
-            if (!global::Quaratia.Platform.PlatformEnumExtensions.J1Po(shape))
-            {
-                return;
-            }
-            if (!state.toLine && G2e.a2K.Svac(Shape))
-            {
-                return;
-            }
-            if (M0TD() == null)
-            {
-                return;
-            }
-            // Before the per-view loop, the current height or width is stored in lastSize so each view
-            // derives its new size from one shared base value. Silent or skipCapture calls reuse
-            // the stored value.
-            if (state.toLine && !silent && !skipCapture)
-            {
-                if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(shape))
-                {
-                    lastSize.Height = Height;
-                }
-                else
-                {
-                    lastSize.Width = Width;
-                }
-            }
-
-            foreach (var view in lyUF.QyUL.WyUi(this))
-            {
-                var info = aIPK(view);
-                var head = info.Head;
-                // A view is processed only when its dO86 flag is set, or when converting to a line
-                // and its UOJ6 flag is set.
-                if (!XA19.eA1s.eA1T(head.dO86()) && !(state.toLine && XA19.eA1s.eA1T(head.UOJ6())))
-                {
-                    continue;
-                }
-                var size = info.Size;
-                if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(shape))
-                {
-                    size.Height = IyzC(lastSize.Height, info, ref state);
-                }
-                else
-                {
-                    size.Width = IyzC(lastSize.Width, info, ref state);
-                }
-                // The active view goes through G0hG so layout updates. Other views only get their
-                // stored size replaced.
-                if (view == CurrentAdaptiveView)
-                {
-                    G0hG(size, false, true);
-                }
-                else
-                {
-                    info.Size = size;
-                }
-            }
-            // Silent calls update the sizes without raising the change event.
-            if (!silent)
-            {
-                OnResized(EventArgs.Empty);
-            }
-        }
-
         public override void RenderInvisible(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext args)
         {
             if (args.MaskHiddenObjects)
@@ -106,7 +36,7 @@ namespace Quaratia.DocumentModel.Objects
                     bxAi.MxAy brush = new bxAi.MxAy(color.WithAlpha(255));
                     using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), opacity, double.NaN))
                     {
-                        jxqo.yxqY geometry = jxqo.yxqY.dWvW(this.e00q(), this.Shape, this._CachedInternalSizingRect.RCh7(), augmentedBorderWidth, this.BoxModel, this.CrossHairOffset, scale, true);
+                        jxqo.yxqY geometry = jxqo.yxqY.dWvW(this.e00q(), this.Shape, this._CachedInternalSizingRect.RCh7(), augmentedBorderWidth, this.BoxModel, this.SmartInfo, scale, true);
                         geometry.iCh4();
                         bool hasFirstPaths = geometry.lWsr.Any();
                         bool hasSecondPaths = geometry.gWsp.Any();
@@ -154,17 +84,6 @@ namespace Quaratia.DocumentModel.Objects
                     }
                 }
             }
-        }
-
-        private nxqb.IPointQuad Hypm(double outset = 0.0)
-        {
-            if (_CachedInternalSizingRect != null)
-            {
-                return _CachedInternalSizingRect;
-            }
-            // Negative outset is limited so the inflation never goes below zero. For example, an
-            // outset of -3 with a border of 2 inflates by 0.
-            return eAZd.PAZt.EASZ(System.Math.Max(outset + BorderWidth, 0.0), BoxModel, SizingRect, Shape);
         }
 
         // from VectorShape.3.cs
@@ -216,7 +135,7 @@ namespace Quaratia.DocumentModel.Objects
                     // the plain border width is used.
                     double frameWidth = renderState != null ? strokeScale + renderState.Width : BorderWidth;
 
-                    jxqo.yxqY painter = jxqo.yxqY.dWvW(e00q(), Shape, _CachedInternalSizingRect.RCh7(), frameWidth, BoxModel, CrossHairOffset?.Copy(), renderScale, false);
+                    jxqo.yxqY painter = jxqo.yxqY.dWvW(e00q(), Shape, _CachedInternalSizingRect.RCh7(), frameWidth, BoxModel, SmartInfo?.Copy(), renderScale, false);
                     painter.iCh4();
                     painter.YA2S(styleState);
 
@@ -286,7 +205,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public void CompoundVectorBounds()
         {
-            List<List<LxAn.xxAf>> paths = cyz1(0d, false, false);
+            List<List<LxAn.xxAf>> paths = WorldBezierCurves(0d, false, false);
             AllCompoundRectangles = new List<SxqS.SxqM>();
             // Only half the border width lies outside the path, so each box is grown by half.
             double borderOut = BorderWidth / 2d;
@@ -435,219 +354,18 @@ namespace Quaratia.DocumentModel.Objects
             return outSideCheck < 2;
         }
 
-        /// <summary>
-        /// Builds one closed, linked edge loop per path in sizing-rect space, snapping near-axis
-        /// edges to pixel centres when the rect is axis-aligned; a shape thinner than the border
-        /// collapses to a single two-edge line.
-        /// </summary>
-        public List<List<LxAn.xxAf>> cyz1(double borderWidth, bool normalized = false, bool keepRotation = false)
+        // from VectorShape.cs
+        public static bool VectorIsUniformBorder(List<CxA6.lxAZ> l1)
         {
-            var polyLines = new List<List<LxAn.xxAf>>();
+            return l1.TrueForAll(p => p.IsUniformBorder);
+        }
 
-            double totalWidth  = borderWidth + BorderWidth;
-            // When zVuS holds for the combined width the snap target shifts by half a pixel, so a
-            // 1-unit stroke lands on a pixel centre rather than straddling two pixels.
-            double pixelOffset = global::Utilities.Numerics.NumericExtensions.IsOdd(totalWidth) ? 0.5 : 0.0;
-            bool contain = M0TD() != null;
-            double leftest  = double.NaN,
-                   rightest = double.NaN,
-                   upest    = double.NaN,
-                   downest  = double.NaN;
-
-            if (contain)
-            {
-                _CachedInternalSizingRect = Hypm(borderWidth);
-                if (normalized)
-                    _CachedInternalSizingRect = _CachedInternalSizingRect.RCh7().eChA();
-                if (keepRotation)
-                    _CachedInternalSizingRect = _CachedInternalSizingRect.RCh7();
-
-                var corners = new List<global::Geometry.Vector2D>();
-
-                corners.Add(_CachedInternalSizingRect.wChI());
-                corners.Add(_CachedInternalSizingRect.LChf());
-                corners.Add(_CachedInternalSizingRect.dCh9());
-                corners.Add(_CachedInternalSizingRect.QChL());
-
-                leftest  = eVaz.mVap.NVCk(corners, n => n.X);
-                rightest = eVaz.mVap.IVC2(corners, n => n.X);
-                upest    = eVaz.mVap.NVCk(corners, n => n.Y);
-                downest  = eVaz.mVap.IVC2(corners, n => n.Y);
-
-                // Moving the extremes inward by the full width means that, for a 10-wide rect with
-                // a 2-wide total stroke, only edges strictly between 2 and 8 are snapped in the
-                // contained case.
-                if (_CachedInternalSizingRect.UCh0())
-                {
-                    leftest += totalWidth;
-                    rightest -= totalWidth;
-                    upest += totalWidth;
-                    downest -= totalWidth;
-                }
-            }
-            else
-            {
-                _CachedInternalSizingRect = normalized ? SizingRect.RCh7().eChA() : SizingRect;
-            }
-
-            var halfBorder = 0.0;
-            if (vectorPoints != null && eVaz.mVap.AV7e(vectorPoints, iypM))
-            {
-                halfBorder = totalWidth * 0.5;
-            }
-
-            // Once the height fits inside the stroke, the outline degenerates to a back-and-forth
-            // line pair; the second edge has LmUt cleared so it is not treated as a real side.
-            if (IsHorizontalLine || _CachedInternalSizingRect.Height <= totalWidth - halfBorder)
-            {
-                var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(new[] { new global::Geometry.Vector2D(0.0, 0.5), new global::Geometry.Vector2D(1.0, 0.5) }, MapPointToCachedSizingRect));
-                var lineEdges = new List<LxAn.xxAf>
-                {
-                    new LxAn.xxAf(ends[0], ends[1], 0),
-                    new LxAn.xxAf(ends[1], ends[0], 1) { LmUt = false }
-                };
-                // The cached rect is only valid during this call and is cleared on every return
-                // path.
-                _CachedInternalSizingRect = null;
-                return eVaz.mVap.yVDZ(lineEdges);
-            }
-
-            if (IsVerticalLine || _CachedInternalSizingRect.Width <= totalWidth - halfBorder)
-            {
-                var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(new[] { new global::Geometry.Vector2D(0.5, 0.0), new global::Geometry.Vector2D(0.5, 1.0) }, MapPointToCachedSizingRectAlternate));
-                var lineEdges = new List<LxAn.xxAf>
-                {
-                    new LxAn.xxAf(ends[0], ends[1], 0),
-                    new LxAn.xxAf(ends[1], ends[0], 1) { LmUt = false }
-                };
-                _CachedInternalSizingRect = null;
-                return eVaz.mVap.yVDZ(lineEdges);
-            }
-
-            // Snapping applies only for the rotations these checks accept; flipV swaps which
-            // dimension supplies each tolerance, so tol always matches the axis being snapped.
-            var flipH = global::Utilities.Numerics.NumericExtensions.Is0Degrees(_CachedInternalSizingRect.Rotation) ||
-                        global::Utilities.Numerics.NumericExtensions.Is180Degrees(_CachedInternalSizingRect.Rotation);
-            var flipV = global::Utilities.Numerics.NumericExtensions.Is90Degrees(_CachedInternalSizingRect.Rotation) ||
-                        global::Utilities.Numerics.NumericExtensions.Is270Degrees(_CachedInternalSizingRect.Rotation);
-
-            double tol,
-                   tol2;
-            // Tolerance is 2% of the rect side: a 200-wide rect lets an edge move up to 4 units to
-            // its snapped position.
-            if (flipV)
-            {
-                tol = _CachedInternalSizingRect.Height / 50;
-                tol2 = _CachedInternalSizingRect.Width / 50;
-            }
-            else
-            {
-                tol2 = _CachedInternalSizingRect.Height / 50;
-                tol = _CachedInternalSizingRect.Width / 50;
-            }
-
-            foreach (var path in MultipleControlPoints(0))
-            {
-                var edges = new List<LxAn.xxAf>();
-                var segments = eVaz.mVap.lVD1(eVaz.mVap.CVkx(path, segment => segment.LwpaX70));
-                CxA6.lxAZ[] scaled = eVaz.mVap.eVCO(TransformSegmentsToSizing(segments, _CachedInternalSizingRect));
-                double centerX = _CachedInternalSizingRect.Center.X, centerY = _CachedInternalSizingRect.Center.Y;
-                // Starting at the last segment pairs each segment with its predecessor, closing
-                // the loop from the final point back to the first.
-                int previous = segments.Count - 1;
-                if (flipH || flipV)
-                {
-                    bool isOpen = G2e.a2K.evRV(BoxModel) || iypM(path);
-                    double offset = isOpen ? pixelOffset : 0.0;
-                    for (int index = 0; index < segments.Count; index = index + 1)
-                    {
-                        var segment = segments[previous];
-                        // Only edges whose end handles test true under EA5q are snapped, so curved
-                        // joins keep their control geometry.
-                        if (segment.HigherSegmentExists && scaled[previous].Gm7u.IsNaN() && scaled[index].ym7J.IsNaN())
-                        {
-                            double x1 = scaled[index].Mm7B.X, x0 = scaled[previous].Mm7B.X;
-                            double y1 = scaled[index].Mm7B.Y, y0 = scaled[previous].Mm7B.Y;
-                            bool changed = false;
-                            // An edge counts as vertical when its x values agree within 0.1 and
-                            // its y values differ by more than 10; very short edges are left
-                            // unsnapped.
-                            if (global::Utilities.Numerics.NumericExtensions.IsNear(x0, x1, 0.1) && !global::Utilities.Numerics.NumericExtensions.IsNear(y0, y1, 10.0))
-                                if (!contain || isOpen || (x0 > leftest && x0 < rightest))
-                                {
-                                    var snappedX = rxAc.PathData.SnapRadius(x1, centerX, 0.0, G2e.a2K.TvRF(BoxModel)) + offset;
-                                    if (global::Utilities.Numerics.NumericExtensions.IsNear(x1, snappedX, tol))
-                                    {
-                                        double value = snappedX;
-                                        x0 = value;
-                                        x1 = value;
-                                        changed = true;
-                                    }
-                                }
-
-                            if (global::Utilities.Numerics.NumericExtensions.IsNear(y0, y1, 0.1) && !global::Utilities.Numerics.NumericExtensions.IsNear(x0, x1, 10.0))
-                                if (!contain || isOpen || (y0 > upest && y0 < downest))
-                                {
-                                    var snappedY = rxAc.PathData.SnapRadius(y1, centerY, 0.0, G2e.a2K.TvRF(BoxModel)) + offset;
-                                    if (global::Utilities.Numerics.NumericExtensions.IsNear(y1, snappedY, tol2))
-                                    {
-                                        double value = snappedY;
-                                        y0 = value;
-                                        y1 = value;
-                                        changed = true;
-                                    }
-                                }
-
-                            // Both endpoints are written back together so the snapped edge stays
-                            // exactly axis-aligned.
-                            if (changed)
-                            {
-                                var updated = scaled[index];
-                                updated.Mm7B = new global::Geometry.Vector2D(x1, y1);
-                                scaled[index] = updated;
-
-                                updated = scaled[previous];
-                                updated.Mm7B = new global::Geometry.Vector2D(x0, y0);
-                                scaled[previous] = updated;
-                            }
-                        }
-
-                        previous = index;
-                    }
-                }
-
-                previous = segments.Count - 1;
-                for (int index = 0; index < segments.Count; index = index + 1)
-                {
-                    var edge = new LxAn.xxAf(scaled[previous], scaled[index], -1);
-                    var segment = segments[previous];
-                    // Edges without a following higher segment are kept for linking but marked
-                    // with LmUt cleared.
-                    if (!segment.HigherSegmentExists)
-                        edge.LmUt = false;
-
-                    edges.Add(edge);
-                    previous = index;
-                }
-
-                // Empty paths add no loop; otherwise each edge is linked to the next, with the
-                // last linking to the first.
-                if (eVaz.mVap.yV7Q(edges))
-                {
-                    var last = eVaz.mVap.Last(edges);
-                    foreach (LxAn.xxAf edge in edges)
-                    {
-                        last.Link(edge);
-                        last = edge;
-                    }
-
-                    polyLines.Add(edges);
-                }
-            }
-
-            _CachedInternalSizingRect = null;
-            qxug.jxuU.OWqF(polyLines);
-            return polyLines;
+        protected override void OnPaintContainer(System.EventArgs e)
+        {
+            // Flags are recomputed before painting because Size may have changed since the last
+            // calculation, and the line tests depend on it.
+            CalculateSizingFlags();
+            base.OnPaintContainer(e);
         }
     }
 }

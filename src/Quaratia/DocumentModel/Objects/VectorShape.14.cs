@@ -22,7 +22,7 @@ namespace Quaratia.DocumentModel.Objects
 {
     // The rotation-baking members of VectorShape.7.cs (SyzH and its helpers). They run on build
     // A's style and view types (UO8i.zO8b, COnD.eOn7, gAg0.QAge, Geometry.Matrix) and on the lost
-    // LLPd, zyzu, sI5V and AI88; nothing in the tree calls SyzH. Kept apart so the rest of the
+    // LLPd, sI5V and AI88; nothing in the tree calls SyzH. Kept apart so the rest of the
     // class can compile.
     public partial class VectorShape
     {
@@ -56,7 +56,7 @@ namespace Quaratia.DocumentModel.Objects
             SxqS.SxqM.QWyL(bounds.RCh7().eChA(), LLPd(), out var oldCorner, out var oldVersor);
 
             if (!G2e.a2K.Svac(Shape))
-                zyzu(Quaratia.Platform.Shape.Vector, MultipleControlPoints(0d));
+                UpdateVectorShape(Quaratia.Platform.Shape.Vector, MultipleControlPoints(0d));
 
             var paths = WorldPoints().ToList();
 

@@ -214,7 +214,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             // Pie shapes use round joins, every other shape uses miter joins.
             vectorData.fW46 = (Shape != Quaratia.Platform.Shape.Pie) ? Quaratia.Platform.Drawing.LineJoin.Miter : Quaratia.Platform.Drawing.LineJoin.Round;
-            List<List<LxAn.xxAf>> list = cyz1(outset, true, false);
+            List<List<LxAn.xxAf>> list = WorldBezierCurves(outset, true, false);
             // A negative start means all path groups. A range past the end yields an empty list
             // rather than throwing.
             if (start >= 0)
@@ -237,9 +237,147 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
+        internal void wypY(Quaratia.Platform.Shape shape, bool toLine = true, bool silent = false, bool skipCapture = false)
+        {
+            var state = new avn
+                    {
+                        toLine = toLine
+                    };
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.IsLine(shape))
+            {
+                return;
+            }
+            if (!state.toLine && G2e.a2K.Svac(Shape))
+            {
+                return;
+            }
+            if (M0TD() == null)
+            {
+                return;
+            }
+            // Before the per-view loop, the current height or width is stored in lastSize so each view
+            // derives its new size from one shared base value. Silent or skipCapture calls reuse
+            // the stored value.
+            if (state.toLine && !silent && !skipCapture)
+            {
+                if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(shape))
+                {
+                    lastSize.Height = Height;
+                }
+                else
+                {
+                    lastSize.Width = Width;
+                }
+            }
+
+            foreach (var view in RFO.SF0.J0xZ(this))
+            {
+                var info = q0Ma(view);
+                var head = info.Head;
+                // A view is processed only when it overrides SIZE, or when converting to a line
+                // and it overrides BORDER_WIDTH.
+                if (!Jxxn.nxxf.Fm3h(head[Quaratia.Constants.PName.SIZE]) && !(state.toLine && Jxxn.nxxf.Fm3h(head[Quaratia.Constants.PName.BORDER_WIDTH])))
+                {
+                    continue;
+                }
+                var size = y0hl(view);
+                if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(shape))
+                {
+                    size.Height = IyzC(lastSize.Height, info, ref state);
+                }
+                else
+                {
+                    size.Width = IyzC(lastSize.Width, info, ref state);
+                }
+                // The active view goes through G0hG so layout updates. Other views only get their
+                // stored size replaced.
+                if (view == CurrentAdaptiveView)
+                {
+                    G0hG(size, false, true);
+                }
+                else
+                {
+                    N0Mu(Quaratia.Constants.PName.SIZE, size, view);
+                }
+            }
+            // Silent calls update the sizes without raising the change event.
+            if (!silent)
+            {
+                OnResized(EventArgs.Empty);
+            }
+        }
+
+        /// <summary>The state wypY shares with IyzC (a compiler-made closure in build A).</summary>
+        private struct avn
+        {
+            public bool toLine;
+        }
+
+        /// <summary>
+        /// The thin side of a line shape in one view: converting to a line gives the view's border
+        /// width (a line is as thick as its border, see XLRH); converting back gives the size
+        /// stored in lastSize.
+        /// </summary>
+        private static double IyzC(double lastValue, Sxxh.ixxc info, ref avn state)
+        {
+            return state.toLine ? ((yxda.Cxdq<double>)info[Quaratia.Constants.PName.BORDER_WIDTH]).Value : lastValue;
+        }
+
+        // from VectorShape.9.cs (build A's zyzu)
+        internal void UpdateVectorShape(Quaratia.Platform.Shape shape, List<List<CxA6.lxAZ>> curves)
+        {
+            Quaratia.Platform.Shape oldShape = this.Shape;
+            // Curves without drawable points are dropped only when a Bracket shape turns into a
+            // vector.
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Bracket(oldShape) && global::Quaratia.Platform.PlatformEnumExtensions.IsVector(shape))
+            {
+                IEnumerable<List<CxA6.lxAZ>> drawableCurves = curves.Where(HasDrawablePoints);
+                SetVectorPoints(drawableCurves);
+            }
+            Quaratia.Platform.Shape newShape;
+            // Shapes reporting Left or Top are stored as Rectangle. The line sizing below still uses
+            // the requested shape.
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.Left(shape) && !global::Quaratia.Platform.PlatformEnumExtensions.Top(shape))
+            {
+                newShape = shape;
+            }
+            else
+            {
+                newShape = Quaratia.Platform.Shape.Rectangle;
+            }
+            this.Shape = newShape;
+            // The old line shape gives its thickness back first (wypY with toLine false) and the
+            // nearest-point cache is cleared before the new shape is made a line.
+            this.wypY(oldShape, false, false, false);
+            this.NearestPointCurves = null;
+            this.wypY(shape, true, false, false);
+        }
+
+        /// <summary>
+        /// Bakes the rotation into the points: the shape becomes a vector with the same outline on
+        /// the page and no rotation (SyzH's steps with a rotation of 0, and RMZ's split of curves).
+        /// The world points are read before the rotation is cleared.
+        /// </summary>
+        internal void oyzX()
+        {
+            if (!G2e.a2K.Svac(Shape))
+                UpdateVectorShape(Quaratia.Platform.Shape.Vector, MultipleControlPoints(0d));
+            var paths = WorldPoints().ToList();
+            SetRotation(0d, 0d);
+            AutoFitHeight = false;
+            AutoFitWidth = false;
+            SetLocSizeAndControlPoints(paths);
+        }
+
+        /// <summary>A curve can be drawn when at least one of its points has a segment after it.</summary>
+        private static bool HasDrawablePoints(List<CxA6.lxAZ> curve)
+        {
+            return curve.Any(point => point.HigherSegmentExists);
+        }
+
         public override bool ForceUpdate => Shape == Quaratia.Platform.Shape.Placeholder;
 
-        public void Qyph(GxQJ.NxQk value)
+        public void SetOverrideFill(GxQJ.NxQk value)
         {
             styleState = value;
         }

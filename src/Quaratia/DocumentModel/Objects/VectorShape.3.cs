@@ -42,6 +42,17 @@ namespace Quaratia.DocumentModel.Objects
             renderState = needsFrame ? y0Mw(Rect, frameWidth, BoxModel, frameFill, framePattern) : null;
         }
 
+        private nxqb.IPointQuad Hypm(double outset = 0.0)
+        {
+            if (_CachedInternalSizingRect != null)
+            {
+                return _CachedInternalSizingRect;
+            }
+            // Negative outset is limited so the inflation never goes below zero. For example, an
+            // outset of -3 with a border of 2 inflates by 0.
+            return InternalDisplaceSizingRectangle(System.Math.Max(outset + BorderWidth, 0.0), BoxModel, SizingRect, Shape);
+        }
+
         /// <summary>The opacity that overrides Opacity while drawing; NaN when there is none.</summary>
         private double R1xq = double.NaN;
 
@@ -55,7 +66,7 @@ namespace Quaratia.DocumentModel.Objects
             renderState = null;
         }
 
-        public static rxAc.PathData Jypf(List<CxA6.lxAZ> lines, object RotatedSizingRect, double padding, BoxModel boxModel, double maxWidth)
+        public static rxAc.PathData GetRenderPaths(List<CxA6.lxAZ> lines, object RotatedSizingRect, double padding, BoxModel boxModel, double maxWidth)
         {
             // Returns null when jV7v reports no lines, so callers must handle the null result.
             if (!eVaz.mVap.jV7v<CxA6.lxAZ>(lines))

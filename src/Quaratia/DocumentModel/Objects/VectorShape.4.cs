@@ -71,6 +71,18 @@ namespace Quaratia.DocumentModel.Objects
         /// True when the shape has line ends whose arrowheads stick out past its rect, so the
         /// drawn bounds need the margin from ArrowHeadRect.
         /// </summary>
+        public gxqi.Qxqy ShadowedComponent(gxqi.Qxqy rect, double rotation)
+        {
+            if (!OuterShadow.On)
+            {
+                return rect;
+            }
+            // The shadow offset is turned back by the shape's own Rotation before it is applied.
+            // The union is then taken at the rectangle's rotation.
+            gxqi.Qxqy shadowRect = OuterShadow.Rotate(-Rotation).eW02(rect);
+            return SxqS.SxqM.TWTh(rect, shadowRect, rotation);
+        }
+
         public bool ExceedsRectangle()
         {
             return HasLineEnds() && !ArrowHeadRect(BorderWidth).aWyE();

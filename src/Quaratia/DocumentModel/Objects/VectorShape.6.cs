@@ -253,6 +253,73 @@ namespace Quaratia.DocumentModel.Objects
 			return new Tuple<int, int>(this.cachedPolyLines.IndexOf(list), curveIndex);
 		}
 
+		/**
+		 * Get the edit that sets the points without handles.
+		 */
+		public MelsaVanLib.Edits.CommandEditBase RemoveAllHandlesEdit()
+		{
+			List<List<BezierPoint>> curvePoints = this.MultipleControlPoints(0).Select(CopyControlPoints).ToList();
+			return VectorShapeEdit.DoBezierPointsEdit(this, curvePoints);
+		}
+
+		/**
+		 * Get the edit that sets the points with smooth corner handles.
+		 */
+		public MelsaVanLib.Edits.CommandEditBase AddAllHandlesEdit()
+		{
+			List<List<BezierPoint>> list = new List<List<BezierPoint>>();
+			foreach (List<BezierPoint> current in this.MultipleControlPoints(0))
+			{
+				// A path with fewer than 3 points gets two corner points, each with handles
+				// perpendicular to the line toward the other. This assumes at least two points.
+				if (current.Count < 3)
+				{
+					BezierPoint second = this.CopyControlPoint(current[1]);
+					BezierPoint first = this.CopyControlPoint(current[0]);
+					List<BezierPoint> bezierPoint = new List<BezierPoint>();
+					bezierPoint.Add(AddHandlesTwoPoints(first, second));
+					bezierPoint.Add(AddHandlesTwoPoints(second, first));
+					list.Add(bezierPoint);
+					continue;
+				}
+				// The path is closed, so the first point's neighbour before it is the last point.
+				int previous = current.Count - 1;
+				BezierPoint[] marker = current.Select(CopyControlPoint).ToArray();
+				for (int i = 0; i < marker.Length; i++)
+				{
+					int next;
+					if (i == marker.Length - 1)
+					{
+						next = 0;
+					}
+					else
+					{
+						next = i + 1;
+					}
+					Curve.GmnZ(marker[i].Mm7B, marker[previous].Mm7B,
+						marker[next].Mm7B, out Point newpos, out Point v);
+					marker[i] = new BezierPoint(marker[i].Mm7B,
+						marker[i].Mm7B + newpos, marker[i].Mm7B + v,
+						marker[i].HigherSegmentExists);
+					previous = i;
+				}
+				list.Add(marker.ToList());
+			}
+			return VectorShapeEdit.DoBezierPointsEdit(this, list);
+		}
+
+		/**
+		 * Generate a corner point with handles perpendicular to the direction of another point
+		 */
+		public static BezierPoint AddHandlesTwoPoints(BezierPoint pt, BezierPoint relPt)
+		{
+			Point vector = relPt.Mm7B - pt.Mm7B;
+			// The handles are a perpendicular of the vector to the other point, scaled by 0.56 and
+			// pointing opposite ways.
+			Point num = vector.Perpendicular(true) * 0.56;
+			return new BezierPoint(pt.Mm7B, pt.Mm7B + num, pt.Mm7B - num, true);
+		}
+
 		public bool IsInvisible()
 		{
 			if (!this.Fill.IsTransparent)

@@ -24,8 +24,8 @@ namespace Quaratia.DocumentModel.Objects
     {
         public override void Dispose()
         {
-            // Links are detached unless XOaW reports true.
-            if (!uCEn().XOaW())
+            // Links are detached unless FmMK reports true.
+            if (!uCEn().FmMK())
                 dyzG();
 
             base.Dispose();
@@ -73,9 +73,9 @@ namespace Quaratia.DocumentModel.Objects
                 ? uCEn().Wm04(ReferencePageOrFolderId)
                 : null;
 
-        private tyIX ReferenceFolder => 
-            ReferencePageOrFolderId != Guid.Empty && Array.IndexOf(((DesignDocument) uCEn()).GetSitemapNodeIds(true), ReferencePageOrFolderId) > -1 
-                ? ((DesignDocument)uCEn()).Sitemap.oy9h(ReferencePageOrFolderId) as tyIX
+        private CF1.MF5 ReferenceFolder => 
+            ReferencePageOrFolderId != Guid.Empty && Array.IndexOf(((VJc.ProjectDocument) uCEn()).GetPageFolderIds(true), ReferencePageOrFolderId) > -1 
+                ? ((VJc.ProjectDocument)uCEn()).Sitemap.e01r(ReferencePageOrFolderId) as CF1.MF5
                 : null;
 
         private void Myz3()
@@ -83,14 +83,44 @@ namespace Quaratia.DocumentModel.Objects
             // At most one target is followed, and a page is preferred over a folder.
             if (ReferencePagePackageInfo != null)
             {
-                myzw();
-                ReferencePagePackageInfo.AmhL(GyzE);
+                UpdateBrokenLinkFolder();
+                ReferencePagePackageInfo.AmhL(FolderOnNameChanged);
             }
             else if (ReferenceFolder != null)
             {
-                myzw();
-                ReferenceFolder.TyIk(GyzE);
+                UpdateBrokenLinkFolder();
+                ReferenceFolder.AddChangedHandler(FolderOnNameChanged);
             }
+        }
+
+        /// <summary>
+        /// The reverse of Myz3: the change handler is removed from the page or folder that the
+        /// current id resolves to.
+        /// </summary>
+        private void dyzG()
+        {
+            if (ReferencePagePackageInfo != null)
+            {
+                ReferencePagePackageInfo.Jmhz(FolderOnNameChanged);
+            }
+            else if (ReferenceFolder != null)
+            {
+                ReferenceFolder.RemoveChangedHandler(FolderOnNameChanged);
+            }
+        }
+
+        // from VectorShape.12.cs (the readable twins of build A's GyzE and myzw)
+        private void FolderOnNameChanged(object sender, System.EventArgs eventArgs)
+        {
+            UpdateBrokenLinkFolder();
+        }
+
+        private void UpdateBrokenLinkFolder()
+        {
+            Text = ReferencePageOrFolderName;
+            // The readable version cleared its render cache here (ClearRenderCache), which has no
+            // twin on C's model; the area is repainted instead.
+            InvalidateArea();
         }
     }
 }

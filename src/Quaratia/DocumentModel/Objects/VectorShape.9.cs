@@ -16,35 +16,6 @@ namespace Quaratia.DocumentModel.Objects
     {
         static VectorShape()
         {
-            zyzJ = new IxEventType[]
-            {
-                IxEventType.OnClick,
-                IxEventType.OnDoubleClick,
-                IxEventType.OnContextMenu,
-                IxEventType.OnMouseDown,
-                IxEventType.OnMouseUp,
-                IxEventType.OnMouseMove,
-                IxEventType.OnMouseOver,
-                IxEventType.OnMouseOut,
-                IxEventType.OnMouseHover,
-                IxEventType.OnLongClick,
-                IxEventType.OnKeyDown,
-                IxEventType.OnKeyUp,
-                IxEventType.OnMove,
-                IxEventType.OnRotate,
-                IxEventType.OnResize,
-                IxEventType.OnShow,
-                IxEventType.OnHide,
-                IxEventType.OnFocus,
-                IxEventType.OnLostFocus,
-                IxEventType.OnSelectedChange,
-                IxEventType.OnSelect,
-                IxEventType.OnUnselect,
-                IxEventType.OnErrorSet,
-                IxEventType.OnErrorRemoved,
-                IxEventType.OnLoad
-            };
-            syz2 = new IxEventType[] { IxEventType.OnClick, IxEventType.OnMouseOver, IxEventType.OnMouseOut };
             f1x1 = new Pair<PathPoint, int>(PathPoint.None, -1);
             X1xH = new SizeD(10d, 10d);
             m1xT = new SizeD(15d, 15d);
@@ -171,35 +142,6 @@ namespace Quaratia.DocumentModel.Objects
             }
             Update(UpdateRequest.Normal(AdaptiveViews.Default, false, false, false, true));
             SetCurrentAdaptiveView(null);
-        }
-
-        internal void UpdateVectorShape(Platform.Shape shape, List<List<PathPoint>> curves)
-        {
-            Platform.Shape oldShape = this.Shape;
-            // Curves without drawable points are dropped only when a Bracket shape turns into a
-            // vector.
-            if (ShapeExtensions.Bracket(oldShape) && ShapeExtensions.IsVector(shape))
-            {
-                IEnumerable<List<PathPoint>> drawableCurves = curves.Where(HasDrawablePoints);
-                SetVectorCurves(drawableCurves);
-            }
-            Platform.Shape newShape;
-            // Shapes reporting Left or Top are stored as Rectangle. The image is still serialized
-            // with the requested shape.
-            if (!ShapeExtensions.Left(shape) && !ShapeExtensions.Top(shape))
-            {
-                newShape = shape;
-            }
-            else
-            {
-                newShape = Platform.Shape.Rectangle;
-            }
-            this.Shape = newShape;
-            // The old shape's image is serialized first and the nearest-point cache is cleared
-            // before the new shape's image is serialized.
-            this.SetImageSerialized(oldShape, false, false, false);
-            this.NearestPointCurves = null;
-            this.SetImageSerialized(shape, true, false, false);
         }
 
         /// <summary>

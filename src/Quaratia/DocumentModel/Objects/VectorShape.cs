@@ -9,20 +9,48 @@ namespace Quaratia.DocumentModel.Objects
 {
     public partial class VectorShape : TextRectObject
     {
-        private static readonly IxEventType[] ixEventTypes;
-        private static readonly IxEventType[] primaryEventTypes;
-        private readonly kxuF.SxuJ vectorData;
+        private static readonly IxEventType[] ixEventTypes = new IxEventType[]
+        {
+            IxEventType.OnClick,
+            IxEventType.OnDoubleClick,
+            IxEventType.OnContextMenu,
+            IxEventType.OnMouseDown,
+            IxEventType.OnMouseUp,
+            IxEventType.OnMouseMove,
+            IxEventType.OnMouseOver,
+            IxEventType.OnMouseOut,
+            IxEventType.OnMouseHover,
+            IxEventType.OnLongClick,
+            IxEventType.OnKeyDown,
+            IxEventType.OnKeyUp,
+            IxEventType.OnMove,
+            IxEventType.OnRotate,
+            IxEventType.OnResize,
+            IxEventType.OnShow,
+            IxEventType.OnHide,
+            IxEventType.OnFocus,
+            IxEventType.OnLostFocus,
+            IxEventType.OnSelectedChange,
+            IxEventType.OnSelect,
+            IxEventType.OnUnselect,
+            IxEventType.OnErrorSet,
+            IxEventType.OnErrorRemoved,
+            IxEventType.OnLoad
+        };
+        private static readonly IxEventType[] primaryEventTypes = new IxEventType[] { IxEventType.OnClick, IxEventType.OnMouseOver, IxEventType.OnMouseOut };
+        private readonly kxuF.SxuJ vectorData = new kxuF.SxuJ();
         public bool IsHorizontalLine;
         public bool IsVerticalLine;
         private nxqb.IPointQuad cachedInternalSizingRect;
-        private List<List<CxA6.lxAZ>> vectorPoints;
-        private double pointsLeft;
-        private double pointsRight;
-        private double pointsTop;
-        private double pointsBottom;
+        private List<List<CxA6.lxAZ>> vectorPoints = new List<List<CxA6.lxAZ>>();
+        // NaN until the extents are first measured (see CalculateSizingFlags).
+        private double pointsLeft = double.NaN;
+        private double pointsRight = double.NaN;
+        private double pointsTop = double.NaN;
+        private double pointsBottom = double.NaN;
         private readonly DvI.Yv1.RememberedStyle rememberedStyle;
         public static readonly MV8j.aV89<CxA6.lxAZ, int> PointIndex;
-        private readonly pIyO.SimpleWeakEvent pointsEditedHandlers;
+        private readonly pIyO.SimpleWeakEvent pointsEditedHandlers = new pIyO.SimpleWeakEvent();
         private global::Geometry.Size2D lastSize;
         private double lastScale;
         private GxQJ.NxQk styleState;
@@ -44,9 +72,9 @@ namespace Quaratia.DocumentModel.Objects
         public VectorLegacyType LegacyType;
         private readonly global::Geometry.Rect originalBounds;
         private Guid pointsId;
-        private readonly pIyO.SimpleWeakEvent shapeChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent shapeChangedHandlers = new pIyO.SimpleWeakEvent();
         private Shape shape;
-        public NMgO.IMgU CrossHairOffset;
+        public qxu8.vxua SmartInfo;
 
         #region Properties
 
@@ -103,8 +131,8 @@ namespace Quaratia.DocumentModel.Objects
                     case Shape.Vector:
                         capabilities = StyleSupport.CapabilityExtensions.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
                         // Line ends are offered for shapes where d1PB is false, and for the others
-                        // only when pyp2 holds.
-                        if (!G2e.a2K.Svac(Shape) || pyp2())
+                        // only when CustomHasOpenCurves holds.
+                        if (!G2e.a2K.Svac(Shape) || CustomHasOpenCurves())
                             capabilities |= Capabilities.LineEnds;
                         break;
                 }
@@ -153,11 +181,6 @@ namespace Quaratia.DocumentModel.Objects
             return true;
         }
 
-        public static bool VectorIsUniformBorder(List<CxA6.lxAZ> l1)
-        {
-            return l1.TrueForAll(p => p.IsUniformBorder);
-        }
-
         private List<List<CxA6.lxAZ>> GenerateVectorPoints(nxqb.IPointQuad sizingRect = null, double increaseBorderSizeTemporaryBy = 0.0)
         {
             var rect = sizingRect ?? SizingRect;
@@ -166,15 +189,7 @@ namespace Quaratia.DocumentModel.Objects
             var minL = Math.Min(CornerRadius, Math.Min(rect.Height, rect.Width));
             return jxqo.yxqY.TWsT(rect, Shape,
                 minL, BorderWidth + increaseBorderSizeTemporaryBy,
-                BoxModel, CrossHairOffset, BorderVisibility, CornerVisibility);
-        }
-
-        protected override void OnPaintContainer(System.EventArgs e)
-        {
-            // Flags are recomputed before painting because Size may have changed since the last
-            // calculation, and the line tests depend on it.
-            CalculateSizingFlags();
-            base.OnPaintContainer(e);
+                BoxModel, SmartInfo, BorderVisibility, CornerVisibility);
         }
 
         protected override void PropChangedInternal(uv8.Tvu<PName> properties, bool add_to_history = true)
@@ -329,12 +344,13 @@ namespace Quaratia.DocumentModel.Objects
 
             foreach (var ring in corners)
             {
-                var vectorPointsForRing = ring.Select(p =>
+                var vectorPointsForRing = ring.Select(p => p.PmDp(v =>
                 {
                     // Projects the offset onto each rotated edge and divides by that edge's
                     // squared length, giving a 0..1 fraction along it. Example: edge (10,0),
-                    // offset (5,3) gives 50/100 = 0.5.
-                    var offset = p.Mm7B - rotatedYetAgainTopLeft;
+                    // offset (5,3) gives 50/100 = 0.5. The handles are mapped the same way as
+                    // the point.
+                    var offset = v - rotatedYetAgainTopLeft;
                     var horizontalLengthSquared = quoteUnquoteHorizontal.X * quoteUnquoteHorizontal.X + quoteUnquoteHorizontal.Y * quoteUnquoteHorizontal.Y;
                     var verticalLengthSquared = quoteUnquoteVertical.X * quoteUnquoteVertical.X + quoteUnquoteVertical.Y * quoteUnquoteVertical.Y;
                     // A degenerate edge would divide by zero, so that axis puts every point at the
@@ -345,8 +361,8 @@ namespace Quaratia.DocumentModel.Objects
                     var localY = global::Utilities.Numerics.NumericExtensions.IsZero(verticalLengthSquared, 1e-05)
                         ? 0.5
                         : (offset.X * quoteUnquoteVertical.X + offset.Y * quoteUnquoteVertical.Y) / verticalLengthSquared;
-                    return p.WithLocation(new global::Geometry.Vector2D(localX, localY));
-                }).ToList();
+                    return new global::Geometry.Vector2D(localX, localY);
+                })).ToList();
 
                 points.Add(vectorPointsForRing);
             }
@@ -385,7 +401,7 @@ namespace Quaratia.DocumentModel.Objects
             var scaledPointSizingRect = suppressUpdates ? pointsRect : minimumSized;
             points = corners
                 .Select(ring => ring
-                    .Select(p => p.WithLocation(GlobalPointToRectPercentageCoords(p.Mm7B, scaledPointSizingRect)))
+                    .Select(p => p.PmDp(v => GlobalPointToRectPercentageCoords(v, scaledPointSizingRect)))
                     .ToList())
                 .ToList();
             UpdatePointExtents(boundsRect, minimumSized);
@@ -472,6 +488,51 @@ namespace Quaratia.DocumentModel.Objects
                 height = minimumSize;
             }
             return new gxqi.Qxqy(x, y, width, height);
+        }
+
+        /// <summary>
+        /// Adjusts a rectangle for crisp stroking. Line shapes gain one pixel on their long axis,
+        /// and at right-angle rotations with mixed odd and even sizes the rectangle moves by half a
+        /// pixel. (Build A's eAZd.PAZt.EASZ.)
+        /// </summary>
+        public static nxqb.IPointQuad InternalDisplaceSizingRectangle(double borderWidth, BoxModel boxModel, nxqb.IPointQuad rect, Quaratia.Platform.Shape shape)
+        {
+            gxqi.Qxqy displaced;
+            if (boxModel == default(BoxModel))
+                displaced = rect.RCh7();
+            else if (shape == Quaratia.Platform.Shape.VerticalLine)
+                displaced = new gxqi.Qxqy(rect.RCh7().Location, rect.Size + new global::Quaratia.SizeD(0, 1));
+            else if (shape == Quaratia.Platform.Shape.HorizontalLine)
+                displaced = new gxqi.Qxqy(rect.RCh7().Location, rect.Size + new global::Quaratia.SizeD(1, 0));
+            else if (global::Utilities.Numerics.NumericExtensions.IsEven(borderWidth))
+                displaced = new gxqi.Qxqy(rect.Location, rect.Size + 1d);
+            else if (global::Utilities.Numerics.NumericExtensions.IsOdd(borderWidth))
+                displaced = new gxqi.Qxqy(rect.Location + 0.5, rect.Size);
+            else
+                displaced = new gxqi.Qxqy(rect.Location, rect.Size);
+
+            bool sideways = global::Utilities.Numerics.NumericExtensions.Is90Degrees(rect.Rotation) || global::Utilities.Numerics.NumericExtensions.Is270Degrees(rect.Rotation);
+            bool evenWidth = global::Utilities.Numerics.NumericExtensions.IsEven(rect.Width);
+            bool oddWidth = global::Utilities.Numerics.NumericExtensions.IsOdd(rect.Width);
+            bool evenHeight = global::Utilities.Numerics.NumericExtensions.IsEven(rect.Height);
+            bool oddHeight = global::Utilities.Numerics.NumericExtensions.IsOdd(rect.Height);
+            // mixed is true when width and height differ in the even/odd classification, so one
+            // side needs half-pixel alignment and the other does not.
+            bool mixed = (evenWidth && oddHeight) || (oddWidth && evenHeight);
+            var offset = global::Geometry.Vector2D.Zero;
+            if (sideways)
+            {
+                if (global::Quaratia.Platform.PlatformEnumExtensions.IsLine(shape))
+                {
+                    if ((boxModel == BoxModel.Pre7) ^ mixed)
+                        offset = new global::Geometry.Vector2D(evenWidth ? -0.5 : 0.5, evenHeight ? -0.5 : 0.5);
+                }
+                else if (mixed)
+                {
+                    offset = new global::Geometry.Vector2D(evenWidth ? -0.5 : 0.5, evenHeight ? -0.5 : 0.5);
+                }
+            }
+            return new SxqS.SxqM(displaced + offset, rect.aChq(), rect.kChT());
         }
 
         #endregion

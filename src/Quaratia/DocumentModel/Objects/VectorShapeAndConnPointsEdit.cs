@@ -24,13 +24,13 @@ public class VectorShapeAndConnPointsEdit : VectorShapeEdit
         }
 
         VectorShapeAndConnPointsEdit edit = new VectorShapeAndConnPointsEdit(a);
-        // oyzX runs inside the cvyZ scope; Jyp9 runs only after that scope is disposed.
+        // oyzX runs inside the cvyZ scope; RaisePointsEdited runs only after that scope is disposed.
         using (RUk.lUN _ = edit.cvyZ(a, true))
         {
             a.oyzX();
         }
 
-        a.Jyp9();
+        a.RaisePointsEdited();
         return edit;
     }
 

@@ -35,13 +35,13 @@ public class VectorShapeEdit : Lhv.Hh2
         foreach (VectorShape vectorShapeItem in shapes)
         {
             // The state was built by the constructor above, so it holds the loops captured before
-            // zyzu changes the shape.
+            // UpdateVectorShape changes the shape.
             VectorShapeState vectorShapeState = (VectorShapeState)edit.oldStates[vectorShapeItem];
 
             // Each shape gets the loops it had before the edit, not ones shared across the
             // selection.
             List<Loop> list = vectorShapeState.originalLoops;
-            vectorShapeItem.zyzu(b, list);
+            vectorShapeItem.UpdateVectorShape(b, list);
         }
         return edit;
     }
@@ -61,7 +61,7 @@ public class VectorShapeEdit : Lhv.Hh2
         // dropped.
         a.SetVectorPoints(Wgh.zgc.ITqD(Wgh.zgc.bTuF(list, loop => Wgh.zgc.All(loop, pair => pair.HigherSegmentExists))));
         a.Uyzg();
-        a.Jyp9();
+        a.RaisePointsEdited();
 
         return result;
     }
@@ -69,7 +69,8 @@ public class VectorShapeEdit : Lhv.Hh2
     public static VectorShapeEdit DoBezierPointsEdit(VectorShape a, List<Loop> b)
     {
         VectorShapeEdit vectorShape = new(a);
-        // vypT may change these two flags, so they are saved first and put back afterwards.
+        // CalculateRectAndPercentagePoints may change these two flags, so they are saved first and put
+        // back afterwards; CalculateSizingFlags recomputes them once the new points are set.
         bool wasP1xx = a.IsVerticalLine;
         bool wasCyzz = a.IsHorizontalLine;
         // Taken before refitting so the new bounds can be mapped into the old sizing rectangle.
@@ -87,7 +88,7 @@ public class VectorShapeEdit : Lhv.Hh2
         SxqS.SxqM transform = new SxqS.SxqM(newBounds, a.Rotation);
         SxqS.SxqM.QWyL(sizingRect, transform, out var first, out var second);
         a.syp3(first, second);
-        a.iypi(true);
+        a.CalculateSizingFlags(true);
 
         return vectorShape;
     }
@@ -111,15 +112,15 @@ public class VectorShapeEdit : Lhv.Hh2
         }
 
         /// <summary>
-        /// Shape is set before its loops so the loops are not overwritten by the shape change; Jyp9
-        /// runs last to update from the restored data.
+        /// Shape is set before its loops so the loops are not overwritten by the shape change;
+        /// RaisePointsEdited runs last so listeners (the vector editor) update from the restored data.
         /// </summary>
         public override void Apply()
         {
             Target.InvalidateArea();
             Target.Shape = originalShape;
             Target.SetVectorPoints(originalLoops);
-            Target.Jyp9();
+            Target.RaisePointsEdited();
         }
     }
 }
