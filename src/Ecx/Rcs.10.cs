@@ -1,7 +1,6 @@
 using System;
 using Quaratia.DocumentModel.Interaction;
 using cBB;
-using VB9;
 using wxDc;
 using YJW;
 
@@ -19,7 +18,7 @@ namespace Ecx {
                 if (data != null) {
                     var tooltip = data.TTXJ(FxDB.bJku(364690));
                     if (!string.IsNullOrEmpty(tooltip))
-                        title = SBE.F0N2(tooltip, true);
+                        title = HtmlExport.HtmlTextFormatter.ToHtmlText(tooltip, true);
                 }
 
                 // The title attribute is written only when a non-empty tooltip was found;

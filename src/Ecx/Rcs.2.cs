@@ -27,7 +27,7 @@ namespace Ecx
             // The background writing is skipped only when the object has no state styles for this
             // view, there is no reference and the context check fails; the image entries are still
             // written either way.
-            bool forcebb = !pto.U0ME(currentAdaptive) && reference == null && !c.P0eI();
+            bool forcebb = !pto.IsViewAffectedFromParent(currentAdaptive) && reference == null && !c.P0eI();
 
             var styleId = c.a054(pto);
             var di = styleId + wxDc.FxDB.bJku(315996);
@@ -60,7 +60,7 @@ namespace Ecx
 
             // Only the states the object defines for this view get extra entries; the Normal state
             // was written above, outside the loop.
-            var releventStates = S0nl.Where(s => pto.U0ME(s, currentAdaptive));
+            var releventStates = S0nl.Where(s => pto.V0Ml(s, currentAdaptive));
 
             foreach (var state in releventStates)
             {
@@ -102,7 +102,7 @@ namespace Ecx
 
             // Here the skip also needs the context to hold exactly one element, unlike the
             // plain-text case.
-            bool forcebb = !shape.U0ME(currentAdaptive) && adaptive == null && c.UniqueNames.Count() == 1;
+            bool forcebb = !shape.IsViewAffectedFromParent(currentAdaptive) && adaptive == null && c.UniqueNames.Count() == 1;
 
             var styleId = c.a054(shape);
             var di = styleId + wxDc.FxDB.bJku(315996);
@@ -183,7 +183,7 @@ namespace Ecx
             // use the plain opacity.
             c.k0es().M02o(styleId, OBk.HBN.y0ft(shape), rotval, shape.Opacity * scaling, lid, IxStyleState.Normal, null);
 
-            var releventStates = S0nl.Where(s => shape.U0ME(s, currentAdaptive));
+            var releventStates = S0nl.Where(s => shape.V0Ml(s, currentAdaptive));
 
             foreach (var state in releventStates)
             {
@@ -229,7 +229,7 @@ namespace Ecx
 
             // Vector shapes supply their own text padding; the padding is written in top, right,
             // bottom, left order.
-            var textDomPadding = vecShape != null ? vecShape.PaddingForText() : shape.e0MH();
+            var textDomPadding = vecShape != null ? vecShape.PaddingForText() : shape.GetPadding();
             var textStyles = new Dictionary < string, string > 
             {
                 [wxDc.FxDB.bJku(316150)] = G2e.a2K.Center(shape.VerticalAlignment) ? wxDc.FxDB.bJku(180778) : G2e.a2K.Far(shape.VerticalAlignment) ? wxDc.FxDB.bJku(316198) : wxDc.FxDB.bJku(316174),

@@ -51,14 +51,14 @@ namespace Ecx
 				var hasToolTip = "";
 				if (((cBB.QBo)context).IsInRepeater && shape.yCae())
 				{
-					var linkAction = shape.f0vk();
+					var linkAction = shape.SingleClickLinkAction;
 					if (linkAction == null || !linkAction.IsDynamicLink)
 					{
 						// Only the first entry from a0v1 is read for the link target. A dynamic
 						// link gets no tooltip.
 						var target = shape.a0v1().First().TTXJ("Target");
 						if (!string.IsNullOrEmpty(target))
-							hasToolTip = VB9.SBE.F0N2(target, true);
+							hasToolTip = HtmlExport.HtmlTextFormatter.ToHtmlText(target, true);
 					}
 				}
 				string[] celrs = null;

@@ -56,7 +56,7 @@ namespace Ecx{
             if(overrides.Text != null){
                 text = Y2a.I2u.gv4y(overrides.Text, shape.r00O());
             }
-            gen.k0eT().t0Nm(VB9.SBE.d0Ne(text, generator, style, true, false));
+            gen.k0eT().t0Nm(HtmlExport.HtmlTextFormatter.ParagraphsToHtml(text, generator, style, true, false));
             gen.k0eT().h0Nw();
         }
 
@@ -93,14 +93,14 @@ namespace Ecx{
                 }
                 Uxqk.uxqN shadow = shape.TextShadow;
                 if(shadow.On){
-                    string shadowValue = mBY.NBF.g0f2(shadow, false, shadowFactor);
+                    string shadowValue = Quaratia.Rapid.Exporting.CssStyleConverter.ToCssShadow(shadow, false, shadowFactor);
                     properties[wxDc.FxDB.bJku(323086)] = shadowValue;
                     properties[wxDc.FxDB.bJku(323044)] = shadowValue;
                     properties[wxDc.FxDB.bJku(323008)] = shadowValue;
                 }
                 object letterCase = ((Sxxh.ixxc)style).ValueAsObject(Quaratia.Constants.PName.LETTER_CASE);
                 if(letterCase != null){
-                    properties[wxDc.FxDB.bJku(318468)] = mBY.NBF.I0fY((Quaratia.Platform.LetterCasing)letterCase);
+                    properties[wxDc.FxDB.bJku(318468)] = Quaratia.Rapid.Exporting.CssStyleConverter.ToCssTextTransform((Quaratia.Platform.LetterCasing)letterCase);
                 }
                 // Vector shapes recompute their panel rect before it is read below, so the rect
                 // matches the current shape.
@@ -135,29 +135,8 @@ namespace Ecx{
             Y2a.I2u text = shape.AttributedString.Ov43();
             text.Pv4G();
             y2G.f28 content = new y2G.f28(text, (ixuW.hxuD)null);
-            builder.t0Nm(VB9.SBE.O0NY(content, writer));
+            builder.t0Nm(HtmlExport.HtmlTextFormatter.RichTextToHtml(content, writer));
             builder.h0Nw();
-        }
-
-        public static string v0Sp(this object source, object generator){
-            cBB.QBo gen = (cBB.QBo)generator;
-            Quaratia.DocumentModel.Objects.InlineLink link = (Quaratia.DocumentModel.Objects.InlineLink)((D2x.C2s)source).NvuA();
-            string elementId = gen.CreatePathId(link);
-            OBh.dBc output = new OBh.dBc();
-            output.g0Nd = gen.Y0e9();
-            Quaratia.DocumentModel.Interaction.IxLinkAction action = null;
-            // A link action is looked up only when the generator allows it; otherwise the link is
-            // written as plain text with no target.
-            if(gen.IsInRepeater){
-                action = link.SingleClickLinkAction;
-            }
-            // Dynamic links are also written without a hyperlink.
-            if(action != null && !action.IsDynamicLink){
-                output.l0Nh(elementId, wxDc.FxDB.bJku(323112), link.Name, link.ToolTip, action.Target.GetHyperlinkForPrototype(gen.K0eB(), false, false), wxDc.FxDB.bJku(323134));
-            }else{
-                output.l0Nh(elementId, wxDc.FxDB.bJku(319866), link.Name, link.ToolTip, null, null);
-            }
-            return output.B0N7().ToString();
         }
 
         private static void Q0SX(this object widget, object generator){

@@ -52,11 +52,11 @@ namespace Ecx
             // otherwise gWu3 is added.
             global::Quaratia.SizeD borderPadding = G2e.a2K.wvRH(scope.layer.uCEn().BoxModel) ? new global::Quaratia.SizeD(1d, 1d) : global::Quaratia.SizeD.Zero;
             gxqi.Qxqy bounds = gxqi.Qxqy.rWyH;
-            // The bounds are computed inside this scope so GetFitBounds runs with the layer's j0yY
-            // state applied through scope.jlu.
+            // The bounds are computed inside this scope so GetChildrenBoundingRect runs with the
+            // layer's j0yY state applied through scope.jlu.
             using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(scope.jlu), scope.layer.j0yY(), true))
             {
-                bounds = scope.layer.GetFitBounds() + borderPadding + scope.layer.Q0Ti();
+                bounds = scope.layer.GetChildrenBoundingRect() + borderPadding + scope.layer.GetOwnerOffset();
             }
             Dictionary<string, string> layerStyle = new Dictionary<string, string>();
             layerStyle[wxDc.FxDB.bJku(323294)] = global::MelsaVan.StringExtensions.ToCultureString(bounds.Left);
@@ -71,7 +71,7 @@ namespace Ecx
             bool selected = writer.k0es().E0fQ() && scope.layer.Selected;
             writer.k0eT().p0cz(id, writer.L05h(scope.layer, false, selected, false, Array.Empty<string>()), scope.layer.Name, scope.layer.ToolTip, S0n3(scope.layer), GetSelectionGroupName(context, scope.layer.SelectedStyleGroup), false, layerStyle);
             writer.k0es().N02F(id, gxqi.Qxqy.rWyH, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
-            using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(scope.jlv), scope.layer.j0yY(), true))
+            using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(scope.jlu), scope.layer.j0yY(), true))
             {
                 foreach (var child in scope.layer.DiagramObjects)
                 {
@@ -181,7 +181,7 @@ namespace Ecx
                             stateBounds = fitSize.ToRect();
                             Dictionary<string, string> fitStyle = new Dictionary<string, string>();
                             E0nh(context, state.f0aU(), false, stateId, fitStyle);
-                            if (panel.ShouldClipToRect(state))
+                            if (panel.HasShapedOutline(state))
                             {
                                 fitStyle[wxDc.FxDB.bJku(316130)] = wxDc.FxDB.bJku(317394);
                             }
@@ -332,6 +332,22 @@ namespace Ecx
                 borderSize.Height = borderSize.Height + repeater.BorderWidth;
             }
             return borderSize;
+        }
+
+        /// <summary>
+        /// The scope of e0Sz: the layer is forced visible while its bounds and its children are
+        /// written, and put back to its own visibility afterwards.
+        /// </summary>
+        private sealed class aqu
+        {
+            public Layer layer;
+
+            public aqu()
+            {
+                VxDz.txDm.oWct5B();
+            }
+
+            internal void jlu(bool value) => layer.ForceVisible = value;
         }
     }
 }

@@ -25,15 +25,9 @@ using Quaratia.Common;
 using gxqi;
 using oP8;
 using RUk;
-using xHCE;
 using UxuM = global::Quaratia.SizeD;
 using Xxsz;
 using G2e;
-using Quaratia.Imaging.Settings;
-using Quaratia.Common.Settings;
-using Quaratia.Imaging.Encoding;
-using Quaratia.Common.WPF.Utility;
-using Quaratia.AppFramework;
 
 namespace Ecx
 {
@@ -311,11 +305,13 @@ namespace Ecx
 
         /// <summary>
         /// The shared lambdas: style pairs split into key and value, null connector segments
-        /// dropped (build A drops them too).
+        /// dropped (build A drops them too), and the setter of the screenshot render switch x0nb.
         /// </summary>
         private sealed class aqo
         {
             public static readonly aqo jkm = new aqo();
+
+            public static Callback<bool> jkw;
 
             public aqo()
             {
@@ -331,6 +327,8 @@ namespace Ecx
             internal string jld(sPq<string, string> pair) => pair.Second;
 
             internal bool jli(IPointQuad segment) => segment != null;
+
+            internal void jlh(bool value) => x0nb = value;
         }
 
         /// <summary>The scope of WriteConnector.</summary>

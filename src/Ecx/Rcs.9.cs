@@ -26,29 +26,29 @@ namespace Ecx
 			int num = 0;
 			string fileName = Rcs.v0n4(output, name, state);
 			MasterOverrides mo = context.s051(((pxsC.gxsT)widget).EmsJ());
-			using (List<RenderedImage>.Enumerator enumerator = ((VectorShape)widget).RenderToSvgPieces(context, out regions).GetEnumerator())
+			using (List<BmV.ImageAsset>.Enumerator enumerator = ((VectorShape)widget).RenderToSvgPieces(context, out regions).GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					RenderedImage piece = enumerator.Current;
+					BmV.ImageAsset piece = enumerator.Current;
 					if (piece.Size.IsEmpty())
 					{
 						list.Add(Rcs.L0nE);
 					}
 					else
 					{
-						VectorShapeKey key = new VectorShapeKey((VectorShape)widget, (ViewTransform<ViewScale>)context.h0eV(), mo, true);
+						BB0.pBt key = new VectorShapeStyles.VectorShapeStyle((VectorShape)widget, context.h0eV(), mo, true);
 						ImageResult vi;
 						// Every non-empty piece builds the same key from the widget, view
 						// transform and overrides, so once the key is cached each later piece
 						// reuses that cached image rather than its own.
-						if (!context.ResourceNames.ContainsKey((ImageKey)key))
+						if (!context.ResourceNames.ContainsKey(key))
 						{
 							vi = new ImageResult(piece);
 						}
 						else
 						{
-							vi = new ImageResult(context.ResourceNames[(ImageKey)key]);
+							vi = new ImageResult(context.ResourceNames[key]);
 						}
 						ImageResult result = vi;
 						try
@@ -57,10 +57,10 @@ namespace Ecx
 							// before the view and state suffixes are added.
 							string text = string.Format(".{0}", num);
 							string pieceName = Rcs.v0n4(output, (string)name + text, state);
-							string value2 = Rcs.r0na(result.B0NL, context.PrefixFileName(pieceName, ((Widget)widget).Name), output);
+							string value2 = Rcs.r0na(result.B0NL, context.PrefixFileName(pieceName, ((YJv.oJ2)widget).Name), output);
 							widget.s0ni(output, result, pieceName);
-							string text2 = context.PrefixFileName(fileName, ((Widget)widget).Name);
-							string.Concat(context.GetImagePath(text2, default(RenderedImage)), PathHelper.Extension(value2));
+							string text2 = context.PrefixFileName(fileName, ((YJv.oJ2)widget).Name);
+							string.Concat(context.GetImagePath(text2, default(BmV.ImageAsset)), IVT.HVG.Extension(value2));
 							list.Add(value2);
 							string cssFile;
 							if (context.k0er() != null)
@@ -71,11 +71,11 @@ namespace Ecx
 							{
 								cssFile = null;
 							}
-							context.F05d((Widget)widget, value2, state, text, cssFile);
+							context.F05d((YJv.oJ2)widget, value2, state, text, cssFile);
 						}
 						catch (ArgumentOutOfRangeException ex)
 						{
-							Log.RTi4(ex);
+							UVR.EV6.RTi4(ex);
 						}
 						num++;
 					}
@@ -86,7 +86,7 @@ namespace Ecx
 
 		private static string D0nu(this object widget, object output, object name, IxStyleState state)
 		{
-			return widget.C0nq(output, name, state, ((Widget)widget).Rect);
+			return widget.C0nq(output, name, state, ((YJv.oJ2)widget).Rect);
 		}
 
 		/// <summary>
@@ -97,15 +97,15 @@ namespace Ecx
 		{
 			IOutput context = (IOutput)output;
 			string fileName = Rcs.L0nE;
-			if (!rect.aWyE() && ((Widget)widget).Placed)
+			if (!rect.aWyE() && ((YJv.oJ2)widget).Placed)
 			{
-				using (((Widget)widget).c0hC(0.0))
+				using (((YJv.oJ2)widget).c0hC(0.0))
 				{
-					fileName = widget.y0nO(output, rect + ((Widget)widget).u0hj(context.h0eV(), true, false), Rcs.v0n4(output, name, state), double.NaN);
-					context.RecordActionPathString((Widget)widget, state, fileName);
+					fileName = widget.y0nO(output, rect + ((YJv.oJ2)widget).u0hj(context.h0eV(), true, false), Rcs.v0n4(output, name, state), double.NaN);
+					context.RecordActionPathString((YJv.oJ2)widget, state, fileName);
 				}
 			}
-			context.F05d((Widget)widget, fileName, state, null, (context.k0er() != null) ? (string)name : null);
+			context.F05d((YJv.oJ2)widget, fileName, state, null, (context.k0er() != null) ? (string)name : null);
 			return fileName;
 		}
 
@@ -134,7 +134,7 @@ namespace Ecx
 			}
 			else
 			{
-				arg2 = "." + StyleStateHelper.HTrq(state);
+				arg2 = "." + QJL.uJj.HTrq(state);
 			}
 			return (string)name + text + arg2;
 		}
@@ -152,7 +152,7 @@ namespace Ecx
 			}
 			catch (ArgumentException ex)
 			{
-				Log.RTi4(ex);
+				UVR.EV6.RTi4(ex);
 				result = Rcs.L0nE;
 			}
 			return result;
@@ -178,50 +178,50 @@ namespace Ecx
 			{
 				return new ImageResult(imageBox.Image);
 			}
-			ImageKey imageKey = ImageKey.n0Nz(widget, context.h0eV(), masterOverrides);
+			BB0.pBt imageKey = BB0.pBt.n0Nz(widget, context.h0eV(), masterOverrides);
 			if (imageKey != null && context.ResourceNames.ContainsKey(imageKey))
 			{
 				return new ImageResult(context.ResourceNames[imageKey]);
 			}
-			RenderedImage image;
+			BmV.ImageAsset image;
 			if (imageBox != null)
 			{
-				if (plainImage && imageBox.IsBaseImageVector && imageBox.Image.asLv() != null)
+				if (plainImage && imageBox.IsBaseImageVector && imageBox.Image.GetStream() != null)
 				{
 					image = imageBox.Image;
 				}
 				else
 				{
-					image = imageBox.U0hL((RenderRect)rect, context, false);
+					image = imageBox.U0hL(rect, (cBB.QBo)output, false);
 				}
 			}
 			else if (widget is VectorShape || widget is PlainTextObject || widget is SelectionButton || (Rcs.x0nb && widget is Screenshot))
 			{
-				image = ((Widget)widget).U0hL((RenderRect)rect, context, false);
+				image = ((YJv.oJ2)widget).U0hL(rect, (cBB.QBo)output, false);
 			}
 			else
 			{
 				Connector connector = widget as Connector;
 				if (connector != null)
 				{
-					image = connector.U0hL(RectHelper.YWyU(rect, width), context, false);
+					image = connector.U0hL(SxqS.SxqM.YWyU(rect, width), (cBB.QBo)output, false);
 				}
 				else
 				{
 					// Other widget kinds are rasterised to a bitmap under a GC lease held for the
 					// duration of the draw.
-					using (GcLease gcLease = AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
+					using (RUk.lUN gcLease = AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
 					{
-						using (RenderedBitmap bitmap = ((Widget)widget).y0hA(rect, context.h0eV(), default(RectD), width, default(CoordD), false))
+						using (ox7b.IImage bitmap = ((YJv.oJ2)widget).y0hA(rect, context.h0eV(), default(RectD), width, default(global::Quaratia.SizeD), false))
 						{
-							image = ImageFactory.CvCf(bitmap);
+							image = lvt.gvv.CvCf(bitmap);
 						}
 					}
 				}
 			}
 			if (imageKey != null)
 			{
-				context.ResourceNames[imageKey] = image.fsLx();
+				context.ResourceNames[imageKey] = image.GetHash();
 			}
 			return new ImageResult(image);
 		}
@@ -239,39 +239,39 @@ namespace Ecx
 		/// When P0eI is set, the image is flattened onto a solid background before saving. The
 		/// result is cached by the source image's key, so a repeated image is drawn only once.
 		/// </summary>
-		public static string r0na(this RenderedImage image, object name, object output)
+		public static string r0na(this BmV.ImageAsset image, object name, object output)
 		{
 			IOutput context = (IOutput)output;
 			if (!context.P0eI())
 			{
 				return Rcs.W0ng(new ImageResult(image), name, output);
 			}
-			string key = context.GetViewValue(image.fsLx());
+			string key = context.GetViewValue(image.GetHash());
 			if (context.FileMap.ContainsKey(key))
 			{
 				return context.FileMap[key];
 			}
-			DrawingSurface surface;
-			using (RenderedBitmap bitmap = AppRuntime.AppHost.DebugConsole.iCx8(image.Vsjp(), LineHeightOptions.Browser, out surface, false, true))
+			Ix7j.jx7C surface;
+			using (ox7b.IImage bitmap = AppRuntime.AppHost.DebugConsole.iCx8(image.GetSize(), LineHeightOptions.Browser, out surface, false, true))
 			{
-				surface.tCym((IBrush)new SolidColorBrush(ColorHelper.Lmoe()), 0.0, 0.0, (double)bitmap.Width, (double)bitmap.Height);
-				using (DrawingSurface layer = GraphicsFactory.LWuE(surface, context.h0eV(), true))
+				surface.tCym((yxAb.GxAR)new bxAi.MxAy(nxAg.NxAU.Lmoe()), 0.0, 0.0, (double)bitmap.Width, (double)bitmap.Height);
+				using (Ix7j.jx7C layer = ixuW.hxuD.LWuE(surface, context.h0eV(), true))
 				{
-					layer.yCxI(image.vsLw(), BlendMode.Normal);
+					layer.yCxI(image.GetImage(), global::Geometry.Vector2D.Zero);
 				}
 				// The surface is disposed before the bitmap is wrapped, so drawing is finished by
 				// the time the bitmap is read.
 				surface.Dispose();
-				ImageResult result = new ImageResult(ImageFactory.CvCf(bitmap));
+				ImageResult result = new ImageResult(lvt.gvv.CvCf(bitmap));
 				name = Rcs.W0ng(result, name, output);
-				context.SetViewValue(image.fsLx(), result.g0Nj);
+				context.SetViewValue(image.GetHash(), result.g0Nj);
 				return (string)name;
 			}
 		}
 
 		private static string s0ni(this object widget, object output, object image, object name)
 		{
-			return Rcs.W0ng(image, ((IOutput)output).PrefixFileName((string)name, ((Widget)widget).Name), output);
+			return Rcs.W0ng(image, ((IOutput)output).PrefixFileName((string)name, ((YJv.oJ2)widget).Name), output);
 		}
 
 		/// <summary>
@@ -287,51 +287,51 @@ namespace Ecx
 			{
 				return context.FileMap[key];
 			}
-			RenderedImage image = result.B0NL;
+			BmV.ImageAsset image = result.B0NL;
 			// Null or empty images are never written and get the placeholder name. Nothing is
 			// stored in the name cache for them.
-			if (image == RenderedImage.isLd || image == default(RenderedImage))
+			if (image == BmV.ImageAsset.Empty || image == default(BmV.ImageAsset))
 			{
 				return Rcs.L0nE;
 			}
-			string value = image.isLJ();
+			string value = image.GetEffectiveExtension();
 			name = context.GetImagePath((string)name, image) + value;
 			Func<string, string> resolvePath = new Func<string, string>(context.GetOutputPath);
 			// Images that carry their source stream are copied byte for byte from its start. The
 			// position is rewound because earlier reads may have moved it.
-			if (image.rsjL())
+			if (image.HasStream())
 			{
 				using (FileStream fileStream = new FileStream(resolvePath((string)name), FileMode.Create))
 				{
-					image.asLv().Position = 0L;
-					image.asLv().CopyTo(fileStream);
+					image.GetStream().Position = 0L;
+					image.GetStream().CopyTo(fileStream);
 				}
 			}
 			else
 			{
 				try
 				{
-					image.FsjS(resolvePath((string)name), image.RsLO());
+					image.SaveToFile(resolvePath((string)name), image.GetFormat());
 				}
 				catch (Exception ex)
 				{
-					Log.nTiJ(string.Format("\tFailed to save. Can we transcode to Png? [Ext: {0}] [Name: {1}] [Exception: {2}]", value, name, ex));
+					UVR.EV6.nTiJ(string.Format("\tFailed to save. Can we transcode to Png? [Ext: {0}] [Name: {1}] [Exception: {2}]", value, name, ex));
 					// When the native save fails and the extension does not pass rTx8, it retries
 					// as PNG under the same name with its extension swapped to ".png". A failed
 					// retry is only logged.
-					if (!PathHelper.rTx8(value))
+					if (!IVT.HVG.rTx8(value))
 					{
 						try
 						{
 							if (!string.IsNullOrEmpty(value))
 							{
-								name = FileNameHelper.MTsL((string)name, value, ".png");
-								image.FsjS(resolvePath((string)name), AxImageFormat.Png);
+								name = global::MelsaVan.StringExtensions.ReplaceLast((string)name, value, ".png");
+								image.SaveToFile(resolvePath((string)name), AxImageFormat.Png);
 							}
 						}
 						catch (Exception ex2)
 						{
-							Log.nTiJ(string.Format("\tFailed Png transcode [Ext: {0}] [Name: {1}] [Exception: {2}]", value, name, ex2));
+							UVR.EV6.nTiJ(string.Format("\tFailed Png transcode [Ext: {0}] [Name: {1}] [Exception: {2}]", value, name, ex2));
 						}
 					}
 				}
@@ -351,29 +351,29 @@ namespace Ecx
 			IOutput context = (IOutput)output;
 			if ((widget is VectorShape && ((VectorShape)widget).ReferencePagePackageInfo != null) || (widget is Screenshot && ((Screenshot)widget).ReferredPackageId != Guid.Empty))
 			{
-				string arg = context.a054((Widget)widget) + "?";
-				context.k0eT().E0N1((Widget)widget, "");
+				string arg = context.a054((YJv.oJ2)widget) + "?";
+				context.k0eT().E0N1((YJv.oJ2)widget, "");
 				Dictionary<string, string> nameValueCollection = new Dictionary<string, string>();
-				if (!((Widget)widget).j0yY() || !((Widget)widget).Placed)
+				if (!((YJv.oJ2)widget).j0yY() || !((YJv.oJ2)widget).Placed)
 				{
 					nameValueCollection["toolbar"] = "false";
 				}
 				context.k0eT().p0cz(arg, "waspw", null, null, true, null, true, nameValueCollection);
 				// The frame is offset 8 by 10 units from QChL of the sizing rect, with a
 				// placeholder size of 1 by 1.
-				context.k0es().N02F(arg, new RectD(((Widget)widget).SizingRect.QChL() - new CoordD(8.0, 10.0), new CoordD(1.0, 1.0)), 0.0, 1.0, null, null, null, false, default(FrameScrollBars), false, false);
+				context.k0es().N02F(arg, new RectD(((YJv.oJ2)widget).SizingRect.QChL() - new global::Geometry.Vector2D(8.0, 10.0), 1.0, 1.0), 0.0, 1.0, null, null, null, false, default(FrameScrollBars), false, false);
 			}
 		}
 
 		private static void U0nk(this object widget, object output, string name = null)
 		{
-			((IOutput)output).k0eT().E0N1((Widget)widget, name);
-			((IOutput)output).CreatePathId((Widget)widget);
+			((IOutput)output).k0eT().E0N1((YJv.oJ2)widget, name);
+			((IOutput)output).CreatePathId((YJv.oJ2)widget);
 		}
 
 		private static bool S0n3(this object widget)
 		{
-			if (!((Widget)widget).j0yY() || !((Widget)widget).Placed)
+			if (!((YJv.oJ2)widget).j0yY() || !((YJv.oJ2)widget).Placed)
 			{
 				return false;
 			}
@@ -382,12 +382,12 @@ namespace Ecx
 
 		static Rcs()
 		{
-			Rcs.a0n1 = PathHelper.tTxS(new string[] { "[AogHHKIAFPf4sHA5pwQoPky0pTvQlRpeYg01HYJ8CVgPEK]", "_r" });
-			Rcs.k0nK = PathHelper.tTxS(new string[] { "[AogHHKIAFPf4sHA5pwQoPky0pTvQlRpeYg01HYJ8CVgPEK]", "wr" });
-			Rcs.N0nQ = PathHelper.tTxS(new string[] { "[AogHHKIAFPf4sHA5pwQoPky0pTvQlRpeYg01HYJ8CVgPEK]", "e" });
-			Rcs.K0nG = PathHelper.tTxS(new string[] { Rcs.k0nK, "t" });
-			Rcs.L0nE = PathHelper.tTxS(new string[] { Rcs.k0nK, "data:,a" });
-			Rcs.i0nI = PathHelper.tTxS(new string[] { "key=", "YOUR_KEY_HERE" });
+			Rcs.a0n1 = IVT.HVG.tTxS(new string[] { "[AogHHKIAFPf4sHA5pwQoPky0pTvQlRpeYg01HYJ8CVgPEK]", "_r" });
+			Rcs.k0nK = IVT.HVG.tTxS(new string[] { "[AogHHKIAFPf4sHA5pwQoPky0pTvQlRpeYg01HYJ8CVgPEK]", "wr" });
+			Rcs.N0nQ = IVT.HVG.tTxS(new string[] { "[AogHHKIAFPf4sHA5pwQoPky0pTvQlRpeYg01HYJ8CVgPEK]", "e" });
+			Rcs.K0nG = IVT.HVG.tTxS(new string[] { Rcs.k0nK, "t" });
+			Rcs.L0nE = IVT.HVG.tTxS(new string[] { Rcs.k0nK, "data:,a" });
+			Rcs.i0nI = IVT.HVG.tTxS(new string[] { "key=", "YOUR_KEY_HERE" });
 			Rcs.S0nl = new IxStyleState[]
 			{
 				IxStyleState.MouseOver,
@@ -413,11 +413,11 @@ namespace Ecx
 				{
 					return null;
 				}
-				if (!((Widget)widget).HandlesOwnHtmlLink())
+				if (!((YJv.oJ2)widget).HandlesOwnHtmlLink())
 				{
 					return null;
 				}
-				IxLinkAction ixLinkAction = ((Widget)widget).f0vk();
+				IxLinkAction ixLinkAction = ((YJv.oJ2)widget).SingleClickLinkAction;
 				if (ixLinkAction == null)
 				{
 					return null;
@@ -426,7 +426,7 @@ namespace Ecx
 				{
 					return null;
 				}
-				return new Rcs.c9g((Widget)widget, (IOutput)output, ixLinkAction);
+				return new Rcs.c9g((YJv.oJ2)widget, (IOutput)output, ixLinkAction);
 			}
 
 			private readonly IOutput QvJc;

@@ -143,7 +143,7 @@ namespace Ecx
             var location = OBk.HBN.y0ft(a);
             var l = b2.r0en();
             b2.k0es().N02F(id + wxDc.FxDB.bJku(1512) + l, location, 0, 1, null, null, null, false, default(FrameScrollBars), false, false);
-            X0ns(a, b, id);
+            RenderScreenshotImage(a, b, id);
         }
 
         public static void ProcessReference(this object a, object b)
@@ -270,9 +270,9 @@ namespace Ecx
                 RenderStateText(a2, b, id, IxStyleState.Normal, out location2);
                 b2.k0es().M02o(iconId, location2, 0, 1, ad, IxStyleState.Normal, null);
                 b2.k0es().M02o(id, location, 0, a2.Opacity, ad, IxStyleState.Normal, null);
-                // Each alternate state is written for both the icon and the button, leaving out
-                // the state used for comments and markup hover.
-                foreach (var state in Wgh.zgc.bTuF<IxStyleState>(S0nl, x => x != a2.CommentsAndMarkupHoverStyle))
+                // Each alternate state is written for both the icon and the button; only states
+                // the button holds a style for in this view are written.
+                foreach (var state in Wgh.zgc.bTuF<IxStyleState>(S0nl, x => a2.V0Ml(x, currentAdaptive)))
                 {
                     using (a2.O0MG(state, currentAdaptive, true, false))
                     {

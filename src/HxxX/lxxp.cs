@@ -482,6 +482,12 @@ namespace HxxX
             set { JmWf(PName.UNDERLINE, value); }
         }
 
+        public bool Strikethrough
+        {
+            get { return ValueOf<bool>(PName.STRIKETHROUGH); }
+            set { JmWf(PName.STRIKETHROUGH, value); }
+        }
+
         public GxQJ.NxQk ForeGroundFill
         {
             get { return ValueOf<GxQJ.NxQk>(PName.FORE_GROUND_FILL); }

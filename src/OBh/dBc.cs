@@ -74,7 +74,7 @@ namespace OBh
 
             WriteAttribute("ItemName", itemName);
 
-            WriteAttribute("ForeColor", VB9.SBE.F0N2(foreColor, true));
+            WriteAttribute("ForeColor", HtmlExport.HtmlTextFormatter.ToHtmlText(foreColor, true));
 
             if (!string.IsNullOrEmpty(objectName))
             {
@@ -83,17 +83,17 @@ namespace OBh
 
             if (!string.IsNullOrEmpty(borderColor))
             {
-                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+                WriteAttribute("BorderColor", HtmlExport.HtmlTextFormatter.ToHtmlText(borderColor, true));
             }
 
             if (!string.IsNullOrEmpty(tooltip))
             {
-                WriteAttribute("Tooltip", VB9.SBE.F0N2(tooltip, true));
+                WriteAttribute("Tooltip", HtmlExport.HtmlTextFormatter.ToHtmlText(tooltip, true));
             }
 
             if (!string.IsNullOrEmpty(html))
             {
-                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+                WriteAttribute("overridableHtml", HtmlExport.HtmlTextFormatter.ToHtmlText(html, true));
             }
 
             if (isClipped)
@@ -150,7 +150,7 @@ namespace OBh
 
             if (!string.IsNullOrEmpty(borderColor))
             {
-                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+                WriteAttribute("BorderColor", HtmlExport.HtmlTextFormatter.ToHtmlText(borderColor, true));
             }
 
             if (isClipped)
@@ -170,7 +170,7 @@ namespace OBh
 
             if (!string.IsNullOrEmpty(html))
             {
-                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+                WriteAttribute("overridableHtml", HtmlExport.HtmlTextFormatter.ToHtmlText(html, true));
             }
 
             CloseStartTag(true);
@@ -178,7 +178,7 @@ namespace OBh
             // The diagram text follows the start tag on the same line; non-breaking space entities
             // are turned into numeric form so the output does not rely on a named entity being
             // defined.
-            B0N7().Append(VB9.SBE.F0N2(diagram, true).Replace("&nbsp;", "&#160;"));
+            B0N7().Append(HtmlExport.HtmlTextFormatter.ToHtmlText(diagram, true).Replace("&nbsp;", "&#160;"));
 
             CloseTag("dynamicPanel", true);
         }
@@ -207,7 +207,7 @@ namespace OBh
             }
             if (!string.IsNullOrEmpty(borderColor))
             {
-                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+                WriteAttribute("BorderColor", HtmlExport.HtmlTextFormatter.ToHtmlText(borderColor, true));
             }
             if (isClipped)
             {
@@ -219,7 +219,7 @@ namespace OBh
             }
             if (!string.IsNullOrEmpty(html))
             {
-                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+                WriteAttribute("overridableHtml", HtmlExport.HtmlTextFormatter.ToHtmlText(html, true));
             }
             CloseStartTag();
             // Each state is written as its own nested element between the group's start and end
@@ -242,9 +242,9 @@ namespace OBh
             {
                 WriteFlag("IsDefault");
             }
-            WriteAttribute("ForeColor", VB9.SBE.P0NV(content));
+            WriteAttribute("ForeColor", HtmlExport.HtmlTextFormatter.EncodeHtml(content));
             CloseStartTag(true);
-            B0N7().Append(VB9.SBE.F0N2(content, true));
+            B0N7().Append(HtmlExport.HtmlTextFormatter.ToHtmlText(content, true));
             CloseTag("state", true);
         }
 
@@ -268,7 +268,7 @@ namespace OBh
 
             if (!string.IsNullOrEmpty(url))
             {
-                WriteAttribute("BorderColor", VB9.SBE.F0N2(url, true));
+                WriteAttribute("BorderColor", HtmlExport.HtmlTextFormatter.ToHtmlText(url, true));
             }
 
             // Scroll bar values outside these three cases write no Target attribute.
@@ -313,7 +313,7 @@ namespace OBh
             WriteAttribute("Name", objectName);
             if (!string.IsNullOrEmpty(borderColor))
             {
-                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+                WriteAttribute("BorderColor", HtmlExport.HtmlTextFormatter.ToHtmlText(borderColor, true));
             }
             // Only a node without a parent is marked as root here.
             if (!hasParent)
@@ -342,17 +342,17 @@ namespace OBh
 
             if (!string.IsNullOrEmpty(borderColor))
             {
-                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+                WriteAttribute("BorderColor", HtmlExport.HtmlTextFormatter.ToHtmlText(borderColor, true));
             }
 
             if (!string.IsNullOrEmpty(html))
             {
-                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+                WriteAttribute("overridableHtml", HtmlExport.HtmlTextFormatter.ToHtmlText(html, true));
             }
 
             if (!string.IsNullOrEmpty(pseudoTags))
             {
-                WriteAttribute("PseudoTags", VB9.SBE.F0N2(pseudoTags, true));
+                WriteAttribute("PseudoTags", HtmlExport.HtmlTextFormatter.ToHtmlText(pseudoTags, true));
             }
 
             Dictionary<string, string> dictionary;
@@ -452,12 +452,12 @@ namespace OBh
 
             if (!string.IsNullOrEmpty(borderColor))
             {
-                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+                WriteAttribute("BorderColor", HtmlExport.HtmlTextFormatter.ToHtmlText(borderColor, true));
             }
 
             if (!string.IsNullOrEmpty(html))
             {
-                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+                WriteAttribute("overridableHtml", HtmlExport.HtmlTextFormatter.ToHtmlText(html, true));
             }
 
             if (!string.IsNullOrEmpty(rootValue))
@@ -518,12 +518,12 @@ namespace OBh
 
             if (!string.IsNullOrEmpty(borderColor))
             {
-                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+                WriteAttribute("BorderColor", HtmlExport.HtmlTextFormatter.ToHtmlText(borderColor, true));
             }
 
             if (!string.IsNullOrEmpty(html))
             {
-                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+                WriteAttribute("overridableHtml", HtmlExport.HtmlTextFormatter.ToHtmlText(html, true));
             }
 
             CloseStartTag();
@@ -579,7 +579,7 @@ namespace OBh
             OpenTag("stateContent");
             if (withFocusableItem)
             {
-                WriteAttribute("FirstFocusableItemScriptID", sxQR.CWidgetBase.impM.ToString());
+                WriteAttribute("FirstFocusableItemScriptID", sxQR.CWidgetBase.SecondaryNamespace.ToString());
             }
             CloseStartTag();
             OpenTag("stateslist");
@@ -704,7 +704,7 @@ namespace OBh
             string title = owner?.Annotation?.TTXJ("Title");
             if (global::MelsaVan.StringExtensions.IsNotEmpty(title))
             {
-                WriteListItem(VB9.SBE.F0N2(title, true), "caption", null);
+                WriteListItem(HtmlExport.HtmlTextFormatter.ToHtmlText(title, true), "caption", null);
             }
         }
 

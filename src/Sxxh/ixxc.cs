@@ -137,6 +137,10 @@ namespace Sxxh
 
         public double BorderWidth => ((Cxdq<double>)this[PName.BORDER_WIDTH]).Value;
 
+        public bool Underline => ((Cxdq<bool>)this[PName.UNDERLINE]).Value;
+
+        public bool Strikethrough => ((Cxdq<bool>)this[PName.STRIKETHROUGH]).Value;
+
         public LineStyle LinePattern
         {
             get => ((Cxdq<LineStyle>)this[PName.LINE_PATTERN]).Value;

@@ -63,6 +63,14 @@ namespace lvt
 		}
 
 		/// <summary>
+		/// An image asset holding the image's PNG encoding.
+		/// </summary>
+		public static BmV.ImageAsset CvCf(object image)
+		{
+			return new BmV.ImageAsset(((ox7b.IImage)image).GetStream(AxImageFormat.Png, false), wxDc.FxDB.bJku(2594), null, true);
+		}
+
+		/// <summary>
 		/// Writes the image to a new file at the path (an existing file is replaced).
 		/// </summary>
 		public static void MvC5(object image, object path, AxImageFormat format)
