@@ -39,9 +39,41 @@ namespace OBr
                     || TextChanged
                     || VisibilityChanged
                     || OrderChanged
-                    || SelectionChanged;
+                    || SelectionChanged
+                    || pageStyleChanged
+                    || objectAnnotationFieldsChanged
+                    || fragmentAnnotationFieldsChanged
+                    || globalVariablesChanged;
             }
         }
+
+        private bool pageStyleChanged;
+
+        private bool objectAnnotationFieldsChanged;
+
+        private bool fragmentAnnotationFieldsChanged;
+
+        private bool globalVariablesChanged;
+
+        /// <summary>The page style sheet's styles differ (set while merging documents).</summary>
+        public bool N0Ff() => pageStyleChanged;
+
+        public void k0F5(bool value) => pageStyleChanged = value;
+
+        /// <summary>The annotation field set of diagram objects differs.</summary>
+        public bool q0Fc() => objectAnnotationFieldsChanged;
+
+        public void W0FN(bool value) => objectAnnotationFieldsChanged = value;
+
+        /// <summary>The annotation field set of page fragments differs.</summary>
+        public bool L0Fn() => fragmentAnnotationFieldsChanged;
+
+        public void n0FU(bool value) => fragmentAnnotationFieldsChanged = value;
+
+        /// <summary>The global variable set differs.</summary>
+        public bool A0Fd() => globalVariablesChanged;
+
+        public void H0F9(bool value) => globalVariablesChanged = value;
 
         public bool PropertiesChanged { get; set; }
 

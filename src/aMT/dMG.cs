@@ -105,6 +105,31 @@ namespace aMT
 		}
 
 		/// <summary>
+		/// The mode is worked out before the layout is built, since the layout depends on it. The
+		/// handlers attached here are the ones Dispose removes. BMcy and QMcT (the sign-in and
+		/// create-account addresses) are not set here.
+		/// </summary>
+		public dMG(Hvl.kvr account, bool createAccountMode, bool licenseMode, Ppf.opO client)
+		{
+			VxDz.txDm.oWct5B();
+			this.account = account;
+			this.createAccountMode = createAccountMode;
+			this.licenseMode = licenseMode;
+			this.Client = client;
+			this.UpdateMode();
+			this.BuildLayout();
+			if (this.licenseMode)
+			{
+				dxAu.IxAq.wmbb(new EventHandler(this.OnLicenseChanged));
+			}
+			this.qhp5().Shown += new EventHandler(this.OnShown);
+			this.qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(this.rMe0));
+			this.qhp5().DialogActivated += new EventHandler(this.OnWindowActivated);
+			ets.AppSettings.rv2p(new svn.ActionEventHandler(this.OnAccountChanged));
+			this.UpdateView();
+		}
+
+		/// <summary>
 		/// Handlers are removed in the same places they were attached. The licence handler is
 		/// removed only in licence mode, because it is only subscribed there. The poll timer is
 		/// stopped so that no tick arrives after disposal.

@@ -48,9 +48,9 @@ namespace g7n
         public static readonly string jtmW;
         public static readonly string JtmB;
         public static readonly List<string> xtmJ = new List<string>() {
-            Path.Combine(BPM.BPV.enL7C(), "Resources", "Libraries"),
+            Path.Combine(AppRuntime.AppHost.Storage.bCY4(), "Resources", "Libraries"),
             model.DaM.cqZh,
-            Path.Combine(BPM.BPV.enL7C(), "Resources", "Libraries", "Default.rplib"),
+            Path.Combine(AppRuntime.AppHost.Storage.bCY4(), "Resources", "Libraries", "Default.rplib"),
         };
         /// <summary>
         /// Matches any of the listed separator, reserved or space characters, or two or more dots
@@ -343,11 +343,11 @@ namespace g7n
         private void RegisterDownload(string downloadedFile, string name, Guid userId, string shortcutId, Guid prototypeId, ShortcutFileType projectType, string url)
         {
             var existing = libraries.Select(value => (value.Key, value.Value.Item1)).ToList()
-                .FirstOrDefault(value => value.Item1?.ry8B == shortcutId);
+                .FirstOrDefault(value => value.Item2?.ry8B == shortcutId);
 
             // Matching is by shortcut id, so a newer download of the same shared library
             // overwrites its existing cache file instead of creating a second one.
-            btvX(downloadedFile, false, existing.Key, existing.Item1, out bool needsConversion, (path, cache) =>
+            btvX(downloadedFile, false, existing.Key, existing.Item2, out bool needsConversion, (path, cache) =>
             {
                 cache.xy8v = url;
                 cache.ry8B = shortcutId;
@@ -607,7 +607,7 @@ namespace g7n
             }
             customLibrary.Q09P().Name = Path.GetFileName(((string)fileToReload).Replace(Quaratia.Define.CustomLibExtensionName, ""));
 
-            customLibrary.j0di((string)targetFile, out string _);
+            customLibrary.SaveAs((string)targetFile, out string _);
         }
 
         public void Ptvz(string userProjectSourceFile = null)
@@ -735,7 +735,7 @@ namespace g7n
                 {
                     if (fileWatcher != null)
                     {
-                        fileWatcher.btYl(OnLibraryFileChanged);
+                        fileWatcher.BE -= OnLibraryFileChanged;
                         fileWatcher.Dispose();
                     }
                     fileWatchers.Remove(e.Value);
@@ -1012,8 +1012,8 @@ namespace g7n
             if (aVu.hVq.eTRp(sourceUri, out _, out _))
             {
                 var existing = libraries.Select(value => (value.Key, value.Value.Item1)).ToList()
-                    .FirstOrDefault(value => value.Item1?.xy8v == sourceUri);
-                btvX(sourceUri, false, existing.Key, existing.Item1, out _, (cachedFile, newCache) =>
+                    .FirstOrDefault(value => value.Item2?.xy8v == sourceUri);
+                btvX(sourceUri, false, existing.Key, existing.Item2, out _, (cachedFile, newCache) =>
                 {
                     libraries.AddOrUpdate(cachedFile, (newCache, null), (key, value) => (newCache, null));
                 });
@@ -1059,7 +1059,7 @@ namespace g7n
         {
             failureMessage = null;
             var uri = new vvV.MvP((string)sourceUri);
-            string currentDomain = uri.HvQd() + model.sYZ.tzWV + uri.Host;
+            string currentDomain = uri.HvQd() + wxDc.FxDB.bJku(50876) + uri.Host;
 
             // A known user id selects that user's session; otherwise the session is looked up from
             // the address. No session means the user must log in, and null is returned.
@@ -1117,7 +1117,7 @@ namespace g7n
             if (projectType != Quaratia.Platform.ShortcutFileType.Unknown)
             {
                 var uri = new vvV.MvP(sourceUri);
-                string currentDomain = uri.HvQd() + model.sYZ.tzWV + uri.Host;
+                string currentDomain = uri.HvQd() + wxDc.FxDB.bJku(50876) + uri.Host;
                 // The time in ticks makes each download name unique, so repeated downloads of the
                 // same address do not collide.
                 string localFilePath = Path.Combine(gtm0, IVT.HVG.zTxe(sourceUri.ToString(), false) + "." + DateTime.Now.Ticks + ".rplib");
@@ -1150,13 +1150,13 @@ namespace g7n
                                     if (eu != null)
                                     {
                                         cc = new System.Net.CookieContainer();
-                                        Ewx.Rws.EsfV(cc, eu);
+                                        Ewx.Rws.AddTokenCookie(cc, eu);
                                     }
                                 }
 
                                 try
                                 {
-                                    bool success = Ewx.Rws.QsfX(url, localFilePath, false, cc);
+                                    bool success = Ewx.Rws.DownloadFile(url, localFilePath, false, cc);
                                     if (!success)
                                     {
                                         strError = hVv.VV2.DT1g("Error occurred while downloading library packages.");
@@ -1250,7 +1250,7 @@ namespace g7n
                 if (!fileWatchers.TryGetValue(fileName, out var fileWatcher))
                 {
                     fileWatcher = CGx.YGs.YtYG(fileName);
-                    fileWatcher.ttYI(OnLibraryFileChanged);
+                    fileWatcher.BE += OnLibraryFileChanged;
                     fileWatchers[fileName] = fileWatcher;
                 }
 

@@ -382,13 +382,16 @@ namespace np5
 
 		public override void bCs2(Ppf.opO client)
 		{
-			QLz.gLm content = FindOpenDialogContent<QLz.gLm>();
-			if (content == null)
-			{
-				content = new QLz.gLm(client);
-			}
-			content.Khp2();
+			ShowStyleDialog(client);
 		}
+
+		// These three dialogs wait on lost parts (see Epg.2.cs, which holds the bodies and stays out
+		// of the build until they exist): until then the calls do nothing.
+		partial void ShowStyleDialog(Ppf.opO client);
+
+		partial void ShowPreferences(string text);
+
+		partial void ShowSingleKeyPrompt();
 
 		public override void tCsR(Ppf.opO client)
 		{
@@ -397,41 +400,12 @@ namespace np5
 
 		public override void dCsD(string text = "")
 		{
-			string value;
-			// When the given text fails this check, the dialog falls back to its default text.
-			if (global::MelsaVan.StringExtensions.IsEmpty(text))
-			{
-				value = mLS.RLM.ghVj;
-			}
-			else
-			{
-				value = text;
-			}
-			new mLS.RLM(value).Khp2();
+			ShowPreferences(text);
 		}
 
 		public override void HCs6()
 		{
-			if (a3j.f3C.fTGa())
-			{
-				return;
-			}
-			if (ets.AppSettings.HasShownSingleKeyPref)
-			{
-				return;
-			}
-			// The flag is set before the remaining checks, so this prompt is tried at most once
-			// even when those checks fail.
-			ets.AppSettings.HasShownSingleKeyPref = true;
-			if (!ets.AppSettings.mv2q())
-			{
-				return;
-			}
-			if (!ets.AppSettings.fv2O())
-			{
-				return;
-			}
-			new G4x.o4s().Khp2();
+			ShowSingleKeyPrompt();
 		}
 
 		static Epg()

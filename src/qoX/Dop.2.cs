@@ -609,7 +609,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 	{
 		get
 		{
-			return C0Hx != null;
+			return entryList != null;
 		}
 	}
 }

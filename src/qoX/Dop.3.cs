@@ -50,8 +50,6 @@ namespace qoX
 
             private LO1.jO5 xvBZ;
 
-            private qBP.SBl HvBC;
-
             private readonly Dictionary<Guid, vB3.EBV> HvBV;
 
             private bool DvBb;
@@ -135,16 +133,6 @@ namespace qoX
                 // The handler is registered at construction, so the parent raises change events to
                 // this object from then on.
                 hvBP.o095(new EventHandler<S2p.ValueEventArgs<DocumentChangeAction>>(cvsn));
-            }
-
-            public qBP.SBl JvWY()
-            {
-                return HvBC;
-            }
-
-            private void TvW6(qBP.SBl value)
-            {
-                HvBC = value;
             }
 
             public bool kvWp()
@@ -258,45 +246,6 @@ namespace qoX
             }
         }
 
-        private IDisposable D0dL(gzw.qzn document)
-        {
-            // Returns null when the check fails; callers must accept a null disposable.
-            if (!Hwj.EwC.vse2())
-            {
-                return null;
-            }
-            gzw.qzn package = document.qCEh();
-            bool isTyped = K0d6(package.TypeName);
-            // Typed packages use their own package id and type name; otherwise the document's id
-            // from WCEd is used.
-            Guid input = isTyped ? package.PackageId : document.WCEd();
-            string value;
-            if (isTyped)
-            {
-                value = package.TypeName;
-            }
-            else if (document.IsSubPackage)
-            {
-                value = Q09P().Wm04(input).gmh8();
-            }
-            else
-            {
-                value = document.TypeName;
-            }
-            return g09R().vseg(input, value);
-        }
-
-        private IDisposable e0dz(gzw.qzn document)
-        {
-            if (!Hwj.EwC.vse2() || !K0d6(document.qCEh().TypeName))
-            {
-                return null;
-            }
-            // A sub-package is keyed by its own package id, any other document by the id from
-            // WCEd.
-            return g09R().AseP(document.IsSubPackage ? document.PackageId : document.WCEd());
-        }
-
         [Conditional("DEBUG")]
         private void n09w(IEnumerable<gzw.qzn> documents)
         {
@@ -323,217 +272,6 @@ namespace qoX
             stream.Close();
         }
 
-        private void f09h(IEnumerable<KeyValuePair<UzB.xzo, object>> entries, Hashtable visited)
-        {
-            using IEnumerator<gzw.qzn> enumerator = (from entry in entries
-                where entry.Value is gzw.qzn
-                select entry.Value as gzw.qzn).GetEnumerator();
-            while (enumerator.MoveNext())
-            {
-                gzw.qzn current = enumerator.Current;
-                // The visited table stops the walk from loading a package twice and from looping
-                // forever when packages reference each other.
-                if (!visited.ContainsKey(current))
-                {
-                    E0dX(current, out Dictionary<UzB.xzo, object> children, null);
-                    // The package is marked visited before its children are walked, so a cycle
-                    // back to it is skipped.
-                    visited.Add(current, new object());
-                    f09h(children, visited);
-                }
-            }
-        }
-
-        /// <summary>Loads a document or fragment from the stream (closing it); nothing owns it.</summary>
-        public pxsC.gxsT e0dd(Stream stream, gzw.qzn parent, bool flag, lzI.xz1 settings = null)
-        {
-            return I09M(stream, parent, flag, settings, null);
-        }
-
-        private pxsC.gxsT I09M(Stream stream, gzw.qzn parent, bool flag, lzI.xz1 settings, gzw.qzn owner)
-        {
-            zzz.yzm reader = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(stream, Q09P().Gm0l(), false);
-            // The stream is closed as soon as loading ends; callers must not reuse it afterwards.
-            stream.Close();
-            if (reader == null)
-            {
-                return null;
-            }
-            reader.amyO(settings);
-            reader.nmya(g09R().cseL());
-            // An explicit parent wins; otherwise two reserved type names attach to the project
-            // root, and everything else is detached.
-            if (parent != null)
-            {
-                reader.smMX(parent);
-            }
-            else if (reader.Umy3() == wxDc.FxDB.bJku(297158) || reader.Umy3() == wxDc.FxDB.bJku(301504))
-            {
-                reader.smMX(Q09P());
-            }
-            else
-            {
-                reader.fmMr();
-            }
-            gzw.qzn package = reader.pmyo() as gzw.qzn;
-            // A sub-package takes its owner's id and keeps a reference to the owner, so owner must
-            // not be null when a sub-package is loaded.
-            if (package != null && package.IsSubPackage)
-            {
-                package.tmMx(owner.WCEd());
-                package.KmMd = owner;
-            }
-            zzz.yzm.nmML(reader, flag);
-            // The loaded object is read again after the finishing call, since that call runs
-            // between the two reads.
-            gzw.qzn loaded = reader.pmyo() as gzw.qzn;
-            if (loaded != null)
-            {
-                loaded.SmMg(Q09P());
-            }
-            reader.fmMA();
-            reader.ImMj();
-            return reader.pmyo();
-        }
-
-        public gzw.qzn i0do(Guid packageId, bool flag, lzI.xz1 settings, Guid versionId, gzw.qzn owner)
-        {
-            using Stream stream = C0dt(packageId, versionId);
-            if (stream == null)
-            {
-                return null;
-            }
-            // When no settings are given, a fresh settings object bound to this document is
-            // created with the given flag.
-            settings = settings ?? new Oog.BoU(this, flag);
-            gzw.qzn package = I09M(stream, null, false, settings, owner) as gzw.qzn;
-            // Only successful loads are added to the version history, and only when document
-            // settings exist.
-            if (package != null && DocumentSettings != null)
-            {
-                DocumentSettings.FileVersionHistory.Add(package.LmsG());
-            }
-            // Only the default settings type caches the loaded package, keyed by package id and
-            // version id; a null result is cached too.
-            if (settings is Oog.BoU)
-            {
-                settings[packageId, versionId] = package;
-            }
-            return package;
-        }
-
-        /// <summary>
-        /// Loads the current version of the package; the type name is not used.
-        /// </summary>
-        public gzw.qzn a0d8(Guid packageId, string typeName)
-        {
-            return i0do(packageId, true, null, default(Guid), null);
-        }
-
-        public zzz.yzm M09T(Guid packageId, Guid versionId = default(Guid))
-        {
-            // Loading is serialized on one lock so concurrent callers do not read storage at the
-            // same time.
-            lock (H09z)
-            {
-                zzz.yzm reader = null;
-                using (Stream stream = C0dt(packageId, versionId))
-                {
-                    if (stream == null)
-                    {
-                        return null;
-                    }
-                    try
-                    {
-                        reader = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(stream, Q09P().Gm0l(), false);
-                    }
-                    catch (MelsaVan.Packages.PackageException ex)
-                    {
-                        ex.PackageId = packageId;
-                        ex.SetFriendlyMessage(Q09P()?.Wm04(packageId)?.rmhH());
-                        // When the check allows it, the load error is collected and a null reader
-                        // is returned instead of throwing; otherwise the error is rethrown with
-                        // the package id attached.
-                        if (P09H())
-                        {
-                            C0Hx.Add(ex);
-                            return reader;
-                        }
-                        throw;
-                    }
-                }
-                if (reader != null)
-                {
-                    reader.nmya(g09R().cseL());
-                }
-                return reader;
-            }
-        }
-
-        private static zzz.yzm z090(object source, bool flag, object target, Guid annotationId = default(Guid))
-        {
-            // Loading here uses a fixed value of 96.0 instead of the project value used elsewhere.
-            zzz.yzm obj = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(source, 96.0, false);
-            if (obj.Umy3() == wxDc.FxDB.bJku(292044))
-            {
-                obj.fmMr();
-            }
-            else
-            {
-                obj.smMX((gzw.qzn)target);
-            }
-            zzz.yzm.nmML(obj, flag);
-            Guid id = obj.jmyG();
-            string value = obj.Umy3();
-            // Each known type name assigns its object to the matching slot on the target, and only
-            // when the target accepts the id.
-            if (value == wxDc.FxDB.bJku(292044))
-            {
-                zzz.yzm.Tmyt(obj);
-            }
-            else if (value == wxDc.FxDB.bJku(297194))
-            {
-                if (((wxsG.ixs8)target).Jm0O(id))
-                {
-                    ((wxsG.ixs8)target).GlobalVariableSet = (dml.smr)obj.pmyo();
-                }
-            }
-            else if (value == wxDc.FxDB.bJku(297158))
-            {
-                if (((wxsG.ixs8)target).Jm0O(id))
-                {
-                    ((wxsG.ixs8)target).StyleSheet = (nxde.UxdK)obj.pmyo();
-                }
-            }
-            else if (value == wxDc.FxDB.bJku(301504))
-            {
-                if (((wxsG.ixs8)target).Jm0O(id))
-                {
-                    ((wxsG.ixs8)target).PageStyleSheet = (exsH.dxsd)obj.pmyo();
-                }
-            }
-            else if (value == wxDc.FxDB.bJku(297106))
-            {
-                if (((wxsG.ixs8)target).Jm0O(id))
-                {
-                    // An annotation set goes to the page fragment slot when its own id or the
-                    // value from amyl matches the given annotation id; otherwise it goes to the
-                    // diagram object slot.
-                    if (id == annotationId || obj.amyl() == annotationId)
-                    {
-                        ((wxsG.ixs8)target).PageFragmentAnnotationFieldSet = (wxHE.VxHh)obj.pmyo();
-                    }
-                    else
-                    {
-                        ((wxsG.ixs8)target).DiagramObjectAnnotationFieldSet = (wxHE.VxHh)obj.pmyo();
-                    }
-                }
-            }
-            obj.fmMA();
-            obj.ImMj();
-            return obj;
-        }
-
         private void I09v(zzz.yzm reader, gzw.qzn document)
         {
         }
@@ -549,13 +287,13 @@ namespace qoX
 
         private void v09W()
         {
-            o0HJ = false;
-            C0dv();
+            readerCreated = false;
+            RaisePendingRefresh();
         }
 
         private void R09B()
         {
-            i0Ha = null;
+            selectedIds = null;
         }
 
         private ahc<KeyValuePair<UzB.xzo, object>, vB3.EBV> s09J(KeyValuePair<UzB.xzo, object> entry)
@@ -565,12 +303,12 @@ namespace qoX
 
         internal static bool Kyc6()
         {
-            return yycE == null;
+            return instance == null;
         }
 
         internal static Dop pycf()
         {
-            return yycE;
+            return instance;
         }
     }
 }

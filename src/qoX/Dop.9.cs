@@ -12,8 +12,8 @@ namespace qoX
 				// The flag records whether the full style list changed; when it did, the default
 				// and the custom styles are both replaced by clones from source owned by the
 				// target.
-				changeSet.P0FV(this.IsModified<HxxX.lxxp>(Wgh.zgc.ITqD<HxxX.lxxp>(source.StyleSheet.emKy()), Wgh.zgc.ITqD<HxxX.lxxp>(original.StyleSheet.emKy()), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9)));
-				if (changeSet.X0FF())
+				changeSet.StyleChanged = this.IsModified<HxxX.lxxp>(Wgh.zgc.ITqD<HxxX.lxxp>(source.StyleSheet.emKy()), Wgh.zgc.ITqD<HxxX.lxxp>(original.StyleSheet.emKy()), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9));
+				if (changeSet.StyleChanged)
 				{
 					context.dDocTemp.StyleSheet.DefaultStyle = (HxxX.lxxp)source.StyleSheet.DefaultStyle.Xmsh(context.dDocTemp, false);
 					context.dDocTemp.StyleSheet.MmKJ = Wgh.zgc.ITqD<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(source.StyleSheet.MmKJ, new YgM.igb<HxxX.lxxp, HxxX.lxxp>(context.jev)));
@@ -24,7 +24,7 @@ namespace qoX
 				if (this.IsModified<HxxX.lxxp>(Wgh.zgc.ITqD<HxxX.lxxp>(source.StyleSheet.vmKu), Wgh.zgc.ITqD<HxxX.lxxp>(original.StyleSheet.vmKu), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9)))
 				{
 					context.dDocTemp.StyleSheet.vmKu = Wgh.zgc.ITqD<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(source.StyleSheet.vmKu, new YgM.igb<HxxX.lxxp, HxxX.lxxp>(context.jew)));
-					changeSet.P0FV(true);
+					changeSet.StyleChanged = true;
 				}
 
 				// The Guid map is copied by reference from source without any change check.

@@ -419,8 +419,8 @@ namespace qoX
     }
 
     /// <summary>
-    /// Only one reader is handed out; later calls return null. readerCreated is never reset in this
-    /// class.
+    /// Only one reader is handed out at a time; later calls return null until it is disposed, which
+    /// clears readerCreated and sends any held-back refresh (v09W).
     /// </summary>
     public lUN Y0ds()
     {
