@@ -521,6 +521,46 @@ namespace YJv
 			}
 		}
 
+		/// <summary>
+		/// Gives the style and each per-view style the capabilities; a contained object sets none
+		/// (twins: FRF.sR1.SetCapabilities, readable ObjectBase.SetCapabilities).
+		/// </summary>
+		protected void MI6Z(Quaratia.Platform.Controls.Capabilities capabilities)
+		{
+			if (IsContained)
+			{
+				return;
+			}
+			if (MyStyle != null)
+			{
+				MyStyle.Capabilities = capabilities;
+			}
+			foreach (KeyValuePair<Guid, HxxX.lxxp> item in G0sF)
+			{
+				item.Value.Capabilities = capabilities;
+			}
+		}
+
+		/// <summary>
+		/// Replaces this object's style with a copy of a's style but keeps this object's own
+		/// location and size; with zipPageChanged the copy is also marked placed (twin: FRF.sR1.yg7x).
+		/// </summary>
+		public void k0MV(oJ2 a, bool zipPageChanged = false)
+		{
+			// Location and size are read before the style is swapped, because the copied style
+			// would otherwise bring a's position and dimensions.
+			global::Geometry.Vector2D location = Location;
+			global::Quaratia.SizeD size = Size;
+			MyStyle = (HxxX.lxxp)a.MyStyle.Copy(Vmsi());
+			MyStyle.Location = location;
+			MyStyle.Size = size;
+			if (zipPageChanged)
+			{
+				MyStyle.Placed = Quaratia.Constants.BoolOverride.TRUE;
+			}
+			d0tL(new uv8.Tvu<Quaratia.Constants.PName>(), true);
+		}
+
 		public virtual string StyleTypeName
 		{
 			get
