@@ -12,39 +12,6 @@ namespace Quaratia.DocumentModel.Interaction
 {
 	public partial class IxEvaluator
 	{
-		private void FireEvent(IxAction action)
-		{
-			foreach (MV8j.aV89<Repeater, WidgetPath> item in a1gK(null, null))
-			{
-				EvalDelayed(action, item.Second, item.First);
-			}
-		}
-
-		/// <summary>
-		/// Build A's EvalDelayed on C's paths. Inside a repeater item the work is only flagged
-		/// (t1Vk). A path this action already ran for is taken off the dirty list and reloaded now;
-		/// any other path is queued on the dirty list n1IM, which ResetCyclicTrap works off after
-		/// the case group. Paths compare by reference here, as in A.
-		/// </summary>
-		private void EvalDelayed(IxAction action, WidgetPath path, Repeater rp)
-		{
-			if (ItemId != -1)
-			{
-				t1Vk = true;
-				return;
-			}
-			if (z1VJ.ContainsKey(action) && z1VJ[action].Any((WidgetPath p) => p == path))
-			{
-				n1IM.RemoveAll((WidgetPath p) => p == path);
-				ReloadRepeater(path, rp);
-				return;
-			}
-			if (!n1IM.Any((WidgetPath p) => p == path))
-			{
-				n1IM.Add(path);
-			}
-		}
-
 		/// <summary>
 		/// Build A's SaveDirtyState on C's paths: snapshots the dirty list and the action and group
 		/// path maps, then clears them; disposing puts the snapshots back and drops what was
@@ -71,67 +38,6 @@ namespace Quaratia.DocumentModel.Interaction
 		private bool j1Vo(WidgetPath path)
 		{
 			return n1IM.Contains(path);
-		}
-
-		private void ResetCyclicTrap(int id)
-		{
-			if (!P1V2.ContainsKey(id))
-			{
-				return;
-			}
-			// Takes a snapshot with ToList before any trap is removed or reloaded.
-			foreach (WidgetPath item in P1V2[id].Where(j1Vo).ToList())
-			{
-				n1IM.Remove(item);
-				ReloadRepeater(item, (Repeater)GetWidgetAtPath(item));
-			}
-		}
-
-		private void ReloadRepeater(WidgetPath trap, Repeater repeater)
-		{
-			if (repeater == null || !a1V4)
-			{
-				return;
-			}
-			using (SaveDirtyState())
-			{
-				using (l1VL())
-				{
-					foreach (var diagramObject in repeater.DiagramObjects)
-					{
-						diagramObject.UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, i1V5, false, true));
-					}
-					repeater.ClearEvalCacheAllKeys();
-					// Reference contexts are entered in path order and disposed from the stack in
-					// reverse, so the innermost one closes first.
-					Stack<IDisposable> stack = new Stack<IDisposable>();
-					var topDiagram = TopDiagram;
-					foreach (Guid item in trap.F0Ja())
-					{
-						ReferenceDiagramObject referenceDiagramObject = topDiagram.T0wv<ReferenceDiagramObject>(true, true, false).First((ReferenceDiagramObject r) => r.EmsJ() == item);
-						stack.Push(u1Vw(referenceDiagramObject));
-					}
-					foreach (int current in n1VH(repeater))
-					{
-						using (u1Vw(repeater, current))
-						{
-							// Each visible row runs the loading events and then the loaded events,
-							// with Finish after each so the first batch completes before the
-							// second starts.
-							PropagateStates(repeater.BaseDiagram.DiagramObjects, false, false, false);
-							T1g2(repeater.BaseDiagram.DiagramObjects, false);
-							E1gX(repeater.BaseDiagram, repeater.IxMap.s0qV(IxEventType.OnBeforeItemLoad, default(Guid), default(Guid))?.GetCaseEvents().ToList(), repeater, current, i1V5, false, true, true, null, true, true);
-							Finish();
-							E1gX(repeater.BaseDiagram, repeater.IxMap.s0qV(IxEventType.OnItemLoad, default(Guid), default(Guid))?.GetCaseEvents().ToList(), repeater, current, i1V5, false, true, true, null, true, true);
-							Finish();
-						}
-					}
-					while (stack.Any())
-					{
-						stack.Pop().Dispose();
-					}
-				}
-			}
 		}
 
 		/// <summary>
@@ -238,13 +144,13 @@ namespace Quaratia.DocumentModel.Interaction
             IEnumerable<IEnumerable<Filter>> orGroupClauses = null;
             // The last filter's combo type decides how the whole list is combined.
             FilterComboType comboType = filters.Last().FilterComboType;
-            // In OR-group mode, every non-group clause must hold, and each group sharing a Group
-            // value needs at least one match.
-            if (comboType == FilterComboType.ORGroup)
+            // In Smart mode, every clause without a column must hold, and the clauses on one
+            // column form a group that needs at least one match (build A's lambdas awu.knb/knc).
+            if (comboType == FilterComboType.Smart)
             {
-                allClauses = filters.Where((Filter f) => f.FilterComboType != FilterComboType.ORGroup);
+                allClauses = filters.Where((Filter f) => string.IsNullOrEmpty(f.ColumnName));
                 IEnumerable<Filter> orClauses = filters.Except(allClauses);
-                var groupedOrClauses = orClauses.GroupBy((Filter f) => f.Group);
+                var groupedOrClauses = orClauses.GroupBy((Filter f) => f.ColumnName);
                 orGroupClauses = groupedOrClauses.Select(g => (IEnumerable<Filter>)g);
             }
             // Walks backwards and removes by value. The ids are still 0..n-1 in order here, so num
@@ -265,7 +171,7 @@ namespace Quaratia.DocumentModel.Interaction
                         continue;
                     }
                 }
-                else if (comboType == FilterComboType.ORGroup && MatchesGroups(allClauses, orGroupClauses, repeater, num))
+                else if (comboType == FilterComboType.Smart && MatchesGroups(allClauses, orGroupClauses, repeater, num))
                 {
                     continue;
                 }
@@ -285,7 +191,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         private bool MatchesGroups(IEnumerable<Filter> allClauses, IEnumerable<IEnumerable<Filter>> orGroupClauses, Repeater repeater, int itemId)
         {
-            // A row passes only if every OR group has one applicable clause and all plain clauses
+            // A row passes only if every column group has one applicable clause and all plain clauses
             // hold.
             if (!orGroupClauses.All(grp => grp.Any(clause => IsApplicable(clause, repeater, itemId))))
                 return false;
@@ -308,6 +214,44 @@ namespace Quaratia.DocumentModel.Interaction
 					return Evaluate(query).ToLower() == "true";
 				}
 			}
+		}
+
+		/// <summary>
+		/// When not already inside a repeater and the path's two segment lists differ in length, the
+		/// target lies inside a repeater. The shared leading segments are copied and the first
+		/// differing segment names the repeater, which becomes the current repeater for the scope.
+		/// </summary>
+		private System.IDisposable m1g7(YJv.oJ2 target, CF6.oFZ path = null)
+		{
+			IxEvaluator.aww restore = new IxEvaluator.aww();
+			restore.knh = this;
+			restore.oldRepeater = i1V0;
+			restore.oldTarget = h1VR;
+			restore.oldPath = G1V6;
+			if (i1V0 == null && path != null && path.F0Ja().Count != path.H0JO().Count)
+			{
+				CF6.oFZ repeaterPath = new CF6.oFZ(path.Vmsi(), null, null, default(System.Guid));
+				for (int index = 0; index < path.H0JO().Count; ++index)
+				{
+					// Running past the end of the shorter list also counts as the point where the lists
+					// differ.
+					if (index == path.F0Ja().Count || path.F0Ja()[index] != path.H0JO()[index])
+					{
+						repeaterPath.SetWidgetId(path.H0JO()[index]);
+						break;
+					}
+
+					repeaterPath.F0Ja().Add(path.H0JO()[index]);
+					repeaterPath.H0JO().Add(path.H0JO()[index]);
+				}
+
+				i1V0 = (Quaratia.DocumentModel.Objects.Repeater)GetWidgetAtPath(repeaterPath);
+			}
+
+			h1VR = target;
+			G1V6 = (CF6.oFZ)i1VZ.Copy();
+			G1V6.SetWidgetId(h1VR.EmsJ());
+			return new YVS5.dVSP(new rVaK.dVau(restore.kni), null);
 		}
 
 		private int CompareItems(int a, int b, IEnumerable<Sort> sorts, UJo.BJY data)

@@ -305,6 +305,14 @@ namespace Quaratia.DocumentModel.Interaction
 			SortType type;
 			bool asc;
 
+			public Sort(string label, string column, SortType type, bool asc)
+			{
+				this.label = label;
+				this.column = column;
+				this.type = type;
+				this.asc = asc;
+			}
+
 			public string Label
 			{
 				get { return label; }

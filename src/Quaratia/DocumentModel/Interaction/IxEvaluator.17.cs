@@ -1,7 +1,7 @@
 // Out half of IxEvaluator: members moved here from IxEvaluator.9.cs, IxEvaluator.3.cs and
 // Quaratia.Diagram.Interaction.Evaluator.IxEvaluator.cs because they wait on pieces the tree does
 // not hold: the expression evaluator M1Np, the setup step T1g2,
-// (joined since: SetWidgetEnabled -> IxEvaluator.18.cs, y1NS -> Evaluate, x1VM -> SaveDirtyState, p1Nx/FindDiagramObject -> GetWidgetAtPath, ResolveFullPath ->
+// (joined since: m1g7 -> IxEvaluator.12.cs, SetWidgetEnabled -> IxEvaluator.18.cs, y1NS -> Evaluate, x1VM -> SaveDirtyState, p1Nx/FindDiagramObject -> GetWidgetAtPath, ResolveFullPath ->
 // ExtendTrap, h1gJ -> PropagateStates, c1Vs -> ResetCyclicTrap, f1gp -> EvaluateCase), the document of a diagram (pJE.tJh.rFrX, with its
 // forced adaptive view dOCi/fOCB) and yFn.SFf.Update.
 namespace Quaratia.DocumentModel.Interaction;
@@ -536,43 +536,5 @@ public partial class IxEvaluator
     private System.IDisposable N1gk()
     {
       return m1g7(A1VK, W1Vl);
-    }
-
-    /// <summary>
-    /// When not already inside a repeater and the path's two segment lists differ in length, the
-    /// target lies inside a repeater. The shared leading segments are copied and the first
-    /// differing segment names the repeater, which becomes the current repeater for the scope.
-    /// </summary>
-    private System.IDisposable m1g7(YJv.oJ2 target, CF6.oFZ path = null)
-    {
-      IxEvaluator.aww restore = new IxEvaluator.aww();
-      restore.knh = this;
-      restore.oldRepeater = i1V0;
-      restore.oldTarget = h1VR;
-      restore.oldPath = G1V6;
-      if (i1V0 == null && path != null && path.F0Ja().Count != path.H0JO().Count)
-      {
-        CF6.oFZ repeaterPath = new CF6.oFZ(path.Vmsi(), null, null, default(System.Guid));
-        for (int index = 0; index < path.H0JO().Count; ++index)
-        {
-          // Running past the end of the shorter list also counts as the point where the lists
-          // differ.
-          if (index == path.F0Ja().Count || path.F0Ja()[index] != path.H0JO()[index])
-          {
-            repeaterPath.SetWidgetId(path.H0JO()[index]);
-            break;
-          }
-
-          repeaterPath.F0Ja().Add(path.H0JO()[index]);
-          repeaterPath.H0JO().Add(path.H0JO()[index]);
-        }
-
-        i1V0 = (Quaratia.DocumentModel.Objects.Repeater)GetWidgetAtPath(repeaterPath);
-      }
-
-      h1VR = target;
-      G1V6 = (CF6.oFZ)i1VZ.Copy();
-      G1V6.SetWidgetId(h1VR.EmsJ());
-      return new YVS5.dVSP(new rVaK.dVau(restore.kni), null);
     }
 }

@@ -141,6 +141,13 @@ namespace Quaratia.DocumentModel.Interaction
             objs.v0Wu(objs.M0WB(obj), toFront ? objs.Count - 1 : 0);
         }
 
+        /// <summary>Sets the repeater's start page inside the path's context (build A's SetStartPage).</summary>
+        private void SetStartPage(CF6.oFZ path, Repeater rp, int page)
+        {
+            using (EnterContext(path, false))
+                rp.RepeaterChain.StartPage = page;
+        }
+
         private void SetWidgetEnabled(CF6.oFZ path, YJv.oJ2 obj, bool enabled)
         {
             Visit(() => SetDisabled(path, obj, !enabled), path);

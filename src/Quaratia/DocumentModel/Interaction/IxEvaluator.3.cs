@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Newtonsoft.Json;
 using PointD = global::Geometry.Vector2D;
@@ -28,7 +30,7 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				deltaX = 0d;
 			}
-			else if (resizeEdge.IsRight())
+			else if (G2e.a2K.ivxp(resizeEdge))
 			{
 				deltaX = -delta.X;
 			}
@@ -42,7 +44,7 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				deltaY = 0d;
 			}
-			else if (resizeEdge.IsBottom())
+			else if (G2e.a2K.HvxA(resizeEdge))
 			{
 				deltaY = -delta.Y;
 			}
@@ -86,11 +88,11 @@ namespace Quaratia.DocumentModel.Interaction
 				// Unpinned widgets follow the edge being dragged; with no horizontal edge they
 				// move by half the sum of both edge shifts.
 				case Position.None:
-					if (resizeEdge.IsLeft())
+					if (G2e.a2K.HvxU(resizeEdge))
 					{
 						result.X += pin.NewParentRect.X - pin.OriginalParentRect.X;
 					}
-					else if (resizeEdge.IsRight())
+					else if (G2e.a2K.ivxp(resizeEdge))
 					{
 						result.X += pin.NewParentRect.Right - pin.OriginalParentRect.Right;
 					}
@@ -105,7 +107,7 @@ namespace Quaratia.DocumentModel.Interaction
 					{
 						result.X = newParent.Left + offsetX;
 					}
-					else if (resizeEdge.IsRight())
+					else if (G2e.a2K.ivxp(resizeEdge))
 					{
 						// Width is rescaled by the ratio of right edges, e.g. a right of 80 in a
 						// parent ending at 100 gives 0.8, so a new parent right of 150 puts the
@@ -129,7 +131,7 @@ namespace Quaratia.DocumentModel.Interaction
 					{
 						result.X = newParent.Right - offsetX - result.Width;
 					}
-					else if (!resizeEdge.IsLeft())
+					else if (!G2e.a2K.HvxU(resizeEdge))
 					{
 						result.X = newParent.Right - offsetX - result.Width;
 					}
@@ -166,11 +168,11 @@ namespace Quaratia.DocumentModel.Interaction
 			switch (pin.PinVertical)
 			{
 				case Position.None:
-					if (resizeEdge.IsTop())
+					if (G2e.a2K.Rvx6(resizeEdge))
 					{
 						result.Y += pin.NewParentRect.Y - pin.OriginalParentRect.Y;
 					}
-					else if (resizeEdge.IsBottom())
+					else if (G2e.a2K.HvxA(resizeEdge))
 					{
 						result.Y += pin.NewParentRect.Bottom - pin.OriginalParentRect.Bottom;
 					}
@@ -185,7 +187,7 @@ namespace Quaratia.DocumentModel.Interaction
 					{
 						result.Y = newParent.Top + offsetY;
 					}
-					else if (resizeEdge.IsBottom())
+					else if (G2e.a2K.HvxA(resizeEdge))
 					{
 						double ratio = originalRect.Bottom / pin.OriginalParentRect.Bottom;
 						result.Y = Math.Min(newParent.Top + offsetY, newParent.Bottom);
@@ -204,7 +206,7 @@ namespace Quaratia.DocumentModel.Interaction
 					{
 						result.Y = newParent.Bottom - offsetY - result.Height;
 					}
-					else if (!resizeEdge.IsTop())
+					else if (!G2e.a2K.Rvx6(resizeEdge))
 					{
 						result.Y = newParent.Bottom - offsetY - result.Height;
 					}
@@ -240,26 +242,128 @@ namespace Quaratia.DocumentModel.Interaction
 		/// <summary>
 		/// Returns None when the edge has no opposite along the given orientation.
 		/// </summary>
+		public static Dictionary<YJv.oJ2, gxqi.Qxqy> CalculateSpacing(object dynamicPanelState, SizeD size, object anchor)
+		{
+			var transforms = new Dictionary<YJv.oJ2, gxqi.Qxqy>();
+
+			var startingBounds = ((DiagramObject)dynamicPanelState).BoundingRect;
+
+			// delta is how far the state grows; a negative value means it shrinks.
+			var delta = (size - startingBounds.Size).ToPoint();
+
+			var change = new global::Geometry.Vector2D();
+			var anchorString = (string)anchor;
+
+			// Centre anchors split the growth evenly. A 40-unit gain in width with "Top" shifts
+			// children left by 20. Right anchors take the full growth.
+			if (anchorString == "Top" || anchorString == "Middle" || anchorString == "Bottom")
+				change.X = change.X - delta.X / 2;
+			else if (anchorString.Contains("Right"))
+				change.X = change.X - delta.X;
+
+			if (anchorString == "Left" || anchorString == "Middle" || anchorString == "Right")
+				change.Y = change.Y - delta.Y / 2;
+			else if (anchorString.Contains("Bottom"))
+				change.Y = change.Y - delta.Y;
+
+			foreach (var panelObject in ((Layer)dynamicPanelState).GetNestedObjects(false))
+			{
+				// Children are pinned to the bottom-right with full freedom. The anchor shift is
+				// added afterwards so every child moves by the same amount.
+				var rect = ApplyPinning(panelObject, panelObject.Rect, panelObject.SizingRect.BoundingRect,
+										 delta, startingBounds, Position.BottomRight, MovementFreedom.All, false, Orientation.None, null);
+				transforms[panelObject] = rect + change;
+			}
+
+			return transforms;
+		}
+
+		public static RectD ApplyPinning(object diagramObject, RectD rect, RectD sizingRect, PointD anchor, RectD parentBounds,
+											  Position pinning, MovementFreedom movement, bool atDesignTime, Orientation locked = Orientation.None, PinInfo pinInfo = null)
+		{
+			// With the aspect kept (callers pass keepAspectRatio here) the anchor is mirrored to the
+			// pin's opposite corner, fitted to the parent's aspect, then mirrored back.
+			if (atDesignTime)
+			{
+				var oppositePin = G2e.a2K.Ivay(pinning);
+				movement = MovementFreedom.All;
+				anchor.Mirror(oppositePin);
+				anchor.ConstrainToAspect(parentBounds, movement, locked != Orientation.None ? locked : G2e.a2K.svaJ(pinning));
+				anchor.Mirror(oppositePin);
+			}
+
+			var angle = ((DiagramObject)diagramObject).Rotation;
+
+			var pinnedRect = ScaleRect(parentBounds, sizingRect, anchor, pinning, movement, out var designPinSize, atDesignTime);
+
+			if (pinInfo != null)
+				pinnedRect = ApplyPinning(pinInfo, sizingRect, pinnedRect, pinning);
+
+			// At multiples of 90 degrees the rotated box is itself a rectangle, so turning it back
+			// by the angle gives the exact result.
+			if (angle % 90 == 0)
+				return new SxqS.SxqM(pinnedRect, -angle).BoundingRect;
+
+			var rotatedParent = new SxqS.SxqM(parentBounds, angle);
+			var sin = rotatedParent.kChT();
+			var cos = rotatedParent.aChq();
+			var rotatedPin = G2e.a2K.Ivay(G2e.a2K.Rotate(pinning, -angle));
+			var pinOffset = exQj.dxQC.umr9(designPinSize, PointD.Zero, -sin, cos);
+			pinOffset.Mirror(rotatedPin);
+			var rotatedParentBounds = rotatedParent.BoundingRect;
+
+			var aspect = (rect.Width + pinOffset.X / rotatedParentBounds.Width) / (rect.Height + pinOffset.Y / rotatedParentBounds.Height);
+
+			// A rectangle h high with aspect a, rotated, has a bounding height of h(a|sin|+|cos|).
+			// Solving for h fits it to the pinned height. For 100 units, a 1 and 45 degrees, h is
+			// about 70.7.
+			var height = pinnedRect.Height / (Math.Abs(aspect * sin) + Math.Abs(cos));
+			var width = aspect * height;
+			var newRect = new SxqS.SxqM(new RectD(0, 0, width, height), angle).BoundingRect;
+
+			// If fitting by height makes the bounding box too wide, width is the limiting side and
+			// both sizes are recomputed from it.
+			if (newRect.Width > pinnedRect.Width)
+			{
+				width = pinnedRect.Width / (Math.Abs(sin / aspect) + Math.Abs(cos));
+				height = width / aspect;
+				newRect = new SxqS.SxqM(new RectD(0, 0, width, height), angle).BoundingRect;
+			}
+
+			var x = pinnedRect.X - newRect.X;
+			var y = pinnedRect.Y - newRect.Y;
+
+			// Right and bottom pins keep the result against the pinned box's far edge rather than
+			// its origin.
+			if (G2e.a2K.ivxp(pinning))
+				x = x + pinnedRect.Width - newRect.Width;
+
+			if (G2e.a2K.HvxA(pinning))
+				y = y + pinnedRect.Height - newRect.Height;
+
+			return new RectD(x, y, width, height);
+		}
+
 		private static Position GetOppositeEdge(Position edge, Orientation orientation)
 		{
 			if (orientation.Horizontal())
 			{
-				if (edge.IsRight())
+				if (G2e.a2K.ivxp(edge))
 				{
 					return Position.Left;
 				}
-				if (edge.IsLeft())
+				if (G2e.a2K.HvxU(edge))
 				{
 					return Position.Right;
 				}
 			}
 			if (orientation.Vertical())
 			{
-				if (edge.IsBottom())
+				if (G2e.a2K.HvxA(edge))
 				{
 					return Position.Top;
 				}
-				if (edge.IsTop())
+				if (G2e.a2K.Rvx6(edge))
 				{
 					return Position.Bottom;
 				}

@@ -2,7 +2,6 @@ using WidgetPath = global::CF6.oFZ;
 namespace Quaratia.DocumentModel.Interaction
 {
 	using Quaratia;
-	using Quaratia.DocumentModel.Document;
 	using Quaratia.DocumentModel.Expressions;
 	using Quaratia.Platform;
 	using System;
@@ -13,7 +12,7 @@ namespace Quaratia.DocumentModel.Interaction
 	/// Action that scrolls the prototype to a chosen widget; defaults to vertical scrolling over
 	/// 500 ms.
 	/// </summary>
-	public class IxScrollToWidgetAction : IxAction
+	public partial class IxScrollToWidgetAction : IxAction
 	{
 		private Orientation _direction;
 		private double _duration;
@@ -26,29 +25,18 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				// TargetWidgetPath is added to the base filter set; Union drops it if the base set
 				// already holds it.
-				return IxAction.DefaultFilter.Union(new string[] { "TargetWidgetPath" });
+				return base.Filter.Union(new string[] { "TargetWidgetPath" });
 			}
 		}
 
-		protected override void ValidateReferences()
-		{
-			// A broken path is dropped so the action never points at a widget that no longer
-			// resolves; the text then falls back to the chosen-widget placeholder.
-			if (this._targetWidgetPath != null && this._targetWidgetPath.IsBroken())
-			{
-				this._targetWidgetPath = null;
-			}
-			base.ValidateReferences();
-		}
-
-		public IxScrollToWidgetAction(DocumentInteractionModel model)
+		public IxScrollToWidgetAction(gzw.qzn model)
 			: base(model)
 		{
 			this._direction = Orientation.Vertical;
 			this._duration = 500.0;
 		}
 
-		public IxScrollToWidgetAction(DocumentInteractionModel model, Guid id)
+		public IxScrollToWidgetAction(gzw.qzn model, Guid id)
 			: base(model, id)
 		{
 			this._direction = Orientation.Vertical;
@@ -66,7 +54,7 @@ namespace Quaratia.DocumentModel.Interaction
 				if (this._targetWidgetPath != value)
 				{
 					this._targetWidgetPath = value;
-					this.NotifyChanged();
+					this.OnActionChanged();
 				}
 			}
 		}
@@ -82,7 +70,7 @@ namespace Quaratia.DocumentModel.Interaction
 				if (this.Direction != value)
 				{
 					this._direction = value;
-					this.NotifyChanged();
+					this.OnActionChanged();
 				}
 			}
 		}
@@ -98,7 +86,7 @@ namespace Quaratia.DocumentModel.Interaction
 				// Unlike Direction and TargetWidgetPath, this setter notifies even when the value
 				// is unchanged.
 				this._duration = value;
-				this.NotifyChanged();
+				this.OnActionChanged();
 			}
 		}
 
@@ -111,51 +99,7 @@ namespace Quaratia.DocumentModel.Interaction
 			set
 			{
 				this._easing = value;
-				this.NotifyChanged();
-			}
-		}
-
-		public string ScrollToWidgetText
-		{
-			get
-			{
-				if (this._targetWidgetPath == null)
-				{
-					return LocalizedStrings.Instance.IxScrollToWidget_ChosenWidget;
-				}
-				string text = "";
-				string stringValue = this._targetWidgetPath.C0Jv();
-				// While the path still shows the select-widget prompt, no direction or animation
-				// text is added, so the placeholder is shown instead.
-				if (stringValue != LocalizedStrings.Instance.IxScrollToWidget_SelectWidget)
-				{
-					text = string.Concat(new string[] { stringValue, " ", this.GetDirectionText(), " ", this.GetAnimationText() });
-				}
-				if (text.Length <= 0)
-				{
-					return LocalizedStrings.Instance.IxScrollToWidget_ChosenWidget;
-				}
-				return text;
-			}
-		}
-
-		private string GetAnimationText()
-		{
-			// With no easing the animation part is empty, leaving a trailing space in
-			// ScrollToWidgetText.
-			if (this._easing == AnimationEasing.None)
-			{
-				return "";
-			}
-			// Duration uses the current culture, e.g. 500.0 gives "500ms".
-			return this._easing.ToLocalizedString() + " " + this._duration.ToString() + "ms";
-		}
-
-		public override string EditorText
-		{
-			get
-			{
-				return LocalizedStrings.Instance.IxScrollToWidget_EditorText.Format(new string[] { this.ScrollToWidgetText });
+				this.OnActionChanged();
 			}
 		}
 
@@ -167,37 +111,8 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 		}
 
-		private string GetDirectionText()
-		{
-			Orientation orientation = this._direction;
-			if (orientation == Orientation.Vertical)
-			{
-				return LocalizedStrings.Instance.Generic_Vertically;
-			}
-			if (orientation == Orientation.Horizontal)
-			{
-				return LocalizedStrings.Instance.Generic_Horizontally;
-			}
-			// Any orientation other than the two single axes counts as both.
-			return LocalizedStrings.Instance.Generic_VerticallyAndHorizontally;
-		}
-
-		public override ValueTuple<string, string, string> GetDisplayInfo(Guid id)
-		{
-			WidgetPath targetWidgetPath = this.TargetWidgetPath;
-			if (targetWidgetPath != null)
-			{
-				string stringValue = targetWidgetPath.C0Jv();
-				// An empty path string falls through to the default display info.
-				if (EStringUtils.HasChars(stringValue))
-				{
-					return new ValueTuple<string, string, string>("[[ " + stringValue + "]] " + this.GetDirectionText(), this.GetAnimationText(), this.Description);
-				}
-			}
-			return this.DefaultDisplayInfo;
-		}
-
-		public override WidgetPath GetTargetReference(Guid id)
+		// The readable twin's GetTargetReference: the action has one info, so every id gives its target.
+		public override WidgetPath GetPathFromInfoId(Guid id)
 		{
 			return this.TargetWidgetPath;
 		}
@@ -207,7 +122,7 @@ namespace Quaratia.DocumentModel.Interaction
 			get
 			{
 				// Any container may be picked as the target except templates.
-				return Containers.All.WithTemplates(false);
+				return G2e.a2K.oviC(Containers.All, false);
 			}
 		}
 	}

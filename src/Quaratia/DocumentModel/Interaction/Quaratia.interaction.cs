@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel;
-using Quaratia.DocumentModel.Model;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform.ObjectPersistanceContext;
 using DiagramObjectPath = global::CF6.oFZ;
@@ -54,7 +53,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
                 if (obj != null)
                 {
-                    this.ApplyToTreeNode(this.ExtendTrap(action.GetActualPath(path)), obj, action.GetExpandCollapse(path));
+                    this.ApplyToTreeNode(this.ExtendTrap(action.GetActualPath(path)), obj, action.GetPathExpandState(path));
                 }
             }
         }
@@ -72,7 +71,7 @@ namespace Quaratia.DocumentModel.Interaction
                 double val;
                 // An opacity that does not parse as a double is skipped silently. t1Vk has already
                 // been set for this path either way.
-                if (double.TryParse(this.Evaluate(action.GetOpacityExpr(path)), out val))
+                if (double.TryParse(this.Evaluate(action.GetStringLiteral(path)), out val))
                 {
                     this.DoApplyToOpacity(this.ExtendTrap(action.GetActualPath(path)), obj, val);
                 }
@@ -129,9 +128,9 @@ namespace Quaratia.DocumentModel.Interaction
                 ascending = action.IsAscending(path);
                 toggle = action.IsToggle(path);
                 clear = action.IsClearingOtherSorts(path);
-                // Sorts are matched by Name here, while the remove-sort action matches by Type or
-                // Label instead.
-                Sort sort = sorts.Find(s => s.Name == name);
+                // Sorts are matched by their column name here, while the remove-sort action matches
+                // by Type or Label instead.
+                Sort sort = sorts.Find(s => s.Column == name);
                 if (sort == null)
                 {
                     // A new sort always takes the given ascending value, even when toggle is set.
@@ -262,7 +261,7 @@ namespace Quaratia.DocumentModel.Interaction
                 else
                 {
                     // Every filter with this name is removed, so duplicates are cleared together.
-                    filters.RemoveAll(f => f.Name == action.GetFilterName(path));
+                    filters.RemoveAll(f => f.Label == action.GetFilterName(path));
                 }
                 EvalDelayed(action, name, repeater);
             }
@@ -285,9 +284,9 @@ namespace Quaratia.DocumentModel.Interaction
                 {
                     continue;
                 }
-                // The page expression is evaluated inside BeginRepeaterUpdate with a null second
-                // argument. The result is used only after that scope ends.
-                using (BeginRepeaterUpdate(repeater, null))
+                // The page expression is evaluated in the repeater's scope (m1g7) with a null
+                // path. The result is used only after that scope ends.
+                using (m1g7(repeater, null))
                 {
                     page = Evaluate(action.GetPageExpr(path));
                 }
@@ -296,7 +295,7 @@ namespace Quaratia.DocumentModel.Interaction
                 if (int.TryParse(page, out pageInt))
                 {
                     DiagramObjectPath name = ExtendTrap(action.GetActualPath(path));
-                    SetItemNum(name, repeater, pageInt);
+                    SetStartPage(name, repeater, pageInt);
                     EvalDelayed(action, name, repeater);
                 }
             }
