@@ -53,7 +53,7 @@ namespace BNmL
          list = new Quaratia.Components.ComboBox();
          list.IsEditable = false;
          list.DOr8(Quaratia.Platform.ControlSize.RegularTall);
-         list.tONc(0d);
+         list.TextBottomMargin = 0d;
          list.AutoSizeDropDownWidth = true;
          list.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
          // Assign the field before hooking the event and loading, since both handlers and

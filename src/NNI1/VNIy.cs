@@ -20,8 +20,8 @@ namespace NNI1
             newPopup.Owner = this;
             newPopup.Content = content;
             newPopup.HitTestEnabled = false;
-            newPopup.cUJB(true);
-            newPopup.PUJt(true);
+            newPopup.UseHostHitTest = true;
+            newPopup.AllowFocus = true;
             this.popup = newPopup;
             content.jOTf(new EventHandler(this.OnContentChanged));
             this.companionPopup = companion;

@@ -3,7 +3,6 @@ using Utilities.Numerics;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using f1JK;
 using iggh;
-using Dg9N;
 using pA5n = global::Geometry.Rect;
 using XOFN;
 using YOL6;
