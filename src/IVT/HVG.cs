@@ -116,7 +116,7 @@ namespace IVT
         /// <summary>
         /// The path without its extension; a path with no extension is kept whole.
         /// </summary>
-        private static string RemoveExtension(object path)
+        public static string RemoveExtension(object path)
         {
             int index = LastDot(path);
             return index <= 0 ? (string)path : ((string)path).Remove(index);

@@ -94,5 +94,15 @@ namespace Jxxn
             }
             ((PropertyValue)prop).Overridden = overridden;
         }
+
+        /// <summary>
+        /// The style a style-states setting holds for the state; null when there is no setting or
+        /// no style for the state.
+        /// </summary>
+        public static HxxX.lxxp Am3m(this object prop, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
+        {
+            QxdS.ExdM styles = (QxdS.ExdM)prop;
+            return styles == null || styles.Value == null ? null : styles.Value[state];
+        }
     }
 }

@@ -6,7 +6,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 
 namespace QJL {
     public static partial class uJj {
-        public static readonly Jr9.brh<PName> hTpI = K32K.cTpe.VTpX();
+        public static readonly Jr9.brh<PName> hTpI;
         private static Dictionary<IxAction, List<CF6.oFZ>> actionTargets
             = new Dictionary<IxAction, List<CF6.oFZ>>();
 

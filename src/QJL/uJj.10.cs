@@ -31,7 +31,7 @@ namespace QJL
                 writer.YTad(hxz ?? (hxz = new Lg5.Ogg(WriteBoundaries)));
                 // With no easing, the easing, duration and trajectory entries are left out, so a
                 // reader has to supply its own defaults for all three.
-                if (moveInfo.Easing == Quaratia.DocumentModel.Interaction.MoveWidgetInfo.EasingType.None)
+                if (moveInfo.Easing == Quaratia.DocumentModel.Expressions.AnimationEasing.None)
                     return;
                 writer.NTac(wxDc.FxDB.bJku(286890), uJj.FTp0(moveInfo.Easing), false, false);
                 writer.KTan(wxDc.FxDB.bJku(286906), moveInfo.Duration, false);
@@ -40,7 +40,7 @@ namespace QJL
 
             internal void WriteBoundaries()
             {
-                IDictionary<string, YxyQ.Token> boundaryStos = moveInfo.GetBoundaryStos();
+                IDictionary<string, YxyQ.Token> boundaryStos = moveInfo.GetBoundaryExpressions();
                 // The key/value pairs are written only when the dictionary passes this check, and
                 // entries with a null value are skipped, so the written keys can be fewer than the
                 // dictionary holds.
@@ -59,10 +59,10 @@ namespace QJL
 
                 // The scope entry is written only when a scope is set, so a reader has to treat
                 // its absence as "no scope".
-                if (moveInfo.BoundaryStoScope != null)
+                if (moveInfo.BoundaryVars != null)
                 {
                     writer.oC5t(wxDc.FxDB.bJku(361092), false);
-                    uJj.tTpa(moveInfo.BoundaryStoScope, writer, hrc);
+                    uJj.tTpa(moveInfo.BoundaryVars, writer, hrc);
                 }
             }
         }
@@ -80,7 +80,7 @@ namespace QJL
 
             internal void hyf(Quaratia.DocumentModel.Interaction.RotateWidgetInfo x)
             {
-                uJj.WTrD(x, writer, hrc);
+                uJj.WriteRotateInfo(x, writer, hrc);
             }
         }
 
@@ -122,7 +122,7 @@ namespace QJL
                 // With no easing, both the easing and the duration entries are left out, so a
                 // reader has to supply its own defaults; the clockwise flag above is always
                 // written.
-                if (rotateInfo.Easing == Quaratia.DocumentModel.Interaction.RotateWidgetInfo.EasingType.None)
+                if (rotateInfo.Easing == Quaratia.DocumentModel.Expressions.AnimationEasing.None)
                     return;
                 writer.NTac(wxDc.FxDB.bJku(286890), uJj.FTp0(rotateInfo.Easing), false, false);
                 writer.KTan(wxDc.FxDB.bJku(286906), rotateInfo.Duration, false);
@@ -142,7 +142,7 @@ namespace QJL
 
             internal void hyk(Quaratia.DocumentModel.Interaction.SetPanelOrderInfo x)
             {
-                uJj.xTro(x, writer, hrc);
+                uJj.WritePanelOrderInfo(x, writer, hrc);
             }
         }
 
@@ -242,7 +242,7 @@ namespace QJL
                 writer.NTac(wxDc.FxDB.bJku(361184), uJj.FTp0(action.Direction), false, false);
                 // Linear easing, rather than None, is the case left out here, so a linear scroll
                 // writes only its direction and no duration.
-                if (action.Easing == Quaratia.DocumentModel.Interaction.IxScrollToWidgetAction.KeyframeEasing.Linear)
+                if (action.Easing == Quaratia.DocumentModel.Expressions.AnimationEasing.Linear)
                     return;
                 writer.NTac(wxDc.FxDB.bJku(286890), uJj.FTp0(action.Easing), false, false);
                 writer.KTan(wxDc.FxDB.bJku(286906), action.Duration, false);
@@ -476,6 +476,8 @@ namespace QJL
             }
 
             internal Quaratia.Constants.PName hwn(dxd7.PropertyValue x) => x.Name;
+
+            internal bool hwo(Quaratia.Constants.PName x) => KNC.iNT.zTDV(x);
 
             internal string hwu(Quaratia.Constants.IxEventType x) => uJj.FTp0(x);
 

@@ -107,7 +107,7 @@ namespace QJL
 			// The theme branch may have rewritten the typeface from the resolved values, so this
 			// flag is computed only after every override has been applied.
 			bool bUseTypefaceInfo = Wgh.zgc.WTqi<PName>(dictionary.Keys, new YgM.igb<PName, bool>(ahn.hvv.hwo));
-			Dictionary<string, string> dictionary2 = mBY.NBF.h0fr(lps, fms, true, typeface, bUseTypefaceInfo);
+			Dictionary<string, string> dictionary2 = global::Quaratia.Rapid.Exporting.CssStyleConverter.GetFontStyles(lps, fms, true, typeface, bUseTypefaceInfo);
 			// Name, weight and style are replaced with the strings the format mapper returned, so
 			// the output uses the target format's spelling rather than raw values; stretch and
 			// fill keep their resolved values.
@@ -197,13 +197,13 @@ namespace QJL
 				case PName.LINE_SPACING:
 				{
 					double dbvalue = (double)current.xCyo();
-					((global::Quaratia.Writer.PrimitiveWriter)writer).NTac(wxDc.FxDB.bJku(285446), !global::Shared.Numerics.NumberExtensions.IsZero(dbvalue, 1e-05) ? mBY.NBF.i0fd(dbvalue, PName.LINE_SPACING, toFms) : wxDc.FxDB.bJku(285394), false, false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).NTac(wxDc.FxDB.bJku(285446), !global::Shared.Numerics.NumberExtensions.IsZero(dbvalue, 1e-05) ? global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssLength(dbvalue, PName.LINE_SPACING, toFms) : wxDc.FxDB.bJku(285394), false, false);
 					continue;
 				}
 				case PName.CHARACTER_SPACING:
 				{
 					object spacing = (double)current.xCyo();
-					((global::Quaratia.Writer.PrimitiveWriter)writer).NTac(wxDc.FxDB.bJku(285472), mBY.NBF.l05w(spacing), false, false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).NTac(wxDc.FxDB.bJku(285472), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssLetterSpacing(spacing), false, false);
 					continue;
 				}
 				case PName.PLACED:
@@ -225,15 +225,15 @@ namespace QJL
 				}
 				else if (current is yxda.Cxdq<double>)
 				{
-					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(mBY.NBF.i0fd((double)current.xCyo(), current.Name, toFms), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssLength((double)current.xCyo(), current.Name, toFms), false);
 				}
 				else if (current is yxda.Cxdq<AxStringAlignment>)
 				{
-					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(mBY.NBF.K0fc((AxStringAlignment)current.xCyo(), current.Name), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssAlignment((AxStringAlignment)current.xCyo(), current.Name), false);
 				}
 				else if (current is yxda.Cxdq<LetterCasing>)
 				{
-					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(mBY.NBF.I0fY((LetterCasing)current.xCyo()), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssTextTransform((LetterCasing)current.xCyo()), false);
 				}
 				else if (current is yxda.Cxdq<NxQk>)
 				{
@@ -277,7 +277,7 @@ namespace QJL
 				}
 				else if (current is yxda.Cxdq<ImageRepeat>)
 				{
-					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(mBY.NBF.y0fe((ImageRepeat)current.xCyo()), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRepeat((ImageRepeat)current.xCyo()), false);
 				}
 				else if (current is yxda.Cxdq<LayoutAlignment>)
 				{
@@ -308,8 +308,8 @@ namespace QJL
 
 		public static void wTrT(this kxTj.XxTC style, object writer)
 		{
-			((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(FTp0((Enum)style.wWDB), false);
-			((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(FTp0((Enum)style.eWDJ), false);
+			((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(FTp0((Enum)style.Horizontal), false);
+			((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(FTp0((Enum)style.Vertical), false);
 		}
 
 		public static void tTr0(this global::Geometry.Vector2D style, object writer)

@@ -123,11 +123,17 @@ namespace QJL
             var ixMap=(IFe.lFK)eventMap;
             var jsonWriter=(global::Quaratia.Writer.PrimitiveWriter)writer;
             var context=(cBB.QBo)hrc;
-            // The event is rendered inside the writer's YTad wrapper so its output is nested
-            // there.
+            // Each event that has cases and is not a raised event goes under its event type's
+            // name. Raised events are left out here.
             jsonWriter.YTad(() =>
             {
-                oGDb.RenderEventsMaster.RenderEvent(ixMap.Event, context);
+                foreach (var ev in ixMap.T0qF())
+                {
+                    if (!Wgh.zgc.tTqa(ev.GetCaseEvents()) || ev.EventType == IxEventType.Raised)
+                        continue;
+                    jsonWriter.oC5t(FTp0(ev.EventType), false);
+                    UTrO(ev, jsonWriter, context);
+                }
             });
         }
         public static void UTrO(this object @event, object writer, object hrc)
@@ -135,10 +141,12 @@ namespace QJL
             var jsonWriter=(global::Quaratia.Writer.PrimitiveWriter)writer;
             var ixEvent=(IxEvent)@event;
             var context=(cBB.QBo)hrc;
+            // The repeater refreshes are credited before any action of the event is written.
+            ITrR(ixEvent.GetCaseEvents());
             jsonWriter.YTad(() =>
             {
                 // Cases are written in event order, and each one is wrapped separately by kTra.
-                foreach (var @case in ixEvent.Cases)
+                foreach (var @case in ixEvent.GetCaseEvents())
                 {
                     @case.kTra(jsonWriter, context);
                 }
@@ -146,16 +154,17 @@ namespace QJL
         }
         /// <summary>
         /// Groups each repeater's last refresh per if-group so one refresh is exported per repeater
-        /// per group. Fills vTpl, which ETri reads after writing an action, so this must run before
+        /// per group. Fills actionTargets, which ETri reads after writing an action, so this must run before
         /// the actions are written.
         /// </summary>
         private static void ITrR(IEnumerable<IxCase> cases)
         {
-            // vTpl is replaced on every call, so refresh links from earlier case lists are
+            // actionTargets is replaced on every call, so refresh links from earlier case lists are
             // dropped.
-            vTpl=new Dictionary<IxAction, List<oFZ>>();
+            actionTargets=new Dictionary<IxAction, List<oFZ>>();
             var actionMap=new Dictionary<oFZ, oP8.sPq<int, List<IxAction>>>(oFZ.s0Jq());
-           var lastCaseRefresh=new Dictionary<oFZ, IxAction>(oFZ.s0Jq());
+            var state=new ahq { lastCaseRefresh=new Dictionary<oFZ, IxAction>(oFZ.s0Jq()) };
+            var lastCaseRefresh=state.lastCaseRefresh;
             int caseCount=0;
             foreach(var @case in cases)
             {
@@ -171,13 +180,11 @@ namespace QJL
                         {
                             var repeaters=action.RefreshedRepeaters;
                             
-                            // Only repeaters matching the "Repeater 1" test are tracked; others
-                            // never get a refresh entry.
-                            foreach(var repeater in Wgh.zgc.bTuF(repeaters, w=>w=="Repeater 1"))
+                            // Only repeaters with no refresh recorded yet in this case are taken.
+                            foreach(var repeater in Wgh.zgc.bTuF(repeaters, state.hxc ?? (state.hxc=new YgM.igb<oFZ, bool>(state.hxd))))
                             {
-                                // A later refresh of the same repeater in the same case overwrites
-                                // the earlier one, so only the last action before a wait or case
-                                // end is kept.
+                                // The filter above skips repeaters already recorded, so the first
+                                // refreshing action before a wait or case end is kept.
                                 lastCaseRefresh[repeater]=action;
                             }
                         }
@@ -234,29 +241,27 @@ namespace QJL
         /// </summary>
         private static void dTrx(object action, object value)
         {
-            if(!vTpl.ContainsKey((IxAction)action))
+            if(!actionTargets.ContainsKey((IxAction)action))
             {
                 
-                vTpl[(IxAction)action]=new List<oFZ>();
+                actionTargets[(IxAction)action]=new List<oFZ>();
             }
-            vTpl[(IxAction)action].Add((oFZ)value);
+            actionTargets[(IxAction)action].Add((oFZ)value);
         }
         public static void kTra(this object @case, object writer, object hrc)
         {
             var jsonWriter=(global::Quaratia.Writer.PrimitiveWriter)writer;
             var ixCase=(IxCase)@case;
             var context=(cBB.QBo)hrc;
-            jsonWriter.YTad(() =>
-            {
-                ixCase.kTra(context);
-            });
+            var state=new ahr { writer=jsonWriter, @case=ixCase, hrc=context };
+            jsonWriter.YTad(new Lg5.Ogg(state.hxf));
         }
         public static void ETri(this object action, object writer, object hrc)
         {
             using (var tmp = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9())
             {
                 ((global::Quaratia.Writer.PrimitiveWriter)writer).NTac("className", action.HTrg(), false, false);
-                ((global::Quaratia.Writer.PrimitiveWriter)writer).NTac("Description", VB9.SBE.F0N2((action as IxAction).Description, true), false, false);
+                ((global::Quaratia.Writer.PrimitiveWriter)writer).NTac("Description", global::HtmlExport.HtmlTextFormatter.ToHtmlText((action as IxAction).Description, true), false, false);
                 ((global::Quaratia.Writer.PrimitiveWriter)writer).NTac("displayname", (action as IxAction).DisplayName, false, false);
                 var actionInfos = (action as IxAction).GetActionInfos();
                 // display_infos is written only when tTqa accepts the info list, so an empty or
@@ -288,37 +293,37 @@ namespace QJL
                 switch (attrName)
                 {
                     case "OpenLinkAction":
-                    LTrk(action as IxLinkWindowAction, writer, hrc);
+                    WriteLinkAction(action as IxLinkWindowAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "OpenLinkInFrameAction":
-                    YTrK(action as IxLinkFrameAction, writer, hrc);
+                    WriteLinkFrameAction(action as IxLinkFrameAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "SetPanelStateAction":
-                    WTrG(action as IxSetPanelStateAction, writer, hrc);
+                    WriteSetPanelStateAction(action as IxSetPanelStateAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "FadeWidgetsAction":
-                    tTrI(action as IxFadeWidgetAction, writer, hrc);
+                    WriteFadeAction(action as IxFadeWidgetAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "MoveWidgetsAction":
-                    nTrZ(action as IxMoveWidgetAction, writer, hrc);
+                    WriteMoveAction(action as IxMoveWidgetAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "RotateWidgetsAction":
-                    HTrb(action as IxRotateWidgetAction, writer, hrc);
+                    WriteRotateAction(action as IxRotateWidgetAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "SetPanelOrderAction":
-                    YTr7(action as IxSetPanelOrderAction, writer, hrc);
+                    WriteSetPanelOrderAction(action as IxSetPanelOrderAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "ResizeWidgetsAction":
-                    vTr8(action as IxSetWidgetSizeAction, writer, hrc);
+                    WriteSetSizeAction(action as IxSetWidgetSizeAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "SetWidgetOpacityAction":
-                    YTr9(action as IxSetOpacityAction, writer, hrc);
+                    YTr9(action as IxSetOpacityAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "ShowHideWidgetsAction":
-                    DTrF(action as IxExprAction, writer, hrc);
+                    WriteExprAction(action as IxExprAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "SetImageAction":
-                    cTrV(action as IxSetImageAction, writer, hrc);
+                    WriteSetImageStatesAction(action as IxSetImageAction, (global::Quaratia.Writer.PrimitiveWriter)writer, (cBB.QBo)hrc);
                     break;
                     case "ScrollToWidgetAction":
                     ETrf(action as IxScrollToWidgetAction, writer, hrc);
@@ -354,31 +359,31 @@ namespace QJL
                     lTrA(action as IxAddFilterToRepeaterAction, writer, hrc);
                     break;
                     case "RemoveRepeaterFilter":
-                    CTrj(action as IxRemoveFilterFromRepeaterAction, writer, hrc);
+                    EmitRemoveFilterFromRepeater(action as IxRemoveFilterFromRepeaterAction, writer, hrc);
                     break;
                     case "SetRepeaterSorting":
-                    CTrL(action as IxAddSortToRepeaterAction, writer, hrc);
+                    EmitAddSortToRepeater(action as IxAddSortToRepeaterAction, writer, hrc);
                     break;
                     case "RemoveRepeaterSorting":
-                    OTrz(action as IxRemoveSortFromRepeaterAction, writer, hrc);
+                    EmitRemoveSortFromRepeater(action as IxRemoveSortFromRepeaterAction, writer, hrc);
                     break;
                     case "SetCurrentRepeaterItemDataSet":
-                    yTpw(action as IxSetRepeaterToPageAction, writer, hrc);
+                    EmitSetRepeaterToPage(action as IxSetRepeaterToPageAction, writer, hrc);
                     break;
                     case "SetRepeaterItemsPerPage":
-                    WTpt(action as IxSetItemsPerRepeaterPageAction, writer, hrc);
+                    EmitSetItemsPerRepeaterPage(action as IxSetItemsPerRepeaterPageAction, writer, hrc);
                     break;
                     case "SetRepeaterToRepeaterAction":
-                    OTph(action as IxRefreshRepeaterAction, writer, hrc);
+                    EmitEmptyAction(action as IxRefreshRepeaterAction, writer, hrc);
                     break;
                     case "WaitAction":
-                    PTpM(action as IxWaitAction, writer, hrc);
+                    EmitWait(action as IxWaitAction, writer, hrc);
                     break;
                     case "GoToConditionAction":
-                    bTpy(action as IxOtherAction, writer, hrc);
+                    EmitActionDescription(action as IxOtherAction, writer, hrc);
                     break;
                     case "RaiseEventAction":
-                    NTpT(action as IxFireEventsAction, writer, hrc);
+                    EmitFireEvents(action as IxFireEventsAction, writer, hrc);
                     break;
                     default:
                     break;
@@ -386,7 +391,7 @@ namespace QJL
             }
             // Runs after the action's own object, adding a separate repeater-refresh object for
             // actions picked out by ITrN.
-            if(vTpl.ContainsKey(action as IxAction))
+            if(actionTargets.ContainsKey(action as IxAction))
             {
                 using (var tmp = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9())
                 {
@@ -395,7 +400,7 @@ namespace QJL
                     ((global::Quaratia.Writer.PrimitiveWriter)writer).oC5t("items", false);
                     using (var tmp2 = ((global::Quaratia.Writer.PrimitiveWriter)writer).aTaH())
                     {
-                        foreach(var item in vTpl[action as IxAction])
+                        foreach(var item in actionTargets[action as IxAction])
                         {
                             // Items whose j0JW(null) is null are skipped, so the items array can
                             // be empty even though the object is written.

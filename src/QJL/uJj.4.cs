@@ -100,6 +100,18 @@ namespace QJL
 			DTrQ(a.Target, writer, hrc);
 		}
 
+		public static void DTrQ(this object target, object writer, object hrc)
+		{
+			ahv state = new ahv { writer = (PrimitiveWriter)writer, target = (IxTarget)target, hrc = (QBo)hrc };
+			state.writer.YTad(new Lg5.Ogg(state.hxk));
+		}
+
+		private static void nTr3(this IxPopup popup, PrimitiveWriter writer, QBo hrc)
+		{
+			ahs state = new ahs { writer = writer, popup = popup };
+			writer.YTad(new Lg5.Ogg(state.hxh));
+		}
+
 		private static void WriteSetPanelStateAction(this IxAction action, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(286392), false);
@@ -119,7 +131,7 @@ namespace QJL
 						// A diagram-type state change whose diagram id no longer exists on the
 						// panel is dropped, as is any path with no panel, so no entry ever refers
 						// to a missing panel or diagram.
-						if (value.SetStateType == SetPanelStateAction.SetPanelStateType.Diagram && panelFromPath.GetPanelDiagram(value.DiagramId) == null) { continue; }
+						if (value.SetStateType == SetStateType.Diagram && panelFromPath.GetPanelDiagram(value.DiagramId) == null) { continue; }
 						using (writer.zTa9())
 						{
 							writer.oC5t(FxDB.bJku(286424), false);
@@ -140,20 +152,8 @@ namespace QJL
 
 		private static void WritePanelStateInfo(this SetPanelStateInfo stateInfo, DynamicPanel dObj, PrimitiveWriter writer, QBo hrc)
 		{
-			writer.YTad(ax =>
-			{
-				// Each index field is omitted when null, not written as an empty value.
-				if (stateInfo.DiagramIndex != null)
-				{
-					ax.IKax(FxDB.bJku(285722), stateInfo.DiagramIndex, new OrderedDictionary(), false, false);
-				}
-				// The stored diagram index is written only when the panel cannot iterate its
-				// diagrams. A panel that can iterate gets no such field.
-				if (dObj.StorageDiagramIndex != null && dObj.CantIterateDiagrams)
-				{
-					ax.IKax(FxDB.bJku(286812), dObj.StorageDiagramIndex, new OrderedDictionary(), false, false);
-				}
-			});
+			ahw state = new ahw { writer = writer, stateInfo = stateInfo, dObj = dObj, hrc = hrc };
+			writer.YTad(new Lg5.Ogg(state.hxo));
 		}
 
 		private static void WriteFadeAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
@@ -170,28 +170,8 @@ namespace QJL
 
 		private static void WriteFadeInfo(this FadeWidgetInfo fadeInfo, PrimitiveWriter writer, QBo hrc)
 		{
-			writer.YTad(ax =>
-			{
-				ax.IKax(FxDB.bJku(285722), fadeInfo.GetFadeType_Writer(), new OrderedDictionary
-				{
-					{
-						FxDB.bJku(285672),
-						fadeInfo.GetFadeDirection_Writer()
-					},
-					{
-						FxDB.bJku(286554),
-						0
-					},
-					{
-						FxDB.bJku(255724),
-						ax.lfax(fadeInfo.Easing)
-					},
-					{
-						FxDB.bJku(103590),
-						ax.KBax(fadeInfo.Duration)
-					}
-				}, false, false);
-			});
+			ahy state = new ahy { writer = writer, fadeInfo = fadeInfo, hrc = hrc };
+			writer.YTad(new Lg5.Ogg(state.hxv));
 		}
 
 		private static void WriteMoveAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
@@ -203,57 +183,13 @@ namespace QJL
 			});
 			// The parent event type is written after the map, so a.GetParentEvent() must not be
 			// null for a move action.
-			writer.NTac(FxDB.bJku(286596), FTp0(a.GetParentEvent().EventType), false, false);
+			writer.NTac(FxDB.bJku(286596), FTp0(a.GetIxEvent().EventType), false, false);
 		}
 
 		private static void WriteMoveInfo(this MoveWidgetInfo moveInfo, PrimitiveWriter writer, QBo hrc)
 		{
-			writer.YTad(ax =>
-			{
-				ax.IKax(FxDB.bJku(285722), moveInfo.GetMoveType_Writer(), new OrderedDictionary
-				{
-					{
-						FxDB.bJku(286590),
-						moveInfo.GetAnimateMove_Writer()
-					},
-					{
-						FxDB.bJku(27102),
-						ax.KBax(moveInfo.XOffset)
-					},
-					{
-						FxDB.bJku(50832),
-						ax.KBax(moveInfo.YOffset)
-					},
-					{
-						FxDB.bJku(286642),
-						ax.KBax(moveInfo.MoveToX)
-					},
-					{
-						FxDB.bJku(286678),
-						ax.KBax(moveInfo.MoveToY)
-					},
-					{
-						FxDB.bJku(286544),
-						ax.JoayDBax(moveInfo.MoveToXLoc)
-					},
-					{
-						FxDB.bJku(286620),
-						ax.JoayDBax(moveInfo.MoveToYLoc)
-					},
-					{
-						FxDB.bJku(255724),
-						"linear"
-					},
-					{
-						FxDB.bJku(286612),
-						moveInfo.GetBringForward_Writer()
-					},
-					{
-						FxDB.bJku(286810),
-						-1
-					}
-				}, false, false);
-			});
+			aia state = new aia { writer = writer, moveInfo = moveInfo, hrc = hrc };
+			writer.YTad(new Lg5.Ogg(state.hyb));
 		}
 
 		private static void WriteRotateAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
@@ -267,32 +203,8 @@ namespace QJL
 
 		private static void WriteRotateInfo(this RotateWidgetInfo rotateInfo, PrimitiveWriter writer, QBo hrc)
 		{
-			writer.YTad(ax =>
-			{
-				ax.IKax(FxDB.bJku(285722), rotateInfo.GetTypeString_Writer(), new OrderedDictionary
-				{
-					{
-						FxDB.bJku(285850),
-						ax.KBax(rotateInfo.Degree)
-					},
-					{
-						FxDB.bJku(286758),
-						ax.KBax(rotateInfo.AnchorX)
-					},
-					{
-						FxDB.bJku(286680),
-						ax.KBax(rotateInfo.AnchorY)
-					},
-					{
-						FxDB.bJku(286544),
-						ax.JoayDBax(rotateInfo.AnchorXLoc)
-					},
-					{
-						FxDB.bJku(286620),
-						ax.JoayDBax(rotateInfo.AnchorYLoc)
-					}
-				}, false, false);
-			});
+			aic state = new aic { writer = writer, rotateInfo = rotateInfo, hrc = hrc };
+			writer.YTad(new Lg5.Ogg(state.hyh));
 		}
 
 		private static void WriteSetPanelOrderAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
@@ -324,28 +236,8 @@ namespace QJL
 
 		public static void nTrd(this SetWidgetSizeInfo sizeInfo, PrimitiveWriter writer, QBo hrc)
 		{
-			writer.YTad(ax =>
-			{
-				ax.IKax(FxDB.bJku(285722), sizeInfo.GetSizeWidgetType_Writer(), new OrderedDictionary
-				{
-					{
-						FxDB.bJku(255780),
-						ax.KRax(sizeInfo.Width)
-					},
-					{
-						FxDB.bJku(255600),
-						ax.KRax(sizeInfo.Height)
-					},
-					{
-						FxDB.bJku(285394),
-						ax.KRax(sizeInfo.Duration)
-					},
-					{
-						FxDB.bJku(255724),
-						sizeInfo.GetEasing_Writer()
-					}
-				}, false, false);
-			});
+			aif state = new aif { writer = writer, sizeInfo = sizeInfo, hrc = hrc };
+			writer.YTad(new Lg5.Ogg(state.hym));
 		}
 
 		public static void YTr9(this IxAction a, PrimitiveWriter writer, QBo hrc)

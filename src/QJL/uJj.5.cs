@@ -42,12 +42,14 @@ namespace QJL
                 var style = ((YJv.oJ2)widget).AdaptiveStyle(view).FmuK();
 
                 var stateValue = Jxxn.nxxf.Am3m(style, state);
+                var parentFilter = new aih();
                 // Walk up the adaptive view chain while this view defines no value for the state.
-                // Each step picks a view whose fallback is unset or points at the current view.
+                // Each step picks the first adaptive view that is a parent of the current view.
                 // The loop also stops once the view becomes null, which is the base style.
                 while (Xxsz.fxsm.SmmS(stateValue) && view != null)
                 {
-                    view = Wgh.zgc.dTqq(RFO.SF0.AdaptiveViews(widget), candidate => candidate.FallbackViewId.IsNull() || candidate.FallbackViewId.EqualsI(view?.Id));
+                    parentFilter.view = view;
+                    view = Wgh.zgc.dTqq(RFO.SF0.AdaptiveViews(widget), parentFilter.hyo ?? (parentFilter.hyo = new HgT.ag8<Jm8.Pma>(parentFilter.hyp)));
                     style = ((YJv.oJ2)widget).AdaptiveStyle(view).FmuK();
                     stateValue = Jxxn.nxxf.Am3m(style, state);
                 }
@@ -59,7 +61,7 @@ namespace QJL
                     return;
                 }
 
-                if (Jxxn.nxxf.Om3t(stateValue.WmuO()))
+                if (Jxxn.nxxf.Om3t(stateValue.ImageProperty()))
                 {
                     return;
                 }
@@ -73,7 +75,7 @@ namespace QJL
                     if (imageState.IsEmpty())
                     {
                         var mouseOverValue = Jxxn.nxxf.Am3m(style, IxStyleState.MouseOver);
-                        if (!Xxsz.fxsm.SmmS(mouseOverValue) && Jxxn.nxxf.Om3t(mouseOverValue.WmuO()))
+                        if (!Xxsz.fxsm.SmmS(mouseOverValue) && Jxxn.nxxf.Om3t(mouseOverValue.ImageProperty()))
                         {
                             return;
                         }
@@ -131,25 +133,10 @@ namespace QJL
                     writer.oC5t(wxDc.FxDB.bJku(286500), false);
                     writer.bTa5(targetPath.c0JP());
                     writer.oC5t(wxDc.FxDB.bJku(287026), false);
-                    // The options object is written through a callback, so all of these fields are
-                    // nested under the preceding key.
-                    writer.YTad(new Lg5.Ogg(() =>
-                    {
-                        writer.LTaU(wxDc.FxDB.bJku(33728), action.AllowHorizontalScrolling, false);
-                        writer.LTaU(wxDc.FxDB.bJku(33750), action.AllowVerticalScrolling, false);
-                        writer.NTac(wxDc.FxDB.bJku(8496), action.HorizontalAnimationOption.ToString(), false, false);
-                        writer.NTac(wxDc.FxDB.bJku(45924), action.VerticalAnimationOption.ToString(), false, false);
-                        writer.NTac(wxDc.FxDB.bJku(33776), action.EasingEffect.ToString(), false, false);
-                        writer.OTaa(wxDc.FxDB.bJku(33804), action.AnimationDurationMS);
-                        writer.OTaa(wxDc.FxDB.bJku(2332), action.OffsetX);
-                        writer.OTaa(wxDc.FxDB.bJku(33828), action.OffsetY);
-                        writer.LTaU(wxDc.FxDB.bJku(33854), action.OffsetFromTargetWidget, false);
-                        writer.LTaU(wxDc.FxDB.bJku(33880), action.ClipToMaxScroll, false);
-                        writer.LTaU(wxDc.FxDB.bJku(33914), action.OffsetWithMargin, false);
-                        writer.LTaU(wxDc.FxDB.bJku(33944), action.KeepInView, false);
-                        writer.LTaU(wxDc.FxDB.bJku(33968), action.CenterAlignPartialView, false);
-                        writer.LTaU(wxDc.FxDB.bJku(33996), action.BackStepOnEdges, false);
-                    }));
+                    // The options object is written through a callback, so its fields are nested
+                    // under the preceding key.
+                    aii state = new aii { writer = writer, action = action };
+                    writer.YTad(new Lg5.Ogg(state.hyr));
                 }
             }
         }
@@ -161,7 +148,7 @@ namespace QJL
 
             // A null short id means the view cannot be referenced from script, so the action
             // writes nothing.
-            var id = action.GetScriptShortId();
+            var id = action.GetAdaptiveViewKey();
             if (id == null)
             {
                 return;
@@ -180,7 +167,7 @@ namespace QJL
             var hrc = (cBB.QBo)context;
 
             writer.oC5t(wxDc.FxDB.bJku(287082), false);
-            tTrP<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo>(writer, action.ActualPathInfoMap, wxDc.FxDB.bJku(286500), wxDc.FxDB.bJku(287106), new ugr.Callback<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo>(info => dTrc(info, writer, hrc)));
+            WritePathInfoMap<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo>(writer, action.ActualPathInfoMap, wxDc.FxDB.bJku(286500), wxDc.FxDB.bJku(287106), new ugr.Callback<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo>(info => dTrc(info, writer, hrc)));
         }
 
         public static void dTrc(this object info, object writerObject, object context)
@@ -235,7 +222,7 @@ namespace QJL
             var hrc = (cBB.QBo)context;
 
             writer.oC5t(wxDc.FxDB.bJku(287082), false);
-            tTrP<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>(writer, action.ActualPathInfoMap, wxDc.FxDB.bJku(287196), wxDc.FxDB.bJku(287224), new ugr.Callback<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>(info => nTrU(info, writer, hrc)));
+            WritePathInfoMap<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>(writer, action.ActualPathInfoMap, wxDc.FxDB.bJku(287196), wxDc.FxDB.bJku(287224), new ugr.Callback<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>(info => nTrU(info, writer, hrc)));
         }
 
         static void nTrU(this object info, object writerObject, object context)
@@ -275,10 +262,10 @@ namespace QJL
                         var info = entry.Value;
                         writer.oC5t(wxDc.FxDB.bJku(265698), false);
                         writer.bTa5(path.c0JP());
-                        writer.NTac(wxDc.FxDB.bJku(287362), FTp0(info.AddItem), false, false);
+                        writer.NTac(wxDc.FxDB.bJku(287362), FTp0(info.SelectionType), false, false);
                         // A rule is written only for the Rule add type. Other types carry just
                         // their FTp0 value.
-                        if (info.AddItem == Quaratia.DocumentModel.Interaction.AddItemType.Rule)
+                        if (info.SelectionType == Quaratia.DocumentModel.Interaction.ItemSelectionType.Rule)
                         {
                             writer.oC5t(wxDc.FxDB.bJku(287380), false);
                             VTpi(info.Rule, writerObject, context);
@@ -439,34 +426,34 @@ namespace QJL
                     {
                         writer.oC5t(wxDc.FxDB.bJku(265698), false);
                         writer.bTa5(path.c0JP());
-                        var removeOtherFilters = action.GetRemoveOtherFilters(objectPath);
+                        var removeOtherFilters = action.remove_other_filters(objectPath);
                         // Removing other filters forces the combo type to Any, whatever combo type
                         // is stored. The value is written as its integer.
-                        var filterComboType = removeOtherFilters ? Quaratia.DocumentModel.Interaction.FilterComboType.Any : action.GetFilterComboType(objectPath);
+                        var filterComboType = removeOtherFilters ? Quaratia.DocumentModel.Interaction.FilterComboType.Any : action.filter_combo_type(objectPath);
                         var filterComboTypeValue = (int)filterComboType;
 
                         writer.LTaU(wxDc.FxDB.bJku(287578), removeOtherFilters, false);
                         writer.KTaN(wxDc.FxDB.bJku(287618), filterComboTypeValue, false);
-                        writer.NTac(wxDc.FxDB.bJku(215178), action.GetLabel(objectPath), false, false);
+                        writer.NTac(wxDc.FxDB.bJku(215178), action.label(objectPath), false, false);
 
                         // Without a condition, the stored filter expression is written and the
                         // column fields are left out. The continue still leaves the using block,
                         // so the object is closed.
-                        if (!action.GetUseCondition(objectPath))
+                        if (!action.use_condition(objectPath))
                         {
                             writer.oC5t(wxDc.FxDB.bJku(287686), false);
-                            VTpi(action.GetFilter(objectPath), writerObject, context);
+                            VTpi(action.filter(objectPath), writerObject, context);
                             continue;
                         }
                         // The column is looked up by id in the repeater's current data. If that
                         // column is gone, the name stored on the action is used instead.
-                        var column = repeater.Data.nTjd(action.GetColumnId(objectPath));
+                        var column = repeater.Data.nTjd(action.column_id(objectPath));
                         writer.oC5t(wxDc.FxDB.bJku(287640), false);
-                        eTps(action.GetCondition(objectPath), writerObject, context);
+                        eTps(action.condition(objectPath), writerObject, context);
 
                         // The column name is lower-cased, so columns whose names differ only by
                         // case produce the same exported value.
-                        writer.NTac(wxDc.FxDB.bJku(287662), (column != null ? column.Name : action.GetColumnName(objectPath)).ToLower(), false, false);
+                        writer.NTac(wxDc.FxDB.bJku(287662), (column != null ? column.Name : action.column_name(objectPath)).ToLower(), false, false);
                     }
                 }
             }

@@ -61,12 +61,12 @@ namespace QJL
 	    					// The column is looked up by id first; if it is not found, the stored
 	    					// column name is used instead, and either name is lowercased before
 	    					// writing.
-	    					fJ1.EJ5 column = repeater.Data.nTjd(((IxAddSortToRepeaterAction)a).GetColumnId(textPath));
+	    					fJ1.EJ5 column = repeater.Data.nTjd(((IxAddSortToRepeaterAction)a).N1ru(textPath));
 	    					writer.oC5t(wxDc.FxDB.bJku(265698), false);
 	    					writer.bTa5(actualPath.c0JP());
-	    					writer.NTac(wxDc.FxDB.bJku(215178), ((IxAddSortToRepeaterAction)a).GetLabel(textPath), false, false);
-	    					writer.LTaU(wxDc.FxDB.bJku(287838), ((IxAddSortToRepeaterAction)a).GetAscending(textPath), false);
-	    					writer.LTaU(wxDc.FxDB.bJku(1690), ((IxAddSortToRepeaterAction)a).GetToggle(textPath), false);
+	    					writer.NTac(wxDc.FxDB.bJku(215178), ((IxAddSortToRepeaterAction)a).c1rS(textPath), false, false);
+	    					writer.LTaU(wxDc.FxDB.bJku(287838), ((IxAddSortToRepeaterAction)a).q1rl(textPath), false);
+	    					writer.LTaU(wxDc.FxDB.bJku(1690), ((IxAddSortToRepeaterAction)a).E1ra(textPath), false);
 	    					string text = wxDc.FxDB.bJku(287662);
 	    					string text2;
 	    					if (!ReferenceEquals(column, null))
@@ -75,13 +75,13 @@ namespace QJL
 	    					}
 	    					else
 	    					{
-	    						text2 = ((IxAddSortToRepeaterAction)a).GetColumnName(textPath);
+	    						text2 = ((IxAddSortToRepeaterAction)a).M1rK(textPath);
 	    					}
 	    					writer.NTac(text, text2.ToLower(), false, false);
 	    					// The sort type enum is written as its integer value, so reordering
 	    					// the enum changes the emitted data.
-	    					writer.KTaN(wxDc.FxDB.bJku(287860), (int)((IxAddSortToRepeaterAction)a).GetSortType(textPath), false);
-	    					writer.LTaU(wxDc.FxDB.bJku(287880), ((IxAddSortToRepeaterAction)a).GetRemoveAllSorts(textPath), false);
+	    					writer.KTaN(wxDc.FxDB.bJku(287860), (int)((IxAddSortToRepeaterAction)a).D1rk(textPath), false);
+	    					writer.LTaU(wxDc.FxDB.bJku(287880), ((IxAddSortToRepeaterAction)a).L1r7(textPath), false);
 	    				}
 	    			}
 	    		}
@@ -135,7 +135,7 @@ namespace QJL
 	    			{
 	    				using (writer.zTa9())
 	    				{
-	    					SetPageType setPageType = ((IxSetRepeaterToPageAction)a).GetSetPageType(textPath);
+	    					SetPageType setPageType = ((IxSetRepeaterToPageAction)a).GetPageType(textPath);
 	    					string @string = SetPageTypeFunctions.GetString(setPageType);
 	    					StringLiteral pageValue = ((IxSetRepeaterToPageAction)a).GetPageValue(textPath);
 	    					writer.oC5t(wxDc.FxDB.bJku(265698), false);
@@ -172,7 +172,7 @@ namespace QJL
 	    			using (writer.zTa9())
 	    			{
 	    				bool noLimit = ((IxSetItemsPerRepeaterPageAction)a).GetNoLimit(textPath);
-	    				StringLiteral itemsPerPageNumber = ((IxSetItemsPerRepeaterPageAction)a).GetItemsPerPage(textPath);
+	    				StringLiteral itemsPerPageNumber = ((IxSetItemsPerRepeaterPageAction)a).GetStringLiteral(textPath);
 	    				writer.oC5t(wxDc.FxDB.bJku(265698), false);
 	    				writer.bTa5(actualPath.c0JP());
 	    				writer.LTaU(wxDc.FxDB.bJku(288110), noLimit, false);
@@ -210,7 +210,7 @@ namespace QJL
 	    {
 	    	ain locals = new ain();
 	    	locals.writer = (global::Quaratia.Writer.PrimitiveWriter)b;
-	    	locals.writer.NTac(wxDc.FxDB.bJku(288180), VB9.SBE.F0N2(((IxAction)a).Description, true), false, false);
+	    	locals.writer.NTac(wxDc.FxDB.bJku(288180), global::HtmlExport.HtmlTextFormatter.ToHtmlText(((IxAction)a).Description, true), false, false);
 	    	locals.writer.oC5t(wxDc.FxDB.bJku(286322), false);
 	    	locals.writer.YTad(new Lg5.Ogg(locals.hyv));
 	    }
@@ -240,14 +240,14 @@ namespace QJL
 	    				// an empty list as the page itself.
 	    				IEnumerable<Guid> ids = flag ? new Guid[0] : actualPath.c0JP();
 	    				writer.bTa5(ids);
-	    				if (value.SupportsRaisedEvents(actualPath))
+	    				if (value.IsReferenceDiagramObject(actualPath))
 	    				{
 	    					writer.oC5t(wxDc.FxDB.bJku(288242), false);
 	    					writer.bTa5(value.RaisedEvents);
 	    				}
 	    				// Raised and fired events are written independently; an entry can carry
 	    				// either, both or neither list.
-	    				if (!value.SupportsFiredEvents(actualPath))
+	    				if (!value.IsNotReferenceDiagramObject(actualPath))
 	    				{
 	    					continue;
 	    				}

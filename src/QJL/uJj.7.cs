@@ -232,7 +232,7 @@ namespace QJL
             Y2a.I2u literalRichText = (Y2a.I2u) ((LiteralExpr) a).LiteralValue;
             IEnumerable<YxyQ.Token> instrumentedText =
                 global::StringFunctions.ExpressionConverter.ParseAll(literalRichText.Text, ((Expr) a).Scope);
-            string text = VB9.SBE.d0Ne(literalRichText, state.hrc, null, false, true);
+            string text = global::HtmlExport.HtmlTextFormatter.ParagraphsToHtml(literalRichText, state.hrc, null, false, true);
             using (state.writer.zTa9())
             {
                 state.writer.NTac("type", "text", false, false);

@@ -13,6 +13,8 @@ namespace QJL
 	{
 		private sealed partial class ahp
 		{
+			internal static readonly ahp jyWz = new ahp();
+
 			internal static ahp Oyly() => jyWz;
 		}
 
@@ -54,8 +56,8 @@ namespace QJL
 			/// </summary>
 			internal void hxf()
 			{
-				writer.NTac(wxDc.FxDB.bJku(285880), VB9.SBE.F0N2(@case.Description, true), false, false);
-				writer.NTac(wxDc.FxDB.bJku(360168), VB9.SBE.F0N2(@case.GetConditionString(true), true), false, false);
+				writer.NTac(wxDc.FxDB.bJku(285880), global::HtmlExport.HtmlTextFormatter.ToHtmlText(@case.Description, true), false, false);
+				writer.NTac(wxDc.FxDB.bJku(360168), global::HtmlExport.HtmlTextFormatter.ToHtmlText(@case.GetDefaultDescription(true), true), false, false);
 				writer.LTaU(wxDc.FxDB.bJku(360202), @case.IsNewIfGroup, false);
 				NxAU color = @case.MyColor;
 				writer.NTac(wxDc.FxDB.bJku(360230), color.Smot(), false, false);
@@ -291,7 +293,7 @@ namespace QJL
 			/// </summary>
 			internal void hxs(FadeWidgetInfo x)
 			{
-				uJj.GTrl(x, writer, hrc);
+				uJj.WriteFadeInfo(x, writer, hrc);
 			}
 		}
 
@@ -404,7 +406,7 @@ namespace QJL
 			/// </summary>
 			internal void hxy(MoveWidgetInfo x)
 			{
-				uJj.FTrC(x, writer, hrc);
+				uJj.WriteMoveInfo(x, writer, hrc);
 			}
 		}
 

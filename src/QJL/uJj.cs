@@ -49,7 +49,7 @@ namespace QJL
         try
         {
           foreach (YJv.oJ2 child in ((Layer) element).DiagramObjects)
-            PT6N(child, writer, context);
+            WriteWidget(child, writer, context);
         }
         finally
         {
@@ -159,7 +159,7 @@ namespace QJL
           string str1 = property.Item4;
           // The prefix and its separator appear only when the fourth tuple value is non-empty.
           string str2 = !global::MelsaVan.StringExtensions.IsEmpty(str1) ? str1 + wxDc.FxDB.bJku(105956) : "";
-          string key = str2 + xT6S(property.Item1) + wxDc.FxDB.bJku(105956) + propertyName;
+          string key = str2 + StateKey(property.Item1) + wxDc.FxDB.bJku(105956) + propertyName;
           ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(key, property.Item3, false, false);
         }
       }
@@ -196,7 +196,7 @@ namespace QJL
           // With filtering on, only objects accepted by IsExported are written; passing false
           // writes every object.
           foreach (YJv.oJ2 diagramObject in !filter ? diagramObjects : Wgh.zgc.bTuF<YJv.oJ2>(diagramObjects, new YgM.igb<YJv.oJ2, bool>(IsExported)))
-            PT6N(diagramObject, writer, context);
+            WriteWidget(diagramObject, writer, context);
         }
         finally
         {
@@ -217,7 +217,7 @@ namespace QJL
           ((yFn.SFf) state).DiagramObjects.vT6L(writer, context, true);
           ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(265912), false);
           // The styles written here belong to the key opened just before.
-          uTrM(((yFn.SFf) state).f0aU(), writer, context, mxxg.PxxU.zm4o);
+          uTrM(((yFn.SFf) state).f0aU(), writer, context, Wgh.zgc.jTqX<Quaratia.Constants.PName>(Rxx1.cxx5.Lm4D));
           ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(265926), false);
           global::Quaratia.Writer.PrimitiveWriter.ObjectScope propertiesScope = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
           try

@@ -194,6 +194,11 @@ namespace UJo
             return Columns.FirstOrDefault(column => column.Name.ToLower().Equals(name));
         }
 
+        public fJ1.EJ5 nTjd(Guid id)
+        {
+            return fTj9(vTj2(id));
+        }
+
         public int vTj2(Guid id)
         {
             for (int i = 0; i < Columns.Count; i++)

@@ -271,7 +271,7 @@ namespace cBB
                 //Generate a unique name
                 do
                 {
-                    widgetName = eU9.FUE.KTWA(count++, 26u, eU9.FUE.Ordering.LowerUpperNumbers);
+                    widgetName = NumberFormatting.RadixConverter.Encode(count++, 26u, NumberFormatting.RadixConverter.Ordering.LowerUpperNumbers);
                 } while (PageIdToNameMapping.ContainsValue(widgetName));
 
                 PageIdToNameMapping[view.Id] = widgetName;
@@ -298,9 +298,9 @@ namespace cBB
         /// </summary>
         private string CreateStyleName(XxxR.jxx6 style, string name = null)
         {
-            string baseName = mBY.NBF.c05t(name ?? style.Name);
+            string baseName = global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssIdentifier(name ?? style.Name);
             int index = 1;
-            baseName = VB9.SBE.R0NH(baseName);
+            baseName = global::HtmlExport.HtmlTextFormatter.ToIdentifier(baseName);
             string styleName = baseName;
             while (ReservedStyleNames.Contains(styleName))
             {
@@ -718,7 +718,7 @@ namespace cBB
                 return fileName;
             }
 
-            return string.Concat(VB9.SBE.X0NF(global::MelsaVan.StringExtensions.First(prefix, 50)), wxDc.FxDB.bJku(68758), fileName);
+            return string.Concat(global::HtmlExport.HtmlTextFormatter.ToFileName(global::MelsaVan.StringExtensions.First(prefix, 50)), wxDc.FxDB.bJku(68758), fileName);
         }
 
         /// <summary>
@@ -737,7 +737,7 @@ namespace cBB
 
             string basePath = path;
             int index = 0;
-            while (Wgh.zgc.zT4Q<string>(Wgh.zgc.Select<string, string>(FileMap.Values, p => IVT.HVG.OTx2(p)), path))
+            while (Wgh.zgc.zT4Q<string>(Wgh.zgc.Select<string, string>(FileMap.Values, p => IVT.HVG.RemoveExtension(p)), path))
             {
                 path = string.Format(wxDc.FxDB.bJku(33084), basePath, index++);
             }
@@ -868,9 +868,9 @@ namespace cBB
             {
                 foreach (CF6.oFZ objectPath in setImageAction.DiagramObjectPaths)
                 {
-                    foreach (IxStyleState state in SetImageStatesInfo.STATES)
+                    foreach (IxStyleState state in SetImageStatesInfo.AllSupportedStates)
                     {
-                        if (setImageAction.IsStaticImage(objectPath, state))
+                        if (setImageAction.IsImageStatic(objectPath, state))
                         {
                             BmV.ImageAsset image = setImageAction.GetStaticImage(objectPath, state);
                             if (image.IsEmpty())
@@ -928,7 +928,7 @@ namespace cBB
             }
 
             Dictionary<int, Dictionary<string, string>> itemStates = _stringPaths[pathId];
-            string stateKey = kmJ.Amk.Normal(state) ? wxDc.FxDB.bJku(285394) : QJL.uJj.eTpE(kmJ.Amk.OsLA(state));
+            string stateKey = kmJ.Amk.Normal(state) ? wxDc.FxDB.bJku(285394) : QJL.uJj.eTpE(kmJ.Amk.Name(state));
 
             // A path that merely repeats the override already recorded for this state is skipped,
             // unless some item has already recorded that same path.

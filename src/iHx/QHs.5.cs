@@ -82,7 +82,7 @@ namespace iHx
             }
             // The default name is passed through the same cleaning used for batch export before it
             // is offered in the dialog.
-            defaultFilename = VB9.SBE.X0NF(defaultFilename);
+            defaultFilename = global::HtmlExport.HtmlTextFormatter.ToFileName(defaultFilename);
             string fileName = "";
             JxCi.txCy ext = new();
             ext.aWXn(ets.AppSettings.dvVe());
@@ -177,7 +177,7 @@ namespace iHx
                     oFv.s0xj(true, false, false, true);
                     string path = Path.Combine(
                         folderDialog.PMgi(),
-                        GetUniqueFileName(VB9.SBE.X0NF(global::MelsaVan.StringExtensions.First(oFv.Name, 50)), folderDialog.Extension, checkIfExistsList, 0)
+                        GetUniqueFileName(global::HtmlExport.HtmlTextFormatter.ToFileName(global::MelsaVan.StringExtensions.First(oFv.Name, 50)), folderDialog.Extension, checkIfExistsList, 0)
                     );
                     using (ox7b.IImage image = oFv.Diagram.i0wq(
                         Editor.ShowBackgroundStyles,
