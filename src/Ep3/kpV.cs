@@ -2,7 +2,7 @@ using static Quaratia.Win32Wrapper.User32;
 using UxuM = global::Quaratia.SizeD;
 using Cvq;
 using norratra;
-using MHG;
+using Prototyping.Windows;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -11,7 +11,6 @@ using GnV;
 using Jr9;
 using sxLR;
 using bpp;
-using opD;
 using xxDG;
 using Px4R;
 using vxqL = global::Geometry.Vector2D;
@@ -27,7 +26,7 @@ using oxKq;
 
 namespace Ep3
 {
-public partial class kpV : dxL6, UH8
+public partial class kpV : dxL6, IToolWindow
 {
 	public override bool ForceWindowShadow {
 		get {
@@ -66,8 +65,8 @@ public partial class kpV : dxL6, UH8
 		}
 	}
 
-	IEnumerable<UH8> mouseDownAttachedWindowsForMove;
-	public IEnumerable<UH8> MouseDownAttachedWindowsForMove {
+	IEnumerable<IToolWindow> mouseDownAttachedWindowsForMove;
+	public IEnumerable<IToolWindow> MouseDownAttachedWindowsForMove {
 		get {
 			return mouseDownAttachedWindowsForMove;
 		}
@@ -76,8 +75,8 @@ public partial class kpV : dxL6, UH8
 		}
 	}
 
-	brh<UH8> mouseDownAttachedBottomForResize;
-	public brh<UH8> MouseDownAttachedBottomForResize {
+	brh<IToolWindow> mouseDownAttachedBottomForResize;
+	public brh<IToolWindow> MouseDownAttachedBottomForResize {
 		get {
 			return mouseDownAttachedBottomForResize;
 		}
@@ -86,8 +85,8 @@ public partial class kpV : dxL6, UH8
 		}
 	}
 
-	brh<UH8> mouseDownAttachedRightForResize;
-	public brh<UH8> MouseDownAttachedRightForResize {
+	brh<IToolWindow> mouseDownAttachedRightForResize;
+	public brh<IToolWindow> MouseDownAttachedRightForResize {
 		get {
 			return mouseDownAttachedRightForResize;
 		}
@@ -116,7 +115,7 @@ public partial class kpV : dxL6, UH8
 		}
 	}
 
-	static readonly brh<UH8> EmptyWindows = new brh<UH8>();
+	static readonly brh<IToolWindow> EmptyWindows = new brh<IToolWindow>();
 
 	static readonly HitTestResult[][] HitTestTable = new HitTestResult[][]
 	{
@@ -172,6 +171,15 @@ public partial class kpV : dxL6, UH8
 		}
 	}
 	
+	/// <summary>
+	/// The window belongs to the manager that placed it; CreateWindow does the rest of the set-up.
+	/// </summary>
+	kpV(rHT a)
+	{
+		VxDz.txDm.oWct5B();
+		WindowManager = a;
+	}
+
 	public static kpV Create(object editor, object manager, Qxqy r)
 	{
 		kpV toolbox = CreateWindow(editor, manager, r);
@@ -188,7 +196,7 @@ public partial class kpV : dxL6, UH8
 	{
 		kpV toolbox = CreateWindow(toolBox, manager, r);
 		toolbox.ToolboxContainer = (A7p)toolBox;
-		brh<UH8> empty = EmptyWindows;
+		brh<IToolWindow> empty = EmptyWindows;
 		toolbox.MouseDownAttachedRightForResize = empty;
 		toolbox.MouseDownAttachedBottomForResize = empty;
 		((JnP)toolBox).Location = new vxqL(0, 0);
@@ -262,7 +270,7 @@ public partial class kpV : dxL6, UH8
 			ToolboxContainer.Ptwn().Bounds.Size = ToolboxContainer.Size;
 		}
 	}
-	global::Geometry.Vector2D MHG.UH8.Location {
+	global::Geometry.Vector2D IToolWindow.Location {
 		get {
 			return VxjY.HBsW(base.Location);
 		}
@@ -271,13 +279,13 @@ public partial class kpV : dxL6, UH8
 		}
 	}
 
-	UxuM MHG.UH8.Size {
+	UxuM IToolWindow.Size {
 		get {
 			return VxjY.SBsJ(base.Size);
 		}
 	}
 
-	UxuM MHG.UH8.ClientSize {
+	UxuM IToolWindow.ClientSize {
 		get {
 			return VxjY.SBsJ(base.ClientSize);
 		}
@@ -315,7 +323,7 @@ public partial class kpV : dxL6, UH8
 		}
 		rHT manager = WindowManager;
 		opO client = (manager != null) ? manager.Client : null;
-		bpe a2 = client as bpe;
+		hdw.Xdn a2 = client as hdw.Xdn;
 		if (a2 != null)
 		{
 			a2.kRj(b);

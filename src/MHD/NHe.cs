@@ -135,6 +135,31 @@ namespace MHD
 		public wAt.XAv AccountButton { get; private set; }
 
 		/// <summary>
+		/// Client must be set before BuildLayout, which reads the groups BuildGroups fills and
+		/// subscribes on the host (build B: lNa.sNZ). One column per child of BuildLayout:
+		/// clipboard, left toolbar, overflow button, zoom and right toolbar.
+		/// </summary>
+		public NHe(hdw.Xdn a)
+		{
+			VxDz.txDm.oWct5B();
+			modeButtons = new List<HAk.ToolbarItem>();
+			leftGroups = new List<List<HAk.ToolbarItem>>();
+			rightGroups = new List<List<HAk.ToolbarItem>>();
+			groupsByName = new Dictionary<string, List<HAk.ToolbarItem>>();
+			Client = a;
+			Anchor = Position.All;
+			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(60d, double.MinValue) });
+			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1d, 14d, double.MaxValue), global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			BuildLayout();
+			// The handler is attached before the stored value is assigned, so the assignment can
+			// reach OnVisibilitySettingChanged.
+			Commands.oWFm().Info.uW9Q(new EventHandler(OnVisibilitySettingChanged));
+			Commands.oWFm().Info.Value = pdN.Yd3.BBB;
+			Resize += new EventHandler<Uvp.DvW>(HandleSizeChanged);
+			KeyStroke += new EventHandler<Cvq.gv7>(OnPreviewKey);
+		}
+
+		/// <summary>
 		/// Escape closes an open overflow popup and marks the key as handled, so it goes no
 		/// further.
 		/// </summary>

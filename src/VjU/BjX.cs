@@ -399,10 +399,10 @@ namespace VjU
                             return null;
                         }
                         MHD.NHe nhe = yhs.shape;
-                        nhe.mCw().koj(true, false);
-                        nhe.SCM().koj(true, false);
-                        yhs.shape.jZ0();
-                        return nhe.mCw();
+                        nhe.PreviewButton.UpdateVisibility(true, false);
+                        nhe.ShareButton.UpdateVisibility(true, false);
+                        yhs.shape.UpdateLayout();
+                        return nhe.PreviewButton;
                     }
                 // The final step has no element. The popup is centred on its owner instead, and
                 // the window itself becomes the target.

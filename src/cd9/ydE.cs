@@ -12,7 +12,7 @@ namespace cd9
     /// right column of the dock panel or floating in its own window. Layout saves are deferred
     /// while suspended.
     /// </summary>
-    public class ydE : dXZ.QX4
+    public partial class ydE : dXZ.QX4
     {
         public event EventHandler<Cvq.gv7> CommandKeyPressed
         {
@@ -216,23 +216,33 @@ namespace cd9
             }
         }
 
-        [SpecialName]
-        public H72.E79 I4f() => 
-            ((H72.E79) this.toolboxes["C5E883B26CB0F9FF423F"]);
-
         /// <summary>
-        /// Each toolbox is registered under a fixed key, and its starting visibility comes from the
-        /// saved layout. A key with no layout entry starts hidden.
+        /// Each toolbox is registered under its own key (UCMM, the key the layout entries and V4g
+        /// callers use), and its starting visibility comes from the saved layout. A key with no
+        /// layout entry starts hidden.
         /// </summary>
         private void CreateToolboxes()
         {
-            this.toolboxes.Add("8F2142F4D0C6B46C3DA3", new M7E.J7h { Visible = this.p4q("8F2142F4D0C6B46C3DA3"), Client = this.client });
-            this.toolboxes.Add("C5E883B26CB0F9FF423F", new H72.E79 { Visible = this.p4q("C5E883B26CB0F9FF423F"), Client = this.client });
-            this.toolboxes.Add("1799D3AE65B0C0209B09", new C7o.i7Y { Visible = this.p4q("1799D3AE65B0C0209B09"), Client = this.client });
-            this.toolboxes.Add("C184693A409996B831C2", new A7P.H7l { Visible = this.p4q("C184693A409996B831C2"), Client = this.client });
-            this.toolboxes.Add("1BE1F412E29987A2780D", new y74.H7L { Visible = this.p4q("1BE1F412E29987A2780D"), Client = this.client });
-            this.toolboxes.Add("D0F818FB10A1732C4E6C", new d7b.s7R { Visible = this.p4q("D0F818FB10A1732C4E6C"), Client = this.client });
-            this.toolboxes.Add("790289B42AB9E711F687", new T7F.R7J { Visible = this.p4q("790289B42AB9E711F687"), Client = this.client });
+            this.AddToolbox(new M7E.J7h());
+            this.AddToolbox(new C7o.i7Y());
+            this.AddToolbox(new A7P.H7l());
+            this.AddToolbox(new y74.H7L());
+            this.AddToolbox(new T7F.R7J());
+            this.CreateLibraryAndStyleToolboxes();
+        }
+
+        /// <summary>The library and style panes (H72.E79, d7b.s7R; ydE.2.cs).</summary>
+        partial void CreateLibraryAndStyleToolboxes();
+
+        /// <summary>
+        /// Visible is set before Client, because the Client setter seeds the pane's setting from it.
+        /// </summary>
+        private void AddToolbox(v7S.s7M box)
+        {
+            string key = box.UCMM();
+            box.Visible = this.p4q(key);
+            box.Client = this.client;
+            this.toolboxes.Add(key, box);
         }
 
         /// <summary>
@@ -391,7 +401,7 @@ namespace cd9
         public void G41(v7X.A7p container, global::Geometry.Vector2D location)
         {
             this.DropTarget = this.V4K(container, location);
-            MHG.UH8 window = container.Utwc();
+            Prototyping.Windows.IToolWindow window = container.Utwc();
             if (window != null)
             {
                 window.SetOpacity(this.DropTarget != null ? 0.4 : 0.8);
@@ -418,7 +428,7 @@ namespace cd9
         /// </summary>
         public fHp.KHW V4K(v7X.A7p currentContainer, global::Geometry.Vector2D location)
         {
-            foreach (MHG.UH8 window in Wgh.zgc.bTuF<MHG.UH8>(this.client.sx1().oIr(), w => !ReferenceEquals(w, currentContainer.Utwc()) && w.CanDropAndSnap))
+            foreach (Prototyping.Windows.IToolWindow window in Wgh.zgc.bTuF<Prototyping.Windows.IToolWindow>(this.client.sx1().oIr(), w => !ReferenceEquals(w, currentContainer.Utwc()) && w.CanDropAndSnap))
             {
                 gxqi.Qxqy windowBounds = window.Rect;
                 if (windowBounds.Contains(location))

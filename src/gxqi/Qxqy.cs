@@ -489,6 +489,34 @@ namespace gxqi
             return this + offset;
         }
 
+        /// <summary>
+        /// The same rect moved to lie inside bounds, each axis on its own and the size unchanged; a
+        /// rect wider or taller than bounds keeps its left or top edge on bounds (build A:
+        /// Geometry.Rect.ConstrainTo).
+        /// </summary>
+        public Qxqy UWMd(Qxqy bounds)
+        {
+            double left = X;
+            double top = Y;
+            if (left < bounds.X)
+            {
+                left = bounds.X;
+            }
+            else if (Right > bounds.Right)
+            {
+                left = Math.Max(bounds.X, bounds.Right - Width);
+            }
+            if (top < bounds.Y)
+            {
+                top = bounds.Y;
+            }
+            else if (Bottom > bounds.Bottom)
+            {
+                top = Math.Max(bounds.Y, bounds.Bottom - Height);
+            }
+            return new Qxqy(left, top, Width, Height);
+        }
+
         public IPointQuad Translate(global::Geometry.Vector2D offset)
         {
             return this + offset;

@@ -51,6 +51,18 @@ namespace i7i
         public bool IsHighlighted;
 
         /// <summary>
+        /// A tab for the tool, labelled with its full name at first. The icon and label fill the
+        /// height of the container's tab row.
+        /// </summary>
+        public ToolButton(s7M tool)
+        {
+            VxDz.txDm.oWct5B();
+            Tool = tool;
+            contentHeight = HtN.Current.Avnq();
+            Truncate();
+        }
+
+        /// <summary>
         /// Gets the Icon of the button.
         /// </summary>
         public IImage Icon

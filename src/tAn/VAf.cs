@@ -256,7 +256,7 @@ namespace tAn
             this.popup.qsxc(this);
             // Items are rebuilt on every opening so check marks and the default command
             // subscription reflect the present state.
-            this.popup.fsxn(new MHD.NHe.yeR(this.popup, this.CreateMenuItems(true)));
+            this.popup.fsxn(new MHD.NHe.OverflowPanel(this.popup, this.CreateMenuItems(true)));
             global::Geometry.Vector2D size = this.AbsoluteLocation;
             // Placement is derived from the control's size: with a height of 40 the offset is
             // (-14, 20).

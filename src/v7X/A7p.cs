@@ -127,7 +127,7 @@ namespace v7X
 							// The tab losing selection gets back the shared truncate level, and
 							// its own level is carried over to the new selection. This keeps the
 							// selected tab's label length stable while the selection moves.
-							selected.izW(false);
+							selected.IsCursor = false;
 							level = selected.Level;
 							selected.Level = truncateLevel;
 						}
@@ -138,7 +138,7 @@ namespace v7X
 							// that case.
 							return;
 						}
-						selected.izW(true);
+						selected.IsCursor = true;
 						selected.Level = level;
 					}
 					// The event is raised after the suspend scope is disposed, so handlers see the
@@ -227,7 +227,7 @@ namespace v7X
 							{
 								return;
 							}
-							selected.RLp();
+							selected.DecreaseLevel();
 							available -= needed;
 						}
 						else
@@ -263,7 +263,7 @@ namespace v7X
 						truncateLevel = truncateLevel + 1;
 						SetTruncateLevel(truncateLevel);
 					}
-					else if (!selected.YL6())
+					else if (!selected.IncreaseLevel())
 					{
 						return;
 					}
@@ -472,7 +472,7 @@ namespace v7X
 
 		private bool dragging;
 
-		private MHG.UH8 window;
+		private Prototyping.Windows.IToolWindow window;
 
 		private ToolboxLayoutInfo layout;
 
@@ -672,7 +672,7 @@ namespace v7X
 			}
 			// Read before removal, since removing the tab clears its selected state. It is used to
 			// move selection to the first remaining tab.
-			bool wasSelected = b.ezm();
+			bool wasSelected = b.IsCursor;
 			using (ttwb().FyoO(true))
 			{
 				using (ttwb().BeginUpdateScope(false))
@@ -758,13 +758,13 @@ namespace v7X
 		{
 			if (pressedTab != null)
 			{
-				pressedTab.WzO = false;
+				pressedTab.IsHighlighted = false;
 				pressedTab.Invalidate(false, false);
 			}
 			pressedTab = a;
 			if (pressedTab != null)
 			{
-				pressedTab.WzO = true;
+				pressedTab.IsHighlighted = true;
 				pressedTab.Invalidate(false, false);
 			}
 		}
@@ -1021,12 +1021,12 @@ namespace v7X
 			return Utwc() != null;
 		}
 
-		public MHG.UH8 Utwc()
+		public Prototyping.Windows.IToolWindow Utwc()
 		{
 			return window;
 		}
 
-		public void PtwN(MHG.UH8 a)
+		public void PtwN(Prototyping.Windows.IToolWindow a)
 		{
 			if (window == a)
 			{
@@ -1064,7 +1064,7 @@ namespace v7X
 			RemoveSelectedContent();
 			Ptwn().Owner = null;
 			OtwU(null);
-			MHG.UH8 hostWindow = Utwc();
+			Prototyping.Windows.IToolWindow hostWindow = Utwc();
 			if (hostWindow != null)
 			{
 				hostWindow.CloseWindow();

@@ -5,7 +5,7 @@ namespace vHC {
     using Quaratia.Client.Interface;
 
     public class rHT {
-        private readonly List<MHG.UH8> windows;
+        private readonly List<Prototyping.Windows.IToolWindow> windows;
         private readonly bool moveAttachedWindows;
         private Ppf.opO client;
 
@@ -27,16 +27,16 @@ namespace vHC {
         }
 
         public rHT() {
-            this.windows = new List<MHG.UH8>();
+            this.windows = new List<Prototyping.Windows.IToolWindow>();
             this.moveAttachedWindows = true;
         }
 
-        public void DI3(MHG.UH8 window) {
+        public void DI3(Prototyping.Windows.IToolWindow window) {
             // Index 0 is the front; new windows go there.
             this.windows.Insert(0, window);
         }
 
-        public void mI1(MHG.UH8 window) {
+        public void mI1(Prototyping.Windows.IToolWindow window) {
             this.windows.Remove(window);
         }
 
@@ -50,12 +50,12 @@ namespace vHC {
         /// Removing and reinserting moves an existing window to index 0. A window not yet in the
         /// list is simply added there.
         /// </summary>
-        public void xIQ(MHG.UH8 window) {
+        public void xIQ(Prototyping.Windows.IToolWindow window) {
             this.mI1(window);
             this.DI3(window);
         }
 
-        public IEnumerable<MHG.UH8> oIr() {
+        public IEnumerable<Prototyping.Windows.IToolWindow> oIr() {
             // Returns the live list, not a copy.
             var k = this.windows;
             return k;
@@ -96,7 +96,7 @@ namespace vHC {
             bottom = edge;
         }
 
-        public global::Geometry.Vector2D yII(MHG.UH8 window) {
+        public global::Geometry.Vector2D yII(Prototyping.Windows.IToolWindow window) {
             // When KCMv() is true, the returned point is offset by the window height from
             // Location.
             return window.Location + (KCMv() ? new global::Geometry.Vector2D(0.0, window.Size.Height) : global::Geometry.Vector2D.Zero);
@@ -253,16 +253,16 @@ namespace vHC {
             return winRect;
         }
 
-        protected virtual gxqi.Qxqy dCMA(MHG.UH8 window, global::Geometry.Vector2D origin, global::Geometry.Vector2D location, gxqi.Qxqy rect) {
+        protected virtual gxqi.Qxqy dCMA(Prototyping.Windows.IToolWindow window, global::Geometry.Vector2D origin, global::Geometry.Vector2D location, gxqi.Qxqy rect) {
             return rect;
         }
 
-        public void eI7(MHG.UH8 window, global::Geometry.Vector2D origin, global::Geometry.Vector2D location, global::Geometry.Vector2D offset, IEnumerable<MHG.UH8> attached) {
-            Jr9.brh<MHG.UH8> attachedWindows = new Jr9.brh<MHG.UH8>(attached);
+        public void eI7(Prototyping.Windows.IToolWindow window, global::Geometry.Vector2D origin, global::Geometry.Vector2D location, global::Geometry.Vector2D offset, IEnumerable<Prototyping.Windows.IToolWindow> attached) {
+            Jr9.brh<Prototyping.Windows.IToolWindow> attachedWindows = new Jr9.brh<Prototyping.Windows.IToolWindow>(attached);
             // Leaves out the moving window and everything carried with it, so the group never
             // snaps to itself. The client rectangle is appended last, so it loses ties against
             // windows.
-            var list = (from win in (IEnumerable<MHG.UH8>)this.windows
+            var list = (from win in (IEnumerable<Prototyping.Windows.IToolWindow>)this.windows
                         where win != window && win.CanDropAndSnap && !attachedWindows.Contains(win)
                         select win.Rect).Append(((EO3.kOV)this.Client.RCAD()).Rect);
 
@@ -389,7 +389,7 @@ namespace vHC {
             return width;
         }
 
-        private bool IsAttached(MHG.UH8 window, gxqi.Qxqy rect, ToolWindowBorders border) {
+        private bool IsAttached(Prototyping.Windows.IToolWindow window, gxqi.Qxqy rect, ToolWindowBorders border) {
             var windowRect = window.Rect;
             var windowLine = this.BorderLine(windowRect, this.Opposite(border));
             var rectLine = this.BorderLine(rect, border);
@@ -408,13 +408,13 @@ namespace vHC {
             return this.Overlap(windowLine, rectLine) > 0.0;
         }
 
-        private void CollectAttached(gxqi.Qxqy winRect, ToolWindowBorders borders, Jr9.brh<MHG.UH8> alreadyFound) {
+        private void CollectAttached(gxqi.Qxqy winRect, ToolWindowBorders borders, Jr9.brh<Prototyping.Windows.IToolWindow> alreadyFound) {
             foreach (var border in this.EachBorder(borders)) {
-                var list = this.windows.Where((MHG.UH8 w) => {
+                var list = this.windows.Where((Prototyping.Windows.IToolWindow w) => {
                     return this.IsAttached(w, winRect, border) && !alreadyFound.Contains(w);
-                }).ToList<MHG.UH8>();
+                }).ToList<Prototyping.Windows.IToolWindow>();
                 if (list.Count > 0) {
-                    alreadyFound.Add((IEnumerable<MHG.UH8>)list);
+                    alreadyFound.JTOa(list);
                     foreach (var win in list) {
                         // The recursion follows only right and bottom neighbours. alreadyFound
                         // stops cycles and repeats.
@@ -424,8 +424,8 @@ namespace vHC {
             }
         }
 
-        public Jr9.brh<MHG.UH8> MI2(MHG.UH8 window, ToolWindowBorders borders) {
-            var result = new Jr9.brh<MHG.UH8>();
+        public Jr9.brh<Prototyping.Windows.IToolWindow> MI2(Prototyping.Windows.IToolWindow window, ToolWindowBorders borders) {
+            var result = new Jr9.brh<Prototyping.Windows.IToolWindow>();
             // The window is seeded into the set so it is never collected as its own neighbour. It
             // is removed again before the set is returned.
             result.Add(window);
@@ -434,11 +434,11 @@ namespace vHC {
             return result;
         }
 
-        public Jr9.brh<MHG.UH8> LIf(MHG.UH8 window) {
+        public Jr9.brh<Prototyping.Windows.IToolWindow> LIf(Prototyping.Windows.IToolWindow window) {
             return this.MI2(window, ToolWindowBorders.Right | ToolWindowBorders.Bottom);
         }
 
-        public void KI5(MHG.UH8 window, gxqi.Qxqy rect, ToolWindowBorders borders, global::Geometry.Vector2D delta, IEnumerable<MHG.UH8> verticalWindows, IEnumerable<MHG.UH8> horizontalWindows) {
+        public void KI5(Prototyping.Windows.IToolWindow window, gxqi.Qxqy rect, ToolWindowBorders borders, global::Geometry.Vector2D delta, IEnumerable<Prototyping.Windows.IToolWindow> verticalWindows, IEnumerable<Prototyping.Windows.IToolWindow> horizontalWindows) {
 
             var resized = rect;
             if ((borders & ToolWindowBorders.Left) > ToolWindowBorders.None) {
@@ -477,10 +477,10 @@ namespace vHC {
             // still change the size.
             resized.Width = Math.Max(100.0, resized.Width);
             resized.Height = Math.Max(50.0, resized.Height);
-            Jr9.brh<MHG.UH8> attachedWindows = new Jr9.brh<MHG.UH8>(verticalWindows.Concat<MHG.UH8>(horizontalWindows));
+            Jr9.brh<Prototyping.Windows.IToolWindow> attachedWindows = new Jr9.brh<Prototyping.Windows.IToolWindow>(verticalWindows.Concat<Prototyping.Windows.IToolWindow>(horizontalWindows));
             // Windows carried by the resize are excluded as snap targets, like the dragged window.
             // Unlike a move, CanDropAndSnap is not checked here.
-            var list = from win in (IEnumerable<MHG.UH8>)this.windows
+            var list = from win in (IEnumerable<Prototyping.Windows.IToolWindow>)this.windows
                        where win != window && !attachedWindows.Contains(win)
                        select new gxqi.Qxqy(win.Location, win.Size);
 
@@ -505,7 +505,7 @@ namespace vHC {
             }
         }
 
-        private void MoveBy(IEnumerable<MHG.UH8> windowsToMove, global::Quaratia.SizeD offset) {
+        private void MoveBy(IEnumerable<Prototyping.Windows.IToolWindow> windowsToMove, global::Quaratia.SizeD offset) {
             foreach (var win in windowsToMove) {
                 var location = win.Location;
                 location.X += offset.Width;
@@ -518,7 +518,7 @@ namespace vHC {
             }
         }
 
-        public void LIc(MHG.UH8 window, int amount, bool shrink) {
+        public void LIc(Prototyping.Windows.IToolWindow window, int amount, bool shrink) {
             var location = window.Location;
             double height;
             if (shrink) {
@@ -540,7 +540,7 @@ namespace vHC {
             window.SetRectangle(new gxqi.Qxqy(location.X, top, window.Size.Width, height));
         }
 
-        public void RIN(MHG.UH8 window, global::Quaratia.SizeD size) {
+        public void RIN(Prototyping.Windows.IToolWindow window, global::Quaratia.SizeD size) {
             var location = window.Location;
             if (KCMv()) {
                 // When KCMv() is true, Y is moved by the height change. For height 200 growing to
@@ -550,7 +550,7 @@ namespace vHC {
             window.SetRectangle(new gxqi.Qxqy(location, size));
         }
 
-        public void AIS(MHG.UH8 window) {
+        public void AIS(Prototyping.Windows.IToolWindow window) {
             var rect = window.Rect;
             // Does nothing when the rectangle already passes this check.
             if (AppRuntime.AppHost.Services.KCl0(rect)) {
