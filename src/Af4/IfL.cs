@@ -4,7 +4,7 @@ namespace Af4
 {
     public class IfL : Qf6.QfZ
     {
-        private VOZ.xOL<GnV.JnP> editor;
+        private Quaratia.ObjectListbox<GnV.JnP> editor;
 
         private bool autoCompleting;
 
@@ -13,15 +13,15 @@ namespace Af4
         private bool focusing;
 
         [System.Runtime.CompilerServices.SpecialName]
-        private P0y.H0b EditBox() => editor.asWx;
+        private P0y.H0b EditBox() => editor.FilterBox;
 
         [System.Runtime.CompilerServices.SpecialName]
-        public string Csgz() => editor.PsWT();
+        public string Csgz() => editor.FilterText;
 
         [System.Runtime.CompilerServices.SpecialName]
         public void qsPw(string a)
         {
-            editor.nsW0(a);
+            editor.FilterText = a;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -72,9 +72,9 @@ namespace Af4
 
         protected override void wCG1()
         {
-            zsKT = new MOb.tO6<GnV.JnP>(wxDc.FxDB.bJku(393780));
+            zsKT = new Quaratia.ObjectListboxScrollView<GnV.JnP>(wxDc.FxDB.bJku(393780));
             zsKT.hsgv(new global::Quaratia.RectD(1d));
-            editor = new VOZ.xOL<GnV.JnP>(zsKT, true);
+            editor = new Quaratia.ObjectListbox<GnV.JnP>(zsKT, true);
             csDE(editor);
         }
 

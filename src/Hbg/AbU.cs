@@ -38,7 +38,6 @@ using uJ0;
 using static uTC.ETT;
 using uvO;
 using V0H;
-using VOZ;
 using vxqL = global::Geometry.Vector2D;
 using wfu;
 using Wgh;
@@ -56,9 +55,9 @@ namespace Hbg {
 
 		private lnD addTabs;
 
-		private xOL<IxRaisedEventControl> eventList;
+		private Quaratia.ObjectListbox<IxRaisedEventControl> eventList;
 
-		private xOL<TextLabel> actionList;
+		private Quaratia.ObjectListbox<TextLabel> actionList;
 
 		private JnPProvider propertiesPanel;
 
@@ -130,35 +129,35 @@ namespace Hbg {
 			tabs.Margin = new SxQx(0.0, 1.0, 0.0, 0.0);
 			addTabs = tabs;
 
-			xOL<IxRaisedEventControl> events = new xOL<IxRaisedEventControl>(FxDB.bJku(178998), false);
-			events.SsWJ(Quaratia.Platform.ControlSize.Small);
+			Quaratia.ObjectListbox<IxRaisedEventControl> events = new Quaratia.ObjectListbox<IxRaisedEventControl>(FxDB.bJku(178998), false);
+			events.FilterBoxSize = Quaratia.Platform.ControlSize.Small;
 			UxuM tabSize = addTabs.esbZ();
 			// Side padding of the list is half the tab strip width at build time. It is read again
 			// for the action list below.
-			events.psWM(new SxQx(tabSize.Width / 2.0, 3.0));
-			events.LsWm(false);
-			events.NsWk = true;
+			events.Padding = new SxQx(tabSize.Width / 2.0, 3.0);
+			events.DrawBorder = false;
+			events.HandlesNavigationKeys = true;
 			eventList = events;
 			AddTargetEvents();
 			// Raised events from the referenced object are appended after the event sections.
 			// CreateRaisedEventItem casts the target object to ReferenceDiagramObject.
 			if (zgc.tTqa(Target.e04V()))
 			{
-				eventList.Bsmz().DsWz(zgc.Select(Target.e04V(), new igb<IxRaisedEventInfo, IxRaisedEventControl>(CreateRaisedEventItem)));
+				eventList.InnerList.DsWz(zgc.Select(Target.e04V(), new igb<IxRaisedEventInfo, IxRaisedEventControl>(CreateRaisedEventItem)));
 			}
-			eventList.Bsmz().HsJ2(OnEventPicked);
-			eventList.Bsmz().esBS(true);
-			eventList.Bsmz().isBY(true);
+			eventList.InnerList.HsJ2(OnEventPicked);
+			eventList.InnerList.esBS(true);
+			eventList.InnerList.isBY(true);
 
-			xOL<TextLabel> actions = new xOL<TextLabel>(FxDB.bJku(179040), false);
-			actions.SsWJ(Quaratia.Platform.ControlSize.Small);
+			Quaratia.ObjectListbox<TextLabel> actions = new Quaratia.ObjectListbox<TextLabel>(FxDB.bJku(179040), false);
+			actions.FilterBoxSize = Quaratia.Platform.ControlSize.Small;
 			tabSize = addTabs.esbZ();
-			actions.psWM(new SxQx(tabSize.Width / 2.0, 5.0));
-			actions.LsWm(false);
-			actions.NsWk = true;
+			actions.Padding = new SxQx(tabSize.Width / 2.0, 5.0);
+			actions.DrawBorder = false;
+			actions.HandlesNavigationKeys = true;
 			actionList = actions;
-			actionList.Bsmz().esBS(true);
-			actionList.Bsmz().isBY(true);
+			actionList.InnerList.esBS(true);
+			actionList.InnerList.isBY(true);
 			IEnumerable<string> actionNames;
 			// Which name the action list is filtered against depends on the type name of the
 			// tree's Dhvx result, so the two resolve actions are never offered together.
@@ -170,8 +169,8 @@ namespace Hbg {
 			{
 				actionNames = zgc.aTu2(ID4.iy2L, new igb<string, bool>(s => s == IxConstants.Localize("ResolveSelected")));
 			}
-			actionList.Bsmz().DsWz(zgc.Select(actionNames, new igb<string, TextLabel>(CreateActionItem)));
-			actionList.Bsmz().HsJ2(OnActionPicked);
+			actionList.InnerList.DsWz(zgc.Select(actionNames, new igb<string, TextLabel>(CreateActionItem)));
+			actionList.InnerList.HsJ2(OnActionPicked);
 
 			addTabs.Pages = new JnP[2] { eventList, actionList };
 			headerGrid = new GridTrackSizeList(new GridTrackSize[2] { GridTrackSize.Fit, GridTrackSize.OneProportion }, new GridTrackSize[1] { GridTrackSize.OneProportion });
@@ -256,11 +255,11 @@ namespace Hbg {
 			// An empty section adds neither a title nor items.
 			if (zgc.tTqa(array))
 			{
-				eventList.Bsmz().DsWX(IxRaisedEventControl.CreateHeader(title));
+				eventList.InnerList.DsWX(IxRaisedEventControl.CreateHeader(title));
 				IxEventType[] array2 = array;
 				foreach (IxEventType x in array2)
 				{
-					eventList.Bsmz().DsWX(new IxRaisedEventControl(x, false, target));
+					eventList.InnerList.DsWX(new IxRaisedEventControl(x, false, target));
 				}
 			}
 		}

@@ -43,7 +43,7 @@ namespace Qf6
 		private int selectedIndex;
 		protected readonly GnV.JnP TsKM;
 		private readonly GnV.JnP buttonArea;
-		protected MOb.tO6<GnV.JnP> zsKT;
+		protected Quaratia.ObjectListboxScrollView<GnV.JnP> zsKT;
 		private Quaratia.Platform.ControlSize controlSize;
 		private double buttonWidth;
 		private bool fixedPopupWidth = false;
@@ -374,7 +374,7 @@ namespace Qf6
 		}
 		protected HOe.OOS<GnV.JnP> xskC()
 		{
-			return zsKT.ysW3;
+			return zsKT.ItemList;
 		}
 		protected nfA.afH AskD()
 		{
@@ -659,7 +659,7 @@ namespace Qf6
 		}
 		protected virtual void wCG1()
 		{
-			zsKT = new MOb.tO6<GnV.JnP>("mainPanel");
+			zsKT = new Quaratia.ObjectListboxScrollView<GnV.JnP>("mainPanel");
 			zsKT.hsgv(new global::Quaratia.RectD((double)1));
 			csDE(zsKT);
 		}
@@ -1271,7 +1271,7 @@ namespace Qf6
 		}
 		public bool OsP5()
 		{
-			return Wgh.zgc.WTqi<wOM.BOy<GnV.JnP>>(xskC(), item => !x0K.P0S.xswg(item));
+			return Wgh.zgc.WTqi<global::Quaratia.ObjectListboxItem<GnV.JnP>>(xskC(), item => !x0K.P0S.xswg(item));
 		}
 		public IEnumerable<GnV.JnP> Items
 		{

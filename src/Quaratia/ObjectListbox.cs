@@ -87,6 +87,11 @@ namespace Quaratia
       DrawBorder = true;
     }
 
+    /// <summary>Builds the listbox on a new scroll view of that name.</summary>
+    public ObjectListbox(string name, bool addPaddingBorder = true) : this(new ObjectListboxScrollView<TItem>(name), addPaddingBorder)
+    {
+    }
+
     public SxQx Padding
     {
       get { return InnerList.csBi(); }
