@@ -501,6 +501,52 @@ namespace YGy
 			return false;
 		}
 		/// <summary>
+		/// One edit that drops the given states' styles from every widget (no build holds the
+		/// body).
+		/// </summary>
+		private global::MelsaVanLib.Edits.CommandEditBase Jtre(IEnumerable<YJv.oJ2> stateWidgets,UTB.CTo[] states)
+		{
+			eh0.dht edit=new eh0.dht(stateWidgets,false,null);
+			foreach(YJv.oJ2 widget in stateWidgets)
+			{
+				foreach(UTB.CTo state in states)
+				{
+					gL8.dLa.Vh9F(widget,state.KhBv,null);
+				}
+			}
+			return edit;
+		}
+		/// <summary>
+		/// Puts the styles of the selected states on the clipboard, under the key ltrN reads, as
+		/// one style holding them as its state styles. A group node gives all its states; each
+		/// style is taken from the first widget of its node (no build holds the body).
+		/// </summary>
+		public bool Rtrc()
+		{
+			if(!Wgh.zgc.tTqa<tQX.ElementBase>(nFk()))
+			{
+				return false;
+			}
+			List<UTB.CTo> stateNodes=Wgh.zgc.ITqD<UTB.CTo>(Wgh.zgc.ATu5<UTB.CTo>(nFk()));
+			foreach(dTh.vTc groupNode in Wgh.zgc.ATu5<dTh.vTc>(nFk()))
+			{
+				stateNodes.AddRange(Wgh.zgc.ATu5<UTB.CTo>(hHF(groupNode)));
+			}
+			wmY.fmF states=new wmY.fmF();
+			foreach(UTB.CTo stateNode in stateNodes)
+			{
+				HxxX.lxxp style=Wgh.zgc.First<YJv.oJ2>(stateNode.Widgets).W00C()[stateNode.KhBv];
+				if(style!=null)
+				{
+					states[stateNode.KhBv]=(HxxX.lxxp)style.Copy(style.Vmsi());
+				}
+			}
+			HxxX.lxxp clipboardStyles=new HxxX.lxxp(Wgh.zgc.First<YJv.oJ2>(widgets).Vmsi(),"",false);
+			clipboardStyles.Vm40(states);
+			eBW.OBD.d0Ft(clipboardStyles,wxDc.FxDB.bJku(83880));
+			return true;
+		}
+		/// <summary>
 		/// Returns true when OCUj is false, so the key counts as handled with nothing pasted.
 		/// Clipboard entries that ummn or Vmm5 flag are skipped.
 		/// </summary>

@@ -114,6 +114,20 @@ namespace gL8
             }
         }
 
+        /// <summary>
+        /// Puts the style into the widget's own style as the style of the state; null drops the
+        /// state's style. The widget gets a new state collection, so an edit made before the call
+        /// still holds the old one (build B's NTg.STS.h7fq, build A's wgPq.GgPi; no build holds the
+        /// body).
+        /// </summary>
+        public static void Vh9F(YJv.oJ2 widget, IxStyleState state, HxxX.lxxp style)
+        {
+            QxdS.ExdM current = widget.MyStyle.FmuK();
+            wmY.fmF styles = current == null || current.Value == null ? new wmY.fmF() : (wmY.fmF)current.Value.Copy();
+            styles[state] = style;
+            widget.MyStyle.Vm40(styles);
+        }
+
         public void ph9Y(System.EventHandler<S2p.ValueEventArgs<bool>> handler) => firstToggleHandlers.Add(handler, true);
 
         public void yh96(System.EventHandler<S2p.ValueEventArgs<bool>> handler) => firstToggleHandlers.Remove(handler);

@@ -76,37 +76,6 @@ namespace Interactions.UIComponents
             ContentStack.InsertControl(1, content, true);
         }
 
-        /// <summary>
-        /// This constructor chains to another overload with a null tree argument; the
-        /// InteractionTree property is used below, so that overload must leave _interactionTree
-        /// set.
-        /// </summary>
-        public InteractionPanel(hdw.Xdn client, bool flag, bool showSuggestions, bool secondFlag) : this(client, flag, (uTC.ETT)null, secondFlag)
-        {
-            // Keeps ReadOnly in step with the client: whenever the sync object changes,
-            // SyncInteractionPanel recomputes it from Client.NCQo().
-            Client.DCA6().SyncOuterObject.Info.uW9Q(new EventHandler(SyncInteractionPanel));
-            InteractionTree.Gt7R(new EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>(HandleTreeSelectionChanged));
-            InteractionTree.aVG(new EventHandler(HandleTreeContentChanged));
-            _showSuggestions = showSuggestions;
-
-            // The insert-link handler is subscribed only when suggestions are shown, since
-            // _suggestionsList is built only in that case and HandleInsertLinkChanged uses it.
-            if (_showSuggestions)
-            {
-                Client.DCA6().InsertLink.oWdD(new EventHandler(HandleInsertLinkChanged));
-            }
-
-            // Must run before the Es7T call below, which adds _newInteractionPanel to the events
-            // stack.
-            BuildNewInteractionPanel();
-            EventsStack.AddControl(_newInteractionPanel, true);
-            // A fixed 50-unit spacer at the end of the content stack.
-            var spacer = new GnV.JnP();
-            spacer.MinimumHeight = 50d;
-            ContentStack.AddControl(spacer, true);
-        }
-
         protected override void OnResize(Uvp.DvW e)
         {
             // Captured before base.OnResize, because the base resize may already change the tree's
@@ -133,7 +102,7 @@ namespace Interactions.UIComponents
 
         public bool ContainsItem(global::Geometry.Vector2D item)
         {
-            gxqi.Qxqy items = InteractionTree.psok();
+            gxqi.Qxqy items = InteractionTree.HostBounds;
             return items.Contains(item);
         }
 
@@ -618,7 +587,7 @@ namespace Interactions.UIComponents
         private void AddEventSections(IEnumerable<IxEventType> eventTypes, bool showAddButtons)
         {
             uJ0.ILifeCycleItem owner = Target.MemberDiagramObjectReference;
-            foreach (KeyValuePair<string, IEnumerable<IxEventType>> section in IxEvent.GetIxSections(eventTypes, owner))
+            foreach (KeyValuePair<string, IEnumerable<IxEventType>> section in IxEvent.GroupEventType(eventTypes, owner))
             {
                 AddEventSection(owner, section.Key, section.Value, showAddButtons);
             }
@@ -813,6 +782,14 @@ namespace Interactions.UIComponents
             _emptyIndicator.Visible = InteractionTree.GH6() == 0;
         }
 
+        /// <summary>
+        /// A suggestion adds its event to the tree, the same way a picked plain event does.
+        /// </summary>
+        private void FtGb(object sender, C20.a2t e)
+        {
+            InteractionTree.yh0G(((IxRaisedEventListControl)sender).EventEntry.Item1);
+        }
+
         private void HandleInsertLinkSuggestionClicked(object sender, C20.a2t e)
         {
             Client.DCA6().InsertLink.Info.Value = true;
@@ -853,6 +830,12 @@ namespace Interactions.UIComponents
             {
                 get { return _isHighlighted; }
                 set { _isHighlighted = value; }
+            }
+
+            private IxRaisedEventListControl()
+            {
+                CornerRadius = 7d;
+                Height = 23d;
             }
 
             /// <summary>
@@ -985,7 +968,7 @@ namespace Interactions.UIComponents
                 RaisedEventId = raisedEventId;
                 PackageId = packageId;
                 _label = new V0H.TextLabel(name, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-                ToolTip = IxEvent.GetRaisedEventToolTip(name, typeName);
+                ToolTip = IxEvent.FormatEventText(name, typeName);
                 BuildLayout(showAddButton);
             }
 
@@ -1003,7 +986,7 @@ namespace Interactions.UIComponents
                 bool isSpecialOwner = owner is yFn.SFf;
                 EventType = eventType;
                 _label = new V0H.TextLabel(IxEvent.GetNoteByEventType(eventType, isSpecialOwner), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-                ToolTip = IxEvent.GetEventTypeDescription(eventType, owner);
+                ToolTip = IxEvent.ToPublishedEventType(eventType, owner);
                 BuildLayout(showAddButton);
             }
 

@@ -8,13 +8,13 @@ namespace Quaratia.DocumentModel.Interaction
     /// This interaction will add a set of items to a repater DataSet. The items will not
     /// be added to the dataset in Quaratia, but will instead appear in the published page.
     /// </summary>
-    public class IxAddItemsToDataSetAction : IxRepeaterAction<AddItemsToDataSetInfo>
+    public partial class IxAddItemsToDataSetAction : IxRepeaterAction<AddItemsToDataSetInfo>
     {
         /// <summary>
         /// Constructor.
         /// </summary>
         /// <param name="parent">Parent context of this interaction instance.</param>
-        public IxAddItemsToDataSetAction(InteractionContext parent)
+        public IxAddItemsToDataSetAction(gzw.qzn parent)
             : base(parent, null)
         {
         }
@@ -24,7 +24,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         /// <param name="parent">Parent context of this interaction instance.</param>
         /// <param name="id">Id of this interaction instance.</param>
-        public IxAddItemsToDataSetAction(InteractionContext parent, Guid id)
+        public IxAddItemsToDataSetAction(gzw.qzn parent, Guid id)
             : base(parent, id)
         {
         }
@@ -44,67 +44,41 @@ namespace Quaratia.DocumentModel.Interaction
             get { yield return Localizer.Translate("AddedBlocks"); }
         }
 
-        protected override string GetActionGroupName(KeyValuePair<ActionTarget, AddItemsToDataSetInfo> actionInfoPair)
-        {
-            return Localizer.Format("Step {0}: Add Items to Data Set on {1}", actionInfoPair.Value.GetDescription(null), actionInfoPair.Key.GetDisplayName());
-        }
-
         public override string TypeName => "IxAddItemsToDataSet";
 
-        /// <summary>
-        /// Expression targets are wrapped in [[ ]] so they display as expressions instead of plain
-        /// text.
-        /// </summary>
-        public override string FormatTargetValue(ActionTarget key, string val) => IsExpressionTarget(key) ? Localizer.Format("[[ {0} ]]", val) : val;
-
-        protected override AddItemsToDataSetInfo CreateActionInfo(ActionTarget key) => new AddItemsToDataSetInfo(GetDocumentContext());
+        protected override AddItemsToDataSetInfo CreateInfoForPath(CF6.oFZ key) => new AddItemsToDataSetInfo(Vmsi());
 
         /// <summary>
         /// Maps ids of the repeater's own columns to ids in the add set; this throws if no action
         /// info exists for the key.
         /// </summary>
-        public IDictionary<Guid, Guid> GetColumnMapping(ActionTarget key) => ActionInfos[key].ActualColToAddCol;
+        public IDictionary<Guid, Guid> GetActualToAddColIds(CF6.oFZ key) => PathsInfoMap[key].ActualColToAddCol;
+
+        /// <summary>The data set of the items to add for the path (the key as stored, not resolved).</summary>
+        public UJo.BJY GetDataSet(CF6.oFZ key) => PathsInfoMap[key].AddDataSet;
 
         /// <summary>
         /// Gives back a copy, so changes to it have no effect until they are passed to
-        /// SetAddDataSet.
+        /// UpdateDataSet.
         /// </summary>
-        public RepeaterDataSet CopyAddDataSet(ActionTarget key) => (RepeaterDataSet) ActionInfos[key].AddDataSet.Copy(GetDocumentContext());
+        public UJo.BJY CopyAddDataSet(CF6.oFZ key) => (UJo.BJY) PathsInfoMap[key].AddDataSet.Copy(Vmsi());
 
-        public void SetAddDataSet(ActionTarget key, RepeaterDataSet newDataSet)
+        public void UpdateDataSet(CF6.oFZ key, UJo.BJY newDataSet)
         {
-            ActionInfos[key].UpdateAddDataSet(newDataSet);
-            SetModified();
+            PathsInfoMap[key].n1rQ(newDataSet);
+            OnActionChanged();
         }
 
-        public void RemoveColumnFromAddSet(ActionTarget key, RepeaterDataSet col)
+        /// <summary>
+        /// Builds or resyncs the add set against the columns of the repeater's data set.
+        /// </summary>
+        public void SetDataSet(CF6.oFZ key, UJo.BJY actual)
         {
-            // The action is marked modified only when a column was actually removed.
-            if (ActionInfos[key].RemoveColFromAddSet(col))
+            // The action is marked modified only when an existing add set had to change.
+            if (PathsInfoMap[key].r1ro(actual))
             {
-                SetModified();
+                OnActionChanged();
             }
-        }
-
-        protected override string GetHorizontalOffset(RelativePosition xPos)
-        {
-            // Positions at or beyond Center anchor to the far edge (100%); the rest anchor at 0.
-            if (xPos >= LayoutConstants.Center)
-            {
-                return "100%";
-            }
-
-            return "0";
-        }
-
-        protected override string GetVerticalOffset(RelativePosition yPos)
-        {
-            if (yPos >= LayoutConstants.Center)
-            {
-                return "100%";
-            }
-
-            return "0";
         }
     }
 }

@@ -25,11 +25,11 @@ namespace Quaratia.DocumentModel.Interaction
     {
         static readonly string DefaultText = Localizer.Instance.Localize( "Move Widget" );
 
-        public IxMoveWidgetAction( DataSet ds, Dictionary<string, double> values ) : base( ds, values )
+        public IxMoveWidgetAction( gzw.qzn ds, Dictionary<string, double> values ) : base( ds, values )
         {
         }
 
-        public IxMoveWidgetAction( DataSet ds, Guid guid ) : base( ds, guid )
+        public IxMoveWidgetAction( gzw.qzn ds, Guid guid ) : base( ds, guid )
         {
         }
 

@@ -51,12 +51,12 @@ namespace Quaratia.DocumentModel.Interaction
             base.UpdateHighlights();
         }
 
-        public IxSetFocusOnWidgetAction(ActionDataCollection dataCollection)
+        public IxSetFocusOnWidgetAction(gzw.qzn dataCollection)
             : base(dataCollection)
         {
         }
 
-        public IxSetFocusOnWidgetAction(ActionDataCollection dataCollection, Guid id)
+        public IxSetFocusOnWidgetAction(gzw.qzn dataCollection, Guid id)
             : base(dataCollection, id)
         {
         }
