@@ -43,7 +43,7 @@ namespace Jqt
         private readonly Dictionary<PName, Wire.ColorPickerWire> colorPickers;
         private readonly global::TwoWayCollections.TwoWayDictionary<THY.HHF, PName> popupControls;
         private hqn.Iqf statusView;
-        private readonly Hly.Xl6<GnV.JnP, PName> containerProperties;
+        private readonly global::Common.Collections.MultiValueDictionary<GnV.JnP, PName> containerProperties;
         private List<Vxs9.Exsh<HxxX.lxxp>> baseStyleItems;
         /// <summary>
         /// Set while the typeface controls are filled from the model, so their change handlers do
@@ -95,7 +95,7 @@ namespace Jqt
             Nt30 = new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, object>();
             colorPickers = new Dictionary<PName, Wire.ColorPickerWire>();
             popupControls = new global::TwoWayCollections.TwoWayDictionary<THY.HHF, PName>();
-            containerProperties = new Hly.Xl6<GnV.JnP, PName>();
+            containerProperties = new global::Common.Collections.MultiValueDictionary<GnV.JnP, PName>();
             baseStyleItems = new List<Vxs9.Exsh<HxxX.lxxp>>();
             this.client = client;
             kxTi.KxTy panelController = controller;
@@ -246,7 +246,7 @@ namespace Jqt
 
         private void EndPreview()
         {
-            if (stylePreview.Tt4a())
+            if (stylePreview.Tt4a)
             {
                 previewTimer.Stop();
                 stylePreview.Ht4x();
@@ -456,7 +456,7 @@ namespace Jqt
 
         private bool IsPreviewing()
         {
-            return stylePreview.Tt4a();
+            return stylePreview.Tt4a;
         }
 
         private void BeginPreview(PName property)
@@ -468,7 +468,7 @@ namespace Jqt
             if (DiagramEditor.OCUj() && objects.Count < 25)
             {
                 stylePreview.lt4R(objects);
-                previewTimer.hCG7(stylePreview.rt4g());
+                previewTimer.hCG7(stylePreview.rt4g);
             }
         }
 
@@ -1087,14 +1087,14 @@ namespace Jqt
         protected OAP.SliderNumberBox rtP2(string label, double double_0, double double_1, double double_2, PName property)
         {
             OAP.SliderNumberBox control = new OAP.SliderNumberBox(label, double_0, double_1, double_2, true, 43.0, 1.0, true, 177.0);
-            control.XoY.hvp5(true);
-            control.po6.qslj(double_2);
-            hnq.Gn7 slider = control.po6;
-            R0q.G07 box = control.XoY;
+            control.Slider.hvp5(true);
+            control.NumberBox.qslj(double_2);
+            hnq.Gn7 slider = control.NumberBox;
+            R0q.G07 box = control.Slider;
             double value = (double)XxxR.jxx6.hmB3[property];
             box.avp1(value);
             slider.Value = value;
-            numberBoxes[control.XoY] = property;
+            numberBoxes[control.Slider] = property;
             return control;
         }
 
@@ -1748,7 +1748,7 @@ namespace Jqt
             if (imageAlignment != null)
             {
                 kxTj.XxTC alignment = (kxTj.XxTC)imageAlignment;
-                ItkA.SelectedCell = new ValueTuple<int, int>((int)alignment.wWDB, (int)alignment.eWDJ);
+                ItkA.SelectedCell = new ValueTuple<int, int>((int)alignment.Horizontal, (int)alignment.Vertical);
             }
         }
 
@@ -2113,7 +2113,7 @@ namespace Jqt
             // The OK-dialog form omits letter case and the text shadow.
             if (fromOkDialog)
             {
-                content.AddControls(new GnV.JnP[] { textStyleLabel, styleButtons, new vQk.WQN(), baselinePanel });
+                content.AddControls(new GnV.JnP[] { textStyleLabel, styleButtons, new global::Separators.SeparatorLine(), baselinePanel });
             }
             else
             {
@@ -2124,8 +2124,8 @@ namespace Jqt
                 shadowControl.Margin = new global::Quaratia.RectD(padding, 0.0, padding, 10.0);
                 baselinePanel.Margin = new global::Quaratia.RectD(padding, 0.0, padding, 0.0);
                 baselinePanel.AddControls(new GnV.JnP[] { letterCaseLabel, letterCaseCombo });
-                content.AddControls(new GnV.JnP[] { textStyleLabel, styleButtons, new vQk.WQN(), baselinePanel });
-                content.AddControl(new vQk.WQN(), true);
+                content.AddControls(new GnV.JnP[] { textStyleLabel, styleButtons, new global::Separators.SeparatorLine(), baselinePanel });
+                content.AddControl(new global::Separators.SeparatorLine(), true);
                 content.AddControl(shadowLabel, true);
                 content.AddControl(shadowControl, true);
             }

@@ -76,6 +76,20 @@ public partial class G07 : H0b
     }
   }
 
+  /// <summary>
+  /// With allowBlank the box starts blank and shows the given blank text (build A's
+  /// NumericTextBox placeholder constructor).
+  /// </summary>
+  public G07(bool allowBlank, bool withSpinButton, string blankText = null) : this(withSpinButton)
+  {
+    if (!allowBlank)
+      return;
+    Nvp6(true);
+    if (!global::MelsaVan.StringExtensions.IsNullOrEmpty(blankText))
+      this.blankText = blankText;
+    Text = this.blankText;
+  }
+
   public double fvp3() => numericValue;
 
   public void avp1(double value) => numericValue = value;

@@ -21,6 +21,13 @@ namespace jqe
 
         private readonly bool enabled;
 
+        public zqK(bool enabled, Xdn client)
+        {
+            trappedStyles = new Dictionary<oJ2, IDisposable>();
+            this.enabled = enabled;
+            this.client = client;
+        }
+
         public bool Tt4a
         {
             get
