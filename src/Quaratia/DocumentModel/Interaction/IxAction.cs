@@ -184,6 +184,15 @@ namespace Quaratia.DocumentModel.Interaction
             return DefaultDisplayInfo;
         }
 
+        /// <summary>
+        /// The display info header without the markers that GetDisplayInfo puts around the target's
+        /// name (so the row shows it highlighted); the name itself stays.
+        /// </summary>
+        public static string RemoveDisplayInfoMarkup(string text)
+        {
+            return text.Replace(StringTable.Get(340028), "").Replace(StringTable.Get(340038), "");
+        }
+
         public virtual String Description2(ActionInfo targetId)
         {
             return "";

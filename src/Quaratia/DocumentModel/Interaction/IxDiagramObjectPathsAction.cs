@@ -36,54 +36,6 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        /// <summary>The default text displayed in the Diagram Object Paths list if it is empty.</summary>
-        public virtual string DefaultDiagramObjectPathsText => LocalizableStrings.ThisWidget;
-
-        public string DiagramObjectPathsText
-        {
-            get { return BuildEnglishDescription(); }
-        }
-
-        /// <summary>
-        /// Paths whose display name equals the "this widget" text are skipped, so a list holding
-        /// only those falls back to the default text rather than returning an empty string.
-        /// </summary>
-        private string BuildEnglishDescription(string emptySetDescription = null)
-        {
-            // An empty list returns the caller's text, or the default when none is given.
-            if (!DiagramObjectPaths.Any()) return emptySetDescription ?? DefaultDiagramObjectPathsText;
-
-            string result = "";
-            foreach (DiagramObjectPath versionedDiagramObjectPath in DiagramObjectPaths)
-            {
-                string str = versionedDiagramObjectPath.GetDisplayName();
-
-                if (str == LocalizableStrings.ThisWidget)
-                {
-                    continue;
-                }
-
-                if (result.Length > 0)
-                {
-                    result += ", ";
-                }
-
-                result += str;
-            }
-
-            if (result.Length > 0)
-            {
-                return result;
-            }
-
-            return DefaultDiagramObjectPathsText;
-        }
-
-        public override string TypeName
-        {
-            get { return Instinct4LocalizableStrings.IxDiagramObjectPathsAction_TypeName; }
-        }
-
         public override IEnumerable<ActionInfo> GetActionInfos()
         {
             for (int i = 0; i < _versionedDiagramObjectPaths.Count; i++)
@@ -221,29 +173,30 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
-        /// The list is registered before it is filled, so the filling relies on SetList keeping
-        /// this same ValueList instance.
+        /// The list is registered before it is filled, so the filling relies on CszB keeping
+        /// this same list instance.
         /// </summary>
-        public override void Save()
+        public override void CommitObjectData()
         {
-            base.Save();
+            base.CommitObjectData();
 
-            ValueList values = new ValueList();
-            GetData().SetList("diagramObjectPaths", values);
+            var values = new yz5.Azg();
+            Lmsk().CszB("diagramObjectPaths", values);
             foreach (DiagramObjectPath path in DiagramObjectPaths)
             {
-                values.Add(new ObjectRefValue(path));
+                values.Add(new hzT.FzG(path));
             }
         }
 
         /// <summary>
         /// Loaded paths are appended to whatever the list already holds, with no duplicate check.
         /// </summary>
-        public override void Load()
+        public override void LoadObjectData()
         {
-            base.Load();
+            base.LoadObjectData();
 
-            _versionedDiagramObjectPaths.AddRange(ReadDiagramObjectPaths(GetData()));
+            foreach (var value in (yz5.Azg)Lmsk().Vszu("diagramObjectPaths"))
+                _versionedDiagramObjectPaths.Add((DiagramObjectPath)((Uz4.TzL)value).vCE1());
         }
     }
 }

@@ -7,7 +7,7 @@ using AxPath = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
 {
-    public abstract class IxPathInfoMapAction<T> : IxDiagramObjectPathsAction, IPathInfoMapAction where T : ActionInfo
+    public abstract partial class IxPathInfoMapAction<T> : IxDiagramObjectPathsAction, IPathInfoMapAction where T : ActionInfo
     {
         protected abstract IEnumerable<string> SectionNames { get; }
 
@@ -51,17 +51,6 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override bool CanHaveMultipleInfos => true;
 
-        protected override void OnIxMapMappedObject()
-        {
-            // Only the first owner placeholder path is replaced with the owner's real path, and
-            // this happens before the base class populates from pending data.
-            var path = DiagramObjectPaths.FirstOrDefault(p => p.f0Jl());
-            if (path != null)
-                ReplacePath(path, GetActualPath(AxPath.e0Bz(Vmsi())));
-
-            base.OnIxMapMappedObject();
-        }
-
         #region IPathInfomapAciton
         public virtual string DefaultInfoText => DisplayName;
 
@@ -69,47 +58,6 @@ namespace Quaratia.DocumentModel.Interaction
         protected virtual bool IsValidToAdd(string sectionName, T action)
         {
             return true;
-        }
-
-        protected virtual string GetInfoText(KeyValuePair<AxPath, T> pair)
-        {
-            return pair.Key.ToDisplayString();
-        }
-
-        string JoinInfoTexts(IEnumerable<KeyValuePair<AxPath, T>> data)
-        {
-            // The separator goes only between texts, never before the first one.
-            return data.Aggregate("", (current, datum) => (!string.IsNullOrEmpty(current) ? current + StringTable.Get(267456) : "") + GetInfoText(datum));
-        }
-
-        public override string EditorText
-        {
-            get
-            {
-                string infoString = "";
-
-                // Page paths are always kept. Other entries are kept only while their resolved
-                // path still finds a diagram object, so stale targets are left out of the editor
-                // text.
-                var validPairs = PathsInfoMap.Where(pair => pair.Key.IsPagePath() || GetActualPath(pair.Key).j0JW(null) != null).ToList();
-
-                foreach (var sectionName in SectionNames)
-                {
-                    // An entry can appear under several sections if IsValidToAdd accepts it for
-                    // each of them.
-                    var validSectionEntries = validPairs.Where(pair => IsValidToAdd(sectionName, pair.Value)).ToList();
-
-                    //If there are info options for this section then add it to the edittext
-                    if (validSectionEntries.Any())
-                    {
-                        infoString += string.IsNullOrEmpty(infoString) ? "" : StringTable.Get(267456);
-                        infoString += TextFormatter.Format(sectionName, new[] { JoinInfoTexts(validSectionEntries) });
-                    }
-                }
-
-                // If no section has entries, the default text is shown instead of an empty string.
-                return string.IsNullOrEmpty(infoString) ? DefaultInfoText : infoString;
-            }
         }
 
         public virtual string ModifyDisplayText(AxPath pathGuid, string path)
@@ -123,18 +71,6 @@ namespace Quaratia.DocumentModel.Interaction
                 return null;
 
             return PathsInfoMap[diagramObjectPathGuid].GetText(GetActualPath(diagramObjectPathGuid));
-        }
-
-        public override (string, string, string) GetDisplayInfo(Guid pathOrStateId)
-        {
-            var diagramObjectPath = GetPathFromInfoId(pathOrStateId);
-            if (diagramObjectPath != null && PathsInfoMap.TryGetValue(diagramObjectPath, out T action) && !string.IsNullOrEmpty(diagramObjectPath.ToDisplayString()))
-            {
-                var header = action.GetInfoText($"{StringTable.Get(340028)}{diagramObjectPath.ToDisplayString()}{StringTable.Get(340038)}", GetActualPath(diagramObjectPath));
-                return (header, action.Describe(), this.Description);
-            }
-
-            return DefaultDisplayInfo;
         }
 
         public override void DeleteActionInfo(Guid pathOrStateId, bool removeEmptyParents = false)
@@ -236,41 +172,6 @@ namespace Quaratia.DocumentModel.Interaction
             return actionInfo;
         }
 
-        public override void ReplacePath(AxPath oldPath, AxPath newPath)
-        {
-            // A null new path means removal: the old entry is dropped if present and nothing is
-            // added.
-            if (newPath == null)
-            {
-                if (ContainsPath(oldPath))
-                    RemovePath(oldPath);
-                return;
-            }
-
-            // If the old path is not held, the new path is added as a new entry instead.
-            if (!ContainsPath(oldPath))
-            {
-                AddPath(newPath);
-                return;
-            }
-
-            // When the old path requires a new info, a fresh info is built for the new path and
-            // the old info is dropped. Otherwise the existing info moves to the new key unchanged.
-            if (oldPath.RequiresNewInfo())
-            {
-                PathsInfoMap.Remove(oldPath);
-                ApplyToPath(newPath);
-            }
-            else
-            {
-                var actionInfo = PathsInfoMap[oldPath];
-                PathsInfoMap.Remove(oldPath);
-                PathsInfoMap[newPath] = actionInfo;
-            }
-
-            OnActionChanged();
-        }
-
         /// <summary>
         /// This is a linear search by info id. The first match wins, and null is returned when
         /// nothing matches.
@@ -292,90 +193,6 @@ namespace Quaratia.DocumentModel.Interaction
             return Guid.Empty;
         }
 
-        public override void UpdateFromData(PathInfoStorage data)
-        {
-            foreach (var pair in PathsInfoMap)
-            {
-                ((ActionInfo)pair.Value).UpdateFromData(data, pair.Key.j0JW(null)?.Data);
-            }
-        }
-
-        #endregion
-
-        #region load/save
-        string Paths
-        {
-            get
-            {
-                return GetPathsElementName(GetLoadContext().GetVersion());
-            }
-        }
-
-        protected virtual string GetPathsElementName(DocumentVersion data)
-        {
-            return StringTable.Get(353194);
-        }
-
-        string Infos
-        {
-            get
-            {
-                return GetInfosElementName(GetLoadContext().GetVersion());
-            }
-        }
-
-        protected virtual string GetInfosElementName(DocumentVersion data)
-        {
-            return StringTable.Get(353208);
-        }
-
-        bool VersionCheck
-        {
-            get
-            {
-                // A load is accepted only when the element holding the paths exists and the loaded
-                // version lies between LoadVersion and the current version, inclusive.
-                if (GetLoadedVersion() >= LoadVersion &&
-                    GetLoadContext().HasElement(Paths))
-                    return GetLoadedVersion() <= DocumentVersions.Current;
-                return false;
-            }
-        }
-
-        protected override void OnLoadComplete()
-        {
-            if (VersionCheck)
-            {
-                // Pending paths and infos are parallel lists: the info at each index belongs to
-                // the path at the same index, so the info list must hold at least as many entries
-                // as the path list.
-                for (var index = 0; index < pendingPathOrStateIds.Count; ++index)
-                {
-                    var actionInfo = pendingActionInfos[index];
-                    // Loaded infos get the same change subscription as infos made by ApplyToPath,
-                    // so later edits to them also mark the action dirty.
-                    actionInfo.InfoChanged += OnActionInfoChanged;
-                    PathsInfoMap[pendingPathOrStateIds[index]] = actionInfo;
-                }
-            }
-            else
-            {
-                OnVersionMismatch();
-            }
-
-            // Both pending lists are cleared on either branch, so after OnLoadComplete the properties
-            // that read them fall back to the map even when the version check failed.
-            pendingPathOrStateIds = null;
-            pendingActionInfos = null;
-
-            base.OnLoadComplete();
-        }
-
-        protected virtual DocumentVersion LoadVersion => DocumentVersions.PathInfoMap;
-
-        protected virtual void OnVersionMismatch()
-        {
-        }
         #endregion
     }
 }

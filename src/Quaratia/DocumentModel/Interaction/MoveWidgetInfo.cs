@@ -1,19 +1,16 @@
-using AIVB;
 using c17M;
 using Variables;
 using dLvA;
 using eLxi;
 using eqzj;
 using hLrm;
-using iygO;
 using nLx6;
-using RIkh;
 using SLxn;
 using aLrA;
 using EVXj;
 using lLQ0;
 using lyIT;
-using dAPE = global::Quaratia.Geometry.Vector2D;
+using dAPE = global::Geometry.Vector2D;
 using yIS3;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.StringFunctionsParser;
@@ -26,7 +23,7 @@ namespace Quaratia.DocumentModel.Interaction
 {
 	/// <summary>
 	/// Describes a widget move step: target values, move kind, easing and optional drag bounds;
-	/// each setter except MoveType calls C1xn even when the value is unchanged.
+	/// each setter except MoveType calls RaiseInfoChanged even when the value is unchanged.
 	/// </summary>
 	public class MoveWidgetInfo : ActionInfo
 	{
@@ -39,7 +36,7 @@ namespace Quaratia.DocumentModel.Interaction
 			set
 			{
 				this.easing = value;
-				base.C1xn();
+				base.RaiseInfoChanged();
 			}
 		}
 
@@ -52,7 +49,7 @@ namespace Quaratia.DocumentModel.Interaction
 			set
 			{
 				this.duration = value;
-				base.C1xn();
+				base.RaiseInfoChanged();
 			}
 		}
 
@@ -65,7 +62,7 @@ namespace Quaratia.DocumentModel.Interaction
 			set
 			{
 				this.trajectory = value;
-				base.C1xn();
+				base.RaiseInfoChanged();
 			}
 		}
 
@@ -78,7 +75,7 @@ namespace Quaratia.DocumentModel.Interaction
 			set
 			{
 				this.xValue = value;
-				base.C1xn();
+				base.RaiseInfoChanged();
 			}
 		}
 
@@ -99,7 +96,7 @@ namespace Quaratia.DocumentModel.Interaction
 			set
 			{
 				this.yValue = value;
-				base.C1xn();
+				base.RaiseInfoChanged();
 			}
 		}
 
@@ -142,13 +139,13 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 			set
 			{
-				// Setting the same move kind again returns early and skips C1xn.
+				// Setting the same move kind again returns early and skips RaiseInfoChanged.
 				if (this.moveType == value)
 				{
 					return;
 				}
 				this.moveType = value;
-				base.C1xn();
+				base.RaiseInfoChanged();
 			}
 		}
 
@@ -161,7 +158,7 @@ namespace Quaratia.DocumentModel.Interaction
 			set
 			{
 				this.boundaryCondition = value;
-				base.C1xn();
+				base.RaiseInfoChanged();
 			}
 		}
 
@@ -196,14 +193,14 @@ namespace Quaratia.DocumentModel.Interaction
 		/// Every boundary term is cast to BinaryExpr; a term of another kind throws here, while
 		/// GetBoundaryExpressions skips it.
 		/// </summary>
-		public override void WLPo(WIkm repeaterScope, WIkm targetRepeaterScope)
+		public override void WLPo(UJo.BJY repeaterScope, UJo.BJY targetRepeaterScope)
 		{
 			this.XValue.RepeaterScope = repeaterScope;
 			this.XValue.TargetRepeaterScope = targetRepeaterScope;
 			this.YValue.RepeaterScope = repeaterScope;
 			this.YValue.TargetRepeaterScope = targetRepeaterScope;
-			List<Expr> list = ExprFunctions.E1YQ(this.BoundaryCondition);
-			bool isEmpty = eVaz.mVap.WV67(list);
+			List<Expr> list = ExprFunctions.SplitConditions(this.BoundaryCondition);
+			bool isEmpty = Wgh.zgc.qTOt(list);
 			if (isEmpty)
 			{
 				return;
@@ -220,7 +217,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// The description is the move text plus, if easing is set, easing name and duration, then
 		/// any drag bounds.
 		/// </summary>
-		public override string GLPQ(AygU pageInfo = null)
+		public override string GetText(CF6.oFZ pageInfo = null)
 		{
 			string text = this.GetMoveText();
 			return this.FormatDescription(text);
@@ -241,7 +238,7 @@ namespace Quaratia.DocumentModel.Interaction
 			return html;
 		}
 
-		public override string bLPf(string javascript, AygU pageInfo)
+		public override string GetInfoText(string javascript, CF6.oFZ pageInfo)
 		{
 			return javascript + ELQe.ULf1(3272) + this.GetMoveText();
 		}
@@ -249,7 +246,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// <summary>
 		/// Gives only the easing and boundary suffix, with no move text in front.
 		/// </summary>
-		public override string ALPv()
+		public override string Describe()
 		{
 			return this.FormatDescription("");
 		}
@@ -264,39 +261,39 @@ namespace Quaratia.DocumentModel.Interaction
 			switch (this.MoveType)
 			{
 			case MoveBehavior.Location:
-				text = AIVB.sIVi.CIVm(ELQe.ULf1(352356), new object[]
+				text = Quaratia.Localization.Localizer.Format(ELQe.ULf1(352356), new object[]
 				{
 					this.XValueText,
 					this.YValueText
 				});
 				break;
 			case MoveBehavior.Delta:
-				text = AIVB.sIVi.CIVm(ELQe.ULf1(352384), new object[]
+				text = Quaratia.Localization.Localizer.Format(ELQe.ULf1(352384), new object[]
 				{
 					this.XValueText,
 					this.YValueText
 				});
 				break;
 			case MoveBehavior.Drag:
-				text = AIVB.sIVi.UIVh(ELQe.ULf1(352412));
+				text = Quaratia.Localization.Localizer.Translate(ELQe.ULf1(352412));
 				break;
 			case MoveBehavior.DragX:
-				text = AIVB.sIVi.UIVh(ELQe.ULf1(352434));
+				text = Quaratia.Localization.Localizer.Translate(ELQe.ULf1(352434));
 				break;
 			case MoveBehavior.DragY:
-				text = AIVB.sIVi.UIVh(ELQe.ULf1(352460));
+				text = Quaratia.Localization.Localizer.Translate(ELQe.ULf1(352460));
 				break;
 			case MoveBehavior.LocationBeforeDrag:
-				text = AIVB.sIVi.UIVh(ELQe.ULf1(352486));
+				text = Quaratia.Localization.Localizer.Translate(ELQe.ULf1(352486));
 				break;
 			case MoveBehavior.WithThis:
-				text = AIVB.sIVi.UIVh(ELQe.ULf1(352526));
+				text = Quaratia.Localization.Localizer.Translate(ELQe.ULf1(352526));
 				break;
 			case MoveBehavior.SizeDeltaX:
-				text = AIVB.sIVi.UIVh(ELQe.ULf1(352548));
+				text = Quaratia.Localization.Localizer.Translate(ELQe.ULf1(352548));
 				break;
 			case MoveBehavior.SizeDeltaY:
-				text = AIVB.sIVi.UIVh(ELQe.ULf1(352598));
+				text = Quaratia.Localization.Localizer.Translate(ELQe.ULf1(352598));
 				break;
 			}
 			return text;
@@ -309,8 +306,8 @@ namespace Quaratia.DocumentModel.Interaction
 		/// </summary>
 		private string GetDragBoundariesText()
 		{
-			List<Expr> list = ExprFunctions.E1YQ(this.BoundaryCondition);
-			bool isEmpty = eVaz.mVap.WV67(list);
+			List<Expr> list = ExprFunctions.SplitConditions(this.BoundaryCondition);
+			bool isEmpty = Wgh.zgc.qTOt(list);
 			string result;
 			if (isEmpty)
 			{
@@ -364,8 +361,8 @@ namespace Quaratia.DocumentModel.Interaction
 		public IDictionary<string, eLxi.mLxb> GetBoundaryExpressions()
 		{
 			this.BoundaryVars.vyIb();
-			List<Expr> list = ExprFunctions.E1YQ(this.BoundaryCondition);
-			bool isEmpty = eVaz.mVap.WV67(list);
+			List<Expr> list = ExprFunctions.SplitConditions(this.BoundaryCondition);
+			bool isEmpty = Wgh.zgc.qTOt(list);
 			IDictionary<string, eLxi.mLxb> result;
 			if (isEmpty)
 			{
@@ -499,14 +496,14 @@ namespace Quaratia.DocumentModel.Interaction
 				});
 				break;
 			}
-			case LogicalComparison.LessThanOrEqual:
+			case LogicalComparison.LessThanEqualTo:
 				result = new xLrO(ELQe.ULf1(297366), Type.Float, "", variable, lessFunction, new eLxi.mLxb[]
 				{
 					(eLxi.mLxb)leftOperand,
 					(eLxi.mLxb)rightOperand
 				});
 				break;
-			case LogicalComparison.GreaterThanOrEqual:
+			case LogicalComparison.GreaterThanEqualTo:
 				result = new xLrO(ELQe.ULf1(297366), Type.Float, "", variable, greaterFunction, new eLxi.mLxb[]
 				{
 					(eLxi.mLxb)leftOperand,

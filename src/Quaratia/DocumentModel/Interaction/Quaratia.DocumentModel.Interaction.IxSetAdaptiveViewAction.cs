@@ -21,13 +21,13 @@ namespace Quaratia.DocumentModel.Interaction
 
 		private Guid _adaptiveViewId;
 
-		public IxSetAdaptiveViewAction(DocumentInteractionModel model)
+		public IxSetAdaptiveViewAction(gzw.qzn model)
 			: base(model)
 		{
 			this.MatchingSizeViewText = LocalizedStrings.Instance.IxSetAdaptiveViewText_DefaultAdaptiveView;
 		}
 
-		public IxSetAdaptiveViewAction(DocumentInteractionModel model, Guid id)
+		public IxSetAdaptiveViewAction(gzw.qzn model, Guid id)
 			: base(model, id)
 		{
 			this.MatchingSizeViewText = LocalizedStrings.Instance.IxSetAdaptiveViewText_DefaultAdaptiveView;

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using lLQ0;
+using Quaratia.Localization;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+    /// <summary>
+    /// The half that needs what the tree lacks: the path's display name (oFZ.C0Jv), the base's
+    /// out half (GetInfoText of an entry, the path/info element names, LoadVersion), the legacy
+    /// label registry (MultiKeyDictionary) and the version constants xIFS.rIst/aIsF, whose
+    /// build C twins are not known.
+    /// </summary>
+    public partial class IxAddSortToRepeaterAction
+    {
+        protected override string GetInfoText(KeyValuePair<CF6.oFZ, AddSortToRepeaterInfo> kvp)
+        {
+            return Localizer.Format(ELQe.ULf1(340100), kvp.Value.GetText(), kvp.Key.C0Jv());
+        }
+
+        protected override string GetPathsElementName(fXY.SXF ver)
+        {
+            return ELQe.ULf1(340176);
+        }
+
+        protected override string GetInfosElementName(fXY.SXF ver)
+        {
+            return ELQe.ULf1(340734);
+        }
+
+        /// <summary>
+        /// Registers each widget's legacy sort label against its current label so older references
+        /// can be translated.
+        /// </summary>
+        public void ConvertLegacy(MultiKeyDictionary<Guid, Guid, string> translator)
+        {
+            // Documents loaded at or after xIFS.rIst are skipped; only earlier ones carry legacy
+            // labels.
+            if (LmsG() >= xIFS.rIst)
+            {
+                return;
+            }
+
+            foreach (var pair in PathsInfoMap)
+            {
+                // Widgets without a legacy label have nothing to translate.
+                if (!string.IsNullOrEmpty(pair.Value.LegacyLabel))
+                {
+                    translator.Register(GetActualPath(pair.Key).d0J3(), AddSortToRepeaterInfo.P1rP, pair.Value.LegacyLabel, pair.Value.Label);
+                }
+            }
+        }
+
+        protected override fXY.SXF LoadVersion => xIFS.aIsF;
+    }
+}
