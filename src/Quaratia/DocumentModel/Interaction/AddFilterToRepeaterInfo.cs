@@ -8,7 +8,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// <summary>
     /// Information about a repeater or dataset filter that is added when an interaction occurs.
     /// </summary>
-    public class AddFilterToRepeaterInfo : ActionInfo
+    public partial class AddFilterToRepeaterInfo : ActionInfo
     {
         /// <summary>
         /// Id of the formatting element when this type of action info is added.
@@ -35,7 +35,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// Constructor.
         /// </summary>
         /// <param name="actionInfoSpecific">ActionInfos.</param>
-        public AddFilterToRepeaterInfo(InteractionContext actionInfoSpecific)
+        public AddFilterToRepeaterInfo(gzw.qzn actionInfoSpecific)
             : base(actionInfoSpecific)
         {
             // Only this constructor sets defaults; the id-taking constructor leaves every field at
@@ -49,7 +49,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         /// <param name="actionInfoSpecific">ActionInfos.</param>
         /// <param name="id">Id of the AddFilterInfo.</param>
-        public AddFilterToRepeaterInfo(InteractionContext actionInfoSpecific, Guid id)
+        public AddFilterToRepeaterInfo(gzw.qzn actionInfoSpecific, Guid id)
             : base(actionInfoSpecific, id)
         {
         }
@@ -58,7 +58,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// Retargets both filter forms, the legacy string filter and the condition expression, so
         /// either one keeps resolving after the repeater context changes.
         /// </summary>
-        public override void MoveParentContext(RepeaterDataSet parentContextPlugin, RepeaterDataSet newParentContext)
+        public override void RegisterRepeaterScope(UJo.BJY parentContextPlugin, UJo.BJY newParentContext)
         {
             if (Filter != null)
             {
@@ -68,7 +68,7 @@ namespace Quaratia.DocumentModel.Interaction
 
             if (Condition != null)
             {
-                Condition.MoveParentContext(parentContextPlugin, newParentContext);
+                Condition.SetRepeaterScope(parentContextPlugin, newParentContext);
             }
         }
 
@@ -79,7 +79,7 @@ namespace Quaratia.DocumentModel.Interaction
             RemoveOtherFilters = true;
             // Starts with an empty legacy filter rather than null, so FilterText and Label work
             // before anything is assigned.
-            Filter = new StringLiteral(GetDocumentContext(), "", null, null, null);
+            Filter = new StringLiteral(Vmsi(), "", null, null, null);
             ColumnId = Guid.Empty;
             ColumnName = string.Empty;
             FilterComboType = FilterComboType.Any;
@@ -102,9 +102,9 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public override string GetDescription(ActionTarget insertAfter = null) => Label;
+        public override string GetText(CF6.oFZ path = null) => Label;
         
-        public override string GetStepDescription(string path, ActionTarget stepBeforeThisStep) => path + ": " + Localizer.Translate("Add") + " " + GetDescription(insertAfter: null);
+        public override string GetInfoText(string header, CF6.oFZ path) => header + ": " + Localizer.Translate("Add") + " " + GetText(null);
 
         /// <summary>
         /// Legacy label dating back to when conditions did not exist.
@@ -162,7 +162,7 @@ namespace Quaratia.DocumentModel.Interaction
             get
             {
                 Expr conditionExpr = Condition;
-                string condition = conditionExpr == null ? null : ExprFunctions.ToDisplayText(conditionExpr, false, false, false);
+                string condition = conditionExpr == null ? null : ExprFunctions.ToDisplayString(conditionExpr, false, false, false);
                 if (condition != null)
                 {
                     // Display text for a column condition starts with this prefix. For ColumnName
@@ -265,81 +265,6 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 _columnId = value;
             }
-        }
-
-        /// <summary>
-        /// Migrates legacy filters to conditional filters.
-        /// </summary>
-        public void MigrateFilters(RepeaterDataSet repeaterScope, RepeaterDataSet repeater)
-        {
-            // Each early return below leaves the legacy filter unchanged and UseCondition false,
-            // so a filter that cannot be converted stays usable as before.
-            if (UseCondition) return;
-
-            if (repeater == null) return;
-
-            // Only the first parsed expression is considered; anything after it is ignored.
-            var filterValues = ExpressionParser.ParseExpressions(Filter.RawValue, Filter.Scope).ToList();
-            if (filterValues.Count == 0) return;
-
-            var comparison = filterValues.First() as OperatorLiteral;
-            if (comparison == null) return;
-
-            var filterOperator = ComparisonUtil.GetLogicalComparison(comparison.GetOperator());
-            // Operators with no logical comparison equivalent cannot become a condition.
-            if (Quaratia.Platform.LogicalComparison.Null == filterOperator) return;
-
-            var itemColumn = GetVariable<ItemColumnExpression>(comparison);
-            if (itemColumn == null) return;
-
-            // The column is matched by exact, case-sensitive name; if no column matches, the
-            // default pair has an empty id and migration stops.
-            var columns = from c in repeater.Columns select new ValuePair<Guid, string>(c.GetId(), c.Name);
-            var columnValue = columns.FirstOrDefault(pair => pair.GetSecond().Equals(itemColumn.GetColumnName()));
-            if (Guid.Empty == columnValue.First)
-                return;
-
-            ColumnName = columnValue.GetSecond();
-            ColumnId = columnValue.First;
-
-            var literal = GetVariable<StringLiteralExpression>(comparison);
-            var variable = GetVariable<VariableExpression>(comparison);
-            // A string literal operand is used as it is; otherwise a variable operand is read
-            // through its ".Text" property. If neither exists, the value is just ".Text".
-            string value = literal?.Value ?? variable?.Value + ".Text";
-
-            var scope = Filter.Scope;
-
-            // The column side is always compared as text, whichever side it held in the legacy
-            // expression.
-            Condition = new BinaryExpr(GetDocumentContext())
-            {
-                Operation = filterOperator,
-                LeftExpr = new StringLiteral(GetDocumentContext(), "item." + ColumnName + ".Text", null, repeaterScope, repeater),
-                RightExpr = new StringLiteral(GetDocumentContext(), value, scope, repeaterScope, repeater)
-            };
-
-            // Set last, so a partial migration never switches the label or filter over to the
-            // condition.
-            UseCondition = true;
-        }
-
-        private static T GetVariable<T>(object value) where T : ParsedExpression
-        {
-            // Callers pass only the OperatorLiteral found by MigrateFilters; any other type would
-            // throw here.
-            var comparison = (OperatorLiteral)value;
-
-            // The left operand is checked first, so if both operands match T, the left one wins.
-            var variable = comparison.GetLeftOperand() as T;
-            if (variable != null)
-                return variable;
-
-            variable = comparison.GetRightOperand() as T;
-            if (variable != null)
-                return variable;
-
-            return default(T);
         }
     }
 }

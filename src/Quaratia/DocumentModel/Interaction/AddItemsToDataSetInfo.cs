@@ -1,16 +1,11 @@
-using CIaT;
-using GO01;
-using KvmD;
-using RIkh;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using tV0a;
-using iygO;
 using lLQ0;
+using Quaratia.Localization;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -20,7 +15,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// </summary>
     public class AddItemsToDataSetInfo : ActionInfo
     {
-        private WIkm addDataSet;
+        private UJo.BJY addDataSet;
 
         /// <summary>
         /// Maps each column id in the target data set to the id of the matching column in
@@ -38,28 +33,28 @@ namespace Quaratia.DocumentModel.Interaction
         {
         }
 
-        public override string GLPQ(AygU widget = null)
+        public override string GetText(CF6.oFZ widget = null)
         {
             if (AddDataSet != null)
             {
-                return AIVB.sIVi.CIVm(ELQe.ULf1(340652), AddDataSet.pI7c());
+                return Localizer.Format(ELQe.ULf1(340652), AddDataSet.lTjr());
             }
 
             return string.Empty;
         }
 
-        public override string bLPf(string formattedName, AygU widget)
+        public override string GetInfoText(string formattedName, CF6.oFZ widget)
         {
             // A null AddDataSet counts as zero rows, so the singular label is chosen.
-            int num = ((AddDataSet != null) ? AddDataSet.pI7c() : 0);
-            string arg = AIVB.sIVi.UIVh(ELQe.ULf1(340274));
+            int num = ((AddDataSet != null) ? AddDataSet.lTjr() : 0);
+            string arg = Localizer.Translate(ELQe.ULf1(340274));
             object obj = num;
             // One row or fewer takes the singular label, more than one takes the plural.
-            object obj2 = ((num <= 1) ? AIVB.sIVi.UIVh(ELQe.ULf1(340680)) : AIVB.sIVi.UIVh(ELQe.ULf1(299588)));
+            object obj2 = ((num <= 1) ? Localizer.Translate(ELQe.ULf1(340680)) : Localizer.Translate(ELQe.ULf1(299588)));
             return string.Format(ELQe.ULf1(205688), formattedName, arg, obj, obj2);
         }
 
-        public override void WLPo(WIkm copiedForPageId, WIkm copiedForCmas)
+        public override void RegisterRepeaterScope(UJo.BJY copiedForPageId, UJo.BJY copiedForCmas)
         {
             // When a copy has no target data set, the existing table and mapping stay as they are.
             if (copiedForCmas != null)
@@ -68,7 +63,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public WIkm AddDataSet
+        public UJo.BJY AddDataSet
         {
             get
             {
@@ -86,26 +81,26 @@ namespace Quaratia.DocumentModel.Interaction
         /// Builds or resyncs AddDataSet against the target set's columns and returns true only when
         /// an existing table had to change; the first build always returns false.
         /// </summary>
-        public bool r1ro(WIkm actual)
+        public bool r1ro(UJo.BJY actual)
         {
             bool result = false;
             if (AddDataSet == null)
             {
                 // The new table starts with one column, so column 0 is renamed in place and only
                 // columns from 1 up are inserted.
-                WIkm newTable = new WIkm(Vmsi());
-                wIaH newColumn = newTable.AIkC(0);
-                wIaH actualColumn = actual.AIkC(0);
+                UJo.BJY newTable = new UJo.BJY(Vmsi());
+                fJ1.EJ5 newColumn = newTable.fTj9(0);
+                fJ1.EJ5 actualColumn = actual.fTj9(0);
                 newColumn.Name = actualColumn.Name;
-                actualColToAddCol[actualColumn.bLCT()] = newColumn.bLCT();
+                actualColToAddCol[actualColumn.RCFt()] = newColumn.RCFt();
                 int num = 1;
-                while (num < actual.GIk7())
+                while (num < actual.dTj8())
                 {
-                    actualColumn = actual.AIkC(num);
-                    newTable.pIk8(num, true, null);
-                    newColumn = newTable.AIkC(num);
+                    actualColumn = actual.fTj9(num);
+                    newTable.DTj5(num, true, null);
+                    newColumn = newTable.fTj9(num);
                     newColumn.Name = actualColumn.Name;
-                    actualColToAddCol[actualColumn.bLCT()] = newColumn.bLCT();
+                    actualColToAddCol[actualColumn.RCFt()] = newColumn.RCFt();
                     num++;
                 }
                 AddDataSet = newTable;
@@ -114,7 +109,7 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 // The list is taken before deleting, because entries cannot be removed from the
                 // dictionary while its keys are being enumerated.
-                List<Guid> list = actualColToAddCol.Keys.Where((Guid id) => actual.HIk5(id) == -1).ToList();
+                List<Guid> list = actualColToAddCol.Keys.Where((Guid id) => actual.vTj2(id) == -1).ToList();
                 if (list.Any())
                 {
                     result = true;
@@ -122,7 +117,7 @@ namespace Quaratia.DocumentModel.Interaction
 
                 foreach (Guid item in list)
                 {
-                    AddDataSet.DeleteColumn(actualColToAddCol[item]);
+                    AddDataSet.DeleteColumn(AddDataSet.vTj2(actualColToAddCol[item]));
                     actualColToAddCol.Remove(item);
                 }
 
@@ -130,12 +125,12 @@ namespace Quaratia.DocumentModel.Interaction
                 // AddDataSet in the same order; for example, a column at 2 that belongs at 0 moves
                 // to 0 before index 1 is looked at.
                 int colIndex = 0;
-                while (colIndex < actual.GIk7())
+                while (colIndex < actual.dTj8())
                 {
-                    wIaH actualColumn = actual.AIkC(colIndex);
-                    if (actualColToAddCol.ContainsKey(actualColumn.bLCT()))
+                    fJ1.EJ5 actualColumn = actual.fTj9(colIndex);
+                    if (actualColToAddCol.ContainsKey(actualColumn.RCFt()))
                     {
-                        wIaH addColumn = AddDataSet.hIkD(actualColToAddCol[actualColumn.bLCT()]);
+                        fJ1.EJ5 addColumn = AddDataSet.nTjd(actualColToAddCol[actualColumn.RCFt()]);
                         if (addColumn.Name != actualColumn.Name)
                         {
                             result = true;
@@ -144,12 +139,12 @@ namespace Quaratia.DocumentModel.Interaction
 
                         // The index is read again on every pass, because earlier moves and inserts
                         // shift positions.
-                        int columnId = AddDataSet.HIk5(addColumn.bLCT());
-                        int targetIndex = actual.HIk5(actualColumn.bLCT());
+                        int columnId = AddDataSet.vTj2(addColumn.RCFt());
+                        int targetIndex = actual.vTj2(actualColumn.RCFt());
                         if (columnId != targetIndex)
                         {
                             result = true;
-                            AddDataSet.PI7x(columnId, targetIndex, fireEvent: true);
+                            AddDataSet.bTjn(columnId, targetIndex, fireEvents: true);
                         }
                     }
                     else
@@ -157,10 +152,10 @@ namespace Quaratia.DocumentModel.Interaction
                         // A target column with no mapping gets a new column inserted at the same
                         // index, so order holds without a move.
                         result = true;
-                        AddDataSet.pIk8(colIndex, true, null);
-                        wIaH addColumn = AddDataSet.AIkC(colIndex);
+                        AddDataSet.DTj5(colIndex, true, null);
+                        fJ1.EJ5 addColumn = AddDataSet.fTj9(colIndex);
                         addColumn.Name = actualColumn.Name;
-                        actualColToAddCol[actualColumn.bLCT()] = addColumn.bLCT();
+                        actualColToAddCol[actualColumn.RCFt()] = addColumn.RCFt();
                     }
 
                     colIndex++;
@@ -174,15 +169,15 @@ namespace Quaratia.DocumentModel.Interaction
         /// Swaps in a replacement table and maps columns again by name, so every mapped column's
         /// name must exist in the new table.
         /// </summary>
-        public void n1rQ(WIkm table)
+        public void n1rQ(UJo.BJY table)
         {
             // The keys are copied first because the dictionary values are reassigned inside the
             // loop.
             foreach (Guid item in actualColToAddCol.Keys.ToList())
             {
                 Guid key = actualColToAddCol[item];
-                string name = AddDataSet.hIkD(key).Name;
-                Guid value = table.nIkR(name).bLCT();
+                string name = AddDataSet.nTjd(key).Name;
+                Guid value = table.hTjH(name).RCFt();
                 actualColToAddCol[item] = value;
             }
             // Assigned last, because the loop reads the old table through AddDataSet.

@@ -1,7 +1,4 @@
-using Quaratia.DocumentModel.Core.Serialization;
-using Quaratia.FileSystem;
 using Quaratia.Model;
-using Quaratia.Xml;
 using System;
 using System.Collections.Generic;
 
@@ -11,14 +8,18 @@ namespace Quaratia.DocumentModel.Interaction
     {
         public static readonly Guid TypeGuid;
 
-        public AddSortToRepeaterInfo(DocumentItem documentItem, Guid guid) : base(documentItem, guid)
+        public AddSortToRepeaterInfo(gzw.qzn documentItem) : base(documentItem)
+        {
+        }
+
+        public AddSortToRepeaterInfo(gzw.qzn documentItem, Guid guid) : base(documentItem, guid)
         {
         }
 
         /// <summary>
         /// Prefers Label, falling back to Description only when Label is empty.
         /// </summary>
-        public override string GetLabelText(IConditionStack conditionStack = null)
+        public override string GetText(CF6.oFZ path = null)
         {
             if (Label.Length > 0)
                 return Label;
@@ -26,11 +27,11 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
-        /// The condition stack is ignored; the text is always built from this step's own label.
+        /// The path is ignored; the text is always built from this step's own label.
         /// </summary>
-        public override string ToolTipText(string label, IConditionStack conditionstack)
+        public override string GetInfoText(string label, CF6.oFZ path)
         {
-            return label + ": " + Loc.Interactions.Sort + ": " + GetLabelText();
+            return label + ": " + Loc.Interactions.Sort + ": " + GetText();
         }
 
         public override string TypeName => "";
@@ -49,9 +50,9 @@ namespace Quaratia.DocumentModel.Interaction
 
         /// <summary>
         /// Label always contains the two ": " separators, so its length is never zero and
-        /// GetLabelText never falls through to Description.
+        /// GetText never falls through to Description.
         /// </summary>
-        public string Label { get => ColName + ": " + GetDescStr(Type) + ": " + OrderDescription; }
+        public string Label { get => ColName + ": " + SortTypeToString(Type) + ": " + OrderDescription; }
 
         public Guid ColId
         {
@@ -108,10 +109,10 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
-        /// With no column chosen the description is empty, so GetLabelText returns an empty string
+        /// With no column chosen the description is empty, so GetText returns an empty string
         /// unless Label is non-empty.
         /// </summary>
-        private string Description => _colId == Guid.Empty ? "" : string.Format(Loc.Interactions.SortByDescription, _colName, GetDescStr(Type), OrderDescription);
+        private string Description => _colId == Guid.Empty ? "" : string.Format(Loc.Interactions.SortByDescription, _colName, SortTypeToString(Type), OrderDescription);
 
         /// <summary>
         /// Toggle switches both the prefix and the direction wording; with Toggle set, the
@@ -123,10 +124,10 @@ namespace Quaratia.DocumentModel.Interaction
         #region Serialization
 
         /// <summary>
-        /// Inverse of GetSortType: the two must map the same six pairs, and any other value gives
+        /// Inverse of StringToSortType: the two must map the same six pairs, and any other value gives
         /// an empty name, so Invalid does not round-trip back to itself.
         /// </summary>
-        public static string GetDescStr(SortType st)
+        public static string SortTypeToString(SortType st)
         {
             switch (st)
             {
@@ -159,7 +160,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// Comparisons are by string value; a null or unmatched name yields SortType.Invalid, and a
         /// non-string argument throws on the cast rather than returning Invalid.
         /// </summary>
-        public static SortType GetSortType(object str)
+        public static SortType StringToSortType(object str)
         {
             return (string)str == SortTypeString ? SortType.String : (string)str == SortTypeInt ? SortType.Int : (string)str == SortTypeDate1 ? SortType.Date1 : (string)str == SortTypeDate2 ? SortType.Date2 : (string)str == SortTypeLocaleString ? SortType.StringCaseSensitive : (string)str == SortTypeAlphaNumeric ? SortType.AlphaNumeric : SortType.Invalid;
         }
@@ -167,7 +168,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// <summary>
         /// The sort type strings.
         /// </summary>
-        public static IEnumerable<string> _sortTypeStrings()
+        public static IEnumerable<string> GetSortTypeStringList()
         {
             yield return SortTypeString;
             yield return SortTypeInt;

@@ -34,13 +34,13 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 var id = pair.Key;
                 var info = pair.Value;
-                // Refresh runs before the legacy label is read, so LegacyLabel and Label reflect
+                // RegisterRepeaterScope runs before the legacy label is read, so LegacyLabel and Label reflect
                 // the current data set and query names.
-                info.Refresh(DataSet, GetRepeaterQueryAndNames(id));
+                info.RegisterRepeaterScope(DataSet, GetTargetDataSet(id));
                 if (!string.IsNullOrEmpty(info.LegacyLabel))
                 {
                     // Keyed by the repeater's widget id, as the sort action does.
-                    lookup.Register(GetActualPath(id).d0J3(), AddFilterToRepeaterInfo.LabelKey, info.LegacyLabel!, info.Label);
+                    lookup.Register(GetActualPath(id).d0J3(), AddFilterToRepeaterInfo.AddedFilterId, info.LegacyLabel!, info.Label);
                 }
             }
         }

@@ -70,7 +70,7 @@ namespace Quaratia.DocumentModel.Interaction
         protected override AddFilterToRepeaterInfo CreateInfoForPath(CF6.oFZ c) => new AddFilterToRepeaterInfo(Vmsi());
 
 
-        public void RefreshInfo(CF6.oFZ repeater) => PathsInfoMap[repeater].Refresh(DataSet, GetRepeaterQueryAndNames(repeater));
+        public void RefreshInfo(CF6.oFZ repeater) => PathsInfoMap[repeater].RegisterRepeaterScope(DataSet, GetTargetDataSet(repeater));
         public string GetLabel(CF6.oFZ repeater) => PathsInfoMap[repeater].Label;
         public string GetFilterText(CF6.oFZ repeater) => PathsInfoMap[repeater].FilterText;
         public StringLiteral? GetFilter(CF6.oFZ repeater) => PathsInfoMap[repeater].Filter;
@@ -84,7 +84,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // The filter is rebuilt from the text on every call, not edited in place, and resolves
             // against the data set and query names current at that moment.
-            PathsInfoMap[page].Filter = new(Vmsi(), filt, labeled, DataSet, GetRepeaterQueryAndNames(page));
+            PathsInfoMap[page].Filter = new(Vmsi(), filt, labeled, DataSet, GetTargetDataSet(page));
             OnActionChanged();
         }
     }

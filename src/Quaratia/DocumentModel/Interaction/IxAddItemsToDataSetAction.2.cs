@@ -13,7 +13,7 @@ namespace Quaratia.DocumentModel.Interaction
     {
         protected override string GetInfoText(KeyValuePair<CF6.oFZ, AddItemsToDataSetInfo> actionInfoPair)
         {
-            return Localizer.Format("Step {0}: Add Items to Data Set on {1}", actionInfoPair.Value.GetDescription(null), actionInfoPair.Key.C0Jv());
+            return Localizer.Format("Step {0}: Add Items to Data Set on {1}", actionInfoPair.Value.GetText(null), actionInfoPair.Key.C0Jv());
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // Widgets without a legacy label have nothing to translate.
                 if (!string.IsNullOrEmpty(pair.Value.LegacyLabel))
                 {
-                    translator.Register(GetActualPath(pair.Key).d0J3(), AddSortToRepeaterInfo.P1rP, pair.Value.LegacyLabel, pair.Value.Label);
+                    translator.Register(GetActualPath(pair.Key).d0J3(), AddSortToRepeaterInfo.TypeGuid, pair.Value.LegacyLabel, pair.Value.Label);
                 }
             }
         }

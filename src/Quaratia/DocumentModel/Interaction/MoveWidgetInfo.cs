@@ -163,8 +163,8 @@ namespace Quaratia.DocumentModel.Interaction
 		}
 
 		/// <summary>
-		/// This constructor leaves xValue and yValue null, so XValueText, YValueText and WLPo throw
-		/// until both are assigned.
+		/// This constructor leaves xValue and yValue null, so XValueText, YValueText and
+		/// RegisterRepeaterScope throw until both are assigned.
 		/// </summary>
 		public MoveWidgetInfo(gzw.qzn globalVars, Guid interactionId) : base(globalVars, interactionId)
 		{
@@ -193,7 +193,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// Every boundary term is cast to BinaryExpr; a term of another kind throws here, while
 		/// GetBoundaryExpressions skips it.
 		/// </summary>
-		public override void WLPo(UJo.BJY repeaterScope, UJo.BJY targetRepeaterScope)
+		public override void RegisterRepeaterScope(UJo.BJY repeaterScope, UJo.BJY targetRepeaterScope)
 		{
 			this.XValue.RepeaterScope = repeaterScope;
 			this.XValue.TargetRepeaterScope = targetRepeaterScope;
