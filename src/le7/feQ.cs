@@ -140,7 +140,7 @@ namespace le7
                             teamController.qvmk(localIds);
                             teamController.Ivm1(purgeIds);
                             // In read-only mode nothing is committed. Unchanged locks can still be
-                            // released, and the listed packages are still passed to t0dH.
+                            // released, and the listed packages are still passed to RefreshPackages.
                             if (!isInReadOnlyMode)
                             {
                                 List<System.Guid> list = GetPackagesToCommit(client, teamController, changedIds);
@@ -158,7 +158,7 @@ namespace le7
                             // cancel it is kept, so the next commit dialog starts with the same
                             // text.
                             savedRevisionComment = null;
-                            ((Ppf.opO)client).PCAU().t0dH(changedIds.Concat(unchangedIds));
+                            ((Ppf.opO)client).PCAU().RefreshPackages(changedIds.Concat(unchangedIds).ToList());
                         }
                     }
                     // ovs6 runs whether or not the dialogs were confirmed, but it is skipped when
@@ -199,10 +199,10 @@ namespace le7
             IEnumerable<vzf.wzO> fileInfo2 = GetFileInfos(purgeIds, ((Ppf.opO)client).rCA5());
             IEnumerable<vzf.wzO> fileInfo3 = GetFileInfos(localIds, ((Ppf.opO)client).rCA5());
             IEnumerable<vzf.wzO> fileInfo4 = GetFileInfos(input, ((Ppf.opO)client).rCA5());
-            // The changed and unchanged split is made only when changes.U0Fl() is false and the
+            // The changed and unchanged split is made only when changes.HasChanges is false and the
             // filtered change list is empty. Otherwise every requested package is treated as
             // changed.
-            if (!((OBr.ChangeSet)changes).U0Fl() && Wgh.zgc.prs(input))
+            if (!((OBr.ChangeSet)changes).HasChanges && Wgh.zgc.prs(input))
             {
                 foreach (vB3.EBV current in teamController.evWh(packageIds))
                 {
@@ -222,9 +222,9 @@ namespace le7
             {
                 changedIds.AddRange(packageIds);
             }
-            // Read-only means there is nothing to commit and changes.U0Fl() is false. In that case
+            // Read-only means there is nothing to commit and changes.HasChanges is false. In that case
             // the dialog gets no comment and is told it cannot edit one.
-            readOnly = (Wgh.zgc.prs(changedIds) && !((OBr.ChangeSet)changes).U0Fl());
+            readOnly = (Wgh.zgc.prs(changedIds) && !((OBr.ChangeSet)changes).HasChanges);
             // When changes are only sent, the dialog is told the packages stay checked out.
             bool returnPackages = !releaseLocks;
             string revisionComment;
@@ -501,8 +501,8 @@ namespace le7
                         // Unmodified is worked out by subtraction: start with all requested
                         // packages, then remove those the fetch returned and those that end up in
                         // checkedOutList.
-                        unmodifiedPackages.Add(b);
-                        unmodifiedPackages.Remove(Wgh.zgc.Select<vzf.wzO, System.Guid>(packageInfo, (vzf.wzO info) => info.PackageId));
+                        unmodifiedPackages.UnionWith(b);
+                        unmodifiedPackages.ExceptWith(Wgh.zgc.Select<vzf.wzO, System.Guid>(packageInfo, (vzf.wzO info) => info.PackageId));
                         IEnumerable<vB3.EBV> tInfos = teamController.evWh(b);
                         List<string> locked = new List<string>();
                         foreach (vB3.EBV current in tInfos)
@@ -537,7 +537,7 @@ namespace le7
                                 }
                             }
                         }
-                        unmodifiedPackages.Remove(checkedOutList);
+                        unmodifiedPackages.ExceptWith(checkedOutList);
                         teamController.XvmK(unmodifiedPackages, hVv.VV2.DT1g(FxDB.bJku(200414)), false);
                         teamController.SvmD(unmodifiedPackages);
                         if (Wgh.zgc.PTqx<string>(locked))
@@ -626,7 +626,7 @@ namespace le7
                 using (RUk.lUN designDocWriteLock = ((Ppf.opO)client).PCAU().Y0ds())
                 {
                     // Order matters: ovm3, then fetch, then BvmQ, then SvmD, and only then ovs6.
-                    // t0dH runs after the lock is released.
+                    // RefreshPackages runs after the lock is released.
                     teamController.ovm3(list);
                     IEnumerable<System.Guid> ignoredIds;
                     IEnumerable<vzf.wzO> files;
@@ -635,7 +635,7 @@ namespace le7
                     teamController.SvmD(list);
                     teamController.ovs6(false);
                 }
-                ((Ppf.opO)client).PCAU().t0dH(list);
+                ((Ppf.opO)client).PCAU().RefreshPackages(list);
             }
             catch (Exception ex)
             {
@@ -922,7 +922,7 @@ namespace le7
             });
 
             // This revision tag gets a different title. The current state is also committed and
-            // saved with g0dO before the export.
+            // saved with Save before the export.
             if (revisionTag == FxDB.bJku(23094))
             {
                 saveDialog.Title = hVv.VV2.IT1i(FxDB.bJku(201026), new object[]
@@ -930,7 +930,7 @@ namespace le7
                     fileTypeName
                 });
                 client.CommitOuterObject(true);
-                client.PCAU().g0dO();
+                client.PCAU().Save();
             }
             else
             {
@@ -1016,7 +1016,7 @@ namespace le7
                 string item2 = valueTuple.Item2;
                 string text = hVv.VV2.IT1i(FxDB.bJku(201272), new object[]
                 {
-                    Quaratia.Platform.Configuration.Configurations.ProductName(false, false),
+                    Quaratia.Platform.Configuration.Configurations.AppendVersion(false, false),
                     requiredVersion,
                     (global::MelsaVan.StringExtensions.IsNotEmpty(item2) ? item2 : item),
                     currentVersion

@@ -388,5 +388,18 @@ namespace qxug
             fillShapes.AddRange((IEnumerable<List<Axqg>>) shapes);
           }
         }
+
+        private sealed class bvu
+        {
+            // One value for each fill colour: 1 where it differs from the stroke colour, else 0.
+            // nWuz only tells zero from nonzero, so the half-pixel inset is dropped only when every
+            // stroke colour equals every fill colour (the exact key values are not known).
+            internal IEnumerable<int> ovr(NxAU strokeColor)
+            {
+                return zgc.Select<NxAU, int>(fillColor, (NxAU fill) => fill != strokeColor ? 1 : 0);
+            }
+
+            public List<NxAU> fillColor;
+        }
     }
 }
