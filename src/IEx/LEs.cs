@@ -1,6 +1,6 @@
 namespace IEx
 {
-    public partial class LEs : Ccf.FcO
+    public partial class LEs : global::MelsaVanLib.Edits.StateEditBase
     {
         public LEs(pxsC.gxsT obj) : base(obj)
         {
@@ -8,9 +8,9 @@ namespace IEx
 
         public override bool vCYT()
         {
-            // Compares the saved I9l state with the current object; lvtH has to be the state
+            // Compares the saved I9l state with the current object; OriginalState has to be the state
             // created by GetState.
-            return ((I9l)lvtH).yvJr((yFn.SFf)Wvt9);
+            return ((I9l)OriginalState).yvJr((yFn.SFf)Target);
         }
 
         public override OcY.acF GetState(pxsC.gxsT obj)

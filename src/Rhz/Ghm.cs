@@ -15,15 +15,15 @@ namespace Rhz
             get
             {
                 // The edited object itself is reported as the only outer object, which requires
-                // Wvt9 to be a global::Quaratia.Diagram.Interface.PanelState.
-                return new[] { (global::Quaratia.Diagram.Interface.PanelState)Wvt9 };
+                // Target to be a global::Quaratia.Diagram.Interface.PanelState.
+                return new[] { (global::Quaratia.Diagram.Interface.PanelState)Target };
             }
         }
 
         public override IEnumerable<oJ2> GetObjectsToSelect(bool flag = false)
         {
             // Selection goes to the object that DynamicPanel returns, not to the edited object.
-            yield return ((global::Quaratia.Diagram.Interface.PanelState)Wvt9).DynamicPanel;
+            yield return ((global::Quaratia.Diagram.Interface.PanelState)Target).DynamicPanel;
         }
     }
 }

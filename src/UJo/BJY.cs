@@ -274,6 +274,12 @@ namespace UJo
             return Rows.Count;
         }
 
+        /// <summary>Adds a row at the end.</summary>
+        public void zTjA(bool fireEvents = true)
+        {
+            STjj(lTjr(), fireEvents);
+        }
+
         /// <summary>Inserts a row with one empty cell per column.</summary>
         public void STjj(int index, bool fireEvents = true)
         {
