@@ -131,7 +131,7 @@ namespace c8K
 			try {
 				// Navigates to an empty id between these two calls before all pages are opened a
 				// second time.
-				m_editor.PCAU ().g0dO ();
+				m_editor.PCAU ().Save ();
 				m_editor.DCAH (System.Guid.Empty, default(System.Guid), false);
 				m_editor.PCAU ().o0d9 ();
 				aUS.hUM.hTmN (wxDc.FxDB.bJku (75800), () => OpenAllPages (m_editor, m_editor.PCAU ()));

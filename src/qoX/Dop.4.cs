@@ -178,7 +178,7 @@ namespace qoX
                 Vvs5(wxDc.FxDB.bJku(361934));
                 SaveDesignDocument();
                 var files = uvmv(commitIds);
-                if (dDocSyncReport.U0Fl())
+                if (dDocSyncReport.HasChanges)
                 {
                     files.Add(IvBQ.Path);
                 }

@@ -197,7 +197,7 @@ namespace qoX {
 
             /// <summary>
             /// Merges the current document into the saved copy, using the base document as the
-            /// common ancestor, and returns what changed. The saved file is written only if U0Fl
+            /// common ancestor, and returns what changed. The saved file is written only if HasChanges
             /// reports changes. It is then reloaded, but that reloaded copy is not used further
             /// here.
             /// </summary>
@@ -319,7 +319,7 @@ namespace qoX {
                 CvW8(result, current, baseline, saved);
                 // The save is skipped when no change was recorded, which leaves the file
                 // untouched.
-                if (result.U0Fl())
+                if (result.HasChanges)
                     nvmF(saved, savedPath, ivWS());
                 saved = LoadDesignDocFromPath(savedPath, ivWS());
                 result.K0VT(copied);

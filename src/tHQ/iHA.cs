@@ -1038,7 +1038,7 @@ namespace tHQ
         private void OnImportFromFile(object a, EventArgs b)
         {
             Client.CommitOuterObject(true);
-            Client.PCAU().g0dO();
+            Client.PCAU().Save();
             qoX.Dop source;
             fXY.SXF version;
             string error;
@@ -1497,7 +1497,7 @@ namespace tHQ
         private void OnShareAsTeamProject(object a, EventArgs b)
         {
             Client.CommitOuterObject(true);
-            Client.PCAU().g0dO();
+            Client.PCAU().Save();
             if (AppRuntime.AppHost.SitePageFileLookup.bCn9())
             {
                 if (Client.PCAU().Team.FvBh())
@@ -1857,7 +1857,7 @@ namespace tHQ
         {
             this.SetStatus(hVv.VV2.DT1g(wxDc.FxDB.bJku(28230)));
             Client.CommitOuterObject(false);
-            Client.PCAU().g0dO();
+            Client.PCAU().Save();
             UVR.EV6.dTiG(Client.PCAU().FileName);
             // A new worker is created on each tick. The field always points at the latest one,
             // which is the one OnClientBeforeClose cancels.
