@@ -113,6 +113,15 @@ namespace H4h
         }
 
         /// <summary>
+        /// Sets the cancel button, for a content that builds its own (as build B's twin
+        /// mEc.hEL.U7Ni).
+        /// </summary>
+        public void khpY(Eff.wfO value)
+        {
+            cancelButton = value;
+        }
+
+        /// <summary>
         /// The control placed before the buttons in the button row (a check box, for example), as
         /// in build B's twin mEc.hEL.g7NS; it is put there when HhpV builds the row.
         /// </summary>
@@ -132,8 +141,8 @@ namespace H4h
             GnV.JnP original = Content;
             BhpS(new Gfl.ffr());
             cancelButton = new Eff.wfO();
-            xhpN().osDP(new EventHandler<C20.a2t>(OnOkClicked));
-            phpU().osDP(new EventHandler<C20.a2t>(OnCancelClicked));
+            xhpN().osDP(new EventHandler<C20.a2t>(xhpF));
+            phpU().osDP(new EventHandler<C20.a2t>(lhpH));
             xhpN().Text = qhp5().OkText;
             phpU().Text = qhp5().CancelText;
 
@@ -155,12 +164,18 @@ namespace H4h
             Content = layout;
         }
 
-        private void OnOkClicked(object sender, C20.a2t e)
+        /// <summary>
+        /// Accepts the dialog; contents that build their own OK button attach it too.
+        /// </summary>
+        protected void xhpF(object sender, C20.a2t e)
         {
             qhp5().Accept();
         }
 
-        private void OnCancelClicked(object sender, C20.a2t e)
+        /// <summary>
+        /// Cancels the dialog; contents that build their own cancel button attach it too.
+        /// </summary>
+        protected void lhpH(object sender, C20.a2t e)
         {
             qhp5().Cancel();
         }

@@ -462,6 +462,60 @@ namespace aMT
 			this.qhp5().Accept();
 		}
 
+		/// <summary>
+		/// The host's closing handler (written after build A's twin, AccountPanel.OnDialogClosing).
+		/// Closing with the primary button (OK, not the close link) runs the mode's browser or key
+		/// action instead and keeps the dialog open: signed out, the browser sign-in (or account
+		/// creation in that mode); unlicensed and signed in, the key dialog; with an assigned
+		/// licence, the account page. Otherwise the dialog closes, the sign-in request marker is
+		/// cleared if a browser sign-in was started, and, as in build A, the program exits when
+		/// no usable licence or trial (GmbR) is left.
+		/// </summary>
+		private void rMe0(object sender, h2J.VariableEventArgs e)
+		{
+			bool handled = false;
+			if (this.qhp5().DialogResult == AxDialogResult.OK && !this.closedByLink)
+			{
+				if (!this.licenseMode)
+				{
+					if (!this.account.HvQv())
+					{
+						this.StartBrowserSignIn(this.createAccountMode);
+						handled = true;
+					}
+				}
+				else if (this.IsUnlicensedSignedOut)
+				{
+					this.StartBrowserSignIn(false);
+					handled = true;
+				}
+				else if (this.IsUnlicensedSignedIn)
+				{
+					this.ShowLicenseKeyDialog(false);
+					handled = true;
+				}
+				else if (this.IsLicensedAssigned)
+				{
+					AppRuntime.AppHost.Services.dClV(yV0.hVt.BT1Y);
+					handled = true;
+				}
+			}
+			if (handled)
+			{
+				e.Value = true;
+				return;
+			}
+			if (this.browserOpened && this.Client != null)
+			{
+				this.Client.eCQ0("");
+			}
+			if (dxAu.IxAq.GmbR())
+			{
+				return;
+			}
+			AppRuntime.AppHost.Services.Exit();
+		}
+
 		private void SetupFooterButtons()
 		{
 			Eff.wfO wfO = new Eff.wfO();
@@ -716,7 +770,7 @@ namespace aMT
 						// not wait for it and does not see any exception from it.
 						Task.Factory.StartNew(() =>
 						{
-							TtF.CommunityLoginForQuaratia.QvUi(ssoResponse);
+							TtF.CommunityLoginForQuaratia.ProcessSsoLogin(ssoResponse);
 						});
 						// The timer stops as soon as a successful response arrives, even if the
 						// account then reports no sign-in. From then on only window activation can
@@ -974,7 +1028,7 @@ namespace aMT
 				}
 				else if (isPc)
 				{
-					this.linksPanel.AddControl(this.JM5L(), true);
+					this.linksPanel.AddControl(this.CreateAlternateKeyLink(), true);
 				}
 				return;
 			}
@@ -1005,7 +1059,7 @@ namespace aMT
 			{
 				this.linksPanel.AddControls(new GnV.JnP[]
 				{
-					this.JM5L()
+					this.CreateAlternateKeyLink()
 				});
 			}
 		}

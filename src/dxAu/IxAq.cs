@@ -229,7 +229,7 @@ namespace dxAu {
                 return stored | GracePeriodFlag(DaysUntilTrialEnd() >= 0d);
             }
             System.Nullable<System.DateTime> serverExpiration = GetServerExpiration();
-            if (Quaratia.Platform.Configuration.Extensions.Subscription(Info.FmZ2())) {
+            if (Quaratia.Platform.Configuration.Extensions.IsSubscription(Info.FmZ2())) {
                 if (serverExpiration.HasValue) {
                     double serverDays = global::Shared.Numerics.NumberExtensions.DaysUntil(serverExpiration.Value, true);
                     double graceDays = serverDays - 6d;
@@ -555,12 +555,11 @@ namespace dxAu {
                 wxDc.FxDB.bJku(438982),
                 wxDc.FxDB.bJku(439114)
             };
-            EditionDecryptors = new System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, bxAd.uxAx>> {
-                yP7.xPQ.New<Quaratia.Platform.RpEdition, bxAd.uxAx>(Quaratia.Platform.RpEdition.Team, CreateDecryptor(Quaratia.Platform.Configuration.Configurations.TeamEncryptionKey)),
-                yP7.xPQ.New<Quaratia.Platform.RpEdition, bxAd.uxAx>(Quaratia.Platform.RpEdition.Pro, CreateDecryptor(Quaratia.Platform.Configuration.Configurations.ProEncryptionKey)),
-                yP7.xPQ.New<Quaratia.Platform.RpEdition, bxAd.uxAx>(Quaratia.Platform.RpEdition.Enterprise, CreateDecryptor(Quaratia.Platform.Configuration.Configurations.EnterpriseEncryptionKey)),
-                yP7.xPQ.New<Quaratia.Platform.RpEdition, bxAd.uxAx>(Quaratia.Platform.RpEdition.Team, CreateDecryptor(Quaratia.Platform.Configuration.Configurations.CaltevexTeamEncryptionKey))
-            };
+            // The edition decryptors need the licence keys of Configurations.2.cs, whose decryption
+            // (Shaggy) is lost; they are added in IxAq.2.cs. While that half is out of the build the
+            // list stays empty, so DecodeLicense refuses every key (state None, never licensed).
+            EditionDecryptors = new System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, bxAd.uxAx>>();
+            AddEditionDecryptors(EditionDecryptors);
             if (!settingHandlerRegistered) {
                 JmCt(false, true);
             }
@@ -605,7 +604,7 @@ namespace dxAu {
                     if (IsTrialActive()) {
                         edition = Quaratia.Platform.RpEdition.Enterprise;
                     }
-                    Quaratia.Platform.Configuration.Configurations.SetEdition(edition);
+                    Quaratia.Platform.Configuration.Configurations.SetActiveEdition(edition);
                 }
             }
             var store = System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForAssembly();
@@ -626,7 +625,7 @@ namespace dxAu {
             }
         }
         private static void OnSettingChanged(object sender, object e) {
-            System.Nullable<int> setting = ((Qvm.Rvw)e).cvFP();
+            System.Nullable<int> setting = ((Qvm.Rvw)e).GetValue();
             if (setting.HasValue && setting != 0) {
                 return;
             }
@@ -755,7 +754,7 @@ namespace dxAu {
             if (IxAq.LicenseCandidate.AreEqual(preferred, localLicense)) {
                 XxA7.txAQ localInfo = DecodeLicense(localLicense.Licensee, localLicense.Key, false);
                 long ticks;
-                if (localInfo == null || !Quaratia.Platform.Configuration.Extensions.Subscription(localInfo.FmZ2())) {
+                if (localInfo == null || !Quaratia.Platform.Configuration.Extensions.IsSubscription(localInfo.FmZ2())) {
                     ticks = 0L;
                 }
                 else {
@@ -778,18 +777,18 @@ namespace dxAu {
                         CmCL("");
                         Hvl.kvr account = ets.AppSettings.Tv2y();
                         if (account.nvKl()) {
-                            string url = string.Concat(Ewx.Rws.Us5y(), wxDc.FxDB.bJku(439270));
+                            string url = string.Concat(Ewx.Rws.AppUrl, wxDc.FxDB.bJku(439270));
                             sPO.LPv<string, string> fields = new sPO.LPv<string, string>();
                             fields[wxDc.FxDB.bJku(69118)] = account.Email;
-                            fields[wxDc.FxDB.bJku(69266)] = sUu.uUq.KTsR(account.Password);
-                            SetLicenseResponse(Ewx.Rws.Hsfr<Quaratia.Platform.Configuration.RpResponseObject<Quaratia.Platform.Configuration.LicenseInfoResponse>>(url, fields, null, null, true, !quiet, null));
+                            fields[wxDc.FxDB.bJku(69266)] = global::MelsaVan.Crypto.StringEncryption.Decrypt(account.Password);
+                            SetLicenseResponse(Ewx.Rws.Upload<Quaratia.Platform.Configuration.RpResponseObject<Quaratia.Platform.Configuration.LicenseInfoResponse>>(url, fields, null, null, true, !quiet, null));
                             CmCL(GetLicenseResponse() != null ? GetLicenseResponse().errorMessage ?? "" : global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.ServerNoResponse, "", ""));
                             if (GetLicenseResponse() != null && GetLicenseResponse().ErrorType == Quaratia.International.ValderoErrorType.AuthenticationFailed) {
                                 account.HvKK();
                             }
                         }
                         else if (account.hvKZ()) {
-                            SetLicenseResponse(Ewx.Rws.Hsfr<Quaratia.Platform.Configuration.RpResponseObject<Quaratia.Platform.Configuration.LicenseInfoResponse>>(string.Concat(Ewx.Rws.Us5y(), wxDc.FxDB.bJku(439318), System.Uri.EscapeDataString(account.Token)), new sPO.LPv<string, string>(), null, null, true, !quiet, null));
+                            SetLicenseResponse(Ewx.Rws.Upload<Quaratia.Platform.Configuration.RpResponseObject<Quaratia.Platform.Configuration.LicenseInfoResponse>>(string.Concat(Ewx.Rws.AppUrl, wxDc.FxDB.bJku(439318), System.Uri.EscapeDataString(account.Token)), new sPO.LPv<string, string>(), null, null, true, !quiet, null));
                             CmCL(GetLicenseResponse() != null ? GetLicenseResponse().errorMessage ?? "" : global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.ServerNoResponse, "", ""));
                             if (GetLicenseResponse() != null && GetLicenseResponse().ErrorType == Quaratia.International.ValderoErrorType.AuthenticationFailed) {
                                 account.HvKK();
@@ -1054,6 +1053,7 @@ namespace dxAu {
         private static bool IsBlockedKey(object key) {
             return System.Array.IndexOf<string>(BlockedKeys, (string)key) > -1;
         }
+        static partial void AddEditionDecryptors(System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, bxAd.uxAx>> decryptors);
         private static bxAd.uxAx CreateDecryptor(object key) {
             bxAd.uxAx decryptor = new bxAd.uxAx(bxAd.uxAx.ServiceProviderEnum.Rijndael);
             decryptor.QmZO(wxDc.FxDB.bJku(439480));
@@ -1099,7 +1099,7 @@ namespace dxAu {
                 byte[] version = new byte[2];
                 System.Array.Copy(data, 24, version, 0, 2);
                 Quaratia.Platform.Configuration.Term term = (Quaratia.Platform.Configuration.Term)data[26];
-                if (!Quaratia.Platform.Configuration.Extensions.Subscription(term)) {
+                if (!Quaratia.Platform.Configuration.Extensions.IsSubscription(term)) {
                     term = Quaratia.Platform.Configuration.Term.Perpetual;
                 }
                 else if (term == Quaratia.Platform.Configuration.Term.Monthly && expiration < new System.DateTime(2021, 5, 15)) {
@@ -1128,7 +1128,7 @@ namespace dxAu {
             if (!MatchesLicensee(licensee, data)) {
                 return Quaratia.Platform.LicenseExpirationState.Valid | Quaratia.Platform.LicenseExpirationState.IncorrectLicensee;
             }
-            if (Quaratia.Platform.Configuration.Extensions.Subscription(term) && expiration < System.DateTime.UtcNow.Date) {
+            if (Quaratia.Platform.Configuration.Extensions.IsSubscription(term) && expiration < System.DateTime.UtcNow.Date) {
                 return Quaratia.Platform.LicenseExpirationState.Valid | Quaratia.Platform.LicenseExpirationState.Expired;
             }
             return Quaratia.Platform.LicenseExpirationState.Valid;
@@ -1391,7 +1391,7 @@ namespace dxAu {
                 this.info = IxAq.DecodeLicense(a, b, false);
                 this.edition = new System.Nullable<Quaratia.Platform.RpEdition>(Info.omZH());
                 this.expiration = new System.Nullable<System.DateTime>(Info.BmZ7());
-                this.isSubscription = Quaratia.Platform.Configuration.Extensions.Subscription(Info.FmZ2());
+                this.isSubscription = Quaratia.Platform.Configuration.Extensions.IsSubscription(Info.FmZ2());
             }
             [System.Runtime.CompilerServices.SpecialName]
             public System.Nullable<Quaratia.Platform.RpEdition> GetEdition() {

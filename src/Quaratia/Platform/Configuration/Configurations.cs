@@ -74,6 +74,14 @@ namespace Quaratia.Platform.Configuration
             }
         }
 
+        /// <summary>
+        /// Puts back the edition Active starts with (Team, see the static constructor), as when no
+        /// licence has set one.
+        /// </summary>
+        public static void ResetEdition()
+        {
+            SetActiveEdition(RpEdition.Team);
+        }
 
         /// <summary>
         /// Every branch, including the default, yields an empty string, so the result does not
