@@ -75,7 +75,7 @@ namespace CKx
         public override void bFrM(C7v mouse)
         {
             // With a single entry there is nowhere to move it, so the drop is skipped.
-            if (gYmv && _keysSortedByPosition.GetItemCount() > 1)
+            if (DragSet && _keysSortedByPosition.GetItemCount() > 1)
             {
                 PerformMouseDragAction(_mouseDownKey, mouse.Location);
                 WYUT(true, false);
@@ -92,7 +92,7 @@ namespace CKx
             // The last location is stored even when no drag is running, because OnPaint uses it to
             // choose the highlight edge.
             _lastMouseLocation = mouse.Location;
-            if (gYmv && _keysSortedByPosition.GetItemCount() > 1)
+            if (DragSet && _keysSortedByPosition.GetItemCount() > 1)
             {
                 WYUT(false, false);
             }
@@ -199,7 +199,7 @@ namespace CKx
             var sortedItemAreas = GetSortedKeys(_lastMouseLocation);
             // The border is always painted. The drop marker is painted only while the drag state
             // is set.
-            if (!gYmv) return;
+            if (!DragSet) return;
 
             if (_keysSortedByPosition.GetItemCount() > 1) // Only show if this is not the only item
             {

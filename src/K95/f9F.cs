@@ -53,7 +53,7 @@ namespace K95
 
 		private static PersistMap LoadFromSharedData(object a, Guid b)
 		{
-			Stream stream = Ljx.SYWt(((eDa)a).DocPackage, b, Guid.Empty, fraD.xraI.qESJ(41770));
+			Stream stream = CaptureExtensionClass.ExtractProjectFileInMemory(((eDa)a).DocPackage, b, Guid.Empty, fraD.xraI.qESJ(41770));
 			PersistMap result;
 			try
 			{
@@ -132,7 +132,7 @@ namespace K95
 
 		public static Jrb4 egRY(object a, Guid b)
 		{
-			Stream stream = Ljx.SYWt(((eDa)a).DocPackage, b, Guid.Empty, fraD.xraI.qESJ(223446));
+			Stream stream = CaptureExtensionClass.ExtractProjectFileInMemory(((eDa)a).DocPackage, b, Guid.Empty, fraD.xraI.qESJ(223446));
 			Jrb4 result;
 			try
 			{

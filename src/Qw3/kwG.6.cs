@@ -145,6 +145,10 @@ namespace Qw3 {
 			KeyDown += handler;
 		}
 
+		public void WYKO(EventHandler<y7K> handler) {
+			KeyDown -= handler;
+		}
+
 		public void oYo8(EventHandler handler) {
 			GotFocus += handler;
 		}

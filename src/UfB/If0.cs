@@ -1009,6 +1009,27 @@ namespace UfB
             }
         }
 
+        /// <summary>
+        /// A write stream for a new item under the key; the item replaces the old one in the header
+        /// when the stream is closed.
+        /// </summary>
+        public Stream MF6q(global::Storage.FileKey a, DateTime? lastWriteTime = default(DateTime?))
+        {
+            using (this.AcquireLock())
+            {
+                var info = new Kfo.Rf8();
+                info.Key = a;
+                // Id 0 is the header's, so a new item takes one more than the highest in use.
+                var id = 0;
+                foreach (var item in this.Header.Root.C25O(true))
+                    id = Math.Max(id, item.Id);
+                info.Id = id + 1;
+                if (lastWriteTime.HasValue)
+                    info.LastWriteTime = lastWriteTime.Value;
+                return new PageStream(this, info, AccessMode.Write);
+            }
+        }
+
         public void Delete(string[] path, bool recurse = false)
         {
             using (this.AcquireLock())

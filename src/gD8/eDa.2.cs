@@ -199,7 +199,7 @@ namespace gD8
                 {
                     // The result and both out values come from OYWz. The stream is disposed in the
                     // finally block either way.
-                    return mjn.Ljx.OYWz(stream, false, out c, out b);
+                    return mjn.CaptureExtensionClass.ParseInfoXML(stream, false, out c, out b);
                 }
                 finally
                 {
@@ -396,7 +396,7 @@ namespace gD8
 
             private void JqYo()
             {
-                mjn.Ljx.HYwr(Uqc7.DocPackage.lYMu());
+                mjn.CaptureExtensionClass.SyncVersionPart(Uqc7.DocPackage.lYMu());
             }
 
             /// <summary>

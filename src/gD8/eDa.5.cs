@@ -18,7 +18,7 @@ namespace gD8
     /// </summary>
     private IEnumerable<rdV<Guid, If0>> EnumeratePackages(Guid pkgId)
     {
-      using (Stream data = Ljx.SYWt(this.DocPackage, pkgId, new Guid(), null))
+      using (Stream data = CaptureExtensionClass.ExtractProjectFileInMemory(this.DocPackage, pkgId, new Guid(), null))
       {
         // A missing stream or one under 1024 bytes yields nothing.
         if (data == null || data.Length < 1024L)

@@ -1208,7 +1208,7 @@ namespace wZK
                             return;
                         }
 
-                        compatible = mjn.Ljx.OYWz(
+                        compatible = mjn.CaptureExtensionClass.ParseInfoXML(
                             stream,
                             true,
                             out string error,

@@ -306,7 +306,7 @@ namespace gD8
 
         private Stream OpenProductBlobStream(Guid packageId, Guid subPackageId = default)
         {
-            Stream stream = mjn.Ljx.SYWt(DocPackage, packageId, subPackageId, fraD.xraI.qESJ(214878));
+            Stream stream = mjn.CaptureExtensionClass.ExtractProjectFileInMemory(DocPackage, packageId, subPackageId, fraD.xraI.qESJ(214878));
             if (stream == null)
                 return null;
 
