@@ -200,7 +200,7 @@ namespace lMo
       while (copy.Columns > columnCount) {
         copy.DeleteColumn(0);
       }
-      csv = copy.CopyText();
+      csv = copy.GetCsv();
       var result = new gYu.LYq(table.Vmsi(), ((hdw.Xdn)context).qCQ9());
       result.N0Pw(copy);
       return result;

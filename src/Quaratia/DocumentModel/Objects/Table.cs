@@ -72,6 +72,19 @@ namespace Quaratia.DocumentModel.Objects
 
         private IDisposable ApplyDisableAutoResize() => FlagScope.Set(SetDisableAutoResize, _disableAutoResize);
 
+        /// <summary>
+        /// While set, RedrawCells skips placing the cells; batches of row and column inserts and
+        /// deletes run under it and place the cells once when done.
+        /// </summary>
+        private IDisposable SuspendLayout() => FlagScope.Set(SetLayoutSuspended, _layoutSuspended);
+
+        private bool IsLayoutSuspended() => _layoutSuspended;
+
+        private void SetLayoutSuspended(bool value)
+        {
+            _layoutSuspended = value;
+        }
+
         private void SetUpdateFromCell(bool value)
         {
             _updateFromCell = value;
@@ -84,6 +97,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool _updateFromCell;
         private bool _disableAutoResize;
+        private bool _layoutSuspended;
         private YJa.Grid<TableCell> _cells;
 
         /// <summary>
@@ -317,17 +331,20 @@ namespace Quaratia.DocumentModel.Objects
                     return;
                 }
 
-                // Rows are removed from the bottom up so the indices still to be deleted stay
-                // valid.
-                for (var i = _cells.Rows - 1; i >= value; --i)
+                using (SuspendLayout())
                 {
-                    DeleteRow(i);
-                }
+                    // Rows are removed from the bottom up so the indices still to be deleted stay
+                    // valid.
+                    for (var i = _cells.Rows - 1; i >= value; --i)
+                    {
+                        DeleteRow(i);
+                    }
 
-                for (var i = Rows; i < value; ++i)
-                {
-                    // A reference index of -1 makes the new rows unstyled blank cells.
-                    InsertRow(i, -1);
+                    for (var i = Rows; i < value; ++i)
+                    {
+                        // A reference index of -1 makes the new rows unstyled blank cells.
+                        InsertRow(i, -1);
+                    }
                 }
 
                 RedrawCells();
@@ -347,14 +364,17 @@ namespace Quaratia.DocumentModel.Objects
                     return;
                 }
 
-                for (var i = _cells.Columns - 1; i >= value; --i)
+                using (SuspendLayout())
                 {
-                    DeleteColumn(i);
-                }
+                    for (var i = _cells.Columns - 1; i >= value; --i)
+                    {
+                        DeleteColumn(i);
+                    }
 
-                for (var i = Columns; i < value; ++i)
-                {
-                    InsertColumn(i, -1);
+                    for (var i = Columns; i < value; ++i)
+                    {
+                        InsertColumn(i, -1);
+                    }
                 }
 
                 RedrawCells();
@@ -414,7 +434,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (referenceRow != null)
                 {
                     var reference = referenceRow[column];
-                    cell.aI5y(reference, false);
+                    cell.k0MV(reference, false);
                     mapping[reference] = cell;
                 }
 
@@ -478,7 +498,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (referenceColumn != null)
                 {
                     var reference = referenceColumn[row];
-                    cell.aI5y(reference, false);
+                    cell.k0MV(reference, false);
                     mapping[reference] = cell;
                 }
 

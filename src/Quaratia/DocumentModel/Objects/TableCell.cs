@@ -7,7 +7,7 @@ using Quaratia.Platform.Controls;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public class TableCell : TextRectObject
+    public partial class TableCell : TextRectObject
     {
         private static readonly IxEventType[] supportedEventTypes;
 
@@ -408,11 +408,11 @@ namespace Quaratia.DocumentModel.Objects
         {
             using (YVS5.dVSP.lVSp<List<TableCell>>(new bVak.tVal<List<TableCell>>(this.SetExcludedCells), this.excludedCells, b))
             {
-                this.aI5y(a, false);
+                this.k0MV(a, false);
                 this.Yy8p(a);
                 Y2a.I2u source = a.AttributedString;
                 // A null source string stays null. Otherwise it is copied rather than shared.
-                this.AttributedString = source == null ? null : DAqb.rAqj.Copy(source, this.Vmsi());
+                this.AttributedString = source == null ? null : DalvoBex.LxHj.Copy(source, this.Vmsi());
             }
         }
 
@@ -661,17 +661,6 @@ namespace Quaratia.DocumentModel.Objects
                 a.oCyy(new global::Strokes.StrokePen(this.BottomBorderColor, this.BottomBorderWidth), 0d, rect.Height - bottomInset, rect.Width, rect.Height - bottomInset);
             }
             a.kCyG(state);
-        }
-
-        protected override void OnLoadComplete()
-        {
-            // For objects stored before version 8, the style is registered with the style sheet
-            // before the base load continues.
-            if (this.LmsG() < new fXY.SXF(8))
-            {
-                this.StyleSheet.OAOV(this.MyStyle);
-            }
-            base.OnLoadComplete();
         }
 
         static TableCell()
