@@ -8,7 +8,7 @@ namespace Quaratia.Collections
     /// Sorts lazily: each enumeration copies the source and sorts it by every key in turn, so later
     /// keys only break ties left by earlier ones.
     /// </summary>
-    class OrderedSequence<T> : IOrderedSequence<T>, IEnumerable<T>
+    class OrderedSequence<T> : CommonTypes.IOrderedSequence<T>, IEnumerable<T>
     {
         private IEnumerable<T> sequence;
         private readonly List<Ordering> orderings;
@@ -29,7 +29,7 @@ namespace Quaratia.Collections
             this.sequence = sequence;
         }
 
-        public IOrderedSequence<T> ThenBy<TKey>(Func<T, TKey> keySelector)
+        public CommonTypes.IOrderedSequence<T> ThenBy<TKey>(LVaf.gVah<T, TKey> keySelector)
         {
             var storedKeySelector = keySelector;
 
@@ -50,7 +50,7 @@ namespace Quaratia.Collections
             return orderedSequence;
         }
 
-        public IOrderedSequence<T> ThenByDescending<TKey>(Func<T, TKey> keySelector)
+        public CommonTypes.IOrderedSequence<T> ThenByDescending<TKey>(LVaf.gVah<T, TKey> keySelector)
         {
             var storedKeySelector = keySelector;
 
