@@ -15,7 +15,7 @@ namespace A7P
 
         GnV.JnP activeView;
 
-        wue.IuK activeTree;
+        global::Interactions.UIComponents.InteractionPanel activeTree;
 
         internal static H7l KGP;
 
@@ -49,11 +49,11 @@ namespace A7P
         {
             if(activeView == ithp)
             {
-                ithp.UtZl().jtG8().QCRL();
+                ithp.UtZl().InteractionTree.QCRL();
             }
             else if(activeView == Kthr)
             {
-                Kthr.qtA6().jtG8().QCRL();
+                Kthr.qtA6().InteractionTree.QCRL();
             }
         }
 
@@ -70,17 +70,17 @@ namespace A7P
         {
             Kthr = new hGr.jGI(Client);
             Kthr.FtAp().MouseDown += RzP;
-            Kthr.qtA6().WtG5().Bs2S(OnWidgetTreeMouseDown);
-            Kthr.qtA6().jtG8().Et7q(OnTreeSelectionChanged);
-            Kthr.LtjW(OnWidgetPanelChanged);
+            Kthr.qtA6().ScrollArea.Bs2S(OnWidgetTreeMouseDown);
+            Kthr.qtA6().InteractionTree.Et7q(OnTreeSelectionChanged);
+            Kthr.WidgetsChanged += OnWidgetPanelChanged;
             Client.DCA6().PWH1().Info.uW9Q(OnShowWidgetInteractions);
             Client.DCA6().InsertLink.Info.uW9Q(OnInsertLink);
             Client.DCA6().StartInteraction.Info.uW9Q(OnStartInteraction);
             ithp = new vuV.ruP(Client) {
                 Visible = false
             };
-            ithp.UtZl().WtG5().Bs2S(OnPageTreeMouseDown);
-            ithp.UtZl().jtG8().Et7q(OnTreeSelectionChanged);
+            ithp.UtZl().ScrollArea.Bs2S(OnPageTreeMouseDown);
+            ithp.UtZl().InteractionTree.Et7q(OnTreeSelectionChanged);
             ithp.xtZ5(OnPagePanelChanged);
             Client.DCA6().ShowPageInteractionsEditor.Info.uW9Q(ShowPageInteractionsEditor);
             Client.VCAy().WTvR(jtho);
@@ -118,20 +118,20 @@ namespace A7P
             object sender, EventArgs e)
         {
             Client.fxV().oCvv(wxDc.FxDB.bJku(7916));
-            activeTree.KtGI();
+            activeTree.FocusInteractionTree();
         }
 
         void OnWidgetTreeMouseDown(
             object sender, QvZ.Sv4 e)
         {
-            // Insert-link mode takes priority: a press inside the bounds from jtGc() is routed to
+            // Insert-link mode takes priority: a press inside the InsertLinkSuggestion bounds is routed to
             // the link target and returns before the widget tree or style tree sees it.
-            if(Client.DCA6().InsertLink.gWdE() && Kthr.qtA6().ItGS())
+            if(Client.DCA6().InsertLink.gWdE() && Kthr.qtA6().InsertLinkSuggestionVisible)
             {
-                gxqi.Qxqy bounds = Kthr.qtA6().jtGc().psok();
+                gxqi.Qxqy bounds = Kthr.qtA6().InsertLinkSuggestion.HostBounds;
                 if(bounds.Contains(e.Location))
                 {
-                    cCDj(Kthr.qtA6().WtG5());
+                    cCDj(Kthr.qtA6().ScrollArea);
                     Client.XCAQ(this);
                     uxCs.jxTz.XWN8 = wCDK();
                     return;
@@ -139,7 +139,7 @@ namespace A7P
             }
             // The widget tree is tested before the style area, so a point matching both is handled
             // as a widget tree press.
-            if(Kthr.Visible && Kthr.qtA6().TtGq(e.Location))
+            if(Kthr.Visible && Kthr.qtA6().ContainsItem(e.Location))
             {
                 fCP3((tn0.Vnt)sender, L2v.n22.HandlingType.SkipWidgetIxTreeView);
                 return;
@@ -156,7 +156,7 @@ namespace A7P
         void OnPageTreeMouseDown(
             object sender, QvZ.Sv4 e)
         {
-            if(ithp.Visible && ithp.UtZl().TtGq(e.Location))
+            if(ithp.Visible && ithp.UtZl().ContainsItem(e.Location))
             {
                 fCP3((tn0.Vnt)sender, L2v.n22.HandlingType.SkipPageIxTreeView);
                 return;
@@ -173,7 +173,7 @@ namespace A7P
 
         bool WidgetTreeHasFocus()
         {
-            return Client.cCAR(Kthr.qtA6().jtG8());
+            return Client.cCAR(Kthr.qtA6().InteractionTree);
         }
 
         bool StyleTreeHasFocus()
@@ -183,7 +183,7 @@ namespace A7P
 
         bool PageTreeHasFocus()
         {
-            return Client.cCAR(ithp.UtZl().jtG8());
+            return Client.cCAR(ithp.UtZl().InteractionTree);
         }
 
         bool DefaultEditState()
@@ -198,31 +198,31 @@ namespace A7P
         public override void Copy()
         {
             if(WidgetTreeHasFocus())
-                Kthr.qtA6().jtG8().ph0F();
+                Kthr.qtA6().InteractionTree.ph0F();
             else if(StyleTreeHasFocus())
                 Kthr.atAA().Rtrc();
             else if(PageTreeHasFocus())
-                ithp.UtZl().jtG8().ph0F();
+                ithp.UtZl().InteractionTree.ph0F();
         }
 
         public override void Paste()
         {
             if(WidgetTreeHasFocus())
-                Kthr.qtA6().jtG8().Hh02(null, false);
+                Kthr.qtA6().InteractionTree.Hh02(null, false);
             else if(StyleTreeHasFocus())
                 Kthr.atAA().ltrN();
             else if(PageTreeHasFocus())
-                ithp.UtZl().jtG8().Hh02(null, false);
+                ithp.UtZl().InteractionTree.Hh02(null, false);
         }
 
         public override void Cut()
         {
             if(WidgetTreeHasFocus())
-                Kthr.qtA6().jtG8().ah09();
+                Kthr.qtA6().InteractionTree.ah09();
             else if(StyleTreeHasFocus())
                 Kthr.atAA().utrf();
             else if(PageTreeHasFocus())
-                ithp.UtZl().jtG8().ah09();
+                ithp.UtZl().InteractionTree.ah09();
         }
 
         /// <summary>
@@ -261,14 +261,14 @@ namespace A7P
             IFe.lFK target = uTC.ETT.uh0o(link.jCaS(), Client, out action);
             if(pxsC.gxsT.op_Inequality(target, null))
             {
-                link.i0vP(target);
+                link.IxMap = target;
                 // The link is added, the editor updated and the link handed to it before the
                 // chosen action is applied to the active tree.
                 Client.Editor.vMLB().TC1d(link, null);
                 Client.Editor.EndEdit(true);
                 Client.Editor.SelectOnlyObject(link, false, false);
                 Client.Editor.uMru(link);
-                activeTree.jtG8().jC6z(action, null, true);
+                activeTree.InteractionTree.jC6z(action, null, true);
             }
         }
 
@@ -289,7 +289,7 @@ namespace A7P
         void UpdateCurrentContext()
         {
             string currentName = (activeTree == null) ? (null) :
-            (activeTree.jtG8().fhvG());
+            (activeTree.InteractionTree.fhvG());
 
             if(rC29() != currentName)
             {
@@ -310,7 +310,7 @@ namespace A7P
             List<YJv.oJ2> widgets)
         {
             Kthr.Widgets = widgets;
-            Kthr.fstf(Kthr.FtAp()).wWjP();
+            Kthr.GetRow(Kthr.FtAp()).Fit();
         }
 
         protected override void vCPd()
@@ -341,24 +341,24 @@ namespace A7P
 
         /// <summary>
         /// The page view is checked first. It counts as having interactions only while visible,
-        /// with a non-null tree item from AtGU() that fails N0Km() and has at least one tree entry.
+        /// with a non-null Target that fails N0Km() and has at least one tree entry.
         /// </summary>
         bool HasInteractions()
         {
             if(ithp != null && ithp.Visible
-                && pxsC.gxsT.op_Inequality(ithp.UtZl().AtGU(), null)
-                && !ithp.UtZl().AtGU().N0Km()
-                && ithp.UtZl().AtGU().Tree.t0OU() > 0)
+                && pxsC.gxsT.op_Inequality(ithp.UtZl().Target, null)
+                && !ithp.UtZl().Target.N0Km()
+                && ithp.UtZl().Target.Tree.GetChildrenCount() > 0)
                 return true;
             if(Kthr == null || !Kthr.Visible)
                 return false;
-            if(!pxsC.gxsT.op_Inequality(Kthr.qtA6().AtGU(), null))
+            if(!pxsC.gxsT.op_Inequality(Kthr.qtA6().Target, null))
                 return false;
-            if(Kthr.qtA6().AtGU().N0Km())
+            if(Kthr.qtA6().Target.N0Km())
                 return false;
             // In the widget view, only events whose type does not pass nTDC count. A widget whose
             // only events pass nTDC reports no interactions.
-            IEnumerable<IxEvent> events = Kthr.qtA6().AtGU().T0qF();
+            IEnumerable<IxEvent> events = Kthr.qtA6().Target.T0qF();
             return Wgh.zgc.WTqi<IxEvent>(events, ixEvent => !kNG.oN8.nTDC(ixEvent.EventType));
         }
 
@@ -374,7 +374,7 @@ namespace A7P
         void OnClientReset(
             object sender, EventArgs e)
         {
-            ithp.UtZl().btGY(null);
+            ithp.UtZl().Target = null;
         }
 
         void OnChangeRaised(
@@ -386,7 +386,7 @@ namespace A7P
         void OnDocumentChanged(
             object sender, EventArgs e)
         {
-            ithp.UtZl().btGY(null);
+            ithp.UtZl().Target = null;
         }
 
         void ReplaceReference(
@@ -445,6 +445,20 @@ namespace A7P
             Kthr.FtAp().Replace(match.GetStart(), match.GetLength(), e.YT0U().GetText());
         }
 
+        /// <summary>
+        /// A label match found by the search brings the panel forward and selects its widget, as
+        /// OnReplaceRequested does before it replaces the text; other matches are left alone.
+        /// </summary>
+        void jtho(
+            object sender, SearchEvents.SearchMatchEventArgs e)
+        {
+            SearchMatches.SearchMatchInfo match = e.MatchInfo;
+            if(!match.Label())
+                return;
+            Client.fxV().oCvv(this, false);
+            SelectWidget((YJv.oJ2)match.GetSource());
+        }
+
         void OnShowWidgetInteractions(
             object sender, EventArgs e)
         {
@@ -478,7 +492,7 @@ namespace A7P
         {
             if(activeTree == null)
                 return;
-            uTC.ETT tree = activeTree.jtG8();
+            uTC.ETT tree = activeTree.InteractionTree;
             tree.QCRL();
             Hbg.AbU editor = tree.rhvf;
             if(editor != null)
@@ -498,9 +512,9 @@ namespace A7P
             Kthr.Visible = false;
             ithp.Visible = true;
             activeView = ithp;
-            // The outgoing tree is passed null through etGp before the active tree changes.
+            // The outgoing tree is given null Targets before the active tree changes.
             if(activeTree != null)
-                activeTree.etGp(null);
+                activeTree.Targets = null;
             activeTree = ithp.UtZl();
             // The page tree is refreshed and any open editor gets fMEb() right after the switch,
             // so the page view does not show state left from before.
@@ -524,7 +538,7 @@ namespace A7P
             // checks that depend on it do nothing until a view is first shown.
             activeView = Kthr;
             if(activeTree != null)
-                activeTree.jtG8().RC6d().XhmL();
+                activeTree.InteractionTree.RC6d().XhmL();
             activeTree = Kthr.qtA6();
         }
 

@@ -11,7 +11,10 @@ namespace L2v
         public enum HandlingType
         {
             None,
-            SkipControlledEditor
+            SkipControlledEditor,
+            SkipWidgetIxTreeView,
+            SkipIxStyleTreeView,
+            SkipPageIxTreeView
         }
 
         private readonly HandlingType handling;

@@ -126,7 +126,7 @@ namespace T7F
             Margin = v7S.s7M.HzV;
             AddControls(new GnV.JnP[2] { header, wfu.Ofq.nsin(widgetTree, wxDc.FxDB.bJku(37486)) });
             widgetTree.Host.Bs2S(Pzk);
-            GsdH(RzP);
+            MouseDown += RzP;
         }
 
         public void BtM2()

@@ -8,7 +8,7 @@ namespace doj
     using fXY;
     using Scalars;
     using gzw;
-    using Hly;
+    using Common.Collections;
     using HxxX;
     using Jm8;
     using Jr9;
@@ -54,7 +54,7 @@ namespace doj
         /// </summary>
         private List<sPq<Guid, Guid>> guidPairs = new List<sPq<Guid, Guid>>(0);
         private sPq<Guid, Guid> currentPair;
-        private Xl6<sPq<Guid, Guid>, Guid> pairMembers = new Xl6<sPq<Guid, Guid>, Guid>();
+        private MultiValueDictionary<sPq<Guid, Guid>, Guid> pairMembers = new MultiValueDictionary<sPq<Guid, Guid>, Guid>();
         private brh<Guid> hiddenIds = new brh<Guid>();
         private brh<Guid> libraryCollapsedCategories;
         private bool isMarked;

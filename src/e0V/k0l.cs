@@ -326,7 +326,7 @@ namespace e0V
 			get { return columns; }
 		}
 
-		private zxCr GetRow(GnV.JnP control)
+		public zxCr GetRow(GnV.JnP control)
 		{
 			int index = fnN.xn3.AsF1<int>(control, GridLayout.RowProperty);
 			return index >= 0 && index < gshb.Count ? gshb[index] : null;

@@ -429,7 +429,7 @@ namespace hGr {
         private void FtA2(object sender, L2v.n22 e) {
             FtAp().KtZy();
             if (e.Rvga()) {
-                qtA6().jtG8().NFg(null);
+                qtA6().InteractionTree.NFg(null);
             }
 
             if (jSk.DiagramModeExtMethods.hygT(Client.Editor.cMjt())) {

@@ -9,7 +9,7 @@ namespace hGr
     {
         public static readonly string jtja;
         private readonly rVz.qVm widgetsChangedHandlers = new rVz.qVm();
-        private readonly wue.IuK listPanel;
+        private readonly global::Interactions.UIComponents.InteractionPanel listPanel;
         public static readonly string MtjP;
         private readonly Tul.pur headerPanel;
         private YGy.wGb matchingEditor;
@@ -63,7 +63,7 @@ namespace hGr
             widgetsChangedHandlers.Raise(this, a);
         }
 
-        public wue.IuK qtA6()
+        public global::Interactions.UIComponents.InteractionPanel qtA6()
         {
             return listPanel;
         }
@@ -95,7 +95,7 @@ namespace hGr
             // The header starts hidden.
             FtAp().UtZB().Visible = false;
 
-            wue.IuK panel = new wue.IuK(Client, true, true, true);
+            global::Interactions.UIComponents.InteractionPanel panel = new global::Interactions.UIComponents.InteractionPanel(Client, true, true, true);
             panel.MinimumWidth = 260d;
             listPanel = panel;
 
@@ -107,7 +107,7 @@ namespace hGr
             AddControls(new GnV.JnP[] { FtAp(), spacer, qtA6() });
 
             CreateGroups();
-            qtA6().MtGu(spacerPanel);
+            qtA6().InsertContent(spacerPanel);
         }
 
         public override void SCDb()
@@ -141,14 +141,14 @@ namespace hGr
         }
 
         /// <summary>
-        /// Remembers the first editor whose psok() result contains the argument, or null when none
+        /// Remembers the first editor whose HostBounds result contains the argument, or null when none
         /// does, so a failed lookup never leaves an old match behind.
         /// </summary>
         public bool qtp2(global::Geometry.Vector2D a)
         {
             foreach (YGy.wGb item in ttpF())
             {
-                gxqi.Qxqy qxqy = item.psok();
+                gxqi.Qxqy qxqy = item.HostBounds;
                 if (qxqy.Contains(a))
                 {
                     matchingEditor = item;
@@ -218,7 +218,7 @@ namespace hGr
 
             using (ItAe())
             {
-                qtA6().jtG8().X96(false);
+                qtA6().InteractionTree.X96(false);
                 UpdateEditors(false);
                 List<mG9.HGE> list = Wgh.zgc.ITqD<mG9.HGE>(WtAz());
                 if (list.Count == 1)
@@ -235,7 +235,7 @@ namespace hGr
 
         public void atpc()
         {
-            qtA6().jtG8().X96(false);
+            qtA6().InteractionTree.X96(false);
         }
 
         private void Noop()
@@ -386,18 +386,18 @@ namespace hGr
                 using (BeginUpdateScope(true))
                 {
                     int count = Wgh.zgc.Count<YJv.oJ2>(widgetList);
-                    qtA6().etGp(expandedWidgets);
+                    qtA6().Targets = expandedWidgets;
                     FtAp().OtZm(Client.Editor.GetEffectiveSelection());
                     // Zero or one widget: RTqu hands back the first widget, or null on an empty
-                    // list, and its jCaS value or null goes to btGY. Two or more always pass null.
+                    // list, and its jCaS value or null goes to Target. Two or more always pass null.
                     if (count <= 1)
                     {
                         YJv.oJ2 first = Wgh.zgc.RTqu<YJv.oJ2>(widgetList);
-                        qtA6().btGY(first != null ? first.jCaS() : null);
+                        qtA6().Target = first != null ? first.jCaS() : null;
                     }
                     else
                     {
-                        qtA6().btGY(null);
+                        qtA6().Target = null;
                     }
                 }
 

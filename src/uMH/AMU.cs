@@ -188,7 +188,7 @@ namespace uMH {
 			if (!FHt.jHD.L2ec(Model.bg16())) {
 				return;
 			}
-			foreach (var p in Quaratia.DocumentModel.Interaction.IxEvent.GetIxSections(
+			foreach (var p in Quaratia.DocumentModel.Interaction.IxEvent.GroupEventType(
 				Model.bg16(),
 				Model.Ig1J()
 			)) {

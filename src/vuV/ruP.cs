@@ -7,7 +7,7 @@ namespace vuV
         public static readonly string AtZN;
         public static readonly string BtZS;
         public static readonly string XtZn;
-        private wue.IuK contentView;
+        private global::Interactions.UIComponents.InteractionPanel contentView;
         private hdw.Xdn client;
         private bool isSuspended;
         private yFn.SFf currentItem;
@@ -17,11 +17,11 @@ namespace vuV
         private readonly rVz.qVm changedHandlers;
 
         [System.Runtime.CompilerServices.SpecialName]
-        public wue.IuK UtZl() => 
+        public global::Interactions.UIComponents.InteractionPanel UtZl() => 
             this.contentView;
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetContentView(wue.IuK a)
+        private void SetContentView(global::Interactions.UIComponents.InteractionPanel a)
         {
             this.contentView = a;
         }
@@ -67,7 +67,7 @@ namespace vuV
             // Selection of type global::Quaratia.Diagram.Interface.PanelState, or any selection that is not a yFn.SFf, leaves selected
             // null, so the view is given null.
             yFn.SFf selected = (this.Client.cCAx() is global::Quaratia.Diagram.Interface.PanelState) ? null : this.Client.cCAx() as yFn.SFf;
-            this.UtZl().btGY(selected == null ? null : selected.jCaS());
+            this.UtZl().Target = selected == null ? null : selected.jCaS();
             using (RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSuspended), false))
             {
                 // This reads the selection's qCEh() result, not the selection itself, so
@@ -118,10 +118,10 @@ namespace vuV
 
         private void CreateContentView()
         {
-            wue.IuK c = new wue.IuK(this.Client, false, false, true);
+            global::Interactions.UIComponents.InteractionPanel c = new global::Interactions.UIComponents.InteractionPanel(this.Client, false, false, true);
             c.MinimumWidth = 260d;
             this.SetContentView(c);
-            this.UtZl().ttGA(new EventHandler(this.OnContentChanged));
+            this.UtZl().ContentChanged += new EventHandler(this.OnContentChanged);
             this.AddControl(this.UtZl(), true);
         }
 
@@ -148,7 +148,7 @@ namespace vuV
             // The view's state is cleared only when b.yvgg() returns true.
             if (b.yvgg())
             {
-                this.UtZl().jtG8().NFg(null);
+                this.UtZl().InteractionTree.NFg(null);
             }
         }
 

@@ -196,7 +196,7 @@ namespace y74
 
       private void OnHostMouseDown(object sender, Sv4 e)
       {
-         Qxqy bounds = this.ij8().qtCX.psok();
+         Qxqy bounds = this.ij8().qtCX.HostBounds;
          // A click inside the view's bounds is marked to skip the annotation tree view, so the
          // tree does not handle it as well; any other click falls through to the default handling.
          if (bounds.Contains(e.Location))
@@ -325,6 +325,52 @@ namespace y74
          // starts on that field.
          Client.rCA5().PageFragmentAnnotationFieldSet.jmIH().aml1(pageField.Name);
          this.ij8().XtCK(pageField, match.GetStart(), match.GetLength(), e.YT0U().GetText());
+         Client.fxV().oCvv(this, false);
+      }
+
+      /// <summary>
+      /// A match found by the search is shown as OnSearchMatchSelected does before it replaces,
+      /// but the view only selects the matched characters.
+      /// </summary>
+      private void yjD(object sender, SearchEvents.SearchMatchEventArgs e)
+      {
+         SearchMatchInfo match = e.MatchInfo;
+         SearchMatchType matchType = match.GetMatchType();
+         if (matchType == SearchMatchType.WidgetNote)
+         {
+            this.OpenPage(match.GetOwnerId(), Guid.Empty);
+            Client.fxV().oCvv(this, false);
+            IxHz field = (IxHz)match.GetValues()[FxDB.bJku(35578)];
+            mJD annotation = (mJD)match.GetValues()[FxDB.bJku(35608)];
+            if (match.GetSource() != null)
+            {
+               this.SelectDiagramObject((oJ2)match.GetSource());
+            }
+            NameManager current = this.ij8().itCo();
+            if (current != null && !current.fmIp(field))
+            {
+               Client.dCAi(null);
+            }
+            this.ij8().Select(annotation.EmsJ(), field, match.GetStart(), match.GetLength());
+            return;
+         }
+
+         if (matchType != SearchMatchType.PageNote)
+         {
+            return;
+         }
+         if (!Quaratia.Platform.Configuration.Configurations.Active.AllowPageNotes)
+         {
+            return;
+         }
+         if (!(match.GetSource() is SFf))
+         {
+            return;
+         }
+         this.OpenPage(match.GetOwnerId(), Guid.Empty);
+         IxHz pageField = (IxHz)match.GetValues()[FxDB.bJku(35578)];
+         Client.rCA5().PageFragmentAnnotationFieldSet.jmIH().aml1(pageField.Name);
+         this.ij8().AtC1(pageField, match.GetStart(), match.GetLength());
          Client.fxV().oCvv(this, false);
       }
 

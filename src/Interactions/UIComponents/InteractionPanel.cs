@@ -12,6 +12,7 @@ namespace Interactions.UIComponents
         protected readonly VnM.jni ContentStack;
         protected readonly VnM.jni EventsStack;
         private readonly rVz.qVm _selectionChanged;
+        private readonly rVz.qVm _contentChanged = new rVz.qVm();
         private readonly hdw.Xdn _client;
         private readonly uTC.ETT _interactionTree;
         private readonly global::Quaratia.Platform.CollapsibleHeaderPanel _titleLabel;
@@ -34,6 +35,16 @@ namespace Interactions.UIComponents
         {
             add { _selectionChanged.Add(value, true); }
             remove { _selectionChanged.Remove(value); }
+        }
+
+        /// <summary>
+        /// Raised after the tree's content changes and the panel has updated its indicator and
+        /// suggestions.
+        /// </summary>
+        public event EventHandler ContentChanged
+        {
+            add { _contentChanged.Add(value, true); }
+            remove { _contentChanged.Remove(value); }
         }
 
         private hdw.Xdn Client
@@ -113,6 +124,7 @@ namespace Interactions.UIComponents
             {
                 RefreshSuggestions();
             }
+            _contentChanged.Raise(this, EventArgs.Empty);
         }
 
         public IxRaisedEventListControl InsertLinkSuggestion

@@ -8,6 +8,8 @@ namespace Quaratia.Platform
 		All = 0,
 		DynamicPanel,
 		Masters,
-		DynamicPanelOrMaster
+		DynamicPanelOrMaster,
+		Repeater,
+		DynamicPanelAndRepeater
 	}
 }
