@@ -27,6 +27,12 @@ namespace UJo
 
         // The class stays abstract while TypeName (a hidden string) is left out; the first default
         // column the readable twin adds here is left out too, as its name is a hidden string.
+        protected BJY(gzw.qzn owner) : base(owner)
+        {
+            Columns = new List<fJ1.EJ5>();
+            Rows = new List<yJ3.NJV>();
+        }
+
         protected BJY(gzw.qzn owner, Guid id) : base(owner, id)
         {
             Columns = new List<fJ1.EJ5>();
@@ -216,6 +222,23 @@ namespace UJo
             return Columns.Select(column => column.Name);
         }
 
+        /// <summary>
+        /// Inserts a column at index and gives every row an empty cell for it; listeners are told
+        /// before the change. A null name leaves the column unnamed: the twin's default name
+        /// (NextColumnName) is a hidden string and is left out.
+        /// </summary>
+        public void DTj5(int index, bool fireEvents = true, string name = null)
+        {
+            if (fireEvents)
+                OnDatasetChanged();
+            fJ1.EJ5 column = new fJ1.EJ5(Vmsi(), name);
+            Columns.Insert(index, column);
+            foreach (yJ3.NJV row in Rows)
+            {
+                row.Add(CreateEmptyCell(column));
+            }
+        }
+
         /// <summary>Deletes the column at index (which must be valid) and each row's cell for it.</summary>
         public void DeleteColumn(int index, bool fireEvents = true)
         {
@@ -298,6 +321,15 @@ namespace UJo
             if (fireEvents)
                 OnDatasetChanged();
             Rows.RemoveAt(index);
+        }
+
+        public void MoveRow(int fromIndex, int toIndex, bool fireEvents = true)
+        {
+            if (fireEvents)
+                OnDatasetChanged();
+            yJ3.NJV row = Rows[fromIndex];
+            Rows.RemoveAt(fromIndex);
+            Rows.Insert(toIndex, row);
         }
 
         #endregion

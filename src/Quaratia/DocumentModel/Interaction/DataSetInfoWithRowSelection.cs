@@ -27,47 +27,47 @@ namespace Quaratia.DocumentModel.Interaction
         {
         }
 
-        public override string GetLabel(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path = null)
+        public override string GetText(CF6.oFZ path = null)
         {
             // Types without a case, and unknown values, get an empty label.
             switch (this.SelectionType)
             {
                 case ItemSelectionType.This:
-                    return Common.ResourceLoader.GetStringStatic(ResourceKeys.SelectItemsInDataSet_InfoLabel_This);
+                    return Quaratia.Localization.Localizer.Translate("SelectItemsInDataSet_InfoLabel_This");
 
                 case ItemSelectionType.Rule:
                     // The rule text and a closing parenthesis are appended to the resource key
                     // before lookup.
-                    return Common.ResourceLoader.GetStringStatic(ResourceKeys.SelectItemsInDataSet_InfoLabel_Expression + this.RuleText + ")");
+                    return Quaratia.Localization.Localizer.Translate("SelectItemsInDataSet_InfoLabel_Expression" + this.RuleText + ")");
 
                 case ItemSelectionType.Marked:
-                    return Common.ResourceLoader.GetStringStatic(ResourceKeys.SelectItemsInDataSet_InfoLabel_Marked);
+                    return Quaratia.Localization.Localizer.Translate("SelectItemsInDataSet_InfoLabel_Marked");
 
                 case ItemSelectionType.RowIndex:
-                    return Common.ResourceLoader.GetStringStatic(ResourceKeys.SelectItemsInDataSet_InfoLabel_Index + this.RowIndicesText + ")");
+                    return Quaratia.Localization.Localizer.Translate("SelectItemsInDataSet_InfoLabel_Index" + this.RowIndicesText + ")");
 
                 case ItemSelectionType.All:
-                    return Common.ResourceLoader.GetStringStatic(ResourceKeys.SelectItemsInDataSet_InfoLabel_All);
+                    return Quaratia.Localization.Localizer.Translate("SelectItemsInDataSet_InfoLabel_All");
 
                 default:
                     return string.Empty;
             }
         }
 
-        public override string LabelWithActionMarkup(string label, Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        public override string GetInfoText(string label, CF6.oFZ path)
         {
             // Uses the label without a path, whatever path is passed.
-            return label + ": " + this.GetLabel();
+            return label + ": " + this.GetText();
         }
 
-        public override void UpdateRuleScopes(Quaratia.DocumentModel.Objects.DataSet oldScope, Quaratia.DocumentModel.Objects.DataSet newTargetScope)
+        public override void RegisterRepeaterScope(UJo.BJY oldScope, UJo.BJY newTargetScope)
         {
             // With no previous scope, a This selection gets an empty literal bound to the new
             // target scope. Assigning it goes through the Rule setter, which switches the
             // selection type to Rule.
             if (this.SelectionType == ItemSelectionType.This && oldScope == null)
             {
-                this.Rule = new Quaratia.DocumentModel.Expressions.StringLiteral(this.GetGlobalModel(), string.Empty, null, null, newTargetScope);
+                this.Rule = new Quaratia.DocumentModel.Expressions.StringLiteral(this.Vmsi(), string.Empty, null, null, newTargetScope);
             }
             else if (this.SelectionType == ItemSelectionType.Rule)
             {
@@ -115,7 +115,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
 
                 // Raised after both rules are cleared, so listeners see a consistent state.
-                this.OnInternalActionInfoChanged();
+                this.RaiseInfoChanged();
             }
         }
 
@@ -144,7 +144,7 @@ namespace Quaratia.DocumentModel.Interaction
                     this.SelectionType = ItemSelectionType.Rule;
                 }
 
-                this.OnInternalActionInfoChanged();
+                this.RaiseInfoChanged();
             }
         }
 
@@ -202,7 +202,7 @@ namespace Quaratia.DocumentModel.Interaction
                     this.SelectionType = ItemSelectionType.RowIndex;
                 }
 
-                this.OnInternalActionInfoChanged();
+                this.RaiseInfoChanged();
             }
         }
     }

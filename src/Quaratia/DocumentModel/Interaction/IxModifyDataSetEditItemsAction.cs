@@ -88,7 +88,7 @@ public class IxModifyDataSetEditItemsAction : DataSetActionWithRowSelection<Modi
 
     private string FormatEntry(string name, ActionInfo info)
     {
-        return FormatTarget(name, info.GLPQ(null));
+        return FormatTarget(name, info.GetText(null));
     }
 
     private static string FormatTarget(object name, object info)

@@ -15,7 +15,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// <summary>
     /// The export, summary and repeater-scope members of SetImageStatesInfo. They override members
     /// that the built ActionInfo (on build C) does not declare and need types declared nowhere in
-    /// the tree (DocumentVersion, ExpressionContext, RepeaterScope, QuaratiaExportResources, the JSON
+    /// the tree (DocumentVersion, ExpressionContext, QuaratiaExportResources, the JSON
     /// persistence classes), so this half stays out of the build.
     /// </summary>
     public partial class SetImageStatesInfo
@@ -62,7 +62,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public override void RegisterRepeaterScope(RepeaterScope refInRepeater, RepeaterScope target)
+        public override void RegisterRepeaterScope(UJo.BJY refInRepeater, UJo.BJY target)
         {
             foreach (var info in this._stateInfos.Values)
             {

@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Interaction;
-using RIkh;
-using RepeaterValues;
-using CIaT;
 using AIVB;
-using c17M;
-using iygO;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -16,7 +11,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// </summary>
     public class UpdateItemsInDataSetInfo : DataSetInfoWithRowSelection
     {
-        private WIkm updateItemsDataSet;
+        private UJo.BJY updateItemsDataSet;
         /// <summary>
         /// Kept parallel to columnNames: index i of each describes the same column, in the
         /// repeater's column order.
@@ -39,21 +34,21 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			// The table starts with two columns: caption in column 0, replacement value in column
 			// 1.
-			UpdateItemsDataSet = new WIkm(Vmsi());
-			UpdateItemsDataSet.jIk4();
-			UpdateItemsDataSet.AIkC(0).Name = (sIVi.UIVh("Column1"));
-			UpdateItemsDataSet.AIkC(1).Name = (sIVi.UIVh("Replacement Value"));
+			UpdateItemsDataSet = new UJo.BJY(Vmsi());
+			UpdateItemsDataSet.DTj5(UpdateItemsDataSet.dTj8(), true, null);
+			UpdateItemsDataSet.fTj9(0).Name = (sIVi.UIVh("Column1"));
+			UpdateItemsDataSet.fTj9(1).Name = (sIVi.UIVh("Replacement Value"));
 		}
 
-		public override void WLPo(WIkm a, WIkm b)
+		public override void RegisterRepeaterScope(UJo.BJY a, UJo.BJY b)
 		{
-			base.WLPo(a, b);
+			base.RegisterRepeaterScope(a, b);
 			if (b == null)
 				return;
 			r1LL(b);
 		}
 
-		public bool r1LL(WIkm a)
+		public bool r1LL(UJo.BJY a)
 		{
 			bool changed = false;
 			// Runs backwards so RemoveAt does not shift indices still to be visited.
@@ -61,14 +56,14 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				// Columns still present in the repeater are kept; only vanished ones lose their
 				// row and entries.
-				if (a.HIk5(columnIds[i]) != -1)
+				if (a.vTj2(columnIds[i]) != -1)
 					continue;
 
 				string columnCaption = columnNames[i];
-				for (int row = 0; row < UpdateItemsDataSet.pI7c(); ++row)
+				for (int row = 0; row < UpdateItemsDataSet.lTjr(); ++row)
 				{
-					CellValue controlLable = UpdateItemsDataSet.II7T(row, 0);
-					if (controlLable.GetText() == columnCaption)
+					NJk.BJN controlLable = UpdateItemsDataSet.eTLs(row, 0);
+					if (controlLable.PTAL() == columnCaption)
 					{
 						UpdateItemsDataSet.DeleteRow(row, true);
 						break;
@@ -82,25 +77,25 @@ namespace Quaratia.DocumentModel.Interaction
 			// Rows for known columns are packed from the top in repeater order; position is the
 			// next slot to fill.
 			int position = 0;
-			for (int i = 0; i < a.GIk7(); ++i)
+			for (int i = 0; i < a.dTj8(); ++i)
 			{
-				wIaH column = a.AIkC(i);
-				int index = columnIds.IndexOf(column.bLCT());
+				fJ1.EJ5 column = a.fTj9(i);
+				int index = columnIds.IndexOf(column.RCFt());
 				if (index != -1)
 				{
 					string oldName = columnNames[index];
 					// Searching from position skips rows already placed, so a caption matched
 					// earlier is not matched twice.
-					for (int row = position; row < UpdateItemsDataSet.pI7c(); ++row)
+					for (int row = position; row < UpdateItemsDataSet.lTjr(); ++row)
 					{
-						CellValue controlLable = UpdateItemsDataSet.II7T(row, 0);
-						if (oldName != controlLable.GetText())
+						NJk.BJN controlLable = UpdateItemsDataSet.eTLs(row, 0);
+						if (oldName != controlLable.PTAL())
 							continue;
 
 						if (row != position)
 						{
 							changed = true;
-							UpdateItemsDataSet.uI7U(row, position, true);
+							UpdateItemsDataSet.MoveRow(row, position, true);
 						}
 
 						if (oldName != column.Name)
@@ -108,7 +103,7 @@ namespace Quaratia.DocumentModel.Interaction
 							changed = true;
 							// Renames the row caption so it keeps matching the column after a
 							// rename.
-							UpdateItemsDataSet.pI7b(position, 0, new CellValue(column.Name), true, true);
+							UpdateItemsDataSet.yTLW(position, 0, new NJk.BJN(column.Name), true, true);
 						}
 
 						++position;
@@ -121,22 +116,22 @@ namespace Quaratia.DocumentModel.Interaction
 					columnNames.RemoveAt(index);
 				}
 
-				columnIds.Insert(i, column.bLCT());
+				columnIds.Insert(i, column.RCFt());
 				columnNames.Insert(i, column.Name);
 			}
 			// True only when a row moved or was renamed; removals alone leave it false.
 			return changed;
 		}
 
-		public override string GLPQ(AygU a = null)
+		public override string GetText(CF6.oFZ a = null)
 		{
 			string text = "";
-			for (int i = 0; i < UpdateItemsDataSet.pI7c(); ++i)
+			for (int i = 0; i < UpdateItemsDataSet.lTjr(); ++i)
 			{
-				CellValue valueView = UpdateItemsDataSet.SI7s(i, 0).XIaX();
-				string value2 = valueView.GetText();
-				CellValue controlLable = UpdateItemsDataSet.SI7s(i, 1).XIaX();
-				string value3 = controlLable.GetText();
+				NJk.BJN valueView = UpdateItemsDataSet.DTLT(i, 0).lTAd();
+				string value2 = valueView.PTAL();
+				NJk.BJN controlLable = UpdateItemsDataSet.DTLT(i, 1).lTAd();
+				string value3 = controlLable.PTAL();
 				if (text.Length > 0)
 				{
                     text += ", ";
@@ -172,12 +167,12 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 		}
 
-		public override string bLPf(string a, AygU b)
+		public override string GetInfoText(string a, CF6.oFZ b)
 		{
-			return a + ": " + sIVi.UIVh("Update Repeater ") + ": " + GLPQ();
+			return a + ": " + sIVi.UIVh("Update Repeater ") + ": " + GetText();
 		}
 
-		public WIkm UpdateItemsDataSet
+		public UJo.BJY UpdateItemsDataSet
 		{
 			get
 			{
@@ -201,9 +196,9 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					string item = columnNames[b];
 					bool flag = false;
-					for (int index = 0; index < UpdateItemsDataSet.pI7c(); ++index)
+					for (int index = 0; index < UpdateItemsDataSet.lTjr(); ++index)
 					{
-						if (item == UpdateItemsDataSet.SI7s(index, 0).XIaX().GetText())
+						if (item == UpdateItemsDataSet.DTLT(index, 0).lTAd().PTAL())
 						{
 							flag = true;
 							break;
@@ -225,9 +220,9 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					string item = columnNames[b];
 					bool flag = false;
-					for (int index = 0; index < UpdateItemsDataSet.pI7c(); ++index)
+					for (int index = 0; index < UpdateItemsDataSet.lTjr(); ++index)
 					{
-						if (item == UpdateItemsDataSet.SI7s(index, 0).XIaX().GetText())
+						if (item == UpdateItemsDataSet.DTLT(index, 0).lTAd().PTAL())
 						{
 							flag = true;
 							break;
@@ -242,7 +237,7 @@ namespace Quaratia.DocumentModel.Interaction
 
 		public bool k1LF(Objects.Repeater a)
 		{
-			WIkm data = a.Data;
+			UJo.BJY data = a.Data;
 			return this.r1LL(data);
 		}
 
@@ -253,18 +248,18 @@ namespace Quaratia.DocumentModel.Interaction
             int index1 = columnIds.IndexOf(a);
 			string text = columnNames[index1];
 			int row = 0;
-			string objValue = UpdateItemsDataSet.II7T(row, 0).GetText();
+			string objValue = UpdateItemsDataSet.eTLs(row, 0).PTAL();
 			for (int index2 = 0; index2 < index1; ++index2)
 			{
 				if (objValue == columnNames[index2])
 				{
 					++row;
-					objValue = UpdateItemsDataSet.II7T(row, 0).GetText();
+					objValue = UpdateItemsDataSet.eTLs(row, 0).PTAL();
 				}
 			}
 
-			UpdateItemsDataSet.fI71(row, true);
-			UpdateItemsDataSet.pI7b(row, 0, new CellValue(text), true, true);
+			UpdateItemsDataSet.STjj(row, true);
+			UpdateItemsDataSet.yTLW(row, 0, new NJk.BJN(text), true, true);
 		}
 
 		public void m1L9(int a)
@@ -272,9 +267,9 @@ namespace Quaratia.DocumentModel.Interaction
 			UpdateItemsDataSet.DeleteRow(a, true);
 		}
 
-		public void m1LH(int a, int b, CellValue c)
+		public void m1LH(int a, int b, NJk.BJN c)
 		{
-			UpdateItemsDataSet.pI7b(a, b, c, true, true);
+			UpdateItemsDataSet.yTLW(a, b, c, true, true);
 		}
 
 		public override string TypeName
