@@ -23,30 +23,5 @@ namespace AppRuntime
             WarningTitle = hVv.VV2.DT1g("STR_NOTICE_TITLE");
             InformationTitle = hVv.VV2.DT1g("STR_MESSAGE_TITLE");
         }
-
-        /// <summary>
-        /// The product name that callers pass as the title of their own question boxes (the
-        /// name build C's callers use for DefaultCaption).
-        /// </summary>
-        public static string pv1h
-        {
-            get { return DefaultCaption; }
-        }
-
-        /// <summary>
-        /// Whether the program runs on a Mac (the name build C's callers use for IsMac).
-        /// </summary>
-        public static bool Tv3o()
-        {
-            return IsMac;
-        }
-
-        /// <summary>
-        /// Whether the program runs on Windows (the name build C's callers use for IsWindows).
-        /// </summary>
-        public static bool dv3d()
-        {
-            return IsWindows;
-        }
     }
 }

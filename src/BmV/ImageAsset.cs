@@ -458,7 +458,7 @@ namespace BmV
 
 		public Tuple<String, String> GetSvgWarning()
 		{
-			if (AppRuntime.AppHost.Tv3o() && IsSvg() && GetSvgImage().HasWarnings)
+			if (AppRuntime.AppHost.IsMac && IsSvg() && GetSvgImage().HasWarnings)
 			{
 				return new Tuple<String, String>(VV2.DT1g(FxDB.bJku(405506)), VV2.DT1g(FxDB.bJku(405600)));
 			}

@@ -29,7 +29,7 @@ namespace G0o
 			{
 				m_btn.JC1s(new System.EventHandler(psMG));
 			}
-			if (AppRuntime.AppHost.Tv3o())
+			if (AppRuntime.AppHost.IsMac)
 			{
 				editor.TextInput -= new System.EventHandler<UvM.vvi>(psMQ);
 			}

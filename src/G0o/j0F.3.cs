@@ -432,7 +432,7 @@ namespace G0o
                 cC1A.YC14(new EventHandler(psMG));
             }
 
-            if (AppRuntime.AppHost.Tv3o())
+            if (AppRuntime.AppHost.IsMac)
                 qC1O.TextInput += new EventHandler<UvM.vvi>(psMQ);
         }
 

@@ -44,7 +44,7 @@ namespace G0o
             Hsyk().tCsB(wxDc.FxDB.bJku(31478));
             Hsyk().Margin = new global::Quaratia.RectD(0d, -1d, 0d, 0d);
             // Typed text reaches the current cell only where the platform check passes.
-            if (AppRuntime.AppHost.Tv3o())
+            if (AppRuntime.AppHost.IsMac)
             {
                 Hsyk().TextInput += new EventHandler<UvM.vvi>(psMQ);
             }

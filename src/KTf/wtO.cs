@@ -17,7 +17,7 @@ public class wtO : JnP
     /// The step must divide 360 exactly so angle returns to 0, which drives the phase and colour
     /// changes.
     /// </summary>
-    private static readonly double StepDegrees = AppRuntime.AppHost.Tv3o() ? 10.0 : 5.0;
+    private static readonly double StepDegrees = AppRuntime.AppHost.IsMac ? 10.0 : 5.0;
 
     private static readonly List<NxAU> Colors = new()
     {

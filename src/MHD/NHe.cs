@@ -765,7 +765,7 @@ namespace MHD
 		public override void OnPaint(rvy.pvb context)
 		{
 			base.OnPaint(context);
-			if (AppRuntime.AppHost.dv3d())
+			if (AppRuntime.AppHost.IsWindows)
 			{
 				context.uvkq().oCyy(ls8d().lm7n(1d), Bounds.wChI(), Bounds.dCh9());
 			}

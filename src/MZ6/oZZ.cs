@@ -431,13 +431,13 @@ namespace MZ6 {
 		}
 
 		/// <summary>
-		/// The overlap test flips its edge comparisons on dv3d(); VhzZ uses the same two cases with
+		/// The overlap test flips its edge comparisons on IsWindows; VhzZ uses the same two cases with
 		/// the condition reversed.
 		/// </summary>
 		public bool xhzl(oZZ other) {
 			var bounds= IstK.Tsxd();
 			var otherBounds= other.IstK.Tsxd();
-			if (AppRuntime.AppHost.dv3d()) {
+			if (AppRuntime.AppHost.IsWindows) {
 				return bounds.dCh9().X >= otherBounds.LChf().X && bounds.wChI().X <= otherBounds.QChL().X && bounds.Top <= otherBounds.Bottom;
 			}
 			return bounds.QChL().X >= otherBounds.wChI().X && bounds.LChf().X <= otherBounds.dCh9().X && otherBounds.Top <= bounds.Bottom;
@@ -446,7 +446,7 @@ namespace MZ6 {
 		public bool VhzZ(oZZ other) {
 			var bounds= IstK.Tsxd();
 			var otherBounds= other.IstK.Tsxd();
-			if (!AppRuntime.AppHost.dv3d()) {
+			if (!AppRuntime.AppHost.IsWindows) {
 				return bounds.dCh9().X >= otherBounds.LChf().X && bounds.wChI().X <= otherBounds.QChL().X && bounds.Top <= otherBounds.Bottom;
 			}
 			return bounds.QChL().X >= otherBounds.wChI().X && bounds.LChf().X <= otherBounds.dCh9().X && otherBounds.Top <= bounds.Bottom;

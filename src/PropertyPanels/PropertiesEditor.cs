@@ -562,8 +562,8 @@ namespace PropertyPanels {
 			// attached, so this write does not come back through TypefaceProp_Changed.
 			if (apply)
 				ApplyTypeface(typefaceProp);
-			typefaceProp.Cm3G(TypefaceProp_Changed);
-			textStyle.imBj().Cm3G(FontFamily_Changed);
+			typefaceProp.Changed += TypefaceProp_Changed;
+			textStyle.imBj().Changed += FontFamily_Changed;
 		}
 
 		private void DetachTypeface() {
@@ -572,8 +572,8 @@ namespace PropertyPanels {
 			var textStyle = style as HxxX.lxxp;
 			if (textStyle == null)
 				return;
-			TypefaceItem.ModelProp.mm3E(TypefaceProp_Changed);
-			textStyle.imBj().mm3E(FontFamily_Changed);
+			TypefaceItem.ModelProp.Changed -= TypefaceProp_Changed;
+			textStyle.imBj().Changed -= FontFamily_Changed;
 		}
 
 		protected virtual void SetFromProps(IEnumerable<dxd7.PropertyValue> props, Capabilities capabilities) {
@@ -867,11 +867,11 @@ namespace PropertyPanels {
 				// nothing.
 				private set {
 					if (modelProp != null)
-						modelProp.mm3E(ModelProp_Changed);
+						modelProp.Changed -= ModelProp_Changed;
 					modelProp = value;
 					if (modelProp != null) {
 						UpdateFromModel(value);
-						modelProp.Cm3G(ModelProp_Changed);
+						modelProp.Changed += ModelProp_Changed;
 					}
 				}
 			}

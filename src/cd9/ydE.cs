@@ -289,7 +289,7 @@ namespace cd9
             IDisposable disposableCore = this.A4W();
             try
             {
-                if (!AppRuntime.AppHost.Tv3o())
+                if (!AppRuntime.AppHost.IsMac)
                 {
                     this.client.DCA6().pWFJ().Info.Value = true;
                 }

@@ -142,7 +142,7 @@ namespace iHx
             // creation throws, nothing is exported.
             if (!Directory.Exists(folderDialog.PMgi()))
             {
-                if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(18718)), AppRuntime.AppHost.pv1h))
+                if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(18718)), AppRuntime.AppHost.DefaultCaption))
                 {
                     return;
                 }

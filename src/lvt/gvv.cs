@@ -181,7 +181,7 @@ namespace lvt
 		public static global::Quaratia.SizeD kvCX(object image)
 		{
 			ox7b.IImage source = (ox7b.IImage)image;
-			if (AppRuntime.AppHost.Tv3o())
+			if (AppRuntime.AppHost.IsMac)
 			{
 				return NumberExtensions.IsNear(source.GetScaleFactor(), 144.0, 0.1) ? source.Size / 2.0 : source.Size;
 			}
@@ -194,7 +194,7 @@ namespace lvt
 		public static global::Quaratia.SizeD cvCA(object image)
 		{
 			ox7b.IImage source = (ox7b.IImage)image;
-			if (AppRuntime.AppHost.Tv3o())
+			if (AppRuntime.AppHost.IsMac)
 			{
 				return NumberExtensions.IsNear(source.GetScaleFactor(), 144.0, 0.1) ? source.Size * 2.0 : source.Size;
 			}

@@ -893,7 +893,7 @@ namespace pJE
 
         /// <summary>
         /// Without a fill, the area is painted with the default brush. A fill that is not fully
-        /// opaque gets that brush underneath first on platforms where dv3d is true, then the fill
+        /// opaque gets that brush underneath first on platforms where IsWindows is true, then the fill
         /// colour on top, and then the background image.
         /// </summary>
         public void Q0wR(Ix7j.jx7C canvas, gxqi.Qxqy area, bool paintFill)
@@ -905,7 +905,7 @@ namespace pJE
                 return;
             }
             GxQJ.NxQk fill = BCFz();
-            if (AppRuntime.AppHost.dv3d() && fill.Color.A != byte.MaxValue)
+            if (AppRuntime.AppHost.IsWindows && fill.Color.A != byte.MaxValue)
             {
                 canvas.gCy3(nxAg.NxAU.gmHA().Pm7S(), box);
             }

@@ -1076,7 +1076,7 @@ namespace pdN
         sizes[FxDB.bJku(4928)] = 500.0;
         Yd3.iBv(sizes);
       }
-      Yd3.ShowPropToolbar = !AppHost.Tv3o();
+      Yd3.ShowPropToolbar = !AppHost.IsMac;
       Yd3.ShowStylePreview = true;
       Yd3.ShowStyleLibrary = false;
       Yd3.PublishDialogExpanded = false;

@@ -264,7 +264,7 @@ namespace sQ7
 				text = string.Concat(text, hVv.VV2.DT1g(wxDc.FxDB.bJku(32930)));
 			else if (team.H02y())
 				text = string.Concat(text, hVv.VV2.DT1g(wxDc.FxDB.bJku(32966)));
-			if (AppRuntime.AppHost.AskYesQuestion(string.Concat(text, wxDc.FxDB.bJku(2700), hVv.VV2.DT1g(wxDc.FxDB.bJku(33020))), AppRuntime.AppHost.pv1h))
+			if (AppRuntime.AppHost.AskYesQuestion(string.Concat(text, wxDc.FxDB.bJku(2700), hVv.VV2.DT1g(wxDc.FxDB.bJku(33020))), AppRuntime.AppHost.DefaultCaption))
 				banner.FyIs();
 		}
 	}

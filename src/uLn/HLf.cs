@@ -605,7 +605,7 @@ namespace uLn
 				else
 				{
 					vzf.wzO master = Client.rCA5().Wm04(packageState.PackageId);
-					if (AppRuntime.AppHost.AskYesQuestion(hVv.VV2.IT1i(wxDc.FxDB.bJku(135320), new object[] { master.rmhH() }), AppRuntime.AppHost.pv1h))
+					if (AppRuntime.AppHost.AskYesQuestion(hVv.VV2.IT1i(wxDc.FxDB.bJku(135320), new object[] { master.rmhH() }), AppRuntime.AppHost.DefaultCaption))
 					{
 						List<Guid> theMasterIDs = new List<Guid> { packageState.PackageId };
 						le7.feQ.yyIU(Client, theMasterIDs);

@@ -182,7 +182,7 @@ namespace Quaratia.Client
             {
                 // The folder is created only if the user agrees. A refusal or a failed create
                 // returns false, so the dialog stays open.
-                if(AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(18718)), AppRuntime.AppHost.pv1h))
+                if(AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(18718)), AppRuntime.AppHost.DefaultCaption))
                 {
                     try
                     {
