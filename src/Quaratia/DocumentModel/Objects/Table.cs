@@ -1014,7 +1014,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 if (_MenuObject == null) return;
 
-                _MenuObject.Close();
+                _MenuObject.CreateMenusForCellsWithContents();
             }
 
             public override void RollBack()
@@ -1038,7 +1038,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 if (_MenuObject == null) return;
 
-                _MenuObject.Close();
+                _MenuObject.CreateMenusForCellsWithContents();
             }
 
         }
