@@ -40,13 +40,13 @@ namespace QJL
 
             internal void WriteBoundaries()
             {
-                IDictionary<string, YxyQ.Token> boundaryStos = moveInfo.GetBoundaryExpressions();
+                IDictionary<string, eLxi.mLxb> boundaryStos = moveInfo.GetBoundaryExpressions();
                 // The key/value pairs are written only when the dictionary passes this check, and
                 // entries with a null value are skipped, so the written keys can be fewer than the
                 // dictionary holds.
                 if (!Wgh.zgc.qTOt(boundaryStos))
                 {
-                    foreach (KeyValuePair<string, YxyQ.Token> pair in boundaryStos)
+                    foreach (KeyValuePair<string, eLxi.mLxb> pair in boundaryStos)
                     {
                         // A null value is skipped rather than written as an empty entry, which
                         // keeps its key out of the output completely.

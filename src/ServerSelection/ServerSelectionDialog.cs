@@ -26,7 +26,7 @@ namespace ServerSelection
                 return;
             }
 
-            if (serverValidator.FsN9(SelectedServer, out string message))
+            if (serverValidator.SwitchAccount(SelectedServer, out string message))
             {
                 return;
             }
