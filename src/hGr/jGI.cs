@@ -110,9 +110,9 @@ namespace hGr
             qtA6().InsertContent(spacerPanel);
         }
 
-        public override void SCDb()
+        public override void UpdateState()
         {
-            base.SCDb();
+            base.UpdateState();
         }
 
         /// <summary>

@@ -177,12 +177,12 @@ namespace vuV
             return this.client.rCA5().sm03();
         }
 
-        public override void SCDb()
+        public override void UpdateState()
         {
             // Size is copied from the host before the base call, so the base logic runs with the
             // host's size.
             base.Size = base.Host.rCGN();
-            base.SCDb();
+            base.UpdateState();
         }
 
         [System.Runtime.CompilerServices.SpecialName]
