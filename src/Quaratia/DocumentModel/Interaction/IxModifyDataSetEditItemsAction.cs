@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Expressions;
-using cOam;
-using iygO;
+using Quaratia.Localization;
 
 namespace Quaratia.DocumentModel.Interaction;
 
-public class IxModifyDataSetEditItemsAction : DataSetActionWithRowSelection<ModifyEditItemsInfo>
+public partial class IxModifyDataSetEditItemsAction : DataSetActionWithRowSelection<ModifyEditItemsInfo>
 {
     private bool add;
 
@@ -66,54 +65,18 @@ public class IxModifyDataSetEditItemsAction : DataSetActionWithRowSelection<Modi
         }
     }
 
-    protected override string ULPJ(KeyValuePair<AygU, ModifyEditItemsInfo> entry)
-    {
-        return FormatEntry(entry.Key.pygT(), entry.Value);
-    }
-
     public override string TypeName => "管理行";
 
-    protected override ModifyEditItemsInfo YLPp(AygU item)
+    protected override ModifyEditItemsInfo CreateInfoForPath(CF6.oFZ item)
     {
         // Each item gets a fresh info object; its constructor defaults SelectionType to This.
         return new ModifyEditItemsInfo(Vmsi());
     }
 
-    public override string QLP2(AygU item, string text)
+    public override string ModifyDisplayText(CF6.oFZ item, string text)
     {
-        // The add or set suffix is appended only when mLPX accepts the item; otherwise the text is
-        // returned as is.
-        return text + (mLPX(item) ? (Add ? AIVB.sIVi.UIVh("添加") : AIVB.sIVi.UIVh(("设置"))) : "");
-    }
-
-    private string FormatEntry(string name, ActionInfo info)
-    {
-        return FormatTarget(name, info.GetText(null));
-    }
-
-    private static string FormatTarget(object name, object info)
-    {
-        // Arguments are passed as info, then name, so the format's {0} receives info and {1}
-        // receives name.
-        return AIVB.sIVi.CIVm(("在 “{0}” 首先{1}"), info, name);
-    }
-
-    protected override string DLPz(tV0a.TV0l version)
-    {
-        // Versions at or above aIsF get the quoted, question-marked label.
-        if (version >= xIFu.xIFS.aIsF)
-        {
-            return ("“行项目写权限？”");
-        }
-        return ("行项目写权限");
-    }
-
-    protected override string pL5x(tV0a.TV0l version)
-    {
-        if (version >= xIFu.xIFS.aIsF)
-        {
-            return "行写后构建？";
-        }
-        return ("行写后构建");
+        // The add or set suffix is appended only when the action holds the item; otherwise the
+        // text is returned as is.
+        return text + (ContainsPath(item) ? (Add ? Localizer.Translate("添加") : Localizer.Translate(("设置"))) : "");
     }
 }
