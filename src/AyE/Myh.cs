@@ -133,13 +133,13 @@ namespace AyE
 			yFn.SFf owner = (yFn.SFf)Target.qCEh();
 			w8h.B8c editor = new w8h.B8c(dialog, Client, owner.Diagram, Literal.Scope, linkTextBox.Text, context, null);
 			editor.KtnH((VJc.ProjectDocument)owner.uCEn());
-			dialog.bCs0(false);
+			dialog.OwnsContent = false;
 			// Scope and text are written back only on OK; the editor is released either way.
 			if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
 			{
 				// Groups the scope and text updates under one trap, so the target is not reported
 				// as updated part-way through.
-				using (Target.TrapTargetUpdated())
+				using (Target.SuspendUpdates())
 				{
 					Literal.Scope = editor.wtn5();
 					Literal.RepeaterScope = editor.Data;
@@ -219,7 +219,7 @@ namespace AyE
 				targetSelector.kMoY();
 				// UpdateLinkText rewrites the box text, and OnLinkTextChanged then writes it into
 				// Hyperlink; the trap wraps that write.
-				using (Target.TrapTargetUpdated())
+				using (Target.SuspendUpdates())
 				{
 					UpdateLinkText();
 				}
@@ -232,7 +232,7 @@ namespace AyE
 			{
 				return;
 			}
-			using (Target.TrapTargetUpdated())
+			using (Target.SuspendUpdates())
 			{
 				if (GetSelectedTargetType() == Quaratia.DocumentModel.Interaction.IxTargetType.Page)
 				{

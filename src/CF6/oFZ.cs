@@ -55,6 +55,12 @@ namespace CF6
             return new oFZ((gzw.qzn)owner, null, null, O0Jn);
         }
 
+        /// <summary>A path to the page (or master) itself (build B's k9T.Ugcp).</summary>
+        public static oFZ Pygq(object owner)
+        {
+            return new oFZ((gzw.qzn)owner, null, null, m0J6);
+        }
+
         public static EqualityComparer<oFZ> s0Jq()
         {
             return pathComparer;
@@ -108,6 +114,12 @@ namespace CF6
             return id == anyTarget || id == O0Jn || id == W0JU || id == O0JY || id == m0J6 || id == u0Jr || id == V0Jp || id == O0JX;
         }
 
+        /// <summary>A widget path whose target no longer resolves; the fixed special targets never break.</summary>
+        public bool IsBroken()
+        {
+            return !y0Jf() && j0JW(null) == null;
+        }
+
         /// <summary>Created lazily because the id-only constructor leaves both lists unset.</summary>
         public List<Guid> F0Ja()
         {
@@ -144,6 +156,63 @@ namespace CF6
         public static bool AZkJ(oFZ subPath, YJv.oJ2 obj)
         {
             return subPath.v0Js(new Guid[] { obj.EmsJ() });
+        }
+
+        /// <summary>
+        /// The text shown for the path (build B's k9T.Jgc0). Special targets give their fixed label
+        /// (the labels of Wej.keC's placeholders). A widget target is shown as the names of the
+        /// master references on the path, each followed by the separator, then the widget's name.
+        /// An empty string is returned when any path step or the widget cannot be found.
+        /// </summary>
+        public string C0Jv()
+        {
+            if (d0J3() == u0Jr)
+            {
+                return R0uh;
+            }
+            if (q0JQ())
+            {
+                return hVv.VV2.DT1g(wxDc.FxDB.bJku(80800));
+            }
+            if (f0Jl())
+            {
+                return hVv.VV2.DT1g(wxDc.FxDB.bJku(202500));
+            }
+            if (L0JC())
+            {
+                return hVv.VV2.DT1g(wxDc.FxDB.bJku(202532));
+            }
+            if (Q0JD())
+            {
+                return Vmsi() is xFg.gFU ? Vmsi().Name : hVv.VV2.DT1g(wxDc.FxDB.bJku(36712));
+            }
+            if (R0Jd())
+            {
+                return hVv.VV2.DT1g(wxDc.FxDB.bJku(202554));
+            }
+            if (d0JH())
+            {
+                return hVv.VV2.DT1g(wxDc.FxDB.bJku(202602));
+            }
+            string text = "";
+            pJE.tJh diagram = currentDiagram ?? (Vmsi()?.qCEh() as yFn.SFf)?.Diagram;
+            if (diagram == null)
+            {
+                return "";
+            }
+            foreach (Guid id in F0Ja())
+            {
+                var reference = diagram.DiagramObjects.B0WC(id) as Quaratia.DocumentModel.Objects.ReferenceDiagramObject;
+                if (reference == null)
+                {
+                    return "";
+                }
+                text += reference.DisplayName + wxDc.FxDB.bJku(29808);
+                diagram = reference.ReferredPage.Diagram;
+            }
+            YJv.oJ2 found = diagram.DiagramObjects.B0WC(d0J3(), true);
+            YJv.oJ2 widget = found != null ? rJw.PJn.Q0sL(found, false) : null;
+            return widget == null ? "" : text + widget.DisplayName;
         }
 
         public override bool Equals(object obj)

@@ -195,8 +195,8 @@ namespace Hwj
 		public Stream Create(ewT.ItemReference key)
 		{
 			if (vse2())
-				return folderPartWriter.PmEy(key.js5Y(), null);
-			return bser().sC5h(key.Cs5c(), null);
+				return folderPartWriter.PmEy(key.Name, null);
+			return bser().sC5h(key.ToPath(), null);
 		}
 
 		public void Delete(Guid pkgId, Guid? subPkgId = null)
@@ -216,7 +216,7 @@ namespace Hwj
 
 		public void Delete(ewT.ItemReference key)
 		{
-			bser().Delete(key.Cs5c().Path, false);
+			bser().Delete(key.ToPath().Path, false);
 		}
 
 		public void Close()
@@ -244,12 +244,12 @@ namespace Hwj
 					packageId,
 					subPackageId,
 					wxDc.FxDB.bJku(215234))
-				.Cs5c());
+				.ToPath());
 		}
 
 		public static VV5.HVg Hs5z(object key)
 		{
-			return ((ewT.ItemReference)key).Cs5c();
+			return ((ewT.ItemReference)key).ToPath();
 		}
 
 		public static VV5.HVg Gsew(
@@ -274,7 +274,7 @@ namespace Hwj
 		{
 			IEnumerable<ewT.ItemReference> keys = Wgh.zgc.Select<VV5.HVg, ewT.ItemReference>(bser().pTgX(), x => (ewT.ItemReference)x);
 			IEnumerable<ewT.ItemReference> selected = Wgh.zgc.bTuF<ewT.ItemReference>(keys,
-				key => Wgh.zgc.zT4Q<string>(reservedPartNames, key.js5Y()) || key.js5Y().EndsWith(wxDc.FxDB.bJku(202394)));
+				key => Wgh.zgc.zT4Q<string>(reservedPartNames, key.Name) || key.Name.EndsWith(wxDc.FxDB.bJku(202394)));
 			foreach (ewT.ItemReference key in selected)
 				yield return key;
 		}
@@ -804,8 +804,8 @@ namespace Hwj
 						if (part_path_str.Contains(wxDc.FxDB.bJku(202394)))
 						{
 							ewT.ItemReference tempKey = new ewT.ItemReference();
-							tempKey.as56(part_path_str);
-							using (var toStream = KVB.pVo.pT3d(target.sC5h(tempKey.Cs5c(), null)))
+							tempKey.Name = part_path_str;
+							using (var toStream = KVB.pVo.pT3d(target.sC5h(tempKey.ToPath(), null)))
 								stream.CopyTo(toStream);
 							continue;
 						}
@@ -813,8 +813,8 @@ namespace Hwj
 						if (part_path_str == wxDc.FxDB.bJku(399644))
 						{
 							ewT.ItemReference tempKey = new ewT.ItemReference();
-							tempKey.as56(wxDc.FxDB.bJku(223856));
-							using (var toStream = KVB.pVo.pT3d(target.sC5h(tempKey.Cs5c(), null)))
+							tempKey.Name = wxDc.FxDB.bJku(223856);
+							using (var toStream = KVB.pVo.pT3d(target.sC5h(tempKey.ToPath(), null)))
 								stream.CopyTo(toStream);
 							continue;
 						}
@@ -883,12 +883,12 @@ namespace Hwj
 						if (part_path_str == headerPartName)
 						{
 							key.PackageId = Guid.Empty;
-							key.as56(headerPartName);
+							key.Name = headerPartName;
 						}
 						else
-							key.as56(ResolvePartName(partName, part_path_str));
+							key.Name = ResolvePartName(partName, part_path_str);
 
-						Stream fw = writer.sC5h(key.Cs5c(), null);
+						Stream fw = writer.sC5h(key.ToPath(), null);
 						if (partName == wxDc.FxDB.bJku(215234)) fw = KVB.pVo.pT3d(fw);
 						using (fw)
 							fr.CopyTo(fw);

@@ -415,7 +415,7 @@ namespace QuaratiaRp {
             AxModalDialog host = new AxModalDialog();
             host.Title = Localizer.Translate(StringPool.Get(84148));
             // This cast throws if the target's owner is not an IDiagramItem.
-            IDiagramItem owner = (IDiagramItem) this.Target.GetOwner();
+            IDiagramItem owner = (IDiagramItem) this.Target.Vmsi();
             LinkToScopeDialog dialog = new LinkToScopeDialog(host, this.Client, owner.Diagram, this.Literal.Scope, this.m_pHyperlinkText.Text, this.m_pStateManager, null);
             dialog.SetDocument((IProjectDocument) owner.GetDocument());
             host.ShowHelpButton = false;
@@ -457,8 +457,8 @@ namespace QuaratiaRp {
                 // target from another document keeps the first project's tree.
                 if (this.m_pHyperlinkFolderExplorer.Project == null)
                 {
-                    this.m_pHyperlinkFolderExplorer.SetProject((IProjectDocument) this.Target.GetDocument());
-                    this.m_pHyperlinkFolderExplorer.SetSitemap(((IProjectDocument) this.Target.GetDocument()).Sitemap);
+                    this.m_pHyperlinkFolderExplorer.SetProject((IProjectDocument) this.Target.uCEn());
+                    this.m_pHyperlinkFolderExplorer.SetSitemap(((IProjectDocument) this.Target.uCEn()).Sitemap);
                 }
                 switch (this.Target.TargetType)
                 {

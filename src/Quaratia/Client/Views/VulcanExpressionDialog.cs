@@ -1421,7 +1421,7 @@ namespace Quaratia.Client.Views
     /// </summary>
     public static WidgetPath NormalizeWidgetPath(object path)
     {
-      if (((WidgetPath) path).IsResolved())
+      if (((WidgetPath) path).y0Jf())
         return (WidgetPath) path;
       DiagramObject widget = (DiagramObject) ((WidgetPath) path).j0JW(null);
       if (widget == null)
@@ -1430,7 +1430,7 @@ namespace Quaratia.Client.Views
       if (target == null || target == widget)
         return (WidgetPath) path;
       WidgetPath copy = (WidgetPath) ((ModelObject) path).Copy(((ModelObject) path).GetParent());
-      copy.SetWidgetId(target.Id);
+      copy.SetWidgetId(target.EmsJ());
       return copy;
     }
 

@@ -27,7 +27,7 @@ namespace Quaratia.DocumentModel.Expressions
                 // A null diagram shows the localized "missing" text, never an empty name.
                 if (this.m_Diagram != null)
                 {
-                    return this.m_Diagram.Name;
+                    return this.m_Diagram.C0Jv();
                 }
                 return Localizer.Instance.GetText("Element_Missing");
             }

@@ -238,7 +238,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected override string GetInfoText(KeyValuePair<CF6.oFZ, Interaction.UpdateItemsInDataSetInfo> infoEntry)
         {
-            return Common.ResourceLoader.GetStringStatic(ResourceKeys.UpdateItemsInDataSetInfo_LabelTemplate, infoEntry.Value.GetLabel(), infoEntry.Key.GetName());
+            return Common.ResourceLoader.GetStringStatic(ResourceKeys.UpdateItemsInDataSetInfo_LabelTemplate, infoEntry.Value.GetLabel(), infoEntry.Key.C0Jv());
         }
 
         public override string ModifyDisplayText(CF6.oFZ path, string eventTypeName)

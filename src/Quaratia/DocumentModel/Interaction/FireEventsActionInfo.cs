@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public bool IsPage(CF6.oFZ path)
         {
-            return path.IsPage;
+            return path.Q0JD();
         }
 
         public bool IsReferenceDiagramObject(CF6.oFZ path)
@@ -99,7 +99,7 @@ namespace Quaratia.DocumentModel.Interaction
             // On a page this is true only when the owner itself is a master.
             if (IsPage(path))
                 return OwnerMaster != null;
-            return path.ReferencedDiagramObject is ReferenceDiagramObject;
+            return path.j0JW(null) is ReferenceDiagramObject;
         }
 
         public bool IsNotReferenceDiagramObject(CF6.oFZ path)
@@ -158,7 +158,7 @@ namespace Quaratia.DocumentModel.Interaction
                 return master;
             // Otherwise the master comes from the referenced diagram object. If the path is null
             // or the object is not a ReferenceDiagramObject, the result is null.
-            var referenceDiagram = path?.ReferencedDiagramObject as ReferenceDiagramObject;
+            var referenceDiagram = path?.j0JW(null) as ReferenceDiagramObject;
             var referredMaster = referenceDiagram?.ReferredMaster;
             master = referredMaster;
             return master;

@@ -93,10 +93,10 @@ namespace Quaratia.DocumentModel.Interaction
             else
             {
                 var path = GetPathFromInfoId(id);
-                if (path == null || path.IsInvalid())
+                if (path == null || path.IsBroken())
                     return base.GetDisplayInfo(id);
                 expr = GetExpr(path);
-                name = path.GetDisplayName();
+                name = path.C0Jv();
             }
 
             var call = expr as FCall;

@@ -36,7 +36,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         protected override string GetDescription(KeyValuePair<DiagramObjectPath, DeleteItemsFromDataSetInfo> kvp)
         {
-            return LocalizableStrings.DeleteItemsFromDataSetDescription(kvp.Value.GetDataSetName(null), kvp.Key.GetDisplayName());
+            return LocalizableStrings.DeleteItemsFromDataSetDescription(kvp.Value.GetDataSetName(null), kvp.Key.C0Jv());
         }
 
         public override string TypeName

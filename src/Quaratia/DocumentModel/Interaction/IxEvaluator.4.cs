@@ -347,7 +347,7 @@ namespace Quaratia.DocumentModel.Interaction
 				// When every object id on the raising path has an item index, or a current
 				// repeater row is already set, the event fires once as is. Otherwise it fires once
 				// per repeater item.
-				if (instancePath.GetObjectIds().Count == instancePath.GetItemIndices().Count || this.i1V0 != null)
+				if (instancePath.F0Ja().Count == instancePath.H0JO().Count || this.i1V0 != null)
 				{
 					this.EvaluateEvent(diagramObjectPath, action);
 					continue;
@@ -380,7 +380,7 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			DiagramObjectPath diagramObjectPath = action.GetRaisingWidgetPath(path);
 			IxEventMap myMap;
-			if (diagramObjectPath.IsPage())
+			if (diagramObjectPath.Q0JD())
 			{
 				myMap = ((IInteractionMapOwner)this.C1VQ.GetPageObject()).GetInteractionMap();
 			}
@@ -396,14 +396,14 @@ namespace Quaratia.DocumentModel.Interaction
 			DiagramObjectPath keyDOP = this.GetKeyDOP(diagramObjectPath);
 			// A key path with fewer item indices than object ids gets an unresolved-item context
 			// for the whole event; with a full set no context is pushed.
-			IDisposable itemContext = (keyDOP.GetObjectIds().Count == keyDOP.GetItemIndices().Count) ? null : this.PushUnresolvedItemContext();
+			IDisposable itemContext = (keyDOP.F0Ja().Count == keyDOP.H0JO().Count) ? null : this.PushUnresolvedItemContext();
 			using (itemContext)
 			{
 				if (action.GetIsImpactEvalAction(path))
 				{
 					// Raised master events need a master instance; a page with an empty widget
 					// path context has none and is skipped.
-					if (!diagramObjectPath.IsPage() || this.i1VZ.GetObjectIds().Count != 0)
+					if (!diagramObjectPath.Q0JD() || this.i1VZ.F0Ja().Count != 0)
 					{
 						ReferenceDiagramObject referenceDiagramObject = this.GetWidgetAtPath(diagramObjectPath) as ReferenceDiagramObject;
 						// When the raising widget is not itself a master instance, the instance is
@@ -412,7 +412,7 @@ namespace Quaratia.DocumentModel.Interaction
 						if (referenceDiagramObject == null)
 						{
 							keyDOP = this.GetReferenceDOPForData((DiagramObjectPath)this.i1VZ.Copy(), false);
-							referenceDiagramObject = keyDOP.GetWidget(this.TopDiagram) as ReferenceDiagramObject;
+							referenceDiagramObject = keyDOP.j0JW(this.TopDiagram) as ReferenceDiagramObject;
 						}
 						Guid masterId = referenceDiagramObject.ReferredPackageId;
 						IEnumerable<Guid> enumerable = action.GetObjectsInFiredEvents(path);
@@ -470,13 +470,13 @@ namespace Quaratia.DocumentModel.Interaction
 		private void ApplyIxCaseActions(IEnumerable<IxCase> cases, DiagramObjectPath path)
 		{
 			DataSetContainer dataSetContainer;
-			// Global paths use one container, master instance paths another; only plain widget
-			// paths resolve their own widget.
-			if (!path.IsGlobal())
+			// The "this widget" path uses this element, the "target widget" path the target; only
+			// plain widget paths resolve their own widget.
+			if (!path.f0Jl())
 			{
-				if (!path.IsReference())
+				if (!path.M0JE())
 				{
-					dataSetContainer = path.GetWidget(null);
+					dataSetContainer = path.j0JW(null);
 				}
 				else
 				{

@@ -9,9 +9,8 @@ namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
     /// The members of IxFireEventsAction that wait on pieces the tree lacks: the shared filter
-    /// list of the actions (u1xR), the page path of an owner (Pygq), the raising widget's path
-    /// (IxDiagramObjectPath, the info's r11t), the page test of a path (GDP.IsPage, which the
-    /// info's IsPage reads) and the map's hand-over of a raised action (dy90, qy9d).
+    /// list of the actions (u1xR), the raising widget's path (IxDiagramObjectPath, the info's r11t)
+    /// and the map's hand-over of a raised action (dy90, qy9d).
     /// </summary>
     public partial class IxFireEventsAction
     {

@@ -32,7 +32,7 @@ namespace Quaratia.DocumentModel.Interaction
                     var widget = frameToTarget[scope];
                     if (text.Length > 0)
                         text += "; ";
-                    text += FrameScopeDisplay(widget) + SR.IxLinkFrameAction_To + scope.TargetText;
+                    text += FrameScopeDisplay(widget) + SR.IxLinkFrameAction_To + scope.C0Jv();
                 }
 
                 if (text.Length > 0) return text;
@@ -149,9 +149,9 @@ namespace Quaratia.DocumentModel.Interaction
 
             var scope = GetPathFromInfoId(defaultViewId);
             // A scope without target text falls back to the default display info.
-            if (!string.IsNullOrEmpty(scope?.TargetText) && this.frameToTarget.TryGetValue(scope, out var targetText))
+            if (!string.IsNullOrEmpty(scope?.C0Jv()) && this.frameToTarget.TryGetValue(scope, out var targetText))
             {
-                var linkText = $"[[{FrameScopeDisplay(targetText)}]]- [[{SR.IxLinkFrameAction_To}]]: {scope.TargetText}";
+                var linkText = $"[[{FrameScopeDisplay(targetText)}]]- [[{SR.IxLinkFrameAction_To}]]: {scope.C0Jv()}";
                 return (linkText, "", this.Description);
             }
             return this.DefaultDisplayInfo;

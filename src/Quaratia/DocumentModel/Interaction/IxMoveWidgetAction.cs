@@ -66,7 +66,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected override string ToSummary( KeyValuePair<WidgetPath, MoveWidgetInfo> pair )
         {
-            return pair.Key.GetElementName() + StringResources.Get(3272) + pair.Value.GetInfoText( null );
+            return pair.Key.C0Jv() + StringResources.Get(3272) + pair.Value.GetInfoText( null );
         }
 
         public override string TypeName
@@ -169,7 +169,7 @@ namespace Quaratia.DocumentModel.Interaction
             // delta unless the receiving target is a dynamic panel, so only dynamic panels keep
             // absolute or relative moves.
             if( Quaratia.DocumentModel.Expressions.IxConstants.IsAbsoluteOrRelative(PathsInfoMap[to].MoveType) &&
-                !to.IsDynamicPanel() )
+                !(to.j0JW(null) is Quaratia.DocumentModel.Objects.DynamicPanel) )
                 PathsInfoMap[to].MoveType = MoveBehavior.Delta;
         }
 

@@ -44,7 +44,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // Page paths are always kept. Other entries are kept only while their resolved
                 // path still finds a diagram object, so stale targets are left out of the editor
                 // text.
-                var validPairs = PathsInfoMap.Where(pair => pair.Key.IsPagePath() || GetActualPath(pair.Key).j0JW(null) != null).ToList();
+                var validPairs = PathsInfoMap.Where(pair => pair.Key.Q0JD() || GetActualPath(pair.Key).j0JW(null) != null).ToList();
 
                 foreach (var sectionName in SectionNames)
                 {

@@ -144,7 +144,7 @@ namespace Quaratia.DocumentModel.Interaction
                         continue;
                     if (result.Length > 0)
                         result += StringTable.Get(267456);
-                    result += RepeaterPathsToRemoveFilterInfos[path].GetDescription(path.GetDisplayName());
+                    result += RepeaterPathsToRemoveFilterInfos[path].GetDescription(path.C0Jv());
                 }
 
                 if (result.Length <= 0)
@@ -203,8 +203,8 @@ namespace Quaratia.DocumentModel.Interaction
             ObjectPath path = GetPathFromInfoId(a);
             // A description is built only when the instance maps to a stored path that has display
             // text; otherwise the default display info is returned.
-            if (path != null && repeaterPathsToRemoveInfos.ContainsKey(path) && StringUtil.HasText(path.GetDisplayName()))
-                return (repeaterPathsToRemoveInfos[path].GetInfoText(StringTable.Get(340028) + path.GetDisplayName() + StringTable.Get(340038), GetActualPath(path)), "", Description);
+            if (path != null && repeaterPathsToRemoveInfos.ContainsKey(path) && StringUtil.HasText(path.C0Jv()))
+                return (repeaterPathsToRemoveInfos[path].GetInfoText(StringTable.Get(340028) + path.C0Jv() + StringTable.Get(340038), GetActualPath(path)), "", Description);
             return DefaultDisplayInfo;
         }
 
@@ -378,7 +378,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // empty name (the current filter), hold no variable reference. The current name is
                 // passed as both the old and the fallback value, so the renamer decides the
                 // result, keyed by the resolved repeater's object id and the filter type id.
-                removeInfo.FilterToRemove = a.Rename(GetActualPath(path).GetObjectId(), AddFilterToRepeaterInfo.AddedFilterId, removeInfo.FilterToRemove, removeInfo.FilterToRemove);
+                removeInfo.FilterToRemove = a.Rename(GetActualPath(path).d0J3(), AddFilterToRepeaterInfo.AddedFilterId, removeInfo.FilterToRemove, removeInfo.FilterToRemove);
             }
         }
     }

@@ -62,7 +62,7 @@ namespace Quaratia.DocumentModel.Interaction
                     if (labelText.Length > 0)
                         labelText += " and ";
 
-                    labelText += RepeaterPathsToRemoveSortInfos[path].GetUIDisplayText(path.Last);
+                    labelText += RepeaterPathsToRemoveSortInfos[path].GetUIDisplayText(path.C0Jv());
                 }
 
                 if (labelText.Length > 0)

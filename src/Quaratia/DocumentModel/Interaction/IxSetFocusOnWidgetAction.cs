@@ -43,7 +43,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // Only the first widget path in the collection is highlighted; later widget paths are
             // ignored, and when none is a widget no highlight is set before the base update.
-            DiagramObjectPath path = DiagramObjectPaths.FirstOrDefault(candidate => candidate.IsWidget());
+            DiagramObjectPath path = DiagramObjectPaths.FirstOrDefault(candidate => !candidate.y0Jf());
             if (path != null)
             {
                 SetPathHighlight(path, DiagramObjectPath.ForComponent(ComponentId));
@@ -93,14 +93,14 @@ namespace Quaratia.DocumentModel.Interaction
         public override (string, string, string) GetDisplayInfo(Guid componentId)
         {
             DiagramObjectPath path = PathForComponent(componentId);
-            if (path != null && !string.IsNullOrEmpty(path.GetDisplayText()))
+            if (path != null && !string.IsNullOrEmpty(path.C0Jv()))
             {
                 // Unlike SetFocusOnWidgetText, this suffix is " [Select Text]" with a leading
                 // space, so the display line and the editor caption can differ.
                 string arg = (!SelectTextOnFocus) ? "" : QuaratiaAppUtils.Current().GetLocalizedString(" [Select Text]");
                 // The "Set focus on " prefix here is not localized, while EditorText localizes the
                 // same words.
-                return ("Set focus on " + path.GetDisplayText() + arg, "", Description);
+                return ("Set focus on " + path.C0Jv() + arg, "", Description);
             }
             return DefaultDisplayInfo;
         }

@@ -40,7 +40,7 @@ namespace Quaratia.DocumentModel.Interaction
         protected override string GetInfoText(KeyValuePair<DiagramObjectPath, SetImageStatesInfo> pair)
         {
             Dictionary<IxStyleState, SetImageStateInfo> dictionary = pair.Value.GetAllActualStates();
-            string text = pair.Key.GetDisplayText();
+            string text = pair.Key.C0Jv();
             // With no state entries, only the path's display text is passed to the "span" string.
             if (dictionary.Count == 0)
             {

@@ -125,7 +125,7 @@ namespace Quaratia.DocumentModel.Interaction
                     {
                         returnVal += ", ";
                     }
-                    returnVal += SetRepeaterToDataSetText(RepeaterPathsToSetRepeaterInfo[path], path.Last());
+                    returnVal += SetRepeaterToDataSetText(RepeaterPathsToSetRepeaterInfo[path], path.C0Jv());
                 }
 
                 if (returnVal.Length > 0)
@@ -184,7 +184,7 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 // Reached only when SetToSelf is false; OtherLocalDataSet is expected to be
                 // non-null here.
-                returnVal += Str.Format(T.IxSetRepeaterToBlank, ((SetRepeaterToDataSetInfo)data).OtherLocalDataSet.Last());
+                returnVal += Str.Format(T.IxSetRepeaterToBlank, ((SetRepeaterToDataSetInfo)data).OtherLocalDataSet.C0Jv());
             }
 
             return returnVal;

@@ -45,7 +45,7 @@ public class IxSetRepeaterToPageAction : IxRepeaterAction<SetRepeaterToPageInfo>
 	protected override string GetInfoText(KeyValuePair<CF6.oFZ, SetRepeaterToPageInfo> pair)
 	{
 		// The repeater's qualified name and the page text fill the format in that order.
-		return string.Format(Strings.ActionDescriptionFormat_SetRepeaterToPageInfo, pair.Key.GetFullyQualifiedNameForActionDescriptionChain(), pair.Value.GetText(null));
+		return string.Format(Strings.ActionDescriptionFormat_SetRepeaterToPageInfo, pair.Key.C0Jv(), pair.Value.GetText(null));
 	}
 
 	public override string TypeName => "SetRepeaterToPage";

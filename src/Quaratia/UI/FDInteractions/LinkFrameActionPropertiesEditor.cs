@@ -52,7 +52,7 @@ namespace Quaratia.UI.FDInteractions
                 return;
 
             // Choosing a page instance leaves child-frame mode instead of setting a frame path.
-            if (a.IsPageInstance)
+            if (a.Q0JD())
             {
                 _action.SwitchToParentFrame();
                 return;
