@@ -3,10 +3,9 @@ namespace cxCd
 	/// <summary>
 	/// The commands of a tree view (fQd.wQx.HVl): add, move, indent, cut, copy, paste, delete and
 	/// the page commands that the tree panels bind to their menus and buttons. Each command is a
-	/// jxTc.fxTB whose name is a hidden string of build C that no code in the tree names, so the
-	/// commands themselves are not here yet.
+	/// jxTc.fxTB; they are in qxCx.2.cs.
 	/// </summary>
-	public class qxCx
+	public partial class qxCx
 	{
 	}
 }
