@@ -239,7 +239,7 @@ namespace H6X
 
         private void OnCancelClicked(object sender, C20.a2t e)
         {
-            qhp5().mhXR();
+            qhp5().Cancel();
         }
 
         private void OnExportClicked(object sender, C20.a2t e)

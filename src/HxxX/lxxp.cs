@@ -113,6 +113,15 @@ namespace HxxX
         }
 
         /// <summary>
+        /// A copy with this style's settings, owner and capabilities; a null name keeps this
+        /// style's name.
+        /// </summary>
+        public lxxp qmBH(string name)
+        {
+            return Create(Props, name ?? Name, Vmsi(), Capabilities);
+        }
+
+        /// <summary>
         /// A null first style matches only a null second one; otherwise both must be styles with
         /// the same name, as many settings and every setting matching its counterpart.
         /// </summary>

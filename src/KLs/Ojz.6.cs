@@ -48,7 +48,7 @@ namespace KLs
             w8h.B8c editor = new w8h.B8c(dialog, Client, dataDocument.Diagram, editorText.Scope, editorText.LiteralTextValue, Wh7r(), fh7A());
             editor.KtnH((VJc.ProjectDocument)dataDocument.uCEn());
             editor.Ptn8(vhoU());
-            dialog.bCs0(false);
+            dialog.OwnsContent = false;
             if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
             {
                 // The new literal reuses the original literal's first argument but takes its text

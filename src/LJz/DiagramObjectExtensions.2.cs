@@ -57,7 +57,7 @@ namespace LJz
             // Unlike CombineStyles, there is no empty check here. The First call below throws when
             // the input is empty.
             var style = fxsm.gmWt<lxxp>(zgc.vTqL(zgc.Select(objects, obj => obj.GetStyleForState(state, false))), name);
-            style.SetInstance(zgc.First(objects).Vmsi());
+            style.SetOwner(zgc.First(objects).Vmsi());
             // The capabilities are the union over all objects, with layers flattened.
             style.Capabilities = Capabilities(objects);
             return style;

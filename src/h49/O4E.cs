@@ -137,6 +137,22 @@ namespace h49
             buttons.Visible = ShowButtons;
         }
 
+        /// <summary>
+        /// Enables or disables the OK button (build B's twin A70P); does nothing while the content
+        /// has no OK button yet.
+        /// </summary>
+        public void ghAO(bool enabled) {
+            Gfl.ffr ok = Content == null ? null : Content.xhpN();
+            if (ok == null) return;
+            ok.SetActive(enabled);
+        }
+
+        /// <summary>Whether the OK button is enabled; false while the content has none.</summary>
+        public bool EhA4() {
+            Gfl.ffr ok = Content == null ? null : Content.xhpN();
+            return ok != null && ok.IsEffectivelyActive();
+        }
+
         public Quaratia.Client.Dialogs.DialogButton DefaultButton { get { return _defaultButton; } set { _defaultButton = value; } }
 
         public bool ShowInTaskbar { get { return _showInTaskbar; } set { _showInTaskbar = value; } }

@@ -59,7 +59,7 @@ namespace jGp
             editor.KtnH((VJc.ProjectDocument)action.uCEn()!);
             editor.Ptn8(option);
 
-            dialog.bCs0(false);
+            dialog.OwnsContent = false;
 
             if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
             {

@@ -328,7 +328,7 @@ namespace oyo
             w8h.B8c d = new w8h.B8c(f, this.Client, e.Diagram, this.Literal.Scope, this.urlTextBox.Text, this.linkContext, null);
             d.KtnH((VJc.ProjectDocument)e.uCEn());
 
-            f.bCs0(false);
+            f.OwnsContent = false;
 
             // The literal's scopes and text change only on OK; on cancel the link is left as it
             // was.

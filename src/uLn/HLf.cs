@@ -96,13 +96,13 @@ namespace uLn
 			// Client is still null here. The find text is empty, so the length test short-circuits
 			// before Client is read.
 			UpdateSearchEnabled();
-			qhp5().YhXz(false);
+			qhp5().Modal = false;
 			qhp5().ShowButtons = false;
 			qhp5().DialogSize = new global::Quaratia.SizeD(540.0, 350.0);
 			qhp5().MinSize = new global::Quaratia.SizeD(540.0, 320.0);
 			qhp5().Shown += OnHostActivated;
 			qhp5().VhA8(OnHostChanged);
-			qhp5().EhAa(Quaratia.Client.Dialogs.DialogButton.None);
+			qhp5().DefaultButton = Quaratia.Client.Dialogs.DialogButton.None;
 			Padding = new global::Quaratia.RectD(0.0);
 		}
 

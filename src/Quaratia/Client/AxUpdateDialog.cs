@@ -41,7 +41,7 @@ namespace Quaratia.Client
             current = dialog;
             current.SetTask(updateTask);
             current.Client = (Ppf.opO)owner;
-            current.qhp5().YhXz(true);
+            current.qhp5().Modal = true;
             // The task is started from Shown rather than here so progress events never arrive
             // before the window exists.
             current.qhp5().Shown += new System.EventHandler(current.OnShown);

@@ -1198,7 +1198,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       dialog.Title = hVv.VV2.DT1g(wxDc.FxDB.bJku(90586));
       w8h.B8c editor = new w8h.B8c(dialog, this.Client, ((yFn.SFf) this.EditorContext.qCEh()).Diagram, this.Scope, this.Value, this.PickerOwner, this.TargetObject);
       editor.KtnH((VJc.ProjectDocument) this.EditorContext.uCEn());
-      dialog.bCs0(false);
+      dialog.OwnsContent = false;
       if (dialog.ShowDialog() == AxDialogResult.OK)
       {
         this.Scope = editor.wtn5();
@@ -1252,7 +1252,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       B4B.FontControl editor = new B4B.FontControl(dialog, this.Client, this.WidgetPicker.Mhwe(), this.Scope, this.PickerOwner, this.TargetObject);
       editor.ghpk((Y2a.I2u) this.Value);
       editor.ghpi((VJc.ProjectDocument) this.EditorContext.uCEn());
-      dialog.bCs0(false);
+      dialog.OwnsContent = false;
       if (dialog.ShowDialog() == AxDialogResult.OK)
       {
         this.Scope = editor.Mhp1();
