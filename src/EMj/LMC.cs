@@ -324,7 +324,7 @@ namespace EMj
             // The clicked panel may already have been replaced by a refresh, in which case the
             // click is ignored.
             if (!userPanels.PTR9(panel)) return;
-            UserLogin user = UserLogins.xvFb(userPanels.GetKeyFromValue(panel));
+            UserLogin user = UserLogins.FindLoginById(userPanels.GetKeyFromValue(panel));
             I7k.Hide();
             if (user != null) LoginController.kMfY(user, false, false, false);
         }

@@ -336,7 +336,7 @@ namespace INV
 
 		private void UpdateAboutItem()
 		{
-			aboutMenuItem.Text = Sf7.Kf5.m2J4(Quaratia.Platform.Configuration.Configurations.ProductName(false, false));
+			aboutMenuItem.Text = Sf7.Kf5.m2J4(Quaratia.Platform.Configuration.Configurations.AppendVersion(false, false));
 			UpdateTeamMenuVisibility();
 		}
 
@@ -2026,7 +2026,7 @@ namespace INV
 			teamMenu.ZIndex = menuIndex++;
 			EFY6().VcUT(teamMenu);
 			EFY6().VcUT(erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(27736)), extraMenuCommands, menuIndex++));
-			aboutMenuItem = new urkG.hrkq(Client.KF3R().AboutUbiquity, Sf7.Kf5.m2J4(Quaratia.Platform.Configuration.Configurations.ProductName(false, false)), null);
+			aboutMenuItem = new urkG.hrkq(Client.KF3R().AboutUbiquity, Sf7.Kf5.m2J4(Quaratia.Platform.Configuration.Configurations.AppendVersion(false, false)), null);
 			erkJ.MenuItem helpMenu = new erkJ.MenuItem(helpMenuName, 0);
 			helpMenu.dcLr(new urkG.hrkq[13]
 			{

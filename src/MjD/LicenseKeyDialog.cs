@@ -231,7 +231,7 @@ namespace MjD
                 }
                 return true;
             }
-            string message = global::Quaratia.Export.Messages.ExportMessages.GetLicenseErrorMessage(error, Quaratia.Platform.Configuration.Configurations.ProductName(true, false));
+            string message = global::Quaratia.Export.Messages.ExportMessages.GetLicenseErrorMessage(error, Quaratia.Platform.Configuration.Configurations.AppendVersion(true, false));
             // A wrong licensee is reported beside the name field and stops here. Only in challenge
             // mode is a general message also shown.
             if (error == LicenseErrorType.IncorrectLicensee)

@@ -1,7 +1,6 @@
 using Quaratia.Platform.Configuration;
 using Hvl;
 using Newtonsoft.Json;
-using pwW;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -42,7 +41,7 @@ namespace Mwc
 			IDisposable disposable = d3M.d3i.Time("save-project-data");
 			try
 			{
-				Stream stream = this.store.sC5h(new VV5.HVg(this.settingsPath), null);
+				Stream stream = this.store.sC5h(this.settingsPath, null);
 				try
 				{
 					global::Quaratia.Platform.ObjectPersistence.Save(this.BsYX(), stream, iNq.lN7.TTb0());
@@ -215,7 +214,7 @@ namespace Mwc
 				}
 				if (host == null)
 				{
-					host = ets.AppSettings.vvFo();
+					host = ets.AppSettings.NewValue();
 					host.Host = server;
 					host.Email = email;
 				}
@@ -278,23 +277,23 @@ namespace Mwc
 			this.Save();
 		}
 
-		public void SetImageSet(string[] folder, uwD imageSet)
+		public void SetImageSet(string[] folder, global::Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo imageSet)
 		{
 			this.imageSets[AwX.Lwp.JoinPath(folder)] = imageSet;
 		}
 
 		/// <summary>
 		/// Returns true only when the set is marked uploaded, its hex value still equals hexValue,
-		/// and JsNg is false. A folder with no set is never current.
+		/// and it has not expired. A folder with no set is never current.
 		/// </summary>
 		public bool IsImageSetCurrent(string[] folder, string hexValue)
 		{
-			uwD imageSet;
+			global::Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo imageSet;
 			if (!this.imageSets.TryGetValue(AwX.Lwp.JoinPath(folder), out imageSet))
 			{
 				return false;
 			}
-			return imageSet.Uploaded && imageSet.HexValue.Equals(hexValue) && !imageSet.JsNg();
+			return imageSet.Uploaded && imageSet.HexValue.Equals(hexValue) && !imageSet.Expired;
 		}
 
 		/// <summary>
@@ -303,7 +302,7 @@ namespace Mwc
 		/// </summary>
 		public bool MarkImageSetUploaded(string[] folder, string hexValue)
 		{
-			uwD imageSet;
+			global::Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo imageSet;
 			if (this.imageSets.TryGetValue(AwX.Lwp.JoinPath(folder), out imageSet) && imageSet.HexValue.Equals(hexValue))
 			{
 				imageSet.Uploaded = true;
@@ -425,7 +424,7 @@ namespace Mwc
 		{
 			for (int index = 0; index < list.Count; index += 2)
 			{
-				string[] key = Jzy.mzb.NmtM<string>((yz5.Azg)(object)list[index], (QxsL.kxsj x) => (string)x);
+				string[] key = Wgh.zgc.vTqL<string>(Wgh.zgc.Select<QxsL.kxsj, string>((yz5.Azg)(object)list[index], (QxsL.kxsj x) => (string)x));
 				string value = (string)list[index + 1];
 				this.pathValues[(VV5.HVg)key] = value;
 			}
@@ -453,7 +452,7 @@ namespace Mwc
 
 		private readonly ConcurrentDictionary<string, int> _variablePropertyVisibility = new ConcurrentDictionary<string, int>();
 
-		private readonly ConcurrentDictionary<string, uwD> imageSets = new ConcurrentDictionary<string, uwD>();
+		private readonly ConcurrentDictionary<string, global::Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo> imageSets = new ConcurrentDictionary<string, global::Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo>();
 
 		private readonly Dictionary<string, bool> folderFlags = new Dictionary<string, bool>();
 

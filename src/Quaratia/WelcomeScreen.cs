@@ -462,7 +462,7 @@ namespace Quaratia
             graphics.FFQD(new AxLinearGradientBrush(new AxRect(AxPoint.Zero, LogoPanelSize), AxColor.FromArgb(0xFF8D38D5), AxColor.FromArgb(0xFF3E43C7), 0d), new AxRect(AxPoint.Zero, LogoPanelSize));
             graphics.YFQM(Images.rp_logo, new AxRect(27d, 25d, 84d, 84d));
 
-            string productName = Quaratia.Platform.Configuration.Configurations.ProductName(true, false);
+            string productName = Quaratia.Platform.Configuration.Configurations.AppendVersion(true, false);
             AxFont titleFont = new AxFont(Theme.Current.FontFamily(), 22.5);
             // A 10000 width keeps the name on one line, so the measured size is used as is for the
             // drawing rectangle.
@@ -511,7 +511,7 @@ namespace Quaratia
         }
         private void Caption()
         {
-            GetHostWindow().Title = Localizer.Format(StringTable.Get(142318), new object[] { Quaratia.Platform.Configuration.Configurations.ProductName(true, false) });
+            GetHostWindow().Title = Localizer.Format(StringTable.Get(142318), new object[] { Quaratia.Platform.Configuration.Configurations.AppendVersion(true, false) });
         }
 
         /// <summary>
@@ -562,7 +562,7 @@ namespace Quaratia
             {
                 return string.Concat(Localizer.Translate(StringTable.Get(142350)), StringTable.Get(3272), ProductInfo.VersionNumber);
             }
-            return string.Concat(Quaratia.Platform.Configuration.Configurations.EditionName(), StringTable.Get(3272), ProductInfo.VersionNumber);
+            return string.Concat(Quaratia.Platform.Configuration.Configurations.GetEditionVersionString(), StringTable.Get(3272), ProductInfo.VersionNumber);
         }
 
         private static void OpenReleaseNotes(object sender, object e)

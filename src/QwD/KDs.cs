@@ -358,7 +358,7 @@ namespace sjK {
 
         static void SetUserAgent (object request) {
             ((HttpWebRequest) request).UserAgent = string.Format ("{0} / {1} ({2}; {3})",
-                Quaratia.Platform.Configuration.Configurations.ProductName (true, true), xiV.HiK.c2mf,
+                Quaratia.Platform.Configuration.Configurations.AppendVersion (true, true), xiV.HiK.c2mf,
                 CultureInfo.CurrentCulture, B7o.O78.Gqyu ());
         }
 

@@ -267,7 +267,7 @@ namespace VTk
                 }
                 return true;
             }
-            string message = global::Quaratia.International.MessageText.GetLicenseErrorMessage(error, Configurations.ProductName(true, false));
+            string message = global::Quaratia.International.MessageText.GetLicenseErrorMessage(error, Configurations.AppendVersion(true, false));
             // A licensee error is shown under the name field. Frozen-account and not-found errors
             // use the rich message form; everything else goes to the general label.
             if (error == LicenseErrorType.IncorrectLicensee)

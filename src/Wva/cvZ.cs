@@ -247,7 +247,7 @@ namespace Wva
 				}
 				return true;
 			}
-			string text = global::Quaratia.International.MessageText.GetLicenseErrorMessage(error, Quaratia.Platform.Configuration.Configurations.ProductName(true, false));
+			string text = global::Quaratia.International.MessageText.GetLicenseErrorMessage(error, Quaratia.Platform.Configuration.Configurations.AppendVersion(true, false));
 			// A licensee error is shown next to the licensee box; in key-only mode that box is
 			// hidden, so a general message is shown as well.
 			if (error == Quaratia.International.LicenseErrorType.IncorrectLicensee)

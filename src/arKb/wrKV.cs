@@ -335,7 +335,7 @@ namespace arKb
             switch (status)
             {
                 case LicenseStatusMessage.Expired | LicenseStatusMessage.GracePeriod:
-                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(415652), new object[] { Configurations.ProductName(true, true), DaysUntilServerExpiry, Sf7.Kf5.F2JW });
+                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(415652), new object[] { Configurations.AppendVersion(true, true), DaysUntilServerExpiry, Sf7.Kf5.F2JW });
                     break;
                 case LicenseStatusMessage.Removed | LicenseStatusMessage.GracePeriod:
                     message = DfF.nf1.K2JI(fraD.xraI.qESJ(414482), new object[] { (int)global::MathUtilities.MathExtensions.Round(DaysLeftInTrial, 0, MidpointRounding.AwayFromZero), Sf7.Kf5.F2JW });
@@ -344,7 +344,7 @@ namespace arKb
                     message = DfF.nf1.K2JI(fraD.xraI.qESJ(415066), new object[] { 31, DaysUntilKeyExpiry });
                     break;
                 case LicenseStatusMessage.Expired | LicenseStatusMessage.Warning:
-                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(415292), new object[] { Configurations.ProductName(true, true), DaysUntilRenewal, Sf7.Kf5.F2JW });
+                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(415292), new object[] { Configurations.AppendVersion(true, true), DaysUntilRenewal, Sf7.Kf5.F2JW });
                     string upgradeNote = GetPerpetualUpgradeNote();
                     if (!hUM.aUs.D2qK(upgradeNote))
                     {
@@ -495,7 +495,7 @@ namespace arKb
                     showBuyButton = true;
                     break;
                 case LicenseStatusMessage.Expired | LicenseStatusMessage.GracePeriod:
-                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(417624), new object[] { Configurations.ProductName(true, true), DaysUntilServerExpiry });
+                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(417624), new object[] { Configurations.AppendVersion(true, true), DaysUntilServerExpiry });
                     showExtendTrial20Button = true;
                     showStartTrialButton = true;
                     showExtendTrial40Button = true;
@@ -513,7 +513,7 @@ namespace arKb
                     showStartTrialButton = true;
                     break;
                 case LicenseStatusMessage.Expired | LicenseStatusMessage.Warning:
-                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(417412), new object[] { Configurations.ProductName(true, true), DaysUntilRenewal });
+                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(417412), new object[] { Configurations.AppendVersion(true, true), DaysUntilRenewal });
                     string upgradeNote = GetPerpetualUpgradeNote();
                     if (!hUM.aUs.D2qK(upgradeNote))
                     {
@@ -654,7 +654,7 @@ namespace arKb
                     {
                         edition = RpEdition.Enterprise;
                     }
-                    Configurations.SetEdition(edition);
+                    Configurations.SetActiveEdition(edition);
                 }
             }
             using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForAssembly())

@@ -172,7 +172,7 @@ namespace dxAu {
             Quaratia.Platform.LicenseStatusMessage status = GetStatus();
             string message = "";
             if (status == (Quaratia.Platform.LicenseStatusMessage.Expired | Quaratia.Platform.LicenseStatusMessage.GracePeriod)) {
-                message = hVv.VV2.IT1i(wxDc.FxDB.bJku(415730), Quaratia.Platform.Configuration.Configurations.ProductName(true, true), ServerDaysRemaining(), yV0.hVt.BT1Y);
+                message = hVv.VV2.IT1i(wxDc.FxDB.bJku(415730), Quaratia.Platform.Configuration.Configurations.AppendVersion(true, true), ServerDaysRemaining(), yV0.hVt.BT1Y);
             }
             else if (status == (Quaratia.Platform.LicenseStatusMessage.Removed | Quaratia.Platform.LicenseStatusMessage.GracePeriod)) {
                 message = hVv.VV2.IT1i(wxDc.FxDB.bJku(414560), (int)global::Shared.Numerics.NumberExtensions.Round(DaysUntilTrialEnd(), 0, System.MidpointRounding.AwayFromZero), yV0.hVt.BT1Y);
@@ -181,7 +181,7 @@ namespace dxAu {
                 message = hVv.VV2.IT1i(wxDc.FxDB.bJku(415144), 31, LicenseDaysRemaining());
             }
             else if (status == (Quaratia.Platform.LicenseStatusMessage.Expired | Quaratia.Platform.LicenseStatusMessage.Warning)) {
-                message = hVv.VV2.IT1i(wxDc.FxDB.bJku(415370), Quaratia.Platform.Configuration.Configurations.ProductName(true, true), DaysPastExpiration(), yV0.hVt.BT1Y);
+                message = hVv.VV2.IT1i(wxDc.FxDB.bJku(415370), Quaratia.Platform.Configuration.Configurations.AppendVersion(true, true), DaysPastExpiration(), yV0.hVt.BT1Y);
                 string edition = GetEditionNotice();
                 if (!global::MelsaVan.StringExtensions.IsEmpty(edition)) {
                     message = string.Concat(message, hVv.VV2.IT1i(wxDc.FxDB.bJku(415568), edition));
@@ -308,7 +308,7 @@ namespace dxAu {
                     return status;
 
                 case Quaratia.Platform.LicenseStatusMessage.Expired | Quaratia.Platform.LicenseStatusMessage.GracePeriod:
-                    message = hVv.VV2.IT1i(wxDc.FxDB.bJku(417702), Quaratia.Platform.Configuration.Configurations.ProductName(true, true), ServerDaysRemaining());
+                    message = hVv.VV2.IT1i(wxDc.FxDB.bJku(417702), Quaratia.Platform.Configuration.Configurations.AppendVersion(true, true), ServerDaysRemaining());
                     showNotice = true;
                     showRenewButton = true;
                     isError = true;
@@ -329,7 +329,7 @@ namespace dxAu {
                     return status;
 
                 case Quaratia.Platform.LicenseStatusMessage.Expired | Quaratia.Platform.LicenseStatusMessage.Warning:
-                    message = hVv.VV2.IT1i(wxDc.FxDB.bJku(417490), Quaratia.Platform.Configuration.Configurations.ProductName(true, true), DaysPastExpiration());
+                    message = hVv.VV2.IT1i(wxDc.FxDB.bJku(417490), Quaratia.Platform.Configuration.Configurations.AppendVersion(true, true), DaysPastExpiration());
                     string edition = GetEditionNotice();
                     if (!global::MelsaVan.StringExtensions.IsEmpty(edition)) {
                         message = string.Concat(message, hVv.VV2.IT1i(wxDc.FxDB.bJku(417606), edition));

@@ -115,6 +115,7 @@ namespace ets
 
     public static long AppliedKeyDate
     {
+      get { return Get<long>(wxDc.FxDB.bJku(383304), long.TryParse); }
       set { Store[wxDc.FxDB.bJku(383304)] = value.ToString(); }
     }
 
@@ -738,6 +739,7 @@ namespace ets
 
     public static long TrialStartDate
     {
+      get { return Get<long>(wxDc.FxDB.bJku(384548), long.TryParse); }
       set { Store[wxDc.FxDB.bJku(384548)] = value.ToString(); }
     }
 
@@ -756,6 +758,24 @@ namespace ets
     {
       get { return Store[wxDc.FxDB.bJku(384666)] == null ? false : bool.Parse(Store[wxDc.FxDB.bJku(384666)]); }
       set { Store[wxDc.FxDB.bJku(384666)] = value.ToString(); }
+    }
+
+    /// <summary>
+    /// The id of this installation: made and stored the first time it is read. Its key is the one
+    /// of SettingKeysToKeepWithinSameMajorVersion that no other setting here uses; it stands
+    /// between HasShownTourPopUpDialog and VersionAtLastPing, where build A keeps InstanceGuid.
+    /// </summary>
+    public static Guid InstanceGuid
+    {
+      get
+      {
+        Guid id;
+        if (Guid.TryParse(Store[wxDc.FxDB.bJku(384716)], out id))
+          return id;
+        id = Guid.NewGuid();
+        Store[wxDc.FxDB.bJku(384716)] = id.ToString();
+        return id;
+      }
     }
 
     /// <summary>
@@ -805,26 +825,31 @@ namespace ets
 
     public static int LastUpdateShown
     {
+      get { return Get<int>(wxDc.FxDB.bJku(384960), int.TryParse); }
       set { Store[wxDc.FxDB.bJku(384960)] = value.ToString(); }
     }
 
     public static long LastUpdateShownTime
     {
+      get { return Get<long>(wxDc.FxDB.bJku(384994), long.TryParse); }
       set { Store[wxDc.FxDB.bJku(384994)] = value.ToString(); }
     }
 
     public static int LastUpdateSkipped
     {
+      get { return Get<int>(wxDc.FxDB.bJku(385036), int.TryParse); }
       set { Store[wxDc.FxDB.bJku(385036)] = value.ToString(); }
     }
 
     public static long LastUpdateSkippedTime
     {
+      get { return Get<long>(wxDc.FxDB.bJku(385074), long.TryParse); }
       set { Store[wxDc.FxDB.bJku(385074)] = value.ToString(); }
     }
 
     public static long DownloadUpdateTime
     {
+      get { return Get<long>(wxDc.FxDB.bJku(385108), long.TryParse); }
       set { Store[wxDc.FxDB.bJku(385108)] = value.ToString(); }
     }
 
@@ -835,6 +860,7 @@ namespace ets
 
     public static bool HasShownScreenRecordingWarning
     {
+      get { return Get<bool>(wxDc.FxDB.bJku(385198), bool.TryParse); }
       set { Store[wxDc.FxDB.bJku(385198)] = value.ToString(); }
     }
 

@@ -109,7 +109,7 @@ public class PingInfo
 		info.LastUpdateShown = AppSettings.LastUpdateShown;
 		info.LastUpdateShownTicks = AppSettings.LastUpdateShownTime;
 		info.LastUpdateSkipped = AppSettings.LastUpdateSkipped;
-		info.LastUpdateSkippedTicks = AppSettings.yv2e();
+		info.LastUpdateSkippedTicks = AppSettings.LastUpdateSkippedTime;
 		info.LastUpdateDownloadTicks = AppSettings.DownloadUpdateTime;
 		info.IncludeBeta = includeBeta;
 		info.ManualCheck = manualCheck;

@@ -280,7 +280,7 @@ namespace mLT
             }
 
             string message = global::Quaratia.Export.Messages.ExportMessages.GetLicenseErrorMessage(licenseError,
-                Quaratia.Platform.Configuration.Configurations.ProductName(true, false));
+                Quaratia.Platform.Configuration.Configurations.AppendVersion(true, false));
             // Licensee errors go under the name field. Key-format and key errors, and all other
             // errors, go to the shared status label with different styles.
             if (licenseError == LicenseErrorType.IncorrectLicensee)

@@ -268,7 +268,7 @@ namespace qsM
 			}
 			string name = this.QLna().VyoL();
 			this.QLna().gyor().Name = name;
-			string details = Quaratia.Platform.Configuration.Configurations.KMmm(true, true);
+			string details = Quaratia.Platform.Configuration.Configurations.AppendVersion(true, true);
 			if (EVXj.StringExtensions.IsNotNullOrEmpty(null))
 			{
 				details = details + lLQ0.ELQe.ULf1(13082);

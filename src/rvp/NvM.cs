@@ -378,7 +378,7 @@ namespace rvp
             if (hUM.aUs.D2qK(text))
             {
                 SetMessageVisible(false);
-                titleLabel.Text = DfF.nf1.K2JI(fraD.xraI.qESJ(102036), new object[] { Quaratia.Platform.Configuration.Configurations.ProductName(true, false) });
+                titleLabel.Text = DfF.nf1.K2JI(fraD.xraI.qESJ(102036), new object[] { Quaratia.Platform.Configuration.Configurations.AppendVersion(true, false) });
                 return;
             }
             if (text == fraD.xraI.qESJ(7614))

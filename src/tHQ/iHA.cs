@@ -167,7 +167,7 @@ namespace tHQ
 
         private void UpdateProductName()
         {
-            aboutMenuItem.Text = yV0.hVt.lT1b(Quaratia.Platform.Configuration.Configurations.ProductName(false, false));
+            aboutMenuItem.Text = yV0.hVt.lT1b(Quaratia.Platform.Configuration.Configurations.AppendVersion(false, false));
             this.UpdateTeamMenuVisibility();
         }
 
@@ -910,9 +910,9 @@ namespace tHQ
                 AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(23340), new object[] { iNq.lN7.TTb0().Major }), hVv.VV2.DT1g(wxDc.FxDB.bJku(23540)));
                 return this.SaveDocumentAs(false);
             }
-            // A document without a file name, or one flagged by X09o, goes straight to Save As
+            // A document without a file name, or one flagged by IsModified, goes straight to Save As
             // with the name prefilled.
-            if (Client.PCAU().FileName.Length <= 0 || Client.PCAU().X09o())
+            if (Client.PCAU().FileName.Length <= 0 || Client.PCAU().IsModified)
             {
                 return this.SaveDocumentAs(true);
             }
@@ -960,7 +960,7 @@ namespace tHQ
             {
                 // Dialog setup failures, for example from a bad path, are swallowed so the dialog
                 // still opens.
-                if (document.FileName.Length > 0 && !document.X09o())
+                if (document.FileName.Length > 0 && !document.IsModified)
                 {
                     FileInfo file = new FileInfo(document.FileName);
                     dialog.rWXz(file.Directory.FullName);
@@ -1004,7 +1004,7 @@ namespace tHQ
                 this.StopTimers();
                 this.ClearBackups();
                 this.SetStatus(hVv.VV2.DT1g(wxDc.FxDB.bJku(23752)));
-                if (document.j0di(dialog.FileName, out error))
+                if (document.SaveAs(dialog.FileName, out error))
                 {
                     this.SetStatus(hVv.VV2.DT1g(wxDc.FxDB.bJku(24016)));
                     this.CurrentFile = new FileInfo(document.FileName);
@@ -1752,7 +1752,7 @@ namespace tHQ
             JCQv().AW7G(menu);
             JCQv().AW7G(SxTg.ExTU.WWow(hVv.VV2.DT1g(wxDc.FxDB.bJku(27736)), windowCommands, menuIndex++));
 
-            aboutMenuItem = new mxTP.VxTl(Client.DCA6().AboutUbiquity, yV0.hVt.lT1b(Quaratia.Platform.Configuration.Configurations.ProductName(false, false)), null);
+            aboutMenuItem = new mxTP.VxTl(Client.DCA6().AboutUbiquity, yV0.hVt.lT1b(Quaratia.Platform.Configuration.Configurations.AppendVersion(false, false)), null);
             menu = new SxTg.ExTU(HelpMenuTitle, 0);
             menu.aWoN(new mxTP.VxTl[]
             {
@@ -1846,7 +1846,7 @@ namespace tHQ
         {
             // Autosave runs only when it is enabled and a document object exists. The heartbeat
             // always restarts.
-            if (ets.AppSettings.mvFp() && Client.rCA5() != null)
+            if (ets.AppSettings.ShowHiddenViewsMasters && Client.rCA5() != null)
             {
                 autoSaveTimer.Start();
             }
@@ -1916,7 +1916,7 @@ namespace tHQ
                 return;
             }
             // Files named with the default prefix and either document extension are not backed up.
-            // The same applies to team files and documents flagged by X09o.
+            // The same applies to team files and documents flagged by IsModified.
             if (file.Name.Equals(string.Concat(prefix, wxDc.FxDB.bJku(8480))))
             {
                 return;
@@ -1925,7 +1925,7 @@ namespace tHQ
             {
                 return;
             }
-            if (Client.PCAU().X09o())
+            if (Client.PCAU().IsModified)
             {
                 return;
             }
@@ -2005,7 +2005,7 @@ namespace tHQ
                 try
                 {
                     string backupPath = iHA.GetBackupPath(this.file);
-                    this.owner.Client.PCAU().x0d4(backupPath, false);
+                    this.owner.Client.PCAU().SaveCopy(backupPath, false);
                     this.owner.backupFiles.Add(backupPath);
                     this.owner.TrimBackups();
                 }

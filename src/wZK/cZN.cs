@@ -1061,7 +1061,7 @@ namespace wZK
                 var str =
                     DfF.nf1.K2JI(
                         "It appears that this version of {0} ({1}) is older than the file's last saved application revision ({2} {3}). You may experience difficulty opening the file, or it will appear damaged. It is recommended that you upgrade to the latest version of {0}.",
-                        Configurations.ProductName(false, false),
+                        Configurations.AppendVersion(false, false),
                         appVersion,
                         hUM.aUs.Y2qf(scheme)
                             ? scheme

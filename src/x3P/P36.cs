@@ -177,7 +177,7 @@ namespace x3P
 
 		private void UpdateVersionText()
 		{
-			versionItem.Text = GIVS.SharedStrings.BIVa(Configurations.KMmm(false, false));
+			versionItem.Text = GIVS.SharedStrings.BIVa(Configurations.AppendVersion(false, false));
 			UpdateTeamMenus();
 		}
 
@@ -2035,7 +2035,7 @@ namespace x3P
 			hLev().MMh6(teamMenu);
 			hLev().MMh6(NMoE.tMoG.IMot(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26520)), publishCommands, menuIndex++));
 
-			versionItem = new global::Menus.MenuItem(Client.qLnu().AboutUbiquity, GIVS.SharedStrings.BIVa(Configurations.KMmm(false, false)), null);
+			versionItem = new global::Menus.MenuItem(Client.qLnu().AboutUbiquity, GIVS.SharedStrings.BIVa(Configurations.AppendVersion(false, false)), null);
 			NMoE.tMoG helpMenu = new NMoE.tMoG(HelpMenuName, 0);
 			helpMenu.AddItems(new global::Menus.MenuItem[]
 			{

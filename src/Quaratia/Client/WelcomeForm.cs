@@ -353,7 +353,7 @@ namespace Quaratia.Client
 	    SizeD logoSize = Resources.quaratia_welcome_logo_2x.Size / 2d;
 	    context.DrawImage(Resources.quaratia_welcome_logo_2x, new RectD(PointD.Zero, logoSize));
 
-	    string productName = Configurations.ProductName(true, false);
+	    string productName = Configurations.AppendVersion(true, false);
 	    FontInfo productFont = new FontInfo(Theme.Current.GetFontFamily(), 22.5);
 	    SizeD productNameSize = Platform.MeasureText(productName, productFont, LineHeightOptions.Default, 10000d, true);
 	    // The product name and edition are drawn at fixed offsets to the right of the logo. The
@@ -397,7 +397,7 @@ namespace Quaratia.Client
 
 	private void UpdateTitle()
 	{
-	    GetHostWindow().Title = Localizer.Format(EncryptedStrings.Get(143886), new object[] { Configurations.ProductName(true, false) });
+	    GetHostWindow().Title = Localizer.Format(EncryptedStrings.Get(143886), new object[] { Configurations.AppendVersion(true, false) });
 	}
 
 	private void Persistence_Changed(object sender, PersistenceChangedEventArgs e)
@@ -512,7 +512,7 @@ namespace Quaratia.Client
 		return Localizer.GetString(EncryptedStrings.Get(143928)) + EncryptedStrings.Get(3272) + AppConstants.Version;
 	    }
 
-	    return Configurations.EditionName() + EncryptedStrings.Get(3272) + AppConstants.Version;
+	    return Configurations.GetEditionVersionString() + EncryptedStrings.Get(3272) + AppConstants.Version;
 	}
 
 	private static void HomeLink_Clicked(object sender, object e)

@@ -363,7 +363,7 @@ namespace Quaratia.Controller
             string name = Project.GetDisplayName();
             Project.GetDocument().Name = name;
 
-            string product = Configurations.ProductName(true, true);
+            string product = Configurations.AppendVersion(true, true);
             if (StringHelper.IsPrerelease(null))
                 product = product + " (Preview)";
 

@@ -368,7 +368,7 @@ namespace Quaratia.Updates {
 			// and the download and skip buttons hidden.
 			if (StringUtil.IsBlank(updateInfo)) {
 				SetChangelogVisible(false);
-				headlineLabel.Text = Localization.Format(EncryptedStrings.Get(101470), new object[] { Configurations.GetProductName(true, false) });
+				headlineLabel.Text = Localization.Format(EncryptedStrings.Get(101470), new object[] { Configurations.AppendVersion(true, false) });
 				return;
 			}
 			if (updateInfo == EncryptedStrings.Get(7704)) {

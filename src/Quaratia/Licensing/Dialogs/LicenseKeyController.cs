@@ -248,7 +248,7 @@ namespace Quaratia.Licensing.Dialogs
                 return true;
             }
 
-            string message = ErrorMessages.GetMessage(errorType, Configurations.GetActivationUrl(true, false));
+            string message = ErrorMessages.GetMessage(errorType, Configurations.AppendVersion(true, false));
 
             // A wrong licensee is reported next to the licensee field. In product-key mode that
             // field is hidden, so a general message also goes to the status line.
