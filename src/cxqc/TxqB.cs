@@ -351,28 +351,5 @@ namespace cxqc
 
             return segments;
         }
-
-        internal static double tWmP(object bounds, double halfBorder)
-        {
-            double shorter;
-            double longer;
-            if (((nxqb.IPointQuad)bounds).Width < ((nxqb.IPointQuad)bounds).Height)
-            {
-                shorter = ((nxqb.IPointQuad)bounds).Width;
-                longer = ((nxqb.IPointQuad)bounds).Height;
-            }
-            else
-            {
-                longer = ((nxqb.IPointQuad)bounds).Width;
-                shorter = ((nxqb.IPointQuad)bounds).Height;
-            }
-
-            // Scales half the border width along the diagonal and expresses it as a fraction of
-            // the shorter side. For a 100 by 100 box with half border 2, ratio is 1, factor about
-            // 0.707, result about 0.014.
-            double ratio = shorter / longer;
-            double factor = 1.0 / Math.Sqrt(ratio * ratio + 1.0);
-            return halfBorder * factor / shorter;
-        }
     }
 }
