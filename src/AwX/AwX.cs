@@ -125,7 +125,7 @@ namespace AwX
                         tempStore.Delete(item.Path, true);
                     }
                 }
-                // A single file for which ysN4 is false evicts every path of this batch from ksna,
+                // A single file for which ysN4 is false evicts every path of this batch from Sessions,
                 // not only its own, so the batch stays all-or-nothing in that cache.
                 foreach (var item in toUpload)
                 {
@@ -134,7 +134,7 @@ namespace AwX
                         foreach (var other in toUpload)
                         {
                             pwW.uwD removed;
-                            Lwp.ksna.TryRemove(Lwp.JoinPath(other.Path), out removed);
+                            Lwp.Sessions.TryRemove(Lwp.JoinPath(other.Path), out removed);
                         }
                         // The pre-upload exception is rethrown only for a user commit; otherwise
                         // the failure is dropped after the cache eviction. The rethrow leaves the
@@ -169,7 +169,7 @@ namespace AwX
 
             internal cw3.twV RestoreItem(XVU.lVX item)
             {
-                return owner.bsS3(item.Key.Path, store, connectToRepository);
+                return owner.GetNewItem(item.Key.Path, store, connectToRepository);
             }
         }
 
@@ -255,9 +255,9 @@ namespace AwX
                 aVu.hVq.prt(stream, out archive, out _);
                 foreach (cxC9 info in keyinfos)
                 {
-                    var firstKey = new VV5.HVg(Lwp.vsNN(info.Path));
-                    var secondKey = new VV5.HVg(Lwp.rsNe(info.Path));
-                    var thirdKey = new VV5.HVg(Lwp.MsNc(info.Path));
+                    var firstKey = new VV5.HVg(Lwp.PrefixFirstRoot(info.Path));
+                    var secondKey = new VV5.HVg(Lwp.PrefixSecondRoot(info.Path));
+                    var thirdKey = new VV5.HVg(Lwp.PrefixThirdRoot(info.Path));
                     // Without current repository info nothing is written to the store, yet every
                     // entry still has its Url cleared below.
                     if (currentRepoInfo != null)

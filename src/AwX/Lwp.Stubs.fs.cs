@@ -339,7 +339,7 @@ namespace AwX
             {
                 // The download is attempted up to 5 times with a 200 argument between tries, and
                 // failure is reported as an InvalidFormat error.
-                if (!Ewx.Rws.tsfj(info.Url, download, null, false, null, 5, 200))
+                if (!Ewx.Rws.DownloadStream(info.Url, download, null, false, null, 5, 200))
                 {
                     throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
                 }
@@ -383,7 +383,7 @@ namespace AwX
             int revision = closure.keyinfos[0].Revision;
             string url = string.Format(wxDc.FxDB.bJku(402818), ((Hvl.kvr)login).Host, wxDc.FxDB.bJku(395946), shortcut, revision, fileId.ToString());
             closure.writeTime = DateTime.Now;
-            if (!Ewx.Rws.tsfj(url, null, new Action<Stream>(closure.mts), false, (Hvl.kvr)login, 5, 200))
+            if (!Ewx.Rws.DownloadStream(url, null, new Action<Stream>(closure.mts), false, (Hvl.kvr)login, 5, 200))
             {
                 throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
             }

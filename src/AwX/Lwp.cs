@@ -23,7 +23,7 @@ namespace AwX
     private int updateInterval;
     private bool? fullSyncRequested;
     private static readonly sPO.LPv<string, oP8.sPq<byte[], DateTime>?> DownloadCache;
-    private static readonly ConcurrentDictionary<string, pwW.uwD> Sessions;
+    private static readonly ConcurrentDictionary<string, pwW.uwD> Sessions = new ConcurrentDictionary<string, pwW.uwD>();
     private static Lwp Instance;
 
     public Lwp()
@@ -130,7 +130,7 @@ namespace AwX
       HttpWebRequest request = (HttpWebRequest) a;
       if (request.CookieContainer == null)
         request.CookieContainer = new CookieContainer();
-      Ewx.Rws.EsfV(request.CookieContainer, b);
+      Ewx.Rws.AddTokenCookie(request.CookieContainer, (Hvl.kvr) b);
       using (WebResponse response = request.GetResponse())
       {
         using (Stream responseStream = response.GetResponseStream())

@@ -188,7 +188,7 @@ namespace Quaratia
         /// </summary>
         public DiagramImage CreateImage(bool includeBackground, double scale)
         {
-            return Diagram.CreateImage(scale);
+            return Diagram.z0w4(scale);
         }
 
         private void SetSuppressNotifications(bool suppress)

@@ -235,7 +235,7 @@ namespace Quaratia
         private Login FindLastUsedLogin()
         {
             var team = hdw.Xdn.kxd().PCAU().Team;
-            var teamLogin = team?.cvWj()?.GetLogin();
+            var teamLogin = team?.cvWj()?.GetActiveAccount();
             var settings = hdw.Xdn.kxd().PCAU().DocumentSettings;
             var loginById = settings.LastUsedLoginId != Guid.Empty ? LoginStore.FindById(settings.LastUsedLoginId) : null;
             var loginByHost = StringUtil.IsEmpty(settings.LastUsedPublishHost) ? null : LoginStore.Find(settings.LastUsedPublishHost, false);
@@ -370,7 +370,7 @@ namespace Quaratia
             var teamProject = hdw.Xdn.kxd().PCAU().Team.cvWj();
             if (teamProject == null)
                 return;
-            var login = teamProject.GetLogin();
+            var login = teamProject.GetActiveAccount();
             if (login == null)
                 return;
             // Refreshes only when the changed login is the one the team project uses.

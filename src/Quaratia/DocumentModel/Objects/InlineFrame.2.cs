@@ -7,7 +7,7 @@ namespace Quaratia.DocumentModel.Objects
 	/// against a paint API build C does not have (Quaratia.Platform.Drawing.RenderContext,
 	/// GraphicsExtensions, GfxColor, GfxBrush, CombineMode on that API, Quaratia.Maths geometry,
 	/// BoxModel.BoxGeometry, ScopedValue, DocumentModelUtilities.GetAdaptiveView, the page
-	/// diagram's PageFragment and Render(context, bool), ImageAsset.IsSet/Asset/Size, Logger and
+	/// diagram's PageFragment and t0wi(Wrappers.RenderContext, bool), ImageAsset.IsSet/Asset/Size, Logger and
 	/// CrashReport), and the model base has no Render of that kind to override (C's oJ2 renders
 	/// through Render(Wrappers.RenderContext)); out of build until those exist.
 	/// </summary>
@@ -50,7 +50,7 @@ namespace Quaratia.DocumentModel.Objects
 							{
 								// Scrollbar sizing reads diagram.Bounds after this call, so it
 								// must follow the render.
-								diagram.Render(context, false);
+								diagram.t0wi(context, false);
 
 								// determine scrollbars
 								if (Scrollbars == Quaratia.DocumentModel.Objects.FrameScrollBars.Auto)

@@ -10,7 +10,7 @@ namespace Quaratia.DocumentModel.Objects
     /// The members of Screenshot that still call build A's names with no twin in the tree (the
     /// capability adjuster MI6Z, RepeaterFunctions.IyPd, Repeater.pyPS, the paint override KLZy,
     /// which is C's Render, with A's RenderContext members Xycv, EyNG, rycA, iyND, the fM1T
-    /// members WMUx, lM1e, RM1o and TFNN, tJh's rICB, pLCv, NICv, TIRU and iICe, cI5c, zIPU, dIPB,
+    /// members WMUx, lM1e, RM1o and TFNN, tJh's NICv, cI5c, zIPU, dIPB,
     /// qIP3, and A's Geometry.Size2D/Geometry.Rect where C passes SizeD/Qxqy); out of build until
     /// those are joined to build C.
     /// </summary>
@@ -339,7 +339,7 @@ namespace Quaratia.DocumentModel.Objects
                     }
                 }
 
-                gxqi.Qxqy pageInvalidParameter = Diagram.rICB(true);
+                gxqi.Qxqy pageInvalidParameter = Diagram.S0w0(true);
                 double pageWidth = pageInvalidParameter.Width;
                 double pageHeight = pageInvalidParameter.Height;
                 gxqi.Qxqy size2 = size;
@@ -388,10 +388,10 @@ namespace Quaratia.DocumentModel.Objects
                 // referred diagram's background is used.
                 if (!r00O().Fill.IsTransparent)
                 {
-                    fill = !IsMaster ? Diagram.pLCv() : r00O().Fill;
+                    fill = !IsMaster ? Diagram.Fill : r00O().Fill;
                 }
                 else
-                    fill = Diagram.pLCv();
+                    fill = Diagram.Fill;
                 gAlY.qAlB backgroundFill = fill;
                 context.QFgk(backgroundFill.gFN0(size), AAfl.ShapePath.CreateRectangle(size, 0d, Quaratia.Platform.BoxModel.BorderBox));
                 Diagram.NICv(context, size);
@@ -426,12 +426,12 @@ namespace Quaratia.DocumentModel.Objects
                 else
                     context.jFgP(Pan.X + Padding.Left, Pan.Y + Padding.Top);
 
-                xAkU.PAk1 wrap = VMcZ.XMcX.zMcS(context, Diagram.TIRU(), true);
+                xAkU.PAk1 wrap = VMcZ.XMcX.zMcS(context, Diagram.i0wY(), true);
                 var renderer = new cyNs.RenderContext(wrap, false, false, evaluator);
                 renderer.Xycv = renderParent;
                 renderer.iyND(rc == null);
                 wrap.aFgQ(zoom);
-                Diagram.iICe(renderer, false);
+                Diagram.t0wi(renderer, false);
                 if (rc == null)
                 {
                     context.Dispose();
