@@ -60,7 +60,7 @@ namespace BGQ
 			// A failed save is ignored; the collapse state still changes in memory.
 			try
 			{
-				document.f0dI();
+				document.SaveDocumentSettings();
 			}
 			catch (Exception)
 			{

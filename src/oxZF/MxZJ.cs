@@ -233,7 +233,7 @@ internal class MxZJ : pxZk.ICloudApi
 
     private DateTime? GetModifiedTime(Guid id)
     {
-        return _context.PCAU().j0dC(id);
+        return _context.PCAU().GetModifiedTime(id);
     }
 
     private void ActivateMainWindow()

@@ -270,7 +270,7 @@ public partial class Dop
             {
                 // The event is raised through the AClZ callback instead of on this background
                 // task.
-                AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg((sender, args) =>
+                AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() =>
                 {
                     rvsN(new Quaratia.Team.TeamPackageActionsEventArgs(actions, false));
                 }), true);
@@ -401,7 +401,7 @@ public partial class Dop
 
                     SaveDesignDocument();
 
-                    using (System.IO.Stream s = ivWS().NC5e(LvBK))
+                    using (System.IO.Stream s = ivWS().NC5e(LvBK.Path))
                     {
                         if (s != null)
                         {

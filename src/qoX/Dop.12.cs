@@ -15,7 +15,7 @@ namespace qoX
     //   the readable twin's NeedSave, which compares against two type names that the code hides), used by
     //   D0dL and e0dz;
     // - E0dX(package, out objects, iconStream), build C's SavePackage (the readable twin
-    //   QuaratiaDocStreamWriteManager.SavePackage), used by f09h;
+    //   QuaratiaDocStreamWriteManager.SavePackage), used by f09h and W0dY;
     // - ProjectDocument.Gm0l(), the document's legacy DPI passed to ObjectPersistence.Load (build
     //   A's gyor().sOD2()), used by I09M (and so e0dd, i0do, a0d8) and M09T;
     // - zzz.yzm.smMX/fmMr/nmML/Tmyt, the package context's owner, detach, reference resolving and
@@ -93,6 +93,28 @@ namespace qoX
                     // back to it is skipped.
                     visited.Add(current, new object());
                     f09h(children, visited);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Saves the document package and then every package it references. While team sharing is
+        /// on, only the references whose team entry (s09J) is not null are followed.
+        /// </summary>
+        private void W0dY()
+        {
+            lock (syncRoot)
+            {
+                Hashtable visited = new Hashtable();
+                E0dX(Q09P(), out Dictionary<UzB.xzo, object> entries, null);
+                visited.Add(Q09P(), new object());
+                if (Team.FvBh())
+                {
+                    f09h(entries.Select(s09J).Where(pair => pair.State != null).Select(pair => pair.Entry), visited);
+                }
+                else
+                {
+                    f09h(entries, visited);
                 }
             }
         }

@@ -423,7 +423,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 		try
 		{
 			global::System.Threading.Monitor.Enter(syncRoot, ref lockTaken);
-			Y08Y();
+			ReopenPackageFile();
 			g09R().fseB(fileName, out errorMessage);
 			ApplyDocumentChange(Quaratia.DocumentModel.Saving.DocumentChangeAction.FileLoad, false, false);
 			// Reload succeeds only when fseB leaves the error message null or empty.

@@ -86,7 +86,7 @@ namespace qoX
                         using (RUk.lUN x = cvWj().vsND())
                         {
                             cvWj().QsN2(ivWS(), login, shortcut);
-                            hvBP.C08z(EventArgs.Empty);
+                            hvBP.RaiseThirdEvent(EventArgs.Empty);
 
                             JvWY().DocumentSettings = hvBP.DocumentSettings;
                             hvBP.h0d5();

@@ -253,7 +253,7 @@ namespace qoX
 					// still called even if the list ends up empty.
 					if (entry != null && !entry.Q02s())
 					{
-						string[] path = TvWT(id, null);
+						string[] path = GetPackagePath(id, null);
 						paths.Add(path);
 					}
 				}
@@ -270,7 +270,7 @@ namespace qoX
 					vB3.EBV entry = BvsA(id);
 					if (entry != null && !entry.Q02s())
 					{
-						string[] path = TvWT(id, null);
+						string[] path = GetPackagePath(id, null);
 						// Only entries where q02J is true are sent to the server, but the local
 						// lock is cleared for every entry that passes the check above.
 						if (entry.q02J())
@@ -413,7 +413,7 @@ namespace qoX
 				foreach (Guid packageId in Wgh.zgc.bTuF<Guid>(packageIds, lvW5))
 				{
 					vzf.wzO desc = hvBP.Q09P().Wm04(packageId);
-					string[] packageIdPrefix = TvWT(packageId, desc);
+					string[] packageIdPrefix = GetPackagePath(packageId, desc);
 					// The parent prefix is the package path without its last part, so sibling
 					// files under the same parent are copied too. A path of length 0 would make
 					// the array size -1.
@@ -445,7 +445,7 @@ namespace qoX
 				Vvs5(wxDc.FxDB.bJku(363266));
 				Fvmo(ivWS(), isLocalChange);
 				Jvm8(ivWS(), isLocalChange);
-				hvBP.P0dE(documentChangeAction, true, false);
+				hvBP.ApplyDocumentChange(documentChangeAction, true, false);
 			}
 		}
 	}

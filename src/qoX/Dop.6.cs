@@ -240,7 +240,7 @@ namespace qoX
 					this.PvBn = true;
 					return;
 				}
-				this.hvBP.S0dg();
+				this.hvBP.ReleaseFileLock();
 				if (runFromOriginalDocument)
 				{
 					this.JvWY().DocumentSettings = this.hvBP.DocumentSettings;
@@ -254,7 +254,7 @@ namespace qoX
 					cmL.Save(model, stream);
 				}
 				this.ivWS().Save();
-				this.hvBP.H0dP();
+				this.hvBP.RenewFileLock();
 			}
 
 			public bool GvmN(string fileName, out string errorMessage, bool runFromOriginalDocument = true)
@@ -281,7 +281,7 @@ namespace qoX
 				// and file name.
 				EwC previousSaverLoader = this.hvBP.g09R();
 				string previousName = this.hvBP.textValue;
-				this.hvBP.S0dg();
+				this.hvBP.ReleaseFileLock();
 				this.hvBP.FileName = fileName;
 				this.hvBP.S08U();
 				using (Stream input = storage.NC5e(OvB1.Path))
@@ -312,7 +312,7 @@ namespace qoX
 						model.ImMj();
 						this.TvW6((SBl)model.pmyo());
 					}
-					this.hvBP.g0dl(true);
+					this.hvBP.LoadDocumentSettings(true);
 					this.hvBP.y08X(DocumentChangeAction.FileLoad);
 				}
 				SXF version;
@@ -325,7 +325,7 @@ namespace qoX
 				{
 					this.hvBP.O09x(previousSaverLoader);
 					this.hvBP.textValue = previousName;
-					this.hvBP.H0dP();
+					this.hvBP.RenewFileLock();
 					return false;
 				}
 				this.hvBP.s09G(version);
@@ -333,7 +333,7 @@ namespace qoX
 				{
 					this.DvBg = fileName;
 					this.KvWn(storage);
-					this.hvBP.H0dP();
+					this.hvBP.RenewFileLock();
 				}
 				else
 				{
@@ -389,12 +389,12 @@ namespace qoX
 			{
 				this.Vvs5(FxDB.bJku(363446) + ids.Count<Guid>().ToString());
 				List<Guid> collected = new List<Guid>();
-				result = this.IvWZ(ids);
+				result = this.MergeDocuments(ids);
 				collected.AddRange(result.ChangedIds);
 				brh<Guid> remaining = new brh<Guid>(collected);
 				// What is left is only the ids the lookup added beyond those asked for. For
 				// example, asking for {A} and getting {A, B} leaves {B}.
-				remaining.Remove(ids);
+				remaining.ExceptWith(ids);
 				result.K0VT(remaining);
 			}
 		}

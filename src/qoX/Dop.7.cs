@@ -164,7 +164,7 @@ namespace qoX
                     // expanded is added to inside the loop.
                     foreach (Guid item in expanded.xTOx())
                     {
-                        expanded.Add(GetRelatedIds(item));
+                        expanded.UnionWith(GetRelatedIds(item));
                     }
                     // Only counts are compared. The loop relies on each pass keeping every id from
                     // the previous pass.
@@ -393,7 +393,7 @@ namespace qoX
                 try
                 {
                     bool isImage = fileParameter == wxDc.FxDB.bJku(23094);
-                    string tempFilePath = isImage ? hvBP.m094() : AppRuntime.AppHost.CreateTemporaryDirectoryForCurrentExecutable(null);
+                    string tempFilePath = isImage ? hvBP.GetTempFolderPath() : AppRuntime.AppHost.CreateTemporaryDirectoryForCurrentExecutable(null);
                     string tempFile = tempFilePath;
                     string file2 = Path.Combine(tempFile, Guid.NewGuid().ToString(wxDc.FxDB.bJku(50340)) + wxDc.FxDB.bJku(8480));
                     // Only the image parameter is handled. Every other value throws after the temp
@@ -403,7 +403,7 @@ namespace qoX
                         throw new NotImplementedException(wxDc.FxDB.bJku(364302));
                     }
                     bool isMobile = hvBP.Q09P().Wm0P();
-                    hvBP.x0d4(file2, false);
+                    hvBP.SaveCopy(file2, false);
 
                     // In mobile projects the destination extension is replaced before the copy.
                     if (isMobile)

@@ -131,15 +131,15 @@ namespace qoX
                 var statusChangedSitemap = EvWP(tempDoc.Sitemap, latestDoc.Sitemap, designDocEpoch.Sitemap);
                 var addedItemsSitemap = IvW3(tempDoc.Sitemap, latestDoc.Sitemap, latestSitemap, designDocEpoch.Sitemap, checkedOutPagesMasters);
                 var movedItemsSitemap =
-                    evWG(tempDoc.Sitemap, latestDoc.Sitemap, latestSitemap, designDocEpoch.Sitemap, checkedOutPagesMasters)
+                    RemoveDeletedNodes(tempDoc.Sitemap, latestDoc.Sitemap, latestSitemap, designDocEpoch.Sitemap, checkedOutPagesMasters)
                     .ToList();
-                var renamedItemsSitemap = tvWI(tempDoc.Sitemap, latestDoc.Sitemap, designDocEpoch.Sitemap);
+                var renamedItemsSitemap = MergeRenames(tempDoc.Sitemap, latestDoc.Sitemap, designDocEpoch.Sitemap);
 
                 // --------------------- Masters ---------------------
                 var statusChangedMasters = EvWP(tempDoc.DefaultConfiguration, latestDoc.DefaultConfiguration, designDocEpoch.DefaultConfiguration);
                 var addedItemsMasters = IvW3(tempDoc.DefaultConfiguration, latestDoc.DefaultConfiguration, latestMasters, designDocEpoch.DefaultConfiguration, checkedOutPagesMasters);
-                var movedItemsMasters = evWG(tempDoc.DefaultConfiguration, latestDoc.DefaultConfiguration, latestMasters, designDocEpoch.DefaultConfiguration, checkedOutPagesMasters).ToList();
-                var renamedItemsMasters = tvWI(tempDoc.DefaultConfiguration, latestDoc.DefaultConfiguration, designDocEpoch.DefaultConfiguration);
+                var movedItemsMasters = RemoveDeletedNodes(tempDoc.DefaultConfiguration, latestDoc.DefaultConfiguration, latestMasters, designDocEpoch.DefaultConfiguration, checkedOutPagesMasters).ToList();
+                var renamedItemsMasters = MergeRenames(tempDoc.DefaultConfiguration, latestDoc.DefaultConfiguration, designDocEpoch.DefaultConfiguration);
 
                 this.lvmH(new List<Guid>(), TeamPackageAction.StatusChanged);
                 this.lvmH(statusChangedSitemap, TeamPackageAction.Added);
@@ -281,7 +281,7 @@ namespace qoX
                 this.OvWo(tempDoc, latestDoc, designDocEpoch);
                 this.SvW9(tempDoc, latestDoc, designDocEpoch);
                 this.svWd(tempDoc, latestDoc, designDocEpoch);
-                this.svWD(tempDoc, latestDoc, designDocEpoch);
+                this.MergeAdaptiveViewSets(tempDoc, latestDoc, designDocEpoch);
                 this.HvWa(tempDoc, latestDoc, designDocEpoch);
 
                 Y9a.wvWx(designDocEpoch, "end.latest");
@@ -509,7 +509,7 @@ namespace qoX
                 foreach (var pkg in unmovedPackages)
                 {
                     var tempNode = elementNodes[pkg];
-                    var tempParentNode = Y9a.EvWl(tempDoc, latestDoc, tempNode);
+                    var tempParentNode = Y9a.FindMatchingAncestor(tempDoc, latestDoc, tempNode);
                     // A node that was not first in its local parent is attached at C0OD() of the
                     // resolved parent. A first child is attached at s0O7(0).
                     var nextParentNode =
@@ -591,7 +591,7 @@ namespace qoX
                             movedPackages.Add(tempSitemapId);
                         }
                     }
-                    else if (ancestorSitemap.Contains(tempSitemapId) && !gvWE(tempSitemapId, nodeFilter))
+                    else if (ancestorSitemap.Contains(tempSitemapId) && !HasPlacementChanged(tempSitemapId, nodeFilter))
                     {
                         movedPackages.Add(tempSitemapId);
                     }
@@ -726,7 +726,7 @@ namespace qoX
                 // local parent is the root.
                 if (!tparent.IsRoot())
                 {
-                    nextParentNode = Y9a.EvWl(tempDoc, latestDoc, tElement);
+                    nextParentNode = Y9a.FindMatchingAncestor(tempDoc, latestDoc, tElement);
                 }
                 else
                 {
@@ -854,7 +854,7 @@ namespace qoX
                     {
                         var myElement = elements[position];
 
-                        var newParentParentElement = Y9a.EvWl(latestDoc, tempDoc, myElement);
+                        var newParentParentElement = Y9a.FindMatchingAncestor(latestDoc, tempDoc, myElement);
 
                         TreeMapNode newParentParentElement2;
                         if (!newParentParentElement.f0OV())

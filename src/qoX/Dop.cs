@@ -387,7 +387,7 @@ namespace qoX
         // Handlers therefore see the old document first and the new one second.
         this.SetDocument(newDocument);
         if (apply)
-          this.g0dl(value);
+          this.LoadDocumentSettings(value);
         if (newDocument != null)
           newDocument.EnsureDefaultLibraries(new Callback<qzn>(this.H09m));
         if (notify)
@@ -489,7 +489,7 @@ namespace qoX
       this.storageFlag = value;
     }
 
-    public string f09C() => this.w0du(this.FileName);
+    public string f09C() => GetFileTitle(this.FileName);
 
     /// <summary>
     /// Records whether the loaded file is one of the built-in files (the readable twin's

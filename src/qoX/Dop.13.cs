@@ -1,0 +1,141 @@
+namespace qoX
+{
+	public partial class Dop
+	{
+		// The shared lambdas of Dop.cs.
+		private sealed class apq
+		{
+			public static readonly apq jfs = new apq();
+
+			// A stored version entry is named by its version, the last part of its path.
+			internal string jgg(XVU.lVX entry) => Wgh.zgc.Last<string>(entry.Key.Path);
+			internal System.Guid jgh(vzf.wzO package) => package.PackageId;
+		}
+
+		/// <summary>
+		/// Starts collecting load errors instead of throwing them. Returns null, leaving any current
+		/// list untouched, when collection is already active; the caller's using block then disposes
+		/// nothing.
+		/// </summary>
+		public System.IDisposable W0db(bool throwErrors = true)
+		{
+			if (HasCollectedItems)
+			{
+				return null;
+			}
+			entryList = new System.Collections.Generic.List<MelsaVan.Packages.PackageException>();
+			return new RUk.lUN(() => EndCollecting(throwErrors), null);
+		}
+
+		/// <summary>
+		/// Ends error collection. One collected error is raised as itself, several are wrapped
+		/// together; nothing is raised when throwErrors is false or the list is empty. The list is
+		/// always cleared afterwards.
+		/// </summary>
+		private void EndCollecting(bool throwErrors)
+		{
+			System.Collections.Generic.List<MelsaVan.Packages.PackageException> errors = entryList;
+			entryList = null;
+			if (throwErrors && errors.Count > 0)
+			{
+				if (errors.Count != 1)
+				{
+					throw new MelsaVan.PackageManagement.PackageManagerException(errors);
+				}
+				throw errors[0];
+			}
+		}
+
+		/// <summary>
+		/// A refresh resets the document name, so the name and the IsModified flag are captured
+		/// first and restored afterwards.
+		/// </summary>
+		public void o0d9()
+		{
+			lock (syncRoot)
+			{
+				bool modified = IsModified;
+				string name = Q09P().Name;
+				ApplyDocumentChange(Quaratia.DocumentModel.Saving.DocumentChangeAction.Refresh, false, false);
+				IsModified = modified;
+				Q09P().Name = name;
+			}
+		}
+
+		// The ids e0dc captures for the j0dN save filter; null outside an e0dc scope.
+		private System.Collections.Generic.IEnumerable<System.Guid> keptPackageIds;
+
+		/// <summary>
+		/// Removes every package from the document except the ids returned by GetKeptPackageIds.
+		/// </summary>
+		public void h0d5()
+		{
+			System.Collections.Generic.IEnumerable<System.Guid> kept = GetKeptPackageIds();
+			foreach (System.Guid id in Wgh.zgc.ITqD<System.Guid>(Wgh.zgc.FTuY<System.Guid>(Wgh.zgc.Select<vzf.wzO, System.Guid>(Q09P().Dm0R(), new YgM.igb<vzf.wzO, System.Guid>(apq.jfs.jgh)), kept)))
+			{
+				Q09P().im0x(id);
+			}
+		}
+
+		// The page ids, the master tree ids and the document's own package ids.
+		private System.Collections.Generic.IEnumerable<System.Guid> GetKeptPackageIds()
+		{
+			Jr9.brh<System.Guid> ids = new Jr9.brh<System.Guid>();
+			if (Q09P() != null)
+			{
+				ids.UnionWith(Q09P().AllPageFolderIds);
+				ids.UnionWith(Q09P().AllMasterFolderIds);
+				ids.UnionWith(Q09P().DocumentFolderIds);
+			}
+			return ids;
+		}
+
+		private RUk.lUN e0dc()
+		{
+			keptPackageIds = GetKeptPackageIds();
+			return new RUk.lUN(() => keptPackageIds = null, null);
+		}
+
+		/// <summary>
+		/// Permissive when no id set has been captured or the value is not a Guid; only parsed ids
+		/// are tested against the set.
+		/// </summary>
+		private bool j0dN(string value)
+		{
+			System.Guid id;
+			if (keptPackageIds == null || !System.Guid.TryParse(value, out id))
+			{
+				return true;
+			}
+			return Wgh.zgc.zT4Q<System.Guid>(keptPackageIds, id);
+		}
+
+		// Every stored entry of each kept package, then the root parts.
+		private System.Collections.Generic.IEnumerable<ewT.ItemReference> V0dS()
+		{
+			foreach (System.Guid id in GetKeptPackageIds())
+			{
+				foreach (ewT.ItemReference entry in g09R().Kseh(id))
+				{
+					yield return entry;
+				}
+			}
+			foreach (ewT.ItemReference entry in g09R().RseM())
+			{
+				yield return entry;
+			}
+		}
+
+		public void Close()
+		{
+			lock (syncRoot)
+			{
+				// The document is released before the store itself is closed, so this order matters.
+				B0dT(null, Quaratia.DocumentModel.Saving.DocumentChangeAction.FileLoad, false, false);
+				ReleaseFileLock();
+				g09R().Close();
+				FileName = "";
+			}
+		}
+	}
+}
