@@ -105,7 +105,7 @@ namespace Ecx{
                 // Vector shapes recompute their panel rect before it is read below, so the rect
                 // matches the current shape.
                 if(widget is Quaratia.DocumentModel.Objects.VectorShape vectorShape){
-                    vectorShape.SetRichTextPanelRect();
+                    vectorShape.ApplyRichTextPanelSizing();
                 }
                 rect = ((Quaratia.DocumentModel.Objects.TextPanel)panel).Rect;
             }

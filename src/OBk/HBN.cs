@@ -767,7 +767,7 @@ namespace OBk
             BeginRule(key);
             WritePosition(bounds, wxDc.FxDB.bJku(316070), null, 0);
             Quaratia.Platform.Controls.Capabilities capabilities = textObject.Capabilities;
-            SxQx padding = textObject.e0MH();
+            SxQx padding = textObject.GetPadding();
             SxQx textPadding;
             SxQx borderOffset;
             // Negative padding cannot be written as padding. It is moved into the border-offset

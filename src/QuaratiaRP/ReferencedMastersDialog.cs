@@ -227,7 +227,7 @@ namespace QuaratiaRP
 		
 		private Control CreateImageOverride(DiagramObject element)
 		{
-			var key = new MasterOverrideKey(Master.ReferredMaster, EnumerableExtensions.Snapshot(_viewGuids), null, element.Id);
+			var key = new MasterOverrideKey(Master.ReferredMaster, EnumerableExtensions.Snapshot(_viewGuids), null, element.EmsJ());
 			var editor = new ImageOverrideEditor(Master.GetImageOverride(key));
 			EditorOverrideKeys[editor] = key;
 			editor.ImageChanged += ImageEditor_ImageChanged;
@@ -245,7 +245,7 @@ namespace QuaratiaRP
 			textBox.Placeholder = TextHelpers.First(element.Text, 20);
 			// The key must match the one used to read the override and the one used in the commit
 			// handler; all are built from the same master, view snapshot and element id.
-			var key = new MasterOverrideKey(Master.ReferredMaster, EnumerableExtensions.Snapshot(_viewGuids), null, element.Id);
+			var key = new MasterOverrideKey(Master.ReferredMaster, EnumerableExtensions.Snapshot(_viewGuids), null, element.EmsJ());
 			string text = Master.GetTextOverride(key);
 			// With no override the box stays empty and the placeholder shows instead.
 			if (text != null)

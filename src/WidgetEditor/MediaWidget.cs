@@ -312,7 +312,7 @@ public partial class MediaWidget : BaseVisualWidget
           _allMenuItems = !Seq.WTqi(objects, IsNotMenuItem);
           // A selection made only of menu children also counts as menu items, but only when the
           // first object's parent is a menu; the other children's parents are not checked.
-          if (!Seq.WTqi(objects, IsNotMenuChild) && Seq.First(objects).GetParent() is MenuObject)
+          if (!Seq.WTqi(objects, IsNotMenuChild) && Seq.First(objects).R0Tc() is MenuObject)
           {
             _allMenuItems = true;
           }

@@ -145,6 +145,12 @@ namespace YJv
             set { r00O().SetProp(PName.BORDER_FILL, value); }
         }
 
+        /// <summary>The text colour fill of the resolved style (twin: FRF.Element.ForeGroundFill).</summary>
+        public GxQJ.NxQk ForeGroundFill
+        {
+            get { return StyleValue<GxQJ.NxQk>(PName.FORE_GROUND_FILL); }
+        }
+
         public double BorderWidth
         {
             get { return StyleValue<double>(PName.BORDER_WIDTH); }

@@ -28,7 +28,7 @@ namespace fS8
         {
             // Caches the height of one placeholder line so later drags can convert a height into a
             // line count.
-            this.oneLineHeight = this.vyqL().LoremIpsumSize().Size.Area;
+            this.oneLineHeight = this.vyqL().MeasureSampleLines().Size.Area;
             this.ey4G.r00O().VerticalAlignment = AxStringAlignment.Near;
         }
 
@@ -39,14 +39,14 @@ namespace fS8
             // Rounds up so any partial line still gets text, e.g. a height of 25 with 10-unit
             // lines gives 3 lines.
             var lineCount = (int)Math.Ceiling(size.Area / this.oneLineHeight);
-            this.vyqL().SetMultipleLoremIpsum(lineCount);
+            this.vyqL().FillWithRepeatedLines(lineCount);
         }
 
         protected override oJ2 hCUd(RMZ context, Qxqy bounds)
         {
             var vectorShape = new VectorShape(context.Diagram.Vmsi(), Shape.Paragraph, string.Empty, VectorLegacyType.None, true);
             vectorShape.j0hZ(bounds, true);
-            vectorShape.AttributedString = vectorShape.FillWithLoremIpsum();
+            vectorShape.AttributedString = vectorShape.FitTextToHeight();
             // A large line height makes later line counts come out as one until wCUz recomputes
             // the real value.
             this.oneLineHeight = 10000;
@@ -59,7 +59,7 @@ namespace fS8
         {
             var vectorShape = new VectorShape(context.Diagram.Vmsi(), Shape.Paragraph, string.Empty, VectorLegacyType.None, true);
             // Creates a single placeholder line 300 units wide at the clicked point.
-            vectorShape.LoremIpsumOneLine(300.0);
+            vectorShape.AdjustStretchTextToWidth(300.0);
             vectorShape.q0h3(location, true, true);
             vectorShape.GetAndClearInvalidArea();
             return vectorShape;

@@ -318,7 +318,7 @@ namespace gM2
             {
                 Y2a.I2u result;
 
-                result = shape.FillWithLoremIpsum();
+                result = shape.FitTextToHeight();
                 edits.Add(TextEditCommands.TextEditCommand.Create(shape, result));
             }
 

@@ -491,7 +491,7 @@ namespace hKg
         public static void CropStateImage(object diagramObject, RectD bounds, RectD cropRect, IxStyleState state)
         {
             DiagramObject target = (DiagramObject)diagramObject;
-            if (!target.HasStyleForState(state))
+            if (!target.V0Ml(state, null))
             {
                 return;
             }
@@ -539,7 +539,7 @@ namespace hKg
         public static void CropStateImageFromEdge(object diagramObject, RectD bounds, double offset, CropDirection direction, IxStyleState state)
         {
             DiagramObject target = (DiagramObject)diagramObject;
-            if (!target.HasStyleForState(state))
+            if (!target.V0Ml(state, null))
             {
                 return;
             }

@@ -23,7 +23,7 @@ namespace lgfC {
 
             versionLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             versionLabel.Font = B12G.C123.v128().pUYL();
-            versionLabel.Text = Quaratia.Platform.Configuration.Configurations.eMmh();
+            versionLabel.Text = Quaratia.Platform.Configuration.Configurations.GetEditionVersionString();
             versionLabel.jLZp(lLQ0.ELQe.ULf1(13810));
             // Placed relative to the name label, 18 units lower on the Y axis: with the name at Y
             // 100, the version sits at Y 82.

@@ -140,15 +140,15 @@ namespace tSp
 			}
 			bool lateEdit = false;
 			bool inDiagram;
-			if (widget.ParentDiagram() == this.DiagramEditor.Diagram)
+			if (widget.M0TD() == this.DiagramEditor.Diagram)
 			{
 				inDiagram = true;
 			}
-			else if (widget.ParentDiagram() is PanelDiagram)
+			else if (widget.M0TD() is PanelDiagram)
 			{
 				// A widget inside a panel diagram counts as part of the current diagram when its
 				// package belongs to the current diagram's packages.
-				inDiagram = this.DiagramEditor.Diagram.PackageIds().Contains(widget.ParentDiagram().PackageId());
+				inDiagram = this.DiagramEditor.Diagram.PackageIds().Contains(widget.M0TD().PackageId());
 			}
 			else
 			{

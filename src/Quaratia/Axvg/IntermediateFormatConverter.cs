@@ -240,7 +240,7 @@ namespace Quaratia.Axvg
 					continue;
 
 				var rotatedRect = RectExtensions.ToRotatedRect(ApplyTransformations(axVector, vector, diagram), axVector.Rotation);
-				var currentLoops = axVector.GetTransformedLoops(rotatedRect).ToList();
+				var currentLoops = axVector.Wypw(rotatedRect).ToList();
 
 				if (loops != null)
 				{
@@ -269,7 +269,7 @@ namespace Quaratia.Axvg
 
 			var diagramObject = new VectorShape(diagram.Vmsi(), Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
 
-			diagramObject.SetLoops(loops, false);
+			diagramObject.SetLocSizeAndControlPoints(loops, false);
 
 			var firstVector = vectors.FirstOrDefault();
 			if (firstVector != null)
@@ -714,7 +714,7 @@ namespace Quaratia.Axvg
 		{
 			diagramObject.Name = layer.Name;
 
-			TrySet(() => layer.Visible, visible => diagramObject.SetVisible(visible));
+			TrySet(() => layer.Visible, visible => diagramObject.Visible = visible);
 
 			ApplyEffects(diagramObject, layer.Effects);
 		}
@@ -722,7 +722,7 @@ namespace Quaratia.Axvg
 		private Rect ApplyTransformations(DiagramObject diagramObject, Graphics.Shape shape, pJE.tJh diagram)
 		{
 			var rect = GetRect(shape);
-			diagramObject.SetRect(rect, true);
+			diagramObject.j0hZ(rect, true);
 
 			diagramObject.SetRotation(shape.Rotation, shape.Rotation);
 
@@ -788,7 +788,7 @@ namespace Quaratia.Axvg
 			TrySet(() => GetBorderFill(shape.Strokes, new SxqS.SxqM(rect, 0d)), borderFill => diagramObject.GetStyle().BorderFill = borderFill);
 			TrySet(() => shape.StrokeThickness, borderWidth => diagramObject.BorderWidth = borderWidth);
 			TrySet(() => shape.Opacity, opacity => diagramObject.GetStyle().Opacity = opacity);
-			TrySet(() => shape.Visible, visible => diagramObject.SetVisible(visible));
+			TrySet(() => shape.Visible, visible => diagramObject.Visible = visible);
 			TrySet(() => shape.IsLocked, isLocked => diagramObject.IsLocked = isLocked);
 
 			ApplyResizingConstraints(diagramObject, shape);
@@ -1271,11 +1271,11 @@ namespace Quaratia.Axvg
 				? point => FlipHorizontal(origin, sizingRectMatrix * point)
 				: point => FlipVertical(origin, sizingRectMatrix * point);
 
-			var loops = vectorShape.GetLoops(0d)
+			var loops = vectorShape.MultipleControlPoints(0d)
 				.Select(loop => loop.Select(point => point.Transform(flip)).ToList())
 				.ToList();
 
-			vectorShape.SetLoops(loops, false);
+			vectorShape.SetLocSizeAndControlPoints(loops, false);
 		}
 
 		private static Vector FlipHorizontal(Vector origin, Vector point)

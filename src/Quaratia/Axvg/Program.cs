@@ -96,12 +96,12 @@ namespace Quaratia.Axvg
             using (var page = project.LoadPage(container))
             {
                 var vs1 = new VectorShape(page, Shape.Rectangle);
-                vs1.SetBounds(new Rectangle(100, 100, 300, 50), true);
+                vs1.j0hZ(new Rectangle(100, 100, 300, 50), true);
                 page.Diagram.DiagramObjects.Add(vs1);
 
                 var vs2 = new VectorShape(page, Shape.Rectangle);
                 vs2.CornerRadius = 20;
-                vs2.SetBounds(new Rectangle(100, 400, 400, 400), true);
+                vs2.j0hZ(new Rectangle(100, 400, 400, 400), true);
                 // The gradient runs from grey 100 to grey 200, with its center at the shape middle
                 // and the angle 1.5π radians, which is 270 degrees.
                 var fillVal = new RoundedLinearGradientFill(new[]
@@ -113,7 +113,7 @@ namespace Quaratia.Axvg
                 page.Diagram.DiagramObjects.Add(vs2);
 
                 var vs3 = new VectorShape(page, Shape.Vector);
-                vs3.SetControlPoints(new List<ControlPoint>[]{new List<ControlPoint>
+                vs3.SetVectorPoints(new List<ControlPoint>[]{new List<ControlPoint>
                     {
                         // Control points are unit coordinates scaled into the bounds set below:
                         // (0.5,0),(1,1),(0,1) is a triangle with its apex at top middle, spanning
@@ -122,7 +122,7 @@ namespace Quaratia.Axvg
                         new(new Vector2(1, 1), true),
                         new(new Vector2(0, 1), true)
                     }} );
-                vs3.SetBounds(new Rectangle(100, 450, 300, 300), true);
+                vs3.j0hZ(new Rectangle(100, 450, 300, 300), true);
                 page.Diagram.DiagramObjects.Add(vs3);
 
                 var vs4 = new VectorShape(page, Shape.Rectangle);
@@ -158,7 +158,7 @@ namespace Quaratia.Axvg
 
 
 
-                vs4.SetBounds(new Rectangle(300, 450, 300, 300), true);
+                vs4.j0hZ(new Rectangle(300, 450, 300, 300), true);
 
                 page.Diagram.DiagramObjects.Add(vs4);
 
@@ -166,7 +166,7 @@ namespace Quaratia.Axvg
                 // The image is downloaded over the network on every run, so generating the file
                 // fails without a connection.
                 imgb.Image = new RpImage(GetSampleImage(), "", null, true);
-                imgb.SetBounds(new Rectangle(400,100,300,300), true);
+                imgb.j0hZ(new Rectangle(400,100,300,300), true);
                 imgb.FitToImage = true;
                 page.Diagram.DiagramObjects.Add(imgb);
 
@@ -174,14 +174,14 @@ namespace Quaratia.Axvg
                 // create app dynamic panel
 
                 var pnl = new DynamicPanel(page);
-                pnl.SetBounds(new Rectangle(100, 500, 500, 500), true);
+                pnl.j0hZ(new Rectangle(100, 500, 500, 500), true);
 
                 // Panel state 0 is used as the container for the shapes that follow, which go into
                 // its diagram rather than the page's.
                 var d = pnl.GetPanelState(0);
 
                 var vs5 = new VectorShape(d, Shape.Rectangle);
-                vs5.SetBounds(new Rectangle(50, 50, 200, 200), true);
+                vs5.j0hZ(new Rectangle(50, 50, 200, 200), true);
                 d.Diagram.DiagramObjects.Add(vs5);
 
                 page.Diagram.DiagramObjects.Add(pnl);
@@ -189,10 +189,10 @@ namespace Quaratia.Axvg
                 // create layer
 
                 var localVsFixed = new VectorShape(d, Shape.Rectangle);
-                localVsFixed.SetBounds(new Rectangle(50, 850, 200, 200), true);
+                localVsFixed.j0hZ(new Rectangle(50, 850, 200, 200), true);
 
                 var localVsFixed2 = new VectorShape(d, Shape.Rectangle);
-                localVsFixed2.SetBounds(new Rectangle(250, 850, 200, 200), true);
+                localVsFixed2.j0hZ(new Rectangle(250, 850, 200, 200), true);
 
                 // The two shapes are added to the panel state's diagram and then grouped into a
                 // layer on the page, so they belong to both.

@@ -1438,7 +1438,7 @@ namespace Quaratia.Client {
         /// </summary>
         public static bool WAR(object target, bool checkConfiguration = false) {
             Accounts.LoginAccount item = (Accounts.LoginAccount)target;
-            if (checkConfiguration && Quaratia.Platform.Configuration.Configurations.bMmQ(target, true)) {
+            if (checkConfiguration && Quaratia.Platform.Configuration.Configurations.IsActive(target, true)) {
                 return false;
             }
             if (item.HasLogin()) {

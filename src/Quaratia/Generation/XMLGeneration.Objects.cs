@@ -75,7 +75,7 @@ namespace Quaratia.Generation {
             var output = (OutputWriter)writer;
             var generationContext = (GenerationContext)context;
             using(output.BeginObject()) {
-                var parentState = ((DiagramObject)obj).GetParentDiagram() as PanelState;
+                var parentState = ((DiagramObject)obj).M0TD() as PanelState;
                 var parentPanel = parentState != null ? parentState.GetOwnerPanel() : null;
 
                 output.SetId("id", ((ModelObject)obj).GetId(), false);
@@ -103,7 +103,7 @@ namespace Quaratia.Generation {
                 if(((DiagramObject)obj).Disabled)
                     output.SetBool("disabled", true, false);
 
-                output.SetBool("location", ((DiagramObject)obj).IsLocationFixed(), false);
+                output.SetBool("location", ((DiagramObject)obj).Y0yS(), false);
                 
                 if (((DiagramObject)obj).Selected)
                     output.SetBool("selected", true, false);
@@ -115,7 +115,7 @@ namespace Quaratia.Generation {
                 // base style is written, so the exported size follows the content rather than the
                 // stored size.
                 if (obj is DynamicPanel dp1 && dp1.FitToContent)
-                    ((DiagramObject)obj).SetSize(dp1.GetFitSize(0, true, false, false, false, false, false) + dp1.DYNAMIC_PANEL_PADDING, false, true);
+                    ((DiagramObject)obj).G0hG(dp1.GetFitSize(0, true, false, false, false, false, false) + dp1.DYNAMIC_PANEL_PADDING, false, true);
 
                 output.Element("styleProperties", false);
                 AddStyle(((DiagramObject)obj).MyStyle, writer, context, StyleProperties, false, null);
@@ -129,7 +129,7 @@ namespace Quaratia.Generation {
 
                 output.Element("stateStyles", false);
                 using(output.BeginObject()) {
-                    foreach(var state in ((DiagramObject)obj).GetStateStyles()) {
+                    foreach(var state in ((DiagramObject)obj).v00K()) {
                         string styleStateName;
                         // Edit-mode projects key style states by the raw view Guid in "D" format;
                         // other projects use the context's state name, and a null name drops that
@@ -146,9 +146,9 @@ namespace Quaratia.Generation {
                             // every per-state style is written with the size measured under that
                             // state.
                             if(obj is DynamicPanel dp2 && dp2.FitToContent)
-                                ((DiagramObject)obj).SetSize(dp2.GetFitSize(0, true, false, false, false, false, false) + dp2.DYNAMIC_PANEL_PADDING, false, true);
+                                ((DiagramObject)obj).G0hG(dp2.GetFitSize(0, true, false, false, false, false, false) + dp2.DYNAMIC_PANEL_PADDING, false, true);
 
-                            AddStyle(state.Value, writer, context, StyleProperties, false, ((DiagramObject)obj).GetStyleStateDescription());
+                            AddStyle(state.Value, writer, context, StyleProperties, false, ((DiagramObject)obj).M00E());
                         }
                     }
                 }
@@ -196,19 +196,19 @@ namespace Quaratia.Generation {
                 }
 
                 // Add any extra properties added by the widget itself
-                if(((DiagramObject)obj).HasPropertiesCallback()) {
+                if(((DiagramObject)obj).AnyIxTreeNodeMatches()) {
                     output.Element("extProperties", false);
-                    AddExtendedProperties(((DiagramObject)obj).GetExtendedProperties(), writer, context);
+                    AddExtendedProperties(((DiagramObject)obj).jCaS(), writer, context);
                     // With a properties callback, focusable is set when a focus override exists
                     // and focus is not natural.
-                    if(((DiagramObject)obj).HasFocusOverride() && !((DiagramObject)obj).NaturalFocus)
+                    if(((DiagramObject)obj).HasInputInteractions() && !((DiagramObject)obj).NaturalFocus)
                         output.SetBool("focusable", true, false);
                 }
 
                 // Without an override, a widget that accepts focus but lacks natural focus is
                 // marked focusable; the two checks never both fire because one requires
                 // HasFocusOverride and the other its absence.
-                if(!((DiagramObject)obj).NaturalFocus && ((DiagramObject)obj).AcceptsFocus() && !((DiagramObject)obj).HasFocusOverride())
+                if(!((DiagramObject)obj).NaturalFocus && ((DiagramObject)obj).w0yM() && !((DiagramObject)obj).HasInputInteractions())
                     output.SetBool("focusable", true, false);
 
                 var viewOverrides = generationContext.GetViewOverrides((DiagramObject)obj);

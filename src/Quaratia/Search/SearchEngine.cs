@@ -244,12 +244,12 @@ namespace Quaratia.Search
         /// This walks the Parent chain and stops at the first parent that is not a DiagramObject.
         /// </summary>
         private bool IsAncestor(DiagramObject ancestor, DiagramObject obj) {
-            var parent = obj.GetParent() as DiagramObject;
+            var parent = obj.R0Tc() as DiagramObject;
             while (parent != null) {
                 if (parent == ancestor) {
                     return true;
                 }
-                parent = parent.GetParent() as DiagramObject;
+                parent = parent.R0Tc() as DiagramObject;
             }
             return false;
         }
@@ -284,7 +284,7 @@ namespace Quaratia.Search
             for (int i = start; i < objects.Count; i++) {
                 var obj = objects[i];
                 foreach (var textMatch in FindText(obj, x => x.Text)) {
-                    yield return new SearchMatch(SearchMatchType.TextObject, obj, obj.Owner.PackageId, textMatch.StartIndex, textMatch.Length, options);
+                    yield return new SearchMatch(SearchMatchType.TextObject, obj, obj.WCEd(), textMatch.StartIndex, textMatch.Length, options);
                 }
                 var container = obj as IDiagramObjectContainer;
                 if (container != null) {
@@ -298,7 +298,7 @@ namespace Quaratia.Search
                 // Object names are only searched together with notes.
                 if (options.MatchNotes) {
                     foreach (var textMatch in FindText(obj, x => x.Name)) {
-                        yield return new SearchMatch(SearchMatchType.Label, obj, obj.Owner.PackageId, textMatch.StartIndex, options.Text.Length, options);
+                        yield return new SearchMatch(SearchMatchType.Label, obj, obj.WCEd(), textMatch.StartIndex, options.Text.Length, options);
                     }
                 }
             }

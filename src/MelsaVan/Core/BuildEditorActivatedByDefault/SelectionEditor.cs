@@ -709,14 +709,14 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
                                 MovementFreedom freedom = Freedom;
                                 Layer layer = obj as Layer;
                                 IxEvaluator.PinInfo pinInfo = null;
-                                DiagramObject parent = (DiagramObject) obj.GetParent();
+                                DiagramObject parent = (DiagramObject) obj.R0Tc();
                                 bool inInteractingLayer = _interactingLayers.Contains(parent);
                                 if (inInteractingLayer)
                                 {
                                     // A layer resized earlier in this pass has its new rectangle
                                     // in _tempRects. This only works because GetSortedObjects puts
                                     // layers before their children.
-                                    Rectangle parentRect = _tempRects.ContainsKey(parent) ? _tempRects[parent] : obj.GetParent().Rect;
+                                    Rectangle parentRect = _tempRects.ContainsKey(parent) ? _tempRects[parent] : parent.Rect;
                                     Position horizontalPin = obj.GetPinning().HorizontalPin();
                                     Position verticalPin = obj.GetPinning().VerticalPin();
                                     bool horizontalLink = obj.GetPinning().IsHorizontallyLinked();
@@ -725,7 +725,7 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
                                     pinInfo = new IxEvaluator.PinInfo(horizontalPin, verticalPin, horizontalLink, verticalLink, originalParentRect.Value, parentRect);
                                 }
 
-                                if (obj.GetParent() != null && _tempRects.ContainsKey(parent))
+                                if (obj.R0Tc() != null && _tempRects.ContainsKey(parent))
                                 {
                                     resizedWithParent = true;
                                     freedom = MovementFreedom.All;
@@ -854,12 +854,12 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
                 // Objects outside interacting layers sort before those inside. Children sort after
                 // their own parent layer, and layers sort before plain objects, so a parent
                 // rectangle is ready before its children are resized.
-                if (!_interactingLayers.Contains((DiagramObject) a.GetParent()))
-                    return _interactingLayers.Contains((DiagramObject) b.GetParent()) ? -1 : 0;
+                if (!_interactingLayers.Contains((DiagramObject) a.R0Tc()))
+                    return _interactingLayers.Contains((DiagramObject) b.R0Tc()) ? -1 : 0;
 
-                if (a.GetParent() == b)
+                if (a.R0Tc() == b)
                     return 1;
-                if (b.GetParent() == a)
+                if (b.R0Tc() == a)
                     return -1;
 
                 bool firstIsLayer = a is Layer;
@@ -926,7 +926,7 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
                 Vector center = rect.Center + GetOwner().GetOffset();
                 Vector location = rect.Location + (rotationMatrix * center - center);
                 obj.SetRotation(MathUtilities.NormalizeAngle(MathUtilities.Round(rotation + angle, 0, MidpointRounding.AwayFromZero)), 0d);
-                obj.SetLocation(location, false, true);
+                obj.q0h3(location, false, true);
                 Editor.InvalidateObject(obj, null);
             }
 
@@ -1042,7 +1042,7 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
                 }
                 else
                 {
-                    obj.SetRectangle(resizingRect, false);
+                    obj.j0hZ(resizingRect, false);
                 }
 
                 if (!_selectionEditor.IsEditingComponentInstance)

@@ -72,9 +72,9 @@ namespace Quaratia.Client.DiagramEditing
             var sizing = (RotatedRect)imageBoxSizing;
 
             var leaves = new List<SvgElement>();
-            CollectLeaves(graphic, box.GetDocument(), ref leaves);
-            var textRects = GroupBySameStyle(leaves).Select(sameStyleGroup => CreateShape(box.GetDocument(), sameStyleGroup, sizing, rotationMatrix)).ToList();
-            edits.Add(ObjectListCommand.Insert(textRects, box.GetPage(), box.GetLayer(), default(PointD), null));
+            CollectLeaves(graphic, box.Vmsi(), ref leaves);
+            var textRects = GroupBySameStyle(leaves).Select(sameStyleGroup => CreateShape(box.Vmsi(), sameStyleGroup, sizing, rotationMatrix)).ToList();
+            edits.Add(ObjectListCommand.Insert(textRects, box.GetPage(), box.X0TH(), default(PointD), null));
         }
 
 
@@ -86,7 +86,7 @@ namespace Quaratia.Client.DiagramEditing
             if (layer == null) return;
             // The new layer takes over the image box's interactions before its interaction map is
             // rebuilt.
-            layer.GetInteractions().CopyFrom(((DiagramObject)imageBox).GetInteractions());
+            layer.jCaS().CopyFrom(((DiagramObject)imageBox).jCaS());
             layer.UpdateIxMap();
             edits.Add(InsertObjectCommand.Create(((DiagramObject)imageBox).GetPage(), layer, ((DiagramObject)imageBox).GetZIndex()));
         }
@@ -123,7 +123,7 @@ namespace Quaratia.Client.DiagramEditing
 
                 case SvgText text:
                 {
-                    var allLeaves = MergeTextSpans(((DiagramObject)imageBox).GetDocument(), text);
+                    var allLeaves = MergeTextSpans(((DiagramObject)imageBox).Vmsi(), text);
                     var id = GetLeafName(text);
                     // A text that merges to a single block is inserted as a plain shape and
                     // returns null, so no wrapping layer is inserted for it.
@@ -151,8 +151,8 @@ namespace Quaratia.Client.DiagramEditing
         private static TextRectObject CreateLeafShape(object imageBox, object imageBoxSizing, Matrix2D rotationMatrix, List<IDiagramEditingCommand> edits, object leaf)
         {
             ((SvgElement)leaf).MarkImported(true);
-            var shape = CreateShape(((DiagramObject)imageBox).GetDocument(), new List<SvgElement> { (SvgElement)leaf }, imageBoxSizing, rotationMatrix);
-            edits.Add(ObjectListCommand.Insert(new List<TextRectObject> { shape }, ((DiagramObject)imageBox).GetPage(), ((DiagramObject)imageBox).GetLayer(), default(PointD), null));
+            var shape = CreateShape(((DiagramObject)imageBox).Vmsi(), new List<SvgElement> { (SvgElement)leaf }, imageBoxSizing, rotationMatrix);
+            edits.Add(ObjectListCommand.Insert(new List<TextRectObject> { shape }, ((DiagramObject)imageBox).GetPage(), ((DiagramObject)imageBox).X0TH(), default(PointD), null));
             return shape;
         }
 
@@ -188,9 +188,9 @@ namespace Quaratia.Client.DiagramEditing
         private static Layer CreateLayerGroup(object imageBox, List<IDiagramEditingCommand> edits, List<DiagramObject> children)
         {
             var box = (DiagramObject)imageBox;
-            var layerGroup = new Layer(box.GetDocument());
+            var layerGroup = new Layer(box.Vmsi());
             var layerGroups = new List<Layer> { layerGroup };
-            var structure = ObjectListCommand.Insert(layerGroups, box.GetPage(), box.GetLayer(), default(PointD), null);
+            var structure = ObjectListCommand.Insert(layerGroups, box.GetPage(), box.X0TH(), default(PointD), null);
             edits.Add(new GroupObjectsCommand(box.GetPage(), children, layerGroup, structure, false, false));
             return layerGroup;
         }
@@ -288,7 +288,7 @@ namespace Quaratia.Client.DiagramEditing
         private static void PlaceShape(object parentSizing, Matrix2D rotationMatrix, object shape, object leaf)
         {
             var diagramObject = (DiagramObject)shape;
-            diagramObject.SetLocation(GetLocation(diagramObject.Rect, parentSizing, rotationMatrix), false, true);
+            diagramObject.q0h3(GetLocation(diagramObject.Rect, parentSizing, rotationMatrix), false, true);
             var rotation = ((RotatedRect)parentSizing).Rotation + diagramObject.Rotation;
             diagramObject.SetRotation(rotation, rotation);
             diagramObject.Name = GetLeafName(leaf);
@@ -1097,7 +1097,7 @@ namespace Quaratia.Client.DiagramEditing
 
         public static void CropImageState(object shape, RectD bounds, RectD crop, ObjectPersistanceContext.IxStyleState state)
         {
-            if (!((DiagramObject)shape).HasState(state)) return;
+            if (!((DiagramObject)shape).V0Ml(state, null)) return;
             var styleForState = ((DiagramObject)shape).GetStyleForState(state, true);
             var oldImage = styleForState.ImageProperty().Value;
             var size = oldImage.ToBitmap().Size;
@@ -1126,7 +1126,7 @@ namespace Quaratia.Client.DiagramEditing
 
         public static void CropImageEdgeState(object shape, RectD bounds, double offset, CropDirection direction, ObjectPersistanceContext.IxStyleState state)
         {
-            if (!((DiagramObject)shape).HasState(state))
+            if (!((DiagramObject)shape).V0Ml(state, null))
                 return;
             var styleForState = ((DiagramObject)shape).GetStyleForState(state, true);
             // A state without its own image crops the shape's base image.

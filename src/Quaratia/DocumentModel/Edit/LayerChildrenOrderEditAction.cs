@@ -20,7 +20,7 @@ namespace Quaratia.DocumentModel.Edit
                 _newLayer = newLayer;
                 // The source layer is taken from the first object, so all objects are assumed to
                 // share one layer. An empty objs throws here when isCrossLayer is true.
-                _oldLayer = objs.First().GetLayer();
+                _oldLayer = objs.First().X0TH();
             }
         }
 

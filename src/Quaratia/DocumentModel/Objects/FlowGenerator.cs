@@ -116,7 +116,7 @@ namespace Quaratia.DocumentModel.Objects
       {
         Rect bounds = Position(nodeToValueKVP.Value);
         VectorShape shape = new VectorShape(generateContext, Shape.Rectangle, "", VectorLegacyType.FlowShape, true);
-        shape.SetBounds(bounds, false);
+        shape.j0hZ(bounds, false);
 
         // The reference is either a page id or a page reference whose folder id is used; anything
         // else leaves the shape unlinked.

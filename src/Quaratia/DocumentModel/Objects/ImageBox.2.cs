@@ -508,7 +508,7 @@ namespace Quaratia.DocumentModel.Objects
             imageBox.AttributedString = placedObject.AttributedString.Ov43();
             imageBox.Name = placedObject.Name;
             imageBox.ToolTip = placedObject.ToolTip;
-            imageBox.SetNotes(placedObject.GetNotes());
+            imageBox.SetNotes(placedObject.a0vQ());
             imageBox.SetOwner(((DocumentObject)source).GetOwner());
 
             return imageBox;

@@ -49,7 +49,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Gets the text panel, which handles all editing and other functions regarding this field's text.
         /// </summary>
         readonly global::Overrides.OverridableValue<PlainTextPanel> textPanel = new global::Overrides.OverridableValue<PlainTextPanel>(null, true);
-        public bool ForcePlaceholderText;
+        public bool PlaceholderPreviewOverride;
         protected readonly Thickness borderReductions = new Thickness(2, 2, 2, 1);
         public bool UsesBorder = true;
 
@@ -185,7 +185,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // The placeholder takes precedence over masking. A password field with empty text
                 // shows its hint unmasked.
-                if (ShowPlaceholder || ForcePlaceholderText)
+                if (ShowPlaceholder || PlaceholderPreviewOverride)
                     return PlaceholderText;
                 else if (MaskText)
                     return MaskString(Text);

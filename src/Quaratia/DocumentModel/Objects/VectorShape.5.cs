@@ -39,6 +39,15 @@ namespace Quaratia.DocumentModel.Objects
             return eVaz.mVap.AV7e(path, point => !point.HigherSegmentExists);
         }
 
+        /// <summary>
+        /// True when every path is one straight segment (lxAZ.MmDr): such a shape can turn into a
+        /// line and takes no part in boolean operations.
+        /// </summary>
+        public bool AllAreSingleFlat()
+        {
+            return eVaz.mVap.All(MultipleControlPoints(0), path => CxA6.lxAZ.MmDr(path));
+        }
+
         public bool bypp()
         {
             var sg = Shape;

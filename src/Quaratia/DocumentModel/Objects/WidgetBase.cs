@@ -954,7 +954,7 @@ namespace Quaratia.DocumentModel.Objects
             DiagramObject container = obj.TopParent;
             while (container.IsContained)
                 container = container.TopParent;
-            _idRemap[obj.GetObjectId()] = container.GetObjectId();
+            _idRemap[obj.EmsJ()] = container.EmsJ();
         }
 
         /// <summary>
@@ -1348,7 +1348,7 @@ namespace Quaratia.DocumentModel.Objects
             foreach (DiagramObject obj in DiagramObjectUtils.Flatten(DiagramObjects, false, true, true, true, false, false, null))
             {
                 AddUsedFill(obj.ForeGroundFill);
-                if (!obj.IsBorderless())
+                if (!obj.IsBorderHidden())
                     AddUsedFill(obj.BorderFill);
                 AddUsedFill(obj.Fill);
                 if (obj.OuterShadow.On)

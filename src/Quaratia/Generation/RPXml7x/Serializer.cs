@@ -94,7 +94,7 @@ namespace Quaratia.Generation.RPXml7x
 
         private static void SerializeTreeNode(IXmlSerializer xmlSerializer, TreeNodeObject treeNode)
         {
-            xmlSerializer.WriteGuid(StringTable.Get(284620), treeNode.VectorShape.GetPersistentId(), false);
+            xmlSerializer.WriteGuid(StringTable.Get(284620), treeNode.VectorShape.EmsJ(), false);
 
             // The expanded flag is written only for nodes that have children, because a leaf node
             // has nothing to expand.

@@ -74,10 +74,10 @@ namespace Quaratia.Generators.SVG
         {
             parent.OpenInfo();
 
-            var stateDiagram = obj.OwningDiagram as PanelStateDiagram;
+            var stateDiagram = obj.M0TD() as PanelStateDiagram;
             DynamicPanel ownerPanel = stateDiagram != null ? stateDiagram.GetOwnerPanel() : null;
 
-            parent.UseInfo(StringTable.Get(53298), obj.GetGuid());
+            parent.UseInfo(StringTable.Get(53298), obj.EmsJ());
             parent.UseInfo(StringTable.Get(214822), obj.Name);
             parent.UseInfo(StringTable.Get(283276), obj.FriendlyTypeName);
             if (obj.IsContained)
@@ -101,7 +101,7 @@ namespace Quaratia.Generators.SVG
             parent.UseInfo(StringTable.Get(283394), FormatTypeName(obj.StyleTypeName.Replace(ObjectTypeNames.Prefix(), "")));
             if (obj.Disabled)
                 parent.UseInfo(StringTable.Get(283416), true);
-            parent.UseInfo(StringTable.Get(283436), obj.IsShown());
+            parent.UseInfo(StringTable.Get(283436), obj.Y0yS());
             if (obj.Selected)
                 parent.UseInfo(StringTable.Get(283454), true);
             if (obj.Error)
@@ -112,7 +112,7 @@ namespace Quaratia.Generators.SVG
             var panel = obj as DynamicPanel;
             if (panel != null && panel.FitToContent)
             {
-                obj.SetSize(panel.GetFitSize(0, true, false, false, false, false, false) + panel.DYNAMIC_PANEL_PADDING, false, true);
+                obj.G0hG(panel.GetFitSize(0, true, false, false, false, false, false) + panel.DYNAMIC_PANEL_PADDING, false, true);
             }
 
             parent.NameInfo(StringTable.Get(265562));
@@ -128,12 +128,12 @@ namespace Quaratia.Generators.SVG
                 parent.UseInfo(StringTable.Get(283526), true);
 
             parent.OpenInfo(StringTable.Get(265576));
-            foreach (var adaptiveStyle in obj.GetAdaptiveStyles())
+            foreach (var adaptiveStyle in obj.v00K())
             {
                 // Library documents have no named views in the export context, so their style keys
                 // use the formatted view id. A view that resolves to no name is skipped with its
                 // style.
-                string viewName = obj.GetRoot() is LibraryDocument
+                string viewName = obj.qCEh() is LibraryDocument
                     ? adaptiveStyle.Key.ToString(StringTable.Get(49976))
                     : scope.ViewNameById(adaptiveStyle.Key);
                 if (viewName == null)
@@ -150,9 +150,9 @@ namespace Quaratia.Generators.SVG
                     // content and size.
                     if (viewPanel != null && viewPanel.FitToContent)
                     {
-                        obj.SetSize(viewPanel.GetFitSize(0, true, false, false, false, false, false) + viewPanel.DYNAMIC_PANEL_PADDING, false, true);
+                        obj.G0hG(viewPanel.GetFitSize(0, true, false, false, false, false, false) + viewPanel.DYNAMIC_PANEL_PADDING, false, true);
                     }
-                    AddStyleInfo(adaptiveStyle.Value, parent, scope, StyleProperties, false, obj.GetBaseStyle());
+                    AddStyleInfo(adaptiveStyle.Value, parent, scope, StyleProperties, false, obj.M00E());
                 }
             }
             parent.CloseInfo();
@@ -199,19 +199,19 @@ namespace Quaratia.Generators.SVG
                 parent.CloseInfo();
             }
 
-            if (obj.HasInteractions())
+            if (obj.AnyIxTreeNodeMatches())
             {
                 parent.NameInfo(StringTable.Get(265608));
-                AddInteractionsInfo(obj.GetInteractions(), parent, scope);
+                AddInteractionsInfo(obj.jCaS(), parent, scope);
                 // This and the check below cannot both write the focus key: one needs focus
                 // handlers and the other needs none.
-                if (obj.HasFocusHandlers() && !obj.NaturalFocus)
+                if (obj.HasInputInteractions() && !obj.NaturalFocus)
                     parent.UseInfo(StringTable.Get(283598), true);
             }
 
             // Focusable objects without natural focus are flagged even when they have no
             // interactions.
-            if (!obj.NaturalFocus && obj.IsFocusable() && !obj.HasFocusHandlers())
+            if (!obj.NaturalFocus && obj.w0yM() && !obj.HasInputInteractions())
                 parent.UseInfo(StringTable.Get(283598), true);
 
             var notes = scope.GetNotes(obj);

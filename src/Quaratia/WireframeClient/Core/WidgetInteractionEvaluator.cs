@@ -301,17 +301,17 @@ namespace Quaratia.WireframeClient.Core
                             FadeWidgetInfo fwInfo = fadeWidgetAction.PathsInfoMap[op];
                             if (fwInfo.FadeActionType == FadeActionType.Show)
                             {
-                                widget.SetVisible(true);
+                                widget.Visible = true;
                             }
                             else if (fwInfo.FadeActionType == FadeActionType.Hide)
                             {
-                                widget.SetVisible(false);
+                                widget.Visible = false;
                             }
                             else
                             {
                                 // A toggle flips the current visibility. Running the same action
                                 // twice restores the original state.
-                                widget.SetVisible(!widget.Visible);
+                                widget.Visible = !widget.Visible;
                             }
                         }
                     }

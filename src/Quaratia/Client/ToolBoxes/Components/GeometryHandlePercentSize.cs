@@ -54,7 +54,7 @@ namespace Quaratia.Client.ToolBoxes.Components
                 }
                 if (first is Table || first is MenuObject)
                 {
-                    return first.GetParent() is MenuObject;
+                    return first.R0Tc() is MenuObject;
                 }
                 return false;
             }

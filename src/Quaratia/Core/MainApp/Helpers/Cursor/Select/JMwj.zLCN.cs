@@ -45,7 +45,7 @@ namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
             hdw.Xdn.kxd().DCA6().pWeY().Info.gW9T(selection.All(item => item.IsContainer));
             // The first element must itself be a PlainTextObject. Without that check, All over an
             // empty OfType result would be true for a selection with no text objects at all.
-            hdw.Xdn.kxd().DCA6().MWeA().Info.gW9T((firstItem is PlainTextObject) && selection.OfType<PlainTextObject>().All(item => item.IsPasteToolTipEnabled));
+            hdw.Xdn.kxd().DCA6().MWeA().Info.gW9T((firstItem is PlainTextObject) && selection.OfType<PlainTextObject>().All(item => item.ReadOnly));
 
 
             // Delete, submit-button and remove-style state read only the first element, so a mixed
