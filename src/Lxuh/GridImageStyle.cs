@@ -1,10 +1,24 @@
 using System.Collections.Generic;
 using ExuB;
 using LxAn;
+using Quaratia.Platform;
+using Shared.Numerics;
 
 namespace Lxuh {
   public class GridImageStyle : ImageStyle {
     private List<List<xxAf>> cells;
+    private string imageHash;
+    public double BorderWidth;
+    public double SketchFactor;
+    public double CornerRadius;
+    public Position BorderVisibility;
+    public Position CornerVisibility;
+    public Quaratia.SizeD Size;
+
+    /// <summary>Sets the hash of the shape's image.</summary>
+    public void iWB6(string hash) {
+      imageHash = hash;
+    }
 
     public List<List<xxAf>> Cells {
       private get {
@@ -16,6 +30,12 @@ namespace Lxuh {
     }
 
     protected bool GridImageStyleEquals(GridImageStyle other) {
+      // The shape settings count too, since the style keys the rendered fill (SxuJ, yxqY).
+      if (other.imageHash != imageHash || other.BorderVisibility != BorderVisibility || other.CornerVisibility != CornerVisibility || !other.Size.Equals(Size)
+          || !NumberExtensions.IsNear(other.BorderWidth, BorderWidth, 1E-05) || !NumberExtensions.IsNear(other.SketchFactor, SketchFactor, 1E-05) || !NumberExtensions.IsNear(other.CornerRadius, CornerRadius, 1E-05)) {
+        return false;
+      }
+
       if (other.Cells == null && Cells == null) {
         return ImageStyleEquals(other);
       }
@@ -30,6 +50,13 @@ namespace Lxuh {
     internal GridImageStyle(GridImageStyle other)
       : base(other) {
       Cells = other.Cells;
+      imageHash = other.imageHash;
+      BorderWidth = other.BorderWidth;
+      SketchFactor = other.SketchFactor;
+      CornerRadius = other.CornerRadius;
+      BorderVisibility = other.BorderVisibility;
+      CornerVisibility = other.CornerVisibility;
+      Size = other.Size;
     }
 
     internal GridImageStyle() {
@@ -47,6 +74,7 @@ namespace Lxuh {
 
     public override int GetHashCode() {
       int a = base.GetHashCode();
+      a = a * 397 ^ (imageHash == null ? 0 : imageHash.GetHashCode());
       List<List<xxAf>> rows = Cells;
       int? rowCount = rows == null ? (int?) null : rows.Count;
       a = a * 397 ^ rowCount.GetHashCode();

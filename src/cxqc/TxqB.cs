@@ -37,13 +37,9 @@ namespace cxqc
         protected override void Init(global::Overrides.OverridableValue<Sxxh.ixxc> data, Shape shape, gxqi.Qxqy bounds, double value, BoxModel boxModel, double secondValue, bool option, qxu8.vxua context)
         {
             base.Init(data, shape, bounds, value, boxModel, secondValue, option, context);
-            global::Overrides.OverridableValue<Sxxh.ixxc> source = data;
-            if (data == null)
-            {
-                source = tWmB;
-            }
-
-            Sxxh.ixxc settings = source.Value;
+            // The twin falls back to the default style tWmB when data is null; tWmB is not written
+            // yet (its style name is a hidden string), and base.Init reads data.Value first anyway.
+            Sxxh.ixxc settings = data.Value;
             Position borderVisibility = settings.BorderVisibility;
             Position cornerVisibility = settings.CornerVisibility;
             VWmx(bounds, borderVisibility, cornerVisibility);
@@ -52,22 +48,23 @@ namespace cxqc
         internal void VWmx(gxqi.Qxqy bounds, Position borderVisibility, Position cornerVisibility)
         {
             // Fixed shape types override the given visibility; other shapes keep the values passed
-            // in.
+            // in. The case names follow the sides kept (13 is BottomFill, 14 RightFill); a plain
+            // Rectangle keeps its own visibility.
             switch (base.Type)
             {
-                case Shape.Rectangle:
+                case Shape.RoundedBottom:
                     cornerVisibility = (Position)13;
                     borderVisibility = (Position)13;
                     break;
-                case Shape.RoundedTopCorners:
+                case Shape.RoundedTop:
                     cornerVisibility = (Position)7;
                     borderVisibility = (Position)7;
                     break;
-                case Shape.RoundedBottomCorners:
+                case Shape.RoundedRight:
                     cornerVisibility = (Position)14;
                     borderVisibility = (Position)14;
                     break;
-                case Shape.RoundedLeftCorners:
+                case Shape.RoundedLeft:
                     cornerVisibility = (Position)11;
                     borderVisibility = (Position)11;
                     break;

@@ -27,6 +27,9 @@ namespace jxqo
 		/// <summary>Fill segments.</summary>
 		public List<PathData.PathDataItem> YAzB;
 
+		/// <summary>The fill loop offset by the inner shadow; set only when the inner shadow is on.</summary>
+		private List<mxqK> shadowLoop;
+
 		/// <summary>The effect info; also the key of the rendered fill.</summary>
 		protected Lxuh.GridImageStyle zWmJ;
 
@@ -117,7 +120,7 @@ namespace jxqo
 		{
 			if (fill != null)
 			{
-				zWmJ.yW4j = fill;
+				zWmJ.Image = fill;
 			}
 		}
 
@@ -130,17 +133,17 @@ namespace jxqo
 			Sxxh.ixxc style = data.Value;
 			kWmm = style.LinePattern;
 			Lxuh.GridImageStyle info = new Lxuh.GridImageStyle();
-			info.jW4z = style.InnerShadow;
+			info.Placement = style.InnerShadow;
 			info.BorderVisibility = style.BorderVisibility;
 			info.CornerVisibility = style.CornerVisibility;
-			info.wW4A = style.ImageAlignment;
-			info.DW4L = style.ImageRepeat;
+			info.Source = style.ImageAlignment;
+			info.Repeat = style.ImageRepeat;
 			this.shape = shape;
 			info.SketchFactor = sketchFactor;
 			info.CornerRadius = Math.Min(style.CornerRadius, Math.Min(rect.Height, rect.Width));
 			info.BorderWidth = borderWidth;
 			info.Size = rect.Size;
-			info.yW4j = style.Fill;
+			info.Image = style.Fill;
 			info.iWB6(style.Image.GetHash());
 			zWmJ = info;
 			SetUp(rect, boxModel, borderOnly, style.BorderFill, !style.Image.IsEmpty());
@@ -181,7 +184,7 @@ namespace jxqo
 			SetBorderRect(NumberExtensions.IsZero(XWsz, 1E-05) ? UWsD() : UWsD() - XWsz);
 			// The fill outline is built only when something shows inside, and the shape is at
 			// least twice the fill inset on each axis.
-			bool visibleFill = !zWmJ.yW4j.IsTransparent || hasImage || zWmJ.jW4z.On;
+			bool visibleFill = !zWmJ.Image.IsTransparent || hasImage || zWmJ.Placement.On;
 			wWmy = visibleFill && UWsD().Width >= 2.0 * HWmw && UWsD().Height >= 2.0 * HWmw;
 			// Only border-box borders collapse the shape: a side no longer than the border width
 			// (within 1e-5) makes iCh4 draw a single line.
@@ -353,12 +356,16 @@ namespace jxqo
 
 		/// <summary>
 		/// Fill segments are tested with tolerance 0.0001 here, whereas stroke runs use 0.01. The
-		/// twin also keeps the loop offset by the inner shadow for the shadow clip of the draw
-		/// half, which is not written yet.
+		/// fill loop offset by the inner shadow is kept for the shadow clip of the draw half.
 		/// </summary>
 		protected void BWvZ(IEnumerable<mxqK> lines)
 		{
-			YAzB.AddRange(lines.Where(segment => !segment.SCxS(0.0001)).Select(segment => segment.HCxc()));
+			List<mxqK> curves = lines.ToList();
+			if (zWmJ.Placement.On)
+			{
+				shadowLoop = mxqK.sWT8(new List<List<mxqK>> { curves }, zWmJ.Placement.vW0U()).First();
+			}
+			YAzB.AddRange(curves.Where(segment => !segment.SCxS(0.0001)).Select(segment => segment.HCxc()));
 		}
 	}
 }

@@ -572,13 +572,13 @@ namespace kxuF
             axuc.CornerVisibility = this.XW48().CornerVisibility;
             axuc.BorderVisibility = this.XW48().BorderVisibility;
             axuc.SketchFactor = this.WW4N;
-            axuc.zWOy(this.TW4S);
-            axuc.wW4A = XW48().ImageAlignment;
-            axuc.DW4L = XW48().ImageRepeat;
-            axuc.yW4j = fill;
-            axuc.jW4z = innerShadow;
-            axuc.oWOw = offset - this.QW4n.Location;
-            axuc.aWOt = context.iWvv;
+            axuc.Cells = this.TW4S;
+            axuc.Source = XW48().ImageAlignment;
+            axuc.Repeat = XW48().ImageRepeat;
+            axuc.Image = fill;
+            axuc.Placement = innerShadow;
+            axuc.Alignment = offset - this.QW4n.Location;
+            axuc.Opacity = context.iWvv;
             Lxuh.GridImageStyle key = axuc;
             Axu4.UxuL cached = useCache ? SxuJ.ShadowCache[key] : null;
             // When context.nWv0 is set, the cached image is not drawn and a fresh one is rendered.

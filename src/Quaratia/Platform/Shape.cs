@@ -41,6 +41,11 @@ namespace Quaratia.Platform
 		/// StackedFile is set to 216, after Cross at 215.
 		/// </summary>
 		StackedRect, StackedFile = 216,
+		/// <summary>
+		/// Rectangles whose visible sides and corners are fixed by the shape (RoundedTop shows all
+		/// but the bottom, RoundedAll all four). Their values are a guess at the free 217 to 221.
+		/// </summary>
+		RoundedTop = 217, RoundedBottom, RoundedLeft, RoundedRight, RoundedAll,
 		
         /// <summary>
         /// Vector sits alone at 300.
