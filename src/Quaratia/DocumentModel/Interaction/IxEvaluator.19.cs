@@ -8,16 +8,11 @@ using PointD = global::Geometry.Vector2D;
 using DiagramObjectPath = global::CF6.oFZ;
 
 // Out half of IxEvaluator: members moved here from IxEvaluator.2.cs, and build A's engine steps
-// written on build C (SetLocation, EvaluateTransition, SetSize, MoveWidget), because they wait on pieces
-// the tree does not hold: the actions' evaluated values (IxSetPanelStateAction.NewState,
-// IxMoveWidgetAction.GetDeltaLocation/GetWithThisDeltaLocation/GetAbsoluteLocation,
-// IxSetWidgetSizeAction.GetSize/ShouldResizeChildren, which need build A's expression evaluator
-// M1Np and text parser), build A's show/hide step v1c7 (EvaluateTransition), the evaluated SetSize
-// (its anchor names are hidden strings in build A's closure ayl), the panel's fit-to-content step (DynamicPanel holds only the
-// FitToContent flag; FitParentPanels and so SetLocation wait on it), the style's auto-fit/auto-grow
-// accessors (GetStyle, AutoFit, AutoGrow), the layer's IsGroup test (PushPullSiblings; the
-// push/pull chain stays together here), RaiseEvent (IxEvaluator.17.cs, behind MoveWidget), and
-// the dispatcher's handlers that live in the out halves IxEvaluator.4.cs and Quaratia.interaction.cs.
+// written on build C (SetLocation, SetSize, MoveWidget, and the value resolvers of build A's
+// IxEvaluator.14.cs: ResolvePanelStateIndex, ResolveMovePosition). The members that wait on pieces the
+// tree does not hold (the evaluated SetSize, build A's show/hide step v1c7, the layer's IsGroup test)
+// moved on to IxEvaluator.22.cs; the dispatcher's handlers live in the out halves IxEvaluator.4.cs
+// and Quaratia.interaction.cs.
 namespace Quaratia.DocumentModel.Interaction
 {
     public partial class IxEvaluator
@@ -31,7 +26,7 @@ namespace Quaratia.DocumentModel.Interaction
                 if (panel == null)
                     continue;
                 var fullPath = ExtendTrap(action.GetActualPath(path));
-                EvaluateTransition(fullPath, panel, () => action.NewState(path), action, path);
+                EvaluateTransition(fullPath, panel, () => ResolvePanelStateIndex(action, path, panel, fullPath), action, path);
             }
         }
 
@@ -66,7 +61,9 @@ namespace Quaratia.DocumentModel.Interaction
 
             using (EnterContext(path, false))
             {
-                panel.FitToContent(false, true);
+                // Only a fit-to-content panel is refitted, to its current state's content.
+                if (panel.FitToContent)
+                    panel.G0hG(panel.GetPanelSize(panel.CurrentPanelIndex), false, true);
                 // A panel that has grown may in turn overflow its own parent state, so fitting
                 // repeats up the chain.
                 FitParentPanels(path, panel);
@@ -94,26 +91,95 @@ namespace Quaratia.DocumentModel.Interaction
                         continue;
                 }
 
-                SetLocation(fullPath, container,
-                            () => moveType == MoveBehavior.Delta ? action.GetDeltaLocation(path) + container.Location :
-                                  moveType == MoveBehavior.WithThis ? R1Iy.Value + action.GetWithThisDeltaLocation(path).GetValueOrDefault() :
-                                  action.GetAbsoluteLocation(path),
-                            moveType == MoveBehavior.Location);
+                // Delta and WithThis give an offset; only Absolute moves to the evaluated point.
+                SetLocation(fullPath, container, () => ResolveMovePosition(action, path, moveType, container, fullPath), moveType == MoveBehavior.Absolute);
             }
         }
 
-        private void EvaluateAction(IxSetWidgetSizeAction action)
+        /// <summary>
+        /// The state index the action sets on the panel (build A's twin in IxEvaluator.14.cs); -1
+        /// when no state fits, which cancels the action.
+        /// </summary>
+        private int ResolvePanelStateIndex(IxSetPanelStateAction action, DiagramObjectPath path, DynamicPanel panel, DiagramObjectPath fullPath)
         {
-            foreach (var widgetMovement in action.DiagramObjectPaths)
+            int current = panel.CurrentPanelIndex;
+            int max = panel.NumberOfPanelStates;
+            int idx = -1;
+            string val = null;
+            switch (action.GetSetStateType(path))
             {
-                var path = widgetMovement;
-                t1Vk = true;
-                var widget = GetWidgetAtPath(path);
-                if (widget == null)
-                    continue;
-                var fullPath = ExtendTrap(action.GetActualPath(path));
-                SetSize(fullPath, widget, () => action.GetSize(path), action.ShouldResizeChildren(path));
+                case SetStateType.Diagram:
+                    idx = panel.GetPanelStateDiagramIndex(action.DestinationStateGuid(path));
+                    if (idx == -1)
+                        Error();
+                    break;
+                case SetStateType.Next:
+                    idx = current + 1;
+                    // Past the last state LoopSubPanels wraps to the first state, else it stays on the last.
+                    if (idx >= max)
+                        idx = action.LoopSubPanels(path) ? 0 : max - 1;
+                    break;
+                case SetStateType.Previous:
+                    idx = current - 1;
+                    if (idx < 0)
+                        idx = action.LoopSubPanels(path) ? max - 1 : 0;
+                    break;
+                case SetStateType.Value:
+                    using (m1g7(panel, fullPath))
+                        val = Evaluate(action.StateValueExpression(path));
+                    // W1Va is raised during evaluation and is cleared here so it does not leak
+                    // into later actions.
+                    if (W1Va)
+                    {
+                        W1Va = false;
+                        break;
+                    }
+                    // A number is read as a 1-based state position, so "1" selects index 0; any
+                    // other value is looked up as a state name.
+                    if (int.TryParse(val, out idx) && idx > 0 && idx <= max)
+                    {
+                        idx = idx - 1;
+                    }
+                    else
+                    {
+                        var diagrams = panel.PanelDiagrams.ToList();
+                        idx = diagrams.FindIndex(d => d.Name == val);
+                    }
+                    break;
+                case SetStateType.Current:
+                    idx = current;
+                    break;
             }
+            return idx;
+        }
+
+        /// <summary>
+        /// The point the action moves the widget to or by (build A's twin in IxEvaluator.14.cs).
+        /// An empty coordinate keeps the widget's own one, or no movement on that axis for Delta;
+        /// one that is not a number gives no point.
+        /// </summary>
+        private PointD? ResolveMovePosition(IxMoveWidgetAction action, DiagramObjectPath path, MoveBehavior moveType, DiagramObject obj, DiagramObjectPath fullPath)
+        {
+            if (moveType == MoveBehavior.WithThis)
+                return R1Iy.Value;
+            double x, y;
+            using (m1g7(obj, fullPath))
+            {
+                string text = Evaluate(action.XValue(path)).Trim();
+                if (text == "")
+                    x = moveType != MoveBehavior.Delta ? obj.X : 0d;
+                else if (!double.TryParse(text, out x))
+                    return null;
+            }
+            using (m1g7(obj, fullPath))
+            {
+                string text = Evaluate(action.YValue(path)).Trim();
+                if (text == "")
+                    y = moveType != MoveBehavior.Delta ? obj.Y : 0d;
+                else if (!double.TryParse(text, out y))
+                    return null;
+            }
+            return new PointD(x, y);
         }
 
         /// <summary>Runs a matched case: its actions in order.</summary>
@@ -156,82 +222,6 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        private static bool IsLockedVertically(object a)
-        {
-            var style = ((DiagramObject)a).GetStyle();
-            return style.GetAutoFitHeight() != AutoFit.None ||
-                   style.GetAutoGrowHeight() != AutoGrow.None;
-        }
-
-        private static bool IsLockedHorizontally(object a)
-        {
-            var style = ((DiagramObject)a).GetStyle();
-            return style.IsAutoFitWidth() ||
-                   style.IsAutoGrowWidth();
-        }
-
-        private void PushPullWidgets(DynamicPanel panel, int oldState, int newState, bool fromHidden, bool vertical, DiagramObjectPath path)
-        {
-            var oldSize = panel.GetPanelSize(oldState, true, false);
-            // A panel shown from hidden took no room along the push axis before, so siblings move
-            // by its full new size.
-            if (fromHidden)
-                oldSize = vertical ? new SizeD(oldSize.Width, 0d) : new SizeD(0d, oldSize.Height);
-
-            var newSize = panel.GetPanelSize(newState, true, false);
-            PushPullSiblings(panel, oldSize, newSize, panel.Location, vertical, path);
-        }
-
-        /// <summary>
-        /// Siblings that start at or after the widget's old far edge and overlap its band on the
-        /// other axis are moved by the size change. With Y 100, old height 50 and new height 80,
-        /// the edge is 150 and the change is +30.
-        /// </summary>
-        private void PushPullSiblings(DiagramObject widget, SizeD oldSize, SizeD newSize, PointD location, bool vertical, DiagramObjectPath path)
-        {
-            if (oldSize == newSize)
-                return;
-
-            var edge = vertical ? location.Y + oldSize.Height : location.X + oldSize.Width;
-            var start = vertical ? location.X : location.Y;
-            // The band uses the wider of the two sizes so that widgets beside either the old or
-            // the new extent are caught.
-            var extent = vertical ? Math.Max(oldSize.Width, newSize.Width) : Math.Max(oldSize.Height, newSize.Height);
-            var change = vertical ? newSize.Height - oldSize.Height : newSize.Width - oldSize.Width;
-
-            var diagram = widget.M0TD();
-            var layer = widget.X0TH();
-            var contextPath = (DiagramObjectPath)path.Copy();
-            var isRoot = IsPushPullRoot(diagram, contextPath);
-
-            // Group layers are climbed through to reach the layer or diagram that holds the
-            // siblings. A non-group layer ends the climb and its objects are used.
-            while (layer != null || !isRoot)
-            {
-                if (layer != null)
-                {
-                    if (!layer.IsGroup())
-                        break;
-                    layer = layer.X0TH();
-                    continue;
-                }
-
-                // Climbing out of a non-root context moves edge and band into the container's
-                // coordinates by adding the container's offset.
-                var container = RemoveLastContext(contextPath, false).j0JW(TopDiagram);
-                edge += vertical ? container.Y : container.X;
-                start += vertical ? container.X : container.Y;
-                diagram = container.M0TD();
-                isRoot = IsPushPullRoot(diagram, contextPath);
-            }
-
-            var info = new PushPullInfo(vertical, edge, change, start, start + extent, path);
-            IEnumerable<DiagramObject> items = layer != null ? layer.DiagramObjects : diagram.DiagramObjects.Cast<DiagramObject>();
-
-            using (EnterContext(contextPath, true))
-                PushPullItems(items, contextPath, info);
-        }
-
         /// <summary>
         /// Moves the widget to (to) or by the evaluated location in each scope the path names (build
         /// A's Move with its closure ayf in IxEvaluator.15.cs). A layer moves its children one by
@@ -263,51 +253,6 @@ namespace Quaratia.DocumentModel.Interaction
                     MoveWidget(path, obj, move, to, true);
                 }
                 FitParentPanels(path, obj);
-            }, path);
-        }
-
-        /// <summary>
-        /// Sets the panel to the evaluated state in each scope the path names (build A's
-        /// SetPanelState with its closure ayj in IxEvaluator.15.cs). An index out of range cancels
-        /// the action. Showing the panel (ShowWhenSet) waits on build A's show/hide step v1c7,
-        /// which the tree lacks.
-        /// </summary>
-        private void EvaluateTransition(DiagramObjectPath path, DynamicPanel panel, Func<int> eval, IxSetPanelStateAction info, DiagramObjectPath key)
-        {
-            Visit(() =>
-            {
-                var newIndex = eval();
-                if (newIndex < 0 || newIndex >= panel.NumberOfPanelStates)
-                    return;
-                var oldIndex = panel.CurrentPanelIndex;
-                var changed = newIndex != oldIndex;
-                if (changed)
-                {
-                    panel.CurrentPanelIndex = newIndex;
-                    RaiseEvent(panel, path, Quaratia.Constants.IxEventType.OnPanelStateChange);
-                }
-                var visible = panel.Visible;
-                // Only applies when the action asks for it for this key and the panel is hidden.
-                var applied = info.ShowWhenSet(key) ? !visible : false;
-                if (applied)
-                    v1c7(path, panel, true);
-                var needsUpdate = applied;
-                // When the panel fits its content, switching state can change its size, so the
-                // panel is resized only when the two states' sizes differ.
-                if (changed && panel.FitToContent)
-                {
-                    var newSize = panel.GetPanelSize(newIndex, true, false);
-                    if (newSize != panel.GetPanelSize(oldIndex, true, false))
-                    {
-                        SetSize(path, panel, newSize, true);
-                        needsUpdate = needsUpdate | visible;
-                    }
-                }
-                if (!needsUpdate)
-                    return;
-                FitParentPanels(path, panel);
-                if (info.Compress(key))
-                    PushPullWidgets(panel, oldIndex, newIndex, applied, info.Vertical(key), path);
             }, path);
         }
 
