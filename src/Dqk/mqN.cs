@@ -150,7 +150,7 @@ namespace Dqk
 
 		private void OnDocumentChanged(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
 		{
-			StyleEditor.dhSN<Rxx1.cxx5>(client.rCA5().PageStyleSheet);
+			StyleEditor.SetBaseStyles<Rxx1.cxx5>(client.rCA5().PageStyleSheet);
 		}
 
 		private void OnCssMappingsChanged(object sender, EventArgs e)

@@ -1491,6 +1491,15 @@ namespace PropertyPanels {
 		protected partial class AlignmentItem : PropertyItem<kxTj.XxTC> {
 			private readonly Editors.Positioning.PositionPicker alignmentPicker;
 
+			public AlignmentItem(PName prop, string title, Editors.Positioning.PositionPicker picker) : base(prop, title) {
+				alignmentPicker = picker;
+				var size = new global::Quaratia.SizeD(29, 29);
+				alignmentPicker.Size = size;
+				alignmentPicker.MinimumSize = size;
+				SetContent(picker, LayoutAlignment.FitCenter);
+				picker.SelectionChanged += ApplyValue;
+			}
+
 			protected override kxTj.XxTC Value {
 				get {
 					var w = alignmentPicker.SelectedCell;
@@ -1499,7 +1508,7 @@ namespace PropertyPanels {
 					return new kxTj.XxTC((LayoutAlignment) horizontal, (LayoutAlignment) vertical);
 				}
 				set {
-					alignmentPicker.SelectedCell = new ValueTuple<int, int>((int) value.wWDB, (int) value.eWDJ);
+					alignmentPicker.SelectedCell = new ValueTuple<int, int>((int) value.Horizontal, (int) value.Vertical);
 				}
 			}
 		}
@@ -1529,6 +1538,11 @@ namespace PropertyPanels {
 		protected partial class IconSelectorItem<T> : PropertyItem<T> {
 			protected internal readonly fnH.qnx<Eff.wfO> Selector;
 
+			public IconSelectorItem(PName prop, string title, fnH.qnx<Eff.wfO> selector) : base(prop, hVv.VV2.DT1g(title), (GnV.JnP) selector, LayoutAlignment.Near) {
+				Selector = selector;
+				Selector.Dsla(ApplyValue);
+			}
+
 			protected override T Value {
 				get {
 					if (typeof(T) == typeof(double))
@@ -1546,6 +1560,18 @@ namespace PropertyPanels {
 
 		protected partial class ColorItem : PropertyItem<GxQJ.NxQk> {
 			public readonly Wire.ColorPickerWire ColorControl;
+
+			/// <summary>
+			/// The row shows the picker's button; previews are staged while the popup is open and
+			/// the edit ends when the picker reports its change.
+			/// </summary>
+			public ColorItem(PName prop, string title, Wire.ColorPickerWire control) : base(prop, title, (GnV.JnP) control.Editor, LayoutAlignment.Near) {
+				ColorControl = control;
+				ColorControl.PopupOpening += ColorControl_Opened;
+				ColorControl.FillPreviewChanged += ColorControl_ColorChanged;
+				ColorControl.Cancelled += ColorControl_Cancelled;
+				ColorControl.Changed += Control_EditEnded;
+			}
 
 			/// <summary>
 			/// The current colour is taken before the model is bound, then set again after edit

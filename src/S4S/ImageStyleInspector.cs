@@ -20,6 +20,30 @@ namespace S4S
         private readonly rVz.qVm baseStyleChangedHandlers;
         #endregion
 
+        /// <summary>
+        /// The items are made first, since the sections look them up and the fill section needs
+        /// the image fill button. The base style section holds the style toolbar, so it is left
+        /// out when no toolbar is given.
+        /// </summary>
+        public ImageStyleInspector(bool enabled, hqn.Iqf styleToolbar)
+            : base(ControlSize.Regular)
+        {
+            rowHeight = 38d;
+            // The option lists pair an icon name with a tooltip key; those strings are hidden in
+            // this build and not recovered, so the lists stay empty.
+            pageAlignmentOptions = new oP8.sPq<string, string>[0];
+            borderWidthOptions = new oP8.sPq<string, string>[0];
+            baseStyleChangedHandlers = new rVz.qVm();
+            AddItems(enabled, false);
+            if (styleToolbar != null)
+                AddBaseStyleSection(styleToolbar);
+            AddPageAlignmentSection();
+            AddColorStyleSection();
+            AddBorderSection();
+            AddShadowSection();
+            AddFillSection();
+        }
+
         protected IEnumerable<GnV.JnP> CreateItems(params PName[] names)
         {
             // Every item made here is built with the second argument false, which differs from the
@@ -61,7 +85,7 @@ namespace S4S
                 pageAlignmentSection.nEE().SetActive(visible);
         }
 
-        public Qf6.QfZ BaseStyleControl => this.VhSS<Rxx1.cxx5>().TycZ;
+        public Qf6.QfZ BaseStyleControl => GetStyleItem<Rxx1.cxx5>().Combo;
 
         public event EventHandler BaseStyleChanged
         {
@@ -267,7 +291,7 @@ namespace S4S
         private void AddItems(bool enabled, bool borderWidthDropdown)
         {
             var baseStyleItem = new PropertyPanels.PropertiesEditor.StyleComboItem<Rxx1.cxx5>(PName.BASE_STYLE, hVv.VV2.DT1g(wxDc.FxDB.bJku(139596)), PropertyPanels.PropertiesEditor.CreateEditableCombo(null, 140d, true), enabled, LayoutAlignment.Near);
-            baseStyleItem.Lyc4(new EventHandler(OnBaseStyleChanged));
+            baseStyleItem.ManageStylesClicked += OnBaseStyleChanged;
             AddGridItem(baseStyleItem);
 
             PropertyPanels.PropertiesEditor.IconSelectorItem<LayoutAlignment> pageAlignmentItem = this.CreateIconSelectorItem<LayoutAlignment>(PName.PAGE_ALIGNMENT, wxDc.FxDB.bJku(139620), pageAlignmentOptions);
@@ -283,7 +307,7 @@ namespace S4S
             var imageOptions = new BackgroundImage.ImageRepeatSelector();
             AddGridItem(new PropertyPanels.PropertiesEditor.AlignmentItem(PName.IMAGE_ALIGNMENT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139658)), imageOptions.PreviewIcon));
             AddGridItem(new PropertyPanels.PropertiesEditor.ComboItem<ImageRepeat>(PName.IMAGE_REPEAT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139684)), imageOptions.RepeatDropdown, imageOptions.RepeatValues, 72d, LayoutAlignment.Near));
-            AddGridItem(new PropertyPanels.PropertiesEditor.BDf(enabled));
+            AddGridItem(new PropertyPanels.PropertiesEditor.ColorStyleItem(enabled));
 
             Qf6.QfZ textControl = PropertyPanels.PropertiesEditor.CreateFontSizeCombo(140d, PropertyPanels.PropertiesEditor.GlobalControlSize, ControlContext.Form, true, false);
             AddGridItem(PropertyPanels.PropertiesEditor.CreateComboItem<string>(
@@ -309,16 +333,16 @@ namespace S4S
             else
                 AddGridItem(new PropertyPanels.PropertiesEditor.NumberItem(PName.BORDER_WIDTH, hVv.VV2.DT1g(wxDc.FxDB.bJku(139700)), false, 72d));
 
-            AddGridItem(this.yhSr<Position>(PName.BORDER_VISIBILITY, wxDc.FxDB.bJku(138714), wxDc.FxDB.bJku(139724), ControlSize.Regular));
+            AddGridItem(CreateDropDownItem<Position>(PName.BORDER_VISIBILITY, wxDc.FxDB.bJku(138714), wxDc.FxDB.bJku(139724), ControlSize.Regular));
             AddGridItem(new PropertyPanels.PropertiesEditor.NumberItem(PName.CORNER_RADIUS, "", false, 72d));
-            AddGridItem(this.yhSr<Position>(PName.CORNER_VISIBILITY, wxDc.FxDB.bJku(138776), wxDc.FxDB.bJku(138814), ControlSize.Regular));
+            AddGridItem(CreateDropDownItem<Position>(PName.CORNER_VISIBILITY, wxDc.FxDB.bJku(138776), wxDc.FxDB.bJku(138814), ControlSize.Regular));
             AddFillItem(PName.BORDER_FILL, wxDc.FxDB.bJku(37228), wxDc.FxDB.bJku(138276));
             AddGridItem(new PropertyPanels.PropertiesEditor.DropDownItem<Uxqk.uxqN>(PName.OUTER_SHADOW, hVv.VV2.DT1g(wxDc.FxDB.bJku(37162)), new cH0.yHt(PName.OUTER_SHADOW, true, null)));
         }
 
         private void AddFillItem(PName name, string label, string key)
         {
-            AddGridItem(uhS6(name, label, key));
+            AddGridItem(CreateColorItem(name, label, key));
         }
 
         private void AddDropdownItem<T>(PName name, string label, fnH.qnx<Eff.wfO> options)

@@ -61,6 +61,14 @@ namespace fnH
             this.SetButtonList(buttons);
         }
 
+        /// <summary>
+        /// The buttons of the group, in column order.
+        /// </summary>
+        public IEnumerable<TButton> AsI5()
+        {
+            return this.buttons;
+        }
+
         private void SetButtonList(IEnumerable<TButton> value)
         {
             // The rebuild runs in one update batch so the layout is done once.

@@ -36,7 +36,7 @@ namespace uqr
             };
             Style.smBx(OnStylePropertiesReset);
             Style.BmBg(OnStylePropertyChanged);
-            styleEditor.MhUe(OnManageStylesClicked);
+            styleEditor.BaseStyleChanged += OnManageStylesClicked;
             contentContainer.AddControl(styleEditor);
             AddControl(contentContainer);
         }
@@ -44,7 +44,7 @@ namespace uqr
         private void OnPanelToggled(object sender, S2p.ValueEventArgs<bool> e)
         {
             // The style editor is switched opposite to the main panel's toggle state.
-            styleEditor.jhUI(!e.Value);
+            styleEditor.SetPageAlignmentVisible(!e.Value);
         }
 
         private void CreatePendingInstruction()
@@ -147,7 +147,7 @@ namespace uqr
                     bool showEditor = !Client.rCA5().Wm0P();
                     styleEditor.SetActive(showEditor);
                     styleEditor.Visible = showEditor;
-                    styleEditor.KhUE(IsAlternatePage());
+                    styleEditor.SetFillOnly(IsAlternatePage());
                     bool showAlternate = IsAlternatePage();
                     alternatePanel.SetActive(showAlternate);
                     alternatePanel.Visible = showAlternate;
@@ -221,7 +221,7 @@ namespace uqr
 
         private Qf6.QfZ GetEditorState()
         {
-            return styleEditor.vhUf();
+            return styleEditor.BaseStyleControl;
         }
 
         /// <summary>
@@ -307,12 +307,12 @@ namespace uqr
             // The handler is attached on each document change, so the editor's style list is
             // reloaded whenever the new sheet changes.
             Client.PCAU().Q09P().PageStyleSheet.FmKs(OnStyleSheetChanged);
-            styleEditor.dhSN<Rxx1.cxx5>(currentClient.rCA5().PageStyleSheet);
+            styleEditor.SetBaseStyles<Rxx1.cxx5>(currentClient.rCA5().PageStyleSheet);
         }
 
         private void OnStyleSheetChanged(object sender, EventArgs e)
         {
-            styleEditor.dhSN<Rxx1.cxx5>(currentClient.rCA5().PageStyleSheet);
+            styleEditor.SetBaseStyles<Rxx1.cxx5>(currentClient.rCA5().PageStyleSheet);
             UpdateToolbar();
         }
 
@@ -347,7 +347,7 @@ namespace uqr
             // handlers.
             overlayPanel.VisibleChanged -= OnOverlayClosed;
             contentContainer.Visible = true;
-            mainPanel.dtO5(overlayPanel.dtRr());
+            mainPanel.dtO5(overlayPanel.SelectedIndex);
         }
 
         private void SetUpdatingFromChange(bool value)
