@@ -19,7 +19,9 @@ namespace ELP
             // A null object list falls back to the current selection; the list is copied so later
             // selection changes leave the targets as they are.
             this.targetObjects = Wgh.zgc.ITqD(objects ?? model.Selection);
-            this.relatedObjects = this.mh5W.GetObjectsShouldHaveColoredIcons();
+            // The editor's objects in the part being edited, those drawn in colour (the readable
+            // twin's GetObjectsShouldHaveColoredIcons; joined by role, a guess).
+            this.relatedObjects = this.mh5W.mMpz();
             this.Oh5O = new jqe.zqK(true, this.mh5W.Client);
             this.Gh5J = this.mh5W.Diagram.uCEn().StyleSheet;
         }

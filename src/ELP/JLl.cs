@@ -91,6 +91,23 @@ namespace ELP
             }
         }
 
+        /// <summary>
+        /// Shows every preview object in the edited state with the edited style laid over it; while
+        /// previews are switched off nothing is shown (the readable twin's UpdatePreview; no build
+        /// holds the body).
+        /// </summary>
+        protected void KhfF()
+        {
+            if (!this.ihfz())
+            {
+                return;
+            }
+            foreach (YJv.oJ2 item in this.Ehfp())
+            {
+                item.SetState(this.styleState, this.Style, null);
+            }
+        }
+
         protected JLl.StyleMode Ch5h()
         {
             return this.styleMode;

@@ -222,6 +222,33 @@ namespace PM6
 			bMpi().dyTD();
 		}
 
+		public void UnionShapes()
+		{
+			EMUG(rx7U.Jx7X.emLo);
+		}
+
+		public void IntersectionShapes()
+		{
+			EMUG(rx7U.Jx7X.Intersection);
+		}
+
+		/// <summary>
+		/// The base shape (fewest outer curves) keeps what the other shapes do not cover.
+		/// </summary>
+		public void DifferenceShapes()
+		{
+			EMUG(rx7U.Jx7X.YmLj);
+		}
+
+		/// <summary>
+		/// Exclusive or: keeps what only one side covers (the readable twin's XorShapes, build B's
+		/// HQ4.dGv7).
+		/// </summary>
+		public void vMU8()
+		{
+			EMUG(rx7U.Jx7X.Smz0);
+		}
+
 		/// <summary>
 		/// Applies a boolean path operation across the selected vector shapes, folding each shape's
 		/// curves into the result in turn. The shape with the fewest outer curves is the base that

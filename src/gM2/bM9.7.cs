@@ -347,17 +347,17 @@ namespace gM2
 
         private static void JyBq(Object sender, Object e)
         {
-            Editor.KMUD(true);
+            Editor.FlipVectorShapes(true);
         }
 
         private static void eyB4(Object sender, Object e)
         {
-            Editor.KMUD(false);
+            Editor.FlipVectorShapes(false);
         }
 
         private static void DyBO(Object sender, Object e)
         {
-            Editor.hMUb();
+            Editor.ConvertToPoints();
         }
 
         private static void oyBk(Object sender, Object e)
@@ -367,12 +367,12 @@ namespace gM2
 
         private static void TyBK(Object sender, Object e)
         {
-            Editor.CMU7();
+            Editor.CurveAllPoints();
         }
 
         private static void ByBQ(Object sender, Object e)
         {
-            Editor.DMUo();
+            Editor.SharpenAllPoints();
         }
 
         private static void QyBE(Object sender, Object e)

@@ -306,7 +306,7 @@ namespace ySu {
 		public override void sCSN(PM6.RMZ area, Ix7j.jx7C graphics) {
 			global::Strokes.StrokePen pen = new global::Strokes.StrokePen(pdN.Yd3.ObjectSnapLineColor, 1.0);
 			pen.jmNj(Quaratia.Platform.AxDashStyle.Dash);
-			foreach (NxqP.txql item in area.rMSd(null)) {
+			foreach (NxqP.txql item in area.GetSnapLines(null)) {
 				graphics.oCyy(pen, item.kWTe, item.VWT5);
 			}
 			if (ey4G != null) {

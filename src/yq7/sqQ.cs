@@ -955,7 +955,7 @@ namespace yq7
 			RefreshOwner();
 			if (!_isStandalone)
 			{
-				Client.Editor.BMnu();
+				Client.Editor.RefreshFootnote();
 			}
 		}
 
