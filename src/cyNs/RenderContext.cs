@@ -42,6 +42,8 @@ namespace cyNs
             SetRenderOptionB(true);
             SetZoom(1.0);
             SetScale(1.0);
+            // Selection overlays show unless a caller turns them off (as in build C's twin).
+            showSelection = true;
         }
 
         public IxEvaluator GetEvaluator()
@@ -322,6 +324,36 @@ namespace cyNs
             renderOptionG = value;
         }
 
+        /// <summary>
+        /// Flags read before objects are drawn (build C's twin holds the same ones): whether
+        /// selection overlays show at all, the editor highlight overlay, whether forced-visible
+        /// objects apply, and the layer isolation override that previews set.
+        /// </summary>
+        public bool lyNd()
+        {
+            return showSelection;
+        }
+
+        public bool VyNl()
+        {
+            return editorHighlight;
+        }
+
+        public bool yyc1()
+        {
+            return conditionStates;
+        }
+
+        public bool uycV()
+        {
+            return isolationOverride;
+        }
+
+        public void jycI(bool value)
+        {
+            isolationOverride = value;
+        }
+
         public vA2o CreateRenderOptions()
         {
             return new vA2o
@@ -363,5 +395,9 @@ namespace cyNs
         public RichTextExporter TextExporter;
         private readonly bool parentIsOutputDocument;
         private bool renderOptionG;
+        private bool showSelection;
+        private bool editorHighlight;
+        private bool conditionStates;
+        private bool isolationOverride;
     }
 }

@@ -449,7 +449,7 @@ namespace tSp
 					DynamicPanelState copy = withContent ? item.Duplicate(item.Document(), item.Id(), out result) : null;
 					if (withContent)
 					{
-						RepeaterFunctions.SetShouldCache(copy.Diagram, true);
+						RepeaterFunctions.AllowEveryCache(copy.Diagram, true);
 					}
 					if (result != null && result.HasChanges())
 					{

@@ -24,7 +24,7 @@ namespace Quaratia.DocumentModel.Objects
     // The members of the readable connector half Connector.2.cs that wait on pieces no build of
     // the tree holds: the segment refresh TyaU, the hit and sizing rects (gyac, jyaN, MyaV, wylZ),
     // the curve controls Yya7 and curve painter oya6/rI8k, the path sources hyah and xyax, the
-    // label guard JyaT/nVDP and Rylm, ConnectorType.j1RH, RenderContext.rycA, xxAf.YA01/aA0U,
+    // label guard JyaT/nVDP and Rylm, ConnectorType.j1RH, xxAf.YA01/aA0U,
     // I2u.g175 and the style-chain call W1pR/k1JV; and from Connector.6.cs the closure struct aqs
     // and the instance ps5d. Kept apart so the rest of the class can compile.
     public partial class Connector
@@ -252,7 +252,7 @@ namespace Quaratia.DocumentModel.Objects
                     var rlms = wylX();
                     // When the label area is cleared directly, it is passed on as empty so the
                     // line drawing does not clip around it a second time.
-                    if (!rlms.IsEmpty(false) && !context.rycA())
+                    if (!rlms.IsEmpty(false) && !context.IsForkedForMerge)
                     {
                         Wylu(renderTarget, rlms);
                         rlms = RectangleD.rWyH;

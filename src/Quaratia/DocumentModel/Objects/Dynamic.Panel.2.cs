@@ -347,7 +347,7 @@ namespace Quaratia.DocumentModel.Objects
             // invalidated on both switches so that cached output of the other state is not reused.
             int previousIndex = CurrentPanelIndex;
 
-            if (context.IsExport() && previousIndex != 0)
+            if (context.w0uY() && previousIndex != 0)
             {
                 CurrentPanelIndex = 0;
                 InvalidateRendering(true, true);
@@ -360,7 +360,7 @@ namespace Quaratia.DocumentModel.Objects
             // An empty state is still drawn for exports and thumbnails, so that the panel keeps
             // its box there. In the live editor an empty state is skipped, and only the mask path
             // below may draw it.
-            bool shouldDraw = !currentPanelDiagram.IsEmpty() || context.IsExport() || context.IsThumbnail();
+            bool shouldDraw = !currentPanelDiagram.IsEmpty() || context.w0uY() || context.T0uz();
 
             if (shouldDraw && (Visible || IsForcedVisible(context)))
             {
@@ -383,13 +383,13 @@ namespace Quaratia.DocumentModel.Objects
                     var boxRenderer = BoxRenderer.Create(style, rect, borderWidth);
                     boxRenderer.Prepare();
 
-                    var fill = context.GetFillInfo();
-                    if (fill.Bounds.HasValue)
+                    var fill = context.CreateRenderOptions();
+                    if (fill.MWvs.HasValue)
                     {
                         // The fill bounds come in absolute coordinates. They are shifted by this
                         // object's absolute offset so that gradients and images line up with the
                         // panel.
-                        fill.Bounds = fill.Bounds - GetAbsoluteOffset(null);
+                        fill.MWvs = fill.MWvs.Value - GetAbsoluteOffset(null);
                     }
 
                     boxRenderer.Render(fill, Color.Transparent().WithOpacity(1d), style.Rmkb().Value, null, false, true);
@@ -440,7 +440,7 @@ namespace Quaratia.DocumentModel.Objects
             // This restores the state that was current before the export switch above. It runs
             // only when that switch happened: for an export with index 0 nothing was changed, so
             // nothing is restored.
-            if (context.IsExport() && previousIndex != 0)
+            if (context.w0uY() && previousIndex != 0)
             {
                 CurrentPanelIndex = previousIndex;
                 InvalidateRendering(true, true);

@@ -32,7 +32,7 @@ namespace Quaratia.DocumentModel.Objects
     /// The members of ImageBox that wait on pieces the tree lacks (ImagesEnabled, the base's
     /// ShouldAdapt, OnParentAdaptiveViewsChanged and _OnStateAdaptiveViewsChanged, ImageAsset's
     /// EnsureLoaded and HasRealAlpha, AppHost's Preferences, UseHighResolution and Imaging, the
-    /// render context's IsExporting, SetExporting and GetZoom, jx7C's SetInterpolationMode and
+    /// render context's SmoothScaling, jx7C's SetInterpolationMode and
     /// IsPreview, InterpolationMode.None, ixxc.HasOuterShadow, GetSketchOffset,
     /// SmoothImageScaling, StyleUtil, ImageProxyFactory, ApplyInteractionStateImage, the model's
     /// GetNotes, SetNotes, SetOwner and GetConnections, DocumentObject, ConnectionEdit,
@@ -104,7 +104,7 @@ namespace Quaratia.DocumentModel.Objects
                     var ignoreImage = context.IsExporting() && !context.SmoothScaling();
                     if (AreCornerHandlesVisible(ignoreImage, gfx.IsPreview()))
                     {
-                        var clipRect = context.GetClipRect();
+                        var clipRect = context.SaveSize;
                         // With no clip rect, a very large area stands in as the visible region, so
                         // the cache check effectively requires the whole widget.
                         var visibleRect = clipRect ?? new QuadRect(-20000d, -20000d, 1e+06, 1e+06);
@@ -261,7 +261,7 @@ namespace Quaratia.DocumentModel.Objects
                 var imageScale = image.GetImage() != null
                     ? Math.Min(image.Height / rect.Height, image.Width / rect.Width)
                     : 1d;
-                scale = Math.Max(1d, Math.Min(context.GetZoom(), imageScale));
+                scale = Math.Max(1d, Math.Min(context.M2Scale, imageScale));
             }
 
             // The bitmap size includes the sketch offset, and the drawing is translated back by

@@ -17,7 +17,7 @@ namespace Quaratia.DocumentModel.Objects
     /// SerializeStyle(IxStyleState) and UpdateChildren, InlineLink.SerializeStyle,
     /// InteractionStyle with GetActiveInteractionStyle, TextStyles,
     /// WidgetStateStyleManager.OffsetsText, RichTextPanel's GetTextOffset and Update,
-    /// GetTextPadding, RenderHelper, the render context's IsExporting, TextCollector and
+    /// GetTextPadding, RenderHelper, the render context's TextCollector and
     /// IsCollectingText, AttributedStringHelper, DocumentVersion, GetSavedProperties,
     /// LegacyRichTextPanel.Detach, IUpgradeListener/UpgradeListeners); out of build until those
     /// exist.

@@ -384,7 +384,7 @@ namespace Quaratia.DocumentModel.Objects
                 else
                     gobj = CreateFormattedText(attrString, LetterCase, g);
 
-                if (context.IsExportingText())
+                if (context.IsExporting())
                     ((ITextExportTarget)g.GetExportTarget()).ExportText(gobj, textRect);
                 else
                     gobj.TCSv(g, textRect, AxStringAlignment.Near, false, AxStringTrimming.Word);

@@ -8,8 +8,8 @@ namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// The members of Screenshot that still call build A's names with no twin in the tree (the
-    /// capability adjuster MI6Z, RepeaterFunctions.IyPd, Repeater.pyPS, the paint override KLZy,
-    /// which is C's Render, with A's RenderContext members Xycv, EyNG, rycA, iyND, the fM1T
+    /// capability adjuster MI6Z, Repeater.pyPS, the paint override KLZy, which is C's Render,
+    /// with A's RenderContext (its TextExporter is A's RichTextExporter) and member iyND, the fM1T
     /// members WMUx, lM1e, RM1o and TFNN, tJh's NICv, cI5c, zIPU, dIPB,
     /// qIP3, and A's Geometry.Size2D/Geometry.Rect where C passes SizeD/Qxqy); out of build until
     /// those are joined to build C.
@@ -38,7 +38,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // The selection trap is only needed while the map is evaluated, so the finally block
             // releases it before the per-item cases run.
-            IDisposable disposable = RepeaterFunctions.IyPd(
+            IDisposable disposable = RepeaterFunctions.WithTemporaryCachePermission(
                 eVaz.mVap.Select<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>, Repeater>(onStates, pair => pair.BV8v()));
             try
             {
@@ -144,13 +144,13 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public override void KLZy(cyNs.RenderContext a)
         {
-            renderParent = a.Xycv;
-            xAkU.PAk1 renderContext = a.EyNG();
+            renderParent = a.TextExporter;
+            xAkU.PAk1 renderContext = a.GetRenderModel();
             NA5v.GA5f screeshotrect = SizingRect;
             VMcZ.XMcX wrapper = renderContext as VMcZ.XMcX;
             oM1j.fM1T rc = renderContext.pFgw() as oM1j.fM1T;
             global::Geometry.Matrix baseRenderEnv = global::Geometry.Matrix.BVK6();
-            if (a.rycA())
+            if (a.IsParentOutputDocument())
                 baseRenderEnv = rc.WMUx();
 
             IDisposable outerState = eAZd.PAZt.iAZm(renderContext, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN);
@@ -162,7 +162,7 @@ namespace Quaratia.DocumentModel.Objects
                     renderContext.GFgt(), out pA5n3, rc);
                 // On the direct path, a missing image means there is nothing to draw, so the
                 // element body and base rendering are skipped.
-                if (diplayImage == null && !a.rycA())
+                if (diplayImage == null && !a.IsParentOutputDocument())
                     return;
 
                 global::Geometry.Rect rect = screeshotrect.mFcV();
@@ -181,7 +181,7 @@ namespace Quaratia.DocumentModel.Objects
                     var imageRenderer = new global::Geometry.Rect(-center, screeshotrect.Size) + pA5n3;
                     // On the deferred path the commands recorded by CreateCachedImage are
                     // replayed, then dropped so they are never replayed twice.
-                    if (a.rycA())
+                    if (a.IsParentOutputDocument())
                     {
                         if (renderParent != null)
                             rc.lM1e(new StringBuilder(lLQ0.ELQe.ULf1(337572)));
@@ -428,7 +428,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 xAkU.PAk1 wrap = VMcZ.XMcX.zMcS(context, Diagram.i0wY(), true);
                 var renderer = new cyNs.RenderContext(wrap, false, false, evaluator);
-                renderer.Xycv = renderParent;
+                renderer.TextExporter = renderParent;
                 renderer.iyND(rc == null);
                 wrap.aFgQ(zoom);
                 Diagram.t0wi(renderer, false);

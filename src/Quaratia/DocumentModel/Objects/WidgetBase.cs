@@ -206,7 +206,7 @@ namespace Quaratia.DocumentModel.Objects
             // the target size so the edges are covered.
             if (Diagram != null && !DiagramObjects.IsEmpty())
             {
-                using (RepeaterFunctions.GuardShouldCache(Diagram))
+                using (RepeaterFunctions.WithTemporaryCachePermission(Diagram))
                 {
                     return Diagram.RenderThumbnail(targetSize, true);
                 }

@@ -48,6 +48,7 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
         private bool conditionStates;
         private bool allLayers;
         private bool isolationOverride;
+        private bool exporting;
 
         public RenderContext(jx7C document, bool maskHiddenObjects = false, bool maskDynamicPanels = false, IxEvaluator evaluator = null)
         {
@@ -213,6 +214,17 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
 
         public void l0u6(bool value) => 
             this.isolationOverride = value;
+
+        /// <summary>
+        /// Set on a context that draws objects into an exported image: text is then handed to the
+        /// surface's export target instead of being painted, and images keep their pixel edges
+        /// unless smooth images are preferred.
+        /// </summary>
+        public bool IsExporting() => 
+            this.exporting;
+
+        public void SetExporting(bool value) => 
+            this.exporting = value;
 
         public jx7C ParentDocument => 
             this.Document.pCy5();
