@@ -649,7 +649,7 @@
   }
   
   // Drawing is skipped when the scaled text would be under one unit in size.
-  if (this.RenderString.h1Dd() * context.mFgo() < 1) {
+  if (this.RenderString.FontSize * context.mFgo() < 1) {
   
   return;
   
@@ -778,11 +778,11 @@
   public override List<int> GetLineOffsets(double maxWidth) {
   
   var result = new List<int>();
-  for (var position = 0; position < RenderString.j1Dh.Count; position++) {
+  for (var position = 0; position < RenderString.Paragraphs.Count; position++) {
   
   
-  var paragraph = RenderString.j1Dh[position];
-  var text = position == RenderString.j1Dh.Count - 1 ? paragraph.Text : paragraph.T1D8();
+  var paragraph = RenderString.Paragraphs[position];
+  var text = position == RenderString.Paragraphs.Count - 1 ? paragraph.Text : paragraph.T1D8();
   var maxSize = new global::Geometry.Size2D(maxWidth, 20000d);
   var layout = oqhG.aqho(paragraph, text, maxSize);
   
@@ -803,10 +803,10 @@
   
   
   var lineYs = new List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>();
-  for (var position = 0; position < RenderString.j1Dh.Count; position++) {
+  for (var position = 0; position < RenderString.Paragraphs.Count; position++) {
   
-  var paragraph = RenderString.j1Dh[position];
-  var text = position == RenderString.j1Dh.Count - 1 ? paragraph.Text : paragraph.T1D8();
+  var paragraph = RenderString.Paragraphs[position];
+  var text = position == RenderString.Paragraphs.Count - 1 ? paragraph.Text : paragraph.T1D8();
   var maxSize = new global::Geometry.Size2D(rect.Width, 20000d);
   var layout = oqhG.aqho(paragraph, text, maxSize);
   using (var textLayout = layout) {

@@ -5,81 +5,69 @@ namespace T1Db
     using System.Collections.Generic;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Converters;
-    using Q0CO;
     using Quaratia.Utility;
-    using Quaratia.Diagram.Text;
-    using Quaratia.Diagram.Formatting;
+    using c17M;
+    using FontServices;
+    using KABK;
+    using M1kH;
+    using nIFf;
+    using u1Df;
+    using VMcZ;
 
-    public class CompositeTextSpan : ITextSpan
+    public partial class CompositeTextSpan
     {
-        public readonly List<TextParagraphBase> Paragraphs;
-        public readonly List<IFormatSpan> Formats;
+        public readonly List<v1DQ> Paragraphs;
+        public readonly List<KIFQ> Formats;
 
-        IEnumerable<ITextParagraph> ITextSpan.Paragraphs => Paragraphs;
-
-        public CompositeTextSpan(TextSpan span, TextProperties textProperties = null)
+        public CompositeTextSpan(P17A span, XMcX textProperties = null)
         {
 #pragma warning disable 0219
-            TextTerminal.Watch();
+            dLvA.DLvO.MTTr();
 #pragma warning restore 0219
 
-            Paragraphs = new List<TextParagraphBase>();
-            Formats = new List<IFormatSpan>();
+            Paragraphs = new List<v1DQ>();
+            Formats = new List<KIFQ>();
 
             int index = 0;
             // Each paragraph gets the character offset where it starts in the whole span, so
             // paragraphs of length 5 and 3 start at 0 and 5.
-            foreach (TextParagraph paragraph in span.Paragraphs)
+            foreach (V1k9 paragraph in span.Paragraphs)
             {
-                TextParagraphBase p = new TextParagraphBase(paragraph, index);
+                v1DQ p = new v1DQ(paragraph, index);
                 Paragraphs.Add(p);
-                foreach (IFormatSpan format in p.Formats)
+                foreach (KIFQ format in p.N1Dp)
                     Formats.Add(format);
                 index += p.Length;
             }
 
             if (textProperties != null)
             {
-                foreach (TextParagraphBase paragraph in Paragraphs)
-                    paragraph.Runs.ForEach(run =>
+                foreach (v1DQ paragraph in Paragraphs)
+                    paragraph.j1D2.ForEach(run =>
                     {
                         // Runs whose family the platform does not recognise fall back to the
                         // primary family of the supplied style. Known families are left as they
                         // are.
-                        if (!Quaratia.Platform.TextStyle.IsKnownFamily(run.Family))
-                            run.Family = textProperties.Style.PrimaryFamily.Value;
+                        if (!FontSpec.GetKnownFamilies().Contains(run.Family))
+                            run.Family = textProperties.Style.jAy2().Value;
                     });
                 // This runs after the paragraphs are built because the setter only reaches
                 // paragraphs already in the list.
-                Saturation = AmendStyle.ColorSaturation(textProperties.Style);
+                Saturation = VOPp.oOP2.ColorSaturation(textProperties.Style);
             }
         }
 
-        public CompositeTextSpan(TextParagraphBase paragraph, ITextRun runs, string name)
+        public CompositeTextSpan(string text, FontSpec style, fABu color, Quaratia.Platform.AxStringAlignment alignment, Quaratia.Platform.AxWordWrapping wrapping = Quaratia.Platform.AxWordWrapping.Wrap, Quaratia.Platform.AxStringTrimming trimming = Quaratia.Platform.AxStringTrimming.None)
         {
 #pragma warning disable 0219
-            TextTerminal.Watch();
+            dLvA.DLvO.MTTr();
 #pragma warning restore 0219
 
-            Paragraphs = new List<TextParagraphBase>();
-            Formats = new List<IFormatSpan>();
-
-            {
-                Paragraphs.Add(new TextParagraphBase(paragraph, runs, name));
-            }
-        }
-
-        public CompositeTextSpan(string text, Quaratia.Platform.TextStyle style, TextColor color, Quaratia.Platform.AxStringAlignment alignment, Quaratia.Platform.AxWordWrapping wrapping = Quaratia.Platform.AxWordWrapping.Wrap, Quaratia.Platform.AxStringTrimming trimming = Quaratia.Platform.AxStringTrimming.None)
-        {
-#pragma warning disable 0219
-            TextTerminal.Watch();
-#pragma warning restore 0219
-
-            Paragraphs = new List<TextParagraphBase>();
-            Formats = new List<IFormatSpan>();
+            Paragraphs = new List<v1DQ>();
+            Formats = new List<KIFQ>();
 
             // Splitting "a\nb" gives "a" and "b".
-            string[] lines = text.EscapeNewLine().Split('\n');
+            string[] lines = text.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
             for (int indexOfLine = 0; indexOfLine < lines.Length; indexOfLine++)
             {
                 string line = lines[indexOfLine];
@@ -89,7 +77,7 @@ namespace T1Db
                 {
                     line += "\n";
                 }
-                Paragraphs.Add(new TextParagraphBase(line, style, color, alignment, wrapping, trimming));
+                Paragraphs.Add(new v1DQ(line, style, color, alignment, wrapping, trimming));
             }
         }
 
@@ -97,7 +85,7 @@ namespace T1Db
         {
             set
             {
-                foreach (TextParagraphBase paragraph in Paragraphs)
+                foreach (v1DQ paragraph in Paragraphs)
                 {
                     paragraph.FontName = value;
                 }
@@ -108,9 +96,9 @@ namespace T1Db
         {
             set
             {
-                foreach (TextParagraphBase paragraph in Paragraphs)
+                foreach (v1DQ paragraph in Paragraphs)
                 {
-                    paragraph.Saturation = value;
+                    paragraph.I1D6(value);
                 }
             }
         }
@@ -119,17 +107,17 @@ namespace T1Db
         {
             set
             {
-                foreach (TextParagraphBase paragraph in Paragraphs)
+                foreach (v1DQ paragraph in Paragraphs)
                 {
                     paragraph.FontWeight = value;
                 }
             }
         }
-        public TextColor Color
+        public fABu Color
         {
             set
             {
-                foreach (TextParagraphBase paragraph in Paragraphs)
+                foreach (v1DQ paragraph in Paragraphs)
                 {
                     paragraph.Color = value;
                 }
@@ -153,7 +141,7 @@ namespace T1Db
         /// <summary>
         /// Max throws when there are no runs at all.
         /// </summary>
-        public double FontSize => Paragraphs.SelectMany(par => par.Runs).Max(run => run.Size);
+        public double FontSize => Paragraphs.SelectMany(par => par.j1D2).Max(run => run.Size);
 
         public static bool operator ==(CompositeTextSpan a, CompositeTextSpan b)
         {
@@ -182,7 +170,7 @@ namespace T1Db
             {
                 return false;
             }
-            return Paragraphs.Select((par, index) => par.Equals(other.Paragraphs[index], forRender)).All(equal => equal);
+            return Paragraphs.Select((par, index) => par.w1D0(other.Paragraphs[index], forRender)).All(equal => equal);
         }
         public override int GetHashCode()
         {
@@ -198,7 +186,7 @@ namespace T1Db
         public override string ToString()
         {
             // Needs a first paragraph with at least one run. First() throws otherwise.
-            return String.Format("{0} : {1}", Text, Paragraphs.First().Runs.First().Color);
+            return String.Format("{0} : {1}", Text, Paragraphs.First().j1D2.First().Color);
         }
     }
 }
