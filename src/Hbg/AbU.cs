@@ -79,6 +79,22 @@ namespace Hbg {
 
 		private static gxAJ DefaultFont => AppRuntime.AppHost.Assets.yvN3();
 
+		/// <summary>
+		/// The dialog edits a copy of the interaction target; its tree works in the given diagram
+		/// context and selects the row of focusTargetId once shown.
+		/// </summary>
+		public AbU(lFK target, Xdn client, Guid focusTargetId, pJE.tJh context)
+		{
+			VxDz.txDm.oWct5B();
+			treeClient = client;
+			this.focusTargetId = focusTargetId;
+			Build(target);
+			interactionTree.Dh0L(context);
+			qhp5().VhA8(new EventHandler<VariableEventArgs>(OnClosing));
+			qhp5().Shown += OnShown;
+			qhp5().DialogActivated += OnActivated;
+		}
+
 		private void Build(lFK target)
 		{
 			GridTrackSizeList grid = new GridTrackSizeList();

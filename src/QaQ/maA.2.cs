@@ -13,12 +13,11 @@ namespace QaQ
 	#endregion
 
 	/// <summary>
-	/// The sitemap pane's commands and context menu, kept apart from maA.cs because they do not
-	/// compile yet: the tree commands of cxCd.qxCx (UWrw, dWrh, RWry, sWYA, ...) and the team menu
-	/// items of dax.tas (etoI, UtoF, NtoC, Btod, sto7, Itof) each need a hidden string of build C
-	/// that no code in the tree names; FlowGenerator.GenerateTreeFlowToDiagram needs the lost
-	/// FlowNode tree; the style pane d7b.s7R is declared nowhere. Until they exist the built pane has
-	/// no context menu of its own.
+	/// The sitemap pane's commands and context menu, on the tree commands of cxCd.qxCx
+	/// (qxCx.2.cs). The team menu items and the flow generation are in maA.3.cs: the team items of
+	/// dax.tas (etoI, UtoF, NtoC, Btod, sto7, Itof) each need a hidden string of build C that no
+	/// code in the tree names, and FlowGenerator.GenerateTreeFlowToDiagram needs the lost FlowNode
+	/// tree.
 	/// </summary>
 	public partial class maA
 	{
@@ -136,22 +135,11 @@ namespace QaQ
 				}
 			}
 
-			var dialog = new global::Quaratia.UI.Dialogs.FlowStyleDialog();
-			if (dialog.Khp2() != AxDialogResult.OK)
-			{
-				return;
-			}
-
-			FlowGenerator generator = new FlowGenerator(dialog.SelectedStyle);
-
-			PM6.RMZ pageEditor = mainWindow.Editor;
-
-			// The flow is built from the focused branch root against the whole sitemap, and the
-			// result is placed in the main window's editor, not in this pane's DiagramEditor.
-			IEnumerable<YJv.oJ2> nodes = generator.GenerateTreeFlowToDiagram(branchRoot, this.Client.rCA5().Sitemap, page);
-
-			pageEditor.DMYs(nodes, default(global::Geometry.Vector2D), null, null, null, default(int?), false);
+			this.GenerateFlow(branchRoot, page, mainWindow);
 		}
+
+		// Asks for the flow style and adds the generated flow to the page (maA.3.cs).
+		partial void GenerateFlow(iFk.TreeMapNode branchRoot, yFn.SFf page, iHx.QHs mainWindow);
 
 		private void CreateMenuItems()
 		{
@@ -210,16 +198,14 @@ namespace QaQ
 				mxTP.VxTl.PW8R,
 				this.diagramTypeMenu,
 				this.createFlowItem,
-				mxTP.VxTl.PW8R,
-				this.etoI(),
-				this.UtoF(),
-				this.NtoC(),
-				this.Btod(),
-				this.sto7(),
-				this.Itof()
+				mxTP.VxTl.PW8R
 			});
+			this.AddTeamItems(menu);
 			this.contextMenu = menu;
 		}
+
+		// Appends the team items of dax.tas at the end of the menu (maA.3.cs).
+		partial void AddTeamItems(yxTX.GxTp menu);
 
 		public override void gC6L()
 		{

@@ -16,6 +16,7 @@ namespace Ruv
 	{
 		public int zt7K;
 		private iFk.TreeMapNode rootNode;
+		private bool hideRootNode;
 
 		protected du2()
 		{
@@ -51,6 +52,15 @@ namespace Ruv
 		public iFk.TreeMapNode gtD6()
 		{
 			return rootNode;
+		}
+
+		/// <summary>
+		/// Whether the root node's own row is left out, so that its children are the top rows
+		/// (build A's OutlineTreeControl.HideRootNode).
+		/// </summary>
+		public bool gtDX()
+		{
+			return hideRootNode;
 		}
 
 		/// <summary>
@@ -191,6 +201,14 @@ namespace Ruv
 		public static bool itDf(string name)
 		{
 			return name.Trim().Length != 0;
+		}
+
+		/// <summary>
+		/// Whether a node may take the name; by default any name that is not blank.
+		/// </summary>
+		public virtual bool tC6Z(string name)
+		{
+			return itDf(name);
 		}
 
 		/// <summary>

@@ -94,14 +94,21 @@ namespace dax
 		public abstract CommandContext wCDK();
 
 		/// <summary>
-		/// Row for a page of the model.
+		/// Row for a page of the model; by default a plain row, as for a folder.
 		/// </summary>
-		protected abstract xuz.Rum WC69();
+		protected virtual xuz.Rum WC69()
+		{
+			return new xuz.Rum();
+		}
 
 		/// <summary>
-		/// Creates a new page of this tree's kind, with its definition added to the document.
+		/// Creates a new page of this tree's kind, with its definition added to the document. Trees
+		/// that hold no pages (the interaction and annotation trees of Ruv.du2) create none.
 		/// </summary>
-		protected abstract yFn.SFf WC6f(string name);
+		protected virtual yFn.SFf WC6f(string name)
+		{
+			return null;
+		}
 
 		/// <summary>
 		/// Document used when the tree has no client, as in dialogs that pick pages.
@@ -239,6 +246,14 @@ namespace dax
 		public List<iFk.TreeMapNode> Kt7M()
 		{
 			return nFk().OfType<Ou9.euE>().Select(row => row.ltDO()).Where(node => node != null).ToList();
+		}
+
+		/// <summary>
+		/// The model nodes of the selected rows, in row order (Kt7M keeps selection order).
+		/// </summary>
+		public List<iFk.TreeMapNode> Tt7T()
+		{
+			return KF1().OfType<Ou9.euE>().Select(row => row.ltDO()).Where(node => node != null).ToList();
 		}
 
 		/// <summary>

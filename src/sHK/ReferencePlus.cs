@@ -7,10 +7,10 @@ using uxCs;
 namespace sHK
 {
     /// <summary>
-    /// Toolbox item for a link to another page or site: one shape in the default style, one
-    /// incoming and one outgoing port, and a right-click menu.
+    /// The toolbox that holds the main toolbar (MHD.NHe) in one cell, with a right-click menu of
+    /// toolbar options that the property toolbar (P7k.o7N) shows too; build B's twin is iNB.iN0.
     /// </summary>
-    public class ReferencePlus: v7S.s7M
+    public partial class ReferencePlus: v7S.s7M
     {
         public MHD.NHe shape;
         public yxTX.GxTp contextMenu;
@@ -28,9 +28,9 @@ namespace sHK
         {
             get
             {
-                // Each entry of the shape's CallGroup is itself a sequence, so SelectMany flattens
-                // them into a single list of sub-items; an empty group adds nothing.
-                var raw = shape.CallGroup;
+                // Each of the toolbar's groups is itself a list, so SelectMany flattens them into
+                // a single list of items; an empty group adds nothing.
+                var raw = shape.AllGroups;
                 return raw.SelectMany(groupa =>
                 {
                     return groupa;
@@ -43,42 +43,30 @@ namespace sHK
 
         public override void KCMP()
         {
-            // The shape must exist before the menu, ports and handler are set up, because
-            // CallGroup and OnMouseDown both read it.
+            // The toolbar must exist before the menu, the layout and the handler are set up,
+            // because CallGroup and UCMD both read it.
             shape = new MHD.NHe(Client);
-            shape.ApplyStyle("ShapeDefaultStyle");
-            contextMenu = new yxTX.GxTp(Client.Strings.Resources.ShapeText);
-            contextMenu.ContextMenuItems(new mxTP.VxTl[]
-            {
-                new mxTP.VxTl(Client.GraphPropertiesMenuItems.OutgoingEventsMenu, Client.Strings.Resources.ShapeEditMenu,
-                    null),
-                new mxTP.VxTl(jxTz.ReferenceSiteEditor, Client.Strings.Resources.ShapeReferenceSiteEditorMenu,
-                    null),
-                new mxTP.VxTl(Client.GraphPropertiesMenuItems.ShapeStyleMenu, Client.Strings.Resources.ShapeStyleMenu,
-                    null),
-                mxTP.VxTl.Separator,
-                new mxTP.VxTl(Client.GraphPropertiesMenuItems.OrganizeMenu, Client.Strings.Resources.ShapeOrganizeMenu,
-                    null)
-            });
-            List<x0g.Y0U> list = new List<x0g.Y0U>();
-            list.Add(x0g.Y0U.In);
-            // SetPortTypes sets the incoming port first, then AddPortTypes adds the outgoing one
-            // beside it.
-            SetPortTypes(list);
-            List<x0g.Y0U> list2 = new List<x0g.Y0U>();
-            list2.Add(x0g.Y0U.Out);
-            AddPortTypes(list2);
-            AddShape(shape, true);
-            AddStateChangedHandler(new EventHandler<QvZ.Sv4>(OnStateChanged));
+            CreateContextMenu();
+            List<global::MelsaVan.Models.Grid.GridTrackSize> list = new List<global::MelsaVan.Models.Grid.GridTrackSize>();
+            list.Add(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+            this.nshJ(list);
+            List<global::MelsaVan.Models.Grid.GridTrackSize> list2 = new List<global::MelsaVan.Models.Grid.GridTrackSize>();
+            list2.Add(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
+            this.Oshq(list2);
+            AddControl(shape, true);
+            this.MouseDown += new EventHandler<QvZ.Sv4>(Lz3);
         }
+
+        // The toolbar's name and its context menu (ReferencePlus.2.cs) need build C hidden strings.
+        partial void CreateContextMenu();
 
         protected override void UCMD(C20.a2t e)
         {
             if (e.MouseButton == Quaratia.Platform.AxMouseButtons.Right)
             {
-                // The menu opens with the hit-test result for the click position, and marking the
-                // event handled comes before the base call sees it.
-                Client.ShowContextMenu(contextMenu, shape.HitTest(e.Position));
+                // The menu opens at the click position mapped to the screen through the toolbar,
+                // and marking the event handled comes before the base call sees it.
+                Client.ShowContextMenu(contextMenu, shape.PointToScreen(e.Position));
                 e.Handled = true;
             }
 

@@ -31,6 +31,14 @@ public class IxLinkWindowAction : IxLinkAction
         Popup = new IxPopup(Vmsi());
     }
 
+    /// <summary>
+    /// A new link opens where the user's last link did.
+    /// </summary>
+    public IxLinkWindowAction(gzw.qzn page)
+        : this(page, lastLinkType)
+    {
+    }
+
     public IxLinkWindowAction(gzw.qzn page, Guid id, LinkType linkType)
         : base(page, id)
     {
