@@ -483,6 +483,15 @@ namespace gxqi
             return new Qxqy(Math.Floor(X), Math.Floor(Y), Math.Floor(Width), Math.Floor(Height));
         }
 
+        /// <summary>
+        /// The same area with a non-negative size: a negative width or height moves the location
+        /// to the other edge, e.g. (10,10,-4,6) gives (6,10,4,6).
+        /// </summary>
+        public Qxqy Normalized()
+        {
+            return new Qxqy(Math.Min(X, X + Width), Math.Min(Y, Y + Height), Math.Abs(Width), Math.Abs(Height));
+        }
+
         /// <summary>The same rect moved by the offset.</summary>
         public Qxqy UWMd(global::Geometry.Vector2D offset)
         {

@@ -1,46 +1,49 @@
 using Quaratia.Constants;
 using Quaratia.Platform;
-using Quaratia.Platform.PlainText;
 using System;
 using System.Linq;
 using Rect = global::gxqi.Qxqy;
 using Size = global::Quaratia.SizeD;
+using Point = global::Geometry.Vector2D;
+using PlatformContext = global::Ix7j.jx7C;
+using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext;
+using ClipSnapshot = global::Qx74.Nx7L;
 
 namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
-    /// The painting of ComboBox, still on build A's paint API (KLZy over A's Graphics/DGraphics,
-    /// exQj.dxQC, eAZd.PAZt, YVS5.dVSP, ly6T/WL6J/jy69/wy6s/Uy6w of A's text-object base,
-    /// sxsB.HOPn); out of build until it is moved onto build C's Render(RenderContext) and C's
-    /// twins of those helpers.
+    /// The painting of ComboBox on build C's Render(RenderContext) and PlainTextObject's
+    /// RenderBackground/GetTextBounds/EnsureTextFits/DrawText; out of build until C twins of the
+    /// pieces still on build A exist: the arrow painter eAZd.PAZt (eAS9 and the arrow width
+    /// WASS), the render context's mouse-over flag IyN7, and the model's Font.
     /// </summary>
     public partial class ComboBox
     {
-        public override void KLZy(Graphics graphics)
+        public override void Render(RenderContext graphics)
         {
-            DGraphics gfxPlain = graphics.VyNY();
+            PlatformContext gfxPlain = graphics.U0uJ();
             using (exQj.dxQC.km68(gfxPlain, new Point(), Opacity, double.NaN))
             {
-                this.ly6T(graphics);
+                this.RenderBackground(graphics);
 
                 DrawDropDownArrow(graphics, gfxPlain, graphics.IyN7(), Rect);
             }
 
-            base.KLZy(graphics);
+            base.Render(graphics);
         }
 
-        private void DrawDropDownArrow(Graphics graphics, DGraphics _g, bool fMouseOver, Rect rect)
+        private void DrawDropDownArrow(RenderContext graphics, PlatformContext _g, bool fMouseOver, Rect rect)
         {
             // The arrow and the selected text are drawn only while the mouse is over the control.
             if (!fMouseOver) return;
 
-            Size border = Size.gMcf;
+            Size border = Size.One;
             // The arrow sits against the right edge, one pixel plus the border width in from it,
             // and spans the height inside the top and bottom borders.
             Rect hovRect = new Rect(rect.X + rect.Width - eAZd.PAZt.WASS() - 1 - border.Width,
                 rect.Y + border.Width, eAZd.PAZt.WASS(), rect.Height - 2 * border.Height);
 
-            using (YVS5.dVSP.QVS4(val => _g.pFgE(val), _g.LFgG()))
+            using (RUk.lUN.kTWc(val => _g.rCyS(val), _g.sCyU()))
             {
                 eAZd.PAZt.eAS9(_g, hovRect, Platform.Direction.Down, false);
             }
@@ -48,23 +51,23 @@ namespace Quaratia.DocumentModel.Objects
             DrawSelectedText(graphics, _g);
         }
 
-        private void DrawSelectedText(Graphics graphics, DGraphics g)
+        private void DrawSelectedText(RenderContext graphics, PlatformContext g)
         {
             string s;
 
             // With nothing selected the first option is shown; with no options the text stays
             // empty and nothing is drawn.
             if (!SelectedObjects.Any())
-                s = Options.Any() ? Options.First().HOPn() : "";
+                s = Options.Any() ? Options.First().lmmb() : "";
             else
-                s = SelectedObjects.First().HOPn();
+                s = SelectedObjects.First().lmmb();
 
             if (string.IsNullOrEmpty(s)) return;
 
-            var rect = WL6J();
+            var rect = GetTextBounds();
 
-            GraphicsPath path = null;
-            var temp = g.dFNg("Ixy", Font, 65000, true);
+            ClipSnapshot? path = null;
+            var temp = g.XCxp("Ixy", Font, 65000, true);
             // Centres one text line vertically; for a 30 high rect and 16 high text the shift is
             // 7, never negative.
             var shift = Math.Max(0, Math.Ceiling((rect.Height - temp.Height) / 2));
@@ -72,14 +75,14 @@ namespace Quaratia.DocumentModel.Objects
             rect.Height = rect.Height - shift;
 
             // The text area leaves room for the arrow on the right.
-            jy69(rect - new Size(eAZd.PAZt.WASS(), 0), rect, ref path, g);
+            EnsureTextFits(rect - new Size(eAZd.PAZt.WASS(), 0), rect, ref path, g);
 
-            wy6s(graphics, g, s, rect + Uy6w, null);
+            DrawText(graphics, g, s, rect + TextBoundsAdjustment, null);
 
-            // Only a path that was actually set is released.
+            // Only a clip that was actually set is released.
             if (path != null)
             {
-                g.XFg0(path);
+                g.kCyG(path);
             }
         }
     }

@@ -1,19 +1,19 @@
 using System.Collections.Generic;
-using Quaratia.DocumentModel.Types;
 using Quaratia.Platform;
 using Quaratia.Util;
 using System;
 using Rect = global::gxqi.Qxqy;
 using Size = global::Quaratia.SizeD;
+using Vector = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// The members of ListBox that wait on pieces the tree lacks (Textbox, Fills.Red,
-    /// IRenderContext, RenderHelper, StateRestorer, BoxShape/CornerRadius/BoxModel, SolidBrush,
-    /// ColorTheme, StyleOverride/StyleMerger/TextStyle, RenderFilter, ListOption and the list
-    /// base's RenderSelf, RenderBackground, RenderState, RenderItem, SelectedSpace, SetClipToRect,
-    /// GetTextStyle); out of build until those exist.
+    /// IRenderContext with RenderContent and GetGraphics, the graphics' clip switch and
+    /// CreateTextLayout, RenderHelper.ScrollBarWidth, StyleOverride/StyleMerger/TextStyle,
+    /// RenderFilter, the model's Font and the list base's RenderSelf, RenderState, RenderItem,
+    /// SelectedSpace, SetClipToRect, GetTextStyle); out of build until those exist.
     /// </summary>
     public partial class ListBox
     {
@@ -33,7 +33,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             var gfx = rc.GetGraphics();
             var tri = Rect;
-            using (RenderHelper.PushOpacity(gfx, default(Vector), Opacity, double.NaN))
+            using (exQj.dxQC.km68(gfx, default(Vector), Opacity, double.NaN))
             {
                 RenderBackground(rc);
 
@@ -41,7 +41,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     // Clipping is switched on only inside this block, then the earlier enabled
                     // state is restored.
-                    using (StateRestorer.Create(val => gfx.SetClipEnabled(val), gfx.IsClipEnabled()))
+                    using (RUk.lUN.kTWc(val => gfx.SetClipEnabled(val), gfx.IsClipEnabled()))
                     {
                         SetClipToRect(gfx, tri);
                     }
@@ -55,7 +55,7 @@ namespace Quaratia.DocumentModel.Objects
                     nRect.Height = refDiag.Height + 1;
                     RenderFilter prevselected = null;
                     RenderState(Rect, nRect, ref prevselected, gfx);
-                    List<ListOption> items = Options;
+                    List<Bxsc.sxsB> items = Options;
                     int index = 0;
 
                     var op = items.Count > index ? items[index++] : null;
@@ -68,9 +68,9 @@ namespace Quaratia.DocumentModel.Objects
                         {
                             // Widened by 1 pixel on each side, so the highlight spans the 2-pixel
                             // inset more fully.
-                            var nSelectedRect = BoxShape.Create(nRect - new Vector(1, 0) + new Size(2, 0), new CornerRadius(0), BoxModel.BorderBox, 0);
-                            var brush = new SolidBrush(ColorTheme.Current().SelectionColor());
-                            gfx.FillShape(brush, nSelectedRect);
+                            var nSelectedRect = rxAc.PathData.FromRectangle(nRect - new Vector(1, 0) + new Size(2, 0), 0.0, BoxModel.BorderBox);
+                            var brush = new bxAi.MxAy(norratra.HtN.avcn().SelectionColor);
+                            gfx.gCy3(brush, nSelectedRect);
                         }
 
                         // A disabled box still draws the highlight but keeps the normal text
@@ -80,11 +80,11 @@ namespace Quaratia.DocumentModel.Objects
                             var overwriteFormat = new StyleOverride<TextStyle>(
                                 StyleMerger.Merge<TextStyle, Textbox>(GetTextStyle(), SelectedOptionTextbox, false), true);
 
-                            RenderItem(rc, gfx, op.GetText(), nRect, overwriteFormat);
+                            RenderItem(rc, gfx, op.lmmb(), nRect, overwriteFormat);
                         }
                         else
                         {
-                            RenderItem(rc, gfx, op.GetText(), nRect, null);
+                            RenderItem(rc, gfx, op.lmmb(), nRect, null);
                         }
 
                         nRect.Y += nRect.Height;
