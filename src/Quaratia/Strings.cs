@@ -82,6 +82,14 @@ namespace Quaratia
         public static string Inspector_UsesVariables => Localizer.Translate(nameof(Inspector_UsesVariables));
         public static string InvalidZoomPercentageErrorMessage => Localizer.Translate(nameof(InvalidZoomPercentageErrorMessage));
         public static string InvalidZoomPercentageErrorMessageTitle => Localizer.Translate(nameof(InvalidZoomPercentageErrorMessageTitle));
+        public static string ItemSelectionSectionName => Localizer.Translate(nameof(ItemSelectionSectionName));
+        public static string IxSetAdaptiveViewText_DefaultAdaptiveView => Localizer.Translate(nameof(IxSetAdaptiveViewText_DefaultAdaptiveView));
+        public static string IxSetAdaptiveViewText_EditorText => Localizer.Translate(nameof(IxSetAdaptiveViewText_EditorText));
+        public static string IxSetAdaptiveViewText_NoView => Localizer.Translate(nameof(IxSetAdaptiveViewText_NoView));
+        public static string IxSetRepeaterDataSetCaseTextEx => Localizer.Translate(nameof(IxSetRepeaterDataSetCaseTextEx));
+        public static string IxSetRepeaterNoRepeatersText => Localizer.Translate(nameof(IxSetRepeaterNoRepeatersText));
+        public static string IxSetRepeaterToBlank => Localizer.Translate(nameof(IxSetRepeaterToBlank));
+        public static string IxSetRepeaterToBlank_SetToSelf => Localizer.Translate(nameof(IxSetRepeaterToBlank_SetToSelf));
         public static string LengthFormat => Localizer.Translate(nameof(LengthFormat));
         public static string Menu => Localizer.Translate(nameof(Menu));
         public static string More_Options_Tooltip => Localizer.Translate(nameof(More_Options_Tooltip));
@@ -136,6 +144,7 @@ namespace Quaratia
         public static string Title_WaitingForValdeRo => Localizer.Translate(nameof(Title_WaitingForValdeRo));
         public static string ToggleResize => Localizer.Translate(nameof(ToggleResize));
         public static string Unknown => Localizer.Translate(nameof(Unknown));
+        public static string UpdateItemsInDataSetInfo_LabelTemplate => Localizer.Translate(nameof(UpdateItemsInDataSetInfo_LabelTemplate));
         public static string ValidRangeErrorMessage => Localizer.Translate(nameof(ValidRangeErrorMessage));
         public static string ValidationOption_Alpha => Localizer.Translate(nameof(ValidationOption_Alpha));
         public static string ValidationOption_AlphaNumeric => Localizer.Translate(nameof(ValidationOption_AlphaNumeric));
@@ -152,6 +161,14 @@ namespace Quaratia
             public static string RepeaterDataSet => nameof(Catalog) + "." + nameof(RepeaterDataSet);
             public static string RepeaterDataSets => nameof(Catalog) + "." + nameof(RepeaterDataSets);
             public static string RepeaterSlogan => Localizer.Translate(nameof(Catalog) + "." + nameof(RepeaterSlogan));
+        }
+
+        public static class IxSetPageType
+        {
+            public static string Value => nameof(IxSetPageType) + "." + nameof(Value);
+            public static string Previous => nameof(IxSetPageType) + "." + nameof(Previous);
+            public static string Next => nameof(IxSetPageType) + "." + nameof(Next);
+            public static string Last => nameof(IxSetPageType) + "." + nameof(Last);
         }
 
         public static class MenuItems

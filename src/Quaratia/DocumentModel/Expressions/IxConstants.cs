@@ -49,6 +49,9 @@ public static class IxConstants {
 	public static readonly string LEAVES = "LEAVES";
 	public static readonly string OVER = "OVER";
 	public static readonly string NOT_OVER = "NOT_OVER";
+	// The rotate action's starting angle and X/Y offsets (a guess: no rotation, no offset).
+	public static readonly string DefaultDegreesValue = "0";
+	public static readonly string DefaultOffsetValue = "0";
 
 	public static string LogicalComparisonOperatorFromPlatformEvalType(object a) {
 		// Looks up by stored name. The argument must be a string, or the cast throws.

@@ -13,6 +13,10 @@ namespace Quaratia.DocumentModel.Interaction
     [SuppressMessage("Microsoft.StyleCop.CSharp.SpacingRules", "SA1027:TabsMustNotBeUsed", Justification = "Handled automatically by OXY source format.")]
     public abstract class DataSetActionWithRowSelection<T> : Interaction.IxRepeaterAction<T> where T : Interaction.DataSetInfoWithRowSelection
     {
+        // The eval form of one "a..b" entry (a guess: the range as typed); it must end with the
+        // same two-character separator as a plain entry.
+        private const string RowIndexRangeFormat = "{0}..{1}, ";
+
         /// <summary>
         /// Passes a null dictionary to the base constructor; the cast picks the overload that takes
         /// a dictionary.
@@ -84,7 +88,7 @@ namespace Quaratia.DocumentModel.Interaction
             // Keeps the text as typed for display and stores the converted list as the rule to
             // evaluate. Assigning a non-null RowIndicesRule switches the selection type to
             // RowIndex and disposes the previous index rule.
-            this.PathsInfoMap[path].RowIndicesRule = new StringLiteral(this.Vmsi(), ConvertRowIndicesTextToEvalString(rowIndicesText), null, DataSet, GetAt(path));
+            this.PathsInfoMap[path].RowIndicesRule = new StringLiteral(this.Vmsi(), ConvertRowIndicesTextToEvalString(rowIndicesText), null, DataSet, GetTargetDataSet(path));
         }
 
         /// <summary>
@@ -115,11 +119,11 @@ namespace Quaratia.DocumentModel.Interaction
             // disagree.
             if (value == ItemSelectionType.Rule)
             {
-                this.PathsInfoMap[path].Rule = new StringLiteral(this.Vmsi(), string.Empty, null/*targetScope*/, DataSet, GetAt(path));
+                this.PathsInfoMap[path].Rule = new StringLiteral(this.Vmsi(), string.Empty, null/*targetScope*/, DataSet, GetTargetDataSet(path));
             }
             else if (value == ItemSelectionType.RowIndex)
             {
-                this.PathsInfoMap[path].RowIndicesRule = new StringLiteral(this.Vmsi(), string.Empty, null/*targetScope*/, DataSet, GetAt(path));
+                this.PathsInfoMap[path].RowIndicesRule = new StringLiteral(this.Vmsi(), string.Empty, null/*targetScope*/, DataSet, GetTargetDataSet(path));
             }
             else
             {
@@ -135,7 +139,7 @@ namespace Quaratia.DocumentModel.Interaction
         public void SetRule(CF6.oFZ path, string ruleText, lFX.aFp targetScope)
         {
             // A non-null rule also forces the selection type to Rule, clearing any index rule.
-            this.PathsInfoMap[path].Rule = new Quaratia.DocumentModel.Expressions.StringLiteral(this.Vmsi(), ruleText, targetScope, DataSet, GetAt(path));
+            this.PathsInfoMap[path].Rule = new Quaratia.DocumentModel.Expressions.StringLiteral(this.Vmsi(), ruleText, targetScope, DataSet, GetTargetDataSet(path));
         }
 
         /// <summary>
@@ -177,7 +181,7 @@ namespace Quaratia.DocumentModel.Interaction
                         // are skipped.
                         if (int.TryParse(range.Groups[1].Value, out rangeStart) && int.TryParse(range.Groups[2].Value, out rangeEnd) && rangeEnd >= rangeStart)
                         {
-                            sb.Append(string.Format(Interaction.Constants.RowIndexRangeFormat, rangeStart, rangeEnd));
+                            sb.Append(string.Format(RowIndexRangeFormat, rangeStart, rangeEnd));
                         }
                     }
                 }
@@ -197,7 +201,7 @@ namespace Quaratia.DocumentModel.Interaction
 
     [SuppressMessage("Microsoft.StyleCop.CSharp.MaintainabilityRules", "SA1402:FileMayOnlyContainASingleClass", Justification = "Must be in the Quaratia.DocumentModel.Interaction namespace")]
     [SuppressMessage("Microsoft.StyleCop.CSharp.MaintainabilityRules", "SA1649:File name must match first type name", Justification = "Must be in the Quaratia.DocumentModel.Interaction namespace")]
-    public class IxUpdateItemsInDataSetAction : Interaction.DataSetActionWithRowSelection<Interaction.UpdateItemsInDataSetInfo>
+    public partial class IxUpdateItemsInDataSetAction : Interaction.DataSetActionWithRowSelection<Interaction.UpdateItemsInDataSetInfo>
     {
         public IxUpdateItemsInDataSetAction(gzw.qzn p)
             : base(p)
@@ -222,7 +226,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             get
             {
-                return IxConstants.Localize(Interaction.Constants.UpdateItemsInDataSetText);
+                return IxConstants.Localize(TypeName);
             }
         }
 
@@ -232,29 +236,20 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 // Produces a single section whose name is the default text with the item-selection
                 // suffix appended.
-                yield return this.DefaultInfoText + Constants.ItemSelectionSectionName;
+                yield return this.DefaultInfoText + Strings.ItemSelectionSectionName;
             }
         }
 
         protected override string GetInfoText(KeyValuePair<CF6.oFZ, Interaction.UpdateItemsInDataSetInfo> infoEntry)
         {
-            return Common.ResourceLoader.GetStringStatic(ResourceKeys.UpdateItemsInDataSetInfo_LabelTemplate, infoEntry.Value.GetLabel(), infoEntry.Key.C0Jv());
-        }
-
-        public override string ModifyDisplayText(CF6.oFZ path, string eventTypeName)
-        {
-            // On-load events get a formatted name. Other events keep the name they were given.
-            if (this.IsOnLoadEvent(path))
-                return Common.ResourceLoader.GetStringStatic(ResourceKeys.UpdateItemsInDataSetAction_EventTypeFormat, eventTypeName);
-            else
-                return eventTypeName;
+            return string.Format(Strings.UpdateItemsInDataSetInfo_LabelTemplate, infoEntry.Value.GetText(), infoEntry.Key.C0Jv());
         }
 
         public override string TypeName
         {
             get
             {
-                return Interaction.Constants.UpdateItemsInDataSetText;
+                return "UpdateItemsInDataSetText";
             }
         }
 
@@ -282,53 +277,31 @@ namespace Quaratia.DocumentModel.Interaction
 
         public void AddColumn(CF6.oFZ path, Objects.Repeater column)
         {
-            // Metadata is rebuilt only when the info reports that the column was actually added.
-            if (this.PathsInfoMap[path].AddColumn(column))
+            // ActionChanged is raised only when the info reports that the column was actually added.
+            if (this.PathsInfoMap[path].k1LF(column))
             {
-                this.CreateActionMetadata();
+                this.OnActionChanged();
             }
         }
 
         public void UnaddColumn(CF6.oFZ path, Guid column)
         {
-            this.PathsInfoMap[path].UnaddColumn(column);
-            this.CreateActionMetadata();
+            this.PathsInfoMap[path].O1Ls(column);
+            this.OnActionChanged();
         }
 
         public void DeleteColumn(CF6.oFZ path, int index)
         {
-            this.PathsInfoMap[path].DeleteColumn(index);
-            // Every column or value change rebuilds the action metadata so derived data stays in
-            // step with the info.
-            this.CreateActionMetadata();
+            this.PathsInfoMap[path].m1L9(index);
+            // Every column or value change raises ActionChanged, as the info's table raises no
+            // InfoChanged of its own.
+            this.OnActionChanged();
         }
 
-        public void UpdateValue(CF6.oFZ path, int row, int column, Quaratia.DocumentModel.Interaction.ValueOverride value)
+        public void UpdateValue(CF6.oFZ path, int row, int column, NJk.BJN value)
         {
-            this.PathsInfoMap[path].UpdateValue(row, column, value);
-            this.CreateActionMetadata();
-        }
-
-        protected override string GetDefaultBroadcastText(Quaratia.DocumentModel.DocumentVersion version)
-        {
-            // Documents older than RepeaterDataSetVersion get the disabled broadcast text.
-            if (version >= Quaratia.DocumentModel.DocumentVersions.RepeaterDataSetVersion)
-            {
-                return Interaction.Constants.UpdateVariableBroadcastText;
-            }
-
-            return Interaction.Constants.DisabledUpdateVariableBroadcastText;
-        }
-
-        protected override string GetExportTypeName(Quaratia.DocumentModel.DocumentVersion version)
-        {
-            // Older document versions export under the legacy type name.
-            if (version >= Quaratia.DocumentModel.DocumentVersions.RepeaterDataSetVersion)
-            {
-                return Interaction.Constants.UpdateItemsInDataSetExportName;
-            }
-
-            return Interaction.Constants.LegacyUpdateItemsInDataSetExportName;
+            this.PathsInfoMap[path].m1LH(row, column, value);
+            this.OnActionChanged();
         }
     }
 }

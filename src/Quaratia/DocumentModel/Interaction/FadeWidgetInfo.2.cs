@@ -1,30 +1,30 @@
-using Quaratia.Model.Interaction;
 using System;
 using System.Text;
 using Quaratia.DocumentModel.Expressions;
-using Quaratia.Model.Document.Interfaces;
-using Quaratia.Util.Common.Extension;
+using Localizer = Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Interaction
 {
-	// The members of FadeWidgetInfo that wait on lost pieces: the run-log texts (ActionContext,
-	// AxEnv.AxUtil, LogParameterText and the GetLogInfo / GetCaseInfo overrides of a base this model
-	// lacks).
+	// The run-log texts of FadeWidgetInfo. The logger base they overrode (with its ActionContext
+	// argument) is lost, so they are plain members; texts go through the program's translation lookup.
 	public partial class FadeWidgetInfo
 	{
+		// Separator between the parts of a log line (a guess: the lost base held it).
+		private const string LogParameterText = ", ";
+
 		#region Logger
 
-		public override string GetLogInfo(ActionContext context = null)
+		public string GetLogInfo()
 		{
 			return LogString(true);
 		}
 
-		public override string GetLocalLogInfoWithPageInfo(string pageInfo, ActionContext context)
+		public string GetLocalLogInfoWithPageInfo(string pageInfo)
 		{
 			return GetLogPrefix() + LogParameterText + pageInfo;
 		}
 
-		public override string GetCaseInfo()
+		public string GetCaseInfo()
 		{
 			return LogString(false);
 		}
@@ -36,10 +36,10 @@ namespace Quaratia.DocumentModel.Interaction
 		public string GetLogPrefix()
 		{
 			if (FadeActionType == FadeActionType.Show)
-				return AxEnv.AxUtil.Translate("Task: Show widget with fading.");
+				return Localizer.Translate("Task: Show widget with fading.");
 			if (FadeActionType == FadeActionType.Hide)
-				return AxEnv.AxUtil.Translate("Task: Hide widget with fading.");
-			return AxEnv.AxUtil.Translate("Task: Toggle widget visibility with fading.");
+				return Localizer.Translate("Task: Hide widget with fading.");
+			return Localizer.Translate("Task: Toggle widget visibility with fading.");
 		}
 
 		public string LogString(bool hasExtInfo)
@@ -69,7 +69,7 @@ namespace Quaratia.DocumentModel.Interaction
 							sb.Append(FadeLocalLogString("Show: ", Easing, AnimationShow, Duration));
 						if (EasingHide != FadeEasingType.None)
 						{
-							if (sb.HasContent())
+							if (sb.Length > 0)
 								sb.Append(", ");
 							sb.Append(FadeLocalLogString("Hide: ", EasingHide, AnimationHide, DurationHide));
 						}
@@ -89,19 +89,19 @@ namespace Quaratia.DocumentModel.Interaction
 				string text;
 				// Any type that is neither Show nor Hide is logged as ", toggle".
 				if (FadeActionType == FadeActionType.Show)
-					text = AxEnv.AxUtil.Translate(", show");
+					text = Localizer.Translate(", show");
 				else if (FadeActionType != FadeActionType.Hide)
-					text = AxEnv.AxUtil.Translate(", toggle");
+					text = Localizer.Translate(", toggle");
 				else
-					text = AxEnv.AxUtil.Translate(", hide");
+					text = Localizer.Translate(", hide");
 
 				string direction;
 				if (!ShowTypeExtensions.Vertical(ShowType))
-					direction = AxEnv.AxUtil.Translate(" to the right");
+					direction = Localizer.Translate(" to the right");
 				else
-					direction = AxEnv.AxUtil.Translate(" below");
+					direction = Localizer.Translate(" below");
 
-				extLogPrefix = string.Concat(extLogPrefix, text, AxEnv.AxUtil.Translate(" and push/pull widgets"), direction);
+				extLogPrefix = string.Concat(extLogPrefix, text, Localizer.Translate(" and push/pull widgets"), direction);
 
 				// The push/pull transition is only described when a compress easing is set;
 				// otherwise the duration is left out even if nonzero.
@@ -121,7 +121,7 @@ namespace Quaratia.DocumentModel.Interaction
 			string log = sb.ToString();
 			// The case text omits the "Task:" prefix, which only the full log carries.
 			if (hasExtInfo)
-				return AxEnv.AxUtil.Format("{0} {1}", GetLogPrefix(), log);
+				return Localizer.Format("{0} {1}", GetLogPrefix(), log);
 			return log;
 		}
 
@@ -130,8 +130,8 @@ namespace Quaratia.DocumentModel.Interaction
 			// The animation name is only logged when the easing supports animation and an
 			// animation is chosen; otherwise the plain form is used, e.g. "Fade, in 500 ms".
 			if (IxConstants.IsSlideType(easing) && animation != AnimationEasing.None)
-				return AxEnv.AxUtil.Format("{0}{1}, use animation {2} in {3} ms", (object)prefix, (object)IxConstants.ToIxString(easing), (object)IxConstants.ToIxString(animation), (object)duration);
-			return AxEnv.AxUtil.Format("{0}{1}, in {2} ms", (object)prefix, (object)IxConstants.ToIxString(easing), (object)duration);
+				return Localizer.Format("{0}{1}, use animation {2} in {3} ms", (object)prefix, (object)IxConstants.ToIxString(easing), (object)IxConstants.ToIxString(animation), (object)duration);
+			return Localizer.Format("{0}{1}, in {2} ms", (object)prefix, (object)IxConstants.ToIxString(easing), (object)duration);
 		}
 
 		#endregion

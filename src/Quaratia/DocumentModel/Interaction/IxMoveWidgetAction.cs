@@ -4,11 +4,7 @@ using System;
 using WidgetPath = global::CF6.oFZ;
 using System.Collections.Generic;
 using Quaratia.Constants;
-using Quaratia.Core.Interfaces;
 using Quaratia.DocumentModel.Expressions;
-using Quaratia.DocumentModel.Interaction.Interfaces;
-using Quaratia.DocumentModel.Interaction.Path.Interfaces;
-using Quaratia.DocumentModel.Javascripts;
 using Quaratia.Platform;
 using Wintellect.PowerCollections;
 using Quaratia.Localization;
@@ -21,7 +17,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// Keeps one MoveWidgetInfo per target with X and Y values, move type, trajectory, boundary
     /// condition, easing and duration.
     /// </summary>
-    public class IxMoveWidgetAction : IxPathInfoMapAction<MoveWidgetInfo>
+    public partial class IxMoveWidgetAction : IxPathInfoMapAction<MoveWidgetInfo>
     {
         static readonly string DefaultText = Localizer.Instance.Localize( "Move Widget" );
 
@@ -31,11 +27,6 @@ namespace Quaratia.DocumentModel.Interaction
 
         public IxMoveWidgetAction( gzw.qzn ds, Guid guid ) : base( ds, guid )
         {
-        }
-
-        protected override IEnumerable<string> Filter
-        {
-            get { return IxAction.DefaultFilter; }
         }
 
         public override string DefaultInfoText
@@ -49,7 +40,7 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 // When the map's owner is a page, no extra widgets take part; otherwise the
                 // widgets below and to the right are included.
-                if( IxMap != null && IxMap.GetOwner() is IPage )
+                if( IxMap != null && IxMap.MemberDiagramObjectReference is yFn.SFf )
                     return SpecialWidgets.None;
 
                 return SpecialWidgets.WidgetsBelow | SpecialWidgets.WidgetsRight;
@@ -64,9 +55,9 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        protected override string ToSummary( KeyValuePair<WidgetPath, MoveWidgetInfo> pair )
+        protected override string GetInfoText( KeyValuePair<WidgetPath, MoveWidgetInfo> pair )
         {
-            return pair.Key.C0Jv() + StringResources.Get(3272) + pair.Value.GetInfoText( null );
+            return pair.Key.C0Jv() + StringResources.Get(3272) + pair.Value.GetText( null );
         }
 
         public override string TypeName
@@ -79,7 +70,7 @@ namespace Quaratia.DocumentModel.Interaction
             IxEventType? eventType = null;
             var behavior = MoveBehavior.None;
 
-            var ev = CurrentEvent;
+            var ev = GetIxEvent();
             if( ev != null )
                 eventType = ev.EventType;
 
@@ -87,9 +78,9 @@ namespace Quaratia.DocumentModel.Interaction
             // no current event, or any other event, it starts with no move behavior.
             if( eventType == IxEventType.OnResize ) behavior = MoveBehavior.Absolute;
 
-            // Duration comes from GetMillisecond keyed by TypeName, with 500 ms passed as the
+            // Duration comes from GetDuration keyed by TypeName, with 500 ms passed as the
             // default.
-            return new MoveWidgetInfo( GetRootPath(), GetMillisecond( TypeName, 500 ), behavior );
+            return new MoveWidgetInfo( Vmsi(), GetDuration( TypeName, 500 ), behavior );
         }
 
         /// <summary>
@@ -102,8 +93,8 @@ namespace Quaratia.DocumentModel.Interaction
         public string YValueText(WidgetPath target) { return PathsInfoMap[target].YValueText; }
         public StringLiteral YValue( WidgetPath target ) { return PathsInfoMap[target].YValue; }
 
-        public Scope GetXValueScope( WidgetPath target ) { return PathsInfoMap[target].XValue.Scope;}
-        public Scope GetYValueScope( WidgetPath target ) { return PathsInfoMap[target].YValue.Scope; }
+        public lFX.aFp GetXValueScope( WidgetPath target ) { return PathsInfoMap[target].XValue.Scope;}
+        public lFX.aFp GetYValueScope( WidgetPath target ) { return PathsInfoMap[target].YValue.Scope; }
 
         public MoveBehavior GetMoveType( WidgetPath target ) { return PathsInfoMap[target].MoveType; }
         public AnimationEasing GetAnimationEasing( WidgetPath target ) { return PathsInfoMap[target].Easing; }
@@ -111,16 +102,16 @@ namespace Quaratia.DocumentModel.Interaction
         public MoveTrajectory GetMoveTrajectory( WidgetPath target ) { return PathsInfoMap[target].Trajectory; }
         public Expr GetBoundaryCondition( WidgetPath target ) { return PathsInfoMap[target].BoundaryCondition; }
 
-        public void SetXValue( WidgetPath target, string text, Scope scope )
+        public void SetXValue( WidgetPath target, string text, lFX.aFp scope )
         {
             // The X value is rebuilt from the text and scope together with the target's data
             // context, so the context follows the target it is set on.
-            PathsInfoMap[target].XValue = new StringLiteral( GetRootPath(), text, scope, DataSet, GetDataContext( target ) );
+            PathsInfoMap[target].XValue = new StringLiteral( Vmsi(), text, scope, DataSet, GetTargetDataSet( target ) );
         }
 
-        public void SetYValue( WidgetPath target, string text, Scope scope )
+        public void SetYValue( WidgetPath target, string text, lFX.aFp scope )
         {
-            PathsInfoMap[target].YValue = new StringLiteral( GetRootPath(), text, scope, DataSet, GetDataContext( target ) );
+            PathsInfoMap[target].YValue = new StringLiteral( Vmsi(), text, scope, DataSet, GetTargetDataSet( target ) );
         }
 
         public void SetMoveType( WidgetPath target, MoveBehavior type )
@@ -135,9 +126,9 @@ namespace Quaratia.DocumentModel.Interaction
 
         public void SetDuration( WidgetPath target, double milliseconds )
         {
-            // The duration is checked before it is stored, so a value CheckMillisecond rejects
-            // never reaches the info map.
-            CheckMillisecond( TypeName, milliseconds );
+            // The duration is saved under TypeName before it goes on the target, so the next
+            // CreateInfoForPath starts from this value.
+            SetDuration( TypeName, milliseconds );
             PathsInfoMap[target].Duration = milliseconds;
         }
 
@@ -151,37 +142,20 @@ namespace Quaratia.DocumentModel.Interaction
             PathsInfoMap[target].BoundaryCondition = boundaryCondition;
         }
 
-        protected override string GetParam1Node( FileVersion version )
+        protected override string GetPathsElementName( fXY.SXF version )
         {
             return StringResources.Get(341834);
         }
         
-        protected override string GetParam2Node( FileVersion version )
+        protected override string GetInfosElementName( fXY.SXF version )
         {
             return StringResources.Get(352284);
-        }
-
-        public override void MergeContent( WidgetPath from, WidgetPath to )
-        {
-            base.MergeContent( from, to );
-
-            // After merging another target's settings, an absolute or relative move is switched to
-            // delta unless the receiving target is a dynamic panel, so only dynamic panels keep
-            // absolute or relative moves.
-            if( Quaratia.DocumentModel.Expressions.IxConstants.IsAbsoluteOrRelative(PathsInfoMap[to].MoveType) &&
-                !(to.j0JW(null) is Quaratia.DocumentModel.Objects.DynamicPanel) )
-                PathsInfoMap[to].MoveType = MoveBehavior.Delta;
-        }
-
-        protected override FileVersion LoadVersion
-        {
-            get { return FileVersions.MoveWidgetLoadVersion; }
         }
 
         public override Quaratia.Platform.Containers SpecialSelectable
         {
             // Dynamic panels are flagged as selectable in addition to the default containers.
-            get { return ContainerFlags.With( Quaratia.Platform.Containers.DynamicPanel, true ); }
+            get { return base.SpecialSelectable | Quaratia.Platform.Containers.DynamicPanel; }
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// </summary>
 		protected override string GetSentence(System.Collections.Generic.KeyValuePair<WidgetPath,RotateWidgetInfo> kvp)
 		{
-			return kvp.Key.C0Jv() + " " + kvp.Value.GetSentence();
+			return kvp.Key.C0Jv() + " " + kvp.Value.GetText();
 		}
 
 		public override string TypeName => "RotateWidget";

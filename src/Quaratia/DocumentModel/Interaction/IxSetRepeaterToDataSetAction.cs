@@ -76,7 +76,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
             }
 
-            public override string TypeName => T.IxSetRepeaterToDataSetInfo;
+            public override string TypeName => "IxSetRepeaterToDataSetInfo";
         }
 
         #endregion
@@ -136,14 +136,14 @@ namespace Quaratia.DocumentModel.Interaction
                 {
                     // Shown when no entry has a resolvable widget, not only when the dictionary is
                     // empty.
-                    return Str.Get(T.IxSetRepeaterNoRepeatersText);
+                    return Strings.IxSetRepeaterNoRepeatersText;
                 }
             }
         }
 
-        public override string EditorText => Str.Format(T.IxSetRepeaterDataSetCaseTextEx, SetRepeaterToDatasetText);
+        public override string EditorText => string.Format(Strings.IxSetRepeaterDataSetCaseTextEx, SetRepeaterToDatasetText);
 
-        public override string TypeName => T.IxSetRepeaterDataSetCaseText;
+        public override string TypeName => "IxSetRepeaterDataSetCaseText";
         #endregion
 
         #region Methods
@@ -178,13 +178,13 @@ namespace Quaratia.DocumentModel.Interaction
 
             if (((SetRepeaterToDataSetInfo)data).SetToSelf)
             {
-                returnVal += Str.Get(T.IxSetRepeaterToBlank_SetToSelf);
+                returnVal += Strings.IxSetRepeaterToBlank_SetToSelf;
             }
             else
             {
                 // Reached only when SetToSelf is false; OtherLocalDataSet is expected to be
                 // non-null here.
-                returnVal += Str.Format(T.IxSetRepeaterToBlank, ((SetRepeaterToDataSetInfo)data).OtherLocalDataSet.C0Jv());
+                returnVal += string.Format(Strings.IxSetRepeaterToBlank, ((SetRepeaterToDataSetInfo)data).OtherLocalDataSet.C0Jv());
             }
 
             return returnVal;
@@ -280,13 +280,13 @@ namespace Quaratia.DocumentModel.Interaction
             switch (type)
             {
                 case SetPageType.Value:
-                    return Str.Get(S.IxSetPageType.Value);
+                    return Quaratia.Localization.Localizer.Translate(Strings.IxSetPageType.Value);
                 case SetPageType.Previous:
-                    return Str.Get(S.IxSetPageType.Previous);
+                    return Quaratia.Localization.Localizer.Translate(Strings.IxSetPageType.Previous);
                 case SetPageType.Next:
-                    return Str.Get(S.IxSetPageType.Next);
+                    return Quaratia.Localization.Localizer.Translate(Strings.IxSetPageType.Next);
                 case SetPageType.Last:
-                    return Str.Get(S.IxSetPageType.Last);
+                    return Quaratia.Localization.Localizer.Translate(Strings.IxSetPageType.Last);
                 default:
                     // Values outside the four listed types give an empty label rather than
                     // throwing.
@@ -299,13 +299,13 @@ namespace Quaratia.DocumentModel.Interaction
             switch (type)
             {
                 case SetPageType.Value:
-                    return S.IxSetPageType.Value;
+                    return Strings.IxSetPageType.Value;
                 case SetPageType.Previous:
-                    return S.IxSetPageType.Previous;
+                    return Strings.IxSetPageType.Previous;
                 case SetPageType.Next:
-                    return S.IxSetPageType.Next;
+                    return Strings.IxSetPageType.Next;
                 case SetPageType.Last:
-                    return S.IxSetPageType.Last;
+                    return Strings.IxSetPageType.Last;
                 default:
                     return "";
             }

@@ -3,17 +3,17 @@ namespace Quaratia.DocumentModel.Interaction
 {
 	using Quaratia;
 	using Quaratia.DocumentModel;
-	using Quaratia.DocumentModel.Document;
 	using Quaratia.DocumentModel.Expressions;
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
+	using RFO;
 
 	/// <summary>
 	/// Action that switches the prototype to an adaptive view, either a specific view by id or the
 	/// one matching the current size.
 	/// </summary>
-	public class IxSetAdaptiveViewAction : IxAction
+	public partial class IxSetAdaptiveViewAction : IxAction
 	{
 		public readonly string MatchingSizeViewText;
 
@@ -24,13 +24,13 @@ namespace Quaratia.DocumentModel.Interaction
 		public IxSetAdaptiveViewAction(gzw.qzn model)
 			: base(model)
 		{
-			this.MatchingSizeViewText = LocalizedStrings.Instance.IxSetAdaptiveViewText_DefaultAdaptiveView;
+			this.MatchingSizeViewText = Strings.IxSetAdaptiveViewText_DefaultAdaptiveView;
 		}
 
 		public IxSetAdaptiveViewAction(gzw.qzn model, Guid id)
 			: base(model, id)
 		{
-			this.MatchingSizeViewText = LocalizedStrings.Instance.IxSetAdaptiveViewText_DefaultAdaptiveView;
+			this.MatchingSizeViewText = Strings.IxSetAdaptiveViewText_DefaultAdaptiveView;
 		}
 
 		public override string EditorText
@@ -39,15 +39,15 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				string text = this.GetAdaptiveViewName();
 				string viewText;
-				if (EStringUtils.HasChars(text))
+				if (!string.IsNullOrEmpty(text))
 				{
-					viewText = "{0}".Format(new string[] { text });
+					viewText = string.Format("{0}", text);
 				}
 				else
 				{
-					viewText = LocalizedStrings.Instance.IxSetAdaptiveViewText_NoView;
+					viewText = Strings.IxSetAdaptiveViewText_NoView;
 				}
-				return string.Format(LocalizedStrings.Instance.IxSetAdaptiveViewText_EditorText, viewText);
+				return string.Format(Strings.IxSetAdaptiveViewText_EditorText, viewText);
 			}
 		}
 
@@ -70,19 +70,19 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				return "";
 			}
-			if (this.AdaptiveViewId == AdaptiveViewModel.DefaultViewId)
+			if (this.AdaptiveViewId == Jm8.Pma.BaseId)
 			{
-				// This branch calls GetDocument().GetProject() before the null check below runs.
-				return this.GetDocument().GetProject().DefaultAdaptiveView.GetDisplayName();
+				// This branch reads the document's view set before the null check below runs.
+				return this.AdaptiveViewSet().DefaultAdaptiveView.DisplayName();
 			}
-			if (this.GetDocument() == null || this.GetDocument().GetProject() == null)
+			if (this.X0xG() == null || this.AdaptiveViewSet() == null)
 			{
 				return "";
 			}
-			// When a widget path is current, its views are searched instead of this action's own
+			// When a diagram is current, its views are searched instead of this action's own
 			// list.
-			WidgetPath currentPath = WidgetPath.GetCurrent();
-			List<AdaptiveViewModel> source;
+			pJE.tJh currentPath = WidgetPath.CurrentDiagram();
+			List<Jm8.Pma> source;
 			if (currentPath != null)
 			{
 				source = currentPath.AdaptiveViews().ToList();
@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				source = this.AdaptiveViews().ToList();
 			}
-			AdaptiveViewModel adaptiveViewModel = source.FirstOrDefault(this.IsCurrentView);
+			Jm8.Pma adaptiveViewModel = source.FirstOrDefault(this.IsCurrentView);
 			if (adaptiveViewModel != null)
 			{
 				return adaptiveViewModel.Name;
@@ -102,7 +102,7 @@ namespace Quaratia.DocumentModel.Interaction
 		public override ValueTuple<string, string, string> GetDisplayInfo(Guid id)
 		{
 			string text = this.GetAdaptiveViewName();
-			if (EStringUtils.HasChars(text))
+			if (!string.IsNullOrEmpty(text))
 			{
 				// Only non-empty names are bracketed; an empty name stays empty.
 				text = "[[ " + text + "]]";
@@ -127,7 +127,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// Id and flag are set together so that a single change notification covers both.
 			this.AdaptiveViewId = adaptiveViewId;
 			this.UsingMatchingSizeView = usingMatchingSizeView;
-			this.NotifyChanged();
+			this.OnActionChanged();
 		}
 
 		public string GetAdaptiveViewKey()
@@ -142,38 +142,28 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				return null;
 			}
-			if (this.AdaptiveViewId == AdaptiveViewModel.DefaultViewId)
+			if (this.AdaptiveViewId == Jm8.Pma.BaseId)
 			{
 				return "default";
 			}
-			if (this.GetDocument() == null || this.GetProject() == null)
+			if (this.X0xG() == null || this.AdaptiveViewSet() == null)
 			{
 				return null;
 			}
-			List<AdaptiveViewModel> source = this.AdaptiveViews().ToList();
+			List<Jm8.Pma> source = this.AdaptiveViews().ToList();
 			for (int index = 0; index < source.Count; index++)
 			{
 				if (source[index].Id == this.AdaptiveViewId)
 				{
 					// The key derives from the view's position in the list, so reordering views
 					// changes the key; null means no view or it is not found.
-					return IndexCode.Encode(index, 26u, IndexCode.Ordering.LowerUpperNumbers);
+					return NumberFormatting.RadixConverter.Encode(index, 26u, NumberFormatting.RadixConverter.Ordering.LowerUpperNumbers);
 				}
 			}
 			return null;
 		}
 
-		protected override void InvalidateEnabledState()
-		{
-			base.InvalidateEnabledState();
-			// The map is refreshed only while an adaptive view editor is the function editor.
-			if (this.GetFunctionEditor() is AdaptiveViewEditor)
-			{
-				IxMap.Refresh(IxMap.Find(this));
-			}
-		}
-
-		private bool IsCurrentView(AdaptiveViewModel viewModel)
+		private bool IsCurrentView(Jm8.Pma viewModel)
 		{
 			return viewModel.Id == this.AdaptiveViewId;
 		}

@@ -1,10 +1,10 @@
 using System.Text;
 using Quaratia.DocumentModel.Expressions;
-using Quaratia.DocumentModel.Util;
+using Localize = Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel.Interaction
 {
-	public class RotateWidgetInfo : ActionInfo
+	public partial class RotateWidgetInfo : ActionInfo
 	{
 		private StringLiteral degLit;
 		private double duration;
@@ -18,32 +18,16 @@ namespace Quaratia.DocumentModel.Interaction
 		public RotateWidgetInfo(gzw.qzn page, System.Guid id) : base(page, id) { }
 
 		/// <summary>
-		/// A fresh rotation turns clockwise by a delta with no easing, default anchor and default
-		/// offsets; writing the fields directly records no undo step here.
-		/// </summary>
-		public RotateWidgetInfo(gzw.qzn page, double duration) : base(page)
-		{
-			this.duration = duration;
-			degLit = new StringLiteral(Vmsi(), IxConstants.DefaultDegreesValue, null, null, null);
-			moveType = MoveBehavior.Delta;
-			isClockwise = true;
-			easing = AnimationEasing.None;
-			anchor = IxConstants.DefaultAnchorValue;
-			xOffsetLit = new StringLiteral(Vmsi(), IxConstants.DefaultOffsetValue, null, null, null);
-			yOffsetLit = new StringLiteral(Vmsi(), IxConstants.DefaultOffsetValue, null, null, null);
-		}
-
-		/// <summary>
 		/// Only the degree literal gets scopes, which matches the setters, where only degrees are
 		/// built with a repeater scope.
 		/// </summary>
-		public override void SetColumnScopes(ExpressionScopeInfo repeaterScope, ExpressionScopeInfo loadingRepeaterScope)
+		public override void RegisterRepeaterScope(UJo.BJY repeaterScope, UJo.BJY loadingRepeaterScope)
 		{
 			DegreeLiteral.RepeaterScope = repeaterScope;
 			DegreeLiteral.TargetRepeaterScope = loadingRepeaterScope;
 		}
 
-		public override string GetSentence(IdWithRepeaterInfo target = null)
+		public override string GetText(CF6.oFZ target = null)
 		{
 			string str = "";
 
@@ -84,7 +68,7 @@ namespace Quaratia.DocumentModel.Interaction
 			return str + rotateDirection + extras;
 		}
 
-		public override string GetSentenceHumanized(string name, IdWithRepeaterInfo target)
+		public string GetSentenceHumanized(string name, CF6.oFZ target)
 		{
 			var str = "";
 
@@ -105,42 +89,11 @@ namespace Quaratia.DocumentModel.Interaction
 			return name + " " + str;
 		}
 
-		/// <summary>
-		/// Only settings that differ from the defaults are listed; a clockwise rotation with
-		/// default anchor, no easing and empty offsets gives an empty string.
-		/// </summary>
-		public override string GetDetailsSentence()
-		{
-			string str = "";
-
-			if (!Clockwise)
-			{
-				str = str + Localize.GetString("Inter_RotateWidgetCounterClockwise");
-			}
-
-			if (Anchor != IxConstants.DefaultAnchorValue)
-			{
-				str = str + Localize.GetString("Inter_RotateWidgetAnchoredAt") + " " + IxConstants.Localize(Anchor) + " ";
-			}
-
-			if (Easing != AnimationEasing.None)
-			{
-				str = str + string.Format("{0} {1}", IxConstants.ToIxString(Easing), Duration);
-			}
-
-			if (!EmptyOffset)
-			{
-				str = str + string.Format(Localize.GetString("Inter_RotateWidgetOffsetWithXAndY"), OffsetXLiteral.LiteralTextValue, OffsetYLiteral.LiteralTextValue);
-			}
-
-			return str;
-		}
-
 		public override string TypeName => "RotateWidget";
 
 		/// <summary>
-		/// Each property setter records an undo step after it stores the value, one step per call,
-		/// even when the value has not changed.
+		/// Each property setter raises InfoChanged after it stores the value, once per call, even
+		/// when the value has not changed.
 		/// </summary>
 		public double Duration
 		{
@@ -148,7 +101,7 @@ namespace Quaratia.DocumentModel.Interaction
 			set
 			{
 				duration = value;
-				AddUndo();
+				RaiseInfoChanged();
 			}
 		}
 
@@ -158,7 +111,7 @@ namespace Quaratia.DocumentModel.Interaction
             set
             {
                 moveType = value;
-                AddUndo();
+                RaiseInfoChanged();
             }
         }
 
@@ -168,7 +121,7 @@ namespace Quaratia.DocumentModel.Interaction
             set
             {
                 degLit = value;
-                AddUndo();
+                RaiseInfoChanged();
             }
         }
 
@@ -178,7 +131,7 @@ namespace Quaratia.DocumentModel.Interaction
             set
             {
                 isClockwise = value;
-                AddUndo();
+                RaiseInfoChanged();
             }
         }
 
@@ -188,7 +141,7 @@ namespace Quaratia.DocumentModel.Interaction
             set
             {
                 easing = value;
-                AddUndo();
+                RaiseInfoChanged();
             }
         }
 
@@ -198,7 +151,7 @@ namespace Quaratia.DocumentModel.Interaction
 	        set
 	        {
 		        xOffsetLit = value;
-		        AddUndo();
+		        RaiseInfoChanged();
 	        }
         }
 
@@ -208,7 +161,7 @@ namespace Quaratia.DocumentModel.Interaction
 	        set
 	        {
 		        yOffsetLit = value;
-		        AddUndo();
+		        RaiseInfoChanged();
 	        }
         }
         
@@ -224,7 +177,7 @@ namespace Quaratia.DocumentModel.Interaction
 	        set
 	        {
 		        anchor = value;
-		        AddUndo();
+		        RaiseInfoChanged();
 	        }
         }
 	}
