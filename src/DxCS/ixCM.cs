@@ -17,6 +17,7 @@ namespace DxCS
         private bool multiselect;
         private IEnumerable<string> fileNames;
         private string fileName;
+        private string initialDirectory;
 
         public ixCM()
         {
@@ -66,6 +67,13 @@ namespace DxCS
         {
             get { return fileName; }
             set { fileName = value; }
+        }
+
+        /// <summary>The folder the dialog starts in.</summary>
+        public string InitialDirectory
+        {
+            get { return initialDirectory; }
+            set { initialDirectory = value; }
         }
 
         /// <summary>

@@ -37,6 +37,8 @@ namespace PtI
         nOj.IWindowlessControlHost aClL(EO3.kOV owner = null);
         nxAg.NxAU zClo(global::Geometry.Vector2D point);
         ox7b.IImage DClp(ox7b.IImage image);
+        /// <summary>A smaller copy of the image; an empty asset when it gets no smaller.</summary>
+        BmV.ImageAsset OptimizeImage(BmV.ImageAsset image);
         void Exit();
         string WClC();
         void dClV(string path);

@@ -23,6 +23,9 @@ namespace bx7T
         /// <summary>A copy of the image fitted into the given size.</summary>
         ox7b.IImage qCxm(ox7b.IImage image, global::Quaratia.SizeD size, bool flag = true);
 
+        /// <summary>The part of the image inside the bounds (in pixels), as a new image.</summary>
+        ox7b.IImage Crop(BmV.ImageAsset image, gxqi.Qxqy bounds);
+
         /// <summary>A graphics that draws on no image, for measuring.</summary>
         Ix7j.jx7C QChJ(LineHeightOptions options);
 

@@ -18,6 +18,7 @@ using DiagramObject = YJv.oJ2;
 using BitmapImage = ox7b.IImage;
 using RectD = gxqi.Qxqy;
 using SizingRect = nxqb.IPointQuad;
+using Transform2D = global::Geometry.AffineTransform;
 using SizeD = global::Quaratia.SizeD;
 using CompoundCommand = gcD.wce;
 using CommandEditBase = MelsaVanLib.Edits.CommandEditBase;
@@ -50,7 +51,7 @@ namespace hKg
             foreach (ImageBox imageBox in imageBoxesFiltered)
             {
                 SizingRect imageBoxSizing = imageBox.SizingRect;
-                Transform2D rotationMatrix = PointD.CreateTransform(imageBoxSizing.Center, imageBoxSizing.GetAngle(), imageBoxSizing.GetScale());
+                Transform2D rotationMatrix = PointD.CreateRotation(imageBoxSizing.Center, imageBoxSizing.kChT(), imageBoxSizing.aChq());
 
                 try
                 {
@@ -75,7 +76,7 @@ namespace hKg
                     var converter = new SvgParser(mem, imageBox.Size);
 
                     // remove the image being converted
-                    edits.Add(ObjectsCommand.CreateRemove(new List<ImageBox> { imageBox }, imageBox.M0TD(), imageBox.X0TH(), RetainAnn.All));
+                    edits.Add(Qc5.tcg.K0zl(new List<ImageBox> { imageBox }, imageBox.M0TD(), imageBox.X0TH(), RetainAnn.All));
 
                     // convert the tree recursively
                     ConvertTree(converter.Graphic, imageBox, imageBoxSizing, rotationMatrix, edits);
@@ -108,7 +109,7 @@ namespace hKg
             // Elements are grouped by shared style, and each group becomes one object, added in a
             // single command.
             List<TextRectObject> labels = GetSimilarGroupList(elements).Select(sameStyleGroup => AlignedIntoLabel(image.Vmsi(), sameStyleGroup, sizing, rotationMatrix)).ToList();
-            edits.Add(ObjectsCommand.CreateAdd(labels, image.M0TD(), image.X0TH(), default(PointD), null));
+            edits.Add(Qc5.tcg.U0zG(labels, image.M0TD(), image.X0TH(), default(PointD), null));
         }
 
         /// <summary>
@@ -138,7 +139,7 @@ namespace hKg
             result.UpdateIxMap();
             // The result takes the image's z position, so the converted objects replace it in the
             // stacking order.
-            edits.Add(ZOrderCommand.MoveTo(((DiagramObject)imageBox).M0TD(), result, ((DiagramObject)imageBox).U0TJ()));
+            edits.Add(wEP.uEl.fv0S(((DiagramObject)imageBox).M0TD(), result, ((DiagramObject)imageBox).U0TJ()));
         }
 
         /// <summary>
@@ -153,7 +154,7 @@ namespace hKg
             SvgDocument graphic;
             using (TextReader reader = File.OpenText((string)path))
             {
-                SvgParser converter = new SvgParser(reader, SizeD.Empty);
+                SvgParser converter = new SvgParser(reader, SizeD.Undefined);
                 graphic = converter.Graphic;
             }
             List<SvgElement> elements = new List<SvgElement>();
@@ -214,7 +215,7 @@ namespace hKg
         {
             ((SvgElement)element).SetProcessed(true);
             TextRectObject label = AlignedIntoLabel(((DiagramObject)imageBox).Vmsi(), new List<SvgElement> { (SvgElement)element }, imageBoxSizing, rotationMatrix);
-            edits.Add(ObjectsCommand.CreateAdd(new List<TextRectObject> { label }, ((DiagramObject)imageBox).M0TD(), ((DiagramObject)imageBox).X0TH(), default(PointD), null));
+            edits.Add(Qc5.tcg.U0zG(new List<TextRectObject> { label }, ((DiagramObject)imageBox).M0TD(), ((DiagramObject)imageBox).X0TH(), default(PointD), null));
             return label;
         }
 
@@ -261,9 +262,9 @@ namespace hKg
         private static Layer StorageLayer(object imageBox, List<CommandEditBase> edits, List<DiagramObject> vectorCandidates)
         {
             Layer newLayer = new Layer(((DiagramObject)imageBox).Vmsi());
-            var addLayer = ObjectsCommand.CreateAdd(new List<Layer> { newLayer }, ((DiagramObject)imageBox).M0TD(), ((DiagramObject)imageBox).X0TH(), default(PointD), null);
+            var addLayer = Qc5.tcg.U0zG(new List<Layer> { newLayer }, ((DiagramObject)imageBox).M0TD(), ((DiagramObject)imageBox).X0TH(), default(PointD), null);
             // The layer is added and the children are moved into it through a single command.
-            edits.Add(new MoveToLayerCommand(((DiagramObject)imageBox).M0TD(), vectorCandidates, newLayer, addLayer, false, false));
+            edits.Add(new oEk.iEN(((DiagramObject)imageBox).M0TD(), vectorCandidates, newLayer, addLayer, false, false));
             return newLayer;
         }
 
@@ -293,8 +294,8 @@ namespace hKg
                     // A NaN stroke width means no border.
                     shape.BorderWidth = DoubleUtil.IsNaN(strokeWidth) ? 0d : strokeWidth;
                     PromoteLabel(elements, shape);
-                    shape.Fill = fill == null ? new SolidFill(ColorValue.Transparent()) : fill.ToFill(shape.SizingRect);
-                    shape.BorderFill = stroke == null ? new SolidFill(ColorValue.Transparent()) : stroke.ToFill(shape.SizingRect);
+                    shape.Fill = fill == null ? hxuX.Dxup.VWuF() : fill.ToFill(shape.SizingRect);
+                    shape.BorderFill = stroke == null ? hxuX.Dxup.VWuF() : stroke.ToFill(shape.SizingRect);
 
                     // copy border dash pattern
                     double[] border = null;
@@ -305,17 +306,17 @@ namespace hKg
                     {
                         border = vectorish.DashArray.Select(dashLength => dashLength / shape.BorderWidth).ToArray();
                     }
-                    shape.LinePattern = LinePattern.FromDashPattern(border);
+                    shape.LinePattern = Strokes.StrokePen.GuessLineStyle(border);
 
                     // copy shadows, default to none
-                    shape.OuterShadow = vectorish.OuterShadow ?? new ShadowStyle(false, 0d, 0d, 10d, 0d, null);
-                    shape.InnerShadow = vectorish.InnerShadow ?? new ShadowStyle(false, 0d, 0d, 10d, 0d, null);
+                    shape.r00O().SetProp(PName.OUTER_SHADOW, vectorish.OuterShadow ?? new Uxqk.uxqN(false, 0d, 0d, 10d, 0d, null));
+                    shape.r00O().SetProp(PName.INNER_SHADOW, vectorish.InnerShadow ?? new Uxqk.uxqN(false, 0d, 0d, 10d, 0d, null));
 
                     // default line end styles, copy opacity, set visibility
-                    shape.LineEnds = new LineEndStyles(ArrowStyle.None, ArrowStyle.None);
-                    shape.GetStyleProps().CornerVisibility = Position.All;
-                    shape.GetStyleProps().BorderVisibility = Position.All;
-                    shape.GetStyleProps().Opacity = vectorish.Opacity;
+                    shape.r00O().LineEnds = new VxT4.pxTL(ArrowStyle.None, ArrowStyle.None);
+                    shape.r00O().SetProp(PName.CORNER_VISIBILITY, Position.All);
+                    shape.r00O().SetProp(PName.BORDER_VISIBILITY, Position.All);
+                    shape.r00O().SetProp(PName.OPACITY, vectorish.Opacity);
                 }
                 else // text becomes a paragraph label
                 {
@@ -405,7 +406,7 @@ namespace hKg
             }
             PointD leadingInset;
             PointD trailingInset;
-            SizingMath.GetInsets(imageSizing, clipSizing, out leadingInset, out trailingInset);
+            SxqS.SxqM.QWyL(imageSizing, clipSizing, out leadingInset, out trailingInset);
             // For this scale mode, the image is re-cropped to its full size, which keeps it whole
             // instead of clipping it.
             if (svgImage.ScaleMode == SvgImageScaleMode.None)
@@ -456,7 +457,7 @@ namespace hKg
             // two stay proportional.
             RectD imageRect = new RectD(PointD.Zero, svgImage.Bitmap.Size);
             RectD cropRect = imageRect.ApplyInsets(start, end);
-            RectD clippedRect = imageSizing.ApplyInsets(start, end);
+            RectD clippedRect = imageSizing.LChv(start, end);
             // The old bitmap is disposed only after its replacement has been assigned, so the
             // cropped copy is taken from it while it is still live.
             BitmapImage original = svgImage.Bitmap;
@@ -472,7 +473,7 @@ namespace hKg
                 }
             }
             // The clipped rectangle gets the original rotation back.
-            imageSizing = SizingMath.FromRect(clippedRect, rotation);
+            imageSizing = new SxqS.SxqM(clippedRect, clippedRect.Center, rotation);
         }
 
         private static PointD GetCombinedLabelSizingLocation(object labelRect, object userLocationAdjustment, Transform2D rotationMatrix)
@@ -506,7 +507,7 @@ namespace hKg
                 return;
             }
             // otherwise combine the outlines of all elements
-            List<List<PathPoint>> list = new List<List<PathPoint>>();
+            List<List<CxA6.lxAZ>> list = new List<List<CxA6.lxAZ>>();
             foreach (SvgElement item in content)
             {
                 SvgPathElement path = (object)item as SvgPathElement;
@@ -526,9 +527,9 @@ namespace hKg
                     PointD start;
                     PointD end;
                     line.GetEndpoints(out start, out end);
-                    List<PathPoint> items = new List<PathPoint>();
-                    items.Add(new PathPoint(start, true));
-                    items.Add(new PathPoint(end, false));
+                    List<CxA6.lxAZ> items = new List<CxA6.lxAZ>();
+                    items.Add(new CxA6.lxAZ(start, true));
+                    items.Add(new CxA6.lxAZ(end, false));
                     list.Add(items);
                 }
             }

@@ -64,7 +64,7 @@ namespace hKg
                             // keep a copy of the file in memory
                             stream0 = CopyToMemoryStream(stream);
                             XmlReader reader;
-                            SvgValidator.Read(stream0, out reader);
+                            SvgImport.SvgImage.Load(stream0, out reader);
                             stream.Close();
                         }
                         return new ImageData(stream0, extension, (string)null, storeOriginal);
@@ -269,8 +269,8 @@ namespace hKg
         public static string JyKQ(bool allowVector = false)
         {
             string path = null;
-            ImageFileDialog dialog = new ImageFileDialog();
-            dialog.SetInitialDirectory(ets.AppSettings.LastImportFolder);
+            DxCS.ixCM dialog = new DxCS.ixCM();
+            dialog.InitialDirectory = ets.AppSettings.LastImportFolder;
             string allImagesFilter = allowVector ? StringTable.Get(197880) : StringTable.Get(197792);
             List<string> filters = new List<string>();
             filters.Add(L10N.DT1g(StringTable.Get(197980)));
@@ -292,10 +292,10 @@ namespace hKg
                 // offer vector images before the last filters
                 filters.InsertRange(filters.Count - 6, new List<string> { L10N.DT1g(StringTable.Get(198204)), StringTable.Get(198256) });
             }
-            dialog.SetFilters(filters.ToArray());
+            dialog.xWXF(filters.ToArray());
             if (PlatformServices.Services.VCtd(dialog) == AxDialogResult.OK)
             {
-                ets.AppSettings.LastImportFolder = dialog.GetDirectory();
+                ets.AppSettings.LastImportFolder = Path.GetDirectoryName(dialog.FileName);
                 path = dialog.FileName;
             }
             return path;
@@ -365,6 +365,28 @@ namespace hKg
             ShowOptimizationMessage(message);
         }
 
+        /// <summary>
+        /// Optimizes the image the style holds for the state (the normal state's is the style's
+        /// own, the others sit in its state styles); true when it was replaced by a smaller one.
+        /// </summary>
+        private static bool OptimizeStyleImage(ObjectStyle style, IxStyleState state, ref string message)
+        {
+            ObjectStyle stateStyle = state == IxStyleState.Normal ? style : Jxxn.nxxf.Am3m(style.FmuK(), state);
+            if (stateStyle == null || stateStyle.ImageProperty().Value.IsEmpty())
+            {
+                return false;
+            }
+            string imageMessage;
+            ImageData optimized = OptimizeImage(stateStyle.ImageProperty().Value, state.ToString(), out imageMessage);
+            message += imageMessage + Environment.NewLine;
+            if (!optimized.HasStream())
+            {
+                return false;
+            }
+            stateStyle.ImageProperty().Value = optimized;
+            return true;
+        }
+
         private static ImageData OptimizeIfLarge(ImageData image, int mode = 0)
         {
             // An image counts as large above 500000 bytes, 2000 wide or 4000 high. Otherwise Empty
@@ -395,7 +417,7 @@ namespace hKg
                 ImageData image = ImageData.Empty;
                 if (diagramObject is VectorShape shape)
                 {
-                    image = shape.GetStyleProps().BackImage;
+                    image = shape.r00O().BackImage;
                 }
                 else if (diagramObject is ImageBox imageBox)
                 {
@@ -462,7 +484,7 @@ namespace hKg
             try
             {
                 RectD bounds;
-                string svg = ImageBox.SvgExportString(objects, (SvgExportContext)exportContext, exportOption, IxStyleState.Normal, out bounds);
+                string svg = ImageBox.RenderToSvgString(objects, exportContext, exportOption, IxStyleState.Normal, out bounds);
                 ClipboardContent content = new ClipboardContent(false);
                 // An empty export still replaces the clipboard, with empty content.
                 if (!string.IsNullOrEmpty(svg))
@@ -488,6 +510,15 @@ namespace hKg
             CropStateImage(diagramObject, bounds, cropRect, IxStyleState.Disabled);
         }
 
+        /// <summary>
+        /// The style that holds the state's image: the object's own style for the normal state,
+        /// else the state's style in the object's style chain.
+        /// </summary>
+        private static ObjectStyle StateStyle(DiagramObject target, IxStyleState state)
+        {
+            return state == IxStyleState.Normal ? target.MyStyle : target.r00O().GetStyleData().Value[state];
+        }
+
         public static void CropStateImage(object diagramObject, RectD bounds, RectD cropRect, IxStyleState state)
         {
             DiagramObject target = (DiagramObject)diagramObject;
@@ -495,7 +526,7 @@ namespace hKg
             {
                 return;
             }
-            ObjectStyle style = target.GetStyleForState(state, true);
+            ObjectStyle style = StateStyle(target, state);
             ImageData image = style.ImageProperty().Value;
             SizeD imageSize = image.GetImage().Size;
             // Intersecting with the bounds keeps the mapped pixel rectangle inside the bitmap even
@@ -543,9 +574,9 @@ namespace hKg
             {
                 return;
             }
-            ObjectStyle style = target.GetStyleForState(state, true);
+            ObjectStyle style = StateStyle(target, state);
             // a state without its own image uses the object's image
-            ImageData image = StyleValues.HasValue(style.ImageProperty()) ? style.Image : ((TextRectObject)diagramObject).Image;
+            ImageData image = Jxxn.nxxf.Om3t(style.ImageProperty()) ? style.Image : ((TextRectObject)diagramObject).Image;
             BitmapImage cropped;
             switch (direction)
             {

@@ -84,6 +84,41 @@ namespace lvt
 		}
 
 		/// <summary>
+		/// An image asset holding the image encoded in the format (build A's uUyz); an image that
+		/// can't be written in it is held as PNG. As in LvCe, only PNG and AxGfx get a name here.
+		/// </summary>
+		public static BmV.ImageAsset FromBitmapInFormat(object image, AxImageFormat format)
+		{
+			if (image == null)
+			{
+				return BmV.ImageAsset.Empty;
+			}
+			ox7b.IImage source = (ox7b.IImage)image;
+			string name = "";
+			if (format == AxImageFormat.Png || format == AxImageFormat.Tiff)
+			{
+				name = wxDc.FxDB.bJku(2594);
+			}
+			else if (format == AxImageFormat.AxGfx)
+			{
+				name = wxDc.FxDB.bJku(2618);
+			}
+			Stream stream;
+			try
+			{
+				stream = source.GetStream(format, false);
+			}
+			catch (Exception)
+			{
+				stream = source.GetStream(AxImageFormat.Png, false);
+				name = wxDc.FxDB.bJku(2594);
+			}
+			BmV.ImageAsset result = new BmV.ImageAsset(stream, name, null, true);
+			result.SetResolution(source.GetScaleFactor());
+			return result;
+		}
+
+		/// <summary>
 		/// An image asset holding the image's own encoding; memory bitmaps (and images that can't
 		/// give their own format) are held as PNG. A dpi of -1 takes the image's own resolution.
 		/// </summary>

@@ -36,6 +36,30 @@ namespace rxLN
             return target;
         }
 
+        /// <summary>
+        /// The part of the image inside the bounds, drawn onto a new image of the bounds' size
+        /// rounded up (build A's uFNP); null for an empty size.
+        /// </summary>
+        public ox7b.IImage Crop(BmV.ImageAsset image, gxqi.Qxqy bounds)
+        {
+            global::Quaratia.SizeD size = bounds.Size.Ceiling();
+            if (size.Width <= 0.0 || size.Height <= 0.0)
+            {
+                return null;
+            }
+            Ix7j.jx7C graphics;
+            ox7b.IImage target = iCx8(size, LineHeightOptions.Default, out graphics, false, true);
+            try
+            {
+                ((mxL9.QxLE)graphics).jBOo(image.GetImage(), bounds);
+            }
+            finally
+            {
+                graphics.Dispose();
+            }
+            return target;
+        }
+
         /// <summary>The image resized to the given size (Fxjf re-encodes it).</summary>
         public ox7b.IImage EB4K(ox7b.IImage image, global::Quaratia.SizeD size)
         {
