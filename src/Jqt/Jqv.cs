@@ -1050,6 +1050,19 @@ namespace Jqt
             return button;
         }
 
+        /// <summary>
+        /// An icon button at loc; the well is the button's border, and a toggle button stays
+        /// pressed until clicked again.
+        /// </summary>
+        protected Eff.wfO ztP9(ox7b.IImage image, bool optHasWell = false, bool optToggle = false, global::Geometry.Vector2D loc = default(global::Geometry.Vector2D), string tooltip = null)
+        {
+            Eff.wfO button = new Eff.wfO(image, global::Quaratia.SizeD.Zero, false, optHasWell, null);
+            button.Toggle = optToggle;
+            button.Location = loc;
+            button.ToolTip = tooltip;
+            return button;
+        }
+
         protected Htz.utm ytPH(PName property, Quaratia.Platform.ControlSize controlSize = Quaratia.Platform.ControlSize.Mini)
         {
             Htz.utm check = new Htz.utm(hVv.VV2.DT1g(wxDc.FxDB.bJku(56054)), Quaratia.Platform.ControlSize.Regular, true, false, false, true);

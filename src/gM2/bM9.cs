@@ -506,5 +506,37 @@ namespace gM2
             }
             return edits;
         }
+
+        /// <summary>
+        /// Puts the button of the check boxes and radio buttons of the given type names on the
+        /// right (true) or on the left.
+        /// </summary>
+        public static void ByWO(ICollection<string> ids, bool value)
+        {
+            ApplyValue<bool, SelectionButton>(Wgh.zgc.ITqD<SelectionButton>(LJz.DiagramObjectExtensions.OfTypeName<SelectionButton>(GetAllObjects(true), ids)), value, button => button.AlignRight, (button, alignRight) => button.AlignRight = alignRight);
+        }
+
+        public static void ReflowConnectors()
+        {
+            SubmitEdit(uyWg(Wgh.zgc.ATu5<Connector>(Selection)));
+        }
+
+        /// <summary>
+        /// Sets the connector type of the connectors of the given type names; a negative index
+        /// sets nothing. The index is the ConnectorType value (build B's twin, LQ5.rQF.qOno, reads
+        /// it from a list in that order).
+        /// </summary>
+        public static void dyWP(ICollection<string> ids, int typeIndex)
+        {
+            if (typeIndex >= 0)
+            {
+                gcD.wce edits = new gcD.wce();
+                foreach (Connector connector in Wgh.zgc.ITqD<Connector>(LJz.DiagramObjectExtensions.OfTypeName<Connector>(GetAllObjects(true), ids)))
+                {
+                    edits.Add(new ConnEdit(connector, (ConnectorType)typeIndex));
+                }
+                SubmitEdit(edits);
+            }
+        }
     }
 }

@@ -118,7 +118,7 @@ namespace hGr {
         /// Writes one summary of the pin settings of all panels to the label. If any two panels
         /// differ in a pinning setting, the label shows the mixed-values text.
         /// </summary>
-        private static void EtAC(object label, System.Collections.Generic.IEnumerable<DynamicPanel> panels) {
+        internal static void EtAC(object label, System.Collections.Generic.IEnumerable<DynamicPanel> panels) {
             DynamicPanel first = null;
             foreach (var panel in panels) {
                 if (first == null) {

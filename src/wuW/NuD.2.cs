@@ -4,21 +4,21 @@ using System.Collections.Generic;
 namespace wuW {
     public partial class NuD : Jqt.Jqv {
         private void OnScrollBarsToggled(object sender, EventArgs e) {
-            // While Ktlm is set, change events are ignored so that filling controls from the model
+            // While isUpdating is set, change events are ignored so that filling controls from the model
             // does not write values back to the objects.
-            if (Ktlm) {
+            if (isUpdating) {
                 return;
             }
 
             var checkBox = (Htz.utm)sender;
             // The getter lets the editor operation read each object's current value beside the new
-            // one.
-            this.ApplyToObjects(this.otI6(), checkBox.Selected, frame => frame.WantsScrollBars, (frame, value) => {
-                frame.WantsScrollBars = value;
+            // one. The check box reads the other way round from ShowBorder: checked means no border.
+            this.ApplyToObjects(this.otI6(), checkBox.Selected, frame => !frame.ShowBorder, (frame, value) => {
+                frame.ShowBorder = !value;
             });
         }
         private void OnScrollBarsModeChanged(object sender, EventArgs e) {
-            if (Ktlm) {
+            if (isUpdating) {
                 return;
             }
 
@@ -41,24 +41,24 @@ namespace wuW {
             var stack = new VnM.jni(true, 0, true);
             stack.zsCZ(13);
 
-            var customPreview = new NuD.eec(this, new global::Quaratia.SizeD(32, 32));
+            var customPreview = new NuD.ColorEditorRow(this, new global::Quaratia.SizeD(32, 32));
             customPreview.Margin = new global::Quaratia.RectD(0, 0, 0, 0);
             wtlf = customPreview;
-            wtlf.NydX(new EventHandler<EventArgs>(OnCustomPreviewChanged));
+            wtlf.Changed += new EventHandler<EventArgs>(OnCustomPreviewChanged);
 
             stack.AddControls(new GnV.JnP[] { Mtl2, wtlf });
             return stack;
         }
         private void OnCustomPreviewChanged(object sender, EventArgs e) {
-            if (Ktlm) {
+            if (isUpdating) {
                 return;
             }
 
-            BmV.ImageAsset preview = wtlf.Aydr().tsmi();
+            BmV.ImageAsset preview = wtlf.Target.tsmi();
             this.ApplySetting<BmV.ImageAsset>(gM2.bM9.eyWv, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(16360)), preview);
         }
         private void OnPreviewTypeChanged(object sender, EventArgs e) {
-            if (Ktlm) {
+            if (isUpdating) {
                 return;
             }
 
@@ -74,12 +74,15 @@ namespace wuW {
         /// This filters DiagramObjects down to screenshots and is evaluated again on each read, so
         /// every handler sees the current selection.
         /// </summary>
+        public IEnumerable<Quaratia.DocumentModel.Objects.InlineFrame> otI6() {
+            return Wgh.zgc.dTqw<Quaratia.DocumentModel.Objects.InlineFrame>(Wgh.zgc.bTuF(DiagramObjects, (YJv.oJ2 diagramObject) => diagramObject is Quaratia.DocumentModel.Objects.InlineFrame));
+        }
         protected IEnumerable<Quaratia.DocumentModel.Objects.Screenshot> Screenshots { get => Wgh.zgc.dTqw<Quaratia.DocumentModel.Objects.Screenshot>(Wgh.zgc.bTuF(DiagramObjects, (YJv.oJ2 diagramObject) => diagramObject is Quaratia.DocumentModel.Objects.Screenshot)); }
         private GnV.JnP CreateScreenshotSection() {
             var stack = new VnM.jni(true, 0, true);
             stack.zsCZ(10);
-            stlc = new NuD.aeh(this);
-            stack.AddControls(new GnV.JnP[] { CreateScreenshotActions(), stlc, CreatePaddingEditor(), CreateInteractionSection() });
+            screenshotHandler = new NuD.aeh(this);
+            stack.AddControls(new GnV.JnP[] { CreateScreenshotActions(), screenshotHandler, CreatePaddingEditor(), CreateInteractionSection() });
 
             var container = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             container.Margin = new global::Quaratia.RectD(0, 0, 15, 15);
@@ -220,7 +223,7 @@ namespace wuW {
             // Labels are created inside a scope tied to the screenshot's diagram and are appended
             // in the order o0qc yields them.
             using (CF6.oFZ.f0J0(screenshot.Diagram)) {
-                foreach (var interaction in screenshot.PreviewMap.yyVI()) {
+                foreach (var interaction in screenshot.PreviewMap.o0qc()) {
                     var label = new V0H.TextLabel(interaction.Description, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                     label.SetStyleName(wxDc.FxDB.bJku(63758));
                     btlr.AddControl(label, true);
@@ -255,8 +258,8 @@ namespace wuW {
             // Padding goes only to screenshots, not to the other selected diagram objects; the
             // getter lets the editor operation read each screenshot's current padding alongside
             // the new value.
-            this.ApplyToObjects(screenshots, closure.newPadding, screenshot => screenshot.Content.Padding, (screenshot, value) => {
-                screenshot.Content.Padding = value;
+            this.ApplyToObjects(screenshots, closure.newPadding, screenshot => screenshot.Padding, (screenshot, value) => {
+                screenshot.Padding = value;
             });
             hGr.jGI.UtXF(e, (R0q.G07)sender);
         }

@@ -327,6 +327,32 @@ namespace wuW
             public y0m.v0w Target => target;
 
             /// <summary>
+            /// Lays out the picker's swatch followed by its pick button. The owner argument is not
+            /// stored.
+            /// </summary>
+            public ColorEditorRow(NuD owner, global::Quaratia.SizeD swatchSize) : base(true, 0.0, true, null)
+            {
+                VxDz.txDm.oWct5B();
+                changedHandlers = new global::Events.WeakEvent<System.EventArgs>();
+                Vertical = false;
+                zsCZ(5.0);
+                dOs.q0z picker = new dOs.q0z(false);
+                target = picker.Qsmn;
+                Target.Csmq(swatchSize);
+                Tto.JnPProvider buttonsHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD));
+                Target.psmQ(new System.EventHandler(OnSourceChanged));
+                VnM.jni buttons = new VnM.jni(true, 0.0, true, null);
+                buttons.Vertical = false;
+                buttons.zsCZ(5.0);
+                picker.OsmU.msQ7(ControlContext.ImageControl);
+                picker.OsmU.osDP(new System.EventHandler<C20.a2t>(OnPickClick));
+                picker.Qsmn.lsmI(new System.EventHandler(OnResetClick));
+                buttons.AddControl(picker.OsmU, true);
+                buttonsHost.AddControl(buttons, true);
+                AddControls(new GnV.JnP[] { Target, buttonsHost });
+            }
+
+            /// <summary>
             /// Any change on the source is raised again as Changed with empty event args, so
             /// subscribers get no details about what changed.
             /// </summary>

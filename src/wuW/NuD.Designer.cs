@@ -9,7 +9,7 @@ namespace wuW
     public partial class NuD : Jqt.Jqv
     {
         
-        private readonly List<GnV.JnP> sections;
+        private readonly List<GnV.JnP> sections = new List<GnV.JnP>();
         
         private fqX.Eqp filterSection;
         
@@ -101,7 +101,7 @@ namespace wuW
 
         private Qf6.QfZ Mtl2;
 
-        private NuD.eec wtlf;
+        private NuD.ColorEditorRow wtlf;
 
         private bool allScreenshots;
 
@@ -135,6 +135,10 @@ namespace wuW
 
         private static NuD ti1;
 
+        public NuD(hdw.Xdn client) : base(client)
+        {
+        }
+
         private void OnDiagramRefresh(object sender, System.EventArgs e)
         {
             if (Client.DCQI())
@@ -159,13 +163,13 @@ namespace wuW
                 AddSection(dtEI(), false);
                 AddSection(QtEH(), false);
                 AddSection(WtEV(), false);
-                AddSection(utE5(), false);
+                AddSection(CreateScreenshotSection(), false);
                 AddSection(itIW(), false);
-                AddSection(atIK(), true);
+                AddSection(CreateOpacityGroup(), true);
                 AddSection(Mtkq(false), true);
                 AddSection(TtIJ(), true);
-                AddSection(htIi(), true);
-                AddSection(QtIx(), true);
+                AddSection(CreateBorderGroup(), true);
+                AddSection(CreateShadowGroup(), true);
                 AddSection(xtIs(), true);
             }
             finally {
@@ -213,10 +217,10 @@ namespace wuW
                     b.Dispose();
                 }
                 AtEG();
-                if ((gtIG().pt4l() != ptIl()) 
+                if ((gtIG().Options != ptIl()) 
                             && visible) {
-                    gtIG().ot4Z(ptIl());
-                    gtIG().kt4D(StIb());
+                    gtIG().Options = ptIl();
+                    gtIG().SecondaryOptions = StIb();
                 }
             }
             finally {
@@ -296,10 +300,10 @@ namespace wuW
             visibilityToggle.rsEJ(true);
             gtIG().Xt4H = visibilityToggle;
             R0q.G07 cornerRadius = xtPF(0L, 10000L, 29d, Quaratia.Constants.PName.CORNER_RADIUS, null, Quaratia.Platform.ControlSize.Regular, false, null);
-            gtIG().ot4Z(cornerRadius);
+            gtIG().Options = cornerRadius;
             SetCornerRadiusControl(cornerRadius);
             EHB.MHo cornerVisibility = Rtgz(Quaratia.Constants.PName.CORNER_VISIBILITY, "");
-            gtIG().kt4D(cornerVisibility);
+            gtIG().SecondaryOptions = cornerVisibility;
             SetCornerVisibilityControl(cornerVisibility);
             return ((Lq1.Eq5)(gtIG().Yt49));
         }

@@ -22,24 +22,24 @@ namespace wuW
         /// </summary>
         private void Update(IEnumerable<oJ2> widgets)
         {
-            if (ytlR)
+            if (allImages)
             {
                 List<string> panelTypes = zgc.WTqS<string>(FxDB.bJku(16486));
                 IEnumerable<DynamicPanel> panels = DiagramObjectExtensions.OfTypeName<DynamicPanel>(widgets, panelTypes);
                 // The default given to jtpL (0 here, false or 1 elsewhere) is what the control
                 // shows when the selection gives no value of its own.
                 ktla.Fsku(jGI.jtpL<int, DynamicPanel>(0, panels, jn.dok ??= new igb<DynamicPanel, int>(jn.dnw.dqb)));
-                StEo(Rtlk, DiagramObjectExtensions.OfTypeName<DynamicPanel>(TtlW, panelTypes));
+                jGI.EtAC(Rtlk, DiagramObjectExtensions.OfTypeName<DynamicPanel>(diagramObjects, panelTypes));
                 gtli.Selected = jGI.jtpL<bool, DynamicPanel>(false, panels, jn.dol ??= new igb<DynamicPanel, bool>(jn.dnw.dqe));
                 mtlg.Selected = jGI.jtpL<bool, DynamicPanel>(false, panels, jn.dom ??= new igb<DynamicPanel, bool>(jn.dnw.dqf));
             }
-            else if (Htl3)
+            else if (allShapes)
             {
                 List<string> repeaterTypes = zgc.WTqS<string>(FxDB.bJku(16426));
                 IEnumerable<Repeater> repeaters = DiagramObjectExtensions.OfTypeName<Repeater>(widgets, repeaterTypes);
                 dtlK.Selected = jGI.jtpL<bool, Repeater>(false, repeaters, jn.doo ??= new igb<Repeater, bool>(jn.dnw.dqg));
             }
-            else if (Gtl5)
+            else if (allScreenshots)
             {
                 IEnumerable<Screenshot> screenshots = DiagramObjectExtensions.OfTypeName<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224)));
                 Guid packageId = jGI.jtpL<Guid, Screenshot>(Guid.Empty, screenshots, new igb<Screenshot, Guid>(jGI.dtAn));
@@ -74,7 +74,7 @@ namespace wuW
                     if (packageInfo != null)
                     {
                         packageName = packageInfo.rmhH();
-                        ctIt(firstScreenshot);
+                        ShowInteractionLabels(firstScreenshot);
                     }
                 }
                 // A null name and a set name switch between the two labels, so exactly one of them
@@ -90,24 +90,24 @@ namespace wuW
                     htlN.Text = packageName;
                     htlN.Visible = true;
                 }
-                stlc.sy9u().Selected = jGI.jtpL<bool, Screenshot>(false, DiagramObjectExtensions.OfTypeName<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224))), jn.dor ??= new igb<Screenshot, bool>(jn.dnw.dqi));
+                screenshotHandler.Header.Selected = jGI.jtpL<bool, Screenshot>(false, DiagramObjectExtensions.OfTypeName<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224))), jn.dor ??= new igb<Screenshot, bool>(jn.dnw.dqi));
                 // The second control of the editor is enabled only while the first is cleared, so
                 // this must run after the line above has set Selected.
-                stlc.cy9B().SetActive(!stlc.sy9u().Selected);
-                stlc.PanX = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dos ??= new igb<Screenshot, double>(jn.dnw.dqj));
-                stlc.PanY = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dot ??= new igb<Screenshot, double>(jn.dnw.dqk));
+                screenshotHandler.EditorRow.SetActive(!screenshotHandler.Header.Selected);
+                screenshotHandler.PanX = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dos ??= new igb<Screenshot, double>(jn.dnw.dqj));
+                screenshotHandler.PanY = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dot ??= new igb<Screenshot, double>(jn.dnw.dqk));
                 // The stored zoom is a factor with 1 as the default, and the editor shows a
                 // percentage, so a factor of 1.5 appears as 150.
-                stlc.Zoom = jGI.jtpL<double, Screenshot>(1d, screenshots, jn.dou ??= new igb<Screenshot, double>(jn.dnw.dql)) * 100d;
+                screenshotHandler.Zoom = jGI.jtpL<double, Screenshot>(1d, screenshots, jn.dou ??= new igb<Screenshot, double>(jn.dnw.dql)) * 100d;
                 // Only the first selected widget is passed here, and when it is not a Screenshot
                 // the call receives null.
-                stlc.Ry9t(zgc.First<oJ2>(widgets) as Screenshot);
+                screenshotHandler.Ry9t(zgc.First<oJ2>(widgets) as Screenshot);
                 Ptln.Value = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dov ??= new igb<Screenshot, double>(jn.dnw.dqm));
                 jtlY.Value = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dow ??= new igb<Screenshot, double>(jn.dnw.dqn));
                 WtlU.Value = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dox ??= new igb<Screenshot, double>(jn.dnw.dqo));
                 Xtl6.Value = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.doy ??= new igb<Screenshot, double>(jn.dnw.dqp));
             }
-            else if (Ptl8)
+            else if (allTextFields)
             {
                 IEnumerable<InlineFrame> frames = DiagramObjectExtensions.OfTypeName<InlineFrame>(widgets, zgc.WTqS<string>(FxDB.bJku(16360)));
                 string target = jGI.mtAb(frames);
@@ -134,11 +134,11 @@ namespace wuW
                     jGI.jtpL<BmV.ImageAsset, InlineFrame>(BmV.ImageAsset.Empty, frames, jn.dpc ??= new igb<InlineFrame, BmV.ImageAsset>(jn.dnw.dqt));
                 }
             }
-            else if (gtlQ)
+            else if (allTables)
             {
                 stEQ(widgets);
             }
-            else if (ctlD)
+            else if (allMenus)
             {
                 IEnumerable<MenuObject> menus = DiagramObjectExtensions.OfTypeName<MenuObject>(widgets, zgc.WTqS<string>(FxDB.bJku(17962)));
                 // When no menu is selected directly, the parent of the first widget is used, so
@@ -157,12 +157,12 @@ namespace wuW
             }
             // This check stands apart from the chain above, so connector styles are refreshed
             // together with whichever section was filled in.
-            if (XtlB)
+            if (anyInSelection)
             {
                 RtEE(zgc.ITqD<Connector>(DiagramObjectExtensions.OfTypeName<Connector>(widgets, zgc.WTqS<string>(FxDB.bJku(17778)))));
             }
             // Runs after every branch, whichever section matched.
-            KtE1();
+            LoadTimelineEditor();
         }
 
         /// <summary>
@@ -186,39 +186,39 @@ namespace wuW
         {
             if (htlJ != null)
             {
-                htlJ.Visible = XtlB;
+                htlJ.Visible = anyInSelection;
             }
             if (Ntlx != null)
             {
-                Ntlx.Visible = ytlR;
+                Ntlx.Visible = allImages;
             }
             if (Dtl1 != null)
             {
-                Dtl1.Visible = Htl3;
+                Dtl1.Visible = allShapes;
             }
             if (jtle != null)
             {
-                jtle.Visible = Gtl5;
+                jtle.Visible = allScreenshots;
             }
             if (qtld != null)
             {
-                qtld.Visible = Ptl8;
+                qtld.Visible = allTextFields;
             }
             if (rtlG != null)
             {
-                rtlG.Visible = gtlQ;
+                rtlG.Visible = allTables;
             }
             if (ptlZ != null)
             {
-                ptlZ.Visible = utll;
+                ptlZ.Visible = allTreeNodes;
             }
             if (mtl7 != null)
             {
-                mtl7.Visible = ctlD;
+                mtl7.Visible = allMenus;
             }
-            if (ptlv != null)
+            if (timelineSection != null)
             {
-                ptlv.Visible = ctls;
+                timelineSection.Visible = anyInInput;
             }
         }
 
@@ -245,7 +245,7 @@ namespace wuW
             if (allSame)
             {
                 // Each match returns at once, so at most one toggle is set.
-                if (type == ConnectorType.Arrow)
+                if (type == ConnectorType.RoundedTurn)
                 {
                     Ttlq.KsEv(true);
                     return;
@@ -273,19 +273,19 @@ namespace wuW
         }
 
         /// <summary>
-        /// Ktlm being set means the controls are being filled in from the model, and a change made
+        /// isUpdating being set means the controls are being filled in from the model, and a change made
         /// then must not be written back.
         /// </summary>
         private void PtEZ(object sender, EventArgs e)
         {
-            if (!Ktlm)
+            if (!isUpdating)
             {
                 Eff.wfO button = (Eff.wfO)sender;
                 int connectorType;
                 if (button == UtlO)
                 {
                     // These numbers are passed to dyWP and must stay in step with the button each
-                    // one is paired with; any other button, including the arrow button, gives 0.
+                    // one is paired with; any other button, including the rounded-turn button, gives 0.
                     connectorType = 3;
                 }
                 else if (button == Gtlu)
@@ -341,7 +341,7 @@ namespace wuW
             linkButton.Qs8T(true);
             ptlP = linkButton;
             ptlP.osDP(new EventHandler<C20.a2t>(htE7));
-            H0d statesLabel = new H0d(wjlV.AAk2(FxDB.bJku(62970)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            H0d statesLabel = new H0d(VV2.DT1g(FxDB.bJku(62970)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             statesLabel.JvrU(ControlSize.Small);
             Rtlk = statesLabel;
             global::MelsaVan.Models.Grid.GridTrackSizeList linkRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
@@ -359,25 +359,57 @@ namespace wuW
             return Ntlx;
         }
 
-        private void etEb(object sender, EventArgs e)
+        /// <summary>
+        /// The scroll bar list is filled in PanelScrollbars order, so the index is the value.
+        /// </summary>
+        private void gtE8(object sender, EventArgs e)
         {
-            if (!Ktlm)
+            if (!isUpdating)
             {
                 List<string> panelTypes = zgc.WTqS<string>(FxDB.bJku(16486));
-                // The new value applies to the selected panels, and TtlW is filtered by the same
+                gM2.bM9.Bymo(panelTypes, (PanelScrollbars)ktla.sskJ(), DiagramObjectExtensions.OfTypeName<DynamicPanel>(diagramObjects, panelTypes));
+            }
+        }
+
+        /// <summary>
+        /// Opens the pin-to-browser dialog for the selected panels (as jGI.TtAZ does); all pin
+        /// edits go in as one batch, and the summary label is rebuilt even on cancel.
+        /// </summary>
+        private void htE7(object sender, C20.a2t e)
+        {
+            IEnumerable<DynamicPanel> panels = DiagramObjectExtensions.OfTypeName<DynamicPanel>(diagramObjects, zgc.WTqS<string>(FxDB.bJku(16486)));
+            qbu.Tbq dialog = new qbu.Tbq(panels);
+            if (dialog.Khp2() == AxDialogResult.OK)
+            {
+                gcD.wce edits = new gcD.wce(Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
+                foreach (DynamicPanel panel in panels)
+                {
+                    edits.Add(new DynamicPanelPinEdit(panel, dialog.PinToBrowser, dialog.fMQD(), dialog.eMQH(), dialog.NMQ8(), dialog.zMQ2(), dialog.rMQe()));
+                }
+                DiagramEditor.mMUh(edits, true);
+            }
+            jGI.EtAC(Rtlk, panels);
+        }
+
+        private void etEb(object sender, EventArgs e)
+        {
+            if (!isUpdating)
+            {
+                List<string> panelTypes = zgc.WTqS<string>(FxDB.bJku(16486));
+                // The new value applies to the selected panels, and diagramObjects is filtered by the same
                 // type list.
-                gM2.bM9.GymI(panelTypes, mtlg.Selected, DiagramObjectExtensions.OfTypeName<DynamicPanel>(TtlW, panelTypes));
+                gM2.bM9.GymI(panelTypes, mtlg.Selected, DiagramObjectExtensions.OfTypeName<DynamicPanel>(diagramObjects, panelTypes));
             }
         }
 
         private void qtED(object sender, EventArgs e)
         {
-            if (!Ktlm)
+            if (!isUpdating)
             {
                 List<string> panelTypes = zgc.WTqS<string>(FxDB.bJku(16486));
                 // Same as the handler above, for the first option; the type list is built a second
                 // time for the call and holds the same entries.
-                gM2.bM9.bymG(zgc.WTqS<string>(FxDB.bJku(16486)), gtli.Selected, DiagramObjectExtensions.OfTypeName<DynamicPanel>(TtlW, panelTypes));
+                gM2.bM9.bymG(zgc.WTqS<string>(FxDB.bJku(16486)), gtli.Selected, DiagramObjectExtensions.OfTypeName<DynamicPanel>(diagramObjects, panelTypes));
             }
         }
     }
