@@ -18,12 +18,18 @@ namespace Cx7w
 
         internal bool OWwO;
 
+        /// <summary>The matching record seen from the other curve, linked both ways by rWwy.</summary>
+        internal xx7n UWw4;
+
         internal Quaratia.Platform.Drawing.OffsetNodeType MWwR;
 
-        /// <summary>The same node seen from the other curve: curves, parameters and sides swapped.</summary>
+        /// <summary>
+        /// The same node seen from the other curve: curves, parameters and sides swapped, and both
+        /// records linked as each other's UWw4 (as build A's CreateTwin does).
+        /// </summary>
         internal xx7n rWwy()
         {
-            return new xx7n
+            UWw4 = new xx7n
             {
                 qWws = JWwm,
                 JWwm = qWws,
@@ -33,8 +39,10 @@ namespace Cx7w
                 UWwu = hWwq,
                 hWwq = UWwu,
                 OWwO = OWwO,
-                MWwR = MWwR
+                MWwR = MWwR,
+                UWw4 = this
             };
+            return UWw4;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace GVD
     /// UfB.If0; readable copy: Quaratia.RP.PlatformSpecific.Windows.StructuredContainer. The header
     /// is read and written in dVe.2.cs.
     /// </summary>
-    public partial class dVe : IDisposable
+    public partial class dVe : IDisposable, PVM.MVi
     {
         private readonly Stream stream;
         private readonly AccessMode accessMode;
@@ -141,6 +141,19 @@ namespace GVD
                 return CollectItems(this.Header.Root).Select(x => x.Key).ToList();
         }
 
+        /// <summary>The keys of the items stored for the package with this id; none without its group.</summary>
+        public IEnumerable<VV5.HVg> HC5n(Guid packageId)
+        {
+            using (this.AcquireLock())
+            {
+                var groups = this.Header.Root.ChildGroups;
+                cVI.aV1 group = null;
+                if (groups == null || !groups.TryGetValue(packageId.ToString(wxDc.FxDB.bJku(50340)), out group))
+                    return new List<VV5.HVg>();
+                return CollectItems(group).Select(x => x.Key).ToList();
+            }
+        }
+
         public XVU.lVX LTgI(VV5.HVg key)
         {
             using (this.AcquireLock())
@@ -180,12 +193,12 @@ namespace GVD
             }
         }
 
-        public Stream NC5e(params string[] path) { return this.OpenRead(new VV5.HVg(path)); }
+        public Stream NC5e(params string[] path) { return this.NC5e(new VV5.HVg(path)); }
 
         /// <summary>Opens an item by a path split at '/'; null when absent.</summary>
-        public Stream ITgQ(string path) { return this.OpenRead(VV5.HVg.ETkm(path, '/')); }
+        public Stream ITgQ(string path) { return this.NC5e(VV5.HVg.ETkm(path, '/')); }
 
-        private Stream OpenRead(VV5.HVg key)
+        public Stream NC5e(VV5.HVg key)
         {
             using (this.AcquireLock())
             {

@@ -22,7 +22,7 @@ namespace Hwj
 		public aVu.hVq cscu;
 		private Dictionary<Guid, string> pathsById;
 		private static readonly string[] reservedPartNames;
-		private KxHX.MxHp folderPartWriter;
+		private PagedStorage.PagedArchive folderPartWriter;
 		private static readonly string headerPartName;
 		private static readonly string secondaryPartName;
 		private static readonly string tertiaryPartName;
@@ -195,8 +195,8 @@ namespace Hwj
 		public Stream Create(ewT.ItemReference key)
 		{
 			if (vse2())
-				return folderPartWriter.PmEy(key.Name, null);
-			return bser().sC5h(key.ToPath(), null);
+				return folderPartWriter.CreateFile(key.Name, null);
+			return bser().qTgK(key.ToPath(), null);
 		}
 
 		public void Delete(Guid pkgId, Guid? subPkgId = null)
@@ -624,16 +624,16 @@ namespace Hwj
 			{
 				partDirectory.Create();
 			}
-			folderPartWriter = new KxHX.MxHp(File.Create(partPathStr), AccessMode.Write);
+			folderPartWriter = new PagedStorage.PagedArchive(File.Create(partPathStr), AccessMode.Write);
 			return new RUk.lUN(new Lg5.Ogg(CloseFolderPartWriter), null);
 		}
 
 		public IDisposable AseP(Guid partId)
 		{
-			KxHX.MxHp oldStore = folderPartWriter;
+			PagedStorage.PagedArchive oldStore = folderPartWriter;
 			string partName = partId.ToString(wxDc.FxDB.bJku(50340));
 			Stream temp = AppRuntime.AppHost.Services.WClT();
-			folderPartWriter = new KxHX.MxHp(temp, AccessMode.Write);
+			folderPartWriter = new PagedStorage.PagedArchive(temp, AccessMode.Write);
 
 			// On dispose the temporary writer is closed before its stream is copied, the previous
 			// writer is restored, and the buffered content is written into it as one part named by
@@ -642,7 +642,7 @@ namespace Hwj
 			{
 				folderPartWriter.Close(true);
 				folderPartWriter = oldStore;
-				Stream packingStream = oldStore.PmEy(partName, null);
+				Stream packingStream = oldStore.CreateFile(partName, null);
 				temp.Seek(0, SeekOrigin.Begin);
 				temp.CopyTo(packingStream);
 				packingStream.Close();
@@ -805,7 +805,7 @@ namespace Hwj
 						{
 							ewT.ItemReference tempKey = new ewT.ItemReference();
 							tempKey.Name = part_path_str;
-							using (var toStream = KVB.pVo.pT3d(target.sC5h(tempKey.ToPath(), null)))
+							using (var toStream = KVB.pVo.pT3d(target.qTgK(tempKey.ToPath(), null)))
 								stream.CopyTo(toStream);
 							continue;
 						}
@@ -814,7 +814,7 @@ namespace Hwj
 						{
 							ewT.ItemReference tempKey = new ewT.ItemReference();
 							tempKey.Name = wxDc.FxDB.bJku(223856);
-							using (var toStream = KVB.pVo.pT3d(target.sC5h(tempKey.ToPath(), null)))
+							using (var toStream = KVB.pVo.pT3d(target.qTgK(tempKey.ToPath(), null)))
 								stream.CopyTo(toStream);
 							continue;
 						}
@@ -824,15 +824,15 @@ namespace Hwj
 						if (tempMem.Length < 1000)
 							continue;
 
-						using (var server = new KxHX.MxHp(tempMem, AccessMode.Read))
+						using (var server = new PagedStorage.PagedArchive(tempMem, AccessMode.Read))
 						{
-							if (Wgh.zgc.zT4Q<string>(server.kmEm(), wxDc.FxDB.bJku(215234)))
+							if (Wgh.zgc.zT4Q<string>(server.FileNames, wxDc.FxDB.bJku(215234)))
 							{
 								CopyParts(target, server, part_path_str, pkg_id, Guid.Empty);
 								continue;
 							}
 
-							foreach (var partName in server.kmEm())
+							foreach (var partName in server.FileNames)
 							{
 								// Guid.Parse throws on a part name that is not a GUID, which
 								// aborts the whole import.
@@ -841,7 +841,7 @@ namespace Hwj
 								// empty sub-package id, i.e. at package level.
 								if (groupId == pkg_id)
 									groupId = Guid.Empty;
-								using (var ss = new KxHX.MxHp(server.CmET(partName), AccessMode.Read))
+								using (var ss = new PagedStorage.PagedArchive(server.OpenFile(partName), AccessMode.Read))
 									CopyParts(target, ss, part_path_str, pkg_id, groupId);
 							}
 						}
@@ -860,18 +860,18 @@ namespace Hwj
 
 		private static void CopyParts(
 			GVD.dVe writer,
-			KxHX.MxHp reader,
+			PagedStorage.PagedArchive reader,
 			string part_path_str,
 			Guid pkg_id,
 			Guid subPkgId)
 		{
-			foreach (var partName in reader.kmEm())
+			foreach (var partName in reader.FileNames)
 			{
 				// A part that fails to copy is skipped, and the remaining parts are still
 				// processed.
 				try
 				{
-					using (pxHW.oxHD fr = reader.CmET(partName))
+					using (pxHW.oxHD fr = reader.OpenFile(partName))
 					{
 						var key = new ewT.ItemReference();
 
@@ -888,7 +888,7 @@ namespace Hwj
 						else
 							key.Name = ResolvePartName(partName, part_path_str);
 
-						Stream fw = writer.sC5h(key.ToPath(), null);
+						Stream fw = writer.qTgK(key.ToPath(), null);
 						if (partName == wxDc.FxDB.bJku(215234)) fw = KVB.pVo.pT3d(fw);
 						using (fw)
 							fr.CopyTo(fw);

@@ -373,7 +373,7 @@ namespace Lx7f
                         tempVar3.JWwm = dx7z1.oWwx;
                         tempVar3.oWwW = py;
                         tempVar3.EWwB = 0.0;
-                        tempVar3.NWwJ = dx7z1.oWwx.UmU7;
+                        tempVar3.NWwJ = dx7z1.oWwx.EndParameter;
                         tempVar3.UWwu = true;
                         tempVar3.hWwq = false;
                         tempVar3.MWwR = Quaratia.Platform.Drawing.OffsetNodeType.Straight;
@@ -392,7 +392,7 @@ namespace Lx7f
                         tempVar5.qWws = Z_.oWwx;
                         tempVar5.JWwm = C_;
                         tempVar5.oWwW = px;
-                        tempVar5.EWwB = Z_.oWwx.SmUD;
+                        tempVar5.EWwB = Z_.oWwx.StartParameter;
                         tempVar5.NWwJ = 1.0;
                         tempVar5.UWwu = false;
                         tempVar5.hWwq = true;

@@ -19,7 +19,6 @@ using HxxX;
 using IxxO;
 using Jm8;
 using lxxt;
-using mBY;
 using nxAg;
 using nxqb;
 using oP8;
@@ -322,7 +321,7 @@ namespace OBk
             {
                 return;
             }
-            Dictionary<string, string> style = NBF.s0fp(element.MyStyle, n0f1(), false, element.r00O().Typeface, false);
+            Dictionary<string, string> style = global::Quaratia.Rapid.Exporting.CssStyleConverter.GetTextStyles(element.MyStyle, n0f1(), false, element.r00O().Typeface, false);
             foreach (KeyValuePair<string, string> item in style)
             {
                 if (skipFontStyle)
@@ -432,7 +431,7 @@ namespace OBk
         /// gives scales 2 and 4: cover gives 400x200, fit gives 200x100. Results are truncated to
         /// whole numbers. A zero image dimension gives an infinite or NaN scale.
         /// </summary>
-        private static void ScaleImageSize(Qxqy bounds, global::Geometry.Size2D imageSize, bool cover, out int width, out int height)
+        private static void ScaleImageSize(Qxqy bounds, UxuM imageSize, bool cover, out int width, out int height)
         {
             double horizontalScale = bounds.Width / imageSize.Width;
             double verticalScale = bounds.Height / imageSize.Height;
@@ -466,10 +465,10 @@ namespace OBk
         public static IEnumerable<sPq<string, string>> H02S(object outerShadow, object innerShadow, double saturation)
         {
             List<sPq<string, string>> list = new List<sPq<string, string>>();
-            string shadow = NBF.g0f2(outerShadow, false, saturation);
+            string shadow = global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssBoxShadow(outerShadow, false, saturation);
             // A null inner shadow becomes the same sentinel string that marks no shadow, so it is
             // skipped by the check below.
-            string inner = ((innerShadow == null) ? wxDc.FxDB.bJku(271380) : NBF.Y0ff(innerShadow, true, saturation));
+            string inner = ((innerShadow == null) ? wxDc.FxDB.bJku(271380) : global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssBoxShadow(innerShadow, true, saturation));
             if (inner != wxDc.FxDB.bJku(271380))
             {
                 shadow = ((!(shadow != wxDc.FxDB.bJku(271380))) ? inner : (shadow + wxDc.FxDB.bJku(13712) + inner));
@@ -499,7 +498,7 @@ namespace OBk
             if (solidFill != null)
             {
                 list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316466), wxDc.FxDB.bJku(316490)));
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316508), NBF.Q0fF(solidFill.Color.nm7U(formatter.saturation))));
+                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316508), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRgba(solidFill.Color.nm7U(formatter.saturation))));
             }
             else if (gradientFill != null)
             {
@@ -509,7 +508,7 @@ namespace OBk
                 // becomes 30. The prefixed forms instead use 360 minus the angle, for example 30
                 // becomes 330.
                 double cssAngle = (angle + 90.0) % 360.0;
-                string stopList = Wgh.zgc.OT4v<WxQE, string>(stops, "", new igS<string, WxQE, string>(formatter.Format));
+                string stopList = Wgh.zgc.OT4v<WxQE, string>(stops, "", new Func<string, WxQE, string>(formatter.Format));
                 string gradient = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316544), cssAngle, stopList);
                 string legacyGradient = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316544), (360.0 - angle) % 360.0, stopList);
                 list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316466), wxDc.FxDB.bJku(316600) + legacyGradient));
@@ -530,8 +529,8 @@ namespace OBk
             {
                 new sPq<string, string>(wxDc.FxDB.bJku(316634), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316670), imagePath))
             };
-            LayoutAlignment horizontal = shape.r00O().ImageAlignment.wWDB;
-            LayoutAlignment vertical = shape.r00O().ImageAlignment.eWDJ;
+            LayoutAlignment horizontal = shape.r00O().ImageAlignment.Horizontal;
+            LayoutAlignment vertical = shape.r00O().ImageAlignment.Vertical;
             int width = (int)shape.Image.Width;
             int height = (int)shape.Image.Height;
             string repeat = wxDc.FxDB.bJku(316706);
@@ -618,7 +617,7 @@ namespace OBk
                 }
                 list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316984), value));
                 NxAU color = ((NxQk)borderFill).Color;
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(314126), NBF.Q0fF(color.nm7U(saturation))));
+                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(314126), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRgba(color.nm7U(saturation))));
             }
             else
             {
@@ -716,7 +715,7 @@ namespace OBk
             if (!E0fQ())
             {
                 BeginRule(selector);
-                WriteDeclarations(NBF.P0f8(panel, withFill));
+                WriteDeclarations(global::Quaratia.Rapid.Exporting.CssStyleConverter.GetPinnedPositionStyles(panel, withFill));
                 if (!overflowVisible)
                 {
                     WriteDeclaration(wxDc.FxDB.bJku(316130), wxDc.FxDB.bJku(317394));
@@ -782,7 +781,7 @@ namespace OBk
             {
                 WriteDeclaration(wxDc.FxDB.bJku(314316), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316236), borderOffset.Top, borderOffset.Right, borderOffset.Bottom, borderOffset.Left));
             }
-            Dictionary<string, string> style = NBF.s0fp(textObject.r00O(), context, false, null, false);
+            Dictionary<string, string> style = global::Quaratia.Rapid.Exporting.CssStyleConverter.GetTextStyles(textObject.r00O(), context, false, null, false);
             // This key is kept only when the capabilities allow it. The other key is always
             // removed.
             if (!QxTG.AnyHorizontalAlign(capabilities))
@@ -805,7 +804,7 @@ namespace OBk
                     WriteDeclaration(wxDc.FxDB.bJku(285344), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(317510), group.umk5().Value));
                 }
                 NxAU color = textObject.ForeGroundFill.Color;
-                WriteDeclaration(wxDc.FxDB.bJku(271228), NBF.o0fH(color.nm7U(Xxsz.fxsm.ColorSaturation(group))));
+                WriteDeclaration(wxDc.FxDB.bJku(271228), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssHex(color.nm7U(Xxsz.fxsm.ColorSaturation(group))));
             }
             if (textObject is TextArea)
             {
@@ -854,7 +853,7 @@ namespace OBk
         public void x02z(string selector, NxAU color)
         {
             BeginRule(selector);
-            WriteDeclaration(wxDc.FxDB.bJku(316508), NBF.o0fH(color));
+            WriteDeclaration(wxDc.FxDB.bJku(316508), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssHex(color));
             EndRule();
         }
 
@@ -887,7 +886,7 @@ namespace OBk
         internal void m0fh(lxxp style)
         {
             BeginScopedRule(n0f1().R05v(style));
-            Dictionary<string, string> dictionary = NBF.s0fp(style, n0f1(), true, style.StyleSheet.dm1t(style).Typeface, false);
+            Dictionary<string, string> dictionary = global::Quaratia.Rapid.Exporting.CssStyleConverter.GetTextStyles(style, n0f1(), true, style.StyleSheet.dm1t(style).Typeface, false);
             // This key is dropped from the scoped style rule.
             dictionary.Remove(wxDc.FxDB.bJku(317540));
             WriteDeclarations(dictionary);
@@ -1038,7 +1037,7 @@ namespace OBk
                 // that is either allowed to be white or is not the colour gmHA returns.
                 if (forceColor || !fill.IsTransparent && (includeWhite || fill.Color != NxAU.gmHA()))
                 {
-                    declarations[wxDc.FxDB.bJku(316508)] = NBF.Q0fF(fill.Color);
+                    declarations[wxDc.FxDB.bJku(316508)] = global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRgba(fill.Color);
                 }
             }
             if (style.Rmkb().Value.IsEmpty())
@@ -1049,14 +1048,14 @@ namespace OBk
             ImageAsset image = style.Rmkb().Value;
             imagePath = Ecx.Rcs.r0na(image, imageKey, context);
             declarations[wxDc.FxDB.bJku(316634)] = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316670), imagePath);
-            declarations[wxDc.FxDB.bJku(316942)] = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(141674), NBF.u0fn(style.umk7().Value.wWDB), NBF.V0fU(style.umk7().Value.eWDJ));
-            declarations[wxDc.FxDB.bJku(316784)] = NBF.o0f5(style.Cmk8().Value);
+            declarations[wxDc.FxDB.bJku(316942)] = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(141674), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssHorizontalPosition(style.umk7().Value.Horizontal), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssVerticalPosition(style.umk7().Value.Vertical));
+            declarations[wxDc.FxDB.bJku(316784)] = global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRepeat(style.Cmk8().Value);
             bool stretched = a2K.jvxE(style.Cmk8().Value);
             // When anchoring is off, or the image is not stretched and sits at the near vertical
             // edge, the first attachment value is used. Otherwise the second is used.
-            declarations[wxDc.FxDB.bJku(317702)] = ((!anchorImage || (!stretched && style.umk7().Value.eWDJ == LayoutAlignment.Near)) ? wxDc.FxDB.bJku(317748) : wxDc.FxDB.bJku(317764));
+            declarations[wxDc.FxDB.bJku(317702)] = ((!anchorImage || (!stretched && style.umk7().Value.Vertical == LayoutAlignment.Near)) ? wxDc.FxDB.bJku(317748) : wxDc.FxDB.bJku(317764));
             UxuM size = style.Rmkb().Value.GetSize();
-            declarations[wxDc.FxDB.bJku(316822)] = (stretched ? NBF.y0fe(style.Cmk8().Value) : string.Format(wxDc.FxDB.bJku(316856), size.Width, size.Height));
+            declarations[wxDc.FxDB.bJku(316822)] = (stretched ? global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRepeatStyle(style.Cmk8().Value) : string.Format(wxDc.FxDB.bJku(316856), size.Width, size.Height));
             declarations[wxDc.FxDB.bJku(317778)] = wxDc.FxDB.bJku(316310);
             return image;
         }
@@ -1340,7 +1339,7 @@ namespace OBk
             /// </summary>
             internal string Format(string str, WxQE stop)
             {
-                return global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(364660), str, NBF.Q0fF(stop.Color.nm7U(this.saturation)), stop.umAQ() * 100.0);
+                return global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(364660), str, global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRgba(stop.Color.nm7U(this.saturation)), stop.umAQ() * 100.0);
             }
         }
     }

@@ -29,5 +29,35 @@ namespace cVI
             get { return items; }
             set { items = value; }
         }
+
+        /// <summary>
+        /// This group's own files; with recursive, each group's files come before those of its
+        /// nested groups, depth-first (PackageGroups.PackageGroup.GetItems).
+        /// </summary>
+        public List<XVU.lVX> pTku(bool recursive)
+        {
+            if (!recursive)
+            {
+                return Wgh.zgc.ITqD<XVU.lVX>(items.Values);
+            }
+            var result = new List<XVU.lVX>();
+            CollectItems(this, result);
+            return result;
+        }
+
+        private static void CollectItems(aV1 group, List<XVU.lVX> result)
+        {
+            if (group.items != null)
+            {
+                result.AddRange(group.items.Values);
+            }
+            if (group.childGroups != null)
+            {
+                foreach (aV1 child in group.childGroups.Values)
+                {
+                    CollectItems(child, result);
+                }
+            }
+        }
     }
 }

@@ -1,79 +1,32 @@
 using System;
 using global::MelsaVan.Models.Grid;
-using EGr;
-using NxeW;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Interaction;
-using nut;
 using BGh;
 using BmV;
 using YJv;
-using VHg8;
 using mG9;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
-using Form = Quaratia.DocumentModel.Forms.Form;
-using bRk7;
 using CF6;
-using wtmn;
-using avJj;
 using GnV;
 using CxA6;
-using KAp;
-using PuIS;
-using PxBa;
-using Kqf;
 using gxqi;
 using rxAc;
 using vzf;
-using kXB;
-using bWgw;
 using System.Collections.Generic;
-using Ejnq;
-using OkDS;
-using gqQe;
-using RiJx;
-using HSo6;
-using Htk.Controls;
-using pth9;
 using Gxd9;
-using WSt;
 using global::MelsaVanLib.Edits;
 using ix7i;
-using oiqf;
 using rJw;
 using Vp0;
 using Wgh;
 using Htz;
-using RJg;
 using eRg;
-using CSi;
-using BEM;
 using SxqS;
-using tuW5;
-using tnyO;
 using hVv;
-using Lxor;
-using ZfzN;
-using BxsB;
 using Bxsc;
-using DxsY;
-using gbo2;
-using Gzx;
-using qGqu;
-using pyE;
-using afi;
 using wxDc;
-using zaR;
-using kFf;
-using MiL;
-using mRk;
-using ehPy;
-using BmK;
-using GmM;
-using eBQu;
-using gmmw;
-using GCy8;
 
 namespace hGr
 {
@@ -82,6 +35,8 @@ namespace hGr
 		private sealed partial class mu
 		{
 			public static readonly mu ecf;
+
+			internal static mu y0A;
 
 			static mu()
 			{
@@ -142,7 +97,7 @@ namespace hGr
 
 			internal string efa(InputType type)
 			{
-				return InputTypeFunctions.ToDisplayString(type);
+				return InputTypeFunctions.Name(type);
 			}
 
 			internal string efb(sxsB obj)
@@ -387,7 +342,7 @@ namespace hGr
 			/// </summary>
 			internal int egt(TextBox obj)
 			{
-				return zgc.GT4Z<InputType>(InputTypeFunctions.AllTypes(), obj.Type);
+				return zgc.GT4Z<InputType>(InputTypeFunctions.Values(), obj.Type);
 			}
 
 			internal string egu(oJ2 obj)

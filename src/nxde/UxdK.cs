@@ -244,9 +244,9 @@ namespace nxde
         /// Returns the style followed by DefaultStyle. The order matters: the style comes first and
         /// the default second.
         /// </summary>
-        public global::nxxY.StyleStack<global::HxxX.lxxp> dm1t(global::HxxX.lxxp style)
+        public global::Sxxh.ixxc dm1t(global::HxxX.lxxp style)
         {
-            return new global::nxxY.StyleStack<global::HxxX.lxxp>(new global::HxxX.lxxp[]
+            return new global::Sxxh.ixxc(new global::HxxX.lxxp[]
             {
                 style,
                 this.DefaultStyle

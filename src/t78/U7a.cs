@@ -6,7 +6,6 @@ using Eff;
 using Qf6;
 using V0H;
 using U7u;
-using h7T;
 using r7A;
 using yHa;
 using GnV;
@@ -37,17 +36,17 @@ namespace t78
 
 		private m7q colorPicker;
 
-		private A7G stopEditor;
+		private GradientEditing.GradientEditor stopEditor;
 
-		private M7H.KeU firstSwatchList;
+		private ColorSwatchGrid.ContextMenuSwatchGrid firstSwatchList;
 
-		private M7H.KeU secondSwatchList;
+		private ColorSwatchGrid.ContextMenuSwatchGrid secondSwatchList;
 
-		private M7H.KeU thirdSwatchList;
+		private ColorSwatchGrid.ContextMenuSwatchGrid thirdSwatchList;
 
-		private M7H.be5 recentColors;
+		private ColorSwatchGrid.ShadeGrid recentColors;
 
-		private M7H presetList;
+		private ColorSwatchGrid presetList;
 
 		private oHu swatchSection;
 
@@ -210,11 +209,11 @@ namespace t78
 			{
 				if (OpV())
 				{
-					return stopEditor.FAJ();
+					return stopEditor.LinearGradient;
 				}
 				if (xp5())
 				{
-					return stopEditor.SAq();
+					return stopEditor.RadialGradient;
 				}
 			}
 			NxAU color = colorPicker.WrQ();
@@ -260,17 +259,17 @@ namespace t78
 
 		public void qr5(nxqb.IPointQuad value)
 		{
-			stopEditor.jA1 = value;
+			stopEditor.TargetBounds = value;
 		}
 
 		public int opD()
 		{
-			return stopEditor.PAy();
+			return stopEditor.SelectedIndex;
 		}
 
 		public void tp7(int value)
 		{
-			stopEditor.uAT(value);
+			stopEditor.SelectedIndex = value;
 		}
 
 		/// <summary>
@@ -282,19 +281,19 @@ namespace t78
 			if (gradient is Jx7p.ThreePointGradient)
 			{
 				modeSelector.Fsku(2);
-				stopEditor.GX2(true);
-				stopEditor.kAh(gradient.SmA3);
+				stopEditor.SetRotateButtonHidden(true);
+				stopEditor.Points = gradient.SmA3;
 			}
 			else
 			{
 				modeSelector.Fsku(1);
-				stopEditor.GX2(false);
-				stopEditor.wAt()[0] = gradient.Center;
-				stopEditor.wAt()[1] = gradient.ImAi();
+				stopEditor.SetRotateButtonHidden(false);
+				stopEditor.Points[0] = gradient.Center;
+				stopEditor.Points[1] = gradient.ImAi();
 			}
 			// Stops are set after the mode switch so that eph(false) can sync the picker to the
 			// selected stop without raising a stop index event.
-			stopEditor.cXz(gradient.DmA4());
+			stopEditor.Stops = gradient.DmA4();
 			eph(false);
 		}
 
@@ -341,7 +340,7 @@ namespace t78
 			colorPicker = new m7q(this);
 			colorPicker.Margin = new SxQx(16.0, 11.0, 16.0, 0.0);
 			colorPicker.wrI(OnColorChanged);
-			A7G editor = (stopEditor = new A7G(this));
+			GradientEditing.GradientEditor editor = (stopEditor = new GradientEditing.GradientEditor(this));
 			editor.Margin = new SxQx(0.0, 0.0, 0.0, 5.0);
 			colorPicker.InsertControl(1, stopEditor, true);
 			modeSelector.Bs1I(OnModeChanged);
@@ -350,14 +349,14 @@ namespace t78
 			CreateSwatchLists(firstSwatches, secondSwatches, thirdSwatches);
 			swatchSection = new oHu(VV2.DT1g(FxDB.bJku(34406)).ToUpper(), FxDB.bJku(34428), false, false);
 			swatchSection.PEC(firstSwatchList);
-			presetList = new M7H.PeX(this, presets, 8, 2, false, false);
+			presetList = new ColorSwatchGrid.FillSwatchGrid(this, presets, 8, 2, false, false);
 			presetList.Margin = listPadding;
-			presetList.J6f(OnSwatchClicked);
+			presetList.SelectedFillChanged += OnSwatchClicked;
 			oHu presetSection = new oHu(VV2.DT1g(FxDB.bJku(34458)).ToUpper(), FxDB.bJku(34476), false, false);
 			presetSection.PEC(presetList);
-			recentColors = new M7H.be5(this, 8, 1);
+			recentColors = new ColorSwatchGrid.ShadeGrid(this, 8, 1);
 			recentColors.Margin = new SxQx(0.0, 5.0, 0.0, 0.0);
-			recentColors.J6f(OnSwatchClicked);
+			recentColors.SelectedFillChanged += OnSwatchClicked;
 			oHu recentSection = new oHu(VV2.DT1g(FxDB.bJku(34502)).ToUpper(), FxDB.bJku(34524), false, false);
 			recentSection.PEC(recentColors);
 			jni sections = new jni(true, 0.0, true, null);
@@ -404,90 +403,90 @@ namespace t78
 
 		private void CreateSwatchLists(IEnumerable<hxuX.Dxup> firstSwatches, IEnumerable<Gx7D.LinearGradient> secondSwatches, IEnumerable<Jx7p.ThreePointGradient> thirdSwatches)
 		{
-			firstSwatchList = new M7H.KeU(this, 8, 0);
+			firstSwatchList = new ColorSwatchGrid.ContextMenuSwatchGrid(this, 8, 0);
 			firstSwatchList.Margin = listPadding;
-			firstSwatchList.ly7n(NxQk.zmAM);
+			firstSwatchList.Fills = NxQk.zmAM;
 			firstSwatchList.Qs8T(true);
-			firstSwatchList.r6c(AddToFirstSwatches);
-			firstSwatchList.uy7Y(RemoveFromFirstSwatches);
-			firstSwatchList.h6F(MoveInFirstSwatches);
-			secondSwatchList = new M7H.KeU(this, 8, 0);
+			firstSwatchList.AddClicked += AddToFirstSwatches;
+			firstSwatchList.FillInvoked += RemoveFromFirstSwatches;
+			firstSwatchList.SwatchMoved += MoveInFirstSwatches;
+			secondSwatchList = new ColorSwatchGrid.ContextMenuSwatchGrid(this, 8, 0);
 			secondSwatchList.Margin = listPadding;
-			secondSwatchList.ly7n(NxQk.OmAy);
+			secondSwatchList.Fills = NxQk.OmAy;
 			secondSwatchList.Qs8T(true);
-			secondSwatchList.r6c(AddToSecondSwatches);
-			secondSwatchList.uy7Y(RemoveFromSecondSwatches);
-			secondSwatchList.h6F(MoveInSecondSwatches);
-			thirdSwatchList = new M7H.KeU(this, 8, 0);
+			secondSwatchList.AddClicked += AddToSecondSwatches;
+			secondSwatchList.FillInvoked += RemoveFromSecondSwatches;
+			secondSwatchList.SwatchMoved += MoveInSecondSwatches;
+			thirdSwatchList = new ColorSwatchGrid.ContextMenuSwatchGrid(this, 8, 0);
 			thirdSwatchList.Margin = listPadding;
-			thirdSwatchList.ly7n(NxQk.KmAT);
+			thirdSwatchList.Fills = NxQk.KmAT;
 			thirdSwatchList.Qs8T(true);
-			thirdSwatchList.r6c(AddToThirdSwatches);
-			thirdSwatchList.uy7Y(RemoveFromThirdSwatches);
-			thirdSwatchList.h6F(MoveInThirdSwatches);
+			thirdSwatchList.AddClicked += AddToThirdSwatches;
+			thirdSwatchList.FillInvoked += RemoveFromThirdSwatches;
+			thirdSwatchList.SwatchMoved += MoveInThirdSwatches;
 		}
 
 		private void AddToFirstSwatches(object sender, EventArgs e)
 		{
-			M7H.KeU list = (M7H.KeU)sender;
+			ColorSwatchGrid.ContextMenuSwatchGrid list = (ColorSwatchGrid.ContextMenuSwatchGrid)sender;
 			NxQk.zmAM.Add((hxuX.Dxup)JpZ());
-			list.ly7n(zgc.dTqw<NxQk>(NxQk.zmAM));
+			list.Fills = zgc.dTqw<NxQk>(NxQk.zmAM);
 		}
 
 		private void AddToSecondSwatches(object sender, EventArgs e)
 		{
-			M7H.KeU list = (M7H.KeU)sender;
+			ColorSwatchGrid.ContextMenuSwatchGrid list = (ColorSwatchGrid.ContextMenuSwatchGrid)sender;
 			NxQk.OmAy.Add((Gx7D.LinearGradient)JpZ());
-			list.ly7n(zgc.dTqw<NxQk>(NxQk.OmAy));
+			list.Fills = zgc.dTqw<NxQk>(NxQk.OmAy);
 		}
 
 		private void AddToThirdSwatches(object sender, EventArgs e)
 		{
-			M7H.KeU list = (M7H.KeU)sender;
+			ColorSwatchGrid.ContextMenuSwatchGrid list = (ColorSwatchGrid.ContextMenuSwatchGrid)sender;
 			NxQk.KmAT.Add((Jx7p.ThreePointGradient)JpZ());
-			list.ly7n(zgc.dTqw<NxQk>(NxQk.KmAT));
+			list.Fills = zgc.dTqw<NxQk>(NxQk.KmAT);
 		}
 
 		private void RemoveFromThirdSwatches(object sender, S2p.ValueEventArgs<NxQk> e)
 		{
-			M7H.KeU list = (M7H.KeU)sender;
+			ColorSwatchGrid.ContextMenuSwatchGrid list = (ColorSwatchGrid.ContextMenuSwatchGrid)sender;
 			NxQk.KmAT.Remove((Jx7p.ThreePointGradient)e.Value);
-			list.ly7n(NxQk.KmAT);
+			list.Fills = NxQk.KmAT;
 		}
 
 		private void RemoveFromSecondSwatches(object sender, S2p.ValueEventArgs<NxQk> e)
 		{
-			M7H.KeU list = (M7H.KeU)sender;
+			ColorSwatchGrid.ContextMenuSwatchGrid list = (ColorSwatchGrid.ContextMenuSwatchGrid)sender;
 			NxQk.OmAy.Remove((Gx7D.LinearGradient)e.Value);
-			list.ly7n(NxQk.OmAy);
+			list.Fills = NxQk.OmAy;
 		}
 
 		private void RemoveFromFirstSwatches(object sender, S2p.ValueEventArgs<NxQk> e)
 		{
-			M7H.KeU list = (M7H.KeU)sender;
+			ColorSwatchGrid.ContextMenuSwatchGrid list = (ColorSwatchGrid.ContextMenuSwatchGrid)sender;
 			NxQk.zmAM.Remove((hxuX.Dxup)e.Value);
-			list.ly7n(NxQk.zmAM);
+			list.Fills = NxQk.zmAM;
 		}
 
 		private void MoveInFirstSwatches(object sender, u2I.d25<int> e)
 		{
-			M7H.KeU list = (M7H.KeU)sender;
+			ColorSwatchGrid.ContextMenuSwatchGrid list = (ColorSwatchGrid.ContextMenuSwatchGrid)sender;
 			NxQk.zmAM.Move(e.YviA(), e.OviL());
-			list.ly7n(zgc.dTqw<NxQk>(NxQk.zmAM));
+			list.Fills = zgc.dTqw<NxQk>(NxQk.zmAM);
 		}
 
 		private void MoveInSecondSwatches(object sender, u2I.d25<int> e)
 		{
-			M7H.KeU list = (M7H.KeU)sender;
+			ColorSwatchGrid.ContextMenuSwatchGrid list = (ColorSwatchGrid.ContextMenuSwatchGrid)sender;
 			NxQk.OmAy.Move(e.YviA(), e.OviL());
-			list.ly7n(zgc.dTqw<NxQk>(NxQk.OmAy));
+			list.Fills = zgc.dTqw<NxQk>(NxQk.OmAy);
 		}
 
 		private void MoveInThirdSwatches(object sender, u2I.d25<int> e)
 		{
-			M7H.KeU list = (M7H.KeU)sender;
+			ColorSwatchGrid.ContextMenuSwatchGrid list = (ColorSwatchGrid.ContextMenuSwatchGrid)sender;
 			NxQk.KmAT.Move(e.YviA(), e.OviL());
-			list.ly7n(zgc.dTqw<NxQk>(NxQk.KmAT));
+			list.Fills = zgc.dTqw<NxQk>(NxQk.KmAT);
 		}
 
 		/// <summary>
@@ -513,12 +512,12 @@ namespace t78
 
 		private void ApplyColor(NxAU color)
 		{
-			stopEditor.XXS(color, xp5());
+			stopEditor.SetSelectedStopColor(color, xp5());
 			CommitFill(GetStopFill());
 			EpM();
 			// Recent colors get an opaque copy when SmVc is true for the color, and the color as
 			// it is otherwise.
-			recentColors.qy7L((color.SmVc() ? color.WithAlpha(255) : color));
+			recentColors.BaseColor = (color.SmVc() ? color.WithAlpha(255) : color);
 		}
 
 		private void OnSwatchClicked(object sender, EventArgs e)
@@ -527,7 +526,7 @@ namespace t78
 			{
 				return;
 			}
-			SelectFill(((M7H)sender).o6I());
+			SelectFill(((ColorSwatchGrid)sender).SelectedFill);
 		}
 
 		/// <summary>
@@ -548,9 +547,9 @@ namespace t78
 		{
 			if (OpV())
 			{
-				return stopEditor.FAJ();
+				return stopEditor.LinearGradient;
 			}
-			return stopEditor.SAq();
+			return stopEditor.RadialGradient;
 		}
 
 		/// <summary>
@@ -563,7 +562,7 @@ namespace t78
 			{
 				return;
 			}
-			WxQE selectedStop = stopEditor.dAv();
+			WxQE selectedStop = stopEditor.SelectedStop;
 			if (selectedStop != null)
 			{
 				colorPicker.wrG(selectedStop.Color);
@@ -577,7 +576,7 @@ namespace t78
 			{
 				return;
 			}
-			WxQE otherStop = stopEditor.TXV();
+			WxQE otherStop = stopEditor.GetLastStop();
 			if (otherStop != null)
 			{
 				colorPicker.wrG(otherStop.Color);
@@ -639,13 +638,13 @@ namespace t78
 			NxAU color = fill.Color;
 			if (vpN())
 			{
-				WxQE selectedStop = stopEditor?.dAv();
+				WxQE selectedStop = stopEditor?.SelectedStop;
 				if (selectedStop != null)
 				{
 					color = selectedStop.Color;
 				}
 			}
-			recentColors.qy7L(color);
+			recentColors.BaseColor = color;
 			CommitFill(fill);
 		}
 
@@ -673,7 +672,7 @@ namespace t78
 			lUN scope = lUN.kTWc(SetSuppressedForStops, WXK);
 			try
 			{
-				stopEditor.cXz(((LxQh.JxQc)fill).DmA4());
+				stopEditor.Stops = ((LxQh.JxQc)fill).DmA4();
 				Ppv(fill);
 			}
 			finally
@@ -755,14 +754,14 @@ namespace t78
 			stopEditor.Visible = vpN();
 			if (vpN())
 			{
-				stopEditor.GX2(xp5());
+				stopEditor.SetRotateButtonHidden(xp5());
 				eph(false);
 			}
 			else if (qpx() != null && !qpx().IsTransparent)
 			{
 				colorPicker.wrG(qpx().Color);
 			}
-			M7H.KeU list;
+			ColorSwatchGrid.ContextMenuSwatchGrid list;
 			// Mode 0 shows the first swatch list and mode 1 the second; any other index, including
 			// an unset selector, falls through to the third.
 			if (Np9())
@@ -796,7 +795,7 @@ namespace t78
 			Focus();
 		}
 
-		private void ShowSwatchList(M7H list)
+		private void ShowSwatchList(ColorSwatchGrid list)
 		{
 			swatchSection.PEC(list);
 		}
@@ -817,7 +816,7 @@ namespace t78
 		/// </summary>
 		private void UpdateModeFlags()
 		{
-			stopEditor.lXe(OpV(), xp5());
+			stopEditor.UpdateFocusPoint(OpV(), xp5());
 			SetFirstModeActive(modeSelector.sskJ() == 0);
 			SetSecondModeActive(modeSelector.sskJ() == 1);
 			SetThirdModeActive(modeSelector.sskJ() == 2);
@@ -828,7 +827,7 @@ namespace t78
 
 		public bool DpJ()
 		{
-			if (stopEditor.Visible && stopEditor.JXc())
+			if (stopEditor.Visible && stopEditor.RemoveSelectedStop())
 			{
 				return true;
 			}

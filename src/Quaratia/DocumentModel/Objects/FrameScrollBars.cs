@@ -3,8 +3,9 @@ namespace Quaratia.DocumentModel.Objects
     public enum FrameScrollBars
     {
         /// <summary>
-        /// Numbering starts at 1, so a zeroed value matches no member.
+        /// The zeroed value: no scroll bar setting given.
         /// </summary>
+        None = 0,
         Auto = 1,
         Scroll,
         Hidden
