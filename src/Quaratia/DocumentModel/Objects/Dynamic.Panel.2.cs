@@ -19,8 +19,8 @@ namespace Quaratia.DocumentModel.Objects
     /// The members of DynamicPanel that wait on pieces the tree lacks (a CoreProperty/StyleNotation
     /// override store, EditContext/Operation/StyleOperation edits, PackageReference/IPackageEntry/
     /// PanelStateRegistry loading, Project/ChangeSet change log, ObjectHelper, RenderHelper,
-    /// BoxRenderer, MaskColors, the Shape/RotatedRect geometry, awv's SkipDiagramObjects and
-    /// SuppressSendToDocument, and the diagram members RefreshLayout, ClearCache, IsAffectedBy,
+    /// BoxRenderer, MaskColors, awv's SkipDiagramObjects and
+    /// SuppressSendToDocument, and the diagram members RefreshLayout, IsAffectedBy,
     /// GetShapes, GetClipRegions, GetPinnedObjects...) or override members build C's oJ2 does not
     /// have; out of build until those exist.
     /// </summary>
@@ -95,7 +95,7 @@ namespace Quaratia.DocumentModel.Objects
             // The current state is updated first. It is then updated again inside the loop, while
             // sending to the document is suppressed; the Union also covers a current state that is
             // not in the list.
-            CurrentPanelState.Update(info);
+            CurrentPanelState.StateDiagram.Update(info);
 
             if (!info.SkipDiagramObjects)
             {
@@ -103,7 +103,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     foreach (var state in PanelStates.Union(new[] { CurrentPanelState }))
                     {
-                        state.Update(info);
+                        state.StateDiagram.Update(info);
                     }
                 }
             }
@@ -133,19 +133,10 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                InvalidateRendering(false, true);
+                u0hF(false, true);
             }
 
             return changed;
-        }
-
-        /// <summary>
-        /// Clears the caches of this object and of all panel diagrams.
-        /// </summary>
-        public override void u0hF(bool layout = true, bool states = true)
-        {
-            base.u0hF(layout, states);
-            PanelDiagrams.ToList().ForEach(panelDiagram => panelDiagram.ClearCache());
         }
 
         /// <summary>
@@ -197,7 +188,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Gets the shapes of this panel, enlarged by the outer shadow when requested.
         /// </summary>
-        protected override IEnumerable<Shape> GetShapes(bool shadow, bool includeStyles, bool includeText, bool includeBehavior, bool ignoreFixedPosition)
+        protected override IEnumerable<nxqb.IPointQuad> EnclosingRectsInternal(bool shadow, bool includeStyles, bool includeText, bool includeBehavior, bool ignoreFixedPosition)
         {
             // A fixed panel has no shapes unless the fixed position is ignored.
             if (ignoreFixedPosition || !IsFixed)
@@ -208,33 +199,29 @@ namespace Quaratia.DocumentModel.Objects
                 if (!FitToContent)
                 {
                     var outerShadow = ((yxda.Cxdq<Uxqk.uxqN>)CurrentPanelDiagram.HCcN().tmkA()).Value;
-                    return base.GetShapes(shadow, includeStyles, includeText, includeBehavior, ignoreFixedPosition).Select(r => AdjustShapeForShadow(shadow, outerShadow, r));
+                    return base.EnclosingRectsInternal(shadow, includeStyles, includeText, includeBehavior, ignoreFixedPosition).Select(r => AdjustShapeForShadow(shadow, outerShadow, r));
                 }
                 return CurrentPanelDiagram.GetShapes(shadow, includeStyles, false, false, false);
             }
 
-            return Enumerable.Empty<Shape>();
+            return Enumerable.Empty<nxqb.IPointQuad>();
         }
 
         /// <summary>
         /// Enlarges the specified shape by the outer shadow, keeping its rotation.
         /// </summary>
-        internal static Shape AdjustShapeForShadow(bool shadow, Uxqk.uxqN outerShadow, object shape)
+        internal static nxqb.IPointQuad AdjustShapeForShadow(bool shadow, Uxqk.uxqN outerShadow, nxqb.IPointQuad shape)
         {
             // Without a shadow, or with the shadow off, the shape is returned unchanged. Otherwise
-            // the bounds are enlarged, and the rotation is kept as a RotatedRect when it is not
-            // zero.
+            // the bounds are enlarged, and the rotation is kept (YWyU gives a plain rect when it
+            // is zero).
             if (!shadow || !outerShadow.On)
             {
-                return (Shape)shape;
+                return shape;
             }
 
-            var inflated = YJv.oJ2.w0h2(((Shape)shape).GetBounds(), outerShadow, 0d);
-            if (MathUtil.IsZero(((Shape)shape).Rotation))
-            {
-                return (Shape)inflated;
-            }
-            return new RotatedRect(inflated, ((Shape)shape).Rotation);
+            var inflated = YJv.oJ2.w0h2(shape.BoundingRect, outerShadow, 0d);
+            return SxqS.SxqM.YWyU(inflated, shape.Rotation);
         }
 
         protected override Size RenderedSize(Size size)
@@ -350,7 +337,7 @@ namespace Quaratia.DocumentModel.Objects
             if (context.w0uY() && previousIndex != 0)
             {
                 CurrentPanelIndex = 0;
-                InvalidateRendering(true, true);
+                u0hF(true, true);
             }
 
             var gfx = context.Document;
@@ -360,7 +347,7 @@ namespace Quaratia.DocumentModel.Objects
             // An empty state is still drawn for exports and thumbnails, so that the panel keeps
             // its box there. In the live editor an empty state is skipped, and only the mask path
             // below may draw it.
-            bool shouldDraw = !currentPanelDiagram.IsEmpty() || context.w0uY() || context.T0uz();
+            bool shouldDraw = !Wgh.zgc.IsEmpty(currentPanelDiagram.DiagramObjects) || context.w0uY() || context.T0uz();
 
             if (shouldDraw && (Visible || IsForcedVisible(context)))
             {
@@ -389,7 +376,7 @@ namespace Quaratia.DocumentModel.Objects
                         // The fill bounds come in absolute coordinates. They are shifted by this
                         // object's absolute offset so that gradients and images line up with the
                         // panel.
-                        fill.MWvs = fill.MWvs.Value - GetAbsoluteOffset(null);
+                        fill.MWvs = fill.MWvs.Value - OffsetToEditorDiagram(null);
                     }
 
                     boxRenderer.Render(fill, Color.Transparent().WithOpacity(1d), style.Rmkb().Value, null, false, true);
@@ -407,7 +394,7 @@ namespace Quaratia.DocumentModel.Objects
                     }
                     else
                     {
-                        gfx.UCx7(Bounds() + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx) - GetAbsoluteOffset(null), Quaratia.Platform.Drawing.CombineMode.Replace);
+                        gfx.UCx7(Bounds() + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx) - OffsetToEditorDiagram(null), Quaratia.Platform.Drawing.CombineMode.Replace);
                     }
 
                     // The contents are drawn in panel-relative coordinates, so the target is moved
@@ -421,7 +408,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     // The border is drawn in a second pass, after the contents. This keeps the
                     // border on top of the child objects instead of under them.
-                    var border = DiagramObject.CreateBorderPaint(rect, borderWidth, Quaratia.Platform.BoxModel.BorderBox, style.emkS().Value, LineStyle.Solid);
+                    var border = y0Mw(rect, borderWidth, Quaratia.Platform.BoxModel.BorderBox, style.emkS().Value, LineStyle.Solid);
                     boxRenderer.Render(fill, border, style.Rmkb().Value, null, true, false);
                 }
 
@@ -430,7 +417,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // This runs outside the visibility check above. A hidden panel that is not empty still
             // reaches RenderMaskedState, which draws the hidden-object mask when that is enabled.
-            if (!currentPanelDiagram.IsEmpty())
+            if (!Wgh.zgc.IsEmpty(currentPanelDiagram.DiagramObjects))
             {
                 RenderMaskedState(context, rect, false);
             }
@@ -443,7 +430,7 @@ namespace Quaratia.DocumentModel.Objects
             if (context.w0uY() && previousIndex != 0)
             {
                 CurrentPanelIndex = previousIndex;
-                InvalidateRendering(true, true);
+                u0hF(true, true);
             }
         }
 
@@ -466,9 +453,9 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// Renders the masks of this panel.
+        /// Renders the masks of this panel while it is hidden.
         /// </summary>
-        public override void RenderOverlays(RenderContext context)
+        public override void RenderInvisible(RenderContext context)
         {
             RenderMaskedState(context, Rect, true);
         }
@@ -487,16 +474,16 @@ namespace Quaratia.DocumentModel.Objects
             }
             else if (context.MaskHiddenObjects)
             {
-                context.Document.tCym((Brush)DiagramObject.HiddenMaskBrush, rect + DYNAMIC_PANEL_PADDING);
+                context.Document.tCym(J0s1, rect + DYNAMIC_PANEL_PADDING);
             }
 
-            if (DebugSettings.ShowObjectBounds)
+            if (a3j.f3C.kTEF)
             {
                 // The debug overlay is drawn with a layer shifted by the negative location, so it
                 // is placed in panel-relative space.
                 using (exQj.dxQC.km68(context.Document, -Location, double.NaN, double.NaN))
                 {
-                    RenderDebugOverlay(context.Document);
+                    PaintBoxModel(context.Document);
                 }
             }
         }
@@ -591,13 +578,12 @@ namespace Quaratia.DocumentModel.Objects
             rect = rect + DYNAMIC_PANEL_PADDING;
             var style = panelDiagram.HCcN();
 
-            var solidFill = style.omkZ().Value as SolidFill;
+            var solidFill = style.omkZ().Value as hxuX.Dxup;
             if (solidFill != null)
             {
-                using (DisposableAction.Toggle(value => gfx.SetAntialias(value), false))
-                {
-                    gfx.tCym((Brush)new SolidBrush(solidFill.Color), rect);
-                }
+                // Build C's canvas has no antialias switch; the readable twin turned it off for
+                // this fill.
+                gfx.tCym(new bxAi.MxAy(solidFill.Color), rect);
             }
 
             var image = style.Rmkb().Value;
@@ -613,7 +599,7 @@ namespace Quaratia.DocumentModel.Objects
                 // changes, and reused otherwise.
                 if (m_backgroundImage == null || m_backgroundImageKey != image.GetHash() || m_backgroundImageRepeat != repeat)
                 {
-                    m_backgroundImage = exQj.dxQC.WmrD<Rxx1.cxx5>(style, ObjectHelper.GetOwnerState(this).GetStyle(), false);
+                    m_backgroundImage = exQj.dxQC.WmrD<Rxx1.cxx5>(style, M0TD().i0wY(), false);
                     m_backgroundImageKey = image.GetHash();
                     m_backgroundImageRepeat = repeat;
                 }
@@ -640,7 +626,7 @@ namespace Quaratia.DocumentModel.Objects
             using (exQj.dxQC.wm69(gfx, clipRect + exQj.dxQC.jmrm(DYNAMIC_PANEL_PADDING, gfx), Quaratia.Platform.Drawing.CombineMode.Intersect, default(Point)))
             {
                 Rect imageRect = exQj.dxQC.AmrC<Rxx1.cxx5>(rect, style, image.Size);
-                image.Draw(gfx, imageRect, 1d, ImageCache);
+                image.Draw(gfx, imageRect, 1d);
             }
         }
 
@@ -666,7 +652,7 @@ namespace Quaratia.DocumentModel.Objects
                 // directly, without add events, and unknown or null entries are created through
                 // AddPanelState so that their add events fire.
                 m_PanelStates.Clear();
-                InvalidateRendering(false, true);
+                u0hF(false, true);
 
                 var addedStates = new List<Pair<PanelState, string>>();
                 foreach (var entry in states)

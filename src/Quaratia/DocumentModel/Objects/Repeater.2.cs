@@ -22,19 +22,18 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// The members of Repeater that wait on pieces the tree lacks; out of build until those exist:
     /// the model base's ResetState/ResetStateCore (the override below), OnAttached,
-    /// ResetStylesForView, FullBounds/Bounds, Paint/PaintMasks/PaintOverlays, IsVisible,
+    /// ResetStylesForView, Paint/PaintMasks/PaintOverlays, IsVisible,
     /// IgnoresVisibility and MaskFill (build C's oJ2 has none of them);
     /// IxEvaluator.RestoreBackupStylesheetProperties; the object-collection bounds ApparentBounds
-    /// (with placeholder and mask options) and AllObjects; ISubdiagram; the document's repeater
+    /// (with placeholder and mask options); ISubdiagram; the document's repeater
     /// index (GetRepeaterIndex, AdaptiveViewUtils); the paint API (PaintContext, IPaperCanvas,
     /// PaperCanvas, Skin, Shape.CreateBox, LinePen, SolidFill, SolidColorBrush, RectUtils);
     /// the style-element names UnaryKeys.* and the item-reference and function names
     /// ItemExpressions/FunctionNames (hidden strings), ExxI's CopyFrom/Empty/Overrides/
     /// ModifyBeyondBase and the chain's Flatten; the data set's InsertColumn (DTj5),
     /// GetUnusedColumnNames (wTj6), RegisterImage (VTj3) and CreateValueFromWidget, which need
-    /// hidden strings, and a concrete BJY (abstract while its TypeName is left out); the
-    /// set-image / set-function action members AddTarget, SetImage, SetExpression,
-    /// GetExpression, HasTarget, SupportedTypeNames. Members that only call these (the layout
+    /// hidden strings, and a concrete BJY (abstract while its TypeName is left out);
+    /// IxSetImageAction.SupportedTypeNames. Members that only call these (the layout
     /// pass CalculateItemRects and its caches, the adaptive style chain
     /// built on AdaptiveRepeaterStyle, Data/OnDataChanged) come along.
     /// </summary>
@@ -323,7 +322,7 @@ namespace Quaratia.DocumentModel.Objects
             if (!BaseDiagram.t0wr())
                 return base.InvalidRect(includeState);
 
-            return GetContentBounds(true, false) + LocationIn(null);
+            return GetContentBounds(true, false) + OffsetToEditorDiagram(null);
         }
 
         public Rect GetContentBounds(bool offsetToLocation = true, bool wantsMask = false)
@@ -341,7 +340,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             var options = context.GetRenderOptions();
             if (options.ClipBounds.HasValue)
-                options.ClipBounds = options.ClipBounds.Value - LocationIn(null);
+                options.ClipBounds = options.ClipBounds.Value - OffsetToEditorDiagram(null);
 
             PaintBackground(context.GetGraphics(), bounds, true, true);
 
@@ -350,7 +349,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public gxqi.Qxqy FitBoundingRectInEditor()
         {
-            gxqi.Qxqy all = GetContentBounds(true, false) + LocationIn(null);
+            gxqi.Qxqy all = GetContentBounds(true, false) + OffsetToEditorDiagram(null);
 
             if (OpenChildContainer != null)
                 all = exQj.dxQC.Em6r(all, OpenChildContainer.FitBoundingRectInEditor(), true);
@@ -366,7 +365,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override IEnumerable<Gxd9.MxdE> SubObjects => BaseDiagram.DiagramObjects.AllObjects(null, false);
+        public override IEnumerable<Gxd9.MxdE> SubObjects => BaseDiagram.L0wy();
 
         public override void Dispose()
         {
@@ -480,20 +479,20 @@ namespace Quaratia.DocumentModel.Objects
             return all.pWMe();
         }
 
-        protected override IEnumerable<Bounds> FullBounds(bool shadow, bool border, bool footnote, bool hidden, bool fixedPosition)
+        protected override IEnumerable<nxqb.IPointQuad> EnclosingRectsInternal(bool shadow, bool border, bool footnote, bool hidden, bool fixedPosition)
         {
             // An empty or nested repeater also yields the base widget bounds. The item bounds
             // below are still yielded after them.
             if (!PlacedObjects.Any() || IsInnerRepeater)
             {
-                foreach (Bounds bounds in base.FullBounds(shadow, border, footnote, hidden, fixedPosition))
+                foreach (nxqb.IPointQuad bounds in base.EnclosingRectsInternal(shadow, border, footnote, hidden, fixedPosition))
                     yield return bounds;
             }
 
             if (CachedItemRects == null)
                 CalculateItemRects(true, null, false);
 
-            yield return (Bounds)Rect;
+            yield return (nxqb.IPointQuad)Rect;
 
             if (shadow)
             {
@@ -501,7 +500,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (RenderLimit.HasValue)
                     invalidationBounds = invalidationBounds.Take(RenderLimit.Value);
 
-                yield return (Bounds)(exQj.dxQC.sm6X(invalidationBounds, true) + LocationInDiagram);
+                yield return (nxqb.IPointQuad)(exQj.dxQC.sm6X(invalidationBounds, true) + LocationInDiagram);
             }
             else
             {
@@ -509,11 +508,11 @@ namespace Quaratia.DocumentModel.Objects
                 if (RenderLimit.HasValue)
                     itemRects = itemRects.Take(RenderLimit.Value);
 
-                yield return (Bounds)(exQj.dxQC.sm6X(itemRects, true) + LocationInDiagram);
+                yield return (nxqb.IPointQuad)(exQj.dxQC.sm6X(itemRects, true) + LocationInDiagram);
             }
 
             if (footnote)
-                yield return (Bounds)c0h5(new List<oP8.sPq<string, Rect>>(), false);
+                yield return (nxqb.IPointQuad)c0h5(new List<oP8.sPq<string, Rect>>(), false);
         }
 
         internal override void ResetStateCore(bool resetValues = true, bool recursive = true)
@@ -1068,15 +1067,15 @@ namespace Quaratia.DocumentModel.Objects
         private void AddSetImageAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode)
         {
             var action = new IxSetImageAction(Vmsi());
-            action.AddTarget(column.FTA3());
+            action.AddPath(column.FTA3());
             IxMap.A01L(null, caseNode, 0, action);
-            action.SetImage(column.FTA3(), IxStyleState.Normal, ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix, null);
+            action.SetLiteral(column.FTA3(), IxStyleState.Normal, ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix, null);
         }
 
         private void AddSetFunctionAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode, bool isText)
         {
             var action = new IxActionSetFunction(Vmsi(), isText ? FunctionNames.SetText : FunctionNames.SetSelected);
-            action.AddTarget(column.FTA3());
+            action.AddPath(column.FTA3());
             IxMap.A01L(null, caseNode, 0, action);
 
             var call = new FCall(Vmsi())
@@ -1091,7 +1090,7 @@ namespace Quaratia.DocumentModel.Objects
             if (!isText)
                 call.AddArg(new BooleanLiteral(Vmsi(), true));
 
-            action.SetExpression(column.FTA3(), call);
+            action.ReplaceSubExpression(column.FTA3(), call);
         }
 
         private void AddItemLoadAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode, DiagramObject widget)
@@ -1155,7 +1154,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 if (action is IxActionSetFunction setFunction)
                 {
-                    FCall call = setFunction.GetExpression(column.FTA3()) as FCall;
+                    FCall call = setFunction.GetExpr(column.FTA3()) as FCall;
                     if (call == null || call.ArgCount < 2)
                         continue;
 
@@ -1167,10 +1166,10 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 else if (action is IxSetImageAction setImage)
                 {
-                    if (!setImage.HasTarget(column.FTA3()))
+                    if (!setImage.ContainsPath(column.FTA3()))
                         continue;
 
-                    string image = setImage.GetImage(column.FTA3(), IxStyleState.Normal);
+                    string image = setImage.GetImage(column.FTA3(), IxStyleState.Normal)?.LiteralTextValue;
 
                     if (image != null && image.Equals(itemReference))
                         IxMap.a0Kw(child);

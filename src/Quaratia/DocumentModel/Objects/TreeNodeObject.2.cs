@@ -8,6 +8,7 @@ namespace Quaratia.DocumentModel.Objects {
 	using Quaratia.Constants;
 	using Quaratia.Platform;
 	using Quaratia.Platform.Controls;
+	using Quaratia.Platform.ObjectPersistanceContext;
 	using Quaratia.Utils;
 	using DSize = global::Quaratia.SizeD;
 	using DRect = gxqi.Qxqy;
@@ -15,11 +16,11 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// The tree node's members that wait on pieces the tree lacks: the readable style layer
 	/// (SProperties, RAttributes, StyleVal, PropertyBag, ValueSet), the interactive value list, the
-	/// document versions, the editor page, the composition interface, and base members of the
+	/// document versions, the editor page, and base members of the
 	/// readable DiagramObject that build C's oJ2 does not have (CalculateSize, StyleReset,
-	/// GetRenderRequirements, UsesTokens, OnChanged, CopyFrom, ...).
+	/// GetRenderRequirements, UsesTokens, OnChanged, ...).
 	/// </summary>
-	public partial class TreeNodeObject : IHasStyle, IHasCompositionInternal {
+	public partial class TreeNodeObject {
 		/// <summary>
 		/// Reproduces the node from the node of another TreeNodeObject.
 		/// </summary>
@@ -27,7 +28,7 @@ namespace Quaratia.DocumentModel.Objects {
 		public void CopyNodeState(TreeNodeObject source) {
 			IconImageBox.Image = source.IconImageBox.Image;
 
-			CopyFrom(source, false);
+			k0MV(source, false);
 		}
 
 		protected override DSize CalculateSize(DSize size)
@@ -82,7 +83,7 @@ namespace Quaratia.DocumentModel.Objects {
 					yield return item2;
 	            }
 			}
-			foreach (var item in ChildNodes.FlatMap(node => node.GetRenderRequirements(), false))
+			foreach (var item in Wgh.zgc.ATqM(ChildNodes, node => node.GetRenderRequirements(), false))
             {
 				yield return item;
             }
@@ -173,7 +174,7 @@ namespace Quaratia.DocumentModel.Objects {
 						return ObjectsCollectionClass.GetBaseEdit(style);
 					return null;
                 }
-				var styleVals = style.GetEdit(SProperties.ForNodes(Descendants.FirstOrDefaultNamed("RectangleText", null).Props, false), Descendants.Capabilities());
+				var styleVals = style.GetEdit(SProperties.ForNodes(Descendants.FirstOrDefaultNamed("RectangleText", null).Props, false), LJz.DiagramObjectExtensions.Capabilities(Descendants));
 				styleVals.AddRange(style.GetEdit(SProperties.ToStyleValues(EnumerateProperties()), Capabilities));
 				return styleVals;
             }
@@ -203,8 +204,8 @@ namespace Quaratia.DocumentModel.Objects {
 		/// Handles style changes and refreshes the view if needed
 		/// </summary>
 		/// <param name="style">Properties to be set</param>
-		/// <param name="suspendRefresh"></param>
-		public override void SetStyle(PropertyBag<object> style, bool suspendRefresh = false)
+		/// <param name="applyBaseStyle">Passed on to the base.</param>
+		public override void SetStyle(IEnumerable<dxd7.PropertyValue> style, bool applyBaseStyle = false)
 		{
 			// Skips the text refresh during state-style changes and while UpdateText is already
 			// running, which would otherwise recurse.
@@ -213,7 +214,7 @@ namespace Quaratia.DocumentModel.Objects {
 				UpdateText();
 			}
 
-			base.SetStyle(style, suspendRefresh);
+			base.SetStyle(style, applyBaseStyle);
 		}
 
 		/// <summary>
@@ -274,8 +275,6 @@ namespace Quaratia.DocumentModel.Objects {
 				}
 			}
 		}
-
-		Guid IHasCompositionInternal.CompositionId => EmsJ();
 	}
 }
 #pragma warning restore 1591
