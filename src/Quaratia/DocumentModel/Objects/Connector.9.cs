@@ -23,10 +23,9 @@ namespace Quaratia.DocumentModel.Objects
 {
     // The members of the readable connector half Connector.2.cs that wait on pieces no build of
     // the tree holds: the segment refresh TyaU, the hit and sizing rects (gyac, jyaN, MyaV, wylZ),
-    // the curve controls Yya7 and curve painter oya6/rI8k, the path sources hyah and xyax, the
-    // label guard JyaT/nVDP and Rylm, ConnectorType.j1RH, xxAf.YA01/aA0U,
-    // I2u.g175 and the style-chain call W1pR/k1JV; and from Connector.6.cs the closure struct aqs
-    // and the instance ps5d. Kept apart so the rest of the class can compile.
+    // the curve painter oya6/rI8k, the path sources hyah and xyax, the label guard JyaT/nVDP,
+    // the style-chain call W1pR/k1JV and the handle bounds GetStartHandleBounds/GetEndHandleBounds.
+    // Kept apart so the rest of the class can compile.
     public partial class Connector
     {
         /// <summary>The arrow rectangles of the two ends (start, end) must be rebuilt.</summary>
@@ -38,7 +37,7 @@ namespace Quaratia.DocumentModel.Objects
         private void Rylf()
         {
             if (ConnType.p1Rb())
-                Rylm(MiddlePoint);
+                SetOverriddenMiddlePoint(MiddlePoint);
         }
 
         public override void Move(Point offset, IEnumerable<YJv.oJ2> coll, bool editAllAdaptive = false, bool blockReflow = false, bool updateInvalidate = true)
@@ -167,7 +166,7 @@ namespace Quaratia.DocumentModel.Objects
             if (global::MelsaVan.StringExtensions.IsEmpty(Text))
                 return RectangleD.rWyH;
 
-            var txtSize = AttributedString.g175(LineHeightOptions.Browser);
+            var txtSize = AttributedString.tv49(LineHeightOptions.Browser);
 
             var rlms = RichTextPanel.RectInDiagram;
             // The label box is capped at the panel width plus a 20 margin and is centred in the
@@ -266,7 +265,7 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         DrawPaths(hyah(), renderTarget, blocker, rlms);
                     }
-                    else if (ConnType.j1RH())
+                    else if (ConnType == ConnectorType.RoundedTurn)
                     {
                         DrawPaths(BuildPath(), renderTarget, blocker, rlms);
                     }
@@ -304,7 +303,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // A curve that fails either of these checks is drawn as a plain start-to-end line,
                 // which avoids the label clipping on the curve.
-                if (curve.YA01() || curve.aA0U())
+                if (curve.kmnC() || curve.Smnb())
                 {
                     var line = new LineSegment(curve.kWTe, curve.VWT5);
                     var lines = new List<Line>();
@@ -347,8 +346,8 @@ namespace Quaratia.DocumentModel.Objects
 
         private LxAn.xxAf ryla()
         {
-            var controls = Yya7;
-            return new LxAn.xxAf(StartPoint, controls.HAB1, controls.PABU, EndPoint, 0);
+            var controls = directOverriddenMiddlePointD;
+            return new LxAn.xxAf(StartPoint, controls.FirstControlPoint, controls.SecondControlPoint, EndPoint, 0);
         }
 
         protected override void PropChangedInternal(uv8.Tvu<Quaratia.Constants.PName> dict, bool updateRtp = true)
@@ -364,20 +363,5 @@ namespace Quaratia.DocumentModel.Objects
             yield return GetStartHandleBounds();
             yield return GetEndHandleBounds();
         }
-
-        // from Connector.6.cs: members made from build A's compiler-generated closure (aqs) and
-        // cached instance (ps5d), which no build of the tree holds; nothing calls them.
-        /// <summary>
-        /// Wraps the path's segment list without copying, so changes made through the result reach
-        /// segmentPath.segments.
-        /// </summary>
-        private static List<List<global::PathGeometry.PathSegment>> ToSegmentLists(ref aqs segmentPath)
-        {
-            var list = new List<List<global::PathGeometry.PathSegment>>();
-            list.Add(segmentPath.segments);
-            return list;
-        }
-        internal static bool IsInstanceUnset() => ps5d == null;
-        internal static Connector GetInstance() => ps5d;
     }
 }

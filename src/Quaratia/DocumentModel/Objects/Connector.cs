@@ -43,13 +43,6 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool anchorsDetached;
 
-        private readonly ConnectorEndpoint[] directSegments;
-
-        /// <summary>
-        ///     Gets the drawing style of this shape only.
-        /// </summary>
-        private readonly ConnectorStyle connStyle;
-
         private RichTextPanel richTextPanel;
 
         public bool IsMarked;
@@ -135,16 +128,8 @@ namespace Quaratia.DocumentModel.Objects
             // The middle point starts unset and not overridden, so the first reflow places it by
             // default.
             directOverriddenMiddlePointD = new ConnectorOverriddenMiddlePointD(PointD.NaN, false);
-            // One slot for each end of the connector.
-            directSegments = new ConnectorEndpoint[2];
             segments = new List<ConnectorSegment>();
             Initialized = false;
-
-            connStyle = new ConnectorStyle
-            {
-                BoxModel = FullBox,
-                LineJoin = LineJoin.Round
-            };
 
             InitOutlineBounds();
 
@@ -228,15 +213,6 @@ namespace Quaratia.DocumentModel.Objects
             RecalculateSegments();
             InvalidateArea();
             geometryDirty = true;
-        }
-
-        /// <inheritdoc />
-        public override void InvalidateOutlines(InvalidationArgs<object> invalidation, bool doPanelic = false)
-        {
-            // The flag is set before the base call, so any work triggered by the base sees the
-            // geometry as stale.
-            geometryDirty = true;
-            base.InvalidateOutlines(invalidation, doPanelic);
         }
 
         #endregion
@@ -402,18 +378,18 @@ namespace Quaratia.DocumentModel.Objects
         /// <param name="object">The <see cref="YJv.oJ2" /></param>
         private void AttachHandlers(YJv.oJ2 @object)
         {
-            @object.InvalidLayout += OnConnectedObjectChanged;
-            @object.Resized += OnConnectedObjectChanged;
-            @object.ConnectorPointsChanged += OnConnectedObjectChanged;
-            @object.DetachedStateChanged += OnConnectedObjectChanged;
+            @object.InvalidLayout += kylW;
+            @object.Resized += kylW;
+            @object.ConnectorPointsChanged += kylW;
+            @object.DetachedStateChanged += kylW;
         }
 
         private void DetachHandlers(YJv.oJ2 @object)
         {
-            @object.InvalidLayout -= OnConnectedObjectChanged;
-            @object.Resized -= OnConnectedObjectChanged;
-            @object.ConnectorPointsChanged -= OnConnectedObjectChanged;
-            @object.DetachedStateChanged -= OnConnectedObjectChanged;
+            @object.InvalidLayout -= kylW;
+            @object.Resized -= kylW;
+            @object.ConnectorPointsChanged -= kylW;
+            @object.DetachedStateChanged -= kylW;
         }
 
         public Guid StartConnectorName
@@ -561,10 +537,10 @@ namespace Quaratia.DocumentModel.Objects
         {
             // The old bounds are invalidated before the control points change, and the bounds are
             // updated after the new override is stored.
-            InvalidateBounds(true, true);
+            u0hF(true, true);
             GetControlPoints(StartPoint, EndPoint, middlePoint, out var firstControlPoint, out var secondControlPoint);
             directOverriddenMiddlePointD = new ConnectorOverriddenMiddlePointD(middlePoint, firstControlPoint, secondControlPoint, true);
-            UpdateBounds();
+            UpdateRect();
         }
 
         public static void GetControlPoints(PointD startPoint, PointD endPoint, PointD middlePoint, out PointD firstControlPoint, out PointD secondControlPoint)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.Interaction.Events;
 using Quaratia.Platform;
 using Quaratia.Utility;
 using Quaratia.Utils;
@@ -180,14 +179,14 @@ namespace Quaratia.DocumentModel.Objects
 
     private global::Geometry.Vector2D PointFor(InflectionPoint inflection)
     {
-      return new global::Geometry.Vector2D(xCoord[inflection.x].X, yCoord[inflection.y].Y);
+      return new global::Geometry.Vector2D(vLines[inflection.x].X, hLines[inflection.y].Y);
     }
 
     private short IndexOfY(double y)
     {
-      for (var i = 0; i < yCoord.Count; i++)
+      for (var i = 0; i < hLines.Count; i++)
       {
-        if (Math.Abs(yCoord[i].Y - y) < 0.01)
+        if (Math.Abs(hLines[i].Y - y) < 0.01)
         {
           return (short) i;
         }
@@ -199,9 +198,9 @@ namespace Quaratia.DocumentModel.Objects
 
     private short IndexOfX(double x)
     {
-      for (var i = 0; i < xCoord.Count; i++)
+      for (var i = 0; i < vLines.Count; i++)
       {
-        if (Math.Abs(xCoord[i].X - x) < 0.01)
+        if (Math.Abs(vLines[i].X - x) < 0.01)
         {
           return (short) i;
         }
@@ -237,11 +236,11 @@ namespace Quaratia.DocumentModel.Objects
       {
         // Raising the distance to the power 1.1 makes one long run cost more than the same length
         // split up; a run of 100 units costs 158, not 100.
-        cost += (int) Math.Pow(Math.Abs(yCoord[point.y].Y - yCoord[turnPoint.y].Y), 1.1);
+        cost += (int) Math.Pow(Math.Abs(hLines[point.y].Y - hLines[turnPoint.y].Y), 1.1);
       }
       if (point.x != turnPoint.x)
       {
-        cost += (int) Math.Pow(Math.Abs(xCoord[point.x].X - xCoord[turnPoint.x].X), 1.1);
+        cost += (int) Math.Pow(Math.Abs(vLines[point.x].X - vLines[turnPoint.x].X), 1.1);
       }
       if (turnStep.Arrival != lastStep.Arrival && turnIndex != 0)
       {
@@ -264,50 +263,50 @@ namespace Quaratia.DocumentModel.Objects
       return cost;
     }
 
-    private void CostHorizontal(PathStep left, ref PathStep step, bool inclusive, List<MV8j.aV89<Guid, Position>> exemption)
+    private void CostHorizontal(PathStep left, ref PathStep step, bool inclusive, List<oP8.sPq<Guid, Position>> exemption)
     {
       var higherOriginalIndex = left.Location.y;
-      var higherY = yCoord[higherOriginalIndex].IntY;
+      var higherY = hLines[higherOriginalIndex].Index;
       short newMovement = 0;
-      MinMax(left.Location.x, step.Location.x, out var x0, out var x1);
+      global::Shared.Numerics.NumberExtensions.Order(left.Location.x, step.Location.x, out var x0, out var x1);
       // The first step from the start, or a step into the end cell, also counts edges on the far
       // line; other steps stop short of it so a line is not counted twice by consecutive steps.
       var incX = inclusive ? x1 + 1 : x1;
       for (var i = x0; i < incX; i++)
       {
-        var line1 = xCoord[i];
-        if (line1.Owners == null)
+        var line1 = vLines[i];
+        if (line1.ConnectorIds == null)
         {
           foreach (var edge in line1.Edges)
           {
             // Every edge spanning the path's row is a crossing, except edges of a shape side that
             // the start or end exemption allows.
-            if (edge.From <= higherY && edge.To >= higherY
-                && !exemption.Where(pair => pair.First.Equals(edge.Owner) && (pair.Second & edge.Side) != 0).Any())
+            if (edge.StartLine <= higherY && edge.EndLine >= higherY
+                && !exemption.Where(pair => pair.First.Equals(edge.ObjectId) && (pair.Second & edge.Side) != 0).Any())
             {
               newMovement++;
             }
           }
         }
       }
-      var yOfIt = yCoord[higherOriginalIndex];
-      var x1Side = xCoord[x1].IntX;
-      var x0Side = xCoord[x0].IntX;
+      var yOfIt = hLines[higherOriginalIndex];
+      var x1Side = vLines[x1].Index;
+      var x0Side = vLines[x0].Index;
       ExpandAt(yOfIt.Edges, x1Side, x0Side, ref newMovement);
       foreach (var exemption1 in exemption)
       {
         var higher1 = higherOriginalIndex + 1;
         // A line within 10 units of the current one is treated as the same turning point, so the
         // exempt shape's adjacent side edges are also counted.
-        if (yCoord.Count > higher1 && yCoord[higher1].Y < yCoord[higherOriginalIndex].Y + 10 + 0.01) // because it is now on the turning point
+        if (hLines.Count > higher1 && hLines[higher1].Y < hLines[higherOriginalIndex].Y + 10 + 0.01) // because it is now on the turning point
         {
-          ExpandAt(yCoord[higher1].Edges.Where(edge =>
-            edge.Owner.Equals(exemption1.First) && edge.Side == Position.Bottom), x1Side, x0Side, ref newMovement);
+          ExpandAt(hLines[higher1].Edges.Where(edge =>
+            edge.ObjectId.Equals(exemption1.First) && edge.Side == Position.Bottom), x1Side, x0Side, ref newMovement);
         }
-        if (0 < higherOriginalIndex && yCoord[higherOriginalIndex].Y < yCoord[higherOriginalIndex - 1].Y + 10 + 0.01) // because it is now on the turning point
+        if (0 < higherOriginalIndex && hLines[higherOriginalIndex].Y < hLines[higherOriginalIndex - 1].Y + 10 + 0.01) // because it is now on the turning point
         {
-          ExpandAt(yCoord[higherOriginalIndex - 1].Edges.Where(edge =>
-            edge.Owner.Equals(exemption1.First) && edge.Side == Position.Top), x1Side, x0Side, ref newMovement);
+          ExpandAt(hLines[higherOriginalIndex - 1].Edges.Where(edge =>
+            edge.ObjectId.Equals(exemption1.First) && edge.Side == Position.Top), x1Side, x0Side, ref newMovement);
         }
       }
       step.Movement = newMovement;
@@ -317,48 +316,48 @@ namespace Quaratia.DocumentModel.Objects
     {
       // Each overlapping edge along the path's own line adds 2, twice a plain crossing, so running
       // along an edge is costlier than crossing it.
-      newMovement = edges.Where(edge => higherOriginalIndex > edge.From && lowerOriginalIndex <= edge.To)
+      newMovement = edges.Where(edge => higherOriginalIndex > edge.StartLine && lowerOriginalIndex <= edge.EndLine)
         .Aggregate(newMovement, (current, edge) => (short) (current + 2));
     }
 
-    private void CostVertical(PathStep left, ref PathStep step, bool inclusive, List<MV8j.aV89<Guid, Position>> exemption)
+    private void CostVertical(PathStep left, ref PathStep step, bool inclusive, List<oP8.sPq<Guid, Position>> exemption)
     {
       var higherOriginalIndex = left.Location.x;
-      var higherX = xCoord[higherOriginalIndex].IntX;
+      var higherX = vLines[higherOriginalIndex].Index;
       short newMovement = 0;
-      MinMax(left.Location.y, step.Location.y, out var y0, out var y1);
+      global::Shared.Numerics.NumberExtensions.Order(left.Location.y, step.Location.y, out var y0, out var y1);
       var incY = inclusive ? y1 + 1 : y1;
       for (var i = y0; i < incY; i++)
       {
-        var line1 = yCoord[i];
-        if (line1.Owners == null)
+        var line1 = hLines[i];
+        if (line1.ConnectorIds == null)
         {
           foreach (var edge in line1.Edges)
           {
-            if (edge.From <= higherX && edge.To >= higherX
-                && !exemption.Where(pair => pair.First.Equals(edge.Owner) && (pair.Second & edge.Side) != 0).Any())
+            if (edge.StartLine <= higherX && edge.EndLine >= higherX
+                && !exemption.Where(pair => pair.First.Equals(edge.ObjectId) && (pair.Second & edge.Side) != 0).Any())
             {
               newMovement++;
             }
           }
         }
       }
-      var xOfIt = xCoord[higherOriginalIndex];
-      var y1Side = yCoord[y1].IntY;
-      var y0Side = yCoord[y0].IntY;
+      var xOfIt = vLines[higherOriginalIndex];
+      var y1Side = hLines[y1].Index;
+      var y0Side = hLines[y0].Index;
       ExpandAt(xOfIt.Edges, y1Side, y0Side, ref newMovement);
       foreach (var exemption1 in exemption)
       {
         var higher1 = higherOriginalIndex + 1;
-        if (xCoord.Count > higher1 && xCoord[higher1].X < xCoord[higherOriginalIndex].X + 10 + 0.01) // because it is now on the turning point
+        if (vLines.Count > higher1 && vLines[higher1].X < vLines[higherOriginalIndex].X + 10 + 0.01) // because it is now on the turning point
         {
-          ExpandAt(xCoord[higher1].Edges.Where(edge =>
-            edge.Owner.Equals(exemption1.First) && edge.Side == Position.Right), y1Side, y0Side, ref newMovement);
+          ExpandAt(vLines[higher1].Edges.Where(edge =>
+            edge.ObjectId.Equals(exemption1.First) && edge.Side == Position.Right), y1Side, y0Side, ref newMovement);
         }
-        if (0 < higherOriginalIndex && xCoord[higherOriginalIndex].X < xCoord[higherOriginalIndex - 1].X + 10 + 0.01) // because it is now on the turning point
+        if (0 < higherOriginalIndex && vLines[higherOriginalIndex].X < vLines[higherOriginalIndex - 1].X + 10 + 0.01) // because it is now on the turning point
         {
-          ExpandAt(xCoord[higherOriginalIndex - 1].Edges.Where(edge =>
-            edge.Owner.Equals(exemption1.First) && edge.Side == Position.Left), y1Side, y0Side, ref newMovement);
+          ExpandAt(vLines[higherOriginalIndex - 1].Edges.Where(edge =>
+            edge.ObjectId.Equals(exemption1.First) && edge.Side == Position.Left), y1Side, y0Side, ref newMovement);
         }
       }
       step.Movement = newMovement;
@@ -366,7 +365,7 @@ namespace Quaratia.DocumentModel.Objects
 
     private static void ExpandAt(IEnumerable<VEdge> edges, int higherOriginalIndex, int lowerOriginalIndex, ref short newMovement)
     {
-      newMovement = edges.Where(edge => higherOriginalIndex > edge.From && lowerOriginalIndex <= edge.To)
+      newMovement = edges.Where(edge => higherOriginalIndex > edge.StartLine && lowerOriginalIndex <= edge.EndLine)
         .Aggregate(newMovement, (current, edge) => (short) (current + 2));
     }
 
@@ -378,29 +377,29 @@ namespace Quaratia.DocumentModel.Objects
       var isFirst = count == 1;
       var origin = p.steps[0].Location;
       var current = left.Location;
-      var exemptions = new List<MV8j.aV89<Guid, Position>>();
+      var exemptions = new List<oP8.sPq<Guid, Position>>();
       // Runs still aligned with the start or end point may cross that shape only on its attached
       // side, so those sides are exempted from crossing counts.
       if (parameters.StartObject != null)
       {
         if (origin.y == current.y)
         {
-          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.StartObject.EmsJ(), parameters.StartSide & Position.FillHorizontal));
+          exemptions.Add(new oP8.sPq<Guid, Position>(parameters.StartObject.EmsJ(), parameters.StartSide & Position.FillHorizontal));
         }
         if (origin.x == current.x)
         {
-          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.StartObject.EmsJ(), parameters.StartSide & Position.FillVertical));
+          exemptions.Add(new oP8.sPq<Guid, Position>(parameters.StartObject.EmsJ(), parameters.StartSide & Position.FillVertical));
         }
       }
       if (parameters.EndObject != null)
       {
         if (blackoutPoint.y == current.y)
         {
-          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.EndObject.EmsJ(), parameters.EndSide & Position.FillHorizontal));
+          exemptions.Add(new oP8.sPq<Guid, Position>(parameters.EndObject.EmsJ(), parameters.EndSide & Position.FillHorizontal));
         }
         if (blackoutPoint.x == current.x)
         {
-          exemptions.Add(new MV8j.aV89<Guid, Position>(parameters.EndObject.EmsJ(), parameters.EndSide & Position.FillVertical));
+          exemptions.Add(new oP8.sPq<Guid, Position>(parameters.EndObject.EmsJ(), parameters.EndSide & Position.FillVertical));
         }
       }
 
@@ -422,7 +421,7 @@ namespace Quaratia.DocumentModel.Objects
       if (left.Arrival != Direction.Left)
       {
         var index = current.x;
-        if (NextVLine(parameters.Id, 1, (short) (xCoord.Count - 1), ref index))
+        if (NextVLine(parameters.Id, 1, (short) (vLines.Count - 1), ref index))
         {
           var step = new PathStep { Depth = depth, Location = current, Arrival = Direction.Right };
           step.Location.x++;
@@ -446,7 +445,7 @@ namespace Quaratia.DocumentModel.Objects
       if (left.Arrival != Direction.Up)
       {
         var index = current.y;
-        if (NextHLine(parameters.Id, 1, (short) (yCoord.Count - 1), ref index))
+        if (NextHLine(parameters.Id, 1, (short) (hLines.Count - 1), ref index))
         {
           var step = new PathStep { Depth = depth, Location = current, Arrival = Direction.Down };
           step.Location.y++;
@@ -463,8 +462,8 @@ namespace Quaratia.DocumentModel.Objects
       while (index != limit)
       {
         index += step;
-        var line = yCoord[index];
-        if (line.Owners == null || line.Owners.Contains(owner))
+        var line = hLines[index];
+        if (line.ConnectorIds == null || line.ConnectorIds.Contains(owner))
         {
           return true;
         }
@@ -477,8 +476,8 @@ namespace Quaratia.DocumentModel.Objects
       while (index != limit)
       {
         index += step;
-        var line = xCoord[index];
-        if (line.Owners == null || line.Owners.Contains(owner))
+        var line = vLines[index];
+        if (line.ConnectorIds == null || line.ConnectorIds.Contains(owner))
         {
           return true;
         }
@@ -492,9 +491,19 @@ namespace Quaratia.DocumentModel.Objects
     private int ManhattanDistance(Path path, InflectionPoint inflectionTo)
     {
       var lastMove = path.steps[path.steps.Length - 1].Location;
-      return (int) Math.Round(Math.Abs(xCoord[lastMove.x].X - xCoord[inflectionTo.x].X)
-             + Math.Abs(yCoord[lastMove.y].Y - yCoord[inflectionTo.y].Y), 0, MidpointRounding.AwayFromZero);
+      return (int) Math.Round(Math.Abs(vLines[lastMove.x].X - vLines[inflectionTo.x].X)
+             + Math.Abs(hLines[lastMove.y].Y - hLines[inflectionTo.y].Y), 0, MidpointRounding.AwayFromZero);
     }
+
+    // Each single direction to the side of the same name; None and combined directions have no
+    // entry.
+    private static readonly Dictionary<Direction, Position> DirectionToPosition = new Dictionary<Direction, Position>
+    {
+      { Direction.Up, Position.Top },
+      { Direction.Down, Position.Bottom },
+      { Direction.Left, Position.Left },
+      { Direction.Right, Position.Right }
+    };
 
     static internal Direction RefinePositionToDirection(Position value)
     {
@@ -537,8 +546,8 @@ namespace Quaratia.DocumentModel.Objects
 
     private Path FindShortestPath(Query parameters)
     {
-      BuildLines(parameters.GetBounds(), MiddleOffset(parameters));
-      AddTerminalLines(parameters.Start, parameters.End, parameters.Id);
+      Initialize(parameters.GetObjects(), MiddleOffset(parameters));
+      AddConnectorPoints(parameters.Start, parameters.End, parameters.Id);
       var startPosition = InflectionFor(parameters.Start);
       var inflectionTo = InflectionFor(parameters.End);
 
@@ -550,7 +559,7 @@ namespace Quaratia.DocumentModel.Objects
         Location = startPosition
       }};
       var pathRanks = new Dictionary<InflectionPoint, byte>();
-      var minScore = new int[yCoord.Count, xCoord.Count];
+      var minScore = new int[hLines.Count, vLines.Count];
       var priorityQueue = new OrderedBag<Path>((first, second) =>
       {
         // The comparer scores a path lazily the first time it is compared, because AccumulatedCost
@@ -608,8 +617,8 @@ namespace Quaratia.DocumentModel.Objects
         return false;
       }
 
-      var sourceRect = ((IMouseTarget) debugId).BoundingRect;
-      var mainSide = Arrow.DirectionToPosition[shouldMoveIntoDirection];
+      var sourceRect = ((YJv.oJ2) debugId).BoundingRect;
+      var mainSide = DirectionToPosition[shouldMoveIntoDirection];
 
       if ((mainSide & sourceBlackoutFilter) != 0)
       {
@@ -623,7 +632,7 @@ namespace Quaratia.DocumentModel.Objects
         }
       }
 
-      if (Arrow.ContainsMainStemBottomOrVertical(sourceBlackoutFilter) && shouldMoveIntoDirection != Direction.Down)
+      if (G2e.a2K.HvxA(sourceBlackoutFilter) && shouldMoveIntoDirection != Direction.Down)
       {
         blackoutPoint = FindNearestInflection(Position.Bottom, sourceRect, destinationRefinedPoint);
         if (!CanGo(sourceRefinedPoint, blackoutPoint, sourceRect))
@@ -632,7 +641,7 @@ namespace Quaratia.DocumentModel.Objects
         }
       }
 
-      if (Arrow.ContainsMainStemTopOrVertical(sourceBlackoutFilter) && shouldMoveIntoDirection != Direction.Up)
+      if (G2e.a2K.Rvx6(sourceBlackoutFilter) && shouldMoveIntoDirection != Direction.Up)
       {
         blackoutPoint = FindNearestInflection(Position.Top, sourceRect, destinationRefinedPoint);
         if (!CanGo(sourceRefinedPoint, blackoutPoint, sourceRect))
@@ -641,7 +650,7 @@ namespace Quaratia.DocumentModel.Objects
         }
       }
 
-      if (Arrow.ContainsMainStemLeftOrHorizontal(sourceBlackoutFilter) && shouldMoveIntoDirection != Direction.Left)
+      if (G2e.a2K.HvxU(sourceBlackoutFilter) && shouldMoveIntoDirection != Direction.Left)
       {
         blackoutPoint = FindNearestInflection(Position.Left, sourceRect, destinationRefinedPoint);
         if (!CanGo(sourceRefinedPoint, blackoutPoint, sourceRect))
@@ -650,7 +659,7 @@ namespace Quaratia.DocumentModel.Objects
         }
       }
 
-      if (Arrow.ContainsMainStemRightOrHorizontal(sourceBlackoutFilter) && shouldMoveIntoDirection != Direction.Right)
+      if (G2e.a2K.ivxp(sourceBlackoutFilter) && shouldMoveIntoDirection != Direction.Right)
       {
         blackoutPoint = FindNearestInflection(Position.Right, sourceRect, destinationRefinedPoint);
         if (!CanGo(sourceRefinedPoint, blackoutPoint, sourceRect))
@@ -712,7 +721,7 @@ namespace Quaratia.DocumentModel.Objects
         return false;
       }
 
-      var destinationRect = ((IMouseTarget) debugId).BoundingRect;
+      var destinationRect = ((YJv.oJ2) debugId).BoundingRect;
 
       // from left to right   ----->
       if (toRight)
