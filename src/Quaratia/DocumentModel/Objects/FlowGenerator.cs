@@ -3,8 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
 using Quaratia.Resources;
-using Rect = global::Geometry.Rect;
-using Size = global::Geometry.Size2D;
+using Rect = global::gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
+using Vector = global::Geometry.Vector2D;
+using FlowNode = global::iFk.TreeMapNode;
+using IShape = global::YJv.oJ2;
+using IPageReference = global::CF1.MF5;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -40,7 +44,7 @@ namespace Quaratia.DocumentModel.Objects
       style = flowStyle;
     }
 
-    public IEnumerable<IShape> GetObjects(FlowNode root, yFn.SFf page, GenerateShapeContext generateContext)
+    public IEnumerable<IShape> GenerateTreeFlowToDiagram(FlowNode root, wYP.wYl sitemap, yFn.SFf page)
     {
       List<IShape> shapes = new List<IShape>();
 
@@ -69,7 +73,7 @@ namespace Quaratia.DocumentModel.Objects
       else if (Style == FlowStyle.Standard)
       {
         // We don't have any computation to do for the standard hierarchical layout
-        FlowNode[] nodesInOrder = root.GetNodesInPreOrder();
+        FlowNode[] nodesInOrder = root.GetAllNodesInSubTree();
         // Each node in pre-order gets its own row, so a parent always sits directly above its
         // first child.
         for (int i = 0; i < nodesInOrder.Length; i++)
@@ -80,25 +84,25 @@ namespace Quaratia.DocumentModel.Objects
       }
 
       // Generate shapes
-      CreateShapes(page, shapes, nodeToPosition, generateContext, out nodeToShape);
+      CreateShapes(sitemap, shapes, nodeToPosition, page, out nodeToShape);
 
       // Create edges
-      CreateEdges(root, shapes, nodeToShape, generateContext);
+      CreateEdges(root, shapes, nodeToShape, page);
 
       return shapes;
     }
 
-    private void CreateEdges(FlowNode root, ICollection<IShape> shapes, Dictionary<FlowNode, VectorShape> nodeToShape, GenerateShapeContext generateContext)
+    private void CreateEdges(FlowNode root, ICollection<IShape> shapes, Dictionary<FlowNode, VectorShape> nodeToShape, gzw.qzn generateContext)
     {
       // The root has no parent, so it is skipped; every other node's parent must already have a
       // shape.
       foreach (var nodeToShapeKVP in nodeToShape.Where(pair => pair.Key != root))
       {
-        Connector connector = new Connector(generateContext);
+        Connector connector = new Connector(generateContext, Guid.NewGuid());
         connector.StartObj = nodeToShape[nodeToShapeKVP.Key.ParentNode];
         connector.EndObj = nodeToShapeKVP.Value;
-        connector.StartConnectorName = ConnectorPoint.bottomCenter;
-        connector.EndConnectorName = Orientation == FlowTreeOrientation.Vertical ? ConnectorPoint.topCenter : ConnectorPoint.leftCenter;
+        connector.StartConnectorName = ConnectorPoint.South;
+        connector.EndConnectorName = Orientation == FlowTreeOrientation.Vertical ? ConnectorPoint.North : ConnectorPoint.West;
         // Assigning each end point to itself pins the pivot to the current connector point, after
         // the connector names have been set.
         connector.EndPivot = connector.EndPoint = connector.EndPoint;
@@ -108,7 +112,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    private void CreateShapes(yFn.SFf page, ICollection<IShape> shapes, Dictionary<FlowNode, DiagramPosition> nodeToPosition, GenerateShapeContext generateContext,
+    private void CreateShapes(wYP.wYl sitemap, ICollection<IShape> shapes, Dictionary<FlowNode, DiagramPosition> nodeToPosition, gzw.qzn generateContext,
       out Dictionary<FlowNode, VectorShape> nodeToShape)
     {
       nodeToShape = new Dictionary<FlowNode, VectorShape>();
@@ -120,7 +124,7 @@ namespace Quaratia.DocumentModel.Objects
 
         // The reference is either a page id or a page reference whose folder id is used; anything
         // else leaves the shape unlinked.
-        var reference = page.GetPageOrFolderReference(nodeToValueKVP.Key);
+        var reference = sitemap.J01S(nodeToValueKVP.Key);
         if (reference is Guid)
           shape.ReferencePageOrFolderId = (Guid)reference;
         else if (reference is IPageReference)
@@ -151,7 +155,7 @@ namespace Quaratia.DocumentModel.Objects
     {
       foreach (var nodeToDimDatum in nodeToPosition)
       {
-        if (nodeToDimDatum.Value.PositionIn0Dimension == position0IndexOffset && !nodeToDimDatum.Key.IsLeaf())
+        if (nodeToDimDatum.Value.PositionIn0Dimension == position0IndexOffset && !nodeToDimDatum.Key.IsLeafNode())
         {
           var children = nodeToDimDatum.Key.Children;
           var begin = nodeToPosition[children[0]];
@@ -185,13 +189,25 @@ namespace Quaratia.DocumentModel.Objects
 
     private void GetLeaves(FlowNode node, List<FlowNode> leaves)
     {
-      if (node.IsLeaf())
+      if (node.IsLeafNode())
       {
         leaves.Add(node);
         return;
       }
       foreach (var next in node.Children)
         GetLeaves(next, leaves);
+    }
+
+    /// <summary>
+    /// Each step along either dimension is one node plus the preferred gap. A horizontal (indented
+    /// list) layout moves deeper nodes right and slots down; a vertical one moves depth down and
+    /// slots right.
+    /// </summary>
+    private Rect Position(DiagramPosition position)
+    {
+      double depth = position.PositionIn0Dimension * (Orientation == FlowTreeOrientation.Horizontal ? nodeSize.Width + preferredNodeDiameter.X : nodeSize.Height + preferredNodeDiameter.Y);
+      double slot = position.PositionIn1Dimension * (Orientation == FlowTreeOrientation.Horizontal ? nodeSize.Height + preferredNodeDiameter.Y : nodeSize.Width + preferredNodeDiameter.X);
+      return Orientation == FlowTreeOrientation.Horizontal ? new Rect(depth, slot, nodeSize) : new Rect(slot, depth, nodeSize);
     }
 
     /// <summary>

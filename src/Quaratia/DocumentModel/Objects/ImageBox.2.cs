@@ -33,11 +33,11 @@ namespace Quaratia.DocumentModel.Objects
     /// ShouldAdapt, OnParentAdaptiveViewsChanged and _OnStateAdaptiveViewsChanged, ImageAsset's
     /// EnsureLoaded and HasRealAlpha, AppHost's Preferences, UseHighResolution and Imaging, the
     /// render context's SmoothScaling, jx7C's SetInterpolationMode and
-    /// IsPreview, InterpolationMode.None, ixxc.HasOuterShadow, GetSketchOffset,
+    /// IsPreview, InterpolationMode.None,
     /// SmoothImageScaling, StyleUtil, ImageProxyFactory, ApplyInteractionStateImage, the model's
     /// GetNotes, SetNotes, SetOwner and GetConnections, DocumentObject, ConnectionEdit,
-    /// StreamUtil, vxu2's SetViewBox, GetDocument, PushGroup, PopGroup and one-argument
-    /// constructor, FileVersion); out of build until those exist.
+    /// StreamUtil, vxu2's PushGroup and PopGroup (their group element name is a string build C
+    /// hides), RenderUtil, ApplyImageStateToFormat, FileVersion); out of build until those exist.
     /// </summary>
     public partial class ImageBox
     {
@@ -96,7 +96,7 @@ namespace Quaratia.DocumentModel.Objects
                     gfx.SetInterpolationMode(InterpolationMode.None);
 
                 var cornerRadius = AllowCornerRadius ? CornerRadius : 0d;
-                var hasOuterShadow = r00O().HasOuterShadow(gfx.IsPreview());
+                var hasOuterShadow = r00O().gmx7(gfx.IsPreview());
                 var cornerOffset = QuadRect.rWyH;
 
                 if (!(context.z0uW().pCy5() is SvgGraphics))
@@ -192,7 +192,7 @@ namespace Quaratia.DocumentModel.Objects
             bool hasOuterShadow,
             out QuadRect cornerOffset)
         {
-            cornerOffset = GetSketchOffset(sketchStyle, false, false);
+            cornerOffset = u0hj(sketchStyle, false, false);
             var image = masterOverrides.GetImage(Image);
 
             // Every input that affects the rendered bitmap has to be part of the key. Leaving one
@@ -358,7 +358,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (!MathUtil.NearlyZero(CornerRadius, 0.00001)) return true;
             if (!PreserveCornersRect.aWyE()) return true;
-            if (!r00O().HasOuterShadow(preview)) return true;
+            if (!r00O().gmx7(preview)) return true;
 
             return ImageFilter.On;
         }
@@ -701,7 +701,7 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             var svgGraphics = ((RenderContext)renderContext).z0uW() as SvgGraphics;
-            svgGraphics.SetViewBox((ShapeRect)bounds);
+            svgGraphics.dWOA((ShapeRect)bounds);
             return svgGraphics.GetDocument().ToString();
         }
 

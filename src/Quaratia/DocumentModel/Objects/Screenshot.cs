@@ -36,7 +36,7 @@ namespace Quaratia.DocumentModel.Objects
         public List<Guid> CircularChainIds;
         bool containsCircularChain;
         SOWk.CacheableImageSource image;
-        oM1j.fM1T deferredContext;
+        Nxuv.vxu2 deferredContext;
 
         static readonly IxEventType[] imageMapEventTypes = new IxEventType[]
         {
